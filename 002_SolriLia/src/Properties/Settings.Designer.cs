@@ -1,0 +1,13 @@
+using System.CodeDom.Compiler;
+using System.Configuration;
+using System.Diagnostics.CodeAnalysis;
+namespace SolriLia.Properties
+{
+	[GeneratedCode("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "11.0.0.0")]
+	internal sealed class Settings : ApplicationSettingsBase
+	{
+		private static Settings defaultInstance = ((Settings)SettingsBase.Synchronized(new Settings()));
+
+		public static Settings GetInstance() => defaultInstance;
+	}
+}

@@ -1,0 +1,29 @@
+using System.Windows;
+using System.Windows.Controls;
+using SyreVex;
+
+namespace SolriLia
+{
+    /// <summary>
+    /// Interaction logic for SettingsWin.xaml
+    /// </summary>
+    public partial class SettingsWin : WindowBase
+    {
+        public SettingsWin()
+        {
+            InitializeComponent();
+            ViewModel.SetTargetWin(this);
+
+        }
+
+        /// <summary>
+        /// Closing only hides the window, so the same instance and view model can be shown again.
+        /// </summary>
+        private void SettingsWin_OnClosing(object sender, System.ComponentModel.CancelEventArgs e)
+        {
+            e.Cancel = true;  
+            Visibility = Visibility.Hidden;
+        }
+
+    }
+}

@@ -1,0 +1,102 @@
+using DevExpress.Xpf.Grid;
+using SyreVex;
+using NorenTrader;
+using System.Windows.Input;
+
+namespace SyvaDex;
+
+/// <summary>
+/// Interaction logic for AccDetailsListWin.xaml
+/// </summary>
+public sealed partial class AccDetailsListWin : WindowBase
+{
+    #region Class variables
+
+
+    #region Public Variables
+
+    public AccDetailsListVM cwi;
+
+    #endregion
+
+    #endregion 
+
+    #region Constructor
+    /// <summary>
+    /// Reuses one shared view model in NorenStores.rbc across instances, creating it only on first
+    /// construction, so every window binds to the same state.
+    /// </summary>
+    public AccDetailsListWin()
+    {
+        InitializeComponent();
+        if (NorenStores.rbc == null)
+        {
+            NorenStores.rbc = new AccDetailsListVM();
+        }
+        cwi = NorenStores.rbc;
+        cwi.cvu(this);
+        DataContext = cwi;
+    }
+    #endregion
+
+    #region Public Properties
+
+    public static string RoleKey => n.cor(-184319570);
+
+    #endregion
+
+    #region Public Methods
+
+    /// <summary>
+    /// Each showing clears SelectedAcc before cvx runs, so the detail panels start empty instead of
+    /// showing the previous account.
+    /// </summary>
+    public override void OnShowWindow(object[] h)
+    {
+        base.OnShowWindow(h);
+        if (NorenStores.rbc != null)
+        {
+            NorenStores.rbc.SelectedAcc = null;
+            NorenStores.rbc.cvx();
+        }
+    }
+
+    private void OnAccountsRowDoubleClick(object h, RowDoubleClickEventArgs l)
+    {
+        if (NorenStores.rbc == null)
+        {
+            return;
+        }
+        NorenStores.rbc.cvw();
+    }
+
+    private void OnAccountsGridPreviewKeyDown(object h, KeyEventArgs l)
+    {
+        if (NorenStores.rbc == null)
+        {
+            return;
+        }
+        // Only Enter opens details; every other key passes through to the grid untouched.
+        if (l.Key != Key.Return)
+        {
+            return;
+        }
+        NorenStores.rbc.cvw();
+    }
+
+    /// <summary>
+    /// Unlike double-click and Enter, this also calls cvw whenever the focused row moves.
+    /// </summary>
+    private void OnAccountsFocusedRowChanged(object h, FocusedRowChangedEventArgs l)
+    {
+        if (NorenStores.rbc == null)
+        {
+            return;
+        }
+        NorenStores.rbc.cvw();
+    }
+
+    #endregion
+
+
+}

@@ -1,0 +1,2093 @@
+using DevExpress.Mvvm;
+using DevExpress.Xpf.Editors;
+using MilaBex;
+using static MilaBex.NorenConstants;
+using NorenBluApi;
+using SyreVex;
+using OmsProtos;
+using ProtoBuf;
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Windows;
+using System.Windows.Input;
+using System.Windows.Media;
+using SyvaDex.UFT_Stores;
+
+namespace SyvaDex
+{
+
+
+    /// <summary>
+    /// Front end View class for the TWAP/TWAPPB/LS window, Combined OE Design
+    /// </summary>
+    public sealed class AlgoTwapViewModel : BaseWinViewModel
+    {
+        private OrderEntryWindowViewModel _oemdl = NorenStores.qys;
+
+        // ------- OE Window Design Variables ----------
+        private UFTConstants.I1i1lii1IlIi _currentWinMode;
+        private RelayCommand _amountToQuantity;
+        private RelayCommand cmd_T_BTNshowHide_DpClick;
+        private string _aqId;
+        private string _accountId;
+        private bool _allowModify = true;
+        private long _oldQty;
+        private bool _orderMarginEnabled = true;
+
+        // ----------- common design variables --------------------
+
+        private SyvaDex.UFT_Stores.MarketWatchItem mCurrentMarketWatch;
+
+        private AlgoOrderBookItem mCurObItem;
+
+        private ObservableCollection<string> srcExchAndPcode;
+
+        private string _exchPcode = string.Empty;
+
+        private RelayCommand cmdMinimize;
+
+        private RelayCommand cmdClose;
+
+        private Brush _oeColor = UFTConstants.aavi;
+
+        private string _placeBtnText = UFTConstants.i1i1lii1Ilil;
+
+        private List<string> mlistProdTypes;
+
+        private string _selectedProd;
+
+        private bool Is_CO_BO_Modify = true;
+
+        private bool Is_Target_Modify = true;
+
+        private bool Is_slModify = true;
+
+        private string _expLeg1 = string.Empty;
+
+        private string _expLeg2 = string.Empty;
+
+        private List<string> mlistTransTypes;
+
+        public string _transType;
+
+        private string _OE_WinTitle = "Order Entry";
+
+        private string _winName;
+
+        private ObservableCollection<string> srcCustAccToshow;
+
+        private string _selectedPcode = string.Empty;
+
+        private string _auctionNumber;
+
+        private bool Is_ShowAucNum;
+
+        private string _sliceQty;
+
+        private string _exchg;
+
+        public bool _isBuy;
+
+        private bool _isCli = true;
+
+        private bool _IsPro;
+
+        private string _slPrice;
+
+        private string _lowPrice;
+
+        private string _highPrice;
+
+        private string _cutOffPrice;
+
+        private string _qty;
+
+        private string _symbol;
+
+        private string _token;
+
+        private string _askPrice;
+
+        private string _bidPrice;
+
+        private string mAlgoType;
+
+        private bool mIsModifyWin;
+
+        private string mLastTradedPrice;
+
+        private DateTime originalDate;
+
+        private DateTime xpiryDate;
+
+        private string _mppInfoText;
+
+        private string OrderRemarks;
+
+        // ------- OE Window Design Variables ----------
+        private TwapOrderEntry TwapOrderEntryWin;
+
+        public Action TimerAction;
+
+        private bool m_shCutVisibility = true;
+
+        private RelayCommand cmd_T_BTNDefaultOE;
+
+        public AlgoTwapViewModel()
+        {
+            UpdateViewMode(UFTConstants.xf.Buy);
+
+            if (NorenStores.qwx != null && NorenStores.qwx.nkc().Count > 0)
+            {
+                AccountId = NorenStores.qwx.aijj();
+            }
+
+            TimerAction = new Action(Update_TimerAction);
+
+            ProdList = new List<string>();
+
+            srcCustFirm = new ObservableCollection<string>();
+
+            ExchPcodeList = new ObservableCollection<string>();
+
+            cmdDefaultBtn = new RelayCommand(SendOrderRequest);
+
+            cmdShowHideDepth = new RelayCommand(ShowHideDepth_Click);
+        }
+
+        public UFTConstants.I1i1lii1IlIi CurrentWinMode { get => _currentWinMode; set { if (_currentWinMode == value) { return; } _currentWinMode = value; OnPropertyChanged(nameof(CurrentWinMode)); } }
+
+        public RelayCommand cmdAmtToQtyCalc { get => _amountToQuantity; set { if (Equals(_amountToQuantity, value)) { return; } _amountToQuantity = value; OnPropertyChanged(nameof(cmdAmtToQtyCalc)); } }
+
+        public RelayCommand cmdShowHideDepth { get => cmd_T_BTNshowHide_DpClick; set { if (Equals(cmd_T_BTNshowHide_DpClick, value)) { return; } cmd_T_BTNshowHide_DpClick = value; OnPropertyChanged(nameof(cmdShowHideDepth)); } }
+
+        public bool OrderMarginEnabled
+        {
+            get => _orderMarginEnabled;
+
+            set
+            {
+                if (_orderMarginEnabled == value)
+                {
+                    return;
+                }
+
+                _orderMarginEnabled = value;
+
+                OnPropertyChanged(nameof(OrderMarginEnabled));
+            }
+        }
+
+        public string AqId
+        {
+            get => _aqId;
+
+            set
+            {
+                if (String.Equals(_aqId, value, StringComparison.Ordinal))
+                {
+                    return;
+                }
+
+                _aqId = value;
+
+                OnPropertyChanged(nameof(AqId));
+            }
+        }
+
+        public bool bShowDefaultBtn { get => m_shCutVisibility; set { if (m_shCutVisibility == value) { return; } m_shCutVisibility = value; OnPropertyChanged(nameof(bShowDefaultBtn)); } }
+
+
+
+        public SyvaDex.UFT_Stores.MarketWatchItem CurrentScrip
+        {
+            get => mCurrentMarketWatch;
+
+            set
+            {
+                if (Equals(mCurrentMarketWatch, value))
+                {
+                    return;
+                }
+
+                mCurrentMarketWatch = value;
+
+                OnPropertyChanged(nameof(CurrentScrip));
+            }
+        }
+
+
+        public AlgoOrderBookItem CurrentObItem { get => mCurObItem; set { if (Equals(mCurObItem, value)) { return; } mCurObItem = value; OnPropertyChanged(nameof(CurrentObItem)); } }
+
+
+        public ObservableCollection<string> ExchPcodeList { get => srcExchAndPcode; set { if (Equals(srcExchAndPcode, value)) { return; } srcExchAndPcode = value; OnPropertyChanged(nameof(ExchPcodeList)); } }
+
+        public string Exch_Pcode { get => _exchPcode; set { if (String.Equals(_exchPcode, value, StringComparison.Ordinal)) { return; } _exchPcode = value; OnPropertyChanged(nameof(Exch_Pcode)); } }
+
+        public RelayCommand cmdDefaultBtn { get => cmd_T_BTNDefaultOE; set { if (Equals(cmd_T_BTNDefaultOE, value)) { return; } cmd_T_BTNDefaultOE = value; OnPropertyChanged(nameof(cmdDefaultBtn)); } }
+        public RelayCommand cmdMinimizeOE { get => cmdMinimize; set { if (Equals(cmdMinimize, value)) { return; } cmdMinimize = value; OnPropertyChanged(nameof(cmdMinimizeOE)); } }
+
+        public RelayCommand cmdCloseOE { get => cmdClose; set { if (Equals(cmdClose, value)) { return; } cmdClose = value; OnPropertyChanged(nameof(cmdCloseOE)); } }
+
+        public Brush OE_Color { get => _oeColor; set { if (Equals(_oeColor, value)) { return; } _oeColor = value; OnPropertyChanged(nameof(OE_Color)); } }
+
+        public string PlaceBtnText { get => _placeBtnText; set { if (String.Equals(_placeBtnText, value, StringComparison.Ordinal)) { return; } _placeBtnText = value; OnPropertyChanged(nameof(PlaceBtnText)); } }
+
+        public List<string> ProdList { get => mlistProdTypes; set { if (Equals(mlistProdTypes, value)) { return; } mlistProdTypes = value; OnPropertyChanged(nameof(ProdList)); } }
+
+        public string SelectedProduct { get => _selectedProd; set { if (String.Equals(_selectedProd, value, StringComparison.Ordinal)) { return; } _selectedProd = value; OnPropertyChanged(nameof(SelectedProduct)); } }
+
+        public bool Allow_CO_BO_Modify { get => Is_CO_BO_Modify; set { if (Is_CO_BO_Modify == value) { return; } Is_CO_BO_Modify = value; OnPropertyChanged(nameof(Allow_CO_BO_Modify)); } }
+
+        public bool Allow_Profit_Modify { get => Is_Target_Modify; set { if (Is_Target_Modify == value) { return; } Is_Target_Modify = value; OnPropertyChanged(nameof(Allow_Profit_Modify)); } }
+
+        public bool Allow_StopLoss_Modify { get => Is_slModify; set { if (Is_slModify == value) { return; } Is_slModify = value; OnPropertyChanged(nameof(Allow_StopLoss_Modify)); } }
+
+        public string expLeg1 { get => _expLeg1; set { if (String.Equals(_expLeg1, value, StringComparison.Ordinal)) { return; } _expLeg1 = value; OnPropertyChanged(nameof(expLeg1)); } }
+
+        public string expLeg2 { get => _expLeg2; set { if (String.Equals(_expLeg2, value, StringComparison.Ordinal)) { return; } _expLeg2 = value; OnPropertyChanged(nameof(expLeg2)); } }
+
+        public List<string> TransTypes
+        {
+            get => mlistTransTypes;
+
+            set
+            {
+                if (Equals(mlistTransTypes, value))
+                {
+                    return;
+                }
+
+                mlistTransTypes = value; OnPropertyChanged(nameof(TransTypes));
+            }
+        }
+
+        public string selectedTransType
+        {
+            get => _transType;
+
+            set
+            {
+                if (String.Equals(_transType, value, StringComparison.Ordinal))
+                {
+                    return;
+                }
+
+                _transType = value;
+
+                OnPropertyChanged(nameof(selectedTransType));
+
+                // The info text is shown only outside the limit-slice mode and depends on whether
+                // the scrip is an option (CE or PE).
+                if (CurrentWinMode != UFTConstants.I1i1lii1IlIi.LS && value != null && CurrentScrip != null)
+                {
+                    if (CurrentScrip.ScripInfo.OptionType == EXCHANGE.CE || CurrentScrip.ScripInfo.OptionType == EXCHANGE.PE)
+                    {
+                        MppInfoText = AlgoQuickStore.ewq(true, selectedTransType);
+                    }
+                    else
+                    {
+                        MppInfoText = AlgoQuickStore.ewq(false, selectedTransType);
+                    }
+                }
+            }
+        }
+
+        // -------- Order Entry Title ------
+
+        public string OrderEntryTitle
+        {
+            get => _OE_WinTitle;
+
+            set
+            {
+                if (String.Equals(_OE_WinTitle, value, StringComparison.Ordinal))
+                {
+                    return;
+                }
+
+                _OE_WinTitle = value;
+
+                OnPropertyChanged(nameof(OrderEntryTitle));
+            }
+        }
+
+        public string WinName { get => _winName; set { if (String.Equals(_winName, value, StringComparison.Ordinal)) { return; } _winName = value; OnPropertyChanged(nameof(WinName)); } }
+
+        public ObservableCollection<string> srcCustFirm
+        {
+            get => srcCustAccToshow;
+
+            set
+            {
+                if (Equals(srcCustAccToshow, value))
+                {
+                    return;
+                }
+
+                srcCustAccToshow = value; OnPropertyChanged(nameof(srcCustFirm));
+            }
+        }
+
+        public string selectedPcode
+        {
+            get => _selectedPcode;
+
+            set
+            {
+                if (String.Equals(_selectedPcode, value, StringComparison.Ordinal))
+                {
+                    return;
+                }
+
+                _selectedPcode = value;
+
+                OnPropertyChanged(nameof(selectedPcode));
+            }
+        }
+
+        public List<string> EnabledExch { get => NorenStores.qws.ajem(); }
+
+        public string auctionNumber
+        {
+            get => _auctionNumber;
+
+            set
+            {
+                if (String.Equals(_auctionNumber, value, StringComparison.Ordinal))
+                {
+                    return;
+                }
+
+                _auctionNumber = value;
+
+                OnPropertyChanged(nameof(auctionNumber));
+            }
+        }
+
+        public bool showAucNum { get => Is_ShowAucNum; set { if (Is_ShowAucNum == value) { return; } Is_ShowAucNum = value; OnPropertyChanged(nameof(showAucNum)); } }
+
+        public string SliceQty { get => _sliceQty; set { if (String.Equals(_sliceQty, value, StringComparison.Ordinal)) { return; } _sliceQty = value; OnPropertyChanged(nameof(SliceQty)); } }
+
+        public bool AllowModify
+        {
+            get => _allowModify;
+
+            set
+            {
+                if (_allowModify == value)
+                {
+                    return;
+                }
+
+                _allowModify = value;
+
+                OnPropertyChanged(nameof(AllowModify));
+            }
+        }
+
+        public string AccountId
+        {
+            get => _accountId;
+
+            set
+            {
+                if (String.Equals(_accountId, value, StringComparison.Ordinal))
+                {
+                    return;
+                }
+
+                _accountId = value;
+
+                OnPropertyChanged(nameof(AccountId));
+            }
+        }
+
+        public string Exchange
+        {
+            get => _exchg;
+
+            set
+            {
+                if (String.Equals(_exchg, value, StringComparison.Ordinal))
+                {
+                    return;
+                }
+
+                // A null exchange is ignored, so the last exchange stays in place; an empty string
+                // is accepted and is used to force a reload.
+                if (value == null)
+                {
+                    return;
+                }
+
+                try
+                {
+                    _exchg = value;
+
+                    OnPropertyChanged(nameof(Exchange));
+
+                    // A modify loads the product list with false for the last argument and a new
+                    // order with true, so the two modes can offer different products.
+                    if (IsModifyMode)
+                    {
+                        ProdList = AlgoQuickStore.ewr(WinName, NorenStores.qws.ahji(_exchg, UFTConstants.xa.Order, false));
+                    }
+                    else
+                    {
+                        ProdList = AlgoQuickStore.ewr(WinName, NorenStores.qws.ahji(_exchg, UFTConstants.xa.Order, true));
+                    }
+
+                    // The transaction types depend on both the side and the exchange, so they are
+                    // reloaded whenever either one changes.
+                    TransTypes = NorenStores.qws.ahji(IsBuy, _exchg);
+
+                    if (ProdList.Count > 0)
+                    {
+                        SelectedProduct = ProdList[0];
+                    }
+
+                    if (TransTypes.Count > 0)
+                    {
+                        selectedTransType = TransTypes[0];
+                    }
+
+                    if (TwapOrderEntryWin != null)
+                    {
+                        TwapOrderEntryWin.aasz.mjn(_exchg);
+
+                        TwapOrderEntryWin.aasl.aihx();
+
+                        // These four price fields are enabled only for NSE.
+                        TwapOrderEntryWin.aast.iI11I1l1IlIi = (_exchg == EXCHANGE.NSE) ? true : false;
+
+                        TwapOrderEntryWin.aasv.iI11I1l1IlIi = (_exchg == EXCHANGE.NSE) ? true : false;
+
+                        TwapOrderEntryWin.aasu.iI11I1l1IlIi = (_exchg == EXCHANGE.NSE) ? true : false;
+
+                        TwapOrderEntryWin.aass.iI11I1l1IlIi = (_exchg == EXCHANGE.NSE) ? true : false;
+                    }
+
+                    // Passing null as the account makes UpdateCustFIrm_PCode take the account
+                    // already shown in the account control.
+                    UpdateCustFIrm_PCode(_exchg, null, null);
+
+                    ExchPcodeList = NorenStores.qwx.aijq(_exchg);
+
+                    if (ExchPcodeList.Count > 0)
+                    {
+                        Exch_Pcode = ExchPcodeList[0];
+                    }
+
+                }
+                catch (Exception ex)
+                {
+                    UFT_Helper.acmb(ex);
+                }
+            }
+        }
+
+        public bool IsBuy
+        {
+            get => _isBuy;
+
+            set
+            {
+                if (_isBuy == value)
+                {
+                    return;
+                }
+
+                _isBuy = value;
+
+                OnPropertyChanged(nameof(IsBuy));
+
+                TransTypes = NorenStores.qws.ahji(_isBuy, _exchg);
+                // In modify mode the order's own transaction type is kept when the side changes.
+                if (TransTypes.Count > 0 && !IsModifyMode)
+                {
+                    selectedTransType = TransTypes[0];
+                }
+            }
+        }
+
+        public bool IsCli
+        {
+            get => _isCli;
+
+            set
+            {
+                if (_isCli == value)
+                {
+                    return;
+                }
+
+                _isCli = value;
+
+                OnPropertyChanged(nameof(IsCli));
+            }
+        }
+
+
+        public bool IsPro
+        {
+            get => _IsPro;
+
+            set
+            {
+                if (_IsPro == value)
+                {
+                    return;
+                }
+
+                _IsPro = value;
+
+                OnPropertyChanged(nameof(IsPro));
+            }
+        }
+
+        public string SLPrice
+        {
+            get => _slPrice;
+
+            set
+            {
+                if (String.Equals(_slPrice, value, StringComparison.Ordinal))
+                {
+                    return;
+                }
+
+                _slPrice = value;
+
+                OnPropertyChanged(nameof(SLPrice));
+            }
+        }
+
+        public string LowPrice
+        {
+            get => _lowPrice;
+
+            set
+            {
+                if (String.Equals(_lowPrice, value, StringComparison.Ordinal))
+                {
+                    return;
+                }
+
+                _lowPrice = value;
+
+                OnPropertyChanged(nameof(LowPrice));
+            }
+        }
+
+        public string HighPrice
+        {
+            get => _highPrice;
+
+            set
+            {
+                if (String.Equals(_highPrice, value, StringComparison.Ordinal))
+                {
+                    return;
+                }
+
+                _highPrice = value;
+
+                OnPropertyChanged(nameof(HighPrice));
+            }
+        }
+
+        public string CutOffPrice
+        {
+            get => _cutOffPrice;
+
+            set
+            {
+                if (String.Equals(_cutOffPrice, value, StringComparison.Ordinal))
+                {
+                    return;
+                }
+
+                _cutOffPrice = value;
+
+                OnPropertyChanged(nameof(CutOffPrice));
+            }
+        }
+
+        public string Qty
+        {
+            get => _qty;
+
+            set
+            {
+                if (String.Equals(_qty, value, StringComparison.Ordinal))
+                {
+                    return;
+                }
+
+                // In modify mode the old quantity is parsed before the new value is stored.
+                if (IsModifyMode)
+                {
+                    UFT_Convertor.GetLongValue(_qty);
+                }
+
+                _qty = value;
+
+                OnPropertyChanged(nameof(Qty));
+
+                UFT_Convertor.GetLongValue(Qty);
+            }
+        }
+
+        public string Symbol
+        {
+            get => _symbol;
+
+            set
+            {
+                if (String.Equals(_symbol, value, StringComparison.Ordinal))
+                {
+                    return;
+                }
+
+                _symbol = value;
+
+                OnPropertyChanged(nameof(Symbol));
+            }
+        }
+
+        public string Token
+        {
+            get => _token;
+
+            set
+            {
+                if (String.Equals(_token, value, StringComparison.Ordinal))
+                {
+                    return;
+                }
+
+                _token = value;
+
+                OnPropertyChanged(nameof(Token));
+            }
+        }
+
+        public string AskPrice
+        {
+            get => _askPrice;
+
+            set
+            {
+                if (String.Equals(_askPrice, value, StringComparison.Ordinal))
+                {
+                    return;
+                }
+
+                _askPrice = value;
+
+                OnPropertyChanged(nameof(AskPrice));
+            }
+        }
+
+        public string BidPrice
+        {
+            get => _bidPrice;
+
+            set
+            {
+                if (String.Equals(_bidPrice, value, StringComparison.Ordinal))
+                {
+                    return;
+                }
+
+                _bidPrice = value;
+
+                OnPropertyChanged(nameof(BidPrice));
+            }
+        }
+
+        public string AlgoType { get => mAlgoType; set { if (String.Equals(mAlgoType, value, StringComparison.Ordinal)) { return; } mAlgoType = value; OnPropertyChanged(nameof(AlgoType)); } }
+
+        public bool IsModifyMode { get => mIsModifyWin; set { if (mIsModifyWin == value) { return; } mIsModifyWin = value; OnPropertyChanged(nameof(IsModifyMode)); } }
+
+        public string TimeInterval { get => mLastTradedPrice; set { if (String.Equals(mLastTradedPrice, value, StringComparison.Ordinal)) { return; } mLastTradedPrice = value; OnPropertyChanged(nameof(TimeInterval)); } }
+
+        public DateTime StartTime { get => originalDate; set { if (DateTime.Equals(originalDate, value)) { return; } originalDate = value; OnPropertyChanged(nameof(StartTime)); } }
+        public DateTime EndTime { get => xpiryDate; set { if (DateTime.Equals(xpiryDate, value)) { return; } xpiryDate = value; OnPropertyChanged(nameof(EndTime)); } }
+
+        public string MppInfoText
+        {
+            get => _mppInfoText;
+
+            set
+            {
+                if (String.Equals(_mppInfoText, value, StringComparison.Ordinal))
+                {
+                    return;
+                }
+
+                _mppInfoText = value;
+
+                OnPropertyChanged(nameof(MppInfoText));
+            }
+        }
+
+        private void Update_TimerAction()
+        {
+            if (TwapOrderEntryWin != null)
+            {
+                // The scrip is cleared first so that UpdateScrip's assignment always raises a
+                // change, even when the same item is found again.
+                CurrentScrip = null;
+                MarketWatchItem mw_item = TwapOrderEntryWin.aasl.aihm();
+                if (mw_item != null)
+                {
+                    Symbol = mw_item.Trading_Symbol;
+                    UpdateScrip(mw_item, scroll: true);
+                    // Prices are set back to their default after a new scrip is picked, so values
+                    // meant for the old scrip are not carried over.
+                    MilaBex.UFT_Convertor.IsBuyTransaction(GetTransactionType(), true);
+                    SLPrice = UFTConstants.aaui;
+                    HighPrice = UFTConstants.aaui;
+                    LowPrice = UFTConstants.aaui;
+                    CutOffPrice = UFTConstants.aaui;
+                }
+            }
+        }
+
+        public string GetTransactionType()
+        {
+            // On MCX the transaction type is the one chosen from the list; on other exchanges it
+            // follows the buy/sell switch.
+            if (Exchange == EXCHANGE.MCX)
+            {
+                return selectedTransType;
+            }
+            else
+            {
+                return IsBuy ? TransType.BUY : TransType.SELL;
+            }
+        }
+
+        public void UpdateScrip(MarketWatchItem mi, bool scroll)
+        {
+            // A null scrip clears all scrip-bound fields and the token, so the window can be
+            // blanked through this method.
+            CurrentScrip = mi;
+
+            TwapOrderEntryWin.aate().xst(mi);
+
+            if (CurrentScrip != null && CurrentScrip.ScripInfo != null)
+            {
+                TwapOrderEntryWin.aasq.ahbh(CurrentScrip.ScripInfo);
+
+                TwapOrderEntryWin.aasr.ahbh(CurrentScrip.ScripInfo);
+
+                TwapOrderEntryWin.aast.ahbi(CurrentScrip.ScripInfo);
+
+                TwapOrderEntryWin.aasv.ahbi(CurrentScrip.ScripInfo);
+
+                TwapOrderEntryWin.aasu.ahbi(CurrentScrip.ScripInfo);
+
+                TwapOrderEntryWin.aass.ahbi(CurrentScrip.ScripInfo);
+
+                Token = mi.Token;
+            }
+            else
+            {
+                TwapOrderEntryWin.aasq.ahbh(null);
+                TwapOrderEntryWin.aasr.ahbh(null);
+
+                TwapOrderEntryWin.aast.ahbi(null);
+                TwapOrderEntryWin.aasv.ahbi(null);
+                TwapOrderEntryWin.aasu.ahbi(null);
+                TwapOrderEntryWin.aass.ahbi(null);
+
+                Token = string.Empty;
+            }
+
+            if (CurrentWinMode != UFTConstants.I1i1lii1IlIi.LS)
+            {
+                // The null-conditional checks let a null scrip fall through to the non-option info
+                // text.
+                if (CurrentScrip?.ScripInfo.OptionType == EXCHANGE.CE || CurrentScrip?.ScripInfo.OptionType == EXCHANGE.PE)
+                {
+                    MppInfoText = AlgoQuickStore.ewq(true, selectedTransType);
+                }
+                else
+                {
+                    MppInfoText = AlgoQuickStore.ewq(false, selectedTransType);
+                }
+            }
+
+            _ = DataValidator.mnm(true, TwapOrderEntryWin.aasq, TwapOrderEntryWin.aasq, mi, TwapOrderEntryWin, true, false);
+
+        }
+
+
+
+        /// <summary>
+        /// Update View to Buy / Sell / Modify Buy / Modify Sell mode
+        /// </summary>
+        /// <param name="trans"></param>
+        public void UpdateViewMode(UFTConstants.xf trans)
+        {
+            switch (trans)
+            {
+                case UFTConstants.xf.Buy:
+                    ProdList = AlgoQuickStore.ewr(WinName, NorenStores.qws.ahji(Exchange, UFTConstants.xa.Order, true));
+                    OE_Color = UFTConstants.aavi;
+                    PlaceBtnText = UFTConstants.i1i1lii1Ilil;
+                    IsModifyMode = false;
+                    showAucNum = false;
+
+
+                    if (TwapOrderEntryWin != null)
+                    {
+                        TwapOrderEntryWin.aasl.mld(Exchange, Token, true);
+                        TwapOrderEntryWin.aasz.mjn(AccountId, true, Exchange);
+                        UpdateCustFIrm_PCode(Exchange, AccountId, null);
+                    }
+
+                    AllowModify = true;
+
+                    OrderEntryTitle = WinName + UFTConstants.I111l1l1IlIl;
+                    break;
+
+                case UFTConstants.xf.Sell:
+                    ProdList = AlgoQuickStore.ewr(WinName, NorenStores.qws.ahji(Exchange, UFTConstants.xa.Order, true));
+                    OE_Color = UFTConstants.aavj;
+                    PlaceBtnText = UFTConstants.iii1ii1lIii;
+                    IsModifyMode = false;
+
+                    if (TwapOrderEntryWin != null)
+                    {
+                        // For an auction scrip the sell side loads the scrip itself rather than
+                        // exchange and token.
+                        if (showAucNum == true)
+                        {
+                            TwapOrderEntryWin.aasl.mld(CurrentScrip, false);
+                        }
+                        else
+                        {
+                            TwapOrderEntryWin.aasl.mld(Exchange, Token, !showAucNum);
+                        }
+
+
+                        TwapOrderEntryWin.aasz.mjn(AccountId, true, Exchange);
+                        UpdateCustFIrm_PCode(Exchange, AccountId, null);
+                    }
+
+                    AllowModify = true;
+                    OrderEntryTitle = WinName + UFTConstants.lIIliilIII;
+                    break;
+
+                // Modify modes fix the side, lock the account and fields through AllowModify, and
+                // add the algo order id to the window title.
+                case UFTConstants.xf.Modify_Buy:
+                    ProdList = AlgoQuickStore.ewr(WinName, NorenStores.qws.ahji(Exchange, UFTConstants.xa.Order, false));
+                    OE_Color = UFTConstants.aavi;
+                    PlaceBtnText = UFTConstants.l1II1I1l1I1;
+                    IsModifyMode = true;
+                    IsBuy = true;
+
+                    showAucNum = false;
+
+
+                    if (TwapOrderEntryWin != null)
+                    {
+                        // In modify mode the account control is loaded with an empty account and
+                        // flagged false.
+                        TwapOrderEntryWin.aasz.mjn(string.Empty, false, Exchange);
+
+                        TwapOrderEntryWin.aasl.mld(Exchange, Token, false);
+
+                        UpdateCustFIrm_PCode(Exchange, String.Empty, null);
+                    }
+
+                    AllowModify = false;
+                    OrderEntryTitle = WinName + UFTConstants.iili1IiiIlII + AqId;
+
+                    break;
+                case UFTConstants.xf.Modify_Sell:
+                    ProdList = AlgoQuickStore.ewr(WinName, NorenStores.qws.ahji(Exchange, UFTConstants.xa.Order, false));
+                    OE_Color = UFTConstants.aavj;
+                    PlaceBtnText = UFTConstants.l1II1I1l1I1;
+
+                    IsModifyMode = true;
+                    IsBuy = false;
+
+                    showAucNum = false;
+
+                    if (TwapOrderEntryWin != null)
+                    {
+                        TwapOrderEntryWin.aasz.mjn(string.Empty, false, Exchange);
+
+                        TwapOrderEntryWin.aasl.mld(Exchange, Token, false);
+
+                        UpdateCustFIrm_PCode(Exchange, String.Empty, null);
+                    }
+
+                    AllowModify = false;
+                    OrderEntryTitle = WinName + UFTConstants.til1t1l1l1iil + AqId;
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Update AcctID and MasterProfile (Data & Description) on MODE Change
+        /// </summary>
+        /// <param name="exchg"></param>
+        /// <param name="accountid"></param>
+        /// <param name="pCode"></param>
+        private void UpdateCustFIrm_PCode(string exchg, string accountid, string pCode)
+        {
+            if (TwapOrderEntryWin == null)
+            {
+                return;
+            }
+
+            // A null account means the one currently shown in the account control; an empty string
+            // is passed through as given.
+            if (accountid == null)
+            {
+                srcCustFirm = NorenStores.qwx.aijp(exchg, TwapOrderEntryWin.aasz.aihf());
+            }
+            else
+            {
+                srcCustFirm = NorenStores.qwx.aijp(exchg, accountid);
+            }
+
+            if (pCode == null)
+            {
+                // With no pcode given, the default comes from a stored customer type: type 2 or 3
+                // picks a fixed pcode when the store lists it, otherwise the first entry of the
+                // list is used.
+                int recCustType = NorenStores.qwq.yau(UFTConstants.aazj, 0);
+
+                if (recCustType == 2 && NorenStores.qws.ahgq.Contains(UFTConstants.aaul))
+                {
+                    selectedPcode = UFTConstants.aaul;
+                }
+                else if (recCustType == 3 && NorenStores.qws.ahgq.Contains(UFTConstants.aaum))
+                {
+                    // A check against one constant selects a different constant as the shown
+                    // pcode; PlaceNewOrder maps it back when building the order.
+                    selectedPcode = UFTConstants.aaun;
+                }
+                else
+                {
+                    // This assumes the customer list is not empty; an empty list throws here.
+                    selectedPcode = srcCustFirm[0];
+                }
+            }
+            else
+            {
+                // A pcode from an order book row is mapped to the shown value in the same way as
+                // the default path above.
+                if (pCode == UFTConstants.aaul)
+                {
+                    selectedPcode = UFTConstants.aaul;
+                }
+                else if (pCode == UFTConstants.aaum)
+                {
+                    selectedPcode = UFTConstants.aaun;
+                }
+                else
+                {
+                    selectedPcode = pCode;
+                }
+            }
+        }
+
+
+
+        /// <summary>
+        /// Request Order to Server
+        /// </summary>
+        private void SendOrderRequest()
+        {
+            if (!bShowDefaultBtn)
+            {
+                return;
+            }
+
+            bShowDefaultBtn = false;
+
+            // The place button is hidden before validation and shown again on every failing path,
+            // so a double click cannot send the same order twice while one request is in flight.
+            if (!ValidateOrder())
+            {
+                bShowDefaultBtn = true;
+                return;
+            }
+
+            // A modify always ends by closing the window, so the button is restored here whatever
+            // the outcome.
+            if (IsModifyMode)
+            {
+                if (IsModifyMode)
+                {
+                    Modify_Order_Click();
+                }
+
+                bShowDefaultBtn = true;
+                return;
+            }
+
+            // A successful place leaves the button hidden; ResetToDefault, run inside
+            // PlaceNewOrder, decides whether it is shown again or the window is closed.
+            if (!PlaceNewOrder())
+            {
+                bShowDefaultBtn = true;
+            }
+        }
+
+        /// <param name="winCtrl"></param>
+        internal void SetWindow(TwapOrderEntry winCtrl)
+        {
+            TwapOrderEntryWin = winCtrl;
+
+            cmdMinimizeOE = new RelayCommand(Minimize_Click);
+
+            cmdCloseOE = new RelayCommand(Close_Click);
+        }
+
+        /// <summary>
+        /// Reloads the account control and its pcode list using the account currently chosen in it.
+        /// </summary>
+        internal void RefreshAccount()
+        {
+            string acctId = TwapOrderEntryWin.aasz.aihf();
+
+            TwapOrderEntryWin.aasz.mjn(acctId, Exchange);
+
+            UpdateCustFIrm_PCode(Exchange, acctId, null);
+        }
+
+        /// <summary>
+        /// Place New Order Request
+        /// </summary>
+        private bool PlaceNewOrder()
+        {
+            ScripData si = null;
+            var NStop = ((TextEditBase)TwapOrderEntryWin.aast).Text;
+
+            OmsProtos.AlgoQuicks AlgoOrd = new OmsProtos.AlgoQuicks();
+
+            OmsProtos.PlaceOrderParams plcOrd = new OmsProtos.PlaceOrderParams();
+
+            if (CurrentScrip != null)
+            {
+                si = CurrentScrip.ScripInfo;
+            }
+            try
+            {
+                plcOrd.TradingSymbol = Symbol;
+
+                plcOrd.ExchSeg = Exchange;
+
+                // Algo orders go out as market orders with no fill price; the algo parameters set
+                // below decide how they are worked.
+                plcOrd.PriceType = PriceType.Market;
+
+                plcOrd.Product = ExchProd_Data.nmb(SelectedProduct, UFTDataForm.Lib);
+
+                plcOrd.OrdDuration = OrderDuration.DAY;
+
+                // On MCX the chosen transaction type is mapped through the library's own codes;
+                // elsewhere it is reduced to plain buy or sell.
+                if (Exchange == EXCHANGE.MCX)
+                {
+                    plcOrd.TransType = UFT_Convertor.GetLibTransType(selectedTransType);
+                }
+                else
+                {
+                    plcOrd.TransType = (selectedTransType == TransType.BUY) ? TransType.BUY : TransType.SELL;
+                }
+
+                plcOrd.UserId = NorenStores.qws.LoggedInUser;
+
+                plcOrd.OrdSrc = OrderSource.ORIGIN;
+
+                plcOrd.QtyToFill = TwapOrderEntryWin.aasq.ajci();
+
+                plcOrd.PriceToFill = 0;
+
+                plcOrd.OrdRemarks = ((TextEditBase)TwapOrderEntryWin.aasp).Text;
+
+                // A client order uses the selected account and a participant id chosen from the
+                // pcode; a firm (pro) order uses the exchange pcode as the account.
+                if (IsCli) // CLIENT
+                {
+                    plcOrd.AcctId = TwapOrderEntryWin.aasz.aihf();
+
+                    plcOrd.CustFirm = CustFirm.CUST;
+
+                    if (selectedPcode == UFTConstants.aaul)
+                    {
+                        plcOrd.ParticId = UFTConstants.aaul;
+                    }
+                    else if (selectedPcode == UFTConstants.aaun)
+                    {
+                        plcOrd.ParticId = UFTConstants.aaum;
+                    }
+                    else
+                    {
+                        // When no participant id is found for this account and exchange, the field
+                        // is reset so it is left out of the message rather than sent empty.
+                        plcOrd.ParticId = NorenStores.qwx.nkd(Exchange, plcOrd.AcctId);
+
+                        if (String.IsNullOrEmpty(plcOrd.ParticId))
+                        {
+                            plcOrd.ResetParticId();
+                        }
+                    }
+
+                }
+                else
+                {
+                    if (!String.IsNullOrEmpty(Exch_Pcode))
+                    {
+                        plcOrd.AcctId = Exch_Pcode;
+                    }
+
+                    plcOrd.CustFirm = CustFirm.FIRM;
+                }
+
+                // Auction scrips are sent with auction price type and the auction number of the
+                // current scrip.
+                if (showAucNum == true)
+                {
+                    plcOrd.PriceType = PriceType.AUCTION;
+                    plcOrd.AuNum = CurrentScrip.AuctionNum;
+                }
+
+                // Each of these checks returns false before the request is sent, which leaves the
+                // place button to be shown again by the caller.
+                if (!DataValidator.mnm(CurrentScrip, null))
+                {
+                    return false;
+                }
+
+                if (NorenStores.qys.IsCheckMarginClicked && !DataValidator.mnm(NorenStores.qys.StatusOrderMargin, NorenStores.qys.StatusTotalCash, NorenStores.qys.StatusRemarks))
+                {
+                    return false;
+                }
+
+                if (!NorenStores.qxm.ewq(plcOrd, Symbol))
+                {
+                    return false;
+                }
+
+                AlgoOrd._PlaceOrder = plcOrd;
+
+                AlgoOrd.Token = si.Token;
+
+                _ = DataValidator.mnm(AlgoOrd);
+
+                // Mode value 0 is the first member of the window-mode enum; only that mode carries
+                // a stop-loss price.
+                if ((int)(CurrentWinMode) == 0)
+                {
+                    // Prices typed in rupees are sent in paisa, converted against the scrip's
+                    // data.
+                    AlgoOrd.StoplossPrice = PriceConvertor.ConvertRupeesToPaisa(((TextEditBase)TwapOrderEntryWin.aast).Text, si);
+                }
+
+                // Time-sliced modes send slice quantity and interval; the limit-slice mode instead
+                // sends the price typed in that mode's price field.
+                if (CurrentWinMode != UFTConstants.I1i1lii1IlIi.LS)
+                {
+                    // The interval is typed in minutes and sent in seconds; for example an
+                    // interval of 5 becomes 300.
+                    AlgoOrd.IbLegsTrailingPrice = GeneralConvertor.ConvertStringToLong(TimeInterval) * 60; //Duration in Seconds
+                    AlgoOrd.BpPrice = TwapOrderEntryWin.aasr.ajci();
+                }
+                else
+                {
+                    AlgoOrd.BpPrice = PriceConvertor.ConvertRupeesToPaisa(((TextEditBase)TwapOrderEntryWin.aass).Text, si);
+                }
+
+                AlgoOrd.SrcUserId = NorenStores.qws.LoggedInUser;
+
+                AlgoOrd.SrcBrokerId = NorenStores.qws.ahjm();
+
+
+                // Start and end are sent as Unix seconds cast to int, so they fit only while the
+                // time stays below the int range.
+                AlgoOrd.StartTime = ((int)GeneralConvertor.GetUnixTime(StartTime));
+
+                AlgoOrd.EndTime = ((int)GeneralConvertor.GetUnixTime(EndTime));
+
+
+                // Only the price-band mode sends a low and high price; the other modes leave them
+                // unset.
+                if (CurrentWinMode == UFTConstants.I1i1lii1IlIi.TWAPPB)
+                {
+                    AlgoOrd.LowPrice = PriceConvertor.ConvertRupeesToPaisa(((TextEditBase)TwapOrderEntryWin.aasu).Text, si);
+
+                    AlgoOrd.HighPrice = PriceConvertor.ConvertRupeesToPaisa(((TextEditBase)TwapOrderEntryWin.aasv).Text, si);
+                }
+
+                MilaBex.ReqBroker.PlaceAlgoOrder(AlgoOrd, OnAlgoOrderResponse, si.InstrumentName, AlgoType);
+
+                OrderRemarks = ((TextEditBase)TwapOrderEntryWin.aasp).Text;
+
+                // Only client orders record the last account used for this exchange and side.
+                if (!IsPro)
+                {
+                    NorenStores.qwx.nkc(plcOrd.ExchSeg, GetTransactionType(), plcOrd.AcctId);
+                }
+            }
+            catch (System.FormatException ex)
+            {
+                ab.coz(ex.Message);
+            }
+            catch (System.OverflowException ex)
+            {
+                ab.coz(ex.Message);
+            }
+
+            // Format and overflow errors from the price or quantity conversions are reported and
+            // then fall through here, so the entry is reset and true is returned even though
+            // nothing was sent.
+            ResetToDefault();
+
+            return true;
+        }
+
+        public void SetBuySellMode(UFTConstants.xf winMode)
+        {
+            switch (winMode)
+            {
+                case UFTConstants.xf.Buy:
+                    OE_Color = UFTConstants.aavi;
+                    UpdateViewMode(UFTConstants.xf.Buy);
+                    break;
+
+                case UFTConstants.xf.Sell:
+                    OE_Color = UFTConstants.aavj;
+                    UpdateViewMode(UFTConstants.xf.Sell);
+                    break;
+            }
+        }
+
+        public void SetWindowMode(string winMode)
+        {
+            switch (winMode)
+            {
+                case UFTConstants.aasa:
+                    CurrentWinMode = UFTConstants.I1i1lii1IlIi.TWAP;
+                    break;
+
+                case UFTConstants.aasc:
+                    CurrentWinMode = UFTConstants.I1i1lii1IlIi.TWAPPB;
+                    break;
+
+                case UFTConstants.aasd:
+                    CurrentWinMode = UFTConstants.I1i1lii1IlIi.LS;
+                    MppInfoText = string.Empty;
+                    break;
+            }
+        }
+
+        /// <param name="mw_item"></param>
+        /// <param name="isBuy"></param>
+        /// <returns></returns>
+        public bool LoadScrip(MarketWatchItem mw_item, bool isBuy)
+        {
+            // A null or blank row clears the window, leaves the exchange empty and puts focus on
+            // the product box, and returns false so the caller knows nothing was loaded.
+            if (mw_item == null || mw_item.IsBlankRow == true)
+            {
+                ResetOrderEntry(AlgoType, true);
+
+                Exchange = string.Empty;
+
+                TwapOrderEntryWin.aasj.SelectedIndex = -1;
+
+                UpdateScrip(null, scroll: false);
+
+                TwapOrderEntryWin.aasl.aihx();
+
+                _ = TwapOrderEntryWin.aasj.Focus();
+
+                return false;
+            }
+
+            // Exchange is cleared first so that the setter's equality check cannot skip the reload
+            // of products, transaction types and accounts when the new scrip is on the same
+            // exchange as the old one.
+            Exchange = string.Empty;
+            Exchange = mw_item.Exchange;
+            Symbol = mw_item.Trading_Symbol;
+            // Bid and ask are rounded to the scrip's price precision for display.
+            AskPrice = UFT_Helper.acma(mw_item.AskPrice1, mw_item.ScripInfo.PreciPoints).ToString();
+            BidPrice = UFT_Helper.acma(mw_item.BidPrice1, mw_item.ScripInfo.PreciPoints).ToString();
+            auctionNumber = mw_item.AuctionNum.ToString();
+            showAucNum = mw_item.bIsAuScrip;
+
+            UpdateScrip(mw_item, scroll: false);
+
+            if (string.IsNullOrEmpty(SLPrice))
+            {
+                SLPrice = UFTConstants.aaui;
+            }
+
+            if (isBuy)
+            {
+                UpdateViewMode(UFTConstants.xf.Buy);
+            }
+            else
+            {
+                UpdateViewMode(UFTConstants.xf.Sell);
+            }
+
+            // The account is chosen after the view mode, because it depends on the exchange and
+            // the transaction type, and UpdateViewMode may change both.
+            AccountId = NorenStores.qwx.aijo(Exchange, GetTransactionType());
+
+            TwapOrderEntryWin.aasz.mjn(AccountId, true, Exchange);
+
+            UpdateCustFIrm_PCode(Exchange, AccountId, null);
+
+            _ = TwapOrderEntryWin.aasq.Focus();
+
+            return true;
+        }
+
+        /// <summary>
+        /// Update Trading Area to default mode
+        /// </summary>
+        public void ResetToDefault()
+        {
+            // In one setting a successful order closes the window; otherwise the window stays
+            // open, the account may be set back to the default, and focus returns to the quantity
+            // field after a short delay.
+            if (UFT_Helper.aite())
+            {
+                bShowDefaultBtn = true;
+
+                ((TextEditBase)TwapOrderEntryWin.aasq).Text = string.Empty;
+
+                TwapOrderEntryWin.Close();
+
+                if (UFT_Helper.aitx())
+                {
+                    AccountId = string.Empty;
+
+                    TwapOrderEntryWin.aasz.mjs();
+                }
+            }
+            else
+            {
+                bShowDefaultBtn = false;
+
+                string defaultAccount = NorenStores.qwx.aijj();
+
+                if (UFT_Helper.aitx())
+                {
+                    if (string.IsNullOrEmpty(defaultAccount) || !NorenStores.qwx.njx)
+                    {
+                        TwapOrderEntryWin.aasz.mjs();
+                    }
+                    else
+                    {
+                        TwapOrderEntryWin.aasz.mjn(defaultAccount, true, Exchange);
+
+                        UpdateCustFIrm_PCode(Exchange, defaultAccount, null);
+                    }
+
+                    TwapOrderEntryWin.aasz.aiip();
+
+                }
+
+                // Focus is moved after a 150 ms delay, and the place button is shown again only
+                // then, which blocks a new order in that interval.
+                UFT_Helper.aclv(150, Set_FocusToDefaultControl);
+            }
+        }
+
+        /// <summary>
+        /// Modify Order Request
+        /// </summary>
+        private void Modify_Order_Click()
+        {
+            ScripData si = null;
+            var PRICE = ((TextEditBase)TwapOrderEntryWin.aast).Text;
+            OmsProtos.AlgoQuicks AlgoOrd = new OmsProtos.AlgoQuicks();
+            OmsProtos.PlaceOrderParams plcOrd = new OmsProtos.PlaceOrderParams();
+
+            if (CurrentScrip != null)
+            {
+                si = CurrentScrip.ScripInfo;
+            }
+
+            try
+            {
+                plcOrd.TradingSymbol = Symbol;
+
+                plcOrd.ExchSeg = Exchange;
+
+                plcOrd.PriceType = PriceType.Market;
+
+                plcOrd.Product = ExchProd_Data.nmb(SelectedProduct, UFTDataForm.Lib);
+
+                plcOrd.OrdDuration = OrderDuration.DAY;
+
+                if (Exchange == EXCHANGE.MCX)
+                {
+                    plcOrd.TransType = UFT_Convertor.GetLibTransType(selectedTransType);
+                }
+                else
+                {
+                    plcOrd.TransType = (selectedTransType == TransType.BUY) ? TransType.BUY : TransType.SELL;
+                }
+
+                plcOrd.UserId = NorenStores.qws.LoggedInUser;
+
+                plcOrd.OrdSrc = OrderSource.ORIGIN;
+
+                plcOrd.QtyToFill = TwapOrderEntryWin.aasq.ajci();
+
+                plcOrd.PriceToFill = 0;
+
+                plcOrd.OrdRemarks = ((TextEditBase)TwapOrderEntryWin.aasp).Text;
+
+                if (IsCli) // CLIENT
+                {
+                    plcOrd.AcctId = TwapOrderEntryWin.aasz.aihf();
+
+                    plcOrd.CustFirm = CustFirm.CUST;
+
+                    if (selectedPcode == UFTConstants.aaul)
+                    {
+                        plcOrd.ParticId = UFTConstants.aaul;
+                    }
+                    else if (selectedPcode == UFTConstants.aaun)
+                    {
+                        plcOrd.ParticId = UFTConstants.aaum;
+                    }
+                    else
+                    {
+                        plcOrd.ParticId = NorenStores.qwx.nkd(Exchange, plcOrd.AcctId);
+
+                        if (String.IsNullOrEmpty(plcOrd.ParticId))
+                        {
+                            plcOrd.ResetParticId();
+                        }
+                    }
+                }
+                else
+                {
+                    if (!String.IsNullOrEmpty(Exch_Pcode))
+                    {
+                        plcOrd.AcctId = Exch_Pcode;
+                    }
+
+                    plcOrd.CustFirm = CustFirm.FIRM;
+                }
+
+                if (!NorenStores.qxm.ewq(plcOrd, Symbol))
+                {
+                    return;
+                }
+
+                AlgoOrd._PlaceOrder = plcOrd;
+
+                AlgoOrd.Token = si.Token;
+
+                _ = DataValidator.mnm(AlgoOrd);
+
+                if ((int)(CurrentWinMode) == 0)
+                {
+                    AlgoOrd.StoplossPrice = PriceConvertor.ConvertRupeesToPaisa(((TextEditBase)TwapOrderEntryWin.aast).Text, si);
+                }
+
+                if (CurrentWinMode != UFTConstants.I1i1lii1IlIi.LS)
+                {
+                    AlgoOrd.IbLegsTrailingPrice = GeneralConvertor.ConvertStringToLong(TimeInterval) * 60; //Duration in Seconds
+                    AlgoOrd.BpPrice = TwapOrderEntryWin.aasr.ajci();
+                }
+                else
+                {
+                    AlgoOrd.BpPrice = PriceConvertor.ConvertRupeesToPaisa(((TextEditBase)TwapOrderEntryWin.aass).Text, si);
+                }
+                AlgoOrd.SrcUserId = NorenStores.qws.LoggedInUser;
+
+                AlgoOrd.SrcBrokerId = NorenStores.qws.ahjm();
+
+                AlgoOrd.StartTime = ((int)GeneralConvertor.GetUnixTime(StartTime));
+
+                AlgoOrd.EndTime = ((int)GeneralConvertor.GetUnixTime(EndTime));
+
+                if (CurrentWinMode == UFTConstants.I1i1lii1IlIi.TWAPPB)
+                {
+                    AlgoOrd.LowPrice = PriceConvertor.ConvertRupeesToPaisa(((TextEditBase)TwapOrderEntryWin.aasu).Text, si);
+
+                    AlgoOrd.HighPrice = PriceConvertor.ConvertRupeesToPaisa(((TextEditBase)TwapOrderEntryWin.aasv).Text, si);
+                }
+
+                // A modify must name the algo order being changed and its account, taken from the
+                // order book row loaded into the window.
+                AlgoOrd.AqId = MilaBex.UFT_Convertor.GetULongValue(CurrentObItem.OrderNum);
+                AlgoOrd.SrcAcctId = CurrentObItem.Account;
+
+                MilaBex.ReqBroker.ModifyAlgoOrder(AlgoOrd, OnAlgoOrderResponse, AlgoType);
+
+                _ = UFT_Helper.acma(CurrentObItem.TransactionType, si.TradingSymbol, ((TextEditBase)TwapOrderEntryWin.aasq).Text, UFTConstants.aaui);
+
+            }
+            catch (System.FormatException ex)
+            {
+                ab.coz(ex.Message);
+            }
+            catch (System.OverflowException ex)
+            {
+                ab.coz(ex.Message);
+            }
+
+            TwapOrderEntryWin.Close();
+        }
+
+
+        public bool ValidateOrder()
+        {
+            bool SL_IsNeeded = false;
+
+            // ------------- CONTROL 1: SCRIP DATA VALIDATIONS -----------------------
+            if (String.IsNullOrWhiteSpace(Exchange))
+            {
+                _ = TwapOrderEntryWin.aasj.Focus();
+
+                _ = UFT_Helper.acma(TwapOrderEntryWin, UFTConstants.aaup, UFTConstants.Z111II1i1Ili, MsgIcon.Stop);
+
+                return false;
+            }
+            if (!NorenStores.qxm.ewq(WinName, Exchange))
+            {
+                _ = UFT_Helper.acma(TwapOrderEntryWin, UFTConstants.aaup, WinName + UFTConstants.I1iI1iliil1 + Exchange + UFTConstants.liil1lillI1, MsgIcon.Stop);
+
+                return false;
+            }
+
+            if (CurrentScrip == null)
+            {
+                TwapOrderEntryWin.aasl.aihx();
+
+                _ = UFT_Helper.acma(TwapOrderEntryWin, UFTConstants.aaup, UFTConstants.i1IlIlill1Il, MsgIcon.Stop);
+
+                return false;
+            }
+            if (CurrentScrip.ScripInfo.OptionType == EXCHANGE.PESpread)
+            {
+                _ = UFT_Helper.acma(TwapOrderEntryWin, UFTConstants.aaup, WinName + UFTConstants.II1IIlIi1l1, MsgIcon.Stop);
+
+                return false;
+            }
+
+            // The end time must still lie in the future, compared in whole Unix seconds.
+            if (GeneralConvertor.GetUnixTime(EndTime) <= GeneralConvertor.GetUnixTime(DateTime.Now))
+            {
+                _ = TwapOrderEntryWin.aasn.Focus();
+
+                _ = UFT_Helper.acma(TwapOrderEntryWin, UFTConstants.aaup, UFTConstants.i1IlillI1, MsgIcon.Stop);
+
+                return false;
+            }
+
+            // An end time equal to the start time is allowed; only an end before the start is
+            // rejected.
+            if (EndTime < StartTime)
+            {
+                _ = UFT_Helper.acma(TwapOrderEntryWin, UFTConstants.aaup, UFTConstants.ill1li1I1I1, MsgIcon.Stop);
+
+                return false;
+            }
+
+            if (CurrentWinMode == UFTConstants.I1i1lii1IlIi.TWAPPB)
+            {
+                if (String.IsNullOrWhiteSpace(((TextEditBase)TwapOrderEntryWin.aasu).Text))
+                {
+                    _ = TwapOrderEntryWin.aasu.Focus();
+
+                    _ = UFT_Helper.acma(TwapOrderEntryWin, UFTConstants.aaup, UFTConstants.IlIllIli1Ii, MsgIcon.Stop);
+
+                    return false;
+                }
+
+                if (String.IsNullOrWhiteSpace(((TextEditBase)TwapOrderEntryWin.aasv).Text))
+                {
+                    _ = TwapOrderEntryWin.aasv.Focus();
+
+                    _ = UFT_Helper.acma(TwapOrderEntryWin, UFTConstants.aaup, UFTConstants.lili1l1l1l1l, MsgIcon.Stop);
+
+                    return false;
+                }
+            }
+
+            if (CurrentWinMode == UFTConstants.I1i1lii1IlIi.LS && String.IsNullOrWhiteSpace(((TextEditBase)TwapOrderEntryWin.aass).Text))
+            {
+                _ = TwapOrderEntryWin.aass.Focus();
+
+                _ = UFT_Helper.acma(TwapOrderEntryWin, UFTConstants.aaup, UFTConstants.iii1I1l1Iii, MsgIcon.Stop);
+
+                return false;
+            }
+
+            // A selected transaction type other than BUY is rejected on NFO.
+            bool LargeTickSize = selectedTransType == TransType.BUY ? true : false;
+
+            if (Exchange == EXCHANGE.NFO && !LargeTickSize)
+            {
+                _ = UFT_Helper.acma(TwapOrderEntryWin, UFTConstants.aaup, UFTConstants.II1IiilI111, MsgIcon.Stop);
+
+                return false;
+            }
+            // ---------- CONTROL 2: CLIENT or PRO SELECTION -------------
+
+            if (IsCli)
+            {
+                if (!TwapOrderEntryWin.aasz.mjn(TwapOrderEntryWin))
+                {
+                    return false;
+                }
+            }
+            if (IsPro)
+            {
+                if (String.IsNullOrEmpty(Exch_Pcode))
+                {
+                    _ = UFT_Helper.acma(TwapOrderEntryWin, UFTConstants.aaup, UFTConstants.ill1lIliil1, MsgIcon.Stop);
+
+                    return false;
+                }
+            }
+            //----------- CONTROL 3: AUCTION SCRIP CONTROL ----------------
+
+            if (!TwapOrderEntryWin.aasl.mld(TwapOrderEntryWin, UFTConstants.i1IlIlill1Il))
+            {
+                return false;
+            }
+            // ------------ CONTROL 4: PRODUCT VALIDATION -------------------
+
+            if (TwapOrderEntryWin.aasj.SelectedItem == null)
+            {
+                _ = TwapOrderEntryWin.aasj.Focus();
+
+                _ = UFT_Helper.acma(TwapOrderEntryWin, UFTConstants.aaup, UFTConstants.i1111l11l1l, MsgIcon.Stop);
+
+                return false;
+            }
+
+            // A new order is refused for instruments named "IOC"; a modify of such an order is
+            // still allowed.
+            if (!IsModifyMode && CurrentScrip.ScripInfo.InstrumentName == "IOC")
+            {
+                UFT_Helper.acma(TwapOrderEntryWin, UFTConstants.aaup, UFTConstants.l1I1l11ll1, MsgIcon.Stop);
+
+                return false;
+            }
+
+            if (!DataValidator.mnm(CurrentScrip.ScripInfo, TwapOrderEntryWin))
+            {
+                return false;
+            }
+
+            if (string.IsNullOrEmpty(SelectedProduct))
+            {
+                _ = TwapOrderEntryWin.aasw.Focus();
+
+                _ = UFT_Helper.acma(TwapOrderEntryWin, UFTConstants.aaup, UFTConstants.I1iI11Iil11, MsgIcon.Stop);
+
+                return false;
+            }
+
+            //--------- CONTROL 5: QTY,PRICE, SL and Trailing Price --------------
+            if (!DataValidator.mnm(((TextEditBase)TwapOrderEntryWin.aasq).Text, CurrentScrip.ScripInfo, TwapOrderEntryWin.aasq, TwapOrderEntryWin, UFTConstants.ii1iilI111I))
+            {
+                return false;
+            }
+
+            if (CurrentWinMode != UFTConstants.I1i1lii1IlIi.LS)
+            {
+                if (!DataValidator.mnm(((TextEditBase)TwapOrderEntryWin.aaso).Text))
+                {
+                    _ = TwapOrderEntryWin.aaso.Focus();
+
+                    _ = UFT_Helper.acma(TwapOrderEntryWin, UFTConstants.aaup, UFTConstants.II11ii1ili1, MsgIcon.Stop);
+
+                    return false;
+                }
+
+                if (!DataValidator.mnm(((TextEditBase)TwapOrderEntryWin.aasr).Text, CurrentScrip.ScripInfo, TwapOrderEntryWin.aasr, TwapOrderEntryWin, UFTConstants.II1IlII1III))
+                {
+                    return false;
+                }
+
+                if (MilaBex.UFT_Convertor.ConvertStringToLong(SliceQty) > MilaBex.UFT_Convertor.ConvertStringToLong(Qty))
+                {
+                    _ = TwapOrderEntryWin.aasr.Focus();
+
+                    _ = UFT_Helper.acma(TwapOrderEntryWin, UFTConstants.aaup, "Slice quantity cannot be greater than total quantity.", MsgIcon.Stop);
+
+                    return false;
+                }
+            }
+
+            // A stop-loss price is checked only in the first window mode and only when it is
+            // non-zero; a zero price means no stop loss.
+            if ((int)CurrentWinMode == 0)
+            {
+                if (MilaBex.UFT_Convertor.GetDoubleValue((SLPrice)) != 0)
+                {
+                    SL_IsNeeded = true;
+                }
+            }
+
+            // Prices pass two checks each: first against the scrip data, then against the full
+            // market watch item.
+            if (SL_IsNeeded && !DataValidator.mnn(((TextEditBase)TwapOrderEntryWin.aast).Text, CurrentScrip.ScripInfo, TwapOrderEntryWin.aast, TwapOrderEntryWin, UFTConstants.I1l1III1liIl))
+            {
+                return false;
+            }
+
+            if (CurrentWinMode == UFTConstants.I1i1lii1IlIi.TWAPPB)
+            {
+                if (!DataValidator.mnn(((TextEditBase)TwapOrderEntryWin.aasu).Text, CurrentScrip.ScripInfo, TwapOrderEntryWin.aasu, TwapOrderEntryWin, UFTConstants.llI11ll11l1))
+                {
+                    return false;
+                }
+
+                if (!DataValidator.mnn(((TextEditBase)TwapOrderEntryWin.aasv).Text, CurrentScrip.ScripInfo, TwapOrderEntryWin.aasv, TwapOrderEntryWin, UFTConstants.i1Illll1Il1))
+                {
+                    return false;
+                }
+
+                // The band must be strictly ordered: a high price equal to the low price is
+                // rejected.
+                if (MilaBex.UFT_Convertor.GetDoubleValue(HighPrice) <= MilaBex.UFT_Convertor.GetDoubleValue(LowPrice))
+                {
+                    _ = TwapOrderEntryWin.aasv.Focus();
+
+                    _ = UFT_Helper.acma(TwapOrderEntryWin, UFTConstants.aaup, UFTConstants.illi1l1l1l1, MsgIcon.Stop);
+
+                    return false;
+                }
+
+            }
+            else if (CurrentWinMode == UFTConstants.I1i1lii1IlIi.LS && !DataValidator.mnn(((TextEditBase)TwapOrderEntryWin.aass).Text, CurrentScrip.ScripInfo, TwapOrderEntryWin.aass, TwapOrderEntryWin, UFTConstants.IlIIIIlli1))
+            {
+                return false;
+            }
+
+            if (SL_IsNeeded && !DataValidator.mnn(((TextEditBase)TwapOrderEntryWin.aast).Text, CurrentScrip, TwapOrderEntryWin.aast, TwapOrderEntryWin, UFTConstants.I1l1III1liIl))
+            {
+                return false;
+            }
+
+            if (CurrentWinMode == UFTConstants.I1i1lii1IlIi.TWAPPB)
+            {
+                if (!DataValidator.mnn(((TextEditBase)TwapOrderEntryWin.aasu).Text, CurrentScrip, TwapOrderEntryWin.aasu, TwapOrderEntryWin, UFTConstants.llI11ll11l1))
+                {
+                    return false;
+                }
+
+                if (!DataValidator.mnn(((TextEditBase)TwapOrderEntryWin.aasv).Text, CurrentScrip, TwapOrderEntryWin.aasv, TwapOrderEntryWin, UFTConstants.i1Illll1Il1))
+                {
+                    return false;
+                }
+            }
+            else if (CurrentWinMode == UFTConstants.I1i1lii1IlIi.LS && !DataValidator.mnn(((TextEditBase)TwapOrderEntryWin.aass).Text, CurrentScrip, TwapOrderEntryWin.aass, TwapOrderEntryWin, UFTConstants.IlIIIIlli1))
+            {
+                return false;
+            }
+            //------------------ Order Violation Freeze Quantity Check ----------------------------
+
+            if (CurrentWinMode != UFTConstants.I1i1lii1IlIi.LS && !NorenStores.qxm.ewq(TwapOrderEntryWin.aasr.ajci(), CurrentScrip))
+            {
+                _ = TwapOrderEntryWin.aasr.Focus();
+
+                return false;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Onload Clear all items and Update Mode to default
+        /// </summary>
+        /// <param name="aLGOTYPE"></param>
+        /// <param name="reloadMode"></param>
+        public void ResetOrderEntry(string aLGOTYPE, bool reloadMode)
+        {
+            // ------------ CLEAR ALL CONTROL AREA ---------------- 
+
+            CurrentObItem = null;
+
+            expLeg1 = string.Empty;
+
+            expLeg2 = string.Empty;
+
+            SLPrice = UFTConstants.aaui;
+            SliceQty = UFTConstants.aaui;
+
+            // The algo type is stored before SetWindowMode, because the window name, times and
+            // product list all follow from the mode it sets.
+            AlgoType = aLGOTYPE;
+            try
+            {
+                SetWindowMode(aLGOTYPE);
+
+                // The window name comes from the mode's description and is used below to look up
+                // default start and end times.
+                WinName = NorenConstants.GetDescription(CurrentWinMode);
+
+                if (ProdList.Count > 0) { SelectedProduct = ProdList[0]; }
+
+                if (NorenStores.qwx != null)
+                {
+                    string defaultAccount = NorenStores.qwx.aijj();
+
+                    if (UFT_Helper.aitx() && !NorenStores.qwx.njx)
+                    {
+                        AccountId = string.Empty;
+
+                        TwapOrderEntryWin.aasz.mjs();
+                    }
+                    else
+                    {
+                        AccountId = defaultAccount;
+                    }
+                }
+
+                ((TextEditBase)TwapOrderEntryWin.aasp).Text = string.Empty;
+
+                // When this store flag is set, the remarks from the last order are kept for the
+                // next one.
+                if (SyvaDex.UFT_Stores.OrdersStore.afth)
+                {
+                    ((TextEditBase)TwapOrderEntryWin.aasp).Text = OrderRemarks;
+                }
+
+                AqId = string.Empty;
+
+                Allow_CO_BO_Modify = true;
+                Allow_Profit_Modify = true;
+                Allow_StopLoss_Modify = true;
+
+                bShowDefaultBtn = true;
+
+                showAucNum = false;
+
+                auctionNumber = null;
+
+                StartTime = NorenStores.qxm.ewq(WinName, true);
+
+                EndTime = NorenStores.qxm.ewq(WinName, false);
+
+                TimeInterval = UFTConstants.I1III1I1II1;
+
+                LowPrice = UFTConstants.aaui;
+
+                HighPrice = UFTConstants.aaui;
+
+                CutOffPrice = UFTConstants.aaui;
+
+                // A reload keeps the client/pro choice as set in the controls; a fresh load sets
+                // it back to client with no pcode.
+                if (reloadMode == true)
+                {
+                    UFT_Helper.acma(TwapOrderEntryWin.aasx, TwapOrderEntryWin.aasy, TwapOrderEntryWin.aata);
+                }
+                else
+                {
+                    IsCli = true;
+                    IsPro = false;
+
+                    selectedPcode = string.Empty;
+                }
+            }
+            catch { }
+        }
+
+        /// <param name="scModeStatus"></param>
+        public void UpdateScModeStatus(bool scModeStatus)
+        {
+            if (scModeStatus == true)
+            {
+                TwapOrderEntryWin.aasl.mlk("");
+            }
+            else
+            {
+                expLeg1 = string.Empty;
+                expLeg2 = string.Empty;
+                TwapOrderEntryWin.aasl.mlk(string.Empty);
+            }
+        }
+
+        /// <param name="item"></param>
+        /// <param name="isBuy"></param>
+        public bool LoadModifyOrder(AlgoOrderBookItem item, bool isBuy)
+        {
+            IsModifyMode = true;
+
+            IsCli = true;
+
+            CurrentScrip = null;
+
+            CurrentObItem = item;
+
+            UpdateScrip(item.mwItem, scroll: false);
+
+            // Exchange is cleared and then set again so that its setter always reloads product,
+            // transaction type and account lists for the order being modified, even on the same
+            // exchange.
+            Exchange = string.Empty;
+
+            AqId = item.OrderNum;
+
+            Exchange = item.Exchange;
+
+            Symbol = item.TradingSymbol;
+
+            // This runs after Exchange is set, because the Exchange setter resets
+            // selectedTransType to the first entry of the list; setting it earlier would lose the
+            // order's own type.
+            selectedTransType = item.TransactionType;
+
+            if (item.mwItem != null)
+            {
+                expLeg1 = ScripsStore.aiqx(item.mwItem.Exchange, item.mwItem.ScripInfo.SpreadTradingSymbolLeg1);
+
+                expLeg2 = ScripsStore.aiqx(item.mwItem.Exchange, item.mwItem.ScripInfo.SpreadTradingSymbolLeg2);
+            }
+
+            Qty = item.Quantity.ToString();
+            SliceQty = item.SliceQty.ToString();
+            SLPrice = item.StopLossPrice.ToString();
+
+            CutOffPrice = item.BookProfit.ToString();
+
+            if (CurrentWinMode == UFTConstants.I1i1lii1IlIi.TWAPPB)
+            {
+                LowPrice = item.dLowPrice.ToString();
+
+                HighPrice = item.dHighPrice.ToString();
+            }
+
+            AccountId = item.Account;
+
+            StartTime = item.StartDateTime;
+            EndTime = item.EndDateTime;
+
+            TimeInterval = item.Interval.ToString();
+
+            if (isBuy)
+            {
+                UpdateViewMode(UFTConstants.xf.Modify_Buy);
+            }
+            else
+            {
+                UpdateViewMode(UFTConstants.xf.Modify_Sell);
+            }
+
+            // A client order restores the account and its pcode; a firm order puts the account
+            // into the exchange pcode field instead.
+            if (item.CustFirm == CustFirm.CUST)
+            {
+                TwapOrderEntryWin.aasx.IsChecked = true;
+
+                TwapOrderEntryWin.aasz.mjn(item.Account, false, Exchange);
+
+                UpdateCustFIrm_PCode(Exchange, item.Account, item.PCode);
+            }
+            else
+            {
+                TwapOrderEntryWin.aasy.IsChecked = true;
+
+                Exch_Pcode = item.Account;
+            }
+
+            // The product is set last because the Exchange setter and UpdateViewMode both reset
+            // SelectedProduct to the first entry of ProdList.
+            SelectedProduct = item.Product;
+
+            ((TextEditBase)TwapOrderEntryWin.aasp).Text = item.OrdRemarks;
+
+            _ = TwapOrderEntryWin.aasq.Focus();
+
+            return true;
+        }
+
+        public void OnAlgoOrderResponse(IExtensible response, bool isError, byte[] data, byte[] errData)
+        {
+            OmsProtos.AlgoQuicksAck objResponse = response as OmsProtos.AlgoQuicksAck;
+
+            // The reply may come on a network thread, so all UI and logging work is moved to the
+            // dispatcher.
+            Application.Current.Dispatcher.Invoke(new Action(delegate ()
+            {
+                if (isError == true)
+                {
+                    // On a transport error only the error data is used; the decoded response is
+                    // not read.
+                    MilaBex.NorenUtils.CheckForErrCode(errData, UFTConstants.II1I11);
+                }
+                else
+                {
+                    // An accepted request is only logged; a rejection is logged and also shown to
+                    // the trader with its reason.
+                    if (objResponse.ReqStatus == true)
+                    {
+                        UFT_Helper.acma(UFTConstants.i1i1l111iili + objResponse.AqId.ToString(), UFTConstants.II1I11, LogMsgType.Alert);
+                    }
+                    else
+                    {
+                        UFT_Helper.acma(UFTConstants.iIi1iiiIilil + objResponse.AqId.ToString() + UFTConstants.i1i11iIlill1 + objResponse.RejReason, UFTConstants.II1I11, LogMsgType.Alert);
+
+                        UFT_Helper.acma(TwapOrderEntryWin, UFTConstants.aaup, UFTConstants.ii1i11llI11I + objResponse.RejReason, MsgIcon.Stop);
+                    }
+                }
+            }));
+        }
+
+
+        //---------------------------------------------------
+        // ------- Private Auxillary Functions ---------------
+        //---------------------------------------------------
+
+        private void ShowHideDepth_Click()
+        {
+            TwapOrderEntryWin.aate().xst();
+        }
+
+        private void Minimize_Click()
+        {
+            TwapOrderEntryWin.WindowState = WindowState.Minimized;
+        }
+
+        private void Close_Click()
+        {
+            TwapOrderEntryWin.Close();
+        }
+
+        /// <summary>
+        /// Refocus cursor on the quantity field and clear it
+        /// </summary>
+        private void Set_FocusToDefaultControl()
+        {
+            bShowDefaultBtn = true;
+
+            // Focus is set both as logical focus within the window and as keyboard focus, so
+            // typing goes straight into the quantity field.
+            System.Windows.Input.FocusManager.SetFocusedElement(TwapOrderEntryWin, TwapOrderEntryWin.aasq);
+
+            System.Windows.Input.Keyboard.Focus(TwapOrderEntryWin.aasq);
+
+            ((TextEditBase)TwapOrderEntryWin.aasq).Text = string.Empty;
+        }
+    }
+}

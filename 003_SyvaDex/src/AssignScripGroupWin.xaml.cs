@@ -1,0 +1,46 @@
+using SyreVex;
+using System.Windows.Controls;
+
+namespace SyvaDex
+{
+    public sealed partial class AssignScripGroupWin : WindowBase
+    {
+        public AssignScripGroupViewModel _viewModel;
+
+        /// <summary>
+        /// Reuses the view model held in NorenStores, creating it only on first open, so every
+        /// instance of this window shares one view model and its state.
+        /// </summary>
+        public AssignScripGroupWin()
+        {
+            InitializeComponent();
+            if (NorenStores.AssignScripGroupViewModel == null)
+            {
+                NorenStores.AssignScripGroupViewModel = new AssignScripGroupViewModel();
+            }
+
+            _viewModel = NorenStores.AssignScripGroupViewModel;
+            this.DataContext = NorenStores.AssignScripGroupViewModel;
+            NorenStores.AssignScripGroupViewModel.SetWindow(this);
+        }
+        /// <summary>
+        /// Double-clicking a row in ScripGroupDg assigns a group to the client; the row clicked is
+        /// not passed, so the view model works from its own state.
+        /// </summary>
+        private void GrpCheckDgUpdate(object sender, DevExpress.Xpf.Grid.RowDoubleClickEventArgs e)
+        {
+            NorenStores.AssignScripGroupViewModel.AssignScripGrpToClient();
+        }
+        /// <summary>
+        /// Double-clicking a row in ClientScripGroupDg removes a group from the client.
+        /// </summary>
+        private void RmvGrpCheckDgUpdate(object sender, DevExpress.Xpf.Grid.RowDoubleClickEventArgs e)
+        {
+            NorenStores.AssignScripGroupViewModel.RemoveScripGrpToClient();
+        }
+        public override void OnShowWindow(object[] args)
+        {
+            base.OnShowWindow(args);
+        }
+    }
+}

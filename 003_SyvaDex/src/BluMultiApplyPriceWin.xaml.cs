@@ -1,0 +1,67 @@
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Controls;
+using SyreVex;
+
+namespace SyvaDex
+{
+    /// <summary>
+    /// Interaction logic for BluMultiApplyPriceWin.xaml
+    /// </summary>
+    public sealed partial class BluMultiApplyPriceWin : WindowBase
+    {
+
+        public BluMultiApplyPriceWin()
+        {
+            this.InitializeComponent();
+            // The view model lives in NorenStores and is created only on the first open, so its
+            // selections and series carry over when this window is reopened.
+            if (NorenStores.MULTI_PRICE_VM == null)
+            {
+                NorenStores.MULTI_PRICE_VM = new BluMultiApplyPriceViewModel();
+            }
+            NorenStores.MULTI_PRICE_VM.CustomisePopup(this);
+            this.DataContext = NorenStores.MULTI_PRICE_VM;
+
+            LayoutManager.Register("BluMultiApplyPriceWin_Bid", Table_Bid);
+            LayoutManager.Register("BluMultiApplyPriceWin_Ask", Table_Ask);
+
+        }
+
+
+        private void Combo_PriceType_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            NorenStores.MULTI_PRICE_VM.OnPriceTypeChanged();
+        }
+
+        public override void OnShowWindow(object[] aParams)
+        {
+            base.OnShowWindow(aParams);
+
+            // With no parameters, the series from the previous showing are left in place.
+            if (aParams == null || (aParams != null && aParams.Length <= 0))
+                return;
+
+            List<UFT_Stores.BluBookItem> aItems = aParams[0] as List<UFT_Stores.BluBookItem>;
+
+            NorenStores.MULTI_PRICE_VM.AddRemoveBluSeries(true);
+            foreach (UFT_Stores.BluBookItem aBookItem in aItems)
+            {
+                NorenStores.MULTI_PRICE_VM.AddRemoveBluSeries(aBookItem);
+            }
+
+
+            NorenStores.MULTI_PRICE_VM.AddRemoveBluSeries();
+        }
+
+        public override void WindowClosing()
+        {
+            base.WindowClosing();
+
+            // Saved as the price type and percentage joined by '~', so whatever reads this key
+            // must split on that character.
+            string aWriteFormat = NorenStores.MULTI_PRICE_VM.SelectedPriceType + "~" + NorenStores.MULTI_PRICE_VM.Percentage.ToString();
+            NorenStores.AppData.Write(UFTConstants.MULTI_APPLY_PRICE_WIN_WRITE, aWriteFormat, string.Empty);
+        }
+    }
+}

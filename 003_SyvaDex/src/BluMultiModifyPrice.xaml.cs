@@ -1,0 +1,51 @@
+using DevExpress.Xpf.Editors;
+using EvleriaApi;
+using SyreVex;
+using System.Collections.Generic;
+using System.Windows.Input;
+using static SyvaDex.UFT_Stores;
+
+namespace SyvaDex
+{
+    public sealed partial class BluMultiModifyPrice : WindowBase
+    {
+        public BluMultiModifyPrice()
+        {
+            InitializeComponent();
+            // The view model is created only on the first window and then shared, so later windows
+            // reuse the same instance and rebind it here.
+            _ = EvleriaStores.rct ??= new BluMultiModifyPriceViewModel();
+            EvleriaStores.rct.Init(this);
+            DataContext = EvleriaStores.rct;
+            LayoutManager.Register("R006", PositionGrid);
+            LayoutManager.Register("R005", BluGrid);
+        }
+
+        public override void OnShowWindow(params object[] p)
+        {
+            base.OnShowWindow(p);
+            // With no arguments the window opens empty and never moves focus to the buy price box.
+            if (p == null || (p != null && p.Length == 0)) return;
+
+            if (p[0] is List<BluBookItem> bluBookOrders)
+            {
+                // ProdOrder records which book the orders came from. The instrument is taken from
+                // the first order, so an empty list throws here.
+                EvleriaStores.rct.ProdOrder = true;
+                EvleriaStores.rct.Init(bluBookOrders[0].ScripInfo);
+                foreach (BluBookItem b in bluBookOrders) EvleriaStores.rct.Add(b);
+            }
+            else if (p[0] is List<LineBookItem?> lienBookOrders)
+            {
+                EvleriaStores.rct.ProdOrder = false;
+                EvleriaStores.rct.Init(lienBookOrders[0]?.ScripInfo);
+                foreach (LineBookItem? b in lienBookOrders) if (b != null) EvleriaStores.rct.Add(b);
+            }
+
+            // Both logical and keyboard focus are set so typing replaces the selected buy price.
+            FocusManager.SetFocusedElement(this, BuyPriceEdit);
+            Keyboard.Focus(BuyPriceEdit);
+            BuyPriceEdit.SelectAll();
+        }
+    }
+}

@@ -1,0 +1,34 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media.Animation;
+using SyreVex;
+using SyvaDex.UFT_Stores;
+
+namespace SyvaDex
+{
+    /// <summary>
+    /// Interaction logic for BluUserCustomize.xaml
+    /// </summary>
+    public partial class BluUserCustomize : WindowBase
+    {
+        public BluUserCustomize()
+        {
+            InitializeComponent();
+            // The view model lives in a shared static store, so it is created only once and every
+            // later window reuses it.
+            if (NorenStores._viewblucolorCust == null)
+            {
+                NorenStores._viewblucolorCust = new BluColorCustViewModel();
+            }
+            DataContext = NorenStores._viewblucolorCust;
+            // Point the shared view model at this instance, since it outlives earlier windows.
+            NorenStores._viewblucolorCust.SetTargetWin(this);
+        }
+        public override void OnShowWindow(object[] arrParams)
+        {
+            // Reload before the base shows the window, so saved colours are fresh on each opening.
+            NorenStores._viewblucolorCust.LoadBluColorList();
+            base.OnShowWindow(arrParams);
+        }
+    }
+}

@@ -1,0 +1,184 @@
+using DevExpress.Xpf.Core;
+using MilaBex;
+using SyreVex;
+using OmsProtos;
+using System;
+using System.Collections.ObjectModel;
+using System.Windows.Input;
+
+namespace SyvaDex
+{
+    /// <summary>
+    /// View model for completed orders. The list comes from the shared CNTOrdersStore, and exit and
+    /// history act on the current grid row.
+    /// </summary>
+    public sealed class CNTCompOrdBookViewModel : BaseWinViewModel
+    {
+        private bool isLayoutSaved = false;
+        private ObservableCollection<CNTOrderBookItem> selectedItems;
+        private ICommand orderHistoryCommand;
+        private SyvaDex.UFT_Stores.OrderBookItem? selectedItem;
+        private ICommand exitOrderCommand;
+        private int compOrd;
+
+        public CNTCompOrdBookViewModel()
+        {
+            this.cmdExitOrder = (ICommand)new RelayCommand(new Action(this.btnExitOrderClickMethodA));
+            this.cmdOrderHistory = (ICommand)new RelayCommand(new Action(this.btnOrdHisClickMethodA));
+        }
+
+        public bool IsLayoutsaved
+        {
+            get
+            {
+                return this.isLayoutSaved;
+            }
+            set
+            {
+                if (this.isLayoutSaved == value)
+                    return;
+                this.isLayoutSaved = value;
+                this.Notify(nameof(IsLayoutsaved));
+            }
+        }
+
+        /// <summary>
+        /// Returns the shared store collection on every read, not a copy, so there is no local
+        /// state to notify on.
+        /// </summary>
+        public ObservableCollectionCore<SyvaDex.UFT_Stores.OrderBookItem> OrdersList
+        {
+            get
+            {
+                return CNTOrdersStore.kae();
+            }
+        }
+
+        public ObservableCollection<CNTOrderBookItem> SelectedItems
+        {
+            get
+            {
+                return this.selectedItems;
+            }
+            set
+            {
+                if (object.Equals(this.selectedItems, value))
+                    return;
+                this.selectedItems = value;
+                this.Notify(nameof(SelectedItems));
+            }
+        }
+
+        public ICommand cmdOrderHistory
+        {
+            get
+            {
+                return this.orderHistoryCommand;
+            }
+            set
+            {
+                if (object.Equals(this.orderHistoryCommand, value))
+                    return;
+                this.orderHistoryCommand = value;
+                this.Notify(nameof(cmdOrderHistory));
+            }
+        }
+
+        public SyvaDex.UFT_Stores.OrderBookItem? SelectedItem
+        {
+            get
+            {
+                return this.selectedItem;
+            }
+            set
+            {
+                if (object.Equals(this.selectedItem, value))
+                    return;
+                this.selectedItem = value;
+                this.Notify(nameof(SelectedItem));
+            }
+        }
+
+        public ICommand cmdExitOrder
+        {
+            get
+            {
+                return this.exitOrderCommand;
+            }
+            set
+            {
+                if (object.Equals(this.exitOrderCommand, value))
+                    return;
+                this.exitOrderCommand = value;
+                this.Notify(nameof(cmdExitOrder));
+            }
+        }
+
+        /// <summary>
+        /// Refresh is borrowed from NorenStores.rcd. When rcd is unset the menu item has no
+        /// command.
+        /// </summary>
+        public ICommand cmdRefreshOrders
+        {
+            get
+            {
+                return NorenStores.rcd?.cmdRefreshOrders;
+            }
+        }
+
+        public int iCompOrd
+        {
+            get
+            {
+                return this.compOrd;
+            }
+            set
+            {
+                if (this.compOrd == value)
+                    return;
+                this.compOrd = value;
+                this.Notify(nameof(iCompOrd));
+
+                // The change is mirrored to NorenStores.rcd without a null check, unlike
+                // cmdRefreshOrders.
+                NorenStores.rcd.iCompOrd = compOrd;
+            }
+        }
+
+        /// <summary>
+        /// Builds an exit request for the selected order. For SNO order types listed in the
+        /// condition, the parent Noren order number is used instead of the order's own number.
+        /// </summary>
+        public void OrderSquareOff()
+        {
+            if (SelectedItem == null) return;
+            if (!DataValidator.mnm(SelectedItem)) return;
+
+            RedSqroff redSqroff = new RedSqroff()
+            {
+                Product = (int)ExchProd_Data.nmb(SelectedItem.Product, NorenConstants.UFTDataForm.Data),
+                NorenOrdNum = SelectedItem.SnoOrderType == UFTConstants.abfb || SelectedItem.SnoOrderType == UFTConstants.abfc ? ulong.Parse(SelectedItem.SnoNorenOrdNum) : ulong.Parse(SelectedItem.OrderNum)
+            };
+
+            UFT_Helper.SendMsgToLog($"Send exit  req " + redSqroff.NorenOrdNum.ToString());
+            OrderBroker.SendSnoCloseOrders(redSqroff);
+        }
+
+        public void OrderHistory()
+        {
+            if (SelectedItem == null) return;
+            NorenStores.qxs?.afsr(SelectedItem);
+
+        }
+
+        private void btnExitOrderClickMethodA()
+        {
+            this.OrderSquareOff();
+        }
+
+        private void btnOrdHisClickMethodA()
+        {
+            this.OrderHistory();
+        }
+    }
+}

@@ -1,0 +1,43 @@
+using System;
+using DevExpress.Mvvm.UI.Interactivity;
+using DevExpress.Utils;
+using DevExpress.Xpf.Core;
+using DevExpress.Xpf.Docking;
+using DevExpress.Xpf.Grid;
+using SyreVex;
+
+namespace SyvaDex
+{
+    public sealed partial class CloseLineBook : UFT_DocumentPanel
+    {
+        public CloseLineBookViewModel ksy;
+
+        public CloseLineBook()
+        {
+            this.InitializeComponent();
+            // The view model is created once in a static slot and reused, so every panel instance
+            // binds to the same object and sees the same entries and state.
+            if (NorenStores.rab == null)
+                NorenStores.rab = new CloseLineBookViewModel();
+            this.ksy = NorenStores.rab;
+            this.DataContext = (object)this.ksy;
+            this.ksy.kxa(this);
+            this.kul.SetOnClearFilterCallBack(new Action(this.OnClearFilter));
+        }
+
+        private void OnClearFilter() { }
+
+        private void kvv(object h, System.Windows.Input.KeyEventArgs l)
+        {
+            // Only Shift+Tab triggers this; any other modifier combination falls through
+            // unhandled.
+            if (l.Key == System.Windows.Input.Key.Tab && l.KeyboardDevice.Modifiers == System.Windows.Input.ModifierKeys.Shift)
+            {
+                NorenStores.rac.targetwin?.pce.DockController.Activate((BaseLayoutItem)NorenStores.rac.pco, true);
+                // Focus is deferred by 200 before the input is focused, so it runs after the
+                // activation above has taken effect.
+                UFT_Helper.aclv.Invoke(200, (Action)(() => ((System.Windows.UIElement)NorenStores.rac.pco.tez).Focus()));
+            }
+        }
+    }
+}

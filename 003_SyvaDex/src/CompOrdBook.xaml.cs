@@ -1,0 +1,57 @@
+using SyreVex;
+
+namespace SyvaDex;
+
+/// <summary>
+/// Interaction logic for CompOrdBook.xaml
+/// </summary>
+public sealed partial class CompOrdBook : UFT_DocumentPanel {
+	public CompOrdBookViewModel viewModel;
+	public CompOrdBook() {
+		InitializeComponent();
+
+		// instantiate the viewmodel
+		this.viewModel = new();
+		// Publishes this view model in NorenStores.tabOrderBook before it becomes the DataContext.
+		NorenStores.tabOrderBook = this.viewModel;
+		this.DataContext = this.viewModel;
+
+		viewModel.setUI(this);
+	}
+
+	// Row selection into update limit commands
+	private void orderListCtrl_RowDoubleClick(object sender, DevExpress.Xpf.Grid.RowDoubleClickEventArgs e) {
+		MilaBex.LvlInfoFormat? rowData = viewModel.getRowData(false);
+		// With no selected row or a blocked limit update, the double-click opens the order history
+		// instead.
+		if (rowData == null || (!viewModel.cmdUpdateLimits.canExecute())) {
+			viewModel.cmdOrderHistory.execute(null);
+			return;
+		}
+		// Update the limits
+		viewModel.cmdUpdateLimits.execute(rowData);
+	}
+
+	private void DocumentPanel_KeyDown(object sender, System.Windows.Input.KeyEventArgs e) {
+		if (e.Key == System.Windows.Input.Key.Tab && e.KeyboardDevice.Modifiers == System.Windows.Input.ModifierKeys.Shift) {
+			NorenStores.mainWindow.wm?.tabsHostControl.DockController.Activate(NorenStores.mainWindow.tabsHostPanel, true);
+			// Focus is given after a 200 delay through the monitor, once the dock activation above
+			// has run.
+			UFT_Helper.monitor.Invoke(200, () => NorenStores.mainWindow.tabsHostPanel.tc.Focus());
+		}
+	}
+
+
+	// Custom sort routine
+	private void OrderListCtrl_CustomColumnSort(object sender, DevExpress.Xpf.Grid.CustomColumnSortEventArgs e) {
+		if (e.Column.FieldName == MilaBex.CN.FieldName_StatusMessage) {
+			// Sorts this column by the value converted through ConvertStringToLongDateTime, not by
+			// the raw string text, so ordering follows the timestamp. A null cell value is passed
+			// on to the convertor as null.
+			e.Result = System.Collections.Comparer.Default.Compare(
+				MilaBex.UFT_Convertor.ConvertStringToLongDateTime(e.Value1?.ToString()),
+				MilaBex.UFT_Convertor.ConvertStringToLongDateTime(e.Value2?.ToString()));
+			e.Handled = true;
+		}
+	}
+}

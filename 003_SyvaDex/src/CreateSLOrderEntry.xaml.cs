@@ -1,0 +1,82 @@
+using System.Windows;
+using System.Windows.Controls;
+using DevExpress.Data;
+using DevExpress.Xpf.Grid;
+using DevExpress.Xpf.LayoutControl;
+using MilaBex;
+using SyreVex;
+using static MilaBex.ReqBroker;
+
+namespace SyvaDex
+{   /// <summary>
+    /// Interaction logic for CreateSLOrderEntry.xaml
+    /// </summary>
+    public sealed partial class CreateSLOrderEntry : UserControl
+    {
+        /// <summary>
+        /// Taken from the window store once, when the control is created.
+        /// </summary>
+        public OrderEntryWindow parent = NorenStores.WindowStore.ordviewWin!;
+        public CreateSLOrderEntry()
+        {
+            // Shares the stored view model; Init binds it to this control after it becomes the
+            // DataContext.
+            this.InitializeComponent();
+            if (NorenStores.CreateSL_ViewModel == null)
+                NorenStores.CreateSL_ViewModel = new CreateSLViewModel();
+            this.DataContext = NorenStores.CreateSL_ViewModel;
+            NorenStores.CreateSL_ViewModel.Init(this);
+        }
+
+        public CreateSLViewModel getViewModel()
+        {
+            return NorenStores.CreateSL_ViewModel;
+        }
+
+        private void OrdType_Changed(
+            object sender, SelectionChangedEventArgs e)
+        {
+            string ordType = string.Empty;
+            if (Order_Type.SelectedItem == null)
+                return;
+
+            ordType = Order_Type.SelectedItem.ToString();
+            // Outside NSE both fields stay read-only whatever order type follows; nothing here
+            // sets them editable again.
+            if (NorenStores.CreateSL_ViewModel.Exchange
+                != DataValidator.NseExchange)
+            {
+                MktProt.IsEditable = false;
+                TriggerPrice.IsEditable = false;
+            }
+
+            // Market enables both fields and resets the backup protection value to "0.0".
+            if (ordType == "Market(MKT)")
+            {
+                MktProt.IsEnabled = true;
+                TriggerPrice.IsEnabled = true;
+                NorenStores.CreateSL_ViewModel.Bkpmktprot = "0.0";
+            }
+            else if (ordType == "StopLimit(SL)")
+            {
+                MktProt.IsEnabled = false;
+                TriggerPrice.IsEnabled = true;
+                NorenStores.CreateSL_ViewModel.Bkpmktprot
+                    = DataValidator.SetValidValueToStr(
+                        NorenStores.CreateSL_ViewModel.SelectedPositionItem.mwItem,
+                        "StopLimit(SL)",
+                        NorenStores.CreateSL_ViewModel.Bkpmktprot);
+
+            }
+            else
+                NorenStores.CreateSL_ViewModel.Bkpmktprot = "0.0";
+            // Every order type change resets the trigger to 0 and the price to "0.0".
+            NorenStores.CreateSL_ViewModel.TriggerPrice = 0;
+            NorenStores.CreateSL_ViewModel.Price = "0.0";
+        }
+        private void RadioButton_Checked(object sender, RoutedEventArgs e)
+        {
+            NorenStores.CreateSL_ViewModel.GenerateMagnet();
+        }
+    }
+}

@@ -1,0 +1,859 @@
+using DevExpress.Xpf.Grid;
+using MilaBex;
+using SyreVex;
+using NorenRTD;
+using ProtoBuf;
+using System;
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+using System.Windows;
+using System.Windows.Data;
+using System.Windows.Input;
+using System.Windows.Threading;
+#pragma warning disable CA1416
+
+namespace SyvaDex.CustomControls
+{
+    /// <summary>
+    /// Search box for client accounts that matches by code or name, supports autocomplete and
+    /// stepping through accounts, and keeps the shared default account in step with the selection.
+    /// </summary>
+    public sealed class ClientSearchBox : DbSearchBox
+    {
+        private DispatcherTimer checkTimer;
+        private Action valueChangedAction;
+        public bool IncludeAllAccounts;
+        private AccountInfo matchedAccount;
+
+        public ClientSearchBox()
+        {
+            // Picking an account also sets the store's default account unless
+            // DisableDefaultAccountSync is called or the default is locked.
+            syncDefaultAccount = true;
+            showNotFoundAlert = true;
+            popupView.ShowColumnHeaders = false;
+            popupGrid.MaxHeight = 400;
+
+            var column = new UFT_DgColumn()
+            {
+                Header = "Name",
+                Binding = new Binding("AcName"),
+                Width = new GridColumnWidth(50, GridColumnUnitType.Pixel),
+            };
+            popupGrid.Columns.Add(column);
+            onShowList = () => ShowClientList();
+            onMoveSelection = forward => MoveSelection(forward);
+            onSearchTextChanged = () => __synchronizeCodeList();
+            onItemSelected = () => OnCompleted();
+            searchModel.hintText = "Client Name / Code";
+            SetValidateAction(() => ValidateClient());
+            SetDetailsAction(() => FetchAccountDetails());
+            // A stored filter value above zero turns the popup name filter on, and the same value
+            // is passed as its setting.
+            long value = NorenStores.AppSettings.GetValue(UFTConstants.GridNameFilter, 0);
+            SetFilterEditSettings((double)value, value > 0);
+            PreviewTextInput += AjAutoCompleteTextBox_PreviewTextInput;
+            txtSearch.PreviewKeyDown += AjAutoCompleteTextBox_PreviewKeyDown;
+            txtSearch.MouseRightButtonUp += onRightClickPaste;
+            GotFocus += AjAutoCompleteTextBox_GotFocus;
+
+            checkTimer = new DispatcherTimer();
+            // Three seconds after an autocomplete match, the tick selects the whole text if the
+            // box still has focus and an item is selected.
+            checkTimer.Interval = TimeSpan.FromMilliseconds(3000);
+            checkTimer.Tick += CheckTimer_Tick;
+
+            // The search type is static and shared by every box, so it is read from settings only
+            // once; the default is 2.
+            if (_clientSearchType < 0)
+            {
+                _clientSearchType = NorenStores.AppSettings.GetValue(UFTConstants.ClientSearchType, 2);
+            }
+
+            // Every box is kept in a static list so ApplySearchSettings can reach all of them;
+            // boxes are never removed, so the list holds every instance created.
+            _clientSearchBoxes.Add(this);
+        }
+
+        private bool syncDefaultAccount;
+        private bool showNotFoundAlert;
+        public static int _clientSearchType = -1;
+        private static List<ClientSearchBox> _clientSearchBoxes = new List<ClientSearchBox>();
+
+        private Action GetValueChangedAction()
+        {
+            return valueChangedAction;
+        }
+
+        private void SetValueChangedAction(Action value)
+        {
+            valueChangedAction = value;
+        }
+
+        public static void ApplySearchSettings(long filterON, int clientSearchType)
+        {
+            // Changing the search type here affects all boxes at once, including their next
+            // search.
+            _clientSearchType = clientSearchType;
+
+            if (_clientSearchBoxes == null)
+            {
+                return;
+            }
+
+            foreach (var searchBox in _clientSearchBoxes)
+            {
+                searchBox.SetFilterEditSettings(filterON, filterON > 0);
+            }
+        }
+
+        private void onRightClickPaste(object sender, MouseButtonEventArgs e)
+        {
+            try
+            {
+                string clipboardText = Clipboard.GetText();
+                if (!string.IsNullOrEmpty(clipboardText))
+                {
+                    // The clipboard is cleaned in place before the paste happens, so the user's
+                    // clipboard contents change as well.
+                    Clipboard.SetDataObject(Regex.Replace(clipboardText, UFT_Helper.InvalidCharsPattern, string.Empty));
+                }
+            }
+            catch (Exception ex)
+            {
+                UFT_Helper.LogException(ex);
+            }
+        }
+
+        private void AjAutoCompleteTextBox_PreviewTextInput(object sender, TextCompositionEventArgs e)
+        {
+            try
+            {
+                // This cancels input that is made up only of digits.
+                Regex regex = new Regex("[^0-9]+");
+                if (!regex.IsMatch(e.Text))
+                {
+                    e.Handled = true;
+                }
+            }
+            catch (Exception ex)
+            {
+                UFT_Helper.LogException(ex);
+            }
+        }
+
+        private void __synchronizeCodeList()
+        {
+            if (dataSource == null)
+            {
+                return;
+            }
+
+            // The timer is stopped on every text change so a pending search does not act on stale
+            // text.
+            searchModel.toolTip = null;
+            searchTimer.Stop();
+            var text = txtSearch.Text;
+
+            if (string.IsNullOrEmpty(text))
+            {
+                return;
+            }
+
+            var results = ((ClientsDb)dataSource).Search(text, _clientSearchType, IncludeAllAccounts);
+            if (results != null && results.Count > 0)
+            {
+                // In autocomplete mode only the first match is used and no popup list is shown.
+                if (isAutoComplete)
+                {
+                    matchedAccount = results[0] as AccountInfo;
+                    SelectMatchedAccount(matchedAccount);
+                    return;
+                }
+
+                SetFilteredSource(results);
+            }
+            else
+            {
+                ShowNotFoundToolTip();
+            }
+        }
+
+        private void ShowNotFoundToolTip()
+        {
+            if (IsItemSelected())
+            {
+                return;
+            }
+
+            // The not-found notice is shown only to users holding both rights, only once until an
+            // account is selected again, and only for more than two typed characters.
+            if (NorenStores.UserDetails.Rights.Contains("ucoTrader")
+                && NorenStores.UserDetails.Rights.Contains("udtTrader"))
+            {
+                if (searchModel.PopupResults.Count == 0)
+                {
+                    if (txtSearch.ToolTip != null && showNotFoundAlert && !string.IsNullOrWhiteSpace(txtSearch.Text) && txtSearch.Text.Length > 2)
+                    {
+                        showNotFoundAlert = false;
+                        searchModel.toolTip = "Entered client code not found. Use F5 to synch the data.";
+                        NotifyManager.ShowMessage("Entered client code not found", false);
+                        return;
+                    }
+                }
+                else
+                {
+                    searchModel.toolTip = null;
+                }
+            }
+        }
+
+        private void SelectMatchedAccount(AccountInfo account)
+        {
+            if (account == null)
+            {
+                return;
+            }
+
+            try
+            {
+                var textLength = 0;
+                var acId = 0;
+
+                if (string.IsNullOrEmpty(txtSearch.Text))
+                {
+                    return;
+                }
+
+                // textLength is how far the user has typed; the rest of the completed text gets
+                // selected so further typing replaces it. For example, typing "AB1" with "AB123
+                // Name ]" selects from 3 to the end.
+                textLength = txtSearch.Text.Length;
+                acId = __setItemSetwithOutFilter(account).Length;
+
+                // isUpdatingText is raised around the write so this programmatic text change is
+                // not handled as a new search.
+                isUpdatingText = true;
+                txtSearch.Text = __setItemSetwithOutFilter(account);
+                isUpdatingText = false;
+                SyncSelectedAccount();
+
+                // Search type 2 selects all of the text instead of only the completed part.
+                if (_clientSearchType != 2)
+                {
+                    txtSearch.Select(textLength, acId - textLength);
+                }
+                else
+                {
+                    txtSearch.SelectAll();
+                }
+
+                if (checkTimer.IsEnabled)
+                {
+                    checkTimer.Stop();
+                }
+
+                checkTimer.Start();
+            }
+            catch (Exception ex)
+            {
+                UFT_Helper.LogException(ex);
+            }
+        }
+
+        private void CheckTimer_Tick(object sender, EventArgs e)
+        {
+            if (txtSearch.IsKeyboardFocusWithin && IsItemSelected())
+            {
+                txtSearch.SelectAll();
+            }
+
+            checkTimer.Stop();
+        }
+
+        public void SyncSelectedAccount()
+        {
+            if (IsItemSelected())
+            {
+                return;
+            }
+
+            if (matchedAccount == null)
+            {
+                return;
+            }
+
+            var text = string.IsNullOrEmpty(txtSearch.Text) ? string.Empty : txtSearch.Text;
+
+            // Spaces are removed from the typed text before the prefix test against AcIdAcName; if
+            // it no longer matches, nothing is selected.
+            if (!matchedAccount.AcIdAcName.StartsWith(text.Replace(" ", string.Empty)))
+            {
+                return;
+            }
+
+            selectedViewModelItem = matchedAccount;
+            lastSelectedItem = matchedAccount;
+            SetAccount(matchedAccount, true, string.Empty);
+            txtSearch.CaretIndex = txtSearch.Text.Length;
+            ShowToolTip(matchedAccount, string.Empty);
+            GetValueChangedAction()?.Invoke();
+            if (!NorenStores.ClientStore.IsDefaultAccountLocked && matchedAccount != null && syncDefaultAccount)
+            {
+                NorenStores.ClientStore.DefaultAccountId = matchedAccount.AcId;
+            }
+        }
+
+        private void OnCompleted()
+        {
+            var account = (AccountInfo)searchModel.SelectedItem;
+            SetAccount(account, true, string.Empty);
+            txtSearch.CaretIndex = txtSearch.Text.Length;
+            GetValueChangedAction()?.Invoke();
+            if (!NorenStores.ClientStore.IsDefaultAccountLocked && account != null && syncDefaultAccount)
+            {
+                NorenStores.ClientStore.DefaultAccountId = account.AcId;
+            }
+
+            txtSearch.SelectAll();
+        }
+
+        private void ShowClientList()
+        {
+            if (checkTimer.IsEnabled)
+            {
+                checkTimer.Stop();
+            }
+
+            if (!string.IsNullOrWhiteSpace(txtSearch.Text))
+            {
+                if (selectedViewModelItem != null)
+                {
+                    string key = string.Empty;
+                    if (_clientSearchType == 1)
+                    {
+                        key = ((AccountInfo)selectedViewModelItem).AcName ?? string.Empty;
+                    }
+                    else
+                    {
+                        key = ((AccountInfo)selectedViewModelItem).AcId;
+                    }
+
+                    if (key.Length > 2)
+                    {
+                        string prefix = key.Substring(0, 3);
+                        SetFilteredSource(((ClientsDb)dataSource).Search(prefix, _clientSearchType, false, IncludeAllAccounts));
+                        return;
+                    }
+                }
+                else if (txtSearch.Text.Length > 2)
+                {
+                    string prefix = txtSearch.Text.Substring(0, 3);
+                    SetFilteredSource(((ClientsDb)dataSource).Search(prefix, _clientSearchType, true, IncludeAllAccounts));
+                    return;
+                }
+            }
+
+            // With fewer than three characters, or nothing selected and empty text, the full list
+            // is shown.
+            SetFilteredSource(((ClientsDb)dataSource).GetAll(IncludeAllAccounts));
+        }
+
+        private bool MoveSelection(bool forward)
+        {
+            if (checkTimer.IsEnabled)
+            {
+                checkTimer.Stop();
+            }
+
+            if (isAutoComplete)
+            {
+                AccountInfo account = null;
+                if (!IsItemSelected())
+                {
+                    account = matchedAccount;
+                }
+                else
+                {
+                    // When no next account exists, false is returned and the selection stays
+                    // unchanged.
+                    account = ((ClientsDb)dataSource).GetNext((AccountInfo)lastSelectedItem, forward, _clientSearchType);
+                    if (account == null)
+                    {
+                        return false;
+                    }
+                }
+
+                if (account != null)
+                {
+                    SetAccount(account, true, string.Empty);
+                    GetValueChangedAction()?.Invoke();
+                }
+                else
+                {
+                    ShowClientList();
+                }
+            }
+            else
+            {
+                ShowClientList();
+            }
+
+            return true;
+        }
+
+        private void AjAutoCompleteTextBox_PreviewKeyDown(object sender, KeyEventArgs e)
+        {
+            try
+            {
+                // Backspace on a selected item replaces the display text with just the account
+                // code, unless part of the text is selected.
+                if (e.Key == Key.Back && IsItemSelected())
+                {
+                    e.Handled = __tryPickSelectedItem();
+                    return;
+                }
+
+                if (e.Key == Key.V && (Keyboard.Modifiers & ModifierKeys.Control) == ModifierKeys.Control)
+                {
+                    Clipboard.SetDataObject(Regex.Replace(Clipboard.GetText(), UFT_Helper.InvalidCharsPattern, string.Empty));
+                }
+            }
+            catch (Exception ex)
+            {
+                UFT_Helper.LogException(ex);
+            }
+        }
+
+        private bool __tryPickSelectedItem()
+        {
+            if (!IsItemSelected())
+            {
+                return false;
+            }
+
+            if (!string.IsNullOrEmpty(txtSearch.SelectedText))
+            {
+                return false;
+            }
+
+            txtSearch.Text = __getSelectedViewId();
+            return true;
+        }
+
+        public void RegisterValueChangedAction(Action value)
+        {
+            SetValueChangedAction(value);
+        }
+
+        public void ShowToolTip(string acId, string toolTip)
+        {
+            if (string.IsNullOrEmpty(acId))
+            {
+                return;
+            }
+
+            if (string.IsNullOrEmpty(toolTip))
+            {
+                return;
+            }
+
+            ShowToolTip(NorenStores.ClientStore.GetAccount(acId), toolTip);
+        }
+
+        public void ShowToolTip(string toolTip)
+        {
+            if (string.IsNullOrEmpty(toolTip))
+            {
+                return;
+            }
+
+            ShowToolTip(__getSelectedViewModelItem(), toolTip);
+        }
+
+        /// <summary>
+        /// Show tooltip for client selection.
+        /// </summary>
+        public void ShowToolTip(AccountInfo account, string toolTip)
+        {
+            string tooltip = string.Empty;
+
+            if (account == null)
+            {
+                searchModel.toolTip = null;
+                return;
+            }
+
+            showNotFoundAlert = true;
+            tooltip = $@"Client Code : {account.AcId}";
+            tooltip += $@"{Environment.NewLine}Client Name : {account.AcName}";
+
+            if (!string.IsNullOrEmpty(toolTip))
+            {
+                string brokerage = NorenStores.ClientStore.GetBrokerage(toolTip, account);
+                if (!string.IsNullOrWhiteSpace(brokerage))
+                {
+                    tooltip += $@"{Environment.NewLine}Brokerage : {brokerage}";
+                }
+            }
+
+            if (!string.IsNullOrWhiteSpace(account.PanNum))
+            {
+                // "NOT_AVAILABLE" is a marker meaning details were requested or the server had
+                // none; it is shown as N/A.
+                if (account.PanNum == "NOT_AVAILABLE")
+                {
+                    tooltip = tooltip + $@"{Environment.NewLine}PAN Number : N/A";
+                }
+                else
+                {
+                    tooltip = tooltip + $@"{Environment.NewLine}PAN Number : {account.PanNum}";
+                }
+            }
+            else
+            {
+                // An empty PAN tells the user a click will fetch it; FetchAccountDetails later
+                // replaces this text.
+                tooltip = tooltip + $@"{Environment.NewLine}PAN Number : Click here to fetch";
+            }
+
+            searchModel.toolTip = tooltip;
+        }
+
+        public string __getSelectedViewId()
+        {
+            // When client data is not loaded, the first space-separated word of the text is taken
+            // as the account code.
+            if (!IsDataLoaded())
+            {
+                if (string.IsNullOrEmpty(txtSearch.Text))
+                {
+                    return string.Empty;
+                }
+
+                // For Multiple Account.
+                string[] charArray = txtSearch.Text.Split(' ');
+                if (charArray.Length != 0)
+                {
+                    return charArray[0];
+                }
+            }
+            else
+            {
+                if (selectedViewModelItem != null)
+                {
+                    return ((AccountInfo)selectedViewModelItem).AcId;
+                }
+            }
+
+            return string.Empty;
+        }
+
+        public AccountInfo __getSelectedViewModelItem()
+        {
+            if (!IsDataLoaded())
+            {
+                if (string.IsNullOrEmpty(txtSearch.Text))
+                {
+                    return null;
+                }
+
+                // For Multiple Account.
+                string[] charArray = txtSearch.Text.Split(' ');
+                if (charArray.Length != 0)
+                {
+                    return NorenStores.ClientStore.GetAccount(charArray[0]);
+                }
+            }
+            else
+            {
+                if (selectedViewModelItem != null)
+                {
+                    return (AccountInfo)selectedViewModelItem;
+                }
+            }
+
+            return null;
+        }
+
+        public void SetAccount(string code, bool defaultVal, string toolTip)
+        {
+            string content;
+
+            if (string.IsNullOrEmpty(code))
+            {
+                var data = NorenStores.ClientStore.GetDefaultText();
+                SetText(data, defaultVal, true);
+                return;
+            }
+
+            content = __getAcIdAcName(code);
+            SetText(content, defaultVal);
+            selectedViewModelItem = NorenStores.ClientStore.GetAccount(code);
+            lastSelectedItem = selectedViewModelItem;
+            ShowToolTip((AccountInfo)selectedViewModelItem, toolTip);
+        }
+
+        public void SetAccount(AccountInfo account, bool defaultVal, string toolTip)
+        {
+            string content;
+
+            if (account == null)
+            {
+                var data = NorenStores.ClientStore.GetDefaultText();
+                SetText(data, defaultVal, true);
+                return;
+            }
+
+            content = __setItemSetwithOutFilter(account);
+            SetText(content, defaultVal);
+            selectedViewModelItem = account;
+            lastSelectedItem = selectedViewModelItem;
+            ShowToolTip((AccountInfo)selectedViewModelItem, toolTip);
+        }
+
+        internal void SelectCurrentAccount(string customMsg)
+        {
+            if (string.IsNullOrEmpty(NorenStores.ClientStore.GetCurrentAccountId()))
+            {
+                return;
+            }
+
+            SetAccount(NorenStores.ClientStore.GetCurrentAccountId(), true, customMsg);
+        }
+
+        internal void SelectAccount(string customMsg, string AcId)
+        {
+            if (string.IsNullOrEmpty(NorenStores.ClientStore.GetAccountId(customMsg, AcId)))
+            {
+                return;
+            }
+
+            SetAccount(NorenStores.ClientStore.GetAccountId(customMsg, AcId), true, customMsg);
+        }
+
+        public string __getAcIdAcName(string acId)
+        {
+            string acName = NorenStores.ClientStore.GetAccountName(acId);
+            if (string.IsNullOrEmpty(acName))
+            {
+                return string.Empty;
+            }
+
+            // Wide boxes (over 310 pixels) allow names of 35 characters, others 18; longer names
+            // keep length minus 5 characters plus "..]". For example, a 20-character name in a
+            // narrow box becomes 13 characters plus "..]".
+            int length = ActualWidth > 310 ? 35 : 18;
+            if (acName.Length > length)
+            {
+                acName = acName.Substring(0, length - 5);
+                acName += "..]";
+            }
+
+            return acId + " " + acName + " ]";
+        }
+
+        public string __setItemSetwithOutFilter(AccountInfo account)
+        {
+            if (account == null)
+            {
+                return string.Empty;
+            }
+
+            string acName = account.AcName ?? string.Empty;
+            int length = ActualWidth > 310 ? 35 : 18;
+            if (acName.Length > length)
+            {
+                acName = acName.Substring(0, length - 5);
+                acName += "..]";
+            }
+
+            return account.AcId + " " + acName + " ]";
+        }
+
+        public bool ValidateSelection(Window ownerWindow)
+        {
+            bool success = false;
+
+            if (!CanValidate())
+            {
+                return false;
+            }
+
+            if (IsDataLoaded())
+            {
+                success = IsItemSelected();
+                if (!success && !string.IsNullOrEmpty(txtSearch.Text))
+                {
+                    // Text typed without picking from the list is still accepted when it exactly
+                    // resolves to an account.
+                    var account = NorenStores.ClientStore.GetAccount(txtSearch.Text);
+                    if (account != null)
+                    {
+                        searchTimer.Stop();
+                        SetItemSelected(true);
+                        selectedViewModelItem = account;
+                        success = true;
+
+                        if (!NorenStores.ClientStore.IsDefaultAccountLocked && account != null && syncDefaultAccount)
+                        {
+                            NorenStores.ClientStore.DefaultAccountId = account.AcId;
+                        }
+                    }
+                }
+            }
+            else
+            {
+                success = !string.IsNullOrEmpty(txtSearch.Text);
+            }
+
+            if (!success)
+            {
+                txtSearch.Focus();
+                UFT_Helper.ShowAlert(ownerWindow, UFT_Helper.AppTitle, UFT_Helper.AskingUserToSelectClientMsg, NorenConstants.IconType.Information);
+            }
+
+            return success;
+        }
+
+        public void ResetToDefault()
+        {
+            isUpdatingText = true;
+            SetText(NorenStores.ClientStore.GetDefaultText(), true, true);
+            isUpdatingText = false;
+            selectedViewModelItem = null;
+            searchModel.toolTip = null;
+        }
+
+        public void DisableDefaultAccountSync()
+        {
+            syncDefaultAccount = false;
+        }
+
+        /// <summary>
+        /// Validating client and bind if Client Code is found.
+        /// </summary>
+        public void ValidateClient()
+        {
+            if (!IsDataLoaded())
+                return;
+
+            var text = txtSearch.Text;
+
+            if (string.IsNullOrWhiteSpace(text))
+                return;
+
+            // Fewer than three characters are refused before any store lookup or server request.
+            if (text.Length < 3)
+            {
+                NotifyManager.ShowWarning("At least 3 characters required.", false);
+                searchModel.toolTip = null;
+                return;
+            }
+
+            if (selectedViewModelItem != null)
+                return;
+
+            var acc = NorenStores.ClientStore.GetAccount(text);
+
+            if (acc != null)
+            {
+                SetAccount(acc.AcId, true, string.Empty);
+                NorenStores.ClientStore.DefaultAccountId = acc.AcId;
+                GetValueChangedAction()?.Invoke();
+                return;
+            }
+
+            // An unknown code is marked selected and requested from the server, so this method
+            // does not run the request again for the same entry.
+            SetItemSelected(true);
+            searchModel.toolTip = null;
+            NorenStores.ClientStore.RequestClient(text);
+        }
+
+        /// <summary>
+        /// fetch pan details for acId.
+        /// </summary>
+        public void FetchAccountDetails()
+        {
+            if (!IsDataLoaded() || !IsItemSelected() || __getSelectedViewModelItem() == null)
+            {
+                return;
+            }
+
+            var account = __getSelectedViewModelItem();
+            //check and show existing data
+            if (!string.IsNullOrWhiteSpace(account.PanNum) && !string.IsNullOrWhiteSpace(searchModel.toolTip))
+            {
+                var exTooltip = searchModel.toolTip;
+                //remove fetch details from tool tip
+                if (exTooltip.Contains("Click here to fetch"))
+                {
+                    exTooltip = account.PanNum == "NOT_AVAILABLE" ? exTooltip.Replace("Click here to fetch", "N/A")
+                        : exTooltip.Replace("Click here to fetch", "PAN Number : " + account.PanNum);
+                    searchModel.toolTip = exTooltip;
+                }
+
+                return;
+            }
+
+            // The marker is set before the request so a second click does not send another call
+            // while one is pending.
+            account.PanNum = "NOT_AVAILABLE";
+
+            NorenStores.OmsClient.SendGetAccountDetails(__accountDetailsCallBack, account.AcId, "NSECASH");
+        }
+
+        public void __accountDetailsCallBack(IExtensible state, bool isResSer, byte[] incomingSerBytes, byte[] state2)
+        {
+            // The callback arrives off the UI thread; the account and tooltip are updated on the
+            // dispatcher.
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (!isResSer && state2 != null)
+                {
+                    OmsProtos.ClientDetails response = UFT_Convertor.ProtoDeSerializer<OmsProtos.ClientDetails>(state2, true);
+                    if (response == null)
+                    {
+                        return;
+                    }
+
+                    var account = NorenStores.ClientStore.GetAccount(response.AcctId);
+
+                    if (account == null)
+                    {
+                        return;
+                    }
+
+                    // An empty response PAN becomes the marker, so FetchAccountDetails then takes
+                    // the existing-data branch instead of requesting again.
+                    account.PanNum = DataValidator.Normalize(response.PanNum);
+
+                    if (string.IsNullOrWhiteSpace(response.PanNum))
+                    {
+                        account.PanNum = "NOT_AVAILABLE";
+                    }
+
+                    FetchAccountDetails();
+
+                    NotifyManager.ShowMessage($"Client account details fetched for account id {account.AcId}. Pan Number {account.PanNum}", false);
+                }
+            });
+        }
+
+        private void AjAutoCompleteTextBox_GotFocus(object sender, RoutedEventArgs e)
+        {
+            if (IsKeyboardFocusWithin && !string.IsNullOrEmpty(txtSearch.Text) && txtSearch.Text == NorenStores.ClientStore.GetDefaultText())
+            {
+                // The caret move is delayed so it runs after the focus handling that would
+                // otherwise reset the caret.
+                UFT_Helper.DelayedAction.Invoke(150, new Action(MoveCaretToEnd));
+            }
+        }
+
+        private void MoveCaretToEnd()
+        {
+            txtSearch.CaretIndex = txtSearch.Text.Length;
+        }
+    }
+}

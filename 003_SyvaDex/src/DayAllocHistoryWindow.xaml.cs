@@ -1,0 +1,26 @@
+using System.Windows;
+
+namespace SyvaDex
+{
+    /// <summary>
+    /// Interaction logic for DayAllocHistoryWindow.xaml
+    /// </summary>
+    public sealed partial class DayAllocHistoryWindow : SyreVex.WindowBase
+    {
+        public DayAllocHistoryWindow()
+        {
+            InitializeComponent();             
+            // The view model is kept in a shared store, so every window reuses one instance and
+            // its rows.
+            if(NorenStores.OmsDayAllocHistStore == null)
+            {
+                NorenStores.OmsDayAllocHistStore = new DayAllocHistoryViewModel();
+            }
+            this.DataContext = NorenStores.OmsDayAllocHistStore;
+            // Points the shared view model at this window, so message boxes are owned by the
+            // latest window opened.
+            NorenStores.OmsDayAllocHistStore.SetParent(this);
+        }
+
+    }
+}

@@ -1,0 +1,81 @@
+using DevExpress.Xpf.Bars;
+using MilaBex;
+using SyreVex;
+using OmsProtos;
+using PROUserTradeSummary;
+using System;
+using System.Collections.Generic;
+using System.Windows;
+using SyvaDex;
+
+namespace SyvaDex;
+
+public sealed class ExchMsgViewModel : BaseWinViewModel
+{
+    private ExchMessageWin _exchWin;
+
+    private string _exchange;
+
+    private RelayCommand _cmdGetExchMessages;
+
+    public List<string> EnabledExch => NorenStores.qws.ahgh;
+
+    public string Exchange
+    {
+        get
+        {
+            return _exchange;
+        }
+        set
+        {
+            if (_exchange != value)
+            {
+                _exchange = value;
+                RaisePropertyChanged(n.cor(-184339574));
+            }
+        }
+    }
+
+    public RelayCommand cmdGetExchMessages
+    {
+        get
+        {
+            return _cmdGetExchMessages;
+        }
+        set
+        {
+            if (!object.Equals(_cmdGetExchMessages, value))
+            {
+                _cmdGetExchMessages = value;
+                RaisePropertyChanged(n.cor(-184478581));
+            }
+        }
+    }
+
+    public ExchMsgViewModel()
+    {
+        cmdGetExchMessages = new RelayCommand(cmdGetExchMessages_Executed);
+    }
+
+    public void SetWindow(ExchMessageWin exchwin)
+    {
+        _exchWin = exchwin;
+    }
+
+    /// <summary>
+    /// Clears the previous messages before the request and closes the dialog right after sending;
+    /// the reply is not awaited here.
+    /// </summary>
+    public void GetExchMessages()
+    {
+        NorenStores.rch.qdb();
+        // Exchange may still be null if the user picked nothing; it is passed through as is.
+        ReqBroker.GetHistoricalExchMessages(NorenStores.rch.qcx, Exchange);
+        _exchWin.Close();
+    }
+
+    private void cmdGetExchMessages_Executed()
+    {
+        GetExchMessages();
+    }
+}

@@ -1,0 +1,475 @@
+using DevExpress.Xpf.Core;
+using DevExpress.Xpf.Docking;
+using FontAwesome.Sharp;
+using MilaBex;
+using NorenExtension;
+using SyreVex;
+using System;
+using System.Linq;
+using System.Collections.Generic;
+using System.IO.Pipes;
+using System.Windows;
+using static MilaBex.NorenConstants;
+using SyvaDex;
+using SyvaDex.Views.Dialogs;
+using System.Windows.Controls;
+using SyvaDex.Views.Pages;
+using NorenBluApi;
+
+namespace SyvaDex
+{
+    //To maintin all the types of logins.
+    internal sealed class LoginHelper
+    {
+        public Dictionary<string, Action> pendingRequests;
+        public bool scripsLoaded;
+        public bool requestsCompleted;
+        public List<ExchListGridDataForm> pendingExchanges;
+        private int totalSteps;
+        private int completedSteps;
+
+        public LoginHelper()
+        {
+            pendingRequests = new Dictionary<string, Action>();
+            pendingExchanges = new List<ExchListGridDataForm>();
+            requestsCompleted = false;
+            scripsLoaded = false;
+        }
+
+        /// <summary>
+        /// Handles the response tag of a finished request. The role-info tag sent by PerformLogin
+        /// starts the whole sequence; any other tag advances it only if it is still pending, so a
+        /// repeated or unknown tag is ignored.
+        /// </summary>
+        public void ProgressDisplay(string obbj)
+        {
+            if (obbj == n.cor(-184457122))
+            {
+                // A non-null value here means the sequence has already been started, so a second
+                // role-info response does not rebuild the request list, where Add would throw on
+                // the existing keys.
+                if (NorenStores.rds.ryh != null)
+                    return;
+                NorenStores.rds.sbn();
+                BuildStartupRequests();
+                ProgressDisplayInit();
+                PerfMonitor.utr($"bultakProgressDspChanged ");
+                LoadNextExchangeScrips();
+                return;
+            }
+
+            // When the privilege-specific configuration arrives with entries, the two related
+            // configuration requests are dropped without being counted, so the progress bar may
+            // stop short of 100 percent.
+            if (obbj == UFTConstants.abfp && NorenStores.qxr.pwq.Count > 0)
+            {
+                pendingRequests.Remove(n.cor(-184456410));
+                pendingRequests.Remove(n.cor(-184456999));
+            }
+
+            if (pendingRequests.ContainsKey(obbj))
+            {
+                Increment();
+                pendingRequests.Remove(obbj);
+                ProcessNextRequest();
+            }
+        }
+
+        /// <summary>
+        /// A null list means there are no exchanges to load and marks scrips as loaded at once;
+        /// otherwise the list replaces the queue and is consumed from the front by
+        /// LoadNextExchangeScrips.
+        /// </summary>
+        public void ProgressDisplay(List<ExchListGridDataForm> tstUserID)
+        {
+            if (tstUserID == null)
+            {
+                scripsLoaded = true;
+                return;
+            }
+            pendingExchanges = tstUserID;
+        }
+
+        internal void PerformLogin()
+        {
+            PerfMonitor.utr("subjButton_Clicked ");
+            ScripsStore.xyv();
+            NorenStores.rds.ryi.pmq();
+            SetProgressMessage("Connecting to web server..");
+            NorenStores.rds.ryn.pls.Value = 0;
+            NorenStores.rds.ryn.pls.Visibility = Visibility.Visible;
+            ReqBroker.SendRequestToGetRoleInfo(NorenStores.qws.UserRoleName, n.cor(-184457122), NorenStores.qwf.rnb);
+        }
+
+        /// <summary>
+        /// Each entry is keyed by the tag its response later passes to ProgressDisplay(string), so
+        /// a key must match that tag or the sequence stalls on it. Dictionary.Add throws on a
+        /// duplicate key, so two branches must never add the same key.
+        /// </summary>
+        private void BuildStartupRequests()
+        {
+            SyreVex.OnResponse onConfig = NorenStores.qwf.rnq;
+            this.pendingRequests.Add(n.cor(-184457171), () => ReqBroker.SendReqToGetProductsInfo(NorenStores.qwf.rmm));
+            if (NorenStores.qws.ajcn())
+                this.pendingRequests.Add(n.cor(-184457154), () => ReqBroker.GetProAccounts(NorenStores.qwf.rnr));
+
+            if (UFT_Helper.acmb(n.cor(-184379944)) || UFT_Helper.acmb(n.cor(-184456768)) || UFT_Helper.acmb(n.cor(-184456751)))
+                this.pendingRequests.Add(n.cor(-184456733), () => ReqBroker.SendGetREDProfiles(NorenStores.qwf.rmf, -1));
+
+            if (NorenStores.qws.ahgq.Contains(n.cor(-184456768)))
+                pendingRequests.Add(n.cor(-184456824), () => ReqBroker.GetAllRules(NorenStores.qwf.rmg));
+            if (NorenStores.qws.ahgq.Contains(n.cor(-184368192)) && !NorenStores.qws.ahgq.Contains(n.cor(-184478164)) && NorenStores.qws.UserPrivilege != UserPrev.CLIENT && NorenStores.qws.UserPrivilege != UserPrev.DEALER)
+                pendingRequests.Add(n.cor(-184456804), () => ReqBroker.SendReqToGetActiveClients(NorenStores.qwf.rmk));
+            else if (NorenStores.qws.ahgq.Contains(n.cor(-184478164)))
+                pendingRequests.Add(n.cor(-184456793), () => ReqBroker.SendReqToGetClientsWithBrkRegInfo(NorenStores.qwf.rml));
+            else
+                pendingRequests.Add(n.cor(-184456793), () => ReqBroker.SendReqToGetClients(NorenStores.qwf.rmk));
+
+            if (NorenStores.qws.ahgq.Contains(n.cor(-184456887)))
+            {
+                pendingRequests.Add(n.cor(-184318622), () => ReqBroker.GetConfigData(onConfig, n.cor(-184318622), n.cor(-184456425), string.Empty));
+                NorenStores.qwl.AddRegistration();
+                if (NorenStores.raz == null)
+                    NorenStores.raz = new OnlineUserViewModel();
+
+                pendingRequests.Add(n.cor(-184456892), () => ReqBroker.GetOnlineUsers(NorenStores.raz.ssg));
+                if (NorenStores.qws.ahgq.Contains(n.cor(-184413480)))
+                    pendingRequests.Add(n.cor(-184456851), () => NorenBluApi.BluOrdBroker.BluGetPendingAssignBakset(NorenStores.qwj.rfy, NorenStores.qws.LoggedInUser));
+                if (NorenStores.qws.ahgq.Contains(n.cor(-184458093)))
+                {
+                    pendingRequests.Add(n.cor(-184456841), () => NorenBluApi.BluOrdBroker.BluGetPendingAssignBaksetLine(NorenStores.qwj.rfz, NorenStores.qws.LoggedInUser));
+                    pendingRequests.Add(n.cor(-184456929), () => NorenBluApi.BluOrdBroker.BluGetPendingAssignBaksetSubLine(NorenStores.qwj.rga, NorenStores.qws.LoggedInUser));
+                }
+            }
+
+            if (NorenStores.qws.ahgq.Contains(n.cor(-184456902)))
+            {
+                // The key for this request is built from the user's privilege, and the same value
+                // is later compared against in ProgressDisplay, so both places read it from this
+                // field.
+                UFTConstants.abfp = n.cor(-184455473) + NorenConstants.GetDescription(NorenStores.qws.UserPrivilege);
+                pendingRequests.Add(UFTConstants.abfp, () => ReqBroker.GetConfigData(onConfig, UFTConstants.abfp, UFTConstants.abfp, string.Empty));
+                pendingRequests.Add(n.cor(-184456410), () => ReqBroker.GetConfigData(onConfig, n.cor(-184456410), n.cor(-184456394), string.Empty));
+            }
+            if (NorenStores.qws.ahgq.Contains(n.cor(-184455458)))
+                pendingRequests.Add(n.cor(-184456999), () => ReqBroker.GetConfigData(onConfig, n.cor(-184456999), n.cor(-184456999), string.Empty));
+
+            this.pendingRequests.Add(n.cor(-184456992), () => ReqBroker.GetConfigData(onConfig, n.cor(-184456992), n.cor(-184456961), string.Empty));
+            this.pendingRequests.Add(n.cor(-184457085), () => ReqBroker.GetConfigData(onConfig, n.cor(-184457085), n.cor(-184457058), string.Empty));
+            if (!string.IsNullOrWhiteSpace(NorenStores.qwq.yau(UFTConstants.abbf, string.Empty)))
+                this.pendingRequests.Add(n.cor(-184457054), () => ReqBroker.GetConfigData(onConfig, n.cor(-184457054), n.cor(-184457143), string.Empty));
+
+            // Order and trade recovery is skipped on quick login unless two-factor authentication
+            // is on.
+            if (!NorenStores.qxq.QuickLogin || NorenStores.qwd.bIs2FAEnabled)
+            {
+                if (UFT_Helper.acmb(n.cor(-184478126)) || UFT_Helper.acmb(n.cor(-184478086)))
+                    pendingRequests.Add(n.cor(-184455432), () => ReqBroker.Send_Order_RecoveryReq(NorenStores.qwf.rmi, ++UFT_Stores.OrdersStore.aftj, NorenStores.qwf.rlw.SetReqNumber, 0));
+                if (UFT_Helper.acmb(n.cor(-184478098)))
+                    pendingRequests.Add(n.cor(-184455537), () => ReqBroker.Send_Trade_RecoveryReq(NorenStores.qwf.rmj, ++UFT_Stores.TradesStore.agkq, NorenStores.qwf.rly.SetReqNumber, 0));
+                if (UFT_Helper.acmb(n.cor(-184455534)))
+                    this.pendingRequests.Add(n.cor(-184455517), () => ReqBroker.Send_OFSOrder_RecoveryReq());
+            }
+
+            // One step per request, one per exchange still queued, plus one for the final "all
+            // exchanges loaded" increment. Example: 8 requests and 3 exchanges give 12 steps, so
+            // each step moves the bar about 8.3 percent.
+            totalSteps = pendingRequests.Count + pendingExchanges.Count + 1;
+        }
+
+        /// <summary>
+        /// Login completes only after both the exchange scrip downloads and the startup request
+        /// chain have finished; either one alone returns false.
+        /// </summary>
+        public bool TryCompleteLogin()
+        {
+
+            if (requestsCompleted && scripsLoaded)
+            {
+                NorenStores.ree(AppStatus.LoginProgress);
+                SetProgressMessage(n.cor(-184455606));
+                return true;
+            }
+            else
+            {
+                return false;
+            }
+        }
+        public void GetSubscriptions()
+        {
+            if (UFT_Helper.acmb(n.cor(-184478126)) || UFT_Helper.acmb(n.cor(-184478098)) || UFT_Helper.acmb(n.cor(-184478086)))
+            {
+                bool blockStoplossSubscription = UFT_Helper.acmb(n.cor(-184455534));
+                OrderBroker.AddOrderSubscription(NorenStores.qws.ajdb(), blockStoplossSubscription);
+            }
+
+
+            if (NorenStores.qwq.yav(UFTConstants.aazz, true))
+                FeedBroker.AddExchMessageSubscription();
+
+            ReqBroker.AddAdminMsgSub();
+            ReqBroker.AddBrkExchMsgSubscription(NorenStores.qws.UserPrivilege);
+
+            if (NorenStores.qws.ahgq.Contains(n.cor(-184455571)) || NorenStores.qws.ahgq.Contains(n.cor(-184455553)))
+            {
+                ReqBroker.AddPositinAlertsPushSubscription();
+                ReqBroker.AddPositinAlertsPopSubscription();
+            }
+
+            if (NorenStores.qws.ahgq.Contains(n.cor(-184455655)))
+            {
+                NorenStores.qwd.NorenApi_AddSubscription(n.cor(-184455618), NorenStores.qwd.GetRequestEndPoint(), new string[] { n.cor(-184455645) }, new NorenApiSubscription<OmsProtos.GetPositions>(NorenStores.qwf.rme));
+            }
+            if (UFT_Helper.acmb(n.cor(-184455208)))
+            {
+                ReqBroker.AddThresholdPosAlertsSubscription(NorenStores.qwf.rmi);
+            }
+
+            ReqBroker.AddSqrOffAlertSub();
+            ReqBroker.AddAdminDealerAlertSub();
+
+            if (NorenStores.qws.ahgq.Contains(n.cor(-184368192)))
+            {
+                ReqBroker.AddSearchAndActivateClientSub();
+            }
+
+            if (NorenStores.qws.ahgq.Contains(n.cor(-184456887)))
+            {
+                if (NorenStores.qws.ahgq.Contains(n.cor(-184413480)))
+                {
+                    if (NorenStores.qws.ahgq.Contains(n.cor(-184406356)))
+                    {
+                        BluOrdBroker.AddAllBluSubscription();
+                        BluOrdBroker.AddAllBluSubscriptionAdminRegion();
+                    }
+                    else
+                    {
+                        BluOrdBroker.AddBluSubscription();
+                    }
+                    BluOrdBroker.AddBluFixRejSubscription();
+                }
+                if (NorenStores.qws.ahgq.Contains(n.cor(-184413480)) || NorenStores.qws.ahgq.Contains(n.cor(-184458093)))
+                {
+                    BluReqBroker.AddAlertSubscription();
+                    BluOrdBroker.AddBluLinkingSub();
+                    BluOrdBroker.AddBluUnLinkingSub();
+                }
+                if (NorenStores.qws.ahgq.Contains(n.cor(-184458093)))
+                {
+                    BluReqBroker.AddBluLineSubscription();
+                }
+                if (NorenStores.qws.ahgq.Contains(n.cor(-184297232)))
+                {
+                    NorenStores.qwj.rfj();
+                }
+            }
+
+            if (NorenStores.qws.ahgq.Contains(n.cor(-184413480)) || NorenStores.qws.ahgq.Contains(n.cor(-184458093)))
+            {
+                BluReqBroker.AddBluLineGlobalPauseSubscription();
+            }
+
+            if (NorenStores.qws.ahgq.Contains(n.cor(-184455193)))
+                ReqBroker.SengUIMsgTypeSub((uint)NorenStores.qws.UserPrivilege);
+
+            if (NorenStores.qws.ahgq.Contains(n.cor(-184455288)))
+            {
+                if (NorenStores.qws.UserPrivilege == UserPrev.BROKER || NorenStores.qws.UserPrivilege == UserPrev.BRANCH)
+                    ReqBroker.AddRequestLimitSub();
+            }
+
+            // A reconnect on each endpoint runs its own store handler; these are registered after
+            // the subscriptions above are added.
+            NorenStores.qwd.SetBrokerReconCallBack(NorenStores.qwd._touchline_endpoint, () => NorenStores.rei());
+            NorenStores.qwd.SetBrokerReconCallBack(NorenStores.qwd._feed_endpoint, () => NorenStores.reh());
+            NorenStores.qwd.SetBrokerReconCallBack(NorenStores.qwd._req_endpoint, () => NorenStores.ainc());
+            NorenStores.qwd.SetBrokerReconCallBack(NorenStores.qwd._order_endpoint, () => NorenStores.reg());
+        }
+        /// <summary>
+        /// These configuration and data requests are sent together without waiting for each other,
+        /// unlike the sequential startup requests, and none of them affects the progress bar or the
+        /// completion flags.
+        /// </summary>
+        private void GetDataForEnables()
+        {
+            var priv = NorenConstants.GetDescription(NorenStores.qws.UserPrivilege);
+            SyreVex.OnResponse resp = NorenStores.qwf.rnq;
+            ReqBroker.GetConfigData(resp, n.cor(-184455280), n.cor(-184455257), string.Empty);
+            ReqBroker.GetConfigData(resp, n.cor(-184455357), n.cor(-184455320), string.Empty);
+
+            if (NorenStores.qws.UserPrivilege != UserPrev.CLIENT)
+                if (NorenStores.qws.ahgq.Contains(n.cor(-184479275)) || NorenStores.qws.ahgq.Contains(n.cor(-184479217)))
+                    ReqBroker.GetConfigData(resp, n.cor(-184455309), n.cor(-184455309), string.Empty);
+            ReqBroker.GetConfigData(resp, n.cor(-184455419), n.cor(-184455383), string.Empty);
+
+            if (NorenStores.qws.UserPrivilege == UserPrev.CLIENT)
+            {
+                // The null-conditional makes the comparison false when the store is null, so
+                // holdings are not requested in that case.
+                if (NorenStores.qwx?.nkc().Count > 0)
+                {
+                    ReqBroker.SendGetHoldingsforInvestor(NorenStores.qyl.vth, NorenStores.qwx?.nkc()[0], n.cor(-184317514));
+                }
+            }
+
+            if (UFT_Helper.acmb(n.cor(-184455374)))
+                ReqBroker.GetConfigData(resp, n.cor(-184455997), n.cor(-184455982), string.Empty);
+
+            if (UFT_Helper.acmb(n.cor(-184456887)))
+            {
+                ReqBroker.GetConfigData(NorenStores.qwf.rnq, n.cor(-184455946), n.cor(-184456035), string.Empty);
+                ReqBroker.GetConfigData(NorenStores.qwf.rnq, n.cor(-184456019), n.cor(-184456002), string.Empty);
+            }
+
+            if (UFT_Helper.acmb(n.cor(-184456121)))
+            {
+                ReqBroker.GetConfigData(NorenStores.qwf.rnq, n.cor(-184456091), n.cor(-184456179), string.Empty);
+            }
+
+            if (UFT_Helper.acmb(n.cor(-184456149)))
+            {
+                ReqBroker.GetConfigData(NorenStores.qwf.rnq, n.cor(-184456139), n.cor(-184455737), string.Empty);
+            }
+
+            ReqBroker.GetConfigData(resp, n.cor(-184455704), n.cor(-184455706), priv);
+
+            if (NorenStores.qwd.bIs2FAEnabled)
+            {
+                NorenStores.qwg.SendGetPrevQR(NorenStores.qws.ahjk);
+            }
+
+            ReqBroker.GetConfigData(resp, priv, n.cor(-184455689) + priv, string.Empty);
+            ReqBroker.GetPostLoginChkInfo(NorenStores.qws.ahjm, n.cor(-184455784), n.cor(-184455763), null);
+            if (UFT_Helper.acmb(n.cor(-184321549)))
+            {
+                ReqBroker.Send_GetAuctionScrips(NorenStores.qwf.rmp);
+                FeedBroker.AddAuctionFeedSubscription();
+            }
+
+            if (UFT_Helper.acmb(n.cor(-184455757)))
+            {
+                NorenStores.qwx.nka = true;
+                ReqBroker.Register_IVR_StartCALL(NorenStores.qwx.nkc);
+                ReqBroker.Register_IVR_StopCALL(NorenStores.qwx.nkd);
+            }
+
+            if (UFT_Helper.acmb(n.cor(-184413480)))
+            {
+                NorenBluApi.BluReqBroker.BluGetBasketOrderUpdateForUser(NorenStores.qwj.rfx, null);
+                NorenStores.qxa.aiwg();
+            }
+
+            if (UFT_Helper.acmb(n.cor(-184458093)))
+            {
+                BluReqBroker.BluGetLineUserDetails(NorenStores.qwj.rfq, null, System.Text.Encoding.ASCII.GetBytes(n.cor(-184457897)), NorenStores.qws.LoggedInUser);
+                NorenStores.qxa.adhm();
+            }
+
+            if (UFT_Helper.acmb(n.cor(-184455858)))
+            {
+                if (NorenStores.rdp != null)
+                    NorenStores.rdp.aacx();
+                ReqBroker.AddThresholdAlertsSubscription(NorenStores.qwf.rmh);
+            }
+        }
+        private void SetProgressMessage(string msg)
+        {
+            NorenStores.rds.ryn.plr.Text = msg;
+        }
+
+        /// <summary>
+        /// Recomputes the step total after the request list is built, so exchanges set through
+        /// ProgressDisplay(List) before this point are included.
+        /// </summary>
+        public void ProgressDisplayInit()
+        {
+            NorenStores.rds.ryn.pls.Visibility = Visibility.Visible;
+            totalSteps = pendingRequests.Count + pendingExchanges.Count + 1;
+        }
+
+        /// <summary>
+        /// Can be called off the UI thread by response callbacks, so the progress bar is updated
+        /// through the dispatcher. Invoke blocks the caller until the UI thread applies the value.
+        /// </summary>
+        public void Increment()
+        {
+            double progress = 0;
+            completedSteps++;
+            progress = ((double)completedSteps / (double)totalSteps) * 100;
+            System.Windows.Application.Current.Dispatcher.Invoke(() => { NorenStores.rds.ryn.pls.Value = progress; });
+
+        }
+        public void ProcessNextRequest()
+        {
+            // Reached once every queued request has answered; only then are subscriptions added
+            // and the follow-up data fetched, and requestsCompleted is set last so
+            // TryCompleteLogin cannot succeed before that work has started.
+            if (pendingRequests.Count == 0)
+            {
+                NorenStores.qwr.agza();
+                GetSubscriptions();
+                GetDataForEnables();
+                requestsCompleted = true;
+                return;
+            }
+            // Requests run strictly one at a time: only the first remaining entry is sent, and the
+            // next is sent only after its response removes it in ProgressDisplay. The order
+            // therefore follows the dictionary's enumeration order, which for a dictionary never
+            // removed from mid-build is insertion order.
+            KeyValuePair<string, Action> nextRequest = pendingRequests.First();
+            Action requestAction = nextRequest.Value;
+            // A null action leaves its key in the dictionary, so the same entry would be picked
+            // again on the next call and no later request would be sent.
+            if (requestAction != null)
+            {
+                SetProgressMessage(n.cor(-184455831) + nextRequest.Key);
+                requestAction();
+            }
+        }
+        /// <summary>
+        /// Downloads one exchange per call and removes it from the queue before sending, so the
+        /// next call, made when that download finishes, moves on to the next exchange. With the
+        /// queue empty it takes the final step and starts the request chain.
+        /// </summary>
+        public void LoadNextExchangeScrips()
+        {
+            if (pendingExchanges.Count == 0)
+            {
+                PerfMonitor.uts($"bultakProgressDspChanged ");
+                Increment();
+                scripsLoaded = true;
+                ScripsStore.xyt();
+                // Starts the request chain only after the scrips have loaded, so the startup
+                // requests always run after the instrument data is in place.
+                ProcessNextRequest();
+                return;
+            }
+            // The count kept for the previous exchange is written back to its entry before the
+            // next exchange replaces it.
+            LoginPrefPage.pla = 0;
+            if (LoginWindowViewModel.pom != null)
+                LoginWindowViewModel.pom.Count = LoginPrefPage.pkz;
+            string exchange = pendingExchanges[0].ExchName;
+            LoginWindowViewModel.pom = pendingExchanges[0];
+            LoginPrefPage.pkz = LoginWindowViewModel.pom.Count;
+            SetProgressMessage(n.cor(-184455823) + exchange);
+            pendingExchanges.RemoveAt(0);
+            Increment();
+            // A zero snapshot is recorded in LoginPrefPage.plb before the request is sent, and the
+            // same value is passed with the request.
+            ulong scripSnapshot = ScripsStore.aiqr(exchange);
+            LoginPrefPage.plb = (scripSnapshot == 0);
+            ReqBroker.Send_GetScripsRequest(NorenStores.qwf.rmq, exchange, scripSnapshot);
+        }
+
+        /// <summary>
+        /// Clearing the queue means a late response finds no pending key in ProgressDisplay and
+        /// does not send any further request.
+        /// </summary>
+        internal void StopProgress()
+        {
+            NorenStores.rds.ryn.pli.Stop();
+            pendingRequests.Clear();
+        }
+    }
+}

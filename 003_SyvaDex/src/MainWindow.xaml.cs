@@ -1,0 +1,386 @@
+using System;
+using System.ComponentModel;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Threading;
+using DevExpress.Xpf.Bars;
+using DevExpress.Xpf.Core;
+using DevExpress.Xpf.Docking;
+using DevExpress.Xpf.Docking.Base;
+using DevExpress.Xpf.Editors;
+using NorenApi.NorenConstants;
+using NorenBluApi;
+using SyreVex;
+using SyvaDex.UFT_Stores;
+
+#pragma warning disable CA1416
+
+namespace SyvaDex
+{
+    /// <summary>
+    /// Interaction logic for MainWindow.xaml
+    /// </summary>
+    public sealed partial class MainWindow
+    {
+        public bool? put;
+
+        private Point lastMousePosition = default;
+
+        private long lastInputTicks = 0;
+
+        private readonly DispatcherTimer idleTimer = null;
+
+        public MainWindow()
+        {
+            InitializeComponent();
+            Application.Current.MainWindow = this;
+            DataContext = NorenStores.qxr;
+            NorenStores.qxr.AppName = UFTConfig.aauy(n.cor(-184302188))?.ToString();
+            NorenStores.qxr.AppTitle = UFTConfig.aauq;
+            NorenStores.qxr.pwi = this;
+            _ = new SyvaDex.UTF_Helper.WindowResizer(this, puz);
+            NorenStores.qxr.pyb(this);
+            pvx.Children.Add(NorenStores.rdx);
+            pvb.Children.Add(NorenStores.rdy);
+            if (NorenStores.qws.ahgq.Contains(n.cor(-184451570)))
+            {
+                pvp.Children.Add(NorenStores.rdz);
+                NorenStores.qxr.ShowTradeTickerBar = NorenStores.qwq.yav(UFTConstants.abce, false);
+            }
+            Icon = NorenStores.ainb();
+            UFT_DockWindow.SetOnDestroyCallBack(NorenStores.qxr.pyb);
+            // Input tracking is attached only when UFTConfig.aauf is blank. Otherwise the idle
+            // timer is never reset by user input.
+            if (string.IsNullOrWhiteSpace(UFTConfig.aauf))
+            {
+                InputManager.Current.PreProcessInput += OnPreProcessInput;
+            }
+            // The interval comes from settings and defaults to 360 minutes (6 hours). IsEnabled =
+            // true starts the countdown immediately.
+            idleTimer = new DispatcherTimer
+            {
+                Interval = TimeSpan.FromMinutes(NorenStores.qwq.yau(UFTConstants.aaxq, 360)),
+                IsEnabled = true
+            };
+            idleTimer.Tick += OnIdleTimerTick;
+            NorenStores.qxu = new SyvaDex.UFT_Stores.PluginsLoader(this);
+            if (NorenStores.qws.ahgq.Contains(n.cor(-184451564)))
+            {
+                NorenStores.qxu.ajae();
+            }
+            NorenStores.qxr.bShowMasterPos = NorenStores.qxu.afve(n.cor(-184451547));
+            pve.ToolbarItemLinks.Add(pvf);
+            pve.ToolbarItemLinks.Add(pvg);
+            pve.ToolbarItemLinks.Add(pvh);
+            pve.ToolbarItemLinks.Add(pvi);
+            pve.ToolbarItemLinks.Add(pvj);
+            // When the window is activated while minimized, Activate is called on it again.
+            Application.Current.MainWindow.Activated += delegate (object s, EventArgs e)
+            {
+                Window mainWindow = Application.Current.MainWindow;
+                if (mainWindow.WindowState == WindowState.Minimized)
+                {
+                    mainWindow.Activate();
+                }
+            };
+        }
+
+        private void OnWindowLoaded(object sender, RoutedEventArgs e)
+        {
+            // The ribbon stays hidden until pwb has decided which pages have visible content. pwb
+            // then shows it again.
+            pve.Visibility = Visibility.Hidden;
+            // The rest of the setup is queued at Render priority, so it runs after this Loaded
+            // handler returns rather than inside it.
+            Dispatcher.BeginInvoke(new Action(InitializeAfterLoad), System.Windows.Threading.DispatcherPriority.Render);
+        }
+
+        private void NotifyLoginAndLoadSymbols()
+        {
+            string title = string.Format("Hi " + NorenStores.qws.LoggedInUser, Array.Empty<object>());
+            // A non-blank AppName replaces the user name in the greeting.
+            if (!string.IsNullOrWhiteSpace(NorenStores.qxr.AppName))
+            {
+                title = string.Format("Hi " + NorenStores.qxr.AppName, Array.Empty<object>());
+            }
+            UFT_Helper.acma(App.fdm, "Market Watch", title, IconType.None);
+            bool marketWatch = MarketWatchStore.aetx(false);
+            // The download result is reported only when the list already holds entries.
+            if (MarketWatchStore.aetj.Count > 0)
+            {
+                if (marketWatch)
+                {
+                    NorenStores.qwk.acig("Update Symbol Details");
+                }
+                else
+                {
+                    UFT_Helper.acma("Couldn't download script file", string.Empty);
+                }
+            }
+            // If the first load returned false, it is tried once more with rfq set.
+            if (!marketWatch)
+            {
+                MarketWatchStore.aetx(rfq: true);
+            }
+            if (NorenStores.qwd.bIs2FAEnabled)
+            {
+                // After a delay of 750, an empty ahiv means the two-factor login was not accepted.
+                // Answering 1 to the prompt calls vpt with the re-login message.
+                UFT_Helper.aclv(750, delegate
+                {
+                    if (string.IsNullOrEmpty(NorenStores.qws.ahiv))
+                    {
+                        (NorenStores.rds.rzf as Window)?.Hide();
+                        if (UFT_Helper.acma(null, title, "One or more of your login details were unrecognized by Exchange and/or SEBI. Please try to login again with your unique 2FA", MsgBoxButtons.YesNo, IconType.Error, showCancel: true) == 1)
+                        {
+                            NorenStores.qwk.lIIilIliIl11.vpt("2FA Changed, please login again");
+                        }
+                    }
+                });
+            }
+        }
+
+        private void OnWindowClosing(object sender, CancelEventArgs e)
+        {
+            // Closing is cancelled whenever acel returns false.
+            if (!UFT_Exit.acel(ExitType.Normal))
+            {
+                e.Cancel = true;
+            }
+        }
+
+        /// <summary>
+        /// Tells each open document, and then the dock windows, that the layout was restored. An
+        /// exception is reported and not rethrown, and any documents after the failing one are
+        /// skipped.
+        /// </summary>
+        internal void pwa()
+        {
+            try
+            {
+                foreach (UFT_DockWindow document in NorenStores.qxr.DocumentList)
+                {
+                    document.OnLayoutRestored();
+                }
+                UFT_DockWindow.NotifyMainWinRestored();
+            }
+            catch (Exception ex)
+            {
+                UFT_Helper.acmb(ex);
+            }
+        }
+
+        private void OnTabSelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            object selectedItem = pvo.SelectedItem;
+            if (selectedItem != null)
+            {
+                TabGeneralVModel.zsq(selectedItem.ToString(), true);
+            }
+        }
+
+        private void OnDockItemStartDocking(object sender, ItemCancelEventArgs e)
+        {
+            // The setting is read only on the first docking attempt and cached in put. Later
+            // changes to the setting are not picked up.
+            if (!put.HasValue)
+            {
+                put = NorenStores.qwq.yav(UFTConstants.abar, false);
+            }
+            // When the setting is on, docking is cancelled for every item that is not floating.
+            // Floating items can still dock.
+            if (put.Value && e.Item != null && !e.Item.IsFloating)
+            {
+                e.Cancel = true;
+            }
+        }
+
+        /// <summary>
+        /// A page is hidden when none of its groups has a visible link. A page with no groups is
+        /// also hidden.
+        /// </summary>
+        public void pwb()
+        {
+            foreach (UFT_RibbonPage item in pve.Items)
+            {
+                bool result = false;
+                foreach (UFT_RibbonPageGroup group in item.Groups)
+                {
+                    if (HasVisibleLinks(group.ItemLinks))
+                    {
+                        result = true;
+                        break;
+                    }
+                }
+                item.IsVisible = result;
+            }
+            pve.Visibility = Visibility.Visible;
+        }
+
+        /// <summary>
+        /// A null or empty collection counts as having no visible links.
+        /// </summary>
+        private bool HasVisibleLinks(BarItemLinkCollection links)
+        {
+            if (links == null)
+            {
+                return false;
+            }
+            if (links.Count == 0)
+            {
+                return false;
+            }
+            foreach (object item in links)
+            {
+                if (((BarItemLinkBase)item).IsVisible)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        private void OnIdleTimerTick(object sender, EventArgs e)
+        {
+            // An idle tick that arrives while connecting is dropped, and the timer keeps running
+            // for the next interval.
+            if (NorenStores.rdw == AppStatus.Connecting)
+            {
+                return;
+            }
+            UFT_Invoker.acom();
+        }
+
+        private void OnPreProcessInput(object sender, PreProcessInputEventArgs e)
+        {
+            // No activity is recorded while connecting; the lastInputTicks, lastMousePosition and
+            // timer state stay as they were.
+            if (NorenStores.rdw == AppStatus.Connecting)
+            {
+                return;
+            }
+            long tickCount = Environment.TickCount64;
+            // Input only counts once 30000 ms (30 s) have passed since the last counted input, so
+            // the idle timer is restarted at most once every 30 s and not on every event.
+            if (tickCount - lastInputTicks >= 30000)
+            {
+                if (!(e.StagingItem.Input is InputEventArgs inputEventArgs))
+                {
+                    return;
+                }
+                if (inputEventArgs is MouseEventArgs mouseEventArgs)
+                {
+                    Point position = mouseEventArgs.GetPosition(puy);
+                    // A mouse event with every button released and the pointer where it last was
+                    // is treated as no activity, so it does not reset the idle countdown.
+                    if (mouseEventArgs.LeftButton == MouseButtonState.Released && mouseEventArgs.RightButton == MouseButtonState.Released && mouseEventArgs.MiddleButton == MouseButtonState.Released && mouseEventArgs.XButton1 == MouseButtonState.Released && mouseEventArgs.XButton2 == MouseButtonState.Released && position == lastMousePosition)
+                    {
+                        return;
+                    }
+                    lastMousePosition = position;
+                }
+                else if (inputEventArgs is not KeyboardEventArgs)
+                {
+                    return;
+                }
+                lastInputTicks = tickCount;
+                // Stopping and then starting a DispatcherTimer restarts its full interval, which
+                // pushes the idle tick back.
+                idleTimer.Stop();
+                idleTimer.Start();
+            }
+        }
+
+        /// <summary>
+        /// Changes the idle interval in minutes and restarts the countdown. A value of zero or
+        /// less, or a non-blank UFTConfig.aauf, leaves the timer unchanged.
+        /// </summary>
+        public void pvz(long h)
+        {
+            if (h > 0 && string.IsNullOrWhiteSpace(UFTConfig.aauf))
+            {
+                idleTimer.Stop();
+                idleTimer.Interval = TimeSpan.FromMinutes(h);
+                idleTimer.Start();
+            }
+        }
+
+        private void InitializeAfterLoad()
+        {
+            pwb();
+            NorenStores.qxr.IsRibonMin = NorenStores.qwq.yav(UFTConstants.aayf, true);
+            NorenStores.qxr.IsRibonSimplified = NorenStores.qwq.yav(UFTConstants.aayg, false);
+            NorenStores.qxs?.afsr();
+            NorenStores.qyf?.aeda();
+            NorenStores.rcd?.jzb();
+            NorenStores.qxt?.sgt();
+            NorenStores.qye?.afia();
+            NorenStores.rcm?.aalb();
+            NorenStores.rcn?.aanq();
+            NorenStores.qzz?.hbb();
+            NorenStores.rac?.pcw();
+            NorenStores.qwr.agyz();
+            NorenStores.qwq.yax();
+            pvs.ShowFloatWindowsInTaskbar = UFTConfig.aauk;
+            pvs.OwnsFloatWindows = true;
+            NorenStores.rdy.agtr();
+            NorenStores.qxk.aijs();
+            NorenStores.qxl.ykl();
+            MarketWatchStore.aeuc();
+            UFTFocusAssist.Initialize(NorenStores.qxr.DocumentList);
+            pve.RestoreLayout(UFTConstants.aave + UFTConstants.aawl + n.cor(-184451295));
+
+            bool openOnStart = NorenStores.qwq.yav(UFTConstants.abes, false);
+            if (openOnStart && NorenStores.qws.ahgq.Contains(n.cor(-184451274)))
+            {
+                UFT_Invoker.acor();
+            }
+
+            // When the setting is missing, PositionsItem keeps its current value.
+            SettingsItem setting = UFT_SettingStore.actt(UFTConstants.abaa, false);
+            if (setting != null)
+            {
+                PositionsItem.agbg(GeneralConvertor.GetIntValue(setting.Value));
+            }
+
+            bool hasBrokerFeature = NorenStores.qws.ahgq.Contains(n.cor(-184456887));
+            if (hasBrokerFeature)
+            {
+                NorenStores.qzw?.czr();
+                NorenStores.rcs?.qgg();
+                NorenStores.qxa.adhr();
+            }
+            UserPrev privilege = NorenStores.qws.UserPrivilege;
+            // Admin, SubAdmin and Dealer are the privileges counted here. Login and logout
+            // subscriptions are added only for them, and only with the same feature check as
+            // above.
+            bool isManager = privilege == UserPrev.Admin || privilege == UserPrev.SubAdmin || privilege == UserPrev.Dealer;
+            if (isManager && NorenStores.qws.ahgq.Contains(n.cor(-184456887)))
+            {
+                MilaBex.ReqBroker.AddLoginSubscriptionAll();
+                MilaBex.ReqBroker.AddLogOutSubscriptionAll();
+            }
+
+            if (NorenStores.qws.ahgq.Contains(n.cor(-184451880)))
+            {
+                NorenStores.raz?.ssi();
+            }
+            // Notification sources are loaded only if none are present yet.
+            if (NorenStores.rbi.notificationSrc.Count == 0)
+            {
+                NorenStores.rbi.scp();
+            }
+            if (NorenStores.qwq.yav(UFTConstants.abak, false))
+            {
+                pvu.CaptionLocation = CaptionLocation.Bottom;
+            }
+            // The loaded flag is set before the greeting and the symbol refresh run.
+            NorenStores.qxr.bMainWindowLoaded = true;
+            NorenStores.qxj.qux();
+            MarketWatchStore.aixy();
+            NotifyLoginAndLoadSymbols();
+            PerfMonitor.uts(n.cor(-184457205));
+        }
+    }
+}

@@ -1,0 +1,1007 @@
+using System;
+using System.IO;
+using System.Windows;
+using System.Windows.Media.Imaging;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Windows.Media;
+using System.Windows.Threading;
+using DevExpress.Xpf.Bars;
+using MilaBex;
+using ProtoBuf;
+using SyreVex;
+using System.Threading;
+using NorenRTD;
+using DevExpress.Xpf.Ribbon;
+using OmsProtos;
+using SyvaDex.ViewModels;
+using DevExpress.Xpf.Docking;
+using DevExpress.Xpf.Layout.Core;
+using SyvaDex;
+using SyvaDex.UFT_Stores;
+
+namespace SyvaDex
+{
+    /// <summary>
+    /// View model for the main terminal window: status-bar visibility flags, clock and connection
+    /// state, workspace and docking commands, ribbon launch buttons and pop-up alerts. Every
+    /// settable property raises frd only when the value actually changes.
+    /// </summary>
+    public sealed class MainWindowViewModel : BaseWinViewModel
+    {
+        #region PrivateVariables
+        public MainWindow pwi;
+        DispatcherTimer _clockTimer;
+        private int _networkState = -1;
+        private bool _showScripBasket = true;
+        private bool _showOBMain = true;
+        private string _selectedWorkSpace;
+        private ObservableCollection<UFT_DockWindow> _documentList;
+        private List<string> _themeList;
+        internal Dictionary<string, string> pwq;
+        private string _appTitle;
+        private string _appName;
+        private bool _newNotify;
+        private bool _isRibbonMin = true;
+        private string _isHidden;
+        private bool _isRibbonSimplified;
+        private bool _allowLock = true;
+        private bool _isOffline;
+        private bool _isBrokerDown;
+        private int _norenLinkServerDown;
+        private bool _isCktLimitVisible;
+        private RelayCommand _cmdMin;
+        private RelayCommand _cmdMax;
+        private RelayCommand _cmdClose;
+        private RelayCommand _cmdLoadWorkSpace;
+        private RelayCommand _cmdDockAllWin;
+        private RelayCommand _cmdQuickAToolbar;
+        private bool _enableNotification = true;
+        private string _systemTime;
+        private bool _showUserId = true;
+        private bool _showAppName = true;
+        private bool _showTime = true;
+        private bool _showWSpace = true;
+        private bool _showAlert = true;
+        private bool _showDiagno = true;
+        private bool _showLock = true;
+        private bool _showOpView = true;
+        private bool _showPref = true;
+        private bool _showNorenLink = true;
+        private bool _showStsBar = true;
+        private bool _showTradeTickerBar;
+        private bool _showPaymentGateWay;
+        private bool _showBackOffice;
+        private bool _showMasterPos;
+        public bool pxz;
+        #endregion
+
+        #region PublicConstructor
+        // Constructor
+        public MainWindowViewModel()
+        {
+            // The clock timer runs on the UI dispatcher, so OnClockTimerTick may set bound
+            // properties directly; at 1000 ms the clock and status flags refresh once a second.
+            _clockTimer = new DispatcherTimer();
+            _clockTimer.Interval = TimeSpan.FromMilliseconds(1000);
+            _clockTimer.Tick += OnClockTimerTick;
+            _clockTimer.Start();
+
+            // Theme names are copied into a new list, so later changes to the store's keys do not
+            // reach ThemeList.
+            ThemeList = new List<string>(NorenStores.qwq.yaq.Keys);
+
+            DocumentList = new ObservableCollection<UFT_DockWindow> { };
+            pwq = new Dictionary<string, string>();
+            bEnableNotification = NorenStores.qwq.yav(UFTConstants.aazq, true);
+            bShowStsBar = NorenStores.qwq.yav(UFTConstants.aayv, true);
+
+            // Status-bar visibility is read from the saved settings before the lock rule below; if
+            // the settings return null, every item keeps its default of visible.
+            pyb();
+            // Locking is allowed only when this config value is empty or whitespace.
+            bAllowLock = string.IsNullOrWhiteSpace(UFTConfig.aauf) ? true : false;
+
+            // The circuit-limit display is turned on when either value is present and is never
+            // turned off again in this constructor.
+            if (NorenStores.qws.ahgq.Contains("ValCA") || NorenStores.qws.ahgq.Contains("ValJK"))
+            {
+                bIsCktLimitVisible = true;
+            }
+        }
+        #endregion
+
+        #region PublicProperities
+        // Properties
+        public bool bShowScripBasket
+        {
+            get => _showScripBasket;
+            set
+            {
+                if (_showScripBasket == value)
+                    return;
+                _showScripBasket = value;
+                frd(nameof(bShowScripBasket));
+            }
+        }
+        public bool bShowOBMain
+        {
+            get => _showOBMain;
+            set
+            {
+                if (_showOBMain == value)
+                    return;
+                _showOBMain = value;
+                frd(nameof(bShowOBMain));
+            }
+        }
+        /// <summary>
+        /// Touchline is treated as enabled whenever an endpoint string is configured; the clock
+        /// tick uses the same test when it checks broker status.
+        /// </summary>
+        public bool bTchLineEnable { get => !string.IsNullOrEmpty(NorenStores.qwd._touchline_endpoint); }
+        // Application Icon
+        public ImageSource appIcon { get => NorenStores.ainb(); }
+        public ObservableCollection<string> WorkspaceNames { get => NorenStores.qwr.WorkspaceNames; }
+        public string SelectedWorkSpace
+        {
+            get => _selectedWorkSpace;
+            set
+            {
+                if (string.Equals(_selectedWorkSpace, value, StringComparison.Ordinal))
+                    return;
+                _selectedWorkSpace = value;
+                frd(nameof(SelectedWorkSpace));
+            }
+        }
+        public ObservableCollection<UFT_DockWindow> DocumentList
+        {
+            get => _documentList;
+            set
+            {
+                if (Equals(_documentList, value))
+                    return;
+                _documentList = value;
+                frd(nameof(DocumentList));
+            }
+        }
+        public List<string> ThemeList
+        {
+            get => _themeList;
+            set
+            {
+                if (Equals(_themeList, value))
+                    return;
+                _themeList = value;
+                frd(nameof(ThemeList));
+            }
+        }
+        public string AppTitle
+        {
+            get => _appTitle;
+            set
+            {
+                if (string.Equals(_appTitle, value, StringComparison.Ordinal))
+                    return;
+                _appTitle = value;
+                frd(nameof(AppTitle));
+            }
+        }
+        public string AppName
+        {
+            get => _appName;
+            set
+            {
+                if (string.Equals(_appName, value, StringComparison.Ordinal))
+                    return;
+                _appName = value;
+                frd(nameof(AppName));
+            }
+        }
+        public string LoggedInUser { get => NorenStores.qws.LoggedInUser; }
+        public bool bNewNotify
+        {
+            get => _newNotify;
+            set
+            {
+                if (_newNotify == value)
+                    return;
+                _newNotify = value;
+                frd(nameof(bNewNotify));
+            }
+        }
+        public bool IsRibonMin
+        {
+            get => _isRibbonMin;
+            set
+            {
+                if (_isRibbonMin == value)
+                    return;
+                _isRibbonMin = value;
+                frd(nameof(IsRibonMin));
+            }
+        }
+        public string IsHidden
+        {
+            get => _isHidden;
+            set
+            {
+                if (string.Equals(_isHidden, value, StringComparison.Ordinal))
+                    return;
+                _isHidden = value;
+                frd(nameof(IsHidden));
+            }
+        }
+        public bool IsRibonSimplified
+        {
+            get => _isRibbonSimplified;
+            set
+            {
+                if (_isRibbonSimplified == value)
+                    return;
+                _isRibbonSimplified = value;
+                frd(nameof(IsRibonSimplified));
+            }
+        }
+
+        public bool bAllowLock
+        {
+            get => _allowLock;
+            set
+            {
+                if (_allowLock == value)
+                    return;
+                _allowLock = value;
+                frd(nameof(bAllowLock));
+            }
+        }
+        public bool bIsOffline
+        {
+            get => _isOffline;
+            set
+            {
+                if (_isOffline == value)
+                    return;
+                _isOffline = value;
+                frd(nameof(bIsOffline));
+            }
+        }
+        public bool bIsBrokerDown
+        {
+            get => _isBrokerDown;
+            set
+            {
+                if (_isBrokerDown == value)
+                    return;
+                _isBrokerDown = value;
+                frd(nameof(bIsBrokerDown));
+            }
+        }
+        public int bIsNorenLinkServerDown
+        {
+            get => _norenLinkServerDown;
+            set
+            {
+                if (_norenLinkServerDown == value)
+                    return;
+                _norenLinkServerDown = value;
+                frd(nameof(bIsNorenLinkServerDown));
+            }
+        }
+        public bool bIsCktLimitVisible
+        {
+            get => _isCktLimitVisible;
+            set
+            {
+                if (_isCktLimitVisible == value)
+                    return;
+                _isCktLimitVisible = value;
+                frd(nameof(bIsCktLimitVisible));
+            }
+        }
+        public RelayCommand cmdMin
+        {
+            get => _cmdMin;
+            set
+            {
+                if (Equals(_cmdMin, value))
+                    return;
+                _cmdMin = value;
+                frd(nameof(cmdMin));
+            }
+        }
+        public RelayCommand cmdMax
+        {
+            get => _cmdMax;
+            set
+            {
+                if (Equals(_cmdMax, value))
+                    return;
+                _cmdMax = value;
+                frd(nameof(cmdMax));
+            }
+        }
+        public RelayCommand cmdClose
+        {
+            get => _cmdClose;
+            set
+            {
+                if (Equals(_cmdClose, value))
+                    return;
+                _cmdClose = value;
+                frd(nameof(cmdClose));
+            }
+        }
+        public RelayCommand cmdLoadWorkSpace
+        {
+            get => _cmdLoadWorkSpace;
+            set
+            {
+                if (Equals(_cmdLoadWorkSpace, value))
+                    return;
+                _cmdLoadWorkSpace = value;
+                frd(nameof(cmdLoadWorkSpace));
+            }
+        }
+        public RelayCommand cmdDockAllWin
+        {
+            get => _cmdDockAllWin;
+            set
+            {
+                if (Equals(_cmdDockAllWin, value))
+                    return;
+                _cmdDockAllWin = value;
+                frd(nameof(cmdDockAllWin));
+            }
+        }
+        public RelayCommand cmdQuickAToolbar
+        {
+            get => _cmdQuickAToolbar;
+            set
+            {
+                if (Equals(_cmdQuickAToolbar, value))
+                    return;
+                _cmdQuickAToolbar = value;
+                frd(nameof(cmdQuickAToolbar));
+            }
+        }
+        public bool bEnableNotification
+        {
+            get => _enableNotification;
+            set
+            {
+                if (_enableNotification == value)
+                    return;
+                _enableNotification = value;
+                frd(nameof(bEnableNotification));
+            }
+        }
+        public string SystemTime
+        {
+            get => _systemTime;
+            set
+            {
+                if (string.Equals(_systemTime, value, StringComparison.Ordinal))
+                    return;
+                _systemTime = value;
+                frd(nameof(SystemTime));
+            }
+        }
+        public bool bShowUserId
+        {
+            get => _showUserId;
+            set
+            {
+                if (_showUserId == value)
+                    return;
+                _showUserId = value;
+                frd(nameof(bShowUserId));
+            }
+        }
+        public bool bShowAppName
+        {
+            get => _showAppName;
+            set
+            {
+                if (_showAppName == value)
+                    return;
+                _showAppName = value;
+                frd(nameof(bShowAppName));
+            }
+        }
+        public bool bShowTime
+        {
+            get => _showTime;
+            set
+            {
+                if (_showTime == value)
+                    return;
+                _showTime = value;
+                frd(nameof(bShowTime));
+            }
+        }
+        public bool bShowWSpace
+        {
+            get => _showWSpace;
+            set
+            {
+                if (_showWSpace == value)
+                    return;
+                _showWSpace = value;
+                frd(nameof(bShowWSpace));
+            }
+        }
+        public bool bShowAlert
+        {
+            get => _showAlert;
+            set
+            {
+                if (_showAlert == value)
+                    return;
+                _showAlert = value;
+                frd(nameof(bShowAlert));
+            }
+        }
+        public bool bShowDiagno
+        {
+            get => _showDiagno;
+            set
+            {
+                if (_showDiagno == value)
+                    return;
+                _showDiagno = value;
+                frd(nameof(bShowDiagno));
+            }
+        }
+        public bool bShowLock
+        {
+            get => _showLock;
+            set
+            {
+                if (_showLock == value)
+                    return;
+                _showLock = value;
+                frd(nameof(bShowLock));
+            }
+        }
+        public bool bShowOpView
+        {
+            get => _showOpView;
+            set
+            {
+                if (_showOpView == value)
+                    return;
+                _showOpView = value;
+                frd(nameof(bShowOpView));
+            }
+        }
+        public bool bShowPref
+        {
+            get => _showPref;
+            set
+            {
+                if (_showPref == value)
+                    return;
+                _showPref = value;
+                frd(nameof(bShowPref));
+            }
+        }
+        public bool bShowNorenLink
+        {
+            get => _showNorenLink;
+            set
+            {
+                if (_showNorenLink == value)
+                    return;
+                _showNorenLink = value;
+                frd(nameof(bShowNorenLink));
+            }
+        }
+        public bool bShowStsBar
+        {
+            get => _showStsBar;
+            set
+            {
+                if (_showStsBar == value)
+                    return;
+                _showStsBar = value;
+                frd(nameof(bShowStsBar));
+            }
+        }
+        public bool ShowTradeTickerBar
+        {
+            get => _showTradeTickerBar;
+            set
+            {
+                if (_showTradeTickerBar == value)
+                    return;
+                _showTradeTickerBar = value;
+                frd(nameof(ShowTradeTickerBar));
+            }
+        }
+
+        public bool ShowPaymentGateWay
+        {
+            get => _showPaymentGateWay;
+            set
+            {
+                if (_showPaymentGateWay == value)
+                    return;
+                _showPaymentGateWay = value;
+                frd(nameof(ShowPaymentGateWay));
+            }
+        }
+
+        public bool ShowBackOffice
+        {
+            get => _showBackOffice;
+            set
+            {
+                if (_showBackOffice == value)
+                    return;
+                _showBackOffice = value;
+                frd(nameof(ShowBackOffice));
+            }
+        }
+
+        public bool bShowMasterPos
+        {
+            get => _showMasterPos;
+            set
+            {
+                if (_showMasterPos == value)
+                    return;
+                _showMasterPos = value;
+                frd(nameof(bShowMasterPos));
+            }
+        }
+
+        /// <summary>
+        /// Once the window is loaded, NorenHandlerData.quj is lowered to Background priority.
+        /// Clearing the flag afterwards does not restore the earlier priority.
+        /// </summary>
+        public bool bMainWindowLoaded
+        {
+            get => pxz;
+            set
+            {
+                if (pxz == value)
+                    return;
+                pxz = value;
+                frd(nameof(bMainWindowLoaded));
+                if (bMainWindowLoaded)
+                    NorenHandlerData.quj = DispatcherPriority.Background;
+            }
+        }
+        #endregion
+
+        #region PrivateMethods
+        /// <summary>
+        /// Remembers the caption of the last ribbon launch button clicked. It is static, so the
+        /// asynchronous handshake callback can read it; a second click before the reply arrives
+        /// changes which caption the reply is logged and shown under.
+        /// </summary>
+        private static string _lastLaunchedItem = string.Empty;
+        #endregion
+
+        #region PublicMethods
+        /// <summary>
+        /// Each status-bar item is shown only when its key is present in the saved list, so an
+        /// empty list hides all of them. The app-name entry is matched by the property name itself,
+        /// not a short key.
+        /// </summary>
+        public void pyb()
+        {
+            var airr = NorenStores.qwq.aira();
+            if (airr == null) { return; }
+            bShowUserId = airr.Contains("BtnU")
+                ? true
+                : false;
+            bShowAppName = airr.Contains(nameof(AppName))
+                ? true
+                : false;
+            bShowTime = airr.Contains("BtnT")
+                ? true
+                : false;
+            bShowWSpace = airr.Contains("BtnW")
+                ? true
+                : false;
+            bShowAlert = airr.Contains("ALIU")
+                ? true
+                : false;
+            bShowDiagno = airr.Contains("BtnD")
+                ? true
+                : false;
+            bShowLock = airr.Contains("Lock")
+                ? true
+                : false;
+            bShowOpView = airr.Contains("BtOp")
+                ? true
+                : false;
+            bShowPref = airr.Contains("BtnP")
+                ? true
+                : false;
+            bShowNorenLink = airr.Contains("BtnN")
+                ? true
+                : false;
+        }
+        /// <summary>
+        /// Binds the window commands to this window. A null window leaves all commands unset.
+        /// </summary>
+        public void pyb(Window pvf)
+        {
+            if (pvf == null) { return; }
+            cmdMin = new RelayCommand(() => pvf.WindowState = WindowState.Minimized);
+            cmdMax
+                 = new RelayCommand
+                 (() => pvf.WindowState ^= WindowState.Maximized);
+            cmdClose = new RelayCommand(() => pvf.Close());
+            cmdLoadWorkSpace = new RelayCommand(() => LoadSelectedWorkSpace());
+            cmdDockAllWin = new RelayCommand(() => DockAllWindows());
+            cmdQuickAToolbar = new RelayCommand(() => ToggleQuickAccessToolbar());
+            {
+                // The scrip basket stays visible if any one of these three items is present, and
+                // it is hidden only when all three are absent.
+                if (!UFT_Helper.acmb("Watch_Name")
+                    && !UFT_Helper.acmb("BaskName")
+                    && !UFT_Helper.acmb("NameData_Virtual_Trader"))
+                    bShowScripBasket = false;
+            }
+            {
+                // The same rule applies to the order-book entry: it is hidden only when none of
+                // the four checks succeed.
+                if (!UFT_Helper.acmb("OBMaimDes")
+                    && !UFT_Helper.acmb("OBMainDes")
+                    && !UFT_Helper.acmb("ValIU")
+                    && !UFT_Helper.acmb("UT"))
+                    bShowOBMain = false;
+            }
+        }
+        private void ToggleQuickAccessToolbar()
+        {
+
+            // "VIS" and "HID" both switch to "FUL"; any other value, including null at startup,
+            // switches to "HID".
+            if (IsHidden == "VIS"
+                || IsHidden == "HID")
+                IsHidden = "FUL";
+            else
+                IsHidden = "HID";
+        }
+        /// <summary>
+        /// Only floating panels are docked, and each one fills the target group. It needs pwi to be
+        /// assigned with its dock manager and target before the command runs.
+        /// </summary>
+        private void DockAllWindows()
+        {
+            foreach (var item in DocumentList)
+            {
+                if (item.DockItemState == DockItemState.Floating)
+                {
+                    pwi.pvs.DockController.Dock(item, pwi.pvu, DockType.Fill);
+                }
+            }
+        }
+        /// <summary>
+        /// Pushes the current chart theme into every WebCharts panel and reloads only those whose
+        /// theme differs, which avoids needless reloads.
+        /// </summary>
+        public void pye()
+        {
+            foreach (var item in DocumentList)
+            {
+                if (item is WebCharts entry)
+                {
+                    var showTheme = NorenStores.qwq.airb();
+                    if (showTheme != entry.ahso)
+                    {
+                        entry.ahso = showTheme;
+                        entry.ahsy();
+                    }
+                }
+            }
+        }
+        private void OnClockTimerTick(object sender, EventArgs e)
+        {
+            // The tick does nothing until App.fdm is set, so no status is reported while startup
+            // is still in progress.
+            if (App.fdm == null) { return; }
+            if (AppNetWork.IsNetWorkAvailable)
+            {
+                bIsOffline = false;
+                // A state of 0 means the previous tick saw the network down, so this is a
+                // reconnect and the session refresh is scheduled with a 5000 delay. The -1 state
+                // at startup does not trigger it.
+                if (_networkState == 0)
+                    UFT_Helper.aclv.Invoke(5000, () => NorenStores.qws.ajei());
+                // The broker counts as down if feed, order or request is down, or if touchline is
+                // down while an endpoint is configured. Touchline is ignored when no endpoint is
+                // set.
+                if (!NorenUtils.GetFeedBrokerStatus() ||
+                    !NorenUtils.GetOrdBrokerStatus() ||
+                    !NorenUtils.GetReqBrokerStatus() ||
+                    (!NorenUtils.GetTchLineBrokerStatus()
+                    && !string.IsNullOrEmpty(NorenStores.qwd._touchline_endpoint)))
+                {
+                    bIsBrokerDown = true;
+                }
+                else
+                    bIsBrokerDown = false;
+
+                _networkState = 1;
+            }
+            else
+            {
+                _networkState = 0;
+                bIsBrokerDown = true;
+                bIsOffline = true;
+            }
+            // The time format comes from the clock control's Tag. If Tag is null, the displayed
+            // time stays as it was. With any mode other than "DAT", a stored string is shown
+            // instead. An invalid format is swallowed so the timer keeps ticking.
+            try
+            {
+                if (pwi.pvc.Tag != null)
+                    SystemTime = ScripsStore.xyh == "DAT"
+                    ? DateTime.Now.ToString(pwi.pvc.Tag.ToString())
+                    : ScripsStore.xyg;
+            }
+            catch { }
+        }
+        private void LoadSelectedWorkSpace()
+        {
+            NorenStores.qwr.agyy(NorenStores.qxr.SelectedWorkSpace);
+            SyvaDex.UFT_Stores.MarketWatchStore.aeuc();
+        }
+        /// <summary>
+        /// Builds one ribbon launch button from a config entry. The Name has the form
+        /// "Category|Title[|HR]"; a Name without "|" goes into category "ORG". Entries with an
+        /// empty Name or Data are skipped.
+        /// </summary>
+        public void pyb(ConfigData entry)
+        {
+            if (entry == null) { return; }
+            if (string.IsNullOrWhiteSpace(entry.Name) ||
+                string.IsNullOrWhiteSpace(entry.Data)) { return; }
+            string[] names = entry.Name.Split('|');
+            string? Category = null, Title = null, RowId = null;
+            if (names.Length >= 2)
+            {
+                Category = names[0];
+                Title = names[1];
+                // Only an exact third field of "HR" marks the row. Such a button gets "HR" removed
+                // from its tooltip and appended to its Tag data.
+                if (names.Length >= 3 && !string.IsNullOrEmpty(names[2]) &&
+                    names[2].Equals("HR"))
+                {
+                    RowId = names[2];
+                }
+            }
+            else if (names.Length == 1)
+            {
+                Category = "ORG";
+                Title = names[0];
+            }
+            else
+                return;
+            var btnItem = new BarButtonItem
+            {
+                Content = Title,
+                ToolTip = RowId != null ? entry.Name.Replace("HR"
+                , string.Empty)
+                : entry.Name,
+                Tag = RowId != null ? entry.Data + "HR" : entry.Data
+            };
+            btnItem.ItemClick += OnLaunchItemClick;
+            // The icon path is built from the title. A missing file leaves the button without
+            // glyphs rather than failing.
+            var Img_URI = UFTConstants.aavv + "FS"
+            + Title
+            + "PNG";
+            if (File.Exists(Img_URI))
+            {
+                btnItem.LargeGlyph = new BitmapImage(new Uri(Img_URI));
+                btnItem.MediumGlyph = new BitmapImage(new Uri(Img_URI));
+            }
+            try
+            {
+                // The first button wins for each title, so a duplicate title still adds a button,
+                // but its click launches the data of the first one.
+                if (!pwq.ContainsKey(Title))
+                    pwq.Add(Title, btnItem.Tag.ToString());
+            }
+            catch { }
+            bool found = false;
+            // The button goes into the existing group whose Tag matches the category, and a new
+            // group is created only for the first button of a category. Every group must be a
+            // UFT_RibbonPageGroup, or the cast throws.
+            for (int i = 0; i < pwi.pvn.Groups.Count; i++)
+            {
+                UFT_RibbonPageGroup grp = (UFT_RibbonPageGroup)pwi.pvn.Groups[i];
+                if (grp.Tag?.ToString() == Category)
+                {
+                    grp.Items.Add(btnItem);
+                    found = true;
+                    break;
+                }
+            }
+            if (!found)
+            {
+                var group = new UFT_RibbonPageGroup { Tag = Category };
+                group.Items.Add(btnItem);
+                pwi.pvn.Groups.Add(group);
+            }
+        }
+        private static void OnLaunchItemClick(object sender, ItemClickEventArgs e)
+        {
+            if (sender is BarButtonItem item)
+            {
+                _lastLaunchedItem = item.Content.ToString();
+                NorenStores.qxr.pyb(_lastLaunchedItem);
+            }
+        }
+
+        /// <summary>
+        /// Launches a registered web page by button title. The handshake runs asynchronously, and a
+        /// true result means only that the request was sent.
+        /// </summary>
+        public bool pyb(string Name)
+        {
+            if (string.IsNullOrWhiteSpace(Name))
+                return false;
+            if (pwq.ContainsKey(Name))
+            {
+                ReqBroker.GetHandShakeToken(pyb, pwq[Name], string.Empty);
+                return true;
+            }
+            return false;
+        }
+        #endregion
+
+        #region PublicStaticMethods
+        /// <summary>
+        /// Handshake reply handler. The whole body is marshalled to the UI thread because it opens
+        /// windows and writes logs. The data holds "Url|Parameters|Node" as ASCII.
+        /// </summary>
+        public static void pyb(IExtensible proto_type, bool isEncrypted, byte[] data, byte[] identifier)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (data == null) { return; }
+                var dataType = System.Text.Encoding.ASCII.GetString(data);
+                if (!isEncrypted)
+                {
+                    var ent = MilaBex.UFT_Convertor.ProtoDeSerializer<UserDetails>(identifier, true);
+                    if (ent == null)
+                    {
+                        return;
+                    }
+                    string? Url = null, Parameters = null;
+                    string? Node = null;
+                    var res = dataType.Split('|');
+                    try
+                    {
+                        Url = res[0];
+                        if (res.Length > 1)
+                            Parameters = res[1];
+                        if (res.Length > 2)
+                            Node = res[2];
+                    }
+                    catch { }
+                    // An empty Node or "HR" means a normal launch. Any other Node is sent as the
+                    // uname.
+                    if (string.IsNullOrEmpty(Node) ||
+                        Node == "HR"
+                        )
+                    {
+                        bool isReadOnly = false;
+                        // The read-only mode is chosen by "HR" anywhere in the reply, not only in
+                        // the Node field.
+                        if (dataType.Contains("HR"))
+                        {
+                            isReadOnly = true;
+                        }
+                        if (NorenStores.qws.UserPrivilege == NorenConstants.UserPrev.Admin)
+                        {
+                            // Admins get a URL built here with the session token, encoded in
+                            // Base64 after the separator. Other users go through UFT_Invoker.acod
+                            // instead.
+                            var paramwithtoken = "uid=" + NorenStores.qws.LoggedInUser + "&uname="
+                                    + NorenStores.qws.LoggedInUser
+                                    + "&actid="
+                                    + ent.UserSessOtp
+                                    + "&susertoken="
+                                    + NorenStores.qws.ahjm() + "HR" + Parameters;
+                            var CompleteUrl = Url + "AS" + NorenUtils.GetBase64Encode(paramwithtoken);
+                            UFT_Helper.acma("Used LaunchWeb " + _lastLaunchedItem + " as Administrator "
+                                + NorenStores.qws.LoggedInUser, string.Empty, NorenConstants.LogMsgType.Info);
+                            if (isReadOnly)
+                            {
+                                UFT_Invoker.acoe(_lastLaunchedItem, CompleteUrl);
+                            }
+                            else
+                                ApiUtils.Safe_StartProcess(CompleteUrl);
+                        }
+                        else
+                        {
+                            UFT_Invoker.acod(Url, Parameters, ent.UserSessOtp, 0, _lastLaunchedItem, isReadOnly);
+                        }
+                    }
+                    else
+                    {
+                        var paramwithtoken = "uid=" + NorenStores.qws.LoggedInUser + "&uname="
+                                + Node
+                                + "&actid="
+                                + ent.UserSessOtp
+                                + "&susertoken="
+                                + NorenStores.qws.ahjm() + "HR" + Parameters;
+                        var CompleteUrl = Url + "AS" + NorenUtils.GetBase64Encode(paramwithtoken);
+                        UFT_Helper.acma("Used LaunchWeb As RowBranch " + Node, string.Empty, NorenConstants.LogMsgType.Info);
+                        if (NorenStores.qws.ajdq())
+                            UFT_Invoker.acoe("HRURL", CompleteUrl);
+                        else
+                            ApiUtils.Safe_StartProcess(CompleteUrl);
+                    }
+                }
+                else if (string.IsNullOrEmpty(dataType) || !dataType.Contains("LDEC"))
+                {
+                    UFT_Helper.acma("DecMD",
+                    "DMD", NorenConstants.LogMsgType.Info);
+                }
+            });
+        }
+        #endregion
+
+        #region PublicMethods
+        /// <summary>
+        /// Shows a pop-up alert. It is skipped when notifications are off, the message is empty, or
+        /// the app status is Trading. The pop-up window is created on first use and reused
+        /// afterwards.
+        /// </summary>
+        public void aimc(string pcsg)
+        {
+            if (!bEnableNotification)
+                return;
+            if (string.IsNullOrEmpty(pcsg)) { return; }
+            if (NorenStores.rdw == NorenConstants.AppStatus.Trading) { return; }
+            if (NorenStores.rds.rzg == null)
+                NorenStores.rds.rzg = new PopupAlerts();
+            NorenStores.rds.rzg.uxx(pcsg);
+        }
+        #endregion
+
+        /// <summary>
+        /// Closes a dock panel by removing it from the dock manager, the document list and the
+        /// stored windows, which are keyed by caption. It returns false only for null; a failure
+        /// partway is logged and still returns true, so later removals may not have run.
+        /// </summary>
+        public bool pyb(UFT_DockWindow pydb)
+        {
+            try
+            {
+                if (pydb == null)  // Safety check
+                    return false;
+
+                NorenStores.rds.ryh.pvs.DockController.RemovePanel(pydb);
+                DocumentList.Remove(pydb);
+                NorenStores.qwr.agyp.Remove(pydb.WinCaption);
+            }
+            catch (Exception ex)
+            {
+                UFT_Helper.acmb(ex);
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Applies the ticker-bar choice to the view right away and saves it under its settings
+        /// key.
+        /// </summary>
+        public void pyb(bool showNoshTickerBar)
+        {
+            ShowTradeTickerBar = showNoshTickerBar;
+            NorenStores.qwq.yau(UFTConstants.abce
+                , showNoshTickerBar, false);
+        }
+    }
+}

@@ -1,0 +1,197 @@
+using DevExpress.Xpf.Core;
+using System.Windows.Controls;
+using SyreVex;
+using DevExpress.Data.Filtering;
+using System.Windows.Input;
+using SyvaDex.UFT_Stores;
+using System.Windows;
+using System;
+
+namespace SyvaDex
+{
+    /// <summary>
+    /// Interaction logic for MasterPositions.xaml
+    /// </summary>
+    public partial class MasterPositionsWin : UFT_DockWindow
+    {
+
+        /// <summary>
+        /// Single view model for this window; also published to NorenStores so other code reaches
+        /// the same instance.
+        /// </summary>
+        MasterPosViewModel ObjViewModelLocal;
+
+        public MasterPositionsWin()
+        {
+            InitializeComponent();
+            ObjViewModelLocal = new MasterPosViewModel();
+            NorenStores.ViewModelMasterPosCore = ObjViewModelLocal;
+            DataContext = ObjViewModelLocal;
+            
+            ObjViewModelLocal.SetOwnerWindow(this);
+
+            // After a close-all the list is fetched again so rows squared off elsewhere disappear
+            // from this window.
+            NorenStores.masterAllClosed.Subscribe(new Action(() =>
+            {
+                ObjViewModelLocal.GetMasterPositions(false); 
+            }), "MasterPositionsWin.ConncetRMSEventMasterPosWindow");
+
+            StatusBar.SetHostComponent(this);
+        }
+
+        void dg_CopyingToClipboard(object sender, DevExpress.Xpf.Grid.CopyingToClipboardEventArgs e)
+        {
+            ObjViewModelLocal.CopyPositionsDataToClipboard();
+        }
+        private void DataGrid_ContextMenuOpening(object sender, ContextMenuEventArgs e)
+        {
+            // Square-off state is reset each time the menu opens, so a row from an earlier click
+            // is never acted on.
+            ObjViewModelLocal.IsInteropSelected = false;
+            ObjViewModelLocal.sqrOffPosItem = null;
+           
+
+            if (ObjViewModelLocal.cmdClickSquareOff.CanExecute())
+            {
+                // Square-off targets a row only when at most one row is selected; with several
+                // selected, sqrOffPosItem stays null.
+                if (ObjViewModelLocal.SelectedPositionItems.Count <= 1)
+                {
+                    if (ObjViewModelLocal.SelectedPositionItem != null)
+                    {
+                        ObjViewModelLocal.sqrOffPosItem = ObjViewModelLocal.SelectedPositionItem;
+                        // Interop is offered only for positions that carry a non-blank UniqueKey.
+                        ObjViewModelLocal.IsInteropSelected = !string.IsNullOrWhiteSpace(ObjViewModelLocal.SelectedPositionItem.UniqueKey);
+                    }
+                    
+                }
+                
+
+            }
+        }
+
+        public static string RoleKey
+        {
+            get
+            {
+                return SyreVex.UFT_DockWindow.Constants.MasterPositionsLbl;  
+            }
+        }
+
+        public override bool BeforeInvokeDockWindow(object[] ActParams)
+        {
+             // Users without the master key get a message and the window does not open.
+             if (!NorenStores.ObjNoriLogon.IsAuthorised(NorenExtension.LevelClass.Constants.MasterKey))
+             {
+                UFT_Helper.ShowMessageBox(null, NorenStores.ObjSndMsgToUsr.strMasterKeyMsg, LocalizeConstants.lblInformation, MilaBex.NorenConstants.IconType.Information);
+                 return false;
+             }
+
+
+            return base.BeforeInvokeDockWindow(ActParams);
+        }
+
+        public override void OnInvokeDockWindow(object[] ActParams)
+        {
+            base.OnInvokeDockWindow(ActParams);
+            // RMS events are connected before the first load so updates during the fetch are not
+            // lost.
+            ObjViewModelLocal.ConncetRMSEventMasterPosWindow(true);
+            ObjViewModelLocal.GetMasterPositions(true);
+            // Live dealer net position updates arrive through GetMasterPositions, the same method
+            // used for the initial load.
+            MilaBex.OrderBroker.AddDlrNetPosSubscriptionForInvestor(new SyreVex.NorenApiSubscription<OmsProtos.GetPositions>(ObjViewModelLocal.GetMasterPositions), string.Empty, true);
+            ObjViewModelLocal.QSNetPosTimer = NorenStores.ViewModelApp3MasterPanelCore.mkQuickScreenRefreshInterval(UFTConstants.settingMasterLblQSOppOneTag, false);
+        }
+
+        public override void OnDockWindowClose()
+        {
+            base.OnDockWindowClose();
+            // The feed subscription is removed and RMS events disconnected so a closed window
+            // stops receiving updates.
+            MilaBex.OrderBroker.RemoveMasterPosSub();
+            ObjViewModelLocal.ConncetRMSEventMasterPosWindow(false);
+        }
+
+
+        private void DataGrid_BindingGroupGotFocus(object sender, RoutedEventArgs e)
+        {
+            if (ObjViewModelLocal.PositionsList.Count > 0 && ObjViewModelLocal.SelectedPositionItem == null)
+            {
+                // This focused row handle is skipped so the focus refresh does not run for it.
+                if (PositionsTableView.FocusedRowHandle == -2147483645)
+                    return;
+
+                // When rows exist but none is selected, focus picks a row so commands have a
+                // target.
+                ObjViewModelLocal.RefreshFocusPosData();
+            }
+        }
+
+
+        private void PositionsTableView_RowDoubleClick(object sender, DevExpress.Xpf.Grid.RowDoubleClickEventArgs e)
+        {
+            if (ObjViewModelLocal.SelectedPositionItem == null)
+                return;
+
+            // Order entry opens only for positions whose exchange segment is available, and only
+            // after price approval passes.
+            if(NorenStores.ObjViewModelExchange.ExchHasSegment(ObjViewModelLocal.SelectedPositionItem.ExchSeg))
+            {
+                if (!PositionsViewModel.EPriceApprovalBeforeOrder(true))
+                    return;
+
+
+                UFT_Invoker.AddSetOrder(ObjViewModelLocal.SelectedPositionItem, false, true, false);
+            }
+        }
+
+        private void DataGrid_KeyDown(object sender, System.Windows.Input.KeyEventArgs e)
+        {
+            if (e.Key == Key.F6 && e.KeyboardDevice.Modifiers == ModifierKeys.None)
+            {
+                PositionsItem selectItem = ObjViewModelLocal.SelectedPositionItem;
+                // F6 with no selection squares off the first listed row; with an empty list
+                // nothing happens.
+                if (selectItem == null && ObjViewModelLocal.PositionsList.Count > 0)
+                {
+                    selectItem = ObjViewModelLocal.PositionsList[0];
+                }
+
+                if (selectItem == null)
+                    return;
+
+                // The key is marked handled only when a square-off message is actually published.
+                e.Handled = true;
+                NorenStores.EventAggregator.PublishMessage(UFTTopics.SquareOffPosTopics, new object[] { selectItem });
+            }
+        }
+
+        internal void ResetFilters()
+        {
+            FilterClearRcvdOrder(LocalizeConstants.lblNetPosCol, string.Empty, false);
+            PositionsDataGridCtrl.FilterString = string.Empty;
+        }
+
+        internal void FilterClearRcvdOrder(string ClmnHeader)
+        {
+          FilterClearRcvdOrder(LocalizeConstants.lblNetPosCol, ClmnHeader, true);
+        }
+
+        private void FilterClearRcvdOrder(string ClmnHeader, string strFilter, bool blnIncludeColumn)
+        {
+            // An exact match is used only when the column is included and the filter is not empty;
+            // otherwise BeginsWith.
+            var ClauseType = blnIncludeColumn ? DevExpress.Data.Filtering.Helpers.ClauseType.Equals : DevExpress.Data.Filtering.Helpers.ClauseType.BeginsWith;
+            if(string.IsNullOrEmpty(strFilter))
+            {
+                // An empty filter with BeginsWith matches every row, which clears the column
+                // filter.
+                ClauseType = DevExpress.Data.Filtering.Helpers.ClauseType.BeginsWith;
+            }
+            PositionsDataGridCtrl.Columns[ClmnHeader].AutoFilterCriteria = ClauseType;
+            PositionsDataGridCtrl.Columns[ClmnHeader].AutoFilterValue = strFilter;
+        }
+    }
+}

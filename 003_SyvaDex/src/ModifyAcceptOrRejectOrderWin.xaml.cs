@@ -1,0 +1,180 @@
+using DevExpress.Xpf.Grid;
+using MilaBex;
+using NorenBluApi;
+using SyreVex;
+using OmsProtos;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using SyvaDex.UFT_Stores;
+
+namespace SyvaDex
+{
+    /// <summary>
+    /// Interaction logic for ModifyAcceptOrRejectOrderWin.xaml
+    /// </summary>
+    public sealed partial class ModifyAcceptRejectWin : WindowBase
+    {
+        /// <summary>
+        /// The view model lives in NorenStores and is shared by every instance of this window, so
+        /// selections, check states and basket ids outlive a single opening.
+        /// </summary>
+        public ModifyAcceptRejectWin()
+        {
+            InitializeComponent();
+
+            if (NorenStores.ModifyAcceptRejectVM == null)
+            {
+                NorenStores.ModifyAcceptRejectVM = new ModifyAcceptRejectViewModel();
+            }
+
+            DataContext = NorenStores.ModifyAcceptRejectVM;
+            // Runs after DataContext is set so the view model can work with a window that already
+            // shows its bindings.
+            NorenStores.ModifyAcceptRejectVM.sendBasket_Csm(this);
+
+            LayoutManager.Register(StringTable.Get(-184447520), bluBookDataGrid);
+            LayoutManager.Register(StringTable.Get(-184447607), lineBookDataGrid);
+            LayoutManager.Register(StringTable.Get(-184447599), basketBookDateGrid);
+        }
+
+        /// <summary>
+        /// A mouse-down on the first visible column of a data row flips the check state of the
+        /// current SelectedItem. This fires before the grid moves the selection, so the row flipped
+        /// is the one selected before this click.
+        /// </summary>
+        private void bluBookDataGridOnPreviewMouseDownEvent(object sender, MouseButtonEventArgs e)
+        {
+            if (((UFT_DataGrid)sender).View is not TableView view)
+            {
+                return;
+            }
+
+
+            TableViewHitInfo hitInfo = view.CalcHitInfo(e.OriginalSource as DependencyObject);
+
+
+            if (hitInfo.HitTest == TableViewHitTest.DataArea && hitInfo.Column.ActualVisibleIndex == 0)
+            {
+                if (NorenStores.ModifyAcceptRejectVM.SelectedItem != null)
+                {
+                    NorenStores.ModifyAcceptRejectVM.SelectedItem.CheckState = !NorenStores.ModifyAcceptRejectVM.SelectedItem.CheckState;
+                }
+
+
+            }
+
+
+        }
+        /// <summary>
+        /// Copies the selection into AcceptRejectBluParams and picks the buy or sell accept image
+        /// from its TransType. A double-click with nothing selected changes nothing.
+        /// </summary>
+        private void bluBookMouseDoubleClickEvent(object sender, MouseButtonEventArgs e)
+        {
+            if (NorenStores.ModifyAcceptRejectVM.SelectedItem == null) { return; }
+
+            NorenStores.ModifyAcceptRejectVM.AcceptRejectBluParams = NorenStores.ModifyAcceptRejectVM.SelectedItem;
+
+            NorenStores.ModifyAcceptRejectVM.AcceptRejectBack = NorenStores.ModifyAcceptRejectVM.AcceptRejectBluParams?.TransType == StringTable.Get(-184318925) ? NorenStores.ModifyAcceptRejectVM?.BuyAcceptImageSource : NorenStores.ModifyAcceptRejectVM?.SellAcceptImageSource;
+
+        }
+        /// <summary>
+        /// Selection of the first row is delayed by 100 ms so the grid's rows exist before
+        /// VisibleItems[0] is read. With no visible rows, selection is left untouched.
+        /// </summary>
+        public override void OnShowWindow(object[] paramList)
+        {
+            base.OnShowWindow(paramList);
+
+            if (!NorenStores.ModifyAcceptRejectVM.IsBluBookInvoke)
+            {
+                UFTFocusAssist.RemoveFrmInvokeList(NorenStores.ScriptPadStore.InvokeKey);
+            }
+
+            if (bluBookDataGrid != null && bluBookDataGrid.VisibleItems.Count > 0)
+            {
+                UFT_Helper.forDelayInvoke.Invoke(100, () => {
+                    SelectFirstBluBookItem();
+                });
+            }
+
+
+
+
+            fstModBtn.Focus();
+        }
+        /// <summary>
+        /// Expands each visible master row and recurses into its detail grid. The first row without
+        /// a detail grid ends the whole walk at this level, so later rows stay collapsed.
+        /// </summary>
+        private void DisplayFirstRow(GridControl grid)
+        {
+            for (int i = 0; i < grid.VisibleRowCount; i++)
+            {
+                var rowHandle = grid.GetRowHandleByVisibleIndex(i);
+                grid.ExpandMasterRow(rowHandle);
+                var dg = grid.GetDetail(rowHandle) as GridControl;
+
+                if(dg == null) { return; }//exit the loop
+                   
+                DisplayFirstRow(dg);
+            }
+        }
+
+        private void SelectFirstBluBookItem()
+        {
+            NorenStores.ModifyAcceptRejectVM.SelectedItem = (BluBookItem)bluBookDataGrid.VisibleItems[0];
+        }
+
+
+        /// <summary>
+        /// Resets the shared view model state so the next opening does not see this window's invoke
+        /// flag or basket ids.
+        /// </summary>
+        public override void WindowClosing()
+        {
+            base.WindowClosing();
+
+            NorenStores.ModifyAcceptRejectVM.IsBluBookInvoke = false;
+            NorenStores.ModifyAcceptRejectVM.CurrentBasketOrdsIds.Clear();
+        }
+
+        private void BasketBookItemSelectAsCheckMark(object sender, RoutedEventArgs e)
+        { }
+        /// <summary>
+        /// Same first-column toggle as the top grid, applied to LineModifyCheckState of the
+        /// selected line item.
+        /// </summary>
+        private void lineBookDataGridOnPreviewMouseDownEvent(object sender, MouseButtonEventArgs e)
+        {
+            if (((UFT_DataGrid)sender).View is not TableView view)
+            {
+                return;
+            }
+
+
+            TableViewHitInfo hitInfo = view.CalcHitInfo(e.OriginalSource as DependencyObject);
+
+            if (hitInfo.HitTest == TableViewHitTest.DataArea && hitInfo.Column.ActualVisibleIndex == 0)
+            {
+                if (NorenStores.ModifyAcceptRejectVM.SelectedLineItem != null)
+                {
+                    NorenStores.ModifyAcceptRejectVM.SelectedLineItem.LineModifyCheckState = !NorenStores.ModifyAcceptRejectVM.SelectedLineItem.LineModifyCheckState;
+                }
+
+
+            }
+        }
+        /// <summary>
+        /// Only a bare Space triggers it; Space together with any modifier key is ignored.
+        /// </summary>
+        private void lineBookDataGridPreviewKeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.Key == Key.Space && Keyboard.Modifiers == ModifierKeys.None)
+            {
+                NorenStores.ModifyAcceptRejectVM.ChooseToRejectMod_LINEBOOK();
+            }
+        }
+    }
+}

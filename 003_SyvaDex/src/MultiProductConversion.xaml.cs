@@ -1,0 +1,25 @@
+using SyreVex;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace SyvaDex
+{
+    public sealed partial class MultiProductConversion : 
+        WindowBase
+    {
+        private MultiProductViewModel _viewModel;
+        /// <summary>
+        /// The new view model is also stored in NorenStores.SaveOrderPopUp so code outside this
+        /// window can reach it; each new window replaces it.
+        /// </summary>
+        public MultiProductConversion()
+        {
+            InitializeComponent();
+            NorenStores.SaveOrderPopUp = new MultiProductViewModel();
+            _viewModel = NorenStores.SaveOrderPopUp;
+            base.DataContext = _viewModel;
+
+            _viewModel.SetWindow(this);
+        }
+    }
+}

@@ -1,0 +1,51 @@
+using SyreVex;
+using SyvaDex.CustomControls;
+using System.Windows.Controls;
+
+namespace SyvaDex
+{
+    public sealed partial class NOETargetSubId : WindowBase
+    {
+        public NorenTargetSubIdViewModel _ViewModel;
+        public NOETargetSubId()
+        {
+            InitializeComponent();
+            // The view model is kept in NorenStores and reused when the window is created again,
+            // so its state outlives any one window.
+            if (NorenStores._NORSubIDViewModel == null)
+                NorenStores._NORSubIDViewModel = new NorenTargetSubIdViewModel();
+
+            _ViewModel = NorenStores._NORSubIDViewModel;
+            base.DataContext = _ViewModel;
+
+            cucSBGlobatClientSearchBox.SetViewModel(NorenStores._MultipleSBCViewModel);
+            cucSBGlobatClientSearchBox.SetSearchAction(new System.Action(OnClientSelected));
+            NorenStores._NORSubIDViewModel.SetWindow(this);
+        }
+        public static string RoleKey
+        {
+            get { return "NOESubIds"; }
+        }
+        /// <summary>
+        /// Each showing clears the search text and the target sub-ID list so earlier picks are not
+        /// carried over.
+        /// </summary>
+        public override void OnShowWindow(object[] existing_parameters)
+        {
+            base.OnShowWindow(existing_parameters);
+            cucSBGlobatClientSearchBox.ClearSearch();
+
+            if (_ViewModel.TargetSubIdList.Count > 0)
+                _ViewModel.TargetSubIdList.Clear();
+
+        }
+        /// <summary>
+        /// The current search box text is added as a sub-ID when the search action fires.
+        /// </summary>
+        private void OnClientSelected()
+        {
+            string temp = cucSBGlobatClientSearchBox.GetSearchText();
+            _ViewModel.AddSubId(temp);
+        }
+    }
+}

@@ -1,0 +1,95 @@
+using DevExpress.Xpf.Core;
+using DevExpress.Xpf.Core.Commands;
+using DevExpress.Xpf.Core.Native;
+using DevExpress.Xpf.Grid;
+using DevExpress.Xpf.LayoutControl;
+using DevExpress.Xpf.Ribbon;
+using DevExpress.Xpf.Ribbon.Customization;
+using FontAwesome.Sharp;
+using NorenExtension;
+using SyreVex;
+using System;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+
+namespace SyvaDex
+{
+    public sealed partial class NewsWin : UFT_DockWindow
+    {
+        /// <summary>
+        /// Points to the same instance as NorenStores.NewsViewModel, so every news window opened
+        /// shares one model and its selection state.
+        /// </summary>
+        public NewsViewModel vm;
+        public NewsWin()
+        {
+            InitializeComponent();
+
+            // Create the ViewModel
+            if (NorenStores.NewsViewModel == null)
+            {
+                NorenStores.NewsViewModel = new NewsViewModel();
+            }
+            this.DataContext = vm = NorenStores.NewsViewModel;
+
+            // 윈도우 핸들 전달
+            NorenStores.NewsViewModel.WindowHandle(this);
+
+            // Without the role only the Keyword tab stays visible; the News and RTD tabs are
+            // hidden, not removed, so tab indices keep their positions.
+            if (NorenStores.client.RoleKeys.Contains(RoleKey) == false)
+            {
+                newsTab.Visibility = System.Windows.Visibility.Hidden;
+                rtdTab.Visibility = System.Windows.Visibility.Hidden;
+            }
+        }
+        public static string RoleKey => ("표시 뉴스_리얼타임");
+
+
+
+
+        public override void OnInvokeDockWindow(Object[] args)
+        {
+            base.OnInvokeDockWindow(args);
+            if (vm == null)
+            {
+                return;
+            }
+
+            if (tabControl != null)
+            {
+                // Re-sends the current tab index when the window is invoked again, since no
+                // selection change fires in that case.
+                vm.WindowFocused(tabControl.SelectedIndex);
+            }
+        }
+        private void NewsTabClick(object sender, MouseButtonEventArgs e)
+        {
+            try
+            {
+                if (vm.SelectedListItem == null)
+                {
+                    return;
+                }
+                // The list's SelectedItem is bound to this property, so it already holds the
+                // clicked item by mouse-up.
+                UFT_Invoker.Invoke(vm.SelectedListItem);
+            }
+            catch
+            {
+            }
+        }
+
+        private void tabControl_SelectionChanged(object sender, DevExpress.Xpf.Core.TabControlSelectionChangedEventArgs e)
+        {
+            NorenStores.TelegramWin.SaveTelegramAsImage();
+            if (vm == null)
+            {
+                return;
+            }
+            vm.WindowFocused(e.NewSelectedIndex);
+        }
+    }
+}

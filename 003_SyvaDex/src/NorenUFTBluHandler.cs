@@ -1,0 +1,1231 @@
+using System;
+using System.Windows;
+using System.Windows.Threading;
+using ProtoBuf;
+using CozyMQSpace.Core.Utils;
+using System.Text;
+using SyreVex;
+using NorenBluApi;
+using System.Collections.Generic;
+using MilaBex;
+using OmsProtos;
+using UFT_Interaction;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace SyvaDex
+{
+    /// <summary>
+    /// Receives order-server replies and broadcasts for baskets, lines and sub-lines. Most handlers
+    /// move onto the UI thread with Dispatcher.Invoke, which blocks the calling thread until the
+    /// delegate has run. The high-volume broadcasts instead go into queues that the two workers at
+    /// the end drain in batches.
+    /// </summary>
+    internal sealed class NorenUFTBluHandler
+    {
+        public NorenUFTBluHandler() { }
+        /// <summary>
+        /// Reply to a basket modification. On error, both basket forms get their create button
+        /// back. Otherwise, a payload that contains the expected marker updates the basket by its
+        /// id.
+        /// </summary>
+        public void FHandle_Blu_ModifyBasket_Action_Accepted(IExtensible ieBroker, bool isError, byte[] arrPayload, byte[] arr)
+        {
+            var basketAck = ieBroker as OmsProtos.BasketOrderAck;
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (isError)
+                {
+                    if (NorenStores.qzt != null) NorenStores.qzt.EnableCreateBasketBtn = true;
+                    if (NorenStores.rbr != null) NorenStores.rbr.EnableCreateBasketBtn = true;
+                    return;
+                }
+
+                if (arrPayload is not null)
+                {
+                    // Encoding.ASCII turns every byte above 127 into '?'.
+                    string payload = Encoding.ASCII.GetString(arrPayload);
+                    string[] parts = null;
+                    string basketOrderId = basketAck.BasketOrderId.ToString();
+                    // When the payload holds no '|', parts stays null, so only aixg runs for the
+                    // basket and aiws is skipped.
+                    if (payload.Contains("|"))
+                    {
+                        parts = payload.Split('|');
+                    }
+                    if (payload.Contains(n.cor(-184411966)))
+                    {
+                        NorenStores.qxa.aixg(basketOrderId);
+                        if (parts != null)
+                        {
+                            // The second pipe-separated field goes to aiws with the basket id; for
+                            // a payload "x|y" that is "y".
+                            NorenStores.qxa.aiws(parts[1], basketOrderId);
+                        }
+                    }
+                }
+            });
+        }
+        /// <summary>
+        /// Only the error path has an effect: both basket forms get their create button back.
+        /// </summary>
+        public void FHandle_Blu_ModifyBasket_Action_Denied(IExtensible ieBroker, bool isError, byte[] arrPayload, byte[] arr)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (isError)
+                {
+                    if (NorenStores.qzt != null) NorenStores.qzt.EnableCreateBasketBtn = true;
+                    if (NorenStores.rbr != null) NorenStores.rbr.EnableCreateBasketBtn = true;
+                }
+            });
+        }
+        /// <summary>
+        /// On error, only the sub-line form's button is re-enabled. A non-error reply with the
+        /// rejected status is logged as an error and stored, with the rejection reason appended.
+        /// </summary>
+        public void FHandle_BlueLine_GEM_Action_Accepted(IExtensible ieBroker, bool isError, byte[] arrPayload, byte[] arr)
+        {
+            var basketAck = ieBroker as OmsProtos.BasketOrderAck;
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (isError == true)
+                {
+                    if (NorenStores.qzv != null)
+                    {
+                        NorenStores.qzv.EnableCreateSubLineBtn = true;
+                    }
+                    return;
+                }
+                if (basketAck.ReqStatus == n.cor(-184317295))
+                {
+                    string errorMessage = n.cor(-184441060) + basketAck.RejReason;
+                    UFT_Helper.acma(errorMessage, n.cor(-184440962), NorenConstants.LogMsgType.Error);
+                    NorenStores.qxa.adhk(errorMessage, false, true);
+                }
+            });
+        }
+        /// <summary>
+        /// Same flow as the sub-line handler above, but for the line form's button and its own
+        /// message text.
+        /// </summary>
+        public void FHandle_BlueLine_MakeMultiline_Action_Accepted(IExtensible ieBroker, bool isError, byte[] arrPayload, byte[] arr)
+        {
+            var basketAck = ieBroker as OmsProtos.BasketOrderAck;
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (isError == true)
+                {
+                    if (NorenStores.qzu != null)
+                    {
+                        NorenStores.qzu.EnableCreateLineBtn = true;
+                    }
+                    return;
+                }
+                if (basketAck.ReqStatus == n.cor(-184317295))
+                {
+                    string errorMessage = n.cor(-184441521) + basketAck.RejReason;
+                    UFT_Helper.acma(errorMessage, n.cor(-184440962), NorenConstants.LogMsgType.Error);
+                    NorenStores.qxa.adhk(errorMessage, false, true);
+                }
+            });
+        }
+        /// <summary>
+        /// Status broadcast for a whole basket. Logging may be suppressed, but the builder and the
+        /// views are updated for every non-null broadcast.
+        /// </summary>
+        public void FHandle_Blu_Basket_Status_Broadcast(IExtensible ieBroker, byte[] arr, object data)
+        {
+            var basketParams = ieBroker as OmsProtos.BasketOrderParams;
+            bool showLog = true;
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (basketParams is null) return;
+
+                // A grabbed basket started by another user is not logged when ahgq holds that
+                // entry; the rest of the processing still runs.
+                if (basketParams.GrabInd && NorenStores.qws.ahgq.Contains(n.cor(-184317527)) && basketParams.BasketInitiatorUserId != NorenStores.qws.LoggedInUser)
+                {
+                    showLog = false;
+                }
+
+                // A cancelled quantity, or a BasketStatus of 54 or 52, only logs. Only the other
+                // path hands the basket to qxc.acws, with true for a basket.
+                if (basketParams.CancelledQty > 0 || basketParams.BasketStatus == 54 || basketParams.BasketStatus == 52)
+                {
+                    if (showLog) UFT_Helper.acma(basketParams, n.cor(-184358783));
+                }
+                else
+                {
+                    if (showLog) UFT_Helper.acma(basketParams, n.cor(-184440117));
+                    NorenStores.qxc.acws(basketParams, true);
+                }
+
+                // Both views are optional; the null-conditional calls skip whichever one is not
+                // set.
+                NorenStores.qzw?.czk(basketParams, BuilderType.Blu);
+                NorenStores.rcs?.qfu(basketParams);
+
+                // For baskets owned by someone else, adhj always runs for admins and super-admins,
+                // or when ahgq lacks the entry. For everyone else it runs only on a grabbed
+                // basket.
+                if (basketParams.BasketOwnerUserId != NorenStores.qws.LoggedInUser)
+                {
+                    if (!NorenStores.qws.ahgq.Contains(n.cor(-184406356)) || NorenStores.qws.UserPrivilege == NorenConstants.UserPrev.Admin || NorenStores.qws.UserPrivilege == NorenConstants.UserPrev.SuperAdmin)
+                    {
+                        NorenStores.qxa.adhj(basketParams.BasketOrderId);
+                        return;
+                    }
+                    if (basketParams.GrabInd)
+                    {
+                        NorenStores.qxa.adhj(basketParams.BasketOrderId);
+                    }
+                }
+            });
+        }
+        /// <summary>
+        /// Same flow as the basket broadcast, without the ownership and log-suppression checks.
+        /// Here acws gets false and the builder gets BuilderType.Line.
+        /// </summary>
+        public void FHandle_Blu_Line_Status_Broadcast(IExtensible ieBroker, byte[] arr, object data)
+        {
+            var lineParams = ieBroker as OmsProtos.BasketOrderParams;
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (lineParams is null) return;
+
+                if (lineParams.CancelledQty > 0)
+                {
+                    UFT_Helper.acmb(lineParams, n.cor(-184358783));
+                }
+                else
+                {
+                    UFT_Helper.acmb(lineParams, n.cor(-184440117));
+                    NorenStores.qxc.acws(lineParams, false);
+                }
+                NorenStores.qzw?.czk(lineParams, BuilderType.Line);
+            });
+        }
+        /// <summary>
+        /// Sub-line variant: the cancelled and active paths log through two different helpers, acmd
+        /// and acmc.
+        /// </summary>
+        public void FHandle_Blu_SubLine_Status_Broadcast(IExtensible ieBroker, byte[] arr, object data)
+        {
+            var subLineParams = ieBroker as OmsProtos.BasketOrderParams;
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (subLineParams is null) return;
+
+                if (subLineParams.CancelledQty > 0)
+                {
+                    UFT_Helper.acmd(subLineParams, n.cor(-184358783));
+                }
+                else
+                {
+                    UFT_Helper.acmc(subLineParams, n.cor(-184440117));
+                    NorenStores.qxc.acws(subLineParams, false);
+                }
+                NorenStores.qzw?.czk(subLineParams, BuilderType.SubLine);
+            });
+        }
+        /// <summary>
+        /// Only an error re-enables the create button, and only on qzt.
+        /// </summary>
+        public void FHandle_Blu_CreateBasket_Action_Denied(IExtensible ieBroker, bool isError, byte[] arrPayload, byte[] arr)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (isError == true)
+                {
+                    NorenStores.qzt.EnableCreateBasketBtn = true;
+                }
+            });
+        }
+        /// <summary>
+        /// Acts only on a non-error reply with the rejected status. The reason is logged, stored
+        /// and shown as a Blu warning popup; no button is re-enabled.
+        /// </summary>
+        public void FHandle_Blu_Rejected_Ack_Blu_Modify(IExtensible ieBroker, bool isError, byte[] arrPayload, byte[] arr)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                var basketAck = ieBroker as OmsProtos.BasketOrderAck;
+                if (!isError && basketAck.ReqStatus == n.cor(-184317295))
+                {
+                    string errorMessage = n.cor(-184440104) + basketAck.RejReason;
+                    UFT_Helper.acma(errorMessage, n.cor(-184440962), NorenConstants.LogMsgType.Error);
+                    NorenStores.qxa.adhk(errorMessage, true, true);
+                    UFT_Helper.acma((Window)null, NorenConstants.MultiPopUpCategory.Blu, errorMessage, NorenConstants.IconType.Warning);
+                }
+            });
+        }
+        /// <summary>
+        /// On error, the line form gets its button back and its multiline check cleared. Every
+        /// non-error reply passes the basket id to aiwi first, whatever its status; only a
+        /// rejection is then stored and logged.
+        /// </summary>
+        public void FHandle_BlueLine_MakeMultiline_Action_Denied(IExtensible ieBroker, bool isError, byte[] arrPayload, byte[] arr)
+        {
+            var basketAck = ieBroker as OmsProtos.BasketOrderAck;
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (isError == true)
+                {
+                    NorenStores.qzu.EnableCreateLineBtn = true;
+                    NorenStores.qzu.CheckMultiline = false;
+                    return;
+                }
+                NorenStores.qxa.aiwi(basketAck.BasketOrderId.ToString());
+                if (basketAck.ReqStatus == n.cor(-184317295))
+                {
+                    NorenStores.qxa.adhk(basketAck.RejReason, false, true);
+                    UFT_Helper.acma(n.cor(-184440072) + basketAck.RejReason, n.cor(-184440962), NorenConstants.LogMsgType.Error);
+                }
+            });
+        }
+        /// <summary>
+        /// Passed as the callback to BluReqBroker.BluGetLineUserDetails by the create-line
+        /// handlers. Does nothing once UFT_Exit.acej is set.
+        /// </summary>
+        public void FHandle_Blu_LineOwnerDetails(IExtensible ieBroker, bool isError, byte[] arrPayload, byte[] arr)
+        {
+            var broadcastParams = ieBroker as OmsProtos.BluBroadcastParams;
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (UFT_Exit.acej) return;
+                // The line book view model is created before the error check, so even an error
+                // reply leaves NorenStores.rac set.
+                if (NorenStores.rac == null) NorenStores.rac = new LineBookViewModel();
+                if (isError) return;
+
+                NorenStores.qxa.adhj(broadcastParams, true);
+                NorenStores.qxa.adhj(broadcastParams, string.Empty, true);
+            });
+        }
+        /// <summary>
+        /// Global pause state: MsgFlag 1 sets IsGlobalPause to 2 on both view models, and MsgFlag 0
+        /// sets it to 0. Any other flag leaves both unchanged.
+        /// </summary>
+        public void FHandle_Blu_AlgoStatus_Broadcast(IExtensible ieBroker, bool isError, byte[] arrPayload, byte[] arr)
+        {
+            var algoStatus = ieBroker as OmsProtos.AlgoExecutorStatus;
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (UFT_Exit.acej) return;
+                if (NorenStores.rac == null) NorenStores.rac = new LineBookViewModel();
+                if (isError) return;
+
+                if (algoStatus is not null)
+                {
+                    if (algoStatus.MsgFlag == 1)
+                    {
+                        NorenStores.rac.IsGlobalPause = 2;
+                        NorenStores.rac.GlobalPauseTooltip = n.cor(-184441101);
+
+                        NorenStores.qzz.IsGlobalPause = 2;
+                        NorenStores.qzz.GlobalPauseTooltip = n.cor(-184441101);
+                    }
+                    else if (algoStatus.MsgFlag == 0)
+                    {
+                        NorenStores.rac.IsGlobalPause = 0;
+                        NorenStores.rac.GlobalPauseTooltip = n.cor(-184413505);
+
+                        NorenStores.qzz.IsGlobalPause = 0;
+                        NorenStores.qzz.GlobalPauseTooltip = n.cor(-184413505);
+                    }
+                }
+            });
+        }
+        /// <summary>
+        /// The payload is decoded on the caller thread, before the UI work.
+        /// </summary>
+        public void FHandle_BlueTotAlgo_MybasketInfo_Accepted(IExtensible ieBroker, bool isError, byte[] arrPayload, byte[] arr)
+        {
+            var totBasketLimit = ieBroker as OmsProtos.BluTotBsktLmt;
+            string payload = string.Empty;
+            if (arrPayload is not null)
+            {
+                payload = Encoding.ASCII.GetString(arrPayload);
+            }
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (isError == false && totBasketLimit is not null)
+                {
+                    // "SUCCESS" with a non-empty RejReason is logged, stored and put to the user
+                    // in a Yes/No box. Only an answer of 1 goes on to the payload check. Because
+                    // Invoke waits, the calling thread stays blocked while the box is open.
+                    if (totBasketLimit.ReqStatus == "SUCCESS")
+                    {
+                        if (string.IsNullOrEmpty(totBasketLimit.RejReason))
+                        {
+                            UFT_Helper.acma(n.cor(-184441188), n.cor(-184318622), NorenConstants.LogMsgType.Normal);
+                        }
+                        else
+                        {
+                            UFT_Helper.acma(totBasketLimit.RejReason, n.cor(-184318622), NorenConstants.LogMsgType.Normal);
+                            NorenStores.qxa.adhk(totBasketLimit.RejReason, true, true);
+                            if (SyreVex.NorenControlsStore.UFT_Actions.ShowMessageBoxDailog((Window)null, n.cor(-184319943), totBasketLimit.RejReason + n.cor(-184441270), ApiConstants.MsgBoxButtons.YesNo) != 1)
+                            {
+                                return;
+                            }
+                        }
+                        if (!string.IsNullOrEmpty(payload) && payload == n.cor(-184395787))
+                        {
+                            NorenStores.rde?.jgf();
+                        }
+                    }
+                    else
+                    {
+                        // Any other ReqStatus is stored, logged and shown as an error popup.
+                        NorenStores.qxa.adhk(totBasketLimit.RejReason, true, true);
+                        UFT_Helper.acma(n.cor(-184441238) + totBasketLimit.RejReason, n.cor(-184318622), NorenConstants.LogMsgType.Normal);
+                        UFT_Helper.acma((Window)null, n.cor(-184319985), totBasketLimit.RejReason, NorenConstants.IconType.Error);
+                    }
+                }
+            });
+        }
+        /// <summary>
+        /// Book action reply. On error, the payload is pipe-separated: field 0 looks up the basket
+        /// item, and fields 0 and 1 the line item. The first marker found decides the branch, so
+        /// the order of the checks matters.
+        /// </summary>
+        public void FHandle_Blu_BookAction_Accepted(IExtensible ieBroker, bool isError, byte[] arrPayload, byte[] arr)
+        {
+            var broadcastParams = ieBroker as OmsProtos.BluBroadcastParams;
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (UFT_Exit.acej) return;
+                // The open book view model is created first, so it exists even when the reply is
+                // an error.
+                if (NorenStores.qzx == null) NorenStores.qzx = new OpenBluBookViewModel();
+
+                string payload = string.Empty;
+                if (arrPayload is not null)
+                {
+                    payload = Encoding.ASCII.GetString(arrPayload);
+                }
+
+                if (isError)
+                {
+                    if (payload.Contains(n.cor(-184441226)))
+                    {
+                        string[] parts = payload.Split('|');
+                        UFT_Stores.BluBookItem basketItem = NorenStores.qxa.aiwi(parts[0]);
+                        NorenStores.qwk.acig(n.cor(-184441319), new object[] { basketItem });
+                    }
+                    else if (payload.Contains(n.cor(-184441286)))
+                    {
+                        string[] parts = payload.Split('|');
+                        NorenStores.qxa.aiwm(parts[0], parts[2]);
+                    }
+                    else if (payload.Contains(n.cor(-184440881)))
+                    {
+                        string[] parts = payload.Split('|');
+                        UFT_Stores.BluBookItem basketItem = NorenStores.qxa.aiwi(parts[0]);
+                        NorenStores.qwk.acig(n.cor(-184441319), new object[] { basketItem, true });
+                    }
+                    else if (payload.Contains(n.cor(-184440873)))
+                    {
+                        string[] parts = payload.Split('|');
+                        UFT_Stores.BluBookItem basketItem = NorenStores.qxa.aiwi(parts[0]);
+                        UFT_Stores.LineBookItem lineItem = NorenStores.qxa.aiwr(parts[0], parts[1]);
+                        // When aiwr finds no line item, the item returned by adhj with a null
+                        // third argument is used instead.
+                        if (lineItem == null)
+                        {
+                            lineItem = NorenStores.qxa.adhj(parts[0], parts[1], (string)null);
+                        }
+                        NorenStores.qwk.acig(n.cor(-184441319), new object[] { lineItem, true, basketItem });
+                    }
+                    else if (payload.Contains(n.cor(-184440835)))
+                    {
+                        string[] parts = payload.Split('|');
+                        NorenStores.qxa.aiwi(parts[0]);
+                        UFT_Stores.LineBookItem lineItem = NorenStores.qxa.aiwr(parts[0], parts[1]);
+                        NorenStores.qwk.acig(n.cor(-184440957), new object[] { lineItem });
+                    }
+                    // Every error branch, and an error payload that matches none of the markers,
+                    // ends here: both views are refreshed and one log entry is written.
+                    NorenStores.rbs?.ice();
+                    NorenStores.rca?.jbo();
+                    UFT_Helper.acma(n.cor(-184440925), string.Empty, NorenConstants.LogMsgType.Normal);
+                    return;
+                }
+
+                // A non-error reply passes the decoded payload to the book; the payload is empty
+                // when none was sent.
+                NorenStores.qxa.adhj(broadcastParams, payload, true);
+            });
+        }
+        /// <summary>
+        /// On error, the sub-line button comes back and the multiline check is cleared. A non-error
+        /// rejection is stored and logged; other statuses do nothing.
+        /// </summary>
+        public void FHandle_Blu_Subline_Action_Rejected(IExtensible ieBroker, bool isError, byte[] arrPayload, byte[] arr)
+        {
+            var basketAck = ieBroker as OmsProtos.BasketOrderAck;
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (isError)
+                {
+                    NorenStores.qzv.EnableCreateSubLineBtn = true;
+                    NorenStores.qzv.CheckMultiline = false;
+                    return;
+                }
+                if (basketAck.ReqStatus == n.cor(-184317295))
+                {
+                    NorenStores.qxa.adhk(basketAck.RejReason, false, true);
+                    UFT_Helper.acma(n.cor(-184440994) + basketAck.RejReason, n.cor(-184440962), NorenConstants.LogMsgType.Error);
+                }
+            });
+        }
+        /// <summary>
+        /// Skipped once UFT_Exit.acej is set, or on error. Unlike FHandle_Blu_LineOwnerDetails, it
+        /// does not create NorenStores.rac.
+        /// </summary>
+        public void FHandle_Blu_LineOpenOrders_Request(IExtensible ieBroker, bool isError, byte[] arrPayload, byte[] arr)
+        {
+            var broadcastParams = ieBroker as OmsProtos.BluBroadcastParams;
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (UFT_Exit.acej) return;
+                if (isError) return;
+
+                NorenStores.qxa.adhj(broadcastParams, true);
+            });
+        }
+        public void FHandle_Blu_ModifiedLog_Broadcast(IExtensible ieBroker, byte[] arr, object data)
+        {
+            var broadcastInfo = ieBroker as OmsProtos.BluBroadcastInfo;
+            // data must be a non-null List<Msg>, or the cast or the copy throws. The copy is taken
+            // on the caller thread, before the UI work.
+            var messages = new List<Msg>((List<Msg>)data);
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (NorenStores.rds.sax is null) NorenStores.rds.sax = new ModifyAcceptRejectWin();
+
+                NorenStores.rcs.qfv(broadcastInfo, messages);
+                // Only in P2_UFT_PROD status. When UFT_Helper.aitr() holds, qfu runs at once;
+                // otherwise the work is handed to UFT_Helper.aclv with 150.
+                if (NorenStores.rdw == NorenConstants.AppStatus.P2_UFT_PROD)
+                {
+                    if (UFT_Helper.aitr())
+                    {
+                        NorenStores.rcs.qfu(broadcastInfo, messages);
+                        return;
+                    }
+                    UFT_Helper.aclv(150, () =>
+                    {
+                        UFT_Invoker.acod(broadcastInfo);
+                        NorenStores.rcs.qgl();
+                        NorenStores.rcs.qgi();
+                    });
+                }
+            });
+        }
+        public void FHandle_Blu_CancelledBasket_Status_Broadcast(IExtensible ieBroker, byte[] arr, object data)
+        {
+            var basketParams = ieBroker as OmsProtos.BasketOrderParams;
+
+            var messages = new List<Msg>((List<Msg>)data);
+            // No dispatcher step here. The basket and a copy of the messages go onto quh tagged
+            // CancelBlu, and qxp.gzo is called on the caller thread. The two handlers below do the
+            // same with BuilderType.Blu and BuilderType.Line.
+            NorenHandlerData.quh.Enqueue(new Tuple<BasketOrderParams, object, BuilderType>(basketParams, messages, BuilderType.CancelBlu));
+            NorenStores.qxp.gzo();
+
+        }
+        public void FHandle_Blu_AcceptedBasket_Status_Broadcast(IExtensible ieBroker, byte[] arr, object data)
+        {
+            var basketParams = ieBroker as OmsProtos.BasketOrderParams;
+
+            var messages = new List<Msg>((List<Msg>)data);
+            NorenHandlerData.quh.Enqueue(new Tuple<BasketOrderParams, object, BuilderType>(basketParams, messages, BuilderType.Blu));
+            NorenStores.qxp.gzo();
+        }
+        public void FHandle_Blu_ModifiedLine_Broadcast(IExtensible ieBroker, byte[] arr, object data)
+        {
+            var basketParams = ieBroker as OmsProtos.BasketOrderParams;
+            var messages = new List<Msg>((List<Msg>)data);
+            NorenHandlerData.quh.Enqueue(new Tuple<BasketOrderParams, object, BuilderType>(basketParams, messages, BuilderType.Line));
+            NorenStores.qxp.gzo();
+        }
+        /// <summary>
+        /// Grabbed basket broadcast, handled as a sub-line. In P2_UFT_PROD, a line owner equal to
+        /// the sub-line owner takes the czm path and returns. A different owner goes through
+        /// UFT_Invoker.acod first and then the common path. Any other status uses the common path
+        /// directly.
+        /// </summary>
+        public void FHandle_Blu_GrabbledBasket_Status_Broadcast(IExtensible ieBroker, byte[] arr, object data)
+        {
+            var basketParams = ieBroker as OmsProtos.BasketOrderParams;
+
+            var messages = new List<Msg>((List<Msg>)data);
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (NorenStores.rds.sah is null) NorenStores.rds.sah = new AcceptRejectWindow();
+
+                // czs runs before any branch.
+                NorenStores.qzw.czs();
+                if (NorenStores.rdw == NorenConstants.AppStatus.P2_UFT_PROD)
+                {
+                    if (basketParams.LineOwnerUserId == basketParams.SubLineOwnerUserId)
+                    {
+                        NorenStores.qzw.czm(basketParams, messages);
+                        UFT_Helper.acmb(basketParams);
+                        return;
+                    }
+                    UFT_Invoker.acod(BuilderType.SubLine, basketParams);
+                }
+                NorenStores.qzw.czk(basketParams, messages, BuilderType.SubLine);
+                UFT_Helper.acmb(basketParams);
+            });
+        }
+        public void FHandle_Blu_ModifiedBasket_Broadcast_Primary(IExtensible ieBroker, string[] arr)
+        {
+            var broadcastParams = ieBroker as OmsProtos.BluBroadcastParams;
+            // Enqueue first, then schedule. Interlocked.Exchange turns qud from 0 to 1 for exactly
+            // one caller, so at most one worker is scheduled at a time; later broadcasts only add
+            // to quf. Background priority lets input and rendering run before the drain.
+            NorenHandlerData.quf.Enqueue(broadcastParams);
+
+            if (Interlocked.Exchange(ref NorenHandlerData.qud, 1) == 0)
+                Application.Current.Dispatcher.BeginInvoke(new Func<Task>(BluBroadcastPriWorker_NorenApi1), DispatcherPriority.Background);
+        }
+        public void FHandle_Blu_AlertBrodcast_Primary(IExtensible ieBroker, string[] arr)
+        {
+            var alert = ieBroker as OmsProtos.BluAlert;
+
+            // BeginInvoke does not wait, so the broadcast thread is not held up by sound, toast or
+            // popup.
+            Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+            {
+                // Nothing happens unless the notification settings hold this entry. Sound, toast
+                // and popup each follow their own flag; the log, store and rcl refresh run
+                // whenever the entry exists.
+                if (alert is not null && UFT_SettingStore.actr.ContainsKey(n.cor(-184452946)))
+                {
+                    NotifyTabClass notifySettings = UFT_SettingStore.actr[n.cor(-184452946)];
+                    if (notifySettings.Sound)
+                    {
+                        UFT_Helper.acmh();
+                    }
+                    if (notifySettings.Toast)
+                    {
+                        NotifyManager.sdj(alert.AlertText, false);
+                    }
+                    if (notifySettings.Popup)
+                    {
+                        UFT_Helper.acma((Window)null, NorenConstants.MultiPopUpCategory.BluAlert, alert.AlertText, NorenConstants.IconType.Information);
+                    }
+                    UFT_Helper.acma(alert.AlertText, n.cor(-184318622), NorenConstants.LogMsgType.Alert);
+                    NorenStores.qxa.adhj(alert);
+                    NorenStores.rcl?.gth();
+                }
+            }));
+        }
+        public void FHandle_Blu_ModifiedLine_Broadcast_Primary(IExtensible ieBroker, string[] arr)
+        {
+            var broadcastParams = ieBroker as OmsProtos.BluBroadcastParams;
+            // Same single-worker scheme as FHandle_Blu_ModifiedBasket_Broadcast_Primary, using qug
+            // and que.
+            NorenHandlerData.qug.Enqueue(broadcastParams);
+
+            if (Interlocked.Exchange(ref NorenHandlerData.que, 1) == 0)
+                Application.Current.Dispatcher.BeginInvoke(new Func<Task>(PrimaryBluOpenWorker_NorenApi1), DispatcherPriority.Background);
+        }
+        public void FHandle_Blu_RejectionLog_Broadcast(IExtensible ieBroker, string[] arr)
+        {
+            var rejectionParams = ieBroker as FixRejectionParams;
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (rejectionParams != null)
+                {
+                    NorenStores.qxa.adhj(rejectionParams, false);
+                }
+            });
+        }
+        /// <summary>
+        /// Same flag mapping as FHandle_Blu_AlgoStatus_Broadcast, but without the exit and error
+        /// checks and without creating NorenStores.rac.
+        /// </summary>
+        public void FHandle_Blu_TriggerFx_Broadcast(IExtensible ieBroker, string[] arr)
+        {
+            var algoStatus = ieBroker as AlgoExecutorStatus;
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (algoStatus is not null)
+                {
+                    if (algoStatus.MsgFlag == 1)
+                    {
+                        NorenStores.rac.IsGlobalPause = 2;
+                        NorenStores.rac.GlobalPauseTooltip = n.cor(-184441101);
+
+                        NorenStores.qzz.IsGlobalPause = 2;
+                        NorenStores.qzz.GlobalPauseTooltip = n.cor(-184441101);
+                    }
+                    else if (algoStatus.MsgFlag == 0)
+                    {
+                        NorenStores.rac.IsGlobalPause = 0;
+                        NorenStores.rac.GlobalPauseTooltip = n.cor(-184413505);
+
+                        NorenStores.qzz.IsGlobalPause = 0;
+                        NorenStores.qzz.GlobalPauseTooltip = n.cor(-184413505);
+                    }
+                }
+
+            });
+        }
+        public void FHandle_Blu_TriggerScroller_Broadcast(IExtensible ieBroker, bool isError, byte[] arrPayload, byte[] arr)
+        {
+            var broadcastParams = ieBroker as OmsProtos.BluBroadcastParams;
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                string payload = string.Empty;
+                if (arrPayload is not null)
+                {
+                    payload = Encoding.ASCII.GetString(arrPayload);
+
+                }
+
+                // Errors do nothing. A payload equal to the marker goes to raa, which is skipped
+                // when null; any other payload goes to the book.
+                if (!isError)
+                {
+                    if (payload == n.cor(-184441087))
+                    {
+                        NorenStores.raa?.tkz(broadcastParams);
+                    }
+                    else NorenStores.qxa.adhj(broadcastParams, n.cor(-184315367));
+                }
+            });
+        }
+        public void FHandle_Blu_TriggerPopUpMsg_Broadcast(IExtensible ieBroker, bool isError, byte[] arrPayload, byte[] arr)
+        {
+            var broadcastParams = ieBroker as OmsProtos.BluBroadcastParams;
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                // qzx is created before the error check.
+                if (NorenStores.qzx == null) NorenStores.qzx = new OpenBluBookViewModel();
+
+                if (!isError)
+                {
+                    NorenStores.qxa.adhj(broadcastParams, n.cor(-184315367));
+                }
+            });
+        }
+        /// <summary>
+        /// The closure handlers act only on error and only in P1_UFT_PROD status, each passing its
+        /// own text to qwo.phk. This also holds for the Accepted variant.
+        /// </summary>
+        public void FHandle_BlueParam_ClosureMsg_Action_Denied(IExtensible ieBroker, bool isError, byte[] arrPayload, byte[] arr)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (isError == true)
+                {
+                    if (NorenStores.rdw == NorenConstants.AppStatus.P1_UFT_PROD)
+                    {
+                        NorenStores.qwo.phk(n.cor(-184456851));
+                    }
+                }
+            });
+        }
+        public void FHandle_BlueParam_ClosureMsgRevert_Action_Denied(IExtensible ieBroker, bool isError, byte[] arrPayload, byte[] arr)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (isError == true)
+                {
+                    if (NorenStores.rdw == NorenConstants.AppStatus.P1_UFT_PROD)
+                    {
+                        NorenStores.qwo.phk(n.cor(-184456841));
+                    }
+                }
+            });
+        }
+        public void FHandle_BlueParam_ClosureMsg_Action_Accepted(IExtensible ieBroker, bool isError, byte[] arrPayload, byte[] arr)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (isError == true)
+                {
+                    if (NorenStores.rdw == NorenConstants.AppStatus.P1_UFT_PROD)
+                    {
+                        NorenStores.qwo.phk(n.cor(-184456929));
+                    }
+                }
+            });
+        }
+        /// <summary>
+        /// Only an error has an effect: ras gets its create button back.
+        /// </summary>
+        public void FHandle_Blu_CreateTotBasket_Action_Accepted(IExtensible ieBroker, bool isError, byte[] arrPayload, byte[] arr)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (isError == true)
+                {
+                    NorenStores.ras.EnableCreateBasketBtn = true;
+                    return;
+                }
+            });
+        }
+        public void FHandle_Blu_CreateBasket_Action_Accepted(IExtensible ieBroker, bool isError, byte[] arrPayload, byte[] arr)
+        {
+            var basketAck = ieBroker as OmsProtos.BasketOrderAck;
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (isError == true)
+                {
+                    NorenStores.qzt.EnableCreateBasketBtn = true;
+
+                    return;
+                }
+
+                // "SUCCESS" is stored with the basket id appended. Any other status raises a
+                // notification and stores the reason.
+                if (basketAck.ReqStatus == "SUCCESS")
+                {
+                    NorenStores.qxa.adhk(n.cor(-184441038) + basketAck.BasketOrderId.ToString(), true, false);
+                }
+                else
+                {
+                    NotifyManager.sdh(basketAck.RejReason, false);
+                    NorenStores.qxa.adhk(basketAck.RejReason, true, true);
+                }
+            });
+        }
+        public void FHandle_Blu_CreateTotBasket_Action_Denied(IExtensible ieBroker, bool isError, byte[] arrPayload, byte[] arr)
+        {
+            var basketAck = ieBroker as OmsProtos.BasketOrderAck;
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                // Only non-error replies are handled. "SUCCESS" is stored with the basket id
+                // appended; any other status stores the reason.
+                if (isError == false)
+                {
+                    if (basketAck.ReqStatus == "SUCCESS")
+                    {
+                        NorenStores.qxa.adhk(n.cor(-184441641) + basketAck.BasketOrderId.ToString(), true, false);
+                    }
+                    else
+                    {
+                        NorenStores.qxa.adhk(basketAck.RejReason, true, true);
+                    }
+                }
+            });
+        }
+        public void FHandle_Blu_IoiOrders_Request(IExtensible ieBroker, bool isError, byte[] arrPayload, byte[] arr)
+        {
+            var broadcastParams = ieBroker as OmsProtos.BluBroadcastParams;
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (isError) return;
+
+                NorenStores.qxd.adfu(broadcastParams, n.cor(-184315813));
+            });
+        }
+        public void FHandle_Blu_ConfigData_Request(IExtensible ieBroker, bool isError, byte[] arrPayload, byte[] arr)
+        {
+            var configData = ieBroker as OmsProtos.ConfigData;
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                // An error shows a message only in P1_UFT_PROD status. Success passes the config
+                // to qws.ahji.
+                if (isError)
+                {
+                    if (NorenStores.rdw == NorenConstants.AppStatus.P1_UFT_PROD)
+                    {
+                        NorenStores.qwo.phk(n.cor(-184441717));
+                    }
+                }
+                else
+                {
+                    NorenStores.qws.ahji(configData);
+                }
+            });
+        }
+        /// <summary>
+        /// An error re-enables whichever of rad and rae exists. A rejection produces its message
+        /// plus the reason, and success its message plus the basket id. Each outcome is stored and
+        /// logged once.
+        /// </summary>
+        public void FHandle_Blu_CreateModifyBlueLog_Action_Accepted(IExtensible ieBroker, bool isError, byte[] arrPayload, byte[] arr)
+        {
+            var basketAck = ieBroker as OmsProtos.BasketOrderAck;
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (isError == true)
+                {
+                    if (NorenStores.rad != null) NorenStores.rad.EnableCreateBasketBtn = true;
+                    if (NorenStores.rae != null) NorenStores.rae.EnableCreateBasketBtn = true;
+                    return;
+                }
+
+                if (basketAck.ReqStatus == n.cor(-184317295))
+                {
+                    NorenStores.qxa.adhj(n.cor(-184441707) + basketAck.RejReason, true, true);
+                    UFT_Helper.acma(n.cor(-184441707) + basketAck.RejReason, n.cor(-184318622), NorenConstants.LogMsgType.Normal);
+                    return;
+                }
+                NorenStores.qxa.adhj(n.cor(-184441667) + basketAck.BasketOrderId.ToString(), true, false);
+                UFT_Helper.acma(n.cor(-184441667) + basketAck.BasketOrderId.ToString(), n.cor(-184318622), NorenConstants.LogMsgType.Normal);
+            });
+        }
+        /// <summary>
+        /// Same shape for a new line. The success text joins the basket and line ids with one
+        /// separator. The handler then requests line owner details, so the reply lands in
+        /// FHandle_Blu_LineOwnerDetails.
+        /// </summary>
+        public void FHandle_Blu_CreateLine_Action_Accepted(IExtensible ieBroker, bool isError, byte[] arrPayload, byte[] arr)
+        {
+            var basketAck = ieBroker as OmsProtos.BasketOrderAck;
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (isError == true)
+                {
+                    if (NorenStores.rad != null) NorenStores.rad.EnableCreateBasketBtn = true;
+                    if (NorenStores.rae != null) NorenStores.rae.EnableCreateBasketBtn = true;
+                    return;
+                }
+
+                if (basketAck.ReqStatus == n.cor(-184317295))
+                {
+                    NorenStores.qxa.adhj(n.cor(-184441750) + basketAck.RejReason, false, true);
+                    UFT_Helper.acma(n.cor(-184441750) + basketAck.RejReason, n.cor(-184318622), NorenConstants.LogMsgType.Normal);
+                    return;
+                }
+                NorenStores.qxa.adhj(n.cor(-184441739) + basketAck.BasketOrderId.ToString() + n.cor(-184318481) + basketAck.LineOrderId.ToString(), false, false);
+                UFT_Helper.acma(n.cor(-184441739) + basketAck.BasketOrderId.ToString() + n.cor(-184318481) + basketAck.LineOrderId.ToString(), n.cor(-184318622), NorenConstants.LogMsgType.Normal);
+                BluReqBroker.BluGetLineUserDetails(NorenStores.qwj.FHandle_Blu_LineOwnerDetails, null, null, NorenStores.qws.LoggedInUser);
+            });
+        }
+        /// <summary>
+        /// Sub-line variant: the text holds the basket, line and sub-line ids. Only qzu's button is
+        /// re-enabled on error, and the log entry has an empty category.
+        /// </summary>
+        public void FHandle_Blu_CreateLine_Action_Accepted1(IExtensible ieBroker, bool isError, byte[] arrPayload, byte[] arr)
+        {
+            var basketAck = ieBroker as OmsProtos.BasketOrderAck;
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (isError == true)
+                {
+                    NorenStores.qzu.EnableCreateLineBtn = true;
+
+                    return;
+                }
+
+                if (basketAck.ReqStatus == n.cor(-184317295))
+                {
+                    NorenStores.qxa.adhj(n.cor(-184441819) + basketAck.RejReason, false, true);
+                    UFT_Helper.acma(n.cor(-184441819) + basketAck.RejReason, n.cor(-184318622), NorenConstants.LogMsgType.Normal);
+                    return;
+                }
+                NorenStores.qxa.adhj(n.cor(-184441405) + basketAck.BasketOrderId.ToString() + n.cor(-184318481) + basketAck.LineOrderId.ToString() + n.cor(-184318481) + basketAck.SubLineOrderId.ToString(), false, false);
+                UFT_Helper.acma(n.cor(-184441405) + basketAck.BasketOrderId.ToString() + n.cor(-184318481) + basketAck.LineOrderId.ToString() + n.cor(-184318481) + basketAck.SubLineOrderId.ToString(), string.Empty, NorenConstants.LogMsgType.Normal);
+                BluReqBroker.BluGetLineUserDetails(NorenStores.qwj.FHandle_Blu_LineOwnerDetails, null, null, NorenStores.qws.LoggedInUser);
+            });
+        }
+        /// <summary>
+        /// Only errors are handled. When CheckForErrCode finds that code in arr, the payload is
+        /// read as the basket id and the fills are requested again, with
+        /// FHandle_Blu_LineFills_Request as the callback. Other errors warn with the payload
+        /// appended.
+        /// </summary>
+        public void FHandle_Blu_AggregatedFills_Action_Accepted(IExtensible ieBroker, bool isError, byte[] arrPayload, byte[] arr)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                string payload = string.Empty;
+                if (isError == true)
+                {
+                    if (arrPayload is not null)
+                    {
+                        payload = Encoding.ASCII.GetString(arrPayload);
+                    }
+                    if (MilaBex.NorenUtils.CheckForErrCode(arr, n.cor(-184315367)))
+                    {
+                        var fillsRequest = new OmsProtos.BasketOrderParams();
+                        fillsRequest.BasketOrderId = UFT_Convertor.GetULongValue(payload);
+                        DataValidator.mnm(fillsRequest);
+                        BluReqBroker.BluGetAggregatedFills(FHandle_Blu_LineFills_Request, fillsRequest);
+                        return;
+                    }
+                    UFT_Helper.acma((Window)null, n.cor(-184441354), n.cor(-184441453) + payload, NorenConstants.IconType.Warning);
+                    UFT_Helper.acma(n.cor(-184441453) + payload, n.cor(-184318622), NorenConstants.LogMsgType.Warning);
+                }
+            });
+        }
+        /// <summary>
+        /// An error calls qwk.acig with a null argument. A reply that is not a BluAggrFillsInfo is
+        /// ignored.
+        /// </summary>
+        public void FHandle_Blu_LineFills_Request(IExtensible ieBroker, bool isError, byte[] arrPayload, byte[] arr)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (isError)
+                {
+                    NorenStores.qwk.acig(n.cor(-184441490), null);
+                    return;
+                }
+
+                var fillsInfo = ieBroker as OmsProtos.BluAggrFillsInfo;
+                if (fillsInfo is not null)
+                {
+                    NorenStores.qxa.adhj(fillsInfo);
+                }
+            });
+        }
+        public void FHandle_Blu_LinkOrdnum_Broadcast_Primary(IExtensible ieBroker, string[] arr)
+        {
+            var linkOrdnum = ieBroker as OmsProtos.BluLinkOrdnum;
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (linkOrdnum is not null)
+                {
+                    NorenStores.qwy.aftn(linkOrdnum, false);
+                    NorenStores.qwz.agks(linkOrdnum, false);
+                }
+            });
+        }
+        public void FHandle_Blu_LinkOrdnumRevert_Broadcast_Primary(IExtensible ieBroker, string[] arr)
+        {
+            var linkOrdnum = ieBroker as OmsProtos.BluLinkOrdnum;
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (linkOrdnum is not null)
+                {
+                    NorenStores.qwy.aftn(linkOrdnum, true);
+                    NorenStores.qwz.agks(linkOrdnum, true);
+                }
+            });
+        }
+        public void FHandle_SubscribeMsg_AlgoOrders_Action_Accepted()
+        {
+            string topicFormat = "ALGO_EXEC";
+            string[] topicArgs = new string[] { "ALGO_EXEC", NorenStores.qws.LoggedInUser };
+            // string.Format with no arguments returns the text unchanged, so the topic is
+            // "ALGO_EXEC". The arguments add the logged-in user, and broadcasts arrive at
+            // FHandle_Blu_AlgoStatus_Broadcast6.
+            string topic = string.Format(topicFormat);
+            NorenStores.qwd.NorenApi_AddSubscription(topic, NorenStores.qwd.GetOrderEndPoint(),
+                topicArgs, new NorenApiSubscription<OmsProtos.AlgoExecutorStatus>(NorenStores.qwj.FHandle_Blu_AlgoStatus_Broadcast6));
+        }
+        /// <summary>
+        /// One broadcast can carry many orders in parallel arrays, indexed by position in
+        /// BasketOrderIds. LineOrderIds and SubLineOrderIds may be null or shorter; an entry is
+        /// used only when index i exists in it.
+        /// </summary>
+        public void FHandle_Blu_AlgoStatus_Broadcast6(IExtensible ieBroker, string[] arr)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                var algoStatus = ieBroker as AlgoExecutorStatus;
+
+                if (algoStatus is null) return;
+                if (algoStatus.BasketOrderIds is null) return;
+
+                for (int i = 0; i < algoStatus.BasketOrderIds.Length; i++)
+                {
+                    var statusText = string.Empty;
+                    var orderKey = string.Empty;
+                    var subLineOrderId = string.Empty;
+
+                    ulong basketOrderId = algoStatus.BasketOrderIds[i];
+                    int msgFlag = -1;
+
+                    // The key is "basket|line|sub-line": ids 10, 3 and 7 give "10|3|7", and "10|3"
+                    // without a sub-line entry. With no line entry the key starts empty, so a
+                    // sub-line of 7 alone gives "|7".
+                    if (algoStatus.LineOrderIds is not null && algoStatus.LineOrderIds.Length - 1 >= i)
+                    {
+                        orderKey = basketOrderId.ToString() + "|" + algoStatus.LineOrderIds[i].ToString();
+                    }
+
+                    if (algoStatus.SubLineOrderIds is not null && algoStatus.SubLineOrderIds.Length - 1 >= i)
+                    {
+                        orderKey = orderKey + "|" + algoStatus.SubLineOrderIds[i].ToString();
+                        subLineOrderId = algoStatus.SubLineOrderIds[i].ToString();
+                    }
+
+                    // Fields absent from the message keep their defaults, MsgFlag -1 and an empty
+                    // status. These values are the same for every entry.
+                    if (algoStatus.ShouldSerializeMsgFlag()) msgFlag = algoStatus.MsgFlag;
+                    if (algoStatus.ShouldSerializeAlgoStatus()) statusText = algoStatus.AlgoStatus;
+
+                    // These two status texts are passed on as empty.
+                    if (statusText == n.cor(-184358700) || statusText == n.cor(-184441600)) statusText = string.Empty;
+
+                    NorenStores.qxa.adhj(orderKey, statusText, msgFlag, algoStatus, subLineOrderId);
+
+                    // Invoked once per entry, so a message with three basket ids calls aatl three
+                    // times with the same message.
+                    if (algoStatus.Pid > 0)
+                    {
+                        NorenStores.qwh.aatl?.Invoke(algoStatus);
+                    }
+                }
+            });
+        }
+        /// <summary>
+        /// Single order. The line id is always in the key, and the sub-line id only when above
+        /// zero: 10/3/0 gives "10|3" and 10/3/7 gives "10|3|7". No status message is passed.
+        /// </summary>
+        public void FHandle_BlueMsg_AlgoStatus_Action_Accepted(IExtensible ieBroker, bool isError, byte[] arrPayload, byte[] arr)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (!isError)
+                {
+                    var algoExecutor = ieBroker as OmsProtos.AlgoExecutor;
+                    if (algoExecutor is null) return;
+
+                    int msgFlag = -1;
+                    string statusText = string.Empty;
+
+                    var orderKey = algoExecutor.BasketOrderId.ToString() + "|" + algoExecutor.LineOrderId.ToString();
+                    if (algoExecutor.SubLineOrderId > 0)
+                    {
+                        orderKey += "|" + algoExecutor.SubLineOrderId.ToString();
+                    }
+
+                    if (algoExecutor.ShouldSerializeMsgFlag()) msgFlag = algoExecutor.MsgFlag;
+                    if (algoExecutor.ShouldSerializeAlgoStatus()) statusText = algoExecutor.AlgoStatus;
+
+                    NorenStores.qxa.adhj(orderKey, statusText, msgFlag, (AlgoExecutorStatus)null, string.Empty);
+                }
+            });
+        }
+        public void FHandle_BlueMsg_AlgoStatus_Action_Denied(IExtensible ieBroker, bool isError, byte[] arrPayload, byte[] arr)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (isError)
+                {
+                    // Error only. When the text between '[' and ']' in arr is empty or whitespace,
+                    // nothing is shown.
+                    var errorMsg = MilaBex.NorenUtils.GetErrorMsg(arr, '[', ']');
+
+                    if (string.IsNullOrWhiteSpace(errorMsg)) return;
+
+                    string notifyMessage = string.Empty;
+                    string payload = string.Empty;
+                    if (arrPayload is not null)
+                    {
+                        payload = Encoding.ASCII.GetString(arrPayload);
+                    }
+
+                    // actionText depends on whether the payload equals the marker. One specific
+                    // error text is left out of the message; any other error is appended.
+                    string actionText = payload == n.cor(-184317514) ? n.cor(-184441555) : n.cor(-184441569);
+                    if (errorMsg == n.cor(-184477983))
+                    {
+                        notifyMessage = n.cor(-184441544) + actionText;
+                    }
+                    else
+                    {
+                        notifyMessage = n.cor(-184441544) + actionText + n.cor(-184318696) + errorMsg;
+                    }
+
+                    NotifyManager.sdh(notifyMessage, false);
+                    UFT_Helper.acma(notifyMessage, n.cor(-184312690), NorenConstants.LogMsgType.Normal);
+                }
+
+            }); 
+        }
+        public void FHandle_Blu_Rejection_Action_Accepted(IExtensible ieBroker, bool isError, byte[] arrPayload, byte[] arr)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (!isError)
+                {
+                    _ = (ieBroker as OmsProtos.BasketOrderAck).ReqStatus;
+                }
+            });
+        }
+        /// <summary>
+        /// Called at the start of each worker; it sets qub back to 0.
+        /// </summary>
+        public static void aine()
+        {
+            NorenHandlerData.qub = 0;
+        }
+        /// <summary>
+        /// Drains quf on the UI thread. Items with IoiInd go to qxd and the rest to qxa. After
+        /// every 100 items it awaits Task.Delay(1), so the dispatcher can handle other work between
+        /// batches. The continuation resumes on the UI thread because the dispatcher's context is
+        /// captured.
+        /// </summary>
+        private static async Task BluBroadcastPriWorker_NorenApi1()
+        {
+            try
+            {
+                aine();
+                int i = 0;
+                while (NorenHandlerData.quf.TryDequeue(out var data))
+                {
+                    if (data.IoiInd)
+                    {
+                        NorenStores.qxd.adfu(data, n.cor(-184315813));
+                    }
+                    else
+                        NorenStores.qxa.adhj(data, n.cor(-184315813));
+
+                    if (++i == 100)
+                    {
+                        i = 0;
+                        await Task.Delay(1);
+                    }
+                }
+            }
+            finally
+            {
+                // Clearing qud in finally lets the next enqueue schedule a new worker, even when a
+                // handler threw.
+                Interlocked.Exchange(ref NorenHandlerData.qud, 0);
+            }
+        }
+        /// <summary>
+        /// Drains qug the same way. For each item, adhj(data, false) runs only for lines owned by
+        /// the logged-in user, the book update always runs, and the view refresh is handed to aclv
+        /// with 150.
+        /// </summary>
+        private static async Task PrimaryBluOpenWorker_NorenApi1()
+        {
+            try
+            {
+                aine();
+                int i = 0;
+                while (NorenHandlerData.qug.TryDequeue(out var data))
+                {
+                    if (data.LineOwnerUserId == NorenStores.qws.LoggedInUser)
+                    {
+                        NorenStores.qxa.adhj(data, false);
+                    }
+                    NorenStores.qxa.adhj(data, string.Empty, false);
+                    UFT_Helper.aclv(150, () =>
+                    {
+                        NorenStores.rbs?.ice();
+                        NorenStores.rca?.jbo();
+                    });
+
+                    if (++i == 100)
+                    {
+                        i = 0;
+                        await Task.Delay(1);
+                    }
+                }
+            }
+            finally
+            {
+                // Clearing que in finally lets the next enqueue schedule a new worker, even when a
+                // handler threw.
+                Interlocked.Exchange(ref NorenHandlerData.que, 0);
+            }
+        }
+    }
+}

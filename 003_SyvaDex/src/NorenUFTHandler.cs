@@ -1,0 +1,2272 @@
+using CozyMQSpace.Core.Utils;
+using MilaBex;
+using SyreVex;
+using OmsProtos;
+using ProtoBuf;
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Text;
+using System.Windows;
+using System.Windows.Threading;
+using SyvaDex.UFT_Stores;
+using SyvaDex.Windows;
+using static MilaBex.NorenConstants;
+
+namespace SyvaDex
+{
+    /// <summary>
+    /// Receives server callbacks and routes each one to the stores and view models. Almost every
+    /// handler marshals onto the WPF dispatcher, because the stores and grids it touches are bound
+    /// to UI elements. Throughout the file, isResFailed set to true is used as the end-of-stream
+    /// marker for a multi-part reply, so counting, step completion and refresh work happen in that
+    /// branch. Each data packet arrives with isResFailed set to false.
+    /// </summary>
+    public sealed class NorenUFTHandler : NorenApiNotify
+    {
+        /// <summary>
+        /// Takes the initial order book, which arrives as a paged reply. It is public so that
+        /// callers outside this class can reach it.
+        /// </summary>
+        public BatchProcessor<SafBroadcastParams> safOrdBatchProcessor;
+        /// <summary>
+        /// Takes live order broadcasts that arrive after the initial load. It has no end callback
+        /// because a broadcast stream has no end marker.
+        /// </summary>
+        BatchProcessor<SafBroadcastParams> safOrdBatchProcessorElse;
+
+        public BatchProcessor<SafBroadcastParams> safTrdBatchProcessor;
+        BatchProcessor<SafBroadcastParams> safTrdBatchProcessorElse;
+        BatchProcessor<FillBroadcastParams> safFillBatchProcessorElse;
+
+        /// <summary>
+        /// The two feed processors flush on a timer rather than by batch size, so high-rate ticks
+        /// are coalesced before they reach the UI.
+        /// </summary>
+        BatchProcessor<Scripdetails> tlFeedBatchProcessorElse;
+        BatchProcessor<Scripdetails> tlDepthBatchProcessorElse;
+
+        public NorenUFTHandler()
+        {
+
+        }
+
+        /// <summary>
+        /// Must run before any order, trade, fill or feed callback arrives. Otherwise the processor
+        /// fields are still null and the handlers that use them throw.
+        /// </summary>
+        public void InitProBatch()
+        {
+            safOrdBatchProcessor = new BatchProcessor<SafBroadcastParams>(NorenStores.OrdersStore.InitOrdGridSrc, NorenStores.OrdersStore.OnOrdGridResponseEnd, FlushMode.Batch, FlushSize.Normal);
+            safOrdBatchProcessorElse = new BatchProcessor<SafBroadcastParams>(NorenStores.OrdersStore.UpdateOrdGridSrc, null, FlushMode.Batch, FlushSize.Normal);
+            safTrdBatchProcessor = new BatchProcessor<SafBroadcastParams>(NorenStores.TradesStore.InitTrdGridSrc, NorenStores.TradesStore.OnTrdGridResponseEnd, FlushMode.Batch, FlushSize.Normal);
+            safTrdBatchProcessorElse = new BatchProcessor<SafBroadcastParams>(NorenStores.TradesStore.UpdateTrdGridSrc, null, FlushMode.Batch, FlushSize.Normal);
+            safFillBatchProcessorElse = new BatchProcessor<FillBroadcastParams>(NorenStores.TradesStore.UpdateFillGridSrc, null, FlushMode.Batch, FlushSize.Normal);
+            // Each pair matches a grid-init or update delegate with an optional end-of-response
+            // delegate. The end delegate is null for broadcast streams, which have no terminating
+            // packet.
+            tlFeedBatchProcessorElse = new BatchProcessor<Scripdetails>(ScripsStore.UpdateTLBatchData, null, FlushMode.OnTimer, FlushSize.Normal);
+            tlDepthBatchProcessorElse = new BatchProcessor<Scripdetails>(FeedScripWatcher.UpdateDepthBatchData, null, FlushMode.OnTimer, FlushSize.Normal);
+        }
+
+        /// <summary>
+        /// Handles the login reply. A status of STATUS_OK moves the app into
+        /// RECONNECTION_SUCCESS_INIT, and the steps that later call AppInitializer.CompleteStep
+        /// only act while the app is in that state. Non-OK statuses are sorted into
+        /// already-logged-in, bad credentials, inactive account, and a generic error.
+        /// </summary>
+        public override void OnLoginResponse(LoginResponse loginRsp, bool isResFailed, byte[] reqID = null, byte[] subRespon = null)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (!isResFailed)
+                {
+                    if (loginRsp.ReqStatus == STATUS_OK)
+                    {
+                        // Set this before LgInitParam so that init-step callbacks triggered by the
+                        // following requests see the INIT state.
+                        NorenStores.SetAppStatus(AppStatus.RECONNECTION_SUCCESS_INIT);
+
+                        UFT_Helper.UFT_Message("Login success at " + UFT_Convertor.GetDateAndTimeFromUnixTime(loginRsp.NorenTimeStamp, string.Empty) + " successfully", string.Empty, LogMsgType.NONE);
+                        if (!string.IsNullOrWhiteSpace(NorenStores.AppStrings.AppTitle))
+                        {
+                            UFT_Helper.UFT_Message(string.Format("User of " + NorenStores.AppStrings.AppTitle + " is logged in"), string.Empty, LogMsgType.ENTIRE_MSG);
+                        }
+                        else
+                        {
+                            UFT_Helper.UFT_Message(string.Format("User id " + loginRsp.UserId + " is logged in"), string.Empty, LogMsgType.ENTIRE_MSG);
+                        }
+                        UFT_Helper.UFT_Message($"SyvaDexAdmin {NorenStores.AppStrings.versionNum}_{UFT_Stores.GeneralStore.APP_REL_DATE}", string.Empty, LogMsgType.NONE);
+
+                        // ShouldSerializeMsg is the protobuf-net presence check, so an unset Msg
+                        // is told apart from one set to empty.
+                        if (loginRsp.ShouldSerializeMsg() && !string.IsNullOrEmpty(loginRsp.Msg))
+                        {
+                            NorenStores.LoginInst.siapps.CloseMessageLyt();
+
+                            UFT_Helper.UFT_MsgBox(null, ResourceConstants.Alert, loginRsp.Msg, MsgBoxButtons.OK, IconType.WARNING, true, string.Empty);
+                        }
+
+                        // Must stay the last step on success; the early return below keeps the
+                        // failure branches from also running.
+                        NorenStores.LoginInst.siapps.LgInitParam(loginRsp);
+                        return;
+                    }
+
+                    NorenStores.LoginInst.siapps.CloseMessageLyt();
+
+                    // The user id is saved before the prompt so the login page can pre-fill it
+                    // when the user tries again.
+                    if (loginRsp.ReqStatus == ResourceConstants.OmsLoginAlreadyLoggedIn || loginRsp.ReqStatus == ResourceConstants.OmsLoginNotLoggedOutFromSecOms)
+                    {
+                        NorenStores.SettingManager.SetValue(UFTConstants.LAST_LOGIN_USER, loginRsp.UserId, string.Empty);
+                        // Delayed so the box appears after the login layout has finished closing.
+                        // The other delays in this file (250 and 500 ms) serve the same purpose.
+                        UFT_Helper.UFT_RunTaskWhenTimerExists(350, () =>
+                        {
+                            UFT_Helper.UFT_MsgBox(App.MainShell, ResourceConstants.OmsLoginAlreadyLoggedIn, "Please login again", IconType.EXCLAMATION);
+                        });
+                        NorenStores.LoginInst.siapps.SaveLoginState(loginRsp.UserId);
+                        return;
+                    }
+                    // Matched by a case-insensitive substring, because the server status may carry
+                    // extra text around the key phrase.
+                    if (loginRsp.ReqStatus.ToUpper().Contains(ResourceConstants.OmsLoginValidateUidPwdFailed))
+                    {
+                        UFT_Helper.UFT_RunTaskWhenTimerExists(500, () =>
+                        {
+                            UFT_Helper.UFT_MsgBox(App.MainShell, "Login Failed", loginRsp.ReqStatus + ". Please check your user id and password", IconType.WARNING);
+                        });
+
+                        NorenStores.LoginInst.siapps.IncrementLoginFailed(loginRsp.UserId);
+                        return;
+                    }
+                    // The four inactive-account statuses are rewritten into one session message
+                    // before it is shown.
+                    if (loginRsp.ReqStatus == ResourceConstants.OmsLoginYourUserclientCodeInActive || loginRsp.ReqStatus == ResourceConstants.OmsLoginYourEntityCodeInActive || loginRsp.ReqStatus == ResourceConstants.OmsLoginYourUserClientIsInActive || loginRsp.ReqStatus == ResourceConstants.OmsLoginYourUserEntityCodeInActive)
+                    {
+                        loginRsp.ReqStatus = "Sorry Your Session has been " + NorenStores.LoginInst.loginPage.LoginOrUpdate;
+                    }
+                    NorenStores.LoginInst.loginPage.ResetLoginPage();
+                    UFT_Helper.UFT_MsgBox(App.MainShell, "Login", loginRsp.ReqStatus, IconType.ERROR);
+                    UFT_Helper.UFT_Message("Login failed: " + loginRsp.ReqStatus, string.Empty, LogMsgType.ERROR);
+                    UFT_Helper.UFT_ResetLoginProgress();
+                    return;
+                }
+                // This transport-failure path only resets the UI and shows no message.
+                NorenStores.LoginInst.siapps.CloseMessageLyt();
+                NorenStores.LoginInst.loginPage.ResetLoginPage();
+            });
+        }
+
+        /// <summary>
+        /// A login pushed as a broadcast, such as an automatic re-login, first hides the login
+        /// window and then reuses the normal success path. The nested Dispatcher.Invoke inside
+        /// OnLoginResponse runs inline, because this code is already on the UI thread.
+        /// </summary>
+        internal void OnLoginBroadcast(IExtensible proto, string[] src)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                LoginResponse loginRsp = proto as LoginResponse;
+                if (loginRsp == null)
+                {
+                    return;
+                }
+                NorenStores.LoginInst.LoginWindow.Hide();
+                NorenStores.LoginInst.siapps.CloseMessageLyt();
+                NorenStores.LoginInst.loginPage.ResetLoginPage();
+                OnLoginResponse(loginRsp, false, null, null);
+            });
+        }
+
+        public void OnGetRedParam(IExtensible proto, bool isResFailed, byte[] reqID = null, byte[] subRespon = null)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                RedParam redParam = proto as RedParam;
+                if (!isResFailed)
+                {
+                    string reqString = null;
+                    // reqID is the request tag echoed back by the server. Here it is ASCII text
+                    // that tells the store which request produced the reply.
+                    if (reqID != null)
+                    {
+                        reqString = Encoding.ASCII.GetString(reqID);
+                    }
+                    NorenStores.RedParamStore.UpdateRedParam(redParam, true, reqString);
+                }
+            });
+        }
+
+        /// <summary>
+        /// reqID selects the caller. Neither LIMITS_VIEW nor LIMITS_RESET updates the stored
+        /// limits; those views only display the reply. For other tags the received limits also
+        /// replace the cached RedParam.
+        /// </summary>
+        public void OnGetLimits(IExtensible proto, bool isResFailed, byte[] reqID = null, byte[] subRespon = null)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                string reqString = null;
+                if (reqID != null)
+                {
+                    reqString = Encoding.ASCII.GetString(reqID);
+                }
+                // At the end of a reset request, the limits page is told to reset itself. Other
+                // failures end silently.
+                if (isResFailed)
+                {
+                    if (reqString == UFTConstants.LIMITS_RESET && NorenStores.LoginInst.LimitsPage != null)
+                    {
+                        NorenStores.LoginInst.LimitsPage.LimitsVM.ResetLimits();
+                        return;
+                    }
+                }
+                else
+                {
+                    Limits limits = proto as Limits;
+                    if (limits == null)
+                    {
+                        return;
+                    }
+                    RedParamItem item = new RedParamItem();
+                    item?.LoadLimits(limits);
+                    UFT_Helper.UFT_Message("Limits received for " + limits.EntityId, string.Empty, LogMsgType.FAST_LOG);
+                    if (reqString != UFTConstants.LIMITS_VIEW && reqString != UFTConstants.LIMITS_RESET)
+                    {
+                        NorenStores.RedParamStore.UpdateRedParam(limits);
+                    }
+                    UFT_Invoker.ShowLimitsInProfile(item, reqString);
+                }
+            });
+        }
+
+        /// <summary>
+        /// When the stream ends, one init step is completed, but only during the initial load. A
+        /// reconnect update does not complete this step.
+        /// </summary>
+        public void OnUpdateMsgReceived(IExtensible proto, bool isResFailed, byte[] reqID = null, byte[] subRespon = null)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (isResFailed)
+                {
+                    if (NorenStores.RedProfileStore.GetProfiles() != null)
+                    {
+                        UFT_Helper.UFT_Message("Limit Profile Received - " + NorenStores.RedProfileStore.GetProfiles().Count.ToString(), string.Empty, LogMsgType.FAST_LOG);
+                    }
+                    if (NorenStores.CurrentAppStatus == AppStatus.RECONNECTION_SUCCESS_INIT)
+                    {
+                        NorenStores.AppInitializer.CompleteStep("Limit Profile Received");
+                    }
+                    MilaBex.NorenUtils.CheckForErrCode(subRespon, "");
+                    return;
+                }
+                NorenStores.RedProfileStore.SetProfiles(proto as RedProfileList);
+            });
+        }
+
+        public void OnUpdateRuleMsgReceived(IExtensible proto, bool isResFailed, byte[] reqID = null, byte[] subRespon = null)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (isResFailed)
+                {
+                    UFT_Helper.UFT_Message("Limit-Rule Profile Received", string.Empty, LogMsgType.FAST_LOG);
+                    if (NorenStores.CurrentAppStatus == AppStatus.RECONNECTION_SUCCESS_INIT)
+                    {
+                        NorenStores.AppInitializer.CompleteStep("Limit Rule Profile Received");
+                    }
+                    MilaBex.NorenUtils.CheckForErrCode(subRespon, "");
+                    return;
+                }
+                NorenStores.RedRuleStore.SetRules(proto as RedRuleList);
+            });
+        }
+
+        /// <summary>
+        /// The end-of-stream branch hands the loaded holdings to whichever popup requested them,
+        /// then clears that popup reference so that a later holdings reply does not reach the same
+        /// popup again. The market watch popup takes priority over the GT new-scripts popup.
+        /// </summary>
+        public override void OnGetHoldingsResponse(HoldingInfoParam holdingInfoParam, bool isResFailed, byte[] reqID = null, byte[] subRespon = null)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (isResFailed)
+                {
+                    if (NorenStores.ClientList.HoldingsList != null)
+                    {
+                        string ExchName = string.Empty;
+                        if (reqID != null)
+                        {
+                            ExchName = Encoding.ASCII.GetString(reqID);
+                        }
+                        if (!string.IsNullOrEmpty(ExchName))
+                        {
+                            UFT_Helper.UFT_Message("User id " + ExchName + " is " + NorenStores.ClientList.HoldingsList.Count.ToString(), string.Empty, LogMsgType.FAST_LOG);
+                        }
+
+                        if (NorenStores.MarketWatchPage != null && NorenStores.MarketWatchPage.mktWatchPopUp != null)
+                        {
+                            NorenStores.MarketWatchPage.mktWatchPopUp.GetHoldings();
+                            NorenStores.MarketWatchPage.mktWatchPopUp = null;
+                            return;
+                        }
+                        if (NorenStores.GTNewScriptsPage != null && NorenStores.GTNewScriptsPage.gtnewPopUp != null)
+                        {
+                            NorenStores.GTNewScriptsPage.gtnewPopUp.GetHoldings();
+                            NorenStores.GTNewScriptsPage.gtnewPopUp = null;
+                            return;
+                        }
+                    }
+                }
+                else
+                {
+                    NorenStores.ClientList.HoldingsListResponse(holdingInfoParam);
+                }
+            });
+        }
+
+        /// <summary>
+        /// End of stream binds the panel to null, so the panel reloads from the store.
+        /// </summary>
+        public void OnOrdGetAllUserBracketAndCover(IExtensible proto, bool isResFailed, byte[] reqID = null, byte[] subRespon = null)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                SafBroadcastParams bracketBookResponse = proto as SafBroadcastParams;
+                if (isResFailed)
+                {
+                    UFT_Helper.UFT_Message("Bracket and cover orders completed", string.Empty, LogMsgType.FAST_LOG);
+                    NorenStores.WindowManager.GetBracketPanel().BindSource(null);
+                    return;
+                }
+                NorenStores.BracketStore.InitBracketGridSrc(bracketBookResponse);
+            });
+        }
+
+        /// <summary>
+        /// Runs on the callback thread with no dispatcher hop, because the batch processor does the
+        /// UI marshalling itself. The final packet calls EndOfResponse, which triggers
+        /// OnOrdGridResponseEnd.
+        /// </summary>
+        public void OnOrdGetAllUserOrders(IExtensible proto, bool isResFailed, byte[] reqID = null, byte[] subRespon = null)
+        {
+            if (isResFailed)
+            {
+                safOrdBatchProcessor.EndOfResponse(reqID);
+                return;
+            }
+            safOrdBatchProcessor.BatchTheResponse(proto as SafBroadcastParams, reqID);
+        }
+
+        /// <summary>
+        /// The INIT and UPDATE states each complete their own handler's step. ResponseCount counts
+        /// data packets during reconnection.
+        /// </summary>
+        public override void OnOFSOrderRecovery(SafBroadcastParams orderBroadcastData, bool isResFailed, byte[] reqID = null, byte[] subRespon = null)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (isResFailed)
+                {
+                    UFT_Helper.UFT_Message("OFS orders received - " + OFSOrdersStore.OfsOrdersList.Count.ToString(), string.Empty, LogMsgType.FAST_LOG);
+                    if (NorenStores.CurrentAppStatus == AppStatus.RECONNECTION_SUCCESS_INIT)
+                    {
+                        NorenStores.AppInitializer.CompleteStep("OFS Orders");
+                    }
+                    else if (NorenStores.CurrentAppStatus == AppStatus.RECONNECTION_SUCCESS_UPDATE)
+                    {
+                        NorenStores.ReconnectHandler.CompleteStep("OFS Orders");
+                    }
+                    OFSOrdersStore.RefreshOfsOrders();
+                    return;
+                }
+                NorenStores.ReconnectHandler.ResponseCount++;
+                NorenStores.OfsStore.UpdateBracketGridSrc(orderBroadcastData, false);
+            });
+        }
+
+        public void OnOrdGetAllUserTrades(IExtensible proto, bool isResFailed, byte[] reqID = null, byte[] subRespon = null)
+        {
+            if (isResFailed)
+            {
+                safTrdBatchProcessor.EndOfResponse(reqID);
+                return;
+            }
+            safTrdBatchProcessor.BatchTheResponse(proto as SafBroadcastParams, reqID);
+        }
+
+        public override void OnPlaceOrderResponse(OrderAck orderAck, bool isResFailed, byte[] reqID = null, byte[] subRespon = null)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (isResFailed)
+                {
+                    return;
+                }
+                // A silent placement suppresses the acknowledgement popup; a failed placement
+                // shows nothing either.
+                if (reqID != null && Encoding.ASCII.GetString(reqID) == UFTConstants.PLACE_ORDER_SILENT)
+                {
+                    return;
+                }
+                UFT_Helper.UFT_ShowOrderAck(orderAck);
+            });
+        }
+
+        public void OnOrdGetAssignedUsers(IExtensible proto, bool isResponseFailed, byte[] reqID = null, byte[] subRespon = null)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (isResponseFailed)
+                {
+                    if (NorenStores.AssignedStore.GetAssignedUsers() != null)
+                    {
+                        UFT_Helper.UFT_Message("Assigned users received - " + NorenStores.AssignedStore.GetAssignedUsers().Count.ToString(), string.Empty, LogMsgType.FAST_LOG);
+                    }
+                    if (NorenStores.CurrentAppStatus == AppStatus.RECONNECTION_SUCCESS_INIT)
+                    {
+                        // Master roles other than investor and dealer finish the "Assigned
+                        // Clients" step instead of "Assigned Users". The step name must match the
+                        // one the initializer registered for that role.
+                        if (NorenStores.Session.RoleName.Contains("MASTER") && NorenStores.Session.UserPrivilege != UserPrev.ROLE_INVESTOR && NorenStores.Session.UserPrivilege != UserPrev.ROLE_DEALER)
+                        {
+                            NorenStores.AppInitializer.CompleteStep("Assigned Clients");
+                            return;
+                        }
+                        NorenStores.AppInitializer.CompleteStep("Assigned Users");
+                        return;
+                    }
+                }
+                else
+                {
+                    NorenStores.AssignedStore.SetAssignedUser(proto as EntityList, true);
+                }
+            });
+        }
+
+        internal void OnClientGetAssignedUsers(IExtensible proto, bool isResponseFailed, byte[] reqID = null, byte[] subRespon = null)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (isResponseFailed)
+                {
+                    if (NorenStores.AssignedStore.GetAssignedUsers() != null)
+                    {
+                        UFT_Helper.UFT_Message("Assigned users received - " + NorenStores.AssignedStore.GetAssignedUsers().Count.ToString(), string.Empty, LogMsgType.FAST_LOG);
+                    }
+                    if (NorenStores.CurrentAppStatus == AppStatus.RECONNECTION_SUCCESS_INIT)
+                    {
+                        NorenStores.AppInitializer.CompleteStep("Assigned Users");
+                        return;
+                    }
+                }
+                else
+                {
+                    NorenStores.AssignedStore.SetAssignedUser(proto as EntityList, true);
+                }
+            });
+        }
+
+        public override void OnGetAssignedUserResponse(EntityList entityList, bool isResFailed, byte[] reqID = null, byte[] subRespon = null)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (isResFailed)
+                {
+                    if (NorenStores.Session.GetAssignedEntities() != null)
+                    {
+                        UFT_Helper.UFT_Message("Assigned entities received - " + NorenStores.Session.GetAssignedEntities().Count.ToString(), string.Empty, LogMsgType.FAST_LOG);
+                    }
+                    if (NorenStores.CurrentAppStatus == AppStatus.RECONNECTION_SUCCESS_INIT)
+                    {
+                        NorenStores.AppInitializer.CompleteStep("Assigned Entities");
+                        return;
+                    }
+                }
+                else
+                {
+                    NorenStores.Session.SetAssignedEntities(entityList);
+                }
+            });
+        }
+
+        /// <summary>
+        /// On end of stream the exchange and product lists are cleared in the session. SaveExcgList
+        /// is expected to have filled its own store from the data packets.
+        /// </summary>
+        public void OnUsrGetAssignedProducts(IExtensible proto, bool isResponseFailed, byte[] reqID = null, byte[] subRespon = null)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (isResponseFailed)
+                {
+                    UFT_Helper.UFT_Message("Assigned exchanges received", string.Empty, LogMsgType.FAST_LOG);
+                    NorenStores.Session.ClearExchanges();
+                    NorenStores.Session.ClearProducts();
+                    if (NorenStores.CurrentAppStatus == AppStatus.RECONNECTION_SUCCESS_INIT)
+                    {
+                        NorenStores.AppInitializer.CompleteStep("Assigned Products");
+                        return;
+                    }
+                }
+                else
+                {
+                    ExchProd_Data.SaveExcgList(proto as ProductInfo);
+                }
+            });
+        }
+
+        /// <summary>
+        /// During shutdown, late scrip packets are dropped so the stores being torn down are not
+        /// touched.
+        /// </summary>
+        public void OnGetScripMaster(IExtensible proto, bool isResFailed, byte[] reqID = null, byte[] subRespon = null)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (UFT_Exit.isAppExiting)
+                {
+                    return;
+                }
+                if (isResFailed)
+                {
+                    return;
+                }
+
+                Scripdetails scripDetails = proto as Scripdetails;
+
+                if (scripDetails == null)
+                {
+                    return;
+                }
+
+                string ExchName = string.Empty;
+                if (reqID != null)
+                {
+                    ExchName = Encoding.ASCII.GetString(reqID);
+                }
+
+                MarketWatchStore.InsertScripDataToMarketWatchList(scripDetails, ExchName);
+
+                NorenStores.ScripWatcher.AddOrUpdateScrip(scripDetails);
+            });
+        }
+
+        public void OnGetScripMasterUpdate(IExtensible proto, bool isResFailed, byte[] reqID = null, byte[] subRespon = null)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (UFT_Exit.isAppExiting)
+                {
+                    return;
+                }
+                if (isResFailed)
+                {
+                    return;
+                }
+
+                Scripdetails scripDetails = proto as Scripdetails;
+                if (scripDetails == null)
+                {
+                    return;
+                }
+
+                DepthScripWatcher.UpdateDepthScrips(scripDetails);
+            });
+        }
+
+        public void OnGetScripUpdates(IExtensible proto, bool isResFailed, byte[] reqID = null, byte[] subRespon = null)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (isResFailed)
+                {
+                    MarketWatchStore.OnScripUpdatesCompleted();
+                    MilaBex.NorenUtils.CheckForErrCode(subRespon, "");
+                    return;
+                }
+                MarketWatchStore.UpdateScripDetailsTable(proto as Scripdetails);
+            });
+        }
+
+        /// <summary>
+        /// Runs at Send priority so the scrip download is not starved by the render and input
+        /// queues. At end of stream, the downloading exchange is marked complete, its count is set
+        /// to the number actually saved, and the security file is written.
+        /// </summary>
+        public void OnGetAllScripMaster(IExtensible proto, bool isResFailed, byte[] reqID = null, byte[] subRespon = null)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (isResFailed)
+                {
+                    // reqID is read here and the result discarded, so this line needs a non-null
+                    // reqID.
+                    _ = Encoding.ASCII.GetString(reqID);
+                    if (LoginWindowViewModel.DownloadingExchange != null)
+                    {
+                        LoginWindowViewModel.DownloadingExchange.IsDownloaded = true;
+                        LoginWindowViewModel.DownloadingExchange.Count = LoginPrefPage.DownloadCount;
+
+                        UFT_Helper.UFT_Message("Exchange " + LoginWindowViewModel.DownloadingExchange.ExchName + " - Total Instruments saved " + LoginWindowViewModel.DownloadingExchange.Count.ToString() + " / " + LoginPrefPage.SelectedExchangeDownloadCount.ToString(), string.Empty, LogMsgType.ENTIRE_MSG);
+
+                        // Scrip details are initialized only when at least one instrument was
+                        // saved.
+                        if (LoginPrefPage.DownloadCount > 0)
+                        {
+                            ScripsStore.InitializeScripDetails(LoginWindowViewModel.DownloadingExchange.ExchName, LoginPrefPage.DownloadCount, true);
+                        }
+                    }
+                    NorenStores.AppInitializer.SaveSecFile();
+                    MilaBex.NorenUtils.CheckForErrCode(subRespon, "");
+                    return;
+                }
+                ScripsStore.SaveScripDetails(proto as Scripdetails);
+            }, DispatcherPriority.Send);
+        }
+
+        /// <summary>
+        /// A null reqID marks the login-page flow, which returns to the login page. Any tag marks
+        /// the password-verify window, which is closed instead.
+        /// </summary>
+        public void OnRqUserAuthKey(IExtensible userResponse, bool isResFailed, byte[] reqID = null, byte[] subRespon = null)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (!(userResponse is UserAuthKeyResponse rqUserAuthKeyResponse))
+                {
+                    return;
+                }
+
+                if (!isResFailed)
+                {
+                    // Accepts any status that contains STATUS_OK, not just an exact match.
+                    if (rqUserAuthKeyResponse.ReqStatus.Contains(STATUS_OK))
+                    {
+                        UFT_Helper.UFT_RunTaskWhenTimerExists(250, () =>
+                        {
+                            UFT_Helper.UFT_MsgBox(null, ResourceConstants.Success, rqUserAuthKeyResponse.ReqStatus, IconType.INFORMATION);
+                        });
+
+                        if (reqID == null)
+                        {
+                            NorenStores.LoginInst.loginWindowViewModel.OnLoginChangePwdClickEvents();
+                            NorenStores.LoginInst.loginPage.ResetLoginPage();
+                            NorenStores.LoginInst.siapps.MainFrame.Navigate(NorenStores.LoginInst.loginPage);
+                            return;
+                        }
+                        NorenStores.LoginInst.passwordVerifyWindow.ResetCloseOnCmd();
+                        NorenStores.LoginInst.passwordVerifyWindow.Close();
+                        return;
+                    }
+                    UFT_Helper.UFT_MsgBox(null, ResourceConstants.Error, rqUserAuthKeyResponse.ReqStatus, MsgBoxButtons.OK, IconType.EXCLAMATION, true, string.Empty);
+                    return;
+                }
+                MilaBex.NorenUtils.CheckForErrCode(subRespon, "");
+            });
+        }
+
+        /// <summary>
+        /// reqID carries the user name, which is saved as the last login user so the login page
+        /// pre-fills it. An OK status here is an exact, case-sensitive match on "Ok".
+        /// </summary>
+        public void OnResetUser(IExtensible userResponse, bool isResFailed, byte[] reqID = null, byte[] subRespon = null)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (!(userResponse is UserAuthKeyResponse rqUserAuthKeyResponse))
+                {
+                    return;
+                }
+
+                if (!isResFailed)
+                {
+                    if (rqUserAuthKeyResponse.ReqStatus == "Ok")
+                    {
+                        string userName = Encoding.ASCII.GetString(reqID);
+                        NorenStores.SettingManager.SetValue(UFTConstants.LAST_LOGIN_USER, userName, string.Empty);
+                        UFT_Helper.UFT_RunTaskWhenTimerExists(250, () =>
+                        {
+                            UFT_Helper.UFT_MsgBox(null, ResourceConstants.Alert, "Password reset successfully. Please login with the new password", IconType.INFORMATION);
+                        });
+                        NorenStores.LoginInst.ResetPwdVM.ClearSecurityQues();
+                        NorenStores.LoginInst.loginPage.ResetLoginPage();
+                        NorenStores.LoginInst.siapps.MainFrame.Navigate(NorenStores.LoginInst.loginPage);
+                        return;
+                    }
+                    UFT_Helper.UFT_MsgBox(null, ResourceConstants.Error, rqUserAuthKeyResponse.ReqStatus, MsgBoxButtons.OK, IconType.EXCLAMATION, true, string.Empty);
+                    return;
+                }
+                MilaBex.NorenUtils.CheckForErrCode(subRespon, "");
+            });
+        }
+
+        public void OnRqChangePwd(IExtensible userResponse, bool isResFailed, byte[] reqID = null, byte[] subRespon = null)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (!(userResponse is UserAuthKeyResponse rqUserAuthKeyResponse))
+                {
+                    return;
+                }
+
+                if (!isResFailed)
+                {
+                    if (rqUserAuthKeyResponse.ReqStatus == "Ok")
+                    {
+                        string userName = Encoding.ASCII.GetString(reqID);
+                        NorenStores.SettingManager.SetValue(UFTConstants.LAST_LOGIN_USER, userName, string.Empty);
+                        UFT_Helper.UFT_RunTaskWhenTimerExists(250, () =>
+                        {
+                            UFT_Helper.UFT_MsgBox(null, ResourceConstants.Alert, "Password changed successfully. Please login again", IconType.INFORMATION);
+                        });
+                        NorenStores.LoginInst.ResetPwdVM.ClearSecurityQues();
+                        NorenStores.LoginInst.loginPage.ResetLoginPage();
+                        NorenStores.LoginInst.siapps.MainFrame.Navigate(NorenStores.LoginInst.loginPage);
+                        return;
+                    }
+                    UFT_Helper.UFT_MsgBox(null, ResourceConstants.Error, rqUserAuthKeyResponse.ReqStatus, MsgBoxButtons.OK, IconType.EXCLAMATION, true, string.Empty);
+                }
+            });
+        }
+
+        public void OnRqSetPwd(IExtensible userResponse, bool isResFailed, byte[] reqID = null, byte[] subRespon = null)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (!(userResponse is UserAuthKeyResponse rqUserAuthKeyResponse))
+                {
+                    return;
+                }
+
+                if (!isResFailed)
+                {
+                    // Registration success is a case-insensitive substring match on
+                    // REQ_USER_AUTH_RESP_SUCCESS.
+                    if (rqUserAuthKeyResponse.ReqStatus.ToUpper().Contains(REQ_USER_AUTH_RESP_SUCCESS))
+                    {
+                        UFT_Helper.UFT_RunTaskWhenTimerExists(250, () =>
+                        {
+                            UFT_Helper.UFT_MsgBox(null, ResourceConstants.Alert, UserInterfaceConstants.LogIn, IconType.INFORMATION);
+                        });
+
+                        NorenStores.LoginInst.loginPage.RegisterPageVM.ClearAllPage();
+                        NorenStores.LoginInst.loginPage.RegisterPageVM.NavigateToLoginPage();
+                        return;
+                    }
+                    UFT_Helper.UFT_MsgBox(null, ResourceConstants.Error, rqUserAuthKeyResponse.ReqStatus, MsgBoxButtons.OK, IconType.EXCLAMATION, true, string.Empty);
+                }
+            });
+        }
+
+        public void OnChangeUserPwd(IExtensible userResponse, bool isResFailed, byte[] reqID = null, byte[] subRespon = null)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (!(userResponse is UserAuthKeyResponse rqUserAuthKeyResponse))
+                {
+                    return;
+                }
+
+                if (!isResFailed)
+                {
+                    if (rqUserAuthKeyResponse.ReqStatus == "Ok")
+                    {
+                        UFT_Helper.UFT_CloseChangePwdPopup();
+                        UFT_Helper.UFT_MsgBox(App.MainShell, ResourceConstants.Success, "Password changed successfully for " + NorenStores.Session.LoggedInUser, IconType.INFORMATION);
+                        UFT_Helper.UFT_Message("Password changed successfully for " + NorenStores.Session.LoggedInUser, string.Empty, LogMsgType.ENTIRE_MSG);
+                        return;
+                    }
+                    NorenStores.LoginInst.changePwdPopup.ClearPasswords();
+                    UFT_Helper.UFT_MsgBox(App.MainShell, ResourceConstants.Error, rqUserAuthKeyResponse.ReqStatus, IconType.ERROR);
+                    return;
+                }
+                MilaBex.NorenUtils.CheckForErrCode(subRespon, "");
+            });
+        }
+
+        public void OnSendRequestFailedAlert(IExtensible proto, bool isResFailed, byte[] reqID = null, byte[] subRespon = null)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (isResFailed)
+                {
+                    UFT_Helper.UFT_MsgBox(null, ResourceConstants.Alert, "Unable to process the request", IconType.WARNING);
+                }
+            });
+        }
+
+        /// <summary>
+        /// reqID is "USER" or "CLIENT" and decides which groups view model takes the updated keys.
+        /// Any other tag is ignored.
+        /// </summary>
+        public void OnAddToGroup(IExtensible proto, bool isResFailed, byte[] reqID = null, byte[] subRespon = null)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                KeyFields keyFields = proto as KeyFields;
+                if (isResFailed)
+                {
+                    UFT_Helper.UFT_Message("Failed to add to group", string.Empty, LogMsgType.NONE);
+                    MilaBex.NorenUtils.CheckForErrCode(subRespon, "");
+                    return;
+                }
+                // Only the success path decodes reqID, so reqID must be non-null when the reply
+                // succeeds.
+                string reqTransaction = Encoding.ASCII.GetString(reqID);
+                if (reqTransaction == "USER")
+                {
+                    NorenStores.UserGroupsVM.UpdateGroupKeys(keyFields.Keys);
+                    return;
+                }
+                if (reqTransaction == "CLIENT")
+                {
+                    NorenStores.ClientGroupsVM.UpdateGroupKeys(keyFields.Keys);
+                }
+            });
+        }
+
+        public void OnRemoveFromGroup(IExtensible proto, bool isResFailed, byte[] reqID = null, byte[] subRespon = null)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                KeyFields keyFields = proto as KeyFields;
+                if (isResFailed)
+                {
+                    UFT_Helper.UFT_Message("Failed to remove from group", string.Empty, LogMsgType.NONE);
+                    MilaBex.NorenUtils.CheckForErrCode(subRespon, "");
+                    return;
+                }
+                string reqTransaction = Encoding.ASCII.GetString(reqID);
+                if (reqTransaction == "USER")
+                {
+                    NorenStores.UserGroupsVM.UpdateGroupKeys(keyFields.Keys);
+                    return;
+                }
+                if (reqTransaction == "CLIENT")
+                {
+                    NorenStores.ClientGroupsVM.UpdateGroupKeys(keyFields.Keys);
+                }
+            });
+        }
+
+        public void OnUpdateGroup(IExtensible proto, bool isResFailed, byte[] reqID = null, byte[] subRespon = null)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                KeyFields keyFields = proto as KeyFields;
+                if (isResFailed)
+                {
+                    UFT_Helper.UFT_Message("Failed to update group", string.Empty, LogMsgType.NONE);
+                    MilaBex.NorenUtils.CheckForErrCode(subRespon, "");
+                    return;
+                }
+                string reqTransaction = Encoding.ASCII.GetString(reqID);
+                if (reqTransaction == "USER")
+                {
+                    NorenStores.UserGroupsVM.UpdateGroupKeys(keyFields.Keys);
+                    return;
+                }
+                if (reqTransaction == "CLIENT")
+                {
+                    NorenStores.ClientGroupsVM.UpdateGroupKeys(keyFields.Keys);
+                }
+            });
+        }
+
+        public void OnGetRoles(IExtensible proto, bool isResFailed, byte[] reqID = null, byte[] subRespon = null)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                KeyFields keyFields = proto as KeyFields;
+                if (keyFields == null)
+                {
+                    return;
+                }
+                if (!isResFailed)
+                {
+                    NorenStores.RolesVM.LoadRoles(keyFields.Keys);
+                    return;
+                }
+                MilaBex.NorenUtils.CheckForErrCode(subRespon, "");
+            });
+        }
+
+        public void OnGetRoleData(IExtensible proto, bool isResFailed, byte[] reqID = null, byte[] subRespon = null)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                // Replies with no RoleData are dropped before the reqID check, on both success and
+                // failure.
+                RoleData roleData = proto as RoleData;
+                if (roleData == null)
+                {
+                    return;
+                }
+                if (!isResFailed)
+                {
+                    string roleName = string.Empty;
+                    if (reqID != null)
+                    {
+                        roleName = Encoding.ASCII.GetString(reqID);
+                    }
+                    if (string.IsNullOrEmpty(roleName))
+                    {
+                        return;
+                    }
+                    // "LOGGEDIN_ROLE" is the reserved tag for the current user's own role. Any
+                    // other tag is taken as the name of the role being edited.
+                    if (roleName == "LOGGEDIN_ROLE")
+                    {
+                        NorenStores.Session.SetRoleData(roleData);
+                        return;
+                    }
+                    NorenStores.RolesVM.SetRoleData(roleName, roleData);
+                    UFT_Helper.UFT_Message("Role data received for " + roleName, string.Empty, LogMsgType.NONE);
+                    return;
+                }
+                string reqString = string.Empty;
+                if (reqID != null)
+                {
+                    reqString = Encoding.ASCII.GetString(reqID);
+                }
+                if (string.IsNullOrEmpty(reqString))
+                {
+                    return;
+                }
+                if (reqString == "LOGGEDIN_ROLE")
+                {
+                    NorenStores.Session.SetRoleData(roleData);
+                }
+                MilaBex.NorenUtils.CheckForErrCode(subRespon, "");
+            });
+        }
+
+        /// <summary>
+        /// The user id list is rebuilt from scratch on each packet. Blank and duplicate keys are
+        /// skipped, so each id appears once.
+        /// </summary>
+        public void OnGetUsersList(IExtensible proto, bool isResFailed, byte[] reqID = null, byte[] subRespon = null)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                KeyFields keyFields = proto as KeyFields;
+                if (keyFields == null)
+                {
+                    return;
+                }
+                if (!isResFailed)
+                {
+                    if (keyFields.Keys != null)
+                    {
+                        // Cleared first so that users removed on the server do not linger. A reply
+                        // with no keys leaves the previous list in place.
+                        NorenStores.AssignedStore.GetUserIds().Clear();
+                        foreach (string key in keyFields.Keys)
+                        {
+                            if (!string.IsNullOrEmpty(key) && !string.IsNullOrWhiteSpace(key) && !NorenStores.AssignedStore.GetUserIds().Contains(key))
+                            {
+                                NorenStores.EntityStore.AddUser(key);
+                                NorenStores.AssignedStore.GetUserIds().Add(key);
+                            }
+                        }
+                        NorenStores.EntityStore.RefreshEntities(EntityType.USER);
+                        if (NorenStores.UserSettingsVM != null)
+                        {
+                            NorenStores.UserSettingsVM.RefreshUsers();
+                        }
+                        if (NorenStores.DealerSettingsVM != null)
+                        {
+                            NorenStores.DealerSettingsVM.RefreshUsers();
+                        }
+                        // The return inside the ClientSettingsVM check has no effect, since
+                        // nothing follows it.
+                        if (NorenStores.ClientSettingsVM != null)
+                        {
+                            NorenStores.ClientSettingsVM.RefreshClients();
+                            return;
+                        }
+                    }
+                }
+                else
+                {
+                    if (MilaBex.NorenUtils.IsSuccesCode(subRespon))
+                    {
+                        UFT_Helper.UFT_Message("User list saved successfully", string.Empty, LogMsgType.NONE);
+                        return;
+                    }
+                    MilaBex.NorenUtils.CheckForErrCode(subRespon, "");
+                }
+            });
+        }
+
+        public void OnGetClientsIdList(IExtensible proto, bool isResFailed, byte[] reqID = null, byte[] subRespon = null)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                EntityList entityList = proto as EntityList;
+                if (entityList == null)
+                {
+                    return;
+                }
+                if (!isResFailed)
+                {
+                    if (entityList.Entities != null)
+                    {
+                        NorenStores.EntityStore.LogStep("Client list update started");
+                        NorenStores.AssignedStore.GetClientIds().Clear();
+                        // BeginUpdate and EndUpdate suppress a change notification per added id,
+                        // so the bound grid refreshes once. EndUpdate runs only if the lock is
+                        // held at that point, whichever call set it.
+                        if (!NorenStores.AssignedStore.GetClientIds().IsLockUpdate)
+                        {
+                            NorenStores.AssignedStore.GetClientIds().BeginUpdate();
+                        }
+                        foreach (EntityListItem item in entityList.Entities)
+                        {
+                            if (item != null && !string.IsNullOrEmpty(item.Id))
+                            {
+                                NorenStores.EntityStore.AddClient(item.Id);
+                                NorenStores.AssignedStore.GetClientIds().Add(item.Id);
+                            }
+                        }
+                        if (NorenStores.AssignedStore.GetClientIds().IsLockUpdate)
+                        {
+                            NorenStores.AssignedStore.GetClientIds().EndUpdate();
+                        }
+                        NorenStores.EntityStore.LogStep("Client list update completed");
+                        NorenStores.EntityStore.RefreshEntities(EntityType.CLIENT);
+                        return;
+                    }
+                }
+                else
+                {
+                    if (MilaBex.NorenUtils.IsSuccesCode(subRespon))
+                    {
+                        string message = "Client list saved successfully - Total Clients - ";
+                        var clientIds = NorenStores.AssignedStore.GetClientIds();
+                        UFT_Helper.UFT_Message(message + clientIds?.Count, string.Empty, LogMsgType.NONE);
+                        return;
+                    }
+                    MilaBex.NorenUtils.CheckForErrCode(subRespon, "");
+                }
+            });
+        }
+
+        public void OnGetAssignedKeys(IExtensible proto, bool isResFailed, byte[] reqID = null, byte[] subRespon = null)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                KeyFields keyFields = proto as KeyFields;
+                if (keyFields == null)
+                {
+                    return;
+                }
+                if (!isResFailed)
+                {
+                    if (keyFields.Keys != null)
+                    {
+                        // Keys are de-duplicated in a local list before the assigned-key set for
+                        // the tag in reqID is replaced.
+                        List<string> keys = new List<string>();
+                        foreach (string key in keyFields.Keys)
+                        {
+                            if (!string.IsNullOrEmpty(key) && !string.IsNullOrWhiteSpace(key) && !keys.Contains(key))
+                            {
+                                keys.Add(key);
+                            }
+                        }
+                        string reqString = Encoding.ASCII.GetString(reqID);
+                        NorenStores.AssignedStore.SetAssignedKeys(reqString, keys);
+                        return;
+                    }
+                }
+                else
+                {
+                    if (MilaBex.NorenUtils.IsSuccesCode(subRespon))
+                    {
+                        string reqString = Encoding.ASCII.GetString(reqID);
+                        UFT_Helper.UFT_Message("Assigned list saved successfully for " + reqString, string.Empty, LogMsgType.NONE);
+                        return;
+                    }
+                    MilaBex.NorenUtils.CheckForErrCode(subRespon, "");
+                }
+            });
+        }
+
+        /// <summary>
+        /// Success for save, delete and client save arrives on the isResFailed branch with a
+        /// success code in subRespon. A reqID of "ADD", "MODIFY" or "RESET" picks the message. Any
+        /// other tag refreshes the user details instead.
+        /// </summary>
+        public void OnUserSaveResponse(IExtensible proto, bool isResFailed, byte[] reqID = null, byte[] subRespon = null)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (isResFailed)
+                {
+                    if (MilaBex.NorenUtils.IsSuccesCode(subRespon))
+                    {
+                        string reqString = Encoding.ASCII.GetString(reqID);
+                        if (reqString == "ADD")
+                        {
+                            UFT_Helper.UFT_MsgBox(null, ResourceConstants.Success, "User added successfully", IconType.INFORMATION);
+                            UFT_Helper.UFT_Message("User added successfully", string.Empty, LogMsgType.NONE);
+                            return;
+                        }
+                        if (reqString == "MODIFY")
+                        {
+                            UFT_Helper.UFT_MsgBox(null, ResourceConstants.Success, "User modified successfully", IconType.INFORMATION);
+                            UFT_Helper.UFT_Message("User modified successfully", string.Empty, LogMsgType.NONE);
+                            return;
+                        }
+                        if (reqString == "RESET")
+                        {
+                            UFT_Helper.UFT_MsgBox(null, ResourceConstants.Success, "User reset successfully", IconType.INFORMATION);
+                            UFT_Helper.UFT_Message("User reset successfully", string.Empty, LogMsgType.NONE);
+                            return;
+                        }
+                        if (NorenStores.UserSettingsVM != null)
+                        {
+                            NorenStores.UserSettingsVM.RefreshUserDetails();
+                            return;
+                        }
+                    }
+                    else
+                    {
+                        MilaBex.NorenUtils.CheckForErrCode(subRespon, "");
+                    }
+                }
+            });
+        }
+
+        public void OnDeleteUser(IExtensible proto, bool isResFailed, byte[] reqID = null, byte[] subRespon = null)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (isResFailed)
+                {
+                    if (MilaBex.NorenUtils.IsSuccesCode(subRespon))
+                    {
+                        if (NorenStores.LoginHistoryVM != null)
+                        {
+                            string userId = Encoding.ASCII.GetString(reqID);
+                            NorenStores.LoginHistoryVM.RemoveEntity(userId);
+                            UFT_Helper.UFT_MsgBox(null, ResourceConstants.Alert, "User deleted successfully - " + userId, IconType.WARNING);
+                            UFT_Helper.UFT_Message("User deleted successfully - " + userId, string.Empty, LogMsgType.NONE);
+                            return;
+                        }
+                    }
+                    else
+                    {
+                        MilaBex.NorenUtils.CheckForErrCode(subRespon, "");
+                    }
+                }
+            });
+        }
+
+        public void OnClientSaveResponse(IExtensible proto, bool isResFailed, byte[] reqID = null, byte[] subRespon = null)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (isResFailed)
+                {
+                    if (MilaBex.NorenUtils.IsSuccesCode(subRespon))
+                    {
+                        if (Encoding.ASCII.GetString(reqID) == "ADD")
+                        {
+                            UFT_Helper.UFT_MsgBox(null, ResourceConstants.Success, "User added successfully", IconType.INFORMATION);
+                            UFT_Helper.UFT_Message("User added successfully", string.Empty, LogMsgType.NONE);
+                            return;
+                        }
+                        if (NorenStores.ClientSettingsVM != null)
+                        {
+                            NorenStores.ClientSettingsVM.RefreshClientDetails();
+                            return;
+                        }
+                    }
+                    else
+                    {
+                        MilaBex.NorenUtils.CheckForErrCode(subRespon, "");
+                    }
+                }
+            });
+        }
+
+        public void OnDeleteInvestor(IExtensible proto, bool isResFailed, byte[] reqID = null, byte[] subRespon = null)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (isResFailed)
+                {
+                    if (MilaBex.NorenUtils.IsSuccesCode(subRespon))
+                    {
+                        if (NorenStores.LoginHistoryVM != null)
+                        {
+                            string userId = Encoding.ASCII.GetString(reqID);
+                            NorenStores.LoginHistoryVM.RemoveEntity(userId);
+                            UFT_Helper.UFT_MsgBox(null, ResourceConstants.Alert, "Investor deleted successfully - " + userId, IconType.WARNING);
+                            UFT_Helper.UFT_Message("Investor deleted successfully - " + userId, string.Empty, LogMsgType.NONE);
+                            return;
+                        }
+                    }
+                    else
+                    {
+                        MilaBex.NorenUtils.CheckForErrCode(subRespon, "");
+                    }
+                }
+            });
+        }
+
+        /// <summary>
+        /// The UserDetails payload is read from subRespon, not from the proto argument. reqID
+        /// chooses between add, delete confirmation, edit, and view.
+        /// </summary>
+        public void OnRqLoginDetails(IExtensible userResponse, bool isResFailed, byte[] reqID = null, byte[] subRespon = null)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (!isResFailed)
+                {
+                    string ResponStr = string.Empty;
+                    UserDetails userResponse1 = UFT_Convertor.ProtoDeSerializer<UserDetails>(subRespon, true);
+                    if (reqID != null)
+                    {
+                        ResponStr = Encoding.ASCII.GetString(reqID);
+                    }
+
+                    if (ResponStr == DataConstants.USER_ADD)
+                    {
+                        if (NorenStores.UserManagementVM != null && userResponse1 != null)
+                        {
+                            UFT_Invoker.AddUserToSource(userResponse1, false);
+                            return;
+                        }
+                    }
+                    else if (NorenStores.LoginHistoryVM != null && userResponse1 != null)
+                    {
+                        if (ResponStr == DataConstants.USER_DELETE)
+                        {
+                            // Privilege 5 offers a delete-investor option. When that box is
+                            // checked, the investor delete replaces the user delete.
+                            if (userResponse1.UserPrivilege == 5u)
+                            {
+                                int result = -1;
+                                UFT_Popup popup = new UFT_Popup();
+                                popup.SetOption("Delete the investor account as well", false);
+                                string messageString = string.Format("Do you want to delete user {0} permanently?", userResponse1.UserId);
+                                // The modal popup blocks the dispatcher until answered. A result
+                                // of 1 means Yes.
+                                popup.ShowPopup(null, "Confirmation", messageString, ref result, MsgBoxButtons.YESNO, IconType.QUESTION, false, string.Empty);
+                                if (result == 1)
+                                {
+                                    if (popup.IsOptionChecked())
+                                    {
+                                        ReqBroker.SendDeleteInvestor(OnDeleteInvestor, userResponse1.UserId);
+                                        return;
+                                    }
+                                    ReqBroker.SendDeleteUser(OnDeleteUser, userResponse1.UserId);
+                                    return;
+                                }
+                            }
+                            else
+                            {
+                                string messageString = string.Format("Do you want to delete user {0} permanently?", userResponse1.UserId);
+                                if (UFT_Helper.UFT_MsgBox(null, "Confirmation", messageString, MsgBoxButtons.YESNO, IconType.QUESTION, false, string.Empty) == 1)
+                                {
+                                    ReqBroker.SendDeleteUser(OnDeleteUser, userResponse1.UserId);
+                                    return;
+                                }
+                            }
+                        }
+                        else
+                        {
+                            if (ResponStr == UserInterfaceConstants.Edit)
+                            {
+                                if (userResponse1.UserPrivilege == 5u)
+                                {
+                                    UFT_Invoker.ClientChangesInProfile(userResponse1, true);
+                                    return;
+                                }
+                                UFT_Invoker.UserChangesInProfile(userResponse1, true);
+                                return;
+                            }
+                            if (userResponse1.UserPrivilege == 5u)
+                            {
+                                UFT_Invoker.ClientChangesInProfile(userResponse1, false);
+                                return;
+                            }
+                            UFT_Invoker.UserChangesInProfile(userResponse1, false);
+                            return;
+                        }
+                    }
+                }
+                else if (MilaBex.NorenUtils.IsSuccesCode(subRespon))
+                {
+                    UFT_Helper.UFT_Message("Sucessfully completed", string.Empty, LogMsgType.NONE);
+                }
+            });
+        }
+
+        /// <summary>
+        /// clientDetailsPacket is taken before the dispatcher hop and captured in the closure.
+        /// </summary>
+        public void OnRqClientDetails(IExtensible userResponse, bool isResFailed, byte[] reqID = null, byte[] subRespon = null)
+        {
+            ClientDetails clientDetailsPacket = userResponse as ClientDetails;
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (!isResFailed)
+                {
+                    if (NorenStores.LoginHistoryVM != null)
+                    {
+                        string ResponStr = Encoding.ASCII.GetString(reqID);
+                        if (ResponStr == ResourceConstants.ClientAdd)
+                        {
+                            if (NorenStores.ClientSettingsVM != null)
+                            {
+                                NorenStores.ClientSettingsVM.AddLoginUserToSource(clientDetailsPacket);
+                                return;
+                            }
+                        }
+                        else if (ResponStr == ResourceConstants.ClientEdit || ResponStr == ResourceConstants.ClientModify)
+                        {
+                            if (NorenStores.ClientSettingsVM != null)
+                            {
+                                NorenStores.ClientSettingsVM.RefreshClientsList(clientDetailsPacket);
+                                return;
+                            }
+                        }
+                        else
+                        {
+                            if (ResponStr == UserInterfaceConstants.Edit)
+                            {
+                                UFT_Invoker.ChangesInProfile(clientDetailsPacket, true);
+                                return;
+                            }
+                            UFT_Invoker.ChangesInProfile(clientDetailsPacket, false);
+                            return;
+                        }
+                    }
+                }
+                else
+                {
+                    string ResponStr = Encoding.ASCII.GetString(reqID);
+                    if (ResponStr == ResourceConstants.ClientEdit && NorenStores.ClientSettingsVM != null)
+                    {
+                        // On end of stream, responses for a bulk client edit or modify are
+                        // counted. OnClientsUpdated fires once, when the count reaches
+                        // RequestCount: edit passes true and modify passes false.
+                        NorenStores.ClientSettingsVM.ResponseCount++;
+                        if (NorenStores.ClientSettingsVM.RequestCount == NorenStores.ClientSettingsVM.ResponseCount)
+                        {
+                            NorenStores.ClientSettingsVM.OnClientsUpdated(true);
+                        }
+                    }
+                    if (ResponStr == ResourceConstants.ClientModify && NorenStores.ClientSettingsVM != null)
+                    {
+                        NorenStores.ClientSettingsVM.ResponseCount++;
+                        if (NorenStores.ClientSettingsVM.RequestCount == NorenStores.ClientSettingsVM.ResponseCount)
+                        {
+                            NorenStores.ClientSettingsVM.OnClientsUpdated(false);
+                        }
+                    }
+                    if (MilaBex.NorenUtils.IsSuccesCode(subRespon))
+                    {
+                        UFT_Helper.UFT_Message("Successfully completed", string.Empty, LogMsgType.NONE);
+                    }
+                }
+            });
+        }
+
+        /// <summary>
+        /// A non-empty reqID routes the margin to the OI creation view. A reply with no tag goes to
+        /// the order margin view.
+        /// </summary>
+        public void OnGetOrderMargin(IExtensible proto, bool isResFailed, byte[] reqID = null, byte[] subRespon = null)
+        {
+            string reqString = string.Empty;
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (reqID != null)
+                {
+                    reqString = Encoding.ASCII.GetString(reqID);
+                }
+                OrderMarginAck marginAck = proto as OrderMarginAck;
+                if (marginAck == null)
+                {
+                    return;
+                }
+                if (!isResFailed)
+                {
+                    if (!string.IsNullOrEmpty(reqString))
+                    {
+                        NorenStores.OiCreationVM?.UpdateMargin(marginAck, reqString);
+                        return;
+                    }
+                    if (NorenStores.OrderMarginVM != null)
+                    {
+                        NorenStores.OrderMarginVM.UpdateMargin(marginAck);
+                        return;
+                    }
+                }
+                else
+                {
+                    UFT_Helper.UFT_Message("Failed to get order margin", string.Empty, LogMsgType.NONE);
+                    MilaBex.NorenUtils.CheckForErrCode(subRespon, "");
+                }
+            });
+        }
+
+        public void OnGetClientsList(IExtensible userResponse, bool isResFailed, byte[] reqID = null, byte[] subRespon = null)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                EntityList entityList = userResponse as EntityList;
+                ShowEntityListResponse(entityList, isResFailed, subRespon);
+            });
+        }
+
+        public void OnGetAdminUserList(IExtensible userResponse, bool isResFailed, byte[] reqID = null, byte[] subRespon = null)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                EntityList entityList = userResponse as EntityList;
+                ShowEntityListResponse(entityList, isResFailed, subRespon);
+            });
+        }
+
+        public void OnGetDealerList(IExtensible userResponse, bool isResFailed, byte[] reqID = null, byte[] subRespon = null)
+        {
+            EntityList entityList = userResponse as EntityList;
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                ShowEntityListResponse(entityList, isResFailed, subRespon);
+            });
+        }
+
+        public void OnGetInvestorList(IExtensible userResponse, bool isResFailed, byte[] reqID = null, byte[] subRespon = null)
+        {
+            EntityList entityList = userResponse as EntityList;
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                ShowEntityListResponse(entityList, isResFailed, subRespon);
+            });
+        }
+
+        /// <summary>
+        /// Shared by the client, admin, dealer and investor list handlers. An end of stream with a
+        /// success code logs the list total. The specific rejection for an unregistered social
+        /// login gets its own message; any other error message is shown as is.
+        /// </summary>
+        private static void ShowEntityListResponse(EntityList entityList, bool isResFailed, byte[] subRespon)
+        {
+            if (!isResFailed)
+            {
+                if (NorenStores.LoginHistoryVM != null)
+                {
+                    NorenStores.LoginHistoryVM.AddLoginUserToSource(entityList);
+                }
+                return;
+            }
+            if (MilaBex.NorenUtils.IsSuccesCode(subRespon))
+            {
+                if (NorenStores.LoginHistoryVM.EntityItemsList != null)
+                {
+                    UFT_Helper.UFT_Message("Total User/Client In List - " + NorenStores.LoginHistoryVM.EntityItemsList.Count.ToString(), string.Empty, LogMsgType.NONE);
+                }
+                return;
+            }
+            // Compares against the exact server error text, so any wording change on the server
+            // falls through to the generic error box.
+            if (MilaBex.NorenUtils.GetErrorMsg(subRespon, '"', '"') == "Login Rejected - Unknown Broker Client For Given User Id")
+            {
+                UFT_Helper.UFT_MsgBox(null, ResourceConstants.Alert, "Your Social Login ID is not registered with us. Please Contact Support", IconType.WARNING);
+                UFT_Helper.UFT_Message("Social Login ID is not registered with us. Please Contact Support", string.Empty, LogMsgType.NONE);
+                return;
+            }
+            UFT_Helper.UFT_MsgBox(null, ResourceConstants.Error, MilaBex.NorenUtils.GetErrorMsg(subRespon, '"', '"'), IconType.ERROR);
+            UFT_Helper.UFT_Message(MilaBex.NorenUtils.GetErrorMsg(subRespon, '"', '"'), string.Empty, LogMsgType.NONE);
+        }
+
+        /// <summary>
+        /// reqID names the settings key. Each data packet is routed to the loader for that key, and
+        /// the key's end marker completes an init step of the same name.
+        /// </summary>
+        public void OnUpdateSettings(IExtensible proto, bool isResFailed, byte[] reqID = null, byte[] subRespon = null)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (reqID == null)
+                {
+                    return;
+                }
+                string reqString = Encoding.ASCII.GetString(reqID);
+                if (!isResFailed)
+                {
+                    if (proto == null)
+                    {
+                        return;
+                    }
+                    if (proto is ConfigData confData)
+                    {
+                        if (reqString == PreferenceConstants.DEFAULT_SYMBOLS)
+                        {
+                            MarketWatchStore.LoadDefaultMarketWatch(confData);
+                        }
+                        else if (reqString == PreferenceConstants.ORDER_GRID_SETTINGS)
+                        {
+                            NorenStores.Session.OrderGridSettings(confData);
+                        }
+                        else if (reqString == PreferenceConstants.INDIVIDUAL_COLOR)
+                        {
+                            NorenStores.Session.IndividualColorSettings(confData);
+                        }
+                        else if (reqString == UFTConstants.FEEDSETTINGS)
+                        {
+                            NorenStores.MarketWatchSettings?.LoadSettings(confData);
+                        }
+                        else if (reqString == PreferenceConstants.BS_COLOR)
+                        {
+                            NorenStores.MarketWatchSettings?.LoadSettings(confData);
+                        }
+                        else if (reqString == PreferenceConstants.PLACEORDSETTINGS)
+                        {
+                            NorenStores.Session.PlaceOrderSettings(confData);
+                        }
+                        else if (reqString == PreferenceConstants.NewScriptsSettings)
+                        {
+                            OrdSlicer.LoadNewScriptsSettings(confData);
+                        }
+                        else if (reqString == PreferenceConstants.GENERALSETTINGS)
+                        {
+                            NorenStores.Session.GeneralSettings(confData);
+                        }
+                        else if (reqString == PreferenceConstants.UFTMultiSessionSpecialFilter)
+                        {
+                            NorenStores.Session.SpecialFilterSettings(confData);
+                        }
+                        else if (reqString == PreferenceConstants.UiDefaultTheme)
+                        {
+                            NorenStores.Session.UiDefaultThemeSettings(confData);
+                        }
+                        else if (reqString == PreferenceConstants.GENERAL_SETTINGS_SHUT_ALERTS)
+                        {
+                            NorenStores.Session.LoadGeneralSettingsShutAlerts(confData);
+                        }
+                        else if (reqString == PreferenceConstants.UserTheme)
+                        {
+                            NorenStores.Session.UserThemeSettings(confData);
+                        }
+                        else if (reqString == PreferenceConstants.WindowSettings)
+                        {
+                            NorenStores.Session.WindowSettings(confData);
+                        }
+                        else if (reqString == PreferenceConstants.HideToolBarWindows)
+                        {
+                            NorenStores.Session.HideToolBarWindows(confData);
+                        }
+                        else if (reqString == PreferenceConstants.DefaultWatchListTabsPageCategory)
+                        {
+                            NorenStores.Session.DefaultWatchListTabsPageCategoryHandle(confData);
+                        }
+                        else if (reqString == PreferenceConstants.AccessTypeSettings)
+                        {
+                            NorenStores.Session.AccessTypeSettings(confData);
+                        }
+                        else if (reqString == PreferenceConstants.StrategyColorSettings)
+                        {
+                            NorenStores.Session.StategySettings(confData);
+                        }
+                        else if (reqString == PreferenceConstants.GoogleSheetSettings)
+                        {
+                            NorenStores.Session.GoogleSheetsApiDetails(confData);
+                        }
+                        else if (reqString == PreferenceConstants.ApiSettings)
+                        {
+                            NorenStores.Session.ApiSettings(confData);
+                        }
+                        else if (reqString == PreferenceConstants.SenderCompIdSettings)
+                        {
+                            NorenStores.Session.ApiSettings(confData);
+                        }
+                        else if (reqString == PreferenceConstants.TotpSettingsKeys)
+                        {
+                            NorenStores.Session.TOTPSettingsKeys(confData);
+                        }
+                        else if (reqString == PreferenceConstants.LOGIN_HISTORY_DATE_FILTERS)
+                        {
+                            NorenStores.Session.LoadFilterSettings(confData);
+                        }
+                        else if (reqString == PreferenceConstants.FeedIVSettings)
+                        {
+                            NorenStores.Session.LoadFeedIVSettings(confData);
+                        }
+                        else if (reqString == PreferenceConstants.ColumnsHide)
+                        {
+                            NorenStores.Session.LoadColumnsHideSettings(confData);
+                        }
+                        else if (reqString == PreferenceConstants.ColumnsHideAlerts)
+                        {
+                            NorenStores.Session.LoadColumnsHideAlertsSettings(confData);
+                        }
+                        else if (reqString == NorenConstants.GetDescription(NorenStores.Session.UserPrivilege))
+                        {
+                            NorenStores.Session.LoadDefaultSettings(confData);
+                        }
+                    }
+                }
+                else
+                {
+                    UFT_Helper.UFT_Message(reqString + " is Successfully Updated", string.Empty, LogMsgType.NONE);
+                    NorenStores.AppInitializer.CompleteStep(reqString);
+                    // After order grid settings complete, the default symbols are refreshed unless
+                    // the default popup page is open.
+                    if (reqString == PreferenceConstants.ORDER_GRID_SETTINGS)
+                    {
+                        if (NorenStores.LoginInst.DefaultPopupPage != null)
+                        {
+                            return;
+                        }
+                        NorenStores.LoginInst.siapps.RefreshDefaultSymbols();
+                    }
+                }
+            });
+        }
+
+        public void OnGetAssignedGroups(IExtensible proto, bool isResFailed, byte[] reqID = null, byte[] subRespon = null)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (!isResFailed)
+                {
+                    if (proto == null)
+                    {
+                        return;
+                    }
+                    EntityList entityList = proto as EntityList;
+                    NorenStores.AssignedStore.SetAssignedGroups(entityList);
+                    return;
+                }
+                UFT_Helper.UFT_Message("Assigned groups received", string.Empty, LogMsgType.NONE);
+                NorenStores.AppInitializer.CompleteStep("Assigned Groups");
+            });
+        }
+
+        /// <summary>
+        /// reqID carries the requested state as text, and it chooses the Enable or Disable wording.
+        /// A null reqID counts as Disable.
+        /// </summary>
+        public void OnToggleHoldingsAccess(IExtensible proto, bool isResFailed, byte[] reqID = null, byte[] subRespon = null)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                bool isEnable = false;
+                if (reqID != null)
+                {
+                    isEnable = UFT_Convertor.GetBoolValue(Encoding.ASCII.GetString(reqID));
+                }
+                string action = isEnable ? "Enable" : "Disable";
+                if (isResFailed)
+                {
+                    if (subRespon != null && !MilaBex.NorenUtils.IsSuccesCode(subRespon))
+                    {
+                        string reason = Encoding.ASCII.GetString(subRespon);
+                        UFT_Helper.UFT_MsgBox(null, ResourceConstants.Error, action + " failed: " + reason, IconType.ERROR);
+                        UFT_Helper.UFT_Message(action + " failed: " + reason, string.Empty, LogMsgType.NONE);
+                        return;
+                    }
+                }
+                else
+                {
+                    if (proto is Ack ackData)
+                    {
+                        if (ackData.ReqStatus == "Ok")
+                        {
+                            UFT_Helper.UFT_MsgBox(null, ResourceConstants.Success, action + " completed successfully", IconType.INFORMATION);
+                            UFT_Helper.UFT_Message(action + " completed successfully", string.Empty, LogMsgType.NONE);
+                            NorenStores.ClientList.RefreshHoldings();
+                            return;
+                        }
+                        UFT_Helper.UFT_MsgBox(null, ResourceConstants.Error, action + " failed: " + ackData.RejReason, IconType.ERROR);
+                        UFT_Helper.UFT_Message(action + " failed: " + ackData.RejReason, string.Empty, LogMsgType.NONE);
+                    }
+                }
+            });
+        }
+
+        /// <summary>
+        /// Live order, fill and trade updates go straight into the batch processors on the callback
+        /// thread, without a dispatcher hop.
+        /// </summary>
+        public override void OnOrderUpdate(SafBroadcastParams orderBroadcastData, string[] src)
+        {
+            safOrdBatchProcessorElse.BatchTheElseMsg(orderBroadcastData);
+        }
+
+        public override void OnFillUpdate(SafBroadcastParams fillBroadcastData, string[] src)
+        {
+            safTrdBatchProcessorElse.BatchTheElseMsg(fillBroadcastData);
+        }
+
+        public override void OnFillUpdate(FillBroadcastParams fillBroadcastData, string[] src)
+        {
+            safFillBatchProcessorElse.BatchTheElseMsg(fillBroadcastData);
+        }
+
+        public override void OnOFSOrdUpdate(SafBroadcastParams orderBroadcastData, string[] src)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                NorenStores.OfsStore.UpdateBracketGridSrc(orderBroadcastData, false);
+            });
+        }
+
+        /// <summary>
+        /// Regular feed ticks feed the depth watcher's timer batch, not the TL feed batch.
+        /// </summary>
+        public override void OnFeedUpdate(Msg tlFeed, bool isIV, byte[] reqID)
+        {
+            Scripdetails scripdetails = UFT_Convertor.ProtoDeSerializer<Scripdetails>(tlFeed.Data, tlFeed.Offset, tlFeed.Size, true);
+            tlDepthBatchProcessorElse.BatchTheElseMsg(scripdetails);
+        }
+
+        /// <summary>
+        /// Uses BeginInvoke so feed threads do not block on the UI. Requested IV snapshots are
+        /// ignored here, and only unsolicited updates are applied.
+        /// </summary>
+        public override void OnIVFeedUpdate(Msg ivFeed, bool isRequested, byte[] reqID)
+        {
+            Scripdetails scripDetails = UFT_Convertor.ProtoDeSerializer<Scripdetails>(ivFeed.Data, ivFeed.Offset, ivFeed.Size, true);
+            Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+            {
+                if (!isRequested)
+                {
+                    if (scripDetails != null)
+                    {
+                        ScripsStore.UpdateScripDatas(scripDetails);
+                    }
+                    NorenStores.ScripWatcher.AddOrUpdateScrip(scripDetails);
+                }
+            }));
+        }
+
+        public override void OnTLFeedUpdate(Msg tlFeed, string[] src)
+        {
+            Scripdetails scripdetails = UFT_Convertor.ProtoDeSerializer<Scripdetails>(tlFeed.Data, tlFeed.Offset, tlFeed.Size, true);
+            tlFeedBatchProcessorElse.BatchTheElseMsg(scripdetails);
+        }
+
+        public override void OnTLDepthUpdate(Msg tlFeed, string[] src)
+        {
+            Scripdetails scripdetails = UFT_Convertor.ProtoDeSerializer<Scripdetails>(tlFeed.Data, tlFeed.Offset, tlFeed.Size, true);
+            Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+            {
+                if (scripdetails != null)
+                {
+                    DepthScripWatcher.UpdateDepthScrips(scripdetails);
+                }
+            }));
+        }
+
+        /// <summary>
+        /// A login of the same user elsewhere closes this client. That happens only when both the
+        /// IP-and-process id and the session id differ from ours, so this client's own login notice
+        /// is ignored. Access types outside the allowed set, other than WEB-NET, are ignored.
+        /// </summary>
+        public override void OnLoginNotify(LoginResponse isLoggedIn, string[] src, byte[] reqID = null)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (NorenStores.Session.LoggedInUser == isLoggedIn.UserId && isLoggedIn.Userdetails != null)
+                {
+                    if (isLoggedIn.AccessType != "WEB-NET" && !NorenStores.Session.AllowedLoginTypes().Contains(isLoggedIn.AccessType))
+                    {
+                        return;
+                    }
+                    UFT_Helper.UFT_Message($"User is {isLoggedIn.UserId} successfully logged in from somewhere else", string.Empty, LogMsgType.IMMEDIATE);
+
+                    if (AppNetWork.GET_MY_IP_ADDRESS() + "*" + Process.GetCurrentProcess().Id.ToString() != isLoggedIn.LoginProcId && NorenStores.Session.SessionId != isLoggedIn.Userdetails.UserSessId)
+                    {
+                        string msg = $"User {isLoggedIn.UserId} is logged in somewhere else";
+                        // The shell is hidden at once, and exit follows the delayed alert.
+                        NorenStores.LoginInst.UIShellWindow.Hide();
+                        UFT_Helper.UFT_RunTaskWhenTimerExists(500, () =>
+                        {
+                            UFT_Helper.UFT_MsgBox(null, ResourceConstants.Alert, msg, MsgBoxButtons.OK, IconType.WARNING, true, string.Empty);
+
+                            UFT_Exit.ExitApplication(ExitType.ONLY_EXIT, string.Empty);
+                        });
+                        return;
+                    }
+                }
+                else
+                {
+                    NorenStores.Session.SaveAppLoginStatus(isLoggedIn, true);
+                }
+            });
+        }
+
+        public override void OnLogoutNotify(LoginResponse isLoggedIn, string[] src, byte[] reqId = null)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (NorenStores.Session.LoggedInUser == isLoggedIn.UserId)
+                {
+                    if (isLoggedIn.AccessType != "WEB-NET" && !NorenStores.Session.AllowedLoginTypes().Contains(isLoggedIn.AccessType))
+                    {
+                        return;
+                    }
+
+                    UFT_Helper.UFT_Message($"User is {isLoggedIn.UserId} successfully logged out from somewhere else", string.Empty, LogMsgType.IMMEDIATE);
+                    string msg = $"User {isLoggedIn.UserId} is logged out from somewhere else";
+                    NorenStores.LoginInst.UIShellWindow.Hide();
+                    UFT_Helper.UFT_RunTaskWhenTimerExists(500, () =>
+                    {
+                        UFT_Helper.UFT_MsgBox(null, ResourceConstants.Alert, msg, MsgBoxButtons.OK, IconType.WARNING, true, string.Empty);
+                        UFT_Exit.ExitApplication(ExitType.ONLY_EXIT, string.Empty);
+                    });
+                    return;
+                }
+                // Logout of another user only records that user's status. Logout of the current
+                // user elsewhere closes this client.
+                NorenStores.Session.SaveAppLoginStatus(isLoggedIn, false);
+            });
+        }
+
+        public override void OnPositionAlertsPushNotify(GetPositions GetPositions, string[] src, byte[] reqId = null)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                PositionsItem positionsItem = new PositionsItem(GetPositions, false, false, false, false, false);
+                // "DEALER" is checked first, so a role name that holds both "DEALER" and "DL_NET"
+                // goes only to order management.
+                if (NorenStores.Session.RoleName.Contains("DEALER"))
+                {
+                    NorenStores.OrderManagementVM?.BindDataToOrderManagement(positionsItem);
+                    return;
+                }
+                if (NorenStores.Session.RoleName.Contains("DL_NET"))
+                {
+                    NorenStores.NetPositionVM?.UpdatePosSingleResponse(positionsItem);
+                }
+            });
+        }
+
+        public override void OnPositionAlertsPopNotify(KeyFields popKeys, string[] src, byte[] reqId = null)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (NorenStores.Session.RoleName.Contains("DEALER"))
+                {
+                    NorenStores.OrderManagementVM?.RemoveDataOrderManagement(popKeys.Keys);
+                    return;
+                }
+                if (NorenStores.Session.RoleName.Contains("DL_NET"))
+                {
+                    NorenStores.NetPositionVM?.UpdateCB_CLosedPositions(popKeys.Keys);
+                }
+            });
+        }
+
+        internal void OnPositionAlertUpdate(IExtensible proto, string[] src)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                GetPositions getPositions = proto as GetPositions;
+                if (getPositions != null)
+                {
+                    PositionsItem positionsItem = new PositionsItem(getPositions, false, false, false, false, false);
+                    if (NorenStores.Session.RoleName.Contains("ALERT"))
+                    {
+                        NorenStores.PositionAlertVM?.AddOrUpdatePosition(positionsItem);
+                    }
+                }
+            });
+        }
+
+        public override void OnBrkExchMsgReceived(ExchangeBrokerMsg brkExchMsg, string[] src, byte[] reqId = null)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (string.IsNullOrEmpty(brkExchMsg.YelExchMsg))
+                {
+                    return;
+                }
+
+                if (!string.IsNullOrEmpty(brkExchMsg.ExchSeg))
+                {
+                    UFT_Helper.UFT_Message(brkExchMsg.ExchSeg + " - " + brkExchMsg.YelExchMsg, ResourceConstants.ExchangeMessageColumn, LogMsgType.NONE);
+                    return;
+                }
+                UFT_Helper.UFT_Message(brkExchMsg.YelExchMsg, ResourceConstants.ExchangeMessageColumn, LogMsgType.NONE);
+            });
+        }
+
+        public override void OnExchMsgReceived(ExchangeBcstMsg excMsg, string[] src, Msg excMsgData)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (string.IsNullOrEmpty(excMsg.ExchMsg))
+                {
+                    return;
+                }
+
+                string dateaAndTime = UFT_Convertor.GetDateAndTimeFromUnixTime(excMsg.ExchTimeStamp, string.Empty);
+                dateaAndTime = "[" + dateaAndTime + "] " + excMsg.ExchSeg + " - " + excMsg.ExchMsg;
+
+                UFT_Helper.UFT_Message(dateaAndTime, ResourceConstants.ExchangeMessageColumn, LogMsgType.NONE);
+            });
+        }
+
+        public override void OnAdminMsgReceived(KeyFields keyValues, string[] src, byte[] reqId = null)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (keyValues.Keys != null && keyValues.Keys.Count > 0)
+                {
+                    foreach (string key in keyValues.Keys)
+                    {
+                        if (!string.IsNullOrEmpty(key))
+                        {
+                            UFT_Helper.UFT_Message(key, ResourceConstants.AdminMessageColumn, LogMsgType.NONE);
+                        }
+                    }
+                }
+            });
+        }
+
+        public override void OnReqLimReceived(Limits limitsData, string[] src, byte[] reqId = null)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (NorenStores.checkerWinViewModel == null)
+                {
+                    NorenStores.checkerWinViewModel = new CheckerWinViewModel();
+                }
+                NorenStores.checkerWinViewModel.BindLimitData(limitsData);
+            });
+        }
+
+        public void OnGetNetPositions(IExtensible proto, bool isResFailed, byte[] reqID = null, byte[] subRespon = null)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                GetPositions getPositions = proto as GetPositions;
+                string reqString = string.Empty;
+                if (reqID != null)
+                {
+                    reqString = Encoding.ASCII.GetString(reqID);
+                }
+                if (isResFailed)
+                {
+                    if (reqString == NorenStores.DlrNetPosVM?.RequestNumer.ToString())
+                    {
+                        UFT_Helper.UFT_Message("Net positions received for " + NorenStores.Session.LoggedInUser + " - " + NorenStores.DlrNetPosVM.PositionsList?.Count.ToString(), string.Empty, LogMsgType.FAST_LOG);
+                        NorenStores.DlrNetPosVM.OnPositionsLoaded();
+                    }
+                    NorenStores.ReconnectHandler.CompleteStep("Net Positions");
+                }
+                if (!isResFailed)
+                {
+                    NorenStores.ReconnectHandler.ResponseCount++;
+                    if (reqString == NorenStores.DlrNetPosVM?.RequestNumer.ToString() && getPositions != null)
+                    {
+                        NorenStores.DlrNetPosVM.AddPositions(getPositions, false, false);
+                    }
+                }
+            });
+        }
+
+        public void OnGetDealerPositions(IExtensible proto, bool isResFailed, byte[] reqID = null, byte[] subRespon = null)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                GetPositions getPositions = proto as GetPositions;
+                string reqString = string.Empty;
+                if (reqID != null)
+                {
+                    reqString = Encoding.ASCII.GetString(reqID);
+                }
+                if (isResFailed)
+                {
+                    if (reqString == NorenStores.DlrNetPosVM?.RequestNumer.ToString())
+                    {
+                        UFT_Helper.UFT_Message("Dealer positions received for " + NorenStores.Session.LoggedInUser + " - " + NorenStores.DlrNetPosVM.PositionsList?.Count.ToString(), string.Empty, LogMsgType.FAST_LOG);
+                        NorenStores.DlrNetPosVM.OnPositionsLoaded();
+                    }
+                    NorenStores.ReconnectHandler.CompleteStep("Dealer Positions");
+                }
+                if (!isResFailed)
+                {
+                    NorenStores.ReconnectHandler.ResponseCount++;
+                    if (reqString == NorenStores.DlrNetPosVM?.RequestNumer.ToString() && getPositions != null)
+                    {
+                        NorenStores.DlrNetPosVM.AddOrUpdatePosition(getPositions, false, true);
+                    }
+                }
+            });
+        }
+
+        internal void OnNetPositionUpdate(IExtensible proto, string[] src)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                GetPositions getPositions = proto as GetPositions;
+                NorenStores.DlrNetPosVM.AddOrUpdatePosition(getPositions, true, false);
+            });
+        }
+
+        internal void OnNetPositionBroadcast(IExtensible proto, string[] src)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                GetPositions getPositions = proto as GetPositions;
+                NorenStores.DlrNetPosVM.AddOrUpdatePosition(getPositions, false, false);
+            });
+        }
+
+        public override void OnExchStatusUpdate(MarketStatusMsg marketStatus, string[] src, Msg statusMsg)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                ExchProd_Data.UpdateMarketStatus(marketStatus);
+            });
+            // The base handler is called after the synchronous dispatcher update, so the market
+            // status is already applied when it runs.
+            base.OnExchStatusUpdate(marketStatus, src, statusMsg);
+        }
+
+        public override void OnAUScripUpdate(Msg scripMsg, string[] src)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                Scripdetails scripdetails = UFT_Convertor.ProtoDeSerializer<Scripdetails>(scripMsg.Data, scripMsg.Offset, scripMsg.Size, true);
+                if (scripdetails != null)
+                {
+                    MarketWatchStore.UpdateScripDetailsTable(scripdetails);
+                }
+            });
+            base.OnAUScripUpdate(scripMsg, src);
+        }
+
+        public override void OnActivateAccountNotify(EntityListItem entityItem, string[] src, byte[] reqId = null)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (NorenStores.AccountActivationStore.IsNewActivation(entityItem))
+                {
+                    NorenStores.NotificationPopup.ShowNotification("Account Activated", "Account activated for " + entityItem.Id);
+                }
+            });
+        }
+
+        public override void OnAlertsNotify(MessageStreamAlerts alerts, string[] src, byte[] reqId = null)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (string.IsNullOrEmpty(alerts.MessageString))
+                {
+                    return;
+                }
+                string message = UFT_Helper.GetAlertTypeName(alerts.MsgType) + " : " + alerts.MessageString;
+                UFT_Helper.UFT_Message(message, ResourceConstants.AlertMessageColumn, LogMsgType.NONE);
+                NorenStores.NotificationPopup.ShowNotification("Alert", message);
+            });
+            base.OnAlertsNotify(alerts, src, reqId);
+        }
+
+        public override void OnGetUiMsgTypeUpdate(UiMsgData uiMsgData, string[] src)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (uiMsgData != null)
+                {
+                    string message = NorenStores.UiMsgFormatter.FormatMessage(uiMsgData, false);
+                    if (uiMsgData.UiMsgType == 4)
+                    {
+                        NorenStores.NotificationPopup.ShowNotification("Message", message, "MSG_INFO");
+                        return;
+                    }
+                    if (uiMsgData.UiMsgType == 1)
+                    {
+                        if (NorenStores.SettingManager.GetValue(UFTConstants.SHOW_UI_MSG_POPUPS, false))
+                        {
+                            NorenStores.NotificationPopup.ShowNotification("Message", message, "MSG_ORDER", uiMsgData, MultiPopUpCategory.ORDER_ALERT);
+                            return;
+                        }
+                        NorenStores.NotificationPopup.ShowNotification("Message", message);
+                        return;
+                    }
+                    if (uiMsgData.UiMsgType == 2)
+                    {
+                        if (NorenStores.SettingManager.GetValue(UFTConstants.SHOW_UI_MSG_POPUPS, false))
+                        {
+                            NorenStores.NotificationPopup.ShowNotification("Message", message, "MSG_TRADE", uiMsgData, MultiPopUpCategory.TRADE_ALERT);
+                            return;
+                        }
+                        NorenStores.NotificationPopup.ShowNotification("Message", message);
+                        return;
+                    }
+                    NorenStores.NotificationPopup.ShowNotification("Message", message);
+                }
+            });
+        }
+
+        public void OnOiCreationPlaced(IExtensible proto, bool isResFailed, byte[] reqID = null, byte[] subRespon = null)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                OiCreation oiCreation = proto as OiCreation;
+                string reqString = string.Empty;
+                if (reqID != null)
+                {
+                    reqString = Encoding.ASCII.GetString(reqID);
+                }
+                if (isResFailed)
+                {
+                    if (reqString == "OI_CREATION")
+                    {
+                        NorenStores.OiCreationVM.OnOiPlaceFailed();
+                        return;
+                    }
+                    NorenStores.OiBasketVM.OnPlaceFailed(reqString);
+                    return;
+                }
+                if (oiCreation != null)
+                {
+                    if (reqString == "OI_CREATION")
+                    {
+                        if (oiCreation.PlaceOrderParams != null)
+                        {
+                            NorenStores.OiCreationVM.OnOiPlaced(oiCreation);
+                            return;
+                        }
+                    }
+                    else if (oiCreation.PlaceOrderParams != null)
+                    {
+                        NorenStores.OiBasketVM.OnPlaced(oiCreation);
+                    }
+                }
+            });
+        }
+
+        public void OnOiCreationModified(IExtensible proto, bool isResFailed, byte[] reqID = null, byte[] subRespon = null)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                OiCreation oiCreation = proto as OiCreation;
+                string reqString = string.Empty;
+                if (reqID != null)
+                {
+                    reqString = Encoding.ASCII.GetString(reqID);
+                }
+                if (isResFailed)
+                {
+                    if (reqString == "OI_CREATION")
+                    {
+                        NorenStores.OiCreationVM.OnOiModifyFailed();
+                        return;
+                    }
+                    NorenStores.OiBasketVM.OnModifyFailed(reqString);
+                    return;
+                }
+                if (oiCreation != null)
+                {
+                    if (reqString == "OI_CREATION")
+                    {
+                        if (oiCreation.PlaceOrderParams != null)
+                        {
+                            NorenStores.OiCreationVM.OnOiModified(oiCreation);
+                            return;
+                        }
+                    }
+                    else if (oiCreation.PlaceOrderParams != null)
+                    {
+                        NorenStores.OiBasketVM.OnModified(oiCreation);
+                    }
+                }
+            });
+        }
+
+        public override void OnGetCNTOrderUpdate(SafBroadcastParams orderBroadcastData, string[] src)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (orderBroadcastData != null)
+                {
+                    // Report type 49 is also recorded as a trade. The order is then added to the
+                    // CNT orders as well.
+                    if (orderBroadcastData.ReportType == 49)
+                    {
+                        OnGetCNTTradeUpdate(orderBroadcastData, src);
+                    }
+                    // Orders that pass the market-order check go to PopulateCNTOrders with the
+                    // default flag. All others pass false.
+                    if (DataValidator.MarketOrdersValidation(orderBroadcastData.PriceType))
+                    {
+                        CNTOrdersStore.PopulateCNTOrders(orderBroadcastData);
+                        return;
+                    }
+                    CNTOrdersStore.PopulateCNTOrders(orderBroadcastData, false);
+                }
+            });
+        }
+
+        public override void OnGetCNTTradeUpdate(SafBroadcastParams orderBroadcastData, string[] src)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (orderBroadcastData != null)
+                {
+                    CNTTradesStore.PopulateTheTrades(orderBroadcastData);
+                }
+            });
+        }
+
+        public override void OnGetCNTTradeUpdate(FillBroadcastParams fillBroadcastData, string[] src)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (fillBroadcastData != null)
+                {
+                    NorenStores.TradesStore.AddIndvFillToTradeList(fillBroadcastData);
+                }
+            });
+        }
+
+        public void OnInitThresholdData(IExtensible userResponse, string[] src)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (NorenStores.SpanExposureAlertStore == null)
+                {
+                    return;
+                }
+
+                ThresholdData thresholdData = userResponse as ThresholdData;
+                if (thresholdData != null)
+                {
+                    NorenStores.SpanExposureAlertStore.UpdateSpanExposureAlertData(thresholdData);
+                }
+            });
+        }
+
+        internal void OnPositionAlertBroadcast(IExtensible userResponse, string[] src)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                GetPositions getPositions = userResponse as GetPositions;
+                if (getPositions != null)
+                {
+                    PositionsItem positionsItem = new PositionsItem(getPositions, false, false, false, false, false);
+                    NorenStores.PositionAlertVM?.AddOrUpdatePosition(positionsItem);
+                }
+            });
+        }
+    }
+}

@@ -1,0 +1,205 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Data.Common;
+using MilaBex;
+using SyvaDex.UFT_Stores;
+using SyvaDex.UFT_Windows;
+using SyvaDex.Windows;
+using System.Windows;
+
+namespace SyvaDex
+{
+    /// <summary>
+    /// Holds one instance per window or page for the session, plus a string-keyed map for windows
+    /// tracked by name.
+    /// </summary>
+    public sealed class NorenWindowObjects
+    {
+        public MainWindow mainWindow;
+        public LoginWindow loginWindow;
+        public LoginExtAuth loginExtAuth;
+        public LoginPage loginPage;
+        public LoginChkList loginChkList;
+        public DisclaimerWebpage disclaimerWebpage;
+        public LoginPrefPage loginPrefPage;
+        public PassWordResetPage passWordResetPage;
+        public ForgotPasswordPage forgotPasswordPage;
+        public OrderEntryWindow orderEntryWindow;
+        public OrderEntry orderEntry;
+        public SorOrderEntry sorOrderEntry;
+        public OFSOrderEntry ofsOrderEntry;
+        public CoverOrderEntry coverOrderEntry;
+        public BracketOrderEntry bracketOrderEntry;
+        public BluOrderEntry bluOrderEntry;
+        public TriggerOrderEntryWin triggerOrderEntryWin;
+        public BlockOrderEntry blockOrderEntry;
+        public RedSetLimitsWindow redSetLimitsWindow;
+        public OrderHistoryWindow orderHistoryWindow;
+        public PositionsTree positionsTree;
+        public ScripProperties scripProperties;
+        public ScripPivotsWin scripPivotsWin;
+        public UI_Settings uiSettings;
+        /// <summary>
+        /// Only this popup and the logger are set at declaration; every other field stays null
+        /// until assigned, many of them outside InitViewModels.
+        /// </summary>
+        public SyvaDex.Windows.UFT_Popup defaultPopup = new SyvaDex.Windows.UFT_Popup();
+        public PopupAlerts popupAlerts;
+        /// <summary>
+        /// Static, unlike the other members, so code without a NorenWindowObjects instance can
+        /// reach it; callers guard it with "?.".
+        /// </summary>
+        public static UFT_Logger logger;
+        public FloatLogWindow floatLogWindow;
+        public WebLinksWin webLinksWin;
+        public UnlockUFT unlockUFT;
+        public SyvaDex.Windows.UFT_Popup uftPopup;
+        public BasketOrderWindow basketOrderWindow;
+        public BlockBasketOrderWin blockBasketOrderWin;
+        public MultiLegOrderEntry multiLegOrderEntry;
+        public ReportGeneratorWindow reportGeneratorWindow;
+        public ExclusionList exclusionList;
+        public PayOffGraph payOffGraph;
+        public AutoSquareOff autoSquareOff;
+        public CreateSLOrderEntry createSLOrderEntry;
+        public AssignBasket assignBasket;
+        public ScripBasketWindow scripBasketWindow;
+        public PositionAlerts positionAlerts;
+        public PositionAlertInterop positionAlertInterop;
+        public ReGenerateOrders reGenerateOrders;
+        public PositionConversion positionConversion;
+        public MultiProductConversion multiProductConversion;
+        public AboutUFT aboutUFT;
+        public DebugConsole debugConsole;
+        public UserProfileWin userProfileWin;
+        public ChangePasswordWin changePasswordWin;
+        public Diagnostics diagnostics;
+        public BluCreateBaksetWindow bluCreateBasketWindow;
+        public AcceptRejectWindow acceptRejectWindow;
+        public BluCreateLine bluCreateLine;
+        public BluCreateSubLineWindow bluCreateSubLineWindow;
+        public BluLineUnderlineWin bluLineUnderlineWin;
+        public CustomColumn customColumn;
+        public SecureUrlLancher secureUrlLauncher;
+        public CustomizeColors customizeColors;
+        public PropertyColumnChooser propertyColumnChooser;
+        public RoleManagerWindow roleManagerWindow;
+        public DealerDetails dealerDetails;
+        public AccountDetails accountDetails;
+        public InvestorDetailsWindow investorDetailsWindow;
+        public AssignAccount assignAccount;
+        public AssignScripGroupWin assignScripGroupWin;
+        public SpotRates spotRates;
+        public BluCreateIOIWindow bluCreateIOIWindow;
+        public ModifyAcceptRejectWin modifyAcceptRejectWin;
+        public PosPayOffGraph posPayOffGraph;
+        public TPinValidationwin tPinValidationWin;
+        public CircuitLimitAlertWin circuitLimitAlertWin;
+        public UploadPricePercWin uploadPricePercWin;
+        public OptStraddlePayOff optStraddlePayOff;
+        public UFT_MultiPopupWIn multiPopupWin;
+        public CreateMagDefWin createMagDefWin;
+        public ScannersWin scannersWin;
+        public AlgoIceBergOrderEntry algoIceBergOrderEntry;
+        public NewsWin newsWin;
+        public NewsPopup newsPopup;
+        public BluMultiModifyPrice bluMultiModifyPrice;
+        public BluMultiApplyPriceWin bluMultiApplyPriceWin;
+        public BluDiscOrderEntry bluDiscOrderEntry;
+        
+
+        public Dictionary<string, object> windowObjects = new Dictionary<string, object>();
+
+        /// <summary>
+        /// The view models are created before any window, so a window constructor that reads them
+        /// finds them set. Windows that depend on a module are built only when that module appears
+        /// in the list checked below.
+        /// </summary>
+        public void InitViewModels()
+        {
+            NorenStores.qxr = new MainWindowViewModel();
+            NorenStores.qxs = new SyvaDex.UFT_Stores.OrderBookViewModel();
+            NorenStores.rcd = new CNTOrderBookViewModel();
+            NorenStores.rcg = new CNTTradeBookViewModel();
+            NorenStores.qye = new SyvaDex.UFT_Stores.MultiLegOrderBookViewModel();
+            NorenStores.qxt = new OFSOBViewModel();
+            NorenStores.qyf = new SyvaDex.UFT_Stores.FillsBookViewModel();
+            NorenStores.qym = new RedProfilesViewModel();
+            NorenStores.qyn = new SyvaDex.UFT_Stores.PositionsViewModel();
+            NorenStores.qyl = new REDViewHoldingsViewModel();
+            NorenStores.qys = new OrderEntryWindowViewModel();
+            NorenStores.qyu = new OrderEntryViewModel();
+            NorenStores.qyv = new SorOrdEntryViewModel();
+            NorenStores.qyw = new OFSOrdEntryViewModel();
+            NorenStores.qyx = new CoverOrderEntryViewModel();
+            NorenStores.qyy = new BracketOrderEntryViewModel();
+            NorenStores.qzp = new PositionAlertsViewModel();
+            NorenStores.rdo = new CircuitLimitAlertViewModel();
+            NorenStores.qza = new OrderHistoryViewModel();
+            NorenStores.raf = new RoleManagerViewModel();
+            NorenStores.rap = new SyvaDex.UFT_Stores.DlrNetPosViewModel();
+            NorenStores.qzz = new BluBookViewModel();
+            NorenStores.rac = new LineBookViewModel();
+            // Created here so the notification counters exist before the main window is built;
+            // NotificationWin only creates its own view model when this is still null.
+            NorenStores.rbi = new NotificationWinViewModel();
+            NorenStores.qyz = new BlockOrderEntryViewModel();
+            NorenStores.rdm = new PosAlertInteropViewModel();
+            NorenStores.rbw = new BluDiscOrderViewModel();
+
+            NorenStores.rcm = new TriggerOrderBookViewModel();
+            NorenStores.rcn = new TriggerOrderReportViewModel();
+            NorenStores.rbx = new AlgoIceBergViewModel();
+            NorenStores.rcc = new PositionAnalyticsViewModel();
+            NorenStores.rdx = new SyvaDex.UFT_Windows.UFT_StatusBar();
+            NorenStores.rdy = new SyvaDex.UFT_Windows.IndxBarCtrl();
+            NorenStores.rdz = new TraderTickerBar();
+            NorenStores.qxl = new SnapQInstStore();
+
+            // Built after every view model above and before the order-entry windows, which are
+            // created with the main window already in place.
+            mainWindow = new MainWindow();
+
+            // The main window is published on App before any order-entry window is constructed.
+            App.fdm = mainWindow;
+
+            // Each order-entry window is created up front with Buy as its initial side.
+            orderEntryWindow = new OrderEntryWindow(NorenConstants.TransType.Buy);
+            orderEntry = new OrderEntry(NorenConstants.TransType.Buy);
+            sorOrderEntry = new SorOrderEntry();
+            coverOrderEntry = new CoverOrderEntry(NorenConstants.TransType.Buy);
+            bracketOrderEntry = new BracketOrderEntry(NorenConstants.TransType.Buy);
+            triggerOrderEntryWin = new TriggerOrderEntryWin(NorenConstants.TransType.Buy);
+            blockOrderEntry = new BlockOrderEntry(NorenConstants.TransType.Buy);
+            bluOrderEntry = new BluOrderEntry();
+            bluDiscOrderEntry = new BluDiscOrderEntry(NorenConstants.TransType.Buy);
+            algoIceBergOrderEntry = new AlgoIceBergOrderEntry(NorenConstants.TransType.Buy);
+            // Created after the order-entry windows rather than with the other view models above.
+            NorenStores.qxx = new SyvaDex.UFT_Stores.MarketWatchViewModel(UFTConstants.abfd);
+
+            // Each block below runs only when its module constant is in the list; otherwise those
+            // fields remain null and callers must allow for that.
+            if (NorenStores.qws.ahgq.Contains(MS.constBluenet))
+            {
+                NorenStores.rdp = new ThresholdAlertsViewModel();
+            }
+
+            if (NorenStores.qws.ahgq.Contains(MS.const_BLU))
+            {
+                NorenStores.qxa.aivw();
+                bluCreateBasketWindow = new BluCreateBaksetWindow();
+                bluCreateLine = new BluCreateLine();
+                bluCreateSubLineWindow = new BluCreateSubLineWindow();
+                bluCreateIOIWindow = new BluCreateIOIWindow();
+                acceptRejectWindow = new AcceptRejectWindow();
+            }
+
+            if (NorenStores.qws.ahgq.Contains(MS.const_SPOT))
+            {
+                spotRates = new SpotRates();
+            }
+
+        }
+    }
+}

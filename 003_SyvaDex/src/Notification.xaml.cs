@@ -1,0 +1,256 @@
+using System;
+using System.Windows;
+using System.Windows.Media;
+
+using MilaBex;
+using System.Windows.Markup;
+using System.ComponentModel;
+using System.Windows.Controls;
+using System.Windows.Shapes;
+
+namespace SyvaDex;
+
+/// <summary>
+/// This Lets us now maintain the serial order of notification
+/// by maintaining a instance reference variable
+/// </summary>
+public sealed class Notification : Window, IComponentConnector
+{
+    int refiId = 0;
+    public System.Windows.Media.Animation.Storyboard notifAnimFinish;
+    NorenConstants.NotifyType _NotifyType;
+    public bool animFinished = false;
+    public bool isUserClick = false;
+
+    internal Notification notificationWin;
+    internal Border bdrParent;
+    internal Grid gridParent;
+    internal ColumnDefinition cdImage;
+    internal Rectangle rectImage;
+    internal TextBlock txtNotify;
+    internal Button btnClose;
+    private bool _contentLoaded;
+
+    #region Properties
+
+    string _Message;
+    public string Message
+    {
+        get { return _Message; }
+        set
+        {
+            _Message = value;
+        }
+    }
+    SolidColorBrush _BackColor;
+    public SolidColorBrush BackColor
+    {
+        get { return _BackColor; }
+        set
+        {
+            _BackColor = value;
+        }
+    }
+
+    string _NotifyImage;
+    public string NotifyImage
+    {
+        get { return _NotifyImage; }
+        set
+        {
+            _NotifyImage = value;
+        }
+    }
+
+    #endregion
+
+    /// <summary>
+    /// Sets the backcolor and notify image based on type of notification
+    /// </summary>
+    public void ResolveNotificationColor(NorenConstants.NotifyType notifyType)
+    {
+        _NotifyType = notifyType;
+        NotifyImage = "info.png";
+        switch (notifyType)
+        {
+            case NorenConstants.NotifyType.information:
+                BackColor = NotifyManager.infoBackColor;
+                NotifyImage = "informationImage.png";
+                break;
+            case NorenConstants.NotifyType.warning:
+                BackColor = NotifyManager.warningBackColor;
+                NotifyImage = "warning-sign.png";
+                break;
+            case NorenConstants.NotifyType.error:
+                BackColor = NotifyManager.errorBackColor;
+                NotifyImage = "info.png";
+                break;
+            case NorenConstants.NotifyType.success:
+                BackColor = NotifyManager.successBackColor;
+                NotifyImage = "checkMark.png";
+                break;
+        }
+
+    }
+
+    public Notification(string message, NorenConstants.NotifyType notifyType)
+    {
+        InitializeComponent();
+        Message = message;
+        // set the colors based on notification type
+        ResolveNotificationColor(notifyType);
+        notifAnimFinish =
+                (System.Windows.Media.Animation.Storyboard)this.TryFindResource("notifyFinishAnim");
+        this.DataContext = this;
+        //attach the event when window is not shown and close button pressed
+        Closing += NotifyManager.Window_Closing;
+        // attach resize event
+        base.SizeChanged += this.Notification_SizeChanged;
+    }
+
+    public void Notification_SizeChanged(object sender, SizeChangedEventArgs e)
+    {
+        try
+        {
+            if (animFinished)
+                return;
+            setPosition();
+        }
+        catch (Exception ex)
+        {
+        }
+    }
+
+    /// <summary>
+    /// Sets window relative position depending on instance number
+    /// </summary>
+    public void setPosition()
+    {
+        try
+        {
+            double left = System.Windows.SystemParameters.WorkArea.Width - this.ActualWidth - 7;
+            double top = System.Windows.SystemParameters.WorkArea.Height - (this.ActualHeight * refiId) - (7 * refiId);
+            base.Left = left;
+            base.Top = top - this.Height;
+        }
+        catch (Exception)
+        {
+        }
+    }
+
+    /// <summary>
+    /// Sets the instance number of notification and window name
+    /// </summary>
+    public void setPosition(int winInst, string winName)
+    {
+        try
+        {
+            refiId = winInst;
+            this.Name = winName;
+        }
+        catch (Exception)
+        {
+        }
+    }
+
+    /// <summary>
+    /// Handles user close click
+    /// plays close animation if window is not in close stage
+    /// if its already in close stage user then close is called
+    /// </summary>
+    public void close_Click(object sender, RoutedEventArgs e)
+    {
+        if (isUserClick)
+            return;
+        try
+        {
+            if (!animFinished)
+            {
+                isUserClick = true;
+                //play the hide animation
+                notifAnimFinish.Begin(this);
+            }
+            else
+            {
+                // close is called so that it can free memory
+                if (this.IsVisible)
+                    this.Close();
+            }
+        }
+        catch (Exception)
+        { }
+    }
+
+    /// <summary>
+    /// Called when animation is complete
+    /// sets animFinished to true and closes the window
+    /// </summary>
+    void NotifyFinishAnimationComplete(object sender, EventArgs e)
+    {
+        try
+        {
+            animFinished = true;
+            if (this.IsVisible)
+                this.Close();
+        }
+        catch (Exception)
+        {
+        }
+    }
+
+    #region WPF Region
+
+    /// <summary>
+    /// InitializeComponent
+    /// </summary>
+    [System.Diagnostics.DebuggerNonUserCode()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "10.0.8.0")]
+    public void InitializeComponent()
+    {
+        if (_contentLoaded)
+        {
+            return;
+        }
+        _contentLoaded = true;
+        System.Uri resourceLocater = new System.Uri("/QT;component/notification.xaml", System.UriKind.Relative);
+
+        System.Windows.Application.LoadComponent(this, resourceLocater);
+    }
+
+    [System.Diagnostics.DebuggerNonUserCode()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "10.0.8.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
+    void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target)
+    {
+        switch (connectionId)
+        {
+            case 1:
+                notificationWin = ((SyvaDex.Notification)(target));
+                return;
+            case 2:
+                ((System.Windows.Media.Animation.Timeline)(target)).Completed += new System.EventHandler(NotifyFinishAnimationComplete);
+                return;
+            case 3:
+                bdrParent = ((System.Windows.Controls.Border)(target));
+                return;
+            case 4:
+                gridParent = ((System.Windows.Controls.Grid)(target));
+                return;
+            case 5:
+                cdImage = ((System.Windows.Controls.ColumnDefinition)(target));
+                return;
+            case 6:
+                rectImage = ((System.Windows.Shapes.Rectangle)(target));
+                return;
+            case 7:
+                txtNotify = ((System.Windows.Controls.TextBlock)(target));
+                return;
+            case 8:
+                btnClose = ((System.Windows.Controls.Button)(target));
+                btnClose.Click += new System.Windows.RoutedEventHandler(close_Click);
+                return;
+        }
+        this._contentLoaded = true;
+    }
+    #endregion
+}

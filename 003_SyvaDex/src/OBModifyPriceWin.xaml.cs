@@ -1,0 +1,55 @@
+using System.CodeDom.Compiler;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Media.Animation;
+using DevExpress.Xpf.Editors;
+using DevExpress.Xpf.Editors.Settings;
+using SyreVex;
+
+namespace SyvaDex
+{
+    /// <summary>
+    /// Interaction logic for OBModifyPriceWin.xaml
+    /// </summary>
+    public sealed partial class OBModifyPriceWin : WindowBase
+    {
+        public OBModifyPriceWin()
+        {
+            InitializeComponent();
+
+            // The view model is shared through NorenStores and created only once. Reopening the
+            // window rebinds the same instance to the new view.
+            if (NorenStores.rbq == null)
+            {
+                NorenStores.rbq = new OBModifyPriceViewModel();
+            }
+
+            NorenStores.rbq.SetView(this);
+            DataContext = NorenStores.rbq;
+             
+        }
+
+        public override void OnShowWindow(object[] args)
+        {
+            base.OnShowWindow(args);
+
+            FocusManager.SetFocusedElement(this, txtPrice);
+            Keyboard.Focus(txtPrice);
+
+            txtPrice.SelectAll();
+
+            // Recomputed on every show, because the order list and grid filter may have changed
+            // since the last time.
+            NorenStores.rbq.UpdateTotals();
+
+        }
+
+        private void OnGridFilterChanged(object pSender, RoutedEventArgs pArg)
+        {
+            NorenStores.rbq.UpdateTotals();
+        }
+
+
+    }
+}

@@ -1,0 +1,63 @@
+using DevExpress.Xpf.Grid;
+using DevExpress.Xpf.Grid.Native;
+using DevExpress.Xpf.Grid.Printing;
+using SyreVex;
+using System.CodeDom.Compiler;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Media.Animation;
+
+namespace SyvaDex
+{
+    public sealed partial class OFSCompOrdBook : UFT_DocumentPanel
+    {
+        public OFSCompOrdBookViewModel ViewModel;
+        public OFSCompOrdBook()
+        {
+            InitializeComponent();
+
+            if (NorenStores.qyb == null)
+            {
+                NorenStores.qyb = new OFSCompOrdBookViewModel();
+            }
+
+            ViewModel = NorenStores.qyb;
+            DataContext = ViewModel;
+
+            ViewModel.sfw(this);
+        }
+
+        /// <summary>
+        /// Update Limits runs only when a selected item exists and vps allows the command.
+        /// Otherwise the double-click falls through to order history.
+        /// </summary>
+        private void OnRowDoubleClick(object sender, RowDoubleClickEventArgs e)
+        {
+            MilaBex.LvlInfoFormat item = ViewModel.ainh(false);
+
+            if (item != null && ViewModel.cmdUpdateLimits.vps())
+            {
+                ViewModel.cmdUpdateLimits.vpt(item);
+
+                return;
+            }
+
+            ViewModel.cmdOrderHistory.vpt(null);
+        }
+
+        /// <summary>
+        /// Shift+Tab returns focus to the sgd panel in the OFS book. The 200 ms delay through aclv
+        /// lets the dock activation finish before Focus is called.
+        /// </summary>
+        private void OnGridKeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.Key == Key.Tab && e.KeyboardDevice.Modifiers == ModifierKeys.Shift)
+            {
+                NorenStores.qxt.sgc?.dockManager.DockController.Activate(NorenStores.qxt.sgd, true);
+
+                UFT_Helper.aclv(200, () => NorenStores.qxt.sgd.shn.Focus());
+            }
+        }
+    }
+}

@@ -1,0 +1,203 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Linq;
+
+using OmsProtos;
+using MilaBex;
+using SyreVex;
+using NorenExtension;
+using SyvaDex.UFT_Stores;
+using static MilaBex.NorenConstants;
+
+namespace SyvaDex
+{
+    /// <summary>
+    /// Interaction logic for MTF_AMO.xaml
+    /// </summary>
+    public sealed partial class OFSOrderEntry : WindowBase
+    {
+        #region Private Fields
+
+        private OFSOrdEntryViewModel OFSViewModel;
+
+        public AddScripControl AddScripControl;
+
+        #endregion
+
+        #region Constructors and Destructors
+
+        public OFSOrderEntry()
+        {
+            InitializeComponent();
+
+            if (NorenStores.OFSViewModel == null)
+                NorenStores.OFSViewModel = new OFSOrdEntryViewModel();
+
+            DataContext = NorenStores.OFSViewModel;
+
+            NorenStores.OFSViewModel.skn(this);
+
+            this.OFSViewModel = NorenStores.OFSViewModel;
+
+            this.AddScripControl = new AddScripControl(false);
+
+            AddScripControl.drk.ItemsSource = this.OFSViewModel.OFSSegments;
+            AddScripControl.dsi(true);
+            AddScripControl.dsn(false);
+            AddScripControl.dsl(false);
+            AddScripControl.dsh();
+            AddScripControl.aibd();
+
+            AddScripControl.dsc(new Action(OFSViewModel.sko));
+            AddScripControl.dsb(this.OFSViewModel.skk);
+
+            AddScripControl.dsk(true);
+            AddScripControl.drw.Visibility = AddScripControl.dru.Visibility = AddScripControl.drs.Visibility = Visibility.Collapsed;
+
+            PnlParent.Children.Add(AddScripControl);
+
+            CCMarketWatch_Search.mpu(NorenStores.ScripsSvc);
+            CCMarketWatch_Search.mjo(new Action(this.OFSViewModel.skq));
+        }
+        #endregion
+
+        #region Public Properties
+
+        public static string RoleKey => n.cor(-184436394);
+
+        #endregion
+
+        #region Methods
+
+        private void Grid_MouseDown(object sender, MouseButtonEventArgs e)
+        {
+            if (e.RightButton != MouseButtonState.Pressed)
+            {
+                try
+                {
+                    DragMove();
+                }
+                catch
+                {
+
+                }
+            }
+        }
+
+        public override bool BeforeInvokeWindow(object[] prams)
+        {
+            if (NorenStores.LoginSuccessfulModel.ahgh != null &&
+                !NorenStores.LoginSuccessfulModel.ahgh.Contains(n.cor(-184312051)))
+            {
+                UFT_Helper.acma(null, n.cor(-184319985), n.cor(-184436378), IconType.Error);
+                return false;
+            }
+
+            if (!UFT_Helper.acmb(n.cor(-184436394)))
+            {
+                UFT_Helper.acma(null, n.cor(-184319985), n.cor(-184436454), IconType.Error);
+                return false;
+            }
+            return base.BeforeInvokeWindow(prams);
+        }
+
+        public override void OnShowWindow(object[] pram)
+        {
+            this.OFSViewModel.skn();
+            base.OnShowWindow(pram);
+
+            if (pram != null && pram.Length == 1)
+            {
+                if (pram[0] is MarketWatchItem winitem)
+                {
+                    if (OFSViewModel.ainj(winitem))
+                    {
+                        this.OFSViewModel.skn(winitem);
+                    }
+                }
+                else if (pram[0] is OrderBookItem data)
+                {
+                    if (OFSViewModel.skn(data))
+                        this.OFSViewModel.skn(data.mwItem);
+                }
+            }
+            else if (pram != null && pram.Length == 2)
+            {
+                if (pram[0] is OrderBookItem data)
+                {
+                    NorenStores.OFSViewModel.skn(data);
+                }
+            }
+            else
+            {
+                var twi = UFT_Helper.aitw();
+
+                if (twi == null)
+                {
+                    AddScripControl.drk.SelectedItem = n.cor(-184312051);
+                    return;
+                }
+
+                if (twi.Exchange != n.cor(-184312051))
+                {
+                    UFT_Helper.acma(null, n.cor(-184319985), n.cor(-184436425) + twi.Exchange + n.cor(-184434989), IconType.Error);
+                    return;
+                }
+
+                if (OFSViewModel.ainj(twi))
+                {
+                    this.OFSViewModel.skn(twi);
+                }
+            }
+        }
+        #endregion
+
+        /// <summary>
+        /// Instrument selection changed
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void OrderSymbolTabObj_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (this.OFSViewModel.InstrList == null || this.OFSViewModel.InstrList.Count == 0)
+                return;
+
+            if (string.IsNullOrEmpty(this.OFSViewModel.SelectedInstr))
+                return;
+
+            OFSViewModel.bIsCutOffChecked = false;
+
+            this.OFSViewModel.skr();
+
+        }
+
+        private void CutOff_Checked(object sender, RoutedEventArgs e)
+        {
+            if (string.IsNullOrEmpty(OFSViewModel.SelectedInstr))
+                return;
+
+            if(this.OFSViewModel.bIsCutOffChecked)
+            {
+                if (this.OFSViewModel.SelectedInstr.Equals(n.cor(-184437570)))
+                    this.OFSViewModel.SelectedOrderType = n.cor(-184307793);
+            }
+        }
+
+        private void CutOff_UnChecked(object sender, RoutedEventArgs e)
+        {
+            if (string.IsNullOrEmpty(OFSViewModel.SelectedInstr))
+                return;
+
+            if (!this.OFSViewModel.bIsCutOffChecked && this.OFSViewModel.SelectedInstr.Equals(n.cor(-184437570)))
+            {
+                this.txtPrice.IsEnabled = true;
+                return;
+            }
+
+            if (this.OFSViewModel.SelectedInstr.Equals(n.cor(-184437530)))
+                this.txtPrice.IsEnabled = true;
+        }
+    }
+}

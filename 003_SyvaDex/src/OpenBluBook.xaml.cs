@@ -1,0 +1,65 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using DevExpress.Mvvm;
+using DevExpress.Xpf.Core;
+using DevExpress.Xpf.Docking;
+using DevExpress.Xpf.Grid;
+using MilaBex;
+using SyreVex;
+
+namespace SyvaDex;
+
+public sealed partial class OpenBluBook : global::SyreVex.UFT_DocumentPanel
+{
+	public OpenBluBookViewModel BookViewModel;
+
+	public OpenBluBook()
+	{
+		InitializeComponent();
+		// The view model is kept in NorenStores and reused, so every panel instance shares one
+		// basket list and selection.
+		if (NorenStores.qzx == null)
+		{
+			NorenStores.qzx = new OpenBluBookViewModel();
+		}
+		BookViewModel = NorenStores.qzx;
+		base.DataContext = BookViewModel;
+		BookViewModel.szq(this);
+	}
+
+	private void OnRowDoubleClick(object sender, global::DevExpress.Xpf.Grid.RowDoubleClickEventArgs e)
+	{
+		if (BookViewModel.SelectedItem != null)
+		{
+			// The guard checks BookViewModel while this reads NorenStores.qzx; both point to the
+			// same instance as long as qzx isn't replaced.
+			if (NorenStores.qzx.SelectedItem.BasketStatus == n.cor(-184433883) || NorenStores.qzx.SelectedItem.BasketStatus == n.cor(-184433865))
+			{
+				NorenStores.qzx.szq(at.Blu);
+			}
+			else if (NorenStores.qzx.SelectedItem.BasketStatus == n.cor(-184434467))
+			{
+				NorenStores.qzx.szq(at.CancelBlu);
+			}
+			else
+			{
+				NorenStores.qzx.szr(false);
+			}
+		}
+	}
+
+	private void OnPreviewKeyDown(object sender, KeyEventArgs e)
+	{
+		// Tab is left unhandled, so it keeps routing after this.
+		if (e.Key == Key.Tab && e.KeyboardDevice.Modifiers == ModifierKeys.None)
+		{
+			// When hav is null, activation is skipped but focus is still requested.
+			NorenStores.qzz.hav?.hao.DockController.Activate(NorenStores.qzz.hat, true);
+			UFT_Helper.aclv.Invoke(200, delegate
+			{
+				NorenStores.qzz.hat.kpk.Focus();
+			});
+		}
+	}
+}

@@ -1,0 +1,38 @@
+using DevExpress.Xpf.Grid;
+using SyreVex;
+using System.Windows.Input;
+using SyvaDex;
+using Keyboard = System.Windows.Input.Keyboard;
+
+namespace SyvaDex
+{
+    /// <summary>
+    /// Interaction logic for OpenTriggerOrdBook.xaml
+    /// </summary>
+    public partial class OpenTriggerOrdBook : UFT_DocumentPanel
+    {
+        public OpenTriggerOBViewModel vm;
+        public OpenTriggerOrdBook()
+        {
+            InitializeComponent();
+
+            vm = new OpenTriggerOBViewModel();
+            DataContext = vm;
+            vm.SetMainWin(this);
+        }
+        /// <summary>
+        /// Only plain Tab moves focus to the companion panel; Shift+Tab and other combinations are
+        /// left alone.
+        /// </summary>
+        private void Panel_PreviewKeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.Key == Key.Tab && e.KeyboardDevice.Modifiers == ModifierKeys.None)
+            {
+                NorenStores.rcm.tqi.DockController.Activate(NorenStores.rcm.trg, true);
+                // Focus is requested after Activate, through UFT_Helper.app.Invoke rather than
+                // directly.
+                UFT_Helper.app.Invoke(200, () => { NorenStores.rcm.trg.DockedElement.Focus(); });
+            }
+        }
+    }
+}

@@ -1,0 +1,28 @@
+using System.Windows;
+using System.Windows.Controls;
+using MilaBex;
+using SyreVex;
+
+namespace SyvaDex
+{
+    /// <summary>
+    /// Interaction logic for PosPayOffGraph.xaml
+    /// </summary>
+    public sealed partial class PosPayOffGraph : WindowBase
+    {
+        PosPayOffGraphViewModel posPOG;
+        public PosPayOffGraph()
+        {
+            this.InitializeComponent();
+            // One shared view model in NorenStores is reused across windows, so every payoff graph
+            // window keeps the same state.
+            if (NorenStores.rdf == null)
+            {
+                NorenStores.rdf = new PosPayOffGraphViewModel();
+            }
+            posPOG = NorenStores.rdf;
+            this.DataContext = posPOG;
+            posPOG.LoadController(this);
+        }
+    }
+}

@@ -1,0 +1,73 @@
+using System.Windows;
+using System.Windows.Annotations;
+using System.Windows.Controls;
+using System.Windows.Threading;
+using x = SyvaDex.n;
+using static SyreVex.UFT_Helper;
+using DevExpress.Xpf.Core;
+using MilaBex;
+using NorenBluApi;
+using SyreVex;
+using NorenRTD;
+using SyvaDex.UFT_Stores;
+using OmsProtos = NorenApi.OmsProtos;
+using DevExpress.Xpf.Core.ConditionalFormatting;
+using DevExpress.Mvvm;
+using DevExpress.Xpf.Grid;
+using DevExpress.Data.Filtering;
+using DevExpress.Xpf.Editors.Settings;
+
+namespace SyvaDex
+{
+    /// <summary>
+    /// Interaction logic for RedBlockWin.xaml
+    /// </summary>
+    public sealed partial class RedBlockWindow : SyreVex.UFT_DockWindow
+    {
+        /// <summary>
+        /// Instrument picker hosted in spRight. Its callbacks forward to the shared view model.
+        /// </summary>
+        public AddScripControl AddScripControl;
+        public RedBlockWindow()
+        {
+            InitializeComponent();
+
+            //Init ViewModel
+            NorenStores.qzo = new RedBlockWindowViewModel(this);
+            this.DataContext = NorenStores.qzo;
+
+            //Init AddScriptControl
+            AddScripControl = new AddScripControl(false);
+            AddScripControl.dsn(false);
+            AddScripControl.dsm(false);
+            AddScripControl.dsl(false);
+            AddScripControl.aibd();
+            AddScripControl.dsi();
+            AddScripControl.dsk();
+            spRight.Children.Add(AddScripControl);
+            AddScripControl.dsc(() => NorenStores.qzo.war());
+            AddScripControl.drr.mle(() => NorenStores.qzo.was());
+        }
+
+        public static string RoleKey
+        {
+            get => x.cor(-184456751);
+        }
+
+        public override void OnInvokeDockWindow(object[] okm)
+        {
+            base.OnInvokeDockWindow(okm);
+            NorenStores.qzo.wat();
+
+            // In block mode, focus moves to the symbol box and the filter is left as it is.
+            // Otherwise the filter is reset to empty.
+            if (NorenStores.qzo.CheckBlockMode)
+            {
+               btnSymbol.Focus();
+               return;
+            }
+
+            etvBlockFilter.nfm(string.Empty);
+        }
+    }
+}

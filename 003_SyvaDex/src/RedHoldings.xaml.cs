@@ -1,0 +1,143 @@
+using System;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using DevExpress.Mvvm;
+using DevExpress.Xpf.Grid;
+using FontAwesome.Sharp;
+using SyreVex;
+
+namespace SyvaDex
+{
+    /// <summary>
+    /// Interaction logic for RedHoldings.xaml
+    /// </summary>
+    public sealed partial class RedHoldings : SyreVex.UFT_DockWindow
+    {
+        public static string RoleKey => "RedHoldings";
+        private REDHoldingsViewModel viewModel;
+        public RedHoldings()
+        {
+            InitializeComponent();
+
+            // The new view model is stored in NorenStores.qyk before use, because the activation,
+            // ShowEntity, row double-click and filter handlers all read it from there rather than
+            // from the field.
+            NorenStores.qyk= new REDHoldingsViewModel();
+            viewModel = NorenStores.qyk;
+            this.DataContext = viewModel;
+
+
+
+            viewModel.vrp(this);
+            this.FindResource("viewdata");
+            clientSearchBox.mpu(NorenStores.qwt);
+            clientSearchBox.mjo(NorenStores.qyk.vru);
+            clientSearchBox.mjt();
+            clientSearchBox.mjh = true;
+
+            viewModel.IsCli= true;
+            // Symbol search box
+            scripSearchBox.mpu(NorenStores.qwv);
+            scripSearchBox.mle(viewModel.vpv);
+            scripSearchBox.mlk("NSE,NFO,BSE");
+            scripSearchBox.mlk(true);
+        }
+
+        protected override void OnIsActiveChangedCore()
+        {
+            base.OnIsActiveChangedCore();
+            if (IsActive == true)
+            {
+                // Activation can arrive with qyk unset, so this returns without refreshing.
+                if (NorenStores.qyk == null) { return; }
+
+                // Refreshes by the mode currently selected: vrq when IsScripWiseChecked, otherwise
+                // vrr.
+                if (NorenStores.qyk.IsScripWiseChecked)
+                {
+                    NorenStores.qyk.vrq(false);
+                }
+                else
+                {
+                    NorenStores.qyk.vrr(false);
+                }
+            }
+        }
+
+        public void ShowEntity(MilaBex.NorenConstants.EntityType ty, string cid)
+        {
+            NorenStores.qyk.vrp(ty);
+            NorenStores.qyk.vrr(true);
+        }
+
+        #region com/datagrid
+        private void netOrderBook(object sender, RowDoubleClickEventArgs e)
+        {
+            NorenStores.qyk.vrs(null);
+        }
+
+        public override void OnInvokeDockWindow(object[] data)
+        {
+            base.OnInvokeDockWindow(data);
+            viewModel.vrr();
+        }
+
+        public override void OnDockWindowClose()
+        {
+            base.OnDockWindowClose();
+        }
+
+
+
+        private void OnCopyingToClipboard(object sender, CopyingToClipboardEventArgs e)
+        {
+            viewModel.vsa();
+        }
+
+        #endregion
+
+        #region FIltering
+
+        /// <summary>
+        /// Resets the first column's auto filter and then clears the grid-wide FilterString, so
+        /// both filter paths end empty.
+        /// </summary>
+        internal void ClearFilter()
+        {
+            ApplyFilter(REDHoldingsViewModel.Columns.First(), string.Empty, false);
+            reddatagrid.FilterString = string.Empty;
+        }
+
+        /// <summary>
+        /// Applies an exact Equals match on the first column for the given id.
+        /// </summary>
+        internal void ApplyFilter(string id)
+        {
+            ApplyFilter(REDHoldingsViewModel.Columns.First(), id, true);
+        }
+
+        private void ApplyFilter(string head, string filter, bool IncludeBlankValue)
+        {
+            // An empty filter always falls back to BeginsWith, so ClearFilter and an empty
+            // ApplyFilter both set a BeginsWith clause with an empty value instead of an exact
+            // match on blank.
+            var filterType = IncludeBlankValue ? DevExpress.Data.Filtering.Helpers.ClauseType.Equals : DevExpress.Data.Filtering.Helpers.ClauseType.BeginsWith;
+            if (String.IsNullOrEmpty(filter))
+            {
+                filterType = DevExpress.Data.Filtering.Helpers.ClauseType.BeginsWith;
+            }
+
+
+            reddatagrid.Columns[head].AutoFilterCriteria = filterType;
+            reddatagrid.Columns[head].AutoFilterValue = filter;
+        }
+
+        #endregion
+
+        private void ComboBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            viewModel.vrv();
+        }
+    }
+}

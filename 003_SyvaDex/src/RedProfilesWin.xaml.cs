@@ -1,0 +1,108 @@
+using DevExpress.Utils.Extensions;
+using DevExpress.Xpf.Grid;
+using EvleriaApi;
+using System;
+using System.Text.RegularExpressions;
+using System.Windows;
+using System.Windows.Input;
+using SyvaDex.Properties;
+
+namespace SyvaDex
+{
+    public sealed partial class RedProfilesWin : SyreVex.UFT_DockWindow
+    {
+        public  RedProfilesWin()
+        {
+            InitializeComponent();
+            // The profiles store is the binding source, so SelectedRule on the rules grid resolves
+            // against it.
+            DataContext = EvleriaStores.NS_Profiles;
+            EvleriaStores.NS_Profiles.SetMainWindow( this );   
+        }
+      
+
+        public static string RoleKey { get => CommonUtil.EncLogin(CommonUtil.Dec("Pxleo3alw3be3c3e3eo"));  }
+      
+        private void FilterTextBox_PreviewTextInput(object sender, System.Windows.Input.TextCompositionEventArgs e)
+        {
+            try
+            {
+                var regex = new Regex(@"[0-9/-]+", RegexOptions.CultureInvariant);
+                // IsMatch succeeds if any digit, slash or hyphen appears anywhere, so "a1" passes
+                // and only input with none of them is blocked.
+                e.Handled = !regex.IsMatch(e.Text);
+            }
+            catch (Exception ex)
+            {
+                UFT_Helper.WriteException( ex);
+            }
+        }
+
+      
+       
+       
+        private void PropGrid_OnSelectedObjectsChanged(object sender, RoutedEventArgs e)
+        {          
+            // This handler also runs on window Loaded, so the grid re-reads its data once at open.
+            PropGrid.InvalidateData();    
+        }
+    
+        public override void OnInvokeDockWindow(object[] args)
+        {
+            base.OnInvokeDockWindow(args);
+            // The profile page trigger runs only while the application is still starting up.
+            if (EvleriaStores.AppStatus_E == EvleriaConstants.AppStatus.StartUp)
+            {
+                EvleriaStores.NS_Profiles.OnPageTrigger_PLM();
+            }               
+        }
+ 
+        private void PL_GridCtl_OnRowDoubleClick(object sender, RowDoubleClickEventArgs e)
+        {            
+            EvleriaStores.NS_Profiles.CommandM_ActivateControls();        
+        }
+
+        private void PL_GridCtl_OnRowClick(object sender, MouseButtonEventArgs e)
+        {
+            DevExpress.Xpf.Grid.TableViewHitInfo hitInfo = ((sender as SyreVex.UFT_DataGrid).View as SyreVex.UFT_DgTableView)?.CalcHitInfo(e.OriginalSource as DependencyObject);
+            if (hitInfo.HitTest == TableViewHitTest.RowCell)
+            {              
+                // Only a click on a cell in the first visible column toggles a rule; clicks
+                // elsewhere just select the row.
+                if (hitInfo.Column.ActualVisibleIndex == 0 && EvleriaStores.NS_Profiles.SelectedRule != null)
+                {
+                    // The flag is flipped before the toggling command runs, so the command sees
+                    // the new state.
+                    EvleriaStores.NS_Profiles.SelectedRule.bCheck = !EvleriaStores.NS_Profiles.SelectedRule.bCheck;
+                    EvleriaStores.NS_Profiles.CommandM_InitiateToggling_AC();                   
+                }
+            }
+        }
+
+        private void RulesTable_OnRowDoubleClick(object sender, RowDoubleClickEventArgs e)
+        {
+            if (EvleriaStores.NS_Profiles.SelectedRule != null)
+            {
+                EvleriaStores.NS_Profiles.SelectedRule.bCheck = !EvleriaStores.NS_Profiles.SelectedRule.bCheck;
+                EvleriaStores.NS_Profiles.CommandM_InitiateToggling_AC();
+            }
+        }
+
+        private void PropGrid_OnValidateCell(object sender, DevExpress.Xpf.PropertyGrid.ValidateCellEventArgs e)
+        {
+            // Only edits that pass validation mark the parameters as changed.
+            if (e.IsValid)
+            {
+                if(EvleriaStores.NS_Profiles is not null)
+                    EvleriaStores.NS_Profiles.OnParamValueChange = true;
+            }            
+        }
+
+        private void PropGrid_OnInvalidCellException(object sender, DevExpress.Xpf.PropertyGrid.InvalidCellExceptionEventArgs e)
+        {
+            // A rejected entry clears the change flag, so an invalid value is never reported as a
+            // parameter change.
+            EvleriaStores.NS_Profiles.OnParamValueChange = false;
+        }
+    }
+}

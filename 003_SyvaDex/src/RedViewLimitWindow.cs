@@ -1,0 +1,130 @@
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using DevExpress.Xpf.Editors;
+using DevExpress.Xpf.Grid;
+using DevExpress.Xpf.Core;
+using SyreVex;
+using MilaBex;
+using SyvaDex.UFT_Stores;
+
+namespace SyvaDex
+{
+    public sealed partial class RedViewLimitWindow : UFT_DockWindow
+    {
+        private bool layoutRestored;
+
+        /// <summary>
+        /// Set while opening for one given entity, so the activation handler does not overwrite
+        /// that entity's view.
+        /// </summary>
+        public bool invokedForEntity;
+
+        public RedViewLimitWindow()
+        {
+            InitializeComponent();
+            if (NorenStores.qyg == null) NorenStores.qyg = new RedViewLimitsViewModel();
+            NorenStores.qyg.isUpdate = false;
+            ModeInfo = false.ToString();
+            DataContext = NorenStores.qyg;
+            NorenStores.qyg.wkp(entityViewer);
+            // For this privilege, nfq is called on the entity picker.
+            if (NorenStores.qws.UserPrivilege == NorenConstants.UserPrev._ea)
+            {
+                entityViewer.nfq();
+            }
+        }
+
+        public static string RoleKey
+        {
+            get => "RED_VIEW_LIMIT_ROLE";
+        }
+
+        public override bool BeforeInvokeDockWindow(object[] args)
+        {
+            // args[1] carries the entity id; the caller's privilege for it is checked before the
+            // window opens.
+            if (args != null && args.Length > 1)
+            {
+                if (!NorenStores.qwx.aijm(args[1].ToString()))
+                {
+                    UFT_Helper.acma(null, "Insuffient Privilege..", "View-Limit", NorenConstants.IconType.Error);
+                    return false;
+                }
+                // Clearing bRefreshAll makes sure the activation path is not blocked by an earlier
+                // refresh-all.
+                NorenStores.qyg.bRefreshAll = false;
+                invokedForEntity = true;
+            }
+            return base.BeforeInvokeDockWindow(args);
+        }
+
+        public override void OnInvokeDockWindow(object[] args)
+        {
+            base.OnInvokeDockWindow(args);
+            // Cleared once the entity has been loaded, so later activations reload normally.
+            invokedForEntity = false;
+            if (args != null && args.Length > 1)
+            {
+                string id = args[1].ToString();
+                // The requested entity is selected and its data loaded right away; with no id the
+                // picker starts with no entity.
+                entityViewer.nfn(id);
+                NorenStores.qyg.aipi();
+            }
+            else
+            {
+                entityViewer.nfm(string.Empty);
+            }
+            if (!layoutRestored)
+            {
+                layoutRestored = true;
+                // Uses a separate layout key from the update window, so each window keeps its own
+                // splitter positions.
+                NorenStores.qwq.yau(UFTConstants.abcn, new List<RowDefinition> { limitsRow, positionsRow, marginsRow }, true);
+            }
+        }
+
+        protected override void OnIsActiveChangedCore()
+        {
+            base.OnIsActiveChangedCore();
+            if (IsActive)
+            {
+                // Skips the reload while an entity-specific open is still in progress.
+                if (invokedForEntity) return;
+                if (NorenStores.qyg == null) return;
+                if (NorenStores.qyg.bRefreshAll) return;
+                string text = string.Empty;
+                NorenConstants.EntityType type = NorenConstants.EntityType.ComapnyRedLimits;
+                entityViewer.nfm(ref type, ref text);
+                if (string.IsNullOrEmpty(text))
+                    entityViewer.nfv();
+                NorenStores.qyg.aipi();
+            }
+        }
+
+        public override void OnDockWindowClose()
+        {
+            base.OnDockWindowClose();
+            // Same teardown as the update window, applied to this window's own shared view model.
+            NorenStores.qyg.aipf();
+            NorenStores.qyg.aipd();
+            NorenStores.qyg.aiph();
+        }
+
+        private void OnPositionsGridRowDoubleClick(object sender, RowDoubleClickEventArgs e)
+        {
+            if (NorenStores.qyg.SelectedPositionItem == null) return;
+            if (NorenStores.qws.ajdt(NorenStores.qyg.SelectedPositionItem.ExchSeg))
+            {
+                UFT_Invoker.acod(NorenStores.qyg.SelectedPositionItem, false, false, false);
+            }
+        }
+
+        private void OnSplitterDragCompleted(object sender, DragCompletedEventArgs e)
+        {
+            NorenStores.qwq.yau(UFTConstants.abcn, new System.Collections.Generic.List<RowDefinition> { limitsRow, positionsRow, marginsRow }, false);
+        }
+    }
+}

@@ -1,0 +1,62 @@
+using System.Windows;
+using System.Windows.Controls;
+using SyvaDex.CustomControls;
+
+namespace SyvaDex;
+
+public sealed partial class ScripBasketWindow : SyreVex.WindowBase
+{
+    /// <summary>
+    /// Code-behind that forwards every control event to the shared NorenStores.ScripBasketLayout
+    /// view model; the handlers hold no state of their own.
+    /// </summary>
+    public ScripBasketWindow()
+    {
+        this.InitializeComponent();
+        // A new view model replaces any earlier one in NorenStores, so each handler below works on
+        // this window's instance.
+        NorenStores.ScripBasketLayout = new ScripBasketViewModel();
+        this.DataContext = NorenStores.ScripBasketLayout;
+        // Runs after InitializeComponent so the named controls exist when the view model receives
+        // the window.
+        NorenStores.ScripBasketLayout.InitializeWindow(this);
+        ScripsearchTextBox.SetSearchBoxMode(NorenStores.CurrentSearchScripsMode);
+        // The search box is limited to the segment the view model holds once InitializeWindow has
+        // run.
+        ScripsearchTextBox.SetSearchOnType(NorenStores.ScripBasketLayout.SelectedSegment);
+        ScripsearchTextBox.SetInstance();
+        ScripsearchTextBox.SetAllowShowCommonItems(false);
+        ScripsearchTextBox.SetShowCommonItemsAlways(false);
+    }
+    private void Radio_Buy(object sender, RoutedEventArgs e)
+    {
+        // Each radio button applies its option to the current ScripInfoList when it becomes
+        // checked.
+        NorenStores.ScripBasketLayout.SetBasketOption(NorenStores.ScripBasketLayout.ScripInfoList, UFTConstants.BasketOption.Buy);
+    }
+    private void Radio_Sell(object sender, RoutedEventArgs e)
+    {
+        NorenStores.ScripBasketLayout.SetBasketOption(NorenStores.ScripBasketLayout.ScripInfoList, UFTConstants.BasketOption.Sell);
+    }
+    private void Radio_MIS(object sender, RoutedEventArgs e)
+    {
+        NorenStores.ScripBasketLayout.SetBasketOption(NorenStores.ScripBasketLayout.ScripInfoList, UFTConstants.BasketOption.MIS);
+    }
+    private void Radio_TrailingOffsett(object sender, RoutedEventArgs e)
+    {
+        NorenStores.ScripBasketLayout.SetBasketOption(NorenStores.ScripBasketLayout.ScripInfoList, UFTConstants.BasketOption.TrailingOffset);
+    }
+    private void RecentIndex_SelectionChanged(object sender, SelectionChangedEventArgs e)
+    {
+        NorenStores.ScripBasketLayout.OnChangingIndex();
+    }
+    private void CombinedScripCombobox_SelectionChanged(object sender, SelectionChangedEventArgs e)
+    {
+        NorenStores.ScripBasketLayout.OnChangedCombinedScripCombobox();
+    }
+    private void OrderType_SelectionChanged(object sender, SelectionChangedEventArgs e)
+    {
+        NorenStores.ScripBasketLayout.OnChangedOrderType();
+    }
+
+}

@@ -1,0 +1,60 @@
+using MilaBex;
+using SyreVex;
+using System;
+using System.CodeDom.Compiler;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Windows;
+using System.Windows.Markup;
+using SyvaDex.UFT_Stores;
+
+#nullable disable
+namespace SyvaDex
+{
+  public sealed class ScripPivotsWin : WindowBase, IComponentConnector
+  {
+    public ScripPivotsViewModel ScripsPivotVm;
+    private bool _contentLoaded;
+
+    public ScripPivotsWin()
+    {
+      this.InitializeComponent();
+      if (NorenStores.mobj_Pivots == null)
+        NorenStores.mobj_Pivots = new ScripPivotsViewModel();
+      this.DataContext = (object) (this.ScripsPivotVm = NorenStores.mobj_Pivots);
+      this.ScripsPivotVm.set_ScripsPivotWin(this);
+    }
+
+    public override void OnShowWindow(object[] args)
+    {
+      base.OnShowWindow(args);
+      this.ScripsPivotVm.resetData();
+      MarketWatchItem marketWatchItem;
+      if (args == null || args[0] == null)
+        marketWatchItem = UFT_Helper.getCurrentItem(false);
+      else
+        marketWatchItem = args[0] as MarketWatchItem;
+      bool isCashSegment = ExchangePref.GetSegment(marketWatchItem.Exchange) == "CM";
+      MarketWatchItem old = MarketWatchStore.getItemRef(marketWatchItem, this.GetHashCode(), true, false, false);
+      if (this.ScripsPivotVm.MwItem != null && old != this.ScripsPivotVm.MwItem)
+        MarketWatchStore.getItemRef(this.ScripsPivotVm.MwItem, this.GetHashCode(), true, false);
+      this.ScripsPivotVm.MwItem = old;
+      NorenStores.mobj_vendor.GetPivotData(marketWatchItem.Exchange, marketWatchItem.Trading_Symbol, isCashSegment, new OnResponse(this.ScripsPivotVm.HandlePivotResponse));
+    }
+
+    [GeneratedCode("PresentationBuildTasks", "10.0.8.0")]
+    [DebuggerNonUserCode]
+    public void InitializeComponent()
+    {
+      if (this._contentLoaded)
+        return;
+      this._contentLoaded = true;
+      Application.LoadComponent((object) this, new Uri("ScripPivotsWin/ScripPivotsWin.xaml", UriKind.Relative));
+    }
+
+    [GeneratedCode("PresentationBuildTasks", "10.0.8.0")]
+    [DebuggerNonUserCode]
+    [EditorBrowsable(EditorBrowsableState.Never)]
+    void IComponentConnector.Connect(int connectionId, object target) => this._contentLoaded = true;
+  }
+}

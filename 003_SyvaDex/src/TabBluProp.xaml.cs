@@ -1,0 +1,18 @@
+using NorenRestApiWpf.Win32;
+using System.Windows;
+using SyvaDex.CustomControls;
+using DevExpress.Xpf.LayoutControl;
+
+namespace SyvaDex
+{
+    public sealed partial class TabBluProp : System.Windows.Controls.TabItem
+    {
+        public TabBluProp()
+        {
+            InitializeComponent();
+            // The property tab binds straight to the shared NorenStores.rdd object, so every
+            // binding reads the same data other views use.
+            this.DataContext = NorenStores.rdd;
+        }
+    }
+}

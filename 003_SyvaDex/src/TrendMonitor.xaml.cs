@@ -1,0 +1,146 @@
+using System.Windows;
+using System.Windows.Controls;
+using DevExpress.Xpf.Grid;
+using EvleriaApi;
+using SyreVex;
+
+namespace SyvaDex
+{
+    /// <summary>
+    /// Interaction logic for TrendMonitor.xaml
+    /// </summary>
+    public sealed partial class TrendMonitor : UFT_DockWindow
+    {
+        public TrendMonitorVM TrendMonitorVM;
+
+        /// <summary>
+        /// To construct instance of <see cref="TrendMonitor"/>
+        /// </summary>
+        public TrendMonitor()
+        {
+            InitializeComponent();
+            // The view model is created before DataContext is set so bindings resolve against it,
+            // then given a back reference to this window.
+            this.TrendMonitorVM = new TrendMonitorVM();
+            base.DataContext = TrendMonitorVM;
+            TrendMonitorVM.SetTrendMonitor(this);
+        }
+
+        /// <summary>
+        /// Gets the role key.
+        /// </summary>
+        /// <value>The role key.</value>
+        public static string RoleKey => "a4UjqHIuRfwHtrEt";
+
+        /// <summary>
+        /// Initializes data when the dock window is invoked
+        /// </summary>
+        public override void OnInvokeDockWindow(object[] values)
+        {
+            base.OnInvokeDockWindow(values);
+            // Sort items are cleared before the data is reloaded, so the retained view starts
+            // empty on each invoke.
+            if (TrendMonitorVM.MonitorSortItems != null)
+            {
+                TrendMonitorVM.MonitorSortItems.Clear();
+            }
+            TrendMonitorVM.SerializeTrendData();
+            // The refresh timer only starts while connected; otherwise the grid stays with
+            // whatever SerializeTrendData loaded.
+            if (EvleriaStores.CurrentAppStatus == EvleriaConstants.AppStatus.Connected)
+            {
+                TrendMonitorVM.NotAlertedTimer.Start();
+            }
+        }
+
+        /// <summary>
+        /// To close the dock window
+        /// </summary>
+        public override void OnDockWindowClose()
+        {
+            base.OnDockWindowClose();
+            // Stops refreshing after close so a hidden window does not keep reloading.
+            this.TrendMonitorVM.NotAlertedTimer.Stop();
+        }
+
+        /// <summary>
+        /// To clear the combo selection on selection changed
+        /// </summary>
+        private void OnExchListChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (sender is ComboBox comboBox)
+            {
+                // Resetting the selection keeps the combo acting as a checkbox list; this raises
+                // SelectionChanged again, this time with no item selected.
+                comboBox.SelectedItem = null;
+            }
+        }
+
+        /// <summary>
+        /// Invokes when a retain item CheckBox is checked/unchecked
+        /// </summary>
+        private void RetainCheckBox_Checked(object sender, RoutedEventArgs e)
+        {
+            this.TrendMonitorVM.SortTrendMonitorInstr();
+        }
+
+        /// <summary>
+        /// Invokes when the Exchange list selection changed
+        /// </summary>
+        private void OnExchSelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            this.TrendMonitorVM.TrendMDataList.Clear();
+            // Saves the chosen exchange as a preference, with "All Exchanges" as the default
+            // value.
+            EvleriaStores.StorageService.SetPreferencesValue(UFTConstants.TrendMonitorInstrPrefType, this.TrendMonitorVM.SelectedExch, "All Exchanges");
+            if (EvleriaStores.CurrentAppStatus == EvleriaConstants.AppStatus.Connected)
+            {
+                this.TrendMonitorVM.SerializeTrendData();
+            }
+        }
+
+        /// <summary>
+        /// Restarts the timer when the window activation changes
+        /// </summary>
+        protected override void OnIsActiveChangedCore()
+        {
+            base.OnIsActiveChangedCore();
+            // Starts the timer on every activation change, deactivation included, and without the
+            // connection check used elsewhere.
+            this.TrendMonitorVM.NotAlertedTimer.Start();
+        }
+
+        /// <summary>
+        /// Reloads the trend data when a filter CheckBox is checked/unchecked
+        /// </summary>
+        private void TMHighLow_Checked(object sender, RoutedEventArgs e)
+        {
+            this.TrendMonitorVM.TrendMDataList.Clear();
+            this.TrendMonitorVM.SerializeTrendData();
+        }
+
+        private void ToggleHighLowCheckbox_Checked(object sender, RoutedEventArgs e)
+        {
+            // IsHighLowBrEn is bound to the checkbox, so it already holds the new state when this
+            // runs.
+            if (TrendMonitorVM.IsHighLowBrEn)
+            {
+                // Clears any grid filter that the retained view may have left in place.
+                TMInstrView.FilterString = string.Empty;
+                RetainCombo.Visibility = System.Windows.Visibility.Collapsed;
+                this.TrendMonitorVM.RetainComboVis = System.Windows.Visibility.Visible;
+            }
+            else
+            {
+                RetainCombo.Visibility = System.Windows.Visibility.Visible;
+                this.TrendMonitorVM.RetainComboVis = System.Windows.Visibility.Collapsed;
+                this.TrendMonitorVM.SortTrendMonitorInstr();
+            }
+            // Clearing the list and resetting the index to 0 makes the reload start from the first
+            // alert row in the new mode.
+            this.TrendMonitorVM.TrendMDataList.Clear();
+            this.TrendMonitorVM.AlertDataListIndex = 0;
+            this.TrendMonitorVM.SerializeTrendData();
+        }
+    }
+}

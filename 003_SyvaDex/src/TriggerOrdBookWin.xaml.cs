@@ -1,0 +1,71 @@
+using System.Windows.Controls;
+
+using MilaBex;
+using SyreVex;
+using NorenStores = SyvaDex.NorenStores;
+
+#nullable enable
+namespace SyvaDex
+{
+    /// <summary>
+    /// Interaction logic for TriggerOrdBookWin.xaml
+    /// </summary>
+    public sealed partial class TriggerOrdBookWin : UFT_DockWindow
+    {
+        public static string RoleKey => RoleKeys.TriggerOrderBook;
+
+        private TriggerOrderBookViewModel triggerOrderBookViewModel;
+
+        /// <summary>
+        /// Shares the single TriggerOrderBookVM from NorenStores, so its state lasts after the
+        /// window closes.
+        /// </summary>
+        public TriggerOrdBookWin()
+        {
+            InitializeComponent();
+            NorenStores.TriggerOrderBookVM.SetView(this);
+            triggerOrderBookViewModel = NorenStores.TriggerOrderBookVM;
+            clientSearchBox.SetSource(NorenStores.ClientList);
+            DataContext = triggerOrderBookViewModel;
+        }
+
+        /// <summary>
+        /// Clears and refreshes each time the window opens. For a client login, pending and closed
+        /// orders are loaded for the first client only, each keyed by its own prefix plus that
+        /// client.
+        /// </summary>
+        public override void OnInvokeDockWindow(object[] args)
+        {
+            base.OnInvokeDockWindow(args);
+
+            triggerOrderBookViewModel.ClearCMD();
+
+            triggerOrderBookViewModel.Refresh();
+
+            if (NorenStores.Session.UserPrivilege == UserPrev.CLI)
+            {
+                if (NorenStores.ClientStore.GetClients().Count > 0)
+                {
+                    triggerOrderBookViewModel.IsVisiblePrev = false;
+
+                    MilaBex.ReqBroker.GetAllGTTOrderForClient($"{GttKeys.ClientPending}{NorenStores.ClientStore.GetClients()[0]}", NorenStores.GttStore.OnGttPendingOrders,
+                        NorenStores.ClientStore.GetClients()[0]);
+
+                    MilaBex.ReqBroker.GetAllGTTClosedOrderForClient($"{GttKeys.ClientClosed}{NorenStores.ClientStore.GetClients()[0]}", NorenStores.GttStore.OnGttClosedOrders,
+                        NorenStores.ClientStore.GetClients()[0]);
+                }
+            }
+
+
+            // The timer runs only while the window is open; OnDockWindowClose stops it.
+            triggerOrderBookViewModel.trigTimer.Start();
+        }
+
+        public override void OnDockWindowClose()
+        {
+            base.OnDockWindowClose();
+
+            triggerOrderBookViewModel.trigTimer.Stop();
+        }
+    }
+}

@@ -1,0 +1,50 @@
+using MilaBex;
+using SyreVex;
+using NorenStores = SyvaDex.NorenStores;
+
+namespace SyvaDex
+{
+    /// <summary>
+    /// Interaction logic for TriggerOrdReportWin.xaml
+    /// </summary>
+    public sealed partial class TriggerOrdReportWin : UFT_DockWindow
+    {
+        public static string RoleKey => RoleKeys.TriggerOrderReport;
+
+        private TriggerOrderReportViewModel triggerOrderReportViewModel;
+
+        /// <summary>
+        /// Creates the shared report view model on first open, then reuses it.
+        /// </summary>
+        public TriggerOrdReportWin()
+        {
+            InitializeComponent();
+            if (NorenStores.TriggerOrderReportVM == null) NorenStores.TriggerOrderReportVM = new TriggerOrderReportViewModel();
+            NorenStores.TriggerOrderReportVM.SetView(this);
+            triggerOrderReportViewModel = NorenStores.TriggerOrderReportVM;
+            DataContext = triggerOrderReportViewModel;
+        }
+
+        public override void OnInvokeDockWindow(object[] args)
+        {
+            base.OnInvokeDockWindow(args);
+
+            triggerOrderReportViewModel.ClearCMD();
+
+            // Dealers load orders keyed by their own user id. Every other role loads broker-wide
+            // orders keyed by broker id. Pending and closed orders go to separate store handlers.
+            if (NorenStores.Session.UserPrivilege == UserPrev.DLR)
+            {
+                ReqBroker.GetAllGTTClosedOrderForDealer(GttKeys.DealerClosed + NorenStores.Session.LoggedInUser, NorenStores.GttStore.OnGttClosedOrders, "-");
+                ReqBroker.GetAllGTTPendingOrderForDealer(GttKeys.DealerPending + NorenStores.Session.LoggedInUser, NorenStores.GttStore.OnGttPendingOrders, "-");
+            }
+            else
+            {
+                ReqBroker.GetAllGTTOrderForBroker(GttKeys.BrokerPending + NorenStores.Session.GetBrokerId(), NorenStores.GttStore.OnGttPendingOrders, "-");
+                ReqBroker.GetAllGTTClosedOrderForBroker(GttKeys.BrokerClosed + NorenStores.Session.GetBrokerId(), NorenStores.GttStore.OnGttClosedOrders, "-");
+            }
+            // The refresh button is enabled only after the requests have been sent.
+            triggerOrderReportViewModel.EnableRefreshButton = true;
+        }
+    }
+}

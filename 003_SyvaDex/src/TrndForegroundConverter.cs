@@ -1,0 +1,40 @@
+using System;
+using System.Globalization;
+using System.Windows.Data;
+using SyvaDex.UFT_Stores;
+using n = SyvaDex.i;
+namespace SyvaDex
+{
+    /// <summary>
+    /// Maps a trend flag to a text brush, used when trend colouring applies to foregrounds instead
+    /// of backgrounds.
+    /// </summary>
+    public sealed class TrndForegroundConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            // The background flag is the inverse of the background converter's check, so only one
+            // of the two converters shows trend colours at a time.
+            if (!MarketWatchViewModel.IsTrndColorCheck || MarketWatchViewModel.IsBackgroundColor)
+            {
+                return MarketWatchViewModel.aewt();
+            }
+            // The bound value must be a boxed int or the cast throws.
+            if ((int)value == 1)
+            {
+                return MarketWatchViewModel.aiyn();
+            }
+            if ((int)value == -1)
+            {
+                return MarketWatchViewModel.aewm();
+            }
+            // Values other than 1 and -1 keep the default text brush.
+            return MarketWatchViewModel.aewt();
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotSupportedException();
+        }
+    }
+}

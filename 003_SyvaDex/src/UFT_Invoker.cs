@@ -1,0 +1,2519 @@
+using DevExpress.Xpf.Docking;
+using MilaBex;
+using NorenExtension;
+using SyreVex;
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Media;
+using SyvaDex.UFT_Stores;
+
+
+
+namespace SyvaDex
+{
+    /// <summary>
+    /// for invoking windows
+    /// </summary>
+    public static class UFT_Invoker
+    {
+        #region general invoke
+        //**********************General Invoker*********************************
+
+        // Registry to store invoked plugin windows by dll's 
+        private static Dictionary<Object, Object> pDncComponent = new Dictionary<object, object>();
+        /// <summary>
+        /// invoke plugin
+        /// </summary>
+        /// <param name="TypeName">plugin name</param>
+        /// <param name="args">pluginParam</param>
+        /// <returns>plugin instance</returns>
+        public static IUFTPlugin InvokePlugin(String TypeName, PluginParameters args)
+        {
+            if (string.IsNullOrWhiteSpace(TypeName)) return null;
+
+            // light mode is not compatible with plugin
+            if (NorenStores.CurrentLayoutMode == NorenConstants.AppStatus.LightMode &&
+                NorenStores.PluginStore.Plugins.ContainsKey(TypeName))
+            {
+                UFT_Helper.MsgBoxU_OK(null, UI_Languages.WARNING, NorenStores.PluginStore.Plugins[TypeName], NorenConstants.IconType.WARNING);
+                return null;
+            }
+            if (NorenStores.PluginStore.PluginList.ContainsKey(TypeName))
+            {
+                IUFTPlugin plugin = NorenStores.PluginStore.PluginList[TypeName];
+                // The arguments are set on the shared plugin instance before GetPlugger, so the
+                // plugger is built from this call's arguments.
+                plugin.args = args;
+                object Control = plugin.GetPlugger();
+                if (Control != null)
+                {
+                    if (Control is UserControl)
+                    {
+                        // A UserControl plugger whose name is the charts name is not docked here
+                        // and returns null. Charts open through the string overload instead.
+                        if (plugin.PluggerName == UI_Languages.UI_CHARTS)
+                        {
+                            return null;
+                        }
+                        UFT_DockWindow win = new UFT_DockWindow();
+                        win.Caption = plugin.PluggerName;
+                        win.Content = Control as UserControl;
+                        InvokeDockWindow(win, win.Caption.ToString(), null);
+
+                    }
+                    else if (Control is UFT_DockWindow)
+                    {
+                        InvokeDockWindow(Control as UFT_DockWindow, (Control as UFT_DockWindow).WinCaption.ToString(), null);
+                    }
+                    else
+                    {
+                        // Any other plugger type is treated as a WindowBase. A non-WindowBase
+                        // becomes null and InvokeWindow ignores it.
+                        InvokeWindow(Control as WindowBase, false, null);
+                    }
+                }
+              
+                // The plugin is returned even when GetPlugger gives null and nothing is shown.
+                return plugin;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// invoke plugin
+        /// </summary>
+        /// <param name="TypeName">plugin name</param>
+        /// <param name="Params">plugin parameters</param>
+        public static void InvokePlugin(String TypeName, string Params)
+        {
+            if (string.IsNullOrWhiteSpace(TypeName)) return;
+
+            // Only the charts and VWAP names open anything here. Other names are ignored. A
+            // creator result that is not a dock window is dropped.
+            if (TypeName == UI_Languages.UI_CHARTS)
+            {
+                NorenChart UFTChart = new NorenChart();
+                object Control = UFTChart.CreateChart(Params);
+                if (Control is UFT_DockWindow)
+                {
+                    InvokeDockWindow(Control as UFT_DockWindow, (Control as UFT_DockWindow).WinCaption.ToString(), null);
+                }
+            }
+            else if (TypeName == UI_Languages.UI_VWAP)
+            {
+                VWap UFT_VWap = new VWap();
+                object Control = UFT_VWap.CreateVwap(Params);
+                if (Control is UFT_DockWindow)
+                {
+                    InvokeDockWindow(Control as UFT_DockWindow, (Control as UFT_DockWindow).WinCaption.ToString(), null);
+                }
+            }
+        }
+
+   
+        /// <summary>
+        /// PluginComponent
+        /// </summary>
+        /// <param name="plugin">plugin instance plugin</param>
+        public static void InvokePluginComponent(IExtPluginCompo plugin)
+        {
+            if (plugin == null) return;
+            if (String.IsNullOrWhiteSpace(plugin.ComponentName)) return;
+
+            if (plugin.IsDockable)
+            {
+                UFT_DockWindow dc;
+                // Reuse is keyed by the object GetComponent returns. This relies on it returning
+                // the same instance on every call, otherwise a new window is added each time.
+                if (pDncComponent.ContainsKey(plugin.GetComponent()))
+                {
+                    dc = pDncComponent[plugin.GetComponent()] as UFT_DockWindow;
+                }
+                else
+                {
+                    UFT_DockWindow win = new UFT_DockWindow();
+                    win.Caption = plugin.ComponentName;
+                    win.WinCaption = plugin.ComponentName;
+                    // bDontRestore is set so this plugin panel is marked as one not to be brought
+                    // back with a restored layout.
+                    win.bDontRestore = true;
+                    win.Content = plugin.GetComponent();
+                    dc = win;
+                    pDncComponent.Add(plugin.GetComponent(), dc);
+                }
+
+                InvokeDockWindow(dc, dc.Caption.ToString(), null);
+            }
+            else
+            {
+                WindowBase wb;
+                if (pDncComponent.ContainsKey(plugin.GetComponent()))
+                {
+                    wb = pDncComponent[plugin.GetComponent()] as WindowBase;
+                }
+                else
+                {
+                    WindowBase win = new WindowBase();
+                    win.Title = plugin.ComponentName;
+                    win.WindowStartupLocation = WindowStartupLocation.CenterScreen;
+                    win.Content = plugin.GetComponent();
+                    wb = win;
+                    pDncComponent.Add(plugin.GetComponent(), wb);
+                }
+
+                InvokeWindow(wb, false, null);
+            }
+        }
+        /// <summary>
+        /// opens a window
+        /// </summary>
+        /// <param name="winobj"></param>
+        /// <param name="bPreLoad"></param>
+        /// <param name="param"></param>
+        public static void InvokeWindow(WindowBase winobj, bool bPreLoad, Object[] param)
+        {
+            if (winobj == null) return;
+            // The owner is assigned only once and only for real opens. A preloaded window keeps no
+            // owner, so it can stay up independently of the main window.
+            if (winobj.Owner == null && !bPreLoad)
+            {
+                winobj.Owner = NorenStores.mainAppModel.mainUFTWin;
+            }
+
+            winobj.ShowInTaskbar = UFTConfig.ShowInTaskBar;
+
+            if (!bPreLoad)
+            {
+                // In PopUndockMode the window is only queued in WindowBase.activeWin and never
+                // shown here. It is left for whatever later drains that list, and OnShowWindow is
+                // not called.
+                if (NorenStores.CurrentLayoutMode == NorenConstants.AppStatus.PopUndockMode)
+                {
+                    WindowBase.activeWin.Add(winobj);
+                    return;
+                }
+
+                // Any mode other than Light and Regular shows nothing, apart from the
+                // PopUndockMode queueing above. DefaultMode falls through to this return too, so a
+                // non-preload call in that mode has no visible effect.
+                if (NorenStores.CurrentLayoutMode != NorenConstants.AppStatus.LightMode
+                    && NorenStores.CurrentLayoutMode != NorenConstants.AppStatus.RegularMode)
+                    return;
+            }
+
+            if (!winobj.IsVisible)
+                winobj.Show();
+
+            if (winobj.WindowState == WindowState.Minimized)
+                winobj.WindowState = WindowState.Normal;
+
+            winobj.Activate();
+            winobj.Focus();
+
+            if (!bPreLoad)
+                winobj.OnShowWindow(param);
+        }
+
+
+        /// <summary>
+        /// Same steps as InvokeWindow, but without Activate and Focus, so the window appears
+        /// without taking focus from what the user is typing in. Any exception is swallowed, so a
+        /// failure here never reaches the caller.
+        /// </summary>
+        public static void InvokeWindow_BS(WindowBase winobj, bool bPreLoad, Object[] param)
+        {
+            try
+            {
+                if (winobj == null) return;
+
+                if (winobj.Owner == null && !bPreLoad)
+                {
+                    winobj.Owner = NorenStores.mainAppModel.mainUFTWin;
+                }
+
+                winobj.ShowInTaskbar = UFTConfig.ShowInTaskBar;
+
+                if (!bPreLoad)
+                {
+                    if (NorenStores.CurrentLayoutMode == NorenConstants.AppStatus.PopUndockMode)
+                    {
+                        WindowBase.activeWin.Add(winobj);
+                        return;
+                    }
+
+                    if (NorenStores.CurrentLayoutMode != NorenConstants.AppStatus.LightMode
+                        && NorenStores.CurrentLayoutMode != NorenConstants.AppStatus.RegularMode)
+                        return;
+                }
+
+                if (!winobj.IsVisible)
+                    winobj.Show();
+
+                if (winobj.WindowState == WindowState.Minimized)
+                    winobj.WindowState = WindowState.Normal;
+
+                if (!bPreLoad)
+                    winobj.OnShowWindow(param);
+            }
+            catch 
+            {
+            }
+        }
+        #endregion
+
+        #region Order Entry opener
+        /// <summary>
+        /// open order entry page1
+        /// </summary>
+        /// <param name="mws">market watch item</param>
+        public static void InvokeOrderPage1(MarketWatchItem mws, bool IsBidOrder, bool IsFromKey, double Price, string QtyorAmnt)
+        {
+            //Or Pg-1
+            if (!ExchangePref.IsTradableInstrument(mws?.ScripInfo?.InstrumentName))
+            {
+                UFT_Helper.MsgBoxU_OK(null, UI_Languages.WARNING, UI_Languages.Err_Invalid_Instrument + mws.ScripInfo.InstrumentName + UI_Languages.Err_Invalid_Not_Tradable_Instrument, NorenConstants.IconType.WARNING);
+                return;
+            }
+            if (mws?.ScripInfo?.InstrumentName == UI_Languages.INS_BKTIC)
+            {
+                // The BKTIC instrument is handed to the BL order page, passing the quantity or
+                // amount through.
+                InvokeBLOrderPage(mws, IsBidOrder, Price, QtyorAmnt);
+                return;
+            }
+            // OFS scrips use their own lazily created window. BeforeInvokeWindow can veto the
+            // open, and the same parameter array then reaches OnShowWindow.
+            if (mws?.ScripInfo?.Exchange == UI_Languages.INS_OFS)
+            {
+                if (NorenStores.mainAppModel.mainOFSOrWinObj == null)
+                {
+                    NorenStores.mainAppModel.mainOFSOrWinObj = new OFSOrderEntry();
+                }
+                NorenStores.OFSOrderEntryViewModel.ClearOFSView(UFTConstants.BidType.BID);
+                object[] oParam = new object[] { mws };
+                if (!NorenStores.mainAppModel.mainOFSOrWinObj.BeforeInvokeWindow(oParam))
+                    return;
+                InvokeWindow(NorenStores.mainAppModel.mainOFSOrWinObj, false, oParam);
+
+                return;
+            }
+            // standard order entry window
+            NorenStores.mainAppModel.mainOrWinObj.ShowOrderEntry(NorenStores.mainAppModel.mainSingleInstOrWinObj);
+            InvokeWindow(NorenStores.mainAppModel.mainOrWinObj, false, null);
+
+            // Filling is queued on the dispatcher, so it runs after this method returns and after
+            // the single-instrument page has been swapped in and shown. Moving these calls before
+            // ShowOrderEntry/InvokeWindow changes the state the page sees when it first appears.
+            App.Current.Dispatcher.BeginInvoke(new Action(() =>
+            {
+                //Single instrument order entry
+                NorenStores.OrderEntryViewModel.ResetOrderEntry(true);
+                // The scrip is filled first and the side/price second. The later call can then
+                // override the side and price that the scrip fill sets up. With a null mws only
+                // the BID or ASK type below is applied.
+                NorenStores.OrderEntryViewModel.FillOrderEntry(mws, IsFromKey);
+                NorenStores.OrderEntryViewModel.FillOrderEntry(mws, IsBidOrder, Price);
+                if (mws == null)
+                {
+                    NorenStores.OrderEntryViewModel.FillOrderEntry(IsBidOrder ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
+                }
+                NorenStores.VMOrderEntryWin.SetActiveViewModel(NorenStores.OrderEntryViewModel);
+
+                // In Blu mode the single-instrument validation and the quantity prefill are
+                // skipped.
+                if (!NorenStores.OrderEntryViewModel.IsBluMode)
+                {
+                    DataValidator.ValidateValues(IsBidOrder, 
+                        NorenStores.mainAppModel.mainSingleInstOrWinObj.barcodes, 
+                        NorenStores.mainAppModel.mainSingleInstOrWinObj.barfields, mws, 
+                        NorenStores.mainAppModel.mainOrWinObj, true, false);
+                    // The quantity or amount is written after ValidateValues, so it is the value
+                    // left in the box. Empty text and the ZERO text are ignored, and the validated
+                    // default stays.
+                    if (!string.IsNullOrEmpty(QtyorAmnt) && QtyorAmnt != UI_Languages.ZERO)
+                        NorenStores.mainAppModel.mainSingleInstOrWinObj.barfields.Text = QtyorAmnt;
+                }
+            }));
+
+        }
+
+        /// <summary>
+        /// open the quick order entry page
+        /// </summary>
+        /// <param name="mws">market watch item</param>
+        public static void InvokeQuickOrderPage(MarketWatchItem mws, bool IsBidOrder, bool IsFromKey, double Price, string QtyorAmnt)
+        {
+            if (!ExchangePref.IsTradableInstrument(mws?.ScripInfo?.InstrumentName))
+            {
+                UFT_Helper.MsgBoxU_OK(null, UI_Languages.WARNING, UI_Languages.Err_Invalid_Instrument + mws.ScripInfo.InstrumentName + UI_Languages.Err_Invalid_Not_Tradable_Instrument, NorenConstants.IconType.WARNING);
+                return;
+            }
+            // BKTIC scrips are not opened in quick order entry; the call returns without a
+            // message.
+            if (mws?.ScripInfo?.InstrumentName == UI_Languages.INS_BKTIC)
+                return;
+
+            NorenStores.mainAppModel.mainOrWinObj.ShowOrderEntry(NorenStores.mainAppModel.mainQuickOrWinObj);
+            InvokeWindow(NorenStores.mainAppModel.mainOrWinObj, false, null);
+
+            App.Current.Dispatcher.BeginInvoke(new Action(() =>
+            {
+                NorenStores.QuickOrderEntryViewModel.ResetOrderEntry(true);
+                if (mws != null)
+                    NorenStores.QuickOrderEntryViewModel.FillOrderEntry(mws, IsBidOrder, Price);
+                else
+                    NorenStores.QuickOrderEntryViewModel.FillOrderEntry(IsBidOrder ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
+                NorenStores.VMOrderEntryWin.SetActiveViewModel(NorenStores.QuickOrderEntryViewModel);
+                DataValidator.ValidateValues(IsBidOrder, NorenStores.mainAppModel.mainQuickOrWinObj.txtScrip, NorenStores.mainAppModel.mainQuickOrWinObj.txtQty, mws,
+                    NorenStores.mainAppModel.mainOrWinObj, true, false);
+                // Applied after validation, so a non-empty quantity other than ZERO replaces the
+                // validated value.
+                if (!string.IsNullOrEmpty(QtyorAmnt) && QtyorAmnt != UI_Languages.ZERO)
+                    NorenStores.mainAppModel.mainQuickOrWinObj.txtQty.Text = QtyorAmnt;
+            }));
+        }
+
+        /// <summary>
+        /// open BL order entry from order book
+        /// </summary>
+        /// <param name="mws">order book item</param>
+        public static void InvokeBLOrderPage(OrderBookItem mws, bool IsBid)
+        {
+            if (mws == null) return;
+
+            NorenStores.mainAppModel.mainOrWinObj.ShowOrderEntry(NorenStores.mainAppModel.mainBLOrWinObj);
+            InvokeWindow(NorenStores.mainAppModel.mainOrWinObj, false, null);
+
+            App.Current.Dispatcher.BeginInvoke(new Action(() =>
+            {
+                // Fill the Data
+                NorenStores.BLOrderEntryViewModel.SetFromBLMode(true);
+                NorenStores.BLOrderEntryViewModel.IsBLOrder = true;
+                NorenStores.BLOrderEntryViewModel.FillOrderEntry(mws);
+                NorenStores.BLOrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
+                NorenStores.VMOrderEntryWin.SetActiveViewModel(NorenStores.BLOrderEntryViewModel);
+                DataValidator.ValidateValues(NorenStores.mainAppModel.mainBLOrWinObj.txtScrip, NorenStores.mainAppModel.mainBLOrWinObj.txtQty, NorenStores.mainAppModel.mainOrWinObj);
+            }));
+
+        }
+
+        public static void InvokeBLOrderPage(LineBookItem LB, bool IsBid)
+        {
+            // BL mode is cleared even when LB is null, before the early return.
+            NorenStores.BLOrderEntryViewModel.SetFromBLMode(false);
+            if (LB == null) return;
+
+            // This path fills, shows and focuses synchronously with no dispatcher step. The
+            // quantity box gets keyboard focus with its text selected, so typing replaces it.
+            if (ExchangePref.IsTradableInstrument(LB.ScripInfo?.ScripInfo?.InstrumentName))
+            {
+                NorenStores.BLOrderEntryViewModel.FillOrderEntry(LB);
+                NorenStores.BLOrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
+                NorenStores.BLOrderEntryViewModel.FillDragedValues(LB);
+                NorenStores.VMOrderEntryWin.SetActiveViewModel(NorenStores.BLOrderEntryViewModel);
+                NorenStores.mainAppModel.mainOrWinObj.ShowOrderEntry(NorenStores.mainAppModel.mainBLOrWinObj);
+                InvokeWindow(NorenStores.mainAppModel.mainOrWinObj, false, null);
+                System.Windows.Input.FocusManager.SetFocusedElement(NorenStores.mainAppModel.mainBLOrWinObj, NorenStores.mainAppModel.mainBLOrWinObj.txtQty);
+                Keyboard.Focus(NorenStores.mainAppModel.mainBLOrWinObj.txtQty);
+                NorenStores.mainAppModel.mainBLOrWinObj.txtQty.SelectAll();
+            }
+            else
+            {
+                UFT_Helper.MsgBoxU_OK(null, UI_Languages.WARNING, UI_Languages.Err_Invalid_Instrument + LB.ScripInfo.ScripInfo.InstrumentName + UI_Languages.Err_Invalid_Not_Tradable_Instrument, NorenConstants.IconType.WARNING);
+            }
+        }
+
+        public static void InvokeBLOrderPage(MarketWatchItem mws, bool IsBid, double Price, string QtyorAmnt)
+        {
+            if (!ExchangePref.IsTradableInstrument(mws?.ScripInfo?.InstrumentName))
+            {
+                UFT_Helper.MsgBoxU_OK(null, UI_Languages.WARNING, UI_Languages.Err_Invalid_Instrument + mws.ScripInfo.InstrumentName + UI_Languages.Err_Invalid_Not_Tradable_Instrument, NorenConstants.IconType.WARNING);
+                return;
+            }
+            if (mws != null)
+            {
+                // Only exchanges accepted as equity-interop can open BL order entry.
+                if (!ExchangePref.IsEqtInteropExch(mws?.Exchange))
+                {
+                    UFT_Helper.MsgBoxU_OK(App.mainWin, UI_Languages.ERROR, UI_Languages.Err_Exch_Not_Supported + mws?.Exchange, NorenConstants.IconType.WARNING);
+                    return;
+                }
+            }
+
+            NorenStores.mainAppModel.mainOrWinObj.ShowOrderEntry(NorenStores.mainAppModel.mainBLOrWinObj);
+            InvokeWindow(NorenStores.mainAppModel.mainOrWinObj, false, null);
+
+            App.Current.Dispatcher.BeginInvoke(new Action(() =>
+            {
+                NorenStores.BLOrderEntryViewModel.SetFromBLMode(true);
+                NorenStores.BLOrderEntryViewModel.IsBLOrder = true;
+                if (mws != null)
+                {
+                    // On the BL exchange, a non-BKTIC scrip is swapped for the BKTIC scrip with
+                    // the same symbol before filling. The lookup may return null, in which case
+                    // the fill gets null.
+                    if (mws.Exchange == UI_Languages.EXCH_BL && mws.ScripInfo.InstrumentName != UI_Languages.INS_BKTIC)
+                    {
+                        mws = ScripsStore.FindScrip(mws.Exchange, UI_Languages.INS_BKTIC, mws.ScripInfo.SymbolName, null, null, null, false);
+                    }
+                    NorenStores.BLOrderEntryViewModel.FillOrderEntry(mws, IsBid, Price);
+                }
+                else
+                {
+                    NorenStores.BLOrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
+                }
+                NorenStores.VMOrderEntryWin.SetActiveViewModel(NorenStores.BLOrderEntryViewModel);
+                DataValidator.ValidateValues(IsBid, NorenStores.mainAppModel.mainBLOrWinObj.txtScrip, NorenStores.mainAppModel.mainBLOrWinObj.txtQty, mws,
+                    NorenStores.mainAppModel.mainOrWinObj, true, false);
+                if (!string.IsNullOrEmpty(QtyorAmnt) && QtyorAmnt != UI_Languages.ZERO)
+                    NorenStores.mainAppModel.mainBLOrWinObj.txtQty.Text = QtyorAmnt;
+            }));
+        }
+
+        /// <summary>
+        /// open OFS order entry
+        /// </summary>
+        public static void InvokeOFSOrderPage(MarketWatchItem mws, bool IsBid, double Price, string QtyorAmnt)
+        {
+            // This opens the OFS window cleared to BID. The scrip, side, price and quantity
+            // arguments are not used.
+            if (NorenStores.mainAppModel.mainOFSOrWinObj == null)
+            {
+                NorenStores.mainAppModel.mainOFSOrWinObj = new OFSOrderEntry();
+            }
+            NorenStores.OFSOrderEntryViewModel.ClearOFSView(UFTConstants.BidType.BID);
+            InvokeWindow(NorenStores.mainAppModel.mainOFSOrWinObj, false, null);
+        }
+
+        /// <summary>
+        /// order entry from option chain, picks the in or out of the money leg
+        /// </summary>
+        public static void InvokeOrderPage1_OptChain(OpChainItem opItem, bool IsBid, bool bITM)
+        {
+            MarketWatchItem mwItem;
+            if (opItem == null) return;
+
+            mwItem = null;
+            // In-the-money pick. The call is chosen when its strike is at or below the underlying
+            // LTP, otherwise the put. For example, with strike 100 and LTP 105 the call is ITM and
+            // is used. With LTP 95 the put is used.
+            if (bITM)
+                mwItem = opItem.callScrip.ScripInfo.StrikePrice <= opItem.callScrip.UndScrip.LTP ? opItem.callScrip : opItem.putScrip;
+            else
+                mwItem = opItem.putScrip.ScripInfo.StrikePrice > opItem.putScrip.UndScrip.LTP ? opItem.callScrip : opItem.putScrip;
+
+            if (!ExchangePref.IsTradableInstrument(mwItem?.ScripInfo?.InstrumentName))
+            {
+                UFT_Helper.MsgBoxU_OK(null, UI_Languages.WARNING, UI_Languages.Err_Invalid_Instrument + mwItem.ScripInfo.InstrumentName + UI_Languages.Err_Invalid_Not_Tradable_Instrument, NorenConstants.IconType.WARNING);
+                return;
+            }
+            NorenStores.mainAppModel.mainOrWinObj.ShowOrderEntry(NorenStores.mainAppModel.mainSingleInstOrWinObj);
+            InvokeWindow(NorenStores.mainAppModel.mainOrWinObj, false, null);
+
+            App.Current.Dispatcher.BeginInvoke(new Action(() =>
+            {
+                NorenStores.OrderEntryViewModel.ResetOrderEntry(true);
+                NorenStores.OrderEntryViewModel.FillOptionChainEntry(mwItem, IsBid);
+                NorenStores.VMOrderEntryWin.SetActiveViewModel(NorenStores.OrderEntryViewModel);
+                DataValidator.ValidateValues(IsBid, NorenStores.mainAppModel.mainSingleInstOrWinObj.barcodes, NorenStores.mainAppModel.mainSingleInstOrWinObj.barfields, mwItem,
+                    NorenStores.mainAppModel.mainOrWinObj, true, false);
+            }));
+        }
+
+        /// <summary>
+        /// order entry from option chain for call or put
+        /// </summary>
+        public static void InvokeOrderPage1(OpChainItem opItem, bool IsBid, bool IsCall)
+        {
+            MarketWatchItem mwItem;
+            if (opItem == null) return;
+
+            mwItem = null;
+            mwItem = IsCall ? opItem.callScrip : opItem.putScrip;
+
+            if (!ExchangePref.IsTradableInstrument(mwItem?.ScripInfo?.InstrumentName))
+            {
+                UFT_Helper.MsgBoxU_OK(null, UI_Languages.WARNING, UI_Languages.Err_Invalid_Instrument + mwItem.ScripInfo.InstrumentName + UI_Languages.Err_Invalid_Not_Tradable_Instrument, NorenConstants.IconType.WARNING);
+                return;
+            }
+            NorenStores.mainAppModel.mainOrWinObj.ShowOrderEntry(NorenStores.mainAppModel.mainSingleInstOrWinObj);
+            InvokeWindow(NorenStores.mainAppModel.mainOrWinObj, false, null);
+
+            App.Current.Dispatcher.BeginInvoke(new Action(() =>
+            {
+                NorenStores.OrderEntryViewModel.ResetOrderEntry(true);
+                NorenStores.OrderEntryViewModel.FillOptionChainEntry(mwItem, IsBid);
+                NorenStores.VMOrderEntryWin.SetActiveViewModel(NorenStores.OrderEntryViewModel);
+                DataValidator.ValidateValues(IsBid, NorenStores.mainAppModel.mainSingleInstOrWinObj.barcodes, NorenStores.mainAppModel.mainSingleInstOrWinObj.barfields, mwItem,
+                    NorenStores.mainAppModel.mainOrWinObj, true, false);
+            }));
+        }
+
+        /// <summary>
+        /// open order entry page1 from order book
+        /// </summary>
+        /// <param name="obItem">order book item</param>
+        public static void InvokeOrderPage1(OrderBookItem obItem, bool IsBid, bool IsFromKey, bool isModify)
+        {
+            if (obItem == null) return;
+
+            // Order book items route by instrument and exchange the same way as market watch
+            // items: BKTIC to BL entry, OFS to its own window.
+            if (obItem?.Instr == UI_Languages.INS_BKTIC)
+            {
+                InvokeBLOrderPage(obItem, IsBid);
+                return;
+            }
+            if (obItem?.Exchange == UI_Languages.INS_OFS)
+            {
+                if (NorenStores.mainAppModel.mainOFSOrWinObj == null)
+                {
+                    NorenStores.mainAppModel.mainOFSOrWinObj = new OFSOrderEntry();
+                }
+                NorenStores.OFSOrderEntryViewModel.ClearOFSView(UFTConstants.BidType.BID);
+                object[] oParam = new object[] { obItem };
+                if (!NorenStores.mainAppModel.mainOFSOrWinObj.BeforeInvokeWindow(oParam))
+                    return;
+                InvokeWindow(NorenStores.mainAppModel.mainOFSOrWinObj, false, oParam);
+                return;
+            }
+            NorenStores.mainAppModel.mainOrWinObj.ShowOrderEntry(NorenStores.mainAppModel.mainSingleInstOrWinObj);
+            InvokeWindow(NorenStores.mainAppModel.mainOrWinObj, false, null);
+
+            App.Current.Dispatcher.BeginInvoke(new Action(() =>
+            {
+                NorenStores.OrderEntryViewModel.ResetOrderEntry(true);
+                // The scrip is filled before the order details, and the side comes last so it
+                // overrides. Edit mode is then turned off, so the order is entered as a new one
+                // rather than a modification.
+                NorenStores.OrderEntryViewModel.FillOrderEntry(obItem.mwItem, IsFromKey);
+                NorenStores.OrderEntryViewModel.FillOrderEntry(obItem);
+                NorenStores.OrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
+                NorenStores.OrderEntryViewModel.SetEditMode(false, false);
+                NorenStores.VMOrderEntryWin.SetActiveViewModel(NorenStores.OrderEntryViewModel);
+                DataValidator.ValidateValues(NorenStores.mainAppModel.mainSingleInstOrWinObj.barcodes, NorenStores.mainAppModel.mainSingleInstOrWinObj.barfields, NorenStores.mainAppModel.mainOrWinObj);
+            }));
+        }
+
+        /// <summary>
+        /// open order entry page1 from holdings
+        /// </summary>
+        public static void InvokeOrderPage1(HoldingsItem hItem, bool IsBid, string strQty)
+        {
+            if (hItem == null) return;
+
+            // Holdings are filled before the window is shown. A false return from the holdings
+            // fill stops the open, and nothing is displayed.
+            NorenStores.OrderEntryViewModel.ResetOrderEntry(true);
+            NorenStores.OrderEntryViewModel.FillOrderEntry((MarketWatchItem)null, false);
+            if (!NorenStores.OrderEntryViewModel.FillOrderEntry(hItem, IsBid, strQty))
+                return;
+
+            NorenStores.mainAppModel.mainOrWinObj.ShowOrderEntry(NorenStores.mainAppModel.mainSingleInstOrWinObj);
+            InvokeWindow(NorenStores.mainAppModel.mainOrWinObj, false, null);
+
+            App.Current.Dispatcher.BeginInvoke(new Action(() =>
+            {
+                NorenStores.OrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
+                NorenStores.VMOrderEntryWin.SetActiveViewModel(NorenStores.OrderEntryViewModel);
+                DataValidator.ValidateValues(NorenStores.mainAppModel.mainSingleInstOrWinObj.barcodes, NorenStores.mainAppModel.mainSingleInstOrWinObj.barfields, NorenStores.mainAppModel.mainOrWinObj);
+            }));
+        }
+
+        /// <summary>
+        /// open order entry page1 from trade book
+        /// </summary>
+        public static void InvokeOrderPage1(FillBookItem fbItem, bool IsBid, string strQty)
+        {
+            if (fbItem == null) return;
+            if (fbItem.ScripInfo == null) return;
+
+            NorenStores.mainAppModel.mainOrWinObj.ShowOrderEntry(NorenStores.mainAppModel.mainSingleInstOrWinObj);
+            InvokeWindow(NorenStores.mainAppModel.mainOrWinObj, false, null);
+
+            App.Current.Dispatcher.BeginInvoke(new Action(() =>
+            {
+                NorenStores.OrderEntryViewModel.ResetOrderEntry(true);
+                // The scrip is cleared with a null fill before the trade or position fill, so
+                // fields from a previous scrip do not carry over.
+                NorenStores.OrderEntryViewModel.FillOrderEntry((MarketWatchItem)null, false);
+                NorenStores.OrderEntryViewModel.FillOrderEntry(fbItem, IsBid);
+                NorenStores.OrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
+                NorenStores.OrderEntryViewModel.SetEditMode(false, false);
+                NorenStores.VMOrderEntryWin.SetActiveViewModel(NorenStores.OrderEntryViewModel);
+                DataValidator.ValidateValues(IsBid, NorenStores.mainAppModel.mainSingleInstOrWinObj.barcodes, NorenStores.mainAppModel.mainSingleInstOrWinObj.barfields, fbItem.ScripInfo,
+                    NorenStores.mainAppModel.mainOrWinObj, false, false);
+            }));
+        }
+
+        /// <summary>
+        /// open order entry page1 from positions
+        /// </summary>
+        public static void InvokeOrderPage1(PositionsItem posItem, bool IsBid, string strQty)
+        {
+            if (posItem == null) return;
+            if (posItem.mwItem == null) return;
+
+            NorenStores.mainAppModel.mainOrWinObj.ShowOrderEntry(NorenStores.mainAppModel.mainSingleInstOrWinObj);
+            InvokeWindow(NorenStores.mainAppModel.mainOrWinObj, false, null);
+            // The scrip is resolved on the calling thread before the queued fill runs, so the fill
+            // and the validation both use the same item.
+            MarketWatchItem mwItem = GetPositionScrip(posItem);
+
+            App.Current.Dispatcher.BeginInvoke(new Action(() =>
+            {
+                NorenStores.OrderEntryViewModel.ResetOrderEntry(true);
+                NorenStores.OrderEntryViewModel.FillOrderEntry((MarketWatchItem)null, false);
+                NorenStores.OrderEntryViewModel.FillOrderEntry(posItem, IsBid, mwItem);
+                NorenStores.OrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
+                NorenStores.OrderEntryViewModel.SetEditMode(false, false);
+                NorenStores.VMOrderEntryWin.SetActiveViewModel(NorenStores.OrderEntryViewModel);
+                DataValidator.ValidateValues(IsBid, NorenStores.mainAppModel.mainSingleInstOrWinObj.barcodes, NorenStores.mainAppModel.mainSingleInstOrWinObj.barfields, mwItem,
+                    NorenStores.mainAppModel.mainOrWinObj, false, false);
+            }));
+        }
+
+        /// <summary>
+        /// The reset runs even when LB is null. Unlike most paths the whole sequence is
+        /// synchronous, with FinishViewModelLoading after the window is shown.
+        /// </summary>
+        public static void InvokeOrderPage1(LineBookItem LB, bool IsBid, bool isRegular)
+        {
+            //Or Pg-1
+            NorenStores.OrderEntryViewModel.ResetOrderEntry(false);
+            if (LB == null) return;
+
+            // The scrip is filled before the tradability check, so the view model holds it even
+            // when the warning is shown instead.
+            NorenStores.OrderEntryViewModel.FillOrderEntry(LB.ScripInfo, isRegular);
+
+            if (ExchangePref.IsTradableInstrument(LB.ScripInfo?.ScripInfo?.InstrumentName))
+            {
+                NorenStores.OrderEntryViewModel.FillOrderEntry(LB);
+                NorenStores.OrderEntryViewModel.FillDragedValues(LB);
+                NorenStores.VMOrderEntryWin.SetActiveViewModel(NorenStores.OrderEntryViewModel);
+                NorenStores.mainAppModel.mainOrWinObj.ShowOrderEntry(NorenStores.mainAppModel.mainSingleInstOrWinObj);
+                InvokeWindow(NorenStores.mainAppModel.mainOrWinObj, false, null);
+
+                NorenStores.OrderEntryViewModel.FinishViewModelLoading();
+                DataValidator.ValidateValues(IsBid, NorenStores.mainAppModel.mainSingleInstOrWinObj.barcodes, NorenStores.mainAppModel.mainSingleInstOrWinObj.barfields, LB, NorenStores.mainAppModel.mainOrWinObj);
+            }
+            else
+            {
+                UFT_Helper.MsgBoxU_OK(null, UI_Languages.WARNING, UI_Languages.Err_Invalid_Instrument + LB.ScripInfo.ScripInfo.InstrumentName + UI_Languages.Err_Invalid_Not_Tradable_Instrument, NorenConstants.IconType.WARNING);
+            }
+
+
+        }
+        public static void InvokeOrderPage1_BLU(LineBookItem LBItem, bool IsBidOrder, bool isNewBLUOrder)
+        {
+            //Or Pg-1
+            NorenStores.BlockOrderEntryViewModel.SetFromBLMode(false);
+            if (LBItem == null) return;
+
+            if (ExchangePref.IsTradableInstrument(LBItem.ScripInfo?.ScripInfo?.InstrumentName))
+            {
+                NorenStores.BlockOrderEntryViewModel.FillDragedValues(LBItem);
+                NorenStores.BlockOrderEntryViewModel.FillDragedValues(IsBidOrder ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
+                NorenStores.BlockOrderEntryViewModel.FillOrderEntry(LBItem);
+                NorenStores.VMOrderEntryWin.SetActiveViewModel(NorenStores.BlockOrderEntryViewModel);
+                NorenStores.mainAppModel.mainOrWinObj.ShowOrderEntry(NorenStores.mainAppModel.mainBlockOrWinObj);
+                // The block page sets the entry header from its title after the page is swapped in
+                // and before the window is shown.
+                NorenStores.mainAppModel.mainOrWinObj.GetEntryHeader().SetHeader(NorenStores.BlockOrderEntryViewModel.OrderEntryTitle);
+                InvokeWindow(NorenStores.mainAppModel.mainOrWinObj, false, null);
+                NorenStores.BlockOrderEntryViewModel.FinishViewModelLoading();
+                DataValidator.ValidateValues(IsBidOrder, NorenStores.mainAppModel.mainBlockOrWinObj.txtScrip, NorenStores.mainAppModel.mainBlockOrWinObj.txtQty, LBItem, NorenStores.mainAppModel.mainOrWinObj);
+            }
+            else
+            {
+                UFT_Helper.MsgBoxU_OK(null, UI_Languages.WARNING, UI_Languages.Err_Invalid_Instrument + LBItem.ScripInfo.ScripInfo.InstrumentName + UI_Languages.Err_Invalid_Not_Tradable_Instrument, NorenConstants.IconType.WARNING);
+            }
+        }
+
+        /// <summary>
+        /// multileg order entry
+        /// </summary>
+        /// <param name="LBItem"></param>
+        /// <param name="IsBidOrder"></param>
+        /// <param name="isNewBLUOrder"></param>
+        /// <param name="isBLOrder"></param>
+        public static void InvokeOrderPage1_BLU(LineBookItem LBItem, bool IsBidOrder, bool isNewBLUOrder, bool isBLOrder)
+        {
+            //Or Pg-1
+            NorenStores.BluOrderEntryViewModel.SetFromBLMode(false);
+            if (LBItem == null) return;
+            if (ExchangePref.IsTradableInstrument(LBItem?.ScripInfo?.ScripInfo?.InstrumentName))
+            {
+                NorenStores.BluOrderEntryViewModel.IsBLOrder = isBLOrder;
+                NorenStores.BluOrderEntryViewModel.FillOrderEntry(LBItem);
+                NorenStores.VMOrderEntryWin.SetActiveViewModel(NorenStores.BluOrderEntryViewModel);
+                NorenStores.mainAppModel.mainOrWinObj.ShowOrderEntry(NorenStores.mainAppModel.mainBLUOrWinObj);
+                InvokeWindow(NorenStores.mainAppModel.mainOrWinObj, false, null);
+                NorenStores.BluOrderEntryViewModel.FinishViewModelLoading();
+                BluOrderEntry boe = NorenStores.mainAppModel.mainBLUOrWinObj;
+                DataValidator.ValidateValues(IsBidOrder, boe.txtScrip, boe.txtcboProdCode, boe.txtPrice, boe.chkMarkCloseOrderFlag, LBItem, boe);
+            }
+            else
+            {
+                UFT_Helper.MsgBoxU_OK(null, UI_Languages.WARNING, UI_Languages.Err_Invalid_Instrument + LBItem.ScripInfo.ScripInfo.InstrumentName + UI_Languages.Err_Invalid_Not_Tradable_Instrument, NorenConstants.IconType.WARNING);
+            }
+        }
+
+        public static void InvokeOrderPage1_BLU( MarketWatchItem mItem, bool IsBidAction, bool IsFromKey)
+        {
+            //Or Pg-1
+            NorenStores.BluOrderEntryViewModel?.SetFromBLMode(true);
+            if (mItem != null)
+            {
+                if (!ExchangePref.IsTradableInstrument(mItem.ScripInfo?.InstrumentName))
+                {
+                    UFT_Helper.MsgBoxU_OK(null, UI_Languages.WARNING, UI_Languages.Err_Invalid_Instrument + mItem.ScripInfo.InstrumentName + UI_Languages.Err_Invalid_Not_Tradable_Instrument, NorenConstants.IconType.WARNING);
+                    return;
+                }
+            }
+
+            NorenStores.VMOrderEntryWin.SetActiveViewModel(NorenStores.BluOrderEntryViewModel);
+            NorenStores.mainAppModel.mainOrWinObj.ShowOrderEntry(NorenStores.mainAppModel?.mainBLUOrWinObj);
+            InvokeWindow(NorenStores.mainAppModel.mainOrWinObj, false, null);
+            NorenStores.BluOrderEntryViewModel.FillOrderEntry(mItem, IsBidAction);
+            NorenStores.BluOrderEntryViewModel.FillOrderEntry(IsBidAction ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
+            System.Windows.Input.FocusManager.SetFocusedElement(NorenStores.mainAppModel?.mainBLUOrWinObj, NorenStores.mainAppModel?.mainBLUOrWinObj.txtPrice);
+            Keyboard.Focus(NorenStores.mainAppModel?.mainBLUOrWinObj.txtPrice);
+            NorenStores.mainAppModel?.mainBLUOrWinObj.txtPrice.SelectAll();
+
+        }
+
+        /// <summary>
+        /// conditional order entry from market watch
+        /// </summary>
+        public static void InvokeConditionalOrderPage(MarketWatchItem mws, bool IsBid)
+        {
+            if (mws != null)
+            {
+                if (!ExchangePref.IsTradableInstrument(mws.ScripInfo?.InstrumentName))
+                {
+                    UFT_Helper.MsgBoxU_OK(null, UI_Languages.WARNING, UI_Languages.Err_Invalid_Instrument + mws.ScripInfo.InstrumentName + UI_Languages.Err_Invalid_Not_Tradable_Instrument, NorenConstants.IconType.WARNING);
+                    return;
+                }
+                // A conditional order needs the scrip's unique key, and scrips whose option type
+                // is the NA value are refused with a message.
+                if (string.IsNullOrEmpty(mws.ScripInfo.UniqueKey))
+                {
+                    UFT_Helper.MsgBoxU_OK(null, UI_Languages.WARNING, UI_Languages.Err_Invalid_UniqueKey, NorenConstants.IconType.WARNING);
+                    return;
+                }
+                if (mws.ScripInfo.OptionType == UI_Languages.OPT_TYPE_NA)
+                {
+                    UFT_Helper.MsgBoxU_OK(null, UI_Languages.WARNING, UI_Languages.Err_Option_Not_Supported, NorenConstants.IconType.WARNING);
+                    return;
+                }
+            }
+            NorenStores.mainAppModel.mainOrWinObj.ShowOrderEntry(NorenStores.mainAppModel.mainConditionalOrWinObj);
+            InvokeWindow(NorenStores.mainAppModel.mainOrWinObj, false, null);
+
+            App.Current.Dispatcher.BeginInvoke(new Action(() =>
+            {
+                NorenStores.ConditionalOrderEntryViewModel.ResetOrderEntry();
+                if (mws == null)
+                    NorenStores.ConditionalOrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
+                else
+                    NorenStores.ConditionalOrderEntryViewModel.FillOrderEntry(mws, IsBid);
+                NorenStores.VMOrderEntryWin.SetActiveViewModel(NorenStores.ConditionalOrderEntryViewModel);
+                DataValidator.ValidateValues(IsBid, NorenStores.mainAppModel.mainConditionalOrWinObj.txtScrip, NorenStores.mainAppModel.mainConditionalOrWinObj.txtQty, mws,
+                    NorenStores.mainAppModel.mainOrWinObj, true, false);
+            }));
+        }
+
+        /// <summary>
+        /// conditional order entry from order book
+        /// </summary>
+        public static void InvokeConditionalOrderPage(OrderBookItem obItem, bool IsBid)
+        {
+            if (obItem == null) return;
+
+            if (obItem.mwItem != null)
+            {
+                if (string.IsNullOrEmpty(obItem.mwItem.ScripInfo.UniqueKey))
+                {
+                    UFT_Helper.MsgBoxU_OK(null, UI_Languages.WARNING, UI_Languages.Err_Invalid_UniqueKey, NorenConstants.IconType.WARNING);
+                    return;
+                }
+                if (obItem.mwItem.ScripInfo.OptionType == UI_Languages.OPT_TYPE_NA)
+                {
+                    UFT_Helper.MsgBoxU_OK(null, UI_Languages.WARNING, UI_Languages.Err_Option_Not_Supported, NorenConstants.IconType.WARNING);
+                    return;
+                }
+            }
+            NorenStores.mainAppModel.mainOrWinObj.ShowOrderEntry(NorenStores.mainAppModel.mainConditionalOrWinObj);
+            InvokeWindow(NorenStores.mainAppModel.mainOrWinObj, false, null);
+
+            App.Current.Dispatcher.BeginInvoke(new Action(() =>
+            {
+                NorenStores.ConditionalOrderEntryViewModel.ResetOrderEntry();
+                NorenStores.ConditionalOrderEntryViewModel.FillOrderEntry(obItem);
+                NorenStores.ConditionalOrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
+                NorenStores.VMOrderEntryWin.SetActiveViewModel(NorenStores.ConditionalOrderEntryViewModel);
+                DataValidator.ValidateValues(IsBid, NorenStores.mainAppModel.mainConditionalOrWinObj.txtScrip, NorenStores.mainAppModel.mainConditionalOrWinObj.txtQty, obItem.mwItem,
+                    NorenStores.mainAppModel.mainOrWinObj, true, false);
+            }));
+        }
+
+        /// <summary>
+        /// cover order entry from market watch
+        /// </summary>
+        public static void InvokeCOOrderPage(MarketWatchItem mws, bool IsBid, double Price, double TrigPrice)
+        {
+            if (!ExchangePref.IsTradableInstrument(mws?.ScripInfo?.InstrumentName))
+            {
+                UFT_Helper.MsgBoxU_OK(null, UI_Languages.WARNING, UI_Languages.Err_Invalid_Instrument + mws.ScripInfo.InstrumentName + UI_Languages.Err_Invalid_Not_Tradable_Instrument, NorenConstants.IconType.WARNING);
+                return;
+            }
+            if (mws != null)
+            {
+                // A scrip with the NA option type is not refused here. It is dropped, so the page
+                // opens with only the side filled.
+                if (mws.ScripInfo?.OptionType == UI_Languages.OPT_TYPE_NA)
+                    mws = null;
+            }
+            NorenStores.mainAppModel.mainOrWinObj.ShowOrderEntry(NorenStores.mainAppModel.mainCOOrWinObj);
+            InvokeWindow(NorenStores.mainAppModel.mainOrWinObj, false, null);
+
+            App.Current.Dispatcher.BeginInvoke(new Action(() =>
+            {
+                NorenStores.COOrderEntryViewModel.ResetOrderEntry();
+                if (mws != null)
+                    NorenStores.COOrderEntryViewModel.FillOrderEntry(mws, IsBid, Price, TrigPrice);
+                else
+                    NorenStores.COOrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
+                NorenStores.VMOrderEntryWin.SetActiveViewModel(NorenStores.COOrderEntryViewModel);
+                DataValidator.ValidateValues(IsBid, NorenStores.mainAppModel.mainCOOrWinObj.txtScrip, NorenStores.mainAppModel.mainCOOrWinObj.txtQty, mws,
+                    NorenStores.mainAppModel.mainOrWinObj, true, false);
+            }));
+        }
+
+        /// <summary>
+        /// cover order entry from positions
+        /// </summary>
+        public static void InvokeCOOrderPage(PositionsItem posItem, bool IsBid, double Price, double TrigPrice)
+        {
+            if (!ExchangePref.IsTradableInstrument(posItem?.mwItem.ScripInfo?.InstrumentName))
+            {
+                UFT_Helper.MsgBoxU_OK(null, UI_Languages.WARNING, UI_Languages.Err_Invalid_Instrument + posItem.mwItem.ScripInfo.InstrumentName + UI_Languages.Err_Invalid_Not_Tradable_Instrument, NorenConstants.IconType.WARNING);
+                return;
+            }
+            NorenStores.mainAppModel.mainOrWinObj.ShowOrderEntry(NorenStores.mainAppModel.mainCOOrWinObj);
+            InvokeWindow(NorenStores.mainAppModel.mainOrWinObj, false, null);
+            MarketWatchItem mwItem = GetPositionScrip(posItem);
+
+            App.Current.Dispatcher.BeginInvoke(new Action(() =>
+            {
+                NorenStores.COOrderEntryViewModel.ResetOrderEntry();
+                if (posItem != null)
+                    NorenStores.COOrderEntryViewModel.FillOrderEntry(posItem, IsBid, Price, TrigPrice, mwItem);
+                else
+                    NorenStores.COOrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
+                NorenStores.VMOrderEntryWin.SetActiveViewModel(NorenStores.COOrderEntryViewModel);
+                DataValidator.ValidateValues(IsBid, NorenStores.mainAppModel.mainCOOrWinObj.txtScrip, NorenStores.mainAppModel.mainCOOrWinObj.txtQty, mwItem,
+                    NorenStores.mainAppModel.mainOrWinObj, false, false);
+            }));
+        }
+
+        /// <summary>
+        /// cover order entry from order book
+        /// </summary>
+        public static void InvokeCOOrderPage(OrderBookItem obItem, bool IsBid)
+        {
+            if (obItem == null) return;
+
+            if (obItem.mwItem != null)
+            {
+                // From the order book, an NA option type aborts silently without opening anything.
+                if (obItem.mwItem.ScripInfo?.OptionType == UI_Languages.OPT_TYPE_NA)
+                    return;
+            }
+            NorenStores.mainAppModel.mainOrWinObj.ShowOrderEntry(NorenStores.mainAppModel.mainCOOrWinObj);
+            InvokeWindow(NorenStores.mainAppModel.mainOrWinObj, false, null);
+
+            App.Current.Dispatcher.BeginInvoke(new Action(() =>
+            {
+                NorenStores.COOrderEntryViewModel.ResetOrderEntry();
+                NorenStores.COOrderEntryViewModel.FillOrderEntry(obItem);
+                NorenStores.COOrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
+                NorenStores.VMOrderEntryWin.SetActiveViewModel(NorenStores.COOrderEntryViewModel);
+                DataValidator.ValidateValues(NorenStores.mainAppModel.mainCOOrWinObj.txtScrip, NorenStores.mainAppModel.mainCOOrWinObj.txtQty, NorenStores.mainAppModel.mainOrWinObj);
+            }));
+        }
+
+        /// <summary>
+        /// bracket order entry from market watch
+        /// </summary>
+        public static void InvokeBOOrderPage(MarketWatchItem mws, bool IsBid, double Price, double dTarget, double dStopLoss)
+        {
+            if (!ExchangePref.IsTradableInstrument(mws?.ScripInfo?.InstrumentName))
+            {
+                UFT_Helper.MsgBoxU_OK(null, UI_Languages.WARNING, UI_Languages.Err_Invalid_Instrument + mws.ScripInfo.InstrumentName + UI_Languages.Err_Invalid_Not_Tradable_Instrument, NorenConstants.IconType.WARNING);
+                return;
+            }
+            if (mws != null)
+            {
+                if (mws.ScripInfo?.OptionType == UI_Languages.OPT_TYPE_NA)
+                    mws = null;
+            }
+            NorenStores.mainAppModel.mainOrWinObj.ShowOrderEntry(NorenStores.mainAppModel.mainBOOrWinObj);
+            InvokeWindow(NorenStores.mainAppModel.mainOrWinObj, false, null);
+
+            App.Current.Dispatcher.BeginInvoke(new Action(() =>
+            {
+                NorenStores.BOOrderEntryViewModel.ResetOrderEntry();
+                if (mws != null)
+                    NorenStores.BOOrderEntryViewModel.FillOrderEntry(mws, IsBid, Price, dTarget, dStopLoss);
+                else
+                    NorenStores.BOOrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
+                NorenStores.VMOrderEntryWin.SetActiveViewModel(NorenStores.BOOrderEntryViewModel);
+                DataValidator.ValidateValues(IsBid, NorenStores.mainAppModel.mainBOOrWinObj.txtScrip, NorenStores.mainAppModel.mainBOOrWinObj.txtQty, mws,
+                    NorenStores.mainAppModel.mainOrWinObj, true, false);
+            }));
+        }
+
+        /// <summary>
+        /// bracket order entry from positions
+        /// </summary>
+        public static void InvokeBOOrderPage(PositionsItem posItem, bool IsBid, double Price, double dTarget, double dStopLoss)
+        {
+            if (!ExchangePref.IsTradableInstrument(posItem.mwItem?.ScripInfo?.InstrumentName))
+            {
+                UFT_Helper.MsgBoxU_OK(null, UI_Languages.WARNING, UI_Languages.Err_Invalid_Instrument + posItem.mwItem.ScripInfo.InstrumentName + UI_Languages.Err_Invalid_Not_Tradable_Instrument, NorenConstants.IconType.WARNING);
+                return;
+            }
+            NorenStores.mainAppModel.mainOrWinObj.ShowOrderEntry(NorenStores.mainAppModel.mainBOOrWinObj);
+            InvokeWindow(NorenStores.mainAppModel.mainOrWinObj, false, null);
+            MarketWatchItem mwItem = GetPositionScrip(posItem);
+
+            App.Current.Dispatcher.BeginInvoke(new Action(() =>
+            {
+                NorenStores.BOOrderEntryViewModel.ResetOrderEntry();
+                if (posItem != null)
+                    NorenStores.BOOrderEntryViewModel.FillOrderEntry(posItem, IsBid, Price, dTarget, dStopLoss, mwItem);
+                else
+                    NorenStores.BOOrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
+                NorenStores.VMOrderEntryWin.SetActiveViewModel(NorenStores.BOOrderEntryViewModel);
+                DataValidator.ValidateValues(IsBid, NorenStores.mainAppModel.mainBOOrWinObj.txtScrip, NorenStores.mainAppModel.mainBOOrWinObj.txtQty, mwItem,
+                    NorenStores.mainAppModel.mainOrWinObj, false, false);
+            }));
+        }
+
+        /// <summary>
+        /// bracket order entry from order book
+        /// </summary>
+        public static void InvokeBOOrderPage(OrderBookItem obItem, bool IsBid)
+        {
+            if (obItem == null) return;
+
+            if (obItem.mwItem != null)
+            {
+                if (obItem.mwItem.ScripInfo?.OptionType == UI_Languages.OPT_TYPE_NA)
+                    return;
+            }
+            NorenStores.mainAppModel.mainOrWinObj.ShowOrderEntry(NorenStores.mainAppModel.mainBOOrWinObj);
+            InvokeWindow(NorenStores.mainAppModel.mainOrWinObj, false, null);
+
+            App.Current.Dispatcher.BeginInvoke(new Action(() =>
+            {
+                NorenStores.BOOrderEntryViewModel.ResetOrderEntry();
+                NorenStores.BOOrderEntryViewModel.FillOrderEntry(obItem);
+                NorenStores.BOOrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
+                NorenStores.VMOrderEntryWin.SetActiveViewModel(NorenStores.BOOrderEntryViewModel);
+                DataValidator.ValidateValues(NorenStores.mainAppModel.mainBOOrWinObj.txtScrip, NorenStores.mainAppModel.mainBOOrWinObj.txtQty, NorenStores.mainAppModel.mainOrWinObj);
+            }));
+        }
+
+        /// <summary>
+        /// after market order entry from market watch
+        /// </summary>
+        public static void InvokeAmoOrderPage(MarketWatchItem mws, bool IsBid, bool IsAMO, double Price)
+        {
+            if (mws != null)
+            {
+                if (!ExchangePref.IsTradableInstrument(mws.ScripInfo?.InstrumentName))
+                {
+                    UFT_Helper.MsgBoxU_OK(null, UI_Languages.WARNING, UI_Languages.Err_Invalid_Instrument + mws.ScripInfo.InstrumentName + UI_Languages.Err_Invalid_Not_Tradable_Instrument, NorenConstants.IconType.WARNING);
+                    return;
+                }
+                // After-market entry refuses NA option types with a message. A null scrip opens
+                // with only the side filled.
+                if (mws.ScripInfo?.OptionType == UI_Languages.OPT_TYPE_NA)
+                {
+                    UFT_Helper.MsgBoxU_OK(null, UI_Languages.WARNING, UI_Languages.Err_Option_Not_Allowed, NorenConstants.IconType.WARNING);
+                    return;
+                }
+            }
+            NorenStores.mainAppModel.mainOrWinObj.ShowOrderEntry(NorenStores.mainAppModel.mainAmoOrWinObj);
+            InvokeWindow(NorenStores.mainAppModel.mainOrWinObj, false, null);
+
+            App.Current.Dispatcher.BeginInvoke(new Action(() =>
+            {
+                NorenStores.AmoOrderEntryViewModel.ResetOrderEntry(true);
+                if (mws != null)
+                    NorenStores.AmoOrderEntryViewModel.FillOrderEntry(mws, IsBid, Price);
+                else
+                    NorenStores.AmoOrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
+                // IsAMO is set after the fill, so it is not overwritten by the fill.
+                NorenStores.AmoOrderEntryViewModel.IsAMO = IsAMO;
+                NorenStores.VMOrderEntryWin.SetActiveViewModel(NorenStores.AmoOrderEntryViewModel);
+                DataValidator.ValidateValues(IsBid, NorenStores.mainAppModel.mainAmoOrWinObj.txtScrip, NorenStores.mainAppModel.mainAmoOrWinObj.txtQty, mws,
+                    NorenStores.mainAppModel.mainOrWinObj, true, false);
+            }));
+        }
+
+        /// <summary>
+        /// order entry for alerts  
+        /// </summary>
+        /// <param name="scrpAItem">alert item</param>
+        /// <param name="IsBidAction">is BUY Order</param>
+        public static void InvokeAmoOrderPage(ScripAlItems scrpAItem, bool IsBidAction, bool IsAMO, double Price)
+        {
+            if (!ExchangePref.IsTradableInstrument(scrpAItem?.mwitem2?.ScripInfo?.InstrumentName))
+            {
+                UFT_Helper.MsgBoxU_OK(null, UI_Languages.WARNING, UI_Languages.Err_Invalid_Instrument + scrpAItem.mwitem2.ScripInfo.InstrumentName + 
+                    UI_Languages.Err_Invalid_Not_Tradable_Instrument, NorenConstants.IconType.WARNING);
+                return;
+            }
+            NorenStores.mainAppModel.mainOrWinObj.ShowOrderEntry(NorenStores.mainAppModel.mainAmoOrWinObj);
+            InvokeWindow(NorenStores.mainAppModel.mainOrWinObj, false, null);
+
+            App.Current.Dispatcher.BeginInvoke(new Action(() =>
+            {
+                NorenStores.AmoOrderEntryViewModel.ResetOrderEntry(false);
+                // In the alert path IsAMO is set before the fill, after a reset that keeps
+                // existing state.
+                NorenStores.AmoOrderEntryViewModel.IsAMO = IsAMO;
+                if (scrpAItem != null)
+                    NorenStores.AmoOrderEntryViewModel.FillOrderEntry(scrpAItem, IsBidAction, Price);
+                else
+                    NorenStores.AmoOrderEntryViewModel.FillOrderEntry(IsBidAction ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
+                NorenStores.VMOrderEntryWin.SetActiveViewModel(NorenStores.AmoOrderEntryViewModel);
+                DataValidator.ValidateValues(IsBidAction, NorenStores.mainAppModel.mainAmoOrWinObj.txtScrip, NorenStores.mainAppModel.mainAmoOrWinObj.txtQty, scrpAItem.mwitem2,
+                    NorenStores.mainAppModel.mainOrWinObj, true, false);
+            }));
+
+        }
+
+        /// <summary>
+        /// scrip properties window
+        /// </summary>
+        /// <param name="mws">market watch item</param>
+        public static void InvokeWindow_ScripProperties(MarketWatchItem mws)
+        {
+            if (mws == null)
+            {
+                UFT_Helper.MsgBoxU_OK(null, UI_Languages.WARNING, UI_Languages.Err_Select_Scrip, NorenConstants.IconType.WARNING);
+                return;
+            }
+            // OFS scrips show their info through the socket window list instead of this properties
+            // window.
+            if (mws.Exchange == UI_Languages.INS_OFS)
+            {
+                NorenStores.VMUFT.AddMktWindowFromSocket(UI_Languages.OFS_SCRIP_INFO, new object[] { mws });
+                return;
+            }
+            if (NorenStores.mainAppModel.mainScripProperties == null)
+            {
+                NorenStores.mainAppModel.mainScripProperties = new ScripProperties();
+            }
+            if (mws != null)
+            {
+                // The data is cleared before loading, so fields from the previous scrip do not
+                // remain.
+                NorenStores.ScripPropertiesViewModel.ClearData();
+                NorenStores.ScripPropertiesViewModel.LoadScrip(mws);
+                NorenStores.ScripPropertiesViewModel.FinishLoading();
+            }
+            InvokeWindow(NorenStores.mainAppModel.mainScripProperties, false, null);
+        }
+        #endregion
+
+        #region Chart Invokers
+
+        /// <summary>
+        /// show charts window
+        /// </summary>
+        /// <param name="mktWatchItem">market watch parameter</param>
+        public static void InvokeChart(MarketWatchItem mktWatchItem)
+        {
+            if (mktWatchItem == null) return;
+
+            WebCharts wins = null;
+
+            // fix for same script charts on separate tabs
+            string strCaption = UI_Languages.UI_Charts + mktWatchItem.Exchange + UI_Languages.ARROW_SMBOL + mktWatchItem.Trading_Symbol;
+
+            try
+            {
+                UFT_DockLayoutManager dlv = NorenStores.mainAppModel.mainUFTWin.dlv;
+
+                if (!NorenStores.GlobalAppModel.HashdocWindow.ContainsKey(strCaption.ToUpper()))
+                {
+                    string strname = System.Text.RegularExpressions.Regex.Replace(strCaption, @"\s", string.Empty);
+                    //new object create
+                    wins = new WebCharts();
+                    wins.Caption = strCaption;
+                    wins.WinCaption = strCaption;
+                    wins.Name = strname;
+                    wins.AllowDockToCurrentItem = true;
+                    wins.AllowDockToDocumentGroup = true;
+                    wins.CaptionLocation = CaptionLocation.Top;
+                    wins.ClosingBehavior = ClosingBehavior.HideToClosedPanelsCollection;
+                    wins.bDockType = UFT_WorkSpace.IsDockable;
+                    // The serialization ID keys the saved layout for this panel. It is built from
+                    // the whitespace-free caption, so each exchange and symbol pair keeps its own
+                    // layout across sessions.
+                    DevExpress.Xpf.Core.Serialization.DXSerializer.SetSerializationID(wins, UI_Languages.DockWinSrlID + strname.ToUpper());
+                    NorenStores.DocumentStore.DocumentList.Add(wins);
+                    NorenStores.GlobalAppModel.HashdocWindow.Add(strCaption.ToUpper(), wins);
+                    // create docking window
+                    DockOrFloatWindow(wins, dlv);
+                }
+                else
+                {
+                    wins = (WebCharts)(NorenStores.GlobalAppModel.HashdocWindow[strCaption.ToUpper()]);
+
+                    // A panel created while the workspace was in one dock mode is re-placed when
+                    // the mode has since changed. Otherwise it is restored in place.
+                    if (wins.bDockType == UFT_WorkSpace.IsDockable)
+                        dlv.DockController.Restore(wins);
+                    else
+                    {
+                        DockOrFloatWindow(wins, dlv);
+                        wins.bDockType = UFT_WorkSpace.IsDockable;
+                    }
+                }
+
+                InvokeWindowHelper(dlv, wins);
+                wins.OnInvokeDockWindow(new object[] { mktWatchItem });
+
+            }
+            catch (Exception ex)
+            {
+                UFT_Helper.MsgSplash(ex);
+                UFT_Helper.MsgBoxU_OK(UI_Languages.Err_Invalid_Target_Name + strCaption, String.Empty, NorenConstants.LogMsgType.ERROR);
+            }
+        }
+
+        public static void InvokeChart_WinDows(string strExchange)
+        {
+            if (strExchange == null) return;
+
+            LimitsNPositionsWin wins = null;
+
+            // An empty exchange maps to the INDICES panel. A null exchange opens nothing.
+            if (strExchange == String.Empty)
+                strExchange = UI_Languages.INDICES;
+
+            // fix for same script charts on separate tabs
+            string strCaption = UI_Languages.POS_MTOM + UI_Languages.ARROW_SMBOL + strExchange;
+
+            try
+            {
+                UFT_DockLayoutManager dlv = NorenStores.mainAppModel.mainUFTWin.dlv;
+
+                if (!NorenStores.GlobalAppModel.HashdocWindow.ContainsKey(strCaption.ToUpper()))
+                {
+                    string strname = System.Text.RegularExpressions.Regex.Replace(strCaption, @"\s", string.Empty);
+                    //new object create
+                    wins = new LimitsNPositionsWin();
+                    wins.Caption = strCaption;
+                    wins.WinCaption = strCaption;
+                    wins.Name = strname;
+                    wins.AllowDockToCurrentItem = true;
+                    wins.AllowDockToDocumentGroup = true;
+                    wins.CaptionLocation = CaptionLocation.Top;
+                    wins.ClosingBehavior = ClosingBehavior.HideToClosedPanelsCollection;
+                    // The panel and each of its three grids get IDs built from the exchange, so
+                    // the saved layout of each grid is tied to that exchange's panel.
+                    DevExpress.Xpf.Core.Serialization.DXSerializer.SetSerializationID(wins, UI_Languages.DockWinSrlID + strExchange.ToUpper());
+                    DevExpress.Xpf.Core.Serialization.DXSerializer.SetSerializationID(wins.dxgLimits, UI_Languages.LimitsSrlID + strExchange.ToUpper());
+                    DevExpress.Xpf.Core.Serialization.DXSerializer.SetSerializationID(wins.dxgPositions, UI_Languages.GridSrlID + strExchange.ToUpper());
+                    DevExpress.Xpf.Core.Serialization.DXSerializer.SetSerializationID(wins.dxgSummary, UI_Languages.SummarySrlID + strExchange.ToUpper());
+                    NorenStores.DocumentStore.DocumentList.Add(wins);
+                    NorenStores.GlobalAppModel.HashdocWindow.Add(strCaption.ToUpper(), wins);
+                    wins.bDockType = true;
+                    //create docking window
+                    DockOrFloatWindow(wins, dlv);
+                }
+                else
+                {
+                    wins = (LimitsNPositionsWin)(NorenStores.GlobalAppModel.HashdocWindow[strCaption.ToUpper()]);
+
+                    if (wins.bDockType == UFT_WorkSpace.IsDockable)
+                        dlv.DockController.Restore(wins);
+                    else
+                    {
+                        DockOrFloatWindow(wins, dlv);
+                        wins.bDockType = UFT_WorkSpace.IsDockable;
+                    }
+                }
+
+                InvokeWindowHelper(dlv, wins);
+                wins.OnInvokeDockWindow(new object[] { strCaption });
+
+            }
+            catch (Exception ex)
+            {
+                UFT_Helper.MsgSplash(ex);
+                UFT_Helper.MsgBoxU_OK(UI_Languages.Err_Invalid_Target_Name + strCaption, String.Empty, NorenConstants.LogMsgType.ERROR);
+            }
+        }
+
+        public static void InvokeChart_WinDowsWeb(string header, string strURL)
+        {
+            if (string.IsNullOrEmpty(header)) return;
+
+            WebLnkInternalBrwser wins = null;
+
+            string strCaption = UI_Languages.WEB_SITE  + header;
+
+            try
+            {
+                UFT_DockLayoutManager dlv = NorenStores.mainAppModel.mainUFTWin.dlv;
+
+                if (!NorenStores.GlobalAppModel.HashdocWindow.ContainsKey(strCaption.ToUpper()))
+                {
+                    string strname = System.Text.RegularExpressions.Regex.Replace(strCaption, @"\s", string.Empty);
+                    //new object create
+                    wins = new WebLnkInternalBrwser();
+                    wins.Caption = strCaption;
+                    wins.WinCaption = strCaption; 
+                    wins.Name = strname;
+                    wins.AllowDockToCurrentItem = true;
+                    wins.AllowDockToDocumentGroup = true;
+                    wins.CaptionLocation = CaptionLocation.Top;
+                    wins.ClosingBehavior = ClosingBehavior.HideToClosedPanelsCollection;
+                    DevExpress.Xpf.Core.Serialization.DXSerializer.SetSerializationID(wins, UI_Languages.DockWinSrlID + strname.ToUpper());
+                    NorenStores.DocumentStore.DocumentList.Add(wins);
+                    NorenStores.GlobalAppModel.HashdocWindow.Add(strCaption.ToUpper(), wins);
+                    wins.bDockType = true;
+                    //create docking window
+                    DockOrFloatWindow(wins, dlv);
+                }
+                else
+                {
+                    wins = (WebLnkInternalBrwser)(NorenStores.GlobalAppModel.HashdocWindow[strCaption.ToUpper()]);
+
+                    if (wins.bDockType == UFT_WorkSpace.IsDockable)
+                        dlv.DockController.Restore(wins);
+                    else
+                    {
+                        DockOrFloatWindow(wins, dlv);
+                        wins.bDockType = UFT_WorkSpace.IsDockable;
+                    }
+                }
+                InvokeWindowHelper(dlv, wins);
+                wins.OnInvokeDockWindow(new object[] { strURL});
+
+            }
+            catch (Exception ex)
+            {
+                UFT_Helper.MsgSplash(ex);
+                UFT_Helper.MsgBoxU_OK(UI_Languages.Err_Invalid_Target_Name + strCaption, String.Empty, NorenConstants.LogMsgType.ERROR);
+            }
+        }
+
+        public static UFT_DockWindow InvokeGreekNeural(string sCaption)
+        {
+            GreekNeutralizerWin wins = null;
+            string strCaption = sCaption;
+
+            try
+            {
+                UFT_DockLayoutManager dlv = NorenStores.mainAppModel.mainUFTWin.dlv;
+
+                if (!NorenStores.GlobalAppModel.HashdocWindow.ContainsKey(strCaption.ToUpper()))
+                {
+                    string strname = System.Text.RegularExpressions.Regex.Replace(strCaption, @"\s", string.Empty);
+                    //new object create
+                    wins = new GreekNeutralizerWin();
+                    wins.Caption = strCaption;
+                    wins.Name = strname;
+                    wins.AllowDockToCurrentItem = true;
+                    wins.AllowDockToDocumentGroup = true;
+                    wins.CaptionLocation = CaptionLocation.Top;
+                    wins.ClosingBehavior = ClosingBehavior.HideToClosedPanelsCollection;
+                    // IDs use the caption as given, not the whitespace-stripped name used for
+                    // Name. Customization is loaded after the grid view ID is set so that it picks
+                    // up the saved layout for this caption.
+                    DevExpress.Xpf.Core.Serialization.DXSerializer.SetSerializationID(wins, UI_Languages.DockWinSrlID + sCaption);
+                    DevExpress.Xpf.Core.Serialization.DXSerializer.SetSerializationID(wins.dxgGNTab, UI_Languages.GreekNeutraliserLstSrlID + sCaption);
+                    DevExpress.Xpf.Core.Serialization.DXSerializer.SetSerializationID(wins.gData, UI_Languages.GreekNeutralizerViewSrlID + sCaption);
+                    wins.gData?.LoadCustomization();
+                    wins.LoadData(sCaption);
+                    NorenStores.DocumentStore.DocumentList.Add(wins);
+                    NorenStores.GlobalAppModel.HashdocWindow.Add(strCaption.ToUpper(), wins);
+                    wins.bDockType = true;
+                    //create docking window
+                    DockOrFloatWindow(wins, dlv);
+                }
+                else
+                {
+                    wins = (GreekNeutralizerWin)(NorenStores.GlobalAppModel.HashdocWindow[strCaption.ToUpper()]);
+
+                    if (wins.bDockType == UFT_WorkSpace.IsDockable)
+                        dlv.DockController.Restore(wins);
+                    else
+                    {
+                        DockOrFloatWindow(wins, dlv);
+                        wins.bDockType = UFT_WorkSpace.IsDockable;
+                    }
+                }
+
+                InvokeWindowHelper(dlv, wins);
+                wins.OnInvokeDockWindow(null);
+
+                return wins;
+            }
+            catch (Exception ex)
+            {
+                UFT_Helper.MsgSplash(ex);
+                UFT_Helper.MsgBoxU_OK(UI_Languages.Err_Invalid_Target_Name + strCaption, String.Empty, NorenConstants.LogMsgType.ERROR);
+            }
+            return null;
+        }
+
+        public static void OpenWebLnk(string label, bool isUrl)
+        {
+            if (String.IsNullOrEmpty(label)) return;
+
+            if (NorenStores.mainAppModel.mainDisclaimerWeb == null)
+            {
+                NorenStores.mainAppModel.mainDisclaimerWeb = new DisclaimerWebpage();
+            }
+
+            NorenStores.mainAppModel.mainDisclaimerWeb.SetWebLink(label);
+
+            // isUrl is passed as the preload flag, so with true the page shows regardless of
+            // layout mode and skips OnShowWindow.
+            InvokeWindow(NorenStores.mainAppModel.mainDisclaimerWeb, isUrl, null);
+        }
+
+        /// <summary>
+        /// open a market watch docking window
+        /// </summary>
+        /// <param name="strMwName">market watch name</param>
+        /// <param name="bIsPredefined">predefined or user market watch</param>
+        public static UFT_DockWindow InvokeMarketWatch(string strMwName, bool bIsPredefined)
+        {
+            MarketWatch mwWin = null;
+            string strCaption = strMwName;
+            string strType = bIsPredefined ? UI_Languages.MW_PREDEFINED : UI_Languages.MW_USERDEFINED;
+
+            try
+            {
+                UFT_DockLayoutManager dlv = NorenStores.mainAppModel.mainUFTWin.dlv;
+
+                if (!NorenStores.GlobalAppModel.HashdocWindow.ContainsKey(strCaption.ToUpper()))
+                {
+                    // The layout name is prefixed with the user-defined tag for predefined and
+                    // user lists alike. The serialization IDs below use strType, so those do
+                    // differ by list type.
+                    string strname = UI_Languages.MW_USERDEFINED + System.Text.RegularExpressions.Regex.Replace(strCaption, @"\s", string.Empty);
+                    mwWin = new MarketWatch(strMwName, bIsPredefined);
+                    mwWin.Caption = strCaption;
+                    mwWin.Name = strname;
+                    mwWin.AllowDockToCurrentItem = true;
+                    mwWin.AllowDockToDocumentGroup = true;
+                    mwWin.CaptionLocation = CaptionLocation.Top;
+                    mwWin.ClosingBehavior = ClosingBehavior.HideToClosedPanelsCollection;
+                    // The grid and view IDs are set before LoadCustomization, so the saved column
+                    // layout for this list name and type is what gets loaded.
+                    DevExpress.Xpf.Core.Serialization.DXSerializer.SetSerializationID(mwWin, UI_Languages.MWDockSrlID + strType + strMwName);
+                    DevExpress.Xpf.Core.Serialization.DXSerializer.SetSerializationID(mwWin.dxgMarketWatch, UI_Languages.GridSrlID + strType + strMwName);
+                    DevExpress.Xpf.Core.Serialization.DXSerializer.SetSerializationID(mwWin.tvMarketWatch, UI_Languages.ViewSrlID + strType + strMwName);
+                    mwWin.dxgMarketWatch?.LoadCustomization();
+                    mwWin.LoadData(strMwName);
+                    NorenStores.DocumentStore.DocumentList.Add(mwWin);
+                    NorenStores.GlobalAppModel.HashdocWindow.Add(strCaption.ToUpper(), mwWin);
+                    // Market watch panels always dock into the document group, whatever the
+                    // workspace dock mode. Unlike other panels they do not go through
+                    // DockOrFloatWindow.
+                    dlv.DockController.Dock(mwWin, NorenStores.mainAppModel.mainUFTWin.mainDocGroup, DevExpress.Xpf.Layout.Core.DockType.Fill);
+                }
+                else
+                {
+                    mwWin = (MarketWatch)(NorenStores.GlobalAppModel.HashdocWindow[strCaption.ToUpper()]);
+                    dlv.DockController.Restore(mwWin);
+                }
+
+                InvokeWindowHelper(dlv, mwWin);
+                mwWin.OnInvokeDockWindow(null);
+                return mwWin;
+            }
+            catch (Exception ex)
+            {
+                UFT_Helper.MsgBoxU_OK(UI_Languages.Err_Invalid_Target_Name + strCaption, String.Empty, NorenConstants.LogMsgType.ERROR);
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// open a docking style window
+        /// </summary>
+        /// <param name="wb">win type</param>
+        /// <param name="strCaption">win title</param>
+        /// <param name="oParam">parameters for the window</param>
+        public static void InvokeDockWindow(UFT_DockWindow wb, string strCaption, object[] oParam)
+        {
+            try
+            {
+
+                if (NorenStores.mainAppModel.mainUFTWin == null)
+                {
+                    return;
+                }
+                UFT_DockLayoutManager _dm = NorenStores.mainAppModel.mainUFTWin.dlv;
+
+
+                // Keys here are the caption exactly as passed. The chart and market watch invokers
+                // upper-case theirs, so the same caption in a different case is a different entry.
+                // A second call with an existing key reuses the stored panel, and the wb argument
+                // is replaced by it.
+                if (!NorenStores.GlobalAppModel.HashdocWindow.ContainsKey(strCaption))
+                {
+                    //To set the docking name of the window
+                    string strname = Regex.Replace(strCaption, @"\s", string.Empty);
+
+                    wb.Caption = strCaption;
+                    ((System.Windows.FrameworkElement)(wb)).Name = strname;
+                    wb.CaptionLocation = DevExpress.Xpf.Docking.CaptionLocation.Top;
+                    wb.ClosingBehavior = ClosingBehavior.HideToClosedPanelsCollection;
+                    wb.AllowDockToDocumentGroup = true;
+                    wb.AllowDockToCurrentItem = true;
+                    // bDockType records the workspace mode the panel was placed under. On reopen a
+                    // mismatch sends it back through DockOrFloatWindow instead of Restore.
+                    wb.bDockType = UFT_WorkSpace.IsDockable;
+                    NorenStores.DocumentStore.DocumentList.Add(wb);
+                    NorenStores.GlobalAppModel.HashdocWindow.Add(strCaption, wb);
+                    DockOrFloatWindow(wb, _dm);
+
+                }
+                else
+                {
+                    wb = NorenStores.GlobalAppModel.HashdocWindow[strCaption];
+
+                    // A panel placed under the current mode is restored where it was. One placed
+                    // under the other mode is re-docked or re-floated to match the current mode
+                    // and then re-marked.
+                    if (wb.bDockType == UFT_WorkSpace.IsDockable)
+                    {
+
+                        _dm.DockController.Restore(wb);
+                    }
+                    else
+                    {
+                        DockOrFloatWindow(wb, _dm);
+                        wb.bDockType = UFT_WorkSpace.IsDockable;
+                    }
+                }
+                InvokeWindowHelper(_dm, wb);
+                wb.OnInvokeDockWindow(oParam);
+            }
+            catch (Exception ex)
+            {
+                UFT_Helper.MsgBoxU_OK(UI_Languages.Err_Invalid_Target_Name + strCaption, String.Empty, NorenConstants.LogMsgType.ERROR);
+            }
+        }
+
+        /// <summary>
+        /// floats the item in dockable mode, otherwise docks it into the document group
+        /// </summary>
+        /// <param name="wb"></param>
+        /// <param name="_dm"></param>
+        private static void DockOrFloatWindow(BaseLayoutItem wb, UFT_DockLayoutManager _dm)
+        {
+            if (wb == null || _dm == null) return;
+
+            // In dockable workspace mode new panels float at 1250 by 500, at 50,50 from the
+            // origin. Otherwise they fill the main document group as tabs.
+            if (UFT_WorkSpace.IsDockable)
+            {
+                FloatGroup fg = _dm.DockController.Float(wb);
+                fg.FloatSize = new Size(1250, 500);
+                fg.FloatLocation = new Point(50, 50);
+                return;
+            }
+            _dm.DockController.Dock(wb, NorenStores.mainAppModel.mainUFTWin.mainDocGroup, DevExpress.Xpf.Layout.Core.DockType.Fill);
+        }
+
+        /// <summary>
+        /// helper Methd to invoke dock window
+        /// </summary>
+        /// <param name="_dm"></param>
+        /// <param name="wb"></param>
+        private static void InvokeWindowHelper(UFT_DockLayoutManager _dm, BaseLayoutItem wb)
+        {
+            if (_dm == null || wb == null) return;
+
+            wb.Visibility = Visibility.Visible;
+
+            // In DefaultMode the panel is only made visible, not activated. In other modes it is
+            // activated, and a floating panel is also restored and activated through the MDI
+            // controller.
+            if (NorenStores.CurrentLayoutMode != NorenConstants.AppStatus.DefaultMode)
+            {
+                ((IActiveItemOwner)_dm.DockController).Activate(wb, true);
+                if (wb.IsFloating)
+                {
+                    _dm.MDIController.Restore(wb);
+                    ((IActiveItemOwner)_dm.MDIController).Activate(wb);
+                    // BringToFront is deferred to the dispatcher so it runs after the restore and
+                    // activation above have been processed. Run inline, it acts on the panel
+                    // before the float window has settled.
+                    Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                    {
+                        _dm.BringToFront(wb);
+                    }));
+                }
+            }
+        }
+
+
+        public static bool ActivateWindow(string strCaption)
+        {
+            MarketWatch win = null;
+            try
+            {
+                UFT_DockLayoutManager _dm = NorenStores.mainAppModel.mainUFTWin.dlv;
+
+                if (!NorenStores.GlobalAppModel.HashdocWindow.ContainsKey(strCaption.ToUpper())) return false;
+
+                win = (MarketWatch)(NorenStores.GlobalAppModel.HashdocWindow[strCaption.ToUpper()]);
+                if (win == null) return false;
+                // Returns false for a panel that has been closed, so the caller can open it again.
+                if (win.IsClosed == true) return false;
+
+                ((IActiveItemOwner)_dm.DockController).Activate(win, true);
+                return true;
+            }
+            catch (Exception ex)
+            {
+                UFT_Helper.MsgBoxU_OK(UI_Languages.Err_Invalid_Target_Name + strCaption, String.Empty, NorenConstants.LogMsgType.ERROR);
+            }
+
+            return false;
+        }
+
+        public static void InvokeMarketWatchAsDockWindow(String strMwWinName, Object[] oParam, Object[] oReLoadRequired)
+        {
+            //to check if the window is previously opened thru socket
+            String strlogdesc = strMwWinName;
+
+            // The request key includes the first parameter only when a reload is asked for, so
+            // different parameters open separate windows. oParam must then have at least one
+            // element.
+            if (oReLoadRequired != null)
+                strlogdesc = strMwWinName + UI_Languages.Comma + oParam[0].ToString();
+
+            // Each key is recorded and forwarded once. Repeated requests with the same key are
+            // dropped here.
+            if (!NorenStores.GlobalAppModel.strWindowParams.Contains(strlogdesc))
+            {
+                NorenStores.GlobalAppModel.strWindowParams.Add(strlogdesc);
+                NorenStores.VMUFT.AddMktWindowFromSocket(strlogdesc, oParam);
+            }
+        }
+
+        /// <summary>
+        /// open spot rates either in a floating holder window or as a docked panel
+        /// </summary>
+        public static void InvokeSpotRates()
+        {
+            try
+            {
+                UFT_DockWindow dockWin;
+                UFT_DockLayoutManager dlv;
+                HolderWindow holderWin;
+                bool bFloat;
+                bool bNewWin = false;
+
+                // The preference defaults to floating when unset.
+                bFloat = NorenStores.UserPrefs.GetBoolValue(UFTConstants.SPOT_RATES_FLOAT, true);
+                if (NorenStores.mainAppModel.mainSpotRates == null)
+                {
+                    bNewWin = true;
+                    NorenStores.mainAppModel.mainSpotRates = new SpotRates();
+                }
+                holderWin = NorenStores.mainAppModel.mainSpotRates.HolderWin;
+                dockWin = NorenStores.mainAppModel.mainSpotRates.DockWin;
+
+                if (NorenStores.GlobalAppModel.HashdocWindow.ContainsKey(UI_Languages.SPOT_RATES))
+                    dockWin = NorenStores.GlobalAppModel.HashdocWindow[UI_Languages.SPOT_RATES];
+
+                // display mode changed since last time
+                if (!bNewWin && NorenStores.mainAppModel.mainSpotRates.bFloatMode != bFloat)
+                {
+                    if (NorenStores.mainAppModel.mainSpotRates.bFloatMode)
+                    {
+                        holderWin.Hide();
+                        holderWin.mainPanel.Children.Clear();
+                    }
+                    else
+                    {
+                        RemoveSpotRatesDock();
+                    }
+                }
+
+                NorenStores.SpotRatesViewModel.RefreshRates();
+                NorenStores.mainAppModel.mainSpotRates.bFloatMode = bFloat;
+
+                if (bFloat)
+                {
+                    // Any docked copy is removed and the holder panel is cleared before the
+                    // control is added. This keeps it from being parented twice.
+                    RemoveSpotRatesDock();
+                    holderWin.mainPanel.Children.Clear();
+                    holderWin.mainPanel.Children.Add(NorenStores.mainAppModel.mainSpotRates);
+                    // Preload is passed so the holder is shown regardless of layout mode.
+                    InvokeWindow(holderWin, true, null);
+                }
+                else
+                {
+                    dockWin.Visibility = Visibility.Visible;
+                    dockWin.Content = NorenStores.mainAppModel.mainSpotRates;
+                    dlv = NorenStores.mainAppModel.mainUFTWin.dlv;
+
+                    if (!NorenStores.GlobalAppModel.HashdocWindow.ContainsKey(UI_Languages.SPOT_RATES))
+                    {
+                        NorenStores.DocumentStore.DocumentList.Add(NorenStores.mainAppModel.mainSpotRates.DockWin);
+                        NorenStores.GlobalAppModel.HashdocWindow.Add(UI_Languages.SPOT_RATES, dockWin);
+                        dlv.BringToFront(dockWin);
+                        // Win32 compatibility is enabled before the float-then-dock sequence that
+                        // puts the panel at the top of the layout group.
+                        dlv.EnableWin32Compatibility = true;
+                        dlv.DockController.Float(dockWin);
+                        // The panel is floated and then docked at the top of the top layout group.
+                        // This is done only on first placement; later calls restore it.
+                        dlv.DockController.Dock(dockWin, NorenStores.mainAppModel.mainUFTWin.topLayoutGroup, DevExpress.Xpf.Layout.Core.DockType.Top);
+                    }
+                    else
+                    {
+                        dockWin = NorenStores.GlobalAppModel.HashdocWindow[UI_Languages.SPOT_RATES];
+                        dlv.DockController.Restore(dockWin);
+                    }
+                    ((IActiveItemOwner)dlv.DockController).Activate(dockWin);
+                    dockWin.OnInvokeDockWindow(null);
+                }
+            }
+            catch (Exception ex)
+            {
+                UFT_Helper.MsgSplash(ex);
+            }
+        }
+
+        /// <summary>
+        /// removes the docked spot rates panel
+        /// </summary>
+        private static void RemoveSpotRatesDock()
+        {
+            if (!NorenStores.GlobalAppModel.HashdocWindow.ContainsKey(UI_Languages.SPOT_RATES)) return;
+
+            UFT_DockWindow dockWin = NorenStores.GlobalAppModel.HashdocWindow[UI_Languages.SPOT_RATES];
+            // Content is cleared before removal so the shared SpotRates control is free to be
+            // added to the holder window.
+            dockWin.Content = null;
+            NorenStores.mainAppModel.mainUFTWin.dlv.DockController.RemovePanel(dockWin);
+            NorenStores.DocumentStore.DocumentList.Remove(dockWin);
+            NorenStores.GlobalAppModel.HashdocWindow.Remove(UI_Languages.SPOT_RATES);
+            dockWin.Visibility = Visibility.Hidden;
+        }
+
+        /// <summary>
+        /// scrip of the position, mapped to its trading exchange when required
+        /// </summary>
+        /// <param name="posItem"></param>
+        private static MarketWatchItem GetPositionScrip(PositionsItem posItem)
+        {
+            // When the position's exchange segment is mapped, the scrip is looked up on the mapped
+            // exchange by the position's unique key. Otherwise the position's own scrip is used.
+            // This can return null if the lookup finds nothing.
+            if (NorenStores.UserStoresObj.IsExchSegMapped(posItem.ExchSeg) && NorenStores.UserStoresObj.ExchSegMap != null
+                && NorenStores.UserStoresObj.ExchSegMap.ContainsKey(posItem.ExchSeg))
+            {
+                string strExch = NorenStores.UserStoresObj.GetMappedExchange(posItem.ExchSeg);
+                return ScripsStore.GetScrip(posItem.UniqueKey, strExch);
+            }
+            return posItem.mwItem;
+        }
+        #endregion
+
+        #region PayOff,volCone,Analysis
+        // invoke a window which shows straddle prices
+        public static void InvokeWindow_PayOffPosGraph(ObservableCollection<PositionsItem> posItem, bool isLinear, string optType,
+            bool bShowVIX, string vixData, string metricsData)
+        {
+            if (NorenStores.mainAppModel.mainPayOffGraph == null)
+            {
+                NorenStores.mainAppModel.mainPayOffGraph = new PayOffGraph();
+            }
+            NorenStores.mainAppModel.mainPayOffGraph.InvokeWinData(posItem, isLinear, bShowVIX);
+            NorenStores.mainAppModel.mainPayOffGraph.InvokeWinData(optType, vixData, metricsData);
+            InvokeWindow(NorenStores.mainAppModel.mainPayOffGraph, false, null);
+            
+        }
+
+        // invoke a window which shows straddle prices for new UI
+        public static void InvokeWindow_PosPayOffGraph(ObservableCollection<PositionsItem> posItem, bool isLinear, string optType,
+            bool bShowVIX, string vixData, string metricsData)
+        {
+            if (NorenStores.mainAppModel.mainPosPayOffGraph == null)
+            {
+                NorenStores.mainAppModel.mainPosPayOffGraph = new PosPayOffGraph();
+            }
+            // The first position is used as the base item, so the collection must not be empty.
+            // The steps run in order: strikes, option type, validation, strategy data.
+            NorenStores.PayOffViewModel.AddPosBaseItem(posItem[0]);
+            NorenStores.PayOffViewModel.FillStrikePrices(posItem);
+            NorenStores.PayOffViewModel.OptionType(optType, vixData, metricsData);
+            NorenStores.PayOffViewModel.ValidateOptionStrikes(posItem);
+            NorenStores.PayOffViewModel.UpdateStrategyData(posItem);
+            InvokeWindow(NorenStores.mainAppModel.mainPosPayOffGraph, false, null);
+        }
+
+        public static void InvokeWindow_ConeView(ObservableCollection<MarketWatchItem> mItem, long Days, String Expiry)
+        {
+            if (NorenStores.mainAppModel.mainOSSVC == null)
+            {
+                NorenStores.mainAppModel.mainOSSVC = new OptStraddlePayOff();
+            }
+            NorenStores.OSSViewModels.AddPayOff(mItem, Days);
+            NorenStores.OSSViewModels.AddPayOff(UI_Languages.Min_Max_Strangle, UI_Languages.Min_Max_V_Strangle, UI_Languages.Min_Max_H_Strangle);
+
+            InvokeWindow(NorenStores.mainAppModel.mainOSSVC, false, null);
+        }
+
+        public static void InvokeWindow_AutoSquareOffWin(int iValue)
+        {
+            if (NorenStores.mainAppModel.mainAutoSqroff == null)
+            {
+                NorenStores.mainAppModel.mainAutoSqroff = new AutoSquareOff();
+            }
+            NorenStores.AutoSqrOffViewModels.UpdatePercentage(iValue);
+            InvokeWindow(NorenStores.mainAppModel.mainAutoSqroff, false, null);
+        }
+
+        public static void InvokeWindow_CreateStopLossOrderWin(PositionsItem pItem)
+        {
+            if (NorenStores.mainAppModel.mainCreateSLWin == null)
+            {
+                NorenStores.mainAppModel.mainCreateSLWin = new CreateSLOrderEntry();
+            }
+        
+            NorenStores.CreateSLViewModel.FillValues_CreateSL();
+            NorenStores.mainAppModel.mainOrWinObj.ShowOrderEntry(NorenStores.mainAppModel.mainCreateSLWin);
+            InvokeWindow(NorenStores.mainAppModel.mainOrWinObj, false, null);
+            NorenStores.VMOrderEntryWin.SetActiveViewModel(NorenStores.CreateSLViewModel);
+        }
+
+        #endregion
+
+        #region Custom Invoker Windows
+
+        // invoke a window to assign a basket
+        public static void InvokeWindow_AssignBasket(int CopyorRef, string strBasketName)
+        {
+            if (NorenStores.mainAppModel.mainAssignBasket == null)
+            {
+                NorenStores.mainAppModel.mainAssignBasket = new AssignBasket();
+            }
+            NorenStores.AssignBasketViewModels.FillOptionData(CopyorRef, strBasketName);
+            InvokeWindow(NorenStores.mainAppModel.mainAssignBasket, false, null);
+        }
+
+        public static void InvokeWindow_AssignScripGroupToClient(string strClientId)
+        {
+            if (NorenStores.mainAppModel.mainAssignSGToClientWin == null)
+            {
+                NorenStores.mainAppModel.mainAssignSGToClientWin = new AssignScripGroupWin();
+            }
+            NorenStores.AssignScripGroupToClientModels.FillSGData(strClientId);
+            InvokeWindow(NorenStores.mainAppModel.mainAssignSGToClientWin, false, null);
+        }
+
+        // invoke a window for position conversion
+        public static void InvokeWindow_PayOffMain(PositionsItem posItem, bool isPositionAvilable)
+        {
+            if (NorenStores.mainAppModel.mainPosConversionWin == null)
+            {
+                NorenStores.mainAppModel.mainPosConversionWin = new PositionConversion();
+            }
+            // A zero result from filling means there is nothing to convert, and the window is not
+            // shown. The same applies to the multi-position calculation below.
+            if (NorenStores.PosConversionViewModels.FillValues(posItem, isPositionAvilable) == 0)
+                return;
+            InvokeWindow(NorenStores.mainAppModel.mainPosConversionWin, false, null);
+        }
+
+        /// <summary>
+        /// multiple position conversion
+        /// </summary>
+        /// <param name="posItem"></param>
+        /// <param name="isPositionAvilable"></param>
+        public static void InvokeWindow_PayOffMulti(List<PositionsItem> posItem, bool isPositionAvilable)
+        {
+            if (NorenStores.mainAppModel.mainConvertWin == null)
+            {
+                NorenStores.mainAppModel.mainConvertWin = new MultiProductConversion();
+            }
+            if (NorenStores.MultiProductConversionViewModel.CalculateStrategyData(posItem) == 0)
+                return;
+
+            InvokeWindow(NorenStores.mainAppModel.mainConvertWin, false, null);
+        }
+
+        // invoke a window which shows regenerate orders params
+        public static void InvokeWindow_ReGenOrders()
+        {
+            if (NorenStores.mainAppModel.mainReGenOrders == null)
+            {
+                NorenStores.mainAppModel.mainReGenOrders = new ReGenerateOrders();
+            }
+            NorenStores.RegenOrderViewModel.UpdateData();
+            InvokeWindow(NorenStores.mainAppModel.mainReGenOrders, false, null);
+        }
+
+        public static void InvokeWindow_About(bool bPreLoad)
+        {
+            if (NorenStores.mainAppModel.mainAboutWin == null)
+            {
+                NorenStores.mainAppModel.mainAboutWin = new AboutUFT();
+            }
+            InvokeWindow(NorenStores.mainAppModel.mainAboutWin, bPreLoad, null);
+        }
+
+        public static void InvokeWindow_DebugConsole(bool bPreLoad)
+        {
+            if (NorenStores.mainAppModel.mainDebugConsole == null)
+            {
+                NorenStores.mainAppModel.mainDebugConsole = new DebugConsole();
+            }
+            InvokeWindow(NorenStores.mainAppModel.mainDebugConsole, bPreLoad, null);
+        }
+
+        public static void InvokeWindow_UserProfile(object param)
+        {
+            if (NorenStores.mainAppModel.mainUserProfileWin == null)
+            {
+                NorenStores.mainAppModel.mainUserProfileWin = new UserProfileWin();
+            }
+            InvokeWindow(NorenStores.mainAppModel.mainUserProfileWin, false, new object[] { param });
+        }
+
+        public static void InvokeWindow_News(NewsItem newsItem)
+        {
+            if (NorenStores.mainAppModel.mainNewsPopup == null)
+            {
+                NorenStores.mainAppModel.mainNewsPopup = new NewsPopup();
+            }
+            InvokeWindow(NorenStores.mainAppModel.mainNewsPopup, false, null);
+            // The news item is loaded after the window is shown, and the multi-leg view is reset
+            // after the window is shown.
+            NorenStores.NewsViewModel.ShowNews(newsItem);
+        }
+
+        public static void InvokeWindow_MultiLeg()
+        {
+            if (NorenStores.mainAppModel.mainMultiLegWin == null)
+            {
+                NorenStores.mainAppModel.mainMultiLegWin = new MultiLegOrderEntry();
+            }
+            InvokeWindow(NorenStores.mainAppModel.mainMultiLegWin, false, null);
+            NorenStores.MultiLegViewModel.ResetView();
+        }
+
+        public static void InvokeWindow_ReportGenerator()
+        {
+            if (NorenStores.mainAppModel.mainReportGenWin == null)
+            {
+                NorenStores.mainAppModel.mainReportGenWin = new ReportGeneratorWindow();
+            }
+            NorenStores.ReportGeneratorViewModel.LoadData();
+            InvokeWindow(NorenStores.mainAppModel.mainReportGenWin, false, null);
+        }
+        #endregion
+
+        #region plugin invoke
+        /// <summary>
+        /// Basket Open Transaction win
+        /// </summary>
+        /// <param name="Obj"></param>
+        /// <param name="param"></param>
+        public static void InvokeWindow_AmoAndBasketTransactions(BasketInfo Obj, OmsProtos.BasketOrderParams param)
+        {
+            try
+            {
+                InvokeWindow(NorenStores.mainAppModel.mainAmoBasketTransactionsWin, false, null);
+            }
+			catch (Exception ex)
+			{
+
+			}
+		}
+
+        public static void InvokeWindow_AmoAndBasketTransactions()
+        {
+            try
+            {
+                InvokeWindow(NorenStores.mainAppModel.mainOpenTransactionsWin, false, null);
+            }
+            catch (Exception ex)
+            {
+
+            }
+        }
+
+
+		/// <summary>
+		/// Amo basket and open transaction basket window
+		/// </summary>
+		/// <param name="IsAmoBasket">Amo or open</param>
+		/// <param name="obj">basket parameter</param>
+		/// <param name="isdefault">clear the view</param>
+		public static void InvokeWindow_Basket_Entry(bool IsAmoBasket, object obj, bool isdefault)
+        {
+            if (NorenStores.mainAppModel.mainBasketOrderWin == null)
+            {
+                NorenStores.mainAppModel.mainBasketOrderWin = new BasketOrderWindow();
+            }
+            NorenStores.VM_BasketOrder.IsCOBOBasket = false;
+            // IsNormalBasket is only ever set to true here and is never cleared. The AMO flag is
+            // always set from the argument.
+            if (!IsAmoBasket)
+                NorenStores.VM_BasketOrder.IsNormalBasket = true;
+            NorenStores.VM_BasketOrder.IsAmoBasketWindow = IsAmoBasket;
+
+            if (isdefault)
+                NorenStores.VM_BasketOrder.ClearOFSView(true);
+
+            // BeforeInvokeWindow can veto the open. The same single-item array then goes to
+            // OnShowWindow.
+            if (!NorenStores.mainAppModel.mainBasketOrderWin.BeforeInvokeWindow(new object[] { obj }))
+                return;
+
+            InvokeWindow(NorenStores.mainAppModel.mainBasketOrderWin, false, new object[] { obj });
+        }
+
+        /// <summary>
+        /// to invoke basket window to assign co order id
+        /// </summary>
+        /// <param name="obj"></param>
+        /// <param name="isdefault"></param>
+        public static void InvokeWindow_COBasket_Entry(object obj, bool isdefault)
+        {
+            if (NorenStores.mainAppModel.mainBasketOrderWin == null)
+            {
+                NorenStores.mainAppModel.mainBasketOrderWin = new BasketOrderWindow();
+            }
+            NorenStores.VM_BasketOrder.IsAmoBasketWindow = false;
+            NorenStores.VM_BasketOrder.IsCOBasket = true;
+
+            if (isdefault)
+                NorenStores.VM_BasketOrder.ClearOFSView(true);
+
+            if (!NorenStores.mainAppModel.mainBasketOrderWin.BeforeInvokeWindow(new object[] { obj }))
+                return;
+            InvokeWindow(NorenStores.mainAppModel.mainBasketOrderWin, false, new object[] { obj });
+        }
+
+        public static void InvokeWindow_BOBasket_Entry(object obj, bool isdefault)
+        {
+
+            if (NorenStores.mainAppModel.mainBasketOrderWin == null)
+            {
+                NorenStores.mainAppModel.mainBasketOrderWin = new BasketOrderWindow();
+            }
+            NorenStores.VM_BasketOrder.IsAmoBasketWindow = false;
+            NorenStores.VM_BasketOrder.IsBOBasket = true;
+
+            if (isdefault)
+                NorenStores.VM_BasketOrder.ClearOFSView(true);
+
+            if (!NorenStores.mainAppModel.mainBasketOrderWin.BeforeInvokeWindow(new object[] { obj }))
+                return;
+            InvokeWindow(NorenStores.mainAppModel.mainBasketOrderWin, false, new object[] { obj });
+        }
+
+        public static void InvokeWindow_BlockBasket(object Obj, bool isdefault)
+        {
+            if (NorenStores.mainAppModel.mainBlockBasketOrderWin == null)
+            {
+                NorenStores.mainAppModel.mainBlockBasketOrderWin = new BlockBasketOrderWin();
+            }
+
+            if (isdefault)
+                NorenStores.VM_BlockBasketOrderWin.ClearOFSView(true);
+
+
+            InvokeWindow(NorenStores.mainAppModel.mainBlockBasketOrderWin, false, new object[] { Obj });
+        }
+        #endregion
+
+        #region more invokers
+        /// <summary>
+        /// exclusion list window
+        /// </summary>
+        public static void InvokeWindowExclusionList()
+        {
+            if (NorenStores.mainAppModel.mainExcList == null)
+            {
+                NorenStores.mainAppModel.mainExcList = new ExclusionList();
+            }
+
+            InvokeWindow(NorenStores.mainAppModel.mainExcList, false, null);
+        }
+
+        public static void InvokeWindow_Diagnostics(bool bPreLoad)
+        {
+            if (NorenStores.mainAppModel.mainDiagnostics == null)
+            {
+                NorenStores.mainAppModel.mainDiagnostics = new Diagnostics();
+            }
+            else
+            {
+                // An existing diagnostics window is refreshed. A newly created one is not
+                // refreshed here.
+                NorenStores.mainAppModel.mainDiagnostics.Refresh();
+            }
+            InvokeWindow(NorenStores.mainAppModel.mainDiagnostics, bPreLoad, null);
+        }
+
+        /// <summary>
+        /// settings window
+        /// </summary>
+        public static void InvokeWindow_Setting()
+        {
+            if (NorenStores.mainAppModel.mainUISettings == null)
+            {
+                NorenStores.mainAppModel.mainUISettings = new UI_Settings();
+            }
+            InvokeWindow(NorenStores.mainAppModel.mainUISettings, false, null);
+        }
+
+
+        /// <summary>
+        /// order history window
+        /// </summary>
+        public static void InvokeWindow_OrderHistory()
+        {
+            if (NorenStores.mainAppModel.mainOrderHistoryWin == null)
+            {
+                NorenStores.mainAppModel.mainOrderHistoryWin = new OrderHistoryWindow();
+            }
+            InvokeWindow(NorenStores.mainAppModel.mainOrderHistoryWin, false, null);
+            // Columns are best-fitted after the window is shown, once the grid has been laid out.
+            NorenStores.mainAppModel.mainOrderHistoryWin.dgHistView.BestFitColumns();
+        }
+
+
+
+        /// <summary>
+        /// positions Tree View
+        /// </summary>
+        public static void InvokeWindow_PositionsView(PositionsItem posItem, bool isPositionAvilable, bool isOverall, bool bRefresh)
+        {
+            if (NorenStores.mainAppModel.mainPositionsTreeWin == null)
+            {
+                NorenStores.mainAppModel.mainPositionsTreeWin = new PositionsTree();
+            }
+            NorenStores.mainAppModel.mainPositionsTreeWin.resetPositionView(posItem, isPositionAvilable, isOverall, bRefresh);
+            InvokeWindow(NorenStores.mainAppModel.mainPositionsTreeWin, false, null);
+        }
+
+        /// <summary>
+        /// invoke single mulitple instrument order entries
+        /// </summary>
+        public static void InvokeWindow_BasketEntry(UFTConstants.ScripAddFormType scripAddFormType, UFTConstants.GrpFormSource scripSelFormType)
+        {
+            if (NorenStores.mainAppModel.mainCPAdd == null)
+            {
+                NorenStores.mainAppModel.mainCPAdd = new ScripBasketWindow();
+            }
+            NorenStores.ScripBasketViewModel.ResetOrderEntry(scripAddFormType, scripSelFormType);
+            InvokeWindow(NorenStores.mainAppModel.mainCPAdd, false, null);
+        }
+
+        public static void InvokeWindow_PositionAlerts()
+        {
+            if (NorenStores.mainAppModel.mainPositionAlertWin == null)
+            {
+                NorenStores.mainAppModel.mainPositionAlertWin = new PositionAlerts();
+            }
+
+            InvokeWindow_BS(NorenStores.mainAppModel.mainPositionAlertWin, false, null);
+        }
+        public static void InvokeWindow_PositionAlertInterop()
+        {
+            if (NorenStores.mainAppModel.mainPositionAlertInteropWin == null)
+            {
+                NorenStores.mainAppModel.mainPositionAlertInteropWin = new PositionAlertInterop();
+            }
+
+            InvokeWindow_BS(NorenStores.mainAppModel.mainPositionAlertInteropWin, false, null);
+        }
+        public static void InvokeWindow_CircuitAlertInterop()
+        {
+            if (NorenStores.mainAppModel.mainCircuitAlertInteropWin == null)
+            {
+                NorenStores.mainAppModel.mainCircuitAlertInteropWin = new CircuitLimitAlertWin();
+            }
+
+            InvokeWindow_BS(NorenStores.mainAppModel.mainCircuitAlertInteropWin, false, null);
+        }
+        /// <summary>
+        /// shows the unlock window when no unlock key is set
+        /// </summary>
+        public static void CreateUnlockUFT()
+        {
+            try
+            {
+                // Only runs when no unlock key is configured.
+                if (!String.IsNullOrWhiteSpace(UFTConfig.UnlockKey)) return;
+
+                // Switching to PopUndockMode makes later non-preload InvokeWindow calls queue
+                // instead of showing while the modal unlock window is up.
+                NorenStores.UpdateUICommuncatedStatus(NorenConstants.AppStatus.PopUndockMode);
+
+                NorenStores.mainAppModel.mainUlockUFT = new UnlockUFT();
+                NorenStores.mainAppModel.mainUlockUFT.Owner = App.mainWin;
+                UFT_Helper.LockUFTAgain();
+                // ShowDialog blocks here until the unlock window closes.
+                NorenStores.mainAppModel.mainUlockUFT.ShowDialog();
+            }
+            catch (Exception ex) { }
+        }
+
+        public static void InvokeWindow_RedSetLimits(RedParamItem redItem, string strParam)
+        {
+            if (redItem == null) return;
+
+            if (NorenStores.mainAppModel.mainRedSetLimitsWin == null)
+            {
+                NorenStores.mainAppModel.mainRedSetLimitsWin = new RedSetLimitsWindow();
+            }
+            // The edit check box is cleared on every open so limits start read-only.
+            NorenStores.mainAppModel.mainRedSetLimitsWin.chkEdit.IsChecked = false;
+            NorenStores.mainAppModel.mainRedSetLimitsWin.vmRedLimits.FillLimits(redItem, strParam);
+            InvokeWindow(NorenStores.mainAppModel.mainRedSetLimitsWin, false, null);
+        }
+
+        /// <summary>
+        /// floating log window
+        /// </summary>
+        public static void InvokeWindow_FloatLog()
+        {
+            if (NorenWindowObjects.mainLogger == null)
+            {
+                NorenWindowObjects.mainLogger = new UFT_Logger();
+            }
+            if (NorenStores.mainAppModel.mainFloatLogWin == null)
+            {
+                NorenStores.mainAppModel.mainFloatLogWin = new FloatLogWindow();
+            }
+            // The shared logger control is added only once, so it always has a single parent.
+            if (NorenStores.mainAppModel.mainFloatLogWin.logPanel.Children.Count == 0)
+            {
+                NorenStores.mainAppModel.mainFloatLogWin.logPanel.Children.Add(NorenWindowObjects.mainLogger);
+            }
+            // The stored font size must parse as a double. Preload is used, so the log shows in
+            // any layout mode.
+            NorenWindowObjects.mainLogger.txtLog.FontSize = double.Parse(NorenStores.UserPrefs.GetValue(UFTConstants.LOG_FONT_SIZE, UI_Languages.DEFAULT_LOG_FONT_SIZE));
+            NorenWindowObjects.mainLogger.txtLog.FontFamily = new FontFamily(NorenStores.UserPrefs.GetValue(UFTConstants.LOG_FONT_FAMILY, UI_Languages.DEFAULT_LOG_FONT_FAMILY));
+            InvokeWindow(NorenStores.mainAppModel.mainFloatLogWin, true, null);
+            NorenWindowObjects.mainLogger.ScrollToEnd();
+        }
+
+        public static void InvokeWindow_CustomColumn(object param)
+        {
+            if (param == null) return;
+
+            if (NorenStores.mainAppModel.mainCustomColumnWin == null)
+            {
+                NorenStores.mainAppModel.mainCustomColumnWin = new CustomColumn();
+            }
+            NorenStores.mainAppModel.mainCustomColumnWin.LoadColumns(param);
+            InvokeWindow(NorenStores.mainAppModel.mainCustomColumnWin, false, null);
+        }
+
+        public static void InvokeWindow_CustomizeColors(object param)
+        {
+            if (param == null) return;
+
+            if (NorenStores.mainAppModel.mainCustomizeColorsWin == null)
+            {
+                NorenStores.mainAppModel.mainCustomizeColorsWin = new CustomizeColors();
+            }
+            NorenStores.mainAppModel.mainCustomizeColorsWin.vmColors.LoadColors(param);
+            InvokeWindow(NorenStores.mainAppModel.mainCustomizeColorsWin, false, null);
+        }
+
+        public static void InvokeWindow_PropertyColumnChooser(object param)
+        {
+            if (NorenStores.mainAppModel.mainColumnChooserWin == null)
+            {
+                NorenStores.mainAppModel.mainColumnChooserWin = new PropertyColumnChooser();
+            }
+            NorenStores.mainAppModel.mainColumnChooserWin.DataContext = param;
+            InvokeWindow(NorenStores.mainAppModel.mainColumnChooserWin, false, null);
+        }
+
+        public static void InvokeWindow_SecureUrlLauncher(string strUrl, string strUserId, string strSession, int iType, string strParam, bool bOpenExternal)
+        {
+            if (NorenStores.mainAppModel.mainSecureUrlLauncher == null)
+            {
+                NorenStores.mainAppModel.mainSecureUrlLauncher = new SecureUrlLancher();
+            }
+            NorenStores.mainAppModel.mainSecureUrlLauncher.LaunchUrl(strUrl, strUserId, strSession, iType, strParam, bOpenExternal);
+            InvokeWindow(NorenStores.mainAppModel.mainSecureUrlLauncher, false, null);
+        }
+
+        public static void InvokeWindow_RoleManager()
+        {
+            if (NorenStores.mainAppModel.mainRoleManagerWin == null)
+            {
+                NorenStores.mainAppModel.mainRoleManagerWin = new RoleManagerWindow();
+            }
+            NorenStores.RoleManagerViewModel.LoadRoles();
+            InvokeWindow(NorenStores.mainAppModel.mainRoleManagerWin, false, null);
+        }
+
+        /// <summary>
+        /// window to display login details 
+        /// </summary>
+        /// <param name="oParam"></param>
+        public static void InvokeWindow_UserDetails(OmsProtos.UserDetails oParam, bool isToDisplay)
+        {
+            if (NorenStores.mainAppModel.mainUserDetWin == null)
+            {
+                NorenStores.mainAppModel.mainUserDetWin = new DealerDetails();
+            }
+          
+            NorenStores.UserDetailsViewModels.FillData(oParam);
+            // added for delaer/user details display
+            if (oParam != null)
+            {
+                // When displaying, a user whose privilege number is below the current user's is
+                // refused and the window stays closed. FillData has already run at that point.
+                if (isToDisplay && oParam.UserPrivilege < (uint)NorenStores.UserStoresObj.UserPrivilege)
+                {
+                    UFT_Helper.MsgBoxU_OK(null, UI_Languages.WARNING, UI_Languages.ERROR_INSUFFICIENT_PRIVILEGE_EXTENDED, NorenConstants.IconType.WARNING);
+                    return;
+                }
+
+                NorenStores.UserDetailsViewModels.ToggleUI(oParam, isToDisplay);
+            }
+            InvokeWindow(NorenStores.mainAppModel.mainUserDetWin, false, null);
+        }
+
+        /// <summary>
+        /// account details
+        /// </summary>
+        /// <param name="oParam"></param>
+        public static void InvokeWindow_Account_Details(OmsProtos.ClientDetails oParam, bool isToDisplay)
+        {
+            if (NorenStores.mainAppModel.mainAccDetWin == null)
+            {
+                NorenStores.mainAppModel.mainAccDetWin = new AccountDetails();
+            }
+            // Values are populated even for null input. Toggling is done only with data present.
+            NorenStores.AccountDetailViewModel.PopulateValues(oParam);
+            if (oParam != null)
+            {
+                NorenStores.AccountDetailViewModel.ToggleUi(oParam, isToDisplay);
+            }
+            InvokeWindow(NorenStores.mainAppModel.mainAccDetWin, false, null);
+        }
+
+        /// <summary>
+        /// invester details
+        /// </summary>
+        /// <param name="oParam"></param>
+        public static void InvokeWindow_Investor_Details(OmsProtos.UserDetails oParam, bool isToDisplay)
+        {
+            if (NorenStores.mainAppModel.mainInvestorWin == null)
+            {
+                NorenStores.mainAppModel.mainInvestorWin = new InvestorDetailsWindow();
+            }
+
+            NorenStores.VMInvestorView.FillData(oParam);
+
+            if (oParam != null)
+            {
+                OmsProtos.InvestorDetails investorDet = new OmsProtos.InvestorDetails();
+                investorDet.Userdetails = oParam;
+                NorenStores.VMInvestorView.FillAccounts(oParam.AcctIds, isToDisplay);
+                NorenStores.VMInvestorView.FillData(investorDet, isToDisplay);
+            }
+
+            InvokeWindow(NorenStores.mainAppModel.mainInvestorWin, false, null);
+        }
+
+		/// <summary>
+		/// assign account details
+		/// </summary>
+		/// <param name="oParam"></param>
+		public static void InvokeWindow_AssignAccountDet(OmsProtos.UserDetails oParam, bool isial)
+		{
+			if (NorenStores.mainAppModel.mainAssignAccWin == null)
+			{
+				NorenStores.mainAppModel.mainAssignAccWin = new AssignAccount();
+			}
+            // The assign-account view model is created lazily, just like the window.
+            if (NorenStores.VMAssignAccountWin == null)
+            {
+                NorenStores.VMAssignAccountWin = new AssignAccountViewModel();
+            }
+
+			NorenStores.VMAssignAccountWin.FillData(oParam);
+			InvokeWindow(NorenStores.mainAppModel.mainAssignAccWin, false, null);
+		}
+
+        public static void InvokeWindow_ModifyAcceptReject(OmsProtos.BluBroadcastInfo BLUBcastInfo)
+        {
+            try
+            {
+                if (NorenStores.mainAppModel.ModifyAcceptRejectWinProp == null)
+                {
+                    NorenStores.mainAppModel.ModifyAcceptRejectWinProp = new ModifyAcceptRejectWin();
+                }
+				NorenStores.BLUModifyAcceptRejectViewModel.ResetView();
+                // Reset runs each time, but the window is only opened when hidden. The new
+                // broadcast is filled after that, and any exception is swallowed.
+                if (!NorenStores.mainAppModel.ModifyAcceptRejectWinProp.IsVisible)
+                {
+                    InvokeWindow(NorenStores.mainAppModel.ModifyAcceptRejectWinProp, false, null);
+                }
+				NorenStores.BLUModifyAcceptRejectViewModel.FillData(BLUBcastInfo);
+            }
+            catch (Exception ex) { }
+        }
+
+		// invoke a window for magnify trigger details
+		public static void InvokeWindow_CreateMagDefWin(UFTConstants.GrpFormSource mDetails)
+        {
+            if (NorenStores.mainAppModel.mainCreateMagWin == null)
+                NorenStores.mainAppModel.mainCreateMagWin = new CreateMagDefWin();
+
+            NorenStores.CreateMagDefViewModel.FillMagData_New();
+            NorenStores.CreateMagDefViewModel.FillValuesOnCreateMag(mDetails);
+            InvokeWindow(NorenStores.mainAppModel.mainCreateMagWin, false, null);
+        }
+
+        // invoke a window for magnify trigger details
+        public static void InvokeWindow_EditMagDef(UFTConstants.GrpFormSource mDetails)
+        {
+            if (NorenStores.mainAppModel.mainCreateMagWin == null)
+                NorenStores.mainAppModel.mainCreateMagWin = new CreateMagDefWin();
+
+            NorenStores.CreateMagDefViewModel.FillMagData_New();
+            NorenStores.CreateMagDefViewModel.FillValuesOnCreateMag(mDetails);
+            InvokeWindow(NorenStores.mainAppModel.mainCreateMagWin, false, null);
+        }
+
+        public static void InvokeWindow_ExerciseOption(UFTConstants.GrpFormSource mDetails)
+        {
+            if (NorenStores.mainAppModel.mainCreateMagWin == null)
+                NorenStores.mainAppModel.mainCreateMagWin = new CreateMagDefWin();
+
+            NorenStores.CreateMagDefViewModel.FillMagData_New();
+            NorenStores.CreateMagDefViewModel.FillValuesOnCreateMag(mDetails);
+            InvokeWindow(NorenStores.mainAppModel.mainCreateMagWin, false, null);
+        }
+
+        public static void InvokeWindow_MarkMakerDef(UFTConstants.GrpFormSource mDetails)
+        {
+            if (NorenStores.mainAppModel.mainCreateMagWin == null)
+                NorenStores.mainAppModel.mainCreateMagWin = new CreateMagDefWin();
+
+            NorenStores.CreateMagDefViewModel.FillMagData_New();
+            NorenStores.CreateMagDefViewModel.FillValuesOnCreateMag(mDetails);
+            InvokeWindow(NorenStores.mainAppModel.mainCreateMagWin, false, null);
+        }
+
+		/// <summary>
+		/// Convert Amt to Qty window
+		/// </summary>
+		/// <param name="_Byamt"></param>
+		/// <param name="_Byqty"></param>
+		/// <param name="_isBid"></param>
+		/// <param name="_mwItem"></param>
+		public static void InvokeWindow_AmtToQtyCalc(UTF_EditBox _Byamt, UTF_EditBox _Byqty, bool _isBid, MarketWatchItem _mwItem)
+		{
+			if (_mwItem == null) return;
+
+			if (DataValidator.ReturnExchange(_mwItem.Exchange))
+			{
+				// A new calculator is created for each call. It opens modally only when the
+				// exchange check and its own setup both succeed.
+				AmtToQtyCalc win = new AmtToQtyCalc();
+				if (!win.genToolsObj.InvokeWindow_AmtToQtyCalc(_Byamt, _Byqty, _isBid, _mwItem))
+					return;
+				win.ShowDialog();
+			}
+		}
+
+        /// <summary>
+        /// TPIN validation for a new order
+        /// </summary>
+        public static void InvokeWindow_TPinValidation(OmsProtos.PlaceOrderParams orderParams, ScripData scripData)
+        {
+            if (NorenStores.mainAppModel.mainTPinValidationWin == null)
+            {
+                NorenStores.mainAppModel.mainTPinValidationWin = new TPinValidationwin();
+            }
+            NorenStores.TPinValidationViewModel.FillData(orderParams, scripData);
+            InvokeWindow(NorenStores.mainAppModel.mainTPinValidationWin, false, null);
+        }
+
+        /// <summary>
+        /// TPIN validation for a modified order
+        /// </summary>
+        public static void InvokeWindow_TPinValidation(OmsProtos.ModifyOrderParams orderParams, ScripData scripData, OrderBookItem obItem)
+        {
+            if (NorenStores.mainAppModel.mainTPinValidationWin == null)
+            {
+                NorenStores.mainAppModel.mainTPinValidationWin = new TPinValidationwin();
+            }
+            NorenStores.TPinValidationViewModel.FillData(orderParams, scripData, obItem);
+            InvokeWindow(NorenStores.mainAppModel.mainTPinValidationWin, false, null);
+        }
+
+        public static void InvokeWindow_InteropParams(UFTConstants.interopParam mDetails)
+        {
+        }
+        #endregion
+
+
+        #region weblinks method
+        /// <summary>
+        /// open weblinks window
+        /// </summary>
+        /// <param name="param"></param>
+        public static void InvokeWebLinksWin(object param)
+        {
+            if (NorenStores.mainAppModel.mainWebLinksWin == null)
+            {
+                NorenStores.mainAppModel.mainWebLinksWin = new WebLinksWin();
+            }
+
+            // Web links open as preload, so they show in any layout mode. The title is then set
+            // after showing.
+            InvokeWindow(NorenStores.mainAppModel.mainWebLinksWin, true, new object[] { param });
+            NorenStores.mainAppModel.mainWebLinksWin.InvokeHtmlTitle(null);
+        }
+        #endregion
+
+    }
+}

@@ -1,0 +1,432 @@
+using DevExpress.Xpf.Core;
+using MilaBex;
+using SyreVex;
+using OmsProtos;
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Windows;
+using System.Windows.Threading;
+using SyvaDex.Helper_Files;
+
+namespace SyvaDex.UFT_Stores
+{
+    internal sealed class OrdersStore
+    {
+        private DispatcherTimer _refreshTimer;
+
+        /// <summary>
+        /// Maps NorenOrdNum to its item. It holds every order in both the open book and the trade
+        /// list.
+        /// </summary>
+        public static Dictionary<ulong, OrderBookItem> OrderItems;
+
+        private static NorenCollection<OrderBookItem> _bookCollection;
+        private static NorenCollection<OrderBookItem> _tradeCollection;
+
+        public OrdersStore()
+        {
+            // The constructor replaces the shared static dictionary and collections, so creating a
+            // second store discards all orders tracked so far.
+            OrderItems = new Dictionary<ulong, OrderBookItem>();
+
+            BookNorenCollection(new NorenCollection<OrderBookItem>());
+            TradeNorenCollection(new NorenCollection<OrderBookItem>());
+        }
+
+
+        public static bool CheckUserPrevValue = true;
+        public static bool IsTgetMsgTriggered;
+        public static bool IsComplete, IsSnapshotStarted, IsFirstSnapshot;
+
+        public static int TgetMsgCount;
+
+
+        public static NorenCollection<OrderBookItem> BookNorenCollection()
+        {
+            return _bookCollection;
+        }
+
+        public static void BookNorenCollection(NorenCollection<OrderBookItem> value)
+        {
+            _bookCollection = value;
+        }
+
+        public static NorenCollection<OrderBookItem> TradeNorenCollection()
+        {
+            return _tradeCollection;
+        }
+
+        public static void TradeNorenCollection(NorenCollection<OrderBookItem> value)
+        {
+            _tradeCollection = value;
+        }
+
+
+        internal void PageLoaded()
+        {
+            _refreshTimer = new DispatcherTimer();
+            _refreshTimer.Tick += OnRefreshTimerTick;
+            // Refresh interval: 1500 ms in slow mode, otherwise 300 ms. Each tick pushes pending
+            // collection changes to both lists.
+            if (UFTConfig.SlowRefresh)
+            {
+                _refreshTimer.Interval = TimeSpan.FromMilliseconds(1500);
+            }
+            else if (!UFTConfig.SlowRefresh)
+            {
+                _refreshTimer.Interval = TimeSpan.FromMilliseconds(300);
+            }
+            _refreshTimer.Start();
+        }
+
+        private void OnRefreshTimerTick(object sender, EventArgs e)
+        {
+            BookNorenCollection().Update(false);
+            TradeNorenCollection().Update(false);
+        }
+
+
+        public void UpdateOrder(SafBroadcastParams safBroadcastParams, bool IsSnapshot)
+        {
+            // Updates for disabled exchange segments are dropped before any list or dictionary
+            // changes.
+            if (!NorenStores.YYOms_Stores.IsSegmentEnabled(safBroadcastParams.ExchSeg))
+            {
+                return;
+            }
+            if (OrderItems.TryGetValue(safBroadcastParams.NorenOrdNum, out var orderBookItem))
+            {
+                if (orderBookItem == null)
+                {
+                    return;
+                }
+                // ParseOrder updates the existing item in place. A true result moves the item from
+                // the open book to the trade list. The item keeps the same reference in
+                // OrderItems, so later updates still find it.
+                if (UFTClassParser.ParseOrder(ref orderBookItem, safBroadcastParams))
+                {
+                    BookNorenCollection().RemoveSafely(orderBookItem);
+                    TradeNorenCollection().AddNext(orderBookItem);
+                }
+                UFT_Helper.AddLog(orderBookItem, false);
+            }
+            else
+            {
+                orderBookItem = UFTClassParser.ParseOrder(safBroadcastParams);
+                // A new order goes to the open book only when it is open. Any other state goes
+                // straight to the trade list.
+                if (orderBookItem.OrderState == UFTConstants.OrderStateOpen)
+                {
+                    BookNorenCollection().AddNext(orderBookItem);
+                }
+                else
+                {
+                    TradeNorenCollection().AddNext(orderBookItem);
+                }
+                // Dictionary.Add throws on a duplicate key. This is reached only when TryGetValue
+                // missed, so each NorenOrdNum is stored once.
+                OrderItems.Add(safBroadcastParams.NorenOrdNum, orderBookItem);
+                UFT_Helper.AddLog(orderBookItem, true);
+            }
+            // Only updates for the logged-in user raise a notification. IsSnapshot is passed
+            // through so the notification manager can tell replayed orders from live ones.
+            if (orderBookItem.User == NorenStores.YYOms_Stores.LoggedInUser)
+            {
+                NorenStores.NotificationManager?.AddOrderNotification(orderBookItem, IsSnapshot);
+            }
+        }
+
+        public void UpdateAnOrderList(IReadOnlyList<SafBroadcastParams> orderBookItems, int i)
+        {
+            if (orderBookItems == null)
+            {
+                return;
+            }
+            // i is the count of valid entries and may be less than the list length. If i is larger
+            // than the list, the indexer throws.
+            for (int j = 0; j < i; j++)
+            {
+                SafBroadcastParams safBroadcastParams = orderBookItems[j];
+                // Updates on the CNT account always go to the CNT store. They reach the order book
+                // only when the user's privilege level matches: Admin and SuperAdmin see all,
+                // Broker matches BrokerId, Region matches Region, and User matches UserId. Updates
+                // on other accounts skip this filter.
+                if (safBroadcastParams.AcctId == CNTOrdersStore.GetCNTAccountId())
+                {
+                    NorenStores.CNTOrdersStore.OnGetCNTOrderUpdate(safBroadcastParams, null);
+                    if (NorenStores.YYOms_Stores.UserPrivilege == NorenConstants.UserPrev.Admin || NorenStores.YYOms_Stores.UserPrivilege == NorenConstants.UserPrev.SuperAdmin)
+                    {
+                        UpdatesanitizeUsedOrders(safBroadcastParams);
+                        continue;
+                    }
+                    if (NorenStores.YYOms_Stores.UserPrivilege == NorenConstants.UserPrev.Broker && safBroadcastParams.BrokerId == NorenStores.YYOms_Stores.GetLoggedInBrokerId())
+                    {
+                        UpdatesanitizeUsedOrders(safBroadcastParams);
+                        continue;
+                    }
+                    if (NorenStores.YYOms_Stores.UserPrivilege == NorenConstants.UserPrev.Region && safBroadcastParams.Region == NorenStores.YYOms_Stores.Region)
+                    {
+                        UpdatesanitizeUsedOrders(safBroadcastParams);
+                        continue;
+                    }
+                    if (NorenStores.YYOms_Stores.UserPrivilege == NorenConstants.UserPrev.User && safBroadcastParams.UserId == NorenStores.YYOms_Stores.LoggedInUser)
+                    {
+                        UpdatesanitizeUsedOrders(safBroadcastParams);
+                        continue;
+                    }
+                }
+                else
+                {
+                    UpdatesanitizeUsedOrders(safBroadcastParams);
+                }
+            }
+        }
+
+        private void UpdatesanitizeUsedOrders(SafBroadcastParams safBroadcastParams)
+        {
+            if (safBroadcastParams.ReportType == 49)
+            {
+                NorenStores.YYOrderPieSlice.NRenewDynamicValues(safBroadcastParams, true);
+            }
+            // Algo price types go only to the algo order book and never reach OrderItems or the
+            // two lists here.
+            if (DataValidator.IsAlgoPriceType.Invoke(safBroadcastParams.PriceType))
+            {
+                NorenStores.YYAlgoOrderBookStore.UpdateAlgoOrder(safBroadcastParams);
+                return;
+            }
+            UpdateOrder(safBroadcastParams, IsSnapshot: true);
+        }
+
+        internal void RepaintOrderBook()
+        {
+            List<string> list = new List<string>();
+            string errorText = string.Empty;
+            // Order numbers are collected first and cancelled afterwards, so the collection is not
+            // changed while it is being enumerated.
+            foreach (OrderBookItem item in BookNorenCollection())
+            {
+                if (DataValidator.CanCancelOrder(item, ref errorText, false, false))
+                {
+                    list.Add(item.OrderNum);
+                }
+            }
+            if (list.Count == 0)
+            {
+                return;
+            }
+            // This flag tells CancelOrder whether the request is part of a bulk cancel. With one
+            // cancellable order it is false.
+            bool isMulipleOrders = list.Count > 1;
+            foreach (string item2 in list)
+            {
+                CancelOrderParams cancelOrderParams = new CancelOrderParams();
+                cancelOrderParams.NorenOrdNum = UFT_Convertor.GetULongValue.Invoke(item2);
+                cancelOrderParams.OrdSrc = string.Empty;
+                cancelOrderParams.SrcUserId = NorenStores.YYOms_Stores.LoggedInUser;
+                NorenStores.CancelOrderOperation.CancelOrder(cancelOrderParams, isMulipleOrders, string.Empty);
+            }
+            UFT_Helper.AddLog("You cancelled all orders from : " + NorenStores.YYOms_Stores.LoggedInUser, string.Empty, NorenConstants.LogMsgType.Info);
+            UFT_Helper.PlaySound();
+        }
+
+        public static List<OrderBookItem> UFTHelper(string basket_ordid, string line_ordid, string sunline_ordid)
+        {
+            List<OrderBookItem> list = new List<OrderBookItem>();
+            if (string.IsNullOrWhiteSpace(basket_ordid))
+            {
+                return list;
+            }
+            foreach (OrderBookItem item in BookNorenCollection())
+            {
+                if (item.BasketOrdId == basket_ordid)
+                {
+                    // An empty line or sub-line id acts as a wildcard. For example, a basket "5"
+                    // with no line id returns every open order in basket 5. A blank basket id
+                    // returns an empty list.
+                    if (string.IsNullOrEmpty(line_ordid) || !(item.LineOrdId != line_ordid))
+                    {
+                        if (string.IsNullOrEmpty(sunline_ordid) || !(item.SubLineOrdId != sunline_ordid))
+                        {
+                            list.Add(item);
+                        }
+                    }
+                }
+            }
+            return list;
+        }
+
+
+
+        public void UpdateAnOrderList_RecentOrders(IReadOnlyList<SafBroadcastParams> orderBookItems, int i)
+        {
+            if (orderBookItems == null)
+            {
+                return;
+            }
+            // The recent count grows by i even for entries that are routed to the algo book.
+            NorenStores.MainWindowStore.RecentOrderCount += i;
+            for (int j = 0; j < i; j++)
+            {
+                SafBroadcastParams value = orderBookItems[j];
+                if (DataValidator.IsAlgoPriceType.Invoke(value.PriceType))
+                {
+                    NorenStores.YYAlgoOrderBookStore.UpdateAlgoOrder(value);
+                }
+                else
+                {
+                    UpdateOrder(value, IsSnapshot: false);
+                }
+            }
+        }
+
+        public void Updateorderresponse(byte[] obj)
+        {
+            UFT_Helper.AddLog("Book OrderCount :" + OrderItems.Count, string.Empty, NorenConstants.LogMsgType.Debug);
+            if (NorenStores.LoadingStatus == NorenConstants.AppStatus.Loading)
+            {
+                NorenStores.YYUI_OrderBook.ShowLoadingMessage("We are fetching your Orders.Please wait...");
+            }
+            else if (NorenStores.LoadingStatus == NorenConstants.AppStatus.Ready)
+            {
+                NorenStores.MainWindowStore.ShowLoadingMessage("We are fetching your Orders.Please wait...");
+            }
+            startComplete();
+        }
+
+
+        /// <summary>
+        /// This is async void, so callers cannot await it and any exception after the first await
+        /// is not returned to them. It snapshots both lists, then replaces their contents in sorted
+        /// order.
+        /// </summary>
+        public static async void startComplete()
+        {
+            var staticVariable1 = new List<OrderBookItem>();
+            var staticVariable2 = new List<OrderBookItem>();
+
+            // The sorting runs on a worker thread so that the UI stays responsive. If it throws,
+            // both lists stay empty, and the clear-and-refill step below then leaves the book and
+            // trade lists empty.
+            await Task.Run(() =>
+            {
+                try
+                {
+                    staticVariable1 = BookNorenCollection().OrderBy(x => x.OrderNum).ToList();
+
+                    staticVariable2 = TradeNorenCollection().OrderBy(x => x.OrderNum).ToList();
+
+                }
+                catch (Exception)
+                {
+                    UFT_Helper.AddLog("Startcomplete error in thread : ", string.Empty, NorenConstants.LogMsgType.Info);
+                }
+            });
+
+            // Clear and AddRange must run on the UI thread because the grids are bound to these
+            // collections. Dispatcher.Invoke blocks the worker thread until the refill is done, so
+            // the algo-book sort below starts only after both lists have been rebuilt.
+            await Task.Run(() =>
+            {
+                ((DispatcherObject)Application.Current).Dispatcher.Invoke(() =>
+                {
+                    BookNorenCollection().Clear();
+                    BookNorenCollection().AddRange(staticVariable1.AsEnumerable());
+
+                    TradeNorenCollection().Clear();
+                    TradeNorenCollection().AddRange(staticVariable2.AsEnumerable());
+                });
+            });
+
+            // This continuation resumes without a captured UI context, because the await sits
+            // inside the worker lambda's caller. The algo book is sorted newest first by
+            // NorenTimeStamp, while the order and trade lists are sorted by OrderNum as text, so
+            // "10" sorts before "9".
+            ObservableCollection<OrderBookItem> orderBookList = NorenStores.YYAlgoOrderBookStore?.OrderBookList;
+            if (orderBookList != null)
+            {
+                staticVariable1 = orderBookList.OrderByDescending(x => x.NorenTimeStamp).ToList();
+                orderBookList.Clear();
+                foreach (OrderBookItem item in staticVariable1)
+                {
+                    orderBookList.Add(item);
+                }
+            }
+        }
+
+        public void Updatebookitem(BluLinkOrdnum bluLinkOrdnum, bool isRemoving)
+        {
+            // Updates for unknown order numbers, or for null entries, are ignored.
+            if (OrderItems.TryGetValue(bluLinkOrdnum.NorenOrdNum, out var orderBookItem) && orderBookItem != null)
+            {
+                if (!isRemoving)
+                {
+                    orderBookItem.BasketOrdId = bluLinkOrdnum.BasketOrderId.ToString();
+                    orderBookItem.LineOrdId = bluLinkOrdnum.LineOrderId.ToString();
+                    // A sub-line id of 0 leaves the current SubLineOrdId unchanged when linking.
+                    if (bluLinkOrdnum.SubLineOrderId != 0L)
+                    {
+                        orderBookItem.SubLineOrdId = bluLinkOrdnum.SubLineOrderId.ToString();
+                    }
+                    orderBookItem.IsBasketOrder = true;
+                    return;
+                }
+                orderBookItem.BasketOrdId = string.Empty;
+                orderBookItem.LineOrdId = string.Empty;
+                // On unlinking, SubLineOrdId is cleared only when the original sub-line id was
+                // nonzero.
+                if (bluLinkOrdnum.OrgSubLineOrderId != 0L)
+                {
+                    orderBookItem.SubLineOrdId = string.Empty;
+                }
+                orderBookItem.IsBasketOrder = false;
+            }
+        }
+
+        public void PlaceOrder(PlaceOrderParams placeOrderParams, ScripData scripData)
+        {
+            // Place and modify requests are deferred by 300 ms through DelayedInvoke instead of
+            // being sent immediately.
+            UFT_Helper.DelayedInvoke.Invoke(300, delegate
+            {
+                UFT_Invoker.UFT_ExecutePlaceorder(placeOrderParams, scripData);
+            });
+        }
+
+        public void AModifyorder(ModifyOrderParams modifyOrderParams, ScripData scripData, OrderBookItem yyOrderBookItem)
+        {
+            UFT_Helper.DelayedInvoke.Invoke(300, delegate
+            {
+                UFT_Invoker.UFT_ExecutePlaceorder(modifyOrderParams, scripData, yyOrderBookItem);
+            });
+        }
+
+        public void UFT_Otpvalidation(object type, OrderBookItem orderBookItem)
+        {
+            try
+            {
+                OTPValidationwin window = new OTPValidationwin
+                {
+                    Owner = App.YYUIApp
+                };
+                // With no order item, SetOTP is called with only the type. ShowDialog blocks until
+                // the window closes.
+                if (orderBookItem != null)
+                {
+                    window.SetOTP(type, orderBookItem);
+                }
+                else
+                {
+                    window.SetOTP(type);
+                }
+                window.ShowDialog();
+            }
+            catch (Exception ex)
+            {
+            }
+        }
+    }
+}

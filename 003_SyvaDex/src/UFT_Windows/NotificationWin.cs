@@ -1,0 +1,44 @@
+namespace SyvaDex.UFT_Windows
+{
+    using System.Windows;
+    using System.Windows.Controls;
+
+    using MilaBex;
+    using SyreVex;
+
+    /// <summary>
+    ///     Interaction logic for NotificationWin.xaml
+    /// </summary>
+    public sealed partial class NotificationWin : UFT_DockWindow
+    {
+        /// <summary>
+        /// The data context is NorenStores.rbi, not this field.
+        /// </summary>
+        public NotificationWinViewModel objNotifyStore;
+
+        public NotificationWin()
+        {
+            this.InitializeComponent();
+            // Reuses the shared view model so the counts raised before this window opened remain
+            // visible.
+            if (UFT_Stores.NorenStores.rbi == null)
+            {
+                UFT_Stores.NorenStores.rbi = new NotificationWinViewModel();
+            }
+            this.DataContext = UFT_Stores.NorenStores.rbi;
+        }
+
+        private void UcLoaded(object sender, RoutedEventArgs e)
+        {
+          // Deferred through the dispatcher so the default rows load after Loaded returns, and
+          // only when the list is still empty; this keeps a reloaded window from adding rows
+          // twice.
+          this.Dispatcher.BeginInvoke(() => {
+               if (UFT_Stores.NorenStores.rbi.notificationSrc.Count == 0)
+               {
+                                                   UFT_Stores.NorenStores.rbi.LoadNotificationDefault();
+               }
+          });
+        }
+    }
+}

@@ -1,0 +1,56 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Windows.Controls;
+using SyreVex;
+using SyvaDex.UFT_Stores;
+
+namespace SyvaDex;
+
+public sealed partial class UploadPricePercWin : WindowBase
+{
+    public UploadPriceViewModel oUploadPriceVM;
+
+    public UploadPricePercWin()
+    {
+        InitializeComponent();
+
+        oUploadPriceVM = new UploadPriceViewModel();
+        DataContext = oUploadPriceVM;
+        EvleriaStores.UploadPriceVM = oUploadPriceVM;
+        oUploadPriceVM.Initialize(this);
+
+    }
+
+    public override void OnShowWindow(object[] args)
+    {
+        base.OnShowWindow(args);
+
+        oUploadPriceVM.Refresh();
+
+        if (args == null || (args != null && args.Length == 0))
+            return;
+
+        object winType = args[0];
+        object items = args[1];
+        if (winType is BluUploadWin)
+            oUploadPriceVM.Initialize(((ObservableCollection<MultiLU_ItemData>)items)?.ToList(), (BluUploadWin)winType);
+        else if (winType is BasketOrderWindow)
+            oUploadPriceVM.Initialize(((ObservableCollection<BasketItemData>)items)?.ToList(), (BasketOrderWindow)winType);
+        else if (winType is PlacelineProWin)
+            oUploadPriceVM.Initialize((List<mulPlaceLineItem>)items, (PlacelineProWin)winType);
+    }
+
+    public override void WindowClosing()
+    {
+        base.WindowClosing();
+
+        var sValue = oUploadPriceVM.SelectedPriceType + "#" + oUploadPriceVM.Percentage;
+        EvleriaStores.UserSettings.SaveKeyValue(UFTConstants.UploadPriceSettingsKey, sValue, string.Empty);
+    }
+
+    private void cmbPriceType_SelectionChanged(object sender, SelectionChangedEventArgs e)
+    {
+        oUploadPriceVM.OnPriceTypeChanged();
+    }
+}

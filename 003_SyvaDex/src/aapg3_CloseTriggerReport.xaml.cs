@@ -1,0 +1,48 @@
+using System.Windows;
+using System.Windows.Input;
+using DevExpress.Xpf.Grid;
+using SyreVex;
+
+namespace SyvaDex;
+
+public sealed partial class CloseTriggerReport
+{
+
+    private CloseTriggerReportViewModel viewModel;
+    public CloseTriggerReport()
+    {
+        InitializeComponent();
+        viewModel = new CloseTriggerReportViewModel();
+        DataContext = viewModel;
+    }
+
+    private void OnPreviewKeyDown(object sender, KeyEventArgs e)
+    {
+        if (e.Key == Key.Tab && e.KeyboardDevice.Modifiers == ModifierKeys.None)
+        {
+            // The panel is activated first; without a host window only the delayed focus below
+            // runs.
+            NorenStores.CloseTriggerStore.HostWindow?.LayoutManager.DockController.Activate(NorenStores.CloseTriggerStore.TriggerPanel, true);
+            // Delayed so the trigger panel is active before the input box takes focus.
+            UFT_Helper.DelayedInvoker.Invoke(200, () => NorenStores.CloseTriggerStore.TriggerPanel.InputBox.Focus());
+        }
+    }
+
+    private void OnGridPreviewMouseDown(object sender, MouseButtonEventArgs e)
+    {
+        // Hit testing on the original source tells which grid region and column received the
+        // press.
+        TableViewHitInfo hitInfo = ((TableView)(sender as UFT_DataGrid).View).CalcHitInfo(e.OriginalSource as DependencyObject);
+
+        if (hitInfo.HitTest == TableViewHitTest.DataArea)
+        {
+            // Only presses in the data area of the first visible column toggle the check; the
+            // selected item is the one toggled.
+            if (hitInfo.Column.ActualVisibleIndex == 0 && this.viewModel.SelectedItem != null)
+            {
+                this.viewModel.SelectedItem.CheckState = !this.viewModel.SelectedItem.CheckState;
+            }
+        }
+
+    }
+}

@@ -1,0 +1,94 @@
+using mClient;
+using SyreVex;
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.Composition;
+using System.Linq;
+using System.Windows.Controls;
+using System.Windows.Media.Imaging;
+
+namespace MutualFundPlugin
+{
+    /// <summary>
+    /// MEF export for the purchase screen, sharing the window instance held in MutualFundStores.
+    /// </summary>
+    [Export(typeof(SyreVex.IUFTPlugin))]
+
+    public class MFPurchaseOEMain : SyreVex.IUFTPlugin
+    {
+        public PluginParameters args { get; set; }
+
+        public string PluggerCaption
+        {
+            get
+            {
+                if (lstSRS.Count > 1)
+                {
+                    return string.Format(string.Format("{0}{1}", PluggerName, lstSRS.Count));
+                }
+                return string.Format(PluggerName??"");
+            }
+        }
+
+        public SyreVex.IUFTActions uftActions { get; set; }
+
+        public string PluginVersion { get; set; } = "1.3.0";
+        private bool _loadlogin = false;
+        public bool LoadonLogin { get => _loadlogin; set { _loadlogin = value; } }
+        public string PluggerName { get; set; } = "Purchase";
+
+        public string PluggerRoleKey { get; set; } = "AR_PLUG_MUTUALFUND";
+
+        public int NPlugSchema { get; set; } = 101; //default value
+
+        private List<string> _client = new List<string>();
+        private MFPurchaseOE mfpurchaseoe = MutualFundStores.MforderEntrywin;
+        private List<UserControl> lstSRS = new List<UserControl>();
+        /// <summary>
+        /// The APIs are stored first because the setup calls after them use the stored values.
+        /// </summary>
+        public object GetPlugger()
+        {
+            MutualFundStores.OrderApi = this.GetOrderApi;
+            MutualFundStores.NorenApi = this.GetNorenApi;
+            MutualFundStores.ReqApi = this.GetRequestApi;
+            MutualFundStores.uftactions = uftActions;
+            MutualFundStores.uftdb = uftDb;
+            mfpurchaseoe.SetClientScripSearch();
+            // Prefills the order entry from the scheme selected in the watch window, if any; the
+            // null checks allow opening it before the watch exists.
+            MutualFundStores._viewMForderentry?.LoadFromWatchItem(MutualFundStores._viewMFSearchWin?.SelectedItem);
+
+            return mfpurchaseoe;
+        }
+
+        public BitmapImage PluginBitmap
+        {
+
+            get
+            {
+                return mfpurchaseoe.GetPluginIcon();
+            }
+        }
+
+        public string MenuName { get; set; } = "Mutual Fund";
+
+        public string GroupName { get; set; } = "";
+
+        public IOrderApi GetOrderApi { get; set; }
+
+        public INorenApi GetNorenApi { get; set; }
+
+        public IReqApi GetRequestApi { get; set; }
+
+        public bool HideInRibbon { get; set; }
+
+        public IUFTDb uftDb { get; set; }
+
+        public string Shortcut { get; set; }
+
+        public string ShrtctTrgtClass { get; set; }
+
+        public string PluginBuildNum { get; set; } = "20221125";
+    }
+}
