@@ -990,7 +990,7 @@ namespace ColumnProfileApp
                                     // Unbound columns and Expression
                                     if (AppDataColExpression != null && UeserColExpression == null)
                                     {
-                                        AppDataColumns[strIndex].RemoveChild(UserVisibleNode);
+                                        AppDataColumns[strIndex].RemoveChild(AppDataColExpression);
                                     }
                                     else if (AppDataColExpression != null && UeserColExpression != null)
                                     {
