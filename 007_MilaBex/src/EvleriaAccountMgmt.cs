@@ -6,7 +6,7 @@ namespace MilaBex
     /// Account replies decode as ClientDetails; a null object with true marks the end of the reply
     /// stream.
     /// </summary>
-    class EvleriaAddAccount : ReqBrokerCallback
+    class NorenAddAccount : ReqBrokerCallback
     {
 
         public override void OnMsgNotify()
@@ -34,7 +34,7 @@ namespace MilaBex
     /// <summary>
     /// Mirrors adding an account and relays to the modify handler.
     /// </summary>
-    class EvleriaModifyAccount : ReqBrokerCallback
+    class NorenModifyAccount : ReqBrokerCallback
     {
 
         public override void OnMsgNotify()
@@ -60,7 +60,7 @@ namespace MilaBex
     /// <summary>
     /// Delete replies carry KeyFields, unlike add and modify, which carry ClientDetails.
     /// </summary>
-    class EvleriaDeleteAccount : ReqBrokerCallback
+    class NorenDeleteAccount : ReqBrokerCallback
     {
 
         public override void OnMsgNotify()
@@ -86,7 +86,7 @@ namespace MilaBex
     /// <summary>
     /// Investor replies decode as InvestorDetails; the end-of-response call passes null with true.
     /// </summary>
-    class EvleriaAddInvestor : ReqBrokerCallback
+    class NorenAddInvestor : ReqBrokerCallback
     {
 
         public override void OnMsgNotify()
@@ -113,7 +113,7 @@ namespace MilaBex
     /// <summary>
     /// Mirrors adding an investor and relays to the modify handler.
     /// </summary>
-    class EvleriaModifyInvestor : ReqBrokerCallback
+    class NorenModifyInvestor : ReqBrokerCallback
     {
 
         public override void OnMsgNotify()
@@ -139,7 +139,7 @@ namespace MilaBex
     /// <summary>
     /// Only KeyFields are relayed for a deleted investor.
     /// </summary>
-    class EvleriaDeleteInvestor : ReqBrokerCallback
+    class NorenDeleteInvestor : ReqBrokerCallback
     {
 
         public override void OnMsgNotify()
@@ -166,7 +166,7 @@ namespace MilaBex
     /// <summary>
     /// A lookup may produce several UserDetails replies before the single end call.
     /// </summary>
-    class EvleriaGetUserDetails : ReqBrokerCallback
+    class NorenGetUserDetails : ReqBrokerCallback
     {
 
         public override void OnMsgNotify()
@@ -193,7 +193,7 @@ namespace MilaBex
     /// <summary>
     /// Account lookups reuse ClientDetails, the type used for adding and modifying accounts.
     /// </summary>
-    class EvleriaGetAccountDetails : ReqBrokerCallback
+    class NorenGetAccountDetails : ReqBrokerCallback
     {
 
         public override void OnMsgNotify()

@@ -6,7 +6,7 @@ namespace MilaBex
     /// Activation replies decode as ActivateEntResp and go to the notifier; the end call passes
     /// null with true.
     /// </summary>
-    class EvleriaActivateAccount : ReqBrokerCallback
+    class NorenActivateAccount : ReqBrokerCallback
     {
 
         public override void OnMsgNotify()

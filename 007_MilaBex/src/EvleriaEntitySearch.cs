@@ -6,7 +6,7 @@ namespace MilaBex
     /// All four search callbacks decode EntityList and differ only in the notifier method they
     /// call.
     /// </summary>
-    class EvleriaEntitySearchUserName : ReqBrokerCallback
+    class NorenEntitySearchUserName : ReqBrokerCallback
     {
         public override void OnMsgNotify()
         {
@@ -32,7 +32,7 @@ namespace MilaBex
     /// <summary>
     /// Relays user-id search results; the final call passes null with true.
     /// </summary>
-    class EvleriaEntitySearchUserId : ReqBrokerCallback
+    class NorenEntitySearchUserId : ReqBrokerCallback
     {
         public override void OnMsgNotify()
         {
@@ -56,7 +56,7 @@ namespace MilaBex
     /// <summary>
     /// Relays account-name search results with the same null-and-true end call.
     /// </summary>
-    class EvleriaEntitySearchAccountName : ReqBrokerCallback
+    class NorenEntitySearchAccountName : ReqBrokerCallback
     {
         public override void OnMsgNotify()
         {
@@ -81,7 +81,7 @@ namespace MilaBex
     /// Relays account-id search results; a null decode is skipped, but the end signal still
     /// arrives.
     /// </summary>
-    class EvleriaEntitySearchAccountId : ReqBrokerCallback
+    class NorenEntitySearchAccountId : ReqBrokerCallback
     {
         public override void OnMsgNotify()
         {

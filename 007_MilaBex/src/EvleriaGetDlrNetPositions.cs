@@ -6,7 +6,7 @@ namespace MilaBex
     /// Dealer net position replies decode as GetPositions and go to OnGetDlrNetPositionResponse;
     /// the end is null with true.
     /// </summary>
-    class EvleriaGetDlrNetPositions : ReqBrokerCallback
+    class NorenGetDlrNetPositions : ReqBrokerCallback
     {
 
         public override void OnMsgNotify()

@@ -6,7 +6,7 @@ namespace MilaBex
     /// Exchange status replies decode as MarketStatusMsg and go to OnGetExchStatusResponse,
     /// followed by a null end call.
     /// </summary>
-    class EvleriaGetExchStatus : ReqBrokerCallback
+    class NorenGetExchStatus : ReqBrokerCallback
     {
 
         public override void OnMsgNotify()

@@ -5,7 +5,7 @@ namespace MilaBex
     /// <summary>
     /// Margin replies decode as OrderMarginAck; the end-of-response call passes null with true.
     /// </summary>
-    class EvleriaGetOrderMargin : ReqBrokerCallback
+    class NorenGetOrderMargin : ReqBrokerCallback
     {
 
         public override void OnMsgNotify()

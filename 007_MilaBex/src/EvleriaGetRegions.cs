@@ -6,7 +6,7 @@ namespace MilaBex
     /// Relays region replies to the notifier: each decoded KeyFields reply arrives with false, then
     /// one final call with null and true.
     /// </summary>
-    class EvleriaGetRegions : ReqBrokerCallback
+    class NorenGetRegions : ReqBrokerCallback
     {
         public override void OnMsgNotify()
         {

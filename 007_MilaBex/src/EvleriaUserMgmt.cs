@@ -5,7 +5,7 @@ namespace MilaBex
     /// <summary>
     /// The end-of-response check comes first, so a final message is never decoded as UserDetails.
     /// </summary>
-    class EvleriaAddUser : ReqBrokerCallback
+    class NorenAddUser : ReqBrokerCallback
     {
 
         public override void OnMsgNotify()
@@ -33,7 +33,7 @@ namespace MilaBex
     /// <summary>
     /// Same flow as adding a user; only the notifier method differs.
     /// </summary>
-    class EvleriaModifyUser : ReqBrokerCallback
+    class NorenModifyUser : ReqBrokerCallback
     {
 
         public override void OnMsgNotify()
@@ -60,7 +60,7 @@ namespace MilaBex
     /// Deletion replies decode as KeyFields, not UserDetails, so listeners get only the identifying
     /// fields.
     /// </summary>
-    class EvleriaDeleteUser : ReqBrokerCallback
+    class NorenDeleteUser : ReqBrokerCallback
     {
 
         public override void OnMsgNotify()

@@ -97,7 +97,7 @@ namespace MilaBex
                     {
                         // Response handlers are copied onto newDev so replies that arrive on the
                         // backup link are still dispatched.
-                        newDev.AddReqSCBmap(keyvalue.Key, keyvalue.Value);
+                        newDev.AddRespSCBmap(keyvalue.Key, keyvalue.Value);
                     }
                 }
             }
@@ -458,14 +458,14 @@ namespace MilaBex
         }
 
         /// <summary>
-        /// Touchline routing: "T" sends the raw feed and "D" sends depth together with its key.
-        /// Other keys are ignored.
+        /// Touchline routing: "T" sends the raw feed and "D" sends depth, each together with its
+        /// key. Other keys are ignored.
         /// </summary>
         public static bool Notify_TouchLine_Subscriptions(string[] sSubScriptionKey, Msg Payload, NorenApiNotify Notifier)
         {
             if (sSubScriptionKey[0] == "T")
             {
-                Notifier.OnTLFeedUpdate(Payload, false, null);
+                Notifier.OnTLFeedUpdate(Payload, sSubScriptionKey);
             }
             else if (sSubScriptionKey[0] == "D")
             {

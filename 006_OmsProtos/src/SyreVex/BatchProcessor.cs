@@ -246,7 +246,7 @@ namespace SyreVex
             } 
             catch (Exception ex)
             {
-                EvleriaControlsStore.UFT_Actions.NPlugShow_DebugMessage(ex);
+                NorenControlsStore.UFT_Actions.NPlugShow_DebugMessage(ex);
             }
         }
         
@@ -285,7 +285,7 @@ namespace SyreVex
             } 
             catch (Exception ex)
             {
-                EvleriaControlsStore.UFT_Actions.NPlugShow_DebugMessage(ex);
+                NorenControlsStore.UFT_Actions.NPlugShow_DebugMessage(ex);
             }
         }
         

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.ComponentModel;
-using EvleriaControlsStore;
 using DevExpress.Xpf.Layout;
 
 namespace SyreVex

@@ -9,7 +9,11 @@ namespace SyreVex
         Normal = 0,
         Medium = 1,
         Slow = 2,
-        Fast = 3
+        Fast = 3,
+        // The names the terminal's order (Batch) and feed (OnTimer) processors use; both pace
+        // like Normal.
+        Batch = Normal,
+        OnTimer = Normal
     }
 
     /// <summary>

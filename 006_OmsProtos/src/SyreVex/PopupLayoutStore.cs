@@ -5,7 +5,7 @@ using System.IO;
 using System.Text;
 using System.Xml.Linq;
 using DevExpress.Xpf.Grid;
-using EvleriaControlsStore;
+using static SyreVex.NorenControlsStore;
 
 namespace SyreVex
 {

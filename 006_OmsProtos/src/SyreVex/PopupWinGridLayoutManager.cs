@@ -63,7 +63,7 @@ namespace SyreVex
             }
             catch (Exception dbgEx)
             {
-                EvleriaControlsStore.UFT_Actions.NPlugShow_DebugMessage(dbgEx);
+                NorenControlsStore.UFT_Actions.NPlugShow_DebugMessage(dbgEx);
             }
         }
     }

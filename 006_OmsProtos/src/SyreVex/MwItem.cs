@@ -1,0 +1,14 @@
+namespace SyreVex
+{
+    /// <summary>
+    /// The state of one market watch row as the host hands it to a plug-in's watch callback
+    /// (IUFTActions watch calls): last traded price and quantity.
+    /// </summary>
+    public class MwItem
+    {
+        public string Exchange { get; set; }
+        public string Token { get; set; }
+        public double LTP { get; set; }
+        public long LTQ { get; set; }
+    }
+}
