@@ -2,13 +2,13 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.Data.SQLite;
 using System.Linq;
 
 using MilaBex;
 using NorenBluApi;
 using SyreVex;
 using NorenRTD;
+using System.Data.SQLite;
 
 namespace SyvaDex
 {

@@ -77,11 +77,11 @@ namespace SyvaDex
 			}
 		}
 
-		public string AppPrefix { get { return NorenStores.appAttributes.AppPrefix; } }
+		public string AppPrefix { get { return NorenStores.loginWindowViewModel.AppPrefix; } }
 
-		public string AppSufix { get { return NorenStores.appAttributes.AppSufix; } }
-		public bool bShowAppName { get { return NorenStores.appAttributes.bShowAppName; } }
-		public bool bShowClrAppName { get { return NorenStores.appAttributes.bShowClrAppName; } }
+		public string AppSufix { get { return NorenStores.loginWindowViewModel.AppSufix; } }
+		public bool bShowAppName { get { return NorenStores.loginWindowViewModel.bShowAppName; } }
+		public bool bShowClrAppName { get { return NorenStores.loginWindowViewModel.bShowClrAppName; } }
 
 		public ImageSource appIcon
 		{

@@ -23,17 +23,17 @@ public sealed partial class AccDetailsListWin : WindowBase
 
     #region Constructor
     /// <summary>
-    /// Reuses one shared view model in NorenStores.rbc across instances, creating it only on first
+    /// Reuses one shared view model in NorenStores.accDetailsListVM across instances, creating it only on first
     /// construction, so every window binds to the same state.
     /// </summary>
     public AccDetailsListWin()
     {
         InitializeComponent();
-        if (NorenStores.rbc == null)
+        if (NorenStores.accDetailsListVM == null)
         {
-            NorenStores.rbc = new AccDetailsListVM();
+            NorenStores.accDetailsListVM = new AccDetailsListVM();
         }
-        cwi = NorenStores.rbc;
+        cwi = NorenStores.accDetailsListVM;
         cwi.cvu(this);
         DataContext = cwi;
     }
@@ -54,25 +54,25 @@ public sealed partial class AccDetailsListWin : WindowBase
     public override void OnShowWindow(object[] h)
     {
         base.OnShowWindow(h);
-        if (NorenStores.rbc != null)
+        if (NorenStores.accDetailsListVM != null)
         {
-            NorenStores.rbc.SelectedAcc = null;
-            NorenStores.rbc.cvx();
+            NorenStores.accDetailsListVM.SelectedAcc = null;
+            NorenStores.accDetailsListVM.cvx();
         }
     }
 
     private void OnAccountsRowDoubleClick(object h, RowDoubleClickEventArgs l)
     {
-        if (NorenStores.rbc == null)
+        if (NorenStores.accDetailsListVM == null)
         {
             return;
         }
-        NorenStores.rbc.cvw();
+        NorenStores.accDetailsListVM.cvw();
     }
 
     private void OnAccountsGridPreviewKeyDown(object h, KeyEventArgs l)
     {
-        if (NorenStores.rbc == null)
+        if (NorenStores.accDetailsListVM == null)
         {
             return;
         }
@@ -81,7 +81,7 @@ public sealed partial class AccDetailsListWin : WindowBase
         {
             return;
         }
-        NorenStores.rbc.cvw();
+        NorenStores.accDetailsListVM.cvw();
     }
 
     /// <summary>
@@ -89,11 +89,11 @@ public sealed partial class AccDetailsListWin : WindowBase
     /// </summary>
     private void OnAccountsFocusedRowChanged(object h, FocusedRowChangedEventArgs l)
     {
-        if (NorenStores.rbc == null)
+        if (NorenStores.accDetailsListVM == null)
         {
             return;
         }
-        NorenStores.rbc.cvw();
+        NorenStores.accDetailsListVM.cvw();
     }
 
     #endregion

@@ -14,7 +14,7 @@ using SyreVex;
 using OmsProtos;
 using static MilaBex.NorenConstants;
 using static MilaBex.UFT_Convertor;
-using static SyvaDex.UFT_Stores;
+using SyvaDex.UFT_Stores;
 using static SyvaDex.UFT_Helper;
 
 namespace SyvaDex

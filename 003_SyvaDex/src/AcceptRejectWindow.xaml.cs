@@ -8,16 +8,16 @@ namespace SyvaDex
     public sealed partial class AcceptRejectWindow : WindowBase
     {
         /// <summary>
-        /// The view model is shared through EvleriaStores and created only once, so reopening the
+        /// The view model is shared through NorenStores and created only once, so reopening the
         /// window keeps the earlier rows, selection and flags.
         /// </summary>
         public AcceptRejectWindow()
         {
             InitializeComponent();
-            if (EvleriaStores.MarginCallVM == null)
-                EvleriaStores.MarginCallVM = new AcceptRejectViewModel();
-            DataContext = EvleriaStores.MarginCallVM;
-            EvleriaStores.MarginCallVM.LinkWindow(this);
+            if (NorenStores.MarginCallVM == null)
+                NorenStores.MarginCallVM = new AcceptRejectViewModel();
+            DataContext = NorenStores.MarginCallVM;
+            NorenStores.MarginCallVM.LinkWindow(this);
             LayoutManager.Register("MarginCall", gridControl);
         }
 
@@ -32,15 +32,15 @@ namespace SyvaDex
             {
                 // Only the selected row's CheckState is flipped, and nothing happens when no row
                 // is selected.
-                if (EvleriaStores.MarginCallVM.SelectedItem != null)
-                    EvleriaStores.MarginCallVM.SelectedItem.CheckState = !EvleriaStores.MarginCallVM.SelectedItem.CheckState;
+                if (NorenStores.MarginCallVM.SelectedItem != null)
+                    NorenStores.MarginCallVM.SelectedItem.CheckState = !NorenStores.MarginCallVM.SelectedItem.CheckState;
             }
         }
 
         private void gridControl_MouseDoubleClick(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            if (EvleriaStores.MarginCallVM.SelectedItem != null)
-                EvleriaStores.MarginCallVM.OpenOrderWindow();
+            if (NorenStores.MarginCallVM.SelectedItem != null)
+                NorenStores.MarginCallVM.OpenOrderWindow();
         }
 
         public override void OnShowWindow(object[] data)
@@ -49,20 +49,20 @@ namespace SyvaDex
 
             // The frmRMSPos form stays in the invoke list when the window was opened from BluBook
             // or from the outstanding list.
-            if (!EvleriaStores.MarginCallVM.IsBluBookInvoke && !EvleriaStores.Cust.InvokeFromList.Contains(UFTConstants.Nrl_Outstanding))
+            if (!NorenStores.MarginCallVM.IsBluBookInvoke && !NorenStores.Cust.InvokeFromList.Contains(UFTConstants.Nrl_Outstanding))
             {
-                UFTFocusAssist.RemoveFrmInvokeList(EvleriaStores.FormIds.frmRMSPos);
+                UFTFocusAssist.RemoveFrmInvokeList(NorenStores.FormIds.frmRMSPos);
             }
             __btnSearch.Focus();
             // Uses the localized "All" entry when the user list offers it, otherwise falls back to
             // the logged-in user.
-            if (EvleriaStores.MarginCallVM.EnabledUser.Contains(EvleriaStores.Localizer.GetPlugInLocalName(UFTConstants.All, EvleriaStores.Cust.LoggedInUser)))
+            if (NorenStores.MarginCallVM.EnabledUser.Contains(NorenStores.Localizer.GetPlugInLocalName(UFTConstants.All, NorenStores.Cust.LoggedInUser)))
             {
-                EvleriaStores.MarginCallVM.SelectedUser = EvleriaStores.Localizer.GetPlugInLocalName(UFTConstants.All, EvleriaStores.Cust.LoggedInUser);
+                NorenStores.MarginCallVM.SelectedUser = NorenStores.Localizer.GetPlugInLocalName(UFTConstants.All, NorenStores.Cust.LoggedInUser);
             }
             else
             {
-                EvleriaStores.MarginCallVM.SelectedUser = EvleriaStores.Cust.LoggedInUser;
+                NorenStores.MarginCallVM.SelectedUser = NorenStores.Cust.LoggedInUser;
             }
         }
 
@@ -73,19 +73,19 @@ namespace SyvaDex
         public override void WindowClosing()
         {
             base.WindowClosing();
-            EvleriaStores.MarginCallVM.IsBluBookInvoke = false;
-            EvleriaStores.MarginCallVM._windowRequested = false;
-            EvleriaStores.PendingAlertVM.FillPendingAlerts(false);
+            NorenStores.MarginCallVM.IsBluBookInvoke = false;
+            NorenStores.MarginCallVM._windowRequested = false;
+            NorenStores.PendingAlertVM.FillPendingAlerts(false);
         }
 
         private void radioButtonUserSelected_Checked(object sender, System.Windows.RoutedEventArgs e)
         {
-            EvleriaStores.MarginCallVM.IsUserEnabled = true;
+            NorenStores.MarginCallVM.IsUserEnabled = true;
         }
 
         private void radioButtonUserSelected_Unchecked(object sender, System.Windows.RoutedEventArgs e)
         {
-            EvleriaStores.MarginCallVM.IsUserEnabled = false;
+            NorenStores.MarginCallVM.IsUserEnabled = false;
         }
     }
 }

@@ -13,8 +13,8 @@ namespace SyvaDex
             InitializeComponent();
             // A new view model replaces the shared one on every construction, unlike the reuse in
             // AcceptRejectWindow.
-            EvleriaStores.AccountDetailsVM = new AccountDetailsViewModel();
-            _accountDetailsVM = EvleriaStores.AccountDetailsVM;
+            NorenStores.AccountDetailsVM = new AccountDetailsViewModel();
+            _accountDetailsVM = NorenStores.AccountDetailsVM;
             DataContext = _accountDetailsVM;
             _accountDetailsVM.LinkWindow(this);
         }

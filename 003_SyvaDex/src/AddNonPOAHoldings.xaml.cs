@@ -1,6 +1,4 @@
 using MilaBex;
-using NorenApi.Application.Helpers;
-using NorenApi.Stores;
 using SyreVex;
 using System.Windows;
 using MarketWatchItem = SyvaDex.UFT_Stores.MarketWatchItem;

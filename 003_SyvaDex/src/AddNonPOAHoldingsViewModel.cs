@@ -1,7 +1,4 @@
 using MilaBex;
-using NorenApi.Application.Helpers;
-using NorenApi.Services;
-using NorenApi.Stores;
 using System.Collections.Generic;
 using System.Windows.Input;
 using System.Linq;

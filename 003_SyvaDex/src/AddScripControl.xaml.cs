@@ -8,11 +8,8 @@ using System.Windows.Input;
 using System.Windows.Threading;
 using DevExpress.Xpf.Core;
 using MilaBex;
-using NorenApi.NorenConstants;
+using static MilaBex.NorenConstants;
 using SyvaDex.CustomControls;
-using SyvaDex.Data_Providers;
-using SyvaDex.Data_UI;
-using SyvaDex.Extensions;
 using SyvaDex.UFT_Stores;
 
 namespace SyvaDex

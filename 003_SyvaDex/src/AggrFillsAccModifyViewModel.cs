@@ -114,9 +114,9 @@ namespace SyvaDex
             cmdClickModifyBust = new RelayCommand(CmdClickModifyBustExecute);
         }
 
-        public string TitleName { get => m_TitleName; set { if (string.Equals(m_TitleName, value, StringComparison.Ordinal)) return; m_TitleName = value; frd(nameof(TitleName)); } }
+        public string TitleName { get => m_TitleName; set { if (string.Equals(m_TitleName, value, StringComparison.Ordinal)) return; m_TitleName = value; OnPropertyChanged(nameof(TitleName)); } }
 
-        public string ButtonContent { get => m_ButtonContent; set { if (string.Equals(m_ButtonContent, value, StringComparison.Ordinal)) return; m_ButtonContent = value; frd(nameof(ButtonContent)); } }
+        public string ButtonContent { get => m_ButtonContent; set { if (string.Equals(m_ButtonContent, value, StringComparison.Ordinal)) return; m_ButtonContent = value; OnPropertyChanged(nameof(ButtonContent)); } }
 
         public ObservableCollection<AggFillsInfoItem> FillsModifyList
         {
@@ -125,7 +125,7 @@ namespace SyvaDex
             {
                 if (Object.Equals(m_FillsModifyList, value)) return;
                 m_FillsModifyList = value;
-                frd(nameof(FillsModifyList));
+                OnPropertyChanged(nameof(FillsModifyList));
             }
         }
 
@@ -136,7 +136,7 @@ namespace SyvaDex
             {
                 if (Object.Equals(m_cmdUnCheckAll, value)) return;
                 m_cmdUnCheckAll = value;
-                frd(nameof(cmdUnCheckAll));
+                OnPropertyChanged(nameof(cmdUnCheckAll));
             }
         }
 
@@ -147,7 +147,7 @@ namespace SyvaDex
             {
                 if (Object.Equals(m_cmdCheckAll, value)) return;
                 m_cmdCheckAll = value;
-                frd(nameof(cmdCheckAll));
+                OnPropertyChanged(nameof(cmdCheckAll));
             }
         }
 
@@ -158,11 +158,11 @@ namespace SyvaDex
             {
                 if (Object.Equals(m_SelectedItem, value)) return;
                 m_SelectedItem = value;
-                frd(nameof(SelectedItem));
+                OnPropertyChanged(nameof(SelectedItem));
             }
         }
 
-        public string CurrentAcctId { get => m_CurrentAcctId; set { if (string.Equals(m_CurrentAcctId, value, StringComparison.Ordinal)) return; m_CurrentAcctId = value; frd(nameof(CurrentAcctId)); } }
+        public string CurrentAcctId { get => m_CurrentAcctId; set { if (string.Equals(m_CurrentAcctId, value, StringComparison.Ordinal)) return; m_CurrentAcctId = value; OnPropertyChanged(nameof(CurrentAcctId)); } }
 
         public RelayCommand cmdClickModifyBust
         {
@@ -171,7 +171,7 @@ namespace SyvaDex
             {
                 if (Object.Equals(m_cmdClickModifyBust, value)) return;
                 m_cmdClickModifyBust = value;
-                frd(nameof(cmdClickModifyBust));
+                OnPropertyChanged(nameof(cmdClickModifyBust));
             }
         }
 
@@ -182,7 +182,7 @@ namespace SyvaDex
             {
                 if (m_IsTradeBust == value) return;
                 m_IsTradeBust = value;
-                frd(nameof(IsTradeBust));
+                OnPropertyChanged(nameof(IsTradeBust));
             }
         }
         public AggrFillsAccountModify m_refSelf;
@@ -215,10 +215,10 @@ namespace SyvaDex
         /// Set only by SendModifyOrBustRequest and read by OnReceiveResponse. Together the two
         /// counters decide when the refresh runs.
         /// </summary>
-        public int iRequestSentcount { get => m_iRequestSentcount; set { if (m_iRequestSentcount == value) return; m_iRequestSentcount = value; frd(nameof(iRequestSentcount)); } }
+        public int iRequestSentcount { get => m_iRequestSentcount; set { if (m_iRequestSentcount == value) return; m_iRequestSentcount = value; OnPropertyChanged(nameof(iRequestSentcount)); } }
         private int m_iRequestSentcount = 0;
 
-        public int iResponsecount { get => m_iResponsecount; set { if (m_iResponsecount == value) return; m_iResponsecount = value; frd(nameof(iResponsecount)); } }
+        public int iResponsecount { get => m_iResponsecount; set { if (m_iResponsecount == value) return; m_iResponsecount = value; OnPropertyChanged(nameof(iResponsecount)); } }
         private int m_iResponsecount = 0;
         /// <summary>
         /// Order of checks: reset the counters, reject an empty list, validate the client search
@@ -274,7 +274,7 @@ namespace SyvaDex
                         // The target account comes from the client search box, not from the row.
                         oBluFillsInfo.AcctId = m_refSelf.m_Client_SearchBox.aihf();
                         oBluFillsInfo.AggrFillId = item.FillId;
-                        oBluFillsInfo.SrcUserId = NorenStores.qws.LoggedInUser;
+                        oBluFillsInfo.SrcUserId = NorenStores.userData.LoggedInUser;
 
                         // Stops the whole loop, not just this row. Rows sent earlier stay sent and
                         // stay counted. For example, if the third checked row matches, two
@@ -305,7 +305,7 @@ namespace SyvaDex
             }
             catch (Exception e)
             {
-                UFT_Helper.acmb(e);
+                UFT_Helper.LogException(e);
             }
         }
 
@@ -340,7 +340,7 @@ namespace SyvaDex
                             oBasketParams.BasketOrderId = MilaBex.UFT_Convertor.GetULongValue(sMsg);
                             _ = DataValidator.mnm(oBasketParams);
 
-                            BluReqBroker.BluGetAggregatedFills(NorenStores.qwj.rgk, oBasketParams);
+                            BluReqBroker.BluGetAggregatedFills(NorenStores.NorenBlu_Handler.rgk, oBasketParams);
                         }
                     }
                 });

@@ -16,7 +16,7 @@ namespace SyvaDex;
 public sealed partial class AggrFillsAccountModify : WindowBase
 {
     /// <summary>
-    /// This view model is shared through NorenStores.rbu. It is created once and then reused by
+    /// This view model is shared through NorenStores.aggrFillsAccModifyViewModel. It is created once and then reused by
     /// every later window, so the list, account, title and mode persist between windows.
     /// </summary>
     private AggrFillsAccModifyViewModel m_Vm;
@@ -24,14 +24,14 @@ public sealed partial class AggrFillsAccountModify : WindowBase
     {
         InitializeComponent();
 
-        if (NorenStores.rbu == null) 
+        if (NorenStores.aggrFillsAccModifyViewModel == null) 
         {
-            NorenStores.rbu = new AggrFillsAccModifyViewModel();
+            NorenStores.aggrFillsAccModifyViewModel = new AggrFillsAccModifyViewModel();
         }
 
-        m_Vm = NorenStores.rbu;
+        m_Vm = NorenStores.aggrFillsAccModifyViewModel;
         DataContext = m_Vm;
-        m_Client_SearchBox.mpu(NorenStores.qwt);
+        m_Client_SearchBox.mpu(NorenStores.clientsDb);
 
         // Repoints the shared view model at this window. Dialogs and search box checks then go to
         // the newest window.

@@ -36,13 +36,13 @@ public sealed partial class AlgoAveragingOE : WindowBase
         m_Vm.Symbol = "NIFTY";
 
         this.alg_quantity.Focus();
-        m_ScripSearchbox.mpu(NorenStores.qwv);
+        m_ScripSearchbox.mpu(NorenStores.scripsDb);
         m_ScripSearchbox.mle(m_Vm.dzp);
         m_ScripSearchbox.mlo();
         m_ScripSearchbox.mle(new List<string>() { "NSE" });
 
         //For Algo Client
-        m_Client_SearchBox.mpu(NorenStores.qwt);
+        m_Client_SearchBox.mpu(NorenStores.clientsDb);
         m_Client_SearchBox.mjo(m_Vm.ecc);
     }
     public ScripPeakViewer ScripPeakViewer { get => scripPeakViewer; set => scripPeakViewer = value; }

@@ -18,7 +18,6 @@ using static SyreVex.GeneralConvertor;
 using static UFTConstants;
 using static SyvaDex.ExchProd_Data;
 using OmsProtos;
-using static OmsProtos.OmsConstants;
 
 namespace SyvaDex 
 {
@@ -33,9 +32,9 @@ namespace SyvaDex
             // ClearUI are skipped.
             ClearUI(OEWinMode.oe_normal);
             // The account is only defaulted when the store exists and reports at least one entry.
-            if (NorenStores.qwx != null && NorenStores.qwx.nkc().Count > 0)
+            if (NorenStores.entityStore != null && NorenStores.entityStore.nkc().Count > 0)
             {
-                AccountId = NorenStores.qwx.aijj();
+                AccountId = NorenStores.entityStore.aijj();
             }
             // The market-watch loader is exposed as a delegate so the window can trigger it after
             // scrip selection.
@@ -475,7 +474,7 @@ namespace SyvaDex
 
         public List<string> EnabledExch
         {
-            get { return NorenStores.qws.ajem(); }
+            get { return NorenStores.userData.ajem(); }
         }
 
         public string auctionNumber
@@ -553,13 +552,13 @@ namespace SyvaDex
                     // window and a new-order window can offer different products.
                     if (IsModifyMode)
                     {
-                        ProdList = AlgoQuickStore.findStoreByKey(WinName, NorenStores.qws.ahji(_Exchange, ScripSelect.A, false, false, false, string.Empty));
+                        ProdList = AlgoQuickStore.findStoreByKey(WinName, NorenStores.userData.ahji(_Exchange, ScripSelect.A, false, false, false, string.Empty));
                     }
                     else
                     {
-                        ProdList = AlgoQuickStore.findStoreByKey(WinName, NorenStores.qws.ahji(_Exchange, ScripSelect.A, true, false, false, string.Empty));
+                        ProdList = AlgoQuickStore.findStoreByKey(WinName, NorenStores.userData.ahji(_Exchange, ScripSelect.A, true, false, false, string.Empty));
                     }
-                    TransTypes = NorenStores.qws.ahji(IsBuy, _Exchange);
+                    TransTypes = NorenStores.userData.ahji(IsBuy, _Exchange);
 
                     // The first product and the first transaction type are picked automatically,
                     // so a change of exchange never leaves a product or type from the previous
@@ -589,7 +588,7 @@ namespace SyvaDex
 
 
                     LoadCustBroker(_Exchange, null, null);
-                    ExchPcodeList = NorenStores.qwx.aijq(_Exchange);
+                    ExchPcodeList = NorenStores.entityStore.aijq(_Exchange);
                     if (ExchPcodeList.Count > 0)
                     {
                         Exch_Pcode = ExchPcodeList[0];
@@ -611,7 +610,7 @@ namespace SyvaDex
                 // Changing the side reloads the transaction types for the current exchange. In
                 // modify mode the existing selected type is kept, so an order being modified does
                 // not silently change its type.
-                TransTypes = NorenStores.qws.ahji(_IsBuy, _Exchange);
+                TransTypes = NorenStores.userData.ahji(_IsBuy, _Exchange);
                 if (TransTypes.Count > 0 && IsModifyMode == false)
                 {
                     this.selectedTransType = this.TransTypes[0];
@@ -1006,7 +1005,7 @@ namespace SyvaDex
             switch (OrderMode)
             {
                 case OEWinMode.oe_normal:
-                    this.ProdList = AlgoQuickStore.findStoreByKey(WinName, NorenStores.qws.ahji(this.Exchange, ScripSelect.A, true, false, false, string.Empty));
+                    this.ProdList = AlgoQuickStore.findStoreByKey(WinName, NorenStores.userData.ahji(this.Exchange, ScripSelect.A, true, false, false, string.Empty));
                     this.OE_Color = aavi;
                     this.PlaceBtnText = "PLACE\nBUY";
                     this.IsModifyMode = false;
@@ -1021,7 +1020,7 @@ namespace SyvaDex
                     this.OrderEntryTitle = WinName + " (BUY)";
                     break;
                 case OEWinMode.oe_buyNow:
-                    this.ProdList = AlgoQuickStore.findStoreByKey(WinName, NorenStores.qws.ahji(this.Exchange, ScripSelect.A, true, false, false, string.Empty));
+                    this.ProdList = AlgoQuickStore.findStoreByKey(WinName, NorenStores.userData.ahji(this.Exchange, ScripSelect.A, true, false, false, string.Empty));
                     this.OE_Color = aavj;
                     this.PlaceBtnText = "PLACE\nSELL";
                     this.IsModifyMode = false;
@@ -1044,7 +1043,7 @@ namespace SyvaDex
                     this.OrderEntryTitle = WinName  + " (SELL)";
                     break;
                 case OEWinMode.oe_modifyNormal:
-                    this.ProdList = AlgoQuickStore.findStoreByKey(WinName, NorenStores.qws.ahji(this.Exchange, ScripSelect.A, false, false, false, string.Empty));
+                    this.ProdList = AlgoQuickStore.findStoreByKey(WinName, NorenStores.userData.ahji(this.Exchange, ScripSelect.A, false, false, false, string.Empty));
                     this.OE_Color = aavi;
                     this.PlaceBtnText = "MODIFY BUY";
                     this.IsModifyMode = true;
@@ -1064,7 +1063,7 @@ namespace SyvaDex
                     this.OrderEntryTitle = WinName  + " MODIFY #" + AqId;
                     break;
                 case OEWinMode.oe_modifyCO:
-                    this.ProdList = AlgoQuickStore.findStoreByKey(WinName, NorenStores.qws.ahji(this.Exchange, ScripSelect.A, false, false, false, string.Empty));
+                    this.ProdList = AlgoQuickStore.findStoreByKey(WinName, NorenStores.userData.ahji(this.Exchange, ScripSelect.A, false, false, false, string.Empty));
                     this.OE_Color = aavj;
                     this.PlaceBtnText = "MODIFY SELL";
                     this.IsModifyMode = true;
@@ -1095,11 +1094,11 @@ namespace SyvaDex
 
             if (accountId == null)
             {
-                srcCustFirm = NorenStores.qwx.aijp(Exch, this.OrderEntryObj.ctrlAccount.aihf());
+                srcCustFirm = NorenStores.entityStore.aijp(Exch, this.OrderEntryObj.ctrlAccount.aihf());
             }
             else
             {
-                srcCustFirm = NorenStores.qwx.aijp(Exch, accountId);
+                srcCustFirm = NorenStores.entityStore.aijp(Exch, accountId);
             }
 
             
@@ -1108,12 +1107,12 @@ namespace SyvaDex
             // srcCustFirm is used, so that list must not be empty at this point.
             if (pcode == null)
             {
-                int conValue = NorenStores.qwq.yau(UFTConstants.aazj, 0);
-                if (conValue == 2 && NorenStores.qws.ahgq.Contains("p"))
+                int conValue = NorenStores.settingsStore.GetValue(UFTConstants.aazj, 0);
+                if (conValue == 2 && NorenStores.userData.ahgq.Contains("p"))
                 {
                     selectedPcode = "p";
                 }
-                else if (conValue == 3 && NorenStores.qws.ahgq.Contains("m"))
+                else if (conValue == 3 && NorenStores.userData.ahgq.Contains("m"))
                 {
                     selectedPcode = "m";
                 }
@@ -1220,7 +1219,7 @@ namespace SyvaDex
                 {
                     _PlaceOrder.TransType = selectedTransType == BN.Sell ? BN.SellCapital : BN.BuyCapital;
                 }
-                _PlaceOrder.UserId = NorenStores.qws.LoggedInUser;
+                _PlaceOrder.UserId = NorenStores.userData.LoggedInUser;
                 _PlaceOrder.OrdSrc = UFT_Constants.ORD_SRC;
                 _PlaceOrder.QtyToFill = this.OrderEntryObj.tbQty.ajci();
                 _PlaceOrder.PriceToFill = 0;
@@ -1245,7 +1244,7 @@ namespace SyvaDex
                     }
                     else
                     {
-                        _PlaceOrder.ParticId = NorenStores.qwx.nkd(Exchange, _PlaceOrder.AcctId);
+                        _PlaceOrder.ParticId = NorenStores.entityStore.nkd(Exchange, _PlaceOrder.AcctId);
                         if (string.IsNullOrEmpty(_PlaceOrder.ParticId))
                         {
                             _PlaceOrder.ResetParticId();
@@ -1275,11 +1274,11 @@ namespace SyvaDex
                 {
                     return false;
                 }
-                if (NorenStores.qys.IsCheckMarginClicked && DataValidator.mnm(NorenStores.qys.StatusOrderMargin, NorenStores.qys.StatusTotalCash, NorenStores.qys.StatusRemarks) == false)
+                if (NorenStores.orderEntryWindowViewModel.IsCheckMarginClicked && DataValidator.mnm(NorenStores.orderEntryWindowViewModel.StatusOrderMargin, NorenStores.orderEntryWindowViewModel.StatusTotalCash, NorenStores.orderEntryWindowViewModel.StatusRemarks) == false)
                 {
                     return false;
                 }
-                if (NorenStores.qxm.ewq(_PlaceOrder, this.Symbol) == false) { return false; }
+                if (NorenStores.algoQuickStore.ewq(_PlaceOrder, this.Symbol) == false) { return false; }
 
                 _AlgoQuick._PlaceOrder = _PlaceOrder;
                 // curScrip is taken from CurrentScrip.ScripInfo. PlaceOrder has already rejected a
@@ -1296,8 +1295,8 @@ namespace SyvaDex
                     _AlgoQuick.IbLegsTrailingPrice = PriceConvertor.ConvertRupeesToPaisa(this.OrderEntryObj.tbAvgStartPrice.Text, curScrip);
                 }
 
-                _AlgoQuick.SrcUserId = NorenStores.qws.LoggedInUser;
-                _AlgoQuick.SrcBrokerId = NorenStores.qws.ahjm();
+                _AlgoQuick.SrcUserId = NorenStores.userData.LoggedInUser;
+                _AlgoQuick.SrcBrokerId = NorenStores.userData.ahjm();
                 _AlgoQuick.BpPrice = this.OrderEntryObj.tbBasePrice.ajci();
                 // Start and end times are cast to int, so the Unix seconds must fit in a signed
                 // 32-bit value.
@@ -1335,7 +1334,7 @@ namespace SyvaDex
                 // orders.
                 if(!IsPro)
                 {
-                    NorenStores.qwx.nkc(_PlaceOrder.ExchSeg, GetBuySell(), _PlaceOrder.AcctId);
+                    NorenStores.entityStore.nkc(_PlaceOrder.ExchSeg, GetBuySell(), _PlaceOrder.AcctId);
                 }
             }
             catch (FormatException _ex)
@@ -1424,7 +1423,7 @@ namespace SyvaDex
 
             // The account is re-derived from the exchange and the side, so it has to come after
             // ClearUI has set the side.
-            this.AccountId = NorenStores.qwx.aijo(Exchange, GetBuySell());
+            this.AccountId = NorenStores.entityStore.aijo(Exchange, GetBuySell());
             this.OrderEntryObj.ctrlAccount.mjn(AccountId, true, Exchange);
             LoadCustBroker(Exchange, AccountId);
 
@@ -1451,12 +1450,12 @@ namespace SyvaDex
             // The button stays disabled for the 150 ms before the delegate runs. This prevents the
             // same Enter key press from submitting another order.
             bShowDefaultBtn = false;       // to prevent default enter key hit
-            var LoggedInUser = NorenStores.qwx.aijj();
+            var LoggedInUser = NorenStores.entityStore.aijj();
             if (UFT_Helper.aitx())
             {              
                 // The account control is emptied when no user is available or the store flag is
                 // off. Otherwise the logged-in user is reloaded as the account.
-                if (string.IsNullOrEmpty(LoggedInUser) || !NorenStores.qwx.njx)
+                if (string.IsNullOrEmpty(LoggedInUser) || !NorenStores.entityStore.njx)
                 {
                     this.OrderEntryObj.ctrlAccount.mjs();
                 }
@@ -1468,7 +1467,7 @@ namespace SyvaDex
                 this.OrderEntryObj.ctrlAccount.aiip();
             }
 
-            UFT_Helper.aclv.Invoke(150, delegate ()
+            UFT_Helper.RunOnStaThreadWhenReady.Invoke(150, delegate ()
             {
                 bShowDefaultBtn = true;
                 FocusManager.SetFocusedElement(OrderEntryObj, OrderEntryObj.tbQty);
@@ -1509,7 +1508,7 @@ namespace SyvaDex
                     _PlaceOrder.TransType = selectedTransType == BN.Sell ? BN.SellCapital : BN.BuyCapital;
                 }
 
-                _PlaceOrder.UserId = NorenStores.qws.LoggedInUser;
+                _PlaceOrder.UserId = NorenStores.userData.LoggedInUser;
                 _PlaceOrder.OrdSrc = UFT_Constants.ORD_SRC;
                 _PlaceOrder.QtyToFill = this.OrderEntryObj.tbQty.ajci();
                 _PlaceOrder.PriceToFill = 0;
@@ -1530,7 +1529,7 @@ namespace SyvaDex
                     }
                     else
                     {
-                        _PlaceOrder.ParticId = NorenStores.qwx.nkd(Exchange, _PlaceOrder.AcctId);
+                        _PlaceOrder.ParticId = NorenStores.entityStore.nkd(Exchange, _PlaceOrder.AcctId);
                         if (string.IsNullOrEmpty(_PlaceOrder.ParticId))
                         {
                             _PlaceOrder.ResetParticId();
@@ -1551,7 +1550,7 @@ namespace SyvaDex
                 }
                 // A failed pre-send check returns without closing, so the user can correct the
                 // fields.
-                if (NorenStores.qxm.ewq(_PlaceOrder, this.Symbol) == false) { return; }
+                if (NorenStores.algoQuickStore.ewq(_PlaceOrder, this.Symbol) == false) { return; }
 
                 _AlgoQuick._PlaceOrder = _PlaceOrder;
                 _AlgoQuick.Token = curScrip.Token;
@@ -1561,8 +1560,8 @@ namespace SyvaDex
                 {
                     _AlgoQuick.IbLegsTrailingPrice = PriceConvertor.ConvertRupeesToPaisa(this.OrderEntryObj.tbAvgStartPrice.Text, curScrip);
                 }
-                _AlgoQuick.SrcUserId = NorenStores.qws.LoggedInUser;
-                _AlgoQuick.SrcBrokerId = NorenStores.qws.ahjm();
+                _AlgoQuick.SrcUserId = NorenStores.userData.LoggedInUser;
+                _AlgoQuick.SrcBrokerId = NorenStores.userData.ahjm();
                 _AlgoQuick.BpPrice = this.OrderEntryObj.tbBasePrice.ajci();
                 _AlgoQuick.StartTime = (int)GetUnixTime(StartTime);
                 _AlgoQuick.EndTime = (int)GetUnixTime(EndTime);
@@ -1619,7 +1618,7 @@ namespace SyvaDex
                 return false;
             }
 
-            if (NorenStores.qxm.ewq(this.WinName, this.Exchange) == false)
+            if (NorenStores.algoQuickStore.ewq(this.WinName, this.Exchange) == false)
             {
                 UFT_Helper.acma(this.OrderEntryObj, "Validation Error", this.WinName + " not enabled or not subscribed for " + this.Exchange + ".\nPlease enable or subscribe to place orders.", IconType.Error);
                 return false;
@@ -1775,7 +1774,7 @@ namespace SyvaDex
             }
             // For scalp orders, the base price is also checked against the current scrip before
             // the order is accepted.
-            if (IsScalp && !NorenStores.qxm.ewq(this.OrderEntryObj.tbBasePrice.ajci(), this.CurrentScrip))
+            if (IsScalp && !NorenStores.algoQuickStore.ewq(this.OrderEntryObj.tbBasePrice.ajci(), this.CurrentScrip))
             {
                 OrderEntryObj.tbBasePrice.Focus();
                 return false;
@@ -1809,10 +1808,10 @@ namespace SyvaDex
                     this.SelectedProduct = this.ProdList[0];
                 }
 
-                if (NorenStores.qwx != null)
+                if (NorenStores.entityStore != null)
                 {
-                    var LoggedInUser = NorenStores.qwx.aijj();
-                    if (UFT_Helper.aitx() && !NorenStores.qwx.njx)
+                    var LoggedInUser = NorenStores.entityStore.aijj();
+                    if (UFT_Helper.aitx() && !NorenStores.entityStore.njx)
                     { AccountId = string.Empty; OrderEntryObj.ctrlAccount.mjs(); }
                     else
                         AccountId = LoggedInUser;
@@ -1844,8 +1843,8 @@ namespace SyvaDex
                     this.selectedTransType = this.TransTypes[0];
                 }
                 this.IsDownDirection = true;
-                StartTime = NorenStores.qxm.ewq(WinName, true);
-                EndTime = NorenStores.qxm.ewq(WinName, false);
+                StartTime = NorenStores.algoQuickStore.ewq(WinName, true);
+                EndTime = NorenStores.algoQuickStore.ewq(WinName, false);
                 // With bFocus, only focus moves. Without it, the client/own-firm choice also
                 // returns to client and the participant code is cleared.
                 if (bFocus == true)

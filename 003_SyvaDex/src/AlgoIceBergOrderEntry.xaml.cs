@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using MilaBex;
-using UFTool;
 
 namespace SyvaDex;
 

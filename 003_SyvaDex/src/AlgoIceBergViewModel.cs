@@ -750,7 +750,7 @@ namespace SyvaDex
                 // division, so 1000 over 3 legs gives 333 and the remainder is dropped. When
                 // either value is zero or negative, SliceQty keeps its previous value and is not
                 // cleared.
-                long qty = UFT_Convertor.GetLongValue.Invoke(Qty);
+                long qty = UFT_Convertor.GetLongValue(Qty);
                 if (qty > 0 && TralingPrice > 0)
                 {
                     SliceQty = qty / TralingPrice;
@@ -896,7 +896,7 @@ namespace SyvaDex
                     // The side is derived from the transaction type, not from IsBuy, because
                     // outside NSE cash transType() returns the buy or sell constant built from
                     // IsBuy.
-                    bool isBuy = UFT_Convertor.IsBuyTransaction.Invoke(transType(), true);
+                    bool isBuy = UFT_Convertor.IsBuyTransaction(transType(), true);
                     // Quotes refresh only while the price box is enabled, so a disabled price box
                     // keeps its current price.
                     if (IsAlgoQuickOderEntry.TB_Price.IsEnabled)
@@ -1159,7 +1159,7 @@ namespace SyvaDex
                 orderParam.OrdSrc = NorenStores.OrderSource_Oms;
 
                 if (Exchange == NorenStores.NSECM)
-                    orderParam.TransType = UFT_Convertor.GetLibTransType.Invoke(selectedTransType);
+                    orderParam.TransType = UFT_Convertor.GetLibTransType(selectedTransType);
                 else
                     orderParam.TransType = selectedTransType == UFTConstants.Buy_AMO ? TransactionType.Buy : TransactionType.Sell;
 
@@ -1218,7 +1218,7 @@ namespace SyvaDex
                 // type is SL-market or market. The helper rewrites orderParam through ref and
                 // returns the price used in validation, so Price1 must be taken from it and not
                 // from the price box.
-                double v = UFT_Convertor.GetDoubleValue.Invoke(mktProtPerc);
+                double v = UFT_Convertor.GetDoubleValue(mktProtPerc);
                 if (v > 0)
                 {
                     if (SelectedOrderType == NorenStores.SLOKT || SelectedOrderType == UFTConstants.ModeMarket)
@@ -1638,7 +1638,7 @@ namespace SyvaDex
                 UFT_Helper.ShowAlert(IsAlgoQuickOderEntry.ow, "Error", "Valuation not applicable for selected exchange", NorenConstants.IconType.Warning);
                 return;
             }
-            bool isBuy = UFT_Convertor.IsBuyTransaction.Invoke(transType(), true);
+            bool isBuy = UFT_Convertor.IsBuyTransaction(transType(), true);
             UFT_Invoker.InvokeValuation(IsAlgoQuickOderEntry.TB_Qty, IsAlgoQuickOderEntry.TB_Price, isBuy, CurrentScrip);
         }
 
@@ -1713,7 +1713,7 @@ namespace SyvaDex
                 orderParam.UserId = NorenStores.Profile.LoggedInUser;
                 orderParam.OrdSrc = NorenStores.OrderSource_Oms;
                 if (Exchange == NorenStores.NSECM)
-                    orderParam.TransType = UFT_Convertor.GetLibTransType.Invoke(selectedTransType);
+                    orderParam.TransType = UFT_Convertor.GetLibTransType(selectedTransType);
                 else
                     orderParam.TransType = selectedTransType == UFTConstants.Buy_AMO ? TransactionType.Buy : TransactionType.Sell;
 
@@ -1761,7 +1761,7 @@ namespace SyvaDex
                     orderParam.TriggerPrice = PriceConvertor.ConvertRupeesToPaisa(IsAlgoQuickOderEntry.TB_TriggerPrice.Text, scripInfo);
                 }
 
-                double v = UFT_Convertor.GetDoubleValue.Invoke(mktProtPerc);
+                double v = UFT_Convertor.GetDoubleValue(mktProtPerc);
                 if (v > 0)
                 {
                     if (SelectedOrderType == NorenStores.SLOKT || SelectedOrderType == UFTConstants.ModeMarket)
@@ -1795,7 +1795,7 @@ namespace SyvaDex
                 algoquicks.SrcBrokerId = NorenStores.Profile.GetBrokerID();
                 // The order id comes from the loaded order book item, so CurrentObItem must be
                 // set, as SetModifySettings does. ResetOrderEntryForm clears it to null.
-                algoquicks.AqId = UFT_Convertor.GetULongValue.Invoke(CurrentObItem.OrderNum);
+                algoquicks.AqId = UFT_Convertor.GetULongValue(CurrentObItem.OrderNum);
                 DataValidator.SetPlaceOrderClientFlag(algoquicks);
 
                 // The reply goes to AqEditActionResponse, which logs it as a modification.

@@ -8,9 +8,9 @@ using DevExpress.Xpf.Data;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.LayoutControl;
 using MilaBex;
-using QRCoder;
 using System.Linq.Expressions;
 using SyvaDex.UFT_Stores;
+using QRCoder;
 using Microsoft.Web.WebView2.Core;
 
 namespace SyvaDex

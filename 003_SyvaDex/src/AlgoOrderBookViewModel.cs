@@ -132,7 +132,7 @@ namespace SyvaDex
             {
                 var propertyChanged = !object.Equals(_cmdModifyIceberg, value);
                 _cmdModifyIceberg = value;
-                if (propertyChanged) frd(nameof(cmdModifyIceberg));
+                if (propertyChanged) OnPropertyChanged(nameof(cmdModifyIceberg));
             }
         }
         public RelayCommand cmdCancelIceBerg
@@ -145,7 +145,7 @@ namespace SyvaDex
             {
                 var propertyChanged = !object.Equals(_cmdCancelIceBerg, value);
                 _cmdCancelIceBerg = value;
-                if (propertyChanged) frd(nameof(cmdCancelIceBerg));
+                if (propertyChanged) OnPropertyChanged(nameof(cmdCancelIceBerg));
             }
         }
         public RelayCommand cmdModifyOptionStraddle
@@ -158,7 +158,7 @@ namespace SyvaDex
             {
                 var propertyChanged = !object.Equals(_cmdModifyOptionStraddle, value);
                 _cmdModifyOptionStraddle = value;
-                if (propertyChanged) frd(nameof(cmdModifyOptionStraddle));
+                if (propertyChanged) OnPropertyChanged(nameof(cmdModifyOptionStraddle));
             }
         }
         public RelayCommand cmdCancelOptionStraddle
@@ -171,7 +171,7 @@ namespace SyvaDex
             {
                 var propertyChanged = !object.Equals(_cmdCancelOptionStraddle, value);
                 _cmdCancelOptionStraddle = value;
-                if (propertyChanged) frd(nameof(cmdCancelOptionStraddle));
+                if (propertyChanged) OnPropertyChanged(nameof(cmdCancelOptionStraddle));
             }
         }
         public RelayCommand cmdRefreshAll
@@ -184,7 +184,7 @@ namespace SyvaDex
             {
                 var propertyChanged = !object.Equals(_cmdRefreshAll, value);
                 _cmdRefreshAll = value;
-                if (propertyChanged) frd(nameof(cmdRefreshAll));
+                if (propertyChanged) OnPropertyChanged(nameof(cmdRefreshAll));
             }
         }
         public RelayCommand cmdPauseIceberg
@@ -197,7 +197,7 @@ namespace SyvaDex
             {
                 var propertyChanged = !object.Equals(_cmdPauseIceberg, value);
                 _cmdPauseIceberg = value;
-                if (propertyChanged) frd(nameof(cmdPauseIceberg));
+                if (propertyChanged) OnPropertyChanged(nameof(cmdPauseIceberg));
             }
         }
         public RelayCommand cmdResumeIceberg
@@ -210,7 +210,7 @@ namespace SyvaDex
             {
                 var propertyChanged = !object.Equals(_cmdResumeIceberg, value);
                 _cmdResumeIceberg = value;
-                if (propertyChanged) frd(nameof(cmdResumeIceberg));
+                if (propertyChanged) OnPropertyChanged(nameof(cmdResumeIceberg));
             }
         }
         public RelayCommand cmdPauseOptionStraddle
@@ -223,7 +223,7 @@ namespace SyvaDex
             {
                 var propertyChanged = !object.Equals(_cmdPauseOptionStraddle, value);
                 _cmdPauseOptionStraddle = value;
-                if (propertyChanged) frd(nameof(cmdPauseOptionStraddle));
+                if (propertyChanged) OnPropertyChanged(nameof(cmdPauseOptionStraddle));
             }
         }
         public RelayCommand cmdResumeOptionStraddle
@@ -236,7 +236,7 @@ namespace SyvaDex
             {
                 var propertyChanged = !object.Equals(_cmdResumeOptionStraddle, value);
                 _cmdResumeOptionStraddle = value;
-                if (propertyChanged) frd(nameof(cmdResumeOptionStraddle));
+                if (propertyChanged) OnPropertyChanged(nameof(cmdResumeOptionStraddle));
             }
         }
         public RelayCommand cmdPauseTrailing
@@ -249,7 +249,7 @@ namespace SyvaDex
             {
                 var propertyChanged = !object.Equals(_cmdPauseTrailing, value);
                 _cmdPauseTrailing = value;
-                if (propertyChanged) frd(nameof(cmdPauseTrailing));
+                if (propertyChanged) OnPropertyChanged(nameof(cmdPauseTrailing));
             }
         }
         public RelayCommand cmdResumeTrailing
@@ -262,7 +262,7 @@ namespace SyvaDex
             {
                 var propertyChanged = !object.Equals(_cmdResumeTrailing, value);
                 _cmdResumeTrailing = value;
-                if (propertyChanged) frd(nameof(cmdResumeTrailing));
+                if (propertyChanged) OnPropertyChanged(nameof(cmdResumeTrailing));
             }
         }
         public RelayCommand cmdPauseTWAP
@@ -275,7 +275,7 @@ namespace SyvaDex
             {
                 var propertyChanged = !object.Equals(_cmdPauseTWAP, value);
                 _cmdPauseTWAP = value;
-                if (propertyChanged) frd(nameof(cmdPauseTWAP));
+                if (propertyChanged) OnPropertyChanged(nameof(cmdPauseTWAP));
             }
         }
         public RelayCommand cmdResumeTWAP
@@ -288,7 +288,7 @@ namespace SyvaDex
             {
                 var propertyChanged = !object.Equals(_cmdResumeTWAP, value);
                 _cmdResumeTWAP = value;
-                if (propertyChanged) frd(nameof(cmdResumeTWAP));
+                if (propertyChanged) OnPropertyChanged(nameof(cmdResumeTWAP));
             }
         }
         public RelayCommand cmdModifyTWAP
@@ -301,7 +301,7 @@ namespace SyvaDex
             {
                 var propertyChanged = !object.Equals(_cmdModifyTWAP, value);
                 _cmdModifyTWAP = value;
-                if (propertyChanged) frd(nameof(cmdModifyTWAP));
+                if (propertyChanged) OnPropertyChanged(nameof(cmdModifyTWAP));
             }
         }
         public RelayCommand cmdCancelTWAP
@@ -314,7 +314,7 @@ namespace SyvaDex
             {
                 var propertyChanged = !object.Equals(_cmdCancelTWAP, value);
                 _cmdCancelTWAP = value;
-                if (propertyChanged) frd(nameof(cmdCancelTWAP));
+                if (propertyChanged) OnPropertyChanged(nameof(cmdCancelTWAP));
             }
         }
         public RelayCommand cmdPauseTWAPPB
@@ -327,7 +327,7 @@ namespace SyvaDex
             {
                 var propertyChanged = !object.Equals(_cmdPauseTWAPPB, value);
                 _cmdPauseTWAPPB = value;
-                if (propertyChanged) frd(nameof(cmdPauseTWAPPB));
+                if (propertyChanged) OnPropertyChanged(nameof(cmdPauseTWAPPB));
             }
         }
         public RelayCommand cmdResumeTWAPPB
@@ -340,7 +340,7 @@ namespace SyvaDex
             {
                 var propertyChanged = !object.Equals(_cmdResumeTWAPPB, value);
                 _cmdResumeTWAPPB = value;
-                if (propertyChanged) frd(nameof(cmdResumeTWAPPB));
+                if (propertyChanged) OnPropertyChanged(nameof(cmdResumeTWAPPB));
             }
         }
         public RelayCommand cmdModifyTWAPPB
@@ -353,7 +353,7 @@ namespace SyvaDex
             {
                 var propertyChanged = !object.Equals(_cmdModifyTWAPPB, value);
                 _cmdModifyTWAPPB = value;
-                if (propertyChanged) frd(nameof(cmdModifyTWAPPB));
+                if (propertyChanged) OnPropertyChanged(nameof(cmdModifyTWAPPB));
             }
         }
         public RelayCommand cmdCancelTWAPPB
@@ -366,7 +366,7 @@ namespace SyvaDex
             {
                 var propertyChanged = !object.Equals(_cmdCancelTWAPPB, value);
                 _cmdCancelTWAPPB = value;
-                if (propertyChanged) frd(nameof(cmdCancelTWAPPB));
+                if (propertyChanged) OnPropertyChanged(nameof(cmdCancelTWAPPB));
             }
         }
         public RelayCommand cmdPauseAvging
@@ -379,7 +379,7 @@ namespace SyvaDex
             {
                 var propertyChanged = !object.Equals(_cmdPauseAvging, value);
                 _cmdPauseAvging = value;
-                if (propertyChanged) frd(nameof(cmdPauseAvging));
+                if (propertyChanged) OnPropertyChanged(nameof(cmdPauseAvging));
             }
         }
         public RelayCommand cmdResumeAvging
@@ -392,7 +392,7 @@ namespace SyvaDex
             {
                 var propertyChanged = !object.Equals(_cmdResumeAvging, value);
                 _cmdResumeAvging = value;
-                if (propertyChanged) frd(nameof(cmdResumeAvging));
+                if (propertyChanged) OnPropertyChanged(nameof(cmdResumeAvging));
             }
         }
         public RelayCommand cmdModifyAvging
@@ -405,7 +405,7 @@ namespace SyvaDex
             {
                 var propertyChanged = !object.Equals(_cmdModifyAvging, value);
                 _cmdModifyAvging = value;
-                if (propertyChanged) frd(nameof(cmdModifyAvging));
+                if (propertyChanged) OnPropertyChanged(nameof(cmdModifyAvging));
             }
         }
         public RelayCommand cmdCancelAvging
@@ -418,7 +418,7 @@ namespace SyvaDex
             {
                 var propertyChanged = !object.Equals(_cmdCancelAvging, value);
                 _cmdCancelAvging = value;
-                if (propertyChanged) frd(nameof(cmdCancelAvging));
+                if (propertyChanged) OnPropertyChanged(nameof(cmdCancelAvging));
             }
         }
         public RelayCommand cmdPauseLS
@@ -431,7 +431,7 @@ namespace SyvaDex
             {
                 var propertyChanged = !object.Equals(_cmdPauseLS, value);
                 _cmdPauseLS = value;
-                if (propertyChanged) frd(nameof(cmdPauseLS));
+                if (propertyChanged) OnPropertyChanged(nameof(cmdPauseLS));
             }
         }
         public RelayCommand cmdResumeLS
@@ -444,7 +444,7 @@ namespace SyvaDex
             {
                 var propertyChanged = !object.Equals(_cmdResumeLS, value);
                 _cmdResumeLS = value;
-                if (propertyChanged) frd(nameof(cmdResumeLS));
+                if (propertyChanged) OnPropertyChanged(nameof(cmdResumeLS));
             }
         }
         public RelayCommand cmdModifyLS
@@ -457,7 +457,7 @@ namespace SyvaDex
             {
                 var propertyChanged = !object.Equals(_cmdModifyLS, value);
                 _cmdModifyLS = value;
-                if (propertyChanged) frd(nameof(cmdModifyLS));
+                if (propertyChanged) OnPropertyChanged(nameof(cmdModifyLS));
             }
         }
         public RelayCommand cmdCancelLS
@@ -470,7 +470,7 @@ namespace SyvaDex
             {
                 var propertyChanged = !object.Equals(_cmdCancelLS, value);
                 _cmdCancelLS = value;
-                if (propertyChanged) frd(nameof(cmdCancelLS));
+                if (propertyChanged) OnPropertyChanged(nameof(cmdCancelLS));
             }
         }
         public RelayCommand cmdPauseScalping
@@ -483,7 +483,7 @@ namespace SyvaDex
             {
                 var propertyChanged = !object.Equals(_cmdPauseScalping, value);
                 _cmdPauseScalping = value;
-                if (propertyChanged) frd(nameof(cmdPauseScalping));
+                if (propertyChanged) OnPropertyChanged(nameof(cmdPauseScalping));
             }
         }
         public RelayCommand cmdResumeScalping
@@ -496,7 +496,7 @@ namespace SyvaDex
             {
                 var propertyChanged = !object.Equals(_cmdResumeScalping, value);
                 _cmdResumeScalping = value;
-                if (propertyChanged) frd(nameof(cmdResumeScalping));
+                if (propertyChanged) OnPropertyChanged(nameof(cmdResumeScalping));
             }
         }
         public RelayCommand cmdModifyScalping
@@ -509,7 +509,7 @@ namespace SyvaDex
             {
                 var propertyChanged = !object.Equals(_cmdModifyScalping, value);
                 _cmdModifyScalping = value;
-                if (propertyChanged) frd(nameof(cmdModifyScalping));
+                if (propertyChanged) OnPropertyChanged(nameof(cmdModifyScalping));
             }
         }
         public RelayCommand cmdCancelScalping
@@ -522,7 +522,7 @@ namespace SyvaDex
             {
                 var propertyChanged = !object.Equals(_cmdCancelScalping, value);
                 _cmdCancelScalping = value;
-                if (propertyChanged) frd(nameof(cmdCancelScalping));
+                if (propertyChanged) OnPropertyChanged(nameof(cmdCancelScalping));
             }
         }
         public RelayCommand cmdPausePOV
@@ -535,7 +535,7 @@ namespace SyvaDex
             {
                 var propertyChanged = !object.Equals(_cmdPausePOV, value);
                 _cmdPausePOV = value;
-                if (propertyChanged) frd(nameof(cmdPausePOV));
+                if (propertyChanged) OnPropertyChanged(nameof(cmdPausePOV));
             }
         }
         public RelayCommand cmdResumePOV
@@ -548,7 +548,7 @@ namespace SyvaDex
             {
                 var propertyChanged = !object.Equals(_cmdResumePOV, value);
                 _cmdResumePOV = value;
-                if (propertyChanged) frd(nameof(cmdResumePOV));
+                if (propertyChanged) OnPropertyChanged(nameof(cmdResumePOV));
             }
         }
         public RelayCommand cmdModifyPOV
@@ -561,7 +561,7 @@ namespace SyvaDex
             {
                 var propertyChanged = !object.Equals(_cmdModifyPOV, value);
                 _cmdModifyPOV = value;
-                if (propertyChanged) frd(nameof(cmdModifyPOV));
+                if (propertyChanged) OnPropertyChanged(nameof(cmdModifyPOV));
             }
         }
         public RelayCommand cmdCancelPOV
@@ -574,7 +574,7 @@ namespace SyvaDex
             {
                 var propertyChanged = !object.Equals(_cmdCancelPOV, value);
                 _cmdCancelPOV = value;
-                if (propertyChanged) frd(nameof(cmdCancelPOV));
+                if (propertyChanged) OnPropertyChanged(nameof(cmdCancelPOV));
             }
         }
         public RelayCommand cmdOpenMultiOB
@@ -587,7 +587,7 @@ namespace SyvaDex
             {
                 var propertyChanged = !object.Equals(_cmdOpenMultiOB, value);
                 _cmdOpenMultiOB = value;
-                if (propertyChanged) frd(nameof(cmdOpenMultiOB));
+                if (propertyChanged) OnPropertyChanged(nameof(cmdOpenMultiOB));
             }
         }
         public RelayCommand cmdPauseOptStg
@@ -600,7 +600,7 @@ namespace SyvaDex
             {
                 var propertyChanged = !object.Equals(_cmdPauseOptStg, value);
                 _cmdPauseOptStg = value;
-                if (propertyChanged) frd(nameof(cmdPauseOptStg));
+                if (propertyChanged) OnPropertyChanged(nameof(cmdPauseOptStg));
             }
         }
         public RelayCommand cmdResumeOptStg
@@ -613,7 +613,7 @@ namespace SyvaDex
             {
                 var propertyChanged = !object.Equals(_cmdResumeOptStg, value);
                 _cmdResumeOptStg = value;
-                if (propertyChanged) frd(nameof(cmdResumeOptStg));
+                if (propertyChanged) OnPropertyChanged(nameof(cmdResumeOptStg));
             }
         }
         public RelayCommand cmdModifyOptStg
@@ -626,7 +626,7 @@ namespace SyvaDex
             {
                 var propertyChanged = !object.Equals(_cmdModifyOptStg, value);
                 _cmdModifyOptStg = value;
-                if (propertyChanged) frd(nameof(cmdModifyOptStg));
+                if (propertyChanged) OnPropertyChanged(nameof(cmdModifyOptStg));
             }
         }
         public RelayCommand cmdCancelOptStg
@@ -639,7 +639,7 @@ namespace SyvaDex
             {
                 var propertyChanged = !object.Equals(_cmdCancelOptStg, value);
                 _cmdCancelOptStg = value;
-                if (propertyChanged) frd(nameof(cmdCancelOptStg));
+                if (propertyChanged) OnPropertyChanged(nameof(cmdCancelOptStg));
             }
         }
         #endregion
@@ -653,7 +653,7 @@ namespace SyvaDex
             {
                 var propertyChanged = _isVisiblePrev != value;
                 _isVisiblePrev = value;
-                if (propertyChanged) frd(nameof(IsVisiblePrev));
+                if (propertyChanged) OnPropertyChanged(nameof(IsVisiblePrev));
             }
         }
 
@@ -742,7 +742,7 @@ namespace SyvaDex
             {
                 var propertyChanged = !object.Equals(_selectedItems, value);
                 _selectedItems = value;
-                if (propertyChanged) frd(nameof(SelectedItems));
+                if (propertyChanged) OnPropertyChanged(nameof(SelectedItems));
             }
         }
         public AlgoOrderBookItem SelectedItem
@@ -755,7 +755,7 @@ namespace SyvaDex
             {
                 var propertyChanged = !object.Equals(_selectedItem, value);
                 _selectedItem = value;
-                if (propertyChanged) frd(nameof(SelectedItem));
+                if (propertyChanged) OnPropertyChanged(nameof(SelectedItem));
             }
         }
         /// <summary>
@@ -772,7 +772,7 @@ namespace SyvaDex
             {
                 var propertyChanged = _lastRequestSentTime != value;
                 _lastRequestSentTime = value;
-                if (propertyChanged) frd(nameof(LastRequestSentTime));
+                if (propertyChanged) OnPropertyChanged(nameof(LastRequestSentTime));
             }
         }
         public double dTotalMtom
@@ -785,7 +785,7 @@ namespace SyvaDex
             {
                 var propertyChanged = _totalMtom != value;
                 _totalMtom = value;
-                if (propertyChanged) frd(nameof(dTotalMtom));
+                if (propertyChanged) OnPropertyChanged(nameof(dTotalMtom));
             }
         }
         public string LastSelectedClient
@@ -800,7 +800,7 @@ namespace SyvaDex
                 // and triggers a full reload in emy().
                 var propertyChanged = string.Equals(_lastSelectedClient, value, StringComparison.Ordinal) != true;
                 _lastSelectedClient = value;
-                if (propertyChanged) frd(nameof(LastSelectedClient));
+                if (propertyChanged) OnPropertyChanged(nameof(LastSelectedClient));
             }
         }
 
@@ -814,7 +814,7 @@ namespace SyvaDex
             {
                 var propertyChanged = _showCli != value;
                 _showCli = value;
-                if (propertyChanged) frd(nameof(showCli));
+                if (propertyChanged) OnPropertyChanged(nameof(showCli));
             }
         }
 
@@ -863,7 +863,7 @@ namespace SyvaDex
         /// </summary>
         internal void emx()
         {
-            NorenStores.qxm.aict();
+            NorenStores.algoQuickStore.aict();
         }
         #endregion
         #region //Data req methods
@@ -877,7 +877,7 @@ namespace SyvaDex
 
             // Super admins always fetch every user's orders and ignore the client picker; other
             // users poll only when a client is selected.
-            if (NorenStores.qws.UserPrivilege == NorenConstants.UserPrev.SuperAdmin)
+            if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.SuperAdmin)
             {
                 ReqBroker.GetAllAlgoQuickOrders(emx, this.LastRequestSentTime);
             }
@@ -912,7 +912,7 @@ namespace SyvaDex
         {
             if (SelectedItem == null)
             {
-                UFT_Helper.acma(App.fdm, UFT_Helper.anqy.afal, UFT_Helper.antv.akri, NorenConstants.IconType.Information);
+                UFT_Helper.acma(App.MainWindow, UFT_Helper.anqy.afal, UFT_Helper.antv.akri, NorenConstants.IconType.Information);
                 return;
             }
             if (!DataValidator.mnm(SelectedItem))
@@ -927,32 +927,32 @@ namespace SyvaDex
             {
                 // For this action the shared order entry window is reset first, then filled from
                 // the selected order, before it is shown.
-                OrderEntryWindow OE = NorenStores.rds.ryq;
+                OrderEntryWindow OE = NorenStores.NorenWindows.orderEntryWindow;
                 // The reset must come before the fill, or fields from the previously edited order
                 // could remain.
-                NorenStores.rbx.efl(false);
-                NorenStores.rbx.efl(SelectedItem, IsBuy);
-                NorenStores.qys.umk(NorenStores.rbx);
-                OE.uld(NorenStores.rds.sbg);
-                DataValidator.mnm(NorenStores.rds.sbg.ecz, NorenStores.rds.sbg.ecy, OE);
-                UFT_Invoker.acod(NorenStores.rds.ryq as WindowBase);
+                NorenStores.algoIceBergViewModel.efl(false);
+                NorenStores.algoIceBergViewModel.efl(SelectedItem, IsBuy);
+                NorenStores.orderEntryWindowViewModel.umk(NorenStores.algoIceBergViewModel);
+                OE.uld(NorenStores.NorenWindows.algoIceBergOrderEntry);
+                DataValidator.mnm(NorenStores.NorenWindows.algoIceBergOrderEntry.ecz, NorenStores.NorenWindows.algoIceBergOrderEntry.ecy, OE);
+                UFT_Invoker.acod(NorenStores.NorenWindows.orderEntryWindow as WindowBase);
             }
             else if (Action == UFTConstants.abik || Action == UFTConstants.abjx)
             {
                 // Averaging and scalping orders share one editor.
-                NorenStores.qwk.acih("OpenTrailingOrder", new object[] { SelectedItem, Action, IsBuy });
+                NorenStores.uft_GCommands.acih("OpenTrailingOrder", new object[] { SelectedItem, Action, IsBuy });
             }
             else if (Action == UFTConstants.abijt)
             {
-                NorenStores.qwk.acih("OpenMofIBergOrder", new object[] { SelectedItem, Action, IsBuy });
+                NorenStores.uft_GCommands.acih("OpenMofIBergOrder", new object[] { SelectedItem, Action, IsBuy });
             }
             else if (Action == UFTConstants.abko)
             {
-                NorenStores.qwk.acig(UFTConstants.aaoh, new object[] { SelectedItem });
+                NorenStores.uft_GCommands.acig(UFTConstants.aaoh, new object[] { SelectedItem });
             }
             else
             {
-                NorenStores.qwk.acih("OpenOptionStraddleOrder", new object[] { SelectedItem, Action, IsBuy });
+                NorenStores.uft_GCommands.acih("OpenOptionStraddleOrder", new object[] { SelectedItem, Action, IsBuy });
             }
         }
 
@@ -970,7 +970,7 @@ namespace SyvaDex
             #region checkValidations
             if (SelectedItems == null || SelectedItems.Count == 0)
             {
-                UFT_Helper.acma(App.fdm, UFT_Helper.anqy.afal, UFT_Helper.antv.aklk, NorenConstants.IconType.Information);
+                UFT_Helper.acma(App.MainWindow, UFT_Helper.anqy.afal, UFT_Helper.antv.aklk, NorenConstants.IconType.Information);
                 return;
             }
 
@@ -990,19 +990,19 @@ namespace SyvaDex
             {
                 if (SelectedItems.Count == 1)
                 {
-                    UFT_Helper.acma(App.fdm, UFT_Helper.anqy.afal, massges, NorenConstants.IconType.Information);
+                    UFT_Helper.acma(App.MainWindow, UFT_Helper.anqy.afal, massges, NorenConstants.IconType.Information);
                     return;
                 }
                 else
                 {
-                    UFT_Helper.acma(App.fdm, UFT_Helper.anqy.afal, UFT_Helper.antv.akio, NorenConstants.IconType.Information);
+                    UFT_Helper.acma(App.MainWindow, UFT_Helper.anqy.afal, UFT_Helper.antv.akio, NorenConstants.IconType.Information);
                     return;
                 }
             }
 
             // The confirmation prompt appears only when this setting is on; otherwise cancellation
             // goes out with no question.
-            if (NorenStores.qwq.yav(UFTConstants.aaxt))
+            if (NorenStores.settingsStore.GetValue(UFTConstants.aaxt, false))
             {
                 if (AbItems.Count == 1)
                 {
@@ -1014,7 +1014,7 @@ namespace SyvaDex
                 }
 
                 // Any answer other than 1 (Yes) aborts the whole batch, so no order is cancelled.
-                if (UFT_Helper.acma(App.fdm, UFT_Helper.anqy.anaj, Alert, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, true, string.Empty) != 1)
+                if (UFT_Helper.acma(App.MainWindow, UFT_Helper.anqy.anaj, Alert, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, true, string.Empty) != 1)
                     return;
             }
             #endregion
@@ -1028,8 +1028,8 @@ namespace SyvaDex
                     var AlgoRequest = new OmsProtos.AlgoQuicks();
                     // The order number string is converted to the numeric id the server expects.
                     AlgoRequest.AqId = UFT_Convertor.GetULongValue(item.OrderNum);
-                    AlgoRequest.SrcUserId = NorenStores.qws.LoggedInUser;
-                    AlgoRequest.SrcBrokerId = NorenStores.qws.ahjm();
+                    AlgoRequest.SrcUserId = NorenStores.userData.LoggedInUser;
+                    AlgoRequest.SrcBrokerId = NorenStores.userData.ahjm();
 
                     DataValidator.mnm(AlgoRequest);
                     // Each order is sent as its own request; each acknowledgement is handled
@@ -1057,7 +1057,7 @@ namespace SyvaDex
         {
             if (SelectedItem == null)
             {
-                UFT_Helper.acma(App.fdm, UFT_Helper.anqy.afal, UFT_Helper.antv.akri, NorenConstants.IconType.Information);
+                UFT_Helper.acma(App.MainWindow, UFT_Helper.anqy.afal, UFT_Helper.antv.akri, NorenConstants.IconType.Information);
                 return;
             }
 
@@ -1075,7 +1075,7 @@ namespace SyvaDex
             {
                 IsTransferMwpl = false;
             }
-            NorenStores.qwk.acig(UFTConstants.aaod, new object[] { SelectedItem, IsTransferMwpl, true });
+            NorenStores.uft_GCommands.acig(UFTConstants.aaod, new object[] { SelectedItem, IsTransferMwpl, true });
         }
         /// <summary>
         /// Cancel for option straddle orders; validation and confirmation match emy(string), but
@@ -1090,7 +1090,7 @@ namespace SyvaDex
 
             if (SelectedItems == null || SelectedItems.Count == 0)
             {
-                UFT_Helper.acma(App.fdm, UFT_Helper.anqy.afal, UFT_Helper.antv.aklk, NorenConstants.IconType.Information);
+                UFT_Helper.acma(App.MainWindow, UFT_Helper.anqy.afal, UFT_Helper.antv.aklk, NorenConstants.IconType.Information);
                 return;
             }
 
@@ -1108,17 +1108,17 @@ namespace SyvaDex
             {
                 if (SelectedItems.Count == 1)
                 {
-                    UFT_Helper.acma(App.fdm, UFT_Helper.anqy.afal, messages, NorenConstants.IconType.Information);
+                    UFT_Helper.acma(App.MainWindow, UFT_Helper.anqy.afal, messages, NorenConstants.IconType.Information);
                     return;
                 }
                 else
                 {
-                    UFT_Helper.acma(App.fdm, UFT_Helper.anqy.afal, UFT_Helper.antv.akio, NorenConstants.IconType.Information);
+                    UFT_Helper.acma(App.MainWindow, UFT_Helper.anqy.afal, UFT_Helper.antv.akio, NorenConstants.IconType.Information);
                     return;
                 }
             }
 
-            if (NorenStores.qwq.yav(UFTConstants.aaxt))
+            if (NorenStores.settingsStore.GetValue(UFTConstants.aaxt, false))
             {
                 if (AbItems.Count == 1)
                 {
@@ -1129,7 +1129,7 @@ namespace SyvaDex
                     Alert = $"Are you sure you would wish to cancel {AbItems.Count} Orders(s)?";
                 }
 
-                if (UFT_Helper.acma(App.fdm, UFT_Helper.anqy.anaj, Alert, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, true, string.Empty) != 1)
+                if (UFT_Helper.acma(App.MainWindow, UFT_Helper.anqy.anaj, Alert, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, true, string.Empty) != 1)
                     return;
             }
             #endregion
@@ -1139,8 +1139,8 @@ namespace SyvaDex
                 #region Cancel Option Straddle Order
                 var AlgoRequest = new OmsProtos.AlgoQuicks();
                 AlgoRequest.AqId = UFT_Convertor.GetULongValue(item.OrderNum);
-                AlgoRequest.SrcUserId = NorenStores.qws.LoggedInUser;
-                AlgoRequest.SrcBrokerId = NorenStores.qws.ahjm();
+                AlgoRequest.SrcUserId = NorenStores.userData.LoggedInUser;
+                AlgoRequest.SrcBrokerId = NorenStores.userData.ahjm();
 
                 DataValidator.mnm(AlgoRequest);
                 ReqBroker.SendReqToCancelOptSTraddleOrder(AlgoRequest, emy, item.AlgoName);
@@ -1158,7 +1158,7 @@ namespace SyvaDex
             #region Checkvalidation
             if (SelectedItem == null)
             {
-                UFT_Helper.acma(App.fdm, UFT_Helper.anqy.afal, UFT_Helper.antv.akle, NorenConstants.IconType.Information);
+                UFT_Helper.acma(App.MainWindow, UFT_Helper.anqy.afal, UFT_Helper.antv.akle, NorenConstants.IconType.Information);
                 return;
             }
 
@@ -1166,7 +1166,7 @@ namespace SyvaDex
             // exactly the description strings.
             if (SelectedItem.UIStatus == NorenConstants.GetDescription(NorenConstants.AQUOrderStatus.Paused))
             {
-                UFT_Helper.acma(App.fdm, UFT_Helper.anqy.akim, UFT_Helper.antv.aklf + SelectedItem.OrderNum + UFT_Helper.antv.akli, NorenConstants.IconType.Information);
+                UFT_Helper.acma(App.MainWindow, UFT_Helper.anqy.akim, UFT_Helper.antv.aklf + SelectedItem.OrderNum + UFT_Helper.antv.akli, NorenConstants.IconType.Information);
                 return;
             }
             if (SelectedItem.UIStatus == NorenConstants.GetDescription(NorenConstants.AQUOrderStatus.Cancelled) ||
@@ -1174,7 +1174,7 @@ namespace SyvaDex
                 SelectedItem.UIStatus == NorenConstants.GetDescription(NorenConstants.AQUOrderStatus.Completed) ||
                 SelectedItem.UIStatus == NorenConstants.GetDescription(NorenConstants.AQUOrderStatus.Expired))
             {
-                UFT_Helper.acma(App.fdm, UFT_Helper.anqy.akim, UFT_Helper.antv.akmh, NorenConstants.IconType.Information);
+                UFT_Helper.acma(App.MainWindow, UFT_Helper.anqy.akim, UFT_Helper.antv.akmh, NorenConstants.IconType.Information);
                 return;
             }
             #endregion
@@ -1204,13 +1204,13 @@ namespace SyvaDex
             #region Checkvalidation
             if (SelectedItem == null)
             {
-                UFT_Helper.acma(App.fdm, UFT_Helper.anqy.afal, UFT_Helper.antv.akmf, NorenConstants.IconType.Information);
+                UFT_Helper.acma(App.MainWindow, UFT_Helper.anqy.afal, UFT_Helper.antv.akmf, NorenConstants.IconType.Information);
                 return;
             }
 
             if (SelectedItem.UIStatus != NorenConstants.GetDescription(NorenConstants.AQUOrderStatus.Paused))
             {
-                UFT_Helper.acma(App.fdm, UFT_Helper.anqy.akim, UFT_Helper.antv.akmc, NorenConstants.IconType.Information);
+                UFT_Helper.acma(App.MainWindow, UFT_Helper.anqy.akim, UFT_Helper.antv.akmc, NorenConstants.IconType.Information);
                 return;
             }
             #endregion
@@ -1240,7 +1240,7 @@ namespace SyvaDex
                 return;
             }
 
-            NorenStores.qwk.acig(UFTConstants.aaog, new object[] { SelectedItem });
+            NorenStores.uft_GCommands.acig(UFTConstants.aaog, new object[] { SelectedItem });
         }
 
         /// <summary>
@@ -1286,7 +1286,7 @@ namespace SyvaDex
                     var AlgoItem = data as OmsProtos.AlgoQuicks;
                     if (AlgoItem != null)
                     {
-                        NorenStores.qxm.ewq(AlgoItem);
+                        NorenStores.algoQuickStore.ewq(AlgoItem);
                     }
                 }
             });

@@ -44,7 +44,7 @@ namespace SyvaDex
            ViewModel.Symbol = "RELIANCE:NSE";
            quantityEditBox.Focus();
 
-           scripSearchBox.mpu(NorenStores.qwv);
+           scripSearchBox.mpu(NorenStores.scripsDb);
            scripSearchBox.mle(ViewModel.eqi);
            scripSearchBox.mlo();
 
@@ -52,7 +52,7 @@ namespace SyvaDex
            // from the view model.
            scripSearchBox.mle(new List<string>() { "BSE"});
            
-           clientSearchBox.mpu(NorenStores.qwt);
+           clientSearchBox.mpu(NorenStores.clientsDb);
            clientSearchBox.mjo(ViewModel.esm);
         }
 

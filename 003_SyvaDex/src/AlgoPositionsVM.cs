@@ -87,7 +87,7 @@ namespace SyvaDex
             cmdRefrshScrips = new RelayCommand(RefreshScrips);
             cmdGreekNeutralizer = new RCommand<Object>("Greek RefreshCommand Neutralizer", GreekNeutralizer);
             cmdClickSquareOff = new RCommand<Object>("Square Off", ClickSquareOff);
-            if (NorenStores.qws.UserPrivilege == MilaBex.NorenConstants.UserPrev.UP_MASTER)
+            if (NorenStores.userData.UserPrivilege == MilaBex.NorenConstants.UserPrev.UP_MASTER)
             {
                 this.bMasterMode = true;
             }
@@ -482,7 +482,7 @@ namespace SyvaDex
                 return;
             // The order buy|sell|background must match what ReadSqrPerc reads back.
             string str = BuyOrderClr.ToString() + "|" + SellOrderClr.ToString() + "|" + getsBackground().ToString();
-            UFT_SettingStore.SettingsListSaveItem(UFTConstants.PositionClr, str);
+            UFT_SettingStore.SaveSetting(UFTConstants.PositionClr, str);
         } 
         public string StatusBarBuyQty
         {
@@ -727,9 +727,9 @@ namespace SyvaDex
             // For a combined segment the record is kept only if its segment is a derivative
             // segment and every non-null child leg passes the non-combined check; one failing leg
             // drops the whole record.
-            if (NorenStores.qws.CheckCombinedSegmentExch(responseOrders.ExchSeg))
+            if (NorenStores.userData.CheckCombinedSegmentExch(responseOrders.ExchSeg))
             {
-                if (NorenStores.qws.DerivativeExchangeSegsList.Contains(responseOrders.ExchSeg) == false)
+                if (NorenStores.userData.DerivativeExchangeSegsList.Contains(responseOrders.ExchSeg) == false)
                     return;
                 if (responseOrders.ChildOrders != null)
                 {
@@ -737,13 +737,13 @@ namespace SyvaDex
                     {
                         if (t != null)
                         {
-                            if (NorenStores.qws.CheckNonCombinedSegmentExch(t.ExchSeg) == false)
+                            if (NorenStores.userData.CheckNonCombinedSegmentExch(t.ExchSeg) == false)
                                 return;
                         }
                     }
                 }
             }
-            else if (NorenStores.qws.CheckNonCombinedSegmentExch(responseOrders.ExchSeg) == false)
+            else if (NorenStores.userData.CheckNonCombinedSegmentExch(responseOrders.ExchSeg) == false)
                 return;
 
             bool IsNewInserted = false;
@@ -819,7 +819,7 @@ namespace SyvaDex
        /// </summary>
        public static  void ReadSqrPerc()
         {
-            var str = UFT_SettingStore.GetSettingsItem(UFTConstants.PositionClr, false);
+            var str = UFT_SettingStore.GetSetting(UFTConstants.PositionClr, false);
             if (str != null)
             {
                 try
@@ -927,7 +927,7 @@ namespace SyvaDex
 
         public void RefreshCommand()
         {
-            Update_Status_Bar(null, null);
+            OnTimerTick(null, null);
             Refresh();
         }
 
@@ -942,7 +942,7 @@ namespace SyvaDex
                 if (!this.subScrips.Contains(item.TradingSymbol))
                 {
                     this.subScrips.Add(item.TradingSymbol);
-                    ReqBroker.Send_GetScripsInfoRequest(NorenStores.qwf.GetScripsFromJSON, item.ExchSeg, item.Token);
+                    ReqBroker.Send_GetScripsInfoRequest(NorenStores.NorenUFT_Handler.GetScripsFromJSON, item.ExchSeg, item.Token);
                 }
             }
         }
@@ -958,16 +958,16 @@ namespace SyvaDex
         /// The status bar is blanked first so that stale totals are not shown while the base timer
         /// handling runs.
         /// </summary>
-        public override void OnTimedEvent(object state, EventArgs args)
+        public override void OnTimerReset(object state, EventArgs args)
         {
             NullificationStatusBar();
-            base.OnTimedEvent(state, args);
+            base.OnTimerReset(state, args);
         }
         /// <summary>
         /// A null sender comes from the refresh command; it also closes any open batched update so
         /// VisibleItems reflects current rows before totals are taken.
         /// </summary>
-        public override void Update_Status_Bar(object sender, EventArgs e)
+        public override void OnTimerTick(object sender, EventArgs e)
         {
             if (sender == null)
             {
@@ -1019,7 +1019,7 @@ namespace SyvaDex
                 }
 
                 {
-                    int Prec = NorenStores.qws.GetTradePrecision();
+                    int Prec = NorenStores.userData.GetTradePrecision();
                     // The "#,###" format shows zero as an empty string, so a zero total appears
                     // blank; 1234567 shows as 1,234,567.
                     StatusBarBuyQty = buyqty.ToString("#,###");
@@ -1042,7 +1042,7 @@ namespace SyvaDex
             // The base handler runs only for timer or event calls, not for the manual refresh
             // path.
             if (sender != null)
-                base.Update_Status_Bar(sender, e);
+                base.OnTimerTick(sender, e);
         }
         string GetPlural(long number)
         {

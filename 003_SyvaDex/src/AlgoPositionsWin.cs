@@ -52,8 +52,8 @@ namespace SyvaDex
             // shows an information notice and returns false, so the base check never runs and the
             // panel stays closed.
             if (
-                NorenStores.qws.UserPrivilege != MilaBex.NorenConstants.UserPrev.ADMIN_MGMNT_ADMIN
-                && NorenStores.qws.UserPrivilege != MilaBex.NorenConstants.UserPrev.ADMIN_MGMNT_CLIENT
+                NorenStores.userData.UserPrivilege != MilaBex.NorenConstants.UserPrev.ADMIN_MGMNT_ADMIN
+                && NorenStores.userData.UserPrivilege != MilaBex.NorenConstants.UserPrev.ADMIN_MGMNT_CLIENT
                 )
             {
                 UFT_Helper.acma(null, "可用于自动账户的管理和执行", "版权所有 麦克星投资软件 www.nor-johnson.com", NorenConstants.IconType.Information);
@@ -90,12 +90,12 @@ namespace SyvaDex
 
             // This call runs only while the terminal is online, but eta below is reassigned on
             // every invocation.
-            if (NorenStores.rdw == AppStatus.CONNECTED_ONLINE)
+            if (NorenStores.AppStatus == AppStatus.CONNECTED_ONLINE)
             {
                 viewModel.aicl();
             }
 
-            viewModel.eta = NorenStores.qwq.yav(UFTConstants.DATA_CLIENT, false);
+            viewModel.eta = NorenStores.settingsStore.GetValue(UFTConstants.DATA_CLIENT, false);
         }
     }
 }

@@ -310,7 +310,7 @@ namespace SyvaDex
             // Updates whose exchange segment fails the qws.ajcy check are dropped before any
             // lookup. A message with no _PlaceOrder gets past this check, but it fails further
             // down when its fields are read.
-            if (value._PlaceOrder != null && !NorenStores.qws.ajcy(value._PlaceOrder.ExchSeg))
+            if (value._PlaceOrder != null && !NorenStores.userData.ajcy(value._PlaceOrder.ExchSeg))
             {
                 return;
             }
@@ -798,9 +798,9 @@ namespace SyvaDex
         {
             // Returns true only when the segment is listed and its product set contains the
             // product. Segments that are not listed are refused.
-            if (NorenStores.qws.ahia.ContainsKey(exchSeg))
+            if (NorenStores.userData.ahia.ContainsKey(exchSeg))
             {
-                if (NorenStores.qws.ahia[exchSeg].Contains(product))
+                if (NorenStores.userData.ahia[exchSeg].Contains(product))
                     return true;
             }
 
@@ -817,12 +817,12 @@ namespace SyvaDex
             if (string.IsNullOrWhiteSpace(Product))
             { return DateTime.Now; }
 
-            if (NorenStores.qws.ahib.ContainsKey(Product))
+            if (NorenStores.userData.ahib.ContainsKey(Product))
             {
                 int iType = bCloseTime ? 0 : 1;
-                if (DateTime.Now < NorenStores.qws.ahib[Product][iType])
+                if (DateTime.Now < NorenStores.userData.ahib[Product][iType])
                 {
-                    return NorenStores.qws.ahib[Product][iType];
+                    return NorenStores.userData.ahib[Product][iType];
                 }
             }
 
@@ -874,7 +874,7 @@ namespace SyvaDex
                 return true;
             }
 
-            if (!NorenStores.qwq.yav(UFTConstants.aaxs, false))
+            if (!NorenStores.settingsStore.GetValue(UFTConstants.aaxs, false))
             {
                 return true;
             }
@@ -900,11 +900,11 @@ namespace SyvaDex
             // A blank product yields an empty list. A product the table does not know returns the
             // caller's own list object, not a filtered copy.
             if (string.IsNullOrWhiteSpace(product)) { return iTypes; }
-            if (!NorenStores.qws.ajct().ContainsKey(product)) { return instTypes; }
+            if (!NorenStores.userData.ajct().ContainsKey(product)) { return instTypes; }
 
             foreach (string inst in instTypes)
             {
-                if (NorenStores.qws.ajct()[product].Contains(inst))
+                if (NorenStores.userData.ajct()[product].Contains(inst))
                 {
                     iTypes.Add(inst);
                 }
@@ -920,11 +920,11 @@ namespace SyvaDex
             // Same rules as FilterInstrumentTypes, but it checks against the algo instrument
             // table.
             if (string.IsNullOrWhiteSpace(product)) { return iTypes; }
-            if (!NorenStores.qws.ajdh().ContainsKey(product)) { return instTypes; }
+            if (!NorenStores.userData.ajdh().ContainsKey(product)) { return instTypes; }
 
             foreach (string inst in instTypes)
             {
-                if (NorenStores.qws.ajdh()[product].Contains(inst))
+                if (NorenStores.userData.ajdh()[product].Contains(inst))
                 {
                     iTypes.Add(inst);
                 }

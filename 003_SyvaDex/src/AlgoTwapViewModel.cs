@@ -24,7 +24,7 @@ namespace SyvaDex
     /// </summary>
     public sealed class AlgoTwapViewModel : BaseWinViewModel
     {
-        private OrderEntryWindowViewModel _oemdl = NorenStores.qys;
+        private OrderEntryWindowViewModel _oemdl = NorenStores.orderEntryWindowViewModel;
 
         // ------- OE Window Design Variables ----------
         private UFTConstants.I1i1lii1IlIi _currentWinMode;
@@ -139,9 +139,9 @@ namespace SyvaDex
         {
             UpdateViewMode(UFTConstants.xf.Buy);
 
-            if (NorenStores.qwx != null && NorenStores.qwx.nkc().Count > 0)
+            if (NorenStores.entityStore != null && NorenStores.entityStore.nkc().Count > 0)
             {
-                AccountId = NorenStores.qwx.aijj();
+                AccountId = NorenStores.entityStore.aijj();
             }
 
             TimerAction = new Action(Update_TimerAction);
@@ -348,7 +348,7 @@ namespace SyvaDex
             }
         }
 
-        public List<string> EnabledExch { get => NorenStores.qws.ajem(); }
+        public List<string> EnabledExch { get => NorenStores.userData.ajem(); }
 
         public string auctionNumber
         {
@@ -433,16 +433,16 @@ namespace SyvaDex
                     // order with true, so the two modes can offer different products.
                     if (IsModifyMode)
                     {
-                        ProdList = AlgoQuickStore.ewr(WinName, NorenStores.qws.ahji(_exchg, UFTConstants.xa.Order, false));
+                        ProdList = AlgoQuickStore.ewr(WinName, NorenStores.userData.ahji(_exchg, UFTConstants.xa.Order, false));
                     }
                     else
                     {
-                        ProdList = AlgoQuickStore.ewr(WinName, NorenStores.qws.ahji(_exchg, UFTConstants.xa.Order, true));
+                        ProdList = AlgoQuickStore.ewr(WinName, NorenStores.userData.ahji(_exchg, UFTConstants.xa.Order, true));
                     }
 
                     // The transaction types depend on both the side and the exchange, so they are
                     // reloaded whenever either one changes.
-                    TransTypes = NorenStores.qws.ahji(IsBuy, _exchg);
+                    TransTypes = NorenStores.userData.ahji(IsBuy, _exchg);
 
                     if (ProdList.Count > 0)
                     {
@@ -474,7 +474,7 @@ namespace SyvaDex
                     // already shown in the account control.
                     UpdateCustFIrm_PCode(_exchg, null, null);
 
-                    ExchPcodeList = NorenStores.qwx.aijq(_exchg);
+                    ExchPcodeList = NorenStores.entityStore.aijq(_exchg);
 
                     if (ExchPcodeList.Count > 0)
                     {
@@ -484,7 +484,7 @@ namespace SyvaDex
                 }
                 catch (Exception ex)
                 {
-                    UFT_Helper.acmb(ex);
+                    UFT_Helper.LogException(ex);
                 }
             }
         }
@@ -504,7 +504,7 @@ namespace SyvaDex
 
                 OnPropertyChanged(nameof(IsBuy));
 
-                TransTypes = NorenStores.qws.ahji(_isBuy, _exchg);
+                TransTypes = NorenStores.userData.ahji(_isBuy, _exchg);
                 // In modify mode the order's own transaction type is kept when the side changes.
                 if (TransTypes.Count > 0 && !IsModifyMode)
                 {
@@ -838,7 +838,7 @@ namespace SyvaDex
             switch (trans)
             {
                 case UFTConstants.xf.Buy:
-                    ProdList = AlgoQuickStore.ewr(WinName, NorenStores.qws.ahji(Exchange, UFTConstants.xa.Order, true));
+                    ProdList = AlgoQuickStore.ewr(WinName, NorenStores.userData.ahji(Exchange, UFTConstants.xa.Order, true));
                     OE_Color = UFTConstants.aavi;
                     PlaceBtnText = UFTConstants.i1i1lii1Ilil;
                     IsModifyMode = false;
@@ -858,7 +858,7 @@ namespace SyvaDex
                     break;
 
                 case UFTConstants.xf.Sell:
-                    ProdList = AlgoQuickStore.ewr(WinName, NorenStores.qws.ahji(Exchange, UFTConstants.xa.Order, true));
+                    ProdList = AlgoQuickStore.ewr(WinName, NorenStores.userData.ahji(Exchange, UFTConstants.xa.Order, true));
                     OE_Color = UFTConstants.aavj;
                     PlaceBtnText = UFTConstants.iii1ii1lIii;
                     IsModifyMode = false;
@@ -888,7 +888,7 @@ namespace SyvaDex
                 // Modify modes fix the side, lock the account and fields through AllowModify, and
                 // add the algo order id to the window title.
                 case UFTConstants.xf.Modify_Buy:
-                    ProdList = AlgoQuickStore.ewr(WinName, NorenStores.qws.ahji(Exchange, UFTConstants.xa.Order, false));
+                    ProdList = AlgoQuickStore.ewr(WinName, NorenStores.userData.ahji(Exchange, UFTConstants.xa.Order, false));
                     OE_Color = UFTConstants.aavi;
                     PlaceBtnText = UFTConstants.l1II1I1l1I1;
                     IsModifyMode = true;
@@ -913,7 +913,7 @@ namespace SyvaDex
 
                     break;
                 case UFTConstants.xf.Modify_Sell:
-                    ProdList = AlgoQuickStore.ewr(WinName, NorenStores.qws.ahji(Exchange, UFTConstants.xa.Order, false));
+                    ProdList = AlgoQuickStore.ewr(WinName, NorenStores.userData.ahji(Exchange, UFTConstants.xa.Order, false));
                     OE_Color = UFTConstants.aavj;
                     PlaceBtnText = UFTConstants.l1II1I1l1I1;
 
@@ -954,11 +954,11 @@ namespace SyvaDex
             // is passed through as given.
             if (accountid == null)
             {
-                srcCustFirm = NorenStores.qwx.aijp(exchg, TwapOrderEntryWin.aasz.aihf());
+                srcCustFirm = NorenStores.entityStore.aijp(exchg, TwapOrderEntryWin.aasz.aihf());
             }
             else
             {
-                srcCustFirm = NorenStores.qwx.aijp(exchg, accountid);
+                srcCustFirm = NorenStores.entityStore.aijp(exchg, accountid);
             }
 
             if (pCode == null)
@@ -966,13 +966,13 @@ namespace SyvaDex
                 // With no pcode given, the default comes from a stored customer type: type 2 or 3
                 // picks a fixed pcode when the store lists it, otherwise the first entry of the
                 // list is used.
-                int recCustType = NorenStores.qwq.yau(UFTConstants.aazj, 0);
+                int recCustType = NorenStores.settingsStore.GetValue(UFTConstants.aazj, 0);
 
-                if (recCustType == 2 && NorenStores.qws.ahgq.Contains(UFTConstants.aaul))
+                if (recCustType == 2 && NorenStores.userData.ahgq.Contains(UFTConstants.aaul))
                 {
                     selectedPcode = UFTConstants.aaul;
                 }
-                else if (recCustType == 3 && NorenStores.qws.ahgq.Contains(UFTConstants.aaum))
+                else if (recCustType == 3 && NorenStores.userData.ahgq.Contains(UFTConstants.aaum))
                 {
                     // A check against one constant selects a different constant as the shown
                     // pcode; PlaceNewOrder maps it back when building the order.
@@ -1109,7 +1109,7 @@ namespace SyvaDex
                     plcOrd.TransType = (selectedTransType == TransType.BUY) ? TransType.BUY : TransType.SELL;
                 }
 
-                plcOrd.UserId = NorenStores.qws.LoggedInUser;
+                plcOrd.UserId = NorenStores.userData.LoggedInUser;
 
                 plcOrd.OrdSrc = OrderSource.ORIGIN;
 
@@ -1139,7 +1139,7 @@ namespace SyvaDex
                     {
                         // When no participant id is found for this account and exchange, the field
                         // is reset so it is left out of the message rather than sent empty.
-                        plcOrd.ParticId = NorenStores.qwx.nkd(Exchange, plcOrd.AcctId);
+                        plcOrd.ParticId = NorenStores.entityStore.nkd(Exchange, plcOrd.AcctId);
 
                         if (String.IsNullOrEmpty(plcOrd.ParticId))
                         {
@@ -1173,12 +1173,12 @@ namespace SyvaDex
                     return false;
                 }
 
-                if (NorenStores.qys.IsCheckMarginClicked && !DataValidator.mnm(NorenStores.qys.StatusOrderMargin, NorenStores.qys.StatusTotalCash, NorenStores.qys.StatusRemarks))
+                if (NorenStores.orderEntryWindowViewModel.IsCheckMarginClicked && !DataValidator.mnm(NorenStores.orderEntryWindowViewModel.StatusOrderMargin, NorenStores.orderEntryWindowViewModel.StatusTotalCash, NorenStores.orderEntryWindowViewModel.StatusRemarks))
                 {
                     return false;
                 }
 
-                if (!NorenStores.qxm.ewq(plcOrd, Symbol))
+                if (!NorenStores.algoQuickStore.ewq(plcOrd, Symbol))
                 {
                     return false;
                 }
@@ -1212,9 +1212,9 @@ namespace SyvaDex
                     AlgoOrd.BpPrice = PriceConvertor.ConvertRupeesToPaisa(((TextEditBase)TwapOrderEntryWin.aass).Text, si);
                 }
 
-                AlgoOrd.SrcUserId = NorenStores.qws.LoggedInUser;
+                AlgoOrd.SrcUserId = NorenStores.userData.LoggedInUser;
 
-                AlgoOrd.SrcBrokerId = NorenStores.qws.ahjm();
+                AlgoOrd.SrcBrokerId = NorenStores.userData.ahjm();
 
 
                 // Start and end are sent as Unix seconds cast to int, so they fit only while the
@@ -1240,7 +1240,7 @@ namespace SyvaDex
                 // Only client orders record the last account used for this exchange and side.
                 if (!IsPro)
                 {
-                    NorenStores.qwx.nkc(plcOrd.ExchSeg, GetTransactionType(), plcOrd.AcctId);
+                    NorenStores.entityStore.nkc(plcOrd.ExchSeg, GetTransactionType(), plcOrd.AcctId);
                 }
             }
             catch (System.FormatException ex)
@@ -1349,7 +1349,7 @@ namespace SyvaDex
 
             // The account is chosen after the view mode, because it depends on the exchange and
             // the transaction type, and UpdateViewMode may change both.
-            AccountId = NorenStores.qwx.aijo(Exchange, GetTransactionType());
+            AccountId = NorenStores.entityStore.aijo(Exchange, GetTransactionType());
 
             TwapOrderEntryWin.aasz.mjn(AccountId, true, Exchange);
 
@@ -1387,11 +1387,11 @@ namespace SyvaDex
             {
                 bShowDefaultBtn = false;
 
-                string defaultAccount = NorenStores.qwx.aijj();
+                string defaultAccount = NorenStores.entityStore.aijj();
 
                 if (UFT_Helper.aitx())
                 {
-                    if (string.IsNullOrEmpty(defaultAccount) || !NorenStores.qwx.njx)
+                    if (string.IsNullOrEmpty(defaultAccount) || !NorenStores.entityStore.njx)
                     {
                         TwapOrderEntryWin.aasz.mjs();
                     }
@@ -1408,7 +1408,7 @@ namespace SyvaDex
 
                 // Focus is moved after a 150 ms delay, and the place button is shown again only
                 // then, which blocks a new order in that interval.
-                UFT_Helper.aclv(150, Set_FocusToDefaultControl);
+                UFT_Helper.RunOnStaThreadWhenReady(150, Set_FocusToDefaultControl);
             }
         }
 
@@ -1448,7 +1448,7 @@ namespace SyvaDex
                     plcOrd.TransType = (selectedTransType == TransType.BUY) ? TransType.BUY : TransType.SELL;
                 }
 
-                plcOrd.UserId = NorenStores.qws.LoggedInUser;
+                plcOrd.UserId = NorenStores.userData.LoggedInUser;
 
                 plcOrd.OrdSrc = OrderSource.ORIGIN;
 
@@ -1474,7 +1474,7 @@ namespace SyvaDex
                     }
                     else
                     {
-                        plcOrd.ParticId = NorenStores.qwx.nkd(Exchange, plcOrd.AcctId);
+                        plcOrd.ParticId = NorenStores.entityStore.nkd(Exchange, plcOrd.AcctId);
 
                         if (String.IsNullOrEmpty(plcOrd.ParticId))
                         {
@@ -1492,7 +1492,7 @@ namespace SyvaDex
                     plcOrd.CustFirm = CustFirm.FIRM;
                 }
 
-                if (!NorenStores.qxm.ewq(plcOrd, Symbol))
+                if (!NorenStores.algoQuickStore.ewq(plcOrd, Symbol))
                 {
                     return;
                 }
@@ -1517,9 +1517,9 @@ namespace SyvaDex
                 {
                     AlgoOrd.BpPrice = PriceConvertor.ConvertRupeesToPaisa(((TextEditBase)TwapOrderEntryWin.aass).Text, si);
                 }
-                AlgoOrd.SrcUserId = NorenStores.qws.LoggedInUser;
+                AlgoOrd.SrcUserId = NorenStores.userData.LoggedInUser;
 
-                AlgoOrd.SrcBrokerId = NorenStores.qws.ahjm();
+                AlgoOrd.SrcBrokerId = NorenStores.userData.ahjm();
 
                 AlgoOrd.StartTime = ((int)GeneralConvertor.GetUnixTime(StartTime));
 
@@ -1568,7 +1568,7 @@ namespace SyvaDex
 
                 return false;
             }
-            if (!NorenStores.qxm.ewq(WinName, Exchange))
+            if (!NorenStores.algoQuickStore.ewq(WinName, Exchange))
             {
                 _ = UFT_Helper.acma(TwapOrderEntryWin, UFTConstants.aaup, WinName + UFTConstants.I1iI1iliil1 + Exchange + UFTConstants.liil1lillI1, MsgIcon.Stop);
 
@@ -1807,7 +1807,7 @@ namespace SyvaDex
             }
             //------------------ Order Violation Freeze Quantity Check ----------------------------
 
-            if (CurrentWinMode != UFTConstants.I1i1lii1IlIi.LS && !NorenStores.qxm.ewq(TwapOrderEntryWin.aasr.ajci(), CurrentScrip))
+            if (CurrentWinMode != UFTConstants.I1i1lii1IlIi.LS && !NorenStores.algoQuickStore.ewq(TwapOrderEntryWin.aasr.ajci(), CurrentScrip))
             {
                 _ = TwapOrderEntryWin.aasr.Focus();
 
@@ -1847,11 +1847,11 @@ namespace SyvaDex
 
                 if (ProdList.Count > 0) { SelectedProduct = ProdList[0]; }
 
-                if (NorenStores.qwx != null)
+                if (NorenStores.entityStore != null)
                 {
-                    string defaultAccount = NorenStores.qwx.aijj();
+                    string defaultAccount = NorenStores.entityStore.aijj();
 
-                    if (UFT_Helper.aitx() && !NorenStores.qwx.njx)
+                    if (UFT_Helper.aitx() && !NorenStores.entityStore.njx)
                     {
                         AccountId = string.Empty;
 
@@ -1884,9 +1884,9 @@ namespace SyvaDex
 
                 auctionNumber = null;
 
-                StartTime = NorenStores.qxm.ewq(WinName, true);
+                StartTime = NorenStores.algoQuickStore.ewq(WinName, true);
 
-                EndTime = NorenStores.qxm.ewq(WinName, false);
+                EndTime = NorenStores.algoQuickStore.ewq(WinName, false);
 
                 TimeInterval = UFTConstants.I1III1I1II1;
 

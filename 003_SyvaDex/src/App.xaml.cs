@@ -14,7 +14,7 @@ using SyreVex;
 
 namespace SyvaDex;
 
-public sealed class App : Application
+public sealed partial class App : Application
 {
     public static Window MainWindow;
 
@@ -46,8 +46,8 @@ public sealed class App : Application
     protected override void OnStartup(StartupEventArgs e)
     {
         SetDefaultDllDirectories(4096u);
-        PerfMonitor.utr(n.cor(-184302504));
-        UFTConfig.aauy();
+        PerfMonitor.PerfStart(n.cor(-184302504));
+        UFTConfig.LoadAppConfig();
         NorenControlsStore.UFT_Actions = new UFTActions();
         NorenControlsStore.UFT_Db = new UFTDb();
         AppDomain.CurrentDomain.UnhandledException += delegate (object sender, UnhandledExceptionEventArgs args)
@@ -89,12 +89,12 @@ public sealed class App : Application
                 return;
             }
             UFT_SettingStore.actv();
-            NorenStores.qwq.yau();
-            NorenStores.qwq.yav();
+            NorenStores.settingsStore.LoadCustomThemes();
+            NorenStores.settingsStore.ApplySavedTheme();
         }
         catch (Exception ex)
         {
-            UFT_Helper.acmb(ex);
+            UFT_Helper.LogException(ex);
         }
         base.OnStartup(e);
     }
@@ -110,7 +110,7 @@ public sealed class App : Application
         try
         {
             m_Filepenode = Process.GetCurrentProcess().MainModule.FileName;
-            key = UFT_Helper.aitv(m_Filepenode.ToLowerInvariant().ToString());
+            key = UFT_Helper.GetID(m_Filepenode.ToLowerInvariant().ToString());
             m_FilePath = UFTConstants.aavy + n.cor(-184302099) + key + n.cor(-184302108);
             text2 = n.cor(-184302096) + key;
             text = n.cor(-184302208) + key;
@@ -134,7 +134,7 @@ public sealed class App : Application
         catch (Exception e2)
         {
             flag = true;
-            UFT_Helper.acmb(e2);
+            UFT_Helper.LogException(e2);
         }
         if (!flag)
         {
@@ -158,7 +158,7 @@ public sealed class App : Application
                 }
                 if (!flag3)
                 {
-                    MessageBox.Show(UFTConfig.aauy(n.cor(-184302188)) + n.cor(-184302150), n.cor(-184302216), MessageBoxButton.OK, MessageBoxImage.Information);
+                    MessageBox.Show(UFTConfig.GetConfigValue(n.cor(-184302188)) + n.cor(-184302150), n.cor(-184302216), MessageBoxButton.OK, MessageBoxImage.Information);
                     Application.Current.Shutdown();
                     return false;
                 }
@@ -170,7 +170,7 @@ public sealed class App : Application
                 return false;
             }
         }
-        UFT_Helper.aiud(m_FilePath, Process.GetCurrentProcess().Id.ToString());
+        UFT_Helper.WriteAllTextToFile(m_FilePath, Process.GetCurrentProcess().Id.ToString());
         m_WaitHandle = new EventWaitHandle(initialState: false, EventResetMode.AutoReset, text);
         Task.Run(WaitForNewProcess);
         return true;
@@ -180,9 +180,9 @@ public sealed class App : Application
     {
         try
         {
-            string text = UFTConfig.aauy(n.cor(-184302188));
+            string text = UFTConfig.GetConfigValue(n.cor(-184302188));
             EventWaitHandle signalEventFromPipe;
-            UFT_Helper.acma(pipeName, out signalEventFromPipe, 3000, 250);
+            UFT_Helper.OpenVerifiedExistingMutex(pipeName, out signalEventFromPipe, 3000, 250);
             if (MessageBox.Show(text + n.cor(-184302326), n.cor(-184319943), MessageBoxButton.YesNo, MessageBoxImage.Exclamation, MessageBoxResult.No) == MessageBoxResult.Yes)
             {
                 signalEventFromPipe?.Set();
@@ -193,7 +193,7 @@ public sealed class App : Application
         }
         catch (Exception e)
         {
-            UFT_Helper.acmb(e);
+            UFT_Helper.LogException(e);
         }
         return true;
     }
@@ -205,7 +205,7 @@ public sealed class App : Application
         {
             await Application.Current.Dispatcher.BeginInvoke(new Action(delegate
             {
-                UFT_Exit.acel(MilaBex.NorenConstants.ExitType.Restart, string.Empty);
+                UFT_Exit.ExitApplication(MilaBex.NorenConstants.ExitType.RESTART, string.Empty);
             }));
         }
     }
@@ -228,7 +228,7 @@ public sealed class App : Application
         }
         catch (Exception e)
         {
-            UFT_Helper.acmb(e);
+            UFT_Helper.LogException(e);
         }
         try
         {
@@ -255,7 +255,7 @@ public sealed class App : Application
         }
         catch (Exception e2)
         {
-            UFT_Helper.acmb(e2);
+            UFT_Helper.LogException(e2);
         }
     }
 
@@ -289,7 +289,7 @@ public sealed class App : Application
         }
         catch (Exception e2)
         {
-            UFT_Helper.acmb(e2);
+            UFT_Helper.LogException(e2);
         }
     }
 
@@ -321,7 +321,7 @@ public sealed class App : Application
         }
         catch (Exception e)
         {
-            UFT_Helper.acmb(e);
+            UFT_Helper.LogException(e);
         }
         return false;
     }
@@ -367,40 +367,15 @@ public sealed class App : Application
         }
         contents = contents + n.cor(-184300720) + UFTFocusAssist.GetWinInvokeLog() + n.cor(-184300644);
         contents = contents + n.cor(-184300680) + Diagnostics.aiiz() + n.cor(-184300644);
-        contents = contents + n.cor(-184300798) + NorenStores.rag.aimb() + n.cor(-184300644);
-        contents = contents + n.cor(-184300780) + UFT_Helper.aith();
+        contents = contents + n.cor(-184300798) + NorenStores.logsViewModel.aimb() + n.cor(-184300644);
+        contents = contents + n.cor(-184300780) + UFT_Helper.BuildEnvInformation();
         string contents2 = System.Convert.ToBase64String(System.Text.Encoding.ASCII.GetBytes(contents));
         text += n.cor(-184300741);
         Directory.CreateDirectory(text);
         File.WriteAllText(text + n.cor(-184300748) + now.ToString(n.cor(-184301369)) + n.cor(-184301334), contents2);
         Application.Current.Dispatcher.Invoke(delegate
         {
-            UFT_Exit.acel(MilaBex.NorenConstants.ExitType.FullExit, string.Empty);
+            UFT_Exit.ExitApplication(MilaBex.NorenConstants.ExitType.EXIT, string.Empty);
         });
     }
-
-    [DebuggerNonUserCode]
-    [GeneratedCode("PresentationBuildTasks", "10.0.8.0")]
-    public void InitializeComponent()
-    {
-        if (!this._contentLoaded)
-        {
-            this._contentLoaded = true;
-            base.StartupUri = new Uri(n.cor(-184301337), UriKind.Relative);
-            System.Uri resourceLocator = new Uri(n.cor(-184301420), UriKind.Relative);
-            Application.LoadComponent(this, resourceLocator);
-        }
-    }
-
-    [STAThread]
-    [DebuggerNonUserCode]
-    [GeneratedCode("PresentationBuildTasks", "10.0.8.0")]
-    public static void Main()
-    {
-        App app = new App();
-        app.InitializeComponent();
-        app.Run();
-    }
-
-    private bool _contentLoaded;
 }

@@ -228,7 +228,7 @@ namespace SyvaDex
             if (SelectedItems == null || SelectedItems.Count == 0)
             {
 
-                UFT_Helper.ShowLogAndMsgBox(App.mainWin, "Alert...", "Please select item to Assign.", NorenConstants.IconType.Information);
+                UFT_Helper.ShowLogAndMsgBox(App.MainWindow, "Alert...", "Please select item to Assign.", NorenConstants.IconType.Information);
 
                 return;
 
@@ -240,7 +240,7 @@ namespace SyvaDex
             {
                 if (AssignedGroups.Contains(selectedScripGrp))
                 {
-                    UFT_Helper.ShowLogAndMsgBox(App.mainWin, "Alert...", "Selected ScripGroup is already Assigned.", NorenConstants.IconType.Information);
+                    UFT_Helper.ShowLogAndMsgBox(App.MainWindow, "Alert...", "Selected ScripGroup is already Assigned.", NorenConstants.IconType.Information);
                     return;
                 }
             }
@@ -259,7 +259,7 @@ namespace SyvaDex
             if (SelectedAssignedItems == null || SelectedAssignedItems.Count == 0)
             {
 
-                UFT_Helper.ShowLogAndMsgBox(App.mainWin, "Alert...", "Please select item to Assign.", NorenConstants.IconType.Information);
+                UFT_Helper.ShowLogAndMsgBox(App.MainWindow, "Alert...", "Please select item to Assign.", NorenConstants.IconType.Information);
 
                 return;
 
@@ -272,7 +272,7 @@ namespace SyvaDex
                 // sources.
                 if (!SelectedAssignedItems.Contains(deselectedScripGrp))
                 {
-                    UFT_Helper.ShowLogAndMsgBox(App.mainWin, "Alert...", "Selected ScripGroup is not Already Assigned.", NorenConstants.IconType.Information);
+                    UFT_Helper.ShowLogAndMsgBox(App.MainWindow, "Alert...", "Selected ScripGroup is not Already Assigned.", NorenConstants.IconType.Information);
                     return;
                 }
             }
@@ -306,7 +306,7 @@ namespace SyvaDex
             if (String.IsNullOrEmpty(viewProfileName))
             {
 
-                UFT_Helper.ShowLogAndMsgBox(App.mainWin, "Alert...", "Profile Name cannot be empty", NorenConstants.IconType.Information);
+                UFT_Helper.ShowLogAndMsgBox(App.MainWindow, "Alert...", "Profile Name cannot be empty", NorenConstants.IconType.Information);
 
 
                 return;
@@ -345,8 +345,8 @@ namespace SyvaDex
 
                 // The request carries the broker and user that are logged in, taken at save time,
                 // along with the profile name.
-                ScripGrpObj.SrcBrokerId = NorenStores.qws.GetLoggedInBrokerId();
-                ScripGrpObj.SrcUserId = NorenStores.qws.LoggedInUser;
+                ScripGrpObj.SrcBrokerId = NorenStores.userData.GetLoggedInBrokerId();
+                ScripGrpObj.SrcUserId = NorenStores.userData.LoggedInUser;
 
 
 

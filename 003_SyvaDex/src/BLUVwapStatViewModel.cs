@@ -7,7 +7,7 @@ using CozyMQ;
 using FontAwesome.Sharp;
 using MilaBex;
 using NorenBluApi;
-using SyreVex.OmsProtos;
+using OmsProtos;
 using SyvaDex;
 using SyvaDex.UFT_Stores;
 
@@ -70,7 +70,7 @@ namespace SyvaDex
                     return;
                 }
                 getVwapHistoryCommand = value;
-                frd(nameof(cmdGetVwapHistory));
+                OnPropertyChanged(nameof(cmdGetVwapHistory));
             }
         }
 
@@ -84,7 +84,7 @@ namespace SyvaDex
                     return;
                 }
                 minimizeCommand = value;
-                frd(nameof(cmdMinimizeOE));
+                OnPropertyChanged(nameof(cmdMinimizeOE));
             }
         }
 
@@ -98,7 +98,7 @@ namespace SyvaDex
                     return;
                 }
                 closeCommand = value;
-                frd(nameof(cmdCloseOE));
+                OnPropertyChanged(nameof(cmdCloseOE));
             }
         }
 
@@ -112,7 +112,7 @@ namespace SyvaDex
                     return;
                 }
                 resetUiCommand = value;
-                frd(nameof(cmdResetUI));
+                OnPropertyChanged(nameof(cmdResetUI));
             }
         }
 
@@ -126,7 +126,7 @@ namespace SyvaDex
                     return;
                 }
                 volLotsCommand = value;
-                frd(nameof(cmdVolLots));
+                OnPropertyChanged(nameof(cmdVolLots));
             }
         }
 
@@ -140,7 +140,7 @@ namespace SyvaDex
                     return;
                 }
                 volSpCommand = value;
-                frd(nameof(cmdVolSp));
+                OnPropertyChanged(nameof(cmdVolSp));
             }
         }
 
@@ -154,10 +154,10 @@ namespace SyvaDex
                     return;
                 }
                 volInLots = value;
-                frd(nameof(IsVolInLots));
+                OnPropertyChanged(nameof(IsVolInLots));
                 // Every change to the lots flag is persisted immediately, and ResetState reloads
                 // it for the next window.
-                NorenStores.qwq.yau(UFTConstants.abew, volInLots, false);
+                NorenStores.settingsStore.SetValue(UFTConstants.abew, volInLots, false);
 
             }
         }
@@ -172,13 +172,13 @@ namespace SyvaDex
                     return;
                 }
                 volumeSp = value;
-                frd(nameof(IsVolumeSP));
+                OnPropertyChanged(nameof(IsVolumeSP));
                 // The SP preference is persisted only for CE/PE scrips, which are also the only
                 // case where UpdateSummaryItem halves volume. Toggling it for other scrips changes
                 // the flag but is never saved.
                 if (CurrentScrip?.OptionType == "CE" || CurrentScrip?.OptionType == "PE")
                 {
-                    NorenStores.qwq.yau(UFTConstants.abex, volumeSp, false);
+                    NorenStores.settingsStore.SetValue(UFTConstants.abex, volumeSp, false);
                 }
 
             }
@@ -193,7 +193,7 @@ namespace SyvaDex
                     return;
                 }
                 volSpEnabled = value;
-                frd(nameof(IsVolSPEnabled));
+                OnPropertyChanged(nameof(IsVolSPEnabled));
             }
         }
         public Brush OE_Color
@@ -206,7 +206,7 @@ namespace SyvaDex
                     return;
                 }
                 oeColor = value;
-                frd(nameof(OE_Color));
+                OnPropertyChanged(nameof(OE_Color));
             }
         }
 
@@ -220,7 +220,7 @@ namespace SyvaDex
                     return;
                 }
                 currentBluItem = value;
-                frd(nameof(CurrentBluItem));
+                OnPropertyChanged(nameof(CurrentBluItem));
             }
         }
         public LineBookItem CurrentLineItem
@@ -233,7 +233,7 @@ namespace SyvaDex
                     return;
                 }
                 currentLineItem = value;
-                frd(nameof(CurrentLineItem));
+                OnPropertyChanged(nameof(CurrentLineItem));
             }
         }
 
@@ -247,7 +247,7 @@ namespace SyvaDex
                     return;
                 }
                 currentScrip = value;
-                frd(nameof(CurrentScrip));
+                OnPropertyChanged(nameof(CurrentScrip));
             }
         }
 
@@ -261,7 +261,7 @@ namespace SyvaDex
                     return;
                 }
                 currentExch = value;
-                frd(nameof(CurrentExch));
+                OnPropertyChanged(nameof(CurrentExch));
             }
         }
         public string WindowTitle
@@ -274,7 +274,7 @@ namespace SyvaDex
                     return;
                 }
                 windowTitle = value;
-                frd(nameof(WindowTitle));
+                OnPropertyChanged(nameof(WindowTitle));
             }
         }
         public ObservableCollection<VWAPSummarItem> BluVWAPList
@@ -287,7 +287,7 @@ namespace SyvaDex
                     return;
                 }
                 bluVwapList = value;
-                frd(nameof(BluVWAPList));
+                OnPropertyChanged(nameof(BluVWAPList));
             }
         }
         public Dictionary<string, VWAPSummarItem> BLuVWAPMap
@@ -300,7 +300,7 @@ namespace SyvaDex
                     return;
                 }
                 bluVwapMap = value;
-                frd(nameof(BLuVWAPMap));
+                OnPropertyChanged(nameof(BLuVWAPMap));
             }
         }
         public bool EnableVWAPButton
@@ -313,7 +313,7 @@ namespace SyvaDex
                     return;
                 }
                 enableVwapButton = value;
-                frd(nameof(EnableVWAPButton));
+                OnPropertyChanged(nameof(EnableVWAPButton));
             }
         }
         public bool IsBluBookInvoke
@@ -326,7 +326,7 @@ namespace SyvaDex
                     return;
                 }
                 isBluBookInvoke = value;
-                frd(nameof(IsBluBookInvoke));
+                OnPropertyChanged(nameof(IsBluBookInvoke));
             }
         }
         public string TransType
@@ -339,7 +339,7 @@ namespace SyvaDex
                     return;
                 }
                 transType = value;
-                frd(nameof(TransType));
+                OnPropertyChanged(nameof(TransType));
 
                 // Any side other than "BUY", including an empty string, gets the sell color.
                 if (TransType == "BUY")
@@ -362,7 +362,7 @@ namespace SyvaDex
                     return;
                 }
                 showPercInfo = value;
-                frd(nameof(bShowPercInfo));
+                OnPropertyChanged(nameof(bShowPercInfo));
             }
         }
 
@@ -376,7 +376,7 @@ namespace SyvaDex
                     return;
                 }
                 symbol = value;
-                frd(nameof(Symbol));
+                OnPropertyChanged(nameof(Symbol));
             }
         }
 
@@ -390,7 +390,7 @@ namespace SyvaDex
                     return;
                 }
                 basketQty = value;
-                frd(nameof(BasketQty));
+                OnPropertyChanged(nameof(BasketQty));
             }
         }
 
@@ -404,7 +404,7 @@ namespace SyvaDex
                     return;
                 }
                 accountId = value;
-                frd(nameof(AccountId));
+                OnPropertyChanged(nameof(AccountId));
             }
         }
 
@@ -418,7 +418,7 @@ namespace SyvaDex
                     return;
                 }
                 totalExecs = value;
-                frd(nameof(TotalExecs));
+                OnPropertyChanged(nameof(TotalExecs));
             }
         }
 
@@ -432,7 +432,7 @@ namespace SyvaDex
                     return;
                 }
                 nseExecs = value;
-                frd(nameof(NseExecs));
+                OnPropertyChanged(nameof(NseExecs));
             }
         }
 
@@ -446,7 +446,7 @@ namespace SyvaDex
                     return;
                 }
                 bseExecs = value;
-                frd(nameof(BseExecs));
+                OnPropertyChanged(nameof(BseExecs));
             }
         }
         public string MaxPrice
@@ -459,7 +459,7 @@ namespace SyvaDex
                     return;
                 }
                 maxPrice = value;
-                frd(nameof(MaxPrice));
+                OnPropertyChanged(nameof(MaxPrice));
             }
         }
         public string MinPrice
@@ -472,7 +472,7 @@ namespace SyvaDex
                     return;
                 }
                 minPrice = value;
-                frd(nameof(MinPrice));
+                OnPropertyChanged(nameof(MinPrice));
             }
         }
         public DateTime? StartTime
@@ -485,7 +485,7 @@ namespace SyvaDex
                     return;
                 }
                 startTime = value;
-                frd(nameof(StartTime));
+                OnPropertyChanged(nameof(StartTime));
             }
         }
 
@@ -499,7 +499,7 @@ namespace SyvaDex
                     return;
                 }
                 endTime = value;
-                frd(nameof(EndTime));
+                OnPropertyChanged(nameof(EndTime));
             }
         }
         public string defTimeMask
@@ -512,7 +512,7 @@ namespace SyvaDex
                     return;
                 }
                 timeMask = value;
-                frd(nameof(defTimeMask));
+                OnPropertyChanged(nameof(defTimeMask));
             }
         }
         /// <summary>
@@ -759,14 +759,14 @@ namespace SyvaDex
             BLuVWAPMap.Clear();
             if (CurrentBluItem != null && IsBluBookInvoke)
             {
-                CurrentBluItem = NorenStores.qxa.aiwi(CurrentBluItem.BasketOrdId);
+                CurrentBluItem = NorenStores.bluStore.aiwi(CurrentBluItem.BasketOrdId);
                 UpdateExecQuantities();
             }
             else if (CurrentLineItem != null)
             {
                 // If the store returns null, CurrentLineItem becomes null and RequestVwapSummary
                 // sends no windows for it.
-                CurrentLineItem = NorenStores.qxa.adhj(CurrentLineItem.BasketOrdId, CurrentLineItem.LineOrdId, CurrentLineItem.SubLineOrdId);
+                CurrentLineItem = NorenStores.bluStore.adhj(CurrentLineItem.BasketOrdId, CurrentLineItem.LineOrdId, CurrentLineItem.SubLineOrdId);
                 UpdateExecQuantities();
             }
             RequestVwapSummary();
@@ -802,9 +802,9 @@ namespace SyvaDex
                     }
                     else
                     {
-                        NseExecs = UFT_Convertor.GetQtyinLots.Invoke(CurrentBluItem.NseTradeQty, CurrentScrip.ScripInfo);
-                        BseExecs = UFT_Convertor.GetQtyinLots.Invoke(CurrentBluItem.BseTradeQty, CurrentScrip.ScripInfo);
-                        BasketQty = UFT_Convertor.GetQtyinLots.Invoke(CurrentBluItem.Qtytofill, CurrentScrip.ScripInfo);
+                        NseExecs = UFT_Convertor.GetQtyinLots(CurrentBluItem.NseTradeQty, CurrentScrip.ScripInfo);
+                        BseExecs = UFT_Convertor.GetQtyinLots(CurrentBluItem.BseTradeQty, CurrentScrip.ScripInfo);
+                        BasketQty = UFT_Convertor.GetQtyinLots(CurrentBluItem.Qtytofill, CurrentScrip.ScripInfo);
                     }
                     TotalExecs = NseExecs + BseExecs;
                 }
@@ -812,9 +812,9 @@ namespace SyvaDex
                 {
                     if (SyreVex.ExchangePref.IsExchLoggedInLots(CurrentScrip.ScripInfo.Exchange))
                     {
-                        NseExecs = UFT_Convertor.GetQtyinWts.Invoke(CurrentBluItem.NseTradeQty, CurrentScrip.ScripInfo);
-                        BseExecs = UFT_Convertor.GetQtyinWts.Invoke(CurrentBluItem.BseTradeQty, CurrentScrip.ScripInfo);
-                        BasketQty = UFT_Convertor.GetQtyinWts.Invoke(CurrentBluItem.Qtytofill, CurrentScrip.ScripInfo);
+                        NseExecs = UFT_Convertor.GetQtyinWts(CurrentBluItem.NseTradeQty, CurrentScrip.ScripInfo);
+                        BseExecs = UFT_Convertor.GetQtyinWts(CurrentBluItem.BseTradeQty, CurrentScrip.ScripInfo);
+                        BasketQty = UFT_Convertor.GetQtyinWts(CurrentBluItem.Qtytofill, CurrentScrip.ScripInfo);
                     }
                     else
                     {
@@ -837,9 +837,9 @@ namespace SyvaDex
                     }
                     else
                     {
-                        NseExecs = UFT_Convertor.GetQtyinLots.Invoke(CurrentLineItem.NseTradeQty, CurrentScrip.ScripInfo);
-                        BseExecs = UFT_Convertor.GetQtyinLots.Invoke(CurrentLineItem.BseTradeQty, CurrentScrip.ScripInfo);
-                        BasketQty = UFT_Convertor.GetQtyinLots.Invoke(CurrentLineItem.Qtytofill, CurrentScrip.ScripInfo);
+                        NseExecs = UFT_Convertor.GetQtyinLots(CurrentLineItem.NseTradeQty, CurrentScrip.ScripInfo);
+                        BseExecs = UFT_Convertor.GetQtyinLots(CurrentLineItem.BseTradeQty, CurrentScrip.ScripInfo);
+                        BasketQty = UFT_Convertor.GetQtyinLots(CurrentLineItem.Qtytofill, CurrentScrip.ScripInfo);
                     }
                     TotalExecs = NseExecs + BseExecs;
                 }
@@ -847,9 +847,9 @@ namespace SyvaDex
                 {
                     if (SyreVex.ExchangePref.IsExchLoggedInLots(CurrentScrip.ScripInfo.Exchange))
                     {
-                        NseExecs = UFT_Convertor.GetQtyinWts.Invoke(CurrentLineItem.NseTradeQty, CurrentScrip.ScripInfo);
-                        BseExecs = UFT_Convertor.GetQtyinWts.Invoke(CurrentLineItem.BseTradeQty, CurrentScrip.ScripInfo);
-                        BasketQty = UFT_Convertor.GetQtyinWts.Invoke(CurrentLineItem.Qtytofill, CurrentScrip.ScripInfo);
+                        NseExecs = UFT_Convertor.GetQtyinWts(CurrentLineItem.NseTradeQty, CurrentScrip.ScripInfo);
+                        BseExecs = UFT_Convertor.GetQtyinWts(CurrentLineItem.BseTradeQty, CurrentScrip.ScripInfo);
+                        BasketQty = UFT_Convertor.GetQtyinWts(CurrentLineItem.Qtytofill, CurrentScrip.ScripInfo);
                     }
                     else
                     {
@@ -908,7 +908,7 @@ namespace SyvaDex
             MaxPrice = string.Empty;
             // Assigning IsVolInLots here persists the loaded value back through the property
             // setter.
-            IsVolInLots = NorenStores.qwq.yav(UFTConstants.abew, false);
+            IsVolInLots = NorenStores.settingsStore.GetValue(UFTConstants.abew, false);
             StartTime = null;
             bShowPercInfo = false;
             EndTime = null;
@@ -1026,10 +1026,10 @@ namespace SyvaDex
         public void UpdateSummaryItem(VWAPSummarItem item, ulong requestId, VWAPSummaryCombined summary, double execQty)
         {
             var volume = summary.TotalVolume;
-            var price = PriceConvertor.ConvertPaisaToRupees(UFT_Convertor.DblToLongValue.Invoke(summary.Vwap), CurrentScrip.ScripInfo);
+            var price = PriceConvertor.ConvertPaisaToRupees(UFT_Convertor.DblToLongValue(summary.Vwap), CurrentScrip.ScripInfo);
             if (IsVolInLots)
             {
-                volume = UFT_Convertor.GetQtyinLots.Invoke(volume, CurrentScrip.ScripInfo);
+                volume = UFT_Convertor.GetQtyinLots(volume, CurrentScrip.ScripInfo);
             }
             // Share of traded volume is execQty / volume * 100, rounded to two places; for example
             // 250 executed against 10000 traded gives "2.5%". "-" is shown when either side is
@@ -1073,7 +1073,7 @@ namespace SyvaDex
         public void UpdateSummaryItem(VWAPSummarItem item, ulong requestId, VWAPSummary summary, double execQty)
         {
             var volume = summary.TotalVolume;
-            var price = PriceConvertor.ConvertPaisaToRupees(UFT_Convertor.DblToLongValue.Invoke(summary.Vwap), CurrentScrip.ScripInfo);
+            var price = PriceConvertor.ConvertPaisaToRupees(UFT_Convertor.DblToLongValue(summary.Vwap), CurrentScrip.ScripInfo);
             if (CurrentScrip.OptionType == "CE" || CurrentScrip.OptionType == "PE")
             {
                 // For CE/PE scrips with IsVolumeSP on, the reported volume is halved using integer
@@ -1083,7 +1083,7 @@ namespace SyvaDex
             }
             if (IsVolInLots)
             {
-                volume = UFT_Convertor.GetQtyinLots.Invoke(volume, CurrentScrip.ScripInfo);
+                volume = UFT_Convertor.GetQtyinLots(volume, CurrentScrip.ScripInfo);
             }
             // Uses the same share rule as the combined overload, but volume here may already be
             // halved for options and converted to lots before the comparison. With IsVolumeSP on,

@@ -373,7 +373,7 @@ namespace SyvaDex
 				if(isFailure)
 				{
 					ApiUtils.RespErrCodeHandler(body, true, true, "");
-					UFT_Helper.LogMessage("" + DeltaReportList.Count.ToString(), "", NorenConstants.LogMsgType.error);
+					UFT_Helper.ShowLogMessage("" + DeltaReportList.Count.ToString(), "", NorenConstants.LogMsgType.error);
 					return;
 				}
 				if(resp == null) return;

@@ -10,7 +10,6 @@ using System.Windows.Threading;
 using DevExpress.Xpf.Core;
 using MilaBex;
 using SyreVex;
-using SyvaDex.CALVERIX_Stores;
 using static MilaBex.NorenConstants;
 
 
@@ -366,7 +365,7 @@ public sealed partial class ChangePasswordWin : WindowBase
         tbNewPass.InitializeCALVERIX("Enter New Password", "*", "Upper+Lower AlphaNumeric, Minimum Length " + CALVERIXConfig.PWDMINSIZE, 20);
         tbConfirmPass.InitializeCALVERIX("Confirm New Password", "*", "Minimum Length " + CALVERIXConfig.PWDMINSIZE, 20);
 
-        NorenStores.rds.change_password = this;
+        NorenStores.NorenWindows.change_password = this;
     }
 
     private void HandleEvents(object sender, RoutedEventArgs e)
@@ -406,10 +405,10 @@ public sealed partial class ChangePasswordWin : WindowBase
             return;
         }
 
-        if (password.Equals(NorenStores.qws.LoggedInUser))
+        if (password.Equals(NorenStores.userData.LoggedInUser))
         {
             tbNewPass.SetFocus();
-            CALVERIX_Helper.ShowPopup(NorenStores.rds.re, "Invalid Entry", "New password can't be same as the LoginID", MsgBoxButtons.OK, IconType.Warning, true, string.Empty);
+            CALVERIX_Helper.ShowPopup(NorenStores.NorenWindows.re, "Invalid Entry", "New password can't be same as the LoginID", MsgBoxButtons.OK, IconType.Warning, true, string.Empty);
             return;
         }
 
@@ -420,7 +419,7 @@ public sealed partial class ChangePasswordWin : WindowBase
         }
 
         // cpassword equals password here, so either could be sent as the new password.
-        ReqBroker.SendChangePassword(new OnResponse(NorenStores.qwf.CHPass), NorenStores.qws.LoggedInUser, cpassword, curpassword, "CALVERIX");
+        ReqBroker.SendChangePassword(new OnResponse(NorenStores.NorenUFT_Handler.CHPass), NorenStores.userData.LoggedInUser, cpassword, curpassword, "CALVERIX");
     }
 
     public override void OnShowWindow(object[] _psPara)

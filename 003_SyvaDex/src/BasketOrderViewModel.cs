@@ -69,14 +69,14 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
             isCOBOBasket = value;
 
-            frd(nameof(IsCOBOBasket)); // nameof(IsCOBOBasket)
+            OnPropertyChanged(nameof(IsCOBOBasket)); // nameof(IsCOBOBasket)
 
             if (!IsCOBOBasket)
             {
                 IsBOBasket = false;
                 IsCOBasket = false;
 
-                if (NorenStores.qws.ahgq.Contains("f()/`$ktc"))
+                if (NorenStores.userData.ahgq.Contains("f()/`$ktc"))
                     IsPlaceAlgoVisible = true;
             }
             else
@@ -95,7 +95,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             isCOBOTrial = value;
-            frd(nameof(IsCOBOTrial)); // nameof(IsCOBOTrial)
+            OnPropertyChanged(nameof(IsCOBOTrial)); // nameof(IsCOBOTrial)
         }
     } // to enable & disable controls with trial setting
 
@@ -108,7 +108,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             isCOTrialEnabled = value;
-            frd(nameof(IsCOTrialEnabled)); // nameof(IsCOTrialEnabled)
+            OnPropertyChanged(nameof(IsCOTrialEnabled)); // nameof(IsCOTrialEnabled)
         }
     }
 
@@ -122,7 +122,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
             slPrice = value;
 
-            frd(nameof(SLPrice)); // nameof(SLPrice)
+            OnPropertyChanged(nameof(SLPrice)); // nameof(SLPrice)
         }
     }
 
@@ -136,7 +136,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
             targetPrice = value;
 
-            frd(nameof(TargetPrice)); // nameof(TargetPrice)
+            OnPropertyChanged(nameof(TargetPrice)); // nameof(TargetPrice)
         }
     }
 
@@ -150,7 +150,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
             trailingSLPrice = value;
 
-            frd(nameof(TrailingSLPrice)); // nameof(TrailingSLPrice)
+            OnPropertyChanged(nameof(TrailingSLPrice)); // nameof(TrailingSLPrice)
         }
     }
 
@@ -163,7 +163,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             isTrailingCheck = value;
-            frd(nameof(IsTrailingCheck)); // nameof(IsTrailingCheck)
+            OnPropertyChanged(nameof(IsTrailingCheck)); // nameof(IsTrailingCheck)
         }
     }
 
@@ -176,7 +176,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             isNormalBasket = value;
-            frd(nameof(IsNormalBasket)); // nameof(IsNormalBasket)
+            OnPropertyChanged(nameof(IsNormalBasket)); // nameof(IsNormalBasket)
         }
     }
 
@@ -190,7 +190,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
             isCOBasket = value;
 
-            frd(nameof(IsCOBasket)); // nameof(IsCOBasket)
+            OnPropertyChanged(nameof(IsCOBasket)); // nameof(IsCOBasket)
 
 
             // Cover and bracket exclude each other. Setting either one forces the combined flag on
@@ -214,7 +214,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
             isBOBasket = value;
 
-            frd(nameof(IsBOBasket)); // nameof(IsBOBasket)
+            OnPropertyChanged(nameof(IsBOBasket)); // nameof(IsBOBasket)
 
 
             if (IsBOBasket)
@@ -237,7 +237,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
 
             basketsList = value;
-            frd(nameof(BasketsList)); // nameof(BasketsList)
+            OnPropertyChanged(nameof(BasketsList)); // nameof(BasketsList)
         }
     }
 
@@ -250,7 +250,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             basketFilePaths = value;
-            frd(nameof(bsktFilePaths)); // nameof(bsktFilePaths)
+            OnPropertyChanged(nameof(bsktFilePaths)); // nameof(bsktFilePaths)
         }
     }
 
@@ -263,7 +263,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             statusBarBuyQty = value;
-            frd(nameof(StatusBarBuyQty)); // nameof(StatusBarBuyQty)
+            OnPropertyChanged(nameof(StatusBarBuyQty)); // nameof(StatusBarBuyQty)
         }
     }
 
@@ -276,7 +276,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             statusBarSellQty = value;
-            frd(nameof(StatusBarSellQty)); // nameof(StatusBarSellQty)
+            OnPropertyChanged(nameof(StatusBarSellQty)); // nameof(StatusBarSellQty)
         }
     }
 
@@ -289,7 +289,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             statusBarBuyVal = value;
-            frd(nameof(StatusBarBuyVal)); // nameof(StatusBarBuyVal)
+            OnPropertyChanged(nameof(StatusBarBuyVal)); // nameof(StatusBarBuyVal)
         }
     }
 
@@ -302,7 +302,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             statusBarSellVal = value;
-            frd(nameof(StatusBarSellVal)); // nameof(StatusBarSellVal)
+            OnPropertyChanged(nameof(StatusBarSellVal)); // nameof(StatusBarSellVal)
         }
     }
 
@@ -320,7 +320,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             selectedFile = value;
-            frd(nameof(selectedFilePath));
+            OnPropertyChanged(nameof(selectedFilePath));
 
             if (!string.IsNullOrWhiteSpace(selectedFile))
             {
@@ -353,7 +353,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
         cmdMinimizeBskt = new(OnMinimize);
         cmdCloseBskt = new(OnClose);
         UFT_Helper.acmi();
-        string cfgPath = NorenStores.qwq.yau(UFTConstants.abag, string.Empty);
+        string cfgPath = NorenStores.settingsStore.GetValue(UFTConstants.abag, string.Empty);
         if (!string.IsNullOrEmpty(cfgPath))
             LoadBasketFolder(cfgPath, true);
 
@@ -373,7 +373,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
             currentScrip = value;
 
-            frd(nameof(CurrentScrip)); // nameof(CurrentScrip)
+            OnPropertyChanged(nameof(CurrentScrip)); // nameof(CurrentScrip)
         }
     }
 
@@ -397,14 +397,14 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 // The field is stored before the lists are rebuilt, because the dependent lookups
                 // and the window calls below read it.
                 exchange = value;
-                frd(nameof(Exchange)); // nameof(Exchange)      
+                OnPropertyChanged(nameof(Exchange)); // nameof(Exchange)      
 
 
-                TransTypes = NorenStores.qws.ajdk(exchange);
+                TransTypes = NorenStores.userData.ajdk(exchange);
 
                 {
-                    ProdList = NorenStores.qws.ahji(exchange, UFTConstants.xa.Default, true, false, false, string.Empty);
-                    OrderTypes = new(NorenStores.qws.ahjj(UFTConstants.xa.Basket, exchange, string.Empty));
+                    ProdList = NorenStores.userData.ahji(exchange, UFTConstants.xa.Default, true, false, false, string.Empty);
+                    OrderTypes = new(NorenStores.userData.ahjj(UFTConstants.xa.Basket, exchange, string.Empty));
                     // Cover and bracket baskets drop one order type. They drop a second one as
                     // well unless a feature flag keeps it. Another flag drops both types for every
                     // basket kind.
@@ -426,7 +426,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                             OrderTypes.Remove("f`$hp``$;ulq");
                     }
 
-                    OrderDurations = NorenStores.qws.ahji(UFTConstants.xa.Default, exchange, string.Empty);
+                    OrderDurations = NorenStores.userData.ahji(UFTConstants.xa.Default, exchange, string.Empty);
                 }
 
                 if (OrderTypes.Count > 0)
@@ -457,7 +457,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                     LoadCustFirms(exchange, null, null);
                 }
 
-                ExchPcodeList = NorenStores.qwx.aijq(exchange);
+                ExchPcodeList = NorenStores.entityStore.aijq(exchange);
                 if (ExchPcodeList.Count > 0)
                 {
                     Exch_Pcode = ExchPcodeList[0];
@@ -488,7 +488,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             accountId = value;
-            frd(nameof(AccountId)); // nameof(AccountId)
+            OnPropertyChanged(nameof(AccountId)); // nameof(AccountId)
         }
     }
 
@@ -501,7 +501,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             custFirm = value;
-            frd(nameof(CustFirm)); // nameof(CustFirm)
+            OnPropertyChanged(nameof(CustFirm)); // nameof(CustFirm)
         }
     }
 
@@ -514,7 +514,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             prodList = value;
-            frd(nameof(ProdList)); // nameof(ProdList)
+            OnPropertyChanged(nameof(ProdList)); // nameof(ProdList)
         }
     }
 
@@ -527,7 +527,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             selectedProduct = value;
-            frd(nameof(SelectedProduct)); // nameof(SelectedProduct)
+            OnPropertyChanged(nameof(SelectedProduct)); // nameof(SelectedProduct)
         }
     }
 
@@ -540,7 +540,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             orderTypes = value;
-            frd(nameof(OrderTypes)); // nameof(OrderTypes)
+            OnPropertyChanged(nameof(OrderTypes)); // nameof(OrderTypes)
         }
     }
 
@@ -553,7 +553,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             orderDurations = value;
-            frd(nameof(OrderDurations)); // nameof(OrderDurations)
+            OnPropertyChanged(nameof(OrderDurations)); // nameof(OrderDurations)
         }
     }
 
@@ -566,7 +566,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             transTypes = value;
-            frd(nameof(TransTypes));
+            OnPropertyChanged(nameof(TransTypes));
         }
     }
 
@@ -579,7 +579,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             selectedTransType = value;
-            frd(nameof(SelectedTransType)); // nameof(SelectedTransType)
+            OnPropertyChanged(nameof(SelectedTransType)); // nameof(SelectedTransType)
 
             // In modify mode the account list is left as it is, so the edited item's account is
             // not replaced.
@@ -603,7 +603,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             selectedOrderType = value;
-            frd(nameof(SelectedOrderType)); // nameof(SelectedOrderType)
+            OnPropertyChanged(nameof(SelectedOrderType)); // nameof(SelectedOrderType)
         }
     }
 
@@ -616,7 +616,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             selectedOrdDur = value;
-            frd(nameof(SelectedOrdDur)); // nameof(SelectedOrdDur)
+            OnPropertyChanged(nameof(SelectedOrdDur)); // nameof(SelectedOrdDur)
 
             DataValidator.mnm(window?.gdu, Exchange, selectedOrdDur);
         }
@@ -631,7 +631,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             price = value;
-            frd(nameof(Price)); // nameof(Price)
+            OnPropertyChanged(nameof(Price)); // nameof(Price)
         }
     }
 
@@ -644,7 +644,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             triggerPrice = value;
-            frd(nameof(TriggerPrice)); // nameof(TriggerPrice)
+            OnPropertyChanged(nameof(TriggerPrice)); // nameof(TriggerPrice)
         }
     }
 
@@ -657,7 +657,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             duplicateCount = value;
-            frd(nameof(dupCount)); // nameof(dupCount)
+            OnPropertyChanged(nameof(dupCount)); // nameof(dupCount)
         }
     }
 
@@ -685,7 +685,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 TextDiscQty = DataValidator.mnm(value, Exchange, TextDiscQty, SelectedOrdDur, string.Empty);
 
             qty = value;
-            frd(nameof(Qty)); // nameof(Qty)
+            OnPropertyChanged(nameof(Qty)); // nameof(Qty)
         }
     }
 
@@ -698,7 +698,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             discQty = value;
-            frd(nameof(TextDiscQty)); // nameof(TextDiscQty)
+            OnPropertyChanged(nameof(TextDiscQty)); // nameof(TextDiscQty)
         }
     }
 
@@ -711,7 +711,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             remarks = value;
-            frd(nameof(TextRemarks)); // nameof(TextRemarks)
+            OnPropertyChanged(nameof(TextRemarks)); // nameof(TextRemarks)
         }
     }
 
@@ -724,7 +724,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             winTitle = value;
-            frd(nameof(WinTittle)); // nameof(WinTittle)
+            OnPropertyChanged(nameof(WinTittle)); // nameof(WinTittle)
         }
     }
 
@@ -737,7 +737,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             btnVisibility = value;
-            frd(nameof(BtnVisibility)); // nameof(BtnVisibility)
+            OnPropertyChanged(nameof(BtnVisibility)); // nameof(BtnVisibility)
         }
     }
 
@@ -750,7 +750,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             isPlaceAlgoVisible = value;
-            frd(nameof(IsPlaceAlgoVisible)); // nameof(IsPlaceAlgoVisible)
+            OnPropertyChanged(nameof(IsPlaceAlgoVisible)); // nameof(IsPlaceAlgoVisible)
         }
     }
 
@@ -763,7 +763,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             isBuy = value;
-            frd(nameof(IsBuy)); // nameof(IsBuy)
+            OnPropertyChanged(nameof(IsBuy)); // nameof(IsBuy)
         }
     }
 
@@ -776,7 +776,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             isAmoBasketWindow = value;
-            frd(nameof(IsAmoBasketWindow)); // nameof(IsAmoBasketWindow)
+            OnPropertyChanged(nameof(IsAmoBasketWindow)); // nameof(IsAmoBasketWindow)
 
             if (IsAmoBasketWindow)
             {
@@ -784,7 +784,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             }
             else
             {
-                if (NorenStores.qws.ahgq.Contains("f()/`$ktc"))
+                if (NorenStores.userData.ahgq.Contains("f()/`$ktc"))
                     IsPlaceAlgoVisible = true;
             }
         }
@@ -799,7 +799,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             selectedBsktItems = value;
-            frd(nameof(SelectedBsktItems)); // nameof(SelectedBsktItems)
+            OnPropertyChanged(nameof(SelectedBsktItems)); // nameof(SelectedBsktItems)
         }
     }
 
@@ -812,7 +812,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             selectedBsktItem = value;
-            frd(nameof(SelectedBsktItem)); // nameof(SelectedBsktItem)
+            OnPropertyChanged(nameof(SelectedBsktItem)); // nameof(SelectedBsktItem)
         }
     }
 
@@ -825,7 +825,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             currentSelectedBsktItem = value;
-            frd(nameof(curSelectedBsktItem)); // nameof(curSelectedBsktItem)
+            OnPropertyChanged(nameof(curSelectedBsktItem)); // nameof(curSelectedBsktItem)
         }
     }
 
@@ -838,7 +838,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             modifyItem = value;
-            frd(nameof(ModifyItem)); // nameof(ModifyItem)
+            OnPropertyChanged(nameof(ModifyItem)); // nameof(ModifyItem)
         }
     }
 
@@ -849,7 +849,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
         {
             if (Equals(optimizeBasketCommand, value)) return;
             optimizeBasketCommand = value;
-            frd(nameof(cmdClickOptimizeBasket)); // nameof(cmdClickOptimizeBasket)
+            OnPropertyChanged(nameof(cmdClickOptimizeBasket)); // nameof(cmdClickOptimizeBasket)
         }
     }
 
@@ -860,7 +860,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
         {
             if (Equals(basketOrderMarginCommand, value)) return;
             basketOrderMarginCommand = value;
-            frd(nameof(cmdClickBasketOrderMargin)); // nameof(cmdClickBasketOrderMargin)
+            OnPropertyChanged(nameof(cmdClickBasketOrderMargin)); // nameof(cmdClickBasketOrderMargin)
         }
     }
 
@@ -873,7 +873,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             addToBasketCommand = value;
-            frd(nameof(cmdAddToBasket)); // nameof(cmdAddToBasket)
+            OnPropertyChanged(nameof(cmdAddToBasket)); // nameof(cmdAddToBasket)
         }
     }
 
@@ -886,7 +886,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             clearBasketsCommand = value;
-            frd(nameof(cmdClearBaskets)); // nameof(cmdClearBaskets)
+            OnPropertyChanged(nameof(cmdClearBaskets)); // nameof(cmdClearBaskets)
         }
     }
 
@@ -899,7 +899,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             placeBasketCommand = value;
-            frd(nameof(cmdPlaceBasket)); // nameof(cmdPlaceBasket)
+            OnPropertyChanged(nameof(cmdPlaceBasket)); // nameof(cmdPlaceBasket)
         }
     }
 
@@ -912,7 +912,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             placePAmoBasketCommand = value;
-            frd(nameof(cmdPlacePAmoBasket)); // nameof(cmdPlacePAmoBasket)
+            OnPropertyChanged(nameof(cmdPlacePAmoBasket)); // nameof(cmdPlacePAmoBasket)
         }
     }
 
@@ -925,7 +925,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             placeAmoBasketCommand = value;
-            frd(nameof(cmdPlaceAmoBasket)); // nameof(cmdPlaceAmoBasket)
+            OnPropertyChanged(nameof(cmdPlaceAmoBasket)); // nameof(cmdPlaceAmoBasket)
         }
     }
 
@@ -938,7 +938,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             importBasketCommand = value;
-            frd(nameof(cmdImportBasket)); // nameof(cmdImportBasket)
+            OnPropertyChanged(nameof(cmdImportBasket)); // nameof(cmdImportBasket)
         }
     }
 
@@ -951,7 +951,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             exportBasketCommand = value;
-            frd(nameof(cmdExportBasket)); // nameof(cmdExportBasket)
+            OnPropertyChanged(nameof(cmdExportBasket)); // nameof(cmdExportBasket)
         }
     }
 
@@ -964,7 +964,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             checkAllCommand = value;
-            frd(nameof(cmdCheckAll)); // nameof(cmdCheckAll)
+            OnPropertyChanged(nameof(cmdCheckAll)); // nameof(cmdCheckAll)
         }
     }
 
@@ -977,7 +977,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             deleteBasketCommand = value;
-            frd(nameof(cmdDeleteBasket)); // nameof(cmdDeleteBasket)
+            OnPropertyChanged(nameof(cmdDeleteBasket)); // nameof(cmdDeleteBasket)
         }
     }
 
@@ -990,7 +990,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             unCheckAllCommand = value;
-            frd(nameof(cmdUnCheckAll)); // nameof(cmdUnCheckAll)
+            OnPropertyChanged(nameof(cmdUnCheckAll)); // nameof(cmdUnCheckAll)
         }
     }
 
@@ -1003,7 +1003,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             minimizeCommand = value;
-            frd(nameof(cmdMinimizeBskt)); // nameof(cmdMinimizeBskt)
+            OnPropertyChanged(nameof(cmdMinimizeBskt)); // nameof(cmdMinimizeBskt)
         }
     }
 
@@ -1016,7 +1016,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             closeCommand = value;
-            frd(nameof(cmdCloseBskt)); // nameof(cmdCloseBskt)
+            OnPropertyChanged(nameof(cmdCloseBskt)); // nameof(cmdCloseBskt)
         }
     }
 
@@ -1029,7 +1029,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             maximizeCommand = value;
-            frd(nameof(cmdMaximizeBskt)); // nameof(cmdMaximizeBskt)
+            OnPropertyChanged(nameof(cmdMaximizeBskt)); // nameof(cmdMaximizeBskt)
         }
     }
 
@@ -1042,7 +1042,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             prefOnPriceCommand = value;
-            frd(nameof(cmdPrefOnPrice)); // nameof(cmdPrefOnPrice)
+            OnPropertyChanged(nameof(cmdPrefOnPrice)); // nameof(cmdPrefOnPrice)
         }
     }
 
@@ -1055,7 +1055,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             placeAlgoBasketCommand = value;
-            frd(nameof(cmdPlaceAlgoBasket)); // nameof(cmdPlaceAlgoBasket)
+            OnPropertyChanged(nameof(cmdPlaceAlgoBasket)); // nameof(cmdPlaceAlgoBasket)
         }
     }
 
@@ -1068,7 +1068,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             scripAlertCommand = value;
-            frd(nameof(cmdScripAlert)); // nameof(cmdScripAlert)
+            OnPropertyChanged(nameof(cmdScripAlert)); // nameof(cmdScripAlert)
         }
     }
 
@@ -1081,7 +1081,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             applyPriceCommand = value;
-            frd(nameof(cmdApplyPrice)); // nameof(cmdApplyPrice)
+            OnPropertyChanged(nameof(cmdApplyPrice)); // nameof(cmdApplyPrice)
         }
     }
 
@@ -1094,7 +1094,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             multiplierFactorCommand = value;
-            frd(nameof(cmdMultiplierFactor)); // nameof(cmdMultiplierFactor)
+            OnPropertyChanged(nameof(cmdMultiplierFactor)); // nameof(cmdMultiplierFactor)
         }
     }
 
@@ -1107,7 +1107,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             modifyClientCommand = value;
-            frd(nameof(cmdModifyClient)); // nameof(cmdModifyClient)
+            OnPropertyChanged(nameof(cmdModifyClient)); // nameof(cmdModifyClient)
         }
     }
 
@@ -1120,11 +1120,11 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             modifyOrderSideCommand = value;
-            frd(nameof(cmdModifyOrderSide)); // nameof(cmdModifyOrderSide)
+            OnPropertyChanged(nameof(cmdModifyOrderSide)); // nameof(cmdModifyOrderSide)
         }
     }
 
-    public ImageSource appIcon => NorenStores.ainb();
+    public ImageSource appIcon => NorenStores.GetAppIcon();
 
     public bool EnablePlaceBtn
     {
@@ -1136,7 +1136,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
             enablePlaceBtn = value;
 
-            frd(nameof(EnablePlaceBtn)); // nameof(EnablePlaceBtn)
+            OnPropertyChanged(nameof(EnablePlaceBtn)); // nameof(EnablePlaceBtn)
         }
     }
 
@@ -1150,7 +1150,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
             enablePlaceAlgoBtn = value;
 
-            frd(nameof(EnablePlaceAlgoBtn));
+            OnPropertyChanged(nameof(EnablePlaceAlgoBtn));
         }
     }
 
@@ -1163,7 +1163,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             isAddBasket = value;
-            frd(nameof(bIsAddBskt)); // nameof(bIsAddBskt)
+            OnPropertyChanged(nameof(bIsAddBskt)); // nameof(bIsAddBskt)
         }
     }
 
@@ -1176,7 +1176,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             defBtnText = value;
-            frd(nameof(DefBtnText)); // nameof(DefBtnText)
+            OnPropertyChanged(nameof(DefBtnText)); // nameof(DefBtnText)
         }
     }
 
@@ -1189,7 +1189,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             marketProtectionPerc = value;
-            frd(nameof(mktProtPerc)); // nameof(mktProtPerc)
+            OnPropertyChanged(nameof(mktProtPerc)); // nameof(mktProtPerc)
         }
     }
 
@@ -1202,7 +1202,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             isCli = value;
-            frd(nameof(IsCli)); // nameof(IsCli)
+            OnPropertyChanged(nameof(IsCli)); // nameof(IsCli)
         }
     }
 
@@ -1215,7 +1215,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             isPro = value;
-            frd(nameof(IsPro)); // nameof(IsPro)
+            OnPropertyChanged(nameof(IsPro)); // nameof(IsPro)
         }
     }
 
@@ -1228,7 +1228,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             custFirmSource = value;
-            frd(nameof(srcCustFirm)); // nameof(srcCustFirm)
+            OnPropertyChanged(nameof(srcCustFirm)); // nameof(srcCustFirm)
         }
     }
 
@@ -1241,7 +1241,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             selectedPcodeValue = value;
-            frd(nameof(selectedPcode)); // nameof(selectedPcode)
+            OnPropertyChanged(nameof(selectedPcode)); // nameof(selectedPcode)
         }
     }
 
@@ -1254,7 +1254,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             isCliSet = value;
-            frd(nameof(IsCliSet)); // nameof(IsCliSet)
+            OnPropertyChanged(nameof(IsCliSet)); // nameof(IsCliSet)
         }
     }
 
@@ -1265,11 +1265,11 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
         {
             if (string.Equals(selectedCliSetValue, value, StringComparison.Ordinal)) return;
             selectedCliSetValue = value;
-            frd(nameof(selectedCliSet));
+            OnPropertyChanged(nameof(selectedCliSet));
         }
     }
 
-    public ObservableCollection<string> cliGrpNames => NorenStores.qws.ajdw();
+    public ObservableCollection<string> cliGrpNames => NorenStores.userData.ajdw();
 
     public ObservableCollection<string> ExchPcodeList
     {
@@ -1280,7 +1280,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             exchPcodeList = value;
-            frd(nameof(ExchPcodeList)); // nameof(ExchPcodeList)
+            OnPropertyChanged(nameof(ExchPcodeList)); // nameof(ExchPcodeList)
         }
     }
 
@@ -1293,7 +1293,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             exchPcode = value;
-            frd(nameof(Exch_Pcode)); // nameof(Exch_Pcode)
+            OnPropertyChanged(nameof(Exch_Pcode)); // nameof(Exch_Pcode)
         }
     }
 
@@ -1306,7 +1306,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             isCheckMarginClicked = value;
-            frd(nameof(IsCheckMarginClicked));
+            OnPropertyChanged(nameof(IsCheckMarginClicked));
         }
     }
 
@@ -1319,7 +1319,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             isBasketMarginVisible = value;
-            frd(nameof(IsBasketMarginVisible));
+            OnPropertyChanged(nameof(IsBasketMarginVisible));
         }
     }
 
@@ -1335,8 +1335,8 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             marketAsTrade = value;
-            frd(nameof(IsMktAsTrade));
-            frd(nameof(MarketAsTrade));
+            OnPropertyChanged(nameof(IsMktAsTrade));
+            OnPropertyChanged(nameof(MarketAsTrade));
         }
     }
 
@@ -1355,7 +1355,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             MarketAsTrade = value;
             CheckBasketMargin();
 
-            frd(nameof(IsMktAsTrade));
+            OnPropertyChanged(nameof(IsMktAsTrade));
         }
     }
 
@@ -1368,7 +1368,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             lastRequestTime = value;
-            frd(nameof(dateTime));
+            OnPropertyChanged(nameof(dateTime));
         }
     }
 
@@ -1381,7 +1381,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             reqMsg = value;
-            frd(nameof(ReqMsg));
+            OnPropertyChanged(nameof(ReqMsg));
         }
     }
 
@@ -1394,7 +1394,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             statusRemarks = value;
-            frd(nameof(StatusRemarks));
+            OnPropertyChanged(nameof(StatusRemarks));
         }
     }
 
@@ -1407,7 +1407,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             statusRequiredMargin = value;
-            frd(nameof(StatusRequiredMargin));
+            OnPropertyChanged(nameof(StatusRequiredMargin));
         }
     }
 
@@ -1420,7 +1420,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             statusTotalMargin = value;
-            frd(nameof(StatusTotalMargin));
+            OnPropertyChanged(nameof(StatusTotalMargin));
         }
     }
 
@@ -1433,7 +1433,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             statusPostTradeMargin = value;
-            frd(nameof(StatusPostTradeMargin));
+            OnPropertyChanged(nameof(StatusPostTradeMargin));
         }
     }
 
@@ -1446,15 +1446,15 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 return;
 
             statusBarColor = value;
-            frd(nameof(StatusBar_Color));
+            OnPropertyChanged(nameof(StatusBar_Color));
         }
     }
 
     public void CloseWindow()
     {
-        NorenStores.rcv?.ahfb();
-        NorenStores.rcx?.iju();
-        NorenStores.rcw?.gyt();
+        NorenStores.uploadPriceViewModel?.ahfb();
+        NorenStores.bluMultiplierFactorViewModel?.iju();
+        NorenStores.bluApplyClientTransTypeViewModel?.gyt();
 
         window.Close();
     }
@@ -1489,7 +1489,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
         window.gde.dsp();
         window.gdz.mjs();
-        AccountId = NorenStores.qwx.aijo(Exchange, SelectedTransType);
+        AccountId = NorenStores.entityStore.aijo(Exchange, SelectedTransType);
         window.gdz.mjn(AccountId, true, Exchange);
         LoadCustFirms(Exchange, null, null);
         UFT_Helper.acma(window.gea, window.geb, window.ged);
@@ -1634,7 +1634,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
         // The price fill runs after a 400 ms delay, so the exchange change above has rebuilt the
         // lists first. The buy side takes the best ask and the sell side the best bid.
         // Market-style order types then reset the price to the default.
-        UFT_Helper.aclv.Invoke(400, () =>
+        UFT_Helper.RunOnStaThreadWhenReady.Invoke(400, () =>
         {
             SetCurrentScrip(scrip);
             bool buySide = UFT_Convertor.IsBuyTransaction(SelectedTransType, true);
@@ -1657,18 +1657,18 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             return;
 
         if (account == null)
-            srcCustFirm = NorenStores.qwx.aijp(exchangeName, window.gdz.aihf());
+            srcCustFirm = NorenStores.entityStore.aijp(exchangeName, window.gdz.aihf());
         else
-            srcCustFirm = NorenStores.qwx.aijp(exchangeName, account);
+            srcCustFirm = NorenStores.entityStore.aijp(exchangeName, account);
 
         if (pcode == null)
         {
-            int selectPcode = NorenStores.qwq.yau(UFTConstants.aazj, 0);
-            if (selectPcode == 2 && NorenStores.qws.ahgq.Contains("k}w\"}d\"Qz~"))
+            int selectPcode = NorenStores.settingsStore.GetValue(UFTConstants.aazj, 0);
+            if (selectPcode == 2 && NorenStores.userData.ahgq.Contains("k}w\"}d\"Qz~"))
             {
                 selectedPcode = "k}w\"Qz~";
             }
-            else if (selectPcode == 3 && NorenStores.qws.ahgq.Contains("k}w&%T~&~rqY~"))
+            else if (selectPcode == 3 && NorenStores.userData.ahgq.Contains("k}w&%T~&~rqY~"))
             {
                 selectedPcode = "k}w&TY~";
             }
@@ -1698,7 +1698,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
     {
         SelectedTransType = "B";
         window.gde.dsq();
-        UFT_Helper.aclv.Invoke(150, FocusFirstField);
+        UFT_Helper.RunOnStaThreadWhenReady.Invoke(150, FocusFirstField);
     }
 
     /// <summary>
@@ -1719,7 +1719,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
             if (!string.IsNullOrEmpty(Exchange))
             {
-                if (NorenStores.qws.ahit.Contains(Exchange))
+                if (NorenStores.userData.ahit.Contains(Exchange))
                 {
                     if (SelectedOrderType != "f`$hp``$Puvh")
                     {
@@ -1744,7 +1744,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
             if (!string.IsNullOrEmpty(Exchange))
             {
-                if (NorenStores.qws.ahiu.Contains(Exchange))
+                if (NorenStores.userData.ahiu.Contains(Exchange))
                 {
                     if (SelectedOrderType != "f`$hp``$Puvh")
                     {
@@ -1781,7 +1781,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 IsTrailingCheck = false;
                 IsCOBOTrial = false;
             }
-            else if (!string.IsNullOrEmpty(exchangeName) && NorenStores.qws.ahit.Contains(exchangeName) &&
+            else if (!string.IsNullOrEmpty(exchangeName) && NorenStores.userData.ahit.Contains(exchangeName) &&
                      orderType != "f`$hp``$Puvh")
             {
                 IsCOBOTrial = true;
@@ -1800,7 +1800,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 IsCOBOTrial = false;
                 IsCOTrialEnabled = false;
             }
-            else if (!string.IsNullOrEmpty(exchangeName) && NorenStores.qws.ahiu.Contains(exchangeName) &&
+            else if (!string.IsNullOrEmpty(exchangeName) && NorenStores.userData.ahiu.Contains(exchangeName) &&
                      orderType != "f`$hp``$Puvh")
             {
                 IsCOBOTrial = true;
@@ -1908,17 +1908,17 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
             // The item limit is checked before the loop and again before each add. A value of 0 or
             // less from ajde() means no limit.
-            if (NorenStores.qws.ajde() > 0 && BasketsList.Count >= NorenStores.qws.ajde())
+            if (NorenStores.userData.ajde() > 0 && BasketsList.Count >= NorenStores.userData.ajde())
             {
                 UFT_Helper.acma(window, "gqssyB{riswYpmX",
-                    $"Basket item limit reached: {NorenStores.qws.ajde()}",
+                    $"Basket item limit reached: {NorenStores.userData.ajde()}",
                     IconType.Warning);
 
                 return;
 
             }
 
-            foreach (string lItem in NorenStores.qws.ahht[selectedCliSet])
+            foreach (string lItem in NorenStores.userData.ahht[selectedCliSet])
             {
                 BasketItemData newItem = new();
                 newItem.Product = source.Product;
@@ -1951,10 +1951,10 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                         newItem.TargetPrice = source.TargetPrice;
                 }
 
-                if (NorenStores.qws.ajde() > 0 && BasketsList.Count >= NorenStores.qws.ajde())
+                if (NorenStores.userData.ajde() > 0 && BasketsList.Count >= NorenStores.userData.ajde())
                 {
                     UFT_Helper.acma(window, "gqssyB{riswYpmX",
-                        $"Basket item limit reached: {NorenStores.qws.ajde()}",
+                        $"Basket item limit reached: {NorenStores.userData.ajde()}",
                         IconType.Warning);
 
                     break;
@@ -2005,10 +2005,10 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
         if (dupCount == 0)
             return;
 
-        if (NorenStores.qws.ajde() > 0 && BasketsList.Count >= NorenStores.qws.ajde())
+        if (NorenStores.userData.ajde() > 0 && BasketsList.Count >= NorenStores.userData.ajde())
         {
             UFT_Helper.acma(window, "gqssyB{riswYpmX",
-                $"Basket item limit reached: {NorenStores.qws.ajde()}",
+                $"Basket item limit reached: {NorenStores.userData.ajde()}",
                 IconType.Warning);
 
             return;
@@ -2051,10 +2051,10 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                     item.TargetPrice = source.TargetPrice;
             }
 
-            if (NorenStores.qws.ajde() > 0 && BasketsList.Count >= NorenStores.qws.ajde())
+            if (NorenStores.userData.ajde() > 0 && BasketsList.Count >= NorenStores.userData.ajde())
             {
                 UFT_Helper.acma(window, "gqssyB{riswYpmX",
-                    $"Basket item limit reached: {NorenStores.qws.ajde()}",
+                    $"Basket item limit reached: {NorenStores.userData.ajde()}",
                     IconType.Warning);
 
                 break;
@@ -2207,7 +2207,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
     {
         PlaceOrderParams itemOrderReq;
 
-        int delayInMilliSec = NorenStores.qws.ajdf();
+        int delayInMilliSec = NorenStores.userData.ajdf();
 
         int iTotalOrder = 0;
         bool bUseDelay = false;
@@ -2219,10 +2219,10 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             return;
         }
 
-        if (NorenStores.qws.ajde() > 0 && BasketsList.Count > NorenStores.qws.ajde())
+        if (NorenStores.userData.ajde() > 0 && BasketsList.Count > NorenStores.userData.ajde())
         {
             UFT_Helper.acma(window, "gqssyB{riswYpmX",
-                $"Basket item limit reached: {NorenStores.qws.ajde()}",
+                $"Basket item limit reached: {NorenStores.userData.ajde()}",
                 IconType.Warning);
 
             return;
@@ -2243,7 +2243,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             }
 
             if (bUseDelay)
-                delayInMilliSec = NorenStores.qws.ajdo();
+                delayInMilliSec = NorenStores.userData.ajdo();
         }
 
         EnablePlaceBtn = false;
@@ -2295,7 +2295,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                     // the field so no empty value goes out.
                     if (item.CustFirm == "ghdph")
                     {
-                        itemOrderReq.ParticId = NorenStores.qwx.nkd(item.mwScripInfo.Exchange, item.AccountId);
+                        itemOrderReq.ParticId = NorenStores.entityStore.nkd(item.mwScripInfo.Exchange, item.AccountId);
                         if (string.IsNullOrEmpty(itemOrderReq.ParticId))
                             itemOrderReq.ResetParticId();
                     }
@@ -2318,7 +2318,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                     itemOrderReq.OrdDuration = item.OrdDuration;
                     itemOrderReq.OrdRemarks = item.Remarks;
                     itemOrderReq.OrdSrc = "gbmt_rg";
-                    itemOrderReq.UserId = NorenStores.qws.LoggedInUser;
+                    itemOrderReq.UserId = NorenStores.userData.LoggedInUser;
 
                     // Market protection is applied only to market-type orders with a positive
                     // percentage.
@@ -2335,10 +2335,10 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                     // whenever the general delay is positive. Because && binds tighter than ||,
                     // this reads as (bUseDelay && ajdo() > 0) || ajdf() > 0. Only when neither
                     // holds is the order sent at once.
-                    if (bUseDelay && NorenStores.qws.ajdo() > 0 || NorenStores.qws.ajdf() > 0)
+                    if (bUseDelay && NorenStores.userData.ajdo() > 0 || NorenStores.userData.ajdf() > 0)
                         pendingOrders.Add(itemOrderReq);
                     else
-                        NorenStores.qwe.PlaceNewOrder(itemOrderReq, 0xC,
+                        NorenStores.norenBroker.PlaceNewOrder(itemOrderReq, 0xC,
                             UFTConstants.abfh, item.mwScripInfo.ScripInfo.InstrumentName);
 
                     iTotalOrder++;
@@ -2375,7 +2375,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
     {
         PlaceOrderParams itemOrderReq;
 
-        int delayInMilliSec = NorenStores.qws.ajdf();
+        int delayInMilliSec = NorenStores.userData.ajdf();
 
         int iTotalOrder = 0;
         bool bUseDelay = false;
@@ -2387,10 +2387,10 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             return;
         }
 
-        if (NorenStores.qws.ajde() > 0 && BasketsList.Count > NorenStores.qws.ajde())
+        if (NorenStores.userData.ajde() > 0 && BasketsList.Count > NorenStores.userData.ajde())
         {
             UFT_Helper.acma(window, "gqssyB{riswYpmX",
-                $"Basket item limit reached: {NorenStores.qws.ajde()}",
+                $"Basket item limit reached: {NorenStores.userData.ajde()}",
                 IconType.Warning);
 
             return;
@@ -2409,7 +2409,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             }
 
             if (bUseDelay)
-                delayInMilliSec = NorenStores.qws.ajdo();
+                delayInMilliSec = NorenStores.userData.ajdo();
         }
 
         EnablePlaceBtn = false;
@@ -2450,7 +2450,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
                     if (item.CustFirm == "ghdph")
                     {
-                        itemOrderReq.ParticId = NorenStores.qwx.nkd(item.mwScripInfo.Exchange, item.AccountId);
+                        itemOrderReq.ParticId = NorenStores.entityStore.nkd(item.mwScripInfo.Exchange, item.AccountId);
                         if (string.IsNullOrEmpty(itemOrderReq.ParticId))
                             itemOrderReq.ResetParticId();
                     }
@@ -2472,7 +2472,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                     itemOrderReq.OrdDuration = item.OrdDuration;
                     itemOrderReq.OrdRemarks = item.Remarks;
                     itemOrderReq.OrdSrc = "gbmt_rg";
-                    itemOrderReq.UserId = NorenStores.qws.LoggedInUser;
+                    itemOrderReq.UserId = NorenStores.userData.LoggedInUser;
 
                     if (item.MktProtPerc > 0.0) // SetMarketProtectionPerc
                     {
@@ -2483,10 +2483,10 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                         }
                     }
 
-                    if (bUseDelay && NorenStores.qws.ajdo() > 0 || NorenStores.qws.ajdf() > 0)
+                    if (bUseDelay && NorenStores.userData.ajdo() > 0 || NorenStores.userData.ajdf() > 0)
                         pendingOrders.Add(itemOrderReq);
                     else
-                        NorenStores.qwe.PlaceNewOrder(itemOrderReq, 0xC,
+                        NorenStores.norenBroker.PlaceNewOrder(itemOrderReq, 0xC,
                             UFTConstants.abfh, item.mwScripInfo.ScripInfo.InstrumentName);
 
                     iTotalOrder++;
@@ -2525,7 +2525,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
     {
         PlaceOrderParams orderReq;
 
-        int delayInMilliSec = NorenStores.qws.ajdf();
+        int delayInMilliSec = NorenStores.userData.ajdf();
 
         int iTotalOrder = 0;
         bool bUseDelay = false;
@@ -2537,10 +2537,10 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             return;
         }
 
-        if (NorenStores.qws.ajde() > 0 && BasketsList.Count > NorenStores.qws.ajde())
+        if (NorenStores.userData.ajde() > 0 && BasketsList.Count > NorenStores.userData.ajde())
         {
             UFT_Helper.acma(window, "gqssyB{riswYpmX",
-                $"Basket item limit reached: {NorenStores.qws.ajde()}",
+                $"Basket item limit reached: {NorenStores.userData.ajde()}",
                 IconType.Warning);
 
             return;
@@ -2559,7 +2559,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             }
 
             if (bUseDelay)
-                delayInMilliSec = NorenStores.qws.ajdo();
+                delayInMilliSec = NorenStores.userData.ajdo();
         }
 
         EnablePlaceBtn = false;
@@ -2639,7 +2639,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                         // send a fixed value instead.
                         if (item.CustFirm == "ghdph") // client ,ParticId should be sent only for client
                         {
-                            orderReq.ParticId = NorenStores.qwx.nkd(item.mwScripInfo.Exchange, item.AccountId);
+                            orderReq.ParticId = NorenStores.entityStore.nkd(item.mwScripInfo.Exchange, item.AccountId);
                             if (string.IsNullOrEmpty(orderReq.ParticId))
                                 orderReq.ResetParticId();
                         }
@@ -2662,7 +2662,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                     orderReq.OrdDuration = item.OrdDuration;
                     orderReq.OrdRemarks = item.Remarks;
                     orderReq.OrdSrc = "gbmt_rg";
-                    orderReq.UserId = NorenStores.qws.LoggedInUser;
+                    orderReq.UserId = NorenStores.userData.LoggedInUser;
 
                     // AMO orders are marked. The minimum mode, or a scrip that fails the check,
                     // also sets the flag. Otherwise the SOR feature clears the disclosed quantity.
@@ -2686,10 +2686,10 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
                     DataValidator.mnm(ref orderReq, item.mwScripInfo);
 
-                    if (bUseDelay && NorenStores.qws.ajdo() > 0 || NorenStores.qws.ajdf() > 0)
+                    if (bUseDelay && NorenStores.userData.ajdo() > 0 || NorenStores.userData.ajdf() > 0)
                         pendingOrders.Add(orderReq);
                     else
-                        NorenStores.qwe.PlaceNewOrder(orderReq, 0xC, UFTConstants.abfh,
+                        NorenStores.norenBroker.PlaceNewOrder(orderReq, 0xC, UFTConstants.abfh,
                             item.mwScripInfo.ScripInfo.InstrumentName);
 
                     iTotalOrder++;
@@ -2739,7 +2739,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
         if (orderReq == null)
             return;
 
-        NorenStores.qwe.PlaceNewOrder(orderReq, 0xC, UFTConstants.abfh, string.Empty);
+        NorenStores.norenBroker.PlaceNewOrder(orderReq, 0xC, UFTConstants.abfh, string.Empty);
     }
 
     /// <summary>
@@ -2815,7 +2815,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
         {
             // Switching to market is refused when that type is disabled or the login flag blocks
             // it.
-            if (!NorenStores.qws.EnabledOrdTypes.Contains("f`$hp``$Puvh"))
+            if (!NorenStores.userData.EnabledOrdTypes.Contains("f`$hp``$Puvh"))
             {
                 NotifyManager.sdh(
                     "This Operation is not allowed as this Order Type is Disabled in Settings _ k{p}y<`t{w_{zqkc@XCr_o,.],ff;,Cze/`$-#0Mnjhr8r=AYT\u007Fm~LEIU}X8=>3IOOieswqwLG>ctek|<,86ti'TIDOCEB}yyYK;U`R^]jmg_;:VHR>H^UCVP7;?L-9v@\\LK@ABER9N9?yNUYG<M=_$dJ}nbsaxaIKKE;GF`|r?A{8B`[[qVV"
@@ -2986,7 +2986,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
         }
         catch (Exception ex)
         {
-            UFT_Helper.acmb(ex);
+            UFT_Helper.LogException(ex);
             UFT_Helper.acma("B{ri{wyK{ustmhty\\GDnO", string.Empty,
                 LogMsgType.Error);
             window.gem.EndDataUpdate(); //prevent grid lock
@@ -3043,10 +3043,10 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
         // The whole import is refused if it would reach the limit, counting both the current items
         // and the new ones.
-        if (NorenStores.qws.ajde() > 0 && BasketsList.Count + items.Count >= NorenStores.qws.ajde())
+        if (NorenStores.userData.ajde() > 0 && BasketsList.Count + items.Count >= NorenStores.userData.ajde())
         {
             UFT_Helper.acma(window, "gqssyB{riswYpmX",
-                $"Basket item limit reached: {NorenStores.qws.ajde()}",
+                $"Basket item limit reached: {NorenStores.userData.ajde()}",
                 IconType.Warning);
 
             return;
@@ -3233,10 +3233,10 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                     // skipped.
                     if (!string.IsNullOrEmpty(line) && !line.StartsWith("g`r|qm"))
                     {
-                        if (NorenStores.qws.ajde() > 0 && BasketsList.Count >= NorenStores.qws.ajde())
+                        if (NorenStores.userData.ajde() > 0 && BasketsList.Count >= NorenStores.userData.ajde())
                         {
                             UFT_Helper.acma(window, "gqssyB{riswYpmX",
-                                $"Basket item limit reached: {NorenStores.qws.ajde()}",
+                                $"Basket item limit reached: {NorenStores.userData.ajde()}",
                                 IconType.Warning);
                             break;
                         }
@@ -3758,7 +3758,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
     {
         if (SelectedBsktItem == null) return;
 
-        NorenStores.qwk.acig("gbmti{`/mbQxwv", SelectedBsktItem);
+        NorenStores.uft_GCommands.acig("gbmti{`/mbQxwv", SelectedBsktItem);
     }
 
     /// <summary>
@@ -4058,7 +4058,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
         {
             UFT_Helper.acma("B{ri{w6P#4.0+!1#EH7HR))&||(y+5`w\u007f{<29=", string.Empty,
                 LogMsgType.Info);
-            UFT_Helper.acmb(ex);
+            UFT_Helper.LogException(ex);
         }
     }
 
@@ -4127,7 +4127,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
             if (!Directory.Exists(csvpath)) return;
 
-            NorenStores.qwq.yau(UFTConstants.abag, csvpath, string.Empty);
+            NorenStores.settingsStore.SetValue(UFTConstants.abag, csvpath, string.Empty);
 
             string[] csvfiles = Directory.GetFiles(csvpath).Where(file => file.EndsWith(".txt", StringComparison.OrdinalIgnoreCase) || file.EndsWith(".CSV", StringComparison.OrdinalIgnoreCase)).ToArray();
 
@@ -4149,7 +4149,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
         }
         catch (Exception ex)
         {
-            UFT_Helper.acmb(ex);
+            UFT_Helper.LogException(ex);
         }
     }
 
@@ -4191,7 +4191,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
         }
         catch (Exception ex)
         {
-            UFT_Helper.acmb(ex);
+            UFT_Helper.LogException(ex);
             return false;
         }
 
@@ -4239,12 +4239,12 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                     // times the price multiplier. For example, 100.00 × 50 × 1 × 1 gives 5000.00.
                     // An item without scrip info reuses the scripInfo and factors of the previous
                     // item.
-                    totalNotional_Buy += itemNotional * MilaBex.UFT_Convertor.GetActualQty.Invoke(item.QtyToFill, scripInfo) * itemMulFactor * mulFactor;
+                    totalNotional_Buy += itemNotional * MilaBex.UFT_Convertor.GetActualQty(item.QtyToFill, scripInfo) * itemMulFactor * mulFactor;
                 }
                 else
                 {
                     totalQty_Sell += item.QtyToFill;
-                    totalNotional_Sell += itemNotional * MilaBex.UFT_Convertor.GetActualQty.Invoke(item.QtyToFill, scripInfo) * itemMulFactor * mulFactor;
+                    totalNotional_Sell += itemNotional * MilaBex.UFT_Convertor.GetActualQty(item.QtyToFill, scripInfo) * itemMulFactor * mulFactor;
                 }
             }
         }
@@ -4275,7 +4275,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
         bool bUseDelay = false;
 
-        NorenStores.qws.ajdf();
+        NorenStores.userData.ajdf();
 
         bool bDataErr = false;
 
@@ -4286,10 +4286,10 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             return;
         }
 
-        if (NorenStores.qws.ajde() > 0 && BasketsList.Count > NorenStores.qws.ajde())
+        if (NorenStores.userData.ajde() > 0 && BasketsList.Count > NorenStores.userData.ajde())
         {
             UFT_Helper.acma(window, "gqssyB{riswYpmX",
-                $"Basket item limit reached: {NorenStores.qws.ajde()}",
+                $"Basket item limit reached: {NorenStores.userData.ajde()}",
                 IconType.Warning);
 
             return;
@@ -4308,7 +4308,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             }
 
             if (bUseDelay)
-                NorenStores.qws.ajdo();
+                NorenStores.userData.ajdo();
         }
 
         EnablePlaceAlgoBtn = false;
@@ -4354,14 +4354,14 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             }
         }
 
-        NorenStores.qxa.adhj(baskets);
+        NorenStores.bluStore.adhj(baskets);
     }
 
     public void OpenApplyPrice()
     {
         if (BasketsList == null || BasketsList.Count == 0) return;
 
-        NorenStores.qwk.acig("gba`Pstxri{", window, BasketsList);
+        NorenStores.uft_GCommands.acig("gba`Pstxri{", window, BasketsList);
     }
 
     public void OpenMultiplierFactor()
@@ -4377,7 +4377,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
         if (IsNormalBasket)
         {
-            NorenStores.qwk.acig("gba`\"uuw{lisfylex|ntg", window, BasketsList, SelectedBsktItems);
+            NorenStores.uft_GCommands.acig("gba`\"uuw{lisfylex|ntg", window, BasketsList, SelectedBsktItems);
             UpdateStatusBar();
         }
     }
@@ -4422,14 +4422,14 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
     {
         if (BasketsList == null || BasketsList.Count == 0) return;
 
-        NorenStores.qwk.acig("XGFBNITghix~g", window, BasketsList, SelectedBsktItems, true);
+        NorenStores.uft_GCommands.acig("XGFBNITghix~g", window, BasketsList, SelectedBsktItems, true);
     }
 
     public void ModifyOrderSide()
     {
         if (BasketsList == null || BasketsList.Count == 0) return;
 
-        NorenStores.qwk.acig("XGFBNITghix~g", window, BasketsList, SelectedBsktItems, false);
+        NorenStores.uft_GCommands.acig("XGFBNITghix~g", window, BasketsList, SelectedBsktItems, false);
     }
 
     private void OnAddToBasket() => gbi();
@@ -4600,7 +4600,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
         SelectedBsktItems = new();
 
-        OrderTypes = new(NorenStores.qws.ahjj(UFTConstants.xa.Basket, string.Empty, string.Empty));
+        OrderTypes = new(NorenStores.userData.ahjj(UFTConstants.xa.Basket, string.Empty, string.Empty));
 
         orderTimer = new();
         orderTimer.Tick += OnOrderTimerTick;

@@ -1,6 +1,6 @@
 using DevExpress.Xpf.Grid;
 using MilaBex;
-using NorenApi.NorenConstants;
+using static MilaBex.NorenConstants;
 using SyreVex;
 using System;
 using System.Collections.Generic;

@@ -15,11 +15,9 @@ namespace SyvaDex
     using System.Windows;
     using System.Windows.Media;
     using System.Windows.Threading;
-    using SyvaDex.Plugins;
     using SyvaDex.UFT_Stores;
-    using UFT_Presenters;
 
-    using static OmsProtos;
+    using OmsProtos;
     using static MilaBex.NorenConstants;
 
     #endregion
@@ -214,11 +212,11 @@ namespace SyvaDex
 
 
             // Only NSE, BSE and MCX can be offered here, and only those enabled for the login.
-            if (NorenStores.qws.Enabled_Exchanges.Contains(Exchanges.NSE))
+            if (NorenStores.userData.Enabled_Exchanges.Contains(Exchanges.NSE))
                 EnabledExch.Add(Exchanges.NSE);
-            if (NorenStores.qws.Enabled_Exchanges.Contains(Exchanges.BSE))
+            if (NorenStores.userData.Enabled_Exchanges.Contains(Exchanges.BSE))
                 EnabledExch.Add(Exchanges.BSE);
-            if (NorenStores.qws.Enabled_Exchanges.Contains(Exchanges.MCX))
+            if (NorenStores.userData.Enabled_Exchanges.Contains(Exchanges.MCX))
                 EnabledExch.Add(Exchanges.MCX);
 
             ExchPcodeList = new ObservableCollection<string>();
@@ -364,7 +362,7 @@ namespace SyvaDex
 
             UFT_Helper.ChangeLangauge();
 
-            var newora = NorenStores.qwq.GetValue(UFTConstants.LastBasketSelectedFile, string.Empty);
+            var newora = NorenStores.settingsStore.GetValue(UFTConstants.LastBasketSelectedFile, string.Empty);
 
             if (!string.IsNullOrEmpty(newora))
             { 
@@ -402,17 +400,17 @@ namespace SyvaDex
                     mExchange = value;
                     OnPropertyChanged(nameof(Exchange));
 
-                    TransTypes = NorenStores.qws.GetTransaction(Exchange);
-                    ProdList = NorenStores.qws.GetProductForGivenScripType(Exchange, OMSDataForm.Portfolio, true, false, false, string.Empty);
+                    TransTypes = NorenStores.userData.GetTransaction(Exchange);
+                    ProdList = NorenStores.userData.GetProductForGivenScripType(Exchange, OMSDataForm.Portfolio, true, false, false, string.Empty);
 
                     // Only the Market price type is offered in this window, and only if the
                     // exchange supports it.
                     OrderTypes.Clear();
-                    if (NorenStores.qws.GetPriceType(OMSDataForm.Portfolio, Exchange, string.Empty).Contains(Literal.PriceType.Market))
+                    if (NorenStores.userData.GetPriceType(OMSDataForm.Portfolio, Exchange, string.Empty).Contains(Literal.PriceType.Market))
                         OrderTypes.Add(Literal.PriceType.Market);
 
                     OrderDurations = new ObservableCollection<string>(
-                         NorenStores.qws.GetDurations(OMSDataForm.Portfolio, Exchange, string.Empty));
+                         NorenStores.userData.GetDurations(OMSDataForm.Portfolio, Exchange, string.Empty));
 
                     // GTD is never offered for block basket orders.
                     if (OrderDurations.Contains(Literal.Duration.Gtd))
@@ -449,7 +447,7 @@ namespace SyvaDex
                         mBlockbasktWinRef.gtb_Qty.IsLoggedExch = Exchange == Exchanges.MCX ? true : false;
                     }
 
-                    ExchPcodeList = NorenStores.qwx.GetExchPcodeGivenExch(Exchange);
+                    ExchPcodeList = NorenStores.entityStore.GetExchPcodeGivenExch(Exchange);
 
                     if (ExchPcodeList.Count > 0)
                         Exch_Pcode = ExchPcodeList[0];
@@ -1022,7 +1020,7 @@ namespace SyvaDex
 
         public ObservableCollection<string> cliGrpNames
         {
-            get => NorenStores.qws.getCliSetNames();
+            get => NorenStores.userData.getCliSetNames();
         }
 
         public ObservableCollection<string> ExchPcodeList
@@ -1312,22 +1310,22 @@ namespace SyvaDex
                 return;
             if (acctId == null)
             {
-                srcCustFirm = NorenStores.qwx.GetCustFirmsGivenExch(exch, mBlockbasktWinRef!.uftmtfAccount!.GetAccountId());
+                srcCustFirm = NorenStores.entityStore.GetCustFirmsGivenExch(exch, mBlockbasktWinRef!.uftmtfAccount!.GetAccountId());
             }
             else
             {
-                srcCustFirm = NorenStores.qwx.GetCustFirmsGivenExch(exch, acctId!);
+                srcCustFirm = NorenStores.entityStore.GetCustFirmsGivenExch(exch, acctId!);
             }
 
             if (pcode == null)
             {
-                var temp_it = NorenStores.qwq.GetValue(UFTConstants.defaultExch_pcode, 0);
-                if (temp_it == 2 && NorenStores.qws.ahgq.Contains(Literal.CP))
+                var temp_it = NorenStores.settingsStore.GetValue(UFTConstants.defaultExch_pcode, 0);
+                if (temp_it == 2 && NorenStores.userData.ahgq.Contains(Literal.CP))
                 {
                     selectedPcode = Literal.CP;
                     return;
                 }
-                else if (temp_it == 3 && NorenStores.qws.ahgq.Contains(Literal.PI))
+                else if (temp_it == 3 && NorenStores.userData.ahgq.Contains(Literal.PI))
                 {
                     selectedPcode = Literal.PM;
                     return;
@@ -1400,7 +1398,7 @@ namespace SyvaDex
 
             DataValidator.PopulateMargin(isBuy, mBlockbasktWinRef.gtb_Qty, mBlockbasktWinRef.gtb_Price, mScrip, mBlockbasktWinRef, true, true);
             winTypeChanged(BasketWinType.Add);
-            AccountId = NorenStores.qwx.getAccountIDGivenExchAndTransType(Exchange!, gettTransType()!);
+            AccountId = NorenStores.entityStore.getAccountIDGivenExchAndTransType(Exchange!, gettTransType()!);
             mBlockbasktWinRef!.uftmtfAccount.updateRecentAccount(AccountId, true, Exchange!);
             loadCustFirmData(Exchange!, AccountId);
             mBlockbasktWinRef!.gtb_Price.Focus();
@@ -1483,7 +1481,7 @@ namespace SyvaDex
             mBlockbasktWinRef!.uftmtfWatchList.UpdateWatchListData(item.TradingSymbol);
             Qty = item.Quantity;
             Price = item.Price.ToString();
-            AccountId = NorenStores.qwx.getAccountIDGivenExchAndTransType(Exchange, gettTransType());
+            AccountId = NorenStores.entityStore.getAccountIDGivenExchAndTransType(Exchange, gettTransType());
             mBlockbasktWinRef!.uftmtfAccount.updateRecentAccount(AccountId, true, Exchange);
             loadCustFirmData(Exchange, AccountId);
             mBlockbasktWinRef!.gtb_Price.Focus();
@@ -1547,20 +1545,20 @@ namespace SyvaDex
                 if (item == null) return;
                 if (!IsCliSet) return;
 
-                if (NorenStores.qws.MaxRecordsInAnyGrid > 0 &&
-                        BasketsList.Count >= NorenStores.qws.MaxRecordsInAnyGrid)
+                if (NorenStores.userData.MaxRecordsInAnyGrid > 0 &&
+                        BasketsList.Count >= NorenStores.userData.MaxRecordsInAnyGrid)
                 {
                     UFT_Helper.OpenMessageBoxWin(
                             this.mBlockbasktWinRef!,
                             UFT_Lang.LangStr("Title.MessageBox"),
-                            $"Max Orders Per Basket : {NorenStores.qws.MaxRecordsInAnyGrid}",
+                            $"Max Orders Per Basket : {NorenStores.userData.MaxRecordsInAnyGrid}",
                             icon: MilaBex.NorenConstants.IconType.Warning);
                     return;
                 }
 
                 // Each set entry reads "account|multiplier". Each copy's quantity is the entered
                 // quantity times the multiplier. Example: 10 with "A1|3" gives 30.
-                foreach (string acList in NorenStores.qws.ahht[selectedCliSet])
+                foreach (string acList in NorenStores.userData.ahht[selectedCliSet])
                 {
                     BasketItemData obj = new BasketItemData();
                     obj.Product = item.Product;
@@ -1581,13 +1579,13 @@ namespace SyvaDex
 
                     // The row limit is rechecked per account, so a large set stops part-way with a
                     // warning.
-                    if (NorenStores.qws.MaxRecordsInAnyGrid > 0 &&
-                            BasketsList.Count >= NorenStores.qws.MaxRecordsInAnyGrid)
+                    if (NorenStores.userData.MaxRecordsInAnyGrid > 0 &&
+                            BasketsList.Count >= NorenStores.userData.MaxRecordsInAnyGrid)
                     {
                         UFT_Helper.OpenMessageBoxWin(
                                 this.mBlockbasktWinRef!,
                                 UFT_Lang.LangStr("Title.MessageBox"),
-                                $"Max Orders Per Basket : {NorenStores.qws.MaxRecordsInAnyGrid}",
+                                $"Max Orders Per Basket : {NorenStores.userData.MaxRecordsInAnyGrid}",
                                 icon: MilaBex.NorenConstants.IconType.Warning);
                         break;
                     }
@@ -1613,13 +1611,13 @@ namespace SyvaDex
         {
             if (dupCount == 0)
                 return;
-            if (NorenStores.qws.MaxRecordsInAnyGrid > 0 &&
-                            BasketsList.Count >= NorenStores.qws.MaxRecordsInAnyGrid)
+            if (NorenStores.userData.MaxRecordsInAnyGrid > 0 &&
+                            BasketsList.Count >= NorenStores.userData.MaxRecordsInAnyGrid)
             {
                 UFT_Helper.OpenMessageBoxWin(
                     this.mBlockbasktWinRef!,
                     UFT_Lang.LangStr("Title.MessageBox"),
-                    $"Max Orders Per Basket : {NorenStores.qws.MaxRecordsInAnyGrid}",
+                    $"Max Orders Per Basket : {NorenStores.userData.MaxRecordsInAnyGrid}",
                     icon: MilaBex.NorenConstants.IconType.Warning);
                 return;
             }
@@ -1644,13 +1642,13 @@ namespace SyvaDex
                 obj.Group = item.Group;
                 obj.mwScripInfo = item.mwScripInfo;
 
-                if (NorenStores.qws.MaxRecordsInAnyGrid > 0 &&
-                            BasketsList.Count >= NorenStores.qws.MaxRecordsInAnyGrid)
+                if (NorenStores.userData.MaxRecordsInAnyGrid > 0 &&
+                            BasketsList.Count >= NorenStores.userData.MaxRecordsInAnyGrid)
                 {
                     UFT_Helper.OpenMessageBoxWin(
                         this.mBlockbasktWinRef!,
                         UFT_Lang.LangStr("Title.MessageBox"),
-                        $"Max Orders Per Basket : {NorenStores.qws.MaxRecordsInAnyGrid}",
+                        $"Max Orders Per Basket : {NorenStores.userData.MaxRecordsInAnyGrid}",
                         icon: MilaBex.NorenConstants.IconType.Warning);
                     break;
                 }
@@ -1740,7 +1738,7 @@ namespace SyvaDex
         {
             int QS = 0;
             bool IsFirst;
-            int usrDelay = NorenStores.qws.BasketPlaceDelay;
+            int usrDelay = NorenStores.userData.BasketPlaceDelay;
             IsFirst = false;
             bool hasError = false;
 
@@ -1751,13 +1749,13 @@ namespace SyvaDex
                 return;
             }
 
-            if (NorenStores.qws.MaxRecordsInAnyGrid > 0 &&
-                            BasketsList.Count > NorenStores.qws.MaxRecordsInAnyGrid)
+            if (NorenStores.userData.MaxRecordsInAnyGrid > 0 &&
+                            BasketsList.Count > NorenStores.userData.MaxRecordsInAnyGrid)
             {
                 UFT_Helper.OpenMessageBoxWin(
                         this.mBlockbasktWinRef!,
                         UFT_Lang.LangStr("Title.MessageBox"),
-                        $"Max Orders Per Basket : {NorenStores.qws.MaxRecordsInAnyGrid}",
+                        $"Max Orders Per Basket : {NorenStores.userData.MaxRecordsInAnyGrid}",
                         icon: MilaBex.NorenConstants.IconType.Warning);
                 return;
             }
@@ -1775,7 +1773,7 @@ namespace SyvaDex
                 }
 
                 if (IsFirst)
-                    usrDelay = NorenStores.qws.MinTimeForTriggerOrders;
+                    usrDelay = NorenStores.userData.MinTimeForTriggerOrders;
             }
 
 
@@ -1848,7 +1846,7 @@ namespace SyvaDex
                         // empty lookup clears it rather than sending an empty string.
                         if (item.CustFirm == CP)
                         {
-                            obj.ParticId = NorenStores.qwx.getPCodeForSelectedAcctId(
+                            obj.ParticId = NorenStores.entityStore.getPCodeForSelectedAcctId(
                                     item.mwScripInfo.Exchange, item.AccountId);
                             if (string.IsNullOrEmpty(obj.ParticId))
                                 obj.ResetParticId();
@@ -1875,7 +1873,7 @@ namespace SyvaDex
                     obj.OrdDuration = item.OrdDuration;
                     obj.OrdRemarks = item.Remarks;
                     obj.OrdSrc = OrdResources.BSK;
-                    obj.UserId = NorenStores.qws.LoggedInUser;
+                    obj.UserId = NorenStores.userData.LoggedInUser;
                     obj.BlockDeal = true;
 
 
@@ -1894,14 +1892,14 @@ namespace SyvaDex
                     // Orders are queued whenever the "first" pacing applies with a positive
                     // MinTimeForTriggerOrders, or BasketPlaceDelay is positive. Otherwise they are
                     // sent straight away.
-                    if (IsFirst && NorenStores.qws.MinTimeForTriggerOrders > 0
-                        || NorenStores.qws.BasketPlaceDelay > 0)
+                    if (IsFirst && NorenStores.userData.MinTimeForTriggerOrders > 0
+                        || NorenStores.userData.BasketPlaceDelay > 0)
                     {
                         mlstBsktJobs.Add(obj);
                     }
                     else
                     {
-                        NorenStores.qwe.PlaceNewOrder(obj, 12, UFTConstants.MyBaskWinRef,
+                        NorenStores.norenBroker.PlaceNewOrder(obj, 12, UFTConstants.MyBaskWinRef,
                           item.mwScripInfo.ScripInfo.InstrumentName);
                     }
 
@@ -2016,7 +2014,7 @@ namespace SyvaDex
             mlstBsktJobs.RemoveAt(0);
             if (jobs == null)
                 return;
-            NorenStores.qwe.PlaceNewOrder(jobs, 12, UFTConstants.MyBaskWinRef, string.Empty);
+            NorenStores.norenBroker.PlaceNewOrder(jobs, 12, UFTConstants.MyBaskWinRef, string.Empty);
         }
 
         /// <summary>
@@ -2288,13 +2286,13 @@ namespace SyvaDex
                     if (!string.IsNullOrEmpty(line) && !line.StartsWith(nameof(Exchange)))
                     {
                         // Loading stops at the row limit; rows already added stay.
-                        if (NorenStores.qws.MaxRecordsInAnyGrid > 0 &&
-                            BasketsList.Count >= NorenStores.qws.MaxRecordsInAnyGrid)
+                        if (NorenStores.userData.MaxRecordsInAnyGrid > 0 &&
+                            BasketsList.Count >= NorenStores.userData.MaxRecordsInAnyGrid)
                         {
                             UFT_Helper.OpenMessageBoxWin(
                                 this.mBlockbasktWinRef!,
                                 UFT_Lang.LangStr("Title.MessageBox"),
-                                $"Max Orders Per Basket : {NorenStores.qws.MaxRecordsInAnyGrid}",
+                                $"Max Orders Per Basket : {NorenStores.userData.MaxRecordsInAnyGrid}",
                                 icon: MilaBex.NorenConstants.IconType.Warning);
                             break;
                         }
@@ -2385,7 +2383,7 @@ namespace SyvaDex
                     return;
 
       
-                NorenStores.qwq.SetValue(UFTConstants.LastBasketSelectedFolder, fileExtens, string.Empty);
+                NorenStores.settingsStore.SetValue(UFTConstants.LastBasketSelectedFolder, fileExtens, string.Empty);
 
                 string[] files = Directory.GetFiles(fileExtens)
                 .Where(f => f.EndsWith(".bsk", StringComparison.OrdinalIgnoreCase) || f.EndsWith(".csv", StringComparison.OrdinalIgnoreCase))

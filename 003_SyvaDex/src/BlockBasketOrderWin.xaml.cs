@@ -3,7 +3,6 @@ using SyreVex;
 using System.Windows;
 using System.Windows.Input;
 using static MilaBex.NorenConstants;
-using static SyreVex.UFT_Constants;
 using System.Windows.Controls;
 using DevExpress.Xpf.Grid;
 

@@ -1,7 +1,7 @@
 using System.Collections.ObjectModel;
 using ProtoBuf;
 using SyreVex;
-using static OmsProtos;
+using OmsProtos;
 using System;
 using System.Text;
 using MilaBex;

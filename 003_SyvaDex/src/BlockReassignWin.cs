@@ -10,7 +10,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using x = SyvaDex.n;
-using OmsProtos = NorenApi.OmsProtos;
+using OmsProtos;
 using NorenRTD;
 using SyvaDex;
 using SyvaDex.UFT_Stores;
@@ -93,7 +93,7 @@ namespace SyvaDex
         /// </summary>
         public ObservableCollection<string> EnabledUser
         {
-            get => NorenStores.qws.ajdd();
+            get => NorenStores.userData.ajdd();
             set 
             {
                 if (object.Equals(EnabledUser, value))
@@ -387,10 +387,10 @@ namespace SyvaDex
                             request.NorenTimeStamp = (ulong)timeSecond;
                             request.NorenNsecs = (ulong)NsecsClient;
 
-                            BluOrdBroker.BluModifyBasketSubLineAssignedUser(NorenStores.qwj.rfl,request);
+                            BluOrdBroker.BluModifyBasketSubLineAssignedUser(NorenStores.NorenBlu_Handler.rfl,request);
                             // Asks for a refresh of the parent basket line right after the request
                             // is sent.
-                            NorenStores.qxa.adhk(x.cor(-184546193) + line.BasketOrdId + x.cor(-184318481) + line.LineOrdId,false,false);
+                            NorenStores.bluStore.adhk(x.cor(-184546193) + line.BasketOrdId + x.cor(-184318481) + line.LineOrdId,false,false);
 
                             isModified = false;
                             removeList.Add(line);
@@ -479,10 +479,10 @@ namespace SyvaDex
                             request.NorenTimeStamp = (ulong)timeSecond;
                             request.NorenNsecs = (ulong)NsecsClient;
 
-                            BluOrdBroker.BluModifyBasketLineAssignedUser(NorenStores.qwj.rfn,
+                            BluOrdBroker.BluModifyBasketLineAssignedUser(NorenStores.NorenBlu_Handler.rfn,
                            request);
 
-                            NorenStores.qxa.adhk(x.cor(-184545846) + line.BasketOrdId + x.cor(-184318481) + line.LineOrdId,false,false);
+                            NorenStores.bluStore.adhk(x.cor(-184545846) + line.BasketOrdId + x.cor(-184318481) + line.LineOrdId,false,false);
 
                             isModified = false;
                             removeList.Add(line);
@@ -591,8 +591,8 @@ namespace SyvaDex
                                 request.PriceToFill = ConvertRupeesToPaisa(bsk.PriceTofill, scrip);
                             }
 
-                            BluOrdBroker.BluModifyBasketAssignedUser(NorenStores.qwj.rfn,request);
-                            NorenStores.qxa.adhk(x.cor(-184432871) + bsk.BasketOrdId,true,false);
+                            BluOrdBroker.BluModifyBasketAssignedUser(NorenStores.NorenBlu_Handler.rfn,request);
+                            NorenStores.bluStore.adhk(x.cor(-184432871) + bsk.BasketOrdId,true,false);
                         }
                     }
                 }
@@ -711,8 +711,8 @@ namespace SyvaDex
 
                 // The request number is incremented when the action runs, not when it is
                 // registered.
-                reconcilesSubStatus.Add(x.cor(-184455432)  , () => ReqBroker.Send_Order_RecoveryReq(NorenStores.qwf.rmi,
-                OrdersStore.aftj = OrdersStore.aftj + 1,NorenStores.qwf.rlw.SetReqNumber,orderid));
+                reconcilesSubStatus.Add(x.cor(-184455432)  , () => ReqBroker.Send_Order_RecoveryReq(NorenStores.NorenUFT_Handler.rmi,
+                OrdersStore.aftj = OrdersStore.aftj + 1,NorenStores.NorenUFT_Handler.rlw.SetReqNumber,orderid));
             }
             
             if (UFT_Helper.acmb(x.cor(-184478098)))
@@ -721,8 +721,8 @@ namespace SyvaDex
                 if (isRetainOrderId)
                     tradeid = FillBookItem.adzs;
 
-                reconcilesSubStatus.Add(x.cor(-184455537), () => ReqBroker.Send_Trade_RecoveryReq(NorenStores.qwf.rmj,
-                TradesStore.agkq = TradesStore.agkq + 1,NorenStores.qwf.rly.SetReqNumber,tradeid));
+                reconcilesSubStatus.Add(x.cor(-184455537), () => ReqBroker.Send_Trade_RecoveryReq(NorenStores.NorenUFT_Handler.rmj,
+                TradesStore.agkq = TradesStore.agkq + 1,NorenStores.NorenUFT_Handler.rly.SetReqNumber,tradeid));
             }
             
             if (UFT_Helper.acmb(x.cor(-184455534)))
@@ -749,14 +749,14 @@ namespace SyvaDex
             if (UFT_Helper.acmb(x.cor(-184413480)))
             {
                 LiveConnection = true;
-                NorenStores.qxa.adhp();
-                NorenStores.qxa.adhn();
+                NorenStores.bluStore.adhp();
+                NorenStores.bluStore.adhn();
             }
             if (UFT_Helper.acmb(x.cor(-184458093)))
             {
-                NorenStores.qxa.adhq();
+                NorenStores.bluStore.adhq();
                 if (!LiveConnection)
-                    NorenStores.qxa.adhn();
+                    NorenStores.bluStore.adhn();
             }
         }
 
@@ -806,7 +806,7 @@ namespace SyvaDex
             // starts from 0.
             if (reconcilesSubStatus.Count == 0)
             {
-                NorenStores.ree(MilaBex.NorenConstants.AppStatus.Finished);
+                NorenStores.SetAppStatus(MilaBex.NorenConstants.AppStatus.Finished);
 
                 NotifyManager.sdg(x.cor(-184545892), false);
 

@@ -1,13 +1,6 @@
 using DevExpress.Data;
 using DevExpress.Data.Filtering;
 using DevExpress.Xpf.Grid;
-using SyreVex.User_Enum;
-using SyreVex.UserModel;
-using SyreVex.Utility;
-using SyreVex.ViewModels;
-using SyreVex.Views;
-using SyreVex.Views.UserControls;
-using SyreVex.Views.UserView;
 using OmsProtos;
 using System;
 using System.Collections.Generic;
@@ -15,8 +8,9 @@ using System.Collections.Immutable;
 using System.Collections.ObjectModel;
 using System.Windows;
 using static MilaBex.NorenConstants;
-using static MilaBex.NorenSettings;
 using static MilaBex.UFT_Convertor;
+using SyreVex.Utility;
+using static MilaBex.NorenSettings;
 
 
 namespace SyvaDex
@@ -234,11 +228,11 @@ namespace SyvaDex
             {
                 if (SelectedItems.Count == 1)
                 {
-                    UFT_Helper.LogMessageEx(App.MainWin, I1I1lIllIIIi.string_28, callingPgm, IconType.Error);
+                    UFT_Helper.LogMessageEx(App.MainWindow, I1I1lIllIIIi.string_28, callingPgm, IconType.Error);
                 }
                 else
                 {
-                    UFT_Helper.LogMessageEx(App.MainWin, I1I1lIllIIIi.string_28, I1I1lIllIIIi.string_30, IconType.Error);
+                    UFT_Helper.LogMessageEx(App.MainWindow, I1I1lIllIIIi.string_28, I1I1lIllIIIi.string_30, IconType.Error);
                 }
                 return;
             }
@@ -285,11 +279,11 @@ namespace SyvaDex
             {
                 if (SelectedItems.Count == 1)
                 {
-                    UFT_Helper.LogMessageEx(App.MainWin, I1I1lIllIIIi.string_28, callingPgm, IconType.Error);
+                    UFT_Helper.LogMessageEx(App.MainWindow, I1I1lIllIIIi.string_28, callingPgm, IconType.Error);
                 }
                 else
                 {
-                    UFT_Helper.LogMessageEx(App.MainWin, I1I1lIllIIIi.string_28, I1I1lIllIIIi.string_30, IconType.Error);
+                    UFT_Helper.LogMessageEx(App.MainWindow, I1I1lIllIIIi.string_28, I1I1lIllIIIi.string_30, IconType.Error);
                 }
                 return;
             }

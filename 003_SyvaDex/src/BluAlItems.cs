@@ -1,8 +1,7 @@
 using FontAwesome.Sharp;
-using SyreVex.Models.BaseModels;
-using SyreVex.Utility;
 using System;
 using static MilaBex.NorenConstants;
+using SyreVex.Utility;
 using static MilaBex.NorenSettings;
 
 namespace SyvaDex

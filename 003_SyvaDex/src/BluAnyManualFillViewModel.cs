@@ -320,7 +320,7 @@ namespace SyvaDex
                 manualFillParams.TransType = TransType == "BUY" ? OmsConstants.ON_BUY : OmsConstants.ON_SELL;
 
                 manualFillParams.AcctId = AccountId;
-                manualFillParams.UserId = NorenStores.LoginInfo.LoggedInUser;
+                manualFillParams.UserId = NorenStores.userData.LoggedInUser;
 
                 // ulong.Parse throws on an empty or non-numeric id string, and that exception
                 // leaves this method.
@@ -391,7 +391,7 @@ namespace SyvaDex
 
 
                 manualFillParams.AcctId = AccountId;
-                manualFillParams.UserId = NorenStores.LoginInfo.LoggedInUser;
+                manualFillParams.UserId = NorenStores.userData.LoggedInUser;
 
                 manualFillParams.BasketOrderId = ulong.Parse(_lineBookItem.BasketOrdId);
                 manualFillParams.LineOwnerUserId = _lineBookItem.LineOwnUserId;
@@ -450,11 +450,11 @@ namespace SyvaDex
                 bktOrderParams.OrdSrc = OmsConstants.ON_NORMAL;
 
                 bktOrderParams.BasketOrderId = ulong.Parse(_blubookItem.BasketOrdId);
-                bktOrderParams.BasketInitiatorUserId = NorenStores.LoginInfo.LoggedInUser;
+                bktOrderParams.BasketInitiatorUserId = NorenStores.userData.LoggedInUser;
 
 
                 bktOrderParams.AcctId = AccountId;
-                bktOrderParams.UserId = NorenStores.LoginInfo.LoggedInUser;
+                bktOrderParams.UserId = NorenStores.userData.LoggedInUser;
 
                 bktOrderParams.BasketOwnerUserId = SelectedUser.ToString();
                 bktOrderParams.OrdRemarks = OEWin.txtRemarks.Text;
@@ -516,11 +516,11 @@ namespace SyvaDex
                 bktOrderParams.OrdSrc = OmsConstants.ON_NORMAL;
 
                 bktOrderParams.BasketOrderId = ulong.Parse(_blubookItem.BasketOrdId);
-                bktOrderParams.BasketInitiatorUserId = NorenStores.LoginInfo.LoggedInUser;
+                bktOrderParams.BasketInitiatorUserId = NorenStores.userData.LoggedInUser;
 
 
                 bktOrderParams.AcctId = AccountId;
-                bktOrderParams.UserId = NorenStores.LoginInfo.LoggedInUser;
+                bktOrderParams.UserId = NorenStores.userData.LoggedInUser;
 
                 bktOrderParams.BasketOwnerUserId = SelectedUser.ToString();
                 bktOrderParams.OrdRemarks = OEWin.txtRemarks.Text;
@@ -1087,15 +1087,15 @@ namespace SyvaDex
             // Ensures at least the logged-in user is selectable and selected.
             if (EnabledUser.Count == 0)
             {
-                EnabledUser.Add(NorenStores.LoginInfo.LoggedInUser);
-                SelectedUser = NorenStores.LoginInfo.LoggedInUser;
+                EnabledUser.Add(NorenStores.userData.LoggedInUser);
+                SelectedUser = NorenStores.userData.LoggedInUser;
             }
             // Each exchange starts ticked only when the login's scrip segments include it.
-            if (NorenStores.LoginInfo.UserScripSegs.Contains("NSE"))
+            if (NorenStores.userData.UserScripSegs.Contains("NSE"))
             {
                 IsNSE = true;
             }
-            if (NorenStores.LoginInfo.UserScripSegs.Contains("BSE"))
+            if (NorenStores.userData.UserScripSegs.Contains("BSE"))
             {
                 IsBSE = true;
             }
@@ -1161,7 +1161,7 @@ namespace SyvaDex
         /// </summary>
         public ObservableCollection<String> EnabledUser
         {
-            get { return NorenStores.LoginInfo.GetEnabledUsers(); }
+            get { return NorenStores.userData.GetEnabledUsers(); }
             set
             {
                 if (object.Equals(EnabledUser, value))
@@ -1457,7 +1457,7 @@ namespace SyvaDex
         /// Read from the login store on each access, and used by SetUiProperties to pick the trade
         /// side.
         /// </summary>
-        public List<string> TransTypes { get { return NorenStores.LoginInfo.GetTransTypesList(string.Empty); } }
+        public List<string> TransTypes { get { return NorenStores.userData.GetTransTypesList(string.Empty); } }
         public long AvailableQty
         {
             get { return _availableQty; }
@@ -1507,8 +1507,8 @@ namespace SyvaDex
                 {
                     _exchangeNse = value;
                     OnPropertyChanged("ExchangeNse");
-                    OrderTypes = new ObservableCollection<string>(NorenStores.LoginInfo.GetEnabledOrderTypes(UFTConstants.VirtualExchangeMapping.UTF_Nse, _exchangeNse, string.Empty));
-                    OrderTypes = new ObservableCollection<string>(NorenStores.LoginInfo.GetEnabledOrderTypes(UFTConstants.VirtualExchangeMapping.UTF_Nse, ExchangeBse, string.Empty));
+                    OrderTypes = new ObservableCollection<string>(NorenStores.userData.GetEnabledOrderTypes(UFTConstants.VirtualExchangeMapping.UTF_Nse, _exchangeNse, string.Empty));
+                    OrderTypes = new ObservableCollection<string>(NorenStores.userData.GetEnabledOrderTypes(UFTConstants.VirtualExchangeMapping.UTF_Nse, ExchangeBse, string.Empty));
                     if (OrderTypes.Count > 0 && OrderTypes.Count > 0)
                     {
                         SelectedOrderType = OrderTypes[0];
@@ -1551,7 +1551,7 @@ namespace SyvaDex
                     OnPropertyChanged("ExchangeBse");
                     if (OrderTypes.Count == 0)
                     {
-                        OrderTypes = new ObservableCollection<string>(NorenStores.LoginInfo.GetEnabledOrderTypes(UFTConstants.VirtualExchangeMapping.UTF_Nse, _exchangeBse, string.Empty));
+                        OrderTypes = new ObservableCollection<string>(NorenStores.userData.GetEnabledOrderTypes(UFTConstants.VirtualExchangeMapping.UTF_Nse, _exchangeBse, string.Empty));
                     }
                     if (OrderTypes.Count > 0)
                     {

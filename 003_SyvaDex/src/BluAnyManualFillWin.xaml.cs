@@ -8,7 +8,7 @@ using NorenRTD;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Interop;
-using static SyvaDex.UFT_Stores;
+using SyvaDex.UFT_Stores;
 
 namespace SyvaDex
 {

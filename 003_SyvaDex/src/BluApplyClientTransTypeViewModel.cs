@@ -4,7 +4,7 @@ using MilaBex;
 using NorenRTD;
 using System.Collections.Concurrent;
 using System.Collections.ObjectModel;
-using static SyvaDex.UFT_Stores;
+using SyvaDex.UFT_Stores;
 
 
 namespace SyvaDex
@@ -435,7 +435,7 @@ namespace SyvaDex
                 if (_IsTranstypeChecked == value)
                     return;
                 _IsTranstypeChecked = value;
-                this.Notify(nameof(IsTranstypeChecked));
+                this.OnPropertyChanged(nameof(IsTranstypeChecked));
             }
         }
 
@@ -447,7 +447,7 @@ namespace SyvaDex
                 if (_IsClientChecked == value)
                     return;
                 _IsClientChecked = value;
-                this.Notify(nameof(IsClientChecked));
+                this.OnPropertyChanged(nameof(IsClientChecked));
             }
         }
 
@@ -459,7 +459,7 @@ namespace SyvaDex
                 if (_IsCli == value)
                     return;
                 _IsCli = value;
-                this.Notify(nameof(IsCli));
+                this.OnPropertyChanged(nameof(IsCli));
             }
         }
 
@@ -475,7 +475,7 @@ namespace SyvaDex
                 if (_IsAllCheck == value)
                     return;
                 _IsAllCheck = value;
-                this.Notify(nameof(IsAllCheck));
+                this.OnPropertyChanged(nameof(IsAllCheck));
             }
         }
 
@@ -487,7 +487,7 @@ namespace SyvaDex
                 if (_IselectedSameAcct == value)
                     return;
                 _IselectedSameAcct = value;
-                this.Notify(nameof(IsselectedSameAcct));
+                this.OnPropertyChanged(nameof(IsselectedSameAcct));
             }
         }
 
@@ -499,7 +499,7 @@ namespace SyvaDex
                 if (_IsSelectedRow == value)
                     return;
                 _IsSelectedRow = value;
-                this.Notify(nameof(IsSelectedRow));
+                this.OnPropertyChanged(nameof(IsSelectedRow));
             }
         }
 
@@ -513,7 +513,7 @@ namespace SyvaDex
                     return;
 
                 _TransTypes = value;
-                this.Notify(nameof(TransTypes));
+                this.OnPropertyChanged(nameof(TransTypes));
             }
         }
         public string SelectedTransType
@@ -525,7 +525,7 @@ namespace SyvaDex
                     return;
 
                 _SelectedTransType = value;
-                this.Notify(nameof(SelectedTransType));
+                this.OnPropertyChanged(nameof(SelectedTransType));
             }
         }
 
@@ -538,7 +538,7 @@ namespace SyvaDex
                     return;
 
                 _BluItems = value;
-                this.Notify(nameof(BluItems));
+                this.OnPropertyChanged(nameof(BluItems));
             }
         }
 
@@ -551,7 +551,7 @@ namespace SyvaDex
                     return;
 
                 _SelectedBluItems = value;
-                this.Notify(nameof(SelectedBluItems));
+                this.OnPropertyChanged(nameof(SelectedBluItems));
             }
         }
 
@@ -568,7 +568,7 @@ namespace SyvaDex
                     return;
 
                 _win = value;
-                this.Notify(nameof(bluwin));
+                this.OnPropertyChanged(nameof(bluwin));
             }
         }
 
@@ -582,7 +582,7 @@ namespace SyvaDex
                     return;
 
                 _MasterItems = value;
-                this.Notify(nameof(NormalBasketItems));
+                this.OnPropertyChanged(nameof(NormalBasketItems));
             }
         }
 
@@ -595,7 +595,7 @@ namespace SyvaDex
                     return;
 
                 _SelectedMasterItems = value;
-                this.Notify(nameof(SelectedBasketItems));
+                this.OnPropertyChanged(nameof(SelectedBasketItems));
             }
         }
 
@@ -608,7 +608,7 @@ namespace SyvaDex
                     return;
 
                 _BasketWin = value;
-                this.Notify(nameof(basketwin));
+                this.OnPropertyChanged(nameof(basketwin));
             }
         }
         public RelayCommand? cmdUpdateClientTranstype
@@ -620,7 +620,7 @@ namespace SyvaDex
                     return;
 
                 _cmdUpdateClientTranstype = value;
-                this.Notify(nameof(cmdUpdateClientTranstype));
+                this.OnPropertyChanged(nameof(cmdUpdateClientTranstype));
             }
         }
         public RelayCommand? cmdModifyClient
@@ -632,7 +632,7 @@ namespace SyvaDex
                     return;
 
                 _cmdModifyClient = value;
-                this.Notify(nameof(cmdModifyClient));
+                this.OnPropertyChanged(nameof(cmdModifyClient));
             }
         }
         public RelayCommand? cmdModifyOrderSide
@@ -644,7 +644,7 @@ namespace SyvaDex
                     return;
 
                 _cmdModifyOrderSide = value;
-                this.Notify(nameof(cmdModifyOrderSide));
+                this.OnPropertyChanged(nameof(cmdModifyOrderSide));
             }
         }
         public bool IsBluUpload
@@ -655,7 +655,7 @@ namespace SyvaDex
                 if (_IsBluUpload == value)
                     return;
                 _IsBluUpload = value;
-                this.Notify(nameof(IsBluUpload));
+                this.OnPropertyChanged(nameof(IsBluUpload));
             }
         }
         #endregion

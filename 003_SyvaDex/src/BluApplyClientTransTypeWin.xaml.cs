@@ -4,7 +4,7 @@ using MilaBex;
 using SyreVex;
 using NorenRTD;
 using System.Collections.ObjectModel;
-using static SyvaDex.UFT_Stores;
+using SyvaDex.UFT_Stores;
 
 namespace SyvaDex
 {

@@ -43,14 +43,14 @@ namespace SyvaDex
                             // produce grid items and log actions.
                             bool shouldProcess = type switch
                             {
-                                BasketOrderType.Line => NorenStores.qzw.LineBasketProcess(param, response),
-                                BasketOrderType.CancelBlu => NorenStores.qzw.CancelBluBasketProcess(param, response),
-                                _ => NorenStores.qzw.BluBasketProcess(param, response)
+                                BasketOrderType.Line => NorenStores.acceptRejectViewModel.LineBasketProcess(param, response),
+                                BasketOrderType.CancelBlu => NorenStores.acceptRejectViewModel.CancelBluBasketProcess(param, response),
+                                _ => NorenStores.acceptRejectViewModel.BluBasketProcess(param, response)
                             };
 
                             if (!shouldProcess) continue;
 
-                            var basket = NorenStores.qzw.BasketsResponse(param, response, type);
+                            var basket = NorenStores.acceptRejectViewModel.BasketsResponse(param, response, type);
                             if (basket != null) pendingItems.Add(basket);
 
                             OmsProtos.BasketOrderParams localParam = param;
@@ -61,7 +61,7 @@ namespace SyvaDex
                             pendingActions.Add(type == BasketOrderType.Blu ? () => UFT_Helper.ShowBasketFill(localParam, false) :
                                    type == BasketOrderType.Line ? () => UFT_Helper.ShowBasketFill(localParam) : (Action)null);
 
-                            pendingActions.Add(() => NorenStores.qzw.BasketsLogs(localType, localParam));
+                            pendingActions.Add(() => NorenStores.acceptRejectViewModel.BasketsLogs(localType, localParam));
 
                             // Each list is swapped for a fresh one before the handoff, so the UI
                             // closure owns the old lists and the loop never adds to a list being
@@ -80,7 +80,7 @@ namespace SyvaDex
 
                         // A final pass also runs when nothing new arrived but BasketsList is
                         // non-empty, so CheckBasketProcess still runs on the UI thread.
-                        if (pendingItems.Count > 0 || NorenStores.qzw.BasketsList.Count > 0)
+                        if (pendingItems.Count > 0 || NorenStores.acceptRejectViewModel.BasketsList.Count > 0)
                         {
                             while (!ProcessBatchInUI(pendingItems, pendingActions, true)) await Task.Yield();
 
@@ -128,12 +128,12 @@ namespace SyvaDex
 
                     if (batchItems.Count > 0)
                     {
-                        NorenStores.qzw.CheckBasketProcess();
-                        NorenStores.qzw.BasketsResponse(batchItems, isFinal);
+                        NorenStores.acceptRejectViewModel.CheckBasketProcess();
+                        NorenStores.acceptRejectViewModel.BasketsResponse(batchItems, isFinal);
                     }
-                    else if (isFinal && NorenStores.qzw.BasketsList.Count > 0)
+                    else if (isFinal && NorenStores.acceptRejectViewModel.BasketsList.Count > 0)
                     {
-                        NorenStores.qzw.CheckBasketProcess();
+                        NorenStores.acceptRejectViewModel.CheckBasketProcess();
                     }
                 }
                 finally

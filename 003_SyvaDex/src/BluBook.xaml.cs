@@ -23,12 +23,12 @@ namespace SyvaDex
         {
             InitializeComponent();
 
-            // The view model is shared through NorenStores.qzz, so reopening the window reuses the
+            // The view model is shared through NorenStores.bluBookViewModel, so reopening the window reuses the
             // same panels and state.
-            if (NorenStores.qzz == null)
-                NorenStores.qzz = new BluBookViewModel();
+            if (NorenStores.bluBookViewModel == null)
+                NorenStores.bluBookViewModel = new BluBookViewModel();
 
-            viewModel = NorenStores.qzz;
+            viewModel = NorenStores.bluBookViewModel;
 
             DataContext = viewModel;
 
@@ -70,9 +70,9 @@ namespace SyvaDex
 
             FocusOpenBook();
 
-            NorenStores.qxa.qtu();
+            NorenStores.bluStore.qtu();
 
-            NorenStores.qxa.pqf();
+            NorenStores.bluStore.pqf();
         }
 
         protected override void OnIsActiveChangedCore()

@@ -162,15 +162,15 @@ namespace SyvaDex
         /// </summary>
         public void RefreshBaskets()
         {
-            NorenBluApi.BluReqBroker.BluGetBasketOrderUpdateForUser(NorenStores.qwj.rfx, null);
-            NorenBluApi.BluOrdBroker.BluGetPendingAssignBakset(NorenStores.qwj.rfy, NorenStores.qws.LoggedInUser);
+            NorenBluApi.BluReqBroker.BluGetBasketOrderUpdateForUser(NorenStores.NorenBlu_Handler.rfx, null);
+            NorenBluApi.BluOrdBroker.BluGetPendingAssignBakset(NorenStores.NorenBlu_Handler.rfy, NorenStores.userData.LoggedInUser);
 
-            if (NorenStores.rcs == null)
-                NorenStores.rcs = new ModifyAcceptRejectViewModel();
+            if (NorenStores.modifyAcceptRejectViewModel == null)
+                NorenStores.modifyAcceptRejectViewModel = new ModifyAcceptRejectViewModel();
 
-            NorenStores.rcs.qge();
+            NorenStores.modifyAcceptRejectViewModel.qge();
 
-            NorenStores.qxa.pqf(true);
+            NorenStores.bluStore.pqf(true);
         }
 
         /// <summary>
@@ -199,14 +199,14 @@ namespace SyvaDex
 
             if (BasketItem?.ScripInfo?.ScripInfo?.OptionType == "SP")
             {
-                NorenStores.qwk.InvokeIndividualBasketUpdate($"modbsktspmis", new object[] { BasketItem, isBuy, true, false });
+                NorenStores.uft_GCommands.InvokeIndividualBasketUpdate($"modbsktspmis", new object[] { BasketItem, isBuy, true, false });
             }
             else
             {
-                NorenStores.qwk.InvokeIndividualBasketUpdate($"modbsktmis", new object[] { BasketItem, isBuy, true, false });
+                NorenStores.uft_GCommands.InvokeIndividualBasketUpdate($"modbsktmis", new object[] { BasketItem, isBuy, true, false });
             }
 
-            NorenStores.qxa.qts(BasketItem.BasketOrdId);
+            NorenStores.bluStore.qts(BasketItem.BasketOrdId);
         }
 
         public void CancelBaskets(object ReceiveParam)
@@ -225,13 +225,13 @@ namespace SyvaDex
 
             if (selectedRows == null || selectedRows.Count == 0)
             {
-                UFT_Helper.ShowWinMessage(App.uft_MainWindow, "Select Row to cancel Basket!!", string.Empty, NorenConstants.IconType.Error);
+                UFT_Helper.ShowWinMessage(App.MainWindow, "Select Row to cancel Basket!!", string.Empty, NorenConstants.IconType.Error);
 
                 return;
             }
 
-            if (NorenStores.rds.sag == null)
-                NorenStores.rds.sag = new BluCreateBaksetWindow();
+            if (NorenStores.NorenWindows.bluCreateBasketWindow == null)
+                NorenStores.NorenWindows.bluCreateBasketWindow = new BluCreateBaksetWindow();
 
             foreach (var Row in selectedRows)
             {
@@ -248,9 +248,9 @@ namespace SyvaDex
                 // With one selected row the validator's own message is shown; with several, a
                 // generic message is shown.
                 if (selectedRows.Count == 1)
-                    UFT_Helper.ShowWinMessage(App.uft_MainWindow, "Select Row to cancel Basket!!", message, NorenConstants.IconType.Error);
+                    UFT_Helper.ShowWinMessage(App.MainWindow, "Select Row to cancel Basket!!", message, NorenConstants.IconType.Error);
                 else
-                    UFT_Helper.ShowWinMessage(App.uft_MainWindow, "Select Row to cancel Basket!!", "All Rows are already canceled/filled!", NorenConstants.IconType.Error);
+                    UFT_Helper.ShowWinMessage(App.MainWindow, "Select Row to cancel Basket!!", "All Rows are already canceled/filled!", NorenConstants.IconType.Error);
 
                 return;
             }
@@ -261,7 +261,7 @@ namespace SyvaDex
                 confirmText = "Are you sure to cancel selected Baskets?";
 
             // Nothing is sent unless the user answers Yes, which is a return value of 1.
-            if (UFT_Helper.ShowWinMessage(App.uft_MainWindow, "Cancel Pendimg/Reserved Baskets", confirmText, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, true, string.Empty) != 1) return;
+            if (UFT_Helper.ShowWinMessage(App.MainWindow, "Cancel Pendimg/Reserved Baskets", confirmText, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, true, string.Empty) != 1) return;
 
             foreach (var BasketItem in cancelItems)
             {
@@ -287,7 +287,7 @@ namespace SyvaDex
                 basketParams.NorenNsecs = (ulong)nanoSecs;
 
                 // Each basket is cancelled with its own request; there is no batch cancel.
-                NorenBluApi.BluOrdBroker.BluCancelBasket(NorenStores.qwj.rfo, basketParams);
+                NorenBluApi.BluOrdBroker.BluCancelBasket(NorenStores.NorenBlu_Handler.rfo, basketParams);
             }
         }
 

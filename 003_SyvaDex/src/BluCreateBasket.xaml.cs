@@ -28,20 +28,20 @@ namespace SyvaDex
             // The view model lives in NorenStores and is shared by every instance of this window,
             // so it is created only on first open and its state carries over between openings.
             // hgs(this) points it at the current window before the window binds to it.
-            if (NorenStores.qzt == null)
+            if (NorenStores.bluCreateBasketViewModel == null)
             {
-                NorenStores.qzt = new BluCreateBasketViewModel();
+                NorenStores.bluCreateBasketViewModel = new BluCreateBasketViewModel();
             }
-            NorenStores.qzt.hgs(this);
-            this.hbs = NorenStores.qzt;
+            NorenStores.bluCreateBasketViewModel.hgs(this);
+            this.hbs = NorenStores.bluCreateBasketViewModel;
             this.DataContext = this.hbs;
             cbqty.Focus();
 
-            SBoxScrip.mpu(NorenStores.qwv);
-            SBoxScrip.mle(NorenStores.qzt.hha);
+            SBoxScrip.mpu(NorenStores.scripsDb);
+            SBoxScrip.mle(NorenStores.bluCreateBasketViewModel.hha);
             SBoxScrip.mle(new List<String> { UFTConstants.aggw });
 
-            SBoxCpCode.mpu(NorenStores.qwt);
+            SBoxCpCode.mpu(NorenStores.clientsDb);
             SBoxCpCode.mjo(OnClientSelected);
         }
 
@@ -56,7 +56,7 @@ namespace SyvaDex
             // preselected when the list is not empty.
             if (hbs.CheckNOE == true)
             {
-                hbs.EnabledSubId = new System.Collections.ObjectModel.ObservableCollection<string>(NorenStores.qws.ajea(clientCode));
+                hbs.EnabledSubId = new System.Collections.ObjectModel.ObservableCollection<string>(NorenStores.userData.ajea(clientCode));
                 if (hbs.EnabledSubId.Count > 0)
                 {
                     hbs.SelectedTargetSubId = hbs.EnabledSubId[0];
@@ -86,7 +86,7 @@ namespace SyvaDex
             selectedExch = cbexch.SelectedItem.ToString();
             if (selectedExch == "STIP2")
             {
-                NorenStores.qzt.IsAnyMode = true;
+                NorenStores.bluCreateBasketViewModel.IsAnyMode = true;
                 // Coming from NCDEX or MCX into STIP2, the current contract is looked up again in
                 // the new search mode and pushed into both the search box and the view model. The
                 // early return skips the final assignment, so LastSelectedExch is set just above
@@ -98,7 +98,7 @@ namespace SyvaDex
                     SBoxScrip.mlk(UFTConstants.aggh);
                     SBoxScrip.mlk(true);
                     SBoxScrip.aihx();
-                    SBoxScrip.mld(NorenStores.qws.ajds("min_bbarir5aZZor5"));
+                    SBoxScrip.mld(NorenStores.userData.ajds("min_bbarir5aZZor5"));
                     if (hbs.LastSelectedExch == "NCDEX")
                     {
                         scripItem = ScripsStore.xyu(hbs?.CurrentScrip?.Exchange, hbs?.CurrentScrip?.ScripInfo.TradingSymbol);
@@ -116,11 +116,11 @@ namespace SyvaDex
                 SBoxScrip.mlk(UFTConstants.aggh);
                 SBoxScrip.mlk(true);
                 SBoxScrip.aihx();
-                SBoxScrip.mld(NorenStores.qws.ajds("min_bbarir5aZZor5"));
+                SBoxScrip.mld(NorenStores.userData.ajds("min_bbarir5aZZor5"));
             }
             else if (selectedExch == "MCX" || selectedExch == "NCDEX")
             {
-                NorenStores.qzt.IsAnyMode = false;
+                NorenStores.bluCreateBasketViewModel.IsAnyMode = false;
                 SBoxScrip.mlk(UFTConstants.aggi);
                 SBoxScrip.mlk(false);
                 SBoxScrip.aihx();
@@ -142,7 +142,7 @@ namespace SyvaDex
             }
             else
             {
-                NorenStores.qzt.IsAnyMode = false;
+                NorenStores.bluCreateBasketViewModel.IsAnyMode = false;
                 SBoxScrip.mlk(UFTConstants.aggi);
                 SBoxScrip.mlk(false);
                 SBoxScrip.aihx();
@@ -164,11 +164,11 @@ namespace SyvaDex
 
             if (cbinstType.SelectedItem.ToString() == "Option")
             {
-                NorenStores.qzt.hgs(UFTConstants.xf.Option);
+                NorenStores.bluCreateBasketViewModel.hgs(UFTConstants.xf.Option);
             }
             else
             {
-                NorenStores.qzt.hgs(UFTConstants.xf.Future);
+                NorenStores.bluCreateBasketViewModel.hgs(UFTConstants.xf.Future);
             }
         }
 
@@ -242,7 +242,7 @@ namespace SyvaDex
 
             // The price is reset on every order-type change. LIMIT then calls hgy, so hgy must run
             // after this reset.
-            NorenStores.qzt.Price = UFTConstants.aggz;
+            NorenStores.bluCreateBasketViewModel.Price = UFTConstants.aggz;
             if (orderType == "LIMIT")
             {
                 hbs.hgy();
@@ -264,7 +264,7 @@ namespace SyvaDex
             {
                 return;
             }
-            hbs.EnabledSubId = new System.Collections.ObjectModel.ObservableCollection<string>(NorenStores.qws.ajea(clientCode));
+            hbs.EnabledSubId = new System.Collections.ObjectModel.ObservableCollection<string>(NorenStores.userData.ajea(clientCode));
             if (hbs.EnabledSubId.Count > 0)
             {
                 hbs.SelectedTargetSubId = hbs.EnabledSubId[0];
@@ -273,13 +273,13 @@ namespace SyvaDex
 
         void basketView_RowDoubleClick(object sender, RowDoubleClickEventArgs e)
         {
-            NorenStores.qzt.hhd();
+            NorenStores.bluCreateBasketViewModel.hhd();
         }
 
         void cbBasket_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
 
-            NorenStores.qzt.hgz();
+            NorenStores.bluCreateBasketViewModel.hgz();
         }
 
         void cbsValan_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
@@ -294,7 +294,7 @@ namespace SyvaDex
             SBoxScrip.mlk(UFTConstants.aggh);
             SBoxScrip.aihx();
             valan = cbsValan.SelectedItem.ToString();
-            SBoxScrip.mld(NorenStores.qws.ajds(valan));
+            SBoxScrip.mld(NorenStores.userData.ajds(valan));
         }
 
         public override void OnShowWindow(object[] h)
@@ -311,17 +311,17 @@ namespace SyvaDex
             // no active scrip, it keeps its current contents.
             if (h == null || (h != null && h.Length == 0))
             {
-                NorenStores.qzt.hgv(isRevise: true);
+                NorenStores.bluCreateBasketViewModel.hgv(isRevise: true);
                 activeScrip = UFT_Helper.aitw(IsActiveWin: false);
                 if (activeScrip != null)
                 {
                     if (activeScrip?.ScripInfo?.OptionType == UFTConstants.aggu)
                     {
-                        NorenStores.qzt.hgs(activeScrip, isBuy: true, isOption: true);
+                        NorenStores.bluCreateBasketViewModel.hgs(activeScrip, isBuy: true, isOption: true);
                     }
                     else
                     {
-                        NorenStores.qzt.hgs(activeScrip, isBuy: true, isOption: false);
+                        NorenStores.bluCreateBasketViewModel.hgs(activeScrip, isBuy: true, isOption: false);
                     }
                 }
             }
@@ -343,19 +343,19 @@ namespace SyvaDex
                 {
                     if (marketItem != null)
                     {
-                        NorenStores.qzt.hgv(isRevise: true);
+                        NorenStores.bluCreateBasketViewModel.hgv(isRevise: true);
                         if (marketItem?.ScripInfo?.OptionType == UFTConstants.aggu)
                         {
-                            NorenStores.qzt.hgs(marketItem, isBuy, isOption: true);
+                            NorenStores.bluCreateBasketViewModel.hgs(marketItem, isBuy, isOption: true);
                         }
                         else
                         {
-                            NorenStores.qzt.hgs(marketItem, isBuy, isOption: false);
+                            NorenStores.bluCreateBasketViewModel.hgs(marketItem, isBuy, isOption: false);
                         }
                     }
                     else
                     {
-                        NorenStores.qzt.hgu(true);
+                        NorenStores.bluCreateBasketViewModel.hgu(true);
                     }
                 }
                 else if (source is BluBookItem basketItem)
@@ -368,81 +368,81 @@ namespace SyvaDex
                         // with isRevise false.
                         if (keepTransType == true)
                         {
-                            NorenStores.qzt.hgv(isRevise: false);
-                            NorenStores.qzt.hgs(basketItem, isBuyTrans);
+                            NorenStores.bluCreateBasketViewModel.hgv(isRevise: false);
+                            NorenStores.bluCreateBasketViewModel.hgs(basketItem, isBuyTrans);
                         }
                         else
                         {
-                            NorenStores.qzt.hgv(isRevise: true);
+                            NorenStores.bluCreateBasketViewModel.hgv(isRevise: true);
                             if (basketItem.ScripInfo?.ScripInfo?.OptionType == UFTConstants.aggu)
                             {
-                                NorenStores.qzt.hgs(basketItem, isBuy, isOption: true);
+                                NorenStores.bluCreateBasketViewModel.hgs(basketItem, isBuy, isOption: true);
                             }
                             else
                             {
-                                NorenStores.qzt.hgs(basketItem, isBuy, isOption: false);
+                                NorenStores.bluCreateBasketViewModel.hgs(basketItem, isBuy, isOption: false);
                             }
                         }
                     }
                     else
                     {
-                        NorenStores.qzt.hgt(isBuy ? UFTConstants.xf.Buy : UFTConstants.xf.Sell);
+                        NorenStores.bluCreateBasketViewModel.hgt(isBuy ? UFTConstants.xf.Buy : UFTConstants.xf.Sell);
                     }
                 }
                 else if (source is UFT_Stores.LineBookItem lineItem)
                 {
                     // Line items carry only BasketOrdId, so the full basket item is fetched from
                     // the store. If it is not found, only the transaction side is set.
-                    bookItem = NorenStores.qxa.aiwi(lineItem.BasketOrdId);
-                    NorenStores.qzt.hgv(isRevise: true);
+                    bookItem = NorenStores.bluStore.aiwi(lineItem.BasketOrdId);
+                    NorenStores.bluCreateBasketViewModel.hgv(isRevise: true);
                     if (bookItem != null)
                     {
                         if (bookItem.ScripInfo?.ScripInfo?.OptionType == UFTConstants.aggu)
                         {
-                            NorenStores.qzt.hgs(bookItem, isBuy, isOption: true);
+                            NorenStores.bluCreateBasketViewModel.hgs(bookItem, isBuy, isOption: true);
                         }
                         else
                         {
-                            NorenStores.qzt.hgs(bookItem, isBuy, isOption: false);
+                            NorenStores.bluCreateBasketViewModel.hgs(bookItem, isBuy, isOption: false);
                         }
                     }
                     else
                     {
-                        NorenStores.qzt.hgt(isBuy ? UFTConstants.xf.Buy : UFTConstants.xf.Sell);
+                        NorenStores.bluCreateBasketViewModel.hgt(isBuy ? UFTConstants.xf.Buy : UFTConstants.xf.Sell);
                     }
                 }
                 else if (source is UFT_Stores.BluSubLineItem subLineItem)
                 {
                     // Unlike the other paths, the sub-line path does not call hgv and always
                     // passes isOption false.
-                    bookItem = NorenStores.qxa.aiwi(subLineItem.BasketOrdId);
+                    bookItem = NorenStores.bluStore.aiwi(subLineItem.BasketOrdId);
                     if (bookItem != null)
                     {
-                        NorenStores.qzt.hgs(bookItem, isBuy, isOption: false);
+                        NorenStores.bluCreateBasketViewModel.hgs(bookItem, isBuy, isOption: false);
                     }
                     else
                     {
-                        NorenStores.qzt.hgt(isBuy ? UFTConstants.xf.Buy : UFTConstants.xf.Sell);
+                        NorenStores.bluCreateBasketViewModel.hgt(isBuy ? UFTConstants.xf.Buy : UFTConstants.xf.Sell);
                     }
                 }
                 else
                 {
                     fallbackScrip = UFT_Helper.aitw(IsActiveWin: false);
-                    NorenStores.qzt.hgv(isRevise: true);
+                    NorenStores.bluCreateBasketViewModel.hgv(isRevise: true);
                     if (fallbackScrip != null)
                     {
                         if (fallbackScrip?.ScripInfo?.OptionType == UFTConstants.aggu)
                         {
-                            NorenStores.qzt.hgs(fallbackScrip, isBuy, isOption: true);
+                            NorenStores.bluCreateBasketViewModel.hgs(fallbackScrip, isBuy, isOption: true);
                         }
                         else
                         {
-                            NorenStores.qzt.hgs(fallbackScrip, isBuy, isOption: false);
+                            NorenStores.bluCreateBasketViewModel.hgs(fallbackScrip, isBuy, isOption: false);
                         }
                     }
                     else
                     {
-                        NorenStores.qzt.hgt(isBuy ? UFTConstants.xf.Buy : UFTConstants.xf.Sell);
+                        NorenStores.bluCreateBasketViewModel.hgt(isBuy ? UFTConstants.xf.Buy : UFTConstants.xf.Sell);
                     }
                 }
             }
@@ -461,7 +461,7 @@ namespace SyvaDex
                 // qwk.acig under this window's RoleKey, and false stops the default invocation.
                 if (scrip != null && scrip.ScripInfo.OptionType == UFTConstants.aggu)
                 {
-                    NorenStores.qwk.acig(RoleKey, h);
+                    NorenStores.uft_GCommands.acig(RoleKey, h);
                     return false;
                 }
             }
@@ -475,12 +475,12 @@ namespace SyvaDex
 
             // On close, the selected sender comp id is passed on with an empty string through
             // qwq.yau.
-            NorenStores.qwq.yau(UFTConstants.abev, this.hbs.SelectedSenderCompId, string.Empty);
+            NorenStores.settingsStore.SetValue(UFTConstants.abev, this.hbs.SelectedSenderCompId, string.Empty);
         }
 
         void RefreshBasket_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            NorenStores.qzt.hgz();
+            NorenStores.bluCreateBasketViewModel.hgz();
         }
 
         void chkMultiline_Checked(object sender, System.Windows.RoutedEventArgs e)

@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
 using SyvaDex.CustomControls;
-using SyvaDex.UFT_EditBox;
 using SyvaDex.UFT_Stores;
 
 namespace SyvaDex
@@ -25,25 +24,25 @@ namespace SyvaDex
             this.InitializeComponent();
 
             // Initialize the ViewModel
-            if (NorenStores.ras == null)
-                NorenStores.ras = new BluCreateIOIViewModel();
+            if (NorenStores.bluCreateIOIViewModel == null)
+                NorenStores.bluCreateIOIViewModel = new BluCreateIOIViewModel();
 
             // Init runs before DataContext is set, so bindings first read the view model after it
             // already points at this window.
-            NorenStores.ras.Init(this);
-            DataContext = NorenStores.ras;
+            NorenStores.bluCreateIOIViewModel.Init(this);
+            DataContext = NorenStores.bluCreateIOIViewModel;
 
             TxtSymbol.Focus();
 
             // Search Symbol
-            UcSearchSymbol.AssignItemsSource(NorenStores.qwv);
+            UcSearchSymbol.AssignItemsSource(NorenStores.scripsDb);
             // When the symbol search settles on its best match, the choice goes to the view model
             // as a user-made change.
-            UcSearchSymbol.ExecuteOnBestMatch(NorenStores.ras.OnSymbolChangeByUser);
+            UcSearchSymbol.ExecuteOnBestMatch(NorenStores.bluCreateIOIViewModel.OnSymbolChangeByUser);
             UcSearchSymbol.AddExchageNameExceptions(new List<string> { UFT_Strings.nse });
 
             // Search Client
-            UcSearchClient.AssignItemsSource(NorenStores.qwt);
+            UcSearchClient.AssignItemsSource(NorenStores.clientsDb);
         }
 
         public static string RoleKey
@@ -85,10 +84,10 @@ namespace SyvaDex
                 // These flags only select a mode here and have no trading meaning.
                 if (CmbxNSEBSE.SelectedItem.ToString() == UFT_Strings.nse_bse)
                 {
-                    NorenStores.qzt.SetNSE_BSE_IsMobile(UFTConstants.xf.Sell);
+                    NorenStores.bluCreateBasketViewModel.SetNSE_BSE_IsMobile(UFTConstants.xf.Sell);
                 }
                 else
-                    NorenStores.qzt.SetNSE_BSE_IsMobile(UFTConstants.xf.Buy);
+                    NorenStores.bluCreateBasketViewModel.SetNSE_BSE_IsMobile(UFTConstants.xf.Buy);
 
             }
         }
@@ -96,7 +95,7 @@ namespace SyvaDex
         private void TxtValiditytype_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             // Any change of validity type resets the day count kept for the order.
-            NorenStores.qzt.ResetValidityDayCount();
+            NorenStores.bluCreateBasketViewModel.ResetValidityDayCount();
         }
 
         private void CmbPriceType_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -126,7 +125,7 @@ namespace SyvaDex
             }
             // The price is cleared on every type change, even when the type still takes a price,
             // so a value from the old type never carries over.
-            NorenStores.ras.Price = UFT_DataFormatter.IOINullString;
+            NorenStores.bluCreateIOIViewModel.Price = UFT_DataFormatter.IOINullString;
         }
 
 
@@ -139,7 +138,7 @@ namespace SyvaDex
             {
                 MarketWatchItem marketWatchItem = UFT_Helper.GetAnyGoodFromMW(false);
                 if (marketWatchItem != null)
-                    NorenStores.ras.Init(marketWatchItem, true);
+                    NorenStores.bluCreateIOIViewModel.Init(marketWatchItem, true);
             }
             else
             {
@@ -155,15 +154,15 @@ namespace SyvaDex
                 }
 
                 // Details from the last order are cleared before any of the Init calls below.
-                NorenStores.ras.ResetOrderDetails();
+                NorenStores.bluCreateIOIViewModel.ResetOrderDetails();
 
                 switch (selectedItem)
                 {
                     case MarketWatchItem marketWatchItem:
                         if (marketWatchItem != null)
-                            NorenStores.ras.Init(marketWatchItem, isBuyWindow);
+                            NorenStores.bluCreateIOIViewModel.Init(marketWatchItem, isBuyWindow);
                         else
-                            NorenStores.ras.Init(true);
+                            NorenStores.bluCreateIOIViewModel.Init(true);
                         break;
                     case BluBookItem _item:
                         if (_item != null)
@@ -172,19 +171,19 @@ namespace SyvaDex
                             // item's own trade type, not from isBuyWindow.
                             bool isMpake = _item.TransType == UFT_Strings.transTypeBuy ? true : false;
                             if (isWatchListAdd)
-                                NorenStores.ras.Init(_item, isMpake);
+                                NorenStores.bluCreateIOIViewModel.Init(_item, isMpake);
                             else
-                                NorenStores.ras.InitFromBookItem(_item, isBuyWindow);
+                                NorenStores.bluCreateIOIViewModel.InitFromBookItem(_item, isBuyWindow);
                         }
                         else
-                            NorenStores.ras.Init(isBuyWindow ? UFTConstants.xf.Buy : UFTConstants.xf.Sell);
+                            NorenStores.bluCreateIOIViewModel.Init(isBuyWindow ? UFTConstants.xf.Buy : UFTConstants.xf.Sell);
                         break;
                     default:
                         var defaultItem = UFT_Helper.GetAnyGoodFromMW(false);
                         if (defaultItem != null)
-                            NorenStores.ras.Init(defaultItem, isBuyWindow);
+                            NorenStores.bluCreateIOIViewModel.Init(defaultItem, isBuyWindow);
                         else
-                            NorenStores.ras.Init(isBuyWindow ? UFTConstants.xf.Buy : UFTConstants.xf.Sell);
+                            NorenStores.bluCreateIOIViewModel.Init(isBuyWindow ? UFTConstants.xf.Buy : UFTConstants.xf.Sell);
                         break;
                 }
             }

@@ -6,8 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
 using SyvaDex.CustomControls;
-using SyvaDex.UFT_EditBox;
-using SyvaDex.UFT_Helpers;
 using SyvaDex.UFT_Stores;
 
 namespace SyvaDex
@@ -26,27 +24,27 @@ namespace SyvaDex
             this.InitializeComponent();
 
             // Initialize the ViewModel
-            if (NorenStores.qzu == null)
-                NorenStores.qzu = new BluCreateLineViewModel();
+            if (NorenStores.bluCreateLineViewModel == null)
+                NorenStores.bluCreateLineViewModel = new BluCreateLineViewModel();
 
             // Here DataContext is set before Init, which is the reverse of the IOI window's order.
-            DataContext = NorenStores.qzu;
-            NorenStores.qzu.Init(this);
+            DataContext = NorenStores.bluCreateLineViewModel;
+            NorenStores.bluCreateLineViewModel.Init(this);
 
             TxtSymbol.Focus();
 
             // Search Symbol
-            UcSearchSymbol.AssignItemsSource(NorenStores.qwv);
-            UcSearchSymbol.ExecuteOnBestMatch(NorenStores.qzu.OnSymbolChangeByUser);
+            UcSearchSymbol.AssignItemsSource(NorenStores.scripsDb);
+            UcSearchSymbol.ExecuteOnBestMatch(NorenStores.bluCreateLineViewModel.OnSymbolChangeByUser);
             UcSearchSymbol.CreateNewRadioButtons();
 
             // Search Client
-            UcSearchClient.AssignItemsSource(NorenStores.qwt);
+            UcSearchClient.AssignItemsSource(NorenStores.clientsDb);
         }
 
         private void GridView_MouseDoubleClick(object sender, DevExpress.Xpf.Grid.RowDoubleClickEventArgs e)
         {
-            NorenStores.qzu.InvokePositionSqOffConfirmationDialog();
+            NorenStores.bluCreateLineViewModel.InvokePositionSqOffConfirmationDialog();
         }
 
         private void CmbxProduct_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -58,14 +56,14 @@ namespace SyvaDex
             productType = CmbxProduct.SelectedItem.ToString();
             // The margin-price flag is cleared for every exchange except NSE futures. Only a BO or
             // SWING choice below sets it again.
-            if (NorenStores.qzu.Exchange != UFT_Strings.nse_fut)
+            if (NorenStores.bluCreateLineViewModel.Exchange != UFT_Strings.nse_fut)
                 TxtPrice.IsMarginPriceChange = false;
 
             if (productType == UFT_Strings.ptypeLMT)
             {
                 // In modify mode, a user whose role list holds the role keeps the limit price
                 // locked. Any other case enables it.
-                if (!NorenStores.qzu.IsModifyMode || !NorenStores.qws.ahgq.Contains("ROLE_PLACEHOLDER"))
+                if (!NorenStores.bluCreateLineViewModel.IsModifyMode || !NorenStores.userData.ahgq.Contains("ROLE_PLACEHOLDER"))
                     TxtPrice.IsEnabled = true;
             }
             else if (productType == UFT_Strings.ptypeMKT)
@@ -94,15 +92,15 @@ namespace SyvaDex
             // A market-style choice clears the price and returns early, but only when the current
             // book item has no soft limit price. A soft limit price means the visibility toggle
             // runs instead.
-            if (string.IsNullOrEmpty(NorenStores.qzu.CurrentBluBookItem?.SoftLimitPrice))
+            if (string.IsNullOrEmpty(NorenStores.bluCreateLineViewModel.CurrentBluBookItem?.SoftLimitPrice))
             {
                 if (productType == UFT_Strings.ptypeMKT || productType == UFT_Strings.ptypeSL_MKT || productType == UFT_Strings.prodSWING)
                 {
-                    NorenStores.qzu.Price = UFT_DataFormatter.IOINullString;
+                    NorenStores.bluCreateLineViewModel.Price = UFT_DataFormatter.IOINullString;
                     return;
                 }
             }
-            NorenStores.qzu.TogglePriceVisibility();
+            NorenStores.bluCreateLineViewModel.TogglePriceVisibility();
         }
 
         public override void OnShowWindow(object[] parameters)
@@ -127,12 +125,12 @@ namespace SyvaDex
                     isWatchListAccept = parameters[3].ToString();
 
                 // The view model is reset before it is filled from the passed item.
-                NorenStores.qzu.Init(true);
+                NorenStores.bluCreateLineViewModel.Init(true);
                 switch (selectedItem)
                 {
                     case BluBookItem _item:
                         if (_item != null)
-                            NorenStores.qzu.InitFromBookItem(_item, isWatchListAccept);
+                            NorenStores.bluCreateLineViewModel.InitFromBookItem(_item, isWatchListAccept);
                         break;
                     case LineBookItem _item:
                         if (_item != null)
@@ -143,19 +141,19 @@ namespace SyvaDex
                             {
 
                                 bool isMpake = _item.TransType == UFT_Strings.transTypeBuy ? true : false;
-                                NorenStores.qzu.InitFromLineItem(_item, isMpake, false);
+                                NorenStores.bluCreateLineViewModel.InitFromLineItem(_item, isMpake, false);
                             }
                             else if (isAddOrder)
                             {
 
                                 bool isMpake = _item.TransType == UFT_Strings.transTypeBuy ? true : false;
-                                NorenStores.qzu.InitFromLineItem(_item, isMpake, isAddOrder);
+                                NorenStores.bluCreateLineViewModel.InitFromLineItem(_item, isMpake, isAddOrder);
                             }
                         }
                         break;
                     case BasketAcceptItemData _item:
                         if (_item != null)
-                            NorenStores.qzu.InitFromBasketItem(_item, isWatchListAccept);
+                            NorenStores.bluCreateLineViewModel.InitFromBasketItem(_item, isWatchListAccept);
                         break;
                 }
 

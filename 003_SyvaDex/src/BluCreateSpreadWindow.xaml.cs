@@ -26,17 +26,17 @@ namespace SyvaDex
             InitializeComponent();
             // The view model is created only when the store holds none; otherwise the existing
             // instance is reused and handed this window.
-            if (NorenStores.rbr == null)
-                NorenStores.rbr = new BluSpreadViewModel();
-            NorenStores.rbr.ivd(this);
-            SpreadViewModel = NorenStores.rbr;
+            if (NorenStores.bluSpreadViewModel == null)
+                NorenStores.bluSpreadViewModel = new BluSpreadViewModel();
+            NorenStores.bluSpreadViewModel.ivd(this);
+            SpreadViewModel = NorenStores.bluSpreadViewModel;
             DataContext = SpreadViewModel;
 
             txtSpreadQty.Focus();
-            scripSearchBox.mpu(NorenStores.qwv);
-            scripSearchBox.mle(NorenStores.rbr.ivd);
+            scripSearchBox.mpu(NorenStores.scripsDb);
+            scripSearchBox.mle(NorenStores.bluSpreadViewModel.ivd);
 
-            clientSearch.mpu(NorenStores.qwt);
+            clientSearch.mpu(NorenStores.clientsDb);
             clientSearch.mjo(OnClientSelected);
         }
         public static string RoleKey
@@ -81,11 +81,11 @@ namespace SyvaDex
                 return;
             if (cmbInstype.SelectedItem.ToString() == "BUY")
             {
-                NorenStores.rbr.ivd(UFTConstants.xf.Sell);
+                NorenStores.bluSpreadViewModel.ivd(UFTConstants.xf.Sell);
             }
             else
             {
-                NorenStores.rbr.ivd(UFTConstants.xf.Buy);
+                NorenStores.bluSpreadViewModel.ivd(UFTConstants.xf.Buy);
             }
         }
         void OnOrderTypeSelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -111,14 +111,14 @@ namespace SyvaDex
                 SpreadViewModel.ivf(false);
             }
             // The price is reset to "0.00" on every order type change, including a switch to LMT.
-            NorenStores.rbr.Price = "0.00";
+            NorenStores.bluSpreadViewModel.Price = "0.00";
 
         }
         void OnGridPreviewKeyDown(object sender, KeyEventArgs e)
         {
             if (e.Key == Key.Delete)
             {
-                NorenStores.rbr.ive();
+                NorenStores.bluSpreadViewModel.ive();
             }
 
         }
@@ -126,7 +126,7 @@ namespace SyvaDex
 
         void OnRowDoubleClick(object sender, RowDoubleClickEventArgs e)
         {
-            NorenStores.rbr.ivf();
+            NorenStores.bluSpreadViewModel.ivf();
         }
 
         #region Plugin Method
@@ -145,7 +145,7 @@ namespace SyvaDex
                 BluBookItem _objBook = _objValue[0] as BluBookItem;
                 if (_objBook != null && _objBook.strCspBsktId == AppConstants.FOUR_LEG_FUT_CSP)
                 {
-                    NorenStores.qwk.acig(WindowRoleKeyConstants.FOUR_LEG_CREATE_STRATEGY_WINDOW, _objBook);
+                    NorenStores.uft_GCommands.acig(WindowRoleKeyConstants.FOUR_LEG_CREATE_STRATEGY_WINDOW, _objBook);
                     return false; // to prevent default container visibility
                 }
             }
@@ -169,11 +169,11 @@ namespace SyvaDex
                 MarketWatchItem objItem = UFT_Helper.aitw(false);
                 if (objItem != null)
                 {
-                    NorenStores.rbr.ivg(true);
+                    NorenStores.bluSpreadViewModel.ivg(true);
                     if (objItem.ScripInfo.OptionType == "XX")
-                        NorenStores.rbr.ivd(objItem, true);
+                        NorenStores.bluSpreadViewModel.ivd(objItem, true);
                     else
-                        NorenStores.rbr.ive(true);
+                        NorenStores.bluSpreadViewModel.ive(true);
                 }
             }
             else if (_objValue.Length > 0)
@@ -192,11 +192,11 @@ namespace SyvaDex
                 if (_objItem is MarketWatchItem)
                 {
                     MarketWatchItem objMktItem = _objItem as MarketWatchItem;
-                    NorenStores.rbr.ivg(true);
+                    NorenStores.bluSpreadViewModel.ivg(true);
                     if (objMktItem != null && objMktItem.ScripInfo.OptionType == "XX")
-                        NorenStores.rbr.ivd(objMktItem, Buy);
+                        NorenStores.bluSpreadViewModel.ivd(objMktItem, Buy);
                     else
-                        NorenStores.rbr.ive(true); //spread tab
+                        NorenStores.bluSpreadViewModel.ive(true); //spread tab
                 }
                 else if (_objItem is BluBookItem) // Basket book widget
                 {
@@ -204,18 +204,18 @@ namespace SyvaDex
                   
                     if (isWpMode)
                     {
-                        NorenStores.rbr.ivg(false);
-                        NorenStores.rbr.ivd(objBluBook, Buy);
+                        NorenStores.bluSpreadViewModel.ivg(false);
+                        NorenStores.bluSpreadViewModel.ivd(objBluBook, Buy);
                     }
                     else
                     {
-                        NorenStores.rbr.ivg(true);
+                        NorenStores.bluSpreadViewModel.ivg(true);
                         // A null ScripInfo at either level fails the "XX" test, so such items take
                         // the ive path with the requested side.
                         if (objBluBook?.ScripInfo?.ScripInfo.OptionType == "XX")
-                            NorenStores.rbr.aifs(objBluBook, Buy);
+                            NorenStores.bluSpreadViewModel.aifs(objBluBook, Buy);
                         else
-                            NorenStores.rbr.ive(Buy == true ? UFTConstants.xf.Buy : UFTConstants.xf.Sell);
+                            NorenStores.bluSpreadViewModel.ive(Buy == true ? UFTConstants.xf.Buy : UFTConstants.xf.Sell);
                     }
 
                 }
@@ -226,16 +226,16 @@ namespace SyvaDex
                         LineBookItem LineItem = _objValue[0] as LineBookItem;
                         if (LineItem != null)
                         {
-                            NorenStores.rbr.ivg(true);
+                            NorenStores.bluSpreadViewModel.ivg(true);
 
                             // Line book items carry only a basket order id, so the basket is
                             // looked up first; when no basket is found, ive is called with the
                             // side from the second argument.
-                            objBasketItem = NorenStores.qxa.aiwi(LineItem.BasketOrdId);
+                            objBasketItem = NorenStores.bluStore.aiwi(LineItem.BasketOrdId);
                             if (objBasketItem != null && objBasketItem.ScripInfo.ScripInfo.OptionType == "XX")
-                                NorenStores.rbr.aifs(objBasketItem, Buy);
+                                NorenStores.bluSpreadViewModel.aifs(objBasketItem, Buy);
                             else
-                                NorenStores.rbr.ive(Buy == true ? UFTConstants.xf.Buy : UFTConstants.xf.Sell);
+                                NorenStores.bluSpreadViewModel.ive(Buy == true ? UFTConstants.xf.Buy : UFTConstants.xf.Sell);
                         }
                     }
                     else if (_objValue[0] is BluSubLineItem) // live pos widget
@@ -245,21 +245,21 @@ namespace SyvaDex
                         {
                             // Live position rows resolve their basket the same way, but ivg is not
                             // called on this path.
-                            objBasketItem = NorenStores.qxa.aiwi(subbluItem.BasketOrdId);
+                            objBasketItem = NorenStores.bluStore.aiwi(subbluItem.BasketOrdId);
                             if (objBasketItem != null && objBasketItem.ScripInfo.ScripInfo.OptionType == "XX")
-                                NorenStores.rbr.aifs(objBasketItem, Buy);
+                                NorenStores.bluSpreadViewModel.aifs(objBasketItem, Buy);
                             else
-                                NorenStores.rbr.ive(Buy == true ? UFTConstants.xf.Buy : UFTConstants.xf.Sell);
+                                NorenStores.bluSpreadViewModel.ive(Buy == true ? UFTConstants.xf.Buy : UFTConstants.xf.Sell);
                         }
                     }
                     else
                     {
                         var objItems = UFT_Helper.aitw(false);
-                        NorenStores.rbr.ivg(true);
+                        NorenStores.bluSpreadViewModel.ivg(true);
                         if (objItems != null && objItems.ScripInfo.OptionType == "XX")
-                            NorenStores.rbr.ivd(objItems, true);
+                            NorenStores.bluSpreadViewModel.ivd(objItems, true);
                         else
-                            NorenStores.rbr.ive(true);
+                            NorenStores.bluSpreadViewModel.ive(true);
                     }
 
                 }

@@ -178,7 +178,7 @@ namespace SyvaDex
                     return;
                 }
                 this.basketSubLineList = value;
-                this.RaisePropChange(nameof(BasketSubLineList));
+                this.OnPropertyChanged(nameof(BasketSubLineList));
             }
         }
 
@@ -195,7 +195,7 @@ namespace SyvaDex
                     return;
                 }
                 this.isCli = value;
-                this.RaisePropChange(nameof(IsCli));
+                this.OnPropertyChanged(nameof(IsCli));
             }
         }
 
@@ -212,7 +212,7 @@ namespace SyvaDex
                     return;
                 }
                 this.isPro = value;
-                this.RaisePropChange(nameof(IsPro));
+                this.OnPropertyChanged(nameof(IsPro));
             }
         }
 
@@ -229,7 +229,7 @@ namespace SyvaDex
                     return;
                 }
                 this.exchPcodeList = value;
-                this.RaisePropChange(nameof(ExchPcodeList));
+                this.OnPropertyChanged(nameof(ExchPcodeList));
             }
         }
 
@@ -246,7 +246,7 @@ namespace SyvaDex
                     return;
                 }
                 this.exchPcode = value;
-                this.RaisePropChange(nameof(Exch_Pcode));
+                this.OnPropertyChanged(nameof(Exch_Pcode));
             }
         }
 
@@ -263,7 +263,7 @@ namespace SyvaDex
                     return;
                 }
                 this.isManualFilledUnderLine = value;
-                this.RaisePropChange(nameof(IsManualFilledUnderLine));
+                this.OnPropertyChanged(nameof(IsManualFilledUnderLine));
             }
         }
 
@@ -280,7 +280,7 @@ namespace SyvaDex
                     return;
                 }
                 this.windowTitle = value;
-                this.RaisePropChange(nameof(WindowTitle));
+                this.OnPropertyChanged(nameof(WindowTitle));
             }
         }
 
@@ -297,7 +297,7 @@ namespace SyvaDex
                     return;
                 }
                 this.transType = value;
-                this.RaisePropChange(nameof(TransType));
+                this.OnPropertyChanged(nameof(TransType));
             }
         }
 
@@ -314,7 +314,7 @@ namespace SyvaDex
                     return;
                 }
                 this.tradingSymbol = value;
-                this.RaisePropChange(nameof(TradingSymbol));
+                this.OnPropertyChanged(nameof(TradingSymbol));
             }
         }
 
@@ -331,7 +331,7 @@ namespace SyvaDex
                     return;
                 }
                 this.accountId = value;
-                this.RaisePropChange(nameof(AccountId));
+                this.OnPropertyChanged(nameof(AccountId));
             }
         }
 
@@ -348,7 +348,7 @@ namespace SyvaDex
                     return;
                 }
                 this.lineOrdId = value;
-                this.RaisePropChange(nameof(LineOrdId));
+                this.OnPropertyChanged(nameof(LineOrdId));
             }
         }
 
@@ -365,7 +365,7 @@ namespace SyvaDex
                     return;
                 }
                 this.unAllocatedQty = value;
-                this.RaisePropChange(nameof(UnAllocatedQty));
+                this.OnPropertyChanged(nameof(UnAllocatedQty));
             }
         }
 
@@ -382,7 +382,7 @@ namespace SyvaDex
                     return;
                 }
                 this.isUserEnabled = value;
-                this.RaisePropChange(nameof(IsUserEnabled));
+                this.OnPropertyChanged(nameof(IsUserEnabled));
             }
         }
 
@@ -405,7 +405,7 @@ namespace SyvaDex
                 try
                 {
                     this.exchange = value;
-                    this.RaisePropChange(nameof(Exchange));
+                    this.OnPropertyChanged(nameof(Exchange));
                     this.SelectedSubLineUser = NorenStores.objCache.LoggedInUser;
                     this.OrderTypes.Clear();
                     this.OrderTypesTemp = NorenStores.objCache.GetOrderTypes(UFTConstants.PegOrderType.None, this.exchange, string.Empty);
@@ -461,7 +461,7 @@ namespace SyvaDex
                     return;
                 }
                 this.qtyLabel = value;
-                this.RaisePropChange(nameof(QtyLabel));
+                this.OnPropertyChanged(nameof(QtyLabel));
             }
         }
 
@@ -478,7 +478,7 @@ namespace SyvaDex
                     return;
                 }
                 this.availableQty = value;
-                this.RaisePropChange(nameof(AvailableQty));
+                this.OnPropertyChanged(nameof(AvailableQty));
             }
         }
 
@@ -495,7 +495,7 @@ namespace SyvaDex
                     return;
                 }
                 this.price = value;
-                this.RaisePropChange(nameof(Price));
+                this.OnPropertyChanged(nameof(Price));
             }
         }
 
@@ -518,7 +518,7 @@ namespace SyvaDex
                 try
                 {
                     this.qty = value;
-                    this.RaisePropChange(nameof(Qty));
+                    this.OnPropertyChanged(nameof(Qty));
                     // The label shows the remaining quantity as AvailableQty minus the typed qty.
                     // Example: 500 - 120 = 380.
                     this.QtyLabel = NorenStores.objUFT.GetQtyTypeInGroup(this.CurrentScrip?.UnitText) + (this.AvailableQty - UFT_Convertor.GetLongValue(this.qty)).ToString();
@@ -542,7 +542,7 @@ namespace SyvaDex
                     return;
                 }
                 this.basketInitUserId = value;
-                this.RaisePropChange(nameof(BasketInitUserId));
+                this.OnPropertyChanged(nameof(BasketInitUserId));
             }
         }
 
@@ -559,7 +559,7 @@ namespace SyvaDex
                     return;
                 }
                 this.userId = value;
-                this.RaisePropChange(nameof(UserId));
+                this.OnPropertyChanged(nameof(UserId));
             }
         }
 
@@ -576,7 +576,7 @@ namespace SyvaDex
                     return;
                 }
                 this.selectedSubLineUser = value;
-                this.RaisePropChange(nameof(SelectedSubLineUser));
+                this.OnPropertyChanged(nameof(SelectedSubLineUser));
             }
         }
 
@@ -593,7 +593,7 @@ namespace SyvaDex
                     return;
                 }
                 this.priceType = value;
-                this.RaisePropChange(nameof(PriceType));
+                this.OnPropertyChanged(nameof(PriceType));
             }
         }
 
@@ -610,7 +610,7 @@ namespace SyvaDex
                     return;
                 }
                 this.checkMultiline = value;
-                this.RaisePropChange(nameof(CheckMultiline));
+                this.OnPropertyChanged(nameof(CheckMultiline));
                 // In multiline mode Enter triggers the add button. Otherwise it triggers the
                 // create button.
                 if (this.bcslw != null)
@@ -642,7 +642,7 @@ namespace SyvaDex
                     return;
                 }
                 this.softLimitPrice = value;
-                this.RaisePropChange(nameof(SoftLimitPrice));
+                this.OnPropertyChanged(nameof(SoftLimitPrice));
             }
         }
 
@@ -658,7 +658,7 @@ namespace SyvaDex
                 {
                     return;
                 }
-                this.RaisePropChange(nameof(EnabledUser));
+                this.OnPropertyChanged(nameof(EnabledUser));
             }
         }
 
@@ -683,7 +683,7 @@ namespace SyvaDex
                     return;
                 }
                 this.createSubLineBtn = value;
-                this.RaisePropChange(nameof(PlaceCreateSubLineBtn));
+                this.OnPropertyChanged(nameof(PlaceCreateSubLineBtn));
             }
         }
 
@@ -700,7 +700,7 @@ namespace SyvaDex
                     return;
                 }
                 this.selectedLineItem = value;
-                this.RaisePropChange(nameof(SelectedLineItem));
+                this.OnPropertyChanged(nameof(SelectedLineItem));
             }
         }
 
@@ -717,7 +717,7 @@ namespace SyvaDex
                     return;
                 }
                 this.modifyItem = value;
-                this.RaisePropChange(nameof(ModifyItem));
+                this.OnPropertyChanged(nameof(ModifyItem));
             }
         }
 
@@ -734,7 +734,7 @@ namespace SyvaDex
                     return;
                 }
                 this.selectedItems = value;
-                this.RaisePropChange(nameof(SelectedItems));
+                this.OnPropertyChanged(nameof(SelectedItems));
             }
         }
 
@@ -751,7 +751,7 @@ namespace SyvaDex
                     return;
                 }
                 this.selectedGridItem = value;
-                this.RaisePropChange(nameof(curSelectedLineItem));
+                this.OnPropertyChanged(nameof(curSelectedLineItem));
             }
         }
 
@@ -768,7 +768,7 @@ namespace SyvaDex
                     return;
                 }
                 this.enableCreateSubLineBtn = value;
-                this.RaisePropChange(nameof(EnableCreateSubLineBtn));
+                this.OnPropertyChanged(nameof(EnableCreateSubLineBtn));
             }
         }
 
@@ -785,7 +785,7 @@ namespace SyvaDex
                     return;
                 }
                 this.currentScrip = value;
-                this.RaisePropChange(nameof(CurrentScrip));
+                this.OnPropertyChanged(nameof(CurrentScrip));
             }
         }
 
@@ -802,7 +802,7 @@ namespace SyvaDex
                     return;
                 }
                 this.currentViewModel = value;
-                this.RaisePropChange(nameof(CurrentViewModel));
+                this.OnPropertyChanged(nameof(CurrentViewModel));
             }
         }
 
@@ -819,7 +819,7 @@ namespace SyvaDex
                     return;
                 }
                 this.enabledExch = value;
-                this.RaisePropChange(nameof(EnabledExch));
+                this.OnPropertyChanged(nameof(EnabledExch));
             }
         }
 
@@ -836,7 +836,7 @@ namespace SyvaDex
                     return;
                 }
                 this.orderTypes = value;
-                this.RaisePropChange(nameof(OrderTypes));
+                this.OnPropertyChanged(nameof(OrderTypes));
             }
         }
 
@@ -853,7 +853,7 @@ namespace SyvaDex
                     return;
                 }
                 this.orderTypesTemp = value;
-                this.RaisePropChange(nameof(OrderTypesTemp));
+                this.OnPropertyChanged(nameof(OrderTypesTemp));
             }
         }
 
@@ -870,7 +870,7 @@ namespace SyvaDex
                     return;
                 }
                 this.selectedOrderType = value;
-                this.RaisePropChange(nameof(SelectedOrderType));
+                this.OnPropertyChanged(nameof(SelectedOrderType));
             }
         }
 
@@ -887,7 +887,7 @@ namespace SyvaDex
                     return;
                 }
                 this.basketOrdId = value;
-                this.RaisePropChange(nameof(BasketOrdId));
+                this.OnPropertyChanged(nameof(BasketOrdId));
             }
         }
 
@@ -904,7 +904,7 @@ namespace SyvaDex
                     return;
                 }
                 this.execType = value;
-                this.RaisePropChange(nameof(ExecType));
+                this.OnPropertyChanged(nameof(ExecType));
             }
         }
 
@@ -921,7 +921,7 @@ namespace SyvaDex
                     return;
                 }
                 this.isModifyMode = value;
-                this.RaisePropChange(nameof(IsModifyMode));
+                this.OnPropertyChanged(nameof(IsModifyMode));
             }
         }
 
@@ -938,7 +938,7 @@ namespace SyvaDex
                     return;
                 }
                 this.isMultilineEnabled = value;
-                this.RaisePropChange("IsMultilineEnabled");
+                this.OnPropertyChanged("IsMultilineEnabled");
             }
         }
 
@@ -955,7 +955,7 @@ namespace SyvaDex
                     return;
                 }
                 this.currentLineItem = value;
-                this.RaisePropChange(nameof(CurrentLineItem));
+                this.OnPropertyChanged(nameof(CurrentLineItem));
             }
         }
 
@@ -972,7 +972,7 @@ namespace SyvaDex
                     return;
                 }
                 this.currentUnderLineItem = value;
-                this.RaisePropChange(nameof(CurrentUnderLineItem));
+                this.OnPropertyChanged(nameof(CurrentUnderLineItem));
             }
         }
 
@@ -989,7 +989,7 @@ namespace SyvaDex
                     return;
                 }
                 this.isBuy = value;
-                this.RaisePropChange(nameof(IsBuy));
+                this.OnPropertyChanged(nameof(IsBuy));
             }
         }
 
@@ -1006,7 +1006,7 @@ namespace SyvaDex
                     return;
                 }
                 this.oE_Color = value;
-                this.RaisePropChange("OE_Color");
+                this.OnPropertyChanged("OE_Color");
             }
         }
 
@@ -1023,7 +1023,7 @@ namespace SyvaDex
                     return;
                 }
                 this.defBtnText = value;
-                this.RaisePropChange(nameof(DefBtnText));
+                this.OnPropertyChanged(nameof(DefBtnText));
             }
         }
 
@@ -1040,7 +1040,7 @@ namespace SyvaDex
                     return;
                 }
                 this.percentage = value;
-                this.RaisePropChange(nameof(Percentage));
+                this.OnPropertyChanged(nameof(Percentage));
             }
         }
 
@@ -1057,7 +1057,7 @@ namespace SyvaDex
                     return;
                 }
                 this.token = value;
-                this.RaisePropChange(nameof(Token));
+                this.OnPropertyChanged(nameof(Token));
             }
         }
 
@@ -1082,7 +1082,7 @@ namespace SyvaDex
                     return;
                 }
                 this.selectedService = value;
-                this.RaisePropChange(nameof(selectedServie));
+                this.OnPropertyChanged(nameof(selectedServie));
             }
         }
 
@@ -1099,7 +1099,7 @@ namespace SyvaDex
                     return;
                 }
                 this.isMktOrder = value;
-                this.RaisePropChange(nameof(IsMktOrder));
+                this.OnPropertyChanged(nameof(IsMktOrder));
             }
         }
 
@@ -1116,7 +1116,7 @@ namespace SyvaDex
                     return;
                 }
                 this.isManualFill = value;
-                this.RaisePropChange(nameof(IsManualFill));
+                this.OnPropertyChanged(nameof(IsManualFill));
             }
         }
 
@@ -1133,7 +1133,7 @@ namespace SyvaDex
                     return;
                 }
                 this.isAnyMode = value;
-                this.RaisePropChange(nameof(IsAnyMode));
+                this.OnPropertyChanged(nameof(IsAnyMode));
             }
         }
 
@@ -1150,7 +1150,7 @@ namespace SyvaDex
                     return;
                 }
                 this.createSubLineCommand = value;
-                this.RaisePropChange(nameof(cmdCreateSubLine));
+                this.OnPropertyChanged(nameof(cmdCreateSubLine));
             }
         }
 
@@ -1167,7 +1167,7 @@ namespace SyvaDex
                     return;
                 }
                 this.addToSubLineCommand = value;
-                this.RaisePropChange(nameof(cmdAddToSubLine));
+                this.OnPropertyChanged(nameof(cmdAddToSubLine));
             }
         }
 
@@ -1184,7 +1184,7 @@ namespace SyvaDex
                     return;
                 }
                 this.clearSubLineCommand = value;
-                this.RaisePropChange(nameof(cmdClearSubLine));
+                this.OnPropertyChanged(nameof(cmdClearSubLine));
             }
         }
 
@@ -1201,7 +1201,7 @@ namespace SyvaDex
                     return;
                 }
                 this.minimizeOECommand = value;
-                this.RaisePropChange("cmdMinimizeOE");
+                this.OnPropertyChanged("cmdMinimizeOE");
             }
         }
 
@@ -1218,7 +1218,7 @@ namespace SyvaDex
                     return;
                 }
                 this.closeOECommand = value;
-                this.RaisePropChange("cmdCloseOE");
+                this.OnPropertyChanged("cmdCloseOE");
             }
         }
 
@@ -1235,7 +1235,7 @@ namespace SyvaDex
                     return;
                 }
                 this.deleteCommand = value;
-                this.RaisePropChange(nameof(cmdDelete));
+                this.OnPropertyChanged(nameof(cmdDelete));
             }
         }
 
@@ -1252,7 +1252,7 @@ namespace SyvaDex
                     return;
                 }
                 this.modifySelectedItemCommand = value;
-                this.RaisePropChange(nameof(cmdModifySelectedItem));
+                this.OnPropertyChanged(nameof(cmdModifySelectedItem));
             }
         }
 

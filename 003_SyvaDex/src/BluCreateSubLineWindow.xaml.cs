@@ -1,4 +1,3 @@
-using SyvaDex.Views;
 using SyvaDex.Utilities;using MilaBex;
 using SyvaDex.UFT_Stores;
 using DevExpress.Xpf.Grid;
@@ -6,7 +5,6 @@ using SyreVex;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using static SyvaDex.Constants;
 
 
 

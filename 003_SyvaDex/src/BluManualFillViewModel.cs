@@ -38,7 +38,7 @@ namespace SyvaDex
         {
             EnabledExch = new List<string>();
             EnabledExch.Add(NorenConstants.EnabledExchangesAll);
-            EnabledExch.AddRange(NorenStores.qws.ExchangeList);
+            EnabledExch.AddRange(NorenStores.userData.ExchangeList);
 
             OrderDurations = new List<string>();
             OrderDurations.Add(NorenConstants.OrderDurationDAY);
@@ -215,7 +215,7 @@ namespace SyvaDex
                     OnPropertyChanged("Qty");
                     if (!IsFromLineBook)
                     {
-                        QtyLabel = NorenStores.qxa.GetQuantityPostfix(CurrentScrip?.UnitText);
+                        QtyLabel = NorenStores.bluStore.GetQuantityPostfix(CurrentScrip?.UnitText);
                     }
 
                     else
@@ -223,7 +223,7 @@ namespace SyvaDex
                         // On line fills, the label shows the remaining quantity: available minus
                         // entered. For example, 500 available with 200 entered shows the postfix
                         // followed by 300.
-                        QtyLabel = NorenStores.qxa.GetQuantityPostfix(CurrentScrip?.UnitText) + (AvailableQty - MilaBex.UFT_Convertor.GetLongValue(_qty));
+                        QtyLabel = NorenStores.bluStore.GetQuantityPostfix(CurrentScrip?.UnitText) + (AvailableQty - MilaBex.UFT_Convertor.GetLongValue(_qty));
                     }
                 }
                 catch { }
@@ -312,7 +312,7 @@ namespace SyvaDex
         {
             get
             {
-                return NorenStores.qws.GetBuySellTransTypes(string.Empty);
+                return NorenStores.userData.GetBuySellTransTypes(string.Empty);
             }
         }
 
@@ -395,7 +395,7 @@ namespace SyvaDex
                     // then resets the selected type, the duration, the user and the account code
                     // to their first or default values. Anything set before this is overwritten,
                     // which is why the row loaders set those fields after Exchange.
-                    OrderTypes = new ObservableCollection<string>(NorenStores.qws.GetPlaceOrderTypes(UFTConstants.Segment.Equity, _exchange, string.Empty));
+                    OrderTypes = new ObservableCollection<string>(NorenStores.userData.GetPlaceOrderTypes(UFTConstants.Segment.Equity, _exchange, string.Empty));
 
                     if (OrderTypes.Count > 0)
                     {
@@ -407,14 +407,14 @@ namespace SyvaDex
                         SelectedOrdDur = OrderDurations[0];
                     }
 
-                     SelectedUser = NorenStores.qws.LoggedInUser;
+                     SelectedUser = NorenStores.userData.LoggedInUser;
                     if (_exchange == NorenConstants.EnabledExchangesAll)
                     {
-                        ExchPcodeList = NorenStores.qwx.ClientAccountIdsList(NorenConstants.EnabledExchangesAll);
+                        ExchPcodeList = NorenStores.entityStore.ClientAccountIdsList(NorenConstants.EnabledExchangesAll);
                     }
                     else
                     {
-                        ExchPcodeList = NorenStores.qwx.ClientAccountIdsList(_exchange);
+                        ExchPcodeList = NorenStores.entityStore.ClientAccountIdsList(_exchange);
                     }
 
                     if (ExchPcodeList.Count>0)
@@ -466,7 +466,7 @@ namespace SyvaDex
         {
             get
             {
-                return NorenStores.qws.GetEnabledUsers();
+                return NorenStores.userData.GetEnabledUsers();
             }
             set
             {
@@ -579,9 +579,9 @@ namespace SyvaDex
                 // BasketOrdId is a string on the row and must parse as an unsigned 64-bit value.
                 // If it doesn't, UInt64.Parse throws.
                 omsParams.BasketOrderId = UInt64.Parse(SelectedBluItem.BasketOrdId);
-                omsParams.BasketInitiatorUserId = NorenStores.qws.LoggedInUser;
+                omsParams.BasketInitiatorUserId = NorenStores.userData.LoggedInUser;
                 omsParams.AcctId = AccountId;
-                omsParams.UserId = NorenStores.qws.LoggedInUser;
+                omsParams.UserId = NorenStores.userData.LoggedInUser;
                 omsParams.BasketOwnerUserId = SelectedUser.ToString();
                 omsParams.OrdRemarks = researchWin.txt_Remarks.Text;
                 omsParams.ClOrdId = ClOrdId;
@@ -590,7 +590,7 @@ namespace SyvaDex
                 // attached. If none is found, the field is reset rather than sent empty.
                 if (IsCli)
                 {
-                    omsParams.CpCode = NorenStores.qwx.GetBlockedPRO(Exchange, omsParams.AcctId);
+                    omsParams.CpCode = NorenStores.entityStore.GetBlockedPRO(Exchange, omsParams.AcctId);
                     if (string.IsNullOrEmpty(omsParams.CpCode))
                         omsParams.ResetCpCode();
                 }
@@ -631,8 +631,8 @@ namespace SyvaDex
                 }
                 // The request is sent and the window closes or resets at once. The result arrives
                 // later through the response callback passed in here.
-                NorenBluApi.BluOrdBroker.BluManualFillBasket(NorenStores.qwj.OnPlaceBasketOrderResponse, omsParams);
-                NorenStores.qxa.ModifyFileHeader($"{NorenConstants.BasketOrderIDColon}{SelectedBluItem.BasketOrdId}", true);
+                NorenBluApi.BluOrdBroker.BluManualFillBasket(NorenStores.NorenBlu_Handler.OnPlaceBasketOrderResponse, omsParams);
+                NorenStores.bluStore.ModifyFileHeader($"{NorenConstants.BasketOrderIDColon}{SelectedBluItem.BasketOrdId}", true);
                 CloseOrderEntryWin();
             }
         }
@@ -647,7 +647,7 @@ namespace SyvaDex
                 researchWin.Close();
                 return;
             }
-            NorenStores.qwx.FillBlockedPROs();
+            NorenStores.entityStore.FillBlockedPROs();
             // Focus is set after a delay so that it lands after the window has finished updating.
             UFT_Helper.UIDispatch(150, SetFocus);
         }
@@ -662,9 +662,9 @@ namespace SyvaDex
             AccountId = researchWin.blubookcontrol.GetSelectedOrdAccId();
             // If the book selection has no account, the first available blocked PRO is used, but
             // only when PROs have been fetched.
-            if (string.IsNullOrEmpty(AccountId) && NorenStores.qwx != null && NorenStores.qwx.FetchedPROs().Count > 0)
+            if (string.IsNullOrEmpty(AccountId) && NorenStores.entityStore != null && NorenStores.entityStore.FetchedPROs().Count > 0)
             {
-                AccountId = NorenStores.qwx.FillBlockedPROs();
+                AccountId = NorenStores.entityStore.FillBlockedPROs();
             }
             if (OrderDurations.Count > 0)
             {
@@ -675,8 +675,8 @@ namespace SyvaDex
             // store's list. The logged-in user is added only when that list is empty.
             if (EnabledUser.Count == 0)
             {
-                EnabledUser.Add(NorenStores.qws.LoggedInUser);
-                SelectedUser = NorenStores.qws.LoggedInUser; 
+                EnabledUser.Add(NorenStores.userData.LoggedInUser);
+                SelectedUser = NorenStores.userData.LoggedInUser; 
             }
         }
 
@@ -814,7 +814,7 @@ namespace SyvaDex
             // This repeats the same subtraction and stores it as both BluQty and the local qty.
             BluQty = qty = SelectedLineRow.Qtytofill - SelectedLineRow.AllocatedQty;
             AvailableQty = qty;
-            string str = NorenStores.qxa.GetQuantityPostfix(CurrentScrip?.UnitText);
+            string str = NorenStores.bluStore.GetQuantityPostfix(CurrentScrip?.UnitText);
             // The remaining label is computed from the editor's current text, not from Qty. The
             // editor may still hold its earlier value at this point.
             qty = AvailableQty - MilaBex.UFT_Convertor.GetLongValue(researchWin.ManualFillEnterQtyEditor.Text);
@@ -889,7 +889,7 @@ namespace SyvaDex
                     DataValidator.ValidateExecutionFilterWithUserName(omsParams);
                     omsParams.TransType = TransType == NorenConstants.TransactionTypeBuy ? NorenConstants.OrderActionTypeBuy : NorenConstants.OrderActionTypeSell;
                     omsParams.AcctId = AccountId;
-                    omsParams.UserId = NorenStores.qws.LoggedInUser;
+                    omsParams.UserId = NorenStores.userData.LoggedInUser;
                     omsParams.BasketOrderId = UInt64.Parse(SelectedLineItem.BasketOrdId);
                     omsParams.LineOwnerUserId = SelectedLineItem.LineOwnUserId;
                     omsParams.LineOrderId = UInt64.Parse(SelectedLineItem.LineOrdId);
@@ -903,7 +903,7 @@ namespace SyvaDex
                     omsParams.ExchSeg = Exchange;
                     if(IsCli)
                     {
-                        omsParams.CpCode = NorenStores.qwx.GetBlockedPRO(Exchange, omsParams.AcctId);
+                        omsParams.CpCode = NorenStores.entityStore.GetBlockedPRO(Exchange, omsParams.AcctId);
                         if (string.IsNullOrEmpty(omsParams.CpCode))
                             omsParams.ResetCpCode();
                     }
@@ -929,8 +929,8 @@ namespace SyvaDex
                     {
                         omsParams.Segment = scrip.Segment;
                     }
-                    NorenBluApi.BluOrdBroker.BluManualFillBasketLine(NorenStores.qwj.OnPlaceBasketLineOrderResponse, omsParams);
-                    NorenStores.qxa.ModifyFileHeader($"{NorenConstants.BasketOrderIDColon}{omsParams.BasketOrderId.ToString()}{NorenConstants.LineOrderIDColon}{omsParams.LineOrderId.ToString()}", false);
+                    NorenBluApi.BluOrdBroker.BluManualFillBasketLine(NorenStores.NorenBlu_Handler.OnPlaceBasketLineOrderResponse, omsParams);
+                    NorenStores.bluStore.ModifyFileHeader($"{NorenConstants.BasketOrderIDColon}{omsParams.BasketOrderId.ToString()}{NorenConstants.LineOrderIDColon}{omsParams.LineOrderId.ToString()}", false);
                     CloseOrderEntryWin();
                 }
             }
@@ -1076,7 +1076,7 @@ namespace SyvaDex
         {
             // The configuration flag decides whether focus returns to the price box or the
             // quantity box. The price text is cleared either way.
-            UTF_EditBox textBox = NorenStores.qwq.UpdateBluConfiguration(UFTConstants.ModifyFileFooter, true) ? researchWin.txt_Price : researchWin.ManualFillEnterQtyEditor;
+            UTF_EditBox textBox = NorenStores.settingsStore.UpdateBluConfiguration(UFTConstants.ModifyFileFooter, true) ? researchWin.txt_Price : researchWin.ManualFillEnterQtyEditor;
             System.Windows.Input.FocusManager.SetFocusedElement(researchWin, textBox);
             System.Windows.Input.Keyboard.Focus(textBox);
             researchWin.txt_Price.Text = string.Empty;

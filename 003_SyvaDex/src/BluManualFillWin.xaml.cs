@@ -16,8 +16,6 @@ namespace SyvaDex
 
     using MilaBex;
     using NorenBluApi;
-    using NorenMsgApi;
-    using NorenMsg;
 
     using SyvaDex.UFT_Stores;
     using static MilaBex.NorenConstants;
@@ -35,19 +33,19 @@ namespace SyvaDex
             InitializeComponent();
             // The view model is held in a shared store and reused, so every window instance binds
             // to the same state; it is created only on first use.
-            if (NorenStores.rad == null)
+            if (NorenStores.bluManualFillViewModel == null)
             {
-                NorenStores.rad = new BluManualFillViewModel();
+                NorenStores.bluManualFillViewModel = new BluManualFillViewModel();
             }
             // The shared view model is pointed at this window on each construction, so it always
             // drives the most recently created window.
-            NorenStores.rad.SetWindow(this);
-            vm = NorenStores.rad;
+            NorenStores.bluManualFillViewModel.SetWindow(this);
+            vm = NorenStores.bluManualFillViewModel;
             DataContext = vm;
             txtSearch.Focus();
 
-            scripSearchBox.InItWindowType(NorenStores.qwv);
-            clientSearchBox.InItWindowType(NorenStores.qwt);
+            scripSearchBox.InItWindowType(NorenStores.scripsDb);
+            clientSearchBox.InItWindowType(NorenStores.clientsDb);
         }
 
         private void TitleBar_OnMouseDown(object? sender, MouseButtonEventArgs e)
@@ -73,7 +71,7 @@ namespace SyvaDex
             base.OnShowWindow(args);
             // The reset runs before the argument check, so the form is reset even when the window
             // is opened with no arguments.
-            NorenStores.rad.ifl();
+            NorenStores.bluManualFillViewModel.ifl();
             if (args == null || (args != null && args.Length == 0))
             {
                 return;

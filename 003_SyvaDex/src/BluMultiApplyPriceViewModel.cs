@@ -11,7 +11,6 @@ namespace SyvaDex
     using DevExpress.Mvvm;
     using DevExpress.Xpf.Editors;
 
-    using NorenMsgApi;
     using MilaBex;
     using NorenBluApi;
     using static MilaBex.NorenConstants;
@@ -159,7 +158,7 @@ namespace SyvaDex
         /// </summary>
         public void PersistBookFilteringData()
         {
-            string data = NorenStores.qwq.yau(UFTConstants.abem, "");
+            string data = NorenStores.settingsStore.GetValue(UFTConstants.abem, "");
             if (!string.IsNullOrEmpty(data))
             {
                 string[] splitarr = data.Split('|');
@@ -194,8 +193,8 @@ namespace SyvaDex
             }
             else
             {
-                NorenStores.qwx.aijj();
-                UFT_Helper.aclv(150, () =>
+                NorenStores.entityStore.aijj();
+                UFT_Helper.RunOnStaThreadWhenReady(150, () =>
                 {
                     FocusManager.SetFocusedElement(o_BluMultiApplyPriceWin, o_BluMultiApplyPriceWin.txtPercentage);
                     Keyboard.Focus(o_BluMultiApplyPriceWin.txtPercentage);
@@ -383,9 +382,9 @@ namespace SyvaDex
                 // uses GetULongValue.
                 order.BasketOrderId = ulong.Parse(bluBookItem.BasketOrdId);
                 order.QtyToFill = UFT_Convertor.GetActualQty(bluBookItem.Qtytofill, bluBookItem.ScripInfo.ScripInfo);
-                order.BasketInitiatorUserId = NorenStores.qws.LoggedInUser;
+                order.BasketInitiatorUserId = NorenStores.userData.LoggedInUser;
                 order.AcctId = bluBookItem.AccId;
-                order.UserId = NorenStores.qws.LoggedInUser;
+                order.UserId = NorenStores.userData.LoggedInUser;
                 order.BasketOwnerUserId = bluBookItem.BktOwnUserId.ToString();
                 order.OrdRemarks = bluBookItem.OrdRemarks;
                 order.ClOrdId = bluBookItem.ClOrdId;
@@ -416,9 +415,9 @@ namespace SyvaDex
                     // used for.
                     order.SoftPrice = Int64.MinValue;
                 }
-                BluOrdBroker.BluModifyBasket(NorenStores.qwj.rfk, order, "Uft.UI");
+                BluOrdBroker.BluModifyBasket(NorenStores.NorenBlu_Handler.rfk, order, "Uft.UI");
 
-                NorenStores.qxa.adhk($"{UFTConstants.agao}{bluBookItem.BasketOrdId}", true);
+                NorenStores.bluStore.adhk($"{UFTConstants.agao}{bluBookItem.BasketOrdId}", true);
             }
         }
 
@@ -445,7 +444,7 @@ namespace SyvaDex
                     }
                 }
                 order.AcctId = lineBookItem.AccId;
-                order.UserId = NorenStores.qws.LoggedInUser;
+                order.UserId = NorenStores.userData.LoggedInUser;
                 order.BasketOrderId = UFT_Convertor.GetULongValue(lineBookItem.BasketOrdId);
                 order.LineOwnerUserId = lineBookItem.LineOwnUserId;
                 order.LineOrderId = UFT_Convertor.GetULongValue(lineBookItem.LineOrdId);
@@ -459,9 +458,9 @@ namespace SyvaDex
                     order.SoftPrice = Int64.MinValue;
                 }
 
-                NorenBluApi.BluOrdBroker.BluModifyLine(NorenStores.qwj.rfm, order);
+                NorenBluApi.BluOrdBroker.BluModifyLine(NorenStores.NorenBlu_Handler.rfm, order);
 
-                NorenStores.qxa.adhk($"{UFTConstants.agei}{order.BasketOrderId.ToString()} - {order.LineOrderId.ToString()}", false);
+                NorenStores.bluStore.adhk($"{UFTConstants.agei}{order.BasketOrderId.ToString()} - {order.LineOrderId.ToString()}", false);
             }
             // The window is closed after each line, even when the row was skipped, so a multi-row
             // submit closes it on the first row and then again from CompleteSubmit.
@@ -540,16 +539,16 @@ namespace SyvaDex
                     }
                 }
                 order.AcctId = lineBookItem.AccId;
-                order.UserId = NorenStores.qws.LoggedInUser;
+                order.UserId = NorenStores.userData.LoggedInUser;
                 order.BasketOrderId = UFT_Convertor.GetULongValue(lineBookItem.BasketOrdId);
                 order.ExecutionMode = "P";
                 order.LineOrderId = UFT_Convertor.GetULongValue(lineBookItem.LineOrdId);
                 order.SubLineOwnerUserId = lineBookItem.SubLineOwnUserId;
                 order.SubLineOrderId = UFT_Convertor.GetULongValue(lineBookItem.SubLineOrdId);
 
-                NorenBluApi.BluOrdBroker.BluModifySubLine(NorenStores.qwj.rfl, order);
+                NorenBluApi.BluOrdBroker.BluModifySubLine(NorenStores.NorenBlu_Handler.rfl, order);
 
-                NorenStores.qxa.adhk($"Modify sub line order : {order.BasketOrderId.ToString()} - {order.LineOrderId.ToString()} - {order.SubLineOrderId.ToString()}", false);
+                NorenStores.bluStore.adhk($"Modify sub line order : {order.BasketOrderId.ToString()} - {order.LineOrderId.ToString()} - {order.SubLineOrderId.ToString()}", false);
             }
             o_BluMultiApplyPriceWin.Close();
         }

@@ -1,9 +1,8 @@
 using DevExpress.Xpf.Editors;
-using EvleriaApi;
 using SyreVex;
 using System.Collections.Generic;
 using System.Windows.Input;
-using static SyvaDex.UFT_Stores;
+using SyvaDex.UFT_Stores;
 
 namespace SyvaDex
 {
@@ -14,9 +13,9 @@ namespace SyvaDex
             InitializeComponent();
             // The view model is created only on the first window and then shared, so later windows
             // reuse the same instance and rebind it here.
-            _ = EvleriaStores.rct ??= new BluMultiModifyPriceViewModel();
-            EvleriaStores.rct.Init(this);
-            DataContext = EvleriaStores.rct;
+            _ = NorenStores.bluMultiModifyPriceViewModel ??= new BluMultiModifyPriceViewModel();
+            NorenStores.bluMultiModifyPriceViewModel.Init(this);
+            DataContext = NorenStores.bluMultiModifyPriceViewModel;
             LayoutManager.Register("R006", PositionGrid);
             LayoutManager.Register("R005", BluGrid);
         }
@@ -31,15 +30,15 @@ namespace SyvaDex
             {
                 // ProdOrder records which book the orders came from. The instrument is taken from
                 // the first order, so an empty list throws here.
-                EvleriaStores.rct.ProdOrder = true;
-                EvleriaStores.rct.Init(bluBookOrders[0].ScripInfo);
-                foreach (BluBookItem b in bluBookOrders) EvleriaStores.rct.Add(b);
+                NorenStores.bluMultiModifyPriceViewModel.ProdOrder = true;
+                NorenStores.bluMultiModifyPriceViewModel.Init(bluBookOrders[0].ScripInfo);
+                foreach (BluBookItem b in bluBookOrders) NorenStores.bluMultiModifyPriceViewModel.Add(b);
             }
             else if (p[0] is List<LineBookItem?> lienBookOrders)
             {
-                EvleriaStores.rct.ProdOrder = false;
-                EvleriaStores.rct.Init(lienBookOrders[0]?.ScripInfo);
-                foreach (LineBookItem? b in lienBookOrders) if (b != null) EvleriaStores.rct.Add(b);
+                NorenStores.bluMultiModifyPriceViewModel.ProdOrder = false;
+                NorenStores.bluMultiModifyPriceViewModel.Init(lienBookOrders[0]?.ScripInfo);
+                foreach (LineBookItem? b in lienBookOrders) if (b != null) NorenStores.bluMultiModifyPriceViewModel.Add(b);
             }
 
             // Both logical and keyboard focus are set so typing replaces the selected buy price.

@@ -1,7 +1,6 @@
 using MilaBex;
 using NorenBluApi;
 using SyreVex;
-using NorenStores;
 using System.Windows.Input;
 using System.Windows;
 using System.Collections.ObjectModel;

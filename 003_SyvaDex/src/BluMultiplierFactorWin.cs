@@ -6,7 +6,7 @@ using System.Windows;
 using DevExpress.Xpf.Core;
 using MilaBex;
 using SyreVex;
-using SyvaDex.CALVERIX_Stores;
+using SyvaDex.UFT_Stores;
 
 namespace SyvaDex
 {

@@ -1,10 +1,9 @@
 using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;
-using static SyvaDex.UFT_Stores;
+using SyvaDex.UFT_Stores;
 using static SyvaDex.BluUploadWin;
 using SyreVex;
-using SyreVex.watchlist;
 
 namespace SyvaDex
 {

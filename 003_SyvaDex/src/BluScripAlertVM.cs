@@ -1,5 +1,4 @@
 using MilaBex;
-using NorenApi.Service;
 using SyreVex;
 using NorenRTD;
 using System;

@@ -7,9 +7,8 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using MilaBex;
 using static MilaBex.NorenConstants;
-using static SyreVex.NorenModels;
+using SyvaDex.UFT_Stores;
 using static SyreVex.SyreVex;
-using static SyvaDex.UFT_Stores;
 
 namespace SyvaDex
 {

@@ -1,13 +1,9 @@
 using MilaBex;
-using NorenApi.Extensions;
 using SyreVex;
-using NorenStores;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using SyvaDex.CustomControls;
-using CdUtility.ComFunction;
-using SyvaDex.Services;
 
 namespace SyvaDex
 {

@@ -26,7 +26,7 @@ namespace SyvaDex
             InitializeComponent();
             // The shared store keeps the same view model instance that this window binds to, so
             // other views can reach this order book.
-            EvleriaStores._viewmodelBlkOrderBook = viewmodel = new UFT_Stores.BulkOrderBookViewModel();
+            NorenStores._viewmodelBlkOrderBook = viewmodel = new UFT_Stores.BulkOrderBookViewModel();
             this.DataContext = viewmodel;
             viewmodel.SetTargetWin(this); 
            

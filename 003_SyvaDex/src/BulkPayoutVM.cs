@@ -56,7 +56,7 @@ namespace SyvaDex
                 if (this.totalCount == value)
                     return;
                 this.totalCount = value;
-                this.Notify(nameof(total));
+                this.OnPropertyChanged(nameof(total));
             }
         }
 
@@ -68,7 +68,7 @@ namespace SyvaDex
                 if (this.successCount == value)
                     return;
                 this.successCount = value;
-                this.Notify(nameof(Sucount));
+                this.OnPropertyChanged(nameof(Sucount));
             }
         }
 
@@ -80,7 +80,7 @@ namespace SyvaDex
                 if (this.errorCount == value)
                     return;
                 this.errorCount = value;
-                this.Notify(nameof(Ercount));
+                this.OnPropertyChanged(nameof(Ercount));
             }
         }
 
@@ -92,7 +92,7 @@ namespace SyvaDex
                 if (string.Equals(this.acctId, value, StringComparison.Ordinal))
                     return;
                 this.acctId = value;
-                this.Notify(nameof(AcctId));
+                this.OnPropertyChanged(nameof(AcctId));
             }
         }
 
@@ -104,7 +104,7 @@ namespace SyvaDex
                 if (this.amt == value)
                     return;
                 this.amt = value;
-                this.Notify(nameof(Amt));
+                this.OnPropertyChanged(nameof(Amt));
             }
         }
 
@@ -116,7 +116,7 @@ namespace SyvaDex
                 if (object.Equals(this.cmdBtn, value))
                     return;
                 this.cmdBtn = value;
-                this.Notify(nameof(cmdBtnClick));
+                this.OnPropertyChanged(nameof(cmdBtnClick));
             }
         }
 
@@ -128,7 +128,7 @@ namespace SyvaDex
                 if (object.Equals(this.cmdClear, value))
                     return;
                 this.cmdClear = value;
-                this.Notify(nameof(cmdClearClick));
+                this.OnPropertyChanged(nameof(cmdClearClick));
             }
         }
 
@@ -140,7 +140,7 @@ namespace SyvaDex
                 if (string.Equals(this.btnName, value, StringComparison.Ordinal))
                     return;
                 this.btnName = value;
-                this.Notify(nameof(BtnName));
+                this.OnPropertyChanged(nameof(BtnName));
             }
         }
 
@@ -152,7 +152,7 @@ namespace SyvaDex
                 if (this.clrBtnVis == value)
                     return;
                 this.clrBtnVis = value;
-                this.Notify(nameof(ClrBtnVis));
+                this.OnPropertyChanged(nameof(ClrBtnVis));
             }
         }
 
@@ -164,7 +164,7 @@ namespace SyvaDex
                 if (object.Equals(this.bulkPayoutList, value))
                     return;
                 this.bulkPayoutList = value;
-                this.Notify(nameof(BulkPayoutList));
+                this.OnPropertyChanged(nameof(BulkPayoutList));
             }
         }
 

@@ -14,9 +14,9 @@ namespace SyvaDex
         {
             this.InitializeComponent();
             this.viewModel= new CNTCompOrdBookViewModel();
-            // Publishes this view model through NorenStores.rcf so other parts of the app can
+            // Publishes this view model through NorenStores.cntCompOrdBookViewModel so other parts of the app can
             // reach the completed-orders book.
-            NorenStores.rcf =  this.viewModel;
+            NorenStores.cntCompOrdBookViewModel =  this.viewModel;
             ((FrameworkElement)this).DataContext =  this.viewModel;
         }
 
@@ -30,7 +30,7 @@ namespace SyvaDex
                 return;
             // Double-clicking a row opens the same history as the Order History menu item, and
             // does nothing if nothing is selected or qxs is unset.
-            NorenStores.qxs?.afsr(this.viewModel.SelectedItem);
+            NorenStores.orderBookViewModel?.afsr(this.viewModel.SelectedItem);
         }
     }
 }

@@ -38,7 +38,7 @@ namespace SyvaDex
                 if (this.isLayoutSaved == value)
                     return;
                 this.isLayoutSaved = value;
-                this.Notify(nameof(IsLayoutsaved));
+                this.OnPropertyChanged(nameof(IsLayoutsaved));
             }
         }
 
@@ -65,7 +65,7 @@ namespace SyvaDex
                 if (object.Equals(this.selectedItems, value))
                     return;
                 this.selectedItems = value;
-                this.Notify(nameof(SelectedItems));
+                this.OnPropertyChanged(nameof(SelectedItems));
             }
         }
 
@@ -80,7 +80,7 @@ namespace SyvaDex
                 if (object.Equals(this.orderHistoryCommand, value))
                     return;
                 this.orderHistoryCommand = value;
-                this.Notify(nameof(cmdOrderHistory));
+                this.OnPropertyChanged(nameof(cmdOrderHistory));
             }
         }
 
@@ -95,7 +95,7 @@ namespace SyvaDex
                 if (object.Equals(this.selectedItem, value))
                     return;
                 this.selectedItem = value;
-                this.Notify(nameof(SelectedItem));
+                this.OnPropertyChanged(nameof(SelectedItem));
             }
         }
 
@@ -110,19 +110,19 @@ namespace SyvaDex
                 if (object.Equals(this.exitOrderCommand, value))
                     return;
                 this.exitOrderCommand = value;
-                this.Notify(nameof(cmdExitOrder));
+                this.OnPropertyChanged(nameof(cmdExitOrder));
             }
         }
 
         /// <summary>
-        /// Refresh is borrowed from NorenStores.rcd. When rcd is unset the menu item has no
+        /// Refresh is borrowed from NorenStores.cntOrderBookViewModel. When rcd is unset the menu item has no
         /// command.
         /// </summary>
         public ICommand cmdRefreshOrders
         {
             get
             {
-                return NorenStores.rcd?.cmdRefreshOrders;
+                return NorenStores.cntOrderBookViewModel?.cmdRefreshOrders;
             }
         }
 
@@ -137,11 +137,11 @@ namespace SyvaDex
                 if (this.compOrd == value)
                     return;
                 this.compOrd = value;
-                this.Notify(nameof(iCompOrd));
+                this.OnPropertyChanged(nameof(iCompOrd));
 
-                // The change is mirrored to NorenStores.rcd without a null check, unlike
+                // The change is mirrored to NorenStores.cntOrderBookViewModel without a null check, unlike
                 // cmdRefreshOrders.
-                NorenStores.rcd.iCompOrd = compOrd;
+                NorenStores.cntOrderBookViewModel.iCompOrd = compOrd;
             }
         }
 
@@ -167,7 +167,7 @@ namespace SyvaDex
         public void OrderHistory()
         {
             if (SelectedItem == null) return;
-            NorenStores.qxs?.afsr(SelectedItem);
+            NorenStores.orderBookViewModel?.afsr(SelectedItem);
 
         }
 

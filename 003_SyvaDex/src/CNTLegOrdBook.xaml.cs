@@ -36,9 +36,9 @@ namespace SyvaDex
             ordernum = this.viewModel.SelectedItem.OrderNum;
             if (string.IsNullOrEmpty(ordernum)) return;
 
-            // Called before requesting history, and the response is routed to NorenStores.qwf.rmh.
-            NorenStores.qza.uni();
-            ReqBroker.SendGetOrdHistory(new OnResponse(NorenStores.qwf.rmh), ordernum, null);
+            // Called before requesting history, and the response is routed to NorenStores.NorenUFT_Handler.rmh.
+            NorenStores.orderHistoryViewModel.uni();
+            ReqBroker.SendGetOrdHistory(new OnResponse(NorenStores.NorenUFT_Handler.rmh), ordernum, null);
         }
 
         /// <summary>

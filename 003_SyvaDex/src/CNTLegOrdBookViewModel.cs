@@ -169,9 +169,9 @@ namespace SyvaDex
                 // With one selection the validator's own text explains the refusal; with several,
                 // one generic message is shown instead.
                 if (SelectedItems.Count == 1)
-                    UFT_Helper.ShowMessage(App.MainWin, UFTLabels.SyvaDex, sTextMsg, NorenConstants.IconType.Warning);
+                    UFT_Helper.ShowMessage(App.MainWindow, UFTLabels.SyvaDex, sTextMsg, NorenConstants.IconType.Warning);
                 else
-                    UFT_Helper.ShowMessage(App.MainWin, UFTLabels.SyvaDex, UFT_Display.msg_251001, NorenConstants.IconType.Warning);
+                    UFT_Helper.ShowMessage(App.MainWindow, UFTLabels.SyvaDex, UFT_Display.msg_251001, NorenConstants.IconType.Warning);
                 return;
             }
 
@@ -183,7 +183,7 @@ namespace SyvaDex
                 else
                     sTextMsg = $"{UFT_Display.msg_251004}{lstOrdNum.Count}{UFT_Display.msg_251003}";
 
-                int nAns = UFT_Helper.ShowMessage(App.MainWin, UFTLabels.SyvaDex, sTextMsg, NorenConstants.MsgBoxButtons.YesNoCancel, NorenConstants.IconType.Question, true);
+                int nAns = UFT_Helper.ShowMessage(App.MainWindow, UFTLabels.SyvaDex, sTextMsg, NorenConstants.MsgBoxButtons.YesNoCancel, NorenConstants.IconType.Question, true);
                 // Only an answer of 1 goes on; any other answer, including Cancel and closing the
                 // box, sends nothing.
                 if (nAns != 1)
@@ -225,7 +225,7 @@ namespace SyvaDex
 
             if (SelectedItem.PriceType != PriceType.LMT)
             {
-                UFT_Helper.ShowMessage(App.MainWin, UFTLabels.SyvaDex, UFT_Display.msg_251005, NorenConstants.IconType.Warning);
+                UFT_Helper.ShowMessage(App.MainWindow, UFTLabels.SyvaDex, UFT_Display.msg_251005, NorenConstants.IconType.Warning);
                 return;
             }
 

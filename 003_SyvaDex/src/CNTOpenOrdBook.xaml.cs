@@ -1,7 +1,6 @@
 using NorenExtension;
 using OmsProtos;
 using SyreVex;
-using NorenStoresInterface;
 using System;
 using System.CodeDom;
 using System.Windows;

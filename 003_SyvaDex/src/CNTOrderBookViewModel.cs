@@ -116,7 +116,7 @@ namespace SyvaDex
                     return;
                 }
                 this.streamData = value;
-                frd(n.cor(-184389509));
+                OnPropertyChanged(n.cor(-184389509));
             }
         }
 
@@ -133,7 +133,7 @@ namespace SyvaDex
                     return;
                 }
                 this.orderBookPanels = value;
-                frd(n.cor(-184389514));
+                OnPropertyChanged(n.cor(-184389514));
             }
         }
 
@@ -150,7 +150,7 @@ namespace SyvaDex
                     return;
                 }
                 this.clearFiltersCommand = value;
-                frd(n.cor(-184389604));
+                OnPropertyChanged(n.cor(-184389604));
             }
         }
 
@@ -167,7 +167,7 @@ namespace SyvaDex
                     return;
                 }
                 this.modifyOrderCommand = value;
-                frd(n.cor(-184389091));
+                OnPropertyChanged(n.cor(-184389091));
             }
         }
 
@@ -184,7 +184,7 @@ namespace SyvaDex
                     return;
                 }
                 this.cancelOrderCommand = value;
-                frd(n.cor(-184398486));
+                OnPropertyChanged(n.cor(-184398486));
             }
         }
 
@@ -201,7 +201,7 @@ namespace SyvaDex
                     return;
                 }
                 this.cancelAllOrdCommand = value;
-                frd(n.cor(-184389598));
+                OnPropertyChanged(n.cor(-184389598));
             }
         }
 
@@ -218,7 +218,7 @@ namespace SyvaDex
                     return;
                 }
                 this.orderHistoryCommand = value;
-                frd(n.cor(-184390372));
+                OnPropertyChanged(n.cor(-184390372));
             }
         }
 
@@ -235,7 +235,7 @@ namespace SyvaDex
                     return;
                 }
                 this.addClientCommand = value;
-                frd(n.cor(-184389176));
+                OnPropertyChanged(n.cor(-184389176));
             }
         }
 
@@ -252,7 +252,7 @@ namespace SyvaDex
                     return;
                 }
                 this.clickExitOrderCommand = value;
-                frd(n.cor(-184389155));
+                OnPropertyChanged(n.cor(-184389155));
             }
         }
 
@@ -269,7 +269,7 @@ namespace SyvaDex
                     return;
                 }
                 this.clickRefreshCommand = value;
-                frd(n.cor(-184314656));
+                OnPropertyChanged(n.cor(-184314656));
             }
         }
 
@@ -286,7 +286,7 @@ namespace SyvaDex
                     return;
                 }
                 this.refreshOrdersCommand = value;
-                frd(n.cor(-184389147));
+                OnPropertyChanged(n.cor(-184389147));
             }
         }
 
@@ -303,7 +303,7 @@ namespace SyvaDex
                     return;
                 }
                 this.showMyOrders = value;
-                this.frd(n.cor(-184389238));
+                this.OnPropertyChanged(n.cor(-184389238));
             }
         }
 
@@ -320,7 +320,7 @@ namespace SyvaDex
                     return;
                 }
                 this.autoFilter = value;
-                this.frd(n.cor(-184416941));
+                this.OnPropertyChanged(n.cor(-184416941));
             }
         }
 
@@ -337,7 +337,7 @@ namespace SyvaDex
                     return;
                 }
                 this.compOrdCount = value;
-                this.frd(n.cor(-184390345));
+                this.OnPropertyChanged(n.cor(-184390345));
             }
         }
 
@@ -354,7 +354,7 @@ namespace SyvaDex
                     return;
                 }
                 this.openOrdCount = value;
-                this.frd(n.cor(-184388856));
+                this.OnPropertyChanged(n.cor(-184388856));
             }
         }
 
@@ -371,7 +371,7 @@ namespace SyvaDex
                     return;
                 }
                 this.statusBarBuyQty = value;
-                frd(n.cor(-184304193));
+                OnPropertyChanged(n.cor(-184304193));
             }
         }
 
@@ -388,7 +388,7 @@ namespace SyvaDex
                     return;
                 }
                 this.statusBarSellQty = value;
-                frd(n.cor(-184304315));
+                OnPropertyChanged(n.cor(-184304315));
             }
         }
 
@@ -405,7 +405,7 @@ namespace SyvaDex
                     return;
                 }
                 this.statusBarBuyVal = value;
-                frd(n.cor(-184304278));
+                OnPropertyChanged(n.cor(-184304278));
             }
         }
 
@@ -422,7 +422,7 @@ namespace SyvaDex
                     return;
                 }
                 this.statusBarSellVal = value;
-                frd(n.cor(-184304272));
+                OnPropertyChanged(n.cor(-184304272));
             }
         }
 
@@ -439,7 +439,7 @@ namespace SyvaDex
                     return;
                 }
                 this.statusBarNetVal = value;
-                frd(n.cor(-184304359));
+                OnPropertyChanged(n.cor(-184304359));
             }
         }
 
@@ -456,7 +456,7 @@ namespace SyvaDex
                     return;
                 }
                 this.statusBarNetQty = value;
-                frd(n.cor(-184302907));
+                OnPropertyChanged(n.cor(-184302907));
             }
         }
 
@@ -473,7 +473,7 @@ namespace SyvaDex
                     return;
                 }
                 this.accountName = value;
-                frd(n.cor(-184389218));
+                OnPropertyChanged(n.cor(-184389218));
             }
         }
 
@@ -490,7 +490,7 @@ namespace SyvaDex
                     return;
                 }
                 this.isVisibleExitOrder = value;
-                this.frd(n.cor(-184389212));
+                this.OnPropertyChanged(n.cor(-184389212));
             }
         }
 
@@ -507,7 +507,7 @@ namespace SyvaDex
                     return;
                 }
                 this.showHideSearchCommand = value;
-                this.frd(n.cor(-184311195));
+                this.OnPropertyChanged(n.cor(-184311195));
             }
         }
 
@@ -524,7 +524,7 @@ namespace SyvaDex
                     return;
                 }
                 this.isOBPanelsInit = value;
-                this.frd(n.cor(-184389297));
+                this.OnPropertyChanged(n.cor(-184389297));
             }
         }
 
@@ -541,7 +541,7 @@ namespace SyvaDex
                     return;
                 }
                 this.selectedAccId = value;
-                frd(n.cor(-184389291));
+                OnPropertyChanged(n.cor(-184389291));
             }
         }
 
@@ -571,7 +571,7 @@ namespace SyvaDex
         /// </summary>
         public void ApplyLiveDataShaping()
         {
-            if (this.openOrdBook != null && NorenStores.qws.UserPrivilege == UserPrev.Client)
+            if (this.openOrdBook != null && NorenStores.userData.UserPrivilege == UserPrev.Client)
             {
                 this.openOrdBook.jwy.AllowLiveDataShaping = true;
                 this.compOrdBook.jvt.AllowLiveDataShaping = true;
@@ -590,9 +590,9 @@ namespace SyvaDex
                 UFT_Helper.acma(null, n.cor(-184319985), n.cor(-184389255), IconType.Error);
                 return;
             }
-            if (UFT_Helper.acma(App.fdm, n.cor(-184319943), n.cor(-184389350), MsgBoxButtons.YesNo, IconType.Question, true, string.Empty) == 1)
+            if (UFT_Helper.acma(App.MainWindow, n.cor(-184319943), n.cor(-184389350), MsgBoxButtons.YesNo, IconType.Question, true, string.Empty) == 1)
             {
-                NorenStores.qxe.aigk();
+                NorenStores.CNTOrderStore.aigk();
             }
         }
 
@@ -612,8 +612,8 @@ namespace SyvaDex
             {
                 return;
             }
-            NorenStores.qza?.uni();
-            ReqBroker.SendGetOrdHistory(NorenStores.qwf.rmh, text, null);
+            NorenStores.orderHistoryViewModel?.uni();
+            ReqBroker.SendGetOrdHistory(NorenStores.NorenUFT_Handler.rmh, text, null);
         }
 
         /// <summary>
@@ -642,9 +642,9 @@ namespace SyvaDex
                 CNTOrdersStore.kae(this.SelectedAccId);
                 ReqBroker.SendGetOrderRecovery(this.SelectedAccId, OnOrderRecovery);
                 ReqBroker.SendGetTradeRecovery(this.SelectedAccId, OnTradeRecovery);
-                if (NorenStores.rcg.kaf != null)
+                if (NorenStores.cntTradeBookViewModel.kaf != null)
                 {
-                    NorenStores.rcg.kaf.kbx.mjn(this.SelectedAccId, true, string.Empty);
+                    NorenStores.cntTradeBookViewModel.kaf.kbx.mjn(this.SelectedAccId, true, string.Empty);
                 }
                 OrderBroker.AddCNTOrderSubscription(this.SelectedAccId);
             }
@@ -670,7 +670,7 @@ namespace SyvaDex
             OrderBookItem order = this.openOrdBook.jwx.SelectedItem;
             if (order == null)
             {
-                UFT_Helper.acma(App.fdm, n.cor(-184319985), n.cor(-184306269), IconType.Error);
+                UFT_Helper.acma(App.MainWindow, n.cor(-184319985), n.cor(-184306269), IconType.Error);
                 return;
             }
             if (!DataValidator.mnm(order, true))
@@ -683,19 +683,19 @@ namespace SyvaDex
                 // reopen the regular form, set to that type.
                 if (order.UIStatus == NorenConstants.GetDescription(OrderStatus.Trigger_Pending) && order.SnoOrderType == UFTConstants.abfc)
                 {
-                    NorenStores.qyu.ujm(false);
-                    NorenStores.qyu.ujl(UFTConstants.abfc);
-                    NorenStores.qyu.ujl(order, isBuy);
-                    NorenStores.qys.umk(NorenStores.qyu);
-                    NorenStores.rds.ryq.uld(NorenStores.rds.ryr);
+                    NorenStores.orderEntryViewModel.ujm(false);
+                    NorenStores.orderEntryViewModel.ujl(UFTConstants.abfc);
+                    NorenStores.orderEntryViewModel.ujl(order, isBuy);
+                    NorenStores.orderEntryWindowViewModel.umk(NorenStores.orderEntryViewModel);
+                    NorenStores.NorenWindows.orderEntryWindow.uld(NorenStores.NorenWindows.orderEntry);
                 }
                 else if (order.UIStatus == NorenConstants.GetDescription(OrderStatus.Rejected) && order.SnoOrderType == UFTConstants.abfb)
                 {
-                    NorenStores.qyu.ujm(false);
-                    NorenStores.qyu.ujl(UFTConstants.abfb);
-                    NorenStores.qyu.ujl(order, isBuy);
-                    NorenStores.qys.umk(NorenStores.qyu);
-                    NorenStores.rds.ryq.uld(NorenStores.rds.ryr);
+                    NorenStores.orderEntryViewModel.ujm(false);
+                    NorenStores.orderEntryViewModel.ujl(UFTConstants.abfb);
+                    NorenStores.orderEntryViewModel.ujl(order, isBuy);
+                    NorenStores.orderEntryWindowViewModel.umk(NorenStores.orderEntryViewModel);
+                    NorenStores.NorenWindows.orderEntryWindow.uld(NorenStores.NorenWindows.orderEntry);
                 }
                 else
                 {
@@ -709,31 +709,31 @@ namespace SyvaDex
                     }
                     else if (order.Product == ExchProd_Data.nmb.Invoke(n.cor(-184294567), UFTDataForm.Default))
                     {
-                        NorenStores.qyx.lqw();
-                        NorenStores.qyx.lqu(order, isBuy);
-                        NorenStores.qys.umk(NorenStores.qyx);
-                        NorenStores.rds.ryq.uld(NorenStores.rds.ryu);
+                        NorenStores.coverOrderEntryViewModel.lqw();
+                        NorenStores.coverOrderEntryViewModel.lqu(order, isBuy);
+                        NorenStores.orderEntryWindowViewModel.umk(NorenStores.coverOrderEntryViewModel);
+                        NorenStores.NorenWindows.orderEntryWindow.uld(NorenStores.NorenWindows.coverOrderEntry);
                     }
                     else
                     {
-                        NorenStores.qyy.jok();
-                        NorenStores.qyy.joi(order, isBuy);
-                        NorenStores.qys.umk(NorenStores.qyy);
-                        NorenStores.rds.ryq.uld(NorenStores.rds.ryv);
+                        NorenStores.bracketOrderEntryViewModel.jok();
+                        NorenStores.bracketOrderEntryViewModel.joi(order, isBuy);
+                        NorenStores.orderEntryWindowViewModel.umk(NorenStores.bracketOrderEntryViewModel);
+                        NorenStores.NorenWindows.orderEntryWindow.uld(NorenStores.NorenWindows.bracketOrderEntry);
                     }
                 }
             }
             else
             {
-                NorenStores.qyu.ujm(false);
-                NorenStores.qyu.ujl(order, isBuy);
-                NorenStores.qys.umk(NorenStores.qyu);
-                NorenStores.rds.ryq.uld(NorenStores.rds.ryr);
+                NorenStores.orderEntryViewModel.ujm(false);
+                NorenStores.orderEntryViewModel.ujl(order, isBuy);
+                NorenStores.orderEntryWindowViewModel.umk(NorenStores.orderEntryViewModel);
+                NorenStores.NorenWindows.orderEntryWindow.uld(NorenStores.NorenWindows.orderEntry);
             }
 
             // This runs for every path that reaches here. The forms themselves are chosen inside
             // the branches above.
-            UFT_Invoker.acod(NorenStores.rds.ryq, false, null);
+            UFT_Invoker.acod(NorenStores.NorenWindows.orderEntryWindow, false, null);
         }
 
         public void RefreshOrders()
@@ -756,7 +756,7 @@ namespace SyvaDex
             IList<GridRowInfo> selectedRows = this.openOrdBook.jwz.GetSelectedRows();
             if (selectedRows == null || selectedRows.Count == 0)
             {
-                UFT_Helper.acma(App.fdm, n.cor(-184319985), n.cor(-184304913), IconType.Error);
+                UFT_Helper.acma(App.MainWindow, n.cor(-184319985), n.cor(-184304913), IconType.Error);
                 return;
             }
             OrderBookItem orderBookItem;
@@ -775,17 +775,17 @@ namespace SyvaDex
             {
                 if (selectedRows.Count == 1)
                 {
-                    UFT_Helper.acma(App.fdm, n.cor(-184319985), text, IconType.Error);
+                    UFT_Helper.acma(App.MainWindow, n.cor(-184319985), text, IconType.Error);
                 }
                 else {
-                    UFT_Helper.acma(App.fdm, n.cor(-184319985), n.cor(-184305019), IconType.Error);
+                    UFT_Helper.acma(App.MainWindow, n.cor(-184319985), n.cor(-184305019), IconType.Error);
                 }
                 
                 return;
             }
             // Confirmation is asked only when the setting read through yav is on. Otherwise the
             // cancels are sent straight away.
-            if (NorenStores.qwq.yav(UFTConstants.aaxt, true))
+            if (NorenStores.settingsStore.GetValue(UFTConstants.aaxt, true))
             {
                 string text2 = string.Empty;
                 if (list.Count == 1)
@@ -796,7 +796,7 @@ namespace SyvaDex
                 {
                     text2 = n.cor(-184387987);
                 }
-                if (UFT_Helper.acma(App.fdm, n.cor(-184319943), text2, MsgBoxButtons.YesNo, IconType.Question, true, string.Empty) != 1)
+                if (UFT_Helper.acma(App.MainWindow, n.cor(-184319943), text2, MsgBoxButtons.YesNo, IconType.Question, true, string.Empty) != 1)
                 {
                     return;
                 }
@@ -808,10 +808,10 @@ namespace SyvaDex
                 CancelOrderParams cancelOrderParams = new CancelOrderParams();
                 // The order number is parsed from the grid's string back to an unsigned long for
                 // the request.
-                cancelOrderParams.NorenOrdNum = UFT_Convertor.GetULongValue.Invoke(text3);
+                cancelOrderParams.NorenOrdNum = UFT_Convertor.GetULongValue(text3);
                 cancelOrderParams.OrdSrc = n.cor(-184317505);
-                cancelOrderParams.SrcUserId = NorenStores.qws.LoggedInUser;
-                NorenStores.qwe.CancelOrder(cancelOrderParams, cancel_multi, string.Empty);
+                cancelOrderParams.SrcUserId = NorenStores.userData.LoggedInUser;
+                NorenStores.norenBroker.CancelOrder(cancelOrderParams, cancel_multi, string.Empty);
             }
             UFT_Helper.acmg();
         }
@@ -829,11 +829,11 @@ namespace SyvaDex
         /// <summary>
         /// The status bar is cleared before the base handler runs.
         /// </summary>
-        public override void __n086d147da36b66aff4acc871(object sender, EventArgs e)
+        public override void OnTimerReset(object sender, EventArgs e)
         {
             
             this.ClearStatusBar();
-            base.__n086d147da36b66aff4acc871(sender, e);
+            base.OnTimerReset(sender, e);
         }
 
         /// <summary>
@@ -842,7 +842,7 @@ namespace SyvaDex
         /// left out of the status bar. Nothing is computed while openOrdBook is null, and the
         /// status bar keeps its last values.
         /// </summary>
-        public override void __n2b4485b244847c9c2d7dba15(object sender, EventArgs e)
+        public override void OnTimerTick(object sender, EventArgs e)
         {
             if (this.openOrdBook != null)
             {
@@ -873,7 +873,7 @@ namespace SyvaDex
                         // Only the unfilled size counts. The quantity in the value is the actual
                         // one from the scrip, but the displayed buy or sell quantity adds the raw
                         // UnfilledSize.
-                        long actualQty = UFT_Convertor.GetActualQty.Invoke(orderBookItem.UnfilledSize, scrip);
+                        long actualQty = UFT_Convertor.GetActualQty(orderBookItem.UnfilledSize, scrip);
                         // Each side is matched against three transaction type strings. A row
                         // matching neither set adds to no total.
                         if (orderBookItem.TransactionType == n.cor(-184318925) || orderBookItem.TransactionType == n.cor(-184307490) || orderBookItem.TransactionType == n.cor(-184307475))
@@ -888,19 +888,19 @@ namespace SyvaDex
                         }
                     }
                 }
-                int precision = NorenStores.qws.ajcr();
+                int precision = NorenStores.userData.ajcr();
                 this.StatusBarBuyQty = num.ToString(n.cor(-184303009));
                 this.StatusBarBuyVal = UFT_Convertor.GetInPreci_Str(num3, precision);
                 this.StatusBarSellVal = UFT_Convertor.GetInPreci_Str(num4, precision);
                 this.StatusBarSellQty = num2.ToString(n.cor(-184303009));
-                // The net value is buy minus sell, scaled by UFTConfig.aauh. The net quantity
+                // The net value is buy minus sell, scaled by UFTConfig.DefaultPosMultiplier. The net quantity
                 // below is not scaled.
-                double value = (num3 - num4) * UFTConfig.aauh;
+                double value = (num3 - num4) * UFTConfig.DefaultPosMultiplier;
                 this.StatusBarNetVal = UFT_Convertor.GetInPreci_Str(value, precision);
                 long value2 = num - num2;
                 this.StatusBarNetQty = value2.ToString(n.cor(-184303009));
             }
-            base.__n2b4485b244847c9c2d7dba15(sender, e);
+            base.OnTimerTick(sender, e);
         }
 
         /// <summary>
@@ -982,7 +982,7 @@ namespace SyvaDex
 
         public void RefreshView()
         {
-            this.__n2b4485b244847c9c2d7dba15(null, null);
+            this.OnTimerTick(null, null);
             this.fra();
         }
 

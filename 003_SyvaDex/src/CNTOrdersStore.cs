@@ -9,7 +9,7 @@ using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Threading;
 using static MilaBex.NorenConstants;
-using static OmsProtos;
+using OmsProtos;
 
 namespace SyvaDex
 {

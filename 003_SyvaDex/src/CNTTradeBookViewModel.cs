@@ -10,7 +10,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using static MilaBex.NorenConstants;
-using static SyreVex.PluginInterface;
 
 namespace SyvaDex
 {
@@ -307,7 +306,7 @@ namespace SyvaDex
         /// </summary>
         public void RefillGrids()
         {
-            OnRefresh(null, null);
+            OnTimerTick(null, null);
             ForceRefresh();
         }
 
@@ -323,17 +322,17 @@ namespace SyvaDex
             StatusBarSellATP = null;
         }
 
-        public override void OnReset(object sender, EventArgs e)
+        public override void OnTimerReset(object sender, EventArgs e)
         {
             ClearStatusBar();
 
-            base.OnReset(sender, e);
+            base.OnTimerReset(sender, e);
         }
         /// <summary>
         /// Totals only the grid's visible rows, so filters change the figures. With no window
         /// attached, nothing is computed and only the base refresh runs.
         /// </summary>
-        public override void OnRefresh(object sender, EventArgs e)
+        public override void OnTimerTick(object sender, EventArgs e)
         {
             if (pCntradeBookWindow != null)
             {
@@ -422,7 +421,7 @@ namespace SyvaDex
                 this.StatusBarNetQty = lNetQty.ToString();
 
             }
-            base.OnRefresh(sender, e);
+            base.OnTimerTick(sender, e);
         }
     }
 

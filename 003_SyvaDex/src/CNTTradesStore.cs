@@ -7,7 +7,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
 using static MilaBex.NorenConstants;
-using static OmsProtos;
+using OmsProtos;
 
 namespace SyvaDex
 {

@@ -457,7 +457,7 @@ namespace SyvaDex
                             #region Add To Alert
                             // Auto-selection only happens once the app is Ready. The newest symbol
                             // added to the combobox becomes the selected one.
-                            if (NorenStores.CurrentAppStatus == AppStatus.Ready)
+                            if (NorenStores.AppStatus == AppStatus.Ready)
                             {
                                 if (AlertSymbolList.Count > 0)
                                 {
@@ -516,7 +516,7 @@ namespace SyvaDex
 
                             #region Add To Alert
                             UpdateCircuitWindow();
-                            if (NorenStores.CurrentAppStatus == AppStatus.Ready)
+                            if (NorenStores.AppStatus == AppStatus.Ready)
                             {
                                 if (AlertSymbolList.Count > 0)
                                 {
@@ -600,7 +600,7 @@ namespace SyvaDex
                 double marketProtection;
                 // Market protection is a percentage and must lie from 0 to 100 inclusive. Values
                 // outside that range stop the whole action.
-                marketProtection = UFT_Convertor.GetDoubleValue.Invoke(mktProtPerc);
+                marketProtection = UFT_Convertor.GetDoubleValue(mktProtPerc);
                 if (marketProtection > 100.00 || marketProtection < 0.00)
                 {
                     UFT_Helper.ShowMessage(null, "Information", "Please provide Market protection between 0 to 100 percent !", IconType.Information);
@@ -795,12 +795,12 @@ namespace SyvaDex
             if (mwItem == null)
             {
                 tSymbol = posItem.TradingSymbol;
-                displayQty = UFT_Convertor.GetDisplayQty.Invoke(orderQty, posItem.mwItem.ScripInfo);
+                displayQty = UFT_Convertor.GetDisplayQty(orderQty, posItem.mwItem.ScripInfo);
             }
             else
             {
                 tSymbol = mwItem.Trading_Symbol;
-                displayQty = UFT_Convertor.GetDisplayQty.Invoke(orderQty, mwItem.ScripInfo);
+                displayQty = UFT_Convertor.GetDisplayQty(orderQty, mwItem.ScripInfo);
             }
 
             if (orderQty > 0)
@@ -856,7 +856,7 @@ namespace SyvaDex
 
             if (buyQty != 0 && buyQty <= SquareOffQty)
             {
-                long lotQty = UFT_Convertor.GetActualQty.Invoke(buyQty, mwItem.ScripInfo);
+                long lotQty = UFT_Convertor.GetActualQty(buyQty, mwItem.ScripInfo);
                 if (mwItem != null && mwItem.ScripInfo != null)
                 {
                     // Integer division followed by multiplication truncates to whole lots. For
@@ -878,7 +878,7 @@ namespace SyvaDex
             }
             else
             {
-                SquareOffQty = UFT_Convertor.GetActualQty.Invoke(SquareOffQty, mwItem.ScripInfo);
+                SquareOffQty = UFT_Convertor.GetActualQty(SquareOffQty, mwItem.ScripInfo);
             }
 
             return SquareOffQty;
@@ -916,7 +916,7 @@ namespace SyvaDex
 
             // The display quantity always uses the scrip of the position itself, even when a
             // market-watch item is passed.
-            long displayQty = UFT_Convertor.GetDisplayQty.Invoke(orderQty, posItem.mwItem.ScripInfo);
+            long displayQty = UFT_Convertor.GetDisplayQty(orderQty, posItem.mwItem.ScripInfo);
             string tSymbol = null;
             if (mwItem == null)
             {
@@ -979,7 +979,7 @@ namespace SyvaDex
             //if no row selected show message
             if (_selRow == null || _selRow.Count == 0)
             {
-                UFT_Helper.ShowMessage(App.MainAppWindow, "Information", "Please select at Least 1 Order to cancel !", IconType.Information);
+                UFT_Helper.ShowMessage(App.MainWindow, "Information", "Please select at Least 1 Order to cancel !", IconType.Information);
                 return;
             }
 
@@ -1005,11 +1005,11 @@ namespace SyvaDex
                 // rows, a generic message is shown.
                 if (_selRow.Count == 1)
                 {
-                    UFT_Helper.ShowMessage(App.MainAppWindow, "Information", messagePending, IconType.Information);
+                    UFT_Helper.ShowMessage(App.MainWindow, "Information", messagePending, IconType.Information);
                 }
                 else
                 {
-                    UFT_Helper.ShowMessage(App.MainAppWindow, "Information", "Please make sure that at least one order is waiting in Pending State!", IconType.Information);
+                    UFT_Helper.ShowMessage(App.MainWindow, "Information", "Please make sure that at least one order is waiting in Pending State!", IconType.Information);
                 }
                 return;
             }
@@ -1030,14 +1030,14 @@ namespace SyvaDex
 
                     messageCancelO = "Do you want to Cancel order no. " + myOrderItems[0].OrderNum + " ?";
 
-                    ret1 = UFT_Helper.ShowMessage(App.MainAppWindow, "Confirmation", messageCancelO, MsgBoxButtons.YesNo, IconType.Question, true, string.Empty);
+                    ret1 = UFT_Helper.ShowMessage(App.MainWindow, "Confirmation", messageCancelO, MsgBoxButtons.YesNo, IconType.Question, true, string.Empty);
                    
                 }
                 else
                 {
                     string message = "Do you want to Cancel " + myOrderItems.Count + " orders?";
 
-                    ret1 = UFT_Helper.ShowMessage(App.MainAppWindow, "Confirmation", message, MsgBoxButtons.YesNo, IconType.Question, true, string.Empty);
+                    ret1 = UFT_Helper.ShowMessage(App.MainWindow, "Confirmation", message, MsgBoxButtons.YesNo, IconType.Question, true, string.Empty);
 
 
                 }
@@ -1059,7 +1059,7 @@ namespace SyvaDex
 
                 // The order number text is converted to the numeric order id the cancel request
                 // needs.
-                cancelReqParam.NorenOrdNum = UFT_Convertor.GetULongValue.Invoke(_newOrd.OrderNum);
+                cancelReqParam.NorenOrdNum = UFT_Convertor.GetULongValue(_newOrd.OrderNum);
                 cancelReqParam.OrdSrc = "uft";
 
                 //source user id

@@ -17,9 +17,9 @@ namespace SyvaDex
             this.InitializeComponent();
             // The view model is created once in a static slot and reused, so every panel instance
             // binds to the same object and sees the same entries and state.
-            if (NorenStores.rab == null)
-                NorenStores.rab = new CloseLineBookViewModel();
-            this.ksy = NorenStores.rab;
+            if (NorenStores.closeLineBookViewModel == null)
+                NorenStores.closeLineBookViewModel = new CloseLineBookViewModel();
+            this.ksy = NorenStores.closeLineBookViewModel;
             this.DataContext = (object)this.ksy;
             this.ksy.kxa(this);
             this.kul.SetOnClearFilterCallBack(new Action(this.OnClearFilter));
@@ -33,10 +33,10 @@ namespace SyvaDex
             // unhandled.
             if (l.Key == System.Windows.Input.Key.Tab && l.KeyboardDevice.Modifiers == System.Windows.Input.ModifierKeys.Shift)
             {
-                NorenStores.rac.targetwin?.pce.DockController.Activate((BaseLayoutItem)NorenStores.rac.pco, true);
+                NorenStores.lineBookViewModel.targetwin?.pce.DockController.Activate((BaseLayoutItem)NorenStores.lineBookViewModel.pco, true);
                 // Focus is deferred by 200 before the input is focused, so it runs after the
                 // activation above has taken effect.
-                UFT_Helper.aclv.Invoke(200, (Action)(() => ((System.Windows.UIElement)NorenStores.rac.pco.tez).Focus()));
+                UFT_Helper.RunOnStaThreadWhenReady.Invoke(200, (Action)(() => ((System.Windows.UIElement)NorenStores.lineBookViewModel.pco.tez).Focus()));
             }
         }
     }

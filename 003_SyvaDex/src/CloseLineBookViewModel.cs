@@ -12,8 +12,6 @@ namespace SyvaDex
     using DevExpress.Data.Filtering.Helpers;
     using DevExpress.Xpf.Grid;
     using static MilaBex.NorenConstants;
-    using static SyvaDex.UFT_SQLiteStore;
-    using static SyreVex.SyreVexNetConvert;
     using SyvaDex.UFT_Stores;
 
     /// <summary>

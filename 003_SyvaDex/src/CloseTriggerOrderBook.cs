@@ -23,7 +23,7 @@ public sealed partial class CloseTriggerOrderBook
             NorenStores.CloseAlertStore.OwnerWindow?.DockManager.DockController.Activate(NorenStores.CloseAlertStore.EntryPanel, true);
             // Focus is deferred 200 ms so the entry panel is activated before its target takes
             // focus.
-            UFT_Helper.DelayedInvoker.Invoke(200, () => NorenStores.CloseAlertStore.EntryPanel.FocusTarget.Focus());
+            UFT_Helper.RunOnStaThreadWhenReady.Invoke(200, () => NorenStores.CloseAlertStore.EntryPanel.FocusTarget.Focus());
         }
     }
 }

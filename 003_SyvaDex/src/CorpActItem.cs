@@ -2,7 +2,7 @@ using MilaBex;
 using SyreVex;
 using System;
 using System.Runtime.CompilerServices;
-using static OmsProtos;
+using OmsProtos;
 
 namespace SyvaDex
 {

@@ -11,11 +11,10 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using SyvaDex.UFT_Stores;
-using static MilaBex.Protos;
 using static MilaBex.UFT_Convertor;
 using static SyvaDex.UFT_Helper;
-using static SyvaDex.UFT_SelectActAccountWindow;
 using Action = System.Action;
+using static MilaBex.Protos;
 
 namespace SyvaDex
 {

@@ -647,7 +647,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
 
     public void DeleteReqMag()
     {
-        MsgBoxResult result = UFT_Helper.ThemeSeltedShowThemeMessageBoxDialog(App.App_Win, DefMessages.DM_39_DLT_MGT,
+        MsgBoxResult result = UFT_Helper.ThemeSeltedShowThemeMessageBoxDialog(App.MainWindow, DefMessages.DM_39_DLT_MGT,
             DefMessages.DM_113_DLT_MGT_CONFIRM + SelectedThemeName + DefMessages.DM_104_QESTM, MsgBoxButtons.OKCancel, IconType.Question, true, string.Empty);
 
         if (result != MsgBoxResult.btn_OK) { return; }

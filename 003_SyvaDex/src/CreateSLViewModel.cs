@@ -1481,7 +1481,7 @@ namespace SyvaDex
                 // Market protection applies only when the percentage parses above zero and the
                 // order type is stop-market or stop. The string shown in the margin message then
                 // carries the protected price.
-                var mkt = UFT_Convertor.GetDoubleValue.Invoke(Bkpmktprot);
+                var mkt = UFT_Convertor.GetDoubleValue(Bkpmktprot);
                 if (mkt > 0)
                 {
                     if (SelectedOrderType == UFTConstants.varOrderTypeSLM || SelectedOrderType == UFTConstants.varOrderTypeSL)

@@ -1,14 +1,12 @@
 using DevExpress.Xpf.Core.Native;
-using NorenBluApi.Response;
 using SyreVex;
 using MilaBex;
-using NorenMessaging.Windows.ExUtility;
 using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
-using Enums = NorenApi.NorenConstants;
+using Enums = MilaBex.NorenConstants;
 using SyvaDex.UFT_Stores;
 using NorenRTD;
 using Microsoft.Win32;
@@ -19,7 +17,6 @@ using DevExpress.Xpf.Core;
 using System.Net.Http;
 using System.Windows.Threading;
 using FontAwesome.Sharp;
-using NorenExtensions;
 
 namespace SyvaDex
 {
@@ -29,7 +26,7 @@ namespace SyvaDex
     public sealed partial class CreateScripAlertWin : WindowBase
     {
         /// <summary>
-        /// Set from NorenStores.rci in the constructor, so every instance of this window shares one
+        /// Set from NorenStores.scripAlertViewModel in the constructor, so every instance of this window shares one
         /// view model.
         /// </summary>
         public ScripAlertViewModel vm;
@@ -41,20 +38,20 @@ namespace SyvaDex
 
             // The view model is created lazily and then reused, so alerts entered earlier remain
             // on it until OnShowWindow calls ClearAll.
-            if (NorenStores.rci == null)
-                NorenStores.rci = new ScripAlertViewModel();
+            if (NorenStores.scripAlertViewModel == null)
+                NorenStores.scripAlertViewModel = new ScripAlertViewModel();
 
 
             // SetUI must run before the DataContext is assigned, so the shared view model points
             // at the window that is opening now.
-            NorenStores.rci.SetUI(this);
+            NorenStores.scripAlertViewModel.SetUI(this);
 
-            vm = NorenStores.rci;
+            vm = NorenStores.scripAlertViewModel;
             DataContext = vm;
             SelectScripBox.ItemsSource = NorenStores.SelectedClientsList;
             // Picking a scrip in the search box feeds straight into the view model's
             // GetAlertScrip.
-            SelectScripBox.SelectionChangeAction = NorenStores.rci.GetAlertScrip;
+            SelectScripBox.SelectionChangeAction = NorenStores.scripAlertViewModel.GetAlertScrip;
             SelectScripBox.SelText = "NSE";
             SelectClientBox.ItemsSource = NorenStores.AlertClientListFull;
 
@@ -249,7 +246,7 @@ namespace SyvaDex
 
                 if (scripInfo != null)
                 {
-                    NorenStores.rci.ChangeScrip(scripInfo);
+                    NorenStores.scripAlertViewModel.ChangeScrip(scripInfo);
                 }
 
                 
@@ -274,9 +271,9 @@ namespace SyvaDex
                             // When the second argument is true the alert is toggled. Otherwise the
                             // existing alert is loaded for editing.
                             if (_toogle)
-                                NorenStores.rci.ToogleScrip(alScripItem);
+                                NorenStores.scripAlertViewModel.ToogleScrip(alScripItem);
                             else
-                                NorenStores.rci.GetAlertScrip(alScripItem);
+                                NorenStores.scripAlertViewModel.GetAlertScrip(alScripItem);
                         }
                         
                         break;
@@ -285,7 +282,7 @@ namespace SyvaDex
 
                         if (mwScripItem != null)
                         {
-                            NorenStores.rci.ChangeScrip(mwScripItem);
+                            NorenStores.scripAlertViewModel.ChangeScrip(mwScripItem);
                         }
                         break;
 
@@ -306,14 +303,14 @@ namespace SyvaDex
                                     var _fitem = ScripsStore.FindMarketWatchItem("NFO", bluItem.ScripInfo.Trading_Symbol);
 
                                     if (_fitem != null)
-                                        NorenStores.rci.ChangeScrip(_fitem);
+                                        NorenStores.scripAlertViewModel.ChangeScrip(_fitem);
                                 }
                                 else
                                 {
                                     var _fitem = ScripsStore.FindMarketWatchItem(bluItem.ExchSeg, bluItem.ScripInfo.Trading_Symbol);
 
                                     if (_fitem != null)
-                                        NorenStores.rci.ChangeScrip(_fitem);
+                                        NorenStores.scripAlertViewModel.ChangeScrip(_fitem);
                                 }
                             }
                         }
@@ -334,14 +331,14 @@ namespace SyvaDex
                                     var _fitem = ScripsStore.FindMarketWatchItem("NFO", lineItem.ScripInfo.Trading_Symbol);
 
                                     if (_fitem != null)
-                                        NorenStores.rci.ChangeScrip(_fitem);
+                                        NorenStores.scripAlertViewModel.ChangeScrip(_fitem);
                                 }
                                 else
                                 {
                                     var _fitem = ScripsStore.FindMarketWatchItem(lineItem.ExchSeg, lineItem.ScripInfo.Trading_Symbol);
 
                                     if (_fitem != null)
-                                        NorenStores.rci.ChangeScrip(_fitem);
+                                        NorenStores.scripAlertViewModel.ChangeScrip(_fitem);
                                 }
                             }
                         }
@@ -357,7 +354,7 @@ namespace SyvaDex
                                 var _fitem = ScripsStore.FindMarketWatchItemByToken(_bItem.mwScripInfo.Exchange, _bItem.mwScripInfo.Token);
 
                                 if (_fitem != null)
-                                    NorenStores.rci.ChangeScrip(_fitem);
+                                    NorenStores.scripAlertViewModel.ChangeScrip(_fitem);
                             }          
                         }
                         break;

@@ -92,7 +92,7 @@ namespace SyvaDex
                         selectedPriceType = mSelectedCsbCreateItem.CsbPriceType;
                         csbQtyIn = mSelectedCsbCreateItem.CsbQty.ToString();
                         csbPriceIn = mSelectedCsbCreateItem.CsbPrice;
-                        csbAssignLineUser = NorenStores.qws.LoggedInUser;
+                        csbAssignLineUser = NorenStores.userData.LoggedInUser;
                         csbBPS = mSelectedCsbCreateItem.kda;
                         csbRemarks = mSelectedCsbCreateItem.kcz;
                         bIsDataLoadingIn = false;
@@ -389,7 +389,7 @@ namespace SyvaDex
         }
 
         //a valid user list
-        public ObservableCollection<string> srcAssignUserList => NorenStores.qws?.ajdd();
+        public ObservableCollection<string> srcAssignUserList => NorenStores.userData?.ajdd();
 
         private string mLblCsbWinTitle = DValues.sCsbWinTitleCreateDefaultIn;
         public string winTitle
@@ -633,7 +633,7 @@ namespace SyvaDex
             }
             catch(Exception ex)
             {
-                UFT_Helper.acmb(ex);
+                UFT_Helper.LogException(ex);
             }
         }
 
@@ -681,7 +681,7 @@ namespace SyvaDex
                 // The trailing "-" keeps basket 12 from matching keys of basket 123. The bare
                 // prefix itself is excluded.
                 prefix = bkt.BasketOrdId + "-";
-                foreach(var kvp in NorenStores.qxa.adgk)
+                foreach(var kvp in NorenStores.bluStore.adgk)
                 {
                     if(!kvp.Key.Equals(prefix) && kvp.Key.StartsWith(prefix))
                     {
@@ -741,7 +741,7 @@ namespace SyvaDex
             }
             catch(Exception ex)
             {
-                UFT_Helper.acmb(ex);
+                UFT_Helper.LogException(ex);
             }
         }
 
@@ -752,7 +752,7 @@ namespace SyvaDex
             try
             {
                 //check for basket type id and owner
-                if(aa.strCspBsktId != "CSB" || aa.BktOwnUserId != NorenStores.qws.LoggedInUser)
+                if(aa.strCspBsktId != "CSB" || aa.BktOwnUserId != NorenStores.userData.LoggedInUser)
                 {
                     perrsolveDelayed(DValues.INF002);
                     return;
@@ -776,13 +776,13 @@ namespace SyvaDex
 
                     // Both the line and its sub line must exist in the store. If either is
                     // missing, the whole edit is aborted rather than loading a partial basket.
-                    if(!NorenStores.qxa.adgk.ContainsKey(subLineKey) || !NorenStores.qxa.adgk.ContainsKey(lineKey))
+                    if(!NorenStores.bluStore.adgk.ContainsKey(subLineKey) || !NorenStores.bluStore.adgk.ContainsKey(lineKey))
                     {
                         perrsolveDelayed(DValues.INF019);
                         return;
                     }
-                    lineOrd = NorenStores.qxa.adgk[lineKey];
-                    subLineOrd = NorenStores.qxa.adgk[subLineKey];
+                    lineOrd = NorenStores.bluStore.adgk[lineKey];
+                    subLineOrd = NorenStores.bluStore.adgk[subLineKey];
 
                     // The same line or sub line appearing twice is reported and skipped, so no
                     // quantity is counted twice.
@@ -844,7 +844,7 @@ namespace SyvaDex
             }
             catch(Exception ex)
             {
-                UFT_Helper.acmb(ex);
+                UFT_Helper.LogException(ex);
             }
         }
 
@@ -892,7 +892,7 @@ namespace SyvaDex
                     perrsolve(subLnDesn + " - only unallocated position qty can be added to a basket");
                     continue;
                 }
-                if(!lnOrd.BktOwnUserId.Equals(NorenStores.qws.LoggedInUser))
+                if(!lnOrd.BktOwnUserId.Equals(NorenStores.userData.LoggedInUser))
                 {
                     perrsolve(subLnDesn + " - only this users base order can be selected to form a custom group basket");
                     continue;
@@ -1138,7 +1138,7 @@ namespace SyvaDex
             }
             catch(Exception ex)
             {
-                UFT_Helper.acmb(ex);
+                UFT_Helper.LogException(ex);
             }
 
             //balance lines
@@ -1192,9 +1192,9 @@ namespace SyvaDex
             if(srcAssignUserList != null && srcAssignUserList.Count == 0)
             {
                 //add logged in user in case obtained list is empty
-                srcAssignUserList.Add(NorenStores.qws.LoggedInUser);
+                srcAssignUserList.Add(NorenStores.userData.LoggedInUser);
             }
-            csbAssignLineUser = NorenStores.qws.LoggedInUser;
+            csbAssignLineUser = NorenStores.userData.LoggedInUser;
         }
 
         /// <summary>
@@ -1358,7 +1358,7 @@ namespace SyvaDex
         {
             if(string.IsNullOrEmpty(bja)) return;
             wnd.Close();
-            UFT_Helper.aclv(80, () => UFT_Helper.acma(wnd, DValues.sMsgBoxTitleErr, bja, IconType.Error));
+            UFT_Helper.RunOnStaThreadWhenReady(80, () => UFT_Helper.acma(wnd, DValues.sMsgBoxTitleErr, bja, IconType.Error));
         }
 
         //default bps, remarks

@@ -66,7 +66,7 @@ namespace SyvaDex
                 if (isTreeGrid == value)
                     return;
                 isTreeGrid = value;
-                frd(n.cor(-184369334));
+                OnPropertyChanged(n.cor(-184369334));
             }
         }
 
@@ -78,7 +78,7 @@ namespace SyvaDex
                 if (Color.Equals(gridBackground, value))
                     return;
                 gridBackground = value;
-                frd(n.cor(-184369315));
+                OnPropertyChanged(n.cor(-184369315));
             }
         }
 
@@ -90,7 +90,7 @@ namespace SyvaDex
                 if (Color.Equals(gridAreaBackground, value))
                     return;
                 gridAreaBackground = value;
-                frd(n.cor(-184369308));
+                OnPropertyChanged(n.cor(-184369308));
             }
         }
 
@@ -102,7 +102,7 @@ namespace SyvaDex
                 if (Color.Equals(gridForeground, value))
                     return;
                 gridForeground = value;
-                frd(n.cor(-184369405));
+                OnPropertyChanged(n.cor(-184369405));
             }
         }
 
@@ -114,7 +114,7 @@ namespace SyvaDex
                 if (Color.Equals(focusedBackground, value))
                     return;
                 focusedBackground = value;
-                frd(n.cor(-184369366));
+                OnPropertyChanged(n.cor(-184369366));
             }
         }
 
@@ -126,7 +126,7 @@ namespace SyvaDex
                 if (fontVisible == value)
                     return;
                 fontVisible = value;
-                frd(n.cor(-184369354));
+                OnPropertyChanged(n.cor(-184369354));
             }
         }
 
@@ -138,7 +138,7 @@ namespace SyvaDex
                 if (windowVisible == value)
                     return;
                 windowVisible = value;
-                frd(n.cor(-184369960));
+                OnPropertyChanged(n.cor(-184369960));
             }
         }
 
@@ -150,7 +150,7 @@ namespace SyvaDex
                 if (Equals(fontSizeList, value))
                     return;
                 fontSizeList = value;
-                frd(n.cor(-184369940));
+                OnPropertyChanged(n.cor(-184369940));
             }
         }
 
@@ -162,7 +162,7 @@ namespace SyvaDex
                 if (string.Equals(selectedFontSize, value, StringComparison.Ordinal))
                     return;
                 selectedFontSize = value;
-                frd(n.cor(-184369924));
+                OnPropertyChanged(n.cor(-184369924));
             }
         }
 
@@ -174,7 +174,7 @@ namespace SyvaDex
                 if (string.Equals(selectedFontName, value, StringComparison.Ordinal))
                     return;
                 selectedFontName = value;
-                frd(n.cor(-184370043));
+                OnPropertyChanged(n.cor(-184370043));
             }
         }
 
@@ -186,7 +186,7 @@ namespace SyvaDex
                 if (Equals(applySettingsCommand, value))
                     return;
                 applySettingsCommand = value;
-                frd(n.cor(-184414031));
+                OnPropertyChanged(n.cor(-184414031));
             }
         }
 
@@ -198,7 +198,7 @@ namespace SyvaDex
                 if (Equals(applyDefaultSettingsCommand, value))
                     return;
                 applyDefaultSettingsCommand = value;
-                frd(n.cor(-184370026));
+                OnPropertyChanged(n.cor(-184370026));
             }
         }
 
@@ -210,7 +210,7 @@ namespace SyvaDex
                 if (Equals(importLayoutCommand, value))
                     return;
                 importLayoutCommand = value;
-                frd(n.cor(-184369996));
+                OnPropertyChanged(n.cor(-184369996));
             }
         }
 
@@ -222,7 +222,7 @@ namespace SyvaDex
                 if (Equals(exportLayoutCommand, value))
                     return;
                 exportLayoutCommand = value;
-                frd(n.cor(-184370087));
+                OnPropertyChanged(n.cor(-184370087));
             }
         }
 
@@ -319,7 +319,7 @@ namespace SyvaDex
             }
             catch (Exception ex)
             {
-                UFT_Helper.acmb(ex);
+                UFT_Helper.LogException(ex);
             }
         }
 

@@ -6,10 +6,6 @@ using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Globalization;
 using System.Windows.Data;
-using CustomColumns;
-using CustomColumns.Data;
-using CustomColumns.Expressions;
-using TimSort;
 
 namespace SyvaDex;
 

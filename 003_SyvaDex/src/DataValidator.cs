@@ -781,7 +781,7 @@ namespace SyvaDex
             {
                 if (bDisplayErr)
                 {
-                    ShowMessage( App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184365309), IconType.Error);
+                    ShowMessage( App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184365309), IconType.Error);
                 }
                 // A refusal is always logged, whether or not a dialog is shown.
                 WriteToLog( StringPool.Get(-184365251) + order.OrderNum, string.Empty, LogMsgType.Error) ;
@@ -790,7 +790,7 @@ namespace SyvaDex
             {
                 isOpen = false;
                 if( bDisplayErr )
-                    ShowMessage( App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184365857), IconType.Error);
+                    ShowMessage( App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184365857), IconType.Error);
                 WriteToLog( StringPool.Get(-184365836) + order.OrderNum, string.Empty, LogMsgType.Error ) ;
             }
             return isOpen;
@@ -827,7 +827,7 @@ namespace SyvaDex
             }
             // The & operator evaluates both sides, but it is used here only as a logical and.
             if( !isValid & bDisplayErr )
-                ShowMessage( App.MainWnd, StringPool.Get(-184304746), error, IconType.Error );
+                ShowMessage( App.MainWindow, StringPool.Get(-184304746), error, IconType.Error );
 
             return isValid;
         }
@@ -858,7 +858,7 @@ namespace SyvaDex
                 if( !bDisplayErr )
                     WriteToLog( missingMsg , string.Empty, LogMsgType.Error);
                 else
-                    ShowMessage( App.MainWnd, StringPool.Get(-184304746), missingMsg , IconType.Error);
+                    ShowMessage( App.MainWindow, StringPool.Get(-184304746), missingMsg , IconType.Error);
                 return false;
             }
             if( ! item.bIsModifyAllowed )
@@ -867,13 +867,13 @@ namespace SyvaDex
                 if( !bDisplayErr )
                     WriteToLog( notAllowedMsg , string.Empty, LogMsgType.Error);
                 else
-                    ShowMessage( App.MainWnd, StringPool.Get(-184304746), notAllowedMsg , IconType.Error);
+                    ShowMessage( App.MainWindow, StringPool.Get(-184304746), notAllowedMsg , IconType.Error);
                 return false;
             }
 
             // A closed order without bDisplayErr returns false silently.
             if( !isOpen & bDisplayErr )
-                ShowMessage(App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184365309), IconType.Error);
+                ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184365309), IconType.Error);
 
             return isOpen;
         }
@@ -927,7 +927,7 @@ namespace SyvaDex
             }
 
             if( !isValid & bDisplayErr )
-                ShowMessage(App.MainWnd, StringPool.Get(-184304746), error, IconType.Error);
+                ShowMessage(App.MainWindow, StringPool.Get(-184304746), error, IconType.Error);
 
             return isValid;
         }
@@ -1014,7 +1014,7 @@ namespace SyvaDex
             {
                 return true;
             }
-            ShowMessage(App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184364454), IconType.Error ) ;
+            ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184364454), IconType.Error ) ;
             return false;
         }
 
@@ -1045,7 +1045,7 @@ namespace SyvaDex
                 }
                 else
                 {
-                    ShowMessage(App.MainWnd, StringPool.Get(-184364541), StringPool.Get(-184364522), IconType.Error);
+                    ShowMessage(App.MainWindow, StringPool.Get(-184364541), StringPool.Get(-184364522), IconType.Error);
                     return false;
                 }
             }
@@ -1057,17 +1057,17 @@ namespace SyvaDex
             // The open and owner messages only inform. The hold and active-with-id checks below
             // still run and can override the result.
             if( !isOpen & bDisplayErr )
-                ShowMessage(App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184364089), IconType.Error );
+                ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184364089), IconType.Error );
 
             if( !isOwner & bDisplayErr )
-                ShowMessage(App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184364033) + basket.BktOwnUserId, IconType.Error);
+                ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184364033) + basket.BktOwnUserId, IconType.Error);
 
             if (basket.HoldOnCall)
             {
                 error = StringPool.Get(-184364115);
                 if (bDisplayErr)
                 {
-                    ShowMessage(App.MainWnd, StringPool.Get(-184319985), error, IconType.Error);
+                    ShowMessage(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error);
                 }
 
                 WriteToLog(error, string.Empty, LogMsgType.Error);
@@ -1080,7 +1080,7 @@ namespace SyvaDex
 
                 if( bDisplayErr )
                 {
-                    ShowMessage(App.MainWnd, StringPool.Get(-184319985), error, IconType.Error);
+                    ShowMessage(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error);
                 }
 
                 WriteToLog( error, string.Empty, LogMsgType.Error);
@@ -1114,7 +1114,7 @@ namespace SyvaDex
                 }
                 else
                 {
-                    ShowMessage(App.MainWnd, StringPool.Get(-184364541), StringPool.Get(-184364522), IconType.Error);
+                    ShowMessage(App.MainWindow, StringPool.Get(-184364541), StringPool.Get(-184364522), IconType.Error);
                     return false;
                 }
             }
@@ -1124,10 +1124,10 @@ namespace SyvaDex
             }
 
             if( !isValid & bDisplayErr )
-                ShowMessage(App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184364089), IconType.Error );
+                ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184364089), IconType.Error );
 
             if( !isOwner & bDisplayErr )
-                ShowMessage(App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184364033) + basket.BktOwnUserId, IconType.Error);
+                ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184364033) + basket.BktOwnUserId, IconType.Error);
 
             return isValid & isOwner;
         }
@@ -1154,7 +1154,7 @@ namespace SyvaDex
             if( basket.NOE == StringPool.Get(-184395249) && basket.BasketLogic != StringPool.Get(-184318931) )
             {
                 if( bDisplayErr)
-                    ShowMessage(App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184364274), IconType.Error);
+                    ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184364274), IconType.Error);
                 WriteToLog( StringPool.Get(-184364853) + basket.BasketOrdId + StringPool.Get(-184364857), string.Empty, LogMsgType.Error);
                 return false;
             }
@@ -1170,21 +1170,21 @@ namespace SyvaDex
             if( !isOpen )
             {
                 if( bDisplayErr )
-                    ShowMessage(App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184364925), IconType.Error );
+                    ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184364925), IconType.Error );
                 WriteToLog( StringPool.Get(-184364871) + basket.BasketOrdId + StringPool.Get(-184364878), string.Empty, LogMsgType.Error);
             }
 
             if( !isOwner )
             {
                 if( bDisplayErr )
-                    ShowMessage(App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184364986) + basket.BktOwnUserId, IconType.Error);
+                    ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184364986) + basket.BktOwnUserId, IconType.Error);
                 WriteToLog( StringPool.Get(-184364942) + basket.BasketOrdId + StringPool.Get(-184365029) + basket.BktOwnUserId, string.Empty, LogMsgType.Error);
             }
 
             if( isFocused )
             {
                 if( bDisplayErr )
-                    ShowMessage(App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184365021), IconType.Error);
+                    ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184365021), IconType.Error);
                 WriteToLog( StringPool.Get(-184364588) + basket.BasketOrdId, string.Empty, LogMsgType.Error);
             }
 
@@ -1243,12 +1243,12 @@ namespace SyvaDex
                 error = StringPool.Get(-184364695);
                 WriteToLog( error, string.Empty, LogMsgType.Error);
                 if( bDisplayErr)
-                    ShowMessage(App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184364695), IconType.Error);
+                    ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184364695), IconType.Error);
             }
             if( ! isOwner )
             {
                 if( bDisplayErr)
-                    ShowMessage(App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184364797) + basket.BktOwnUserId, IconType.Error);
+                    ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184364797) + basket.BktOwnUserId, IconType.Error);
                 error = StringPool.Get(-184364797) + basket.BktOwnUserId;
                 WriteToLog( error, string.Empty, LogMsgType.Error);
             }
@@ -1257,7 +1257,7 @@ namespace SyvaDex
             {
                     error = StringPool.Get(-184364749);
                     if( bDisplayErr)
-                        ShowMessage(App.MainWnd, StringPool.Get(-184319985), error, IconType.Error);
+                        ShowMessage(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error);
                     WriteToLog( error, string.Empty, LogMsgType.Error);
                     return false;
             }
@@ -1266,7 +1266,7 @@ namespace SyvaDex
             {
                     error = StringPool.Get(-184363296);
                     if( bDisplayErr)
-                        ShowMessage(App.MainWnd, StringPool.Get(-184319985), error, IconType.Error);
+                        ShowMessage(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error);
                     WriteToLog( error, string.Empty, LogMsgType.Error);
                     return false;
             }
@@ -1296,7 +1296,7 @@ namespace SyvaDex
             {
                 error = StringPool.Get(-184363369);
                 if( bDisplayErr)
-                    ShowMessage(App.MainWnd, StringPool.Get(-184319985), error, IconType.Error );
+                    ShowMessage(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error );
                 if( bTempOrderBook )
                     WriteToLog( error, string.Empty, LogMsgType.Error );
 
@@ -1325,14 +1325,14 @@ namespace SyvaDex
 
             if( !isOpen & bDisplayErr)
             {
-                ShowMessage(App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184363455), IconType.Error );
+                ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184363455), IconType.Error );
                 if( bTempOrderBook)
                     WriteToLog( StringPool.Get(-184408012) + line.BasketOrdId + StringPool.Get(-184318481) +
                                 line.LineOrdId + StringPool.Get(-184363400) , string.Empty, LogMsgType.Error);
             }
             if( !isOwner & bDisplayErr)
             {
-                ShowMessage(App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184363513) + line.LineOwnUserId, IconType.Error);
+                ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184363513) + line.LineOwnUserId, IconType.Error);
                 if( bTempOrderBook)
                     WriteToLog( StringPool.Get(-184363468) + line.BasketOrdId + StringPool.Get(-184318481) + line.LineOrdId
                                + StringPool.Get(-184363042) + line.LineOwnUserId,  string.Empty, LogMsgType.Error);
@@ -1342,7 +1342,7 @@ namespace SyvaDex
             {
                 error = StringPool.Get(-184363034);
                 if( bDisplayErr)
-                    ShowMessage(App.MainWnd, StringPool.Get(-184319985), error, IconType.Error );
+                    ShowMessage(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error );
                 if( bTempOrderBook )
                     WriteToLog( error, string.Empty, LogMsgType.Error );
 
@@ -1353,7 +1353,7 @@ namespace SyvaDex
             {
                 error = StringPool.Get(-184363119);
                 if( bDisplayErr)
-                    ShowMessage(App.MainWnd, StringPool.Get(-184319985), error, IconType.Error );
+                    ShowMessage(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error );
 
                 if( bTempOrderBook )
                     WriteToLog( error, string.Empty, LogMsgType.Error );
@@ -1408,14 +1408,14 @@ namespace SyvaDex
 
             if( !isOpen & bDisplayErr)
             {
-                ShowMessage(App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184363455), IconType.Error );
+                ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184363455), IconType.Error );
                 if( bTempOrderBook)
                     WriteToLog( StringPool.Get(-184408012) + line.BasketOrdId + StringPool.Get(-184318481) +
                                 line.LineOrdId + StringPool.Get(-184363400) , string.Empty, LogMsgType.Error);
             }
             if( !isOwner & bDisplayErr)
             {
-                ShowMessage(App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184363513) + line.LineOwnUserId, IconType.Error);
+                ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184363513) + line.LineOwnUserId, IconType.Error);
                 if( bTempOrderBook)
                     WriteToLog( StringPool.Get(-184363468) + line.BasketOrdId + StringPool.Get(-184318481) + line.LineOrdId
                                + StringPool.Get(-184363042) + line.LineOwnUserId,  string.Empty, LogMsgType.Error);
@@ -1429,7 +1429,7 @@ namespace SyvaDex
                 else
                     error = StringPool.Get(-184363242);
                 if( bDisplayErr)
-                    ShowMessage(App.MainWnd, StringPool.Get(-184319985), error, IconType.Error );
+                    ShowMessage(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error );
                 WriteToLog( error, string.Empty, LogMsgType.Error );
                 return false;
             }
@@ -1454,7 +1454,7 @@ namespace SyvaDex
             if( line.NOE == StringPool.Get(-184395249) && line.BasketLogic != StringPool.Get(-184318931) )
             {
                 if( bDisplayErr)
-                    ShowMessage( App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184364274), IconType.Error);
+                    ShowMessage( App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184364274), IconType.Error);
 
                 WriteToLog( StringPool.Get(-184364853) + line.BasketOrdId + StringPool.Get(-184318481) + line.LineOrdId + StringPool.Get(-184364857),
                         string.Empty, LogMsgType.Error);
@@ -1475,21 +1475,21 @@ namespace SyvaDex
             if( !isOpen )
             {
                 if( bDisplayErr)
-                    ShowMessage(App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184363821), IconType.Error );
+                    ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184363821), IconType.Error );
                 WriteToLog( StringPool.Get(-184408012) + line.BasketOrdId + StringPool.Get(-184318481) + line.LineOrdId +
                                 StringPool.Get(-184363896) , string.Empty, LogMsgType.Error);
             }
             if( !hasUnfilled )
             {
                 if( bDisplayErr)
-                    ShowMessage(App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184363883), IconType.Error );
+                    ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184363883), IconType.Error );
                 WriteToLog( StringPool.Get(-184408012) + line.BasketOrdId + StringPool.Get(-184318481) + line.LineOrdId +
                                 StringPool.Get(-184363955), string.Empty, LogMsgType.Error);
             }
             if( isAlgo )
             {
                 if( bDisplayErr)
-                    ShowMessage(App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184363932), IconType.Error );
+                    ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184363932), IconType.Error );
                 WriteToLog( StringPool.Get(-184364004) + line.BasketOrdId + StringPool.Get(-184318481)
                                + line.LineOrdId
                                + StringPool.Get(-184363985) , string.Empty, LogMsgType.Error);
@@ -1499,7 +1499,7 @@ namespace SyvaDex
                     line.BasketLogic == StringPool.Get(-184318515))
             {
                 if( bDisplayErr)
-                    ShowMessage(App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184363572), IconType.Error ) ;
+                    ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184363572), IconType.Error ) ;
                 WriteToLog( StringPool.Get(-184363521) + line.BasketOrdId + StringPool.Get(-184318481) + line.LineOrdId,
                             string.Empty, LogMsgType.Error);
                 return false;
@@ -1538,14 +1538,14 @@ namespace SyvaDex
             {
                 error = StringPool.Get(-184363656);
                 if(  bDisplayErr)
-                    ShowMessage(App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184363656), IconType.Error );
+                    ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184363656), IconType.Error );
                 WriteToLog( error, string.Empty, LogMsgType.Error);
             }
             if( !isOwner )
             {
                 error = StringPool.Get(-184363755) + line.BktOwnUserId;
                 if(  bDisplayErr)
-                    ShowMessage(App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184363755) + line.BktOwnUserId, IconType.Error);
+                    ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184363755) + line.BktOwnUserId, IconType.Error);
                 WriteToLog( error, string.Empty, LogMsgType.Error);
             }
 
@@ -1553,7 +1553,7 @@ namespace SyvaDex
             {
                 error = StringPool.Get(-184362280);
                 if( bDisplayErr)
-                    ShowMessage(App.MainWnd, StringPool.Get(-184319985), error, IconType.Error );
+                    ShowMessage(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error );
                 WriteToLog( error, string.Empty, LogMsgType.Error);
                 return false;
             }
@@ -1564,7 +1564,7 @@ namespace SyvaDex
             {
                 error = StringPool.Get(-184362251);
                 if( bDisplayErr)
-                    ShowMessage(App.MainWnd, StringPool.Get(-184319985), error, IconType.Error );
+                    ShowMessage(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error );
                 WriteToLog( error, string.Empty, LogMsgType.Error);
                 return false;
             }
@@ -1573,7 +1573,7 @@ namespace SyvaDex
             {
                 error = StringPool.Get(-184362307);
                 if( bDisplayErr)
-                    ShowMessage(App.MainWnd, StringPool.Get(-184319985), error, IconType.Error );
+                    ShowMessage(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error );
                 WriteToLog( error, string.Empty, LogMsgType.Error);
                 return false;
             }
@@ -1607,10 +1607,10 @@ namespace SyvaDex
             }
 
             if( !isOpen & bDisplayErr)
-                ShowMessage(App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184363656), IconType.Error);
+                ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184363656), IconType.Error);
             if( !isOwner & bDisplayErr)
             {
-                ShowMessage(App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184362480) + line.LineOwnUserId,
+                ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184362480) + line.LineOwnUserId,
                  IconType.Error);
             }
 
@@ -1618,7 +1618,7 @@ namespace SyvaDex
             {
                 error = StringPool.Get(-184362280);
                 if( bDisplayErr)
-                    ShowMessage(App.MainWnd, StringPool.Get(-184319985), error, IconType.Error );
+                    ShowMessage(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error );
                 return false;
             }
 
@@ -1626,7 +1626,7 @@ namespace SyvaDex
             {
                 error = StringPool.Get(-184362307);
                 if( bDisplayErr)
-                    ShowMessage(App.MainWnd, StringPool.Get(-184319985), error, IconType.Error );
+                    ShowMessage(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error );
                 return false;
             }
 
@@ -1659,10 +1659,10 @@ namespace SyvaDex
             }
 
             if( !isOpen & bDisplayErr)
-                ShowMessage(App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184362071), IconType.Error);
+                ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184362071), IconType.Error);
             if( !isOwner & bDisplayErr)
             {
-                ShowMessage(App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184362151) + line.LineOwnUserId,
+                ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184362151) + line.LineOwnUserId,
                  IconType.Error);
             }
 
@@ -1670,14 +1670,14 @@ namespace SyvaDex
             {
                 error = StringPool.Get(-184362238);
                 if( bDisplayErr)
-                    ShowMessage(App.MainWnd, StringPool.Get(-184319985), error, IconType.Error );
+                    ShowMessage(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error );
                 return false;
             }
             if( line.IsTeaOrder )
             {
                 error = StringPool.Get(-184362803);
                 if( bDisplayErr)
-                    ShowMessage(App.MainWnd, StringPool.Get(-184319985), error, IconType.Error );
+                    ShowMessage(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error );
                 return false;
             }
 
@@ -1689,7 +1689,7 @@ namespace SyvaDex
                 else
                     error = StringPool.Get(-184362828);
                 if( bDisplayErr)
-                    ShowMessage(App.MainWnd, StringPool.Get(-184319985), error, IconType.Error );
+                    ShowMessage(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error );
                 return false;
             }
 
@@ -1718,16 +1718,16 @@ namespace SyvaDex
             // Only the first failing condition is reported. The algo-execution refusal is reached
             // only when status and owner both pass, or when bDisplayErr is false.
             if( !isOpen & bDisplayErr )
-                ShowMessage(App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184362884), IconType.Error);
+                ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184362884), IconType.Error);
             else if( !isOwner & bDisplayErr )
             {
                 error = StringPool.Get(-184362966) + line.LineOwnUserId;
-                ShowMessage(App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184362966) + line.LineOwnUserId, IconType.Error);
+                ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184362966) + line.LineOwnUserId, IconType.Error);
             }
             else if( line.algoTeaExeInfo is not null && !line.bIsNoDepStg )
             {
                 error = StringPool.Get(-184362542);
-                ShowMessage( App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184362542), IconType.Error) ;
+                ShowMessage( App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184362542), IconType.Error) ;
                 return false;
             }
 
@@ -1735,21 +1735,21 @@ namespace SyvaDex
             {
                 error = StringPool.Get(-184362621);
                 if( bDisplayErr)
-                    ShowMessage(App.MainWnd, StringPool.Get(-184319985), StringPool.Get(-184362621), IconType.Error );
+                    ShowMessage(App.MainWindow, StringPool.Get(-184319985), StringPool.Get(-184362621), IconType.Error );
                 return false;
             }
             if( line.IsTeaOrder )
             {
                 error = StringPool.Get(-184362680);
                 if( bDisplayErr)
-                    ShowMessage(App.MainWnd, StringPool.Get(-184319985), error, IconType.Error );
+                    ShowMessage(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error );
                 return false;
             }
             if( line.HoldOnCall && !line.IsManualFill)
             {
                 error = StringPool.Get(-184362626);
                 if( bDisplayErr)
-                    ShowMessage(App.MainWnd, StringPool.Get(-184319985), error, IconType.Error );
+                    ShowMessage(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error );
                 WriteToLog( error, string.Empty, LogMsgType.Error);
                 return false;
             }
@@ -1803,21 +1803,21 @@ namespace SyvaDex
                 if( !hasQty )
                 {
                     if( bDisplayErr)
-                        ShowMessage(App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184363883), IconType.Error);
+                        ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184363883), IconType.Error);
                     if( bWriteErr )
                         WriteToLog( StringPool.Get(-184362719) + lineId , string.Empty, LogMsgType.Error);
                 }
                 if( !isOpen )
                 {
                     if( bDisplayErr)
-                        ShowMessage(App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184361252), IconType.Error );
+                        ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184361252), IconType.Error );
                     if( bWriteErr )
                         WriteToLog( StringPool.Get(-184361232) + lineId , string.Empty, LogMsgType.Error);
                 }
                 if( !isOwner )
                 {
                     if( bDisplayErr)
-                        ShowMessage(App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184361313) + line.SubLineOwnUserId, IconType.Error);
+                        ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184361313) + line.SubLineOwnUserId, IconType.Error);
                     if( bWriteErr)
                         WriteToLog( StringPool.Get(-184361313) + line.SubLineOwnUserId + StringPool.Get(-184303466) + lineId , string.Empty, LogMsgType.Error);
                 }
@@ -1845,21 +1845,21 @@ namespace SyvaDex
                 if( !hasQty )
                 {
                     if( bDisplayErr)
-                        ShowMessage(App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184363883), IconType.Error);
+                        ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184363883), IconType.Error);
                     if( bWriteErr )
                         WriteToLog( StringPool.Get(-184362719) + lineId , string.Empty, LogMsgType.Error);
                 }
                 if( !isOpen )
                 {
                     if( bDisplayErr)
-                        ShowMessage(App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184361408), IconType.Error );
+                        ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184361408), IconType.Error );
                     if( bWriteErr )
                         WriteToLog( StringPool.Get(-184361375) + lineId , string.Empty, LogMsgType.Error);
                 }
                 if( !isOwner )
                 {
                     if( bDisplayErr)
-                        ShowMessage(App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184361463) + line.LineOwnUserId, IconType.Error);
+                        ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184361463) + line.LineOwnUserId, IconType.Error);
                     if( bWriteErr)
                         WriteToLog( StringPool.Get(-184361463) + line.LineOwnUserId + StringPool.Get(-184303466) + lineId , string.Empty, LogMsgType.Error);
                 }
@@ -1873,7 +1873,7 @@ namespace SyvaDex
                 if ( line.algoTeaExeInfo is not null )
                 {
                     if( bDisplayErr)
-                        ShowMessage(App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184361433), IconType.Error);
+                        ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184361433), IconType.Error);
                     if( bWriteErr)
                         WriteToLog( StringPool.Get(-184361433), string.Empty, LogMsgType.Error);
                     return false;
@@ -1881,7 +1881,7 @@ namespace SyvaDex
                 if( line.IsTeaOrder )
                 {
                     if(bDisplayErr)
-                        ShowMessage(App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184361008), IconType.Error);
+                        ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184361008), IconType.Error);
                     if( bWriteErr)
                         WriteToLog( StringPool.Get(-184361008), string.Empty, LogMsgType.Error);
                     return false;
@@ -1919,7 +1919,7 @@ namespace SyvaDex
                                 WriteToLog( StringPool.Get(-184361926) + lineId + StringPool.Get(-184361100), string.Empty, LogMsgType.Error ) ;
                         }
                         if( bDisplayErr)
-                            ShowMessage(App.MainWnd, StringPool.Get(-184304746), holdMsg, IconType.Error);
+                            ShowMessage(App.MainWindow, StringPool.Get(-184304746), holdMsg, IconType.Error);
                         return false;
                     }
 
@@ -1948,7 +1948,7 @@ namespace SyvaDex
                             WriteToLog( StringPool.Get(-184360272) + lineId + StringPool.Get(-184361100), string.Empty, LogMsgType.Error ) ;
                     }
                     if( bDisplayErr)
-                        ShowMessage(App.MainWnd, StringPool.Get(-184304746), holdMsg, IconType.Error);
+                        ShowMessage(App.MainWindow, StringPool.Get(-184304746), holdMsg, IconType.Error);
                     return false;
                 }
             }
@@ -1972,7 +1972,7 @@ namespace SyvaDex
             }
 
             if( !isOpen & bDisplayErr )
-                ShowMessage(App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184363455), IconType.Error);
+                ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184363455), IconType.Error);
 
             return isOpen;
         }
@@ -2009,7 +2009,7 @@ namespace SyvaDex
                 }
                 else
                 {
-                    ShowMessage(App.MainWnd, StringPool.Get(-184360406), StringPool.Get(-184360399), IconType.Error);
+                    ShowMessage(App.MainWindow, StringPool.Get(-184360406), StringPool.Get(-184360399), IconType.Error);
                     return false;
                 }
             }
@@ -2019,11 +2019,11 @@ namespace SyvaDex
             }
 
             if( !isOpen & bDisplayErr )
-                ShowMessage(App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184359954), IconType.Error);
+                ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184359954), IconType.Error);
 
             if( !isOwner & bDisplayErr )
             {
-                ShowMessage(App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184360063) + basket.BktOwnUserId, IconType.Error);
+                ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184360063) + basket.BktOwnUserId, IconType.Error);
                 error = StringPool.Get(-184360001) + basket.BktOwnUserId;
                 WriteToLog( error, string.Empty, LogMsgType.Error);
             }
@@ -2061,7 +2061,7 @@ namespace SyvaDex
                 }
                 else
                 {
-                    ShowMessage(App.MainWnd, StringPool.Get(-184360406), StringPool.Get(-184360399), IconType.Error);
+                    ShowMessage(App.MainWindow, StringPool.Get(-184360406), StringPool.Get(-184360399), IconType.Error);
                     return false;
                 }
             }
@@ -2072,11 +2072,11 @@ namespace SyvaDex
 
             // The owner error is written only when bDisplayErr is set.
             if( !isOpen & bDisplayErr )
-                ShowMessage(App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184359954), IconType.Error);
+                ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184359954), IconType.Error);
 
             if( !isOwner & bDisplayErr )
             {
-                ShowMessage(App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184360001) + basket.BktOwnUserId, IconType.Error);
+                ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184360001) + basket.BktOwnUserId, IconType.Error);
                 error = StringPool.Get(-184360001) + basket.BktOwnUserId;
                 WriteToLog( error, string.Empty, LogMsgType.Error);
             }
@@ -2122,19 +2122,19 @@ namespace SyvaDex
             if( !isOpen )
             {
                 if( bDisplayErr )
-                    ShowMessage(App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184360762), IconType.Error);
+                    ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184360762), IconType.Error);
                 WriteToLog( StringPool.Get(-184360762), string.Empty, LogMsgType.Error);
             }
             if( !isOwner )
             {
                 if( bDisplayErr )
-                    ShowMessage(App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184360712) + line.BktOwnUserId, IconType.Error);
+                    ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184360712) + line.BktOwnUserId, IconType.Error);
                 WriteToLog( StringPool.Get(-184360712) + line.BktOwnUserId, string.Empty, LogMsgType.Error);
             }
             if( !isBasketActive )
             {
                 if( bDisplayErr )
-                    ShowMessage(App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184360791), IconType.Information);
+                    ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184360791), IconType.Information);
                 WriteToLog( StringPool.Get(-184360791), string.Empty, LogMsgType.Error);
             }
 
@@ -2144,7 +2144,7 @@ namespace SyvaDex
             {
                 error = StringPool.Get(-184360877);
                 if( bDisplayErr)
-                    ShowMessage(App.MainWnd, StringPool.Get(-184319985), error, IconType.Error );
+                    ShowMessage(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error );
                 WriteToLog( error, string.Empty, LogMsgType.Error);
                 return false;
             }
@@ -2153,7 +2153,7 @@ namespace SyvaDex
             {
                 error = StringPool.Get(-184360846);
                 if( bDisplayErr)
-                    ShowMessage(App.MainWnd, StringPool.Get(-184304746), error, IconType.Error );
+                    ShowMessage(App.MainWindow, StringPool.Get(-184304746), error, IconType.Error );
                 WriteToLog( error, string.Empty, LogMsgType.Error);
                 return false;
             }
@@ -2199,19 +2199,19 @@ namespace SyvaDex
             if( !isOpen )
             {
                 if( bDisplayErr )
-                    ShowMessage(App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184360455), IconType.Error);
+                    ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184360455), IconType.Error);
                 WriteToLog( StringPool.Get(-184360455), string.Empty, LogMsgType.Error);
             }
             if( !isOwner )
             {
                 if( bDisplayErr )
-                    ShowMessage(App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184360546) + line.LineOwnUserId, IconType.Error);
+                    ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184360546) + line.LineOwnUserId, IconType.Error);
                 WriteToLog( StringPool.Get(-184360546) + line.LineOwnUserId, string.Empty, LogMsgType.Error);
             }
             if( !isBasketActive )
             {
                 if( bDisplayErr )
-                    ShowMessage(App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184360638), IconType.Information);
+                    ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184360638), IconType.Information);
                 WriteToLog( StringPool.Get(-184360638), string.Empty, LogMsgType.Error);
             }
 
@@ -2219,7 +2219,7 @@ namespace SyvaDex
             {
                 error = StringPool.Get(-184360701);
                 if( bDisplayErr)
-                    ShowMessage(App.MainWnd, StringPool.Get(-184319985), error, IconType.Error );
+                    ShowMessage(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error );
                 WriteToLog( error, string.Empty, LogMsgType.Error);
                 return false;
             }
@@ -2227,7 +2227,7 @@ namespace SyvaDex
             {
                 error = StringPool.Get(-184360656);
                 if( bDisplayErr)
-                    ShowMessage(App.MainWnd, StringPool.Get(-184319985), error, IconType.Error );
+                    ShowMessage(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error );
                 return false;
             }
 
@@ -2239,7 +2239,7 @@ namespace SyvaDex
                 else
                     error = StringPool.Get(-184359251);
                 if( bDisplayErr)
-                    ShowMessage(App.MainWnd, StringPool.Get(-184304746), error, IconType.Error );
+                    ShowMessage(App.MainWindow, StringPool.Get(-184304746), error, IconType.Error );
                 WriteToLog( error, string.Empty, LogMsgType.Error);
                 return false;
             }
@@ -2291,19 +2291,19 @@ namespace SyvaDex
             if( !isOpen )
             {
                 if( bDisplayErr )
-                    ShowMessage(App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184359319), IconType.Error);
+                    ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184359319), IconType.Error);
                 WriteToLog( StringPool.Get(-184359409) + basket.BasketOrdId, string.Empty, LogMsgType.Error);
             }
             if( !isOwner )
             {
                 if( bDisplayErr )
-                    ShowMessage(App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184359386) + basket.BktOwnUserId, IconType.Error);
+                    ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184359386) + basket.BktOwnUserId, IconType.Error);
                 WriteToLog( StringPool.Get(-184359386) + basket.BktOwnUserId + StringPool.Get(-184358956) + basket.BasketOrdId, string.Empty, LogMsgType.Error);
             }
             if( !hasQty )
             {
                 if( bDisplayErr )
-                    ShowMessage(App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184363883), IconType.Error);
+                    ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184363883), IconType.Error);
                 WriteToLog( StringPool.Get(-184358942) + basket.BasketOrdId, string.Empty, LogMsgType.Error);
             }
 
@@ -2316,7 +2316,7 @@ namespace SyvaDex
                 else
                     holdMsg = StringPool.Get(-184359097);
                 if( bDisplayErr )
-                    ShowMessage(App.MainWnd, StringPool.Get(-184319985), holdMsg, IconType.Error);
+                    ShowMessage(App.MainWindow, StringPool.Get(-184319985), holdMsg, IconType.Error);
                 WriteToLog( holdMsg, string.Empty, LogMsgType.Error);
                 return false;
             }
@@ -2352,20 +2352,20 @@ namespace SyvaDex
             if( !isOpen )
             {
                 if( bDisplayErr )
-                    ShowMessage(App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184359160), IconType.Error);
+                    ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184359160), IconType.Error);
                 WriteToLog( StringPool.Get(-184359134) + line.BasketOrdId + StringPool.Get(-184318481) + line.LineOrdId, string.Empty, LogMsgType.Error);
             }
             if( !isOwner )
             {
                 if( bDisplayErr )
-                    ShowMessage(App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184359727) + line.LineOwnUserId, IconType.Error);
+                    ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184359727) + line.LineOwnUserId, IconType.Error);
                 WriteToLog( StringPool.Get(-184359727) + line.LineOwnUserId + StringPool.Get(-184303466) + line.BasketOrdId +
                             StringPool.Get(-184318481) + line.LineOrdId, string.Empty, LogMsgType.Error);
             }
             if( !hasQty )
             {
                 if( bDisplayErr )
-                    ShowMessage(App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184363883), IconType.Error);
+                    ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184363883), IconType.Error);
                 WriteToLog( StringPool.Get(-184358942) + line.BasketOrdId + StringPool.Get(-184318481) + line.LineOrdId, string.Empty, LogMsgType.Error);
             }
 
@@ -2376,21 +2376,21 @@ namespace SyvaDex
                 if( bAutoSwept )
                 {
                     if( bDisplayErr )
-                        ShowMessage(App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184359803), IconType.Error);
+                        ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184359803), IconType.Error);
                     WriteToLog( StringPool.Get(-184359863) + line.BasketOrdId + StringPool.Get(-184318481) + line.LineOrdId + StringPool.Get(-184361100),
                                 string.Empty, LogMsgType.Error);
                 }
                 else if( bIsSweptOrder )
                 {
                     if( bDisplayErr )
-                        ShowMessage(App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184359837), IconType.Error);
+                        ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184359837), IconType.Error);
                     WriteToLog( StringPool.Get(-184359893) + line.BasketOrdId + StringPool.Get(-184318481) + line.LineOrdId + StringPool.Get(-184361100),
                                 string.Empty, LogMsgType.Error);
                 }
                 else
                 {
                     if( bDisplayErr )
-                        ShowMessage(App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184359463), IconType.Error);
+                        ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184359463), IconType.Error);
                     WriteToLog( StringPool.Get(-184359538) + line.BasketOrdId + StringPool.Get(-184318481) + line.LineOrdId + StringPool.Get(-184361100),
                                 string.Empty, LogMsgType.Error);
                 }
@@ -2551,7 +2551,7 @@ namespace SyvaDex
             }
 
             if( !isOpen & bDisplayErr )
-                ShowMessage(App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184365309), IconType.Error);
+                ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184365309), IconType.Error);
 
             return isOpen;
         }
@@ -2572,7 +2572,7 @@ namespace SyvaDex
             }
 
             if( !isValid & bDisplayErr )
-                ShowMessage(App.MainWnd, StringPool.Get(-184304746), error, IconType.Error);
+                ShowMessage(App.MainWindow, StringPool.Get(-184304746), error, IconType.Error);
 
             return isValid;
         }
@@ -2582,12 +2582,12 @@ namespace SyvaDex
             // Only parked orders placed by the logged-in user can be released.
             if( order.UIStatus != GetDescription(OrderStatus.PARKED) )
             {
-                ShowMessage(App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184358797), IconType.Error);
+                ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184358797), IconType.Error);
                 return false;
             }
             if( order.User != NorenStores.Session.LoggedInUser )
             {
-                ShowMessage(App.MainWnd, StringPool.Get(-184304746), StringPool.Get(-184358872) + NorenStores.Session.LoggedInUser, IconType.Error);
+                ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184358872) + NorenStores.Session.LoggedInUser, IconType.Error);
                 return false;
             }
             return true;

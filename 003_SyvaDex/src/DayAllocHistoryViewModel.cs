@@ -4,7 +4,7 @@ using System.Windows;
 using MilaBex;
 using SyreVex;
 using ProtoBuf;
-using static OmsProtos;
+using OmsProtos;
 using DevExpress.Mvvm.Native;
 using DevExpress.Charts.Native;
 

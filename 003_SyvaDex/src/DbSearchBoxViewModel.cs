@@ -1,4 +1,3 @@
-using Logger;
 using System;
 using System.Collections.ObjectModel;
 using System.Windows;

@@ -1,4 +1,3 @@
-using Logger;
 using SyreVex;
 using System.Windows.Controls;
 using System.Windows.Forms;
@@ -16,8 +15,8 @@ namespace SyvaDex
             // The view model is published through the shared store before binding, so code
             // reaching it from there gets the same instance as this window; each new window
             // replaces the stored one.
-            EvleriaStores.oDealerDetailViewModel = new DealerDetailsViewModel();
-            m_DealerDetailsViewModel = EvleriaStores.oDealerDetailViewModel;
+            NorenStores.oDealerDetailViewModel = new DealerDetailsViewModel();
+            m_DealerDetailsViewModel = NorenStores.oDealerDetailViewModel;
             DataContext = m_DealerDetailsViewModel;
             m_DealerDetailsViewModel.view(this);
         }

@@ -1748,13 +1748,13 @@ namespace SyvaDex
         public void CallBack_Save()
         {
             UFT_Helper.ShowMessageOnWindowBlur(dealerDetails, n.cor(-184315821), n.cor(-184354037), IconType.Info);
-            UFT_Helper.LogMessage(n.cor(-184354037), n.cor(-184315367), LogMsgType.Outgoing);
+            UFT_Helper.ShowLogMessage(n.cor(-184354037), n.cor(-184315367), LogMsgType.Outgoing);
             dealerDetails.Close();
         }
         public void CallBack_Cancel_Save()
         {
             UFT_Helper.ShowMessageOnWindowBlur(dealerDetails, n.cor(-184315821), n.cor(-184354005), IconType.Info);
-            UFT_Helper.LogMessage(n.cor(-184354005), n.cor(-184315367), LogMsgType.Outgoing);
+            UFT_Helper.ShowLogMessage(n.cor(-184354005), n.cor(-184315367), LogMsgType.Outgoing);
             dealerDetails.Close();
         }
 

@@ -237,7 +237,7 @@ namespace SyvaDex
                 if (lngQtyToRedu < 1)
                 {
                     _currentView.txtqty.Focus();
-                    UFT_Helper.CommonMsgBoxDisplay(App.mainWindow, ResourceMessages.ErrMsgTitleCap, ResourceMessages.str_MsgInvalidQty, NorenConstants.IconType.ERROR);
+                    UFT_Helper.CommonMsgBoxDisplay(App.MainWindow, ResourceMessages.ErrMsgTitleCap, ResourceMessages.str_MsgInvalidQty, NorenConstants.IconType.ERROR);
                     return;
                 }
 
@@ -404,13 +404,13 @@ namespace SyvaDex
             // or request.
             if (ValidLineItem.Count == 0)
             {
-                UFT_Helper.CommonMsgBoxDisplay(App.mainWindow, ResourceMessages.ErrMsgTitleCap, ResourceMessages.ErrMsgOrdIdCap, NorenConstants.IconType.ERROR);
+                UFT_Helper.CommonMsgBoxDisplay(App.MainWindow, ResourceMessages.ErrMsgTitleCap, ResourceMessages.ErrMsgOrdIdCap, NorenConstants.IconType.ERROR);
                 _currentView.Close();
                 return;
             }
 
             // Confirmation Logic
-            if (UFT_Helper.CommonMsgBoxDisplay(App.mainWindow, ResourceMessages.str_Confirmtion, ResourceMessages.str_CancelConfrmMsg,
+            if (UFT_Helper.CommonMsgBoxDisplay(App.MainWindow, ResourceMessages.str_Confirmtion, ResourceMessages.str_CancelConfrmMsg,
                 NorenConstants.MsgBoxButtons.OKCancel, NorenConstants.IconType.QUESTION, isRichBox: true) != 1)
             {
                 _currentView.Close();
@@ -529,14 +529,14 @@ namespace SyvaDex
 
             if (valdiLineItem.Count == 0)
             {
-                UFT_Helper.CommonMsgBoxDisplay(App.mainWindow, ResourceMessages.ErrMsgTitleCap, ResourceMessages.ErrMsgOrdIdCap, NorenConstants.IconType.ERROR);
+                UFT_Helper.CommonMsgBoxDisplay(App.MainWindow, ResourceMessages.ErrMsgTitleCap, ResourceMessages.ErrMsgOrdIdCap, NorenConstants.IconType.ERROR);
                 _currentView.Close();
                 return;
             }
 
 
             // Confirmation Logic
-            if (UFT_Helper.CommonMsgBoxDisplay(App.mainWindow, ResourceMessages.str_Confirmtion, string.Format(ResourceMessages.lbl_QtyReduceMsg, reducQty),
+            if (UFT_Helper.CommonMsgBoxDisplay(App.MainWindow, ResourceMessages.str_Confirmtion, string.Format(ResourceMessages.lbl_QtyReduceMsg, reducQty),
                 NorenConstants.MsgBoxButtons.OK, NorenConstants.IconType.QUESTION, isRichBox: false) != 1)
             {
                 _currentView.Close();

@@ -1,6 +1,5 @@
 using MilaBex;
 using SyreVex;
-using NorenStores;
 using OmsProtos;
 using System;
 using System.Collections.Generic;
@@ -72,12 +71,12 @@ namespace SyvaDex
                     }
                 }
 
-                UFT_Helper.LogMessage("Resubscribing for Missing Depth", string.Empty, NorenConstants.LogMsgType.Info);
+                UFT_Helper.ShowLogMessage("Resubscribing for Missing Depth", string.Empty, NorenConstants.LogMsgType.Info);
             }
             catch (Exception ex)
             {
-                UFT_Helper.LogMessage(ex);
-                UFT_Helper.LogMessage("Unable to Resubscribe for Depth", string.Empty, NorenConstants.LogMsgType.Info);
+                UFT_Helper.ShowLogMessage(ex);
+                UFT_Helper.ShowLogMessage("Unable to Resubscribe for Depth", string.Empty, NorenConstants.LogMsgType.Info);
             }
         }
 

@@ -298,8 +298,8 @@ namespace SyvaDex
             }
             catch (System.Exception ex)
             {
-                UFT_Helper.LogMessage(ex);
-                UFT_Helper.LogMessage(MessageCaptions.SAVE_SCRIP_LST_FAIL_MSG, string.Empty, NorenConstants.LogMsgType.Info);
+                UFT_Helper.ShowLogMessage(ex);
+                UFT_Helper.ShowLogMessage(MessageCaptions.SAVE_SCRIP_LST_FAIL_MSG, string.Empty, NorenConstants.LogMsgType.Info);
                 Win.dgMultipleChainWindow.EndDataUpdate();
             }
             return MrktWatchList;

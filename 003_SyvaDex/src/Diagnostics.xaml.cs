@@ -17,7 +17,7 @@ using System.Windows.Documents;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
-using AppStatus = NorenApi.NorenConstants.AppStatus;
+using AppStatus = MilaBex.NorenConstants.AppStatus;
 
 namespace SyvaDex
 {
@@ -111,13 +111,13 @@ namespace SyvaDex
             // Request
             if (UFT_ReqStat == null)
             {
-                UFT_ReqStat = NorenStores.UFT_UTApi.GetBrokerStats(NorenStores.UFT_UTApi._req_endpoint);
+                UFT_ReqStat = NorenStores.Noren_ApiMain.GetBrokerStats(NorenStores.Noren_ApiMain._req_endpoint);
             }
             else // fill config broker for otherconnection case to ref by id
             {
                 if (string.IsNullOrEmpty(UFT_ViewModel.ReqInfo.ConfigBrokerName))
                 {
-                    UFT_ViewModel.ReqInfo.ConfigBrokerName = NorenStores.UFT_UTApi._req_endpoint;
+                    UFT_ViewModel.ReqInfo.ConfigBrokerName = NorenStores.Noren_ApiMain._req_endpoint;
                     UFT_ViewModel.ReqInfo.BrokerGrpHeader = UFT_ViewModel.ReqInfo.BrokerName + " (" + UFT_ViewModel.ReqInfo.ConfigBrokerName + ")";
                 }
             }
@@ -125,66 +125,66 @@ namespace SyvaDex
             // Socket meters are cached separately from the device meters, so a link can show
             // counters without buffer figures until GetSockMeters returns non-null.
             if (UFT_ReqSockMeter == null)
-                UFT_ReqSockMeter = NorenStores.UFT_UTApi.GetSockMeters(NorenStores.UFT_UTApi._req_endpoint);
+                UFT_ReqSockMeter = NorenStores.Noren_ApiMain.GetSockMeters(NorenStores.Noren_ApiMain._req_endpoint);
 
-            UFT_SetupBroker(UFT_ViewModel.ReqInfo, UFT_ReqStat, UFT_ReqSockMeter, NorenStores.UFT_UTApi._req_endpoint);
+            UFT_SetupBroker(UFT_ViewModel.ReqInfo, UFT_ReqStat, UFT_ReqSockMeter, NorenStores.Noren_ApiMain._req_endpoint);
 
             // Order
             if (UFT_OrderStat == null)
             {
-                UFT_OrderStat = NorenStores.UFT_UTApi.GetBrokerStats(NorenStores.UFT_UTApi._order_endpoint);
+                UFT_OrderStat = NorenStores.Noren_ApiMain.GetBrokerStats(NorenStores.Noren_ApiMain._order_endpoint);
             }
             else // fill config broker for otherconnection case to ref by id
             {
                 if (string.IsNullOrEmpty(UFT_ViewModel.OrdInfo.ConfigBrokerName))
                 {
-                    UFT_ViewModel.OrdInfo.ConfigBrokerName = NorenStores.UFT_UTApi._order_endpoint;
+                    UFT_ViewModel.OrdInfo.ConfigBrokerName = NorenStores.Noren_ApiMain._order_endpoint;
                     UFT_ViewModel.OrdInfo.BrokerGrpHeader = UFT_ViewModel.OrdInfo.BrokerName + " (" + UFT_ViewModel.OrdInfo.ConfigBrokerName + ")";
                 }
             }
 
             if (UFT_OrderSockMeter == null)
-                UFT_OrderSockMeter = NorenStores.UFT_UTApi.GetSockMeters(NorenStores.UFT_UTApi._order_endpoint);
+                UFT_OrderSockMeter = NorenStores.Noren_ApiMain.GetSockMeters(NorenStores.Noren_ApiMain._order_endpoint);
 
-            UFT_SetupBroker(UFT_ViewModel.OrdInfo, UFT_OrderStat, UFT_OrderSockMeter, NorenStores.UFT_UTApi._order_endpoint);
+            UFT_SetupBroker(UFT_ViewModel.OrdInfo, UFT_OrderStat, UFT_OrderSockMeter, NorenStores.Noren_ApiMain._order_endpoint);
 
             // Feed
             if (UFT_FeedStat == null)
             {
-                UFT_FeedStat = NorenStores.UFT_UTApi.GetBrokerStats(NorenStores.UFT_UTApi._feed_endpoint);
+                UFT_FeedStat = NorenStores.Noren_ApiMain.GetBrokerStats(NorenStores.Noren_ApiMain._feed_endpoint);
             }
             else // fill config broker for otherconnection case to ref by id
             {
                 if (string.IsNullOrEmpty(UFT_ViewModel.FeedInfo.ConfigBrokerName))
                 {
-                    UFT_ViewModel.FeedInfo.ConfigBrokerName = NorenStores.UFT_UTApi._feed_endpoint;
+                    UFT_ViewModel.FeedInfo.ConfigBrokerName = NorenStores.Noren_ApiMain._feed_endpoint;
                     UFT_ViewModel.FeedInfo.BrokerGrpHeader = UFT_ViewModel.FeedInfo.BrokerName + " (" + UFT_ViewModel.FeedInfo.ConfigBrokerName + ")";
                 }
             }
 
             if (UFT_FeedSockMeter == null)
-                UFT_FeedSockMeter = NorenStores.UFT_UTApi.GetSockMeters(NorenStores.UFT_UTApi._feed_endpoint);
+                UFT_FeedSockMeter = NorenStores.Noren_ApiMain.GetSockMeters(NorenStores.Noren_ApiMain._feed_endpoint);
 
-            UFT_SetupBroker(UFT_ViewModel.FeedInfo, UFT_FeedStat, UFT_FeedSockMeter, NorenStores.UFT_UTApi._feed_endpoint);
+            UFT_SetupBroker(UFT_ViewModel.FeedInfo, UFT_FeedStat, UFT_FeedSockMeter, NorenStores.Noren_ApiMain._feed_endpoint);
 
             // TouchLine
             if (UFT_TouchLineStat == null)
             {
-                UFT_TouchLineStat = NorenStores.UFT_UTApi.GetBrokerStats(NorenStores.UFT_UTApi._touchline_endpoint);
+                UFT_TouchLineStat = NorenStores.Noren_ApiMain.GetBrokerStats(NorenStores.Noren_ApiMain._touchline_endpoint);
             }
             else // fill config broker for otherconnection case to ref by id
             {
                 if (string.IsNullOrEmpty(UFT_ViewModel.TchLineInfo.ConfigBrokerName))
                 {
-                    UFT_ViewModel.TchLineInfo.ConfigBrokerName = NorenStores.UFT_UTApi._touchline_endpoint;
+                    UFT_ViewModel.TchLineInfo.ConfigBrokerName = NorenStores.Noren_ApiMain._touchline_endpoint;
                     UFT_ViewModel.TchLineInfo.BrokerGrpHeader = UFT_ViewModel.TchLineInfo.BrokerName + " (" + UFT_ViewModel.TchLineInfo.ConfigBrokerName + ")";
                 }
             }
 
             if (UFT_TouchLineSockMeter == null)
-                UFT_TouchLineSockMeter = NorenStores.UFT_UTApi.GetSockMeters(NorenStores.UFT_UTApi._touchline_endpoint);
+                UFT_TouchLineSockMeter = NorenStores.Noren_ApiMain.GetSockMeters(NorenStores.Noren_ApiMain._touchline_endpoint);
 
-            UFT_SetupBroker(UFT_ViewModel.TchLineInfo, UFT_TouchLineStat, UFT_TouchLineSockMeter, NorenStores.UFT_UTApi._touchline_endpoint);
+            UFT_SetupBroker(UFT_ViewModel.TchLineInfo, UFT_TouchLineStat, UFT_TouchLineSockMeter, NorenStores.Noren_ApiMain._touchline_endpoint);
 
             UFT_UpdateOtherConnections();
         }
@@ -198,7 +198,7 @@ namespace SyvaDex
             if (brokInfo == null || info == null)
                 return;
 
-            brokInfo.DevEndPoint = NorenStores.UFT_UTApi.GetBrokerActualEndPoint(szEndPoint);
+            brokInfo.DevEndPoint = NorenStores.Noren_ApiMain.GetBrokerActualEndPoint(szEndPoint);
 
             brokInfo.ReconCount = info.ReconCount;
             brokInfo.ReconAtmpt = info.ReconAttempts;
@@ -258,23 +258,23 @@ namespace SyvaDex
         /// </summary>
         public void UFT_RefreshDiagnostics()
         {
-            if (NorenStores.UFT_UTApi == null)
+            if (NorenStores.Noren_ApiMain == null)
                 return;
 
-            UFT_FeedStat = NorenStores.UFT_UTApi.GetBrokerStats(NorenStores.UFT_UTApi._feed_endpoint);
-            UFT_OrderStat = NorenStores.UFT_UTApi.GetBrokerStats(NorenStores.UFT_UTApi._order_endpoint);
-            UFT_ReqStat = NorenStores.UFT_UTApi.GetBrokerStats(NorenStores.UFT_UTApi._req_endpoint);
-            UFT_TouchLineStat = NorenStores.UFT_UTApi.GetBrokerStats(NorenStores.UFT_UTApi._touchline_endpoint);
+            UFT_FeedStat = NorenStores.Noren_ApiMain.GetBrokerStats(NorenStores.Noren_ApiMain._feed_endpoint);
+            UFT_OrderStat = NorenStores.Noren_ApiMain.GetBrokerStats(NorenStores.Noren_ApiMain._order_endpoint);
+            UFT_ReqStat = NorenStores.Noren_ApiMain.GetBrokerStats(NorenStores.Noren_ApiMain._req_endpoint);
+            UFT_TouchLineStat = NorenStores.Noren_ApiMain.GetBrokerStats(NorenStores.Noren_ApiMain._touchline_endpoint);
 
-            UFT_FeedSockMeter = NorenStores.UFT_UTApi.GetSockMeters(NorenStores.UFT_UTApi._feed_endpoint);
-            UFT_OrderSockMeter = NorenStores.UFT_UTApi.GetSockMeters(NorenStores.UFT_UTApi._order_endpoint);
-            UFT_ReqSockMeter = NorenStores.UFT_UTApi.GetSockMeters(NorenStores.UFT_UTApi._req_endpoint);
-            UFT_TouchLineSockMeter = NorenStores.UFT_UTApi.GetSockMeters(NorenStores.UFT_UTApi._touchline_endpoint);
+            UFT_FeedSockMeter = NorenStores.Noren_ApiMain.GetSockMeters(NorenStores.Noren_ApiMain._feed_endpoint);
+            UFT_OrderSockMeter = NorenStores.Noren_ApiMain.GetSockMeters(NorenStores.Noren_ApiMain._order_endpoint);
+            UFT_ReqSockMeter = NorenStores.Noren_ApiMain.GetSockMeters(NorenStores.Noren_ApiMain._req_endpoint);
+            UFT_TouchLineSockMeter = NorenStores.Noren_ApiMain.GetSockMeters(NorenStores.Noren_ApiMain._touchline_endpoint);
         }
 
         private void UFT_GetOtherConnections()
         {
-            if (NorenStores.UFT_UTApi == null)
+            if (NorenStores.Noren_ApiMain == null)
                 return;
 
             // Other connections are listed only once the app is past the splash, none and auto
@@ -284,7 +284,7 @@ namespace SyvaDex
 
             // The call fills both collections by ref and returns the endpoint of the current
             // connection. A null or empty result leaves the grid without extra rows.
-            var szCurEndPoint = NorenStores.UFT_UTApi.GetOtherConnectionInfo(ref UFT_StrProcessIds, ref UFT_DiagnosticsDictInfo);
+            var szCurEndPoint = NorenStores.Noren_ApiMain.GetOtherConnectionInfo(ref UFT_StrProcessIds, ref UFT_DiagnosticsDictInfo);
 
             if (string.IsNullOrEmpty(szCurEndPoint))
                 return;
@@ -341,49 +341,49 @@ namespace SyvaDex
             try
             {
                 textString += "Req Socket" + Environment.NewLine;
-                var reqStat = NorenStores.UFT_UTApi.GetBrokerStats(NorenStores.UFT_UTApi._req_endpoint);
-                var reqSockMeter = NorenStores.UFT_UTApi.GetSockMeters(NorenStores.UFT_UTApi._req_endpoint);
+                var reqStat = NorenStores.Noren_ApiMain.GetBrokerStats(NorenStores.Noren_ApiMain._req_endpoint);
+                var reqSockMeter = NorenStores.Noren_ApiMain.GetSockMeters(NorenStores.Noren_ApiMain._req_endpoint);
 
                 if (reqStat != null)
                 {
                     var reqBrokerInfo = new BrokerInfo();
-                    Diagnostics.UFT_SetupBroker(reqBrokerInfo, reqStat, reqSockMeter, NorenStores.UFT_UTApi._req_endpoint);
+                    Diagnostics.UFT_SetupBroker(reqBrokerInfo, reqStat, reqSockMeter, NorenStores.Noren_ApiMain._req_endpoint);
 
                     Diagnostics.UFT_GetBrokerInfoTxt(reqBrokerInfo, ref textString);
                 }
 
                 textString += "Order Socket" + Environment.NewLine;
-                var orderStat = NorenStores.UFT_UTApi.GetBrokerStats(NorenStores.UFT_UTApi._order_endpoint);
-                var orderSockMeter = NorenStores.UFT_UTApi.GetSockMeters(NorenStores.UFT_UTApi._order_endpoint);
+                var orderStat = NorenStores.Noren_ApiMain.GetBrokerStats(NorenStores.Noren_ApiMain._order_endpoint);
+                var orderSockMeter = NorenStores.Noren_ApiMain.GetSockMeters(NorenStores.Noren_ApiMain._order_endpoint);
 
                 if (orderStat != null)
                 {
                     var OrderBrokerInfo = new BrokerInfo();
-                    Diagnostics.UFT_SetupBroker(OrderBrokerInfo, orderStat, orderSockMeter, NorenStores.UFT_UTApi._order_endpoint);
+                    Diagnostics.UFT_SetupBroker(OrderBrokerInfo, orderStat, orderSockMeter, NorenStores.Noren_ApiMain._order_endpoint);
 
                     Diagnostics.UFT_GetBrokerInfoTxt(OrderBrokerInfo, ref textString);
                 }
 
                 textString += "Feed Socket" + Environment.NewLine;
-                var feedStat = NorenStores.UFT_UTApi.GetBrokerStats(NorenStores.UFT_UTApi._feed_endpoint);
-                var feedSockMeter = NorenStores.UFT_UTApi.GetSockMeters(NorenStores.UFT_UTApi._feed_endpoint);
+                var feedStat = NorenStores.Noren_ApiMain.GetBrokerStats(NorenStores.Noren_ApiMain._feed_endpoint);
+                var feedSockMeter = NorenStores.Noren_ApiMain.GetSockMeters(NorenStores.Noren_ApiMain._feed_endpoint);
 
                 if (feedStat != null)
                 {
                     var feedBrokerInfo = new BrokerInfo();
-                    Diagnostics.UFT_SetupBroker(feedBrokerInfo, feedStat, feedSockMeter, NorenStores.UFT_UTApi._feed_endpoint);
+                    Diagnostics.UFT_SetupBroker(feedBrokerInfo, feedStat, feedSockMeter, NorenStores.Noren_ApiMain._feed_endpoint);
 
                     Diagnostics.UFT_GetBrokerInfoTxt(feedBrokerInfo, ref textString);
                 }
 
                 textString += "Touch Line Socket" + Environment.NewLine;
-                var tlStat = NorenStores.UFT_UTApi.GetBrokerStats(NorenStores.UFT_UTApi._touchline_endpoint);
-                var tlSockMeter = NorenStores.UFT_UTApi.GetSockMeters(NorenStores.UFT_UTApi._touchline_endpoint);
+                var tlStat = NorenStores.Noren_ApiMain.GetBrokerStats(NorenStores.Noren_ApiMain._touchline_endpoint);
+                var tlSockMeter = NorenStores.Noren_ApiMain.GetSockMeters(NorenStores.Noren_ApiMain._touchline_endpoint);
 
                 if (tlStat != null)
                 {
                     var tlBrokerInfo = new BrokerInfo();
-                    Diagnostics.UFT_SetupBroker(tlBrokerInfo, tlStat, tlSockMeter, NorenStores.UFT_UTApi._touchline_endpoint);
+                    Diagnostics.UFT_SetupBroker(tlBrokerInfo, tlStat, tlSockMeter, NorenStores.Noren_ApiMain._touchline_endpoint);
 
                     Diagnostics.UFT_GetBrokerInfoTxt(tlBrokerInfo, ref textString);
                 }
@@ -455,26 +455,26 @@ namespace SyvaDex
         /// </summary>
         private void UFT_LoadStats()
         {
-            if (NorenStores.UFT_UTApi == null)
+            if (NorenStores.Noren_ApiMain == null)
                 return;
 
             if (UFT_FeedStat == null)
-                UFT_FeedStat = NorenStores.UFT_UTApi.GetBrokerStats(NorenStores.UFT_UTApi._feed_endpoint);
+                UFT_FeedStat = NorenStores.Noren_ApiMain.GetBrokerStats(NorenStores.Noren_ApiMain._feed_endpoint);
             if (UFT_OrderStat == null)
-                UFT_OrderStat = NorenStores.UFT_UTApi.GetBrokerStats(NorenStores.UFT_UTApi._order_endpoint);
+                UFT_OrderStat = NorenStores.Noren_ApiMain.GetBrokerStats(NorenStores.Noren_ApiMain._order_endpoint);
             if (UFT_ReqStat == null)
-                UFT_ReqStat = NorenStores.UFT_UTApi.GetBrokerStats(NorenStores.UFT_UTApi._req_endpoint);
+                UFT_ReqStat = NorenStores.Noren_ApiMain.GetBrokerStats(NorenStores.Noren_ApiMain._req_endpoint);
             if (UFT_TouchLineStat == null)
-                UFT_TouchLineStat = NorenStores.UFT_UTApi.GetBrokerStats(NorenStores.UFT_UTApi._touchline_endpoint);
+                UFT_TouchLineStat = NorenStores.Noren_ApiMain.GetBrokerStats(NorenStores.Noren_ApiMain._touchline_endpoint);
 
             if (UFT_FeedSockMeter == null)
-                UFT_FeedSockMeter = NorenStores.UFT_UTApi.GetSockMeters(NorenStores.UFT_UTApi._feed_endpoint);
+                UFT_FeedSockMeter = NorenStores.Noren_ApiMain.GetSockMeters(NorenStores.Noren_ApiMain._feed_endpoint);
             if (UFT_OrderSockMeter == null)
-                UFT_OrderSockMeter = NorenStores.UFT_UTApi.GetSockMeters(NorenStores.UFT_UTApi._order_endpoint);
+                UFT_OrderSockMeter = NorenStores.Noren_ApiMain.GetSockMeters(NorenStores.Noren_ApiMain._order_endpoint);
             if (UFT_ReqSockMeter == null)
-                UFT_ReqSockMeter = NorenStores.UFT_UTApi.GetSockMeters(NorenStores.UFT_UTApi._req_endpoint);
+                UFT_ReqSockMeter = NorenStores.Noren_ApiMain.GetSockMeters(NorenStores.Noren_ApiMain._req_endpoint);
             if (UFT_TouchLineSockMeter == null)
-                UFT_TouchLineSockMeter = NorenStores.UFT_UTApi.GetSockMeters(NorenStores.UFT_UTApi._touchline_endpoint);
+                UFT_TouchLineSockMeter = NorenStores.Noren_ApiMain.GetSockMeters(NorenStores.Noren_ApiMain._touchline_endpoint);
 
             UFT_GridView.BestFitColumns();
         }

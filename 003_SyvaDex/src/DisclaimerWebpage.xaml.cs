@@ -1,9 +1,9 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using Microsoft.Web.WebView2.Core;
 using MilaBex;
 using SyreVex;
+using Microsoft.Web.WebView2.Core;
 
 namespace SyvaDex
 {
@@ -31,7 +31,7 @@ namespace SyvaDex
             // Subscribed after InitializeWebView returns at its first await; initialization
             // finishing later still reaches this handler.
             webview2.CoreWebView2InitializationCompleted += Webview2_CoreWebView2InitializationCompleted;
-            DataContext = NorenStores.qxq;
+            DataContext = NorenStores.loginWindowViewModel;
         }
 
         #endregion
@@ -42,9 +42,9 @@ namespace SyvaDex
         {
             // Any posted message, whatever its content, closes the window.
             Close();
-            if (NorenStores.qws.ahhf.Count == 1)
+            if (NorenStores.userData.ahhf.Count == 1)
             {
-                NorenStores.rds.ryi.pmh(true);
+                NorenStores.NorenWindows.loginWindow.NavigateToBridge(true);
             }//if
         }
 
@@ -73,7 +73,7 @@ namespace SyvaDex
                 stackPanel1.Visibility = Visibility.Visible;
                 UFT_Helper.acma(null, n.cor(-184319985), logMsg, NorenConstants.IconType.eitt);
                 UFT_Helper.acma(logMsg, string.Empty, NorenConstants.LogMsgType.anoe);
-                UFT_Helper.acmb(ex);
+                UFT_Helper.LogException(ex);
             }//catch
         }//InitializeWebView
 

@@ -36,12 +36,12 @@ namespace SyvaDex
 
             // Logger content and font settings are applied only outside that app status; the
             // logger is still created either way.
-            if (NorenStores.rdw != NorenConstants.AppStatus.aztl)
+            if (NorenStores.AppStatus != NorenConstants.AppStatus.aztl)
             {
                 Content = NorenWindowObjects.rzh;
                 // double.Parse throws on a stored value it cannot read, aborting construction.
-                NorenWindowObjects.rzh.acsg.FontSize = double.Parse(NorenStores.qwq.yau(UFTConstants.aayb, n.cor(-184369246)));
-                NorenWindowObjects.rzh.acsg.FontFamily = new System.Windows.Media.FontFamily(NorenStores.qwq.yau(UFTConstants.aayc, n.cor(-184369219)));
+                NorenWindowObjects.rzh.acsg.FontSize = double.Parse(NorenStores.settingsStore.GetValue(UFTConstants.aayb, n.cor(-184369246)));
+                NorenWindowObjects.rzh.acsg.FontFamily = new System.Windows.Media.FontFamily(NorenStores.settingsStore.GetValue(UFTConstants.aayc, n.cor(-184369219)));
             }
             // Gives the panel a fixed serialization ID so saved layouts can find this panel again.
             DevExpress.Xpf.Core.Serialization.DXSerializer.SetSerializationID(this, n.cor(-184480215));

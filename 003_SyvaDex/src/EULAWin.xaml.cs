@@ -72,7 +72,7 @@ public sealed partial class EULAWin : UFT_Window
 
 	private void _btnExit_Click(object sender, RoutedEventArgs e)
 	{
-		UFT_Exit.acel(ExitType.SystemClose, string.Empty);
+		UFT_Exit.ExitApplication(ExitType.EXIT, string.Empty);
 	}
 
 	#endregion
@@ -94,7 +94,7 @@ public sealed partial class EULAWin : UFT_Window
 
 				if (strResult == 1)
 				{
-					UFT_Exit.acel(ExitType.SystemClose, string.Empty);
+					UFT_Exit.ExitApplication(ExitType.EXIT, string.Empty);
 				}
 				else
 				{

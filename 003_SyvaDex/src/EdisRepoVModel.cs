@@ -110,7 +110,7 @@ public sealed class EdisRepoVModel : BaseWinViewModel
 	{
 		var result = qwq.yau(UFTConstants.m_EsrDefMemIDs, string.Empty);
 		Dictionary<string, string> dc = new();
-		if (!string.IsNullOrEmpty(result)) UFT_Helper.acmd(result, ref dc);
+		if (!string.IsNullOrEmpty(result)) UFT_Helper.TryDeserailizeString(result, ref dc);
 		// Guards against the parser setting the ref argument to null.
 		if (dc == null) dc = new Dictionary<string, string>();
 

@@ -10,11 +10,11 @@ using MilaBex;
 using SyreVex;
 using ProtoBuf;
 using OmsProtos;
-using ReqType = NorenApi.NorenConstants.ReqType;
-using MsgBoxButtons = NorenApi.NorenConstants.MsgBoxButtons;
-using MsgBoxResult = NorenApi.NorenConstants.MsgBoxResult;
-using IconType = NorenApi.NorenConstants.IconType;
-using LogMsgType = NorenApi.NorenConstants.LogMsgType;
+using ReqType = MilaBex.NorenConstants.ReqType;
+using MsgBoxButtons = MilaBex.NorenConstants.MsgBoxButtons;
+using MsgBoxResult = MilaBex.NorenConstants.MsgBoxResult;
+using IconType = MilaBex.NorenConstants.IconType;
+using LogMsgType = MilaBex.NorenConstants.LogMsgType;
 
 #endregion //Using References
 

@@ -2,9 +2,7 @@ using CozyMQSpace.Core.Utils;
 using DevExpress.Xpf.Core;
 using MilaBex;
 using SyreVex;
-using Omnesys.Utils.Monitors;
 using OmsProtos;
-using PROUserTradeSummary;
 using ProtoBuf;
 using System;
 using System.Collections.Generic;
@@ -13,7 +11,6 @@ using System.Linq;
 using System.Text;
 using System.Windows;
 using SyvaDex;
-using UFTWebProcessor;
 using static SyvaDex.UFTConstants;
 
 namespace SyvaDex;
@@ -107,13 +104,13 @@ internal sealed partial class EntityStore
         if (_Brokers == null)
         {
             _Brokers = new ObservableCollection<string>();
-            if (NorenStores.qws.UserPrivilege == NorenConstants.UserPrev.BRANCH_ADMIN && UFT_Helper.acmb(n.cor(-184479896)))
+            if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.BRANCH_ADMIN && UFT_Helper.acmb(n.cor(-184479896)))
             {
-                NorenStores.qwt.knx(NorenStores.qws.ahjm());
-                _Brokers.Add(NorenStores.qws.ahjm());
+                NorenStores.clientsDb.knx(NorenStores.userData.ahjm());
+                _Brokers.Add(NorenStores.userData.ahjm());
                 return _Brokers;
             }
-            ReqBroker.SendGetBrokers(NorenStores.qwf.rnc);
+            ReqBroker.SendGetBrokers(NorenStores.NorenUFT_Handler.rnc);
         }
         return _Brokers;
     }
@@ -132,7 +129,7 @@ internal sealed partial class EntityStore
         if (_Dealers == null)
         {
             _Dealers = new ObservableCollectionCore<string>();
-            ReqBroker.SendGetDealers(NorenStores.qwf.rnd);
+            ReqBroker.SendGetDealers(NorenStores.NorenUFT_Handler.rnd);
         }
         return _Dealers;
     }
@@ -158,7 +155,7 @@ internal sealed partial class EntityStore
         }
         _Regions = new ObservableCollection<string>();
         dicRegion.Add(h, _Regions);
-        ReqBroker.SendGetRegions(NorenStores.qwf.rne, h);
+        ReqBroker.SendGetRegions(NorenStores.NorenUFT_Handler.rne, h);
         return _Regions;
     }
 
@@ -187,8 +184,8 @@ internal sealed partial class EntityStore
         string item;
         // Collects family ids so each one is added to the active list only once per batch.
         HashSet<string> hashSet = new HashSet<string>();
-        PerfMonitor.utr(n.cor(-184478062));
-        NorenStores.qwt.zha(n.cor(-184478019));
+        PerfMonitor.PerfStart(n.cor(-184478062));
+        NorenStores.clientsDb.zha(n.cor(-184478019));
         // Batches the collection updates. The begin/end pair is only opened here when no update is
         // already locked.
         if (!GetAccounts().IsLockUpdate)
@@ -216,7 +213,7 @@ internal sealed partial class EntityStore
                     hashSet.Add(entity.FamilyId);
                 }
                 dicClientInfoForClientProp.Add(entity.Id, accountInfo);
-                NorenStores.qwt.knw(accountInfo);
+                NorenStores.clientsDb.knw(accountInfo);
             }
         }
         if (GetAccounts().IsLockUpdate)
@@ -232,27 +229,27 @@ internal sealed partial class EntityStore
             // Family ids already present from earlier batches are not checked here, unlike the
             // single-client path, so they can be added again.
             GetActiveAccounts().Add(item2);
-            NorenStores.qwt.knz(item2);
+            NorenStores.clientsDb.knz(item2);
         }
         if (GetActiveAccounts().IsLockUpdate)
         {
             GetActiveAccounts().EndUpdate();
         }
-        NorenStores.qwt.zha(n.cor(-184478140));
-        NorenStores.qwt.knw(EntityType.Client);
-        NorenStores.qwt.knw(EntityType.Family);
+        NorenStores.clientsDb.zha(n.cor(-184478140));
+        NorenStores.clientsDb.knw(EntityType.Client);
+        NorenStores.clientsDb.knw(EntityType.Family);
         if (l)
         {
             // A single-client login makes that client the default. Otherwise a saved preference is
             // used, but only when that id was loaded.
             if (h.Entities?.Count == 1)
             {
-                NorenStores.qwx.defaultClientId = h.Entities[0].Id;
+                NorenStores.entityStore.defaultClientId = h.Entities[0].Id;
                 defaultClientIdExists = true;
             }
             else
             {
-                item = NorenStores.qwq.yau(UFTConstants.aazf, string.Empty);
+                item = NorenStores.settingsStore.GetValue(UFTConstants.aazf, string.Empty);
                 if (!string.IsNullOrEmpty(item) && ClientIdExist(item))
                 {
                     defaultClientId = item;
@@ -261,15 +258,15 @@ internal sealed partial class EntityStore
             }
         }
         // Runs after every add so the assigned id list matches the account list.
-        NorenStores.qwd.SetAssignedAcIds(GetAccounts());
-        if (NorenStores.rdw != NorenConstants.AppStatus.logout)
+        NorenStores.Noren_ApiMain.SetAssignedAcIds(GetAccounts());
+        if (NorenStores.AppStatus != NorenConstants.AppStatus.logout)
         {
             if (UFT_Helper.acmb(n.cor(-184478126)) || UFT_Helper.acmb(n.cor(-184478098)) || UFT_Helper.acmb(n.cor(-184478086)))
             {
-                OrderBroker.Refresh_OrdTrdSub_On_RefreshEntity(NorenStores.qws.ajdb());
+                OrderBroker.Refresh_OrdTrdSub_On_RefreshEntity(NorenStores.userData.ajdb());
             }
         }
-        PerfMonitor.uts(n.cor(-184478062));
+        PerfMonitor.PerfStop(n.cor(-184478062));
     }
 
     /// <summary>
@@ -309,18 +306,18 @@ internal sealed partial class EntityStore
         if (!string.IsNullOrWhiteSpace(h.FamilyId) && !GetActiveAccounts().Contains(h.FamilyId))
         {
             GetActiveAccounts().Add(h.FamilyId);
-            NorenStores.qwt.knz(h.FamilyId);
+            NorenStores.clientsDb.knz(h.FamilyId);
         }
         dicClientInfoForClientProp.Add(h.AcctId, accountInfo);
-        NorenStores.qwt.knw(accountInfo);
-        NorenStores.qwt.knw(EntityType.Client);
-        NorenStores.qwt.knw(EntityType.Family);
-        NorenStores.qwd.SetAssignedAcIds(GetAccounts());
-        if (NorenStores.rdw != NorenConstants.AppStatus.logout)
+        NorenStores.clientsDb.knw(accountInfo);
+        NorenStores.clientsDb.knw(EntityType.Client);
+        NorenStores.clientsDb.knw(EntityType.Family);
+        NorenStores.Noren_ApiMain.SetAssignedAcIds(GetAccounts());
+        if (NorenStores.AppStatus != NorenConstants.AppStatus.logout)
         {
             if (UFT_Helper.acmb(n.cor(-184478126)) || UFT_Helper.acmb(n.cor(-184478098)) || UFT_Helper.acmb(n.cor(-184478086)))
             {
-                OrderBroker.Refresh_OrdTrdSub_On_RefreshEntity(NorenStores.qws.ajdb());
+                OrderBroker.Refresh_OrdTrdSub_On_RefreshEntity(NorenStores.userData.ajdb());
             }
         }
     }
@@ -357,7 +354,7 @@ internal sealed partial class EntityStore
     {
         if (UFT_Helper.aitx())
         {
-            return NorenStores.qwq.yau(UFTConstants.aban, string.Empty);
+            return NorenStores.settingsStore.GetValue(UFTConstants.aban, string.Empty);
         }
         return string.Empty;
     }
@@ -425,25 +422,25 @@ internal sealed partial class EntityStore
         {
             return defaultClientId;
         }
-        if (NorenStores.qws.UserPrivilege == NorenConstants.UserPrev.CLIENT_USER || string.IsNullOrEmpty(h) || string.IsNullOrEmpty(l))
+        if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.CLIENT_USER || string.IsNullOrEmpty(h) || string.IsNullOrEmpty(l))
         {
             return defaultClientId;
         }
-        if (NorenStores.qws.ahhm.ContainsKey(n.cor(-184478200)))
+        if (NorenStores.userData.ahhm.ContainsKey(n.cor(-184478200)))
         {
-            return NorenStores.qws.ahhm[n.cor(-184478200)];
+            return NorenStores.userData.ahhm[n.cor(-184478200)];
         }
-        if (NorenStores.qws.ahhm.ContainsKey(n.cor(-184478202) + l))
+        if (NorenStores.userData.ahhm.ContainsKey(n.cor(-184478202) + l))
         {
-            return NorenStores.qws.ahhm[n.cor(-184478202) + l];
+            return NorenStores.userData.ahhm[n.cor(-184478202) + l];
         }
-        if (NorenStores.qws.ahhm.ContainsKey(h + n.cor(-184478189)))
+        if (NorenStores.userData.ahhm.ContainsKey(h + n.cor(-184478189)))
         {
-            return NorenStores.qws.ahhm[h + n.cor(-184478189)];
+            return NorenStores.userData.ahhm[h + n.cor(-184478189)];
         }
-        if (NorenStores.qws.ahhm.ContainsKey(h + n.cor(-184318481) + l))
+        if (NorenStores.userData.ahhm.ContainsKey(h + n.cor(-184318481) + l))
         {
-            return NorenStores.qws.ahhm[h + n.cor(-184318481) + l];
+            return NorenStores.userData.ahhm[h + n.cor(-184318481) + l];
         }
         return defaultClientId;
     }
@@ -457,8 +454,8 @@ internal sealed partial class EntityStore
         {
             return;
         }
-        NorenStores.qws.ahhm.Remove(h + n.cor(-184318481) + l);
-        NorenStores.qws.ahhm.Add(h + n.cor(-184318481) + l, o);
+        NorenStores.userData.ahhm.Remove(h + n.cor(-184318481) + l);
+        NorenStores.userData.ahhm.Add(h + n.cor(-184318481) + l, o);
         DefCliIdPref defCliIdPref = DefCliIdPref.FindDefCliIdPref(h + n.cor(-184318481) + l);
         if (defCliIdPref != null)
         {
@@ -519,23 +516,23 @@ internal sealed partial class EntityStore
         {
             dicRegion.Add(h, new ObservableCollection<string>(l));
         }
-        if (NorenStores.qws.ahjm() == h)
+        if (NorenStores.userData.ahjm() == h)
         {
-            NorenStores.qwt.knz();
-            NorenStores.qwt.knw(l);
-            NorenStores.qwt.knw(EntityType.Region);
+            NorenStores.clientsDb.knz();
+            NorenStores.clientsDb.knw(l);
+            NorenStores.clientsDb.knw(EntityType.Region);
         }
-        if (NorenStores.rak != null)
+        if (NorenStores.dealerDetailsViewModel != null)
         {
-            NorenStores.rak.mvg();
+            NorenStores.dealerDetailsViewModel.mvg();
         }
-        if (NorenStores.ral != null)
+        if (NorenStores.accountDetailsViewModel != null)
         {
-            NorenStores.ral.dfc();
+            NorenStores.accountDetailsViewModel.dfc();
         }
-        if (NorenStores.ram != null)
+        if (NorenStores.investorDetailsViewModel != null)
         {
-            NorenStores.ram.ovg();
+            NorenStores.investorDetailsViewModel.ovg();
         }
     }
 
@@ -549,33 +546,33 @@ internal sealed partial class EntityStore
         dicClientInfoForClientProp.Clear();
         GetAccounts().Clear();
         GetActiveAccounts().Clear();
-        NorenStores.qwt.knx();
-        NorenStores.qwt.koa();
-        if (NorenStores.qws.ahgq.Contains(n.cor(-184368192)) && !NorenStores.qws.ahgq.Contains(n.cor(-184478164)) && NorenStores.qws.UserPrivilege != NorenConstants.UserPrev.CLIENT_USER && NorenStores.qws.UserPrivilege != NorenConstants.UserPrev.CLIENT_NE_USER)
+        NorenStores.clientsDb.knx();
+        NorenStores.clientsDb.koa();
+        if (NorenStores.userData.ahgq.Contains(n.cor(-184368192)) && !NorenStores.userData.ahgq.Contains(n.cor(-184478164)) && NorenStores.userData.UserPrivilege != NorenConstants.UserPrev.CLIENT_USER && NorenStores.userData.UserPrivilege != NorenConstants.UserPrev.CLIENT_NE_USER)
         {
-            ReqBroker.SendReqToGetActiveClients(NorenStores.qwf.rmk);
+            ReqBroker.SendReqToGetActiveClients(NorenStores.NorenUFT_Handler.rmk);
         }
-        else if (NorenStores.qws.ahgq.Contains(n.cor(-184478164)))
+        else if (NorenStores.userData.ahgq.Contains(n.cor(-184478164)))
         {
-            ReqBroker.SendReqToGetClientsWithBrkRegInfo(NorenStores.qwf.rml);
+            ReqBroker.SendReqToGetClientsWithBrkRegInfo(NorenStores.NorenUFT_Handler.rml);
         }
         else
         {
-            ReqBroker.SendReqToGetClients(NorenStores.qwf.rmk);
+            ReqBroker.SendReqToGetClients(NorenStores.NorenUFT_Handler.rmk);
         }
-        if (NorenStores.qws.UserPrivilege == NorenConstants.UserPrev.BROKER)
+        if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.BROKER)
         {
-            NorenStores.qwt.kny();
+            NorenStores.clientsDb.kny();
             GetBrokers().Clear();
-            ReqBroker.SendGetBrokers(NorenStores.qwf.rnc);
+            ReqBroker.SendGetBrokers(NorenStores.NorenUFT_Handler.rnc);
         }
-        if (NorenStores.qws.UserPrivilege == NorenConstants.UserPrev.BROKER || NorenStores.qws.UserPrivilege == NorenConstants.UserPrev.BRANCH_ADMIN || NorenStores.qws.UserPrivilege == NorenConstants.UserPrev.REGION_ADMIN)
+        if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.BROKER || NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.BRANCH_ADMIN || NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.REGION_ADMIN)
         {
-            NorenStores.qwt.kob();
+            NorenStores.clientsDb.kob();
             GetDealers().Clear();
-            ReqBroker.SendGetDealers(NorenStores.qwf.rnd);
+            ReqBroker.SendGetDealers(NorenStores.NorenUFT_Handler.rnd);
         }
-        if (NorenStores.qws.UserPrivilege == NorenConstants.UserPrev.BROKER || NorenStores.qws.UserPrivilege == NorenConstants.UserPrev.BRANCH_ADMIN)
+        if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.BROKER || NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.BRANCH_ADMIN)
         {
             // Each cached region list is cleared and requested again under its same key, so bound
             // views keep their instance.
@@ -585,7 +582,7 @@ internal sealed partial class EntityStore
                 {
                     item.Value.Clear();
                 }
-                ReqBroker.SendGetRegions(NorenStores.qwf.rne, item.Key);
+                ReqBroker.SendGetRegions(NorenStores.NorenUFT_Handler.rne, item.Key);
             }
         }
     }
@@ -606,7 +603,7 @@ internal sealed partial class EntityStore
             if (entity != null && !string.IsNullOrWhiteSpace(entity.Id) && entity.ActExchDetails != null)
             {
                 GetUnsubscribedClients().Add(entity.Id);
-                NorenStores.qwt.koa(entity.Id);
+                NorenStores.clientsDb.koa(entity.Id);
                 foreach (ActExchDetails exchangeDetails in entity.ActExchDetails)
                 {
                     if (exchangeDetails == null)
@@ -630,8 +627,8 @@ internal sealed partial class EntityStore
                 }
             }
         }
-        NorenStores.qwt.knw(EntityType.UnSubClient);
-        NorenStores.qwd.SetPRO_AcIds(GetUnsubscribedClients());
+        NorenStores.clientsDb.knw(EntityType.UnSubClient);
+        NorenStores.Noren_ApiMain.SetPRO_AcIds(GetUnsubscribedClients());
     }
 
     /// <summary>
@@ -670,7 +667,7 @@ internal sealed partial class EntityStore
     /// </summary>
     internal ObservableCollection<string> GetClientDealerList(string exch, string clientId)
     {
-        ObservableCollection<string> observableCollection = new ObservableCollection<string>(NorenStores.qws.ajed());
+        ObservableCollection<string> observableCollection = new ObservableCollection<string>(NorenStores.userData.ajed());
         string dealer = GetDealer(exch, clientId);
         if (!string.IsNullOrWhiteSpace(dealer))
         {
@@ -720,7 +717,7 @@ internal sealed partial class EntityStore
         }
         if (UFT_Helper.acmb(n.cor(-184368192)) && UFT_Helper.acmb(n.cor(-184368149)))
         {
-            NorenStores.qwg.FindAccountDetails(MessageUtility, h);
+            NorenStores.reqBroker.FindAccountDetails(MessageUtility, h);
         }
     }
 
@@ -754,7 +751,7 @@ internal sealed partial class EntityStore
                 {
                     HandleClients(clientDetails);
                     NotifyManager.sdi(n.cor(-184478015) + clientDetails.AcctId + n.cor(-184368329) + clientDetails.AcctName + n.cor(-184395972), true);
-                    NorenStores.qwx.defaultClientId = clientDetails.AcctId;
+                    NorenStores.entityStore.defaultClientId = clientDetails.AcctId;
                 }
             }
             else if (NorenUtils.GetErrorMsg(t, '"', '"') == n.cor(-184477983))
@@ -773,7 +770,7 @@ internal sealed partial class EntityStore
     {
         Application.Current.Dispatcher.Invoke(delegate
         {
-            string notifyId = n.cor(-184477953) + NorenStores.qws.LoggedInUser;
+            string notifyId = n.cor(-184477953) + NorenStores.userData.LoggedInUser;
             if (h == null)
             {
                 SendResponse(notifyId, false, o);
@@ -797,7 +794,7 @@ internal sealed partial class EntityStore
     {
         Application.Current.Dispatcher.Invoke(delegate
         {
-            string notifyId = n.cor(-184478080) + NorenStores.qws.LoggedInUser;
+            string notifyId = n.cor(-184478080) + NorenStores.userData.LoggedInUser;
             if (h == null)
             {
                 SendResponse(notifyId, false, o);
@@ -828,6 +825,6 @@ internal sealed partial class EntityStore
             ack.RejReason = n.cor(-184478153);
         }
         byte[] msg = ApiUtils.ProtoSerialize(ack);
-        NorenStores.qwd.NorenApi_SendResponse(string.Empty, NorenStores.qwd._req_endpoint, reqmsgId, msg, (List<Msg>)reply);
+        NorenStores.Noren_ApiMain.NorenApi_SendResponse(string.Empty, NorenStores.Noren_ApiMain._req_endpoint, reqmsgId, msg, (List<Msg>)reply);
     }
 }

@@ -1,12 +1,9 @@
 using CozyMQSpace.Core.Utils;
 using DevExpress.Xpf.Grid;
-using KCodes;
 using MilaBex;
 using OmsProtos;
-using PROUserTradeSummary;
 using ProtoBuf;
 using SyvaDex;
-using UFTWebProcessor;
 
 namespace SyvaDex;
 

@@ -18,7 +18,7 @@ public sealed class ExchMsgViewModel : BaseWinViewModel
 
     private RelayCommand _cmdGetExchMessages;
 
-    public List<string> EnabledExch => NorenStores.qws.ahgh;
+    public List<string> EnabledExch => NorenStores.userData.ahgh;
 
     public string Exchange
     {
@@ -68,9 +68,9 @@ public sealed class ExchMsgViewModel : BaseWinViewModel
     /// </summary>
     public void GetExchMessages()
     {
-        NorenStores.rch.qdb();
+        NorenStores.exchMsgViewModel.qdb();
         // Exchange may still be null if the user picked nothing; it is passed through as is.
-        ReqBroker.GetHistoricalExchMessages(NorenStores.rch.qcx, Exchange);
+        ReqBroker.GetHistoricalExchMessages(NorenStores.exchMsgViewModel.qcx, Exchange);
         _exchWin.Close();
     }
 

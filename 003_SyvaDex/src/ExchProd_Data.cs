@@ -258,10 +258,10 @@ namespace SyvaDex
             if (exchList == null)
             {
                 exchList = new List<string>();
-                exchList.AddRange(NorenStores.LoginInfo.EnabledExchanges); 
+                exchList.AddRange(NorenStores.userData.EnabledExchanges); 
             }
-            else if (NorenStores.LoginInfo.EnabledExchanges != null)
-                exchList = exchList.Intersect(NorenStores.LoginInfo.EnabledExchanges).ToList();
+            else if (NorenStores.userData.EnabledExchanges != null)
+                exchList = exchList.Intersect(NorenStores.userData.EnabledExchanges).ToList();
             return exchList;
         };
 

@@ -40,7 +40,7 @@ namespace SyvaDex
 
         public List<string> EnabledExch
         {
-            get { return NorenStores.LoginInfo.EnabledExchanges;}            
+            get { return NorenStores.userData.EnabledExchanges;}            
         }
         public string SelectedExch
         {
@@ -139,7 +139,7 @@ namespace SyvaDex
                 {
                     if (string.IsNullOrWhiteSpace(clientlist[i]) || clientlist[i].Length < 3)
                     {
-                        UFT_Helper.LogMessage("clientlist[i] is null, empty or white space or its length is less than 4");
+                        UFT_Helper.ShowLogMessage("clientlist[i] is null, empty or white space or its length is less than 4");
                         continue;
                     }
                     clientlist[i] = clientlist[i].Substring(2);
@@ -253,7 +253,7 @@ namespace SyvaDex
                 if (failed)
                 {
                     bUpdateList = true;
-                    UFT_Helper.LogMessage("Exclusion List fetch failed !", "Exclusion List Updated !", NorenConstants.LogMsgType.Info);
+                    UFT_Helper.ShowLogMessage("Exclusion List fetch failed !", "Exclusion List Updated !", NorenConstants.LogMsgType.Info);
                     NorenUtils.CheckForErrCode(r, "Exclusion List Updated !");
                     return;
                 }
@@ -271,7 +271,7 @@ namespace SyvaDex
                 if (failed)
                 {
                     UFT_Helper.ShowMessageBox(NorenStores.WindowManager.MainWindow, "Update Failed !", "Exclusion List update failed !", NorenConstants.IconType.Error);
-                    UFT_Helper.LogMessage("Exclusion List update failed !", "Exclusion List Updated !", NorenConstants.LogMsgType.Info);
+                    UFT_Helper.ShowLogMessage("Exclusion List update failed !", "Exclusion List Updated !", NorenConstants.LogMsgType.Info);
                     NorenUtils.CheckForErrCode(r, "Exclusion List Updated !");
                 }
             });

@@ -18,7 +18,7 @@ namespace SyvaDex
             // Config is requested at construction, keyed by the user's privilege description, and
             // the reply goes to ConfigHandler.GetConfigParams.
             MilaBex.ReqBroker.GetConfigData(NorenStores.ConfigHandler.GetConfigParams, ConfigKey_ESQ, ValueKey_ESQ,
-            MilaBex.NorenConstants.GetDescription(NorenStores.LoginInfo.UserPrivilege));
+            MilaBex.NorenConstants.GetDescription(NorenStores.userData.UserPrivilege));
             
         }
         public static string RoleKey

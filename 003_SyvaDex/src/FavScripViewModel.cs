@@ -123,7 +123,7 @@ namespace SyvaDex
             {
                 bIsPinned = false;
                 fsWin.Topmost = false;
-                fsWin.Owner = App.PrimaryWindow;
+                fsWin.Owner = App.MainWindow;
             }
             else //Pinning the window
             {

@@ -24,7 +24,7 @@ namespace SyvaDex
         public ForgotPasswordPage()
         {
             InitializeComponent();
-            DataContext = NorenStores.qxq;
+            DataContext = NorenStores.loginWindowViewModel;
             panBox.mmd("PASSWORD", "PASSWORD", 15);
             panBox.aiie();
             dobBox.mmd("VERIFY PASSWORD", "VERIFY PASSWORD", 15);
@@ -90,14 +90,14 @@ namespace SyvaDex
             if (String.IsNullOrEmpty(userId) || userId.Length <= 0)
             {
                 userIdTextBox.Focus();
-                UFT_Helper.acma(NorenStores.rds.ryi, "Invalid Input", "Please enter your user ID.",
+                UFT_Helper.acma(NorenStores.NorenWindows.loginWindow, "Invalid Input", "Please enter your user ID.",
                                 NorenConstants.MsgBoxButtons.OK, NorenConstants.IconType.Warning, true);
                 return;
             }
             if (String.IsNullOrEmpty(pan) || pan.Length <= 0) 
             {
                 panBox.aiia();
-                UFT_Helper.acma(NorenStores.rds.ryi, "Invalid Input", "Please choose a password of atleast 8 characters in length.",
+                UFT_Helper.acma(NorenStores.NorenWindows.loginWindow, "Invalid Input", "Please choose a password of atleast 8 characters in length.",
                                 NorenConstants.MsgBoxButtons.OK, NorenConstants.IconType.Warning, true);
                 return;
             }
@@ -106,7 +106,7 @@ namespace SyvaDex
             if (pan.Length != 10) 
             {
                 panBox.aiia();
-                UFT_Helper.acma(NorenStores.rds.ryi, "Invalid Input", "Invalid PAN of your Trading Account.\nPlease enter your PAN in the correct format.",
+                UFT_Helper.acma(NorenStores.NorenWindows.loginWindow, "Invalid Input", "Invalid PAN of your Trading Account.\nPlease enter your PAN in the correct format.",
                                 NorenConstants.MsgBoxButtons.OK, NorenConstants.IconType.Warning, true);
                 return;
             }
@@ -118,7 +118,7 @@ namespace SyvaDex
                 if (String.IsNullOrEmpty(dateOfBirth) || dateOfBirth.Length <= 0) 
                 {
                     dobBox.aiia();
-                    UFT_Helper.acma(NorenStores.rds.ryi, "Invalid Input", "Please enter your Date of Birth as per your Trading Account.",
+                    UFT_Helper.acma(NorenStores.NorenWindows.loginWindow, "Invalid Input", "Please enter your Date of Birth as per your Trading Account.",
                                     NorenConstants.MsgBoxButtons.OK, NorenConstants.IconType.Warning, true);
                     return;
                 }
@@ -126,7 +126,7 @@ namespace SyvaDex
                 if (dateOfBirth.Length != 8) 
                 {
                     dobBox.aiia();
-                    UFT_Helper.acma(NorenStores.rds.ryi, "Invalid Input", "Please enter your Date of Birth of your Trading Account in the correct format. e.g. (DD-MM-YYYY)",
+                    UFT_Helper.acma(NorenStores.NorenWindows.loginWindow, "Invalid Input", "Please enter your Date of Birth of your Trading Account in the correct format. e.g. (DD-MM-YYYY)",
                                     NorenConstants.MsgBoxButtons.OK, NorenConstants.IconType.Warning, true);
                     return;
                 }
@@ -138,25 +138,25 @@ namespace SyvaDex
             // falls through and shows nothing.
             if (mode == RecoveryMode.ResetPassword)
             {
-                if (!ReqBroker.SendResetPassword(new OnResponse(NorenStores.qwf.rms), userId, pan, dateOfBirth))
+                if (!ReqBroker.SendResetPassword(new OnResponse(NorenStores.NorenUFT_Handler.rms), userId, pan, dateOfBirth))
                 {
-                    UFT_Helper.acma(NorenStores.rds.ryi, "Success", "Password reset request sent successfully.",
+                    UFT_Helper.acma(NorenStores.NorenWindows.loginWindow, "Success", "Password reset request sent successfully.",
                                     NorenConstants.MsgBoxButtons.OK, NorenConstants.IconType.Warning, true);
                     return;
                 }
             }
             else if (mode == RecoveryMode.UnblockUser) 
             {
-                if (!ReqBroker.SendUnblockUser(userId, pan, dateOfBirth, new OnResponse(NorenStores.qwf.rmt))) 
+                if (!ReqBroker.SendUnblockUser(userId, pan, dateOfBirth, new OnResponse(NorenStores.NorenUFT_Handler.rmt))) 
                 {
-                    UFT_Helper.acma(NorenStores.rds.ryi, "Success", "Unblock user request sent successfully.",
+                    UFT_Helper.acma(NorenStores.NorenWindows.loginWindow, "Success", "Unblock user request sent successfully.",
                                     NorenConstants.MsgBoxButtons.OK, NorenConstants.IconType.Warning, true);
                     return;
                 }
             } 
-            else if (!ReqBroker.SendGetOTP(userId, pan, new OnResponse(NorenStores.qwf.rmu))) 
+            else if (!ReqBroker.SendGetOTP(userId, pan, new OnResponse(NorenStores.NorenUFT_Handler.rmu))) 
             {
-                UFT_Helper.acma(NorenStores.rds.ryi, "Success", "OTP request sent successfully.",
+                UFT_Helper.acma(NorenStores.NorenWindows.loginWindow, "Success", "OTP request sent successfully.",
                                 NorenConstants.MsgBoxButtons.OK, NorenConstants.IconType.Warning, true);
             }
         }
@@ -175,7 +175,7 @@ namespace SyvaDex
         {
             if (e.RightButton != MouseButtonState.Pressed)
             {
-                NorenStores.rds.ryi.DragMove();
+                NorenStores.NorenWindows.loginWindow.DragMove();
             }
         }
         private void OnClearMouseUp(Object sender, MouseButtonEventArgs e) 
@@ -188,10 +188,10 @@ namespace SyvaDex
         /// </summary>
         private void OnBackMouseUp(Object sender, MouseButtonEventArgs e) 
         {
-            NorenStores.rds.ryk.pkn();
+            NorenStores.NorenWindows.loginPage.ResetLogin();
             ClearInputs();
-            NorenStores.rds.ryi.pmb.Navigate(NorenStores.rds.ryk);
-            UFT_Helper.aclv.Invoke(500, (Action) delegate() 
+            NorenStores.NorenWindows.loginWindow.frameMain.Navigate(NorenStores.NorenWindows.loginPage);
+            UFT_Helper.RunOnStaThreadWhenReady.Invoke(500, (Action) delegate() 
             {
                 ShowResetPassword();
             });

@@ -13,14 +13,14 @@ namespace SyvaDex
             InitializeComponent();            
             // One view model is shared by every instance and created on first use. nwb(this)
             // attaches it to the newest window.
-            if (NorenStores.rcz == null)
+            if (NorenStores.greekAddPositionViewModel == null)
             {
-                NorenStores.rcz = new GreekAddPositionViewModel();
+                NorenStores.greekAddPositionViewModel = new GreekAddPositionViewModel();
             }
-            NorenStores.rcz.nwb(this);
-            viewModel = NorenStores.rcz;
+            NorenStores.greekAddPositionViewModel.nwb(this);
+            viewModel = NorenStores.greekAddPositionViewModel;
 
-            scripSearchBox.mpu(NorenStores.qwv);
+            scripSearchBox.mpu(NorenStores.scripsDb);
             scripSearchBox.mll();
 
             DataContext = viewModel;
@@ -45,7 +45,7 @@ namespace SyvaDex
             // Only a PositionsItem in the first slot is forwarded. Any other type is ignored.
             if (obj is PositionsItem positionsItem && obj != null)
             {
-                NorenStores.rcz.nwb(positionsItem, txt);
+                NorenStores.greekAddPositionViewModel.nwb(positionsItem, txt);
             }
         }
     }

@@ -3,7 +3,6 @@ using System;
 using System.Collections.ObjectModel;
 using SyvaDex.UFT_Stores;
 using NorenRTD;
-using SyvaDex.UFT_Common;
 
 namespace SyvaDex
 {

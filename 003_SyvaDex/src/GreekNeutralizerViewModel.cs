@@ -80,7 +80,7 @@ namespace SyvaDex
             cmdShowAllPos = new RelayCommand(ExecShowAllPos);
             // Exchange codes come from the store. The first one is preselected so an IsPro request
             // has an account without user input.
-            ExchPcodeList = NorenStores.qwx.aije();
+            ExchPcodeList = NorenStores.entityStore.aije();
             if (ExchPcodeList.Count > 0)
             {
                 Exch_Pcode = ExchPcodeList[0];
@@ -513,7 +513,7 @@ namespace SyvaDex
         {
             greekWin = fuPositions;
             // Fills the window's account selector from the store.
-            greekWin!.nyv.mpu(NorenStores.qwt);
+            greekWin!.nyv.mpu(NorenStores.clientsDb);
         }
 
         /// <summary>
@@ -559,9 +559,9 @@ namespace SyvaDex
             }
             else
             {
-                if (NorenStores.qwx.nkc().Count > 0)
+                if (NorenStores.entityStore.nkc().Count > 0)
                 {
-                    AccountId = NorenStores.qwx.nkc()[0];
+                    AccountId = NorenStores.entityStore.nkc()[0];
                 }
             }
             // Nothing is sent without an account id, and the button state is left untouched.
@@ -749,15 +749,15 @@ namespace SyvaDex
                     // Days to expiry counted from SettleDate, plus one extra day when the stored
                     // flag is set. For example, expiry 30 days after settlement with the flag on
                     // gives 31, so tGap = 31/365 ≈ 0.0849 years.
-                    var daysDifference = (selectedDate - SettleDate).TotalDays + (NorenStores.qwq.yav(UFTConstants.abcc, false) ? 1 : 0);
+                    var daysDifference = (selectedDate - SettleDate).TotalDays + (NorenStores.settingsStore.GetValue(UFTConstants.abcc, false) ? 1 : 0);
 
                     double tGap = daysDifference / 365.0;
-                    double Rate = UFT_Convertor.GetDoubleValue(NorenStores.qwq.yau(UFTConstants.abca, "MKTVIEW_RESPONSE"));
+                    double Rate = UFT_Convertor.GetDoubleValue(NorenStores.settingsStore.GetValue(UFTConstants.abca, "MKTVIEW_RESPONSE"));
                     double dividendYield = 0;
                     // The configured volatility, defaulting to 0.21, is only used if no implied
                     // volatility is solved. Once one is solved, it replaces this value for all
                     // greeks.
-                    double IVol = UFT_Convertor.GetDoubleValue(NorenStores.qwq.yau(UFTConstants.abbz, "0.21"));
+                    double IVol = UFT_Convertor.GetDoubleValue(NorenStores.settingsStore.GetValue(UFTConstants.abbz, "0.21"));
                     double vLow = VolatalityLow;
                     double vHigh = VolatalityHigh;
                     BlackScholesGreeks bsgreek = new BlackScholesGreeks();
@@ -968,12 +968,12 @@ namespace SyvaDex
                     selectedDate = TimeZoneInfo.ConvertTimeFromUtc((UFT_Convertor.GetULongValue(posItem.mwItem.ScripInfo.ExchExpiryDate)).FromUnixTime(), UFT_Convertor.INDIAN_ZONE);
                     selectedDate = selectedDate.Date;
                 }
-                var daysDifference = (selectedDate - SettleDate).TotalDays + (NorenStores.qwq.yav(UFTConstants.abcc, false) ? 1 : 0);
+                var daysDifference = (selectedDate - SettleDate).TotalDays + (NorenStores.settingsStore.GetValue(UFTConstants.abcc, false) ? 1 : 0);
 
                 double tGap = daysDifference / 365.0;
-                double Rate = UFT_Convertor.GetDoubleValue(NorenStores.qwq.yau(UFTConstants.abca, "MKTVIEW_RESPONSE"));
+                double Rate = UFT_Convertor.GetDoubleValue(NorenStores.settingsStore.GetValue(UFTConstants.abca, "MKTVIEW_RESPONSE"));
                 double dividendYield = 0;
-                double IVol = UFT_Convertor.GetDoubleValue(NorenStores.qwq.yau(UFTConstants.abbz, "0.21"));
+                double IVol = UFT_Convertor.GetDoubleValue(NorenStores.settingsStore.GetValue(UFTConstants.abbz, "0.21"));
                 double vLow = VolatalityLow;
                 double vHigh = VolatalityHigh;
                 BlackScholesGreeks bsgreek = new BlackScholesGreeks();
@@ -1122,12 +1122,12 @@ namespace SyvaDex
                             selectedDate = TimeZoneInfo.ConvertTimeFromUtc((UFT_Convertor.GetULongValue(posItem.mwItem.ScripInfo.ExchExpiryDate)).FromUnixTime(), UFT_Convertor.INDIAN_ZONE);
                             selectedDate = selectedDate.Date;
                         }
-                        var daysDifference = (selectedDate - SettleDate).TotalDays + (NorenStores.qwq.yav(UFTConstants.abcc, false) ? 1 : 0);
+                        var daysDifference = (selectedDate - SettleDate).TotalDays + (NorenStores.settingsStore.GetValue(UFTConstants.abcc, false) ? 1 : 0);
 
                         tGap = daysDifference / 365.0;
-                        Rate = UFT_Convertor.GetDoubleValue(NorenStores.qwq.yau(UFTConstants.abca, "MKTVIEW_RESPONSE"));
+                        Rate = UFT_Convertor.GetDoubleValue(NorenStores.settingsStore.GetValue(UFTConstants.abca, "MKTVIEW_RESPONSE"));
                         dividendYield = 0;
-                        IVol = UFT_Convertor.GetDoubleValue(NorenStores.qwq.yau(UFTConstants.abbz, "0.21"));
+                        IVol = UFT_Convertor.GetDoubleValue(NorenStores.settingsStore.GetValue(UFTConstants.abbz, "0.21"));
                         vLow = VolatalityLow;
                         vHigh = VolatalityHigh;
                         // Unlike the add paths, the -EQ/-BE relabelling is not repeated here. It
@@ -1280,13 +1280,13 @@ namespace SyvaDex
             // Hypothetical positions are only opened for CE and PE rows. The add-position view
             // model is created on first use.
             if (SelectedPositionItem == null) return;
-            if (NorenStores.rcz == null)
+            if (NorenStores.greekAddPositionViewModel == null)
             {
-                NorenStores.rcz = new GreekAddPositionViewModel(); //Initializing ViewModel
+                NorenStores.greekAddPositionViewModel = new GreekAddPositionViewModel(); //Initializing ViewModel
             }
             if (SelectedPositionItem.mwItem?.ScripInfo?.OptionType == "CE" || SelectedPositionItem.mwItem?.ScripInfo?.OptionType == "PE")
             {
-                NorenStores.qwk.acig("MKTVIEW_GNEUTRAL_ADD_POSITION", new object[] { SelectedPositionItem, greekWin!.ActualCaption });
+                NorenStores.uft_GCommands.acig("MKTVIEW_GNEUTRAL_ADD_POSITION", new object[] { SelectedPositionItem, greekWin!.ActualCaption });
             }
             else
             {
@@ -1300,14 +1300,14 @@ namespace SyvaDex
         public void OpenPayOffGraph()
         {
             if (SelectedPositionItem == null) return;
-            if (NorenStores.rda == null)
+            if (NorenStores.greekPayOffViewModel == null)
             {
-                NorenStores.rda = new GreekPayOffViewModel(); //Initializing ViewModel
+                NorenStores.greekPayOffViewModel = new GreekPayOffViewModel(); //Initializing ViewModel
             }
             string currentExpiry = SelectedPositionItem.mwItem.ScripInfo.ExpiryDate;
             // Charts are only opened for a non-zero option position whose underlying is known.
             if (SelectedPositionItem.NetQty == 0 || SelectedPositionItem.mwItem.ScripInfo.ExpiryDate != currentExpiry || SelectedPositionItem.mwItem == null || SelectedPositionItem.mwItem?.UndScrip == null || (SelectedPositionItem.mwItem.OptionType != "CE" && SelectedPositionItem.mwItem.OptionType != "PE")) return;
-            NorenStores.qwk.acig("MKTVIEW_GNEUTRAL_PAYOFF_GRAPH", new object[] { SelectedPositionItem });
+            NorenStores.uft_GCommands.acig("MKTVIEW_GNEUTRAL_PAYOFF_GRAPH", new object[] { SelectedPositionItem });
         }
 
         /// <summary>
@@ -1374,12 +1374,12 @@ namespace SyvaDex
         public void OpenVolatilitySmile()
         {
             if (SelectedPositionItem == null) return;
-            if (NorenStores.rdc == null)
+            if (NorenStores.greekVolSmileViewModel == null)
             {
-                NorenStores.rdc = new GreekVolSmileViewModel(); //Initializing ViewModel
+                NorenStores.greekVolSmileViewModel = new GreekVolSmileViewModel(); //Initializing ViewModel
             }
             if (SelectedPositionItem.NetQty == 0 || SelectedPositionItem.mwItem == null || SelectedPositionItem.mwItem?.UndScrip == null || (SelectedPositionItem.mwItem.OptionType != "CE" && SelectedPositionItem.mwItem.OptionType != "PE")) return;
-            NorenStores.qwk.acig("MKTVIEW_GNEUTRAL_VOLTILITY_GRAPH", new object[] { SelectedPositionItem });
+            NorenStores.uft_GCommands.acig("MKTVIEW_GNEUTRAL_VOLTILITY_GRAPH", new object[] { SelectedPositionItem });
         }
         /// <summary>
         /// Calling PayOff Crosstab Button.
@@ -1388,9 +1388,9 @@ namespace SyvaDex
         {
             if (SelectedSummaryItem == null) return;
             var posList = new ObservableCollection<PositionsItem>();
-            if (NorenStores.rdb == null)
+            if (NorenStores.greekSumPayOffViewModel == null)
             {
-                NorenStores.rdb = new GreekSumPayOffViewModel(); //Initializing ViewModel
+                NorenStores.greekSumPayOffViewModel = new GreekSumPayOffViewModel(); //Initializing ViewModel
             }
             var underlyingToMatch = SelectedSummaryItem?.SymbolName;
             foreach (var posItem in PositionsList!)
@@ -1411,9 +1411,9 @@ namespace SyvaDex
             {
                 // The same filtered list is passed to both calls before the table window is
                 // opened.
-                NorenStores.rdb.nzu(posList);
-                NorenStores.rdb.nzv(posList);
-                NorenStores.qwk.acig("MKTVIEW_GNEUTRAL_PAYOFF_TABLE");
+                NorenStores.greekSumPayOffViewModel.nzu(posList);
+                NorenStores.greekSumPayOffViewModel.nzv(posList);
+                NorenStores.uft_GCommands.acig("MKTVIEW_GNEUTRAL_PAYOFF_TABLE");
             }
         }
 

@@ -2,7 +2,6 @@ using CozyMQ;
 using DevExpress.Xpf.Charts;
 using DevExpress.Xpf.LayoutControl;
 using MilaBex;
-using NorenStores;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -12,9 +11,9 @@ using System.Windows;
 using System.Windows.Controls;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Core.Native;
-using Microsoft.Web.WebView2.Core;
 using SyreVex;
 using SyvaDex.UFT_Stores;
+using Microsoft.Web.WebView2.Core;
 
 namespace SyvaDex
 {

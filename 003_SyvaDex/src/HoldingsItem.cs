@@ -11,7 +11,6 @@ using Microsoft.Win32;
 
 using MilaBex;
 using OmsProtos;
-using SyvaDex.UFTResources;
 using SyvaDex.UFT_Stores;
 
 namespace SyvaDex
@@ -134,7 +133,7 @@ namespace SyvaDex
                 // next-day-only rows.
                 HoldingData = HIParam.Holdingdata;
                 AcctId = HIParam.Holdingdata.AcctId;
-                AccountName = NorenStores.qwx.aijl(AcctId);
+                AccountName = NorenStores.entityStore.aijl(AcctId);
                 Product = ExchProd_Data.nmb(HIParam.Holdingdata.Product, NorenConstants.UFTDataForm.Grid);
                 // unsubscribeData splits these two strings on '|' and pairs them by position, so
                 // both must be joined in the same order.
@@ -179,7 +178,7 @@ namespace SyvaDex
             else
             {
                 AcctId = HIParam.Btstholdingdata.AcctId;
-                AccountName = NorenStores.qwx.aijl(AcctId);
+                AccountName = NorenStores.entityStore.aijl(AcctId);
                 Product = ExchProd_Data.nmb(HIParam.Btstholdingdata.Product, NorenConstants.UFTDataForm.Grid);
                 ExchSegs = string.Join("|", HIParam.Btstholdingdata.ExchSegs);
                 Tokens = string.Join("|", HIParam.Btstholdingdata.Tokens);
@@ -247,8 +246,8 @@ namespace SyvaDex
 
                 // When not eligible, or when the segment check fails, the indicator stays empty,
                 // matching its initializer.
-                if (NorenStores.qws.ahgh.Contains(Cus_NormalStrConst.SLBMEXCHGSEGS))
-                    SlbmIndi = NorenStores.qwv.aiql(NSEmwItem.Token) != null ? "SLB Eligible" : string.Empty;
+                if (NorenStores.userData.ahgh.Contains(Cus_NormalStrConst.SLBMEXCHGSEGS))
+                    SlbmIndi = NorenStores.scripsDb.aiql(NSEmwItem.Token) != null ? "SLB Eligible" : string.Empty;
             }
             if (BSEmwItem != null)
             {
@@ -388,8 +387,8 @@ namespace SyvaDex
             NSEValue = NSELTP * TotalQty;
             BSEValue = BSELTP * TotalQty;
             // Broker collateral quantity counts toward salable quantity only when
-            // NorenStores.qws.ajdy() returns false.
-            double BrkrCollateralQty = NorenStores.qws.ajdy() ? 0 : BrokerCollateralQty;
+            // NorenStores.userData.ajdy() returns false.
+            double BrkrCollateralQty = NorenStores.userData.ajdy() ? 0 : BrokerCollateralQty;
             // For the next-day and DP parts, only the larger of each pair is counted, and
             // TradedQty is subtracted. Example: 100 + max(0, 10) + 0 + 5 + 0 - 30 + max(25, 20) =
             // 110. Unlike TotalQty, no lower bound is applied here.
@@ -441,7 +440,7 @@ namespace SyvaDex
             #region Holding Summay data update
             // Under this privilege the shared market watch items receive the holding quantity,
             // with UsedQty added back onto TotalQty.
-            if (NorenStores.qws.UserPrivilege == UserPrev.DuebleHolding)
+            if (NorenStores.userData.UserPrivilege == UserPrev.DuebleHolding)
             {
                 if (NSEmwItem != null)
                 {

@@ -34,7 +34,7 @@ namespace SyvaDex
                 {
                     // Any conversion or parse failure is logged and the previous document stays in
                     // place.
-                    UFT_Helper.acmb(e);
+                    UFT_Helper.LogException(e);
                 }
             }));
         }
@@ -97,7 +97,7 @@ namespace SyvaDex
             }
             catch (Exception e)
             {
-                UFT_Helper.acmb(e);
+                UFT_Helper.LogException(e);
             }
         }
 

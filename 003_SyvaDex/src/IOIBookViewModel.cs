@@ -65,7 +65,7 @@ namespace SyvaDex
 			{
 				if (object.Equals(_FixedTopRows, value)) return;
 				_FixedTopRows = value;
-				Notify(nameof(FixedTopRows));
+				OnPropertyChanged(nameof(FixedTopRows));
 			}
 		}
 
@@ -85,7 +85,7 @@ namespace SyvaDex
 			{
 				if (object.Equals(_SelectedItem, value)) return;
 				_SelectedItem = value;
-				Notify(nameof(SelectedItem));
+				OnPropertyChanged(nameof(SelectedItem));
 			}
 		}
 
@@ -97,7 +97,7 @@ namespace SyvaDex
 				if (object.Equals(_cmdModifyBasket, value))
 					return;
 				_cmdModifyBasket = value;
-				Notify(nameof(cmdModifyBasket));
+				OnPropertyChanged(nameof(cmdModifyBasket));
 			}
 		}
 
@@ -109,7 +109,7 @@ namespace SyvaDex
 				if (object.Equals(_cmdCancelBasket, value))
 					return;
 				_cmdCancelBasket = value;
-				Notify(nameof(cmdCancelBasket));
+				OnPropertyChanged(nameof(cmdCancelBasket));
 			}
 		}
 
@@ -121,7 +121,7 @@ namespace SyvaDex
 				if (object.Equals(_cmdPinBasket, value))
 					return;
 				_cmdPinBasket = value;
-				Notify(nameof(cmdPinBasket));
+				OnPropertyChanged(nameof(cmdPinBasket));
 			}
 		}
 
@@ -133,7 +133,7 @@ namespace SyvaDex
 				if (object.Equals(_cmdUnPinBasket, value))
 					return;
 				_cmdUnPinBasket = value;
-				Notify(nameof(cmdUnPinBasket));
+				OnPropertyChanged(nameof(cmdUnPinBasket));
 			}
 		}
 
@@ -145,7 +145,7 @@ namespace SyvaDex
 				if (object.Equals(_cmdAcceptReject, value))
 					return;
 				_cmdAcceptReject = value;
-				Notify(nameof(cmdAcceptReject));
+				OnPropertyChanged(nameof(cmdAcceptReject));
 			}
 		}
 
@@ -157,7 +157,7 @@ namespace SyvaDex
 				if (object.Equals(_cmdRefreshTimer, value))
 					return;
 				_cmdRefreshTimer = value;
-				Notify(nameof(cmdRefreshTimer));
+				OnPropertyChanged(nameof(cmdRefreshTimer));
 			}
 		}
 
@@ -171,7 +171,7 @@ namespace SyvaDex
 				if (_bTimerReqSent == value)
 					return;
 				_bTimerReqSent = value;
-				Notify(nameof(bTimerReqSent));
+				OnPropertyChanged(nameof(bTimerReqSent));
 			}
 		}
 
@@ -183,7 +183,7 @@ namespace SyvaDex
 				if (_bRefresh == value)
 					return;
 				_bRefresh = value;
-				Notify(nameof(bRefresh));
+				OnPropertyChanged(nameof(bRefresh));
 			}
 		}
 
@@ -195,7 +195,7 @@ namespace SyvaDex
 				if (string.Equals(_lastRefreshTime, (string)value, StringComparison.Ordinal))
 					return;
 				_lastRefreshTime = value;
-				Notify(nameof(LastRefreshTime));
+				OnPropertyChanged(nameof(LastRefreshTime));
 			}
 		}
 
@@ -207,7 +207,7 @@ namespace SyvaDex
 				if (object.Equals(_cmdToggleSwitch, value))
 					return;
 				_cmdToggleSwitch = value;
-				Notify(nameof(cmdToggleSwitch));
+				OnPropertyChanged(nameof(cmdToggleSwitch));
 			}
 		}
 
@@ -219,7 +219,7 @@ namespace SyvaDex
 				if (_IscheckedInAllBasket == value)
 					return;
 				_IscheckedInAllBasket = value;
-				Notify(nameof(IscheckedInAllBasket));
+				OnPropertyChanged(nameof(IscheckedInAllBasket));
 			}
 		}
 
@@ -256,7 +256,7 @@ namespace SyvaDex
 				return;
 			// Nothing is sent unless the user presses OK; closing the box or pressing Cancel
 			// returns here.
-			if (UFT_Helper.Messagebox(App.objMainWindow, Common.MessageHeader, @"Are you sure you want to cancel the Order " + SelectedItem.BasketOrdId + @" ?",
+			if (UFT_Helper.Messagebox(App.MainWindow, Common.MessageHeader, @"Are you sure you want to cancel the Order " + SelectedItem.BasketOrdId + @" ?",
 						NorenConstants.MsgBoxButtons.OK | NorenConstants.MsgBoxButtons.Cancel,
 						NorenConstants.IconType.Warning, retRes: true) != (short)NorenConstants.MsgBoxResult.OK)
 				return;

@@ -3,8 +3,6 @@ using System;
 using System.IO;
 using System.Windows;
 using System.Windows.Controls;
-using SyvaDex.Logging;
-using SyvaDex.Roles;
 using SyvaDex.UFT_Stores;
 using SyreVex;
 

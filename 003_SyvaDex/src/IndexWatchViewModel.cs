@@ -4,7 +4,7 @@ using MilaBex;
 using SyreVex;
 using ProtoBuf;
 using static MilaBex.NorenConstants;
-using static OmsProtos;
+using OmsProtos;
 
 namespace SyvaDex;
 
@@ -160,11 +160,11 @@ public sealed class IndexWatchViewModel : BaseWinViewModel
     {
         // Stored as "up|down" in brush string form; LoadColor splits on the same separator.
         string strValue = GetUpColor().ToString() + "|" + GetDownColor().ToString();
-        UFT_SettingStore.SaveItem(UFTConstants.IndexColorKey, strValue, string.Empty);
+        UFT_SettingStore.SaveSetting(UFTConstants.IndexColorKey, strValue, string.Empty);
     }
     public static void LoadColor()
     {
-        SettingsItem settingsItem = UFT_SettingStore.GetSettingItem(UFTConstants.IndexColorKey, false);
+        SettingsItem settingsItem = UFT_SettingStore.GetSetting(UFTConstants.IndexColorKey, false);
         if (settingsItem != null)
         {
             // A stored value with fewer than two parts, or a colour that will not parse, is logged
@@ -223,7 +223,7 @@ public sealed class IndexWatchViewModel : BaseWinViewModel
     {
         if (SelectedItems == null || SelectedItems.Count == 0)
         {
-            UFT_Helper.ShowMessage(App.dockManager, "Please select items to add", "Add to Spot Rates", IconType.Warning);
+            UFT_Helper.ShowMessage(App.MainWindow, "Please select items to add", "Add to Spot Rates", IconType.Warning);
             return;
         }
         if (NorenStores.rateController.spotRates == null)
@@ -243,7 +243,7 @@ public sealed class IndexWatchViewModel : BaseWinViewModel
     {
         if (SelectedItems == null || SelectedItems.Count == 0)
         {
-            UFT_Helper.ShowMessage(App.dockManager, "Please select items to add", "Add to Indexes", IconType.Warning);
+            UFT_Helper.ShowMessage(App.MainWindow, "Please select items to add", "Add to Indexes", IconType.Warning);
             return;
         }
         foreach (IndexItems idxItem in SelectedItems)
@@ -262,7 +262,7 @@ public sealed class IndexWatchViewModel : BaseWinViewModel
     {
         if (SelectedItems == null || SelectedItems.Count == 0)
         {
-            UFT_Helper.ShowMessage(App.dockManager, "Please select items to add", "Add to Market Watch", IconType.Warning);
+            UFT_Helper.ShowMessage(App.MainWindow, "Please select items to add", "Add to Market Watch", IconType.Warning);
             return;
         }
         foreach (IndexItems iw in SelectedItems)

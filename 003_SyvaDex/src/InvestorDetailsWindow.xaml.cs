@@ -2,10 +2,7 @@ using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.LayoutControl;
 using DevExpress.Xpf.RichEdit;
 using FontAwesome.Sharp;
-using EvleriaApi;
 using SyreVex;
-using EvleriaRTD;
-using EvleriaUtils;
 using System;
 using System.Linq;
 using System.Runtime.CompilerServices;
@@ -27,10 +24,10 @@ namespace SyvaDex
         {
             this.InitializeComponent();
             // The view model is published in the shared store before anything else uses it, so
-            // code that reads EvleriaStores.ram sees this window's instance. Each new window
+            // code that reads NorenStores.investorDetailsViewModel sees this window's instance. Each new window
             // replaces the previous one there.
-            EvleriaStores.ram = new InvestorDetailsViewModel();
-            myContext = EvleriaStores.ram;
+            NorenStores.investorDetailsViewModel = new InvestorDetailsViewModel();
+            myContext = NorenStores.investorDetailsViewModel;
             this.DataContext = myContext;
             myContext.Initialize(this);
             
@@ -152,7 +149,7 @@ namespace SyvaDex
                 return true;
             }
 
-            return EvleriaStores.sm.AllRoles.Contains(role) ? true : false;
+            return NorenStores.sm.AllRoles.Contains(role) ? true : false;
         }
 
         public object ConvertBack(object value, System.Type targetType,
@@ -174,7 +171,7 @@ namespace SyvaDex
 
             // Any privilege other than INV disables the element before roles are checked. A null
             // parameter is still enabled, because that check comes first.
-            if (EvleriaStores.sm.UserPrivilege != EvleriaConstants.UserPrev.INV)
+            if (NorenStores.sm.UserPrivilege != EvleriaConstants.UserPrev.INV)
             {
                 return false;
             }
@@ -191,7 +188,7 @@ namespace SyvaDex
                 return true;
             }
 
-            return EvleriaStores.sm.AllRoles.Contains(role) ? true : false;
+            return NorenStores.sm.AllRoles.Contains(role) ? true : false;
         }
 
         public object ConvertBack(object value, System.Type targetType,

@@ -821,7 +821,7 @@ namespace SyvaDex
                         _reqID = System.Text.Encoding.ASCII.GetString(o);
                     }
                     UnderlyingHeight = new GridLength(1.0, GridUnitType.Star);
-                    UFT_Helper.LogMessage("PopUnderlyingResponse: " + _reqID + " Count: " + UnderlyingMarginList.Count.ToString(), string.Empty, NorenConstants.LogMsgType.Info);
+                    UFT_Helper.ShowLogMessage("PopUnderlyingResponse: " + _reqID + " Count: " + UnderlyingMarginList.Count.ToString(), string.Empty, NorenConstants.LogMsgType.Info);
                     return;
                 }
                 RedUnderlyingMargin? _messageData = UFT_Convertor.ProtoDeSerializer<RedUnderlyingMargin>(t, true);

@@ -5,15 +5,13 @@ using System.Windows.Controls;
 using MilaBex;
 using NorenBluApi;
 using SyreVex;
-using static SyreVex.SimpleCrypto;
-using static SyreVex.FormatConvertor;
 using FontAwesome.Sharp;
 using System.Runtime.CompilerServices;
 using System.Linq;
 using System.Windows.Threading;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Core.Serialization;
-using static SyreVex.SyreVexUtils;
+using static SyreVex.FormatConvertor;
 
 namespace SyvaDex
 {

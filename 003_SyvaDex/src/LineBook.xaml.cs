@@ -13,7 +13,6 @@ using System.Windows;
 using System.Windows.Controls;
 using static MilaBex.NorenConstants;
 using static SyreVex.FormatConvertor;
-using static SyreVex.UFTConfigHelper;
 
 namespace SyvaDex
 {

@@ -318,7 +318,7 @@ namespace SyvaDex
             // This check covers both a null result and an empty selection from GetSelectedRows.
             if (selectedItems == null || selectedItems.Count == 0)
             {
-                UFT_Helper.ShowMsg(App.pMainWin, "Cancel Manual Fill", "Please select a Row", IconType.Error);
+                UFT_Helper.ShowMsg(App.MainWindow, "Cancel Manual Fill", "Please select a Row", IconType.Error);
                 return;
             }
 
@@ -354,7 +354,7 @@ namespace SyvaDex
                 if (selectedItems.Count == 1)
                 {
                     UFT_Helper.ShowMsg(
-                        App.pMainWin,
+                        App.MainWindow,
                         "Cancel Manual Fill",
                         ValMsg,
                         IconType.Error);
@@ -362,7 +362,7 @@ namespace SyvaDex
                 else
                 {
                     UFT_Helper.ShowMsg(
-                        App.pMainWin,
+                        App.MainWindow,
                         "Cancel Manual Fill",
                         "No Sub Line Orders to Cancel",
                         IconType.Error);
@@ -386,7 +386,7 @@ namespace SyvaDex
             // Only a result of 1 goes on to cancel; any other result returns with nothing
             // cancelled.
             if (UFT_Helper.ShowMsg
-                (App.pMainWin,
+                (App.MainWindow,
                 "Line Routing",
                 Msg,
                 MsgBoxButtons.YesNo,

@@ -1,6 +1,5 @@
 using FontAwesome.Sharp;
 using System.Windows.Media;
-using UFTStore;
 
 namespace SyvaDex
 {

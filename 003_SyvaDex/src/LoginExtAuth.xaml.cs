@@ -2,10 +2,10 @@ using System;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
-using Microsoft.Web.WebView2.Core;
 using Microsoft.Win32;
 using MilaBex;
 using SyvaDex;
+using Microsoft.Web.WebView2.Core;
 
 namespace SyvaDex
 {
@@ -43,7 +43,7 @@ namespace SyvaDex
                 string strMsg = UFT_Message.LoginWebView2Err;
                 WBrowse.Visibility = Visibility.Hidden;
                 UFT_Helper.ShowMsg(null, UFTConstants.GTITLE, strMsg, MilaBex.NorenConstants.IconType.Stop);
-                UFT_Helper.LogMessage(strMsg, string.Empty);
+                UFT_Helper.ShowLogMessage(strMsg, string.Empty);
                 UFT_Helper.LogException(e);
             }
         }
@@ -86,7 +86,7 @@ namespace SyvaDex
                     if (!broker_online)
                     {
                         UFT_Helper.ShowMsg(null, UFTConstants.GTITLE, UFT_Message.LoginBrokerServerErr, MilaBex.NorenConstants.IconType.Warning);
-                        UFT_Exit.ExitApp(MilaBex.NorenConstants.ExitType.Relogin, string.Empty);
+                        UFT_Exit.ExitApplication(MilaBex.NorenConstants.ExitType.GOTOLOGIN, string.Empty);
                         return;
                     }
 
@@ -98,7 +98,7 @@ namespace SyvaDex
                     uri += NorenStores.LoginViewModel.MyClientEUI;
 
                     string[] subscribeKeys = { AppConstants.ClientEUI, NorenStores.LoginViewModel.MyClientEUI };
-                    NorenStores.ReqBroker.NorenApi_AddSubscription(AppConstants.LOGINREQ, NorenStores.ReqBroker.GetRequestEndPoint(), subscribeKeys, new SyreVex.NorenApiSubscription<OmsProtos.LoginResponse>(NorenStores.ReqMigrate.Login_Callback));
+                    NorenStores.Noren_ApiMain.NorenApi_AddSubscription(AppConstants.LOGINREQ, NorenStores.Noren_ApiMain.GetRequestEndPoint(), subscribeKeys, new SyreVex.NorenApiSubscription<OmsProtos.LoginResponse>(NorenStores.ReqMigrate.Login_Callback));
 
                     WBrowse.CoreWebView2.Navigate(uri);
                 }

@@ -11,9 +11,7 @@ using System.IO.Pipes;
 using System.Windows;
 using static MilaBex.NorenConstants;
 using SyvaDex;
-using SyvaDex.Views.Dialogs;
 using System.Windows.Controls;
-using SyvaDex.Views.Pages;
 using NorenBluApi;
 
 namespace SyvaDex
@@ -48,12 +46,12 @@ namespace SyvaDex
                 // A non-null value here means the sequence has already been started, so a second
                 // role-info response does not rebuild the request list, where Add would throw on
                 // the existing keys.
-                if (NorenStores.rds.ryh != null)
+                if (NorenStores.NorenWindows.mainWindow != null)
                     return;
-                NorenStores.rds.sbn();
+                NorenStores.NorenWindows.InitViewModels();
                 BuildStartupRequests();
                 ProgressDisplayInit();
-                PerfMonitor.utr($"bultakProgressDspChanged ");
+                PerfMonitor.PerfStart($"bultakProgressDspChanged ");
                 LoadNextExchangeScrips();
                 return;
             }
@@ -61,7 +59,7 @@ namespace SyvaDex
             // When the privilege-specific configuration arrives with entries, the two related
             // configuration requests are dropped without being counted, so the progress bar may
             // stop short of 100 percent.
-            if (obbj == UFTConstants.abfp && NorenStores.qxr.pwq.Count > 0)
+            if (obbj == UFTConstants.abfp && NorenStores.mainWindowViewModel.pwq.Count > 0)
             {
                 pendingRequests.Remove(n.cor(-184456410));
                 pendingRequests.Remove(n.cor(-184456999));
@@ -92,13 +90,13 @@ namespace SyvaDex
 
         internal void PerformLogin()
         {
-            PerfMonitor.utr("subjButton_Clicked ");
+            PerfMonitor.PerfStart("subjButton_Clicked ");
             ScripsStore.xyv();
-            NorenStores.rds.ryi.pmq();
+            NorenStores.NorenWindows.loginWindow.HideLoaderCtrl();
             SetProgressMessage("Connecting to web server..");
-            NorenStores.rds.ryn.pls.Value = 0;
-            NorenStores.rds.ryn.pls.Visibility = Visibility.Visible;
-            ReqBroker.SendRequestToGetRoleInfo(NorenStores.qws.UserRoleName, n.cor(-184457122), NorenStores.qwf.rnb);
+            NorenStores.NorenWindows.loginPrefPage.pls.Value = 0;
+            NorenStores.NorenWindows.loginPrefPage.pls.Visibility = Visibility.Visible;
+            ReqBroker.SendRequestToGetRoleInfo(NorenStores.userData.UserRoleName, n.cor(-184457122), NorenStores.NorenUFT_Handler.rnb);
         }
 
         /// <summary>
@@ -108,65 +106,65 @@ namespace SyvaDex
         /// </summary>
         private void BuildStartupRequests()
         {
-            SyreVex.OnResponse onConfig = NorenStores.qwf.rnq;
-            this.pendingRequests.Add(n.cor(-184457171), () => ReqBroker.SendReqToGetProductsInfo(NorenStores.qwf.rmm));
-            if (NorenStores.qws.ajcn())
-                this.pendingRequests.Add(n.cor(-184457154), () => ReqBroker.GetProAccounts(NorenStores.qwf.rnr));
+            SyreVex.OnResponse onConfig = NorenStores.NorenUFT_Handler.rnq;
+            this.pendingRequests.Add(n.cor(-184457171), () => ReqBroker.SendReqToGetProductsInfo(NorenStores.NorenUFT_Handler.rmm));
+            if (NorenStores.userData.ajcn())
+                this.pendingRequests.Add(n.cor(-184457154), () => ReqBroker.GetProAccounts(NorenStores.NorenUFT_Handler.rnr));
 
             if (UFT_Helper.acmb(n.cor(-184379944)) || UFT_Helper.acmb(n.cor(-184456768)) || UFT_Helper.acmb(n.cor(-184456751)))
-                this.pendingRequests.Add(n.cor(-184456733), () => ReqBroker.SendGetREDProfiles(NorenStores.qwf.rmf, -1));
+                this.pendingRequests.Add(n.cor(-184456733), () => ReqBroker.SendGetREDProfiles(NorenStores.NorenUFT_Handler.rmf, -1));
 
-            if (NorenStores.qws.ahgq.Contains(n.cor(-184456768)))
-                pendingRequests.Add(n.cor(-184456824), () => ReqBroker.GetAllRules(NorenStores.qwf.rmg));
-            if (NorenStores.qws.ahgq.Contains(n.cor(-184368192)) && !NorenStores.qws.ahgq.Contains(n.cor(-184478164)) && NorenStores.qws.UserPrivilege != UserPrev.CLIENT && NorenStores.qws.UserPrivilege != UserPrev.DEALER)
-                pendingRequests.Add(n.cor(-184456804), () => ReqBroker.SendReqToGetActiveClients(NorenStores.qwf.rmk));
-            else if (NorenStores.qws.ahgq.Contains(n.cor(-184478164)))
-                pendingRequests.Add(n.cor(-184456793), () => ReqBroker.SendReqToGetClientsWithBrkRegInfo(NorenStores.qwf.rml));
+            if (NorenStores.userData.ahgq.Contains(n.cor(-184456768)))
+                pendingRequests.Add(n.cor(-184456824), () => ReqBroker.GetAllRules(NorenStores.NorenUFT_Handler.rmg));
+            if (NorenStores.userData.ahgq.Contains(n.cor(-184368192)) && !NorenStores.userData.ahgq.Contains(n.cor(-184478164)) && NorenStores.userData.UserPrivilege != UserPrev.CLIENT && NorenStores.userData.UserPrivilege != UserPrev.DEALER)
+                pendingRequests.Add(n.cor(-184456804), () => ReqBroker.SendReqToGetActiveClients(NorenStores.NorenUFT_Handler.rmk));
+            else if (NorenStores.userData.ahgq.Contains(n.cor(-184478164)))
+                pendingRequests.Add(n.cor(-184456793), () => ReqBroker.SendReqToGetClientsWithBrkRegInfo(NorenStores.NorenUFT_Handler.rml));
             else
-                pendingRequests.Add(n.cor(-184456793), () => ReqBroker.SendReqToGetClients(NorenStores.qwf.rmk));
+                pendingRequests.Add(n.cor(-184456793), () => ReqBroker.SendReqToGetClients(NorenStores.NorenUFT_Handler.rmk));
 
-            if (NorenStores.qws.ahgq.Contains(n.cor(-184456887)))
+            if (NorenStores.userData.ahgq.Contains(n.cor(-184456887)))
             {
                 pendingRequests.Add(n.cor(-184318622), () => ReqBroker.GetConfigData(onConfig, n.cor(-184318622), n.cor(-184456425), string.Empty));
-                NorenStores.qwl.AddRegistration();
-                if (NorenStores.raz == null)
-                    NorenStores.raz = new OnlineUserViewModel();
+                NorenStores.bluApiMain.AddRegistration();
+                if (NorenStores.onlineUserViewModel == null)
+                    NorenStores.onlineUserViewModel = new OnlineUserViewModel();
 
-                pendingRequests.Add(n.cor(-184456892), () => ReqBroker.GetOnlineUsers(NorenStores.raz.ssg));
-                if (NorenStores.qws.ahgq.Contains(n.cor(-184413480)))
-                    pendingRequests.Add(n.cor(-184456851), () => NorenBluApi.BluOrdBroker.BluGetPendingAssignBakset(NorenStores.qwj.rfy, NorenStores.qws.LoggedInUser));
-                if (NorenStores.qws.ahgq.Contains(n.cor(-184458093)))
+                pendingRequests.Add(n.cor(-184456892), () => ReqBroker.GetOnlineUsers(NorenStores.onlineUserViewModel.ssg));
+                if (NorenStores.userData.ahgq.Contains(n.cor(-184413480)))
+                    pendingRequests.Add(n.cor(-184456851), () => NorenBluApi.BluOrdBroker.BluGetPendingAssignBakset(NorenStores.NorenBlu_Handler.rfy, NorenStores.userData.LoggedInUser));
+                if (NorenStores.userData.ahgq.Contains(n.cor(-184458093)))
                 {
-                    pendingRequests.Add(n.cor(-184456841), () => NorenBluApi.BluOrdBroker.BluGetPendingAssignBaksetLine(NorenStores.qwj.rfz, NorenStores.qws.LoggedInUser));
-                    pendingRequests.Add(n.cor(-184456929), () => NorenBluApi.BluOrdBroker.BluGetPendingAssignBaksetSubLine(NorenStores.qwj.rga, NorenStores.qws.LoggedInUser));
+                    pendingRequests.Add(n.cor(-184456841), () => NorenBluApi.BluOrdBroker.BluGetPendingAssignBaksetLine(NorenStores.NorenBlu_Handler.rfz, NorenStores.userData.LoggedInUser));
+                    pendingRequests.Add(n.cor(-184456929), () => NorenBluApi.BluOrdBroker.BluGetPendingAssignBaksetSubLine(NorenStores.NorenBlu_Handler.rga, NorenStores.userData.LoggedInUser));
                 }
             }
 
-            if (NorenStores.qws.ahgq.Contains(n.cor(-184456902)))
+            if (NorenStores.userData.ahgq.Contains(n.cor(-184456902)))
             {
                 // The key for this request is built from the user's privilege, and the same value
                 // is later compared against in ProgressDisplay, so both places read it from this
                 // field.
-                UFTConstants.abfp = n.cor(-184455473) + NorenConstants.GetDescription(NorenStores.qws.UserPrivilege);
+                UFTConstants.abfp = n.cor(-184455473) + NorenConstants.GetDescription(NorenStores.userData.UserPrivilege);
                 pendingRequests.Add(UFTConstants.abfp, () => ReqBroker.GetConfigData(onConfig, UFTConstants.abfp, UFTConstants.abfp, string.Empty));
                 pendingRequests.Add(n.cor(-184456410), () => ReqBroker.GetConfigData(onConfig, n.cor(-184456410), n.cor(-184456394), string.Empty));
             }
-            if (NorenStores.qws.ahgq.Contains(n.cor(-184455458)))
+            if (NorenStores.userData.ahgq.Contains(n.cor(-184455458)))
                 pendingRequests.Add(n.cor(-184456999), () => ReqBroker.GetConfigData(onConfig, n.cor(-184456999), n.cor(-184456999), string.Empty));
 
             this.pendingRequests.Add(n.cor(-184456992), () => ReqBroker.GetConfigData(onConfig, n.cor(-184456992), n.cor(-184456961), string.Empty));
             this.pendingRequests.Add(n.cor(-184457085), () => ReqBroker.GetConfigData(onConfig, n.cor(-184457085), n.cor(-184457058), string.Empty));
-            if (!string.IsNullOrWhiteSpace(NorenStores.qwq.yau(UFTConstants.abbf, string.Empty)))
+            if (!string.IsNullOrWhiteSpace(NorenStores.settingsStore.GetValue(UFTConstants.abbf, string.Empty)))
                 this.pendingRequests.Add(n.cor(-184457054), () => ReqBroker.GetConfigData(onConfig, n.cor(-184457054), n.cor(-184457143), string.Empty));
 
             // Order and trade recovery is skipped on quick login unless two-factor authentication
             // is on.
-            if (!NorenStores.qxq.QuickLogin || NorenStores.qwd.bIs2FAEnabled)
+            if (!NorenStores.loginWindowViewModel.QuickLogin || NorenStores.Noren_ApiMain.bIs2FAEnabled)
             {
                 if (UFT_Helper.acmb(n.cor(-184478126)) || UFT_Helper.acmb(n.cor(-184478086)))
-                    pendingRequests.Add(n.cor(-184455432), () => ReqBroker.Send_Order_RecoveryReq(NorenStores.qwf.rmi, ++UFT_Stores.OrdersStore.aftj, NorenStores.qwf.rlw.SetReqNumber, 0));
+                    pendingRequests.Add(n.cor(-184455432), () => ReqBroker.Send_Order_RecoveryReq(NorenStores.NorenUFT_Handler.rmi, ++UFT_Stores.OrdersStore.aftj, NorenStores.NorenUFT_Handler.rlw.SetReqNumber, 0));
                 if (UFT_Helper.acmb(n.cor(-184478098)))
-                    pendingRequests.Add(n.cor(-184455537), () => ReqBroker.Send_Trade_RecoveryReq(NorenStores.qwf.rmj, ++UFT_Stores.TradesStore.agkq, NorenStores.qwf.rly.SetReqNumber, 0));
+                    pendingRequests.Add(n.cor(-184455537), () => ReqBroker.Send_Trade_RecoveryReq(NorenStores.NorenUFT_Handler.rmj, ++UFT_Stores.TradesStore.agkq, NorenStores.NorenUFT_Handler.rly.SetReqNumber, 0));
                 if (UFT_Helper.acmb(n.cor(-184455534)))
                     this.pendingRequests.Add(n.cor(-184455517), () => ReqBroker.Send_OFSOrder_RecoveryReq());
             }
@@ -186,7 +184,7 @@ namespace SyvaDex
 
             if (requestsCompleted && scripsLoaded)
             {
-                NorenStores.ree(AppStatus.LoginProgress);
+                NorenStores.SetAppStatus(AppStatus.LoginProgress);
                 SetProgressMessage(n.cor(-184455606));
                 return true;
             }
@@ -200,44 +198,44 @@ namespace SyvaDex
             if (UFT_Helper.acmb(n.cor(-184478126)) || UFT_Helper.acmb(n.cor(-184478098)) || UFT_Helper.acmb(n.cor(-184478086)))
             {
                 bool blockStoplossSubscription = UFT_Helper.acmb(n.cor(-184455534));
-                OrderBroker.AddOrderSubscription(NorenStores.qws.ajdb(), blockStoplossSubscription);
+                OrderBroker.AddOrderSubscription(NorenStores.userData.ajdb(), blockStoplossSubscription);
             }
 
 
-            if (NorenStores.qwq.yav(UFTConstants.aazz, true))
+            if (NorenStores.settingsStore.GetValue(UFTConstants.aazz, true))
                 FeedBroker.AddExchMessageSubscription();
 
             ReqBroker.AddAdminMsgSub();
-            ReqBroker.AddBrkExchMsgSubscription(NorenStores.qws.UserPrivilege);
+            ReqBroker.AddBrkExchMsgSubscription(NorenStores.userData.UserPrivilege);
 
-            if (NorenStores.qws.ahgq.Contains(n.cor(-184455571)) || NorenStores.qws.ahgq.Contains(n.cor(-184455553)))
+            if (NorenStores.userData.ahgq.Contains(n.cor(-184455571)) || NorenStores.userData.ahgq.Contains(n.cor(-184455553)))
             {
                 ReqBroker.AddPositinAlertsPushSubscription();
                 ReqBroker.AddPositinAlertsPopSubscription();
             }
 
-            if (NorenStores.qws.ahgq.Contains(n.cor(-184455655)))
+            if (NorenStores.userData.ahgq.Contains(n.cor(-184455655)))
             {
-                NorenStores.qwd.NorenApi_AddSubscription(n.cor(-184455618), NorenStores.qwd.GetRequestEndPoint(), new string[] { n.cor(-184455645) }, new NorenApiSubscription<OmsProtos.GetPositions>(NorenStores.qwf.rme));
+                NorenStores.Noren_ApiMain.NorenApi_AddSubscription(n.cor(-184455618), NorenStores.Noren_ApiMain.GetRequestEndPoint(), new string[] { n.cor(-184455645) }, new NorenApiSubscription<OmsProtos.GetPositions>(NorenStores.NorenUFT_Handler.rme));
             }
             if (UFT_Helper.acmb(n.cor(-184455208)))
             {
-                ReqBroker.AddThresholdPosAlertsSubscription(NorenStores.qwf.rmi);
+                ReqBroker.AddThresholdPosAlertsSubscription(NorenStores.NorenUFT_Handler.rmi);
             }
 
             ReqBroker.AddSqrOffAlertSub();
             ReqBroker.AddAdminDealerAlertSub();
 
-            if (NorenStores.qws.ahgq.Contains(n.cor(-184368192)))
+            if (NorenStores.userData.ahgq.Contains(n.cor(-184368192)))
             {
                 ReqBroker.AddSearchAndActivateClientSub();
             }
 
-            if (NorenStores.qws.ahgq.Contains(n.cor(-184456887)))
+            if (NorenStores.userData.ahgq.Contains(n.cor(-184456887)))
             {
-                if (NorenStores.qws.ahgq.Contains(n.cor(-184413480)))
+                if (NorenStores.userData.ahgq.Contains(n.cor(-184413480)))
                 {
-                    if (NorenStores.qws.ahgq.Contains(n.cor(-184406356)))
+                    if (NorenStores.userData.ahgq.Contains(n.cor(-184406356)))
                     {
                         BluOrdBroker.AddAllBluSubscription();
                         BluOrdBroker.AddAllBluSubscriptionAdminRegion();
@@ -248,42 +246,42 @@ namespace SyvaDex
                     }
                     BluOrdBroker.AddBluFixRejSubscription();
                 }
-                if (NorenStores.qws.ahgq.Contains(n.cor(-184413480)) || NorenStores.qws.ahgq.Contains(n.cor(-184458093)))
+                if (NorenStores.userData.ahgq.Contains(n.cor(-184413480)) || NorenStores.userData.ahgq.Contains(n.cor(-184458093)))
                 {
                     BluReqBroker.AddAlertSubscription();
                     BluOrdBroker.AddBluLinkingSub();
                     BluOrdBroker.AddBluUnLinkingSub();
                 }
-                if (NorenStores.qws.ahgq.Contains(n.cor(-184458093)))
+                if (NorenStores.userData.ahgq.Contains(n.cor(-184458093)))
                 {
                     BluReqBroker.AddBluLineSubscription();
                 }
-                if (NorenStores.qws.ahgq.Contains(n.cor(-184297232)))
+                if (NorenStores.userData.ahgq.Contains(n.cor(-184297232)))
                 {
-                    NorenStores.qwj.rfj();
+                    NorenStores.NorenBlu_Handler.rfj();
                 }
             }
 
-            if (NorenStores.qws.ahgq.Contains(n.cor(-184413480)) || NorenStores.qws.ahgq.Contains(n.cor(-184458093)))
+            if (NorenStores.userData.ahgq.Contains(n.cor(-184413480)) || NorenStores.userData.ahgq.Contains(n.cor(-184458093)))
             {
                 BluReqBroker.AddBluLineGlobalPauseSubscription();
             }
 
-            if (NorenStores.qws.ahgq.Contains(n.cor(-184455193)))
-                ReqBroker.SengUIMsgTypeSub((uint)NorenStores.qws.UserPrivilege);
+            if (NorenStores.userData.ahgq.Contains(n.cor(-184455193)))
+                ReqBroker.SengUIMsgTypeSub((uint)NorenStores.userData.UserPrivilege);
 
-            if (NorenStores.qws.ahgq.Contains(n.cor(-184455288)))
+            if (NorenStores.userData.ahgq.Contains(n.cor(-184455288)))
             {
-                if (NorenStores.qws.UserPrivilege == UserPrev.BROKER || NorenStores.qws.UserPrivilege == UserPrev.BRANCH)
+                if (NorenStores.userData.UserPrivilege == UserPrev.BROKER || NorenStores.userData.UserPrivilege == UserPrev.BRANCH)
                     ReqBroker.AddRequestLimitSub();
             }
 
             // A reconnect on each endpoint runs its own store handler; these are registered after
             // the subscriptions above are added.
-            NorenStores.qwd.SetBrokerReconCallBack(NorenStores.qwd._touchline_endpoint, () => NorenStores.rei());
-            NorenStores.qwd.SetBrokerReconCallBack(NorenStores.qwd._feed_endpoint, () => NorenStores.reh());
-            NorenStores.qwd.SetBrokerReconCallBack(NorenStores.qwd._req_endpoint, () => NorenStores.ainc());
-            NorenStores.qwd.SetBrokerReconCallBack(NorenStores.qwd._order_endpoint, () => NorenStores.reg());
+            NorenStores.Noren_ApiMain.SetBrokerReconCallBack(NorenStores.Noren_ApiMain._touchline_endpoint, () => NorenStores.UpdateLTPInMktWatch());
+            NorenStores.Noren_ApiMain.SetBrokerReconCallBack(NorenStores.Noren_ApiMain._feed_endpoint, () => NorenStores.StartMktWatchDelistedFeed());
+            NorenStores.Noren_ApiMain.SetBrokerReconCallBack(NorenStores.Noren_ApiMain._req_endpoint, () => NorenStores.LoadMarketWatchOnThread());
+            NorenStores.Noren_ApiMain.SetBrokerReconCallBack(NorenStores.Noren_ApiMain._order_endpoint, () => NorenStores.StartDelistedFeedWatcher());
         }
         /// <summary>
         /// These configuration and data requests are sent together without waiting for each other,
@@ -292,23 +290,23 @@ namespace SyvaDex
         /// </summary>
         private void GetDataForEnables()
         {
-            var priv = NorenConstants.GetDescription(NorenStores.qws.UserPrivilege);
-            SyreVex.OnResponse resp = NorenStores.qwf.rnq;
+            var priv = NorenConstants.GetDescription(NorenStores.userData.UserPrivilege);
+            SyreVex.OnResponse resp = NorenStores.NorenUFT_Handler.rnq;
             ReqBroker.GetConfigData(resp, n.cor(-184455280), n.cor(-184455257), string.Empty);
             ReqBroker.GetConfigData(resp, n.cor(-184455357), n.cor(-184455320), string.Empty);
 
-            if (NorenStores.qws.UserPrivilege != UserPrev.CLIENT)
-                if (NorenStores.qws.ahgq.Contains(n.cor(-184479275)) || NorenStores.qws.ahgq.Contains(n.cor(-184479217)))
+            if (NorenStores.userData.UserPrivilege != UserPrev.CLIENT)
+                if (NorenStores.userData.ahgq.Contains(n.cor(-184479275)) || NorenStores.userData.ahgq.Contains(n.cor(-184479217)))
                     ReqBroker.GetConfigData(resp, n.cor(-184455309), n.cor(-184455309), string.Empty);
             ReqBroker.GetConfigData(resp, n.cor(-184455419), n.cor(-184455383), string.Empty);
 
-            if (NorenStores.qws.UserPrivilege == UserPrev.CLIENT)
+            if (NorenStores.userData.UserPrivilege == UserPrev.CLIENT)
             {
                 // The null-conditional makes the comparison false when the store is null, so
                 // holdings are not requested in that case.
-                if (NorenStores.qwx?.nkc().Count > 0)
+                if (NorenStores.entityStore?.nkc().Count > 0)
                 {
-                    ReqBroker.SendGetHoldingsforInvestor(NorenStores.qyl.vth, NorenStores.qwx?.nkc()[0], n.cor(-184317514));
+                    ReqBroker.SendGetHoldingsforInvestor(NorenStores.redViewHoldingsViewModel.vth, NorenStores.entityStore?.nkc()[0], n.cor(-184317514));
                 }
             }
 
@@ -317,64 +315,64 @@ namespace SyvaDex
 
             if (UFT_Helper.acmb(n.cor(-184456887)))
             {
-                ReqBroker.GetConfigData(NorenStores.qwf.rnq, n.cor(-184455946), n.cor(-184456035), string.Empty);
-                ReqBroker.GetConfigData(NorenStores.qwf.rnq, n.cor(-184456019), n.cor(-184456002), string.Empty);
+                ReqBroker.GetConfigData(NorenStores.NorenUFT_Handler.rnq, n.cor(-184455946), n.cor(-184456035), string.Empty);
+                ReqBroker.GetConfigData(NorenStores.NorenUFT_Handler.rnq, n.cor(-184456019), n.cor(-184456002), string.Empty);
             }
 
             if (UFT_Helper.acmb(n.cor(-184456121)))
             {
-                ReqBroker.GetConfigData(NorenStores.qwf.rnq, n.cor(-184456091), n.cor(-184456179), string.Empty);
+                ReqBroker.GetConfigData(NorenStores.NorenUFT_Handler.rnq, n.cor(-184456091), n.cor(-184456179), string.Empty);
             }
 
             if (UFT_Helper.acmb(n.cor(-184456149)))
             {
-                ReqBroker.GetConfigData(NorenStores.qwf.rnq, n.cor(-184456139), n.cor(-184455737), string.Empty);
+                ReqBroker.GetConfigData(NorenStores.NorenUFT_Handler.rnq, n.cor(-184456139), n.cor(-184455737), string.Empty);
             }
 
             ReqBroker.GetConfigData(resp, n.cor(-184455704), n.cor(-184455706), priv);
 
-            if (NorenStores.qwd.bIs2FAEnabled)
+            if (NorenStores.Noren_ApiMain.bIs2FAEnabled)
             {
-                NorenStores.qwg.SendGetPrevQR(NorenStores.qws.ahjk);
+                NorenStores.reqBroker.SendGetPrevQR(NorenStores.userData.ahjk);
             }
 
             ReqBroker.GetConfigData(resp, priv, n.cor(-184455689) + priv, string.Empty);
-            ReqBroker.GetPostLoginChkInfo(NorenStores.qws.ahjm, n.cor(-184455784), n.cor(-184455763), null);
+            ReqBroker.GetPostLoginChkInfo(NorenStores.userData.ahjm, n.cor(-184455784), n.cor(-184455763), null);
             if (UFT_Helper.acmb(n.cor(-184321549)))
             {
-                ReqBroker.Send_GetAuctionScrips(NorenStores.qwf.rmp);
+                ReqBroker.Send_GetAuctionScrips(NorenStores.NorenUFT_Handler.rmp);
                 FeedBroker.AddAuctionFeedSubscription();
             }
 
             if (UFT_Helper.acmb(n.cor(-184455757)))
             {
-                NorenStores.qwx.nka = true;
-                ReqBroker.Register_IVR_StartCALL(NorenStores.qwx.nkc);
-                ReqBroker.Register_IVR_StopCALL(NorenStores.qwx.nkd);
+                NorenStores.entityStore.nka = true;
+                ReqBroker.Register_IVR_StartCALL(NorenStores.entityStore.nkc);
+                ReqBroker.Register_IVR_StopCALL(NorenStores.entityStore.nkd);
             }
 
             if (UFT_Helper.acmb(n.cor(-184413480)))
             {
-                NorenBluApi.BluReqBroker.BluGetBasketOrderUpdateForUser(NorenStores.qwj.rfx, null);
-                NorenStores.qxa.aiwg();
+                NorenBluApi.BluReqBroker.BluGetBasketOrderUpdateForUser(NorenStores.NorenBlu_Handler.rfx, null);
+                NorenStores.bluStore.aiwg();
             }
 
             if (UFT_Helper.acmb(n.cor(-184458093)))
             {
-                BluReqBroker.BluGetLineUserDetails(NorenStores.qwj.rfq, null, System.Text.Encoding.ASCII.GetBytes(n.cor(-184457897)), NorenStores.qws.LoggedInUser);
-                NorenStores.qxa.adhm();
+                BluReqBroker.BluGetLineUserDetails(NorenStores.NorenBlu_Handler.rfq, null, System.Text.Encoding.ASCII.GetBytes(n.cor(-184457897)), NorenStores.userData.LoggedInUser);
+                NorenStores.bluStore.adhm();
             }
 
             if (UFT_Helper.acmb(n.cor(-184455858)))
             {
-                if (NorenStores.rdp != null)
-                    NorenStores.rdp.aacx();
-                ReqBroker.AddThresholdAlertsSubscription(NorenStores.qwf.rmh);
+                if (NorenStores.thresholdAlertsViewModel != null)
+                    NorenStores.thresholdAlertsViewModel.aacx();
+                ReqBroker.AddThresholdAlertsSubscription(NorenStores.NorenUFT_Handler.rmh);
             }
         }
         private void SetProgressMessage(string msg)
         {
-            NorenStores.rds.ryn.plr.Text = msg;
+            NorenStores.NorenWindows.loginPrefPage.plr.Text = msg;
         }
 
         /// <summary>
@@ -383,7 +381,7 @@ namespace SyvaDex
         /// </summary>
         public void ProgressDisplayInit()
         {
-            NorenStores.rds.ryn.pls.Visibility = Visibility.Visible;
+            NorenStores.NorenWindows.loginPrefPage.pls.Visibility = Visibility.Visible;
             totalSteps = pendingRequests.Count + pendingExchanges.Count + 1;
         }
 
@@ -396,7 +394,7 @@ namespace SyvaDex
             double progress = 0;
             completedSteps++;
             progress = ((double)completedSteps / (double)totalSteps) * 100;
-            System.Windows.Application.Current.Dispatcher.Invoke(() => { NorenStores.rds.ryn.pls.Value = progress; });
+            System.Windows.Application.Current.Dispatcher.Invoke(() => { NorenStores.NorenWindows.loginPrefPage.pls.Value = progress; });
 
         }
         public void ProcessNextRequest()
@@ -406,7 +404,7 @@ namespace SyvaDex
             // TryCompleteLogin cannot succeed before that work has started.
             if (pendingRequests.Count == 0)
             {
-                NorenStores.qwr.agza();
+                NorenStores.uftWorkSpace.agza();
                 GetSubscriptions();
                 GetDataForEnables();
                 requestsCompleted = true;
@@ -435,7 +433,7 @@ namespace SyvaDex
         {
             if (pendingExchanges.Count == 0)
             {
-                PerfMonitor.uts($"bultakProgressDspChanged ");
+                PerfMonitor.PerfStop($"bultakProgressDspChanged ");
                 Increment();
                 scripsLoaded = true;
                 ScripsStore.xyt();
@@ -446,20 +444,20 @@ namespace SyvaDex
             }
             // The count kept for the previous exchange is written back to its entry before the
             // next exchange replaces it.
-            LoginPrefPage.pla = 0;
-            if (LoginWindowViewModel.pom != null)
-                LoginWindowViewModel.pom.Count = LoginPrefPage.pkz;
+            LoginPrefPage.SelectedExchangeDownloadCount = 0;
+            if (LoginWindowViewModel.DownloadingExchange != null)
+                LoginWindowViewModel.DownloadingExchange.Count = LoginPrefPage.DownloadCount;
             string exchange = pendingExchanges[0].ExchName;
-            LoginWindowViewModel.pom = pendingExchanges[0];
-            LoginPrefPage.pkz = LoginWindowViewModel.pom.Count;
+            LoginWindowViewModel.DownloadingExchange = pendingExchanges[0];
+            LoginPrefPage.DownloadCount = LoginWindowViewModel.DownloadingExchange.Count;
             SetProgressMessage(n.cor(-184455823) + exchange);
             pendingExchanges.RemoveAt(0);
             Increment();
-            // A zero snapshot is recorded in LoginPrefPage.plb before the request is sent, and the
+            // A zero snapshot is recorded in LoginPrefPage.WaitDone before the request is sent, and the
             // same value is passed with the request.
             ulong scripSnapshot = ScripsStore.aiqr(exchange);
-            LoginPrefPage.plb = (scripSnapshot == 0);
-            ReqBroker.Send_GetScripsRequest(NorenStores.qwf.rmq, exchange, scripSnapshot);
+            LoginPrefPage.WaitDone = (scripSnapshot == 0);
+            ReqBroker.Send_GetScripsRequest(NorenStores.NorenUFT_Handler.rmq, exchange, scripSnapshot);
         }
 
         /// <summary>
@@ -468,7 +466,7 @@ namespace SyvaDex
         /// </summary>
         internal void StopProgress()
         {
-            NorenStores.rds.ryn.pli.Stop();
+            NorenStores.NorenWindows.loginPrefPage.pli.Stop();
             pendingRequests.Clear();
         }
     }

@@ -22,7 +22,7 @@ namespace SyvaDex
         public LoginPage()
         {
             InitializeComponent();
-            DataContext = NorenStores.qxq;
+            DataContext = NorenStores.loginWindowViewModel;
             SetupAppName();
 
             // Sets up the second-factor box before first use; the limit of 15 is above the longest
@@ -32,7 +32,7 @@ namespace SyvaDex
 
             try
             {
-                UFT_Helper.acma(LogoImage);
+                UFT_Helper.DisplayDataLogo(LogoImage);
                 _menu = MenuText.ContextMenu;
             }
             catch
@@ -40,7 +40,7 @@ namespace SyvaDex
 
             // Registers this page with the shared view model, so later calls to the store can
             // reach it.
-            NorenStores.qxq.pox(this);
+            NorenStores.loginWindowViewModel.pox(this);
         }
 
         private void SetupAppName()
@@ -51,14 +51,14 @@ namespace SyvaDex
 
                 if (string.IsNullOrWhiteSpace(UFTConfig.aauw))
                 {
-                    var liStr = UFTConfig.aauy(App.ria(-184302188))?.ToString();
+                    var liStr = UFTConfig.GetConfigValue(App.ria(-184302188))?.ToString();
                     // int.Parse throws when the value is missing or not a number; the catch below
                     // then logs the error and skips the rest of the title setup.
-                    var iCut = int.Parse(UFTConfig.aauy(App.ria(-184455882))?.ToString() ?? string.Empty);
+                    var iCut = int.Parse(UFTConfig.GetConfigValue(App.ria(-184455882))?.ToString() ?? string.Empty);
 
                     if (string.IsNullOrEmpty(liStr)) liStr = App.ria(-184315813);
-                    NorenStores.qxq.AppTitle = liStr;
-                    NorenStores.qxq.bShowAppName = true;
+                    NorenStores.loginWindowViewModel.AppTitle = liStr;
+                    NorenStores.loginWindowViewModel.bShowAppName = true;
 
                     if (!string.IsNullOrWhiteSpace(liStr))
                     {
@@ -67,31 +67,31 @@ namespace SyvaDex
                         // "Alpha" and suffix "Trade".
                         if (iCut < 0 || iCut > liStr.Length)
                         {
-                            NorenStores.qxq.AppSufix = liStr;
+                            NorenStores.loginWindowViewModel.AppSufix = liStr;
                         }
                         else
                         {
-                            NorenStores.qxq.AppPrefix = liStr[..iCut];
-                            NorenStores.qxq.AppSufix = liStr[iCut..];
+                            NorenStores.loginWindowViewModel.AppPrefix = liStr[..iCut];
+                            NorenStores.loginWindowViewModel.AppSufix = liStr[iCut..];
                         }
                     }
                     else
                     {
-                        NorenStores.qxq.bShowAppName = false;
+                        NorenStores.loginWindowViewModel.bShowAppName = false;
                     }
                 }
                 else
                 {
                     // A configured name image replaces the text title, so the two-part name is
                     // hidden.
-                    NorenStores.qxq.bShowAppName = false;
-                    NorenStores.qxq.bShowClrAppName = true;
-                    UFT_Helper.acma(UFTConfig.aauw, AppNameText);
+                    NorenStores.loginWindowViewModel.bShowAppName = false;
+                    NorenStores.loginWindowViewModel.bShowClrAppName = true;
+                    UFT_Helper.CreateCustomHyperLink(UFTConfig.aauw, AppNameText);
                 }
             }
             catch (System.Exception ex)
             {
-                UFT_Helper.acmb(ex);
+                UFT_Helper.LogException(ex);
             }
         }
 
@@ -99,22 +99,22 @@ namespace SyvaDex
         {
             if (e.Key == System.Windows.Input.Key.Escape)
             {
-                UFT_Exit.acel(MilaBex.NorenConstants.ExitType.CloseCancel);
+                UFT_Exit.ExitApplication(MilaBex.NorenConstants.ExitType.CLOSE);
             }
         }
 
         private void Page_Loaded(object sender, System.Windows.RoutedEventArgs e)
         {
-            PerfMonitor.uts(App.ria(-184302504));
+            PerfMonitor.PerfStop(App.ria(-184302504));
 
             LoadLoginSettings();
             // Settings are loaded before the store call and the view setup, so their values are in
             // place when the view is built.
-            NorenStores.rej();
+            NorenStores.InitStores();
 
             // The flag is set once the view has been built, so a return to this page only restores
             // the user id and skips the second setup.
-            if (!NorenStores.qxq.pnh)
+            if (!NorenStores.loginWindowViewModel.pnh)
             {
                 // Runs at Background priority, so layout and rendering finish before the heavy
                 // view setup starts.
@@ -132,7 +132,7 @@ namespace SyvaDex
 
         private void RestoreUserId()
         {
-            var lsUserId = NorenStores.qwq.yav(UFTConstants.aawx, string.Empty);
+            var lsUserId = NorenStores.settingsStore.GetValue(UFTConstants.aawx, string.Empty);
 
             // Focus and text changes are deferred until the controls have loaded; focusing earlier
             // may have no effect.
@@ -153,9 +153,9 @@ namespace SyvaDex
         private void LoginButton_Click(object sender, System.Windows.RoutedEventArgs e)
         {
             // Login is blocked while this file exists, unless the stored flag allows it.
-            if (System.IO.File.Exists(System.IO.Path.Combine(UFTConstants.aavv, App.ria(-184454443))) && !NorenStores.qwq.yau(UFTConstants.abci, false))
+            if (System.IO.File.Exists(System.IO.Path.Combine(UFTConstants.aavv, App.ria(-184454443))) && !NorenStores.settingsStore.GetValue(UFTConstants.abci, false))
             {
-                UFT_Helper.acma(null, App.ria(-184287922), App.ria(-184454519), MilaBex.NorenConstants.IconType.Exclamation);
+                UFT_Helper.ShowPopUpMessage(null, App.ria(-184287922), App.ria(-184454519), MilaBex.NorenConstants.IconType.Exclamation);
                 return;
             }
 
@@ -168,28 +168,28 @@ namespace SyvaDex
             if (string.IsNullOrEmpty(lsUserID) || lsUserID.Length == 0)
             {
                 UserIdBox.Focus();
-                UFT_Helper.acma(NorenStores.rds.ryi, App.ria(-184474961), App.ria(-184474955), MilaBex.NorenConstants.MsgBoxButtons.OK, MilaBex.NorenConstants.IconType.Exclamation, true);
+                UFT_Helper.ShowMessageBox(NorenStores.NorenWindows.loginWindow, App.ria(-184474961), App.ria(-184474955), MilaBex.NorenConstants.MsgBoxButtons.OK, MilaBex.NorenConstants.IconType.Exclamation, true);
                 return;
             }
             else if (string.IsNullOrEmpty(lsPWD) || lsPWD.Length == 0)
             {
                 PwdBox.aiia();
-                UFT_Helper.acma(NorenStores.rds.ryi, App.ria(-184474961), App.ria(-184454581), MilaBex.NorenConstants.MsgBoxButtons.OK, MilaBex.NorenConstants.IconType.Exclamation, true);
+                UFT_Helper.ShowMessageBox(NorenStores.NorenWindows.loginWindow, App.ria(-184474961), App.ria(-184454581), MilaBex.NorenConstants.MsgBoxButtons.OK, MilaBex.NorenConstants.IconType.Exclamation, true);
                 return;
             }
             else if (lsUserID == lsPWD)
             {
                 PwdBox.aiia();
-                UFT_Helper.acma(NorenStores.rds.ryi, App.ria(-184474961), App.ria(-184386738), MilaBex.NorenConstants.MsgBoxButtons.OK, MilaBex.NorenConstants.IconType.Exclamation, true);
+                UFT_Helper.ShowMessageBox(NorenStores.NorenWindows.loginWindow, App.ria(-184474961), App.ria(-184386738), MilaBex.NorenConstants.MsgBoxButtons.OK, MilaBex.NorenConstants.IconType.Exclamation, true);
                 return;
             }
 
-            if (NorenStores.qwd.bIs2FAEnabled)
+            if (NorenStores.Noren_ApiMain.bIs2FAEnabled)
             {
                 if (string.IsNullOrEmpty(pinCode) || pinCode.Length == 0)
                 {
                     PinBox.aiia();
-                    UFT_Helper.acma(NorenStores.rds.ryi, App.ria(-184474961), App.ria(-184454570) + PinBox.aiid(), MilaBex.NorenConstants.MsgBoxButtons.OK, MilaBex.NorenConstants.IconType.Exclamation, true);
+                    UFT_Helper.ShowMessageBox(NorenStores.NorenWindows.loginWindow, App.ria(-184474961), App.ria(-184454570) + PinBox.aiid(), MilaBex.NorenConstants.MsgBoxButtons.OK, MilaBex.NorenConstants.IconType.Exclamation, true);
                     return;
                 }
 
@@ -200,10 +200,10 @@ namespace SyvaDex
                     // Upper-cased before validation, so lower-case input is accepted and sent in
                     // capitals.
                     pinCode = pinCode.ToUpper();
-                    if (!UFT_Helper.acme(pinCode))
+                    if (!UFT_Helper.ValidateClientCode(pinCode))
                     {
                         PinBox.aiia();
-                        UFT_Helper.acma(NorenStores.rds.ryi, App.ria(-184474961), App.ria(-184475015), MilaBex.NorenConstants.MsgBoxButtons.OK, MilaBex.NorenConstants.IconType.Exclamation, true);
+                        UFT_Helper.ShowMessageBox(NorenStores.NorenWindows.loginWindow, App.ria(-184474961), App.ria(-184475015), MilaBex.NorenConstants.MsgBoxButtons.OK, MilaBex.NorenConstants.IconType.Exclamation, true);
                         return;
                     }
 
@@ -217,7 +217,7 @@ namespace SyvaDex
                     if (MilaBex.UFT_Convertor.GetLongValue(pinCode) == 0)
                     {
                         PinBox.aiia();
-                        UFT_Helper.acma(NorenStores.rds.ryi, App.ria(-184474961), App.ria(-184454534), MilaBex.NorenConstants.MsgBoxButtons.OK, MilaBex.NorenConstants.IconType.Exclamation, true);
+                        UFT_Helper.ShowMessageBox(NorenStores.NorenWindows.loginWindow, App.ria(-184474961), App.ria(-184454534), MilaBex.NorenConstants.MsgBoxButtons.OK, MilaBex.NorenConstants.IconType.Exclamation, true);
                         return;
                     }
 
@@ -232,7 +232,7 @@ namespace SyvaDex
                     if (pinCode.Length < 4 || pinCode.Length > 10)
                     {
                         PinBox.aiia();
-                        UFT_Helper.acma(NorenStores.rds.ryi, App.ria(-184474961), App.ria(-184367001) + PinBox.aiid(), MilaBex.NorenConstants.MsgBoxButtons.OK, MilaBex.NorenConstants.IconType.Exclamation, true);
+                        UFT_Helper.ShowMessageBox(NorenStores.NorenWindows.loginWindow, App.ria(-184474961), App.ria(-184367001) + PinBox.aiid(), MilaBex.NorenConstants.MsgBoxButtons.OK, MilaBex.NorenConstants.IconType.Exclamation, true);
                         return;
                     }
 
@@ -241,7 +241,7 @@ namespace SyvaDex
                     if (MilaBex.UFT_Convertor.GetLongValue(pinCode) == 0)
                     {
                         PinBox.aiia();
-                        UFT_Helper.acma(NorenStores.rds.ryi, App.ria(-184474961), App.ria(-184367001) + PinBox.aiid(), MilaBex.NorenConstants.MsgBoxButtons.OK, MilaBex.NorenConstants.IconType.Exclamation, true);
+                        UFT_Helper.ShowMessageBox(NorenStores.NorenWindows.loginWindow, App.ria(-184474961), App.ria(-184367001) + PinBox.aiid(), MilaBex.NorenConstants.MsgBoxButtons.OK, MilaBex.NorenConstants.IconType.Exclamation, true);
                         return;
                     }
 
@@ -250,14 +250,14 @@ namespace SyvaDex
             }
             #endregion
 
-            NorenStores.rds.ryi.pml(App.ria(-184454602));
+            NorenStores.NorenWindows.loginWindow.ShowLoaderCtrl(App.ria(-184454602));
             // The button stays disabled until the reply arrives. If sending fails at once, the
             // form is re-enabled right away through the login window's reset.
             LoginButton.IsEnabled = false;
 
             if (!MilaBex.ReqBroker.SendLogin(lsUserID, lsPWD, pinCode))
             {
-                NorenStores.rds.ryk.ResetLogin();
+                NorenStores.NorenWindows.loginPage.ResetLogin();
             }
         }
 
@@ -273,37 +273,37 @@ namespace SyvaDex
             PwdBox.mlz.IsEnabled = true;
             LoginButton.IsEnabled = true;
             PwdBox.aiia();
-            NorenStores.rds.ryi.pmq();
+            NorenStores.NorenWindows.loginWindow.HideLoaderCtrl();
         }
 
         private void LoadLoginSettings()
         {
-            NorenStores.qxq.QuickLogin = NorenStores.qwq.yav(UFTConstants.aaxh, false);
-            NorenStores.qxq.ConfirmDwnld = NorenStores.qwq.yav(UFTConstants.aaxi, true);
+            NorenStores.loginWindowViewModel.QuickLogin = NorenStores.settingsStore.GetValue(UFTConstants.aaxh, false);
+            NorenStores.loginWindowViewModel.ConfirmDwnld = NorenStores.settingsStore.GetValue(UFTConstants.aaxi, true);
         }
 
         private void InitLoginView()
         {
-            NorenStores.rds.ryi.pmh();
+            NorenStores.NorenWindows.loginWindow.LoadStores();
 
-            NorenStores.qxq.bTwoFAMode = NorenStores.qwd.bIs2FAEnabled
+            NorenStores.loginWindowViewModel.bTwoFAMode = NorenStores.Noren_ApiMain.bIs2FAEnabled
                                             ? System.Windows.Visibility.Visible
                                             : System.Windows.Visibility.Collapsed;
 
-            NorenStores.qxq.bShowBranding = NorenStores.qwd.bWhiteLbln
+            NorenStores.loginWindowViewModel.bShowBranding = NorenStores.Noren_ApiMain.bWhiteLbln
                                             ? System.Windows.Visibility.Collapsed
                                             : System.Windows.Visibility.Visible;
 
-            var liStr = UFTConfig.aauy(App.ria(-184454711))?.ToString();
+            var liStr = UFTConfig.GetConfigValue(App.ria(-184454711))?.ToString();
             if (!string.IsNullOrWhiteSpace(liStr))
             {
                 // The config flag disables quick login, so its value is inverted here. Blank
                 // config leaves the current setting unchanged.
-                NorenStores.qxq.IsQuickLoginEnabled = !SyreVex.GeneralConvertor.GetBoolValue(liStr);
+                NorenStores.loginWindowViewModel.IsQuickLoginEnabled = !SyreVex.GeneralConvertor.GetBoolValue(liStr);
             }
 
             PinBox.mmg();
-            NorenStores.qxq.pnh = true;
+            NorenStores.loginWindowViewModel.pnh = true;
             RestoreUserId();
         }
 
@@ -337,7 +337,7 @@ namespace SyvaDex
             {
                 try
                 {
-                    NorenStores.rds.ryi.DragMove();
+                    NorenStores.NorenWindows.loginWindow.DragMove();
                 }
                 catch { }
             }
@@ -345,7 +345,7 @@ namespace SyvaDex
 
         private void UserHelpText_MouseLeftButtonUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            NorenStores.rds.ryi.pmi(UserIdBox.Text);
+            NorenStores.NorenWindows.loginWindow.LaunchForgetPasswordPage(UserIdBox.Text);
         }
 
         /// <summary>
@@ -362,19 +362,19 @@ namespace SyvaDex
             if (string.IsNullOrEmpty(lsUserID) || lsUserID.Length == 0)
             {
                 UserIdBox.Focus();
-                UFT_Helper.acma(NorenStores.rds.ryi, App.ria(-184474961), App.ria(-184474955), MilaBex.NorenConstants.MsgBoxButtons.OK, MilaBex.NorenConstants.IconType.Exclamation, true);
+                UFT_Helper.ShowMessageBox(NorenStores.NorenWindows.loginWindow, App.ria(-184474961), App.ria(-184474955), MilaBex.NorenConstants.MsgBoxButtons.OK, MilaBex.NorenConstants.IconType.Exclamation, true);
                 return;
             }
             else if (string.IsNullOrEmpty(lsPWD) || lsPWD.Length == 0)
             {
                 PwdBox.aiia();
-                UFT_Helper.acma(NorenStores.rds.ryi, App.ria(-184474961), App.ria(-184454581), MilaBex.NorenConstants.MsgBoxButtons.OK, MilaBex.NorenConstants.IconType.Exclamation, true);
+                UFT_Helper.ShowMessageBox(NorenStores.NorenWindows.loginWindow, App.ria(-184474961), App.ria(-184454581), MilaBex.NorenConstants.MsgBoxButtons.OK, MilaBex.NorenConstants.IconType.Exclamation, true);
                 return;
             }
             else if (lsUserID == lsPWD)
             {
                 PwdBox.aiia();
-                UFT_Helper.acma(NorenStores.rds.ryi, App.ria(-184474961), App.ria(-184386738), MilaBex.NorenConstants.MsgBoxButtons.OK, MilaBex.NorenConstants.IconType.Exclamation, true);
+                UFT_Helper.ShowMessageBox(NorenStores.NorenWindows.loginWindow, App.ria(-184474961), App.ria(-184386738), MilaBex.NorenConstants.MsgBoxButtons.OK, MilaBex.NorenConstants.IconType.Exclamation, true);
                 return;
             }
             #endregion
@@ -382,27 +382,27 @@ namespace SyvaDex
             var _2faCode = App.ria(-184454178);
             var _result = -1;
 
-            NorenStores.rds.rzl = new Windows.UFT_Popup();
-            NorenStores.rds.rzl.ahus(App.ria(-184454394), false);
-            NorenStores.rds.rzl.ahus(UFTConfig.aaup, App.ria(-184454973));
-            NorenStores.rds.rzl.ajff();
+            NorenStores.NorenWindows.uftPopup = new Windows.UFT_Popup();
+            NorenStores.NorenWindows.uftPopup.ahus(App.ria(-184454394), false);
+            NorenStores.NorenWindows.uftPopup.ahus(UFTConfig.aaup, App.ria(-184454973));
+            NorenStores.NorenWindows.uftPopup.ajff();
             // The result is 1 only when the user confirms with OK; any other value skips the
             // request.
-            NorenStores.rds.rzl.ahus(App.fdm, App.ria(-184319943), _2faCode, ref _result, MilaBex.NorenConstants.MsgBoxButtons.OKCancel, MilaBex.NorenConstants.IconType.Exclamation, false);
+            NorenStores.NorenWindows.uftPopup.ahus(App.MainWindow, App.ria(-184319943), _2faCode, ref _result, MilaBex.NorenConstants.MsgBoxButtons.OKCancel, MilaBex.NorenConstants.IconType.Exclamation, false);
 
-            if (_result == 1 && !MilaBex.ReqBroker.SendGetOTP(lsUserID, lsPWD, NorenStores.qwf.rmu))
+            if (_result == 1 && !MilaBex.ReqBroker.SendGetOTP(lsUserID, lsPWD, NorenStores.NorenUFT_Handler.rmu))
             {
-                UFT_Helper.acma(NorenStores.rds.ryi, App.ria(-184319985), App.ria(-184474691), MilaBex.NorenConstants.MsgBoxButtons.OK, MilaBex.NorenConstants.IconType.Exclamation, true);
+                UFT_Helper.ShowMessageBox(NorenStores.NorenWindows.loginWindow, App.ria(-184319985), App.ria(-184474691), MilaBex.NorenConstants.MsgBoxButtons.OK, MilaBex.NorenConstants.IconType.Exclamation, true);
             }
         }
 
         private void RegInfoText_MouseLeftButtonUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
             // Nothing opens when no registration info is present.
-            if (string.IsNullOrWhiteSpace(NorenStores.qxq.sebiRegInfo)) return;
+            if (string.IsNullOrWhiteSpace(NorenStores.loginWindowViewModel.sebiRegInfo)) return;
 
-            NorenStores.qwk.I1ilIlI11Iii.vpt(null);
-            NorenStores.rds.rzj.ahtk(NorenStores.qxq.sebiRegInfo);
+            NorenStores.uft_GCommands.I1ilIlI11Iii.vpt(null);
+            NorenStores.NorenWindows.webLinksWin.ahtk(NorenStores.loginWindowViewModel.sebiRegInfo);
         }
 
         private void LinkText_MouseLeftButtonUp(object sender, System.Windows.Input.MouseButtonEventArgs e)

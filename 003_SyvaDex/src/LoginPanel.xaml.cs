@@ -318,7 +318,7 @@ namespace SyvaDex
 
         private void PART_CloseButton_MouseUp(object sender, MouseButtonEventArgs e)
         {
-            UFT_Exit.ExitApp(MilaBex.NorenConstants.ExitType.Shutdown, string.Empty);
+            UFT_Exit.ExitApplication(MilaBex.NorenConstants.ExitType.EXIT, string.Empty);
 
         }
 

@@ -10,8 +10,8 @@ namespace SyvaDex
         /// <summary>
         /// Static fields are shared by every instance of this page.
         /// </summary>
-        public static int WaitSeconds;
-        public static int WaitCount = 0;
+        public static int DownloadCount;
+        public static int SelectedExchangeDownloadCount = 0;
         public static bool WaitDone = false;
 
         public bool IsCompleted;
@@ -34,10 +34,10 @@ namespace SyvaDex
         public LoginPrefPage()
         {
             InitializeComponent();
-            UFT_Helper.acma(LogoImage);
+            UFT_Helper.DisplayDataLogo(LogoImage);
 
-            ViewModel = NorenStores.qxq;
-            DataContext = NorenStores.qxq;
+            ViewModel = NorenStores.loginWindowViewModel;
+            DataContext = NorenStores.loginWindowViewModel;
 
             CountdownTimer = new System.Windows.Threading.DispatcherTimer { Interval = System.TimeSpan.FromMilliseconds(1000) };
             CountdownTimer.Tick += CountdownTimer_Tick;
@@ -52,7 +52,7 @@ namespace SyvaDex
         private void DownloadTimer_Tick(object sender, System.EventArgs e)
         {
             // The 500 ms poll keeps running until the contract download finishes.
-            if (NorenStores.qwo.aily())
+            if (NorenStores.loginHelper.TryCompleteLogin())
             {
                 // IsCompleted guards the setup below so it runs only once, even if a tick was
                 // already queued.
@@ -71,22 +71,22 @@ namespace SyvaDex
                 {
                     UFT_Invoker.acoo();
                     SyvaDex.UFT_Stores.MarketWatchStore.aetz();
-                    NorenStores.qxh.afiu(); // --- Add Eq. exchList
-                    NorenStores.qwq.yau(_selectedExchanges);
+                    NorenStores.newsStore.afiu(); // --- Add Eq. exchList
+                    NorenStores.settingsStore.SaveExchangeSettings(_selectedExchanges);
 
                     ScripsStore.xyu();
-                    NorenStores.qxq.ppc();
-                    NorenStores.qws.ajdi();
-                    NorenStores.qws.ajdr();
+                    NorenStores.loginWindowViewModel.ppc();
+                    NorenStores.userData.ajdi();
+                    NorenStores.userData.ajdr();
 
                     // The login window closes only after all contract data is loaded; on an
                     // exception the error is logged and the login window stays open.
-                    NorenStores.rds.ryi.Close();
-                    NorenStores.rds.ryh.Show();
+                    NorenStores.NorenWindows.loginWindow.Close();
+                    NorenStores.NorenWindows.mainWindow.Show();
                 }
                 catch (System.Exception ex)
                 {
-                    UFT_Helper.acmb(ex);
+                    UFT_Helper.LogException(ex);
                 }
             }
         }
@@ -136,7 +136,7 @@ namespace SyvaDex
             {
                 ScripsStore.xyq.Clear();
             }
-            else if (NorenStores.qxq.ClearDwnld)
+            else if (NorenStores.loginWindowViewModel.ClearDwnld)
             {
                 System.IO.File.Delete(lsFilePath);
                 ScripsStore.xyq.Clear();
@@ -153,21 +153,21 @@ namespace SyvaDex
                 }
             }
             // Only checked rows are queued; if nothing is checked the list is empty.
-            NorenStores.qwo.phk(exchToDwnld);
+            NorenStores.loginHelper.ProgressDisplay(exchToDwnld);
 
             lsFilePath = System.IO.Path.Combine(UFTConstants.aavh, UFTConstants.aawc);
             if (System.IO.File.Exists(lsFilePath))
             {
-                NorenStores.rds.ryi.pml(App.ria(-184454688));
+                NorenStores.NorenWindows.loginWindow.ShowLoaderCtrl(App.ria(-184454688));
             }
 
             // The download starts after a 350 ms delay, which lets the UI update before it begins.
-            UFT_Helper.aclv(350, StartDownload);
+            UFT_Helper.RunOnStaThreadWhenReady(350, StartDownload);
         }
 
         private void StartDownload()
         {
-            NorenStores.qwo.phk();
+            NorenStores.loginHelper.PerformLogin();
             DownloadTimer.Start();
         }
 
@@ -179,11 +179,11 @@ namespace SyvaDex
         public System.Collections.Generic.List<string>? LoadSavedExchanges()
         {
             System.Collections.Generic.List<string>? llStr = null;
-            string? lsStr = NorenStores.qwq.yau(UFTConstants.aaxc, null as string);
+            string? lsStr = NorenStores.settingsStore.GetValue(UFTConstants.aaxc, null as string);
             // Returns null when nothing has been saved, which the caller treats as a reason to
             // tick every exchange.
             if (string.IsNullOrEmpty(lsStr)) return null;
-            UFT_Helper.acmd(lsStr, ref llStr);
+            UFT_Helper.TryDeserailizeString(lsStr, ref llStr);
             return llStr;
         }
         #endregion
@@ -193,12 +193,12 @@ namespace SyvaDex
         {
             bool bFirstRun = true;
             // Returns when both lists are null. If only one is null, AddRange throws.
-            if (NorenStores.qws.ahgh == null && NorenStores.qws.ahgf == null)
+            if (NorenStores.userData.ahgh == null && NorenStores.userData.ahgf == null)
                 return;
 
             // Merge
-            _allExchanges.AddRange(NorenStores.qws.ahgh);
-            _allExchanges.AddRange(NorenStores.qws.ahgf);
+            _allExchanges.AddRange(NorenStores.userData.ahgh);
+            _allExchanges.AddRange(NorenStores.userData.ahgf);
 
             _selectedExchanges = LoadSavedExchanges();
             // The name is the reverse of what the flag means. With no saved list, bFirstRun is
@@ -229,7 +229,7 @@ namespace SyvaDex
             }
 
             // A stored value of -1 means the segment column is not grouped.
-            SegmentColumn.GroupIndex = NorenStores.qwq.yau(UFTConstants.aaxg, -1);
+            SegmentColumn.GroupIndex = NorenStores.settingsStore.GetValue(UFTConstants.aaxg, -1);
 
             CountdownTimer.Start();
         }
@@ -239,14 +239,14 @@ namespace SyvaDex
             CheckColumn.ReadOnly = true;
             ContinueButton.Visibility = System.Windows.Visibility.Collapsed;
             // The view is locked at once, but the continue itself runs after 1.5 s.
-            UFT_Helper.aclv(1500, Continue);
+            UFT_Helper.RunOnStaThreadWhenReady(1500, Continue);
         }
         #endregion
 
         #region Misc. Control Handlers
         private void Exit_MouseUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            UFT_Exit.acel(MilaBex.NorenConstants.ExitType.CloseCancel);
+            UFT_Exit.ExitApplication(MilaBex.NorenConstants.ExitType.CLOSE);
         }
         #endregion
 
@@ -289,7 +289,7 @@ namespace SyvaDex
         private void RootGrid_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
             if (e.RightButton != System.Windows.Input.MouseButtonState.Pressed)
-                NorenStores.rds.ryi.DragMove();
+                NorenStores.NorenWindows.loginWindow.DragMove();
         }
         #endregion        
     }

@@ -20,9 +20,9 @@ using DevExpress.Data.Utils;
 using CozyMQ;
 using DevExpress.Xpf.Core;
 using System.Windows.Controls;
-using ExitType = NorenApi.NorenConstants.ExitType;
-using UserPrev = NorenApi.NorenConstants.UserPrev;
-using Noren_MT = NorenApi.NorenConstants.LogMsgType;
+using ExitType = MilaBex.NorenConstants.ExitType;
+using UserPrev = MilaBex.NorenConstants.UserPrev;
+using Noren_MT = MilaBex.NorenConstants.LogMsgType;
 
 namespace SyvaDex
 {
@@ -39,20 +39,20 @@ namespace SyvaDex
             {
                 InitializeComponent();
 
-                NorenStores.ulStoreObject.oLoginPage = new LoginPage();
+                NorenStores.NorenWindows.loginPage = new LoginPage();
 
-                this.DataContext = NorenStores.oDataStore;
+                this.DataContext = NorenStores.loginWindowViewModel;
 
-                NorenStores.ulStoreObject.oLoginWindow = this;
+                NorenStores.NorenWindows.loginWindow = this;
 
                 // The loader is shown at once so the page stays covered until LoadStores hides it.
                 // In debug mode the loader stays off, in line with ShowLoaderCtrl and
                 // HideLoaderCtrl.
                 if (!UFTConfig.bEnableDebug)
-                    NorenStores.oDataStore.ShowLoaderCtrl = Visibility.Visible;
+                    NorenStores.loginWindowViewModel.ShowLoaderCtrl = Visibility.Visible;
 
 
-                frameMain.Navigate(NorenStores.ulStoreObject.oLoginPage);
+                frameMain.Navigate(NorenStores.NorenWindows.loginPage);
 
                 // With an external auth value set, this window hides itself and hands login to the
                 // external auth window.
@@ -77,18 +77,18 @@ namespace SyvaDex
             // a server name.
             if (!string.IsNullOrWhiteSpace(strOvrUsr) && !string.IsNullOrWhiteSpace(strOvrPwd))
             {
-                NorenStores.oDataStore.strSelConName= strOvrServerName;
-                NorenStores.api.ConnectToChosenServer(strOvrUsr, strOvrPwd, strOvrServerName);
+                NorenStores.loginWindowViewModel.strSelConName= strOvrServerName;
+                NorenStores.Noren_ApiMain.ConnectToChosenServer(strOvrUsr, strOvrPwd, strOvrServerName);
             }
             else
             {
-                NorenStores.api.CreateConnection();
-                NorenStores.oDataStore.strSelConName = UFTConfig.GetServerName(NorenStores.api._config_endpoint);
+                NorenStores.Noren_ApiMain.CreateConnection();
+                NorenStores.loginWindowViewModel.strSelConName = UFTConfig.GetServerName(NorenStores.Noren_ApiMain._config_endpoint);
             }
 
             //Enable the Login Window controls
-            NorenStores.ulStoreObject.oLoginWindow.IsEnabled = true;
-            NorenStores.ulStoreObject.oLoginPage.IsEnabled = true;
+            NorenStores.NorenWindows.loginWindow.IsEnabled = true;
+            NorenStores.NorenWindows.loginPage.IsEnabled = true;
 
             HideLoaderCtrl();
 
@@ -98,16 +98,16 @@ namespace SyvaDex
 
                 // A blank update endpoint skips auto update entirely. If the update manager fails,
                 // the error is logged and login goes on.
-                if (!string.IsNullOrWhiteSpace(NorenStores.api._update_endpoint))
+                if (!string.IsNullOrWhiteSpace(NorenStores.Noren_ApiMain._update_endpoint))
                 {
 
-                    App.updateManager = new UpdateManager(NorenStores.api._update_endpoint);
-                    App.updateManager.StartUpdate();
+                    App.UpdateManager = new UpdateManager(NorenStores.Noren_ApiMain._update_endpoint);
+                    App.UpdateManager.StartUpdate();
                 }
             }
             catch (Exception ex)
             {
-                UFT_Helper.WriteToLog("Initialization Error - Remote update not available,using the local file. You are choosing an unsecured connection ",
+                UFT_Helper.ShowLogMessage("Initialization Error - Remote update not available,using the local file. You are choosing an unsecured connection ",
                     string.Empty, Noren_MT.none);
                 UFT_Helper.LogException(ex);
             }
@@ -130,26 +130,26 @@ namespace SyvaDex
 
                 // If the session rejects the user details, a logout is sent and the app exits for
                 // relogin. That happens before any heartbeat or subscription is registered.
-                if (!NorenStores.oUshSession.Logged_In(oUshUserData.Userdetails))
+                if (!NorenStores.userData.Logged_In(oUshUserData.Userdetails))
                 {
-                    ReqBroker.SendLogout(NorenStores.oUshSession.LoggedInUser);
-                    UFT_Exit.ExitApp(ExitType.Relogin, string.Empty);
+                    ReqBroker.SendLogout(NorenStores.userData.LoggedInUser);
+                    UFT_Exit.ExitApplication(ExitType.GOTOLOGIN, string.Empty);
                     return;
                 }
 
                 //Set the applicaiton instance info here in heartbeats
-                NorenStores.api.SetAppInstallInfo( GetInstallID(oUshUserData.UserId), UFT_Helper.NowAsULong());
+                NorenStores.Noren_ApiMain.SetAppInstallInfo( GetInstallID(oUshUserData.UserId), UFT_Helper.NowAsULong());
 
 
-                NorenStores.api.SetUserIdAndBrokerId(NorenStores.oUshSession.LoggedInUser, NorenStores.oUshSession.GetBrokerId(), NorenStores.oUshSession.Region);
-                NorenStores.api.SetUserPrivilege(NorenStores.oUshSession.UserPrivilege);
-                NorenStores.api.SetOrderTypes(NorenStores.oUshSession.EnabledOrdTypes);
+                NorenStores.Noren_ApiMain.SetUserIdAndBrokerId(NorenStores.userData.LoggedInUser, NorenStores.userData.GetBrokerId(), NorenStores.userData.Region);
+                NorenStores.Noren_ApiMain.SetUserPrivilege(NorenStores.userData.UserPrivilege);
+                NorenStores.Noren_ApiMain.SetOrderTypes(NorenStores.userData.EnabledOrdTypes);
 
                 ReqBroker.AddLoginSubscription();
 
                 ReqBroker.AddLogOutSubscription();
 
-                NorenStores.oSO.SaveValue(UFTConstants.strLastUser, oUshUserData.UserId,string.Empty);
+                NorenStores.settingsStore.SaveValue(UFTConstants.strLastUser, oUshUserData.UserId,string.Empty);
 
                 //Writing to connection History
                 UFTConfig.ConnectionHistory();
@@ -159,9 +159,9 @@ namespace SyvaDex
 
 #endregion
                 //Get Demat Getails only for the client login
-                if (string.IsNullOrEmpty(UFTConfig.extauth) && NorenStores.oUshSession.UserPrivilege == UserPrev.CLIENT)
+                if (string.IsNullOrEmpty(UFTConfig.extauth) && NorenStores.userData.UserPrivilege == UserPrev.CLIENT)
                 {
-                    ReqBroker.GetConfigData(NorenStores.oUftHandler.OnGetDpDetail, n.cor(-184456543), n.cor(-184454900), string.Empty);
+                    ReqBroker.GetConfigData(NorenStores.NorenUFT_Handler.OnGetDpDetail, n.cor(-184456543), n.cor(-184454900), string.Empty);
                 }
                 else
                 {
@@ -173,19 +173,19 @@ namespace SyvaDex
             {
                 //Catch a crash
                 UFT_Helper.LogException(exp);
-                UFT_Helper.WriteToLog("LoginPage: OnlineDataLoaded : Load Script Master failed", string.Empty, Noren_MT.none);
+                UFT_Helper.ShowLogMessage("LoginPage: OnlineDataLoaded : Load Script Master failed", string.Empty, Noren_MT.none);
             }
         }
 
         public void OnForcedLogin(string strMsg)
         {
-            NorenStores.ulStoreObject.oPassWordResetPage = new PassWordResetPage();
+            NorenStores.NorenWindows.passWordResetPage = new PassWordResetPage();
             // The typed password is cleared before the reset page is shown, so it does not remain
             // in the login page's box.
-            NorenStores.ulStoreObject.oLoginPage.loginCtrl.txtPassword.Clear();
-            NorenStores.ulStoreObject.oPassWordResetPage.SetMessage(strMsg);
+            NorenStores.NorenWindows.loginPage.loginCtrl.txtPassword.Clear();
+            NorenStores.NorenWindows.passWordResetPage.SetMessage(strMsg);
 
-            frameMain.Navigate(NorenStores.ulStoreObject.oPassWordResetPage);
+            frameMain.Navigate(NorenStores.NorenWindows.passWordResetPage);
         }
 
         public void LaunchForgetPasswordPage(string strUser)
@@ -197,12 +197,12 @@ namespace SyvaDex
                     ApiUtils.Safe_StartProcess(UFTConfig.OpenSwitchtIP);
                 else
                 {
-                    NorenStores.ulStoreObject.oForgotPasswordPage = new ForgotPasswordPage();
-                    NorenStores.ulStoreObject.oForgotPasswordPage.txtUserId.Text = strUser;
+                    NorenStores.NorenWindows.forgotPasswordPage = new ForgotPasswordPage();
+                    NorenStores.NorenWindows.forgotPasswordPage.txtUserId.Text = strUser;
 
-                    NorenStores.ulStoreObject.oForgotPasswordPage.ShowForgotPasswordMode();
+                    NorenStores.NorenWindows.forgotPasswordPage.ShowForgotPasswordMode();
 
-                    frameMain.Navigate(NorenStores.ulStoreObject.oForgotPasswordPage);
+                    frameMain.Navigate(NorenStores.NorenWindows.forgotPasswordPage);
                 }
                     
             }
@@ -213,68 +213,68 @@ namespace SyvaDex
 
         public void OpenWindowForSecondLogin(string strUser)
         {
-            NorenStores.ulStoreObject.oForgotPasswordPage = new ForgotPasswordPage();
-            NorenStores.ulStoreObject.oForgotPasswordPage.txtUserId.Text = strUser;
+            NorenStores.NorenWindows.forgotPasswordPage = new ForgotPasswordPage();
+            NorenStores.NorenWindows.forgotPasswordPage.txtUserId.Text = strUser;
 
-            NorenStores.ulStoreObject.oForgotPasswordPage.ShowSecondLoginMode();
+            NorenStores.NorenWindows.forgotPasswordPage.ShowSecondLoginMode();
 
-            frameMain.Navigate(NorenStores.ulStoreObject.oForgotPasswordPage);
+            frameMain.Navigate(NorenStores.NorenWindows.forgotPasswordPage);
         }
 
         public void OpenWindowforqr(string strUser)
         {
-            NorenStores.ulStoreObject.oForgotPasswordPage = new ForgotPasswordPage();
-            NorenStores.ulStoreObject.oForgotPasswordPage.txtUserId.Text = strUser;
+            NorenStores.NorenWindows.forgotPasswordPage = new ForgotPasswordPage();
+            NorenStores.NorenWindows.forgotPasswordPage.txtUserId.Text = strUser;
 
-            NorenStores.ulStoreObject.oForgotPasswordPage.ShowQrMode();
+            NorenStores.NorenWindows.forgotPasswordPage.ShowQrMode();
 
-            frameMain.Navigate(NorenStores.ulStoreObject.oForgotPasswordPage);
+            frameMain.Navigate(NorenStores.NorenWindows.forgotPasswordPage);
         }
         public void LaunchLoginChkList()
         {
-            NorenStores.ulStoreObject.oLoginChkList = new LoginChkList();
+            NorenStores.NorenWindows.loginChkList = new LoginChkList();
 
             // The checklist page is always created, but it is shown only when a disclaimer is due.
             // GoToDisclaimerPage returns early if it was never created.
-            if (NorenStores.oDataStore.bLoadDisclaimer)
+            if (NorenStores.loginWindowViewModel.bLoadDisclaimer)
                 GoToDisclaimerPage();
 
         }
 
         public void GoToDisclaimerPage()
         {
-            if (NorenStores.ulStoreObject.oLoginChkList == null)
+            if (NorenStores.NorenWindows.loginChkList == null)
                 return;
 
-            frameMain.Navigate(NorenStores.ulStoreObject.oLoginChkList);
+            frameMain.Navigate(NorenStores.NorenWindows.loginChkList);
             SaveLoginSettings();
         }
 
         public void LaunchLoginPrefPage()
         {
-            NorenStores.ulStoreObject.oLoginPrefPage = new LoginPrefPage();
-            NorenStores.ulStoreObject.oLoginPrefPage.LoadPreferences();
+            NorenStores.NorenWindows.loginPrefPage = new LoginPrefPage();
+            NorenStores.NorenWindows.loginPrefPage.LoadPreferences();
 
             // The loader is hidden before navigating, so the preference page is not covered by the
             // wait indicator.
-            NorenStores.ulStoreObject.oLoginWindow.HideLoaderCtrl();
+            NorenStores.NorenWindows.loginWindow.HideLoaderCtrl();
 
-            frameMain.Navigate(NorenStores.ulStoreObject.oLoginPrefPage);
+            frameMain.Navigate(NorenStores.NorenWindows.loginPrefPage);
             SaveLoginSettings();
 
 
             // Quick login downloads straight away only when no download confirmation is required.
-            if (NorenStores.oDataStore.QuickLogin && NorenStores.oDataStore.ConfirmDwnld == false)
-                NorenStores.ulStoreObject.oLoginPrefPage.QuickdowaNDLogin();
+            if (NorenStores.loginWindowViewModel.QuickLogin && NorenStores.loginWindowViewModel.ConfirmDwnld == false)
+                NorenStores.NorenWindows.loginPrefPage.QuickdowaNDLogin();
 
 
             //show the window again after 800 milliseconds
-            UFT_Helper.DelayedInvoker.Invoke(800, () => 
+            UFT_Helper.RunOnStaThreadWhenReady.Invoke(800, () => 
             {
 
-                NorenStores.ulStoreObject.oLoginWindow.Visibility = Visibility.Visible;
-                NorenStores.ulStoreObject.oLoginWindow.Activate();
-                NorenStores.ulStoreObject.oLoginWindow.Focus();
+                NorenStores.NorenWindows.loginWindow.Visibility = Visibility.Visible;
+                NorenStores.NorenWindows.loginWindow.Activate();
+                NorenStores.NorenWindows.loginWindow.Focus();
             });
         }
 
@@ -282,27 +282,27 @@ namespace SyvaDex
         {
             this.Visibility = Visibility.Hidden;
 
-            NorenStores.ulStoreObject.oLoginExtAuth = new LoginExtAuth();
+            NorenStores.NorenWindows.loginExtAuth = new LoginExtAuth();
 
-            NorenStores.ulStoreObject.oLoginExtAuth.Show();
+            NorenStores.NorenWindows.loginExtAuth.Show();
 
-            NorenStores.ulStoreObject.oLoginExtAuth.KickOff(UFTConfig.extauth);
+            NorenStores.NorenWindows.loginExtAuth.KickOff(UFTConfig.extauth);
 
-            NorenStores.ulStoreObject.oLoginExtAuth.Activate();
+            NorenStores.NorenWindows.loginExtAuth.Activate();
         }
 
         //Save Login settings
         private void SaveLoginSettings()
         {
-            NorenStores.oSO.SaveEntry(UFTConstants.strQuickLogin, NorenStores.oDataStore.QuickLogin, false);
+            NorenStores.settingsStore.SaveEntry(UFTConstants.strQuickLogin, NorenStores.loginWindowViewModel.QuickLogin, false);
             // The two entries are saved with different flags. The meaning of the third argument
             // depends on SaveEntry.
-            NorenStores.oSO.SaveEntry(UFTConstants.strConfirmDwnLd, NorenStores.oDataStore.ConfirmDwnld, true);
+            NorenStores.settingsStore.SaveEntry(UFTConstants.strConfirmDwnLd, NorenStores.loginWindowViewModel.ConfirmDwnld, true);
         }
 
         private void LoginWin_Loaded(object sender, RoutedEventArgs e)
         {
-            if (NorenStores.oDataStore.bAppClosing)
+            if (NorenStores.loginWindowViewModel.bAppClosing)
                 return;
 
             // Queued at Render priority so store creation runs after the window has been laid out
@@ -316,7 +316,7 @@ namespace SyvaDex
 
                 // The EULA is shown only if it has not been accepted yet and the file exists in
                 // the user directory. A missing file skips the prompt silently.
-                if (!NorenStores.oSO.GetValueWithDefault(UFTConstants.strAcceptedEula, false) && File.Exists(strEulaPath))
+                if (!NorenStores.settingsStore.GetValueWithDefault(UFTConstants.strAcceptedEula, false) && File.Exists(strEulaPath))
                 {
                     EULAWin eula_popup = new EULAWin();
 
@@ -337,21 +337,21 @@ namespace SyvaDex
 
                 if (!UFTConfig.bEnableDebug)
                 {
-                    NorenStores.ulStoreObject.oLoginWindow.IsEnabled = false;
-                    NorenStores.ulStoreObject.oLoginPage.IsEnabled = false;
+                    NorenStores.NorenWindows.loginWindow.IsEnabled = false;
+                    NorenStores.NorenWindows.loginPage.IsEnabled = false;
                 }
 
-                string strLastUser = NorenStores.oSO.GetValue(UFTConstants.strLastUser, string.Empty);
+                string strLastUser = NorenStores.settingsStore.GetValue(UFTConstants.strLastUser, string.Empty);
 
-                NorenStores.oUftHandler = new NorenUFTHandler();
+                NorenStores.NorenUFT_Handler = new NorenUFTHandler();
 
                 // The last user is read before the API is built, because it is passed into the
                 // constructor.
-                NorenStores.api = new NorenApiMain(n.cor(-184453436), NorenStores.oUftHandler, strLastUser, UFTConfig.bEnableDebug);
-                NorenStores.api.SetApplicationAppDataPath(UFTConstants.strUserDir);
-                NorenStores.api.SetAppVerionData(NorenStores.oDataStore.versionNum, n.cor(-184320413));
+                NorenStores.Noren_ApiMain = new NorenApiMain(n.cor(-184453436), NorenStores.NorenUFT_Handler, strLastUser, UFTConfig.bEnableDebug);
+                NorenStores.Noren_ApiMain.SetApplicationAppDataPath(UFTConstants.strUserDir);
+                NorenStores.Noren_ApiMain.SetAppVerionData(NorenStores.loginWindowViewModel.versionNum, n.cor(-184320413));
 
-                NorenStores.oOrderBroker = new OrderBroker();
+                NorenStores.norenBroker = new OrderBroker();
 
                 // The callbacks are registered right after the API is created, so API-side
                 // logging, message boxes and app close route through this app.
@@ -364,7 +364,7 @@ namespace SyvaDex
                 // A close request from the API leaves through the normal exit path with CloseApp.
                 NorenUtils._closeAppCallBack(() =>
                 {
-                    UFT_Exit.ExitApp(ExitType.CloseApp, string.Empty);
+                    UFT_Exit.ExitApplication(ExitType.CLOSE, string.Empty);
                 });
             }
             catch (Exception exp)
@@ -375,7 +375,7 @@ namespace SyvaDex
 
         private string GetInstallID(string user)
         {
-            string str = NorenStores.oSO.GetValueWithDefault(UFTConstants.kInstallId, string.Empty);
+            string str = NorenStores.settingsStore.GetValueWithDefault(UFTConstants.kInstallId, string.Empty);
 
             if (!string.IsNullOrWhiteSpace(str))
             {
@@ -396,42 +396,42 @@ namespace SyvaDex
             str = Guid.NewGuid().ToString();
 
             //if new installation, then add new id
-            NorenStores.oSO.SaveEntry(UFTConstants.kInstallId, user + n.cor(-184453410) + str, string.Empty);
+            NorenStores.settingsStore.SaveEntry(UFTConstants.kInstallId, user + n.cor(-184453410) + str, string.Empty);
 
             return str;
         }
 
         public void InitBluStores()
         {
-            NorenStores.oBluHandler = new NorenUFTBluHandler();
-            NorenStores.apiBlu = new NorenBluApiMain(NorenStores.api);
+            NorenStores.NorenBlu_Handler = new NorenUFTBluHandler();
+            NorenStores.bluApiMain = new NorenBluApiMain(NorenStores.Noren_ApiMain);
 
-            NorenStores.apiBlu.OnAssignBasketRequestInst = NorenStores.oBluHandler.OnAssignBasketRequest;
-            NorenStores.apiBlu.OnAssignBasketLineRequestInst = NorenStores.oBluHandler.OnAssignBasketLineRequest;
-            NorenStores.apiBlu.OnAssignBasketSubLineRequestInst = NorenStores.oBluHandler.OnAssignBasketSubLineRequest;
-            NorenStores.apiBlu.OnApproveModifyBasketRequestInst = NorenStores.oBluHandler.OnApproveModifyBasketRequest;
-            NorenStores.apiBlu.OnApproveCancelRequestInst = NorenStores.oBluHandler.OnApproveCancelRequest;
-            NorenStores.apiBlu.OnNotifyAssignBasketReqInst = NorenStores.oBluHandler.OnNotifyAssignBasketReq;
-            NorenStores.apiBlu.OnNotifyAssignBasketLineReqInst = NorenStores.oBluHandler.OnNotifyAssignBasketLineReq;
-            NorenStores.apiBlu.OnNotifyAssignBasketSubLineReqInst = NorenStores.oBluHandler.OnNotifyAssignBasketSubLineReq;
-            NorenStores.apiBlu.OnBluUpatesInst = NorenStores.oBluHandler.OnBluUpdates;
-            NorenStores.apiBlu.OnAlertUpdatesInst = NorenStores.oBluHandler.OnAlertUpdates;
-            NorenStores.apiBlu.OnBluFixRejUpdateInst = NorenStores.oBluHandler.OnBluFixRejUpdate;
-            NorenStores.apiBlu.OnBluLineUpatesInst = NorenStores.oBluHandler.OnBluLineUpdates;
-            NorenStores.apiBlu.OnBluGlobalPauseInst = NorenStores.oBluHandler.OnBluGlobalPause;
-            NorenStores.apiBlu.OnBluLinkUpdate = NorenStores.oBluHandler.OnBluLinkUpdate;
-            NorenStores.apiBlu.OnBluUnlinkUpdate = NorenStores.oBluHandler.OnBluUnlinkUpdate;
+            NorenStores.bluApiMain.OnAssignBasketRequestInst = NorenStores.NorenBlu_Handler.OnAssignBasketRequest;
+            NorenStores.bluApiMain.OnAssignBasketLineRequestInst = NorenStores.NorenBlu_Handler.OnAssignBasketLineRequest;
+            NorenStores.bluApiMain.OnAssignBasketSubLineRequestInst = NorenStores.NorenBlu_Handler.OnAssignBasketSubLineRequest;
+            NorenStores.bluApiMain.OnApproveModifyBasketRequestInst = NorenStores.NorenBlu_Handler.OnApproveModifyBasketRequest;
+            NorenStores.bluApiMain.OnApproveCancelRequestInst = NorenStores.NorenBlu_Handler.OnApproveCancelRequest;
+            NorenStores.bluApiMain.OnNotifyAssignBasketReqInst = NorenStores.NorenBlu_Handler.OnNotifyAssignBasketReq;
+            NorenStores.bluApiMain.OnNotifyAssignBasketLineReqInst = NorenStores.NorenBlu_Handler.OnNotifyAssignBasketLineReq;
+            NorenStores.bluApiMain.OnNotifyAssignBasketSubLineReqInst = NorenStores.NorenBlu_Handler.OnNotifyAssignBasketSubLineReq;
+            NorenStores.bluApiMain.OnBluUpatesInst = NorenStores.NorenBlu_Handler.OnBluUpdates;
+            NorenStores.bluApiMain.OnAlertUpdatesInst = NorenStores.NorenBlu_Handler.OnAlertUpdates;
+            NorenStores.bluApiMain.OnBluFixRejUpdateInst = NorenStores.NorenBlu_Handler.OnBluFixRejUpdate;
+            NorenStores.bluApiMain.OnBluLineUpatesInst = NorenStores.NorenBlu_Handler.OnBluLineUpdates;
+            NorenStores.bluApiMain.OnBluGlobalPauseInst = NorenStores.NorenBlu_Handler.OnBluGlobalPause;
+            NorenStores.bluApiMain.OnBluLinkUpdate = NorenStores.NorenBlu_Handler.OnBluLinkUpdate;
+            NorenStores.bluApiMain.OnBluUnlinkUpdate = NorenStores.NorenBlu_Handler.OnBluUnlinkUpdate;
 
             // Every basket callback is assigned before registration starts, so responses that
             // arrive straight after the register request find a handler.
-            NorenStores.apiBlu.InitializeRegisterResponse();
-            NorenStores.apiBlu.SendRegisterRequestBeforeRegistering();
+            NorenStores.bluApiMain.InitializeRegisterResponse();
+            NorenStores.bluApiMain.SendRegisterRequestBeforeRegistering();
         }
 
         public void InitNewsStores()
         {
-            NorenStores.oNewsHandler = new NewsHandlerData();
-            NorenStores.oNewsApi = new NewsApiMain(NorenStores.api);
+            NorenStores.newsHandlerData = new NewsHandlerData();
+            NorenStores.newsApiMain = new NewsApiMain(NorenStores.Noren_ApiMain);
         }
 
         public void NavigateToBridge(bool bRunApp)
@@ -445,11 +445,11 @@ namespace SyvaDex
             bLoaded = true;
 
             // The preference page is opened before the basket and news stores are set up. Those
-            // stores take NorenStores.api, so they must come after the API is created in
+            // stores take NorenStores.Noren_ApiMain, so they must come after the API is created in
             // CriticalCodeLogic.
-            NorenStores.ulStoreObject.oLoginWindow.LaunchLoginPrefPage();
-            NorenStores.ulStoreObject.oLoginWindow.InitBluStores();
-            NorenStores.ulStoreObject.oLoginWindow.InitNewsStores();
+            NorenStores.NorenWindows.loginWindow.LaunchLoginPrefPage();
+            NorenStores.NorenWindows.loginWindow.InitBluStores();
+            NorenStores.NorenWindows.loginWindow.InitNewsStores();
         }
 
         public void ShowLoaderCtrl(string strText)
@@ -457,8 +457,8 @@ namespace SyvaDex
             if (UFTConfig.bEnableDebug)
                 return;
 
-            NorenStores.oDataStore.loadText = strText;
-            NorenStores.oDataStore.ShowLoaderCtrl = Visibility.Visible;
+            NorenStores.loginWindowViewModel.loadText = strText;
+            NorenStores.loginWindowViewModel.ShowLoaderCtrl = Visibility.Visible;
         }
 
         public void HideLoaderCtrl()
@@ -466,7 +466,7 @@ namespace SyvaDex
             if (UFTConfig.bEnableDebug)
                 return;
 
-            NorenStores.oDataStore.ShowLoaderCtrl = Visibility.Hidden;
+            NorenStores.loginWindowViewModel.ShowLoaderCtrl = Visibility.Hidden;
         }
 
         private void OpenMainWindow()

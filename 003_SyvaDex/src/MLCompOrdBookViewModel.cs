@@ -2,7 +2,6 @@ using System.Collections.ObjectModel;
 using DevExpress.Data.Filtering;
 using DevExpress.Export;
 using DevExpress.Xpf.Grid;
-using Microsoft.Web.WebView2.Core;
 using MilaBex;
 using System;
 using System.Collections.Concurrent;
@@ -13,7 +12,6 @@ using System.Text.Json;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
-using Microsoft.Web.WebView2.Wpf;
 using SyvaDex;
 using SyvaDex.UFT_Stores;
 using System.Reflection.Emit;
@@ -21,11 +19,12 @@ using DevExpress.Mvvm;
 using static MilaBex.UFT_Convertor;
 using OmsProtos;
 using System.Security;
-using DocumentFormat.OpenXml.Spreadsheet;
 using static MilaBex.NorenConstants;
 using SyreVex;
 using System.Windows.Media.Animation;
-using static OmsProtos.MktProtos;
+using Microsoft.Web.WebView2.Core;
+using Microsoft.Web.WebView2.Wpf;
+using DocumentFormat.OpenXml.Spreadsheet;
 
 namespace SyvaDex
 {
@@ -308,7 +307,7 @@ namespace SyvaDex
 			ObservableCollection<OrderBookItem> objOBLst = [];
 			if (SelectedItems == null || SelectedItems.Count == 0)
 			{
-				UFT_Helper.ShowCustomMessageBox(App.winMain, App.CAPTION_INFORMATION, "Please select orders in order book before this function", MessageBoxButton.OK, MessageBoxImage.Information);
+				UFT_Helper.ShowCustomMessageBox(App.MainWindow, App.CAPTION_INFORMATION, "Please select orders in order book before this function", MessageBoxButton.OK, MessageBoxImage.Information);
 				return;
 			}
 
@@ -338,7 +337,7 @@ namespace SyvaDex
 			objOBLst = [];
 			if (SelectedItems == null || SelectedItems.Count == 0)
 			{
-				UFT_Helper.ShowCustomMessageBox(App.winMain, App.CAPTION_INFORMATION, "Please select orders in order book before this function", MessageBoxButton.OK, MessageBoxImage.Information);
+				UFT_Helper.ShowCustomMessageBox(App.MainWindow, App.CAPTION_INFORMATION, "Please select orders in order book before this function", MessageBoxButton.OK, MessageBoxImage.Information);
 				return;
 			}
 
@@ -366,11 +365,11 @@ namespace SyvaDex
 			{
 				if (SelectedItems?.Count == 1)
 				{
-					UFT_Helper.ShowCustomMessageBox(App.winMain, App.CAPTION_INFORMATION, strOrdId, MessageBoxButton.OK, MessageBoxImage.Information);
+					UFT_Helper.ShowCustomMessageBox(App.MainWindow, App.CAPTION_INFORMATION, strOrdId, MessageBoxButton.OK, MessageBoxImage.Information);
 				}
 				else
 				{
-					UFT_Helper.ShowCustomMessageBox(App.winMain, App.CAPTION_INFORMATION, "Basket Orders not found.", MessageBoxButton.OK, MessageBoxImage.Information);
+					UFT_Helper.ShowCustomMessageBox(App.MainWindow, App.CAPTION_INFORMATION, "Basket Orders not found.", MessageBoxButton.OK, MessageBoxImage.Information);
 				}
 				return;
 			}
@@ -408,8 +407,8 @@ namespace SyvaDex
 
 			if (objOrdNumLst.Count == 0)
 			{
-				if (SelectedItems.Count == 1) UFT_Helper.ShowCustomMessageBox(App.winMain, App.CAPTION_INFORMATION, strOMsg, MessageBoxButton.OK, MessageBoxImage.Information);
-				else UFT_Helper.ShowCustomMessageBox(App.winMain, App.CAPTION_INFORMATION, "One or more selected orders cannot be Cancelled. Refer Log-Details and Cancelled Order-Book for more details", MessageBoxButton.OK, MessageBoxImage.Information);
+				if (SelectedItems.Count == 1) UFT_Helper.ShowCustomMessageBox(App.MainWindow, App.CAPTION_INFORMATION, strOMsg, MessageBoxButton.OK, MessageBoxImage.Information);
+				else UFT_Helper.ShowCustomMessageBox(App.MainWindow, App.CAPTION_INFORMATION, "One or more selected orders cannot be Cancelled. Refer Log-Details and Cancelled Order-Book for more details", MessageBoxButton.OK, MessageBoxImage.Information);
 				return;
 			}
 
@@ -419,7 +418,7 @@ namespace SyvaDex
 			{
 				if (objOrdNumLst.Count == 1) msg = "You have selected " + objOrdNumLst[0] + " to be Cancelled. Do you want to continue?";
 				else msg = "You have selected " + objOrdNumLst.Count + " order(s) to be Cancelled. Do you want to continue?";
-				var dlgRes = UFT_Helper.ShowCustomMessageBox(App.winMain, "Confirmation", msg, MessageBoxButton.YesNo, MessageBoxImage.Warning);
+				var dlgRes = UFT_Helper.ShowCustomMessageBox(App.MainWindow, "Confirmation", msg, MessageBoxButton.YesNo, MessageBoxImage.Warning);
 				if (dlgRes != MessageBoxResult.Yes) return;
 			}
 
@@ -432,7 +431,7 @@ namespace SyvaDex
 				{
 					NorenOrdNum = GetULongValue(strSelOrd),
 					OrdSrc = "USER",
-					SrcUserId = NorenStores.LoginInfo.LoggedInUser
+					SrcUserId = NorenStores.userData.LoggedInUser
 				};
 				NorenStores.OrderMgr.CancelOrder(req, bIsCanAll, string.Empty);
 			}
@@ -450,7 +449,7 @@ namespace SyvaDex
 			if (!DataValidator.FormValidation(SelectedItem, true)) return;
 			if (SelectedItem.PriceType != "LIMIT" && SelectedItem.OpType != "LIMIT")
 			{
-				UFT_Helper.ShowCustomMessageBox(App.winMain, "Conditional Orders Cannot be modified", "Only Limit orders can be modified from Order Book. For Other Price Type, Please Cancel killed Order and re-enter order to modify", MessageBoxButton.OK, MessageBoxImage.Warning);
+				UFT_Helper.ShowCustomMessageBox(App.MainWindow, "Conditional Orders Cannot be modified", "Only Limit orders can be modified from Order Book. For Other Price Type, Please Cancel killed Order and re-enter order to modify", MessageBoxButton.OK, MessageBoxImage.Warning);
 				return;
 			}
 
@@ -485,7 +484,7 @@ namespace SyvaDex
 			if (SelectedItem == null) return;
 			if (!DataValidator.ValidateAcceptReject(SelectedItem)) return;
 			OrderBroker.SendReqToAcceptRejOrder(SelectedItem.OrderNum, true);
-			UFT_Helper.ShowCustomMessageBox(App.winMain, "Order Accepted", "Order has been accepted. Order status : " + SelectedItem.OrderNum, MessageBoxButton.OK, MessageBoxImage.Information);
+			UFT_Helper.ShowCustomMessageBox(App.MainWindow, "Order Accepted", "Order has been accepted. Order status : " + SelectedItem.OrderNum, MessageBoxButton.OK, MessageBoxImage.Information);
 		}
 
 		/// <summary>
@@ -496,11 +495,11 @@ namespace SyvaDex
 			if (SelectedItem == null) return;
 			if (!DataValidator.ValidateAcceptReject(SelectedItem)) return;
 
-			var dlgRes = UFT_Helper.ShowCustomMessageBox(App.winMain, "Confirmation", "Are you sure to reject the order : " + SelectedItem.OrderNum + " ?", MessageBoxButton.YesNo, MessageBoxImage.Warning);
+			var dlgRes = UFT_Helper.ShowCustomMessageBox(App.MainWindow, "Confirmation", "Are you sure to reject the order : " + SelectedItem.OrderNum + " ?", MessageBoxButton.YesNo, MessageBoxImage.Warning);
 			if (dlgRes != MessageBoxResult.Yes) return;
 
 			OrderBroker.SendReqToAcceptRejOrder(SelectedItem.OrderNum, false);
-			UFT_Helper.ShowCustomMessageBox(App.winMain, "Order Rejected", "Order has been rejected. Order status : " + SelectedItem.OrderNum, MessageBoxButton.OK, MessageBoxImage.Information);
+			UFT_Helper.ShowCustomMessageBox(App.MainWindow, "Order Rejected", "Order has been rejected. Order status : " + SelectedItem.OrderNum, MessageBoxButton.OK, MessageBoxImage.Information);
 		}
 
 		internal void RefreshView()

@@ -7,14 +7,13 @@ using DevExpress.Data.Filtering;
 using DevExpress.Export;
 using DevExpress.Xpf.Grid;
 using MilaBex;
-using Microsoft.Web.WebView2.Core;
 using NorenBluApi;
 using System.Windows.Markup;
-using Microsoft.Web.WebView2.Wpf;
 using SyreVex;
 using OmsProtos;
-using static OmsProtos.OmsConstData;
 using static MilaBex.UFT_Convertor;
+using Microsoft.Web.WebView2.Core;
+using Microsoft.Web.WebView2.Wpf;
 
 namespace SyvaDex
 {

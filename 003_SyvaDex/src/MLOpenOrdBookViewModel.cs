@@ -9,13 +9,9 @@ using FontAwesome.Sharp;
 using MilaBex;
 using SyreVex;
 using static MilaBex.NorenConstants;
-using static SyvaDex.UFT_Stores.RB_TokenData;
-using static SyvaDex.UFT_Stores.RB_TokenGroupData;
 
 using static SyvaDex.NorenStores;
-using static SyvaDex.UFT_Stores.RB_HoldingStore;
 using OmsProtos;
-using static SyvaDex.UFT_Stores.RB_OrdBookStore;
 
 namespace SyvaDex
 {
@@ -372,7 +368,7 @@ namespace SyvaDex
             ObservableCollection<UFT_Stores.OrderBookItem> lstOrders = new ObservableCollection<UFT_Stores.OrderBookItem>();
             if (SelectedItems == null || SelectedItems.Count == 0)
             {
-                UFT_Helper.DialogBoxShow(App.MWindow, App.GetAppString(ResKey.MsgID_Order_Book),
+                UFT_Helper.DialogBoxShow(App.MainWindow, App.GetAppString(ResKey.MsgID_Order_Book),
                    App.GetAppString(ResKey.MSG_link_orders), IconType.Information);
 
                 return;
@@ -414,7 +410,7 @@ namespace SyvaDex
             ObservableCollection<UFT_Stores.OrderBookItem> lstBlus = new ObservableCollection<UFT_Stores.OrderBookItem>();
             if (SelectedItems == null || SelectedItems.Count == 0)
             {
-                UFT_Helper.DialogBoxShow(App.MWindow, App.GetAppString(ResKey.MsgID_Order_Book),
+                UFT_Helper.DialogBoxShow(App.MainWindow, App.GetAppString(ResKey.MsgID_Order_Book),
                    App.GetAppString(ResKey.MSG_unlink_orders), IconType.Information);
 
                 return;
@@ -459,11 +455,11 @@ namespace SyvaDex
             {
                 if (SelectedItems?.Count == 1)
                 {
-                    UFT_Helper.DialogBoxShow(App.MWindow, App.GetAppString(ResKey.MsgID_Order_Book),
+                    UFT_Helper.DialogBoxShow(App.MainWindow, App.GetAppString(ResKey.MsgID_Order_Book),
                  errorMsg, IconType.Information);
                 }
                 else
-                    UFT_Helper.DialogBoxShow(App.MWindow, App.GetAppString(ResKey.MsgID_Order_Book),
+                    UFT_Helper.DialogBoxShow(App.MainWindow, App.GetAppString(ResKey.MsgID_Order_Book),
                  "BLU", IconType.Information);
                 return;
             }
@@ -499,10 +495,10 @@ namespace SyvaDex
             if (lstStr.Count == 0)
             {
                 if (SelectedItems.Count == 1)
-                    UFT_Helper.DialogBoxShow(App.MWindow, App.GetAppString(ResKey.MsgID_Order_Book),
+                    UFT_Helper.DialogBoxShow(App.MainWindow, App.GetAppString(ResKey.MsgID_Order_Book),
                         strErrDetails, IconType.Information);
                 else
-                    UFT_Helper.DialogBoxShow(App.MWindow, App.GetAppString(ResKey.MsgID_Order_Book),
+                    UFT_Helper.DialogBoxShow(App.MainWindow, App.GetAppString(ResKey.MsgID_Order_Book),
                         App.GetAppString(ResKey.MSG0019), IconType.Information);
                 return;
             }
@@ -518,7 +514,7 @@ namespace SyvaDex
                     strOrdernum = string.Format(App.GetAppString(ResKey.MSG_Cancel_Order_Confirn), lstStr.Count);
 
 
-                if (UFT_Helper.DialogBoxShow(App.MWindow,
+                if (UFT_Helper.DialogBoxShow(App.MainWindow,
                         App.GetAppString(ResKey.MsgID_Order_Book),
                         strOrdernum,
                         MsgBoxButtons.OKCancel, IconType.Question) != MessageBoxResult.OK)
@@ -557,7 +553,7 @@ namespace SyvaDex
             if (SelectedItem.PriceType != UFTConstants.ORDER_PRICE_LIMIT &&
                 SelectedItem.OpType != UFTConstants.ORDER_PRICE_LIMIT)
             {
-                UFT_Helper.DialogBoxShow(App.MWindow,
+                UFT_Helper.DialogBoxShow(App.MainWindow,
                     App.GetAppString(ResKey.Invalid_Orders_To_Modify),
                     App.GetAppString(ResKey.MSG_ONLYLIMIT),
                     IconType.Information);
@@ -618,7 +614,7 @@ namespace SyvaDex
             MilaBex.OrderBroker.SendReqToAcceptRejOrder(SelectedItem.OrderNum, true);
             // The success message follows the send call directly. Accept asks for no confirmation;
             // reject does.
-            UFT_Helper.DialogBoxShow(App.MWindow,
+            UFT_Helper.DialogBoxShow(App.MainWindow,
                                       App.GetAppString(ResKey.MsgID_Order_Book),
                                       App.GetAppString(ResKey.MsgID_Accepted_Order) + SelectedItem.OrderNum,
                                       IconType.Checkmark);
@@ -633,7 +629,7 @@ namespace SyvaDex
 
             // The confirmation text is built from a resource string, then the order number, then a
             // literal closing bracket and question mark.
-            if (UFT_Helper.DialogBoxShow(App.MWindow,
+            if (UFT_Helper.DialogBoxShow(App.MainWindow,
                                          App.GetAppString(ResKey.MsgID_Order_Book),
                                          App.GetAppString(ResKey.MSG_REJECT_ORD_CONFIRM) + SelectedItem.OrderNum + ") ?",
                                          MsgBoxButtons.OKCancel,
@@ -642,7 +638,7 @@ namespace SyvaDex
                 return;
 
             MilaBex.OrderBroker.SendReqToAcceptRejOrder(SelectedItem.OrderNum, false);
-            UFT_Helper.DialogBoxShow(App.MWindow,
+            UFT_Helper.DialogBoxShow(App.MainWindow,
                                       App.GetAppString(ResKey.MsgID_Order_Book),
                                       App.GetAppString(ResKey.MSG_REJECTED_ORDER) + SelectedItem.OrderNum,
                                       IconType.Checkmark);

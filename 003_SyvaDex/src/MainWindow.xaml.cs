@@ -9,7 +9,7 @@ using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Docking;
 using DevExpress.Xpf.Docking.Base;
 using DevExpress.Xpf.Editors;
-using NorenApi.NorenConstants;
+using static MilaBex.NorenConstants;
 using NorenBluApi;
 using SyreVex;
 using SyvaDex.UFT_Stores;
@@ -35,21 +35,21 @@ namespace SyvaDex
         {
             InitializeComponent();
             Application.Current.MainWindow = this;
-            DataContext = NorenStores.qxr;
-            NorenStores.qxr.AppName = UFTConfig.aauy(n.cor(-184302188))?.ToString();
-            NorenStores.qxr.AppTitle = UFTConfig.aauq;
-            NorenStores.qxr.pwi = this;
+            DataContext = NorenStores.mainWindowViewModel;
+            NorenStores.mainWindowViewModel.AppName = UFTConfig.GetConfigValue(n.cor(-184302188))?.ToString();
+            NorenStores.mainWindowViewModel.AppTitle = UFTConfig.AppTitle;
+            NorenStores.mainWindowViewModel.pwi = this;
             _ = new SyvaDex.UTF_Helper.WindowResizer(this, puz);
-            NorenStores.qxr.pyb(this);
-            pvx.Children.Add(NorenStores.rdx);
-            pvb.Children.Add(NorenStores.rdy);
-            if (NorenStores.qws.ahgq.Contains(n.cor(-184451570)))
+            NorenStores.mainWindowViewModel.pyb(this);
+            pvx.Children.Add(NorenStores.uftStatusBar);
+            pvb.Children.Add(NorenStores.indxBarCtrl);
+            if (NorenStores.userData.ahgq.Contains(n.cor(-184451570)))
             {
-                pvp.Children.Add(NorenStores.rdz);
-                NorenStores.qxr.ShowTradeTickerBar = NorenStores.qwq.yav(UFTConstants.abce, false);
+                pvp.Children.Add(NorenStores.traderTickerBar);
+                NorenStores.mainWindowViewModel.ShowTradeTickerBar = NorenStores.settingsStore.GetValue(UFTConstants.abce, false);
             }
-            Icon = NorenStores.ainb();
-            UFT_DockWindow.SetOnDestroyCallBack(NorenStores.qxr.pyb);
+            Icon = NorenStores.GetAppIcon();
+            UFT_DockWindow.SetOnDestroyCallBack(NorenStores.mainWindowViewModel.pyb);
             // Input tracking is attached only when UFTConfig.aauf is blank. Otherwise the idle
             // timer is never reset by user input.
             if (string.IsNullOrWhiteSpace(UFTConfig.aauf))
@@ -60,16 +60,16 @@ namespace SyvaDex
             // true starts the countdown immediately.
             idleTimer = new DispatcherTimer
             {
-                Interval = TimeSpan.FromMinutes(NorenStores.qwq.yau(UFTConstants.aaxq, 360)),
+                Interval = TimeSpan.FromMinutes(NorenStores.settingsStore.GetValue(UFTConstants.aaxq, 360)),
                 IsEnabled = true
             };
             idleTimer.Tick += OnIdleTimerTick;
-            NorenStores.qxu = new SyvaDex.UFT_Stores.PluginsLoader(this);
-            if (NorenStores.qws.ahgq.Contains(n.cor(-184451564)))
+            NorenStores.pluginsLoader = new SyvaDex.UFT_Stores.PluginsLoader(this);
+            if (NorenStores.userData.ahgq.Contains(n.cor(-184451564)))
             {
-                NorenStores.qxu.ajae();
+                NorenStores.pluginsLoader.LoadAll();
             }
-            NorenStores.qxr.bShowMasterPos = NorenStores.qxu.afve(n.cor(-184451547));
+            NorenStores.mainWindowViewModel.bShowMasterPos = NorenStores.pluginsLoader.IsPluginLoaded(n.cor(-184451547));
             pve.ToolbarItemLinks.Add(pvf);
             pve.ToolbarItemLinks.Add(pvg);
             pve.ToolbarItemLinks.Add(pvh);
@@ -98,20 +98,20 @@ namespace SyvaDex
 
         private void NotifyLoginAndLoadSymbols()
         {
-            string title = string.Format("Hi " + NorenStores.qws.LoggedInUser, Array.Empty<object>());
+            string title = string.Format("Hi " + NorenStores.userData.LoggedInUser, Array.Empty<object>());
             // A non-blank AppName replaces the user name in the greeting.
-            if (!string.IsNullOrWhiteSpace(NorenStores.qxr.AppName))
+            if (!string.IsNullOrWhiteSpace(NorenStores.mainWindowViewModel.AppName))
             {
-                title = string.Format("Hi " + NorenStores.qxr.AppName, Array.Empty<object>());
+                title = string.Format("Hi " + NorenStores.mainWindowViewModel.AppName, Array.Empty<object>());
             }
-            UFT_Helper.acma(App.fdm, "Market Watch", title, IconType.None);
+            UFT_Helper.acma(App.MainWindow, "Market Watch", title, IconType.None);
             bool marketWatch = MarketWatchStore.aetx(false);
             // The download result is reported only when the list already holds entries.
             if (MarketWatchStore.aetj.Count > 0)
             {
                 if (marketWatch)
                 {
-                    NorenStores.qwk.acig("Update Symbol Details");
+                    NorenStores.uft_GCommands.acig("Update Symbol Details");
                 }
                 else
                 {
@@ -123,18 +123,18 @@ namespace SyvaDex
             {
                 MarketWatchStore.aetx(rfq: true);
             }
-            if (NorenStores.qwd.bIs2FAEnabled)
+            if (NorenStores.Noren_ApiMain.bIs2FAEnabled)
             {
                 // After a delay of 750, an empty ahiv means the two-factor login was not accepted.
                 // Answering 1 to the prompt calls vpt with the re-login message.
-                UFT_Helper.aclv(750, delegate
+                UFT_Helper.RunOnStaThreadWhenReady(750, delegate
                 {
-                    if (string.IsNullOrEmpty(NorenStores.qws.ahiv))
+                    if (string.IsNullOrEmpty(NorenStores.userData.ahiv))
                     {
-                        (NorenStores.rds.rzf as Window)?.Hide();
+                        (NorenStores.NorenWindows.defaultPopup as Window)?.Hide();
                         if (UFT_Helper.acma(null, title, "One or more of your login details were unrecognized by Exchange and/or SEBI. Please try to login again with your unique 2FA", MsgBoxButtons.YesNo, IconType.Error, showCancel: true) == 1)
                         {
-                            NorenStores.qwk.lIIilIliIl11.vpt("2FA Changed, please login again");
+                            NorenStores.uft_GCommands.lIIilIliIl11.vpt("2FA Changed, please login again");
                         }
                     }
                 });
@@ -144,7 +144,7 @@ namespace SyvaDex
         private void OnWindowClosing(object sender, CancelEventArgs e)
         {
             // Closing is cancelled whenever acel returns false.
-            if (!UFT_Exit.acel(ExitType.Normal))
+            if (!UFT_Exit.ExitApplication(ExitType.CLOSE))
             {
                 e.Cancel = true;
             }
@@ -159,7 +159,7 @@ namespace SyvaDex
         {
             try
             {
-                foreach (UFT_DockWindow document in NorenStores.qxr.DocumentList)
+                foreach (UFT_DockWindow document in NorenStores.mainWindowViewModel.DocumentList)
                 {
                     document.OnLayoutRestored();
                 }
@@ -167,7 +167,7 @@ namespace SyvaDex
             }
             catch (Exception ex)
             {
-                UFT_Helper.acmb(ex);
+                UFT_Helper.LogException(ex);
             }
         }
 
@@ -186,7 +186,7 @@ namespace SyvaDex
             // changes to the setting are not picked up.
             if (!put.HasValue)
             {
-                put = NorenStores.qwq.yav(UFTConstants.abar, false);
+                put = NorenStores.settingsStore.GetValue(UFTConstants.abar, false);
             }
             // When the setting is on, docking is cancelled for every item that is not floating.
             // Floating items can still dock.
@@ -245,7 +245,7 @@ namespace SyvaDex
         {
             // An idle tick that arrives while connecting is dropped, and the timer keeps running
             // for the next interval.
-            if (NorenStores.rdw == AppStatus.Connecting)
+            if (NorenStores.AppStatus == AppStatus.Connecting)
             {
                 return;
             }
@@ -256,7 +256,7 @@ namespace SyvaDex
         {
             // No activity is recorded while connecting; the lastInputTicks, lastMousePosition and
             // timer state stay as they were.
-            if (NorenStores.rdw == AppStatus.Connecting)
+            if (NorenStores.AppStatus == AppStatus.Connecting)
             {
                 return;
             }
@@ -309,78 +309,78 @@ namespace SyvaDex
         private void InitializeAfterLoad()
         {
             pwb();
-            NorenStores.qxr.IsRibonMin = NorenStores.qwq.yav(UFTConstants.aayf, true);
-            NorenStores.qxr.IsRibonSimplified = NorenStores.qwq.yav(UFTConstants.aayg, false);
-            NorenStores.qxs?.afsr();
-            NorenStores.qyf?.aeda();
-            NorenStores.rcd?.jzb();
-            NorenStores.qxt?.sgt();
-            NorenStores.qye?.afia();
-            NorenStores.rcm?.aalb();
-            NorenStores.rcn?.aanq();
-            NorenStores.qzz?.hbb();
-            NorenStores.rac?.pcw();
-            NorenStores.qwr.agyz();
-            NorenStores.qwq.yax();
-            pvs.ShowFloatWindowsInTaskbar = UFTConfig.aauk;
+            NorenStores.mainWindowViewModel.IsRibonMin = NorenStores.settingsStore.GetValue(UFTConstants.aayf, true);
+            NorenStores.mainWindowViewModel.IsRibonSimplified = NorenStores.settingsStore.GetValue(UFTConstants.aayg, false);
+            NorenStores.orderBookViewModel?.afsr();
+            NorenStores.fillsBookViewModel?.aeda();
+            NorenStores.cntOrderBookViewModel?.jzb();
+            NorenStores.ofsOrderBookViewModel?.sgt();
+            NorenStores.multiLegOrderBookViewModel?.afia();
+            NorenStores.triggerOrderBookViewModel?.aalb();
+            NorenStores.triggerOrderReportViewModel?.aanq();
+            NorenStores.bluBookViewModel?.hbb();
+            NorenStores.lineBookViewModel?.pcw();
+            NorenStores.uftWorkSpace.agyz();
+            NorenStores.settingsStore.SaveSettings();
+            pvs.ShowFloatWindowsInTaskbar = UFTConfig.FloatWindowsInTaskbar;
             pvs.OwnsFloatWindows = true;
-            NorenStores.rdy.agtr();
-            NorenStores.qxk.aijs();
-            NorenStores.qxl.ykl();
+            NorenStores.indxBarCtrl.agtr();
+            NorenStores.favScripStore.aijs();
+            NorenStores.snapQInstStore.ykl();
             MarketWatchStore.aeuc();
-            UFTFocusAssist.Initialize(NorenStores.qxr.DocumentList);
+            UFTFocusAssist.Initialize(NorenStores.mainWindowViewModel.DocumentList);
             pve.RestoreLayout(UFTConstants.aave + UFTConstants.aawl + n.cor(-184451295));
 
-            bool openOnStart = NorenStores.qwq.yav(UFTConstants.abes, false);
-            if (openOnStart && NorenStores.qws.ahgq.Contains(n.cor(-184451274)))
+            bool openOnStart = NorenStores.settingsStore.GetValue(UFTConstants.abes, false);
+            if (openOnStart && NorenStores.userData.ahgq.Contains(n.cor(-184451274)))
             {
                 UFT_Invoker.acor();
             }
 
             // When the setting is missing, PositionsItem keeps its current value.
-            SettingsItem setting = UFT_SettingStore.actt(UFTConstants.abaa, false);
+            SettingsItem setting = UFT_SettingStore.GetSetting(UFTConstants.abaa, false);
             if (setting != null)
             {
                 PositionsItem.agbg(GeneralConvertor.GetIntValue(setting.Value));
             }
 
-            bool hasBrokerFeature = NorenStores.qws.ahgq.Contains(n.cor(-184456887));
+            bool hasBrokerFeature = NorenStores.userData.ahgq.Contains(n.cor(-184456887));
             if (hasBrokerFeature)
             {
-                NorenStores.qzw?.czr();
-                NorenStores.rcs?.qgg();
-                NorenStores.qxa.adhr();
+                NorenStores.acceptRejectViewModel?.czr();
+                NorenStores.modifyAcceptRejectViewModel?.qgg();
+                NorenStores.bluStore.adhr();
             }
-            UserPrev privilege = NorenStores.qws.UserPrivilege;
+            UserPrev privilege = NorenStores.userData.UserPrivilege;
             // Admin, SubAdmin and Dealer are the privileges counted here. Login and logout
             // subscriptions are added only for them, and only with the same feature check as
             // above.
             bool isManager = privilege == UserPrev.Admin || privilege == UserPrev.SubAdmin || privilege == UserPrev.Dealer;
-            if (isManager && NorenStores.qws.ahgq.Contains(n.cor(-184456887)))
+            if (isManager && NorenStores.userData.ahgq.Contains(n.cor(-184456887)))
             {
                 MilaBex.ReqBroker.AddLoginSubscriptionAll();
                 MilaBex.ReqBroker.AddLogOutSubscriptionAll();
             }
 
-            if (NorenStores.qws.ahgq.Contains(n.cor(-184451880)))
+            if (NorenStores.userData.ahgq.Contains(n.cor(-184451880)))
             {
-                NorenStores.raz?.ssi();
+                NorenStores.onlineUserViewModel?.ssi();
             }
             // Notification sources are loaded only if none are present yet.
-            if (NorenStores.rbi.notificationSrc.Count == 0)
+            if (NorenStores.notificationWinViewModel.notificationSrc.Count == 0)
             {
-                NorenStores.rbi.scp();
+                NorenStores.notificationWinViewModel.scp();
             }
-            if (NorenStores.qwq.yav(UFTConstants.abak, false))
+            if (NorenStores.settingsStore.GetValue(UFTConstants.abak, false))
             {
                 pvu.CaptionLocation = CaptionLocation.Bottom;
             }
             // The loaded flag is set before the greeting and the symbol refresh run.
-            NorenStores.qxr.bMainWindowLoaded = true;
-            NorenStores.qxj.qux();
+            NorenStores.mainWindowViewModel.bMainWindowLoaded = true;
+            NorenStores.norenLinkStore.qux();
             MarketWatchStore.aixy();
             NotifyLoginAndLoadSymbols();
-            PerfMonitor.uts(n.cor(-184457205));
+            PerfMonitor.PerfStop(n.cor(-184457205));
         }
     }
 }

@@ -14,7 +14,6 @@ using System.Threading;
 using NorenRTD;
 using DevExpress.Xpf.Ribbon;
 using OmsProtos;
-using SyvaDex.ViewModels;
 using DevExpress.Xpf.Docking;
 using DevExpress.Xpf.Layout.Core;
 using SyvaDex;
@@ -89,12 +88,12 @@ namespace SyvaDex
 
             // Theme names are copied into a new list, so later changes to the store's keys do not
             // reach ThemeList.
-            ThemeList = new List<string>(NorenStores.qwq.yaq.Keys);
+            ThemeList = new List<string>(NorenStores.settingsStore.ThemeNames.Keys);
 
             DocumentList = new ObservableCollection<UFT_DockWindow> { };
             pwq = new Dictionary<string, string>();
-            bEnableNotification = NorenStores.qwq.yav(UFTConstants.aazq, true);
-            bShowStsBar = NorenStores.qwq.yav(UFTConstants.aayv, true);
+            bEnableNotification = NorenStores.settingsStore.GetValue(UFTConstants.aazq, true);
+            bShowStsBar = NorenStores.settingsStore.GetValue(UFTConstants.aayv, true);
 
             // Status-bar visibility is read from the saved settings before the lock rule below; if
             // the settings return null, every item keeps its default of visible.
@@ -104,7 +103,7 @@ namespace SyvaDex
 
             // The circuit-limit display is turned on when either value is present and is never
             // turned off again in this constructor.
-            if (NorenStores.qws.ahgq.Contains("ValCA") || NorenStores.qws.ahgq.Contains("ValJK"))
+            if (NorenStores.userData.ahgq.Contains("ValCA") || NorenStores.userData.ahgq.Contains("ValJK"))
             {
                 bIsCktLimitVisible = true;
             }
@@ -121,7 +120,7 @@ namespace SyvaDex
                 if (_showScripBasket == value)
                     return;
                 _showScripBasket = value;
-                frd(nameof(bShowScripBasket));
+                OnPropertyChanged(nameof(bShowScripBasket));
             }
         }
         public bool bShowOBMain
@@ -132,17 +131,17 @@ namespace SyvaDex
                 if (_showOBMain == value)
                     return;
                 _showOBMain = value;
-                frd(nameof(bShowOBMain));
+                OnPropertyChanged(nameof(bShowOBMain));
             }
         }
         /// <summary>
         /// Touchline is treated as enabled whenever an endpoint string is configured; the clock
         /// tick uses the same test when it checks broker status.
         /// </summary>
-        public bool bTchLineEnable { get => !string.IsNullOrEmpty(NorenStores.qwd._touchline_endpoint); }
+        public bool bTchLineEnable { get => !string.IsNullOrEmpty(NorenStores.Noren_ApiMain._touchline_endpoint); }
         // Application Icon
-        public ImageSource appIcon { get => NorenStores.ainb(); }
-        public ObservableCollection<string> WorkspaceNames { get => NorenStores.qwr.WorkspaceNames; }
+        public ImageSource appIcon { get => NorenStores.GetAppIcon(); }
+        public ObservableCollection<string> WorkspaceNames { get => NorenStores.uftWorkSpace.WorkspaceNames; }
         public string SelectedWorkSpace
         {
             get => _selectedWorkSpace;
@@ -151,7 +150,7 @@ namespace SyvaDex
                 if (string.Equals(_selectedWorkSpace, value, StringComparison.Ordinal))
                     return;
                 _selectedWorkSpace = value;
-                frd(nameof(SelectedWorkSpace));
+                OnPropertyChanged(nameof(SelectedWorkSpace));
             }
         }
         public ObservableCollection<UFT_DockWindow> DocumentList
@@ -162,7 +161,7 @@ namespace SyvaDex
                 if (Equals(_documentList, value))
                     return;
                 _documentList = value;
-                frd(nameof(DocumentList));
+                OnPropertyChanged(nameof(DocumentList));
             }
         }
         public List<string> ThemeList
@@ -173,7 +172,7 @@ namespace SyvaDex
                 if (Equals(_themeList, value))
                     return;
                 _themeList = value;
-                frd(nameof(ThemeList));
+                OnPropertyChanged(nameof(ThemeList));
             }
         }
         public string AppTitle
@@ -184,7 +183,7 @@ namespace SyvaDex
                 if (string.Equals(_appTitle, value, StringComparison.Ordinal))
                     return;
                 _appTitle = value;
-                frd(nameof(AppTitle));
+                OnPropertyChanged(nameof(AppTitle));
             }
         }
         public string AppName
@@ -195,10 +194,10 @@ namespace SyvaDex
                 if (string.Equals(_appName, value, StringComparison.Ordinal))
                     return;
                 _appName = value;
-                frd(nameof(AppName));
+                OnPropertyChanged(nameof(AppName));
             }
         }
-        public string LoggedInUser { get => NorenStores.qws.LoggedInUser; }
+        public string LoggedInUser { get => NorenStores.userData.LoggedInUser; }
         public bool bNewNotify
         {
             get => _newNotify;
@@ -207,7 +206,7 @@ namespace SyvaDex
                 if (_newNotify == value)
                     return;
                 _newNotify = value;
-                frd(nameof(bNewNotify));
+                OnPropertyChanged(nameof(bNewNotify));
             }
         }
         public bool IsRibonMin
@@ -218,7 +217,7 @@ namespace SyvaDex
                 if (_isRibbonMin == value)
                     return;
                 _isRibbonMin = value;
-                frd(nameof(IsRibonMin));
+                OnPropertyChanged(nameof(IsRibonMin));
             }
         }
         public string IsHidden
@@ -229,7 +228,7 @@ namespace SyvaDex
                 if (string.Equals(_isHidden, value, StringComparison.Ordinal))
                     return;
                 _isHidden = value;
-                frd(nameof(IsHidden));
+                OnPropertyChanged(nameof(IsHidden));
             }
         }
         public bool IsRibonSimplified
@@ -240,7 +239,7 @@ namespace SyvaDex
                 if (_isRibbonSimplified == value)
                     return;
                 _isRibbonSimplified = value;
-                frd(nameof(IsRibonSimplified));
+                OnPropertyChanged(nameof(IsRibonSimplified));
             }
         }
 
@@ -252,7 +251,7 @@ namespace SyvaDex
                 if (_allowLock == value)
                     return;
                 _allowLock = value;
-                frd(nameof(bAllowLock));
+                OnPropertyChanged(nameof(bAllowLock));
             }
         }
         public bool bIsOffline
@@ -263,7 +262,7 @@ namespace SyvaDex
                 if (_isOffline == value)
                     return;
                 _isOffline = value;
-                frd(nameof(bIsOffline));
+                OnPropertyChanged(nameof(bIsOffline));
             }
         }
         public bool bIsBrokerDown
@@ -274,7 +273,7 @@ namespace SyvaDex
                 if (_isBrokerDown == value)
                     return;
                 _isBrokerDown = value;
-                frd(nameof(bIsBrokerDown));
+                OnPropertyChanged(nameof(bIsBrokerDown));
             }
         }
         public int bIsNorenLinkServerDown
@@ -285,7 +284,7 @@ namespace SyvaDex
                 if (_norenLinkServerDown == value)
                     return;
                 _norenLinkServerDown = value;
-                frd(nameof(bIsNorenLinkServerDown));
+                OnPropertyChanged(nameof(bIsNorenLinkServerDown));
             }
         }
         public bool bIsCktLimitVisible
@@ -296,7 +295,7 @@ namespace SyvaDex
                 if (_isCktLimitVisible == value)
                     return;
                 _isCktLimitVisible = value;
-                frd(nameof(bIsCktLimitVisible));
+                OnPropertyChanged(nameof(bIsCktLimitVisible));
             }
         }
         public RelayCommand cmdMin
@@ -307,7 +306,7 @@ namespace SyvaDex
                 if (Equals(_cmdMin, value))
                     return;
                 _cmdMin = value;
-                frd(nameof(cmdMin));
+                OnPropertyChanged(nameof(cmdMin));
             }
         }
         public RelayCommand cmdMax
@@ -318,7 +317,7 @@ namespace SyvaDex
                 if (Equals(_cmdMax, value))
                     return;
                 _cmdMax = value;
-                frd(nameof(cmdMax));
+                OnPropertyChanged(nameof(cmdMax));
             }
         }
         public RelayCommand cmdClose
@@ -329,7 +328,7 @@ namespace SyvaDex
                 if (Equals(_cmdClose, value))
                     return;
                 _cmdClose = value;
-                frd(nameof(cmdClose));
+                OnPropertyChanged(nameof(cmdClose));
             }
         }
         public RelayCommand cmdLoadWorkSpace
@@ -340,7 +339,7 @@ namespace SyvaDex
                 if (Equals(_cmdLoadWorkSpace, value))
                     return;
                 _cmdLoadWorkSpace = value;
-                frd(nameof(cmdLoadWorkSpace));
+                OnPropertyChanged(nameof(cmdLoadWorkSpace));
             }
         }
         public RelayCommand cmdDockAllWin
@@ -351,7 +350,7 @@ namespace SyvaDex
                 if (Equals(_cmdDockAllWin, value))
                     return;
                 _cmdDockAllWin = value;
-                frd(nameof(cmdDockAllWin));
+                OnPropertyChanged(nameof(cmdDockAllWin));
             }
         }
         public RelayCommand cmdQuickAToolbar
@@ -362,7 +361,7 @@ namespace SyvaDex
                 if (Equals(_cmdQuickAToolbar, value))
                     return;
                 _cmdQuickAToolbar = value;
-                frd(nameof(cmdQuickAToolbar));
+                OnPropertyChanged(nameof(cmdQuickAToolbar));
             }
         }
         public bool bEnableNotification
@@ -373,7 +372,7 @@ namespace SyvaDex
                 if (_enableNotification == value)
                     return;
                 _enableNotification = value;
-                frd(nameof(bEnableNotification));
+                OnPropertyChanged(nameof(bEnableNotification));
             }
         }
         public string SystemTime
@@ -384,7 +383,7 @@ namespace SyvaDex
                 if (string.Equals(_systemTime, value, StringComparison.Ordinal))
                     return;
                 _systemTime = value;
-                frd(nameof(SystemTime));
+                OnPropertyChanged(nameof(SystemTime));
             }
         }
         public bool bShowUserId
@@ -395,7 +394,7 @@ namespace SyvaDex
                 if (_showUserId == value)
                     return;
                 _showUserId = value;
-                frd(nameof(bShowUserId));
+                OnPropertyChanged(nameof(bShowUserId));
             }
         }
         public bool bShowAppName
@@ -406,7 +405,7 @@ namespace SyvaDex
                 if (_showAppName == value)
                     return;
                 _showAppName = value;
-                frd(nameof(bShowAppName));
+                OnPropertyChanged(nameof(bShowAppName));
             }
         }
         public bool bShowTime
@@ -417,7 +416,7 @@ namespace SyvaDex
                 if (_showTime == value)
                     return;
                 _showTime = value;
-                frd(nameof(bShowTime));
+                OnPropertyChanged(nameof(bShowTime));
             }
         }
         public bool bShowWSpace
@@ -428,7 +427,7 @@ namespace SyvaDex
                 if (_showWSpace == value)
                     return;
                 _showWSpace = value;
-                frd(nameof(bShowWSpace));
+                OnPropertyChanged(nameof(bShowWSpace));
             }
         }
         public bool bShowAlert
@@ -439,7 +438,7 @@ namespace SyvaDex
                 if (_showAlert == value)
                     return;
                 _showAlert = value;
-                frd(nameof(bShowAlert));
+                OnPropertyChanged(nameof(bShowAlert));
             }
         }
         public bool bShowDiagno
@@ -450,7 +449,7 @@ namespace SyvaDex
                 if (_showDiagno == value)
                     return;
                 _showDiagno = value;
-                frd(nameof(bShowDiagno));
+                OnPropertyChanged(nameof(bShowDiagno));
             }
         }
         public bool bShowLock
@@ -461,7 +460,7 @@ namespace SyvaDex
                 if (_showLock == value)
                     return;
                 _showLock = value;
-                frd(nameof(bShowLock));
+                OnPropertyChanged(nameof(bShowLock));
             }
         }
         public bool bShowOpView
@@ -472,7 +471,7 @@ namespace SyvaDex
                 if (_showOpView == value)
                     return;
                 _showOpView = value;
-                frd(nameof(bShowOpView));
+                OnPropertyChanged(nameof(bShowOpView));
             }
         }
         public bool bShowPref
@@ -483,7 +482,7 @@ namespace SyvaDex
                 if (_showPref == value)
                     return;
                 _showPref = value;
-                frd(nameof(bShowPref));
+                OnPropertyChanged(nameof(bShowPref));
             }
         }
         public bool bShowNorenLink
@@ -494,7 +493,7 @@ namespace SyvaDex
                 if (_showNorenLink == value)
                     return;
                 _showNorenLink = value;
-                frd(nameof(bShowNorenLink));
+                OnPropertyChanged(nameof(bShowNorenLink));
             }
         }
         public bool bShowStsBar
@@ -505,7 +504,7 @@ namespace SyvaDex
                 if (_showStsBar == value)
                     return;
                 _showStsBar = value;
-                frd(nameof(bShowStsBar));
+                OnPropertyChanged(nameof(bShowStsBar));
             }
         }
         public bool ShowTradeTickerBar
@@ -516,7 +515,7 @@ namespace SyvaDex
                 if (_showTradeTickerBar == value)
                     return;
                 _showTradeTickerBar = value;
-                frd(nameof(ShowTradeTickerBar));
+                OnPropertyChanged(nameof(ShowTradeTickerBar));
             }
         }
 
@@ -528,7 +527,7 @@ namespace SyvaDex
                 if (_showPaymentGateWay == value)
                     return;
                 _showPaymentGateWay = value;
-                frd(nameof(ShowPaymentGateWay));
+                OnPropertyChanged(nameof(ShowPaymentGateWay));
             }
         }
 
@@ -540,7 +539,7 @@ namespace SyvaDex
                 if (_showBackOffice == value)
                     return;
                 _showBackOffice = value;
-                frd(nameof(ShowBackOffice));
+                OnPropertyChanged(nameof(ShowBackOffice));
             }
         }
 
@@ -552,7 +551,7 @@ namespace SyvaDex
                 if (_showMasterPos == value)
                     return;
                 _showMasterPos = value;
-                frd(nameof(bShowMasterPos));
+                OnPropertyChanged(nameof(bShowMasterPos));
             }
         }
 
@@ -568,7 +567,7 @@ namespace SyvaDex
                 if (pxz == value)
                     return;
                 pxz = value;
-                frd(nameof(bMainWindowLoaded));
+                OnPropertyChanged(nameof(bMainWindowLoaded));
                 if (bMainWindowLoaded)
                     NorenHandlerData.quj = DispatcherPriority.Background;
             }
@@ -592,7 +591,7 @@ namespace SyvaDex
         /// </summary>
         public void pyb()
         {
-            var airr = NorenStores.qwq.aira();
+            var airr = NorenStores.settingsStore.aira();
             if (airr == null) { return; }
             bShowUserId = airr.Contains("BtnU")
                 ? true
@@ -692,7 +691,7 @@ namespace SyvaDex
             {
                 if (item is WebCharts entry)
                 {
-                    var showTheme = NorenStores.qwq.airb();
+                    var showTheme = NorenStores.settingsStore.airb();
                     if (showTheme != entry.ahso)
                     {
                         entry.ahso = showTheme;
@@ -703,9 +702,9 @@ namespace SyvaDex
         }
         private void OnClockTimerTick(object sender, EventArgs e)
         {
-            // The tick does nothing until App.fdm is set, so no status is reported while startup
+            // The tick does nothing until App.MainWindow is set, so no status is reported while startup
             // is still in progress.
-            if (App.fdm == null) { return; }
+            if (App.MainWindow == null) { return; }
             if (AppNetWork.IsNetWorkAvailable)
             {
                 bIsOffline = false;
@@ -713,7 +712,7 @@ namespace SyvaDex
                 // reconnect and the session refresh is scheduled with a 5000 delay. The -1 state
                 // at startup does not trigger it.
                 if (_networkState == 0)
-                    UFT_Helper.aclv.Invoke(5000, () => NorenStores.qws.ajei());
+                    UFT_Helper.RunOnStaThreadWhenReady.Invoke(5000, () => NorenStores.userData.ajei());
                 // The broker counts as down if feed, order or request is down, or if touchline is
                 // down while an endpoint is configured. Touchline is ignored when no endpoint is
                 // set.
@@ -721,7 +720,7 @@ namespace SyvaDex
                     !NorenUtils.GetOrdBrokerStatus() ||
                     !NorenUtils.GetReqBrokerStatus() ||
                     (!NorenUtils.GetTchLineBrokerStatus()
-                    && !string.IsNullOrEmpty(NorenStores.qwd._touchline_endpoint)))
+                    && !string.IsNullOrEmpty(NorenStores.Noren_ApiMain._touchline_endpoint)))
                 {
                     bIsBrokerDown = true;
                 }
@@ -750,7 +749,7 @@ namespace SyvaDex
         }
         private void LoadSelectedWorkSpace()
         {
-            NorenStores.qwr.agyy(NorenStores.qxr.SelectedWorkSpace);
+            NorenStores.uftWorkSpace.agyy(NorenStores.mainWindowViewModel.SelectedWorkSpace);
             SyvaDex.UFT_Stores.MarketWatchStore.aeuc();
         }
         /// <summary>
@@ -837,7 +836,7 @@ namespace SyvaDex
             if (sender is BarButtonItem item)
             {
                 _lastLaunchedItem = item.Content.ToString();
-                NorenStores.qxr.pyb(_lastLaunchedItem);
+                NorenStores.mainWindowViewModel.pyb(_lastLaunchedItem);
             }
         }
 
@@ -901,20 +900,20 @@ namespace SyvaDex
                         {
                             isReadOnly = true;
                         }
-                        if (NorenStores.qws.UserPrivilege == NorenConstants.UserPrev.Admin)
+                        if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.Admin)
                         {
                             // Admins get a URL built here with the session token, encoded in
                             // Base64 after the separator. Other users go through UFT_Invoker.acod
                             // instead.
-                            var paramwithtoken = "uid=" + NorenStores.qws.LoggedInUser + "&uname="
-                                    + NorenStores.qws.LoggedInUser
+                            var paramwithtoken = "uid=" + NorenStores.userData.LoggedInUser + "&uname="
+                                    + NorenStores.userData.LoggedInUser
                                     + "&actid="
                                     + ent.UserSessOtp
                                     + "&susertoken="
-                                    + NorenStores.qws.ahjm() + "HR" + Parameters;
+                                    + NorenStores.userData.ahjm() + "HR" + Parameters;
                             var CompleteUrl = Url + "AS" + NorenUtils.GetBase64Encode(paramwithtoken);
                             UFT_Helper.acma("Used LaunchWeb " + _lastLaunchedItem + " as Administrator "
-                                + NorenStores.qws.LoggedInUser, string.Empty, NorenConstants.LogMsgType.Info);
+                                + NorenStores.userData.LoggedInUser, string.Empty, NorenConstants.LogMsgType.Info);
                             if (isReadOnly)
                             {
                                 UFT_Invoker.acoe(_lastLaunchedItem, CompleteUrl);
@@ -929,15 +928,15 @@ namespace SyvaDex
                     }
                     else
                     {
-                        var paramwithtoken = "uid=" + NorenStores.qws.LoggedInUser + "&uname="
+                        var paramwithtoken = "uid=" + NorenStores.userData.LoggedInUser + "&uname="
                                 + Node
                                 + "&actid="
                                 + ent.UserSessOtp
                                 + "&susertoken="
-                                + NorenStores.qws.ahjm() + "HR" + Parameters;
+                                + NorenStores.userData.ahjm() + "HR" + Parameters;
                         var CompleteUrl = Url + "AS" + NorenUtils.GetBase64Encode(paramwithtoken);
                         UFT_Helper.acma("Used LaunchWeb As RowBranch " + Node, string.Empty, NorenConstants.LogMsgType.Info);
-                        if (NorenStores.qws.ajdq())
+                        if (NorenStores.userData.ajdq())
                             UFT_Invoker.acoe("HRURL", CompleteUrl);
                         else
                             ApiUtils.Safe_StartProcess(CompleteUrl);
@@ -963,10 +962,10 @@ namespace SyvaDex
             if (!bEnableNotification)
                 return;
             if (string.IsNullOrEmpty(pcsg)) { return; }
-            if (NorenStores.rdw == NorenConstants.AppStatus.Trading) { return; }
-            if (NorenStores.rds.rzg == null)
-                NorenStores.rds.rzg = new PopupAlerts();
-            NorenStores.rds.rzg.uxx(pcsg);
+            if (NorenStores.AppStatus == NorenConstants.AppStatus.Trading) { return; }
+            if (NorenStores.NorenWindows.popupAlerts == null)
+                NorenStores.NorenWindows.popupAlerts = new PopupAlerts();
+            NorenStores.NorenWindows.popupAlerts.uxx(pcsg);
         }
         #endregion
 
@@ -982,13 +981,13 @@ namespace SyvaDex
                 if (pydb == null)  // Safety check
                     return false;
 
-                NorenStores.rds.ryh.pvs.DockController.RemovePanel(pydb);
+                NorenStores.NorenWindows.mainWindow.pvs.DockController.RemovePanel(pydb);
                 DocumentList.Remove(pydb);
-                NorenStores.qwr.agyp.Remove(pydb.WinCaption);
+                NorenStores.uftWorkSpace.agyp.Remove(pydb.WinCaption);
             }
             catch (Exception ex)
             {
-                UFT_Helper.acmb(ex);
+                UFT_Helper.LogException(ex);
             }
             return true;
         }
@@ -1000,7 +999,7 @@ namespace SyvaDex
         public void pyb(bool showNoshTickerBar)
         {
             ShowTradeTickerBar = showNoshTickerBar;
-            NorenStores.qwq.yau(UFTConstants.abce
+            NorenStores.settingsStore.SetValue(UFTConstants.abce
                 , showNoshTickerBar, false);
         }
     }

@@ -1,7 +1,6 @@
 using DevExpress.Xpf.Core;
 using DevExpress.XtraExport;
 using DevExpress.XtraPrinting;
-using DocumentFormat.OpenXml.Drawing;
 using MilaBex;
 using SyreVex;
 using System;
@@ -12,6 +11,7 @@ using System.Security.Cryptography;
 using System.Windows;
 using System.Windows.Controls;
 using SyvaDex.UFT_Stores;
+using DocumentFormat.OpenXml.Drawing;
 
 namespace SyvaDex;
 
@@ -27,13 +27,13 @@ public sealed partial class NSLBReportWin : UFT_DockWindow
     public NSLBReportWin()
     {
         InitializeComponent();
-        if (NorenStores.qzd == null)
+        if (NorenStores.nslbReportWindowViewModel == null)
         {
-            NorenStores.qzd = new NSLBReportWindowViewModel();
+            NorenStores.nslbReportWindowViewModel = new NSLBReportWindowViewModel();
         }
-        // The view model is created once and kept in NorenStores.qzd. Later windows reuse it, and
+        // The view model is created once and kept in NorenStores.nslbReportWindowViewModel. Later windows reuse it, and
         // Attach points it at the newest window.
-        base.DataContext = ViewModel = NorenStores.qzd;
+        base.DataContext = ViewModel = NorenStores.nslbReportWindowViewModel;
         ViewModel.Attach(this);
 
         entityViewer.nfo();
@@ -56,7 +56,7 @@ public sealed partial class NSLBReportWin : UFT_DockWindow
     {
         // Without the role the window is refused with a message, and base.BeforeInvokeDockWindow
         // is not called.
-        if (!NorenStores.qws.ahgh.Contains("AfterTradeSLBM61"))
+        if (!NorenStores.userData.ahgh.Contains("AfterTradeSLBM61"))
         {
             UFT_Helper.acma(null, "Don't have access for this window.Screen 'AfterTrdSlbn61'.", "NotEnoughPriv", NorenConstants.IconType.NoAccess);
             return false;

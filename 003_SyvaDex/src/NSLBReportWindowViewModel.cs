@@ -51,7 +51,7 @@ public sealed class NSLBReportWindowViewModel : BaseWinViewModel
 
         cmdBtnAll = new RelayCommand(OnBtnAll);
 
-        if (NorenStores.qws.UserPrivilege == NorenConstants.UserPrev.PCUser)
+        if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.PCUser)
         {
             // A null Accounts makes the lifted comparison false, so the single-account setup is
             // skipped.
@@ -188,7 +188,7 @@ public sealed class NSLBReportWindowViewModel : BaseWinViewModel
     {
         get
         {
-            return NorenStores.qwx.nkc();
+            return NorenStores.entityStore.nkc();
         }
     }
     public NorenConstants.EntityType CurrentEntityType
@@ -262,7 +262,7 @@ public sealed class NSLBReportWindowViewModel : BaseWinViewModel
 
             // Needs Attach to have run for users who are not PCUser, since reportWin is
             // dereferenced here.
-            if (NorenStores.qws.UserPrivilege != NorenConstants.UserPrev.PCUser)
+            if (NorenStores.userData.UserPrivilege != NorenConstants.UserPrev.PCUser)
             {
                 reportWin.entityViewer.nfm(!refreshAll);
             }
@@ -287,20 +287,20 @@ public sealed class NSLBReportWindowViewModel : BaseWinViewModel
         if (entityType == NorenConstants.EntityType.Branch)
         {
             bRefreshAll = false;
-            NorenStores.qwg.GetBrokerTrade(OnTradeResponse, id, RequestNumber.ToString());
+            NorenStores.reqBroker.GetBrokerTrade(OnTradeResponse, id, RequestNumber.ToString());
             return;
         }
         if (entityType == NorenConstants.EntityType.BA)
         {
             bRefreshAll = false;
-            NorenStores.qwg.GetAccountTrade(OnTradeResponse, id, RequestNumber.ToString());
+            NorenStores.reqBroker.GetAccountTrade(OnTradeResponse, id, RequestNumber.ToString());
             return;
         }
         // Any other entity type still clears the list and advances the tag, but sends no request.
         if (entityType == NorenConstants.EntityType.Region)
         {
             bRefreshAll = false;
-            NorenStores.qwg.GetRegionTrade(OnTradeResponse, id, RequestNumber.ToString());
+            NorenStores.reqBroker.GetRegionTrade(OnTradeResponse, id, RequestNumber.ToString());
         }
     }
 
@@ -317,7 +317,7 @@ public sealed class NSLBReportWindowViewModel : BaseWinViewModel
         {
             num = RequestNumber;
             RequestNumber = num + 1L;
-            NorenStores.qwg.NSLBTradeAll(OnTradeResponse, RequestNumber.ToString());
+            NorenStores.reqBroker.NSLBTradeAll(OnTradeResponse, RequestNumber.ToString());
         }
         else
         {

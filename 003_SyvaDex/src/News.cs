@@ -3,11 +3,11 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Data;
 using DevExpress.Xpf.RichEdit;
-using Microsoft.Web.WebView2.Core;
-using Microsoft.Web.WebView2.Wpf;
 using MilaBex;
 using ProtoBuf;
 using static MilaBex.NorenConstants;
+using Microsoft.Web.WebView2.Core;
+using Microsoft.Web.WebView2.Wpf;
 
 namespace SyvaDex
 {

@@ -1,5 +1,4 @@
 using System;
-using NorenRestApiWrapper.WSS;
 using SyreVex;
 using DevExpress.Xpf.Core.Serialization;
 using System.ComponentModel;

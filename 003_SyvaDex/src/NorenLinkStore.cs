@@ -6,13 +6,13 @@ using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Threading.Tasks;
 using System.Windows;
-using DocumentFormat.OpenXml;
-using DocumentFormat.OpenXml.Packaging;
-using DocumentFormat.OpenXml.Spreadsheet;
 using MilaBex;
 using SyreVex;
 using NorenRTD;
 using SyvaDex.NamedPipeServer;
+using DocumentFormat.OpenXml;
+using DocumentFormat.OpenXml.Packaging;
+using DocumentFormat.OpenXml.Spreadsheet;
 
 namespace SyvaDex;
 
@@ -147,7 +147,7 @@ public sealed class NorenLinkStore
                     Application.Current.Dispatcher.Invoke(delegate
                     {
                         UFT_Helper.acma(n.cor(-184444893), string.Empty, MilaBex.NorenConstants.LogMsgType.Error);
-                        NorenStores.qxr.bIsNorenLinkServerDown = 1;
+                        NorenStores.mainWindowViewModel.bIsNorenLinkServerDown = 1;
                     });
                 }
                 catch (Exception ex)
@@ -164,7 +164,7 @@ public sealed class NorenLinkStore
             SetClientConnected(true);
             // The server state field takes 0 after a disconnect, 1 once the server has started,
             // and 2 while a client is connected.
-            NorenStores.qxr.bIsNorenLinkServerDown = 2;
+            NorenStores.mainWindowViewModel.bIsNorenLinkServerDown = 2;
             UFT_Helper.acma(n.cor(-184443259), string.Empty, MilaBex.NorenConstants.LogMsgType.Error);
         }
 
@@ -173,7 +173,7 @@ public sealed class NorenLinkStore
             // The order matters: the flag is cleared first so price pushes stop before the server
             // is touched and the subscriptions are reset.
             SetClientConnected(false);
-            NorenStores.qxr.bIsNorenLinkServerDown = 0;
+            NorenStores.mainWindowViewModel.bIsNorenLinkServerDown = 0;
             LinkServer.__n499ecf4d359b036b1a53a70c();
             ResetSubscriptions();
             UFT_Helper.acma(n.cor(-184443213), string.Empty, MilaBex.NorenConstants.LogMsgType.Error);
@@ -303,7 +303,7 @@ public sealed class NorenLinkStore
             }
             catch (Exception ex)
             {
-                UFT_Helper.acmb(ex);
+                UFT_Helper.LogException(ex);
             }
         }
 
@@ -327,7 +327,7 @@ public sealed class NorenLinkStore
             }
             catch (Exception ex)
             {
-                UFT_Helper.acmb(ex);
+                UFT_Helper.LogException(ex);
             }
         }
 
@@ -352,7 +352,7 @@ public sealed class NorenLinkStore
             }
             catch (Exception ex)
             {
-                UFT_Helper.acmb(ex);
+                UFT_Helper.LogException(ex);
             }
         }
 
@@ -1238,7 +1238,7 @@ public sealed class NorenLinkStore
 
         public void UpdateExcelFilePath()
         {
-            SetExcelFilePath(Path.Combine(UFTConstants.aave, UFTConstants.aawr + n.cor(-184386852) + NorenStores.qws.LoggedInUser + n.cor(-184444557)));
+            SetExcelFilePath(Path.Combine(UFTConstants.aave, UFTConstants.aawr + n.cor(-184386852) + NorenStores.userData.LoggedInUser + n.cor(-184444557)));
         }
 
         public void EnsureServerRunning()
@@ -1247,15 +1247,15 @@ public sealed class NorenLinkStore
             {
                 // Nothing is started unless the real-time data server is found registered next to
                 // this executable.
-                if (NorenStores.qxj.IsRtdServerInstalled())
+                if (NorenStores.norenLinkStore.IsRtdServerInstalled())
                 {
                     // The server is only started when no client is connected and the state is not
                     // 1, which avoids a second start while one is already up.
-                    if (!IsClientConnected() && NorenStores.qxr.bIsNorenLinkServerDown != 1)
+                    if (!IsClientConnected() && NorenStores.mainWindowViewModel.bIsNorenLinkServerDown != 1)
                     {
-                        NorenStores.qxj.StartPipeServer();
+                        NorenStores.norenLinkStore.StartPipeServer();
                     }
-                    NorenStores.qxj.CheckRegistration();
+                    NorenStores.norenLinkStore.CheckRegistration();
                 }
             }
             catch (Exception)

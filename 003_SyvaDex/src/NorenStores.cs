@@ -13,7 +13,7 @@ namespace SyvaDex
     /// Process-wide holder of the API clients, data stores and screen models, shared by all
     /// windows.
     /// </summary>
-    internal static class NorenStores
+    internal static partial class NorenStores
     {
         #region NORENAPI
         public static MilaBex.NorenApiMain Noren_ApiMain;

@@ -7,18 +7,12 @@ using DevExpress.Xpf.Core;
 using System.Windows.Controls;
 using SyvaDex.UFT_Stores;
 using DevExpress.Xpf.PropertyGrid.Internal;
-using NorenExcelPlugin;
-using QRCoder;
-using NorenAppUpdater;
 using FontAwesome.Sharp;
 using System.Web;
 using System.Runtime.CompilerServices;
-using SyvaDex.DataObjects;
-using NorenTrader;
 using SyvaDex.CustomControls;
 using Microsoft.Win32;
-using NorenTrader.Trends;
-using static SyvaDex.TickerDataTemplateSelector;
+using QRCoder;
 
 namespace SyvaDex
 {

@@ -9,7 +9,6 @@ using NorenBluApi;
 using System.Collections.Generic;
 using MilaBex;
 using OmsProtos;
-using UFT_Interaction;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -36,8 +35,8 @@ namespace SyvaDex
             {
                 if (isError)
                 {
-                    if (NorenStores.qzt != null) NorenStores.qzt.EnableCreateBasketBtn = true;
-                    if (NorenStores.rbr != null) NorenStores.rbr.EnableCreateBasketBtn = true;
+                    if (NorenStores.bluCreateBasketViewModel != null) NorenStores.bluCreateBasketViewModel.EnableCreateBasketBtn = true;
+                    if (NorenStores.bluSpreadViewModel != null) NorenStores.bluSpreadViewModel.EnableCreateBasketBtn = true;
                     return;
                 }
 
@@ -55,12 +54,12 @@ namespace SyvaDex
                     }
                     if (payload.Contains(n.cor(-184411966)))
                     {
-                        NorenStores.qxa.aixg(basketOrderId);
+                        NorenStores.bluStore.aixg(basketOrderId);
                         if (parts != null)
                         {
                             // The second pipe-separated field goes to aiws with the basket id; for
                             // a payload "x|y" that is "y".
-                            NorenStores.qxa.aiws(parts[1], basketOrderId);
+                            NorenStores.bluStore.aiws(parts[1], basketOrderId);
                         }
                     }
                 }
@@ -75,8 +74,8 @@ namespace SyvaDex
             {
                 if (isError)
                 {
-                    if (NorenStores.qzt != null) NorenStores.qzt.EnableCreateBasketBtn = true;
-                    if (NorenStores.rbr != null) NorenStores.rbr.EnableCreateBasketBtn = true;
+                    if (NorenStores.bluCreateBasketViewModel != null) NorenStores.bluCreateBasketViewModel.EnableCreateBasketBtn = true;
+                    if (NorenStores.bluSpreadViewModel != null) NorenStores.bluSpreadViewModel.EnableCreateBasketBtn = true;
                 }
             });
         }
@@ -91,9 +90,9 @@ namespace SyvaDex
             {
                 if (isError == true)
                 {
-                    if (NorenStores.qzv != null)
+                    if (NorenStores.bluCreateSublineViewModel != null)
                     {
-                        NorenStores.qzv.EnableCreateSubLineBtn = true;
+                        NorenStores.bluCreateSublineViewModel.EnableCreateSubLineBtn = true;
                     }
                     return;
                 }
@@ -101,7 +100,7 @@ namespace SyvaDex
                 {
                     string errorMessage = n.cor(-184441060) + basketAck.RejReason;
                     UFT_Helper.acma(errorMessage, n.cor(-184440962), NorenConstants.LogMsgType.Error);
-                    NorenStores.qxa.adhk(errorMessage, false, true);
+                    NorenStores.bluStore.adhk(errorMessage, false, true);
                 }
             });
         }
@@ -116,9 +115,9 @@ namespace SyvaDex
             {
                 if (isError == true)
                 {
-                    if (NorenStores.qzu != null)
+                    if (NorenStores.bluCreateLineViewModel != null)
                     {
-                        NorenStores.qzu.EnableCreateLineBtn = true;
+                        NorenStores.bluCreateLineViewModel.EnableCreateLineBtn = true;
                     }
                     return;
                 }
@@ -126,7 +125,7 @@ namespace SyvaDex
                 {
                     string errorMessage = n.cor(-184441521) + basketAck.RejReason;
                     UFT_Helper.acma(errorMessage, n.cor(-184440962), NorenConstants.LogMsgType.Error);
-                    NorenStores.qxa.adhk(errorMessage, false, true);
+                    NorenStores.bluStore.adhk(errorMessage, false, true);
                 }
             });
         }
@@ -144,7 +143,7 @@ namespace SyvaDex
 
                 // A grabbed basket started by another user is not logged when ahgq holds that
                 // entry; the rest of the processing still runs.
-                if (basketParams.GrabInd && NorenStores.qws.ahgq.Contains(n.cor(-184317527)) && basketParams.BasketInitiatorUserId != NorenStores.qws.LoggedInUser)
+                if (basketParams.GrabInd && NorenStores.userData.ahgq.Contains(n.cor(-184317527)) && basketParams.BasketInitiatorUserId != NorenStores.userData.LoggedInUser)
                 {
                     showLog = false;
                 }
@@ -158,27 +157,27 @@ namespace SyvaDex
                 else
                 {
                     if (showLog) UFT_Helper.acma(basketParams, n.cor(-184440117));
-                    NorenStores.qxc.acws(basketParams, true);
+                    NorenStores.bluAlertStore.acws(basketParams, true);
                 }
 
                 // Both views are optional; the null-conditional calls skip whichever one is not
                 // set.
-                NorenStores.qzw?.czk(basketParams, BuilderType.Blu);
-                NorenStores.rcs?.qfu(basketParams);
+                NorenStores.acceptRejectViewModel?.czk(basketParams, BuilderType.Blu);
+                NorenStores.modifyAcceptRejectViewModel?.qfu(basketParams);
 
                 // For baskets owned by someone else, adhj always runs for admins and super-admins,
                 // or when ahgq lacks the entry. For everyone else it runs only on a grabbed
                 // basket.
-                if (basketParams.BasketOwnerUserId != NorenStores.qws.LoggedInUser)
+                if (basketParams.BasketOwnerUserId != NorenStores.userData.LoggedInUser)
                 {
-                    if (!NorenStores.qws.ahgq.Contains(n.cor(-184406356)) || NorenStores.qws.UserPrivilege == NorenConstants.UserPrev.Admin || NorenStores.qws.UserPrivilege == NorenConstants.UserPrev.SuperAdmin)
+                    if (!NorenStores.userData.ahgq.Contains(n.cor(-184406356)) || NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.Admin || NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.SuperAdmin)
                     {
-                        NorenStores.qxa.adhj(basketParams.BasketOrderId);
+                        NorenStores.bluStore.adhj(basketParams.BasketOrderId);
                         return;
                     }
                     if (basketParams.GrabInd)
                     {
-                        NorenStores.qxa.adhj(basketParams.BasketOrderId);
+                        NorenStores.bluStore.adhj(basketParams.BasketOrderId);
                     }
                 }
             });
@@ -201,9 +200,9 @@ namespace SyvaDex
                 else
                 {
                     UFT_Helper.acmb(lineParams, n.cor(-184440117));
-                    NorenStores.qxc.acws(lineParams, false);
+                    NorenStores.bluAlertStore.acws(lineParams, false);
                 }
-                NorenStores.qzw?.czk(lineParams, BuilderType.Line);
+                NorenStores.acceptRejectViewModel?.czk(lineParams, BuilderType.Line);
             });
         }
         /// <summary>
@@ -219,14 +218,14 @@ namespace SyvaDex
 
                 if (subLineParams.CancelledQty > 0)
                 {
-                    UFT_Helper.acmd(subLineParams, n.cor(-184358783));
+                    UFT_Helper.TryDeserailizeString(subLineParams, n.cor(-184358783));
                 }
                 else
                 {
                     UFT_Helper.acmc(subLineParams, n.cor(-184440117));
-                    NorenStores.qxc.acws(subLineParams, false);
+                    NorenStores.bluAlertStore.acws(subLineParams, false);
                 }
-                NorenStores.qzw?.czk(subLineParams, BuilderType.SubLine);
+                NorenStores.acceptRejectViewModel?.czk(subLineParams, BuilderType.SubLine);
             });
         }
         /// <summary>
@@ -238,7 +237,7 @@ namespace SyvaDex
             {
                 if (isError == true)
                 {
-                    NorenStores.qzt.EnableCreateBasketBtn = true;
+                    NorenStores.bluCreateBasketViewModel.EnableCreateBasketBtn = true;
                 }
             });
         }
@@ -255,7 +254,7 @@ namespace SyvaDex
                 {
                     string errorMessage = n.cor(-184440104) + basketAck.RejReason;
                     UFT_Helper.acma(errorMessage, n.cor(-184440962), NorenConstants.LogMsgType.Error);
-                    NorenStores.qxa.adhk(errorMessage, true, true);
+                    NorenStores.bluStore.adhk(errorMessage, true, true);
                     UFT_Helper.acma((Window)null, NorenConstants.MultiPopUpCategory.Blu, errorMessage, NorenConstants.IconType.Warning);
                 }
             });
@@ -272,35 +271,35 @@ namespace SyvaDex
             {
                 if (isError == true)
                 {
-                    NorenStores.qzu.EnableCreateLineBtn = true;
-                    NorenStores.qzu.CheckMultiline = false;
+                    NorenStores.bluCreateLineViewModel.EnableCreateLineBtn = true;
+                    NorenStores.bluCreateLineViewModel.CheckMultiline = false;
                     return;
                 }
-                NorenStores.qxa.aiwi(basketAck.BasketOrderId.ToString());
+                NorenStores.bluStore.aiwi(basketAck.BasketOrderId.ToString());
                 if (basketAck.ReqStatus == n.cor(-184317295))
                 {
-                    NorenStores.qxa.adhk(basketAck.RejReason, false, true);
+                    NorenStores.bluStore.adhk(basketAck.RejReason, false, true);
                     UFT_Helper.acma(n.cor(-184440072) + basketAck.RejReason, n.cor(-184440962), NorenConstants.LogMsgType.Error);
                 }
             });
         }
         /// <summary>
         /// Passed as the callback to BluReqBroker.BluGetLineUserDetails by the create-line
-        /// handlers. Does nothing once UFT_Exit.acej is set.
+        /// handlers. Does nothing once UFT_Exit.closing is set.
         /// </summary>
         public void FHandle_Blu_LineOwnerDetails(IExtensible ieBroker, bool isError, byte[] arrPayload, byte[] arr)
         {
             var broadcastParams = ieBroker as OmsProtos.BluBroadcastParams;
             Application.Current.Dispatcher.Invoke(() =>
             {
-                if (UFT_Exit.acej) return;
+                if (UFT_Exit.closing) return;
                 // The line book view model is created before the error check, so even an error
-                // reply leaves NorenStores.rac set.
-                if (NorenStores.rac == null) NorenStores.rac = new LineBookViewModel();
+                // reply leaves NorenStores.lineBookViewModel set.
+                if (NorenStores.lineBookViewModel == null) NorenStores.lineBookViewModel = new LineBookViewModel();
                 if (isError) return;
 
-                NorenStores.qxa.adhj(broadcastParams, true);
-                NorenStores.qxa.adhj(broadcastParams, string.Empty, true);
+                NorenStores.bluStore.adhj(broadcastParams, true);
+                NorenStores.bluStore.adhj(broadcastParams, string.Empty, true);
             });
         }
         /// <summary>
@@ -312,27 +311,27 @@ namespace SyvaDex
             var algoStatus = ieBroker as OmsProtos.AlgoExecutorStatus;
             Application.Current.Dispatcher.Invoke(() =>
             {
-                if (UFT_Exit.acej) return;
-                if (NorenStores.rac == null) NorenStores.rac = new LineBookViewModel();
+                if (UFT_Exit.closing) return;
+                if (NorenStores.lineBookViewModel == null) NorenStores.lineBookViewModel = new LineBookViewModel();
                 if (isError) return;
 
                 if (algoStatus is not null)
                 {
                     if (algoStatus.MsgFlag == 1)
                     {
-                        NorenStores.rac.IsGlobalPause = 2;
-                        NorenStores.rac.GlobalPauseTooltip = n.cor(-184441101);
+                        NorenStores.lineBookViewModel.IsGlobalPause = 2;
+                        NorenStores.lineBookViewModel.GlobalPauseTooltip = n.cor(-184441101);
 
-                        NorenStores.qzz.IsGlobalPause = 2;
-                        NorenStores.qzz.GlobalPauseTooltip = n.cor(-184441101);
+                        NorenStores.bluBookViewModel.IsGlobalPause = 2;
+                        NorenStores.bluBookViewModel.GlobalPauseTooltip = n.cor(-184441101);
                     }
                     else if (algoStatus.MsgFlag == 0)
                     {
-                        NorenStores.rac.IsGlobalPause = 0;
-                        NorenStores.rac.GlobalPauseTooltip = n.cor(-184413505);
+                        NorenStores.lineBookViewModel.IsGlobalPause = 0;
+                        NorenStores.lineBookViewModel.GlobalPauseTooltip = n.cor(-184413505);
 
-                        NorenStores.qzz.IsGlobalPause = 0;
-                        NorenStores.qzz.GlobalPauseTooltip = n.cor(-184413505);
+                        NorenStores.bluBookViewModel.IsGlobalPause = 0;
+                        NorenStores.bluBookViewModel.GlobalPauseTooltip = n.cor(-184413505);
                     }
                 }
             });
@@ -364,7 +363,7 @@ namespace SyvaDex
                         else
                         {
                             UFT_Helper.acma(totBasketLimit.RejReason, n.cor(-184318622), NorenConstants.LogMsgType.Normal);
-                            NorenStores.qxa.adhk(totBasketLimit.RejReason, true, true);
+                            NorenStores.bluStore.adhk(totBasketLimit.RejReason, true, true);
                             if (SyreVex.NorenControlsStore.UFT_Actions.ShowMessageBoxDailog((Window)null, n.cor(-184319943), totBasketLimit.RejReason + n.cor(-184441270), ApiConstants.MsgBoxButtons.YesNo) != 1)
                             {
                                 return;
@@ -372,13 +371,13 @@ namespace SyvaDex
                         }
                         if (!string.IsNullOrEmpty(payload) && payload == n.cor(-184395787))
                         {
-                            NorenStores.rde?.jgf();
+                            NorenStores.bluUploadViewModel?.jgf();
                         }
                     }
                     else
                     {
                         // Any other ReqStatus is stored, logged and shown as an error popup.
-                        NorenStores.qxa.adhk(totBasketLimit.RejReason, true, true);
+                        NorenStores.bluStore.adhk(totBasketLimit.RejReason, true, true);
                         UFT_Helper.acma(n.cor(-184441238) + totBasketLimit.RejReason, n.cor(-184318622), NorenConstants.LogMsgType.Normal);
                         UFT_Helper.acma((Window)null, n.cor(-184319985), totBasketLimit.RejReason, NorenConstants.IconType.Error);
                     }
@@ -395,10 +394,10 @@ namespace SyvaDex
             var broadcastParams = ieBroker as OmsProtos.BluBroadcastParams;
             Application.Current.Dispatcher.Invoke(() =>
             {
-                if (UFT_Exit.acej) return;
+                if (UFT_Exit.closing) return;
                 // The open book view model is created first, so it exists even when the reply is
                 // an error.
-                if (NorenStores.qzx == null) NorenStores.qzx = new OpenBluBookViewModel();
+                if (NorenStores.openBluBookViewModel == null) NorenStores.openBluBookViewModel = new OpenBluBookViewModel();
 
                 string payload = string.Empty;
                 if (arrPayload is not null)
@@ -411,51 +410,51 @@ namespace SyvaDex
                     if (payload.Contains(n.cor(-184441226)))
                     {
                         string[] parts = payload.Split('|');
-                        UFT_Stores.BluBookItem basketItem = NorenStores.qxa.aiwi(parts[0]);
-                        NorenStores.qwk.acig(n.cor(-184441319), new object[] { basketItem });
+                        UFT_Stores.BluBookItem basketItem = NorenStores.bluStore.aiwi(parts[0]);
+                        NorenStores.uft_GCommands.acig(n.cor(-184441319), new object[] { basketItem });
                     }
                     else if (payload.Contains(n.cor(-184441286)))
                     {
                         string[] parts = payload.Split('|');
-                        NorenStores.qxa.aiwm(parts[0], parts[2]);
+                        NorenStores.bluStore.aiwm(parts[0], parts[2]);
                     }
                     else if (payload.Contains(n.cor(-184440881)))
                     {
                         string[] parts = payload.Split('|');
-                        UFT_Stores.BluBookItem basketItem = NorenStores.qxa.aiwi(parts[0]);
-                        NorenStores.qwk.acig(n.cor(-184441319), new object[] { basketItem, true });
+                        UFT_Stores.BluBookItem basketItem = NorenStores.bluStore.aiwi(parts[0]);
+                        NorenStores.uft_GCommands.acig(n.cor(-184441319), new object[] { basketItem, true });
                     }
                     else if (payload.Contains(n.cor(-184440873)))
                     {
                         string[] parts = payload.Split('|');
-                        UFT_Stores.BluBookItem basketItem = NorenStores.qxa.aiwi(parts[0]);
-                        UFT_Stores.LineBookItem lineItem = NorenStores.qxa.aiwr(parts[0], parts[1]);
+                        UFT_Stores.BluBookItem basketItem = NorenStores.bluStore.aiwi(parts[0]);
+                        UFT_Stores.LineBookItem lineItem = NorenStores.bluStore.aiwr(parts[0], parts[1]);
                         // When aiwr finds no line item, the item returned by adhj with a null
                         // third argument is used instead.
                         if (lineItem == null)
                         {
-                            lineItem = NorenStores.qxa.adhj(parts[0], parts[1], (string)null);
+                            lineItem = NorenStores.bluStore.adhj(parts[0], parts[1], (string)null);
                         }
-                        NorenStores.qwk.acig(n.cor(-184441319), new object[] { lineItem, true, basketItem });
+                        NorenStores.uft_GCommands.acig(n.cor(-184441319), new object[] { lineItem, true, basketItem });
                     }
                     else if (payload.Contains(n.cor(-184440835)))
                     {
                         string[] parts = payload.Split('|');
-                        NorenStores.qxa.aiwi(parts[0]);
-                        UFT_Stores.LineBookItem lineItem = NorenStores.qxa.aiwr(parts[0], parts[1]);
-                        NorenStores.qwk.acig(n.cor(-184440957), new object[] { lineItem });
+                        NorenStores.bluStore.aiwi(parts[0]);
+                        UFT_Stores.LineBookItem lineItem = NorenStores.bluStore.aiwr(parts[0], parts[1]);
+                        NorenStores.uft_GCommands.acig(n.cor(-184440957), new object[] { lineItem });
                     }
                     // Every error branch, and an error payload that matches none of the markers,
                     // ends here: both views are refreshed and one log entry is written.
-                    NorenStores.rbs?.ice();
-                    NorenStores.rca?.jbo();
+                    NorenStores.bluLineUnderlineViewModel?.ice();
+                    NorenStores.bluUnderlinesViewModel?.jbo();
                     UFT_Helper.acma(n.cor(-184440925), string.Empty, NorenConstants.LogMsgType.Normal);
                     return;
                 }
 
                 // A non-error reply passes the decoded payload to the book; the payload is empty
                 // when none was sent.
-                NorenStores.qxa.adhj(broadcastParams, payload, true);
+                NorenStores.bluStore.adhj(broadcastParams, payload, true);
             });
         }
         /// <summary>
@@ -469,30 +468,30 @@ namespace SyvaDex
             {
                 if (isError)
                 {
-                    NorenStores.qzv.EnableCreateSubLineBtn = true;
-                    NorenStores.qzv.CheckMultiline = false;
+                    NorenStores.bluCreateSublineViewModel.EnableCreateSubLineBtn = true;
+                    NorenStores.bluCreateSublineViewModel.CheckMultiline = false;
                     return;
                 }
                 if (basketAck.ReqStatus == n.cor(-184317295))
                 {
-                    NorenStores.qxa.adhk(basketAck.RejReason, false, true);
+                    NorenStores.bluStore.adhk(basketAck.RejReason, false, true);
                     UFT_Helper.acma(n.cor(-184440994) + basketAck.RejReason, n.cor(-184440962), NorenConstants.LogMsgType.Error);
                 }
             });
         }
         /// <summary>
-        /// Skipped once UFT_Exit.acej is set, or on error. Unlike FHandle_Blu_LineOwnerDetails, it
-        /// does not create NorenStores.rac.
+        /// Skipped once UFT_Exit.closing is set, or on error. Unlike FHandle_Blu_LineOwnerDetails, it
+        /// does not create NorenStores.lineBookViewModel.
         /// </summary>
         public void FHandle_Blu_LineOpenOrders_Request(IExtensible ieBroker, bool isError, byte[] arrPayload, byte[] arr)
         {
             var broadcastParams = ieBroker as OmsProtos.BluBroadcastParams;
             Application.Current.Dispatcher.Invoke(() =>
             {
-                if (UFT_Exit.acej) return;
+                if (UFT_Exit.closing) return;
                 if (isError) return;
 
-                NorenStores.qxa.adhj(broadcastParams, true);
+                NorenStores.bluStore.adhj(broadcastParams, true);
             });
         }
         public void FHandle_Blu_ModifiedLog_Broadcast(IExtensible ieBroker, byte[] arr, object data)
@@ -503,23 +502,23 @@ namespace SyvaDex
             var messages = new List<Msg>((List<Msg>)data);
             Application.Current.Dispatcher.Invoke(() =>
             {
-                if (NorenStores.rds.sax is null) NorenStores.rds.sax = new ModifyAcceptRejectWin();
+                if (NorenStores.NorenWindows.modifyAcceptRejectWin is null) NorenStores.NorenWindows.modifyAcceptRejectWin = new ModifyAcceptRejectWin();
 
-                NorenStores.rcs.qfv(broadcastInfo, messages);
+                NorenStores.modifyAcceptRejectViewModel.qfv(broadcastInfo, messages);
                 // Only in P2_UFT_PROD status. When UFT_Helper.aitr() holds, qfu runs at once;
-                // otherwise the work is handed to UFT_Helper.aclv with 150.
-                if (NorenStores.rdw == NorenConstants.AppStatus.P2_UFT_PROD)
+                // otherwise the work is handed to UFT_Helper.RunOnStaThreadWhenReady with 150.
+                if (NorenStores.AppStatus == NorenConstants.AppStatus.P2_UFT_PROD)
                 {
                     if (UFT_Helper.aitr())
                     {
-                        NorenStores.rcs.qfu(broadcastInfo, messages);
+                        NorenStores.modifyAcceptRejectViewModel.qfu(broadcastInfo, messages);
                         return;
                     }
-                    UFT_Helper.aclv(150, () =>
+                    UFT_Helper.RunOnStaThreadWhenReady(150, () =>
                     {
                         UFT_Invoker.acod(broadcastInfo);
-                        NorenStores.rcs.qgl();
-                        NorenStores.rcs.qgi();
+                        NorenStores.modifyAcceptRejectViewModel.qgl();
+                        NorenStores.modifyAcceptRejectViewModel.qgi();
                     });
                 }
             });
@@ -533,7 +532,7 @@ namespace SyvaDex
             // CancelBlu, and qxp.gzo is called on the caller thread. The two handlers below do the
             // same with BuilderType.Blu and BuilderType.Line.
             NorenHandlerData.quh.Enqueue(new Tuple<BasketOrderParams, object, BuilderType>(basketParams, messages, BuilderType.CancelBlu));
-            NorenStores.qxp.gzo();
+            NorenStores.bluBatchStore.gzo();
 
         }
         public void FHandle_Blu_AcceptedBasket_Status_Broadcast(IExtensible ieBroker, byte[] arr, object data)
@@ -542,14 +541,14 @@ namespace SyvaDex
 
             var messages = new List<Msg>((List<Msg>)data);
             NorenHandlerData.quh.Enqueue(new Tuple<BasketOrderParams, object, BuilderType>(basketParams, messages, BuilderType.Blu));
-            NorenStores.qxp.gzo();
+            NorenStores.bluBatchStore.gzo();
         }
         public void FHandle_Blu_ModifiedLine_Broadcast(IExtensible ieBroker, byte[] arr, object data)
         {
             var basketParams = ieBroker as OmsProtos.BasketOrderParams;
             var messages = new List<Msg>((List<Msg>)data);
             NorenHandlerData.quh.Enqueue(new Tuple<BasketOrderParams, object, BuilderType>(basketParams, messages, BuilderType.Line));
-            NorenStores.qxp.gzo();
+            NorenStores.bluBatchStore.gzo();
         }
         /// <summary>
         /// Grabbed basket broadcast, handled as a sub-line. In P2_UFT_PROD, a line owner equal to
@@ -564,21 +563,21 @@ namespace SyvaDex
             var messages = new List<Msg>((List<Msg>)data);
             Application.Current.Dispatcher.Invoke(() =>
             {
-                if (NorenStores.rds.sah is null) NorenStores.rds.sah = new AcceptRejectWindow();
+                if (NorenStores.NorenWindows.acceptRejectWindow is null) NorenStores.NorenWindows.acceptRejectWindow = new AcceptRejectWindow();
 
                 // czs runs before any branch.
-                NorenStores.qzw.czs();
-                if (NorenStores.rdw == NorenConstants.AppStatus.P2_UFT_PROD)
+                NorenStores.acceptRejectViewModel.czs();
+                if (NorenStores.AppStatus == NorenConstants.AppStatus.P2_UFT_PROD)
                 {
                     if (basketParams.LineOwnerUserId == basketParams.SubLineOwnerUserId)
                     {
-                        NorenStores.qzw.czm(basketParams, messages);
+                        NorenStores.acceptRejectViewModel.czm(basketParams, messages);
                         UFT_Helper.acmb(basketParams);
                         return;
                     }
                     UFT_Invoker.acod(BuilderType.SubLine, basketParams);
                 }
-                NorenStores.qzw.czk(basketParams, messages, BuilderType.SubLine);
+                NorenStores.acceptRejectViewModel.czk(basketParams, messages, BuilderType.SubLine);
                 UFT_Helper.acmb(basketParams);
             });
         }
@@ -620,8 +619,8 @@ namespace SyvaDex
                         UFT_Helper.acma((Window)null, NorenConstants.MultiPopUpCategory.BluAlert, alert.AlertText, NorenConstants.IconType.Information);
                     }
                     UFT_Helper.acma(alert.AlertText, n.cor(-184318622), NorenConstants.LogMsgType.Alert);
-                    NorenStores.qxa.adhj(alert);
-                    NorenStores.rcl?.gth();
+                    NorenStores.bluStore.adhj(alert);
+                    NorenStores.bluAlertReportVM?.gth();
                 }
             }));
         }
@@ -642,13 +641,13 @@ namespace SyvaDex
             {
                 if (rejectionParams != null)
                 {
-                    NorenStores.qxa.adhj(rejectionParams, false);
+                    NorenStores.bluStore.adhj(rejectionParams, false);
                 }
             });
         }
         /// <summary>
         /// Same flag mapping as FHandle_Blu_AlgoStatus_Broadcast, but without the exit and error
-        /// checks and without creating NorenStores.rac.
+        /// checks and without creating NorenStores.lineBookViewModel.
         /// </summary>
         public void FHandle_Blu_TriggerFx_Broadcast(IExtensible ieBroker, string[] arr)
         {
@@ -659,19 +658,19 @@ namespace SyvaDex
                 {
                     if (algoStatus.MsgFlag == 1)
                     {
-                        NorenStores.rac.IsGlobalPause = 2;
-                        NorenStores.rac.GlobalPauseTooltip = n.cor(-184441101);
+                        NorenStores.lineBookViewModel.IsGlobalPause = 2;
+                        NorenStores.lineBookViewModel.GlobalPauseTooltip = n.cor(-184441101);
 
-                        NorenStores.qzz.IsGlobalPause = 2;
-                        NorenStores.qzz.GlobalPauseTooltip = n.cor(-184441101);
+                        NorenStores.bluBookViewModel.IsGlobalPause = 2;
+                        NorenStores.bluBookViewModel.GlobalPauseTooltip = n.cor(-184441101);
                     }
                     else if (algoStatus.MsgFlag == 0)
                     {
-                        NorenStores.rac.IsGlobalPause = 0;
-                        NorenStores.rac.GlobalPauseTooltip = n.cor(-184413505);
+                        NorenStores.lineBookViewModel.IsGlobalPause = 0;
+                        NorenStores.lineBookViewModel.GlobalPauseTooltip = n.cor(-184413505);
 
-                        NorenStores.qzz.IsGlobalPause = 0;
-                        NorenStores.qzz.GlobalPauseTooltip = n.cor(-184413505);
+                        NorenStores.bluBookViewModel.IsGlobalPause = 0;
+                        NorenStores.bluBookViewModel.GlobalPauseTooltip = n.cor(-184413505);
                     }
                 }
 
@@ -695,9 +694,9 @@ namespace SyvaDex
                 {
                     if (payload == n.cor(-184441087))
                     {
-                        NorenStores.raa?.tkz(broadcastParams);
+                        NorenStores.openLineBookViewModel?.tkz(broadcastParams);
                     }
-                    else NorenStores.qxa.adhj(broadcastParams, n.cor(-184315367));
+                    else NorenStores.bluStore.adhj(broadcastParams, n.cor(-184315367));
                 }
             });
         }
@@ -707,11 +706,11 @@ namespace SyvaDex
             Application.Current.Dispatcher.Invoke(() =>
             {
                 // qzx is created before the error check.
-                if (NorenStores.qzx == null) NorenStores.qzx = new OpenBluBookViewModel();
+                if (NorenStores.openBluBookViewModel == null) NorenStores.openBluBookViewModel = new OpenBluBookViewModel();
 
                 if (!isError)
                 {
-                    NorenStores.qxa.adhj(broadcastParams, n.cor(-184315367));
+                    NorenStores.bluStore.adhj(broadcastParams, n.cor(-184315367));
                 }
             });
         }
@@ -725,9 +724,9 @@ namespace SyvaDex
             {
                 if (isError == true)
                 {
-                    if (NorenStores.rdw == NorenConstants.AppStatus.P1_UFT_PROD)
+                    if (NorenStores.AppStatus == NorenConstants.AppStatus.P1_UFT_PROD)
                     {
-                        NorenStores.qwo.phk(n.cor(-184456851));
+                        NorenStores.loginHelper.ProgressDisplay(n.cor(-184456851));
                     }
                 }
             });
@@ -738,9 +737,9 @@ namespace SyvaDex
             {
                 if (isError == true)
                 {
-                    if (NorenStores.rdw == NorenConstants.AppStatus.P1_UFT_PROD)
+                    if (NorenStores.AppStatus == NorenConstants.AppStatus.P1_UFT_PROD)
                     {
-                        NorenStores.qwo.phk(n.cor(-184456841));
+                        NorenStores.loginHelper.ProgressDisplay(n.cor(-184456841));
                     }
                 }
             });
@@ -751,9 +750,9 @@ namespace SyvaDex
             {
                 if (isError == true)
                 {
-                    if (NorenStores.rdw == NorenConstants.AppStatus.P1_UFT_PROD)
+                    if (NorenStores.AppStatus == NorenConstants.AppStatus.P1_UFT_PROD)
                     {
-                        NorenStores.qwo.phk(n.cor(-184456929));
+                        NorenStores.loginHelper.ProgressDisplay(n.cor(-184456929));
                     }
                 }
             });
@@ -767,7 +766,7 @@ namespace SyvaDex
             {
                 if (isError == true)
                 {
-                    NorenStores.ras.EnableCreateBasketBtn = true;
+                    NorenStores.bluCreateIOIViewModel.EnableCreateBasketBtn = true;
                     return;
                 }
             });
@@ -779,7 +778,7 @@ namespace SyvaDex
             {
                 if (isError == true)
                 {
-                    NorenStores.qzt.EnableCreateBasketBtn = true;
+                    NorenStores.bluCreateBasketViewModel.EnableCreateBasketBtn = true;
 
                     return;
                 }
@@ -788,12 +787,12 @@ namespace SyvaDex
                 // notification and stores the reason.
                 if (basketAck.ReqStatus == "SUCCESS")
                 {
-                    NorenStores.qxa.adhk(n.cor(-184441038) + basketAck.BasketOrderId.ToString(), true, false);
+                    NorenStores.bluStore.adhk(n.cor(-184441038) + basketAck.BasketOrderId.ToString(), true, false);
                 }
                 else
                 {
                     NotifyManager.sdh(basketAck.RejReason, false);
-                    NorenStores.qxa.adhk(basketAck.RejReason, true, true);
+                    NorenStores.bluStore.adhk(basketAck.RejReason, true, true);
                 }
             });
         }
@@ -808,11 +807,11 @@ namespace SyvaDex
                 {
                     if (basketAck.ReqStatus == "SUCCESS")
                     {
-                        NorenStores.qxa.adhk(n.cor(-184441641) + basketAck.BasketOrderId.ToString(), true, false);
+                        NorenStores.bluStore.adhk(n.cor(-184441641) + basketAck.BasketOrderId.ToString(), true, false);
                     }
                     else
                     {
-                        NorenStores.qxa.adhk(basketAck.RejReason, true, true);
+                        NorenStores.bluStore.adhk(basketAck.RejReason, true, true);
                     }
                 }
             });
@@ -824,7 +823,7 @@ namespace SyvaDex
             {
                 if (isError) return;
 
-                NorenStores.qxd.adfu(broadcastParams, n.cor(-184315813));
+                NorenStores.bluIOIStore.adfu(broadcastParams, n.cor(-184315813));
             });
         }
         public void FHandle_Blu_ConfigData_Request(IExtensible ieBroker, bool isError, byte[] arrPayload, byte[] arr)
@@ -836,14 +835,14 @@ namespace SyvaDex
                 // to qws.ahji.
                 if (isError)
                 {
-                    if (NorenStores.rdw == NorenConstants.AppStatus.P1_UFT_PROD)
+                    if (NorenStores.AppStatus == NorenConstants.AppStatus.P1_UFT_PROD)
                     {
-                        NorenStores.qwo.phk(n.cor(-184441717));
+                        NorenStores.loginHelper.ProgressDisplay(n.cor(-184441717));
                     }
                 }
                 else
                 {
-                    NorenStores.qws.ahji(configData);
+                    NorenStores.userData.ahji(configData);
                 }
             });
         }
@@ -859,18 +858,18 @@ namespace SyvaDex
             {
                 if (isError == true)
                 {
-                    if (NorenStores.rad != null) NorenStores.rad.EnableCreateBasketBtn = true;
-                    if (NorenStores.rae != null) NorenStores.rae.EnableCreateBasketBtn = true;
+                    if (NorenStores.bluManualFillViewModel != null) NorenStores.bluManualFillViewModel.EnableCreateBasketBtn = true;
+                    if (NorenStores.bluAnyManualFillViewModel != null) NorenStores.bluAnyManualFillViewModel.EnableCreateBasketBtn = true;
                     return;
                 }
 
                 if (basketAck.ReqStatus == n.cor(-184317295))
                 {
-                    NorenStores.qxa.adhj(n.cor(-184441707) + basketAck.RejReason, true, true);
+                    NorenStores.bluStore.adhj(n.cor(-184441707) + basketAck.RejReason, true, true);
                     UFT_Helper.acma(n.cor(-184441707) + basketAck.RejReason, n.cor(-184318622), NorenConstants.LogMsgType.Normal);
                     return;
                 }
-                NorenStores.qxa.adhj(n.cor(-184441667) + basketAck.BasketOrderId.ToString(), true, false);
+                NorenStores.bluStore.adhj(n.cor(-184441667) + basketAck.BasketOrderId.ToString(), true, false);
                 UFT_Helper.acma(n.cor(-184441667) + basketAck.BasketOrderId.ToString(), n.cor(-184318622), NorenConstants.LogMsgType.Normal);
             });
         }
@@ -886,20 +885,20 @@ namespace SyvaDex
             {
                 if (isError == true)
                 {
-                    if (NorenStores.rad != null) NorenStores.rad.EnableCreateBasketBtn = true;
-                    if (NorenStores.rae != null) NorenStores.rae.EnableCreateBasketBtn = true;
+                    if (NorenStores.bluManualFillViewModel != null) NorenStores.bluManualFillViewModel.EnableCreateBasketBtn = true;
+                    if (NorenStores.bluAnyManualFillViewModel != null) NorenStores.bluAnyManualFillViewModel.EnableCreateBasketBtn = true;
                     return;
                 }
 
                 if (basketAck.ReqStatus == n.cor(-184317295))
                 {
-                    NorenStores.qxa.adhj(n.cor(-184441750) + basketAck.RejReason, false, true);
+                    NorenStores.bluStore.adhj(n.cor(-184441750) + basketAck.RejReason, false, true);
                     UFT_Helper.acma(n.cor(-184441750) + basketAck.RejReason, n.cor(-184318622), NorenConstants.LogMsgType.Normal);
                     return;
                 }
-                NorenStores.qxa.adhj(n.cor(-184441739) + basketAck.BasketOrderId.ToString() + n.cor(-184318481) + basketAck.LineOrderId.ToString(), false, false);
+                NorenStores.bluStore.adhj(n.cor(-184441739) + basketAck.BasketOrderId.ToString() + n.cor(-184318481) + basketAck.LineOrderId.ToString(), false, false);
                 UFT_Helper.acma(n.cor(-184441739) + basketAck.BasketOrderId.ToString() + n.cor(-184318481) + basketAck.LineOrderId.ToString(), n.cor(-184318622), NorenConstants.LogMsgType.Normal);
-                BluReqBroker.BluGetLineUserDetails(NorenStores.qwj.FHandle_Blu_LineOwnerDetails, null, null, NorenStores.qws.LoggedInUser);
+                BluReqBroker.BluGetLineUserDetails(NorenStores.NorenBlu_Handler.FHandle_Blu_LineOwnerDetails, null, null, NorenStores.userData.LoggedInUser);
             });
         }
         /// <summary>
@@ -913,20 +912,20 @@ namespace SyvaDex
             {
                 if (isError == true)
                 {
-                    NorenStores.qzu.EnableCreateLineBtn = true;
+                    NorenStores.bluCreateLineViewModel.EnableCreateLineBtn = true;
 
                     return;
                 }
 
                 if (basketAck.ReqStatus == n.cor(-184317295))
                 {
-                    NorenStores.qxa.adhj(n.cor(-184441819) + basketAck.RejReason, false, true);
+                    NorenStores.bluStore.adhj(n.cor(-184441819) + basketAck.RejReason, false, true);
                     UFT_Helper.acma(n.cor(-184441819) + basketAck.RejReason, n.cor(-184318622), NorenConstants.LogMsgType.Normal);
                     return;
                 }
-                NorenStores.qxa.adhj(n.cor(-184441405) + basketAck.BasketOrderId.ToString() + n.cor(-184318481) + basketAck.LineOrderId.ToString() + n.cor(-184318481) + basketAck.SubLineOrderId.ToString(), false, false);
+                NorenStores.bluStore.adhj(n.cor(-184441405) + basketAck.BasketOrderId.ToString() + n.cor(-184318481) + basketAck.LineOrderId.ToString() + n.cor(-184318481) + basketAck.SubLineOrderId.ToString(), false, false);
                 UFT_Helper.acma(n.cor(-184441405) + basketAck.BasketOrderId.ToString() + n.cor(-184318481) + basketAck.LineOrderId.ToString() + n.cor(-184318481) + basketAck.SubLineOrderId.ToString(), string.Empty, NorenConstants.LogMsgType.Normal);
-                BluReqBroker.BluGetLineUserDetails(NorenStores.qwj.FHandle_Blu_LineOwnerDetails, null, null, NorenStores.qws.LoggedInUser);
+                BluReqBroker.BluGetLineUserDetails(NorenStores.NorenBlu_Handler.FHandle_Blu_LineOwnerDetails, null, null, NorenStores.userData.LoggedInUser);
             });
         }
         /// <summary>
@@ -969,14 +968,14 @@ namespace SyvaDex
             {
                 if (isError)
                 {
-                    NorenStores.qwk.acig(n.cor(-184441490), null);
+                    NorenStores.uft_GCommands.acig(n.cor(-184441490), null);
                     return;
                 }
 
                 var fillsInfo = ieBroker as OmsProtos.BluAggrFillsInfo;
                 if (fillsInfo is not null)
                 {
-                    NorenStores.qxa.adhj(fillsInfo);
+                    NorenStores.bluStore.adhj(fillsInfo);
                 }
             });
         }
@@ -987,8 +986,8 @@ namespace SyvaDex
             {
                 if (linkOrdnum is not null)
                 {
-                    NorenStores.qwy.aftn(linkOrdnum, false);
-                    NorenStores.qwz.agks(linkOrdnum, false);
+                    NorenStores.orderStore.aftn(linkOrdnum, false);
+                    NorenStores.tradeStore.agks(linkOrdnum, false);
                 }
             });
         }
@@ -999,21 +998,21 @@ namespace SyvaDex
             {
                 if (linkOrdnum is not null)
                 {
-                    NorenStores.qwy.aftn(linkOrdnum, true);
-                    NorenStores.qwz.agks(linkOrdnum, true);
+                    NorenStores.orderStore.aftn(linkOrdnum, true);
+                    NorenStores.tradeStore.agks(linkOrdnum, true);
                 }
             });
         }
         public void FHandle_SubscribeMsg_AlgoOrders_Action_Accepted()
         {
             string topicFormat = "ALGO_EXEC";
-            string[] topicArgs = new string[] { "ALGO_EXEC", NorenStores.qws.LoggedInUser };
+            string[] topicArgs = new string[] { "ALGO_EXEC", NorenStores.userData.LoggedInUser };
             // string.Format with no arguments returns the text unchanged, so the topic is
             // "ALGO_EXEC". The arguments add the logged-in user, and broadcasts arrive at
             // FHandle_Blu_AlgoStatus_Broadcast6.
             string topic = string.Format(topicFormat);
-            NorenStores.qwd.NorenApi_AddSubscription(topic, NorenStores.qwd.GetOrderEndPoint(),
-                topicArgs, new NorenApiSubscription<OmsProtos.AlgoExecutorStatus>(NorenStores.qwj.FHandle_Blu_AlgoStatus_Broadcast6));
+            NorenStores.Noren_ApiMain.NorenApi_AddSubscription(topic, NorenStores.Noren_ApiMain.GetOrderEndPoint(),
+                topicArgs, new NorenApiSubscription<OmsProtos.AlgoExecutorStatus>(NorenStores.NorenBlu_Handler.FHandle_Blu_AlgoStatus_Broadcast6));
         }
         /// <summary>
         /// One broadcast can carry many orders in parallel arrays, indexed by position in
@@ -1060,13 +1059,13 @@ namespace SyvaDex
                     // These two status texts are passed on as empty.
                     if (statusText == n.cor(-184358700) || statusText == n.cor(-184441600)) statusText = string.Empty;
 
-                    NorenStores.qxa.adhj(orderKey, statusText, msgFlag, algoStatus, subLineOrderId);
+                    NorenStores.bluStore.adhj(orderKey, statusText, msgFlag, algoStatus, subLineOrderId);
 
                     // Invoked once per entry, so a message with three basket ids calls aatl three
                     // times with the same message.
                     if (algoStatus.Pid > 0)
                     {
-                        NorenStores.qwh.aatl?.Invoke(algoStatus);
+                        NorenStores.uftActions.aatl?.Invoke(algoStatus);
                     }
                 }
             });
@@ -1096,7 +1095,7 @@ namespace SyvaDex
                     if (algoExecutor.ShouldSerializeMsgFlag()) msgFlag = algoExecutor.MsgFlag;
                     if (algoExecutor.ShouldSerializeAlgoStatus()) statusText = algoExecutor.AlgoStatus;
 
-                    NorenStores.qxa.adhj(orderKey, statusText, msgFlag, (AlgoExecutorStatus)null, string.Empty);
+                    NorenStores.bluStore.adhj(orderKey, statusText, msgFlag, (AlgoExecutorStatus)null, string.Empty);
                 }
             });
         }
@@ -1170,10 +1169,10 @@ namespace SyvaDex
                 {
                     if (data.IoiInd)
                     {
-                        NorenStores.qxd.adfu(data, n.cor(-184315813));
+                        NorenStores.bluIOIStore.adfu(data, n.cor(-184315813));
                     }
                     else
-                        NorenStores.qxa.adhj(data, n.cor(-184315813));
+                        NorenStores.bluStore.adhj(data, n.cor(-184315813));
 
                     if (++i == 100)
                     {
@@ -1202,15 +1201,15 @@ namespace SyvaDex
                 int i = 0;
                 while (NorenHandlerData.qug.TryDequeue(out var data))
                 {
-                    if (data.LineOwnerUserId == NorenStores.qws.LoggedInUser)
+                    if (data.LineOwnerUserId == NorenStores.userData.LoggedInUser)
                     {
-                        NorenStores.qxa.adhj(data, false);
+                        NorenStores.bluStore.adhj(data, false);
                     }
-                    NorenStores.qxa.adhj(data, string.Empty, false);
-                    UFT_Helper.aclv(150, () =>
+                    NorenStores.bluStore.adhj(data, string.Empty, false);
+                    UFT_Helper.RunOnStaThreadWhenReady(150, () =>
                     {
-                        NorenStores.rbs?.ice();
-                        NorenStores.rca?.jbo();
+                        NorenStores.bluLineUnderlineViewModel?.ice();
+                        NorenStores.bluUnderlinesViewModel?.jbo();
                     });
 
                     if (++i == 100)

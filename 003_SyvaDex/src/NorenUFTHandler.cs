@@ -10,8 +10,8 @@ using System.Text;
 using System.Windows;
 using System.Windows.Threading;
 using SyvaDex.UFT_Stores;
-using SyvaDex.Windows;
 using static MilaBex.NorenConstants;
+using SyvaDex.Windows;
 
 namespace SyvaDex
 {
@@ -87,46 +87,46 @@ namespace SyvaDex
                         // following requests see the INIT state.
                         NorenStores.SetAppStatus(AppStatus.RECONNECTION_SUCCESS_INIT);
 
-                        UFT_Helper.UFT_Message("Login success at " + UFT_Convertor.GetDateAndTimeFromUnixTime(loginRsp.NorenTimeStamp, string.Empty) + " successfully", string.Empty, LogMsgType.NONE);
-                        if (!string.IsNullOrWhiteSpace(NorenStores.AppStrings.AppTitle))
+                        UFT_Helper.ShowLogMessage("Login success at " + UFT_Convertor.GetDateAndTimeFromUnixTime(loginRsp.NorenTimeStamp, string.Empty) + " successfully", string.Empty, LogMsgType.NONE);
+                        if (!string.IsNullOrWhiteSpace(NorenStores.loginWindowViewModel.AppTitle))
                         {
-                            UFT_Helper.UFT_Message(string.Format("User of " + NorenStores.AppStrings.AppTitle + " is logged in"), string.Empty, LogMsgType.ENTIRE_MSG);
+                            UFT_Helper.ShowLogMessage(string.Format("User of " + NorenStores.loginWindowViewModel.AppTitle + " is logged in"), string.Empty, LogMsgType.ENTIRE_MSG);
                         }
                         else
                         {
-                            UFT_Helper.UFT_Message(string.Format("User id " + loginRsp.UserId + " is logged in"), string.Empty, LogMsgType.ENTIRE_MSG);
+                            UFT_Helper.ShowLogMessage(string.Format("User id " + loginRsp.UserId + " is logged in"), string.Empty, LogMsgType.ENTIRE_MSG);
                         }
-                        UFT_Helper.UFT_Message($"SyvaDexAdmin {NorenStores.AppStrings.versionNum}_{UFT_Stores.GeneralStore.APP_REL_DATE}", string.Empty, LogMsgType.NONE);
+                        UFT_Helper.ShowLogMessage($"SyvaDexAdmin {NorenStores.loginWindowViewModel.versionNum}_{UFT_Stores.GeneralStore.APP_REL_DATE}", string.Empty, LogMsgType.NONE);
 
                         // ShouldSerializeMsg is the protobuf-net presence check, so an unset Msg
                         // is told apart from one set to empty.
                         if (loginRsp.ShouldSerializeMsg() && !string.IsNullOrEmpty(loginRsp.Msg))
                         {
-                            NorenStores.LoginInst.siapps.CloseMessageLyt();
+                            NorenStores.NorenWindows.loginWindow.HideLoaderCtrl();
 
                             UFT_Helper.UFT_MsgBox(null, ResourceConstants.Alert, loginRsp.Msg, MsgBoxButtons.OK, IconType.WARNING, true, string.Empty);
                         }
 
                         // Must stay the last step on success; the early return below keeps the
                         // failure branches from also running.
-                        NorenStores.LoginInst.siapps.LgInitParam(loginRsp);
+                        NorenStores.NorenWindows.loginWindow.OnlineDataLoaded(loginRsp);
                         return;
                     }
 
-                    NorenStores.LoginInst.siapps.CloseMessageLyt();
+                    NorenStores.NorenWindows.loginWindow.HideLoaderCtrl();
 
                     // The user id is saved before the prompt so the login page can pre-fill it
                     // when the user tries again.
                     if (loginRsp.ReqStatus == ResourceConstants.OmsLoginAlreadyLoggedIn || loginRsp.ReqStatus == ResourceConstants.OmsLoginNotLoggedOutFromSecOms)
                     {
-                        NorenStores.SettingManager.SetValue(UFTConstants.LAST_LOGIN_USER, loginRsp.UserId, string.Empty);
+                        NorenStores.settingsStore.SetValue(UFTConstants.LAST_LOGIN_USER, loginRsp.UserId, string.Empty);
                         // Delayed so the box appears after the login layout has finished closing.
                         // The other delays in this file (250 and 500 ms) serve the same purpose.
                         UFT_Helper.UFT_RunTaskWhenTimerExists(350, () =>
                         {
-                            UFT_Helper.UFT_MsgBox(App.MainShell, ResourceConstants.OmsLoginAlreadyLoggedIn, "Please login again", IconType.EXCLAMATION);
+                            UFT_Helper.UFT_MsgBox(App.MainWindow, ResourceConstants.OmsLoginAlreadyLoggedIn, "Please login again", IconType.EXCLAMATION);
                         });
-                        NorenStores.LoginInst.siapps.SaveLoginState(loginRsp.UserId);
+                        NorenStores.NorenWindows.loginWindow.SaveLoginState(loginRsp.UserId);
                         return;
                     }
                     // Matched by a case-insensitive substring, because the server status may carry
@@ -135,27 +135,27 @@ namespace SyvaDex
                     {
                         UFT_Helper.UFT_RunTaskWhenTimerExists(500, () =>
                         {
-                            UFT_Helper.UFT_MsgBox(App.MainShell, "Login Failed", loginRsp.ReqStatus + ". Please check your user id and password", IconType.WARNING);
+                            UFT_Helper.UFT_MsgBox(App.MainWindow, "Login Failed", loginRsp.ReqStatus + ". Please check your user id and password", IconType.WARNING);
                         });
 
-                        NorenStores.LoginInst.siapps.IncrementLoginFailed(loginRsp.UserId);
+                        NorenStores.NorenWindows.loginWindow.IncrementLoginFailed(loginRsp.UserId);
                         return;
                     }
                     // The four inactive-account statuses are rewritten into one session message
                     // before it is shown.
                     if (loginRsp.ReqStatus == ResourceConstants.OmsLoginYourUserclientCodeInActive || loginRsp.ReqStatus == ResourceConstants.OmsLoginYourEntityCodeInActive || loginRsp.ReqStatus == ResourceConstants.OmsLoginYourUserClientIsInActive || loginRsp.ReqStatus == ResourceConstants.OmsLoginYourUserEntityCodeInActive)
                     {
-                        loginRsp.ReqStatus = "Sorry Your Session has been " + NorenStores.LoginInst.loginPage.LoginOrUpdate;
+                        loginRsp.ReqStatus = "Sorry Your Session has been " + NorenStores.NorenWindows.loginPage.LoginOrUpdate;
                     }
-                    NorenStores.LoginInst.loginPage.ResetLoginPage();
-                    UFT_Helper.UFT_MsgBox(App.MainShell, "Login", loginRsp.ReqStatus, IconType.ERROR);
-                    UFT_Helper.UFT_Message("Login failed: " + loginRsp.ReqStatus, string.Empty, LogMsgType.ERROR);
+                    NorenStores.NorenWindows.loginPage.ResetLogin();
+                    UFT_Helper.UFT_MsgBox(App.MainWindow, "Login", loginRsp.ReqStatus, IconType.ERROR);
+                    UFT_Helper.ShowLogMessage("Login failed: " + loginRsp.ReqStatus, string.Empty, LogMsgType.ERROR);
                     UFT_Helper.UFT_ResetLoginProgress();
                     return;
                 }
                 // This transport-failure path only resets the UI and shows no message.
-                NorenStores.LoginInst.siapps.CloseMessageLyt();
-                NorenStores.LoginInst.loginPage.ResetLoginPage();
+                NorenStores.NorenWindows.loginWindow.HideLoaderCtrl();
+                NorenStores.NorenWindows.loginPage.ResetLogin();
             });
         }
 
@@ -173,9 +173,9 @@ namespace SyvaDex
                 {
                     return;
                 }
-                NorenStores.LoginInst.LoginWindow.Hide();
-                NorenStores.LoginInst.siapps.CloseMessageLyt();
-                NorenStores.LoginInst.loginPage.ResetLoginPage();
+                NorenStores.NorenWindows.loginWindow.Hide();
+                NorenStores.NorenWindows.loginWindow.HideLoaderCtrl();
+                NorenStores.NorenWindows.loginPage.ResetLogin();
                 OnLoginResponse(loginRsp, false, null, null);
             });
         }
@@ -217,9 +217,9 @@ namespace SyvaDex
                 // failures end silently.
                 if (isResFailed)
                 {
-                    if (reqString == UFTConstants.LIMITS_RESET && NorenStores.LoginInst.LimitsPage != null)
+                    if (reqString == UFTConstants.LIMITS_RESET && NorenStores.NorenWindows.LimitsPage != null)
                     {
-                        NorenStores.LoginInst.LimitsPage.LimitsVM.ResetLimits();
+                        NorenStores.NorenWindows.LimitsPage.LimitsVM.ResetLimits();
                         return;
                     }
                 }
@@ -232,7 +232,7 @@ namespace SyvaDex
                     }
                     RedParamItem item = new RedParamItem();
                     item?.LoadLimits(limits);
-                    UFT_Helper.UFT_Message("Limits received for " + limits.EntityId, string.Empty, LogMsgType.FAST_LOG);
+                    UFT_Helper.ShowLogMessage("Limits received for " + limits.EntityId, string.Empty, LogMsgType.FAST_LOG);
                     if (reqString != UFTConstants.LIMITS_VIEW && reqString != UFTConstants.LIMITS_RESET)
                     {
                         NorenStores.RedParamStore.UpdateRedParam(limits);
@@ -254,9 +254,9 @@ namespace SyvaDex
                 {
                     if (NorenStores.RedProfileStore.GetProfiles() != null)
                     {
-                        UFT_Helper.UFT_Message("Limit Profile Received - " + NorenStores.RedProfileStore.GetProfiles().Count.ToString(), string.Empty, LogMsgType.FAST_LOG);
+                        UFT_Helper.ShowLogMessage("Limit Profile Received - " + NorenStores.RedProfileStore.GetProfiles().Count.ToString(), string.Empty, LogMsgType.FAST_LOG);
                     }
-                    if (NorenStores.CurrentAppStatus == AppStatus.RECONNECTION_SUCCESS_INIT)
+                    if (NorenStores.AppStatus == AppStatus.RECONNECTION_SUCCESS_INIT)
                     {
                         NorenStores.AppInitializer.CompleteStep("Limit Profile Received");
                     }
@@ -273,8 +273,8 @@ namespace SyvaDex
             {
                 if (isResFailed)
                 {
-                    UFT_Helper.UFT_Message("Limit-Rule Profile Received", string.Empty, LogMsgType.FAST_LOG);
-                    if (NorenStores.CurrentAppStatus == AppStatus.RECONNECTION_SUCCESS_INIT)
+                    UFT_Helper.ShowLogMessage("Limit-Rule Profile Received", string.Empty, LogMsgType.FAST_LOG);
+                    if (NorenStores.AppStatus == AppStatus.RECONNECTION_SUCCESS_INIT)
                     {
                         NorenStores.AppInitializer.CompleteStep("Limit Rule Profile Received");
                     }
@@ -305,7 +305,7 @@ namespace SyvaDex
                         }
                         if (!string.IsNullOrEmpty(ExchName))
                         {
-                            UFT_Helper.UFT_Message("User id " + ExchName + " is " + NorenStores.ClientList.HoldingsList.Count.ToString(), string.Empty, LogMsgType.FAST_LOG);
+                            UFT_Helper.ShowLogMessage("User id " + ExchName + " is " + NorenStores.ClientList.HoldingsList.Count.ToString(), string.Empty, LogMsgType.FAST_LOG);
                         }
 
                         if (NorenStores.MarketWatchPage != null && NorenStores.MarketWatchPage.mktWatchPopUp != null)
@@ -339,7 +339,7 @@ namespace SyvaDex
                 SafBroadcastParams bracketBookResponse = proto as SafBroadcastParams;
                 if (isResFailed)
                 {
-                    UFT_Helper.UFT_Message("Bracket and cover orders completed", string.Empty, LogMsgType.FAST_LOG);
+                    UFT_Helper.ShowLogMessage("Bracket and cover orders completed", string.Empty, LogMsgType.FAST_LOG);
                     NorenStores.WindowManager.GetBracketPanel().BindSource(null);
                     return;
                 }
@@ -372,12 +372,12 @@ namespace SyvaDex
             {
                 if (isResFailed)
                 {
-                    UFT_Helper.UFT_Message("OFS orders received - " + OFSOrdersStore.OfsOrdersList.Count.ToString(), string.Empty, LogMsgType.FAST_LOG);
-                    if (NorenStores.CurrentAppStatus == AppStatus.RECONNECTION_SUCCESS_INIT)
+                    UFT_Helper.ShowLogMessage("OFS orders received - " + OFSOrdersStore.OfsOrdersList.Count.ToString(), string.Empty, LogMsgType.FAST_LOG);
+                    if (NorenStores.AppStatus == AppStatus.RECONNECTION_SUCCESS_INIT)
                     {
                         NorenStores.AppInitializer.CompleteStep("OFS Orders");
                     }
-                    else if (NorenStores.CurrentAppStatus == AppStatus.RECONNECTION_SUCCESS_UPDATE)
+                    else if (NorenStores.AppStatus == AppStatus.RECONNECTION_SUCCESS_UPDATE)
                     {
                         NorenStores.ReconnectHandler.CompleteStep("OFS Orders");
                     }
@@ -425,9 +425,9 @@ namespace SyvaDex
                 {
                     if (NorenStores.AssignedStore.GetAssignedUsers() != null)
                     {
-                        UFT_Helper.UFT_Message("Assigned users received - " + NorenStores.AssignedStore.GetAssignedUsers().Count.ToString(), string.Empty, LogMsgType.FAST_LOG);
+                        UFT_Helper.ShowLogMessage("Assigned users received - " + NorenStores.AssignedStore.GetAssignedUsers().Count.ToString(), string.Empty, LogMsgType.FAST_LOG);
                     }
-                    if (NorenStores.CurrentAppStatus == AppStatus.RECONNECTION_SUCCESS_INIT)
+                    if (NorenStores.AppStatus == AppStatus.RECONNECTION_SUCCESS_INIT)
                     {
                         // Master roles other than investor and dealer finish the "Assigned
                         // Clients" step instead of "Assigned Users". The step name must match the
@@ -456,9 +456,9 @@ namespace SyvaDex
                 {
                     if (NorenStores.AssignedStore.GetAssignedUsers() != null)
                     {
-                        UFT_Helper.UFT_Message("Assigned users received - " + NorenStores.AssignedStore.GetAssignedUsers().Count.ToString(), string.Empty, LogMsgType.FAST_LOG);
+                        UFT_Helper.ShowLogMessage("Assigned users received - " + NorenStores.AssignedStore.GetAssignedUsers().Count.ToString(), string.Empty, LogMsgType.FAST_LOG);
                     }
-                    if (NorenStores.CurrentAppStatus == AppStatus.RECONNECTION_SUCCESS_INIT)
+                    if (NorenStores.AppStatus == AppStatus.RECONNECTION_SUCCESS_INIT)
                     {
                         NorenStores.AppInitializer.CompleteStep("Assigned Users");
                         return;
@@ -479,9 +479,9 @@ namespace SyvaDex
                 {
                     if (NorenStores.Session.GetAssignedEntities() != null)
                     {
-                        UFT_Helper.UFT_Message("Assigned entities received - " + NorenStores.Session.GetAssignedEntities().Count.ToString(), string.Empty, LogMsgType.FAST_LOG);
+                        UFT_Helper.ShowLogMessage("Assigned entities received - " + NorenStores.Session.GetAssignedEntities().Count.ToString(), string.Empty, LogMsgType.FAST_LOG);
                     }
-                    if (NorenStores.CurrentAppStatus == AppStatus.RECONNECTION_SUCCESS_INIT)
+                    if (NorenStores.AppStatus == AppStatus.RECONNECTION_SUCCESS_INIT)
                     {
                         NorenStores.AppInitializer.CompleteStep("Assigned Entities");
                         return;
@@ -504,10 +504,10 @@ namespace SyvaDex
             {
                 if (isResponseFailed)
                 {
-                    UFT_Helper.UFT_Message("Assigned exchanges received", string.Empty, LogMsgType.FAST_LOG);
+                    UFT_Helper.ShowLogMessage("Assigned exchanges received", string.Empty, LogMsgType.FAST_LOG);
                     NorenStores.Session.ClearExchanges();
                     NorenStores.Session.ClearProducts();
-                    if (NorenStores.CurrentAppStatus == AppStatus.RECONNECTION_SUCCESS_INIT)
+                    if (NorenStores.AppStatus == AppStatus.RECONNECTION_SUCCESS_INIT)
                     {
                         NorenStores.AppInitializer.CompleteStep("Assigned Products");
                         return;
@@ -528,7 +528,7 @@ namespace SyvaDex
         {
             Application.Current.Dispatcher.Invoke(() =>
             {
-                if (UFT_Exit.isAppExiting)
+                if (UFT_Exit.closing)
                 {
                     return;
                 }
@@ -560,7 +560,7 @@ namespace SyvaDex
         {
             Application.Current.Dispatcher.Invoke(() =>
             {
-                if (UFT_Exit.isAppExiting)
+                if (UFT_Exit.closing)
                 {
                     return;
                 }
@@ -612,7 +612,7 @@ namespace SyvaDex
                         LoginWindowViewModel.DownloadingExchange.IsDownloaded = true;
                         LoginWindowViewModel.DownloadingExchange.Count = LoginPrefPage.DownloadCount;
 
-                        UFT_Helper.UFT_Message("Exchange " + LoginWindowViewModel.DownloadingExchange.ExchName + " - Total Instruments saved " + LoginWindowViewModel.DownloadingExchange.Count.ToString() + " / " + LoginPrefPage.SelectedExchangeDownloadCount.ToString(), string.Empty, LogMsgType.ENTIRE_MSG);
+                        UFT_Helper.ShowLogMessage("Exchange " + LoginWindowViewModel.DownloadingExchange.ExchName + " - Total Instruments saved " + LoginWindowViewModel.DownloadingExchange.Count.ToString() + " / " + LoginPrefPage.SelectedExchangeDownloadCount.ToString(), string.Empty, LogMsgType.ENTIRE_MSG);
 
                         // Scrip details are initialized only when at least one instrument was
                         // saved.
@@ -654,13 +654,13 @@ namespace SyvaDex
 
                         if (reqID == null)
                         {
-                            NorenStores.LoginInst.loginWindowViewModel.OnLoginChangePwdClickEvents();
-                            NorenStores.LoginInst.loginPage.ResetLoginPage();
-                            NorenStores.LoginInst.siapps.MainFrame.Navigate(NorenStores.LoginInst.loginPage);
+                            NorenStores.NorenWindows.loginWindowViewModel.OnLoginChangePwdClickEvents();
+                            NorenStores.NorenWindows.loginPage.ResetLogin();
+                            NorenStores.NorenWindows.loginWindow.MainFrame.Navigate(NorenStores.NorenWindows.loginPage);
                             return;
                         }
-                        NorenStores.LoginInst.passwordVerifyWindow.ResetCloseOnCmd();
-                        NorenStores.LoginInst.passwordVerifyWindow.Close();
+                        NorenStores.NorenWindows.passwordVerifyWindow.ResetCloseOnCmd();
+                        NorenStores.NorenWindows.passwordVerifyWindow.Close();
                         return;
                     }
                     UFT_Helper.UFT_MsgBox(null, ResourceConstants.Error, rqUserAuthKeyResponse.ReqStatus, MsgBoxButtons.OK, IconType.EXCLAMATION, true, string.Empty);
@@ -688,14 +688,14 @@ namespace SyvaDex
                     if (rqUserAuthKeyResponse.ReqStatus == "Ok")
                     {
                         string userName = Encoding.ASCII.GetString(reqID);
-                        NorenStores.SettingManager.SetValue(UFTConstants.LAST_LOGIN_USER, userName, string.Empty);
+                        NorenStores.settingsStore.SetValue(UFTConstants.LAST_LOGIN_USER, userName, string.Empty);
                         UFT_Helper.UFT_RunTaskWhenTimerExists(250, () =>
                         {
                             UFT_Helper.UFT_MsgBox(null, ResourceConstants.Alert, "Password reset successfully. Please login with the new password", IconType.INFORMATION);
                         });
-                        NorenStores.LoginInst.ResetPwdVM.ClearSecurityQues();
-                        NorenStores.LoginInst.loginPage.ResetLoginPage();
-                        NorenStores.LoginInst.siapps.MainFrame.Navigate(NorenStores.LoginInst.loginPage);
+                        NorenStores.NorenWindows.ResetPwdVM.ClearSecurityQues();
+                        NorenStores.NorenWindows.loginPage.ResetLogin();
+                        NorenStores.NorenWindows.loginWindow.MainFrame.Navigate(NorenStores.NorenWindows.loginPage);
                         return;
                     }
                     UFT_Helper.UFT_MsgBox(null, ResourceConstants.Error, rqUserAuthKeyResponse.ReqStatus, MsgBoxButtons.OK, IconType.EXCLAMATION, true, string.Empty);
@@ -719,14 +719,14 @@ namespace SyvaDex
                     if (rqUserAuthKeyResponse.ReqStatus == "Ok")
                     {
                         string userName = Encoding.ASCII.GetString(reqID);
-                        NorenStores.SettingManager.SetValue(UFTConstants.LAST_LOGIN_USER, userName, string.Empty);
+                        NorenStores.settingsStore.SetValue(UFTConstants.LAST_LOGIN_USER, userName, string.Empty);
                         UFT_Helper.UFT_RunTaskWhenTimerExists(250, () =>
                         {
                             UFT_Helper.UFT_MsgBox(null, ResourceConstants.Alert, "Password changed successfully. Please login again", IconType.INFORMATION);
                         });
-                        NorenStores.LoginInst.ResetPwdVM.ClearSecurityQues();
-                        NorenStores.LoginInst.loginPage.ResetLoginPage();
-                        NorenStores.LoginInst.siapps.MainFrame.Navigate(NorenStores.LoginInst.loginPage);
+                        NorenStores.NorenWindows.ResetPwdVM.ClearSecurityQues();
+                        NorenStores.NorenWindows.loginPage.ResetLogin();
+                        NorenStores.NorenWindows.loginWindow.MainFrame.Navigate(NorenStores.NorenWindows.loginPage);
                         return;
                     }
                     UFT_Helper.UFT_MsgBox(null, ResourceConstants.Error, rqUserAuthKeyResponse.ReqStatus, MsgBoxButtons.OK, IconType.EXCLAMATION, true, string.Empty);
@@ -754,8 +754,8 @@ namespace SyvaDex
                             UFT_Helper.UFT_MsgBox(null, ResourceConstants.Alert, UserInterfaceConstants.LogIn, IconType.INFORMATION);
                         });
 
-                        NorenStores.LoginInst.loginPage.RegisterPageVM.ClearAllPage();
-                        NorenStores.LoginInst.loginPage.RegisterPageVM.NavigateToLoginPage();
+                        NorenStores.NorenWindows.loginPage.RegisterPageVM.ClearAllPage();
+                        NorenStores.NorenWindows.loginPage.RegisterPageVM.NavigateToLoginPage();
                         return;
                     }
                     UFT_Helper.UFT_MsgBox(null, ResourceConstants.Error, rqUserAuthKeyResponse.ReqStatus, MsgBoxButtons.OK, IconType.EXCLAMATION, true, string.Empty);
@@ -777,12 +777,12 @@ namespace SyvaDex
                     if (rqUserAuthKeyResponse.ReqStatus == "Ok")
                     {
                         UFT_Helper.UFT_CloseChangePwdPopup();
-                        UFT_Helper.UFT_MsgBox(App.MainShell, ResourceConstants.Success, "Password changed successfully for " + NorenStores.Session.LoggedInUser, IconType.INFORMATION);
-                        UFT_Helper.UFT_Message("Password changed successfully for " + NorenStores.Session.LoggedInUser, string.Empty, LogMsgType.ENTIRE_MSG);
+                        UFT_Helper.UFT_MsgBox(App.MainWindow, ResourceConstants.Success, "Password changed successfully for " + NorenStores.Session.LoggedInUser, IconType.INFORMATION);
+                        UFT_Helper.ShowLogMessage("Password changed successfully for " + NorenStores.Session.LoggedInUser, string.Empty, LogMsgType.ENTIRE_MSG);
                         return;
                     }
-                    NorenStores.LoginInst.changePwdPopup.ClearPasswords();
-                    UFT_Helper.UFT_MsgBox(App.MainShell, ResourceConstants.Error, rqUserAuthKeyResponse.ReqStatus, IconType.ERROR);
+                    NorenStores.NorenWindows.changePwdPopup.ClearPasswords();
+                    UFT_Helper.UFT_MsgBox(App.MainWindow, ResourceConstants.Error, rqUserAuthKeyResponse.ReqStatus, IconType.ERROR);
                     return;
                 }
                 MilaBex.NorenUtils.CheckForErrCode(subRespon, "");
@@ -811,7 +811,7 @@ namespace SyvaDex
                 KeyFields keyFields = proto as KeyFields;
                 if (isResFailed)
                 {
-                    UFT_Helper.UFT_Message("Failed to add to group", string.Empty, LogMsgType.NONE);
+                    UFT_Helper.ShowLogMessage("Failed to add to group", string.Empty, LogMsgType.NONE);
                     MilaBex.NorenUtils.CheckForErrCode(subRespon, "");
                     return;
                 }
@@ -837,7 +837,7 @@ namespace SyvaDex
                 KeyFields keyFields = proto as KeyFields;
                 if (isResFailed)
                 {
-                    UFT_Helper.UFT_Message("Failed to remove from group", string.Empty, LogMsgType.NONE);
+                    UFT_Helper.ShowLogMessage("Failed to remove from group", string.Empty, LogMsgType.NONE);
                     MilaBex.NorenUtils.CheckForErrCode(subRespon, "");
                     return;
                 }
@@ -861,7 +861,7 @@ namespace SyvaDex
                 KeyFields keyFields = proto as KeyFields;
                 if (isResFailed)
                 {
-                    UFT_Helper.UFT_Message("Failed to update group", string.Empty, LogMsgType.NONE);
+                    UFT_Helper.ShowLogMessage("Failed to update group", string.Empty, LogMsgType.NONE);
                     MilaBex.NorenUtils.CheckForErrCode(subRespon, "");
                     return;
                 }
@@ -926,7 +926,7 @@ namespace SyvaDex
                         return;
                     }
                     NorenStores.RolesVM.SetRoleData(roleName, roleData);
-                    UFT_Helper.UFT_Message("Role data received for " + roleName, string.Empty, LogMsgType.NONE);
+                    UFT_Helper.ShowLogMessage("Role data received for " + roleName, string.Empty, LogMsgType.NONE);
                     return;
                 }
                 string reqString = string.Empty;
@@ -996,7 +996,7 @@ namespace SyvaDex
                 {
                     if (MilaBex.NorenUtils.IsSuccesCode(subRespon))
                     {
-                        UFT_Helper.UFT_Message("User list saved successfully", string.Empty, LogMsgType.NONE);
+                        UFT_Helper.ShowLogMessage("User list saved successfully", string.Empty, LogMsgType.NONE);
                         return;
                     }
                     MilaBex.NorenUtils.CheckForErrCode(subRespon, "");
@@ -1049,7 +1049,7 @@ namespace SyvaDex
                     {
                         string message = "Client list saved successfully - Total Clients - ";
                         var clientIds = NorenStores.AssignedStore.GetClientIds();
-                        UFT_Helper.UFT_Message(message + clientIds?.Count, string.Empty, LogMsgType.NONE);
+                        UFT_Helper.ShowLogMessage(message + clientIds?.Count, string.Empty, LogMsgType.NONE);
                         return;
                     }
                     MilaBex.NorenUtils.CheckForErrCode(subRespon, "");
@@ -1090,7 +1090,7 @@ namespace SyvaDex
                     if (MilaBex.NorenUtils.IsSuccesCode(subRespon))
                     {
                         string reqString = Encoding.ASCII.GetString(reqID);
-                        UFT_Helper.UFT_Message("Assigned list saved successfully for " + reqString, string.Empty, LogMsgType.NONE);
+                        UFT_Helper.ShowLogMessage("Assigned list saved successfully for " + reqString, string.Empty, LogMsgType.NONE);
                         return;
                     }
                     MilaBex.NorenUtils.CheckForErrCode(subRespon, "");
@@ -1115,19 +1115,19 @@ namespace SyvaDex
                         if (reqString == "ADD")
                         {
                             UFT_Helper.UFT_MsgBox(null, ResourceConstants.Success, "User added successfully", IconType.INFORMATION);
-                            UFT_Helper.UFT_Message("User added successfully", string.Empty, LogMsgType.NONE);
+                            UFT_Helper.ShowLogMessage("User added successfully", string.Empty, LogMsgType.NONE);
                             return;
                         }
                         if (reqString == "MODIFY")
                         {
                             UFT_Helper.UFT_MsgBox(null, ResourceConstants.Success, "User modified successfully", IconType.INFORMATION);
-                            UFT_Helper.UFT_Message("User modified successfully", string.Empty, LogMsgType.NONE);
+                            UFT_Helper.ShowLogMessage("User modified successfully", string.Empty, LogMsgType.NONE);
                             return;
                         }
                         if (reqString == "RESET")
                         {
                             UFT_Helper.UFT_MsgBox(null, ResourceConstants.Success, "User reset successfully", IconType.INFORMATION);
-                            UFT_Helper.UFT_Message("User reset successfully", string.Empty, LogMsgType.NONE);
+                            UFT_Helper.ShowLogMessage("User reset successfully", string.Empty, LogMsgType.NONE);
                             return;
                         }
                         if (NorenStores.UserSettingsVM != null)
@@ -1157,7 +1157,7 @@ namespace SyvaDex
                             string userId = Encoding.ASCII.GetString(reqID);
                             NorenStores.LoginHistoryVM.RemoveEntity(userId);
                             UFT_Helper.UFT_MsgBox(null, ResourceConstants.Alert, "User deleted successfully - " + userId, IconType.WARNING);
-                            UFT_Helper.UFT_Message("User deleted successfully - " + userId, string.Empty, LogMsgType.NONE);
+                            UFT_Helper.ShowLogMessage("User deleted successfully - " + userId, string.Empty, LogMsgType.NONE);
                             return;
                         }
                     }
@@ -1180,7 +1180,7 @@ namespace SyvaDex
                         if (Encoding.ASCII.GetString(reqID) == "ADD")
                         {
                             UFT_Helper.UFT_MsgBox(null, ResourceConstants.Success, "User added successfully", IconType.INFORMATION);
-                            UFT_Helper.UFT_Message("User added successfully", string.Empty, LogMsgType.NONE);
+                            UFT_Helper.ShowLogMessage("User added successfully", string.Empty, LogMsgType.NONE);
                             return;
                         }
                         if (NorenStores.ClientSettingsVM != null)
@@ -1210,7 +1210,7 @@ namespace SyvaDex
                             string userId = Encoding.ASCII.GetString(reqID);
                             NorenStores.LoginHistoryVM.RemoveEntity(userId);
                             UFT_Helper.UFT_MsgBox(null, ResourceConstants.Alert, "Investor deleted successfully - " + userId, IconType.WARNING);
-                            UFT_Helper.UFT_Message("Investor deleted successfully - " + userId, string.Empty, LogMsgType.NONE);
+                            UFT_Helper.ShowLogMessage("Investor deleted successfully - " + userId, string.Empty, LogMsgType.NONE);
                             return;
                         }
                     }
@@ -1307,7 +1307,7 @@ namespace SyvaDex
                 }
                 else if (MilaBex.NorenUtils.IsSuccesCode(subRespon))
                 {
-                    UFT_Helper.UFT_Message("Sucessfully completed", string.Empty, LogMsgType.NONE);
+                    UFT_Helper.ShowLogMessage("Sucessfully completed", string.Empty, LogMsgType.NONE);
                 }
             });
         }
@@ -1377,7 +1377,7 @@ namespace SyvaDex
                     }
                     if (MilaBex.NorenUtils.IsSuccesCode(subRespon))
                     {
-                        UFT_Helper.UFT_Message("Successfully completed", string.Empty, LogMsgType.NONE);
+                        UFT_Helper.ShowLogMessage("Successfully completed", string.Empty, LogMsgType.NONE);
                     }
                 }
             });
@@ -1416,7 +1416,7 @@ namespace SyvaDex
                 }
                 else
                 {
-                    UFT_Helper.UFT_Message("Failed to get order margin", string.Empty, LogMsgType.NONE);
+                    UFT_Helper.ShowLogMessage("Failed to get order margin", string.Empty, LogMsgType.NONE);
                     MilaBex.NorenUtils.CheckForErrCode(subRespon, "");
                 }
             });
@@ -1477,7 +1477,7 @@ namespace SyvaDex
             {
                 if (NorenStores.LoginHistoryVM.EntityItemsList != null)
                 {
-                    UFT_Helper.UFT_Message("Total User/Client In List - " + NorenStores.LoginHistoryVM.EntityItemsList.Count.ToString(), string.Empty, LogMsgType.NONE);
+                    UFT_Helper.ShowLogMessage("Total User/Client In List - " + NorenStores.LoginHistoryVM.EntityItemsList.Count.ToString(), string.Empty, LogMsgType.NONE);
                 }
                 return;
             }
@@ -1486,11 +1486,11 @@ namespace SyvaDex
             if (MilaBex.NorenUtils.GetErrorMsg(subRespon, '"', '"') == "Login Rejected - Unknown Broker Client For Given User Id")
             {
                 UFT_Helper.UFT_MsgBox(null, ResourceConstants.Alert, "Your Social Login ID is not registered with us. Please Contact Support", IconType.WARNING);
-                UFT_Helper.UFT_Message("Social Login ID is not registered with us. Please Contact Support", string.Empty, LogMsgType.NONE);
+                UFT_Helper.ShowLogMessage("Social Login ID is not registered with us. Please Contact Support", string.Empty, LogMsgType.NONE);
                 return;
             }
             UFT_Helper.UFT_MsgBox(null, ResourceConstants.Error, MilaBex.NorenUtils.GetErrorMsg(subRespon, '"', '"'), IconType.ERROR);
-            UFT_Helper.UFT_Message(MilaBex.NorenUtils.GetErrorMsg(subRespon, '"', '"'), string.Empty, LogMsgType.NONE);
+            UFT_Helper.ShowLogMessage(MilaBex.NorenUtils.GetErrorMsg(subRespon, '"', '"'), string.Empty, LogMsgType.NONE);
         }
 
         /// <summary>
@@ -1622,17 +1622,17 @@ namespace SyvaDex
                 }
                 else
                 {
-                    UFT_Helper.UFT_Message(reqString + " is Successfully Updated", string.Empty, LogMsgType.NONE);
+                    UFT_Helper.ShowLogMessage(reqString + " is Successfully Updated", string.Empty, LogMsgType.NONE);
                     NorenStores.AppInitializer.CompleteStep(reqString);
                     // After order grid settings complete, the default symbols are refreshed unless
                     // the default popup page is open.
                     if (reqString == PreferenceConstants.ORDER_GRID_SETTINGS)
                     {
-                        if (NorenStores.LoginInst.DefaultPopupPage != null)
+                        if (NorenStores.NorenWindows.DefaultPopupPage != null)
                         {
                             return;
                         }
-                        NorenStores.LoginInst.siapps.RefreshDefaultSymbols();
+                        NorenStores.NorenWindows.loginWindow.RefreshDefaultSymbols();
                     }
                 }
             });
@@ -1652,7 +1652,7 @@ namespace SyvaDex
                     NorenStores.AssignedStore.SetAssignedGroups(entityList);
                     return;
                 }
-                UFT_Helper.UFT_Message("Assigned groups received", string.Empty, LogMsgType.NONE);
+                UFT_Helper.ShowLogMessage("Assigned groups received", string.Empty, LogMsgType.NONE);
                 NorenStores.AppInitializer.CompleteStep("Assigned Groups");
             });
         }
@@ -1677,7 +1677,7 @@ namespace SyvaDex
                     {
                         string reason = Encoding.ASCII.GetString(subRespon);
                         UFT_Helper.UFT_MsgBox(null, ResourceConstants.Error, action + " failed: " + reason, IconType.ERROR);
-                        UFT_Helper.UFT_Message(action + " failed: " + reason, string.Empty, LogMsgType.NONE);
+                        UFT_Helper.ShowLogMessage(action + " failed: " + reason, string.Empty, LogMsgType.NONE);
                         return;
                     }
                 }
@@ -1688,12 +1688,12 @@ namespace SyvaDex
                         if (ackData.ReqStatus == "Ok")
                         {
                             UFT_Helper.UFT_MsgBox(null, ResourceConstants.Success, action + " completed successfully", IconType.INFORMATION);
-                            UFT_Helper.UFT_Message(action + " completed successfully", string.Empty, LogMsgType.NONE);
+                            UFT_Helper.ShowLogMessage(action + " completed successfully", string.Empty, LogMsgType.NONE);
                             NorenStores.ClientList.RefreshHoldings();
                             return;
                         }
                         UFT_Helper.UFT_MsgBox(null, ResourceConstants.Error, action + " failed: " + ackData.RejReason, IconType.ERROR);
-                        UFT_Helper.UFT_Message(action + " failed: " + ackData.RejReason, string.Empty, LogMsgType.NONE);
+                        UFT_Helper.ShowLogMessage(action + " failed: " + ackData.RejReason, string.Empty, LogMsgType.NONE);
                     }
                 }
             });
@@ -1788,18 +1788,18 @@ namespace SyvaDex
                     {
                         return;
                     }
-                    UFT_Helper.UFT_Message($"User is {isLoggedIn.UserId} successfully logged in from somewhere else", string.Empty, LogMsgType.IMMEDIATE);
+                    UFT_Helper.ShowLogMessage($"User is {isLoggedIn.UserId} successfully logged in from somewhere else", string.Empty, LogMsgType.IMMEDIATE);
 
                     if (AppNetWork.GET_MY_IP_ADDRESS() + "*" + Process.GetCurrentProcess().Id.ToString() != isLoggedIn.LoginProcId && NorenStores.Session.SessionId != isLoggedIn.Userdetails.UserSessId)
                     {
                         string msg = $"User {isLoggedIn.UserId} is logged in somewhere else";
                         // The shell is hidden at once, and exit follows the delayed alert.
-                        NorenStores.LoginInst.UIShellWindow.Hide();
+                        NorenStores.NorenWindows.UIShellWindow.Hide();
                         UFT_Helper.UFT_RunTaskWhenTimerExists(500, () =>
                         {
                             UFT_Helper.UFT_MsgBox(null, ResourceConstants.Alert, msg, MsgBoxButtons.OK, IconType.WARNING, true, string.Empty);
 
-                            UFT_Exit.ExitApplication(ExitType.ONLY_EXIT, string.Empty);
+                            UFT_Exit.ExitApplication(ExitType.EXIT, string.Empty);
                         });
                         return;
                     }
@@ -1822,13 +1822,13 @@ namespace SyvaDex
                         return;
                     }
 
-                    UFT_Helper.UFT_Message($"User is {isLoggedIn.UserId} successfully logged out from somewhere else", string.Empty, LogMsgType.IMMEDIATE);
+                    UFT_Helper.ShowLogMessage($"User is {isLoggedIn.UserId} successfully logged out from somewhere else", string.Empty, LogMsgType.IMMEDIATE);
                     string msg = $"User {isLoggedIn.UserId} is logged out from somewhere else";
-                    NorenStores.LoginInst.UIShellWindow.Hide();
+                    NorenStores.NorenWindows.UIShellWindow.Hide();
                     UFT_Helper.UFT_RunTaskWhenTimerExists(500, () =>
                     {
                         UFT_Helper.UFT_MsgBox(null, ResourceConstants.Alert, msg, MsgBoxButtons.OK, IconType.WARNING, true, string.Empty);
-                        UFT_Exit.ExitApplication(ExitType.ONLY_EXIT, string.Empty);
+                        UFT_Exit.ExitApplication(ExitType.EXIT, string.Empty);
                     });
                     return;
                 }
@@ -1900,10 +1900,10 @@ namespace SyvaDex
 
                 if (!string.IsNullOrEmpty(brkExchMsg.ExchSeg))
                 {
-                    UFT_Helper.UFT_Message(brkExchMsg.ExchSeg + " - " + brkExchMsg.YelExchMsg, ResourceConstants.ExchangeMessageColumn, LogMsgType.NONE);
+                    UFT_Helper.ShowLogMessage(brkExchMsg.ExchSeg + " - " + brkExchMsg.YelExchMsg, ResourceConstants.ExchangeMessageColumn, LogMsgType.NONE);
                     return;
                 }
-                UFT_Helper.UFT_Message(brkExchMsg.YelExchMsg, ResourceConstants.ExchangeMessageColumn, LogMsgType.NONE);
+                UFT_Helper.ShowLogMessage(brkExchMsg.YelExchMsg, ResourceConstants.ExchangeMessageColumn, LogMsgType.NONE);
             });
         }
 
@@ -1919,7 +1919,7 @@ namespace SyvaDex
                 string dateaAndTime = UFT_Convertor.GetDateAndTimeFromUnixTime(excMsg.ExchTimeStamp, string.Empty);
                 dateaAndTime = "[" + dateaAndTime + "] " + excMsg.ExchSeg + " - " + excMsg.ExchMsg;
 
-                UFT_Helper.UFT_Message(dateaAndTime, ResourceConstants.ExchangeMessageColumn, LogMsgType.NONE);
+                UFT_Helper.ShowLogMessage(dateaAndTime, ResourceConstants.ExchangeMessageColumn, LogMsgType.NONE);
             });
         }
 
@@ -1933,7 +1933,7 @@ namespace SyvaDex
                     {
                         if (!string.IsNullOrEmpty(key))
                         {
-                            UFT_Helper.UFT_Message(key, ResourceConstants.AdminMessageColumn, LogMsgType.NONE);
+                            UFT_Helper.ShowLogMessage(key, ResourceConstants.AdminMessageColumn, LogMsgType.NONE);
                         }
                     }
                 }
@@ -1966,7 +1966,7 @@ namespace SyvaDex
                 {
                     if (reqString == NorenStores.DlrNetPosVM?.RequestNumer.ToString())
                     {
-                        UFT_Helper.UFT_Message("Net positions received for " + NorenStores.Session.LoggedInUser + " - " + NorenStores.DlrNetPosVM.PositionsList?.Count.ToString(), string.Empty, LogMsgType.FAST_LOG);
+                        UFT_Helper.ShowLogMessage("Net positions received for " + NorenStores.Session.LoggedInUser + " - " + NorenStores.DlrNetPosVM.PositionsList?.Count.ToString(), string.Empty, LogMsgType.FAST_LOG);
                         NorenStores.DlrNetPosVM.OnPositionsLoaded();
                     }
                     NorenStores.ReconnectHandler.CompleteStep("Net Positions");
@@ -1996,7 +1996,7 @@ namespace SyvaDex
                 {
                     if (reqString == NorenStores.DlrNetPosVM?.RequestNumer.ToString())
                     {
-                        UFT_Helper.UFT_Message("Dealer positions received for " + NorenStores.Session.LoggedInUser + " - " + NorenStores.DlrNetPosVM.PositionsList?.Count.ToString(), string.Empty, LogMsgType.FAST_LOG);
+                        UFT_Helper.ShowLogMessage("Dealer positions received for " + NorenStores.Session.LoggedInUser + " - " + NorenStores.DlrNetPosVM.PositionsList?.Count.ToString(), string.Empty, LogMsgType.FAST_LOG);
                         NorenStores.DlrNetPosVM.OnPositionsLoaded();
                     }
                     NorenStores.ReconnectHandler.CompleteStep("Dealer Positions");
@@ -2074,7 +2074,7 @@ namespace SyvaDex
                     return;
                 }
                 string message = UFT_Helper.GetAlertTypeName(alerts.MsgType) + " : " + alerts.MessageString;
-                UFT_Helper.UFT_Message(message, ResourceConstants.AlertMessageColumn, LogMsgType.NONE);
+                UFT_Helper.ShowLogMessage(message, ResourceConstants.AlertMessageColumn, LogMsgType.NONE);
                 NorenStores.NotificationPopup.ShowNotification("Alert", message);
             });
             base.OnAlertsNotify(alerts, src, reqId);
@@ -2094,7 +2094,7 @@ namespace SyvaDex
                     }
                     if (uiMsgData.UiMsgType == 1)
                     {
-                        if (NorenStores.SettingManager.GetValue(UFTConstants.SHOW_UI_MSG_POPUPS, false))
+                        if (NorenStores.settingsStore.GetValue(UFTConstants.SHOW_UI_MSG_POPUPS, false))
                         {
                             NorenStores.NotificationPopup.ShowNotification("Message", message, "MSG_ORDER", uiMsgData, MultiPopUpCategory.ORDER_ALERT);
                             return;
@@ -2104,7 +2104,7 @@ namespace SyvaDex
                     }
                     if (uiMsgData.UiMsgType == 2)
                     {
-                        if (NorenStores.SettingManager.GetValue(UFTConstants.SHOW_UI_MSG_POPUPS, false))
+                        if (NorenStores.settingsStore.GetValue(UFTConstants.SHOW_UI_MSG_POPUPS, false))
                         {
                             NorenStores.NotificationPopup.ShowNotification("Message", message, "MSG_TRADE", uiMsgData, MultiPopUpCategory.TRADE_ALERT);
                             return;

@@ -5,8 +5,8 @@ using System.Data.Common;
 using MilaBex;
 using SyvaDex.UFT_Stores;
 using SyvaDex.UFT_Windows;
-using SyvaDex.Windows;
 using System.Windows;
+using SyvaDex.Windows;
 
 namespace SyvaDex
 {
@@ -118,51 +118,51 @@ namespace SyvaDex
         /// </summary>
         public void InitViewModels()
         {
-            NorenStores.qxr = new MainWindowViewModel();
-            NorenStores.qxs = new SyvaDex.UFT_Stores.OrderBookViewModel();
-            NorenStores.rcd = new CNTOrderBookViewModel();
-            NorenStores.rcg = new CNTTradeBookViewModel();
-            NorenStores.qye = new SyvaDex.UFT_Stores.MultiLegOrderBookViewModel();
-            NorenStores.qxt = new OFSOBViewModel();
-            NorenStores.qyf = new SyvaDex.UFT_Stores.FillsBookViewModel();
-            NorenStores.qym = new RedProfilesViewModel();
-            NorenStores.qyn = new SyvaDex.UFT_Stores.PositionsViewModel();
-            NorenStores.qyl = new REDViewHoldingsViewModel();
-            NorenStores.qys = new OrderEntryWindowViewModel();
-            NorenStores.qyu = new OrderEntryViewModel();
-            NorenStores.qyv = new SorOrdEntryViewModel();
-            NorenStores.qyw = new OFSOrdEntryViewModel();
-            NorenStores.qyx = new CoverOrderEntryViewModel();
-            NorenStores.qyy = new BracketOrderEntryViewModel();
-            NorenStores.qzp = new PositionAlertsViewModel();
-            NorenStores.rdo = new CircuitLimitAlertViewModel();
-            NorenStores.qza = new OrderHistoryViewModel();
-            NorenStores.raf = new RoleManagerViewModel();
-            NorenStores.rap = new SyvaDex.UFT_Stores.DlrNetPosViewModel();
-            NorenStores.qzz = new BluBookViewModel();
-            NorenStores.rac = new LineBookViewModel();
+            NorenStores.mainWindowViewModel = new MainWindowViewModel();
+            NorenStores.orderBookViewModel = new SyvaDex.UFT_Stores.OrderBookViewModel();
+            NorenStores.cntOrderBookViewModel = new CNTOrderBookViewModel();
+            NorenStores.cntTradeBookViewModel = new CNTTradeBookViewModel();
+            NorenStores.multiLegOrderBookViewModel = new SyvaDex.UFT_Stores.MultiLegOrderBookViewModel();
+            NorenStores.ofsOrderBookViewModel = new OFSOBViewModel();
+            NorenStores.fillsBookViewModel = new SyvaDex.UFT_Stores.FillsBookViewModel();
+            NorenStores.redProfilesViewModel = new RedProfilesViewModel();
+            NorenStores.positionsViewModel = new SyvaDex.UFT_Stores.PositionsViewModel();
+            NorenStores.redViewHoldingsViewModel = new REDViewHoldingsViewModel();
+            NorenStores.orderEntryWindowViewModel = new OrderEntryWindowViewModel();
+            NorenStores.orderEntryViewModel = new OrderEntryViewModel();
+            NorenStores.sorOrdEntryViewModel = new SorOrdEntryViewModel();
+            NorenStores.ofsOrdEntryViewModel = new OFSOrdEntryViewModel();
+            NorenStores.coverOrderEntryViewModel = new CoverOrderEntryViewModel();
+            NorenStores.bracketOrderEntryViewModel = new BracketOrderEntryViewModel();
+            NorenStores.positionAlertsViewModel = new PositionAlertsViewModel();
+            NorenStores.circuitLimitAlertViewModel = new CircuitLimitAlertViewModel();
+            NorenStores.orderHistoryViewModel = new OrderHistoryViewModel();
+            NorenStores.roleManagerViewModel = new RoleManagerViewModel();
+            NorenStores.dlrNetPosViewModel = new SyvaDex.UFT_Stores.DlrNetPosViewModel();
+            NorenStores.bluBookViewModel = new BluBookViewModel();
+            NorenStores.lineBookViewModel = new LineBookViewModel();
             // Created here so the notification counters exist before the main window is built;
             // NotificationWin only creates its own view model when this is still null.
-            NorenStores.rbi = new NotificationWinViewModel();
-            NorenStores.qyz = new BlockOrderEntryViewModel();
-            NorenStores.rdm = new PosAlertInteropViewModel();
-            NorenStores.rbw = new BluDiscOrderViewModel();
+            NorenStores.notificationWinViewModel = new NotificationWinViewModel();
+            NorenStores.blockOrderEntryViewModel = new BlockOrderEntryViewModel();
+            NorenStores.posAlertInteropViewModel = new PosAlertInteropViewModel();
+            NorenStores.bluDiscOrderViewModel = new BluDiscOrderViewModel();
 
-            NorenStores.rcm = new TriggerOrderBookViewModel();
-            NorenStores.rcn = new TriggerOrderReportViewModel();
-            NorenStores.rbx = new AlgoIceBergViewModel();
-            NorenStores.rcc = new PositionAnalyticsViewModel();
-            NorenStores.rdx = new SyvaDex.UFT_Windows.UFT_StatusBar();
-            NorenStores.rdy = new SyvaDex.UFT_Windows.IndxBarCtrl();
-            NorenStores.rdz = new TraderTickerBar();
-            NorenStores.qxl = new SnapQInstStore();
+            NorenStores.triggerOrderBookViewModel = new TriggerOrderBookViewModel();
+            NorenStores.triggerOrderReportViewModel = new TriggerOrderReportViewModel();
+            NorenStores.algoIceBergViewModel = new AlgoIceBergViewModel();
+            NorenStores.positionAnalyticsViewModel = new PositionAnalyticsViewModel();
+            NorenStores.uftStatusBar = new SyvaDex.UFT_Windows.UFT_StatusBar();
+            NorenStores.indxBarCtrl = new SyvaDex.UFT_Windows.IndxBarCtrl();
+            NorenStores.traderTickerBar = new TraderTickerBar();
+            NorenStores.snapQInstStore = new SnapQInstStore();
 
             // Built after every view model above and before the order-entry windows, which are
             // created with the main window already in place.
             mainWindow = new MainWindow();
 
             // The main window is published on App before any order-entry window is constructed.
-            App.fdm = mainWindow;
+            App.MainWindow = mainWindow;
 
             // Each order-entry window is created up front with Buy as its initial side.
             orderEntryWindow = new OrderEntryWindow(NorenConstants.TransType.Buy);
@@ -176,18 +176,18 @@ namespace SyvaDex
             bluDiscOrderEntry = new BluDiscOrderEntry(NorenConstants.TransType.Buy);
             algoIceBergOrderEntry = new AlgoIceBergOrderEntry(NorenConstants.TransType.Buy);
             // Created after the order-entry windows rather than with the other view models above.
-            NorenStores.qxx = new SyvaDex.UFT_Stores.MarketWatchViewModel(UFTConstants.abfd);
+            NorenStores.mktWatchViewModel = new SyvaDex.UFT_Stores.MarketWatchViewModel(UFTConstants.abfd);
 
             // Each block below runs only when its module constant is in the list; otherwise those
             // fields remain null and callers must allow for that.
-            if (NorenStores.qws.ahgq.Contains(MS.constBluenet))
+            if (NorenStores.userData.ahgq.Contains(MS.constBluenet))
             {
-                NorenStores.rdp = new ThresholdAlertsViewModel();
+                NorenStores.thresholdAlertsViewModel = new ThresholdAlertsViewModel();
             }
 
-            if (NorenStores.qws.ahgq.Contains(MS.const_BLU))
+            if (NorenStores.userData.ahgq.Contains(MS.const_BLU))
             {
-                NorenStores.qxa.aivw();
+                NorenStores.bluStore.aivw();
                 bluCreateBasketWindow = new BluCreateBaksetWindow();
                 bluCreateLine = new BluCreateLine();
                 bluCreateSubLineWindow = new BluCreateSubLineWindow();
@@ -195,7 +195,7 @@ namespace SyvaDex
                 acceptRejectWindow = new AcceptRejectWindow();
             }
 
-            if (NorenStores.qws.ahgq.Contains(MS.const_SPOT))
+            if (NorenStores.userData.ahgq.Contains(MS.const_SPOT))
             {
                 spotRates = new SpotRates();
             }

@@ -14,7 +14,7 @@ namespace SyvaDex;
 /// This Lets us now maintain the serial order of notification
 /// by maintaining a instance reference variable
 /// </summary>
-public sealed class Notification : Window, IComponentConnector
+public sealed partial class Notification : Window, IComponentConnector
 {
     int refiId = 0;
     public System.Windows.Media.Animation.Storyboard notifAnimFinish;
@@ -22,14 +22,6 @@ public sealed class Notification : Window, IComponentConnector
     public bool animFinished = false;
     public bool isUserClick = false;
 
-    internal Notification notificationWin;
-    internal Border bdrParent;
-    internal Grid gridParent;
-    internal ColumnDefinition cdImage;
-    internal Rectangle rectImage;
-    internal TextBlock txtNotify;
-    internal Button btnClose;
-    private bool _contentLoaded;
 
     #region Properties
 
@@ -200,57 +192,5 @@ public sealed class Notification : Window, IComponentConnector
 
     #region WPF Region
 
-    /// <summary>
-    /// InitializeComponent
-    /// </summary>
-    [System.Diagnostics.DebuggerNonUserCode()]
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "10.0.8.0")]
-    public void InitializeComponent()
-    {
-        if (_contentLoaded)
-        {
-            return;
-        }
-        _contentLoaded = true;
-        System.Uri resourceLocater = new System.Uri("/QT;component/notification.xaml", System.UriKind.Relative);
-
-        System.Windows.Application.LoadComponent(this, resourceLocater);
-    }
-
-    [System.Diagnostics.DebuggerNonUserCode()]
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "10.0.8.0")]
-    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
-    void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target)
-    {
-        switch (connectionId)
-        {
-            case 1:
-                notificationWin = ((SyvaDex.Notification)(target));
-                return;
-            case 2:
-                ((System.Windows.Media.Animation.Timeline)(target)).Completed += new System.EventHandler(NotifyFinishAnimationComplete);
-                return;
-            case 3:
-                bdrParent = ((System.Windows.Controls.Border)(target));
-                return;
-            case 4:
-                gridParent = ((System.Windows.Controls.Grid)(target));
-                return;
-            case 5:
-                cdImage = ((System.Windows.Controls.ColumnDefinition)(target));
-                return;
-            case 6:
-                rectImage = ((System.Windows.Shapes.Rectangle)(target));
-                return;
-            case 7:
-                txtNotify = ((System.Windows.Controls.TextBlock)(target));
-                return;
-            case 8:
-                btnClose = ((System.Windows.Controls.Button)(target));
-                btnClose.Click += new System.Windows.RoutedEventHandler(close_Click);
-                return;
-        }
-        this._contentLoaded = true;
-    }
     #endregion
 }

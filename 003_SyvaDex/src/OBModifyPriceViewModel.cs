@@ -11,7 +11,6 @@ using System;
 using System.Windows;
 using System.Windows.Documents;
 using SyvaDex;
-using static SyreVex.ProtoCode;
 using Application = System.Windows.Application;
 using Control = System.Windows.Controls.Control;
 using MessageBox = System.Windows.MessageBox;
@@ -20,8 +19,6 @@ using MarketWatchItem = SyvaDex.UFT_Stores.MarketWatchItem;
 using DevExpress.Mvvm.Native;
 using System.Collections.ObjectModel;
 using System.Collections.Generic;
-using Microsoft.Web.WebView2.Core;
-using Microsoft.Web.WebView2.Wpf;
 using System.Windows.Threading;
 using System.Media;
 using NorenBluApi;
@@ -29,6 +26,8 @@ using System.Windows.Controls;
 using DevExpress.Xpf.Docking;
 using DevExpress.Xpf.PropertyGrid;
 using System.Linq;
+using Microsoft.Web.WebView2.Core;
+using Microsoft.Web.WebView2.Wpf;
 
 namespace SyvaDex
 {
@@ -170,7 +169,7 @@ namespace SyvaDex
         /// </summary>
         private void QueueOrderModify(OrderBookItem pItem)
         {
-            if (NorenStores.qws.ajdf() > 0)
+            if (NorenStores.userData.ajdf() > 0)
             {
                 pendingOrders.Add(pItem);
                 return;
@@ -198,7 +197,7 @@ namespace SyvaDex
             ModOrdParams.DiscQty = pItem.DiscQty;
             ModOrdParams.PriceToFill = Price.ConvertRupeesToPaisa(scpData);
             ModOrdParams.PriceType = pItem.PriceType;
-            ModOrdParams.SrcUserId = NorenStores.qws.LoggedInUser;
+            ModOrdParams.SrcUserId = NorenStores.userData.LoggedInUser;
             ModOrdParams.OrdSrc = "PL";
             ModOrdParams.QtyToFill = UFT_Convertor.GetActualQty(pItem.Quantity, scpData);
 
@@ -232,7 +231,7 @@ namespace SyvaDex
             // them before sending.
             DataValidator.mnm(ref ModOrdParams, Item);
 
-            NorenStores.qwe.SendReqToModifyOrder(ModOrdParams, modifyFlag, pItem.Exchange);
+            NorenStores.norenBroker.SendReqToModifyOrder(ModOrdParams, modifyFlag, pItem.Exchange);
             UFT_Helper.acma(pItem.TransactionType, pItem.SymName, pItem.Quantity.ToString(), Price.ToString());
         }
 
@@ -255,7 +254,7 @@ namespace SyvaDex
         {
             // The interval in milliseconds is the same ajdf value that decides queueing. For
             // example, 250 sends one modify every 250 ms.
-            int iInt = NorenStores.qws.ajdf();
+            int iInt = NorenStores.userData.ajdf();
             if (pendingOrders.Count == 0)
                 return;
 

@@ -20,13 +20,13 @@ namespace SyvaDex
 
             // The view model is shared through NorenStores and created only once. Reopening the
             // window rebinds the same instance to the new view.
-            if (NorenStores.rbq == null)
+            if (NorenStores.obModifyPriceViewModel == null)
             {
-                NorenStores.rbq = new OBModifyPriceViewModel();
+                NorenStores.obModifyPriceViewModel = new OBModifyPriceViewModel();
             }
 
-            NorenStores.rbq.SetView(this);
-            DataContext = NorenStores.rbq;
+            NorenStores.obModifyPriceViewModel.SetView(this);
+            DataContext = NorenStores.obModifyPriceViewModel;
              
         }
 
@@ -41,13 +41,13 @@ namespace SyvaDex
 
             // Recomputed on every show, because the order list and grid filter may have changed
             // since the last time.
-            NorenStores.rbq.UpdateTotals();
+            NorenStores.obModifyPriceViewModel.UpdateTotals();
 
         }
 
         private void OnGridFilterChanged(object pSender, RoutedEventArgs pArg)
         {
-            NorenStores.rbq.UpdateTotals();
+            NorenStores.obModifyPriceViewModel.UpdateTotals();
         }
 
 

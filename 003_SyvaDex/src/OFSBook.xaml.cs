@@ -26,16 +26,16 @@ namespace SyvaDex
 
             // The view model is shared and created only once. Each new OFSBook attaches itself
             // through sgt.
-            if (NorenStores.qxt == null)
+            if (NorenStores.ofsOrderBookViewModel == null)
             {
-                NorenStores.qxt = new OFSOBViewModel();
+                NorenStores.ofsOrderBookViewModel = new OFSOBViewModel();
             }
 
-            viewModel = NorenStores.qxt;
+            viewModel = NorenStores.ofsOrderBookViewModel;
             DataContext = viewModel;
             viewModel.sgt(this);
 
-            dockManager.ShowFloatWindowsInTaskbar = UFTConfig.aauk;
+            dockManager.ShowFloatWindowsInTaskbar = UFTConfig.FloatWindowsInTaskbar;
         }
 
         public static string RoleKey => "OrderBook";
@@ -50,7 +50,7 @@ namespace SyvaDex
         /// </summary>
         public override void OnInvokeDockWindow(object[] args)
         {
-            UFT_Helper.aclv(100, () => { InvokeDockWindow(args); });
+            UFT_Helper.RunOnStaThreadWhenReady(100, () => { InvokeDockWindow(args); });
         }
 
         public void InvokeDockWindow(object[] args)

@@ -17,12 +17,12 @@ namespace SyvaDex
         {
             InitializeComponent();
 
-            if (NorenStores.qyb == null)
+            if (NorenStores.ofsCompOrdBookViewModel == null)
             {
-                NorenStores.qyb = new OFSCompOrdBookViewModel();
+                NorenStores.ofsCompOrdBookViewModel = new OFSCompOrdBookViewModel();
             }
 
-            ViewModel = NorenStores.qyb;
+            ViewModel = NorenStores.ofsCompOrdBookViewModel;
             DataContext = ViewModel;
 
             ViewModel.sfw(this);
@@ -54,9 +54,9 @@ namespace SyvaDex
         {
             if (e.Key == Key.Tab && e.KeyboardDevice.Modifiers == ModifierKeys.Shift)
             {
-                NorenStores.qxt.sgc?.dockManager.DockController.Activate(NorenStores.qxt.sgd, true);
+                NorenStores.ofsOrderBookViewModel.sgc?.dockManager.DockController.Activate(NorenStores.ofsOrderBookViewModel.sgd, true);
 
-                UFT_Helper.aclv(200, () => NorenStores.qxt.sgd.shn.Focus());
+                UFT_Helper.RunOnStaThreadWhenReady(200, () => NorenStores.ofsOrderBookViewModel.sgd.shn.Focus());
             }
         }
     }

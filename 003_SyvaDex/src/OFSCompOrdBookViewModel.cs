@@ -13,12 +13,11 @@ using NorenRTD;
 
 using OmsProtos;
 
-using static SyvaDex.UFT_Stores.OFSOrdersStore;
 
-using static UFT_Helper;
-using static UFTConstants;
 
 using static MilaBex.NorenConstants;
+using static SyvaDex.UFT_Helper;
+using static SyvaDex.UFTConstants;
 
 namespace SyvaDex
 {
@@ -358,7 +357,7 @@ namespace SyvaDex
 			// orders.
 			if (SelectedItems == null || SelectedItems.Count == 0)
 			{
-				Show_WPF_Message(App.StoreObject_Win, AllOrdPriceLimNotAllowed,
+				Show_WPF_Message(App.MainWindow, AllOrdPriceLimNotAllowed,
 					NorenMesg_Data.nmb(Msg_Data.PSELORD));
 				return;
 			}

@@ -15,19 +15,19 @@ public sealed partial class OFSOpenOrdBook : UFT_DocumentPanel
         this.InitializeComponent();
         // Reuses one shared view model across panel instances, creating it only on first
         // construction, so reopening the panel keeps the same bound data.
-        if (NorenStores.qya == null)
+        if (NorenStores.ofsOpenOrdBookViewModel == null)
         {
-            NorenStores.qya = new OFSOpenOrdBookViewModel();
+            NorenStores.ofsOpenOrdBookViewModel = new OFSOpenOrdBookViewModel();
         }
 
-        this.DataContext = NorenStores.qya;
-        ViewModel = NorenStores.qya;
+        this.DataContext = NorenStores.ofsOpenOrdBookViewModel;
+        ViewModel = NorenStores.ofsOpenOrdBookViewModel;
         ViewModel.sih(this);
     }
 
     private void OnRowDoubleClick(object sender, DevExpress.Xpf.Grid.RowDoubleClickEventArgs e)
     {
-        NorenStores.qxt?.sgt(ViewModel.SelectedItem);
+        NorenStores.ofsOrderBookViewModel?.sgt(ViewModel.SelectedItem);
     }
 
     private void OnKeyDown(object sender, KeyEventArgs e)
@@ -35,11 +35,11 @@ public sealed partial class OFSOpenOrdBook : UFT_DocumentPanel
         if (e.Key == Key.Tab && e.KeyboardDevice.Modifiers == ModifierKeys.None)
         {
             // Plain Tab only; Shift+Tab and other modified keys are ignored.
-            NorenStores.qxt.sgc?.sev.DockController.Activate(NorenStores.qxt.sge, true);
+            NorenStores.ofsOrderBookViewModel.sgc?.sev.DockController.Activate(NorenStores.ofsOrderBookViewModel.sge, true);
             // Focus is deferred so the docking activation can finish first.
-            UFT_Helper.aclv.Invoke(200, delegate
+            UFT_Helper.RunOnStaThreadWhenReady.Invoke(200, delegate
             {
-                NorenStores.qxt.sge.sfe.Focus();
+                NorenStores.ofsOrderBookViewModel.sge.sfe.Focus();
             });
         }
     }

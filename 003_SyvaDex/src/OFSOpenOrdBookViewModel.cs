@@ -252,7 +252,7 @@ namespace SyvaDex
 
             MilaBex.OrderBroker.SendReqToAcceptRejOrder(SelectedItem.OrderNum, true);
 
-            UFT_Helper.ShowMessageBox(App.mainWindow, "Trader Web", $"Accept Request placed for order number { SelectedItem.OrderNum }",
+            UFT_Helper.ShowMessageBox(App.MainWindow, "Trader Web", $"Accept Request placed for order number { SelectedItem.OrderNum }",
                              MilaBex.NorenConstants.IconType.Success);
         }
 
@@ -268,14 +268,14 @@ namespace SyvaDex
 
             // Only an OK answer, returned as 1, goes on to send the rejection. Cancel or closing
             // the box does nothing.
-            if (UFT_Helper.ShowMessageBox(App.mainWindow, caption: "Order Rejection", messageBoxText:
+            if (UFT_Helper.ShowMessageBox(App.MainWindow, caption: "Order Rejection", messageBoxText:
                 $"This action will reject the order no [ { SelectedItem.OrderNum } ].\n\nProceed ?",
                 MilaBex.NorenConstants.MsgBoxButtons.OkCancel, MilaBex.NorenConstants.IconType.Warning) != 1)
                 return;
 
             MilaBex.OrderBroker.SendReqToAcceptRejOrder(SelectedItem.OrderNum, false);
 
-            UFT_Helper.ShowMessageBox(App.mainWindow, "Trader Web", $"Reject Request placed for order number { SelectedItem.OrderNum }",
+            UFT_Helper.ShowMessageBox(App.MainWindow, "Trader Web", $"Reject Request placed for order number { SelectedItem.OrderNum }",
                              MilaBex.NorenConstants.IconType.Success);
         }
 
@@ -342,7 +342,7 @@ namespace SyvaDex
             // is caught here before the link view model is created.
             if (SelectedItems == null || SelectedItems.Count == 0)
             {
-                UFT_Helper.ShowMessageBox(App.mainWindow, "Order Book", UFT_Helper.CheckForSelection, MilaBex.NorenConstants.IconType.Info);
+                UFT_Helper.ShowMessageBox(App.MainWindow, "Order Book", UFT_Helper.CheckForSelection, MilaBex.NorenConstants.IconType.Info);
 
                 return;
             }
@@ -356,7 +356,7 @@ namespace SyvaDex
         {
             if (SelectedItems == null || SelectedItems.Count == 0)
             {
-                UFT_Helper.ShowMessageBox(App.mainWindow, "Order Book", UFT_Helper.CheckForSelection, MilaBex.NorenConstants.IconType.Info);
+                UFT_Helper.ShowMessageBox(App.MainWindow, "Order Book", UFT_Helper.CheckForSelection, MilaBex.NorenConstants.IconType.Info);
 
                 return;
             }
@@ -389,7 +389,7 @@ namespace SyvaDex
 
             if (items.Count == 0)
             {
-                UFT_Helper.ShowMessageBox(App.mainWindow, "Order Book", $"Please select same Script { sym }", MilaBex.NorenConstants.IconType.Info);
+                UFT_Helper.ShowMessageBox(App.MainWindow, "Order Book", $"Please select same Script { sym }", MilaBex.NorenConstants.IconType.Info);
 
                 return;
             }

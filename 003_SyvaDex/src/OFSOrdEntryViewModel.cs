@@ -68,9 +68,9 @@ namespace SyvaDex
                 {
                     _SelectedEx = value;
                     OnPropertyChanged();
-                    InstrList = NorenStores.qwv.aiqj(_SelectedEx);
-                    ProdList = NorenStores.qws.ahji(_SelectedEx, UFTConstants.UFTSegES.Combined, true, false, false, string.Empty);
-                    OrderDur = NorenStores.qws.ahji(UFTConstants.UFTSegES.Combined, _SelectedEx, string.Empty);
+                    InstrList = NorenStores.scripsDb.aiqj(_SelectedEx);
+                    ProdList = NorenStores.userData.ahji(_SelectedEx, UFTConstants.UFTSegES.Combined, true, false, false, string.Empty);
+                    OrderDur = NorenStores.userData.ahji(UFTConstants.UFTSegES.Combined, _SelectedEx, string.Empty);
                     // Defaults are picked only for new bids, so a loaded order's selections are
                     // not overwritten in modify mode.
                     if (!IsModifyMode)
@@ -84,7 +84,7 @@ namespace SyvaDex
                         if (OrderTypes.Count > 0)
                             SelectedOrderType = UFT_Str.al_OT_Limit;
                         oFSOrderEntry?.slu.mjn(_SelectedEx);
-                        ExchPcodeList = NorenStores.qwx.aijq(_SelectedEx);
+                        ExchPcodeList = NorenStores.entityStore.aijq(_SelectedEx);
                         if (ExchPcodeList.Count > 0)
                             Exch_Pcode = ExchPcodeList[0];
                     }
@@ -269,7 +269,7 @@ namespace SyvaDex
             }
         }
 
-        public ImageSource appIcon => NorenStores.ainb();
+        public ImageSource appIcon => NorenStores.GetAppIcon();
 
         private RelayCommand _cmdCloseOE;
         public RelayCommand cmdCloseOE
@@ -643,7 +643,7 @@ namespace SyvaDex
             }
             // The work is deferred by 250 through aclv so the window controls exist before the
             // scrip is pushed into them.
-            UFT_Helper.aclv.Invoke(250, () =>
+            UFT_Helper.RunOnStaThreadWhenReady.Invoke(250, () =>
             {
                 oFSOrderEntry.sli.dsb(e);
                 SetScrip(e, false);
@@ -751,7 +751,7 @@ namespace SyvaDex
             {
                 case UFTConstants.EnumPopDataForm.Normal:
                     // New bids and modifies ask for the product list with a different flag.
-                    ProdList = NorenStores.qws.ahji(Exchange,
+                    ProdList = NorenStores.userData.ahji(Exchange,
                            UFTConstants.UFTSegES.Combined, true, false, false, string.Empty);
                     OE_Color = UFTConstants.aavi;
                     PlaceBtnText = Str.Place_Oe.GetDescription();
@@ -760,9 +760,9 @@ namespace SyvaDex
                     {
                         // The default dealer account is filled after a 300 delay, once the dialog
                         // controls are ready.
-                        UFT_Helper.aclv.Invoke(300, () =>
+                        UFT_Helper.RunOnStaThreadWhenReady.Invoke(300, () =>
                         {
-                            AccountId = NorenStores.qwx.aijo(Exchange,
+                            AccountId = NorenStores.entityStore.aijo(Exchange,
                                 Str.CMPDealer.GetDescription());
                             oFSOrderEntry.slu.mjn(AccountId, true, Exchange);
                             CustFirmSelectionChanged(Exchange, AccountId, null);
@@ -776,14 +776,14 @@ namespace SyvaDex
                     bIsCutOffChecked = false;
                     break;
                 case UFTConstants.EnumPopDataForm.ModifyForm:
-                    ProdList = NorenStores.qws.ahji(Exchange,
+                    ProdList = NorenStores.userData.ahji(Exchange,
                           UFTConstants.UFTSegES.Combined, false, false, false, string.Empty);
                     OE_Color = UFTConstants.aavi;
                     PlaceBtnText = Str.Mod_Oe.GetDescription();
                     IsModifyMode = true;
                     if (oFSOrderEntry != null)
                     {
-                        UFT_Helper.aclv.Invoke(300, () =>
+                        UFT_Helper.RunOnStaThreadWhenReady.Invoke(300, () =>
                         {
                             MarketWatchItem item = ScripsStore.aiqv(Exchange, this.Token);
                             if (item != null)
@@ -974,11 +974,11 @@ namespace SyvaDex
             // With no account passed, the account currently shown in the client selector is used.
             if (AccountId == null)
             {
-                srcCustFirm = NorenStores.qwx.aijp(exchange, oFSOrderEntry.slu.aihf());
+                srcCustFirm = NorenStores.entityStore.aijp(exchange, oFSOrderEntry.slu.aihf());
             }
             else
             {
-                srcCustFirm = NorenStores.qwx.aijp(exchange, AccountId);
+                srcCustFirm = NorenStores.entityStore.aijp(exchange, AccountId);
             }
 
             if (PCode == null)
@@ -987,12 +987,12 @@ namespace SyvaDex
                 // the client and tab 3 selects proprietary, but only when the custom-firm code is
                 // enabled. Otherwise the first entry is used, which needs srcCustFirm to be
                 // non-empty.
-                int selectedTab = NorenStores.qwq.yau(UFTConstants.aazj, 0);
-                if (selectedTab == 2 && NorenStores.qws.ahgq.Contains(Str.Custom_Firm_PlCode.GetDescription()))
+                int selectedTab = NorenStores.settingsStore.GetValue(UFTConstants.aazj, 0);
+                if (selectedTab == 2 && NorenStores.userData.ahgq.Contains(Str.Custom_Firm_PlCode.GetDescription()))
                 {
                     selectedPcode = CustFirm_Str.CustToDisplay;
                 }
-                else if (selectedTab == 3 && NorenStores.qws.ahgq.Contains(Str.Custom_Firm_PlCode.GetDescription()))
+                else if (selectedTab == 3 && NorenStores.userData.ahgq.Contains(Str.Custom_Firm_PlCode.GetDescription()))
                 {
                     selectedPcode = CustFirm_Str.ProprietaryToDisplay;
                 }
@@ -1085,10 +1085,10 @@ namespace SyvaDex
             OmsProtos.PlaceOrderParams placeOrderParams = new OmsProtos.PlaceOrderParams();
             placeOrderParams.ExchSeg = CurrentScrip.ScripInfo.Exchange;
             placeOrderParams.TradingSymbol = CurrentScrip.ScripInfo.TradingSymbol;
-            long lotQty = UFT_Convertor.GetLongValue.Invoke(Qty);
+            long lotQty = UFT_Convertor.GetLongValue(Qty);
             long valueToConvert = lotQty;
-            lotQty = UFT_Convertor.GetActualQty.Invoke(valueToConvert, CurrentScrip.ScripInfo);
-            placeOrderParams.QtyToFill = UFT_Convertor.GetActualQty.Invoke(lotQty, CurrentScrip.ScripInfo);
+            lotQty = UFT_Convertor.GetActualQty(valueToConvert, CurrentScrip.ScripInfo);
+            placeOrderParams.QtyToFill = UFT_Convertor.GetActualQty(lotQty, CurrentScrip.ScripInfo);
             // A cut-off bid is sent as SL-MKT at the scrip's base price, converted to paisa. It
             // needs the cut-off instrument, the scrip allowing cut-off, and the box checked.
             if (SelectedInstr.Equals(UFT_Str.normal_order_cutoff) && CurrentScrip.bCutOffAllowed && bIsCutOffChecked)
@@ -1131,7 +1131,7 @@ namespace SyvaDex
                     // When neither display choice is selected, the participant is looked up for
                     // the account. An empty lookup result clears the field, so no participant is
                     // sent.
-                    placeOrderParams.ParticId = NorenStores.qwx.nkd(Exchange, placeOrderParams.AcctId);
+                    placeOrderParams.ParticId = NorenStores.entityStore.nkd(Exchange, placeOrderParams.AcctId);
                     if (string.IsNullOrEmpty(placeOrderParams.ParticId))
                     {
                         placeOrderParams.ResetParticId();
@@ -1153,10 +1153,10 @@ namespace SyvaDex
             placeOrderParams.OrdDuration = SelectedOrderDur;
             placeOrderParams.OrdRemarks = Remarks;
             placeOrderParams.OrdSrc = "UFT";
-            placeOrderParams.UserId = NorenStores.qws.LoggedInUser;
+            placeOrderParams.UserId = NorenStores.userData.LoggedInUser;
             // The dialog closes right after the request is handed off, so any result arrives
             // outside this view model.
-            NorenStores.qwe.PlaceNewOrder(placeOrderParams, 0, string.Empty, CurrentScrip.ScripInfo.InstrumentName);
+            NorenStores.norenBroker.PlaceNewOrder(placeOrderParams, 0, string.Empty, CurrentScrip.ScripInfo.InstrumentName);
             oFSOrderEntry.Close();
         }
 
@@ -1180,7 +1180,7 @@ namespace SyvaDex
                     , Str.Err_Order_ModNotAllowed.GetDescription(), NorenConstants.IconType.Error);
                 return;
             }
-            o.NorenOrdNum = UFT_Convertor.GetULongValue.Invoke(OrderNumber);
+            o.NorenOrdNum = UFT_Convertor.GetULongValue(OrderNumber);
             // Cut-off handling here is the same as for a new bid: SL-MKT at a positive base price,
             // otherwise a limit order at the typed price.
             if (SelectedInstr.Equals(UFT_Str.normal_order_cutoff) && CurrentScrip.bCutOffAllowed && bIsCutOffChecked)
@@ -1199,12 +1199,12 @@ namespace SyvaDex
                 o.PriceToFill = PriceConvertor.ConvertRupeesToPaisa(Price, CurrentScrip.ScripInfo);
             }
             o.OrdDuration = SelectedOrderDur;
-            o.SrcUserId = NorenStores.qws.LoggedInUser;
+            o.SrcUserId = NorenStores.userData.LoggedInUser;
             o.OrdSrc = "UFT";
             // The quantity sent for a modify is the total order size: the quantity entered now
             // plus the already filled quantity captured when the order was loaded. For example,
             // 100 filled plus 50 entered sends 150, so the 50 stays open.
-            o.QtyToFill = oFSOrderEntry.slp.ajci() + UFT_Convertor.GetActualQty.Invoke(_FilledQty, scripData);
+            o.QtyToFill = oFSOrderEntry.slp.ajci() + UFT_Convertor.GetActualQty(_FilledQty, scripData);
             // Rejects the modify when the entered quantity plus the filled quantity captured at
             // load is not above the order book's current fill count. For example, 100 captured, 0
             // entered and 100 now filled gives 100 <= 100, so the request is stopped.
@@ -1222,7 +1222,7 @@ namespace SyvaDex
             if (!DataValidator.mnm(o, CurrentObItem, this.oFSOrderEntry.slp.Text, this.oFSOrderEntry.slq.Text))
                 return;
             // The modify is always sent for the "NSE" segment, whatever Exchange holds.
-            NorenStores.qwe.SendReqToModifyOrder(o, false, "NSE");
+            NorenStores.norenBroker.SendReqToModifyOrder(o, false, "NSE");
             UFT_Helper.acma(CurrentObItem.TransactionType, scripData.TradingSymbol, this.oFSOrderEntry.slp.Text, this.oFSOrderEntry.slq.Text);
             oFSOrderEntry.Close();
         }
@@ -1307,8 +1307,8 @@ namespace SyvaDex
 
             // Quantity typed in lots is turned into actual units before the value checks. Every
             // value check below is units times the typed price.
-            long lotQty = UFT_Convertor.GetActualQty.Invoke(UFT_Convertor.GetLongValue.Invoke(Qty), CurrentScrip.ScripInfo);
-            double n2price = UFT_Convertor.GetDoubleValue.Invoke(Price);
+            long lotQty = UFT_Convertor.GetActualQty(UFT_Convertor.GetLongValue(Qty), CurrentScrip.ScripInfo);
+            double n2price = UFT_Convertor.GetDoubleValue(Price);
             double scripMaxAmt = CurrentScrip.ScripInfo.SipMaxAmt;
             if (SelectedInstr.Equals(UFT_Str.normal_oder_nifty_future))
             {

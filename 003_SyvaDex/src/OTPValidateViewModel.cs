@@ -201,7 +201,7 @@ namespace SyvaDex
                    
                     string Price = GeneralConvertor.ConvertPaisaToRupees(mdParams.PriceToFill, Modified_orditem.mwItem.ScripInfo).ToString();
 
-                    NorenStores.OrderManager.SendReqToModifyOrder(mdParams, false, Modified_orditem.Exchange);
+                    NorenStores.norenBroker.SendReqToModifyOrder(mdParams, false, Modified_orditem.Exchange);
 
                     UFT_Helper.acma(Modified_orditem.TransactionType,
                         Modified_orditem.mwItem.Trading_Symbol, mdParams.QtyToFill.ToString(),Price);
@@ -213,7 +213,7 @@ namespace SyvaDex
                     var twItem = ScripsStore.xyu(plParams.ExchSeg, plParams.TradingSymbol);
                     string Price = GeneralConvertor.ConvertPaisaToRupees(plParams.PriceToFill,twItem?.ScripInfo).ToString();
 
-                    NorenStores.OrderManager.PlaceNewOrder(plParams);
+                    NorenStores.norenBroker.PlaceNewOrder(plParams);
 
                     UFT_Helper.acma(plParams.TransType, plParams.TradingSymbol, 
                         plParams.QtyToFill.ToString(), Price);

@@ -14,7 +14,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
-using UFT;
 using Application = System.Windows.Application;
 
 namespace SyvaDex
@@ -34,7 +33,7 @@ namespace SyvaDex
         private ulong m_UpdateTime;
         private static bool m_UpdateReceived = false;
         private Dictionary<string, UFT_Stores.PositionsItem> m_PosDct;
-        public bool bMasterAdminMode => NorenStores.qws.UserPrivilege == NorenConstants.UserPrev.Level1 || NorenStores.qws.UserPrivilege == NorenConstants.UserPrev.Level2;
+        public bool bMasterAdminMode => NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.Level1 || NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.Level2;
         private ObservableCollectionCore<UFT_Stores.PositionsItem> m_PositionsList;
         private ObservableCollection<string> m_lvlComboItems;
         public bool m_ScenUpdateReceived;
@@ -42,10 +41,10 @@ namespace SyvaDex
         public double m_ScenValue;
         public bool m_ScenEnabled;
         private string ExchSeg = string.Empty;
-        public double AlertPercentage = NorenStores.qws.GetBRN_AlertPercentage() / 100.00;
-        public double Lvl1 = 10000.00 * NorenStores.qws.GetBRN_AlertPercentage() / 100.00;
-        public double Lvl2 = 10000.00 * NorenStores.qws.GetBRN_AlertPercentage() / 100.00;
-        public double Lvl3 = 15000.00 * NorenStores.qws.GetBRN_AlertPercentage() / 100.00;
+        public double AlertPercentage = NorenStores.userData.GetBRN_AlertPercentage() / 100.00;
+        public double Lvl1 = 10000.00 * NorenStores.userData.GetBRN_AlertPercentage() / 100.00;
+        public double Lvl2 = 10000.00 * NorenStores.userData.GetBRN_AlertPercentage() / 100.00;
+        public double Lvl3 = 15000.00 * NorenStores.userData.GetBRN_AlertPercentage() / 100.00;
         public List<LimitsNPositionsVM> VMList
         {
             get => m_VMList;
@@ -254,7 +253,7 @@ namespace SyvaDex
 
         public void Request_SendPositions()
         {
-            List<string> exchanges = ExchProd_Data.multValGet_PositionsExch(NorenStores.qws.UFT_ToolBar.Postion);
+            List<string> exchanges = ExchProd_Data.multValGet_PositionsExch(NorenStores.userData.UFT_ToolBar.Postion);
 
             if (exchanges != null)
             {
@@ -296,7 +295,7 @@ namespace SyvaDex
 
             RequestNumer = RequestNumer + 1;
             string requestId = RequestNumer.ToString();
-            m_PosExchSeg = NorenStores.qws.UFT_ToolBar.Postion;
+            m_PosExchSeg = NorenStores.userData.UFT_ToolBar.Postion;
             CurrentEntityType = NorenConstants.EntityType.Account;
 
             OmsProtos.GetAllPositions req = new OmsProtos.GetAllPositions();
@@ -313,7 +312,7 @@ namespace SyvaDex
                 }
             }
 
-            List<string> productsList = NorenStores.qws.AllowedProducts;
+            List<string> productsList = NorenStores.userData.AllowedProducts;
             if (productsList != null)
             {
                 foreach (string prod in productsList)
@@ -381,9 +380,9 @@ namespace SyvaDex
                 }
             }
 
-            if (NorenStores.qws.IsGroup1ProdEnabled(oItem.ExchSeg))
+            if (NorenStores.userData.IsGroup1ProdEnabled(oItem.ExchSeg))
             {
-                if (!NorenStores.qws.PositionExchSegs.Contains(oItem.ExchSeg)) //group 1
+                if (!NorenStores.userData.PositionExchSegs.Contains(oItem.ExchSeg)) //group 1
                 {
                     return;
                 }
@@ -394,7 +393,7 @@ namespace SyvaDex
                     {
                         if (child != null)
                         {
-                            if (!NorenStores.qws.IsGroup2ProdEnabled(child.ExchSeg))
+                            if (!NorenStores.userData.IsGroup2ProdEnabled(child.ExchSeg))
                             {
                                 return;
                             }
@@ -402,7 +401,7 @@ namespace SyvaDex
                     }
                 }
             }
-            else if (!NorenStores.qws.IsGroup2ProdEnabled(oItem.ExchSeg))
+            else if (!NorenStores.userData.IsGroup2ProdEnabled(oItem.ExchSeg))
             {
                 return;
             }
@@ -567,7 +566,7 @@ namespace SyvaDex
 
         public void StopAllSubscription()
         {
-            if (NorenStores.qxo.VMList.Count == 0 && !m_ScenEnabled)
+            if (NorenStores.obavvaStore.VMList.Count == 0 && !m_ScenEnabled)
             {
                 m_LimitDCT.Clear();
                 oLimitsList.Clear();

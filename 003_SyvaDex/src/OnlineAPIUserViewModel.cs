@@ -78,13 +78,13 @@ namespace SyvaDex
             var roleId = clazz.GetProperty(nameof(UFT_Helper.UFT_RoleId))?.GetValue(null) as string;
             if (string.IsNullOrEmpty(roleId)) return false;
 
-            if (!NorenStores.qws.ahgq.Contains(roleId)) return false;
+            if (!NorenStores.userData.ahgq.Contains(roleId)) return false;
 
             // Every segment is compared, the type name included, so a privilege description equal
             // to that name would also match.
             foreach (var prev in data)
             {
-                if (NorenConstants.GetDescription(NorenStores.qws.UserPrivilege) == prev) return true;
+                if (NorenConstants.GetDescription(NorenStores.userData.UserPrivilege) == prev) return true;
             }
             return false;
         }
@@ -181,15 +181,15 @@ namespace SyvaDex
         public void RefreshOnlineUsers()
         {
             OnlineApiUsersList.Clear();
-            if (NorenStores.qws.UserPrivilege == NorenConstants.UserPrev.SUPERUSER||
-                NorenStores.qws.UserPrivilege == NorenConstants.UserPrev.ADMIN||
-                NorenStores.qws.UserPrivilege == NorenConstants.UserPrev.OPERATOR)
+            if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.SUPERUSER||
+                NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.ADMIN||
+                NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.OPERATOR)
             {
                 ReqBroker.GetOnlineApiUsers(OnResponse);
             }
             else
             {
-                UFT_Helper.ShowMsg(null, "Insufficient Privilege", $"You cannot query Online API Users with your current privilege of '{NorenStores.qws.UserPrivilege.ToString()}'", NorenConstants.IconType.WARNING);
+                UFT_Helper.ShowMsg(null, "Insufficient Privilege", $"You cannot query Online API Users with your current privilege of '{NorenStores.userData.UserPrivilege.ToString()}'", NorenConstants.IconType.WARNING);
                 // Without sufficient privilege the screen is closed rather than left showing an
                 // empty list.
                 _onlineApiUsers.Closed = true;
@@ -232,16 +232,16 @@ namespace SyvaDex
             if (SelectedItem == null) return;
             // Logging out this client's own online API session exits the application instead of
             // sending a logout request for it.
-            if (SelectedItem.UserId == NorenStores.qws.LoggedInUser && SelectedItem.AccessType == "ONLINEAPI")
+            if (SelectedItem.UserId == NorenStores.userData.LoggedInUser && SelectedItem.AccessType == "ONLINEAPI")
             {
-                UFT_Exit.UFTStartExit(NorenConstants.ExitType.ONLY_THIS_USER, string.Empty);
+                UFT_Exit.ExitApplication(NorenConstants.ExitType.EXIT, string.Empty);
                 return;
             }
             if (UFT_Helper.ShowQuestion(SelectedItem))
             {
                 // The logout is addressed by the selected user's access token, with the current
                 // user recorded as the source.
-                ReqBroker.SendLogoutfromOnlineUserAPI(new OmsProtos.KeyFields { Keys = { SelectedItem.AccessToken }, SrcUserId = NorenStores.qws.LoggedInUser});
+                ReqBroker.SendLogoutfromOnlineUserAPI(new OmsProtos.KeyFields { Keys = { SelectedItem.AccessToken }, SrcUserId = NorenStores.userData.LoggedInUser});
                 NotifyManager.NotifyMessage("Forcing Logout of following user " + SelectedItem.UserId, false);
                 // The list is refreshed again afterwards through MainForm.Invoke with 1000 so the
                 // forced-out user can drop off the list.

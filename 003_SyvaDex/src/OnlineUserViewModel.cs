@@ -386,7 +386,7 @@ public sealed class OnlineUserViewModel : BaseWinViewModel
         if (SelectedItem.UserId == NorenStores.GuiUser.LoggedInUser &&
         SelectedItem.AccessType == "API")
         {
-            UFT_Exit.InitiateExit(MilaBex.NorenConstants.ExitType.ApplicationExit, string.Empty);
+            UFT_Exit.ExitApplication(MilaBex.NorenConstants.ExitType.EXIT, string.Empty);
             return;
         }
 

@@ -19,11 +19,11 @@ public sealed partial class OpenBluBook : global::SyreVex.UFT_DocumentPanel
 		InitializeComponent();
 		// The view model is kept in NorenStores and reused, so every panel instance shares one
 		// basket list and selection.
-		if (NorenStores.qzx == null)
+		if (NorenStores.openBluBookViewModel == null)
 		{
-			NorenStores.qzx = new OpenBluBookViewModel();
+			NorenStores.openBluBookViewModel = new OpenBluBookViewModel();
 		}
-		BookViewModel = NorenStores.qzx;
+		BookViewModel = NorenStores.openBluBookViewModel;
 		base.DataContext = BookViewModel;
 		BookViewModel.szq(this);
 	}
@@ -32,19 +32,19 @@ public sealed partial class OpenBluBook : global::SyreVex.UFT_DocumentPanel
 	{
 		if (BookViewModel.SelectedItem != null)
 		{
-			// The guard checks BookViewModel while this reads NorenStores.qzx; both point to the
+			// The guard checks BookViewModel while this reads NorenStores.openBluBookViewModel; both point to the
 			// same instance as long as qzx isn't replaced.
-			if (NorenStores.qzx.SelectedItem.BasketStatus == n.cor(-184433883) || NorenStores.qzx.SelectedItem.BasketStatus == n.cor(-184433865))
+			if (NorenStores.openBluBookViewModel.SelectedItem.BasketStatus == n.cor(-184433883) || NorenStores.openBluBookViewModel.SelectedItem.BasketStatus == n.cor(-184433865))
 			{
-				NorenStores.qzx.szq(at.Blu);
+				NorenStores.openBluBookViewModel.szq(at.Blu);
 			}
-			else if (NorenStores.qzx.SelectedItem.BasketStatus == n.cor(-184434467))
+			else if (NorenStores.openBluBookViewModel.SelectedItem.BasketStatus == n.cor(-184434467))
 			{
-				NorenStores.qzx.szq(at.CancelBlu);
+				NorenStores.openBluBookViewModel.szq(at.CancelBlu);
 			}
 			else
 			{
-				NorenStores.qzx.szr(false);
+				NorenStores.openBluBookViewModel.szr(false);
 			}
 		}
 	}
@@ -55,10 +55,10 @@ public sealed partial class OpenBluBook : global::SyreVex.UFT_DocumentPanel
 		if (e.Key == Key.Tab && e.KeyboardDevice.Modifiers == ModifierKeys.None)
 		{
 			// When hav is null, activation is skipped but focus is still requested.
-			NorenStores.qzz.hav?.hao.DockController.Activate(NorenStores.qzz.hat, true);
-			UFT_Helper.aclv.Invoke(200, delegate
+			NorenStores.bluBookViewModel.hav?.hao.DockController.Activate(NorenStores.bluBookViewModel.hat, true);
+			UFT_Helper.RunOnStaThreadWhenReady.Invoke(200, delegate
 			{
-				NorenStores.qzz.hat.kpk.Focus();
+				NorenStores.bluBookViewModel.hat.kpk.Focus();
 			});
 		}
 	}

@@ -20,7 +20,6 @@ using OmsProtos;
 
 using ProtoBuf;
 
-using SymbolMaster;
 
 using SyvaDex.UFT_Stores;
 
@@ -1669,7 +1668,7 @@ namespace SyvaDex
                 return;
             }
 
-            UFT_Helper.VirtualMessage(App.MainWin, BrineLor.Warning, BrineLor.SelectBasketOrLine, NorenConstants.IconType.Warning);
+            UFT_Helper.VirtualMessage(App.MainWindow, BrineLor.Warning, BrineLor.SelectBasketOrLine, NorenConstants.IconType.Warning);
         }
 
         /// <summary>
@@ -1826,7 +1825,7 @@ namespace SyvaDex
 
             if (selectedBaskets == null || selectedBaskets.Count == 0)
             {
-                UFT_Helper.VirtualMessage(App.MainWin, BrineLor.Error, BrineLor.MnuSelectLines, NorenConstants.IconType.Hand);
+                UFT_Helper.VirtualMessage(App.MainWindow, BrineLor.Error, BrineLor.MnuSelectLines, NorenConstants.IconType.Hand);
                 return;
             }
 
@@ -1853,11 +1852,11 @@ namespace SyvaDex
                 // generic message, because msg holds only the last failure.
                 if (selectedBaskets.Count == 1)
                 {
-                    UFT_Helper.VirtualMessage(App.MainWin, BrineLor.Error, msg, NorenConstants.IconType.Hand);
+                    UFT_Helper.VirtualMessage(App.MainWindow, BrineLor.Error, msg, NorenConstants.IconType.Hand);
                 }
                 else
                 {
-                    UFT_Helper.VirtualMessage(App.MainWin, BrineLor.Error, BrineLor.ModifyBsktQty, NorenConstants.IconType.Hand);
+                    UFT_Helper.VirtualMessage(App.MainWindow, BrineLor.Error, BrineLor.ModifyBsktQty, NorenConstants.IconType.Hand);
                 }
                 return;
             }
@@ -1981,7 +1980,7 @@ namespace SyvaDex
 
             if (selectedBaskets == null || selectedBaskets.Count == 0)
             {
-                UFT_Helper.VirtualMessage(App.MainWin, BrineLor.Error, BrineLor.MnuSelectLines, NorenConstants.IconType.Hand);
+                UFT_Helper.VirtualMessage(App.MainWindow, BrineLor.Error, BrineLor.MnuSelectLines, NorenConstants.IconType.Hand);
                 return;
             }
 
@@ -2007,11 +2006,11 @@ namespace SyvaDex
             {
                 if (selectedBaskets.Count == 1)
                 {
-                    UFT_Helper.VirtualMessage(App.MainWin, BrineLor.Error, msg, NorenConstants.IconType.Hand);
+                    UFT_Helper.VirtualMessage(App.MainWindow, BrineLor.Error, msg, NorenConstants.IconType.Hand);
                 }
                 else
                 {
-                    UFT_Helper.VirtualMessage(App.MainWin, BrineLor.Error, BrineLor.ModifyBsktQty, NorenConstants.IconType.Hand);
+                    UFT_Helper.VirtualMessage(App.MainWindow, BrineLor.Error, BrineLor.ModifyBsktQty, NorenConstants.IconType.Hand);
                 }
                 return;
             }
@@ -2031,7 +2030,7 @@ namespace SyvaDex
 
             if (selectedBaskets == null || selectedBaskets.Count == 0)
             {
-                UFT_Helper.VirtualMessage(App.MainWin, BrineLor.Error, BrineLor.MnuSelectLines, NorenConstants.IconType.Hand);
+                UFT_Helper.VirtualMessage(App.MainWindow, BrineLor.Error, BrineLor.MnuSelectLines, NorenConstants.IconType.Hand);
                 return;
             }
 
@@ -2134,7 +2133,7 @@ namespace SyvaDex
 
             if (selectedBaskets == null || selectedBaskets.Count == 0)
             {
-                UFT_Helper.VirtualMessage(App.MainWin, BrineLor.Error, BrineLor.MnuSelectBskt, NorenConstants.IconType.Hand);
+                UFT_Helper.VirtualMessage(App.MainWindow, BrineLor.Error, BrineLor.MnuSelectBskt, NorenConstants.IconType.Hand);
                 return;
             }
 
@@ -2142,13 +2141,13 @@ namespace SyvaDex
             // any prompt.
             if (selectedBaskets.Count > 1)
             {
-                UFT_Helper.VirtualMessage(App.MainWin, BrineLor.Error, BrineLor.SingleSelection, NorenConstants.IconType.Hand);
+                UFT_Helper.VirtualMessage(App.MainWindow, BrineLor.Error, BrineLor.SingleSelection, NorenConstants.IconType.Hand);
                 return;
             }
 
             // Only a return value of 1 from the message box continues. Any other answer leaves the
             // basket unchanged.
-            if (UFT_Helper.VirtualMsgBox(App.MainWin, BrineLor.ReleaseBskt, BrineLor.RemoveBaske,
+            if (UFT_Helper.VirtualMsgBox(App.MainWindow, BrineLor.ReleaseBskt, BrineLor.RemoveBaske,
                     NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, true, string.Empty) != 1)
                 return;
 
@@ -2163,13 +2162,13 @@ namespace SyvaDex
 
             if (selectedBaskets == null || selectedBaskets.Count == 0)
             {
-                UFT_Helper.VirtualMessage(App.MainWin, BrineLor.Error, BrineLor.MnuSelectBskt, NorenConstants.IconType.Hand);
+                UFT_Helper.VirtualMessage(App.MainWindow, BrineLor.Error, BrineLor.MnuSelectBskt, NorenConstants.IconType.Hand);
                 return;
             }
 
             if (selectedBaskets.Count > 1)
             {
-                UFT_Helper.VirtualMessage(App.MainWin, BrineLor.Error, BrineLor.SingleSelection, NorenConstants.IconType.Hand);
+                UFT_Helper.VirtualMessage(App.MainWindow, BrineLor.Error, BrineLor.SingleSelection, NorenConstants.IconType.Hand);
                 return;
             }
 
@@ -2177,11 +2176,11 @@ namespace SyvaDex
             // ConvertBaskets call. The direction is not passed to it.
             if (convertToHold)
             {
-                if (UFT_Helper.VirtualMsgBox(App.MainWin, BrineLor.ReleaseBskt, BrineLor.msgHold,
+                if (UFT_Helper.VirtualMsgBox(App.MainWindow, BrineLor.ReleaseBskt, BrineLor.msgHold,
                         NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, true, string.Empty) != 1)
                     return;
             }
-            else if (UFT_Helper.VirtualMsgBox(App.MainWin, BrineLor.ReleaseBskt, BrineLor.msgUnhold,
+            else if (UFT_Helper.VirtualMsgBox(App.MainWindow, BrineLor.ReleaseBskt, BrineLor.msgUnhold,
                          NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, true, string.Empty) != 1)
             {
                 return;
@@ -2249,7 +2248,7 @@ namespace SyvaDex
         {
             if (SelectedItems == null || SelectedItems.Count == 0)
             {
-                UFT_Helper.VirtualMessage(App.MainWin, BrineLor.Error, BrineLor.SelectBsktAlert, NorenConstants.IconType.Hand);
+                UFT_Helper.VirtualMessage(App.MainWindow, BrineLor.Error, BrineLor.SelectBsktAlert, NorenConstants.IconType.Hand);
                 return;
             }
 
@@ -2271,7 +2270,7 @@ namespace SyvaDex
 
             if (SelectedItems == null || SelectedItems.Count == 0)
             {
-                UFT_Helper.VirtualMessage(App.MainWin, BrineLor.Error, BrineLor.SelectBsktAlert, NorenConstants.IconType.Hand);
+                UFT_Helper.VirtualMessage(App.MainWindow, BrineLor.Error, BrineLor.SelectBsktAlert, NorenConstants.IconType.Hand);
                 return;
             }
 
@@ -2291,7 +2290,7 @@ namespace SyvaDex
 
             if (basket.Count == 0)
             {
-                UFT_Helper.VirtualMessage(App.MainWin, BrineLor.Error, BrineLor.AddSelect, NorenConstants.IconType.Hand);
+                UFT_Helper.VirtualMessage(App.MainWindow, BrineLor.Error, BrineLor.AddSelect, NorenConstants.IconType.Hand);
                 return;
             }
             // The window is opened before alerts are reset and added, so it shows the freshly
@@ -2459,7 +2458,7 @@ namespace SyvaDex
 
             if (selectedBaskets == null || selectedBaskets.Count == 0)
             {
-                UFT_Helper.VirtualMessage(App.MainWin, BrineLor.Error, BrineLor.SelectBsktToProceed, NorenConstants.IconType.Hand);
+                UFT_Helper.VirtualMessage(App.MainWindow, BrineLor.Error, BrineLor.SelectBsktToProceed, NorenConstants.IconType.Hand);
                 return;
             }
 
@@ -2489,7 +2488,7 @@ namespace SyvaDex
 
             if (selectedBaskets == null || selectedBaskets.Count == 0)
             {
-                UFT_Helper.VirtualMessage(App.MainWin, BrineLor.Error, BrineLor.SelectBsktToProceed, NorenConstants.IconType.Hand);
+                UFT_Helper.VirtualMessage(App.MainWindow, BrineLor.Error, BrineLor.SelectBsktToProceed, NorenConstants.IconType.Hand);
                 return;
             }
 
@@ -2546,7 +2545,7 @@ namespace SyvaDex
 
             if (SelectedItems == null || SelectedItems.Count == 0)
             {
-                UFT_Helper.VirtualMessage(App.MainWin, BrineLor.Error, BrineLor.MnuSelectSignleLines, NorenConstants.IconType.Hand);
+                UFT_Helper.VirtualMessage(App.MainWindow, BrineLor.Error, BrineLor.MnuSelectSignleLines, NorenConstants.IconType.Hand);
                 return;
             }
 
@@ -2584,18 +2583,18 @@ namespace SyvaDex
                 {
                     if (!string.IsNullOrEmpty(msg))
                     {
-                        UFT_Helper.VirtualMessage(App.MainWin, BrineLor.Error, msg, NorenConstants.IconType.Hand);
+                        UFT_Helper.VirtualMessage(App.MainWindow, BrineLor.Error, msg, NorenConstants.IconType.Hand);
                     }
                     else
                     {
-                        UFT_Helper.VirtualMessage(App.MainWin, BrineLor.Error,
+                        UFT_Helper.VirtualMessage(App.MainWindow, BrineLor.Error,
                             BrineLor.Multimodfly,
                             NorenConstants.IconType.Hand);
                     }
                 }
                 else
                 {
-                    UFT_Helper.VirtualMessage(App.MainWin, BrineLor.Error, BrineLor.MultimodflyAll, NorenConstants.IconType.Hand);
+                    UFT_Helper.VirtualMessage(App.MainWindow, BrineLor.Error, BrineLor.MultimodflyAll, NorenConstants.IconType.Hand);
                 }
                 return;
             }

@@ -17,14 +17,14 @@ namespace SyvaDex
         {
             InitializeComponent();
 
-            // The view model is created once and kept in NorenStores.raa, so every instance of
+            // The view model is created once and kept in NorenStores.openLineBookViewModel, so every instance of
             // this panel shares the same state.
-            if (NorenStores.raa == null)
+            if (NorenStores.openLineBookViewModel == null)
             {
-                NorenStores.raa = new OpenLineBookViewModel();
+                NorenStores.openLineBookViewModel = new OpenLineBookViewModel();
 
             }
-            tco = NorenStores.raa;
+            tco = NorenStores.openLineBookViewModel;
             this.DataContext = tco;
 
             tco.tkz(this);
@@ -59,13 +59,13 @@ namespace SyvaDex
                 {
                     // Tab with no modifiers only: activates the order-entry panel in its dock
                     // host; the ?. skips the whole step when no target window is set.
-                    NorenStores.rac.targetwin?.pce.DockController.Activate(NorenStores.rac.pcp, true);
+                    NorenStores.lineBookViewModel.targetwin?.pce.DockController.Activate(NorenStores.lineBookViewModel.pcp, true);
                     // Focus is set 200 ms later through aclv rather than at once, so it lands
                     // after the dock activation has run.
-                    UFT_Helper.aclv.Invoke(200, () =>
+                    UFT_Helper.RunOnStaThreadWhenReady.Invoke(200, () =>
                     {
 
-                        NorenStores.rac.pcp.kul.Focus();
+                        NorenStores.lineBookViewModel.pcp.kul.Focus();
 
                     });
                 }

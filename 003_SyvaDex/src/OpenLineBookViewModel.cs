@@ -1334,7 +1334,7 @@ namespace SyvaDex
             IList<GridRowInfo> selectedItems = LineBookView.tableView.GetSelectedRows();
             if (selectedItems == null || selectedItems.Count == 0)
             {
-                Msgbox(App.parentWindow, AppResources.HeaderMessage, AppResources.NoLinesForAlgoText, MilaBex.NorenConstants.IconType.Error);
+                Msgbox(App.MainWindow, AppResources.HeaderMessage, AppResources.NoLinesForAlgoText, MilaBex.NorenConstants.IconType.Error);
                 return;
             }
             foreach (GridRowInfo item in selectedItems)
@@ -1352,7 +1352,7 @@ namespace SyvaDex
             // gets the same "no lines" message as an empty one.
             if (lines.Count == 0)
             {
-                Msgbox(App.parentWindow, AppResources.HeaderMessage, AppResources.NoLinesForAlgoText, MilaBex.NorenConstants.IconType.Error);
+                Msgbox(App.MainWindow, AppResources.HeaderMessage, AppResources.NoLinesForAlgoText, MilaBex.NorenConstants.IconType.Error);
                 return;
             }
 
@@ -1433,7 +1433,7 @@ namespace SyvaDex
         {
             if (SelectedItems == null || SelectedItems.Count == 0)
             {
-                Msgbox(App.parentWindow, AppResources.HeaderMessage, AppResources.NoRowsAcknowlegded, MilaBex.NorenConstants.IconType.Error);
+                Msgbox(App.MainWindow, AppResources.HeaderMessage, AppResources.NoRowsAcknowlegded, MilaBex.NorenConstants.IconType.Error);
                 return;
             }
             foreach (LineBookItem item in SelectedItems)
@@ -1545,12 +1545,12 @@ namespace SyvaDex
             // A pending underline may be cancelled here only when its strategy has no dependency.
             if (SelectedItem.bIsUnderTea && SelectedItem.bIsNoDepStg == false)
             {
-                Msgbox(App.parentWindow, AppResources.HeaderMessage, AppResources.MsgNotAllowedForPendingUnderline, MilaBex.NorenConstants.IconType.Error);
+                Msgbox(App.MainWindow, AppResources.HeaderMessage, AppResources.MsgNotAllowedForPendingUnderline, MilaBex.NorenConstants.IconType.Error);
                 return;
             }
             if (SelectedItem.HoldOnCall)
             {
-                Msgbox(App.parentWindow, AppResources.HeaderMessage, AppResources.MsgNotAllowedForHoldState, MilaBex.NorenConstants.IconType.Error);
+                Msgbox(App.MainWindow, AppResources.HeaderMessage, AppResources.MsgNotAllowedForHoldState, MilaBex.NorenConstants.IconType.Error);
                 return;
             }
 
@@ -1592,14 +1592,14 @@ namespace SyvaDex
             if (uIOrderNumList.Count != 0)
             {
                 // Any answer other than 1 aborts before any cancel is sent.
-                if (Msgbox(App.parentWindow, AppResources.HeaderConfirmation, uiheader, MilaBex.NorenConstants.MsgBoxButtons.YesNo, MilaBex.NorenConstants.IconType.Question, blockUi: true) != 1)
+                if (Msgbox(App.MainWindow, AppResources.HeaderConfirmation, uiheader, MilaBex.NorenConstants.MsgBoxButtons.YesNo, MilaBex.NorenConstants.IconType.Question, blockUi: true) != 1)
                 {
                     return;
                 }
             }
             else
             {
-                Msgbox(App.parentWindow, AppResources.HeaderMessage, AppResources.MsgNoPendingOrdersFound + basketNumber, MilaBex.NorenConstants.IconType.Error);
+                Msgbox(App.MainWindow, AppResources.HeaderMessage, AppResources.MsgNoPendingOrdersFound + basketNumber, MilaBex.NorenConstants.IconType.Error);
                 return;
             }
             // Tells the order manager that this cancel belongs to a batch when more than one order
@@ -1611,11 +1611,11 @@ namespace SyvaDex
                 data.NorenOrdNum = UFT_Convertor.GetULongValue(orderNum);
                 data.OrdSrc = MilaBex.Constants.UI_STR;
                 data.SrcUserId = NorenStores.SessionManager.LoggedInUser;
-                NorenStores.OrderManager.CancelOrder(data, multiOrders, string.Empty);
+                NorenStores.norenBroker.CancelOrder(data, multiOrders, string.Empty);
             }
             // These messages go out once the requests are sent, not when the cancels are
             // acknowledged.
-            Msgbox(App.parentWindow, basketNumber, AppResources.MsgCancelOrderSent, MilaBex.NorenConstants.IconType.Information);
+            Msgbox(App.MainWindow, basketNumber, AppResources.MsgCancelOrderSent, MilaBex.NorenConstants.IconType.Information);
             Msgbox($"{AppResources.MsgCancelOrderLBC}{basketNumber}", string.Empty, MilaBex.NorenConstants.LogMsgType.Application);
         }
         /// <summary>
@@ -1687,7 +1687,7 @@ namespace SyvaDex
 
             if (selectedItems == null || selectedItems.Count == 0)
             {
-                Msgbox(App.parentWindow, AppResources.HeaderMessage, AppResources.NoLinesForReassignText, MilaBex.NorenConstants.IconType.Error);
+                Msgbox(App.MainWindow, AppResources.HeaderMessage, AppResources.NoLinesForReassignText, MilaBex.NorenConstants.IconType.Error);
                 return;
             }
 
@@ -1712,11 +1712,11 @@ namespace SyvaDex
             {
                 if (selectedItems.Count == 1)
                 {
-                    Msgbox(App.parentWindow, AppResources.HeaderMessage, uiheader, MilaBex.NorenConstants.IconType.Error);
+                    Msgbox(App.MainWindow, AppResources.HeaderMessage, uiheader, MilaBex.NorenConstants.IconType.Error);
                 }
                 else
                 {
-                    Msgbox(App.parentWindow, AppResources.HeaderMessage, AppResources.NoValidLinesForReassign, MilaBex.NorenConstants.IconType.Error);
+                    Msgbox(App.MainWindow, AppResources.HeaderMessage, AppResources.NoValidLinesForReassign, MilaBex.NorenConstants.IconType.Error);
                 }
                 return;
             }
@@ -1741,7 +1741,7 @@ namespace SyvaDex
 
             if (selectedItems == null || selectedItems.Count == 0)
             {
-                Msgbox(App.parentWindow, AppResources.HeaderMessage, AppResources.NoUnderlinesForReassignText, MilaBex.NorenConstants.IconType.Error);
+                Msgbox(App.MainWindow, AppResources.HeaderMessage, AppResources.NoUnderlinesForReassignText, MilaBex.NorenConstants.IconType.Error);
                 return;
             }
 
@@ -1764,11 +1764,11 @@ namespace SyvaDex
             {
                 if (selectedItems.Count == 1)
                 {
-                    Msgbox(App.parentWindow, AppResources.HeaderMessage, uiheader, MilaBex.NorenConstants.IconType.Error);
+                    Msgbox(App.MainWindow, AppResources.HeaderMessage, uiheader, MilaBex.NorenConstants.IconType.Error);
                 }
                 else
                 {
-                    Msgbox(App.parentWindow, AppResources.HeaderMessage, AppResources.NoValidLinesForReassign, MilaBex.NorenConstants.IconType.Error);
+                    Msgbox(App.MainWindow, AppResources.HeaderMessage, AppResources.NoValidLinesForReassign, MilaBex.NorenConstants.IconType.Error);
                 }
                 return;
             }
@@ -1788,7 +1788,7 @@ namespace SyvaDex
             title = string.Empty;
             if (selectedItems == null || selectedItems.Count == 0)
             {
-                Msgbox(App.parentWindow, AppResources.HeaderMessage, AppResources.MsgNoLinesAvilable, MilaBex.NorenConstants.IconType.Error);
+                Msgbox(App.MainWindow, AppResources.HeaderMessage, AppResources.MsgNoLinesAvilable, MilaBex.NorenConstants.IconType.Error);
                 return;
             }
             // The sub-line window is created once and reused through the shared dialog store.
@@ -1813,10 +1813,10 @@ namespace SyvaDex
             {
                 if (selectedItems.Count == 1)
                 {
-                    Msgbox(App.parentWindow, AppResources.HeaderMessage, logmessage, MilaBex.NorenConstants.IconType.Error);
+                    Msgbox(App.MainWindow, AppResources.HeaderMessage, logmessage, MilaBex.NorenConstants.IconType.Error);
                     return;
                 }
-                Msgbox(App.parentWindow, AppResources.HeaderMessage, AppResources.MsgConvertonlyManualAlgoSubLine, MilaBex.NorenConstants.IconType.Error);
+                Msgbox(App.MainWindow, AppResources.HeaderMessage, AppResources.MsgConvertonlyManualAlgoSubLine, MilaBex.NorenConstants.IconType.Error);
                 return;
             }
 
@@ -1832,7 +1832,7 @@ namespace SyvaDex
             }
 
             // Conversion happens only after an explicit yes, that is, a return value of 1.
-            if (Msgbox(App.parentWindow, AppResources.HeaderConfirmation, title, MilaBex.NorenConstants.MsgBoxButtons.YesNo, MilaBex.NorenConstants.IconType.Question, blockUi: true) != 1)
+            if (Msgbox(App.MainWindow, AppResources.HeaderConfirmation, title, MilaBex.NorenConstants.MsgBoxButtons.YesNo, MilaBex.NorenConstants.IconType.Question, blockUi: true) != 1)
             {
                 return;
             }
@@ -2318,7 +2318,7 @@ namespace SyvaDex
             BluBookItem bluItem = null;
             if (selectedItems == null || selectedItems.Count == 0)
             {
-                Msgbox(App.parentWindow, AppResources.HeaderMessage, AppResources.MsgNoRowSelected, MilaBex.NorenConstants.IconType.Error);
+                Msgbox(App.MainWindow, AppResources.HeaderMessage, AppResources.MsgNoRowSelected, MilaBex.NorenConstants.IconType.Error);
                 return;
             }
             foreach (GridRowInfo item in selectedItems)
@@ -2450,17 +2450,17 @@ namespace SyvaDex
 
             if (selectedRows == null || selectedRows.Count == 0)
             {
-                Msgbox(App.parentWindow, AppResources.HeaderMessage, AppResources.msgNoChecboxSelectSingleOne, MilaBex.NorenConstants.IconType.Error);
+                Msgbox(App.MainWindow, AppResources.HeaderMessage, AppResources.msgNoChecboxSelectSingleOne, MilaBex.NorenConstants.IconType.Error);
                 return;
             }
 
             if (selectedRows.Count > 1)
             {
-                Msgbox(App.parentWindow, AppResources.HeaderMessage, AppResources.MsgSelectSinglechecboxWorkingLine, MilaBex.NorenConstants.IconType.Error);
+                Msgbox(App.MainWindow, AppResources.HeaderMessage, AppResources.MsgSelectSinglechecboxWorkingLine, MilaBex.NorenConstants.IconType.Error);
                 return;
             }
 
-            if (Msgbox(App.parentWindow, AppResources.HeaderConfirmation, AppResources.MsgUncheckChecboxWorkingLine, MilaBex.NorenConstants.MsgBoxButtons.YesNo, MilaBex.NorenConstants.IconType.Question, blockUi: true) != 1)
+            if (Msgbox(App.MainWindow, AppResources.HeaderConfirmation, AppResources.MsgUncheckChecboxWorkingLine, MilaBex.NorenConstants.MsgBoxButtons.YesNo, MilaBex.NorenConstants.IconType.Question, blockUi: true) != 1)
                 return;
 
             NorenStores.LineBookManager.HoldUnholdLines(selectedRows);
@@ -2476,22 +2476,22 @@ namespace SyvaDex
 
             if (selectedRows == null || selectedRows.Count == 0)
             {
-                Msgbox(App.parentWindow, AppResources.HeaderMessage, AppResources.msgNoChecboxSelectSingleOne, MilaBex.NorenConstants.IconType.Error);
+                Msgbox(App.MainWindow, AppResources.HeaderMessage, AppResources.msgNoChecboxSelectSingleOne, MilaBex.NorenConstants.IconType.Error);
                 return;
             }
 
             if (selectedRows.Count > 1)
             {
-                Msgbox(App.parentWindow, AppResources.HeaderMessage, AppResources.MsgSelectSinglechecboxWorkingLine, MilaBex.NorenConstants.IconType.Error);
+                Msgbox(App.MainWindow, AppResources.HeaderMessage, AppResources.MsgSelectSinglechecboxWorkingLine, MilaBex.NorenConstants.IconType.Error);
                 return;
             }
 
             if (isHold)
             {
-                if (Msgbox(App.parentWindow, AppResources.HeaderConfirmation, AppResources.MsgConfirmHoldLine, MilaBex.NorenConstants.MsgBoxButtons.YesNo, MilaBex.NorenConstants.IconType.Question, blockUi: true) != 1)
+                if (Msgbox(App.MainWindow, AppResources.HeaderConfirmation, AppResources.MsgConfirmHoldLine, MilaBex.NorenConstants.MsgBoxButtons.YesNo, MilaBex.NorenConstants.IconType.Question, blockUi: true) != 1)
                     return;
             }
-            else if (Msgbox(App.parentWindow, AppResources.HeaderConfirmation, AppResources.MsgConfirmUnholdLine, MilaBex.NorenConstants.MsgBoxButtons.YesNo, MilaBex.NorenConstants.IconType.Question, blockUi: true) != 1)
+            else if (Msgbox(App.MainWindow, AppResources.HeaderConfirmation, AppResources.MsgConfirmUnholdLine, MilaBex.NorenConstants.MsgBoxButtons.YesNo, MilaBex.NorenConstants.IconType.Question, blockUi: true) != 1)
             {
                 return;
             }
@@ -2548,7 +2548,7 @@ namespace SyvaDex
                 // log and in the dialog.
                 string msg = AppResources.MsgOtherUersBlu + $"{SelectedItem.BktOwnUserId}";
                 Msgbox(msg, string.Empty, MilaBex.NorenConstants.LogMsgType.Application);
-                Msgbox(App.parentWindow, AppResources.HeaderMessage, msg, MilaBex.NorenConstants.IconType.Error);
+                Msgbox(App.MainWindow, AppResources.HeaderMessage, msg, MilaBex.NorenConstants.IconType.Error);
             }
         }
 
@@ -2562,7 +2562,7 @@ namespace SyvaDex
 
             if (selectedItems == null || selectedItems.Count == 0)
             {
-                Msgbox(App.parentWindow, AppResources.HeaderMessage, AppResources.MsgNoRowsAvailable, MilaBex.NorenConstants.IconType.Error);
+                Msgbox(App.MainWindow, AppResources.HeaderMessage, AppResources.MsgNoRowsAvailable, MilaBex.NorenConstants.IconType.Error);
                 return;
             }
 
@@ -2601,11 +2601,11 @@ namespace SyvaDex
             {
                 if (selectedItems.Count == 1)
                 {
-                    Msgbox(App.parentWindow, AppResources.HeaderMessage, message, MilaBex.NorenConstants.IconType.Error);
+                    Msgbox(App.MainWindow, AppResources.HeaderMessage, message, MilaBex.NorenConstants.IconType.Error);
                 }
                 else
                 {
-                    Msgbox(App.parentWindow, AppResources.HeaderMessage, AppResources.MsgLinesOnlyModfiyAlgo, MilaBex.NorenConstants.IconType.Error);
+                    Msgbox(App.MainWindow, AppResources.HeaderMessage, AppResources.MsgLinesOnlyModfiyAlgo, MilaBex.NorenConstants.IconType.Error);
                 }
                 return;
             }
@@ -2627,7 +2627,7 @@ namespace SyvaDex
             string toAss = string.Empty;
             if (selectedItems == null || selectedItems.Count == 0)
             {
-                Msgbox(App.parentWindow, AppResources.HeaderMessage, AppResources.MsgNoLinesSelected, MilaBex.NorenConstants.IconType.Error);
+                Msgbox(App.MainWindow, AppResources.HeaderMessage, AppResources.MsgNoLinesSelected, MilaBex.NorenConstants.IconType.Error);
                 return;
             }
             foreach (GridRowInfo item in selectedItems)
@@ -2651,11 +2651,11 @@ namespace SyvaDex
             {
                 if (selectedItems.Count == 1)
                 {
-                    Msgbox(App.parentWindow, AppResources.HeaderMessage, toAss, MilaBex.NorenConstants.IconType.Error);
+                    Msgbox(App.MainWindow, AppResources.HeaderMessage, toAss, MilaBex.NorenConstants.IconType.Error);
                 }
                 else
                 {
-                    Msgbox(App.parentWindow, AppResources.HeaderMessage, AppResources.NoValidLinesForReassign, MilaBex.NorenConstants.IconType.Error);
+                    Msgbox(App.MainWindow, AppResources.HeaderMessage, AppResources.NoValidLinesForReassign, MilaBex.NorenConstants.IconType.Error);
                 }
                 return;
             }

@@ -29,7 +29,7 @@ namespace SyvaDex
 
             ViewModel = new OpenOrdBookViewModel();
             // Published to the shared store before the view model receives this panel.
-            NorenStores.qxy = ViewModel;
+            NorenStores.openOrdBookViewModel = ViewModel;
             
             DataContext = ViewModel;
             ViewModel.tqa(this);
@@ -38,7 +38,7 @@ namespace SyvaDex
         {
             // A null handler means no order-entry target exists yet, and the double-click is
             // ignored.
-            NorenStores.qxs?.afsr(ViewModel.SelectedItem);
+            NorenStores.orderBookViewModel?.afsr(ViewModel.SelectedItem);
         }
 
 
@@ -49,8 +49,8 @@ namespace SyvaDex
                 // Only an unmodified Tab is taken over, so Shift+Tab and other chords keep normal
                 // focus travel. Focus is set after a delay, once activation has brought the panel
                 // forward.
-                NorenStores.qxs.afrr?.ufd.DockController.Activate(NorenStores.qxs.afrt, true);
-                UFT_Helper.aclv.Invoke(200, () => NorenStores.qxs.afrt.ljd.Focus());
+                NorenStores.orderBookViewModel.afrr?.ufd.DockController.Activate(NorenStores.orderBookViewModel.afrt, true);
+                UFT_Helper.RunOnStaThreadWhenReady.Invoke(200, () => NorenStores.orderBookViewModel.afrt.ljd.Focus());
             }
         }
 

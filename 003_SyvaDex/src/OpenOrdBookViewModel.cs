@@ -1,6 +1,4 @@
-using HS.Utils.Models;
 using OmsProtos;
-using ZVtsRptVw;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -60,11 +58,11 @@ namespace SyvaDex
             {
                 // If that store view is null, the null-conditional passes null on to the entry
                 // call.
-                NorenStores.qwk.aciu(NorenStores.qxs?.afrt.ljb.SelectedItem);
+                NorenStores.uft_GCommands.aciu(NorenStores.orderBookViewModel?.afrt.ljb.SelectedItem);
             }
             else
             {
-                NorenStores.qwk.aciu(this.SelectedItem);
+                NorenStores.uft_GCommands.aciu(this.SelectedItem);
             }
         }
 
@@ -80,11 +78,11 @@ namespace SyvaDex
 
             if (this.SelectedItem is null)
             {
-                NorenStores.qwk.aciv(NorenStores.qxs?.afrt.ljb.SelectedItem);
+                NorenStores.uft_GCommands.aciv(NorenStores.orderBookViewModel?.afrt.ljb.SelectedItem);
             }
             else
             {
-                NorenStores.qwk.aciv(this.SelectedItem);
+                NorenStores.uft_GCommands.aciv(this.SelectedItem);
             }
         }
 
@@ -92,13 +90,13 @@ namespace SyvaDex
         {
             if (this.SelectedItem is null)
             { return; }
-            NorenStores.qwk.acig(WpfFuncns.Decrypt("N8h0jSl46nP/AIA6L3NoRg=="), this.SelectedItem);
+            NorenStores.uft_GCommands.acig(WpfFuncns.Decrypt("N8h0jSl46nP/AIA6L3NoRg=="), this.SelectedItem);
         }
 
         private int iOpenOrd_ = 0;
 
         /// <summary>
-        /// Writing this also pushes the value into NorenStores.qxs, whose reference is used without
+        /// Writing this also pushes the value into NorenStores.orderBookViewModel, whose reference is used without
         /// a null check, so qxs has to exist before this setter runs.
         /// </summary>
         public int iOpenOrd
@@ -114,7 +112,7 @@ namespace SyvaDex
                 this.iOpenOrd_ = value;
                 this.OnPropertyChanged("iOpenOrd");
 
-                NorenStores.qxs.iOpenOrd = this.iOpenOrd_;
+                NorenStores.orderBookViewModel.iOpenOrd = this.iOpenOrd_;
             }
         }
         OpenOrdBook orderBookView;
@@ -178,7 +176,7 @@ namespace SyvaDex
         {
             get
             {
-                return NorenStores.qxs?.cmdModifyOrder;
+                return NorenStores.orderBookViewModel?.cmdModifyOrder;
             }
         }
 
@@ -186,7 +184,7 @@ namespace SyvaDex
         {
             get
             {
-                return NorenStores.qxs?.cmdCancelOrder;
+                return NorenStores.orderBookViewModel?.cmdCancelOrder;
             }
         }
 
@@ -414,7 +412,7 @@ namespace SyvaDex
             // true means accept; RejectOrder sends false through the same call.
             MilaBex.OrderBroker.SendReqToAcceptRejOrder(this.SelectedItem.OrderNum, true);
 
-            UFT_Helper.acma(App.fdm, "Status", WpfFuncns.Decrypt("Jvj0z2KS7eah7+2+SI4DlniPOXZ2+arg3so8tR4asKg=") + this.SelectedItem.OrderNum, MilaBex.NorenConstants.IconType.NotifySubscribe);
+            UFT_Helper.acma(App.MainWindow, "Status", WpfFuncns.Decrypt("Jvj0z2KS7eah7+2+SI4DlniPOXZ2+arg3so8tR4asKg=") + this.SelectedItem.OrderNum, MilaBex.NorenConstants.IconType.NotifySubscribe);
         }
 
         public void RejectOrder(object _parm = null)
@@ -425,12 +423,12 @@ namespace SyvaDex
             if (!DataValidator.mnn(this.SelectedItem))
                 return;
 
-            if (UFT_Helper.acma(App.fdm, WpfFuncns.Decrypt("1acWLUPq8MaddOeDTakPyw=="), WpfFuncns.Decrypt("Jvj0z2KS7eaSIvRcXeIxGtGJyA7UZqHx3J+kMWcIdao=") + this.SelectedItem.OrderNum + WpfFuncns.Decrypt("ZNEcI0Is8R6HkzYDM2O4iQ=="), MilaBex.NorenConstants.MsgBoxButtons.YesNo, MilaBex.NorenConstants.IconType.Error, true, string.Empty) != 1)
+            if (UFT_Helper.acma(App.MainWindow, WpfFuncns.Decrypt("1acWLUPq8MaddOeDTakPyw=="), WpfFuncns.Decrypt("Jvj0z2KS7eaSIvRcXeIxGtGJyA7UZqHx3J+kMWcIdao=") + this.SelectedItem.OrderNum + WpfFuncns.Decrypt("ZNEcI0Is8R6HkzYDM2O4iQ=="), MilaBex.NorenConstants.MsgBoxButtons.YesNo, MilaBex.NorenConstants.IconType.Error, true, string.Empty) != 1)
                 return;
 
             MilaBex.OrderBroker.SendReqToAcceptRejOrder(this.SelectedItem.OrderNum, false);
 
-            UFT_Helper.acma(App.fdm, WpfFuncns.Decrypt("Jvj0z2KS7eah7+2+SI4DlniPOXZ2+arg3so8tR4asKg="), WpfFuncns.Decrypt("GOwffkSkehf1x+HooWQIZXOqZcE5xC8Bv/uniGhZUgc=") + this.SelectedItem.OrderNum, MilaBex.NorenConstants.IconType.NotifySubscribe);
+            UFT_Helper.acma(App.MainWindow, WpfFuncns.Decrypt("Jvj0z2KS7eah7+2+SI4DlniPOXZ2+arg3so8tR4asKg="), WpfFuncns.Decrypt("GOwffkSkehf1x+HooWQIZXOqZcE5xC8Bv/uniGhZUgc=") + this.SelectedItem.OrderNum, MilaBex.NorenConstants.IconType.NotifySubscribe);
         }
 
         /// <summary>
@@ -531,18 +529,18 @@ namespace SyvaDex
                 // generic message is shown.
                 if (this.orderBookView?.tpb?.VisibleItems?.Count == 1)
                 {
-                    UFT_Helper.acma(App.fdm, WpfFuncns.Decrypt("xpy51Q7+7/N5rHgC/zLD4w=="), sMsgShow, MilaBex.NorenConstants.IconType.Stop);
+                    UFT_Helper.acma(App.MainWindow, WpfFuncns.Decrypt("xpy51Q7+7/N5rHgC/zLD4w=="), sMsgShow, MilaBex.NorenConstants.IconType.Stop);
                 }
                 else
                 {
-                    UFT_Helper.acma(App.fdm, WpfFuncns.Decrypt("xpy51Q7+7/N5rHgC/zLD4w=="), WpfFuncns.Decrypt("3lr3GYurWh5S12j98/TJIHZ3X4aZ1MV65Pk+cSs9CTZB+qmhaRvkDA=="), MilaBex.NorenConstants.IconType.Stop);
+                    UFT_Helper.acma(App.MainWindow, WpfFuncns.Decrypt("xpy51Q7+7/N5rHgC/zLD4w=="), WpfFuncns.Decrypt("3lr3GYurWh5S12j98/TJIHZ3X4aZ1MV65Pk+cSs9CTZB+qmhaRvkDA=="), MilaBex.NorenConstants.IconType.Stop);
                 }
 
                 return;
             }
             string sMsg = string.Format(WpfFuncns.Decrypt("2uuzkVj8djoLtqLBW12yCrzT9rV+o11dTwjuQVMog/glrqLnVPWzmR)9CSnGG1ErXYs8ri7A4r9Dk+tW42aXlBOF/9J1EQ=="), lstToCancel.Count);
 
-            if (UFT_Helper.acma(App.fdm, WpfFuncns.Decrypt("1acWLUPq8MaddOeDTakPyw=="), sMsg, MilaBex.NorenConstants.MsgBoxButtons.YesNo, MilaBex.NorenConstants.IconType.Error) != 1)
+            if (UFT_Helper.acma(App.MainWindow, WpfFuncns.Decrypt("1acWLUPq8MaddOeDTakPyw=="), sMsg, MilaBex.NorenConstants.MsgBoxButtons.YesNo, MilaBex.NorenConstants.IconType.Error) != 1)
                 return;
 
             // The notify flag passed to CancelOrder is true only when more than one order is
@@ -554,9 +552,9 @@ namespace SyvaDex
                 CancelOrderParams cOrdParams = new CancelOrderParams();
                 cOrdParams.NorenOrdNum = MilaBex.UFT_Convertor.GetULongValue(item);
                 cOrdParams.OrdSrc = WpfFuncns.Decrypt("F1KPqu4a7sR1QAa4MLR9Lw==");
-                cOrdParams.SrcUserId = NorenStores.qws.LoggedInUser;
+                cOrdParams.SrcUserId = NorenStores.userData.LoggedInUser;
 
-                NorenStores.qwe.CancelOrder(cOrdParams, NotifySubscribe);
+                NorenStores.norenBroker.CancelOrder(cOrdParams, NotifySubscribe);
             }
 
             // Runs once, after all the cancel requests have been sent.
@@ -565,7 +563,7 @@ namespace SyvaDex
 
         public void ShowOrderHistory(object _parm)
         {
-            NorenStores.qxs?.afsr(this.SelectedItem);
+            NorenStores.orderBookViewModel?.afsr(this.SelectedItem);
         }
 
         /// <summary>
@@ -579,13 +577,13 @@ namespace SyvaDex
 
             if (irows == null || irows.Count == 0)
             {
-                UFT_Helper.acma(App.fdm, WpfFuncns.Decrypt("xpy51Q7+7/N5rHgC/zLD4w=="), WpfFuncns.Decrypt("iOw4s1EIkJ44ysgdxsWPtDzdIvv0GeATn+Gul8GtdCw="), MilaBex.NorenConstants.IconType.Stop);
+                UFT_Helper.acma(App.MainWindow, WpfFuncns.Decrypt("xpy51Q7+7/N5rHgC/zLD4w=="), WpfFuncns.Decrypt("iOw4s1EIkJ44ysgdxsWPtDzdIvv0GeATn+Gul8GtdCw="), MilaBex.NorenConstants.IconType.Stop);
                 return;
             }
 
-            if (NorenStores.rbn == null)
+            if (NorenStores.orderLinkViewModel == null)
             {
-                NorenStores.rbn = new OrderLinkViewModel();
+                NorenStores.orderLinkViewModel = new OrderLinkViewModel();
             }
 
             foreach (GridRowInfo rInfo in irows)
@@ -596,7 +594,7 @@ namespace SyvaDex
                 }
             }
 
-            NorenStores.rbn.uof(lstBlu);
+            NorenStores.orderLinkViewModel.uof(lstBlu);
         }
 
         /// <summary>
@@ -611,7 +609,7 @@ namespace SyvaDex
 
             if (irows == null || irows.Count == 0)
             {
-                UFT_Helper.acma(App.fdm, WpfFuncns.Decrypt("xpy51Q7+7/N5rHgC/zLD4w=="), WpfFuncns.Decrypt("iOw4s1EIkJ44ysgdxsWPtDzdIvv0GeATn+Gul8GtdCw="), MilaBex.NorenConstants.IconType.Stop);
+                UFT_Helper.acma(App.MainWindow, WpfFuncns.Decrypt("xpy51Q7+7/N5rHgC/zLD4w=="), WpfFuncns.Decrypt("iOw4s1EIkJ44ysgdxsWPtDzdIvv0GeATn+Gul8GtdCw="), MilaBex.NorenConstants.IconType.Stop);
                 return;
             }
 
@@ -637,17 +635,17 @@ namespace SyvaDex
                 // if the row was not a basket order.
                 if (irows != null && irows.Count == 1)
                 {
-                    UFT_Helper.acma(App.fdm, WpfFuncns.Decrypt("xpy51Q7+7/N5rHgC/zLD4w=="), sMsg, MilaBex.NorenConstants.IconType.Stop);
+                    UFT_Helper.acma(App.MainWindow, WpfFuncns.Decrypt("xpy51Q7+7/N5rHgC/zLD4w=="), sMsg, MilaBex.NorenConstants.IconType.Stop);
                 }
                 else
                 {
-                    UFT_Helper.acma(App.fdm, WpfFuncns.Decrypt("xpy51Q7+7/N5rHgC/zLD4w=="), WpfFuncns.Decrypt("VZPPb2eE0E5msjWCzpK44hmmPFwHQ7UDzLz1dvhZqsbww7AnrTvZ5A=="), MilaBex.NorenConstants.IconType.Stop);
+                    UFT_Helper.acma(App.MainWindow, WpfFuncns.Decrypt("xpy51Q7+7/N5rHgC/zLD4w=="), WpfFuncns.Decrypt("VZPPb2eE0E5msjWCzpK44hmmPFwHQ7UDzLz1dvhZqsbww7AnrTvZ5A=="), MilaBex.NorenConstants.IconType.Stop);
                 }
 
                 return;
             }
 
-            NorenStores.qxb.acvd(lstNoblu);
+            NorenStores.bluActions.acvd(lstNoblu);
         }
 
         /// <summary>
@@ -661,7 +659,7 @@ namespace SyvaDex
 
             if (this.SelectedItems == null || this.SelectedItems.Count == 0)
             {
-                UFT_Helper.acma(App.fdm, WpfFuncns.Decrypt("xpy51Q7+7/N5rHgC/zLD4w=="), WpfFuncns.Decrypt("+jPWXp0lYn4waqsDlN810yJvluRyMifBdsx2FpcbrGjU078NkPxYWRGg82Cmgmkb"), MilaBex.NorenConstants.IconType.Stop);
+                UFT_Helper.acma(App.MainWindow, WpfFuncns.Decrypt("xpy51Q7+7/N5rHgC/zLD4w=="), WpfFuncns.Decrypt("+jPWXp0lYn4waqsDlN810yJvluRyMifBdsx2FpcbrGjU078NkPxYWRGg82Cmgmkb"), MilaBex.NorenConstants.IconType.Stop);
                 return;
             }
 
@@ -714,35 +712,35 @@ namespace SyvaDex
 
             if (ltModify.Count == 0)
             {
-                UFT_Helper.acma(App.fdm, WpfFuncns.Decrypt("xpy51Q7+7/N5rHgC/zLD4w=="), WpfFuncns.Decrypt("0Cc1lloXSqZz53LSmfdG+3bcqDCjEx5gvw+GaBfu8N/71Qbg8q8ItX2dfWz2o66g") + sSym, MilaBex.NorenConstants.IconType.Stop);
+                UFT_Helper.acma(App.MainWindow, WpfFuncns.Decrypt("xpy51Q7+7/N5rHgC/zLD4w=="), WpfFuncns.Decrypt("0Cc1lloXSqZz53LSmfdG+3bcqDCjEx5gvw+GaBfu8N/71Qbg8q8ItX2dfWz2o66g") + sSym, MilaBex.NorenConstants.IconType.Stop);
                 return;
             }
 
-            if (NorenStores.rbq == null)
+            if (NorenStores.obModifyPriceViewModel == null)
             {
-                NorenStores.rbq = new OBModifyPriceViewModel();
+                NorenStores.obModifyPriceViewModel = new OBModifyPriceViewModel();
             }
 
             // Called with no argument before the loop, and once per order inside it.
-            NorenStores.rbq.sej();
+            NorenStores.obModifyPriceViewModel.sej();
 
             foreach (var item in ltModify)
             {
                 // bIsSLLmt turns on once any order has one of these two price types and is not
                 // turned off again in this loop.
-                if (!NorenStores.rbq.bIsSLLmt)
+                if (!NorenStores.obModifyPriceViewModel.bIsSLLmt)
                 {
                     if (item.PriceType == WpfFuncns.Decrypt("evDGIQ/AwmMwx4UQ07fSHQ==") || item.PriceType == WpfFuncns.Decrypt("rzgmr4ZK6nrre6v5p4sTDA=="))
                     {
-                        NorenStores.rbq.bIsSLLmt = true;
+                        NorenStores.obModifyPriceViewModel.bIsSLLmt = true;
                     }
                 }
 
-                NorenStores.rbq.sej(item);
+                NorenStores.obModifyPriceViewModel.sej(item);
             }
             // The dialog is opened only after all the orders have been added to its view model.
-            NorenStores.qwk.acig(WpfFuncns.Decrypt("1vxMNIImbSuHp7g60yTgEA=="), null);
-            NorenStores.rbq.seh(ltModify[0]?.mwItem);
+            NorenStores.uft_GCommands.acig(WpfFuncns.Decrypt("1vxMNIImbSuHp7g60yTgEA=="), null);
+            NorenStores.obModifyPriceViewModel.seh(ltModify[0]?.mwItem);
         }
 
         /// <summary>
@@ -949,7 +947,7 @@ namespace SyvaDex
             }
             catch (Exception ex)
             {
-                UFT_Helper.acmb(ex);
+                UFT_Helper.LogException(ex);
                 UFT_Helper.acma(WpfFuncns.Decrypt("PXt4DlRmmtkVrUtAAMClgA=="), string.Empty);
                 this.orderBookView.tpb.EndDataUpdate();
 

@@ -1,11 +1,9 @@
-using HS.Utils.Models;
 using OmsProtos;
-using ZVtsRptVw;
 
 namespace SyvaDex
 {
     /// <summary>
-    /// View model for the trigger order list; its list and commands come from the NorenStores.rcm
+    /// View model for the trigger order list; its list and commands come from the NorenStores.triggerOrderBookViewModel
     /// store and are null while that store is null.
     /// </summary>
     public sealed class OpenTriggerOBViewModel : BaseWinViewModel
@@ -26,7 +24,7 @@ namespace SyvaDex
         {
             get
             {
-                return NorenStores.rcm?.ScripAlertList;
+                return NorenStores.triggerOrderBookViewModel?.ScripAlertList;
             }
         }
 
@@ -50,7 +48,7 @@ namespace SyvaDex
         {
             get
             {
-                return NorenStores.rcm?.cmdReplaceOI;
+                return NorenStores.triggerOrderBookViewModel?.cmdReplaceOI;
             }
         }
 
@@ -58,7 +56,7 @@ namespace SyvaDex
         {
             get
             {
-                return NorenStores.rcm?.cmdDeleteOI;
+                return NorenStores.triggerOrderBookViewModel?.cmdDeleteOI;
             }
         }
     }

@@ -28,10 +28,10 @@ namespace SyvaDex
         {
             if (e.Key == Key.Tab && e.KeyboardDevice.Modifiers == ModifierKeys.None)
             {
-                NorenStores.rcm.tqi.DockController.Activate(NorenStores.rcm.trg, true);
+                NorenStores.triggerOrderBookViewModel.tqi.DockController.Activate(NorenStores.triggerOrderBookViewModel.trg, true);
                 // Focus is requested after Activate, through UFT_Helper.app.Invoke rather than
                 // directly.
-                UFT_Helper.app.Invoke(200, () => { NorenStores.rcm.trg.DockedElement.Focus(); });
+                UFT_Helper.app.Invoke(200, () => { NorenStores.triggerOrderBookViewModel.trg.DockedElement.Focus(); });
             }
         }
     }

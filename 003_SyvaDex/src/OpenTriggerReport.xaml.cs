@@ -27,8 +27,8 @@ namespace SyvaDex
         {
             if (e.Key == Key.Tab && e.KeyboardDevice.Modifiers == ModifierKeys.None)
             {
-                NorenStores.rcn.trs.DockController.Activate(NorenStores.rcn.try_, true);
-                UFT_Helper.app.Invoke(200, () => { NorenStores.rcn.try_.DockedElement.Focus(); });
+                NorenStores.triggerOrderReportViewModel.trs.DockController.Activate(NorenStores.triggerOrderReportViewModel.try_, true);
+                UFT_Helper.app.Invoke(200, () => { NorenStores.triggerOrderReportViewModel.try_.DockedElement.Focus(); });
             }
         }
 

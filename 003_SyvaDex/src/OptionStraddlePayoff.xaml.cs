@@ -13,12 +13,12 @@ namespace SyvaDex
         {
             InitializeComponent();
 
-            // One view model is kept in NorenStores.rdn and shared by every window, so reopening
+            // One view model is kept in NorenStores.optionStraddlePayOffViewModel and shared by every window, so reopening
             // shows the earlier state.
-            if (NorenStores.rdn == null)
-                NorenStores.rdn = new OptionStraddlePayOffViewModel();
+            if (NorenStores.optionStraddlePayOffViewModel == null)
+                NorenStores.optionStraddlePayOffViewModel = new OptionStraddlePayOffViewModel();
 
-            DataContext = NorenStores.rdn;
+            DataContext = NorenStores.optionStraddlePayOffViewModel;
         }
     }
 }

@@ -675,21 +675,21 @@ namespace SyvaDex
                     // direction changes before this setter runs again.
                     if (IsLongStraddle)
                     {
-                        ProdList = AlgoQuickStore.ewr(AppConstants.f, NorenStores.qws.ahji(exchange,
+                        ProdList = AlgoQuickStore.ewr(AppConstants.f, NorenStores.userData.ahji(exchange,
                             UFTConstants.xa.Single, true, false, false, string.Empty));
                     }
                     else
                     {
-                        ProdList = AlgoQuickStore.ewr(AppConstants.k, NorenStores.qws.ahji(exchange,
+                        ProdList = AlgoQuickStore.ewr(AppConstants.k, NorenStores.userData.ahji(exchange,
                             UFTConstants.xa.Single, true, false, false, string.Empty));
                     }
 
                     // Order types and durations are re-queried for each exchange. Each list then
                     // defaults to its first entry, and an empty list leaves the previous selection
                     // in place.
-                    OrderTypes = new ObservableCollection<string>(NorenStores.qws.ahjj(UFTConstants.xa.Single,
+                    OrderTypes = new ObservableCollection<string>(NorenStores.userData.ahjj(UFTConstants.xa.Single,
                         exchange, string.Empty));
-                    OrderDur = NorenStores.qws.ahji(UFTConstants.xa.Single, exchange, string.Empty);
+                    OrderDur = NorenStores.userData.ahji(UFTConstants.xa.Single, exchange, string.Empty);
 
                     if (OrderTypes.Count > 0)
                     {
@@ -713,7 +713,7 @@ namespace SyvaDex
 
                     LoadCustFirm(exchange, null, null);
 
-                    ExchPcodeList = NorenStores.qwx.aijq(exchange);
+                    ExchPcodeList = NorenStores.entityStore.aijq(exchange);
 
                     if (ExchPcodeList.Count > 0)
                     {
@@ -1022,9 +1022,9 @@ namespace SyvaDex
             cmdMinimizeOE = new RelayCommand(CmdMinimizedOE);
             cmdCloseOE = new RelayCommand(cmdCloseOEWindow);
 
-            ReqBroker.GetConfigData(NorenStores.qwf.rnq, AppConstants.ew,
-                AppConstants.dt, NorenConstants.GetDescription(NorenStores.qws.UserPrivilege));
-            StraddleWin.tzv.mpu(NorenStores.qwv);
+            ReqBroker.GetConfigData(NorenStores.NorenUFT_Handler.rnq, AppConstants.ew,
+                AppConstants.dt, NorenConstants.GetDescription(NorenStores.userData.UserPrivilege));
+            StraddleWin.tzv.mpu(NorenStores.scripsDb);
             StraddleWin.tzv.mpu(false);
             StraddleWin.tzv.mll();
             StraddleWin.tzv.mle(OptionScrip_Selected);
@@ -1034,7 +1034,7 @@ namespace SyvaDex
             StraddleWin.tzw.SelectionChanged += OptionExpiry_SelectionChanged;
             StraddleWin.tzx.SelectionChanged += OptionStrikes_SelectionChanged;
 
-            List<object> exchange = NorenStores.qwv.aiqe();
+            List<object> exchange = NorenStores.scripsDb.aiqe();
 
             if (exchange?.Count > 0)
             {
@@ -1071,7 +1071,7 @@ namespace SyvaDex
             if (item != null)
             {
                 strikesSrc.Clear();
-                List<string> strikes = NorenStores.qwv.xyd(Exchange, item.ScripInfo.SymbolName, selectedExpiry);
+                List<string> strikes = NorenStores.scripsDb.xyd(Exchange, item.ScripInfo.SymbolName, selectedExpiry);
                 if (strikes?.Count > 0)
                 {
                     foreach (string str in strikes)
@@ -1097,7 +1097,7 @@ namespace SyvaDex
                 return;
             }
 
-            List<object> exps = NorenStores.qwv.xye(Exchange, s);
+            List<object> exps = NorenStores.scripsDb.xye(Exchange, s);
             if (exps?.Count > 0)
             {
                 foreach (object obj in exps)
@@ -1107,7 +1107,7 @@ namespace SyvaDex
 
                 selectedExpiry = expDateSrc[0];
 
-                List<string> strikes = NorenStores.qwv.xyd(Exchange, s, selectedExpiry);
+                List<string> strikes = NorenStores.scripsDb.xyd(Exchange, s, selectedExpiry);
                 if (strikes?.Count > 0)
                 {
                     foreach (string str in strikes)
@@ -1258,7 +1258,7 @@ namespace SyvaDex
                 qop.OrdDuration = AppConstants.cs;
 
                 qop.OrdRemarks = StraddleWin.uaj.Text;
-                qop.UserId = NorenStores.qws.LoggedInUser;
+                qop.UserId = NorenStores.userData.LoggedInUser;
 
                 qop.OrdSrc = AppConstants.wl;
                 qop.TradingSymbolLeg2 = PutCurrentScrip?.Trading_Symbol;
@@ -1283,7 +1283,7 @@ namespace SyvaDex
                     }
                     else
                     {
-                        qop.ParticId = NorenStores.qwx.nkd(Exchange, qop.AcctId);
+                        qop.ParticId = NorenStores.entityStore.nkd(Exchange, qop.AcctId);
 
                         if (string.IsNullOrEmpty(qop.ParticId))
                         {
@@ -1307,13 +1307,13 @@ namespace SyvaDex
 
                 // Parsed before the checks, so a malformed protection value reaches the
                 // FormatException handler.
-                double protVal = MilaBex.UFT_Convertor.GetDoubleValue.Invoke(mktProtPerc);
+                double protVal = MilaBex.UFT_Convertor.GetDoubleValue(mktProtPerc);
                 if (!DataValidator.mnm(CallCurrentScrip, (PlaceOrderParams)null))
                 {
                     return false;
                 }
 
-                if (!NorenStores.qxm.ewq(qop, CallCurrentScrip.ScripInfo.SymbolName))
+                if (!NorenStores.algoQuickStore.ewq(qop, CallCurrentScrip.ScripInfo.SymbolName))
                 {
                     return false;
                 }
@@ -1359,7 +1359,7 @@ namespace SyvaDex
                 // Only client orders record the last trade side and account for the exchange.
                 if (!IsPro)
                 {
-                    NorenStores.qwx.nkc(qop.ExchSeg, GetTransSide(), qop.AcctId);
+                    NorenStores.entityStore.nkc(qop.ExchSeg, GetTransSide(), qop.AcctId);
                 }
             }
             catch (FormatException fec)
@@ -1409,7 +1409,7 @@ namespace SyvaDex
                 qop.OrdDuration = AppConstants.cs;
 
                 qop.OrdRemarks = StraddleWin.uaj.Text;
-                qop.UserId = NorenStores.qws.LoggedInUser;
+                qop.UserId = NorenStores.userData.LoggedInUser;
 
                 qop.OrdSrc = AppConstants.wl;
                 qop.TradingSymbolLeg2 = PutCurrentScrip?.Trading_Symbol;
@@ -1430,7 +1430,7 @@ namespace SyvaDex
                     }
                     else
                     {
-                        qop.ParticId = NorenStores.qwx.nkd(Exchange, qop.AcctId);
+                        qop.ParticId = NorenStores.entityStore.nkd(Exchange, qop.AcctId);
 
                         if (string.IsNullOrEmpty(qop.ParticId))
                         {
@@ -1450,13 +1450,13 @@ namespace SyvaDex
 
                 qop.Amo = false;
 
-                double protVal = MilaBex.UFT_Convertor.GetDoubleValue.Invoke(mktProtPerc);
+                double protVal = MilaBex.UFT_Convertor.GetDoubleValue(mktProtPerc);
                 if (!DataValidator.mnm(CallCurrentScrip, (PlaceOrderParams)null))
                 {
                     return false;
                 }
 
-                if (!NorenStores.qxm.ewq(qop, CallCurrentScrip.ScripInfo.SymbolName))
+                if (!NorenStores.algoQuickStore.ewq(qop, CallCurrentScrip.ScripInfo.SymbolName))
                 {
                     return false;
                 }
@@ -1473,7 +1473,7 @@ namespace SyvaDex
                 aab.IbLegsTrailingPrice =
                     PriceConvertor.ConvertRupeesToPaisa(TrailingPrice, CallCurrentScrip.ScripInfo);
                 aab.BpPrice = PriceConvertor.ConvertRupeesToPaisa(BookProfit, CallCurrentScrip.ScripInfo);
-                aab.AqId = MilaBex.UFT_Convertor.GetULongValue.Invoke(currentObItem.OrderNum);
+                aab.AqId = MilaBex.UFT_Convertor.GetULongValue(currentObItem.OrderNum);
 
                 DataValidator.mnm(aab);
 
@@ -1501,7 +1501,7 @@ namespace SyvaDex
 
                 if (!IsPro)
                 {
-                    NorenStores.qwx.nkc(qop.ExchSeg, GetTransSide(), qop.AcctId);
+                    NorenStores.entityStore.nkc(qop.ExchSeg, GetTransSide(), qop.AcctId);
                 }
             }
             catch (FormatException fec)
@@ -1553,11 +1553,11 @@ namespace SyvaDex
             // A null account means the account currently shown in the selector is used.
             if (acc == null)
             {
-                srcCustFirm = NorenStores.qwx.aijp(exch, StraddleWin.uaa.aihf());
+                srcCustFirm = NorenStores.entityStore.aijp(exch, StraddleWin.uaa.aihf());
             }
             else
             {
-                srcCustFirm = NorenStores.qwx.aijp(exch, acc);
+                srcCustFirm = NorenStores.entityStore.aijp(exch, acc);
             }
 
             // With no pcode given, some terminal modes preselect a fixed firm code if the user
@@ -1565,15 +1565,15 @@ namespace SyvaDex
             // empty firm list throws here.
             if (pcode == null)
             {
-                int activeTerminalIndex = NorenStores.qwq.yau(UFTConstants.aazj, 0);
+                int activeTerminalIndex = NorenStores.settingsStore.GetValue(UFTConstants.aazj, 0);
 
-                if (activeTerminalIndex == 2 && NorenStores.qws.ahgq.Contains(AppConstants.bn))
+                if (activeTerminalIndex == 2 && NorenStores.userData.ahgq.Contains(AppConstants.bn))
                 {
                     selectedPcode = AppConstants.bo;
                     return;
                 }
 
-                if (activeTerminalIndex == 3 && NorenStores.qws.ahgq.Contains(n.cor(-184309580)))
+                if (activeTerminalIndex == 3 && NorenStores.userData.ahgq.Contains(n.cor(-184309580)))
                 {
                     selectedPcode = AppConstants.jr;
                     return;
@@ -1640,7 +1640,7 @@ namespace SyvaDex
             bool isBuy = IsLongStraddle;
             string prodKey = IsLongStraddle ? AppConstants.f : AppConstants.k;
 
-            if (!NorenStores.qxm.ewq(prodKey, Exchange))
+            if (!NorenStores.algoQuickStore.ewq(prodKey, Exchange))
             {
                 UFT_Helper.acma(StraddleWin, n.cor(-184319985),
                     prodKey + n.cor(-184309727) + Exchange + n.cor(-184309297), NorenConstants.IconType.Warning);
@@ -1698,12 +1698,12 @@ namespace SyvaDex
             // The quantity is converted to lots for the straddle and capped by the user's lot
             // limit. A limit of 0 or less means no cap. Example: with a limit of 10, an entry that
             // comes to 12 lots is rejected.
-            long lots = MilaBex.UFT_Convertor.GetQtyinLotsOptStraddle.Invoke(
-                MilaBex.UFT_Convertor.GetLongValue.Invoke(Qty), CallCurrentScrip.ScripInfo);
-            if (NorenStores.qws.ahjg > 0 && lots > NorenStores.qws.ahjg)
+            long lots = MilaBex.UFT_Convertor.GetQtyinLotsOptStraddle(
+                MilaBex.UFT_Convertor.GetLongValue(Qty), CallCurrentScrip.ScripInfo);
+            if (NorenStores.userData.ahjg > 0 && lots > NorenStores.userData.ahjg)
             {
                 UFT_Helper.acma(StraddleWin, n.cor(-184319985),
-                    n.cor(-184428987) + lots.ToString() + n.cor(-184428970) + NorenStores.qws.ahjg.ToString(),
+                    n.cor(-184428987) + lots.ToString() + n.cor(-184428970) + NorenStores.userData.ahjg.ToString(),
                     NorenConstants.IconType.Error);
                 return false;
             }
@@ -1724,21 +1724,21 @@ namespace SyvaDex
 
             // The book profit and the trailing price must each be strictly greater than 1. A value
             // of exactly 1 is rejected. Both failures move focus to the same box.
-            if (MilaBex.UFT_Convertor.GetDoubleValue.Invoke(BookProfit) <= 1d)
+            if (MilaBex.UFT_Convertor.GetDoubleValue(BookProfit) <= 1d)
             {
                 StraddleWin.uah.Focus();
                 UFT_Helper.acma(StraddleWin, n.cor(-184319985), n.cor(-184429015), NorenConstants.IconType.Warning);
                 return false;
             }
 
-            if (MilaBex.UFT_Convertor.GetDoubleValue.Invoke(TrailingPrice) <= 1d)
+            if (MilaBex.UFT_Convertor.GetDoubleValue(TrailingPrice) <= 1d)
             {
                 StraddleWin.uah.Focus();
                 UFT_Helper.acma(StraddleWin, n.cor(-184319985), n.cor(-184428606), NorenConstants.IconType.Warning);
                 return false;
             }
 
-            double protVal = MilaBex.UFT_Convertor.GetDoubleValue.Invoke(mktProtPerc);
+            double protVal = MilaBex.UFT_Convertor.GetDoubleValue(mktProtPerc);
             // Market protection is a percentage and must be between 0 and 100 inclusive.
             if (protVal > 100d || protVal < 0d)
             {
@@ -1779,11 +1779,11 @@ namespace SyvaDex
                     SelectedOrderDur = OrderDur[0];
                 }
 
-                if (NorenStores.qwx != null)
+                if (NorenStores.entityStore != null)
                 {
-                    string defaultAccId = NorenStores.qwx.aijj();
+                    string defaultAccId = NorenStores.entityStore.aijj();
 
-                    if (UFT_Helper.aitx() && !NorenStores.qwx.njx)
+                    if (UFT_Helper.aitx() && !NorenStores.entityStore.njx)
                     {
                         AccountId = string.Empty;
                         StraddleWin.uaa.mjs();
@@ -1848,7 +1848,7 @@ namespace SyvaDex
                 return;
             }
 
-            List<object> exps = NorenStores.qwv.xye(Exchange, s);
+            List<object> exps = NorenStores.scripsDb.xye(Exchange, s);
 
             if (exps?.Count > 0)
             {
@@ -1859,7 +1859,7 @@ namespace SyvaDex
 
                 selectedExpiry = item.ScripInfo.ExpiryDate;
 
-                List<string> strikes = NorenStores.qwv.xyd(Exchange, s, selectedExpiry);
+                List<string> strikes = NorenStores.scripsDb.xyd(Exchange, s, selectedExpiry);
                 if (strikes?.Count > 0)
                 {
                     foreach (string str in strikes)
@@ -1918,7 +1918,7 @@ namespace SyvaDex
             }
             else
             {
-                opt = NorenStores.qwv.xyd(item.ScripInfo);
+                opt = NorenStores.scripsDb.xyd(item.ScripInfo);
                 isFromOpt = false;
             }
 
@@ -1933,7 +1933,7 @@ namespace SyvaDex
 
             Exchange = opt.Exchange;
             StraddleWin.tzv.mld(opt, true);
-            List<object> exps = NorenStores.qwv.xye(Exchange, opt.ScripInfo.SymbolName);
+            List<object> exps = NorenStores.scripsDb.xye(Exchange, opt.ScripInfo.SymbolName);
             if (exps?.Count > 0)
             {
                 foreach (object obj in exps)
@@ -1959,7 +1959,7 @@ namespace SyvaDex
                     }
                 }
 
-                List<string> strikes = NorenStores.qwv.xyd(Exchange, opt.ScripInfo.SymbolName, selectedExpiry);
+                List<string> strikes = NorenStores.scripsDb.xyd(Exchange, opt.ScripInfo.SymbolName, selectedExpiry);
                 if (strikes?.Count > 0)
                 {
                     foreach (string str in strikes)
@@ -2069,11 +2069,11 @@ namespace SyvaDex
                 // sold legs.
                 if (IsLongStraddle)
                 {
-                    UFT_Invoker.acod(qls, MilaBex.UFT_Convertor.GetLongValue.Invoke(Qty), SelectedProduct);
+                    UFT_Invoker.acod(qls, MilaBex.UFT_Convertor.GetLongValue(Qty), SelectedProduct);
                 }
                 else
                 {
-                    UFT_Invoker.acod(qls, (MilaBex.UFT_Convertor.GetLongValue.Invoke(Qty) * -1), SelectedProduct);
+                    UFT_Invoker.acod(qls, (MilaBex.UFT_Convertor.GetLongValue(Qty) * -1), SelectedProduct);
                 }
             }
         }
@@ -2121,8 +2121,8 @@ namespace SyvaDex
                     // The entered quantity is converted to an actual quantity per leg using that
                     // leg's scrip info. The call is the main order and the put is added as a
                     // basket item.
-                    orderMargin.QtyToFill = MilaBex.UFT_Convertor.GetActualQty.Invoke(
-                        MilaBex.UFT_Convertor.GetLongValue.Invoke(Qty), CallCurrentScrip.ScripInfo);
+                    orderMargin.QtyToFill = MilaBex.UFT_Convertor.GetActualQty(
+                        MilaBex.UFT_Convertor.GetLongValue(Qty), CallCurrentScrip.ScripInfo);
                     orderMargin.TransType = IsLongStraddle ? AppConstants.e : AppConstants.g;
                     orderMargin.PriceType = AppConstants.jv;
 
@@ -2154,8 +2154,8 @@ namespace SyvaDex
                     OrderMarginBasket orderMarginBasket = new OrderMarginBasket();
                     orderMarginBasket.ExchSeg = PutCurrentScrip?.Exchange;
                     orderMarginBasket.Product = ExchProd_Data.nmb.Invoke(SelectedProduct, NorenConstants.UFTDataForm.Code);
-                    orderMarginBasket.QtyToFill = MilaBex.UFT_Convertor.GetActualQty.Invoke(
-                        MilaBex.UFT_Convertor.GetLongValue.Invoke(Qty), PutCurrentScrip?.ScripInfo);
+                    orderMarginBasket.QtyToFill = MilaBex.UFT_Convertor.GetActualQty(
+                        MilaBex.UFT_Convertor.GetLongValue(Qty), PutCurrentScrip?.ScripInfo);
                     orderMarginBasket.TransType = IsLongStraddle ? AppConstants.e : AppConstants.g;
                     orderMarginBasket.PriceType = AppConstants.jv;
 
@@ -2292,7 +2292,7 @@ namespace SyvaDex
             catch (Exception e)
             {
                 UFT_Helper.acma(AppConstants.op, string.Empty, NorenConstants.LogMsgType.Exception);
-                UFT_Helper.acmb(e);
+                UFT_Helper.LogException(e);
             }
         }
 

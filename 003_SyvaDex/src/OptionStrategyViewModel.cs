@@ -88,9 +88,9 @@ namespace SyvaDex
         public OptionStrategyViewModel()
         {
              
-            if (NorenStores.qwx != null && NorenStores.qwx.nkc().Count > 0)
+            if (NorenStores.entityStore != null && NorenStores.entityStore.nkc().Count > 0)
             {
-                AccountId = NorenStores.qwx.aijj();
+                AccountId = NorenStores.entityStore.aijj();
             }
             cmdInitialized = new Action(cmdInitializedMethod);
             EnabledExch = new ObservableCollection<string>();
@@ -102,7 +102,7 @@ namespace SyvaDex
             cmdAddButton = new RelayCommand(CmdAddButtonMethod);
             StgOrdersList = new ObservableCollection<StgOrderItem>();
             _userSelOpt = new Dictionary<string, StgOrderItem>();
-            CategorySrc = new ObservableCollection<string>(NorenStores.qxn.uar.Keys);
+            CategorySrc = new ObservableCollection<string>(NorenStores.optionStrategyStore.uar.Keys);
             StrategySrc = new ObservableCollection<string>();
             if (CategorySrc.Count > 0)
             {
@@ -521,11 +521,11 @@ namespace SyvaDex
                     FireChangeEvent(nameof(Exchange));
                     if (IsModifyMode)
                     {
-                        ProdList = AlgoQuickStore.ewr(OPT_STRADDLE_DFO, NorenStores.qws.ahji(_exchange, IndexType.None, false, false, false, ""));
+                        ProdList = AlgoQuickStore.ewr(OPT_STRADDLE_DFO, NorenStores.userData.ahji(_exchange, IndexType.None, false, false, false, ""));
                     }
                     else
                     {
-                        ProdList = AlgoQuickStore.ewr(OPT_STRADDLE_DFO, NorenStores.qws.ahji(_exchange, IndexType.None, true, false, false, ""));
+                        ProdList = AlgoQuickStore.ewr(OPT_STRADDLE_DFO, NorenStores.userData.ahji(_exchange, IndexType.None, true, false, false, ""));
                     }
                     if (ProdList.Count > 0)
                     {
@@ -539,7 +539,7 @@ namespace SyvaDex
                     // Passing null for the account makes LoadCustFirm read it from the account
                     // control.
                     LoadCustFirm(_exchange, null, null);
-                    ExchPcodeList = NorenStores.qwx.aijq(_exchange);
+                    ExchPcodeList = NorenStores.entityStore.aijq(_exchange);
                     if (ExchPcodeList.Count > 0)
                     {
                         Exch_Pcode = ExchPcodeList[0];
@@ -547,7 +547,7 @@ namespace SyvaDex
                 }
                 catch (Exception ex)
                 {
-                    UFT_Helper.acmb(ex);
+                    UFT_Helper.LogException(ex);
                 }
             }
         }
@@ -624,9 +624,9 @@ namespace SyvaDex
                 SelectedStg = null;
                 _selectedCategory = value;
                 FireChangeEvent(nameof(selCategory));
-                if (!(selCategory == null) && NorenStores.qxn.uar.ContainsKey(selCategory))
+                if (!(selCategory == null) && NorenStores.optionStrategyStore.uar.ContainsKey(selCategory))
                 {
-                    StrategySrc = new ObservableCollection<string>(NorenStores.qxn.uar[selCategory].Keys);
+                    StrategySrc = new ObservableCollection<string>(NorenStores.optionStrategyStore.uar[selCategory].Keys);
                 }   
             }
         }
@@ -671,7 +671,7 @@ namespace SyvaDex
                         SpotPriceTxt = "Spot: " + CurrentScrip.UndScrip?.LTP.ToString("f" + CurrentScrip.ScripInfo.PreciPoints);
                     }
                     
-                    BaseOptionStrategy optStrategyObj = NorenStores.qxn.uat(CurrentScrip,
+                    BaseOptionStrategy optStrategyObj = NorenStores.optionStrategyStore.uat(CurrentScrip,
                         selCategory, _selectedStg, bIsLot);
                     // Each new leg is subscribed to OnStgOrderItemPropertyChanged so that later
                     // expiry, strike or type edits re-resolve its contract.
@@ -843,7 +843,7 @@ namespace SyvaDex
                     {
                         item.StrikePriceSrc.Clear();
 
-                        List<string> strikePrice = NorenStores.qwv.xyd(Exchange,
+                        List<string> strikePrice = NorenStores.scripsDb.xyd(Exchange,
                             CurrentScrip.ScripInfo.SymbolName, item.selExpDate);
                         
                         // If the new expiry has no strikes, the strike list stays empty and
@@ -909,7 +909,7 @@ namespace SyvaDex
                     Symbol = tempScrip.Trading_Symbol;
                     CurrentScrip = tempScrip;
                     SpotPriceTxt = "Spot: " + tempScrip.UndScrip?.LTP.ToString("f" + tempScrip.ScripInfo.PreciPoints);
-                    AccountId = NorenStores.qwx.aijo(Exchange, IndexType.None);
+                    AccountId = NorenStores.entityStore.aijo(Exchange, IndexType.None);
                     _win.egu.mjn(AccountId, true, Exchange);
                     LoadCustFirm(Exchange, AccountId);
                     // bIsLot is read after ResetForm, so lot mode applies to legs built from this
@@ -961,14 +961,14 @@ namespace SyvaDex
             {
                 string expiryDate = string.Empty;
                 string strikePrice = string.Empty;
-                tempScrip = NorenStores.qwv.xyd(obScrip.ScripInfo);
+                tempScrip = NorenStores.scripsDb.xyd(obScrip.ScripInfo);
                 if (tempScrip == null)
                 {
                     NotifyManager.sdj("Invalid Scrip.Please Check in Option Chain or Scrip info", false);
                     return;
                 }
 
-                List<object> expiryDateList = NorenStores.qwv.xye(Exchange, tempScrip.ScripInfo.SymbolName);
+                List<object> expiryDateList = NorenStores.scripsDb.xye(Exchange, tempScrip.ScripInfo.SymbolName);
                 if (expiryDateList?.Count > 0)
                 {
                     if (!string.IsNullOrWhiteSpace(obScrip.ScripInfo.Leg1ExpDate))
@@ -980,7 +980,7 @@ namespace SyvaDex
                         expiryDate = expiryDateList[0].ToString();
                     }
                     
-                    List<string> optionLevels = NorenStores.qwv.xyd(Exchange, tempScrip.ScripInfo.SymbolName, expiryDate);
+                    List<string> optionLevels = NorenStores.scripsDb.xyd(Exchange, tempScrip.ScripInfo.SymbolName, expiryDate);
                     if (optionLevels?.Count > 0)
                     {
                         strikePrice = GetNearestStrike(optionLevels, obScrip.LTP);
@@ -1053,21 +1053,21 @@ namespace SyvaDex
 
             if (accid == null)
             {
-                srcCustFirm = NorenStores.qwx.aijp(exchange,_win.egu.aihf());
+                srcCustFirm = NorenStores.entityStore.aijp(exchange,_win.egu.aihf());
             }
             else
             {
-                srcCustFirm = NorenStores.qwx.aijp(exchange,accid);
+                srcCustFirm = NorenStores.entityStore.aijp(exchange,accid);
             }
 
             if (particId == null)
             {
-                int defaultVal = NorenStores.qwq.yau(UserSettings.CliPcodeOrder);
-                if (defaultVal == 2 && NorenStores.qws.ahgq.Contains(CliPcode.ALL))
+                int defaultVal = NorenStores.settingsStore.GetValue(UserSettings.CliPcodeOrder, 0);
+                if (defaultVal == 2 && NorenStores.userData.ahgq.Contains(CliPcode.ALL))
                 {
                     selectedPcode = CliPcode.ALL;
                 }
-                else if (defaultVal == 3 && NorenStores.qws.ahgq.Contains(CliPcode.NRI))
+                else if (defaultVal == 3 && NorenStores.userData.ahgq.Contains(CliPcode.NRI))
                 {
                     selectedPcode = CliPcode.NRI;
                 }
@@ -1166,7 +1166,7 @@ namespace SyvaDex
                         : OrderTransType.Sell;
                 }
 
-                poData.UserId = NorenStores.qws.LoggedInUser;
+                poData.UserId = NorenStores.userData.LoggedInUser;
                 poData.OrdSrc = OrderSrc.WEB;
                 poData.QtyToFill = OptionStrategyStore.uat(StgOrdersList[0].Qty,scripdata);
                 poData.PriceToFill = 0;
@@ -1187,7 +1187,7 @@ namespace SyvaDex
                     }
                     else
                     {
-                        poData.ParticId = NorenStores.qwx.nkd(Exchange, poData.AcctId);
+                        poData.ParticId = NorenStores.entityStore.nkd(Exchange, poData.AcctId);
                         if (string.IsNullOrEmpty(poData.ParticId))
                         {
                             poData.ResetParticId();
@@ -1210,14 +1210,14 @@ namespace SyvaDex
                     return false;
                 }
 
-                if (NorenStores.qys.IsCheckMarginClicked)
+                if (NorenStores.orderEntryWindowViewModel.IsCheckMarginClicked)
                 {
-                    if (!DataValidator.mnm(NorenStores.qys.StatusOrderMargin, NorenStores.qys.StatusTotalCash, NorenStores.qys.StatusRemarks))
+                    if (!DataValidator.mnm(NorenStores.orderEntryWindowViewModel.StatusOrderMargin, NorenStores.orderEntryWindowViewModel.StatusTotalCash, NorenStores.orderEntryWindowViewModel.StatusRemarks))
                     {
                         return false;
                     }
                 }
-                if (!NorenStores.qxm.ewq(poData, Symbol))
+                if (!NorenStores.algoQuickStore.ewq(poData, Symbol))
                 {
                     return false;
                 }
@@ -1227,8 +1227,8 @@ namespace SyvaDex
                 // The return value of this check is not used, so the order is sent either way.
                 DataValidator.mnm(aq);
 
-                aq.SrcUserId = NorenStores.qws.LoggedInUser;
-                aq.SrcBrokerId = NorenStores.qws.ahjm();
+                aq.SrcUserId = NorenStores.userData.LoggedInUser;
+                aq.SrcBrokerId = NorenStores.userData.ahjm();
                 // Start and end times are sent as Unix seconds narrowed to int.
                 aq.StartTime = (int)GeneralConvertor.GetUnixTime(StartTime);
                 aq.EndTime = (int)GeneralConvertor.GetUnixTime(EndTime);
@@ -1261,7 +1261,7 @@ namespace SyvaDex
                 // This runs only for client orders. Pro orders skip this account update.
                 if (!IsPro)
                 {
-                    NorenStores.qwx.nkc(poData.ExchSeg, AlgoMode.BUY, poData.AcctId);
+                    NorenStores.entityStore.nkc(poData.ExchSeg, AlgoMode.BUY, poData.AcctId);
                 }
             }
             catch (FormatException form)
@@ -1308,7 +1308,7 @@ namespace SyvaDex
                         : OrderTransType.Sell;
                 }
 
-                poData.UserId = NorenStores.qws.LoggedInUser;
+                poData.UserId = NorenStores.userData.LoggedInUser;
                 poData.OrdSrc = OrderSrc.WEB;
                 poData.QtyToFill = OptionStrategyStore.uat(StgOrdersList[0].Qty, scripdata);
                 poData.PriceToFill = 0;
@@ -1327,7 +1327,7 @@ namespace SyvaDex
                     }
                     else
                     {
-                        poData.ParticId = NorenStores.qwx.nkd(Exchange, poData.AcctId);
+                        poData.ParticId = NorenStores.entityStore.nkd(Exchange, poData.AcctId);
                         if (string.IsNullOrEmpty(poData.ParticId))
                         {
                             poData.ResetParticId();
@@ -1343,7 +1343,7 @@ namespace SyvaDex
                     poData.CustFirm = OrderCustFirm.Proprietary;
                 }
 
-                if (!NorenStores.qxm.ewq(poData, Symbol))
+                if (!NorenStores.algoQuickStore.ewq(poData, Symbol))
                 {
                     return;
                 }
@@ -1351,8 +1351,8 @@ namespace SyvaDex
                 aq.Token = StgOrdersList[0].mwItem.Token;
                 DataValidator.mnm(aq);
 
-                aq.SrcUserId = NorenStores.qws.LoggedInUser;
-                aq.SrcBrokerId = NorenStores.qws.ahjm();
+                aq.SrcUserId = NorenStores.userData.LoggedInUser;
+                aq.SrcBrokerId = NorenStores.userData.ahjm();
                 aq.StartTime = (int)GeneralConvertor.GetUnixTime(StartTime);
                 aq.EndTime = (int)GeneralConvertor.GetUnixTime(EndTime);
                 aq.StopTrailTrigger = IsTriggStop;
@@ -1412,10 +1412,10 @@ namespace SyvaDex
             else
             {
                 bShowDefaultBtn = false;
-                string code = NorenStores.qwx.aijj();
+                string code = NorenStores.entityStore.aijj();
                 if (UFT_Helper.aitx())
                 {
-                    if (string.IsNullOrEmpty(code) || !NorenStores.qwx.njx)
+                    if (string.IsNullOrEmpty(code) || !NorenStores.entityStore.njx)
                     {
                         _win.egu.mjs();
                     }
@@ -1430,7 +1430,7 @@ namespace SyvaDex
 
                 // The 150 ms delay keeps the button hidden briefly after placing, so a quick
                 // repeat press does not submit again.
-                UFT_Helper.aclv(150, ()=>
+                UFT_Helper.RunOnStaThreadWhenReady(150, ()=>
                 {
                     bShowDefaultBtn = true;
                     System.Windows.Input.FocusManager.SetFocusedElement(_win, _win.egp);
@@ -1461,7 +1461,7 @@ namespace SyvaDex
                 return false;
             }
 
-            if (!NorenStores.qxm.ewq(OPT_STRADDLE_DFO, Exchange))
+            if (!NorenStores.algoQuickStore.ewq(OPT_STRADDLE_DFO, Exchange))
             {
                 UFT_Helper.acma(_win, OrderEntryMsg.InvldInput, "Function is Disabled for this User in " + Exchange + " Exchange", IconType.Error);
                 return false;
@@ -1583,16 +1583,16 @@ namespace SyvaDex
 
             // The freeze check applies only when the limit is positive. Each leg's quantity is
             // converted to lots and compared to the limit, so a leg of exactly the limit passes.
-            if (NorenStores.qws.ahje > 0)
+            if (NorenStores.userData.ahje > 0)
             {
                 foreach (StgOrderItem item in StgOrdersList)
                 {
                     long temp = MilaBex.UFT_Convertor.GetQtyinLotsOptStraddle(
                         MilaBex.UFT_Convertor.GetLongValue(item.Qty), item.mwItem.ScripInfo);
 
-                    if (temp > NorenStores.qws.ahje)
+                    if (temp > NorenStores.userData.ahje)
                     {
-                        UFT_Helper.acma(_win, OrderEntryMsg.InvldInput, "Trying to place an order for " + temp.ToString() + " lots, while freeze quantity for the symbol is " + NorenStores.qws.ahje.ToString(), IconType.Error);
+                        UFT_Helper.acma(_win, OrderEntryMsg.InvldInput, "Trying to place an order for " + temp.ToString() + " lots, while freeze quantity for the symbol is " + NorenStores.userData.ahje.ToString(), IconType.Error);
                         return false;
                     }
                 }
@@ -1636,7 +1636,7 @@ namespace SyvaDex
                 return;
             }
 
-            BaseOptionStrategy optStrategyObj = NorenStores.qxn.uat(CurrentScrip, selCategory,
+            BaseOptionStrategy optStrategyObj = NorenStores.optionStrategyStore.uat(CurrentScrip, selCategory,
                 _selectedStg, bIsLot);
 
             foreach (StgOrderItem strategyItem in optStrategyObj)
@@ -1775,10 +1775,10 @@ namespace SyvaDex
 
                 CurrentScrip = null;
                 CurrentObItem = null;
-                if (NorenStores.qwx != null)
+                if (NorenStores.entityStore != null)
                 {
-                    string code = NorenStores.qwx.aijj();
-                    if (UFT_Helper.aitx() && !NorenStores.qwx.njx)
+                    string code = NorenStores.entityStore.aijj();
+                    if (UFT_Helper.aitx() && !NorenStores.entityStore.njx)
                     {
                         AccountId = string.Empty;
                         _win.egu.mjs();
@@ -1811,8 +1811,8 @@ namespace SyvaDex
                 bShowDefaultBtn = true;
                 OrderBtnText = "BUY";
                 SpotPriceTxt = string.Empty;
-                StartTime = NorenStores.qxm.ewq(OPT_STRADDLE_DFO, true);
-                EndTime = NorenStores.qxm.ewq(OPT_STRADDLE_DFO, false);
+                StartTime = NorenStores.algoQuickStore.ewq(OPT_STRADDLE_DFO, true);
+                EndTime = NorenStores.algoQuickStore.ewq(OPT_STRADDLE_DFO, false);
                 UFT_Helper.acma(_win.egs, _win.egt, _win.egv);
             }
             catch { }
@@ -1897,12 +1897,12 @@ namespace SyvaDex
                 ? strategyItem.TransTypeSrc[0]
                 : strategyItem.TransTypeSrc[1];
             
-            List<object> expDateList = NorenStores.qwv.xye(obScrip.Exchange, obScrip.SymbolName);
+            List<object> expDateList = NorenStores.scripsDb.xye(obScrip.Exchange, obScrip.SymbolName);
             if (expDateList?.Count > 0)
             {
                 strategyItem.ExpDateSrc = new ObservableCollection<string>(expDateList.Select(x => x.ToString()));
                 strategyItem.selExpDate = obScrip.ExpiryDate;
-                List<string> strikeList = NorenStores.qwv.xyd(obScrip.Exchange, obScrip.SymbolName,
+                List<string> strikeList = NorenStores.scripsDb.xyd(obScrip.Exchange, obScrip.SymbolName,
                     strategyItem.selExpDate);
                 if (strikeList?.Count > 0)
                 {
@@ -1911,7 +1911,7 @@ namespace SyvaDex
                     // example, "24500.00" becomes "24500".
                     strategyItem.selStrike = MilaBex.UFT_Convertor.GetInPreci_Str(
                         obScrip.ScripInfo.StrikePrice, obScrip.ScripInfo.PreciPoints).Replace(@".00", string.Empty);
-                    List<string> optTypeList = NorenStores.qwv.xyd(obScrip.Exchange,
+                    List<string> optTypeList = NorenStores.scripsDb.xyd(obScrip.Exchange,
                         obScrip.InstrumentName, obScrip.SymbolName, strategyItem.selExpDate);
                     // The contract, quantity and option type are filled in only when expiry,
                     // strike and type lists all exist. Otherwise the leg is still added, but
@@ -1991,14 +1991,14 @@ namespace SyvaDex
                     // A payload of another type gives null here, and the next read would throw.
                     GetPayOffAndSummaryOutput response = responseObj as GetPayOffAndSummaryOutput;
                     
-                    if (NorenStores.rds.sbc == null)
+                    if (NorenStores.NorenWindows.optStraddlePayOff == null)
                     {
-                        NorenStores.rds.sbc = new OptStraddlePayOff();
+                        NorenStores.NorenWindows.optStraddlePayOff = new OptStraddlePayOff();
                     }
 
-                    NorenStores.rdn.tvy(response.iNumOfPoints, response.dUndPXs, response.dPayoffYs, response.iBEPsize, response.dBEPs);
-                    NorenStores.rdn.tvy("Profit/Loss:", "Underlying Price", "Estimated P&L");
-                    UFT_Invoker.acod(NorenStores.rds.sbc, false);
+                    NorenStores.optionStraddlePayOffViewModel.tvy(response.iNumOfPoints, response.dUndPXs, response.dPayoffYs, response.iBEPsize, response.dBEPs);
+                    NorenStores.optionStraddlePayOffViewModel.tvy("Profit/Loss:", "Underlying Price", "Estimated P&L");
+                    UFT_Invoker.acod(NorenStores.NorenWindows.optStraddlePayOff, false);
                 }
             });
         }

@@ -14,7 +14,7 @@ namespace SyvaDex
     /// </summary>
     public sealed partial class OrderEntry : UserControl
     {
-        public OrderEntryWindow orderWindow = NorenStores.rds.ryq;
+        public OrderEntryWindow orderWindow = NorenStores.NorenWindows.orderEntryWindow;
         public OrderEntry(NorenConstants.TransType InitialType)
         {
             InitializeComponent();
@@ -30,11 +30,11 @@ namespace SyvaDex
 
             this.DataContext = this.viewModel;
             txtLeg1Qty.Focus();
-            dbSymbol.ShowAll(NorenStores.qwv);
+            dbSymbol.ShowAll(NorenStores.scripsDb);
             dbSymbol.Response += this.viewModel.ujk;
             dbSymbol.Load();
 
-            dbClient.ShowAll(NorenStores.qwt);
+            dbClient.ShowAll(NorenStores.clientsDb);
             dbClient.Response += this.viewModel.ujm;
         }
         public OrderEntryViewModel viewModel
@@ -43,7 +43,7 @@ namespace SyvaDex
             {
                 // Every read returns the same shared store instance, so all OrderEntry instances
                 // share one view model and its state.
-                return NorenStores.qyu;
+                return NorenStores.orderEntryViewModel;
             }
         }
         private void cbProduct_SelectionChanged(object sender, SelectionChangedEventArgs e)

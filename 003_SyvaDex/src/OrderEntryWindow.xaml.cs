@@ -1,7 +1,6 @@
 using System.Windows.Controls;
 using System.Windows.Input;
 using SyreVex;
-using SyvaDex.UFT_NewTiles;
 using SyvaDex.UFT_Stores;
 
 namespace SyvaDex;

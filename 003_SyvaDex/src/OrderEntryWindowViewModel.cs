@@ -2,7 +2,6 @@ using MilaBex;
 using System.Windows.Media;
 using System.Windows;
 using static MilaBex.NorenConstants;
-using SyvaDex.UFT_NewTiles;
 using SyvaDex.UFT_Stores;
 using SyreVex;
 using OmsProtos;

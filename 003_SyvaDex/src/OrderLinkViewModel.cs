@@ -421,12 +421,12 @@ namespace SyvaDex
                 // message; larger selections always show the generic one.
                 if (parmOrderBookItemCollection?.Count == 1)
                 {
-                    UFT_Helper.UFT_TraderMsgBox(App.MainWin, "Info", errMsg, IconType.Info);
+                    UFT_Helper.UFT_TraderMsgBox(App.MainWindow, "Info", errMsg, IconType.Info);
                     return;
                 }
                 else
                 {
-                    UFT_Helper.UFT_TraderMsgBox(App.MainWin, "Info", "There is no Basket Order to link this order", IconType.Info);
+                    UFT_Helper.UFT_TraderMsgBox(App.MainWindow, "Info", "There is no Basket Order to link this order", IconType.Info);
                 }
                 return;
             }

@@ -19,7 +19,7 @@ using System.Windows.Threading;
 using SyvaDex.UFT_Stores;
 using static MilaBex.NorenConstants;
 using static SyreVex.GeneralConvertor;
-using static OmsProtos;
+using OmsProtos;
 using static SyvaDex.UFTConstants;
 
 namespace SyvaDex
@@ -266,7 +266,7 @@ namespace SyvaDex
             {
                 string msg = "Placing basket order for symbol: " + strCombTrdSymbol + " - Timout and Exited";
                 UFT_Helper.UpdateStatus(null, string.Empty, msg, IconType.Error);
-                UFT_Helper.LogMessage(msg, string.Empty, LogMsgType.Info);
+                UFT_Helper.ShowLogMessage(msg, string.Empty, LogMsgType.Info);
                 blumos_DT.Stop();
                 Event_IOErrorFailedExecuteOrders();
                 waitingProcessCSBs.Remove(this);
@@ -373,7 +373,7 @@ namespace SyvaDex
 
                     if (duplicateLines.Count > 0)
                     {
-                        UFT_Helper.LogMessage("ReqMap update event timed out. deleting duplicate orders", string.Empty, LogMsgType.Info);
+                        UFT_Helper.ShowLogMessage("ReqMap update event timed out. deleting duplicate orders", string.Empty, LogMsgType.Info);
                         NorenStores.OrderStore.DeleteLineOrders(duplicateLines);
                     }
                 }
@@ -398,7 +398,7 @@ namespace SyvaDex
             {
                 string msg = "Placing CSB order for basket Id: " + basketOrdId + " - Timout and Exited";
                 UFT_Helper.UpdateStatus(null, string.Empty, msg, IconType.Error);
-                UFT_Helper.LogMessage(msg, string.Empty, LogMsgType.Info);
+                UFT_Helper.ShowLogMessage(msg, string.Empty, LogMsgType.Info);
                 slle_DT.Stop();
                 waitingCSBBasketMap.Remove(basketOrdId);
                 Event_ConvertCSBToBasketFailed(blu_brdinfo, listener_arg, false);

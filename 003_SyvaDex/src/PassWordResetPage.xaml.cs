@@ -95,7 +95,7 @@ public sealed partial class PassWordResetPage
         oldPassWord = oldPwd;
     }
 
-    private void btnClose(object s, MouseButtonEventArgs e) => UFT_Exit.ExitApplication(MilaBex.NorenConstants.ExitType.Normal, string.Empty);
+    private void btnClose(object s, MouseButtonEventArgs e) => UFT_Exit.ExitApplication(MilaBex.NorenConstants.ExitType.CLOSE, string.Empty);
 
     private void btnBack(object sender, MouseButtonEventArgs e)
     {

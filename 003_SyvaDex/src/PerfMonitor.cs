@@ -26,7 +26,7 @@ internal static class PerfMonitor
             var currentWatch = stackdict[key];
             currentWatch.Stop();
             var prestime = $"key : '{key}',\t{currentWatch.ElapsedMilliseconds.ToString($"#,##0")} millisecond(s)";
-            UFT_Helper.WriteData($"{prestime}", String.Empty, MilaBex.NorenConstants.LogMsgType.Profiler);
+            UFT_Helper.ShowLogMessage($"{prestime}", String.Empty, MilaBex.NorenConstants.LogMsgType.Profiler);
             stackdict.Remove(key);
         }
 
@@ -59,7 +59,7 @@ internal static class PerfMonitor
         if (stopwatch.ElapsedMilliseconds < 1000L)
         {
             var log = $"key : '{key}',\t{stopwatch.ElapsedMilliseconds.ToString($"#,##0")} millisecond(s)";
-            UFT_Helper.WriteData($"{log}", String.Empty, MilaBex.NorenConstants.LogMsgType.Profiler);
+            UFT_Helper.ShowLogMessage($"{log}", String.Empty, MilaBex.NorenConstants.LogMsgType.Profiler);
         }
 
         else if (stopwatch.ElapsedMilliseconds < 60000L)
@@ -69,7 +69,7 @@ internal static class PerfMonitor
 
             var dignosis = $"{elapsedtimeInSec.ToString($"#,##0.0")} seconds ({elapasedtime.ToString($"#,##0")} milliseconds)";
             var log = $"key : '{key}',\t{dignosis}";
-            UFT_Helper.WriteData($"{log}", String.Empty, MilaBex.NorenConstants.LogMsgType.Profiler);
+            UFT_Helper.ShowLogMessage($"{log}", String.Empty, MilaBex.NorenConstants.LogMsgType.Profiler);
         }
 
         else
@@ -84,7 +84,7 @@ internal static class PerfMonitor
             elapsedtimeInSec -= (hours * 60);
             var dignosis = $"{hours.ToString($"#,##0")} minutes {elapsedtimeInSec.ToString($"#,##0.0")} seconds ({elapasedtime.ToString($"#,##0")} milliseconds)";
             var log = $"key : '{key}',\t{dignosis}";
-            UFT_Helper.WriteData($"{log}", String.Empty, MilaBex.NorenConstants.LogMsgType.Profiler);
+            UFT_Helper.ShowLogMessage($"{log}", String.Empty, MilaBex.NorenConstants.LogMsgType.Profiler);
         }
 
         // Once removed, a repeated PerfStop for this key logs nothing.

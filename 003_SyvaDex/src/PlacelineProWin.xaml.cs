@@ -4,8 +4,8 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using MilaBex;
 using SyreVex;
-using static DataValidator;
 using static MilaBex.NorenConstants;
+using static SyvaDex.DataValidator;
 
 namespace SyvaDex
 {
@@ -70,7 +70,7 @@ namespace SyvaDex
 				string msg = "No orders found";
 				// Delayed by 250 ms so the warning appears after the refused window has finished
 				// its invocation.
-				UFT_Helper.DelayedInvoker.Invoke(250, () => UFT_Helper.ShowNotification(null, "Order Placement", msg, IconType.Warning));
+				UFT_Helper.RunOnStaThreadWhenReady.Invoke(250, () => UFT_Helper.ShowNotification(null, "Order Placement", msg, IconType.Warning));
 				return false;
 			}
 
@@ -78,7 +78,7 @@ namespace SyvaDex
 			if (MyVm.IsModifyMode)
 			{
 				string msg = "Modification cannot be done as the feed values are available only in placement mode";
-				UFT_Helper.DelayedInvoker.Invoke(250, () => UFT_Helper.ShowNotification(null, "Order Placement", msg, IconType.Warning));
+				UFT_Helper.RunOnStaThreadWhenReady.Invoke(250, () => UFT_Helper.ShowNotification(null, "Order Placement", msg, IconType.Warning));
 			}
 
 			// The feed starts only after lines are bound and at least one exists.

@@ -1,7 +1,6 @@
 using DevExpress.Mvvm;
 using MilaBex;
 using SyreVex;
-using NorenStores;
 using OmsProtos;
 using System;
 using System.Collections.Generic;

@@ -4,20 +4,19 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
-using System.Data.SQLite;
 using System.Linq;
 using System.Net.Http;
 using System.Text.Json;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Threading;
-using SyvaDex.Common;
 using SyvaDex.UFT_Stores;
-using SyvaDex.Windows;
 using System.Windows.Controls;
-using IconType = NorenApi.NorenConstants.IconType;
-using MsgBoxButtons = NorenApi.NorenConstants.MsgBoxButtons;
-using UFTDataForm = NorenApi.NorenConstants.UFTDataForm;
+using IconType = MilaBex.NorenConstants.IconType;
+using MsgBoxButtons = MilaBex.NorenConstants.MsgBoxButtons;
+using UFTDataForm = MilaBex.NorenConstants.UFTDataForm;
+using System.Data.SQLite;
+using SyvaDex.Windows;
 
 namespace SyvaDex
 {
@@ -104,7 +103,7 @@ namespace SyvaDex
                 if (Equals(clickClosePositionCommand, value))
                     return;
                 clickClosePositionCommand = value;
-                frd("cmdClickClosePosition");
+                OnPropertyChanged("cmdClickClosePosition");
             }
         }
 
@@ -119,7 +118,7 @@ namespace SyvaDex
                 if (Equals(clickSquareOffCommand, value))
                     return;
                 clickSquareOffCommand = value;
-                frd("cmdClickSquareOff");
+                OnPropertyChanged("cmdClickSquareOff");
             }
         }
 
@@ -134,7 +133,7 @@ namespace SyvaDex
                 if (Equals(refreshCommand, value))
                     return;
                 refreshCommand = value;
-                frd("cmdRefresh");
+                OnPropertyChanged("cmdRefresh");
             }
         }
 
@@ -149,7 +148,7 @@ namespace SyvaDex
                 if (Equals(checkAllCommand, value))
                     return;
                 checkAllCommand = value;
-                frd("cmdCheckAll");
+                OnPropertyChanged("cmdCheckAll");
             }
         }
 
@@ -164,7 +163,7 @@ namespace SyvaDex
                 if (Equals(unCheckAllCommand, value))
                     return;
                 unCheckAllCommand = value;
-                frd("cmdUnCheckAll");
+                OnPropertyChanged("cmdUnCheckAll");
             }
         }
 
@@ -179,7 +178,7 @@ namespace SyvaDex
                 if (isWrongDataSelected == value)
                     return;
                 isWrongDataSelected = value;
-                frd("IsWrongDataSelected");
+                OnPropertyChanged("IsWrongDataSelected");
             }
         }
 
@@ -195,7 +194,7 @@ namespace SyvaDex
                 if (isSquareOffConfirm == value)
                     return;
                 isSquareOffConfirm = value;
-                frd("IsSquareOffConfirm");
+                OnPropertyChanged("IsSquareOffConfirm");
             }
         }
 
@@ -210,7 +209,7 @@ namespace SyvaDex
                 if (Equals(selectedItem, value))
                     return;
                 selectedItem = value;
-                frd("SelectedItem");
+                OnPropertyChanged("SelectedItem");
             }
         }
 
@@ -227,7 +226,7 @@ namespace SyvaDex
         /// <summary>
         /// Gets a list of enabled exchanges.
         /// </summary>
-        public List<string> EnabledExch => NorenStores.qws.ahgh;
+        public List<string> EnabledExch => NorenStores.userData.ahgh;
 
 
         #region Properties
@@ -243,7 +242,7 @@ namespace SyvaDex
                 if (string.Equals(sqrQty, value, StringComparison.Ordinal))
                     return;
                 sqrQty = value;
-                frd("SqrQty");
+                OnPropertyChanged("SqrQty");
             }
         }
 
@@ -258,7 +257,7 @@ namespace SyvaDex
                 if (isVisibleSqrQty == value)
                     return;
                 isVisibleSqrQty = value;
-                frd("IsVisibleSqrQty");
+                OnPropertyChanged("IsVisibleSqrQty");
             }
         }
 
@@ -273,7 +272,7 @@ namespace SyvaDex
                 if (string.Equals(sqrPercQty, value, StringComparison.Ordinal))
                     return;
                 sqrPercQty = value;
-                frd("SqrPercQty");
+                OnPropertyChanged("SqrPercQty");
             }
         }
 
@@ -288,7 +287,7 @@ namespace SyvaDex
                 if (isVisibleSqrPercQty == value)
                     return;
                 isVisibleSqrPercQty = value;
-                frd("IsVisibleSqrPercQty");
+                OnPropertyChanged("IsVisibleSqrPercQty");
             }
         }
 
@@ -303,7 +302,7 @@ namespace SyvaDex
                 if (string.Equals(sqrQtyText, value, StringComparison.Ordinal))
                     return;
                 sqrQtyText = value;
-                frd("SqrQtyText");
+                OnPropertyChanged("SqrQtyText");
             }
         }
         
@@ -318,7 +317,7 @@ namespace SyvaDex
                 if (Equals(prodList, value))
                     return;
                 prodList = value;
-                frd("ProdList");
+                OnPropertyChanged("ProdList");
             }
         }
 
@@ -333,7 +332,7 @@ namespace SyvaDex
                 if (Equals(positionsList, value))
                     return;
                 positionsList = value;
-                frd("PositionsList");
+                OnPropertyChanged("PositionsList");
             }
         }
 
@@ -345,7 +344,7 @@ namespace SyvaDex
                 if (Equals(selectedPositionItems, value))
                     return;
                 selectedPositionItems = value;
-                frd("SelectedPositionItems");
+                OnPropertyChanged("SelectedPositionItems");
             }
         }
       
@@ -361,7 +360,7 @@ namespace SyvaDex
                 if (string.Equals(marketProtectionPercent, value, StringComparison.Ordinal))
                     return;
                 marketProtectionPercent = value;
-                frd("mktProtPerc");
+                OnPropertyChanged("mktProtPerc");
             }
         }
 
@@ -376,7 +375,7 @@ namespace SyvaDex
                 if (squareOffMenuEnabled == value)
                     return;
                 squareOffMenuEnabled = value;
-                frd("SquareOffMenuEnabled");
+                OnPropertyChanged("SquareOffMenuEnabled");
             }
         }
 
@@ -388,7 +387,7 @@ namespace SyvaDex
                 if (isInteropSelected == value)
                     return;
                 isInteropSelected = value;
-                frd("IsInteropSelected");
+                OnPropertyChanged("IsInteropSelected");
             }
         }
 
@@ -400,7 +399,7 @@ namespace SyvaDex
                 if (Equals(sqrOffPositionItem, value))
                     return;
                 sqrOffPositionItem = value;
-                frd("sqrOffPosItem");
+                OnPropertyChanged("sqrOffPosItem");
             }
         }
 
@@ -412,7 +411,7 @@ namespace SyvaDex
                 if (squareOffEnabled == value)
                     return;
                 squareOffEnabled = value;
-                frd("SquareOffEnabled");
+                OnPropertyChanged("SquareOffEnabled");
             }
         }
 
@@ -424,7 +423,7 @@ namespace SyvaDex
                 if (isRefreshClicked == value)
                     return;
                 isRefreshClicked = value;
-                frd("IsRefreshClicked");
+                OnPropertyChanged("IsRefreshClicked");
             }
         }
         #endregion
@@ -465,14 +464,14 @@ namespace SyvaDex
             }
             string key = string.Empty;
 
-            if (NorenStores.qwx.nkc().Contains(h.AcctId))
+            if (NorenStores.entityStore.nkc().Contains(h.AcctId))
             {
                 PositionsItem pos;
                 if (EnabledExch.Contains(h.ExchSeg))
                 {
                     if (h.NetQty != 0)
                     {
-                        ProdList = NorenStores.qws.ahji(h.ExchSeg, UFTConstants.xa.Cash, 
+                        ProdList = NorenStores.userData.ahji(h.ExchSeg, UFTConstants.xa.Cash, 
                             false, false, false, string.Empty);
                         if (ProdList.Contains(h.Product))
                         {
@@ -501,7 +500,7 @@ namespace SyvaDex
                             }                           
                             // This runs after every accepted add or update, but not for positions
                             // that are rejected.
-                            NorenStores.qwk.llIliIi1il11.vpt(null);
+                            NorenStores.uft_GCommands.llIliIi1il11.vpt(null);
                             return;
                         }
                     }
@@ -509,7 +508,7 @@ namespace SyvaDex
                 else if (!string.IsNullOrEmpty(h.InteropExchSeg) &&
                   h.NetQty != 0 && h.ChilldItems.Count > 1)
                 {
-                    ProdList = NorenStores.qws.ahji(h.ChilldItems[0].ExchSeg, UFTConstants.xa.Cash,
+                    ProdList = NorenStores.userData.ahji(h.ChilldItems[0].ExchSeg, UFTConstants.xa.Cash,
                             false, false, false, string.Empty);
                     if (ProdList.Contains(h.Product))
                     {
@@ -552,7 +551,7 @@ namespace SyvaDex
                             }                                
                         }         
 
-                        NorenStores.qwk.llIliIi1il11.vpt(null);
+                        NorenStores.uft_GCommands.llIliIi1il11.vpt(null);
                     }
                 }
             }
@@ -725,7 +724,7 @@ namespace SyvaDex
                 if (Equals(selectedList, value))
                     return;
                 selectedList = value;
-                frd("SelectedList");
+                OnPropertyChanged("SelectedList");
             }
         }
 
@@ -738,7 +737,7 @@ namespace SyvaDex
             if (SelectedPositionItems.Count == 0)
             {
                 // Show a message if no items are selected for square off
-                UFT_Helper.acma(NorenStores.rds.rzw, "Positions",
+                UFT_Helper.acma(NorenStores.NorenWindows.positionAlerts, "Positions",
                     "No Positions selected for square off!", IconType.Warning);
                 return;
             }
@@ -915,7 +914,7 @@ namespace SyvaDex
 
                     int btnNumber = -1;
 
-                    bool useDarkTheme = NorenStores.qwq.yav(UFTConstants.aazv, false);
+                    bool useDarkTheme = NorenStores.settingsStore.GetValue(UFTConstants.aazv, false);
                     // Create a confirmation popup
                     UFT_Popup dPopup = new UFT_Popup();
                     dPopup.ahus("Positions", useDarkTheme);
@@ -928,7 +927,7 @@ namespace SyvaDex
                         return;
 
                     // Persist the preference for showing the confirmation message
-                    NorenStores.qwq.yau(UFTConstants.aazv,
+                    NorenStores.settingsStore.SetValue(UFTConstants.aazv,
                         dPopup.ahus(), false);
                 }
 
@@ -958,7 +957,7 @@ namespace SyvaDex
 
                     // Create a popup for quantity buy or sell confirmation
 
-                    bool GetCurrentTheme = NorenStores.qwq.yav(UFTConstants.aazv, false);
+                    bool GetCurrentTheme = NorenStores.settingsStore.GetValue(UFTConstants.aazv, false);
                     UFT_Popup popUp = new UFT_Popup();
                     popUp.ahus("Positions", GetCurrentTheme);
                     // The popup's close callback goes to vbs(bool), which resumes from the pending
@@ -1004,7 +1003,7 @@ namespace SyvaDex
                     }
 
                     // Persist the preference for showing the confirmation message
-                    NorenStores.qwq.yau(UFTConstants.aazv,
+                    NorenStores.settingsStore.SetValue(UFTConstants.aazv,
                         popUp.ahus(), false);                    
                 }
             });

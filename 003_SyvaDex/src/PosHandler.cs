@@ -136,7 +136,7 @@ internal sealed class PosHandler
 
                 int res = -1;
                 {//5-11-2019 show notification that order will executed to all limit positions
-                    bool c1 = NorenStores.qwq.yav(UFTConstants.aazv, false);
+                    bool c1 = NorenStores.settingsStore.GetValue(UFTConstants.aazv, false);
                     UFT_Popup uFT_Popup = new UFT_Popup();
                     uFT_Popup.ahus(UFTConstants.bbtn, c1);
                     {
@@ -149,7 +149,7 @@ internal sealed class PosHandler
                         { return; }
                         // Saves the popup's state under the same key it was read from, so the next
                         // popup opens with the same setting.
-                        NorenStores.qwq.yau(UFTConstants.aazv, uFT_Popup.ahus());                        
+                        NorenStores.settingsStore.GetValue(UFTConstants.aazv, uFT_Popup.ahus());                        
                     }
                 }
             }
@@ -181,7 +181,7 @@ internal sealed class PosHandler
                     mwItem = ScripsStore.xyx(pItem.UniqueKey, mob);                    
                 }
 
-                bool c1 = NorenStores.qwq.yav(UFTConstants.aazv, false);
+                bool c1 = NorenStores.settingsStore.GetValue(UFTConstants.aazv, false);
                 UFT_Popup uFT_Popup = new UFT_Popup();
                 uFT_Popup.ahus(UFTConstants.bbtn, c1);
                 uFT_Popup.ahus(OrderQtyFromLmt_Options);
@@ -238,7 +238,7 @@ internal sealed class PosHandler
                 }
                 // Skipped for flat positions by the continue above, so only handled scrips save
                 // the popup state.
-                NorenStores.qwq.yau(UFTConstants.aazv, uFT_Popup.ahus()); /*#stateManager#*/
+                NorenStores.settingsStore.GetValue(UFTConstants.aazv, uFT_Popup.ahus()); /*#stateManager#*/
             }
 
         });//InvokeAsync(() =>

@@ -39,7 +39,7 @@ namespace SyvaDex
         {
             base.OnInvokeDockWindow(data);
             
-            if (NorenStores.rdw == NorenConstants.AppStatus.Initializing)
+            if (NorenStores.AppStatus == NorenConstants.AppStatus.Initializing)
             {
                 posLmtMonVM.posMonitorMode = 0;
             }

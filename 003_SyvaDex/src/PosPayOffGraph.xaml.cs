@@ -16,11 +16,11 @@ namespace SyvaDex
             this.InitializeComponent();
             // One shared view model in NorenStores is reused across windows, so every payoff graph
             // window keeps the same state.
-            if (NorenStores.rdf == null)
+            if (NorenStores.posPayOffGraphViewModel == null)
             {
-                NorenStores.rdf = new PosPayOffGraphViewModel();
+                NorenStores.posPayOffGraphViewModel = new PosPayOffGraphViewModel();
             }
-            posPOG = NorenStores.rdf;
+            posPOG = NorenStores.posPayOffGraphViewModel;
             this.DataContext = posPOG;
             posPOG.LoadController(this);
         }

@@ -206,7 +206,7 @@ namespace SyvaDex
                 ObservableCollection<UFT_Stores.PositionsItem> positionsfiltered = new ObservableCollection<UFT_Stores.PositionsItem>();
                 m_view?.pn_posPayoffGraph.mwobject.get_marketwatchitem();
                 UFT_Stores.MarketWatchItem? undscrip = m_view?.pn_posPayoffGraph.mwobject.get_marketwatchitem()?.UndScrip;
-                foreach (UFT_Stores.PositionsItem itempos in NorenStores.qyn.PositionsList)
+                foreach (UFT_Stores.PositionsItem itempos in NorenStores.positionsViewModel.PositionsList)
                 {
                     if (itempos.NetQty!=0 && itempos.mwItem.ScripInfo.ExpiryDate == selectedExpiry)
                     {
@@ -236,7 +236,7 @@ namespace SyvaDex
             public void BindPayOffGraph(PosPayOffGraph Payoffgraph)
             {
                 m_view = Payoffgraph;
-                m_view.pn_posPayoffGraph.mwobject.set_onlyoptions(NorenStores.qwv);
+                m_view.pn_posPayoffGraph.mwobject.set_onlyoptions(NorenStores.scripsDb);
                 m_view.pn_posPayoffGraph.mwobject.set_addonlyintheoptionchain(false);
                 m_view.pn_posPayoffGraph.mwobject.set_forpositionscreen();
                 m_view.pn_posPayoffGraph.mwobject.set_event_forsubscribing(prppn_posPayoffGraph_mwobj_event_SubscribeTouchline);
@@ -244,7 +244,7 @@ namespace SyvaDex
                 // Subscribes on each call, so calling this twice on the same view would run the
                 // handler twice per selection change.
                 m_view.cb_Exch.SelectionChanged += Cb_Exch_SelectionChanged;
-                List<object>? tempoptexch = NorenStores.qwv.getlistoffavexchanges();
+                List<object>? tempoptexch = NorenStores.scripsDb.getlistoffavexchanges();
                     if (tempoptexch?.Count>0)
                     {
                         foreach (object exch in tempoptexch)
@@ -267,7 +267,7 @@ namespace SyvaDex
                 string? symname = temp_mwitem?.ScripInfo.SymbolName;
                         currentmwitem = temp_mwitem;
                         expDateSrc.Clear();
-                        tempexpdates = NorenStores.qwv.getlistofexpiries(selectedExch, symname);
+                        tempexpdates = NorenStores.scripsDb.getlistofexpiries(selectedExch, symname);
                         if (tempexpdates?.Count > 0)
                         {
                             foreach (object exp in tempexpdates)
@@ -290,7 +290,7 @@ namespace SyvaDex
                 {
                     selectedExch = itempos.ExchSeg;
                     m_view.pn_posPayoffGraph.mwobject.set_marketwatchitem(itempos.ExchSeg,itempos.Token,true);
-                    List<object>? tempexpdates = NorenStores.qwv.getlistofexpiries(selectedExch, itempos.mwItem.ScripInfo.SymbolName);
+                    List<object>? tempexpdates = NorenStores.scripsDb.getlistofexpiries(selectedExch, itempos.mwItem.ScripInfo.SymbolName);
                     if (tempexpdates?.Count > 0)
                     {
                         foreach (object exp in tempexpdates)
@@ -322,7 +322,7 @@ namespace SyvaDex
             /// </summary>
             public List<string> getSingleLegPayoffValues(double ltp, UFT_Stores.PositionsItem itempos)
             {
-                return NorenStores.qwv.getspottovalues(itempos.ExchSeg,itempos.mwItem.ScripInfo.SymbolName, itempos.mwItem.ScripInfo.ExpiryDate);
+                return NorenStores.scripsDb.getspottovalues(itempos.ExchSeg,itempos.mwItem.ScripInfo.SymbolName, itempos.mwItem.ScripInfo.ExpiryDate);
             }
 
             /// <summary>

@@ -24,7 +24,7 @@ namespace SyvaDex
             // The view model is the shared instance from NorenStores, so the state lives on across
             // reopened windows.
             _viewModel
-                = NorenStores.rdm;
+                = NorenStores.posAlertInteropViewModel;
             DataContext = _viewModel;
             _viewModel.bindWindow(this);
             // Registers the grid layout under the key "PosInt" for saving and restoring. The key
@@ -55,11 +55,11 @@ namespace SyvaDex
         /// </summary>
         private void onRowDoubleClick(object sender, RowDoubleClickEventArgs e)
         {
-            if (NorenStores.rdm?.SelectedItem == null)
+            if (NorenStores.posAlertInteropViewModel?.SelectedItem == null)
                 return;
 
-            if (NorenStores.qws.checkIfDerivativeInSameExchange(NorenStores.rdm?.SelectedItem.ExchSeg))
-                UFT_Invoker.rankBoxcheckbox(NorenStores.rdm.SelectedItem, false, false, false);
+            if (NorenStores.userData.checkIfDerivativeInSameExchange(NorenStores.posAlertInteropViewModel?.SelectedItem.ExchSeg))
+                UFT_Invoker.rankBoxcheckbox(NorenStores.posAlertInteropViewModel.SelectedItem, false, false, false);
         }
 
         
@@ -75,9 +75,9 @@ namespace SyvaDex
             {
                 if (info.Column.ActualVisibleIndex == 0)
                 {
-                    if (NorenStores.rdm.SelectedItem != null)
+                    if (NorenStores.posAlertInteropViewModel.SelectedItem != null)
                     {
-                        NorenStores.rdm.SelectedItem.CheckState = !NorenStores.rdm.SelectedItem.CheckState;
+                        NorenStores.posAlertInteropViewModel.SelectedItem.CheckState = !NorenStores.posAlertInteropViewModel.SelectedItem.CheckState;
                     }
                     
                 }

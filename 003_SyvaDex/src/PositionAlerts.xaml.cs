@@ -20,7 +20,7 @@ namespace SyvaDex
         {
             InitializeComponent();
             _viewModel
-                = NorenStores.qzp;
+                = NorenStores.positionAlertsViewModel;
             DataContext = _viewModel;
             _viewModel.bindWindow(this);
             // Registers the grid layout under the key "PosAlert". It must differ from the key used
@@ -38,11 +38,11 @@ namespace SyvaDex
         /// </summary>
         private void onRowDoubleClick(object sender, RowDoubleClickEventArgs e)
         {
-            if (NorenStores.qyg?.SelectedPositionItem == null)
+            if (NorenStores.redLimitsViewModel?.SelectedPositionItem == null)
                 return;
 
-            if (NorenStores.qws.checkIfDerivativeInSameExchange(NorenStores.qyg?.SelectedPositionItem.ExchSeg))
-                UFT_Invoker.rankBoxcheckbox(NorenStores.qyg.SelectedPositionItem, false, false, false);
+            if (NorenStores.userData.checkIfDerivativeInSameExchange(NorenStores.redLimitsViewModel?.SelectedPositionItem.ExchSeg))
+                UFT_Invoker.rankBoxcheckbox(NorenStores.redLimitsViewModel.SelectedPositionItem, false, false, false);
         }
 
         #endregion

@@ -11,8 +11,7 @@ using static MilaBex.NorenConstants;
 
 namespace SyvaDex
 {
-    using static CALVERIXConstants;
-    using PositionsItem = CALVERIX_Stores.PositionsItem;
+    using PositionsItem = UFT_Stores.PositionsItem;
 
     /// <summary>
     /// Lists open non-zero positions for the user's accounts, enabled exchanges and allowed
@@ -31,7 +30,7 @@ namespace SyvaDex
         private bool isSquareOffConfirm = true;
         private bool isRefreshClicked;
         private Dictionary<string, PositionsItem> positionsById = new();
-        private string marketProtectionPercent = CALVERIX_Stores.DefaultMktProtPerc;
+        private string marketProtectionPercent = DataValidator.DefaultMktProtPerc;
 
         public PositionAlertsViewModel()
         {

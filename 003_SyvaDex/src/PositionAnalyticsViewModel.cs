@@ -7,11 +7,11 @@ using System.Windows;
 using System.Windows.Documents;
 using System.Windows.Threading;
 using DevExpress.Xpf.Grid;
-using Microsoft.Web.WebView2.Core;
 using MilaBex;
 using SyreVex;
 using SyvaDex.UFT_Stores;
 using static MilaBex.NorenConstants;
+using Microsoft.Web.WebView2.Core;
 
 
 namespace SyvaDex;

@@ -8,7 +8,6 @@ using System.Windows.Input;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.PropertyGrid;
 using SyvaDex.UFT_Stores;
-using LorbeTraUI;
 using System.Windows.Threading;
 using System.Windows.Controls.Primitives;
 using DevExpress.Xpf.Charts;

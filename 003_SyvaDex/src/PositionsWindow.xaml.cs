@@ -258,7 +258,7 @@ namespace SyvaDex
             }
             catch (Exception ex)
             {
-                UFT_Helper.acmb(ex);
+                UFT_Helper.LogException(ex);
             }
         }
         #endregion

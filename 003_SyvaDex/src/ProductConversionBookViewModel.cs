@@ -25,7 +25,7 @@ namespace SyvaDex
 
             // Users with CustomRestriction always get the all-investor view: the investor picker
             // is disabled and its panel is collapsed to zero width.
-            if(NorenStores.qws.UserPrivilege == NorenConstants.UserPrev.CustomRestriction)
+            if(NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.CustomRestriction)
             {
                 InvestorViewDisabled = false;
                 bRefreshAll = true;

@@ -1,6 +1,5 @@
 using DevExpress.Mvvm;
 using MilaBex;
-using NorenStores;
 using System;
 using System.Linq;
 

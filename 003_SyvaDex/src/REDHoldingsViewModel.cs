@@ -90,12 +90,12 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
         // A product is offered only if its display form is in the allowed list. CNC is added
         // before MTF, so CNC becomes the default when both are allowed. If neither is allowed,
         // SelectedProduct stays null and ValidateScripInput rejects every scrip-wise search.
-        if(NorenStores.qws.ahgj.Contains(ExchProd_Data.nmb("CNC", MilaBex.NorenConstants.UFTDataForm.Display)))
+        if(NorenStores.userData.ahgj.Contains(ExchProd_Data.nmb("CNC", MilaBex.NorenConstants.UFTDataForm.Display)))
         {
             this.ProductList.Add(ExchProd_Data.nmb("CNC", MilaBex.NorenConstants.UFTDataForm.Display));
         }
 
-        if(NorenStores.qws.ahgj.Contains(ExchProd_Data.nmb("MTF", MilaBex.NorenConstants.UFTDataForm.Display)))
+        if(NorenStores.userData.ahgj.Contains(ExchProd_Data.nmb("MTF", MilaBex.NorenConstants.UFTDataForm.Display)))
         {
             this.ProductList.Add(ExchProd_Data.nmb("MTF", MilaBex.NorenConstants.UFTDataForm.Display));
         }
@@ -108,7 +108,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
         this.exchList = new List<string>();
         // This replaces the empty list made on the line above. IsScripWiseChecked later reads the
         // first entry of this list.
-        this.exchList = NorenStores.qws.ajel();
+        this.exchList = NorenStores.userData.ajel();
         // The view calls ScripChanged when the scrip in the search control changes, so
         // CurrentUniqueKey or CurrentToken stays current for validation.
         this.ScripChanged = this.ScripChangedHandler;
@@ -571,7 +571,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
                 {
                     if(this.holdingsView != null)
                     {
-                        this.holdingsView.wbr.mld(NorenStores.qws.ajds("NSE"));
+                        this.holdingsView.wbr.mld(NorenStores.userData.ajds("NSE"));
                         this.holdingsView.wbr.mlk("Y");
                         if(this.bSymSearch)
                         {
@@ -583,7 +583,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
                         }
 
                         this.holdingsView.wbr.aihx();
-                        this.holdingsView.wbr.mld(NorenStores.qws.ajds(this.GetSelectedExchSeg()));
+                        this.holdingsView.wbr.mld(NorenStores.userData.ajds(this.GetSelectedExchSeg()));
                     }
                 }
                 else
@@ -728,7 +728,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
         }
     }
 
-    public ObservableCollection<string> Accounts => NorenStores.qwx.nkc();
+    public ObservableCollection<string> Accounts => NorenStores.entityStore.nkc();
 
     public string StatusBarTotalInv
     {
@@ -884,7 +884,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
         }
     }
 
-    public ObservableCollection<string> ExchPcodeList => NorenStores.qwx.aije();
+    public ObservableCollection<string> ExchPcodeList => NorenStores.entityStore.aije();
 
     public string Exch_Pcode
     {
@@ -1041,7 +1041,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
             // and the product is converted to its internal form.
             holdingRequest.AcctId = "0";
             holdingRequest.Product = ExchProd_Data.nmb(this.SelectedProduct, MilaBex.NorenConstants.UFTDataForm.Internal);
-            holdingRequest.SrcUserId = NorenStores.qws.LoggedInUser;
+            holdingRequest.SrcUserId = NorenStores.userData.LoggedInUser;
 
             string? scripKey;
             // The key uses the first token when there is one. For example, segment "NSE" with
@@ -1274,7 +1274,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
                 this.AccountId = this.holdingsView.wbv.aihf();
             }
 
-            NorenStores.qyk.RequestHoldings(true);
+            NorenStores.redHoldingsViewModel.RequestHoldings(true);
         }
     }
 
@@ -1337,7 +1337,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
 
         holdingRequest.AcctId = "0";
         holdingRequest.Product = ExchProd_Data.nmb(this.SelectedProduct, MilaBex.NorenConstants.UFTDataForm.Internal);
-        holdingRequest.SrcUserId = NorenStores.qws.LoggedInUser;
+        holdingRequest.SrcUserId = NorenStores.userData.LoggedInUser;
         this.bEnableHoldgBtn = false;
         SyreVex.OnResponse responseHandler;
         responseHandler = new SyreVex.OnResponse(this.OnHoldingsResponse);
@@ -1357,8 +1357,8 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
         else
         {
             SyreVex.OnResponse responseHandler;
-            responseHandler = new SyreVex.OnResponse(NorenStores.qyk.OnHoldingsResponse);
-            ReqBroker.SendGetHoldings(responseHandler, accountId, NorenStores.qyk.MTFChecked, true);
+            responseHandler = new SyreVex.OnResponse(NorenStores.redHoldingsViewModel.OnHoldingsResponse);
+            ReqBroker.SendGetHoldings(responseHandler, accountId, NorenStores.redHoldingsViewModel.MTFChecked, true);
         }
     }
 
@@ -1389,7 +1389,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
             this.RequestHoldings(true);
         }
 
-        NorenStores.qwk.acig("Authorized45", this.AccountId, this.MTFChecked, scripItem, this.IsPro, this.SelectedExchSeg, this.bSymSearch);
+        NorenStores.uft_GCommands.acig("Authorized45", this.AccountId, this.MTFChecked, scripItem, this.IsPro, this.SelectedExchSeg, this.bSymSearch);
     }
 
     public void OnAddT1Holdings(object parameter)
@@ -1415,7 +1415,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
             this.RequestHoldings(true);
         }
 
-        NorenStores.qwk.acig("Authorized46", this.AccountId, this.MTFChecked, scripItem, this.IsProId, this.SelectedExchSeg, this.bSymSearch);
+        NorenStores.uft_GCommands.acig("Authorized46", this.AccountId, this.MTFChecked, scripItem, this.IsProId, this.SelectedExchSeg, this.bSymSearch);
     }
 
     private void OnAddNonPoaHoldings(object? parameter)
@@ -1441,18 +1441,18 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
             this.RequestHoldings(true);
         }
 
-        NorenStores.qwk.acig("Authorized47", this.AccountId, this.MTFChecked, scripItem, this.IsProId, this.SelectedExchSeg, this.bSymSearch);
+        NorenStores.uft_GCommands.acig("Authorized47", this.AccountId, this.MTFChecked, scripItem, this.IsProId, this.SelectedExchSeg, this.bSymSearch);
     }
 
     public void OnModifyHoldings(object parameter)
     {
         // Modify is offered only when the privilege list contains this key, and only for an item
         // flagged IsHolding. Without the privilege the click does nothing and shows no message.
-        if(NorenStores.qws.ahgq.Contains("Authorized"))
+        if(NorenStores.userData.ahgq.Contains("Authorized"))
         {
             if(this.SelectedHoldnItem != null && this.SelectedHoldnItem.IsHolding)
             {
-                NorenStores.qwk.acig("Authorized45", this.AccountId, this.MTFChecked, this.SelectedHoldnItem, this.IsProId);
+                NorenStores.uft_GCommands.acig("Authorized45", this.AccountId, this.MTFChecked, this.SelectedHoldnItem, this.IsProId);
             }
             else
             {
@@ -1466,7 +1466,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
         // The T1 variant accepts only items flagged IsT1Holding.
         if(this.SelectedHoldnItem != null && this.SelectedHoldnItem.IsT1Holding)
         {
-            NorenStores.qwk.acig("Authorized46", this.AccountId, this.MTFChecked, this.SelectedHoldnItem, this.IsProId);
+            NorenStores.uft_GCommands.acig("Authorized46", this.AccountId, this.MTFChecked, this.SelectedHoldnItem, this.IsProId);
         }
         else
         {
@@ -1480,7 +1480,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
     /// example, 1234.5 becomes "1234.50". A setter that gets unchanged text raises no notification.
     /// The base tick runs after the totals are updated.
     /// </summary>
-    public override void __n2b4485b244847c9c2d7dba15(object? sender, EventArgs e)
+    public override void OnTimerTick(object? sender, EventArgs e)
     {
         if(this.holdingsView != null)
         {
@@ -1505,7 +1505,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
             this.StatusBarDayChange = String.Format("{0:0.00}", dayChange);
         }
 
-        base.__n2b4485b244847c9c2d7dba15(sender, e);
+        base.OnTimerTick(sender, e);
     }
 
     public void SetEntityType(MilaBex.NorenConstants.EntityType entityType)
@@ -1541,7 +1541,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
             // then the button and the eDIS flag are updated here.
             if(isLast)
             {
-                NorenStores.qwf.OnGetHoldingsResponse(null, true, header, payload);
+                NorenStores.NorenUFT_Handler.OnGetHoldingsResponse(null, true, header, payload);
                 this.OnHoldingsLoaded();
                 return;
             }
@@ -1550,7 +1550,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
             HoldingInfoParam? holdingInfo = UFT_Convertor.ProtoDeSerializer<HoldingInfoParam>(payload, true);
             if(holdingInfo != null)
             {
-                NorenStores.qwf.OnGetHoldingsResponse(holdingInfo, false, header, payload);
+                NorenStores.NorenUFT_Handler.OnGetHoldingsResponse(holdingInfo, false, header, payload);
             }
         });
     }
@@ -1577,11 +1577,11 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
     public void OpenEdis()
     {
         string? edisAccountId = null;
-        if(NorenStores.qws.UserPrivilege == MilaBex.NorenConstants.UserPrev.OmsAdmin)
+        if(NorenStores.userData.UserPrivilege == MilaBex.NorenConstants.UserPrev.OmsAdmin)
         {
-            if(NorenStores.qwx.nkc()?.Count > 0)
+            if(NorenStores.entityStore.nkc()?.Count > 0)
             {
-                edisAccountId = NorenStores.qwx.nkc()[0];
+                edisAccountId = NorenStores.entityStore.nkc()[0];
             }
             else
             {
@@ -1596,10 +1596,10 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
         // A handshake is sent only when both the base value and an account id are present. The
         // request is the base value, then "|admin:", then the account. For example, base B and
         // account C1 give "B|admin:C1". When the flag is set, "|txtsymbol=" is appended.
-        if(!string.IsNullOrEmpty(NorenStores.qws.ahjq()) && !string.IsNullOrWhiteSpace(NorenStores.qws.ahjq()) && !string.IsNullOrEmpty(edisAccountId))
+        if(!string.IsNullOrEmpty(NorenStores.userData.ahjq()) && !string.IsNullOrWhiteSpace(NorenStores.userData.ahjq()) && !string.IsNullOrEmpty(edisAccountId))
         {
-            string handshakeRequest = NorenStores.qws.ahjq() + "|admin:" + edisAccountId;
-            handshakeRequest += (NorenStores.qws.ajdq() ? ("|txtsymbol=") : string.Empty);
+            string handshakeRequest = NorenStores.userData.ahjq() + "|admin:" + edisAccountId;
+            handshakeRequest += (NorenStores.userData.ajdq() ? ("|txtsymbol=") : string.Empty);
             MilaBex.ReqBroker.GetHandShakeToken(MainWindowViewModel.pyb, handshakeRequest, string.Empty);
         }
     }
@@ -1695,7 +1695,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
             this.copiedItems.Add(selectedItem);
         }
 
-        NorenStores.rea = this.copiedItems;
+        NorenStores.CopiedItems = this.copiedItems;
     }
     #endregion
 
@@ -1716,7 +1716,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
     /// </summary>
     private void OpenConvertWindow(bool toT0)
     {
-        NorenStores.qwk.acig("Authorized53", this.SelectedHoldnItem, toT0);
+        NorenStores.uft_GCommands.acig("Authorized53", this.SelectedHoldnItem, toT0);
     }
     
     private void SearchHoldingsClicked()

@@ -301,7 +301,7 @@ namespace SyvaDex
         /// in the view. Example: two visible rows with PNL 10.5 and -3.25 show "7.25". Nothing is
         /// computed until SetIView has been called.
         /// </summary>
-        public override void OnTimerTicked(object? sender, EventArgs e)
+        public override void OnTimerTick(object? sender, EventArgs e)
         {
             if (_IView != null)
             {
@@ -327,7 +327,7 @@ namespace SyvaDex
                 StatusBarPNL = $"{PNL:F2}";
                 StatusBarDayChange = $"{DayChg:F2}";
             }
-            base.OnTimerTicked(sender, e);
+            base.OnTimerTick(sender, e);
         }
 
         /// <summary>

@@ -17,14 +17,14 @@ namespace SyvaDex
         {
             InitializeComponent();
 
-            // The view model is kept in EvleriaStores.rbp and shared by every instance of this
+            // The view model is kept in NorenStores.reassignBluViewModel and shared by every instance of this
             // window; it is created only once, and each new window attaches itself to it.
-            if(EvleriaStores.rbp == null)
+            if(NorenStores.reassignBluViewModel == null)
             {
-                EvleriaStores.rbp = new ReassignBluViewModel();
+                NorenStores.reassignBluViewModel = new ReassignBluViewModel();
             }
-            EvleriaStores.rbp.SetReassignWindow(this);
-            vwk = EvleriaStores.rbp;
+            NorenStores.reassignBluViewModel.SetReassignWindow(this);
+            vwk = NorenStores.reassignBluViewModel;
 
             this.DataContext = vwk;
 
@@ -74,14 +74,14 @@ namespace SyvaDex
                 isreassignblubook = bool.Parse(vwk1[3].ToString());
             }
 
-            this.vwk.SelectedUser = EvleriaStores.qws.LoggedInUser;
+            this.vwk.SelectedUser = NorenStores.userData.LoggedInUser;
 
             List<UFT_Stores.LineBookItem> lnbkitms;
 
             // The underline flag wins over the line-book flag when both are true.
             if (isunderlinereassigned)
             {
-                System.Collections.Generic.List<UFT_Stores.LineBookItem> lstline = EvleriaStores.raa.ainp();
+                System.Collections.Generic.List<UFT_Stores.LineBookItem> lstline = NorenStores.openLineBookViewModel.ainp();
                 this.vwk.EnabledBasket = false;
                 this.vwk.EnabledBasketLine = true;
                 this.vwk.EnableUnderline = true;
@@ -99,7 +99,7 @@ namespace SyvaDex
                 }
                 else
                 { 
-                    lnbkitms = EvleriaStores.rbs.aieu();
+                    lnbkitms = NorenStores.bluLineUnderlineViewModel.aieu();
                 }
                 
                 
@@ -127,7 +127,7 @@ namespace SyvaDex
                 }
                 else
                 {
-                    lstbasketwise = EvleriaStores.qzx.ainn();
+                    lstbasketwise = NorenStores.openBluBookViewModel.ainn();
                 }
                  
                 this.vwk.EnabledBasket = true;

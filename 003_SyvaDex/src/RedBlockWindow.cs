@@ -3,14 +3,13 @@ using System.Windows.Annotations;
 using System.Windows.Controls;
 using System.Windows.Threading;
 using x = SyvaDex.n;
-using static SyreVex.UFT_Helper;
 using DevExpress.Xpf.Core;
 using MilaBex;
 using NorenBluApi;
 using SyreVex;
 using NorenRTD;
 using SyvaDex.UFT_Stores;
-using OmsProtos = NorenApi.OmsProtos;
+using OmsProtos;
 using DevExpress.Xpf.Core.ConditionalFormatting;
 using DevExpress.Mvvm;
 using DevExpress.Xpf.Grid;
@@ -33,8 +32,8 @@ namespace SyvaDex
             InitializeComponent();
 
             //Init ViewModel
-            NorenStores.qzo = new RedBlockWindowViewModel(this);
-            this.DataContext = NorenStores.qzo;
+            NorenStores.redBlockWindowViewModel = new RedBlockWindowViewModel(this);
+            this.DataContext = NorenStores.redBlockWindowViewModel;
 
             //Init AddScriptControl
             AddScripControl = new AddScripControl(false);
@@ -45,8 +44,8 @@ namespace SyvaDex
             AddScripControl.dsi();
             AddScripControl.dsk();
             spRight.Children.Add(AddScripControl);
-            AddScripControl.dsc(() => NorenStores.qzo.war());
-            AddScripControl.drr.mle(() => NorenStores.qzo.was());
+            AddScripControl.dsc(() => NorenStores.redBlockWindowViewModel.war());
+            AddScripControl.drr.mle(() => NorenStores.redBlockWindowViewModel.was());
         }
 
         public static string RoleKey
@@ -57,11 +56,11 @@ namespace SyvaDex
         public override void OnInvokeDockWindow(object[] okm)
         {
             base.OnInvokeDockWindow(okm);
-            NorenStores.qzo.wat();
+            NorenStores.redBlockWindowViewModel.wat();
 
             // In block mode, focus moves to the symbol box and the filter is left as it is.
             // Otherwise the filter is reset to empty.
-            if (NorenStores.qzo.CheckBlockMode)
+            if (NorenStores.redBlockWindowViewModel.CheckBlockMode)
             {
                btnSymbol.Focus();
                return;

@@ -1,7 +1,4 @@
-using CommonUtils;
 using DevExpress.Xpf.Grid;
-using DStruct;
-using CommonUtils.Database;
 using MilaBex;
 using SyreVex;
 using OmsProtos;
@@ -14,7 +11,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
 using SyvaDex.UFT_Stores;
-using static DStruct.ETypes;
 using static MilaBex.NorenConstants;
 using static System.Windows.Forms.AxHost;
 
@@ -69,7 +65,7 @@ namespace SyvaDex
             {
                 if (_blockMode == value) return;
                 _blockMode = value;
-                Notify("Block");
+                OnPropertyChanged("Block");
             }
         }
 
@@ -89,7 +85,7 @@ namespace SyvaDex
             {
                 if (_bchkAllExch == value) return;
                 _bchkAllExch = value;
-                Notify("BchkAllExch");
+                OnPropertyChanged("BchkAllExch");
                 // Ticking an "all" box disables the matching list in the scrip picker, since that
                 // field is then left out of the criteria.
                 _redblockwindow._marketwatchViewUserControl.MakeExchProdListItemEnable(!_bchkAllExch);
@@ -110,7 +106,7 @@ namespace SyvaDex
             {
                 if (_instrumentWise == value) return;
                 _instrumentWise = value;
-                Notify("InstrumentWise");
+                OnPropertyChanged("InstrumentWise");
                 _redblockwindow._marketwatchViewUserControl.MakeInstrumentListItemEnable(!_instrumentWise);
                 if (_instrumentWise && chkAllExch && chkAllSym && chkAllStrike && chkAllOp && chkAllExp)
                 {
@@ -126,7 +122,7 @@ namespace SyvaDex
             {
                 if (_chkAllSym == value) return;
                 _chkAllSym = value;
-                Notify("ChkAllSym");
+                OnPropertyChanged("ChkAllSym");
                 _redblockwindow._marketwatchViewUserControl.MakeSymbolListItemEnable(!_chkAllSym);
                 if (_chkAllSym && chkAllExch && chkAllInstr && chkAllStrike && chkAllOp && chkAllExp)
                 {
@@ -143,7 +139,7 @@ namespace SyvaDex
             {
                 if (_chkAllOp == value) return;
                 _chkAllOp = value;
-                Notify("ChkAllOp");
+                OnPropertyChanged("ChkAllOp");
                 _redblockwindow._marketwatchViewUserControl.MakeOptionListItemEnable(!_chkAllOp);
                 if (_chkAllOp && chkAllExch && chkAllInstr && chkAllSym && chkAllStrike && chkAllExp)
                 {
@@ -159,7 +155,7 @@ namespace SyvaDex
             {
                 if (_chkAllStrike == value) return;
                 _chkAllStrike = value;
-                Notify("chkAllStrike");
+                OnPropertyChanged("chkAllStrike");
                 _redblockwindow._marketwatchViewUserControl.MakeStrikeListItemEnable(!_chkAllStrike);
                 if (_chkAllStrike && chkAllExch && chkAllInstr && chkAllSym && chkAllOp && chkAllExp)
                 {
@@ -174,7 +170,7 @@ namespace SyvaDex
             {
                 if (_chkAllExp == value) return;
                 _chkAllExp = value;
-                Notify("chkAllExp");
+                OnPropertyChanged("chkAllExp");
                 _redblockwindow._marketwatchViewUserControl.MakeExpListItemEnable(!_chkAllExp);
                 if (_chkAllExp && chkAllExch && chkAllInstr && chkAllSym && chkAllStrike && chkAllOp)
                 {
@@ -195,7 +191,7 @@ namespace SyvaDex
                     _redblockwindow._marketwatchViewUserControl.ClearAllSelection();
 
                 _checkScripWise = value;
-                Notify("UseScrip");
+                OnPropertyChanged("UseScrip");
 
                 // Turning scrip mode on while SPREAD is selected shows the expiry choice with leg
                 // one preset; turning it off hides it. Unlike the order-type setter, this path
@@ -223,7 +219,7 @@ namespace SyvaDex
             {
                 if (string.Equals(_selectedProfile, value, StringComparison.Ordinal)) return;
                 _selectedProfile = value;
-                Notify("UserTyping");
+                OnPropertyChanged("UserTyping");
             }
         }
         private string _selectedProfile;
@@ -237,7 +233,7 @@ namespace SyvaDex
             {
                 if (string.Equals(_selectedBlkType, value, StringComparison.Ordinal)) return;
                 _selectedBlkType = value;
-                Notify("SelectedBlkType");
+                OnPropertyChanged("SelectedBlkType");
             }
         }
         private string _selectedBlkType;
@@ -249,7 +245,7 @@ namespace SyvaDex
             {
                 if (Equals(_blockTypes, value)) return;
                 _blockTypes = value;
-                Notify("BlockTypes");
+                OnPropertyChanged("BlockTypes");
             }
         }
         private ObservableCollection<string> _blockTypes;
@@ -261,7 +257,7 @@ namespace SyvaDex
             {
                 if (_viewAll == value) return;
                 _viewAll = value;
-                Notify("ViewAll");
+                OnPropertyChanged("ViewAll");
             }
         }
 
@@ -272,7 +268,7 @@ namespace SyvaDex
             {
                 if (_viewSqroff == value) return;
                 _viewSqroff = value;
-                Notify("ViewSqroff");
+                OnPropertyChanged("ViewSqroff");
             }
         }
 
@@ -283,7 +279,7 @@ namespace SyvaDex
             {
                 if (_viewNonSqrOff == value) return;
                 _viewNonSqrOff = value;
-                Notify("ViewNonSqroff");
+                OnPropertyChanged("ViewNonSqroff");
             }
         }
 
@@ -294,7 +290,7 @@ namespace SyvaDex
             {
                 if (_viewIntraSqrOff == value) return;
                 _viewIntraSqrOff = value;
-                Notify("ViewIntraSqroff");
+                OnPropertyChanged("ViewIntraSqroff");
             }
         }
         private bool _viewAll;
@@ -320,7 +316,7 @@ namespace SyvaDex
             {
                 if (Equals(_prodList, value)) return;
                 _prodList = value;
-                Notify("ProdList");
+                OnPropertyChanged("ProdList");
             }
         }
 
@@ -331,7 +327,7 @@ namespace SyvaDex
             {
                 if (string.Equals(_selectedProd, value, StringComparison.Ordinal)) return;
                 _selectedProd = value;
-                Notify("SelectedProd");
+                OnPropertyChanged("SelectedProd");
             }
         }
 
@@ -342,7 +338,7 @@ namespace SyvaDex
             {
                 if (Equals(_orderTypes, value)) return;
                 _orderTypes = value;
-                Notify("OrderTypes");
+                OnPropertyChanged("OrderTypes");
             }
         }
 
@@ -353,7 +349,7 @@ namespace SyvaDex
             {
                 if (Equals(_expiryDateList, value)) return;
                 _expiryDateList = value;
-                Notify("ExpiryDateList");
+                OnPropertyChanged("ExpiryDateList");
             }
         }
 
@@ -364,7 +360,7 @@ namespace SyvaDex
             {
                 if (string.Equals(_selectedExpDate2, value, StringComparison.Ordinal)) return;
                 _selectedExpDate2 = value;
-                Notify("selectedExpDate2");
+                OnPropertyChanged("selectedExpDate2");
             }
         }
         public string SelectedOrderType
@@ -380,7 +376,7 @@ namespace SyvaDex
                 try
                 {
                     _selectedOrderType = value;
-                    Notify("SelectedOrderType");
+                    OnPropertyChanged("SelectedOrderType");
 
                     // The second expiry date only applies to spread orders chosen by scrip and is
                     // never offered for BFO or BFO-OP; Exchange must be set before a SPREAD order
@@ -413,7 +409,7 @@ namespace SyvaDex
             {
                 if (Equals(_transactionTypes, value)) return;
                 _transactionTypes = value;
-                Notify("TransactionTypes");
+                OnPropertyChanged("TransactionTypes");
             }
         }
 
@@ -424,7 +420,7 @@ namespace SyvaDex
             {
                 if (string.Equals(_selectedTransType, value, StringComparison.Ordinal)) return;
                 _selectedTransType = value;
-                Notify("SelectedTransType");
+                OnPropertyChanged("SelectedTransType");
             }
         }
 
@@ -434,7 +430,7 @@ namespace SyvaDex
             {
                 if (Equals(_selectedBlockItem, value)) return;
                 _selectedBlockItem = value;
-                Notify("SelectedBlockItem");
+                OnPropertyChanged("SelectedBlockItem");
             }
         }
         public ObservableCollection<BlockListGridData> BlockList
@@ -444,7 +440,7 @@ namespace SyvaDex
             {
                 if (Equals(_blockList, value)) return;
                 _blockList = value;
-                Notify("BlockList");
+                OnPropertyChanged("BlockList");
             }
         }
 
@@ -455,7 +451,7 @@ namespace SyvaDex
             {
                 if (string.Equals(_remarksText, value, StringComparison.Ordinal)) return;
                 _remarksText = value;
-                Notify("RemarksText");
+                OnPropertyChanged("RemarksText");
             }
         }
 
@@ -466,7 +462,7 @@ namespace SyvaDex
             {
                 if (Equals(_cmdClickBlock, value)) return;
                 _cmdClickBlock = value;
-                Notify("cmdClickBlock");
+                OnPropertyChanged("cmdClickBlock");
             }
         }
 
@@ -477,7 +473,7 @@ namespace SyvaDex
             {
                 if (Equals(_cmdClickUnblock, value)) return;
                 _cmdClickUnblock = value;
-                Notify("cmdClickUnblock");
+                OnPropertyChanged("cmdClickUnblock");
             }
         }
 
@@ -488,7 +484,7 @@ namespace SyvaDex
             {
                 if (Equals(_cmdClickViewBlockList, value)) return;
                 _cmdClickViewBlockList = value;
-                Notify("OnOrderBook");
+                OnPropertyChanged("OnOrderBook");
             }
         }
 
@@ -499,7 +495,7 @@ namespace SyvaDex
             {
                 if (Equals(_cmdClickViewBlock, value)) return;
                 _cmdClickViewBlock = value;
-                Notify("OnOrderBook");
+                OnPropertyChanged("OnOrderBook");
             }
         }
         private string _selectedEntity = string.Empty;
@@ -510,7 +506,7 @@ namespace SyvaDex
             {
                 if (string.Equals(_selectedEntity, value, StringComparison.Ordinal)) return;
                 _selectedEntity = value;
-                Notify("OnOrderBook");
+                OnPropertyChanged("OnOrderBook");
             }
         }
 
@@ -522,7 +518,7 @@ namespace SyvaDex
             {
                 if (string.Equals(_selectedEntityId, value, StringComparison.Ordinal)) return;
                 _selectedEntityId = value;
-                Notify("OnOrderBook");
+                OnPropertyChanged("OnOrderBook");
             }
         }
 
@@ -533,7 +529,7 @@ namespace SyvaDex
             {
                 if (_isExpDateVisible == value) return;
                 _isExpDateVisible = value;
-                Notify("OnOrderBook");
+                OnPropertyChanged("OnOrderBook");
             }
         }
 
@@ -544,7 +540,7 @@ namespace SyvaDex
             {
                 if (_isExpDate1 == value) return;
                 _isExpDate1 = value;
-                Notify("OnOrderBook");
+                OnPropertyChanged("OnOrderBook");
             }
         }
 
@@ -555,7 +551,7 @@ namespace SyvaDex
             {
                 if (_isExpDate2 == value) return;
                 _isExpDate2 = value;
-                Notify("OnOrderBook");
+                OnPropertyChanged("OnOrderBook");
             }
         }
 
@@ -566,8 +562,8 @@ namespace SyvaDex
             {
                 if (_exp2Enabled == value) return;
                 _exp2Enabled = value;
-                Notify("OnOrderBook");
-                Notify("chkexpDate1Enabled");
+                OnPropertyChanged("OnOrderBook");
+                OnPropertyChanged("chkexpDate1Enabled");
             }
         }
 
@@ -587,7 +583,7 @@ namespace SyvaDex
                 {
                     chkexpDate1Enabled = false;
                 }
-                Notify("OnOrderBook");
+                OnPropertyChanged("OnOrderBook");
             }
         }
         public bool _chkexpDate1Enabled
@@ -597,8 +593,8 @@ namespace SyvaDex
             {
                 if (_chkExp1Enabled == value) return;
                 _chkExp1Enabled = value;
-                Notify("OnOrderBook");
-                Notify("chkexpDate1Enabled");
+                OnPropertyChanged("OnOrderBook");
+                OnPropertyChanged("chkexpDate1Enabled");
 
 
             }
@@ -616,7 +612,7 @@ namespace SyvaDex
                 {
                     _chkexpDate1Enabled = false;
                 }
-                Notify("OnOrderBook");
+                OnPropertyChanged("OnOrderBook");
             }
         }
 
@@ -627,7 +623,7 @@ namespace SyvaDex
             {
                 if (string.Equals(_exchange, value, StringComparison.Ordinal)) return;
                 _exchange = value;
-                Notify("OnOrderBook");
+                OnPropertyChanged("OnOrderBook");
             }
         }
 
@@ -638,7 +634,7 @@ namespace SyvaDex
             {
                 if (_isEntityEnabled == value) return;
                 _isEntityEnabled = value;
-                Notify("OnOrderBook");
+                OnPropertyChanged("OnOrderBook");
             }
         }
 
@@ -650,7 +646,7 @@ namespace SyvaDex
                 if (_isAllEntityProfile == value)
                     return;
                 _isAllEntityProfile = value;
-                Notify("OnOrderBook");
+                OnPropertyChanged("OnOrderBook");
 
                 // The entity field is editable only when the block is not for all entities.
                 if (IsAllEntityProfile)
@@ -671,7 +667,7 @@ namespace SyvaDex
             {
                 if (_isComProfile == value) return;
                 _isComProfile = value;
-                Notify("OnOrderBook");
+                OnPropertyChanged("OnOrderBook");
             }
         }
         private RelayCommand _cmdClickBlock;

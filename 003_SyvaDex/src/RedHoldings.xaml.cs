@@ -20,25 +20,25 @@ namespace SyvaDex
         {
             InitializeComponent();
 
-            // The new view model is stored in NorenStores.qyk before use, because the activation,
+            // The new view model is stored in NorenStores.redHoldingsViewModel before use, because the activation,
             // ShowEntity, row double-click and filter handlers all read it from there rather than
             // from the field.
-            NorenStores.qyk= new REDHoldingsViewModel();
-            viewModel = NorenStores.qyk;
+            NorenStores.redHoldingsViewModel= new REDHoldingsViewModel();
+            viewModel = NorenStores.redHoldingsViewModel;
             this.DataContext = viewModel;
 
 
 
             viewModel.vrp(this);
             this.FindResource("viewdata");
-            clientSearchBox.mpu(NorenStores.qwt);
-            clientSearchBox.mjo(NorenStores.qyk.vru);
+            clientSearchBox.mpu(NorenStores.clientsDb);
+            clientSearchBox.mjo(NorenStores.redHoldingsViewModel.vru);
             clientSearchBox.mjt();
             clientSearchBox.mjh = true;
 
             viewModel.IsCli= true;
             // Symbol search box
-            scripSearchBox.mpu(NorenStores.qwv);
+            scripSearchBox.mpu(NorenStores.scripsDb);
             scripSearchBox.mle(viewModel.vpv);
             scripSearchBox.mlk("NSE,NFO,BSE");
             scripSearchBox.mlk(true);
@@ -50,31 +50,31 @@ namespace SyvaDex
             if (IsActive == true)
             {
                 // Activation can arrive with qyk unset, so this returns without refreshing.
-                if (NorenStores.qyk == null) { return; }
+                if (NorenStores.redHoldingsViewModel == null) { return; }
 
                 // Refreshes by the mode currently selected: vrq when IsScripWiseChecked, otherwise
                 // vrr.
-                if (NorenStores.qyk.IsScripWiseChecked)
+                if (NorenStores.redHoldingsViewModel.IsScripWiseChecked)
                 {
-                    NorenStores.qyk.vrq(false);
+                    NorenStores.redHoldingsViewModel.vrq(false);
                 }
                 else
                 {
-                    NorenStores.qyk.vrr(false);
+                    NorenStores.redHoldingsViewModel.vrr(false);
                 }
             }
         }
 
         public void ShowEntity(MilaBex.NorenConstants.EntityType ty, string cid)
         {
-            NorenStores.qyk.vrp(ty);
-            NorenStores.qyk.vrr(true);
+            NorenStores.redHoldingsViewModel.vrp(ty);
+            NorenStores.redHoldingsViewModel.vrr(true);
         }
 
         #region com/datagrid
         private void netOrderBook(object sender, RowDoubleClickEventArgs e)
         {
-            NorenStores.qyk.vrs(null);
+            NorenStores.redHoldingsViewModel.vrs(null);
         }
 
         public override void OnInvokeDockWindow(object[] data)

@@ -14,10 +14,10 @@ namespace SyvaDex
         {
             InitializeComponent();
 
-            // The window binds to the shared NorenStores.qym instance and calls web on it each
+            // The window binds to the shared NorenStores.redProfilesViewModel instance and calls web on it each
             // time a window is created.
-            this.DataContext = NorenStores.qym;
-            NorenStores.qym.web();
+            this.DataContext = NorenStores.redProfilesViewModel;
+            NorenStores.redProfilesViewModel.web();
         }
     }
 }

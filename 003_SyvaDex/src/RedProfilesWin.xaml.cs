@@ -1,6 +1,6 @@
 using DevExpress.Utils.Extensions;
 using DevExpress.Xpf.Grid;
-using EvleriaApi;
+using MilaBex;
 using System;
 using System.Text.RegularExpressions;
 using System.Windows;
@@ -16,8 +16,8 @@ namespace SyvaDex
             InitializeComponent();
             // The profiles store is the binding source, so SelectedRule on the rules grid resolves
             // against it.
-            DataContext = EvleriaStores.NS_Profiles;
-            EvleriaStores.NS_Profiles.SetMainWindow( this );   
+            DataContext = NorenStores.NS_Profiles;
+            NorenStores.NS_Profiles.SetMainWindow( this );   
         }
       
 
@@ -51,15 +51,15 @@ namespace SyvaDex
         {
             base.OnInvokeDockWindow(args);
             // The profile page trigger runs only while the application is still starting up.
-            if (EvleriaStores.AppStatus_E == EvleriaConstants.AppStatus.StartUp)
+            if (NorenStores.AppStatus_E == NorenConstants.AppStatus.StartUp)
             {
-                EvleriaStores.NS_Profiles.OnPageTrigger_PLM();
+                NorenStores.NS_Profiles.OnPageTrigger_PLM();
             }               
         }
  
         private void PL_GridCtl_OnRowDoubleClick(object sender, RowDoubleClickEventArgs e)
         {            
-            EvleriaStores.NS_Profiles.CommandM_ActivateControls();        
+            NorenStores.NS_Profiles.CommandM_ActivateControls();        
         }
 
         private void PL_GridCtl_OnRowClick(object sender, MouseButtonEventArgs e)
@@ -69,22 +69,22 @@ namespace SyvaDex
             {              
                 // Only a click on a cell in the first visible column toggles a rule; clicks
                 // elsewhere just select the row.
-                if (hitInfo.Column.ActualVisibleIndex == 0 && EvleriaStores.NS_Profiles.SelectedRule != null)
+                if (hitInfo.Column.ActualVisibleIndex == 0 && NorenStores.NS_Profiles.SelectedRule != null)
                 {
                     // The flag is flipped before the toggling command runs, so the command sees
                     // the new state.
-                    EvleriaStores.NS_Profiles.SelectedRule.bCheck = !EvleriaStores.NS_Profiles.SelectedRule.bCheck;
-                    EvleriaStores.NS_Profiles.CommandM_InitiateToggling_AC();                   
+                    NorenStores.NS_Profiles.SelectedRule.bCheck = !NorenStores.NS_Profiles.SelectedRule.bCheck;
+                    NorenStores.NS_Profiles.CommandM_InitiateToggling_AC();                   
                 }
             }
         }
 
         private void RulesTable_OnRowDoubleClick(object sender, RowDoubleClickEventArgs e)
         {
-            if (EvleriaStores.NS_Profiles.SelectedRule != null)
+            if (NorenStores.NS_Profiles.SelectedRule != null)
             {
-                EvleriaStores.NS_Profiles.SelectedRule.bCheck = !EvleriaStores.NS_Profiles.SelectedRule.bCheck;
-                EvleriaStores.NS_Profiles.CommandM_InitiateToggling_AC();
+                NorenStores.NS_Profiles.SelectedRule.bCheck = !NorenStores.NS_Profiles.SelectedRule.bCheck;
+                NorenStores.NS_Profiles.CommandM_InitiateToggling_AC();
             }
         }
 
@@ -93,8 +93,8 @@ namespace SyvaDex
             // Only edits that pass validation mark the parameters as changed.
             if (e.IsValid)
             {
-                if(EvleriaStores.NS_Profiles is not null)
-                    EvleriaStores.NS_Profiles.OnParamValueChange = true;
+                if(NorenStores.NS_Profiles is not null)
+                    NorenStores.NS_Profiles.OnParamValueChange = true;
             }            
         }
 
@@ -102,7 +102,7 @@ namespace SyvaDex
         {
             // A rejected entry clears the change flag, so an invalid value is never reported as a
             // parameter change.
-            EvleriaStores.NS_Profiles.OnParamValueChange = false;
+            NorenStores.NS_Profiles.OnParamValueChange = false;
         }
     }
 }

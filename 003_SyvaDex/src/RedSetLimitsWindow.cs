@@ -82,7 +82,7 @@ namespace SyvaDex
             }
             catch (Exception ex)
             {
-                UFT_Helper.acmb(ex);
+                UFT_Helper.LogException(ex);
             }
         }
     }

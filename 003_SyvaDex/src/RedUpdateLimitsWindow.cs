@@ -23,16 +23,16 @@ namespace SyvaDex
             InitializeComponent();
             // The view model lives in a shared store, so it outlives this window and a later open
             // reuses it.
-            if (NorenStores.qyh == null) NorenStores.qyh = new RedViewLimitsViewModel();
+            if (NorenStores.redViewLimitsViewModel == null) NorenStores.redViewLimitsViewModel = new RedViewLimitsViewModel();
             // The same view model type also backs the view-only window; isUpdate tells it which
             // mode it is serving.
-            NorenStores.qyh.isUpdate = true;
+            NorenStores.redViewLimitsViewModel.isUpdate = true;
             ModeInfo = true.ToString();
-            DataContext = NorenStores.qyh;
-            NorenStores.qyh.wkp(entityViewer);
+            DataContext = NorenStores.redViewLimitsViewModel;
+            NorenStores.redViewLimitsViewModel.wkp(entityViewer);
             // Only the two privileges checked here keep the update menu item; every other
             // privilege has it hidden.
-            if (NorenStores.qws.UserPrivilege != NorenConstants.UserPrev._da && NorenStores.qws.UserPrivilege != NorenConstants.UserPrev._fd)
+            if (NorenStores.userData.UserPrivilege != NorenConstants.UserPrev._da && NorenStores.userData.UserPrivilege != NorenConstants.UserPrev._fd)
             {
                 updateMenuItem.Visibility = System.Windows.Visibility.Collapsed;
             }
@@ -52,7 +52,7 @@ namespace SyvaDex
                 layoutRestored = true;
                 // The true flag reads the stored row heights; splitter drags call with false to
                 // write them back.
-                NorenStores.qwq.yau(UFTConstants.abco, new List<RowDefinition> { limitsRow, positionsRow, marginsRow }, true);
+                NorenStores.settingsStore.SetValue(UFTConstants.abco, new List<RowDefinition> { limitsRow, positionsRow, marginsRow }, true);
             }
         }
 
@@ -61,31 +61,31 @@ namespace SyvaDex
             base.OnIsActiveChangedCore();
             if (IsActive)
             {
-                if (NorenStores.qyh == null) return;
+                if (NorenStores.redViewLimitsViewModel == null) return;
                 // Nothing is reloaded on activation while bRefreshAll is set.
-                if (NorenStores.qyh.bRefreshAll) return;
+                if (NorenStores.redViewLimitsViewModel.bRefreshAll) return;
                 string text = string.Empty;
                 NorenConstants.EntityType type = NorenConstants.EntityType.ComapnyRedLimits;
                 entityViewer.nfm(ref type, ref text);
                 // When no entity is selected, nfv is called before the reload.
                 if (string.IsNullOrEmpty(text))
                     entityViewer.nfv();
-                NorenStores.qyh.aipi();
+                NorenStores.redViewLimitsViewModel.aipi();
             }
         }
 
         private void OnLimitsGridRowDoubleClick(object sender, RowDoubleClickEventArgs e)
         {
             // Double-click editing is allowed only in update mode.
-            if (!NorenStores.qyh.isUpdate) return;
-            if (NorenStores.qyh.SelectedItem == null) return;
+            if (!NorenStores.redViewLimitsViewModel.isUpdate) return;
+            if (NorenStores.redViewLimitsViewModel.SelectedItem == null) return;
             try
             {
-                UFT_Invoker.acod(NorenStores.qyh.SelectedItem, string.Empty);
+                UFT_Invoker.acod(NorenStores.redViewLimitsViewModel.SelectedItem, string.Empty);
                 // Profiles are requested before the entity limits, and both answers go to handlers
                 // on qwf.
-                MilaBex.ReqBroker.SendGetREDProfiles(new OnResponse(NorenStores.qwf.rmf), -1);
-                OmsProtos.Limits limits = NorenStores.qyh.SelectedItem.redParam.Limits;
+                MilaBex.ReqBroker.SendGetREDProfiles(new OnResponse(NorenStores.NorenUFT_Handler.rmf), -1);
+                OmsProtos.Limits limits = NorenStores.redViewLimitsViewModel.SelectedItem.redParam.Limits;
                 if (limits.EntityId == null) return;
                 OmsProtos.RedGetParamInput redGetParamInput = new OmsProtos.RedGetParamInput();
                 redGetParamInput.EntityId = limits.EntityId;
@@ -97,7 +97,7 @@ namespace SyvaDex
                     redGetParamInput.ExchSeg = limits.ExchSeg;
                 if (limits.ShouldSerializeProduct())
                     redGetParamInput.Product = limits.Product;
-                MilaBex.ReqBroker.ReqGetEntityLimitsToSet(new OnResponse(NorenStores.qwf.rme), redGetParamInput, true, null);
+                MilaBex.ReqBroker.ReqGetEntityLimitsToSet(new OnResponse(NorenStores.NorenUFT_Handler.rme), redGetParamInput, true, null);
             }
             catch { }
         }
@@ -107,24 +107,24 @@ namespace SyvaDex
             base.OnDockWindowClose();
             // The shared view model is cleaned up on close because it stays in the store after the
             // window has gone.
-            NorenStores.qyh.aipf();
-            NorenStores.qyh.aipd();
-            NorenStores.qyh.aiph();
+            NorenStores.redViewLimitsViewModel.aipf();
+            NorenStores.redViewLimitsViewModel.aipd();
+            NorenStores.redViewLimitsViewModel.aiph();
         }
 
         private void OnPositionsGridRowDoubleClick(object sender, RowDoubleClickEventArgs e)
         {
-            if (NorenStores.qyh.SelectedPositionItem == null) return;
+            if (NorenStores.redViewLimitsViewModel.SelectedPositionItem == null) return;
             // The position is opened only if ajdt accepts its exchange segment.
-            if (NorenStores.qws.ajdt(NorenStores.qyh.SelectedPositionItem.ExchSeg))
+            if (NorenStores.userData.ajdt(NorenStores.redViewLimitsViewModel.SelectedPositionItem.ExchSeg))
             {
-                UFT_Invoker.acod(NorenStores.qyh.SelectedPositionItem, false, false, false);
+                UFT_Invoker.acod(NorenStores.redViewLimitsViewModel.SelectedPositionItem, false, false, false);
             }
         }
 
         private void OnSplitterDragCompleted(object sender, DragCompletedEventArgs e)
         {
-            NorenStores.qwq.yau(UFTConstants.abco, new System.Collections.Generic.List<RowDefinition> { limitsRow, positionsRow, marginsRow }, false);
+            NorenStores.settingsStore.SetValue(UFTConstants.abco, new System.Collections.Generic.List<RowDefinition> { limitsRow, positionsRow, marginsRow }, false);
         }
     }
 }

@@ -17,7 +17,7 @@ namespace SyvaDex
         public RedViewHoldings()
         {
             InitializeComponent();
-            viewModel = NorenStores.qyl;
+            viewModel = NorenStores.redViewHoldingsViewModel;
             DataContext = viewModel;
             viewModel.vth(this);
         }

@@ -24,13 +24,13 @@ namespace SyvaDex
         public RedViewLimitWindow()
         {
             InitializeComponent();
-            if (NorenStores.qyg == null) NorenStores.qyg = new RedViewLimitsViewModel();
-            NorenStores.qyg.isUpdate = false;
+            if (NorenStores.redLimitsViewModel == null) NorenStores.redLimitsViewModel = new RedViewLimitsViewModel();
+            NorenStores.redLimitsViewModel.isUpdate = false;
             ModeInfo = false.ToString();
-            DataContext = NorenStores.qyg;
-            NorenStores.qyg.wkp(entityViewer);
+            DataContext = NorenStores.redLimitsViewModel;
+            NorenStores.redLimitsViewModel.wkp(entityViewer);
             // For this privilege, nfq is called on the entity picker.
-            if (NorenStores.qws.UserPrivilege == NorenConstants.UserPrev._ea)
+            if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev._ea)
             {
                 entityViewer.nfq();
             }
@@ -47,14 +47,14 @@ namespace SyvaDex
             // window opens.
             if (args != null && args.Length > 1)
             {
-                if (!NorenStores.qwx.aijm(args[1].ToString()))
+                if (!NorenStores.entityStore.aijm(args[1].ToString()))
                 {
                     UFT_Helper.acma(null, "Insuffient Privilege..", "View-Limit", NorenConstants.IconType.Error);
                     return false;
                 }
                 // Clearing bRefreshAll makes sure the activation path is not blocked by an earlier
                 // refresh-all.
-                NorenStores.qyg.bRefreshAll = false;
+                NorenStores.redLimitsViewModel.bRefreshAll = false;
                 invokedForEntity = true;
             }
             return base.BeforeInvokeDockWindow(args);
@@ -71,7 +71,7 @@ namespace SyvaDex
                 // The requested entity is selected and its data loaded right away; with no id the
                 // picker starts with no entity.
                 entityViewer.nfn(id);
-                NorenStores.qyg.aipi();
+                NorenStores.redLimitsViewModel.aipi();
             }
             else
             {
@@ -82,7 +82,7 @@ namespace SyvaDex
                 layoutRestored = true;
                 // Uses a separate layout key from the update window, so each window keeps its own
                 // splitter positions.
-                NorenStores.qwq.yau(UFTConstants.abcn, new List<RowDefinition> { limitsRow, positionsRow, marginsRow }, true);
+                NorenStores.settingsStore.SetValue(UFTConstants.abcn, new List<RowDefinition> { limitsRow, positionsRow, marginsRow }, true);
             }
         }
 
@@ -93,14 +93,14 @@ namespace SyvaDex
             {
                 // Skips the reload while an entity-specific open is still in progress.
                 if (invokedForEntity) return;
-                if (NorenStores.qyg == null) return;
-                if (NorenStores.qyg.bRefreshAll) return;
+                if (NorenStores.redLimitsViewModel == null) return;
+                if (NorenStores.redLimitsViewModel.bRefreshAll) return;
                 string text = string.Empty;
                 NorenConstants.EntityType type = NorenConstants.EntityType.ComapnyRedLimits;
                 entityViewer.nfm(ref type, ref text);
                 if (string.IsNullOrEmpty(text))
                     entityViewer.nfv();
-                NorenStores.qyg.aipi();
+                NorenStores.redLimitsViewModel.aipi();
             }
         }
 
@@ -108,23 +108,23 @@ namespace SyvaDex
         {
             base.OnDockWindowClose();
             // Same teardown as the update window, applied to this window's own shared view model.
-            NorenStores.qyg.aipf();
-            NorenStores.qyg.aipd();
-            NorenStores.qyg.aiph();
+            NorenStores.redLimitsViewModel.aipf();
+            NorenStores.redLimitsViewModel.aipd();
+            NorenStores.redLimitsViewModel.aiph();
         }
 
         private void OnPositionsGridRowDoubleClick(object sender, RowDoubleClickEventArgs e)
         {
-            if (NorenStores.qyg.SelectedPositionItem == null) return;
-            if (NorenStores.qws.ajdt(NorenStores.qyg.SelectedPositionItem.ExchSeg))
+            if (NorenStores.redLimitsViewModel.SelectedPositionItem == null) return;
+            if (NorenStores.userData.ajdt(NorenStores.redLimitsViewModel.SelectedPositionItem.ExchSeg))
             {
-                UFT_Invoker.acod(NorenStores.qyg.SelectedPositionItem, false, false, false);
+                UFT_Invoker.acod(NorenStores.redLimitsViewModel.SelectedPositionItem, false, false, false);
             }
         }
 
         private void OnSplitterDragCompleted(object sender, DragCompletedEventArgs e)
         {
-            NorenStores.qwq.yau(UFTConstants.abcn, new System.Collections.Generic.List<RowDefinition> { limitsRow, positionsRow, marginsRow }, false);
+            NorenStores.settingsStore.SetValue(UFTConstants.abcn, new System.Collections.Generic.List<RowDefinition> { limitsRow, positionsRow, marginsRow }, false);
         }
     }
 }

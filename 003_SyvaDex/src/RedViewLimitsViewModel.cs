@@ -14,9 +14,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Threading;
-using SyvaDex.UFT_Helper;
 using SyvaDex.UFT_Stores;
-using SyvaDex.Views;
 using static SyreVex.GeneralConvertor;
 
 namespace SyvaDex;
@@ -1055,7 +1053,7 @@ public sealed class RedViewLimitsViewModel : BaseWinViewModel
         // "LmtChngd|ShoulFilld".
         if (brush_Success == null) return;
         var brushes = brush_LmtChngd?.ToString() + "|" + brush_ShoulFilld?.ToString();
-        UFT_SettingStore.SaveSettingNew(UFTConstants.KEY_COLOR, brushes, string.Empty);
+        UFT_SettingStore.SaveSetting(UFTConstants.KEY_COLOR, brushes, string.Empty);
 
 
     }

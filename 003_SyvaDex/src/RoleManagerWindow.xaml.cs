@@ -9,8 +9,8 @@ using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Grid.TreeList;
 using SyreVex;
 using FontAwesome.Sharp;
-using EvleriaApi;
-using SyvaDex.CALVERIX_Stores;
+using MilaBex;
+using SyvaDex.UFT_Stores;
 namespace SyvaDex;
 
 public sealed partial class RoleManagerWindow : WindowBase
@@ -20,8 +20,8 @@ public sealed partial class RoleManagerWindow : WindowBase
 	public RoleManagerWindow()
 	{
 		InitializeComponent();
-		DataContext = EvleriaStores.raF;
-		EvleriaStores.raF.wqC(this);
+		DataContext = NorenStores.roleManagerViewModel;
+		NorenStores.roleManagerViewModel.wqC(this);
 	}
 
 	private void RoleWindow_Loaded(object sender, RoutedEventArgs e)
@@ -33,7 +33,7 @@ public sealed partial class RoleManagerWindow : WindowBase
 
 	private void RoleTableView_RowDoubleClick(object sender, RowDoubleClickEventArgs e)
 	{
-		EvleriaStores.raF.wqL();
+		NorenStores.roleManagerViewModel.wqL();
 	}
 
 	private void RoleTreeListView_NodeCheckStateChanged(object sender, TreeListNodeEventArgs e)
@@ -55,7 +55,7 @@ public sealed partial class RoleManagerWindow : WindowBase
 						{
 							return;
 						}
-						EvleriaStores.raF.wqC(val.wpA);
+						NorenStores.roleManagerViewModel.wqC(val.wpA);
 					}
 				}
 			}
@@ -67,30 +67,30 @@ public sealed partial class RoleManagerWindow : WindowBase
 
 	private void RoleTreeListView_RowDoubleClick(object sender, RowDoubleClickEventArgs e)
 	{
-		if (EvleriaStores.raF.SelectedItem != null)
+		if (NorenStores.roleManagerViewModel.SelectedItem != null)
 		{
-			RoleManagerItem selectedItem = EvleriaStores.raF.SelectedItem;
+			RoleManagerItem selectedItem = NorenStores.roleManagerViewModel.SelectedItem;
 			bool? nullable;
 			// The toggle flips true and false, and a null state stays null.
-			if (!EvleriaStores.raF.SelectedItem.Checked.HasValue)
+			if (!NorenStores.roleManagerViewModel.SelectedItem.Checked.HasValue)
 			{
 				bool? val = null;
 				nullable = val;
 			}
 			else
 			{
-				nullable = !EvleriaStores.raF.SelectedItem.Checked;
+				nullable = !NorenStores.roleManagerViewModel.SelectedItem.Checked;
 			}
 			selectedItem.Checked = nullable;
 			// Only non-host rows push their new state, null included, to each child in wpB.
-			if (!(EvleriaStores.raF.SelectedItem.Type == "Host"))
+			if (!(NorenStores.roleManagerViewModel.SelectedItem.Type == "Host"))
 			{
-				List<RoleManagerItem> wpB = EvleriaStores.raF.SelectedItem.wpB;
+				List<RoleManagerItem> wpB = NorenStores.roleManagerViewModel.SelectedItem.wpB;
 				if (wpB != null && wpB.Count != 0)
 				{
 					foreach (RoleManagerItem item in wpB)
 					{
-						item.Checked = EvleriaStores.raF.SelectedItem.Checked;
+						item.Checked = NorenStores.roleManagerViewModel.SelectedItem.Checked;
 					}
 				}
 			}
@@ -119,7 +119,7 @@ public sealed partial class RoleManagerWindow : WindowBase
 		// Bracketing the reload with BeginDataUpdate and EndDataUpdate makes the grid refresh
 		// once. Nodes are expanded only after the update ends.
 		RoleTreeGrid.BeginDataUpdate();
-		EvleriaStores.raF.wqC();
+		NorenStores.roleManagerViewModel.wqC();
 		RoleTreeGrid.EndDataUpdate();
 		RoleTreeListView.ExpandAllNodes();
 	}

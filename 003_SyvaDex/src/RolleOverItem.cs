@@ -1,6 +1,6 @@
 using System;
 using SyvaDex;
-using SyvaDex.CALVERIX_Stores;
+using SyvaDex.UFT_Stores;
 
 namespace SyvaDex;
 

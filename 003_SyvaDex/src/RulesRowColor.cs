@@ -2,7 +2,7 @@ using System;
 using System.Globalization;
 using System.Windows.Data;
 using System.Windows.Media;
-using EvleriaApi;
+using MilaBex;
 
 namespace SyvaDex;
 

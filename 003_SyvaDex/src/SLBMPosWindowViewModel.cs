@@ -123,7 +123,7 @@ public sealed class SLBMPosWindowViewModel : BaseWinViewModel {
 
 		// Only the OFS entity type issues a request; other types just clear the list.
 		if(eSelectedEntityType == NorenConstants.EntityType.OFS) {
-			NorenStores.qwg.GetSLBMPositions(wtp, sSelectedEntityText, GlobalRequestNumber.ToString());
+			NorenStores.reqBroker.GetSLBMPositions(wtp, sSelectedEntityText, GlobalRequestNumber.ToString());
 		}
 	}
 

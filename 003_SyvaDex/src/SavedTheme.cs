@@ -10,7 +10,7 @@ public sealed class SavedTheme :IValueConverter
 {
     public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
     {
-        return EvleriaStores.Settings.GetSavedTheme();
+        return NorenStores.Settings.GetSavedTheme();
     }
     public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
     {

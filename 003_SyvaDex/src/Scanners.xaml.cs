@@ -1,4 +1,4 @@
-using EvleriaApi;
+using MilaBex;
 using System.Windows;
 using System.Windows.Controls;
 using SyreVex;
@@ -19,7 +19,7 @@ namespace SyvaDex
 
             _objScannersViewModel.AssigningWinObj(this);
         }
-        public static string RoleKey { get { return EvleriaConstants.UFT_ROLEKEY_NSCANNER; } }
+        public static string RoleKey { get { return NorenConstants.UFT_ROLEKEY_NSCANNER; } }
 
         private void Button_Click(object sender, RoutedEventArgs e)
         {
@@ -51,7 +51,7 @@ namespace SyvaDex
         {
             base.OnInvokeDockWindow(obj);
 
-            EvleriaStores.LriManager.GetScannerGroups();
+            NorenStores.LriManager.GetScannerGroups();
 
             if (obj == null || (obj != null && obj.Length == 0))
                 return;
@@ -66,7 +66,7 @@ namespace SyvaDex
 
             // The timer starts here only when the app has fully started. Otherwise activation or
             // layout restore starts it.
-            if (EvleriaStores.status == AppStatus.Started)
+            if (NorenStores.status == AppStatus.Started)
             {
                 _objScannersViewModel.StartScannerTimer();
             }

@@ -56,7 +56,7 @@ public sealed partial class ScannersHLWin : SyreVex.UFT_DockWindow {
 		base.OnInvokeDockWindow(actualDockingParams);
 
 		// Runs for every invocation, including ones with no parameters.
-		NorenStores.qws.ajcu();
+		NorenStores.userData.ajcu();
 
 		if(actualDockingParams == null || (actualDockingParams != null && actualDockingParams.Length == 0)) {
 			return;
@@ -74,7 +74,7 @@ public sealed partial class ScannersHLWin : SyreVex.UFT_DockWindow {
 
 		// Results load only when the application is Ready; otherwise the later activation handler
 		// triggers the load.
-		if(NorenStores.rdw == NorenConstants.AppStatus.Ready) {
+		if(NorenStores.AppStatus == NorenConstants.AppStatus.Ready) {
 			_viewModel.wvv();
 		}
 	}

@@ -8,11 +8,11 @@ using System.Windows;
 using DevExpress.Utils.Extensions;
 using DevExpress.Xpf.Core.DataEditorsInternal;
 using FontAwesome.Sharp;
-using EvleriaApi;
+using MilaBex;
 using SyreVex;
 using OmsProtos;
 using ProtoBuf;
-using static EvleriaApi.EvleriaConstants;
+using static MilaBex.NorenConstants;
 namespace SyvaDex
 {
     /// <summary>
@@ -51,9 +51,9 @@ namespace SyvaDex
         public ScannersViewModel()
         {
             EnabledExch = new List<string>();
-            EnabledExch.Add(EvleriaConstants.UFT_EXCHANGE_BSE);
-            EnabledExch.Add(EvleriaConstants.UFT_EXCHANGE_NSE);
-            EnabledExch.Add(EvleriaConstants.UFT_EXCHANGE_MCX);
+            EnabledExch.Add(NorenConstants.UFT_EXCHANGE_BSE);
+            EnabledExch.Add(NorenConstants.UFT_EXCHANGE_NSE);
+            EnabledExch.Add(NorenConstants.UFT_EXCHANGE_MCX);
             GroupList = new ObservableCollection<string>();
             cmdGetScannerDetails = new RelayCommand(CmdGetScannerDetails_Execute);
             TypesList = new ObservableCollection<string>();
@@ -355,10 +355,10 @@ namespace SyvaDex
             {
                 case UFT_COMMAND_SCANNER_NSE:
 
-                    TypesList.Add(EvleriaConstants.UFT_OPTION_CONTENT_ANALYSIS);
-                    TypesList.Add(EvleriaConstants.UFT_OPTION_CONTENT_TOP_20);
+                    TypesList.Add(NorenConstants.UFT_OPTION_CONTENT_ANALYSIS);
+                    TypesList.Add(NorenConstants.UFT_OPTION_CONTENT_TOP_20);
 
-                    dockwindowScanners.Caption = EvleriaConstants.UFT_MENU_SCANNERSNSE;
+                    dockwindowScanners.Caption = NorenConstants.UFT_MENU_SCANNERSNSE;
 
                     SelectedType = TypesList[0];
 
@@ -366,54 +366,54 @@ namespace SyvaDex
 
                 case UFT_COMMAND_SCANNER_MCX:
 
-                    TypesList.Add(EvleriaConstants.UFT_OPTION_CONTENT_MCXOI);
-                    TypesList.Add(EvleriaConstants.UFT_OPTION_CONTENT_MCXVOL);
+                    TypesList.Add(NorenConstants.UFT_OPTION_CONTENT_MCXOI);
+                    TypesList.Add(NorenConstants.UFT_OPTION_CONTENT_MCXVOL);
 
-                    dockwindowScanners.Caption = EvleriaConstants.UFT_MENU_SCANNERSMCX;
+                    dockwindowScanners.Caption = NorenConstants.UFT_MENU_SCANNERSMCX;
 
                     SelectedType = TypesList[0];
                     break;
 
                 case UFT_COMMAND_SCANNER_BSE:
 
-                    TypesList.Add(EvleriaConstants.UFT_OPTION_CONTENT_BSEOI);
-                    TypesList.Add(EvleriaConstants.UFT_OPTION_CONTENT_BSEVOL);
+                    TypesList.Add(NorenConstants.UFT_OPTION_CONTENT_BSEOI);
+                    TypesList.Add(NorenConstants.UFT_OPTION_CONTENT_BSEVOL);
 
-                    dockwindowScanners.Caption = EvleriaConstants.UFT_MENU_SCANNERSBSE;
+                    dockwindowScanners.Caption = NorenConstants.UFT_MENU_SCANNERSBSE;
 
                     SelectedType = TypesList[0];
                     break;
 
                 case UFT_COMMAND_SCANNER_INDEX:
 
-                    TypesList.Add(EvleriaConstants.UFT_OPTION_CONTENT_INDEX_ANALYSIS);
-                    TypesList.Add(EvleriaConstants.UFT_OPTION_CONTENT_INDEX_TOP_20);
+                    TypesList.Add(NorenConstants.UFT_OPTION_CONTENT_INDEX_ANALYSIS);
+                    TypesList.Add(NorenConstants.UFT_OPTION_CONTENT_INDEX_TOP_20);
 
-                    dockwindowScanners.Caption = EvleriaConstants.UFT_MENU_INDEXSCANNERS;
+                    dockwindowScanners.Caption = NorenConstants.UFT_MENU_INDEXSCANNERS;
 
                     SelectedType = TypesList[0];
                     break;
 
                 case UFT_COMMAND_SCANNER_CIRCUIT:
 
-                    TypesList.Add(EvleriaConstants.UFT_OPTION_CONTENT_UPPER_CIRCUIT);
-                    TypesList.Add(EvleriaConstants.UFT_OPTION_CONTENT_LOWER_CIRCUIT);
+                    TypesList.Add(NorenConstants.UFT_OPTION_CONTENT_UPPER_CIRCUIT);
+                    TypesList.Add(NorenConstants.UFT_OPTION_CONTENT_LOWER_CIRCUIT);
 
-                    dockwindowScanners.Caption = EvleriaConstants.UFT_MENU_CIRCUITSCANNERS;
+                    dockwindowScanners.Caption = NorenConstants.UFT_MENU_CIRCUITSCANNERS;
 
                     SelectedType = TypesList[0];
                     break;
 
                 case UFT_COMMAND_SCANNER_HOME:
 
-                    TypesList.Add(EvleriaConstants.UFT_OPTION_REALTIME_DATA);
-                    TypesList.Add(EvleriaConstants.UFT_OPTION_REALTIME_ADV_SR);
-                    TypesList.Add(EvleriaConstants.UFT_OPTION_REALTIME_ADV_SR_COEF);
-                    TypesList.Add(EvleriaConstants.UFT_OPTION_REALTIME_ADV_SR_COEF_MORE);
-                    TypesList.Add(EvleriaConstants.UFT_OPTION_REALTIME_REL_MOMENTUM);
-                    TypesList.Add(EvleriaConstants.UFT_OPTION_REALTIME_REL_MOMENTUM_NEG);
+                    TypesList.Add(NorenConstants.UFT_OPTION_REALTIME_DATA);
+                    TypesList.Add(NorenConstants.UFT_OPTION_REALTIME_ADV_SR);
+                    TypesList.Add(NorenConstants.UFT_OPTION_REALTIME_ADV_SR_COEF);
+                    TypesList.Add(NorenConstants.UFT_OPTION_REALTIME_ADV_SR_COEF_MORE);
+                    TypesList.Add(NorenConstants.UFT_OPTION_REALTIME_REL_MOMENTUM);
+                    TypesList.Add(NorenConstants.UFT_OPTION_REALTIME_REL_MOMENTUM_NEG);
 
-                    dockwindowScanners.Caption = EvleriaConstants.UFT_MENU_HOMESCANNERS;
+                    dockwindowScanners.Caption = NorenConstants.UFT_MENU_HOMESCANNERS;
 
                     SelectedType = TypesList[0];
 
@@ -421,15 +421,15 @@ namespace SyvaDex
 
                 case UFT_COMMAND_SCANNER_PIVOT:
 
-                    TypesList.Add(EvleriaConstants.UFT_OPTION_PIVOT_R3);
-                    TypesList.Add(EvleriaConstants.UFT_OPTION_PIVOT_R2);
-                    TypesList.Add(EvleriaConstants.UFT_OPTION_PIVOT_R1);
-                    TypesList.Add(EvleriaConstants.UFT_OPTION_PIVOT_PP);
-                    TypesList.Add(EvleriaConstants.UFT_OPTION_PIVOT_S1);
-                    TypesList.Add(EvleriaConstants.UFT_OPTION_PIVOT_S2);
-                    TypesList.Add(EvleriaConstants.UFT_OPTION_PIVOT_S3);
+                    TypesList.Add(NorenConstants.UFT_OPTION_PIVOT_R3);
+                    TypesList.Add(NorenConstants.UFT_OPTION_PIVOT_R2);
+                    TypesList.Add(NorenConstants.UFT_OPTION_PIVOT_R1);
+                    TypesList.Add(NorenConstants.UFT_OPTION_PIVOT_PP);
+                    TypesList.Add(NorenConstants.UFT_OPTION_PIVOT_S1);
+                    TypesList.Add(NorenConstants.UFT_OPTION_PIVOT_S2);
+                    TypesList.Add(NorenConstants.UFT_OPTION_PIVOT_S3);
 
-                    dockwindowScanners.Caption = EvleriaConstants.UFT_MENU_PIVOTSCANNERS;
+                    dockwindowScanners.Caption = NorenConstants.UFT_MENU_PIVOTSCANNERS;
 
                     SelectedType = TypesList[0];
                     break;
@@ -453,74 +453,74 @@ namespace SyvaDex
         {
             switch (type)
             {
-                case EvleriaConstants.UFT_OPTION_CONTENT_ANALYSIS:
-                    return EvleriaConstants.UFT_CMDSTR_GETANALYSIS;
+                case NorenConstants.UFT_OPTION_CONTENT_ANALYSIS:
+                    return NorenConstants.UFT_CMDSTR_GETANALYSIS;
 
-                case EvleriaConstants.UFT_OPTION_CONTENT_TOP_20:
-                    return EvleriaConstants.UFT_CMDSTR_GETTOP20;
+                case NorenConstants.UFT_OPTION_CONTENT_TOP_20:
+                    return NorenConstants.UFT_CMDSTR_GETTOP20;
 
-                case EvleriaConstants.UFT_OPTION_CONTENT_MCXOI:
-                    return EvleriaConstants.UFT_CMDSTR_GETMCXOI;
+                case NorenConstants.UFT_OPTION_CONTENT_MCXOI:
+                    return NorenConstants.UFT_CMDSTR_GETMCXOI;
 
-                case EvleriaConstants.UFT_OPTION_CONTENT_MCXVOL:
-                    return EvleriaConstants.UFT_CMDSTR_GETMCXVOL;
+                case NorenConstants.UFT_OPTION_CONTENT_MCXVOL:
+                    return NorenConstants.UFT_CMDSTR_GETMCXVOL;
 
-                case EvleriaConstants.UFT_OPTION_CONTENT_BSEOI:
-                    return EvleriaConstants.UFT_CMDSTR_GETBSEOI;
+                case NorenConstants.UFT_OPTION_CONTENT_BSEOI:
+                    return NorenConstants.UFT_CMDSTR_GETBSEOI;
 
-                case EvleriaConstants.UFT_OPTION_CONTENT_BSEVOL:
-                    return EvleriaConstants.UFT_CMDSTR_GETBSEVOL;
+                case NorenConstants.UFT_OPTION_CONTENT_BSEVOL:
+                    return NorenConstants.UFT_CMDSTR_GETBSEVOL;
 
-                case EvleriaConstants.UFT_OPTION_CONTENT_INDEX_ANALYSIS:
-                    return EvleriaConstants.UFT_CMDSTR_GETINDEXANALYSIS;
+                case NorenConstants.UFT_OPTION_CONTENT_INDEX_ANALYSIS:
+                    return NorenConstants.UFT_CMDSTR_GETINDEXANALYSIS;
 
-                case EvleriaConstants.UFT_OPTION_CONTENT_INDEX_TOP_20:
-                    return EvleriaConstants.UFT_CMDSTR_GETINDEXTOP20;
+                case NorenConstants.UFT_OPTION_CONTENT_INDEX_TOP_20:
+                    return NorenConstants.UFT_CMDSTR_GETINDEXTOP20;
 
-                case EvleriaConstants.UFT_OPTION_CONTENT_UPPER_CIRCUIT:
-                    return EvleriaConstants.UFT_CMDSTR_GETUPPERCIRCUIT;
+                case NorenConstants.UFT_OPTION_CONTENT_UPPER_CIRCUIT:
+                    return NorenConstants.UFT_CMDSTR_GETUPPERCIRCUIT;
 
-                case EvleriaConstants.UFT_OPTION_CONTENT_LOWER_CIRCUIT:
-                    return EvleriaConstants.UFT_CMDSTR_GETLOWERCIRCUIT;
+                case NorenConstants.UFT_OPTION_CONTENT_LOWER_CIRCUIT:
+                    return NorenConstants.UFT_CMDSTR_GETLOWERCIRCUIT;
 
-                case EvleriaConstants.UFT_OPTION_REALTIME_DATA:
-                    return EvleriaConstants.UFT_CMDSTR_GETREALTIMEDATA;
+                case NorenConstants.UFT_OPTION_REALTIME_DATA:
+                    return NorenConstants.UFT_CMDSTR_GETREALTIMEDATA;
 
-                case EvleriaConstants.UFT_OPTION_REALTIME_ADV_SR:
-                    return EvleriaConstants.UFT_CMDSTR_GETADVSR;
+                case NorenConstants.UFT_OPTION_REALTIME_ADV_SR:
+                    return NorenConstants.UFT_CMDSTR_GETADVSR;
 
-                case EvleriaConstants.UFT_OPTION_REALTIME_ADV_SR_COEF:
-                    return EvleriaConstants.UFT_CMDSTR_GETADVSR_COEF;
+                case NorenConstants.UFT_OPTION_REALTIME_ADV_SR_COEF:
+                    return NorenConstants.UFT_CMDSTR_GETADVSR_COEF;
 
-                case EvleriaConstants.UFT_OPTION_REALTIME_ADV_SR_COEF_MORE:
-                    return EvleriaConstants.UFT_CMDSTR_GETADVSR_COEF_MORE;
+                case NorenConstants.UFT_OPTION_REALTIME_ADV_SR_COEF_MORE:
+                    return NorenConstants.UFT_CMDSTR_GETADVSR_COEF_MORE;
 
-                case EvleriaConstants.UFT_OPTION_REALTIME_REL_MOMENTUM:
-                    return EvleriaConstants.UFT_CMDSTR_GETREL_MOMENTUM;
+                case NorenConstants.UFT_OPTION_REALTIME_REL_MOMENTUM:
+                    return NorenConstants.UFT_CMDSTR_GETREL_MOMENTUM;
 
-                case EvleriaConstants.UFT_OPTION_REALTIME_REL_MOMENTUM_NEG:
-                    return EvleriaConstants.UFT_CMDSTR_GETREL_MOMENTUM_NEG;
+                case NorenConstants.UFT_OPTION_REALTIME_REL_MOMENTUM_NEG:
+                    return NorenConstants.UFT_CMDSTR_GETREL_MOMENTUM_NEG;
 
-                case EvleriaConstants.UFT_OPTION_PIVOT_R3:
-                    return EvleriaConstants.UFT_CMDSTR_GETPIVOT_R3;
+                case NorenConstants.UFT_OPTION_PIVOT_R3:
+                    return NorenConstants.UFT_CMDSTR_GETPIVOT_R3;
 
-                case EvleriaConstants.UFT_OPTION_PIVOT_R2:
-                    return EvleriaConstants.UFT_CMDSTR_GETPIVOT_R2;
+                case NorenConstants.UFT_OPTION_PIVOT_R2:
+                    return NorenConstants.UFT_CMDSTR_GETPIVOT_R2;
 
-                case EvleriaConstants.UFT_OPTION_PIVOT_R1:
-                    return EvleriaConstants.UFT_CMDSTR_GETPIVOT_R1;
+                case NorenConstants.UFT_OPTION_PIVOT_R1:
+                    return NorenConstants.UFT_CMDSTR_GETPIVOT_R1;
 
-                case EvleriaConstants.UFT_OPTION_PIVOT_PP:
-                    return EvleriaConstants.UFT_CMDSTR_GETPIVOT_PP;
+                case NorenConstants.UFT_OPTION_PIVOT_PP:
+                    return NorenConstants.UFT_CMDSTR_GETPIVOT_PP;
 
-                case EvleriaConstants.UFT_OPTION_PIVOT_S1:
-                    return EvleriaConstants.UFT_CMDSTR_GETPIVOT_S1;
+                case NorenConstants.UFT_OPTION_PIVOT_S1:
+                    return NorenConstants.UFT_CMDSTR_GETPIVOT_S1;
 
-                case EvleriaConstants.UFT_OPTION_PIVOT_S2:
-                    return EvleriaConstants.UFT_CMDSTR_GETPIVOT_S2;
+                case NorenConstants.UFT_OPTION_PIVOT_S2:
+                    return NorenConstants.UFT_CMDSTR_GETPIVOT_S2;
 
-                case EvleriaConstants.UFT_OPTION_PIVOT_S3:
-                    return EvleriaConstants.UFT_CMDSTR_GETPIVOT_S3;
+                case NorenConstants.UFT_OPTION_PIVOT_S3:
+                    return NorenConstants.UFT_CMDSTR_GETPIVOT_S3;
             }
 
             return string.Empty;
@@ -545,7 +545,7 @@ namespace SyvaDex
             // selection fetches pass false so they do not re-request groups every cycle.
             if (showDialog == true && GroupList.Count == 0)
             {
-                EvleriaStores.LriManager.GetScannerGroups();
+                NorenStores.LriManager.GetScannerGroups();
 
             }
 
@@ -571,7 +571,7 @@ namespace SyvaDex
             // The state string sent with the request is the group and the request id joined by
             // '|'. The response handlers read the id back from the second field of the reply
             // message.
-            EvleriaApi.ReqBroker.SendGetScannerDetailsRequest(Exchange, fields,OnScannerBaseResponse, SelectedGroup +"|" + reqId);
+            MilaBex.ReqBroker.SendGetScannerDetailsRequest(Exchange, fields,OnScannerBaseResponse, SelectedGroup +"|" + reqId);
 
             // A scanner constant holding two parts, such as "A|B", gives a primary command A and a
             // secondary command B. B is kept in null_scanner and is sent only after the primary
@@ -591,7 +591,7 @@ namespace SyvaDex
         {
             if (string.IsNullOrEmpty(SelectedGroup))
             {
-                UFT_Helper.ShowCustomMessageBox(null, EvleriaStrings.UFT_NOTIFICATION_ITEMTYPE, EvleriaConstants.UFT_APP_DISPLAYNAME, EvleriaConstants.IconType.Information);
+                UFT_Helper.ShowCustomMessageBox(null, EvleriaStrings.UFT_NOTIFICATION_ITEMTYPE, NorenConstants.UFT_APP_DISPLAYNAME, NorenConstants.IconType.Information);
                 return false;
             }
             return true;
@@ -606,9 +606,9 @@ namespace SyvaDex
                 return;
 
             GroupList.Clear();
-            if(EvleriaStores.LriManager.ScanerGroup.ContainsKey(exch))
+            if(NorenStores.LriManager.ScanerGroup.ContainsKey(exch))
             {
-                foreach (var item in EvleriaStores.LriManager.ScanerGroup[exch])
+                foreach (var item in NorenStores.LriManager.ScanerGroup[exch])
                 {
                     GroupList.Add(item);
                 }
@@ -679,7 +679,7 @@ namespace SyvaDex
                         // The secondary request takes a new id, so any late primary rows that
                         // still carry the old id are ignored from now on.
                         reqId = (++ReqCount).ToString();
-                        EvleriaApi.ReqBroker.SendGetScannerDetailsRequest(Exchange, null_scanner, OnScannerSecondaryResponse, SelectedGroup + "|" + reqId);
+                        MilaBex.ReqBroker.SendGetScannerDetailsRequest(Exchange, null_scanner, OnScannerSecondaryResponse, SelectedGroup + "|" + reqId);
                     }
                     else
                     {

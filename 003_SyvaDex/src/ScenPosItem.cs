@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using SyreVex;
 using NorenRTD;
-using SyvaDex.CALVERIX_Stores;
+using SyvaDex.UFT_Stores;
 
 namespace SyvaDex
 {

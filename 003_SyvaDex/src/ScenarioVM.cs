@@ -24,7 +24,7 @@ using static MilaBex.CacheControl;
 using NorenExtension.PowGrid;
 using DevExpress.Xpf.Ribbon;
 using OmsProtos;
-using SyvaDex.CALVERIX_Stores;
+using SyvaDex.UFT_Stores;
 using SyvaDex.CALVERIX_Stores.Data.Model;
 
 namespace SyvaDex

@@ -31,7 +31,7 @@ public sealed partial class ScenarioWin : UFT_DockWindow
         object[] h)
     {
         base.OnInvokeDockWindow(h);
-        if (NorenStores.rdw == MilaBex.NorenConstants.AppStatus.LoggedIn)
+        if (NorenStores.AppStatus == MilaBex.NorenConstants.AppStatus.LoggedIn)
         {
             if (ViewModel != null)
             {
@@ -86,7 +86,7 @@ public sealed partial class ScenarioWin : UFT_DockWindow
 
     void StartScenario()
     {
-        NorenStores.qxo.sok = true;
+        NorenStores.obavvaStore.sok = true;
         // wzg starts only while wzv is false, while wzh always starts.
         if (!ViewModel.wzv)
         {
@@ -109,9 +109,9 @@ public sealed partial class ScenarioWin : UFT_DockWindow
         ViewModel.wzg.Stop();
         ViewModel.wzh.Stop();
         ViewModel.xak();
-        NorenStores.qxo.sok = false;
+        NorenStores.obavvaStore.sok = false;
 
-        NorenStores.qxo.sou();
+        NorenStores.obavvaStore.sou();
     }
     //-------------------------------------------------------------------------------------------
     private void LimitsGrid_Initialized(
@@ -133,7 +133,7 @@ public sealed partial class ScenarioWin : UFT_DockWindow
             return;
         }
 
-        if (NorenStores.qws.ajdt(
+        if (NorenStores.userData.ajdt(
             ViewModel.SelectedPosItem.Position.ExchSeg))
         {
             UFT_Invoker.acod(

@@ -132,7 +132,7 @@ namespace SyvaDex
             var strmsg = string.Empty;
             if (selRows == null || selRows.Count == 0)
             {
-                UFT_Helper.ShowOKMsgBox(App.RootWin, "Selection Error", "Please Select Alerts to Delete!", NorenConstants.IconType.Error);
+                UFT_Helper.ShowOKMsgBox(App.MainWindow, "Selection Error", "Please Select Alerts to Delete!", NorenConstants.IconType.Error);
                 return;
             }
 
@@ -148,7 +148,7 @@ namespace SyvaDex
                 strmsg = "Are you sure, You want to Delete Selected Scrip Alert Users ?";
             }
 
-            var res = UFT_Helper.ShowOKMsgBox(App.RootWin, "Delete Alert User ?", strmsg,
+            var res = UFT_Helper.ShowOKMsgBox(App.MainWindow, "Delete Alert User ?", strmsg,
                  NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, true);
             // Only a return value of 1 from the Yes/No box goes ahead with the delete.
             if (res != 1)
@@ -235,7 +235,7 @@ namespace SyvaDex
                 {
                     if (!File.Exists(filePath))
                     {
-                        UFT_Helper.LogMessage("File Doesnot Exists " + filePath + ".");
+                        UFT_Helper.ShowLogMessage("File Doesnot Exists " + filePath + ".");
                         return;
                     }
 
@@ -252,7 +252,7 @@ namespace SyvaDex
                 string[] filePaths = Directory.GetFiles(selectedDirectory, @"*.csv");
                 if (filePaths == null || filePaths.Length == 0)
                 {
-                    UFT_Helper.LogMessage("No .Csv Files exists in the given folder");
+                    UFT_Helper.ShowLogMessage("No .Csv Files exists in the given folder");
                     return;
                 }
                 AlertUserUpdate(filePath);
@@ -289,7 +289,7 @@ namespace SyvaDex
                         }
                         catch (Exception ex)
                         {
-                            UFT_Helper.LogMessage(" Columns/fields are not following the given format, Kindly recheck ");
+                            UFT_Helper.ShowLogMessage(" Columns/fields are not following the given format, Kindly recheck ");
                         }
                     }
                 }
@@ -317,12 +317,12 @@ namespace SyvaDex
             List<string> items = line.Split(',').ToList();
             if (items.Count < 5)
             {
-                UFT_Helper.LogMessage("All fields are not provided, Kindly recheck");
+                UFT_Helper.ShowLogMessage("All fields are not provided, Kindly recheck");
                 return false;
             }
             else if(items.Count > 10)
             {
-                UFT_Helper.LogMessage("All fields are not provided, Kindly recheck");
+                UFT_Helper.ShowLogMessage("All fields are not provided, Kindly recheck");
                 return false;
             }
 
@@ -331,28 +331,28 @@ namespace SyvaDex
             if (mktItem == null)
             {
                 var scripNmae = string.Format($"{items[0]}|{items[1]}");
-                UFT_Helper.LogMessage("Invalid Exchange|TradingSymbol : " + scripNmae + ". Provide correct scrip fields");
+                UFT_Helper.ShowLogMessage("Invalid Exchange|TradingSymbol : " + scripNmae + ". Provide correct scrip fields");
                 return false;
             }
 
             // Scrips whose OptionType is "XX" are rejected before the alert name is checked.
             if (mktItem?.ScripInfo?.OptionType == "XX")
             {
-                UFT_Helper.LogMessage("OutOfSubscription Items are not Supported for Alert");
+                UFT_Helper.ShowLogMessage("OutOfSubscription Items are not Supported for Alert");
                 return false;
             }
 
             if (!SupportedAlert.Contains(items[2]))
             {
                 var alertNmae = string.Format($"{items[2] ?? string.Empty}");
-                UFT_Helper.LogMessage("AlertName : " + alertNmae + ". Provide correct scrip fields");
+                UFT_Helper.ShowLogMessage("AlertName : " + alertNmae + ". Provide correct scrip fields");
                 return false;
             }
 
             if ((items[4] != "DAY") && (items[4] != "GTT"))
             {
                 var valid = string.Format($"{items[4] ?? string.Empty}");
-                UFT_Helper.LogMessage("Validity : " + valid + ". Provide correct scrip fields");
+                UFT_Helper.ShowLogMessage("Validity : " + valid + ". Provide correct scrip fields");
                 return false;
             }
 
@@ -370,14 +370,14 @@ namespace SyvaDex
                 if ((items[3] != "CROSSABOVE") && (items[3] != "CROSSBELOW"))
                 {
                     var cond = string.Format($"{items[3] ?? string.Empty}");
-                    UFT_Helper.LogMessage("Condition : " + cond + ". Provide correct scrip fields");
+                    UFT_Helper.ShowLogMessage("Condition : " + cond + ". Provide correct scrip fields");
                     return false;
                 }
             }
 
             if (items[2] == "FUTUREOIALERT" && !DataValidator.ValidateValueForMktItem(items[5], mktItem.ScripInfo))
             {
-                UFT_Helper.LogMessage("Not a Valid Trigger Value");
+                UFT_Helper.ShowLogMessage("Not a Valid Trigger Value");
                 return false;
             }
 
@@ -394,7 +394,7 @@ namespace SyvaDex
                 {
                     if (!DataValidator.ValidateValueForMktItem(items[5], mktItem.ScripInfo))
                     {
-                        UFT_Helper.LogMessage("Not a Valid Trigger Value");
+                        UFT_Helper.ShowLogMessage("Not a Valid Trigger Value");
                         return false;
                     }
                     // This second check logs nothing of its own when it fails.
@@ -408,7 +408,7 @@ namespace SyvaDex
             {
                 if (!DataValidator.ValidateValueForMktItem(items[5]))
                 {
-                    UFT_Helper.LogMessage("Not a Valid Trigger Value");
+                    UFT_Helper.ShowLogMessage("Not a Valid Trigger Value");
                     return false;
                 }
             }
@@ -422,7 +422,7 @@ namespace SyvaDex
             {
                 if (NorenStores.UserStore.WsUserInfo(items[9]) == null)
                 {
-                    UFT_Helper.LogMessage("Invalid User Id ! " + items[9]);
+                    UFT_Helper.ShowLogMessage("Invalid User Id ! " + items[9]);
                     return false;
                 }
             }
@@ -703,7 +703,7 @@ namespace SyvaDex
                 OiCreation oiCreate = msg as OiCreation;
                 if (isFrmLocal)
                 {
-                    UFT_Helper.LogMessage("Alert Users updated = " + ScripAlertList.Count.ToString(), "Creation Status", NorenConstants.LogMsgType.NormalLog);
+                    UFT_Helper.ShowLogMessage("Alert Users updated = " + ScripAlertList.Count.ToString(), "Creation Status", NorenConstants.LogMsgType.NormalLog);
                     EnableRefreshButton = true;
                     return;
                 }
@@ -729,7 +729,7 @@ namespace SyvaDex
                     {
                         messgae = messgae + ". OiId = " + stat.OiId;
                     }
-                    UFT_Helper.LogMessage(messgae,"Creation Status", NorenConstants.LogMsgType.NormalLog);
+                    UFT_Helper.ShowLogMessage(messgae,"Creation Status", NorenConstants.LogMsgType.NormalLog);
                     
                 }
 
@@ -757,7 +757,7 @@ namespace SyvaDex
                     {
                         message = message + ". OiId = " + stat.OiId;
                     }
-                    UFT_Helper.LogMessage(message, "Creation Status", NorenConstants.LogMsgType.NormalLog);
+                    UFT_Helper.ShowLogMessage(message, "Creation Status", NorenConstants.LogMsgType.NormalLog);
                     
                 }
 

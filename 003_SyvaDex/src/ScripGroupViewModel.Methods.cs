@@ -7,9 +7,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using static MilaBex.NorenConstants;
-using static SyvaDex.FullQuote;
-using static SyvaDex.UFT_Stores;
-using static SyvaDex.View.UFT_RequestWin;
+using SyvaDex.UFT_Stores;
 
 
 namespace SyvaDex;

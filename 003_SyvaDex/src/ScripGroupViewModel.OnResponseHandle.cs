@@ -6,7 +6,6 @@ using System;
 using OmsProtos;
 using SyreVex;
 using System.Windows;
-using SyvaDex.UtilServices;
 
 namespace SyvaDex
 {

@@ -6,7 +6,6 @@ using ProtoBuf;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using SyvaDex.UtilServices;
 
 namespace SyvaDex
 {

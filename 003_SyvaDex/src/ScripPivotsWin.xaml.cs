@@ -11,10 +11,9 @@ using SyvaDex.UFT_Stores;
 #nullable disable
 namespace SyvaDex
 {
-  public sealed class ScripPivotsWin : WindowBase, IComponentConnector
+  public sealed partial class ScripPivotsWin : WindowBase, IComponentConnector
   {
     public ScripPivotsViewModel ScripsPivotVm;
-    private bool _contentLoaded;
 
     public ScripPivotsWin()
     {
@@ -41,20 +40,5 @@ namespace SyvaDex
       this.ScripsPivotVm.MwItem = old;
       NorenStores.mobj_vendor.GetPivotData(marketWatchItem.Exchange, marketWatchItem.Trading_Symbol, isCashSegment, new OnResponse(this.ScripsPivotVm.HandlePivotResponse));
     }
-
-    [GeneratedCode("PresentationBuildTasks", "10.0.8.0")]
-    [DebuggerNonUserCode]
-    public void InitializeComponent()
-    {
-      if (this._contentLoaded)
-        return;
-      this._contentLoaded = true;
-      Application.LoadComponent((object) this, new Uri("ScripPivotsWin/ScripPivotsWin.xaml", UriKind.Relative));
-    }
-
-    [GeneratedCode("PresentationBuildTasks", "10.0.8.0")]
-    [DebuggerNonUserCode]
-    [EditorBrowsable(EditorBrowsableState.Never)]
-    void IComponentConnector.Connect(int connectionId, object target) => this._contentLoaded = true;
   }
 }

@@ -11,7 +11,6 @@ using MilaBex;
 using SyvaDex.UFT_Stores;
 
 using static MilaBex.NorenConstants;
-using static SyreVex.SyreVexConstants;
 
 namespace SyvaDex
 {
@@ -106,7 +105,7 @@ namespace SyvaDex
 				if (Equals(_currentScrip, value)) return;
 				_currentScrip = value;
 
-				Notify(nameof(CurrentScrip));
+				OnPropertyChanged(nameof(CurrentScrip));
 			}
 		}
 
@@ -118,7 +117,7 @@ namespace SyvaDex
 				if (String.Equals(_winTitle, value, StringComparison.Ordinal)) return;
 				_winTitle = value;
 
-				Notify(nameof(winTitle));
+				OnPropertyChanged(nameof(winTitle));
 			}
 		}
 
@@ -130,7 +129,7 @@ namespace SyvaDex
 				if (String.Equals(_compNameSymName, value, StringComparison.Ordinal)) return;
 				_compNameSymName = value;
 
-				Notify(nameof(CompNameSymName));
+				OnPropertyChanged(nameof(CompNameSymName));
 			}
 		}
 
@@ -142,7 +141,7 @@ namespace SyvaDex
 				if (Equals(_scripProps, value)) return;
 				_scripProps = value;
 
-				Notify(nameof(scripProps));
+				OnPropertyChanged(nameof(scripProps));
 			}
 		}
 
@@ -154,7 +153,7 @@ namespace SyvaDex
 				if (_visTabConsol == value) return;
 				_visTabConsol = value;
 
-				Notify(nameof(visTabConsol));
+				OnPropertyChanged(nameof(visTabConsol));
 			}
 		}
 
@@ -166,7 +165,7 @@ namespace SyvaDex
 				if (_visTabCompInfo == value) return;
 				_visTabCompInfo = value;
 
-				Notify(nameof(visTabCompInfo));
+				OnPropertyChanged(nameof(visTabCompInfo));
 			}
 		}
 
@@ -178,7 +177,7 @@ namespace SyvaDex
 				if (_heightTimLine == value) return;
 				_heightTimLine = value;
 
-				Notify(nameof(dheightTimLine));
+				OnPropertyChanged(nameof(dheightTimLine));
 			}
 		}
 
@@ -190,7 +189,7 @@ namespace SyvaDex
 				if (_heightMargins == value) return;
 				_heightMargins = value;
 
-				Notify(nameof(dheightMargins));
+				OnPropertyChanged(nameof(dheightMargins));
 			}
 		}
 
@@ -202,7 +201,7 @@ namespace SyvaDex
 				if (Equals(_memInfo, value)) return;
 				_memInfo = value;
 
-				Notify(nameof(memInfo));
+				OnPropertyChanged(nameof(memInfo));
 			}
 		}
 
@@ -214,7 +213,7 @@ namespace SyvaDex
 				if (String.Equals(_abtComp, value, StringComparison.Ordinal)) return;
 				_abtComp = value;
 
-				Notify(nameof(abtComp));
+				OnPropertyChanged(nameof(abtComp));
 			}
 		}
 
@@ -226,7 +225,7 @@ namespace SyvaDex
 				if (String.Equals(_scripSector, value, StringComparison.Ordinal)) return;
 				_scripSector = value;
 
-				Notify(nameof(scripSector));
+				OnPropertyChanged(nameof(scripSector));
 			}
 		}
 
@@ -238,7 +237,7 @@ namespace SyvaDex
 				if (String.Equals(_scripEvSales, value, StringComparison.Ordinal)) return;
 				_scripEvSales = value;
 
-				Notify(nameof(scripEvSales));
+				OnPropertyChanged(nameof(scripEvSales));
 			}
 		}
 
@@ -250,7 +249,7 @@ namespace SyvaDex
 				if (String.Equals(_scripFaceVal, value, StringComparison.Ordinal)) return;
 				_scripFaceVal = value;
 
-				Notify(nameof(scripFaceVal));
+				OnPropertyChanged(nameof(scripFaceVal));
 			}
 		}
 
@@ -262,7 +261,7 @@ namespace SyvaDex
 				if (String.Equals(_scripDivYeild, value, StringComparison.Ordinal)) return;
 				_scripDivYeild = value;
 
-				Notify(nameof(scripDivYeild));
+				OnPropertyChanged(nameof(scripDivYeild));
 			}
 		}
 
@@ -274,7 +273,7 @@ namespace SyvaDex
 				if (String.Equals(_Y1_hdr, value, StringComparison.Ordinal)) return;
 				_Y1_hdr = value;
 
-				Notify(nameof(Y1hdr));
+				OnPropertyChanged(nameof(Y1hdr));
 			}
 		}
 
@@ -286,7 +285,7 @@ namespace SyvaDex
 				if (String.Equals(_Y2_hdr, value, StringComparison.Ordinal)) return;
 				_Y2_hdr = value;
 
-				Notify(nameof(Y2hdr));
+				OnPropertyChanged(nameof(Y2hdr));
 			}
 		}
 
@@ -298,7 +297,7 @@ namespace SyvaDex
 				if (_bIsOFSScrip == value) return;
 				_bIsOFSScrip = value;
 
-				Notify(nameof(bIsOFSScrip));
+				OnPropertyChanged(nameof(bIsOFSScrip));
 			}
 		}
 
@@ -310,7 +309,7 @@ namespace SyvaDex
 				if (_chkFinanc == value) return;
 				_chkFinanc = value;
 
-				Notify(nameof(chkFinanc));
+				OnPropertyChanged(nameof(chkFinanc));
 			}
 		}
 
@@ -322,7 +321,7 @@ namespace SyvaDex
 				if (_chkFundmntl == value) return;
 				_chkFundmntl = value;
 
-				Notify(nameof(chkFundmntl));
+				OnPropertyChanged(nameof(chkFundmntl));
 			}
 		}
 
@@ -334,7 +333,7 @@ namespace SyvaDex
 				if (Equals(_comboAccrdSrc, value)) return;
 				_comboAccrdSrc = value;
 
-				Notify(nameof(comboAccrdSrc));
+				OnPropertyChanged(nameof(comboAccrdSrc));
 			}
 		}
 
@@ -346,7 +345,7 @@ namespace SyvaDex
 				if (Equals(_AccordDataList, value)) return;
 				_AccordDataList = value;
 
-				Notify(nameof(AccordDataList));
+				OnPropertyChanged(nameof(AccordDataList));
 			}
 		}
 
@@ -358,7 +357,7 @@ namespace SyvaDex
 				if (Equals(_cmdRadioBtn, value)) return;
 				_cmdRadioBtn = value;
 
-				Notify(nameof(cmdRadioBtn));
+				OnPropertyChanged(nameof(cmdRadioBtn));
 			}
 		}
 
@@ -374,7 +373,7 @@ namespace SyvaDex
 
 				if (value != null) {
 					_selCmboItem = value;
-					Notify(nameof(selCmboItem));
+					OnPropertyChanged(nameof(selCmboItem));
 
 					// Rows from every statement type share one grid. This filter keeps only rows
 					// whose Accordion_Title column equals the selected combo text.

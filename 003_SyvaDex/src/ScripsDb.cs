@@ -4,12 +4,12 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
-using System.Data.SQLite;
 using System.Globalization;
 using System.Linq;
 using System.Text;
 using SyvaDex.UFT_Stores;
 using static MilaBex.UFT_Convertor;
+using System.Data.SQLite;
 
 namespace SyvaDex
 {

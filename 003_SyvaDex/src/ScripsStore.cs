@@ -1,4 +1,4 @@
-using EvleriaApi;
+using MilaBex;
 using SyreVex;
 using OmsProtos;
 using System;
@@ -45,7 +45,7 @@ namespace SyvaDex
 
 			try
 			{
-				LoginPrefPage.pla++;
+				LoginPrefPage.SelectedExchangeDownloadCount++;
 
 				// Updates missing the payload, segment or token cannot form a key, so they are
 				// logged and dropped before any counter other than pla changes.
@@ -98,9 +98,9 @@ namespace SyvaDex
 
 					// Updating an existing scrip only counts toward pkz when plb is set, whereas a
 					// new scrip always counts.
-					if (LoginPrefPage.plb)
+					if (LoginPrefPage.WaitDone)
 					{
-						LoginPrefPage.pkz++;
+						LoginPrefPage.DownloadCount++;
 					}
 				}
 				else
@@ -112,7 +112,7 @@ namespace SyvaDex
 					{ return; }
 
 					ExchScrips.Add(Key, new ScripData(Updates.Scripupdate, Updates.ExchSeg, Updates.Token));
-					LoginPrefPage.pkz++;
+					LoginPrefPage.DownloadCount++;
 				}
 
 				// Any accepted add, change or delete marks the cache for the next save; early
@@ -121,7 +121,7 @@ namespace SyvaDex
 			}
 			catch (Exception ex)
 			{
-				UFT_Helper.acmb(ex);
+				UFT_Helper.LogException(ex);
 				UFT_Helper.acma(Localizer.cor(-184508770) + Updates.ExchSeg + "|" + Updates.Token + Localizer.cor(-184508761) + ex.Message);
 			}
 		}
@@ -137,7 +137,7 @@ namespace SyvaDex
 			{
 				Scripdetails update = Updates[i];
 				UpdateMarketFeed(update, false);
-				EvleriaStores.qxj.quu(update);
+				NorenStores.norenLinkStore.quu(update);
 			}
 		}
 
@@ -146,9 +146,9 @@ namespace SyvaDex
 			ExchScrips.Remove(Key);
 
 			// The counter floors at zero, so repeated removals cannot drive it negative.
-			if (LoginPrefPage.pkz > 0)
+			if (LoginPrefPage.DownloadCount > 0)
 			{
-				LoginPrefPage.pkz--;
+				LoginPrefPage.DownloadCount--;
 			}
 		}
 
@@ -160,7 +160,7 @@ namespace SyvaDex
 		{
 			List<string> NotFoundScrips = new List<string>();
 			Dictionary<string, int> exchCounts = new Dictionary<string, int>();
-			PerfMonitor.utr(Localizer.cor(-184508856));
+			PerfMonitor.PerfStart(Localizer.cor(-184508856));
 
 			try
 			{
@@ -168,7 +168,7 @@ namespace SyvaDex
 				Dictionary<string, MarketWatchItem> NewByExchTSym = new Dictionary<string, MarketWatchItem>();
 				Dictionary<string, List<MarketWatchItem>> NewByPeerKey = new Dictionary<string, List<MarketWatchItem>>();
 
-				EvleriaStores.qwv.zha(Localizer.cor(-184478019));
+				NorenStores.scripsDb.zha(Localizer.cor(-184478019));
 
 				foreach (KeyValuePair<string, ScripData> entry in ExchScrips)
 				{
@@ -183,7 +183,7 @@ namespace SyvaDex
 
 					// Scrips of exchanges that the check rejects stay in ExchScrips but get no
 					// index entry and no count.
-					if (!EvleriaStores.qws.ajcy(entry.Value.Exchange))
+					if (!NorenStores.userData.ajcy(entry.Value.Exchange))
 					{
 						continue;
 					}
@@ -221,11 +221,11 @@ namespace SyvaDex
 					}
 
 					exchCounts[entry.Value.Exchange]++;
-					EvleriaStores.qwv.xyd(item);
+					NorenStores.scripsDb.xyd(item);
 				}
 
-				EvleriaStores.qwv.zha(Localizer.cor(-184478140));
-				EvleriaStores.qwv.xye();
+				NorenStores.scripsDb.zha(Localizer.cor(-184478140));
+				NorenStores.scripsDb.xye();
 
 				// Frozen dictionaries are read-only after this point; changes wait for the next
 				// rebuild.
@@ -247,7 +247,7 @@ namespace SyvaDex
 				// and the rest see 0 and keep their old time.
 				foreach (var exchCount in exchCounts)
 				{
-					if (EvleriaStores.qxq.poo.TryGetValue(exchCount.Key, out var gridData))
+					if (NorenStores.loginWindowViewModel.poo.TryGetValue(exchCount.Key, out var gridData))
 					{
 						gridData.Count = exchCount.Value;
 						SetExchDwnldInfo(exchCount.Key, exchCount.Value, true);
@@ -257,10 +257,10 @@ namespace SyvaDex
 			catch (Exception ex)
 			{
 				UFT_Helper.acma(Localizer.cor(-184508834));
-				UFT_Helper.acmb(ex);
+				UFT_Helper.LogException(ex);
 			}
 
-			PerfMonitor.uts(Localizer.cor(-184508856));
+			PerfMonitor.PerfStop(Localizer.cor(-184508856));
 		}
 
 		public static bool UpdateMarketFeed(Scripdetails Updates, bool IsLoaded)
@@ -334,7 +334,7 @@ namespace SyvaDex
 			}
 			catch (Exception ex)
 			{
-				UFT_Helper.acmb(ex);
+				UFT_Helper.LogException(ex);
 				UFT_Helper.acma(Localizer.cor(-184508893) + Updates.Token);
 
 				return false;
@@ -397,7 +397,7 @@ namespace SyvaDex
 				if (ExchScrips.Count == 0)
 				{ return; }
 
-				PerfMonitor.utr(Localizer.cor(-184508480));
+				PerfMonitor.PerfStart(Localizer.cor(-184508480));
 
 				var filePath = Path.Combine(UFTConstants.aavh, UFTConstants.aawc);
 
@@ -416,14 +416,14 @@ namespace SyvaDex
 							writer.WriteLine(JsonSerializer.Serialize(entry, options));
 						}
 
-						PerfMonitor.uts(Localizer.cor(-184508480));
+						PerfMonitor.PerfStop(Localizer.cor(-184508480));
 					}
 				}
 			}
 			catch (Exception ex)
 			{
 				UFT_Helper.acma(Localizer.cor(-184508461));
-				UFT_Helper.acmb(ex);
+				UFT_Helper.LogException(ex);
 			}
 		}
 
@@ -440,14 +440,14 @@ namespace SyvaDex
 				{ return; }
 
 				// Load Exch download times
-				string dwnldInfoJson = EvleriaStores.qwq.yau(UFTConstants.aaxb, string.Empty);
+				string dwnldInfoJson = NorenStores.settingsStore.GetValue(UFTConstants.aaxb, string.Empty);
 
 				if (!string.IsNullOrEmpty(dwnldInfoJson))
 				{
-					UFT_Helper.acmd<Dictionary<string, ExchDwnldInfo>>(dwnldInfoJson, ref ExchDwnldInfos);
+					UFT_Helper.TryDeserailizeString<Dictionary<string, ExchDwnldInfo>>(dwnldInfoJson, ref ExchDwnldInfos);
 				}
 
-				PerfMonitor.utr(Localizer.cor(-184508417));
+				PerfMonitor.PerfStart(Localizer.cor(-184508417));
 
 				JsonSerializerOptions options = new(); options.WriteIndented = false;
 
@@ -463,19 +463,19 @@ namespace SyvaDex
 						ExchScrips[entry.Key] = entry.Value;
 					}
 
-					PerfMonitor.uts(Localizer.cor(-184508417));
+					PerfMonitor.PerfStop(Localizer.cor(-184508417));
 
-					EvleriaStores.rds.ryn.plw();
+					NorenStores.NorenWindows.loginPrefPage.plw();
 				}
 			}
 			catch (Exception ex)
 			{
 				UFT_Helper.acma(Localizer.cor(-184508530));
-				UFT_Helper.acmb(ex);
+				UFT_Helper.LogException(ex);
 			}
 
 			// Runs whether the load succeeded, failed or found no file.
-			EvleriaStores.rds.ryi.pmq();
+			NorenStores.NorenWindows.loginWindow.HideLoaderCtrl();
 		}
 
 		/// <summary>
@@ -650,7 +650,7 @@ namespace SyvaDex
 		{
 			if (FullyLoaded)
 			{
-				var key = EvleriaStores.qww.xyd(Exchange, InsType, DispName, Grp, Expiry, OptionType);
+				var key = NorenStores.orderScripsDb.xyd(Exchange, InsType, DispName, Grp, Expiry, OptionType);
 
 				FeedScripWatcher.nqn.TryGetValue(key, out var found);
 				return found;
@@ -669,7 +669,7 @@ namespace SyvaDex
 			}
 			else
 			{
-				retrow = GetByTokenKey(EvleriaStores.qwv.xyd(Exchange, InsType, DispName, Grp, Expiry, OptionType));
+				retrow = GetByTokenKey(NorenStores.scripsDb.xyd(Exchange, InsType, DispName, Grp, Expiry, OptionType));
 				DerivativeCache.Add(Key, retrow);
 				return retrow;
 			}
@@ -691,7 +691,7 @@ namespace SyvaDex
 					return Found;
 				}
 
-				var Found1 = EvleriaStores.qwv.xyd(Exch, Symbol);
+				var Found1 = NorenStores.scripsDb.xyd(Exch, Symbol);
 				
 				if (Found1 == null || Found1.Count==0)
 				{

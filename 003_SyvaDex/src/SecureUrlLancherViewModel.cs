@@ -130,7 +130,7 @@ public sealed class SecureUrlLancherViewModel : BaseViewModel
         string logMsg = NorenStores.Languages.Get(130) + Title + " - " + userId;
         string uLink = string.Empty;
 
-        UFT_Helper.LogMessage(logMsg, string.Empty, NorenConstants.LogMsgType.Alert);
+        UFT_Helper.ShowLogMessage(logMsg, string.Empty, NorenConstants.LogMsgType.Alert);
 
         //Xfin
         if (SecureUrlMode == 0)
@@ -158,7 +158,7 @@ public sealed class SecureUrlLancherViewModel : BaseViewModel
             string spdId = NorenStores.ClientOptions.GetSpId();
             if (string.IsNullOrEmpty(apiKey) || string.IsNullOrEmpty(spdId))
             {
-                UFT_Helper.LogMessage("Authentication keys are required, contact Administrator.", "Launch link", NorenConstants.LogMsgType.Error);
+                UFT_Helper.ShowLogMessage("Authentication keys are required, contact Administrator.", "Launch link", NorenConstants.LogMsgType.Error);
                 return;
             }
 
@@ -178,7 +178,7 @@ public sealed class SecureUrlLancherViewModel : BaseViewModel
             if (string.IsNullOrEmpty(nseClientId) || string.IsNullOrEmpty(bseClientId) || string.IsNullOrEmpty(mcxClientId)
                 || string.IsNullOrEmpty(uLink))
             {
-                UFT_Helper.LogMessage("Authentication keys are required, contact Administrator.", "Launch link", NorenConstants.LogMsgType.Error);
+                UFT_Helper.ShowLogMessage("Authentication keys are required, contact Administrator.", "Launch link", NorenConstants.LogMsgType.Error);
                 return;
             }
 
@@ -232,7 +232,7 @@ public sealed class SecureUrlLancherViewModel : BaseViewModel
             }
             else
             {
-                UFT_Helper.LogMessage("Failed to get OTP. Please retry.", "Launch link", NorenConstants.LogMsgType.Alert);
+                UFT_Helper.ShowLogMessage("Failed to get OTP. Please retry.", "Launch link", NorenConstants.LogMsgType.Alert);
             }
             return;
         });

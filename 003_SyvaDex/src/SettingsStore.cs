@@ -41,7 +41,7 @@ namespace SyvaDex
                              object defaultValue)
         {
             // A null value is dropped without writing anything, so a null-conditional source such
-            // as NorenStores.qxr?.IsRibonMin leaves the stored value unchanged rather than
+            // as NorenStores.mainWindowViewModel?.IsRibonMin leaves the stored value unchanged rather than
             // resetting it to the default.
             if (value == null)
             {
@@ -55,7 +55,7 @@ namespace SyvaDex
 
             // Both the value and the default are stored as strings. defaultValue must not be null,
             // because ToString is called on it.
-            UFT_SettingStore.actt(key,
+            UFT_SettingStore.SaveSetting(key,
                                   value.ToString(),
                                   defaultValue.ToString());
         }
@@ -63,7 +63,7 @@ namespace SyvaDex
         public string GetValue(string key,
                                string defaultValue)
         {
-            SettingsItem settingsItem = UFT_SettingStore.actt(key,
+            SettingsItem settingsItem = UFT_SettingStore.GetSetting(key,
                                                               false);
 
             if (settingsItem == null)
@@ -93,7 +93,7 @@ namespace SyvaDex
         public string GetThemeValue(string key,
                                     string defaultValue)
         {
-            SettingsItem settingsItem = UFT_SettingStore.actt(key,
+            SettingsItem settingsItem = UFT_SettingStore.GetSetting(key,
                                                               true);
 
             if (settingsItem == null)
@@ -107,7 +107,7 @@ namespace SyvaDex
         public bool GetThemeValue(string key,
                                   bool defaultValue)
         {
-            SettingsItem settingsItem = UFT_SettingStore.actt(key,
+            SettingsItem settingsItem = UFT_SettingStore.GetSetting(key,
                                                               true);
             if (settingsItem == null)
             {
@@ -134,7 +134,7 @@ namespace SyvaDex
                 text = text + current.Toast.ToString() + n.cor(-184317131);
             }
 
-            UFT_SettingStore.actt(key,
+            UFT_SettingStore.SaveSetting(key,
                                    text,
                                    string.Empty);
         }
@@ -155,14 +155,14 @@ namespace SyvaDex
                 text = text + current.Popup.ToString() + n.cor(-184317131);
             }
 
-            UFT_SettingStore.actt(key,
+            UFT_SettingStore.SaveSetting(key,
                                    text,
                                    string.Empty);
         }
 
         public void LoadNotifications(string key)
         {
-            SettingsItem settingsItem = UFT_SettingStore.actt(key,
+            SettingsItem settingsItem = UFT_SettingStore.GetSetting(key,
                                                               false);
             if (settingsItem == null)
             {
@@ -210,7 +210,7 @@ namespace SyvaDex
 
         public void LoadNotificationsWithPopup(string key)
         {
-            SettingsItem settingsItem = UFT_SettingStore.actt(key,
+            SettingsItem settingsItem = UFT_SettingStore.GetSetting(key,
                                                               false);
             if (settingsItem == null)
             {
@@ -265,7 +265,7 @@ namespace SyvaDex
         public bool GetValue(string key,
                              bool defaultValue)
         {
-            SettingsItem settingsItem = UFT_SettingStore.actt(key,
+            SettingsItem settingsItem = UFT_SettingStore.GetSetting(key,
                                                               false);
             if (settingsItem == null)
             {
@@ -278,7 +278,7 @@ namespace SyvaDex
         public int GetValue(string key,
                             int defaultValue)
         {
-            SettingsItem settingsItem = UFT_SettingStore.actt(key,
+            SettingsItem settingsItem = UFT_SettingStore.GetSetting(key,
                                                               false);
             if (settingsItem == null)
             {
@@ -293,7 +293,7 @@ namespace SyvaDex
         public double GetValue(string key,
                                double defaultValue)
         {
-            SettingsItem settingsItem = UFT_SettingStore.actt(key,
+            SettingsItem settingsItem = UFT_SettingStore.GetSetting(key,
                                                               false);
 
             if (settingsItem == null)
@@ -343,7 +343,7 @@ namespace SyvaDex
             }
             catch (Exception exception)
             {
-                UFT_Helper.acmb(exception);
+                UFT_Helper.LogException(exception);
             }
         }
 
@@ -439,7 +439,7 @@ namespace SyvaDex
             }
             catch (Exception exception)
             {
-                UFT_Helper.acmb(exception);
+                UFT_Helper.LogException(exception);
             }
         }
 
@@ -517,82 +517,82 @@ namespace SyvaDex
         {
             SaveThemePalette();
             SetValue(UFTConstants.aayf,
-                     NorenStores.qxr?.IsRibonMin,
+                     NorenStores.mainWindowViewModel?.IsRibonMin,
                      true);
             SetValue(UFTConstants.aayg,
-                     NorenStores.qxr?.IsRibonSimplified,
+                     NorenStores.mainWindowViewModel?.IsRibonSimplified,
                      false);
             SetValue(UFTConstants.aazx,
-                     NorenStores.qwk.acif,
+                     NorenStores.uft_GCommands.acif,
                      false);
-            NorenStores.rds.ryh.pve.SaveLayout(UFTConstants.aave +
+            NorenStores.NorenWindows.mainWindow.pve.SaveLayout(UFTConstants.aave +
                                                 UFTConstants.aawl +
                                                 n.cor(-184451295));
             SetValue(UFTConstants.aayh,
-                     NorenStores.qxs?.bShowMyOrders,
+                     NorenStores.orderBookViewModel?.bShowMyOrders,
                      false);
             SetValue(UFTConstants.aayq,
-                     NorenStores.qxs?.bAutoFilter,
+                     NorenStores.orderBookViewModel?.bAutoFilter,
                      true);
             SetValue(UFTConstants.abfq,
-                     NorenStores.rcl?.bShowMyAlerts,
+                     NorenStores.bluAlertReportVM?.bShowMyAlerts,
                      false);
             SetValue(UFTConstants.aayi,
-                     NorenStores.qyf?.bShowMyTrades,
+                     NorenStores.fillsBookViewModel?.bShowMyTrades,
                      false);
             SetValue(UFTConstants.aayr,
-                     NorenStores.qyf?.bAutoFilter,
+                     NorenStores.fillsBookViewModel?.bAutoFilter,
                      true);
 
             // Window visibility and its Left|Top position are saved only when the feature flag
             // text is present and the window exists.
-            if (NorenStores.qws.ahgq.Contains(n.cor(-184451274)) &&
-                NorenStores.rds.sav != null)
+            if (NorenStores.userData.ahgq.Contains(n.cor(-184451274)) &&
+                NorenStores.NorenWindows.spotRates != null)
             {
-                if (NorenStores.rds.sav.IsVisible == true)
+                if (NorenStores.NorenWindows.spotRates.IsVisible == true)
                 {
-                    NorenStores.qwq.SetValue(UFTConstants.abes,
+                    NorenStores.settingsStore.SetValue(UFTConstants.abes,
                                              true,
                                              true);
                 }
                 else
                 {
-                    NorenStores.qwq.SetValue(UFTConstants.abes,
+                    NorenStores.settingsStore.SetValue(UFTConstants.abes,
                                              false,
                                              true);
                 }
 
                 string item = string.Empty;
-                double left = NorenStores.rds.sav.zat.Left;
-                double top = NorenStores.rds.sav.zat.Top;
+                double left = NorenStores.NorenWindows.spotRates.zat.Left;
+                double top = NorenStores.NorenWindows.spotRates.zat.Top;
                 // The position is stored as "Left|Top" using the current culture's number format,
                 // for example "120|45".
                 item = left.ToString() + n.cor(-184317131) + top.ToString();
-                NorenStores.qwq.SetValue(UFTConstants.abet,
+                NorenStores.settingsStore.SetValue(UFTConstants.abet,
                                          item,
                                          string.Empty);
             }
 
             string value = string.Empty;
-            UFT_Helper.acme(NorenStores.qws.ahhm,
+            UFT_Helper.acme(NorenStores.userData.ahhm,
                                  ref value);
-            NorenStores.qwq.SetValue(UFTConstants.aaxy,
+            NorenStores.settingsStore.SetValue(UFTConstants.aaxy,
                                      value,
                                      string.Empty);
             SetValue(UFTConstants.abao,
-                     NorenStores.qyp?.AutoAprove,
+                     NorenStores.checkerWinViewModel?.AutoAprove,
                      false);
             SetValue(UFTConstants.abap,
-                     NorenStores.qyp?.AutoApproveMargin,
+                     NorenStores.checkerWinViewModel?.AutoApproveMargin,
                      string.Empty);
             value = string.Empty;
             UFT_Helper.acme(UFT_Popup.ahug,
                                  ref value);
-            NorenStores.qwq.SetValue(UFTConstants.aaxz,
+            NorenStores.settingsStore.SetValue(UFTConstants.aaxz,
                                      value,
                                      string.Empty);
             FavScripStore.npl();
-            NorenStores.qxl.ykk();
+            NorenStores.snapQInstStore.ykk();
             WindowBase.SaveOpenWindowLocData();
             MarketWatchStore.aeud();
         }
@@ -601,30 +601,30 @@ namespace SyvaDex
         {
             // The settings file has to be loaded first, because every GetValue call below reads
             // from it.
-            NorenStores.qws.ahjw(Path.Combine(UFTConstants.aavg,
+            UFT_SettingStore.LoadSettings(Path.Combine(UFTConstants.aavg,
                                                UFTConstants.aawe));
-            OrdersStore.afte = NorenStores.qwq.GetValue(UFTConstants.aaxu,
+            OrdersStore.afte = NorenStores.settingsStore.GetValue(UFTConstants.aaxu,
                                                         true);
-            OrdersStore.aftg = NorenStores.qwq.GetValue(UFTConstants.aaxv,
+            OrdersStore.aftg = NorenStores.settingsStore.GetValue(UFTConstants.aaxv,
                                                         false);
-            OrdersStore.afth = NorenStores.qwq.GetValue(UFTConstants.abbp,
+            OrdersStore.afth = NorenStores.settingsStore.GetValue(UFTConstants.abbp,
                                                         false);
-            OrdersStore.afti = NorenStores.qwq.GetValue(UFTConstants.abbq,
+            OrdersStore.afti = NorenStores.settingsStore.GetValue(UFTConstants.abbq,
                                                         false);
 
-            NorenStores.qwk.acif = NorenStores.qwq.GetValue(UFTConstants.aazx,
+            NorenStores.uft_GCommands.acif = NorenStores.settingsStore.GetValue(UFTConstants.aazx,
                                                             false);
-            NorenStores.qwx.njy = NorenStores.qwq.GetValue(UFTConstants.abam,
+            NorenStores.entityStore.njy = NorenStores.settingsStore.GetValue(UFTConstants.abam,
                                                            false);
-            ScripsStore.xyh = NorenStores.qwq.GetValue(UFTConstants.aazr,
+            ScripsStore.xyh = NorenStores.settingsStore.GetValue(UFTConstants.aazr,
                                                        n.cor(-184450906));
 
             Dictionary<string, bool> dictionary = null;
-            string json = NorenStores.qwq.GetValue(UFTConstants.aaxz,
+            string json = NorenStores.settingsStore.GetValue(UFTConstants.aaxz,
                                                    null);
             if (!string.IsNullOrEmpty(json))
             {
-                UFT_Helper.acmd(json,
+                UFT_Helper.TryDeserailizeString(json,
                                  ref dictionary);
                 if (dictionary != null)
                 {
@@ -633,38 +633,38 @@ namespace SyvaDex
             }
 
             // The value 6 is used when the key is absent.
-            MarketWatchItem.I1i1lii1IlIi = NorenStores.qwq.GetValue(UFTConstants.abat,
+            MarketWatchItem.I1i1lii1IlIi = NorenStores.settingsStore.GetValue(UFTConstants.abat,
                                                                     6);
-            MarketWatchItem.aesy(NorenStores.qwq.GetValue(UFTConstants.aayl,
+            MarketWatchItem.aesy(NorenStores.settingsStore.GetValue(UFTConstants.aayl,
                                                           1));
-            string json2 = NorenStores.qwq.GetValue(UFTConstants.abab,
+            string json2 = NorenStores.settingsStore.GetValue(UFTConstants.abab,
                                                     Colors.Transparent.ToString());
             // Colours are stored as strings. A missing key becomes Transparent before conversion
             // into an application resource.
             Application.Current.Resources[n.cor(-184508387)] =
-                UFT_Helper.aitn(json2);
-            json2 = NorenStores.qwq.GetValue(UFTConstants.abac,
+                UFT_Helper.GetDrawingBrushFromHex(json2);
+            json2 = NorenStores.settingsStore.GetValue(UFTConstants.abac,
                                              Colors.Transparent.ToString());
             Application.Current.Resources[n.cor(-184508374)] =
-                UFT_Helper.aitn(json2);
+                UFT_Helper.GetDrawingBrushFromHex(json2);
             // A stored boolean is turned into Visible or Collapsed for a shared resource. The
             // resource key doubles as the setting key.
             Application.Current.Resources[n.cor(-184508360)] =
-                (NorenStores.qwq.GetValue(n.cor(-184508360),
+                (NorenStores.settingsStore.GetValue(n.cor(-184508360),
                                           true) ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed);
-            MarketWatchStore.aetr = NorenStores.qwq.GetValue(UFTConstants.abad,
+            MarketWatchStore.aetr = NorenStores.settingsStore.GetValue(UFTConstants.abad,
                                                              true);
             SnapQuoteViewModel.airs();
             RedViewLimitsViewModel.aipg();
             LoadColorSettings();
 
-            NorenStores.rah.IsShowOnlyOrderChecked = NorenStores.qwq.GetValue(UFTConstants.abcf,
+            NorenStores.statusBarViewModel.IsShowOnlyOrderChecked = NorenStores.settingsStore.GetValue(UFTConstants.abcf,
                                                                               false);
             if (UFT_Helper.acmb(n.cor(-184456887)))
             {
-                NorenStores.qxc?.aiuy();
+                NorenStores.bluAlertStore?.aiuy();
             }
-            PositionsItem.afvv = NorenStores.qwq.GetValue(n.cor(-184507958),
+            PositionsItem.afvv = NorenStores.settingsStore.GetValue(n.cor(-184507958),
                                                           false);
         }
 
@@ -747,7 +747,7 @@ namespace SyvaDex
                                   string firstResource,
                                   string secondResource)
         {
-            SettingsItem settingsItem = UFT_SettingStore.actt(key,
+            SettingsItem settingsItem = UFT_SettingStore.GetSetting(key,
                                                               false);
 
             if (settingsItem != null)
@@ -758,8 +758,8 @@ namespace SyvaDex
                                                               {
                                                                   '|'
                                                               });
-                    Application.Current.Resources[firstResource] = UFT_Helper.aitn(array[0]);
-                    Application.Current.Resources[secondResource] = UFT_Helper.aitn(array[1]);
+                    Application.Current.Resources[firstResource] = UFT_Helper.GetDrawingBrushFromHex(array[0]);
+                    Application.Current.Resources[secondResource] = UFT_Helper.GetDrawingBrushFromHex(array[1]);
                 }
                 catch
                 {
@@ -811,14 +811,14 @@ namespace SyvaDex
         public List<string> LoadStoredList()
         {
             List<string> result = null;
-            string json = NorenStores.qwq.GetValue(UFTConstants.aazy,
+            string json = NorenStores.settingsStore.GetValue(UFTConstants.aazy,
                                                    null);
             if (string.IsNullOrEmpty(json))
             {
                 return null;
             }
 
-            UFT_Helper.acmd(json,
+            UFT_Helper.TryDeserailizeString(json,
                                  ref result);
             return result;
         }
@@ -915,7 +915,7 @@ namespace SyvaDex
             }
             catch (Exception exception)
             {
-                UFT_Helper.acmb(exception);
+                UFT_Helper.LogException(exception);
             }
         }
 
@@ -1041,7 +1041,7 @@ namespace SyvaDex
                 string array = string.Empty;
                 if (load)
                 {
-                    array = NorenStores.qwq.GetValue(key,
+                    array = NorenStores.settingsStore.GetValue(key,
                                                      string.Empty);
                     if (string.IsNullOrWhiteSpace(array))
                     {
@@ -1076,14 +1076,14 @@ namespace SyvaDex
                         array = array + rowDefinition.Height.ToString() + n.cor(-184317131);
                     }
 
-                    NorenStores.qwq.SetValue(key,
+                    NorenStores.settingsStore.SetValue(key,
                                              array,
                                              string.Empty);
                 }
             }
             catch (Exception exception)
             {
-                UFT_Helper.acmb(exception);
+                UFT_Helper.LogException(exception);
             }
         }
 

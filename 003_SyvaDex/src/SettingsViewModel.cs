@@ -231,23 +231,23 @@ namespace SyvaDex
         public void StoreSettings()
         {
             // The value -1 means no interval has been chosen, and LoadSettings checks for it.
-            NorenStores.qwq.SetValue(UFTConstants.abey,
+            NorenStores.settingsStore.SetValue(UFTConstants.abey,
                                      SelectedInterval,
                                      -1);
-            NorenStores.qwq.SetValue(UFTConstants.abez,
+            NorenStores.settingsStore.SetValue(UFTConstants.abez,
                                      DateSelected,
                                      string.Empty);
-            NorenStores.qwq.SetValue(UFTConstants.abfa,
+            NorenStores.settingsStore.SetValue(UFTConstants.abfa,
                                      DateSelectedEOD,
                                      string.Empty);
         }
         public void LoadSettings()
         {
-            this.SelectedInterval = NorenStores.qwq.GetValue(UFTConstants.abey,
+            this.SelectedInterval = NorenStores.settingsStore.GetValue(UFTConstants.abey,
                                                              -1);
-            this.DateSelected = NorenStores.qwq.GetValue(UFTConstants.abez,
+            this.DateSelected = NorenStores.settingsStore.GetValue(UFTConstants.abez,
                                                          string.Empty);
-            this.DateSelectedEOD = NorenStores.qwq.GetValue(UFTConstants.abfa,
+            this.DateSelectedEOD = NorenStores.settingsStore.GetValue(UFTConstants.abfa,
                                                             string.Empty);
 
             if (SelectedInterval != -1)

@@ -4,7 +4,7 @@ using System.Resources;
 using System.Windows;
 using System.Windows.Controls;
 using Microsoft.Win32;
-using EvleriaApi;
+using MilaBex;
 using EvleriaBluApi;
 using EvleriaExtension;
 using SyreVex;

@@ -7,7 +7,7 @@ using System.Windows.Input;
 using System.Windows.Interop;
 using System.Windows.Threading;
 using DevExpress.Mvvm;
-using EvleriaApi;
+using MilaBex;
 using SyreVex;
 
 using KeyEventArgs = System.Windows.Input.KeyEventArgs;

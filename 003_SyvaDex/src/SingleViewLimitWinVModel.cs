@@ -512,15 +512,15 @@ public sealed partial class SingleViewLimitWinVModel : BaseWinViewModel
 		// guard it, and the id is built from the client-id prefix and the first entry of the list.
 		if (string.IsNullOrEmpty(id))
 		{
-			if (NorenStores.qws.UserPrivilege != NorenConstants.UserPrev.qub)
+			if (NorenStores.userData.UserPrivilege != NorenConstants.UserPrev.qub)
 			{
 				return false;
 			}
-			if (NorenStores.qwx.nkc()?.Count == 0)
+			if (NorenStores.entityStore.nkc()?.Count == 0)
 			{
 				return false;
 			}
-			id = UFT_Helper.acma(EntityType.ClientId) + NorenStores.qwx.nkc()[0];
+			id = UFT_Helper.acma(EntityType.ClientId) + NorenStores.entityStore.nkc()[0];
 		}
 		requestedEntityId = id;
 		RedGetParamInput redGetParamInput = new RedGetParamInput();
@@ -632,7 +632,7 @@ public sealed partial class SingleViewLimitWinVModel : BaseWinViewModel
 
 	private void AddFunds()
 	{
-		if (!NorenStores.qxr.pyb(n.cor(-184331823)))
+		if (!NorenStores.mainWindowViewModel.pyb(n.cor(-184331823)))
 		{
 			UFT_Invoker.acod(null, null, null, 1, n.cor(-184504827), false);
 		}

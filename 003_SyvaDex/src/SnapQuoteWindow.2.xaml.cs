@@ -2,7 +2,6 @@ using CozyMQ;
 using DevExpress.Xpf.Core;
 using FontAwesome.Sharp;
 using SyreVex;
-using SyreVex.RTD;
 using System;
 using System.Collections.Concurrent;
 using System.Net.Http;
@@ -12,8 +11,6 @@ using System.Timers;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using SyvaDex.CrossTrader.Plain_Classes;
-using SyvaDex.CrossTrader.ViewModels;
 
 
 namespace SyvaDex

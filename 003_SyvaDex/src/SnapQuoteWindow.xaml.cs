@@ -2,7 +2,6 @@ using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.LayoutControl;
 using FontAwesome.Sharp;
 using Microsoft.Win32;
-using Microsoft.Web.WebView2.Wpf;
 using MilaBex;
 using SyreVex;
 using ProtoBuf;
@@ -17,8 +16,8 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Documents;
 using System.Windows.Media;
 using SyvaDex.CustomControls;
-using SyvaDex.DRV_UI;
 using SyvaDex.UFT_Stores;
+using Microsoft.Web.WebView2.Wpf;
 
 namespace SyvaDex
 {

@@ -1,12 +1,9 @@
-using NorenApi.Models;
-using NorenApi.Responses;
 using NorenRTD.Response;
 using System;
 using System.CodeDom;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Forms;
-using SyvaDex.UX;
 
 namespace SyvaDex
 {

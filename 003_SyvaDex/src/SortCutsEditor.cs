@@ -9,7 +9,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using DevExpress.Mvvm;
-using EvleriaApi;
+using MilaBex;
 using EvleriaBluApi;
 using SyreVex;
 using Newtonsoft.Json;
@@ -135,7 +135,7 @@ namespace SyvaDex
                 if (!ValidKey(item.KeyGesture.ToString()))
                 {
                     FocusInvalidRow(item);
-                    UFT_Helper.ShowBox(this, "Invalid Shortcut", $"Invalid Shortcut found - {item.KeyGesture}", EvleriaConstants.IconType.Exclamation);
+                    UFT_Helper.ShowBox(this, "Invalid Shortcut", $"Invalid Shortcut found - {item.KeyGesture}", NorenConstants.IconType.Exclamation);
                     return;
                 }
 
@@ -149,7 +149,7 @@ namespace SyvaDex
 
             File.WriteAllText(Path.Combine(aXmlPath, ((object)GrpCmbBx.SelectedItem).ToString() + ".txt"), json);
 
-            UFT_Helper.ShowBox(this, "Shortcuts Update", "Shortut updated successfully", EvleriaConstants.IconType.Information);
+            UFT_Helper.ShowBox(this, "Shortcuts Update", "Shortut updated successfully", NorenConstants.IconType.Information);
         }
 
         public void FocusInvalidRow(ShortcutItems shortcutItem)
@@ -238,7 +238,7 @@ namespace SyvaDex
 
                 if (shrtCollection.Any(x => AreHotKeysEqual(x.KeyGesture, shortcutItem.KeyGesture) && x.uniqId != shortcutItem.uniqId))
                 {
-                    UFT_Helper.ShowBox(this, "Shortcut Error", "Different color wise duplicate key's detected!", EvleriaConstants.IconType.Exclamation);
+                    UFT_Helper.ShowBox(this, "Shortcut Error", "Different color wise duplicate key's detected!", NorenConstants.IconType.Exclamation);
                     FocusInvalidRow(shortcutItem);
                     return false;
                 }
@@ -263,11 +263,11 @@ namespace SyvaDex
                     {
                         if (!string.IsNullOrEmpty(item.KeyGesture))
                         {
-                            UFT_Helper.ShowBox(this, "Shortcut Error", $"{shortcutItem.KeyGesture} already used for \"{shortcutItem.Name}\" by \"{item.Name}", EvleriaConstants.IconType.Warning);
+                            UFT_Helper.ShowBox(this, "Shortcut Error", $"{shortcutItem.KeyGesture} already used for \"{shortcutItem.Name}\" by \"{item.Name}", NorenConstants.IconType.Warning);
                             return true;
                         }
 
-                        UFT_Helper.ShowBox(this, "Shortcut Info", $"\"{item.Name}\" - adding new Shortcut!", EvleriaConstants.IconType.Exclamation);
+                        UFT_Helper.ShowBox(this, "Shortcut Info", $"\"{item.Name}\" - adding new Shortcut!", NorenConstants.IconType.Exclamation);
                         FocusInvalidRow(item);
                         return false;
                     }

@@ -10,7 +10,6 @@ using System.Windows;
 using System.Windows.Input;
 using SyvaDex.CustomControls;
 using SyvaDex.UFT_Stores;
-using static SyreVex.NorenStrings;
 
 #nullable disable
 
@@ -50,25 +49,25 @@ public sealed partial class SpanCalculator : UFT_DockWindow
         addScrip.aibd();
 
         //   1.2.b Set ViewModel
-        if (NorenStores.rav == null)
+        if (NorenStores.spanCalcViewModel == null)
         {
-            NorenStores.rav = new SpanCalcViewModel();
+            NorenStores.spanCalcViewModel = new SpanCalcViewModel();
         }
-        pgSpanParams.SetPropColumnChooser(true, NorenStores.rav.spanData);
-        spanVM = NorenStores.rav;
+        pgSpanParams.SetPropColumnChooser(true, NorenStores.spanCalcViewModel.spanData);
+        spanVM = NorenStores.spanCalcViewModel;
 
         //3. View construction
         DataContext = spanVM;
 
         //4.Search box behaviour
-        sbxClient.mpu(NorenStores.qwt);
+        sbxClient.mpu(NorenStores.clientsDb);
         sbxClient.mjo(OnSelectedClientChanged);
 
         // The view model is handed this window so it can work on the window's controls.
-        NorenStores.rav.ywq(this);
+        NorenStores.spanCalcViewModel.ywq(this);
 
         // This runs last because airx belongs to the view model, which must exist by now.
-        addScrip.dsb(NorenStores.rav.airx);
+        addScrip.dsb(NorenStores.spanCalcViewModel.airx);
     }
 
     public override bool BeforeInvokeDockWindow(object[]? oArgs)
@@ -105,12 +104,12 @@ public sealed partial class SpanCalculator : UFT_DockWindow
     {
         // Users with the MBR privilege skip the redirect checks and always work on their own first
         // user id from qwx.
-        if (NorenStores.qws.UserPrivilege == NorenConstants.UserPrev.MBR)
+        if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.MBR)
         {
             base.OnInvokeDockWindow(oArgs);
             // If qwx is null sUID is null, and the null-forgiving operators below still pass it on
             // as null.
-            var sUID = NorenStores.qwx?.nkc()[0];
+            var sUID = NorenStores.entityStore?.nkc()[0];
 
             spanVM.ywr();
             // The last filter is reapplied only when the window was invoked with arguments.
@@ -121,7 +120,7 @@ public sealed partial class SpanCalculator : UFT_DockWindow
             }
 
             sbxClient.StoAndSelectAccount(accountId: sUID!);
-            NorenStores.rav!.ywq(accountId: sUID!, bApplyLastFilter);
+            NorenStores.spanCalcViewModel!.ywq(accountId: sUID!, bApplyLastFilter);
             return;
         }
 
@@ -153,44 +152,44 @@ public sealed partial class SpanCalculator : UFT_DockWindow
 
             // The shared view model may have been cleared since construction, so it is recreated
             // before any of its members are used.
-            if (NorenStores.rav == null)
+            if (NorenStores.spanCalcViewModel == null)
             {
-                NorenStores.rav = new SpanCalcViewModel();
+                NorenStores.spanCalcViewModel = new SpanCalcViewModel();
             }
 
             base.OnInvokeDockWindow(oArgs);
 
             // Old contract data is cleared and the client OI option unchecked so nothing from a
             // previous client carries over.
-            NorenStores.rav?.spanData?.agjw();
+            NorenStores.spanCalcViewModel?.spanData?.agjw();
             tbxClientOI.IsChecked = false;
 
             // A redirect with no account name is treated as a pro code and stored in Exch_Pcode;
             // otherwise the entity is a client account selected in the search box.
             if (string.IsNullOrEmpty(oMsg.AcctName) && oMsg.Entitytype == NorenConstants.EntityType.CLI.ToString())
             {
-                NorenStores.rav.IsPro = true;
-                NorenStores.rav.Exch_Pcode = oMsg.Entity;
+                NorenStores.spanCalcViewModel.IsPro = true;
+                NorenStores.spanCalcViewModel.Exch_Pcode = oMsg.Entity;
             }
             else
             {
-                NorenStores.rav.IsCli = true;
+                NorenStores.spanCalcViewModel.IsCli = true;
                 sbxClient.StoAndSelectAccount(oMsg.Entity);
-                NorenStores.rav.Account = oMsg.Entity;
+                NorenStores.spanCalcViewModel.Account = oMsg.Entity;
             }
-            NorenStores.rav.ywq(oMsg.Entity, true);
+            NorenStores.spanCalcViewModel.ywq(oMsg.Entity, true);
         }
     }
 
     //7.2 Action handlers
     void OnSelectedClientChanged()
     {
-        if (NorenStores.rav == null)
+        if (NorenStores.spanCalcViewModel == null)
         {
             return;
         }
 
-        NorenStores.rav.Account = sbxClient.GetSelected();
+        NorenStores.spanCalcViewModel.Account = sbxClient.GetSelected();
     }
 
     private void HandleEntityDoubleClick(object sender, MouseButtonEventArgs e)
@@ -208,9 +207,9 @@ public sealed partial class SpanCalculator : UFT_DockWindow
             {
                 // The toggle acts on the view model's selected row, which can still be the
                 // previous row when the mouse-down preview arrives.
-                if (NorenStores.rav.SelectedSpanGridRow != null)
+                if (NorenStores.spanCalcViewModel.SelectedSpanGridRow != null)
                 {
-                    NorenStores.rav.SelectedSpanGridRow.CheckState = !NorenStores.rav.SelectedSpanGridRow.CheckState;
+                    NorenStores.spanCalcViewModel.SelectedSpanGridRow.CheckState = !NorenStores.spanCalcViewModel.SelectedSpanGridRow.CheckState;
                 }
             }
         }
@@ -223,7 +222,7 @@ public sealed class SpanGridItems : ObservableObject
     /// New rows default to the account currently held by the shared view model, so that view model
     /// must exist before any row is created.
     /// </summary>
-    string itemAccountId = NorenStores.rav.bezo;
+    string itemAccountId = NorenStores.spanCalcViewModel.bezo;
     bool itemCheckState;
     string itemExchange;
     string itemInstrument;
@@ -425,7 +424,7 @@ public sealed class SpanReportsViewModel : BaseWinViewModel
         cmdGenerateReport = new RelayCommand(OnGenerateReport);
 
         // Only NFO and CDS exchanges the user is enabled for can be chosen for a report.
-        foreach (var exch in NorenStores.qws.ahgh)
+        foreach (var exch in NorenStores.userData.ahgh)
         {
             if (exch == NorenConstants.Exchange.NFO.ToString() || exch == NorenConstants.Exchange.CDS.ToString())
             {
@@ -593,7 +592,7 @@ public sealed partial class SpanReportsWindow : SyreVex.WindowBase
     public override bool BeforeInvokeWindow(object[] args)
     {
         // MBR users are refused here, even though the calculator lets them in.
-        if (NorenStores.qws.UserPrivilege == NorenConstants.UserPrev.MBR)
+        if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.MBR)
         {
             UFT_Helper.MessageBox(null, "Error", "User does not have permissions for this include more",
                                                        NorenConstants.IconType.Error);

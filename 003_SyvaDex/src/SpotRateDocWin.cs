@@ -13,7 +13,7 @@ public sealed class SpotRateDocWin : UFT_DockWindow
         // The content comes from NorenStores, so every instance shows the same shared spot-rate
         // view.
         WinCaption = "SpotRates";
-        Content = NorenStores.rds.sav;
+        Content = NorenStores.NorenWindows.spotRates;
         InstanceName = "SpotRateWin";
         Caption = "SpotRates";
         Name = "SpotRates";

@@ -6,8 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Windows;
-using static SyvaDex.UFT_Stores;
-using static SyvaDex.UFT_Window_Helper;
+using SyvaDex.UFT_Stores;
 
 namespace SyvaDex
 {

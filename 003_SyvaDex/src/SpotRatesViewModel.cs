@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using static MilaBex.NorenConstants;
-using static SyvaDex.UFT_Stores;
+using SyvaDex.UFT_Stores;
 
 namespace SyvaDex
 {
@@ -296,7 +296,7 @@ namespace SyvaDex
                 // silently.
                 if (bInitilizeSub)
                 {
-                    UFT_Helper.ShowToast(App.MainWin, UFTConstants.SpotRatesTitle
+                    UFT_Helper.ShowToast(App.MainWindow, UFTConstants.SpotRatesTitle
 , UFTConstants.IndexAlreadyAdded, NorenConstants.IconType.Information);
                 }
                 return false;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.Data.SQLite;
 using MilaBex;
+using System.Data.SQLite;
 
 namespace SyvaDex
 {

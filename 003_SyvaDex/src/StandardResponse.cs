@@ -1,6 +1,5 @@
 using MilaBex;
 using static SyvaDex.UFT_Helper;
-using static SyvaDex.UFT_Stores.NorenStores;
 
 namespace SyvaDex
 {

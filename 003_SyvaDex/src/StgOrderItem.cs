@@ -1,6 +1,5 @@
 using System;
 using System.Collections.ObjectModel;
-using static SyvaDex.UFT_Stores.NorenStores;
 using static MilaBex.NorenConstants;
 using SyvaDex.UFT_Stores;
 

@@ -1,4 +1,3 @@
-using NorenRestApiWpf.Win32;
 using System.Windows;
 using SyvaDex.CustomControls;
 using DevExpress.Xpf.LayoutControl;
@@ -10,9 +9,9 @@ namespace SyvaDex
         public TabBluProp()
         {
             InitializeComponent();
-            // The property tab binds straight to the shared NorenStores.rdd object, so every
+            // The property tab binds straight to the shared NorenStores.bluSummaryViewModel object, so every
             // binding reads the same data other views use.
-            this.DataContext = NorenStores.rdd;
+            this.DataContext = NorenStores.bluSummaryViewModel;
         }
     }
 }

@@ -87,7 +87,7 @@ namespace SyvaDex
             EnabledExch = new List<string>();
             // The exchange list is copied from the store and then gets one extra entry, so
             // changing this list leaves the store's list untouched.
-            EnabledExch.AddRange(NorenStores.qws.ahgh);
+            EnabledExch.AddRange(NorenStores.userData.ahgh);
             EnabledExch.Add(n.cor(-184318552));
             SelectedAccounts = new List<string>();
             cmdDelete = new RelayCommand(OnDelete);
@@ -117,7 +117,7 @@ namespace SyvaDex
             EnabledEqtExch = new List<string>();
             // The equity-exchange choices are filled only when both exchanges are available.
             // Otherwise the list stays empty and SelectedEqtExc stays null.
-            if (NorenStores.qws.ahgh.Contains(n.cor(-184318558)) && NorenStores.qws.ahgh.Contains(n.cor(-184318532)))
+            if (NorenStores.userData.ahgh.Contains(n.cor(-184318558)) && NorenStores.userData.ahgh.Contains(n.cor(-184318532)))
             {
                 EnabledEqtExch.Add(string.Empty);
                 EnabledEqtExch.Add(n.cor(-184318552));
@@ -132,12 +132,12 @@ namespace SyvaDex
             // it yet.
             if (EnabledUser.Count == 0)
             {
-                EnabledUser.Add(NorenStores.qws.LoggedInUser);
+                EnabledUser.Add(NorenStores.userData.LoggedInUser);
                 SelectedUser = EnabledUser[0];
             }
             // This subscribes to the shared user collection so that a saved user can be reselected
             // once it is added later.
-            NorenStores.qws.ajdd().CollectionChanged += OnEnabledUserChanged;
+            NorenStores.userData.ajdd().CollectionChanged += OnEnabledUserChanged;
         }
 
         internal void zne(TabBluSettings myTab)
@@ -153,7 +153,7 @@ namespace SyvaDex
         {
             get
             {
-                return NorenStores.rds.rze;
+                return NorenStores.NorenWindows.uiSettings;
             }
         }
         public string SelectedExchP
@@ -173,14 +173,14 @@ namespace SyvaDex
                 try
                 {
                     selectedExchP = value;
-                    frd(n.cor(-184497201));
+                    OnPropertyChanged(n.cor(-184497201));
                     // Changing the exchange reloads the pro IDs, but only while pro precision is
                     // on.
                     znh();
                 }
                 catch (Exception ex)
                 {
-                    UFT_Helper.acmb(ex);
+                    UFT_Helper.LogException(ex);
                 }
 
             }
@@ -197,7 +197,7 @@ namespace SyvaDex
                     return;
 
                 isProPreci = value;
-                frd(n.cor(-184497197));
+                OnPropertyChanged(n.cor(-184497197));
                 this.IsCliPreci = !isProPreci;
             }
         }
@@ -210,7 +210,7 @@ namespace SyvaDex
                     return;
 
                 zle = value;
-                frd(n.cor(-184497182));
+                OnPropertyChanged(n.cor(-184497182));
                 // All-accounts mode disables client search, turns off client-set mode, switches
                 // back to client precision and clears the client field.
                 if (IsAllAcc)
@@ -233,7 +233,7 @@ namespace SyvaDex
                     return;
 
                 zlf = value;
-                frd(n.cor(-184296349));
+                OnPropertyChanged(n.cor(-184296349));
                 // Client-set mode forces pro precision off, which in turn turns client precision
                 // back on.
                 if (zlf)
@@ -249,7 +249,7 @@ namespace SyvaDex
                     return;
 
                 selectedAccount = value;
-                frd(n.cor(-184497165));
+                OnPropertyChanged(n.cor(-184497165));
             }
         }
         public List<string> SelectedAccounts
@@ -263,7 +263,7 @@ namespace SyvaDex
                     return;
 
                 selectedAccounts = value;
-                frd(n.cor(-184301548));
+                OnPropertyChanged(n.cor(-184301548));
             }
         }
         public bool IsCliPreci
@@ -275,7 +275,7 @@ namespace SyvaDex
                     return;
 
                 isCliPreci = value;
-                frd(n.cor(-184497255));
+                OnPropertyChanged(n.cor(-184497255));
             }
         }
         public bool IsClientSearchEnbl
@@ -287,7 +287,7 @@ namespace SyvaDex
                     return;
 
                 isClientSearchEnbl = value;
-                frd(n.cor(-184497240));
+                OnPropertyChanged(n.cor(-184497240));
             }
         }
         public ObservableCollection<string> AlertAccList
@@ -299,7 +299,7 @@ namespace SyvaDex
                     return;
 
                 alertAccList = value;
-                frd(n.cor(-184497229));
+                OnPropertyChanged(n.cor(-184497229));
             }
         }
         public RelayCommand cmdBluCliSearchFocus
@@ -315,7 +315,7 @@ namespace SyvaDex
                     return;
 
                 bluCliSearchFocusCommand = value;
-                frd(n.cor(-184497340));
+                OnPropertyChanged(n.cor(-184497340));
             }
         }
         public RelayCommand cmdDelete
@@ -331,7 +331,7 @@ namespace SyvaDex
                     return;
 
                 deleteCommand = value;
-                frd(n.cor(-184343358));
+                OnPropertyChanged(n.cor(-184343358));
             }
         }
         public RelayCommand cmdSaveAlertAccPref
@@ -347,7 +347,7 @@ namespace SyvaDex
                     return;
 
                 saveAlertAccPrefCommand = value;
-                frd(n.cor(-184497311));
+                OnPropertyChanged(n.cor(-184497311));
             }
         }
         public ObservableCollection<string> ProIDList
@@ -359,7 +359,7 @@ namespace SyvaDex
                     return;
 
                 proIdList = value;
-                frd(n.cor(-184497397));
+                OnPropertyChanged(n.cor(-184497397));
             }
         }
         public string SelectedProId
@@ -371,14 +371,14 @@ namespace SyvaDex
                     return;
 
                 selectedProId = value;
-                frd(n.cor(-184497381));
+                OnPropertyChanged(n.cor(-184497381));
             }
         }
         public ObservableCollection<string> cliGrpNames
         {
             get
             {
-                return NorenStores.qws.ajdw();
+                return NorenStores.userData.ajdw();
             }
         }
         public string selectedCliSet
@@ -393,7 +393,7 @@ namespace SyvaDex
                 // notification.
                 if (string.Compare(cliSet, value) == 0) return;
                 cliSet = value;
-                frd(n.cor(-184296336));
+                OnPropertyChanged(n.cor(-184296336));
             }
         }
         
@@ -406,7 +406,7 @@ namespace SyvaDex
                     return;
 
                 preciEnExch = value;
-                frd(n.cor(-184497361));
+                OnPropertyChanged(n.cor(-184497361));
             }
         }
         public bool bFocusPrice
@@ -422,7 +422,7 @@ namespace SyvaDex
                     return;
 
                 focusPrice = value;
-                frd(n.cor(-184497359));
+                OnPropertyChanged(n.cor(-184497359));
             }
         }
         public bool chkOrdClose
@@ -438,7 +438,7 @@ namespace SyvaDex
                     return;
 
                 ordClose = value;
-                frd(n.cor(-184497981));
+                OnPropertyChanged(n.cor(-184497981));
             }
         }
         public bool chkSuppressBluMod
@@ -454,7 +454,7 @@ namespace SyvaDex
                     return;
 
                 suppressBluMod = value;
-                frd(n.cor(-184497963));
+                OnPropertyChanged(n.cor(-184497963));
             }
         }
         public bool chkBluOEDefaultExch
@@ -470,7 +470,7 @@ namespace SyvaDex
                     return;
 
                 bluOEDefaultExch = value;
-                frd(n.cor(-184497923));
+                OnPropertyChanged(n.cor(-184497923));
             }
         }
         public bool chkDisableBluLink
@@ -485,7 +485,7 @@ namespace SyvaDex
                 if (disableBluLink == value) return;
 
                 disableBluLink = value;
-                frd(n.cor(-184498041));
+                OnPropertyChanged(n.cor(-184498041));
             }
         }
         public bool chkAllowQtyZeroDiscOrd
@@ -501,7 +501,7 @@ namespace SyvaDex
                     return;
 
                 allowQtyZeroDiscOrd = value;
-                frd(n.cor(-184498001));
+                OnPropertyChanged(n.cor(-184498001));
             }
         }
         public bool bDefaultvolcheck
@@ -513,7 +513,7 @@ namespace SyvaDex
                     return;
 
                 defaultVolCheck = value;
-                frd(n.cor(-184498102));
+                OnPropertyChanged(n.cor(-184498102));
             }
         }
         public bool bDefaultlimitcheck
@@ -525,7 +525,7 @@ namespace SyvaDex
                     return;
 
                 defaultLimitCheck = value;
-                frd(n.cor(-184498093));
+                OnPropertyChanged(n.cor(-184498093));
             }
         }
         public bool bDefaultAPcheck
@@ -537,7 +537,7 @@ namespace SyvaDex
                     return;
 
                 defaultAPCheck = value;
-                frd(n.cor(-184498054));
+                OnPropertyChanged(n.cor(-184498054));
             }
         }
         public bool bDefaultCIcheck
@@ -549,7 +549,7 @@ namespace SyvaDex
                     return;
 
                 defaultCICheck = value;
-                frd(n.cor(-184498176));
+                OnPropertyChanged(n.cor(-184498176));
             }
         }
         public bool bDefIPchecked
@@ -561,7 +561,7 @@ namespace SyvaDex
                     return;
 
                 defIPChecked = value;
-                frd(n.cor(-184498154));
+                OnPropertyChanged(n.cor(-184498154));
             }
         }
         public bool bDefETO
@@ -573,7 +573,7 @@ namespace SyvaDex
                     return;
 
                 defETO = value;
-                frd(n.cor(-184498118));
+                OnPropertyChanged(n.cor(-184498118));
             }
         }
         public string ETOVal
@@ -585,7 +585,7 @@ namespace SyvaDex
                     return;
 
                 etoVal = value;
-                frd(n.cor(-184497720));
+                OnPropertyChanged(n.cor(-184497720));
             }
         }
         public int Defaultvol
@@ -596,7 +596,7 @@ namespace SyvaDex
                 if (defaultVol == value) return;
 
                 defaultVol = value;
-                frd(n.cor(-184497721));
+                OnPropertyChanged(n.cor(-184497721));
             }
         }
         public string limitxperc
@@ -611,7 +611,7 @@ namespace SyvaDex
                 if (limitXPerc == value) return;
 
                 limitXPerc = value;
-                frd(n.cor(-184497706));
+                OnPropertyChanged(n.cor(-184497706));
             }
         }
         public string apx1
@@ -626,7 +626,7 @@ namespace SyvaDex
                 if (ap1 == value) return;
 
                 ap1 = value;
-                frd(n.cor(-184497671));
+                OnPropertyChanged(n.cor(-184497671));
             }
         }
         public string apx2
@@ -641,7 +641,7 @@ namespace SyvaDex
                 if (ap2 == value) return;
 
                 ap2 = value;
-                frd(n.cor(-184497678));
+                OnPropertyChanged(n.cor(-184497678));
             }
         }
         public string apx3
@@ -657,7 +657,7 @@ namespace SyvaDex
                     return;
 
                 ap3 = value;
-                frd(n.cor(-184497777));
+                OnPropertyChanged(n.cor(-184497777));
             }
         }
         public string cix1
@@ -672,7 +672,7 @@ namespace SyvaDex
                 if (ci1 == value) return;
 
                 ci1 = value;
-                frd(n.cor(-184497768));
+                OnPropertyChanged(n.cor(-184497768));
             }
         }
         public string cix2
@@ -687,7 +687,7 @@ namespace SyvaDex
                 if (ci2 == value) return;
 
                 ci2 = value;
-                frd(n.cor(-184497771));
+                OnPropertyChanged(n.cor(-184497771));
             }
         }
         public string cix3
@@ -702,7 +702,7 @@ namespace SyvaDex
                 if (ci3 == value) return;
 
                 ci3 = value;
-                frd(n.cor(-184497746));
+                OnPropertyChanged(n.cor(-184497746));
             }
         }
 
@@ -719,7 +719,7 @@ namespace SyvaDex
                     return;
 
                 issueCapText = value;
-                frd(n.cor(-184497733));
+                OnPropertyChanged(n.cor(-184497733));
             }
         }
         public string icx
@@ -735,7 +735,7 @@ namespace SyvaDex
                     return;
 
                 icxText = value;
-                frd(n.cor(-184497848));
+                OnPropertyChanged(n.cor(-184497848));
             }
         }
         public NotifyTabClass SelectedBluNotify
@@ -751,7 +751,7 @@ namespace SyvaDex
                     return;
 
                 selectedBluNotify = value;
-                frd(n.cor(-184498803));
+                OnPropertyChanged(n.cor(-184498803));
             }
         }
         public ObservableCollection<NotifyTabClass> BluNotifyLists
@@ -767,7 +767,7 @@ namespace SyvaDex
                     return;
 
                 bluNotifyLists = value;
-                frd(n.cor(-184498795));
+                OnPropertyChanged(n.cor(-184498795));
             }
         }
         public List<string> EnabledBluLogs
@@ -783,7 +783,7 @@ namespace SyvaDex
                     return;
 
                 enabledBluLogs = value;
-                frd(n.cor(-184497854));
+                OnPropertyChanged(n.cor(-184497854));
             }
         }
 
@@ -800,7 +800,7 @@ namespace SyvaDex
                     return;
 
                 selectedBluLog = value;
-                frd(n.cor(-184497815));
+                OnPropertyChanged(n.cor(-184497815));
             }
         }
         public List<string> EnabledAvgPrecision
@@ -816,7 +816,7 @@ namespace SyvaDex
                     return;
 
                 enabledAvgPrecision = value;
-                frd(n.cor(-184497796));
+                OnPropertyChanged(n.cor(-184497796));
             }
         }
         public List<string> MinSecSource
@@ -832,7 +832,7 @@ namespace SyvaDex
                     return;
 
                 minSecSource = value;
-                frd(n.cor(-184497914));
+                OnPropertyChanged(n.cor(-184497914));
             }
         }
 
@@ -849,7 +849,7 @@ namespace SyvaDex
                     return;
 
                 selectedMinSec = value;
-                frd(n.cor(-184497877));
+                OnPropertyChanged(n.cor(-184497877));
             }
         }
         public List<string> EnabledExch
@@ -865,7 +865,7 @@ namespace SyvaDex
                     return;
 
                 enabledExch = value;
-                frd(n.cor(-184310832));
+                OnPropertyChanged(n.cor(-184310832));
             }
         }
         public List<string> EnabledOrdTypes
@@ -881,7 +881,7 @@ namespace SyvaDex
                     return;
 
                 enabledOrdTypes = value;
-                frd(n.cor(-184497858));
+                OnPropertyChanged(n.cor(-184497858));
             }
         }
 
@@ -898,13 +898,13 @@ namespace SyvaDex
                     return;
 
                 zmy = value;
-                frd(n.cor(-184496444));
+                OnPropertyChanged(n.cor(-184496444));
 
                 // The change is announced before the null check, so clearing the exchange still
                 // notifies but does not reload order types.
                 if (value == null)
                     return;
-                EnabledOrdTypes = NorenStores.qws.ahjj(UFTConstants.xa.Blu, zmy, string.Empty);
+                EnabledOrdTypes = NorenStores.userData.ahjj(UFTConstants.xa.Blu, zmy, string.Empty);
 
                 if (EnabledOrdTypes?.Count > 0)
                 {
@@ -932,7 +932,7 @@ namespace SyvaDex
                     return;
 
                 enabledEqtExch = value;
-                frd(n.cor(-184496407));
+                OnPropertyChanged(n.cor(-184496407));
             }
         }
         public string SelectedEqtExc
@@ -949,7 +949,7 @@ namespace SyvaDex
 
                 selectedEqtExc = value;
 
-                frd(n.cor(-184496388));
+                OnPropertyChanged(n.cor(-184496388));
             }
         }
 
@@ -966,7 +966,7 @@ namespace SyvaDex
                     return;
 
                 znb = value;
-                frd(n.cor(-184496509));
+                OnPropertyChanged(n.cor(-184496509));
                 // A null order type is never written into the exchange preferences.
                 if(value is not null)
                     UpdateExchPref(UFTConstants.wy.OrderType);// update default to UFTPrefernec->ExchPref->defaultOrdtype
@@ -976,7 +976,7 @@ namespace SyvaDex
         {
             get
             {
-                return NorenStores.qws.ajdd();
+                return NorenStores.userData.ajdd();
             }
         }
         public string SelectedUser
@@ -992,7 +992,7 @@ namespace SyvaDex
                     return;
 
                 selectedUser = value;
-                frd(n.cor(-184318832));
+                OnPropertyChanged(n.cor(-184318832));
             }
         }
 
@@ -1008,7 +1008,7 @@ namespace SyvaDex
                 foreach (string id in SelectedAccounts.ToList())
                 {
                     AlertAccList.Remove(id);
-                    NorenStores.qws?.ahho.Remove(id);
+                    NorenStores.userData?.ahho.Remove(id);
                 }
 
         }
@@ -1029,7 +1029,7 @@ namespace SyvaDex
                 }
                 // The indexer throws if the set name is missing from the dictionary. The null
                 // check only covers a stored null group.
-                List<string> cliGrp = NorenStores.qws.ahht[selectedCliSet];
+                List<string> cliGrp = NorenStores.userData.ahht[selectedCliSet];
                 if (cliGrp == null) return;
 
                 foreach (string item in cliGrp)
@@ -1074,10 +1074,10 @@ namespace SyvaDex
         {
             // AlertAccList and the stored set are kept in step. An id already in the set is only
             // logged, never added twice.
-            if (!NorenStores.qws.ahho.Contains(pr))
+            if (!NorenStores.userData.ahho.Contains(pr))
             {
                 AlertAccList.Add(pr);
-                NorenStores.qws.ahho.Add(pr);
+                NorenStores.userData.ahho.Add(pr);
             }
             else
                 UFT_Helper.acma(pr + n.cor(-184496528), string.Empty, LogMsgType.Information);
@@ -1094,9 +1094,9 @@ namespace SyvaDex
             {
                 // The extra exchange entry looks up its pro IDs under a different exchange code.
                 if (selectedExchP == n.cor(-184318552))
-                    ProIDList = NorenStores.qwx.aijq(n.cor(-184318558));
+                    ProIDList = NorenStores.entityStore.aijq(n.cor(-184318558));
                 else
-                    ProIDList = NorenStores.qwx.aijq(selectedExchP);
+                    ProIDList = NorenStores.entityStore.aijq(selectedExchP);
 
                 // The first pro ID is preselected only when the list is non-empty. A previous
                 // selection is otherwise kept.
@@ -1109,14 +1109,14 @@ namespace SyvaDex
 
             // A preference entry keyed by the current exchange is created on first use, so later
             // saves always include it.
-            if (NorenStores.qws.ahhl.ContainsKey(zmy))
-                targetValues = NorenStores.qws.ahhl[zmy];
+            if (NorenStores.userData.ahhl.ContainsKey(zmy))
+                targetValues = NorenStores.userData.ahhl[zmy];
             else
             {
                 // create new
                 targetValues = new ExchPrefValues();
                 targetValues.Exchange = zmy;
-                NorenStores.qws.ahhl.Add(zmy, targetValues);
+                NorenStores.userData.ahhl.Add(zmy, targetValues);
             }
 
             if (toUpdateMe == UFTConstants.wy.OrderType)
@@ -1226,8 +1226,8 @@ namespace SyvaDex
         {
             // The saved user is selected only if it is present in the shared list. Otherwise the
             // current selection stays.
-            if (EnabledUser.Contains(NorenStores.qwq.yau(UFTConstants.abdo, NorenStores.qws.LoggedInUser)))
-                this.SelectedUser = NorenStores.qwq.yau(UFTConstants.abdo, NorenStores.qws.LoggedInUser);
+            if (EnabledUser.Contains(NorenStores.settingsStore.GetValue(UFTConstants.abdo, NorenStores.userData.LoggedInUser)))
+                this.SelectedUser = NorenStores.settingsStore.GetValue(UFTConstants.abdo, NorenStores.userData.LoggedInUser);
         }
         /// <summary>
         /// Saves all tab preferences. The exchange preferences are written first, then the fields
@@ -1240,51 +1240,51 @@ namespace SyvaDex
 
             zni();
 
-            NorenStores.qwq.yau(UFTConstants.abct, bFocusPrice, true);
-            NorenStores.qwq.yau(UFTConstants.abcs, chkOrdClose, true);
-            NorenStores.qwq.yau(UFTConstants.abcv, chkSuppressBluMod, false);
-            NorenStores.qwq.yau(UFTConstants.abbw, chkBluOEDefaultExch, true);
+            NorenStores.settingsStore.SetValue(UFTConstants.abct, bFocusPrice, true);
+            NorenStores.settingsStore.SetValue(UFTConstants.abcs, chkOrdClose, true);
+            NorenStores.settingsStore.SetValue(UFTConstants.abcv, chkSuppressBluMod, false);
+            NorenStores.settingsStore.SetValue(UFTConstants.abbw, chkBluOEDefaultExch, true);
 
-            NorenStores.qwq.yau(UFTConstants.abbx, chkDisableBluLink, true);
-            NorenStores.qwq.yau(UFTConstants.abby, chkAllowQtyZeroDiscOrd, false);
+            NorenStores.settingsStore.SetValue(UFTConstants.abbx, chkDisableBluLink, true);
+            NorenStores.settingsStore.SetValue(UFTConstants.abby, chkAllowQtyZeroDiscOrd, false);
 
-            NorenStores.qwq.yau(UFTConstants.abax, SelectedBluLog, n.cor(-184311949));
+            NorenStores.settingsStore.SetValue(UFTConstants.abax, SelectedBluLog, n.cor(-184311949));
             // The runtime flag is set to true only when the log choice equals the first option
             // offered.
             if (SelectedBluLog != n.cor(-184311949))
-                NorenStores.qxa.adhb = false;
+                NorenStores.bluStore.adhb = false;
             else
-                NorenStores.qxa.adhb = true;
+                NorenStores.bluStore.adhb = true;
 
-            NorenStores.qwq.yau(UFTConstants.abcw, bDefaultvolcheck, false);
-            NorenStores.qwq.yau(UFTConstants.abcx, bDefaultlimitcheck, false);
-            NorenStores.qwq.yau(UFTConstants.abcy, bDefaultAPcheck, false);
-            NorenStores.qwq.yau(UFTConstants.abcz, bDefaultCIcheck, false);
+            NorenStores.settingsStore.SetValue(UFTConstants.abcw, bDefaultvolcheck, false);
+            NorenStores.settingsStore.SetValue(UFTConstants.abcx, bDefaultlimitcheck, false);
+            NorenStores.settingsStore.SetValue(UFTConstants.abcy, bDefaultAPcheck, false);
+            NorenStores.settingsStore.SetValue(UFTConstants.abcz, bDefaultCIcheck, false);
 
-            NorenStores.qwq.yau(UFTConstants.abda, bDefIPchecked, false);
-            NorenStores.qwq.yau(UFTConstants.abdc, Defaultvol, 0);
-            NorenStores.qwq.yau(UFTConstants.abdd, limitxperc, 0d);
-            NorenStores.qwq.yau(UFTConstants.abde, apx1, 0d);
-            NorenStores.qwq.yau(UFTConstants.abdf, apx2, 0d);
-            NorenStores.qwq.yau(UFTConstants.abdg, apx3, 0d);
-            NorenStores.qwq.yau(UFTConstants.abdh, cix1, 0d);
-            NorenStores.qwq.yau(UFTConstants.abdi, cix2, 0d);
-            NorenStores.qwq.yau(UFTConstants.abdj, cix3, 0d);
-            NorenStores.qwq.yau(UFTConstants.abdk, icx, 0d);
-            NorenStores.qwq.yau(UFTConstants.abdl, SelectedMinSec, n.cor(-184415557));
-            NorenStores.qwq.yau(UFTConstants.abdm, ETOVal, n.cor(-184317514));
-            NorenStores.qwq.yau(UFTConstants.abdb, bDefETO, false);
+            NorenStores.settingsStore.SetValue(UFTConstants.abda, bDefIPchecked, false);
+            NorenStores.settingsStore.SetValue(UFTConstants.abdc, Defaultvol, 0);
+            NorenStores.settingsStore.SetValue(UFTConstants.abdd, limitxperc, 0d);
+            NorenStores.settingsStore.SetValue(UFTConstants.abde, apx1, 0d);
+            NorenStores.settingsStore.SetValue(UFTConstants.abdf, apx2, 0d);
+            NorenStores.settingsStore.SetValue(UFTConstants.abdg, apx3, 0d);
+            NorenStores.settingsStore.SetValue(UFTConstants.abdh, cix1, 0d);
+            NorenStores.settingsStore.SetValue(UFTConstants.abdi, cix2, 0d);
+            NorenStores.settingsStore.SetValue(UFTConstants.abdj, cix3, 0d);
+            NorenStores.settingsStore.SetValue(UFTConstants.abdk, icx, 0d);
+            NorenStores.settingsStore.SetValue(UFTConstants.abdl, SelectedMinSec, n.cor(-184415557));
+            NorenStores.settingsStore.SetValue(UFTConstants.abdm, ETOVal, n.cor(-184317514));
+            NorenStores.settingsStore.SetValue(UFTConstants.abdb, bDefETO, false);
 
-            NorenStores.qwq.yau(UFTConstants.abdn, SelectedEqtExc, string.Empty);
-            NorenStores.qwq.yau(UFTConstants.abdo, SelectedUser, NorenStores.qws.LoggedInUser);// persist user selected
+            NorenStores.settingsStore.SetValue(UFTConstants.abdn, SelectedEqtExc, string.Empty);
+            NorenStores.settingsStore.SetValue(UFTConstants.abdo, SelectedUser, NorenStores.userData.LoggedInUser);// persist user selected
 
             // qxc may be absent, in which case this refresh step is skipped.
-            NorenStores.qxc?.aiuy();
+            NorenStores.bluAlertStore?.aiuy();
 
             // The alert-account set is serialised to a single string before being stored.
             string bucket = string.Empty;
-            UFT_Helper.acme<HashSet<string>>(NorenStores.qws.ahho, ref bucket);
-            NorenStores.qwq.yau(UFTConstants.abdp, bucket, string.Empty);
+            UFT_Helper.acme<HashSet<string>>(NorenStores.userData.ahho, ref bucket);
+            NorenStores.settingsStore.SetValue(UFTConstants.abdp, bucket, string.Empty);
         }
 
         private void SaveExchPrefs()
@@ -1293,8 +1293,8 @@ namespace SyvaDex
             // single key.
             string bucket = string.Empty;
             bucket = string.Empty;
-            UFT_Helper.acme<Dictionary<string, ExchPrefValues>>(NorenStores.qws.ahhl, ref bucket);
-            NorenStores.qwq.yau(UFTConstants.abcu, bucket, string.Empty);
+            UFT_Helper.acme<Dictionary<string, ExchPrefValues>>(NorenStores.userData.ahhl, ref bucket);
+            NorenStores.settingsStore.SetValue(UFTConstants.abcu, bucket, string.Empty);
         }
 
         /// <summary>
@@ -1306,49 +1306,49 @@ namespace SyvaDex
         {
 
 
-            this.PreciEnExch = new ObservableCollection<string>(NorenStores.qws.ahgh);
+            this.PreciEnExch = new ObservableCollection<string>(NorenStores.userData.ahgh);
             // The extra exchange entry sits at index 0, ahead of the real exchanges.
             this.PreciEnExch.Insert(0, n.cor(-184318552));
             this.IsCliPreci = true;
-            owner.zkt.mpu(NorenStores.qwt);
+            owner.zkt.mpu(NorenStores.clientsDb);
 
-            this.bFocusPrice = NorenStores.qwq.yav(UFTConstants.abct, true);
-            this.chkOrdClose = NorenStores.qwq.yav(UFTConstants.abcs, true);
-            this.chkSuppressBluMod = NorenStores.qwq.yav(UFTConstants.abcv, false);
-            this.chkBluOEDefaultExch = NorenStores.qwq.yav(UFTConstants.abbw, true);
+            this.bFocusPrice = NorenStores.settingsStore.GetValue(UFTConstants.abct, true);
+            this.chkOrdClose = NorenStores.settingsStore.GetValue(UFTConstants.abcs, true);
+            this.chkSuppressBluMod = NorenStores.settingsStore.GetValue(UFTConstants.abcv, false);
+            this.chkBluOEDefaultExch = NorenStores.settingsStore.GetValue(UFTConstants.abbw, true);
 
-            this.chkDisableBluLink = NorenStores.qwq.yav(UFTConstants.abbx, false);
-            this.chkAllowQtyZeroDiscOrd = NorenStores.qwq.yav(UFTConstants.abby, false);
+            this.chkDisableBluLink = NorenStores.settingsStore.GetValue(UFTConstants.abbx, false);
+            this.chkAllowQtyZeroDiscOrd = NorenStores.settingsStore.GetValue(UFTConstants.abby, false);
 
-            this.SelectedBluLog = NorenStores.qwq.yau(UFTConstants.abax, n.cor(-184311949));
+            this.SelectedBluLog = NorenStores.settingsStore.GetValue(UFTConstants.abax, n.cor(-184311949));
 
-            this.bDefaultvolcheck = NorenStores.qwq.yav(UFTConstants.abcw, false);
-            this.bDefaultlimitcheck = NorenStores.qwq.yav(UFTConstants.abcx, false);
-            this.bDefaultAPcheck = NorenStores.qwq.yav(UFTConstants.abcy, false);
-            this.bDefaultCIcheck = NorenStores.qwq.yav(UFTConstants.abcz, false);
+            this.bDefaultvolcheck = NorenStores.settingsStore.GetValue(UFTConstants.abcw, false);
+            this.bDefaultlimitcheck = NorenStores.settingsStore.GetValue(UFTConstants.abcx, false);
+            this.bDefaultAPcheck = NorenStores.settingsStore.GetValue(UFTConstants.abcy, false);
+            this.bDefaultCIcheck = NorenStores.settingsStore.GetValue(UFTConstants.abcz, false);
 
-            this.bDefIPchecked = NorenStores.qwq.yav(UFTConstants.abda, false);
-            this.Defaultvol = NorenStores.qwq.yau(UFTConstants.abdc, 0);
+            this.bDefIPchecked = NorenStores.settingsStore.GetValue(UFTConstants.abda, false);
+            this.Defaultvol = NorenStores.settingsStore.GetValue(UFTConstants.abdc, 0);
             // The numeric fields are loaded as strings, so the stored value is kept as text for
             // the bound editors.
-            this.limitxperc = NorenStores.qwq.yau(UFTConstants.abdd, n.cor(-184496338));
-            this.apx1 = NorenStores.qwq.yau(UFTConstants.abde, n.cor(-184496338));
-            this.apx2 = NorenStores.qwq.yau(UFTConstants.abdf, n.cor(-184496338));
-            this.apx3 = NorenStores.qwq.yau(UFTConstants.abdg, n.cor(-184496338));
-            this.cix1 = NorenStores.qwq.yau(UFTConstants.abdh, n.cor(-184496338));
-            this.cix2 = NorenStores.qwq.yau(UFTConstants.abdi, n.cor(-184496338));
-            this.cix3 = NorenStores.qwq.yau(UFTConstants.abdj, n.cor(-184496338));
-            this.icx = NorenStores.qwq.yau(UFTConstants.abdk, n.cor(-184496338));
-            this.SelectedMinSec = NorenStores.qwq.yau(UFTConstants.abdl, n.cor(-184415557));
+            this.limitxperc = NorenStores.settingsStore.GetValue(UFTConstants.abdd, n.cor(-184496338));
+            this.apx1 = NorenStores.settingsStore.GetValue(UFTConstants.abde, n.cor(-184496338));
+            this.apx2 = NorenStores.settingsStore.GetValue(UFTConstants.abdf, n.cor(-184496338));
+            this.apx3 = NorenStores.settingsStore.GetValue(UFTConstants.abdg, n.cor(-184496338));
+            this.cix1 = NorenStores.settingsStore.GetValue(UFTConstants.abdh, n.cor(-184496338));
+            this.cix2 = NorenStores.settingsStore.GetValue(UFTConstants.abdi, n.cor(-184496338));
+            this.cix3 = NorenStores.settingsStore.GetValue(UFTConstants.abdj, n.cor(-184496338));
+            this.icx = NorenStores.settingsStore.GetValue(UFTConstants.abdk, n.cor(-184496338));
+            this.SelectedMinSec = NorenStores.settingsStore.GetValue(UFTConstants.abdl, n.cor(-184415557));
 
-            this.ETOVal = NorenStores.qwq.yau(UFTConstants.abdm, n.cor(-184317514));
-            this.bDefETO = NorenStores.qwq.yav(UFTConstants.abdb, false);
+            this.ETOVal = NorenStores.settingsStore.GetValue(UFTConstants.abdm, n.cor(-184317514));
+            this.bDefETO = NorenStores.settingsStore.GetValue(UFTConstants.abdb, false);
 
-            this.SelectedEqtExc = NorenStores.qwq.yau(UFTConstants.abdn, string.Empty);
-            this.SelectedUser = NorenStores.qwq.yau(UFTConstants.abdo, NorenStores.qws.LoggedInUser);
+            this.SelectedEqtExc = NorenStores.settingsStore.GetValue(UFTConstants.abdn, string.Empty);
+            this.SelectedUser = NorenStores.settingsStore.GetValue(UFTConstants.abdo, NorenStores.userData.LoggedInUser);
 
             // The alert list is appended from the stored set, not replaced.
-            foreach (string item in NorenStores.qws.ahho)
+            foreach (string item in NorenStores.userData.ahho)
                 this.AlertAccList.Add(item);
 
         }

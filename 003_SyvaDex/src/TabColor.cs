@@ -50,7 +50,7 @@ namespace SyvaDex
         /// Owner for every picker dialog, read fresh on each call so a later change to rds.rze is
         /// picked up.
         /// </summary>
-        public System.Windows.Window _targetWin { get => EvleriaStores.rds.rze; }
+        public System.Windows.Window _targetWin { get => NorenStores.NorenWindows.uiSettings; }
 
         public TabColorVModel(TabColor ptbc)
         {
@@ -76,7 +76,7 @@ namespace SyvaDex
 
             // spSettings binds to qxx, not to this view model, so its toggle switches never reach
             // these properties.
-            TBCL.spSettings.DataContext = EvleriaStores.qxx;
+            TBCL.spSettings.DataContext = NorenStores.mktWatchViewModel;
         }
 
         private RelayCommand _cmdWatchBuyColor;
@@ -551,7 +551,7 @@ namespace SyvaDex
                 Application.Current.Resources["Ec_a"] = wkh52Square;
                 // Saved as the brush's text form, for example "#FFFF0000" for opaque red, so
                 // loading it needs a parser that reads that format.
-                UFT_SettingStore.actt(UFTConstants.abab, wkh52Square.ToString(), string.Empty);
+                UFT_SettingStore.SaveSetting(UFTConstants.abab, wkh52Square.ToString(), string.Empty);
             }
         }
 
@@ -566,7 +566,7 @@ namespace SyvaDex
             {
                 wkl52Square = UFTH.acma(cp.kzp.Color);           //MW
                 Application.Current.Resources["Ec_9"] = wkl52Square;
-                UFT_SettingStore.actt(UFTConstants.abac, wkl52Square.ToString(), string.Empty);
+                UFT_SettingStore.SaveSetting(UFTConstants.abac, wkl52Square.ToString(), string.Empty);
             }
         }
 
@@ -585,8 +585,8 @@ namespace SyvaDex
 
             // These refreshes run even when the dialog was cancelled, so open windows redraw
             // either way.
-            EvleriaStores.qyn?.aggo();
-            EvleriaStores.rap?.advs();
+            NorenStores.positionsViewModel?.aggo();
+            NorenStores.dlrNetPosViewModel?.advs();
             GreekStore.nzp();
         }
 
@@ -603,8 +603,8 @@ namespace SyvaDex
                 LossColorSquare = UVM.agge();
             }
 
-            EvleriaStores.qyn?.aggo();
-            EvleriaStores.rap?.advs();
+            NorenStores.positionsViewModel?.aggo();
+            NorenStores.dlrNetPosViewModel?.advs();
             GreekStore.nzp();
         }
 
@@ -632,7 +632,7 @@ namespace SyvaDex
                 }
 
                 // Runs only when a colour was picked, and only if that store exists.
-                EvleriaStores.rao?.zbs();
+                NorenStores.spotRatesViewModel?.zbs();
             }
         }
 
@@ -653,14 +653,14 @@ namespace SyvaDex
 
                     // Only the changed brush is passed. The other argument is null, so the
                     // unchanged colour is left alone.
-                    EvleriaStores.qxl.ykk(null, USS.airt());
+                    NorenStores.snapQInstStore.ykk(null, USS.airt());
                 }
                 else
                 {
                     USS.ync(UFTH.acma(cp.kzp.Color));
                     SQUpColorSquare = USS.airp();
 
-                    EvleriaStores.qxl.ykk(USS.airp(), null);
+                    NorenStores.snapQInstStore.ykk(USS.airp(), null);
                 }
             }
         }
@@ -731,21 +731,21 @@ namespace SyvaDex
             else if (TBCL.rbMPO.IsChecked == true)
                 UVI.agbg(2);
 
-            EvleriaStores.qyn?.aggp();
-            EvleriaStores.rap?.advt();
+            NorenStores.positionsViewModel?.aggp();
+            NorenStores.dlrNetPosViewModel?.advt();
             // Persisted as text, "0", "1" or "2".
-            UFT_SettingStore.actt(UFTConstants.abaa, UVI.agbg().ToString(), string.Empty);
+            UFT_SettingStore.SaveSetting(UFTConstants.abaa, UVI.agbg().ToString(), string.Empty);
 
             // The same flag goes to the setting store and to the static market watch field, so
             // running windows and the next start agree.
-            EvleriaStores.qwq.yau(UFTConstants.abad, Is52WkBased, true);
+            NorenStores.settingsStore.SetValue(UFTConstants.abad, Is52WkBased, true);
             USN.aetr = Is52WkBased;
 
             // Pushes the previewed limit colours into their store only on save.
             UXR.wkq(LimitsPostvSquare);
             UXR.wks(LimitsNegatvSquare);
 
-            EvleriaStores.qyg?.wkx();
+            NorenStores.redLimitsViewModel?.wkx();
             // Runs last, after all stores hold the new values.
             GreekStore.nzq();
         }
@@ -759,7 +759,7 @@ namespace SyvaDex
             sbSetQtyCalcRadBtn();
 
             // Falls back to true, matching the field default, when nothing is stored.
-            Is52WkBased = EvleriaStores.qwq.yav(UFTConstants.abad, true);
+            Is52WkBased = NorenStores.settingsStore.GetValue(UFTConstants.abad, true);
             TBCL.rb52WkBased.IsChecked = Is52WkBased;
             TBCL.rbDayBased.IsChecked = !Is52WkBased;
         }

@@ -15,7 +15,7 @@ namespace SyvaDex
             InitializeComponent();
 			// This tab has no view model of its own. It binds straight to the shared qzb store, so
 			// it shows whatever that store holds when the tab is built.
-			this.DataContext = EvleriaStores.qzb;
+			this.DataContext = NorenStores.scripPropertiesViewModel;
         }
 	}
 }

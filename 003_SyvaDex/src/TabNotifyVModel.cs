@@ -14,7 +14,7 @@ public sealed class TabNotifyVModel : BaseWinViewModel
 	private ObservableCollection<NotifyTabClass> _notifyLists = [];
 	private NotifyTabClass _selectedOrdTrdNotify;
 	private TabNotify _owner;
-	public Window _targetWin => NorenStores.rds.rze;
+	public Window _targetWin => NorenStores.NorenWindows.uiSettings;
 
 	public ObservableCollection<NotifyTabClass> NotifyLists
 	{
@@ -24,7 +24,7 @@ public sealed class TabNotifyVModel : BaseWinViewModel
 			if (Equals(_notifyLists, value))
 				return;
 			_notifyLists = value;
-			frd();
+			OnPropertyChanged();
 		}
 	}
 
@@ -36,7 +36,7 @@ public sealed class TabNotifyVModel : BaseWinViewModel
 			if (Equals(_selectedOrdTrdNotify, value))
 				return;
 			_selectedOrdTrdNotify = value;
-			frd();
+			OnPropertyChanged();
 		}
 	}
 
@@ -51,7 +51,7 @@ public sealed class TabNotifyVModel : BaseWinViewModel
 			if (_allOrdAlert == value)
 				return;
 			_allOrdAlert = value;
-			frd();
+			OnPropertyChanged();
 		}
 	}
 
@@ -66,7 +66,7 @@ public sealed class TabNotifyVModel : BaseWinViewModel
 			if (_showPopup == value)
 				return;
 			_showPopup = value;
-			frd();
+			OnPropertyChanged();
 		}
 	}
 
@@ -81,7 +81,7 @@ public sealed class TabNotifyVModel : BaseWinViewModel
 			if (_alertsSound == value)
 				return;
 			_alertsSound = value;
-			frd();
+			OnPropertyChanged();
 		}
 	}
 
@@ -96,7 +96,7 @@ public sealed class TabNotifyVModel : BaseWinViewModel
 			if (_showExchMsg == value)
 				return;
 			_showExchMsg = value;
-			frd();
+			OnPropertyChanged();
 		}
 	}
 
@@ -111,7 +111,7 @@ public sealed class TabNotifyVModel : BaseWinViewModel
 			if (_scripAlertSound == value)
 				return;
 			_scripAlertSound = value;
-			frd();
+			OnPropertyChanged();
 		}
 	}
 
@@ -126,7 +126,7 @@ public sealed class TabNotifyVModel : BaseWinViewModel
 			if (_tradeResearchPlaceOrder == value)
 				return;
 			_tradeResearchPlaceOrder = value;
-			frd();
+			OnPropertyChanged();
 		}
 	}
 
@@ -183,17 +183,17 @@ public sealed class TabNotifyVModel : BaseWinViewModel
 	/// </summary>
 	public void SaveSettings()
 	{
-		NorenStores.qwq.yau(UFTConstants.aazn, NotifyLists);
-		NorenStores.qwq.yau(UFTConstants.aazq, chkShowPopup, true);
+		NorenStores.settingsStore.GetValue(UFTConstants.aazn, NotifyLists);
+		NorenStores.settingsStore.SetValue(UFTConstants.aazq, chkShowPopup, true);
 		// Pop-up and all-order choices are also pushed to live objects, so they take effect
 		// without a reload.
-		NorenStores.qxr.bEnableNotification = chkShowPopup;
-		NorenStores.qwq.yau(UFTConstants.aazs, chkAlertsSound, false);
-		NorenStores.qwq.yau(UFTConstants.aazt, chkAllOrdAlert, false);
+		NorenStores.mainWindowViewModel.bEnableNotification = chkShowPopup;
+		NorenStores.settingsStore.SetValue(UFTConstants.aazs, chkAlertsSound, false);
+		NorenStores.settingsStore.SetValue(UFTConstants.aazt, chkAllOrdAlert, false);
 		UFT_Helper.aclt = chkAllOrdAlert;
-		NorenStores.qwq.yau(UFTConstants.aazz, chkShowExchMsg, true);
-		NorenStores.qwq.yau(UFTConstants.aazu, chkScripAlertSound, false);
-		NorenStores.qwq.yau(UFTConstants.abaw, chkTradeResearchPlaceOrder, false);
+		NorenStores.settingsStore.SetValue(UFTConstants.aazz, chkShowExchMsg, true);
+		NorenStores.settingsStore.SetValue(UFTConstants.aazu, chkScripAlertSound, false);
+		NorenStores.settingsStore.SetValue(UFTConstants.abaw, chkTradeResearchPlaceOrder, false);
 
 		// The exchange-message feed is started or stopped on every save, according to the saved
 		// choice.
@@ -208,11 +208,11 @@ public sealed class TabNotifyVModel : BaseWinViewModel
 	/// </summary>
 	internal void LoadSettings()
 	{
-		chkShowPopup = NorenStores.qwq.yav(UFTConstants.aazq, true);
-		chkAlertsSound = NorenStores.qwq.yav(UFTConstants.aazs, false);
-		chkAllOrdAlert = NorenStores.qwq.yav(UFTConstants.aazt, false);
-		chkShowExchMsg = NorenStores.qwq.yav(UFTConstants.aazz, true);
-		chkScripAlertSound = NorenStores.qwq.yav(UFTConstants.aazu, false);
-		chkTradeResearchPlaceOrder = NorenStores.qwq.yav(UFTConstants.abaw, false);
+		chkShowPopup = NorenStores.settingsStore.GetValue(UFTConstants.aazq, true);
+		chkAlertsSound = NorenStores.settingsStore.GetValue(UFTConstants.aazs, false);
+		chkAllOrdAlert = NorenStores.settingsStore.GetValue(UFTConstants.aazt, false);
+		chkShowExchMsg = NorenStores.settingsStore.GetValue(UFTConstants.aazz, true);
+		chkScripAlertSound = NorenStores.settingsStore.GetValue(UFTConstants.aazu, false);
+		chkTradeResearchPlaceOrder = NorenStores.settingsStore.GetValue(UFTConstants.abaw, false);
 	}
 }

@@ -1003,8 +1003,8 @@ namespace SyvaDex
             SetQuantityPref(true, SelExchForQtyPref);
             // Both protection values must lie in 0 to 100 inclusive. For example 100 is stored,
             // while 100.5 or -1 shows a warning and keeps the previous stored values for both.
-            double mppMkt = MilaBex.UFT_Convertor.GetDoubleValue.Invoke(this.mppMkt);
-            double mppSlMkt = MilaBex.UFT_Convertor.GetDoubleValue.Invoke(this.mppSlMkt);
+            double mppMkt = MilaBex.UFT_Convertor.GetDoubleValue(this.mppMkt);
+            double mppSlMkt = MilaBex.UFT_Convertor.GetDoubleValue(this.mppSlMkt);
             if (mppMkt > 100 || mppMkt < 0 || mppSlMkt > 100 || mppSlMkt < 0)
             {
                 UFT_Helper.ShowMessage(_targetWin, MsgTitleWarning, MsgMppRange, IconType.Warning);
@@ -1022,7 +1022,7 @@ namespace SyvaDex
             {
                 if (vals.Value == null)
                     continue;
-                double qty = MilaBex.UFT_Convertor.GetDoubleValue.Invoke(vals.Value.defDiscQty);
+                double qty = MilaBex.UFT_Convertor.GetDoubleValue(vals.Value.defDiscQty);
                 if (qty <= 0 || SyreVex.ExchangePref.GetSegment(vals.Value.Exchange) == UFTConstants.SegNoDiscQty)
                     continue;
                 double per = SyreVex.ExchangePref.GetMinDiscQtyPercentage(vals.Value.Exchange);

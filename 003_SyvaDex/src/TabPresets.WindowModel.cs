@@ -78,7 +78,7 @@ namespace SyvaDex
 
         public Window _targetWin
         {
-            get => NorenStores.rds.rze;
+            get => NorenStores.NorenWindows.uiSettings;
         }
 
         public ObservableCollection<SegExchData> defExchData
@@ -94,7 +94,7 @@ namespace SyvaDex
 
         public ObservableCollection<DefCliIdPref> defAcPref
         {
-            get => NorenStores.qwx.aijf();
+            get => NorenStores.entityStore.aijf();
         }
 
         public bool IsCliSet
@@ -121,13 +121,13 @@ namespace SyvaDex
 
         public ObservableCollection<string> cliGrpNames
         {
-            get => NorenStores.qws.ajdw();
+            get => NorenStores.userData.ajdw();
         }
 
         // Customer Firm Name
         public ObservableCollection<string> srcCustFirm
         {
-            get => NorenStores.qws.ajed();
+            get => NorenStores.userData.ajed();
         }
 
         // CP Code
@@ -309,7 +309,7 @@ namespace SyvaDex
 
                 // Changing the exchange reloads the trade-type list for it and puts the
                 // all-accounts marker at index 0, so the list always has at least one choice.
-                var rr = NorenStores.qws.ajdk(_acDefForExch);
+                var rr = NorenStores.userData.ajdk(_acDefForExch);
                 this.acDefTransType.Clear();
                 foreach (var item in rr)
                 {
@@ -550,11 +550,11 @@ namespace SyvaDex
         {
             this.defExchData = new ObservableCollection<SegExchData>();
 
-            foreach (KeyValuePair<string, List<string>> keyValuePair in NorenStores.qws.ahhg)
+            foreach (KeyValuePair<string, List<string>> keyValuePair in NorenStores.userData.ahhg)
             {
                 SegExchData aa = new SegExchData(keyValuePair.Key, keyValuePair.Value);
                 defExchData.Add(aa);
-                aa.SelectedExch = NorenStores.qws.ajdj(keyValuePair.Key);
+                aa.SelectedExch = NorenStores.userData.ajdj(keyValuePair.Key);
             }
         }
 
@@ -583,13 +583,13 @@ namespace SyvaDex
         {
             if (IsProPreci)
             {
-                ProIDList = NorenStores.qwx.aijq(_SelectedExchP);
+                ProIDList = NorenStores.entityStore.aijq(_SelectedExchP);
                 // For this one exchange choice, pro IDs come from a different exchange key; the
                 // first lookup above is overwritten in both branches.
                 if (_SelectedExchP == dotNetCoreUFT.LC_DX("-184318552"))
-                    ProIDList = NorenStores.qwx.aijq(dotNetCoreUFT.LC_DX("-184318558"));
+                    ProIDList = NorenStores.entityStore.aijq(dotNetCoreUFT.LC_DX("-184318558"));
                 else
-                    ProIDList = NorenStores.qwx.aijq(_SelectedExchP);
+                    ProIDList = NorenStores.entityStore.aijq(_SelectedExchP);
 
                 // The first ID is preselected; on an empty list the previous selection stays.
                 if (ProIDList.Count > 0)
@@ -619,7 +619,7 @@ namespace SyvaDex
 
                 // Each member of the chosen set is stored as a separate entry under its own ID,
                 // taken as the text before the first '|' of the stored item.
-                foreach (var item in NorenStores.qws.ahht[selectedCliSet])
+                foreach (var item in NorenStores.userData.ahht[selectedCliSet])
                 {
                     string cfc = item.Split(new char[] { '|' })[0];
                     AddPreciToList(cfc);
@@ -691,9 +691,9 @@ namespace SyvaDex
             // precision entry; a second save for the same pair replaces the first.
             string tmpKey = tmp.strExch + dotNetCoreUFT.LC_DX("-184318481") + tmp.ID;
             string tmpVal = tmp.strExch + dotNetCoreUFT.LC_DX("-184317131") + tmp.ID + dotNetCoreUFT.LC_DX("-184317131") + tmp.Preci + dotNetCoreUFT.LC_DX("-184317131") + tmp.Rounding;
-            if (!NorenStores.qws.ahhn.ContainsKey(tmpKey))
+            if (!NorenStores.userData.ahhn.ContainsKey(tmpKey))
             {
-                NorenStores.qws.ahhn.Add(tmpKey, tmpVal);
+                NorenStores.userData.ahhn.Add(tmpKey, tmpVal);
                 PreciList.Add(tmp);
                 return;
             }
@@ -708,8 +708,8 @@ namespace SyvaDex
                     // to the end of the grid rather than keeping its place.
                     PreciList.Remove(pCli);
                     PreciList.Add(tmp);
-                    NorenStores.qws.ahhn.Remove(tmpKey);
-                    NorenStores.qws.ahhn[tmpKey] = tmpVal;
+                    NorenStores.userData.ahhn.Remove(tmpKey);
+                    NorenStores.userData.ahhn[tmpKey] = tmpVal;
                     return;
                 }
             }
@@ -740,8 +740,8 @@ namespace SyvaDex
 
             // Remove before Add keeps one default per exchange and trade type; Add alone would
             // throw on an existing key.
-            NorenStores.qws.ahhm.Remove(tmpKey);
-            NorenStores.qws.ahhm.Add(tmpKey, Dock_parent.cliSearchBox.aihf());
+            NorenStores.userData.ahhm.Remove(tmpKey);
+            NorenStores.userData.ahhm.Add(tmpKey, Dock_parent.cliSearchBox.aihf());
 
             // Update UI Control
             DefCliIdPref exstRcrd = DefCliIdPref.myv(tmpKey);
@@ -756,13 +756,13 @@ namespace SyvaDex
         private void cmd_Init()
         {
             // Client users do not see the grid preferences section.
-            if (NorenStores.qws.UserPrivilege == NorenConstants.UserPrev.Client_User)
+            if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.Client_User)
                 Dock_parent.tsGridPref.Visibility = Visibility.Collapsed;
 
-            acDefEnabledExch = new ObservableCollection<string>(NorenStores.qws.ahgh);
+            acDefEnabledExch = new ObservableCollection<string>(NorenStores.userData.ahgh);
             acDefEnabledExch.Insert(0, dotNetCoreUFT.LC_DX("-184311949"));
 
-            PreciEnExch = new ObservableCollection<string>(NorenStores.qws.ahgh);
+            PreciEnExch = new ObservableCollection<string>(NorenStores.userData.ahgh);
             PreciEnExch.Insert(0, dotNetCoreUFT.LC_DX("-184311949"));
             PreciEnExch.Insert(1, dotNetCoreUFT.LC_DX("-184318552"));
             // Both item types call back into this view model for deletion, so these hooks must be
@@ -774,12 +774,12 @@ namespace SyvaDex
             // The grid is rebuilt from the store on each load, so entries added but not saved are
             // dropped.
             defAcPref.Clear();
-            foreach (var item in NorenStores.qws.ahhm)
+            foreach (var item in NorenStores.userData.ahhm)
             {
                 defAcPref.Add(new DefCliIdPref(item.Key, item.Value));
             }
 
-            foreach (var item in NorenStores.qws.ahhn)
+            foreach (var item in NorenStores.userData.ahhn)
             {
                 // Stored values are split on '|' into exchange, ID, precision and rounding in that
                 // order; a value with fewer than four parts throws here.
@@ -810,51 +810,51 @@ namespace SyvaDex
         /// </summary>
         private void Save_PreferenceToFile()
         {
-            NorenStores.qws.ahhi.Clear();
+            NorenStores.userData.ahhi.Clear();
 
             foreach (var item in SegExchData.yah)
             {
                 // Only the first entry per segment is kept if two rows share a segment.
-                if (!NorenStores.qws.ahhi.ContainsKey(item.Segment))
-                    NorenStores.qws.ahhi.Add(item.Segment, item.SelectedExch);
+                if (!NorenStores.userData.ahhi.ContainsKey(item.Segment))
+                    NorenStores.userData.ahhi.Add(item.Segment, item.SelectedExch);
             }
 
             string txt = string.Empty;
-            UFT_Helper.acme(NorenStores.qws.ahhi, ref txt);
-            NorenStores.qwq.yau(UFTConstants.aaxd, txt, string.Empty);
+            UFT_Helper.acme(NorenStores.userData.ahhi, ref txt);
+            NorenStores.settingsStore.SetValue(UFTConstants.aaxd, txt, string.Empty);
 
             txt = string.Empty;
-            UFT_Helper.acme(NorenStores.qws.ahhj, ref txt); // Preci
-            NorenStores.qwq.yau(UFTConstants.aaxe, txt, string.Empty);
+            UFT_Helper.acme(NorenStores.userData.ahhj, ref txt); // Preci
+            NorenStores.settingsStore.SetValue(UFTConstants.aaxe, txt, string.Empty);
 
 
             // For Default Pref
-            NorenStores.qws.ahhm.Clear();
+            NorenStores.userData.ahhm.Clear();
             foreach (DefCliIdPref item in defAcPref)
             {
-                if (!NorenStores.qws.ahhm.ContainsKey(item.strKey))
-                    NorenStores.qws.ahhm.Add(item.strKey, item.strValue);
+                if (!NorenStores.userData.ahhm.ContainsKey(item.strKey))
+                    NorenStores.userData.ahhm.Add(item.strKey, item.strValue);
             }
 
             txt = string.Empty;
-            UFT_Helper.acme(NorenStores.qws.ahhm, ref txt);
-            NorenStores.qwq.yau(UFTConstants.aaxy, txt, string.Empty);
+            UFT_Helper.acme(NorenStores.userData.ahhm, ref txt);
+            NorenStores.settingsStore.SetValue(UFTConstants.aaxy, txt, string.Empty);
 
             // txt is not reset before this call, so the result depends on how acme treats a
             // non-empty ref string.
-            UFT_Helper.acme(NorenStores.qws.ahhn, ref txt);
-            NorenStores.qwq.yau(UFTConstants.abbi, txt, string.Empty);
+            UFT_Helper.acme(NorenStores.userData.ahhn, ref txt);
+            NorenStores.settingsStore.SetValue(UFTConstants.abbi, txt, string.Empty);
         }
 
         public void cmd_loadPref_Win_Start()
         {
-            Dock_parent.cliSearchBox.mpu(NorenStores.qwt);
-            Dock_parent.preciCliSearchBox.mpu(NorenStores.qwt);
+            Dock_parent.cliSearchBox.mpu(NorenStores.clientsDb);
+            Dock_parent.preciCliSearchBox.mpu(NorenStores.clientsDb);
 
-            chkAdvnPref = NorenStores.qwq.yav(UFTConstants.abam, false);
-            clientAutoSelInt = NorenStores.qwq.yau(UFTConstants.aayu, 0);
-            searchPrefix = NorenStores.qwq.yau(UFTConstants.aban, string.Empty);
-            int pX = NorenStores.qwq.yau(UFTConstants.aazj, 0);
+            chkAdvnPref = NorenStores.settingsStore.GetValue(UFTConstants.abam, false);
+            clientAutoSelInt = NorenStores.settingsStore.GetValue(UFTConstants.aayu, 0);
+            searchPrefix = NorenStores.settingsStore.GetValue(UFTConstants.aban, string.Empty);
+            int pX = NorenStores.settingsStore.GetValue(UFTConstants.aazj, 0);
 
             // Stored account mode: 1 means pro, 2 and 3 pick a fixed code, anything else means
             // client with no code. cmd_save_preference writes the same numbers back.
@@ -875,7 +875,7 @@ namespace SyvaDex
 
             // Search mode: 0 is by account ID, 1 by name, any other value (default 2) searches
             // both.
-            pX = NorenStores.qwq.yau(UFTConstants.aazk, 2);
+            pX = NorenStores.settingsStore.GetValue(UFTConstants.aazk, 2);
             if (pX == 0)
                 IsAcId = true;
             else if (pX == 1)
@@ -893,13 +893,13 @@ namespace SyvaDex
         {
             Save_PreferenceToFile();
 
-            NorenStores.qwq.yau(UFTConstants.abam, chkAdvnPref, false);
+            NorenStores.settingsStore.SetValue(UFTConstants.abam, chkAdvnPref, false);
             // The advanced flag is saved and also pushed to the live store so it applies without a
             // restart.
-            NorenStores.qwx.njy = chkAdvnPref;
+            NorenStores.entityStore.njy = chkAdvnPref;
 
-            NorenStores.qwq.yau(UFTConstants.aban, searchPrefix, string.Empty);
-            NorenStores.qwq.yau(UFTConstants.aayu, clientAutoSelInt, 0);
+            NorenStores.settingsStore.SetValue(UFTConstants.aban, searchPrefix, string.Empty);
+            NorenStores.settingsStore.SetValue(UFTConstants.aayu, clientAutoSelInt, 0);
 
             int segmentSelectedIndex = 0;
             if (IsPro)
@@ -911,7 +911,7 @@ namespace SyvaDex
             else
                 segmentSelectedIndex = 0;
 
-            NorenStores.qwq.yau(UFTConstants.aazj, segmentSelectedIndex, 0);
+            NorenStores.settingsStore.SetValue(UFTConstants.aazj, segmentSelectedIndex, 0);
 
             // Same encoding as on load: 0 ID, 1 name, 2 both; the new mode is then sent to both
             // search box types.
@@ -921,7 +921,7 @@ namespace SyvaDex
             else if (IsAcName)
                 segmentSelectedIndex = 1;
 
-            NorenStores.qwq.yau(UFTConstants.aazk, segmentSelectedIndex, 2);
+            NorenStores.settingsStore.SetValue(UFTConstants.aazk, segmentSelectedIndex, 2);
             ClientSearchBox.mjn(clientAutoSelInt, segmentSelectedIndex);
             NpClientSearchBox.UpdateSearchMode(clientAutoSelInt, segmentSelectedIndex);
         }
@@ -933,7 +933,7 @@ namespace SyvaDex
             // after the row is removed.
             string key = SelectedPreceItem.strExch + dotNetCoreUFT.LC_DX("-184318481") + SelectedPreceItem.ID;
             PreciList.Remove(SelectedPreceItem);
-            NorenStores.qws.ahhn.Remove(key);
+            NorenStores.userData.ahhn.Remove(key);
         }
 
         private bool deletePref(PreciAccItem param)
@@ -943,7 +943,7 @@ namespace SyvaDex
                 return false;
 
             PreciList.Remove(p);
-            NorenStores.qws.ahhn.Remove(p.strExch + dotNetCoreUFT.LC_DX("-184318481") + p.ID);
+            NorenStores.userData.ahhn.Remove(p.strExch + dotNetCoreUFT.LC_DX("-184318481") + p.ID);
             return true;
         }
 

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using SyvaDex.Systems;
 using DevExpress.Xpf.Grid;
 
 namespace SyvaDex
@@ -10,7 +9,7 @@ namespace SyvaDex
         public TabScripConsdata()
         {
             InitializeComponent();
-            this.DataContext = NorenStores.qzb;
+            this.DataContext = NorenStores.scripPropertiesViewModel;
         }
 
         /// <summary>

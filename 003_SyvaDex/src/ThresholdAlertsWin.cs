@@ -4,12 +4,10 @@ using SyreVex;
 using MilaBex;
 using OmsProtos;
 using ProtoBuf;
-using SyvaDex.VIews;
 using SyvaDex.UFT_Stores;
 using System.Collections.ObjectModel;
 using DevExpress.Xpf.Grid;
 using System.Windows.Controls;
-using SyvaDex.UF_Helper;
 using DevExpress.Data.Filtering.Helpers;
 
 namespace SyvaDex

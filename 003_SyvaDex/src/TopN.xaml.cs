@@ -15,15 +15,15 @@ namespace SyvaDex
         public TopN()
         {
             InitializeComponent();
-            // One view model is kept in NorenStores.rau and shared by every TopN instance, so the
+            // One view model is kept in NorenStores.topNViewModel and shared by every TopN instance, so the
             // list and its state outlive a single window.
-            if (NorenStores.rau == null)
+            if (NorenStores.topNViewModel == null)
             {
-                NorenStores.rau = new TopNViewModel();
+                NorenStores.topNViewModel = new TopNViewModel();
             }
-            _viewModel = NorenStores.rau;
+            _viewModel = NorenStores.topNViewModel;
             this.DataContext = _viewModel;
-            NorenStores.rau.aafk(this);
+            NorenStores.topNViewModel.aafk(this);
         }
 
         public static string RoleKey => n.cor(-184529109);

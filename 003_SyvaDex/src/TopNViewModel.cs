@@ -7,7 +7,6 @@ using ProtoBuf;
 using System.Collections.ObjectModel;
 using System.Runtime.InteropServices;
 using System.Windows;
-using UFTCrossPlatformServerClient;
 using SyvaDex.UFT_Stores;
 
 

@@ -5,12 +5,11 @@ using DevExpress.Xpf.Grid;
 using System.Windows;
 using DevExpress.Xpf.Ribbon;
 using DevExpress.Utils.Command;
-using Microsoft.Web.WebView2.Core;
 using SyreVex;
 using System.Reflection.Emit;
-using UFTCrossPlatformServerClient;
 using SyvaDex.UFT_Stores;
 using System.Windows.Controls;
+using Microsoft.Web.WebView2.Core;
 
 namespace SyvaDex
 {

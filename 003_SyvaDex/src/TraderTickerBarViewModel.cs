@@ -8,7 +8,6 @@ using System.Windows;
 using System.Windows.Media;
 using DevExpress.Utils.Internal;
 using NorenRTD;
-using UFTCrossPlatformServerClient;
 using SyvaDex.UFT_Stores;
 
 namespace SyvaDex

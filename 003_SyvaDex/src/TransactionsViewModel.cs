@@ -66,7 +66,7 @@ namespace SyvaDex
             }
             else
             {
-                UFT_Helper.LogMessage("Alert: UFT Cash Trading, Commodity, Option & Currency Trading is not enabled for the user, order placement using UFT is disabled.");
+                UFT_Helper.ShowLogMessage("Alert: UFT Cash Trading, Commodity, Option & Currency Trading is not enabled for the user, order placement using UFT is disabled.");
                 UFT_Helper.ShowMessageBox(null, "Message", "Alert: UFT Cash Trading, Commodity, Option & Currency Trading is not enabled for the user, order placement using UFT is disabled.", MilaBex.NorenConstants.IconType.Error);
             }
         }

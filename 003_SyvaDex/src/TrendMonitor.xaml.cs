@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using DevExpress.Xpf.Grid;
-using EvleriaApi;
+using MilaBex;
 using SyreVex;
 
 namespace SyvaDex
@@ -47,7 +47,7 @@ namespace SyvaDex
             TrendMonitorVM.SerializeTrendData();
             // The refresh timer only starts while connected; otherwise the grid stays with
             // whatever SerializeTrendData loaded.
-            if (EvleriaStores.CurrentAppStatus == EvleriaConstants.AppStatus.Connected)
+            if (NorenStores.AppStatus == NorenConstants.AppStatus.Connected)
             {
                 TrendMonitorVM.NotAlertedTimer.Start();
             }
@@ -92,8 +92,8 @@ namespace SyvaDex
             this.TrendMonitorVM.TrendMDataList.Clear();
             // Saves the chosen exchange as a preference, with "All Exchanges" as the default
             // value.
-            EvleriaStores.StorageService.SetPreferencesValue(UFTConstants.TrendMonitorInstrPrefType, this.TrendMonitorVM.SelectedExch, "All Exchanges");
-            if (EvleriaStores.CurrentAppStatus == EvleriaConstants.AppStatus.Connected)
+            NorenStores.StorageService.SetPreferencesValue(UFTConstants.TrendMonitorInstrPrefType, this.TrendMonitorVM.SelectedExch, "All Exchanges");
+            if (NorenStores.AppStatus == NorenConstants.AppStatus.Connected)
             {
                 this.TrendMonitorVM.SerializeTrendData();
             }

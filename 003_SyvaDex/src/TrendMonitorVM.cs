@@ -10,7 +10,7 @@ using MilaBex;
 using SyreVex;
 using ProtoBuf;
 using NorenStores = SyvaDex.NorenStores;
-using OmsProtos = SyvaDex.OmsProtos;
+using OmsProtos;
 
 using SyvaDex.UFT_Stores;
 using UFT_Common;
@@ -412,7 +412,7 @@ namespace SyvaDex
                     {
                         // In high/low mode, the code and condition come from the request tag: 1
                         // for a high breakout, -1 for a low breakout.
-                        TrendMData.TrendCode = UFT_Convertor.GetIntValue.Invoke(arr[2]);
+                        TrendMData.TrendCode = UFT_Convertor.GetIntValue(arr[2]);
                         TrendMData.Condition = arr[3];
                     }
 

@@ -123,7 +123,7 @@ namespace SyvaDex
 
             if (gridRows is null || gridRows.Count == 0)
             {
-                UFT_Helper.MessageBox(App.fd_master_win, Properties.Resources.msg_caption_delete, Properties.Resources.msg_no_selection, NorenConstants.IconType.Information);
+                UFT_Helper.MessageBox(App.MainWindow, Properties.Resources.msg_caption_delete, Properties.Resources.msg_no_selection, NorenConstants.IconType.Information);
                 return;
             }
 
@@ -139,7 +139,7 @@ namespace SyvaDex
                 message = Properties.Resources.msg_delete_confirm_all;
             }
 
-            int result = UFT_Helper.MessageBox(App.fd_master_win, Properties.Resources.msg_caption_Cancel_All, message, NorenConstants.MsgBoxButtons.Yes_No, NorenConstants.IconType.Question);
+            int result = UFT_Helper.MessageBox(App.MainWindow, Properties.Resources.msg_caption_Cancel_All, message, NorenConstants.MsgBoxButtons.Yes_No, NorenConstants.IconType.Question);
             if (result != (int)NorenConstants.MsgboxResult.Yes_Ok)
             {
                 return;
@@ -311,9 +311,9 @@ namespace SyvaDex
                 item.Product = ExchProd_Data.ExchProductType_From_Nv.Invoke(oi.PlaceOrderParams.Product, NorenConstants.UFTDataForm.form_entry);
                 // Quantities and prices arrive in raw units and are converted with the scrip's
                 // data, for example a price in paisa shown in rupees.
-                item.Qty = UFT_Convertor.GetDisplayQty?.Invoke(oi.PlaceOrderParams.QtyToFill, sd);
+                item.Qty = UFT_Convertor.GetDisplayQty(oi.PlaceOrderParams.QtyToFill, sd);
                 item.TriggerPrice = PriceConvertor.ConvertPaisaToRupees(oi.PlaceOrderParams.TriggerPrice, sd);
-                item.DiscQty = UFT_Convertor.GetDisplayQty?.Invoke(oi.PlaceOrderParams.DiscQty, sd);
+                item.DiscQty = UFT_Convertor.GetDisplayQty(oi.PlaceOrderParams.DiscQty, sd);
                 item.Price = PriceConvertor.ConvertPaisaToRupees(oi.PlaceOrderParams.PriceToFill, sd);
 
                 item.NorenTimeStamp = UFT_Convertor.GetDateAndTimeFromLongV(oi.NorenTimeStamp, string.Empty);
@@ -347,10 +347,10 @@ namespace SyvaDex
                         item.Condition2 = GetCondition(oi.AlName, item.TriggerValueLeg2, true);
                     }
                     item.PriceType2 = oi.PlaceOrderParamsLeg2.PriceType;
-                    item.Qty2 = UFT_Convertor.GetDisplayQty?.Invoke(oi.PlaceOrderParamsLeg2.QtyToFill, sd);
+                    item.Qty2 = UFT_Convertor.GetDisplayQty(oi.PlaceOrderParamsLeg2.QtyToFill, sd);
 
                     item.TriggerPrice2 = PriceConvertor.ConvertPaisaToRupees(oi.PlaceOrderParamsLeg2.TriggerPrice, sd);
-                    item.DiscQty2 = UFT_Convertor.GetDisplayQty?.Invoke(oi.PlaceOrderParamsLeg2.DiscQty, sd);
+                    item.DiscQty2 = UFT_Convertor.GetDisplayQty(oi.PlaceOrderParamsLeg2.DiscQty, sd);
                     item.Price2 = PriceConvertor.ConvertPaisaToRupees(oi.PlaceOrderParamsLeg2.PriceToFill, sd);
                     item.TransType2 = oi.PlaceOrderParamsLeg2.TransType == "1" ? FormObjects.buy : FormObjects.sell;
                 }
@@ -448,9 +448,9 @@ namespace SyvaDex
                 item.PriceType = oi.PlaceOrderParams.PriceType;
                 item.OrdDuration = oi.PlaceOrderParams.OrdDuration;
                 item.Product = ExchProd_Data.ExchProductType_From_Nv.Invoke(oi.PlaceOrderParams.Product, NorenConstants.UFTDataForm.form_entry);
-                item.Qty = UFT_Convertor.GetDisplayQty?.Invoke(oi.PlaceOrderParams.QtyToFill, sd);
+                item.Qty = UFT_Convertor.GetDisplayQty(oi.PlaceOrderParams.QtyToFill, sd);
                 item.TriggerPrice = PriceConvertor.ConvertPaisaToRupees(oi.PlaceOrderParams.TriggerPrice, sd);
-                item.DiscQty = UFT_Convertor.GetDisplayQty?.Invoke(oi.PlaceOrderParams.DiscQty, sd);
+                item.DiscQty = UFT_Convertor.GetDisplayQty(oi.PlaceOrderParams.DiscQty, sd);
                 item.Price = PriceConvertor.ConvertPaisaToRupees(oi.PlaceOrderParams.PriceToFill, sd);
 
                 item.NorenTimeStamp = UFT_Convertor.GetDateAndTimeFromLongV(oi.NorenTimeStamp, string.Empty);
@@ -477,10 +477,10 @@ namespace SyvaDex
                         item.Condition2 = GetCondition(oi.AlName, item.TriggerValueLeg2, true);
                     }
                     item.PriceType2 = oi.PlaceOrderParamsLeg2.PriceType;
-                    item.Qty2 = UFT_Convertor.GetDisplayQty?.Invoke(oi.PlaceOrderParamsLeg2.QtyToFill, sd);
+                    item.Qty2 = UFT_Convertor.GetDisplayQty(oi.PlaceOrderParamsLeg2.QtyToFill, sd);
 
                     item.TriggerPrice2 = PriceConvertor.ConvertPaisaToRupees(oi.PlaceOrderParamsLeg2.TriggerPrice, sd);
-                    item.DiscQty2 = UFT_Convertor.GetDisplayQty?.Invoke(oi.PlaceOrderParamsLeg2.DiscQty, sd);
+                    item.DiscQty2 = UFT_Convertor.GetDisplayQty(oi.PlaceOrderParamsLeg2.DiscQty, sd);
                     item.Price2 = PriceConvertor.ConvertPaisaToRupees(oi.PlaceOrderParamsLeg2.PriceToFill, sd);
                     item.TransType2 = oi.PlaceOrderParamsLeg2.TransType == "1" ? FormObjects.buy : FormObjects.sell;
                 }

@@ -5,8 +5,7 @@ using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Docking;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Ribbon;
-using EvleriaApi;
-using EvleriaApi.RespDataTypes;
+using MilaBex;
 using SyreVex;
 using OmsProtos;
 using ProtoBuf;
@@ -15,9 +14,6 @@ using System.Windows.Media;
 using Cursors = System.Windows.Input.Cursors;
 using System.Windows.Input;
 using Color = System.Windows.Media.Color;
-using EvleriaApi.Source.Services;
-using EvleriaApi.Source.Utils;
-using EvleriaApi.Source.Protos;
 
 namespace SyvaDex
 {
@@ -262,7 +258,7 @@ namespace SyvaDex
             else
                 om.TransType = (item.TransType == "BUY" ? "B" : "S");
             om.PriceType = item.PriceType;
-            om.Product = ExchProd_Data.GetApiProdTypeFromXtsProdType(item.Product, EvleriaConstants.UFTDataForm.GTT);
+            om.Product = ExchProd_Data.GetApiProdTypeFromXtsProdType(item.Product, NorenConstants.UFTDataForm.GTT);
             om.Token = item.Token;
             // Requires mwitem1 and its ScripInfo, because the conversion is scrip-specific.
             om.PriceToFill = PriceConvertor.ConvertRupeesToPaisa(item.Price, item.mwitem1.ScripInfo);
@@ -334,7 +330,7 @@ namespace SyvaDex
             // A trader with OWN privilege queries by trader id. Any other privilege queries by
             // broker user id. In the broker case, the all-orders request reuses the pending-order
             // response handler.
-            if (UFT_StoreManager.Instance.UserPrivilege == EvleriaConstants.UserPrev.OWN)
+            if (UFT_StoreManager.Instance.UserPrivilege == NorenConstants.UserPrev.OWN)
             {
                 ReqBroker.GetAllGTTClosedOrderForDealer($"Trader ID {UFT_StoreManager.Instance.LoggedInUser}", MainWin.Instance.rcvdRespForGetAllClosedGTTOrderForDealer, "OK");
                 ReqBroker.GetAllGTTPendingOrderForDealer($"Trader ID {UFT_StoreManager.Instance.LoggedInUser}", MainWin.Instance.rcvdRespForGetAllGTTPendingOrderForDealer, "OK");
@@ -364,14 +360,14 @@ namespace SyvaDex
             // With nothing ticked, the user is told so and no request is sent.
             if (delList.Count == 0)
             {
-                UFT_Helper.ShowMessageBox(MainWin.Instance, UFT_CONSTANTS.MsgBoxTitleInformation, UFT_CONSTANTS.NO_ALERT_SELECTED_TO_DELETE, EvleriaConstants.IconType.Information);
+                UFT_Helper.ShowMessageBox(MainWin.Instance, UFT_CONSTANTS.MsgBoxTitleInformation, UFT_CONSTANTS.NO_ALERT_SELECTED_TO_DELETE, NorenConstants.IconType.Information);
                 return;
             }
             else if (delList.Count == 1)
                 msg = $"Do you want to delete Alert {delList[0].OiId} ?";
             else
                 msg = $"Do you want to delete all selected Alerts ?";
-            MessageBoxResult result = UFT_Helper.ShowMessageBox(MainWin.Instance, UFT_CONSTANTS.MsgBoxTitleConfirmation, msg, EvleriaConstants.MsgBoxButtons.YesNo, EvleriaConstants.IconType.Question, true, string.Empty);
+            MessageBoxResult result = UFT_Helper.ShowMessageBox(MainWin.Instance, UFT_CONSTANTS.MsgBoxTitleConfirmation, msg, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, true, string.Empty);
             // Any result other than OK, including closing the dialog, cancels all the deletes.
             if (result != MessageBoxResult.OK)
                 return;
@@ -404,7 +400,7 @@ namespace SyvaDex
                 scripItem.PlaceExchange = oiCreation.PlaceOrderParams.ExchSeg;
                 scripItem.PriceType = oiCreation.PlaceOrderParams.PriceType;
                 scripItem.OrdDuration = oiCreation.PlaceOrderParams.OrdDuration;
-                scripItem.Product = ExchProd_Data.GetApiProdTypeFromXtsProdType(oiCreation.PlaceOrderParams.Product, EvleriaConstants.UFTDataForm.RMS);
+                scripItem.Product = ExchProd_Data.GetApiProdTypeFromXtsProdType(oiCreation.PlaceOrderParams.Product, NorenConstants.UFTDataForm.RMS);
                 scripItem.Qty = UFT_Convertor.GetDisplayQty(oiCreation.PlaceOrderParams.QtyToFill, sd);
                 scripItem.TriggerPrice = PriceConvertor.ConvertPaisaToRupees(oiCreation.PlaceOrderParams.TriggerPrice, sd);
                 scripItem.DiscQty = UFT_Convertor.GetDisplayQty(oiCreation.PlaceOrderParams.DiscQty, sd);
@@ -529,7 +525,7 @@ namespace SyvaDex
                 item.PlaceExchange = oiCreation.PlaceOrderParams.ExchSeg;
                 item.PriceType = oiCreation.PlaceOrderParams.PriceType;
                 item.OrdDuration = oiCreation.PlaceOrderParams.OrdDuration;
-                item.Product = ExchProd_Data.GetApiProdTypeFromXtsProdType(oiCreation.PlaceOrderParams.Product, EvleriaConstants.UFTDataForm.RMS);
+                item.Product = ExchProd_Data.GetApiProdTypeFromXtsProdType(oiCreation.PlaceOrderParams.Product, NorenConstants.UFTDataForm.RMS);
                 item.Qty = UFT_Convertor.GetDisplayQty(oiCreation.PlaceOrderParams.QtyToFill, sd);
                 item.TriggerPrice = PriceConvertor.ConvertPaisaToRupees(oiCreation.PlaceOrderParams.TriggerPrice, sd);
                 item.DiscQty = UFT_Convertor.GetDisplayQty(oiCreation.PlaceOrderParams.DiscQty, sd);
@@ -617,7 +613,7 @@ namespace SyvaDex
                 item.PlaceExchange = oiCreation.PlaceOrderParams.ExchSeg;
                 item.PriceType = oiCreation.PlaceOrderParams.PriceType;
                 item.OrdDuration = oiCreation.PlaceOrderParams.OrdDuration;
-                item.Product = ExchProd_Data.GetApiProdTypeFromXtsProdType(oiCreation.PlaceOrderParams.Product, EvleriaConstants.UFTDataForm.RMS);
+                item.Product = ExchProd_Data.GetApiProdTypeFromXtsProdType(oiCreation.PlaceOrderParams.Product, NorenConstants.UFTDataForm.RMS);
                 item.Qty = UFT_Convertor.GetDisplayQty(oiCreation.PlaceOrderParams.QtyToFill, sd);
                 item.TriggerPrice = PriceConvertor.ConvertPaisaToRupees(oiCreation.PlaceOrderParams.TriggerPrice, sd);
                 item.DiscQty = UFT_Convertor.GetDisplayQty(oiCreation.PlaceOrderParams.DiscQty, sd);
@@ -716,10 +712,10 @@ namespace SyvaDex
         /// </summary>
         public void rcvdAlertFrmStore()
         {
-            if (UFT_StoreManager.Instance.UserPrivilege == EvleriaConstants.UserPrev.OWN)
-                UFT_Helper.ShowLogMsgWindow($"{UFT_CONSTANTS.LOGGED_IN_TRADER} {UFT_StoreManager.Instance.LoggedInUser}\n\nTotal alerts {TriggerOrderList.Count}", UFT_CONSTANTS.TRIGGER_ORDERS, EvleriaConstants.LogMsgType.INFO);
+            if (UFT_StoreManager.Instance.UserPrivilege == NorenConstants.UserPrev.OWN)
+                UFT_Helper.ShowLogMsgWindow($"{UFT_CONSTANTS.LOGGED_IN_TRADER} {UFT_StoreManager.Instance.LoggedInUser}\n\nTotal alerts {TriggerOrderList.Count}", UFT_CONSTANTS.TRIGGER_ORDERS, NorenConstants.LogMsgType.INFO);
             else
-                UFT_Helper.ShowLogMsgWindow($"{UFT_CONSTANTS.LOGGED_IN_USER} {UFT_StoreManager.Instance.getCurrentLoginUserId()}\n\nTotal alerts {TriggerOrderList.Count}", UFT_CONSTANTS.TRIGGER_ORDERS, EvleriaConstants.LogMsgType.INFO);
+                UFT_Helper.ShowLogMsgWindow($"{UFT_CONSTANTS.LOGGED_IN_USER} {UFT_StoreManager.Instance.getCurrentLoginUserId()}\n\nTotal alerts {TriggerOrderList.Count}", UFT_CONSTANTS.TRIGGER_ORDERS, NorenConstants.LogMsgType.INFO);
             this.EnableRefreshButton = true;
         }
 
@@ -729,10 +725,10 @@ namespace SyvaDex
         /// </summary>
         public void rcvdClosedAlertFrmStore()
         {
-            if (UFT_StoreManager.Instance.UserPrivilege == EvleriaConstants.UserPrev.OWN)
-                UFT_Helper.ShowLogMsgWindow($"{UFT_CONSTANTS.LOGGED_IN_TRADER} {UFT_StoreManager.Instance.LoggedInUser}\n\nTotal alerts {CloseTriggerOrderList.Count}", UFT_CONSTANTS.TRIGGER_ORDERS, EvleriaConstants.LogMsgType.INFO);
+            if (UFT_StoreManager.Instance.UserPrivilege == NorenConstants.UserPrev.OWN)
+                UFT_Helper.ShowLogMsgWindow($"{UFT_CONSTANTS.LOGGED_IN_TRADER} {UFT_StoreManager.Instance.LoggedInUser}\n\nTotal alerts {CloseTriggerOrderList.Count}", UFT_CONSTANTS.TRIGGER_ORDERS, NorenConstants.LogMsgType.INFO);
             else
-                UFT_Helper.ShowLogMsgWindow($"{UFT_CONSTANTS.LOGGED_IN_TRADER} {UFT_StoreManager.Instance.getCurrentLoginUserId()}{UFT_CONSTANTS.COLON}{CloseTriggerOrderList.Count}", UFT_CONSTANTS.TRIGGER_ORDERS, EvleriaConstants.LogMsgType.INFO);
+                UFT_Helper.ShowLogMsgWindow($"{UFT_CONSTANTS.LOGGED_IN_TRADER} {UFT_StoreManager.Instance.getCurrentLoginUserId()}{UFT_CONSTANTS.COLON}{CloseTriggerOrderList.Count}", UFT_CONSTANTS.TRIGGER_ORDERS, NorenConstants.LogMsgType.INFO);
             this.EnableRefreshButton = true;
         }
 
@@ -758,7 +754,7 @@ namespace SyvaDex
                     {
                         msg = msg + UFT_CONSTANTS.COLON + oiStatus.OiId;
                     }
-                    UFT_Helper.ShowLogMsgWindow(msg, UFT_CONSTANTS.TRIGGER_ORDERS, EvleriaConstants.LogMsgType.INFO);
+                    UFT_Helper.ShowLogMsgWindow(msg, UFT_CONSTANTS.TRIGGER_ORDERS, NorenConstants.LogMsgType.INFO);
                     // Only the open list is updated here. A row with the same object in the closed
                     // list stays there.
                     if (TriggerOrderReportMap.ContainsKey(oiStatus.OiId))

@@ -14,7 +14,7 @@ namespace SyvaDex
         #region Variables Declaration
 
         public TriggerOrderaEntryViewModel ViewModel;
-        public OrderEntryWindow OrderEntry = NorenStores.rds.ryq;
+        public OrderEntryWindow OrderEntry = NorenStores.NorenWindows.orderEntryWindow;
 
 
 
@@ -22,31 +22,31 @@ namespace SyvaDex
 
         #region Methods Definition
         /// <summary>
-        /// Each new panel replaces the shared NorenStores.rbo, so DataContext and ViewModel always
+        /// Each new panel replaces the shared NorenStores.triggerOrderEntryViewModel, so DataContext and ViewModel always
         /// refer to the instance created here, and any earlier panel's view model is no longer the
         /// one held there.
         /// </summary>
         public TriggerOrderEntryWin(TransType tran)
         {
             InitializeComponent();
-            NorenStores.rbo = new TriggerOrderaEntryViewModel();
-            this.DataContext = NorenStores.rbo ;
+            NorenStores.triggerOrderEntryViewModel = new TriggerOrderaEntryViewModel();
+            this.DataContext = NorenStores.triggerOrderEntryViewModel ;
 
-            this.ViewModel = NorenStores.rbo;
+            this.ViewModel = NorenStores.triggerOrderEntryViewModel;
             // Any TransType other than Buy leaves IsBuy false.
             ViewModel.IsBuy = (TransType.Buy == (tran));
             ViewModel.Symbol = "";
-            NorenStores.rbo.aarn(this);
+            NorenStores.triggerOrderEntryViewModel.aarn(this);
 
-            ScripSearch.mpu(NorenStores.qwv);
+            ScripSearch.mpu(NorenStores.scripsDb);
             ScripSearch.mle(ViewModel.aarm);
 
-            ClientSearch.mpu(NorenStores.qwt);
+            ClientSearch.mpu(NorenStores.clientsDb);
             ClientSearch.mjo(this.ViewModel.aaru);
 
             // The request runs once per panel construction; nothing in this control waits for its
             // result.
-            ReqBroker.GetConfigData(NorenStores.qwf.rnq, "OrdVal_Limit_NormalOrd_ObjCond_Flag", "SUBUSER", string.Empty);
+            ReqBroker.GetConfigData(NorenStores.NorenUFT_Handler.rnq, "OrdVal_Limit_NormalOrd_ObjCond_Flag", "SUBUSER", string.Empty);
 
         }
         /// <summary>

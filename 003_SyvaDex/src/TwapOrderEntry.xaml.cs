@@ -34,13 +34,13 @@ namespace SyvaDex
             ViewModel.Symbol = n.cor(-184309886);
             // The initial focus is on the third value box.
             valueBox3.Focus();
-            scripSearchBox.mpu(NorenStores.qwv);
+            scripSearchBox.mpu(NorenStores.scripsDb);
             // The scrip box is given its source and list first, then the second mle call runs
             // after mlo.
             scripSearchBox.mle(ViewModel.exe);
             scripSearchBox.mlo();
             scripSearchBox.mle(new List<string> { n.cor(-184312051) });
-            clientSearchBox.mpu(NorenStores.qwt);
+            clientSearchBox.mpu(NorenStores.clientsDb);
             clientSearchBox.mjo(ViewModel.ezj);
         }
 

@@ -65,7 +65,7 @@ namespace SyvaDex
                     parameters.TryGetValue(n.cor(-184488020), out orderObject);
                     if (orderObject != null)
                     {
-                        NorenStores.qxs.afst(orderObject);
+                        NorenStores.orderBookViewModel.afst(orderObject);
                     }
                 }
             }
@@ -73,7 +73,7 @@ namespace SyvaDex
             {
                 string text;
                 parameters.TryGetValue(n.cor(-184331681), out text);
-                NorenStores.qxs.afsr(text);
+                NorenStores.orderBookViewModel.afsr(text);
             }
             else if (target == n.cor(-184488037))
             {
@@ -81,7 +81,7 @@ namespace SyvaDex
                 parameters.TryGetValue(n.cor(-184476483), out data);
                 if (data != null)
                 {
-                    NorenStores.qyf.aecz(data);
+                    NorenStores.fillsBookViewModel.aecz(data);
                 }
             }
             else if (target == n.cor(-184289106))
@@ -91,8 +91,8 @@ namespace SyvaDex
                 parameters.TryGetValue(n.cor(-184352659), out SelectedEntityId);
                 if (!string.IsNullOrEmpty(SelectedEntityId))
                 {
-                    NorenStores.qyn.aggb((NorenConstants.EntityType)4, SelectedEntityId);
-                    NorenStores.qwk.acig(n.cor(-184477823), new object[] { SelectedEntityId });
+                    NorenStores.positionsViewModel.aggb((NorenConstants.EntityType)4, SelectedEntityId);
+                    NorenStores.uft_GCommands.acig(n.cor(-184477823), new object[] { SelectedEntityId });
                 }
             }
             // The log call runs for every target, including unmatched ones.
@@ -105,59 +105,59 @@ namespace SyvaDex
 
         public string GetDefaultClientId()
         {
-            return NorenStores.qwx.aijj();
+            return NorenStores.entityStore.aijj();
         }
 
         public string GetDefaultClientId(string exchange = "ALL", string product = "ALL")
         {
-            return NorenStores.qwx.aijo(exchange, product);
+            return NorenStores.entityStore.aijo(exchange, product);
         }
 
         public string GetClientSearchPrefix()
         {
-            return NorenStores.qwx.aijg();
+            return NorenStores.entityStore.aijg();
         }
 
         public void UpdateLastSelectedCliId(string clientId)
         {
-            NorenStores.qwx.aijn(clientId);
+            NorenStores.entityStore.aijn(clientId);
         }
 
         public void FindAndActivateAccount(string accountId)
         {
-            NorenStores.qwx.nke(accountId);
+            NorenStores.entityStore.nke(accountId);
         }
 
         public AccountInfo GetAccountInfo(string accountId)
         {
-            return NorenStores.qwx.aijk(accountId);
+            return NorenStores.entityStore.aijk(accountId);
         }
 
         public string GetAccountName(string accountId)
         {
-            return NorenStores.qwx.aijl(accountId);
+            return NorenStores.entityStore.aijl(accountId);
         }
 
         public string GetPCodeForAcId(string accountId, string exchange)
         {
-            return NorenStores.qwx.nkd(accountId, exchange);
+            return NorenStores.entityStore.nkd(accountId, exchange);
         }
 
         public ObservableCollection<string> GetAccountIds()
         {
-            AccountIds = NorenStores.qwx.nkc();
+            AccountIds = NorenStores.entityStore.nkc();
             return AccountIds;
         }
 
         public ObservableCollection<string> GetDealerIds()
         {
-            DealerIds = NorenStores.qwx.nke();
+            DealerIds = NorenStores.entityStore.nke();
             return DealerIds;
         }
 
         public ObservableCollection<string> GetFamilyIds()
         {
-            FamilyIds = NorenStores.qwx.nkd();
+            FamilyIds = NorenStores.entityStore.nkd();
             return FamilyIds;
         }
 
@@ -165,9 +165,9 @@ namespace SyvaDex
         {
             // Returns null rather than an empty collection when the store check fails, so callers
             // must handle null.
-            if (NorenStores.qws.ajcn())
+            if (NorenStores.userData.ajcn())
             {
-                return NorenStores.qwx.aijq(exchange);
+                return NorenStores.entityStore.aijq(exchange);
             }
             return null;
         }
@@ -201,22 +201,22 @@ namespace SyvaDex
 
         public void NPlug_SaveSettings(string key, object value, object defaultValue)
         {
-            NorenStores.qwq.yau(key, value, defaultValue);
+            NorenStores.settingsStore.SetValue(key, value, defaultValue);
         }
 
         public int NPlug_GetSettings(string key, int defaultValue)
         {
-            return NorenStores.qwq.yau(key, defaultValue);
+            return NorenStores.settingsStore.GetValue(key, defaultValue);
         }
 
         public bool NPlug_GetSettings(string key, bool defaultValue)
         {
-            return NorenStores.qwq.yav(key, defaultValue);
+            return NorenStores.settingsStore.GetValue(key, defaultValue);
         }
 
         public string NPlug_GetSettings(string key, string defaultValue)
         {
-            return NorenStores.qwq.yau(key, defaultValue);
+            return NorenStores.settingsStore.GetValue(key, defaultValue);
         }
 
         public void InvokeCustomColumnWindow(object source)
@@ -238,8 +238,8 @@ namespace SyvaDex
         {
             List<string> exchanges = new List<string>();
             // The two exchange lists are joined without removing duplicates.
-            exchanges.AddRange(NorenStores.qws.ahgh);
-            exchanges.AddRange(NorenStores.qws.ahgf);
+            exchanges.AddRange(NorenStores.userData.ahgh);
+            exchanges.AddRange(NorenStores.userData.ahgf);
             return exchanges;
         }
 
@@ -256,7 +256,7 @@ namespace SyvaDex
 
         public void NPlugShow_DebugMessage(Exception ex)
         {
-            UFT_Helper.acmb(ex);
+            UFT_Helper.LogException(ex);
         }
 
         public ObservableCollection<PropertyItem> LoadFromPropertyGridStore(string key)
@@ -276,7 +276,7 @@ namespace SyvaDex
 
         public int GetUserPrivilege()
         {
-            return (int)NorenStores.qws.UserPrivilege;
+            return (int)NorenStores.userData.UserPrivilege;
         }
 
         public List<string> NPlug_GetColumnProfilesList(string key)
@@ -286,12 +286,12 @@ namespace SyvaDex
 
         public List<string> GetProductsForExch(string exchange)
         {
-            return NorenStores.qws.ahji(exchange, default(UFTConstants.xa), false, false, false, string.Empty);
+            return NorenStores.userData.ahji(exchange, default(UFTConstants.xa), false, false, false, string.Empty);
         }
 
         public List<string> GetOrderTypes()
         {
-            return NorenStores.qws.ahjj((UFTConstants.xa)4, string.Empty, string.Empty);
+            return NorenStores.userData.ahjj((UFTConstants.xa)4, string.Empty, string.Empty);
         }
 
         public string GetProdLibName(string product)
@@ -311,7 +311,7 @@ namespace SyvaDex
 
         public string GetLoggedInUser()
         {
-            return NorenStores.qws.LoggedInUser;
+            return NorenStores.userData.LoggedInUser;
         }
 
         public ScripData GetScripData(string exchange, string symbol, string expiry, string strike, string optionType)
@@ -433,6 +433,11 @@ namespace SyvaDex
             return UFTConstants.aave;
         }
 
+        public DateTime GetDatetimeFromEpoch(long epochSeconds)
+        {
+            return MilaBex.UFT_Convertor.GetDateTimeFromUnixTime(epochSeconds < 0 ? 0UL : (ulong)epochSeconds);
+        }
+
         public string GetUserSettingsPath()
         {
             return UFTConstants.aavg;
@@ -445,12 +450,12 @@ namespace SyvaDex
 
         public ObservableCollection<string> GetEnabledUsers()
         {
-            return NorenStores.qws.ajcq();
+            return NorenStores.userData.ajcq();
         }
 
         public ObservableCollection<string> GetOnlineUsers()
         {
-            return NorenStores.qws.ajdd();
+            return NorenStores.userData.ajdd();
         }
 
         public bool ORD_ValidatePrice(string price, ScripData scrip, UIElement element, Window owner, string caption)
@@ -571,21 +576,21 @@ namespace SyvaDex
             {
                 return;
             }
-            ReqBroker.Send_GetScripsInfoRequest(new OnResponse(NorenStores.qwf.rmn), exchange, token, true);
+            ReqBroker.Send_GetScripsInfoRequest(new OnResponse(NorenStores.NorenUFT_Handler.rmn), exchange, token, true);
         }
 
         public void algoPlugin_SubmitCallBack(AlgoExecutor executor, object state)
         {
-            NorenStores.qxa.adhj(executor, state);
+            NorenStores.bluStore.adhj(executor, state);
         }
 
         public void algoPlugin_Accept_FIXWO(string orderId)
         {
-            if (string.IsNullOrEmpty(orderId) || NorenStores.qzw == null)
+            if (string.IsNullOrEmpty(orderId) || NorenStores.acceptRejectViewModel == null)
             {
                 return;
             }
-            NorenStores.qzw.czk(orderId);
+            NorenStores.acceptRejectViewModel.czk(orderId);
         }
 
         public void InvokeWindow(WindowBase window, bool isModal = false, object[] args = null)
@@ -609,7 +614,7 @@ namespace SyvaDex
                     args[0] = ScripsStore.xyu(scrip.Exchange, scrip.TradingSymbol);
                 }
             }
-            NorenStores.qwk.acig(windowKey, args);
+            NorenStores.uft_GCommands.acig(windowKey, args);
         }
 
         public object GetRibbonMenuBarItem(string key)
@@ -619,11 +624,11 @@ namespace SyvaDex
                 return null;
             }
             // Unknown or blank keys give null instead of throwing.
-            if (!NorenStores.rec.ContainsKey(key))
+            if (!NorenStores.barButtonItems.ContainsKey(key))
             {
                 return null;
             }
-            return NorenStores.rec[key];
+            return NorenStores.barButtonItems[key];
         }
 
         public double getNav(string key)
@@ -639,36 +644,36 @@ namespace SyvaDex
 
         public string ReadConfigSetting(string key)
         {
-            return UFTConfig.aauy(key);
+            return UFTConfig.GetConfigValue(key);
         }
 
         public List<string> GetAllSenderCompoIds()
         {
-            return NorenStores.qxa.aivy();
+            return NorenStores.bluStore.aivy();
         }
 
         public bool IsSenderCompoIdIsValid(string senderCompId)
         {
-            return NorenStores.qxa.adhn(senderCompId);
+            return NorenStores.bluStore.adhn(senderCompId);
         }
 
         public List<string> GetTargetSubIds(string senderCompId)
         {
-            return NorenStores.qws.ajea(senderCompId);
+            return NorenStores.userData.ajea(senderCompId);
         }
 
         public bool IsTargetSubIsValid(string senderCompId, string targetSubId)
         {
-            return NorenStores.qxa.aiwp(senderCompId, targetSubId);
+            return NorenStores.bluStore.aiwp(senderCompId, targetSubId);
         }
 
         public List<string> GetAccountGroups()
         {
             List<string> groups = new List<string>();
             // The group list is fetched twice, once for the null check and once to copy.
-            if (NorenStores.qws.ajdw() != null)
+            if (NorenStores.userData.ajdw() != null)
             {
-                groups.AddRange(NorenStores.qws.ajdw());
+                groups.AddRange(NorenStores.userData.ajdw());
             }
             return groups;
         }
@@ -680,22 +685,22 @@ namespace SyvaDex
             {
                 return accounts;
             }
-            if (!NorenStores.qws.ahht.ContainsKey(group))
+            if (!NorenStores.userData.ahht.ContainsKey(group))
             {
                 return accounts;
             }
-            accounts.AddRange(NorenStores.qws.ahht[group]);
+            accounts.AddRange(NorenStores.userData.ahht[group]);
             return accounts;
         }
 
         public INorenApi SetupNewConnection(string name, List<string> hosts)
         {
-            return NorenStores.qwd.SetupNewConnection(name, hosts);
+            return NorenStores.Noren_ApiMain.SetupNewConnection(name, hosts);
         }
 
         public bool IsConnectionActive(string name, string host)
         {
-            return NorenStores.qwd.IsConnectionActive(name, host);
+            return NorenStores.Noren_ApiMain.IsConnectionActive(name, host);
         }
 
         /// <summary>
@@ -714,23 +719,23 @@ namespace SyvaDex
 
         public AlgoBasketOrderInfo GetBluInfo(string senderCompId, string targetSubId, string bluId)
         {
-            return NorenStores.qxa.aixa(senderCompId, targetSubId, bluId);
+            return NorenStores.bluStore.aixa(senderCompId, targetSubId, bluId);
         }
 
         public bool IsBluUnderHold(string senderCompId, string targetSubId, string bluId)
         {
-            return NorenStores.qxa.aixb(senderCompId, targetSubId, bluId);
+            return NorenStores.bluStore.aixb(senderCompId, targetSubId, bluId);
         }
 
         public string BluQtyPriceValidation(string senderCompId, string targetSubId, string bluId, string exchange, string quantity, string price)
         {
-            return NorenStores.qxa.adhj(senderCompId, targetSubId, bluId, exchange, quantity, price);
+            return NorenStores.bluStore.adhj(senderCompId, targetSubId, bluId, exchange, quantity, price);
         }
 
         public void ShowAlgoNotifications(string message, int level)
         {
             // Levels above 1 turn on the second flag of the notification call; 0 and 1 do not.
-            NorenStores.qxa.adhj(message, level > 1);
+            NorenStores.bluStore.adhj(message, level > 1);
         }
 
         public string MaskPANData(string pan)
@@ -740,7 +745,7 @@ namespace SyvaDex
 
         public bool IsAlertsDefSettingsEnabled()
         {
-            return NorenStores.qxc.acxa();
+            return NorenStores.bluAlertStore.acxa();
         }
 
         public string decodeErrMsg(byte[] data)

@@ -1,7 +1,6 @@
 using Microsoft.Win32;
 using MilaBex;
 using SyreVex;
-using NorenStores;
 using OmsProtos;
 using System;
 using System.Collections.Generic;
@@ -11,12 +10,10 @@ using SyvaDex.UFT_Stores;
 using SyvaDex.UFT_Stores.Data.Model;
 using static MilaBex.NorenConstants;
 using static MilaBex.UFT_Convertor;
-using static MilaBex.OrderHelper;
 using static MilaBex.PriceConvertor;
-using static SyreVex.APP_Global;
 using static NorenRTD.ORDER_NODE;
 using static System.Net.Mime.MediaTypeNames;
-using static SyvaDex.UFT_Stores.RMSEntitiesStores;
+using static MilaBex.OrderHelper;
 
 namespace SyvaDex
 {

@@ -1,6 +1,5 @@
 using CozyMQ.Messages;
 using DevExpress.Xpf.Core;
-using NorenApi.Websocket_Events.ApiEventArgs;
 using SyreVex;
 using System;
 using System.Collections.Generic;
@@ -203,7 +202,7 @@ namespace SyvaDex
             }
             catch (Exception ex)
             {
-                UFT_Helper.ShowErrorMessage(ex);
+                UFT_Helper.LogException(ex);
             }
             return null;
         }
@@ -306,7 +305,7 @@ namespace SyvaDex
             }
             catch (Exception ex)
             {
-                UFT_Helper.ShowErrorMessage(ex);
+                UFT_Helper.LogException(ex);
             }
         }
 

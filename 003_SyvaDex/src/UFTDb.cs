@@ -1,9 +1,7 @@
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Core.Native;
-using Microsoft.Web.WebView2.Core;
 using MilaBex;
 using SyreVex;
-using NorenStore;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Dynamic;
@@ -12,6 +10,7 @@ using System.Runtime.CompilerServices;
 using System.Runtime.Versioning;
 using System.Windows;
 using System.Windows.Controls;
+using Microsoft.Web.WebView2.Core;
 
 namespace SyvaDex
 {

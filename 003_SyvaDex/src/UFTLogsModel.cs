@@ -471,7 +471,7 @@ namespace SyvaDex
             }
             catch (Exception ex)
             {
-                UFT_Helper.ShowException(ex);
+                UFT_Helper.LogException(ex);
             }
         }
 

@@ -18,7 +18,7 @@ namespace SyvaDex
 			vm= new AboutUFTViewModel(this);
 			DataContext = vm;
 
-			vm.appTitle = "Version: " + NorenStores.appAttributes.AppTitle;
+			vm.appTitle = "Version: " + NorenStores.loginWindowViewModel.AppTitle;
 			UFT_Helper.WapplyFormatters(UFTConfig.dictAttributions!,tbAttr);
         }
 

@@ -5,7 +5,7 @@ using System.IO;
 using System.Threading;
 using System.Windows;
 using MilaBex;
-using NorenApi.NorenConstants;
+using static MilaBex.NorenConstants;
 using SyreVex;
 
 namespace SyvaDex
@@ -95,7 +95,7 @@ internal static class UFT_Exit
     #endregion
     
     #region public static bool ExitApplication(MilaBex.NorenConstants.ExitType type, string reason) ...
-    public static bool ExitApplication(ExitType type, string reason)
+    public static bool ExitApplication(ExitType type, string reason = "")
     {
         // Re-entry guard: once a shutdown has started, later calls do nothing and return false,
         // except that a first RESTART request still relaunches the process so a restart asked for

@@ -389,8 +389,8 @@ namespace SyvaDex
 
                 // Only the first instance stored under a keyword stays in sbm. Later instances
                 // built for the same keyword are returned but not registered.
-                if (!NorenStores.rds.sbm.ContainsKey(winKeyword))
-                    NorenStores.rds.sbm.Add(winKeyword, finalResult);
+                if (!NorenStores.NorenWindows.windowObjects.ContainsKey(winKeyword))
+                    NorenStores.NorenWindows.windowObjects.Add(winKeyword, finalResult);
 
             }
 
@@ -410,7 +410,7 @@ namespace SyvaDex
             string licenseSku = enterprisePropInfo?.GetValue(null) as String;
             if (!string.IsNullOrEmpty(licenseSku))
             {
-                return NorenStores.qws.ahgq.Contains(licenseSku);
+                return NorenStores.userData.ahgq.Contains(licenseSku);
             }
 
             return true;
@@ -518,7 +518,7 @@ namespace SyvaDex
 
                 if (!System.IO.Directory.Exists(filepath + "Plugins"))
                 {
-                    UFT_Helper.acma(App.fdm, "INFORMATION", "Plugins folder not found in base folder", MilaBex.NorenConstants.IconType.Information);
+                    UFT_Helper.acma(App.MainWindow, "INFORMATION", "Plugins folder not found in base folder", MilaBex.NorenConstants.IconType.Information);
                     return;
                 }
 
@@ -529,7 +529,7 @@ namespace SyvaDex
 
                 if (!System.IO.File.Exists(filepath))
                 {
-                    UFT_Helper.acma(App.fdm, "INFORMATION", "NorenReleaseCheck.exe plugin file not found in Plugins folder", MilaBex.NorenConstants.IconType.Information);
+                    UFT_Helper.acma(App.MainWindow, "INFORMATION", "NorenReleaseCheck.exe plugin file not found in Plugins folder", MilaBex.NorenConstants.IconType.Information);
                     return;
                 }
                 SyreVex.ApiUtils.Safe_StartProcess(filepath);
@@ -537,7 +537,7 @@ namespace SyvaDex
             catch (Exception ex)
             {
 
-                UFT_Helper.acmb(ex);
+                UFT_Helper.LogException(ex);
 
             }
         }
@@ -572,7 +572,7 @@ namespace SyvaDex
 
             if (!b_remove_direct)
             {
-                if (UFT_Helper.acma(App.fdm, "REMOVE SCRIP", "Are You Sure you want to remove " + scrip_to_remove + " ?",
+                if (UFT_Helper.acma(App.MainWindow, "REMOVE SCRIP", "Are You Sure you want to remove " + scrip_to_remove + " ?",
                                 MilaBex.NorenConstants.MsgBoxButtons.YesNo,
                                 MilaBex.NorenConstants.IconType.Warning) != 1)
                 {
@@ -586,7 +586,7 @@ namespace SyvaDex
             String ts = (scrip_to_remove?? string.Empty).ToUpper();
             // If the scrip has no dock window entry, the method returns before the store removal,
             // so both stay untouched.
-            if (!NorenStores.qwr.agyp.TryGetValue(ts, out var value))
+            if (!NorenStores.uftWorkSpace.agyp.TryGetValue(ts, out var value))
                 return;
 
             wToClose = value;
@@ -596,9 +596,9 @@ namespace SyvaDex
             // so that none of the three keeps a stale reference.
             if (wToClose != null)
             {
-                ((DockLayoutManager)NorenStores.rds.ryh.pvs).DockController.RemovePanel(wToClose);
-                NorenStores.qxr.DocumentList.Remove(wToClose);
-                NorenStores.qwr.agyp.Remove(ts);
+                ((DockLayoutManager)NorenStores.NorenWindows.mainWindow.pvs).DockController.RemovePanel(wToClose);
+                NorenStores.mainWindowViewModel.DocumentList.Remove(wToClose);
+                NorenStores.uftWorkSpace.agyp.Remove(ts);
             }
         }
 
@@ -658,7 +658,7 @@ namespace SyvaDex
             // When the abaj setting is off, charts open in the WindowkiteHistorical window
             // instead. That path is gated by the "MARKET WATCH - CHARTS" permission rather than by
             // wc.
-            if (!NorenStores.qwq.yav(UFTConstants.abaj, false))
+            if (!NorenStores.settingsStore.GetValue(UFTConstants.abaj, false))
             {
                 if (!UFT_Helper.acmb("MARKET WATCH - CHARTS"))
                     return;
@@ -678,7 +678,7 @@ namespace SyvaDex
 
             // The abal setting chooses between the web chart and the native chart window.
             // OpenScripChart makes the same choice.
-            if (NorenStores.qwq.yav(UFTConstants.abal, false))
+            if (NorenStores.settingsStore.GetValue(UFTConstants.abal, false))
             {
                 WebChartStore.ajey(wlItem);
             }
@@ -923,8 +923,8 @@ namespace SyvaDex
 
                 finalresult = System.Linq.Expressions.Expression.Lambda<Func<T>>(System.Linq.Expressions.Expression.New(window_type)).Compile()();
 
-                if (!NorenStores.rds.sbm.ContainsKey(output_win_key))
-                    NorenStores.rds.sbm.Add(output_win_key,finalresult);
+                if (!NorenStores.NorenWindows.windowObjects.ContainsKey(output_win_key))
+                    NorenStores.NorenWindows.windowObjects.Add(output_win_key,finalresult);
 
             }
 
@@ -1021,15 +1021,15 @@ namespace SyvaDex
             Object[] extra_win_params = null;
             // The OFS window is created once and kept in rds.ryt, so every later call reuses the
             // same instance.
-            if (NorenStores.rds.ryt == null)
+            if (NorenStores.NorenWindows.ofsOrderEntry == null)
             {
-                NorenStores.rds.ryt = new OFSOrderEntry();
+                NorenStores.NorenWindows.ofsOrderEntry = new OFSOrderEntry();
             }
 
 
             // The skn call runs before the exchange and permission checks, so it happens even when
             // the order is refused.
-            NorenStores.qyw.skn(UFTConstants.xf.BM);
+            NorenStores.ofsOrdEntryViewModel.skn(UFTConstants.xf.BM);
 
             if (obj is MarketWatchItem wlItem)
             {
@@ -1039,12 +1039,12 @@ namespace SyvaDex
                     // stops.
                     if (wlItem.Exchange != UFTConstants.wX4)
                     {
-                        UFT_Helper.acma(App.fdm, "INFORMATION", "Exchange " + wlItem?.Exchange, MilaBex.NorenConstants.IconType.Information);
+                        UFT_Helper.acma(App.MainWindow, "INFORMATION", "Exchange " + wlItem?.Exchange, MilaBex.NorenConstants.IconType.Information);
                         return;
                     }
                     if (!wlItem.bIsPlaceAllowed)
                     {
-                        UFT_Helper.acma(App.fdm, "INFORMATION", "Place Order On MW/OrderBox/Option Chain", MilaBex.NorenConstants.IconType.Information);
+                        UFT_Helper.acma(App.MainWindow, "INFORMATION", "Place Order On MW/OrderBox/Option Chain", MilaBex.NorenConstants.IconType.Information);
                         return;
                     }
                 }
@@ -1059,19 +1059,19 @@ namespace SyvaDex
                 {
                     if (wlItem.Exchange != UFTConstants.wX4)
                     {
-                        UFT_Helper.acma(App.fdm, "INFORMATION", "Exchange " + wlItem?.Exchange, MilaBex.NorenConstants.IconType.Information);
+                        UFT_Helper.acma(App.MainWindow, "INFORMATION", "Exchange " + wlItem?.Exchange, MilaBex.NorenConstants.IconType.Information);
                         return;
                     }
                     if (!wlItem.bIsPlaceAllowed)
                     {
-                        UFT_Helper.acma(App.fdm, "INFORMATION", "Place Order On MW/OrderBox/Option Chain", MilaBex.NorenConstants.IconType.Information);
+                        UFT_Helper.acma(App.MainWindow, "INFORMATION", "Place Order On MW/OrderBox/Option Chain", MilaBex.NorenConstants.IconType.Information);
                         return;
                     }
                 }
             }
 
 
-            UFT_Invoker.acod(NorenStores.rds.ryt, false, extra_win_params);
+            UFT_Invoker.acod(NorenStores.NorenWindows.ofsOrderEntry, false, extra_win_params);
 
 
         }
@@ -1498,7 +1498,7 @@ namespace SyvaDex
                 Object obj
             )
         {
-            UFT_Exit.acel(NorenConstants.ExitType.Logout);
+            UFT_Exit.ExitApplication(NorenConstants.ExitType.GOTOLOGIN);
         }
 
         #endregion
@@ -1600,16 +1600,16 @@ namespace SyvaDex
             )
         {
 
-            if (NorenStores.qws.UserPrivilege == MilaBex.NorenConstants.UserPrev.OStype)
+            if (NorenStores.userData.UserPrivilege == MilaBex.NorenConstants.UserPrev.OStype)
             {
                 String scriptexe = string.Empty;
 
 
-                if (NorenStores.qwx.nkc()?.Count > 0)
+                if (NorenStores.entityStore.nkc()?.Count > 0)
                 {
-                    String tokenkey = NorenStores.qws.ajef();
+                    String tokenkey = NorenStores.userData.ajef();
 
-                    String narenurltoken = NorenStores.qws.ahjt();
+                    String narenurltoken = NorenStores.userData.ahjt();
 
 
                     // Both settings are required. If either is empty, the launch is refused and an
@@ -1621,9 +1621,9 @@ namespace SyvaDex
                         return;
                     }
 
-                    String uri = UFT_Helper.acma(NorenStores.qwx.nkc()[0], tokenkey);
+                    String uri = UFT_Helper.acma(NorenStores.entityStore.nkc()[0], tokenkey);
 
-                    scriptexe = narenurltoken + UFTConstants.wI6 + NorenStores.qwx.nkc()[0] + UFTConstants.wI7 + uri;
+                    scriptexe = narenurltoken + UFTConstants.wI6 + NorenStores.entityStore.nkc()[0] + UFTConstants.wI7 + uri;
 
                     if (!String.IsNullOrEmpty(scriptexe))
                     {
@@ -1648,20 +1648,20 @@ namespace SyvaDex
            )
         {
 
-            if (NorenStores.qws.UserPrivilege == MilaBex.NorenConstants.UserPrev.OStype)
+            if (NorenStores.userData.UserPrivilege == MilaBex.NorenConstants.UserPrev.OStype)
             {
                 String scriptexe = string.Empty;
 
 
-                if (NorenStores.qwx.nkc()?.Count > 0)
+                if (NorenStores.entityStore.nkc()?.Count > 0)
                 {
-                    String tokenkey = NorenStores.qws.ahjo();
-                    String pennyurl = NorenStores.qws.ahjp();
-                    String altcsecpat = NorenStores.qws.ahjr();
+                    String tokenkey = NorenStores.userData.ahjo();
+                    String pennyurl = NorenStores.userData.ahjp();
+                    String altcsecpat = NorenStores.userData.ahjr();
 
-                    String password = UFT_Helper.aitt(NorenStores.qwx.nkc()[0]);
+                    String password = UFT_Helper.aitt(NorenStores.entityStore.nkc()[0]);
 
-                    String narenurltoken = NorenStores.qws.ahjs();
+                    String narenurltoken = NorenStores.userData.ahjs();
 
 
                     if (String.IsNullOrEmpty(tokenkey) ||
@@ -1700,9 +1700,9 @@ namespace SyvaDex
         {
             acif = !acif;
             BaseWinViewModel.frs(!acif);
-            NorenStores.qxl.ykk(!acif);
+            NorenStores.snapQInstStore.ykk(!acif);
             // The third argument true is passed with the new value to yau.
-            NorenStores.qwq.yau(UFTConstants.aazb, !acif, true);
+            NorenStores.settingsStore.SetValue(UFTConstants.aazb, !acif, true);
         }
         public bool acif = false;
         #endregion
@@ -1734,10 +1734,10 @@ namespace SyvaDex
 
             // Only the Admin, MISWTH and Manager privileges may open the scanner. All others get
             // the wX3 message.
-            if (NorenStores.qws.UserPrivilege == NorenConstants.UserPrev.Admin || NorenStores.qws.UserPrivilege == NorenConstants.UserPrev.MISWTH || NorenStores.qws.UserPrivilege == NorenConstants.UserPrev.Manager)
+            if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.Admin || NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.MISWTH || NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.Manager)
             {
 
-                NorenStores.qwk.acig(UFTConstants.wG9, null);
+                NorenStores.uft_GCommands.acig(UFTConstants.wG9, null);
 
             }
             else
@@ -1789,17 +1789,17 @@ namespace SyvaDex
 
             // Priority order: the qzx selected item, then the qzx selected line item, then the raa
             // selection. Only the first non-null one is processed.
-            if (NorenStores.qzx.SelectedItem != null)
+            if (NorenStores.openBluBookViewModel.SelectedItem != null)
             {
-                NorenStores.qzx.szq(NorenStores.qzx.SelectedItem);
+                NorenStores.openBluBookViewModel.szq(NorenStores.openBluBookViewModel.SelectedItem);
             }
-            else if (NorenStores.qzx.SelectedLineItem != null)
+            else if (NorenStores.openBluBookViewModel.SelectedLineItem != null)
             {
-                NorenStores.qzx.szq(NorenStores.qzx.SelectedLineItem);
+                NorenStores.openBluBookViewModel.szq(NorenStores.openBluBookViewModel.SelectedLineItem);
             }
-            else if (NorenStores.raa.SelectedItem != null)
+            else if (NorenStores.openLineBookViewModel.SelectedItem != null)
             {
-                NorenStores.raa.tld();
+                NorenStores.openLineBookViewModel.tld();
             }
         }
 
@@ -1808,7 +1808,7 @@ namespace SyvaDex
             Object obj
             )
         {
-            NorenStores.qzx.szv(null);
+            NorenStores.openBluBookViewModel.szv(null);
         }
 
         private void ProcessSelectedRow
@@ -1817,9 +1817,9 @@ namespace SyvaDex
                 Object obj
             )
         {
-            if (NorenStores.qzx.SelectedItem != null)
+            if (NorenStores.openBluBookViewModel.SelectedItem != null)
             {
-                NorenStores.qzx.taa();
+                NorenStores.openBluBookViewModel.taa();
             }
         }
         #endregion
@@ -1895,8 +1895,8 @@ namespace SyvaDex
             // runs before aimv.
             if (!NorenLinkStore.quu())
             {
-                NorenStores.qxj.aimu();
-                NorenStores.qxj.aimv();
+                NorenStores.norenLinkStore.aimu();
+                NorenStores.norenLinkStore.aimv();
             }
 
         }
@@ -1918,7 +1918,7 @@ namespace SyvaDex
             // Any input other than a MarketWatchItem is ignored.
             if (obj is MarketWatchItem mwItem)
             {
-                NorenStores.qxk.npl(mwItem);
+                NorenStores.favScripStore.npl(mwItem);
             }
 
 
@@ -1947,7 +1947,7 @@ namespace SyvaDex
                     NotifyManager.sdh("Please load watchlist first", false);
                     return;
                 }
-                if (NorenStores.qwq.yav(UFTConstants.abal, false))
+                if (NorenStores.settingsStore.GetValue(UFTConstants.abal, false))
                 {
                     WebChartStore.ajey(wlItem);
                 }
@@ -1967,7 +1967,7 @@ namespace SyvaDex
 
             // OStype users always get the wOptionChain window. For everyone else, the wW9 check
             // picks wOptionChain1 when it passes.
-            if (NorenStores.qws.UserPrivilege == NorenConstants.UserPrev.OStype)
+            if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.OStype)
             {
                 acig(UFTConstants.wOptionChain, null);
                 return;
@@ -2007,10 +2007,10 @@ namespace SyvaDex
             List<System.String> windowsList = new List<String>();
             bool openAlert = true;
             //if active tab is not market watch
-            if (((LayoutGroup)NorenStores.rds.ryh.pvu).SelectedItem is not MarketWatch)
+            if (((LayoutGroup)NorenStores.NorenWindows.mainWindow.pvu).SelectedItem is not MarketWatch)
             {
                 // The pvu layout item must be a LayoutGroup; otherwise these casts throw.
-                foreach (BaseLayoutItem item in ((LayoutGroup)NorenStores.rds.ryh.pvu).Items)
+                foreach (BaseLayoutItem item in ((LayoutGroup)NorenStores.NorenWindows.mainWindow.pvu).Items)
                 {
                     if (item is MarketWatch)
                     {

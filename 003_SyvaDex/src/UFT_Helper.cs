@@ -20,14 +20,14 @@ using MilaBex;
 using SyreVex;
 using OmsProtos;
 using SyvaDex.UFT_Stores;
-using SyvaDex.Windows;
 using Icon = System.Drawing.Icon;
 using static MilaBex.NorenConstants;
 using CozyMQFramework;
+using SyvaDex.Windows;
 
 namespace SyvaDex;
 
-public static class UFT_Helper
+public static partial class UFT_Helper
 {
     public static bool NotifyAllUsers;
     private static DispatcherTimer _playSoundtimer;
@@ -74,8 +74,8 @@ public static class UFT_Helper
         if (string.IsNullOrEmpty(body)) {
             return;
         }
-        if (owner is null && App.MainWin is not null) {
-            owner = App.MainWin;
+        if (owner is null && App.MainWindow is not null) {
+            owner = App.MainWindow;
         }
         NorenStores.NotifyStore.MainWindow.ShowMessage(owner, title, body, iconType);
     }
@@ -90,12 +90,12 @@ public static class UFT_Helper
 
         // Popups are suppressed while suspended or on connect error, to avoid stacking during
         // outages.
-        if (NorenStores.RestoreStatus == AppStatus.Suspended || NorenStores.RestoreStatus == AppStatus.ConnectError) {
+        if (NorenStores.AppStatus == AppStatus.Suspended || NorenStores.AppStatus == AppStatus.ConnectError) {
             return;
         }
 
-        if (owner is null && App.MainWin is not null) {
-            owner = App.MainWin;
+        if (owner is null && App.MainWindow is not null) {
+            owner = App.MainWindow;
         }
         UFT_Popup upopu = new();
         upopu.ShowMessage(owner, title, body, iconType);
@@ -110,12 +110,12 @@ public static class UFT_Helper
             return;
         }
 
-        if (NorenStores.RestoreStatus == AppStatus.Suspended || NorenStores.RestoreStatus == AppStatus.ConnectError) {
+        if (NorenStores.AppStatus == AppStatus.Suspended || NorenStores.AppStatus == AppStatus.ConnectError) {
             return;
         }
 
-        if (owner is null && App.MainWin is not null) {
-            owner = App.MainWin;
+        if (owner is null && App.MainWindow is not null) {
+            owner = App.MainWindow;
         }
         // One multi-popup window is created lazily and then reused for all later messages.
         if (NorenStores.NotifyStore.PopUpMultiMessage is null) {
@@ -133,12 +133,12 @@ public static class UFT_Helper
             return;
         }
 
-        if (NorenStores.RestoreStatus == AppStatus.Suspended || NorenStores.RestoreStatus == AppStatus.ConnectError) {
+        if (NorenStores.AppStatus == AppStatus.Suspended || NorenStores.AppStatus == AppStatus.ConnectError) {
             return;
         }
 
-        if (owner is null && App.MainWin is not null) {
-            owner = App.MainWin;
+        if (owner is null && App.MainWindow is not null) {
+            owner = App.MainWindow;
         }
         UFTMultiPopupPlaceOrderWin upopu = new();
         upopu.ShowUFTMultiPopupWIn(owner, category, body, data, iconType);
@@ -181,7 +181,7 @@ public static class UFT_Helper
     /// Runs synchronously on the UI thread. Returns -1 for an empty body, otherwise the popup's
     /// result code.
     /// </summary>
-    public static int ShowMessageBox(Window? owner, string title, string body, MsgBoxButtons msgBoxButtons, IconType iconType, bool isCenter, string popupGroup) {
+    public static int ShowMessageBox(Window? owner, string title, string body, MsgBoxButtons msgBoxButtons, IconType iconType, bool isCenter, string popupGroup = "") {
         int retCode = -1;
 
         if(string.IsNullOrEmpty(body))
@@ -191,8 +191,8 @@ public static class UFT_Helper
 
         Application.Current.Dispatcher.Invoke(() =>
         {
-            if (owner is null && App.MainWin is not null) {
-                owner = App.MainWin;
+            if (owner is null && App.MainWindow is not null) {
+                owner = App.MainWindow;
             }
             UFT_Popup upopu = new();
             upopu.ShowMessage(owner, title, body, ref retCode, msgBoxButtons, iconType, isCenter, popupGroup);
@@ -212,8 +212,8 @@ public static class UFT_Helper
 
         Application.Current.Dispatcher.Invoke(() =>
         {
-            if (owner is null && App.MainWin is not null) {
-                owner = App.MainWin;
+            if (owner is null && App.MainWindow is not null) {
+                owner = App.MainWindow;
             }
             UFT_Popup upopu = new();
             // Sets the custom button and its action before the popup is shown.
@@ -235,25 +235,25 @@ public static class UFT_Helper
     /// </summary>
     public static bool ShowMLogMessage(string timestamp, string logMessage, LogMsgType msgType)
     {
-        if (NorenStores.LogsStore is null) {
-            NorenStores.LogsStore = new LogsViewModel();
+        if (NorenStores.logsViewModel is null) {
+            NorenStores.logsViewModel = new LogsViewModel();
         }
-        NorenStores.LogsStore.AddToLogLines(timestamp, logMessage, false, msgType);
+        NorenStores.logsViewModel.LogMessage(timestamp, logMessage, false, msgType);
         return true;
     }
 
     /// <summary>
     /// ShowLogMessage
     /// </summary>
-    public static bool ShowLogMessage(string timestamp, string logMessage, LogMsgType msgType)
+    public static bool ShowLogMessage(string timestamp, string logMessage, LogMsgType msgType = LogMsgType.Normal)
     {
         // Tells the log store whether the caller is off the UI thread.
         bool isdisp = Thread.CurrentThread != Application.Current.Dispatcher.Thread;
-        if (NorenStores.LogsStore is null)
+        if (NorenStores.logsViewModel is null)
         {
-            NorenStores.LogsStore = new LogsViewModel();
+            NorenStores.logsViewModel = new LogsViewModel();
         }
-        NorenStores.LogsStore.AddToLogLines(timestamp, logMessage, isdisp, msgType);
+        NorenStores.logsViewModel.LogMessage(timestamp, logMessage, isdisp, msgType);
         return true;
     }
     /// <summary>
@@ -566,7 +566,7 @@ public static class UFT_Helper
                 return;
             }
 
-            if (NorenStores.RestoreStatus == AppStatus.Reconnecting || NorenStores.RestoreStatus == AppStatus.ConnectError) {
+            if (NorenStores.AppStatus == AppStatus.Reconnecting || NorenStores.AppStatus == AppStatus.ConnectError) {
                 return;
             }
 
@@ -584,7 +584,7 @@ public static class UFT_Helper
                 }
             }
             // While suspended, the prompt is deferred until activation by setting the flag.
-            if (NorenStores.RestoreStatus == AppStatus.Suspended) {
+            if (NorenStores.AppStatus == AppStatus.Suspended) {
                 IngnoreFreeze = true;
                 return;
             }
@@ -592,7 +592,7 @@ public static class UFT_Helper
             int retCode = -1;
             NorenStores.NotifyStore.Scrl = new SyvaDex.Windows.UFT_Popup();
             NorenStores.NotifyStore.Scrl.ShowMessage("Do not prompt this again.", true);
-            NorenStores.NotifyStore.Scrl.ShowMessage(App.MainWin, "Permission",
+            NorenStores.NotifyStore.Scrl.ShowMessage(App.MainWindow, "Permission",
                         "The application is unlocked, disconnected from internet for a period of 10 minutes. Do you still want to continue the connection ?",
                         ref retCode, MsgBoxButtons.YesNo, IconType.Q, true, string.Empty);
 
@@ -740,31 +740,31 @@ public static class UFT_Helper
             return;
         }
 
-        if (NorenStores.RestoreStatus == AppStatus.Suspended) {
+        if (NorenStores.AppStatus == AppStatus.Suspended) {
             return;
         }
 
-        if (NorenStores.RestoreStatus == AppStatus.Reconnecting || NorenStores.RestoreStatus == AppStatus.ConnectError) {
+        if (NorenStores.AppStatus == AppStatus.Reconnecting || NorenStores.AppStatus == AppStatus.ConnectError) {
             return;
         }
 
         // The backup switch is offered only when more than one endpoint exists. It also waits
         // until at least 5 reconnect attempts have failed on the order endpoint.
-        if (NorenStores.NorenAppStore.avilListEndPts is null || NorenStores.NorenAppStore.avilListEndPts.Count == 1) {
+        if (NorenStores.Noren_ApiMain.avilListEndPts is null || NorenStores.Noren_ApiMain.avilListEndPts.Count == 1) {
             return;
         }
 
-        CozyDeviceMeters brokerStats = NorenStores.NorenAppStore.GetBrokerStats(NorenStores.NorenAppStore._order_endpoint);
+        CozyDeviceMeters brokerStats = NorenStores.Noren_ApiMain.GetBrokerStats(NorenStores.Noren_ApiMain._order_endpoint);
         if (brokerStats is null || brokerStats.ReconAttempts < 5) {
             return;
         }
 
         Application.Current.Dispatcher.InvokeAsync(() =>
         {
-            if (ShowMessageBox(App.MainWin, "Permission", "Broker is Unavailable. Do you wish to continue with the back server ?",
+            if (ShowMessageBox(App.MainWindow, "Permission", "Broker is Unavailable. Do you wish to continue with the back server ?",
                 MsgBoxButtons.YesNo, IconType.Q, false, string.Empty) == 1) {
                 ShowMLogMessage("Main : Switching to backup server", string.Empty, LogMsgType.NoLog);
-                NorenStores.NorenAppStore.ConnectToBackupServer();
+                NorenStores.Noren_ApiMain.ConnectToBackupServer();
                 return;
             }
             ShowMLogMessage("Main : Continuing with the current server", string.Empty, LogMsgType.Standard);
@@ -862,7 +862,7 @@ public static class UFT_Helper
         if (item is null)
             return;
 
-        if (NorenStores.RestoreStatus == AppStatus.LoggedOut || NorenStores.RestoreStatus == AppStatus.Init)
+        if (NorenStores.AppStatus == AppStatus.LoggedOut || NorenStores.AppStatus == AppStatus.Init)
             return;
 
         // Partial fills are not logged here. They show up through fill updates.
@@ -980,7 +980,7 @@ public static class UFT_Helper
         if (item is null)
             return;
 
-        if (NorenStores.RestoreStatus == AppStatus.LoggedOut || NorenStores.RestoreStatus == AppStatus.Init)
+        if (NorenStores.AppStatus == AppStatus.LoggedOut || NorenStores.AppStatus == AppStatus.Init)
             return;
 
         if (item.ReportType == GetDescription(OrderStatus.PartiallyFilled))
@@ -1050,7 +1050,7 @@ public static class UFT_Helper
             return;
 
         string source = "Others";
-        if (NorenStores.RestoreStatus == AppStatus.LoggedOut || NorenStores.RestoreStatus == AppStatus.Init)
+        if (NorenStores.AppStatus == AppStatus.LoggedOut || NorenStores.AppStatus == AppStatus.Init)
             return;
 
         _logBuilder.Clear();
@@ -1185,7 +1185,7 @@ public static class UFT_Helper
         if (item is null)
             return;
 
-        if (NorenStores.RestoreStatus == AppStatus.LoggedOut || NorenStores.RestoreStatus == AppStatus.Init)
+        if (NorenStores.AppStatus == AppStatus.LoggedOut || NorenStores.AppStatus == AppStatus.Init)
             return;
 
         _logBuilder.Clear();
@@ -1387,7 +1387,7 @@ public static class UFT_Helper
         {
             ShowMLogMessage($"ReindexTokens Onscrip change: Item Trading_Sym is {item.Trading_Symbol} and received message is {fTradingSymbol}.", string.Empty, LogMsgType.NoLog);
 
-            UFT_Exit.ExitUFT(ExitType.RestartOnContractExpired, item.Exchange);
+            UFT_Exit.ExitApplication(ExitType.RESTART, item.Exchange);
             return true;
         }
         return false;

@@ -441,7 +441,7 @@ namespace SyvaDex
                 // Only exchanges accepted as equity-interop can open BL order entry.
                 if (!ExchangePref.IsEqtInteropExch(mws?.Exchange))
                 {
-                    UFT_Helper.MsgBoxU_OK(App.mainWin, UI_Languages.ERROR, UI_Languages.Err_Exch_Not_Supported + mws?.Exchange, NorenConstants.IconType.WARNING);
+                    UFT_Helper.MsgBoxU_OK(App.MainWindow, UI_Languages.ERROR, UI_Languages.Err_Exch_Not_Supported + mws?.Exchange, NorenConstants.IconType.WARNING);
                     return;
                 }
             }
@@ -2187,7 +2187,7 @@ namespace SyvaDex
                 NorenStores.UpdateUICommuncatedStatus(NorenConstants.AppStatus.PopUndockMode);
 
                 NorenStores.mainAppModel.mainUlockUFT = new UnlockUFT();
-                NorenStores.mainAppModel.mainUlockUFT.Owner = App.mainWin;
+                NorenStores.mainAppModel.mainUlockUFT.Owner = App.MainWindow;
                 UFT_Helper.LockUFTAgain();
                 // ShowDialog blocks here until the unlock window closes.
                 NorenStores.mainAppModel.mainUlockUFT.ShowDialog();

@@ -14,9 +14,9 @@ namespace SyvaDex
     public OrderAuthWindow()
     {
       this.InitializeComponent();
-      if (NorenStores.rbm == null) { NorenStores.rbm = new OrderAuthViewModel(); }
-      NorenStores.rbm.ues(this);
-      this.DataContext = NorenStores.rbm;
+      if (NorenStores.orderAuthViewModel == null) { NorenStores.orderAuthViewModel = new OrderAuthViewModel(); }
+      NorenStores.orderAuthViewModel.ues(this);
+      this.DataContext = NorenStores.orderAuthViewModel;
     }
 
     public static string RoleKey
@@ -42,9 +42,9 @@ namespace SyvaDex
       OnClosing(CancelEventArgs e)
     {
       base.OnClosing(e);
-      if (NorenStores.rbm.ueq.IsEnabled)
+      if (NorenStores.orderAuthViewModel.ueq.IsEnabled)
       {
-        NorenStores.rbm.ueq.Stop();
+        NorenStores.orderAuthViewModel.ueq.Stop();
       }
     }
   }

@@ -15,10 +15,10 @@ namespace SyvaDex
     public OrderBook()
     {
       this.InitializeComponent();
-      OOUWViewModel = NorenStores.qxs;
+      OOUWViewModel = NorenStores.orderBookViewModel;
       DataContext = OOUWViewModel;
       OOUWViewModel.afsr(this);      
-      DockManager.ShowFloatWindowsInTaskbar = UFTConfig.aauk;
+      DockManager.ShowFloatWindowsInTaskbar = UFTConfig.FloatWindowsInTaskbar;
       this.Loaded += LoadedEventHandle;
     }
     public static string RoleKey { get { return n.cor(-184478126); } }
@@ -27,7 +27,7 @@ namespace SyvaDex
     {
       if (OOUWViewModel.afrs != null && OOUWViewModel.afrt != null)
       {
-        SetColumnFilter(n.cor(-184322710), NorenStores.qws.LoggedInUser, true);
+        SetColumnFilter(n.cor(-184322710), NorenStores.userData.LoggedInUser, true);
       }
     }
     private void OnOwnOrdersUnchecked(object sender, RoutedEventArgs e)
@@ -87,14 +87,14 @@ namespace SyvaDex
     }
 
     /// <summary>
-    /// Account is reset to the value from NorenStores.qwx rather than emptied, and this runs before
+    /// Account is reset to the value from NorenStores.entityStore rather than emptied, and this runs before
     /// any new filter is applied.
     /// </summary>
     internal void ClearFilters()
     {
       if (OOUWViewModel.afrs == null) return;
       SetColumnFilter(n.cor(-184323954), string.Empty, false);
-      SetColumnFilter(n.cor(-184352647), NorenStores.qwx.njz, false);
+      SetColumnFilter(n.cor(-184352647), NorenStores.entityStore.njz, false);
       SetColumnFilter(n.cor(-184349363), string.Empty, false);
       SetColumnFilter(n.cor(-184335799), string.Empty, false);
       SetColumnFilter(n.cor(-184324532), string.Empty, false);
@@ -114,7 +114,7 @@ namespace SyvaDex
       OOUWViewModel.afrt.ljc.Columns[column].AutoFilterCriteria = t;
       OOUWViewModel.afrt.ljc.Columns[column].AutoFilterValue = value;
     }
-    private void LoadedEventHandle(object sender, RoutedEventArgs e) { PerfMonitor.uts(n.cor(-184428477)); }
+    private void LoadedEventHandle(object sender, RoutedEventArgs e) { PerfMonitor.PerfStop(n.cor(-184428477)); }
     /// <summary>
     /// Option and exchange items may be sent to another view when the helper check allows it;
     /// returning false stops this window from opening.
@@ -130,7 +130,7 @@ namespace SyvaDex
         {
           if (UFT_Helper.acmb(n.cor(-184478086)))
           {
-            NorenStores.qwk.acig(n.cor(-184428461), args); return false;
+            NorenStores.uft_GCommands.acig(n.cor(-184428461), args); return false;
           }
         }
         else
@@ -142,7 +142,7 @@ namespace SyvaDex
             {
               if (UFT_Helper.acmb(n.cor(-184455534)))
               {
-                NorenStores.qwk.acig(n.cor(-184428430), args); return false;
+                NorenStores.uft_GCommands.acig(n.cor(-184428430), args); return false;
               }
             }
           }
@@ -153,7 +153,7 @@ namespace SyvaDex
             {
               if (UFT_Helper.acmb(n.cor(-184478086)))
               {
-                NorenStores.qwk.acig(n.cor(-184428461), args); return false;
+                NorenStores.uft_GCommands.acig(n.cor(-184428461), args); return false;
               }
             }
           }
@@ -163,14 +163,14 @@ namespace SyvaDex
             if (ld?.ScripInfo?.ScripInfo?.OptionType == n.cor(-184312585)
               && UFT_Helper.acmb(n.cor(-184478086)))
             {
-              NorenStores.qwk.acig(n.cor(-184428461), args); return false;
+              NorenStores.uft_GCommands.acig(n.cor(-184428461), args); return false;
             }
           }
         }
       }
       // Timing is only started when the window actually opens, so redirected calls do not leave a
       // timing open.
-      PerfMonitor.utr(n.cor(-184428477));
+      PerfMonitor.PerfStart(n.cor(-184428477));
       return base.BeforeInvokeDockWindow(args);
     }
 
@@ -180,7 +180,7 @@ namespace SyvaDex
     {
       // Filters are applied 100 ms later, presumably so the grids exist before their columns are
       // touched.
-      UFT_Helper.aclv.Invoke(100
+      UFT_Helper.RunOnStaThreadWhenReady.Invoke(100
         , () => ApplyInvokeArgs(args));
     }
     public void

@@ -74,35 +74,35 @@ public sealed class UnlockUFTViewModel : BaseWinViewModel
     {
         get
         {
-            return EvleriaStores.BrandInfo.AppPrefix;
+            return NorenStores.BrandInfo.AppPrefix;
         }
     }
     public String AppSufix
     {
         get
         {
-            return EvleriaStores.BrandInfo.AppSufix;
+            return NorenStores.BrandInfo.AppSufix;
         }
     }
     public Boolean bShowAppName
     {
         get
         {
-            return EvleriaStores.BrandInfo.bShowAppName;
+            return NorenStores.BrandInfo.bShowAppName;
         }
     }
     public Boolean bShowClrAppName
     {
         get
         {
-            return EvleriaStores.BrandInfo.bShowClrAppName;
+            return NorenStores.BrandInfo.bShowClrAppName;
         }
     }
     public string UserId
     {
         get
         {
-            return EvleriaStores.UserInfo.LoggedInUser;
+            return NorenStores.UserInfo.LoggedInUser;
         }
     }
 
@@ -110,7 +110,7 @@ public sealed class UnlockUFTViewModel : BaseWinViewModel
     {
         get
         {
-            return EvleriaStores.GetAppIcon();
+            return NorenStores.GetAppIcon();
         }
     }
 
@@ -139,12 +139,12 @@ public sealed class UnlockUFTViewModel : BaseWinViewModel
     void MinimizeApp()
     {
         oUnlockWin.WindowState = WindowState.Minimized;
-        ((Window)EvleriaStores.WindowManager.MainWindow).WindowState = WindowState.Minimized;
+        ((Window)NorenStores.WindowManager.MainWindow).WindowState = WindowState.Minimized;
     }
 
     void Logout()
     {
-        UFT_Exit.ExitApp(EvleriaApi.EvleriaConstants.ExitType.Logout, string.Empty);
+        UFT_Exit.ExitApplication(MilaBex.NorenConstants.ExitType.GOTOLOGIN, string.Empty);
     }
 
     void Unlock()
@@ -152,11 +152,11 @@ public sealed class UnlockUFTViewModel : BaseWinViewModel
         string sPassword = oUnlockWin.itPassword.GetPassword();
         if (string.IsNullOrEmpty(sPassword))
         {
-            UFT_Helper.ShowMessage(null, string.Empty, string.Empty, EvleriaApi.EvleriaConstants.IconType.Warning);
+            UFT_Helper.ShowMessage(null, string.Empty, string.Empty, MilaBex.NorenConstants.IconType.Warning);
             return;
         }
         bEnable = false;
-        EvleriaApi.ReqBroker.SendValidatePassword(new SyreVex.OnResponse(EvleriaStores.SessionHandler.OnValidatePassword), EvleriaStores.UserInfo.LoggedInUser, sPassword);
+        MilaBex.ReqBroker.SendValidatePassword(new SyreVex.OnResponse(NorenStores.SessionHandler.OnValidatePassword), NorenStores.UserInfo.LoggedInUser, sPassword);
         bEnable = true;
     }
 

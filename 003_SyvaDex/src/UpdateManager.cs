@@ -60,14 +60,14 @@ public sealed class UpdateManager
         }
         catch (Exception ex)
         {
-            UFT_Helper.LogMessage(string.Empty, string.Empty, EvleriaApi.EvleriaConstants.LogMsgType.Alert);
+            UFT_Helper.ShowLogMessage(string.Empty, string.Empty, MilaBex.NorenConstants.LogMsgType.Alert);
             UFT_Helper.LogException(ex);
         }
     }
 
     public async Task CheckForUpdates()
     {
-        UFT_Helper.LogMessage(string.Empty, string.Empty, EvleriaApi.EvleriaConstants.LogMsgType.Alert);
+        UFT_Helper.ShowLogMessage(string.Empty, string.Empty, MilaBex.NorenConstants.LogMsgType.Alert);
         // Check for updates
         try
         {
@@ -83,8 +83,8 @@ public sealed class UpdateManager
                 }
                 if (IsUpdateAvailable(updateInfo))
                 {
-                    UFT_Helper.LogMessage($":: New update is available :: {updateInfo.Version}", string.Empty, EvleriaApi.EvleriaConstants.LogMsgType.Alert);
-                    UFT_Helper.LogMessage(":: Downloading update... ::", string.Empty, EvleriaApi.EvleriaConstants.LogMsgType.Alert);
+                    UFT_Helper.ShowLogMessage($":: New update is available :: {updateInfo.Version}", string.Empty, MilaBex.NorenConstants.LogMsgType.Alert);
+                    UFT_Helper.ShowLogMessage(":: Downloading update... ::", string.Empty, MilaBex.NorenConstants.LogMsgType.Alert);
                     string installerPath = string.Empty;
                     if (string.IsNullOrEmpty(UpdateStatus))
                     {
@@ -96,20 +96,20 @@ public sealed class UpdateManager
                                 foreach (var file in files)
                                 {
                                     File.Delete(file);
-                                    UFT_Helper.LogMessage($"Deleted:: {file}");
+                                    UFT_Helper.ShowLogMessage($"Deleted:: {file}");
                                 }
-                                UFT_Helper.LogMessage($":: Old installers removed successfully ::");
+                                UFT_Helper.ShowLogMessage($":: Old installers removed successfully ::");
                             }
                         }
                         catch (Exception ex)
                         {
-                            UFT_Helper.LogMessage(":: Old Installer cleanup failed:; ::", string.Empty, EvleriaApi.EvleriaConstants.LogMsgType.Alert);
+                            UFT_Helper.ShowLogMessage(":: Old Installer cleanup failed:; ::", string.Empty, MilaBex.NorenConstants.LogMsgType.Alert);
                             UFT_Helper.LogException(ex);
                         }
 
                         installerPath = await DownloadUpdate(updateInfo.DownloadUrl);
                         if (!string.IsNullOrEmpty(installerPath))
-                            UFT_Helper.LogMessage($":: New update downloaded successfully ::", string.Empty, EvleriaApi.EvleriaConstants.LogMsgType.Alert);
+                            UFT_Helper.ShowLogMessage($":: New update downloaded successfully ::", string.Empty, MilaBex.NorenConstants.LogMsgType.Alert);
                     }
                     else if (bRetryInstall)
                     {
@@ -119,15 +119,15 @@ public sealed class UpdateManager
                     if (!string.IsNullOrEmpty(installerPath))
                         RunInstaller(installerPath);
                     else
-                        UFT_Helper.LogMessage($":: New update download failed ::", string.Empty, EvleriaApi.EvleriaConstants.LogMsgType.Alert);
+                        UFT_Helper.ShowLogMessage($":: New update download failed ::", string.Empty, MilaBex.NorenConstants.LogMsgType.Alert);
                 }
                 else
-                    UFT_Helper.LogMessage(":: UFT application is on latest version ::", string.Empty, EvleriaApi.EvleriaConstants.LogMsgType.Alert);
+                    UFT_Helper.ShowLogMessage(":: UFT application is on latest version ::", string.Empty, MilaBex.NorenConstants.LogMsgType.Alert);
             }
         }
         catch (Exception ex)
         {
-            UFT_Helper.LogMessage(":: Update check failed ::", string.Empty, EvleriaApi.EvleriaConstants.LogMsgType.Alert);
+            UFT_Helper.ShowLogMessage(":: Update check failed ::", string.Empty, MilaBex.NorenConstants.LogMsgType.Alert);
             UFT_Helper.LogException(ex);
         }
     }
@@ -151,7 +151,7 @@ public sealed class UpdateManager
     private (long version, int patch) ParseVersion(string v)
     {
         var parts = v.Split('_'); // Split by '_' (for patch versions)
-        long version = EvleriaApi.UFT_Convertor.GetLongValue(parts[0]); // Convert main version number
+        long version = MilaBex.UFT_Convertor.GetLongValue(parts[0]); // Convert main version number
 
         int patch = -1; // Default patch level
         if (parts.Length > 1)
@@ -198,7 +198,7 @@ public sealed class UpdateManager
         }
         catch (Exception ex)
         {
-            UFT_Helper.LogMessage("UFT update check failed", string.Empty, EvleriaApi.EvleriaConstants.LogMsgType.Alert);
+            UFT_Helper.ShowLogMessage("UFT update check failed", string.Empty, MilaBex.NorenConstants.LogMsgType.Alert);
             UFT_Helper.LogException(ex);
             return null;
         }
@@ -223,7 +223,7 @@ public sealed class UpdateManager
         }
         catch (Exception ex)
         {
-            UFT_Helper.LogMessage(":: UFT update download failed ::", string.Empty, EvleriaApi.EvleriaConstants.LogMsgType.Alert);
+            UFT_Helper.ShowLogMessage(":: UFT update download failed ::", string.Empty, MilaBex.NorenConstants.LogMsgType.Alert);
             UFT_Helper.LogException(ex);
             return null;
         }
@@ -245,7 +245,7 @@ public sealed class UpdateManager
                 UpdateStatus = string.Empty;
                 SaveUpdateStatus();
 
-                UFT_Helper.LogMessage($":: Installer path: {installerPath}", string.Empty, EvleriaApi.EvleriaConstants.LogMsgType.Alert);
+                UFT_Helper.ShowLogMessage($":: Installer path: {installerPath}", string.Empty, MilaBex.NorenConstants.LogMsgType.Alert);
                 _ = SyreVex.ApiUtils.Safe_StartProcess(installerPath);
 
                 // exit the current application
@@ -254,7 +254,7 @@ public sealed class UpdateManager
         }
         catch (Exception ex)
         {
-            UFT_Helper.LogMessage(":: Run the UFT installer exe failed ::", string.Empty, EvleriaApi.EvleriaConstants.LogMsgType.Alert);
+            UFT_Helper.ShowLogMessage(":: Run the UFT installer exe failed ::", string.Empty, MilaBex.NorenConstants.LogMsgType.Alert);
             UFT_Helper.LogException(ex);
         }
     }

@@ -53,7 +53,7 @@ namespace SyvaDex
             {
                 if (string.Equals(selectedPriceType, value, StringComparison.Ordinal)) return;
                 selectedPriceType = value;
-                frd(NYPx.px("SelectedPriceType"));
+                OnPropertyChanged(NYPx.px("SelectedPriceType"));
             }
         }
         public BluUploadWin bluwin
@@ -63,7 +63,7 @@ namespace SyvaDex
             {
                 if (Equals(bluUploadWin, value)) return;
                 bluUploadWin = value;
-                frd(NYPx.px("bluwin"));
+                OnPropertyChanged(NYPx.px("bluwin"));
             }
         }
         public List<string> EnabledPriceTypes
@@ -73,7 +73,7 @@ namespace SyvaDex
             {
                 if (Equals(enabledPriceTypes, value)) return;
                 enabledPriceTypes = value;
-                frd(NYPx.px("EnabledPriceTypes"));
+                OnPropertyChanged(NYPx.px("EnabledPriceTypes"));
             }
         }
         public string Percentage
@@ -83,7 +83,7 @@ namespace SyvaDex
             {
                 if (string.Equals(percentage, value, StringComparison.Ordinal)) return;
                 percentage = value;
-                frd(NYPx.px("Percentage"));
+                OnPropertyChanged(NYPx.px("Percentage"));
             }
         }
 
@@ -94,7 +94,7 @@ namespace SyvaDex
             {
                 if (string.Equals(labelText, value, StringComparison.Ordinal)) return;
                 labelText = value;
-                frd(NYPx.px("label"));
+                OnPropertyChanged(NYPx.px("label"));
             }
         }
         public RelayCommand cmdUpdatePrice
@@ -104,7 +104,7 @@ namespace SyvaDex
             {
                 if (Equals(updatePriceCommand, value)) return;
                 updatePriceCommand = value;
-                frd(NYPx.px("cmdUpdatePrice"));
+                OnPropertyChanged(NYPx.px("cmdUpdatePrice"));
             }
         }
         public List<MultiLU_ItemData> BluItems
@@ -114,7 +114,7 @@ namespace SyvaDex
             {
                 if (Equals(bluItems, value)) return;
                 bluItems = value;
-                frd(NYPx.px("BluItems"));
+                OnPropertyChanged(NYPx.px("BluItems"));
             }
         }
 
@@ -125,7 +125,7 @@ namespace SyvaDex
             {
                 if (Equals(basketItems, value)) return;
                 basketItems = value;
-                frd(NYPx.px("BasketItems"));
+                OnPropertyChanged(NYPx.px("BasketItems"));
             }
         }
 
@@ -136,7 +136,7 @@ namespace SyvaDex
             {
                 if (Equals(basketWin, value)) return;
                 basketWin = value;
-                frd(NYPx.px("BasketWin"));
+                OnPropertyChanged(NYPx.px("BasketWin"));
             }
         }
 
@@ -147,7 +147,7 @@ namespace SyvaDex
             {
                 if (isBluUpload == value) return;
                 isBluUpload = value;
-                frd(NYPx.px("IsBluUpload"));
+                OnPropertyChanged(NYPx.px("IsBluUpload"));
             }
         }
 
@@ -158,7 +158,7 @@ namespace SyvaDex
             {
                 if (string.Equals(mask, value, StringComparison.Ordinal)) return;
                 mask = value;
-                frd(NYPx.px("Mask"));
+                OnPropertyChanged(NYPx.px("Mask"));
             }
         }
 
@@ -190,7 +190,7 @@ namespace SyvaDex
         /// </summary>
         public void LoadSettings()
         {
-            var str = NorenStores.qwq.yau(UFTConstants.abem, String.Empty)!;
+            var str = NorenStores.settingsStore.GetValue(UFTConstants.abem, String.Empty)!;
             if (!string.IsNullOrEmpty(str))
             {
                 var strs = str.Split('|');

@@ -138,7 +138,7 @@ namespace SyvaDex
         {
             // The delay lets the window finish docking and generating its grid columns before
             // filters are applied.
-            UFT_Helper.DelayedInvoker.Invoke(100, () => LoadInvoke(args));
+            UFT_Helper.RunOnStaThreadWhenReady.Invoke(100, () => LoadInvoke(args));
         }
 
         public void LoadInvoke(object[]? args)

@@ -350,7 +350,7 @@ namespace SyvaDex
                 // On error only a debug line is logged, and only when the first byte of out2 is
                 // '1'. In either case no entry is added for that exchange.
                 if (out2[0] == '1')
-                    UFT_Helper.LogMessage(string.Concat(exch, StringPool.Text(-184046196)), string.Empty, LogMsgType.Debug);
+                    UFT_Helper.ShowLogMessage(string.Concat(exch, StringPool.Text(-184046196)), string.Empty, LogMsgType.Debug);
             });
         }
 
@@ -423,7 +423,7 @@ namespace SyvaDex
             List<string> segmentsList = new List<string>();
             if (string.IsNullOrEmpty(details.UserAccessGrp))
             {
-                UFT_Helper.LogMessage(StringPool.Text(-184045049) + details.UserId, string.Empty, LogMsgType.Error);
+                UFT_Helper.ShowLogMessage(StringPool.Text(-184045049) + details.UserId, string.Empty, LogMsgType.Error);
                 UFT_Helper.ShowMessageBox(null, StringPool.Text(-184319985), StringPool.Text(-184045049) + details.UserId,
                     MsgBoxButtons.OK, IconType.Information, true, string.Empty);
                 return false;
@@ -619,7 +619,7 @@ namespace SyvaDex
             if (string.IsNullOrEmpty(message))
                 return true;
 
-            UFT_Helper.LogMessage(message, string.Empty, LogMsgType.Error);
+            UFT_Helper.ShowLogMessage(message, string.Empty, LogMsgType.Error);
             UFT_Helper.ShowMessageBox(null, StringPool.Text(-184319985), message, MsgBoxButtons.OK,
                 IconType.Information, true, string.Empty);
             return false;
@@ -690,7 +690,7 @@ namespace SyvaDex
         public void LogUserDetails()
         {
             if (get_MaxContractSub() > 0)
-                UFT_Helper.LogMessage(StringPool.Text(-184044778) + get_MaxContractSub().ToString(), string.Empty, LogMsgType.Error);
+                UFT_Helper.ShowLogMessage(StringPool.Text(-184044778) + get_MaxContractSub().ToString(), string.Empty, LogMsgType.Error);
 
             string exchList, prodList, ordTypeList;
             if (UserExchSegs != null)
@@ -702,7 +702,7 @@ namespace SyvaDex
                     set_UserExchList(get_UserExchList() + item + StringPool.Text(-184458371));
                 }
 
-                UFT_Helper.LogMessage(exchList, string.Empty, LogMsgType.Info);
+                UFT_Helper.ShowLogMessage(exchList, string.Empty, LogMsgType.Info);
             }
 
             if (EnabledProdTypes != null)
@@ -714,7 +714,7 @@ namespace SyvaDex
                     set_UserTypeList(get_UserTypeList() + item + StringPool.Text(-184458371));
                 }
 
-                UFT_Helper.LogMessage(prodList, string.Empty, LogMsgType.Info);
+                UFT_Helper.ShowLogMessage(prodList, string.Empty, LogMsgType.Info);
             }
 
             if (EnabledOrdTypes != null)
@@ -726,11 +726,11 @@ namespace SyvaDex
                     set_UserOrdTypeList(get_UserOrdTypeList() + item + StringPool.Text(-184458371));
                 }
 
-                UFT_Helper.LogMessage(ordTypeList, string.Empty, LogMsgType.Info);
+                UFT_Helper.ShowLogMessage(ordTypeList, string.Empty, LogMsgType.Info);
             }
 
-            UFT_Helper.LogMessage(StringPool.Text(-184045419) + NorenConstants.GetDescription(UserPrivilege), string.Empty, LogMsgType.Info);
-            UFT_Helper.LogMessage(StringPool.Text(-184045379) + UserRoleName, string.Empty, LogMsgType.Info);
+            UFT_Helper.ShowLogMessage(StringPool.Text(-184045419) + NorenConstants.GetDescription(UserPrivilege), string.Empty, LogMsgType.Info);
+            UFT_Helper.ShowLogMessage(StringPool.Text(-184045379) + UserRoleName, string.Empty, LogMsgType.Info);
         }
 
         /// <summary>
@@ -779,7 +779,7 @@ namespace SyvaDex
                     return;
                 UserAuthKey = authKey.LoginPassword;
                 NorenStores.AuthKeyView?.SetLoginPassword(authKey.LoginPassword);
-                UFT_Helper.LogMessage(StringPool.Text(-184046160), string.Empty, LogMsgType.Error);
+                UFT_Helper.ShowLogMessage(StringPool.Text(-184046160), string.Empty, LogMsgType.Error);
             });
         }
 
@@ -1540,10 +1540,10 @@ namespace SyvaDex
             UFT_Helper.ShowMessageBox(null, StringPool.Text(-184319985),
                 StringPool.Text(-184045471) + UserRoleName + StringPool.Text(-184366030), MsgBoxButtons.OK,
                 IconType.Information, true, string.Empty);
-            UFT_Helper.LogMessage(StringPool.Text(-184045471) + UserRoleName + StringPool.Text(-184366030),
+            UFT_Helper.ShowLogMessage(StringPool.Text(-184045471) + UserRoleName + StringPool.Text(-184366030),
                 string.Empty, LogMsgType.Error);
             ReqBroker.SendLogout(NorenStores.UserDataStore.LoggedInUser);
-            UFT_Exit.ExitApplication(ExitType.WrongPath, string.Empty);
+            UFT_Exit.ExitApplication(ExitType.ERROR_EXIT, string.Empty);
         }
 
         private void GetEnabledSegs(HashSet<string> roleItems)
@@ -1557,7 +1557,7 @@ namespace SyvaDex
                 int previousCount = roleItems.Count;
                 roleItems.ExceptWith(RMConst.RestrictedRoleItems);
                 if (previousCount != roleItems.Count)
-                    UFT_Helper.LogMessage(StringPool.Text(-184045450), string.Empty, LogMsgType.Error);
+                    UFT_Helper.ShowLogMessage(StringPool.Text(-184045450), string.Empty, LogMsgType.Error);
             }
 
             // Replaced as a whole rather than edited, so readers always see either the old set or
@@ -1779,7 +1779,7 @@ namespace SyvaDex
                     }
 
                     if (isValid)
-                        UFT_Helper.LogMessage(StringPool.Text(-184046248), StringPool.Text(-184315367), LogMsgType.Error);
+                        UFT_Helper.ShowLogMessage(StringPool.Text(-184046248), StringPool.Text(-184315367), LogMsgType.Error);
                 }
                 else if (out2 != null && NorenUtils.GetErrorMsg(out2, '"', '"') == StringPool.Text(-184477983))
                 {
@@ -1790,8 +1790,8 @@ namespace SyvaDex
                     return;
 
                 string message = StringPool.Text(-184046237) + NorenStores.UserDataStore.LoggedInUser + StringPool.Text(-184046222);
-                UFT_Helper.LogMessage(message, string.Empty, LogMsgType.Error);
-                UFT_Helper.LogMessage(StringPool.Text(-184046310), string.Empty, LogMsgType.Error);
+                UFT_Helper.ShowLogMessage(message, string.Empty, LogMsgType.Error);
+                UFT_Helper.ShowLogMessage(StringPool.Text(-184046310), string.Empty, LogMsgType.Error);
                 // The window is hidden at once so no further orders can be entered. The message
                 // and exit follow after 500 ms on the delayed callback.
                 NorenStores.MainView.MainWindow.Hide();
@@ -1799,7 +1799,7 @@ namespace SyvaDex
                 {
                     UFT_Helper.ShowMessageBox(null, StringPool.Text(-184046277), message + StringPool.Text(-184044863),
                         MsgBoxButtons.OK, IconType.Error, true, string.Empty);
-                    UFT_Exit.ExitApplication(ExitType.SessionExpired, string.Empty);
+                    UFT_Exit.ExitApplication(ExitType.GOTOLOGIN, string.Empty);
                 });
             });
         }
@@ -1997,7 +1997,7 @@ namespace SyvaDex
                         string[] parts = entry.Split('|');
                         if (!NorenStores.Accounts.IsValidAccount(parts[0]))
                         {
-                            UFT_Helper.LogMessage(StringPool.Text(-184045235) + parts[0], string.Empty, LogMsgType.Error);
+                            UFT_Helper.ShowLogMessage(StringPool.Text(-184045235) + parts[0], string.Empty, LogMsgType.Error);
                             continue;
                         }
 
@@ -2023,7 +2023,7 @@ namespace SyvaDex
             catch (Exception e)
             {
                 UFT_Helper.LogException(e);
-                UFT_Helper.LogMessage(StringPool.Text(-184045190), string.Empty, LogMsgType.Error);
+                UFT_Helper.ShowLogMessage(StringPool.Text(-184045190), string.Empty, LogMsgType.Error);
             }
         }
 
@@ -2045,7 +2045,7 @@ namespace SyvaDex
             set_BackOfficeExp(UFT_Convertor.GetLongValue(item.Data));
 
             if (NorenStores.UserDataStore.get_BackOfficeExp() > 0)
-                UFT_Helper.LogMessage($"{StringPool.Text(-184294829)}{NorenStores.UserDataStore.get_BackOfficeExp()}",
+                UFT_Helper.ShowLogMessage($"{StringPool.Text(-184294829)}{NorenStores.UserDataStore.get_BackOfficeExp()}",
                     string.Empty, LogMsgType.Error);
         }
 
@@ -2067,7 +2067,7 @@ namespace SyvaDex
             if (get_SearchControlBackOfficeExp() <= 0)
                 set_SearchControlBackOfficeExp(1);
 
-            UFT_Helper.LogMessage($"{StringPool.Text(-184045287)}{NorenStores.UserDataStore.get_SearchControlBackOfficeExp()}",
+            UFT_Helper.ShowLogMessage($"{StringPool.Text(-184045287)}{NorenStores.UserDataStore.get_SearchControlBackOfficeExp()}",
                 string.Empty, LogMsgType.Error);
         }
 
@@ -2119,7 +2119,7 @@ namespace SyvaDex
 
             set_RoleOrdThreshValue(UFT_Convertor.GetIntValue(item.Data));
 
-            UFT_Helper.LogMessage($"{StringPool.Text(-184045254)}{NorenStores.UserDataStore.get_RoleOrdThreshValue()}",
+            UFT_Helper.ShowLogMessage($"{StringPool.Text(-184045254)}{NorenStores.UserDataStore.get_RoleOrdThreshValue()}",
                 string.Empty, LogMsgType.Error);
         }
 
@@ -2136,7 +2136,7 @@ namespace SyvaDex
 
             set_RoleOrdThreshSecs(UFT_Convertor.GetIntValue(item.Data));
 
-            UFT_Helper.LogMessage($"{StringPool.Text(-184043816)}{NorenStores.UserDataStore.get_RoleOrdThreshSecs()}",
+            UFT_Helper.ShowLogMessage($"{StringPool.Text(-184043816)}{NorenStores.UserDataStore.get_RoleOrdThreshSecs()}",
                 string.Empty, LogMsgType.Error);
         }
 
@@ -2154,7 +2154,7 @@ namespace SyvaDex
             UserStatus = item.Data.Split('|').ToList();
             if (UserStatus == null)
                 UserStatus = new List<string>();
-            UFT_Helper.LogMessage(StringPool.Text(-184043780) + item.Data, string.Empty, LogMsgType.Error);
+            UFT_Helper.ShowLogMessage(StringPool.Text(-184043780) + item.Data, string.Empty, LogMsgType.Error);
         }
 
         /// <summary>
@@ -2177,7 +2177,7 @@ namespace SyvaDex
             {
                 ExchGroupAccess.Remove(StringPool.Text(-184318558));
                 ExchGroupAccess.Add(StringPool.Text(-184318558), exchList);
-                UFT_Helper.LogMessage(StringPool.Text(-184043888) + item.Data, string.Empty, LogMsgType.Error);
+                UFT_Helper.ShowLogMessage(StringPool.Text(-184043888) + item.Data, string.Empty, LogMsgType.Error);
                 return;
             }
 
@@ -2185,7 +2185,7 @@ namespace SyvaDex
             {
                 ExchGroupAccess.Remove(StringPool.Text(-184318532));
                 ExchGroupAccess.Add(StringPool.Text(-184318532), exchList);
-                UFT_Helper.LogMessage(StringPool.Text(-184043851) + item.Data, string.Empty, LogMsgType.Error);
+                UFT_Helper.ShowLogMessage(StringPool.Text(-184043851) + item.Data, string.Empty, LogMsgType.Error);
             }
         }
 
@@ -2245,7 +2245,7 @@ namespace SyvaDex
                 if (get_PodTimeout() <= 0)
                     set_PodTimeout(1);
 
-                UFT_Helper.LogMessage($"{StringPool.Text(-184043908)}{get_PodTimeout()}", string.Empty, LogMsgType.Error);
+                UFT_Helper.ShowLogMessage($"{StringPool.Text(-184043908)}{get_PodTimeout()}", string.Empty, LogMsgType.Error);
             }
             else if (item.Name == StringPool.Text(-184044003))
             {
@@ -2256,7 +2256,7 @@ namespace SyvaDex
                     set_DeltaByExposure(2);
                 else
                     set_DeltaByExposure(delta);
-                UFT_Helper.LogMessage($"{StringPool.Text(-184043988)}{get_DeltaByExposure()}{StringPool.Text(-184298470)}",
+                UFT_Helper.ShowLogMessage($"{StringPool.Text(-184043988)}{get_DeltaByExposure()}{StringPool.Text(-184298470)}",
                     string.Empty, LogMsgType.Error);
             }
             else if (item.Name == StringPool.Text(-184043979))
@@ -2275,7 +2275,7 @@ namespace SyvaDex
                     set_VaRMargin(per);
                 }
 
-                UFT_Helper.LogMessage($"{StringPool.Text(-184043558)}{get_VaRMargin()}{StringPool.Text(-184298470)}",
+                UFT_Helper.ShowLogMessage($"{StringPool.Text(-184043558)}{get_VaRMargin()}{StringPool.Text(-184298470)}",
                     string.Empty, LogMsgType.Error);
             }
             else if (item.Name == StringPool.Text(-184043533))
@@ -2285,7 +2285,7 @@ namespace SyvaDex
                 // for example the default 250000000.
                 if (con >= 100000000)
                     ConvertLots = con;
-                UFT_Helper.LogMessage($"{StringPool.Text(-184043642)}{ConvertLots}", string.Empty, LogMsgType.Error);
+                UFT_Helper.ShowLogMessage($"{StringPool.Text(-184043642)}{ConvertLots}", string.Empty, LogMsgType.Error);
             }
             else if (item.Name == StringPool.Text(-184043591))
             {
@@ -2295,7 +2295,7 @@ namespace SyvaDex
             {
                 set_PODTimerEnabled(UFT_Convertor.GetBoolValue(item.Data));
                 if (get_PODTimerEnabled())
-                    UFT_Helper.LogMessage(StringPool.Text(-184043695), string.Empty, LogMsgType.Error);
+                    UFT_Helper.ShowLogMessage(StringPool.Text(-184043695), string.Empty, LogMsgType.Error);
             }
             else if (item.Name == StringPool.Text(-184043664))
             {
@@ -2308,21 +2308,21 @@ namespace SyvaDex
                     POD_Timer_Values = new List<string>();
                 }
 
-                UFT_Helper.LogMessage(StringPool.Text(-184043771) + item.Data, string.Empty, LogMsgType.Error);
+                UFT_Helper.ShowLogMessage(StringPool.Text(-184043771) + item.Data, string.Empty, LogMsgType.Error);
             }
             else if (item.Name == StringPool.Text(-184043719))
             {
                 if (string.IsNullOrEmpty(item.Data))
                     return;
                 AccountId = GeneralConvertor.GetLongValue(item.Data);
-                UFT_Helper.LogMessage($"{StringPool.Text(-184044341)}{AccountId}", string.Empty, LogMsgType.Error);
+                UFT_Helper.ShowLogMessage($"{StringPool.Text(-184044341)}{AccountId}", string.Empty, LogMsgType.Error);
             }
             else if (item.Name == StringPool.Text(-184044310))
             {
                 if (string.IsNullOrWhiteSpace(item.Data))
                     return;
                 IsPropTrader = GeneralConvertor.GetBoolValue(item.Data);
-                UFT_Helper.LogMessage(StringPool.Text(-184044304) + (IsPropTrader ? StringPool.Text(-184543328) : StringPool.Text(-184543689)),
+                UFT_Helper.ShowLogMessage(StringPool.Text(-184044304) + (IsPropTrader ? StringPool.Text(-184543328) : StringPool.Text(-184543689)),
                     string.Empty, LogMsgType.Error);
             }
             else if (item.Name == StringPool.Text(-184044394))
@@ -2330,14 +2330,14 @@ namespace SyvaDex
                 if (string.IsNullOrEmpty(item.Data))
                     return;
                 ReadInvRedirectionClients(item.Data);
-                UFT_Helper.LogMessage(StringPool.Text(-184044357) + item.Data, string.Empty, LogMsgType.Error);
+                UFT_Helper.ShowLogMessage(StringPool.Text(-184044357) + item.Data, string.Empty, LogMsgType.Error);
             }
             else if (item.Name == StringPool.Text(-184044451))
             {
                 if (string.IsNullOrEmpty(item.Data))
                     return;
                 RestrictedColor = item.Data;
-                UFT_Helper.LogMessage(StringPool.Text(-184044447) + RestrictedColor, string.Empty, LogMsgType.Error);
+                UFT_Helper.ShowLogMessage(StringPool.Text(-184044447) + RestrictedColor, string.Empty, LogMsgType.Error);
             }
             else if (item.Name == StringPool.Text(-184044517))
             {
@@ -2348,7 +2348,7 @@ namespace SyvaDex
                 var e = item.Data.Split('|');
                 OrdThreshValue = GeneralConvertor.GetIntValue(e[0]);
                 OrdThreshSecs = GeneralConvertor.GetIntValue(e[1]);
-                UFT_Helper.LogMessage($"{StringPool.Text(-184044500)}{OrdThreshValue}{StringPool.Text(-184044094)}{OrdThreshSecs}",
+                UFT_Helper.ShowLogMessage($"{StringPool.Text(-184044500)}{OrdThreshValue}{StringPool.Text(-184044094)}{OrdThreshSecs}",
                     string.Empty, LogMsgType.Error);
             }
             else if (item.Name == StringPool.Text(-184044052))
@@ -2356,7 +2356,7 @@ namespace SyvaDex
                 if (string.IsNullOrWhiteSpace(item.Data))
                     return;
                 OrderBroker.bEnblLocId = GeneralConvertor.GetBoolValue(item.Data);
-                UFT_Helper.LogMessage(
+                UFT_Helper.ShowLogMessage(
                     StringPool.Text(-184044045) + (OrderBroker.bEnblLocId ? StringPool.Text(-184543328) : StringPool.Text(-184543689)),
                     string.Empty, LogMsgType.Error);
             }
@@ -2367,7 +2367,7 @@ namespace SyvaDex
                 LimitRaising.Clear();
                 if (string.IsNullOrWhiteSpace(item.Data))
                     return;
-                UFT_Helper.LogMessage(StringPool.Text(-184044103) + item.Data, string.Empty, LogMsgType.Error);
+                UFT_Helper.ShowLogMessage(StringPool.Text(-184044103) + item.Data, string.Empty, LogMsgType.Error);
 
                 // Two formats are accepted. "prod|n,prod|n" fills per-product limits with the
                 // first entry per product winning. A bare number sets the single limit instead.
@@ -2395,7 +2395,7 @@ namespace SyvaDex
                 if (string.IsNullOrWhiteSpace(item.Data))
                     return;
                 IsLimitRaisingEnable = GeneralConvertor.GetBoolValue(item.Data);
-                UFT_Helper.LogMessage(
+                UFT_Helper.ShowLogMessage(
                     StringPool.Text(-184044190) + (IsLimitRaisingEnable ? StringPool.Text(-184543328) : StringPool.Text(-184543689)),
                     string.Empty, LogMsgType.Error);
             }
@@ -2506,7 +2506,7 @@ namespace SyvaDex
                     ScripsPrefGroups = item.Data.Split('|')
                         .Select(entry => entry.Split(':'))
                         .ToDictionary(parts => parts[0], parts => parts[1].Split('^').ToList());
-                    UFT_Helper.LogMessage(StringPool.Text(-184042815) + item.Data, string.Empty, LogMsgType.Error);
+                    UFT_Helper.ShowLogMessage(StringPool.Text(-184042815) + item.Data, string.Empty, LogMsgType.Error);
                 }
                 else if (item.Name.Contains(StringPool.Text(-184042793)))
                 {
@@ -2528,7 +2528,7 @@ namespace SyvaDex
                     set_ValidSymsPre(item.Data.Split('|')
                         .Select(entry => entry.Split(':'))
                         .ToDictionary(parts => parts[0], parts => parts[1].Split(',').ToList()));
-                    UFT_Helper.LogMessage(StringPool.Text(-184042873) + item.Data, string.Empty, LogMsgType.Error);
+                    UFT_Helper.ShowLogMessage(StringPool.Text(-184042873) + item.Data, string.Empty, LogMsgType.Error);
                 }
                 else if (item.Name == StringPool.Text(-184042844))
                 {
@@ -2539,7 +2539,7 @@ namespace SyvaDex
                         .ToDictionary(parts => parts[0],
                             parts => parts[1].Split(',')
                                 .Select(prod => ExchProd_Data.ConvertProduct(prod, UFTDataForm.Code)).ToList()));
-                    UFT_Helper.LogMessage(StringPool.Text(-184042931) + item.Data, string.Empty, LogMsgType.Error);
+                    UFT_Helper.ShowLogMessage(StringPool.Text(-184042931) + item.Data, string.Empty, LogMsgType.Error);
                 }
                 else if (item.Name == StringPool.Text(-184042904))
                 {
@@ -2626,7 +2626,7 @@ namespace SyvaDex
                     if (store.Name == StringPool.Text(-184455784) && store.Data == StringPool.Text(-184301677))
                     {
                         IsUserStoreFlagSet = true;
-                        UFT_Helper.LogMessage(StringPool.Text(-184044832), string.Empty, LogMsgType.Error);
+                        UFT_Helper.ShowLogMessage(StringPool.Text(-184044832), string.Empty, LogMsgType.Error);
                     }
                 }
                 catch (Exception e)

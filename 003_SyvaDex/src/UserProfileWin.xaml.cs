@@ -22,18 +22,18 @@ namespace SyvaDex
             InitializeComponent();
 
             // The view model is also published in the shared store.
-            NorenStores.rai = objvm = new UserProfileViewModel(this);
+            NorenStores.userProfileViewModel = objvm = new UserProfileViewModel(this);
             DataContext = objvm;
         }
 
         public override void OnShowWindow(params dynamic[] h)
         {
-            if(NorenStores.qwd.bIs2FAEnabled) // if 2FA is enabled
+            if(NorenStores.Noren_ApiMain.bIs2FAEnabled) // if 2FA is enabled
             {
                 // The QR image is built only once, from the stored value.
                 if (objvm.gaQRCodeImg == null)
                 {
-                    objvm.ahnb(NorenStores.qws.ahiv);
+                    objvm.ahnb(NorenStores.userData.ahiv);
                 }
                 // Only a non-null first argument requests two-factor setup; a null or empty call
                 // shows the profile without switching tabs.
@@ -41,9 +41,9 @@ namespace SyvaDex
                 {
                     // With no QR value stored, the earlier QR code is fetched from the server and
                     // the reply goes to the store's handler.
-                    if (string.IsNullOrEmpty(NorenStores.qws.ahiv))
+                    if (string.IsNullOrEmpty(NorenStores.userData.ahiv))
                     {
-                        NorenStores.qwg.SendGetPrevQR(new SyreVex.OnResponse(NorenStores.qws.ahjk));
+                        NorenStores.reqBroker.SendGetPrevQR(new SyreVex.OnResponse(NorenStores.userData.ahjk));
                     }
                     ahoc.IsSelected = true;
                 }

@@ -9,13 +9,7 @@ using System.Text;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Threading;
-using SyvaDex.AddinDlgs.NorenPositions;
-using SyvaDex.AddinDlgs.UFTMyTrades;
-using SyvaDex.AddIns;
-using SyvaDex.AppBar;
 using SyvaDex.UFT_Stores;
-using SyvaDex.UserControls;
-using uftUtilities;
 
 namespace SyvaDex
 {

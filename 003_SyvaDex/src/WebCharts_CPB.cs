@@ -1,11 +1,10 @@
-using Microsoft.Web.WebView2.Core;
 using MilaBex;
 using SyreVex;
 using System.ComponentModel;
 using System.Text.Json;
 using System.Windows;
 using SyvaDex.UFT_Stores;
-using static SyreVex.PluginCodeFactory;
+using Microsoft.Web.WebView2.Core;
 
 namespace SyvaDex
 {

@@ -4,8 +4,8 @@ using System.Windows.Controls;
 using SyreVex;
 using DevExpress.Xpf.Docking;
 using DevExpress.Xpf.LayoutControl;
-using Microsoft.Web.WebView2.Core;
 using MilaBex;
+using Microsoft.Web.WebView2.Core;
 
 namespace SyvaDex
 {
@@ -55,7 +55,7 @@ namespace SyvaDex
                 stPnlError.Visibility = Visibility.Visible;
 
                 UFT_Helper.ShowMessage(wndNoren: null, tle: "Error", res: msg, icontype: NorenConstants.IconType.Error);
-                UFT_Helper.LogMessage(msg1: msg);
+                UFT_Helper.ShowLogMessage(msg1: msg);
                 UFT_Helper.LogException(ex: ex);
             }
         }

@@ -237,7 +237,7 @@ namespace SyvaDex
             // The setting holds five colours split by '|', in order buy dark, buy alternate, sell
             // dark, sell alternate, text; for example
             // "#FF87CEFA|#FFE0FFFF|#FFF0777F|#FFFFD4D4|#FF000000".
-            SettingsItem setColor = UFT_SettingStore.GetSettingValue(UFTConstants.UserConfig_20DepthColors_Set, false);
+            SettingsItem setColor = UFT_SettingStore.GetSetting(UFTConstants.UserConfig_20DepthColors_Set, false);
             if (setColor != null)
             {
                 // A value with fewer than five parts throws part way, so the brushes before the

@@ -24,7 +24,7 @@ public sealed partial class CloseTriggerReport
             // runs.
             NorenStores.CloseTriggerStore.HostWindow?.LayoutManager.DockController.Activate(NorenStores.CloseTriggerStore.TriggerPanel, true);
             // Delayed so the trigger panel is active before the input box takes focus.
-            UFT_Helper.DelayedInvoker.Invoke(200, () => NorenStores.CloseTriggerStore.TriggerPanel.InputBox.Focus());
+            UFT_Helper.RunOnStaThreadWhenReady.Invoke(200, () => NorenStores.CloseTriggerStore.TriggerPanel.InputBox.Focus());
         }
     }
 

@@ -1,9 +1,5 @@
-using CommunityToolkit.Mvvm.ComponentModel;
 using SyreVex;
-using SyreVex.GeneralExtensions;
-using NorenStores;
 using System.Collections.ObjectModel;
-using SyvaDex.MwScrips;
 using SyvaDex.UFT_Stores;
 
 

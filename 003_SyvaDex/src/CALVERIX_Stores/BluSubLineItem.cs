@@ -7,7 +7,7 @@ using System.Windows.Media.Imaging;
 using System.Collections.Concurrent;
 
 
-namespace SyvaDex.CALVERIX_Stores
+namespace SyvaDex.UFT_Stores
 {
     /// <summary>
     /// View model for one slice. Every setter returns early when the value has not changed, so a

@@ -1,7 +1,7 @@
 using System.IO;
 using System.Text;
 
-namespace SyvaDex.CALVERIX_Stores;
+namespace SyvaDex.UFT_Stores;
 
 /// <summary>
 /// 匯出 CSV 工具

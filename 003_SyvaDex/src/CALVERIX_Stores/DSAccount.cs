@@ -1,4 +1,4 @@
-namespace SyvaDex.CALVERIX_Stores;
+namespace SyvaDex.UFT_Stores;
 
 /// <summary>
 /// 會計科目

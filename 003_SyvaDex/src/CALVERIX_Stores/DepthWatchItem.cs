@@ -1,7 +1,7 @@
 using System;
 using SyreVex;
 
-namespace SyvaDex.CALVERIX_Stores
+namespace SyvaDex.UFT_Stores
 {
     /// <summary>
     /// A sealed view-model row for one instrument's market depth. Each public property wraps one

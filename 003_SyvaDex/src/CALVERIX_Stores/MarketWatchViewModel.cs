@@ -1,4 +1,4 @@
-namespace SyvaDex.CALVERIX_Stores
+namespace SyvaDex.UFT_Stores
 {
     using System;
     using System.Collections.Generic;
@@ -14,7 +14,6 @@ namespace SyvaDex.CALVERIX_Stores
     using System.Windows.Media;
     using DevExpress.Xpf.Core;
     using DevExpress.Xpf.Grid;
-    using CALVERIX_Addtional_Forms;
     using DevExpress.Xpf.Grid.Themes;
 
     /// <summary>

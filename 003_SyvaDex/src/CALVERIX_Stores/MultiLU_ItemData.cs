@@ -2,7 +2,7 @@ using System;
 using SyreVex;
 using OmsProtos;
 
-namespace SyvaDex.CALVERIX_Stores
+namespace SyvaDex.UFT_Stores
 {
     /// <summary>
     /// One line of a multi-line or basket order, bound to the screen through ObservableObject.

@@ -9,7 +9,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Threading;
 
-namespace SyvaDex.CALVERIX_Stores
+namespace SyvaDex.UFT_Stores
 {
     public sealed partial class OptionChainViewModel : BaseWinViewModel
     {
@@ -73,7 +73,7 @@ namespace SyvaDex.CALVERIX_Stores
             {
                 return;
             }
-            NorenStores.qwk.acig("OpChainSelection", new object[] { SelectedOpItems, h });
+            NorenStores.uft_GCommands.acig("OpChainSelection", new object[] { SelectedOpItems, h });
         }
         /// <summary>
         /// Wires the window's instrument source. The selection callback reloads expiries, and the
@@ -83,7 +83,7 @@ namespace SyvaDex.CALVERIX_Stores
         {
 
             optionChainWin = opchart;
-            optionChainWin.instrSources.mpu(NorenStores.qwv);
+            optionChainWin.instrSources.mpu(NorenStores.scripsDb);
             optionChainWin.instrSources.mpu(false);
             optionChainWin.instrSources.mll();
             optionChainWin.instrSources.mle(() =>
@@ -94,7 +94,7 @@ namespace SyvaDex.CALVERIX_Stores
             optionChainWin.instrSources.mlk("");
             optionChainWin.underlyingSource.SelectionChanged += UndSource_SelectionChanged;
 
-            var li_opt_type = NorenStores.qwv.aiqe();
+            var li_opt_type = NorenStores.scripsDb.aiqe();
             if (li_opt_type?.Count > 0)
             {
                 foreach (var x in li_opt_type)
@@ -488,7 +488,7 @@ namespace SyvaDex.CALVERIX_Stores
             {
                 return;
             }
-            var li_opt_type = NorenStores.qwv.xye(this.selectedExch, undscrip);
+            var li_opt_type = NorenStores.scripsDb.xye(this.selectedExch, undscrip);
             if (li_opt_type?.Count > 0)
             {
                 foreach (var x in li_opt_type)
@@ -541,7 +541,7 @@ namespace SyvaDex.CALVERIX_Stores
             }
             else
             {
-                undscrip = NorenStores.qwv.xyd(scrip.ScripInfo);
+                undscrip = NorenStores.scripsDb.xyd(scrip.ScripInfo);
             }
             if (undscrip == null)
             {
@@ -581,7 +581,7 @@ namespace SyvaDex.CALVERIX_Stores
 
         private void SetRefFutureScrip(string exch, string undName, string expiry)
         {
-            MarketWatchItem scrp = NorenStores.qwv.aiqo(exch, undName, expiry);
+            MarketWatchItem scrp = NorenStores.scripsDb.aiqo(exch, undName, expiry);
             // When no future exists for this underlying and expiry, the placeholder is used, which
             // keeps refFutureScrip non-null for bindings and for the equality check in
             // ClearSubscriptions.
@@ -633,7 +633,7 @@ namespace SyvaDex.CALVERIX_Stores
             {
                 sc = SelectedOpChain.putScrip;
             }
-            NorenStores.qwk.acig("OptionChainSnapShotQuote", [sc]);
+            NorenStores.uft_GCommands.acig("OptionChainSnapShotQuote", [sc]);
 
         }
         public void linktoExcelcommand()
@@ -644,7 +644,7 @@ namespace SyvaDex.CALVERIX_Stores
                 string head = string.Empty;
                 foreach (var b in optionChainWin.tvn.VisibleColumns)
                 {
-                    head += NorenStores.qxj.quv(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
+                    head += NorenStores.norenLinkStore.quv(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
                 }
 
                 head += Environment.NewLine;
@@ -660,17 +660,17 @@ namespace SyvaDex.CALVERIX_Stores
                         // different cell counts.
                         if (!dm.callScrip.IsBlankRow && b.ActualColumnChooserHeaderCaption.ToString().EndsWith("W0"))
                         {
-                            head += "\"" + dm.callScrip.Trading_Symbol + "-" + dm.callScrip.Exchange + "\"" + "\t" + NorenStores.qxj.quv(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
+                            head += "\"" + dm.callScrip.Trading_Symbol + "-" + dm.callScrip.Exchange + "\"" + "\t" + NorenStores.norenLinkStore.quv(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
 
                         }
                         if (b.ActualColumnChooserHeaderCaption.ToString() == "Strike")
                         {
-                            head += "\"" + dm.callScrip.Trading_Symbol + "-" + dm.callScrip.Exchange + "\"" + "\t" + NorenStores.qxj.quv(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
+                            head += "\"" + dm.callScrip.Trading_Symbol + "-" + dm.callScrip.Exchange + "\"" + "\t" + NorenStores.norenLinkStore.quv(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
 
                         }
                         if (!dm.putScrip.IsBlankRow && b.ActualColumnChooserHeaderCaption.ToString().EndsWith("W1"))
                         {
-                            head += "\"" + dm.putScrip.Trading_Symbol + "-" + dm.putScrip.Exchange + "\"" + "\t" + NorenStores.qxj.quv(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
+                            head += "\"" + dm.putScrip.Trading_Symbol + "-" + dm.putScrip.Exchange + "\"" + "\t" + NorenStores.norenLinkStore.quv(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
 
                         }
 
@@ -679,12 +679,12 @@ namespace SyvaDex.CALVERIX_Stores
                 }
                 // When quu() is false and the server is not flagged down (value 1), aimu() is
                 // called before aimv() and aimq().
-                if (!NorenLinkStore.quu() && NorenStores.qxr.bIsNorenLinkServerDown != 1)
+                if (!NorenLinkStore.quu() && NorenStores.mainWindowViewModel.bIsNorenLinkServerDown != 1)
                 {
-                    NorenStores.qxj.aimu();
+                    NorenStores.norenLinkStore.aimu();
                 }
-                NorenStores.qxj.aimv();
-                NorenStores.qxj.aimq(head, true);
+                NorenStores.norenLinkStore.aimv();
+                NorenStores.norenLinkStore.aimq(head, true);
 
             }
             catch (Exception ex)
@@ -696,17 +696,17 @@ namespace SyvaDex.CALVERIX_Stores
         {
             try
             {
-                if (!NorenLinkStore.quu() && NorenStores.qxr.bIsNorenLinkServerDown != 1)
+                if (!NorenLinkStore.quu() && NorenStores.mainWindowViewModel.bIsNorenLinkServerDown != 1)
                 {
-                    NorenStores.qxj.aimu();
+                    NorenStores.norenLinkStore.aimu();
                 }
-                NorenStores.qxj.aimv();
+                NorenStores.norenLinkStore.aimv();
 
                 string head = string.Empty;
 
                 foreach (var b in optionChainWin.tvn.VisibleColumns)
                 {
-                    head += NorenStores.qxj.quv(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
+                    head += NorenStores.norenLinkStore.quv(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
                 }
 
                 head += Environment.NewLine;
@@ -722,17 +722,17 @@ namespace SyvaDex.CALVERIX_Stores
                             // Each cell is an Excel RTD formula text built from the symbol,
                             // exchange and column field, and the cells are tab-separated so a
                             // paste fills one row per strike.
-                            head += "=RTD(\"norenrtd.nrtdserver\",,\"" + dm.callScrip.Trading_Symbol + "-" + dm.callScrip.Exchange + "\"" + "\t" + NorenStores.qxj.quv(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
+                            head += "=RTD(\"norenrtd.nrtdserver\",,\"" + dm.callScrip.Trading_Symbol + "-" + dm.callScrip.Exchange + "\"" + "\t" + NorenStores.norenLinkStore.quv(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
 
                         }
                         if (b.ActualColumnChooserHeaderCaption.ToString() == "Strike")
                         {
-                            head += "=RTD(\"norenrtd.nrtdserver\",,\"" + dm.callScrip.Trading_Symbol + "-" + dm.callScrip.Exchange + "\"" + "\t" + NorenStores.qxj.quv(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
+                            head += "=RTD(\"norenrtd.nrtdserver\",,\"" + dm.callScrip.Trading_Symbol + "-" + dm.callScrip.Exchange + "\"" + "\t" + NorenStores.norenLinkStore.quv(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
 
                         }
                         if (!dm.putScrip.IsBlankRow && b.ActualColumnChooserHeaderCaption.ToString().EndsWith("W1"))
                         {
-                            head += "=RTD(\"norenrtd.nrtdserver\",,\"" + dm.putScrip.Trading_Symbol + "-" + dm.putScrip.Exchange + "\"" + "\t" + NorenStores.qxj.quv(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
+                            head += "=RTD(\"norenrtd.nrtdserver\",,\"" + dm.putScrip.Trading_Symbol + "-" + dm.putScrip.Exchange + "\"" + "\t" + NorenStores.norenLinkStore.quv(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
 
                         }
 
@@ -761,16 +761,16 @@ namespace SyvaDex.CALVERIX_Stores
                     CALVERIX_Helper.acma(null, "Error", "No selections", MilaBex.NorenConstants.IconType.Error);
                     return;
                 }
-                if (!NorenLinkStore.quu() && NorenStores.qxr.bIsNorenLinkServerDown != 1)
+                if (!NorenLinkStore.quu() && NorenStores.mainWindowViewModel.bIsNorenLinkServerDown != 1)
                 {
-                    NorenStores.qxj.aimu();
+                    NorenStores.norenLinkStore.aimu();
                 }
-                NorenStores.qxj.aimv();
+                NorenStores.norenLinkStore.aimv();
                 string head = string.Empty;
 
                 foreach (var b in optionChainWin.tvn.VisibleColumns)
                 {
-                    head += NorenStores.qxj.quv(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
+                    head += NorenStores.norenLinkStore.quv(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
                 }
 
                 head += Environment.NewLine;
@@ -783,17 +783,17 @@ namespace SyvaDex.CALVERIX_Stores
 
                         if (!dm.callScrip.IsBlankRow && b.ActualColumnChooserHeaderCaption.ToString().EndsWith("W0"))
                         {
-                            head += "=RTD(\"norenrtd.nrtdserver\",,\"" + dm.callScrip.Trading_Symbol + "-" + dm.callScrip.Exchange + "\"" + "\t" + NorenStores.qxj.quv(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
+                            head += "=RTD(\"norenrtd.nrtdserver\",,\"" + dm.callScrip.Trading_Symbol + "-" + dm.callScrip.Exchange + "\"" + "\t" + NorenStores.norenLinkStore.quv(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
 
                         }
                         if (b.ActualColumnChooserHeaderCaption.ToString() == "Strike")
                         {
-                            head += "=RTD(\"norenrtd.nrtdserver\",,\"" + dm.callScrip.Trading_Symbol + "-" + dm.callScrip.Exchange + "\"" + "\t" + NorenStores.qxj.quv(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
+                            head += "=RTD(\"norenrtd.nrtdserver\",,\"" + dm.callScrip.Trading_Symbol + "-" + dm.callScrip.Exchange + "\"" + "\t" + NorenStores.norenLinkStore.quv(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
 
                         }
                         if (!dm.putScrip.IsBlankRow && b.ActualColumnChooserHeaderCaption.ToString().EndsWith("W1"))
                         {
-                            head += "=RTD(\"norenrtd.nrtdserver\",,\"" + dm.putScrip.Trading_Symbol + "-" + dm.putScrip.Exchange + "\"" + "\t" + NorenStores.qxj.quv(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
+                            head += "=RTD(\"norenrtd.nrtdserver\",,\"" + dm.putScrip.Trading_Symbol + "-" + dm.putScrip.Exchange + "\"" + "\t" + NorenStores.norenLinkStore.quv(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
 
                         }
 
@@ -816,16 +816,16 @@ namespace SyvaDex.CALVERIX_Stores
         {
             try
             {
-                if (!NorenLinkStore.quu() && NorenStores.qxr.bIsNorenLinkServerDown != 1)
+                if (!NorenLinkStore.quu() && NorenStores.mainWindowViewModel.bIsNorenLinkServerDown != 1)
                 {
-                    NorenStores.qxj.aimu();
+                    NorenStores.norenLinkStore.aimu();
                 }
                 string head = string.Empty;
-                NorenStores.qxj.aimv();
+                NorenStores.norenLinkStore.aimv();
 
                 foreach (var b in optionChainWin.tvn.VisibleColumns)
                 {
-                    head += NorenStores.qxj.quv(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
+                    head += NorenStores.norenLinkStore.quv(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
                 }
 
                 head += Environment.NewLine;
@@ -838,17 +838,17 @@ namespace SyvaDex.CALVERIX_Stores
 
                         if (!dm.callScrip.IsBlankRow && b.ActualColumnChooserHeaderCaption.ToString().EndsWith("W0"))
                         {
-                            head += "\"" + dm.callScrip.Trading_Symbol + "-" + dm.callScrip.Exchange + "\"" + "\t" + NorenStores.qxj.quv(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
+                            head += "\"" + dm.callScrip.Trading_Symbol + "-" + dm.callScrip.Exchange + "\"" + "\t" + NorenStores.norenLinkStore.quv(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
 
                         }
                         if (b.ActualColumnChooserHeaderCaption.ToString() == "Strike")
                         {
-                            head += "\"" + dm.callScrip.Trading_Symbol + "-" + dm.callScrip.Exchange + "\"" + "\t" + NorenStores.qxj.quv(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
+                            head += "\"" + dm.callScrip.Trading_Symbol + "-" + dm.callScrip.Exchange + "\"" + "\t" + NorenStores.norenLinkStore.quv(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
 
                         }
                         if (!dm.putScrip.IsBlankRow && b.ActualColumnChooserHeaderCaption.ToString().EndsWith("W1"))
                         {
-                            head += "\"" + dm.putScrip.Trading_Symbol + "-" + dm.putScrip.Exchange + "\"" + "\t" + NorenStores.qxj.quv(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
+                            head += "\"" + dm.putScrip.Trading_Symbol + "-" + dm.putScrip.Exchange + "\"" + "\t" + NorenStores.norenLinkStore.quv(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
 
                         }
 
@@ -879,7 +879,7 @@ namespace SyvaDex.CALVERIX_Stores
 
             // Market watch names are looked up in upper case, so a name that differs from an
             // existing one only in case counts as a duplicate.
-            if (NorenStores.qwr.agyp.ContainsKey(_mwName.ToUpper() ?? string.Empty))
+            if (NorenStores.uftWorkSpace.agyp.ContainsKey(_mwName.ToUpper() ?? string.Empty))
             {
                 CALVERIX_Helper.acma(null, "Error", "Already exists as Market Watch", MilaBex.NorenConstants.IconType.Error);
                 return;
@@ -913,14 +913,14 @@ namespace SyvaDex.CALVERIX_Stores
         public void CopyScripsCommand()
         {
             // scripLst is reused: it is cleared and refilled with a call then put per selected
-            // row, and the same list instance is handed to NorenStores.rea.
+            // row, and the same list instance is handed to NorenStores.CopiedItems.
             scripLst.Clear();
             foreach (OpChainItem item in SelectedOpItems)
             {
                 scripLst.Add(item.callScrip);
                 scripLst.Add(item.putScrip);
             }
-            NorenStores.rea = scripLst;
+            NorenStores.CopiedItems = scripLst;
         }
 
         #endregion
@@ -1038,7 +1038,7 @@ namespace SyvaDex.CALVERIX_Stores
             // showing the new chain name.
             ClearSubscriptions();
             this.opViewInfo = oc;
-            var li = NorenStores.qwv.xyd(this.selectedExch, undScripName, this.selectedExpiry, new[] { "CE", "PE" });
+            var li = NorenStores.scripsDb.xyd(this.selectedExch, undScripName, this.selectedExpiry, new[] { "CE", "PE" });
             if (li == null)
             {
                 return;

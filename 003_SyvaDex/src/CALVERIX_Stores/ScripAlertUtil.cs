@@ -7,7 +7,7 @@ using System.Windows.Controls;
 using System.Windows.Threading;
 using System.Collections.Concurrent;
 
-namespace SyvaDex.CALVERIX_Stores
+namespace SyvaDex.UFT_Stores
 {
     public static class ScripAlertUtil
     {

@@ -1,4 +1,4 @@
-namespace SyvaDex.CALVERIX_Stores
+namespace SyvaDex.UFT_Stores
 {
     /// <summary>
     /// Assigns sequential SequenceNumber (1-based) to items in any MTObservableCollection

@@ -3,7 +3,7 @@ using System.IO;
 using System.Collections.Concurrent;
 using System.Threading.Tasks;
 
-namespace SyvaDex.CALVERIX_Stores
+namespace SyvaDex.UFT_Stores
 {
     public sealed class SessionLogger : IDisposable
     {

@@ -2,7 +2,7 @@ using SyreVex;
 using System;
 using System.ComponentModel.DataAnnotations;
 
-namespace SyvaDex.CALVERIX_Stores
+namespace SyvaDex.UFT_Stores
 {
     /// <summary>
     /// Bindable record of instrument detail values that reports each change by property name

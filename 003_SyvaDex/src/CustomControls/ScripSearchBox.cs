@@ -402,7 +402,7 @@ namespace SyvaDex.CustomControls
             }
             catch (Exception ex)
             {
-                UFT_Helper.acmb(ex);
+                UFT_Helper.LogException(ex);
             }
         }
 

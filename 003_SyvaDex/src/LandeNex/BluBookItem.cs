@@ -7,7 +7,7 @@ using Colors = System.Windows.Media.Colors;
 using CozyMQSpace.Core.Utils;
 using DevExpress.Xpf.Core;
 
-namespace SyvaDex.LandeNex
+namespace SyvaDex.UFT_Stores
 {
     /// <summary>
     /// Row model for one basket or algorithmic order. Almost every setter follows one pattern:

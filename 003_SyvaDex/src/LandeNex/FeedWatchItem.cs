@@ -12,10 +12,9 @@ using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using SyvaDex.UcControls;
 using static SyreVex.SyreVex;
 
-namespace SyvaDex.LandeNex {
+namespace SyvaDex.UFT_Stores {
     /// <summary>
     /// Plain public fields with no change notification, so a UI bound to this row does not see
     /// updates on its own.

@@ -6,7 +6,7 @@ using System.ComponentModel;
 using System.Threading;
 using System.Windows.Threading;
 
-namespace SyvaDex.LandeNex
+namespace SyvaDex.UFT_Stores
 {
     /// <summary>
     /// Change and property notifications are marshalled to the synchronization context that was

@@ -1,10 +1,8 @@
 using DevExpress.Mvvm;
 using DevExpress.Xpf.Grid;
 using MilaBex;
-using NorenApi.Messages;
-using NorenApi.NorenConstants;
+using static MilaBex.NorenConstants;
 using SyreVex;
-using SyreVex.NorenConstants;
 using NorenRTD;
 using System;
 using System.Collections.Concurrent;
@@ -18,6 +16,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using SyvaDex.UFT_Stores;
+using SyreVex.NorenConstants;
 
 namespace SyvaDex.UFT_Stores
 {

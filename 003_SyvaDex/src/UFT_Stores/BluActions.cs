@@ -1,4 +1,3 @@
-using CommonResources;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -17,10 +16,6 @@ using OmsProtos;
 using ProtoBuf;
 using ProtoBuf.Meta;
 using SyvaDex;
-using SyvaDex.UFT_BLU;
-using SyvaDex.UFT_Config;
-using SyvaDex.UFT_OMB;
-using SyvaDex.UFT_RTD;
 
 namespace SyvaDex.UFT_Stores
 {
@@ -117,7 +112,7 @@ namespace SyvaDex.UFT_Stores
 
             if (selectedRowHandles == null || selectedRowHandles.Count == 0)
             {
-                UFT_Helper.UFT_Log_Write(App.mainviewModel, "Invalid Selection!", "No orders selected to cancel (DFD)", NorenConstants.IconType.Warning);
+                UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", "No orders selected to cancel (DFD)", NorenConstants.IconType.Warning);
 
                 return;
             }
@@ -163,11 +158,11 @@ namespace SyvaDex.UFT_Stores
             {
                 if (selectedRowHandles.Count == 1)
                 {
-                    UFT_Helper.UFT_Log_Write(App.mainviewModel, "Invalid Selection!", successInfo, NorenConstants.IconType.Warning);
+                    UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", successInfo, NorenConstants.IconType.Warning);
                 }
                 else
                 {
-                    UFT_Helper.UFT_Log_Write(App.mainviewModel, "Invalid Selection!", "Individual limit basket orders can be marked as day at the day end", NorenConstants.IconType.Warning);
+                    UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", "Individual limit basket orders can be marked as day at the day end", NorenConstants.IconType.Warning);
                 }
 
                 return;
@@ -186,7 +181,7 @@ namespace SyvaDex.UFT_Stores
             }
 
 
-            if (UFT_Helper.UFT_Log_Write(App.mainviewModel, NorenConstants.GetDescription(NorenConstants.LogMsgType.SalesMan), message, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, true, String.Empty) != 1)
+            if (UFT_Helper.UFT_Log_Write(App.MainWindow, NorenConstants.GetDescription(NorenConstants.LogMsgType.SalesMan), message, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, true, String.Empty) != 1)
                 return;
 
             foreach (var order in validOrders)
@@ -224,7 +219,7 @@ namespace SyvaDex.UFT_Stores
 
             if (lineobjects == null || lineobjects.Count == 0)
             {
-                UFT_Helper.UFT_Log_Write(App.mainviewModel, "Invalid Selection!", "No orders selected for Underline", NorenConstants.IconType.Warning);
+                UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", "No orders selected for Underline", NorenConstants.IconType.Warning);
                 return;
             }
 
@@ -254,7 +249,7 @@ namespace SyvaDex.UFT_Stores
 
             if (validOrders.Count == 0)
             {
-                UFT_Helper.UFT_Log_Write(App.mainviewModel, "Invalid Selection!", "Individual limit orders can be marked for Underline", NorenConstants.IconType.Warning);
+                UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", "Individual limit orders can be marked for Underline", NorenConstants.IconType.Warning);
                 return;
             }
 
@@ -399,11 +394,11 @@ namespace SyvaDex.UFT_Stores
             {
                 if (accept)
                 {
-                    UFT_Helper.UFT_Log_Write(App.mainviewModel, "Invalid Selection!", "No orders selected for accept", NorenConstants.IconType.Warning);
+                    UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", "No orders selected for accept", NorenConstants.IconType.Warning);
                 }
                 else
                 {
-                    UFT_Helper.UFT_Log_Write(App.mainviewModel, "Invalid Selection!", "No orders selected for partial fill", NorenConstants.IconType.Warning);
+                    UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", "No orders selected for partial fill", NorenConstants.IconType.Warning);
                 }
 
                 return;
@@ -461,7 +456,7 @@ namespace SyvaDex.UFT_Stores
             // One mismatched symbol rejects the whole selection, even if other rows matched.
             if (hasNonValidItems)
             {
-                UFT_Helper.UFT_Log_Write(App.mainviewModel, "Invalid Selection!", "Different exchange & symbols mixup not allowed for accept - " + tradingsymbol, NorenConstants.IconType.Warning);
+                UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", "Different exchange & symbols mixup not allowed for accept - " + tradingsymbol, NorenConstants.IconType.Warning);
                 return;
             }
 
@@ -471,23 +466,23 @@ namespace SyvaDex.UFT_Stores
                 {
                     if (!string.IsNullOrEmpty(message))
                     {
-                        UFT_Helper.UFT_Log_Write(App.mainviewModel, "Invalid Selection!", message, NorenConstants.IconType.Warning);
+                        UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", message, NorenConstants.IconType.Warning);
                         return;
                     }
                     if (accept)
                     {
-                        UFT_Helper.UFT_Log_Write(App.mainviewModel, "Invalid Selection!", "No valid orders selected for Accept", NorenConstants.IconType.Warning);
+                        UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", "No valid orders selected for Accept", NorenConstants.IconType.Warning);
                         return;
                     }
-                    UFT_Helper.UFT_Log_Write(App.mainviewModel, "Invalid Selection!", "No valid orders selected for Partial fill", NorenConstants.IconType.Warning);
+                    UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", "No valid orders selected for Partial fill", NorenConstants.IconType.Warning);
                     return;
                 }
                 if (accept)
                 {
-                    UFT_Helper.UFT_Log_Write(App.mainviewModel, "Invalid Selection!", "Multiple orders selected none valid for Accept, Orders should be uniquekey", NorenConstants.IconType.Warning);
+                    UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", "Multiple orders selected none valid for Accept, Orders should be uniquekey", NorenConstants.IconType.Warning);
                     return;
                 }
-                UFT_Helper.UFT_Log_Write(App.mainviewModel, "Invalid Selection!", "Multiple orders selected none valid for Accept, Orders should be uniquekey", NorenConstants.IconType.Warning);
+                UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", "Multiple orders selected none valid for Accept, Orders should be uniquekey", NorenConstants.IconType.Warning);
                 return;
             }
 
@@ -511,10 +506,10 @@ namespace SyvaDex.UFT_Stores
             {
                 if (accept)
                 {
-                    UFT_Helper.UFT_Log_Write(App.mainviewModel, "Invalid Selection!", "No basket orders selected for accept", NorenConstants.IconType.Warning);
+                    UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", "No basket orders selected for accept", NorenConstants.IconType.Warning);
                     return;
                 }
-                UFT_Helper.UFT_Log_Write(App.mainviewModel, "Invalid Selection!", "No basket orders selected for partial fill", NorenConstants.IconType.Warning);
+                UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", "No basket orders selected for partial fill", NorenConstants.IconType.Warning);
                 return;
             }
 
@@ -554,7 +549,7 @@ namespace SyvaDex.UFT_Stores
 
             if (hasNonValidItems)
             {
-                UFT_Helper.UFT_Log_Write(App.mainviewModel, "Invalid Selection!", "Different exchange & symbols mixup not allowed for accept", NorenConstants.IconType.Warning);
+                UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", "Different exchange & symbols mixup not allowed for accept", NorenConstants.IconType.Warning);
                 return;
             }
 
@@ -564,13 +559,13 @@ namespace SyvaDex.UFT_Stores
                 {
                     if (!string.IsNullOrEmpty(message))
                     {
-                        UFT_Helper.UFT_Log_Write(App.mainviewModel, "Invalid Selection!", message, NorenConstants.IconType.Warning);
+                        UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", message, NorenConstants.IconType.Warning);
                         return;
                     }
-                    UFT_Helper.UFT_Log_Write(App.mainviewModel, "Invalid Selection!", "No valid basket order selected for accept", NorenConstants.IconType.Warning);
+                    UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", "No valid basket order selected for accept", NorenConstants.IconType.Warning);
                     return;
                 }
-                UFT_Helper.UFT_Log_Write(App.mainviewModel, "Invalid Selection!", "No valid basket orders selected for accept", NorenConstants.IconType.Warning);
+                UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", "No valid basket orders selected for accept", NorenConstants.IconType.Warning);
                 return;
             }
 
@@ -643,7 +638,7 @@ namespace SyvaDex.UFT_Stores
 
             if (selectedRowHandles == null || selectedRowHandles.Count == 0)
             {
-                UFT_Helper.UFT_Log_Write(App.mainviewModel, "Invalid Selection!", "No basket orders selected for cancel", NorenConstants.IconType.Warning);
+                UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", "No basket orders selected for cancel", NorenConstants.IconType.Warning);
                 return;
             }
 
@@ -669,10 +664,10 @@ namespace SyvaDex.UFT_Stores
                 {
                     // With a single row, that row's own validation message is shown. With several
                     // rows, a generic message is used.
-                    UFT_Helper.UFT_Log_Write(App.mainviewModel, "Invalid Selection!", invalidInfo, NorenConstants.IconType.Warning);
+                    UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", invalidInfo, NorenConstants.IconType.Warning);
                     return;
                 }
-                UFT_Helper.UFT_Log_Write(App.mainviewModel, "Invalid Selection!", "No valid basket orders selected for cancel", NorenConstants.IconType.Warning);
+                UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", "No valid basket orders selected for cancel", NorenConstants.IconType.Warning);
                 return;
             }
 
@@ -685,7 +680,7 @@ namespace SyvaDex.UFT_Stores
                 message = "Cancel selected basket orders?";
             }
 
-            if (UFT_Helper.UFT_Log_Write(App.mainviewModel, NorenConstants.GetDescription(NorenConstants.LogMsgType.SalesMan), message, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, true, String.Empty) != 1)
+            if (UFT_Helper.UFT_Log_Write(App.MainWindow, NorenConstants.GetDescription(NorenConstants.LogMsgType.SalesMan), message, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, true, String.Empty) != 1)
                 return;
 
             foreach (var basket in validOrders)
@@ -725,10 +720,10 @@ namespace SyvaDex.UFT_Stores
             {
                 if (markAsDay)
                 {
-                    UFT_Helper.UFT_Log_Write(App.mainviewModel, "Invalid Selection!", "No basket orders selected to mark as day", NorenConstants.IconType.Warning);
+                    UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", "No basket orders selected to mark as day", NorenConstants.IconType.Warning);
                     return;
                 }
-                UFT_Helper.UFT_Log_Write(App.mainviewModel, "Invalid Selection!", "No basket orders selected to mark as good till cancel", NorenConstants.IconType.Warning);
+                UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", "No basket orders selected to mark as good till cancel", NorenConstants.IconType.Warning);
                 return;
             }
 
@@ -763,10 +758,10 @@ namespace SyvaDex.UFT_Stores
             {
                 if (selectedRowHandles.Count == 1)
                 {
-                    UFT_Helper.UFT_Log_Write(App.mainviewModel, "Invalid Selection!", invalidInfo, NorenConstants.IconType.Warning);
+                    UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", invalidInfo, NorenConstants.IconType.Warning);
                     return;
                 }
-                UFT_Helper.UFT_Log_Write(App.mainviewModel, "Invalid Selection!", "No valid basket orders selected to change duration", NorenConstants.IconType.Warning);
+                UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", "No valid basket orders selected to change duration", NorenConstants.IconType.Warning);
                 return;
             }
 
@@ -786,7 +781,7 @@ namespace SyvaDex.UFT_Stores
                 message = $"Change basket order - {validOrders.Count} selected orders to good till cancel orders?";
             }
 
-            if (UFT_Helper.UFT_Log_Write(App.mainviewModel, NorenConstants.GetDescription(NorenConstants.LogMsgType.SalesMan), message, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, true, String.Empty) != 1)
+            if (UFT_Helper.UFT_Log_Write(App.MainWindow, NorenConstants.GetDescription(NorenConstants.LogMsgType.SalesMan), message, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, true, String.Empty) != 1)
                 return;
 
             foreach (var basket in validOrders)
@@ -849,7 +844,7 @@ namespace SyvaDex.UFT_Stores
 
             if (selectedRowHandles == null || selectedRowHandles.Count == 0)
             {
-                UFT_Helper.UFT_Log_Write(App.mainviewModel, "Invalid Selection!", "No orders selected for basket cancel", NorenConstants.IconType.Warning);
+                UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", "No orders selected for basket cancel", NorenConstants.IconType.Warning);
                 return;
             }
 
@@ -882,10 +877,10 @@ namespace SyvaDex.UFT_Stores
             {
                 if (selectedRowHandles.Count == 1)
                 {
-                    UFT_Helper.UFT_Log_Write(App.mainviewModel, "Invalid Selection!", invalidInfo, NorenConstants.IconType.Warning);
+                    UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", invalidInfo, NorenConstants.IconType.Warning);
                     return;
                 }
-                UFT_Helper.UFT_Log_Write(App.mainviewModel, "Invalid Selection!", "Individual limit basket orders can be marked as day at the day end", NorenConstants.IconType.Warning);
+                UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", "Individual limit basket orders can be marked as day at the day end", NorenConstants.IconType.Warning);
                 return;
             }
 
@@ -898,7 +893,7 @@ namespace SyvaDex.UFT_Stores
                 message = $"Mark selected basket orders for the day?";
             }
 
-            if (UFT_Helper.UFT_Log_Write(App.mainviewModel, NorenConstants.GetDescription(NorenConstants.LogMsgType.SalesMan), message, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, true, String.Empty) != 1)
+            if (UFT_Helper.UFT_Log_Write(App.MainWindow, NorenConstants.GetDescription(NorenConstants.LogMsgType.SalesMan), message, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, true, String.Empty) != 1)
                 return;
 
             foreach (var basket in validOrders)
@@ -931,7 +926,7 @@ namespace SyvaDex.UFT_Stores
 
             if (selectedRowHandles == null || selectedRowHandles.Count == 0)
             {
-                UFT_Helper.UFT_Log_Write(App.mainviewModel, "Invalid Selection!", "No orders selected for cancel", NorenConstants.IconType.Warning);
+                UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", "No orders selected for cancel", NorenConstants.IconType.Warning);
                 return;
             }
 
@@ -987,11 +982,11 @@ namespace SyvaDex.UFT_Stores
             {
                 if (selectedRowHandles.Count == 1)
                 {
-                    UFT_Helper.UFT_Log_Write(App.mainviewModel, "Invalid Selection!", InvalidMessage, NorenConstants.IconType.Warning);
+                    UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", InvalidMessage, NorenConstants.IconType.Warning);
                 }
                 else
                 {
-                    UFT_Helper.UFT_Log_Write(App.mainviewModel, "Invalid Selection!", "No Valid orders selected for cancel", NorenConstants.IconType.Warning);
+                    UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", "No Valid orders selected for cancel", NorenConstants.IconType.Warning);
                 }
 
                 return;
@@ -1091,7 +1086,7 @@ namespace SyvaDex.UFT_Stores
 
             if (selected_order == null)
             {
-                UFT_Helper.UFT_Log_Write(App.mainviewModel, "Invalid Selection!", "Nothing is selected", NorenConstants.IconType.Warning);
+                UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", "Nothing is selected", NorenConstants.IconType.Warning);
                 return;
             }
 
@@ -1271,14 +1266,14 @@ namespace SyvaDex.UFT_Stores
                 return;
             }
 
-            var result = UFT_Helper.UFT_Log_Write(App.mainviewModel, NorenConstants.GetDescription(NorenConstants.LogMsgType.SalesMan), $"Execute line by line for line - {itemToExecuteLine.LineOrdId}?", NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, true, String.Empty);
+            var result = UFT_Helper.UFT_Log_Write(App.MainWindow, NorenConstants.GetDescription(NorenConstants.LogMsgType.SalesMan), $"Execute line by line for line - {itemToExecuteLine.LineOrdId}?", NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, true, String.Empty);
             if (result != 1)
                 return;
 
             List<LineBookItem> lineBookItems = new System.Collections.Generic.List<LineBookItem>();
             lineBookItems.Add(itemToExecuteLine);
             NorenStores.Actions.CancelLinesLineByLine(lineBookItems);
-            UFT_Helper.UFT_Log_Write(App.mainviewModel, "Execute line by line order sent for processing", $"Line order - {itemToExecuteLine.LineOrdId}", NorenConstants.IconType.Error);
+            UFT_Helper.UFT_Log_Write(App.MainWindow, "Execute line by line order sent for processing", $"Line order - {itemToExecuteLine.LineOrdId}", NorenConstants.IconType.Error);
 
         }
 
@@ -1333,7 +1328,7 @@ namespace SyvaDex.UFT_Stores
 
             if (selected_line.BktOwnUserId != NorenStores.UserInfo.LoggedInUser)
             {
-                UFT_Helper.UFT_Log_Write(App.mainviewModel, "Invalid!", $"Basket does not belong to user - {selected_line.BktOwnUserId}", NorenConstants.IconType.Warning);
+                UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid!", $"Basket does not belong to user - {selected_line.BktOwnUserId}", NorenConstants.IconType.Warning);
                 UFT_Helper.UFT_Log_Write($"Basket does not belong to user - {selected_line.BktOwnUserId}", String.Empty, NorenConstants.LogMsgType.Alert);
                 return;
             }
@@ -1631,12 +1626,12 @@ namespace SyvaDex.UFT_Stores
             {
                 if (GetBluOrderDict().Keys?.Count == 1)
                 {
-                    UFT_Helper.UFT_Log_Write(App.mainviewModel, "Invalid Selection!", msg, NorenConstants.IconType.Warning);
+                    UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", msg, NorenConstants.IconType.Warning);
                     return;
                 }
                 else
                 {
-                    UFT_Helper.UFT_Log_Write(App.mainviewModel, "Invalid Selection!", $"None of the basket orders selected are in aggregated fills format", NorenConstants.IconType.Warning);
+                    UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", $"None of the basket orders selected are in aggregated fills format", NorenConstants.IconType.Warning);
                 }
                 return;
             }
@@ -1645,7 +1640,7 @@ namespace SyvaDex.UFT_Stores
                 // The dealer must confirm before each remaining order is passed to the per-order
                 // aggregation check.
                 msg2 = string.Format($"{NotPresentInBLU.Count} orders selected are non aggregated fill basket orders. Refresh order book and would you like to proceed with analysis?");
-                if (UFT_Helper.UFT_Log_Write(App.mainviewModel, NorenConstants.GetDescription(NorenConstants.LogMsgType.SalesMan), msg2, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, true, String.Empty) != 1)
+                if (UFT_Helper.UFT_Log_Write(App.MainWindow, NorenConstants.GetDescription(NorenConstants.LogMsgType.SalesMan), msg2, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, true, String.Empty) != 1)
                     return;
 
                 // The loop iterates over a snapshot, so the collection is not enumerated while the

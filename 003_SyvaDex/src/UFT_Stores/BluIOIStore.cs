@@ -1,7 +1,6 @@
 using OmsProtos;
 using MilaBex;
 using SyreVex;
-using NorenStores;
 using DevExpress.Xpf.Core;
 using System;
 using System.Collections.Generic;

@@ -2,13 +2,10 @@
 
 using DevExpress.Utils.Serializing.Helpers;
 using DevExpress.Xpf.Core;
-using MStockApi;
 using MilaBex;
-using NorenConstants;
 using NorenExtension;
 using SyreVex;
 using NorenRTD;
-using NotifyTab;
 using OmsProtos;
 using System;
 using System.Collections.Concurrent;
@@ -19,30 +16,14 @@ using System.Linq.Expressions;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices.ObjectiveC;
 using System.Windows;
-using UFT_Common;
-using UFT_Stores;
-using UFT_Voice;
-using UFT_xBot;
-using UFT_xBot.Models;
-using static BasketManager;
 using static DevExpress.Utils.Filtering.Internal.FilterCriteriaComparerBase;
-using static MilaBex.DataValidator;
 using static MilaBex.NorenConstants;
 using static MilaBex.UFT_Convertor;
-using static MilaBex.UtilityRoutines;
-using static NorenStores;
-using static NotifyManager;
-using static NotifyTab.UFT_SettingStore;
-using static UFT_Common.UFT_SelectedDetails;
-using static UFT_DataObserver;
-using static UFT_ExchangeDetailStore;
-using static UFT_Helper;
-using static UFT_OptionChain;
-using static UFT_Stores.UFT_BasketStore;
-using static UFT_Stores.UFT_ExchangeDetailStore;
-using static UFT_Stores.UFT_StoreSearch.UFT_ScripItem;
-using static UFT_xBot.Models.xBotSettings;
 using static Utility;
+using static MilaBex.DataValidator;
+using static MilaBex.UtilityRoutines;
+using static SyvaDex.UFT_Windows.NotifyManager;
+using static SyvaDex.UFT_Helper;
 
 #endregion
 

@@ -1,5 +1,4 @@
 using DevExpress.Xpf.Docking;
-using DocumentFormat.OpenXml.Office.CustomUI;
 using FontAwesome.Sharp;
 using NewsApi;
 using MilaBex;
@@ -13,9 +12,8 @@ using System.Linq;
 using System.Text;
 using System.Windows;
 using System.Windows.Controls;
-using static UFT_UI.SearchMenu;
 using System.Reflection.Metadata;
-using static UFT_Stores.UFT_Container;
+using DocumentFormat.OpenXml.Office.CustomUI;
 
 namespace SyvaDex.UFT_Stores
 {

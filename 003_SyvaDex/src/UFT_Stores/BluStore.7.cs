@@ -11,8 +11,8 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;
-using LogMsgType = NorenApi.NorenConstants.LogMsgType;
-using ReqStatusCode = NorenApi.NorenConstants.ReqStatusCode;
+using LogMsgType = MilaBex.NorenConstants.LogMsgType;
+using ReqStatusCode = MilaBex.NorenConstants.ReqStatusCode;
 
 
 namespace SyvaDex.UFT_Stores
@@ -30,7 +30,7 @@ namespace SyvaDex.UFT_Stores
 
             if (lineItems == null || lineItems.Count == 0)
             {
-                UFT_Helper.ShowMessageBox(App.mainWindow, "Unlink Line", "No line items to process", NorenConstants.IconType.Warning);
+                UFT_Helper.ShowMessageBox(App.MainWindow, "Unlink Line", "No line items to process", NorenConstants.IconType.Warning);
                 return;
             }
 
@@ -92,7 +92,7 @@ namespace SyvaDex.UFT_Stores
 
             if (lstSelItems.Count == 0)
             {
-                UFT_Helper.ShowMessageBox(App.mainWindow, "Unlink Line", "No line items to process", NorenConstants.IconType.Warning);
+                UFT_Helper.ShowMessageBox(App.MainWindow, "Unlink Line", "No line items to process", NorenConstants.IconType.Warning);
                 return;
             }
 
@@ -115,7 +115,7 @@ namespace SyvaDex.UFT_Stores
 
             if (lineItems == null || lineItems.Count == 0)
             {
-                UFT_Helper.ShowMessageBox(App.mainWindow, "Link", "No line items to process", NorenConstants.IconType.Warning);
+                UFT_Helper.ShowMessageBox(App.MainWindow, "Link", "No line items to process", NorenConstants.IconType.Warning);
                 return;
             }
 
@@ -169,7 +169,7 @@ namespace SyvaDex.UFT_Stores
 
             if (lstSelItems.Count == 0)
             {
-                UFT_Helper.ShowMessageBox(App.mainWindow, "Link line", "No line items to process", NorenConstants.IconType.Warning);
+                UFT_Helper.ShowMessageBox(App.MainWindow, "Link line", "No line items to process", NorenConstants.IconType.Warning);
                 return;
             }
             foreach (LineBookItem item in lstSelItems)

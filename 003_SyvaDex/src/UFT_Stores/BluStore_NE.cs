@@ -5,7 +5,6 @@ using OmsProtos;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using SyvaDex.UFT_ViewModels;
 using static MilaBex.NorenConstants;
 
 namespace SyvaDex.UFT_Stores
@@ -348,7 +347,7 @@ namespace SyvaDex.UFT_Stores
                     lRemainQty = 0;
                     HasSubLines = GeneralConvertor.GetLongValue(lty.SubLineOrdId) > 0;
 
-                    var parentLine = NorenStores.qxa.adhj(sAcctId, sBaskOrdID, string.Empty);
+                    var parentLine = NorenStores.bluStore.adhj(sAcctId, sBaskOrdID, string.Empty);
                     // Line rows draw the spare quantity from the parent line, found with an empty
                     // line id. A missing parent, or a zero or negative value, counts as 0.
                     lRemainQty = parentLine != null && parentLine.UnAllocatedQty > 0 ? parentLine.UnAllocatedQty : 0;
@@ -391,7 +390,7 @@ namespace SyvaDex.UFT_Stores
             if (!string.IsNullOrWhiteSpace(strPendBlu))
             {
                 // The pending request is checked against the parent line, not the sub-line.
-                LineBookItem luy = NorenStores.qxa.adhj(sAcctId, sBaskOrdID, string.Empty);
+                LineBookItem luy = NorenStores.bluStore.adhj(sAcctId, sBaskOrdID, string.Empty);
                 if (luy != null)
                 {
                     return DataValidator.mnm(strPendBlu, luy);
@@ -409,9 +408,9 @@ namespace SyvaDex.UFT_Stores
             string blockInfo = string.Empty;
             List<string> listOrders = new List<string>();
             List<OrderBookItem> Ords = null;
-            if (NorenStores.qye != null)
+            if (NorenStores.multiLegOrderBookViewModel != null)
             {
-                Ords = NorenStores.qye.afhw(liB.BasketOrdId, liB.LineOrdId, liB.SubLineOrdId);
+                Ords = NorenStores.multiLegOrderBookViewModel.afhw(liB.BasketOrdId, liB.LineOrdId, liB.SubLineOrdId);
             }
 
             string strFinalPromptMsg;
@@ -441,12 +440,12 @@ namespace SyvaDex.UFT_Stores
             // the user gets a warning and nothing is sent.
             if (listOrders.Count != 0)
             {
-                if (UFT_Helper.acma(App.fdm, UFT_Helper.Cancel_BLU_Title, strFinalPromptMsg, MsgBoxButtons.YesNo, IconType.Question, true, string.Empty) != 1)
+                if (UFT_Helper.acma(App.MainWindow, UFT_Helper.Cancel_BLU_Title, strFinalPromptMsg, MsgBoxButtons.YesNo, IconType.Question, true, string.Empty) != 1)
                     return;
             }
             else
             {
-                UFT_Helper.acma(App.fdm, UFT_Helper.Cancel_Algo_Title, "You dont have any orders under this Bluid" + sCapOrdID,
+                UFT_Helper.acma(App.MainWindow, UFT_Helper.Cancel_Algo_Title, "You dont have any orders under this Bluid" + sCapOrdID,
                     IconType.Warning);
                 return;
             }
@@ -459,41 +458,41 @@ namespace SyvaDex.UFT_Stores
                     CancelOrderParams orDtl = new CancelOrderParams();
                     orDtl.NorenOrdNum = UFT_Convertor.GetULongValue(item);
                     orDtl.OrdSrc = BluHandler.uft_ast;
-                    orDtl.SrcUserId = NorenStores.qws.LoggedInUser;
-                    NorenStores.qwe.CancelOrder(orDtl, bMandate, string.Empty);
+                    orDtl.SrcUserId = NorenStores.userData.LoggedInUser;
+                    NorenStores.norenBroker.CancelOrder(orDtl, bMandate, string.Empty);
                 }
 
                 // The success message is shown once all cancel calls have been issued, without
                 // waiting for a reply.
-                UFT_Helper.acma(App.fdm, sCapOrdID, "Successfully cancelled your Fix Line :", IconType.Ok);
+                UFT_Helper.acma(App.MainWindow, sCapOrdID, "Successfully cancelled your Fix Line :", IconType.Ok);
                 UFT_Helper.acma("Cancel Fix Blu Requested Time" + sCapOrdID, string.Empty, NorenConstants.LogMsgType.Info);
             }
         }
 
         public void LoadDefaultBluColors()
         {
-            if (NorenStores.rbv == null)
+            if (NorenStores.bluColorCustViewModel == null)
             {
-                NorenStores.rbv = new BluColorCustViewModel();
+                NorenStores.bluColorCustViewModel = new BluColorCustViewModel();
             }
 
             // Each row type gets the same value for both colours.
-            NorenStores.rbv.hbo("Buying Fix Line", "#FFD4FFDD", "#FFD4FFDD", BluBookItem.BluType.BuyBlu);
-            NorenStores.rbv.hbo("Selling Fix Line", "#FFFFE8DE", "#FFFFE8DE", BluBookItem.BluType.SellBlu);
-            NorenStores.rbv.hbo("Buying Fix Line Child Row", "#FFF9FFFA", "#FFF9FFFA", BluBookItem.BluType.FixBuy);
-            NorenStores.rbv.hbo("Selling Fix Line Child Row", "#FFFFFDFB", "#FFFFFDFB", BluBookItem.BluType.FixSell);
-            NorenStores.rbv.hbo("Buying Line Child Row", "#FFFCFFFC", "#FFFCFFFC", BluBookItem.BluType.LineBuy);
-            NorenStores.rbv.hbo("Selling Line Child Row", "#FFFFFDFD", "#FFFFFDFD", BluBookItem.BluType.LineSell);
-            NorenStores.rbv.hbo("Buying Under-Line Child Row", "#FFF9FFF9", "#FFF9FFF9", BluBookItem.BluType.UnderLineBuy);
-            NorenStores.rbv.hbo("Selling Under-Line Child Row", "#FFFFFEFA", "#FFFFFEFA", BluBookItem.BluType.UnderLineSell);
-            NorenStores.rbv.hbo("Buying Fix Line Child Row - PendBlu", "#FFF9FFF9", "#FFF9FFF9", BluBookItem.BluType.FixBuyPending);
-            NorenStores.rbv.hbo("Selling Fix Line Child Row - PendBlu", "#FFFDFFEF", "#FFFDFFEF", BluBookItem.BluType.FixSellPending);
-            NorenStores.rbv.hbo("SuspendedLine", "#FFFFEFEF", "#FFFFEFEF", BluBookItem.BluType.SuspendedLine);
-            NorenStores.rbv.hbo("SuspendedUnderLine", "#FFFFFCE4", "#FFFFFCE4", BluBookItem.BluType.SuspendedUnderline);
-            NorenStores.rbv.hbo("BluAlert", "#FFE8FFE8", "#FFE8FFE8", BluBookItem.BluType.BluAlert);
-            NorenStores.rbv.hbo("BluHoldOnCall", "#FFFFF5E3", "#FFFFF5E3", BluBookItem.BluType.BluHold);
+            NorenStores.bluColorCustViewModel.hbo("Buying Fix Line", "#FFD4FFDD", "#FFD4FFDD", BluBookItem.BluType.BuyBlu);
+            NorenStores.bluColorCustViewModel.hbo("Selling Fix Line", "#FFFFE8DE", "#FFFFE8DE", BluBookItem.BluType.SellBlu);
+            NorenStores.bluColorCustViewModel.hbo("Buying Fix Line Child Row", "#FFF9FFFA", "#FFF9FFFA", BluBookItem.BluType.FixBuy);
+            NorenStores.bluColorCustViewModel.hbo("Selling Fix Line Child Row", "#FFFFFDFB", "#FFFFFDFB", BluBookItem.BluType.FixSell);
+            NorenStores.bluColorCustViewModel.hbo("Buying Line Child Row", "#FFFCFFFC", "#FFFCFFFC", BluBookItem.BluType.LineBuy);
+            NorenStores.bluColorCustViewModel.hbo("Selling Line Child Row", "#FFFFFDFD", "#FFFFFDFD", BluBookItem.BluType.LineSell);
+            NorenStores.bluColorCustViewModel.hbo("Buying Under-Line Child Row", "#FFF9FFF9", "#FFF9FFF9", BluBookItem.BluType.UnderLineBuy);
+            NorenStores.bluColorCustViewModel.hbo("Selling Under-Line Child Row", "#FFFFFEFA", "#FFFFFEFA", BluBookItem.BluType.UnderLineSell);
+            NorenStores.bluColorCustViewModel.hbo("Buying Fix Line Child Row - PendBlu", "#FFF9FFF9", "#FFF9FFF9", BluBookItem.BluType.FixBuyPending);
+            NorenStores.bluColorCustViewModel.hbo("Selling Fix Line Child Row - PendBlu", "#FFFDFFEF", "#FFFDFFEF", BluBookItem.BluType.FixSellPending);
+            NorenStores.bluColorCustViewModel.hbo("SuspendedLine", "#FFFFEFEF", "#FFFFEFEF", BluBookItem.BluType.SuspendedLine);
+            NorenStores.bluColorCustViewModel.hbo("SuspendedUnderLine", "#FFFFFCE4", "#FFFFFCE4", BluBookItem.BluType.SuspendedUnderline);
+            NorenStores.bluColorCustViewModel.hbo("BluAlert", "#FFE8FFE8", "#FFE8FFE8", BluBookItem.BluType.BluAlert);
+            NorenStores.bluColorCustViewModel.hbo("BluHoldOnCall", "#FFFFF5E3", "#FFFFF5E3", BluBookItem.BluType.BluHold);
             // Raised after all colours are set, so listeners read the full set.
-            NorenStores.qwk.acig("Color-FileHasChanged", null);
+            NorenStores.uft_GCommands.acig("Color-FileHasChanged", null);
         }
 
         public void AssignSubLineOwner(List<LineBookItem> listLineBookItems)
@@ -541,15 +540,15 @@ namespace SyvaDex.UFT_Stores
                             bParams.BasketOrderId = ulong.Parse(line.BasketOrdId);
                             bParams.LineOrderId = ulong.Parse(line.LineOrdId);
                             bParams.SubLineOrderId = ulong.Parse(line.SubLineOrdId);
-                            bParams.SubLineOwnerUserId = NorenStores.qws.LoggedInUser;
+                            bParams.SubLineOwnerUserId = NorenStores.userData.LoggedInUser;
                             // Every reassignment is sent with execution mode F2F and the logged-in
                             // user as the new owner.
                             bParams.ExecutionMode = "F2F";
                             bParams.PriceType = line.PriceType;
                             bParams.NorenTimeStamp = (ulong)timestamp;
                             bParams.NorenNsecs = (ulong)nsecs;
-                            BluOrdBroker.BluModifyBasketSubLineAssignedUser(NorenStores.qwj.rfl, bParams);
-                            NorenStores.qxa.adhk($"Sent Notification for BluId:{line.BasketOrdId}:{line.LineOrdId}", false, false);
+                            BluOrdBroker.BluModifyBasketSubLineAssignedUser(NorenStores.NorenBlu_Handler.rfl, bParams);
+                            NorenStores.bluStore.adhk($"Sent Notification for BluId:{line.BasketOrdId}:{line.LineOrdId}", false, false);
                         }
                     }
                 }
@@ -591,7 +590,7 @@ namespace SyvaDex.UFT_Stores
                 else
                 {
                     //For Exempted EXCH Send a flat error message
-                    UFT_Helper.acma(App.fdm, "Exchange Not Supported", $"LE operation is supported only for equity instruments as of now.Selected exchange is {lineBookItem.ExchSeg}", IconType.Warning);
+                    UFT_Helper.acma(App.MainWindow, "Exchange Not Supported", $"LE operation is supported only for equity instruments as of now.Selected exchange is {lineBookItem.ExchSeg}", IconType.Warning);
                     return;
                 }
             }
@@ -646,7 +645,7 @@ namespace SyvaDex.UFT_Stores
                         if (l.ExchSeg != BluHandler.Nse && l.ExchSeg != BluHandler.nse && l.ExchSeg != BluHandler.Equities)
                         {
                             sRejInfo = strCaption + "Fixline order is not allowed for Cash/Non-cash combination rows.";
-                            UFT_Helper.acma(App.fdm, "Exchange Not Supported", sRejInfo, IconType.Warning);
+                            UFT_Helper.acma(App.MainWindow, "Exchange Not Supported", sRejInfo, IconType.Warning);
                             // A mixed selection aborts the whole request, not just that row.
                             return;
                         }
@@ -654,7 +653,7 @@ namespace SyvaDex.UFT_Stores
                     else if (!string.IsNullOrEmpty(sSymbol) && !sSymbol.Equals(l.ScripInfo.Trading_Symbol))
                     {
                         sRejInfo = strCaption + "Fixline order is not allowed for Cash/Non-cash combination rows.";
-                        UFT_Helper.acma(App.fdm, "Exchange Not Supported", sRejInfo, IconType.Warning);
+                        UFT_Helper.acma(App.MainWindow, "Exchange Not Supported", sRejInfo, IconType.Warning);
                         return;
                     }
                 }
@@ -667,21 +666,21 @@ namespace SyvaDex.UFT_Stores
             {
                 if (lineBookItems.Count == 1)
                 {
-                    UFT_Helper.acma(App.fdm, "Exchange Not Supported", sRejInfo, IconType.Warning);
+                    UFT_Helper.acma(App.MainWindow, "Exchange Not Supported", sRejInfo, IconType.Warning);
                 }
                 else
                 {
-                    UFT_Helper.acma(App.fdm, UFT_Helper.Cancel_Algo_Title, "All selected rows are already in PendingBlu", IconType.Warning);
+                    UFT_Helper.acma(App.MainWindow, UFT_Helper.Cancel_Algo_Title, "All selected rows are already in PendingBlu", IconType.Warning);
                 }
                 return;
             }
             else if (!string.IsNullOrEmpty(sRejInfo))
             {
-                UFT_Helper.acma(App.fdm, UFT_Helper.Cancel_Algo_Title, "Few Symbol are already in PendingBlu", IconType.Warning);
+                UFT_Helper.acma(App.MainWindow, UFT_Helper.Cancel_Algo_Title, "Few Symbol are already in PendingBlu", IconType.Warning);
             }
             // The event carries only the list, while the break request adds a true flag under the
             // same event name.
-            NorenStores.qwk.acig("Blu Operation:AlgoPendRequest", new object[] { linebookitems });
+            NorenStores.uft_GCommands.acig("Blu Operation:AlgoPendRequest", new object[] { linebookitems });
         }
 
         /// <summary>
@@ -722,7 +721,7 @@ namespace SyvaDex.UFT_Stores
                 if (l.ExchSeg != BluHandler.Nse && l.ExchSeg != BluHandler.nse && l.ExchSeg != BluHandler.Equities)
                 {
                     sRejInfo = strCaption + "PendingBlu break is supported only for cash exchanges. Selected exchange is " + l.ExchSeg;
-                    UFT_Helper.acma(App.fdm, "Exchange Not Supported", sRejInfo, IconType.Warning);
+                    UFT_Helper.acma(App.MainWindow, "Exchange Not Supported", sRejInfo, IconType.Warning);
                     return;
                 }
 
@@ -733,7 +732,7 @@ namespace SyvaDex.UFT_Stores
                 else if (!sSymbol.Equals(l.ScripInfo.SymbolName))
                 {
                     sRejInfo = strCaption + "PendingBlu break is not allowed for multiple symbol rows.";
-                    UFT_Helper.acma(App.fdm, "Exchange Not Supported", sRejInfo, IconType.Warning);
+                    UFT_Helper.acma(App.MainWindow, "Exchange Not Supported", sRejInfo, IconType.Warning);
                     return;
                 }
 
@@ -753,20 +752,20 @@ namespace SyvaDex.UFT_Stores
             {
                 if (lineBookItems.Count == 1)
                 {
-                    UFT_Helper.acma(App.fdm, "Exchange Not Supported", sRejInfo, IconType.Warning);
+                    UFT_Helper.acma(App.MainWindow, "Exchange Not Supported", sRejInfo, IconType.Warning);
                 }
                 else
                 {
-                    UFT_Helper.acma(App.fdm, UFT_Helper.Cancel_Algo_Title, "None of the selected rows can be broken to PendingBlu", IconType.Warning);
+                    UFT_Helper.acma(App.MainWindow, UFT_Helper.Cancel_Algo_Title, "None of the selected rows can be broken to PendingBlu", IconType.Warning);
                 }
                 return;
             }
             else if (!string.IsNullOrEmpty(sRejInfo))
             {
-                UFT_Helper.acma(App.fdm, UFT_Helper.Cancel_Algo_Title, "Few selected rows cannot be broken to PendingBlu", IconType.Warning);
+                UFT_Helper.acma(App.MainWindow, UFT_Helper.Cancel_Algo_Title, "Few selected rows cannot be broken to PendingBlu", IconType.Warning);
             }
             // The extra true marks this as a break request under the shared event name.
-            NorenStores.qwk.acig("Blu Operation:AlgoPendRequest", new object[] { linebookitems, true });
+            NorenStores.uft_GCommands.acig("Blu Operation:AlgoPendRequest", new object[] { linebookitems, true });
         }
 
         public void OpenLineOrderEntry(LineBookItem lineBookItem)
@@ -816,7 +815,7 @@ namespace SyvaDex.UFT_Stores
             List<LineBookItem> selectedItems = new List<LineBookItem>();
             if (lineBookItems == null || lineBookItems.Count == 0)
             {
-                UFT_Helper.acma(App.fdm, UFT_Helper.Cancel_Algo_Title, "Please select at least one row", IconType.Warning);
+                UFT_Helper.acma(App.MainWindow, UFT_Helper.Cancel_Algo_Title, "Please select at least one row", IconType.Warning);
                 return;
             }
             foreach (var item in lineBookItems)
@@ -828,7 +827,7 @@ namespace SyvaDex.UFT_Stores
             }
             if (selectedItems.Count == 0)
             {
-                UFT_Helper.acma(App.fdm, UFT_Helper.Cancel_Algo_Title, "Please select at least one row", IconType.Warning);
+                UFT_Helper.acma(App.MainWindow, UFT_Helper.Cancel_Algo_Title, "Please select at least one row", IconType.Warning);
                 return;
             }
             // Null entries are dropped first, so the handler receives only real rows.
@@ -840,7 +839,7 @@ namespace SyvaDex.UFT_Stores
             List<LineBookItem> selectedItems = new List<LineBookItem>();
             if (lineBookItems == null || lineBookItems.Count == 0)
             {
-                UFT_Helper.acma(App.fdm, UFT_Helper.Cancel_Algo_Title, "Please select at least one row", IconType.Warning);
+                UFT_Helper.acma(App.MainWindow, UFT_Helper.Cancel_Algo_Title, "Please select at least one row", IconType.Warning);
                 return;
             }
             foreach (var item in lineBookItems)
@@ -852,7 +851,7 @@ namespace SyvaDex.UFT_Stores
             }
             if (selectedItems.Count == 0)
             {
-                UFT_Helper.acma(App.fdm, UFT_Helper.Cancel_Algo_Title, "Please select at least one row", IconType.Warning);
+                UFT_Helper.acma(App.MainWindow, UFT_Helper.Cancel_Algo_Title, "Please select at least one row", IconType.Warning);
                 return;
             }
             // Same filtering as the overload above, without an operation type.

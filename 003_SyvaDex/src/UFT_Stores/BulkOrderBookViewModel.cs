@@ -464,7 +464,7 @@ namespace SyvaDex.UFT_Stores
                 return;
             }
             string sMsg1 = string.Format(string.Format("Do you want to Cancel All Working Orders?\n (Count : {0})", OrdersStore.OpenOrders.Count));
-            if (UFT_Helper.ShowMessageBoxDailog(App.MainWnd, "Confirmation", sMsg1, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question) == 1)
+            if (UFT_Helper.ShowMessageBoxDailog(App.MainWindow, "Confirmation", sMsg1, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question) == 1)
                 NorenStores.OrdStore.CancellAllOrders();
         }
 
@@ -495,7 +495,7 @@ namespace SyvaDex.UFT_Stores
         {
             if (SelectedItem == null)
             {
-                UFT_Helper.ShowMessageBox(App.MainWnd, "Error", "Please select a order to Modify", NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(App.MainWindow, "Error", "Please select a order to Modify", NorenConstants.IconType.Error);
                 return;
             }
 
@@ -587,7 +587,7 @@ namespace SyvaDex.UFT_Stores
             IList<GridRowInfo> selectedrowIndex = targetWin.BulkBookView.GetSelectedRows();
             if (selectedrowIndex == null || selectedrowIndex.Count == 0)
             {
-                UFT_Helper.ShowMessageBox(App.MainWnd, "Error", "Please select a order to cancel", NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(App.MainWindow, "Error", "Please select a order to cancel", NorenConstants.IconType.Error);
                 return;
             }
 
@@ -608,9 +608,9 @@ namespace SyvaDex.UFT_Stores
             if(lstOrdToCance.Count == 0)
             {
                 if(selectedrowIndex.Count == 1)
-                    UFT_Helper.ShowMessageBox(App.MainWnd, "Error", sMsg2, NorenConstants.IconType.Error);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, "Error", sMsg2, NorenConstants.IconType.Error);
                 else
-                    UFT_Helper.ShowMessageBox(App.MainWnd, "Error", "Selected Orders can not be cancelled.\n(Please Check logs for more Info)", NorenConstants.IconType.Error);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, "Error", "Selected Orders can not be cancelled.\n(Please Check logs for more Info)", NorenConstants.IconType.Error);
                 return;
             }
 
@@ -627,7 +627,7 @@ namespace SyvaDex.UFT_Stores
                     sMsg = string.Format(string.Format("Do you want to cancel Selected Orders?\n (Count : {0})", lstOrdToCance.Count));
                 }
 
-                if (UFT_Helper.ShowMessageBoxDailog(App.MainWnd, "Confirmation", sMsg, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question) != 1)
+                if (UFT_Helper.ShowMessageBoxDailog(App.MainWindow, "Confirmation", sMsg, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question) != 1)
                     return;
             }
 
@@ -641,7 +641,7 @@ namespace SyvaDex.UFT_Stores
                 oCOP.OrdSrc = "TT";
                 oCOP.SrcUserId = NorenStores.User.LoggedInUser;
 
-                NorenStores.OrderBroker.CancelOrder(oCOP);
+                NorenStores.norenBroker.CancelOrder(oCOP);
             }
             UFT_Helper.CancelToastMsg();
         }
@@ -661,7 +661,7 @@ namespace SyvaDex.UFT_Stores
                 return;
 
             MilaBex.OrderBroker.SendReqToAcceptRejOrder(SelectedItem.OrderNum, true);
-            UFT_Helper.ShowMessageBox(App.MainWnd, "Information", "Request Sent to Accept the Order: " + SelectedItem.OrderNum, NorenConstants.IconType.Information);
+            UFT_Helper.ShowMessageBox(App.MainWindow, "Information", "Request Sent to Accept the Order: " + SelectedItem.OrderNum, NorenConstants.IconType.Information);
         }
 
         /// <summary>
@@ -677,13 +677,13 @@ namespace SyvaDex.UFT_Stores
             if (!DataValidator.IsAuthOrder(SelectedItem)) // returns true if order sent for authorization
                 return;
 
-            if (UFT_Helper.ShowMessageBoxDailog(App.MainWnd, "Confirmation", "Do you want to Reject Order : " + SelectedItem.OrderNum + " ?", NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question) != 1)
+            if (UFT_Helper.ShowMessageBoxDailog(App.MainWindow, "Confirmation", "Do you want to Reject Order : " + SelectedItem.OrderNum + " ?", NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question) != 1)
             {
                 return; // Cancelled;
             }
 
             MilaBex.OrderBroker.SendReqToAcceptRejOrder(SelectedItem.OrderNum, false);
-            UFT_Helper.ShowMessageBox(App.MainWnd, "Information", "Request Sent to Reject the Order: " + SelectedItem.OrderNum, NorenConstants.IconType.Information);
+            UFT_Helper.ShowMessageBox(App.MainWindow, "Information", "Request Sent to Reject the Order: " + SelectedItem.OrderNum, NorenConstants.IconType.Information);
         }
 
         /// <summary>
@@ -694,7 +694,7 @@ namespace SyvaDex.UFT_Stores
         {
             if (SelectedItem == null)
             {
-                UFT_Helper.ShowMessageBox(App.MainWnd, "Error", "Please select a order to ReGenerate", NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(App.MainWindow, "Error", "Please select a order to ReGenerate", NorenConstants.IconType.Error);
                 return;
             }
 
@@ -719,7 +719,7 @@ namespace SyvaDex.UFT_Stores
         {
             if (SelectedItem == null)
             {
-                UFT_Helper.ShowMessageBox(App.MainWnd, "Error", "Please select a order to Exit", NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(App.MainWindow, "Error", "Please select a order to Exit", NorenConstants.IconType.Error);
                 return;
             }
 
@@ -757,7 +757,7 @@ namespace SyvaDex.UFT_Stores
 
             if (SelectedItems == null || SelectedItems.Count == 0)
             {
-                UFT_Helper.ShowMessageBox(App.MainWnd, "Error", "Please select a Order to Link", NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(App.MainWindow, "Error", "Please select a Order to Link", NorenConstants.IconType.Error);
                 return;
             }
 
@@ -777,7 +777,7 @@ namespace SyvaDex.UFT_Stores
 
             if (selectedOrdersWithSameScrip.Count == 0)
             {
-                UFT_Helper.ShowMessageBox(App.MainWnd, "Error", "No Blu orders to link :" + sKey, NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(App.MainWindow, "Error", "No Blu orders to link :" + sKey, NorenConstants.IconType.Error);
                 return;
             }
 
@@ -920,10 +920,10 @@ namespace SyvaDex.UFT_Stores
         /// Clears the totals before the base speed-mode tick, so the status bar shows blanks
         /// instead of stale numbers while that mode runs.
         /// </summary>
-        public override void OnSpeedModeTimerTick(object sender, EventArgs e)
+        public override void OnTimerReset(object sender, EventArgs e)
         {
             ResetStatusBarValues();
-            base.OnSpeedModeTimerTick(sender, e);
+            base.OnTimerReset(sender, e);
         }
 
         /// <summary>

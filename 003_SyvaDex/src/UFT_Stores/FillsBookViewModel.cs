@@ -376,11 +376,11 @@ namespace SyvaDex.UFT_Stores
                 {
                     if (SelectedItems.Count == 1)
                     {
-                        UFT_Helper.ShowMessageBox(App.CurrentInstance, Resource.resMgr.GetString("User_msg12"), errormsg, MilaBex.NorenConstants.IconType.Warning);
+                        UFT_Helper.ShowMessageBox(App.MainWindow, Resource.resMgr.GetString("User_msg12"), errormsg, MilaBex.NorenConstants.IconType.Warning);
                     }
                     else
                     {
-                        UFT_Helper.ShowMessageBox(App.CurrentInstance, Resource.resMgr.GetString("User_msg12"), Resource.resMgr.GetString("Deal_msg11"), MilaBex.NorenConstants.IconType.Warning);
+                        UFT_Helper.ShowMessageBox(App.MainWindow, Resource.resMgr.GetString("User_msg12"), Resource.resMgr.GetString("Deal_msg11"), MilaBex.NorenConstants.IconType.Warning);
                     }
                     return;
                 }
@@ -429,11 +429,11 @@ namespace SyvaDex.UFT_Stores
             {
                 if (SelectedItems.Count == 1)
                 {
-                    UFT_Helper.ShowMessageBox(App.CurrentInstance, Resource.resMgr.GetString("User_msg12"), errormsg, MilaBex.NorenConstants.IconType.Warning);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, Resource.resMgr.GetString("User_msg12"), errormsg, MilaBex.NorenConstants.IconType.Warning);
                 }
                 else
                 {
-                    UFT_Helper.ShowMessageBox(App.CurrentInstance, Resource.resMgr.GetString("User_msg12"), Resource.resMgr.GetString("Deal_msg11"), MilaBex.NorenConstants.IconType.Warning);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, Resource.resMgr.GetString("User_msg12"), Resource.resMgr.GetString("Deal_msg11"), MilaBex.NorenConstants.IconType.Warning);
                 }
                 return;
             }

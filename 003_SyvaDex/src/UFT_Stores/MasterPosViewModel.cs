@@ -11,17 +11,13 @@ using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Grid.Themes;
 using MilaBex;
-using NorenApi.NorenConstants;
+using static MilaBex.NorenConstants;
 using NorenExtension;
 using SyreVex;
-using LorbeTra.NorenSettings;
-using LorbeTra.Windows.ProtoModels;
-using LorbeTra.Windows.UControls;
-using LorbeTra.Windows.ViewModels;
 using OmsProtos;
 using SyvaDex;
-using SyvaDex.Windows;
 using static SyvaDex.NorenStores;
+using SyvaDex.Windows;
 
 namespace SyvaDex.UFT_Stores;
 
@@ -1166,7 +1162,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
 
         if (!IsSpeedMode)
         {
-            this.TimerTick(null, null);
+            this.OnTimerTick(null, null);
         }
 
         strPosCount = PositionsList.Count.ToString("#,##0");
@@ -2355,7 +2351,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
     /// A null sender is a manual call. It ends any held grid batch and recomputes totals without
     /// running the base timer work.
     /// </summary>
-    public override void TimerTick(object? sender, EventArgs e)
+    public override void OnTimerTick(object? sender, EventArgs e)
     {
         if(sender == null && PositionsList.IsLockUpdate)
         {
@@ -2409,7 +2405,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
         
         if (sender != null)
         {
-            base.TimerTick(sender, e);
+            base.OnTimerTick(sender, e);
         }
     }
 
@@ -2436,7 +2432,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
 
     public static void ReadFgBgBrushes()
     {
-        SettingsItem setting = UFT_SettingStore.ReadSetting(UFTConstants.PosColors, false);
+        SettingsItem setting = UFT_SettingStore.GetSetting(UFTConstants.PosColors, false);
         if (setting != null)
         {
             try
@@ -2480,7 +2476,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
 
     public void refreshView()
     {
-        TimerTick(null, null);
+        OnTimerTick(null, null);
         ResetTimer();
     }
 
@@ -2513,10 +2509,10 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
         StatusBarNetQty = null;
     }
 
-    public override void PositionUpdate(object? sender, EventArgs e)
+    public override void OnTimerReset(object? sender, EventArgs e)
     {
         ClearBuySellQty();
-        base.PositionUpdate(sender, e);
+        base.OnTimerReset(sender, e);
     }
 
     /// <summary>

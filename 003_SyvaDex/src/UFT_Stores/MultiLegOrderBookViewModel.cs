@@ -12,7 +12,6 @@ using MilaBex;
 using SyreVex;
 using OmsProtos;
 using SyvaDex;
-using SyvaDex.Helper;
 using Application = System.Windows.Application;
 using UserControl = System.Windows.Controls.UserControl;
 
@@ -68,10 +67,10 @@ namespace SyvaDex.UFT_Stores
             cmdAcceptOrder = new RCommand<object>("Accept Order", new Action<object>(AcceptOrder));
             cmdRejectOrder = new RCommand<object>("Reject Order", new Action<object>(RejectOrder));
             // The interval decides how long streamed order changes wait before the grids redraw:
-            // 1000 ms when UFTConfig.aauj is set, otherwise 300 ms. The timer is created on the
+            // 1000 ms when UFTConfig.SlowRefresh is set, otherwise 300 ms. The timer is created on the
             // constructing thread, so its ticks run on that thread's dispatcher.
             updateTimer = new DispatcherTimer();
-            if (UFTConfig.aauj)
+            if (UFTConfig.SlowRefresh)
             {
                 updateTimer.Interval = TimeSpan.FromMilliseconds(1000.0);
             }
@@ -80,7 +79,7 @@ namespace SyvaDex.UFT_Stores
                 updateTimer.Interval = TimeSpan.FromMilliseconds(300.0);
             }
 
-            updateTimer.Tick += new EventHandler(OnTimerTick);
+            updateTimer.Tick += new EventHandler(OnUpdateTimerTick);
             updateTimer.Start();
         }
 
@@ -95,7 +94,7 @@ namespace SyvaDex.UFT_Stores
                 }
 
                 orderBookList = value;
-                frd("OrderBookList");
+                OnPropertyChanged("OrderBookList");
             }
         }
 
@@ -110,7 +109,7 @@ namespace SyvaDex.UFT_Stores
                 }
 
                 mlOpenOrders = value;
-                frd("MLOpenOrders");
+                OnPropertyChanged("MLOpenOrders");
             }
         }
 
@@ -125,7 +124,7 @@ namespace SyvaDex.UFT_Stores
                 }
 
                 mlCompOrders = value;
-                frd("MLCompOrders");
+                OnPropertyChanged("MLCompOrders");
             }
         }
 
@@ -140,7 +139,7 @@ namespace SyvaDex.UFT_Stores
                 }
 
                 selectedItems = value;
-                frd("SelectedItems");
+                OnPropertyChanged("SelectedItems");
             }
         }
 
@@ -155,7 +154,7 @@ namespace SyvaDex.UFT_Stores
                 }
 
                 selectedItem = value;
-                frd("SelectedItem");
+                OnPropertyChanged("SelectedItem");
             }
         }
 
@@ -170,7 +169,7 @@ namespace SyvaDex.UFT_Stores
                 }
 
                 modifyOrderCommand = value;
-                frd("cmdModifyOrder");
+                OnPropertyChanged("cmdModifyOrder");
             }
         }
 
@@ -185,7 +184,7 @@ namespace SyvaDex.UFT_Stores
                 }
 
                 cancelOrderCommand = value;
-                frd("cmdCancelOrder");
+                OnPropertyChanged("cmdCancelOrder");
             }
         }
 
@@ -200,7 +199,7 @@ namespace SyvaDex.UFT_Stores
                 }
 
                 expandAllCommand = value;
-                frd("cmdExpandAll");
+                OnPropertyChanged("cmdExpandAll");
             }
         }
 
@@ -215,7 +214,7 @@ namespace SyvaDex.UFT_Stores
                 }
 
                 collapseAllCommand = value;
-                frd("cmdCollapseAll");
+                OnPropertyChanged("cmdCollapseAll");
             }
         }
 
@@ -230,7 +229,7 @@ namespace SyvaDex.UFT_Stores
                 }
 
                 acceptOrderCommand = value;
-                frd("cmdAcceptOrder");
+                OnPropertyChanged("cmdAcceptOrder");
             }
         }
 
@@ -245,7 +244,7 @@ namespace SyvaDex.UFT_Stores
                 }
 
                 rejectOrderCommand = value;
-                frd("cmdRejectOrder");
+                OnPropertyChanged("cmdRejectOrder");
             }
         }
 
@@ -260,7 +259,7 @@ namespace SyvaDex.UFT_Stores
                 }
 
                 compOrdCount = value;
-                frd("iCompOrd");
+                OnPropertyChanged("iCompOrd");
             }
         }
 
@@ -275,7 +274,7 @@ namespace SyvaDex.UFT_Stores
                 }
 
                 statusBarBuyQty = value;
-                frd("StatusBarBuyQty");
+                OnPropertyChanged("StatusBarBuyQty");
             }
         }
 
@@ -290,7 +289,7 @@ namespace SyvaDex.UFT_Stores
                 }
 
                 statusBarSellQty = value;
-                frd("StatusBarSellQty");
+                OnPropertyChanged("StatusBarSellQty");
             }
         }
 
@@ -305,7 +304,7 @@ namespace SyvaDex.UFT_Stores
                 }
 
                 statusBarBuyVal = value;
-                frd("StatusBarBuyVal");
+                OnPropertyChanged("StatusBarBuyVal");
             }
         }
 
@@ -320,7 +319,7 @@ namespace SyvaDex.UFT_Stores
                 }
 
                 statusBarSellVal = value;
-                frd("StatusBarSellVal");
+                OnPropertyChanged("StatusBarSellVal");
             }
         }
 
@@ -335,7 +334,7 @@ namespace SyvaDex.UFT_Stores
                 }
 
                 statusBarNetVal = value;
-                frd("StatusBarNetVal");
+                OnPropertyChanged("StatusBarNetVal");
             }
         }
 
@@ -350,7 +349,7 @@ namespace SyvaDex.UFT_Stores
                 }
 
                 statusBarNetQty = value;
-                frd("StatusBarNetQty");
+                OnPropertyChanged("StatusBarNetQty");
             }
         }
 
@@ -365,7 +364,7 @@ namespace SyvaDex.UFT_Stores
                 }
 
                 isVisibleExitOrder = value;
-                frd("IsVisibleExitOrder");
+                OnPropertyChanged("IsVisibleExitOrder");
             }
         }
 
@@ -380,7 +379,7 @@ namespace SyvaDex.UFT_Stores
                 }
 
                 clickRefreshCommand = value;
-                frd("cmdClickRefresh");
+                OnPropertyChanged("cmdClickRefresh");
             }
         }
 
@@ -402,10 +401,10 @@ namespace SyvaDex.UFT_Stores
         /// <summary>
         /// Fields are cleared before the base handler runs.
         /// </summary>
-        public override void __n086d147da36b66aff4acc871(object sender, EventArgs e)
+        public override void OnTimerReset(object sender, EventArgs e)
         {
             ClearStatusBar();
-            base.__n086d147da36b66aff4acc871(sender, e);
+            base.OnTimerReset(sender, e);
         }
 
         /// <summary>
@@ -413,7 +412,7 @@ namespace SyvaDex.UFT_Stores
         /// </summary>
         private void RefreshStatusBar()
         {
-            __n2b4485b244847c9c2d7dba15(null, null);
+            OnTimerTick(null, null);
             fra();
         }
 
@@ -422,7 +421,7 @@ namespace SyvaDex.UFT_Stores
         /// grid's filtering changes the figures. Buy matches "B", "BUY" and "Buy"; sell matches
         /// "S", "SELL" and "Sell". Rows with any other spelling are left out.
         /// </summary>
-        public override void __n2b4485b244847c9c2d7dba15(object sender, EventArgs e)
+        public override void OnTimerTick(object sender, EventArgs e)
         {
             if (openOrdersPanel != null)
             {
@@ -473,16 +472,16 @@ namespace SyvaDex.UFT_Stores
                 }
 
                 {
-                    iSageDesimal = NorenStores.qws.ajcr();
+                    iSageDesimal = NorenStores.userData.ajcr();
                     // Format "0" prints the whole number with a leading minus when negative.
                     StatusBarBuyQty = buyQty.ToString("0");
                     StatusBarBuyVal = UFT_Convertor.GetDecimalPreci_Str(v, iSageDesimal);
                     StatusBarSellVal = UFT_Convertor.GetDecimalPreci_Str(a, iSageDesimal);
                     StatusBarSellQty = sellQty.ToString("0");
-                    // Only the net value is scaled by UFTConfig.aauh; the net quantity is not. For
+                    // Only the net value is scaled by UFTConfig.DefaultPosMultiplier; the net quantity is not. For
                     // example, a buy quantity of 150 and a sell quantity of 200 show a net
                     // quantity of "-50".
-                    netVal = (v - a) * UFTConfig.aauh;
+                    netVal = (v - a) * UFTConfig.DefaultPosMultiplier;
                     StatusBarNetVal = UFT_Convertor.GetDecimalPreci_Str(netVal, iSageDesimal);
                     var num7 = buyQty - sellQty;
                     StatusBarNetQty = num7.ToString("0");
@@ -491,14 +490,14 @@ namespace SyvaDex.UFT_Stores
 
             // The base handler runs even when no panel exists yet, so the status bar then keeps
             // its previous values.
-            base.__n2b4485b244847c9c2d7dba15(sender, e);
+            base.OnTimerTick(sender, e);
         }
 
         /// <summary>
         /// Closes the batch that OnOrderUpdate opens. Until this tick runs, added and removed rows
         /// stay buffered, so the grids show streamed changes at most once per timer interval.
         /// </summary>
-        private void OnTimerTick(object sender, EventArgs e)
+        private void OnUpdateTimerTick(object sender, EventArgs e)
         {
             // EndUpdate runs only on a locked collection, so an idle tick does not end an update
             // that was never begun.
@@ -561,7 +560,7 @@ namespace SyvaDex.UFT_Stores
         /// </summary>
         public void EnableLiveDataShaping()
         {
-            if (openOrdersPanel != null && NorenStores.qws.UserPrivilege == NorenConstants.UserPrev.Administrator)
+            if (openOrdersPanel != null && NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.Administrator)
             {
                 openOrdersPanel.psx.AllowLiveDataShaping = true;
                 completedOrdersPanel.prg.AllowLiveDataShaping = true;
@@ -648,7 +647,7 @@ namespace SyvaDex.UFT_Stores
             OrderBookItem orderBookItem = null;
             // Events that fail the ajcy segment check are dropped before any collection is locked
             // or touched.
-            if (!NorenStores.qws.ajcy(native.ExchSeg))
+            if (!NorenStores.userData.ajcy(native.ExchSeg))
             {
                 return;
             }
@@ -658,7 +657,7 @@ namespace SyvaDex.UFT_Stores
                 return;
             }
 
-            // Begins a batch only if none is open, so one EndUpdate in OnTimerTick closes it
+            // Begins a batch only if none is open, so one EndUpdate in OnUpdateTimerTick closes it
             // however many events arrive between ticks. Every exit below this point leaves the
             // lock for the timer to release, including the catch path.
             if (!MLOpenOrders.IsLockUpdate)
@@ -799,15 +798,15 @@ namespace SyvaDex.UFT_Stores
                 }
 
                 UFT_Helper.acma(orderBookItem, isNew, ordType);
-                if (orderBookItem.User == NorenStores.qws.LoggedInUser)
+                if (orderBookItem.User == NorenStores.userData.LoggedInUser)
                 {
-                    NorenStores.rbm?.ues(orderBookItem, false);
+                    NorenStores.orderAuthViewModel?.ues(orderBookItem, false);
                 }
             }
             catch (Exception ex)
             {
                 UFT_Helper.acma("Multi Leg Order Book update failed", string.Empty, NorenConstants.LogMsgType.Error);
-                UFT_Helper.acmb(ex);
+                UFT_Helper.LogException(ex);
             }
         }
 
@@ -843,17 +842,17 @@ namespace SyvaDex.UFT_Stores
             {
                 if (SelectedItems.Count == 1)
                 {
-                    UFT_Helper.acma(App.fdm, "Cancel Order Failed", str, NorenConstants.IconType.Warning);
+                    UFT_Helper.acma(App.MainWindow, "Cancel Order Failed", str, NorenConstants.IconType.Warning);
                     return;
                 }
 
-                UFT_Helper.acma(App.fdm, "Cancel Order Failed", "Failed to Cancel the Orders", NorenConstants.IconType.Warning);
+                UFT_Helper.acma(App.MainWindow, "Cancel Order Failed", "Failed to Cancel the Orders", NorenConstants.IconType.Warning);
                 return;
             }
 
             // Confirmation is asked only when yav returns true for aaxt. A result other than 1
             // cancels the whole request.
-            if (NorenStores.qwq.yav(UFTConstants.aaxt, true))
+            if (NorenStores.settingsStore.GetValue(UFTConstants.aaxt, true))
             {
                 if (list.Count == 1)
                 {
@@ -864,7 +863,7 @@ namespace SyvaDex.UFT_Stores
                     message = $"Do you want to cancel the selected {list.Count} orders ?";
                 }
 
-                if (UFT_Helper.acma(App.fdm, "Cancel Order(s) ?", message, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Ask, true, string.Empty) != 1)
+                if (UFT_Helper.acma(App.MainWindow, "Cancel Order(s) ?", message, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Ask, true, string.Empty) != 1)
                 {
                     return;
                 }
@@ -879,9 +878,9 @@ namespace SyvaDex.UFT_Stores
                 {
                     NorenOrdNum = UFT_Convertor.GetULongValue(str1),
                     OrdSrc = "SyvaDex",
-                    SrcUserId = NorenStores.qws.LoggedInUser
+                    SrcUserId = NorenStores.userData.LoggedInUser
                 };
-                NorenStores.qwe.CancelOrder(cancelOrderParam, count, string.Empty);
+                NorenStores.norenBroker.CancelOrder(cancelOrderParam, count, string.Empty);
             }
 
             UFT_Helper.acmg();
@@ -906,11 +905,11 @@ namespace SyvaDex.UFT_Stores
             // Allowed when either PriceType or OpType is "LMT".
             if (SelectedItem.PriceType != "LMT" && SelectedItem.OpType != "LMT")
             {
-                UFT_Helper.acma(App.fdm, "Invalid Order Type", "Only LMT/LIMIT type Order can be Modified.", NorenConstants.IconType.Warning);
+                UFT_Helper.acma(App.MainWindow, "Invalid Order Type", "Only LMT/LIMIT type Order can be Modified.", NorenConstants.IconType.Warning);
                 return;
             }
 
-            var winaowExt = NorenStores.rds.ryq;
+            var winaowExt = NorenStores.NorenWindows.orderEntryWindow;
             var flag = false;
             OrderBookItem orderBookItem = null;
             if (SelectedItem.ParentID == 0L)
@@ -934,11 +933,11 @@ namespace SyvaDex.UFT_Stores
 
             // flag is true only when the second leg's TransactionType is exactly "B".
             flag = orderBookItem.Leg2Info.TransactionType == "B" ? true : false;
-            NorenStores.qyu.ujm(false);
-            NorenStores.qyu.ujl(orderBookItem, flag);
-            NorenStores.qys.umk(NorenStores.qyu);
-            winaowExt.uld((UserControl)NorenStores.rds.ryr);
-            DataValidator.mnm(NorenStores.rds.ryr.ugc, NorenStores.rds.ryr.ugb, winaowExt);
+            NorenStores.orderEntryViewModel.ujm(false);
+            NorenStores.orderEntryViewModel.ujl(orderBookItem, flag);
+            NorenStores.orderEntryWindowViewModel.umk(NorenStores.orderEntryViewModel);
+            winaowExt.uld((UserControl)NorenStores.NorenWindows.orderEntry);
+            DataValidator.mnm(NorenStores.NorenWindows.orderEntry.ugc, NorenStores.NorenWindows.orderEntry.ugb, winaowExt);
             UFT_Invoker.acod(winaowExt, false, null);
         }
 
@@ -993,7 +992,7 @@ namespace SyvaDex.UFT_Stores
             }
 
             OrderBroker.SendReqToAcceptRejOrder(SelectedItem.OrderNum, true);
-            UFT_Helper.acma(App.fdm, "Accept Order", $"Success. Order Number : {SelectedItem.OrderNum}", NorenConstants.IconType.Success);
+            UFT_Helper.acma(App.MainWindow, "Accept Order", $"Success. Order Number : {SelectedItem.OrderNum}", NorenConstants.IconType.Success);
         }
 
         /// <summary>
@@ -1011,13 +1010,13 @@ namespace SyvaDex.UFT_Stores
                 return;
             }
 
-            if (UFT_Helper.acma(App.fdm, "Reject Order ?", $"Order Number : {SelectedItem.OrderNum} ?", NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Ask, true, string.Empty) != 1)
+            if (UFT_Helper.acma(App.MainWindow, "Reject Order ?", $"Order Number : {SelectedItem.OrderNum} ?", NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Ask, true, string.Empty) != 1)
             {
                 return;
             }
 
             OrderBroker.SendReqToAcceptRejOrder(SelectedItem.OrderNum, false);
-            UFT_Helper.acma(App.fdm, "Reject Order", $"Success. Order Number : {SelectedItem.OrderNum}", NorenConstants.IconType.Success);
+            UFT_Helper.acma(App.MainWindow, "Reject Order", $"Success. Order Number : {SelectedItem.OrderNum}", NorenConstants.IconType.Success);
         }
 
         /// <summary>

@@ -1,5 +1,4 @@
 using DevExpress.Xpf.Core;
-using Microsoft.Web.WebView2.Wpf;
 using MilaBex;
 using NorenBluApi;
 using SyreVex;
@@ -16,6 +15,7 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Documents;
 using System.Windows.Media.Animation;
+using Microsoft.Web.WebView2.Wpf;
 
 namespace SyvaDex.UFT_Stores
 {
@@ -30,7 +30,7 @@ namespace SyvaDex.UFT_Stores
         return;
       // Only the config entry whose name matches the user-privilege description carries the limit.
       // Any other entry is ignored.
-      if (config.Name != NorenConstants.GetDescription((Enum) NorenStores.qws.UserPrivilege))
+      if (config.Name != NorenConstants.GetDescription((Enum) NorenStores.userData.UserPrivilege))
         return;
       if (string.IsNullOrEmpty(config.Data))
         return;
@@ -120,10 +120,10 @@ namespace SyvaDex.UFT_Stores
           long limit = 0;
           // The global limit wins when positive. Otherwise a per-exchange entry is used, and the
           // message shows 0 when neither exists.
-          if (NorenStores.qws.ahhw > 0L)
-            limit = NorenStores.qws.ahhw;
-          else if (NorenStores.qws.ahhx.ContainsKey(mwItem.Exchange))
-            limit = NorenStores.qws.ahhx[mwItem.Exchange];
+          if (NorenStores.userData.ahhw > 0L)
+            limit = NorenStores.userData.ahhw;
+          else if (NorenStores.userData.ahhx.ContainsKey(mwItem.Exchange))
+            limit = NorenStores.userData.ahhx[mwItem.Exchange];
           message = message + n.cor(-184058575) + limit.ToString(n.cor(-184303009)) + n.cor(-184064272);
         }
         message += n.cor(-184057111);
@@ -153,7 +153,7 @@ namespace SyvaDex.UFT_Stores
       {
         order.QtyToFill = sliceInfo.agjt;
         order.OrdRemarks = string.Format(remarks + sliceInfo.agju, Array.Empty<object>());
-        NorenStores.qwe.PlaceNewOrder(order, 12, string.Empty, mwItem.ScripInfo.InstrumentName);
+        NorenStores.norenBroker.PlaceNewOrder(order, 12, string.Empty, mwItem.ScripInfo.InstrumentName);
       }
       UFT_Helper.acma($"{n.cor(-184057191)}{qtyToFill}{n.cor(-184057169)}{(object) ordList.Count}{n.cor(-184057167)}");
       return true;
@@ -259,10 +259,10 @@ namespace SyvaDex.UFT_Stores
       if (tuple.Item3 > 0L)
       {
         long limit = 0;
-        if (NorenStores.qws.ahhw > 0L)
-          limit = NorenStores.qws.ahhw;
-        else if (NorenStores.qws.ahhx.ContainsKey(mwScripInfo.Exchange))
-          limit = NorenStores.qws.ahhx[mwScripInfo.Exchange];
+        if (NorenStores.userData.ahhw > 0L)
+          limit = NorenStores.userData.ahhw;
+        else if (NorenStores.userData.ahhx.ContainsKey(mwScripInfo.Exchange))
+          limit = NorenStores.userData.ahhx[mwScripInfo.Exchange];
         message = message + n.cor(-184058575) + limit.ToString(n.cor(-184303009)) + n.cor(-184064272);
       }
       string messageText = message + n.cor(-184056879);
@@ -298,10 +298,10 @@ namespace SyvaDex.UFT_Stores
         if (qtyLimit > 0L)
         {
           long limit = 0;
-          if (NorenStores.qws.ahhw > 0L)
-            limit = NorenStores.qws.ahhw;
-          else if (NorenStores.qws.ahhx.ContainsKey(mwItem.Exchange))
-            limit = NorenStores.qws.ahhx[mwItem.Exchange];
+          if (NorenStores.userData.ahhw > 0L)
+            limit = NorenStores.userData.ahhw;
+          else if (NorenStores.userData.ahhx.ContainsKey(mwItem.Exchange))
+            limit = NorenStores.userData.ahhx[mwItem.Exchange];
           message = message + n.cor(-184058575) + limit.ToString(n.cor(-184303009)) + n.cor(-184064272);
         }
         message += n.cor(-184056913);
@@ -462,11 +462,11 @@ namespace SyvaDex.UFT_Stores
               // instead of adding an order. Example: 325 + 25 = 350.
               if (counterOrder != null)
               {
-                counterOrders[counterOrders.Count - 1].UserId = NorenStores.qws.LoggedInUser;
+                counterOrders[counterOrders.Count - 1].UserId = NorenStores.userData.LoggedInUser;
                 counterOrders[counterOrders.Count - 1].OrdSrc = n.cor(-184317505);
                 counterOrders[counterOrders.Count - 1].QtyToFill = UFT_Convertor.GetDisplayQty(sliceQty + remainingQty, mwItem.ScripInfo);
               }
-              orders[orders.Count - 1].UserId = NorenStores.qws.LoggedInUser;
+              orders[orders.Count - 1].UserId = NorenStores.userData.LoggedInUser;
               orders[orders.Count - 1].OrdSrc = n.cor(-184317505);
               orders[orders.Count - 1].QtyToFill = UFT_Convertor.GetDisplayQty(sliceQty + remainingQty, mwItem.ScripInfo);
             }
@@ -491,7 +491,7 @@ namespace SyvaDex.UFT_Stores
       bool hasCounterOrder)
     {
       // Stamped on the template order as well, although only the pieces in the lists are sent.
-      order.UserId = NorenStores.qws.LoggedInUser;
+      order.UserId = NorenStores.userData.LoggedInUser;
       order.OrdSrc = n.cor(-184317505);
       bool overridePriceType = false;
       // When the scrip's OptionType matches this constant, every piece sent below has its price
@@ -500,7 +500,7 @@ namespace SyvaDex.UFT_Stores
         overridePriceType = true;
       if (hasCounterOrder && counterOrder != null)
       {
-        counterOrder.UserId = NorenStores.qws.LoggedInUser;
+        counterOrder.UserId = NorenStores.userData.LoggedInUser;
         counterOrder.OrdSrc = n.cor(-184317505);
         if (alternateOrders)
         {
@@ -515,11 +515,11 @@ namespace SyvaDex.UFT_Stores
               orders[index].TransType = n.cor(-184309645);
               if (overridePriceType)
                 orders[index].PriceType = n.cor(-184312585);
-              NorenStores.qwe.PlaceNewOrder(orders[index], 12, string.Empty, mwItem.ScripInfo.InstrumentName);
+              NorenStores.norenBroker.PlaceNewOrder(orders[index], 12, string.Empty, mwItem.ScripInfo.InstrumentName);
               counterOrders[index].TransType = n.cor(-184309637);
               if (overridePriceType)
                 counterOrders[index].PriceType = n.cor(-184312585);
-              NorenStores.qwe.PlaceNewOrder(counterOrders[index], 12, string.Empty, mwItem.ScripInfo.InstrumentName);
+              NorenStores.norenBroker.PlaceNewOrder(counterOrders[index], 12, string.Empty, mwItem.ScripInfo.InstrumentName);
             }
           }
           else
@@ -529,11 +529,11 @@ namespace SyvaDex.UFT_Stores
               counterOrders[index].TransType = n.cor(-184309637);
               if (overridePriceType)
                 counterOrders[index].PriceType = n.cor(-184312585);
-              NorenStores.qwe.PlaceNewOrder(counterOrders[index], 12, string.Empty, mwItem.ScripInfo.InstrumentName);
+              NorenStores.norenBroker.PlaceNewOrder(counterOrders[index], 12, string.Empty, mwItem.ScripInfo.InstrumentName);
               orders[index].TransType = n.cor(-184309645);
               if (overridePriceType)
                 orders[index].PriceType = n.cor(-184312585);
-              NorenStores.qwe.PlaceNewOrder(orders[index], 12, string.Empty, mwItem.ScripInfo.InstrumentName);
+              NorenStores.norenBroker.PlaceNewOrder(orders[index], 12, string.Empty, mwItem.ScripInfo.InstrumentName);
             }
           }
         }
@@ -544,14 +544,14 @@ namespace SyvaDex.UFT_Stores
             placeOrderParams.TransType = n.cor(-184309645);
             if (overridePriceType)
               placeOrderParams.PriceType = n.cor(-184312585);
-            NorenStores.qwe.PlaceNewOrder(placeOrderParams, 12, string.Empty, mwItem.ScripInfo.InstrumentName);
+            NorenStores.norenBroker.PlaceNewOrder(placeOrderParams, 12, string.Empty, mwItem.ScripInfo.InstrumentName);
           }
           foreach (OmsProtos.PlaceOrderParams placeOrderParams in counterOrders)
           {
             placeOrderParams.TransType = n.cor(-184309637);
             if (overridePriceType)
               placeOrderParams.PriceType = n.cor(-184312585);
-            NorenStores.qwe.PlaceNewOrder(placeOrderParams, 12, string.Empty, mwItem.ScripInfo.InstrumentName);
+            NorenStores.norenBroker.PlaceNewOrder(placeOrderParams, 12, string.Empty, mwItem.ScripInfo.InstrumentName);
           }
         }
         else
@@ -561,14 +561,14 @@ namespace SyvaDex.UFT_Stores
             placeOrderParams.TransType = n.cor(-184309637);
             if (overridePriceType)
               placeOrderParams.PriceType = n.cor(-184312585);
-            NorenStores.qwe.PlaceNewOrder(placeOrderParams, 12, string.Empty, mwItem.ScripInfo.InstrumentName);
+            NorenStores.norenBroker.PlaceNewOrder(placeOrderParams, 12, string.Empty, mwItem.ScripInfo.InstrumentName);
           }
           foreach (OmsProtos.PlaceOrderParams placeOrderParams in orders)
           {
             placeOrderParams.TransType = n.cor(-184309645);
             if (overridePriceType)
               placeOrderParams.PriceType = n.cor(-184312585);
-            NorenStores.qwe.PlaceNewOrder(placeOrderParams, 12, string.Empty, mwItem.ScripInfo.InstrumentName);
+            NorenStores.norenBroker.PlaceNewOrder(placeOrderParams, 12, string.Empty, mwItem.ScripInfo.InstrumentName);
           }
         }
       }
@@ -580,7 +580,7 @@ namespace SyvaDex.UFT_Stores
           placeOrderParams.TransType = order.TransType;
           if (overridePriceType)
             placeOrderParams.PriceType = n.cor(-184312585);
-          NorenStores.qwe.PlaceNewOrder(placeOrderParams, 12, string.Empty, mwItem.ScripInfo.InstrumentName);
+          NorenStores.norenBroker.PlaceNewOrder(placeOrderParams, 12, string.Empty, mwItem.ScripInfo.InstrumentName);
         }
       }
     }
@@ -599,7 +599,7 @@ namespace SyvaDex.UFT_Stores
       newOrder.ExchSeg = order.ExchSeg;
       newOrder.PriceToFill = order.PriceToFill;
       newOrder.OrdDuration = order.OrdDuration;
-      newOrder.UserId = NorenStores.qws.LoggedInUser;
+      newOrder.UserId = NorenStores.userData.LoggedInUser;
       newOrder.OrdSrc = n.cor(-184317505);
       newOrder.QtyToFill = slice.QtyToFill;
       newOrder.PriceType = order.PriceType;
@@ -617,7 +617,7 @@ namespace SyvaDex.UFT_Stores
         newCounterOrder.ExchSeg = order.ExchSeg;
         newCounterOrder.PriceToFill = order.PriceToFill;
         newCounterOrder.OrdDuration = order.OrdDuration;
-        newCounterOrder.UserId = NorenStores.qws.LoggedInUser;
+        newCounterOrder.UserId = NorenStores.userData.LoggedInUser;
         newCounterOrder.OrdSrc = n.cor(-184317505);
         newCounterOrder.QtyToFill = slice.QtyToFill;
         newCounterOrder.PriceType = order.PriceType;

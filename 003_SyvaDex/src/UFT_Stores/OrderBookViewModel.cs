@@ -3,7 +3,6 @@ using DevExpress.Xpf.Docking;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Layout.Core;
 using MilaBex;
-using NorenBusiness;
 using SyreVex;
 using System;
 using System.Collections.Generic;
@@ -349,7 +348,7 @@ namespace SyvaDex.UFT_Stores
             // + "3" + caps_ord + " ?".
             asMsg = string.Format(BrineLor.PN_MSG_ALL_ORD_CAN + "{0}" + BrineLor.caps_ord + " ?", OrdersStore.GetInstance().Count);
             // Cancel-all is sent only on an explicit Yes. Any other result does nothing.
-            int iRes = UFT_Helper.ApplicationMessageBox(App.MainWin, BrineLor.caps_con, asMsg, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question);
+            int iRes = UFT_Helper.ApplicationMessageBox(App.MainWindow, BrineLor.caps_con, asMsg, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question);
             if (iRes == (int)NorenConstants.ResMessageBox.Yes)
             {
                 NorenStores.AppManager.CancelAllOrders();
@@ -386,7 +385,7 @@ namespace SyvaDex.UFT_Stores
             if (s == null)
             {
                 if (!bComOrd)
-                    UFT_Helper.ApplicationMessageBox(App.MainWin, BrineLor.CAPTION_Info, BrineLor.NoSel, NorenConstants.IconType.Information);
+                    UFT_Helper.ApplicationMessageBox(App.MainWindow, BrineLor.CAPTION_Info, BrineLor.NoSel, NorenConstants.IconType.Information);
                 return;
             }
             // Orders whose status does not allow modification stop here, before any entry view
@@ -543,7 +542,7 @@ namespace SyvaDex.UFT_Stores
             IList<GridRowInfo> dataRows = objOpenOrdBook.tableViewOpen.GetSelectedRows();
             if (dataRows == null || dataRows.Count == 0)
             {
-                UFT_Helper.ApplicationMessageBox(App.MainWin, BrineLor.CAPTION_Info, BrineLor.intro_mnOrdSel, NorenConstants.IconType.Information);
+                UFT_Helper.ApplicationMessageBox(App.MainWindow, BrineLor.CAPTION_Info, BrineLor.intro_mnOrdSel, NorenConstants.IconType.Information);
                 return;
             }
             foreach (GridRowInfo row in dataRows)
@@ -561,10 +560,10 @@ namespace SyvaDex.UFT_Stores
             {
                 if (dataRows.Count == 1)
                 {
-                    UFT_Helper.ApplicationMessageBox(App.MainWin, BrineLor.CAPTION_Info, reton, NorenConstants.IconType.Information);
+                    UFT_Helper.ApplicationMessageBox(App.MainWindow, BrineLor.CAPTION_Info, reton, NorenConstants.IconType.Information);
                     return;
                 }
-                UFT_Helper.ApplicationMessageBox(App.MainWin, BrineLor.CAPTION_Info, BrineLor.intro_mnValidOrd, NorenConstants.IconType.Information);
+                UFT_Helper.ApplicationMessageBox(App.MainWindow, BrineLor.CAPTION_Info, BrineLor.intro_mnValidOrd, NorenConstants.IconType.Information);
                 return;
             }
             // Confirmation is on by default and is skipped only when the setting is turned off.
@@ -574,7 +573,7 @@ namespace SyvaDex.UFT_Stores
                     order = BrineLor.CaptCanConOr + "' " + orders[0].OrderNum + " '?";
                 else
                     order = BrineLor.CaptCanConOrs1 + "(" + orders.Count + ")" + BrineLor.CaptCanConOrs2;
-                int resDisplay1 = UFT_Helper.ApplicationMessageBox(App.MainWin, BrineLor.CAPTION_Question, order, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, true);
+                int resDisplay1 = UFT_Helper.ApplicationMessageBox(App.MainWindow, BrineLor.CAPTION_Question, order, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, true);
                 if (resDisplay1 != (int)NorenConstants.ResMessageBox.Yes)
                     return;
             }
@@ -589,7 +588,7 @@ namespace SyvaDex.UFT_Stores
                 od.NorenOrdNum = UFT_Convertor.GetULongValue(orders[i].OrderNum);
                 od.OrdSrc = "OrdBook";
                 od.SrcUserId = NorenStores.SessData.LoggedInUser;
-                NorenStores.OrderBroker.CancelOrder(od, bMultiOrd, orders[i].Exchange);
+                NorenStores.norenBroker.CancelOrder(od, bMultiOrd, orders[i].Exchange);
             }
             UFT_Helper.EnqueWindowCloseDeque();
         }
@@ -615,10 +614,10 @@ namespace SyvaDex.UFT_Stores
         /// continues. If nothing sets them again during the tick, the status bar stays blank rather
         /// than showing stale figures.
         /// </summary>
-        public override void TimerElapsesEvent(object sender, EventArgs e)
+        public override void OnTimerReset(object sender, EventArgs e)
         {
             StatusBarReset();
-            base.TimerElapsesEvent(sender, e);
+            base.OnTimerReset(sender, e);
         }
         /// <summary>
         /// Totals are summed over the grid's VisibleItems, so they follow whatever filters are
@@ -627,7 +626,7 @@ namespace SyvaDex.UFT_Stores
         /// conversion, give buy 100/25,050.00, sell 40/10,020.00, net qty 60 and net value
         /// 15,030.00 times BookCurrency.
         /// </summary>
-        public override void OnTimerElapsedSubs(object sender, EventArgs e)
+        public override void OnTimerTick(object sender, EventArgs e)
         {
             if (objOpenOrdBook != null)
             {
@@ -680,7 +679,7 @@ namespace SyvaDex.UFT_Stores
                 long iNetQty = iBuyQty - iSellQty;
                 StatusBarNetQty = iNetQty.ToString(UFTConstants.ThousandSeparator);
             }
-            base.OnTimerElapsedSubs(sender, e);
+            base.OnTimerTick(sender, e);
         }
         public void OrderBookLayoutRestore()
         {
@@ -760,7 +759,7 @@ namespace SyvaDex.UFT_Stores
         {
             // Recalculates the totals immediately, then restarts the timer so the next automatic
             // pass comes a full interval later.
-            OnTimerElapsedSubs(null, null);
+            OnTimerTick(null, null);
             RestartTimer();
         }
         public void LayoutModeSwitch()

@@ -9,7 +9,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Threading;
-using SyvaDex.Helper_Files;
 
 namespace SyvaDex.UFT_Stores
 {
@@ -224,7 +223,7 @@ namespace SyvaDex.UFT_Stores
             foreach (string item2 in list)
             {
                 CancelOrderParams cancelOrderParams = new CancelOrderParams();
-                cancelOrderParams.NorenOrdNum = UFT_Convertor.GetULongValue.Invoke(item2);
+                cancelOrderParams.NorenOrdNum = UFT_Convertor.GetULongValue(item2);
                 cancelOrderParams.OrdSrc = string.Empty;
                 cancelOrderParams.SrcUserId = NorenStores.YYOms_Stores.LoggedInUser;
                 NorenStores.CancelOrderOperation.CancelOrder(cancelOrderParams, isMulipleOrders, string.Empty);

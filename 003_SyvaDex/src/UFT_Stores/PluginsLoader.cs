@@ -112,7 +112,7 @@ public sealed class PluginsLoader
                 catch (Exception inerr)
                 {
                     UFT_Helper.LogException(inerr);
-                    UFT_Helper.LogMessage(n.cor(-184057781) + Path.GetFileNameWithoutExtension(list[i]) + n.cor(-184057765), string.Empty);
+                    UFT_Helper.ShowLogMessage(n.cor(-184057781) + Path.GetFileNameWithoutExtension(list[i]) + n.cor(-184057765), string.Empty);
                     continue;
                 }
                 if (assemblyCatalog != null)
@@ -129,7 +129,7 @@ public sealed class PluginsLoader
                     catch (Exception inerr2)
                     {
                         UFT_Helper.LogException(inerr2);
-                        UFT_Helper.LogMessage(n.cor(-184057781) + Path.GetFileNameWithoutExtension(list[i]) + n.cor(-184057765), string.Empty);
+                        UFT_Helper.ShowLogMessage(n.cor(-184057781) + Path.GetFileNameWithoutExtension(list[i]) + n.cor(-184057765), string.Empty);
                         continue;
                     }
                     aggregateCatalog.Catalogs.Add(assemblyCatalog);
@@ -143,7 +143,7 @@ public sealed class PluginsLoader
         catch (Exception inerr3)
         {
             UFT_Helper.LogException(inerr3);
-            UFT_Helper.LogMessage(n.cor(-184057756), string.Empty, NorenConstants.LogMsgType.Normal);
+            UFT_Helper.ShowLogMessage(n.cor(-184057756), string.Empty, NorenConstants.LogMsgType.Normal);
         }
     }
 
@@ -165,48 +165,48 @@ public sealed class PluginsLoader
                 }
                 if (item.Value.PluggerRoleKey == n.cor(-184057853))
                 {
-                    if (!NorenStores.LoginInfo.AllowedFeatures.Contains(n.cor(-184356077)))
+                    if (!NorenStores.userData.AllowedFeatures.Contains(n.cor(-184356077)))
                     {
                         message = n.cor(-184057781) + item.Value.PluggerName + n.cor(-184057814);
-                        UFT_Helper.LogMessage(message, string.Empty);
+                        UFT_Helper.ShowLogMessage(message, string.Empty);
                     }
                 }
-                else if (!NorenStores.LoginInfo.AllowedPluginRoles.Contains(item.Value.PluggerRoleKey))
+                else if (!NorenStores.userData.AllowedPluginRoles.Contains(item.Value.PluggerRoleKey))
                 {
                     message = n.cor(-184057781) + item.Value.PluggerName + n.cor(-184476704);
-                    UFT_Helper.LogMessage(message, string.Empty);
+                    UFT_Helper.ShowLogMessage(message, string.Empty);
                 }
                 // Every rejection check runs only while message is still empty, so the first
                 // failing check decides the reason that is stored. Checks are in this order: role,
                 // module, version, schema, integration, name.
-                if (string.IsNullOrEmpty(message) && item.Value.PluggerRoleKey == n.cor(-184526486) && !NorenStores.LoginInfo.AllowedModules.Contains(n.cor(-184312051)))
+                if (string.IsNullOrEmpty(message) && item.Value.PluggerRoleKey == n.cor(-184526486) && !NorenStores.userData.AllowedModules.Contains(n.cor(-184312051)))
                 {
                     message = n.cor(-184057781) + item.Value.PluggerName + n.cor(-184057408);
-                    UFT_Helper.LogMessage(message, string.Empty);
+                    UFT_Helper.ShowLogMessage(message, string.Empty);
                 }
                 if (string.IsNullOrEmpty(message) && string.IsNullOrWhiteSpace(item.Value.PluginVersion))
                 {
                     message = n.cor(-184057781) + item.Value.PluggerName + n.cor(-184057369);
-                    UFT_Helper.LogMessage(message, string.Empty);
+                    UFT_Helper.ShowLogMessage(message, string.Empty);
                 }
                 // Only plugins built against schema 103 are accepted. Any other value is rejected,
                 // and the log line includes the version and build number.
                 if (string.IsNullOrEmpty(message) && item.Value.NPlugSchema != 103)
                 {
                     message = $"{n.cor(-184057781)}{item.Value.PluggerName}{n.cor(-184057458)}{item.Value.PluginVersion}{n.cor(-184388292)}{item.Value.PluginBuildNum}{n.cor(-184057447)}";
-                    UFT_Helper.LogMessage(message, string.Empty);
+                    UFT_Helper.ShowLogMessage(message, string.Empty);
                 }
                 // The integration check runs only when the plugin declares an ID. A plugin with a
                 // blank ID skips the whitelist entirely.
                 if (string.IsNullOrEmpty(message) && !string.IsNullOrWhiteSpace(item.Value.PluginIntegrationID) && !IsIntegrationAllowed(item.Value.PluggerName, item.Value.PluginIntegrationID))
                 {
                     message = $"{n.cor(-184057781)}{item.Value.PluggerName}{n.cor(-184057458)}{item.Value.PluginVersion}{n.cor(-184388292)}{item.Value.PluginBuildNum}{n.cor(-184057447)}";
-                    UFT_Helper.LogMessage(message, string.Empty);
+                    UFT_Helper.ShowLogMessage(message, string.Empty);
                 }
                 if (string.IsNullOrEmpty(message) && (item.Value.PluggerName == n.cor(-184073140) || item.Value.PluggerName == n.cor(-184073128)))
                 {
                     message = n.cor(-184057423);
-                    UFT_Helper.LogMessage(message, string.Empty);
+                    UFT_Helper.ShowLogMessage(message, string.Empty);
                 }
                 if (!string.IsNullOrWhiteSpace(message))
                 {
@@ -226,8 +226,8 @@ public sealed class PluginsLoader
                 item.Value.GetNorenApi = NorenStores.MarketApi;
                 item.Value.GetOrderApi = NorenStores.OrderApi;
                 item.Value.GetRequestApi = NorenStores.RequestApi;
-                item.Value.uftActions = NorenStores.UftActions;
-                item.Value.uftDb = NorenStores.UftDb;
+                item.Value.uftActions = NorenStores.uftActions;
+                item.Value.uftDb = NorenStores.uftDbOps;
                 if (!item.Value.HideInRibbon)
                 {
                     innerbarcmp = new BarButtonItem();
@@ -240,9 +240,9 @@ public sealed class PluginsLoader
                     }
                     innerbarcmp.ToolTip = item.Value.PluggerName;
                     innerbarcmp.ItemClick += this.OnPluginItemClick;
-                    if (!NorenStores.PluginButtons.ContainsKey(item.Value.PluggerName))
+                    if (!NorenStores.barButtonItems.ContainsKey(item.Value.PluggerName))
                     {
-                        NorenStores.PluginButtons.Add(item.Value.PluggerName, innerbarcmp);
+                        NorenStores.barButtonItems.Add(item.Value.PluggerName, innerbarcmp);
                     }
                 }
                 if (item.Value.LoadonLogin)
@@ -331,10 +331,10 @@ public sealed class PluginsLoader
                     catch (Exception inerr4)
                     {
                         UFT_Helper.LogException(inerr4);
-                        UFT_Helper.LogMessage(n.cor(-184057477) + item.Value.PluggerName, string.Empty, NorenConstants.LogMsgType.Normal);
+                        UFT_Helper.ShowLogMessage(n.cor(-184057477) + item.Value.PluggerName, string.Empty, NorenConstants.LogMsgType.Normal);
                     }
                 }
-                UFT_Helper.LogMessage($"{n.cor(-184057781)}{item.Value.PluggerName}{n.cor(-184057458)}{item.Value.PluginVersion}{n.cor(-184388292)}{item.Value.PluginBuildNum}{n.cor(-184057580)}", string.Empty, NorenConstants.LogMsgType.Normal);
+                UFT_Helper.ShowLogMessage($"{n.cor(-184057781)}{item.Value.PluggerName}{n.cor(-184057458)}{item.Value.PluginVersion}{n.cor(-184388292)}{item.Value.PluginBuildNum}{n.cor(-184057580)}", string.Empty, NorenConstants.LogMsgType.Normal);
                 // This list is what IsPluginLoaded searches, so a plugin counts as loaded only
                 // after it gets through every step above without an exception.
                 GetLiveLoadedPlugins().Add(new PluginInfo(item.Value.PluggerName, item.Value.PluginVersion, item.Value.PluginBuildNum));
@@ -342,7 +342,7 @@ public sealed class PluginsLoader
             catch (Exception inerr5)
             {
                 UFT_Helper.LogException(inerr5);
-                UFT_Helper.LogMessage(n.cor(-184057756), string.Empty, NorenConstants.LogMsgType.Normal);
+                UFT_Helper.ShowLogMessage(n.cor(-184057756), string.Empty, NorenConstants.LogMsgType.Normal);
             }
         }
     }
@@ -420,7 +420,7 @@ public sealed class PluginsLoader
                     catch (Exception inerr)
                     {
                         UFT_Helper.LogException(inerr);
-                        UFT_Helper.LogMessage(n.cor(-184056105) + Path.GetFileNameWithoutExtension(list[i]) + n.cor(-184057765), string.Empty);
+                        UFT_Helper.ShowLogMessage(n.cor(-184056105) + Path.GetFileNameWithoutExtension(list[i]) + n.cor(-184057765), string.Empty);
                         continue;
                     }
                     if (assemblyCatalog != null)
@@ -436,7 +436,7 @@ public sealed class PluginsLoader
                         catch (Exception inerr2)
                         {
                             UFT_Helper.LogException(inerr2);
-                            UFT_Helper.LogMessage(n.cor(-184056105) + Path.GetFileNameWithoutExtension(list[i]) + n.cor(-184057765), string.Empty);
+                            UFT_Helper.ShowLogMessage(n.cor(-184056105) + Path.GetFileNameWithoutExtension(list[i]) + n.cor(-184057765), string.Empty);
                             continue;
                         }
                         aggregateCatalog.Catalogs.Add(assemblyCatalog);
@@ -452,7 +452,7 @@ public sealed class PluginsLoader
         catch (Exception inerr3)
         {
             UFT_Helper.LogException(inerr3);
-            UFT_Helper.LogMessage(n.cor(-184056069), string.Empty, NorenConstants.LogMsgType.Normal);
+            UFT_Helper.ShowLogMessage(n.cor(-184056069), string.Empty, NorenConstants.LogMsgType.Normal);
         }
     }
 
@@ -516,7 +516,7 @@ public sealed class PluginsLoader
                         catch (Exception inerr)
                         {
                             UFT_Helper.LogException(inerr);
-                            UFT_Helper.LogMessage(n.cor(-184056165), string.Empty, NorenConstants.LogMsgType.Normal);
+                            UFT_Helper.ShowLogMessage(n.cor(-184056165), string.Empty, NorenConstants.LogMsgType.Normal);
                             continue;
                         }
                     }
@@ -567,13 +567,13 @@ public sealed class PluginsLoader
                         newPage.Groups.Add(pageGroup);
                         mainWindow.MainRibbon.Items.Add(newPage);
                     }
-                    UFT_Helper.LogMessage(n.cor(-184056140) + component.ComponentName + n.cor(-184057458) + component.Version + n.cor(-184056231), string.Empty, NorenConstants.LogMsgType.Normal);
+                    UFT_Helper.ShowLogMessage(n.cor(-184056140) + component.ComponentName + n.cor(-184057458) + component.Version + n.cor(-184056231), string.Empty, NorenConstants.LogMsgType.Normal);
                 }
             }
             catch (Exception inerr2)
             {
                 UFT_Helper.LogException(inerr2);
-                UFT_Helper.LogMessage(n.cor(-184056215), string.Empty, NorenConstants.LogMsgType.Normal);
+                UFT_Helper.ShowLogMessage(n.cor(-184056215), string.Empty, NorenConstants.LogMsgType.Normal);
             }
         }
     }

@@ -5,7 +5,6 @@ using DevExpress.Xpf.Grid.Themes;
 using MilaBex;
 using NorenExtension;
 using SyreVex;
-using NorenStoresExtension;
 using OmsProtos;
 using System;
 using System.Collections;
@@ -16,11 +15,8 @@ using System.Text;
 using System.Windows;
 using System.Windows.Media;
 using System.Windows.Threading;
-using FenvoFen;
-using FenvoFen.Windows;
-using SyvaDex.Helpers;
-using SyvaDex.Windows;
 using static MilaBex.NorenConstants;
+using SyvaDex.Windows;
 
 namespace SyvaDex.UFT_Stores
 {
@@ -405,7 +401,7 @@ namespace SyvaDex.UFT_Stores
         /// </summary>
         public static void UpdateColorSettings()
         {
-            SettingsItem resToken = UFT_SettingStore.GetSettingByKey(UFTConstants.PositionColorSettings, false);
+            SettingsItem resToken = UFT_SettingStore.GetSetting(UFTConstants.PositionColorSettings, false);
 
             if (resToken != null)
             {
@@ -1607,7 +1603,7 @@ namespace SyvaDex.UFT_Stores
             // is skipped and only the timer closes the batch.
             if (!IsSpeedMode)
             {
-                ValWatchViewModel_PropertyChanged(null, null);
+                OnTimerTick(null, null);
             }
 
             strPosCount = PositionsList.Count.ToString(DecimalFormatString);
@@ -2581,7 +2577,7 @@ namespace SyvaDex.UFT_Stores
 
             if (!IsSpeedMode)
             {
-                ValWatchViewModel_PropertyChanged(null, null);
+                OnTimerTick(null, null);
             }
 
             ReqBroker.SendGetDealerDCSPosition(new OnResponse(FillDealerDCSScript), reqNo);
@@ -2610,7 +2606,7 @@ namespace SyvaDex.UFT_Stores
 
             if (!IsSpeedMode)
             {
-                ValWatchViewModel_PropertyChanged(null, null);
+                OnTimerTick(null, null);
             }
 
             string posType = IsDaywisePos ? "DayPos" : "NetPos";
@@ -2688,7 +2684,7 @@ namespace SyvaDex.UFT_Stores
 
             if (!IsSpeedMode)
             {
-                ValWatchViewModel_PropertyChanged(null, null);
+                OnTimerTick(null, null);
             }
 
             string product = SelectedProduct;
@@ -3310,7 +3306,7 @@ namespace SyvaDex.UFT_Stores
 
         public void RefreshView()
         {
-            ValWatchViewModel_PropertyChanged(null, null);
+            OnTimerTick(null, null);
             ExtendViewInterval();
         }
 
@@ -3382,11 +3378,11 @@ namespace SyvaDex.UFT_Stores
 
         }
 
-        public override void fnRptExBtn_Click(object sender, EventArgs e)
+        public override void OnTimerReset(object sender, EventArgs e)
         {
             // The summary is cleared before the base handler runs.
             ClearSummary();
-            base.fnRptExBtn_Click(sender, e);
+            base.OnTimerReset(sender, e);
         }
 
         /// <summary>
@@ -3430,7 +3426,7 @@ namespace SyvaDex.UFT_Stores
         /// handler. Totals cover only the rows visible in the grid, so grid filters change them.
         /// Lot totals are added in brackets only when bToggleSwitch is set.
         /// </summary>
-        public override void ValWatchViewModel_PropertyChanged(object sender, EventArgs e)
+        public override void OnTimerTick(object sender, EventArgs e)
         {
             if (sender == null && PositionsList.IsLockUpdate)
             {
@@ -3501,7 +3497,7 @@ namespace SyvaDex.UFT_Stores
 
             if (sender != null)
             {
-                base.ValWatchViewModel_PropertyChanged(sender, e);
+                base.OnTimerTick(sender, e);
             }
         }
 

@@ -10,8 +10,6 @@ using DevExpress.Utils;
 using MilaBex;
 using SyreVex;
 using OmsProtos;
-using SyvaDex.UFT_PropGridView;
-using SyvaDex.UFT_PropGridViewModel;
 using static MilaBex.NorenConstants;
 
 namespace SyvaDex.UFT_Stores {

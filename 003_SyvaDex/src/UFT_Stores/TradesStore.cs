@@ -47,7 +47,7 @@ internal sealed class TradesStore
 	{
 		refreshTimer = new DispatcherTimer();
 		refreshTimer.Tick += OnRefreshTimerTick;
-		if (UFTConfig.aauj)
+		if (UFTConfig.SlowRefresh)
 		{
 			refreshTimer.Interval = TimeSpan.FromMilliseconds(1500.0);
 		}
@@ -65,7 +65,7 @@ internal sealed class TradesStore
 
 	internal void OnTradeUpdate(SafBroadcastParams trade, bool isLive)
 	{
-		if (!NorenStores.qws.ajcy(trade.ExchSeg))
+		if (!NorenStores.userData.ajcy(trade.ExchSeg))
 		{
 			return;
 		}
@@ -94,7 +94,7 @@ internal sealed class TradesStore
 			// known fills never do.
 			if (isLive && NotifyNewTrades)
 			{
-				NorenStores.rdk?.aags(value);
+				NorenStores.traderTickerBarViewModel?.aags(value);
 			}
 		}
 		// Runs for new and existing fills alike; AddOrderFill ignores a repeat fill id within the
@@ -110,7 +110,7 @@ internal sealed class TradesStore
 		}
 		// The counter grows by the requested count before processing, so it counts fills even if
 		// the list holds fewer and indexing throws.
-		NorenStores.qwp.vxr += count;
+		NorenStores.reconHelper.vxr += count;
 		for (int i = 0; i < count; i++)
 		{
 			OnTradeUpdate(trades[i], isLive: false);
@@ -142,57 +142,57 @@ internal sealed class TradesStore
 			// other fills are always forwarded.
 			if (fillBroadcastParams.AcctId == CNTOrdersStore.aigl())
 			{
-				NorenStores.qwf.OnGetCNTTradeUpdate(fillBroadcastParams, null);
-				switch (NorenStores.qws.UserPrivilege)
+				NorenStores.NorenUFT_Handler.OnGetCNTTradeUpdate(fillBroadcastParams, null);
+				switch (NorenStores.userData.UserPrivilege)
 				{
 				case UserPrev.Broker:
 				case UserPrev.SuperUser:
-					NorenStores.qwz.agks(fillBroadcastParams);
+					NorenStores.tradeStore.agks(fillBroadcastParams);
 					break;
 				// Branch heads see only fills of their broker id, region heads only their region,
 				// regular users only their own.
 				case UserPrev.BranchHead:
-					if (fillBroadcastParams.BrokerId == NorenStores.qws.ahjm())
+					if (fillBroadcastParams.BrokerId == NorenStores.userData.ahjm())
 					{
-						NorenStores.qwz.agks(fillBroadcastParams);
+						NorenStores.tradeStore.agks(fillBroadcastParams);
 					}
 					break;
 				case UserPrev.RegionHead:
-					if (fillBroadcastParams.Region == NorenStores.qws.Region)
+					if (fillBroadcastParams.Region == NorenStores.userData.Region)
 					{
-						NorenStores.qwz.agks(fillBroadcastParams);
+						NorenStores.tradeStore.agks(fillBroadcastParams);
 					}
 					break;
 				case UserPrev.RegularUser:
-					if (fillBroadcastParams.UserId == NorenStores.qws.LoggedInUser)
+					if (fillBroadcastParams.UserId == NorenStores.userData.LoggedInUser)
 					{
-						NorenStores.qwz.agks(fillBroadcastParams);
+						NorenStores.tradeStore.agks(fillBroadcastParams);
 					}
 					break;
 				}
 			}
 			else
 			{
-				NorenStores.qwz.agks(fillBroadcastParams);
+				NorenStores.tradeStore.agks(fillBroadcastParams);
 			}
 		}
 	}
 
 	public void OnTradesLoaded(byte[]? data)
 	{
-		if (NorenStores.qyf.FillBookList != null)
+		if (NorenStores.fillsBookViewModel.FillBookList != null)
 		{
-			UFT_Helper.acma($"{"Trades point: "}{NorenStores.qyf.FillBookList.Count}", string.Empty, LogMsgType.Info);
+			UFT_Helper.acma($"{"Trades point: "}{NorenStores.fillsBookViewModel.FillBookList.Count}", string.Empty, LogMsgType.Info);
 			SortTrades();
 		}
-		if (NorenStores.rdw == AppStatus.Ready)
+		if (NorenStores.AppStatus == AppStatus.Ready)
 		{
-			NorenStores.qwo.phk("BrokerCTS");
+			NorenStores.loginHelper.ProgressDisplay("BrokerCTS");
 			return;
 		}
-		if (NorenStores.rdw == AppStatus.Active)
+		if (NorenStores.AppStatus == AppStatus.Active)
 		{
-			NorenStores.qwp.vxw("BrokerCTS");
+			NorenStores.reconHelper.vxw("BrokerCTS");
 		}
 	}
 

@@ -1,7 +1,6 @@
 using DevExpress.Mvvm;
 using MilaBex;
 using SyreVex;
-using MsgQManager.MicroservicesIntegration;
 using ProtoBuf;
 using System;
 using System.Collections.Concurrent;

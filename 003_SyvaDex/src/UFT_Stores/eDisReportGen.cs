@@ -7,10 +7,10 @@ using MilaBex;
 using SyreVex;
 using OmsProtos;
 using ProtoBuf;
-using UserPrev = NorenApi.NorenConstants.UserPrev;
-using IconType = NorenApi.NorenConstants.IconType;
-using LogMsgType = NorenApi.NorenConstants.LogMsgType;
-using MsgBoxButtons = NorenApi.NorenConstants.MsgBoxButtons;
+using UserPrev = MilaBex.NorenConstants.UserPrev;
+using IconType = MilaBex.NorenConstants.IconType;
+using LogMsgType = MilaBex.NorenConstants.LogMsgType;
+using MsgBoxButtons = MilaBex.NorenConstants.MsgBoxButtons;
 
 namespace SyvaDex.UFT_Stores
 {
@@ -212,7 +212,7 @@ namespace SyvaDex.UFT_Stores
 
         public static void GenerateEdisReport (object uploadFormat)
         {
-            if (NorenStores.qws.UserPrivilege != UserPrev.Admin && NorenStores.qws.UserPrivilege != UserPrev.Manager)
+            if (NorenStores.userData.UserPrivilege != UserPrev.Admin && NorenStores.userData.UserPrivilege != UserPrev.Manager)
             {
                 UFT_Helper.acma (null, n.cor(-184319985), n.cor(-184050413), IconType.Error);
                 return;
@@ -229,12 +229,12 @@ namespace SyvaDex.UFT_Stores
             nsdlUpload = false;
             mfFile = false;
             mfUpload = false;
-            NorenStores.qwg.GeteDISReport (OnReportResponse, requestId.ToString());
+            NorenStores.reqBroker.GeteDISReport (OnReportResponse, requestId.ToString());
         }
 
         public static void GenerateEdisFileReport ()
         {
-            if (NorenStores.qws.UserPrivilege != UserPrev.Admin && NorenStores.qws.UserPrivilege != UserPrev.Manager)
+            if (NorenStores.userData.UserPrivilege != UserPrev.Admin && NorenStores.userData.UserPrivilege != UserPrev.Manager)
             {
                 UFT_Helper.acma (null, n.cor(-184319985), n.cor(-184050413), IconType.Error);
                 return;
@@ -248,12 +248,12 @@ namespace SyvaDex.UFT_Stores
             nsdlUpload = false;
             mfFile = false;
             mfUpload = false;
-            NorenStores.qwg.GeteDISReport (OnReportResponse, requestId.ToString());
+            NorenStores.reqBroker.GeteDISReport (OnReportResponse, requestId.ToString());
         }
 
         public static void GenerateNsdlReport ()
         {
-            if (NorenStores.qws.UserPrivilege != UserPrev.Admin && NorenStores.qws.UserPrivilege != UserPrev.Manager)
+            if (NorenStores.userData.UserPrivilege != UserPrev.Admin && NorenStores.userData.UserPrivilege != UserPrev.Manager)
             {
                 UFT_Helper.acma (null, n.cor(-184319985), n.cor(-184050413), IconType.Error);
                 return;
@@ -269,12 +269,12 @@ namespace SyvaDex.UFT_Stores
             mfUpload = false;
             // The NSDL request uses its own broker call but the shared handler, which picks the
             // NSDL export from nsdlUpload.
-            NorenStores.qwg.GeteDISReportinNSDL (OnReportResponse, requestId.ToString());
+            NorenStores.reqBroker.GeteDISReportinNSDL (OnReportResponse, requestId.ToString());
         }
 
         public static void GenerateMfFileReport ()
         {
-            if (NorenStores.qws.UserPrivilege != UserPrev.Admin && NorenStores.qws.UserPrivilege != UserPrev.Manager)
+            if (NorenStores.userData.UserPrivilege != UserPrev.Admin && NorenStores.userData.UserPrivilege != UserPrev.Manager)
             {
                 UFT_Helper.acma (null, n.cor(-184319985), n.cor(-184050413), IconType.Error);
                 return;
@@ -288,12 +288,12 @@ namespace SyvaDex.UFT_Stores
             cdslUpload = false;
             mfFile = true;
             mfUpload = false;
-            NorenStores.qwg.GeteDISReportMF (OnReportResponse, requestId.ToString());
+            NorenStores.reqBroker.GeteDISReportMF (OnReportResponse, requestId.ToString());
         }
 
         public static void GenerateMfUploadReport ()
         {
-            if (NorenStores.qws.UserPrivilege != UserPrev.Admin && NorenStores.qws.UserPrivilege != UserPrev.Manager)
+            if (NorenStores.userData.UserPrivilege != UserPrev.Admin && NorenStores.userData.UserPrivilege != UserPrev.Manager)
             {
                 UFT_Helper.acma (null, n.cor(-184319985), n.cor(-184050413), IconType.Error);
                 return;
@@ -309,12 +309,12 @@ namespace SyvaDex.UFT_Stores
             mfUpload = true;
             // Same broker call as the MF file report; only the mfUpload flag makes the handler
             // write the upload format instead.
-            NorenStores.qwg.GeteDISReportMF (OnReportResponse, requestId.ToString());
+            NorenStores.reqBroker.GeteDISReportMF (OnReportResponse, requestId.ToString());
         }
 
         public static void GenerateMfReport ()
         {
-            if (NorenStores.qws.UserPrivilege != UserPrev.Admin && NorenStores.qws.UserPrivilege != UserPrev.Manager)
+            if (NorenStores.userData.UserPrivilege != UserPrev.Admin && NorenStores.userData.UserPrivilege != UserPrev.Manager)
             {
                 UFT_Helper.acma (null, n.cor(-184319985), n.cor(-184050413), IconType.Error);
                 return;
@@ -325,7 +325,7 @@ namespace SyvaDex.UFT_Stores
             secondaryItems.Clear();
             // This path uses its own handler, which always writes the summary and ignores the
             // export flags, so the flags are left as the previous request set them.
-            NorenStores.qwg.GeteDISReportMF (OnMfReportResponse, requestId.ToString());
+            NorenStores.reqBroker.GeteDISReportMF (OnMfReportResponse, requestId.ToString());
         }
 
         private static void OnMfReportResponse (IExtensible message, bool isComplete, byte[] header, byte[] payload)
@@ -486,7 +486,7 @@ namespace SyvaDex.UFT_Stores
             }
             catch (Exception ex)
             {
-                UFT_Helper.acmb(ex);
+                UFT_Helper.LogException(ex);
             }
         }
 
@@ -998,7 +998,7 @@ namespace SyvaDex.UFT_Stores
             {
                 // Write or open failures are handed to the shared exception handler instead of
                 // propagating to the dispatcher.
-                UFT_Helper.acmb(ex);
+                UFT_Helper.LogException(ex);
             }
         }
 
@@ -1029,7 +1029,7 @@ namespace SyvaDex.UFT_Stores
             }
             catch (Exception ex)
             {
-                UFT_Helper.acmb(ex);
+                UFT_Helper.LogException(ex);
             }
         }
     }

@@ -12,7 +12,7 @@ namespace SyvaDex.UFT_Windows
     public sealed partial class NotificationWin : UFT_DockWindow
     {
         /// <summary>
-        /// The data context is NorenStores.rbi, not this field.
+        /// The data context is NorenStores.notificationWinViewModel, not this field.
         /// </summary>
         public NotificationWinViewModel objNotifyStore;
 

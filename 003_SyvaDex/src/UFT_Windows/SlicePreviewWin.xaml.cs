@@ -8,10 +8,6 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using SyvaDex.UFT_Stores;
-using SyvaDex.UFT_Windows.UserControls;
-using UFT_DashBoard.UFT_DataModels;
-using UFT_DataModels;
-using UFT_PriceList;
 
 namespace SyvaDex.UFT_Windows
 {

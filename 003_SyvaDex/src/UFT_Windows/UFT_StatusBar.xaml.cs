@@ -6,7 +6,6 @@ using System.Windows.Media;
 using System.Windows.Threading;
 using DevExpress.Xpf.Grid;
 using SyreVex;
-using SyreVex.UFT_Themes;
 
 namespace SyvaDex.UFT_Windows
 {
@@ -18,13 +17,13 @@ namespace SyvaDex.UFT_Windows
         public UFT_StatusBar()
         {
             InitializeComponent();
-            status_bar_view_model = NorenStores.rah;
+            status_bar_view_model = NorenStores.statusBarViewModel;
             DataContext = status_bar_view_model;
             status_timer = new DispatcherTimer();
             status_timer.Interval = TimeSpan.FromMilliseconds(1000.0);
             status_timer.Tick += Timer_OnTick;
             status_timer.Start();
-            ((Control)StatusLogTextBox).FontFamily = new FontFamily(NorenStores.qwq.yau(UFTConstants.aayc, n.cor(-184369219)));
+            ((Control)StatusLogTextBox).FontFamily = new FontFamily(NorenStores.settingsStore.GetValue(UFTConstants.aayc, n.cor(-184369219)));
         }
         
         ~UFT_StatusBar()
@@ -65,7 +64,7 @@ namespace SyvaDex.UFT_Windows
         
         private void StatusLogTextBox_OnMouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
-            NorenStores.qwk.OpenLogs(n.cor(-184480144), null);
+            NorenStores.uft_GCommands.OpenLogs(n.cor(-184480144), null);
         }
     }
 }

@@ -1,5 +1,5 @@
 using System;
-using SyvaDex.CALVERIX_Stores;
+using SyvaDex.UFT_Stores;
 namespace SyvaDex.CALVERIX_Windows.Risk_Red.ViewModel
 {
     /// <summary>

@@ -204,7 +204,7 @@ namespace SyvaDex.UFT_Windows.Risk_Red.ViewModel
 
         private void GotResponseInternal(IExtensible publication, bool isScripStatus, byte[]? extraVals)
         {
-            if (UFT_Exit.IsExiting)
+            if (UFT_Exit.closing)
             {
                 return;
             }

@@ -1,0 +1,55 @@
+// Stand-in for the program's hidden strings (the obfuscator's string table behind n.cor, x.cor, i.cor,
+// StringPool.Get/Text, StringTable.Get, Localizer.cor, ObfuscatedStrings.Get, m.c, App.ria and IN).
+// It decodes nothing and holds no text: each id gives an opaque placeholder made from the id, so that
+// distinct ids stay distinct. The real strings are unknown.
+
+namespace SyvaDex
+{
+    /// <summary>The one implementation: an opaque placeholder per id.</summary>
+    public class n
+    {
+        public static string cor(int id)
+        {
+            return "#" + id.ToString(System.Globalization.CultureInfo.InvariantCulture);
+        }
+    }
+
+    /// <summary>Reached as <c>using n = SyvaDex.i;</c>.</summary>
+    public sealed class i : n
+    {
+    }
+
+    /// <summary>Reached as <c>m.c(id)</c>.</summary>
+    public static class m
+    {
+        public static string c(int id) => n.cor(id);
+    }
+
+    public static class StringPool
+    {
+        public static string Get(int id) => n.cor(id);
+
+        public static string Text(int id) => n.cor(id);
+    }
+
+    public static class StringTable
+    {
+        public static string Get(int id) => n.cor(id);
+    }
+
+    public static class Localizer
+    {
+        public static string cor(int id) => n.cor(id);
+    }
+
+    public static class ObfuscatedStrings
+    {
+        public static string Get(int id) => n.cor(id);
+    }
+
+    /// <summary>Reached as <c>App.ria(id)</c>.</summary>
+    public sealed partial class App
+    {
+        public static string ria(int id) => n.cor(id);
+    }
+}
