@@ -4,8 +4,6 @@ using System.Net.Sockets;
 using CozyMQFramework;
 using System.Xml.Serialization;
 using System.Net.NetworkInformation;
-using CozyMQSpace.CozyMath.Utils;
-using CozyMQSpace.CozyMath.OptionsPricing;
 using System.Resources;
 using CozyMQSpace.Core.Utils;
 using MilaBex;
@@ -15,9 +13,8 @@ using System.IO.Compression;
 using ProtoBuf;
 using System.Runtime.InteropServices;
 using OmsProtos;
-using NorenBLUHelper;
 using NorenBluApi;
-using NorenConstants = NorenBLUHelper.NorenConstants;
+using NorenConstants = NorenBluApi.NorenBluConstants;
 
 
 namespace NorenBluApi
@@ -34,6 +31,9 @@ namespace NorenBluApi
         public BluOrdBroker()
         { }
 
+        // The NorenBluApiMain built most recently; its m_NorenApiMain and On*Inst handlers serve every call here.
+        static NorenBluApiMain NorenApiBLU => BluApiHolder.Current;
+
         # region EXCHANGE_SUBSCRIBE_APIS
         /// <summary>
         /// Subscribes to Blu_Notification with a fixed five-part key: "user," followed by srcUserId
@@ -42,9 +42,9 @@ namespace NorenBluApi
         /// NorenApi_AddSubscription is not reflected in the result.
         /// </summary>
         public static bool AddBluSubscription() {
-            NorenBluApi.NorenApiBLU.m_NorenApiMain.NorenApi_AddSubscription("Blu_Notification", NorenApiBLU.m_NorenApiMain._order_endpoint, new string [5]{"user,",NorenApiBLU.m_NorenApiMain.srcUserId,
+            NorenApiBLU.m_NorenApiMain.NorenApi_AddSubscription("Blu_Notification", NorenApiBLU.m_NorenApiMain._order_endpoint, new string [5]{"user,",NorenApiBLU.m_NorenApiMain.srcUserId,
                 NorenApiBLU.m_NorenApiMain.srcUserId,NorenApiBLU.m_NorenApiMain.srcUserId,NorenApiBLU.m_NorenApiMain.srcUserId},
-                new OmsBLUSubClbck<OmsProtos.BluBroadcastParams>(NorenApiBLU.OnBluUpatesInst));
+                new NorenApiSubscription<OmsProtos.BluBroadcastParams>(NorenApiBLU.OnBluUpatesInst));
 
             return true;
         }
@@ -55,8 +55,8 @@ namespace NorenBluApi
         /// </summary>
         public static bool AddBluLinkingSub()
         {
-            NorenBluApi.NorenApiBLU.m_NorenApiMain.NorenApi_AddSubscription("Blu_Linking", NorenApiBLU.m_NorenApiMain._order_endpoint, new string[1] { "user" },
-                new OmsBLUSubClbck<OmsProtos.BluLinkOrdnum>(NorenApiBLU.OnBluLinkUpdate));
+            NorenApiBLU.m_NorenApiMain.NorenApi_AddSubscription("Blu_Linking", NorenApiBLU.m_NorenApiMain._order_endpoint, new string[1] { "user" },
+                new NorenApiSubscription<OmsProtos.BluLinkOrdnum>(NorenApiBLU.OnBluLinkUpdate));
             return true;
         }
 
@@ -67,8 +67,8 @@ namespace NorenBluApi
         /// </summary>
         public static bool AddBluUnLinkingSub()
         {
-            NorenBluApi.NorenApiBLU.m_NorenApiMain.NorenApi_AddSubscription("Blu_UnLinking", NorenApiBLU.m_NorenApiMain._order_endpoint, new string[1] { "user" },
-                new OmsBLUSubClbck<OmsProtos.BluLinkOrdnum>(NorenApiBLU.OnBluUnlinkUpdate));
+            NorenApiBLU.m_NorenApiMain.NorenApi_AddSubscription("Blu_UnLinking", NorenApiBLU.m_NorenApiMain._order_endpoint, new string[1] { "user" },
+                new NorenApiSubscription<OmsProtos.BluLinkOrdnum>(NorenApiBLU.OnBluUnlinkUpdate));
             return true;
         }
 
@@ -117,8 +117,8 @@ namespace NorenBluApi
             }
              // Uses the same subscription name and callback as AddBluSubscription, so both paths
              // deliver BluBroadcastParams to OnBluUpatesInst.
-             NorenBluApi.NorenApiBLU.m_NorenApiMain.NorenApi_AddSubscription("Blu_Notification", NorenApiBLU.m_NorenApiMain._order_endpoint, strSubString,
-            new OmsBLUSubClbck<OmsProtos.BluBroadcastParams>(NorenApiBLU.OnBluUpatesInst));
+             NorenApiBLU.m_NorenApiMain.NorenApi_AddSubscription("Blu_Notification", NorenApiBLU.m_NorenApiMain._order_endpoint, strSubString,
+            new NorenApiSubscription<OmsProtos.BluBroadcastParams>(NorenApiBLU.OnBluUpatesInst));
 
             return true;
         }
@@ -147,8 +147,8 @@ namespace NorenBluApi
             // This guard makes the method a no-op for privilege levels not listed above.
             if (strSubString != null)
             {
-                NorenBluApi.NorenApiBLU.m_NorenApiMain.NorenApi_AddSubscription("Blu_WebLogin", NorenApiBLU.m_NorenApiMain._order_endpoint, strSubString,
-                    new OmsBLUSubClbck<OmsProtos.BluBroadcastParams>(NorenApiBLU.OnBluUpatesInst));
+                NorenApiBLU.m_NorenApiMain.NorenApi_AddSubscription("Blu_WebLogin", NorenApiBLU.m_NorenApiMain._order_endpoint, strSubString,
+                    new NorenApiSubscription<OmsProtos.BluBroadcastParams>(NorenApiBLU.OnBluUpatesInst));
             }
             return true;
         }
@@ -159,8 +159,8 @@ namespace NorenBluApi
         public static bool AddBluFixRejSubscription()
         {
             string UserDN = NorenApiBLU.m_NorenApiMain.srcUserId;
-            NorenBluApi.NorenApiBLU.m_NorenApiMain.NorenApi_AddSubscription("Blu_FixReject", NorenApiBLU.m_NorenApiMain._order_endpoint, new string[2]{"user",UserDN},
-                new OmsBLUSubClbck<OmsProtos.FixRejectionParams>(NorenApiBLU.OnBluFixRejUpdateInst));
+            NorenApiBLU.m_NorenApiMain.NorenApi_AddSubscription("Blu_FixReject", NorenApiBLU.m_NorenApiMain._order_endpoint, new string[2]{"user",UserDN},
+                new NorenApiSubscription<OmsProtos.FixRejectionParams>(NorenApiBLU.OnBluFixRejUpdateInst));
             return true;
         }
         
@@ -202,8 +202,8 @@ namespace NorenBluApi
                         NorenApiBLU.m_NorenApiMain.srcUserId};
                     break;
             }
-            NorenBluApi.NorenApiBLU.m_NorenApiMain.NorenApi_AddSubscription("Blu_FixReject", NorenApiBLU.m_NorenApiMain._order_endpoint, strSubString,
-                new OmsBLUSubClbck<OmsProtos.FixRejectionParams>(NorenApiBLU.OnBluFixRejUpdateInst));
+            NorenApiBLU.m_NorenApiMain.NorenApi_AddSubscription("Blu_FixReject", NorenApiBLU.m_NorenApiMain._order_endpoint, strSubString,
+                new NorenApiSubscription<OmsProtos.FixRejectionParams>(NorenApiBLU.OnBluFixRejUpdateInst));
             return true;
         }
 
@@ -218,8 +218,8 @@ namespace NorenBluApi
             string[] strSubString = new string[4] { MilaBex.NorenConstants.s_SUBNAME_USER, NorenApiBLU.m_NorenApiMain.srcUserId,
                         NorenApiBLU.m_NorenApiMain.srcUserId,BasketOrdId};
 
-            NorenBluApi.NorenApiBLU.m_NorenApiMain.NorenApi_AddSubscription(strBasketOrderId, NorenApiBLU.m_NorenApiMain._order_endpoint, strSubString,
-                new OmsBLUSubClbck<OmsProtos.BluBroadcastParams>(NorenApiBLU.OnBluUpatesInst));
+            NorenApiBLU.m_NorenApiMain.NorenApi_AddSubscription(strBasketOrderId, NorenApiBLU.m_NorenApiMain._order_endpoint, strSubString,
+                new NorenApiSubscription<OmsProtos.BluBroadcastParams>(NorenApiBLU.OnBluUpatesInst));
             return true;
         }
 
@@ -233,7 +233,7 @@ namespace NorenBluApi
             string strBasketOrderId = "Blu_Grab_";
             string[] strSubString = new string[4] { MilaBex.NorenConstants.s_SUBNAME_USER, NorenApiBLU.m_NorenApiMain.srcUserId,
                         NorenApiBLU.m_NorenApiMain.srcUserId, BasketOrdId };
-            NorenBluApi.NorenApiBLU.m_NorenApiMain.NorenApi_RemoveSubscription(strBasketOrderId, NorenApiBLU.m_NorenApiMain._order_endpoint, strSubString, true);
+            NorenApiBLU.m_NorenApiMain.NorenApi_RemoveSubscription(strBasketOrderId, NorenApiBLU.m_NorenApiMain._order_endpoint, strSubString, true);
             return true;
         }
 
@@ -255,7 +255,7 @@ namespace NorenBluApi
             // a fast reply already has a handler waiting. Keep that order when adding new
             // requests.
             NorenApiBLU.m_NorenApiMain.RegisterRequest(NorenConstants.REQ_BLUBASKDWLD,
-                new OmsBLURspClbck<OmsProtos.BasketOrderParams>(PendingBasket),
+                new NorenApiResponse<OmsProtos.BasketOrderParams>(PendingBasket),
                 NorenApiBLU.m_NorenApiMain._order_endpoint);
          
             oBasketParam.BasketOwnerUserId = sBasketowner;
@@ -278,7 +278,7 @@ namespace NorenBluApi
             // Registers under the same REQ_BLUBASKDWLD type as BluGetPendingAssignBakset. The two
             // differ only in the message text, which here has the basket id appended.
             NorenApiBLU.m_NorenApiMain.RegisterRequest(NorenConstants.REQ_BLUBASKDWLD,
-               new OmsBLURspClbck<OmsProtos.BasketOrderParams>(RefreshPendingBlu),
+               new NorenApiResponse<OmsProtos.BasketOrderParams>(RefreshPendingBlu),
                NorenApiBLU.m_NorenApiMain._order_endpoint);
 
 
@@ -297,7 +297,7 @@ namespace NorenBluApi
               OmsProtos.BasketOrderParams oBasketParam=new OmsProtos.BasketOrderParams() ;
 
             NorenApiBLU.m_NorenApiMain.RegisterRequest(NorenConstants.REQ_BLULINEDWLD,
-                new OmsBLURspClbck<OmsProtos.BasketOrderParams>(PendingBasketLine),
+                new NorenApiResponse<OmsProtos.BasketOrderParams>(PendingBasketLine),
                 NorenApiBLU.m_NorenApiMain._order_endpoint);
                      
             oBasketParam.LineOwnerUserId = sLineOwner;
@@ -321,7 +321,7 @@ namespace NorenBluApi
            OmsProtos.BasketOrderParams oBasketParam=new OmsProtos.BasketOrderParams() ;
 
             NorenApiBLU.m_NorenApiMain.RegisterRequest(NorenConstants.REQ_BLUSUBLINEDWLD,
-                new OmsBLURspClbck<OmsProtos.BasketOrderParams>(PendingSubLine),
+                new NorenApiResponse<OmsProtos.BasketOrderParams>(PendingSubLine),
                 NorenApiBLU.m_NorenApiMain._order_endpoint);
  
             oBasketParam.SubLineOwnerUserId = sSubLineOwner;
@@ -340,7 +340,7 @@ namespace NorenBluApi
         public static bool BluCreateBasket(OnResponse OnCreateBasket, OmsProtos.BasketOrderParams BasketorderParams, byte[] Echoback,string Msg ="Create Blu")
         {
             NorenApiBLU.m_NorenApiMain.RegisterRequest(NorenConstants.REQ_BLUBASKCREAT,
-              new OmsBLURspClbck<OmsProtos.BasketOrderAck>(OnCreateBasket),
+              new NorenApiResponse<OmsProtos.BasketOrderAck>(OnCreateBasket),
                 NorenApiBLU.m_NorenApiMain._order_endpoint);
 
             byte[] bpBasketorderParams = UFT_Convertor.ProtoSerialize<OmsProtos.BasketOrderParams>(BasketorderParams);
@@ -372,7 +372,7 @@ namespace NorenBluApi
         public static bool BluCancelBasket(OnResponse CancelBasket, OmsProtos.BasketOrderParams BasketorderParams)
         {
             NorenApiBLU.m_NorenApiMain.RegisterRequest(NorenConstants.REQ_BLUBASKCANCEL,
-               new OmsBLURspClbck<OmsProtos.BasketOrderAck>(CancelBasket),
+               new NorenApiResponse<OmsProtos.BasketOrderAck>(CancelBasket),
                 NorenApiBLU.m_NorenApiMain._order_endpoint);
 
             byte[] bpBasketorderParams = UFT_Convertor.ProtoSerialize<OmsProtos.BasketOrderParams>(BasketorderParams);
@@ -389,7 +389,7 @@ namespace NorenBluApi
         public static bool BluModifyBasket(OnResponse ModifyBasketResponse, OmsProtos.BasketOrderParams BasketorderParams, string strMsg = "Modify Blu")
         {
             NorenApiBLU.m_NorenApiMain.RegisterRequest(NorenConstants.REQ_BLUBASKMODIFY,
-               new OmsBLURspClbck<OmsProtos.BasketOrderAck>(ModifyBasketResponse),
+               new NorenApiResponse<OmsProtos.BasketOrderAck>(ModifyBasketResponse),
                 NorenApiBLU.m_NorenApiMain._order_endpoint);
 
             byte[] bpBasketorderParams = UFT_Convertor.ProtoSerialize<OmsProtos.BasketOrderParams>(BasketorderParams);
@@ -406,7 +406,7 @@ namespace NorenBluApi
         public static bool BluModifyBasketAssignedUser(OnResponse OnModifyUser, OmsProtos.BasketOrderParams BasketorderParams)
         {
             NorenApiBLU.m_NorenApiMain.RegisterRequest(NorenConstants.REQ_BLUBASKMODIFYUSER,
-               new OmsBLURspClbck<OmsProtos.BasketOrderAck>(OnModifyUser),
+               new NorenApiResponse<OmsProtos.BasketOrderAck>(OnModifyUser),
                 NorenApiBLU.m_NorenApiMain._order_endpoint);
 
             byte[] bpBasketorderParams = UFT_Convertor.ProtoSerialize<OmsProtos.BasketOrderParams>(BasketorderParams);
@@ -420,7 +420,7 @@ namespace NorenBluApi
         public static bool BluModifyBasketLineAssignedUser(OnResponse OnModifyLineUser, OmsProtos.BasketOrderParams BasketorderParams)
         {
             NorenApiBLU.m_NorenApiMain.RegisterRequest(NorenConstants.REQ_BLULINEMODIFYUSER,
-               new OmsBLURspClbck<OmsProtos.BasketOrderAck>(OnModifyLineUser),
+               new NorenApiResponse<OmsProtos.BasketOrderAck>(OnModifyLineUser),
                 NorenApiBLU.m_NorenApiMain._order_endpoint);
 
             byte[] bpBasketorderParams = UFT_Convertor.ProtoSerialize<OmsProtos.BasketOrderParams>(BasketorderParams);
@@ -434,7 +434,7 @@ namespace NorenBluApi
         public static bool BluModifyBasketSubLineAssignedUser(OnResponse OnModifySublineUser, OmsProtos.BasketOrderParams BasketorderParams)
         {
             NorenApiBLU.m_NorenApiMain.RegisterRequest(NorenConstants.REQ_BLUSUBLINEMODIFYUSER,
-               new OmsBLURspClbck<OmsProtos.BasketOrderAck>(OnModifySublineUser),
+               new NorenApiResponse<OmsProtos.BasketOrderAck>(OnModifySublineUser),
                 NorenApiBLU.m_NorenApiMain._order_endpoint);
 
             byte[] bpBasketorderParams = UFT_Convertor.ProtoSerialize<OmsProtos.BasketOrderParams>(BasketorderParams);
@@ -452,7 +452,7 @@ namespace NorenBluApi
         public static bool BluCreateLine(OnResponse OnCreateLine, OmsProtos.BasketOrderParams BasketorderParams)
         {
             NorenApiBLU.m_NorenApiMain.RegisterRequest(NorenConstants.REQ_BLULINECREAT,
-               new OmsBLURspClbck<OmsProtos.BasketOrderAck>(OnCreateLine),
+               new NorenApiResponse<OmsProtos.BasketOrderAck>(OnCreateLine),
                 NorenApiBLU.m_NorenApiMain._order_endpoint);
 
             byte[] bpBasketorderParams = UFT_Convertor.ProtoSerialize<OmsProtos.BasketOrderParams>(BasketorderParams);
@@ -474,7 +474,7 @@ namespace NorenBluApi
         public static bool BluModifyLine(OnResponse OnModifyLine, OmsProtos.BasketOrderParams BasketorderParams)
         {
             NorenApiBLU.m_NorenApiMain.RegisterRequest(NorenConstants.REQ_BLULINEMODIFY,
-               new OmsBLURspClbck<OmsProtos.BasketOrderAck>(OnModifyLine),
+               new NorenApiResponse<OmsProtos.BasketOrderAck>(OnModifyLine),
                 NorenApiBLU.m_NorenApiMain._order_endpoint);
 
             byte[] bpBasketorderParams = UFT_Convertor.ProtoSerialize<OmsProtos.BasketOrderParams>(BasketorderParams);
@@ -507,7 +507,7 @@ namespace NorenBluApi
         public static bool BluCreateSubLine(OnResponse CreateSubline, OmsProtos.BasketOrderParams BasketorderParams)
         {
             NorenApiBLU.m_NorenApiMain.RegisterRequest(NorenConstants.REQ_BLUSUBLINECREAT,
-               new OmsBLURspClbck<OmsProtos.BasketOrderAck>(CreateSubline),
+               new NorenApiResponse<OmsProtos.BasketOrderAck>(CreateSubline),
                 NorenApiBLU.m_NorenApiMain._order_endpoint);
 
             byte[] bpBasketorderParams = UFT_Convertor.ProtoSerialize<OmsProtos.BasketOrderParams>(BasketorderParams);
@@ -525,7 +525,7 @@ namespace NorenBluApi
         public static bool BluModifySubLine(OnResponse ModifySubline, OmsProtos.BasketOrderParams BasketorderParams)
         {
             NorenApiBLU.m_NorenApiMain.RegisterRequest(NorenConstants.REQ_BLUSUBLINEMODIFY,
-               new OmsBLURspClbck<OmsProtos.BasketOrderAck>(ModifySubline),
+               new NorenApiResponse<OmsProtos.BasketOrderAck>(ModifySubline),
                 NorenApiBLU.m_NorenApiMain._order_endpoint);
 
             byte[] bpBasketorderParams = UFT_Convertor.ProtoSerialize<OmsProtos.BasketOrderParams>(BasketorderParams);
@@ -554,7 +554,7 @@ namespace NorenBluApi
             // Unlike the other methods, serialization happens before registration here. What
             // matters is that registration still comes before the send.
             NorenApiBLU.m_NorenApiMain.RegisterRequest(NorenConstants.REQ_BLUSUBLINECNCL,
-              new OmsBLURspClbck<OmsProtos.BasketOrderAck>(CacelSubline),
+              new NorenApiResponse<OmsProtos.BasketOrderAck>(CacelSubline),
                NorenApiBLU.m_NorenApiMain._order_endpoint);
 
             NorenApiBLU.m_NorenApiMain.NorenApi_SendRequest(NorenConstants.REQ_BLUSUBLINECNCL_MSG +
@@ -573,7 +573,7 @@ namespace NorenBluApi
         public static bool BluCreateIOIBasket(OnResponse CreateIOI, OmsProtos.BasketOrderParams BasketOrderParams)
         {
             NorenApiBLU.m_NorenApiMain.RegisterRequest(NorenConstants.REQ_BLUIOIBASKCREAT,
-               new OmsBLURspClbck<OmsProtos.BasketOrderAck>(CreateIOI),
+               new NorenApiResponse<OmsProtos.BasketOrderAck>(CreateIOI),
                 NorenApiBLU.m_NorenApiMain._order_endpoint);
 
             byte[] bpBasketorderParams = UFT_Convertor.ProtoSerialize<OmsProtos.BasketOrderParams>(BasketOrderParams);
@@ -586,7 +586,7 @@ namespace NorenBluApi
         public static bool BluModifyIOIBasket(OnResponse ModifyIOI, OmsProtos.BasketOrderParams BasketOrderParams)
         {
             NorenApiBLU.m_NorenApiMain.RegisterRequest(NorenConstants.REQ_BLUIOIBASKMODIFY,
-               new OmsBLURspClbck<OmsProtos.BasketOrderAck>(ModifyIOI),
+               new NorenApiResponse<OmsProtos.BasketOrderAck>(ModifyIOI),
                 NorenApiBLU.m_NorenApiMain._order_endpoint);
 
             byte[] bpBasketorderParams = UFT_Convertor.ProtoSerialize<OmsProtos.BasketOrderParams>(BasketOrderParams);
@@ -599,7 +599,7 @@ namespace NorenBluApi
         public static bool BluCancelIOIBasket(OnResponse CancelIOI, OmsProtos.BasketOrderParams BasketOrderParams)
         {
             NorenApiBLU.m_NorenApiMain.RegisterRequest(NorenConstants.REQ_BLUIOIBASKCANCEL,
-               new OmsBLURspClbck<OmsProtos.BasketOrderAck>(CancelIOI),
+               new NorenApiResponse<OmsProtos.BasketOrderAck>(CancelIOI),
                 NorenApiBLU.m_NorenApiMain._order_endpoint);
 
             byte[] bpBasketorderParams = UFT_Convertor.ProtoSerialize<OmsProtos.BasketOrderParams>(BasketOrderParams);
@@ -636,7 +636,7 @@ namespace NorenBluApi
         public static bool BluManualFillBasket(OnResponse OnManualFillBasket, OmsProtos.BasketOrderParams orderParams)
         {
             NorenApiBLU.m_NorenApiMain.RegisterRequest(NorenConstants.REQ_MANUALFILLORD,
-                new OmsBLURspClbck<OmsProtos.BasketOrderAck>(OnManualFillBasket),
+                new NorenApiResponse<OmsProtos.BasketOrderAck>(OnManualFillBasket),
                  NorenApiBLU.m_NorenApiMain._order_endpoint);
 
             byte[] bpManulFillParams = UFT_Convertor.ProtoSerialize<OmsProtos.BasketOrderParams>(orderParams);
@@ -649,7 +649,7 @@ namespace NorenBluApi
         public static bool BluManualFillBasketLine(OnResponse OnManualFillBasketLine, OmsProtos.BasketOrderParams orderParams)
         {
             NorenApiBLU.m_NorenApiMain.RegisterRequest(NorenConstants.REQ_MANUALFILLORDLINE,
-                new OmsBLURspClbck<OmsProtos.BasketOrderAck>(OnManualFillBasketLine),
+                new NorenApiResponse<OmsProtos.BasketOrderAck>(OnManualFillBasketLine),
                  NorenApiBLU.m_NorenApiMain._order_endpoint);
 
             byte[] bpManulFillParams = UFT_Convertor.ProtoSerialize<OmsProtos.BasketOrderParams>(orderParams);
@@ -663,7 +663,7 @@ namespace NorenBluApi
         {
          
             NorenApiBLU.m_NorenApiMain.RegisterRequest(NorenConstants.REQ_MANUALFILLORDUNDERLINE,
-                new OmsBLURspClbck<OmsProtos.BasketOrderAck>(OnManualFillBasketUnderLine),
+                new NorenApiResponse<OmsProtos.BasketOrderAck>(OnManualFillBasketUnderLine),
             NorenApiBLU.m_NorenApiMain._order_endpoint);
 
             byte[] bpManulFillParams = UFT_Convertor.ProtoSerialize<OmsProtos.BasketOrderParams>(orderParams);
@@ -768,14 +768,14 @@ namespace NorenBluApi
 
             if (IsTradeBust)
             {
-                strFillType = NorenBLUHelper.NorenConstants.REQ_BUSTACCTMODIFY;
-                strFillMsg = NorenBLUHelper.NorenConstants.REQ_BUSTACCTMODIFY_MSG;
+                strFillType = NorenConstants.REQ_BUSTACCTMODIFY;
+                strFillMsg = NorenConstants.REQ_BUSTACCTMODIFY_MSG;
             }
 
                 // The callback is registered under the request type chosen above, so the busting
                 // and non-busting paths each reach their own handler.
                 NorenApiBLU.m_NorenApiMain.RegisterRequest(strFillType,
-                    new OmsBLURspClbck<OmsProtos.BluAggrFillsInfo>(fillModifyResponse),
+                    new NorenApiResponse<OmsProtos.BluAggrFillsInfo>(fillModifyResponse),
                     NorenApiBLU.m_NorenApiMain._order_endpoint);
 
                 byte[] bpAggrFillsInfo = UFT_Convertor.ProtoSerialize<OmsProtos.BluAggrFillsInfo>(oModifyFillParams);

@@ -3,6 +3,7 @@ using System.Text;
 
 using MilaBex;
 using OmsProtos;
+using ApiConstants = NorenBluApi.NorenBluConstants;
 
 
 namespace NorenBluApi
@@ -12,6 +13,9 @@ namespace NorenBluApi
     /// </summary>
     public static class BluReqBroker
     {
+        // The NorenBluApiMain built most recently; its m_NorenApiMain and On*Inst handlers serve every call here.
+        static NorenBluApiMain MilaBex => BluApiHolder.Current;
+
         #region Subscription
 
         /// <summary>
@@ -24,7 +28,7 @@ namespace NorenBluApi
                 MilaBex.m_NorenApiMain._req_endpoint,
                 new string[] { ApiConstants.sBluLineBrdcstBkt,
                     MilaBex.m_NorenApiMain.srcUserId },
-                new DeviceCallbackWrapper<BluBroadcastParams>(MilaBex.OnBluLineUpatesInst));
+                new NorenApiSubscription<BluBroadcastParams>(MilaBex.OnBluLineUpatesInst));
 
             return true;
         }
@@ -38,7 +42,7 @@ namespace NorenBluApi
             MilaBex.m_NorenApiMain.NorenApi_AddSubscription(ApiConstants.sGlobalPauseBroadcast,
                 MilaBex.m_NorenApiMain._req_endpoint,
                 new string[] { ApiConstants.sGlobalPauseBkt },
-                new DeviceCallbackWrapper<AlgoExecutorStatus>(MilaBex.OnBluGlobalPauseInst));
+                new NorenApiSubscription<AlgoExecutorStatus>(MilaBex.OnBluGlobalPauseInst));
 
             return true;
         }
@@ -52,7 +56,7 @@ namespace NorenBluApi
                 MilaBex.m_NorenApiMain._req_endpoint,
                 new string[] { ApiConstants.sLineAlertKey,
                     MilaBex.m_NorenApiMain.srcUserId },
-                new DeviceCallbackWrapper<BluAlert>(MilaBex.OnAlertUpdatesInst));
+                new NorenApiSubscription<BluAlert>(MilaBex.OnAlertUpdatesInst));
 
             return true;
         }
@@ -68,7 +72,7 @@ namespace NorenBluApi
         {
             
             MilaBex.m_NorenApiMain.RegisterRequest(ApiConstants.sBluSetAlertReq,
-                new ServiceCallbackWrapper<OiStatus>(onPlaceALertResponse),
+                new NorenApiResponse<OiStatus>(onPlaceALertResponse),
                 MilaBex.m_NorenApiMain._req_endpoint);
 
             byte[] byCarrier = UFT_Convertor.ProtoSerialize<BluAlert>(blualertinfo);
@@ -88,7 +92,7 @@ namespace NorenBluApi
             KeyFields fields = new KeyFields();
 
             MilaBex.m_NorenApiMain.RegisterRequest(ApiConstants.sBluGetAlertReq,
-                new ServiceCallbackWrapper<BluAlert>(OnGetAllAlertResponse),
+                new NorenApiResponse<BluAlert>(OnGetAllAlertResponse),
                 MilaBex.m_NorenApiMain._req_endpoint);
 
             fields.SrcUserId = MilaBex.m_NorenApiMain.srcUserId;
@@ -106,7 +110,7 @@ namespace NorenBluApi
         public static bool SendModifyBluAlert(string strmsg, BluAlert blualertinfo, OnResponse OnModifyAlertResponse)
         {          
             MilaBex.m_NorenApiMain.RegisterRequest(ApiConstants.sBluModifyAlertReq,
-                new ServiceCallbackWrapper<OiStatus>(OnModifyAlertResponse),
+                new NorenApiResponse<OiStatus>(OnModifyAlertResponse),
                 MilaBex.m_NorenApiMain._req_endpoint);
 
             byte[] byCarrier = UFT_Convertor.ProtoSerialize<BluAlert>(blualertinfo);
@@ -138,7 +142,7 @@ namespace NorenBluApi
             algoExecutor.SrcUserId = MilaBex.m_NorenApiMain.srcUserId;
 
             MilaBex.m_NorenApiMain.RegisterRequest(ApiConstants.sGTBluExeStatusReq,
-                new ServiceCallbackWrapper<AlgoExecutor>(OnModifyAlertResponse),
+                new NorenApiResponse<AlgoExecutor>(OnModifyAlertResponse),
                 MilaBex.m_NorenApiMain._req_endpoint);
 
             byCarrier= UFT_Convertor.ProtoSerialize<AlgoExecutorStatus>(algoExecutor);
@@ -162,7 +166,7 @@ namespace NorenBluApi
                 OiDeletion oiDel = new OiDeletion();
 
                 MilaBex.m_NorenApiMain.RegisterRequest(ApiConstants.sDeleteOiReq,
-                    new ServiceCallbackWrapper<OiStatus>(OnDeleteOiResponse),
+                    new NorenApiResponse<OiStatus>(OnDeleteOiResponse),
                     MilaBex.m_NorenApiMain._req_endpoint);
 
                 oiDel.OiId = OiId;
@@ -189,7 +193,7 @@ namespace NorenBluApi
             BasketOrderParams oBaskOrdParam = new BasketOrderParams();
 
             MilaBex.m_NorenApiMain.RegisterRequest(ApiConstants.sGetBasketLineReq,
-                new ServiceCallbackWrapper<BluBroadcastParams>(OnGetLineUserDetails),
+                new NorenApiResponse<BluBroadcastParams>(OnGetLineUserDetails),
                 MilaBex.m_NorenApiMain._req_endpoint);
           
             oBaskOrdParam.LineOwnerUserId = sLineOwnerUserId;
@@ -212,7 +216,7 @@ namespace NorenBluApi
             BasketOrderParams oBaskOrdParam = new BasketOrderParams();
 
             MilaBex.m_NorenApiMain.RegisterRequest(ApiConstants.sGetBasketLineDetailsReq,
-                new ServiceCallbackWrapper<BluBroadcastParams>(OnGetLineDetails),
+                new NorenApiResponse<BluBroadcastParams>(OnGetLineDetails),
                 MilaBex.m_NorenApiMain._req_endpoint);
 
             oBaskOrdParam.BasketOrderId = BasketOrderId;
@@ -237,7 +241,7 @@ namespace NorenBluApi
             BasketOrderParams oBaskOrdParam = new BasketOrderParams();
 
             MilaBex.m_NorenApiMain.RegisterRequest(ApiConstants.sGetBasketOrderReq,
-                new ServiceCallbackWrapper<BluBroadcastParams>(GetBaksetOrderUpdate),
+                new NorenApiResponse<BluBroadcastParams>(GetBaksetOrderUpdate),
                 MilaBex.m_NorenApiMain._req_endpoint);
 
             oBaskOrdParam.BasketOrderId = BasketOrderId;
@@ -258,7 +262,7 @@ namespace NorenBluApi
             BasketOrderParams oBaskOrdParam = new BasketOrderParams();
 
             MilaBex.m_NorenApiMain.RegisterRequest(ApiConstants.sGetBasketOrderReq,
-                new ServiceCallbackWrapper<BluBroadcastParams>(GetBasketsForUser),
+                new NorenApiResponse<BluBroadcastParams>(GetBasketsForUser),
                 MilaBex.m_NorenApiMain._req_endpoint);
 
             oBaskOrdParam.UserId = MilaBex.m_NorenApiMain.srcUserId;
@@ -280,7 +284,7 @@ namespace NorenBluApi
         public static bool BluGetAllBasketOrderUpdateForUser(OnResponse GetBasketsForUser, byte[] Echoback)
         {
             MilaBex.m_NorenApiMain.RegisterRequest(ApiConstants.sGetAllBasketOrderRequest,
-                new ServiceCallbackWrapper<BluBroadcastParams>(GetBasketsForUser),
+                new NorenApiResponse<BluBroadcastParams>(GetBasketsForUser),
                 MilaBex.m_NorenApiMain._req_endpoint);
 
             MilaBex.m_NorenApiMain.NorenApi_SendRequest(null, MilaBex.m_NorenApiMain._req_endpoint,
@@ -298,7 +302,7 @@ namespace NorenBluApi
             BasketOrderParams oBaskOrdParam = new BasketOrderParams();
 
             MilaBex.m_NorenApiMain.RegisterRequest(ApiConstants.sGetBasketOrderReqForBklr,
-                new ServiceCallbackWrapper<BluBroadcastParams>(GetBasketsForUser),
+                new NorenApiResponse<BluBroadcastParams>(GetBasketsForUser),
                 MilaBex.m_NorenApiMain._req_endpoint);
 
             oBaskOrdParam.BrokerId = MilaBex.m_NorenApiMain.srcBrokerId;
@@ -321,7 +325,7 @@ namespace NorenBluApi
             BasketOrderParams oBaskOrdParam = new BasketOrderParams();
 
             MilaBex.m_NorenApiMain.RegisterRequest(ApiConstants.sGetBasketOrderReqForBklr,
-               new ServiceCallbackWrapper<BluBroadcastParams>(GetBasketsForUser),
+               new NorenApiResponse<BluBroadcastParams>(GetBasketsForUser),
                MilaBex.m_NorenApiMain._req_endpoint);
 
             oBaskOrdParam.BrokerId = MilaBex.m_NorenApiMain.srcBrokerId;
@@ -344,7 +348,7 @@ namespace NorenBluApi
             BasketOrderParams oBaskOrdParam = new BasketOrderParams();
 
             MilaBex.m_NorenApiMain.RegisterRequest(ApiConstants.sGetBasketLineForUserReq,
-                new ServiceCallbackWrapper<BluBroadcastParams>(OnGetBasketUnderlineforUserResponse),
+                new NorenApiResponse<BluBroadcastParams>(OnGetBasketUnderlineforUserResponse),
                 MilaBex.m_NorenApiMain._req_endpoint);
 
             oBaskOrdParam.UserId = MilaBex.m_NorenApiMain.srcUserId;
@@ -368,7 +372,7 @@ namespace NorenBluApi
             BasketOrderParams oBaskOrdParam =new BasketOrderParams();
 
             MilaBex.m_NorenApiMain.RegisterRequest(ApiConstants.sGetBasketLineByTimerReq,
-           new ServiceCallbackWrapper<BluBroadcastParams>(OnGetLineUserDetails),
+           new NorenApiResponse<BluBroadcastParams>(OnGetLineUserDetails),
            MilaBex.m_NorenApiMain._req_endpoint);
 
             oBaskOrdParam.LineOwnerUserId = sLineOwnerUserId;
@@ -386,7 +390,7 @@ namespace NorenBluApi
             BasketOrderParams oBaskOrdParam = new BasketOrderParams();
 
             MilaBex.m_NorenApiMain.RegisterRequest(ApiConstants.sGetBasketLineForUserbyTimerReq,
-                new ServiceCallbackWrapper<BluBroadcastParams>(OnGetBasketUnderlineforUserResponse),
+                new NorenApiResponse<BluBroadcastParams>(OnGetBasketUnderlineforUserResponse),
                 MilaBex.m_NorenApiMain._req_endpoint);
 
             oBaskOrdParam.UserId = MilaBex.m_NorenApiMain.srcUserId;
@@ -404,7 +408,7 @@ namespace NorenBluApi
             BasketOrderParams oBaskOrdParam = new BasketOrderParams();
 
             MilaBex.m_NorenApiMain.RegisterRequest(ApiConstants.sGetBasketTotalByTimerReq,
-                new ServiceCallbackWrapper<BluBroadcastParams>(GetBasketsForUser),
+                new NorenApiResponse<BluBroadcastParams>(GetBasketsForUser),
                 MilaBex.m_NorenApiMain._req_endpoint);
 
             oBaskOrdParam.UserId = MilaBex.m_NorenApiMain.srcUserId;
@@ -429,7 +433,7 @@ namespace NorenBluApi
             MilaBex.m_NorenApiMain.NorenApi_AddSubscription(ApiConstants.sBluIdLineBrdcstTopic,
                 MilaBex.m_NorenApiMain._req_endpoint,
                 new string[] { ApiConstants.sBluLineBrdcstBkt, ApiConstants.sBkrHeader, BasketOrdId },
-                new DeviceCallbackWrapper<BluBroadcastParams>(MilaBex.OnBluUpatesInst), false);
+                new NorenApiSubscription<BluBroadcastParams>(MilaBex.OnBluUpatesInst), false);
 
             return true;
         }
@@ -454,7 +458,7 @@ namespace NorenBluApi
         public static bool BluGetGlobalPauseRequest(OnResponse OnGetGlobalPause)
         {
             MilaBex.m_NorenApiMain.RegisterRequest(ApiConstants.sBluGetGlobalPauseReq,
-                new ServiceCallbackWrapper<AlgoExecutorStatus>(OnGetGlobalPause),
+                new NorenApiResponse<AlgoExecutorStatus>(OnGetGlobalPause),
                 MilaBex.m_NorenApiMain._req_endpoint);
 
             MilaBex.m_NorenApiMain.NorenApi_SendRequest(ApiConstants.sGetGlobalPauseKey, MilaBex.m_NorenApiMain._req_endpoint,
@@ -466,7 +470,7 @@ namespace NorenBluApi
         public static bool BluCheckBasketLimit(OnResponse OnChkBluBskLmt, BluTotBsktLmt bluTotBskt, byte[] Echoback)
         {
             MilaBex.m_NorenApiMain.RegisterRequest(ApiConstants.sBluChkBasketLimitReq,
-                new ServiceCallbackWrapper<BluTotBsktLmt>(OnChkBluBskLmt),
+                new NorenApiResponse<BluTotBsktLmt>(OnChkBluBskLmt),
                 MilaBex.m_NorenApiMain._req_endpoint);
 
             byte[] byCarrier = UFT_Convertor.ProtoSerialize<BluTotBsktLmt>(bluTotBskt);
@@ -480,7 +484,7 @@ namespace NorenBluApi
         public static bool BluGetIoiOrders(OnResponse OnGetIOIOrder)
         {
             MilaBex.m_NorenApiMain.RegisterRequest(ApiConstants.sBluGetIoiOrdersReq,
-                new ServiceCallbackWrapper<BluBroadcastParams>(OnGetIOIOrder),
+                new NorenApiResponse<BluBroadcastParams>(OnGetIOIOrder),
                 MilaBex.m_NorenApiMain._req_endpoint);
 
             BasketOrderParams oBaskOrdParam = new BasketOrderParams();
@@ -506,7 +510,7 @@ namespace NorenBluApi
             try
             {
                 MilaBex.m_NorenApiMain.NorenApi_RegisterRequest(ApiConstants.sBluGetFixRejectedOrdersReq,
-                    new ServiceCallbackWrapper<FixRejectionParams>(OnGetFixRjectedOrders),
+                    new NorenApiResponse<FixRejectionParams>(OnGetFixRjectedOrders),
                     MilaBex.m_NorenApiMain._req_endpoint);
 
                 MilaBex.m_NorenApiMain.NorenApi_SendRequest(ApiConstants.sBluGetFixRejectedOrdersKey, MilaBex.m_NorenApiMain._req_endpoint,
@@ -531,7 +535,7 @@ namespace NorenBluApi
             {
 
                 MilaBex.m_NorenApiMain.NorenApi_RegisterRequest(ApiConstants.sBluLinkNorenOrderReq,
-                    new ServiceCallbackWrapper<BasketOrderAck>(OnOrderLink),
+                    new NorenApiResponse<BasketOrderAck>(OnOrderLink),
                     MilaBex.m_NorenApiMain._req_endpoint);
 
                 byte[] byCarrier = UFT_Convertor.ProtoSerialize<BasketOrderParams>(oParams);
@@ -559,7 +563,7 @@ namespace NorenBluApi
             {
 
                 MilaBex.m_NorenApiMain.NorenApi_RegisterRequest(ApiConstants.sBluUnLinkNorenOrderReq,
-                    new ServiceCallbackWrapper<BasketOrderAck>(OnOrderUnLink),
+                    new NorenApiResponse<BasketOrderAck>(OnOrderUnLink),
                     MilaBex.m_NorenApiMain._req_endpoint);
 
                 byte[] byCarrier = UFT_Convertor.ProtoSerialize<BasketOrderParams>(oParams);
@@ -586,7 +590,7 @@ namespace NorenBluApi
             BluAggrFillsInfo bluAggrFillsInfo = new BluAggrFillsInfo();
 
             MilaBex.m_NorenApiMain.RegisterRequest(ApiConstants.sBluAggreFillsCheckReq,
-                new ServiceCallbackWrapper<BluAggrFillsInfo>(OnAggreFillsCheck),
+                new NorenApiResponse<BluAggrFillsInfo>(OnAggreFillsCheck),
                 MilaBex.m_NorenApiMain._req_endpoint);
 
             bluAggrFillsInfo.BasketOrderId = BasketOrdId;
@@ -611,7 +615,7 @@ namespace NorenBluApi
         {
 
             MilaBex.m_NorenApiMain.RegisterRequest(ApiConstants.sBluGetAggreFillsReq,
-                new ServiceCallbackWrapper<BluAggrFillsInfo>(OnAggreFillsCheck),
+                new NorenApiResponse<BluAggrFillsInfo>(OnAggreFillsCheck),
                 MilaBex.m_NorenApiMain._req_endpoint);
 
             byte[] byCarrier = UFT_Convertor.ProtoSerialize<BasketOrderParams>(orderparams);
@@ -630,7 +634,7 @@ namespace NorenBluApi
         public static bool SendGetBluHistoryReq(OnResponse OnBluHistoryResponse, BasketOrderParams orderparams, string Message, string RequestName)
         {
             MilaBex.m_NorenApiMain.RegisterRequest(RequestName,
-                new ServiceCallbackWrapper<BluBroadcastParams>(OnBluHistoryResponse),
+                new NorenApiResponse<BluBroadcastParams>(OnBluHistoryResponse),
                 MilaBex.m_NorenApiMain._req_endpoint);
             byte[] byCarrier = UFT_Convertor.ProtoSerialize<BasketOrderParams>(orderparams);
 
@@ -657,7 +661,7 @@ namespace NorenBluApi
         public static bool SendGetVWAPSummaryReq(OnResponse onGetVWAPSummaryResp, VWAPMultiRequestList requestlist, string Message, string echoback)
         {
             MilaBex.m_NorenApiMain.RegisterRequest(ApiConstants.sBluGetVWAPSummaryReq,
-              new ServiceCallbackWrapper<VWAPMultiSummaryList>(onGetVWAPSummaryResp),
+              new NorenApiResponse<VWAPMultiSummaryList>(onGetVWAPSummaryResp),
               MilaBex.m_NorenApiMain._req_endpoint);
             byte[] byCarrier = UFT_Convertor.ProtoSerialize<VWAPMultiRequestList>(requestlist);
 

@@ -1,6 +1,7 @@
 using System.Text.Json;
 using MilaBex;
 using CozyMQFramework;
+using NewsApi;
 using ProtoBuf;
 
 namespace NorenBluApi
@@ -105,18 +106,18 @@ namespace NorenBluApi
         /// </summary>
         public void InitializeRegisterResponse()
         {
-            m_NorenApiMain.RegisterResponse(sBasketAssignReg, new CozyServiceCallback<OmsProtos.BasketOrderParams>(this.OnAssignBasketRequestInst), m_NorenApiMain._order_endpoint);
-            m_NorenApiMain.RegisterResponse(sBasketLineAssignReg, new CozyServiceCallback<OmsProtos.BasketOrderParams>(this.OnAssignBasketLineRequestInst), m_NorenApiMain._order_endpoint);
-            m_NorenApiMain.RegisterResponse(sBasketSubLineAssignReg, new CozyServiceCallback<OmsProtos.BasketOrderParams>(this.OnAssignBasketSubLineRequestInst), m_NorenApiMain._order_endpoint);
+            m_NorenApiMain.RegisterResponse(sBasketAssignReg, new NorenApiRegister<OmsProtos.BasketOrderParams>(this.OnAssignBasketRequestInst), m_NorenApiMain._order_endpoint);
+            m_NorenApiMain.RegisterResponse(sBasketLineAssignReg, new NorenApiRegister<OmsProtos.BasketOrderParams>(this.OnAssignBasketLineRequestInst), m_NorenApiMain._order_endpoint);
+            m_NorenApiMain.RegisterResponse(sBasketSubLineAssignReg, new NorenApiRegister<OmsProtos.BasketOrderParams>(this.OnAssignBasketSubLineRequestInst), m_NorenApiMain._order_endpoint);
 
-            m_NorenApiMain.RegisterResponse(sNotifyReg, new CozyServiceCallback<OmsProtos.BasketOrderParams>(this.OnNotifyAssignBasketReqInst), m_NorenApiMain._order_endpoint);
-            m_NorenApiMain.RegisterResponse(sNotifyLineReg, new CozyServiceCallback<OmsProtos.BasketOrderParams>(this.OnNotifyAssignBasketLineReqInst), m_NorenApiMain._order_endpoint);
-            m_NorenApiMain.RegisterResponse(sNotifySubLineReg, new CozyServiceCallback<OmsProtos.BasketOrderParams>(this.OnNotifyAssignBasketSubLineReqInst), m_NorenApiMain._order_endpoint);
+            m_NorenApiMain.RegisterResponse(sNotifyReg, new NorenApiRegister<OmsProtos.BasketOrderParams>(this.OnNotifyAssignBasketReqInst), m_NorenApiMain._order_endpoint);
+            m_NorenApiMain.RegisterResponse(sNotifyLineReg, new NorenApiRegister<OmsProtos.BasketOrderParams>(this.OnNotifyAssignBasketLineReqInst), m_NorenApiMain._order_endpoint);
+            m_NorenApiMain.RegisterResponse(sNotifySubLineReg, new NorenApiRegister<OmsProtos.BasketOrderParams>(this.OnNotifyAssignBasketSubLineReqInst), m_NorenApiMain._order_endpoint);
 
             // The modify key is decoded as BluBroadcastInfo, while every other key here is decoded
             // as BasketOrderParams; the handler has to cast to that type.
-            m_NorenApiMain.RegisterResponse(sBasketModifyAssignReg, new CozyServiceCallback<OmsProtos.BluBroadcastInfo>(this.OnApproveModifyBasketRequestInst), m_NorenApiMain._order_endpoint);
-            m_NorenApiMain.RegisterResponse(sBasketCancelAssignReg, new CozyServiceCallback<OmsProtos.BasketOrderParams>(this.OnApproveCancelRequestInst), m_NorenApiMain._order_endpoint);
+            m_NorenApiMain.RegisterResponse(sBasketModifyAssignReg, new NorenApiRegister<OmsProtos.BluBroadcastInfo>(this.OnApproveModifyBasketRequestInst), m_NorenApiMain._order_endpoint);
+            m_NorenApiMain.RegisterResponse(sBasketCancelAssignReg, new NorenApiRegister<OmsProtos.BasketOrderParams>(this.OnApproveCancelRequestInst), m_NorenApiMain._order_endpoint);
         }
         /// <summary>
         /// Takes the same name and key pairs and the same flag as AddRegistration.

@@ -97,6 +97,110 @@ public static class NorenBluConstants
     public const string LIB_BLU_SPREAD = "SP";
 
     public const string LIB_BLU_SPREADMKT = "SPM";
+
+    /// <summary>
+    /// Request names of BluOrdBroker (order endpoint) and their log texts (_MSG); a _MSG that
+    /// ends in a space gets the basket, line and sub-line ids appended. Where a constant above
+    /// names the same request, its value is taken.
+    /// </summary>
+    public const string REQ_BLUBASKDWLD = "bGtPndBskt";
+    public const string REQ_BLUBASKDWLD_MSG = "Pending Blu ";
+    public const string REQ_BLULINEDWLD = "bGtPndLine";
+    public const string REQ_BLULINEDWLD_MSG = "Pending Line";
+    public const string REQ_BLUSUBLINEDWLD = "bGtPndSubLine";
+    public const string REQ_BLUSUBLINEDWLD_MSG = "Pending Sub-line";
+    public const string REQ_BLUBASKCREAT = "swCrtBskt";
+    public const string REQ_BLUBASKMODIFY = "swMdfyBskt";
+    public const string REQ_BLUBASKCANCEL = "swCnclBskt";
+    public const string REQ_BLUBASKCANCEL_MSG = "Cancel Blu ";
+    public const string REQ_BLUBASKMODIFYUSER = "swMdfyBsktUsr";
+    public const string REQ_BLUBASKMODIFYUSER_MSG = "Modify Blu User";
+    public const string REQ_BLULINECREAT = "swCrtLine";
+    public const string REQ_BLULINECREAT_MSG = "Create Line ";
+    public const string REQ_BLULINEMODIFY = "swMdfyLine";
+    public const string REQ_BLULINEMODIFY_MSG = "Modify Line ";
+    public const string REQ_BLULINECNCL = "swCnclLine";
+    public const string REQ_BLULINECNCL_MSG = "Cancel Line ";
+    public const string REQ_BLULINEMODIFYUSER = "swMdfyLineUsr";
+    public const string REQ_BLULINEMODIFYUSER_MSG = "Modify Line User";
+    public const string REQ_BLUSUBLINECREAT = "swCrtSubLine";
+    public const string REQ_BLUSUBLINECREAT_MSG = "Create Sub-line ";
+    public const string REQ_BLUSUBLINEMODIFY = "swMdfySubLine";
+    public const string REQ_BLUSUBLINEMODIFY_MSG = "Modify Sub-line ";
+    public const string REQ_BLUSUBLINECNCL = "swCnclSubLine";
+    public const string REQ_BLUSUBLINECNCL_MSG = "Cancel Sub-line ";
+    public const string REQ_BLUSUBLINEMODIFYUSER = "swMdfySubLineUsr";
+    public const string REQ_BLUSUBLINEMODIFYUSER_MSG = "Modify Sub-line User";
+    public const string REQ_BLUIOIBASKCREAT = "swCrtIoiBskt";
+    public const string REQ_BLUIOIBASKMODIFY = "swMdfyIoiBskt";
+    public const string REQ_BLUIOIBASKCANCEL = "swCnclIoiBskt";
+    public const string REQ_BLUDFDCNCL = "swDfdBskt";
+    public const string REQ_BLUDFDCNCL_MSG = "Done For The Day ";
+    public const string REQ_MANUALFILLORD = NOREN_BASKET_MANUAL_FILL;
+    public const string REQ_MANUALFILLORD_MSG = "Manual Fill Blu ";
+    public const string REQ_MANUALFILLORDLINE = NOREN_BASKET_LINE_MANUAL_FILL;
+    public const string REQ_MANUALFILLORDLINE_MSG = "Manual Fill Line ";
+    public const string REQ_MANUALFILLORDUNDERLINE = NOREN_BASKET_UNDERLINE_MANUAL_FILL;
+    public const string REQ_MANUALFILLORDUNDERLINE_MSG = "Manual Fill Sub-line ";
+    public const string REQ_SENDFIXORD = NOREN_FIX_SEND_REJECTION;
+    public const string REQ_RESENDFIXORD = NOREN_FIX_RESEND_ORDER;
+    public const string REQ_RESENDFIXORD_BROADCAST = "Fix Order ";
+    public const string REQ_UPDATEBROKERPAY = NOREN_AGGR_FILLS_MODIFY;
+    public const string REQ_UPDATEBROKERPAY_MSG = "Modify Aggr Fill";
+    public const string REQ_BUSTACCTMODIFY = NOREN_AGGR_FILLS_BUST;
+    public const string REQ_BUSTACCTMODIFY_MSG = "Bust Aggr Fill";
+    public const string REQ_ALGODISCRORD = "swAlgoDiscrOrd";
+    public const string REQ_ALGODISCRORD_MSG = "Algo Discretionary Order";
+
+    /// <summary>
+    /// Request names (..Req), log texts and key prefixes of BluReqBroker (request endpoint).
+    /// </summary>
+    public const string sBluSetAlertReq = "bSetAlrt";
+    public const string sBluGetAlertReq = "bGtAlrt";
+    public const string sBluModifyAlertReq = "bMdfyAlrt";
+    public const string sGTBluExeStatusReq = "bGtAlgoExeSts";
+    public const string sDeleteOiReq = "bDelOi";
+    public const string sDeleteOiSdr = "Delete OI";
+    public const string sGetBasketLineReq = "bGtLineUsr";
+    public const string sGetBasketLineByTimerReq = "bGtLineUsrTmr";
+    public const string sGetBasketLineDetailsReq = "bGtLineDtls";
+    public const string sGetBasketLineForUserReq = "bGtSubLineUsr";
+    public const string sGetBasketLineForUserbyTimerReq = "bGtSubLineUsrTmr";
+    public const string sGetBasketOrderReq = "bGtBskt";
+    public const string sGetAllBasketOrderRequest = "bGtAllBskt";
+    public const string sGetBasketTotalByTimerReq = "bGtBsktTmr";
+    public const string sGetBasketOrderReqForBklr = "bGtBsktBklr";
+    public const string sGetBasketOrderKeyBcastPrefix = "Blu ";
+    public const string sGetBasketOrderForBklrKeyBcastPrefix = "Blu Region ";
+    public const string sGetBasketOrderForBrokerKeyBcastPrefix = "Blu Broker ";
+    public const string sBluGetGlobalPauseReq = "bGtGlblPause";
+    public const string sGetGlobalPauseKey = "Global Pause";
+    public const string sBluChkBasketLimitReq = "bChkBsktLmt";
+    public const string sBluGetChkBasketLimitKey = "Basket Limit";
+    public const string sBluGetIoiOrdersReq = "bGtIoiOrds";
+    public const string sBluGetIoiOrdersKey = "IOI Orders";
+    public const string sBluGetFixRejectedOrdersReq = NOREN_FIX_GET_REJECTED_ORDERS;
+    public const string sBluGetFixRejectedOrdersKey = "Fix Rejected Orders";
+    public const string sBluLinkNorenOrderReq = NOREN_BLU_ORD_LINK;
+    public const string sBluUnLinkNorenOrderReq = NOREN_BLU_ORD_UNLINK;
+    public const string sBluAggreFillsCheckReq = NOREN_CHECK_BLU_FOR_AGGR_FILLS;
+    public const string sBluAggreFillsCheckPrefix = "Check Aggr Fills ";
+    public const string sBluGetAggreFillsReq = NOREN_GET_AGGR_FILLS;
+    public const string sBluGetAggreFillsPrefix = "Aggr Fills ";
+    public const string sBluHoldUnholdReq = "bHldUnhld";
+    public const string sBluGetVWAPSummaryReq = "bGtVwapSmry";
+
+    /// <summary>
+    /// Push topics of BluReqBroker's subscriptions and the key parts after them.
+    /// </summary>
+    public const string sBluLineBrdcstTopic = "Blu_Line";
+    public const string sBluIdLineBrdcstTopic = "Blu_IdLine";
+    public const string sBluLineBrdcstBkt = "line";
+    public const string sBkrHeader = "broker";
+    public const string sGlobalPauseBroadcast = "Blu_GlobalPause";
+    public const string sGlobalPauseBkt = "pause";
+    public const string sLineAlertTopic = "Blu_LineAlert";
+    public const string sLineAlertKey = "alert";
 }
 
 public delegate void OnAssignBasketLineRequest(BasketOrderParams oBasketOrderParams, byte[] EchoBack, object lMsg);
@@ -118,12 +222,6 @@ public delegate void OnCreateBasketResponse(BasketOrderAck oBasketOrderAck, bool
 public delegate void OnCreateLineResponse(BasketOrderAck oBasketOrderAck, bool IsEndofResp, byte[] EchoBack, byte[] Payload);
 
 public delegate void OnCreateSubLineResponse(BasketOrderAck oBasketOrderAck, bool IsEndofResp, byte[] EchoBack, byte[] Payload);
-
-/// <summary>
-/// Takes an untyped protobuf message and the subscription keys it arrived under; the handler must
-/// cast to the concrete type.
-/// </summary>
-public delegate void OnElseMessage(IExtensible Publish, string[] sSubScriptionKey);
 
 public delegate void OnGetAllBasketOrderForUserUpdate(BluBroadcastParams oBluBroadCastParams, bool IsEndofResp, byte[] EchoBack, byte[] Payload);
 
@@ -155,13 +253,4 @@ public delegate void OnPendingAssignBasketResponseLine(BasketOrderParams oBasket
 
 public delegate void OnPendingAssignBasketResponseSubLine(BasketOrderParams oBasketOrderparams, bool IsEndofResp, byte[] EchoBack, byte[] Payload);
 
-/// <summary>
-/// The signature every request and notice handler in NorenBluApiMain uses: the decoded message as
-/// an IExtensible, its echo-back bytes and a context object.
-/// </summary>
-public delegate void OnRequest(IExtensible Request, byte[] EchoBack, object ReqContext);
-
-/// <summary>
-/// IsEndofResp marks the last message of a reply that may be split across several calls.
-/// </summary>
-public delegate void OnResponse(IExtensible Response, bool IsEndofResp, byte[] EchoBack, byte[] Payload);
+// OnElseMessage, OnRequest and OnResponse, the handler types of the brokers and of NorenBluApiMain, are defined once in SyreVex.

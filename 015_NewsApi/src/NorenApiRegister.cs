@@ -4,7 +4,7 @@ using ProtoBuf;
 
 namespace NewsApi
 {
-    class NorenApiRegister<T>:CozyServiceCallback where T : IExtensible
+    public class NorenApiRegister<T>:CozyServiceCallback where T : IExtensible
     {
         private OnRequest RequestInst;
 

@@ -66,12 +66,11 @@ namespace OmsProtos {
     public bool ShouldSerializeCollateralCap() => _COLLATERAL_CAP != null;
     public void ResetCollateralCap() => _COLLATERAL_CAP = null;
 
-    private string _COLLATERAL_MODE;
+    private int? _COLLATERAL_MODE;
     [global::ProtoBuf.ProtoMember(7, IsRequired = false, Name=@"COLLATERAL_MODE")]
-    [global::System.ComponentModel.DefaultValue("")]
-    public string CollateralMode
+    public int CollateralMode
     {
-      get => _COLLATERAL_MODE ?? string.Empty;
+      get => _COLLATERAL_MODE ?? default;
       set => _COLLATERAL_MODE = value;
     }
     public bool ShouldSerializeCollateralMode() => _COLLATERAL_MODE != null;

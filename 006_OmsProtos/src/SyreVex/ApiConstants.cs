@@ -108,6 +108,7 @@ namespace SyreVex
             ModifyAlgoMsg = 3,
             ModifyLineOrders = 4,
             ModifyOneLineOrder = 5,
+            TradeLineUnder = 6,
         }
 
         /// <summary>

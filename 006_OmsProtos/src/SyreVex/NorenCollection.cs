@@ -78,6 +78,14 @@ namespace SyreVex
             return Items[index];
         }
 
+        /// <summary>
+        /// The row's place in the list, or -1 when it is not in it.
+        /// </summary>
+        public int GetDisplayIndex(T item)
+        {
+            return Items.IndexOf(item);
+        }
+
         protected override void OnCollectionChanged(NotifyCollectionChangedEventArgs e)
         {
             if (!bNeedsUpdate)

@@ -105,6 +105,12 @@ namespace SyreVex
         bool RemoveWatchFromPlugin(Action<MwItem> callback, string exchange, string token, int watchId, bool flag = true, bool force = false);
 
         void InvokeWindow(WindowBase window, bool isModal = false, object[] args = null);
+
+        /// <summary>
+        /// Opens the host's window for choosing the properties a property grid (source) shows.
+        /// </summary>
+        void InvokePropertyColumnChooserWindow(object source);
+        ObservableCollection<PropertyItem> LoadFromPropertyGridStore(string key);
         void AddToDocumentGroup(UFT_DockWindow window, string groupName);
         void RequestNavigate(string source, string target, PluginParameters parameters);
     }

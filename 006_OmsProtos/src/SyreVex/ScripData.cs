@@ -34,6 +34,7 @@ namespace SyreVex
         public string OptionType { get; set; }
         public string ExpiryDate { get; set; }
         public string ExchExpiryDate { get; set; }
+        public string MaturityDate { get; set; }
         public string Leg1ExpDate { get; set; }
         public string Leg2ExpDate { get; set; }
         public string Isin { get; set; }
@@ -88,6 +89,7 @@ namespace SyreVex
             InstrumentName = scripupdate.InstrumentName;
             OptionType = scripupdate.OptionType;
             ExpiryDate = scripupdate.ExpiryDate;
+            MaturityDate = scripupdate.MaturityDateStr;
             Isin = scripupdate.Isin;
             SpreadTradingSymbolLeg1 = scripupdate.SpreadTradingSymbolLeg1;
             MktIndicator = (int)scripupdate.MktInd;

@@ -51,6 +51,16 @@ namespace SyreVex
         public double TabCaptionWidth { get; set; }
 
         /// <summary>
+        /// What the workspace saves with the panel to open it again the same way.
+        /// </summary>
+        public string ModeInfo { get; set; }
+
+        /// <summary>
+        /// The panel may be open more than once (each with its own ModeInfo).
+        /// </summary>
+        public bool IsMultiInstance { get; set; }
+
+        /// <summary>
         /// The panel's height when docked at the top or bottom.
         /// </summary>
         public GridLength ItemHeight { get; set; } = GridLength.Auto;

@@ -1,0 +1,291 @@
+// Stand-in for the trading servers (stubs/OmsServer): basket orders (BLU). Create, modify and
+// cancel of a basket and create of a line answer a BasketOrderAck and push the basket or line
+// (BluBroadcastParams) to the subscribers that may see it; the basket and line queries answer
+// from what was created in this run. A request on a basket that was not created is rejected.
+// Request names and topics as NorenBluApi.NorenBluConstants and the brokers name them. Own code.
+using CozyMQ.LoadBalancing.Request;
+using OmsProtos;
+
+namespace OmsServer
+{
+    public partial class TradingServer
+    {
+        public const string KeyBluCreateBasket = "swCrtBskt";
+        public const string KeyBluModifyBasket = "swMdfyBskt";
+        public const string KeyBluCancelBasket = "swCnclBskt";
+        public const string KeyBluCreateLine = "swCrtLine";
+        public const string KeyBluGetBasket = "bGtBskt";
+        public const string KeyBluGetAllBaskets = "bGtAllBskt";
+        public const string KeyBluGetLines = "bGtLineDtls";
+
+        /// <summary>[topic, "user", ...]: by its length the key names every basket, a broker, a broker's region or a user.</summary>
+        public const string TopicBlu = "Blu_Notification";
+        /// <summary>[topic, "user", user, user, basket id]: one basket.</summary>
+        public const string TopicBluGrab = "Blu_Grab_";
+        /// <summary>[topic, "line", line owner]: the lines of one owner.</summary>
+        public const string TopicBluLine = "Blu_Line";
+        /// <summary>[topic, "line", "broker", basket id]: the lines of one basket.</summary>
+        public const string TopicBluIdLine = "Blu_IdLine";
+
+        public const string StatusBluRejected = "REJECTED";
+
+        readonly Dictionary<ulong, BluBasket> _baskets = new Dictionary<ulong, BluBasket>();
+        ulong _lastBasketId;
+
+        /// <summary>A basket as created (and modified), with its lines.</summary>
+        sealed class BluBasket
+        {
+            public BasketOrderParams Params;
+            public UserEntry User;
+            public int Status;
+            public readonly List<BasketOrderParams> Lines = new List<BasketOrderParams>();
+
+            public bool Involves(string userId)
+            {
+                return userId == Params.UserId || userId == Params.BasketOwnerUserId || userId == Params.BasketInitiatorUserId
+                    || Lines.Any(l => userId == l.LineOwnerUserId || userId == l.UserId);
+            }
+        }
+
+        void AddBluHandlers()
+        {
+            _handlers[KeyBluCreateBasket] = CreateBasket;
+            _handlers[KeyBluModifyBasket] = ModifyBasket;
+            _handlers[KeyBluCancelBasket] = CancelBasket;
+            _handlers[KeyBluCreateLine] = CreateLine;
+            _handlers[KeyBluGetBasket] = GetBaskets;
+            _handlers[KeyBluGetAllBaskets] = GetBaskets;
+            _handlers[KeyBluGetLines] = GetLines;
+        }
+
+        void CreateBasket(CozyServerRequest req)
+        {
+            var p = Read<BasketOrderParams>(req);
+            var user = LoggedInUser(p.UserId);
+            if (user == null)
+            {
+                BluAck(req, p, StatusBluRejected, "user " + p.UserId + " is not logged in");
+                return;
+            }
+            if (!string.IsNullOrEmpty(p.AcctId) && !user.Accounts.Contains(p.AcctId))
+            {
+                BluAck(req, p, StatusBluRejected, "account " + p.AcctId + " is not assigned to " + user.UserId);
+                return;
+            }
+            BluBasket basket;
+            lock (_baskets)
+            {
+                p.BasketOrderId = ++_lastBasketId;
+                if (string.IsNullOrEmpty(p.BasketOwnerUserId))
+                    p.BasketOwnerUserId = user.UserId;
+                if (string.IsNullOrEmpty(p.BasketInitiatorUserId))
+                    p.BasketInitiatorUserId = user.UserId;
+                p.NorenTimeStamp = OrderStore.Now();
+                basket = new BluBasket { Params = p, User = user, Status = (int)OrdState.OPEN };
+                _baskets[p.BasketOrderId] = basket;
+            }
+            Write("basket " + p.BasketOrderId + " " + p.TransType + " " + p.QtyToFill + " " + p.TradingSymbol + " for " + p.BasketOwnerUserId);
+            BluAck(req, p, StatusOk, null);
+            PushBlu(basket, null);
+        }
+
+        void ModifyBasket(CozyServerRequest req)
+        {
+            var p = Read<BasketOrderParams>(req);
+            WithBasket(req, p, "modified", basket =>
+            {
+                lock (_baskets)
+                {
+                    var b = basket.Params;
+                    if (p.QtyToFill > 0)
+                        b.QtyToFill = p.QtyToFill;
+                    if (p.ShouldSerializePriceToFill())
+                        b.PriceToFill = p.PriceToFill;
+                    if (!string.IsNullOrEmpty(p.PriceType))
+                        b.PriceType = p.PriceType;
+                    if (!string.IsNullOrEmpty(p.OrdDuration))
+                        b.OrdDuration = p.OrdDuration;
+                    b.NorenTimeStamp = OrderStore.Now();
+                }
+                BluAck(req, p, StatusOk, null);
+                PushBlu(basket, null);
+            });
+        }
+
+        void CancelBasket(CozyServerRequest req)
+        {
+            var p = Read<BasketOrderParams>(req);
+            WithBasket(req, p, "cancelled", basket =>
+            {
+                lock (_baskets)
+                    basket.Status = (int)OrdState.CANCELED;
+                BluAck(req, p, StatusOk, null);
+                PushBlu(basket, null);
+            });
+        }
+
+        void CreateLine(CozyServerRequest req)
+        {
+            var p = Read<BasketOrderParams>(req);
+            WithBasket(req, p, "given a line", basket =>
+            {
+                lock (_baskets)
+                {
+                    p.LineOrderId = (ulong)basket.Lines.Count + 1;
+                    if (string.IsNullOrEmpty(p.LineOwnerUserId))
+                        p.LineOwnerUserId = string.IsNullOrEmpty(p.UserId) ? basket.Params.BasketOwnerUserId : p.UserId;
+                    p.NorenTimeStamp = OrderStore.Now();
+                    basket.Lines.Add(p);
+                }
+                Write("line " + p.BasketOrderId + "_" + p.LineOrderId + " " + p.QtyToFill + " for " + p.LineOwnerUserId);
+                BluAck(req, p, StatusOk, null);
+                PushBlu(basket, p);
+            });
+        }
+
+        /// <summary>Runs action with the basket named in p; a basket not created, or one cancelled, is rejected.</summary>
+        void WithBasket(CozyServerRequest req, BasketOrderParams p, string what, Action<BluBasket> action)
+        {
+            BluBasket basket;
+            lock (_baskets)
+                _baskets.TryGetValue(p.BasketOrderId, out basket);
+            string error = basket == null ? "basket " + p.BasketOrderId + " not found"
+                : basket.Status == (int)OrdState.CANCELED ? "basket " + p.BasketOrderId + " is cancelled and cannot be " + what
+                : null;
+            if (error != null)
+            {
+                BluAck(req, p, StatusBluRejected, error);
+                return;
+            }
+            action(basket);
+        }
+
+        static void BluAck(CozyServerRequest req, BasketOrderParams p, string status, string reason)
+        {
+            var ack = new BasketOrderAck { BasketOrderId = p.BasketOrderId, ReqStatus = status };
+            if (p.LineOrderId != 0)
+                ack.LineOrderId = p.LineOrderId;
+            if (!string.IsNullOrEmpty(p.BasketOwnerUserId))
+                ack.BasketOwnerUserId = p.BasketOwnerUserId;
+            if (reason != null)
+                ack.RejReason = reason;
+            req.Respond(Bytes(ack));
+            req.End();
+        }
+
+        /// <summary>
+        /// One basket by BasketOrderId, or the baskets UserId takes part in, or (no body) every
+        /// basket the logged-in user takes part in; one BluBroadcastParams each.
+        /// </summary>
+        void GetBaskets(CozyServerRequest req)
+        {
+            WithUser(req, user =>
+            {
+                var p = req.Payload.Length > 0 ? Read<BasketOrderParams>(req) : new BasketOrderParams();
+                List<BluBroadcastParams> found;
+                lock (_baskets)
+                    found = _baskets.Values
+                        .Where(b => p.BasketOrderId != 0 ? b.Params.BasketOrderId == p.BasketOrderId : b.Involves(string.IsNullOrEmpty(p.UserId) ? user.UserId : p.UserId))
+                        .Select(b => BluBroadcast(b, null)).ToList();
+                Answer(req, found);
+            });
+        }
+
+        /// <summary>The lines of the basket BasketOrderId names.</summary>
+        void GetLines(CozyServerRequest req)
+        {
+            WithUser(req, user =>
+            {
+                var p = Read<BasketOrderParams>(req);
+                List<BluBroadcastParams> found;
+                lock (_baskets)
+                    found = _baskets.TryGetValue(p.BasketOrderId, out var basket)
+                        ? basket.Lines.Select(l => BluBroadcast(basket, l)).ToList()
+                        : new List<BluBroadcastParams>();
+                Answer(req, found);
+            });
+        }
+
+        BluBroadcastParams BluBroadcast(BluBasket basket, BasketOrderParams line)
+        {
+            lock (_baskets)
+            {
+                var b = basket.Params;
+                var o = line ?? b;
+                var bcast = new BluBroadcastParams
+                {
+                    BasketOrderId = b.BasketOrderId,
+                    BasketOwnerUserId = b.BasketOwnerUserId,
+                    BasketInitiatorUserId = b.BasketInitiatorUserId,
+                    BasketQty = b.QtyToFill,
+                    BasketPrice = b.PriceToFill,
+                    BasketStatus = basket.Status,
+                    BasketLogic = b.BasketLogic,
+                    UserId = o.UserId,
+                    AcctId = o.AcctId,
+                    ExchSeg = o.ExchSeg,
+                    TradingSymbol = o.TradingSymbol,
+                    TransType = o.TransType,
+                    PriceType = o.PriceType,
+                    QtyToFill = o.QtyToFill,
+                    PriceToFill = o.PriceToFill,
+                    OrdDuration = o.OrdDuration,
+                    OrdRemarks = o.OrdRemarks,
+                    OrdSrc = o.OrdSrc,
+                    TotalUnfillQty = o.QtyToFill,
+                    NorenTimeStamp = o.NorenTimeStamp,
+                };
+                if (line != null)
+                {
+                    bcast.LineOrderId = line.LineOrderId;
+                    bcast.LineOwnerUserId = line.LineOwnerUserId;
+                    bcast.LineStatus = (int)OrdState.OPEN;
+                }
+                return bcast;
+            }
+        }
+
+        /// <summary>The basket (or its new line) to every client, once, under the first of its BLU subscriptions that may see it.</summary>
+        void PushBlu(BluBasket basket, BasketOrderParams line)
+        {
+            var server = _server;
+            if (server == null)
+                return;
+            byte[] payload = Bytes(BluBroadcast(basket, line));
+            var targets = new List<(CozyMQFramework.CozyServerClient Client, string[] Key)>();
+            lock (_baskets)
+            {
+                foreach (var client in server.Clients)
+                {
+                    var key = client.SubscriptionKeys.FirstOrDefault(k => BluSees(k, basket, line));
+                    if (key != null)
+                        targets.Add((client, key));
+                }
+            }
+            foreach (var target in targets)
+                target.Client.Publish(target.Key, payload);
+        }
+
+        bool BluSees(string[] key, BluBasket basket, BasketOrderParams line)
+        {
+            if (key.Length == 0)
+                return false;
+            switch (key[0])
+            {
+                case TopicBlu:
+                    return key.Length <= 2
+                        || (key.Length == 3 && key[2] == basket.User.BrokerId)
+                        || (key.Length == 4 && key[2] == basket.User.BrokerId && key[3] == basket.User.Region)
+                        || (key.Length > 4 && basket.Involves(key[2]));
+                case TopicBluGrab:
+                    return key.Length > 4 && key[4] == basket.Params.BasketOrderId.ToString();
+                case TopicBluLine:
+                    return line != null && (key.Length < 3 || key[2] == line.LineOwnerUserId);
+                case TopicBluIdLine:
+                    return line != null && (key.Length < 4 || key[3] == basket.Params.BasketOrderId.ToString());
+                default:
+                    return false;
+            }
+        }
+    }
+}

@@ -1,0 +1,144 @@
+// Stand-in for the trading servers (stubs/OmsServer): the master data it serves, read from the
+// small plain files in data/ (users, roles, products, scrips, config). Own code.
+using System.Globalization;
+
+namespace OmsServer
+{
+    /// <summary>One user of users.txt.</summary>
+    public class UserEntry
+    {
+        public string UserId;
+        public string Password;
+        public uint Privilege;
+        public string BrokerId;
+        public string Region;
+        public string UserName;
+        public string Role;
+        public List<string> Exchanges = new List<string>();
+        public List<string> Products = new List<string>();
+        public List<string> Accounts = new List<string>();
+        public bool Enabled;
+    }
+
+    /// <summary>One scrip of scrips.txt; prices in paise.</summary>
+    public class ScripEntry
+    {
+        public string Exchange;
+        public string Token;
+        public string TradingSymbol;
+        public string Symbol;
+        public string Instrument;
+        public long LotSize;
+        public long TickSize;
+        public long LastPrice;
+        public string Expiry;
+        public long Strike;
+        public string OptionType;
+    }
+
+    public class ProductEntry
+    {
+        public string Product;
+        public string Alias;
+        public List<string> Exchanges = new List<string>();
+    }
+
+    public class ConfigEntry
+    {
+        public string Group;
+        public string Name;
+        public string Data;
+    }
+
+    /// <summary>
+    /// The master data: lines beginning '#' and empty lines are skipped, fields are split at '|'.
+    /// A line with too few fields is skipped.
+    /// </summary>
+    public class Catalog
+    {
+        public Dictionary<string, UserEntry> Users = new Dictionary<string, UserEntry>(StringComparer.OrdinalIgnoreCase);
+        public Dictionary<string, List<string>> Roles = new Dictionary<string, List<string>>(StringComparer.OrdinalIgnoreCase);
+        public List<ProductEntry> Products = new List<ProductEntry>();
+        public List<ScripEntry> Scrips = new List<ScripEntry>();
+        public List<ConfigEntry> Config = new List<ConfigEntry>();
+
+        public static Catalog Load(string dataDir)
+        {
+            var catalog = new Catalog();
+            foreach (var f in Lines(dataDir, "users.txt", 11))
+            {
+                var user = new UserEntry
+                {
+                    UserId = f[0],
+                    Password = f[1],
+                    Privilege = uint.Parse(f[2], CultureInfo.InvariantCulture),
+                    BrokerId = f[3],
+                    Region = f[4],
+                    UserName = f[5],
+                    Role = f[6],
+                    Exchanges = List(f[7]),
+                    Products = List(f[8]),
+                    Accounts = List(f[9]),
+                    Enabled = f[10].Equals("Y", StringComparison.OrdinalIgnoreCase),
+                };
+                catalog.Users[user.UserId] = user;
+            }
+            foreach (var f in Lines(dataDir, "roles.txt", 2))
+                catalog.Roles[f[0]] = List(f[1]);
+            foreach (var f in Lines(dataDir, "products.txt", 3))
+                catalog.Products.Add(new ProductEntry { Product = f[0], Alias = f[1], Exchanges = List(f[2]) });
+            foreach (var f in Lines(dataDir, "scrips.txt", 11))
+            {
+                catalog.Scrips.Add(new ScripEntry
+                {
+                    Exchange = f[0],
+                    Token = f[1],
+                    TradingSymbol = f[2],
+                    Symbol = f[3],
+                    Instrument = f[4],
+                    LotSize = long.Parse(f[5], CultureInfo.InvariantCulture),
+                    TickSize = Paise(f[6]),
+                    LastPrice = Paise(f[7]),
+                    Expiry = f[8],
+                    Strike = string.IsNullOrEmpty(f[9]) ? 0 : Paise(f[9]),
+                    OptionType = f[10],
+                });
+            }
+            foreach (var f in Lines(dataDir, "config.txt", 3))
+                catalog.Config.Add(new ConfigEntry { Group = f[0], Name = f[1], Data = f[2] });
+            return catalog;
+        }
+
+        public ScripEntry FindScrip(string exchange, string tokenOrSymbol)
+        {
+            return Scrips.FirstOrDefault(s => s.Exchange == exchange && (s.Token == tokenOrSymbol || s.TradingSymbol == tokenOrSymbol));
+        }
+
+        /// <summary>Rupees as written in the files ("2450.50") to paise (245050).</summary>
+        public static long Paise(string rupees)
+        {
+            return (long)Math.Round(decimal.Parse(rupees, CultureInfo.InvariantCulture) * 100m);
+        }
+
+        static List<string> List(string field)
+        {
+            return field.Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries).ToList();
+        }
+
+        static IEnumerable<string[]> Lines(string dataDir, string file, int fields)
+        {
+            string path = Path.Combine(dataDir, file);
+            if (!File.Exists(path))
+                yield break;
+            foreach (string line in File.ReadAllLines(path))
+            {
+                string text = line.Trim();
+                if (text.Length == 0 || text.StartsWith("#"))
+                    continue;
+                string[] f = text.Split('|').Select(s => s.Trim()).ToArray();
+                if (f.Length >= fields)
+                    yield return f;
+            }
+        }
+    }
+}

@@ -1,0 +1,143 @@
+// Stand-in for the trading servers (stubs/OmsServer): the market feed. A subscription to a feed
+// topic for (exchange, token) gets the scrip's quote at once and then a quote whenever its price
+// moves (a small random walk from the scrip file's last price, one tick at a time). Own code.
+using CozyMQFramework;
+using OmsProtos;
+
+namespace OmsServer
+{
+    public partial class TradingServer
+    {
+        /// <summary>Topics whose pushes carry a Scripdetails quote: market feed, touchline, depth.</summary>
+        static readonly HashSet<string> QuoteTopics = new HashSet<string> { "B", "MARKETFEED", "T", "D" };
+
+        /// <summary>Milliseconds between price moves (0: prices stay).</summary>
+        public int TickIntervalMs = 1000;
+
+        readonly object _feedLock = new object();
+        readonly Random _random = new Random();
+        Timer _ticker;
+
+        void OnSubscribe(CozyServerClient client, string[] key)
+        {
+            Write("client " + client.Id + " subscribed " + string.Join("|", key));
+            if (key.Length == 0 || !QuoteTopics.Contains(key[0]))
+                return;
+            var scrip = ScripOfKey(key);
+            if (scrip != null)
+                client.Publish(key, Bytes(Quote(scrip, key[0] == "D")));
+        }
+
+        /// <summary>
+        /// The scrip a feed key names: [topic, exchange, token] or [topic, "exchange|token"]
+        /// (':' also separates); null when it names none.
+        /// </summary>
+        ScripEntry ScripOfKey(string[] key)
+        {
+            var parts = key.Skip(1).SelectMany(k => k.Split('|', ':')).Where(k => k.Length > 0).ToList();
+            for (int i = 0; i + 1 < parts.Count; i++)
+            {
+                var scrip = Catalog.FindScrip(parts[i], parts[i + 1]);
+                if (scrip != null)
+                    return scrip;
+            }
+            return null;
+        }
+
+        internal Scripdetails Quote(ScripEntry scrip, bool withDepth)
+        {
+            long ltp;
+            lock (_feedLock)
+                ltp = scrip.LastPrice;
+            var feed = new Marketfeed
+            {
+                Ltp = ltp,
+                Ltq = scrip.LotSize,
+                Ltt = (long)OrderStore.Now(),
+                FeedTime = (long)OrderStore.Now(),
+                BidPrice1 = ltp - scrip.TickSize,
+                BidQty1 = 10 * scrip.LotSize,
+                AskPrice1 = ltp + scrip.TickSize,
+                AskQty1 = 10 * scrip.LotSize,
+            };
+            if (withDepth)
+            {
+                feed.BidPrice2 = ltp - 2 * scrip.TickSize;
+                feed.BidQty2 = 20 * scrip.LotSize;
+                feed.AskPrice2 = ltp + 2 * scrip.TickSize;
+                feed.AskQty2 = 20 * scrip.LotSize;
+            }
+            return new Scripdetails
+            {
+                ExchSeg = scrip.Exchange,
+                Token = scrip.Token,
+                Marketfeed = feed,
+                Scripupdate = ScripUpdate(scrip),
+            };
+        }
+
+        internal Scripupdate ScripUpdate(ScripEntry scrip)
+        {
+            return ScripUpdate(scrip, OrderStore.Now());
+        }
+
+        internal static Scripupdate ScripUpdate(ScripEntry scrip, ulong updateTime)
+        {
+            return new Scripupdate
+            {
+                TradingSymbol = scrip.TradingSymbol,
+                SymbolName = scrip.Symbol,
+                InstrumentName = scrip.Instrument,
+                MinLotSize = scrip.LotSize,
+                TickSize = scrip.TickSize,
+                ExpiryDate = scrip.Expiry ?? string.Empty,
+                OptionType = scrip.OptionType ?? string.Empty,
+                PricePrecision = 2,
+                Multiplier = 1,
+                UpdateTime = updateTime,
+            };
+        }
+
+        /// <summary>Last price of the scrip now (paise).</summary>
+        internal long LastPrice(ScripEntry scrip)
+        {
+            lock (_feedLock)
+                return scrip.LastPrice;
+        }
+
+        void StartFeed()
+        {
+            if (TickIntervalMs > 0)
+                _ticker = new Timer(_ => Tick(), null, TickIntervalMs, TickIntervalMs);
+        }
+
+        void StopFeed()
+        {
+            _ticker?.Dispose();
+            _ticker = null;
+        }
+
+        /// <summary>Moves each subscribed scrip's price by a tick up or down and pushes it to its subscribers.</summary>
+        void Tick()
+        {
+            var server = _server;
+            if (server == null)
+                return;
+            var keys = server.Clients.SelectMany(c => c.SubscriptionKeys).Where(k => k.Length > 0 && QuoteTopics.Contains(k[0]))
+                .GroupBy(k => string.Join("\n", k)).Select(g => g.First()).ToList();
+            var moved = new HashSet<ScripEntry>();
+            foreach (var key in keys)
+            {
+                var scrip = ScripOfKey(key);
+                if (scrip == null)
+                    continue;
+                if (moved.Add(scrip))
+                {
+                    lock (_feedLock)
+                        scrip.LastPrice = Math.Max(scrip.TickSize, scrip.LastPrice + scrip.TickSize * _random.Next(-1, 2));
+                }
+                server.Publish(key, Bytes(Quote(scrip, key[0] == "D")));
+            }
+        }
+    }
+}
