@@ -12,7 +12,7 @@ namespace EquitySipPlugin
         /// <summary>
         /// Plugin schema version
         /// </summary>
-        public const int PLUGIN_SCHEMA = 101;
+        public const int PLUGIN_SCHEMA = 103;
 
         /// <summary>
         /// Plugin version

@@ -17,7 +17,11 @@ namespace EquitySipPlugin
         #region VARIABLES_PROPS
         public string PluggerName { get; set; } = "EquitySIP";
         public string PluggerRoleKey { get; set; } = "AR_PLUG_EQTSIP";
-        public int NPlugSchema { get; set; } = 101;
+        public int NPlugSchema { get; set; } = 103;
+        /// <summary>
+        /// Left blank: the host then skips its integration white list for this plug-in.
+        /// </summary>
+        public string PluginIntegrationID { get; set; }
         /// <summary>
         /// Caption gets the open-window count appended when more than one is open, e.g.
         /// "EquitySIP2".

@@ -18,7 +18,12 @@ namespace EquitySipPlugin
         public static IUFTDb uftdb;
 
 
-        public static EquitySipBook EqtSipWindow = new EquitySipBook();
+        /// <summary>
+        /// The book window is made on first use (by EquitySipMain, on the host's UI thread), after
+        /// _Sipstore below has set up SipStore.SipItemsList that the window's grid binds to.
+        /// </summary>
+        public static EquitySipBook EqtSipWindow => _eqtSipWindow ??= new EquitySipBook();
+        private static EquitySipBook _eqtSipWindow;
         public static CreateEquitySipWin _winCreateSip;
         public static EquitySipMainViewModel PluginVM;
         public static EquitySipBookViewModel _viewEqtSipBook;

@@ -1,6 +1,5 @@
 using DevExpress.Xpf.Editors;
 using SyreVex;
-using SyreVex.Uidata;
 using System;
 using System.Globalization;
 using System.Text.RegularExpressions;

@@ -66,15 +66,16 @@ namespace SyreVex
         }
 
         /// <summary>
-        /// The requester's level, which decides the key of privilege-wide requests.
+        /// The requester's level, which decides the key of privilege-wide requests; the numbers
+        /// are those IUFTActions.GetUserPrivilege returns (the host's user privilege).
         /// </summary>
         public enum RequestPrivilege
         {
-            REQ_CLIENT = 0,
-            REQ_USER = 1,
-            REQ_BRANCH = 2,
-            REQ_REGION = 3,
-            REQ_BROKER = 4,
+            REQ_BROKER = 1,
+            REQ_REGION = 2,
+            REQ_BRANCH = 3,
+            REQ_CLIENT = 5,
+            REQ_USER = 6,
         }
 
         public enum EntityType

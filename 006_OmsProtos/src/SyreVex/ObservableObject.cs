@@ -30,6 +30,11 @@ namespace SyreVex
             OnPropertyChanged(new PropertyChangedEventArgs(propertyName));
         }
 
+        public void RaisePropertyChanged(PropertyChangedEventArgs e)
+        {
+            OnPropertyChanged(e);
+        }
+
         public void RaisePropertyChangedEvent(string propertyName)
         {
             OnPropertyChanged(new PropertyChangedEventArgs(propertyName));
@@ -41,7 +46,8 @@ namespace SyreVex
         }
 
         /// <summary>
-        /// For rows that keep their event args cached: raises the given args as they are.
+        /// For rows that keep their event args cached: raises the given args as they are (as do
+        /// the PropertyChangedEventArgs overloads above).
         /// </summary>
         protected void SetProperty(PropertyChangedEventArgs e)
         {

@@ -44,3 +44,24 @@ namespace SyreVex
         public const string Com = "FUTCOM";
     }
 }
+
+namespace SyreVex
+{
+    /// <summary>
+    /// The user levels as IUFTActions.GetUserPrivilege numbers them (the host's user privilege),
+    /// under the names the report requests use, and the report's time format.
+    /// </summary>
+    public static class Constants
+    {
+        public const int SAFPriv_Admin = 1;
+        public const int SAFPriv_Account = 2;
+        public const int SAFPriv_Branch = 3;
+        public const int SAFPriv_Cli = 5;
+        public const int SAFPriv_Dealer = 6;
+
+        /// <summary>
+        /// How the exchange's time of an order (a reject's, too) is shown.
+        /// </summary>
+        public const string kRejTextTimeStampFormat = "dd-MMM-yyyy HH:mm:ss";
+    }
+}

@@ -91,7 +91,19 @@ namespace SyreVex
             ExpiryDate = scripupdate.ExpiryDate;
             MaturityDate = scripupdate.MaturityDateStr;
             Isin = scripupdate.Isin;
+            OrgSymbolName = scripupdate.OrgSymbolName;
+            ExchExpiryDate = scripupdate.ExchExpiryDate;
+            Leg1ExpDate = scripupdate.Leg1ExpDate;
+            Leg2ExpDate = scripupdate.Leg2ExpDate;
+            Segment = scripupdate.Segment;
+            UniqueKey = scripupdate.UniqueKey;
+            InteropKey = scripupdate.InteropKey;
+            InteropExchSeg = scripupdate.InteropExchSeg;
+            UndToken = scripupdate.UndToken;
+            UndExchSeg = scripupdate.UndExchSeg;
             SpreadTradingSymbolLeg1 = scripupdate.SpreadTradingSymbolLeg1;
+            SpreadTradingSymbolLeg2 = scripupdate.SpreadTradingSymbolLeg2;
+            OrderMessage = scripupdate.OrderMessage;
             MktIndicator = (int)scripupdate.MktInd;
 
             int decimals = (int)scripupdate.PricePrecision;
@@ -102,6 +114,10 @@ namespace SyreVex
             MinLotSize = scripupdate.MinLotSize;
             LotSize = scripupdate.MinLotSize > 0 ? (int)scripupdate.MinLotSize : 1;
             TickSize = GeneralConvertor.ConvertPaisaToRupees(scripupdate.TickSize, this);
+            StrikePrice = GeneralConvertor.ConvertPaisaToRupees(scripupdate.StrikePrice, this);
+            IndClosePrice = GeneralConvertor.ConvertPaisaToRupees(scripupdate.IndClosePrice, this);
+            CloseRefPrice = GeneralConvertor.ConvertPaisaToRupees(scripupdate.CloseRefPrice, this);
+            SipMaxAmt = GeneralConvertor.ConvertPaisaToRupees(scripupdate.SipMaxAmt, this);
         }
     }
 }

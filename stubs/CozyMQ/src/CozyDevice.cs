@@ -107,12 +107,6 @@ namespace CozyMQFramework
             return 0;
         }
 
-        /// <summary>Closes the connection; the device may connect again later.</summary>
-        public void Disconnect()
-        {
-            Dispose();
-        }
-
         /// <summary>Closes the connection and stops reconnecting; the device may connect again later.</summary>
         public void Dispose()
         {

@@ -37,18 +37,13 @@ namespace CozyMQFramework
         public Action<CozyServerRequest> OnRequest;
 
         public Action<CozyServerClient, string[]> OnSubscribe;
-        public Action<CozyServerClient, string[]> OnUnsubscribe;
         public Action<CozyServerClient, string, short> OnRegister;
-        public Action<CozyServerClient, string> OnUnregister;
 
         /// <summary>A client's answer to a request sent with SendRequest.</summary>
         public Action<CozyClientAnswer> OnAnswer;
 
         public Action<CozyServerClient> OnClientConnected;
         public Action<CozyServerClient> OnClientDisconnected;
-
-        /// <summary>Any other message (raw frames); reply with client.SendFrames.</summary>
-        public Action<CozyServerClient, List<Msg>> OnOtherMessage;
 
         public CozyServer(int port, string host = "127.0.0.1")
         {
@@ -181,7 +176,6 @@ namespace CozyMQFramework
                 {
                     string[] key = Key(frames);
                     client.Subscriptions.TryRemove(key, out _);
-                    Safe(() => OnUnsubscribe?.Invoke(client, key), "OnUnsubscribe");
                     break;
                 }
                 case Wire.Register:
@@ -193,7 +187,6 @@ namespace CozyMQFramework
                 }
                 case Wire.Unregister:
                     client.Registrations.TryRemove(name, out _);
-                    Safe(() => OnUnregister?.Invoke(client, name), "OnUnregister");
                     break;
                 case Wire.Answer:
                 {
@@ -206,8 +199,7 @@ namespace CozyMQFramework
                     client.SendFrames(new List<byte[]> { Wire.Text(address ?? string.Empty) });
                     break;
                 default:
-                    if (OnOtherMessage != null)
-                        Safe(() => OnOtherMessage(client, frames), "OnOtherMessage");
+                    cozyMain.Log(cozyMain.LogLevel.Debug, "CozyServer: client " + client.Id + " sent an unknown message");
                     break;
             }
         }
@@ -242,7 +234,6 @@ namespace CozyMQFramework
             Id = id;
             _tcp = tcp;
             Stream = tcp.GetStream();
-            RemoteEndPoint = tcp.Client.RemoteEndPoint;
         }
 
         internal NetworkStream Stream { get; }
@@ -253,14 +244,10 @@ namespace CozyMQFramework
 
         public int Id { get; }
 
-        public EndPoint RemoteEndPoint { get; }
-
         /// <summary>Free for the server's own state of this client (e.g. the logged-in user).</summary>
         public object Tag { get; set; }
 
         public IReadOnlyList<string[]> SubscriptionKeys => Subscriptions.Keys.ToList();
-
-        public IReadOnlyList<string> RegistrationNames => Registrations.Keys.ToList();
 
         /// <summary>True when one of the client's subscriptions begins key.</summary>
         public bool IsSubscribed(string[] key)
@@ -301,8 +288,7 @@ namespace CozyMQFramework
             return sent ? id : 0;
         }
 
-        /// <summary>Sends one message of raw frames.</summary>
-        public bool SendFrames(IList<byte[]> frames)
+        internal bool SendFrames(IList<byte[]> frames)
         {
             byte[] buf = Wire.Encode(frames);
             lock (_writeLock)
@@ -357,7 +343,6 @@ namespace CozyMQ.LoadBalancing.Request
         {
             Client = client;
             Name = name;
-            Frames = frames;
             Payload = frames.Count > 1 ? frames[1].ToArray() : Array.Empty<byte>();
             EchoBack = frames.Count > 2 ? frames[2].ToArray() : Array.Empty<byte>();
         }
@@ -366,7 +351,6 @@ namespace CozyMQ.LoadBalancing.Request
         public string Name { get; }
         public byte[] Payload { get; }
         public byte[] EchoBack { get; }
-        public List<Msg> Frames { get; }
 
         public bool Respond(byte[] payload)
         {

@@ -20,9 +20,6 @@ namespace CozyMQFramework
         /// <summary>Messages below this level are not logged.</summary>
         public static LogLevel Level { get; private set; } = LogLevel.Error;
 
-        /// <summary>Receives the library's log lines (level, text); unset, they go to Trace.</summary>
-        public static event Action<LogLevel, string> LogWritten;
-
         public static void SetLogLevel(LogLevel level)
         {
             Level = level;
@@ -32,11 +29,7 @@ namespace CozyMQFramework
         {
             if (level < Level)
                 return;
-            var sink = LogWritten;
-            if (sink != null)
-                sink(level, text);
-            else
-                System.Diagnostics.Trace.WriteLine("CozyMQ " + level + ": " + text);
+            System.Diagnostics.Trace.WriteLine("CozyMQ " + level + ": " + text);
         }
 
         readonly ConcurrentDictionary<string, CozyDevice> _devices = new ConcurrentDictionary<string, CozyDevice>();
@@ -67,18 +60,6 @@ namespace CozyMQFramework
                 return false;
             device.Dispose();
             return true;
-        }
-
-        public IEnumerable<CozyDevice> Devices => _devices.Values;
-
-        public bool SendRequest(string deviceName, string reqName, byte[] payload, byte[] echoBack)
-        {
-            return getDevice(deviceName)?.SendRequest(reqName, payload, echoBack) ?? false;
-        }
-
-        public bool SendResponse(string deviceName, string regName, byte[] payload, List<CozyMQSpace.Core.Utils.Msg> request)
-        {
-            return getDevice(deviceName)?.SendResponse(regName, payload, request) ?? false;
         }
 
         public bool AddSubscription(string deviceName, string[] key)

@@ -18,7 +18,7 @@ namespace FrontEnd.Tests.SyreVex
             Assert.Equal(123.45, GeneralConvertor.ConvertPaisaToRupees(12345, Scrip("NSE", 1)), 10);
             Assert.Equal(123.45, GeneralConvertor.ConvertPaisaToRupees(12345, null), 10);
             // Currency: four decimals and a multiplier of 1000 in the divisor.
-            Assert.Equal(83.2525, GeneralConvertor.ConvertPaisaToRupees(83252500000, Scrip("CDS", 1, 10000, 1000)), 10);
+            Assert.Equal(83.2525, GeneralConvertor.ConvertPaisaToRupees(832525000, Scrip("CDS", 1, 10000, 1000)), 10);
             Assert.Equal("123.45", GeneralConvertor.ConvertPaisaToRupees(12345, 100d));
         }
 
@@ -33,12 +33,13 @@ namespace FrontEnd.Tests.SyreVex
         [Fact]
         public void Scrip_record_gives_precision_tick_and_lot()
         {
-            var record = new Scripupdate { PricePrecision = 4, TickSize = 25, MinLotSize = 1000, Multiplier = 0, TradingSymbol = "USDINR" };
+            var record = new Scripupdate { PricePrecision = 4, TickSize = 25, StrikePrice = 832500, MinLotSize = 1000, Multiplier = 0, TradingSymbol = "USDINR" };
             var scrip = new ScripData(record, "CDS", "1234");
             Assert.Equal(10000, scrip.PricePrecision);
             Assert.Equal(4, scrip.PreciPoints);
             Assert.Equal(1, scrip.Multiplier);
             Assert.Equal(0.0025, scrip.TickSize, 10);
+            Assert.Equal(83.25, scrip.StrikePrice, 10);
             Assert.Equal(1000, scrip.LotSize);
         }
 
