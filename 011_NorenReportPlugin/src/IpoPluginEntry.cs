@@ -9,8 +9,8 @@ class IpoPluginEntry : IUFTPlugin
 {
     public PluginParameters args { get; set; }
 
-    public string PluggerName { get; set; } = "";
-    public string PluggerRoleKey { get; set; } = "";
+    public string PluggerName { get; set; } = NorenReportConstants.PLUGIN_NAME_IPOWATCH;
+    public string PluggerRoleKey { get; set; } = NorenReportConstants.PLUGIN_WATCH_ROLE;
     public int NPlugSchema { get; set; } = 103;
     public string PluginVersion { get; set; } = "2.0.2.0";
     public IUFTActions uftActions { get; set; }

@@ -9,8 +9,8 @@ internal class NorenReportPluginEntry : IUFTPlugin
 {
     public PluginParameters args { get; set; }
 
-    public string PluggerName { get; set; } = "";
-    public string PluggerRoleKey { get; set; } = "NRPL";
+    public string PluggerName { get; set; } = NorenReportConstants.PLUGIN_NAME;
+    public string PluggerRoleKey { get; set; } = NorenReportConstants.PLUGIN_ROLE;
     public int NPlugSchema { get; set; } = 103;
     public string PluginVersion { get; set; } = "2.0.2.0";
     public IUFTActions uftActions { get; set; }

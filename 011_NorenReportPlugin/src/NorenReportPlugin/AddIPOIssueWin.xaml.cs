@@ -2,7 +2,6 @@ using SyreVex;
 using OmsProtos;
 using System.Windows;
 using System.Windows.Controls;
-using SyreVex.CommonUtils;
 
 namespace NorenReportPlugin;
 

@@ -83,6 +83,10 @@ namespace NorenReportPlugin
             if (!IPOSymbolDetailsMap.ContainsKey(key))
             {
                 SymbolsList.Add(ipodetails.SymbolName);
+                // The application-number window lists the symbols of the chosen exchange.
+                if (!IPOSymbolListMap.ContainsKey(ipodetails.ExchSeg))
+                    IPOSymbolListMap.Add(ipodetails.ExchSeg, new ObservableCollection<string>());
+                IPOSymbolListMap[ipodetails.ExchSeg].Add(ipodetails.SymbolName);
 
                 // Holds the exchange of the most recently added issue only.
                 Exchange = ipodetails.ExchSeg;

@@ -251,8 +251,8 @@ namespace NorenReportPlugin
 
         /// <summary>
         /// Runs on the request's callback thread, so all grid and property changes are marshalled
-        /// to the UI dispatcher. Only a response flagged as end of response adds a row; any
-        /// response re-enables the refresh button.
+        /// to the UI dispatcher. Each order reply adds or updates its row; the end of response
+        /// carries no order. Any response re-enables the refresh button.
         /// </summary>
         public void OnGetIPOReportResponse(IExtensible Response, bool IsEndofResp, byte[] EchoBack, byte[] Payload)
         {
@@ -260,7 +260,7 @@ namespace NorenReportPlugin
             //Ui thread to invoke
             Application.Current.Dispatcher.Invoke(() =>
             {
-                if (IsEndofResp == true)
+                if (IsEndofResp == false)
                 {
                     // The "as" cast gives null for a different message type.
                     AddIPOResponsetolist(Response as SafBroadcastParams);

@@ -26,8 +26,8 @@ namespace NorenReportPlugin
 
 
             // register this topic with Response Handler
-            MilaBex.NorenApi_RegisterRequest(safTopic, new NorenApiResponse<SafBroadcastParams>(OnGetNorenReport), MilaBex.GetRequestEndPoint());
-            MilaBex.NorenApi_SendRequest("UftWebOrderBook", MilaBex.GetRequestEndPoint(), safTopic, reqparams, null);
+            NorenReportPluginStore.NorenApi.NorenApi_RegisterRequest(safTopic, new NorenApiResponse<SafBroadcastParams>(OnGetNorenReport), NorenReportPluginStore.NorenApi.GetRequestEndPoint());
+            NorenReportPluginStore.NorenApi.NorenApi_SendRequest("UftWebOrderBook", NorenReportPluginStore.NorenApi.GetRequestEndPoint(), safTopic, reqparams, null);
 
             return true;
         }
@@ -98,7 +98,8 @@ namespace NorenReportPlugin
             byte[] _payload = System.Text.Encoding.ASCII.GetBytes(Exch);
 
             NorenReportPluginStore.NorenApi.NorenApi_RegisterRequest(sTopic, new NorenApiResponse<ScripupdateIpo>(onGetIssueListResp), NorenReportPluginStore.NorenApi.GetRequestEndPoint());
-            NorenReportPluginStore.NorenApi.NorenApi_SendRequest("GETIPOISSUELIST_" + Exch, NorenReportPluginStore.NorenApi.GetRequestEndPoint(), sTopic, null, _payload);
+            // The echo tags the replies as the issue list's (IPOCreationStore.OnGetIPOLisrResponse checks it).
+            NorenReportPluginStore.NorenApi.NorenApi_SendRequest("GETIPOISSUELIST_" + Exch, NorenReportPluginStore.NorenApi.GetRequestEndPoint(), sTopic, _payload, System.Text.Encoding.ASCII.GetBytes(NorenReportConstants.GET_IPO_LIST + Exch));
 
             #endregion
 
