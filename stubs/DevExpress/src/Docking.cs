@@ -69,7 +69,26 @@ namespace DevExpress.Xpf.Docking
         public static readonly DependencyProperty AllowDockToDocumentGroupProperty =
             DependencyProperty.Register(nameof(AllowDockToDocumentGroup), typeof(bool), typeof(BaseLayoutItem), new PropertyMetadata(true));
 
+        public static readonly DependencyProperty TabCaptionWidthProperty =
+            DependencyProperty.Register(nameof(TabCaptionWidth), typeof(double), typeof(BaseLayoutItem), new PropertyMetadata(double.NaN));
+        public static readonly DependencyProperty ShowCaptionProperty =
+            DependencyProperty.Register(nameof(ShowCaption), typeof(bool), typeof(BaseLayoutItem), new PropertyMetadata(true));
+        public static readonly DependencyProperty AllowFloatProperty =
+            DependencyProperty.Register(nameof(AllowFloat), typeof(bool), typeof(BaseLayoutItem), new PropertyMetadata(true));
+        public static readonly DependencyProperty FloatSizeProperty =
+            DependencyProperty.Register(nameof(FloatSize), typeof(Size), typeof(BaseLayoutItem));
+        public static readonly DependencyProperty ItemHeightProperty =
+            DependencyProperty.Register(nameof(ItemHeight), typeof(GridLength), typeof(BaseLayoutItem), new PropertyMetadata(new GridLength(1, GridUnitType.Star)));
+
         public bool IsActive { get => (bool)GetValue(IsActiveProperty); set => SetValue(IsActiveProperty, value); }
+        public bool ShowCaption { get => (bool)GetValue(ShowCaptionProperty); set => SetValue(ShowCaptionProperty, value); }
+        public bool AllowFloat { get => (bool)GetValue(AllowFloatProperty); set => SetValue(AllowFloatProperty, value); }
+        /// <summary>The size of the item when it floats.</summary>
+        public Size FloatSize { get => (Size)GetValue(FloatSizeProperty); set => SetValue(FloatSizeProperty, value); }
+        /// <summary>The width of the item's tab caption.</summary>
+        public double TabCaptionWidth { get => (double)GetValue(TabCaptionWidthProperty); set => SetValue(TabCaptionWidthProperty, value); }
+        /// <summary>The item's height within its group.</summary>
+        public GridLength ItemHeight { get => (GridLength)GetValue(ItemHeightProperty); set => SetValue(ItemHeightProperty, value); }
         public bool AllowDockToCurrentItem { get => (bool)GetValue(AllowDockToCurrentItemProperty); set => SetValue(AllowDockToCurrentItemProperty, value); }
         public bool AllowDockToDocumentGroup { get => (bool)GetValue(AllowDockToDocumentGroupProperty); set => SetValue(AllowDockToDocumentGroupProperty, value); }
 
@@ -93,6 +112,13 @@ namespace DevExpress.Xpf.Docking
             DependencyProperty.Register(nameof(AutoHideExpandState), typeof(AutoHideExpandState), typeof(LayoutPanel));
 
         public AutoHideExpandState AutoHideExpandState { get => (AutoHideExpandState)GetValue(AutoHideExpandStateProperty); set => SetValue(AutoHideExpandStateProperty, value); }
+
+        /// <summary>Whether the panel is auto-hidden at the edge of its dock manager.</summary>
+        public bool AutoHidden
+        {
+            get => DockItemState == DockItemState.AutoHidden;
+            set => DockItemState = value ? DockItemState.AutoHidden : DockItemState.Docked;
+        }
     }
 
     public class DocumentPanel : LayoutPanel
@@ -129,10 +155,9 @@ namespace DevExpress.Xpf.Docking
         public DataTemplate ControlBoxContentTemplate { get => (DataTemplate)GetValue(ControlBoxContentTemplateProperty); set => SetValue(ControlBoxContentTemplateProperty, value); }
     }
 
-    /// <summary>The group of a floating item: where it floats and how big it is.</summary>
+    /// <summary>The group of a floating item: where it floats (its size is FloatSize).</summary>
     public class FloatGroup : LayoutGroup
     {
-        public Size FloatSize { get; set; }
         public Point FloatLocation { get; set; }
     }
 

@@ -29,13 +29,37 @@ namespace DevExpress.Xpf.Editors
                 new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnEditValueChanged));
         public static readonly DependencyProperty NullTextProperty =
             DependencyProperty.Register(nameof(NullText), typeof(string), typeof(TextEditBase));
+        public static readonly DependencyProperty MaskProperty =
+            DependencyProperty.Register(nameof(Mask), typeof(string), typeof(TextEditBase));
+        public static readonly DependencyProperty MaskTypeProperty =
+            DependencyProperty.Register(nameof(MaskType), typeof(MaskType), typeof(TextEditBase));
+        public static readonly DependencyProperty MaskUseAsDisplayFormatProperty =
+            DependencyProperty.Register(nameof(MaskUseAsDisplayFormat), typeof(bool), typeof(TextEditBase));
+        public static readonly DependencyProperty AllowNullInputProperty =
+            DependencyProperty.Register(nameof(AllowNullInput), typeof(bool), typeof(TextEditBase));
 
         private bool syncing;
 
         public object EditValue { get => GetValue(EditValueProperty); set => SetValue(EditValueProperty, value); }
         public string NullText { get => (string)GetValue(NullTextProperty); set => SetValue(NullTextProperty, value); }
+        public string Mask { get => (string)GetValue(MaskProperty); set => SetValue(MaskProperty, value); }
+        public MaskType MaskType { get => (MaskType)GetValue(MaskTypeProperty); set => SetValue(MaskTypeProperty, value); }
+        public bool MaskUseAsDisplayFormat { get => (bool)GetValue(MaskUseAsDisplayFormatProperty); set => SetValue(MaskUseAsDisplayFormatProperty, value); }
+        public bool AllowNullInput { get => (bool)GetValue(AllowNullInputProperty); set => SetValue(AllowNullInputProperty, value); }
 
         public event EditValueChangedEventHandler EditValueChanged;
+
+        /// <summary>Raised by the Up and Down keys, to step the value.</summary>
+        public event SpinEventHandler Spin;
+
+        protected override void OnPreviewKeyDown(System.Windows.Input.KeyEventArgs e)
+        {
+            base.OnPreviewKeyDown(e);
+            if (e.Handled || Spin == null || (e.Key != System.Windows.Input.Key.Up && e.Key != System.Windows.Input.Key.Down)) return;
+            var args = new SpinEventArgs(e.Key == System.Windows.Input.Key.Up);
+            Spin(this, args);
+            e.Handled = args.Handled;
+        }
 
         protected override void OnTextChanged(TextChangedEventArgs e)
         {
@@ -60,6 +84,13 @@ namespace DevExpress.Xpf.Editors
 
         protected virtual void OnEditValueChanged(object oldValue, object newValue) =>
             EditValueChanged?.Invoke(this, new EditValueChangedEventArgs(oldValue, newValue));
+    }
+
+    /// <summary>How a text editor's Mask is read.</summary>
+    public enum MaskType
+    {
+        None,
+        Numeric
     }
 
     public class TextEdit : TextEditBase
