@@ -336,9 +336,33 @@ namespace MilaBex
             return m_theCozyApp.RemoveSubscription(endpoint, subData);
         }
 
-        bool INorenApi.NorenApi_AddSubscription(string topic, string endpoint, string[] key, CozyDeviceCallback callback)
+        /// <summary>
+        /// Plug-ins give the whole key (its first element is the topic the pushes carry, e.g.
+        /// ["RS"] or ["MFORD_SUB", ...]) and a name that only labels it: the key is subscribed as
+        /// given and the callback is found by its first element.
+        /// </summary>
+        bool INorenApi.NorenApi_AddSubscription(string sName, string endpoint, string[] keys, CozyDeviceCallback callback)
         {
-            return NorenApi_AddSubscription(topic, endpoint, key, callback, true);
+            NorenDeviceCb deviceCb = GetDeviceCb(endpoint);
+            if (deviceCb == null || keys == null || keys.Length == 0)
+                return false;
+
+            string[] subData = Array.ConvertAll(keys, k => k ?? string.Empty);
+            if (callback != null)
+                deviceCb.AddSubtoDelegateStore(subData[0], callback);
+            return AddSubscription(string.Join("|", subData), endpoint, subData, true);
+        }
+
+        bool INorenApi.NorenApi_RemoveSubscription(string sName, string endpoint, string[] keys, bool bRemoveStore)
+        {
+            NorenDeviceCb deviceCb = GetDeviceCb(endpoint);
+            if (deviceCb == null || keys == null || keys.Length == 0)
+                return false;
+
+            string[] subData = Array.ConvertAll(keys, k => k ?? string.Empty);
+            if (bRemoveStore)
+                deviceCb.FindAndRemove(string.Join("|", subData));
+            return m_theCozyApp.RemoveSubscription(endpoint, subData);
         }
 
         static string[] SubscriptionKey(string topic, string[] key)

@@ -12,7 +12,7 @@ namespace RiskSurvPlugin
         /// Same character that GetLevelInfo places between segment and product.
         /// </summary>
         public const string LIMIT_SEPERATOR = "^";
-        public const int PLUGIN_SCHEMA = 101;
+        public const int PLUGIN_SCHEMA = 103;
         public const string PLUGIN_VERSION = "1.6.9";
         public const string PLUGIN_NAME = "Risk Dashboard";
         public const string PLUGIN_ROLE = "AR_PLUG_RISKSURV";

@@ -1,12 +1,10 @@
 using System;
 using System.Windows;
 using SyreVex;
-using static SyreVex.SyreVex;
 using System.Collections.Generic;
 using OmsProtos;
 using ProtoBuf;
 using System.Runtime.CompilerServices;
-using PropertyChanged;
 using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Core.Native;
@@ -223,14 +221,15 @@ namespace RiskSurvPlugin
         }
 
         /// <summary>
-        /// Timer tick that flushes the batched grid update opened in AddUpdateRiskViewItems. Any
-        /// exception from EndUpdate is swallowed, so a failed flush does not stop the timer.
+        /// Timer tick that flushes the batched grid update opened in AddUpdateRiskViewItems, also
+        /// when the batch removed the last row. Any exception from EndUpdate is swallowed, so a
+        /// failed flush does not stop the timer.
         /// </summary>
         private void OnRiskStoreUpdate(object sender, EventArgs e)
         {
             try
             {
-                if (RiskViewList.Count > 0 && RiskViewList.IsLockUpdate) RiskViewList.EndUpdate();
+                if (RiskViewList.IsLockUpdate) RiskViewList.EndUpdate();
             }
             catch (Exception)
             {

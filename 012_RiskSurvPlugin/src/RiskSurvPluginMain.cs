@@ -17,6 +17,7 @@ namespace RiskSurvPlugin
         public string PluggerRoleKey { get; set; } = RiskConstants.PLUGIN_ROLE;
         public int NPlugSchema { get; set; } = RiskConstants.PLUGIN_SCHEMA;
         public string PluginVersion { get; set; } = RiskConstants.PLUGIN_VERSION;
+        public string PluginIntegrationID { get; set; }
 
         private List<string> _client = new List<string>();
         /// <summary>
