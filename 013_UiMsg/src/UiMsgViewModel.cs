@@ -7,7 +7,6 @@ using SyreVex;
 using System.Windows;
 using Microsoft.Win32;
 using System.IO;
-using SyreVex.UserActions;
 
 namespace UiMsg
 {
@@ -874,7 +873,7 @@ namespace UiMsg
                 targetWin.ScripSearchBox.ClearSeacrh();
 
                 UiMsgPlugnStores.uftactions.ShowMessageBox(null, "UiMsg", 
-                    "Please Select Trading Symbol", ApiConstants.IconType.INFORMATION);
+                    "Please Select Trading Symbol", ApiConstants.IconType.Information);
 
                 return false;
             }
@@ -916,7 +915,7 @@ namespace UiMsg
                 string.IsNullOrWhiteSpace(TradeMessage))
             {
                 UiMsgPlugnStores.uftactions.ShowMessageBox(null, "UiMsg",
-                    "Please Enter Disclaimer Message", ApiConstants.IconType.INFORMATION);
+                    "Please Enter Disclaimer Message", ApiConstants.IconType.Information);
 
                 return false;
             }
@@ -935,7 +934,7 @@ namespace UiMsg
                 targetWin.RsrchScripSearchBox.ClearSeacrh();
 
                 UiMsgPlugnStores.uftactions.ShowMessageBox(null, "UiMsg",
-                    "Please Select Trading Symbol", ApiConstants.IconType.INFORMATION);
+                    "Please Select Trading Symbol", ApiConstants.IconType.Information);
 
                 return false;
             }
@@ -945,7 +944,7 @@ namespace UiMsg
                 string.IsNullOrWhiteSpace(ResearchMsg))
             {
                 UiMsgPlugnStores.uftactions.ShowMessageBox(null, "UiMsg",
-                    "Please Enter Message", ApiConstants.IconType.INFORMATION);
+                    "Please Enter Message", ApiConstants.IconType.Information);
 
                 return false;
             }
@@ -965,7 +964,7 @@ namespace UiMsg
             if (string.IsNullOrEmpty(targetWin.TypeCombo.Text))
             {
                 UiMsgPlugnStores.uftactions.ShowMessageBox(null, "UiMsg",
-                    "Please Select Message Type", ApiConstants.IconType.INFORMATION);
+                    "Please Select Message Type", ApiConstants.IconType.Information);
 
                 return false;
             }
@@ -976,7 +975,7 @@ namespace UiMsg
                 if (string.IsNullOrEmpty(targetWin.UserCombo.Text))
                 {
                     UiMsgPlugnStores.uftactions.ShowMessageBox(null, "UiMsg",
-                        "Please Select User", ApiConstants.IconType.INFORMATION);
+                        "Please Select User", ApiConstants.IconType.Information);
 
                     return false;
                 }
@@ -984,7 +983,7 @@ namespace UiMsg
                 if (string.IsNullOrEmpty(SelectedUser))
                 {
                     UiMsgPlugnStores.uftactions.ShowMessageBox(null, "UiMsg",
-                        "Please Select Valid User", ApiConstants.IconType.INFORMATION);
+                        "Please Select Valid User", ApiConstants.IconType.Information);
 
                     return false;
                 }
@@ -995,7 +994,7 @@ namespace UiMsg
                 if (string.IsNullOrEmpty(targetWin.PrevCombo.Text))
                 {
                     UiMsgPlugnStores.uftactions.ShowMessageBox(null, "UiMsg",
-                        "Please Select Privilege", ApiConstants.IconType.INFORMATION);
+                        "Please Select Privilege", ApiConstants.IconType.Information);
 
                     return false;
                 }
@@ -1014,7 +1013,7 @@ namespace UiMsg
                 string.IsNullOrWhiteSpace(adminMessage))
             {
                 UiMsgPlugnStores.uftactions.ShowMessageBox(null, "UiMsg",
-                    "Please Enter Message", ApiConstants.IconType.INFORMATION);
+                    "Please Enter Message", ApiConstants.IconType.Information);
 
                 return false;
             }

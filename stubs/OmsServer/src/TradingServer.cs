@@ -48,6 +48,7 @@ namespace OmsServer
             AddSessionHandlers();
             AddOrderHandlers();
             AddBluHandlers();
+            AddUiMsgHandlers();
         }
 
         public void Start(int port)
