@@ -227,6 +227,33 @@ namespace MutualFundPlugin
             }
         }
 
+        /// <summary>
+        /// Checks the amount, the bank account and the mandate period, in that order; the first
+        /// failure focuses its field and shows its own message.
+        /// </summary>
+        public bool ValidateUI()
+        {
+            if (MandateAmount <= 0)
+            {
+                targetwin.Amttxt.Focus();
+                MutualFundStores.uftactions.ShowMessageBox(null, "Invalid Input", "Please Enter Mandate Amount", ApiConstants.IconType.Information);
+                return false;
+            }
+            if (string.IsNullOrEmpty(SelectedBankAccount))
+            {
+                targetwin.comboaccounts.Focus();
+                MutualFundStores.uftactions.ShowMessageBox(null, "Invalid Input", "Please Select Bank Account", ApiConstants.IconType.Information);
+                return false;
+            }
+            if (ToDate.Date < FromDate.Date)
+            {
+                targetwin.CtrlendDate.Focus();
+                MutualFundStores.uftactions.ShowMessageBox(null, "Invalid Input", "End Date should not be before Start Date", ApiConstants.IconType.Information);
+                return false;
+            }
+            return true;
+        }
+
         public ActBankDetails GetBankDetails(string bankacct)
         {
             // A null bankacct would make ContainsKey throw, so callers must pass a non-null key.

@@ -1,4 +1,3 @@
-using DataProvider;
 using OmsProtos;
 using System.Collections.Concurrent;
 using System.Collections.Generic;

@@ -1,5 +1,3 @@
-using DataProvider;
-using mClient;
 using SyreVex;
 using OmsProtos;
 using System;
@@ -10,7 +8,6 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Media.Imaging;
 using static SyreVex.ApiConstants;
-using OrderData = SyreVex.OrderData;
 
 namespace MutualFundPlugin
 {
@@ -46,7 +43,9 @@ namespace MutualFundPlugin
 
         public string PluggerRoleKey { get; set; } = "AR_PLUG_MUTUALFUND";
 
-        public int NPlugSchema { get; set; } = 101; //default value
+        public int NPlugSchema { get; set; } = 103; //default value
+
+        public string PluginIntegrationID { get; set; }
 
         private List<string> _client = new List<string>();
         private MFHoldingsWIn mfHoldings = MutualFundStores.mfHoldings;

@@ -6,7 +6,7 @@ using System.Collections.ObjectModel;
 using System.Text;
 using System.Windows;
 using System.Windows.Media;
-using OmsProtos = SyreVex.PayloadBuffers;
+using OmsProtos;
 namespace MutualFundPlugin
 {
     public class MFOrderEntryViewModel: BaseViewModel
@@ -889,7 +889,7 @@ namespace MutualFundPlugin
                 }
                 else
                 {
-                    MutualFundStores.uftactions.ShowMessageBox(null, "Scrip Info", "Scrip Info Not Found", ApiConstants.IconType.INFORMATION);
+                    MutualFundStores.uftactions.ShowMessageBox(null, "Scrip Info", "Scrip Info Not Found", ApiConstants.IconType.Information);
                 }
             }
         }
@@ -929,7 +929,7 @@ namespace MutualFundPlugin
             if (string.IsNullOrEmpty(this.SelectedTxnType) == true)
             {
                 this.targetwin.ComboTxnType.Focus();
-                MutualFundStores.uftactions.ShowMessageBox(null, "Invalid Input", "Please Select Txn Type", ApiConstants.IconType.INFORMATION);
+                MutualFundStores.uftactions.ShowMessageBox(null, "Invalid Input", "Please Select Txn Type", ApiConstants.IconType.Information);
                 return false;
             }
             scripdata = this.targetwin.ScripSearchBox.GetSelectedScrip();
@@ -1012,7 +1012,7 @@ namespace MutualFundPlugin
                 else
                 {
                     MutualFundStores.uftactions.AddLog("Could not purchase mutual fund because DP Id not found for the Account :" + details.AcctId, "REQUEST", ApiConstants.LogMsgType.ERROR);
-                    MutualFundStores.uftactions.ShowMessageBox(null, "Purchase", "Could not purchase mutual fund because DP Id not found for the Account :" + details.AcctId, ApiConstants.IconType.INFORMATION);
+                    MutualFundStores.uftactions.ShowMessageBox(null, "Purchase", "Could not purchase mutual fund because DP Id not found for the Account :" + details.AcctId, ApiConstants.IconType.Information);
                     // Evicting the cache forces a fresh lookup next time rather than reusing
                     // details that have no depository account.
                     EntityStore.ClientDetailsMap.Remove(details.AcctId);

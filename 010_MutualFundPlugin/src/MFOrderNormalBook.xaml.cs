@@ -53,7 +53,7 @@ namespace MutualFundPlugin
             if (!Uri.TryCreate(pdfpath, UriKind.Absolute, out docUri)
                 || (docUri.Scheme != Uri.UriSchemeHttp && docUri.Scheme != Uri.UriSchemeHttps))
                 return;
-            Process.Start(docUri.AbsoluteUri);
+            Process.Start(new ProcessStartInfo(docUri.AbsoluteUri) { UseShellExecute = true });
         }
     }
 }

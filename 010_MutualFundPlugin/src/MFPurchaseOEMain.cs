@@ -1,4 +1,3 @@
-using mClient;
 using SyreVex;
 using System;
 using System.Collections.Generic;
@@ -39,7 +38,9 @@ namespace MutualFundPlugin
 
         public string PluggerRoleKey { get; set; } = "AR_PLUG_MUTUALFUND";
 
-        public int NPlugSchema { get; set; } = 101; //default value
+        public int NPlugSchema { get; set; } = 103; //default value
+
+        public string PluginIntegrationID { get; set; }
 
         private List<string> _client = new List<string>();
         private MFPurchaseOE mfpurchaseoe = MutualFundStores.MforderEntrywin;

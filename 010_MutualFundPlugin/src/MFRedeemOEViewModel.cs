@@ -1117,9 +1117,42 @@ namespace MutualFundPlugin
                 }
                 else
                 {
-                    MutualFundStores.uftactions.ShowMessageBox(null, "Scrip Info", "Scrip Info Not Found", ApiConstants.IconType.ERROR);
+                    MutualFundStores.uftactions.ShowMessageBox(null, "Scrip Info", "Scrip Info Not Found", ApiConstants.IconType.Error);
                 }
             }
+        }
+
+        /// <summary>
+        /// Checks run in this order: scrip, account, then the quantity or amount; full redemption
+        /// needs neither, as it goes out with zero quantity and price. Validation stops at the
+        /// first failure, and each check shows its own message.
+        /// </summary>
+        public bool ValiDateUI()
+        {
+            if (targetwin.ScripSearchBox.IsScripSelected(null, "Please Select Trading Symbol") == false)
+            {
+                return false;
+            }
+            if (targetwin.ClientSearchBox.IsAccountIdSelected(targetwin) == false)
+            {
+                return false;
+            }
+            if (IsAllRedeem)
+            {
+                return true;
+            }
+            if (IsAmount)
+            {
+                ScripData scripdata = targetwin.ScripSearchBox.GetSelectedScrip();
+                return MutualFundStores.uftactions.ORD_ValidatePrice(QtyPrice.ToString(), scripdata, targetwin.Qtytxt, targetwin, "Amount");
+            }
+            if (QtyPrice <= 0)
+            {
+                targetwin.Qtytxt.Focus();
+                MutualFundStores.uftactions.ShowMessageBox(null, "Invalid Input", "Please Enter Quantity", ApiConstants.IconType.Information);
+                return false;
+            }
+            return true;
         }
 
         /// <summary>
@@ -1214,7 +1247,7 @@ namespace MutualFundPlugin
                 else
                 {
                     MutualFundStores.uftactions.AddLog("Could not purchase mutual fund because DP Id not found for the Account :" + details.AcctId, "REQUEST", ApiConstants.LogMsgType.ERROR);
-                    MutualFundStores.uftactions.ShowMessageBox(null, "Purchase", "Could not purchase mutual fund because DP Id not found for the Account :" + details.AcctId, ApiConstants.IconType.ERROR);
+                    MutualFundStores.uftactions.ShowMessageBox(null, "Purchase", "Could not purchase mutual fund because DP Id not found for the Account :" + details.AcctId, ApiConstants.IconType.Error);
                     // The cached details are evicted so the next lookup for this account asks the
                     // server again instead of reusing details without a DP id.
                     EntityStore.ClientDetailsMap.Remove(details.AcctId);

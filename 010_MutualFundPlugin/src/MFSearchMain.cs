@@ -1,13 +1,9 @@
-using DataProvider;
-using NorenApiWrapper;
 using SyreVex;
 using OmsProtos;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Windows.Media.Imaging;
 using static SyreVex.ApiConstants;
-using OrderData = SyreVex.OrderData;
-using mClient;
 
 namespace MutualFundPlugin
 {
@@ -36,7 +32,9 @@ namespace MutualFundPlugin
 
         public string PluggerRoleKey { get; set; } = "AR_PLUG_MUTUALFUND";
 
-        public int NPlugSchema { get; set; } = 101; //default value
+        public int NPlugSchema { get; set; } = 103; //default value
+
+        public string PluginIntegrationID { get; set; }
 
         private List<string> _client = new List<string>();
         private MutualFundSearchWin mfsearchwin = MutualFundStores.mfsearchwin;

@@ -381,7 +381,7 @@ namespace MutualFundPlugin
           MarketWatchStore.AddToPreDefinedGrp(configData);
         }
         else
-          MutualFundStores.uftactions.AddLog(@string + " retrieved", "REQUEST", ApiConstants.LogMsgType.Info);
+          MutualFundStores.uftactions.AddLog(@string + " retrieved", "REQUEST", ApiConstants.LogMsgType.INFO);
       }));
     }
   }

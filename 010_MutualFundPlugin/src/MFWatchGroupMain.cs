@@ -1,5 +1,3 @@
-using DataProvider;
-using mClient;
 using SyreVex;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
@@ -32,7 +30,9 @@ namespace MutualFundPlugin
 
         public string PluggerRoleKey { get; set; } = "AR_PLUG_MUTUALFUND";
 
-        public int NPlugSchema { get; set; } = 101; //default value
+        public int NPlugSchema { get; set; } = 103; //default value
+
+        public string PluginIntegrationID { get; set; }
 
         private List<string> _client = new List<string>();
         private MFwatchGroupWin mfgroupwin = MutualFundStores.mfgroupwin;

@@ -49,7 +49,7 @@ namespace MutualFundPlugin
             }
             catch (Exception)
             {
-                MutualFundStores.uftactions.AddLog("Failed to open " + strOpenName, string.Empty, ApiConstants.LogMsgType.MsgError);
+                MutualFundStores.uftactions.AddLog("Failed to open " + strOpenName, string.Empty, ApiConstants.LogMsgType.ERROR);
             }
 
             return null;

@@ -3,11 +3,9 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using mClient;
 
 using SyreVex;
 using OmsProtos;
-using DataProvider;
 using System.Security.Policy;
 
 using static SyreVex.ApiConstants;

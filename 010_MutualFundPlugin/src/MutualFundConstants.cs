@@ -11,7 +11,7 @@ namespace MutualFundPlugin
         /// <summary>
         /// Schema, version and build number identify this plug-in.
         /// </summary>
-        public const int PLUGIN_SCHEMA = 101; //PluginSchema
+        public const int PLUGIN_SCHEMA = 103; //PluginSchema
         public const string PLUGIN_VERSION = "1.3.0"; //PluginVersion
         public const string PLUGIN_BUILD_NUM = "20221125"; //Build Number
 

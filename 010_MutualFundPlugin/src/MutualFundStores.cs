@@ -12,7 +12,7 @@ namespace MutualFundPlugin
         public static SyreVex.INorenApi NorenApi;
         public static SyreVex.IReqApi ReqApi;
         public static SyreVex.IUFTActions uftactions;
-        public static IUFTDb uftdb;
+        public static SyreVex.IUFTDb uftdb;
 
         /// <summary>
         /// The windows and stores are created when this class is first used, so they are single

@@ -5,9 +5,7 @@ using ProtoBuf;
 using SyreVex;
 using System.Windows;
 using ProtoBuf.Meta;
-using OmsApi;
 using System.IO.Compression;
-using NorenCommon;
 using DevExpress.Xpf.Docking;
 using DevExpress.Xpf.Docking.Base;
 using System.Windows.Controls;
@@ -74,7 +72,7 @@ namespace MutualFundPlugin
             oMsg.Append("$" + orderAck.NorenOrdNum);
 
             var strLog = oMsg.ToString().Replace("$", " NorenOrderNum: ");
-            MutualFundStores.uftactions.AddLog(strLog, "ORDER", SyreVex.ApiConstants.LogMsgType.eInfo);
+            MutualFundStores.uftactions.AddLog(strLog, "ORDER", SyreVex.ApiConstants.LogMsgType.INFO);
 
         }
 
@@ -94,7 +92,7 @@ namespace MutualFundPlugin
             }
 
             if (!bAllow && bShowErrMsg)
-                MutualFundStores.uftactions.ShowMessageBox(null, "Invalid Action", "Please select open order to modify.", ApiConstants.IconType.eError);
+                MutualFundStores.uftactions.ShowMessageBox(null, "Invalid Action", "Please select open order to modify.", ApiConstants.IconType.Error);
 
             return bAllow;
         }
@@ -131,7 +129,7 @@ namespace MutualFundPlugin
             }
 
             if (!bSuccess && bShowErrMsg)
-                MutualFundStores.uftactions.ShowMessageBox(null, "Invalid Action", strErr, ApiConstants.IconType.eError);
+                MutualFundStores.uftactions.ShowMessageBox(null, "Invalid Action", strErr, ApiConstants.IconType.Error);
 
             return bSuccess;
         }
@@ -279,7 +277,7 @@ namespace MutualFundPlugin
             if (!string.IsNullOrEmpty(strErr) && !string.IsNullOrWhiteSpace(strErr) && strErr != "no data")
             {
                 MutualFundStores.NorenApi.Noren_AddToLog(strErr, strBroker);
-                MutualFundStores.uftactions.ShowMessageBox(null, "Error", strErr, ApiConstants.IconType.eError);
+                MutualFundStores.uftactions.ShowMessageBox(null, "Error", strErr, ApiConstants.IconType.Error);
             }
             // Any code other than a space or '0' returns false, even an unknown one with no
             // message to show.

@@ -23,6 +23,8 @@ namespace MutualFundPlugin
 			}
 		}
 
+		protected void OnPropertyChanged(string propertyName) => RaisePropertyChangedEvent(propertyName);
+
 		protected void OnPropertyChanged(PropertyChangedEventArgs eventArgs)
 		{
 			// Copying to a local keeps the null check and the call on the same delegate even if a

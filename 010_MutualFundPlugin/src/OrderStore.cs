@@ -69,7 +69,7 @@ namespace MutualFundPlugin
         /// Adds a new order to the open list or refreshes an existing one in place; a repeated
         /// order number updates rather than duplicates.
         /// </summary>
-        public void AddUpdateOrderStore(OmsProtos.SafBroadcastParams safOrdItem, bool IsUpdate = false)
+        public void AddUpdateOrderStore(OmsProtos.SafBroadcastParams safOrdItem, bool logNoOrderMsg = false)
         {
             MFOrderBookItem orditem = null;
 
@@ -111,7 +111,7 @@ namespace MutualFundPlugin
         /// Same flow as the open-order path, but a new order is shown only in the SIP list, and
         /// only when it carries a SIP start date.
         /// </summary>
-        public void AddUpdateXsipOrderStore(OmsProtos.SafBroadcastParams safOrdItem, bool IsUpdate = false)
+        public void AddUpdateXsipOrderStore(OmsProtos.SafBroadcastParams safOrdItem, bool logNoOrderMsg = false)
         {
             MFOrderBookItem orditem = null;
 
@@ -218,8 +218,8 @@ namespace MutualFundPlugin
             if (orderParams.ShouldSerializeGuiStatus())
                 item.UIStatus = ApiConstants.GetPluginDescription((ApiConstants.OrderStatus)orderParams.GuiStatus);
             
-            // The "Trigger Pending" status is shown to fund users as "Payment Pending".
-            if (item.UIStatus == "Trigger Pending")
+            // The trigger-pending status is shown to fund users as "Payment Pending".
+            if (item.UIStatus == ApiConstants.GetPluginDescription(ApiConstants.OrderStatus.eTRIGGER_AWAITING))
                 item.UIStatus = "Payment Pending";
 
             if (orderParams.ShouldSerializeExchOrdNum())
@@ -410,7 +410,7 @@ namespace MutualFundPlugin
                 item.UIStatus = ApiConstants.GetPluginDescription((ApiConstants.OrderStatus)orderParams.GuiStatus);
             
             // Repeated here so updates show the same status wording as new rows.
-            if (item.UIStatus == "Trigger Pending")
+            if (item.UIStatus == ApiConstants.GetPluginDescription(ApiConstants.OrderStatus.eTRIGGER_AWAITING))
                 item.UIStatus = "Payment Pending";
 
             if (orderParams.ShouldSerializeExchOrdNum())

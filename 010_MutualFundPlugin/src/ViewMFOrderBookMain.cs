@@ -275,12 +275,12 @@ namespace MutualFundPlugin
             // selected the user sees the XSIP error, not the "select an order" prompt.
             if (IssipOrder)
             {
-                MutualFundStores.uftactions.ShowMessageBox((Window)null, "Error", "Cannot Modify XSIP Order", ApiConstants.IconType.ICN_Error);
+                MutualFundStores.uftactions.ShowMessageBox((Window)null, "Error", "Cannot Modify XSIP Order", ApiConstants.IconType.Error);
                 return;
             }
             if (focusedselecteditem == null)
             {
-                MutualFundStores.uftactions.ShowMessageBox((Window)null, "Error", "Please select a order to Modify", ApiConstants.IconType.ICN_Error);
+                MutualFundStores.uftactions.ShowMessageBox((Window)null, "Error", "Please select a order to Modify", ApiConstants.IconType.Error);
                 return;
             }
             if (!MutualFundUtils.IsModifyOrderAllowed(focusedselecteditem, true))
@@ -327,7 +327,7 @@ namespace MutualFundPlugin
                 IList<GridRowInfo> selectedRows = this.docSipBook.SipBookView.GetSelectedRows();
                 if (selectedRows == null || selectedRows.Count == 0)
                 {
-                    MutualFundStores.uftactions.ShowMessageBox((Window)null, "Error", "Please select a order to cancel", ApiConstants.IconType.ICN_Error);
+                    MutualFundStores.uftactions.ShowMessageBox((Window)null, "Error", "Please select a order to cancel", ApiConstants.IconType.Error);
                     return;
                 }
                 foreach (var Gridrow in selectedRows)
@@ -344,10 +344,10 @@ namespace MutualFundPlugin
                     // rows the reasons go to the logs.
                     if (selectedRows.Count == 1)
                     {
-                        MutualFundStores.uftactions.ShowMessageBox((Window)null, "Error", plMessage1, ApiConstants.IconType.ICN_Error);
+                        MutualFundStores.uftactions.ShowMessageBox((Window)null, "Error", plMessage1, ApiConstants.IconType.Error);
                         return;
                     }
-                    MutualFundStores.uftactions.ShowMessageBox((Window)null, "Error", "Selected Orders can not be cancelled.\n(Please Check logs for Reasons.)", ApiConstants.IconType.ICN_Error);
+                    MutualFundStores.uftactions.ShowMessageBox((Window)null, "Error", "Selected Orders can not be cancelled.\n(Please Check logs for Reasons.)", ApiConstants.IconType.Error);
                     return;
                 }
                 if (stringList.Count == 1)
@@ -385,7 +385,7 @@ namespace MutualFundPlugin
                 IList<GridRowInfo> selectedRows = this.docNormalBook.NormalBookView.GetSelectedRows();
                 if (selectedRows == null || selectedRows.Count == 0)
                 {
-                    MutualFundStores.uftactions.ShowMessageBox((Window)null, "Error", "Please select a order to cancel", ApiConstants.IconType.ICN_Error);
+                    MutualFundStores.uftactions.ShowMessageBox((Window)null, "Error", "Please select a order to cancel", ApiConstants.IconType.Error);
                     return;
                 }
                 foreach (var Gridrow in selectedRows)
@@ -398,10 +398,10 @@ namespace MutualFundPlugin
                 {
                     if (selectedRows.Count == 1)
                     {
-                        MutualFundStores.uftactions.ShowMessageBox((Window)null, "Error", plMessage1, ApiConstants.IconType.ICN_Error);
+                        MutualFundStores.uftactions.ShowMessageBox((Window)null, "Error", plMessage1, ApiConstants.IconType.Error);
                         return;
                     }
-                    MutualFundStores.uftactions.ShowMessageBox((Window)null, "Error", "Selected Orders can not be cancelled.\n(Please Check logs for Reasons.)", ApiConstants.IconType.ICN_Error);
+                    MutualFundStores.uftactions.ShowMessageBox((Window)null, "Error", "Selected Orders can not be cancelled.\n(Please Check logs for Reasons.)", ApiConstants.IconType.Error);
                     return;
                 }
                 if (stringList.Count == 1)
@@ -441,7 +441,7 @@ namespace MutualFundPlugin
                 AccountId = this.targetWin.ClientSearchBox.GetSelectedClientId();
                 if (string.IsNullOrEmpty(AccountId))
                 {
-                    MutualFundStores.uftactions.ShowMessageBox((Window)null, "Invalid Input", "Please Select AccountId", ApiConstants.IconType.ICN_Error);
+                    MutualFundStores.uftactions.ShowMessageBox((Window)null, "Invalid Input", "Please Select AccountId", ApiConstants.IconType.Error);
                     return;
                 }
                 if (!(PrevSeectedAccount == AccountId))
@@ -457,7 +457,7 @@ namespace MutualFundPlugin
                     AccountId = MutualFundStores.uftactions.GetAccountIds()[0];
                     if (string.IsNullOrEmpty(AccountId))
                     {
-                        MutualFundStores.uftactions.ShowMessageBox((Window)null, "Invalid Input", "Please Select AccountId", ApiConstants.IconType.ICN_Error);
+                        MutualFundStores.uftactions.ShowMessageBox((Window)null, "Invalid Input", "Please Select AccountId", ApiConstants.IconType.Error);
                         return;
                     }
                 }

@@ -1143,6 +1143,45 @@ namespace MutualFundPlugin
             }
         }
 
+        /// <summary>
+        /// Checks run in this order: scrip, account, frequency, mandate, then the amount and the
+        /// number of instalments against the limits GetSipDetails loaded for the frequency.
+        /// Validation stops at the first failure, and each check shows its own message.
+        /// </summary>
+        public bool ValiDateUI()
+        {
+            if (!targetwin.ScripSearchBox.IsScripSelected(null, "Please Select Trading Symbol"))
+            {
+                return false;
+            }
+            if (!targetwin.ClientSearchBox.IsAccountIdSelected(targetwin))
+            {
+                return false;
+            }
+            if (string.IsNullOrEmpty(SelectedFreq))
+            {
+                MutualFundStores.uftactions.ShowMessageBox(null, "Invalid Input", "Please Select Frequency", ApiConstants.IconType.Information);
+                return false;
+            }
+            if (string.IsNullOrEmpty(XsipMandateId))
+            {
+                MutualFundStores.uftactions.ShowMessageBox(null, "Invalid Input", "Please Select Mandate Id", ApiConstants.IconType.Information);
+                return false;
+            }
+            if (Amount <= 0 || (currentwatchitem != null && (Amount < currentwatchitem.SipMinAmt || Amount > currentwatchitem.SipMaxAmt)))
+            {
+                targetwin.Amttxt.Focus();
+                MutualFundStores.uftactions.ShowMessageBox(null, "Invalid Input", "Amount should be between " + currentwatchitem?.SipMinAmt + " and " + currentwatchitem?.SipMaxAmt, ApiConstants.IconType.Information);
+                return false;
+            }
+            if (currentwatchitem != null && (EndPeriod < currentwatchitem.SipMinIns || EndPeriod > currentwatchitem.SipMaxIns))
+            {
+                MutualFundStores.uftactions.ShowMessageBox(null, "Invalid Input", "Instalments should be between " + currentwatchitem.SipMinIns + " and " + currentwatchitem.SipMaxIns, ApiConstants.IconType.Information);
+                return false;
+            }
+            return true;
+        }
+
         public void ResetUi()
         {
             AllowModify = true;
@@ -1239,7 +1278,7 @@ namespace MutualFundPlugin
                 {
                   
                     {
-                        MutualFundStores.uftactions.AddLog("Could not purchase mutual fund because DP Id not found for the Account :" + details.AcctId, "REQUEST", ApiConstants.LogMsgType.NormalLog);
+                        MutualFundStores.uftactions.AddLog("Could not purchase mutual fund because DP Id not found for the Account :" + details.AcctId, "REQUEST", ApiConstants.LogMsgType.DEFAULT);
                         MutualFundStores.uftactions.ShowMessageBox(null, "Purchase", "Could not purchase mutual fund because DP Id not found for the Account :" + details.AcctId, ApiConstants.IconType.Error);
                         EntityStore.ClientDetailsMap.Remove(details.AcctId);
                     }

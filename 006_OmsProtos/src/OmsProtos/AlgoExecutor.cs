@@ -180,6 +180,66 @@ namespace OmsProtos {
     public bool ShouldSerializeStartTime() => _START_TIME != null;
     public void ResetStartTime() => _START_TIME = null;
 
+    private long? _PAUSE_QTY;
+    [global::ProtoBuf.ProtoMember(18, IsRequired = false, Name=@"PAUSE_QTY")]
+    public long PauseQty
+    {
+      get => _PAUSE_QTY ?? default;
+      set => _PAUSE_QTY = value;
+    }
+    public bool ShouldSerializePauseQty() => _PAUSE_QTY != null;
+    public void ResetPauseQty() => _PAUSE_QTY = null;
+
+    private long? _GET_IT_DONE_PRICE;
+    [global::ProtoBuf.ProtoMember(19, IsRequired = false, Name=@"GET_IT_DONE_PRICE")]
+    public long GetItDonePrice
+    {
+      get => _GET_IT_DONE_PRICE ?? default;
+      set => _GET_IT_DONE_PRICE = value;
+    }
+    public bool ShouldSerializeGetItDonePrice() => _GET_IT_DONE_PRICE != null;
+    public void ResetGetItDonePrice() => _GET_IT_DONE_PRICE = null;
+
+    private long? _GET_IT_DONE_PRICE2;
+    [global::ProtoBuf.ProtoMember(20, IsRequired = false, Name=@"GET_IT_DONE_PRICE2")]
+    public long GetItDonePrice2
+    {
+      get => _GET_IT_DONE_PRICE2 ?? default;
+      set => _GET_IT_DONE_PRICE2 = value;
+    }
+    public bool ShouldSerializeGetItDonePrice2() => _GET_IT_DONE_PRICE2 != null;
+    public void ResetGetItDonePrice2() => _GET_IT_DONE_PRICE2 = null;
+
+    private double? _GET_IT_DONE_PRICE_PARTC_PERC;
+    [global::ProtoBuf.ProtoMember(21, IsRequired = false, Name=@"GET_IT_DONE_PRICE_PARTC_PERC")]
+    public double GetItDonePricePartcPerc
+    {
+      get => _GET_IT_DONE_PRICE_PARTC_PERC ?? default;
+      set => _GET_IT_DONE_PRICE_PARTC_PERC = value;
+    }
+    public bool ShouldSerializeGetItDonePricePartcPerc() => _GET_IT_DONE_PRICE_PARTC_PERC != null;
+    public void ResetGetItDonePricePartcPerc() => _GET_IT_DONE_PRICE_PARTC_PERC = null;
+
+    private double? _MAX_POV_PERC;
+    [global::ProtoBuf.ProtoMember(22, IsRequired = false, Name=@"MAX_POV_PERC")]
+    public double MaxPovPerc
+    {
+      get => _MAX_POV_PERC ?? default;
+      set => _MAX_POV_PERC = value;
+    }
+    public bool ShouldSerializeMaxPovPerc() => _MAX_POV_PERC != null;
+    public void ResetMaxPovPerc() => _MAX_POV_PERC = null;
+
+    private double? _MAX_POV_PERC2;
+    [global::ProtoBuf.ProtoMember(23, IsRequired = false, Name=@"MAX_POV_PERC2")]
+    public double MaxPovPerc2
+    {
+      get => _MAX_POV_PERC2 ?? default;
+      set => _MAX_POV_PERC2 = value;
+    }
+    public bool ShouldSerializeMaxPovPerc2() => _MAX_POV_PERC2 != null;
+    public void ResetMaxPovPerc2() => _MAX_POV_PERC2 = null;
+
     private global::ProtoBuf.IExtension extensionObject;
     global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
       => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);

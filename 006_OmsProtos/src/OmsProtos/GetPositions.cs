@@ -196,6 +196,26 @@ namespace OmsProtos {
     public bool ShouldSerializeUpdateTime() => _UPDATE_TIME != null;
     public void ResetUpdateTime() => _UPDATE_TIME = null;
 
+    private long? _DAY_BUY_AMT;
+    [global::ProtoBuf.ProtoMember(20, IsRequired = false, Name=@"DAY_BUY_AMT")]
+    public long DayBuyAmt
+    {
+      get => _DAY_BUY_AMT ?? default;
+      set => _DAY_BUY_AMT = value;
+    }
+    public bool ShouldSerializeDayBuyAmt() => _DAY_BUY_AMT != null;
+    public void ResetDayBuyAmt() => _DAY_BUY_AMT = null;
+
+    private long? _DAY_SELL_AMT;
+    [global::ProtoBuf.ProtoMember(21, IsRequired = false, Name=@"DAY_SELL_AMT")]
+    public long DaySellAmt
+    {
+      get => _DAY_SELL_AMT ?? default;
+      set => _DAY_SELL_AMT = value;
+    }
+    public bool ShouldSerializeDaySellAmt() => _DAY_SELL_AMT != null;
+    public void ResetDaySellAmt() => _DAY_SELL_AMT = null;
+
     private global::ProtoBuf.IExtension extensionObject;
     global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
       => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);

@@ -102,6 +102,10 @@ namespace SyreVex
         /// </summary>
         ScripData GetScripInfoFrmToken(string key);
         bool ORD_ValidatePrice(string price, ScripData scrip, UIElement element, Window owner, string caption);
+        /// <summary>
+        /// Watches a scrip for a plug-in: callback gets the row's state now and on every change.
+        /// </summary>
+        bool AddWatchFromPlugin(Action<MwItem> callback, string exchange, string token, int watchId, bool flag = true, bool force = false);
         bool RemoveWatchFromPlugin(Action<MwItem> callback, string exchange, string token, int watchId, bool flag = true, bool force = false);
 
         void InvokeWindow(WindowBase window, bool isModal = false, object[] args = null);

@@ -94,6 +94,7 @@ namespace DevExpress.Xpf.Charts
         public void SetAuto() => Auto = true;
     }
 
+    [ContentProperty(nameof(Series))]
     public class XYDiagram2D : Diagram
     {
         public static readonly DependencyProperty DefaultPaneProperty =
@@ -103,6 +104,7 @@ namespace DevExpress.Xpf.Charts
         {
             Panes = new ObservableCollection<Pane>();
             SecondaryAxesY = new ObservableCollection<SecondaryAxisY2D>();
+            Series = new ObservableCollection<Series>();
         }
 
         public Pane DefaultPane { get => (Pane)GetValue(DefaultPaneProperty); set => SetValue(DefaultPaneProperty, value); }
@@ -114,6 +116,7 @@ namespace DevExpress.Xpf.Charts
         private readonly AxisX2D defaultAxisX = new AxisX2D();
         public ObservableCollection<Pane> Panes { get; }
         public ObservableCollection<SecondaryAxisY2D> SecondaryAxesY { get; }
+        public ObservableCollection<Series> Series { get; }
     }
 
     public class Pane : FrameworkContentElement
@@ -133,6 +136,38 @@ namespace DevExpress.Xpf.Charts
     }
 
     public abstract class Series : FrameworkContentElement
+    {
+        public static readonly DependencyProperty DataSourceProperty =
+            DependencyProperty.Register(nameof(DataSource), typeof(object), typeof(Series));
+        public static readonly DependencyProperty ArgumentDataMemberProperty =
+            DependencyProperty.Register(nameof(ArgumentDataMember), typeof(string), typeof(Series));
+
+        /// <summary>The objects the series' points are made of.</summary>
+        public object DataSource { get => GetValue(DataSourceProperty); set => SetValue(DataSourceProperty, value); }
+
+        /// <summary>The property of those objects that gives a point's argument.</summary>
+        public string ArgumentDataMember { get => (string)GetValue(ArgumentDataMemberProperty); set => SetValue(ArgumentDataMemberProperty, value); }
+    }
+
+    /// <summary>A series of open/high/low/close points, each value from a property of the data objects.</summary>
+    public abstract class FinancialSeries2D : Series
+    {
+        public static readonly DependencyProperty OpenValueDataMemberProperty =
+            DependencyProperty.Register(nameof(OpenValueDataMember), typeof(string), typeof(FinancialSeries2D));
+        public static readonly DependencyProperty HighValueDataMemberProperty =
+            DependencyProperty.Register(nameof(HighValueDataMember), typeof(string), typeof(FinancialSeries2D));
+        public static readonly DependencyProperty LowValueDataMemberProperty =
+            DependencyProperty.Register(nameof(LowValueDataMember), typeof(string), typeof(FinancialSeries2D));
+        public static readonly DependencyProperty CloseValueDataMemberProperty =
+            DependencyProperty.Register(nameof(CloseValueDataMember), typeof(string), typeof(FinancialSeries2D));
+
+        public string OpenValueDataMember { get => (string)GetValue(OpenValueDataMemberProperty); set => SetValue(OpenValueDataMemberProperty, value); }
+        public string HighValueDataMember { get => (string)GetValue(HighValueDataMemberProperty); set => SetValue(HighValueDataMemberProperty, value); }
+        public string LowValueDataMember { get => (string)GetValue(LowValueDataMemberProperty); set => SetValue(LowValueDataMemberProperty, value); }
+        public string CloseValueDataMember { get => (string)GetValue(CloseValueDataMemberProperty); set => SetValue(CloseValueDataMemberProperty, value); }
+    }
+
+    public class CandleStickSeries2D : FinancialSeries2D
     {
     }
 
@@ -161,6 +196,14 @@ namespace DevExpress.Xpf.Charts
         Month,
         Quarter,
         Year
+    }
+
+    /// <summary>One interval of a chart's interval list: its caption, unit and multiplier (3 minutes ...).</summary>
+    public class ChartIntervalItem
+    {
+        public string Caption { get; set; }
+        public DateTimeMeasureUnit MeasureUnit { get; set; }
+        public int MeasureUnitMultiplier { get; set; }
     }
 
     public class CustomDrawCrosshairEventArgs : EventArgs
