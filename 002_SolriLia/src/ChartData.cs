@@ -8,7 +8,7 @@ namespace SolriLia
     /// One candle bound to the chart; each setter raises a change event only when the value
     /// actually changes.
     /// </summary>
-    public class ChartData : ObservableObject
+    public class ChartData : SyreVex.ObservableObject
     {
         /// <summary>
         /// Divisor from raw integer rates to prices; it defaults to 100 when no scrip data is

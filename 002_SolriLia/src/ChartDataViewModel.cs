@@ -216,6 +216,9 @@ namespace SolriLia
                 this.Exchange = arrToken[0];
                 this.Token = arrToken[1];
                 this.m_ScripData = AppState.UftActions.GetScripInfoFrmToken(Exchange, Token);
+                // Live ticks of the scrip reach the newest candle (OnWatchUpdate); OnClose removes
+                // this watch.
+                AppState.UftActions.AddWatchFromPlugin(OnWatchUpdate, Exchange, Token, this.GetHashCode(), true, false);
 
             }
             catch (Exception e) { }
@@ -335,14 +338,14 @@ namespace SolriLia
                 {
                     List<ChartData> timepriceChartList = new List<ChartData>();
 
-                    if (ListResponse != null && ListResponse.Count > 0)
+                    if (ListResponse != null && ListResponse.list != null && ListResponse.list.Count > 0)
                     {
                         if (SelectedInterval.Caption == "LiveChart")
                         {
 
                             // The list is walked in reverse. Note that the OHLC fields here are
                             // mapped differently from the protobuf callbacks.
-                            var Reversedata = ListResponse.Reverse();
+                            var Reversedata = ListResponse.list.AsEnumerable().Reverse();
                             foreach (ChartDataItem item in Reversedata)  //"t" Epoc time in seconds
                             {
 
@@ -366,16 +369,19 @@ namespace SolriLia
                                 {
                                     Date = AppState.UftActions.GetDatetimeFromEpoch(ep_sec),
                                     Open = StringConvHelper.ParseDoubleDef(item.into, 0.0),
-                                    Close = StringConvHelper.ParseDoubleDef(item.inc, 0.0),
+                                    Close = StringConvHelper.ParseDoubleDef(item.intc, 0.0),
                                     High = StringConvHelper.ParseDoubleDef(item.inth, 0.0),
                                     Low = StringConvHelper.ParseDoubleDef(item.intl, 0.0),
-                                    Volume = StringConvHelper.ParseLongDef(item.intvwap, 0)
+                                    Volume = StringConvHelper.ParseLongDef(item.intv, 0)
 
                                 });
 
                                 _RequestedQueueIndex.Add(test);
 
                             }
+
+                            AddToList(timepriceChartList.OrderByDescending(x => x.Date).ToList());
+                            Init(SelectedSymbol);
                     
 
                       
@@ -407,7 +413,7 @@ namespace SolriLia
         /// </summary>
         public void OnGetVwapTpHistory(IExtensible Response, bool IsEndofResp, byte[] EchoBack, byte[] Payload)
         {
-            OmsProtos.TimepriceParams vwaptpResp = Response as TimepriceParams;
+            TimePriceList vwaptpResp = Response as TimePriceList;
             Application.Current.Dispatcher.Invoke(() =>
             {
                 try
@@ -452,6 +458,9 @@ namespace SolriLia
                                     _RequestedQueueIndex.Add(test);
 
                                 }
+
+                                AddToList(timepriceChartList.OrderByDescending(x => x.Date).ToList());
+                                Init(SelectedSymbol);
 
                           
                                 if (this._chartControl != null && this.ChartDataSource != null && this.ChartDataSource.Count > 0)
@@ -500,6 +509,9 @@ namespace SolriLia
 
                                 }
 
+                                AddToList(timepriceChartList.OrderByDescending(x => x.Date).ToList());
+                                Init(SelectedSymbol);
+
                          
                                 if (this._chartControl != null && this.ChartDataSource != null && this.ChartDataSource.Count > 0)
                                 {
@@ -528,7 +540,7 @@ namespace SolriLia
         /// </summary>
         public void OnGetVwapTpHistoryforSub(IExtensible Response, bool IsEndofResp, byte[] EchoBack, byte[] Payload)
         {
-            OmsProtos.TimepriceParams vwaptpResp = Response as TimepriceParams;
+            TimePriceList vwaptpResp = Response as TimePriceList;
             Application.Current.Dispatcher.Invoke(() =>
             {
                 try
@@ -614,6 +626,9 @@ namespace SolriLia
                                 }
 
                             }
+                            // The reload's candles are all newer than the newest shown: they go in front.
+                            TimePriceApi.MergeNewestFirst(ChartDataSource, timepriceChartList, x => x.Date);
+                            RefreshChart();
                         }
 
                     }

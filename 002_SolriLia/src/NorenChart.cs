@@ -253,7 +253,7 @@ public class NorenChart : IUFTPlugin
 		{
 			BitmapImage bitmapImage = new BitmapImage();
 			bitmapImage.BeginInit();
-			bitmapImage.UriSource = new Uri("pack://application:,,,/Norenchart;Component/Resources/ChartLogo.png", UriKind.Absolute);
+			bitmapImage.UriSource = new Uri("pack://application:,,,/SolriLia;component/Resources/ChartLogo.png", UriKind.Absolute);
 			bitmapImage.EndInit();
 			return bitmapImage;
 		}

@@ -17,6 +17,11 @@ namespace SolriLia
         }
 
         /// <summary>
+        /// The chart settings (the view model the window edits).
+        /// </summary>
+        public SettingsViewModel Settings => ViewModel;
+
+        /// <summary>
         /// Closing only hides the window, so the same instance and view model can be shown again.
         /// </summary>
         private void SettingsWin_OnClosing(object sender, System.ComponentModel.CancelEventArgs e)

@@ -10,7 +10,7 @@ namespace SolriLia
     /// One row of time-price data for the grid, built from a single TimepriceParams message; rates
     /// are kept already scaled to display units.
     /// </summary>
-    public class VWapItem:ObservableObject
+    public class VWapItem:SyreVex.ObservableObject
     {
         #region private members
         private string _IntervalMinute;

@@ -86,7 +86,7 @@ namespace SolriLia
             if (_sRes == null)
             {
                 _win.ScripSearchBox.ClearSeacrh();
-                AppState.UftActions.ShowMessageBox(null, "Please select a scrip", "TimePrice", ApiConstants.IconType.INFO);
+                AppState.UftActions.ShowMessageBox(null, "Please select a scrip", "TimePrice", ApiConstants.IconType.Information);
                 return;
             }
 
@@ -330,7 +330,7 @@ namespace SolriLia
                 {
                     try
                     {
-                        ScripData sd = _win?.tc?.ScripIdentity;
+                        ScripData sd = _win?.ScripSearchBox?.GetSelectedScrip();
                         var youCome = new VWapItem(res, sd);
 
                         _OneMinVWapList.Add(youCome);
@@ -381,7 +381,7 @@ namespace SolriLia
                         {
                             try
                             {
-                                ScripData sd = _win?.tc?.ScripIdentity;
+                                ScripData sd = _win?.ScripSearchBox?.GetSelectedScrip();
                                 var youCome = new VWapItem(res, sd);
 
 
@@ -461,11 +461,22 @@ namespace SolriLia
                 // Setting the exchange here clears the lists again through the SelectedExch setter
                 // if the exchange changed.
                 SelectedExch = temp[0];
-                _win.ScripSearchBox.SetExchTrdSym(temp[0], temp[1], true);
+                // Without the selection callback: it would ask for this symbol again
+                // (GetStatisticsHandler), and so on.
+                _win.ScripSearchBox.SetExchTrdSym(temp[0], temp[1], false);
                 _win.ActionButton.Focus();
             }
         }
       
+        /// <summary>
+        /// Asks for more rows of sym from tag (Unix seconds) on, at the interval of the last full
+        /// request; the replies go on to OnGetVwapHistory.
+        /// </summary>
+        public void SendGetVwapHistory(string sym, bool bIntraday, bool bIncremental, string tag)
+        {
+            RequestHelper.GetTimeprice(sym, OnGetVwapHistory, BackupInterval, bIntraday, bIncremental, tag);
+        }
+
         public void AddToList(List<VWapItem> vwapitems)
         {
             // The grid is replaced wholesale; each Add raises its own collection change.
