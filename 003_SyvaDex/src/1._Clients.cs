@@ -380,7 +380,7 @@ namespace SyvaDex
             }
             catch (Exception ex)
             {
-                UFT_Helper.Log(ex);
+                UFT_Helper.LogException(ex);
                 accountInfo = null;
             }
             return accountInfo;
@@ -555,7 +555,7 @@ namespace SyvaDex
             }
             catch (Exception ex)
             {
-                UFT_Helper.Log(ex);
+                UFT_Helper.LogException(ex);
             }
         }
 
@@ -592,7 +592,7 @@ namespace SyvaDex
             }
             catch (Exception ex)
             {
-                UFT_Helper.Log(ex);
+                UFT_Helper.LogException(ex);
                 return new List<string>();
             }
             return obj;

@@ -35,7 +35,7 @@ namespace SyvaDex
 			// Checked once at construction, and this call also sets html_path, which
 			// OpenAttributions relies on.
 			bHtmlFileExists = CheckHtmlFile();
-			showCalrorexLogo = !NorenStores.appSettings.bWhiteLbln;
+			showCalrorexLogo = !NorenStores.settingsStore.bWhiteLbln;
         }
 
 		public RelayCommand CloseCommand
@@ -138,7 +138,7 @@ namespace SyvaDex
 			}
 			catch (Exception ex)
 			{
-				UFT_Helper.SetErrTmp(ex);
+				UFT_Helper.LogException(ex);
 			}
 
 		}
@@ -159,7 +159,7 @@ namespace SyvaDex
 				}
 				catch (Exception ex)
 				{
-					UFT_Helper.SetErrTmp(ex);
+					UFT_Helper.LogException(ex);
 					return string.Empty;
 				}
 			}

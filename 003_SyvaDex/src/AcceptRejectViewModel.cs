@@ -88,7 +88,7 @@ namespace SyvaDex
             // enabled users are loaded.
             if (EnabledUser.Count == 0)
             {
-                EnabledUser.Add(NorenStores.UserInfo.LoggedInUser);
+                EnabledUser.Add(NorenStores.userData.LoggedInUser);
                 SelectedUser = EnabledUser[0];
             }
         }
@@ -375,7 +375,7 @@ namespace SyvaDex
         {
             // The getter always reads the store's list. The setter only raises a change
             // notification and never replaces that list.
-            get => NorenStores.UserInfo.GetEnabledUsers();
+            get => NorenStores.userData.get_UserList();
             set
             {
                 if (Equals(EnabledUser, value))
@@ -476,11 +476,11 @@ namespace SyvaDex
                 if(NorenStores.BluBooks.AcceptTimer.IsEnabled)
                     NorenStores.BluBooks.AcceptTimer.Stop();
 
-                NorenStores.Invoker.InvokeMethod("AcceptMgmt", new object[] { recordToManage, false, false, SelectedUser });
+                UFT_Invoker.InvokeMethod("AcceptMgmt", new object[] { recordToManage, false, false, SelectedUser });
                 return;
             }
 
-            NorenStores.Invoker.InvokeMethod("AcceptMgmt", new object[] { AcceptRejectBluParams, false, false, SelectedUser });
+            UFT_Invoker.InvokeMethod("AcceptMgmt", new object[] { AcceptRejectBluParams, false, false, SelectedUser });
         }
 
         /// <summary>
@@ -500,7 +500,7 @@ namespace SyvaDex
             BasketOrderAck ackToSend = new BasketOrderAck();
             ackToSend.BasketOrderId = ulong.Parse(basket.BasketOrdId);
             ackToSend.ReqStatus = MilaBex.NorenConstants.BasketOrderConfirmationAccepted;
-            ackToSend.BasketOwnerUserId = NorenStores.UserInfo.LoggedInUser;
+            ackToSend.BasketOwnerUserId = NorenStores.userData.LoggedInUser;
 
             NorenBluApi.BluOrdBroker.SendAssignBasketResponse("Basket Assign: " + ackToSend.BasketOrderId.ToString(), ackToSend, basket.lMsg, NorenStores.BluBroker.sBasketAssignReg);
 
@@ -558,9 +558,9 @@ namespace SyvaDex
             ackToSend.BasketOrderId = alert.BasketOrderId;
             ackToSend.ReqStatus = MilaBex.NorenConstants.BasketOrderConfirmationAccepted;
             ackToSend.BasketOwnerUserId = alert.BasketOwnerUserId;
-            ackToSend.BrokerId = NorenStores.UserInfo.GetBrokerId();
-            ackToSend.Region = NorenStores.UserInfo.Region;
-            ackToSend.FamilyId = NorenStores.Accounts.GetAccount(alert.AcctId)?.AcFamily;
+            ackToSend.BrokerId = NorenStores.userData.get_LoggedInBroker();
+            ackToSend.Region = NorenStores.userData.Region;
+            ackToSend.FamilyId = NorenStores.entityStore.GetAccount(alert.AcctId)?.AcFamily;
             NorenBluApi.BluOrdBroker.SendAssignBasketResponse("Basket Assign: " + ackToSend.BasketOrderId.ToString(), ackToSend, (List<Msg>)lMsg, NorenStores.BluBroker.sBasketAssignReg);
         }
 
@@ -631,12 +631,12 @@ namespace SyvaDex
                         // A row with no exchange, no subscription, or no scrip data is skipped. A
                         // "BCD" row is an exception: it still passes if "CDS" or "BFO" is
                         // subscribed.
-                        if (string.IsNullOrEmpty(basketLineOrder.Exchange) || !NorenStores.UserInfo.SubscribedExchanges.Contains(basketLineOrder.Exchange) || basketLineOrder.ScripInfo == null)
+                        if (string.IsNullOrEmpty(basketLineOrder.Exchange) || !NorenStores.userData.UserExchs.Contains(basketLineOrder.Exchange) || basketLineOrder.ScripInfo == null)
                         {
                             bool logMsg = false;
                             if (!string.IsNullOrEmpty(basketLineOrder.Exchange) && basketLineOrder.Exchange.Equals("BCD"))
                             {
-                                if (!NorenStores.UserInfo.SubscribedExchanges.Contains("CDS") && !NorenStores.UserInfo.SubscribedExchanges.Contains("BFO"))
+                                if (!NorenStores.userData.UserExchs.Contains("CDS") && !NorenStores.userData.UserExchs.Contains("BFO"))
                                 {
                                     logMsg = true;
                                 }
@@ -648,7 +648,7 @@ namespace SyvaDex
                             if (logMsg)
                             {
                                 lt = "Please Subscribe to Exchnage :" + basketLineOrder.BasketOrdId;
-                                UFT_Helper.LogUILayerMessage(lt, "ACCEPT", LogMsgType.NORMAL);
+                                UFT_Helper.ShowLogMessage(lt, "ACCEPT", LogMsgType.NORMAL);
                                 continue;
                             }
                         }
@@ -673,12 +673,12 @@ namespace SyvaDex
                 // names a single basket id.
                 if (!string.IsNullOrEmpty(lt))
                 {
-                    ShowMsgBoxWin(null, "ACCEPT", lt, IconType.WARNING);
+                    ShowMessageBox(null, "ACCEPT", lt, IconType.WARNING);
                 }
                 if (lt1)
                 {
                     message.Append("Are You Sure To Submit Order...?");
-                    MessageBoxResult messageBoxResult1 = ShowMsgBoxWin(null, "Following are the Exchange Messsage", message.ToString(), MsgBoxButtons.YesNo, IconType.QUESTION, true, string.Empty);
+                    MessageBoxResult messageBoxResult1 = ShowMessageBox(null, "Following are the Exchange Messsage", message.ToString(), MsgBoxButtons.YesNo, IconType.QUESTION, true, string.Empty);
                     if (messageBoxResult1 != MessageBoxResult.OK)
                     {
                         return;
@@ -709,7 +709,7 @@ namespace SyvaDex
                             }
                             else
                             {
-                                NorenStores.BluBooks.SetBasketUser(basketLineOrder.BasketOrdId, NorenStores.UserInfo.LoggedInUser);
+                                NorenStores.BluBooks.SetBasketUser(basketLineOrder.BasketOrdId, NorenStores.userData.LoggedInUser);
                             }
                         }
                         if (basketLineOrder.oMode == OrderInfo.Blu)
@@ -720,17 +720,17 @@ namespace SyvaDex
                             // For a "PRO" owner, the logged-in user is reported as the owner.
                             if (basketLineOrder.BasketOwnerId == "PRO")
                             {
-                                basketOrd.BasketOwnerUserId = NorenStores.UserInfo.LoggedInUser;
+                                basketOrd.BasketOwnerUserId = NorenStores.userData.LoggedInUser;
                             }
                             else
                             {
                                 basketOrd.BasketOwnerUserId = basketLineOrder.BasketOwnerId;
                             }
-                            basketOrd.BrokerId = NorenStores.UserInfo.GetBrokerId();
-                            basketOrd.Region = NorenStores.UserInfo.Region;
-                            basketOrd.FamilyId = NorenStores.Accounts.GetAccount(basketLineOrder.AccountId)?.AcFamily;
+                            basketOrd.BrokerId = NorenStores.userData.get_LoggedInBroker();
+                            basketOrd.Region = NorenStores.userData.Region;
+                            basketOrd.FamilyId = NorenStores.entityStore.GetAccount(basketLineOrder.AccountId)?.AcFamily;
 
-                            if (basketLineOrder.BasketLogic == MilaBex.NorenConstants.OrderSource6 && UFT_Helper.IsConfigEnabled("TrancheInd"))
+                            if (basketLineOrder.BasketLogic == MilaBex.NorenConstants.OrderSource6 && UFT_Helper.ConfigBoolValue("TrancheInd"))
                             {
                                 basketOrd.TrancheInd = true;
                             }
@@ -819,7 +819,7 @@ namespace SyvaDex
             // A rejection needs a reason. With no reason, nothing is sent.
             if (string.IsNullOrEmpty(RejReason))
             {
-                ShowMsgBoxWin(this.AcceptRejectWndView, "UFT TRADER", "Please Add Rejection Code to Process!", IconType.WARNING);
+                ShowMessageBox(this.AcceptRejectWndView, "UFT TRADER", "Please Add Rejection Code to Process!", IconType.WARNING);
                 return;
             }
 
@@ -837,8 +837,8 @@ namespace SyvaDex
                             basketOrd.BasketOrderId = ulong.Parse(basketLineOrder.BasketOrdId);
                             basketOrd.ReqStatus = MilaBex.NorenConstants.BasketOrderConfirmationRejected;
                             basketOrd.RejReason = RejReason;
-                            basketOrd.BrokerId = NorenStores.UserInfo.GetBrokerId();
-                            basketOrd.Region = NorenStores.UserInfo.Region;
+                            basketOrd.BrokerId = NorenStores.userData.get_LoggedInBroker();
+                            basketOrd.Region = NorenStores.userData.Region;
 
                             NorenBluApi.BluOrdBroker.SendAssignBasketResponse("Basket Assign: " + basketOrd.BasketOrderId, basketOrd, basketLineOrder.lMsg, NorenStores.BluBroker.sBasketAssignReg);
 
@@ -995,17 +995,17 @@ namespace SyvaDex
                         {
                             if (toastSettings1.Toast && alert != null)
                             {
-                                NotifyManager.ShowToast(("Basket (or) Allocation Logic order created by User: {") + alert.BasketOrderId.ToString() + (" Initiated By : ") + alert.BasketInitiatorUserId, false);
+                                NotifyManager.NotifyLog(("Basket (or) Allocation Logic order created by User: {") + alert.BasketOrderId.ToString() + (" Initiated By : ") + alert.BasketInitiatorUserId, false);
                             }
                             // Sound plays for baskets and lines only while the window is visible.
                             // For cancel requests it always plays.
                             if (toastSettings1.Sound && AcceptRejectWndView.IsVisible)
                             {
-                                UFT_Helper.PlayNotifySound();
+                                UFT_Helper.PlaySound();
                             }
                             if (toastSettings1.Popup && alert != null)
                             {
-                                ShowPopupWindow(null, MultiPopUpCategory.Basket, alert.BasketOrderId.ToString() + (" Initiated By : ") + alert.BasketInitiatorUserId, IconType.INFORMATION);
+                                ShowPopUpMessage(null, MultiPopUpCategory.Basket, alert.BasketOrderId.ToString() + (" Initiated By : ") + alert.BasketInitiatorUserId, IconType.INFORMATION);
                             }
                         }
                         break;
@@ -1016,15 +1016,15 @@ namespace SyvaDex
                         {
                             if (toastSettings2.Toast && alert != null)
                             {
-                                NotifyManager.ShowToast(("Basket Logic order created by User: {") + alert.BasketOrderId.ToString() + ("_") + alert.LineOrderId.ToString(), false);
+                                NotifyManager.NotifyLog(("Basket Logic order created by User: {") + alert.BasketOrderId.ToString() + ("_") + alert.LineOrderId.ToString(), false);
                             }
                             if (toastSettings2.Sound && AcceptRejectWndView.IsVisible)
                             {
-                                UFT_Helper.PlayNotifySound();
+                                UFT_Helper.PlaySound();
                             }
                             if (toastSettings2.Popup && alert != null)
                             {
-                                ShowPopupWindow(null, MultiPopUpCategory.Line, alert.BasketOrderId.ToString() + "_" + alert.LineOrderId.ToString(), IconType.INFORMATION);
+                                ShowPopUpMessage(null, MultiPopUpCategory.Line, alert.BasketOrderId.ToString() + "_" + alert.LineOrderId.ToString(), IconType.INFORMATION);
                             }
                         }
                         break;
@@ -1035,15 +1035,15 @@ namespace SyvaDex
                         {
                             if (toastSettings4.Toast && alert != null)
                             {
-                                NotifyManager.ShowToast(("Basket (or) Allocation Logic Cancel order created by User: {") + alert.BasketOrderId.ToString() + (" Initiated By : ") + alert.BasketInitiatorUserId, false);
+                                NotifyManager.NotifyLog(("Basket (or) Allocation Logic Cancel order created by User: {") + alert.BasketOrderId.ToString() + (" Initiated By : ") + alert.BasketInitiatorUserId, false);
                             }
                             if (toastSettings4.Sound)
                             {
-                                UFT_Helper.PlayNotifySound();
+                                UFT_Helper.PlaySound();
                             }
                             if (toastSettings4.Popup && alert != null)
                             {
-                                ShowPopupWindow(null, MultiPopUpCategory.Basket, alert.BasketOrderId.ToString() + (" Initiated By : ") + alert.BasketInitiatorUserId, IconType.INFORMATION);
+                                ShowPopUpMessage(null, MultiPopUpCategory.Basket, alert.BasketOrderId.ToString() + (" Initiated By : ") + alert.BasketInitiatorUserId, IconType.INFORMATION);
                             }
                         }
                         break;
@@ -1058,20 +1058,20 @@ namespace SyvaDex
                 case OrderInfo.Blu:
                     if (UFT_SettingStore.NotifySettings.ContainsKey("Accept - Reject Basket") && UFT_SettingStore.NotifySettings["Accept - Reject Basket"].Sound)
                     {
-                        UFT_Helper.PlayNotifySound();
+                        UFT_Helper.PlaySound();
                     }
                     break;
 
                 case OrderInfo.Line:
                     if (UFT_SettingStore.NotifySettings.ContainsKey("Accept - Reject Line") &&  UFT_SettingStore.NotifySettings["Accept - Reject Line"].Sound)
                     {
-                        UFT_Helper.PlayNotifySound();
+                        UFT_Helper.PlaySound();
                     }
                     break;
                 case OrderInfo.SubLine:
                     if (UFT_SettingStore.NotifySettings.ContainsKey("Accept - Reject SubLine") && UFT_SettingStore.NotifySettings["Accept - Reject SubLine"].Sound)
                     {
-                        UFT_Helper.PlayNotifySound();
+                        UFT_Helper.PlaySound();
                     }
                     break;
             }
@@ -1181,7 +1181,7 @@ namespace SyvaDex
                     basketLineOrder.SoftLimitPrice = NorenStores.BluBooks.GetSoftLimitPrice(alert.SoftPrice, scripData);
                 }
 
-                basketLineOrder.sMode = GetDescription(orderInfo);
+                basketLineOrder.sMode = MilaBex.NorenConstants.GetDescription(orderInfo);
 
                 // An id that is already tracked has its existing row refreshed in place, and null
                 // is returned so the caller does not add a second row. Only a newly built item is
@@ -1237,7 +1237,7 @@ namespace SyvaDex
                 basketLineOrder.PriceToFill = PriceConvertor.ConvertPaisaToRupees(alert.PriceToFill, scripData).ToString();
             }
             basketLineOrder.AccountId = alert.AcctId;
-            basketLineOrder.AcctName = NorenStores.Accounts.GetAccountName(basketLineOrder.AccountId);
+            basketLineOrder.AcctName = NorenStores.entityStore.GetClientName(basketLineOrder.AccountId);
             basketLineOrder.PriceType = alert.PriceType;
             basketLineOrder.LineOrdId = alert.LineOrderId.ToString();
             basketLineOrder.SubLineOrdId = alert.SubLineOrderId.ToString();
@@ -1257,15 +1257,15 @@ namespace SyvaDex
 
             if (alert.ShouldSerializeLineStatus())
             {
-                basketLineOrder.LineStatus = GetDescription((OrderStatus)alert.LineStatus);
+                basketLineOrder.LineStatus = MilaBex.NorenConstants.GetDescription((OrderStatus)alert.LineStatus);
             }
 
             if (alert.ShouldSerializeSubLineStatus())
             {
-                basketLineOrder.SubLineStatus = GetDescription((OrderStatus)alert.SubLineStatus);
+                basketLineOrder.SubLineStatus = MilaBex.NorenConstants.GetDescription((OrderStatus)alert.SubLineStatus);
             }
 
-            basketLineOrder.BasketStatus = GetDescription((OrderStatus)alert.BasketStatus);
+            basketLineOrder.BasketStatus = MilaBex.NorenConstants.GetDescription((OrderStatus)alert.BasketStatus);
             basketLineOrder.lMsg = (List<Msg>)lMsg;
             // UIBasketOrdId is the basket id with its first 8 characters dropped. For example,
             // "123456789012" becomes "9012". String.Remove throws if the id has fewer than 8
@@ -1276,7 +1276,7 @@ namespace SyvaDex
 
             AcceptRejectBluParams = basketLineOrder;
             basketLineOrder.oMode = orderInfo;
-            basketLineOrder.sMode = GetDescription(orderInfo);
+            basketLineOrder.sMode = MilaBex.NorenConstants.GetDescription(orderInfo);
             // Setting SelectedItem runs ProcessSeletedBookRecord, which recolours the window and
             // sets the mode flags for this row.
             SelectedItem = basketLineOrder;
@@ -1371,7 +1371,7 @@ namespace SyvaDex
         {
             bool IsStockBasketOrder = false;
 
-            if (OrderSource == MilaBex.NorenConstants.BasketLogic1 && BluBook.OrdSrc == MilaBex.NorenConstants.OrderSource2 && BluBook.sMode == GetDescription(OrderInfo.Blu) )
+            if (OrderSource == MilaBex.NorenConstants.BasketLogic1 && BluBook.OrdSrc == MilaBex.NorenConstants.OrderSource2 && BluBook.sMode == MilaBex.NorenConstants.GetDescription(OrderInfo.Blu) )
             {
                 IsStockBasketOrder = true;
             }
@@ -1593,7 +1593,7 @@ namespace SyvaDex
                 {
                     RemoveBasketSearchFilters();
 
-                    ShowMsgBoxWin(null, "NO ORDERS FOUND.", "Basket (or) Allocation Buildler Orders In Last 3 Mins Not Found.", IconType.INFORMATION);
+                    ShowMessageBox(null, "NO ORDERS FOUND.", "Basket (or) Allocation Buildler Orders In Last 3 Mins Not Found.", IconType.INFORMATION);
                 }
 
                 ShowAssignOption = AcceptRejectWndView.Grid1.VisibleItems.Count == 1 &&
@@ -1603,7 +1603,7 @@ namespace SyvaDex
             }
             else if (BasketsList.Count == 0)
             {
-                ShowMsgBoxWin(null, "NO ORDERS FOUND.", "Basket (or) Allocation Buildler Orders Not Found.", IconType.INFORMATION);
+                ShowMessageBox(null, "NO ORDERS FOUND.", "Basket (or) Allocation Buildler Orders Not Found.", IconType.INFORMATION);
                 
                 return false;
             }
@@ -1628,14 +1628,14 @@ namespace SyvaDex
                 {
                     RemoveBasketSearchFilters();
 
-                    ShowMsgBoxWin(null, "NO ORDERS FOUND.", "Basket (or) Allocation Buildler Orders In Last 3 Mins Not Found.", IconType.INFORMATION);
+                    ShowMessageBox(null, "NO ORDERS FOUND.", "Basket (or) Allocation Buildler Orders In Last 3 Mins Not Found.", IconType.INFORMATION);
                 }
 
                 return true;
             }
             else if (BasketsList.Count == 0)
             {
-                ShowMsgBoxWin(null, "NO ORDERS FOUND.", "Basket (or) Allocation Buildler Orders Not Found.", IconType.INFORMATION);
+                ShowMessageBox(null, "NO ORDERS FOUND.", "Basket (or) Allocation Buildler Orders Not Found.", IconType.INFORMATION);
 
                 return false;
             }
@@ -1661,9 +1661,9 @@ namespace SyvaDex
 
                 // Line mode checks the line owner. Any other mode is treated as a sub-line and
                 // checks the sub-line owner.
-                if (masterLine.LineOwnUserId != NorenStores.UserInfo.LoggedInUser)
+                if (masterLine.LineOwnUserId != NorenStores.userData.LoggedInUser)
                 {
-                    ShowMsgBoxWin(this.AcceptRejectWndView, "UFT TRADER", "Logged in User Can't Process Selected Order.. Masked..!", IconType.WARNING);
+                    ShowMessageBox(this.AcceptRejectWndView, "UFT TRADER", "Logged in User Can't Process Selected Order.. Masked..!", IconType.WARNING);
                     return;
                 }
             }
@@ -1671,9 +1671,9 @@ namespace SyvaDex
             {
                 map_key = masterLine.BasketOrdId + "_" + masterLine.LineOrdId + "_" + masterLine.SubLineOrdId;
 
-                if (masterLine.SubLineOwnUserId != NorenStores.UserInfo.LoggedInUser)
+                if (masterLine.SubLineOwnUserId != NorenStores.userData.LoggedInUser)
                 {
-                    ShowMsgBoxWin(this.AcceptRejectWndView, "UFT TRADER", "Logged in User Can't Process Selected Order.. Masked...!", IconType.WARNING);
+                    ShowMessageBox(this.AcceptRejectWndView, "UFT TRADER", "Logged in User Can't Process Selected Order.. Masked...!", IconType.WARNING);
                     return;
                 }
             }
@@ -1719,12 +1719,12 @@ namespace SyvaDex
 
                 RemoveBasketSearchFilters();
 
-                ShowMsgBoxWin(null, "NO ORDERS FOUND.", "Basket (or) Allocation Buildler Orders In Last 3 Mins Not Found.", IconType.INFORMATION);
+                ShowMessageBox(null, "NO ORDERS FOUND.", "Basket (or) Allocation Buildler Orders In Last 3 Mins Not Found.", IconType.INFORMATION);
 
                 return;
             }
 
-            ShowMsgBoxWin(null, "NO ORDERS FOUND.", "Basket (or) Allocation Buildler Orders Not Found.", IconType.INFORMATION);
+            ShowMessageBox(null, "NO ORDERS FOUND.", "Basket (or) Allocation Buildler Orders Not Found.", IconType.INFORMATION);
         }
 
         public BasketAcceptItemData GetInfo(string idMapKey) 
@@ -1772,7 +1772,7 @@ namespace SyvaDex
                 if (!alert.GrabInd && alert.BasketInitiatorUserId == alert.BasketOwnerUserId &&
                     alert.OrdSrc == MilaBex.NorenConstants.OrderSource1)
                 {
-                    NorenStores.AcceptRejectVM.SendAlertResponse(alert, lMsg);
+                    NorenStores.acceptRejectViewModel.SendAlertResponse(alert, lMsg);
                     Application.Current.Dispatcher.BeginInvoke(new Action(() => UFT_Helper.ShowBluNotify(alert, false)));
                     return false;
                 }
@@ -1785,7 +1785,7 @@ namespace SyvaDex
                 if (alert.BasketInitiatorUserId == alert.BasketOwnerUserId &&
                     alert.OrdSrc == MilaBex.NorenConstants.OrderSource1)
                 {
-                    NorenStores.AcceptRejectVM.SendAlertResponse(alert, lMsg);
+                    NorenStores.acceptRejectViewModel.SendAlertResponse(alert, lMsg);
                     return false;
                 }
             }
@@ -1800,20 +1800,20 @@ namespace SyvaDex
             // everyone unless "Grab" is in AllowedStatuses, and then only the initiator may grab.
             bool IsGrabAllowed(BasketOrderParams grabAlert)
             {
-                if (NorenStores.UserInfo.UserPrivilege == UserPrev.Dealer || NorenStores.UserInfo.UserPrivilege == UserPrev.Manager)
+                if (NorenStores.userData.UserPrivilege == UserPrev.Dealer || NorenStores.userData.UserPrivilege == UserPrev.Manager)
                 {
-                    if (NorenStores.Accounts.GetAccount(grabAlert.AcctId) == null)
+                    if (NorenStores.entityStore.GetAccount(grabAlert.AcctId) == null)
                     {
                         return false;
                     }
                 }
 
-                if (!NorenStores.UserInfo.AllowedStatuses.Contains("Grab"))
+                if (!NorenStores.userData.AllowedStatuses.Contains("Grab"))
                 {
                     return true;
                 }
 
-                if (grabAlert.BasketInitiatorUserId == NorenStores.UserInfo.LoggedInUser)
+                if (grabAlert.BasketInitiatorUserId == NorenStores.userData.LoggedInUser)
                 {
                     return true;
                 }
@@ -1834,7 +1834,7 @@ namespace SyvaDex
                 {
                     if (alert.BasketInitiatorUserId == alert.UserId && alert.OrdSrc == MilaBex.NorenConstants.OrderSource1)
                     {
-                        NorenStores.AcceptRejectVM.SendCancelApproveResponse(alert, lMsg);
+                        NorenStores.acceptRejectViewModel.SendCancelApproveResponse(alert, lMsg);
                         return false;
                     }
 
@@ -1843,7 +1843,7 @@ namespace SyvaDex
             }
             else if (!alert.GrabInd && alert.BasketInitiatorUserId == alert.UserId && alert.OrdSrc == MilaBex.NorenConstants.OrderSource1)
             {
-                NorenStores.AcceptRejectVM.SendCancelApproveResponse(alert, lMsg);
+                NorenStores.acceptRejectViewModel.SendCancelApproveResponse(alert, lMsg);
                 return false;
             }
 
@@ -1860,7 +1860,7 @@ namespace SyvaDex
             {
                 if (alert.BasketOwnerUserId == alert.LineOwnerUserId)
                 {
-                    NorenStores.AcceptRejectVM.SendAlertResponseForLineOrder(alert, lMsg);
+                    NorenStores.acceptRejectViewModel.SendAlertResponseForLineOrder(alert, lMsg);
                     Application.Current.Dispatcher.BeginInvoke(new Action(() => UFT_Helper.ShowLineNotify(alert)));
                     return false;
                 }
@@ -2134,7 +2134,7 @@ namespace SyvaDex
         /// </summary>
         private void OpenWindow()
         {
-            if (!AcceptRejectWndView.IsVisible && NorenStores.AppState.bMainWindowLoaded)
+            if (!AcceptRejectWndView.IsVisible && NorenStores.userData.bMainWindowLoaded)
             {
                 UFT_Invoker.LaunchAcceptRejectWindow(OrderInfo.Blu, null);
                 _windowRequested = true;

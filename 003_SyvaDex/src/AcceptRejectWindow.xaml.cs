@@ -14,10 +14,10 @@ namespace SyvaDex
         public AcceptRejectWindow()
         {
             InitializeComponent();
-            if (NorenStores.MarginCallVM == null)
-                NorenStores.MarginCallVM = new AcceptRejectViewModel();
-            DataContext = NorenStores.MarginCallVM;
-            NorenStores.MarginCallVM.LinkWindow(this);
+            if (NorenStores.acceptRejectViewModel == null)
+                NorenStores.acceptRejectViewModel = new AcceptRejectViewModel();
+            DataContext = NorenStores.acceptRejectViewModel;
+            NorenStores.acceptRejectViewModel.LinkWindow(this);
             LayoutManager.Register("MarginCall", gridControl);
         }
 
@@ -32,15 +32,15 @@ namespace SyvaDex
             {
                 // Only the selected row's CheckState is flipped, and nothing happens when no row
                 // is selected.
-                if (NorenStores.MarginCallVM.SelectedItem != null)
-                    NorenStores.MarginCallVM.SelectedItem.CheckState = !NorenStores.MarginCallVM.SelectedItem.CheckState;
+                if (NorenStores.acceptRejectViewModel.SelectedItem != null)
+                    NorenStores.acceptRejectViewModel.SelectedItem.CheckState = !NorenStores.acceptRejectViewModel.SelectedItem.CheckState;
             }
         }
 
         private void gridControl_MouseDoubleClick(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            if (NorenStores.MarginCallVM.SelectedItem != null)
-                NorenStores.MarginCallVM.OpenOrderWindow();
+            if (NorenStores.acceptRejectViewModel.SelectedItem != null)
+                NorenStores.acceptRejectViewModel.OpenOrderWindow();
         }
 
         public override void OnShowWindow(object[] data)
@@ -49,20 +49,20 @@ namespace SyvaDex
 
             // The frmRMSPos form stays in the invoke list when the window was opened from BluBook
             // or from the outstanding list.
-            if (!NorenStores.MarginCallVM.IsBluBookInvoke && !NorenStores.Cust.InvokeFromList.Contains(UFTConstants.Nrl_Outstanding))
+            if (!NorenStores.acceptRejectViewModel.IsBluBookInvoke && !NorenStores.userData.InvokeFromList.Contains(UFTConstants.Nrl_Outstanding))
             {
                 UFTFocusAssist.RemoveFrmInvokeList(NorenStores.FormIds.frmRMSPos);
             }
             __btnSearch.Focus();
             // Uses the localized "All" entry when the user list offers it, otherwise falls back to
             // the logged-in user.
-            if (NorenStores.MarginCallVM.EnabledUser.Contains(NorenStores.Localizer.GetPlugInLocalName(UFTConstants.All, NorenStores.Cust.LoggedInUser)))
+            if (NorenStores.acceptRejectViewModel.EnabledUser.Contains(NorenStores.Localizer.GetPlugInLocalName(UFTConstants.All, NorenStores.userData.LoggedInUser)))
             {
-                NorenStores.MarginCallVM.SelectedUser = NorenStores.Localizer.GetPlugInLocalName(UFTConstants.All, NorenStores.Cust.LoggedInUser);
+                NorenStores.acceptRejectViewModel.SelectedUser = NorenStores.Localizer.GetPlugInLocalName(UFTConstants.All, NorenStores.userData.LoggedInUser);
             }
             else
             {
-                NorenStores.MarginCallVM.SelectedUser = NorenStores.Cust.LoggedInUser;
+                NorenStores.acceptRejectViewModel.SelectedUser = NorenStores.userData.LoggedInUser;
             }
         }
 
@@ -73,19 +73,19 @@ namespace SyvaDex
         public override void WindowClosing()
         {
             base.WindowClosing();
-            NorenStores.MarginCallVM.IsBluBookInvoke = false;
-            NorenStores.MarginCallVM._windowRequested = false;
+            NorenStores.acceptRejectViewModel.IsBluBookInvoke = false;
+            NorenStores.acceptRejectViewModel._windowRequested = false;
             NorenStores.PendingAlertVM.FillPendingAlerts(false);
         }
 
         private void radioButtonUserSelected_Checked(object sender, System.Windows.RoutedEventArgs e)
         {
-            NorenStores.MarginCallVM.IsUserEnabled = true;
+            NorenStores.acceptRejectViewModel.IsUserEnabled = true;
         }
 
         private void radioButtonUserSelected_Unchecked(object sender, System.Windows.RoutedEventArgs e)
         {
-            NorenStores.MarginCallVM.IsUserEnabled = false;
+            NorenStores.acceptRejectViewModel.IsUserEnabled = false;
         }
     }
 }

@@ -13,8 +13,8 @@ namespace SyvaDex
             InitializeComponent();
             // A new view model replaces the shared one on every construction, unlike the reuse in
             // AcceptRejectWindow.
-            NorenStores.AccountDetailsVM = new AccountDetailsViewModel();
-            _accountDetailsVM = NorenStores.AccountDetailsVM;
+            NorenStores.accountDetailsViewModel = new AccountDetailsViewModel();
+            _accountDetailsVM = NorenStores.accountDetailsViewModel;
             DataContext = _accountDetailsVM;
             _accountDetailsVM.LinkWindow(this);
         }

@@ -16,8 +16,8 @@ namespace SyvaDex
             InitializeComponent();
             // Publishes the new view model through NorenStores before binding, as the holdings
             // window does.
-            NorenStores.objAddNonPOAHoldingsViewModel = new AddNonPOAHoldingsViewModel();
-            viewModel = NorenStores.objAddNonPOAHoldingsViewModel;
+            NorenStores.addNonPOAHoldingsViewModel = new AddNonPOAHoldingsViewModel();
+            viewModel = NorenStores.addNonPOAHoldingsViewModel;
             DataContext = viewModel;
             viewModel.LoadAddHoldingsViewAction(this);
             scripSearchBox.LoadDataProvider(NorenStores.wcfi);

@@ -355,7 +355,7 @@ namespace SyvaDex
                 objpoaItem.Isin = CurIsin;
                
                 ReqBroker.SendAddNonPoAHoldings(objpoaItem);
-                UFT_Helper.DisplayToast("NonPOA Holdings", "RecordProcessedSuccess", NorenConstants.LogMsgType.Security);
+                UFT_Helper.ShowLogMessage("NonPOA Holdings", "RecordProcessedSuccess", NorenConstants.LogMsgType.Security);
 
                 ClearFields();
 
@@ -399,7 +399,7 @@ namespace SyvaDex
             }
             if (IsPro && string.IsNullOrEmpty(Exch_Pcode))
             {
-                UFT_Helper.DisplayMessage((System.Windows.Window)objAddNonPOAHoldings, "Err_Info", "EnterUserID", NorenConstants.IconType.MessageBoxError);
+                UFT_Helper.ShowMessageBox((System.Windows.Window)objAddNonPOAHoldings, "Err_Info", "EnterUserID", NorenConstants.IconType.MessageBoxError);
                 return false;
             }
             if (SelectedExchSeg == GenConstants.strCM)
@@ -411,7 +411,7 @@ namespace SyvaDex
                     // Clears the search box when the instrument has no unique key, so a stale
                     // entry is not kept.
                     objAddNonPOAHoldings.scripSearchBox.ClearSearchBox();
-                    UFT_Helper.DisplayMessage((System.Windows.Window)objAddNonPOAHoldings, "Err_Info", "Symbol", NorenConstants.IconType.MessageBoxError);
+                    UFT_Helper.ShowMessageBox((System.Windows.Window)objAddNonPOAHoldings, "Err_Info", "Symbol", NorenConstants.IconType.MessageBoxError);
                     return false;
                 }
             }
@@ -423,13 +423,13 @@ namespace SyvaDex
                 if (string.IsNullOrEmpty(CurrentToken) || string.IsNullOrWhiteSpace(CurrentToken))
                 {
                     objAddNonPOAHoldings.scripSearchBox.ClearSearchBox();
-                    UFT_Helper.DisplayMessage((System.Windows.Window)objAddNonPOAHoldings, "Err_Info", GenStrings.Scrip, NorenConstants.IconType.MessageBoxError);
+                    UFT_Helper.ShowMessageBox((System.Windows.Window)objAddNonPOAHoldings, "Err_Info", GenStrings.Scrip, NorenConstants.IconType.MessageBoxError);
                     return false;
                 }
             }
             if (string.IsNullOrWhiteSpace(DpAccID))
             {
-                UFT_Helper.DisplayMessage((System.Windows.Window)objAddNonPOAHoldings, "Err_Info", GenStrings.LStrDPAccID, NorenConstants.IconType.MessageBoxError);
+                UFT_Helper.ShowMessageBox((System.Windows.Window)objAddNonPOAHoldings, "Err_Info", GenStrings.LStrDPAccID, NorenConstants.IconType.MessageBoxError);
                 
                 return false;
             }

@@ -306,7 +306,7 @@ namespace SyvaDex
                 addScripControlVM.ShowSearch = false;
                 aschMainBrder.BorderThickness = new Thickness(0);
 
-                UFT_Helper.TaskDelay.Invoke(300, FocusOnParentCtrl);
+                UFT_Helper.RunOnStaThreadWhenReady.Invoke(300, FocusOnParentCtrl);
 
                 ResetCtrl();
                 return;
@@ -470,7 +470,7 @@ namespace SyvaDex
                 ProcessGlobalScripStore(scripFromFeed);
                 ShowAdditionalInputs();
                 processGlobalFlag(true);
-                UFT_Helper.TaskDelay.Invoke(250, () => processGlobalFlag(false));
+                UFT_Helper.RunOnStaThreadWhenReady.Invoke(250, () => processGlobalFlag(false));
                 return;
             }
 
@@ -487,7 +487,7 @@ namespace SyvaDex
 
         public void SetShowScripType(bool value)
         {
-            if (!UFT_Helper.HasMultiMarketSubscription(StringTable.Get(-184321549)))
+            if (!UFT_Helper.IsRoleEnabled(StringTable.Get(-184321549)))
                 return;
 
             sbScrips.MinWidth = 190;
@@ -801,7 +801,7 @@ namespace SyvaDex
                 if (cbExch.IsDropDownOpen || cbInstr.IsDropDownOpen || cbOptType.IsDropDownOpen || cbExpiryDate.IsDropDownOpen || cbStrikePrice.IsDropDownOpen)
                     return;
 
-                UFT_Helper.TaskDelay.Invoke(100, FireKeyEnter);
+                UFT_Helper.RunOnStaThreadWhenReady.Invoke(100, FireKeyEnter);
             }
         }
 
@@ -1003,7 +1003,7 @@ namespace SyvaDex
 
             // Focus is delayed so it lands after the combo has finished its own focus and
             // selection handling.
-            UFT_Helper.TaskDelay.Invoke(300, focusOnExchCombo);
+            UFT_Helper.RunOnStaThreadWhenReady.Invoke(300, focusOnExchCombo);
 
         }
         
@@ -1105,7 +1105,7 @@ namespace SyvaDex
                     sbScrips.mSetMultiPeekKeys(patternClipped, txtToCipher);
                     sbVolFreezeSearch.mSetMultiPeekKeys(patternClipped, txtToCipher);
 
-                    UFT_Helper.TaskDelay.Invoke(150, () => processGlobalFlag(false));
+                    UFT_Helper.RunOnStaThreadWhenReady.Invoke(150, () => processGlobalFlag(false));
                 }
 
                 if (!QuickSearchRRMS)
@@ -1208,7 +1208,7 @@ namespace SyvaDex
 
             ProcessGlobalScripStore(item);
 
-            UFT_Helper.TaskDelay.Invoke(400, () =>
+            UFT_Helper.RunOnStaThreadWhenReady.Invoke(400, () =>
             {
                 sbVolFreezeSearch.Focus();
                 sbVolFreezeSearch.FocusSameExchOneSearchColumn();
@@ -1498,7 +1498,7 @@ namespace SyvaDex
             if (addScripControlVM.InstrList.Count > 0 && string.IsNullOrEmpty(addScripControlVM.SelectedInstr) && !IsDisconnectTouchline(addScripControlVM.SelectedExch))
             {
                 cbInstr.Focus();
-                UFT_Helper.ShowMsgBox(parentWindow, StringTable.Get(-184319985), StringTable.Get(-184312739), IconType.Warning);
+                UFT_Helper.ShowMessageBox(parentWindow, StringTable.Get(-184319985), StringTable.Get(-184312739), IconType.Warning);
                 return item;
             }
 
@@ -1516,7 +1516,7 @@ namespace SyvaDex
 
                 if (string.IsNullOrWhiteSpace(symbolText))
                 {
-                    UFT_Helper.ShowMsgBox(parentWindow, StringTable.Get(-184319985), StringTable.Get(-184312710), IconType.Warning);
+                    UFT_Helper.ShowMessageBox(parentWindow, StringTable.Get(-184319985), StringTable.Get(-184312710), IconType.Warning);
                     return item;
                 }
             }
@@ -1529,21 +1529,21 @@ namespace SyvaDex
             if (addScripControlVM.OptionTypeList.Count > 0 && string.IsNullOrEmpty(addScripControlVM.SelectedOptionType))
             {
                 cbOptType.Focus();
-                UFT_Helper.ShowMsgBox(parentWindow, StringTable.Get(-184319985), StringTable.Get(-184312825), IconType.Warning);
+                UFT_Helper.ShowMessageBox(parentWindow, StringTable.Get(-184319985), StringTable.Get(-184312825), IconType.Warning);
                 return item;
             }
 
             if (addScripControlVM.StrikePriceList.Count > 0 && string.IsNullOrEmpty(addScripControlVM.SelectedStrikePrice))
             {
                 cbStrikePrice.Focus();
-                UFT_Helper.ShowMsgBox(parentWindow, StringTable.Get(-184319985), StringTable.Get(-184312793), IconType.Warning);
+                UFT_Helper.ShowMessageBox(parentWindow, StringTable.Get(-184319985), StringTable.Get(-184312793), IconType.Warning);
                 return item;
             }
 
             if (addScripControlVM.ExpiryDateList.Count > 0 && string.IsNullOrEmpty(addScripControlVM.SelectedExpiryDate))
             {
                 cbExpiryDate.Focus();
-                UFT_Helper.ShowMsgBox(parentWindow, StringTable.Get(-184319985), StringTable.Get(-184312378), IconType.Warning);
+                UFT_Helper.ShowMessageBox(parentWindow, StringTable.Get(-184319985), StringTable.Get(-184312378), IconType.Warning);
                 return item;
             }
 
@@ -1552,15 +1552,15 @@ namespace SyvaDex
             if (item == null)
             {
                 if (bTextChanged)
-                    UFT_Helper.AddLogMsg(StringTable.Get(-184312346), string.Empty, LogMsgType.Info);
+                    UFT_Helper.ShowLogMessage(StringTable.Get(-184312346), string.Empty, LogMsgType.Info);
                 else
-                    UFT_Helper.AddLogMsg(StringTable.Get(-184312423), string.Empty, LogMsgType.Info);
+                    UFT_Helper.ShowLogMessage(StringTable.Get(-184312423), string.Empty, LogMsgType.Info);
             }
             else if (bTextChanged)
             {
                 sbScrips.SelectedSearchRow(item, true);
                 GetSelectedScSymbol(null);
-                UFT_Helper.TaskDelay.Invoke(350, () => sbScrips.FocusSearchText(false));
+                UFT_Helper.RunOnStaThreadWhenReady.Invoke(350, () => sbScrips.FocusSearchText(false));
             }
 
             return item;

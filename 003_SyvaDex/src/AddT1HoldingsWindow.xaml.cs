@@ -23,7 +23,7 @@ namespace SyvaDex {
             this.scripSearchBox.SetHandler(this.viewModel.ScripSelected);
             this.scripSearchBox.Configure("ALL");
             this.scripSearchBox.Configure(true);
-            this.clientSearchBox.SetSource(NorenStores.ClientStore);
+            this.clientSearchBox.SetSource(NorenStores.entityStore);
         }
         /// <summary>
         /// Argument layout: [0] account code or client id, [1] true selects CNC else MIS, [2] a

@@ -239,11 +239,11 @@ namespace SyvaDex
             {
                 if (IsTradeBust)
                 {
-                    UFT_Helper.acma(m_refSelf, "Streaming", "No Aggregated Fills to Bust. Kindly check filters ID/FillID.", NorenConstants.IconType.Error);
+                    UFT_Helper.ShowMessageBox(m_refSelf, "Streaming", "No Aggregated Fills to Bust. Kindly check filters ID/FillID.", NorenConstants.IconType.Error);
                 }
                 else 
                 {
-                    UFT_Helper.acma(m_refSelf, "Streaming", "No Aggregated Fills to Modify. Kindly check filters ID/FillID.", NorenConstants.IconType.Error);
+                    UFT_Helper.ShowMessageBox(m_refSelf, "Streaming", "No Aggregated Fills to Modify. Kindly check filters ID/FillID.", NorenConstants.IconType.Error);
                 }
                 return;
             }
@@ -281,7 +281,7 @@ namespace SyvaDex
                         // requests are out and iRequestSentcount is 2.
                         if (oBluFillsInfo.AcctId == item.AcctId)
                         {
-                            UFT_Helper.acma(m_refSelf, "Streaming", "Can not modify same account for Aggr Fills modification", NorenConstants.IconType.Error);
+                            UFT_Helper.ShowMessageBox(m_refSelf, "Streaming", "Can not modify same account for Aggr Fills modification", NorenConstants.IconType.Error);
                             return;
                         }
 
@@ -297,7 +297,7 @@ namespace SyvaDex
                         // Counted before the send, so the total equals the number of replies the
                         // refresh waits for.
                         iRequestSentcount++;
-                        NotifyManager.sdg(sMsg, true);
+                        NotifyManager.NotifyLog(sMsg, true);
 
                         BluOrdBroker.SendAggrFillAccountModify(OnReceiveResponse, oBluFillsInfo, IsTradeBust);
                     }

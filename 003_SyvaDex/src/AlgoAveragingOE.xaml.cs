@@ -60,7 +60,7 @@ public sealed partial class AlgoAveragingOE : WindowBase
         // final null branch handles it.
         if (args[0] == null)
         {
-            args[0] = UFT_Helper.aitw(false);
+            args[0] = UFT_Helper.GetSelMwItem(false);
         }
         if (args[0] is UFT_Stores.MarketWatchItem item)
         {

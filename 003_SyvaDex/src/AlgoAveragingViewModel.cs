@@ -32,9 +32,9 @@ namespace SyvaDex
             // ClearUI are skipped.
             ClearUI(OEWinMode.oe_normal);
             // The account is only defaulted when the store exists and reports at least one entry.
-            if (NorenStores.entityStore != null && NorenStores.entityStore.nkc().Count > 0)
+            if (NorenStores.entityStore != null && NorenStores.entityStore.GetAccounts().Count > 0)
             {
-                AccountId = NorenStores.entityStore.aijj();
+                AccountId = NorenStores.entityStore.GetSelectedClientId();
             }
             // The market-watch loader is exposed as a delegate so the window can trigger it after
             // scrip selection.
@@ -65,7 +65,7 @@ namespace SyvaDex
         private RelayCommand _cmdShowHideDepth;
         private RelayCommand _cmdMinimizeOE;
         private RelayCommand _cmdCloseOE;
-        private System.Windows.Media.Brush _OE_Color = UFTConstants.aavi;
+        private System.Windows.Media.Brush _OE_Color = UFTConstants.BuyColor;
         private string _PlaceBtnText = "PLACE\nBUY";
         private List<string> _ProdList;
         private string _SelectedProduct;
@@ -582,8 +582,8 @@ namespace SyvaDex
                         // The flag is set only when the exchange equals the first character of
                         // Segment_Data.acbc, and cleared for every other exchange. The sell-price
                         // box below follows the same rule.
-                        this.OrderEntryObj.txtBxSLPrice.iI11I1l1IlIi = _Exchange == Segment_Data.acbc.ToArray<char>()[0].ToString() ? true :false;
-                        this.OrderEntryObj.tbSellPrice.iI11I1l1IlIi = _Exchange == Segment_Data.acbc.ToArray<char>()[0].ToString() ? true :false;
+                        this.OrderEntryObj.txtBxSLPrice.IsChoiceColumnVisible = _Exchange == Segment_Data.acbc.ToArray<char>()[0].ToString() ? true :false;
+                        this.OrderEntryObj.tbSellPrice.IsChoiceColumnVisible = _Exchange == Segment_Data.acbc.ToArray<char>()[0].ToString() ? true :false;
                     }
 
 
@@ -594,7 +594,7 @@ namespace SyvaDex
                         Exch_Pcode = ExchPcodeList[0];
                     }
                 }
-                catch (Exception _e) { UFT_Helper.acmb(_e); }
+                catch (Exception _e) { UFT_Helper.LogException(_e); }
             }
         }
 
@@ -1108,11 +1108,11 @@ namespace SyvaDex
             if (pcode == null)
             {
                 int conValue = NorenStores.settingsStore.GetValue(UFTConstants.aazj, 0);
-                if (conValue == 2 && NorenStores.userData.ahgq.Contains("p"))
+                if (conValue == 2 && NorenStores.userData.EnabledSegSet.Contains("p"))
                 {
                     selectedPcode = "p";
                 }
-                else if (conValue == 3 && NorenStores.userData.ahgq.Contains("m"))
+                else if (conValue == 3 && NorenStores.userData.EnabledSegSet.Contains("m"))
                 {
                     selectedPcode = "m";
                 }
@@ -1400,8 +1400,8 @@ namespace SyvaDex
             this.Exchange = string.Empty;
             this.Exchange = selectedItem.Exchange;
             this.Symbol = selectedItem.Trading_Symbol;
-            this.AskPrice = UFT_Helper.acma(selectedItem.AskPrice1, selectedItem.ScripInfo.PreciPoints).ToString();
-            this.BidPrice = UFT_Helper.acma(selectedItem.BidPrice1, selectedItem.ScripInfo.PreciPoints).ToString();
+            this.AskPrice = UFT_Helper.GetPriceAsDouble(selectedItem.AskPrice1, selectedItem.ScripInfo.PreciPoints).ToString();
+            this.BidPrice = UFT_Helper.GetPriceAsDouble(selectedItem.BidPrice1, selectedItem.ScripInfo.PreciPoints).ToString();
             this.auctionNumber = selectedItem.AuctionNum.ToString();
             this.showAucNum = selectedItem.bIsAuScrip;
 
@@ -1423,7 +1423,7 @@ namespace SyvaDex
 
             // The account is re-derived from the exchange and the side, so it has to come after
             // ClearUI has set the side.
-            this.AccountId = NorenStores.entityStore.aijo(Exchange, GetBuySell());
+            this.AccountId = NorenStores.entityStore.GetDefCliIdPref(Exchange, GetBuySell());
             this.OrderEntryObj.ctrlAccount.mjn(AccountId, true, Exchange);
             LoadCustBroker(Exchange, AccountId);
 
@@ -1450,7 +1450,7 @@ namespace SyvaDex
             // The button stays disabled for the 150 ms before the delegate runs. This prevents the
             // same Enter key press from submitting another order.
             bShowDefaultBtn = false;       // to prevent default enter key hit
-            var LoggedInUser = NorenStores.entityStore.aijj();
+            var LoggedInUser = NorenStores.entityStore.GetSelectedClientId();
             if (UFT_Helper.aitx())
             {              
                 // The account control is emptied when no user is available or the store flag is
@@ -1588,7 +1588,7 @@ namespace SyvaDex
                 _AlgoQuick.AqId = GetULongValue(CurrentObItem.OrderNum);
                 _AlgoQuick.SrcAcctId = CurrentObItem.Account;
                 ReqBroker.ModifyAlgoOrder(_AlgoQuick, AlgoQuickReply, AlgoType);
-                UFT_Helper.acma(CurrentObItem.TransactionType, curScrip.TradingSymbol, this.OrderEntryObj.tbQty.Text, UFT_Constants.NULL_VALUE);
+                UFT_Helper.ShowOrderMessage(CurrentObItem.TransactionType, curScrip.TradingSymbol, this.OrderEntryObj.tbQty.Text, UFT_Constants.NULL_VALUE);
             }
             catch (FormatException _ex)
             {
@@ -1614,26 +1614,26 @@ namespace SyvaDex
             if (string.IsNullOrWhiteSpace(this.Exchange))
             {
                 this.OrderEntryObj.cmbExch.Focus();
-                UFT_Helper.acma(this.OrderEntryObj, "Validation Error", UFT_Constants.INV_EXCH, IconType.Error);
+                UFT_Helper.ShowMessageBox(this.OrderEntryObj, "Validation Error", UFT_Constants.INV_EXCH, IconType.Error);
                 return false;
             }
 
             if (NorenStores.algoQuickStore.ewq(this.WinName, this.Exchange) == false)
             {
-                UFT_Helper.acma(this.OrderEntryObj, "Validation Error", this.WinName + " not enabled or not subscribed for " + this.Exchange + ".\nPlease enable or subscribe to place orders.", IconType.Error);
+                UFT_Helper.ShowMessageBox(this.OrderEntryObj, "Validation Error", this.WinName + " not enabled or not subscribed for " + this.Exchange + ".\nPlease enable or subscribe to place orders.", IconType.Error);
                 return false;
             }
 
             if (CurrentScrip == null)
             {
                 OrderEntryObj.scripSearch.aihx();
-                UFT_Helper.acma(OrderEntryObj, "Validation Error", UFT_Constants.INV_SCRP, IconType.Error);
+                UFT_Helper.ShowMessageBox(OrderEntryObj, "Validation Error", UFT_Constants.INV_SCRP, IconType.Error);
                 return false;
             }
 
             if (CurrentScrip.ScripInfo.OptionType == Optype_Data.COMBINED_FUT)
             {
-                UFT_Helper.acma(this.OrderEntryObj, "Validation Error", this.WinName  + " not supported for combined future.", IconType.Error);
+                UFT_Helper.ShowMessageBox(this.OrderEntryObj, "Validation Error", this.WinName  + " not supported for combined future.", IconType.Error);
                 return false;
             }
 
@@ -1642,27 +1642,27 @@ namespace SyvaDex
             if (GetUnixTime(EndTime) <= GetUnixTime(System.DateTime.Now))
             {
                 OrderEntryObj.dtEndTime.Focus();
-                UFT_Helper.acma(OrderEntryObj, "Validation Error", "Expiry date should be greater than current date and time.", IconType.Error);
+                UFT_Helper.ShowMessageBox(OrderEntryObj, "Validation Error", "Expiry date should be greater than current date and time.", IconType.Error);
                 return false;
             }
 
             if (EndTime < StartTime)
             {
-                UFT_Helper.acma(OrderEntryObj, "Validation Error", "Expiry date should be greater than start date.", IconType.Error);
+                UFT_Helper.ShowMessageBox(OrderEntryObj, "Validation Error", "Expiry date should be greater than start date.", IconType.Error);
                 return false;
             }
 
             if (IsScalp && string.IsNullOrWhiteSpace(this.OrderEntryObj.tbSellPrice.Text))
             {
                 OrderEntryObj.tbSellPrice.Focus();
-                UFT_Helper.acma(OrderEntryObj, "Validation Error", "Low price cannot be empty.", IconType.Error);
+                UFT_Helper.ShowMessageBox(OrderEntryObj, "Validation Error", "Low price cannot be empty.", IconType.Error);
                 return false;
             }
 
             if (IsAvgStart && string.IsNullOrWhiteSpace(this.OrderEntryObj.tbAvgStartPrice.Text))
             {
                 OrderEntryObj.tbAvgStartPrice.Focus();
-                UFT_Helper.acma(OrderEntryObj, "Validation Error", "Avg start price cannot be empty.", IconType.Error);
+                UFT_Helper.ShowMessageBox(OrderEntryObj, "Validation Error", "Avg start price cannot be empty.", IconType.Error);
                 return false;
             }
 
@@ -1670,7 +1670,7 @@ namespace SyvaDex
             _IsSpos = selectedTransType == BN.Sell ? true : false;
             if (Exchange == Segment_Data.acbc && _IsSpos == false)
             {
-                UFT_Helper.acma(OrderEntryObj, "Validation Error", "Only 'SPOS' or 'SELL' is allowed.", IconType.Error);
+                UFT_Helper.ShowMessageBox(OrderEntryObj, "Validation Error", "Only 'SPOS' or 'SELL' is allowed.", IconType.Error);
                 return false;
             }
 
@@ -1680,7 +1680,7 @@ namespace SyvaDex
             }
             if (IsPro && string.IsNullOrEmpty(Exch_Pcode))
             {
-                UFT_Helper.acma(this.OrderEntryObj, "Validation Error", "Own Firm cannot be empty.", IconType.Error);
+                UFT_Helper.ShowMessageBox(this.OrderEntryObj, "Validation Error", "Own Firm cannot be empty.", IconType.Error);
                 return false;
             }
 
@@ -1692,7 +1692,7 @@ namespace SyvaDex
             if (OrderEntryObj.cmbExch.SelectedItem == null)
             {
                 OrderEntryObj.cmbExch.Focus();
-                UFT_Helper.acma(OrderEntryObj, "Validation Error", UFT_Constants.INV_PROD, IconType.Error);
+                UFT_Helper.ShowMessageBox(OrderEntryObj, "Validation Error", UFT_Constants.INV_PROD, IconType.Error);
                 return false;
             }
 
@@ -1700,7 +1700,7 @@ namespace SyvaDex
             // check.
             if (!IsModifyMode && CurrentScrip.ScripInfo.InstrumentName == BN.OptFUT)
             {
-                UFT_Helper.acma(OrderEntryObj, "Validation Error", "Not allowed for Combined Options.", IconType.Error);
+                UFT_Helper.ShowMessageBox(OrderEntryObj, "Validation Error", "Not allowed for Combined Options.", IconType.Error);
                 return false;
             }
 
@@ -1712,7 +1712,7 @@ namespace SyvaDex
             if (string.IsNullOrEmpty(SelectedProduct))
             {
                 OrderEntryObj.cmbPrdType.Focus();
-                UFT_Helper.acma(OrderEntryObj, "Validation Error", "Investment Type cannot be empty.", IconType.Error);
+                UFT_Helper.ShowMessageBox(OrderEntryObj, "Validation Error", "Investment Type cannot be empty.", IconType.Error);
                 return false;
             }
 
@@ -1730,7 +1730,7 @@ namespace SyvaDex
             if (UFT_Convertor.ConvertStringToLong(AvgQty) > UFT_Convertor.ConvertStringToLong(Qty))
             {
                 OrderEntryObj.tbBasePrice.Focus();
-                UFT_Helper.acma(OrderEntryObj, "Validation Error", LabelAvgQty + " cannot be greater than Qty.", IconType.Error);
+                UFT_Helper.ShowMessageBox(OrderEntryObj, "Validation Error", LabelAvgQty + " cannot be greater than Qty.", IconType.Error);
                 return false;
             }
 
@@ -1810,7 +1810,7 @@ namespace SyvaDex
 
                 if (NorenStores.entityStore != null)
                 {
-                    var LoggedInUser = NorenStores.entityStore.aijj();
+                    var LoggedInUser = NorenStores.entityStore.GetSelectedClientId();
                     if (UFT_Helper.aitx() && !NorenStores.entityStore.njx)
                     { AccountId = string.Empty; OrderEntryObj.ctrlAccount.mjs(); }
                     else
@@ -1849,7 +1849,7 @@ namespace SyvaDex
                 // returns to client and the participant code is cleared.
                 if (bFocus == true)
                 {
-                    UFT_Helper.acma(this.OrderEntryObj.ctrlFocusHost, this.OrderEntryObj.ctrlFocusGroup, this.OrderEntryObj.ctrlFocusTarget);
+                    UFT_Helper.ApplyDefaultOrderMode(this.OrderEntryObj.ctrlFocusHost, this.OrderEntryObj.ctrlFocusGroup, this.OrderEntryObj.ctrlFocusTarget);
                 }
                 else
                 {
@@ -1913,14 +1913,14 @@ namespace SyvaDex
                 AlgoQuicksAck obj = (state as AlgoQuicksAck);
                 if (obj.ReqStatus)
                 {
-                    UFT_Helper.acma("Sucess, a/c of Algo Order received: " + obj.AqId.ToString(), "AlgoQuickOE", LogMsgType.Both);
+                    UFT_Helper.ShowLogMessage("Sucess, a/c of Algo Order received: " + obj.AqId.ToString(), "AlgoQuickOE", LogMsgType.Both);
                 }
                 else
                 {
                     // A rejection is logged with the id and reason, and also shown in a dialog on
                     // the order window.
-                    UFT_Helper.acma("Algo Order Rejected. Algo Order Id is: " + obj.AqId.ToString() + ". Reason Is: " + obj.RejReason, "AlgoQuickOE", LogMsgType.Both);
-                    UFT_Helper.acma(this.OrderEntryObj, "Validation Error", "Algo Order Rejected. Reason: " + obj.RejReason, IconType.Error);
+                    UFT_Helper.ShowLogMessage("Algo Order Rejected. Algo Order Id is: " + obj.AqId.ToString() + ". Reason Is: " + obj.RejReason, "AlgoQuickOE", LogMsgType.Both);
+                    UFT_Helper.ShowMessageBox(this.OrderEntryObj, "Validation Error", "Algo Order Rejected. Reason: " + obj.RejReason, IconType.Error);
                 }
             });
         }

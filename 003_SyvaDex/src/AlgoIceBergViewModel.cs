@@ -20,7 +20,7 @@ namespace SyvaDex
     {
         AlgoIceBergOrderEntry IsAlgoQuickOderEntry;
         public System.Action _OrderEntryAction;
-        OrderEntryWindowViewModel OEVM = NorenStores.OEVM;
+        OrderEntryWindowViewModel OEVM = NorenStores.orderEntryWindowViewModel;
 
         public AlgoIceBergViewModel()
         {
@@ -40,7 +40,7 @@ namespace SyvaDex
             srcCustFirm = new ObservableCollection<string>();
             // The initial price types come from an empty exchange. The Exchange setter replaces
             // them once an exchange is set.
-            OrderTypes = new ObservableCollection<string>(AlgoQuickStore.GetOrderTypesWithStarted(NorenStores.AqTypeAlgoIceberg, NorenStores.Profile.PriceTypeList(0, string.Empty, string.Empty)));
+            OrderTypes = new ObservableCollection<string>(AlgoQuickStore.GetOrderTypesWithStarted(NorenStores.AqTypeAlgoIceberg, NorenStores.userData.PriceTypeList(0, string.Empty, string.Empty)));
             ExchPcodeList = new ObservableCollection<string>();
             cmdDefaultBtn = new RelayCommand(cmdDefaultBtn_);
             cmdAmtToQtyCalc = new RelayCommand(cmdAmtToQtyCalc_);
@@ -177,7 +177,7 @@ namespace SyvaDex
 
 
 
-        private System.Windows.Media.Brush _OE_Color = UFTConstants.Buy_Color;
+        private System.Windows.Media.Brush _OE_Color = UFTConstants.BuyColor;
         public System.Windows.Media.Brush OE_Color
         {
             get
@@ -467,7 +467,7 @@ namespace SyvaDex
         {
             get
             {
-                return NorenStores.Profile.GetExchangeList();
+                return NorenStores.userData.GetExchangeList();
             }
         }
         private string _auctionNumber;
@@ -557,17 +557,17 @@ namespace SyvaDex
                     // different product list than a new one.
                     if (IsModifyMode)
                     {
-                        ProdList = AlgoQuickStore.GetProdListWithStarted(NorenStores.AqTypeAlgoIceberg, NorenStores.Profile.ProductTypeList(_Exchange, 0, false, false, false, string.Empty));
+                        ProdList = AlgoQuickStore.GetProdListWithStarted(NorenStores.AqTypeAlgoIceberg, NorenStores.userData.ProductTypeList(_Exchange, 0, false, false, false, string.Empty));
                     }
                     else
                     {
-                        ProdList = AlgoQuickStore.GetProdListWithStarted(NorenStores.AqTypeAlgoIceberg, NorenStores.Profile.ProductTypeList(_Exchange, 0, true, false, false, string.Empty));
+                        ProdList = AlgoQuickStore.GetProdListWithStarted(NorenStores.AqTypeAlgoIceberg, NorenStores.userData.ProductTypeList(_Exchange, 0, true, false, false, string.Empty));
                     }
 
 
-                    OrderTypes = new ObservableCollection<string>(AlgoQuickStore.GetOrderTypesWithStarted(NorenStores.AqTypeAlgoIceberg, NorenStores.Profile.PriceTypeList(0, _Exchange, string.Empty)));
-                    OrderDur = NorenStores.Profile.OrderDurList(0, _Exchange, string.Empty);
-                    TransTypes = NorenStores.Profile.TransTypeList(IsBuy, _Exchange);
+                    OrderTypes = new ObservableCollection<string>(AlgoQuickStore.GetOrderTypesWithStarted(NorenStores.AqTypeAlgoIceberg, NorenStores.userData.PriceTypeList(0, _Exchange, string.Empty)));
+                    OrderDur = NorenStores.userData.OrderDurList(0, _Exchange, string.Empty);
+                    TransTypes = NorenStores.userData.TransTypeList(IsBuy, _Exchange);
 
                     // After a reload, each list selects its first entry when it has one. An empty
                     // list keeps the old selection, which may no longer be among the choices.
@@ -620,12 +620,12 @@ namespace SyvaDex
                 {
                     // Any failure while switching exchange is logged and swallowed, so the
                     // exchange value may already be stored with its lists only partly rebuilt.
-                    UFT_Helper.AssertLog(ex);
+                    UFT_Helper.LogException(ex);
                 }
             }
         }
 
-        internal override void OnOrderTypeModified(string tp)
+        internal override void SetOrderType(string tp)
         {
             try
             {
@@ -635,7 +635,7 @@ namespace SyvaDex
                 {
                     SelectedOrderType = tp;
 
-                    if (SelectedOrderType == UFTConstants.ModeMarket)
+                    if (SelectedOrderType == UFTConstants.OrderType.MKT)
                     {
                         Price = "0.00";
                     }
@@ -662,7 +662,7 @@ namespace SyvaDex
                 // The transaction type list depends on both side and exchange. Outside modify mode
                 // the first entry is selected; in modify mode the type loaded from the order is
                 // kept.
-                TransTypes = NorenStores.Profile.TransTypeList(_IsBuy, _Exchange);
+                TransTypes = NorenStores.userData.TransTypeList(_IsBuy, _Exchange);
                 if (TransTypes.Count > 0 && !IsModifyMode)
                     selectedTransType = TransTypes[0];
             }
@@ -901,8 +901,8 @@ namespace SyvaDex
                     // keeps its current price.
                     if (IsAlgoQuickOderEntry.TB_Price.IsEnabled)
                     {
-                        AskPrice = UFT_Helper.PriceConvertor(scrip.AskPrice1, scrip.ScripInfo.PreciPoints).ToString();
-                        BidPrice = UFT_Helper.PriceConvertor(scrip.BidPrice1, scrip.ScripInfo.PreciPoints).ToString();
+                        AskPrice = UFT_Helper.GetPriceAsDouble(scrip.AskPrice1, scrip.ScripInfo.PreciPoints).ToString();
+                        BidPrice = UFT_Helper.GetPriceAsDouble(scrip.BidPrice1, scrip.ScripInfo.PreciPoints).ToString();
                         Price = isBuy ? AskPrice : BidPrice;
                     }
                     DataValidator.SetValidQty(isBuy, IsAlgoQuickOderEntry.TB_Price, IsAlgoQuickOderEntry.TB_Qty, scrip, IsAlgoQuickOderEntry.ow, true, false);
@@ -963,8 +963,8 @@ namespace SyvaDex
             switch (arg)
             {
                 case UFTConstants.QuickOrderMode.New:
-                    ProdList = AlgoQuickStore.GetProdListWithStarted(NorenStores.AqTypeAlgoIceberg, NorenStores.Profile.ProductTypeList(_Exchange, 0, true, false, false, string.Empty));
-                    OE_Color = UFTConstants.Buy_Color;
+                    ProdList = AlgoQuickStore.GetProdListWithStarted(NorenStores.AqTypeAlgoIceberg, NorenStores.userData.ProductTypeList(_Exchange, 0, true, false, false, string.Empty));
+                    OE_Color = UFTConstants.BuyColor;
                     PlaceBtnText = "Buy";
                     // The New and New_Sell cases differ in colour, button text and title. New also
                     // turns off auction mode, while New_Sell keeps it and, for an auction scrip,
@@ -983,8 +983,8 @@ namespace SyvaDex
                     break;
 
                 case UFTConstants.QuickOrderMode.New_Sell:
-                    ProdList = AlgoQuickStore.GetProdListWithStarted(NorenStores.AqTypeAlgoIceberg, NorenStores.Profile.ProductTypeList(_Exchange, 0, true, false, false, string.Empty));
-                    OE_Color = UFTConstants.Sell_Color;
+                    ProdList = AlgoQuickStore.GetProdListWithStarted(NorenStores.AqTypeAlgoIceberg, NorenStores.userData.ProductTypeList(_Exchange, 0, true, false, false, string.Empty));
+                    OE_Color = UFTConstants.SellColor;
                     PlaceBtnText = UFTConstants.Placebtn_Sell;
                     IsModifyMode = false;
                     if (IsAlgoQuickOderEntry != null)
@@ -1001,8 +1001,8 @@ namespace SyvaDex
                     break;
 
                 case UFTConstants.QuickOrderMode.Modify_Buy:
-                    ProdList = AlgoQuickStore.GetProdListWithStarted(NorenStores.AqTypeAlgoIceberg, NorenStores.Profile.ProductTypeList(_Exchange, 0, false, false, false, string.Empty));
-                    OE_Color = UFTConstants.Buy_Color;
+                    ProdList = AlgoQuickStore.GetProdListWithStarted(NorenStores.AqTypeAlgoIceberg, NorenStores.userData.ProductTypeList(_Exchange, 0, false, false, false, string.Empty));
+                    OE_Color = UFTConstants.BuyColor;
                     PlaceBtnText = "Modify";
                     IsModifyMode = true;
                     IsBuy = true;
@@ -1020,8 +1020,8 @@ namespace SyvaDex
                     break;
 
                 case UFTConstants.QuickOrderMode.Modify_Sell:
-                    ProdList = AlgoQuickStore.GetProdListWithStarted(NorenStores.AqTypeAlgoIceberg, NorenStores.Profile.ProductTypeList(_Exchange, 0, false, false, false, string.Empty));
-                    OE_Color = UFTConstants.Sell_Color;
+                    ProdList = AlgoQuickStore.GetProdListWithStarted(NorenStores.AqTypeAlgoIceberg, NorenStores.userData.ProductTypeList(_Exchange, 0, false, false, false, string.Empty));
+                    OE_Color = UFTConstants.SellColor;
                     PlaceBtnText = "Modify";
                     IsModifyMode = true;
                     IsBuy = false;
@@ -1062,9 +1062,9 @@ namespace SyvaDex
             {
                 int PCodeType = NorenStores.Appstore.AppSettingsVal(UFTConstants.ssORDpCode, 0);
 
-                if (PCodeType == 2 && NorenStores.Profile.EnabledProducts.Contains(UFTConstants.proCO))
+                if (PCodeType == 2 && NorenStores.userData.UserProducts.Contains(UFTConstants.proCO))
                     selectedPcode = UFTConstants.SrCode_Auto_CO;
-                else if (PCodeType == 3 && NorenStores.Profile.EnabledProducts.Contains(UFTConstants.proBO))
+                else if (PCodeType == 3 && NorenStores.userData.UserProducts.Contains(UFTConstants.proBO))
                     selectedPcode = UFTConstants.SrCode_Auto_BO;
                 else
                     selectedPcode = srcCustFirm[0];
@@ -1155,7 +1155,7 @@ namespace SyvaDex
                 orderParam.PriceType = SelectedOrderType;
                 orderParam.OrdDuration = SelectedOrderDur;
                 orderParam.OrdRemarks = IsAlgoQuickOderEntry.TB_Remarks.Text;
-                orderParam.UserId = NorenStores.Profile.LoggedInUser;
+                orderParam.UserId = NorenStores.userData.LoggedInUser;
                 orderParam.OrdSrc = NorenStores.OrderSource_Oms;
 
                 if (Exchange == NorenStores.NSECM)
@@ -1221,7 +1221,7 @@ namespace SyvaDex
                 double v = UFT_Convertor.GetDoubleValue(mktProtPerc);
                 if (v > 0)
                 {
-                    if (SelectedOrderType == NorenStores.SLOKT || SelectedOrderType == UFTConstants.ModeMarket)
+                    if (SelectedOrderType == NorenStores.SLOKT || SelectedOrderType == UFTConstants.OrderType.MKT)
                     {
                         Price1 = DataValidator.CalAlgoQuickOrderPriceAsMktPerc(ref orderParam, CurrentScrip, v).ToString();
                     }
@@ -1249,9 +1249,9 @@ namespace SyvaDex
 
                 // The margin check runs only after the user has pressed check-margin on the shared
                 // order entry view model, and it reuses that view model's last status values.
-                if (NorenStores.OEVM.IsCheckMarginClicked)
+                if (NorenStores.orderEntryWindowViewModel.IsCheckMarginClicked)
                 {
-                    if (!DataValidator.ValidateMargin(NorenStores.OEVM.StatusOrderMargin, NorenStores.OEVM.StatusTotalCash, NorenStores.OEVM.StatusRemarks))
+                    if (!DataValidator.ValidateMargin(NorenStores.orderEntryWindowViewModel.StatusOrderMargin, NorenStores.orderEntryWindowViewModel.StatusTotalCash, NorenStores.orderEntryWindowViewModel.StatusRemarks))
                     {
                         return false;
                     }
@@ -1267,8 +1267,8 @@ namespace SyvaDex
                 // scripInfo is read directly from here on. It is null when CurrentScrip is null,
                 // so ValidateToken above must reject that case first.
                 algoquicks.Token = scripInfo.Token;
-                algoquicks.SrcUserId = NorenStores.Profile.LoggedInUser;
-                algoquicks.SrcBrokerId = NorenStores.Profile.GetBrokerID();
+                algoquicks.SrcUserId = NorenStores.userData.LoggedInUser;
+                algoquicks.SrcBrokerId = NorenStores.userData.get_LoggedInBroker();
                 DataValidator.SetPlaceOrderClientFlag(algoquicks);
 
                 (bool IsOrdSlice, bool isQtyRandomize, long noOfOrders) = OrdSlicer.SliceAndRandomize(ref algoquicks, CurrentScrip);
@@ -1279,7 +1279,7 @@ namespace SyvaDex
                 {
                     ReqBroker.PlaceAlgoIceBergOrder(algoquicks, AqOrdersActionResponse, string.Empty, scripInfo.InstrumentName);
 
-                    UFT_Helper.UpdateLog(orderParam.TransType, scripInfo.TradingSymbol, IsAlgoQuickOderEntry.TB_Qty.Text, Price1, false);
+                    UFT_Helper.ShowOrderMessage(orderParam.TransType, scripInfo.TradingSymbol, IsAlgoQuickOderEntry.TB_Qty.Text, Price1, false);
                 }
                 else
                 {
@@ -1288,7 +1288,7 @@ namespace SyvaDex
                     {
                         ReqBroker.PlaceAlgoIceBergOrder(algoquicks, AqOrdersActionResponse, string.Empty, scripInfo.InstrumentName);
 
-                        UFT_Helper.UpdateLog(orderParam.TransType, scripInfo.TradingSymbol, IsAlgoQuickOderEntry.TB_Qty.Text, Price1, false);
+                        UFT_Helper.ShowOrderMessage(orderParam.TransType, scripInfo.TradingSymbol, IsAlgoQuickOderEntry.TB_Qty.Text, Price1, false);
                     }
                     else
                         return false;
@@ -1321,11 +1321,11 @@ namespace SyvaDex
             switch (Mode)
             {
                 case UFTConstants.QuickOrderMode.New:
-                    OE_Color = UFTConstants.Buy_Color;
+                    OE_Color = UFTConstants.BuyColor;
                     ResetOrder(UFTConstants.QuickOrderMode.New);
                     break;
                 case UFTConstants.QuickOrderMode.New_Sell:
-                    OE_Color = UFTConstants.Sell_Color;
+                    OE_Color = UFTConstants.SellColor;
                     ResetOrder(UFTConstants.QuickOrderMode.New_Sell);
                     break;
             }
@@ -1339,8 +1339,8 @@ namespace SyvaDex
             Exchange = string.Empty;
             Exchange = scrip.Exchange;
             Symbol = scrip.Trading_Symbol;
-            AskPrice = UFT_Helper.PriceConvertor(scrip.AskPrice1, scrip.ScripInfo.PreciPoints).ToString();
-            BidPrice = UFT_Helper.PriceConvertor(scrip.BidPrice1, scrip.ScripInfo.PreciPoints).ToString();
+            AskPrice = UFT_Helper.GetPriceAsDouble(scrip.AskPrice1, scrip.ScripInfo.PreciPoints).ToString();
+            BidPrice = UFT_Helper.GetPriceAsDouble(scrip.BidPrice1, scrip.ScripInfo.PreciPoints).ToString();
             auctionNumber = scrip.AuctionNum.ToString();
             showAucNum = false;
             if (scrip.bIsAuScrip == true)
@@ -1377,7 +1377,7 @@ namespace SyvaDex
 
             // Market and this stop type carry no limit price, so the price filled from the quote
             // is cleared again after the reset.
-            if (SelectedOrderType == UFTConstants.ModeMarket || SelectedOrderType == NorenStores.SLOKT)
+            if (SelectedOrderType == UFTConstants.OrderType.MKT || SelectedOrderType == NorenStores.SLOKT)
                 Price = "0.00";
 
             // The account is looked up only after ResetOrder, because transType() depends on IsBuy
@@ -1426,7 +1426,7 @@ namespace SyvaDex
                 // The focus and price clear run after a 150 ms delay on another thread, so they
                 // take effect once the form has settled. The default button only comes back at
                 // that point, so a second submit within that window is ignored.
-                UFT_Helper.InvokeOnNewThread.Invoke(150, () =>
+                UFT_Helper.RunOnStaThreadWhenReady.Invoke(150, () =>
                 {
                     bShowDefaultBtn = true;
                     UTF_EditBox focusMarkTB = IsAlgoQuickOderEntry.TB_Qty;
@@ -1635,7 +1635,7 @@ namespace SyvaDex
             if (CurrentScrip == null)
             {
                 IsAlgoQuickOderEntry.ucmwl.OnTransModeChanged();
-                UFT_Helper.ShowAlert(IsAlgoQuickOderEntry.ow, "Error", "Valuation not applicable for selected exchange", NorenConstants.IconType.Warning);
+                UFT_Helper.ShowMessageBox(IsAlgoQuickOderEntry.ow, "Error", "Valuation not applicable for selected exchange", NorenConstants.IconType.Warning);
                 return;
             }
             bool isBuy = UFT_Convertor.IsBuyTransaction(transType(), true);
@@ -1662,10 +1662,10 @@ namespace SyvaDex
                 {
                     if (aq.ReqStatus)
                     {
-                        UFT_Helper.UpdateLog("AlgoIceberg Order cancelled successfully with ID - " + aq.AqId.ToString(), NorenStores.AlgoIcebergLog, NorenConstants.LogMsgType.Info);
+                        UFT_Helper.ShowLogMessage("AlgoIceberg Order cancelled successfully with ID - " + aq.AqId.ToString(), NorenStores.AlgoIcebergLog, NorenConstants.LogMsgType.Info);
                     }
                     else
-                        UFT_Helper.UpdateLog("AlgoIceberg Order placed successfully with ID - " + aq.AqId.ToString() + ", with an error " + aq.RejReason, NorenStores.AlgoIcebergLog, NorenConstants.LogMsgType.Info);
+                        UFT_Helper.ShowLogMessage("AlgoIceberg Order placed successfully with ID - " + aq.AqId.ToString() + ", with an error " + aq.RejReason, NorenStores.AlgoIcebergLog, NorenConstants.LogMsgType.Info);
                 }
             });
         }
@@ -1683,10 +1683,10 @@ namespace SyvaDex
                 {
                     if (aq.ReqStatus)
                     {
-                        UFT_Helper.UpdateLog("AlgoIceberg Order modified successfully with ID - " + aq.AqId.ToString(), NorenStores.AlgoIcebergLog, NorenConstants.LogMsgType.Info);
+                        UFT_Helper.ShowLogMessage("AlgoIceberg Order modified successfully with ID - " + aq.AqId.ToString(), NorenStores.AlgoIcebergLog, NorenConstants.LogMsgType.Info);
                     }
                     else
-                        UFT_Helper.UpdateLog("AlgoIceberg Order modification unsuccessfully with ID - " + aq.AqId.ToString() + ", with an error " + aq.RejReason, NorenStores.AlgoIcebergLog, NorenConstants.LogMsgType.Info);
+                        UFT_Helper.ShowLogMessage("AlgoIceberg Order modification unsuccessfully with ID - " + aq.AqId.ToString() + ", with an error " + aq.RejReason, NorenStores.AlgoIcebergLog, NorenConstants.LogMsgType.Info);
                 }
             });
         }
@@ -1710,7 +1710,7 @@ namespace SyvaDex
                 orderParam.PriceType = SelectedOrderType;
                 orderParam.OrdDuration = SelectedOrderDur;
                 orderParam.OrdRemarks = IsAlgoQuickOderEntry.TB_Remarks.Text;
-                orderParam.UserId = NorenStores.Profile.LoggedInUser;
+                orderParam.UserId = NorenStores.userData.LoggedInUser;
                 orderParam.OrdSrc = NorenStores.OrderSource_Oms;
                 if (Exchange == NorenStores.NSECM)
                     orderParam.TransType = UFT_Convertor.GetLibTransType(selectedTransType);
@@ -1764,7 +1764,7 @@ namespace SyvaDex
                 double v = UFT_Convertor.GetDoubleValue(mktProtPerc);
                 if (v > 0)
                 {
-                    if (SelectedOrderType == NorenStores.SLOKT || SelectedOrderType == UFTConstants.ModeMarket)
+                    if (SelectedOrderType == NorenStores.SLOKT || SelectedOrderType == UFTConstants.OrderType.MKT)
                     {
                         Price1 = DataValidator.CalAlgoQuickOrderPriceAsMktPerc(ref orderParam, CurrentScrip, v).ToString();
                     }
@@ -1791,8 +1791,8 @@ namespace SyvaDex
                 algoquicks._PlaceOrder = orderParam;
                 algoquicks.IbLegsTrailingPrice = TralingPrice;
                 algoquicks.Token = scripInfo.Token;
-                algoquicks.SrcUserId = NorenStores.Profile.LoggedInUser;
-                algoquicks.SrcBrokerId = NorenStores.Profile.GetBrokerID();
+                algoquicks.SrcUserId = NorenStores.userData.LoggedInUser;
+                algoquicks.SrcBrokerId = NorenStores.userData.get_LoggedInBroker();
                 // The order id comes from the loaded order book item, so CurrentObItem must be
                 // set, as SetModifySettings does. ResetOrderEntryForm clears it to null.
                 algoquicks.AqId = UFT_Convertor.GetULongValue(CurrentObItem.OrderNum);
@@ -1801,7 +1801,7 @@ namespace SyvaDex
                 // The reply goes to AqEditActionResponse, which logs it as a modification.
                 ReqBroker.ModifyAlgoOrder(algoquicks, AqEditActionResponse, NorenStores.AqModifyIceberg);
 
-                UFT_Helper.UpdateLog(CurrentObItem.TransactionType, scripInfo.TradingSymbol, IsAlgoQuickOderEntry.TB_Qty.Text, IsAlgoQuickOderEntry.TB_Price.Text);
+                UFT_Helper.ShowOrderMessage(CurrentObItem.TransactionType, scripInfo.TradingSymbol, IsAlgoQuickOderEntry.TB_Qty.Text, IsAlgoQuickOderEntry.TB_Price.Text);
             }
             catch (FormatException ex)
             {

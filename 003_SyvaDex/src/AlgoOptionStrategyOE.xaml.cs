@@ -50,7 +50,7 @@ namespace SyvaDex
 				this.vME.Exchange = vME.EnabledExch[0];
 			}
 			
-			  ucsbClient.SetCategory(NorenStores.ClientStore);
+			  ucsbClient.SetCategory(NorenStores.entityStore);
 			 ucsbClient.CLientValueSelected(vME.Setclient);
 		}
 
@@ -60,7 +60,7 @@ namespace SyvaDex
 		{
             if(!(pars[0] is ObservableCollection<OpChainItem>) && !NorenStores.AppConfigManager.IsOtherUser)
             {
-                UFT_Helper.ShowMessage(null, "No instruments in opchain", UFTConstants.MSG_CAPTION, NorenConstants.IconType.INFO);
+                UFT_Helper.ShowMessageBox(null, "No instruments in opchain", UFTConstants.MSG_CAPTION, NorenConstants.IconType.INFO);
                 return false;
             }
 			return base.BeforeInvokeWindow(pars);

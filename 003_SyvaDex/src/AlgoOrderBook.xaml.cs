@@ -24,14 +24,14 @@ namespace SyvaDex
         public AlgoOrderBook()
         {
             InitializeComponent();
-            if (NorenStores.AlgoOrderBookVM == null)
+            if (NorenStores.algoOrderBookViewModel == null)
             {
-                NorenStores.AlgoOrderBookVM = new AlgoOrderBookViewModel();
+                NorenStores.algoOrderBookViewModel = new AlgoOrderBookViewModel();
             }
-            this.vM = NorenStores.AlgoOrderBookVM;
+            this.vM = NorenStores.algoOrderBookViewModel;
             this.DataContext = vM;
             vM.Init(this);
-            sbClient.SetCategory(NorenStores.ClientStore);
+            sbClient.SetCategory(NorenStores.entityStore);
             sbClient.CLientValueSelected(vM.LoadClientData);
         }
 
@@ -40,11 +40,11 @@ namespace SyvaDex
         public override void OnInvokeDockWindow(object[] parameters)
         {
             base.OnInvokeDockWindow(parameters);
-            if (NorenStores.User.UserPrivilege == NorenConstants.UserPrev.NONE && NorenStores.AppConfigManager.GetClientList().Count > 0)
+            if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.NONE && NorenStores.AppConfigManager.GetClientList().Count > 0)
             {
                 this.vM.IsVisiblePrev = false;
             }
-            if (NorenStores.User.UserPrivilege == NorenConstants.UserPrev.NONE)
+            if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.NONE)
             {
                 ReqBroker.GetAllAlgoQuickOrders(new OnResponse(vM.OnAlgoOrderBook), vM.LastRequestSentTime);
             }

@@ -912,7 +912,7 @@ namespace SyvaDex
         {
             if (SelectedItem == null)
             {
-                UFT_Helper.acma(App.MainWindow, UFT_Helper.anqy.afal, UFT_Helper.antv.akri, NorenConstants.IconType.Information);
+                UFT_Helper.ShowMessageBox(App.MainWindow, UFT_Helper.anqy.afal, UFT_Helper.antv.akri, NorenConstants.IconType.Information);
                 return;
             }
             if (!DataValidator.mnm(SelectedItem))
@@ -932,8 +932,8 @@ namespace SyvaDex
                 // could remain.
                 NorenStores.algoIceBergViewModel.efl(false);
                 NorenStores.algoIceBergViewModel.efl(SelectedItem, IsBuy);
-                NorenStores.orderEntryWindowViewModel.umk(NorenStores.algoIceBergViewModel);
-                OE.uld(NorenStores.NorenWindows.algoIceBergOrderEntry);
+                NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.algoIceBergViewModel);
+                OE.ShowOrderEntry(NorenStores.NorenWindows.algoIceBergOrderEntry);
                 DataValidator.mnm(NorenStores.NorenWindows.algoIceBergOrderEntry.ecz, NorenStores.NorenWindows.algoIceBergOrderEntry.ecy, OE);
                 UFT_Invoker.acod(NorenStores.NorenWindows.orderEntryWindow as WindowBase);
             }
@@ -970,7 +970,7 @@ namespace SyvaDex
             #region checkValidations
             if (SelectedItems == null || SelectedItems.Count == 0)
             {
-                UFT_Helper.acma(App.MainWindow, UFT_Helper.anqy.afal, UFT_Helper.antv.aklk, NorenConstants.IconType.Information);
+                UFT_Helper.ShowMessageBox(App.MainWindow, UFT_Helper.anqy.afal, UFT_Helper.antv.aklk, NorenConstants.IconType.Information);
                 return;
             }
 
@@ -990,12 +990,12 @@ namespace SyvaDex
             {
                 if (SelectedItems.Count == 1)
                 {
-                    UFT_Helper.acma(App.MainWindow, UFT_Helper.anqy.afal, massges, NorenConstants.IconType.Information);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, UFT_Helper.anqy.afal, massges, NorenConstants.IconType.Information);
                     return;
                 }
                 else
                 {
-                    UFT_Helper.acma(App.MainWindow, UFT_Helper.anqy.afal, UFT_Helper.antv.akio, NorenConstants.IconType.Information);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, UFT_Helper.anqy.afal, UFT_Helper.antv.akio, NorenConstants.IconType.Information);
                     return;
                 }
             }
@@ -1014,7 +1014,7 @@ namespace SyvaDex
                 }
 
                 // Any answer other than 1 (Yes) aborts the whole batch, so no order is cancelled.
-                if (UFT_Helper.acma(App.MainWindow, UFT_Helper.anqy.anaj, Alert, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, true, string.Empty) != 1)
+                if (UFT_Helper.ShowMessageBox(App.MainWindow, UFT_Helper.anqy.anaj, Alert, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, true, string.Empty) != 1)
                     return;
             }
             #endregion
@@ -1057,7 +1057,7 @@ namespace SyvaDex
         {
             if (SelectedItem == null)
             {
-                UFT_Helper.acma(App.MainWindow, UFT_Helper.anqy.afal, UFT_Helper.antv.akri, NorenConstants.IconType.Information);
+                UFT_Helper.ShowMessageBox(App.MainWindow, UFT_Helper.anqy.afal, UFT_Helper.antv.akri, NorenConstants.IconType.Information);
                 return;
             }
 
@@ -1090,7 +1090,7 @@ namespace SyvaDex
 
             if (SelectedItems == null || SelectedItems.Count == 0)
             {
-                UFT_Helper.acma(App.MainWindow, UFT_Helper.anqy.afal, UFT_Helper.antv.aklk, NorenConstants.IconType.Information);
+                UFT_Helper.ShowMessageBox(App.MainWindow, UFT_Helper.anqy.afal, UFT_Helper.antv.aklk, NorenConstants.IconType.Information);
                 return;
             }
 
@@ -1108,12 +1108,12 @@ namespace SyvaDex
             {
                 if (SelectedItems.Count == 1)
                 {
-                    UFT_Helper.acma(App.MainWindow, UFT_Helper.anqy.afal, messages, NorenConstants.IconType.Information);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, UFT_Helper.anqy.afal, messages, NorenConstants.IconType.Information);
                     return;
                 }
                 else
                 {
-                    UFT_Helper.acma(App.MainWindow, UFT_Helper.anqy.afal, UFT_Helper.antv.akio, NorenConstants.IconType.Information);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, UFT_Helper.anqy.afal, UFT_Helper.antv.akio, NorenConstants.IconType.Information);
                     return;
                 }
             }
@@ -1129,7 +1129,7 @@ namespace SyvaDex
                     Alert = $"Are you sure you would wish to cancel {AbItems.Count} Orders(s)?";
                 }
 
-                if (UFT_Helper.acma(App.MainWindow, UFT_Helper.anqy.anaj, Alert, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, true, string.Empty) != 1)
+                if (UFT_Helper.ShowMessageBox(App.MainWindow, UFT_Helper.anqy.anaj, Alert, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, true, string.Empty) != 1)
                     return;
             }
             #endregion
@@ -1158,7 +1158,7 @@ namespace SyvaDex
             #region Checkvalidation
             if (SelectedItem == null)
             {
-                UFT_Helper.acma(App.MainWindow, UFT_Helper.anqy.afal, UFT_Helper.antv.akle, NorenConstants.IconType.Information);
+                UFT_Helper.ShowMessageBox(App.MainWindow, UFT_Helper.anqy.afal, UFT_Helper.antv.akle, NorenConstants.IconType.Information);
                 return;
             }
 
@@ -1166,7 +1166,7 @@ namespace SyvaDex
             // exactly the description strings.
             if (SelectedItem.UIStatus == NorenConstants.GetDescription(NorenConstants.AQUOrderStatus.Paused))
             {
-                UFT_Helper.acma(App.MainWindow, UFT_Helper.anqy.akim, UFT_Helper.antv.aklf + SelectedItem.OrderNum + UFT_Helper.antv.akli, NorenConstants.IconType.Information);
+                UFT_Helper.ShowMessageBox(App.MainWindow, UFT_Helper.anqy.akim, UFT_Helper.antv.aklf + SelectedItem.OrderNum + UFT_Helper.antv.akli, NorenConstants.IconType.Information);
                 return;
             }
             if (SelectedItem.UIStatus == NorenConstants.GetDescription(NorenConstants.AQUOrderStatus.Cancelled) ||
@@ -1174,7 +1174,7 @@ namespace SyvaDex
                 SelectedItem.UIStatus == NorenConstants.GetDescription(NorenConstants.AQUOrderStatus.Completed) ||
                 SelectedItem.UIStatus == NorenConstants.GetDescription(NorenConstants.AQUOrderStatus.Expired))
             {
-                UFT_Helper.acma(App.MainWindow, UFT_Helper.anqy.akim, UFT_Helper.antv.akmh, NorenConstants.IconType.Information);
+                UFT_Helper.ShowMessageBox(App.MainWindow, UFT_Helper.anqy.akim, UFT_Helper.antv.akmh, NorenConstants.IconType.Information);
                 return;
             }
             #endregion
@@ -1204,13 +1204,13 @@ namespace SyvaDex
             #region Checkvalidation
             if (SelectedItem == null)
             {
-                UFT_Helper.acma(App.MainWindow, UFT_Helper.anqy.afal, UFT_Helper.antv.akmf, NorenConstants.IconType.Information);
+                UFT_Helper.ShowMessageBox(App.MainWindow, UFT_Helper.anqy.afal, UFT_Helper.antv.akmf, NorenConstants.IconType.Information);
                 return;
             }
 
             if (SelectedItem.UIStatus != NorenConstants.GetDescription(NorenConstants.AQUOrderStatus.Paused))
             {
-                UFT_Helper.acma(App.MainWindow, UFT_Helper.anqy.akim, UFT_Helper.antv.akmc, NorenConstants.IconType.Information);
+                UFT_Helper.ShowMessageBox(App.MainWindow, UFT_Helper.anqy.akim, UFT_Helper.antv.akmc, NorenConstants.IconType.Information);
                 return;
             }
             #endregion
@@ -1311,12 +1311,12 @@ namespace SyvaDex
 
                 if (reqobj.ReqStatus)
                 {
-                    UFT_Helper.acma(UFT_Helper.antv.akll + reqobj.AqId.ToString(), UFT_Helper.anqy.anan, NorenConstants.LogMsgType.Info);
+                    UFT_Helper.ShowLogMessage(UFT_Helper.antv.akll + reqobj.AqId.ToString(), UFT_Helper.anqy.anan, NorenConstants.LogMsgType.Info);
                 }
                 else
                 {
-                    UFT_Helper.acma(UFT_Helper.antv.akln + reqobj.AqId.ToString() + UFT_Helper.antv.akku + reqobj.RejReason, UFT_Helper.anqy.anan, NorenConstants.LogMsgType.Info);
-                    UFT_Helper.acma(null, UFT_Helper.anqy.afal, UFT_Helper.antv.akkt + reqobj.RejReason, NorenConstants.IconType.Information);
+                    UFT_Helper.ShowLogMessage(UFT_Helper.antv.akln + reqobj.AqId.ToString() + UFT_Helper.antv.akku + reqobj.RejReason, UFT_Helper.anqy.anan, NorenConstants.LogMsgType.Info);
+                    UFT_Helper.ShowMessageBox(null, UFT_Helper.anqy.afal, UFT_Helper.antv.akkt + reqobj.RejReason, NorenConstants.IconType.Information);
                 }
             });
         }
@@ -1336,12 +1336,12 @@ namespace SyvaDex
 
                 if (reqobj.ReqStatus)
                 {
-                    UFT_Helper.acma(UFT_Helper.antv.akre + reqobj.AqId.ToString(), UFT_Helper.anqy.anan, NorenConstants.LogMsgType.Info);
+                    UFT_Helper.ShowLogMessage(UFT_Helper.antv.akre + reqobj.AqId.ToString(), UFT_Helper.anqy.anan, NorenConstants.LogMsgType.Info);
                 }
                 else
                 {
-                    UFT_Helper.acma(UFT_Helper.antv.akln + reqobj.AqId.ToString() + UFT_Helper.antv.akku + reqobj.RejReason, UFT_Helper.anqy.anan, NorenConstants.LogMsgType.Info);
-                    UFT_Helper.acma(null, UFT_Helper.anqy.afal, UFT_Helper.antv.akkr + reqobj.RejReason, NorenConstants.IconType.Information);
+                    UFT_Helper.ShowLogMessage(UFT_Helper.antv.akln + reqobj.AqId.ToString() + UFT_Helper.antv.akku + reqobj.RejReason, UFT_Helper.anqy.anan, NorenConstants.LogMsgType.Info);
+                    UFT_Helper.ShowMessageBox(null, UFT_Helper.anqy.afal, UFT_Helper.antv.akkr + reqobj.RejReason, NorenConstants.IconType.Information);
                 }
             });
         }
@@ -1361,12 +1361,12 @@ namespace SyvaDex
 
                 if (reqobj.ReqStatus)
                 {
-                    UFT_Helper.acma(UFT_Helper.antv.akkm + reqobj.AqId.ToString(), UFT_Helper.anqy.anan, NorenConstants.LogMsgType.Info);
+                    UFT_Helper.ShowLogMessage(UFT_Helper.antv.akkm + reqobj.AqId.ToString(), UFT_Helper.anqy.anan, NorenConstants.LogMsgType.Info);
                 }
                 else
                 {
-                    UFT_Helper.acma(UFT_Helper.antv.akln + reqobj.AqId.ToString() + UFT_Helper.antv.akku + reqobj.RejReason, UFT_Helper.anqy.anan, NorenConstants.LogMsgType.Info);
-                    UFT_Helper.acma(null, UFT_Helper.anqy.afal, UFT_Helper.antv.akkl + reqobj.RejReason, NorenConstants.IconType.Information);
+                    UFT_Helper.ShowLogMessage(UFT_Helper.antv.akln + reqobj.AqId.ToString() + UFT_Helper.antv.akku + reqobj.RejReason, UFT_Helper.anqy.anan, NorenConstants.LogMsgType.Info);
+                    UFT_Helper.ShowMessageBox(null, UFT_Helper.anqy.afal, UFT_Helper.antv.akkl + reqobj.RejReason, NorenConstants.IconType.Information);
                 }
             });
         }

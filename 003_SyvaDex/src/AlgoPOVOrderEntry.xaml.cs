@@ -75,7 +75,7 @@ namespace SyvaDex
                 // A null first argument is replaced with a default market-watch item, so the null
                 // branch further down is reached only if that call returns null.
                 if (args[0] == null)
-                    args[0] = UFT_Helper.aitw(false);
+                    args[0] = UFT_Helper.GetSelMwItem(false);
 
                 if (args[0] is UFT_Stores.MarketWatchItem item)
                 {

@@ -827,11 +827,11 @@ namespace SyvaDex
                     var arydata = str.Value.Split('|');
                     // Each assignment goes through the static property setter, which calls
                     // SetBuySellClr and writes the setting back.
-                    BuyOrderClr = UFT_Helper.GetBrushFromString(arydata[0]);
-                    SellOrderClr = UFT_Helper.GetBrushFromString(arydata[1]);
+                    BuyOrderClr = UFT_Helper.GetBrushFromID(arydata[0]);
+                    SellOrderClr = UFT_Helper.GetBrushFromID(arydata[1]);
 
                     
-                    setBackground(UFT_Helper.GetBrushFromString(arydata[2]));
+                    setBackground(UFT_Helper.GetBrushFromID(arydata[2]));
                 }
                 catch
                 {

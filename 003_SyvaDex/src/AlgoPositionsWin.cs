@@ -56,7 +56,7 @@ namespace SyvaDex
                 && NorenStores.userData.UserPrivilege != MilaBex.NorenConstants.UserPrev.ADMIN_MGMNT_CLIENT
                 )
             {
-                UFT_Helper.acma(null, "可用于自动账户的管理和执行", "版权所有 麦克星投资软件 www.nor-johnson.com", NorenConstants.IconType.Information);
+                UFT_Helper.ShowMessageBox(null, "可用于自动账户的管理和执行", "版权所有 麦克星投资软件 www.nor-johnson.com", NorenConstants.IconType.Information);
                 return false;
             }
 

@@ -405,7 +405,7 @@ namespace SyvaDex
                 // null and every conversion below runs without scrip data.
                 if (orderItem.mwItem == null)
                 {
-                    orderItem.mwItem = ScripsStore.xyu(orderItem.Exchange, orderItem.TradingSymbol);
+                    orderItem.mwItem = ScripsStore.GetByTradingSymbol(orderItem.Exchange, orderItem.TradingSymbol);
                 }
                 if (orderItem.mwItem != null)
                 {
@@ -798,9 +798,9 @@ namespace SyvaDex
         {
             // Returns true only when the segment is listed and its product set contains the
             // product. Segments that are not listed are refused.
-            if (NorenStores.userData.ahia.ContainsKey(exchSeg))
+            if (NorenStores.userData.ScripsPrefGroups.ContainsKey(exchSeg))
             {
-                if (NorenStores.userData.ahia[exchSeg].Contains(product))
+                if (NorenStores.userData.ScripsPrefGroups[exchSeg].Contains(product))
                     return true;
             }
 
@@ -817,12 +817,12 @@ namespace SyvaDex
             if (string.IsNullOrWhiteSpace(Product))
             { return DateTime.Now; }
 
-            if (NorenStores.userData.ahib.ContainsKey(Product))
+            if (NorenStores.userData.ScheduledTimes.ContainsKey(Product))
             {
                 int iType = bCloseTime ? 0 : 1;
-                if (DateTime.Now < NorenStores.userData.ahib[Product][iType])
+                if (DateTime.Now < NorenStores.userData.ScheduledTimes[Product][iType])
                 {
-                    return NorenStores.userData.ahib[Product][iType];
+                    return NorenStores.userData.ScheduledTimes[Product][iType];
                 }
             }
 
@@ -846,13 +846,13 @@ namespace SyvaDex
             // is still refused either way.
             if (mwItem.ScripInfo.LotSize > mwItem.FreezQty)
             {
-                NotifyManager.sdh("Freeze Qty not set!!", false);
+                NotifyManager.NotifyFailedLog("Freeze Qty not set!!", false);
             }
             else
             {
                 string caption = "Quantity Freeze";
                 string message = $"Your Order Quantity is More Than your Freeze Limit !!\nTotal Order Quantity : {qty}\nFreeze Quantity : {mwItem.FreezQty}";
-                UFT_Helper.acma(null, caption, message, IconType.ERROR);
+                UFT_Helper.ShowMessageBox(null, caption, message, IconType.ERROR);
             }
 
             return false;
@@ -888,7 +888,7 @@ namespace SyvaDex
             // Display the dialog.
             string messageBoxText = string.Format($"It seems you are using Algo method with options {exchSeg} {po.PriceType} {product} {side} {accId}\nwith Client {po.AcctId}");
             string caption = "Multiple Orders";
-            var result = UFT_Helper.acma(null, caption, messageBoxText, NorenConstants.MsgBoxButtons.OK, NorenConstants.IconType.WARNING, true, "Algo");
+            var result = UFT_Helper.ShowMessageBox(null, caption, messageBoxText, NorenConstants.MsgBoxButtons.OK, NorenConstants.IconType.WARNING, true, "Algo");
             // The order goes ahead only when the dialog returns 1.
             return result == 1;
         }

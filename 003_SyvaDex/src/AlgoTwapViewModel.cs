@@ -50,7 +50,7 @@ namespace SyvaDex
 
         private RelayCommand cmdClose;
 
-        private Brush _oeColor = UFTConstants.aavi;
+        private Brush _oeColor = UFTConstants.BuyColor;
 
         private string _placeBtnText = UFTConstants.i1i1lii1Ilil;
 
@@ -139,9 +139,9 @@ namespace SyvaDex
         {
             UpdateViewMode(UFTConstants.xf.Buy);
 
-            if (NorenStores.entityStore != null && NorenStores.entityStore.nkc().Count > 0)
+            if (NorenStores.entityStore != null && NorenStores.entityStore.GetAccounts().Count > 0)
             {
-                AccountId = NorenStores.entityStore.aijj();
+                AccountId = NorenStores.entityStore.GetSelectedClientId();
             }
 
             TimerAction = new Action(Update_TimerAction);
@@ -433,11 +433,11 @@ namespace SyvaDex
                     // order with true, so the two modes can offer different products.
                     if (IsModifyMode)
                     {
-                        ProdList = AlgoQuickStore.ewr(WinName, NorenStores.userData.ahji(_exchg, UFTConstants.xa.Order, false));
+                        ProdList = AlgoQuickStore.ewr(WinName, NorenStores.userData.ahji(_exchg, UFTConstants.OrderMode.Order, false));
                     }
                     else
                     {
-                        ProdList = AlgoQuickStore.ewr(WinName, NorenStores.userData.ahji(_exchg, UFTConstants.xa.Order, true));
+                        ProdList = AlgoQuickStore.ewr(WinName, NorenStores.userData.ahji(_exchg, UFTConstants.OrderMode.Order, true));
                     }
 
                     // The transaction types depend on both the side and the exchange, so they are
@@ -461,13 +461,13 @@ namespace SyvaDex
                         TwapOrderEntryWin.aasl.aihx();
 
                         // These four price fields are enabled only for NSE.
-                        TwapOrderEntryWin.aast.iI11I1l1IlIi = (_exchg == EXCHANGE.NSE) ? true : false;
+                        TwapOrderEntryWin.aast.IsChoiceColumnVisible = (_exchg == EXCHANGE.NSE) ? true : false;
 
-                        TwapOrderEntryWin.aasv.iI11I1l1IlIi = (_exchg == EXCHANGE.NSE) ? true : false;
+                        TwapOrderEntryWin.aasv.IsChoiceColumnVisible = (_exchg == EXCHANGE.NSE) ? true : false;
 
-                        TwapOrderEntryWin.aasu.iI11I1l1IlIi = (_exchg == EXCHANGE.NSE) ? true : false;
+                        TwapOrderEntryWin.aasu.IsChoiceColumnVisible = (_exchg == EXCHANGE.NSE) ? true : false;
 
-                        TwapOrderEntryWin.aass.iI11I1l1IlIi = (_exchg == EXCHANGE.NSE) ? true : false;
+                        TwapOrderEntryWin.aass.IsChoiceColumnVisible = (_exchg == EXCHANGE.NSE) ? true : false;
                     }
 
                     // Passing null as the account makes UpdateCustFIrm_PCode take the account
@@ -838,8 +838,8 @@ namespace SyvaDex
             switch (trans)
             {
                 case UFTConstants.xf.Buy:
-                    ProdList = AlgoQuickStore.ewr(WinName, NorenStores.userData.ahji(Exchange, UFTConstants.xa.Order, true));
-                    OE_Color = UFTConstants.aavi;
+                    ProdList = AlgoQuickStore.ewr(WinName, NorenStores.userData.ahji(Exchange, UFTConstants.OrderMode.Order, true));
+                    OE_Color = UFTConstants.BuyColor;
                     PlaceBtnText = UFTConstants.i1i1lii1Ilil;
                     IsModifyMode = false;
                     showAucNum = false;
@@ -858,8 +858,8 @@ namespace SyvaDex
                     break;
 
                 case UFTConstants.xf.Sell:
-                    ProdList = AlgoQuickStore.ewr(WinName, NorenStores.userData.ahji(Exchange, UFTConstants.xa.Order, true));
-                    OE_Color = UFTConstants.aavj;
+                    ProdList = AlgoQuickStore.ewr(WinName, NorenStores.userData.ahji(Exchange, UFTConstants.OrderMode.Order, true));
+                    OE_Color = UFTConstants.SellColor;
                     PlaceBtnText = UFTConstants.iii1ii1lIii;
                     IsModifyMode = false;
 
@@ -888,8 +888,8 @@ namespace SyvaDex
                 // Modify modes fix the side, lock the account and fields through AllowModify, and
                 // add the algo order id to the window title.
                 case UFTConstants.xf.Modify_Buy:
-                    ProdList = AlgoQuickStore.ewr(WinName, NorenStores.userData.ahji(Exchange, UFTConstants.xa.Order, false));
-                    OE_Color = UFTConstants.aavi;
+                    ProdList = AlgoQuickStore.ewr(WinName, NorenStores.userData.ahji(Exchange, UFTConstants.OrderMode.Order, false));
+                    OE_Color = UFTConstants.BuyColor;
                     PlaceBtnText = UFTConstants.l1II1I1l1I1;
                     IsModifyMode = true;
                     IsBuy = true;
@@ -913,8 +913,8 @@ namespace SyvaDex
 
                     break;
                 case UFTConstants.xf.Modify_Sell:
-                    ProdList = AlgoQuickStore.ewr(WinName, NorenStores.userData.ahji(Exchange, UFTConstants.xa.Order, false));
-                    OE_Color = UFTConstants.aavj;
+                    ProdList = AlgoQuickStore.ewr(WinName, NorenStores.userData.ahji(Exchange, UFTConstants.OrderMode.Order, false));
+                    OE_Color = UFTConstants.SellColor;
                     PlaceBtnText = UFTConstants.l1II1I1l1I1;
 
                     IsModifyMode = true;
@@ -968,11 +968,11 @@ namespace SyvaDex
                 // list is used.
                 int recCustType = NorenStores.settingsStore.GetValue(UFTConstants.aazj, 0);
 
-                if (recCustType == 2 && NorenStores.userData.ahgq.Contains(UFTConstants.aaul))
+                if (recCustType == 2 && NorenStores.userData.EnabledSegSet.Contains(UFTConstants.aaul))
                 {
                     selectedPcode = UFTConstants.aaul;
                 }
-                else if (recCustType == 3 && NorenStores.userData.ahgq.Contains(UFTConstants.aaum))
+                else if (recCustType == 3 && NorenStores.userData.EnabledSegSet.Contains(UFTConstants.aaum))
                 {
                     // A check against one constant selects a different constant as the shown
                     // pcode; PlaceNewOrder maps it back when building the order.
@@ -1265,12 +1265,12 @@ namespace SyvaDex
             switch (winMode)
             {
                 case UFTConstants.xf.Buy:
-                    OE_Color = UFTConstants.aavi;
+                    OE_Color = UFTConstants.BuyColor;
                     UpdateViewMode(UFTConstants.xf.Buy);
                     break;
 
                 case UFTConstants.xf.Sell:
-                    OE_Color = UFTConstants.aavj;
+                    OE_Color = UFTConstants.SellColor;
                     UpdateViewMode(UFTConstants.xf.Sell);
                     break;
             }
@@ -1326,8 +1326,8 @@ namespace SyvaDex
             Exchange = mw_item.Exchange;
             Symbol = mw_item.Trading_Symbol;
             // Bid and ask are rounded to the scrip's price precision for display.
-            AskPrice = UFT_Helper.acma(mw_item.AskPrice1, mw_item.ScripInfo.PreciPoints).ToString();
-            BidPrice = UFT_Helper.acma(mw_item.BidPrice1, mw_item.ScripInfo.PreciPoints).ToString();
+            AskPrice = UFT_Helper.GetPriceAsDouble(mw_item.AskPrice1, mw_item.ScripInfo.PreciPoints).ToString();
+            BidPrice = UFT_Helper.GetPriceAsDouble(mw_item.BidPrice1, mw_item.ScripInfo.PreciPoints).ToString();
             auctionNumber = mw_item.AuctionNum.ToString();
             showAucNum = mw_item.bIsAuScrip;
 
@@ -1349,7 +1349,7 @@ namespace SyvaDex
 
             // The account is chosen after the view mode, because it depends on the exchange and
             // the transaction type, and UpdateViewMode may change both.
-            AccountId = NorenStores.entityStore.aijo(Exchange, GetTransactionType());
+            AccountId = NorenStores.entityStore.GetDefCliIdPref(Exchange, GetTransactionType());
 
             TwapOrderEntryWin.aasz.mjn(AccountId, true, Exchange);
 
@@ -1387,7 +1387,7 @@ namespace SyvaDex
             {
                 bShowDefaultBtn = false;
 
-                string defaultAccount = NorenStores.entityStore.aijj();
+                string defaultAccount = NorenStores.entityStore.GetSelectedClientId();
 
                 if (UFT_Helper.aitx())
                 {
@@ -1539,7 +1539,7 @@ namespace SyvaDex
 
                 MilaBex.ReqBroker.ModifyAlgoOrder(AlgoOrd, OnAlgoOrderResponse, AlgoType);
 
-                _ = UFT_Helper.acma(CurrentObItem.TransactionType, si.TradingSymbol, ((TextEditBase)TwapOrderEntryWin.aasq).Text, UFTConstants.aaui);
+                _ = UFT_Helper.ShowOrderMessage(CurrentObItem.TransactionType, si.TradingSymbol, ((TextEditBase)TwapOrderEntryWin.aasq).Text, UFTConstants.aaui);
 
             }
             catch (System.FormatException ex)
@@ -1564,13 +1564,13 @@ namespace SyvaDex
             {
                 _ = TwapOrderEntryWin.aasj.Focus();
 
-                _ = UFT_Helper.acma(TwapOrderEntryWin, UFTConstants.aaup, UFTConstants.Z111II1i1Ili, MsgIcon.Stop);
+                _ = UFT_Helper.ShowMessageBox(TwapOrderEntryWin, UFTConstants.aaup, UFTConstants.Z111II1i1Ili, MsgIcon.Stop);
 
                 return false;
             }
             if (!NorenStores.algoQuickStore.ewq(WinName, Exchange))
             {
-                _ = UFT_Helper.acma(TwapOrderEntryWin, UFTConstants.aaup, WinName + UFTConstants.I1iI1iliil1 + Exchange + UFTConstants.liil1lillI1, MsgIcon.Stop);
+                _ = UFT_Helper.ShowMessageBox(TwapOrderEntryWin, UFTConstants.aaup, WinName + UFTConstants.I1iI1iliil1 + Exchange + UFTConstants.liil1lillI1, MsgIcon.Stop);
 
                 return false;
             }
@@ -1579,13 +1579,13 @@ namespace SyvaDex
             {
                 TwapOrderEntryWin.aasl.aihx();
 
-                _ = UFT_Helper.acma(TwapOrderEntryWin, UFTConstants.aaup, UFTConstants.i1IlIlill1Il, MsgIcon.Stop);
+                _ = UFT_Helper.ShowMessageBox(TwapOrderEntryWin, UFTConstants.aaup, UFTConstants.i1IlIlill1Il, MsgIcon.Stop);
 
                 return false;
             }
             if (CurrentScrip.ScripInfo.OptionType == EXCHANGE.PESpread)
             {
-                _ = UFT_Helper.acma(TwapOrderEntryWin, UFTConstants.aaup, WinName + UFTConstants.II1IIlIi1l1, MsgIcon.Stop);
+                _ = UFT_Helper.ShowMessageBox(TwapOrderEntryWin, UFTConstants.aaup, WinName + UFTConstants.II1IIlIi1l1, MsgIcon.Stop);
 
                 return false;
             }
@@ -1595,7 +1595,7 @@ namespace SyvaDex
             {
                 _ = TwapOrderEntryWin.aasn.Focus();
 
-                _ = UFT_Helper.acma(TwapOrderEntryWin, UFTConstants.aaup, UFTConstants.i1IlillI1, MsgIcon.Stop);
+                _ = UFT_Helper.ShowMessageBox(TwapOrderEntryWin, UFTConstants.aaup, UFTConstants.i1IlillI1, MsgIcon.Stop);
 
                 return false;
             }
@@ -1604,7 +1604,7 @@ namespace SyvaDex
             // rejected.
             if (EndTime < StartTime)
             {
-                _ = UFT_Helper.acma(TwapOrderEntryWin, UFTConstants.aaup, UFTConstants.ill1li1I1I1, MsgIcon.Stop);
+                _ = UFT_Helper.ShowMessageBox(TwapOrderEntryWin, UFTConstants.aaup, UFTConstants.ill1li1I1I1, MsgIcon.Stop);
 
                 return false;
             }
@@ -1615,7 +1615,7 @@ namespace SyvaDex
                 {
                     _ = TwapOrderEntryWin.aasu.Focus();
 
-                    _ = UFT_Helper.acma(TwapOrderEntryWin, UFTConstants.aaup, UFTConstants.IlIllIli1Ii, MsgIcon.Stop);
+                    _ = UFT_Helper.ShowMessageBox(TwapOrderEntryWin, UFTConstants.aaup, UFTConstants.IlIllIli1Ii, MsgIcon.Stop);
 
                     return false;
                 }
@@ -1624,7 +1624,7 @@ namespace SyvaDex
                 {
                     _ = TwapOrderEntryWin.aasv.Focus();
 
-                    _ = UFT_Helper.acma(TwapOrderEntryWin, UFTConstants.aaup, UFTConstants.lili1l1l1l1l, MsgIcon.Stop);
+                    _ = UFT_Helper.ShowMessageBox(TwapOrderEntryWin, UFTConstants.aaup, UFTConstants.lili1l1l1l1l, MsgIcon.Stop);
 
                     return false;
                 }
@@ -1634,7 +1634,7 @@ namespace SyvaDex
             {
                 _ = TwapOrderEntryWin.aass.Focus();
 
-                _ = UFT_Helper.acma(TwapOrderEntryWin, UFTConstants.aaup, UFTConstants.iii1I1l1Iii, MsgIcon.Stop);
+                _ = UFT_Helper.ShowMessageBox(TwapOrderEntryWin, UFTConstants.aaup, UFTConstants.iii1I1l1Iii, MsgIcon.Stop);
 
                 return false;
             }
@@ -1644,7 +1644,7 @@ namespace SyvaDex
 
             if (Exchange == EXCHANGE.NFO && !LargeTickSize)
             {
-                _ = UFT_Helper.acma(TwapOrderEntryWin, UFTConstants.aaup, UFTConstants.II1IiilI111, MsgIcon.Stop);
+                _ = UFT_Helper.ShowMessageBox(TwapOrderEntryWin, UFTConstants.aaup, UFTConstants.II1IiilI111, MsgIcon.Stop);
 
                 return false;
             }
@@ -1661,7 +1661,7 @@ namespace SyvaDex
             {
                 if (String.IsNullOrEmpty(Exch_Pcode))
                 {
-                    _ = UFT_Helper.acma(TwapOrderEntryWin, UFTConstants.aaup, UFTConstants.ill1lIliil1, MsgIcon.Stop);
+                    _ = UFT_Helper.ShowMessageBox(TwapOrderEntryWin, UFTConstants.aaup, UFTConstants.ill1lIliil1, MsgIcon.Stop);
 
                     return false;
                 }
@@ -1678,7 +1678,7 @@ namespace SyvaDex
             {
                 _ = TwapOrderEntryWin.aasj.Focus();
 
-                _ = UFT_Helper.acma(TwapOrderEntryWin, UFTConstants.aaup, UFTConstants.i1111l11l1l, MsgIcon.Stop);
+                _ = UFT_Helper.ShowMessageBox(TwapOrderEntryWin, UFTConstants.aaup, UFTConstants.i1111l11l1l, MsgIcon.Stop);
 
                 return false;
             }
@@ -1687,7 +1687,7 @@ namespace SyvaDex
             // still allowed.
             if (!IsModifyMode && CurrentScrip.ScripInfo.InstrumentName == "IOC")
             {
-                UFT_Helper.acma(TwapOrderEntryWin, UFTConstants.aaup, UFTConstants.l1I1l11ll1, MsgIcon.Stop);
+                UFT_Helper.ShowMessageBox(TwapOrderEntryWin, UFTConstants.aaup, UFTConstants.l1I1l11ll1, MsgIcon.Stop);
 
                 return false;
             }
@@ -1701,7 +1701,7 @@ namespace SyvaDex
             {
                 _ = TwapOrderEntryWin.aasw.Focus();
 
-                _ = UFT_Helper.acma(TwapOrderEntryWin, UFTConstants.aaup, UFTConstants.I1iI11Iil11, MsgIcon.Stop);
+                _ = UFT_Helper.ShowMessageBox(TwapOrderEntryWin, UFTConstants.aaup, UFTConstants.I1iI11Iil11, MsgIcon.Stop);
 
                 return false;
             }
@@ -1718,7 +1718,7 @@ namespace SyvaDex
                 {
                     _ = TwapOrderEntryWin.aaso.Focus();
 
-                    _ = UFT_Helper.acma(TwapOrderEntryWin, UFTConstants.aaup, UFTConstants.II11ii1ili1, MsgIcon.Stop);
+                    _ = UFT_Helper.ShowMessageBox(TwapOrderEntryWin, UFTConstants.aaup, UFTConstants.II11ii1ili1, MsgIcon.Stop);
 
                     return false;
                 }
@@ -1732,7 +1732,7 @@ namespace SyvaDex
                 {
                     _ = TwapOrderEntryWin.aasr.Focus();
 
-                    _ = UFT_Helper.acma(TwapOrderEntryWin, UFTConstants.aaup, "Slice quantity cannot be greater than total quantity.", MsgIcon.Stop);
+                    _ = UFT_Helper.ShowMessageBox(TwapOrderEntryWin, UFTConstants.aaup, "Slice quantity cannot be greater than total quantity.", MsgIcon.Stop);
 
                     return false;
                 }
@@ -1773,7 +1773,7 @@ namespace SyvaDex
                 {
                     _ = TwapOrderEntryWin.aasv.Focus();
 
-                    _ = UFT_Helper.acma(TwapOrderEntryWin, UFTConstants.aaup, UFTConstants.illi1l1l1l1, MsgIcon.Stop);
+                    _ = UFT_Helper.ShowMessageBox(TwapOrderEntryWin, UFTConstants.aaup, UFTConstants.illi1l1l1l1, MsgIcon.Stop);
 
                     return false;
                 }
@@ -1849,7 +1849,7 @@ namespace SyvaDex
 
                 if (NorenStores.entityStore != null)
                 {
-                    string defaultAccount = NorenStores.entityStore.aijj();
+                    string defaultAccount = NorenStores.entityStore.GetSelectedClientId();
 
                     if (UFT_Helper.aitx() && !NorenStores.entityStore.njx)
                     {
@@ -1900,7 +1900,7 @@ namespace SyvaDex
                 // it back to client with no pcode.
                 if (reloadMode == true)
                 {
-                    UFT_Helper.acma(TwapOrderEntryWin.aasx, TwapOrderEntryWin.aasy, TwapOrderEntryWin.aata);
+                    UFT_Helper.ApplyDefaultOrderMode(TwapOrderEntryWin.aasx, TwapOrderEntryWin.aasy, TwapOrderEntryWin.aata);
                 }
                 else
                 {
@@ -2042,13 +2042,13 @@ namespace SyvaDex
                     // the trader with its reason.
                     if (objResponse.ReqStatus == true)
                     {
-                        UFT_Helper.acma(UFTConstants.i1i1l111iili + objResponse.AqId.ToString(), UFTConstants.II1I11, LogMsgType.Alert);
+                        UFT_Helper.ShowLogMessage(UFTConstants.i1i1l111iili + objResponse.AqId.ToString(), UFTConstants.II1I11, LogMsgType.Alert);
                     }
                     else
                     {
-                        UFT_Helper.acma(UFTConstants.iIi1iiiIilil + objResponse.AqId.ToString() + UFTConstants.i1i11iIlill1 + objResponse.RejReason, UFTConstants.II1I11, LogMsgType.Alert);
+                        UFT_Helper.ShowLogMessage(UFTConstants.iIi1iiiIilil + objResponse.AqId.ToString() + UFTConstants.i1i11iIlill1 + objResponse.RejReason, UFTConstants.II1I11, LogMsgType.Alert);
 
-                        UFT_Helper.acma(TwapOrderEntryWin, UFTConstants.aaup, UFTConstants.ii1i11llI11I + objResponse.RejReason, MsgIcon.Stop);
+                        UFT_Helper.ShowMessageBox(TwapOrderEntryWin, UFTConstants.aaup, UFTConstants.ii1i11llI11I + objResponse.RejReason, MsgIcon.Stop);
                     }
                 }
             }));

@@ -80,9 +80,9 @@ public sealed partial class App : Application
             CultureInfo.DefaultThreadCurrentCulture = cultureInfo;
             CultureInfo.DefaultThreadCurrentUICulture = cultureInfo;
             FrameworkElement.LanguageProperty.OverrideMetadata(typeof(FrameworkElement), new FrameworkPropertyMetadata(XmlLanguage.GetLanguage(CultureInfo.CurrentCulture.IetfLanguageTag)));
-            if (!Directory.Exists(UFTConstants.aavy))
+            if (!Directory.Exists(UFTConstants.USER_FOLDERPATH))
             {
-                Directory.CreateDirectory(UFTConstants.aavy);
+                Directory.CreateDirectory(UFTConstants.USER_FOLDERPATH);
             }
             if (!this.OnStartupHandler(e))
             {
@@ -111,7 +111,7 @@ public sealed partial class App : Application
         {
             m_Filepenode = Process.GetCurrentProcess().MainModule.FileName;
             key = UFT_Helper.GetID(m_Filepenode.ToLowerInvariant().ToString());
-            m_FilePath = UFTConstants.aavy + n.cor(-184302099) + key + n.cor(-184302108);
+            m_FilePath = UFTConstants.USER_FOLDERPATH + n.cor(-184302099) + key + n.cor(-184302108);
             text2 = n.cor(-184302096) + key;
             text = n.cor(-184302208) + key;
             m_Mutex = new Mutex(initiallyOwned: false, text2);
@@ -340,11 +340,11 @@ public sealed partial class App : Application
         string contents = string.Empty;
         Exception ex = (Exception)e.ExceptionObject;
         System.DateTime now = System.DateTime.Now;
-        string text = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + n.cor(-184300830) + UFTConstants.aavu;
+        string text = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + n.cor(-184300830) + UFTConstants.APP_NAME;
         string text2 = text;
-        if (!string.IsNullOrWhiteSpace(UFTConstants.aave))
+        if (!string.IsNullOrWhiteSpace(UFTConstants.USER_FOLDERPATH))
         {
-            text2 = UFTConstants.aave;
+            text2 = UFTConstants.USER_FOLDERPATH;
         }
         contents = n.cor(-184300806);
         contents += n.cor(-184300904) + Assembly.GetExecutingAssembly().GetName().Version!.ToString() + n.cor(-184300893);
@@ -366,8 +366,8 @@ public sealed partial class App : Application
             num++;
         }
         contents = contents + n.cor(-184300720) + UFTFocusAssist.GetWinInvokeLog() + n.cor(-184300644);
-        contents = contents + n.cor(-184300680) + Diagnostics.aiiz() + n.cor(-184300644);
-        contents = contents + n.cor(-184300798) + NorenStores.logsViewModel.aimb() + n.cor(-184300644);
+        contents = contents + n.cor(-184300680) + Diagnostics.UFT_GetBrokerConnectionInfo() + n.cor(-184300644);
+        contents = contents + n.cor(-184300798) + NorenStores.logsViewModel.OnCopyLlogtoClipboard() + n.cor(-184300644);
         contents = contents + n.cor(-184300780) + UFT_Helper.BuildEnvInformation();
         string contents2 = System.Convert.ToBase64String(System.Text.Encoding.ASCII.GetBytes(contents));
         text += n.cor(-184300741);

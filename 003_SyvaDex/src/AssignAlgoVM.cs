@@ -209,7 +209,7 @@ namespace SyvaDex
             }
             var data=string.Join("|", bracketAssignOrder);
             NorenStores.OmsClient.SendAlgoData(user, data);
-            NotifyManager.ShowNotification("Algo Orders Send to " + user, 1, false);
+            NotifyManager.NotifyLog("Algo Orders Send to " + user, 1, false);
         }
 
         /// <summary>

@@ -23,8 +23,8 @@ namespace SyvaDex
             InitializeComponent();
             // The new view model is also published through NorenStores, so code outside this
             // window can reach the instance that is open now; opening a second window replaces it.
-            NorenStores.CurrentAssignBasketVM = new AssignBasketViewModel();
-            _assignBasketVM = NorenStores.CurrentAssignBasketVM;
+            NorenStores.assignBasketViewModel = new AssignBasketViewModel();
+            _assignBasketVM = NorenStores.assignBasketViewModel;
             DataContext = _assignBasketVM;
             _assignBasketVM.Initialize(this);
         }

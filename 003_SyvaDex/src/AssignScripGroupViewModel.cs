@@ -228,7 +228,7 @@ namespace SyvaDex
             if (SelectedItems == null || SelectedItems.Count == 0)
             {
 
-                UFT_Helper.ShowLogAndMsgBox(App.MainWindow, "Alert...", "Please select item to Assign.", NorenConstants.IconType.Information);
+                UFT_Helper.ShowMessageBox(App.MainWindow, "Alert...", "Please select item to Assign.", NorenConstants.IconType.Information);
 
                 return;
 
@@ -240,7 +240,7 @@ namespace SyvaDex
             {
                 if (AssignedGroups.Contains(selectedScripGrp))
                 {
-                    UFT_Helper.ShowLogAndMsgBox(App.MainWindow, "Alert...", "Selected ScripGroup is already Assigned.", NorenConstants.IconType.Information);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, "Alert...", "Selected ScripGroup is already Assigned.", NorenConstants.IconType.Information);
                     return;
                 }
             }
@@ -259,7 +259,7 @@ namespace SyvaDex
             if (SelectedAssignedItems == null || SelectedAssignedItems.Count == 0)
             {
 
-                UFT_Helper.ShowLogAndMsgBox(App.MainWindow, "Alert...", "Please select item to Assign.", NorenConstants.IconType.Information);
+                UFT_Helper.ShowMessageBox(App.MainWindow, "Alert...", "Please select item to Assign.", NorenConstants.IconType.Information);
 
                 return;
 
@@ -272,7 +272,7 @@ namespace SyvaDex
                 // sources.
                 if (!SelectedAssignedItems.Contains(deselectedScripGrp))
                 {
-                    UFT_Helper.ShowLogAndMsgBox(App.MainWindow, "Alert...", "Selected ScripGroup is not Already Assigned.", NorenConstants.IconType.Information);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, "Alert...", "Selected ScripGroup is not Already Assigned.", NorenConstants.IconType.Information);
                     return;
                 }
             }
@@ -306,7 +306,7 @@ namespace SyvaDex
             if (String.IsNullOrEmpty(viewProfileName))
             {
 
-                UFT_Helper.ShowLogAndMsgBox(App.MainWindow, "Alert...", "Profile Name cannot be empty", NorenConstants.IconType.Information);
+                UFT_Helper.ShowMessageBox(App.MainWindow, "Alert...", "Profile Name cannot be empty", NorenConstants.IconType.Information);
 
 
                 return;
@@ -345,7 +345,7 @@ namespace SyvaDex
 
                 // The request carries the broker and user that are logged in, taken at save time,
                 // along with the profile name.
-                ScripGrpObj.SrcBrokerId = NorenStores.userData.GetLoggedInBrokerId();
+                ScripGrpObj.SrcBrokerId = NorenStores.userData.get_LoggedInBroker();
                 ScripGrpObj.SrcUserId = NorenStores.userData.LoggedInUser;
 
 
@@ -376,9 +376,9 @@ namespace SyvaDex
 
         public void CloseWinOnSave()
         {
-            UFT_Helper.ShowLogAndMsgBox(this._winRef, "Scrip Group Grouping", "Scrip Group Grouping has been saved successfully!", default(NorenConstants.IconType));
+            UFT_Helper.ShowMessageBox(this._winRef, "Scrip Group Grouping", "Scrip Group Grouping has been saved successfully!", default(NorenConstants.IconType));
 
-            UFT_Helper.ShowLogAndMsgBox("Scrip Group Grouping has been saved successfully!", "AssignScripGroup", NorenConstants.LogMsgType.TOAST);
+            UFT_Helper.ShowLogMessage("Scrip Group Grouping has been saved successfully!", "AssignScripGroup", NorenConstants.LogMsgType.TOAST);
 
 
             this._winRef.Close();
@@ -483,7 +483,7 @@ namespace SyvaDex
                     if (bOperationStatus == true)
                     {
 
-                        UFT_Helper.ShowLogAndMsgBox("Scrip Group Assign Response", "Scrip Group Successfully Assigned : " + viewProfileName, NorenConstants.LogMsgType.TOAST);
+                        UFT_Helper.ShowLogMessage("Scrip Group Assign Response", "Scrip Group Successfully Assigned : " + viewProfileName, NorenConstants.LogMsgType.TOAST);
 
                         CloseWinOnSave();
 

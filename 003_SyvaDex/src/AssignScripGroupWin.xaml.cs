@@ -14,14 +14,14 @@ namespace SyvaDex
         public AssignScripGroupWin()
         {
             InitializeComponent();
-            if (NorenStores.AssignScripGroupViewModel == null)
+            if (NorenStores.assignScripGroupViewModel == null)
             {
-                NorenStores.AssignScripGroupViewModel = new AssignScripGroupViewModel();
+                NorenStores.assignScripGroupViewModel = new AssignScripGroupViewModel();
             }
 
-            _viewModel = NorenStores.AssignScripGroupViewModel;
-            this.DataContext = NorenStores.AssignScripGroupViewModel;
-            NorenStores.AssignScripGroupViewModel.SetWindow(this);
+            _viewModel = NorenStores.assignScripGroupViewModel;
+            this.DataContext = NorenStores.assignScripGroupViewModel;
+            NorenStores.assignScripGroupViewModel.SetWindow(this);
         }
         /// <summary>
         /// Double-clicking a row in ScripGroupDg assigns a group to the client; the row clicked is
@@ -29,14 +29,14 @@ namespace SyvaDex
         /// </summary>
         private void GrpCheckDgUpdate(object sender, DevExpress.Xpf.Grid.RowDoubleClickEventArgs e)
         {
-            NorenStores.AssignScripGroupViewModel.AssignScripGrpToClient();
+            NorenStores.assignScripGroupViewModel.AssignScripGrpToClient();
         }
         /// <summary>
         /// Double-clicking a row in ClientScripGroupDg removes a group from the client.
         /// </summary>
         private void RmvGrpCheckDgUpdate(object sender, DevExpress.Xpf.Grid.RowDoubleClickEventArgs e)
         {
-            NorenStores.AssignScripGroupViewModel.RemoveScripGrpToClient();
+            NorenStores.assignScripGroupViewModel.RemoveScripGrpToClient();
         }
         public override void OnShowWindow(object[] args)
         {

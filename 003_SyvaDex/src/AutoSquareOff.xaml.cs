@@ -12,8 +12,8 @@ namespace SyvaDex
             InitializeComponent();
             // Unlike the group window, each open replaces the shared view model in NorenStores, so
             // the latest window always owns it.
-            NorenStores.PosRiskMgmtViewModel = new AutoSquareOffViewModel();
-            positionRiskmanagementview = NorenStores.PosRiskMgmtViewModel;
+            NorenStores.autoSquareOffViewModel = new AutoSquareOffViewModel();
+            positionRiskmanagementview = NorenStores.autoSquareOffViewModel;
           
             DataContext = positionRiskmanagementview;
             positionRiskmanagementview.SetWindow(this);

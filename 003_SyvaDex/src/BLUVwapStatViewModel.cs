@@ -25,7 +25,7 @@ namespace SyvaDex
         public bool volInLots;
         public bool volumeSp;
         private bool volSpEnabled;
-        private Brush oeColor = UFTConstants.aavi;
+        private Brush oeColor = UFTConstants.BuyColor;
         private BluBookItem currentBluItem;
         private LineBookItem currentLineItem;
         private MarketWatchItem currentScrip;
@@ -885,10 +885,10 @@ namespace SyvaDex
             switch (side)
             {
                 case UFTConstants.xf.kz:
-                    OE_Color = UFTConstants.aavi;
+                    OE_Color = UFTConstants.BuyColor;
                     break;
                 case UFTConstants.xf.ky:
-                    OE_Color = UFTConstants.aavj;
+                    OE_Color = UFTConstants.SellColor;
                     break;
             }
         }
@@ -1146,7 +1146,7 @@ namespace SyvaDex
                 if (isFinal)
                 {
                     EnableVWAPButton = true;
-                    UFT_Helper.acma($"VWAP {WindowTitle}", string.Empty, MilaBex.NorenConstants.LogMsgType.ajh);
+                    UFT_Helper.ShowLogMessage($"VWAP {WindowTitle}", string.Empty, MilaBex.NorenConstants.LogMsgType.ajh);
                     // PublishSummaries appends without clearing, so callers clear BluVWAPList and
                     // BLuVWAPMap before every request. Otherwise rows would be duplicated.
                     PublishSummaries();

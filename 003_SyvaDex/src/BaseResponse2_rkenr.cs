@@ -48,7 +48,7 @@ namespace SyvaDex
             onResponse = onResp;
         }
 
-        public override void GetResp(System.Net.Http.HttpResponseMessage resp, string data)
+        public override void FetchReposonse(System.Net.Http.HttpResponseMessage resp, string data)
         {
             // A fresh T is needed up front so failure paths have an object to carry Stat and EMsg.
             var resNoren = new T();

@@ -71,7 +71,7 @@ public sealed class BasketAcceptItemData : ObservableObject
     /// </summary>
     private bool checkState = true;
 
-    private at orderMode;
+    private OrderInfo orderMode;
 
     private string modeText;
 
@@ -668,7 +668,7 @@ public sealed class BasketAcceptItemData : ObservableObject
     /// <summary>
     /// Binding name is oMode, backed by orderMode.
     /// </summary>
-    public at oMode
+    public OrderInfo oMode
     {
         get
         {

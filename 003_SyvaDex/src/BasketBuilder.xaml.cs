@@ -38,7 +38,7 @@ public sealed partial class CSTrdItem
    public string PopupKey;
    public string Tag;
    public static List<string> TokenKeys;
-   public CSTrdItem(string key, int pos, string stratid, string trdrate, string closerate, CSTrdAction trdact, string additionalInfo)
+   public CSTrdItem(string key, int pos, string stratid, string trdrate, string closerate, TradeValueConversion trdact, string additionalInfo)
    {
        string[] pairItems;
        string[] popups;
@@ -153,7 +153,7 @@ public sealed partial class CSTrdItem
    }
 
    public CSTrdActionKey ActionKey = CSTrdActionKey.None;
-   public CSTrdAction TrdAction;
+   public TradeValueConversion TrdAction;
 }
 public sealed class Calculators
 {
@@ -302,12 +302,12 @@ public sealed class CancelModDlgSrcItem : ObservableObject
 }
 public sealed class CardViewColorConverter : System.Windows.Data.IValueConverter
 {
-    private static readonly Brush c1Brush = CALVERIX_Helper.StaticResourceFind("MainWindowBackb") as Brush;
-    private static readonly Brush c2Brush = CALVERIX_Helper.StaticResourceFind("CardRedColorBrush") as Brush;
-    private static readonly Brush c3Brush = CALVERIX_Helper.StaticResourceFind("CardRedLightColorBrush") as Brush;
-    private static readonly Brush c4Brush = CALVERIX_Helper.StaticResourceFind("CardGrayColorBrush") as Brush;
-    private static readonly Brush c5Brush = CALVERIX_Helper.StaticResourceFind("CardGreenColorBrush") as Brush;
-    private static readonly Brush c6Brush = CALVERIX_Helper.StaticResourceFind("CardGreenLightColorBrush") as Brush;
+    private static readonly Brush c1Brush = UFT_Helper.StaticResourceFind("MainWindowBackb") as Brush;
+    private static readonly Brush c2Brush = UFT_Helper.StaticResourceFind("CardRedColorBrush") as Brush;
+    private static readonly Brush c3Brush = UFT_Helper.StaticResourceFind("CardRedLightColorBrush") as Brush;
+    private static readonly Brush c4Brush = UFT_Helper.StaticResourceFind("CardGrayColorBrush") as Brush;
+    private static readonly Brush c5Brush = UFT_Helper.StaticResourceFind("CardGreenColorBrush") as Brush;
+    private static readonly Brush c6Brush = UFT_Helper.StaticResourceFind("CardGreenLightColorBrush") as Brush;
 
     public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
     {
@@ -377,21 +377,21 @@ public sealed partial class ChangePasswordWin : WindowBase
         if (string.IsNullOrEmpty(curpassword))
         {
             tbCurPass.SetFocus();
-            CALVERIX_Helper.ShowPopup(this, "Invalid Entry", "Please enter current password", IconType.Error);
+            UFT_Helper.ShowMessageBox(this, "Invalid Entry", "Please enter current password", IconType.Error);
             return;
         }
 
         if (string.IsNullOrEmpty(password))
         {
             tbNewPass.SetFocus();
-            CALVERIX_Helper.ShowPopup(this, "Invalid Entry", "Please enter new password", IconType.Error);
+            UFT_Helper.ShowMessageBox(this, "Invalid Entry", "Please enter new password", IconType.Error);
             return;
         }
 
         if (string.IsNullOrEmpty(cpassword))
         {
             tbConfirmPass.SetFocus();
-            CALVERIX_Helper.ShowPopup(this, "Invalid Entry", "Please enter confirm password", IconType.Error);
+            UFT_Helper.ShowMessageBox(this, "Invalid Entry", "Please enter confirm password", IconType.Error);
             return;
         }
 
@@ -399,7 +399,7 @@ public sealed partial class ChangePasswordWin : WindowBase
         if (!cpassword.Equals(password))
         {
             tbNewPass.SetFocus();
-            CALVERIX_Helper.ShowPopup(this, "Invalid Entry", "Password and Confirm Password should be same", IconType.Error);
+            UFT_Helper.ShowMessageBox(this, "Invalid Entry", "Password and Confirm Password should be same", IconType.Error);
             tbNewPass.ClearPass();
             tbConfirmPass.ClearPass();
             return;
@@ -408,11 +408,11 @@ public sealed partial class ChangePasswordWin : WindowBase
         if (password.Equals(NorenStores.userData.LoggedInUser))
         {
             tbNewPass.SetFocus();
-            CALVERIX_Helper.ShowPopup(NorenStores.NorenWindows.re, "Invalid Entry", "New password can't be same as the LoginID", MsgBoxButtons.OK, IconType.Warning, true, string.Empty);
+            UFT_Helper.ShowMessageBox(NorenStores.NorenWindows.re, "Invalid Entry", "New password can't be same as the LoginID", MsgBoxButtons.OK, IconType.Warning, true, string.Empty);
             return;
         }
 
-        var cres = CALVERIX_Helper.ShowPopup(null, "Change Password", "Are you sure want to change your password", MsgBoxButtons.YesNo, IconType.Quest, true, string.Empty);
+        var cres = UFT_Helper.ShowMessageBox(null, "Change Password", "Are you sure want to change your password", MsgBoxButtons.YesNo, IconType.Quest, true, string.Empty);
         if (cres != MsgBoxResult.Yes)
         {
             return;
@@ -625,7 +625,7 @@ public sealed class ChartData : ObservableObject
         }
         if (long.TryParse(source.TimeStamp(), out var lngval))
         {
-            Date = CALVERIX_Convertor.GetDateAndTimeFromLong((ulong)lngval, string.Empty);
+            Date = UFT_Convertor.GetDateAndTimeFromLong((ulong)lngval, string.Empty);
         }
         UpdateColor();
     }
@@ -655,7 +655,7 @@ public sealed class ChartData : ObservableObject
         Close = source.CloseRate; Close = Close / _mpc;
         Price = Close;
         Volume = source.DifferentialVolume;
-        Date = CALVERIX_Convertor.GetDateAndTimeFromLong(source.NorenTimeStamp, string.Empty);
+        Date = UFT_Convertor.GetDateAndTimeFromLong(source.NorenTimeStamp, string.Empty);
 
         UpdateColor();
     }

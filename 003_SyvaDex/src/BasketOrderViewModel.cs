@@ -76,7 +76,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 IsBOBasket = false;
                 IsCOBasket = false;
 
-                if (NorenStores.userData.ahgq.Contains("f()/`$ktc"))
+                if (NorenStores.userData.EnabledSegSet.Contains("f()/`$ktc"))
                     IsPlaceAlgoVisible = true;
             }
             else
@@ -326,7 +326,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             {
                 if (BasketsList.Count > 0)
                 {
-                    if (UFT_Helper.acma(window, "gch}q|pB{ri{w", "MarketWatch DataStructure change", MsgBoxButtons.YesNo,
+                    if (UFT_Helper.ShowMessageBox(window, "gch}q|pB{ri{w", "MarketWatch DataStructure change", MsgBoxButtons.YesNo,
                             IconType.Question, true) == 1)
                     {
                         ClearBaskets();
@@ -358,7 +358,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             LoadBasketFolder(cfgPath, true);
 
         IsPlaceAlgoVisible =
-            UFT_Helper.acmb(
+            UFT_Helper.IsRoleEnabled(
                 "f()/`$ktc");
         cmdApplyPrice = new(OnApplyPrice);
     }
@@ -403,8 +403,8 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 TransTypes = NorenStores.userData.ajdk(exchange);
 
                 {
-                    ProdList = NorenStores.userData.ahji(exchange, UFTConstants.xa.Default, true, false, false, string.Empty);
-                    OrderTypes = new(NorenStores.userData.ahjj(UFTConstants.xa.Basket, exchange, string.Empty));
+                    ProdList = NorenStores.userData.ahji(exchange, UFTConstants.OrderMode.Default, true, false, false, string.Empty);
+                    OrderTypes = new(NorenStores.userData.ahjj(UFTConstants.OrderMode.Basket, exchange, string.Empty));
                     // Cover and bracket baskets drop one order type. They drop a second one as
                     // well unless a feature flag keeps it. Another flag drops both types for every
                     // basket kind.
@@ -412,12 +412,12 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                     {
                         if (OrderTypes.Contains("f`$hp``$;ulq"))
                             OrderTypes.Remove("f`$hp``$;ulq");
-                        if (!UFT_Helper.acmb("g`%46+${lp``q"))
+                        if (!UFT_Helper.IsRoleEnabled("g`%46+${lp``q"))
                             if (OrderTypes.Contains("f`$hp``$Puvh"))
                                 OrderTypes.Remove("f`$hp``$Puvh");
                     }
 
-                    if (UFT_Helper.acmb("f+&"))
+                    if (UFT_Helper.IsRoleEnabled("f+&"))
                     {
                         if (OrderTypes.Contains("f`$hp``$Puvh"))
                             OrderTypes.Remove("f`$hp``$Puvh");
@@ -426,7 +426,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                             OrderTypes.Remove("f`$hp``$;ulq");
                     }
 
-                    OrderDurations = NorenStores.userData.ahji(UFTConstants.xa.Default, exchange, string.Empty);
+                    OrderDurations = NorenStores.userData.ahji(UFTConstants.OrderMode.Default, exchange, string.Empty);
                 }
 
                 if (OrderTypes.Count > 0)
@@ -450,8 +450,8 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 if (window != null)
                 {
                     window.gdz.mjn(exchange);
-                    window.gds.iI11I1l1IlIi = exchange == "fvo}%dkmld" ? true : false;
-                    window.gdt.iI11I1l1IlIi = exchange == "fvo}%dkmld" ? true : false;
+                    window.gds.IsChoiceColumnVisible = exchange == "fvo}%dkmld" ? true : false;
+                    window.gdt.IsChoiceColumnVisible = exchange == "fvo}%dkmld" ? true : false;
 
                     DataValidator.mnm(window.gdu, exchange, SelectedOrdDur);
                     LoadCustFirms(exchange, null, null);
@@ -674,7 +674,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             if (qty == value)
                 return;
 
-            if (mode == BasketOrderViewModel.dq.Modify)
+            if (mode == UFTConstants.EntryAction.Modify)
             {
                 if (qty != 0)
                 {
@@ -784,7 +784,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             }
             else
             {
-                if (NorenStores.userData.ahgq.Contains("f()/`$ktc"))
+                if (NorenStores.userData.EnabledSegSet.Contains("f()/`$ktc"))
                     IsPlaceAlgoVisible = true;
             }
         }
@@ -1470,7 +1470,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
         Exchange = string.Empty;
         Exchange = window.gde.aibk();
-        SetMode(BasketOrderViewModel.dq.Add);
+        SetMode(UFTConstants.EntryAction.Add);
 
         dupCount = 0;
         Qty = 1;
@@ -1489,10 +1489,10 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
         window.gde.dsp();
         window.gdz.mjs();
-        AccountId = NorenStores.entityStore.aijo(Exchange, SelectedTransType);
+        AccountId = NorenStores.entityStore.GetDefCliIdPref(Exchange, SelectedTransType);
         window.gdz.mjn(AccountId, true, Exchange);
         LoadCustFirms(Exchange, null, null);
-        UFT_Helper.acma(window.gea, window.geb, window.ged);
+        UFT_Helper.ApplyDefaultOrderMode(window.gea, window.geb, window.ged);
 
         SetCurrentScrip(CurrentScrip);
 
@@ -1513,7 +1513,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
     {
         foreach (BasketItemData basketListItem in BasketsList)
         {
-            UFT_Stores.MarketWatchStore.aetx(basketListItem.mwScripInfo, window.GetHashCode(), false, false);
+            UFT_Stores.MarketWatchStore.UpdateSubscription(basketListItem.mwScripInfo, window.GetHashCode(), false, false);
         }
 
         BasketsList.Clear();
@@ -1524,7 +1524,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
     /// Both the place and the algo buttons are disabled in modify mode, so an item cannot be placed
     /// while it is being edited.
     /// </summary>
-    public void SetMode(BasketOrderViewModel.dq basketMode)
+    public void SetMode(UFTConstants.EntryAction basketMode)
     {
         BtnVisibility = Visibility.Visible;
 
@@ -1533,7 +1533,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
         switch (basketMode)
         {
-            case BasketOrderViewModel.dq.Add:
+            case UFTConstants.EntryAction.Add:
             {
                 bIsAddBskt = true;
 
@@ -1565,7 +1565,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
                 break;
             }
-            case BasketOrderViewModel.dq.Modify:
+            case UFTConstants.EntryAction.Modify:
             {
                 IsCliSet = false;
 
@@ -1613,7 +1613,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
         UFT_Stores.MarketWatchItem scrip = null;
         if (source == null)
         {
-            scrip = UFT_Helper.aitw(false);
+            scrip = UFT_Helper.GetSelMwItem(false);
         }
         else
         {
@@ -1624,7 +1624,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             return;
         if (scrip.ScripInfo.OptionType == "QBS")
         {
-            scrip = ScripsStore.xyu(scrip.Exchange, scrip.ScripInfo.SpreadTradingSymbolLeg1);
+            scrip = ScripsStore.GetByTradingSymbol(scrip.Exchange, scrip.ScripInfo.SpreadTradingSymbolLeg1);
             if (scrip == null)
                 return;
         }
@@ -1639,8 +1639,8 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             SetCurrentScrip(scrip);
             bool buySide = UFT_Convertor.IsBuyTransaction(SelectedTransType, true);
             Price = buySide
-                ? UFT_Helper.acma(scrip.AskPrice1, scrip.ScripInfo.PreciPoints).ToString()
-                : UFT_Helper.acma(scrip.BidPrice1, scrip.ScripInfo.PreciPoints).ToString();
+                ? UFT_Helper.GetPriceAsDouble(scrip.AskPrice1, scrip.ScripInfo.PreciPoints).ToString()
+                : UFT_Helper.GetPriceAsDouble(scrip.BidPrice1, scrip.ScripInfo.PreciPoints).ToString();
             DataValidator.mnm(buySide, window.gds, window.gdr, scrip, window, true, false);
             if (SelectedOrderType == "f`$hp``$Puvh" || SelectedOrderType == "f`$hp``$;ulq")
                 Price = "g";
@@ -1664,11 +1664,11 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
         if (pcode == null)
         {
             int selectPcode = NorenStores.settingsStore.GetValue(UFTConstants.aazj, 0);
-            if (selectPcode == 2 && NorenStores.userData.ahgq.Contains("k}w\"}d\"Qz~"))
+            if (selectPcode == 2 && NorenStores.userData.EnabledSegSet.Contains("k}w\"}d\"Qz~"))
             {
                 selectedPcode = "k}w\"Qz~";
             }
-            else if (selectPcode == 3 && NorenStores.userData.ahgq.Contains("k}w&%T~&~rqY~"))
+            else if (selectPcode == 3 && NorenStores.userData.EnabledSegSet.Contains("k}w&%T~&~rqY~"))
             {
                 selectedPcode = "k}w&TY~";
             }
@@ -1719,7 +1719,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
             if (!string.IsNullOrEmpty(Exchange))
             {
-                if (NorenStores.userData.ahit.Contains(Exchange))
+                if (NorenStores.userData.RestrictedItems.Contains(Exchange))
                 {
                     if (SelectedOrderType != "f`$hp``$Puvh")
                     {
@@ -1781,7 +1781,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 IsTrailingCheck = false;
                 IsCOBOTrial = false;
             }
-            else if (!string.IsNullOrEmpty(exchangeName) && NorenStores.userData.ahit.Contains(exchangeName) &&
+            else if (!string.IsNullOrEmpty(exchangeName) && NorenStores.userData.RestrictedItems.Contains(exchangeName) &&
                      orderType != "f`$hp``$Puvh")
             {
                 IsCOBOTrial = true;
@@ -1857,7 +1857,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 if (protPerc > 100.0 || protPerc < 0.0)
                 {
                     window.gdo.Focus();
-                    UFT_Helper.acma(window, "gqssyB{riswYpmX",
+                    UFT_Helper.ShowMessageBox(window, "gqssyB{riswYpmX",
                         "Market protection % must be between 0 and 100", IconType.Information);
                     return false;
                 }
@@ -1881,7 +1881,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 if (protPerc > 100.0 || protPerc < 0.0)
                 {
                     window.gdo.Focus();
-                    UFT_Helper.acma(window, "gqssyB{riswYpmX",
+                    UFT_Helper.ShowMessageBox(window, "gqssyB{riswYpmX",
                         "Market protection % must be between 0 and 100", IconType.Information);
                     return false;
                 }
@@ -1910,7 +1910,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             // less from ajde() means no limit.
             if (NorenStores.userData.ajde() > 0 && BasketsList.Count >= NorenStores.userData.ajde())
             {
-                UFT_Helper.acma(window, "gqssyB{riswYpmX",
+                UFT_Helper.ShowMessageBox(window, "gqssyB{riswYpmX",
                     $"Basket item limit reached: {NorenStores.userData.ajde()}",
                     IconType.Warning);
 
@@ -1918,7 +1918,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
             }
 
-            foreach (string lItem in NorenStores.userData.ahht[selectedCliSet])
+            foreach (string lItem in NorenStores.userData.ClientGroups[selectedCliSet])
             {
                 BasketItemData newItem = new();
                 newItem.Product = source.Product;
@@ -1953,7 +1953,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
                 if (NorenStores.userData.ajde() > 0 && BasketsList.Count >= NorenStores.userData.ajde())
                 {
-                    UFT_Helper.acma(window, "gqssyB{riswYpmX",
+                    UFT_Helper.ShowMessageBox(window, "gqssyB{riswYpmX",
                         $"Basket item limit reached: {NorenStores.userData.ajde()}",
                         IconType.Warning);
 
@@ -1991,7 +1991,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
         }
         catch (Exception)
         {
-            UFT_Helper.acma("B{ri{wU}vwSwzl|zpnhMswxHQzz", string.Empty,
+            UFT_Helper.ShowLogMessage("B{ri{wU}vwSwzl|zpnhMswxHQzz", string.Empty,
                 LogMsgType.Error);
         }
     }
@@ -2007,7 +2007,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
         if (NorenStores.userData.ajde() > 0 && BasketsList.Count >= NorenStores.userData.ajde())
         {
-            UFT_Helper.acma(window, "gqssyB{riswYpmX",
+            UFT_Helper.ShowMessageBox(window, "gqssyB{riswYpmX",
                 $"Basket item limit reached: {NorenStores.userData.ajde()}",
                 IconType.Warning);
 
@@ -2053,7 +2053,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
             if (NorenStores.userData.ajde() > 0 && BasketsList.Count >= NorenStores.userData.ajde())
             {
-                UFT_Helper.acma(window, "gqssyB{riswYpmX",
+                UFT_Helper.ShowMessageBox(window, "gqssyB{riswYpmX",
                     $"Basket item limit reached: {NorenStores.userData.ajde()}",
                     IconType.Warning);
 
@@ -2075,7 +2075,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
     {
         if (SelectedBsktItem == null) return;
 
-        SetMode(BasketOrderViewModel.dq.Modify);
+        SetMode(UFTConstants.EntryAction.Modify);
 
         LoadScrip(SelectedBsktItem?.mwScripInfo);
 
@@ -2136,7 +2136,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
     /// <summary>
     /// Confirmation is asked only when items exist. The form is reset in either case.
     /// </summary>
-    private void ClearAll()
+    internal void ClearAll()
     {
         dupCount = 0;
         if (BasketsList.IsLockUpdate)
@@ -2145,7 +2145,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
         if (BasketsList.Count > 0)
         {
-            if (UFT_Helper.acma(window, "gch}q|pB{ri{w", "Eqvwlz}yYU17HbuYiqOsjqT~nNbugdybB8;oM}o1`pStX\\kBrwqEn;LlvxKxu{Bsnckt_89=8Zb?Vmtp4hIjtsjHxgzyMtm~Uwy|y_0<0]g,NcliGlycnAmQu`XM8_\\1",
+            if (UFT_Helper.ShowMessageBox(window, "gch}q|pB{ri{w", "Eqvwlz}yYU17HbuYiqOsjqT~nNbugdybB8;oM}o1`pStX\\kBrwqEn;LlvxKxu{Bsnckt_89=8Zb?Vmtp4hIjtsjHxgzyMtm~Uwy|y_0<0]g,NcliGlycnAmQu`XM8_\\1",
                     MsgBoxButtons.YesNo, IconType.Question, true)
                 == 1)
             {
@@ -2169,7 +2169,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
         foreach (BasketItemData item in FilterList)
         {
-            UFT_Helper.acma(item);
+            UFT_Helper.ValidateBasketItemData(item);
 
             if (!string.IsNullOrEmpty(item.ImportError) || !string.IsNullOrEmpty(item.ApplyError))
             {
@@ -2180,7 +2180,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
         if (bDataErr)
         {
-            if (UFT_Helper.acma((Window)null, "gch}q|pB{ri{w", "Lp~ut`}s>Jhxcigq~snU2z|}>Unzlztxo&7'+.8;yw<8?F_x}}n~usFED?2++",
+            if (UFT_Helper.ShowMessageBox((Window)null, "gch}q|pB{ri{w", "Lp~ut`}s>Jhxcigq~snU2z|}>Unzlztxo&7'+.8;yw<8?F_x}}n~usFED?2++",
                     MsgBoxButtons.YesNo, IconType.Question, true) != 1) return;
         }
 
@@ -2214,14 +2214,14 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
         if (BasketsList.Count == 0)
         {
-            UFT_Helper.acma(window, "gqssyB{riswYpmX", "whqmy Ot`}y`t4 HahWk_uTkviT{qdWnwqJn|9cm~jo}ey`w_$M>6IYV8d}{d",
+            UFT_Helper.ShowMessageBox(window, "gqssyB{riswYpmX", "whqmy Ot`}y`t4 HahWk_uTkviT{qdWnwqJn|9cm~jo}ey`w_$M>6IYV8d}{d",
                 IconType.Information);
             return;
         }
 
         if (NorenStores.userData.ajde() > 0 && BasketsList.Count > NorenStores.userData.ajde())
         {
-            UFT_Helper.acma(window, "gqssyB{riswYpmX",
+            UFT_Helper.ShowMessageBox(window, "gqssyB{riswYpmX",
                 $"Basket item limit reached: {NorenStores.userData.ajde()}",
                 IconType.Warning);
 
@@ -2351,7 +2351,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             {
                 if (!hasDataErrors)
                 {
-                    UFT_Helper.acma(window, "gqssyB{riswYpmX",
+                    UFT_Helper.ShowMessageBox(window, "gqssyB{riswYpmX",
                         "h}qkv~ ht{yo` @q:rqgGux~sW{Rt^OrakRBx{z{gPL$LnatobeBCSVF;:D>EII[}cdLrpfkp`_eaYSZ<:3<8[PNVeo~;TLY[Lr}~KKF^]STU@C44FdggjeaHH,YSClybt?mgTqrI`sx;B]bM2<8{=8oOpoz~gj[pj1oS<e9}333WXie$Y=9Xc|odZXTJJttjmxTWZ^j<bbq7^3RFyyo{os_w'VLBLLJYTBFRVCVWX2'ps,7;4TJC"
                         , IconType.Information);
                     return;
@@ -2362,8 +2362,8 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 if (pendingOrders.Count > 0)
                     StartOrderTimer(delayInMilliSec);
 
-                NotifyManager.sdg("g~{p}tQt~u`}q", false);
-                UFT_Helper.acma(":AccountId: _78chp{hcQmnxBN^qttTI4H@P@P+_%yig'3xVaooxzu=KMVV\\?PY[QA3;<|jxp8HEE;@nbw[I5=8ur~}tm=UPLQSU\\zxu4;-3Bx{},mkTNWIRWV`p??]SB?uatjg0}uXKMXQQxopdBBaa^4Msxfuw{S{tzey~^m[cKJ^38:=nyllaadbZe@@qhaPSSMPURFBIolet,yQQIIKQ_aADIOOtztV^\\^APsrpAW\\[>HHTNV^L5:1a2c.9;R_S1>653697KPJtSBP]hdnuL]TIQ/njq?0_4_$_7M>6IYV8d}{d",
+                NotifyManager.NotifyLog("g~{p}tQt~u`}q", false);
+                UFT_Helper.ShowLogMessage(":AccountId: _78chp{hcQmnxBN^qttTI4H@P@P+_%yig'3xVaooxzu=KMVV\\?PY[QA3;<|jxp8HEE;@nbw[I5=8ur~}tm=UPLQSU\\zxu4;-3Bx{},mkTNWIRWV`p??]SB?uatjg0}uXKMXQQxopdBBaa^4Msxfuw{S{tzey~^m[cKJ^38:=nyllaadbZe@@qhaPSSMPURFBIolet,yQQIIKQ_aADIOOtztV^\\^APsrpAW\\[>HHTNV^L5:1a2c.9;R_S1>653697KPJtSBP]hdnuL]TIQ/njq?0_4_$_7M>6IYV8d}{d",
                     string.Empty, LogMsgType.Error);
             }
         }
@@ -2382,14 +2382,14 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
         if (BasketsList.Count == 0)
         {
-            UFT_Helper.acma(window, "gqssyB{riswYpmX", "whqmy Ot`}y`t4 HahWk_uTkviT{qdWnwqJn|9cm~jo}ey`w_$M>6IYV8d}{d",
+            UFT_Helper.ShowMessageBox(window, "gqssyB{riswYpmX", "whqmy Ot`}y`t4 HahWk_uTkviT{qdWnwqJn|9cm~jo}ey`w_$M>6IYV8d}{d",
                 IconType.Information);
             return;
         }
 
         if (NorenStores.userData.ajde() > 0 && BasketsList.Count > NorenStores.userData.ajde())
         {
-            UFT_Helper.acma(window, "gqssyB{riswYpmX",
+            UFT_Helper.ShowMessageBox(window, "gqssyB{riswYpmX",
                 $"Basket item limit reached: {NorenStores.userData.ajde()}",
                 IconType.Warning);
 
@@ -2497,7 +2497,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             {
                 if (!hasDataErrors)
                 {
-                    UFT_Helper.acma(window, "gqssyB{riswYpmX",
+                    UFT_Helper.ShowMessageBox(window, "gqssyB{riswYpmX",
                         "h}qkv~ ht{yo` @q:rqgGux~sW{Rt^OrakRBx{z{gPL$LnatobeBCSVF;:D>EII[}cdLrpfkp`_eaYSZ<:3<8[PNVeo~;TLY[Lr}~KKF^]STU@C44FdggjeaHH,YSClybt?mgTqrI`sx;B]bM2<8{=8oOpoz~gj[pj1oS<e9}333WXie$Y=9Xc|odZXTJJttjmxTWZ^j<bbq7^3RFyyo{os_w'VLBLLJYTBFRVCVWX2'ps,7;4TJC"
                         , IconType.Information);
                     return;
@@ -2508,8 +2508,8 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 if (pendingOrders.Count > 0)
                     StartOrderTimer(delayInMilliSec);
 
-                NotifyManager.sdg("g~{p}tQt~u`}q", false);
-                UFT_Helper.acma(":AccountId: _78chp{hcQmnxBN^qttTI4H@P@P+_%yig\\HbjkaodbrRkamo~41~^UthqnmZg<'SS^__[Y_HH<b??IPOhypAL@LWQSaglfWCFs_lk_J8?h8<hZ[gjWUYYPPRILMJ^l{~g/jr?pbj46tfpeld][RWPV7t??JJ\\^iwC|_gxcfWnwqJn|9<=[[<U"
+                NotifyManager.NotifyLog("g~{p}tQt~u`}q", false);
+                UFT_Helper.ShowLogMessage(":AccountId: _78chp{hcQmnxBN^qttTI4H@P@P+_%yig\\HbjkaodbrRkamo~41~^UthqnmZg<'SS^__[Y_HH<b??IPOhypAL@LWQSaglfWCFs_lk_J8?h8<hZ[gjWUYYPPRILMJ^l{~g/jr?pbj46tfpeld][RWPV7t??JJ\\^iwC|_gxcfWnwqJn|9<=[[<U"
                     , string.Empty, LogMsgType.Error);
             }
         }
@@ -2532,14 +2532,14 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
         if (BasketsList.Count == 0)
         {
-            UFT_Helper.acma(window, "gqssyB{riswYpmX",
+            UFT_Helper.ShowMessageBox(window, "gqssyB{riswYpmX",
                 "whqmy Ot`}y`t4 HahWk_uTkviT{qdWnwqJn|9cm~jo}ey`w_$M>6IYV8d}{d", IconType.Information);
             return;
         }
 
         if (NorenStores.userData.ajde() > 0 && BasketsList.Count > NorenStores.userData.ajde())
         {
-            UFT_Helper.acma(window, "gqssyB{riswYpmX",
+            UFT_Helper.ShowMessageBox(window, "gqssyB{riswYpmX",
                 $"Basket item limit reached: {NorenStores.userData.ajde()}",
                 IconType.Warning);
 
@@ -2579,7 +2579,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 {
                     if (!DataValidator.mnn(item.mwScripInfo))
                     {
-                        if (UFT_Helper.acma((Window)null, "Confirm", "A`t*h{yk}.JwsUWF0?_w^Wsrt^]ruRyx{eCYgvS@x[lu}sGYx^Y`GND2-?-f",
+                        if (UFT_Helper.ShowMessageBox((Window)null, "Confirm", "A`t*h{yk}.JwsUWF0?_w^Wsrt^]ruRyx{eCYgvS@x[lu}sGYx^Y`GND2-?-f",
                                 MsgBoxButtons.YesNoCancel, IconType.Warning, true) == 1)
                         {
                             break;
@@ -2596,7 +2596,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
         if (!UFT_Stores.OrdSlicer.afnu(ref baskets)) return;
 
         {
-            bool bCheckSOR = UFT_Helper.acmb(
+            bool bCheckSOR = UFT_Helper.IsRoleEnabled(
                 "x|q(w|t}plqmrkVMYdmgqeGrw~Sy)xed~{qmtTDFn<fwswtzKK*+`LUW5) %;'XZ`}m|w|qof");
             foreach (BasketItemData item in baskets)
             {
@@ -2700,7 +2700,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             {
                 if (!hasDataErrors)
                 {
-                    UFT_Helper.acma(window, "gqssyB{riswYpmX",
+                    UFT_Helper.ShowMessageBox(window, "gqssyB{riswYpmX",
                         "h}qkv~ ht{yo` @q:rqgGux~sW{Rt^OrakRBx{z{gPL$LnatobeBCSVF;:D>EII[}cdLrpfkp`_eaYSZ<:3<8[PNVeo~;TLY[Lr}~KKF^]STU@C44FdggjeaHH,YSClybt?mgTqrI`sx;B]bM2<8{=8oOpoz~gj[pj1oS<e9}333WXie$Y=9Xc|odZXTJJttjmxTWZ^j<bbq7^3RFyyo{os_w'VLBLLJYTBFRVCVWX2'ps,7;4TJC"
                         , IconType.Information);
                     return;
@@ -2711,8 +2711,8 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 if (pendingOrders.Count > 0)
                     StartOrderTimer(delayInMilliSec);
 
-                NotifyManager.sdg("^vwMbTqpb`_~", false);
-                UFT_Helper.acma(
+                NotifyManager.NotifyLog("^vwMbTqpb`_~", false);
+                UFT_Helper.ShowLogMessage(
                     "A`t*h{yk}Y.ypx}x~y.ypx}x~BG6CK;(=,c)~gtdaaovU@`ntg_.ppr_fkhUsp}RxwZwT 88[Wzinhpqv_[:<vo`~Td<wPb=MMJQVYDKD;\rrJO`_ippJEM]KM[KRSXobbWMocd:GS<1>5<:k/*0]S4M&(D$|~w}yq[bgr,Q569n|nk_ggvnVS,ence<78HOJX|hqjJHPdblx+@3\\MN_(KG\\ZIARUK_8E??IPOhypAL@LWQSaglfWCFs_lk[/N)R/0\\Ulz|aK",
                     string.Empty, LogMsgType.Error);
             }
@@ -2817,15 +2817,15 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             // it.
             if (!NorenStores.userData.EnabledOrdTypes.Contains("f`$hp``$Puvh"))
             {
-                NotifyManager.sdh(
+                NotifyManager.NotifyFailedLog(
                     "This Operation is not allowed as this Order Type is Disabled in Settings _ k{p}y<`t{w_{zqkc@XCr_o,.],ff;,Cze/`$-#0Mnjhr8r=AYT\u007Fm~LEIU}X8=>3IOOieswqwLG>ctek|<,86ti'TIDOCEB}yyYK;U`R^]jmg_;:VHR>H^UCVP7;?L-9v@\\LK@ABER9N9?yNUYG<M=_$dJ}nbsaxaIKKE;GF`|r?A{8B`[[qVV"
                     , false);
                 return;
             }
 
-            if (UFT_Helper.acmb("f+&"))
+            if (UFT_Helper.IsRoleEnabled("f+&"))
             {
-                NotifyManager.sdh(
+                NotifyManager.NotifyFailedLog(
                     "This Operation is not allowed for this UCC/Login ID _;ze}cltqqdf_)|+wq1qw~~bySy~}k/x.q{vvcSwlKheew~t$*,w1='J7_l{x!4~hn\rfpl}$\\}<u33o.#3/4SLy'SgsqS{lmvy2vip5s.~13Z9[=GDMR_SMKEC{onyx2m8g<j|g4=]pN.?#Wyrsn}p>gy{q=wy08obzZ/mws29+|`0iwO'H[pw]blHkqoSC?XCEBBov'u`jWl",
                     false);
                 return;
@@ -2855,7 +2855,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
         }
 
         if (bDataErr)
-            UFT_Helper.acma(window, "MarketWatch DataStructure change", "KbuT}sH}}z4}ctOch`bC1M<HaSVF{pvshRvktDxmL>?33\r|TJPCRX9\u007f{O<97B<Bqsn;J{udbLWNPMMMMXSR^hltoeqpAitVY_GF- p4QE\\V%gcFF3567FLLLMNONda{uydZXTJtkhgVQZ[`oiw&xd;3==>!/ac{b$Z\\[9E<auld;;;6==Ly'",
+            UFT_Helper.ShowMessageBox(window, "MarketWatch DataStructure change", "KbuT}sH}}z4}ctOch`bC1M<HaSVF{pvshRvktDxmL>?33\r|TJPCRX9\u007f{O<97B<Bqsn;J{udbLWNPMMMMXSR^hltoeqpAitVY_GF- p4QE\\V%gcFF3567FLLLMNONda{uydZXTJtkhgVQZ[`oiw&xd;3==>!/ac{b$Z\\[9E<auld;;;6==Ly'",
                 IconType.Error);
 
         UpdateStatusBar();
@@ -2878,8 +2878,8 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
         foreach (BasketItemData item in temp)
         {
-            if (mode != BasketOrderViewModel.dq.Modify || ModifyItem != item ||
-                UFT_Helper.acma(window, "gch}q|pB{ri{w", "Rv{XnvtpEgrk~n/pX~~Qn}t2ob}Cash/r't8rs?{G@3Ozblk{U<?7+9::~uqp^XPNQQYcxg`oqny[WSUU[qMIELTYVWKGHwl:FGPYfg`kWWAfd`mm76gTglmltiy;<P2:ld;<=]o`^]ec@w",
+            if (mode != UFTConstants.EntryAction.Modify || ModifyItem != item ||
+                UFT_Helper.ShowMessageBox(window, "gch}q|pB{ri{w", "Rv{XnvtpEgrk~n/pX~~Qn}t2ob}Cash/r't8rs?{G@3Ozblk{U<?7+9::~uqp^XPNQQYcxg`oqny[WSUU[qMIELTYVWKGHwl:FGPYfg`kWWAfd`mm76gTglmltiy;<P2:ld;<=]o`^]ec@w",
                     MsgBoxButtons.YesNo, IconType.Question, true) == 1)
             {
                 BasketsList.Remove(item);
@@ -2906,8 +2906,8 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 bool buySide = UFT_Convertor.IsBuyTransaction(SelectedTransType, true);
                 if (window.gds.IsEnabled)
                     Price = buySide
-                        ? UFT_Helper.acma(_ScripItem.AskPrice1, _ScripItem.ScripInfo.PreciPoints).ToString()
-                        : UFT_Helper.acma(_ScripItem.BidPrice1, _ScripItem.ScripInfo.PreciPoints).ToString();
+                        ? UFT_Helper.GetPriceAsDouble(_ScripItem.AskPrice1, _ScripItem.ScripInfo.PreciPoints).ToString()
+                        : UFT_Helper.GetPriceAsDouble(_ScripItem.BidPrice1, _ScripItem.ScripInfo.PreciPoints).ToString();
 
                 DataValidator.mnm(buySide, window.gds, window.gdr, _ScripItem, window, true, true);
             }
@@ -2987,7 +2987,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
         catch (Exception ex)
         {
             UFT_Helper.LogException(ex);
-            UFT_Helper.acma("B{ri{wyK{ustmhty\\GDnO", string.Empty,
+            UFT_Helper.ShowLogMessage("B{ri{wyK{ustmhty\\GDnO", string.Empty,
                 LogMsgType.Error);
             window.gem.EndDataUpdate(); //prevent grid lock
         }
@@ -3000,7 +3000,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
         string _CSV = string.Empty;
         if (BasketsList.Count == 0)
         {
-            UFT_Helper.acma(window, "gqssyB{riswYpmX",
+            UFT_Helper.ShowMessageBox(window, "gqssyB{riswYpmX",
                 "whqmy Ot`}y`t4 Ts{{8Sfv{t<r}u]!-!$# s~l}uxQo}'20sY", IconType.Information);
             return;
         }
@@ -3017,7 +3017,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             WriteBasketFile(dlg.FileName);
             // When no files are listed yet, the folder of the new file is loaded as the basket
             // folder. Otherwise the path is just added once.
-            if (bsktFilePaths.Count == 0 && UFT_Helper.acma(dlg.FileName, ref _CSV))
+            if (bsktFilePaths.Count == 0 && UFT_Helper.ValidateBackupPath(dlg.FileName, ref _CSV))
             {
                 LoadBasketFolder(_CSV, true);
             }
@@ -3034,7 +3034,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
     {
         if (BasketsList.Count > 0)
         {
-            if (UFT_Helper.acma(window, "gch}q|pB{ri{w", "MarketWatch DataStructure change", MsgBoxButtons.YesNo,
+            if (UFT_Helper.ShowMessageBox(window, "gch}q|pB{ri{w", "MarketWatch DataStructure change", MsgBoxButtons.YesNo,
                     IconType.Question, true) == 1)
             {
                 ClearBaskets();
@@ -3045,7 +3045,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
         // and the new ones.
         if (NorenStores.userData.ajde() > 0 && BasketsList.Count + items.Count >= NorenStores.userData.ajde())
         {
-            UFT_Helper.acma(window, "gqssyB{riswYpmX",
+            UFT_Helper.ShowMessageBox(window, "gqssyB{riswYpmX",
                 $"Basket item limit reached: {NorenStores.userData.ajde()}",
                 IconType.Warning);
 
@@ -3173,11 +3173,11 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             try
             {
                 System.IO.File.WriteAllText(path, _CSV);
-                UFT_Helper.acma(window, "T{bs|UGpz{oTak~p{z~", "Exported Baskets: " + made);
+                UFT_Helper.ShowMessageBox(window, "T{bs|UGpz{oTak~p{z~", "Exported Baskets: " + made);
             }
             catch (Exception)
             {
-                UFT_Helper.acma((Window)null, "gqssyB{riswYpmX", "W{ct|ln{iPl|qu8Xsyskyy{b_8FR2R",
+                UFT_Helper.ShowMessageBox((Window)null, "gqssyB{riswYpmX", "W{ct|ln{iPl|qu8Xsyskyy{b_8FR2R",
                     IconType.Information);
             }
         }
@@ -3221,7 +3221,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 if (lstFileLines.Length == 0) return;
                 if (lstFileLines == null || lstFileLines.Length < 2)
                 {
-                    UFT_Helper.acma("B{ri{wUfjp2" + path + "\"179CKkq}rrO}r", string.Empty,
+                    UFT_Helper.ShowLogMessage("B{ri{wUfjp2" + path + "\"179CKkq}rrO}r", string.Empty,
                         LogMsgType.Error);
                     return;
                 }
@@ -3235,7 +3235,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                     {
                         if (NorenStores.userData.ajde() > 0 && BasketsList.Count >= NorenStores.userData.ajde())
                         {
-                            UFT_Helper.acma(window, "gqssyB{riswYpmX",
+                            UFT_Helper.ShowMessageBox(window, "gqssyB{riswYpmX",
                                 $"Basket item limit reached: {NorenStores.userData.ajde()}",
                                 IconType.Warning);
                             break;
@@ -3247,7 +3247,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                         }
                         catch (Exception)
                         {
-                            UFT_Helper.acma("B{ri{w`;_s}v~tlOLWWj9g=vgiqgvjttzjv)xPy!r?(p=7<utA_`zt~SKS[]BBKWfbt~9",
+                            UFT_Helper.ShowLogMessage("B{ri{w`;_s}v~tlOLWWj9g=vgiqgvjttzjv)xPy!r?(p=7<utA_`zt~SKS[]BBKWfbt~9",
                                 string.Empty, LogMsgType.Error);
                         }
                     }
@@ -3259,7 +3259,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
         }
         catch (Exception)
         {
-            UFT_Helper.acma((Window)null, "gqssyB{riswYpmX", "W)xv6#'8FR2RFporCrp{vyFwlqU?TZ+QR ",
+            UFT_Helper.ShowMessageBox((Window)null, "gqssyB{riswYpmX", "W)xv6#'8FR2RFporCrp{vyFwlqU?TZ+QR ",
                 IconType.Information);
         }
 
@@ -3280,7 +3280,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
         sb.Append("B{ri{wlocIdnev: " + (invalidAfter - invalidBefore));
 
         if (recordCount > priorCount)
-            UFT_Helper.acma(window, "T~~{|tdB{ri{wFryzv{xU}}{|wrKmwwsrNewaps", sb.ToString());
+            UFT_Helper.ShowMessageBox(window, "T~~{|tdB{ri{wFryzv{xU}}{|wrKmwwsrNewaps", sb.ToString());
     }
 
     /// <summary>
@@ -3298,14 +3298,14 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
         if (lstLines.Count < COL_CNT_COBO)
         {
-            UFT_Helper.acma("B{ri{w-lovqwnx`2R\"!10\"}ez#0+~cp(w|t}plqg  tL ,t{.u5^{g)z|fty(rz|?DBWFNHS^Y`9Z:;<>ef}`g]rtkutw^^be:ltUm\\]Vx=?jmE~=Gj~p;OYtgx$hrsavc*Bgt17",
+            UFT_Helper.ShowLogMessage("B{ri{w-lovqwnx`2R\"!10\"}ez#0+~cp(w|t}plqg  tL ,t{.u5^{g)z|fty(rz|?DBWFNHS^Y`9Z:;<>ef}`g]rtkutw^^be:ltUm\\]Vx=?jmE~=Gj~p;OYtgx$hrsavc*Bgt17",
                 string.Empty, LogMsgType.Error);
             errors = errors + "B{ri{w{k{';pj^qUf{~v2lwV|f6";
         }
 
         if (!DataValidator.mnm(lstLines[INDEX_SLPRICE], scrip.ScripInfo))
         {
-            UFT_Helper.acma("B{ri{w2y{s^^_ck_cQs|,~+2WEBSB.F_%xig~p;OYtgx$hrsayj6046Kv^=du",
+            UFT_Helper.ShowLogMessage("B{ri{w2y{s^^_ck_cQs|,~+2WEBSB.F_%xig~p;OYtgx$hrsayj6046Kv^=du",
                 string.Empty, LogMsgType.Error);
             errors = errors + "B{ri{w4yu_(frWh_bS|~,2$/rj1";
         }
@@ -3315,14 +3315,14 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             string _errData;
             _errData = "B{ri{wI{uvq,<>wq>2\"//!uvq>{L";
             _errData += scrip.ScripInfo.TickSize.ToString();
-            UFT_Helper.acma(_errData, string.Empty, LogMsgType.Error);
+            UFT_Helper.ShowLogMessage(_errData, string.Empty, LogMsgType.Error);
             errors += _errData;
             errors += "\n";
         }
 
         if (!string.IsNullOrEmpty(lstLines[INDEX_TSLVALUE]) && lstLines[INDEX_ORDTYPE] == "f`$hp``$Puvh")
         {
-            UFT_Helper.acma("B{ri{w6hwUfs~vR|~7~yg,~+2WEBSB.F_%'*/a_g=;t&'4vkr$t{Sukif~+s",
+            UFT_Helper.ShowLogMessage("B{ri{w6hwUfs~vR|~7~yg,~+2WEBSB.F_%'*/a_g=;t&'4vkr$t{Sukif~+s",
                 string.Empty, LogMsgType.Error);
             errors = errors + "B{ri{w6hwUfs~vR|~7~yg,~+2WEBSB.F_%'*/qHsdtw=275PRSHuC}tZ~f{z";
         }
@@ -3331,7 +3331,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             !string.IsNullOrEmpty(lstLines[INDEX_TSLVALUE]) &&
             !CheckTrialAllowed(lstLines[INDEX_ORDTYPE], lstLines[INDEX_EXCHANGE]))
         {
-            UFT_Helper.acma("B{ri{w-}zq{!wxm\"8g~f{zN~Wg553z\"My./0]WWZCGBOBgs7 7Cz" + lstLines[INDEX_EXCHANGE],
+            UFT_Helper.ShowLogMessage("B{ri{w-}zq{!wxm\"8g~f{zN~Wg553z\"My./0]WWZCGBOBgs7 7Cz" + lstLines[INDEX_EXCHANGE],
                 string.Empty, LogMsgType.Error);
             errors = errors + "B{ri{w-}zq{!wxm\"8g~f{zN~Wg553z\"My./0]WWZCGBOBgs7 7Cz" + lstLines[INDEX_EXCHANGE] + "\n";
         }
@@ -3340,7 +3340,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             !string.IsNullOrEmpty(lstLines[INDEX_TSLVALUE]) &&
             !CheckTrialAllowed(lstLines[INDEX_ORDTYPE], lstLines[INDEX_EXCHANGE]))
         {
-            UFT_Helper.acma("B{ri{w-}zq{!wxm\"8g~f{zN~Wg553z\"My./0]WWZIJJAh~}geF` +;pq*4" + lstLines[INDEX_EXCHANGE],
+            UFT_Helper.ShowLogMessage("B{ri{w-}zq{!wxm\"8g~f{zN~Wg553z\"My./0]WWZIJJAh~}geF` +;pq*4" + lstLines[INDEX_EXCHANGE],
                 string.Empty, LogMsgType.Error);
             errors = errors + "B{ri{w-}zq{!wxm\"8g~f{zN~Wg553z\"My./0]WWZIJJAh~}geF` +;pq*4" + lstLines[INDEX_EXCHANGE] + "\n";
         }
@@ -3349,7 +3349,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
         {
             if (!DataValidator.mnm(lstLines[INDEX_TSLVALUE], scrip.ScripInfo))
             {
-                UFT_Helper.acma("B{ri{w0h~~`wlyj,<>qt{t1R;&#!~.||#wQr~{X[HTGPs/0.9- 40|0",
+                UFT_Helper.ShowLogMessage("B{ri{w0h~~`wlyj,<>qt{t1R;&#!~.||#wQr~{X[HTGPs/0.9- 40|0",
                     string.Empty, LogMsgType.Error);
 
                 errors = errors + "B{ri{w0h~~`wlyj,<>qt{t1R;&#!~.||#wQr~{X[HTGPs/0.9- 40|0";
@@ -3361,7 +3361,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 string _errData;
                 _errData = "B{ri{w0h~~`wlyj,<>wq>2\"//!ok}}vexR^#]rwv4c4H9#xuso\\}CwlqU/";
                 _errData += scrip.ScripInfo.TickSize.ToString();
-                UFT_Helper.acma(_errData, string.Empty, LogMsgType.Error);
+                UFT_Helper.ShowLogMessage(_errData, string.Empty, LogMsgType.Error);
                 errors += _errData;
                 errors += "\n";
             }
@@ -3380,7 +3380,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
         {
             if (!DataValidator.mnm(lstLines[INDEX_TARGETPRICE], scrip.ScripInfo))
             {
-                UFT_Helper.acma("B{ri{w1zu}z~{ym-82t~tRYe~{yw(>2&Sy)'%47svt||yp_q{gYp$vpn?AF5DLH6=97|z?HHL3w",
+                UFT_Helper.ShowLogMessage("B{ri{w1zu}z~{ym-82t~tRYe~{yw(>2&Sy)'%47svt||yp_q{gYp$vpn?AF5DLH6=97|z?HHL3w",
                     string.Empty, LogMsgType.Error);
                 errors = errors + "B{ri{w1zu}z~{ym-82t~tRYe~{yw(>2&Sy)'%47svt||yp_q{gYp$vpn?AF5DLH6=97|z?HHL3wn";
             }
@@ -3391,7 +3391,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 string _errData;
                 _errData = "B{ri{w#lovqwn|t}e%r{v~@@HY^ft{||{vzqmjbxwokba1%+.|1%";
                 _errData += scrip.ScripInfo.TickSize.ToString();
-                UFT_Helper.acma(_errData, string.Empty, LogMsgType.Error);
+                UFT_Helper.ShowLogMessage(_errData, string.Empty, LogMsgType.Error);
                 errors += _errData;
                 errors += "\n";
             }
@@ -3404,7 +3404,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                     if (!DataValidator.mnm(buySellTrans, lstLines[INDEX_PRICE], lstLines[INDEX_SLPRICE],
                             lstLines[INDEX_TARGETPRICE], scrip, ref _errorData))
                     {
-                        UFT_Helper.acma("B{ri{w-RrvvmQprhw*" + _errorData, string.Empty, LogMsgType.Error);
+                        UFT_Helper.ShowLogMessage("B{ri{w-RrvvmQprhw*" + _errorData, string.Empty, LogMsgType.Error);
                         errors = errors + "B{ri{w-RrvvmQprhw*" + _errorData + "\n";
                     }
                 }
@@ -3418,7 +3418,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 double protPerc = UFT_Convertor.GetDoubleValue(lstLines[INDEX_PRODPROT + _myIdx]);
                 if (protPerc > 100.0 || protPerc < 0.0)
                 {
-                    UFT_Helper.acma("B{ri{w0L\rpmaioZd~{z%t|;xz|p}}vvp%$&</}>46]53xw}?1;y-H6I7VV%lvqqw%t><OTGWI]af|w{wvqoSB;C==6;%h",
+                    UFT_Helper.ShowLogMessage("B{ri{w0L\rpmaioZd~{z%t|;xz|p}}vvp%$&</}>46]53xw}?1;y-H6I7VV%lvqqw%t><OTGWI]af|w{wvqoSB;C==6;%h",
                         string.Empty, LogMsgType.Error);
                     errors = errors +
                         "B{ri{w0L\rpmaioZd~{z%t|;xz|p}}vvp%$&</}>46]53xw}?1;y-H6I7VV%lvqqw%t><OTGWI]af|w{wvqoSB;C==6;%!n";
@@ -3436,7 +3436,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                     if (!DataValidator.mnm(buySellTrans, lstLines[INDEX_PRICE], lstLines[INDEX_SLPRICE], scrip,
                             ref _errorData))
                     {
-                        UFT_Helper.acma("B{ri{w-RrvvmQprhw*" + _errorData, string.Empty, LogMsgType.Error);
+                        UFT_Helper.ShowLogMessage("B{ri{w-RrvvmQprhw*" + _errorData, string.Empty, LogMsgType.Error);
                         errors = errors + "B{ri{w-RrvvmQprhw*" + _errorData + "\n";
                     }
                 }
@@ -3452,7 +3452,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 {
                     if (!DataValidator.mnm(buySellTrans, lstLines[INDEX_SLPRICE], scrip, ref _errorData))
                     {
-                        UFT_Helper.acma("B{ri{w-RrvvmQprhw*" + _errorData, string.Empty, LogMsgType.Error);
+                        UFT_Helper.ShowLogMessage("B{ri{w-RrvvmQprhw*" + _errorData, string.Empty, LogMsgType.Error);
                         errors = errors + "B{ri{w-RrvvmQprhw*" + _errorData + "\n";
                     }
                 }
@@ -3464,7 +3464,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 double protPerc = UFT_Convertor.GetDoubleValue(lstLines[INDEX_PRODPROT + _myIdx]);
                 if (protPerc > 100.0 || protPerc < 0.0)
                 {
-                    UFT_Helper.acma("B{ri{w0L\rpmaioZd~{z%t|;xz|p}}vvp%$&</}>46]53xw}?1;y-H6I7VV%lvqqw%t><OTGWI]af|w{wvqoSB;C==6;%h",
+                    UFT_Helper.ShowLogMessage("B{ri{w0L\rpmaioZd~{z%t|;xz|p}}vvp%$&</}>46]53xw}?1;y-H6I7VV%lvqqw%t><OTGWI]af|w{wvqoSB;C==6;%h",
                         string.Empty, LogMsgType.Error);
                     errors = errors +
                         "B{ri{w0L\rpmaioZd~{z%t|;xz|p}}vvp%$&</}>46]53xw}?1;y-H6I7VV%lvqqw%t><OTGWI]af|w{wvqoSB;C==6;%!n";
@@ -3496,7 +3496,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                     item.TargetPrice,
                     item.mwScripInfo, ref _errorData))
             {
-                UFT_Helper.acma("B{ri{w-RrvvmQprhw*" + _errorData, string.Empty, LogMsgType.Error);
+                UFT_Helper.ShowLogMessage("B{ri{w-RrvvmQprhw*" + _errorData, string.Empty, LogMsgType.Error);
                 item.PendingError = "B{ri{w-RrvvmQprhw*" + _errorData;
                 return false;
             }
@@ -3508,7 +3508,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             {
                 if (!DataValidator.mnm(IsBuy, item.PriceToFill.ToString(), item.SLPrice, item.mwScripInfo, ref _errorData))
                 {
-                    UFT_Helper.acma("B{ri{w-RrvvmQprhw*" + _errorData, string.Empty, LogMsgType.Error);
+                    UFT_Helper.ShowLogMessage("B{ri{w-RrvvmQprhw*" + _errorData, string.Empty, LogMsgType.Error);
                     item.PendingError = "B{ri{w-RrvvmQprhw*" + _errorData;
                     return false;
                 }
@@ -3517,7 +3517,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             {
                 if (!DataValidator.mnm(IsBuy, item.SLPrice, item.mwScripInfo, ref _errorData))
                 {
-                    UFT_Helper.acma("B{ri{w-RrvvmQprhw*" + _errorData, string.Empty, LogMsgType.Error);
+                    UFT_Helper.ShowLogMessage("B{ri{w-RrvvmQprhw*" + _errorData, string.Empty, LogMsgType.Error);
                     item.PendingError = "B{ri{w-RrvvmQprhw*" + _errorData;
                     return false;
                 }
@@ -3569,7 +3569,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
         if (selectedBaskets == null || selectedBaskets.Count == 0)
         {
-            UFT_Helper.acma(window, "gqssyB{riswYpmX",
+            UFT_Helper.ShowMessageBox(window, "gqssyB{riswYpmX",
                 "ysuuqoRnb#0*\"45!?[3.5)x]SlsInterface Qrdd}ey`w_Mgpv+Ot`}y`t4jo{mbdVf{q8M 201Wn_?9",
                 IconType.Information);
             ResetMarginStatus();
@@ -3578,7 +3578,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
         if (selectedBaskets.Count < 2)
         {
-            UFT_Helper.acma(window, "gqssyB{riswYpmX", "3Wvai,XEGBKRo<?S)Acpji|hcv7Cphkcr\"*0>/$81UJT;@p66T515Z1Q",
+            UFT_Helper.ShowMessageBox(window, "gqssyB{riswYpmX", "3Wvai,XEGBKRo<?S)Acpji|hcv7Cphkcr\"*0>/$81UJT;@p66T515Z1Q",
                 IconType.Information);
             ResetMarginStatus();
             return;
@@ -3586,7 +3586,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
         if (selectedBaskets.Count > 4)
         {
-            UFT_Helper.acma(window, "gqssyB{riswYpmX", "MqsgJpmS\"\"Vx-jl` Wgwf{Cphkcr\"*0>/$81UJT;@p66T515Z[XK",
+            UFT_Helper.ShowMessageBox(window, "gqssyB{riswYpmX", "MqsgJpmS\"\"Vx-jl` Wgwf{Cphkcr\"*0>/$81UJT;@p66T515Z[XK",
                 IconType.Information);
             ResetMarginStatus();
             return;
@@ -3596,7 +3596,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
         {
             if (item.mwScripInfo?.Exchange != selectedBaskets[0].mwScripInfo?.Exchange)
             {
-                UFT_Helper.acma(window, "gqssyB{riswYpmX", "KlsRt6HoUnq?z6n!0.Jnxok8.\\_?-????88",
+                UFT_Helper.ShowMessageBox(window, "gqssyB{riswYpmX", "KlsRt6HoUnq?z6n!0.Jnxok8.\\_?-????88",
                     IconType.Information);
                 ResetMarginStatus();
                 return;
@@ -3607,7 +3607,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
         {
             if (item.Product != selectedBaskets[0].Product)
             {
-                UFT_Helper.acma(window, "gqssyB{riswYpmX", "6Geqqto`ePnyq)~8M$bqfxoV>Fkvg(9/99\"P8zFJ",
+                UFT_Helper.ShowMessageBox(window, "gqssyB{riswYpmX", "6Geqqto`ePnyq)~8M$bqfxoV>Fkvg(9/99\"P8zFJ",
                     IconType.Information);
                 ResetMarginStatus();
                 return;
@@ -3618,14 +3618,14 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
         {
             if (item.mwScripInfo?.UndScrip == null)
             {
-                UFT_Helper.acma(window, "gqssyB{riswYpmX", "Rsux`lkq%pVx-_kl]KuMulrm=Ys++##$55PEF#$$",
+                UFT_Helper.ShowMessageBox(window, "gqssyB{riswYpmX", "Rsux`lkq%pVx-_kl]KuMulrm=Ys++##$55PEF#$$",
                     IconType.Information);
                 ResetMarginStatus();
                 return;
             }
             else if (item.mwScripInfo?.UndScrip != selectedBaskets[0].mwScripInfo?.UndScrip)
             {
-                UFT_Helper.acma(window, "gqssyB{riswYpmX", "JqskJkon\"}||nhJI!#9,--juu#$5]9:5/422K:@6;0`0R1T/-*",
+                UFT_Helper.ShowMessageBox(window, "gqssyB{riswYpmX", "JqskJkon\"}||nhJI!#9,--juu#$5]9:5/422K:@6;0`0R1T/-*",
                     IconType.Information);
                 ResetMarginStatus();
                 return;
@@ -3636,7 +3636,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
         {
             if (item.PriceType != "f`$hp``$Puvh")
             {
-                UFT_Helper.acma(window, "gqssyB{riswYpmX", "Bvvqj|HR|x]?[O0/[1/[PO/10!06/5Gblw?5948anXeBEB*",
+                UFT_Helper.ShowMessageBox(window, "gqssyB{riswYpmX", "Bvvqj|HR|x]?[O0/[1/[PO/10!06/5Gblw?5948anXeBEB*",
                     IconType.Information);
                 ResetMarginStatus();
                 return;
@@ -3647,7 +3647,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
         {
             if (item.AccountId != selectedBaskets[0].AccountId)
             {
-                UFT_Helper.acma(window, "gqssyB{riswYpmX", "WnvapaHvjpb=:[POxMppozsai,XEGBKRo<?S)Acpji|hcv7GCAgcXQ",
+                UFT_Helper.ShowMessageBox(window, "gqssyB{riswYpmX", "WnvapaHvjpb=:[POxMppozsai,XEGBKRo<?S)Acpji|hcv7GCAgcXQ",
                     IconType.Information);
                 ResetMarginStatus();
                 return;
@@ -3780,7 +3780,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
         if (selectedBaskets == null || selectedBaskets.Count == 0)
         {
-            UFT_Helper.acma(window, "gqssyB{riswYpmX",
+            UFT_Helper.ShowMessageBox(window, "gqssyB{riswYpmX",
                 "ysuuqoRnb#0*\"45!?[3.5)x]SlsInterface Qrdd}ey`w_Mgpv+Ot`}y`t4jo{mbdVf{q8M 201Wn_?9",
                 IconType.Information);
             ResetMarginStatus();
@@ -3789,7 +3789,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
         if (selectedBaskets.Count > 100)
         {
-            UFT_Helper.acma(window, "gqssyB{riswYpmX", "_;gCsqw Weoytm`~rxz 100 Ts{{3_jbucb9gQmuu}8*><<Twg_g?6",
+            UFT_Helper.ShowMessageBox(window, "gqssyB{riswYpmX", "_;gCsqw Weoytm`~rxz 100 Ts{{3_jbucb9gQmuu}8*><<Twg_g?6",
                 IconType.Information);
             ResetMarginStatus();
             return;
@@ -3799,7 +3799,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
         {
             if (item.AccountId != selectedBaskets[0].AccountId)
             {
-                UFT_Helper.acma(window, "gqssyB{riswYpmX", "WnvapaHvjpb=:[POxMppozsai,XEGBKRo<?S)Acpji|hcv7GCAgcXQ",
+                UFT_Helper.ShowMessageBox(window, "gqssyB{riswYpmX", "WnvapaHvjpb=:[POxMppozsai,XEGBKRo<?S)Acpji|hcv7GCAgcXQ",
                     IconType.Information);
                 ResetMarginStatus();
                 return;
@@ -3810,7 +3810,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
         {
             if (item.Group != selectedBaskets[0].Group)
             {
-                UFT_Helper.acma(window, "gqssyB{riswYpmX", "B{pK\u007Fgoyl=s{{KM:_!sx#MbucbUkaoVc~M{_??<5<^mkpr7}@",
+                UFT_Helper.ShowMessageBox(window, "gqssyB{riswYpmX", "B{pK\u007Fgoyl=s{{KM:_!sx#MbucbUkaoVc~M{_??<5<^mkpr7}@",
                     IconType.Information);
                 ResetMarginStatus();
                 return;
@@ -3922,7 +3922,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             dateTime = DateTime.Now;
             ReqMsg = msg;
 
-            UFT_Helper.acma(msg, "Eqsg~k|pBMY", LogMsgType.Error);
+            UFT_Helper.ShowLogMessage(msg, "Eqsg~k|pBMY", LogMsgType.Error);
             ResetMarginStatus();
             if (IsMktAsTrade)
             {
@@ -3944,7 +3944,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             dateTime = DateTime.Now;
             ReqMsg = msg;
 
-            UFT_Helper.acma(msg, "Eqsg~k|pBMY", LogMsgType.Error);
+            UFT_Helper.ShowLogMessage(msg, "Eqsg~k|pBMY", LogMsgType.Error);
             ResetMarginStatus();
             MilaBex.ReqBroker.SendGetOptimizedBasket(orderMargin, OnMarginResponse);
         }
@@ -4020,7 +4020,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 // The margin comes in paisa with a divisor of 100. For example, 150000 gives
                 // 1500.00.
                 totalMargin = PriceConvertor.dConvertPaisaToRupees(ack.MarginUsed, 100u);
-                StatusTotalMargin = UFTConstants.abfo + string.Format("I_{0:0.00}", totalMargin);
+                StatusTotalMargin = UFTConstants.CurrencySymbol + string.Format("I_{0:0.00}", totalMargin);
             }
 
             if (ack.ShouldSerializeMarginUsedPrev())
@@ -4030,16 +4030,16 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 // of 1500.00 and a previous 1200.00 show 300.00. If MarginUsed is absent, the
                 // total stays 0, so the result goes negative.
                 double reqMarginVal = totalMargin - prvMargin;
-                StatusRequiredMargin = UFTConstants.abfo + string.Format("I_{0:0.00}", reqMarginVal);
+                StatusRequiredMargin = UFTConstants.CurrencySymbol + string.Format("I_{0:0.00}", reqMarginVal);
             }
 
             if (ack.ShouldSerializeMarginUsedTrade())
             {
                 double postMargin = PriceConvertor.dConvertPaisaToRupees(ack.MarginUsedTrade, 100u);
-                StatusPostTradeMargin = UFTConstants.abfo + string.Format("I_{0:0.00}", postMargin);
+                StatusPostTradeMargin = UFTConstants.CurrencySymbol + string.Format("I_{0:0.00}", postMargin);
             }
 
-            UFT_Helper.acma(
+            UFT_Helper.ShowLogMessage(
                         string.Format("p(k0\"%8/*#w~{}|z|s0\"",
                             new object[]
                             {
@@ -4056,7 +4056,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
         }
         catch (Exception ex)
         {
-            UFT_Helper.acma("B{ri{w6P#4.0+!1#EH7HR))&||(y+5`w\u007f{<29=", string.Empty,
+            UFT_Helper.ShowLogMessage("B{ri{w6P#4.0+!1#EH7HR))&||(y+5`w\u007f{<29=", string.Empty,
                 LogMsgType.Info);
             UFT_Helper.LogException(ex);
         }
@@ -4080,7 +4080,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 }
                 else
                 {
-                    UFT_Helper.acma(":MsgStr: _ U}}|p}y~fv^|}p{zt", "Eqsg~k|pBMY", LogMsgType.Error);
+                    UFT_Helper.ShowLogMessage(":MsgStr: _ U}}|p}y~fv^|}p{zt", "Eqsg~k|pBMY", LogMsgType.Error);
                 }
             }
             catch
@@ -4112,7 +4112,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             {
                 if (!System.IO.File.Exists(path))
                 {
-                    UFT_Helper.acma("B{ri{wUfjp2" + path + "FpriswTr5BMY", string.Empty,
+                    UFT_Helper.ShowLogMessage("B{ri{wUfjp2" + path + "FpriswTr5BMY", string.Empty,
                         LogMsgType.Error);
                     return;
                 }
@@ -4133,7 +4133,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
             if (csvfiles == null || csvfiles.Length == 0)
             {
-                UFT_Helper.acma("B{ri{wU`{jc_i^{{yRhg<t}{gg#] M}od_T{whow#", string.Empty,
+                UFT_Helper.ShowLogMessage("B{ri{wU`{jc_i^{{yRhg<t}{gg#] M}od_T{whow#", string.Empty,
                     LogMsgType.Error);
                 return;
             }
@@ -4281,14 +4281,14 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
         if (BasketsList.Count == 0)
         {
-            UFT_Helper.acma(window, "gqssyB{riswYpmX", "whqmy Ot`}y`t4 HahWk_uTkviT{qdWnwqJn|9cm~jo}ey`w_$M>6IYV8d}{d",
+            UFT_Helper.ShowMessageBox(window, "gqssyB{riswYpmX", "whqmy Ot`}y`t4 HahWk_uTkviT{qdWnwqJn|9cm~jo}ey`w_$M>6IYV8d}{d",
                 IconType.Information);
             return;
         }
 
         if (NorenStores.userData.ajde() > 0 && BasketsList.Count > NorenStores.userData.ajde())
         {
-            UFT_Helper.acma(window, "gqssyB{riswYpmX",
+            UFT_Helper.ShowMessageBox(window, "gqssyB{riswYpmX",
                 $"Basket item limit reached: {NorenStores.userData.ajde()}",
                 IconType.Warning);
 
@@ -4327,7 +4327,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
         }
 
         if (bDataErr &&
-            UFT_Helper.acma((Window)null, "gch}q|pB{ri{w", "Lp~ut`}s>Jhxcigq~snU2z|}>Unzlztxo&7'+.8;yw<8?F_x}}n~usFED?2++",
+            UFT_Helper.ShowMessageBox((Window)null, "gch}q|pB{ri{w", "Lp~ut`}s>Jhxcigq~snU2z|}>Unzlztxo&7'+.8;yw<8?F_x}}n~usFED?2++",
                 MsgBoxButtons.YesNo, IconType.Question, true) != 1) return;
 
         foreach (BasketItemData item in FilterList)
@@ -4337,14 +4337,14 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             {
                 if (item.PriceType == "f`$lz~rSwuIzw" || item.PriceType == "f`$hp``$;ulq")
                 {
-                    UFT_Helper.acma("B{ri{wB|rtlvK{ sph{yj<0!96~|} H}qdzc~ R}r{vxcwx^j+27E|t|em{' " +
+                    UFT_Helper.ShowLogMessage("B{ri{wB|rtlvK{ sph{yj<0!96~|} H}qdzc~ R}r{vxcwx^j+27E|t|em{' " +
                                            item.mwScripInfo.Exchange + "QsdfV dpsRwys{}|}jfw *" +
                                            item.mwScripInfo.Trading_Symbol, string.Empty, LogMsgType.Error);
                     continue;
                 }
                 else if (item.OrdDuration == "nqnaa" || item.OrdDuration == "ghbma")
                 {
-                    UFT_Helper.acma("BmYWk_s}t~Y ývxctid~/7' }gyf~ytpe~:{9%yqwxjenxl=)x{#4?%QV6T?9HQ4\u007fbnc|```RcuTm" +
+                    UFT_Helper.ShowLogMessage("BmYWk_s}t~Y ývxctid~/7' }gyf~ytpe~:{9%yqwxjenxl=)x{#4?%QV6T?9HQ4\u007fbnc|```RcuTm" +
                                            item.mwScripInfo.Exchange + "QsdfV dpsRwys{}|}jfw *" +
                                            item.mwScripInfo.Trading_Symbol, string.Empty, LogMsgType.Error);
                     continue;
@@ -4370,7 +4370,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
         if (SelectedBsktItems.Count == 0)
         {
-            UFT_Helper.acma(window, "gbg`AtrYuzgvk{lo", "#\"\t\t %636(/(/VAURXXj<]gp:G{zp|b8",
+            UFT_Helper.ShowMessageBox(window, "gbg`AtrYuzgvk{lo", "#\"\t\t %636(/(/VAURXXj<]gp:G{zp|b8",
                 IconType.Error);
             return;
         }
@@ -4479,7 +4479,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
     private string statusBarSellVal;
     private List<PlaceOrderParams> pendingOrders;
     private BasketOrderWindow window;
-    private BasketOrderViewModel.dq mode;
+    private UFTConstants.EntryAction mode;
     private DispatcherTimer orderTimer;
     private UFT_Stores.MarketWatchItem currentScrip;
     public string exchange;
@@ -4600,7 +4600,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
         SelectedBsktItems = new();
 
-        OrderTypes = new(NorenStores.userData.ahjj(UFTConstants.xa.Basket, string.Empty, string.Empty));
+        OrderTypes = new(NorenStores.userData.ahjj(UFTConstants.OrderMode.Basket, string.Empty, string.Empty));
 
         orderTimer = new();
         orderTimer.Tick += OnOrderTimerTick;

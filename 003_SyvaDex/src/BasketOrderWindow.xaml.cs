@@ -10,7 +10,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using SyvaDex.UFT_Stores;
 using SyvaDex.UTF_Helper;
-using static MilaBex.UFT_DataTypes;
 
 namespace SyvaDex
 {
@@ -27,14 +26,14 @@ namespace SyvaDex
 
             // A fresh view model replaces the shared store instance on every construction, so
             // anything holding the old stkWinBskt keeps a stale one.
-            NorenStores.stkWinBskt = new BasketOrderViewModel();
-            DataContext = NorenStores.stkWinBskt;
+            NorenStores.basketOrderViewModel = new BasketOrderViewModel();
+            DataContext = NorenStores.basketOrderViewModel;
             // InitWindow must run before the client box and AddScripControl are wired, because
             // both take callbacks from this same view model instance.
-            NorenStores.stkWinBskt.InitWindow(this);
+            NorenStores.basketOrderViewModel.InitWindow(this);
 
             clientSearchBox.SetSource(NorenStores.RmsClients);
-            clientSearchBox.SetFilterCallback(NorenStores.stkWinBskt.FilterClients);
+            clientSearchBox.SetFilterCallback(NorenStores.basketOrderViewModel.FilterClients);
 
             addscripCtrl = new AddScripControl(willSuspendRefresh: true);
             addscripCtrl.SetCbsbVisible(false);
@@ -42,12 +41,12 @@ namespace SyvaDex
             addscripCtrl.SetAddToBaskVisible();
             addscripCtrl.SetSelectScripText_Invisible();
             addscripCtrl.SetContextMenuVisible(true);
-            addscripCtrl.SetScripSelectToBSKRecycleBinCallback(NorenStores.stkWinBskt.AnalyzePosition);
-            addscripCtrl.SetScripAdd_To_BasketCallback(NorenStores.stkWinBskt.AddScritToBasket);
+            addscripCtrl.SetScripSelectToBSKRecycleBinCallback(NorenStores.basketOrderViewModel.AnalyzePosition);
+            addscripCtrl.SetScripAdd_To_BasketCallback(NorenStores.basketOrderViewModel.AddScritToBasket);
             addscripCtrl.SetExchangeFilter(true);
             pnlAddscripContainer.Children.Add(addscripCtrl);
 
-            string FilePath = Path.Combine(UFTConstants.grid_BackUpFilePath, "Layout_BasketOrder.bin");
+            string FilePath = Path.Combine(UFTConstants.aavf, "Layout_BasketOrder.bin");
 
             // bSkipRestore is true only when a saved layout file exists; View_GridLayoutChanged
             // reads it to restore that layout once.
@@ -74,10 +73,10 @@ namespace SyvaDex
             {
                 tbPrice.IsEnabled = true;
                 tbMktProt.IsEnabled = false;
-                NorenStores.stkWinBskt.mktProtPerc = DataConstants.StrZero;
+                NorenStores.basketOrderViewModel.mktProtPerc = DataConstants.StrZero;
 
-                if (NorenStores.stkWinBskt.IsCOBOBasket)
-                    NorenStores.stkWinBskt.SetEditableCover(false);
+                if (NorenStores.basketOrderViewModel.IsCOBOBasket)
+                    NorenStores.basketOrderViewModel.SetEditableCover(false);
             }
             else if (sel_item == nameof(NorenConstants.PriceType.MKT))
             {
@@ -85,40 +84,40 @@ namespace SyvaDex
                 tbMktProt.IsEnabled = false;
                 // Market and stop-loss-market orders carry a validated protection percent; the
                 // other branches reset it to zero.
-                NorenStores.stkWinBskt.mktProtPerc =
-                    DataValidator.GetValidMktProt(NorenStores.stkWinBskt.CurrentScrip,
-                    nameof(NorenConstants.PriceType.MKT), NorenStores.stkWinBskt.mktProtPerc);
+                NorenStores.basketOrderViewModel.mktProtPerc =
+                    DataValidator.GetValidMktProt(NorenStores.basketOrderViewModel.CurrentScrip,
+                    nameof(NorenConstants.PriceType.MKT), NorenStores.basketOrderViewModel.mktProtPerc);
                 // Only a plain market order lets a CO/BO basket edit its cover leg.
-                if (NorenStores.stkWinBskt.IsCOBOBasket)
-                    NorenStores.stkWinBskt.SetEditableCover(true);
+                if (NorenStores.basketOrderViewModel.IsCOBOBasket)
+                    NorenStores.basketOrderViewModel.SetEditableCover(true);
             }
             else if (sel_item == nameof(NorenConstants.PriceType.SL_LIMIT))
             {
                 tbPrice.IsEnabled = true;
                 tbMktProt.IsEnabled = true;
-                NorenStores.stkWinBskt.mktProtPerc = DataConstants.StrZero;
-                if (NorenStores.stkWinBskt.IsCOBOBasket)
-                    NorenStores.stkWinBskt.SetEditableCover(false);
+                NorenStores.basketOrderViewModel.mktProtPerc = DataConstants.StrZero;
+                if (NorenStores.basketOrderViewModel.IsCOBOBasket)
+                    NorenStores.basketOrderViewModel.SetEditableCover(false);
             }
             else if (sel_item == nameof(NorenConstants.PriceType.SLM))
             {
                 tbPrice.IsEnabled = false;
                 tbMktProt.IsEnabled = true;
-                NorenStores.stkWinBskt.mktProtPerc =
-                    DataValidator.GetValidMktProt(NorenStores.stkWinBskt.CurrentScrip,
-                    nameof(NorenConstants.PriceType.SLM), NorenStores.stkWinBskt.mktProtPerc);
-                if (NorenStores.stkWinBskt.IsCOBOBasket)
-                    NorenStores.stkWinBskt.SetEditableCover(false);
+                NorenStores.basketOrderViewModel.mktProtPerc =
+                    DataValidator.GetValidMktProt(NorenStores.basketOrderViewModel.CurrentScrip,
+                    nameof(NorenConstants.PriceType.SLM), NorenStores.basketOrderViewModel.mktProtPerc);
+                if (NorenStores.basketOrderViewModel.IsCOBOBasket)
+                    NorenStores.basketOrderViewModel.SetEditableCover(false);
             }
             else
             {
-                NorenStores.stkWinBskt.mktProtPerc = DataConstants.StrZero;
+                NorenStores.basketOrderViewModel.mktProtPerc = DataConstants.StrZero;
             }
 
             // Every order-type change clears the trigger and resets the price, so values typed for
             // the previous type never carry over.
-            NorenStores.stkWinBskt.TriggerPrice = string.Empty;
-            NorenStores.stkWinBskt.Price = DataConstants.StrZero;
+            NorenStores.basketOrderViewModel.TriggerPrice = string.Empty;
+            NorenStores.basketOrderViewModel.Price = DataConstants.StrZero;
         }
 
         private void OnWindow_KeyDown(object sender, KeyEventArgs e)
@@ -126,17 +125,17 @@ namespace SyvaDex
             // F1 selects buy and F2 selects sell; Find returns null if TransTypes has no matching
             // entry.
             if (e.Key == Key.F1)
-                NorenStores.stkWinBskt.SelectedTransType =
-                    NorenStores.stkWinBskt.TransTypes.Find(item => item == DataConstants.B);
+                NorenStores.basketOrderViewModel.SelectedTransType =
+                    NorenStores.basketOrderViewModel.TransTypes.Find(item => item == DataConstants.B);
             if (e.Key == Key.F2)
-                NorenStores.stkWinBskt.SelectedTransType =
-                    NorenStores.stkWinBskt.TransTypes.Find(item => item == DataConstants.S);
+                NorenStores.basketOrderViewModel.SelectedTransType =
+                    NorenStores.basketOrderViewModel.TransTypes.Find(item => item == DataConstants.S);
         }
 
         private void OnRowDoubleClick(object sender, RowDoubleClickEventArgs e)
         {
             // A double click on any row deletes from the basket instead of opening an editor.
-            NorenStores.stkWinBskt.DeleteBasket();
+            NorenStores.basketOrderViewModel.DeleteBasket();
         }
 
         private void WindowStart(object sender, MouseButtonEventArgs e)
@@ -150,16 +149,16 @@ namespace SyvaDex
 
             if (row.Column.ActualVisibleIndex != 0) return;
 
-            if (NorenStores.stkWinBskt.SelectedBsktItem != null && NorenStores.stkWinBskt.IsCOBOBasket)
+            if (NorenStores.basketOrderViewModel.SelectedBsktItem != null && NorenStores.basketOrderViewModel.IsCOBOBasket)
             {
                 // In a CO/BO basket the view model decides whether the row may be toggled; other
                 // baskets always toggle.
-                if (NorenStores.stkWinBskt.GetCheckState(NorenStores.stkWinBskt.SelectedBsktItem))
-                    NorenStores.stkWinBskt.SelectedBsktItem.CheckState = !NorenStores.stkWinBskt.SelectedBsktItem.CheckState;
+                if (NorenStores.basketOrderViewModel.GetCheckState(NorenStores.basketOrderViewModel.SelectedBsktItem))
+                    NorenStores.basketOrderViewModel.SelectedBsktItem.CheckState = !NorenStores.basketOrderViewModel.SelectedBsktItem.CheckState;
             }
-            else if (NorenStores.stkWinBskt.SelectedBsktItem != null)
+            else if (NorenStores.basketOrderViewModel.SelectedBsktItem != null)
             {
-                NorenStores.stkWinBskt.SelectedBsktItem.CheckState = !NorenStores.stkWinBskt.SelectedBsktItem.CheckState;
+                NorenStores.basketOrderViewModel.SelectedBsktItem.CheckState = !NorenStores.basketOrderViewModel.SelectedBsktItem.CheckState;
             }
         }
 
@@ -170,13 +169,13 @@ namespace SyvaDex
                 // A null first parameter is replaced in place by the default scrip, so callers see
                 // the substituted value in their array.
                 if (lstParams[0] == null)
-                    lstParams[0] = UFT_Helper.GetDefaultScrip(false);
+                    lstParams[0] = UFT_Helper.GetSelMwItem(false);
                 if (lstParams[0] is UFT_Stores.MarketWatchItem sif && sif.ScripInfo.OptionType ==
                     nameof(FOInstrunmentType.OPT))
                 {
                     // When IsAnyAllowedOption returns true for an option scrip, the window is
                     // refused and the log form opens instead; otherwise it opens with a warning.
-                    if (UFT_Helper.IsAnyAllowedOption(NorenStores.QUERYLOGFORM))
+                    if (UFT_Helper.IsRoleEnabled(NorenStores.QUERYLOGFORM))
                     {
                         NotifyManager.ShowNotificationWindow(nameof(NotificationMessage.OPTIONS_NOT_ALLOWED), false);
                         NorenStores.ObjUIScreening.UserLogForm(NorenStores.DASHBOARD_WINDOW, lstParams);
@@ -184,7 +183,7 @@ namespace SyvaDex
                     }
                     else
                     {
-                        NotifyManager.ShowNotification(nameof(NotificationMessage.OPTIONS_NOT_ALLOWED_BUT_OK), false);
+                        NotifyManager.NotifyLog(nameof(NotificationMessage.OPTIONS_NOT_ALLOWED_BUT_OK), false);
                     }
                 }
             }
@@ -198,7 +197,7 @@ namespace SyvaDex
             // shown.
             if (UFTConfig.IsTransactionShort)
             {
-                NorenStores.stkWinBskt.ShowBasket();
+                NorenStores.basketOrderViewModel.ShowBasket();
             }
             else if (lstParams != null && lstParams.Length != 0)
             {
@@ -227,24 +226,24 @@ namespace SyvaDex
                     }
                     // ObjMWItem can still be null here when no lookup matches; SetCurrentScrip
                     // receives it as is.
-                    NorenStores.stkWinBskt.SetCurrentScrip(ObjMWItem);
+                    NorenStores.basketOrderViewModel.SetCurrentScrip(ObjMWItem);
                 }
                 else
                 {
-                    NorenStores.stkWinBskt.SetCurrentScrip(lstParams[0]);
+                    NorenStores.basketOrderViewModel.SetCurrentScrip(lstParams[0]);
                 }
             }
-            NorenStores.stkWinBskt.LoadTransTypes();
+            NorenStores.basketOrderViewModel.LoadTransTypes();
             // Clearing the exchange selection on each show starts the footer exchange filter from
             // nothing.
             cbExchange.SelectedIndex = -1;
 
-            if (NorenStores.stkWinBskt != null)
+            if (NorenStores.basketOrderViewModel != null)
             {
-                NorenStores.stkWinBskt.IsBasketMarginVisible = NorenStores.NorenRMS.IsBasketMarginVisible;
+                NorenStores.basketOrderViewModel.IsBasketMarginVisible = NorenStores.NorenRMS.IsBasketMarginVisible;
             }
 
-            var dc = NorenStores.stkWinBskt;
+            var dc = NorenStores.basketOrderViewModel;
             if (dc != null && !string.IsNullOrEmpty(dc.Exchange) && !string.IsNullOrEmpty(dc.SelectedTransType))
             {
                 clientSearchBox.ApplyFilter(dc.Exchange, dc.SelectedTransType);
@@ -257,19 +256,19 @@ namespace SyvaDex
 
         private void ChangeLayoutBasedOnType()
         {
-            levelCol.Visible = NorenStores.stkWinBskt.IsCOBOBasket;
-            levelCol.ShowInColumnChooser = NorenStores.stkWinBskt.IsCOBOBasket;
-            triggerCol.Visible = NorenStores.stkWinBskt.IsCOBOBasket;
-            triggerCol.ShowInColumnChooser = NorenStores.stkWinBskt.IsCOBOBasket;
-            boquantityCol.Visible = NorenStores.stkWinBskt.IsBOBasket;
-            boquantityCol.ShowInColumnChooser = NorenStores.stkWinBskt.IsBOBasket;
-            axisCurrentCol.Visible = NorenStores.stkWinBskt.IsCOBOBasket;
-            axisCurrentCol.ShowInColumnChooser = NorenStores.stkWinBskt.IsCOBOBasket;
+            levelCol.Visible = NorenStores.basketOrderViewModel.IsCOBOBasket;
+            levelCol.ShowInColumnChooser = NorenStores.basketOrderViewModel.IsCOBOBasket;
+            triggerCol.Visible = NorenStores.basketOrderViewModel.IsCOBOBasket;
+            triggerCol.ShowInColumnChooser = NorenStores.basketOrderViewModel.IsCOBOBasket;
+            boquantityCol.Visible = NorenStores.basketOrderViewModel.IsBOBasket;
+            boquantityCol.ShowInColumnChooser = NorenStores.basketOrderViewModel.IsBOBasket;
+            axisCurrentCol.Visible = NorenStores.basketOrderViewModel.IsCOBOBasket;
+            axisCurrentCol.ShowInColumnChooser = NorenStores.basketOrderViewModel.IsCOBOBasket;
 
-            productCol.Visible = NorenStores.stkWinBskt.IsNormalBasket;
-            productCol.ShowInColumnChooser = NorenStores.stkWinBskt.IsNormalBasket;
-            profitCol.Visible = NorenStores.stkWinBskt.IsNormalBasket;
-            profitCol.ShowInColumnChooser = NorenStores.stkWinBskt.IsNormalBasket;
+            productCol.Visible = NorenStores.basketOrderViewModel.IsNormalBasket;
+            productCol.ShowInColumnChooser = NorenStores.basketOrderViewModel.IsNormalBasket;
+            profitCol.Visible = NorenStores.basketOrderViewModel.IsNormalBasket;
+            profitCol.ShowInColumnChooser = NorenStores.basketOrderViewModel.IsNormalBasket;
         }
 
 
@@ -281,7 +280,7 @@ namespace SyvaDex
             NorenStores.WinPositionBook?.ClearSelection();
             NorenStores.WinDepth?.ClearSelection();
             base.WindowClosing();
-            NorenStores.stkWinBskt.WindowClosing(true);
+            NorenStores.basketOrderViewModel.WindowClosing(true);
         }
 
         public void View_GridLayoutChanged()
@@ -290,7 +289,7 @@ namespace SyvaDex
             // after construction.
             if (!bSkipRestore)
                 return;
-            string FilePath = Path.Combine(UFTConstants.grid_BackUpFilePath, $"Layout_BasketOrder.bin");
+            string FilePath = Path.Combine(UFTConstants.aavf, $"Layout_BasketOrder.bin");
             LayoutManager.RestoreFromBackUpFile(FilePath);
             bSkipRestore = false;
         }
@@ -311,7 +310,7 @@ namespace SyvaDex
             {
                 if(item.mwItem == null)
                 {
-                    UFT_Helper.Logger($"Skipping position {item.ExchSeg} {item.TradingSymbol} as Scrip not found", string.Empty, NorenConstants.LogMsgType.UserError);
+                    UFT_Helper.ShowLogMessage($"Skipping position {item.ExchSeg} {item.TradingSymbol} as Scrip not found", string.Empty, NorenConstants.LogMsgType.UserError);
                     continue;
                 }
 
@@ -338,7 +337,7 @@ namespace SyvaDex
                 }
                 else
                 {
-                    UFT_Helper.Logger($"Skipping position {item.ExchSeg} {item.TradingSymbol} as account type not found", string.Empty, NorenConstants.LogMsgType.UserError);
+                    UFT_Helper.ShowLogMessage($"Skipping position {item.ExchSeg} {item.TradingSymbol} as account type not found", string.Empty, NorenConstants.LogMsgType.UserError);
                     continue;
                 }
 
@@ -381,7 +380,7 @@ namespace SyvaDex
             }
             if (list.Count == 0)
             {
-                UFT_Helper.OpenMessageBox(null, StaticStrings.NZ_SO_POSITIONS_AVAILABLE, StaticStrings.NM_BASKET_ORDER, NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(null, StaticStrings.NZ_SO_POSITIONS_AVAILABLE, StaticStrings.NM_BASKET_ORDER, NorenConstants.IconType.Error);
                 return;
             }
 
@@ -391,7 +390,7 @@ namespace SyvaDex
             {
                 NorenStores.WindowStore.WinBasketOrder = new BasketOrderWindow();
             }
-            NorenStores.stkWinBskt.SetCurrentBasket(list);
+            NorenStores.basketOrderViewModel.SetCurrentBasket(list);
         }
 
         /// <summary>
@@ -414,7 +413,7 @@ namespace SyvaDex
                     bkt.mwScripInfo = item.BSEmwItem;
                     if (bkt.mwScripInfo == null)
                     {
-                        UFT_Helper.Logger($"Skipping holding {item.ExchSegs} {item.Tokens} as Scrip not found", string.Empty, NorenConstants.LogMsgType.UserError);
+                        UFT_Helper.ShowLogMessage($"Skipping holding {item.ExchSegs} {item.Tokens} as Scrip not found", string.Empty, NorenConstants.LogMsgType.UserError);
                         continue;
                     }
                 }
@@ -434,7 +433,7 @@ namespace SyvaDex
                 }
                 else
                 {
-                    UFT_Helper.Logger($"Skipping holding {item.ExchSegs} {item.Tokens} as account type not found", string.Empty, NorenConstants.LogMsgType.UserError);
+                    UFT_Helper.ShowLogMessage($"Skipping holding {item.ExchSegs} {item.Tokens} as account type not found", string.Empty, NorenConstants.LogMsgType.UserError);
                     continue;
                 }
 
@@ -458,7 +457,7 @@ namespace SyvaDex
             }
             if (list.Count == 0)
             {
-                UFT_Helper.OpenMessageBox(null, StaticStrings.NZ_SO_POSITIONS_AVAILABLE, StaticStrings.NM_HOLDINGS_TO_BASKET, NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(null, StaticStrings.NZ_SO_POSITIONS_AVAILABLE, StaticStrings.NM_HOLDINGS_TO_BASKET, NorenConstants.IconType.Error);
                 return;
             }
 
@@ -466,14 +465,14 @@ namespace SyvaDex
             {
                 NorenStores.WindowStore.WinBasketOrder = new BasketOrderWindow();
             }
-            NorenStores.stkWinBskt.SetCurrentBasket(list);
+            NorenStores.basketOrderViewModel.SetCurrentBasket(list);
         }
 
         private void BskOptions_Refresh(object sender, RoutedEventArgs e)
         {
             // A filter change alters the visible rows, so the basket margin is recomputed for
             // them.
-            NorenStores.stkWinBskt?.RecalculateBasketMargin();
+            NorenStores.basketOrderViewModel?.RecalculateBasketMargin();
         }
 
 

@@ -212,11 +212,11 @@ namespace SyvaDex
 
 
             // Only NSE, BSE and MCX can be offered here, and only those enabled for the login.
-            if (NorenStores.userData.Enabled_Exchanges.Contains(Exchanges.NSE))
+            if (NorenStores.userData.UserExchs.Contains(Exchanges.NSE))
                 EnabledExch.Add(Exchanges.NSE);
-            if (NorenStores.userData.Enabled_Exchanges.Contains(Exchanges.BSE))
+            if (NorenStores.userData.UserExchs.Contains(Exchanges.BSE))
                 EnabledExch.Add(Exchanges.BSE);
-            if (NorenStores.userData.Enabled_Exchanges.Contains(Exchanges.MCX))
+            if (NorenStores.userData.UserExchs.Contains(Exchanges.MCX))
                 EnabledExch.Add(Exchanges.MCX);
 
             ExchPcodeList = new ObservableCollection<string>();
@@ -321,7 +321,7 @@ namespace SyvaDex
                 {
                         if (BasketsList.Count > 0)
                         {
-                            var result = UFT_Helper.OpenMessageBoxWin(mBlockbasktWinRef!, UFT_Lang.LangStr("Title.MessageBox"), UFT_Lang.LangStr("Basket.Load.Msg"), MsgBoxButtons.YesNo, IconType.Question);
+                            var result = UFT_Helper.ShowMessageBox(mBlockbasktWinRef!, UFT_Lang.LangStr("Title.MessageBox"), UFT_Lang.LangStr("Basket.Load.Msg"), MsgBoxButtons.YesNo, IconType.Question);
                             if (result == 1)
                                 ClearBasketList();
                        }
@@ -1210,7 +1210,7 @@ namespace SyvaDex
         {
             foreach (var item in BasketsList)
             { 
-                MarketWatchStore.UpdateOnDepthSubscription(item.mwScripInfo, mBlockbasktWinRef!.GetHashCode(), false, false);
+                MarketWatchStore.UpdateSubscription(item.mwScripInfo, mBlockbasktWinRef!.GetHashCode(), false, false);
             }
 
             BasketsList.Clear();
@@ -1256,7 +1256,7 @@ namespace SyvaDex
             MarketWatchItem? _scrip = null;
             if (item is null)
             {
-                _scrip = UFT_Helper.GetNextScrip(false);
+                _scrip = UFT_Helper.GetSelMwItem(false);
             }
             else
             {
@@ -1283,11 +1283,11 @@ namespace SyvaDex
 
             // Price and margin are filled after a 400 ms delay so the watch list and market data
             // update first.
-            UFT_Helper.UFTMsgOpertation.Invoke(400, () =>
+            UFT_Helper.RunOnStaThreadWhenReady.Invoke(400, () =>
             {
                 UpdateMarketWatchUI(_scrip);
                 var isBuy = UFT_Convertor.IsBuyTransaction(SelectedTransType, true);
-                Price = isBuy == true ? UFT_Helper.GetValue(_scrip.AskPrice1, _scrip.ScripInfo.PreciPoints).ToString() : UFT_Helper.GetValue(_scrip.BidPrice1, _scrip.ScripInfo.PreciPoints).ToString();
+                Price = isBuy == true ? UFT_Helper.GetPriceAsDouble(_scrip.AskPrice1, _scrip.ScripInfo.PreciPoints).ToString() : UFT_Helper.GetPriceAsDouble(_scrip.BidPrice1, _scrip.ScripInfo.PreciPoints).ToString();
                 DataValidator.PopulateMargin(isBuy, mBlockbasktWinRef!.gtb_Qty, mBlockbasktWinRef.gtb_Price, _scrip, mBlockbasktWinRef, true, false);
 
                 // PriceType2 and PriceType3 carry no limit price, so the quote just filled in is
@@ -1319,13 +1319,13 @@ namespace SyvaDex
 
             if (pcode == null)
             {
-                var temp_it = NorenStores.settingsStore.GetValue(UFTConstants.defaultExch_pcode, 0);
-                if (temp_it == 2 && NorenStores.userData.ahgq.Contains(Literal.CP))
+                var temp_it = NorenStores.settingsStore.GetValue(UFTConstants.DefaultPcodeKey, 0);
+                if (temp_it == 2 && NorenStores.userData.EnabledSegSet.Contains(Literal.CP))
                 {
                     selectedPcode = Literal.CP;
                     return;
                 }
-                else if (temp_it == 3 && NorenStores.userData.ahgq.Contains(Literal.PI))
+                else if (temp_it == 3 && NorenStores.userData.EnabledSegSet.Contains(Literal.PI))
                 {
                     selectedPcode = Literal.PM;
                     return;
@@ -1358,7 +1358,7 @@ namespace SyvaDex
             SelectedTransType = Literal.TransTypeBuy;
             Exchange = Exchanges.NSE;
             mBlockbasktWinRef!.uftmtfWatchList.ClearWatchListData();
-            UFT_Helper.UFTMsgOpertation.Invoke(150, () =>
+            UFT_Helper.RunOnStaThreadWhenReady.Invoke(150, () =>
             {
                 mBlockbasktWinRef!.cmchart_index.Focus();
             });
@@ -1393,7 +1393,7 @@ namespace SyvaDex
                 Price = Literal.BlankTxt;
             else if (mBlockbasktWinRef.gtb_Qty.IsEnabled)
             {
-                Price = isBuy ? UFT_Helper.GetValue(mScrip.AskPrice1, mScrip.ScripInfo.PreciPoints).ToString() : UFT_Helper.GetValue(mScrip.BidPrice1, mScrip.ScripInfo.PreciPoints).ToString();
+                Price = isBuy ? UFT_Helper.GetPriceAsDouble(mScrip.AskPrice1, mScrip.ScripInfo.PreciPoints).ToString() : UFT_Helper.GetPriceAsDouble(mScrip.BidPrice1, mScrip.ScripInfo.PreciPoints).ToString();
             }
 
             DataValidator.PopulateMargin(isBuy, mBlockbasktWinRef.gtb_Qty, mBlockbasktWinRef.gtb_Price, mScrip, mBlockbasktWinRef, true, true);
@@ -1527,7 +1527,7 @@ namespace SyvaDex
             }
 
             Qty = (long)InputQty;
-            Price = IsBuy == true ? UFT_Helper.GetValue(item.mwItem.AskPrice1, item.mwItem.ScripInfo.PreciPoints).ToString() : UFT_Helper.GetValue(item.mwItem.BidPrice1, item.mwItem.ScripInfo.PreciPoints).ToString();
+            Price = IsBuy == true ? UFT_Helper.GetPriceAsDouble(item.mwItem.AskPrice1, item.mwItem.ScripInfo.PreciPoints).ToString() : UFT_Helper.GetPriceAsDouble(item.mwItem.BidPrice1, item.mwItem.ScripInfo.PreciPoints).ToString();
             AccountId = item.AcctId;
             SelectedProduct = item.Product;
             mBlockbasktWinRef!.gtb_Price.Focus();
@@ -1548,7 +1548,7 @@ namespace SyvaDex
                 if (NorenStores.userData.MaxRecordsInAnyGrid > 0 &&
                         BasketsList.Count >= NorenStores.userData.MaxRecordsInAnyGrid)
                 {
-                    UFT_Helper.OpenMessageBoxWin(
+                    UFT_Helper.ShowMessageBox(
                             this.mBlockbasktWinRef!,
                             UFT_Lang.LangStr("Title.MessageBox"),
                             $"Max Orders Per Basket : {NorenStores.userData.MaxRecordsInAnyGrid}",
@@ -1558,7 +1558,7 @@ namespace SyvaDex
 
                 // Each set entry reads "account|multiplier". Each copy's quantity is the entered
                 // quantity times the multiplier. Example: 10 with "A1|3" gives 30.
-                foreach (string acList in NorenStores.userData.ahht[selectedCliSet])
+                foreach (string acList in NorenStores.userData.ClientGroups[selectedCliSet])
                 {
                     BasketItemData obj = new BasketItemData();
                     obj.Product = item.Product;
@@ -1582,7 +1582,7 @@ namespace SyvaDex
                     if (NorenStores.userData.MaxRecordsInAnyGrid > 0 &&
                             BasketsList.Count >= NorenStores.userData.MaxRecordsInAnyGrid)
                     {
-                        UFT_Helper.OpenMessageBoxWin(
+                        UFT_Helper.ShowMessageBox(
                                 this.mBlockbasktWinRef!,
                                 UFT_Lang.LangStr("Title.MessageBox"),
                                 $"Max Orders Per Basket : {NorenStores.userData.MaxRecordsInAnyGrid}",
@@ -1600,7 +1600,7 @@ namespace SyvaDex
             }
             catch (Exception )
             {
-                UFT_Helper.WriteToFile("Add To Basket - Failed !!!");
+                UFT_Helper.ShowLogMessage("Add To Basket - Failed !!!");
             }
         }
         /// <summary>
@@ -1614,7 +1614,7 @@ namespace SyvaDex
             if (NorenStores.userData.MaxRecordsInAnyGrid > 0 &&
                             BasketsList.Count >= NorenStores.userData.MaxRecordsInAnyGrid)
             {
-                UFT_Helper.OpenMessageBoxWin(
+                UFT_Helper.ShowMessageBox(
                     this.mBlockbasktWinRef!,
                     UFT_Lang.LangStr("Title.MessageBox"),
                     $"Max Orders Per Basket : {NorenStores.userData.MaxRecordsInAnyGrid}",
@@ -1645,7 +1645,7 @@ namespace SyvaDex
                 if (NorenStores.userData.MaxRecordsInAnyGrid > 0 &&
                             BasketsList.Count >= NorenStores.userData.MaxRecordsInAnyGrid)
                 {
-                    UFT_Helper.OpenMessageBoxWin(
+                    UFT_Helper.ShowMessageBox(
                         this.mBlockbasktWinRef!,
                         UFT_Lang.LangStr("Title.MessageBox"),
                         $"Max Orders Per Basket : {NorenStores.userData.MaxRecordsInAnyGrid}",
@@ -1725,7 +1725,7 @@ namespace SyvaDex
             clearOrderEntryFields(false);
             if (BasketsList.Count > 0)
             {
-                var result = UFT_Helper.OpenMessageBoxWin(mBlockbasktWinRef!, UFT_Lang.LangStr("Title.MessageBox"), UFT_Lang.LangStr("Basket.Clear.Msg"), MsgBoxButtons.YesNo, IconType.Question);
+                var result = UFT_Helper.ShowMessageBox(mBlockbasktWinRef!, UFT_Lang.LangStr("Title.MessageBox"), UFT_Lang.LangStr("Basket.Clear.Msg"), MsgBoxButtons.YesNo, IconType.Question);
                 if (result == 1)
                 {
                     ClearBasketList();
@@ -1744,7 +1744,7 @@ namespace SyvaDex
 
             if (BasketsList.Count == 0)
             {
-                UFT_Helper.OpenMessageBoxWin(mBlockbasktWinRef!, UFT_Lang.LangStr("Title.MessageBox"),
+                UFT_Helper.ShowMessageBox(mBlockbasktWinRef!, UFT_Lang.LangStr("Title.MessageBox"),
                     UFT_Lang.LangStr("Basket.NoItems"), icon: NorenConstants.IconType.Information);
                 return;
             }
@@ -1752,7 +1752,7 @@ namespace SyvaDex
             if (NorenStores.userData.MaxRecordsInAnyGrid > 0 &&
                             BasketsList.Count > NorenStores.userData.MaxRecordsInAnyGrid)
             {
-                UFT_Helper.OpenMessageBoxWin(
+                UFT_Helper.ShowMessageBox(
                         this.mBlockbasktWinRef!,
                         UFT_Lang.LangStr("Title.MessageBox"),
                         $"Max Orders Per Basket : {NorenStores.userData.MaxRecordsInAnyGrid}",
@@ -1796,7 +1796,7 @@ namespace SyvaDex
 
             if (hasError)
             {
-                var result = UFT_Helper.OpenMessageBoxWin(null, UFT_Lang.LangStr("Title.MessageBox"), UFT_Lang.LangStr("Basket.Error.Confirm"), MilaBex.NorenConstants.MsgBoxButtons.YesNo, MilaBex.NorenConstants.IconType.Question);
+                var result = UFT_Helper.ShowMessageBox(null, UFT_Lang.LangStr("Title.MessageBox"), UFT_Lang.LangStr("Basket.Error.Confirm"), MilaBex.NorenConstants.MsgBoxButtons.YesNo, MilaBex.NorenConstants.IconType.Question);
                 if (result != 1)
                     return;
             }
@@ -1911,7 +1911,7 @@ namespace SyvaDex
             // empty placement.
             if (QS == 0 && !hasError)
             {
-                UFT_Helper.OpenMessageBoxWin(mBlockbasktWinRef!, UFT_Lang.LangStr("Title.MessageBox"), UFT_Lang.LangStr("Basket.Null.Message"), icon: NorenConstants.IconType.Information);
+                UFT_Helper.ShowMessageBox(mBlockbasktWinRef!, UFT_Lang.LangStr("Title.MessageBox"), UFT_Lang.LangStr("Basket.Null.Message"), icon: NorenConstants.IconType.Information);
                 return;
             }
             // This starts the pacing timer only; the first queued order goes out on the first
@@ -1922,7 +1922,7 @@ namespace SyvaDex
             }
 
             NotifyManager.AudioAlert(UFTConstants.OrdPlacedSound);
-            UFT_Helper.WriteToFile("Orders Placed !");
+            UFT_Helper.ShowLogMessage("Orders Placed !");
         }
 
 
@@ -1957,8 +1957,8 @@ namespace SyvaDex
             }
             catch (Exception ex)
             {
-                UFT_Helper.WriteToFile(ex);
-                UFT_Helper.WriteToFile("Basket Grid Err");
+                UFT_Helper.LogException(ex);
+                UFT_Helper.ShowLogMessage("Basket Grid Err");
                 mBlockbasktWinRef!.gscWatch.EndDataUpdate();
             }
             return BasketsList;
@@ -1986,7 +1986,7 @@ namespace SyvaDex
             {
                 // Only the row currently being edited asks for confirmation; all others are
                 // removed directly.
-                if (menuWinType != BasketWinType.Modify || ModifyItem != item || UFT_Helper.OpenMessageBoxWin(mBlockbasktWinRef!, UFT_Lang.LangStr("Title.MessageBox"), UFT_Lang.LangStr("Basket.Item.Delete"), MsgBoxButtons.YesNo, IconType.Question) == 1)
+                if (menuWinType != BasketWinType.Modify || ModifyItem != item || UFT_Helper.ShowMessageBox(mBlockbasktWinRef!, UFT_Lang.LangStr("Title.MessageBox"), UFT_Lang.LangStr("Basket.Item.Delete"), MsgBoxButtons.YesNo, IconType.Question) == 1)
                 {
                     BasketsList.Remove(item);
                 }
@@ -2058,7 +2058,7 @@ namespace SyvaDex
                     bool isBuy = UFT_Convertor.IsBuyTransaction(SelectedTransType, true);
                     if (mBlockbasktWinRef.gtb_Qty.IsEnabled)
                     {
-                        Price = isBuy ? UFT_Helper.GetValue(_scrip.AskPrice1, _scrip.ScripInfo.PreciPoints).ToString() : UFT_Helper.GetValue(_scrip.BidPrice1, _scrip.ScripInfo.PreciPoints).ToString();
+                        Price = isBuy ? UFT_Helper.GetPriceAsDouble(_scrip.AskPrice1, _scrip.ScripInfo.PreciPoints).ToString() : UFT_Helper.GetPriceAsDouble(_scrip.BidPrice1, _scrip.ScripInfo.PreciPoints).ToString();
                     }
                     DataValidator.PopulateMargin(isBuy, mBlockbasktWinRef.gtb_Qty, mBlockbasktWinRef.gtb_Price, _scrip, mBlockbasktWinRef, true, true);
                 }
@@ -2083,7 +2083,7 @@ namespace SyvaDex
             if (!ExchangePref.IsEqtInteropExch(mwitem.Exchange))
             {
                 mBlockbasktWinRef!.uftmtfWatchList.ClearWatchListData();
-                UFT_Helper.OpenMessageBoxWin(mBlockbasktWinRef, UFT_Lang.LangStr("Title.MessageBox"), UFT_Lang.LangStr("Basket.Exch.NotAllowed"), icon: NorenConstants.IconType.Information);
+                UFT_Helper.ShowMessageBox(mBlockbasktWinRef, UFT_Lang.LangStr("Title.MessageBox"), UFT_Lang.LangStr("Basket.Exch.NotAllowed"), icon: NorenConstants.IconType.Information);
                 return;
             }
 
@@ -2122,7 +2122,7 @@ namespace SyvaDex
             filename = string.Empty;
             if (BasketsList.Count == 0)
             {
-                UFT_Helper.OpenMessageBoxWin(mBlockbasktWinRef!, UFT_Lang.LangStr("Title.MessageBox"), UFT_Lang.LangStr("Basket.Export.NoItems"), icon: NorenConstants.IconType.Information);
+                UFT_Helper.ShowMessageBox(mBlockbasktWinRef!, UFT_Lang.LangStr("Title.MessageBox"), UFT_Lang.LangStr("Basket.Export.NoItems"), icon: NorenConstants.IconType.Information);
                 return;
             }
 
@@ -2218,11 +2218,11 @@ namespace SyvaDex
                 try
                 {
                     File.WriteAllText(fileName, content);
-                    UFT_Helper.OpenMessageBoxWin(mBlockbasktWinRef!, UFT_Lang.LangStr("Title.MessageBox"), UFT_Lang.LangStr("Basket.File.Created") + count.ToString());
+                    UFT_Helper.ShowMessageBox(mBlockbasktWinRef!, UFT_Lang.LangStr("Title.MessageBox"), UFT_Lang.LangStr("Basket.File.Created") + count.ToString());
                 }
                 catch (Exception)
                 {
-                    UFT_Helper.OpenMessageBoxWin(null, UFT_Lang.LangStr("Title.MessageBox"), UFT_Lang.LangStr("Basket.Export.Failed"), icon: NorenConstants.IconType.Information);
+                    UFT_Helper.ShowMessageBox(null, UFT_Lang.LangStr("Title.MessageBox"), UFT_Lang.LangStr("Basket.Export.Failed"), icon: NorenConstants.IconType.Information);
                 }
             }
         }
@@ -2289,7 +2289,7 @@ namespace SyvaDex
                         if (NorenStores.userData.MaxRecordsInAnyGrid > 0 &&
                             BasketsList.Count >= NorenStores.userData.MaxRecordsInAnyGrid)
                         {
-                            UFT_Helper.OpenMessageBoxWin(
+                            UFT_Helper.ShowMessageBox(
                                 this.mBlockbasktWinRef!,
                                 UFT_Lang.LangStr("Title.MessageBox"),
                                 $"Max Orders Per Basket : {NorenStores.userData.MaxRecordsInAnyGrid}",
@@ -2304,14 +2304,14 @@ namespace SyvaDex
                         }
                         catch (Exception)
                         {
-                            UFT_Helper.WriteToFile("Basket line import failed !!");
+                            UFT_Helper.ShowLogMessage("Basket line import failed !!");
                         }
                     }
                 }
             }
             catch (Exception)
             {
-                UFT_Helper.OpenMessageBoxWin(null, UFT_Lang.LangStr("Title.MessageBox"), UFT_Lang.LangStr("Basket.Import.Failed"), icon: NorenConstants.IconType.Information);
+                UFT_Helper.ShowMessageBox(null, UFT_Lang.LangStr("Title.MessageBox"), UFT_Lang.LangStr("Basket.Import.Failed"), icon: NorenConstants.IconType.Information);
             }
 
             countAfter = BasketsList.Count;
@@ -2329,7 +2329,7 @@ namespace SyvaDex
             sb.Append(UFT_Lang.LangStr("Basket.Import.Invalid") + (errAfter - errBefore).ToString());
             // The summary is shown only when at least one row was added.
             if (countAfter > countBefore)
-                UFT_Helper.OpenMessageBoxWin(mBlockbasktWinRef!, UFT_Lang.LangStr("Title.Information"), sb.ToString());
+                UFT_Helper.ShowMessageBox(mBlockbasktWinRef!, UFT_Lang.LangStr("Title.Information"), sb.ToString());
         }
 
         public void SelectAll(bool select)
@@ -2367,7 +2367,7 @@ namespace SyvaDex
                 {
                     if (!File.Exists(fileName))
                     {
-                        UFT_Helper.WriteToFile($"Failed to load the File = {fileName}");
+                        UFT_Helper.ShowLogMessage($"Failed to load the File = {fileName}");
                         return;
                     }
                     fileExtens = Path.GetDirectoryName(fileName);
@@ -2390,7 +2390,7 @@ namespace SyvaDex
                 .ToArray();
                 if (files == null || files.Length == 0)
                 {
-                    UFT_Helper.WriteToFile("File not Found !!");
+                    UFT_Helper.ShowLogMessage("File not Found !!");
                     return;
                 }
                 foreach (var item in files)
@@ -2412,7 +2412,7 @@ namespace SyvaDex
             }
             catch (Exception ex)
             {
-                UFT_Helper.WriteToFile(ex);
+                UFT_Helper.LogException(ex);
             }
         }
 
@@ -2447,7 +2447,7 @@ namespace SyvaDex
             }
             catch(Exception ex)
             {
-                UFT_Helper.WriteToFile(ex);
+                UFT_Helper.LogException(ex);
                 return false;
             }
             return true;

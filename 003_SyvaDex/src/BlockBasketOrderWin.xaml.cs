@@ -26,20 +26,20 @@ namespace SyvaDex
             new UTF_Helper.WindowResizer(this, MainGrid);
 
             /* Derive if the page has a View Model. init that first and bind it*/
-            if (NorenStores.BlockBasketViewModel == null)
-                NorenStores.BlockBasketViewModel = new BlockBasketOrderViewModel();
+            if (NorenStores.blockBasketOrderViewModel == null)
+                NorenStores.blockBasketOrderViewModel = new BlockBasketOrderViewModel();
                 
             // DataContext is set before PageLoad so bindings resolve against the shared view model
             // the page load configures.
-            DataContext = NorenStores.BlockBasketViewModel;
-            NorenStores.BlockBasketViewModel.PageLoad(this);
+            DataContext = NorenStores.blockBasketOrderViewModel;
+            NorenStores.blockBasketOrderViewModel.PageLoad(this);
             clientSearchBox.SetItemsSource(NorenStores.Cli_UserDetails);
-            clientSearchBox.OnTextChanged(NorenStores.BlockBasketViewModel.ShowCustomerOrderDetails);
+            clientSearchBox.OnTextChanged(NorenStores.blockBasketOrderViewModel.ShowCustomerOrderDetails);
 
             cboSymbol.SetItemsSource(NorenStores.Cli_ActDetails);
             // The symbol box and the view model share the CheckedAccounts collection, so ticking
             // in either shows in both.
-            cboSymbol.SetCheckedItems(NorenStores.BlockBasketViewModel.CheckedAccounts);
+            cboSymbol.SetCheckedItems(NorenStores.blockBasketOrderViewModel.CheckedAccounts);
             cboSymbol.ShowCheckBoxes(true, false, false, false, true, false, false, false, false, true, true);
 
             // Visible indexes are set after ShowCheckBoxes so the checkbox column stays first and
@@ -66,21 +66,21 @@ namespace SyvaDex
         public override void OnShowWindow(params object[] values)
         {
             base.OnShowWindow(values);
-            NorenStores.BlockBasketViewModel.InitBlockBasketView(true);
+            NorenStores.blockBasketOrderViewModel.InitBlockBasketView(true);
             if(UFTConfig.IsAccBlebdedToMgr == true)
             {
-                NorenStores.BlockBasketViewModel.PageLoad();
+                NorenStores.blockBasketOrderViewModel.PageLoad();
             }
             else if (values != null && values.Length > 0)
             {
-                NorenStores.BlockBasketViewModel.InitBlockBasketView(values[0]);
+                NorenStores.blockBasketOrderViewModel.InitBlockBasketView(values[0]);
             }
             cboSpecialOrders.SelectedIndex = -1;
 
             // Margin visibility is copied from the regular basket view model; BasketViewModel must
             // already exist here.
-            if (NorenStores.BlockBasketViewModel != null)
-                NorenStores.BlockBasketViewModel.IsBasketMarginVisible = NorenStores.BasketViewModel.IsBasketMarginVisible;
+            if (NorenStores.blockBasketOrderViewModel != null)
+                NorenStores.blockBasketOrderViewModel.IsBasketMarginVisible = NorenStores.userData.IsBasketMarginVisible;
         }
 
         private void cmbPriceType_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -93,13 +93,13 @@ namespace SyvaDex
             if (cmbPriceType.SelectedItem.ToString() == "MKT PROT")        
             {
                 txtPrice.IsEnabled = true;
-                NorenStores.BlockBasketViewModel.mktProtPerc = "";
+                NorenStores.blockBasketOrderViewModel.mktProtPerc = "";
             }
             else
-                NorenStores.BlockBasketViewModel.mktProtPerc = "";
+                NorenStores.blockBasketOrderViewModel.mktProtPerc = "";
 
-            NorenStores.BlockBasketViewModel.TriggerPrice = "";
-            NorenStores.BlockBasketViewModel.Price = "";
+            NorenStores.blockBasketOrderViewModel.TriggerPrice = "";
+            NorenStores.blockBasketOrderViewModel.Price = "";
         }
 
         private void GenericGrid_KeyDown(object sender, KeyEventArgs e)
@@ -107,14 +107,14 @@ namespace SyvaDex
             // F1 selects BUY and F2 selects SELL; Find returns null if TransTypes lacks that
             // entry.
             if (e.Key == Key.F1)
-                NorenStores.BlockBasketViewModel.SelectedTransType = NorenStores.BlockBasketViewModel.TransTypes.Find(x => x == "BUY");
+                NorenStores.blockBasketOrderViewModel.SelectedTransType = NorenStores.blockBasketOrderViewModel.TransTypes.Find(x => x == "BUY");
             if (e.Key == Key.F2)
-                NorenStores.BlockBasketViewModel.SelectedTransType = NorenStores.BlockBasketViewModel.TransTypes.Find(x => x == "SELL");
+                NorenStores.blockBasketOrderViewModel.SelectedTransType = NorenStores.blockBasketOrderViewModel.TransTypes.Find(x => x == "SELL");
         }
 
         private void MarkAccGrid_RowDoubleClick(object sender, RowDoubleClickEventArgs e)
         {
-            NorenStores.BlockBasketViewModel.ToggleCheckStateForBasketItem();
+            NorenStores.blockBasketOrderViewModel.ToggleCheckStateForBasketItem();
         }
 
         private void MarkAccGrid_PreviewMouseDown(object sender, MouseButtonEventArgs e)
@@ -127,8 +127,8 @@ namespace SyvaDex
                 // selected row's check state.
                 if (hitInfo.Column.ActualVisibleIndex == 0)
                 {
-                    if (NorenStores.BlockBasketViewModel.SelectedBsktItem != null)
-                        NorenStores.BlockBasketViewModel.SelectedBsktItem.CheckState = !NorenStores.BlockBasketViewModel.SelectedBsktItem.CheckState;
+                    if (NorenStores.blockBasketOrderViewModel.SelectedBsktItem != null)
+                        NorenStores.blockBasketOrderViewModel.SelectedBsktItem.CheckState = !NorenStores.blockBasketOrderViewModel.SelectedBsktItem.CheckState;
                 }
             }
 
@@ -158,7 +158,7 @@ namespace SyvaDex
 
         private void _OpenPlacedOrders(object sender, RoutedEventArgs e)
         {
-            NorenStores.BlockBasketViewModel?.OpenPlacedOrders();
+            NorenStores.blockBasketOrderViewModel?.OpenPlacedOrders();
         }
 
         public override bool BeforeInvokeWindow(params object[] values)
@@ -173,7 +173,7 @@ namespace SyvaDex
                 if (values[0] is UFT_Stores.MarketWatchItem mwi)
                     if (!ExchangePref.IsEqtInteropExch(mwi?.Exchange))
                     {
-                        UFT_Helper.ShowDialog(null, "I-TEAM Basket", $"Sorry, Only Equity Exchange Supported, \n Current Exchange: {mwi?.Exchange}", icon: IconType.Error);
+                        UFT_Helper.ShowMessageBox(null, "I-TEAM Basket", $"Sorry, Only Equity Exchange Supported, \n Current Exchange: {mwi?.Exchange}", icon: IconType.Error);
                         return false;
                     }
             }

@@ -125,7 +125,7 @@ namespace SyvaDex
             {
                 if (dCashToBlock > dAvailCash)
                 {
-                    UFT_Helper.ShowDialog(win, "Block Cash", "Cannot Block. Required Cash Value exceeds Available Cash.", icon: IconType.Error);
+                    UFT_Helper.ShowMessageBox(win, "Block Cash", "Cannot Block. Required Cash Value exceeds Available Cash.", icon: IconType.Error);
                     win.edBlocking.Focus();
                     return;
                 }
@@ -134,7 +134,7 @@ namespace SyvaDex
             // hard upper limit.
             if (dCashToBlock <= 0 || dCashToBlock > 999999999999.9999)
             {
-                UFT_Helper.ShowDialog(win, "Block Cash", "Cash Value supported range: 0 to 99999999999.", icon: IconType.Error);
+                UFT_Helper.ShowMessageBox(win, "Block Cash", "Cash Value supported range: 0 to 99999999999.", icon: IconType.Error);
                 win.edBlocking.Focus();
                 return;
             }
@@ -189,12 +189,12 @@ namespace SyvaDex
 
                         if (returnData.ReqStatus == "Successful")
                         {
-                            UFT_Helper.ShowDialog(win, "", $"{sMsg} Success!!", icon: IconType.Info);
+                            UFT_Helper.ShowMessageBox(win, "", $"{sMsg} Success!!", icon: IconType.Info);
                             RefreshAvailableCash();
                         }
                         else
                         {
-                            UFT_Helper.ShowDialog(win, "Request Failed", $"{sMsg} Failed", icon: IconType.Error);
+                            UFT_Helper.ShowMessageBox(win, "Request Failed", $"{sMsg} Failed", icon: IconType.Error);
                             UFT_Helper.WriteLogMessage(returnData.RejReason, "Response", LogMsgType.Critical);
                         }
                     }

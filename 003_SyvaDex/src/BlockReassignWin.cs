@@ -93,7 +93,7 @@ namespace SyvaDex
         /// </summary>
         public ObservableCollection<string> EnabledUser
         {
-            get => NorenStores.userData.ajdd();
+            get => NorenStores.userData.get_LoginUserList();
             set 
             {
                 if (object.Equals(EnabledUser, value))
@@ -334,7 +334,7 @@ namespace SyvaDex
 
             if (string.IsNullOrEmpty(SelectedUser))
             {
-                UFT_Helper.MessageBox(reassignWindow, x.cor(-184317225), x.cor(-184415807));
+                UFT_Helper.ShowMessageBox(reassignWindow, x.cor(-184317225), x.cor(-184415807));
                 return;
             }
 
@@ -408,11 +408,11 @@ namespace SyvaDex
             // close once the list is empty. If lines stay unchecked, the window stays open.
             if (isModified)
             {
-                UFT_Helper.MessageBox(reassignWindow, x.cor(-184319985), x.cor(-184546273));
+                UFT_Helper.ShowMessageBox(reassignWindow, x.cor(-184319985), x.cor(-184546273));
             }
             else if (!string.IsNullOrEmpty(emsg))
             {
-                UFT_Helper.MessageBox(reassignWindow, x.cor(-184319985), emsg);
+                UFT_Helper.ShowMessageBox(reassignWindow, x.cor(-184319985), emsg);
             }
             else if (ReassignBasketLineList.Count == 0)
             {
@@ -435,7 +435,7 @@ namespace SyvaDex
 
             if (string.IsNullOrEmpty(SelectedUser))
             {
-                UFT_Helper.MessageBox(reassignWindow, x.cor(-184317225), x.cor(-184415807));
+                UFT_Helper.ShowMessageBox(reassignWindow, x.cor(-184317225), x.cor(-184415807));
                 return;
             }
 
@@ -498,11 +498,11 @@ namespace SyvaDex
 
             if (isModified)
             {
-                UFT_Helper.MessageBox(reassignWindow, x.cor(-184319985), x.cor(-184545817));
+                UFT_Helper.ShowMessageBox(reassignWindow, x.cor(-184319985), x.cor(-184545817));
             }
             else if (!string.IsNullOrEmpty(emsg))
             {
-                UFT_Helper.MessageBox(reassignWindow, x.cor(-184319985), emsg);
+                UFT_Helper.ShowMessageBox(reassignWindow, x.cor(-184319985), emsg);
             }
             else if (ReassignBasketLineList.Count == 0)
             {
@@ -521,7 +521,7 @@ namespace SyvaDex
 
             if (string.IsNullOrEmpty(SelectedUser))
             {
-                UFT_Helper.MessageBox(reassignWindow, x.cor(-184317225), x.cor(-184415807));
+                UFT_Helper.ShowMessageBox(reassignWindow, x.cor(-184317225), x.cor(-184415807));
                 return;
             }
 
@@ -600,7 +600,7 @@ namespace SyvaDex
 
             if (!string.IsNullOrEmpty(emsg))
             {
-                UFT_Helper.MessageBox(reassignWindow, x.cor(-184319985), emsg);
+                UFT_Helper.ShowMessageBox(reassignWindow, x.cor(-184319985), emsg);
             }
             else
             {
@@ -701,7 +701,7 @@ namespace SyvaDex
 
             // Clears leftovers from a previous run before the new set of requests is built.
             reconcilesSubStatus.Clear();
-            if (UFT_Helper.acmb(x.cor(-184478126)) || UFT_Helper.acmb(x.cor(-184478086)))
+            if (UFT_Helper.IsRoleEnabled(x.cor(-184478126)) || UFT_Helper.IsRoleEnabled(x.cor(-184478086)))
             {
                 ulong orderid = 0;
                 // With isRetainOrderId set, recovery resumes from the last known order id.
@@ -711,21 +711,21 @@ namespace SyvaDex
 
                 // The request number is incremented when the action runs, not when it is
                 // registered.
-                reconcilesSubStatus.Add(x.cor(-184455432)  , () => ReqBroker.Send_Order_RecoveryReq(NorenStores.NorenUFT_Handler.rmi,
-                OrdersStore.aftj = OrdersStore.aftj + 1,NorenStores.NorenUFT_Handler.rlw.SetReqNumber,orderid));
+                reconcilesSubStatus.Add(x.cor(-184455432)  , () => ReqBroker.Send_Order_RecoveryReq(NorenStores.NorenUFT_Handler.OnOrdGetAllUserOrders,
+                OrdersStore.aftj = OrdersStore.aftj + 1,NorenStores.NorenUFT_Handler.safOrdBatchProcessor.SetReqNumber,orderid));
             }
             
-            if (UFT_Helper.acmb(x.cor(-184478098)))
+            if (UFT_Helper.IsRoleEnabled(x.cor(-184478098)))
             {
                 ulong tradeid = 0;
                 if (isRetainOrderId)
                     tradeid = FillBookItem.adzs;
 
-                reconcilesSubStatus.Add(x.cor(-184455537), () => ReqBroker.Send_Trade_RecoveryReq(NorenStores.NorenUFT_Handler.rmj,
-                TradesStore.agkq = TradesStore.agkq + 1,NorenStores.NorenUFT_Handler.rly.SetReqNumber,tradeid));
+                reconcilesSubStatus.Add(x.cor(-184455537), () => ReqBroker.Send_Trade_RecoveryReq(NorenStores.NorenUFT_Handler.OnOrdGetAllUserTrades,
+                TradesStore.agkq = TradesStore.agkq + 1,NorenStores.NorenUFT_Handler.safTrdBatchProcessor.SetReqNumber,tradeid));
             }
             
-            if (UFT_Helper.acmb(x.cor(-184455534)))
+            if (UFT_Helper.IsRoleEnabled(x.cor(-184455534)))
                 reconcilesSubStatus.Add(x.cor(-184455517), () => ReqBroker.Send_OFSOrder_RecoveryReq());
 
             // Live refresh and the main-status actions run before the first sub-request starts.
@@ -746,13 +746,13 @@ namespace SyvaDex
         void LiveOrders()
         {
             bool LiveConnection = false;
-            if (UFT_Helper.acmb(x.cor(-184413480)))
+            if (UFT_Helper.IsRoleEnabled(x.cor(-184413480)))
             {
                 LiveConnection = true;
                 NorenStores.bluStore.adhp();
                 NorenStores.bluStore.adhn();
             }
-            if (UFT_Helper.acmb(x.cor(-184458093)))
+            if (UFT_Helper.IsRoleEnabled(x.cor(-184458093)))
             {
                 NorenStores.bluStore.adhq();
                 if (!LiveConnection)
@@ -808,7 +808,7 @@ namespace SyvaDex
             {
                 NorenStores.SetAppStatus(MilaBex.NorenConstants.AppStatus.Finished);
 
-                NotifyManager.sdg(x.cor(-184545892), false);
+                NotifyManager.NotifyLog(x.cor(-184545892), false);
 
                 UFT_Helper.ShowLogMessage(x.cor(-184545892), string.Empty);
                 isRetainOrderId = false;

@@ -9,8 +9,6 @@ using System.Collections.ObjectModel;
 using System.Windows;
 using static MilaBex.NorenConstants;
 using static MilaBex.UFT_Convertor;
-using SyreVex.Utility;
-using static MilaBex.NorenSettings;
 
 
 namespace SyvaDex
@@ -39,7 +37,7 @@ namespace SyvaDex
         /// <summary>
         /// The current items list of <see cref="AggrFillsInfoList"/>.
         /// </summary>
-        public ObservableCollection<AggFillsInfoItem> AggrFillsInfoList => NorenStores.BluStore.GetAggrFillsInfoList();
+        public ObservableCollection<AggFillsInfoItem> AggrFillsInfoList => NorenStores.bluStore.GetAggrFillsInfoList();
 
         private ObservableCollection<AggFillsInfoItem> _selectedItems;
         public ObservableCollection<AggFillsInfoItem> SelectedItems
@@ -201,7 +199,7 @@ namespace SyvaDex
             fi = new ObservableCollection<AggFillsInfoItem>();
             if (SelectedItems == null || SelectedItems.Count == 0)
             {
-                UFT_Helper.LogMessageEx(null, I1I1lIllIIIi.string_28, I1I1lIllIIIi.string_29, IconType.Error);
+                UFT_Helper.ShowMessageBox(null, I1I1lIllIIIi.string_28, I1I1lIllIIIi.string_29, IconType.Error);
                 return;
             }
             // The first selected row decides the account. Example: rows for accounts A, B, A give
@@ -215,7 +213,7 @@ namespace SyvaDex
                     // it keep CheckState set to true.
                     if (item.TrdBustInd == ProSDKEnums.GetDescription(ACT.SPAN))
                     {
-                        UFT_Helper.LogMessageEx($"BluOrderId {item.BluOrdId} FillId {item.FillId} is already busted", string.Empty, LogMsgType.Info);
+                        UFT_Helper.ShowLogMessage($"BluOrderId {item.BluOrdId} FillId {item.FillId} is already busted", string.Empty, LogMsgType.Info);
                         return;
                     }
                     item.CheckState = true;
@@ -228,21 +226,21 @@ namespace SyvaDex
             {
                 if (SelectedItems.Count == 1)
                 {
-                    UFT_Helper.LogMessageEx(App.MainWindow, I1I1lIllIIIi.string_28, callingPgm, IconType.Error);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, I1I1lIllIIIi.string_28, callingPgm, IconType.Error);
                 }
                 else
                 {
-                    UFT_Helper.LogMessageEx(App.MainWindow, I1I1lIllIIIi.string_28, I1I1lIllIIIi.string_30, IconType.Error);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, I1I1lIllIIIi.string_28, I1I1lIllIIIi.string_30, IconType.Error);
                 }
                 return;
             }
             // The modify view model is created once and shared. PrepareOrders must run before
             // ShowWindow so the window opens with these fills.
-            if (NorenStores.AggrFillsAccModifyVM is null)
+            if (NorenStores.aggrFillsAccModifyViewModel is null)
             {
-                NorenStores.AggrFillsAccModifyVM = new AggrFillsAccModifyViewModel();
+                NorenStores.aggrFillsAccModifyViewModel = new AggrFillsAccModifyViewModel();
             }
-            NorenStores.AggrFillsAccModifyVM.PrepareOrders(fi, cAccId);
+            NorenStores.aggrFillsAccModifyViewModel.PrepareOrders(fi, cAccId);
             // The window gets only the focused row, not the whole selection.
             WindowManager.ShowWindow(string.Intern(SDG.bzh), [SelectedItem]);
         }
@@ -258,7 +256,7 @@ namespace SyvaDex
             fi = new ObservableCollection<AggFillsInfoItem>();
             if (SelectedItems == null || SelectedItems.Count == 0)
             {
-                UFT_Helper.LogMessageEx(null, I1I1lIllIIIi.string_28, I1I1lIllIIIi.string_29, IconType.Error);
+                UFT_Helper.ShowMessageBox(null, I1I1lIllIIIi.string_28, I1I1lIllIIIi.string_29, IconType.Error);
                 return;
             }
             var cAccId = SelectedItems[0].AcctId;
@@ -268,7 +266,7 @@ namespace SyvaDex
                 {
                     if (item.TrdBustInd == ProSDKEnums.GetDescription(ACT.SPAN))
                     {
-                        UFT_Helper.LogMessageEx($"BluOrderId {item.BluOrdId} FillId {item.FillId} is already busted", string.Empty, LogMsgType.Info);
+                        UFT_Helper.ShowLogMessage($"BluOrderId {item.BluOrdId} FillId {item.FillId} is already busted", string.Empty, LogMsgType.Info);
                         return;
                     }
                     item.CheckState = true;
@@ -279,19 +277,19 @@ namespace SyvaDex
             {
                 if (SelectedItems.Count == 1)
                 {
-                    UFT_Helper.LogMessageEx(App.MainWindow, I1I1lIllIIIi.string_28, callingPgm, IconType.Error);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, I1I1lIllIIIi.string_28, callingPgm, IconType.Error);
                 }
                 else
                 {
-                    UFT_Helper.LogMessageEx(App.MainWindow, I1I1lIllIIIi.string_28, I1I1lIllIIIi.string_30, IconType.Error);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, I1I1lIllIIIi.string_28, I1I1lIllIIIi.string_30, IconType.Error);
                 }
                 return;
             }
-            if (NorenStores.AggrFillsAccModifyVM is null)
+            if (NorenStores.aggrFillsAccModifyViewModel is null)
             {
-                NorenStores.AggrFillsAccModifyVM = new AggrFillsAccModifyViewModel();
+                NorenStores.aggrFillsAccModifyViewModel = new AggrFillsAccModifyViewModel();
             }
-            NorenStores.AggrFillsAccModifyVM.PrepareOrders(fi, cAccId);
+            NorenStores.aggrFillsAccModifyViewModel.PrepareOrders(fi, cAccId);
             // The trailing true is the only difference from the modify call to the same window.
             WindowManager.ShowWindow(string.Intern(SDG.bzh), [SelectedItem, true]);
         }

@@ -18,11 +18,11 @@ namespace SyvaDex
             InitializeComponent();
             // Reuses the view model kept in NorenStores, so the current basket and the selection
             // carry over when the window is reopened.
-            if (NorenStores.BluAggrFillsVM == null)
+            if (NorenStores.bluAggrFillsViewModel == null)
             {
-                NorenStores.BluAggrFillsVM = new BluAggrFillsViewModel();
+                NorenStores.bluAggrFillsViewModel = new BluAggrFillsViewModel();
             }
-            viewModel = NorenStores.BluAggrFillsVM;
+            viewModel = NorenStores.bluAggrFillsViewModel;
             this.DataContext = viewModel;
             // Registers this window so the view model can drive its switch.
             viewModel.cmdAggrMod_ExcuteCommand(this);
@@ -46,7 +46,7 @@ namespace SyvaDex
             {
                 // Picks the first visible row after a 100 ms delay, not at once. It is skipped
                 // when the grid is empty.
-                UFT_Helper.InvokeTimer.Invoke(100, SelectFirstItem);
+                UFT_Helper.RunOnStaThreadWhenReady.Invoke(100, SelectFirstItem);
             }
         }
 

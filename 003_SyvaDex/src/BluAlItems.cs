@@ -1,8 +1,6 @@
 using FontAwesome.Sharp;
 using System;
 using static MilaBex.NorenConstants;
-using SyreVex.Utility;
-using static MilaBex.NorenSettings;
 
 namespace SyvaDex
 {

@@ -247,7 +247,7 @@ namespace SyvaDex
                 // whatever arrived, so an empty result still unblocks the button.
                 if (is_Complete)
                 {
-                    UFT_Helper.AddLog(Resource.SubscribeRequestOut + BluAlertList.Count.ToString(),
+                    UFT_Helper.ShowLogMessage(Resource.SubscribeRequestOut + BluAlertList.Count.ToString(),
                         Resource.BluAlert, LogMsgType.Information);
                     EnableRefreshButton = true;
                     RefresResonseCount = 0;
@@ -353,7 +353,7 @@ namespace SyvaDex
             {
                 // The no-selection notice goes through the three-argument MsgboxShow overload and
                 // does not proceed to deletion.
-                UFT_Helper.MsgboxShow(App.Current.MainWindow, Resource.SelectOneBaskAleastMsge,
+                UFT_Helper.ShowMessageBox(App.Current.MainWindow, Resource.SelectOneBaskAleastMsge,
                     Resource.Error_Txt, MilaBex.NorenConstants.IconType.Information);
                 return;
             }
@@ -366,7 +366,7 @@ namespace SyvaDex
             {
                 message = Resource.SureToDeleteOI_Question;
             }
-            MessageBoxResult response = UFT_Helper.MsgboxShow(App.Current.MainWindow, Resource.MsgBox_DeleteOI_Title, message,
+            MessageBoxResult response = UFT_Helper.ShowMessageBox(App.Current.MainWindow, Resource.MsgBox_DeleteOI_Title, message,
                  NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question);
 
             // Anything other than OK, including No or closing the box, cancels the delete.
@@ -402,7 +402,7 @@ namespace SyvaDex
                     {
                         message = message + Resource.ReplacedOIId + oldDataResp.OiId;
                     }
-                    UFT_Helper.AddLog(message, Resource.BluAlert, LogMsgType.Information);
+                    UFT_Helper.ShowLogMessage(message, Resource.BluAlert, LogMsgType.Information);
                 }
             });
         }

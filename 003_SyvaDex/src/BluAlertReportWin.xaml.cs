@@ -28,10 +28,10 @@ namespace SyvaDex
             InitializeComponent();
             // Reuses the shared view model if one exists, so reopening the window keeps its state;
             // InvokeBluAlert rebinds it to this window.
-            if (NorenStores.objBluAlertReportVM == null)
-                NorenStores.objBluAlertReportVM = new BluAlertReportVM();
-            NorenStores.objBluAlertReportVM.InvokeBluAlert(this);
-            ObjViewModel = NorenStores.objBluAlertReportVM;
+            if (NorenStores.bluAlertReportVM == null)
+                NorenStores.bluAlertReportVM = new BluAlertReportVM();
+            NorenStores.bluAlertReportVM.InvokeBluAlert(this);
+            ObjViewModel = NorenStores.bluAlertReportVM;
             DataContext = ObjViewModel;
             ObjViewModel.InvokeBluAlert(this);
         }
@@ -49,7 +49,7 @@ namespace SyvaDex
                 ObjViewModel.BluAlertList.Clear();
             ObjViewModel.EnableRefreshButton = true;            
             BluReqBroker.GetAllBluAlert(Resource.BluAlert_InWin, ObjViewModel.onBluAlertAllResp);
-            UFT_Helper.OnShowPriceLevelNotice.Invoke(100, () => this.ShowAlertReportWindow(param));
+            UFT_Helper.RunOnStaThreadWhenReady.Invoke(100, () => this.ShowAlertReportWindow(param));
         }
 
         /// <summary>

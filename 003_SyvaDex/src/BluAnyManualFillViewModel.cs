@@ -52,7 +52,7 @@ namespace SyvaDex
         private string _accountId;
         private ObservableCollection<string> _orderTypes;
         private string _selectedOrderType;
-        private Brush _OE_Color = UFTConstants.reColorBuy;
+        private Brush _OE_Color = UFTConstants.BuyColor;
         private bool _IsBuy;
         private string _transType;
         public BluBookItem _blubookItem;
@@ -189,12 +189,12 @@ namespace SyvaDex
             // Toggles one exchange on or off. The NSE and BSE flags are independent, and
             // executeManualfill decides which fills to send from their combination.
             IsNSE = !IsNSE;
-            OEWin.chkNSE.Focus();
+            OEWin.SourceCheck.Focus();
         }
         public void excuteCheckBSE()
         {
             IsBSE = !IsBSE;
-            OEWin.chkBSE.Focus();
+            OEWin.DestCheck.Focus();
         }
 
         public void excuteCheckNSEBSE()
@@ -203,7 +203,7 @@ namespace SyvaDex
             // typed in straight away.
             IsBSE = true;
             IsNSE = true;
-            OEWin.cmd_Qty_Nse.Focus();
+            OEWin.SourceQty.Focus();
         }
         /// <summary>
         /// Entry point for the fill button. IsFromLineBook picks the line path or the whole-basket
@@ -227,8 +227,8 @@ namespace SyvaDex
                         {
                             ManualFillNSE();
                             ManualFillBSE();
-                            OEWin.cmd_Price_Nse.Text = string.Empty;
-                            OEWin.cmd_Price_Bse.Text = string.Empty;
+                            OEWin.SourcePrice.Text = string.Empty;
+                            OEWin.DestPrice.Text = string.Empty;
                             // Price boxes are cleared before executeClose, so a stale price is not
                             // carried into the next fill when the window stays open.
                             executeClose();
@@ -241,7 +241,7 @@ namespace SyvaDex
                         if (executeValidateNSEOrdInputs())
                         {
                             ManualFillNSE();
-                            OEWin.cmd_Price_Nse.Text = string.Empty;
+                            OEWin.SourcePrice.Text = string.Empty;
                             executeClose();
 
                         }
@@ -251,7 +251,7 @@ namespace SyvaDex
                         if (executeValidateBSEOrdInputs())
                         {
                             ManualFillBSE();
-                            OEWin.cmd_Price_Bse.Text = string.Empty;
+                            OEWin.DestPrice.Text = string.Empty;
                             executeClose();
 
                         }
@@ -267,8 +267,8 @@ namespace SyvaDex
                         {
                             BasketManualFillNSE();
                             BasketManualFillBSE();
-                            OEWin.cmd_Price_Nse.Text = string.Empty;
-                            OEWin.cmd_Price_Bse.Text = string.Empty;
+                            OEWin.SourcePrice.Text = string.Empty;
+                            OEWin.DestPrice.Text = string.Empty;
                             executeClose();
                         }
                     }
@@ -278,7 +278,7 @@ namespace SyvaDex
                         if (ValidateCreateNSEBasket())
                         {
                             BasketManualFillNSE();
-                            OEWin.cmd_Price_Nse.Text = string.Empty;
+                            OEWin.SourcePrice.Text = string.Empty;
                             executeClose();
 
                         }
@@ -288,7 +288,7 @@ namespace SyvaDex
                         if (ValidateCreateBSEBasket())
                         {
                             BasketManualFillBSE();
-                            OEWin.cmd_Price_Bse.Text = string.Empty;
+                            OEWin.DestPrice.Text = string.Empty;
                             executeClose();
                         }
                     }
@@ -307,7 +307,7 @@ namespace SyvaDex
         {
 
             ScripData currentScrip = null;
-            MarketWatchItem scrip = OEWin.obj_ScripExInfoControl.SelectedScrip();
+            MarketWatchItem scrip = OEWin.ScripSearch.SelectedScrip();
             if (scrip != null)
             {
 
@@ -380,7 +380,7 @@ namespace SyvaDex
         public void ManualFillBSE()
         {
             ScripData currentScrip = null;
-            MarketWatchItem scrip = OEWin.obj_ScripExInfoControlBse.SelectedScrip();
+            MarketWatchItem scrip = OEWin.DestScripSearch.SelectedScrip();
             if (scrip != null)
             {
 
@@ -436,10 +436,10 @@ namespace SyvaDex
         {
 
             ScripData currentScrip = null;
-            currentScrip = OEWin.obj_ScripExInfoControl.SelectedScrip().ScripInfo;
+            currentScrip = OEWin.ScripSearch.SelectedScrip().ScripInfo;
             if (currentScrip != null)
             {
-                MarketWatchItem scrip = OEWin.obj_ScripExInfoControl.SelectedScrip();
+                MarketWatchItem scrip = OEWin.ScripSearch.SelectedScrip();
 
                 BasketOrderParams bktOrderParams = new BasketOrderParams();
                 DataValidator.ResetOrderPlusFillParams(bktOrderParams);
@@ -457,7 +457,7 @@ namespace SyvaDex
                 bktOrderParams.UserId = NorenStores.userData.LoggedInUser;
 
                 bktOrderParams.BasketOwnerUserId = SelectedUser.ToString();
-                bktOrderParams.OrdRemarks = OEWin.txtRemarks.Text;
+                bktOrderParams.OrdRemarks = OEWin.RemarksBox.Text;
 
                 // Client order ids are copied from the basket item, tying this fill to that basket
                 // order.
@@ -476,7 +476,7 @@ namespace SyvaDex
                 bktOrderParams.Segment = currentScrip?.Segment;
                 // The quantity is taken from the edit box in market-lot terms, not from the Qty
                 // string.
-                bktOrderParams.QtyToFill = OEWin.cmd_Qty_Nse.GetQtyInMarketLotSize();
+                bktOrderParams.QtyToFill = OEWin.SourceQty.GetQtyValue();
 
                 if (!string.IsNullOrEmpty(Price))
                 {
@@ -501,10 +501,10 @@ namespace SyvaDex
         {
 
             ScripData currentScrip = null;
-            currentScrip = OEWin.obj_ScripExInfoControlBse.SelectedScrip().ScripInfo;
+            currentScrip = OEWin.DestScripSearch.SelectedScrip().ScripInfo;
             if (currentScrip != null)
             {
-                MarketWatchItem scrip = OEWin.obj_ScripExInfoControlBse.SelectedScrip();
+                MarketWatchItem scrip = OEWin.DestScripSearch.SelectedScrip();
 
 
                 BasketOrderParams bktOrderParams = new BasketOrderParams();
@@ -523,7 +523,7 @@ namespace SyvaDex
                 bktOrderParams.UserId = NorenStores.userData.LoggedInUser;
 
                 bktOrderParams.BasketOwnerUserId = SelectedUser.ToString();
-                bktOrderParams.OrdRemarks = OEWin.txtRemarks.Text;
+                bktOrderParams.OrdRemarks = OEWin.RemarksBox.Text;
 
                 bktOrderParams.ClOrdId = ClOrdId;
                 bktOrderParams.OrgClOrdId = OrgClOrdId;
@@ -538,7 +538,7 @@ namespace SyvaDex
                 bktOrderParams.TradingSymbol = scrip.Trading_Symbol;
                 bktOrderParams.ExchSeg = ExchangeBse;
                 bktOrderParams.Segment = currentScrip?.Segment;
-                bktOrderParams.QtyToFill = OEWin.cmd_Qty_Bse.GetQtyInMarketLotSize();
+                bktOrderParams.QtyToFill = OEWin.DestQty.GetQtyValue();
 
                 if (!string.IsNullOrEmpty(PriceBse))
                 {
@@ -568,20 +568,20 @@ namespace SyvaDex
             // 30 is rejected. An AvailableQty of 0 turns this check off.
             if (AvailableQty != 0 && (UFT_Convertor.GetLongValue(Qty)) + (UFT_Convertor.GetLongValue(QtyBse)) > AvailableQty)
             {
-                UFT_Helper.ShowAlert(OEWin, "Warning", "The Accumulative qty needs to be less than or equal to " + AvailableQty, NorenConstants.IconType.Information);
+                UFT_Helper.ShowMessageBox(OEWin, "Warning", "The Accumulative qty needs to be less than or equal to " + AvailableQty, NorenConstants.IconType.Information);
                 return false;
             }
-            if (!OEWin.obj_ScripExInfoControl.ValidateScrip(OEWin, "Please Select Scrip."))
+            if (!OEWin.ScripSearch.ValidateScrip(OEWin, "Please Select Scrip."))
                 return false;
-            currentWatchItem = OEWin.obj_ScripExInfoControl.SelectedScrip();
+            currentWatchItem = OEWin.ScripSearch.SelectedScrip();
 
-            if (!DataValidator.ValidateQty(Qty.ToString(), currentWatchItem?.ScripInfo, OEWin.cmd_Qty_Nse, OEWin, "Please Select Quantity."))
+            if (!DataValidator.ValidateQty(Qty.ToString(), currentWatchItem?.ScripInfo, OEWin.SourceQty, OEWin, "Please Select Quantity."))
                 return false;
 
             if (SelectedOrderType == NorenConstants.ON_LIMITORDER && !DataValidator.ValidatePrice(Price, currentWatchItem.ScripInfo))
             {
-                OEWin.cmd_Price_Nse.Focus();
-                UFT_Helper.ShowAlert(OEWin, "Warning", "Please Enter Price.", NorenConstants.IconType.Information);
+                OEWin.SourcePrice.Focus();
+                UFT_Helper.ShowMessageBox(OEWin, "Warning", "Please Enter Price.", NorenConstants.IconType.Information);
                 return false;
             }
             // For lines priced by a fixed limit, a buy may not fill above the line price and a
@@ -591,16 +591,16 @@ namespace SyvaDex
             {
                 if (TransType == NorenConstants.ON_BUY && UFT_Convertor.GetDoubleValue(Price) > _lineBookItem.PriceTofill)
                 {
-                    OEWin.cmd_Price_Nse.Focus();
-                    OEWin.cmd_Price_Nse.Text = _lineBookItem.PriceTofill.ToString();
-                    UFT_Helper.ShowAlert(OEWin, "Warning", "The Price needs to be Less than or equal to " + _lineBookItem.PriceTofill, NorenConstants.IconType.Information);
+                    OEWin.SourcePrice.Focus();
+                    OEWin.SourcePrice.Text = _lineBookItem.PriceTofill.ToString();
+                    UFT_Helper.ShowMessageBox(OEWin, "Warning", "The Price needs to be Less than or equal to " + _lineBookItem.PriceTofill, NorenConstants.IconType.Information);
                     return false;
                 }
                 else if (TransType == NorenConstants.ON_SELL && UFT_Convertor.GetDoubleValue(Price) < _lineBookItem.PriceTofill)
                 {
-                    OEWin.cmd_Price_Nse.Focus();
-                    OEWin.cmd_Price_Nse.Text = _lineBookItem.PriceTofill.ToString();
-                    UFT_Helper.ShowAlert(OEWin, "Warning", "The Price needs to be more than or equal to " + _lineBookItem.PriceTofill, NorenConstants.IconType.Information);
+                    OEWin.SourcePrice.Focus();
+                    OEWin.SourcePrice.Text = _lineBookItem.PriceTofill.ToString();
+                    UFT_Helper.ShowMessageBox(OEWin, "Warning", "The Price needs to be more than or equal to " + _lineBookItem.PriceTofill, NorenConstants.IconType.Information);
                     return false;
                 }
             }
@@ -613,7 +613,7 @@ namespace SyvaDex
             }
             if (isPriceMandatory || SelectedOrderType == NorenConstants.ON_MktOrder)
             {
-                if (!DataValidator.ValidateTriggerPrice(OEWin.cmd_Price_Nse.Text, currentWatchItem, OEWin.cmd_Price_Nse, null, "Price"))
+                if (!DataValidator.ValidateTriggerPrice(OEWin.SourcePrice.Text, currentWatchItem, OEWin.SourcePrice, null, "Price"))
                     return false;
             }
             return true;
@@ -629,36 +629,36 @@ namespace SyvaDex
             MarketWatchItem currentWatchItem = null;
             if (AvailableQty != 0 && (UFT_Convertor.GetLongValue(Qty)) + (UFT_Convertor.GetLongValue(QtyBse)) > AvailableQty)
             {
-                UFT_Helper.ShowAlert(OEWin, "Warning", "The Accumulative qty needs to be less than or equal to " + AvailableQty, NorenConstants.IconType.Information);
+                UFT_Helper.ShowMessageBox(OEWin, "Warning", "The Accumulative qty needs to be less than or equal to " + AvailableQty, NorenConstants.IconType.Information);
                 return false;
             }
-            if (!OEWin.obj_ScripExInfoControlBse.ValidateScrip(OEWin, "Please Select Scrip."))
+            if (!OEWin.DestScripSearch.ValidateScrip(OEWin, "Please Select Scrip."))
                 return false;
-            currentWatchItem = OEWin.obj_ScripExInfoControlBse.SelectedScrip();
+            currentWatchItem = OEWin.DestScripSearch.SelectedScrip();
 
-            if (!DataValidator.ValidateQty(QtyBse.ToString(), currentWatchItem.ScripInfo, OEWin.cmd_Qty_Bse, OEWin, "Please Select Quantity."))
+            if (!DataValidator.ValidateQty(QtyBse.ToString(), currentWatchItem.ScripInfo, OEWin.DestQty, OEWin, "Please Select Quantity."))
                 return false;
 
             if (SelectedOrderType == NorenConstants.ON_LIMITORDER && !DataValidator.ValidatePrice(PriceBse, currentWatchItem.ScripInfo))
             {
-                OEWin.cmd_Price_Bse.Focus();
-                UFT_Helper.ShowAlert(OEWin, "Warning", "Please Enter Price.", NorenConstants.IconType.Information);
+                OEWin.DestPrice.Focus();
+                UFT_Helper.ShowMessageBox(OEWin, "Warning", "Please Enter Price.", NorenConstants.IconType.Information);
                 return false;
             }
             if ((_lineBookItem.PriceType != NorenConstants.ON_LTP) && (_lineBookItem.PriceType != NorenConstants.ON_LTPonOpposit) && (_lineBookItem.PriceType != NorenConstants.ON_PriceWatch))
             {
                 if (TransType == NorenConstants.ON_BUY && UFT_Convertor.GetDoubleValue(PriceBse) > _lineBookItem.PriceTofill)
                 {
-                    OEWin.cmd_Price_Bse.Focus();
-                    OEWin.cmd_Price_Bse.Text = _lineBookItem.PriceTofill.ToString();
-                    UFT_Helper.ShowAlert(OEWin, "Warning", "The Price needs to be Less than or equal to " + _lineBookItem.PriceTofill, NorenConstants.IconType.Information);
+                    OEWin.DestPrice.Focus();
+                    OEWin.DestPrice.Text = _lineBookItem.PriceTofill.ToString();
+                    UFT_Helper.ShowMessageBox(OEWin, "Warning", "The Price needs to be Less than or equal to " + _lineBookItem.PriceTofill, NorenConstants.IconType.Information);
                     return false;
                 }
                 else if (TransType == NorenConstants.ON_SELL && UFT_Convertor.GetDoubleValue(PriceBse) < _lineBookItem.PriceTofill)
                 {
-                    OEWin.cmd_Price_Bse.Focus();
-                    OEWin.cmd_Price_Bse.Text = _lineBookItem.PriceTofill.ToString();
-                    UFT_Helper.ShowAlert(OEWin, "Warning", "The Price needs to be more than or equal to " + _lineBookItem.PriceTofill, NorenConstants.IconType.Information);
+                    OEWin.DestPrice.Focus();
+                    OEWin.DestPrice.Text = _lineBookItem.PriceTofill.ToString();
+                    UFT_Helper.ShowMessageBox(OEWin, "Warning", "The Price needs to be more than or equal to " + _lineBookItem.PriceTofill, NorenConstants.IconType.Information);
                     return false;
                 }
             }
@@ -668,7 +668,7 @@ namespace SyvaDex
             }
             if (isPriceMandatory || SelectedOrderType == NorenConstants.ON_MktOrder)
             {
-                if (!DataValidator.ValidateTriggerPrice(OEWin.cmd_Price_Bse.Text, _lineBookItem.ScripInfo, OEWin.cmd_Price_Bse, null, "Price"))
+                if (!DataValidator.ValidateTriggerPrice(OEWin.DestPrice.Text, _lineBookItem.ScripInfo, OEWin.DestPrice, null, "Price"))
                     return false;
             }
             return true;
@@ -683,25 +683,25 @@ namespace SyvaDex
         {
             if (IsCli)
             {
-                if (!OEWin.txtaccountid.ValidateCodeBasedOnExchange(OEWin))
+                if (!OEWin.ClientSearchBox.ValidateCodeBasedOnExchange(OEWin))
                     return false;
             }
             if (IsPro)
             {
                 if (string.IsNullOrEmpty(Exch_Pcode))
                 {
-                    UFT_Helper.ShowAlert(OEWin, "Warning", "Please Enter Account Num.", NorenConstants.IconType.Information);
+                    UFT_Helper.ShowMessageBox(OEWin, "Warning", "Please Enter Account Num.", NorenConstants.IconType.Information);
                     return false;
                 }
             }
             if (string.IsNullOrEmpty(SelectedUser))
             {
-                UFT_Helper.ShowAlert(OEWin, "Warning", "Please Select User Name.", NorenConstants.IconType.Information);
+                UFT_Helper.ShowMessageBox(OEWin, "Warning", "Please Select User Name.", NorenConstants.IconType.Information);
                 return false;
             }
             if (string.IsNullOrEmpty(SelectedOrderType))
             {
-                UFT_Helper.ShowAlert(OEWin, "Warning", "Please Select Order Type.", NorenConstants.IconType.Information);
+                UFT_Helper.ShowMessageBox(OEWin, "Warning", "Please Select Order Type.", NorenConstants.IconType.Information);
                 return false;
             }
             return true;
@@ -715,42 +715,42 @@ namespace SyvaDex
         public bool ValidateCreateNSEBasket()
         {
             MarketWatchItem currentWatchItem = null;
-            if (!OEWin.obj_ScripExInfoControl.ValidateScrip(OEWin, "Please Select Scrip."))
+            if (!OEWin.ScripSearch.ValidateScrip(OEWin, "Please Select Scrip."))
                 return false;
             if (string.IsNullOrEmpty(ExchangeNse))
             {
                 OEWin.cmd_Drop1.Focus();
-                UFT_Helper.ShowAlert(OEWin, "Warning", "Please Select Exchange", NorenConstants.IconType.Information);
+                UFT_Helper.ShowMessageBox(OEWin, "Warning", "Please Select Exchange", NorenConstants.IconType.Information);
                 return false;
             }
-            currentWatchItem = OEWin.obj_ScripExInfoControl.SelectedScrip();
+            currentWatchItem = OEWin.ScripSearch.SelectedScrip();
             ScripData currentScrip = currentWatchItem?.ScripInfo;
             bool isPriceMandatory = false;
             if (SelectedOrderType != NorenConstants.ON_LTP && SelectedOrderType != NorenConstants.ON_LTPonOpposit && SelectedOrderType != NorenConstants.ON_MktOrder)
             {
                 isPriceMandatory = true;
             }
-            if (!DataValidator.ValidateQty(Qty.ToString(), currentScrip, OEWin.cmd_Qty_Nse, OEWin, "Qty"))
+            if (!DataValidator.ValidateQty(Qty.ToString(), currentScrip, OEWin.SourceQty, OEWin, "Qty"))
                 return false;
             // A limit order needs a price valid for the scrip before the trigger-price check runs.
             if (SelectedOrderType == NorenConstants.ON_LIMITORDER)
             {
                 if (!DataValidator.ValidatePrice(Price, currentScrip))
                 {
-                    OEWin.cmd_Price_Nse.Focus();
-                    UFT_Helper.ShowAlert(OEWin, "Warning", "Please Enter Price.", NorenConstants.IconType.Information);
+                    OEWin.SourcePrice.Focus();
+                    UFT_Helper.ShowMessageBox(OEWin, "Warning", "Please Enter Price.", NorenConstants.IconType.Information);
                     return false;
                 }
-                if ((SelectedOrderType == NorenConstants.ON_MktOrder || isPriceMandatory) && !DataValidator.ValidateTriggerPrice(OEWin.cmd_Price_Nse.Text, CurrentScrip, OEWin.cmd_Price_Nse, null, "Price"))
+                if ((SelectedOrderType == NorenConstants.ON_MktOrder || isPriceMandatory) && !DataValidator.ValidateTriggerPrice(OEWin.SourcePrice.Text, CurrentScrip, OEWin.SourcePrice, null, "Price"))
                     return false;
             }
             // For a market order, a price of exactly the zero constant is accepted without a
             // tick-size check. Any other value must fit the tick size.
-            if (SelectedOrderType == NorenConstants.ON_MktOrder && OEWin.cmd_Price_Nse.Text != NorenConstants.ON_0 && !DataValidator.ValidatePrice(OEWin.cmd_Price_Nse.Text, CurrentScrip.ScripInfo, "Price", true))
+            if (SelectedOrderType == NorenConstants.ON_MktOrder && OEWin.SourcePrice.Text != NorenConstants.ON_0 && !DataValidator.ValidatePrice(OEWin.SourcePrice.Text, CurrentScrip.ScripInfo, "Price", true))
             {
-                var errMsg = "Price ( " + OEWin.cmd_Price_Nse.Text + " ) is not as per tick size. Tick Size: " + CurrentScrip.ScripInfo.TickSize.ToString();
-                OEWin.cmd_Price_Nse.Focus();
-                UFT_Helper.ShowAlert(OEWin, "Warning", errMsg, NorenConstants.IconType.Information);
+                var errMsg = "Price ( " + OEWin.SourcePrice.Text + " ) is not as per tick size. Tick Size: " + CurrentScrip.ScripInfo.TickSize.ToString();
+                OEWin.SourcePrice.Focus();
+                UFT_Helper.ShowMessageBox(OEWin, "Warning", errMsg, NorenConstants.IconType.Information);
                 return false;
             }
             // Same buy-not-above, sell-not-below rule as the line path, measured against the
@@ -759,16 +759,16 @@ namespace SyvaDex
             {
                 if (TransType == NorenConstants.ON_BUY && double.Parse(Price) > _blubookItem.PriceTofill)
                 {
-                    OEWin.cmd_Price_Nse.Focus();
-                    UFT_Helper.ShowAlert(OEWin, "Warning", "The Price needs to be Less than or equal to " + _blubookItem.PriceTofill, NorenConstants.IconType.Information);
-                    OEWin.cmd_Price_Nse.Text = _blubookItem.PriceTofill.ToString();
+                    OEWin.SourcePrice.Focus();
+                    UFT_Helper.ShowMessageBox(OEWin, "Warning", "The Price needs to be Less than or equal to " + _blubookItem.PriceTofill, NorenConstants.IconType.Information);
+                    OEWin.SourcePrice.Text = _blubookItem.PriceTofill.ToString();
                     return false;
                 }
                 else if (TransType == NorenConstants.ON_SELL && double.Parse(Price) < _blubookItem.PriceTofill)
                 {
-                    OEWin.cmd_Price_Nse.Focus();
-                    UFT_Helper.ShowAlert(OEWin, "Warning", "The Price needs to be more than or equal to " + _blubookItem.PriceTofill, NorenConstants.IconType.Information);
-                    OEWin.cmd_Price_Nse.Text = _blubookItem.PriceTofill.ToString();
+                    OEWin.SourcePrice.Focus();
+                    UFT_Helper.ShowMessageBox(OEWin, "Warning", "The Price needs to be more than or equal to " + _blubookItem.PriceTofill, NorenConstants.IconType.Information);
+                    OEWin.SourcePrice.Text = _blubookItem.PriceTofill.ToString();
                     return false;
                 }
             }
@@ -784,65 +784,65 @@ namespace SyvaDex
         public bool ValidateCreateBSEBasket()
         {
             MarketWatchItem currentWatchItem = null;
-            if (!OEWin.obj_ScripExInfoControlBse.ValidateScrip(OEWin, "Please Select Scrip."))
+            if (!OEWin.DestScripSearch.ValidateScrip(OEWin, "Please Select Scrip."))
                 return false;
             if (string.IsNullOrEmpty(ExchangeBse))
             {
                 OEWin.cmd_Drop2.Focus();
-                UFT_Helper.ShowAlert(OEWin, "Warning", "Please Select Exchange", NorenConstants.IconType.Information);
+                UFT_Helper.ShowMessageBox(OEWin, "Warning", "Please Select Exchange", NorenConstants.IconType.Information);
                 return false;
             }
             if (string.IsNullOrEmpty(SelectedUser))
             {
-                UFT_Helper.ShowAlert(OEWin, "Warning", "Please Select User Name.", NorenConstants.IconType.Information);
+                UFT_Helper.ShowMessageBox(OEWin, "Warning", "Please Select User Name.", NorenConstants.IconType.Information);
                 return false;
             }
             if (string.IsNullOrEmpty(SelectedOrderType))
             {
-                UFT_Helper.ShowAlert(OEWin, "Warning", "Please Select Order Type.", NorenConstants.IconType.Information);
+                UFT_Helper.ShowMessageBox(OEWin, "Warning", "Please Select Order Type.", NorenConstants.IconType.Information);
                 return false;
             }
-            currentWatchItem = OEWin.obj_ScripExInfoControlBse.SelectedScrip();
+            currentWatchItem = OEWin.DestScripSearch.SelectedScrip();
             ScripData currentScrip = currentWatchItem?.ScripInfo;
             bool isPriceMandatory = false;
             if (SelectedOrderType != NorenConstants.ON_LTP && SelectedOrderType != NorenConstants.ON_LTPonOpposit && SelectedOrderType != NorenConstants.ON_MktOrder)
             {
                 isPriceMandatory = true;
             }
-            if (!DataValidator.ValidateQty(QtyBse.ToString(), currentScrip, OEWin.cmd_Qty_Bse, OEWin, "Qty"))
+            if (!DataValidator.ValidateQty(QtyBse.ToString(), currentScrip, OEWin.DestQty, OEWin, "Qty"))
                 return false;
             if (SelectedOrderType == NorenConstants.ON_LIMITORDER)
             {
                 if (!DataValidator.ValidatePrice(PriceBse, currentScrip))
                 {
-                    OEWin.cmd_Price_Bse.Focus();
-                    UFT_Helper.ShowAlert(OEWin, "Warning", "Please Enter Price.", NorenConstants.IconType.Information);
+                    OEWin.DestPrice.Focus();
+                    UFT_Helper.ShowMessageBox(OEWin, "Warning", "Please Enter Price.", NorenConstants.IconType.Information);
                     return false;
                 }
-                if ((SelectedOrderType == NorenConstants.ON_MktOrder || isPriceMandatory) && !DataValidator.ValidateTriggerPrice(OEWin.cmd_Price_Bse.Text, currentWatchItem, OEWin.cmd_Price_Bse, null, "Price"))
+                if ((SelectedOrderType == NorenConstants.ON_MktOrder || isPriceMandatory) && !DataValidator.ValidateTriggerPrice(OEWin.DestPrice.Text, currentWatchItem, OEWin.DestPrice, null, "Price"))
                     return false;
             }
-            if (SelectedOrderType == NorenConstants.ON_MktOrder && OEWin.cmd_Price_Bse.Text != NorenConstants.ON_0 && !DataValidator.ValidatePrice(OEWin.cmd_Price_Bse.Text, currentScrip, "Price", true))
+            if (SelectedOrderType == NorenConstants.ON_MktOrder && OEWin.DestPrice.Text != NorenConstants.ON_0 && !DataValidator.ValidatePrice(OEWin.DestPrice.Text, currentScrip, "Price", true))
             {
-                var errMsg = "Price ( " + OEWin.cmd_Price_Bse.Text + " ) is not as per tick size. Tick Size: " + CurrentScrip.ScripInfo.TickSize.ToString();
-                OEWin.cmd_Price_Bse.Focus();
-                UFT_Helper.ShowAlert(OEWin, "Warning", errMsg, NorenConstants.IconType.Information);
+                var errMsg = "Price ( " + OEWin.DestPrice.Text + " ) is not as per tick size. Tick Size: " + CurrentScrip.ScripInfo.TickSize.ToString();
+                OEWin.DestPrice.Focus();
+                UFT_Helper.ShowMessageBox(OEWin, "Warning", errMsg, NorenConstants.IconType.Information);
                 return false;
             }
             if (_blubookItem.PriceType != NorenConstants.ON_LTP && _blubookItem.PriceType != NorenConstants.ON_LTPonOpposit)
             {
                 if (TransType == NorenConstants.ON_BUY && double.Parse(PriceBse) > _blubookItem.PriceTofill)
                 {
-                    OEWin.cmd_Price_Bse.Focus();
-                    UFT_Helper.ShowAlert(OEWin, "Warning", "The Price needs to be Less than or equal to " + _blubookItem.PriceTofill, NorenConstants.IconType.Information);
-                    OEWin.cmd_Price_Bse.Text = _blubookItem.PriceTofill.ToString();
+                    OEWin.DestPrice.Focus();
+                    UFT_Helper.ShowMessageBox(OEWin, "Warning", "The Price needs to be Less than or equal to " + _blubookItem.PriceTofill, NorenConstants.IconType.Information);
+                    OEWin.DestPrice.Text = _blubookItem.PriceTofill.ToString();
                     return false;
                 }
                 else if (TransType == NorenConstants.ON_SELL && double.Parse(PriceBse) < _blubookItem.PriceTofill)
                 {
-                    OEWin.cmd_Price_Bse.Focus();
-                    UFT_Helper.ShowAlert(OEWin, "Warning", "The Price needs to be more than or equal to " + _blubookItem.PriceTofill, NorenConstants.IconType.Information);
-                    OEWin.cmd_Price_Bse.Text = _blubookItem.PriceTofill.ToString();
+                    OEWin.DestPrice.Focus();
+                    UFT_Helper.ShowMessageBox(OEWin, "Warning", "The Price needs to be more than or equal to " + _blubookItem.PriceTofill, NorenConstants.IconType.Information);
+                    OEWin.DestPrice.Text = _blubookItem.PriceTofill.ToString();
                     return false;
                 }
             }
@@ -868,8 +868,8 @@ namespace SyvaDex
             // only matters for change notifications in between.
             SelectedOrderType = objBluBookItem.PriceType;
             SelectedUser = objBluBookItem.BktOwnUserId;
-            OEWin.cmd_Qty_Nse.IsEnabled = true;
-            OEWin.cmd_Qty_Bse.IsEnabled = true;
+            OEWin.SourceQty.IsEnabled = true;
+            OEWin.DestQty.IsEnabled = true;
             AccountId = objBluBookItem.AccId;
             Price = NorenConstants.ON_0;
             Qty = NorenConstants.ON_0;
@@ -895,14 +895,14 @@ namespace SyvaDex
             if (objBluBookItem.CustFirm == NorenConstants.ON_Client)
             {
                 IsCli = true;
-                OEWin.txtaccountid.ValidateCodeBasedOnExchange(objBluBookItem.AccId);
+                OEWin.ClientSearchBox.ValidateCodeBasedOnExchange(objBluBookItem.AccId);
             }
             else
             {
                 IsPro = true;
                 Exch_Pcode = objBluBookItem.AccId;
             }
-            OEWin.cmd_Qty_Nse.Focus();
+            OEWin.SourceQty.Focus();
             return true;
         }
 
@@ -917,7 +917,7 @@ namespace SyvaDex
             switch (buyOrSell)
             {
                 case UFTConstants.WindowThemeType.Buy:
-                    OE_Color = UFTConstants.reColorBuy;
+                    OE_Color = UFTConstants.BuyColor;
                     IsBuy = true;
                     EnableCreateBasketBtn = true;
                     // TransType is null if the side is missing from the user's enabled trade
@@ -925,10 +925,10 @@ namespace SyvaDex
                     TransType = TransTypes.Find(x => x == NorenConstants.ON_BUY);
                     if (OEWin != null)
                     {
-                        OEWin.txtaccountid.ValidateCodeBasedOnExchange(string.Empty);
-                        OEWin.obj_ScripExInfoControl.CheckRMSFolderExists();
-                        OEWin.obj_ScripExInfoControl.CreateScripInfoRequest(ExchangeNse, Token);
-                        OEWin.obj_ScripExInfoControlBse.CreateScripInfoRequest(ExchangeBse, uniquetoken);
+                        OEWin.ClientSearchBox.ValidateCodeBasedOnExchange(string.Empty);
+                        OEWin.ScripSearch.CheckRMSFolderExists();
+                        OEWin.ScripSearch.CreateScripInfoRequest(ExchangeNse, Token);
+                        OEWin.DestScripSearch.CreateScripInfoRequest(ExchangeBse, uniquetoken);
                     }
                     if (IsFromLineBook)
                     {
@@ -940,16 +940,16 @@ namespace SyvaDex
                     }
                     break;
                 case UFTConstants.WindowThemeType.Sell:
-                    OE_Color = UFTConstants.reColorSell;
+                    OE_Color = UFTConstants.SellColor;
                     IsBuy = false;
                     EnableCreateBasketBtn = true;
                     TransType = TransTypes.Find(x => x == NorenConstants.ON_SELL);
                     if (OEWin != null)
                     {
-                        OEWin.txtaccountid.ValidateCodeBasedOnExchange(string.Empty);
-                        OEWin.obj_ScripExInfoControl.CheckRMSFolderExists();
-                        OEWin.obj_ScripExInfoControl.CreateScripInfoRequest(ExchangeNse, Token);
-                        OEWin.obj_ScripExInfoControlBse.CreateScripInfoRequest(ExchangeBse, uniquetoken);
+                        OEWin.ClientSearchBox.ValidateCodeBasedOnExchange(string.Empty);
+                        OEWin.ScripSearch.CheckRMSFolderExists();
+                        OEWin.ScripSearch.CreateScripInfoRequest(ExchangeNse, Token);
+                        OEWin.DestScripSearch.CreateScripInfoRequest(ExchangeBse, uniquetoken);
                     }
                     if (IsFromLineBook)
                     {
@@ -980,8 +980,8 @@ namespace SyvaDex
             SelectedOrderType = objLineBookItem.PriceType;
             Price = objLineBookItem.PriceTofill.ToString();
             SelectedUser = objLineBookItem.LineOwnUserId;
-            OEWin.cmd_Qty_Nse.IsEnabled = true;
-            OEWin.cmd_Qty_Bse.IsEnabled = true;
+            OEWin.SourceQty.IsEnabled = true;
+            OEWin.DestQty.IsEnabled = true;
             // What is left to fill caps the combined NSE and BSE quantity. Example: 100 to fill
             // with 40 filled gives 60.
             AvailableQty = BluQty = objLineBookItem.Qtytofill - objLineBookItem.TotFillQty;
@@ -1006,7 +1006,7 @@ namespace SyvaDex
             if (objLineBookItem.CustFirm == NorenConstants.ON_Client)
             {
                 IsCli = true;
-                OEWin.txtaccountid.ValidateCodeBasedOnExchange(objLineBookItem.AccId);
+                OEWin.ClientSearchBox.ValidateCodeBasedOnExchange(objLineBookItem.AccId);
             }
             else
             {
@@ -1014,7 +1014,7 @@ namespace SyvaDex
                 Exch_Pcode = objLineBookItem.AccId;
             }
             AccountId = objLineBookItem.AccId;
-            OEWin.cmd_Qty_Nse.Focus();
+            OEWin.SourceQty.Focus();
             return true;
         }
 
@@ -1027,14 +1027,14 @@ namespace SyvaDex
         {
             if (UFT_Helper.IsManualFillCloseFromWatch())
             {
-                OEWin.cmd_Price_Nse.Text = string.Empty;
-                OEWin.cmd_Price_Bse.Text = string.Empty;
+                OEWin.SourcePrice.Text = string.Empty;
+                OEWin.DestPrice.Text = string.Empty;
                 OEWin.Close();
             }
             else
             {
                 NorenStores.AccountInfo.ResetManualFillList();
-                UFT_Helper.TimerDelegate((150), () =>
+                UFT_Helper.RunOnStaThreadWhenReady((150), () =>
                 {
                     executerefresh();
                 });
@@ -1045,12 +1045,12 @@ namespace SyvaDex
         {
             // A user setting chooses whether the cursor lands on the NSE price or the NSE
             // quantity. When the setting is absent, it defaults to price.
-            UTF_EditBox focusBox = NorenStores.UserSettings.GetBoolSetting(UFTConstants.ManualFillFocusOnPrice, true) ? OEWin.cmd_Price_Nse : OEWin.cmd_Qty_Nse;
+            UTF_EditBox focusBox = NorenStores.settingsStore.GetValue(UFTConstants.FocusPriceFirstKey, true) ? OEWin.SourcePrice : OEWin.SourceQty;
             FocusManager.SetFocusedElement(OEWin, focusBox);
             Keyboard.Focus(focusBox);
 
-            OEWin.cmd_Price_Nse.Text = string.Empty;
-            OEWin.cmd_Price_Bse.Text = string.Empty;
+            OEWin.SourcePrice.Text = string.Empty;
+            OEWin.DestPrice.Text = string.Empty;
         }
 
         private void executeMinimize()
@@ -1079,7 +1079,7 @@ namespace SyvaDex
             IsBSE = false;
             // Takes the account from the account box. If that is empty, it falls back to the
             // store's account number, but only when client accounts exist.
-            AccountId = OEWin.txtaccountid.GetCode();
+            AccountId = OEWin.ClientSearchBox.GetCode();
             if (string.IsNullOrEmpty(AccountId) && NorenStores.AccountInfo != null && NorenStores.AccountInfo.GetClientAccounts().Count > 0)
             {
                 AccountId = NorenStores.AccountInfo.GetAccountNumber();
@@ -1161,7 +1161,7 @@ namespace SyvaDex
         /// </summary>
         public ObservableCollection<String> EnabledUser
         {
-            get { return NorenStores.userData.GetEnabledUsers(); }
+            get { return NorenStores.userData.get_UserList(); }
             set
             {
                 if (object.Equals(EnabledUser, value))
@@ -1507,8 +1507,8 @@ namespace SyvaDex
                 {
                     _exchangeNse = value;
                     OnPropertyChanged("ExchangeNse");
-                    OrderTypes = new ObservableCollection<string>(NorenStores.userData.GetEnabledOrderTypes(UFTConstants.VirtualExchangeMapping.UTF_Nse, _exchangeNse, string.Empty));
-                    OrderTypes = new ObservableCollection<string>(NorenStores.userData.GetEnabledOrderTypes(UFTConstants.VirtualExchangeMapping.UTF_Nse, ExchangeBse, string.Empty));
+                    OrderTypes = new ObservableCollection<string>(NorenStores.userData.GetEnabledOrderTypes(UFTConstants.OrderMode.Regular, _exchangeNse, string.Empty));
+                    OrderTypes = new ObservableCollection<string>(NorenStores.userData.GetEnabledOrderTypes(UFTConstants.OrderMode.Regular, ExchangeBse, string.Empty));
                     if (OrderTypes.Count > 0 && OrderTypes.Count > 0)
                     {
                         SelectedOrderType = OrderTypes[0];
@@ -1551,7 +1551,7 @@ namespace SyvaDex
                     OnPropertyChanged("ExchangeBse");
                     if (OrderTypes.Count == 0)
                     {
-                        OrderTypes = new ObservableCollection<string>(NorenStores.userData.GetEnabledOrderTypes(UFTConstants.VirtualExchangeMapping.UTF_Nse, _exchangeBse, string.Empty));
+                        OrderTypes = new ObservableCollection<string>(NorenStores.userData.GetEnabledOrderTypes(UFTConstants.OrderMode.Regular, _exchangeBse, string.Empty));
                     }
                     if (OrderTypes.Count > 0)
                     {

@@ -20,14 +20,14 @@ namespace SyvaDex
 
         /// <summary>
         /// Each new window replaces the shared view model in NorenStores, so later calls through
-        /// NorenStores.AnyManualFillViewModel reach the one bound to this window.
+        /// NorenStores.bluAnyManualFillViewModel reach the one bound to this window.
         /// </summary>
         public BluAnyManualFillWin()
         {
             this.InitializeComponent();
-            NorenStores.AnyManualFillViewModel = new BluAnyManualFillViewModel();
-            this.DataContext = NorenStores.AnyManualFillViewModel;
-            NorenStores.AnyManualFillViewModel.Init(this);
+            NorenStores.bluAnyManualFillViewModel = new BluAnyManualFillViewModel();
+            this.DataContext = NorenStores.bluAnyManualFillViewModel;
+            NorenStores.bluAnyManualFillViewModel.Init(this);
 
             this.ScripSearch.SetItemsSource(NorenStores.ScripCollection);
             this.ScripSearch.SetMaxSearchCount();
@@ -60,7 +60,7 @@ namespace SyvaDex
 
             // Defaults are reset before any source item is applied, so a bulk or line order only
             // overwrites fields on top of a clean form.
-            NorenStores.AnyManualFillViewModel.SetDefaultValue();
+            NorenStores.bluAnyManualFillViewModel.SetDefaultValue();
 
             // For Block Trade Win & Line Book
             if (UserControlObjs == null || (UserControlObjs != null && UserControlObjs.Length == 0))
@@ -73,13 +73,13 @@ namespace SyvaDex
             var ctx = UserControlObjs[0];
             if (ctx is BluBookItem bluitem)
             {
-                NorenStores.AnyManualFillViewModel.bluInit(bluitem);
+                NorenStores.bluAnyManualFillViewModel.bluInit(bluitem);
                 return;
             }
 
             if (ctx is LineBookItem lineitem)
             {
-                NorenStores.AnyManualFillViewModel.lineInit(lineitem);
+                NorenStores.bluAnyManualFillViewModel.lineInit(lineitem);
                 return;
             }
 

@@ -124,23 +124,23 @@ namespace SyvaDex
                     // Every changed row gets the same default client, and the PCode is looked up
                     // again for that row's own exchange.
                     item.AccountId = mwBluApplyClientTransTypeWin.ClientBox.GetDefaultClient();
-                    item.PCode = NorenStores.ClientStore.GetPcode(item.Exchange, item.AccountId);
+                    item.PCode = NorenStores.entityStore.GetPcode(item.Exchange, item.AccountId);
                 }
             }
             
             if (IsClientModification == true)
             {
-                UFT_Helper.MessageBox(UFTConstants.CUSTOMER_ERR_MSG); //customer, erroe msg box for client
+                UFT_Helper.ShowMessageBox(UFTConstants.CUSTOMER_ERR_MSG); //customer, erroe msg box for client
             }
 
             if (IsWarningMsgBx)
             {
-                UFT_Helper.MessageBox(mwBluApplyClientTransTypeWin, UFTConstants.cap_warning, "Please verify the MTM related fields");               
+                UFT_Helper.ShowMessageBox(mwBluApplyClientTransTypeWin, UFTConstants.cap_warning, "Please verify the MTM related fields");               
             }
 
             // The dialog closes after a single pass, so in the same-account mode only the first
             // account group is applied before Close is called.
-            NorenStores.BluUploadViewModel?.RefilterBlotter(); // for manual refresh
+            NorenStores.bluUploadViewModel?.RefilterBlotter(); // for manual refresh
             mwBluApplyClientTransTypeWin.Close();
             bluwin.BluGrid.Focus();
         }
@@ -174,7 +174,7 @@ namespace SyvaDex
             
             if (IsClientChecked == false && IsTranstypeChecked == false)
             {
-                UFT_Helper.MessageBox(mwBluApplyClientTransTypeWin, UFTConstants.cap_warning, "Please Select Atleast ClientType or TransType checkbox");
+                UFT_Helper.ShowMessageBox(mwBluApplyClientTransTypeWin, UFTConstants.cap_warning, "Please Select Atleast ClientType or TransType checkbox");
                 return;
             }
 
@@ -187,7 +187,7 @@ namespace SyvaDex
             if (IsTranstypeChecked == true && string.IsNullOrEmpty(SelectedTransType))
             {
                 mwBluApplyClientTransTypeWin.NewOrderType.Focus();
-                UFT_Helper.MessageBox(mwBluApplyClientTransTypeWin, UFTConstants.err_cap, "Please select  (MKT, LMT) order type");
+                UFT_Helper.ShowMessageBox(mwBluApplyClientTransTypeWin, UFTConstants.err_cap, "Please select  (MKT, LMT) order type");
                 return;
             }
 
@@ -303,7 +303,7 @@ namespace SyvaDex
                     // only the SL_LMT check reads it.
                     isBuy = item.TransType == NorConstants.MKT ? true : false;
                     //No validation for MKT  order.
-                    if (item.PriceType == UFTConstants.SL_LMT)
+                    if (item.PriceType == UFTConstants.OrderType.SL_LMT)
                     {
                         if (!DataValidator.ValidateSLMTOrder(isBuy, item.TriggerPrice.ToString(), item.PriceToFill.ToString(), item.mwScripInfo.ScripInfo, ref strErr))
                         {
@@ -322,17 +322,17 @@ namespace SyvaDex
                         continue;
                     }
                     item.AccountId = mwBluApplyClientTransTypeWin.ClientBox.GetDefaultClient();
-                    item.pCode = NorenStores.ClientStore.GetPcode(item.Exchange, item.AccountId);
+                    item.pCode = NorenStores.entityStore.GetPcode(item.Exchange, item.AccountId);
                     // CustFirm defaults to CUST and is changed only for MIS (to OWN) or CNC (to
                     // DRV); an empty or other PCode keeps CUST.
                     item.CustFirm = UFTConstants.CUST;
                     if (!string.IsNullOrEmpty(item.pCode))
                     {
-                        if (item.pCode == UFTConstants.MIS)
+                        if (item.pCode == UFTConstants.TMIS)
                         {
                             item.CustFirm = UFTConstants.OWN;
                         }
-                        else if (item.pCode == UFTConstants.CNC)
+                        else if (item.pCode == UFTConstants.TCNC)
                         {
                             item.CustFirm = UFTConstants.DRV;
                         }
@@ -342,14 +342,14 @@ namespace SyvaDex
 
             if (IsClientModification == true)
             {
-                UFT_Helper.MessageBox(UFTConstants.CUSTOMER_ERR_MSG); //customer
+                UFT_Helper.ShowMessageBox(UFTConstants.CUSTOMER_ERR_MSG); //customer
             }
 
             if (IsWarningMsgBx)
             {
-                UFT_Helper.MessageBox(mwBluApplyClientTransTypeWin, UFTConstants.cap_warning, "Please verify the MTM related fields");
+                UFT_Helper.ShowMessageBox(mwBluApplyClientTransTypeWin, UFTConstants.cap_warning, "Please verify the MTM related fields");
             }
-            NorenStores.BasketViewModel?.RefreshBasketWin(); // for manual refresh
+            NorenStores.userData?.RefreshBasketWin(); // for manual refresh
             mwBluApplyClientTransTypeWin.Close();
             basketwin.BasketGrid.Focus();
         }
@@ -374,7 +374,7 @@ namespace SyvaDex
 
             // The saved choice is read with appliesto_3 as the key; the value picks one of the
             // three radio buttons. A missing value leaves the previous flags untouched.
-            var type = NorenStores.SettingsStore.GetKeyValue(UFTConstants.SettingsSection, UFTConstants.appliesto_3);
+            var type = NorenStores.settingsStore.GetKeyValue(UFTConstants.SettingsSection, UFTConstants.appliesto_3);
             if (!string.IsNullOrEmpty(type))
             {
                 if (type == UFTConstants.appliesto_1)

@@ -84,7 +84,7 @@ namespace SyvaDex
 
             // Stored with appliesto_3 as the key and the chosen constant as the value, matching
             // the read in the view model's OnShowWindow.
-            NorenStores.SettingsStore.SetKeyValue(UFTConstants.SettingsSection, order, UFTConstants.appliesto_3);
+            NorenStores.settingsStore.SetKeyValue(UFTConstants.SettingsSection, order, UFTConstants.appliesto_3);
         }
     }
 }

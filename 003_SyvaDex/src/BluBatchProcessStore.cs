@@ -101,7 +101,7 @@ namespace SyvaDex
                 }
                 catch (Exception ex)
                 {
-                    UFT_Helper.SaveException(ex);
+                    UFT_Helper.LogException(ex);
                     // Without this reset, one exception would leave the flag set and no later call
                     // could ever start draining again.
                     Interlocked.Exchange(ref NorenHandlerData.qui, 0);   // ✅ clear the flag

@@ -34,12 +34,12 @@ namespace SyvaDex
 
             viewModel.SetView(this);
 
-            layoutFile = UFTConfig.ReadTag("BluBookLayout");
+            layoutFile = UFTConfig.GetConfigValue("BluBookLayout");
 
             // With no saved layout tag, the default layout file name is used.
             if (string.IsNullOrEmpty(layoutFile)) layoutFile = "BluBook-Default-Layout.xml";
 
-            string autoCloseOnEsc = UFTConfig.ReadTag("AutoCloseOnEsc")?.ToString().Trim();
+            string autoCloseOnEsc = UFTConfig.GetConfigValue("AutoCloseOnEsc")?.ToString().Trim();
 
             // Esc closes the window unless AutoCloseOnEsc is set to a true value; an empty or
             // missing tag keeps closing on Esc.

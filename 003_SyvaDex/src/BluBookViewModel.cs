@@ -225,7 +225,7 @@ namespace SyvaDex
 
             if (selectedRows == null || selectedRows.Count == 0)
             {
-                UFT_Helper.ShowWinMessage(App.MainWindow, "Select Row to cancel Basket!!", string.Empty, NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(App.MainWindow, "Select Row to cancel Basket!!", string.Empty, NorenConstants.IconType.Error);
 
                 return;
             }
@@ -248,9 +248,9 @@ namespace SyvaDex
                 // With one selected row the validator's own message is shown; with several, a
                 // generic message is shown.
                 if (selectedRows.Count == 1)
-                    UFT_Helper.ShowWinMessage(App.MainWindow, "Select Row to cancel Basket!!", message, NorenConstants.IconType.Error);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, "Select Row to cancel Basket!!", message, NorenConstants.IconType.Error);
                 else
-                    UFT_Helper.ShowWinMessage(App.MainWindow, "Select Row to cancel Basket!!", "All Rows are already canceled/filled!", NorenConstants.IconType.Error);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, "Select Row to cancel Basket!!", "All Rows are already canceled/filled!", NorenConstants.IconType.Error);
 
                 return;
             }
@@ -261,7 +261,7 @@ namespace SyvaDex
                 confirmText = "Are you sure to cancel selected Baskets?";
 
             // Nothing is sent unless the user answers Yes, which is a return value of 1.
-            if (UFT_Helper.ShowWinMessage(App.MainWindow, "Cancel Pendimg/Reserved Baskets", confirmText, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, true, string.Empty) != 1) return;
+            if (UFT_Helper.ShowMessageBox(App.MainWindow, "Cancel Pendimg/Reserved Baskets", confirmText, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, true, string.Empty) != 1) return;
 
             foreach (var BasketItem in cancelItems)
             {

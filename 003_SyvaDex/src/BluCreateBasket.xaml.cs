@@ -101,7 +101,7 @@ namespace SyvaDex
                     SBoxScrip.mld(NorenStores.userData.ajds("min_bbarir5aZZor5"));
                     if (hbs.LastSelectedExch == "NCDEX")
                     {
-                        scripItem = ScripsStore.xyu(hbs?.CurrentScrip?.Exchange, hbs?.CurrentScrip?.ScripInfo.TradingSymbol);
+                        scripItem = ScripsStore.GetByTradingSymbol(hbs?.CurrentScrip?.Exchange, hbs?.CurrentScrip?.ScripInfo.TradingSymbol);
                     }
                     else
                     {
@@ -188,8 +188,8 @@ namespace SyvaDex
             // Only MARKET PROTECTION sets it again, so leaving that order type turns it off.
             if (hbs.Exchange != "BSE")
             {
-                txt_OrdPrice.iI11I1l1IlIi = false;
-                TriggerPrice.iI11I1l1IlIi = false;
+                txt_OrdPrice.IsChoiceColumnVisible = false;
+                TriggerPrice.IsChoiceColumnVisible = false;
             }
 
             // On STIP2, NCDEX and MCX, choosing LIMIT or MARKET leaves the current hgs state
@@ -229,9 +229,9 @@ namespace SyvaDex
 
                 case "MARKET PROTECTION":
                     txt_OrdPrice.IsEnabled = true;
-                    txt_OrdPrice.iI11I1l1IlIi = true;
+                    txt_OrdPrice.IsChoiceColumnVisible = true;
                     hbs.hgs(true);
-                    TriggerPrice.iI11I1l1IlIi = true;
+                    TriggerPrice.IsChoiceColumnVisible = true;
                     cbPantype.Visibility = Visibility.Hidden;
                     break;
 
@@ -312,7 +312,7 @@ namespace SyvaDex
             if (h == null || (h != null && h.Length == 0))
             {
                 NorenStores.bluCreateBasketViewModel.hgv(isRevise: true);
-                activeScrip = UFT_Helper.aitw(IsActiveWin: false);
+                activeScrip = UFT_Helper.GetSelMwItem(false);
                 if (activeScrip != null)
                 {
                     if (activeScrip?.ScripInfo?.OptionType == UFTConstants.aggu)
@@ -427,7 +427,7 @@ namespace SyvaDex
                 }
                 else
                 {
-                    fallbackScrip = UFT_Helper.aitw(IsActiveWin: false);
+                    fallbackScrip = UFT_Helper.GetSelMwItem(IsActiveWin: false);
                     NorenStores.bluCreateBasketViewModel.hgv(isRevise: true);
                     if (fallbackScrip != null)
                     {

@@ -136,7 +136,7 @@ namespace SyvaDex
             // as a buy.
             if (parameters == null || (parameters != null && parameters.Length == 0))
             {
-                MarketWatchItem marketWatchItem = UFT_Helper.GetAnyGoodFromMW(false);
+                MarketWatchItem marketWatchItem = UFT_Helper.GetSelMwItem(false);
                 if (marketWatchItem != null)
                     NorenStores.bluCreateIOIViewModel.Init(marketWatchItem, true);
             }
@@ -179,7 +179,7 @@ namespace SyvaDex
                             NorenStores.bluCreateIOIViewModel.Init(isBuyWindow ? UFTConstants.xf.Buy : UFTConstants.xf.Sell);
                         break;
                     default:
-                        var defaultItem = UFT_Helper.GetAnyGoodFromMW(false);
+                        var defaultItem = UFT_Helper.GetSelMwItem(false);
                         if (defaultItem != null)
                             NorenStores.bluCreateIOIViewModel.Init(defaultItem, isBuyWindow);
                         else

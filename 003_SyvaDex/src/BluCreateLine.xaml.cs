@@ -63,7 +63,7 @@ namespace SyvaDex
             {
                 // In modify mode, a user whose role list holds the role keeps the limit price
                 // locked. Any other case enables it.
-                if (!NorenStores.bluCreateLineViewModel.IsModifyMode || !NorenStores.userData.ahgq.Contains("ROLE_PLACEHOLDER"))
+                if (!NorenStores.bluCreateLineViewModel.IsModifyMode || !NorenStores.userData.EnabledSegSet.Contains("ROLE_PLACEHOLDER"))
                     TxtPrice.IsEnabled = true;
             }
             else if (productType == UFT_Strings.ptypeMKT)

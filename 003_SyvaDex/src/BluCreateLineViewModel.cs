@@ -149,26 +149,26 @@ namespace SyvaDex
 
                     // If the logged-in user's own id is among the enabled users, it is chosen as
                     // line user on every exchange change.
-                    if (EnabledUser.Contains(NorenStores.UFT_Flags.GetOwnUserId(UFTConstants.OwnUserIdKey, NorenStores.GlobalStore.LoggedInUser)))
+                    if (EnabledUser.Contains(NorenStores.UFT_Flags.GetOwnUserId(UFTConstants.OwnUserIdKey, NorenStores.userData.LoggedInUser)))
                     {
-                        SelectedLineUser = NorenStores.UFT_Flags.GetOwnUserId(UFTConstants.OwnUserIdKey, NorenStores.GlobalStore.LoggedInUser);
+                        SelectedLineUser = NorenStores.UFT_Flags.GetOwnUserId(UFTConstants.OwnUserIdKey, NorenStores.userData.LoggedInUser);
                     }
 
                     OrderTypes.Clear();
 
-                    this.OrderTypesTemp = NorenStores.GlobalStore.GetOrderTypes(OrderTypeMode.NORMAL, _Exchange, string.Empty);
+                    this.OrderTypesTemp = NorenStores.userData.GetOrderTypes(OrderMode.Regular, _Exchange, string.Empty);
 
-                    if (OrderTypesTemp.Contains(OrderType.SL))
+                    if (OrderTypesTemp.Contains(OrderType.SL_LMT))
                     {
-                        OrderTypesTemp.Remove(OrderType.SL);
+                        OrderTypesTemp.Remove(OrderType.SL_LMT);
                     }
-                    if (OrderTypesTemp.Contains(OrderType.SLL))
+                    if (OrderTypesTemp.Contains(OrderType.SL_LMT))
                     {
-                        OrderTypesTemp.Remove(OrderType.SLL);
+                        OrderTypesTemp.Remove(OrderType.SL_LMT);
                     }
                     // SL_MKT is offered for every exchange except NFO. SL and SLL are never
                     // offered in this window.
-                    if (Exchange == CommonItemData.ExchangeSegment.NFO && OrderTypesTemp.Contains(OrderType.SL_MKT))
+                    if (Exchange == ExchangeSegment.NFO && OrderTypesTemp.Contains(OrderType.SL_MKT))
                     {
                         OrderTypesTemp.Remove(OrderType.SL_MKT);
                     }
@@ -179,9 +179,9 @@ namespace SyvaDex
                     }
                    
                     // NFO has no pro client list of its own, so it uses the NSE list.
-                    if (_Exchange == CommonItemData.ExchangeSegment.NFO)
+                    if (_Exchange == ExchangeSegment.NFO)
                     {
-                        ExchPcodeList = NorenStores.AccountStore.GetProfClientList(CommonItemData.ExchangeSegment.NSE);
+                        ExchPcodeList = NorenStores.AccountStore.GetProfClientList(ExchangeSegment.NSE);
                     }
                     else
                     {
@@ -322,7 +322,7 @@ namespace SyvaDex
                     // The label shows the quantity left after this entry. Example: AvailableQty
                     // 100 and Qty "40" show the unit text followed by "60". A non-numeric Qty
                     // leaves the label unchanged, because the catch swallows the error.
-                    QtyLabel = $"{NorenStores.SettingsStore.scripUnitText((CurrentScrip?.UnitText)) + (AvailableQty - UFT_Convertor.GetLongValue(_Qty)).ToString()}";
+                    QtyLabel = $"{NorenStores.settingsStore.scripUnitText((CurrentScrip?.UnitText)) + (AvailableQty - UFT_Convertor.GetLongValue(_Qty)).ToString()}";
                 }
                 catch { }
             }
@@ -427,7 +427,7 @@ namespace SyvaDex
         /// </summary>
         public ObservableCollection<string> EnabledUser
         {
-            get => NorenStores.GlobalStore.GetEnabledUser();
+            get => NorenStores.userData.GetEnabledUser();
             set
             {
                 if (Equals(EnabledUser, value)) return;
@@ -436,7 +436,7 @@ namespace SyvaDex
         }
         public List<string> TransTypes
         {
-            get => NorenStores.GlobalStore.GetTransTypeForCmb(string.Empty);
+            get => NorenStores.userData.GetTransTypeForCmb(string.Empty);
         }
         string _PlaceCreateLineBtn = "Place Line";
         public string PlaceCreateLineBtn
@@ -665,7 +665,7 @@ namespace SyvaDex
             }
         }
 
-        Brush _OE_Color = UFTConstants.OrderColor;
+        Brush _OE_Color = UFTConstants.BuyColor;
         public Brush OE_Color
         {
             get => _OE_Color;
@@ -846,7 +846,7 @@ namespace SyvaDex
             }
         }
 
-        public ObservableCollection<string> serviceTarget => NorenStores.SettingsStore.serviceTarget;
+        public ObservableCollection<string> serviceTarget => NorenStores.settingsStore.serviceTarget;
 
         string _selectedServie;
         public string selectedServie
@@ -885,9 +885,9 @@ namespace SyvaDex
 
             EnabledExch = new List<string>();
             EnabledExch.Add(ExchangeSegment.NFO);
-            EnabledExch.AddRange(NorenStores.GlobalStore.MySelectedSegments);
+            EnabledExch.AddRange(NorenStores.userData.MySelectedSegments);
 
-            OrderTypesTemp = NorenStores.GlobalStore.GetOrderTypes(OrderTypeMode.NORMAL, string.Empty, string.Empty);
+            OrderTypesTemp = NorenStores.userData.GetOrderTypes(OrderMode.Regular, string.Empty, string.Empty);
             selectedServie = "Direct";
 
             SelectedItems = new ObservableCollection<MultiLU_ItemData>();
@@ -958,7 +958,7 @@ namespace SyvaDex
 
             // For an SLM, SLL or MKT basket, the offered order types are cut down. A non-market
             // basket loses SL_MKT and MKT. A market basket loses SL_LMT and SLM.
-            if (Item.PriceType == OrderType.SLM || Item.PriceType == OrderType.SLL || Item.PriceType == OrderType.MKT)
+            if (Item.PriceType == OrderType.SL_MKT || Item.PriceType == OrderType.SL_LMT || Item.PriceType == OrderType.MKT)
             {
                 IsMktOrder = true;
                 if (CurrentBluBookItem.PriceType != OrderType.MKT)
@@ -980,9 +980,9 @@ namespace SyvaDex
                         OrderTypes.Remove(OrderType.SL_LMT);
                     }
 
-                    if (OrderTypes.Contains(OrderType.SLM))
+                    if (OrderTypes.Contains(OrderType.SL_MKT))
                     {
-                        OrderTypes.Remove(OrderType.SLM);
+                        OrderTypes.Remove(OrderType.SL_MKT);
                     }
 
                 }
@@ -992,7 +992,7 @@ namespace SyvaDex
                 IsMktOrder = false;
             }
 
-            IsBuy = Item.TransType == UFTConstants.TransType.BUY ? true : false;
+            IsBuy = Item.TransType == UFTConstants.TBUY ? true : false;
             HandlerCall(IsBuy ? OEObjType.BLU_LINEBUY : OEObjType.BLU_LINESELL);
 
             // Client accounts are shown in the client box, while pro accounts go to Exch_Pcode.
@@ -1023,7 +1023,7 @@ namespace SyvaDex
             AvailableQty = UnAllocatedQty;
 
             WindowTitle = $"{("BASKET ID : ") + Item.BasketOrdId}";
-            QtyLabel = $"{NorenStores.SettingsStore.scripUnitText((CurrentScrip?.UnitText)) + (AvailableQty - long.Parse(Qty)).ToString()}";
+            QtyLabel = $"{NorenStores.settingsStore.scripUnitText((CurrentScrip?.UnitText)) + (AvailableQty - long.Parse(Qty)).ToString()}";
             BasketsLineList.Clear();
             // The quantity box starts filled with the whole free quantity.
             OeForm.MR_tQty.Text = _qty.ToString();
@@ -1047,7 +1047,7 @@ namespace SyvaDex
             Exchange = string.Empty;
             Exchange = Item.Exchange;
             TradingSymbol = Item.TrdSym;
-            UserId = NorenStores.GlobalStore.LoggedInUser;
+            UserId = NorenStores.userData.LoggedInUser;
 
             if (!string.IsNullOrEmpty(_SL))
             {
@@ -1061,7 +1061,7 @@ namespace SyvaDex
             AccountId = Item.AccountId;
             TransType = Item.TransType;
 
-            if (Item.PriceType == OrderType.SLM || Item.PriceType == OrderType.SLL || Item.PriceType == OrderType.MKT)
+            if (Item.PriceType == OrderType.SL_MKT || Item.PriceType == OrderType.SL_LMT || Item.PriceType == OrderType.MKT)
             {
                 IsMktOrder = true;
                 if (Item.PriceType != OrderType.MKT)
@@ -1083,9 +1083,9 @@ namespace SyvaDex
                         OrderTypes.Remove(OrderType.SL_LMT);
                     }
 
-                    if (OrderTypes.Contains(OrderType.SLM))
+                    if (OrderTypes.Contains(OrderType.SL_MKT))
                     {
-                        OrderTypes.Remove(OrderType.SLM);
+                        OrderTypes.Remove(OrderType.SL_MKT);
                     }
 
                 }
@@ -1095,7 +1095,7 @@ namespace SyvaDex
                 IsMktOrder = false;
             }
 
-            IsBuy = Item.TransType == UFTConstants.TransType.BUY ? true : false;
+            IsBuy = Item.TransType == UFTConstants.TBUY ? true : false;
             HandlerCall(IsBuy ? OEObjType.BLU_LINEBUY : OEObjType.BLU_LINESELL);
 
             // Here anything that is not PRO is treated as a client. The book-item overload instead
@@ -1123,7 +1123,7 @@ namespace SyvaDex
 
 
             WindowTitle = $"{("BASKET ID : ") + Item.BasketOrdId}";
-            QtyLabel = $"{NorenStores.SettingsStore.scripUnitText((CurrentScrip?.UnitText)) + (AvailableQty - long.Parse(Qty)).ToString()}";
+            QtyLabel = $"{NorenStores.settingsStore.scripUnitText((CurrentScrip?.UnitText)) + (AvailableQty - long.Parse(Qty)).ToString()}";
             BasketsLineList.Clear();
             OeForm.MR_tQty.Text = _qty.ToString();
             OeForm.MR_tQty.Focus();
@@ -1142,7 +1142,7 @@ namespace SyvaDex
             currntLineItem = Item;
 
             IsMktOrder = false;
-            CurrentBluBookItem = NorenStores.SettingsStore.GetBluBookedItem(Item.BasketOrdId);
+            CurrentBluBookItem = NorenStores.settingsStore.GetBluBookedItem(Item.BasketOrdId);
 
             OnReLoginCallBack(Item.ScripInfo);
             Exchange = string.Empty;
@@ -1169,7 +1169,7 @@ namespace SyvaDex
             // unlocked only for SL_LMT.
             if (!flag)
             {
-                if (NorenStores.GlobalStore.Features.Contains(UFTConstants.UFT_Features.DisableModifyCutSL) || CurrentBluBookItem == null)
+                if (NorenStores.userData.EnabledSegSet.Contains(UFTConstants.UFT_Features.DisableModifyCutSL) || CurrentBluBookItem == null)
                 {
                     OeForm.MR_tQty.IsEnabled = false;
                     OeForm.MR_tLimitPrice.IsEnabled = false;
@@ -1190,7 +1190,7 @@ namespace SyvaDex
             {
                 IsMktOrder = false;
             }
-            else if (CurrentBluBookItem.PriceType == OrderType.SL_MKT || CurrentBluBookItem.PriceType == OrderType.SL_LMT || NorenStores.GlobalStore.Features.Contains(UFTConstants.UFT_Features.DisableModifyCutSL))
+            else if (CurrentBluBookItem.PriceType == OrderType.SL_MKT || CurrentBluBookItem.PriceType == OrderType.SL_LMT || NorenStores.userData.EnabledSegSet.Contains(UFTConstants.UFT_Features.DisableModifyCutSL))
             {
                 IsMktOrder = false;
             }
@@ -1216,9 +1216,9 @@ namespace SyvaDex
                         OrderTypes.Remove(OrderType.SL_LMT);
                     }
 
-                    if (OrderTypes.Contains(OrderType.SLM))
+                    if (OrderTypes.Contains(OrderType.SL_MKT))
                     {
-                        OrderTypes.Remove(OrderType.SLM);
+                        OrderTypes.Remove(OrderType.SL_MKT);
                     }
 
                 }
@@ -1256,12 +1256,12 @@ namespace SyvaDex
                 BluQty = CurrentBluBookItem.Qtytofill;
                 UnAllocatedQty = CurrentBluBookItem.UnAllocatedQty;
                 // This label reads the text box, not Qty, so it reflects what the user typed.
-                QtyLabel = $"{NorenStores.SettingsStore.scripUnitText((CurrentScrip?.UnitText)) + (AvailableQty - UFT_Convertor.GetLongValue(OeForm.MR_tQty.Text)).ToString()}";
+                QtyLabel = $"{NorenStores.settingsStore.scripUnitText((CurrentScrip?.UnitText)) + (AvailableQty - UFT_Convertor.GetLongValue(OeForm.MR_tQty.Text)).ToString()}";
 
             }
             else
             {
-                QtyLabel = $"{NorenStores.SettingsStore.scripUnitText((CurrentScrip?.UnitText)) + (AvailableQty).ToString()}";
+                QtyLabel = $"{NorenStores.settingsStore.scripUnitText((CurrentScrip?.UnitText)) + (AvailableQty).ToString()}";
             }
             WindowTitle = $"{("BASKET ID : ") + Item.BasketOrdId}";
 
@@ -1326,7 +1326,7 @@ namespace SyvaDex
             {
                 case OEObjType.BLU_LINEBUY:
                     {
-                        OE_Color = UFTConstants.OrderColor;
+                        OE_Color = UFTConstants.BuyColor;
                         PlaceCreateLineBtn = "Place Line";
                         IsBuy = true;
                         IsModifyMode = false;
@@ -1335,14 +1335,14 @@ namespace SyvaDex
                         IsUserEnabled = true;
                         if (OeForm is not null)
                         {
-                            if (Exchange == CommonItemData.ExchangeSegment.NFO)
+                            if (Exchange == ExchangeSegment.NFO)
                             {
                                 IsAnyMode = true;
                                 OeForm.MW_tSearch.EnableAny(true);
                                 OeForm.MW_tSearch.ClearScrips();
                                 // This branch dereferences CurrentBluBookItem.Segment, so new NFO
                                 // lines need a parent basket item.
-                                OeForm.MW_tSearch.SetExchangeIfAny(NorenStores.GlobalStore.GetExgOfSegment(CurrentBluBookItem.Segment));
+                                OeForm.MW_tSearch.SetExchangeIfAny(NorenStores.userData.GetExgOfSegment(CurrentBluBookItem.Segment));
                                 OeForm.MW_tSearch.SetScripInfoIfAny(CurrentBluBookItem?.ScripInfo, false);
                             }
                             else
@@ -1366,7 +1366,7 @@ namespace SyvaDex
                     break;
                 case OEObjType.BLU_LINESELL:
                     {
-                        OE_Color = UFTConstants.OrderSellColor;
+                        OE_Color = UFTConstants.SellColor;
                         PlaceCreateLineBtn = "Place Line";
                         IsBuy = false;
                         CheckMultiline = false;
@@ -1375,12 +1375,12 @@ namespace SyvaDex
                         IsUserEnabled = true;
                         if (OeForm is not null)
                         {
-                            if (Exchange == CommonItemData.ExchangeSegment.NFO)
+                            if (Exchange == ExchangeSegment.NFO)
                             {
                                 IsAnyMode = true;
                                 OeForm.MW_tSearch.EnableAny(true);
                                 OeForm.MW_tSearch.ClearScrips();
-                                OeForm.MW_tSearch.SetExchangeIfAny(NorenStores.GlobalStore.GetExgOfSegment(CurrentBluBookItem.Segment));
+                                OeForm.MW_tSearch.SetExchangeIfAny(NorenStores.userData.GetExgOfSegment(CurrentBluBookItem.Segment));
                                 OeForm.MW_tSearch.SetScripInfoIfAny(CurrentBluBookItem?.ScripInfo, false);
                             }
                             else
@@ -1403,7 +1403,7 @@ namespace SyvaDex
                 case OEObjType.LINEBUY:
                     {
 
-                        OE_Color = UFTConstants.OrderColor;
+                        OE_Color = UFTConstants.BuyColor;
                         PlaceCreateLineBtn = "Modify Line";
                         IsBuy = true;
                         IsModifyMode = true;
@@ -1414,14 +1414,14 @@ namespace SyvaDex
                             // Modify mode clears the client box first. The caller sets the account
                             // after this handler returns.
                             OeForm.MW_ucCCList.SetInputAddress(string.Empty, false, string.Empty);
-                            if (Exchange == CommonItemData.ExchangeSegment.NFO)
+                            if (Exchange == ExchangeSegment.NFO)
                             {
                                 IsAnyMode = true;
                                 OeForm.MW_tSearch.EnableAny(true);
                                 OeForm.MW_tSearch.ClearScrips();
                                 // The modify branches need currntLineItem to be set, since Segment
                                 // and LineOrdId are read from it.
-                                OeForm.MW_tSearch.SetExchangeIfAny(NorenStores.GlobalStore.GetExgOfSegment(currntLineItem.Segment));
+                                OeForm.MW_tSearch.SetExchangeIfAny(NorenStores.userData.GetExgOfSegment(currntLineItem.Segment));
                                 OeForm.MW_tSearch.SetScripInfoIfAny(currntLineItem?.ScripInfo, false);
 
                             }
@@ -1451,7 +1451,7 @@ namespace SyvaDex
                 case OEObjType.LINESELL:
                     {
 
-                        OE_Color = UFTConstants.OrderSellColor;
+                        OE_Color = UFTConstants.SellColor;
                         PlaceCreateLineBtn = "Modify Line";
                         IsBuy = false;
                         IsModifyMode = true;
@@ -1460,12 +1460,12 @@ namespace SyvaDex
                         if (OeForm is not null)
                         {
                             OeForm.MW_ucCCList.SetInputAddress(string.Empty, false, string.Empty);
-                            if (Exchange == CommonItemData.ExchangeSegment.NFO)
+                            if (Exchange == ExchangeSegment.NFO)
                             {
                                 IsAnyMode = true;
                                 OeForm.MW_tSearch.EnableAny(true);
                                 OeForm.MW_tSearch.ClearScrips();
-                                OeForm.MW_tSearch.SetExchangeIfAny(NorenStores.GlobalStore.GetExgOfSegment(currntLineItem?.Segment));
+                                OeForm.MW_tSearch.SetExchangeIfAny(NorenStores.userData.GetExgOfSegment(currntLineItem?.Segment));
                                 OeForm.MW_tSearch.SetScripInfoIfAny(currntLineItem?.ScripInfo, false);
 
                             }
@@ -1663,7 +1663,7 @@ namespace SyvaDex
             else
             {
                 NorenStores.AccountStore.GetLogInConn();
-                UFT_Helper.DelayAction(150, NorenFocus);
+                UFT_Helper.RunOnStaThreadWhenReady(150, NorenFocus);
             }
         }
 
@@ -1688,7 +1688,7 @@ namespace SyvaDex
             // The entry resets to quantity 1, price "0.0", BUY and the first order type.
             Qty = $"{"1"}";
             SoftLimitPrice = string.Empty;
-            TransType = TransTypes.Find(x => x == UFTConstants.TransType.BUY);
+            TransType = TransTypes.Find(x => x == UFTConstants.TBUY);
 
             if (OrderTypes.Count > 0)
             {
@@ -1701,14 +1701,14 @@ namespace SyvaDex
             // id is preferred, and the choice is cleared only if the user box has no selection.
             if (EnabledUser.Count == 0)
             {
-                EnabledUser.Add(NorenStores.GlobalStore.LoggedInUser);
-                SelectedLineUser = NorenStores.GlobalStore.LoggedInUser;
+                EnabledUser.Add(NorenStores.userData.LoggedInUser);
+                SelectedLineUser = NorenStores.userData.LoggedInUser;
             }
             else
             {
-                if (EnabledUser.Contains(NorenStores.UFT_Flags.GetOwnUserId(UFTConstants.OwnUserIdKey, NorenStores.GlobalStore.LoggedInUser)))
+                if (EnabledUser.Contains(NorenStores.UFT_Flags.GetOwnUserId(UFTConstants.OwnUserIdKey, NorenStores.userData.LoggedInUser)))
                 {
-                    SelectedLineUser = NorenStores.UFT_Flags.GetOwnUserId(UFTConstants.OwnUserIdKey, NorenStores.GlobalStore.LoggedInUser);
+                    SelectedLineUser = NorenStores.UFT_Flags.GetOwnUserId(UFTConstants.OwnUserIdKey, NorenStores.userData.LoggedInUser);
                 }
                 else if (OeForm.MW_cbUser.SelectedItem == null)
                 {
@@ -1741,7 +1741,7 @@ namespace SyvaDex
                 // The confirm box is shown only for the item currently loaded for editing. Any
                 // other selected item is removed without asking. Because the condition
                 // short-circuits, the prompt never appears for those.
-                if (_EditMode != ModifyObjType.EXISTITEM || ModifyItem != Item || UFT_Helper.UFTShowMessage(OeForm, $"{"Chek Layer"}", $"{"Are you sure to delete?"}", MilaBex.NorenConstants.MsgBoxButtons.YesNo, MilaBex.NorenConstants.IconType.Question, true, string.Empty) is 1)
+                if (_EditMode != ModifyObjType.EXISTITEM || ModifyItem != Item || UFT_Helper.ShowMessageBox(OeForm, $"{"Chek Layer"}", $"{"Are you sure to delete?"}", MilaBex.NorenConstants.MsgBoxButtons.YesNo, MilaBex.NorenConstants.IconType.Question, true, string.Empty) is 1)
                 {
                     BasketsLineList.Remove(Item);
                 }
@@ -1801,7 +1801,7 @@ namespace SyvaDex
                     // rejected.
                     if (allocQty + UFT_Convertor.GetLongValue(Qty) > _UnAllocatedQty)
                     {
-                        UFT_Helper.UFTShowMessage(OeForm, $"{"BASKET ORDER"}", $"{"QTY : Allocated Quantity exceeding Available Quantity "}" + _UnAllocatedQty.ToString(), MilaBex.NorenConstants.IconType.Warning);
+                        UFT_Helper.ShowMessageBox(OeForm, $"{"BASKET ORDER"}", $"{"QTY : Allocated Quantity exceeding Available Quantity "}" + _UnAllocatedQty.ToString(), MilaBex.NorenConstants.IconType.Warning);
                         return;
                     }
                 }
@@ -1878,7 +1878,7 @@ namespace SyvaDex
                 if (selectedServie == "Algo")
                 {
 
-                    NorenStores.SettingsStore.FillDynamicLUDetails(Item, _EditMode);
+                    NorenStores.settingsStore.FillDynamicLUDetails(Item, _EditMode);
                 }
                 else
                 {
@@ -1896,7 +1896,7 @@ namespace SyvaDex
                     }
                     if (allocQty > _UnAllocatedQty)
                     {
-                        UFT_Helper.UFTShowMessage(OeForm, $"{"Modify Line"}", $"{"QTY : Allocated Quantity exceeding Available Quantity "}" + _UnAllocatedQty.ToString(), MilaBex.NorenConstants.IconType.Warning);
+                        UFT_Helper.ShowMessageBox(OeForm, $"{"Modify Line"}", $"{"QTY : Allocated Quantity exceeding Available Quantity "}" + _UnAllocatedQty.ToString(), MilaBex.NorenConstants.IconType.Warning);
                         return;
                     }
 
@@ -1915,7 +1915,7 @@ namespace SyvaDex
                 // 20 show the unit text followed by "10".
                 if (allocQty > 0 && _UnAllocatedQty != allocQty)
                 {
-                    QtyLabel = $"{NorenStores.SettingsStore.scripUnitText((CurrentScrip?.UnitText)) + (_UnAllocatedQty - (allocQty + UFT_Convertor.GetLongValue(Qty))).ToString()}";
+                    QtyLabel = $"{NorenStores.settingsStore.scripUnitText((CurrentScrip?.UnitText)) + (_UnAllocatedQty - (allocQty + UFT_Convertor.GetLongValue(Qty))).ToString()}";
                 }
             }
         }
@@ -1971,7 +1971,7 @@ namespace SyvaDex
                     basketOrderParams.CustFirm = CustFirmType.PRO;
                 }
 
-                basketOrderParams.UserId = NorenStores.GlobalStore.LoggedInUser;
+                basketOrderParams.UserId = NorenStores.userData.LoggedInUser;
                 // ulong.Parse throws on an empty or non-numeric id, so BasketOrdId and LineOrdId
                 // must be set before a modify.
                 basketOrderParams.BasketOrderId = ulong.Parse(BasketOrdId);
@@ -2004,7 +2004,7 @@ namespace SyvaDex
                 // segment of the searched scrip.
                 if (Exchange == ExchangeSegment.NFO)
                 {
-                    basketOrderParams.Segment = NorenStores.SettingsStore.exgSegmentNFO;
+                    basketOrderParams.Segment = NorenStores.settingsStore.exgSegmentNFO;
                 }
                 else
                 {
@@ -2014,7 +2014,7 @@ namespace SyvaDex
                 // The response is handled by the store's modify callback. This call does not wait
                 // for the result.
                 NorenBluApi.BluOrdBroker.BluModifyLine(NorenStores.RespHandler.CozyProcessRespCallbackModify, basketOrderParams);
-                NorenStores.SettingsStore.OeUaTrace($"{"Msg_OMS_AddItem BasketLineModify:" + basketOrderParams.BasketOrderId.ToString()+ " LineOrdId :" + basketOrderParams.LineOrderId.ToString()}", false, false);
+                NorenStores.settingsStore.OeUaTrace($"{"Msg_OMS_AddItem BasketLineModify:" + basketOrderParams.BasketOrderId.ToString()+ " LineOrdId :" + basketOrderParams.LineOrderId.ToString()}", false, false);
 
             }
 
@@ -2045,7 +2045,7 @@ namespace SyvaDex
             if (string.IsNullOrEmpty(Exchange))
             {
                 OeForm.MW_dvExc_Seg.Focus();
-                UFT_Helper.UFTShowMessage(OeForm, $"{"Warning"}", $"{("Select Proper Exchange")}", MilaBex.NorenConstants.IconType.Warning);
+                UFT_Helper.ShowMessageBox(OeForm, $"{"Warning"}", $"{("Select Proper Exchange")}", MilaBex.NorenConstants.IconType.Warning);
                 return false;
             }
 
@@ -2056,19 +2056,19 @@ namespace SyvaDex
             if (string.IsNullOrEmpty(SelectedLineUser))
             {
                 OeForm.MW_cbUser.Focus();
-                UFT_Helper.UFTShowMessage(OeForm, $"{"Warning"}", $"{("User is incorrect.")}", MilaBex.NorenConstants.IconType.Warning);
+                UFT_Helper.ShowMessageBox(OeForm, $"{"Warning"}", $"{("User is incorrect.")}", MilaBex.NorenConstants.IconType.Warning);
                 return false;
             }
             if (string.IsNullOrEmpty(SelectedOrderType))
             {
-                UFT_Helper.UFTShowMessage(OeForm, $"{"Warning"}", $"{("Select proper Ordert Type correctly.")}", MilaBex.NorenConstants.IconType.Warning);
+                UFT_Helper.ShowMessageBox(OeForm, $"{"Warning"}", $"{("Select proper Ordert Type correctly.")}", MilaBex.NorenConstants.IconType.Warning);
                 return false;
             }
 
             if (string.IsNullOrEmpty(SelectedLineUser))
             {
                 OeForm.MW_cbUser.Focus();
-                UFT_Helper.UFTShowMessage(OeForm, $"{"Warning"}", $"{("Select proper line user.")}", MilaBex.NorenConstants.IconType.Warning);
+                UFT_Helper.ShowMessageBox(OeForm, $"{"Warning"}", $"{("Select proper line user.")}", MilaBex.NorenConstants.IconType.Warning);
                 return false;
             }
 
@@ -2078,7 +2078,7 @@ namespace SyvaDex
             }
             if (IsPro && string.IsNullOrEmpty(Exch_Pcode))
             {
-                UFT_Helper.UFTShowMessage(OeForm, $"{"Warning"}", $"{("Select Proper Client Code.")}", MilaBex.NorenConstants.IconType.Warning);
+                UFT_Helper.ShowMessageBox(OeForm, $"{"Warning"}", $"{("Select Proper Client Code.")}", MilaBex.NorenConstants.IconType.Warning);
                 return false;
             }
             if (CurrentBluBookItem != null)
@@ -2097,7 +2097,7 @@ namespace SyvaDex
                             if (!DataValidator.IsContainCTSLPrecission(Price, currntLineItem.ScripInfo.ScripInfo))
                             {
                                 OeForm.MR_tLimitPrice.Focus();
-                                UFT_Helper.UFTShowMessage(OeForm, $"{"Warning"}", $"{("Allow Only Ctsl Precission.")}", MilaBex.NorenConstants.IconType.Warning);
+                                UFT_Helper.ShowMessageBox(OeForm, $"{"Warning"}", $"{("Allow Only Ctsl Precission.")}", MilaBex.NorenConstants.IconType.Warning);
                                 return false;
                             }
                         }
@@ -2150,53 +2150,53 @@ namespace SyvaDex
                 // below it. The same holds for the line's own soft limit.
                 if (!string.IsNullOrEmpty(CurrentBluBookItem.SoftLimitPrice))
                 {
-                    if (TransType == UFTConstants.TransType.BUY && UFT_Convertor.GetDoubleValue(Price) > UFT_Convertor.GetDoubleValue(CurrentBluBookItem.SoftLimitPrice))
+                    if (TransType == UFTConstants.TBUY && UFT_Convertor.GetDoubleValue(Price) > UFT_Convertor.GetDoubleValue(CurrentBluBookItem.SoftLimitPrice))
                     {
                         OeForm.MR_tLimitPrice.Text = CurrentBluBookItem.SoftLimitPrice.ToString();
                         OeForm.MR_tLimitPrice.Focus();
-                        UFT_Helper.UFTShowMessage(OeForm, $"{"Warning"}", $"{"Line Price must be Less Then LIMIT of BASKET Price : "}$" + CurrentBluBookItem.SoftLimitPrice, MilaBex.NorenConstants.IconType.Warning);
+                        UFT_Helper.ShowMessageBox(OeForm, $"{"Warning"}", $"{"Line Price must be Less Then LIMIT of BASKET Price : "}$" + CurrentBluBookItem.SoftLimitPrice, MilaBex.NorenConstants.IconType.Warning);
                         return false;
                     }
-                    else if (TransType == UFTConstants.TransType.SELL && UFT_Convertor.GetDoubleValue(Price) < UFT_Convertor.GetDoubleValue(CurrentBluBookItem.SoftLimitPrice))
+                    else if (TransType == UFTConstants.TSELL && UFT_Convertor.GetDoubleValue(Price) < UFT_Convertor.GetDoubleValue(CurrentBluBookItem.SoftLimitPrice))
                     {
                         OeForm.MR_tLimitPrice.Text = CurrentBluBookItem.SoftLimitPrice.ToString();
                         OeForm.MR_tLimitPrice.Focus();
-                        UFT_Helper.UFTShowMessage(OeForm, $"{"Warning"}", $"{"Line Price must be greater then LIMIT of BASKET Price : "}$" + CurrentBluBookItem.SoftLimitPrice, MilaBex.NorenConstants.IconType.Warning);
+                        UFT_Helper.ShowMessageBox(OeForm, $"{"Warning"}", $"{"Line Price must be greater then LIMIT of BASKET Price : "}$" + CurrentBluBookItem.SoftLimitPrice, MilaBex.NorenConstants.IconType.Warning);
                         return false;
 
                     }
                     if (!string.IsNullOrEmpty(SoftLimitPrice))
                     {
-                        if (TransType == UFTConstants.TransType.BUY && UFT_Convertor.GetDoubleValue(SoftLimitPrice) > UFT_Convertor.GetDoubleValue(CurrentBluBookItem.SoftLimitPrice))
+                        if (TransType == UFTConstants.TBUY && UFT_Convertor.GetDoubleValue(SoftLimitPrice) > UFT_Convertor.GetDoubleValue(CurrentBluBookItem.SoftLimitPrice))
                         {
                             OeForm.MR_tsoft.Text = CurrentBluBookItem.SoftLimitPrice.ToString();
                             OeForm.MR_tsoft.Focus();
-                            UFT_Helper.UFTShowMessage(OeForm, $"{"Warning"}", $"{"Line Soft Limit must be Less Then LIMIT of BASKET Price : "}$" + CurrentBluBookItem.SoftLimitPrice, MilaBex.NorenConstants.IconType.Warning);
+                            UFT_Helper.ShowMessageBox(OeForm, $"{"Warning"}", $"{"Line Soft Limit must be Less Then LIMIT of BASKET Price : "}$" + CurrentBluBookItem.SoftLimitPrice, MilaBex.NorenConstants.IconType.Warning);
                             return false;
                         }
-                        else if (TransType == UFTConstants.TransType.SELL && UFT_Convertor.GetDoubleValue(SoftLimitPrice) < UFT_Convertor.GetDoubleValue(CurrentBluBookItem.SoftLimitPrice))
+                        else if (TransType == UFTConstants.TSELL && UFT_Convertor.GetDoubleValue(SoftLimitPrice) < UFT_Convertor.GetDoubleValue(CurrentBluBookItem.SoftLimitPrice))
                         {
                             OeForm.MR_tsoft.Text = CurrentBluBookItem.SoftLimitPrice.ToString();
                             OeForm.MR_tsoft.Focus();
-                            UFT_Helper.UFTShowMessage(OeForm, $"{"Warning"}", $"{"Line Soft Limit must be greater then LIMIT of BASKET Price : "}$" + CurrentBluBookItem.SoftLimitPrice, MilaBex.NorenConstants.IconType.Warning);
+                            UFT_Helper.ShowMessageBox(OeForm, $"{"Warning"}", $"{"Line Soft Limit must be greater then LIMIT of BASKET Price : "}$" + CurrentBluBookItem.SoftLimitPrice, MilaBex.NorenConstants.IconType.Warning);
                             return false;
                         }
                     }
                 }
-                else if (CurrentBluBookItem.PriceType != OrderType.SLM && CurrentBluBookItem.PriceType != OrderType.SLL && CurrentBluBookItem.PriceType != OrderType.MKT)
+                else if (CurrentBluBookItem.PriceType != OrderType.SL_MKT && CurrentBluBookItem.PriceType != OrderType.SL_LMT && CurrentBluBookItem.PriceType != OrderType.MKT)
                 {
-                    if (TransType == UFTConstants.TransType.BUY && UFT_Convertor.GetDoubleValue(Price) > CurrentBluBookItem.PriceTofill)
+                    if (TransType == UFTConstants.TBUY && UFT_Convertor.GetDoubleValue(Price) > CurrentBluBookItem.PriceTofill)
                     {
                         OeForm.MR_tLimitPrice.Text = CurrentBluBookItem.PriceTofill.ToString();
                         OeForm.MR_tLimitPrice.Focus();
-                        UFT_Helper.UFTShowMessage(OeForm, $"{"Warning"}", $"{"Line Price must be Less Then LIMIT of BASKET Price : "}$" + CurrentBluBookItem.PriceTofill, MilaBex.NorenConstants.IconType.Warning);
+                        UFT_Helper.ShowMessageBox(OeForm, $"{"Warning"}", $"{"Line Price must be Less Then LIMIT of BASKET Price : "}$" + CurrentBluBookItem.PriceTofill, MilaBex.NorenConstants.IconType.Warning);
                         return false;
                     }
-                    else if (TransType == UFTConstants.TransType.SELL && UFT_Convertor.GetDoubleValue(Price) < CurrentBluBookItem.PriceTofill)
+                    else if (TransType == UFTConstants.TSELL && UFT_Convertor.GetDoubleValue(Price) < CurrentBluBookItem.PriceTofill)
                     {
                         OeForm.MR_tLimitPrice.Text = CurrentBluBookItem.PriceTofill.ToString();
                         OeForm.MR_tLimitPrice.Focus();
-                        UFT_Helper.UFTShowMessage(OeForm, $"{"Warning"}", $"{"Line Price must be greater then LIMIT of BASKET Price : "}$" + CurrentBluBookItem.PriceTofill, MilaBex.NorenConstants.IconType.Warning);
+                        UFT_Helper.ShowMessageBox(OeForm, $"{"Warning"}", $"{"Line Price must be greater then LIMIT of BASKET Price : "}$" + CurrentBluBookItem.PriceTofill, MilaBex.NorenConstants.IconType.Warning);
                         return false;
 
                     }
@@ -2207,25 +2207,25 @@ namespace SyvaDex
                 // a sell soft limit at least the price.
                 if ((!string.IsNullOrEmpty(SoftLimitPrice)) && UFT_Convertor.GetDoubleValue(Price) != 0 || (!string.IsNullOrEmpty(SoftLimitPrice) && SelectedOrderType == OrderType.SL_MKT))
                 {
-                    if (TransType == UFTConstants.TransType.BUY && UFT_Convertor.GetDoubleValue(SoftLimitPrice) > UFT_Convertor.GetDoubleValue(Price))
+                    if (TransType == UFTConstants.TBUY && UFT_Convertor.GetDoubleValue(SoftLimitPrice) > UFT_Convertor.GetDoubleValue(Price))
                     {
                         string _Mess = $"{"Line Soft Limit Price : $"}" + (OeForm.MR_tsoft.Text) + $"{" Should be less then or equal to Line Price : $"}" + Price;
                         OeForm.MR_tsoft.Focus();
-                        UFT_Helper.UFTShowMessage(OeForm, $"{"Warning"}", _Mess, MilaBex.NorenConstants.IconType.Warning);
+                        UFT_Helper.ShowMessageBox(OeForm, $"{"Warning"}", _Mess, MilaBex.NorenConstants.IconType.Warning);
                         return false;
                     }
-                    else if (TransType == UFTConstants.TransType.SELL && UFT_Convertor.GetDoubleValue(SoftLimitPrice) < UFT_Convertor.GetDoubleValue(Price))
+                    else if (TransType == UFTConstants.TSELL && UFT_Convertor.GetDoubleValue(SoftLimitPrice) < UFT_Convertor.GetDoubleValue(Price))
                     {
                         string _Mess = $"{"Line Soft Limit Price : $"}" + (OeForm.MR_tsoft.Text) + $"{" Should be greater then or equal to Line Price : $"}" + Price;
                         OeForm.MR_tsoft.Focus();
-                        UFT_Helper.UFTShowMessage(OeForm, $"{"Warning"}", _Mess, MilaBex.NorenConstants.IconType.Warning);
+                        UFT_Helper.ShowMessageBox(OeForm, $"{"Warning"}", _Mess, MilaBex.NorenConstants.IconType.Warning);
                         return false;
                     }
                 }
 
                 // SLM, SLL and SL_MKT skip the flag. SL_MKT is still checked just below, so only
                 // SLM and SLL skip the text box precision check.
-                if (SelectedOrderType != OrderType.SLM && SelectedOrderType != OrderType.SL_MKT && SelectedOrderType != OrderType.SLL)
+                if (SelectedOrderType != OrderType.SL_MKT && SelectedOrderType != OrderType.SL_MKT && SelectedOrderType != OrderType.SL_LMT)
                 {
                     _IsPriceCheck = true;
                 }
@@ -2254,24 +2254,24 @@ namespace SyvaDex
                 {
                     return false;
                 }
-                if (currntLineItem.PriceType != OrderType.SLM && currntLineItem.PriceType != OrderType.SLL)
+                if (currntLineItem.PriceType != OrderType.SL_MKT && currntLineItem.PriceType != OrderType.SL_LMT)
                 {
-                    if (TransType == UFTConstants.TransType.BUY && UFT_Convertor.GetDoubleValue(Price) > currntLineItem.PriceTofill)
+                    if (TransType == UFTConstants.TBUY && UFT_Convertor.GetDoubleValue(Price) > currntLineItem.PriceTofill)
                     {
-                        UFT_Helper.UFTShowMessage(OeForm, $"{"Warning"}", $"{"Line Price must be Less Then LIMIT of BASKET Price : "}$" + currntLineItem.PriceTofill, MilaBex.NorenConstants.IconType.Warning);
+                        UFT_Helper.ShowMessageBox(OeForm, $"{"Warning"}", $"{"Line Price must be Less Then LIMIT of BASKET Price : "}$" + currntLineItem.PriceTofill, MilaBex.NorenConstants.IconType.Warning);
                         OeForm.MR_tLimitPrice.Text = currntLineItem.PriceTofill.ToString();
                         return false;
                     }
-                    else if (TransType == UFTConstants.TransType.SELL && UFT_Convertor.GetDoubleValue(Price) < currntLineItem.PriceTofill)
+                    else if (TransType == UFTConstants.TSELL && UFT_Convertor.GetDoubleValue(Price) < currntLineItem.PriceTofill)
                     {
-                        UFT_Helper.UFTShowMessage(OeForm, $"{"Warning"}", $"{"Line Price must be greater then LIMIT of BASKET Price : "}$" + currntLineItem.PriceTofill, MilaBex.NorenConstants.IconType.Warning);
+                        UFT_Helper.ShowMessageBox(OeForm, $"{"Warning"}", $"{"Line Price must be greater then LIMIT of BASKET Price : "}$" + currntLineItem.PriceTofill, MilaBex.NorenConstants.IconType.Warning);
                         OeForm.MR_tLimitPrice.Text = currntLineItem.PriceTofill.ToString();
                         return false;
 
                     }
                 }
 
-                if (SelectedOrderType != OrderType.SLM && SelectedOrderType != OrderType.SL_MKT && SelectedOrderType != OrderType.SLL)
+                if (SelectedOrderType != OrderType.SL_MKT && SelectedOrderType != OrderType.SL_MKT && SelectedOrderType != OrderType.SL_LMT)
                 {
                     _IsPriceCheck = true;
                 }
@@ -2302,18 +2302,18 @@ namespace SyvaDex
                 if ((!string.IsNullOrEmpty(SoftLimitPrice)) && UFT_Convertor.GetDoubleValue(Price) != 0 || (!string.IsNullOrEmpty(SoftLimitPrice) && SelectedOrderType == OrderType.SL_MKT) || (!string.IsNullOrEmpty(SoftLimitPrice) && SelectedOrderType == OrderType.MKT))
                 {
 
-                    if (TransType == UFTConstants.TransType.BUY && UFT_Convertor.GetDoubleValue(SoftLimitPrice) > UFT_Convertor.GetDoubleValue(Price))
+                    if (TransType == UFTConstants.TBUY && UFT_Convertor.GetDoubleValue(SoftLimitPrice) > UFT_Convertor.GetDoubleValue(Price))
                     {
                         string _Mess = $"{"Line Soft Limit Price : $"}" + (OeForm.MR_tsoft.Text) + $"{" Should be less then or equal to Line Price : $"}" + Price;
                         OeForm.MR_tsoft.Focus();
-                        UFT_Helper.UFTShowMessage(OeForm, $"{"Warning"}", _Mess, MilaBex.NorenConstants.IconType.Warning);
+                        UFT_Helper.ShowMessageBox(OeForm, $"{"Warning"}", _Mess, MilaBex.NorenConstants.IconType.Warning);
                         return false;
                     }
-                    else if (TransType == UFTConstants.TransType.SELL && UFT_Convertor.GetDoubleValue(SoftLimitPrice) < UFT_Convertor.GetDoubleValue(Price))
+                    else if (TransType == UFTConstants.TSELL && UFT_Convertor.GetDoubleValue(SoftLimitPrice) < UFT_Convertor.GetDoubleValue(Price))
                     {
                         string _Mess = $"{"Line Soft Limit Price : $"}" + (OeForm.MR_tsoft.Text) + $"{" Should be greater then or equal to Line Price : $" }" + Price;
                         OeForm.MR_tsoft.Focus();
-                        UFT_Helper.UFTShowMessage(OeForm, $"{"Warning"}", _Mess, MilaBex.NorenConstants.IconType.Warning);
+                        UFT_Helper.ShowMessageBox(OeForm, $"{"Warning"}", _Mess, MilaBex.NorenConstants.IconType.Warning);
                         return false;
                     }
 
@@ -2331,12 +2331,12 @@ namespace SyvaDex
             AddItemsToBasket(false);
             if (BasketsLineList.Count > 0)
             {
-                if (UFT_Helper.UFTShowMessage(OeForm, $"{"Chek Layer"}", $"{"Are you sure to Remove Aligned Baskets ?"}", MilaBex.NorenConstants.MsgBoxButtons.YesNo, MilaBex.NorenConstants.IconType.Question, true, string.Empty) is 1)
+                if (UFT_Helper.ShowMessageBox(OeForm, $"{"Chek Layer"}", $"{"Are you sure to Remove Aligned Baskets ?"}", MilaBex.NorenConstants.MsgBoxButtons.YesNo, MilaBex.NorenConstants.IconType.Question, true, string.Empty) is 1)
                 {
                     BasketsLineList.Clear();
                     // After clearing, the label shows all available quantity less the current
                     // entry.
-                    QtyLabel = $"{NorenStores.SettingsStore.scripUnitText((CurrentScrip?.UnitText)) + (AvailableQty - UFT_Convertor.GetLongValue(_Qty)).ToString()}";
+                    QtyLabel = $"{NorenStores.settingsStore.scripUnitText((CurrentScrip?.UnitText)) + (AvailableQty - UFT_Convertor.GetLongValue(_Qty)).ToString()}";
                 }
             }
 
@@ -2361,7 +2361,7 @@ namespace SyvaDex
         {
             // The setting decides whether the price or the quantity box gets focus. The price box
             // is then emptied in both cases.
-            var _FocBox = NorenStores.UFT_Flags.Get_OrdEntryOnPrice(UFTConstants.OrdEntryOnPriceKey, true) ? OeForm.MR_tLimitPrice : OeForm.MR_tQty;
+            var _FocBox = NorenStores.UFT_Flags.Get_OrdEntryOnPrice(UFTConstants.FocusPriceFirstKey, true) ? OeForm.MR_tLimitPrice : OeForm.MR_tQty;
             FocusManager.SetFocusedElement(OeForm, _FocBox);
             Keyboard.Focus(_FocBox);
             OeForm.MR_tLimitPrice.Text = string.Empty;

@@ -15,14 +15,14 @@ namespace SyvaDex
         {
             InitializeComponent();
 
-            if (NorenStores.AlertVM == null)
+            if (NorenStores.bluScripAlertVM == null)
             {
-                NorenStores.AlertVM = new BluScripAlertVM();
+                NorenStores.bluScripAlertVM = new BluScripAlertVM();
             }
-            _vm = NorenStores.AlertVM;
+            _vm = NorenStores.bluScripAlertVM;
             this.DataContext = this._vm;
 
-            NorenStores.AlertVM.SetView(this);
+            NorenStores.bluScripAlertVM.SetView(this);
 
             LayoutManager.Register(et.StartBid.ToString(), dg_ViewedScrips);
         }
@@ -49,7 +49,7 @@ namespace SyvaDex
                     if (param[1] != null)
                     {
                         isModify = bool.Parse(param[1].ToString());
-                        NorenStores.AlertVM.IsModify = isModify;
+                        NorenStores.bluScripAlertVM.IsModify = isModify;
                     }
 
                     if (alItem != null)
@@ -59,13 +59,13 @@ namespace SyvaDex
                             // The exchange is locked during modify because changing it would clear
                             // the scrip via cb_Exchange_SelectionChanged.
                             cb_Exchange.IsEnabled = false;
-                            NorenStores.AlertVM.WinTitle = "Modify Alert";
+                            NorenStores.bluScripAlertVM.WinTitle = "Modify Alert";
                             btn_Save.Content = "Modify";
-                            NorenStores.AlertVM.SetData(alItem);
+                            NorenStores.bluScripAlertVM.SetData(alItem);
                         }
                         else
                         {
-                            NorenStores.AlertVM.WinTitle = "Create";
+                            NorenStores.bluScripAlertVM.WinTitle = "Create";
                             btn_Save.Content = "Create";
                             cb_Exchange.IsEnabled = true;
                         }
@@ -75,7 +75,7 @@ namespace SyvaDex
             else
             {
                 btn_Save.Content = "Create";
-                NorenStores.AlertVM.IsModify = false;
+                NorenStores.bluScripAlertVM.IsModify = false;
                 cb_Exchange.IsEnabled = true;
             }
 
@@ -92,7 +92,7 @@ namespace SyvaDex
         /// </summary>
         private void cb_Exchange_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            NorenStores.AlertVM.ClearScripData();
+            NorenStores.bluScripAlertVM.ClearScripData();
         }
     }
 }

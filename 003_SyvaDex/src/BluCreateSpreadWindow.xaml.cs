@@ -166,7 +166,7 @@ namespace SyvaDex
             // loaded when there is none.
             if (_objValue == null || (_objValue != null && _objValue.Length == 0))
             {
-                MarketWatchItem objItem = UFT_Helper.aitw(false);
+                MarketWatchItem objItem = UFT_Helper.GetSelMwItem(false);
                 if (objItem != null)
                 {
                     NorenStores.bluSpreadViewModel.ivg(true);
@@ -254,7 +254,7 @@ namespace SyvaDex
                     }
                     else
                     {
-                        var objItems = UFT_Helper.aitw(false);
+                        var objItems = UFT_Helper.GetSelMwItem(false);
                         NorenStores.bluSpreadViewModel.ivg(true);
                         if (objItems != null && objItems.ScripInfo.OptionType == "XX")
                             NorenStores.bluSpreadViewModel.ivd(objItems, true);

@@ -109,7 +109,7 @@ namespace SyvaDex
 
         private bool isBuy = true;
 
-        private Brush oE_Color = UFTConstants.Bluish;
+        private Brush oE_Color = UFTConstants.BuyColor;
 
         private string defBtnText = Res.UFT_CreateSubLineAdd;
 
@@ -158,8 +158,8 @@ namespace SyvaDex
             this.ScripChangedAction = new Action(this.OnScripChanged);
             this.EnabledExch = new List<string>();
             this.EnabledExch.Add(Res.UFT_Any);
-            this.EnabledExch.AddRange(NorenStores.objCache.EnabledExchanges);
-            this.OrderTypesTemp = NorenStores.objCache.GetOrderTypes(UFTConstants.PegOrderType.None, string.Empty, string.Empty);
+            this.EnabledExch.AddRange(NorenStores.userData.EnabledExchanges);
+            this.OrderTypesTemp = NorenStores.userData.GetOrderTypes(UFTConstants.OrderMode.Regular, string.Empty, string.Empty);
             this.selectedServie = Res.UFT_Native;
             this.SelectedItems = new ObservableCollection<MultiLU_ItemData>();
             this.ExchPcodeList = new ObservableCollection<string>();
@@ -406,9 +406,9 @@ namespace SyvaDex
                 {
                     this.exchange = value;
                     this.OnPropertyChanged(nameof(Exchange));
-                    this.SelectedSubLineUser = NorenStores.objCache.LoggedInUser;
+                    this.SelectedSubLineUser = NorenStores.userData.LoggedInUser;
                     this.OrderTypes.Clear();
-                    this.OrderTypesTemp = NorenStores.objCache.GetOrderTypes(UFTConstants.PegOrderType.None, this.exchange, string.Empty);
+                    this.OrderTypesTemp = NorenStores.userData.GetOrderTypes(UFTConstants.OrderMode.Regular, this.exchange, string.Empty);
                     if (this.OrderTypesTemp.Contains(Res.PT_BestPrice))
                     {
                         this.OrderTypesTemp.Remove(Res.PT_BestPrice);
@@ -650,7 +650,7 @@ namespace SyvaDex
         {
             get
             {
-                return NorenStores.objCache.GetEnableUsers();
+                return NorenStores.userData.GetEnableUsers();
             }
             set
             {
@@ -666,7 +666,7 @@ namespace SyvaDex
         {
             get
             {
-                return NorenStores.objCache.GetTransType(string.Empty);
+                return NorenStores.userData.GetTransType(string.Empty);
             }
         }
 
@@ -1386,7 +1386,7 @@ namespace SyvaDex
             switch (action)
             {
                 case UFTConstants.ScreenAction.Buy:
-                    this.OE_Color = UFTConstants.Bluish;
+                    this.OE_Color = UFTConstants.BuyColor;
                     this.PlaceCreateSubLineBtn = Res.UFT_BUY_Btn;
                     this.IsBuy = true;
                     this.IsModifyMode = false;
@@ -1404,7 +1404,7 @@ namespace SyvaDex
                             // The "Any" exchange lets the user pick among the exchanges of the
                             // underline's segment. Other exchanges load scrips for the fixed
                             // exchange and token.
-                            this.bcslw.ucScripSortAndList.setExchangesTocomboBox(NorenStores.objCache.GetExchange(this.CurrentUnderLineItem.Segment));
+                            this.bcslw.ucScripSortAndList.setExchangesTocomboBox(NorenStores.userData.GetExchange(this.CurrentUnderLineItem.Segment));
                             this.bcslw.ucScripSortAndList.setScripDataForScripselection(this.CurrentUnderLineItem?.ScripInfo, false);
                         }
                         else
@@ -1422,7 +1422,7 @@ namespace SyvaDex
                     }
                     break;
                 case UFTConstants.ScreenAction.Sell:
-                    this.OE_Color = UFTConstants.Reddish;
+                    this.OE_Color = UFTConstants.SellColor;
                     this.PlaceCreateSubLineBtn = Res.UFT_BUY_Btn;
                     this.IsBuy = false;
                     this.CheckMultiline = false;
@@ -1437,7 +1437,7 @@ namespace SyvaDex
                             this.IsAnyMode = true;
                             this.bcslw.ucScripSortAndList.IsAnyMode(true);
                             this.bcslw.ucScripSortAndList.init();
-                            this.bcslw.ucScripSortAndList.setExchangesTocomboBox(NorenStores.objCache.GetExchange(this.CurrentUnderLineItem.Segment));
+                            this.bcslw.ucScripSortAndList.setExchangesTocomboBox(NorenStores.userData.GetExchange(this.CurrentUnderLineItem.Segment));
                             this.bcslw.ucScripSortAndList.setScripDataForScripselection(this.CurrentUnderLineItem.ScripInfo, false);
                         }
                         else
@@ -1455,7 +1455,7 @@ namespace SyvaDex
                     }
                     break;
                 case UFTConstants.ScreenAction.ModifyBuy:
-                    this.OE_Color = UFTConstants.Bluish;
+                    this.OE_Color = UFTConstants.BuyColor;
                     this.PlaceCreateSubLineBtn = Res.UFT_Modify;
                     this.IsBuy = true;
                     this.IsModifyMode = true;
@@ -1469,7 +1469,7 @@ namespace SyvaDex
                             this.IsAnyMode = true;
                             this.bcslw.ucScripSortAndList.IsAnyMode(true);
                             this.bcslw.ucScripSortAndList.init();
-                            this.bcslw.ucScripSortAndList.setExchangesTocomboBox(NorenStores.objCache.GetExchange(this.CurrentUnderLineItem.Segment));
+                            this.bcslw.ucScripSortAndList.setExchangesTocomboBox(NorenStores.userData.GetExchange(this.CurrentUnderLineItem.Segment));
                             this.bcslw.ucScripSortAndList.setScripDataForScripselection(this.CurrentUnderLineItem.ScripInfo, false);
                         }
                         else
@@ -1499,7 +1499,7 @@ namespace SyvaDex
                     this.WindowTitle = Res.UFT_LineOrderID_Modify + this.CurrentUnderLineItem.SubLineOrdId;
                     return;
                 case UFTConstants.ScreenAction.ModifySell:
-                    this.OE_Color = UFTConstants.Reddish;
+                    this.OE_Color = UFTConstants.SellColor;
                     this.PlaceCreateSubLineBtn = Res.UFT_Modify;
                     this.IsBuy = false;
                     this.IsModifyMode = true;
@@ -1513,7 +1513,7 @@ namespace SyvaDex
                             this.IsAnyMode = true;
                             this.bcslw.ucScripSortAndList.IsAnyMode(true);
                             this.bcslw.ucScripSortAndList.init();
-                            this.bcslw.ucScripSortAndList.setExchangesTocomboBox(NorenStores.objCache.GetExchange(this.CurrentUnderLineItem.Segment));
+                            this.bcslw.ucScripSortAndList.setExchangesTocomboBox(NorenStores.userData.GetExchange(this.CurrentUnderLineItem.Segment));
                             this.bcslw.ucScripSortAndList.setScripDataForScripselection(this.CurrentUnderLineItem.ScripInfo, false);
                         }
                         else
@@ -1620,7 +1620,7 @@ namespace SyvaDex
                     boParams.PriceToFill = PriceConvertor.ConvertRupeesToPaisa(this.Price, scripData);
                 }
                 boParams.AcctId = this.bcslw.BCSL_CliInd.GetClientCodeOriginal();
-                boParams.UserId = NorenStores.objCache.LoggedInUser;
+                boParams.UserId = NorenStores.userData.LoggedInUser;
                 boParams.BasketOrderId = UFT_Convertor.GetULongValue(this.BasketOrdId);
                 boParams.ExecutionMode = Res.Exec_Normal;
                 boParams.LineOrderId = UFT_Convertor.GetULongValue(this.CurrentUnderLineItem.LineOrdId);
@@ -1686,7 +1686,7 @@ namespace SyvaDex
                     }
                     boParams.CustFirm = Res.XCP_p;
                 }
-                boParams.UserId = NorenStores.objCache.LoggedInUser;
+                boParams.UserId = NorenStores.userData.LoggedInUser;
                 boParams.BasketOrderId = UFT_Convertor.GetULongValue(this.BasketOrdId);
                 boParams.ExecutionMode = Res.Exec_Normal;
                 boParams.LineOrderId = UFT_Convertor.GetULongValue(this.CurrentUnderLineItem.LineOrdId);
@@ -1902,7 +1902,7 @@ namespace SyvaDex
                     }
                     boParams.CustFirm = Res.XCP_p;
                 }
-                boParams.UserId = NorenStores.objCache.LoggedInUser;
+                boParams.UserId = NorenStores.userData.LoggedInUser;
                 boParams.BasketOrderId = UFT_Convertor.GetULongValue(this.BasketOrdId);
                 boParams.LineOrderId = UFT_Convertor.GetULongValue(this.LineOrdId);
                 boParams.SubLineOwnerUserId = this.SelectedSubLineUser.ToString();
@@ -2194,8 +2194,8 @@ namespace SyvaDex
             // persist. The logged-in user is also selected directly.
             if (this.EnabledUser.Count == 0)
             {
-                this.EnabledUser.Add(NorenStores.objCache.LoggedInUser);
-                this.SelectedSubLineUser = NorenStores.objCache.LoggedInUser;
+                this.EnabledUser.Add(NorenStores.userData.LoggedInUser);
+                this.SelectedSubLineUser = NorenStores.userData.LoggedInUser;
             }
             this.IsManualFilledUnderLine = false;
         }
@@ -2586,7 +2586,7 @@ namespace SyvaDex
                 return;
             }
             NorenStores.objConfig.GetDefaultExchangePCode();
-            UFT_Helper.ExecuteWithDelay(150, new Action(this.FocusQtyText));
+            UFT_Helper.RunOnStaThreadWhenReady(150, new Action(this.FocusQtyText));
         }
 
         private void OnCreateSubLine()

@@ -1,4 +1,4 @@
-using SyvaDex.Utilities;using MilaBex;
+using MilaBex;
 using SyvaDex.UFT_Stores;
 using DevExpress.Xpf.Grid;
 using SyreVex;
@@ -18,25 +18,25 @@ namespace SyvaDex
         public BluCreateSubLineWindow()
         {
             InitializeComponent();
-            if (NorenStores.subLineVM == null)
+            if (NorenStores.bluCreateSublineViewModel == null)
             {
-                NorenStores.subLineVM = new BluCreateSublineViewModel();
+                NorenStores.bluCreateSublineViewModel = new BluCreateSublineViewModel();
             }
-            this.DataContext = NorenStores.subLineVM;
-            NorenStores.subLineVM.SetView(this);
+            this.DataContext = NorenStores.bluCreateSublineViewModel;
+            NorenStores.bluCreateSublineViewModel.SetView(this);
 
             txt_Price.Focus();
 
             scrip_search.ScripItemSource = NorenStores.ScripList;
-            scrip_search.OnKeyUpAction = NorenStores.subLineVM.saveOrder;
+            scrip_search.OnKeyUpAction = NorenStores.bluCreateSublineViewModel.saveOrder;
             scrip_search.Init();
 
-            accSearch.AccItemSource = NorenStores.Accounts;
+            accSearch.AccItemSource = NorenStores.entityStore;
         }
 
         private void dg_clients_addresses_RowDoubleClick(object sender, DevExpress.Xpf.Grid.RowDoubleClickEventArgs e)
         {
-            NorenStores.subLineVM.SortSummary();
+            NorenStores.bluCreateSublineViewModel.SortSummary();
         }
 
         private void cb_Order_Type_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -49,7 +49,7 @@ namespace SyvaDex
             order_type = cb_Order_Type.SelectedItem.ToString();
             // Outside MCX, both fields start read-only; only the SL-M and SL-LMT cases below turn
             // text editing back on.
-            if (NorenStores.subLineVM.Exchange != ex.MCX)
+            if (NorenStores.bluCreateSublineViewModel.Exchange != ex.MCX)
             {
                 txt_Trigger_Price.IsTextEditable = false;
                 txt_Disclosed_Quantity.IsTextEditable = false;
@@ -85,7 +85,7 @@ namespace SyvaDex
             }
             // This runs after the switch so the disclosed quantity box reflects the editability
             // just set.
-            NorenStores.subLineVM.ShowDQBox_OnEdit();
+            NorenStores.bluCreateSublineViewModel.ShowDQBox_OnEdit();
         }
 
         public override void OnShowWindow(params object[] param)
@@ -113,23 +113,23 @@ namespace SyvaDex
             var _selectedLine = lineBook as LineBookItem;
             if (_selectedLine != null)
             {
-                NorenStores.subLineVM.Clear(true);
+                NorenStores.bluCreateSublineViewModel.Clear(true);
                 // Modify takes precedence over slicing when both flags are true; both paths pass
                 // the buy side taken from the line.
                 if (isModify == true)
                 {
                     bool isBuy = _selectedLine.TransType == TransType.BUY ? true : false;
-                    NorenStores.subLineVM.SetData(_selectedLine, isBuy, false);
+                    NorenStores.bluCreateSublineViewModel.SetData(_selectedLine, isBuy, false);
                 }
                 else if (isSliced == true)
                 {
                     bool isBuy = _selectedLine.TransType == TransType.BUY ? true : false;
-                    NorenStores.subLineVM.SetData(_selectedLine, isBuy, isSliced);
+                    NorenStores.bluCreateSublineViewModel.SetData(_selectedLine, isBuy, isSliced);
                 }
                 else
                 {
                     // A new line passes only the margin flag and no buy side.
-                    NorenStores.subLineVM.SetData(_selectedLine, isrmslMargin);
+                    NorenStores.bluCreateSublineViewModel.SetData(_selectedLine, isrmslMargin);
                 }
             }
 

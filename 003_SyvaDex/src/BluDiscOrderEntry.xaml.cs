@@ -26,7 +26,7 @@ namespace SyvaDex
         /// </summary>
         public BluDiscOrderViewModel GetViewModel()
         {
-            return NorenStores.BluDiscOrderVM;
+            return NorenStores.bluDiscOrderViewModel;
         }
         private void cboTimePeriod_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {

@@ -25,7 +25,7 @@ namespace SyvaDex
         private string _price;
         private bool _isbuy;
         private bool _enablecreatebasketbtn;
-        private System.Windows.Media.Brush _oE_Color = UFTConstants.TransactionTypeBuyBrush;
+        private System.Windows.Media.Brush _oE_Color = UFTConstants.BuyColor;
 
         private RelayCommand _cmdCreateManualFill;
         private RelayCommand _cmdMinimizeOE;
@@ -395,7 +395,7 @@ namespace SyvaDex
                     // then resets the selected type, the duration, the user and the account code
                     // to their first or default values. Anything set before this is overwritten,
                     // which is why the row loaders set those fields after Exchange.
-                    OrderTypes = new ObservableCollection<string>(NorenStores.userData.GetPlaceOrderTypes(UFTConstants.Segment.Equity, _exchange, string.Empty));
+                    OrderTypes = new ObservableCollection<string>(NorenStores.userData.GetPlaceOrderTypes(UFTConstants.OrderMode.Regular, _exchange, string.Empty));
 
                     if (OrderTypes.Count > 0)
                     {
@@ -466,7 +466,7 @@ namespace SyvaDex
         {
             get
             {
-                return NorenStores.userData.GetEnabledUsers();
+                return NorenStores.userData.get_UserList();
             }
             set
             {
@@ -649,7 +649,7 @@ namespace SyvaDex
             }
             NorenStores.entityStore.FillBlockedPROs();
             // Focus is set after a delay so that it lands after the window has finished updating.
-            UFT_Helper.UIDispatch(150, SetFocus);
+            UFT_Helper.RunOnStaThreadWhenReady(150, SetFocus);
         }
 
         public void SetDefaultValues()
@@ -742,7 +742,7 @@ namespace SyvaDex
             {
                 case UFTConstants.TransactionType.Buy:
                     {
-                        OE_Color = UFTConstants.TransactionTypeBuyBrush;
+                        OE_Color = UFTConstants.BuyColor;
                         IsBuy = true;
                         EnableCreateBasketBtn = true;
                         TransType = TransTypes.Find(x => x == NorenConstants.TransactionTypeBuy);
@@ -765,7 +765,7 @@ namespace SyvaDex
                     }
                 case UFTConstants.TransactionType.Sell:
                     {
-                        OE_Color = UFTConstants.TransactionTypeSellBrush;
+                        OE_Color = UFTConstants.SellColor;
                         IsBuy = false;
                         // Sell touches researchWin before its null check below. This means Sell
                         // must only be applied after UpdateOrderEntryWin has set the window.

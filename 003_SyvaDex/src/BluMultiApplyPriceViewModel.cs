@@ -193,7 +193,7 @@ namespace SyvaDex
             }
             else
             {
-                NorenStores.entityStore.aijj();
+                NorenStores.entityStore.GetSelectedClientId();
                 UFT_Helper.RunOnStaThreadWhenReady(150, () =>
                 {
                     FocusManager.SetFocusedElement(o_BluMultiApplyPriceWin, o_BluMultiApplyPriceWin.txtPercentage);
@@ -229,8 +229,8 @@ namespace SyvaDex
                         {
                             // If the user confirms, rows that failed validation are skipped and
                             // only the rows without errors are modified.
-                            MessageBoxResult msgResult = UFT_Helper.acma(null, UFTConstants.abgb, UFTConstants.abhs);
-                            if (msgResult != MessageBoxResult.OK)
+                            int msgResult = UFT_Helper.ShowMessageBox(null, UFTConstants.abgb, UFTConstants.abhs);
+                            if (msgResult != 1)
                                 return;
                             else
                             {
@@ -476,19 +476,19 @@ namespace SyvaDex
         {
             if (Percentage < 0)
             {
-                UFT_Helper.acma(o_BluMultiApplyPriceWin, UFTConstants.abfw, UFTConstants.abfv, IconType.Information);
+                UFT_Helper.ShowMessageBox(o_BluMultiApplyPriceWin, UFTConstants.abfw, UFTConstants.abfv, IconType.Information);
                 o_BluMultiApplyPriceWin.txtPercentage.Focus();
                 return false;
             }
             if (Percentage > 100 && SelectedPriceType != UFTConstants.ablo)
             {
-                UFT_Helper.acma(o_BluMultiApplyPriceWin, UFTConstants.abfw, UFTConstants.abga, IconType.Information);
+                UFT_Helper.ShowMessageBox(o_BluMultiApplyPriceWin, UFTConstants.abfw, UFTConstants.abga, IconType.Information);
                 o_BluMultiApplyPriceWin.txtPercentage.Focus();
                 return false;
             }
             if (string.IsNullOrEmpty(SelectedPriceType))
             {
-                UFT_Helper.acma(o_BluMultiApplyPriceWin, UFTConstants.abfw, UFTConstants.abgh, IconType.Information);
+                UFT_Helper.ShowMessageBox(o_BluMultiApplyPriceWin, UFTConstants.abfw, UFTConstants.abgh, IconType.Information);
                 o_BluMultiApplyPriceWin.cmbPriceType.Focus();
                 return false;
             }
@@ -565,7 +565,7 @@ namespace SyvaDex
             }
             if (bluBookItem.ScripInfo == null)
             {
-                UFT_Helper.acma(o_BluMultiApplyPriceWin, UFTConstants.abih, UFTConstants.abgc, IconType.Hand);
+                UFT_Helper.ShowMessageBox(o_BluMultiApplyPriceWin, UFTConstants.abih, UFTConstants.abgc, IconType.Hand);
                 return false;
             }
             bool priceFillValidation = false;
@@ -582,7 +582,7 @@ namespace SyvaDex
                 if (!DataValidator.mno(bluBookItem.PriceTofill.ToString(), bluBookItem.ScripInfo, null, null, UFTConstants.abho))
                 {
                     string format = PriceConvertor.GetPriceFormat(bluBookItem.ScripInfo.ScripInfo);
-                    string range = $"{UFTConstants.abfo}{bluBookItem.ScripInfo.Lower_Circuit.ToString(format)} and {UFTConstants.abfo}{bluBookItem.ScripInfo.Upper_Circuit.ToString(format)}";
+                    string range = $"{UFTConstants.CurrencySymbol}{bluBookItem.ScripInfo.Lower_Circuit.ToString(format)} and {UFTConstants.CurrencySymbol}{bluBookItem.ScripInfo.Upper_Circuit.ToString(format)}";
                     bluBookItem.ValidError = $"{bluBookItem.ValidError}{UFTConstants.abhn}{range}{UFTConstants.abip}";
                     bluBookItem.ShowError = true;
                 }

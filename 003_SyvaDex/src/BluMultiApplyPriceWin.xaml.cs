@@ -16,12 +16,12 @@ namespace SyvaDex
             this.InitializeComponent();
             // The view model lives in NorenStores and is created only on the first open, so its
             // selections and series carry over when this window is reopened.
-            if (NorenStores.MULTI_PRICE_VM == null)
+            if (NorenStores.bluMultiApplyPriceViewModel == null)
             {
-                NorenStores.MULTI_PRICE_VM = new BluMultiApplyPriceViewModel();
+                NorenStores.bluMultiApplyPriceViewModel = new BluMultiApplyPriceViewModel();
             }
-            NorenStores.MULTI_PRICE_VM.CustomisePopup(this);
-            this.DataContext = NorenStores.MULTI_PRICE_VM;
+            NorenStores.bluMultiApplyPriceViewModel.CustomisePopup(this);
+            this.DataContext = NorenStores.bluMultiApplyPriceViewModel;
 
             LayoutManager.Register("BluMultiApplyPriceWin_Bid", Table_Bid);
             LayoutManager.Register("BluMultiApplyPriceWin_Ask", Table_Ask);
@@ -31,7 +31,7 @@ namespace SyvaDex
 
         private void Combo_PriceType_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            NorenStores.MULTI_PRICE_VM.OnPriceTypeChanged();
+            NorenStores.bluMultiApplyPriceViewModel.OnPriceTypeChanged();
         }
 
         public override void OnShowWindow(object[] aParams)
@@ -44,14 +44,14 @@ namespace SyvaDex
 
             List<UFT_Stores.BluBookItem> aItems = aParams[0] as List<UFT_Stores.BluBookItem>;
 
-            NorenStores.MULTI_PRICE_VM.AddRemoveBluSeries(true);
+            NorenStores.bluMultiApplyPriceViewModel.AddRemoveBluSeries(true);
             foreach (UFT_Stores.BluBookItem aBookItem in aItems)
             {
-                NorenStores.MULTI_PRICE_VM.AddRemoveBluSeries(aBookItem);
+                NorenStores.bluMultiApplyPriceViewModel.AddRemoveBluSeries(aBookItem);
             }
 
 
-            NorenStores.MULTI_PRICE_VM.AddRemoveBluSeries();
+            NorenStores.bluMultiApplyPriceViewModel.AddRemoveBluSeries();
         }
 
         public override void WindowClosing()
@@ -60,7 +60,7 @@ namespace SyvaDex
 
             // Saved as the price type and percentage joined by '~', so whatever reads this key
             // must split on that character.
-            string aWriteFormat = NorenStores.MULTI_PRICE_VM.SelectedPriceType + "~" + NorenStores.MULTI_PRICE_VM.Percentage.ToString();
+            string aWriteFormat = NorenStores.bluMultiApplyPriceViewModel.SelectedPriceType + "~" + NorenStores.bluMultiApplyPriceViewModel.Percentage.ToString();
             NorenStores.AppData.Write(UFTConstants.MULTI_APPLY_PRICE_WIN_WRITE, aWriteFormat, string.Empty);
         }
     }

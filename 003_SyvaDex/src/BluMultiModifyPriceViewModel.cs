@@ -344,7 +344,7 @@ namespace SyvaDex
             {
                 NorenStores.BluBookUpdater.updateBluBook();
                 // setFocus also empties the price box, so the next batch starts blank.
-                UFT_Helper.mainDispatcher.Invoke(150, new Action(setFocus));
+                UFT_Helper.RunOnStaThreadWhenReady.Invoke(150, new Action(setFocus));
             }
         }
 
@@ -426,9 +426,9 @@ namespace SyvaDex
                 // GetULongValue instead.
                 orderParam.BasketOrderId = ulong.Parse(item.BasketOrdId);
                 orderParam.QtyToFill = UFT_Convertor.GetActualQty(item.Qtytofill, item.ScripInfo.ScripInfo);
-                orderParam.BasketInitiatorUserId = NorenStores.UFT_Storage.LoggedInUser;
+                orderParam.BasketInitiatorUserId = NorenStores.userData.LoggedInUser;
                 orderParam.AcctId = item.AccId;
-                orderParam.UserId = NorenStores.UFT_Storage.LoggedInUser;
+                orderParam.UserId = NorenStores.userData.LoggedInUser;
                 orderParam.BasketOwnerUserId = item.BktOwnUserId.ToString();
                 orderParam.OrdRemarks = item.OrdRemarks;
                 orderParam.ClOrdId = item.ClOrdId;
@@ -523,7 +523,7 @@ namespace SyvaDex
                 }
 
                 orderParam.AcctId = item.AccId;
-                orderParam.UserId = NorenStores.UFT_Storage.LoggedInUser;
+                orderParam.UserId = NorenStores.userData.LoggedInUser;
                 orderParam.BasketOrderId = UFT_Convertor.GetULongValue(item.BasketOrdId);
                 orderParam.LineOwnerUserId = item.LineOwnUserId;
                 orderParam.LineOrderId = UFT_Convertor.GetULongValue(item.LineOrdId);
@@ -575,7 +575,7 @@ namespace SyvaDex
                 }
 
                 orderParam.AcctId = item.AccId;
-                orderParam.UserId = NorenStores.UFT_Storage.LoggedInUser;
+                orderParam.UserId = NorenStores.userData.LoggedInUser;
                 orderParam.BasketOrderId = UFT_Convertor.GetULongValue(item.BasketOrdId);
                 orderParam.ExecutionMode = "S";
                 orderParam.LineOrderId = UFT_Convertor.GetULongValue(item.LineOrdId);
@@ -610,7 +610,7 @@ namespace SyvaDex
                 return false;
             if (item.ScripInfo == null)
             {
-                UFT_Helper.SetErrorDialogContent(_window, "Error", "Selected Item does not have scrip", NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(_window, "Error", "Selected Item does not have scrip", NorenConstants.IconType.Error);
                 return false;
             }
 
@@ -620,7 +620,7 @@ namespace SyvaDex
             // order's current value when the modification is sent.
             if (string.IsNullOrEmpty(Price) && string.IsNullOrEmpty(SoftLimitPrice))
             {
-                UFT_Helper.SetErrorDialogContent(_window, "Error", "Please enter either of limit or soft limit price to modify", NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(_window, "Error", "Please enter either of limit or soft limit price to modify", NorenConstants.IconType.Error);
                 return false;
             }
 
@@ -724,7 +724,7 @@ namespace SyvaDex
                 return false;
             if (item.ScripInfo == null)
             {
-                UFT_Helper.SetErrorDialogContent(_window, "Error", "Selected Item does not have scrip", NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(_window, "Error", "Selected Item does not have scrip", NorenConstants.IconType.Error);
                 return false;
             }
             bool isFlag = false;
@@ -735,7 +735,7 @@ namespace SyvaDex
 
             if (string.IsNullOrEmpty(Price) && string.IsNullOrEmpty(SoftLimitPrice))
             {
-                UFT_Helper.SetErrorDialogContent(_window, "Error", "Please enter either of limit or soft limit price to modify", NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(_window, "Error", "Please enter either of limit or soft limit price to modify", NorenConstants.IconType.Error);
                 return false;
             }
 

@@ -11,27 +11,6 @@ using SyvaDex.UFT_Stores;
 namespace SyvaDex
 {
     /// <summary>
-    /// Interaction logic for BluMultiplierFactorWin.xaml
-    /// </summary>
-    sealed public partial class BluMultiplierFactorWin : DXWindow
-    {
-        public BluMultiplierFactorWin()
-        {
-            InitializeComponent();
-
-            BluMultiplierFactorViewModel context = new BluMultiplierFactorViewModel();
-
-            this.DataContext = context;
-
-            context.SetView(this);
-
-            
-
-        }
-
-    }
-
-    /// <summary>
     /// Applies a typed multiplier to the quantity of checked rows in either a bulk-upload list or a
     /// basket list, whichever was attached last through SetBluUploadWindow or SetBasketOrderWindow.
     /// </summary>
@@ -242,7 +221,7 @@ namespace SyvaDex
 
             MultiplierFactor = "";
 
-            string mdfyChoose = NorenStores.SettingsStore.GetValue(CALVERIXConstants.MultiLotSettings, "MODIFY_CHOOSE_CHARTCON");
+            string mdfyChoose = NorenStores.settingsStore.GetValue(CALVERIXConstants.MultiLotSettings, "MODIFY_CHOOSE_CHARTCON");
 
             if (!string.IsNullOrEmpty(mdfyChoose))
             {
@@ -299,14 +278,14 @@ namespace SyvaDex
                     // The factor is parsed again for every row, so a fractional factor works. For
                     // example, quantity 75 with factor "1.5" gives 112.5, which is converted to a
                     // long and then rounded to the lot size.
-                    qty = CALVERIX_Convertor.DblToLongValue(item.QtyToFill * CALVERIX_Convertor.GetDoubleValue(MultiplierFactor));
+                    qty = UFT_Convertor.DblToLongValue(item.QtyToFill * UFT_Convertor.GetDoubleValue(MultiplierFactor));
 
                     // When the product is zero or negative, for example with factor "0" or text
                     // that does not parse, the row is set to one lot instead of being left at
                     // zero.
                     if (qty <= 0)
                     {
-                        item.QtyToFill = CALVERIX_Convertor.GetDisplayQty((Int64)item.ScripInfo.LotSize, item.ScripInfo);
+                        item.QtyToFill = UFT_Convertor.GetDisplayQty((Int64)item.ScripInfo.LotSize, item.ScripInfo);
                     }
                     else
                     {
@@ -325,10 +304,10 @@ namespace SyvaDex
             }
             if (hasInvalidData)
             {
-                CALVERIX_Helper.ShowAltMessageGrowl(view, Resource.MultiLot_Up_addMultiplier, Resource.Invalid_Data, NorenConstants.IconType.Warning);
+                UFT_Helper.ShowMessageBox(view, Resource.MultiLot_Up_addMultiplier, Resource.Invalid_Data, NorenConstants.IconType.Warning);
             }
             // The grid is refreshed and the window closed even when every checked row was skipped.
-            NorenStores.BluUploadVM?.RefreshBluDataInGrid();
+            NorenStores.bluUploadViewModel?.RefreshBluDataInGrid();
             view.Close();
             // Assumes the upload window was attached through SetBluUploadWindow; otherwise bluwin
             // is null here.
@@ -352,11 +331,11 @@ namespace SyvaDex
                         hasInvalidData = true;
                         continue;
                     }
-                    qty = CALVERIX_Convertor.DblToLongValue(item.QtyToFill * CALVERIX_Convertor.GetDoubleValue(MultiplierFactor));
+                    qty = UFT_Convertor.DblToLongValue(item.QtyToFill * UFT_Convertor.GetDoubleValue(MultiplierFactor));
 
                     if (qty <= 0)
                     {
-                        item.QtyToFill = CALVERIX_Convertor.GetDisplayQty((Int64)item.mwScripInfo.ScripInfo.LotSize, item.mwScripInfo.ScripInfo);
+                        item.QtyToFill = UFT_Convertor.GetDisplayQty((Int64)item.mwScripInfo.ScripInfo.LotSize, item.mwScripInfo.ScripInfo);
                     }
                     else
                     {
@@ -372,9 +351,9 @@ namespace SyvaDex
             }
             if (hasInvalidData)
             {
-                CALVERIX_Helper.ShowAltMessageGrowl(view, Resource.MultiLot_Up_addMultiplier, Resource.Import_Basket_ImportError, NorenConstants.IconType.Warning);
+                UFT_Helper.ShowMessageBox(view, Resource.MultiLot_Up_addMultiplier, Resource.Import_Basket_ImportError, NorenConstants.IconType.Warning);
             }
-            NorenStores.BasketOrderVM?.RefreshBasketDataInGrid();
+            NorenStores.basketOrderViewModel?.RefreshBasketDataInGrid();
             view.Close();
             // Assumes the basket window was attached through SetBasketOrderWindow; otherwise
             // basketwin is null here.
@@ -388,7 +367,7 @@ namespace SyvaDex
         {
             if (string.IsNullOrEmpty(MultiplierFactor))
             {
-                CALVERIX_Helper.ShowMessageWindow(view, Resource.MultiLot_Up_addMultiplier, Resource.Empty_Multiplier_Factor, NorenConstants.MessageType.Error);
+                UFT_Helper.ShowMessageWindow(view, Resource.MultiLot_Up_addMultiplier, Resource.Empty_Multiplier_Factor, NorenConstants.MessageType.Error);
             }
             else if (IsAllCheck)
             {
@@ -421,7 +400,7 @@ namespace SyvaDex
                         UpdateBluMultiplierFactor(BluItem);
                     }
                     else
-                        CALVERIX_Helper.ShowMessageWindow(view, Resource.MultiLot_Up_addMultiplier, Resource.Please_Select_Records, NorenConstants.MessageType.Error);
+                        UFT_Helper.ShowMessageWindow(view, Resource.MultiLot_Up_addMultiplier, Resource.Please_Select_Records, NorenConstants.MessageType.Error);
 
                 }
                 else
@@ -434,7 +413,7 @@ namespace SyvaDex
                         UpdateBasketMultiplierFactor(BasketItem);
                     }
                     else
-                        CALVERIX_Helper.ShowMessageWindow(view, Resource.MultiLot_Up_addMultiplier, Resource.Please_Select_Records, NorenConstants.MessageType.Error);
+                        UFT_Helper.ShowMessageWindow(view, Resource.MultiLot_Up_addMultiplier, Resource.Please_Select_Records, NorenConstants.MessageType.Error);
                 }
             }
 

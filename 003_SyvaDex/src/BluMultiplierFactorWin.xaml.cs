@@ -21,10 +21,10 @@ namespace SyvaDex
             {
                 bvm = new BluMultiplierFactorViewModel();
             }
-            NorenStores.BlueMultiplierFactorConvTT = bvm;
+            NorenStores.bluMultiplierFactorViewModel = bvm;
             this.DataContext = bvm;
 
-            bvm.sbEventbus(this);
+            bvm.SetView(this);
         }
 
         public override void OnShowWindow(params object[] previousWindowData)
@@ -33,7 +33,7 @@ namespace SyvaDex
 
             // Loads before the argument check, so it runs even when the window opens with no owner
             // data.
-            bvm.sbLoadData();
+            bvm.LoadSettings();
 
             if (previousWindowData == null || (previousWindowData != null && previousWindowData.Length == 0))
             {
@@ -50,11 +50,11 @@ namespace SyvaDex
             // the owner.
             if (previousClassObj is BluUploadWin BluUploadWinobj)
             {
-                bvm.sbSetTerminalObj((ObservableCollection<MultiLU_ItemData>)itemSourceObj, BluUploadWinobj, (ObservableCollection<MultiLU_ItemData>)previousLowerGridItemSource);
+                bvm.SetBluUploadWindow((ObservableCollection<MultiLU_ItemData>)itemSourceObj, BluUploadWinobj, (ObservableCollection<MultiLU_ItemData>)previousLowerGridItemSource);
             }
             else if (previousClassObj is BasketOrderWindow BasketOrderWinobj)
             {
-                bvm.sbSetTerminalObj((ObservableCollection<BasketItemData>)itemSourceObj, BasketOrderWinobj, (ObservableCollection<BasketItemData>)previousLowerGridItemSource);
+                bvm.SetBasketOrderWindow((ObservableCollection<BasketItemData>)itemSourceObj, BasketOrderWinobj, (ObservableCollection<BasketItemData>)previousLowerGridItemSource);
             }
 
             UFT_NumericBox_Multifactor.Focus();

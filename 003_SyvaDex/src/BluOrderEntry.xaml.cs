@@ -20,10 +20,10 @@ namespace SyvaDex
 
             // Each new instance replaces the shared view model in NorenStores, so vm() always
             // returns the most recently built control's view model.
-            NorenStores.BluOrderEntryVM = new BluOrderEntryViewModel();
-            this.DataContext = NorenStores.BluOrderEntryVM;
+            NorenStores.bluOrderEntryViewModel = new BluOrderEntryViewModel();
+            this.DataContext = NorenStores.bluOrderEntryViewModel;
 
-            NorenStores.BluOrderEntryVM.SetView(this);
+            NorenStores.bluOrderEntryViewModel.SetView(this);
 
             mscr1.SetDataContext(NorenStores.ScripSearchVM);
             mscr1.SetExchangeCode(vm().TradingSymbol);
@@ -43,7 +43,7 @@ namespace SyvaDex
 
         public BluOrderEntryViewModel vm()
         {
-            return NorenStores.BluOrderEntryVM;
+            return NorenStores.bluOrderEntryViewModel;
         }
 
         private void cboPriceMktProtectionPerc_SelectionChanged(object sender, SelectionChangedEventArgs e)

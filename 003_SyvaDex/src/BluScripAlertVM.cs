@@ -608,7 +608,7 @@ namespace SyvaDex
         {
             if (SelectedBluItem == null && SelectedLineItem == null)
             {
-                UFT_Helper.ShowPopup(ScripAlert!, GuardRailErrorMsgs.ChooseOrder, CustomResourceKey.OrderRemoved, MilaBex.NorenConstants.IconType.Warning);
+                UFT_Helper.ShowMessageBox(ScripAlert!, GuardRailErrorMsgs.ChooseOrder, CustomResourceKey.OrderRemoved, MilaBex.NorenConstants.IconType.Warning);
             }
             if (SelectedBluItem != null && IsPricebtnEnbl == true)
             {
@@ -618,13 +618,13 @@ namespace SyvaDex
                     // as "-" ends up stored as whatever that converter returns for non-numeric
                     // text.
                     SelectedBluItem.storeArrivalPrice = UFT_Convertor.GetDoubleValue(ScripAlert!.tbxValue1.Text);
-                    UFT_Helper.LogResults(string.Format("Updating Arrival Price to OMS : --> {0} for Basket Order : {1} {2} ", SelectedBluItem.storeArrivalPrice
+                    UFT_Helper.ShowLogMessage(string.Format("Updating Arrival Price to OMS : --> {0} for Basket Order : {1} {2} ", SelectedBluItem.storeArrivalPrice
                         , SelectedBluItem.TradSym, SelectedBluItem.BasketOrdId), string.Empty);
                 }
                 if (SelectAlert == "AlertPrice")
                 {
                     SelectedBluItem.storeOfflimitPrice = UFT_Convertor.GetDoubleValue(ScripAlert!.tbxValue1.Text);
-                    UFT_Helper.LogResults(string.Format("Updating Offlimit Price to OMS : --> {0} for Basket Order : {1}  {2} ", SelectedBluItem.storeOfflimitPrice
+                    UFT_Helper.ShowLogMessage(string.Format("Updating Offlimit Price to OMS : --> {0} for Basket Order : {1}  {2} ", SelectedBluItem.storeOfflimitPrice
                         , SelectedBluItem.TradSym, SelectedBluItem.BasketOrdId), string.Empty);
                 }
             }
@@ -636,13 +636,13 @@ namespace SyvaDex
                     // The line id in the log has "_" and the sub-line id appended only when the
                     // sub-line id parses above 0. For example, line 12 with sub-line 3 logs
                     // "12_3", and with sub-line 0 logs "12".
-                    UFT_Helper.LogResults(string.Format("Updating Arrival Price to OMS : --> {0} for Basket Order : {1}  {2} {3} ",
+                    UFT_Helper.ShowLogMessage(string.Format("Updating Arrival Price to OMS : --> {0} for Basket Order : {1}  {2} {3} ",
                         SelectedLineItem.storeArrivalPrice, SelectedLineItem.TradSym, SelectedLineItem.BasketOrdId, SelectedLineItem.LineOrdId + (UFT_Convertor.GetDoubleValue(SelectedLineItem.SubLineOrdId) > 0 ? "_" + SelectedLineItem.SubLineOrdId : string.Empty)), string.Empty);
                 }
                 if (SelectAlert == "AlertPrice")
                 {
                     SelectedLineItem.storeOfflimitPrice = UFT_Convertor.GetDoubleValue(ScripAlert!.tbxValue1.Text);
-                    UFT_Helper.LogResults(string.Format("Updating Offlimit Price to OMS : --> {0} for Basket Order : {1}  {2} {3} ", SelectedLineItem.storeOfflimitPrice
+                    UFT_Helper.ShowLogMessage(string.Format("Updating Offlimit Price to OMS : --> {0} for Basket Order : {1}  {2} {3} ", SelectedLineItem.storeOfflimitPrice
                         , SelectedLineItem.TradSym, SelectedLineItem.BasketOrdId, SelectedLineItem.LineOrdId + (UFT_Convertor.GetDoubleValue(SelectedLineItem.SubLineOrdId) > 0 ? "_" + SelectedLineItem.SubLineOrdId : string.Empty)), string.Empty);
                 }
             }
@@ -735,7 +735,7 @@ namespace SyvaDex
                     // sent, so a mixed basket sends all of its alerts or none.
                     if (AreOrderItemsFromDifferentScrip(BluBookSelections, null))
                     {
-                        if (UFT_Helper.ShowPopup(ScripAlert!, GuardRailErrorMsgs.ScripMismatch, CustomResourceKey.ScripWarning, MsgBoxButtons.YesNo, IconType.Question, true, string.Empty) != 1)
+                        if (UFT_Helper.ShowMessageBox(ScripAlert!, GuardRailErrorMsgs.ScripMismatch, CustomResourceKey.ScripWarning, MsgBoxButtons.YesNo, IconType.Question, true, string.Empty) != 1)
                             return;
                     }
                     foreach (var item in BluBookSelections)
@@ -749,7 +749,7 @@ namespace SyvaDex
                             if (SelectAlert == "OrderUpdationAlert" && string.IsNullOrEmpty(item.EndTime))
                             {
                                 msg = $"Active order cannot be cleared {item.BasketOrdId}";
-                                UFT_Helper.LogResults(msg, string.Empty);
+                                UFT_Helper.ShowLogMessage(msg, string.Empty);
                                 continue;
                             }
 
@@ -803,7 +803,7 @@ namespace SyvaDex
                     // msg is only checked for being non-empty.
                     if (BluBookSelections.Count > 0 && SelectAlert == "OrderUpdationAlert" && string.IsNullOrEmpty(msg) == false)
                     {
-                        UFT_Helper.ShowPopUp(ScripAlert!, GuardRailErrorMsgs.ChooseOrder, "Active Order Alert", IconType.Error);
+                        UFT_Helper.ShowPopUpMessage(ScripAlert!, GuardRailErrorMsgs.ChooseOrder, "Active Order Alert", IconType.Error);
                     }
 
 
@@ -812,7 +812,7 @@ namespace SyvaDex
                 {
                     if (AreOrderItemsFromDifferentScrip(null, lineBookSelections))
                     {
-                        if (UFT_Helper.ShowPopup(ScripAlert!, GuardRailErrorMsgs.ScripMismatch, CustomResourceKey.ScripWarning, MsgBoxButtons.YesNo, IconType.Question, true, string.Empty) != 1)
+                        if (UFT_Helper.ShowMessageBox(ScripAlert!, GuardRailErrorMsgs.ScripMismatch, CustomResourceKey.ScripWarning, MsgBoxButtons.YesNo, IconType.Question, true, string.Empty) != 1)
                             return;
                     }
                     foreach (var item in lineBookSelections)
@@ -829,7 +829,7 @@ namespace SyvaDex
                                 {
                                     msg = $"Active order cannot be cleared {item.BasketOrdId}" + '_' + item.LineOrdId;
                                 }
-                                UFT_Helper.LogResults(msg, string.Empty);
+                                UFT_Helper.ShowLogMessage(msg, string.Empty);
                                 continue;
                             }
 
@@ -865,7 +865,7 @@ namespace SyvaDex
                     }
                     if (lineBookSelections.Count > 0 && SelectAlert == "OrderUpdationAlert" && string.IsNullOrEmpty(msg) == false)
                     {
-                        UFT_Helper.ShowPopUp(ScripAlert!, GuardRailErrorMsgs.ChooseOrder, "Active Order Alert", IconType.Error);
+                        UFT_Helper.ShowPopUpMessage(ScripAlert!, GuardRailErrorMsgs.ChooseOrder, "Active Order Alert", IconType.Error);
                     }
 
                 }
@@ -1034,7 +1034,7 @@ namespace SyvaDex
         private void SendBluOrdAlert(string exchange, string token, BluBookItem? basketItem, LineBookItem? lineBookItem)
         {
             OmsProtos.BluAlert itemBytes = new OmsProtos.BluAlert();
-            itemBytes.UserId = NorenStores.userSettings.LoggedInUser;
+            itemBytes.UserId = NorenStores.userData.LoggedInUser;
             itemBytes.Exchange = exchange;
             itemBytes.Token = token;
             itemBytes.AlertName = SelectAlert;
@@ -1085,13 +1085,13 @@ namespace SyvaDex
                     // PLACE_SUCCESS shows the fixed success text. Every other status shows
                     // CreateAlert followed by the status and the Oi_Id, when one is present.
                     if (either.OI_STATUS == "PLACE_SUCCESS")
-                        UFT_Helper.ShowPopUp(ScripAlert!, MultiPopUpCategory.PriceAlert, CustomResourceKey.PriceAlert, IconType.Warning);
+                        UFT_Helper.ShowPopUpMessage(ScripAlert!, MultiPopUpCategory.PriceAlert, CustomResourceKey.PriceAlert, IconType.Warning);
                     else if (either.OI_STATUS == "PLACE_PENDING")
-                        UFT_Helper.ShowPopUp(ScripAlert!, MultiPopUpCategory.PriceAlert, GuardRailErrorMsgs.CreateAlert + smsg, IconType.Information);
+                        UFT_Helper.ShowPopUpMessage(ScripAlert!, MultiPopUpCategory.PriceAlert, GuardRailErrorMsgs.CreateAlert + smsg, IconType.Information);
                     else
-                        UFT_Helper.ShowPopUp(ScripAlert!, MultiPopUpCategory.PriceAlert, GuardRailErrorMsgs.CreateAlert + smsg, IconType.Warning);
+                        UFT_Helper.ShowPopUpMessage(ScripAlert!, MultiPopUpCategory.PriceAlert, GuardRailErrorMsgs.CreateAlert + smsg, IconType.Warning);
 
-                    UFT_Helper.LogResults("Price Alert Placed-->" + smsg, "onPlaceOrderResponse");
+                    UFT_Helper.ShowLogMessage("Price Alert Placed-->" + smsg, "onPlaceOrderResponse");
                 }
             });
         }
@@ -1119,13 +1119,13 @@ namespace SyvaDex
                     else
                     {
                         if (either.OI_STATUS == "UPDATE_SUCCESS")
-                            UFT_Helper.ShowPopup(ScripAlert!, "Alerts", smsg, IconType.Warning);
+                            UFT_Helper.ShowMessageBox(ScripAlert!, "Alerts", smsg, IconType.Warning);
                         else
-                            UFT_Helper.ShowPopup(ScripAlert!, "Alerts", smsg, IconType.Information);
+                            UFT_Helper.ShowMessageBox(ScripAlert!, "Alerts", smsg, IconType.Information);
                     }
 
 
-                    UFT_Helper.LogResults(smsg, "onPlaceOrderResponse");
+                    UFT_Helper.ShowLogMessage(smsg, "onPlaceOrderResponse");
 
                 }
             });

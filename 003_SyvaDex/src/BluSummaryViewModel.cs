@@ -8,7 +8,6 @@ using System.Windows.Media;
 using MilaBex;
 using static MilaBex.NorenConstants;
 using SyvaDex.UFT_Stores;
-using static SyreVex.SyreVex;
 
 namespace SyvaDex
 {
@@ -1503,12 +1502,12 @@ namespace SyvaDex
         /// </summary>
         public void PerformUserColorCustomization()
         {
-            if (NorenStores.frmUserColorCust == null)
+            if (NorenStores.bluColorCustViewModel == null)
             {
-                NorenStores.frmUserColorCust = new BluColorCustViewModel();
+                NorenStores.bluColorCustViewModel = new BluColorCustViewModel();
             }
-            NorenStores.frmUserColorCust.AddEditColorInfo(CONST.SYMBOL_BUYORDERS,     DATABASE.UI_BUY_ORDER_COLOR,  DATABASE.UI_BUY_BACKGROUND_COLOR,  WinMode.BuyOrder);
-            NorenStores.frmUserColorCust.AddEditColorInfo(CONST.SYMBOL_SELLORDERS,    DATABASE.UI_SELL_ORDER_COLOR, DATABASE.UI_SELL_BACKGROUND_COLOR, WinMode.SellOrder);
+            NorenStores.bluColorCustViewModel.AddEditColorInfo(CONST.SYMBOL_BUYORDERS,     DATABASE.UI_BUY_ORDER_COLOR,  DATABASE.UI_BUY_BACKGROUND_COLOR,  ColorCustomize.BuyOrder);
+            NorenStores.bluColorCustViewModel.AddEditColorInfo(CONST.SYMBOL_SELLORDERS,    DATABASE.UI_SELL_ORDER_COLOR, DATABASE.UI_SELL_BACKGROUND_COLOR, ColorCustomize.SellOrder);
             NorenStores.utl_act.PerformUpdateActions(FUNCTION_TYPES.FUN_COLOR_CUSTOMIZATION1, null);
         }
 
@@ -1642,7 +1641,7 @@ namespace SyvaDex
                 {
                     blu_summary_win.Close();
                 }
-                UFT_Helper.ShowCustMsg(null, CONST.PRODUCT_NAME, ErrMsg, IconType.Error);
+                UFT_Helper.ShowMessageBox(null, CONST.PRODUCT_NAME, ErrMsg, IconType.Error);
             }
             return SomeItemsScriptMissmatched;
         }
@@ -1678,7 +1677,7 @@ namespace SyvaDex
                 {
                     blu_summary_win.Close();
                 }
-                UFT_Helper.ShowCustMsg(null, CONST.PRODUCT_NAME, ErrMsg, IconType.Error);
+                UFT_Helper.ShowMessageBox(null, CONST.PRODUCT_NAME, ErrMsg, IconType.Error);
             }
             return SomeItemsScriptMissmatched;
 

@@ -12,13 +12,13 @@ namespace SyvaDex
             InitializeComponent();
             // The store is shared across windows, so reopening reuses the existing instance
             // instead of creating a new one.
-            if (NorenStores.BluSummaryData == null)
-                NorenStores.BluSummaryData = new BluSummaryViewModel();
+            if (NorenStores.bluSummaryViewModel == null)
+                NorenStores.bluSummaryViewModel = new BluSummaryViewModel();
             // The window is attached to the store before GenerateColumnList runs, so column
             // generation can reach this window's grid.
-            NorenStores.BluSummaryData.SetBluSummaryWin(this);
-            NorenStores.BluSummaryData.GenerateColumnList();
-            DataContext = NorenStores.BluSummaryData;
+            NorenStores.bluSummaryViewModel.SetBluSummaryWin(this);
+            NorenStores.bluSummaryViewModel.GenerateColumnList();
+            DataContext = NorenStores.bluSummaryViewModel;
         }
 
         public override void OnShowWindow(object[] data)
@@ -30,19 +30,19 @@ namespace SyvaDex
         {
             // Each client change rebuilds headers, source, grouping, tiles and format rules in
             // this order; headers come before the grid source is set.
-            NorenStores.BluSummaryData.GenerateHeaders();
-            NorenStores.BluSummaryData.SetBluSummaryGridSource();
-            NorenStores.BluSummaryData.GroupRows();
-            NorenStores.BluSummaryData.BluSummaryTile();
-            NorenStores.BluSummaryData.InitializeBlueSummary();
-            NorenStores.BluSummaryData.FormatConditionRule();
+            NorenStores.bluSummaryViewModel.GenerateHeaders();
+            NorenStores.bluSummaryViewModel.SetBluSummaryGridSource();
+            NorenStores.bluSummaryViewModel.GroupRows();
+            NorenStores.bluSummaryViewModel.BluSummaryTile();
+            NorenStores.bluSummaryViewModel.InitializeBlueSummary();
+            NorenStores.bluSummaryViewModel.FormatConditionRule();
             
         }
 
         protected override void OnClosing(System.ComponentModel.CancelEventArgs e)
         {
             // Resources are released before base closing runs.
-            NorenStores.BluSummaryData.DisposeResource();
+            NorenStores.bluSummaryViewModel.DisposeResource();
             base.OnClosing(e);
         }
     }

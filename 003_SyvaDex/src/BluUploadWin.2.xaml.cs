@@ -68,7 +68,7 @@ namespace SyvaDex
                 {
                     if (bluBook?.ScripInfo?.OptionType == "NOE")
                     {
-                        UFT_Helper.ShowMessage(null, "VWAP Ratio Book", "VWAP stats are not available for this scrip.", NorenConstants.IconType.Warning);
+                        UFT_Helper.ShowMessageBox(null, "VWAP Ratio Book", "VWAP stats are not available for this scrip.", NorenConstants.IconType.Warning);
                         return false;
                     }
                 }
@@ -77,7 +77,7 @@ namespace SyvaDex
                 {
                     if (lineBook?.ScripInfo?.OptionType == "NOE")
                     {
-                        UFT_Helper.ShowMessage(null, "VWAP Ratio Book", "VWAP stats are not available for this scrip.", NorenConstants.IconType.Warning);
+                        UFT_Helper.ShowMessageBox(null, "VWAP Ratio Book", "VWAP stats are not available for this scrip.", NorenConstants.IconType.Warning);
                         return false;
                     }
                 }

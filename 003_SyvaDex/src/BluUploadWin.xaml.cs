@@ -17,7 +17,7 @@ namespace SyvaDex
     public sealed partial class BluUploadWin : WindowBase
     {
         /// <summary>
-        /// Points at the shared instance held in NorenStores.BluUploadVM, so edits made here are
+        /// Points at the shared instance held in NorenStores.bluUploadViewModel, so edits made here are
         /// kept after the window is closed and reopened.
         /// </summary>
         public BluUploadViewModel ViewModel;
@@ -34,11 +34,11 @@ namespace SyvaDex
 
             // The view model is created once and reused; Configure rebinds it to this window
             // instance on every construction.
-            if (NorenStores.BluUploadVM == null)
-                NorenStores.BluUploadVM = new BluUploadViewModel();
+            if (NorenStores.bluUploadViewModel == null)
+                NorenStores.bluUploadViewModel = new BluUploadViewModel();
 
-            NorenStores.BluUploadVM.Configure(this);
-            this.ViewModel = NorenStores.BluUploadVM;
+            NorenStores.bluUploadViewModel.Configure(this);
+            this.ViewModel = NorenStores.bluUploadViewModel;
             
             this.DataContext = this.ViewModel;
 
@@ -47,7 +47,7 @@ namespace SyvaDex
             this.ScripSearchBox_EqtToMcx.SetDataSource(NorenStores.ScripSearchSource);
             // The selection callback goes to the shared view model rather than this window, so it
             // keeps working whichever window instance raised it.
-            this.ScripSearchBox_EqtToMcx.SetSelectionCallback(NorenStores.BluUploadVM.OnScripSelected);
+            this.ScripSearchBox_EqtToMcx.SetSelectionCallback(NorenStores.bluUploadViewModel.OnScripSelected);
 
             this.ClientSearchBox.SetDataSource(NorenStores.ClientSearchSource);
             this.ClientSearchBox.TextBoxLostFocus(OnClientIdLeave);
@@ -117,8 +117,8 @@ namespace SyvaDex
         /// </summary>
         public override void WindowClosing()
         {
-            if (NorenStores.BluBookVM != null)
-                NorenStores.BluBookVM.onshow();
+            if (NorenStores.bluBookViewModel != null)
+                NorenStores.bluBookViewModel.onshow();
             if (NorenStores.BestPriceVM != null)
                 NorenStores.BestPriceVM.BestPriceDataUpdate();
             if (NorenStores.PulseVM != null)
@@ -139,7 +139,7 @@ namespace SyvaDex
 
         private void OnGridViewRowDoubleClick(object sender, RowDoubleClickEventArgs e)
         {
-            NorenStores.BluUploadVM.OpenSelectedItem();
+            NorenStores.bluUploadViewModel.OpenSelectedItem();
         }
 
         private void OnScripExchChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
@@ -161,7 +161,7 @@ namespace SyvaDex
             // starts from the default MCX scrip.
             if (exchange == "ANY")
             {
-                NorenStores.ScripSearchContext.IsAnyMode = true;
+                NorenStores.bluCreateSublineViewModel.IsAnyMode = true;
 
                 // When coming from MCX or BSE, the current scrip is looked up again so it stays
                 // selected after the reset; BSE matches by trading symbol, while other exchanges
@@ -197,7 +197,7 @@ namespace SyvaDex
             }
             else if (exchange == "MCX" || exchange == "BSE")
             {
-                NorenStores.ScripSearchContext.IsAnyMode = false;
+                NorenStores.bluCreateSublineViewModel.IsAnyMode = false;
 
                 ScripSearchBox_EqtToMcx.AddEquityExchange("NFO");
                 ScripSearchBox_EqtToMcx.AddEquityExchange(false);
@@ -221,7 +221,7 @@ namespace SyvaDex
             }
             else
             {
-                NorenStores.ScripSearchContext.IsAnyMode = false;
+                NorenStores.bluCreateSublineViewModel.IsAnyMode = false;
                 ScripSearchBox_EqtToMcx.AddEquityExchange("NFO");
                 ScripSearchBox_EqtToMcx.AddEquityExchange(false);
                 ScripSearchBox_EqtToMcx.Reset();
@@ -238,10 +238,10 @@ namespace SyvaDex
                 return;
             if (this.cboDefWatch.SelectedItem.ToString() == "S")
             {
-                NorenStores.ScripSearchContext.SetWatchMode(UFTConstants.WatchMode.Sell);
+                NorenStores.bluCreateSublineViewModel.SetWatchMode(UFTConstants.WatchMode.Sell);
             }
             else
-                NorenStores.ScripSearchContext.SetWatchMode(UFTConstants.WatchMode.Buy);
+                NorenStores.bluCreateSublineViewModel.SetWatchMode(UFTConstants.WatchMode.Buy);
         }
 
         private void OnOrderExchChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
@@ -302,7 +302,7 @@ namespace SyvaDex
             }
             // Every order type change resets the price to "0.00", so a price entered for the
             // previous type is not carried over.
-            NorenStores.BluUploadVM.Price = "0.00";
+            NorenStores.bluUploadViewModel.Price = "0.00";
         }
 
         private void OnRequestExchChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
@@ -328,9 +328,9 @@ namespace SyvaDex
             TableViewHitInfo h = ((sender as UFT_DataGrid).View as UFT_DgTableView).CalcHitInfo(e.OriginalSource as DependencyObject) as TableViewHitInfo;
             if (h.HitTest == DevExpress.Xpf.Grid.TableViewHitTest.IndicatorCell && h.Column.ActualVisibleIndex == 0)
             {
-                if (NorenStores.BluUploadVM.SelectedBsktItem != null)
+                if (NorenStores.bluUploadViewModel.SelectedBsktItem != null)
                 {
-                    NorenStores.BluUploadVM.SelectedBsktItem.CheckState = !NorenStores.BluUploadVM.SelectedBsktItem.CheckState;
+                    NorenStores.bluUploadViewModel.SelectedBsktItem.CheckState = !NorenStores.bluUploadViewModel.SelectedBsktItem.CheckState;
                 }
             }
         }

@@ -7,7 +7,7 @@ using System.Windows.Media;
 using DevExpress.Mvvm;
 using DevExpress.Xpf.Grid;
 using static MilaBex.NorenConstants;
-using NorenStores = SyvaDex.UFT_Stores.NorenStores;
+using NorenStores = SyvaDex.NorenStores;
 
 namespace SyvaDex
 {
@@ -142,18 +142,18 @@ namespace SyvaDex
             if (SelectedItems == null || SelectedItems.Count <= 0)
                 return;
 
-            if (NorenStores.BluSummaryVM == null)
-                NorenStores.BluSummaryVM = new BluSummaryViewModel();
+            if (NorenStores.bluSummaryViewModel == null)
+                NorenStores.bluSummaryViewModel = new BluSummaryViewModel();
 
             NorenStores.nlog.Info("{0} Service call Order", SelectedItems);
-            NorenStores.BluSummaryVM.SetData(SelectedItems);
+            NorenStores.bluSummaryViewModel.SetData(SelectedItems);
         }
         public void SetBluLineItemsFilter(string lineitemfilterstr)
         {
             // The resulting filter is saved at once, so the next window open restores the same
             // filter.
             uft_BluLineItemWin.uft_GrdMain.FilterString = uft_BluLineItemWin.FilterOrderBook(lineitemfilterstr);
-            NorenStores.qionline.SetValue(UFTConstants.UFTundflword, uft_BluLineItemWin.uft_GrdMain.FilterString, string.Empty);
+            NorenStores.settingsStore.SetValue(UFTConstants.UFTundflword, uft_BluLineItemWin.uft_GrdMain.FilterString, string.Empty);
             GetBluLineItems();
         }
         /// <summary>
@@ -287,7 +287,7 @@ namespace SyvaDex
             }
             catch (Exception e)
             {
-                UFT_Helper.UFT_Log(e.Message, string.Empty, LogMsgType.Error);
+                UFT_Helper.ShowLogMessage(e.Message, string.Empty, LogMsgType.Error);
             }
         }
         #endregion
@@ -358,7 +358,7 @@ namespace SyvaDex
             }
             catch (Exception e)
             {
-                UFT_Helper.UFT_Log(e);
+                UFT_Helper.LogException(e);
             }
         }
         /// <summary>

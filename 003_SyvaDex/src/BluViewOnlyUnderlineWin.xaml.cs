@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using NorenStores = SyvaDex.UFT_Stores.NorenStores;
+using NorenStores = SyvaDex.NorenStores;
 using BluViewOnlyUndOrdViewModel = SyvaDex.BluViewOnlyUndOrdViewModel;
 using System.Windows;
 using SyreVex;
@@ -24,11 +24,11 @@ namespace SyvaDex
         public BluViewOnlyUnderlineWin()
         {
             InitializeComponent();
-            if (NorenStores.BluViewOnlyUndOrdVM == null)
-                NorenStores.BluViewOnlyUndOrdVM = new BluViewOnlyUndOrdViewModel();
+            if (NorenStores.bluViewOnlyUndOrdViewModel == null)
+                NorenStores.bluViewOnlyUndOrdViewModel = new BluViewOnlyUndOrdViewModel();
             // The view model is created once and reused; reopening the window keeps its
             // collections and commands.
-            xs = NorenStores.BluViewOnlyUndOrdVM;
+            xs = NorenStores.bluViewOnlyUndOrdViewModel;
             DataContext = xs;
             // Must run before any view model method that touches uft_BluLineItemWin, such as
             // ClearData, or those calls throw on a null window.
@@ -46,12 +46,12 @@ namespace SyvaDex
             var obj = par[0];
             // Clearing first empties the grid and its filter string, so the saved filter restored
             // next is applied to the new line's rows only.
-            NorenStores.BluViewOnlyUndOrdVM.ClearData();
+            NorenStores.bluViewOnlyUndOrdViewModel.ClearData();
             GetLineItemOrderBookFilter();
             // Any argument that is not a LineBookItem leaves the grid cleared and empty.
             UFT_Stores.LineBookItem CurLine = obj as UFT_Stores.LineBookItem;
             if (CurLine != null && CurLine is not null)
-                NorenStores.BluViewOnlyUndOrdVM.UpdateGridData(CurLine);
+                NorenStores.bluViewOnlyUndOrdViewModel.UpdateGridData(CurLine);
 
             return;
         }
@@ -61,7 +61,7 @@ namespace SyvaDex
         /// </summary>
         public void GetLineItemOrderBookFilter()
         {
-            var strfilterbook = NorenStores.qionline.GetValue(UFTConstants.UFTundflword,string.Empty);
+            var strfilterbook = NorenStores.settingsStore.GetValue(UFTConstants.UFTundflword,string.Empty);
             uft_GrdMain.FilterString = strfilterbook;
 
             // All boxes are reset first so a box left ticked from a previous filter does not

@@ -26,7 +26,7 @@ namespace SyvaDex
     /// Shares the main order-entry view model for margin checks and the brokerage-calculator flag,
     /// so margin results land in that shared instance rather than in this form.
     /// </summary>
-    private OrderEntryWindowViewModel mOEVM = NorenStores.UFTOrderEntryViewModel;
+    private OrderEntryWindowViewModel mOEVM = NorenStores.orderEntryWindowViewModel;
     private MarketWatchItem mCurrentScrip;
     private OrderBookItem mCurrentObItem;
     private string mAccountId;
@@ -88,15 +88,15 @@ namespace SyvaDex
         // exchange filter at the end may still swap in a different instance.
         this.OrderTypes.Clear();
         
-        if (NorenStores.AppState.EnabledOrdTypes.Contains(UFTConstants.SPDG))
+        if (NorenStores.userData.EnabledOrdTypes.Contains(UFTConstants.SPDG))
             this.OrderTypes.Add(UFTConstants.SPDG);
-        if (NorenStores.AppState.EnabledOrdTypes.Contains(UFTConstants.SPDGtm) && NorenStores.AppState.EnabledSplOrdTypes.Contains(UFTConstants.TrueSP))
+        if (NorenStores.userData.EnabledOrdTypes.Contains(UFTConstants.SPDGtm) && NorenStores.userData.EnabledSplOrdTypes.Contains(UFTConstants.TrueSP))
             this.OrderTypes.Add(UFTConstants.SPDGtm);
-        if (NorenStores.AppState.EnabledOrdTypes.Contains(UFTConstants.MPDG))
+        if (NorenStores.userData.EnabledOrdTypes.Contains(UFTConstants.MPDG))
             this.OrderTypes.Add(UFTConstants.MPDG);
         if (this.OrderTypes.Count > 0 && !string.IsNullOrEmpty(this.Exchange))
         {
-            this.OrderTypes = NorenStores.AppState.RetEnabledOrdTypes(this.Exchange, UFTConstants.UT_SEGMENT.PLACE_ORDER, this.OrderTypes, string.Empty);
+            this.OrderTypes = NorenStores.userData.RetEnabledOrdTypes(this.Exchange, UFTConstants.OrderMode.Regular, this.OrderTypes, string.Empty);
             // Index 0 is read without a count check, so the exchange filter must return a
             // non-empty list whenever its input was non-empty.
             this.SelectedOrderType = this.OrderTypes[0];
@@ -107,7 +107,7 @@ namespace SyvaDex
     /// Ignores a requested type that the current list does not offer, so the selection always stays
     /// one of the listed types.
     /// </summary>
-    internal override void UpdateOrdTypes(string selectedOrdType)
+    internal override void SetOrderType(string selectedOrdType)
     {
       try
       {
@@ -139,18 +139,18 @@ namespace SyvaDex
       if (this.mBOEControls == null)
         return;
       this.CurrentScrip = (MarketWatchItem) null;
-      MarketWatchItem currentRow = this.mBOEControls.scripBox.RetSelectedScrip();
+      MarketWatchItem currentRow = this.mBOEControls.SBSymbol.RetSelectedScrip();
       if (currentRow == null)
         return;
       this.Symbol = currentRow.Trading_Symbol;
       this.UpdateSLData(currentRow, true);
       // Ask and bid are only pulled into Price while the price box is enabled, so a user-typed or
       // locked price is not overwritten.
-      if (!this.mBOEControls.priceTxtBox.IsEnabled)
+      if (!this.mBOEControls.UTF_Price.IsEnabled)
         return;
       bool flag = UFT_Convertor.IsBuyTransaction(this.GetSelectedOrderType(), true);
-      this.AskPrice = UFT_Helper.NumStringCorrecterToPoints((object) currentRow.AskPrice1, currentRow.ScripInfo.PreciPoints).ToString();
-      this.BidPrice = UFT_Helper.NumStringCorrecterToPoints((object) currentRow.BidPrice1, currentRow.ScripInfo.PreciPoints).ToString();
+      this.AskPrice = UFT_Helper.GetPriceAsDouble((object) currentRow.AskPrice1, currentRow.ScripInfo.PreciPoints).ToString();
+      this.BidPrice = UFT_Helper.GetPriceAsDouble((object) currentRow.BidPrice1, currentRow.ScripInfo.PreciPoints).ToString();
       this.Price = flag ? this.AskPrice : this.BidPrice;
     }
 
@@ -233,8 +233,8 @@ namespace SyvaDex
           this.mExchange = value;
           this.RaisePropertyChanged(nameof (Exchange));
           this.GetOrderTypes();
-          this.OrderDur = NorenStores.AppState.RetEnabledOrdDurations(UFTConstants.UT_ORD_ACTION.PLACE_ORDER, this.mExchange, string.Empty);
-          this.TransTypes = NorenStores.AppState.RetEnabledTranstype(this.IsBuy, this.mExchange);
+          this.OrderDur = NorenStores.userData.RetEnabledOrdDurations(UFTConstants.OrderMode.Default, this.mExchange, string.Empty);
+          this.TransTypes = NorenStores.userData.RetEnabledTranstype(this.IsBuy, this.mExchange);
           if (this.TransTypes.Count > 0)
             this.selectedTransType = this.TransTypes[0];
           if (this.OrderDur.Count > 0)
@@ -268,7 +268,7 @@ namespace SyvaDex
           return;
         this.mIsBuy = value;
         this.RaisePropertyChanged(nameof (IsBuy));
-        this.TransTypes = NorenStores.AppState.RetEnabledTranstype(this.mIsBuy, this.mExchange);
+        this.TransTypes = NorenStores.userData.RetEnabledTranstype(this.mIsBuy, this.mExchange);
         if (this.TransTypes.Count <= 0)
           return;
         this.selectedTransType = this.TransTypes[0];
@@ -576,7 +576,7 @@ namespace SyvaDex
     {
       get
       {
-        return NorenStores.AppState.RetEnabledExch();
+        return NorenStores.userData.RetEnabledExch();
       }
     }
     private string mMktProtPerc = "0";
@@ -606,7 +606,7 @@ namespace SyvaDex
       }
     }
 
-    private Brush mOE_Color = UFTConstants.BO_BuyColor;
+    private Brush mOE_Color = UFTConstants.BuyColor;
     public Brush OE_Color
     {
       get
@@ -817,7 +817,7 @@ namespace SyvaDex
       switch (buySell)
       {
         case UFTConstants.UT_BUY_SELL.BUY:
-          this.OE_Color = UFTConstants.BO_BuyColor;
+          this.OE_Color = UFTConstants.BuyColor;
           this.PlaceBtnText = "Buy";
           this.IsBuy = true;
           // Price falls back to the ask on Buy and the bid on Sell. In the modify modes Price is
@@ -826,51 +826,51 @@ namespace SyvaDex
           this.IsModifyMode = false;
           if (this.mBOEControls != null)
           {
-            this.mBOEControls.scripBox.SetScripBasicDetails(this.Exchange, this.Token, true);
-            this.mBOEControls.accountBox.UpdCurrAccount(this.AccountId, true, string.Empty);
+            this.mBOEControls.SBSymbol.SetScripBasicDetails(this.Exchange, this.Token, true);
+            this.mBOEControls.CBClient.UpdCurrAccount(this.AccountId, true, string.Empty);
           }
           this.AllowModify = true;
           this.RemarkEnabled = true;
           this.OrderEntryTitle = "Buy";
           break;
         case UFTConstants.UT_BUY_SELL.SELL:
-          this.OE_Color = UFTConstants.BO_SellColor;
+          this.OE_Color = UFTConstants.SellColor;
           this.PlaceBtnText = "Sell";
           this.IsBuy = false;
           this.Price = this.BidPrice;
           this.IsModifyMode = false;
           if (this.mBOEControls != null)
           {
-            this.mBOEControls.scripBox.SetScripBasicDetails(this.Exchange, this.Token, true);
-            this.mBOEControls.accountBox.UpdCurrAccount(this.AccountId, true, string.Empty);
+            this.mBOEControls.SBSymbol.SetScripBasicDetails(this.Exchange, this.Token, true);
+            this.mBOEControls.CBClient.UpdCurrAccount(this.AccountId, true, string.Empty);
           }
           this.AllowModify = true;
           this.RemarkEnabled = true;
           this.OrderEntryTitle = "Sell";
           break;
         case UFTConstants.UT_BUY_SELL.MODIFYBUY:
-          this.OE_Color = UFTConstants.BO_BuyColor;
+          this.OE_Color = UFTConstants.BuyColor;
           this.PlaceBtnText = "Modify";
           this.IsBuy = true;
           this.IsModifyMode = true;
           if (this.mBOEControls != null)
           {
-            this.mBOEControls.accountBox.UpdCurrAccount(string.Empty, false, string.Empty);
-            this.mBOEControls.scripBox.SetScripBasicDetails(this.Exchange, this.Token, false);
+            this.mBOEControls.CBClient.UpdCurrAccount(string.Empty, false, string.Empty);
+            this.mBOEControls.SBSymbol.SetScripBasicDetails(this.Exchange, this.Token, false);
           }
           this.AllowModify = false;
           this.RemarkEnabled = false;
           this.OrderEntryTitle = "Modify Buy Order : " + this.OrderNumber;
           break;
         case UFTConstants.UT_BUY_SELL.MODIFYSELL:
-          this.OE_Color = UFTConstants.BO_SellColor;
+          this.OE_Color = UFTConstants.SellColor;
           this.PlaceBtnText = "Modify";
           this.IsBuy = false;
           this.IsModifyMode = true;
           if (this.mBOEControls != null)
           {
-            this.mBOEControls.accountBox.UpdCurrAccount(string.Empty, false, string.Empty);
-            this.mBOEControls.scripBox.SetScripBasicDetails(this.Exchange, this.Token, false);
+            this.mBOEControls.CBClient.UpdCurrAccount(string.Empty, false, string.Empty);
+            this.mBOEControls.SBSymbol.SetScripBasicDetails(this.Exchange, this.Token, false);
           }
           this.AllowModify = false;
           this.RemarkEnabled = false;
@@ -913,7 +913,7 @@ namespace SyvaDex
             this.AccountId = string.Empty;
             // This block runs inside the try, so a null control reference throws here and the
             // remaining steps are skipped without any message.
-            this.mBOEControls.accountBox.ClearList();
+            this.mBOEControls.CBClient.ClearList();
           }
           else
             this.AccountId = currAccount;
@@ -970,8 +970,8 @@ namespace SyvaDex
       this.Exchange = string.Empty;
       this.Exchange = mwItem.Exchange;
       this.Symbol = mwItem.Trading_Symbol;
-      this.AskPrice = UFT_Helper.NumStringCorrecterToPoints((object) mwItem.AskPrice1, mwItem.ScripInfo.PreciPoints).ToString();
-      this.BidPrice = UFT_Helper.NumStringCorrecterToPoints((object) mwItem.BidPrice1, mwItem.ScripInfo.PreciPoints).ToString();
+      this.AskPrice = UFT_Helper.GetPriceAsDouble((object) mwItem.AskPrice1, mwItem.ScripInfo.PreciPoints).ToString();
+      this.BidPrice = UFT_Helper.GetPriceAsDouble((object) mwItem.BidPrice1, mwItem.ScripInfo.PreciPoints).ToString();
       this.Price = isBuy ? this.AskPrice : this.BidPrice;
       this.UpdateSLData(mwItem, false);
       if (string.IsNullOrEmpty(this.Price))
@@ -1040,7 +1040,7 @@ namespace SyvaDex
       this.selectedTransType = obItem.TransactionType;
       // On NFO an order of the first type cannot switch to the MPDG type, so that type is removed
       // from the list for this order.
-      if (this.mExchange == UFTConstants.NFO && this.SelectedOrderType == UFTConstants.SPDG)
+      if (this.mExchange == UFTConstants.ExchangeSegment.NFO && this.SelectedOrderType == UFTConstants.SPDG)
         this.OrderTypes.Remove(UFTConstants.MPDG);
       this.Qty = obItem.UnfilledSize.ToString();
       this.Price = obItem.Price.ToString();
@@ -1059,7 +1059,7 @@ namespace SyvaDex
       else
         this.IsTrailingCheck = false;
       this.ResetDefaultValue(isBuy ? UFTConstants.UT_BUY_SELL.MODIFYBUY : UFTConstants.UT_BUY_SELL.MODIFYSELL);
-      this.mBOEControls.accountBox.UpdCurrAccount(obItem.Account, false, string.Empty);
+      this.mBOEControls.CBClient.UpdCurrAccount(obItem.Account, false, string.Empty);
       this.mBOEControls.qtyTxtBox.Focus();
       return true;
     }
@@ -1094,7 +1094,7 @@ namespace SyvaDex
       else
         this.IsTrailingCheck = false;
       this.ResetDefaultValue(isBuy ? UFTConstants.UT_BUY_SELL.MODIFYBUY : UFTConstants.UT_BUY_SELL.MODIFYSELL);
-      this.mBOEControls.accountBox.UpdCurrAccount(ordItem.Account, false, string.Empty);
+      this.mBOEControls.CBClient.UpdCurrAccount(ordItem.Account, false, string.Empty);
       this.mBOEControls.qtyTxtBox.Focus();
       return true;
     }
@@ -1103,11 +1103,11 @@ namespace SyvaDex
     {
       if (isModifyMode)
       {
-        this.mBOEControls.scripBox.UpdateBOSLLabel("Bracket SL (TrigPrc)");
+        this.mBOEControls.SBSymbol.UpdateBOSLLabel("Bracket SL (TrigPrc)");
       }
       else
       {
-        this.mBOEControls.scripBox.UpdateBOSLLabel("Bracket SL Price");
+        this.mBOEControls.SBSymbol.UpdateBOSLLabel("Bracket SL Price");
       }
     }
 
@@ -1123,11 +1123,11 @@ namespace SyvaDex
       if (this.CurrentScrip != null && this.CurrentScrip.ScripInfo != null)
       {
         this.mBOEControls.qtyTxtBox.UpdScripInfoFUA(this.CurrentScrip.ScripInfo);
-        this.mBOEControls.priceTxtBox.UpdScripInfoFUA(this.CurrentScrip.ScripInfo);
-        this.mBOEControls.triggerTxtBox.UpdScripInfoFUA(this.CurrentScrip.ScripInfo);
-        this.mBOEControls.stoplossPriceTxtBox.UpdScripInfoFUA(this.CurrentScrip.ScripInfo);
-        this.mBOEControls.targetPriceTxtBox.UpdScripInfoFUA(this.CurrentScrip.ScripInfo);
-        this.mBOEControls.trailingpriceTxtBox.UpdScripInfoFUA(this.CurrentScrip.ScripInfo);
+        this.mBOEControls.UTF_Price.SetScripInfo(this.CurrentScrip.ScripInfo);
+        this.mBOEControls.UTF_TriPrice.SetScripInfo(this.CurrentScrip.ScripInfo);
+        this.mBOEControls.UTF_StopLoss.SetScripInfo(this.CurrentScrip.ScripInfo);
+        this.mBOEControls.UTF_Target.UpdScripInfoFUA(this.CurrentScrip.ScripInfo);
+        this.mBOEControls.UTF_TrailingStop.UpdScripInfoFUA(this.CurrentScrip.ScripInfo);
         this.mktProtPerc = DataValidator.FUAScripPropt(this.CurrentScrip, this.SelectedOrderType, this.mktProtPerc);
         this.Token = scrItem.Token;
         if (!chkEnableVsbl)
@@ -1137,11 +1137,11 @@ namespace SyvaDex
       else
       {
         this.mBOEControls.qtyTxtBox.UpdScripInfoFUA((ScripData) null);
-        this.mBOEControls.priceTxtBox.UpdScripInfoFUA((ScripData) null);
-        this.mBOEControls.triggerTxtBox.UpdScripInfoFUA((ScripData) null);
-        this.mBOEControls.stoplossPriceTxtBox.UpdScripInfoFUA((ScripData) null);
-        this.mBOEControls.targetPriceTxtBox.UpdScripInfoFUA((ScripData) null);
-        this.mBOEControls.trailingpriceTxtBox.UpdScripInfoFUA((ScripData) null);
+        this.mBOEControls.UTF_Price.UpdScripInfoFUA((ScripData) null);
+        this.mBOEControls.UTF_TriPrice.UpdScripInfoFUA((ScripData) null);
+        this.mBOEControls.UTF_StopLoss.UpdScripInfoFUA((ScripData) null);
+        this.mBOEControls.UTF_Target.UpdScripInfoFUA((ScripData) null);
+        this.mBOEControls.UTF_TrailingStop.UpdScripInfoFUA((ScripData) null);
         this.Token = string.Empty;
         this.mktProtPerc = "0";
       }
@@ -1159,7 +1159,7 @@ namespace SyvaDex
       if (!this.ValidateFields())
         return;
       ScripData scripData = (ScripData) null;
-      string toFill = this.mBOEControls.priceTxtBox.Text;
+      string toFill = this.mBOEControls.UTF_Price.Text;
       OrderMargin orderMargin = new OrderMargin();
       if (this.CurrentScrip != null)
         scripData = this.CurrentScrip.ScripInfo;
@@ -1183,7 +1183,7 @@ namespace SyvaDex
         }
         else
           orderMargin.QtyToFill = this.mBOEControls.qtyTxtBox.UpdQty();
-        orderMargin.AcctId = this.mBOEControls.accountBox.RetAcc();
+        orderMargin.AcctId = this.mBOEControls.CBClient.RetAcc();
         orderMargin.ExchSeg = this.Exchange;
         orderMargin.Product = UFTConstants.BO_PRODUCT;
         orderMargin.PriceType = this.SelectedOrderType;
@@ -1191,18 +1191,18 @@ namespace SyvaDex
         // CurrentScrip first, so a null scrip never reaches this line.
         orderMargin.Token = scripData.Token;
         orderMargin.PriceToFill = PriceConvertor.ConvertRupeesToPaisa(toFill, scripData);
-        orderMargin.BlPrice = (int) PriceConvertor.ConvertRupeesToPaisa(this.mBOEControls.stoplossPriceTxtBox.Text, scripData);
+        orderMargin.BlPrice = (int) PriceConvertor.ConvertRupeesToPaisa(this.mBOEControls.UTF_StopLoss.Text, scripData);
         if (this.Exchange == UFTConstants.BSX)
           orderMargin.TransType = UFT_Convertor.GetLibTransType(this.selectedTransType);
         else
           orderMargin.TransType = this.IsBuy ? UFTConstants.CNT_BUY : UFTConstants.CNT_SELL;
         if (this.SelectedOrderType == UFTConstants.MPDG)
-          orderMargin.TriggerPrice = PriceConvertor.ConvertRupeesToPaisa(this.mBOEControls.triggerTxtBox.Text, scripData);
+          orderMargin.TriggerPrice = PriceConvertor.ConvertRupeesToPaisa(this.mBOEControls.UTF_TriPrice.Text, scripData);
         else if (this.SelectedOrderType == UFTConstants.MPDGTM)
         {
           // These order types send a price of zero, with only the trigger carrying a value.
           orderMargin.PriceToFill = 0L;
-          orderMargin.TriggerPrice = PriceConvertor.ConvertRupeesToPaisa(this.mBOEControls.triggerTxtBox.Text, scripData);
+          orderMargin.TriggerPrice = PriceConvertor.ConvertRupeesToPaisa(this.mBOEControls.UTF_TriPrice.Text, scripData);
         }
         if (scripData != null && !string.IsNullOrEmpty(scripData.InteropKey) && !string.IsNullOrWhiteSpace(scripData.InteropKey))
         {
@@ -1220,7 +1220,7 @@ namespace SyvaDex
                     this.Exchange, this.SelectedOrderType,
                     ExchProd_Data.GetProductDesc(UFTConstants.BO_PRODUCT, NorenConstants.UFTDataForm.Default), orderMargin.AcctId,
                     this.Symbol, this.mBOEControls.qtyTxtBox.UpdQty(),
-                    toFill, this.mBOEControls.stoplossPriceTxtBox.Text);
+                    toFill, this.mBOEControls.UTF_StopLoss.Text);
         this.mOEVM.StartCheckMargin(orderMargin, str);
       }
       catch (FormatException ae)
@@ -1245,16 +1245,16 @@ namespace SyvaDex
 
     private void cmdAmtToQtyCalcEvent()
     {
-      if (!this.mBOEControls.scripBox.CmdChkValidScrip((Window) this.mBOEControls.GetParent, "Please Select Scrip to continue"))
+      if (!this.mBOEControls.SBSymbol.CmdChkValidScrip((Window) this.mBOEControls.GetParent, "Please Select Scrip to continue"))
         return;
       if (this.CurrentScrip == null)
       {
-        this.mBOEControls.scripBox.ClearValues();
-        UFT_Helper.CustomSingleRJMessageBox((Window) this.mBOEControls.GetParent, "Inform", "Please Select Scrip to continue", NorenConstants.IconType.IERROR);
+        this.mBOEControls.SBSymbol.ClearValues();
+        UFT_Helper.ShowMessageBox((Window) this.mBOEControls.GetParent, "Inform", "Please Select Scrip to continue", NorenConstants.IconType.IERROR);
         return;
       }
       bool isBuy = UFT_Convertor.IsBuyTransaction(this.GetSelectedOrderType(), true);
-      UFT_Invoker.AmtToQtyCalc(this.mBOEControls.qtyTxtBox, this.mBOEControls.priceTxtBox, isBuy, this.CurrentScrip);
+      UFT_Invoker.AmtToQtyCalc(this.mBOEControls.qtyTxtBox, this.mBOEControls.UTF_Price, isBuy, this.CurrentScrip);
     }
 
     /// <summary>
@@ -1265,9 +1265,9 @@ namespace SyvaDex
     public bool ValidateFields()
     {
       bool flag1 = false;
-      if (!this.mBOEControls.accountBox.CmdChkValidAccount((Window) this.mBOEControls.GetParent))
+      if (!this.mBOEControls.CBClient.CmdChkValidAccount((Window) this.mBOEControls.GetParent))
         return false;
-      if (!this.mBOEControls.scripBox.CmdChkValidScrip((Window) this.mBOEControls.GetParent, "Please Select Scrip to continue"))
+      if (!this.mBOEControls.SBSymbol.CmdChkValidScrip((Window) this.mBOEControls.GetParent, "Please Select Scrip to continue"))
         return false;
       if (this.mBOEControls.ScripNameTop.SelectedItem == null)
       {
@@ -1275,19 +1275,19 @@ namespace SyvaDex
         return false;
       }
       string accountMsg;
-      if (!DataValidator.ValidateAccountId((object) this.mBOEControls.accountBox.RetAcc(), out accountMsg, true))
+      if (!DataValidator.ValidateAccountId((object) this.mBOEControls.CBClient.RetAcc(), out accountMsg, true))
         return false;
       if (string.IsNullOrWhiteSpace(this.SelectedOrderType))
       {
-        this.mBOEControls.orderTypeBox.Focus();
-        UFT_Helper.CustomSingleRJMessageBox((Window) this.mBOEControls.GetParent, "Inform", "Please select Order Type", NorenConstants.IconType.IERROR);
+        this.mBOEControls.cmOrderType.Focus();
+        UFT_Helper.ShowMessageBox((Window) this.mBOEControls.GetParent, "Inform", "Please select Order Type", NorenConstants.IconType.IERROR);
         return false;
       }
       if (this.SelectedOrderType == UFTConstants.SPDGtm || this.SelectedOrderType == UFTConstants.MPDGTM)
-        this.mBOEControls.priceTxtBox.Text = "0";
+        this.mBOEControls.UTF_Price.Text = "0";
       if (this.SelectedOrderType == "XX" && this.CurrentScrip != null && this.CurrentScrip.ScripInfo.OptionType != "XX")
       {
-        UFT_Helper.CustomSingleRJMessageBox((Window) this.mBOEControls.GetParent, "Inform", "Market Protection Order is not Allowed for XX", NorenConstants.IconType.IERROR);
+        UFT_Helper.ShowMessageBox((Window) this.mBOEControls.GetParent, "Inform", "Market Protection Order is not Allowed for XX", NorenConstants.IconType.IERROR);
         return false;
       }
       if (!DataValidator.ValidateScripInfo(this.CurrentScrip.ScripInfo, this.mBOEControls.GetParent))
@@ -1301,8 +1301,8 @@ namespace SyvaDex
           this.SelectedOrderType != "XX" &&
           this.SelectedOrderType != UFTConstants.MPDGTM)
         flag1 = true;
-      if (flag1 && !DataValidator.ValidatePriceOEBox(this.mBOEControls.priceTxtBox.Text,
-              this.CurrentScrip.ScripInfo, (UIElement) this.mBOEControls.priceTxtBox,
+      if (flag1 && !DataValidator.ValidatePriceOEBox(this.mBOEControls.UTF_Price.Text,
+              this.CurrentScrip.ScripInfo, (UIElement) this.mBOEControls.UTF_Price,
               (Window) this.mBOEControls.GetParent, "Price"))
         return false;
       if (this.SelectedOrderType == UFTConstants.MPDG || this.SelectedOrderType == UFTConstants.MPDGTM)
@@ -1310,52 +1310,52 @@ namespace SyvaDex
         // The two trigger-based types reject the MTL duration.
         if (this.SelectedOrderDur == UFTConstants.MTL)
         {
-          UFT_Helper.CustomSingleRJMessageBox((Window) this.mBOEControls.GetParent, "Information",
+          UFT_Helper.ShowMessageBox((Window) this.mBOEControls.GetParent, "Information",
               $"{this.Exchange} {this.SelectedOrderType} with Order Duration - {this.SelectedOrderDur}",
               NorenConstants.IconType.IERROR);
           return false;
         }
-        if (!DataValidator.ValidatePriceOEBox(this.mBOEControls.triggerTxtBox.Text,
-                this.CurrentScrip.ScripInfo, (UIElement) this.mBOEControls.triggerTxtBox,
+        if (!DataValidator.ValidatePriceOEBox(this.mBOEControls.UTF_TriPrice.Text,
+                this.CurrentScrip.ScripInfo, (UIElement) this.mBOEControls.UTF_TriPrice,
                 (Window) this.mBOEControls.GetParent, "Trigger"))
           return false;
         // The trigger is checked against the price only for MPDG. MPDGTM has no price to compare
         // against.
         if (this.SelectedOrderType == UFTConstants.MPDG &&
             !DataValidator.ValidateTriggerOEBox(this.IsBuy,
-                this.mBOEControls.triggerTxtBox.Text, this.mBOEControls.priceTxtBox.Text,
+                this.mBOEControls.UTF_TriPrice.Text, this.mBOEControls.UTF_Price.Text,
                 this.CurrentScrip.ScripInfo,
-                (UIElement) this.mBOEControls.triggerTxtBox,
+                (UIElement) this.mBOEControls.UTF_TriPrice,
                 (Window) this.mBOEControls.GetParent))
           return false;
       }
-      if (!DataValidator.ValidatePriceOEBox(this.mBOEControls.stoplossPriceTxtBox.Text,
+      if (!DataValidator.ValidatePriceOEBox(this.mBOEControls.UTF_StopLoss.Text,
               this.CurrentScrip.ScripInfo,
-              (UIElement) this.mBOEControls.stoplossPriceTxtBox,
+              (UIElement) this.mBOEControls.UTF_StopLoss,
               (Window) this.mBOEControls.GetParent, "Stoploss"))
         return false;
-      if (!DataValidator.ValidatePriceOEBox(this.mBOEControls.targetPriceTxtBox.Text,
+      if (!DataValidator.ValidatePriceOEBox(this.mBOEControls.UTF_Target.Text,
               this.CurrentScrip.ScripInfo,
-              (UIElement) this.mBOEControls.targetPriceTxtBox,
+              (UIElement) this.mBOEControls.UTF_Target,
               (Window) this.mBOEControls.GetParent, "Target"))
         return false;
       if (this.IsTrailingCheck && !DataValidator.ValidatePriceOEBox(
-              this.mBOEControls.trailingpriceTxtBox.Text, this.CurrentScrip.ScripInfo,
-              (UIElement) this.mBOEControls.trailingpriceTxtBox,
+              this.mBOEControls.UTF_TrailingStop.Text, this.CurrentScrip.ScripInfo,
+              (UIElement) this.mBOEControls.UTF_TrailingStop,
               (Window) this.mBOEControls.GetParent, "Trailing"))
         return false;
       if (flag1)
       {
         if (!DataValidator.ValidateBOPrice(this.IsBuy,
-                this.mBOEControls.priceTxtBox.Text,
-                this.mBOEControls.stoplossPriceTxtBox.Text,
-                (UIElement) this.mBOEControls.stoplossPriceTxtBox,
-                this.mBOEControls.targetPriceTxtBox.Text,
-                (UIElement) this.mBOEControls.targetPriceTxtBox, this.CurrentScrip,
+                this.mBOEControls.UTF_Price.Text,
+                this.mBOEControls.UTF_StopLoss.Text,
+                (UIElement) this.mBOEControls.UTF_StopLoss,
+                this.mBOEControls.UTF_Target.Text,
+                (UIElement) this.mBOEControls.UTF_Target, this.CurrentScrip,
                 (Window) this.mBOEControls.GetParent))
           return false;
-        if (!DataValidator.ValidatePriceOEBox(this.mBOEControls.priceTxtBox.Text,
-                this.CurrentScrip, (UIElement) this.mBOEControls.priceTxtBox,
+        if (!DataValidator.ValidatePriceOEBox(this.mBOEControls.UTF_Price.Text,
+                this.CurrentScrip, (UIElement) this.mBOEControls.UTF_Price,
                 (Window) this.mBOEControls.GetParent, "Price"))
           return false;
       }
@@ -1365,8 +1365,8 @@ namespace SyvaDex
         // Market protection must lie between 0 and 100 inclusive. For example, 3 means 3%.
         if (num6 > 100.0 || num6 < 0.0)
         {
-          this.mBOEControls.marketPprotTxt.Focus();
-          UFT_Helper.CustomSingleRJMessageBox(
+          this.mBOEControls.UTF_MktProt.Focus();
+          UFT_Helper.ShowMessageBox(
               (Window) this.mBOEControls.GetParent, "Inform",
               "Incorrect value in market protection, eg: 3", NorenConstants.IconType.IERROR);
           return false;
@@ -1412,24 +1412,24 @@ namespace SyvaDex
       if (this.CurrentScrip != null)
         scripData = this.CurrentScrip.ScripInfo;
       modifyOrderParams.NorenOrdNum = UFT_Convertor.GetULongValue(this.OrderNumber);
-      modifyOrderParams.PriceToFill = PriceConvertor.ConvertRupeesToPaisa(this.mBOEControls.priceTxtBox.Text, scripData);
+      modifyOrderParams.PriceToFill = PriceConvertor.ConvertRupeesToPaisa(this.mBOEControls.UTF_Price.Text, scripData);
       modifyOrderParams.QtyToFill = this.mBOEControls.qtyTxtBox.UpdQty() + UFT_Convertor.GetActualQty(this.CurrentObItem.TotalFillQty, scripData);
       modifyOrderParams.OrdDuration = this.SelectedOrderDur;
       modifyOrderParams.PriceType = this.SelectedOrderType;
-      modifyOrderParams.BlPrice = (int) PriceConvertor.ConvertRupeesToPaisa(this.mBOEControls.stoplossPriceTxtBox.Text, scripData);
-      modifyOrderParams.BpPrice = (int) PriceConvertor.ConvertRupeesToPaisa(this.mBOEControls.targetPriceTxtBox.Text, scripData);
-      modifyOrderParams.SrcUserId = NorenStores.AppState.LoggedInUser;
+      modifyOrderParams.BlPrice = (int) PriceConvertor.ConvertRupeesToPaisa(this.mBOEControls.UTF_StopLoss.Text, scripData);
+      modifyOrderParams.BpPrice = (int) PriceConvertor.ConvertRupeesToPaisa(this.mBOEControls.UTF_Target.Text, scripData);
+      modifyOrderParams.SrcUserId = NorenStores.userData.LoggedInUser;
       modifyOrderParams.OrdSrc = UFTConstants.CNTWEB;
       // The trailing price is sent only when the box is ticked and trailing is offered for this
       // exchange and type. Otherwise the field is left at its default.
       if (this.mBOEControls.IsTrailingOrder.IsChecked.GetValueOrDefault() && this.IsBOTrial)
-        modifyOrderParams.TrailingPrice = (int) PriceConvertor.ConvertRupeesToPaisa(this.mBOEControls.trailingpriceTxtBox.Text, scripData);
+        modifyOrderParams.TrailingPrice = (int) PriceConvertor.ConvertRupeesToPaisa(this.mBOEControls.UTF_TrailingStop.Text, scripData);
       if (this.SelectedOrderType == UFTConstants.MPDG)
-        modifyOrderParams.TriggerPrice = PriceConvertor.ConvertRupeesToPaisa(this.mBOEControls.triggerTxtBox.Text, scripData);
+        modifyOrderParams.TriggerPrice = PriceConvertor.ConvertRupeesToPaisa(this.mBOEControls.UTF_TriPrice.Text, scripData);
       else if (this.SelectedOrderType == UFTConstants.MPDGTM)
       {
         modifyOrderParams.PriceToFill = 0L;
-        modifyOrderParams.TriggerPrice = PriceConvertor.ConvertRupeesToPaisa(this.mBOEControls.triggerTxtBox.Text, scripData);
+        modifyOrderParams.TriggerPrice = PriceConvertor.ConvertRupeesToPaisa(this.mBOEControls.UTF_TriPrice.Text, scripData);
       }
       bool isBuy = UFT_Convertor.IsBuyTransaction(this.CurrentObItem.TransactionType, true);
       double num = UFT_Convertor.GetDoubleValue(this.mktProtPerc);
@@ -1438,7 +1438,7 @@ namespace SyvaDex
       if (!DataValidator.ValidateOpRejReason(this.CurrentScrip, string.Empty))
         return;
       if (!DataValidator.ValidateOrderParams(modifyOrderParams, this.CurrentObItem,
-              this.mBOEControls.qtyTxtBox.Text, this.mBOEControls.priceTxtBox.Text))
+              this.mBOEControls.qtyTxtBox.Text, this.mBOEControls.UTF_Price.Text))
         return;
       // The order goes through one of three paths: conditional submit, a confirmation dialog, or a
       // direct send. Only the direct path logs here, and the window closes in every case.
@@ -1448,8 +1448,8 @@ namespace SyvaDex
         NorenStores.RmsStore.IsConditionalClick(modifyOrderParams, scripData, this.CurrentObItem);
       else
       {
-        NorenStores.OrderStore.SendReqToModifyOrder(modifyOrderParams, false, string.Empty);
-        UFT_Helper.EnableLogMessagesForPlcNModOrders(this.CurrentObItem.TransactionType, scripData.TradingSymbol, this.mBOEControls.qtyTxtBox.Text, this.mBOEControls.priceTxtBox.Text);
+        NorenStores.orderStore.SendReqToModifyOrder(modifyOrderParams, false, string.Empty);
+        UFT_Helper.ShowOrderMessage(this.CurrentObItem.TransactionType, scripData.TradingSymbol, this.mBOEControls.qtyTxtBox.Text, this.mBOEControls.UTF_Price.Text);
       }
       ((Window) this.mBOEControls.GetParent).Close();
     }
@@ -1462,7 +1462,7 @@ namespace SyvaDex
     private bool PlaceLogicorder()
     {
       ScripData scripData = (ScripData) null;
-      string toFill = this.mBOEControls.priceTxtBox.Text;
+      string toFill = this.mBOEControls.UTF_Price.Text;
       PlaceOrderParams placeOrderParams = new PlaceOrderParams();
       if (this.CurrentScrip != null)
         scripData = this.CurrentScrip.ScripInfo;
@@ -1471,36 +1471,36 @@ namespace SyvaDex
         placeOrderParams.ExchSeg = this.Exchange;
         placeOrderParams.TradingSymbol = this.Symbol;
         placeOrderParams.CustFirm = UFTConstants.CUST_FIRM;
-        placeOrderParams.AcctId = this.mBOEControls.accountBox.RetAcc();
+        placeOrderParams.AcctId = this.mBOEControls.CBClient.RetAcc();
         placeOrderParams.QtyToFill = this.mBOEControls.qtyTxtBox.UpdQty();
         placeOrderParams.PriceType = this.SelectedOrderType;
         placeOrderParams.OrdDuration = this.SelectedOrderDur;
         placeOrderParams.OrdRemarks = this.mBOEControls.remarkTxtBox.Text;
         placeOrderParams.PriceToFill = PriceConvertor.ConvertRupeesToPaisa(toFill, scripData);
         placeOrderParams.Product = UFTConstants.BO_PRODUCT;
-        placeOrderParams.BlPrice = (int) PriceConvertor.ConvertRupeesToPaisa(this.mBOEControls.stoplossPriceTxtBox.Text, scripData);
-        placeOrderParams.BpPrice = (int) PriceConvertor.ConvertRupeesToPaisa(this.mBOEControls.targetPriceTxtBox.Text, scripData);
-        placeOrderParams.UserId = NorenStores.AppState.LoggedInUser;
+        placeOrderParams.BlPrice = (int) PriceConvertor.ConvertRupeesToPaisa(this.mBOEControls.UTF_StopLoss.Text, scripData);
+        placeOrderParams.BpPrice = (int) PriceConvertor.ConvertRupeesToPaisa(this.mBOEControls.UTF_Target.Text, scripData);
+        placeOrderParams.UserId = NorenStores.userData.LoggedInUser;
         placeOrderParams.OrdSrc = UFTConstants.CNTWEB;
         if (this.Exchange == UFTConstants.BSX)
           placeOrderParams.TransType = UFT_Convertor.GetLibTransType(this.selectedTransType);
         else
           placeOrderParams.TransType = this.IsBuy ? UFTConstants.CNT_BUY : UFTConstants.CNT_SELL;
         if (this.mBOEControls.IsTrailingOrder.IsChecked.GetValueOrDefault() && this.IsBOTrial)
-          placeOrderParams.TrailingPrice = (int) PriceConvertor.ConvertRupeesToPaisa(this.mBOEControls.trailingpriceTxtBox.Text, scripData);
+          placeOrderParams.TrailingPrice = (int) PriceConvertor.ConvertRupeesToPaisa(this.mBOEControls.UTF_TrailingStop.Text, scripData);
         if (this.SelectedOrderType == UFTConstants.MPDG)
-          placeOrderParams.TriggerPrice = PriceConvertor.ConvertRupeesToPaisa(this.mBOEControls.triggerTxtBox.Text, scripData);
+          placeOrderParams.TriggerPrice = PriceConvertor.ConvertRupeesToPaisa(this.mBOEControls.UTF_TriPrice.Text, scripData);
         else if (this.SelectedOrderType == UFTConstants.MPDGTM)
         {
           placeOrderParams.PriceToFill = 0L;
-          placeOrderParams.TriggerPrice = PriceConvertor.ConvertRupeesToPaisa(this.mBOEControls.triggerTxtBox.Text, scripData);
+          placeOrderParams.TriggerPrice = PriceConvertor.ConvertRupeesToPaisa(this.mBOEControls.UTF_TriPrice.Text, scripData);
         }
         double num = UFT_Convertor.GetDoubleValue(this.mktProtPerc);
         if (num > 0.0 && (this.SelectedOrderType == UFTConstants.MPDGTM || this.SelectedOrderType == UFTConstants.SPDGtm))
           toFill = DataValidator.PriceProtection(ref placeOrderParams, this.CurrentScrip, num).ToString();
         // A margin result is enforced only if the user ran the margin check. Otherwise submission
         // goes ahead without one.
-        if (NorenStores.UFTOrderEntryViewModel.IsCheckMarginClicked && !DataValidator.ValidateMarginStatus(NorenStores.UFTOrderEntryViewModel.StatusOrderMargin, NorenStores.UFTOrderEntryViewModel.StatusTotalCash, NorenStores.UFTOrderEntryViewModel.StatusRemarks))
+        if (NorenStores.orderEntryWindowViewModel.IsCheckMarginClicked && !DataValidator.ValidateMarginStatus(NorenStores.orderEntryWindowViewModel.StatusOrderMargin, NorenStores.orderEntryWindowViewModel.StatusTotalCash, NorenStores.orderEntryWindowViewModel.StatusRemarks))
           return false;
         if (!DataValidator.ValidateOpRejReason(this.CurrentScrip, string.Empty))
           return false;
@@ -1514,8 +1514,8 @@ namespace SyvaDex
           NorenStores.RmsStore.IsConditionalClick(placeOrderParams, scripData);
         else
         {
-          NorenStores.OrderStore.PlaceNewOrder(placeOrderParams, 0, string.Empty, scripData.InstrumentName);
-          UFT_Helper.EnableLogMessagesForPlcNModOrders(placeOrderParams.TransType, scripData.TradingSymbol, this.mBOEControls.qtyTxtBox.Text, toFill, false);
+          NorenStores.orderStore.PlaceNewOrder(placeOrderParams, 0, string.Empty, scripData.InstrumentName);
+          UFT_Helper.ShowOrderMessage(placeOrderParams.TransType, scripData.TradingSymbol, this.mBOEControls.qtyTxtBox.Text, toFill, false);
         }
       }
       catch (FormatException fe)
@@ -1541,14 +1541,14 @@ namespace SyvaDex
       if (UFT_Helper.IsCloseOEOnPlace())
       {
         this.bShowDefaultBtn = true;
-        this.mBOEControls.priceTxtBox.Text = string.Empty;
+        this.mBOEControls.UTF_Price.Text = string.Empty;
         ((Window) this.mBOEControls.GetParent).Close();
         // The account is cleared after Close, so the next time the window opens the account must
         // be selected again.
         if (!UFT_Helper.IsResetAccountOnOE())
           return;
         this.AccountId = string.Empty;
-        this.mBOEControls.accountBox.ClearList();
+        this.mBOEControls.CBClient.ClearList();
       }
       else
       {
@@ -1557,13 +1557,13 @@ namespace SyvaDex
         if (UFT_Helper.IsResetAccountOnOE())
         {
           if (string.IsNullOrEmpty(currAccount) || !NorenStores.AccountsStore.IsAccountValid)
-            this.mBOEControls.accountBox.ClearList();
+            this.mBOEControls.CBClient.ClearList();
           else
-            this.mBOEControls.accountBox.UpdCurrAccount(currAccount, true, this.Exchange);
-          this.mBOEControls.accountBox.ResetComboBox();
+            this.mBOEControls.CBClient.UpdCurrAccount(currAccount, true, this.Exchange);
+          this.mBOEControls.CBClient.ResetComboBox();
         }
         this.mBOEControls.qtyTxtBox.Text = "0";
-        UFT_Helper.FireAndForget(150, new Action(this.OrderQtyUpdate));
+        UFT_Helper.RunOnStaThreadWhenReady(150, new Action(this.OrderQtyUpdate));
       }
     }
 
@@ -1578,7 +1578,7 @@ namespace SyvaDex
         this.IsTrailingCheck = false;
         IsBOTrial = false;
       }
-      else if (!string.IsNullOrEmpty(this.Exchange) && NorenStores.AppState.EnabledBoFOTypes.Contains(this.Exchange) && this.SelectedOrderType != UFTConstants.SPDGtm)
+      else if (!string.IsNullOrEmpty(this.Exchange) && NorenStores.userData.EnabledBoFOTypes.Contains(this.Exchange) && this.SelectedOrderType != UFTConstants.SPDGtm)
       {
         IsBOTrial = true;
       }
@@ -1589,19 +1589,19 @@ namespace SyvaDex
       }
     }
 
-    public override void UpdScripFromMW(MarketWatchItem mwItem)
+    public override void ChangeScrip(MarketWatchItem mwItem)
     {
       if (mwItem == null)
         return;
       this.Exchange = mwItem.Exchange;
       this.Symbol = mwItem.Trading_Symbol;
-      this.AskPrice = UFT_Helper.NumStringCorrecterToPoints((object) mwItem.AskPrice1, mwItem.ScripInfo.PreciPoints).ToString();
-      this.BidPrice = UFT_Helper.NumStringCorrecterToPoints((object) mwItem.BidPrice1, mwItem.ScripInfo.PreciPoints).ToString();
+      this.AskPrice = UFT_Helper.GetPriceAsDouble((object) mwItem.AskPrice1, mwItem.ScripInfo.PreciPoints).ToString();
+      this.BidPrice = UFT_Helper.GetPriceAsDouble((object) mwItem.BidPrice1, mwItem.ScripInfo.PreciPoints).ToString();
       if (this.SelectedOrderType == UFTConstants.SPDGtm || this.SelectedOrderType == UFTConstants.MPDGTM)
         this.Price = "0";
       else
-        this.Price = UFT_Helper.NumStringCorrecterToPoints((object) mwItem.LTP, mwItem.ScripInfo.PreciPoints).ToString();
-      this.mBOEControls.scripBox.UpdCurrScrip(mwItem, true);
+        this.Price = UFT_Helper.GetPriceAsDouble((object) mwItem.LTP, mwItem.ScripInfo.PreciPoints).ToString();
+      this.mBOEControls.SBSymbol.UpdCurrScrip(mwItem, true);
       UpdateSLData(mwItem, true);
     }
 
@@ -1612,10 +1612,10 @@ namespace SyvaDex
     {
       if (this.mBOEControls == null || !this.ValidateFields())
         return;
-      string currAccount = NorenStores.AppState.RetSessionToken();
+      string currAccount = NorenStores.userData.RetSessionToken();
       if (string.IsNullOrEmpty(currAccount))
       {
-        UFT_Helper.EnableLogMessages("Password is incorrect / empty, Please login again. ", string.Empty, NorenConstants.LogMsgType.Info);
+        UFT_Helper.ShowLogMessage("Password is incorrect / empty, Please login again. ", string.Empty, NorenConstants.LogMsgType.Info);
       }
       else
       {
@@ -1660,16 +1660,16 @@ namespace SyvaDex
           else
             toFill = this.CurrentScrip.Previous_Close.ToString();
         }
-        if (NorenStores.AppState.UserPrivilege == NorenConstants.UserPrev.IBT_34)
+        if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.IBT_34)
         {
           string[] strArray2 = new string[30]
           {
             "UserId | ",
-            NorenStores.AppState.LoggedInUser,
+            NorenStores.userData.LoggedInUser,
             " , Account - ",
             this.AccountId,
              " , Exchange - ",
-            NorenStores.AppState.GetProductTypeName(),
+            NorenStores.userData.GetProductTypeName(),
             " , Symbol - ",
             this.CurrentScrip.Trading_Symbol,
             " , Qty - ",
@@ -1699,7 +1699,7 @@ namespace SyvaDex
           // The order details are Base64-encoded and appended to the first response field to form
           // the string that is launched.
           string str4 = str1 + "   <<URL ||PATH>>   " + NorenUtils.GetBase64Encode(str3);
-          UFT_Helper.EnableLogMessages($"Account - {this.AccountId}, Exchange - {this.Exchange}, TradingSymbol - {this.CurrentScrip.Trading_Symbol}, Qty - {this.Qty}, Price - {this.Price}", string.Empty, NorenConstants.LogMsgType.Info);
+          UFT_Helper.ShowLogMessage($"Account - {this.AccountId}, Exchange - {this.Exchange}, TradingSymbol - {this.CurrentScrip.Trading_Symbol}, Qty - {this.Qty}, Price - {this.Price}", string.Empty, NorenConstants.LogMsgType.Info);
           ApiUtils.Safe_StartProcess(str4);
         }
       }));
@@ -1712,7 +1712,7 @@ namespace SyvaDex
     private void OrderQtyUpdate()
     {
         this.bShowDefaultBtn = true;
-        UTF_EditBox utfEditBox = NorenStores.UserSettings.GetBoolSetting(UFTConstants.OEFocusOnPrice, true) ? this.mBOEControls.priceTxtBox : this.mBOEControls.qtyTxtBox;
+        UTF_EditBox utfEditBox = NorenStores.settingsStore.GetValue(UFTConstants.FocusPriceFirstKey, true) ? this.mBOEControls.UTF_Price : this.mBOEControls.qtyTxtBox;
         FocusManager.SetFocusedElement((DependencyObject) this.mBOEControls.GetParent, (IInputElement) utfEditBox);
         Keyboard.Focus((IInputElement) utfEditBox);
         utfEditBox.Clear();

@@ -8,7 +8,7 @@ namespace SyvaDex {
     // with the /str option, or rebuild your VS project.
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "17.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    public sealed class BrineLor {
+    public sealed partial class BrineLor {
         
         private static global::System.Resources.ResourceManager resourceMan;
 

@@ -103,7 +103,7 @@ namespace SyvaDex
 
 			if (String.IsNullOrEmpty(unalocatedAmt))
 			{
-				UFT_Helper.ShowMessage(brklvlfunds, "Credit vs Collateral", "Unallocated Amount Can not Be Null", IconType.Warning);
+				UFT_Helper.ShowMessageBox(brklvlfunds, "Credit vs Collateral", "Unallocated Amount Can not Be Null", IconType.Warning);
 				return;
 			}
 
@@ -211,7 +211,7 @@ namespace SyvaDex
 				// refused.
 				if (GetDoubleValue(lTime) < 30)
 				{
-					UFT_Helper.ShowMessage(brklvlfunds, "Credit vs Collateral", "Timer value can not be less than 30", IconType.Warning);
+					UFT_Helper.ShowMessageBox(brklvlfunds, "Credit vs Collateral", "Timer value can not be less than 30", IconType.Warning);
 					brklvlfunds!.TimeLeftTextBox.Focus();
 					// Setting the property back to false calls this method again, and that call
 					// sends STOP.
@@ -221,7 +221,7 @@ namespace SyvaDex
 				// The text must match exactly, with its trailing space, the value stored at 408.
 				if (!BODStatus.Equals("BOD DONE "))
 				{
-					UFT_Helper.ShowMessage(brklvlfunds, "Credit vs Collateral", "BOD Allocation is not done", IconType.Warning);
+					UFT_Helper.ShowMessageBox(brklvlfunds, "Credit vs Collateral", "BOD Allocation is not done", IconType.Warning);
 					IsTimerStart = false;
 					return;
 				}
@@ -245,32 +245,32 @@ namespace SyvaDex
 		{
 			if (String.IsNullOrEmpty(cashDeposit))
 			{
-				UFT_Helper.ShowMessage(brklvlfunds, "Credit vs Collateral", "Cash Deposit Amt. can not be blank", IconType.Warning);
+				UFT_Helper.ShowMessageBox(brklvlfunds, "Credit vs Collateral", "Cash Deposit Amt. can not be blank", IconType.Warning);
 				return false;
 			}
 			if (String.IsNullOrEmpty(fOdeposit))
 			{
-				UFT_Helper.ShowMessage(brklvlfunds, "Credit vs Collateral", "FO Deposit Amt. can not be blank", IconType.Warning);
+				UFT_Helper.ShowMessageBox(brklvlfunds, "Credit vs Collateral", "FO Deposit Amt. can not be blank", IconType.Warning);
 				return false;
 			}
 			if (String.IsNullOrEmpty(currDeposit))
 			{
-				UFT_Helper.ShowMessage(brklvlfunds, "Credit vs Collateral", "Currency Deposit Amt. can not be blank", IconType.Warning);
+				UFT_Helper.ShowMessageBox(brklvlfunds, "Credit vs Collateral", "Currency Deposit Amt. can not be blank", IconType.Warning);
 				return false;
 			}
 			if (String.IsNullOrEmpty(commDeposit))
 			{
-				UFT_Helper.ShowMessage(brklvlfunds, "Credit vs Collateral", "Commodity Deposit Amt. can not be blank", IconType.Warning);
+				UFT_Helper.ShowMessageBox(brklvlfunds, "Credit vs Collateral", "Commodity Deposit Amt. can not be blank", IconType.Warning);
 				return false;
 			}
 			if (String.IsNullOrEmpty(ofsDeposit))
 			{
-				UFT_Helper.ShowMessage(brklvlfunds, "Credit vs Collateral", "OFS Deposit Amt. can not be blank", IconType.Warning);
+				UFT_Helper.ShowMessageBox(brklvlfunds, "Credit vs Collateral", "OFS Deposit Amt. can not be blank", IconType.Warning);
 				return false;
 			}
 			if (String.IsNullOrEmpty(unalocatedAmt))
 			{
-				UFT_Helper.ShowMessage(brklvlfunds, "Credit vs Collateral", "Unallocated Amount Can not Be Null", IconType.Warning);
+				UFT_Helper.ShowMessageBox(brklvlfunds, "Credit vs Collateral", "Unallocated Amount Can not Be Null", IconType.Warning);
 				return false;
 			}
 			return true;
@@ -289,7 +289,7 @@ namespace SyvaDex
 					// A message is shown only when the error carries the server error code; other
 					// errors and success show nothing.
 					if ((bIsPlsError == true && NorenUtils.CheckForErrCode(plsErrMsg!, SERVER_ERROR_MSG)))
-						UFT_Helper.ShowMessage("Error occurred while sending Broker Level Funds!", String.Empty);
+						UFT_Helper.ShowLogMessage("Error occurred while sending Broker Level Funds!", String.Empty);
 
 					//Success will be ignored and
 					//we don't need to show any success msg now
@@ -315,7 +315,7 @@ namespace SyvaDex
 						if (NorenUtils.CheckForErrCode(plsErrMsg!, SERVER_ERROR_MSG))
 						{
 							//Set the Server Err Msg Property
-							UFT_Helper.ShowMessage("Error occurred while getting Broker Level Funds!", String.Empty);
+							UFT_Helper.ShowLogMessage("Error occurred while getting Broker Level Funds!", String.Empty);
 						}
 						return;
 					}
@@ -428,7 +428,7 @@ namespace SyvaDex
 					if (bIsPlsError == true && NorenUtils.CheckForErrCode(plsErrMsg!, SERVER_ERROR_MSG) == true)
 					{
 
-						UFT_Helper.ShowMessage("Error occurred while sending Broker Level Funds!", String.Empty);
+						UFT_Helper.ShowLogMessage("Error occurred while sending Broker Level Funds!", String.Empty);
 
 					}
 				}
@@ -455,7 +455,7 @@ namespace SyvaDex
 						{
 
 							// The error message shows the status sent back with the error.
-							UFT_Helper.ShowMessage("BOD Status : " + res.ReqStatus, String.Empty);
+							UFT_Helper.ShowLogMessage("BOD Status : " + res.ReqStatus, String.Empty);
 
 						}
 						return;
@@ -523,7 +523,7 @@ namespace SyvaDex
 				{
 					if (bIsPlsError == true && NorenUtils.CheckForErrCode(plsErrMsg!, SERVER_ERROR_MSG) == true)
 					{
-						UFT_Helper.ShowMessage("Broker T-1 Margin Drop Failed", String.Empty);
+						UFT_Helper.ShowLogMessage("Broker T-1 Margin Drop Failed", String.Empty);
 					}
 				}
 				catch
@@ -551,7 +551,7 @@ namespace SyvaDex
 
 					if (NorenUtils.CheckForErrCode(plsErrMsg!, SERVER_ERROR_MSG) == true)
 					{
-						UFT_Helper.ShowMessage("Error occurred while sending Broker Level Funds!" + res.ReqStatus, String.Empty);
+						UFT_Helper.ShowLogMessage("Error occurred while sending Broker Level Funds!" + res.ReqStatus, String.Empty);
 					}
 				}
 				catch
@@ -572,7 +572,7 @@ namespace SyvaDex
 
 					if (bIsPlsError == true && NorenUtils.CheckForErrCode(plsErrMsg!, SERVER_ERROR_MSG) == true)
 					{
-						UFT_Helper.ShowMessage("Error occurred while sending Broker Level Funds!", String.Empty);
+						UFT_Helper.ShowLogMessage("Error occurred while sending Broker Level Funds!", String.Empty);
 					}
 				}
 				catch
@@ -597,7 +597,7 @@ namespace SyvaDex
 						if (NorenUtils.CheckForErrCode(plsErrMsg!, SERVER_ERROR_MSG) == true)
 						{
 
-							UFT_Helper.ShowMessage("Error occurred while Getting Online Allocation Status!!!!", String.Empty);
+							UFT_Helper.ShowLogMessage("Error occurred while Getting Online Allocation Status!!!!", String.Empty);
 
 						}
 						return;
@@ -626,7 +626,7 @@ namespace SyvaDex
 				if (Equals(_cmdSetBrkLvlLmts, value))
 					return;
 				_cmdSetBrkLvlLmts = value;
-				PropertyUpdated("cmdSetBrkLvlLmts");
+				OnPropertyChanged("cmdSetBrkLvlLmts");
 			}
 		}
 		public RelayCommand cmdGetBrkLvlLmts
@@ -637,7 +637,7 @@ namespace SyvaDex
 				if (Equals(_cmdGetBrkLvlLmts, value))
 					return;
 				_cmdGetBrkLvlLmts = value;
-				PropertyUpdated("cmdGetBrkLvlLmts");
+				OnPropertyChanged("cmdGetBrkLvlLmts");
 			}
 		}
 		public RelayCommand cmdPushPayin
@@ -650,7 +650,7 @@ namespace SyvaDex
 				_cmdPushPayin = value;
 				// The notified name differs from the property name, so bindings to cmdPushPayin
 				// are not refreshed by it; commands are set only in the constructor.
-				PropertyUpdated("PushPayin");
+				OnPropertyChanged("PushPayin");
 			}
 		}
 		public RelayCommand cmdShowExtraDetails
@@ -661,7 +661,7 @@ namespace SyvaDex
 				if (Equals(_cmdShowExtraDetails, value))
 					return;
 				_cmdShowExtraDetails = value;
-				PropertyUpdated("cmdShowExtraDetails");
+				OnPropertyChanged("cmdShowExtraDetails");
 			}
 		}
 		public RelayCommand cmdDropT1Margin
@@ -672,7 +672,7 @@ namespace SyvaDex
 				if (Equals(_cmdDropT1Margin, value))
 					return;
 				_cmdDropT1Margin = value;
-				PropertyUpdated("DropT1Margin");
+				OnPropertyChanged("DropT1Margin");
 			}
 		}
 		public RelayCommand cmdSetTimer
@@ -683,7 +683,7 @@ namespace SyvaDex
 				if (Equals(_cmdSetTimer, value))
 					return;
 				_cmdSetTimer = value;
-				PropertyUpdated("cmdSetTimer");
+				OnPropertyChanged("cmdSetTimer");
 			}
 		}
 		public RelayCommand cmdAllocateBOD
@@ -694,7 +694,7 @@ namespace SyvaDex
 				if (Equals(_cmdAllocateBOD, value))
 					return;
 				_cmdAllocateBOD = value;
-				PropertyUpdated("cmdAllocateBOD");
+				OnPropertyChanged("cmdAllocateBOD");
 			}
 		}
 		public RelayCommand cmdUpdateOnlineAllocStatus
@@ -705,7 +705,7 @@ namespace SyvaDex
 				if (Equals(_cmdUpdateOnlineAllocStatus, value))
 					return;
 				_cmdUpdateOnlineAllocStatus = value;
-				PropertyUpdated("cmdUpdateOnlineAllocStatus");
+				OnPropertyChanged("cmdUpdateOnlineAllocStatus");
 			}
 		}
 		public string CashDeposit
@@ -717,7 +717,7 @@ namespace SyvaDex
 				if (String.Equals(cashDeposit, value, StringComparison.Ordinal))
 					return;
 				cashDeposit = value;
-				PropertyUpdated("CashDeposit");
+				OnPropertyChanged("CashDeposit");
 			}
 		}
 		public string FODeposit
@@ -728,7 +728,7 @@ namespace SyvaDex
 				if (String.Equals(fOdeposit, value, StringComparison.Ordinal))
 					return;
 				fOdeposit = value;
-				PropertyUpdated("FODeposit");
+				OnPropertyChanged("FODeposit");
 			}
 		}
 		public string CurrencyDeposit
@@ -739,7 +739,7 @@ namespace SyvaDex
 				if (String.Equals(currDeposit, value, StringComparison.Ordinal))
 					return;
 				currDeposit = value;
-				PropertyUpdated("CurrencyDeposit");
+				OnPropertyChanged("CurrencyDeposit");
 			}
 		}
 		public string CommodityDeposit
@@ -750,7 +750,7 @@ namespace SyvaDex
 				if (String.Equals(commDeposit, value, StringComparison.Ordinal))
 					return;
 				commDeposit = value;
-				PropertyUpdated("CommodityDeposit");
+				OnPropertyChanged("CommodityDeposit");
 			}
 		}
 		public string OFSDeposit
@@ -761,7 +761,7 @@ namespace SyvaDex
 				if (String.Equals(ofsDeposit, value, StringComparison.Ordinal))
 					return;
 				ofsDeposit = value;
-				PropertyUpdated("OFSDeposit");
+				OnPropertyChanged("OFSDeposit");
 			}
 		}
 		public string UnallocatedAmt
@@ -772,7 +772,7 @@ namespace SyvaDex
 				if (String.Equals(unalocatedAmt, value, StringComparison.Ordinal))
 					return;
 				unalocatedAmt = value;
-				PropertyUpdated("UnallocatedAmt");
+				OnPropertyChanged("UnallocatedAmt");
 			}
 		}
 		public string UnallocatedUsed
@@ -783,7 +783,7 @@ namespace SyvaDex
 				if (String.Equals(unallocatedUsed, value, StringComparison.Ordinal))
 					return;
 				unallocatedUsed = value;
-				PropertyUpdated("UnallocatedUsed");
+				OnPropertyChanged("UnallocatedUsed");
 			}
 		}
 		public string lTime
@@ -794,7 +794,7 @@ namespace SyvaDex
 				if (String.Equals(_lTime, value, StringComparison.Ordinal))
 					return;
 				_lTime = value;
-				PropertyUpdated("lTime");
+				OnPropertyChanged("lTime");
 			}
 		}
 		public string BODStatus
@@ -805,7 +805,7 @@ namespace SyvaDex
 				if (String.Equals(bODStatus, value, StringComparison.Ordinal))
 					return;
 				bODStatus = value;
-				PropertyUpdated("BODStatus");
+				OnPropertyChanged("BODStatus");
 			}
 		}
 		public bool bIsBODSuccess
@@ -816,7 +816,7 @@ namespace SyvaDex
 				if (isBODStatusSuccess == value)
 					return;
 				isBODStatusSuccess = value;
-				PropertyUpdated("IsBODSuccess");
+				OnPropertyChanged("IsBODSuccess");
 			}
 		}
 		/// <summary>
@@ -833,8 +833,8 @@ namespace SyvaDex
 				isTimerStart = value;
 				// Also notifies ToggleStartTimer so that views bound to that name update with the
 				// timer state.
-				PropertyUpdated("IsTimerStart");
-				PropertyUpdated("ToggleStartTimer");
+				OnPropertyChanged("IsTimerStart");
+				OnPropertyChanged("ToggleStartTimer");
 			}
 		}
 		/// <summary>
@@ -850,7 +850,7 @@ namespace SyvaDex
 				p_IsTimerStart = value;
 				ChangeTimeStatus();
 
-				PropertyUpdated("IsTimerStart");
+				OnPropertyChanged("IsTimerStart");
 			}
 		}
 		public int isIntialInvoke
@@ -861,7 +861,7 @@ namespace SyvaDex
 				if (receiveTimer == value)
 					return;
 				receiveTimer = value;
-				PropertyUpdated("IntialInvoke");
+				OnPropertyChanged("IntialInvoke");
 			}
 		}
 		public bool bIsDataVisible
@@ -872,7 +872,7 @@ namespace SyvaDex
 				if (isDataVisible == value)
 					return;
 				isDataVisible = value;
-				PropertyUpdated("IsDataVisible");
+				OnPropertyChanged("IsDataVisible");
 			}
 		}
 		public bool bCMStatus
@@ -883,7 +883,7 @@ namespace SyvaDex
 				if (cmStatus == value)
 					return;
 				cmStatus = value;
-				PropertyUpdated("CMStatus");
+				OnPropertyChanged("CMStatus");
 			}
 		}
 		public bool bFOStatus
@@ -894,7 +894,7 @@ namespace SyvaDex
 				if (foStatus == value)
 					return;
 				foStatus = value;
-				PropertyUpdated("FOStatus");
+				OnPropertyChanged("FOStatus");
 			}
 		}
 		public bool bCDStatus
@@ -905,7 +905,7 @@ namespace SyvaDex
 				if (cdStatus == value)
 					return;
 				cdStatus = value;
-				PropertyUpdated("CDStatus");
+				OnPropertyChanged("CDStatus");
 			}
 		}
 		public bool bIsBODEnabled
@@ -916,7 +916,7 @@ namespace SyvaDex
 				if (isBODEnabled == value)
 					return;
 				isBODEnabled = value;
-				PropertyUpdated("IsBODEnabled");
+				OnPropertyChanged("IsBODEnabled");
 			}
 		}
 
@@ -928,10 +928,10 @@ namespace SyvaDex
 				if (isGetLimitsClicked == value)
 					return;
 				isGetLimitsClicked = value;
-				PropertyUpdated("IsGetLimitsClicked");
+				OnPropertyChanged("IsGetLimitsClicked");
 				// Also notifies UpdateBODEnablingStatus so that views bound to it update with the
 				// flag.
-				PropertyUpdated("UpdateBODEnablingStatus");
+				OnPropertyChanged("UpdateBODEnablingStatus");
 			}
 		}
 
@@ -950,7 +950,7 @@ namespace SyvaDex
 					bIsBODEnabled = true;
 				}
 
-				PropertyUpdated("IsGetLimitsClicked");
+				OnPropertyChanged("IsGetLimitsClicked");
 			}
 		}
 
@@ -965,7 +965,7 @@ namespace SyvaDex
 				// Notifies "brkfundlist", not the property name; the collection is replaced only
 				// in the constructor, and row changes reach the grid through the collection's own
 				// events.
-				PropertyUpdated("brkfundlist");
+				OnPropertyChanged("brkfundlist");
 			}
 		}
 

@@ -224,7 +224,7 @@ namespace SyvaDex
 
             // Focus is set after a 300 ms delay so the first row is selected once the new filter
             // has been applied to the grid.
-            UFT_Helper.ExecuteWithDelay(300, () => { 
+            UFT_Helper.RunOnStaThreadWhenReady(300, () => { 
                 this.SetOrderBookFocus();
             });
 

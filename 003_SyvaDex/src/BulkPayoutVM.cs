@@ -239,11 +239,11 @@ namespace SyvaDex
                         // as success, and an empty mdt array would throw here.
                         if (mdt[0] == 48)
                         {
-                            UFT_Helper.SendMsgToLog($"Bulk payout request succeeded : " + content);
+                            UFT_Helper.ShowLogMessage($"Bulk payout request succeeded : " + content);
                         }
                         else
                         {
-                            UFT_Helper.SendMsgToLog($"Bulk payout request failed : " + content);
+                            UFT_Helper.ShowLogMessage($"Bulk payout request failed : " + content);
                         }
                     }
                     return;
@@ -278,7 +278,7 @@ namespace SyvaDex
                 {
                     if (!File.Exists(batchFilePath))
                     {
-                        UFT_Helper.SendMsgToLog($"The directory name is invalid : " + batchFilePath);
+                        UFT_Helper.ShowLogMessage($"The directory name is invalid : " + batchFilePath);
                         return;
                     }
 
@@ -298,7 +298,7 @@ namespace SyvaDex
                 string[] files = Directory.GetFiles(folderPath, "*.csv");
                 if ( files==null || files.Length == 0)
                 {
-                    UFT_Helper.SendMsgToLog($"Direcoty does not contains .csv file");
+                    UFT_Helper.ShowLogMessage($"Direcoty does not contains .csv file");
                     return;
                 }
 
@@ -344,7 +344,7 @@ namespace SyvaDex
                     // Account ids must be 1 to 40 characters after trimming.
                     if (acctId.Length > 40 || acctId.Length < 1)
                     {
-                        UFT_Helper.SendMsgToLog("Client is Invalid : " + acctId);
+                        UFT_Helper.ShowLogMessage("Client is Invalid : " + acctId);
                         continue;
                     }
 
@@ -353,7 +353,7 @@ namespace SyvaDex
                     // thousands separators and exponents are rejected.
                     if (!Regex.IsMatch(amount, "^\\d+(\\.\\d+){0,1}$"))
                     {
-                        UFT_Helper.SendMsgToLog("Client " + acctId + " amount not valid : " + amount);
+                        UFT_Helper.ShowLogMessage("Client " + acctId + " amount not valid : " + amount);
                         continue;
                     }
 
@@ -370,7 +370,7 @@ namespace SyvaDex
                 }
                 catch (Exception ex)
                 {
-                    UFT_Helper.SendMsgToLog("Failed to process row: " + row, ex.Message);
+                    UFT_Helper.ShowLogMessage("Failed to process row: " + row, ex.Message);
                 }
             }
 
@@ -384,7 +384,7 @@ namespace SyvaDex
             stme.Append($"Total Valid  : {Sucount.ToString()}");
             stme.AppendLine();
             stme.Append($"Total Ignored: {(total - Sucount).ToString()}");
-            UFT_Helper.ShowCustomMsgBox(payoutWin, "Payout", stme.ToString());
+            UFT_Helper.ShowMessageBox(payoutWin, "Payout", stme.ToString());
         }
 
         private void ClearPayoutList()

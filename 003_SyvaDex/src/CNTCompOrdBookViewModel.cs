@@ -15,7 +15,7 @@ namespace SyvaDex
     public sealed class CNTCompOrdBookViewModel : BaseWinViewModel
     {
         private bool isLayoutSaved = false;
-        private ObservableCollection<CNTOrderBookItem> selectedItems;
+        private ObservableCollection<OrderBookItem> selectedItems;
         private ICommand orderHistoryCommand;
         private SyvaDex.UFT_Stores.OrderBookItem? selectedItem;
         private ICommand exitOrderCommand;
@@ -54,7 +54,7 @@ namespace SyvaDex
             }
         }
 
-        public ObservableCollection<CNTOrderBookItem> SelectedItems
+        public ObservableCollection<OrderBookItem> SelectedItems
         {
             get
             {
@@ -160,7 +160,7 @@ namespace SyvaDex
                 NorenOrdNum = SelectedItem.SnoOrderType == UFTConstants.abfb || SelectedItem.SnoOrderType == UFTConstants.abfc ? ulong.Parse(SelectedItem.SnoNorenOrdNum) : ulong.Parse(SelectedItem.OrderNum)
             };
 
-            UFT_Helper.SendMsgToLog($"Send exit  req " + redSqroff.NorenOrdNum.ToString());
+            UFT_Helper.ShowLogMessage($"Send exit  req " + redSqroff.NorenOrdNum.ToString());
             OrderBroker.SendSnoCloseOrders(redSqroff);
         }
 

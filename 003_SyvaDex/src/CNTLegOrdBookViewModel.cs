@@ -169,21 +169,21 @@ namespace SyvaDex
                 // With one selection the validator's own text explains the refusal; with several,
                 // one generic message is shown instead.
                 if (SelectedItems.Count == 1)
-                    UFT_Helper.ShowMessage(App.MainWindow, UFTLabels.SyvaDex, sTextMsg, NorenConstants.IconType.Warning);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, UFTLabels.SyvaDex, sTextMsg, NorenConstants.IconType.Warning);
                 else
-                    UFT_Helper.ShowMessage(App.MainWindow, UFTLabels.SyvaDex, UFT_Display.msg_251001, NorenConstants.IconType.Warning);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, UFTLabels.SyvaDex, UFT_Display.msg_251001, NorenConstants.IconType.Warning);
                 return;
             }
 
             // Confirmation is on unless the setting is explicitly false.
-            if (NorenStores.Settings.GetBool(UFTConstants.ConfirmCancelOrder, true))
+            if (NorenStores.settingsStore.GetValue(UFTConstants.ConfirmCancelOrder, true))
             {
                 if (lstOrdNum.Count == 1)
                     sTextMsg = $"{UFT_Display.msg_251002}{lstOrdNum[0]}{UFT_Display.msg_251003}";
                 else
                     sTextMsg = $"{UFT_Display.msg_251004}{lstOrdNum.Count}{UFT_Display.msg_251003}";
 
-                int nAns = UFT_Helper.ShowMessage(App.MainWindow, UFTLabels.SyvaDex, sTextMsg, NorenConstants.MsgBoxButtons.YesNoCancel, NorenConstants.IconType.Question, true);
+                int nAns = UFT_Helper.ShowMessageBox(App.MainWindow, UFTLabels.SyvaDex, sTextMsg, NorenConstants.MsgBoxButtons.YesNoCancel, NorenConstants.IconType.Question, true);
                 // Only an answer of 1 goes on; any other answer, including Cancel and closing the
                 // box, sends nothing.
                 if (nAns != 1)
@@ -201,13 +201,13 @@ namespace SyvaDex
                 // The order number is text in the book but is sent as an unsigned long.
                 cnl.NorenOrdNum = UFT_Convertor.GetULongValue(ordNum);
                 cnl.OrdSrc = UFTLabels.SyvaDex;
-                cnl.SrcUserId = NorenStores.Session.LoggedInUser;
+                cnl.SrcUserId = NorenStores.userData.LoggedInUser;
 
                 NorenStores.OrderService.CancelOrder(cnl, trim);
             }
 
             if (OrdersStore.ShowOrderNotifications == true)
-                NotifyManager.ShowNotification("Order Cancel request sent..", false);
+                NotifyManager.NotifyLog("Order Cancel request sent..", false);
 
             UFT_Helper.RestoreFocus();
         }
@@ -225,7 +225,7 @@ namespace SyvaDex
 
             if (SelectedItem.PriceType != PriceType.LMT)
             {
-                UFT_Helper.ShowMessage(App.MainWindow, UFTLabels.SyvaDex, UFT_Display.msg_251005, NorenConstants.IconType.Warning);
+                UFT_Helper.ShowMessageBox(App.MainWindow, UFTLabels.SyvaDex, UFT_Display.msg_251005, NorenConstants.IconType.Warning);
                 return;
             }
 

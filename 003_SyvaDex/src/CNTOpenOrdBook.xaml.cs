@@ -22,7 +22,7 @@ namespace SyvaDex
             InitializeComponent();
 
             ViewModel = new CNTOpenOrdBookViewModel();
-            NorenStores.OpenOrdBookVM = ViewModel;
+            NorenStores.mlOpenOrdBookViewModel = ViewModel;
 
             DataContext = ViewModel;
             // DataContext is set before the view is handed over, so the view model finds its

@@ -25,7 +25,7 @@ namespace SyvaDex
 
             // The view model comes from the shared store, so reopening the window reuses the same
             // state.
-            viewModel = NorenStores.OrderBookVM;
+            viewModel = NorenStores.orderBookViewModel;
             DataContext = this.viewModel;
 
             viewModel.SetView(this);
@@ -44,7 +44,7 @@ namespace SyvaDex
         private void OnClientToggleChecked(object sender, RoutedEventArgs e)
         {
             if (viewModel.OpenOrdBook != null && viewModel.CompletedOrdBook != null)
-                SetColumnFilter(UFTLabels.Client, NorenStores.Session.LoggedInUser, true);
+                SetColumnFilter(UFTLabels.Client, NorenStores.userData.LoggedInUser, true);
         }
         private void OnClientToggleUnchecked(object sender, RoutedEventArgs e)
         {

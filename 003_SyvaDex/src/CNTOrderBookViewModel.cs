@@ -587,10 +587,10 @@ namespace SyvaDex
         {
             if (CNTOrdersStore.kad().Count == 0)
             {
-                UFT_Helper.acma(null, n.cor(-184319985), n.cor(-184389255), IconType.Error);
+                UFT_Helper.ShowMessageBox(null, n.cor(-184319985), n.cor(-184389255), IconType.Error);
                 return;
             }
-            if (UFT_Helper.acma(App.MainWindow, n.cor(-184319943), n.cor(-184389350), MsgBoxButtons.YesNo, IconType.Question, true, string.Empty) == 1)
+            if (UFT_Helper.ShowMessageBox(App.MainWindow, n.cor(-184319943), n.cor(-184389350), MsgBoxButtons.YesNo, IconType.Question, true, string.Empty) == 1)
             {
                 NorenStores.CNTOrderStore.aigk();
             }
@@ -625,7 +625,7 @@ namespace SyvaDex
             this.SelectedAccId = this.orderBookView.jxo.aihf();
             if (string.IsNullOrEmpty(this.SelectedAccId))
             {
-                UFT_Helper.acma(null, n.cor(-184317225), n.cor(-184387894), IconType.Error);
+                UFT_Helper.ShowMessageBox(null, n.cor(-184317225), n.cor(-184387894), IconType.Error);
                 return;
             }
             // The order is: clear the local stores, drop the subscription of the account last held
@@ -651,8 +651,8 @@ namespace SyvaDex
 
             // The user is told when the requests are sent, not when recovery finishes. Completion
             // is only logged in the recovery callbacks.
-            UFT_Helper.acma(null, n.cor(-184387861), n.cor(-184387865) + this.SelectedAccId + n.cor(-184387852), IconType.Information);
-            UFT_Helper.acma(n.cor(-184387938) + this.SelectedAccId + n.cor(-184387852), string.Empty, LogMsgType.Normal);
+            UFT_Helper.ShowMessageBox(null, n.cor(-184387861), n.cor(-184387865) + this.SelectedAccId + n.cor(-184387852), IconType.Information);
+            UFT_Helper.ShowLogMessage(n.cor(-184387938) + this.SelectedAccId + n.cor(-184387852), string.Empty, LogMsgType.Normal);
         }
 
         /// <summary>
@@ -670,7 +670,7 @@ namespace SyvaDex
             OrderBookItem order = this.openOrdBook.jwx.SelectedItem;
             if (order == null)
             {
-                UFT_Helper.acma(App.MainWindow, n.cor(-184319985), n.cor(-184306269), IconType.Error);
+                UFT_Helper.ShowMessageBox(App.MainWindow, n.cor(-184319985), n.cor(-184306269), IconType.Error);
                 return;
             }
             if (!DataValidator.mnm(order, true))
@@ -683,19 +683,19 @@ namespace SyvaDex
                 // reopen the regular form, set to that type.
                 if (order.UIStatus == NorenConstants.GetDescription(OrderStatus.Trigger_Pending) && order.SnoOrderType == UFTConstants.abfc)
                 {
-                    NorenStores.orderEntryViewModel.ujm(false);
-                    NorenStores.orderEntryViewModel.ujl(UFTConstants.abfc);
-                    NorenStores.orderEntryViewModel.ujl(order, isBuy);
-                    NorenStores.orderEntryWindowViewModel.umk(NorenStores.orderEntryViewModel);
-                    NorenStores.NorenWindows.orderEntryWindow.uld(NorenStores.NorenWindows.orderEntry);
+                    NorenStores.orderEntryViewModel.ResetOrderEntry(false);
+                    NorenStores.orderEntryViewModel.SetOrderType(UFTConstants.abfc);
+                    NorenStores.orderEntryViewModel.FillOrderEntry(order, isBuy);
+                    NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.orderEntryViewModel);
+                    NorenStores.NorenWindows.orderEntryWindow.ShowOrderEntry(NorenStores.NorenWindows.orderEntry);
                 }
                 else if (order.UIStatus == NorenConstants.GetDescription(OrderStatus.Rejected) && order.SnoOrderType == UFTConstants.abfb)
                 {
-                    NorenStores.orderEntryViewModel.ujm(false);
-                    NorenStores.orderEntryViewModel.ujl(UFTConstants.abfb);
-                    NorenStores.orderEntryViewModel.ujl(order, isBuy);
-                    NorenStores.orderEntryWindowViewModel.umk(NorenStores.orderEntryViewModel);
-                    NorenStores.NorenWindows.orderEntryWindow.uld(NorenStores.NorenWindows.orderEntry);
+                    NorenStores.orderEntryViewModel.ResetOrderEntry(false);
+                    NorenStores.orderEntryViewModel.SetOrderType(UFTConstants.abfb);
+                    NorenStores.orderEntryViewModel.FillOrderEntry(order, isBuy);
+                    NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.orderEntryViewModel);
+                    NorenStores.NorenWindows.orderEntryWindow.ShowOrderEntry(NorenStores.NorenWindows.orderEntry);
                 }
                 else
                 {
@@ -704,31 +704,31 @@ namespace SyvaDex
                     if (order.SnoOrderType == UFTConstants.abfc || order.SnoOrderType == UFTConstants.abfb)
                     {
                         string msg2 = string.Format(n.cor(-184387931), order.Product, order.UIStatus);
-                        UFT_Helper.acma(null, n.cor(-184319985), msg2, IconType.Error);
+                        UFT_Helper.ShowMessageBox(null, n.cor(-184319985), msg2, IconType.Error);
                         return;
                     }
                     else if (order.Product == ExchProd_Data.nmb.Invoke(n.cor(-184294567), UFTDataForm.Default))
                     {
                         NorenStores.coverOrderEntryViewModel.lqw();
                         NorenStores.coverOrderEntryViewModel.lqu(order, isBuy);
-                        NorenStores.orderEntryWindowViewModel.umk(NorenStores.coverOrderEntryViewModel);
-                        NorenStores.NorenWindows.orderEntryWindow.uld(NorenStores.NorenWindows.coverOrderEntry);
+                        NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.coverOrderEntryViewModel);
+                        NorenStores.NorenWindows.orderEntryWindow.ShowOrderEntry(NorenStores.NorenWindows.coverOrderEntry);
                     }
                     else
                     {
                         NorenStores.bracketOrderEntryViewModel.jok();
                         NorenStores.bracketOrderEntryViewModel.joi(order, isBuy);
-                        NorenStores.orderEntryWindowViewModel.umk(NorenStores.bracketOrderEntryViewModel);
-                        NorenStores.NorenWindows.orderEntryWindow.uld(NorenStores.NorenWindows.bracketOrderEntry);
+                        NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.bracketOrderEntryViewModel);
+                        NorenStores.NorenWindows.orderEntryWindow.ShowOrderEntry(NorenStores.NorenWindows.bracketOrderEntry);
                     }
                 }
             }
             else
             {
-                NorenStores.orderEntryViewModel.ujm(false);
-                NorenStores.orderEntryViewModel.ujl(order, isBuy);
-                NorenStores.orderEntryWindowViewModel.umk(NorenStores.orderEntryViewModel);
-                NorenStores.NorenWindows.orderEntryWindow.uld(NorenStores.NorenWindows.orderEntry);
+                NorenStores.orderEntryViewModel.ResetOrderEntry(false);
+                NorenStores.orderEntryViewModel.FillOrderEntry(order, isBuy);
+                NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.orderEntryViewModel);
+                NorenStores.NorenWindows.orderEntryWindow.ShowOrderEntry(NorenStores.NorenWindows.orderEntry);
             }
 
             // This runs for every path that reaches here. The forms themselves are chosen inside
@@ -756,7 +756,7 @@ namespace SyvaDex
             IList<GridRowInfo> selectedRows = this.openOrdBook.jwz.GetSelectedRows();
             if (selectedRows == null || selectedRows.Count == 0)
             {
-                UFT_Helper.acma(App.MainWindow, n.cor(-184319985), n.cor(-184304913), IconType.Error);
+                UFT_Helper.ShowMessageBox(App.MainWindow, n.cor(-184319985), n.cor(-184304913), IconType.Error);
                 return;
             }
             OrderBookItem orderBookItem;
@@ -775,10 +775,10 @@ namespace SyvaDex
             {
                 if (selectedRows.Count == 1)
                 {
-                    UFT_Helper.acma(App.MainWindow, n.cor(-184319985), text, IconType.Error);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, n.cor(-184319985), text, IconType.Error);
                 }
                 else {
-                    UFT_Helper.acma(App.MainWindow, n.cor(-184319985), n.cor(-184305019), IconType.Error);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, n.cor(-184319985), n.cor(-184305019), IconType.Error);
                 }
                 
                 return;
@@ -796,7 +796,7 @@ namespace SyvaDex
                 {
                     text2 = n.cor(-184387987);
                 }
-                if (UFT_Helper.acma(App.MainWindow, n.cor(-184319943), text2, MsgBoxButtons.YesNo, IconType.Question, true, string.Empty) != 1)
+                if (UFT_Helper.ShowMessageBox(App.MainWindow, n.cor(-184319943), text2, MsgBoxButtons.YesNo, IconType.Question, true, string.Empty) != 1)
                 {
                     return;
                 }
@@ -960,7 +960,7 @@ namespace SyvaDex
                 else
                 {
                     string message = string.Format(n.cor(-184388072), ExchProd_Data.nmb.Invoke(n.cor(-184294567), UFTDataForm.Default), ExchProd_Data.nmb.Invoke(n.cor(-184309645), UFTDataForm.Default));
-                    UFT_Helper.acma(null, n.cor(-184416584), message, IconType.Information);
+                    UFT_Helper.ShowMessageBox(null, n.cor(-184416584), message, IconType.Information);
                 }
             }
         }
@@ -1056,7 +1056,7 @@ namespace SyvaDex
                 }
                 else
                 {
-                    UFT_Helper.acma(n.cor(-184389379) + CNTOrdersStore.jzx.Count.ToString(), string.Empty, LogMsgType.Normal);
+                    UFT_Helper.ShowLogMessage(n.cor(-184389379) + CNTOrdersStore.jzx.Count.ToString(), string.Empty, LogMsgType.Normal);
                 }
             });
         }
@@ -1078,7 +1078,7 @@ namespace SyvaDex
                 }
                 else
                 {
-                    UFT_Helper.acma(n.cor(-184389487) + CNTTradesStore.kbq.Count.ToString(), string.Empty, LogMsgType.Normal);
+                    UFT_Helper.ShowLogMessage(n.cor(-184389487) + CNTTradesStore.kbq.Count.ToString(), string.Empty, LogMsgType.Normal);
                 }
             });
         }

@@ -275,7 +275,7 @@ namespace SyvaDex
             }
             catch
             {
-                UFT_Helper.AppendLog("OrderStoreExceptin", string.Empty, LogMsgType.OnlyFile);
+                UFT_Helper.ShowLogMessage("OrderStoreExceptin", string.Empty, LogMsgType.OnlyFile);
             }
         }
     }

@@ -221,7 +221,7 @@ namespace SyvaDex
             SelectedAccId = pCntradeBookWindow.ucSearchClients.GetSelectedClient();
             if (string.IsNullOrEmpty(SelectedAccId))
             {
-                UFT_Helper.ShowGlassMessageInDialogHost(null, "No client is selected.", "Trade Book", IconType.Warning);
+                UFT_Helper.ShowMessageBox(null, "No client is selected.", "Trade Book", IconType.Warning);
                 return;
             }
 
@@ -252,8 +252,8 @@ namespace SyvaDex
 
             }
 
-            UFT_Helper.ShowGlassMessageInDialogHost(null, "Done", "Selected client [" + SelectedAccId + "] is registered.", IconType.Success);
-            UFT_Helper.AppendLog("Client [" + SelectedAccId + "] is registered.", string.Empty, LogMsgType.OnScreen);
+            UFT_Helper.ShowMessageBox(null, "Done", "Selected client [" + SelectedAccId + "] is registered.", IconType.Success);
+            UFT_Helper.ShowLogMessage("Client [" + SelectedAccId + "] is registered.", string.Empty, LogMsgType.OnScreen);
         }
 
         public void BtnRefreshOrders_Click()

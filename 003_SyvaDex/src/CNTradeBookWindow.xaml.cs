@@ -19,11 +19,11 @@ namespace SyvaDex
             InitializeComponent();
             // The view model is kept in a shared store, so every window instance after the first
             // reuses the same one and its state survives closing the window.
-            if(NorenStores.GlobalCnTradeBookVM == null)
+            if(NorenStores.cntTradeBookViewModel == null)
             {
-                NorenStores.GlobalCnTradeBookVM = new CNTTradeBookViewModel();
+                NorenStores.cntTradeBookViewModel = new CNTTradeBookViewModel();
             }
-            this.ucViewModel = NorenStores.GlobalCnTradeBookVM;
+            this.ucViewModel = NorenStores.cntTradeBookViewModel;
             this.DataContext = this.ucViewModel;
             ucViewModel.SetParentWindow(this);
             clientSearchBox.SetClients(NorenStores.UserClientIdWatch);
@@ -46,7 +46,7 @@ namespace SyvaDex
             // filter goes.
             if (ucViewModel?.bShowMyTrades == true)
             {
-                ProcessFiltering("clmUser", NorenStores.MyNorenStore.LoggedInUser,true);
+                ProcessFiltering("clmUser", NorenStores.userData.LoggedInUser,true);
             }
             else
             {
@@ -110,7 +110,7 @@ namespace SyvaDex
             // Preselects the account chosen elsewhere, but only once the client list has loaded.
             if (!string.IsNullOrEmpty(NorenStores.AccountFilterStore.SelectedAccId))
             {
-                if (NorenStores.GlobalCnTradeBookVM.MainClients != null)
+                if (NorenStores.cntTradeBookViewModel.MainClients != null)
                 {
                     clientSearchBox.SelectClientById(NorenStores.AccountFilterStore.SelectedAccId, true, string.Empty);
                 }

@@ -294,7 +294,7 @@ public sealed partial class ChartDataViewModel : ViewModelBase
         }
         catch (Exception ex)
         {
-            UFT_Helper.WriteDebugLog(ex);
+            UFT_Helper.LogException(ex);
         }
 
 
@@ -503,7 +503,7 @@ public sealed partial class ChartDataViewModel : ViewModelBase
                         _ltpUpdated = true;
                         try
                         {
-                            UFT_Helper.WriteUFPLog(string.Format("{0} {1} Got Most Recent History {2} Data", temp[0], temp[2], _tempTimeSource.Count), "Chart History", MilaBex.NorenConstants.LogMsgType.Information);
+                            UFT_Helper.ShowLogMessage(string.Format("{0} {1} Got Most Recent History {2} Data", temp[0], temp[2], _tempTimeSource.Count), "Chart History", MilaBex.NorenConstants.LogMsgType.Information);
                         }
                         catch (Exception)
                         {
@@ -542,7 +542,7 @@ public sealed partial class ChartDataViewModel : ViewModelBase
 
                     try
                     {
-                        UFT_Helper.WriteUFPLog(string.Format("{0} {1} Got Most Recent History {2} Data", temp[0], temp[2], _ohlcSource.Count), "Chart History", MilaBex.NorenConstants.LogMsgType.Information);
+                        UFT_Helper.ShowLogMessage(string.Format("{0} {1} Got Most Recent History {2} Data", temp[0], temp[2], _ohlcSource.Count), "Chart History", MilaBex.NorenConstants.LogMsgType.Information);
                     }
                     catch (Exception)
                     {

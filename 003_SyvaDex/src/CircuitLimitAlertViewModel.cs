@@ -594,7 +594,7 @@ namespace SyvaDex
 
                 if (myPositionItems == null || (myPositionItems != null && myPositionItems.Count == 0))
                 {
-                    UFT_Helper.ShowMessage(null, "Information", "Please select one or more positions to square off !", IconType.Information);
+                    UFT_Helper.ShowMessageBox(null, "Information", "Please select one or more positions to square off !", IconType.Information);
                     return;
                 }
                 double marketProtection;
@@ -603,7 +603,7 @@ namespace SyvaDex
                 marketProtection = UFT_Convertor.GetDoubleValue(mktProtPerc);
                 if (marketProtection > 100.00 || marketProtection < 0.00)
                 {
-                    UFT_Helper.ShowMessage(null, "Information", "Please provide Market protection between 0 to 100 percent !", IconType.Information);
+                    UFT_Helper.ShowMessageBox(null, "Information", "Please provide Market protection between 0 to 100 percent !", IconType.Information);
                     return;
                 }
                 //if selection are mutiple
@@ -624,14 +624,14 @@ namespace SyvaDex
                     //if no orders found show this message
                     if (orderCountCheck == 0)
                     {
-                        UFT_Helper.ShowMessage(null, "Information", "No Positions to Squareoff !", IconType.Information);
+                        UFT_Helper.ShowMessageBox(null, "Information", "No Positions to Squareoff !", IconType.Information);
                         return;
                     }
                     else
                     {
                         int resultM = -1;
 
-                        bool isHigh = NorenStores.UserSettings.GetBoolValue(UFTConstants.ConfirmSquareOffKey, false);
+                        bool isHigh = NorenStores.settingsStore.GetValue(UFTConstants.ConfirmSquareOffKey, false);
 
                         UFT_Popup myPopup1 = new UFT_Popup();
                         myPopup1.SetCheckOption("Do not show this message again", isHigh);
@@ -647,7 +647,7 @@ namespace SyvaDex
                         {
                             // The checkbox state is saved as the "do not show again" preference
                             // for square-off confirmations.
-                            NorenStores.UserSettings.SetValue(UFTConstants.ConfirmSquareOffKey, myPopup1.GetCheckOption(), false);
+                            NorenStores.settingsStore.SetValue(UFTConstants.ConfirmSquareOffKey, myPopup1.GetCheckOption(), false);
 
                         }
                     }
@@ -666,7 +666,7 @@ namespace SyvaDex
                         if (isMulti)
                         {
                             var sss = string.Format("{0} product not supported by Position Square of", posItem.Product);
-                            UFT_Helper.ShowMessage(null, "Information", sss, IconType.Warning);
+                            UFT_Helper.ShowMessageBox(null, "Information", sss, IconType.Warning);
                         }
                         continue;
 
@@ -678,13 +678,13 @@ namespace SyvaDex
 
                     // Each position gets its own popup. Its checkbox starts from the saved
                     // preference.
-                    bool showMessage = NorenStores.UserSettings.GetBoolValue(UFTConstants.ConfirmSquareOffKey, false);
+                    bool showMessage = NorenStores.settingsStore.GetValue(UFTConstants.ConfirmSquareOffKey, false);
                     UFT_Popup myPopup = new UFT_Popup();
 
                     myPopup.SetCheckOption("Do not show this message again", showMessage);
                     // Changing the checkbox calls InitPopup. InitPopup re-runs the same square-off
                     // or buy-back with the arguments cached by InitPositionInfo.
-                    myPopup.SetOnCheckChanged(InitPopup);
+                    myPopup.SetCheckedChanged(InitPopup);
 
                     // isSquareOffPending is true only while the call below runs. A checkbox change
                     // after that call returns does nothing in InitPopup.
@@ -709,14 +709,14 @@ namespace SyvaDex
                         // A flat position in a batch is skipped silently. A single flat position
                         // shows a message instead.
                         if (!isMulti) continue;
-                        UFT_Helper.ShowMessage(null, "Information", "No Positions to Squareoff !", IconType.Information);
+                        UFT_Helper.ShowMessageBox(null, "Information", "No Positions to Squareoff !", IconType.Information);
                         continue;
                     }
 
 
                     // Runs only after a square-off or buy-back, because flat positions continue
                     // before reaching this line.
-                    NorenStores.UserSettings.SetValue(UFTConstants.ConfirmSquareOffKey, myPopup.GetCheckOption(), false);
+                    NorenStores.settingsStore.SetValue(UFTConstants.ConfirmSquareOffKey, myPopup.GetCheckOption(), false);
                 }
             });
         }
@@ -818,7 +818,7 @@ namespace SyvaDex
                 if (!queryForQuantity || retVal == 1)
                 {
                     posItem.bhighlightRow = true;
-                    UFT_Helper.OpenOrderWindow(showMainWindow, false, uFT_Popup.GetCheckOption(), false, false, showMessage, posItem, openQty, mktProtPerc, mwItem, null);
+                    UFT_Helper.SendRMSSquareOff(showMainWindow, false, uFT_Popup.GetCheckOption(), false, false, showMessage, posItem, openQty, mktProtPerc, mwItem, null);
                     return;
                 }
 
@@ -834,7 +834,7 @@ namespace SyvaDex
                     if(retVal == 1)
                     {
                         posItem.bhighlightRow = true;
-                        UFT_Helper.OpenOrderWindow(showMainWindow, false, uFT_Popup.GetCheckOption(), true, false, showMessage, posItem, openQty, mktProtPerc, mwItem, null);
+                        UFT_Helper.SendRMSSquareOff(showMainWindow, false, uFT_Popup.GetCheckOption(), true, false, showMessage, posItem, openQty, mktProtPerc, mwItem, null);
                     }
                     
                 }
@@ -870,7 +870,7 @@ namespace SyvaDex
                 {
                     if (checkAssignMainWindow)
                     {
-                        UFT_Helper.ShowMessage(null, "Information", "Buy Back Qty of " + posItem.TradingSymbol + " is less than one lot and cannot place order !", IconType.Warning);
+                        UFT_Helper.ShowMessageBox(null, "Information", "Buy Back Qty of " + posItem.TradingSymbol + " is less than one lot and cannot place order !", IconType.Warning);
                     }
                    
                 }
@@ -942,7 +942,7 @@ namespace SyvaDex
                 if (!queryForQuantity || result == 1)
                 {
                     posItem.bhighlightRow = true;
-                    UFT_Helper.OpenOrderWindow(showMainWindow, false, uFT_Popup.GetCheckOption(), true, false, showMessage, posItem, openQty, mktProtPerc, mwItem, null);
+                    UFT_Helper.SendRMSSquareOff(showMainWindow, false, uFT_Popup.GetCheckOption(), true, false, showMessage, posItem, openQty, mktProtPerc, mwItem, null);
                     return;
                 }
             }
@@ -955,7 +955,7 @@ namespace SyvaDex
                     if (result == 1)
                     {
                         posItem.bhighlightRow = true;
-                        UFT_Helper.OpenOrderWindow(showMainWindow, false, uFT_Popup.GetCheckOption(), true, false, showMessage, posItem, openQty, mktProtPerc, mwItem, null);
+                        UFT_Helper.SendRMSSquareOff(showMainWindow, false, uFT_Popup.GetCheckOption(), true, false, showMessage, posItem, openQty, mktProtPerc, mwItem, null);
                     }
                 }
                 return;
@@ -979,7 +979,7 @@ namespace SyvaDex
             //if no row selected show message
             if (_selRow == null || _selRow.Count == 0)
             {
-                UFT_Helper.ShowMessage(App.MainWindow, "Information", "Please select at Least 1 Order to cancel !", IconType.Information);
+                UFT_Helper.ShowMessageBox(App.MainWindow, "Information", "Please select at Least 1 Order to cancel !", IconType.Information);
                 return;
             }
 
@@ -1005,11 +1005,11 @@ namespace SyvaDex
                 // rows, a generic message is shown.
                 if (_selRow.Count == 1)
                 {
-                    UFT_Helper.ShowMessage(App.MainWindow, "Information", messagePending, IconType.Information);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, "Information", messagePending, IconType.Information);
                 }
                 else
                 {
-                    UFT_Helper.ShowMessage(App.MainWindow, "Information", "Please make sure that at least one order is waiting in Pending State!", IconType.Information);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, "Information", "Please make sure that at least one order is waiting in Pending State!", IconType.Information);
                 }
                 return;
             }
@@ -1019,7 +1019,7 @@ namespace SyvaDex
             int ret1 = -1;
 
             // Confirmation is on by default when the setting has never been saved.
-            if (NorenStores.UserSettings.GetBoolValue(UFTConstants.ConfirmCancelOrderKey, true) == true)
+            if (NorenStores.settingsStore.GetValue(UFTConstants.ConfirmCancelOrderKey, true) == true)
             {
                 if (myOrderItems.Count == 1)
                 {
@@ -1030,14 +1030,14 @@ namespace SyvaDex
 
                     messageCancelO = "Do you want to Cancel order no. " + myOrderItems[0].OrderNum + " ?";
 
-                    ret1 = UFT_Helper.ShowMessage(App.MainWindow, "Confirmation", messageCancelO, MsgBoxButtons.YesNo, IconType.Question, true, string.Empty);
+                    ret1 = UFT_Helper.ShowMessageBox(App.MainWindow, "Confirmation", messageCancelO, MsgBoxButtons.YesNo, IconType.Question, true, string.Empty);
                    
                 }
                 else
                 {
                     string message = "Do you want to Cancel " + myOrderItems.Count + " orders?";
 
-                    ret1 = UFT_Helper.ShowMessage(App.MainWindow, "Confirmation", message, MsgBoxButtons.YesNo, IconType.Question, true, string.Empty);
+                    ret1 = UFT_Helper.ShowMessageBox(App.MainWindow, "Confirmation", message, MsgBoxButtons.YesNo, IconType.Question, true, string.Empty);
 
 
                 }

@@ -1,3 +1,4 @@
+using static SyvaDex.HiddenStringCalls;
 namespace SyvaDex
 {
     using System;
@@ -701,7 +702,7 @@ namespace SyvaDex
             // Stops with an error dialog when nothing is selected.
             if (rows == null || rows.Count == 0)
             {
-                UFT_Helper.UserInformation(App.MainWindow, IN(-184319985), IN(-184407290), IconType.Error);
+                UFT_Helper.ShowMessageBox(App.MainWindow, IN(-184319985), IN(-184407290), IconType.Error);
                 return;
             }
 
@@ -729,10 +730,10 @@ namespace SyvaDex
                     }
                     else
                     {
-                        UFT_Helper.LogCommonMessage(IN(-184407852), IN(-184318622), LogMsgType.Error);
+                        UFT_Helper.ShowLogMessage(IN(-184407852), IN(-184318622), LogMsgType.Error);
                     }
                 }
-                else if (lineBookInfo.LineOwnUserId == NorenStores.g_AppModel.LoggedInUser)
+                else if (lineBookInfo.LineOwnUserId == NorenStores.userData.LoggedInUser)
                 {
                     // A line with no sub-line id is cancelled as a whole line. Otherwise it is
                     // cancelled as a sub-line and validated with the extra false flag.
@@ -753,7 +754,7 @@ namespace SyvaDex
                     // sWarning is overwritten on each row, so only the last reason survives for
                     // the single-row message below.
                     sWarning = IN(-184382160) + lineBookInfo.LineOwnUserId + IN(-184380710);
-                    UFT_Helper.LogCommonMessage(sWarning, IN(-184318622), LogMsgType.Error);
+                    UFT_Helper.ShowLogMessage(sWarning, IN(-184318622), LogMsgType.Error);
                 }
             }
 
@@ -762,11 +763,11 @@ namespace SyvaDex
                 // A single row shows its specific reason. Several rows get one generic message.
                 if (rows.Count == 1)
                 {
-                    UFT_Helper.UserInformation(App.MainWindow, IN(-184319985), sWarning, IconType.Error);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, IN(-184319985), sWarning, IconType.Error);
                 }
                 else
                 {
-                    UFT_Helper.UserInformation(App.MainWindow, IN(-184319985), IN(-184407566), IconType.Error);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, IN(-184319985), IN(-184407566), IconType.Error);
                 }
                 return;
             }
@@ -786,7 +787,7 @@ namespace SyvaDex
             }
 
             // Any answer other than 1 counts as No and cancels the whole operation.
-            if (UFT_Helper.UserConfirmationYN(App.MainWindow, IN(-184319943), sMsg, MsgBoxButtons.YesNo, IconType.Question, true, string.Empty) != 1)
+            if (UFT_Helper.ShowMessageBox(App.MainWindow, IN(-184319943), sMsg, MsgBoxButtons.YesNo, IconType.Question, true, string.Empty) != 1)
             {
                 return;
             }
@@ -829,7 +830,7 @@ namespace SyvaDex
 
             if (rows == null || rows.Count == 0)
             {
-                UFT_Helper.UserInformation(App.MainWindow, IN(-184319985), IN(-184397010), IconType.Error);
+                UFT_Helper.ShowMessageBox(App.MainWindow, IN(-184319985), IN(-184397010), IconType.Error);
                 return;
             }
 
@@ -854,7 +855,7 @@ namespace SyvaDex
                         // warning.
                         if (DataValidator.ValidateLine(lineBookInfo, ref sWarning, false, false))
                         {
-                            if (lineBookInfo.LineOwnUserId == NorenStores.g_AppModel.LoggedInUser)
+                            if (lineBookInfo.LineOwnUserId == NorenStores.userData.LoggedInUser)
                             {
                                 selectedSubLinelst.Add(lineBookInfo);
                             }
@@ -871,11 +872,11 @@ namespace SyvaDex
             {
                 if (rows.Count == 1)
                 {
-                    UFT_Helper.UserInformation(App.MainWindow, IN(-184319985), sWarning, IconType.Error);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, IN(-184319985), sWarning, IconType.Error);
                 }
                 else
                 {
-                    UFT_Helper.UserInformation(App.MainWindow, IN(-184319985), IN(-184397608), IconType.Error);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, IN(-184319985), IN(-184397608), IconType.Error);
                 }
                 return;
             }
@@ -889,7 +890,7 @@ namespace SyvaDex
                 sMsg = IN(-184397758);
             }
 
-            if (UFT_Helper.UserConfirmationYN(App.MainWindow, IN(-184319943), sMsg, MsgBoxButtons.YesNo, IconType.Question, true, string.Empty) != 1)
+            if (UFT_Helper.ShowMessageBox(App.MainWindow, IN(-184319943), sMsg, MsgBoxButtons.YesNo, IconType.Question, true, string.Empty) != 1)
             {
                 return;
             }
@@ -911,13 +912,13 @@ namespace SyvaDex
                 NorenStores.WindowStore.BluCreateLine = new BluCreateLine();
             }
 
-            if (SelectedItem.LineOwnUserId != NorenStores.g_AppModel.LoggedInUser)
+            if (SelectedItem.LineOwnUserId != NorenStores.userData.LoggedInUser)
             {
-                UFT_Helper.LogCommonMessage(IN(-184408012) + SelectedItem.BasketOrdId + IN(-184318481) + SelectedItem.LineOrdId + IN(-184407616) + SelectedItem.LineOwnUserId, string.Empty, LogMsgType.Info);
+                UFT_Helper.ShowLogMessage(IN(-184408012) + SelectedItem.BasketOrdId + IN(-184318481) + SelectedItem.LineOrdId + IN(-184407616) + SelectedItem.LineOwnUserId, string.Empty, LogMsgType.Info);
                 return;
             }
 
-            if (UFT_Helper.UserConfirmationYN(App.MainWindow, IN(-184319943), IN(-184380606) + SelectedItem.LineOrdId + IN(-184305033), MsgBoxButtons.YesNo, IconType.Question, true, string.Empty) != 1)
+            if (UFT_Helper.ShowMessageBox(App.MainWindow, IN(-184319943), IN(-184380606) + SelectedItem.LineOrdId + IN(-184305033), MsgBoxButtons.YesNo, IconType.Question, true, string.Empty) != 1)
             {
                 return;
             }
@@ -925,7 +926,7 @@ namespace SyvaDex
             NorenStores.BluBookEventsViewModel.CancelBlus(new List<LineBookItem>() { SelectedItem });
 
             // The result is reported right after the call returns, whatever the cancel did.
-            UFT_Helper.UserInformation(App.MainWindow, IN(-184416584), IN(-184380570) + SelectedItem.LineOrdId, IconType.Information);
+            UFT_Helper.ShowMessageBox(App.MainWindow, IN(-184416584), IN(-184380570) + SelectedItem.LineOrdId, IconType.Information);
         }
 
         public void ViewOnlyUndOrd()
@@ -934,7 +935,7 @@ namespace SyvaDex
             // returning silently.
             if (SelectedItem == null)
             {
-                UFT_Helper.UserInformation(null, IN(-184380642), IN(-184380636), IconType.Information);
+                UFT_Helper.ShowMessageBox(null, IN(-184380642), IN(-184380636), IconType.Information);
                 return;
             }
 
@@ -964,9 +965,9 @@ namespace SyvaDex
             {
                 string sMsg2 = IN(-184381197) + SelectedItem.BktOwnUserId;
 
-                UFT_Helper.LogCommonMessage(sMsg2, string.Empty, LogMsgType.Info);
+                UFT_Helper.ShowLogMessage(sMsg2, string.Empty, LogMsgType.Info);
 
-                UFT_Helper.UserInformation(App.MainWindow, IN(-184319985), sMsg2, IconType.Error);
+                UFT_Helper.ShowMessageBox(App.MainWindow, IN(-184319985), sMsg2, IconType.Error);
             }
         }
 
@@ -984,7 +985,7 @@ namespace SyvaDex
 
             if (rows == null || rows.Count == 0)
             {
-                UFT_Helper.UserInformation(App.MainWindow, IN(-184319985), IN(-184381363), IconType.Error);
+                UFT_Helper.ShowMessageBox(App.MainWindow, IN(-184319985), IN(-184381363), IconType.Error);
                 return;
             }
 
@@ -1002,7 +1003,7 @@ namespace SyvaDex
                         // processed, and SelectedItem can be null here.
                         string sMsg2 = IN(-184381318) + lineBookInfo.BasketOrdId + IN(-184381435) + SelectedItem.BktOwnUserId;
 
-                        UFT_Helper.LogCommonMessage(sMsg2, string.Empty, LogMsgType.Info);
+                        UFT_Helper.ShowLogMessage(sMsg2, string.Empty, LogMsgType.Info);
                     }
                     else
                     {

@@ -318,7 +318,7 @@ namespace SyvaDex
             cmdCloseSq = new RelayCommand(() => _combSnapQuoteWindow.Close());
 
             // Restores whether the scrip search box was left open. It defaults to hidden.
-            bShowScripsearch = NorenStores.Settings.GetBool(UFTConstants.SQShowScripSearch, false);
+            bShowScripsearch = NorenStores.settingsStore.GetValue(UFTConstants.SQShowScripSearch, false);
 
             SQBuyColor = SnapQuoteViewModel.GetBuyColor();
             SQSellColor = SnapQuoteViewModel.GetSellColor();
@@ -348,7 +348,7 @@ namespace SyvaDex
             _isPanelLoaded = true;
             string data = string.Empty;
             var lstControlNames = new HashSet<string>();
-            data = NorenStores.Settings.GetString(UFTConstants.SQFieldList, string.Empty);
+            data = NorenStores.settingsStore.GetValue(UFTConstants.SQFieldList, string.Empty);
             if (!string.IsNullOrEmpty(data))
             {
                 // The deserialised set replaces selectedFields entirely. It can come back null,
@@ -457,9 +457,9 @@ namespace SyvaDex
             // The session parameter chooses which leg becomes CurrentScrip. Only an exact match
             // with the NSE exchange name picks NSE. Any other value, or no parameter at all, picks
             // BSE.
-            if (NorenStores.Session.AppParams.ContainsKey(UFTConstants.SQDefaultExchange))
+            if (NorenStores.userData.AppParams.ContainsKey(UFTConstants.SQDefaultExchange))
             {
-                string exchange = NorenStores.Session.AppParams[UFTConstants.SQDefaultExchange];
+                string exchange = NorenStores.userData.AppParams[UFTConstants.SQDefaultExchange];
                 CurrentScrip = exchange == NorenStores.ExchangeNSE ? tempNSEitem : tempBSEitem;
             }
             else
@@ -539,7 +539,7 @@ namespace SyvaDex
                 _combSnapQuoteWindow.ccControl.Focus();
             }
             // Persisted at once, so the next window opens with the same search state.
-            NorenStores.Settings.SetValue(UFTConstants.SQShowScripSearch, bShowScripsearch, false);
+            NorenStores.settingsStore.SetValue(UFTConstants.SQShowScripSearch, bShowScripsearch, false);
         }
 
         /// <summary>

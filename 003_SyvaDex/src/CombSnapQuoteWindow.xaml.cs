@@ -40,7 +40,7 @@ namespace SyvaDex
             object? dataItem;
             // With no arguments, the security is taken from the currently selected grid row.
             if (args == null || args.Length == 0)
-                dataItem = CALVERIX_Helper.GetSelectedGridItem(false);
+                dataItem = UFT_Helper.GetSelectedGridItem(false);
             else
                 dataItem = args[0];
 
@@ -122,7 +122,7 @@ namespace SyvaDex
             if (dataInfo.Exchange != NorenConstants.Exchanges.NSE &&
                 dataInfo.Exchange != NorenConstants.Exchanges.BSE)
             {
-                CALVERIX_Helper.ShowMessageBox(null, "CAPTION_SNAPQUOTE",
+                UFT_Helper.ShowMessageBox(null, "CAPTION_SNAPQUOTE",
                     "STR_ERRWINCALLSPLEXCHNSEBSE", NorenConstants.IconType.Information);
                 return false;
             }
@@ -131,7 +131,7 @@ namespace SyvaDex
             // window is refused with an information box.
             if (!_vm.GetScripInfo(dataInfo))
             {
-                CALVERIX_Helper.ShowMessageBox(null, "CAPTION_SNAPQUOTE",
+                UFT_Helper.ShowMessageBox(null, "CAPTION_SNAPQUOTE",
                     "STR_ERRSCRIPNOBSE", NorenConstants.IconType.Information);
                 return false;
             }

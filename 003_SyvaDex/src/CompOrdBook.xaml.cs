@@ -21,7 +21,7 @@ public sealed partial class CompOrdBook : UFT_DocumentPanel {
 
 	// Row selection into update limit commands
 	private void orderListCtrl_RowDoubleClick(object sender, DevExpress.Xpf.Grid.RowDoubleClickEventArgs e) {
-		MilaBex.LvlInfoFormat? rowData = viewModel.getRowData(false);
+		LvlInfoFormat? rowData = viewModel.getRowData(false);
 		// With no selected row or a blocked limit update, the double-click opens the order history
 		// instead.
 		if (rowData == null || (!viewModel.cmdUpdateLimits.canExecute())) {
@@ -37,7 +37,7 @@ public sealed partial class CompOrdBook : UFT_DocumentPanel {
 			NorenStores.mainWindow.wm?.tabsHostControl.DockController.Activate(NorenStores.mainWindow.tabsHostPanel, true);
 			// Focus is given after a 200 delay through the monitor, once the dock activation above
 			// has run.
-			UFT_Helper.monitor.Invoke(200, () => NorenStores.mainWindow.tabsHostPanel.tc.Focus());
+			UFT_Helper.RunOnStaThreadWhenReady.Invoke(200, () => NorenStores.mainWindow.tabsHostPanel.tc.Focus());
 		}
 	}
 

@@ -222,7 +222,7 @@ public sealed class CompOrdBookViewModel : BaseWinViewModel
         // with an information message.
         if (SelectedItem.SnoOrderType == null && SelectedItem.TotalFillQty == 0)
         {
-            UFT_Helper.ClientLog(null, "Order Book", "Generate Forming smart order from actual pending order is not supported", NorenConstants.IconType.Information);
+            UFT_Helper.ShowMessageBox(null, "Order Book", "Generate Forming smart order from actual pending order is not supported", NorenConstants.IconType.Information);
             return;
         }
         RedSqroff omsRegen = new RedSqroff();
@@ -234,7 +234,7 @@ public sealed class CompOrdBookViewModel : BaseWinViewModel
             omsRegen.NorenOrdNum = ulong.Parse(SelectedItem.SnoNorenOrdNum);
         else
             omsRegen.NorenOrdNum = ulong.Parse(SelectedItem.OrderNum);
-        UFT_Helper.ClientLog("Reran Gen Forming Order: " + omsRegen.NorenOrdNum.ToString(), string.Empty, NorenConstants.LogMsgType.Log);
+        UFT_Helper.ShowLogMessage("Reran Gen Forming Order: " + omsRegen.NorenOrdNum.ToString(), string.Empty, NorenConstants.LogMsgType.Log);
         OrderBroker.SendReGenerateOrders(omsRegen);
     }
     public void cmdExitOrder_onClick(object h)
@@ -244,7 +244,7 @@ public sealed class CompOrdBookViewModel : BaseWinViewModel
         if (!DataValidator.IsValidOrder(SelectedItem)) return;
         if (SelectedItem.SnoOrderType == null && SelectedItem.TotalFillQty == 0)
         {
-            UFT_Helper.ClientLog(null, "Order Book", "Generate Forming smart order from actual pending order is not supported", NorenConstants.IconType.Information);
+            UFT_Helper.ShowMessageBox(null, "Order Book", "Generate Forming smart order from actual pending order is not supported", NorenConstants.IconType.Information);
             return;
         }
         RedSqroff omsMsg = new RedSqroff();
@@ -253,7 +253,7 @@ public sealed class CompOrdBookViewModel : BaseWinViewModel
             omsMsg.NorenOrdNum = ulong.Parse(SelectedItem.SnoNorenOrdNum);
         else
             omsMsg.NorenOrdNum = ulong.Parse(SelectedItem.OrderNum);
-        UFT_Helper.ClientLog("Exited Forming Order: " + omsMsg.NorenOrdNum.ToString(), string.Empty, NorenConstants.LogMsgType.Log);
+        UFT_Helper.ShowLogMessage("Exited Forming Order: " + omsMsg.NorenOrdNum.ToString(), string.Empty, NorenConstants.LogMsgType.Log);
         OrderBroker.SendSnoCloseOrders(omsMsg);
     }
     public void cmdUpdateLimits_onClick(object h)
@@ -271,7 +271,7 @@ public sealed class CompOrdBookViewModel : BaseWinViewModel
 
         RedGetParamInput paramInp = new RedGetParamInput();
         // The entity id is the entity-type prefix followed by the raw id.
-        paramInp.EntityId = UFT_Helper.GetEntityType(rmsLvl.entityType) + rmsLvl.strEntityId;
+        paramInp.EntityId = UFT_Helper.GetPropNameForLevel(rmsLvl.entityType) + rmsLvl.strEntityId;
         // Segment wins over exchange, so at most one of the two is set.
         if (!string.IsNullOrEmpty(rmsLvl.strSegment))
             paramInp.Segment = rmsLvl.strSegment;
@@ -292,17 +292,17 @@ public sealed class CompOrdBookViewModel : BaseWinViewModel
         if (SelectedItem == null) return null;
         if (string.IsNullOrWhiteSpace(SelectedItem.OrderText))
         {
-            if (bShowMsg) UFT_Helper.ClientLog(null, "Order Book", "Order Text missing to get Turnover Details", NorenConstants.IconType.Warning);
+            if (bShowMsg) UFT_Helper.ShowMessageBox(null, "Order Book", "Order Text missing to get Turnover Details", NorenConstants.IconType.Warning);
             return null;
         }
         if (!SelectedItem.OrderText.Contains(UFTConstants.RMSLvl) && !SelectedItem.OrderText.Contains(UFTConstants.RMSRejLvl)
             && !SelectedItem.OrderText.Contains(UFTConstants.ChgInLmt) && !SelectedItem.OrderText.Contains(UFTConstants.BluHalt))
         {
-            if (bShowMsg) UFT_Helper.ClientLog(null, "Order Book", "Order Text info do not match to get Turnover Details", NorenConstants.IconType.Warning);
+            if (bShowMsg) UFT_Helper.ShowMessageBox(null, "Order Book", "Order Text info do not match to get Turnover Details", NorenConstants.IconType.Warning);
             return null;
         }
 
-        LvlInfoFormat? rmsLvl = UFT_Helper.ParseRMSLvlInfo(SelectedItem.OrderText);
+        LvlInfoFormat? rmsLvl = UFT_Helper.GetEntityInfoFromObject(SelectedItem.OrderText);
         if (rmsLvl == null) return null;
         if (string.IsNullOrEmpty(rmsLvl.strEntityId)) return null;
         return rmsLvl;
@@ -314,13 +314,13 @@ public sealed class CompOrdBookViewModel : BaseWinViewModel
         IList<GridRowInfo>? selectedOrders = view.gridControl.GetSelectedRows();
         if (selectedOrders == null || selectedOrders.Count == 0)
         {
-            UFT_Helper.ClientLog(App.Current.MainWindow, "Order Book", "Please select Inprogress BLU orders to be Linked", NorenConstants.IconType.Information);
+            UFT_Helper.ShowMessageBox(App.Current.MainWindow, "Order Book", "Please select Inprogress BLU orders to be Linked", NorenConstants.IconType.Information);
             return;
         }
 
         // The link form is created once and reused on later clicks.
-        if (NorenStores.BluOrderLink == null)
-            NorenStores.BluOrderLink = new OrderLinkViewModel();
+        if (NorenStores.orderLinkViewModel == null)
+            NorenStores.orderLinkViewModel = new OrderLinkViewModel();
 
         // Grid rows that are not OrderBookItem are skipped.
         foreach (GridRowInfo iRows in selectedOrders)
@@ -329,7 +329,7 @@ public sealed class CompOrdBookViewModel : BaseWinViewModel
             if (iOrder != null) userOrders.Add(iOrder);
         }
 
-        NorenStores.BluOrderLink.ShowForm(userOrders);
+        NorenStores.orderLinkViewModel.ShowForm(userOrders);
     }
     public void cmdOrderUnlinkBlu_onClick(object h)
     {
@@ -338,7 +338,7 @@ public sealed class CompOrdBookViewModel : BaseWinViewModel
         string msg2echopback = "Following BLU Orders are not Unlinked as they are user's own orders: \n";
         if (selectedOrders == null || selectedOrders.Count == 0)
         {
-            UFT_Helper.ClientLog(App.Current.MainWindow, "Order Book", "Please select Inprogress BLU orders to be Unlinked", NorenConstants.IconType.Information);
+            UFT_Helper.ShowMessageBox(App.Current.MainWindow, "Order Book", "Please select Inprogress BLU orders to be Unlinked", NorenConstants.IconType.Information);
             return;
         }
 
@@ -353,7 +353,7 @@ public sealed class CompOrdBookViewModel : BaseWinViewModel
                 if (!string.IsNullOrEmpty(iOrder.AlgoName))
                 {
                     msg2echopback = "Order number " + iOrder.OrderNum;
-                    UFT_Helper.ClientLog(msg2echopback, string.Empty, NorenConstants.LogMsgType.Log);
+                    UFT_Helper.ShowLogMessage(msg2echopback, string.Empty, NorenConstants.LogMsgType.Log);
                 }
                 else
                     userOrders.Add(iOrder);
@@ -364,9 +364,9 @@ public sealed class CompOrdBookViewModel : BaseWinViewModel
         if (userOrders.Count == 0)
         {
             if (selectedOrders != null && selectedOrders.Count == 1)
-                UFT_Helper.ClientLog(App.Current.MainWindow, "Order Book", msg2echopback, NorenConstants.IconType.Information);
+                UFT_Helper.ShowMessageBox(App.Current.MainWindow, "Order Book", msg2echopback, NorenConstants.IconType.Information);
             else
-                UFT_Helper.ClientLog(App.Current.MainWindow, "Order Book", "Following BLU Orders are not Unlinked as they are user's own orders: \n", NorenConstants.IconType.Information);
+                UFT_Helper.ShowMessageBox(App.Current.MainWindow, "Order Book", "Following BLU Orders are not Unlinked as they are user's own orders: \n", NorenConstants.IconType.Information);
             return;
         }
         // Receives only the filtered basket orders.

@@ -294,7 +294,7 @@ public sealed class ConstituentItem : ObservableObject
             // BUY, BUY_CALL and BUY_PUT give +1. Any other value, including null, gives -1. The
             // TransType change is raised before TransTypeCode updates, so a TransType handler
             // still sees the old code.
-            if (_transType == UFTConstants.BUY || _transType == UFTConstants.BUY_CALL || _transType == UFTConstants.BUY_PUT)
+            if (_transType == UFTConstants.TBUY || _transType == UFTConstants.BUY_CALL || _transType == UFTConstants.BUY_PUT)
                 TransTypeCode = +1;
             else
                 TransTypeCode = -1;

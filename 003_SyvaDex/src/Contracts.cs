@@ -1,6 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using SyvaDex;
+using NamedPipeServer = SyvaDex.NamedPipeServer;
 
 internal interface IReleasable
 {

@@ -337,13 +337,13 @@ namespace SyvaDex
         {
             if (hldgItem == null)
             {
-                UFT_Helper.ShowMessage(null, "Convert T0 to NRML : ", "Missing holding item..", NorenConstants.IconType.Warning);
+                UFT_Helper.ShowMessageBox(null, "Convert T0 to NRML : ", "Missing holding item..", NorenConstants.IconType.Warning);
                 return false;
             }
 
             if (String.IsNullOrWhiteSpace(hldgItem.ISIN))
             {
-                UFT_Helper.ShowMessage(null, "Convert T0 to NRML : ", "Missing ISIN number", NorenConstants.IconType.Warning);
+                UFT_Helper.ShowMessageBox(null, "Convert T0 to NRML : ", "Missing ISIN number", NorenConstants.IconType.Warning);
                 return false;
             }
 
@@ -428,7 +428,7 @@ namespace SyvaDex
             if (resDt)
             {
                 win.Close();
-                UFT_Helper.ShowMessage(win, "Convert T0 to NRML : ", "No Qty available to convert..", NorenConstants.IconType.Warning);
+                UFT_Helper.ShowMessageBox(win, "Convert T0 to NRML : ", "No Qty available to convert..", NorenConstants.IconType.Warning);
                 return false;
             }
 

@@ -14,7 +14,6 @@ using SyvaDex.UFT_Stores;
 using static MilaBex.UFT_Convertor;
 using static SyvaDex.UFT_Helper;
 using Action = System.Action;
-using static MilaBex.Protos;
 
 namespace SyvaDex
 {
@@ -31,7 +30,7 @@ namespace SyvaDex
         /// The shared order-entry view model is captured once at construction. Later margin
         /// requests and the brokerage flag go to that instance even if the store changes.
         /// </summary>
-        OrderEntryWindowViewModel OEVM = NorenStores.CurrentOrderEntryWindowViewModel;
+        OrderEntryWindowViewModel OEVM = NorenStores.orderEntryWindowViewModel;
         #endregion Class Header
 
         #region Class Level Fields
@@ -115,15 +114,15 @@ namespace SyvaDex
             OrderTypes.Clear();
             // Market is offered only when the user has the NRML product enabled as well as the
             // Market type.
-            if (NorenStores.CurrUser.EnabledOrdTypes.Contains(UFT_EntryOrderType.Limit.ToString()))
+            if (NorenStores.userData.EnabledOrdTypes.Contains(UFT_EntryOrderType.Limit.ToString()))
             {
                 OrderTypes.Add(UFT_EntryOrderType.Limit.ToString());
             }
-            if (NorenStores.CurrUser.EnabledOrdTypes.Contains(UFT_EntryOrderType.Market.ToString()) && NorenStores.CurrUser.Enabled_OrdProduct_NRML.Contains(UFT_OrderProductType_Constants.NRML))
+            if (NorenStores.userData.EnabledOrdTypes.Contains(UFT_EntryOrderType.Market.ToString()) && NorenStores.userData.Enabled_OrdProduct_NRML.Contains(UFT_OrderProductType_Constants.NRML))
             {
                 OrderTypes.Add(UFT_EntryOrderType.Market.ToString());
             }
-            if (NorenStores.CurrUser.EnabledOrdTypes.Contains(UFT_EntryOrderType.StopLimit.ToString()))
+            if (NorenStores.userData.EnabledOrdTypes.Contains(UFT_EntryOrderType.StopLimit.ToString()))
             {
                 OrderTypes.Add(UFT_EntryOrderType.StopLimit.ToString());
             }
@@ -135,7 +134,7 @@ namespace SyvaDex
                 // The list is replaced by a new collection from GetOrderTypes, so bindings are
                 // notified through the OrderTypes setter rather than through the Clear and Add
                 // calls above.
-                OrderTypes = NorenStores.CurrUser.GetOrderTypes(Exchange, UFT_API_ORD_SEG.CO, OrderTypes, string.Empty);
+                OrderTypes = NorenStores.userData.GetOrderTypes(Exchange, UFT_API_ORD_SEG.CO, OrderTypes, string.Empty);
                 SelectedOrderType = OrderTypes[0];
             }
         }
@@ -158,14 +157,14 @@ namespace SyvaDex
             {
                 // CurrentScrip is cleared first, so a failed lookup leaves no stale scrip behind.
                 CurrentScrip = null;
-                MarketWatchItem _mwi = coverOrderEntry.lglScripSearchBox.GetSelectedScrip();
+                MarketWatchItem _mwi = coverOrderEntry.scmScrips.GetSelectedScrip();
                 if (_mwi != null)
                 {
                     Symbol = _mwi.Trading_Symbol;
                     SetScripDataToUC(_mwi, true);
                     // The price is prefilled only while the price box is enabled. Market entry
                     // disables the box.
-                    if (coverOrderEntry.lglEntryForPrice.IsEnabled)
+                    if (coverOrderEntry.txtPrice.IsEnabled)
                     {
                         // The displayed price follows the side: buys use the best ask and sells
                         // use the best bid, scaled by the scrip's precision.
@@ -258,8 +257,8 @@ namespace SyvaDex
 
                     // Durations and transaction types are rebuilt for every exchange change, and
                     // the first entry of each becomes the selection.
-                    OrderDur = NorenStores.CurrUser.GetOrderDurations(UFT_API_ORD_SEG.NA, exchange, string.Empty);
-                    TransTypes = NorenStores.CurrUser.GetTransactionType(IsBuy, exchange);
+                    OrderDur = NorenStores.userData.GetOrderDurations(UFT_API_ORD_SEG.NA, exchange, string.Empty);
+                    TransTypes = NorenStores.userData.GetTransactionType(IsBuy, exchange);
 
                     if (OrderDur.Count > 0)
                     {
@@ -301,7 +300,7 @@ namespace SyvaDex
         /// </summary>
         /// <param name="_orderType"></param>
 
-        internal override void SetSelectedOrderType(string _orderType)
+        internal override void SetOrderType(string _orderType)
         {
             try
             {
@@ -326,7 +325,7 @@ namespace SyvaDex
                 is_buy = value;
                 OnPropertyChanged(nameof(IsBuy));
                 //Set TransTypes When Buy sell toggles
-                TransTypes = NorenStores.CurrUser.GetTransactionType(is_buy, exchange);
+                TransTypes = NorenStores.userData.GetTransactionType(is_buy, exchange);
                 if (TransTypes.Count > 0)
                 {
                     selectedTransType = TransTypes[0];
@@ -557,7 +556,7 @@ namespace SyvaDex
 
         public List<string> EnabledExch
         {
-            get => NorenStores.CurrUser.GetEnabledExch();
+            get => NorenStores.userData.GetEnabledExch();
         }
 
 
@@ -785,8 +784,8 @@ namespace SyvaDex
                     IsModifyMode = false;
                     if (coverOrderEntry != null)
                     {
-                        coverOrderEntry.lglScripSearchBox.SetSelectedScrip(Exchange, Token, true);
-                        coverOrderEntry.lglAccSelectionCtrl.SetAccId(AccountId, true, string.Empty);
+                        coverOrderEntry.scmScrips.SetSelectedScrip(Exchange, Token, true);
+                        coverOrderEntry.clmClients.SetAccId(AccountId, true, string.Empty);
                     }
                     AllowModify = true;
                     RemarkEnabled = true;
@@ -801,8 +800,8 @@ namespace SyvaDex
                     IsModifyMode = false;
                     if (coverOrderEntry != null)
                     {
-                        coverOrderEntry.lglScripSearchBox.SetSelectedScrip(Exchange, Token, true);
-                        coverOrderEntry.lglAccSelectionCtrl.SetAccId(AccountId, true, string.Empty);
+                        coverOrderEntry.scmScrips.SetSelectedScrip(Exchange, Token, true);
+                        coverOrderEntry.clmClients.SetAccId(AccountId, true, string.Empty);
                     }
                     AllowModify = true;
                     RemarkEnabled = true;
@@ -818,8 +817,8 @@ namespace SyvaDex
                     {
                         // An empty account with editing disabled clears the selector. Callers set
                         // the order's account afterwards.
-                        coverOrderEntry.lglAccSelectionCtrl.SetAccId(string.Empty, false, string.Empty);
-                        coverOrderEntry.lglScripSearchBox.SetSelectedScrip(Exchange, Token, false);
+                        coverOrderEntry.clmClients.SetAccId(string.Empty, false, string.Empty);
+                        coverOrderEntry.scmScrips.SetSelectedScrip(Exchange, Token, false);
                     }
                     AllowModify = false;
                     RemarkEnabled = false;
@@ -833,8 +832,8 @@ namespace SyvaDex
                     IsModifyMode = true;
                     if (coverOrderEntry != null)
                     {
-                        coverOrderEntry.lglAccSelectionCtrl.SetAccId(string.Empty, false, string.Empty);
-                        coverOrderEntry.lglScripSearchBox.SetSelectedScrip(Exchange, Token, false);
+                        coverOrderEntry.clmClients.SetAccId(string.Empty, false, string.Empty);
+                        coverOrderEntry.scmScrips.SetSelectedScrip(Exchange, Token, false);
                     }
                     AllowModify = false;
                     RemarkEnabled = false;
@@ -877,7 +876,7 @@ namespace SyvaDex
                     if (UFT_Helper.CheckIfValidationUser() && NorenStores.CurrPanStore.isPrimaryPAN == false)
                     {
                         AccountId = string.Empty;
-                        coverOrderEntry.lglAccSelectionCtrl.ClearDropDownSelectedValue();
+                        coverOrderEntry.clmClients.ClearDropDownSelectedValue();
 
                     }
                     else
@@ -986,7 +985,7 @@ namespace SyvaDex
             {
                 Price = "0";
             }
-            coverOrderEntry.lglQtyItemsControl.Focus();
+            coverOrderEntry.txtQty.Focus();
 
             return true;
         }
@@ -1021,7 +1020,7 @@ namespace SyvaDex
             {
                 Price = "0";
             }
-            coverOrderEntry.lglQtyItemsControl.Focus();
+            coverOrderEntry.txtQty.Focus();
 
             return true;
         }
@@ -1090,8 +1089,8 @@ namespace SyvaDex
 
             // The account is set after SetActView, because the modify views first clear the
             // account selector with an empty id.
-            coverOrderEntry.lglAccSelectionCtrl.SetAccId(_obItem.Account, false, string.Empty);
-            coverOrderEntry.lglQtyItemsControl.Focus();
+            coverOrderEntry.clmClients.SetAccId(_obItem.Account, false, string.Empty);
+            coverOrderEntry.txtQty.Focus();
 
             return true;
         }
@@ -1141,8 +1140,8 @@ namespace SyvaDex
             {
                 SetActView(UFT_OrderEntryAct.OE_ModifySell);
             }
-            coverOrderEntry.lglAccSelectionCtrl.SetAccId(_order.Account, false, string.Empty);
-            coverOrderEntry.lglQtyItemsControl.Focus();
+            coverOrderEntry.clmClients.SetAccId(_order.Account, false, string.Empty);
+            coverOrderEntry.txtQty.Focus();
             return true;
         }
 
@@ -1154,11 +1153,11 @@ namespace SyvaDex
         {
             if (IsMarket == true)
             {
-                coverOrderEntry.lglScripSearchBox.TikPrice("Market");
+                coverOrderEntry.scmScrips.TikPrice("Market");
                 return;
             }
 
-            coverOrderEntry.lglScripSearchBox.TikPrice("One_Tick");
+            coverOrderEntry.scmScrips.TikPrice("One_Tick");
         }
 
 
@@ -1176,11 +1175,11 @@ namespace SyvaDex
             // details, protection resets to "0" and the token is cleared.
             if (CurrentScrip != null && CurrentScrip.ScripInfo != null)
             {
-                coverOrderEntry.lglQtyItemsControl.SetScripDetails(CurrentScrip.ScripInfo);
-                coverOrderEntry.lglEntryForPrice.SetItemDetails(CurrentScrip.ScripInfo);
-                coverOrderEntry.lglTriggerPrice.SetItemDetails(CurrentScrip.ScripInfo);
-                coverOrderEntry.lglStopLosssPrice.SetItemDetails(CurrentScrip.ScripInfo);
-                coverOrderEntry.lglTrailingPrice.SetItemDetails(CurrentScrip.ScripInfo);
+                coverOrderEntry.txtQty.SetScripInfo(CurrentScrip.ScripInfo);
+                coverOrderEntry.txtPrice.SetScripInfo(CurrentScrip.ScripInfo);
+                coverOrderEntry.txtTrigPrice.SetScripInfo(CurrentScrip.ScripInfo);
+                coverOrderEntry.txtStopLoss.SetScripInfo(CurrentScrip.ScripInfo);
+                coverOrderEntry.lglTrailingPrice.SetScripInfo(CurrentScrip.ScripInfo);
                 // The protection percent is recomputed for the new scrip and the current order
                 // type, starting from the value already entered.
                 mktProtPerc = DataValidator.GetMarketProtPerc(CurrentScrip, SelectedOrderType, mktProtPerc);
@@ -1193,10 +1192,10 @@ namespace SyvaDex
             }
             else
             {
-                coverOrderEntry.lglQtyItemsControl.SetScripDetails(null);
-                coverOrderEntry.lglEntryForPrice.SetItemDetails(null);
-                coverOrderEntry.lglTriggerPrice.SetItemDetails(null);
-                coverOrderEntry.lglStopLosssPrice.SetItemDetails(null);
+                coverOrderEntry.txtQty.SetScripInfo(null);
+                coverOrderEntry.txtPrice.SetItemDetails(null);
+                coverOrderEntry.txtTrigPrice.SetItemDetails(null);
+                coverOrderEntry.txtStopLoss.SetItemDetails(null);
                 coverOrderEntry.lglTrailingPrice.SetItemDetails(null);
                 mktProtPerc = "0";
                 Token = string.Empty;
@@ -1221,7 +1220,7 @@ namespace SyvaDex
             }
 
             ScripData scripInfo = null;
-            string losAsString = coverOrderEntry.lglEntryForPrice.Text;
+            string losAsString = coverOrderEntry.txtPrice.Text;
             OmsProtos.OrderMargin orderMarginElement = new OmsProtos.OrderMargin();
 
             if (CurrentScrip != null)
@@ -1242,7 +1241,7 @@ namespace SyvaDex
                         // Modify-mode margin uses the same total as a modify request: the entered
                         // quantity plus the quantity already filled. For example, 25 entered and
                         // 75 filled gives 100.
-                        orderMarginElement.QtyToFill = coverOrderEntry.lglQtyItemsControl.GetEnteredQty() + UFT_Convertor.GetActualQty(CurrentObItem.TotalFillQty, scripInfo);
+                        orderMarginElement.QtyToFill = coverOrderEntry.txtQty.GetQtyValue() + UFT_Convertor.GetActualQty(CurrentObItem.TotalFillQty, scripInfo);
                         orderMarginElement.RedOrgPrice = PriceConvertor.ConvertRupeesToPaisa(CurrentObItem.Price, scripInfo);
                         orderMarginElement.NorenOrdNum = Convert.ToUInt64(CurrentObItem.OrderNum);
                         orderMarginElement.RedOrgBlPrice = (int)PriceConvertor.ConvertRupeesToPaisa(CurrentObItem.StopPrice, scripInfo);
@@ -1255,16 +1254,16 @@ namespace SyvaDex
                 }
                 else
                 {
-                    orderMarginElement.QtyToFill = coverOrderEntry.lglQtyItemsControl.GetEnteredQty();
+                    orderMarginElement.QtyToFill = coverOrderEntry.txtQty.GetQtyValue();
                 }
 
-                orderMarginElement.AcctId = coverOrderEntry.lglAccSelectionCtrl.GetSelectedAccId();
+                orderMarginElement.AcctId = coverOrderEntry.clmClients.GetSelectedAccId();
                 orderMarginElement.ExchSeg = Exchange;
                 orderMarginElement.Product = "CO";
                 orderMarginElement.Token = scripInfo.Token;
 
                 orderMarginElement.PriceToFill = PriceConvertor.ConvertRupeesToPaisa(losAsString, scripInfo);
-                orderMarginElement.BlPrice = (int)PriceConvertor.ConvertRupeesToPaisa(coverOrderEntry.lglStopLosssPrice.Text, scripInfo);
+                orderMarginElement.BlPrice = (int)PriceConvertor.ConvertRupeesToPaisa(coverOrderEntry.txtStopLoss.Text, scripInfo);
                 orderMarginElement.PriceType = SelectedOrderType;
 
                 // OrderMargin Transtype entry. Buy/Sell
@@ -1279,13 +1278,13 @@ namespace SyvaDex
 
                 if (SelectedOrderType == UFT_EntryOrderType.StopLimit.ToString())
                 {
-                    orderMarginElement.TriggerPrice = PriceConvertor.ConvertRupeesToPaisa(coverOrderEntry.lglTriggerPrice.Text, scripInfo);
+                    orderMarginElement.TriggerPrice = PriceConvertor.ConvertRupeesToPaisa(coverOrderEntry.txtTrigPrice.Text, scripInfo);
                 }
                 else if (SelectedOrderType == UFT_EntryOrderType.StopMarket.ToString())
                 {
                     // StopMarket sends no entry price, only the trigger.
                     orderMarginElement.PriceToFill = 0L;
-                    orderMarginElement.TriggerPrice = PriceConvertor.ConvertRupeesToPaisa(coverOrderEntry.lglTriggerPrice.Text, scripInfo);
+                    orderMarginElement.TriggerPrice = PriceConvertor.ConvertRupeesToPaisa(coverOrderEntry.txtTrigPrice.Text, scripInfo);
                 }
 
                 //Intrtoepkey
@@ -1311,7 +1310,7 @@ namespace SyvaDex
                     }
                 }
 
-                string logMsg = string.Format("{0}|{1}|{2}|{3}|{4}|{5}|{6}|{7}", Exchange, SelectedOrderType, ExchProd_Data.Get("CO", MilaBex.NorenConstants.UFTDataForm.Segment), orderMarginElement.AcctId, Symbol, coverOrderEntry.lglQtyItemsControl.GetEnteredQty(), losAsString, coverOrderEntry.lglStopLosssPrice.Text);
+                string logMsg = string.Format("{0}|{1}|{2}|{3}|{4}|{5}|{6}|{7}", Exchange, SelectedOrderType, ExchProd_Data.Get("CO", MilaBex.NorenConstants.UFTDataForm.Segment), orderMarginElement.AcctId, Symbol, coverOrderEntry.txtQty.GetQtyValue(), losAsString, coverOrderEntry.txtStopLoss.Text);
                 OEVM.OrderMarginDataFromScripUC(orderMarginElement, logMsg);
             }
             catch (FormatException e)
@@ -1329,18 +1328,18 @@ namespace SyvaDex
         /// </summary>
         private void AmtToQtyCalc()
         {
-            if (!coverOrderEntry.lglScripSearchBox.isLoginSessionActive(coverOrderEntry.lglCOEWindow, Message_Res.SESS_Msg9))
+            if (!coverOrderEntry.scmScrips.isLoginSessionActive(coverOrderEntry.lglCOEWindow, Message_Res.SESS_Msg9))
             {
                 return;
             }
             if (CurrentScrip == null)
             {
-                coverOrderEntry.lglScripSearchBox.ClearSearchData();
-                UFT_Helper.ShowUFTRoundedGrowlWindow(coverOrderEntry.lglCOEWindow, "Validation", Message_Res.SESS_Msg9, MilaBex.NorenConstants.IconType.WARN);
+                coverOrderEntry.scmScrips.ClearSearchData();
+                UFT_Helper.ShowMessageBox(coverOrderEntry.lglCOEWindow, "Validation", Message_Res.SESS_Msg9, MilaBex.NorenConstants.IconType.WARN);
                 return;
             }
             bool isBuy = MilaBex.UFT_Convertor.IsBuyTransaction(GetEnteredTransType(), true);
-            UFT_Invoker.AmtToQtyConversionCentralize(coverOrderEntry.lglQtyItemsControl, coverOrderEntry.lglEntryForPrice, isBuy, CurrentScrip);
+            UFT_Invoker.AmtToQtyConversionCentralize(coverOrderEntry.txtQty, coverOrderEntry.txtPrice, isBuy, CurrentScrip);
         }
 
         /// <summary>
@@ -1351,24 +1350,24 @@ namespace SyvaDex
         {
             bool isEntryForPriceValidate = false;
 
-            if (!coverOrderEntry.lglAccSelectionCtrl.isLoginSessionActive(coverOrderEntry.lglCOEWindow))
+            if (!coverOrderEntry.clmClients.isLoginSessionActive(coverOrderEntry.lglCOEWindow))
             {
                 return false;
             }
-            if (!coverOrderEntry.lglScripSearchBox.isLoginSessionActive(coverOrderEntry.lglCOEWindow, Message_Res.SESS_Msg9))
+            if (!coverOrderEntry.scmScrips.isLoginSessionActive(coverOrderEntry.lglCOEWindow, Message_Res.SESS_Msg9))
             {
                 return false;
             }
 
             // The combo box must have a selection before the property-level check below runs.
-            if (coverOrderEntry.lglCboSelectOrdType.SelectedItem == null)
+            if (coverOrderEntry.cmbOrderType.SelectedItem == null)
             {
-                coverOrderEntry.lglCboSelectOrdType.Focus();
+                coverOrderEntry.cmbOrderType.Focus();
                 return false;
             }
 
             string errorMessage;
-            if (!DataValidator.ValidateForActiveAccount(coverOrderEntry.lglAccSelectionCtrl.GetSelectedAccId(), out errorMessage, true))
+            if (!DataValidator.ValidateForActiveAccount(coverOrderEntry.clmClients.GetSelectedAccId(), out errorMessage, true))
             {
                 return false;
             }
@@ -1376,18 +1375,18 @@ namespace SyvaDex
             if (string.IsNullOrWhiteSpace(SelectedOrderType))
             {
                 coverOrderEntry.lglOrderType.Focus();
-                UFT_Helper.ShowUFTRoundedGrowlWindow(coverOrderEntry.lglCOEWindow, "Validation", "Please Select Order Type", MilaBex.NorenConstants.IconType.WARN);
+                UFT_Helper.ShowMessageBox(coverOrderEntry.lglCOEWindow, "Validation", "Please Select Order Type", MilaBex.NorenConstants.IconType.WARN);
                 return false;
             }
             // Market and StopMarket orders write "0" into the price box itself, so later
             // conversions of the box text produce zero.
             if (SelectedOrderType == UFT_EntryOrderType.Market.ToString() || SelectedOrderType == UFT_EntryOrderType.StopMarket.ToString())
             {
-                coverOrderEntry.lglEntryForPrice.Text = "0";
+                coverOrderEntry.txtPrice.Text = "0";
             }
             if (SelectedOrderType == Protos.OrderPriceType_Constants.AO && CurrentScrip != null && CurrentScrip.ScripInfo.OptionType != Protos.OrderPriceType_Constants.AO)
             {
-                UFT_Helper.ShowUFTRoundedGrowlWindow(coverOrderEntry.lglCOEWindow, "Validation", Message_Res.VALID_Msg9, MilaBex.NorenConstants.IconType.WARN);
+                UFT_Helper.ShowMessageBox(coverOrderEntry.lglCOEWindow, "Validation", Message_Res.VALID_Msg9, MilaBex.NorenConstants.IconType.WARN);
                 return false;
             }
 
@@ -1396,7 +1395,7 @@ namespace SyvaDex
                 return false;
             }
 
-            if (!DataValidator.ValidateBoxText(coverOrderEntry.lglQtyItemsControl.Text, CurrentScrip.ScripInfo, coverOrderEntry.lglQtyItemsControl, coverOrderEntry.lglCOEWindow, "Quantity"))
+            if (!DataValidator.ValidateBoxText(coverOrderEntry.txtQty.Text, CurrentScrip.ScripInfo, coverOrderEntry.txtQty, coverOrderEntry.lglCOEWindow, "Quantity"))
             {
                 return false;
             }
@@ -1408,7 +1407,7 @@ namespace SyvaDex
                 isEntryForPriceValidate = true;
             }
 
-            if (isEntryForPriceValidate && !DataValidator.ValidateBoxAmount(coverOrderEntry.lglEntryForPrice.Text, CurrentScrip.ScripInfo, coverOrderEntry.lglEntryForPrice, coverOrderEntry.lglCOEWindow, "Price"))
+            if (isEntryForPriceValidate && !DataValidator.ValidateBoxAmount(coverOrderEntry.txtPrice.Text, CurrentScrip.ScripInfo, coverOrderEntry.txtPrice, coverOrderEntry.lglCOEWindow, "Price"))
             {
                 return false;
             }
@@ -1418,17 +1417,17 @@ namespace SyvaDex
                 // Stop order types are rejected with the EOS duration.
                 if (SelectedOrderDur == UFT_OrderDuration_Constants.EOS)
                 {
-                    UFT_Helper.ShowUFTRoundedGrowlWindow(coverOrderEntry.lglCOEWindow, "Order Validation", $"{Exchange} doesn't support {SelectedOrderType} with {SelectedOrderDur}", MilaBex.NorenConstants.IconType.WARN);
+                    UFT_Helper.ShowMessageBox(coverOrderEntry.lglCOEWindow, "Order Validation", $"{Exchange} doesn't support {SelectedOrderType} with {SelectedOrderDur}", MilaBex.NorenConstants.IconType.WARN);
                     return false;
                 }
-                if (!DataValidator.ValidateBoxAmount(coverOrderEntry.lglTriggerPrice.Text, CurrentScrip.ScripInfo, coverOrderEntry.lglTriggerPrice, coverOrderEntry.lglCOEWindow, "Trigger Price"))
+                if (!DataValidator.ValidateBoxAmount(coverOrderEntry.txtTrigPrice.Text, CurrentScrip.ScripInfo, coverOrderEntry.txtTrigPrice, coverOrderEntry.lglCOEWindow, "Trigger Price"))
                 {
                     return false;
                 }
 
                 // The trigger-versus-price direction check applies only to StopLimit, because
                 // StopMarket has no price to compare against.
-                if (SelectedOrderType == UFT_EntryOrderType.StopLimit.ToString() && !DataValidator.CompareTriggerPriceWithPrice(IsBuy, coverOrderEntry.lglTriggerPrice.Text, coverOrderEntry.lglEntryForPrice.Text, CurrentScrip.ScripInfo, coverOrderEntry.lglTriggerPrice, coverOrderEntry.lglCOEWindow))
+                if (SelectedOrderType == UFT_EntryOrderType.StopLimit.ToString() && !DataValidator.CompareTriggerPriceWithPrice(IsBuy, coverOrderEntry.txtTrigPrice.Text, coverOrderEntry.txtPrice.Text, CurrentScrip.ScripInfo, coverOrderEntry.txtTrigPrice, coverOrderEntry.lglCOEWindow))
                 {
                     return false;
                 }
@@ -1436,7 +1435,7 @@ namespace SyvaDex
 
 
 
-            if (!DataValidator.ValidateBoxAmount(coverOrderEntry.lglStopLosssPrice.Text, CurrentScrip.ScripInfo, coverOrderEntry.lglStopLosssPrice, coverOrderEntry.lglCOEWindow, "Stop Loss Price"))
+            if (!DataValidator.ValidateBoxAmount(coverOrderEntry.txtStopLoss.Text, CurrentScrip.ScripInfo, coverOrderEntry.txtStopLoss, coverOrderEntry.lglCOEWindow, "Stop Loss Price"))
             {
                 return false;
             }
@@ -1451,19 +1450,19 @@ namespace SyvaDex
             // 100 inclusive.
             if (isEntryForPriceValidate)
             {
-                if (!DataValidator.CompareStopLossPriceWithPrice(IsBuy, coverOrderEntry.lglEntryForPrice.Text, coverOrderEntry.lglStopLosssPrice.Text, coverOrderEntry.lglStopLosssPrice, CurrentScrip, coverOrderEntry.lglCOEWindow))
+                if (!DataValidator.CompareStopLossPriceWithPrice(IsBuy, coverOrderEntry.txtPrice.Text, coverOrderEntry.txtStopLoss.Text, coverOrderEntry.txtStopLoss, CurrentScrip, coverOrderEntry.lglCOEWindow))
                 {
                     return false;
                 }
 
-                if (!DataValidator.ValidateBoxAmount(coverOrderEntry.lglEntryForPrice.Text, CurrentScrip, coverOrderEntry.lglEntryForPrice, coverOrderEntry.lglCOEWindow, "Price"))
+                if (!DataValidator.ValidateBoxAmount(coverOrderEntry.txtPrice.Text, CurrentScrip, coverOrderEntry.txtPrice, coverOrderEntry.lglCOEWindow, "Price"))
                 {
                     return false;
                 }
             }
             else
             {
-                if (!DataValidator.CompareStopLossPriceWithPrice(IsBuy, coverOrderEntry.lglStopLosssPrice.Text, coverOrderEntry.lglStopLosssPrice, CurrentScrip, coverOrderEntry.lglCOEWindow))
+                if (!DataValidator.CompareStopLossPriceWithPrice(IsBuy, coverOrderEntry.txtStopLoss.Text, coverOrderEntry.txtStopLoss, CurrentScrip, coverOrderEntry.lglCOEWindow))
                 {
                     return false;
                 }
@@ -1471,8 +1470,8 @@ namespace SyvaDex
                 double protPerc = GetDoubleValue(mktProtPerc);   // for market protection
                 if (protPerc > 100 || protPerc < 0)
                 {
-                    coverOrderEntry.lglMarketProtection.Focus();
-                    UFT_Helper.ShowUFTRoundedGrowlWindow(coverOrderEntry.lglCOEWindow, "Validation", "0% to 100% Market Protection Allowed", MilaBex.NorenConstants.IconType.WARN);
+                    coverOrderEntry.txtMktProtPerc.Focus();
+                    UFT_Helper.ShowMessageBox(coverOrderEntry.lglCOEWindow, "Validation", "0% to 100% Market Protection Allowed", MilaBex.NorenConstants.IconType.WARN);
                     return false;
                 }
 
@@ -1513,7 +1512,7 @@ namespace SyvaDex
         /// Method to Update MW Values to selected scrip panel in COE.
         /// </summary>
         /// <param name="_mwi"></param>
-        public override void ExecuteOnQuickWatchChange(MarketWatchItem _mwi)
+        public override void ChangeScrip(MarketWatchItem _mwi)
         {
             if (_mwi == null)
             {
@@ -1531,7 +1530,7 @@ namespace SyvaDex
             {
                 Price = UFT_Helper.GetPriceAsDouble(_mwi.LTP, _mwi.ScripInfo.PreciPoints).ToString();
             }
-            coverOrderEntry.lglScripSearchBox.SetSelectedScrip(_mwi, true);
+            coverOrderEntry.scmScrips.SetSelectedScrip(_mwi, true);
             SetScripDataToUC(_mwi, true);
         }
 
@@ -1545,13 +1544,13 @@ namespace SyvaDex
             if (UFT_Helper.IsOrderValidationEnabled())
             {
                 bShowDefaultBtn = true;
-                coverOrderEntry.lglEntryForPrice.Text = string.Empty;
+                coverOrderEntry.txtPrice.Text = string.Empty;
                 coverOrderEntry.lglCOEWindow.Close();
 
                 if (UFT_Helper.CheckIfValidationUser())
                 {
                     AccountId = string.Empty;
-                    coverOrderEntry.lglAccSelectionCtrl.ClearDropDownSelectedValue();
+                    coverOrderEntry.clmClients.ClearDropDownSelectedValue();
                 }
             }
             else
@@ -1564,26 +1563,26 @@ namespace SyvaDex
                     // current PAN is the primary one. Otherwise the drop-down is cleared.
                     if (string.IsNullOrEmpty(account) || NorenStores.CurrPanStore.isPrimaryPAN == false)
                     {
-                        coverOrderEntry.lglAccSelectionCtrl.ClearDropDownSelectedValue();
+                        coverOrderEntry.clmClients.ClearDropDownSelectedValue();
                     }
                     else
                     {
-                        coverOrderEntry.lglAccSelectionCtrl.SetAccId(account, true, Exchange);
+                        coverOrderEntry.clmClients.SetAccId(account, true, Exchange);
                     }
-                    coverOrderEntry.lglAccSelectionCtrl.ClearAccSearchTextBox();
+                    coverOrderEntry.clmClients.ClearAccSearchTextBox();
                 }
                 // Quantity is reset to "0" now and cleared again inside the timer once focus is
                 // restored.
-                coverOrderEntry.lglQtyItemsControl.Text = "0";
+                coverOrderEntry.txtQty.Text = "0";
                 // After a place, the default button stays disabled for 150 ms before focus moves
                 // back. This keeps a held or repeated Enter key from firing a second order into
                 // the cleared form.
-                UFT_Helper.betterTimer.Invoke(150, new Action(() =>
+                UFT_Helper.RunOnStaThreadWhenReady.Invoke(150, new Action(() =>
                 {
                     bShowDefaultBtn = true;
                     // Focus goes to the price box when the advanced COE layout is on, and to the
                     // quantity box otherwise.
-                    UTF_EditBox control = NorenStores.CurrUISettingsStore.IsInstrumentAdvacned(UFT_ScripPaneInstrumentType.COE, true) ? coverOrderEntry.lglEntryForPrice : coverOrderEntry.lglQtyItemsControl;
+                    UTF_EditBox control = NorenStores.CurrUISettingsStore.IsInstrumentAdvacned(UFT_ScripPaneInstrumentType.COE, true) ? coverOrderEntry.txtPrice : coverOrderEntry.lglQtyItemsControl;
                     FocusManager.SetFocusedElement(coverOrderEntry.lglCOEWindow, control);
                     Keyboard.Focus(control);
                     control.Clear();
@@ -1608,7 +1607,7 @@ namespace SyvaDex
 
             // Trailing stays available only when the exchange is in the user's trailing-allowed
             // list and the order type is not Market. Otherwise it is switched off and unticked.
-            if (!string.IsNullOrEmpty(Exchange) && (NorenStores.CurrUser.isCOTAllowed.Contains(Exchange)) && SelectedOrderType != UFT_EntryOrderType.Market.ToString())
+            if (!string.IsNullOrEmpty(Exchange) && (NorenStores.userData.isCOTAllowed.Contains(Exchange)) && SelectedOrderType != UFT_EntryOrderType.Market.ToString())
             {
                 IsCOTrial = true;
                 IsCOTrialEnabled = true;
@@ -1677,15 +1676,15 @@ namespace SyvaDex
             // The order book entry keeps its original quantity, so the total to fill is the newly
             // entered open quantity plus what has already filled. For example, 40 entered with 60
             // already filled sends 100.
-            modifyOrderElement.QtyToFill = coverOrderEntry.lglQtyItemsControl.GetEnteredQty() + UFT_Convertor.GetActualQty(CurrentObItem.TotalFillQty, scripInfo);
-            modifyOrderElement.PriceToFill = PriceConvertor.ConvertRupeesToPaisa(coverOrderEntry.lglEntryForPrice.Text, scripInfo);
+            modifyOrderElement.QtyToFill = coverOrderEntry.txtQty.GetEnteredQty() + UFT_Convertor.GetActualQty(CurrentObItem.TotalFillQty, scripInfo);
+            modifyOrderElement.PriceToFill = PriceConvertor.ConvertRupeesToPaisa(coverOrderEntry.txtPrice.Text, scripInfo);
 
             modifyOrderElement.OrdDuration = SelectedOrderDur;
             modifyOrderElement.PriceType = SelectedOrderType;
 
-            modifyOrderElement.BlPrice = (int)PriceConvertor.ConvertRupeesToPaisa(coverOrderEntry.lglStopLosssPrice.Text, scripInfo);
+            modifyOrderElement.BlPrice = (int)PriceConvertor.ConvertRupeesToPaisa(coverOrderEntry.txtStopLoss.Text, scripInfo);
 
-            modifyOrderElement.SrcUserId = NorenStores.CurrUser.LoggedInUser;
+            modifyOrderElement.SrcUserId = NorenStores.userData.LoggedInUser;
             modifyOrderElement.OrdSrc = UFT_BolSource.DealerApp;
 
             // TrailingPrice
@@ -1696,12 +1695,12 @@ namespace SyvaDex
 
             if (SelectedOrderType == UFT_EntryOrderType.StopLimit.ToString())
             {
-                modifyOrderElement.TriggerPrice = PriceConvertor.ConvertRupeesToPaisa(coverOrderEntry.lglTriggerPrice.Text, scripInfo);
+                modifyOrderElement.TriggerPrice = PriceConvertor.ConvertRupeesToPaisa(coverOrderEntry.txtTrigPrice.Text, scripInfo);
             }
             else if (SelectedOrderType == UFT_EntryOrderType.StopMarket.ToString())
             {
                 modifyOrderElement.PriceToFill = 0L;
-                modifyOrderElement.TriggerPrice = PriceConvertor.ConvertRupeesToPaisa(coverOrderEntry.lglTriggerPrice.Text, scripInfo);
+                modifyOrderElement.TriggerPrice = PriceConvertor.ConvertRupeesToPaisa(coverOrderEntry.txtTrigPrice.Text, scripInfo);
             }
 
             // The side for market protection comes from the original order book entry, not from
@@ -1723,7 +1722,7 @@ namespace SyvaDex
             {
                 return;
             }
-            if (!DataValidator.ValidModifyOrderCheck(modifyOrderElement, CurrentObItem, coverOrderEntry.lglQtyItemsControl.Text, coverOrderEntry.lglEntryForPrice.Text))
+            if (!DataValidator.ValidModifyOrderCheck(modifyOrderElement, CurrentObItem, coverOrderEntry.txtQty.Text, coverOrderEntry.txtPrice.Text))
             {
                 return;
             }
@@ -1742,7 +1741,7 @@ namespace SyvaDex
             else
             {
                 NorenStores.CurrentReqController.SendReqToModifyOrder(modifyOrderElement, false, string.Empty);
-                UFT_Helper.ShowUFTRoundedGrowlWindow(CurrentObItem.TransactionType, scripInfo.TradingSymbol, coverOrderEntry.lglQtyItemsControl.Text, coverOrderEntry.lglEntryForPrice.Text);
+                UFT_Helper.ShowOrderMessage(CurrentObItem.TransactionType, scripInfo.TradingSymbol, coverOrderEntry.txtQty.Text, coverOrderEntry.txtPrice.Text);
             }
             // The window closes after the request is sent or queued.
             coverOrderEntry.lglCOEWindow.Close(); //Closed only after send order
@@ -1756,7 +1755,7 @@ namespace SyvaDex
         private bool CheckForOrderParameter()
         {
             ScripData scripInfo = null;
-            string losAsString = coverOrderEntry.lglEntryForPrice.Text;
+            string losAsString = coverOrderEntry.txtPrice.Text;
             OmsProtos.PlaceOrderParams newOrder = new OmsProtos.PlaceOrderParams();
 
             if (CurrentScrip != null)
@@ -1765,12 +1764,12 @@ namespace SyvaDex
             }
             try
             {
-                newOrder.AcctId = coverOrderEntry.lglAccSelectionCtrl.GetSelectedAccId();
-                newOrder.QtyToFill = coverOrderEntry.lglQtyItemsControl.GetEnteredQty();
+                newOrder.AcctId = coverOrderEntry.clmClients.GetSelectedAccId();
+                newOrder.QtyToFill = coverOrderEntry.txtQty.GetEnteredQty();
                 newOrder.PriceToFill = PriceConvertor.ConvertRupeesToPaisa(losAsString, scripInfo);
                 newOrder.Product = "CO";
 
-                newOrder.BlPrice = (int)PriceConvertor.ConvertRupeesToPaisa(coverOrderEntry.lglStopLosssPrice.Text, scripInfo);
+                newOrder.BlPrice = (int)PriceConvertor.ConvertRupeesToPaisa(coverOrderEntry.txtStopLoss.Text, scripInfo);
                 newOrder.CustFirm = UFT_API_Bol.CM_CUSTOMERFIRM;
 
                 newOrder.ExchSeg = Exchange;
@@ -1780,7 +1779,7 @@ namespace SyvaDex
                 newOrder.OrdDuration = SelectedOrderDur;
 
                 newOrder.OrdRemarks = coverOrderEntry.lglRemarkEditBox.Text;
-                newOrder.UserId = NorenStores.CurrUser.LoggedInUser;
+                newOrder.UserId = NorenStores.userData.LoggedInUser;
                 newOrder.OrdSrc = UFT_BolSource.DealerApp;
 
                 if (Exchange == UFT_SegmentType.CDS.ToString())
@@ -1799,12 +1798,12 @@ namespace SyvaDex
 
                 if (SelectedOrderType == Protos.UFT_EntryOrderType.StopLimit.ToString())
                 {
-                    newOrder.TriggerPrice = PriceConvertor.ConvertRupeesToPaisa(coverOrderEntry.lglTriggerPrice.Text, scripInfo);
+                    newOrder.TriggerPrice = PriceConvertor.ConvertRupeesToPaisa(coverOrderEntry.txtTrigPrice.Text, scripInfo);
                 }
                 else if (SelectedOrderType == UFT_EntryOrderType.StopMarket.ToString())
                 {
                     newOrder.PriceToFill = 0L;
-                    newOrder.TriggerPrice = PriceConvertor.ConvertRupeesToPaisa(coverOrderEntry.lglTriggerPrice.Text, scripInfo);
+                    newOrder.TriggerPrice = PriceConvertor.ConvertRupeesToPaisa(coverOrderEntry.txtTrigPrice.Text, scripInfo);
                 }
 
                 // Mkt Prot Calc.
@@ -1823,9 +1822,9 @@ namespace SyvaDex
 
                 // The margin-based check before confirmation runs only after the user has clicked
                 // Check Margin in this session.
-                if (NorenStores.CurrentOrderEntryWindowViewModel.IsCheckMarginClicked)
+                if (NorenStores.orderEntryWindowViewModel.IsCheckMarginClicked)
                 {
-                    if (!DataValidator.CheckValidationForMarginBeforeUserConfirmation(NorenStores.CurrentOrderEntryWindowViewModel.StatusOrderMargin, NorenStores.CurrentOrderEntryWindowViewModel.StatusTotalCash, NorenStores.CurrentOrderEntryWindowViewModel.StatusRemarks))
+                    if (!DataValidator.CheckValidationForMarginBeforeUserConfirmation(NorenStores.orderEntryWindowViewModel.StatusOrderMargin, NorenStores.orderEntryWindowViewModel.StatusTotalCash, NorenStores.orderEntryWindowViewModel.StatusRemarks))
                     {
                         return false;
                     }
@@ -1836,7 +1835,7 @@ namespace SyvaDex
                     return false;
                 }
 
-                if (!DataValidator.ValidateOrderCheck(newOrder, Symbol, coverOrderEntry.lglQtyItemsControl.Text, losAsString))
+                if (!DataValidator.ValidateOrderCheck(newOrder, Symbol, coverOrderEntry.txtQty.Text, losAsString))
                 {
                     return false;
                 }
@@ -1859,7 +1858,7 @@ namespace SyvaDex
                 else
                 {
                     NorenStores.CurrentReqController.PlaceNewOrder(newOrder, 0, string.Empty, scripInfo.InstrumentName);
-                    UFT_Helper.ShowUFTRoundedGrowlWindow(newOrder.TransType, scripInfo.TradingSymbol, coverOrderEntry.lglQtyItemsControl.Text, coverOrderEntry.lglEntryForPrice.Text, false);
+                    UFT_Helper.ShowOrderMessage(newOrder.TransType, scripInfo.TradingSymbol, coverOrderEntry.txtQty.Text, coverOrderEntry.txtPrice.Text, false);
                 }
             }
             catch (FormatException e)
@@ -1902,7 +1901,7 @@ namespace SyvaDex
             }
 
             //Prepare Brokerage Param
-            string freshTocken = NorenStores.CurrUser.GetFreshToken();
+            string freshTocken = NorenStores.userData.GetFreshToken();
 
             if (!string.IsNullOrEmpty(freshTocken))
             {
@@ -1910,7 +1909,7 @@ namespace SyvaDex
                 return;
             }
 
-            UFT_Helper.ShowUFTRoundedGrowlWindow(Message_Res.SESS_3, string.Empty, MilaBex.NorenConstants.LogMsgType.Info);
+            UFT_Helper.ShowLogMessage(Message_Res.SESS_3, string.Empty, MilaBex.NorenConstants.LogMsgType.Info);
         }
 
         /// <summary>
@@ -1969,14 +1968,14 @@ namespace SyvaDex
 
                 // The calculator opens only for broker-admin users. Other users get no response
                 // here.
-                if (NorenStores.CurrUser.UserPrivilege == MilaBex.NorenConstants.UserPrev.BrokerAdmin)
+                if (NorenStores.userData.UserPrivilege == MilaBex.NorenConstants.UserPrev.BrokerAdmin)
                 {
 
-                    string CmdFormat = "UserId=" + NorenStores.CurrUser.LoggedInUser +
+                    string CmdFormat = "UserId=" + NorenStores.userData.LoggedInUser +
                        "&PostId=" + AccountId +
-                       "&Branch=" + NorenStores.CurrUser.GetUserBrchID() +
+                       "&Branch=" + NorenStores.userData.GetUserBrchID() +
                        "&Symbol=" + CurrentScrip.Trading_Symbol +
-                       "&Qty=" + coverOrderEntry.lglQtyItemsControl.GetEnteredQty() +
+                       "&Qty=" + coverOrderEntry.txtQty.GetEnteredQty() +
                        "&Price=" + priceText +
                        "&Exchang=" + Exchange +
                        "&TransType=" + TransType +
@@ -1998,7 +1997,7 @@ namespace SyvaDex
                         Message_Res.QTY + " : " + Qty +
                         Message_Res.PRICE + " : " + Price;
 
-                    UFT_Helper.ShowUFTRoundedGrowlWindow(LogMsg, string.Empty, MilaBex.NorenConstants.LogMsgType.Info);
+                    UFT_Helper.ShowLogMessage(LogMsg, string.Empty, MilaBex.NorenConstants.LogMsgType.Info);
 
                     ApiUtils.Safe_StartProcess(url);
                 }

@@ -82,7 +82,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
         SelectedMagType = EnabledMagType[0];
 
         EnabledExch = new List<string>();
-        EnabledExch.AddRange(NorenStores.App_Store.Uft_Exchange_Mapping);
+        EnabledExch.AddRange(NorenStores.userData.Uft_Exchange_Mapping);
 
         cmdAddConstituent = new RelayCommand(OnCommandAddConstituents);
         cmdClearBaskets = new RelayCommand(OnCommandClearBaskets);
@@ -114,7 +114,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
             if (object.Equals(_cmdAddConstituent, value)) { return; }
 
             _cmdAddConstituent = value;
-            NotifyOfPropertyChange(() => cmdAddConstituent);
+            OnPropertyChanged(nameof(cmdAddConstituent));
         }
     }
 
@@ -126,7 +126,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
             if (object.Equals(_cmdClearBaskets, value)) { return; }
 
             _cmdClearBaskets = value;
-            NotifyOfPropertyChange(() => cmdClearBaskets);
+            OnPropertyChanged(nameof(cmdClearBaskets));
         }
     }
 
@@ -138,7 +138,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
             if (object.Equals(_cmdCreateMAG, value)) { return; }
 
             _cmdCreateMAG = value;
-            NotifyOfPropertyChange(() => cmdCreateMAG);
+            OnPropertyChanged(nameof(cmdCreateMAG));
         }
     }
     public RelayCommand cmdRefreshThemesAndConst
@@ -149,7 +149,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
             if (object.Equals(_cmdRefreshThemesAndConst, value)) { return; }
 
             _cmdRefreshThemesAndConst = value;
-            NotifyOfPropertyChange(() => cmdRefreshThemesAndConst);
+            OnPropertyChanged(nameof(cmdRefreshThemesAndConst));
         }
     }
 
@@ -161,7 +161,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
             if (string.Equals(selectedMagDirection, value, StringComparison.Ordinal)) { return; }
 
             selectedMagDirection = value;
-            NotifyOfPropertyChange(() => SelectedMagDirection);
+            OnPropertyChanged(nameof(SelectedMagDirection));
         }
     }
 
@@ -173,7 +173,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
             if (object.Equals(constituentList, value)) { return; }
 
             constituentList = value;
-            NotifyOfPropertyChange(() => ConstituentList);
+            OnPropertyChanged(nameof(ConstituentList));
         }
     }
 
@@ -185,7 +185,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
             if (string.Equals(magName, value, StringComparison.Ordinal)) { return; }
 
             magName = value;
-            NotifyOfPropertyChange(() => MagName);
+            OnPropertyChanged(nameof(MagName));
         }
     }
 
@@ -197,7 +197,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
             if (string.Equals(magDescription, value, StringComparison.Ordinal)) { return; }
 
             magDescription = value;
-            NotifyOfPropertyChange(() => MagDescription);
+            OnPropertyChanged(nameof(MagDescription));
         }
     }
 
@@ -209,7 +209,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
             if (object.Equals(enabledMagType, value)) { return; }
 
             enabledMagType = value;
-            NotifyOfPropertyChange(() => EnabledMagType);
+            OnPropertyChanged(nameof(EnabledMagType));
         }
     }
 
@@ -221,7 +221,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
             if (object.Equals(enabledExch, value)) { return; }
 
             enabledExch = value;
-            NotifyOfPropertyChange(() => EnabledExch);
+            OnPropertyChanged(nameof(EnabledExch));
         }
     }
 
@@ -233,7 +233,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
             if (object.Equals(prodList, value)) { return; }
 
             prodList = value;
-            NotifyOfPropertyChange(() => ProdList);
+            OnPropertyChanged(nameof(ProdList));
         }
     }
 
@@ -245,7 +245,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
             if (string.Equals(selectedProduct, value, StringComparison.Ordinal)) { return; }
 
             selectedProduct = value;
-            NotifyOfPropertyChange(() => SelectedProduct);
+            OnPropertyChanged(nameof(SelectedProduct));
         }
     }
 
@@ -257,7 +257,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
             if (object.Equals(enabledMagDirection, value)) { return; }
 
             enabledMagDirection = value;
-            NotifyOfPropertyChange(() => EnabledMagDirection);
+            OnPropertyChanged(nameof(EnabledMagDirection));
         }
     }
 
@@ -269,7 +269,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
             if (string.Equals(selectedMagType, value, StringComparison.Ordinal)) { return; }
 
             selectedMagType = value;
-            NotifyOfPropertyChange(() => SelectedMagType);
+            OnPropertyChanged(nameof(SelectedMagType));
         }
     }
     public string Exchange
@@ -285,11 +285,11 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
             try
             {
                 exchange = value;
-                NotifyOfPropertyChange(() => Exchange);
+                OnPropertyChanged(nameof(Exchange));
 
 
 
-                ProdList = NorenStores.App_Store.GetExchangeProducts(exchange, UFTConstants.ItemFilterType.BasicInfo, true, false, false, string.Empty);
+                ProdList = NorenStores.userData.GetExchangeProducts(exchange, UFTConstants.OrderMode.Default, true, false, false, string.Empty);
                 if (ProdList.Count > 0)
                 {
                     SelectedProduct = ProdList[0];
@@ -311,7 +311,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
             if (weightage == value) { return; }
 
             weightage = value;
-            NotifyOfPropertyChange(() => Weightage);
+            OnPropertyChanged(nameof(Weightage));
         }
     }
     public long ActualWeightagePrec
@@ -322,7 +322,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
             if (StartPrec == value) { return; }
 
             StartPrec = value;
-            NotifyOfPropertyChange(() => ActualWeightagePrec);
+            OnPropertyChanged(nameof(ActualWeightagePrec));
         }
     }
 
@@ -334,7 +334,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
             if (EndPrec == value) { return; }
 
             EndPrec = value;
-            NotifyOfPropertyChange(() => WeightageResp);
+            OnPropertyChanged(nameof(WeightageResp));
         }
     }
 
@@ -346,7 +346,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
             if (string.Equals(tradingSymbol, value, StringComparison.Ordinal)) { return; }
 
             tradingSymbol = value;
-            NotifyOfPropertyChange(() => TradingSymbol);
+            OnPropertyChanged(nameof(TradingSymbol));
         }
     }
 
@@ -358,7 +358,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
             if (object.Equals(currentScrip, value)) { return; }
 
             currentScrip = value;
-            NotifyOfPropertyChange(() => CurrentScrip);
+            OnPropertyChanged(nameof(CurrentScrip));
         }
     }
 
@@ -370,7 +370,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
             if (string.Equals(thtoken, value, StringComparison.Ordinal)) { return; }
 
             thtoken = value;
-            NotifyOfPropertyChange(() => Token);
+            OnPropertyChanged(nameof(Token));
         }
     }
 
@@ -382,7 +382,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
             if (showThemeBasketText == value) { return; }
 
             showThemeBasketText = value;
-            NotifyOfPropertyChange(() => ShowThemeBasketText);
+            OnPropertyChanged(nameof(ShowThemeBasketText));
         }
     }
 
@@ -394,7 +394,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
             if (showThemeBasketCtrl == value) { return; }
 
             showThemeBasketCtrl = value;
-            NotifyOfPropertyChange(() => ShowThemeBasketCtrl);
+            OnPropertyChanged(nameof(ShowThemeBasketCtrl));
         }
     }
 
@@ -406,7 +406,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
             if (showDefButton == value) { return; }
 
             showDefButton = value;
-            NotifyOfPropertyChange(() => ShowDefButton);
+            OnPropertyChanged(nameof(ShowDefButton));
         }
     }
 
@@ -418,7 +418,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
             if (showAddBasket == value) { return; }
 
             showAddBasket = value;
-            NotifyOfPropertyChange(() => ShowAddBasket);
+            OnPropertyChanged(nameof(ShowAddBasket));
         }
     }
 
@@ -431,7 +431,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
             if (showModBasket == value) { return; }
 
             showModBasket = value;
-            NotifyOfPropertyChange(() => ShowModBasket);
+            OnPropertyChanged(nameof(ShowModBasket));
         }
     }
 
@@ -444,7 +444,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
             if (showViewBasket == value) { return; }
 
             showViewBasket = value;
-            NotifyOfPropertyChange(() => ShowViewBasket);
+            OnPropertyChanged(nameof(ShowViewBasket));
         }
     }
 
@@ -456,7 +456,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
             if (showDeleteBasket == value) { return; }
 
             showDeleteBasket = value;
-            NotifyOfPropertyChange(() => ShowDeleteBasket);
+            OnPropertyChanged(nameof(ShowDeleteBasket));
         }
     }
 
@@ -468,7 +468,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
             if (chkStateAdd == value) { return; }
 
             chkStateAdd = value;
-            NotifyOfPropertyChange(() => ChkStateAdd);
+            OnPropertyChanged(nameof(ChkStateAdd));
         }
     }
 
@@ -480,7 +480,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
             if (chkStateMod == value) { return; }
 
             chkStateMod = value;
-            NotifyOfPropertyChange(() => ChkStateMod);
+            OnPropertyChanged(nameof(ChkStateMod));
         }
     }
 
@@ -492,7 +492,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
             if (chkStateView == value) { return; }
 
             chkStateView = value;
-            NotifyOfPropertyChange(() => ChkStateView);
+            OnPropertyChanged(nameof(ChkStateView));
         }
     }
 
@@ -504,7 +504,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
             if (chkStateDelete == value) { return; }
 
             chkStateDelete = value;
-            NotifyOfPropertyChange(() => ChkStateDelete);
+            OnPropertyChanged(nameof(ChkStateDelete));
         }
     }
     public string WinTittle
@@ -515,7 +515,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
             if (string.Equals(winTittle, value, StringComparison.Ordinal)) { return; }
 
             winTittle = value;
-            NotifyOfPropertyChange(() => WinTittle);
+            OnPropertyChanged(nameof(WinTittle));
         }
     }
 
@@ -527,7 +527,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
             if (string.Equals(btnText, value, StringComparison.Ordinal)) { return; }
 
             btnText = value;
-            NotifyOfPropertyChange(() => BtnText);
+            OnPropertyChanged(nameof(BtnText));
         }
     }
 
@@ -539,7 +539,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
             if (isRefreshBtnEnabled == value) { return; }
 
             isRefreshBtnEnabled = value;
-            NotifyOfPropertyChange(() => IsRefreshBtnEnabled);
+            OnPropertyChanged(nameof(IsRefreshBtnEnabled));
         }
     }
 
@@ -551,7 +551,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
             if (totalWeightage == value) { return; }
 
             totalWeightage = value;
-            NotifyOfPropertyChange(() => TotalWeightage);
+            OnPropertyChanged(nameof(TotalWeightage));
         }
     }
     public string SelectedThemeName
@@ -562,7 +562,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
             if (string.Equals(selectedThemeName, value, StringComparison.Ordinal)) { return; }
 
             selectedThemeName = value;
-            NotifyOfPropertyChange(() => SelectedThemeName);
+            OnPropertyChanged(nameof(SelectedThemeName));
         }
     }
 
@@ -579,7 +579,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
             if (object.Equals(selectedItem, value)) { return; }
 
             selectedItem = value;
-            NotifyOfPropertyChange(() => SelectedItem);
+            OnPropertyChanged(nameof(SelectedItem));
         }
     }
 
@@ -591,7 +591,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
             if (isAddScripEnabled == value) { return; }
 
             isAddScripEnabled = value;
-            NotifyOfPropertyChange(() => IsAddScripEnabled);
+            OnPropertyChanged(nameof(IsAddScripEnabled));
         }
     }
 
@@ -603,7 +603,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
             if (addButtonicon == value) { return; }
 
             addButtonicon = value;
-            NotifyOfPropertyChange(() => AddButtonicon);
+            OnPropertyChanged(nameof(AddButtonicon));
         }
     }
 
@@ -647,7 +647,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
 
     public void DeleteReqMag()
     {
-        MsgBoxResult result = UFT_Helper.ThemeSeltedShowThemeMessageBoxDialog(App.MainWindow, DefMessages.DM_39_DLT_MGT,
+        MsgBoxResult result = UFT_Helper.ShowMessageBox(App.MainWindow, DefMessages.DM_39_DLT_MGT,
             DefMessages.DM_113_DLT_MGT_CONFIRM + SelectedThemeName + DefMessages.DM_104_QESTM, MsgBoxButtons.OKCancel, IconType.Question, true, string.Empty);
 
         if (result != MsgBoxResult.btn_OK) { return; }
@@ -675,7 +675,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
             rqst.MagType = 0;
         }
 
-        rqst.MagUserId = NorenStores.App_Store.LoggedInUser;
+        rqst.MagUserId = NorenStores.userData.LoggedInUser;
         rqst.WeightagePrecision = 10000;
 
         foreach (ConstituentItem Constituent in ConstituentList)
@@ -735,7 +735,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
             rqst.MagType = 0;
         }
 
-        rqst.MagUserId = NorenStores.App_Store.LoggedInUser;
+        rqst.MagUserId = NorenStores.userData.LoggedInUser;
         rqst.WeightagePrecision = WeightageResp;
 
         foreach (ConstituentItem Constituent in ConstituentList)
@@ -792,13 +792,13 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
             // text against the known names.
             if (EnabledMagNames.Contains(MagName))
             {
-                UFT_Helper.ThemeShowThemeMessageBoxDialog(_win, DefMessages.DM_23_MGT_DEF_MSGBOX, "Theme " + MagName + " Already exists", IconType.Information);
+                UFT_Helper.ShowMessageBox(_win, DefMessages.DM_23_MGT_DEF_MSGBOX, "Theme " + MagName + " Already exists", IconType.Information);
                 return false;
             }
 
             if (string.IsNullOrEmpty(MagName))
             {
-                UFT_Helper.ThemeShowThemeMessageBoxDialog(_win, DefMessages.DM_23_MGT_DEF_MSGBOX, DefMessages.DM_114_ENTER_MGT_NAME, IconType.Information);
+                UFT_Helper.ShowMessageBox(_win, DefMessages.DM_23_MGT_DEF_MSGBOX, DefMessages.DM_114_ENTER_MGT_NAME, IconType.Information);
                 return false;
             }
         }
@@ -806,19 +806,19 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
         {
             if (string.IsNullOrEmpty(SelectedThemeName))
             {
-                UFT_Helper.ThemeShowThemeMessageBoxDialog(_win, DefMessages.DM_23_MGT_DEF_MSGBOX, DefMessages.DM_115_SELECT_MGT_NAME, IconType.Information);
+                UFT_Helper.ShowMessageBox(_win, DefMessages.DM_23_MGT_DEF_MSGBOX, DefMessages.DM_115_SELECT_MGT_NAME, IconType.Information);
                 return false;
             }
         }
 
         if (string.IsNullOrEmpty(SelectedMagType))
         {
-            UFT_Helper.ThemeShowThemeMessageBoxDialog(_win, DefMessages.DM_23_MGT_DEF_MSGBOX, DefMessages.DM_112_SELECT_MGT_TYPE, IconType.Information);
+            UFT_Helper.ShowMessageBox(_win, DefMessages.DM_23_MGT_DEF_MSGBOX, DefMessages.DM_112_SELECT_MGT_TYPE, IconType.Information);
             return false;
         }
         if (ConstituentList.Count == 0)
         {
-            UFT_Helper.ThemeShowThemeMessageBoxDialog(_win, DefMessages.DM_25_MGT_DEF_HELP, DefMessages.DM_109_AT_LEAST_ONE_CONS, IconType.Information);
+            UFT_Helper.ShowMessageBox(_win, DefMessages.DM_25_MGT_DEF_HELP, DefMessages.DM_109_AT_LEAST_ONE_CONS, IconType.Information);
             return false;
         }
 
@@ -830,7 +830,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
             // item.
             if (TotalWeightage > this.ActualWeightagePrec)
             {
-                UFT_Helper.ThemeShowThemeMessageBoxDialog(_win, DefMessages.DM_119_WritHereInTotalWeightageBlock, DefMessages.DM_124_Weightage_Should_Not_Exceed + ActualWeightagePrec.ToString(), IconType.Warning);
+                UFT_Helper.ShowMessageBox(_win, DefMessages.DM_119_WritHereInTotalWeightageBlock, DefMessages.DM_124_Weightage_Should_Not_Exceed + ActualWeightagePrec.ToString(), IconType.Warning);
                 TotalWeightage = TotalWeightage - Weightage;
 
                 // In modify mode the stored theme is re-enabled, and after 100 ms the form is
@@ -839,7 +839,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
                 if (ChkStateMod == true)
                 {
                     NorenStores.Mag_Store.XDT_EnableMagDefMag(SelectedThemeName);
-                    UFT_Helper.GeneralTimerHelper(100, RefreshConstAndWeightaegDetails);
+                    UFT_Helper.RunOnStaThreadWhenReady(100, RefreshConstAndWeightaegDetails);
                 }
                 return false;
             }
@@ -917,7 +917,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
                         TotalWeightage = TotalWeightage + Weightage;
                         if(TotalWeightage > 100)
                         {
-                            UFT_Helper.ThemeShowThemeMessageBoxDialog(_win, DefMessages.DM_119_WritHereInTotalWeightageBlock, DefMessages.DM_120_Weightage_Total_exceeds, IconType.Warning);
+                            UFT_Helper.ShowMessageBox(_win, DefMessages.DM_119_WritHereInTotalWeightageBlock, DefMessages.DM_120_Weightage_Total_exceeds, IconType.Warning);
                             TotalWeightage = TotalWeightage - Weightage;
                             return;
                         }
@@ -938,7 +938,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
                     TotalWeightage = TotalWeightage + Weightage;
                     if (TotalWeightage > 100)
                     {
-                        UFT_Helper.ThemeShowThemeMessageBoxDialog(_win, DefMessages.DM_119_WritHereInTotalWeightageBlock, DefMessages.DM_120_Weightage_Total_exceeds, IconType.Warning);
+                        UFT_Helper.ShowMessageBox(_win, DefMessages.DM_119_WritHereInTotalWeightageBlock, DefMessages.DM_120_Weightage_Total_exceeds, IconType.Warning);
                         TotalWeightage = TotalWeightage - Weightage;
                         return;
                     }
@@ -1006,7 +1006,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
         {
             // A confirmation is asked only when there is something to clear. The search hint is
             // reset either way.
-            if (UFT_Helper.ThemeSeltedShowThemeMessageBoxDialog(_win, DefMessages.DM_39_DLT_MGT, DefMessages.DM_107_MGT_CONST_DELETE, MsgBoxButtons.OKCancel, IconType.Question, true, string.Empty) == MsgBoxResult.btn_OK)
+            if (UFT_Helper.ShowMessageBox(_win, DefMessages.DM_39_DLT_MGT, DefMessages.DM_107_MGT_CONST_DELETE, MsgBoxButtons.OKCancel, IconType.Question, true, string.Empty) == MsgBoxResult.btn_OK)
             {
                 ConstituentList.Clear();
                 if (ConstituentsDef.Count > 0)
@@ -1178,7 +1178,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
 
             if (TotalWeightage > magDef.WeightagePrecision)
             {
-                UFT_Helper.ThemeShowThemeMessageBoxDialog(_win, DefMessages.DM_119_WritHereInTotalWeightageBlock, DefMessages.DM_124_Weightage_Should_Not_Exceed + magDef.WeightagePrecision.ToString(), IconType.Warning);
+                UFT_Helper.ShowMessageBox(_win, DefMessages.DM_119_WritHereInTotalWeightageBlock, DefMessages.DM_124_Weightage_Should_Not_Exceed + magDef.WeightagePrecision.ToString(), IconType.Warning);
                 TotalWeightage = TotalWeightage - Constituent.Weightage;
                 // Processing stops at the first constituent that overflows. Items before it stay
                 // in the list and the dictionary, and the rest of the reply is dropped.

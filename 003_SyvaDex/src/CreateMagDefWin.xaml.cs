@@ -29,15 +29,15 @@ namespace SyvaDex
         public CreateMagDefWin()
         {
             InitializeComponent();
-            if (NorenStores.CreateMagDef_ViewModel == null)
-                NorenStores.CreateMagDef_ViewModel = new CreateMagDefViewModel();
-            NorenStores.CreateMagDef_ViewModel.Init(this);
-            viewModel = NorenStores.CreateMagDef_ViewModel ;
+            if (NorenStores.createMagDefViewModel == null)
+                NorenStores.createMagDefViewModel = new CreateMagDefViewModel();
+            NorenStores.createMagDefViewModel.Init(this);
+            viewModel = NorenStores.createMagDefViewModel ;
 			this.DataContext = viewModel;
             // Scrips must be loaded before the selection callback, which sends picks to the shared
             // view model.
             ScripNameTextBox.SetScrips(NorenStores.Scrips);
-            ScripNameTextBox.SetOnScripSelected(NorenStores.CreateMagDef_ViewModel.OnScripSelected);
+            ScripNameTextBox.SetOnScripSelected(NorenStores.createMagDefViewModel.OnScripSelected);
         }
         
 		public static string RoleKey => "CreateMagDef";
@@ -51,29 +51,29 @@ namespace SyvaDex
         private void RadioButton_Checked(
             object sender, RoutedEventArgs e)
         {
-            NorenStores.CreateMagDef_ViewModel.ClearFields();
-            NorenStores.CreateMagDef_ViewModel.SetDirection(UFTConstants.Direction.BUY);
+            NorenStores.createMagDefViewModel.ClearFields();
+            NorenStores.createMagDefViewModel.SetDirection(UFTConstants.Direction.BUY);
         }
 
         private void RadioButton_Checked_1(
             object sender, RoutedEventArgs e)
         {
-            NorenStores.CreateMagDef_ViewModel.ClearFields();
-            NorenStores.CreateMagDef_ViewModel.SetDirection(UFTConstants.Direction.SELL);
+            NorenStores.createMagDefViewModel.ClearFields();
+            NorenStores.createMagDefViewModel.SetDirection(UFTConstants.Direction.SELL);
         }
         
         private void RadioButton_Checked_2(
             object sender, RoutedEventArgs e)
         {
-            NorenStores.CreateMagDef_ViewModel.ClearFields();
-            NorenStores.CreateMagDef_ViewModel.SetDirection(UFTConstants.Direction.PROOF);
+            NorenStores.createMagDefViewModel.ClearFields();
+            NorenStores.createMagDefViewModel.SetDirection(UFTConstants.Direction.PROOF);
         }
 
         private void RadioButton_Checked_3(
             object sender, RoutedEventArgs e)
         {
-            NorenStores.CreateMagDef_ViewModel.ClearFields();
-            NorenStores.CreateMagDef_ViewModel.SetDirection(UFTConstants.Direction.CLIENT);
+            NorenStores.createMagDefViewModel.ClearFields();
+            NorenStores.createMagDefViewModel.SetDirection(UFTConstants.Direction.CLIENT);
         }
 
         /// <summary>
@@ -130,8 +130,8 @@ namespace SyvaDex
 
             account = EntAccount.SelectedItem.ToString();
             // Changing the account clears the fields before the new account is set.
-            NorenStores.CreateMagDef_ViewModel.ClearFields();
-            NorenStores.CreateMagDef_ViewModel.SetAccount(account);
+            NorenStores.createMagDefViewModel.ClearFields();
+            NorenStores.createMagDefViewModel.SetAccount(account);
         }
         private void grdcAlign_MouseDoubleClick(
             object sender, MouseButtonEventArgs e)

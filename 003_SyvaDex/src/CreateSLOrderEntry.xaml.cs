@@ -22,15 +22,15 @@ namespace SyvaDex
             // Shares the stored view model; Init binds it to this control after it becomes the
             // DataContext.
             this.InitializeComponent();
-            if (NorenStores.CreateSL_ViewModel == null)
-                NorenStores.CreateSL_ViewModel = new CreateSLViewModel();
-            this.DataContext = NorenStores.CreateSL_ViewModel;
-            NorenStores.CreateSL_ViewModel.Init(this);
+            if (NorenStores.createSLViewModel == null)
+                NorenStores.createSLViewModel = new CreateSLViewModel();
+            this.DataContext = NorenStores.createSLViewModel;
+            NorenStores.createSLViewModel.Init(this);
         }
 
         public CreateSLViewModel getViewModel()
         {
-            return NorenStores.CreateSL_ViewModel;
+            return NorenStores.createSLViewModel;
         }
 
         private void OrdType_Changed(
@@ -43,11 +43,11 @@ namespace SyvaDex
             ordType = Order_Type.SelectedItem.ToString();
             // Outside NSE both fields stay read-only whatever order type follows; nothing here
             // sets them editable again.
-            if (NorenStores.CreateSL_ViewModel.Exchange
+            if (NorenStores.createSLViewModel.Exchange
                 != DataValidator.NseExchange)
             {
-                MktProt.IsEditable = false;
-                TriggerPrice.IsEditable = false;
+                MktProt.IsTextEditable = false;
+                TriggerPrice.IsTextEditable = false;
             }
 
             // Market enables both fields and resets the backup protection value to "0.0".
@@ -55,28 +55,28 @@ namespace SyvaDex
             {
                 MktProt.IsEnabled = true;
                 TriggerPrice.IsEnabled = true;
-                NorenStores.CreateSL_ViewModel.Bkpmktprot = "0.0";
+                NorenStores.createSLViewModel.Bkpmktprot = "0.0";
             }
             else if (ordType == "StopLimit(SL)")
             {
                 MktProt.IsEnabled = false;
                 TriggerPrice.IsEnabled = true;
-                NorenStores.CreateSL_ViewModel.Bkpmktprot
+                NorenStores.createSLViewModel.Bkpmktprot
                     = DataValidator.SetValidValueToStr(
-                        NorenStores.CreateSL_ViewModel.SelectedPositionItem.mwItem,
+                        NorenStores.createSLViewModel.SelectedPositionItem.mwItem,
                         "StopLimit(SL)",
-                        NorenStores.CreateSL_ViewModel.Bkpmktprot);
+                        NorenStores.createSLViewModel.Bkpmktprot);
 
             }
             else
-                NorenStores.CreateSL_ViewModel.Bkpmktprot = "0.0";
+                NorenStores.createSLViewModel.Bkpmktprot = "0.0";
             // Every order type change resets the trigger to 0 and the price to "0.0".
-            NorenStores.CreateSL_ViewModel.TriggerPrice = 0;
-            NorenStores.CreateSL_ViewModel.Price = "0.0";
+            NorenStores.createSLViewModel.TriggerPrice = 0;
+            NorenStores.createSLViewModel.Price = "0.0";
         }
         private void RadioButton_Checked(object sender, RoutedEventArgs e)
         {
-            NorenStores.CreateSL_ViewModel.GenerateMagnet();
+            NorenStores.createSLViewModel.GenerateMagnet();
         }
     }
 }

@@ -58,7 +58,7 @@ namespace SyvaDex
         private string exchPcode;
         private bool _bIsStopTrail;
 
-        private OrderEntryWindowViewModel OE_VM = NorenStores.OrderEntryWindowVM;
+        private OrderEntryWindowViewModel OE_VM = NorenStores.orderEntryWindowViewModel;
         private Brush _Brushfore = UFTConstants.BuyColor;
 
         public CreateSLViewModel()
@@ -488,7 +488,7 @@ namespace SyvaDex
 
             // Interop positions are looked up under the interop segment. When that scrip is not
             // loaded, setup stops after a message.
-            if (NorenStores.SessionData.IsInteropExchange(SelectedPositionItem.ExchSeg))
+            if (NorenStores.userData.IsInteropExchange(SelectedPositionItem.ExchSeg))
             {
                 var lc = ScripsStore.GetMarketWatchItem(SelectedPositionItem.UniqueKey, SelectedPositionItem.InteropExchSeg);
                 if (lc != null)
@@ -497,7 +497,7 @@ namespace SyvaDex
                 }
                 else
                 {
-                    UFT_Helper.ShowMessage(UFTConstants.ERR_ScripNotAvailable, string.Empty);
+                    UFT_Helper.ShowLogMessage(UFTConstants.ERR_ScripNotAvailable, string.Empty);
                     return;
                 }
             }
@@ -507,7 +507,7 @@ namespace SyvaDex
             }
 
             OrderEntryTitle = UFTConstants.SLTitle;
-            NorenStores.MainVM.Docking.GetOrderEntryVM().SetTitle(OrderEntryTitle);
+            NorenStores.mainWindowViewModel.Docking.GetOrderEntryVM().SetTitle(OrderEntryTitle);
 
             oe_SLOE.ucAccountId.SetAccountId(SelectedPositionItem.AcctId, true, string.Empty);
 
@@ -520,7 +520,7 @@ namespace SyvaDex
                 {
                     ParticId = UFTConstants.PcodeValueD2C;
                 }
-                else if (selectedPcode == UFTConstants.PcodeValueMIS)
+                else if (selectedPcode == UFTConstants.TMIS)
                 {
                     ParticId = UFTConstants.varPcodeIntraday;
                 }
@@ -535,7 +535,7 @@ namespace SyvaDex
         {
             if (posItem == null)
             {
-                UFT_Helper.ShowMessage(null, UFTConstants.ERR_SelectScrip, UFTConstants.Titleslorder, NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(null, UFTConstants.ERR_SelectScrip, UFTConstants.Titleslorder, NorenConstants.IconType.Error);
                 return;
             }
 
@@ -569,19 +569,19 @@ namespace SyvaDex
 
             // Only the stop-limit type is offered, and only when the session enables it. Otherwise
             // the list stays empty and no type is selected.
-            if (NorenStores.SessionData.EnabledOrdTypes.Contains(UFTConstants.varOrderTypeSLL)) ordTypeList.Add(UFTConstants.varOrderTypeSLL);
+            if (NorenStores.userData.EnabledOrdTypes.Contains(UFTConstants.OrderType.SL_LMT)) ordTypeList.Add(UFTConstants.OrderType.SL_LMT);
 
             if (ordTypeList.Count > 0) { selectedOrdType = ordTypeList[0]; }
 
-            if (!string.IsNullOrEmpty(posItem.ExchSeg) && NorenStores.SessionData.IsInteropExchange(posItem.ExchSeg))
+            if (!string.IsNullOrEmpty(posItem.ExchSeg) && NorenStores.userData.IsInteropExchange(posItem.ExchSeg))
             {
-                Exchange = NorenStores.SessionData.GetInteropExchange(posItem.ExchSeg);
+                Exchange = NorenStores.userData.GetInteropExchange(posItem.ExchSeg);
             }
-            NorenStores.MainVM.Docking.GetMarketWatchVM().SelectScrip(SelectedPositionItem.mwItem);
+            NorenStores.mainWindowViewModel.Docking.GetMarketWatchVM().SelectScrip(SelectedPositionItem.mwItem);
 
             if (SelectedPositionItem.NetQty > 0)
             {
-                NorenStores.CreateSLVM.PrepareSlExitOrderLong(SelectedPositionItem, false);
+                NorenStores.createSLViewModel.PrepareSlExitOrderLong(SelectedPositionItem, false);
                 // The default trigger for a long exit sits 3% below the last traded price and is
                 // then snapped to the tick grid. For example, LTP 100.00 with tick 0.05 gives
                 // 97.00.
@@ -599,7 +599,7 @@ namespace SyvaDex
             }
             else if (SelectedPositionItem.NetQty < 0)
             {
-                NorenStores.CreateSLVM.PrepareSlExitOrderShort(SelectedPositionItem, false);
+                NorenStores.createSLViewModel.PrepareSlExitOrderShort(SelectedPositionItem, false);
                 // The default trigger for a short exit sits 3% above the last traded price. For
                 // example, LTP 100.00 gives 103.00 after snapping to the tick.
                 double _sltriggerpric = SelectedPositionItem.LTP + (SelectedPositionItem.LTP * 3 / 100);
@@ -617,7 +617,7 @@ namespace SyvaDex
             }
             else
             {
-                UFT_Helper.ShowMessage(null, UFTConstants.ERR_SelectScrip, UFTConstants.SLErrOnlyForNetZero, NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(null, UFTConstants.ERR_SelectScrip, UFTConstants.SLErrOnlyForNetZero, NorenConstants.IconType.Error);
                 // -1 marks a flat position. getOrderSideStr then falls back to buy.
                 isBuy = -1;
                 TransType = UFTConstants.SLBuyStrConstant;
@@ -675,11 +675,11 @@ namespace SyvaDex
         {
             if (!InitializeDataForSLOrder(true)) return;
             if (SelectedPositionItem.NetQty > 0)
-                NorenStores.CreateSLVM.PlaceSlExitOrderLong(SelectedPositionItem, false);
+                NorenStores.createSLViewModel.PlaceSlExitOrderLong(SelectedPositionItem, false);
             else if (SelectedPositionItem.NetQty < 0)
-                NorenStores.CreateSLVM.PlaceSlExitOrderShort(SelectedPositionItem, false);
+                NorenStores.createSLViewModel.PlaceSlExitOrderShort(SelectedPositionItem, false);
             else
-                UFT_Helper.ShowMessage(null, UFTConstants.ERR_SelectScrip, UFTConstants.SLErrOnlyForNetZero, NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(null, UFTConstants.ERR_SelectScrip, UFTConstants.SLErrOnlyForNetZero, NorenConstants.IconType.Error);
         }
 
         public void PlaceSlExitOrderLong(PositionsItem thisPosition, bool ltweak)
@@ -725,7 +725,7 @@ namespace SyvaDex
                 // overwrites them.
                 OmsProtos.PlaceOrderParams oms2 = new OmsProtos.PlaceOrderParams
                 {
-                    CustFirm = _isPro ? UFTConstants.ProString : UFTConstants.CliString,
+                    CustFirm = _isPro ? UFTConstants.CustFirmType.PRO : UFTConstants.CustFirmType.CLIENT,
                     AcctId = thisPosition.AcctId
                 };
 
@@ -752,13 +752,13 @@ namespace SyvaDex
                 if (IsCli)
                 {
                     oms2.AcctId = oe_SLOE.ucAccountId.GetAccountId();
-                    oms2.CustFirm = UFTConstants.CliString;
+                    oms2.CustFirm = UFTConstants.CustFirmType.CLIENT;
 
                     if (selectedPcode == UFTConstants.PcodeValueD2C)
                     {
                         oms2.ParticId = UFTConstants.PcodeValueD2C;
                     }
-                    else if (selectedPcode == UFTConstants.PcodeValueMIS)
+                    else if (selectedPcode == UFTConstants.TMIS)
                     {
                         oms2.ParticId = UFTConstants.varPcodeIntraday;
                     }
@@ -781,24 +781,24 @@ namespace SyvaDex
                     {
                         oms2.AcctId = Exch_Pcode;
                     }
-                    oms2.CustFirm = UFTConstants.ProString;
+                    oms2.CustFirm = UFTConstants.CustFirmType.PRO;
                 }
 
                 oms2.OrdRemarks = oe_SLOE.txtRemarks.Text;
 
 
-                oms2.TransType = UFTConstants.varSideStrSell;
+                oms2.TransType = UFTConstants.CNT_SELL;
 
                 // A stop-market order is sent with a fill price of zero. Any other type goes as
                 // stop-limit with the entered price converted to paisa.
-                if (selectedOrdType == UFTConstants.varOrderTypeSLM)
+                if (selectedOrdType == UFTConstants.OrderType.SL_MKT)
                 {
-                    oms2.PriceType = UFTConstants.varOrderTypeSLM;
+                    oms2.PriceType = UFTConstants.OrderType.SL_MKT;
                     oms2.PriceToFill = 0;
                 }
                 else
                 {
-                    oms2.PriceType = UFTConstants.varOrderTypeSLL;
+                    oms2.PriceType = UFTConstants.OrderType.SL_LMT;
                     oms2.PriceToFill = PriceConvertor.ConvertRupeesToPaisa(Price, thisPosition.mwItem.ScripInfo);
                 }
 
@@ -817,9 +817,9 @@ namespace SyvaDex
                     }
                 }
 
-                oms2.OrdDuration = UFTConstants.varTypeDAY;
+                oms2.OrdDuration = UFTConstants.TDAY;
                 oms2.OrdSrc = UFTConstants.varSrcU;
-                oms2.UserId = NorenStores.SessionData.LoggedInUser;
+                oms2.UserId = NorenStores.userData.LoggedInUser;
                 // The same AlgoQuicks instance is reused for every sliced order. Only its order
                 // parameters are reassigned before each send.
                 _algo.StopTrailTrigger = bIsStopTrail;
@@ -849,8 +849,8 @@ namespace SyvaDex
                         NorenStores.OmsClient.PlaceSLOrder(_algo, UFTConstants.varOMSServiceName, RecOms_SLPlaceCallBack);
                         // Square-off is disabled after each send so that the positions screen
                         // cannot fire a second exit while replies are pending.
-                        if (NorenStores.PositionsVM != null)
-                            NorenStores.PositionsVM.SLSquareOffEnabled = false;
+                        if (NorenStores.positionsViewModel != null)
+                            NorenStores.positionsViewModel.SLSquareOffEnabled = false;
                     }
                     else
                     {
@@ -878,8 +878,8 @@ namespace SyvaDex
                             DataValidator.ValidateOrder(ref oms2, thisPosition.mwItem);
                             _algo._PlaceOrder = oms2;
                             NorenStores.OmsClient.PlaceSLOrder(_algo, UFTConstants.varOMSServiceName, RecOms_SLPlaceCallBack);
-                            if (NorenStores.PositionsVM != null)
-                                NorenStores.PositionsVM.SLSquareOffEnabled = false;
+                            if (NorenStores.positionsViewModel != null)
+                                NorenStores.positionsViewModel.SLSquareOffEnabled = false;
                         }
                         if (balanceQty != 0)
                         {
@@ -892,8 +892,8 @@ namespace SyvaDex
                             DataValidator.ValidateOrder(ref oms2, thisPosition.mwItem);
                             _algo._PlaceOrder = oms2;
                             NorenStores.OmsClient.PlaceSLOrder(_algo, UFTConstants.varOMSServiceName, RecOms_SLPlaceCallBack);
-                            if (NorenStores.PositionsVM != null)
-                                NorenStores.PositionsVM.SLSquareOffEnabled = false;
+                            if (NorenStores.positionsViewModel != null)
+                                NorenStores.positionsViewModel.SLSquareOffEnabled = false;
                         }
                     }
                 }
@@ -905,7 +905,7 @@ namespace SyvaDex
             else
             {
                 // The message box returning 1 clears the stop-loss quantity fields.
-                if (UFT_Helper.ShowMessage(null, UFTConstants.ERR_F8NoQty, UFTConstants.SLCnfMsg, NorenConstants.MsgBoxButtons.OK, NorenConstants.IconType.Warning, false, string.Empty) == 1)
+                if (UFT_Helper.ShowMessageBox(null, UFTConstants.ERR_F8NoQty, UFTConstants.SLCnfMsg, NorenConstants.MsgBoxButtons.OK, NorenConstants.IconType.Warning, false, string.Empty) == 1)
                 {
                     SLQty = null;
                     SLPercQty = null;
@@ -946,7 +946,7 @@ namespace SyvaDex
                 // This guard comes after SLoffQtyLot has already read thisPosition.mwItem above.
                 if (thisPosition == null || thisPosition.mwItem == null)
                 {
-                    UFT_Helper.ShowMessage(null, UFTConstants.ERR_SelectScrip, UFTConstants.ERR_oe_premark, NorenConstants.IconType.Error);
+                    UFT_Helper.ShowMessageBox(null, UFTConstants.ERR_SelectScrip, UFTConstants.ERR_oe_premark, NorenConstants.IconType.Error);
                     return;
                 }
 
@@ -961,7 +961,7 @@ namespace SyvaDex
 
                 OmsProtos.PlaceOrderParams oms2 = new OmsProtos.PlaceOrderParams
                 {
-                    CustFirm = _isPro ? UFTConstants.ProString : UFTConstants.CliString,
+                    CustFirm = _isPro ? UFTConstants.CustFirmType.PRO : UFTConstants.CustFirmType.CLIENT,
                     AcctId = thisPosition.AcctId
                 };
 
@@ -984,13 +984,13 @@ namespace SyvaDex
                 if (IsCli)
                 {
                     oms2.AcctId = oe_SLOE.ucAccountId.GetAccountId();
-                    oms2.CustFirm = UFTConstants.CliString;
+                    oms2.CustFirm = UFTConstants.CustFirmType.CLIENT;
 
                     if (selectedPcode == UFTConstants.PcodeValueD2C)
                     {
                         oms2.ParticId = UFTConstants.PcodeValueD2C;
                     }
-                    else if (selectedPcode == UFTConstants.PcodeValueMIS)
+                    else if (selectedPcode == UFTConstants.TMIS)
                     {
                         oms2.ParticId = UFTConstants.varPcodeIntraday;
                     }
@@ -1009,21 +1009,21 @@ namespace SyvaDex
                     {
                         oms2.AcctId = Exch_Pcode;
                     }
-                    oms2.CustFirm = UFTConstants.ProString;
+                    oms2.CustFirm = UFTConstants.CustFirmType.PRO;
                 }
 
                 oms2.OrdRemarks = oe_SLOE.txtRemarks.Text;
 
-                oms2.TransType = UFTConstants.varSideStrBuy;
+                oms2.TransType = UFTConstants.CNT_BUY;
 
-                if (selectedOrdType == UFTConstants.varOrderTypeSLM)
+                if (selectedOrdType == UFTConstants.OrderType.SL_MKT)
                 {
-                    oms2.PriceType = UFTConstants.varOrderTypeSLM;
+                    oms2.PriceType = UFTConstants.OrderType.SL_MKT;
                     oms2.PriceToFill = 0;
                 }
                 else
                 {
-                    oms2.PriceType = UFTConstants.varOrderTypeSLL;
+                    oms2.PriceType = UFTConstants.OrderType.SL_LMT;
                     oms2.PriceToFill = PriceConvertor.ConvertRupeesToPaisa(Price, thisPosition.mwItem.ScripInfo);
                 }
 
@@ -1040,9 +1040,9 @@ namespace SyvaDex
                     }
                 }
 
-                oms2.OrdDuration = UFTConstants.varTypeDAY;
+                oms2.OrdDuration = UFTConstants.TDAY;
                 oms2.OrdSrc = UFTConstants.varSrcU;
-                oms2.UserId = NorenStores.SessionData.LoggedInUser;
+                oms2.UserId = NorenStores.userData.LoggedInUser;
                 _algo._PlaceOrder = oms2;
                 if (thisPosition.mwItem != null)
                 {
@@ -1061,7 +1061,7 @@ namespace SyvaDex
                         _algo._PlaceOrder = oms2;
 
                         NorenStores.OmsClient.PlaceSLOrder(_algo, UFTConstants.varOMSServiceName, RecOms_SLPlaceCallBack);
-                        if (NorenStores.PositionsVM != null) NorenStores.PositionsVM.SLSquareOffEnabled = false;
+                        if (NorenStores.positionsViewModel != null) NorenStores.positionsViewModel.SLSquareOffEnabled = false;
                     }
                     else
                     {
@@ -1081,8 +1081,8 @@ namespace SyvaDex
                             DataValidator.ValidateOrder(ref oms2, thisPosition.mwItem);
                             _algo._PlaceOrder = oms2;
                             NorenStores.OmsClient.PlaceSLOrder(_algo, UFTConstants.varOMSServiceName, RecOms_SLPlaceCallBack);
-                            if (NorenStores.PositionsVM != null)
-                                NorenStores.PositionsVM.SLSquareOffEnabled = false;
+                            if (NorenStores.positionsViewModel != null)
+                                NorenStores.positionsViewModel.SLSquareOffEnabled = false;
                         }
                         if (balanceQty != 0)
                         {
@@ -1093,8 +1093,8 @@ namespace SyvaDex
                             DataValidator.ValidateOrder(ref oms2, thisPosition.mwItem);
                             _algo._PlaceOrder = oms2;
                             NorenStores.OmsClient.PlaceSLOrder(_algo, UFTConstants.varOMSServiceName, RecOms_SLPlaceCallBack);
-                            if (NorenStores.PositionsVM != null)
-                                NorenStores.PositionsVM.SLSquareOffEnabled = false;
+                            if (NorenStores.positionsViewModel != null)
+                                NorenStores.positionsViewModel.SLSquareOffEnabled = false;
                         }
                     }
                 }
@@ -1103,7 +1103,7 @@ namespace SyvaDex
             }
             else
             {
-                if (UFT_Helper.ShowMessage(null, UFTConstants.ERR_F8NoQty, UFTConstants.SLCnfMsgBuy, NorenConstants.MsgBoxButtons.OK, NorenConstants.IconType.Warning, false, string.Empty) == 1)
+                if (UFT_Helper.ShowMessageBox(null, UFTConstants.ERR_F8NoQty, UFTConstants.SLCnfMsgBuy, NorenConstants.MsgBoxButtons.OK, NorenConstants.IconType.Warning, false, string.Empty) == 1)
                 {
                     SLQty = null;
                     SLPercQty = null;
@@ -1166,7 +1166,7 @@ namespace SyvaDex
                     {
                         Exch_Pcode = UFTConstants.PcodeValueD2C;
                     }
-                    else if (selectedPcode == UFTConstants.PcodeValueMIS)
+                    else if (selectedPcode == UFTConstants.TMIS)
                     {
                         Exch_Pcode = UFTConstants.varPcodeIntraday;
                     }
@@ -1178,7 +1178,7 @@ namespace SyvaDex
             }
             else
             {
-                if (UFT_Helper.ShowMessage(null, UFTConstants.ERR_F8NoQty, UFTConstants.SLCnfMsg, NorenConstants.MsgBoxButtons.OK, NorenConstants.IconType.Warning, false, string.Empty) == 1)
+                if (UFT_Helper.ShowMessageBox(null, UFTConstants.ERR_F8NoQty, UFTConstants.SLCnfMsg, NorenConstants.MsgBoxButtons.OK, NorenConstants.IconType.Warning, false, string.Empty) == 1)
                 {
                     SLQty = null;
                     SLPercQty = null;
@@ -1227,7 +1227,7 @@ namespace SyvaDex
             }
             else
             {
-                if (UFT_Helper.ShowMessage(null, UFTConstants.ERR_F8NoQty, UFTConstants.SLCnfMsgBuy, NorenConstants.MsgBoxButtons.OK, NorenConstants.IconType.Warning, false, string.Empty) == 1)
+                if (UFT_Helper.ShowMessageBox(null, UFTConstants.ERR_F8NoQty, UFTConstants.SLCnfMsgBuy, NorenConstants.MsgBoxButtons.OK, NorenConstants.IconType.Warning, false, string.Empty) == 1)
                 {
                     SLQty = null;
                     SLPercQty = null;
@@ -1269,7 +1269,7 @@ namespace SyvaDex
 
                     if (thresholdQty == 0)
                     {
-                        UFT_Helper.ShowMessage(null, UFTConstants.ERR_SelectScrip, UFTConstants.ERR_OrderREquottyZero, NorenConstants.IconType.Warning);
+                        UFT_Helper.ShowMessageBox(null, UFTConstants.ERR_SelectScrip, UFTConstants.ERR_OrderREquottyZero, NorenConstants.IconType.Warning);
                     }
 
                     actualQty = thresholdQty;
@@ -1290,7 +1290,7 @@ namespace SyvaDex
 
                 if (tempActualQty == 0)
                 {
-                    UFT_Helper.ShowMessage(null, UFTConstants.ERR_SelectScrip, UFTConstants.ERR_OrderREquottyZero, NorenConstants.IconType.Warning);
+                    UFT_Helper.ShowMessageBox(null, UFTConstants.ERR_SelectScrip, UFTConstants.ERR_OrderREquottyZero, NorenConstants.IconType.Warning);
                 }
 
                 actualQty = tempActualQty;
@@ -1363,10 +1363,10 @@ namespace SyvaDex
         public string getOrderSideStr()
         {
             if (isBuy == (int)UFTConstants.VarOrderSideType.OsSell)
-                return UFTConstants.varSideStrBuy;
+                return UFTConstants.CNT_BUY;
             if (isBuy == (int)UFTConstants.VarOrderSideType.OsBuy)
-                return UFTConstants.varSideStrSell;
-            return UFTConstants.varSideStrBuy;
+                return UFTConstants.CNT_SELL;
+            return UFTConstants.CNT_BUY;
         }
 
         public void CalculateOrderMargin()
@@ -1406,13 +1406,13 @@ namespace SyvaDex
                         thisMargin.TotalFillQty = UFT_Convertor.GetActualQty(CurrentObItem.TotalFillQty, thisInfo);
                         thisMargin.RedOrgPrice = PriceConvertor.ConvertRupeesToPaisa(CurrentObItem.Price, thisInfo);
                         thisMargin.QtyToFill = oe_SLOE.txtSLQty.GetActualQty() + UFT_Convertor.GetActualQty(CurrentObItem.TotalFillQty, thisInfo);
-                        if (SelectedOrderType == UFTConstants.varOrderTypeSLL || SelectedOrderType == UFTConstants.varOrderTypeSLM)
+                        if (SelectedOrderType == UFTConstants.OrderType.SL_LMT || SelectedOrderType == UFTConstants.OrderType.SL_MKT)
                         {
                             thisMargin.RedOrgTriggerPrice = PriceConvertor.ConvertRupeesToPaisa(CurrentObItem.TriggerPrice, thisInfo);
                         }
 
                         if (SelectedProduct == ExchProd_Data.GetProduct(UFTConstants.ProdValueMARGIN, NorenConstants.UFTDataForm.uftData) ||
-                            SelectedProduct == ExchProd_Data.GetProduct(UFTConstants.varSideStrBuy, NorenConstants.UFTDataForm.uftData))
+                            SelectedProduct == ExchProd_Data.GetProduct(UFTConstants.CNT_BUY, NorenConstants.UFTDataForm.uftData))
                         {
                             thisMargin.SnoNorenOrdNum = Convert.ToUInt64(CurrentObItem.SnoNorenOrdNum);
                             thisMargin.SnoOrdType = Convert.ToInt32(CurrentObItem.SnoOrderType);
@@ -1440,13 +1440,13 @@ namespace SyvaDex
 
                 // For this exchange segment the side comes from selectedTransType through the
                 // library mapping. Other segments use IsBuy.
-                if (Exchange == UFTConstants.varexchSeg_MCX)
+                if (Exchange == UFTConstants.ExchangeSegment.MCX)
                 {
                     thisMargin.TransType = UFT_Convertor.GetLibTransType(selectedTransType);
                 }
                 else
                 {
-                    thisMargin.TransType = IsBuy ?UFTConstants.varSideStrBuy : UFTConstants.varSideStrSell;
+                    thisMargin.TransType = IsBuy ?UFTConstants.CNT_BUY : UFTConstants.CNT_SELL;
                 }
 
                 thisMargin.PriceType = selectedOrdType;
@@ -1454,11 +1454,11 @@ namespace SyvaDex
                 thisMargin.Token = thisInfo.Token;
                 thisMargin.PriceToFill = PriceConvertor.ConvertRupeesToPaisa(tprice, thisInfo);
 
-                if (selectedOrdType == UFTConstants.varOrderTypeSLL)
+                if (selectedOrdType == UFTConstants.OrderType.SL_LMT)
                 {
                     thisMargin.TriggerPrice = PriceConvertor.ConvertRupeesToPaisa(oe_SLOE.txtSLTrigPrice.Text, thisInfo);
                 }
-                else if (selectedOrdType == UFTConstants.varOrderTypeSLM)
+                else if (selectedOrdType == UFTConstants.OrderType.SL_MKT)
                 {
                     // A stop-market order carries no limit price, only the trigger.
                     thisMargin.PriceToFill = 0;
@@ -1484,7 +1484,7 @@ namespace SyvaDex
                 var mkt = UFT_Convertor.GetDoubleValue(Bkpmktprot);
                 if (mkt > 0)
                 {
-                    if (SelectedOrderType == UFTConstants.varOrderTypeSLM || SelectedOrderType == UFTConstants.varOrderTypeSL)
+                    if (SelectedOrderType == UFTConstants.OrderType.SL_MKT || SelectedOrderType == UFTConstants.OrderType.SL_LMT)
                     {
                         tprice = DataValidator.ApplyMarketProtection(ref thisMargin, CurrentScrip, mkt).ToString();
                     }
@@ -1539,16 +1539,16 @@ namespace SyvaDex
                     if (isError)
                     {
                         if (MilaBex.NorenUtils.CheckForErrCode(headerBytes, UFTConstants.OmsSegObPlOrdPktNum))
-                            UFT_Helper.ShowMessage(UFTConstants.PlcOrdSuccessMsg, string.Empty);
+                            UFT_Helper.ShowLogMessage(UFTConstants.PlcOrdSuccessMsg, string.Empty);
                         return;
                     }
 
                     // ReqStatus and RejReason from the acknowledgement decide which message is
                     // shown.
                     if (acknowledgement.ReqStatus)
-                        UFT_Helper.ShowMessage("Exit order placed Failed :" + acknowledgement.RejReason + Environment.NewLine + " Update USERTRADE-SLM SCREEN ", string.Empty);
+                        UFT_Helper.ShowLogMessage("Exit order placed Failed :" + acknowledgement.RejReason + Environment.NewLine + " Update USERTRADE-SLM SCREEN ", string.Empty);
                     else
-                        UFT_Helper.ShowMessage(null, UFTConstants.ERR_SelectScrip, acknowledgement.RejReason, NorenConstants.IconType.Error);
+                        UFT_Helper.ShowMessageBox(null, UFTConstants.ERR_SelectScrip, acknowledgement.RejReason, NorenConstants.IconType.Error);
                 }
                 catch
                 {

@@ -200,9 +200,9 @@ namespace SyvaDex
             if (value == null || (value != null && value.Length == 0))
             {
 
-                if (UFT_Helper.GetSelectedScripFromWindow(false)?.ScripInfo?.OptionType == "NA")
+                if (UFT_Helper.GetSelMwItem(false)?.ScripInfo?.OptionType == "NA")
                 {
-                    UFT_Helper.ShowReplyMessage(null, 
+                    UFT_Helper.ShowMessageBox(null, 
                         "You can't create an alert for this script as option details availablity is not there.", 
                         "Create Alert", Enums.IconType.Info);
 
@@ -218,7 +218,7 @@ namespace SyvaDex
                 {
                     if (_mwItem.ScripInfo?.OptionType == "NA")
                     {
-                        UFT_Helper.ShowReplyMessage(null, 
+                        UFT_Helper.ShowMessageBox(null, 
                             "You can't create an alert for this script as option details availablity is not there.", 
                             "Create Alert", Enums.IconType.Info);
 
@@ -242,7 +242,7 @@ namespace SyvaDex
             #region "Verify params"
             if (value == null || (value != null && value.Length == 0))
             {
-                MarketWatchItem scripInfo = UFT_Helper.GetSelectedScripFromWindow(false);
+                MarketWatchItem scripInfo = UFT_Helper.GetSelMwItem(false);
 
                 if (scripInfo != null)
                 {

@@ -449,7 +449,7 @@ namespace SyvaDex
             // Limit price is always offered. Market price is offered only when the ALLOW_PRICE_OP
             // tag is set.
             srcPriceType = new List<string>() { EnumSetPrice.Lp };
-            if(UFT_Helper.acmb(ConstantsBnbTags.ALLOW_PRICE_OP))
+            if(UFT_Helper.IsRoleEnabled(ConstantsBnbTags.ALLOW_PRICE_OP))
             {
                 srcPriceType.Add(EnumSetPrice.Mp);
             }
@@ -736,7 +736,7 @@ namespace SyvaDex
                 // logs.
                 if(bHasErrors)
                 {
-                    UFT_Helper.acma(wnd, DValues.sMsgBoxTitleErr, DValues.INF003, IconType.Error);
+                    UFT_Helper.ShowMessageBox(wnd, DValues.sMsgBoxTitleErr, DValues.INF003, IconType.Error);
                 }
             }
             catch(Exception ex)
@@ -788,7 +788,7 @@ namespace SyvaDex
                     // quantity is counted twice.
                     if(bookedLines.Contains(lineOrd) || bookedLines.Contains(subLineOrd))
                     {
-                        NotifyManager.sdh("repeated line & subline groupings", false);
+                        NotifyManager.NotifyFailedLog("repeated line & subline groupings", false);
                         continue;
                     }
                     bookedLines.Add(lineOrd);
@@ -1116,7 +1116,7 @@ namespace SyvaDex
                             }
                             // If no spread scrip exists for this token pair, the next sell group
                             // is tried.
-                            tmpTrgt = ScripsStore.aiqv(buybookd.ScripInfo.Exchange, key);
+                            tmpTrgt = ScripsStore.GetByToken(buybookd.ScripInfo.Exchange, key);
 
                             //set matcher if possible
                             if(tmpTrgt != null)
@@ -1213,7 +1213,7 @@ namespace SyvaDex
             if(bChkBps && string.IsNullOrWhiteSpace(wnd.txtPrcInBps.Text))
             {
                 wnd.txtPrcInBps.Focus();
-                UFT_Helper.acma(null, DValues.sMsgBoxTitleErr, "Notational rate (bps) is required for this operation", IconType.Error);
+                UFT_Helper.ShowMessageBox(null, DValues.sMsgBoxTitleErr, "Notational rate (bps) is required for this operation", IconType.Error);
                 return;
             }
 
@@ -1230,7 +1230,7 @@ namespace SyvaDex
                 if(qtyInThsCsb > item.CsbMaxQty)
                 {
                     wnd.ucBuyPrice.Focus();
-                    UFT_Helper.acma(wnd, DValues.sMsgBoxTitleErr, $"For the {item.strCSB_Id} entry, max possible qty {item.CsbMaxQty}", IconType.Error);
+                    UFT_Helper.ShowMessageBox(wnd, DValues.sMsgBoxTitleErr, $"For the {item.strCSB_Id} entry, max possible qty {item.CsbMaxQty}", IconType.Error);
                     return;
                 }
                 // Market-price entries are reset to the default price. A limit price of zero skips
@@ -1258,7 +1258,7 @@ namespace SyvaDex
                     if(qtyInThsCsb < item.kci)
                     {
                         wnd.ucBuyPrice.Focus();
-                        UFT_Helper.acma(wnd, DValues.sMsgBoxTitleErr, $"Quantity cannot be less than {item.kci}", IconType.Error);
+                        UFT_Helper.ShowMessageBox(wnd, DValues.sMsgBoxTitleErr, $"Quantity cannot be less than {item.kci}", IconType.Error);
                         return;
                     }
 
@@ -1267,13 +1267,13 @@ namespace SyvaDex
                     {
                         if(cs.lQtyToPlace <= 0)
                         {
-                            UFT_Helper.acma(wnd, DValues.sMsgBoxTitleErr, "Line order id = " + cs.bluId + " has not been assigned any qty to basket", IconType.Error);
+                            UFT_Helper.ShowMessageBox(wnd, DValues.sMsgBoxTitleErr, "Line order id = " + cs.bluId + " has not been assigned any qty to basket", IconType.Error);
                             return;
                         }
 
                         if(cs.lQtyToPlace < cs.lineItem.TotFillQty)
                         {
-                            UFT_Helper.acma(wnd, DValues.sMsgBoxTitleErr, $"Line order id = {cs.bluId}  balance qty not assigned- pls check line items at the bottom, Balance qty {cs.lineItem.TotFillQty}", IconType.Error);
+                            UFT_Helper.ShowMessageBox(wnd, DValues.sMsgBoxTitleErr, $"Line order id = {cs.bluId}  balance qty not assigned- pls check line items at the bottom, Balance qty {cs.lineItem.TotFillQty}", IconType.Error);
                             return;
                         }
                     }
@@ -1299,7 +1299,7 @@ namespace SyvaDex
                 if(diff != 0)
                 {
                     wnd.ucBuyPrice.Focus();
-                    UFT_Helper.acma(wnd, DValues.sMsgBoxTitleErr, $"For the {item.strCSB_Id} entry, there is a mismatch in ratio required of {qtyInThsCsb + diff}", IconType.Error);
+                    UFT_Helper.ShowMessageBox(wnd, DValues.sMsgBoxTitleErr, $"For the {item.strCSB_Id} entry, there is a mismatch in ratio required of {qtyInThsCsb + diff}", IconType.Error);
                     return;
                 }
             }
@@ -1327,7 +1327,7 @@ namespace SyvaDex
             bHasErrors = true;
             mErrLogs.Add(sRem);
 
-            UFT_Helper.acma(sRem, string.Empty, LogMsgType.Error);
+            UFT_Helper.ShowLogMessage(sRem, string.Empty, LogMsgType.Error);
         }
 
         private void perrsolve(List<LineBookItem> aa, string bja)
@@ -1350,7 +1350,7 @@ namespace SyvaDex
             if(mErrLogs.Count == 0) return;
             string bla = "Following are the error/exception logs generated";
             bla += string.Join("~", mErrLogs);
-            UFT_Helper.acma(null, DValues.sMsgBoxTitleErr, bla, MsgBoxButtons.Ok, IconType.Error, true, string.Empty);
+            UFT_Helper.ShowMessageBox(null, DValues.sMsgBoxTitleErr, bla, MsgBoxButtons.Ok, IconType.Error, true, string.Empty);
         }
 
         //close the window and show the message afterwards
@@ -1358,7 +1358,7 @@ namespace SyvaDex
         {
             if(string.IsNullOrEmpty(bja)) return;
             wnd.Close();
-            UFT_Helper.RunOnStaThreadWhenReady(80, () => UFT_Helper.acma(wnd, DValues.sMsgBoxTitleErr, bja, IconType.Error));
+            UFT_Helper.RunOnStaThreadWhenReady(80, () => UFT_Helper.ShowMessageBox(wnd, DValues.sMsgBoxTitleErr, bja, IconType.Error));
         }
 
         //default bps, remarks
@@ -1366,7 +1366,7 @@ namespace SyvaDex
         {
             // With one entry or none, the change is applied without asking. Otherwise it is
             // applied only when the prompt returns 1.
-            if(srcGrpItems.Count <= 1 || UFT_Helper.acma(null, DValues.sMsgBoxTitleQuery, DValues.QTY003, MsgBoxButtons.OkCancel, IconType.Question, true, string.Empty) == 1)
+            if(srcGrpItems.Count <= 1 || UFT_Helper.ShowMessageBox(null, DValues.sMsgBoxTitleQuery, DValues.QTY003, MsgBoxButtons.OkCancel, IconType.Question, true, string.Empty) == 1)
             {
                 // Applying bps forces limit price with the default price, so the bps alone sets
                 // the rate.
@@ -1387,7 +1387,7 @@ namespace SyvaDex
         //default price
         private void pApplyCsbSetToAllDefltPrc()
         {
-            if(srcGrpItems.Count <= 1 || UFT_Helper.acma(null, DValues.sMsgBoxTitleQuery, "Apply the entered price to all basket entries?", MsgBoxButtons.OkCancel, IconType.Question, true, string.Empty) == 1)
+            if(srcGrpItems.Count <= 1 || UFT_Helper.ShowMessageBox(null, DValues.sMsgBoxTitleQuery, "Apply the entered price to all basket entries?", MsgBoxButtons.OkCancel, IconType.Question, true, string.Empty) == 1)
             {
                 selectedPriceType = EnumSetPrice.Lp;
                 bChkBps = false;
@@ -1406,7 +1406,7 @@ namespace SyvaDex
         //market price
         private void pApplyCsbSetToAllMktPrc()
         {
-            if(srcGrpItems.Count <= 1 || UFT_Helper.acma(null, DValues.sMsgBoxTitleQuery, DValues.QTY004, MsgBoxButtons.OkCancel, IconType.Question, true, string.Empty) == 1)
+            if(srcGrpItems.Count <= 1 || UFT_Helper.ShowMessageBox(null, DValues.sMsgBoxTitleQuery, DValues.QTY004, MsgBoxButtons.OkCancel, IconType.Question, true, string.Empty) == 1)
             {
                 selectedPriceType = EnumSetPrice.Mp;
                 bChkBps = false;

@@ -233,25 +233,25 @@ namespace SyvaDex
                 bool colorsClash = false;
                 // Every pair is checked before any reject, so one warning covers all clashing
                 // pairs and nothing is applied while any pair clashes.
-                if (UFT_Helper.acma(colrGridBackground, colrGridForeground))
+                if (UFT_Helper.AreColorsEqual(colrGridBackground, colrGridForeground))
                 {
                     colorsClash = true;
                 }
-                if (UFT_Helper.acma(colrFocusedBackground, colrGridForeground))
+                if (UFT_Helper.AreColorsEqual(colrFocusedBackground, colrGridForeground))
                 {
                     colorsClash = true;
                 }
-                if (UFT_Helper.acma(colrGridAreaBackground, colrGridForeground))
+                if (UFT_Helper.AreColorsEqual(colrGridAreaBackground, colrGridForeground))
                 {
                     colorsClash = true;
                 }
-                if (UFT_Helper.acma(colrGridAreaBackground, colrFocusedBackground))
+                if (UFT_Helper.AreColorsEqual(colrGridAreaBackground, colrFocusedBackground))
                 {
                     colorsClash = true;
                 }
                 if (colorsClash)
                 {
-                    UFT_Helper.acma(null, n.cor(-184319985), n.cor(-184414204), NorenConstants.IconType.Warning);
+                    UFT_Helper.ShowMessageBox(null, n.cor(-184319985), n.cor(-184414204), NorenConstants.IconType.Warning);
                     return;
                 }
                 // When IsTreeGrid is set but treeGrid is null, nothing is applied and no message
@@ -572,7 +572,7 @@ namespace SyvaDex
                     return;
                 layoutText = layoutText + n.cor(-184300933) + gridId;
                 File.WriteAllText(saveDialog.FileName, layoutText);
-                NotifyManager.sdg(n.cor(-184369713), false);
+                NotifyManager.NotifyLog(n.cor(-184369713), false);
             }
         }
 
@@ -591,7 +591,7 @@ namespace SyvaDex
                     return;
                 if (!TryRestoreLayout(openDialog.FileName, gridId))
                 {
-                    UFT_Helper.acma(null, n.cor(-184319985), n.cor(-184369669), NorenConstants.IconType.Warning);
+                    UFT_Helper.ShowMessageBox(null, n.cor(-184319985), n.cor(-184369669), NorenConstants.IconType.Warning);
                     return;
                 }
             }
@@ -629,7 +629,7 @@ namespace SyvaDex
                 {
                     dataGrid?.RestoreLayoutFromXml(fileName);
                 }
-                NotifyManager.sdg(n.cor(-184369758), false);
+                NotifyManager.NotifyLog(n.cor(-184369758), false);
                 // When the restore throws, the catch returns false and the file stays without its
                 // ID line, so later imports of it fail.
                 lines[lines.Length - 1] = lastLine;

@@ -184,7 +184,7 @@ namespace SyvaDex
                     if (string.IsNullOrEmpty(FieldName) || string.IsNullOrWhiteSpace(FieldName))
                     {
                         customColumnWindow.txtFieldName.Focus();
-                        UFT_Helper.ShowAlert(customColumnWindow, UFT_Helper.AppTitle, "Enter field name", NorenConstants.IconType.Information);
+                        UFT_Helper.ShowMessageBox(customColumnWindow, UFT_Helper.MessageCaption, "Enter field name", NorenConstants.IconType.Information);
                         return;
                     }
 
@@ -195,7 +195,7 @@ namespace SyvaDex
                         if (colTree?.ActualColumnChooserHeaderCaption?.ToString()?.ToLower() == FieldName?.ToLower())
                         {
                             customColumnWindow.txtFieldName.Focus();
-                            UFT_Helper.ShowAlert(customColumnWindow, UFT_Helper.AppTitle, "Field name already exist, try with another name.", NorenConstants.IconType.Information);
+                            UFT_Helper.ShowMessageBox(customColumnWindow, UFT_Helper.MessageCaption, "Field name already exist, try with another name.", NorenConstants.IconType.Information);
                             return;
                         }
                     }
@@ -228,7 +228,7 @@ namespace SyvaDex
                     if (string.IsNullOrEmpty(FieldName) || string.IsNullOrWhiteSpace(FieldName))
                     {
                         customColumnWindow.txtFieldName.Focus();
-                        UFT_Helper.ShowAlert(customColumnWindow, UFT_Helper.AppTitle, "Enter field name", NorenConstants.IconType.Information);
+                        UFT_Helper.ShowMessageBox(customColumnWindow, UFT_Helper.MessageCaption, "Enter field name", NorenConstants.IconType.Information);
                         return;
                     }
 
@@ -239,7 +239,7 @@ namespace SyvaDex
                         if (col != null && col.Header != null && col.Header.ToString().ToLower() == FieldName.ToLower())
                         {
                             customColumnWindow.txtFieldName.Focus();
-                            UFT_Helper.ShowAlert(customColumnWindow, UFT_Helper.AppTitle, "Field name already exist, try with another name.", NorenConstants.IconType.Information);
+                            UFT_Helper.ShowMessageBox(customColumnWindow, UFT_Helper.MessageCaption, "Field name already exist, try with another name.", NorenConstants.IconType.Information);
                             return;
                         }
                     }

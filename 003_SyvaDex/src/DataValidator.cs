@@ -137,9 +137,9 @@ namespace SyvaDex
                     string msg = fieldName + StringPool.Get(-184318696) + qty.ToString()
                                 + StringPool.Get(-184366164) + scrip.LotSize.ToString();
                     if (showMsg)
-                        ShowMessage( owner, StringPool.Get(-184319985), msg, IconType.Error );
+                        UFT_Helper.ShowMessageBox( owner, StringPool.Get(-184319985), msg, IconType.Error );
                     if (writeLog)
-                        WriteToLog( msg, string.Empty, LogMsgType.Error );
+                        UFT_Helper.ShowLogMessage( msg, string.Empty, LogMsgType.Error );
                 }
                 return false;
             }
@@ -174,7 +174,7 @@ namespace SyvaDex
             if( order.Product != firstProduct && order.Product != secondProduct)
             {
                 string caption = StringPool.Get(-184319985);
-                ShowMessage((Window)null, caption, StringPool.Get(-184366214) + firstProduct + StringPool.Get(-184366335) + secondProduct + StringPool.Get(-184366310), IconType.Error);
+                UFT_Helper.ShowMessageBox((Window)null, caption, StringPool.Get(-184366214) + firstProduct + StringPool.Get(-184366335) + secondProduct + StringPool.Get(-184366310), IconType.Error);
                 return false;
             }
             return true;
@@ -273,7 +273,7 @@ namespace SyvaDex
 
             // The global setting is the fallback; a per-exchange defDiscQty below overrides it
             // when that value is not blank.
-            string defDisc = NorenStores.Settings.GetString(UFTConstants.DefDiscQtyKey, string.Empty);
+            string defDisc = NorenStores.settingsStore.GetValue(UFTConstants.DefDiscQtyKey, string.Empty);
 
             // The preference key is the exchange alone when the product is empty or the matched
             // value; otherwise it is the exchange and the product joined by a separator.
@@ -283,13 +283,13 @@ namespace SyvaDex
             ExchPrefValues prefs = null;
             // An exchange-wide entry marked bIsAllLvl takes precedence over any
             // exchange-plus-product entry.
-            if( NorenStores.Session.ExchPrefs.ContainsKey( exchange ) && NorenStores.Session.ExchPrefs[exchange].bIsAllLvl )
+            if( NorenStores.userData.ExchPrefs.ContainsKey( exchange ) && NorenStores.userData.ExchPrefs[exchange].bIsAllLvl )
             {
-                prefs = NorenStores.Session.ExchPrefs[exchange];
+                prefs = NorenStores.userData.ExchPrefs[exchange];
             }
-            else if( NorenStores.Session.ExchPrefs.ContainsKey( prefKey) )
+            else if( NorenStores.userData.ExchPrefs.ContainsKey( prefKey) )
             {
-                prefs = NorenStores.Session.ExchPrefs[prefKey];
+                prefs = NorenStores.userData.ExchPrefs[prefKey];
             }
             // When there are no preferences for the exchange or product, the result is 0 and any
             // given disclosed quantity is dropped. This differs from the early return above, which
@@ -399,14 +399,14 @@ namespace SyvaDex
             if( !IsValidQty( qty))
             {
                 field.Focus();
-                ShowMessage(owner, StringPool.Get(-184319985), StringPool.Get(-184367001) + fieldName, IconType.Error);
+                UFT_Helper.ShowMessageBox(owner, StringPool.Get(-184319985), StringPool.Get(-184367001) + fieldName, IconType.Error);
                 return false;
             }
 
             if ( scrip is null )
             {
                 field.Focus();
-                ShowMessage(owner, StringPool.Get(-184319985), StringPool.Get(-184367103), IconType.Error);
+                UFT_Helper.ShowMessageBox(owner, StringPool.Get(-184319985), StringPool.Get(-184367103), IconType.Error);
                 return false;
             }
 
@@ -421,7 +421,7 @@ namespace SyvaDex
             {
                 string msg = fieldName + StringPool.Get(-184318696) + qty + StringPool.Get(-184366164) + scrip.LotSize.ToString();
                 field?.Focus();
-                ShowMessage(owner, StringPool.Get(-184319985), msg, IconType.Error) ;
+                UFT_Helper.ShowMessageBox(owner, StringPool.Get(-184319985), msg, IconType.Error) ;
                 return false;
             }
 
@@ -436,14 +436,14 @@ namespace SyvaDex
             if( !IsValidPrice( price, scrip))
             {
                 field.Focus();
-                ShowMessage(owner, StringPool.Get(-184319985), StringPool.Get(-184367001) + fieldName, IconType.Error);
+                UFT_Helper.ShowMessageBox(owner, StringPool.Get(-184319985), StringPool.Get(-184367001) + fieldName, IconType.Error);
                 return false;
             }
 
             if ( scrip is null )
             {
                 field.Focus();
-                ShowMessage(owner, StringPool.Get(-184319985), StringPool.Get(-184367103), IconType.Error);
+                UFT_Helper.ShowMessageBox(owner, StringPool.Get(-184319985), StringPool.Get(-184367103), IconType.Error);
                 return false;
             }
 
@@ -452,7 +452,7 @@ namespace SyvaDex
             {
                 string msg = fieldName + StringPool.Get(-184318696) + price + StringPool.Get(-184415770) + scrip.TickSize.ToString();
                 field.Focus();
-                ShowMessage(owner, StringPool.Get(-184319985), msg, IconType.Error) ;
+                UFT_Helper.ShowMessageBox(owner, StringPool.Get(-184319985), msg, IconType.Error) ;
                 return false;
             }
 
@@ -467,7 +467,7 @@ namespace SyvaDex
                 )
                 {
                         field?.Focus();
-                        ShowMessage(owner, StringPool.Get(-184319985), error, IconType.Error);
+                        UFT_Helper.ShowMessageBox(owner, StringPool.Get(-184319985), error, IconType.Error);
                         return false;
                 }
 
@@ -499,7 +499,7 @@ namespace SyvaDex
                     if( priceValue - offsetValue < item.Lower_Circuit)
                     {
                         field?.Focus();
-                        ShowMessage(owner, StringPool.Get(-184319985), StringPool.Get(-184366662), IconType.Error);
+                        UFT_Helper.ShowMessageBox(owner, StringPool.Get(-184319985), StringPool.Get(-184366662), IconType.Error);
                         return false;
                     }
                     return true;
@@ -509,7 +509,7 @@ namespace SyvaDex
                 if( priceValue + offsetValue > item.Upper_Circuit )
                 {
                     field?.Focus();
-                    ShowMessage(owner, StringPool.Get(-184319985), StringPool.Get(-184366845), IconType.Error);
+                    UFT_Helper.ShowMessageBox(owner, StringPool.Get(-184319985), StringPool.Get(-184366845), IconType.Error);
                     return false;
                 }
 
@@ -562,7 +562,7 @@ namespace SyvaDex
                     if( refPrice - offsetValue < item.Lower_Circuit )
                     {
                         field?.Focus();
-                        ShowMessage(owner, StringPool.Get(-184319985), StringPool.Get(-184365408) + label + StringPool.Get(-184365494) +
+                        UFT_Helper.ShowMessageBox(owner, StringPool.Get(-184319985), StringPool.Get(-184365408) + label + StringPool.Get(-184365494) +
                                     StringPool.Get(-184365468) + StringPool.Get(-184365449),
                                         IconType.Error);
                         return false;
@@ -573,7 +573,7 @@ namespace SyvaDex
                 if( refPrice + offsetValue > item.Upper_Circuit)
                 {
                     field?.Focus();
-                    ShowMessage(owner, StringPool.Get(-184319985), StringPool.Get(-184365408) + label + StringPool.Get(-184365566) +
+                    UFT_Helper.ShowMessageBox(owner, StringPool.Get(-184319985), StringPool.Get(-184365408) + label + StringPool.Get(-184365566) +
                                 StringPool.Get(-184365519) + StringPool.Get(-184365119),
                                     IconType.Error);
                     return false;
@@ -609,7 +609,7 @@ namespace SyvaDex
                 if( priceValue + targetValue > item.Upper_Circuit)
                 {
                     targetField?.Focus();
-                    ShowMessage(owner, StringPool.Get(-184319985), StringPool.Get(-184365089), IconType.Error);
+                    UFT_Helper.ShowMessageBox(owner, StringPool.Get(-184319985), StringPool.Get(-184365089), IconType.Error);
                     return false;
                 }
                 return true;
@@ -618,7 +618,7 @@ namespace SyvaDex
             if( priceValue - targetValue < item.Lower_Circuit)
             {
                 targetField?.Focus();
-                ShowMessage(owner, StringPool.Get(-184319985), StringPool.Get(-184365128), IconType.Error);
+                UFT_Helper.ShowMessageBox(owner, StringPool.Get(-184319985), StringPool.Get(-184365128), IconType.Error);
                 return false;
             }
 
@@ -768,8 +768,8 @@ namespace SyvaDex
             if( ! CheckOrderSource( order, out sourceError, bDisplayErr) ) return false;
 
             // Only an open or pending order with unfilled quantity can be modified.
-            if( order.UIStatus == GetDescription(OrderStatus.OPEN) ||
-                    order.UIStatus == GetDescription(OrderStatus.PENDING) )
+            if( order.UIStatus == MilaBex.NorenConstants.GetDescription(OrderStatus.OPEN) ||
+                    order.UIStatus == MilaBex.NorenConstants.GetDescription(OrderStatus.PENDING) )
             {
                 if( order.UnfilledSize > 0 )
                 {
@@ -781,17 +781,17 @@ namespace SyvaDex
             {
                 if (bDisplayErr)
                 {
-                    ShowMessage( App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184365309), IconType.Error);
+                    UFT_Helper.ShowMessageBox( App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184365309), IconType.Error);
                 }
                 // A refusal is always logged, whether or not a dialog is shown.
-                WriteToLog( StringPool.Get(-184365251) + order.OrderNum, string.Empty, LogMsgType.Error) ;
+                UFT_Helper.ShowLogMessage( StringPool.Get(-184365251) + order.OrderNum, string.Empty, LogMsgType.Error) ;
             }
             else if( !string.IsNullOrEmpty( order.PId ) && !( UFTConfig.SupportedAlgos.Contains(order.AlgoName) ) )
             {
                 isOpen = false;
                 if( bDisplayErr )
-                    ShowMessage( App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184365857), IconType.Error);
-                WriteToLog( StringPool.Get(-184365836) + order.OrderNum, string.Empty, LogMsgType.Error ) ;
+                    UFT_Helper.ShowMessageBox( App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184365857), IconType.Error);
+                UFT_Helper.ShowLogMessage( StringPool.Get(-184365836) + order.OrderNum, string.Empty, LogMsgType.Error ) ;
             }
             return isOpen;
         }
@@ -805,13 +805,13 @@ namespace SyvaDex
 
             if( !CheckAccountRestriction( order, out error, bDisplayErr) ) return false;
 
-            if( order.UIStatus != GetDescription(OrderStatus.OPEN) &&
-                    order.UIStatus != GetDescription(OrderStatus.PENDING) )
+            if( order.UIStatus != MilaBex.NorenConstants.GetDescription(OrderStatus.OPEN) &&
+                    order.UIStatus != MilaBex.NorenConstants.GetDescription(OrderStatus.PENDING) )
             {
                 isValid = false;
                 error = StringPool.Get(-184365906) + order.OrderNum + StringPool.Get(-184365890);
                 if( bTempOarderBook )
-                    WriteToLog( error, string.Empty, LogMsgType.Error) ;
+                    UFT_Helper.ShowLogMessage( error, string.Empty, LogMsgType.Error) ;
             }
             else if( order.Product == ExchProd_Data.GetProduct( StringPool.Get(-184294567), UFTDataForm.Display ) ||
                      order.Product == ExchProd_Data.GetProduct( StringPool.Get(-184309645), UFTDataForm.Display ) )
@@ -822,12 +822,12 @@ namespace SyvaDex
                     isValid = false;
                     error = StringPool.Get(-184365906) + order.OrderNum + StringPool.Get(-184365986) + order.Product + StringPool.Get(-184365979);
                     if( bTempOarderBook )
-                        WriteToLog( error, string.Empty, LogMsgType.Error );
+                        UFT_Helper.ShowLogMessage( error, string.Empty, LogMsgType.Error );
                 }
             }
             // The & operator evaluates both sides, but it is used here only as a logical and.
             if( !isValid & bDisplayErr )
-                ShowMessage( App.MainWindow, StringPool.Get(-184304746), error, IconType.Error );
+                UFT_Helper.ShowMessageBox( App.MainWindow, StringPool.Get(-184304746), error, IconType.Error );
 
             return isValid;
         }
@@ -841,8 +841,8 @@ namespace SyvaDex
             string accountError;
             if( ! CheckAccountRestriction( order, out accountError, bDisplayErr) ) return false;
 
-            if( order.UIStatus == GetDescription(OrderStatus.OPEN) ||
-                    order.UIStatus == GetDescription(OrderStatus.PENDING) )
+            if( order.UIStatus == MilaBex.NorenConstants.GetDescription(OrderStatus.OPEN) ||
+                    order.UIStatus == MilaBex.NorenConstants.GetDescription(OrderStatus.PENDING) )
             {
                 if( order.UnfilledSize > 0 )
                 {
@@ -856,24 +856,24 @@ namespace SyvaDex
             {
                 String missingMsg = StringPool.Get(-184366056) + order.OrderNum + StringPool.Get(-184366038) + order.TradingSymbol + StringPool.Get(-184366030);
                 if( !bDisplayErr )
-                    WriteToLog( missingMsg , string.Empty, LogMsgType.Error);
+                    UFT_Helper.ShowLogMessage( missingMsg , string.Empty, LogMsgType.Error);
                 else
-                    ShowMessage( App.MainWindow, StringPool.Get(-184304746), missingMsg , IconType.Error);
+                    UFT_Helper.ShowMessageBox( App.MainWindow, StringPool.Get(-184304746), missingMsg , IconType.Error);
                 return false;
             }
             if( ! item.bIsModifyAllowed )
             {
                 String notAllowedMsg = StringPool.Get(-184366056) + order.OrderNum + StringPool.Get(-184365628) + order.TradingSymbol + StringPool.Get(-184365586);
                 if( !bDisplayErr )
-                    WriteToLog( notAllowedMsg , string.Empty, LogMsgType.Error);
+                    UFT_Helper.ShowLogMessage( notAllowedMsg , string.Empty, LogMsgType.Error);
                 else
-                    ShowMessage( App.MainWindow, StringPool.Get(-184304746), notAllowedMsg , IconType.Error);
+                    UFT_Helper.ShowMessageBox( App.MainWindow, StringPool.Get(-184304746), notAllowedMsg , IconType.Error);
                 return false;
             }
 
             // A closed order without bDisplayErr returns false silently.
             if( !isOpen & bDisplayErr )
-                ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184365309), IconType.Error);
+                UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184365309), IconType.Error);
 
             return isOpen;
         }
@@ -885,14 +885,14 @@ namespace SyvaDex
             if(  order == null ){ return false; }
             if( !CheckAccountRestriction( order, out error, bDisplayErr) ) return false;
 
-            if( order.UIStatus != GetDescription(OrderStatus.OPEN) &&
-                    order.UIStatus != GetDescription(OrderStatus.PENDING) )
+            if( order.UIStatus != MilaBex.NorenConstants.GetDescription(OrderStatus.OPEN) &&
+                    order.UIStatus != MilaBex.NorenConstants.GetDescription(OrderStatus.PENDING) )
             {
                 isValid = false;
                 error = StringPool.Get(-184365906) + order.OrderNum + StringPool.Get(-184365890);
 
                 if( bTempOarderBook )
-                    WriteToLog( error, string.Empty, LogMsgType.Error);
+                    UFT_Helper.ShowLogMessage( error, string.Empty, LogMsgType.Error);
             }
             else if( order.Product == ExchProd_Data.GetProduct( StringPool.Get(-184294567), UFTDataForm.Display ) ||
                      order.Product == ExchProd_Data.GetProduct( StringPool.Get(-184309645), UFTDataForm.Display ) )
@@ -903,7 +903,7 @@ namespace SyvaDex
                     isValid = false;
                     error = StringPool.Get(-184365906) + order.OrderNum + StringPool.Get(-184365986) + order.Product + StringPool.Get(-184365979);
                     if( bTempOarderBook )
-                        WriteToLog( error, string.Empty, LogMsgType.Error);
+                        UFT_Helper.ShowLogMessage( error, string.Empty, LogMsgType.Error);
                 }
             }
             // The scrip lookup runs even when the status has already refused, so the error may be
@@ -913,7 +913,7 @@ namespace SyvaDex
             {
                 error = StringPool.Get(-184366056) + order.OrderNum + StringPool.Get(-184366038) + order.TradingSymbol + StringPool.Get(-184366030);
                 if( bTempOarderBook )
-                    WriteToLog( error, string.Empty, LogMsgType.Error);
+                    UFT_Helper.ShowLogMessage( error, string.Empty, LogMsgType.Error);
                 return false;
             }
 
@@ -922,12 +922,12 @@ namespace SyvaDex
             {
                 error = StringPool.Get(-184366056) + order.OrderNum + StringPool.Get(-184365683) + order.TradingSymbol + StringPool.Get(-184365586);
                 if( bTempOarderBook )
-                    WriteToLog( error, string.Empty, LogMsgType.Error);
+                    UFT_Helper.ShowLogMessage( error, string.Empty, LogMsgType.Error);
                 isValid = false;
             }
 
             if( !isValid & bDisplayErr )
-                ShowMessage(App.MainWindow, StringPool.Get(-184304746), error, IconType.Error);
+                UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), error, IconType.Error);
 
             return isValid;
         }
@@ -941,30 +941,30 @@ namespace SyvaDex
                 { return false; }
             // Algo fills can be changed only with the matching permission.
             if( !string.IsNullOrEmpty( fill.AlgoName)
-                    && ! NorenStores.Session.Permissions.Contains( StringPool.Get(-184365654)))
+                    && ! NorenStores.userData.EnabledSegSet.Contains( StringPool.Get(-184365654)))
             {
                 error = StringPool.Get(-184365746) + fill.AlgoName;
-                WriteToLog( error, string.Empty, LogMsgType.Error );
+                UFT_Helper.ShowLogMessage( error, string.Empty, LogMsgType.Error );
                 return false;
             }
             if( fill.CustFirm == StringPool.Get(-184319602))
             {
                 error = StringPool.Get(-184365703);
-                WriteToLog( error, string.Empty, LogMsgType.Error );
+                UFT_Helper.ShowLogMessage( error, string.Empty, LogMsgType.Error );
                 return false;
             }
 
             // Only fills in the three listed statuses can be modified; any other status is logged
             // and refused.
-            if( fill.OrderStatus == GetDescription( TradeStatus.COMPLETE ) ||
-                    fill.OrderStatus == GetDescription( TradeStatus.OPEN ) ||
-                    fill.OrderStatus == GetDescription( TradeStatus.CANCELLED ))
+            if( fill.OrderStatus == MilaBex.NorenConstants.GetDescription( TradeStatus.COMPLETE ) ||
+                    fill.OrderStatus == MilaBex.NorenConstants.GetDescription( TradeStatus.OPEN ) ||
+                    fill.OrderStatus == MilaBex.NorenConstants.GetDescription( TradeStatus.CANCELLED ))
             {
                 return true;
             }
 
             error = fill.OrderNumber + StringPool.Get(-184365801) + fill.OrderStatus;
-            WriteToLog( error, string.Empty, LogMsgType.Error );
+            UFT_Helper.ShowLogMessage( error, string.Empty, LogMsgType.Error );
             return false;
         }
 
@@ -976,45 +976,45 @@ namespace SyvaDex
             if( ! CheckAccountRestriction( fill.Account, out error, true) )
                 { return false; }
             if( !string.IsNullOrEmpty( fill.AlgoName)
-                    && ! NorenStores.Session.Permissions.Contains( StringPool.Get(-184365654)))
+                    && ! NorenStores.userData.EnabledSegSet.Contains( StringPool.Get(-184365654)))
             {
                 error = StringPool.Get(-184364327) + fill.AlgoName;
-                WriteToLog( error, string.Empty, LogMsgType.Error );
+                UFT_Helper.ShowLogMessage( error, string.Empty, LogMsgType.Error );
                 return false;
             }
             if( fill.CustFirm == StringPool.Get(-184319602))
             {
                 error = StringPool.Get(-184364290);
-                WriteToLog( error, string.Empty, LogMsgType.Error );
+                UFT_Helper.ShowLogMessage( error, string.Empty, LogMsgType.Error );
                 return false;
             }
 
             // The same three statuses apply to cancelling fills.
-            if( fill.OrderStatus == GetDescription( TradeStatus.COMPLETE ) ||
-                    fill.OrderStatus == GetDescription( TradeStatus.OPEN ) ||
-                    fill.OrderStatus == GetDescription( TradeStatus.CANCELLED ))
+            if( fill.OrderStatus == MilaBex.NorenConstants.GetDescription( TradeStatus.COMPLETE ) ||
+                    fill.OrderStatus == MilaBex.NorenConstants.GetDescription( TradeStatus.OPEN ) ||
+                    fill.OrderStatus == MilaBex.NorenConstants.GetDescription( TradeStatus.CANCELLED ))
             {
                 return true;
             }
 
             error = fill.OrderNumber + StringPool.Get(-184364374) + fill.OrderStatus;
-            WriteToLog( error, string.Empty, LogMsgType.Error );
+            UFT_Helper.ShowLogMessage( error, string.Empty, LogMsgType.Error );
             return false;
         }
 
-        public static bool IsCntFillComplete(SyreVex.CNTFillBookItem fill)
+        public static bool IsCntFillComplete(FillBookItem fill)
         {
             bool isComplete = false;
             if(  fill is null ){ return isComplete; }
 
             // A fill that is not complete or cancelled always shows a dialog; there is no silent
             // mode.
-            if( fill.OrderStatus == GetDescription( TradeStatus.COMPLETE ) ||
-                     fill.OrderStatus == GetDescription( TradeStatus.CANCELLED ))
+            if( fill.OrderStatus == MilaBex.NorenConstants.GetDescription( TradeStatus.COMPLETE ) ||
+                     fill.OrderStatus == MilaBex.NorenConstants.GetDescription( TradeStatus.CANCELLED ))
             {
                 return true;
             }
-            ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184364454), IconType.Error ) ;
+            UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184364454), IconType.Error ) ;
             return false;
         }
 
@@ -1025,9 +1025,9 @@ namespace SyvaDex
             bool isOwner = false;
             if(  basket == null ){ return isOpen; }
 
-            if( basket.BasketStatus == GetDescription(OrderStatus.OPEN) ||
-                    basket.BasketStatus == GetDescription(OrderStatus.PENDING) ||
-                    basket.BasketStatus == GetDescription(OrderStatus.ACTIVE) )
+            if( basket.BasketStatus == MilaBex.NorenConstants.GetDescription(OrderStatus.OPEN) ||
+                    basket.BasketStatus == MilaBex.NorenConstants.GetDescription(OrderStatus.PENDING) ||
+                    basket.BasketStatus == MilaBex.NorenConstants.GetDescription(OrderStatus.ACTIVE) )
             {
                 isOpen = true;
             }
@@ -1036,20 +1036,20 @@ namespace SyvaDex
             // regardless of bDisplayErr.
             if( basket.OrdSrc == StringPool.Get(-184318919) )
             {
-                if( NorenStores.Session.Permissions.Contains(StringPool.Get(-184364421)) )
+                if( NorenStores.userData.EnabledSegSet.Contains(StringPool.Get(-184364421)) )
                 {
-                    if( basket.BktOwnUserId == NorenStores.Session.LoggedInUser )
+                    if( basket.BktOwnUserId == NorenStores.userData.LoggedInUser )
                     {
                         isOwner = true;
                     }
                 }
                 else
                 {
-                    ShowMessage(App.MainWindow, StringPool.Get(-184364541), StringPool.Get(-184364522), IconType.Error);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184364541), StringPool.Get(-184364522), IconType.Error);
                     return false;
                 }
             }
-            else if( basket.BktOwnUserId == NorenStores.Session.LoggedInUser )
+            else if( basket.BktOwnUserId == NorenStores.userData.LoggedInUser )
             {
                 isOwner = true;
             }
@@ -1057,33 +1057,33 @@ namespace SyvaDex
             // The open and owner messages only inform. The hold and active-with-id checks below
             // still run and can override the result.
             if( !isOpen & bDisplayErr )
-                ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184364089), IconType.Error );
+                UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184364089), IconType.Error );
 
             if( !isOwner & bDisplayErr )
-                ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184364033) + basket.BktOwnUserId, IconType.Error);
+                UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184364033) + basket.BktOwnUserId, IconType.Error);
 
             if (basket.HoldOnCall)
             {
                 error = StringPool.Get(-184364115);
                 if (bDisplayErr)
                 {
-                    ShowMessage(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error);
                 }
 
-                WriteToLog(error, string.Empty, LogMsgType.Error);
+                UFT_Helper.ShowLogMessage(error, string.Empty, LogMsgType.Error);
                 return false;
             }
             // An active basket that carries a strCspBsktId cannot be modified.
-            if ( basket.BasketStatus == GetDescription( OrderStatus.ACTIVE ) && !string.IsNullOrWhiteSpace(basket.strCspBsktId) )
+            if ( basket.BasketStatus == MilaBex.NorenConstants.GetDescription( OrderStatus.ACTIVE ) && !string.IsNullOrWhiteSpace(basket.strCspBsktId) )
             {
                 error = StringPool.Get(-184364218);
 
                 if( bDisplayErr )
                 {
-                    ShowMessage(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error);
                 }
 
-                WriteToLog( error, string.Empty, LogMsgType.Error);
+                UFT_Helper.ShowLogMessage( error, string.Empty, LogMsgType.Error);
                 return false;
             }
 
@@ -1097,37 +1097,37 @@ namespace SyvaDex
             if(  basket == null ){ return isValid; }
 
             // Only the two listed statuses allow an exit.
-            if( basket.BasketStatus == GetDescription(IOIStatus.NEW) ||
-                    basket.BasketStatus == GetDescription(IOIStatus.REPLACE))
+            if( basket.BasketStatus == MilaBex.NorenConstants.GetDescription(IOIStatus.NEW) ||
+                    basket.BasketStatus == MilaBex.NorenConstants.GetDescription(IOIStatus.REPLACE))
             {
                 isValid = true;
             }
 
             if( basket.OrdSrc == StringPool.Get(-184318919) )
             {
-                if( NorenStores.Session.Permissions.Contains(StringPool.Get(-184364421)) )
+                if( NorenStores.userData.EnabledSegSet.Contains(StringPool.Get(-184364421)) )
                 {
-                    if( basket.BktOwnUserId == NorenStores.Session.LoggedInUser )
+                    if( basket.BktOwnUserId == NorenStores.userData.LoggedInUser )
                     {
                         isOwner = true;
                     }
                 }
                 else
                 {
-                    ShowMessage(App.MainWindow, StringPool.Get(-184364541), StringPool.Get(-184364522), IconType.Error);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184364541), StringPool.Get(-184364522), IconType.Error);
                     return false;
                 }
             }
-            else if( basket.BktOwnUserId == NorenStores.Session.LoggedInUser )
+            else if( basket.BktOwnUserId == NorenStores.userData.LoggedInUser )
             {
                 isOwner = true;
             }
 
             if( !isValid & bDisplayErr )
-                ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184364089), IconType.Error );
+                UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184364089), IconType.Error );
 
             if( !isOwner & bDisplayErr )
-                ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184364033) + basket.BktOwnUserId, IconType.Error);
+                UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184364033) + basket.BktOwnUserId, IconType.Error);
 
             return isValid & isOwner;
         }
@@ -1139,13 +1139,13 @@ namespace SyvaDex
             bool isFocused = false;
             if(  basket == null ){ return isOpen; }
 
-            if( basket.BasketStatus == GetDescription(OrderStatus.OPEN) ||
-                    basket.BasketStatus == GetDescription(OrderStatus.PENDING) )
+            if( basket.BasketStatus == MilaBex.NorenConstants.GetDescription(OrderStatus.OPEN) ||
+                    basket.BasketStatus == MilaBex.NorenConstants.GetDescription(OrderStatus.PENDING) )
             {
                 isOpen = true;
             }
 
-            if( basket.BktOwnUserId == NorenStores.Session.LoggedInUser )
+            if( basket.BktOwnUserId == NorenStores.userData.LoggedInUser )
             {
                 isOwner = true;
             }
@@ -1154,8 +1154,8 @@ namespace SyvaDex
             if( basket.NOE == StringPool.Get(-184395249) && basket.BasketLogic != StringPool.Get(-184318931) )
             {
                 if( bDisplayErr)
-                    ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184364274), IconType.Error);
-                WriteToLog( StringPool.Get(-184364853) + basket.BasketOrdId + StringPool.Get(-184364857), string.Empty, LogMsgType.Error);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184364274), IconType.Error);
+                UFT_Helper.ShowLogMessage( StringPool.Get(-184364853) + basket.BasketOrdId + StringPool.Get(-184364857), string.Empty, LogMsgType.Error);
                 return false;
             }
 
@@ -1170,22 +1170,22 @@ namespace SyvaDex
             if( !isOpen )
             {
                 if( bDisplayErr )
-                    ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184364925), IconType.Error );
-                WriteToLog( StringPool.Get(-184364871) + basket.BasketOrdId + StringPool.Get(-184364878), string.Empty, LogMsgType.Error);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184364925), IconType.Error );
+                UFT_Helper.ShowLogMessage( StringPool.Get(-184364871) + basket.BasketOrdId + StringPool.Get(-184364878), string.Empty, LogMsgType.Error);
             }
 
             if( !isOwner )
             {
                 if( bDisplayErr )
-                    ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184364986) + basket.BktOwnUserId, IconType.Error);
-                WriteToLog( StringPool.Get(-184364942) + basket.BasketOrdId + StringPool.Get(-184365029) + basket.BktOwnUserId, string.Empty, LogMsgType.Error);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184364986) + basket.BktOwnUserId, IconType.Error);
+                UFT_Helper.ShowLogMessage( StringPool.Get(-184364942) + basket.BasketOrdId + StringPool.Get(-184365029) + basket.BktOwnUserId, string.Empty, LogMsgType.Error);
             }
 
             if( isFocused )
             {
                 if( bDisplayErr )
-                    ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184365021), IconType.Error);
-                WriteToLog( StringPool.Get(-184364588) + basket.BasketOrdId, string.Empty, LogMsgType.Error);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184365021), IconType.Error);
+                UFT_Helper.ShowLogMessage( StringPool.Get(-184364588) + basket.BasketOrdId, string.Empty, LogMsgType.Error);
             }
 
             // The & is evaluated before &&, so the expression means open and owner and not
@@ -1200,30 +1200,30 @@ namespace SyvaDex
 
             if(  basket == null ){ return isOpen; }
 
-            if(  basket.BasketStatus != GetDescription(OrderStatus.OPEN)
-                && basket.BasketStatus != GetDescription(OrderStatus.PENDING)
-                && basket.BasketStatus != GetDescription(OrderStatus.TOMOD)
-                && basket.BasketStatus != GetDescription(OrderStatus.SAVED)
-                && basket.BasketStatus != GetDescription(OrderStatus.HOLD))
+            if(  basket.BasketStatus != MilaBex.NorenConstants.GetDescription(OrderStatus.OPEN)
+                && basket.BasketStatus != MilaBex.NorenConstants.GetDescription(OrderStatus.PENDING)
+                && basket.BasketStatus != MilaBex.NorenConstants.GetDescription(OrderStatus.TOMOD)
+                && basket.BasketStatus != MilaBex.NorenConstants.GetDescription(OrderStatus.SAVED)
+                && basket.BasketStatus != MilaBex.NorenConstants.GetDescription(OrderStatus.HOLD))
             {
                 isOpen = false;
                 error = StringPool.Get(-184364667) + basket.BasketOrdId + StringPool.Get(-184364629);
-                WriteToLog( error, string.Empty, LogMsgType.Error);
+                UFT_Helper.ShowLogMessage( error, string.Empty, LogMsgType.Error);
             }
 
             // Without the permission, only the owner may edit. With it, the two listed privilege
             // levels are still limited to their own baskets.
-            if( !NorenStores.Session.Permissions.Contains(StringPool.Get(-184364723)))
+            if( !NorenStores.userData.EnabledSegSet.Contains(StringPool.Get(-184364723)))
             {
-                if( basket.BktOwnUserId != NorenStores.Session.LoggedInUser)
+                if( basket.BktOwnUserId != NorenStores.userData.LoggedInUser)
                 {
                     isOwner = false;
                 }
             }
-            else if( NorenStores.Session.UserPrivilege == UserPrev.CNT ||
-                     NorenStores.Session.UserPrivilege == UserPrev.uid)
+            else if( NorenStores.userData.UserPrivilege == UserPrev.CNT ||
+                     NorenStores.userData.UserPrivilege == UserPrev.uid)
             {
-                if( basket.BktOwnUserId != NorenStores.Session.LoggedInUser)
+                if( basket.BktOwnUserId != NorenStores.userData.LoggedInUser)
                 {
                     isOwner = false;
                 }
@@ -1241,24 +1241,24 @@ namespace SyvaDex
             if( !isOpen)
             {
                 error = StringPool.Get(-184364695);
-                WriteToLog( error, string.Empty, LogMsgType.Error);
+                UFT_Helper.ShowLogMessage( error, string.Empty, LogMsgType.Error);
                 if( bDisplayErr)
-                    ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184364695), IconType.Error);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184364695), IconType.Error);
             }
             if( ! isOwner )
             {
                 if( bDisplayErr)
-                    ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184364797) + basket.BktOwnUserId, IconType.Error);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184364797) + basket.BktOwnUserId, IconType.Error);
                 error = StringPool.Get(-184364797) + basket.BktOwnUserId;
-                WriteToLog( error, string.Empty, LogMsgType.Error);
+                UFT_Helper.ShowLogMessage( error, string.Empty, LogMsgType.Error);
             }
 
             if( basket.HoldOnCall)
             {
                     error = StringPool.Get(-184364749);
                     if( bDisplayErr)
-                        ShowMessage(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error);
-                    WriteToLog( error, string.Empty, LogMsgType.Error);
+                        UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error);
+                    UFT_Helper.ShowLogMessage( error, string.Empty, LogMsgType.Error);
                     return false;
             }
             // Any basket with a strCspBsktId is refused, whatever its status.
@@ -1266,8 +1266,8 @@ namespace SyvaDex
             {
                     error = StringPool.Get(-184363296);
                     if( bDisplayErr)
-                        ShowMessage(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error);
-                    WriteToLog( error, string.Empty, LogMsgType.Error);
+                        UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error);
+                    UFT_Helper.ShowLogMessage( error, string.Empty, LogMsgType.Error);
                     return false;
             }
 
@@ -1282,9 +1282,9 @@ namespace SyvaDex
 
             if(  line == null ){ return isOpen; }
 
-            if(  line.LineStatus == GetDescription(OrderStatus.OPEN) ||
-                    line.LineStatus == GetDescription(OrderStatus.PENDING) ||
-                    line.LineStatus == GetDescription(OrderStatus.ACTIVE) )
+            if(  line.LineStatus == MilaBex.NorenConstants.GetDescription(OrderStatus.OPEN) ||
+                    line.LineStatus == MilaBex.NorenConstants.GetDescription(OrderStatus.PENDING) ||
+                    line.LineStatus == MilaBex.NorenConstants.GetDescription(OrderStatus.ACTIVE) )
             {
                 isOpen = true;
             }
@@ -1296,28 +1296,28 @@ namespace SyvaDex
             {
                 error = StringPool.Get(-184363369);
                 if( bDisplayErr)
-                    ShowMessage(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error );
+                    UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error );
                 if( bTempOrderBook )
-                    WriteToLog( error, string.Empty, LogMsgType.Error );
+                    UFT_Helper.ShowLogMessage( error, string.Empty, LogMsgType.Error );
 
                 return false;
             }
             // Ownership is granted by the basket owner, the line owner or the sub-line owner. The
             // algo branch below grants the same cases.
-            if( line.BktOwnUserId == NorenStores.Session.LoggedInUser)
+            if( line.BktOwnUserId == NorenStores.userData.LoggedInUser)
             {
                 isOwner = true;
             }
-            if( line.LineOwnUserId == NorenStores.Session.LoggedInUser
-                        || line.SubLineOwnUserId == NorenStores.Session.LoggedInUser)
+            if( line.LineOwnUserId == NorenStores.userData.LoggedInUser
+                        || line.SubLineOwnUserId == NorenStores.userData.LoggedInUser)
             {
                 isOwner = true;
             }
             if( !string.IsNullOrEmpty( line.AlgoName)
                     &&  ! string.IsNullOrWhiteSpace(line.AlgoName))
             {
-                if( line.LineOwnUserId == NorenStores.Session.LoggedInUser
-                        || line.SubLineOwnUserId == NorenStores.Session.LoggedInUser)
+                if( line.LineOwnUserId == NorenStores.userData.LoggedInUser
+                        || line.SubLineOwnUserId == NorenStores.userData.LoggedInUser)
                 {
                     isOwner = true;
                 }
@@ -1325,16 +1325,16 @@ namespace SyvaDex
 
             if( !isOpen & bDisplayErr)
             {
-                ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184363455), IconType.Error );
+                UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184363455), IconType.Error );
                 if( bTempOrderBook)
-                    WriteToLog( StringPool.Get(-184408012) + line.BasketOrdId + StringPool.Get(-184318481) +
+                    UFT_Helper.ShowLogMessage( StringPool.Get(-184408012) + line.BasketOrdId + StringPool.Get(-184318481) +
                                 line.LineOrdId + StringPool.Get(-184363400) , string.Empty, LogMsgType.Error);
             }
             if( !isOwner & bDisplayErr)
             {
-                ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184363513) + line.LineOwnUserId, IconType.Error);
+                UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184363513) + line.LineOwnUserId, IconType.Error);
                 if( bTempOrderBook)
-                    WriteToLog( StringPool.Get(-184363468) + line.BasketOrdId + StringPool.Get(-184318481) + line.LineOrdId
+                    UFT_Helper.ShowLogMessage( StringPool.Get(-184363468) + line.BasketOrdId + StringPool.Get(-184318481) + line.LineOrdId
                                + StringPool.Get(-184363042) + line.LineOwnUserId,  string.Empty, LogMsgType.Error);
             }
 
@@ -1342,9 +1342,9 @@ namespace SyvaDex
             {
                 error = StringPool.Get(-184363034);
                 if( bDisplayErr)
-                    ShowMessage(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error );
+                    UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error );
                 if( bTempOrderBook )
-                    WriteToLog( error, string.Empty, LogMsgType.Error );
+                    UFT_Helper.ShowLogMessage( error, string.Empty, LogMsgType.Error );
 
                 return false;
             }
@@ -1353,10 +1353,10 @@ namespace SyvaDex
             {
                 error = StringPool.Get(-184363119);
                 if( bDisplayErr)
-                    ShowMessage(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error );
+                    UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error );
 
                 if( bTempOrderBook )
-                    WriteToLog( error, string.Empty, LogMsgType.Error );
+                    UFT_Helper.ShowLogMessage( error, string.Empty, LogMsgType.Error );
 
                 return false;
             }
@@ -1376,31 +1376,31 @@ namespace SyvaDex
             if( string.IsNullOrEmpty( line.AlgoName) || string.IsNullOrWhiteSpace(line.AlgoName))
             {
                 if( bDisplayErr)
-                    ShowMessage((Window)null, StringPool.Get(-184319985), StringPool.Get(-184363187), IconType.Error );
+                    UFT_Helper.ShowMessageBox((Window)null, StringPool.Get(-184319985), StringPool.Get(-184363187), IconType.Error );
                 return isOpen;
             }
 
-            if(  line.LineStatus == GetDescription(OrderStatus.OPEN) ||
-                    line.LineStatus == GetDescription(OrderStatus.PENDING) ||
-                    line.LineStatus == GetDescription(OrderStatus.ACTIVE) )
+            if(  line.LineStatus == MilaBex.NorenConstants.GetDescription(OrderStatus.OPEN) ||
+                    line.LineStatus == MilaBex.NorenConstants.GetDescription(OrderStatus.PENDING) ||
+                    line.LineStatus == MilaBex.NorenConstants.GetDescription(OrderStatus.ACTIVE) )
             {
                 isOpen = true;
             }
 
-            if( line.BktOwnUserId == NorenStores.Session.LoggedInUser)
+            if( line.BktOwnUserId == NorenStores.userData.LoggedInUser)
             {
                 isOwner = true;
             }
-            if( line.LineOwnUserId == NorenStores.Session.LoggedInUser
-                        || line.SubLineOwnUserId == NorenStores.Session.LoggedInUser)
+            if( line.LineOwnUserId == NorenStores.userData.LoggedInUser
+                        || line.SubLineOwnUserId == NorenStores.userData.LoggedInUser)
             {
                 isOwner = true;
             }
             if( !string.IsNullOrEmpty( line.AlgoName)
                     &&  ! string.IsNullOrWhiteSpace(line.AlgoName))
             {
-                if( line.LineOwnUserId == NorenStores.Session.LoggedInUser
-                        || line.SubLineOwnUserId == NorenStores.Session.LoggedInUser)
+                if( line.LineOwnUserId == NorenStores.userData.LoggedInUser
+                        || line.SubLineOwnUserId == NorenStores.userData.LoggedInUser)
                 {
                     isOwner = true;
                 }
@@ -1408,16 +1408,16 @@ namespace SyvaDex
 
             if( !isOpen & bDisplayErr)
             {
-                ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184363455), IconType.Error );
+                UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184363455), IconType.Error );
                 if( bTempOrderBook)
-                    WriteToLog( StringPool.Get(-184408012) + line.BasketOrdId + StringPool.Get(-184318481) +
+                    UFT_Helper.ShowLogMessage( StringPool.Get(-184408012) + line.BasketOrdId + StringPool.Get(-184318481) +
                                 line.LineOrdId + StringPool.Get(-184363400) , string.Empty, LogMsgType.Error);
             }
             if( !isOwner & bDisplayErr)
             {
-                ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184363513) + line.LineOwnUserId, IconType.Error);
+                UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184363513) + line.LineOwnUserId, IconType.Error);
                 if( bTempOrderBook)
-                    WriteToLog( StringPool.Get(-184363468) + line.BasketOrdId + StringPool.Get(-184318481) + line.LineOrdId
+                    UFT_Helper.ShowLogMessage( StringPool.Get(-184363468) + line.BasketOrdId + StringPool.Get(-184318481) + line.LineOrdId
                                + StringPool.Get(-184363042) + line.LineOwnUserId,  string.Empty, LogMsgType.Error);
             }
 
@@ -1429,8 +1429,8 @@ namespace SyvaDex
                 else
                     error = StringPool.Get(-184363242);
                 if( bDisplayErr)
-                    ShowMessage(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error );
-                WriteToLog( error, string.Empty, LogMsgType.Error );
+                    UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error );
+                UFT_Helper.ShowLogMessage( error, string.Empty, LogMsgType.Error );
                 return false;
             }
 
@@ -1445,8 +1445,8 @@ namespace SyvaDex
 
             if(  line == null ){ return isOpen; }
 
-            if(  line.LineStatus == GetDescription(OrderStatus.OPEN) ||
-                    line.LineStatus == GetDescription(OrderStatus.PENDING) )
+            if(  line.LineStatus == MilaBex.NorenConstants.GetDescription(OrderStatus.OPEN) ||
+                    line.LineStatus == MilaBex.NorenConstants.GetDescription(OrderStatus.PENDING) )
             {
                 isOpen = true;
             }
@@ -1454,9 +1454,9 @@ namespace SyvaDex
             if( line.NOE == StringPool.Get(-184395249) && line.BasketLogic != StringPool.Get(-184318931) )
             {
                 if( bDisplayErr)
-                    ShowMessage( App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184364274), IconType.Error);
+                    UFT_Helper.ShowMessageBox( App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184364274), IconType.Error);
 
-                WriteToLog( StringPool.Get(-184364853) + line.BasketOrdId + StringPool.Get(-184318481) + line.LineOrdId + StringPool.Get(-184364857),
+                UFT_Helper.ShowLogMessage( StringPool.Get(-184364853) + line.BasketOrdId + StringPool.Get(-184318481) + line.LineOrdId + StringPool.Get(-184364857),
                         string.Empty, LogMsgType.Error);
 
                 return false;
@@ -1475,22 +1475,22 @@ namespace SyvaDex
             if( !isOpen )
             {
                 if( bDisplayErr)
-                    ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184363821), IconType.Error );
-                WriteToLog( StringPool.Get(-184408012) + line.BasketOrdId + StringPool.Get(-184318481) + line.LineOrdId +
+                    UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184363821), IconType.Error );
+                UFT_Helper.ShowLogMessage( StringPool.Get(-184408012) + line.BasketOrdId + StringPool.Get(-184318481) + line.LineOrdId +
                                 StringPool.Get(-184363896) , string.Empty, LogMsgType.Error);
             }
             if( !hasUnfilled )
             {
                 if( bDisplayErr)
-                    ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184363883), IconType.Error );
-                WriteToLog( StringPool.Get(-184408012) + line.BasketOrdId + StringPool.Get(-184318481) + line.LineOrdId +
+                    UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184363883), IconType.Error );
+                UFT_Helper.ShowLogMessage( StringPool.Get(-184408012) + line.BasketOrdId + StringPool.Get(-184318481) + line.LineOrdId +
                                 StringPool.Get(-184363955), string.Empty, LogMsgType.Error);
             }
             if( isAlgo )
             {
                 if( bDisplayErr)
-                    ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184363932), IconType.Error );
-                WriteToLog( StringPool.Get(-184364004) + line.BasketOrdId + StringPool.Get(-184318481)
+                    UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184363932), IconType.Error );
+                UFT_Helper.ShowLogMessage( StringPool.Get(-184364004) + line.BasketOrdId + StringPool.Get(-184318481)
                                + line.LineOrdId
                                + StringPool.Get(-184363985) , string.Empty, LogMsgType.Error);
             }
@@ -1499,8 +1499,8 @@ namespace SyvaDex
                     line.BasketLogic == StringPool.Get(-184318515))
             {
                 if( bDisplayErr)
-                    ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184363572), IconType.Error ) ;
-                WriteToLog( StringPool.Get(-184363521) + line.BasketOrdId + StringPool.Get(-184318481) + line.LineOrdId,
+                    UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184363572), IconType.Error ) ;
+                UFT_Helper.ShowLogMessage( StringPool.Get(-184363521) + line.BasketOrdId + StringPool.Get(-184318481) + line.LineOrdId,
                             string.Empty, LogMsgType.Error);
                 return false;
             }
@@ -1517,44 +1517,44 @@ namespace SyvaDex
 
             if(  line == null ){ return isOpen; }
 
-            if(  line.LineStatus != GetDescription(OrderStatus.OPEN)
-                &&  line.LineStatus != GetDescription(OrderStatus.PENDING)
-                && line.LineStatus != GetDescription(OrderStatus.TOMOD))
+            if(  line.LineStatus != MilaBex.NorenConstants.GetDescription(OrderStatus.OPEN)
+                &&  line.LineStatus != MilaBex.NorenConstants.GetDescription(OrderStatus.PENDING)
+                && line.LineStatus != MilaBex.NorenConstants.GetDescription(OrderStatus.TOMOD))
             {
                 isOpen = false;
                 error = StringPool.Get(-184363601) + line.LineOrdId + StringPool.Get(-184364629);
-                WriteToLog( error, string.Empty, LogMsgType.Error);
+                UFT_Helper.ShowLogMessage( error, string.Empty, LogMsgType.Error);
             }
 
             // Basket lines are owned through the basket owner, not the line owner.
-            if( line.BktOwnUserId != NorenStores.Session.LoggedInUser)
+            if( line.BktOwnUserId != NorenStores.userData.LoggedInUser)
             {
                 isOwner = false;
                 error = StringPool.Get(-184363601) + line.LineOrdId + StringPool.Get(-184363597) + line.BktOwnUserId;
-                WriteToLog( error, string.Empty, LogMsgType.Error);
+                UFT_Helper.ShowLogMessage( error, string.Empty, LogMsgType.Error);
             }
 
             if( !isOpen )
             {
                 error = StringPool.Get(-184363656);
                 if(  bDisplayErr)
-                    ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184363656), IconType.Error );
-                WriteToLog( error, string.Empty, LogMsgType.Error);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184363656), IconType.Error );
+                UFT_Helper.ShowLogMessage( error, string.Empty, LogMsgType.Error);
             }
             if( !isOwner )
             {
                 error = StringPool.Get(-184363755) + line.BktOwnUserId;
                 if(  bDisplayErr)
-                    ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184363755) + line.BktOwnUserId, IconType.Error);
-                WriteToLog( error, string.Empty, LogMsgType.Error);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184363755) + line.BktOwnUserId, IconType.Error);
+                UFT_Helper.ShowLogMessage( error, string.Empty, LogMsgType.Error);
             }
 
             if( line.IsBranchOffLine)
             {
                 error = StringPool.Get(-184362280);
                 if( bDisplayErr)
-                    ShowMessage(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error );
-                WriteToLog( error, string.Empty, LogMsgType.Error);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error );
+                UFT_Helper.ShowLogMessage( error, string.Empty, LogMsgType.Error);
                 return false;
             }
 
@@ -1564,8 +1564,8 @@ namespace SyvaDex
             {
                 error = StringPool.Get(-184362251);
                 if( bDisplayErr)
-                    ShowMessage(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error );
-                WriteToLog( error, string.Empty, LogMsgType.Error);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error );
+                UFT_Helper.ShowLogMessage( error, string.Empty, LogMsgType.Error);
                 return false;
             }
 
@@ -1573,8 +1573,8 @@ namespace SyvaDex
             {
                 error = StringPool.Get(-184362307);
                 if( bDisplayErr)
-                    ShowMessage(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error );
-                WriteToLog( error, string.Empty, LogMsgType.Error);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error );
+                UFT_Helper.ShowLogMessage( error, string.Empty, LogMsgType.Error);
                 return false;
             }
 
@@ -1588,29 +1588,29 @@ namespace SyvaDex
 
             if(  line == null ){ return isOpen; }
 
-            if( line.LineStatus != GetDescription(OrderStatus.OPEN)
-                    && line.LineStatus != GetDescription(OrderStatus.PENDING)
-                    && line.LineStatus != GetDescription(OrderStatus.TOMOD) )
+            if( line.LineStatus != MilaBex.NorenConstants.GetDescription(OrderStatus.OPEN)
+                    && line.LineStatus != MilaBex.NorenConstants.GetDescription(OrderStatus.PENDING)
+                    && line.LineStatus != MilaBex.NorenConstants.GetDescription(OrderStatus.TOMOD) )
             {
                 isOpen = false;
                 error = StringPool.Get(-184363601) + line.LineOrdId + StringPool.Get(-184364629);
-                WriteToLog( error, string.Empty, LogMsgType.Error);
+                UFT_Helper.ShowLogMessage( error, string.Empty, LogMsgType.Error);
             }
 
             // Plain line edits are owned through the line owner.
-            if( line.LineOwnUserId != NorenStores.Session.LoggedInUser)
+            if( line.LineOwnUserId != NorenStores.userData.LoggedInUser)
             {
                 isOwner = false;
                 error = StringPool.Get(-184363601) + line.LineOrdId + StringPool.Get(-184362385) +
                             line.LineOwnUserId ;
-                WriteToLog( error,  string.Empty, LogMsgType.Error);
+                UFT_Helper.ShowLogMessage( error,  string.Empty, LogMsgType.Error);
             }
 
             if( !isOpen & bDisplayErr)
-                ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184363656), IconType.Error);
+                UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184363656), IconType.Error);
             if( !isOwner & bDisplayErr)
             {
-                ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184362480) + line.LineOwnUserId,
+                UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184362480) + line.LineOwnUserId,
                  IconType.Error);
             }
 
@@ -1618,7 +1618,7 @@ namespace SyvaDex
             {
                 error = StringPool.Get(-184362280);
                 if( bDisplayErr)
-                    ShowMessage(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error );
+                    UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error );
                 return false;
             }
 
@@ -1626,7 +1626,7 @@ namespace SyvaDex
             {
                 error = StringPool.Get(-184362307);
                 if( bDisplayErr)
-                    ShowMessage(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error );
+                    UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error );
                 return false;
             }
 
@@ -1642,27 +1642,27 @@ namespace SyvaDex
 
             // For sub-lines, status comes from the sub-line, but ownership is still the line
             // owner.
-            if( line.SubLineStatus != GetDescription(OrderStatus.OPEN)
-                    && line.SubLineStatus != GetDescription(OrderStatus.PENDING)
-                    && line.SubLineStatus != GetDescription(OrderStatus.TOMOD) )
+            if( line.SubLineStatus != MilaBex.NorenConstants.GetDescription(OrderStatus.OPEN)
+                    && line.SubLineStatus != MilaBex.NorenConstants.GetDescription(OrderStatus.PENDING)
+                    && line.SubLineStatus != MilaBex.NorenConstants.GetDescription(OrderStatus.TOMOD) )
             {
                 isOpen = false;
                 error = StringPool.Get(-184362045) + line.SubLineOrdId + StringPool.Get(-184364629);
-                WriteToLog( error, string.Empty, LogMsgType.Error);
+                UFT_Helper.ShowLogMessage( error, string.Empty, LogMsgType.Error);
             }
 
-            if( line.LineOwnUserId != NorenStores.Session.LoggedInUser)
+            if( line.LineOwnUserId != NorenStores.userData.LoggedInUser)
             {
                 isOwner = false;
                 error = StringPool.Get(-184362045) + line.SubLineOrdId + StringPool.Get(-184362006) + line.LineOwnUserId;
-                WriteToLog( error,  string.Empty, LogMsgType.Error);
+                UFT_Helper.ShowLogMessage( error,  string.Empty, LogMsgType.Error);
             }
 
             if( !isOpen & bDisplayErr)
-                ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184362071), IconType.Error);
+                UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184362071), IconType.Error);
             if( !isOwner & bDisplayErr)
             {
-                ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184362151) + line.LineOwnUserId,
+                UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184362151) + line.LineOwnUserId,
                  IconType.Error);
             }
 
@@ -1670,14 +1670,14 @@ namespace SyvaDex
             {
                 error = StringPool.Get(-184362238);
                 if( bDisplayErr)
-                    ShowMessage(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error );
+                    UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error );
                 return false;
             }
             if( line.IsTeaOrder )
             {
                 error = StringPool.Get(-184362803);
                 if( bDisplayErr)
-                    ShowMessage(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error );
+                    UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error );
                 return false;
             }
 
@@ -1689,7 +1689,7 @@ namespace SyvaDex
                 else
                     error = StringPool.Get(-184362828);
                 if( bDisplayErr)
-                    ShowMessage(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error );
+                    UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error );
                 return false;
             }
 
@@ -1703,14 +1703,14 @@ namespace SyvaDex
 
             if(  line == null ){ return isOpen; }
 
-            if( line.SubLineStatus == GetDescription(OrderStatus.OPEN) ||
-                    line.SubLineStatus == GetDescription(OrderStatus.PENDING) ||
-                    line.SubLineStatus == GetDescription(OrderStatus.ACTIVE) )
+            if( line.SubLineStatus == MilaBex.NorenConstants.GetDescription(OrderStatus.OPEN) ||
+                    line.SubLineStatus == MilaBex.NorenConstants.GetDescription(OrderStatus.PENDING) ||
+                    line.SubLineStatus == MilaBex.NorenConstants.GetDescription(OrderStatus.ACTIVE) )
             {
                 isOpen = true;
             }
 
-            if( line.LineOwnUserId == NorenStores.Session.LoggedInUser)
+            if( line.LineOwnUserId == NorenStores.userData.LoggedInUser)
             {
                 isOwner = true;
             }
@@ -1718,16 +1718,16 @@ namespace SyvaDex
             // Only the first failing condition is reported. The algo-execution refusal is reached
             // only when status and owner both pass, or when bDisplayErr is false.
             if( !isOpen & bDisplayErr )
-                ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184362884), IconType.Error);
+                UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184362884), IconType.Error);
             else if( !isOwner & bDisplayErr )
             {
                 error = StringPool.Get(-184362966) + line.LineOwnUserId;
-                ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184362966) + line.LineOwnUserId, IconType.Error);
+                UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184362966) + line.LineOwnUserId, IconType.Error);
             }
             else if( line.algoTeaExeInfo is not null && !line.bIsNoDepStg )
             {
                 error = StringPool.Get(-184362542);
-                ShowMessage( App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184362542), IconType.Error) ;
+                UFT_Helper.ShowMessageBox( App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184362542), IconType.Error) ;
                 return false;
             }
 
@@ -1735,22 +1735,22 @@ namespace SyvaDex
             {
                 error = StringPool.Get(-184362621);
                 if( bDisplayErr)
-                    ShowMessage(App.MainWindow, StringPool.Get(-184319985), StringPool.Get(-184362621), IconType.Error );
+                    UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184319985), StringPool.Get(-184362621), IconType.Error );
                 return false;
             }
             if( line.IsTeaOrder )
             {
                 error = StringPool.Get(-184362680);
                 if( bDisplayErr)
-                    ShowMessage(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error );
+                    UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error );
                 return false;
             }
             if( line.HoldOnCall && !line.IsManualFill)
             {
                 error = StringPool.Get(-184362626);
                 if( bDisplayErr)
-                    ShowMessage(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error );
-                WriteToLog( error, string.Empty, LogMsgType.Error);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error );
+                UFT_Helper.ShowLogMessage( error, string.Empty, LogMsgType.Error);
                 return false;
             }
 
@@ -1782,13 +1782,13 @@ namespace SyvaDex
                 lineId = line.BasketOrdId + StringPool.Get(-184318481) + line.LineOrdId +
                         StringPool.Get(-184318481) + line.SubLineOrdId ;
 
-                if(  line.SubLineStatus == GetDescription(OrderStatus.OPEN) ||
-                        line.SubLineStatus == GetDescription(OrderStatus.PENDING) )
+                if(  line.SubLineStatus == MilaBex.NorenConstants.GetDescription(OrderStatus.OPEN) ||
+                        line.SubLineStatus == MilaBex.NorenConstants.GetDescription(OrderStatus.PENDING) )
                 {
                     isOpen = true;
                 }
 
-                if( line.SubLineOwnUserId == NorenStores.Session.LoggedInUser )
+                if( line.SubLineOwnUserId == NorenStores.userData.LoggedInUser )
                 {
                     isOwner = true;
                 }
@@ -1803,36 +1803,36 @@ namespace SyvaDex
                 if( !hasQty )
                 {
                     if( bDisplayErr)
-                        ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184363883), IconType.Error);
+                        UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184363883), IconType.Error);
                     if( bWriteErr )
-                        WriteToLog( StringPool.Get(-184362719) + lineId , string.Empty, LogMsgType.Error);
+                        UFT_Helper.ShowLogMessage( StringPool.Get(-184362719) + lineId , string.Empty, LogMsgType.Error);
                 }
                 if( !isOpen )
                 {
                     if( bDisplayErr)
-                        ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184361252), IconType.Error );
+                        UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184361252), IconType.Error );
                     if( bWriteErr )
-                        WriteToLog( StringPool.Get(-184361232) + lineId , string.Empty, LogMsgType.Error);
+                        UFT_Helper.ShowLogMessage( StringPool.Get(-184361232) + lineId , string.Empty, LogMsgType.Error);
                 }
                 if( !isOwner )
                 {
                     if( bDisplayErr)
-                        ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184361313) + line.SubLineOwnUserId, IconType.Error);
+                        UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184361313) + line.SubLineOwnUserId, IconType.Error);
                     if( bWriteErr)
-                        WriteToLog( StringPool.Get(-184361313) + line.SubLineOwnUserId + StringPool.Get(-184303466) + lineId , string.Empty, LogMsgType.Error);
+                        UFT_Helper.ShowLogMessage( StringPool.Get(-184361313) + line.SubLineOwnUserId + StringPool.Get(-184303466) + lineId , string.Empty, LogMsgType.Error);
                 }
             }
             else
             {
                 lineId = line.BasketOrdId + StringPool.Get(-184318481) + line.LineOrdId ;
 
-                if(  line.LineStatus == GetDescription(OrderStatus.OPEN) ||
-                        line.LineStatus == GetDescription(OrderStatus.PENDING) )
+                if(  line.LineStatus == MilaBex.NorenConstants.GetDescription(OrderStatus.OPEN) ||
+                        line.LineStatus == MilaBex.NorenConstants.GetDescription(OrderStatus.PENDING) )
                 {
                     isOpen = true;
                 }
 
-                if( line.LineOwnUserId == NorenStores.Session.LoggedInUser)
+                if( line.LineOwnUserId == NorenStores.userData.LoggedInUser)
                 {
                     isOwner = true;
                 }
@@ -1845,23 +1845,23 @@ namespace SyvaDex
                 if( !hasQty )
                 {
                     if( bDisplayErr)
-                        ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184363883), IconType.Error);
+                        UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184363883), IconType.Error);
                     if( bWriteErr )
-                        WriteToLog( StringPool.Get(-184362719) + lineId , string.Empty, LogMsgType.Error);
+                        UFT_Helper.ShowLogMessage( StringPool.Get(-184362719) + lineId , string.Empty, LogMsgType.Error);
                 }
                 if( !isOpen )
                 {
                     if( bDisplayErr)
-                        ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184361408), IconType.Error );
+                        UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184361408), IconType.Error );
                     if( bWriteErr )
-                        WriteToLog( StringPool.Get(-184361375) + lineId , string.Empty, LogMsgType.Error);
+                        UFT_Helper.ShowLogMessage( StringPool.Get(-184361375) + lineId , string.Empty, LogMsgType.Error);
                 }
                 if( !isOwner )
                 {
                     if( bDisplayErr)
-                        ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184361463) + line.LineOwnUserId, IconType.Error);
+                        UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184361463) + line.LineOwnUserId, IconType.Error);
                     if( bWriteErr)
-                        WriteToLog( StringPool.Get(-184361463) + line.LineOwnUserId + StringPool.Get(-184303466) + lineId , string.Empty, LogMsgType.Error);
+                        UFT_Helper.ShowLogMessage( StringPool.Get(-184361463) + line.LineOwnUserId + StringPool.Get(-184303466) + lineId , string.Empty, LogMsgType.Error);
                 }
             }
 
@@ -1873,17 +1873,17 @@ namespace SyvaDex
                 if ( line.algoTeaExeInfo is not null )
                 {
                     if( bDisplayErr)
-                        ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184361433), IconType.Error);
+                        UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184361433), IconType.Error);
                     if( bWriteErr)
-                        WriteToLog( StringPool.Get(-184361433), string.Empty, LogMsgType.Error);
+                        UFT_Helper.ShowLogMessage( StringPool.Get(-184361433), string.Empty, LogMsgType.Error);
                     return false;
                 }
                 if( line.IsTeaOrder )
                 {
                     if(bDisplayErr)
-                        ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184361008), IconType.Error);
+                        UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184361008), IconType.Error);
                     if( bWriteErr)
-                        WriteToLog( StringPool.Get(-184361008), string.Empty, LogMsgType.Error);
+                        UFT_Helper.ShowLogMessage( StringPool.Get(-184361008), string.Empty, LogMsgType.Error);
                     return false;
                 }
                 if ( line.HoldOnCall )
@@ -1898,28 +1898,28 @@ namespace SyvaDex
                         {
                             holdMsg = StringPool.Get(-184361073);
                             if( bWriteErr )
-                                WriteToLog( StringPool.Get(-184361152) + lineId + StringPool.Get(-184361100), string.Empty, LogMsgType.Error ) ;
+                                UFT_Helper.ShowLogMessage( StringPool.Get(-184361152) + lineId + StringPool.Get(-184361100), string.Empty, LogMsgType.Error ) ;
                         }
                         else if( bIsSweptOrder )
                         {
                             holdMsg = StringPool.Get(-184361210);
                             if( bWriteErr )
-                                WriteToLog( StringPool.Get(-184361761) + lineId + StringPool.Get(-184361100), string.Empty, LogMsgType.Error ) ;
+                                UFT_Helper.ShowLogMessage( StringPool.Get(-184361761) + lineId + StringPool.Get(-184361100), string.Empty, LogMsgType.Error ) ;
                         }
                         else if( bIsClientStgOrder )
                         {
                             holdMsg = StringPool.Get(-184361849);
                             if( bWriteErr )
-                                WriteToLog( StringPool.Get(-184361917) + lineId + StringPool.Get(-184361100), string.Empty, LogMsgType.Error ) ;
+                                UFT_Helper.ShowLogMessage( StringPool.Get(-184361917) + lineId + StringPool.Get(-184361100), string.Empty, LogMsgType.Error ) ;
                         }
                         else
                         {
                             holdMsg = StringPool.Get(-184361867);
                             if( bWriteErr )
-                                WriteToLog( StringPool.Get(-184361926) + lineId + StringPool.Get(-184361100), string.Empty, LogMsgType.Error ) ;
+                                UFT_Helper.ShowLogMessage( StringPool.Get(-184361926) + lineId + StringPool.Get(-184361100), string.Empty, LogMsgType.Error ) ;
                         }
                         if( bDisplayErr)
-                            ShowMessage(App.MainWindow, StringPool.Get(-184304746), holdMsg, IconType.Error);
+                            UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), holdMsg, IconType.Error);
                         return false;
                     }
 
@@ -1927,28 +1927,28 @@ namespace SyvaDex
                     {
                         holdMsg = StringPool.Get(-184361517);
                         if( bWriteErr )
-                            WriteToLog( StringPool.Get(-184361574) + lineId + StringPool.Get(-184361100), string.Empty, LogMsgType.Error ) ;
+                            UFT_Helper.ShowLogMessage( StringPool.Get(-184361574) + lineId + StringPool.Get(-184361100), string.Empty, LogMsgType.Error ) ;
                     }
                     else if( bIsSweptOrder )
                     {
                         holdMsg = StringPool.Get(-184361548);
                         if( bWriteErr )
-                            WriteToLog( StringPool.Get(-184361613) + lineId + StringPool.Get(-184361100), string.Empty, LogMsgType.Error ) ;
+                            UFT_Helper.ShowLogMessage( StringPool.Get(-184361613) + lineId + StringPool.Get(-184361100), string.Empty, LogMsgType.Error ) ;
                     }
                     else if( bIsClientStgOrder )
                     {
                         holdMsg = StringPool.Get(-184361695);
                         if( bWriteErr )
-                            WriteToLog( StringPool.Get(-184360234) + lineId + StringPool.Get(-184361100), string.Empty, LogMsgType.Error ) ;
+                            UFT_Helper.ShowLogMessage( StringPool.Get(-184360234) + lineId + StringPool.Get(-184361100), string.Empty, LogMsgType.Error ) ;
                     }
                     else
                     {
                         holdMsg = StringPool.Get(-184360306);
                         if( bWriteErr )
-                            WriteToLog( StringPool.Get(-184360272) + lineId + StringPool.Get(-184361100), string.Empty, LogMsgType.Error ) ;
+                            UFT_Helper.ShowLogMessage( StringPool.Get(-184360272) + lineId + StringPool.Get(-184361100), string.Empty, LogMsgType.Error ) ;
                     }
                     if( bDisplayErr)
-                        ShowMessage(App.MainWindow, StringPool.Get(-184304746), holdMsg, IconType.Error);
+                        UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), holdMsg, IconType.Error);
                     return false;
                 }
             }
@@ -1964,15 +1964,15 @@ namespace SyvaDex
             // A sub-line without an id is never treated as open.
             if ( subLine.SubLineOrdId != null )
             {
-                if( subLine.SubLineStatus == GetDescription(OrderStatus.OPEN) ||
-                        subLine.SubLineStatus == GetDescription(OrderStatus.PENDING) )
+                if( subLine.SubLineStatus == MilaBex.NorenConstants.GetDescription(OrderStatus.OPEN) ||
+                        subLine.SubLineStatus == MilaBex.NorenConstants.GetDescription(OrderStatus.PENDING) )
                 {
                     isOpen = true;
                 }
             }
 
             if( !isOpen & bDisplayErr )
-                ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184363455), IconType.Error);
+                UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184363455), IconType.Error);
 
             return isOpen;
         }
@@ -1984,48 +1984,48 @@ namespace SyvaDex
 
             if(  basket == null ){ return isOpen; }
 
-            if(  basket.BasketStatus != GetDescription(OrderStatus.OPEN)
-                && basket.BasketStatus != GetDescription(OrderStatus.PENDING)
-                && basket.BasketStatus != GetDescription(IOIStatus.REPLACE)
-                && basket.BasketStatus != GetDescription(OrderStatus.TOMOD)
-                && basket.BasketStatus != GetDescription(OrderStatus.SAVED)
-                && basket.BasketStatus != GetDescription(OrderStatus.ACTIVE))
+            if(  basket.BasketStatus != MilaBex.NorenConstants.GetDescription(OrderStatus.OPEN)
+                && basket.BasketStatus != MilaBex.NorenConstants.GetDescription(OrderStatus.PENDING)
+                && basket.BasketStatus != MilaBex.NorenConstants.GetDescription(IOIStatus.REPLACE)
+                && basket.BasketStatus != MilaBex.NorenConstants.GetDescription(OrderStatus.TOMOD)
+                && basket.BasketStatus != MilaBex.NorenConstants.GetDescription(OrderStatus.SAVED)
+                && basket.BasketStatus != MilaBex.NorenConstants.GetDescription(OrderStatus.ACTIVE))
             {
                 isOpen = false;
                 error = StringPool.Get(-184360366) + basket.BasketOrdId + StringPool.Get(-184365890);
-                WriteToLog( error, string.Empty, LogMsgType.Error);
+                UFT_Helper.ShowLogMessage( error, string.Empty, LogMsgType.Error);
             }
 
             // Same permission gate as CanModifyBasket. The second permission lets non-owners
             // access the basket.
             if( basket.OrdSrc == StringPool.Get(-184318919) )
             {
-                if( NorenStores.Session.Permissions.Contains(StringPool.Get(-184360345)) )
+                if( NorenStores.userData.EnabledSegSet.Contains(StringPool.Get(-184360345)) )
                 {
-                    if( !NorenStores.Session.Permissions.Contains(StringPool.Get(-184360433)) && basket.BktOwnUserId != NorenStores.Session.LoggedInUser )
+                    if( !NorenStores.userData.EnabledSegSet.Contains(StringPool.Get(-184360433)) && basket.BktOwnUserId != NorenStores.userData.LoggedInUser )
                     {
                         isOwner = false;
                     }
                 }
                 else
                 {
-                    ShowMessage(App.MainWindow, StringPool.Get(-184360406), StringPool.Get(-184360399), IconType.Error);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184360406), StringPool.Get(-184360399), IconType.Error);
                     return false;
                 }
             }
-            else if( !NorenStores.Session.Permissions.Contains(StringPool.Get(-184360433)) && basket.BktOwnUserId != NorenStores.Session.LoggedInUser )
+            else if( !NorenStores.userData.EnabledSegSet.Contains(StringPool.Get(-184360433)) && basket.BktOwnUserId != NorenStores.userData.LoggedInUser )
             {
                 isOwner = false;
             }
 
             if( !isOpen & bDisplayErr )
-                ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184359954), IconType.Error);
+                UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184359954), IconType.Error);
 
             if( !isOwner & bDisplayErr )
             {
-                ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184360063) + basket.BktOwnUserId, IconType.Error);
+                UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184360063) + basket.BktOwnUserId, IconType.Error);
                 error = StringPool.Get(-184360001) + basket.BktOwnUserId;
-                WriteToLog( error, string.Empty, LogMsgType.Error);
+                UFT_Helper.ShowLogMessage( error, string.Empty, LogMsgType.Error);
             }
 
             return isOpen & isOwner;
@@ -2038,47 +2038,47 @@ namespace SyvaDex
 
             if(  basket == null ){ return isOpen; }
 
-            if(  basket.BasketStatus != GetDescription(OrderStatus.OPEN)
-                && basket.BasketStatus != GetDescription(OrderStatus.PENDING)
-                && basket.BasketStatus != GetDescription(IOIStatus.REPLACE)
-                && basket.BasketStatus != GetDescription(OrderStatus.TOMOD)
-                && basket.BasketStatus != GetDescription(OrderStatus.SAVED)
-                && basket.BasketStatus != GetDescription(OrderStatus.ACTIVE))
+            if(  basket.BasketStatus != MilaBex.NorenConstants.GetDescription(OrderStatus.OPEN)
+                && basket.BasketStatus != MilaBex.NorenConstants.GetDescription(OrderStatus.PENDING)
+                && basket.BasketStatus != MilaBex.NorenConstants.GetDescription(IOIStatus.REPLACE)
+                && basket.BasketStatus != MilaBex.NorenConstants.GetDescription(OrderStatus.TOMOD)
+                && basket.BasketStatus != MilaBex.NorenConstants.GetDescription(OrderStatus.SAVED)
+                && basket.BasketStatus != MilaBex.NorenConstants.GetDescription(OrderStatus.ACTIVE))
             {
                 isOpen = false;
                 error = StringPool.Get(-184360366) + basket.BasketOrdId + StringPool.Get(-184365890);
-                WriteToLog( error, string.Empty, LogMsgType.Error);
+                UFT_Helper.ShowLogMessage( error, string.Empty, LogMsgType.Error);
             }
 
             if( basket.OrdSrc == StringPool.Get(-184318919) )
             {
-                if( NorenStores.Session.Permissions.Contains(StringPool.Get(-184360345)) )
+                if( NorenStores.userData.EnabledSegSet.Contains(StringPool.Get(-184360345)) )
                 {
-                    if( !NorenStores.Session.Permissions.Contains(StringPool.Get(-184360433)) && basket.BktOwnUserId != NorenStores.Session.LoggedInUser )
+                    if( !NorenStores.userData.EnabledSegSet.Contains(StringPool.Get(-184360433)) && basket.BktOwnUserId != NorenStores.userData.LoggedInUser )
                     {
                         isOwner = false;
                     }
                 }
                 else
                 {
-                    ShowMessage(App.MainWindow, StringPool.Get(-184360406), StringPool.Get(-184360399), IconType.Error);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184360406), StringPool.Get(-184360399), IconType.Error);
                     return false;
                 }
             }
-            else if( !NorenStores.Session.Permissions.Contains(StringPool.Get(-184360433)) && basket.BktOwnUserId != NorenStores.Session.LoggedInUser )
+            else if( !NorenStores.userData.EnabledSegSet.Contains(StringPool.Get(-184360433)) && basket.BktOwnUserId != NorenStores.userData.LoggedInUser )
             {
                 isOwner = false;
             }
 
             // The owner error is written only when bDisplayErr is set.
             if( !isOpen & bDisplayErr )
-                ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184359954), IconType.Error);
+                UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184359954), IconType.Error);
 
             if( !isOwner & bDisplayErr )
             {
-                ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184360001) + basket.BktOwnUserId, IconType.Error);
+                UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184360001) + basket.BktOwnUserId, IconType.Error);
                 error = StringPool.Get(-184360001) + basket.BktOwnUserId;
-                WriteToLog( error, string.Empty, LogMsgType.Error);
+                UFT_Helper.ShowLogMessage( error, string.Empty, LogMsgType.Error);
             }
 
             return isOpen & isOwner;
@@ -2095,47 +2095,47 @@ namespace SyvaDex
             UFT_Stores.BluBookItem basket = NorenStores.Baskets.GetBasket(line.BasketOrdId);
             // An exited basket blocks access to its lines unless the line is a manual fill. That
             // case is shown as information, not as an error.
-            if( basket != null && basket.BasketStatus == GetDescription(OrderStatus.EXITED) && !line.IsManualFill )
+            if( basket != null && basket.BasketStatus == MilaBex.NorenConstants.GetDescription(OrderStatus.EXITED) && !line.IsManualFill )
             {
                 isBasketActive = false;
                 error = StringPool.Get(-184360083) + line.BasketOrdId + StringPool.Get(-184360162);
-                WriteToLog( error, string.Empty, LogMsgType.Error);
+                UFT_Helper.ShowLogMessage( error, string.Empty, LogMsgType.Error);
             }
 
-            if( line.LineStatus != GetDescription(OrderStatus.OPEN)
-                    && line.LineStatus != GetDescription(OrderStatus.PENDING)
-                    && line.LineStatus != GetDescription(OrderStatus.TOMOD)
-                    && line.LineStatus != GetDescription(OrderStatus.ACTIVE) )
+            if( line.LineStatus != MilaBex.NorenConstants.GetDescription(OrderStatus.OPEN)
+                    && line.LineStatus != MilaBex.NorenConstants.GetDescription(OrderStatus.PENDING)
+                    && line.LineStatus != MilaBex.NorenConstants.GetDescription(OrderStatus.TOMOD)
+                    && line.LineStatus != MilaBex.NorenConstants.GetDescription(OrderStatus.ACTIVE) )
             {
                 isOpen = false;
                 error = StringPool.Get(-184408012) + line.BasketOrdId + StringPool.Get(-184318481) + line.LineOrdId + StringPool.Get(-184360135);
-                WriteToLog( error, string.Empty, LogMsgType.Error);
+                UFT_Helper.ShowLogMessage( error, string.Empty, LogMsgType.Error);
             }
 
-            if( line.BktOwnUserId != NorenStores.Session.LoggedInUser)
+            if( line.BktOwnUserId != NorenStores.userData.LoggedInUser)
             {
                 isOwner = false;
                 error = StringPool.Get(-184408012) + line.BasketOrdId + StringPool.Get(-184318481) + line.LineOrdId + StringPool.Get(-184407616) + line.BktOwnUserId;
-                WriteToLog( error, string.Empty, LogMsgType.Error);
+                UFT_Helper.ShowLogMessage( error, string.Empty, LogMsgType.Error);
             }
 
             if( !isOpen )
             {
                 if( bDisplayErr )
-                    ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184360762), IconType.Error);
-                WriteToLog( StringPool.Get(-184360762), string.Empty, LogMsgType.Error);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184360762), IconType.Error);
+                UFT_Helper.ShowLogMessage( StringPool.Get(-184360762), string.Empty, LogMsgType.Error);
             }
             if( !isOwner )
             {
                 if( bDisplayErr )
-                    ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184360712) + line.BktOwnUserId, IconType.Error);
-                WriteToLog( StringPool.Get(-184360712) + line.BktOwnUserId, string.Empty, LogMsgType.Error);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184360712) + line.BktOwnUserId, IconType.Error);
+                UFT_Helper.ShowLogMessage( StringPool.Get(-184360712) + line.BktOwnUserId, string.Empty, LogMsgType.Error);
             }
             if( !isBasketActive )
             {
                 if( bDisplayErr )
-                    ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184360791), IconType.Information);
-                WriteToLog( StringPool.Get(-184360791), string.Empty, LogMsgType.Error);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184360791), IconType.Information);
+                UFT_Helper.ShowLogMessage( StringPool.Get(-184360791), string.Empty, LogMsgType.Error);
             }
 
             // Branch-off lines and held non-manual lines are refused even when every earlier check
@@ -2144,8 +2144,8 @@ namespace SyvaDex
             {
                 error = StringPool.Get(-184360877);
                 if( bDisplayErr)
-                    ShowMessage(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error );
-                WriteToLog( error, string.Empty, LogMsgType.Error);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error );
+                UFT_Helper.ShowLogMessage( error, string.Empty, LogMsgType.Error);
                 return false;
             }
 
@@ -2153,8 +2153,8 @@ namespace SyvaDex
             {
                 error = StringPool.Get(-184360846);
                 if( bDisplayErr)
-                    ShowMessage(App.MainWindow, StringPool.Get(-184304746), error, IconType.Error );
-                WriteToLog( error, string.Empty, LogMsgType.Error);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), error, IconType.Error );
+                UFT_Helper.ShowLogMessage( error, string.Empty, LogMsgType.Error);
                 return false;
             }
 
@@ -2172,62 +2172,62 @@ namespace SyvaDex
             // This is the same exited-basket rule for sub-lines; ownership is taken from the line
             // owner.
             UFT_Stores.BluBookItem basket = NorenStores.Baskets.GetBasket(line.BasketOrdId);
-            if( basket != null && basket.BasketStatus == GetDescription(OrderStatus.EXITED) && !line.IsManualFill )
+            if( basket != null && basket.BasketStatus == MilaBex.NorenConstants.GetDescription(OrderStatus.EXITED) && !line.IsManualFill )
             {
                 isBasketActive = false;
                 error = StringPool.Get(-184360083) + line.BasketOrdId + StringPool.Get(-184360162);
-                WriteToLog( error, string.Empty, LogMsgType.Error);
+                UFT_Helper.ShowLogMessage( error, string.Empty, LogMsgType.Error);
             }
 
-            if( line.SubLineStatus != GetDescription(OrderStatus.OPEN)
-                    && line.SubLineStatus != GetDescription(OrderStatus.PENDING)
-                    && line.SubLineStatus != GetDescription(OrderStatus.TOMOD)
-                    && line.SubLineStatus != GetDescription(OrderStatus.ACTIVE) )
+            if( line.SubLineStatus != MilaBex.NorenConstants.GetDescription(OrderStatus.OPEN)
+                    && line.SubLineStatus != MilaBex.NorenConstants.GetDescription(OrderStatus.PENDING)
+                    && line.SubLineStatus != MilaBex.NorenConstants.GetDescription(OrderStatus.TOMOD)
+                    && line.SubLineStatus != MilaBex.NorenConstants.GetDescription(OrderStatus.ACTIVE) )
             {
                 isOpen = false;
                 error = StringPool.Get(-184360927) + line.BasketOrdId + StringPool.Get(-184318481) + line.LineOrdId + StringPool.Get(-184318481) + line.SubLineOrdId + StringPool.Get(-184360135);
-                WriteToLog( error, string.Empty, LogMsgType.Error);
+                UFT_Helper.ShowLogMessage( error, string.Empty, LogMsgType.Error);
             }
 
-            if( line.LineOwnUserId != NorenStores.Session.LoggedInUser)
+            if( line.LineOwnUserId != NorenStores.userData.LoggedInUser)
             {
                 isOwner = false;
                 error = StringPool.Get(-184360927) + line.BasketOrdId + StringPool.Get(-184318481) + line.LineOrdId + StringPool.Get(-184318481) + line.SubLineOrdId + StringPool.Get(-184360912) + line.LineOwnUserId;
-                WriteToLog( error, string.Empty, LogMsgType.Error);
+                UFT_Helper.ShowLogMessage( error, string.Empty, LogMsgType.Error);
             }
 
             if( !isOpen )
             {
                 if( bDisplayErr )
-                    ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184360455), IconType.Error);
-                WriteToLog( StringPool.Get(-184360455), string.Empty, LogMsgType.Error);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184360455), IconType.Error);
+                UFT_Helper.ShowLogMessage( StringPool.Get(-184360455), string.Empty, LogMsgType.Error);
             }
             if( !isOwner )
             {
                 if( bDisplayErr )
-                    ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184360546) + line.LineOwnUserId, IconType.Error);
-                WriteToLog( StringPool.Get(-184360546) + line.LineOwnUserId, string.Empty, LogMsgType.Error);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184360546) + line.LineOwnUserId, IconType.Error);
+                UFT_Helper.ShowLogMessage( StringPool.Get(-184360546) + line.LineOwnUserId, string.Empty, LogMsgType.Error);
             }
             if( !isBasketActive )
             {
                 if( bDisplayErr )
-                    ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184360638), IconType.Information);
-                WriteToLog( StringPool.Get(-184360638), string.Empty, LogMsgType.Error);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184360638), IconType.Information);
+                UFT_Helper.ShowLogMessage( StringPool.Get(-184360638), string.Empty, LogMsgType.Error);
             }
 
             if( line.IsOrgBranchUndLine)
             {
                 error = StringPool.Get(-184360701);
                 if( bDisplayErr)
-                    ShowMessage(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error );
-                WriteToLog( error, string.Empty, LogMsgType.Error);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error );
+                UFT_Helper.ShowLogMessage( error, string.Empty, LogMsgType.Error);
                 return false;
             }
             if( line.IsTeaOrder )
             {
                 error = StringPool.Get(-184360656);
                 if( bDisplayErr)
-                    ShowMessage(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error );
+                    UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184319985), error, IconType.Error );
                 return false;
             }
 
@@ -2239,8 +2239,8 @@ namespace SyvaDex
                 else
                     error = StringPool.Get(-184359251);
                 if( bDisplayErr)
-                    ShowMessage(App.MainWindow, StringPool.Get(-184304746), error, IconType.Error );
-                WriteToLog( error, string.Empty, LogMsgType.Error);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), error, IconType.Error );
+                UFT_Helper.ShowLogMessage( error, string.Empty, LogMsgType.Error);
                 return false;
             }
 
@@ -2258,7 +2258,7 @@ namespace SyvaDex
             if( basket == null ) return false;
 
             // True only for a basket with one particular logic that is in the to-modify status.
-            if( basket.BasketLogic == StringPool.Get(-184318931) && basket.BasketStatus == GetDescription(OrderStatus.TOMOD) )
+            if( basket.BasketLogic == StringPool.Get(-184318931) && basket.BasketStatus == MilaBex.NorenConstants.GetDescription(OrderStatus.TOMOD) )
                 return true;
             return false;
         }
@@ -2272,13 +2272,13 @@ namespace SyvaDex
             if(  basket == null ){ return isOpen; }
 
             // bSkipStatus bypasses both the status check and the quantity check.
-            if( ( basket.BasketStatus == GetDescription(OrderStatus.OPEN) ||
-                    basket.BasketStatus == GetDescription(OrderStatus.PENDING) ) | bSkipStatus )
+            if( ( basket.BasketStatus == MilaBex.NorenConstants.GetDescription(OrderStatus.OPEN) ||
+                    basket.BasketStatus == MilaBex.NorenConstants.GetDescription(OrderStatus.PENDING) ) | bSkipStatus )
             {
                 isOpen = true;
             }
 
-            if( basket.BktOwnUserId == NorenStores.Session.LoggedInUser)
+            if( basket.BktOwnUserId == NorenStores.userData.LoggedInUser)
             {
                 isOwner = true;
             }
@@ -2291,20 +2291,20 @@ namespace SyvaDex
             if( !isOpen )
             {
                 if( bDisplayErr )
-                    ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184359319), IconType.Error);
-                WriteToLog( StringPool.Get(-184359409) + basket.BasketOrdId, string.Empty, LogMsgType.Error);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184359319), IconType.Error);
+                UFT_Helper.ShowLogMessage( StringPool.Get(-184359409) + basket.BasketOrdId, string.Empty, LogMsgType.Error);
             }
             if( !isOwner )
             {
                 if( bDisplayErr )
-                    ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184359386) + basket.BktOwnUserId, IconType.Error);
-                WriteToLog( StringPool.Get(-184359386) + basket.BktOwnUserId + StringPool.Get(-184358956) + basket.BasketOrdId, string.Empty, LogMsgType.Error);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184359386) + basket.BktOwnUserId, IconType.Error);
+                UFT_Helper.ShowLogMessage( StringPool.Get(-184359386) + basket.BktOwnUserId + StringPool.Get(-184358956) + basket.BasketOrdId, string.Empty, LogMsgType.Error);
             }
             if( !hasQty )
             {
                 if( bDisplayErr )
-                    ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184363883), IconType.Error);
-                WriteToLog( StringPool.Get(-184358942) + basket.BasketOrdId, string.Empty, LogMsgType.Error);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184363883), IconType.Error);
+                UFT_Helper.ShowLogMessage( StringPool.Get(-184358942) + basket.BasketOrdId, string.Empty, LogMsgType.Error);
             }
 
             // A held basket is refused even when bSkipStatus is set.
@@ -2316,8 +2316,8 @@ namespace SyvaDex
                 else
                     holdMsg = StringPool.Get(-184359097);
                 if( bDisplayErr )
-                    ShowMessage(App.MainWindow, StringPool.Get(-184319985), holdMsg, IconType.Error);
-                WriteToLog( holdMsg, string.Empty, LogMsgType.Error);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184319985), holdMsg, IconType.Error);
+                UFT_Helper.ShowLogMessage( holdMsg, string.Empty, LogMsgType.Error);
                 return false;
             }
 
@@ -2332,13 +2332,13 @@ namespace SyvaDex
 
             if(  line == null ){ return isOpen; }
 
-            if( line.LineStatus == GetDescription(OrderStatus.OPEN) ||
-                    line.LineStatus == GetDescription(OrderStatus.PENDING) )
+            if( line.LineStatus == MilaBex.NorenConstants.GetDescription(OrderStatus.OPEN) ||
+                    line.LineStatus == MilaBex.NorenConstants.GetDescription(OrderStatus.PENDING) )
             {
                 isOpen = true;
             }
 
-            if( line.LineOwnUserId == NorenStores.Session.LoggedInUser)
+            if( line.LineOwnUserId == NorenStores.userData.LoggedInUser)
             {
                 isOwner = true;
             }
@@ -2352,21 +2352,21 @@ namespace SyvaDex
             if( !isOpen )
             {
                 if( bDisplayErr )
-                    ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184359160), IconType.Error);
-                WriteToLog( StringPool.Get(-184359134) + line.BasketOrdId + StringPool.Get(-184318481) + line.LineOrdId, string.Empty, LogMsgType.Error);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184359160), IconType.Error);
+                UFT_Helper.ShowLogMessage( StringPool.Get(-184359134) + line.BasketOrdId + StringPool.Get(-184318481) + line.LineOrdId, string.Empty, LogMsgType.Error);
             }
             if( !isOwner )
             {
                 if( bDisplayErr )
-                    ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184359727) + line.LineOwnUserId, IconType.Error);
-                WriteToLog( StringPool.Get(-184359727) + line.LineOwnUserId + StringPool.Get(-184303466) + line.BasketOrdId +
+                    UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184359727) + line.LineOwnUserId, IconType.Error);
+                UFT_Helper.ShowLogMessage( StringPool.Get(-184359727) + line.LineOwnUserId + StringPool.Get(-184303466) + line.BasketOrdId +
                             StringPool.Get(-184318481) + line.LineOrdId, string.Empty, LogMsgType.Error);
             }
             if( !hasQty )
             {
                 if( bDisplayErr )
-                    ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184363883), IconType.Error);
-                WriteToLog( StringPool.Get(-184358942) + line.BasketOrdId + StringPool.Get(-184318481) + line.LineOrdId, string.Empty, LogMsgType.Error);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184363883), IconType.Error);
+                UFT_Helper.ShowLogMessage( StringPool.Get(-184358942) + line.BasketOrdId + StringPool.Get(-184318481) + line.LineOrdId, string.Empty, LogMsgType.Error);
             }
 
             // The hold refusal applies only when the other checks passed; its message depends on
@@ -2376,22 +2376,22 @@ namespace SyvaDex
                 if( bAutoSwept )
                 {
                     if( bDisplayErr )
-                        ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184359803), IconType.Error);
-                    WriteToLog( StringPool.Get(-184359863) + line.BasketOrdId + StringPool.Get(-184318481) + line.LineOrdId + StringPool.Get(-184361100),
+                        UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184359803), IconType.Error);
+                    UFT_Helper.ShowLogMessage( StringPool.Get(-184359863) + line.BasketOrdId + StringPool.Get(-184318481) + line.LineOrdId + StringPool.Get(-184361100),
                                 string.Empty, LogMsgType.Error);
                 }
                 else if( bIsSweptOrder )
                 {
                     if( bDisplayErr )
-                        ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184359837), IconType.Error);
-                    WriteToLog( StringPool.Get(-184359893) + line.BasketOrdId + StringPool.Get(-184318481) + line.LineOrdId + StringPool.Get(-184361100),
+                        UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184359837), IconType.Error);
+                    UFT_Helper.ShowLogMessage( StringPool.Get(-184359893) + line.BasketOrdId + StringPool.Get(-184318481) + line.LineOrdId + StringPool.Get(-184361100),
                                 string.Empty, LogMsgType.Error);
                 }
                 else
                 {
                     if( bDisplayErr )
-                        ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184359463), IconType.Error);
-                    WriteToLog( StringPool.Get(-184359538) + line.BasketOrdId + StringPool.Get(-184318481) + line.LineOrdId + StringPool.Get(-184361100),
+                        UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184359463), IconType.Error);
+                    UFT_Helper.ShowLogMessage( StringPool.Get(-184359538) + line.BasketOrdId + StringPool.Get(-184318481) + line.LineOrdId + StringPool.Get(-184361100),
                                 string.Empty, LogMsgType.Error);
                 }
                 return false;
@@ -2424,7 +2424,7 @@ namespace SyvaDex
                 || ( line.PriceType == StringPool.Get(-184309673) && priceType == StringPool.Get(-184307788)
                 || line.PriceType == StringPool.Get(-184312585) && priceType == StringPool.Get(-184317747) ) )
             {
-                ShowMessage(owner, StringPool.Get(-184319985), StringPool.Get(-184359513) + lineId + StringPool.Get(-184359504) + priceType + StringPool.Get(-184359612), IconType.Error);
+                UFT_Helper.ShowMessageBox(owner, StringPool.Get(-184319985), StringPool.Get(-184359513) + lineId + StringPool.Get(-184359504) + priceType + StringPool.Get(-184359612), IconType.Error);
                 return false;
             }
 
@@ -2543,15 +2543,15 @@ namespace SyvaDex
             if( order == null ) return isOpen;
 
             // Algo orders can be modified in the open, to-modify and pending statuses.
-            if( order.UIStatus == GetDescription(AQUOrderStatus.OPEN) ||
-                    order.UIStatus == GetDescription(AQUOrderStatus.TOMOD) ||
-                    order.UIStatus == GetDescription(AQUOrderStatus.PENDING) )
+            if( order.UIStatus == MilaBex.NorenConstants.GetDescription(AQUOrderStatus.OPEN) ||
+                    order.UIStatus == MilaBex.NorenConstants.GetDescription(AQUOrderStatus.TOMOD) ||
+                    order.UIStatus == MilaBex.NorenConstants.GetDescription(AQUOrderStatus.PENDING) )
             {
                 isOpen = true;
             }
 
             if( !isOpen & bDisplayErr )
-                ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184365309), IconType.Error);
+                UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184365309), IconType.Error);
 
             return isOpen;
         }
@@ -2561,18 +2561,18 @@ namespace SyvaDex
             bool isValid = true;
             if( order == null ) return false;
 
-            if( order.UIStatus != GetDescription(AQUOrderStatus.OPEN) &&
-                    order.UIStatus != GetDescription(AQUOrderStatus.TOMOD) &&
-                    order.UIStatus != GetDescription(AQUOrderStatus.PENDING) )
+            if( order.UIStatus != MilaBex.NorenConstants.GetDescription(AQUOrderStatus.OPEN) &&
+                    order.UIStatus != MilaBex.NorenConstants.GetDescription(AQUOrderStatus.TOMOD) &&
+                    order.UIStatus != MilaBex.NorenConstants.GetDescription(AQUOrderStatus.PENDING) )
             {
                 isValid = false;
                 error = StringPool.Get(-184365906) + order.OrderNum + StringPool.Get(-184358829);
                 if( bWriteLog )
-                    WriteToLog( error, string.Empty, LogMsgType.Error);
+                    UFT_Helper.ShowLogMessage( error, string.Empty, LogMsgType.Error);
             }
 
             if( !isValid & bDisplayErr )
-                ShowMessage(App.MainWindow, StringPool.Get(-184304746), error, IconType.Error);
+                UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), error, IconType.Error);
 
             return isValid;
         }
@@ -2580,14 +2580,14 @@ namespace SyvaDex
         public static bool CanReleaseOrder(UFT_Stores.OrderBookItem order)
         {
             // Only parked orders placed by the logged-in user can be released.
-            if( order.UIStatus != GetDescription(OrderStatus.PARKED) )
+            if( order.UIStatus != MilaBex.NorenConstants.GetDescription(OrderStatus.PARKED) )
             {
-                ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184358797), IconType.Error);
+                UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184358797), IconType.Error);
                 return false;
             }
-            if( order.User != NorenStores.Session.LoggedInUser )
+            if( order.User != NorenStores.userData.LoggedInUser )
             {
-                ShowMessage(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184358872) + NorenStores.Session.LoggedInUser, IconType.Error);
+                UFT_Helper.ShowMessageBox(App.MainWindow, StringPool.Get(-184304746), StringPool.Get(-184358872) + NorenStores.userData.LoggedInUser, IconType.Error);
                 return false;
             }
             return true;
@@ -2596,8 +2596,8 @@ namespace SyvaDex
         internal static string GetStatusColor(string status)
         {
             // These statuses are treated as closed. ACTIVE is included in that group by this code.
-            if( status == GetDescription(OrderStatus.REJECTED) || status == GetDescription(OrderStatus.ACTIVE) ||
-                    status == GetDescription(OrderStatus.CANCELLED) || status == GetDescription(OrderStatus.EXITED) )
+            if( status == MilaBex.NorenConstants.GetDescription(OrderStatus.REJECTED) || status == MilaBex.NorenConstants.GetDescription(OrderStatus.ACTIVE) ||
+                    status == MilaBex.NorenConstants.GetDescription(OrderStatus.CANCELLED) || status == MilaBex.NorenConstants.GetDescription(OrderStatus.EXITED) )
             {
                 return UFTConstants.ClosedStatusColor;
             }
@@ -2607,9 +2607,9 @@ namespace SyvaDex
         internal static string GetBasketStatusIcon(string status, UFT_Stores.BluBookItem basket)
         {
             // A rejected basket with the matched warning keeps the open icon.
-            if( status == GetDescription(OrderStatus.REJECTED) && basket?.Warning != StringPool.Get(-184358450)
-                || ( status == GetDescription(OrderStatus.CANCELLED) || status == GetDescription(OrderStatus.EXITED)
-                || status == GetDescription(OrderStatus.ACTIVE) || status == GetDescription(OrderStatus.EXPIRED) ) )
+            if( status == MilaBex.NorenConstants.GetDescription(OrderStatus.REJECTED) && basket?.Warning != StringPool.Get(-184358450)
+                || ( status == MilaBex.NorenConstants.GetDescription(OrderStatus.CANCELLED) || status == MilaBex.NorenConstants.GetDescription(OrderStatus.EXITED)
+                || status == MilaBex.NorenConstants.GetDescription(OrderStatus.ACTIVE) || status == MilaBex.NorenConstants.GetDescription(OrderStatus.EXPIRED) ) )
             {
                 return StringPool.Get(-184358448);
             }
@@ -2618,9 +2618,9 @@ namespace SyvaDex
 
         internal static string GetStatusIcon(string status)
         {
-            if( status == GetDescription(OrderStatus.REJECTED) || status == GetDescription(OrderStatus.CANCELLED) ||
-                    status == GetDescription(OrderStatus.EXITED) || status == GetDescription(OrderStatus.ACTIVE) ||
-                    status == GetDescription(OrderStatus.EXPIRED) )
+            if( status == MilaBex.NorenConstants.GetDescription(OrderStatus.REJECTED) || status == MilaBex.NorenConstants.GetDescription(OrderStatus.CANCELLED) ||
+                    status == MilaBex.NorenConstants.GetDescription(OrderStatus.EXITED) || status == MilaBex.NorenConstants.GetDescription(OrderStatus.ACTIVE) ||
+                    status == MilaBex.NorenConstants.GetDescription(OrderStatus.EXPIRED) )
             {
                 return StringPool.Get(-184406652);
             }
@@ -2629,9 +2629,9 @@ namespace SyvaDex
 
         internal static bool IsActiveStatus(string status)
         {
-            if( status == GetDescription(OrderStatus.REJECTED) || status == GetDescription(OrderStatus.ACTIVE) ||
-                    status == GetDescription(OrderStatus.CANCELLED) || status == GetDescription(OrderStatus.EXITED) ||
-                    status == GetDescription(OrderStatus.EXPIRED) )
+            if( status == MilaBex.NorenConstants.GetDescription(OrderStatus.REJECTED) || status == MilaBex.NorenConstants.GetDescription(OrderStatus.ACTIVE) ||
+                    status == MilaBex.NorenConstants.GetDescription(OrderStatus.CANCELLED) || status == MilaBex.NorenConstants.GetDescription(OrderStatus.EXITED) ||
+                    status == MilaBex.NorenConstants.GetDescription(OrderStatus.EXPIRED) )
             {
                 return false;
             }
@@ -2661,13 +2661,13 @@ namespace SyvaDex
             if( isBuy && triggerValue > priceValue )
             {
                 field.Focus();
-                ShowMessage(owner, StringPool.Get(-184319985), StringPool.Get(-184358483), IconType.Error);
+                UFT_Helper.ShowMessageBox(owner, StringPool.Get(-184319985), StringPool.Get(-184358483), IconType.Error);
                 return false;
             }
             if( !isBuy && triggerValue < priceValue )
             {
                 field.Focus();
-                ShowMessage(owner, StringPool.Get(-184319985), StringPool.Get(-184358565), IconType.Error);
+                UFT_Helper.ShowMessageBox(owner, StringPool.Get(-184319985), StringPool.Get(-184358565), IconType.Error);
                 return false;
             }
             if( scrip is not null )
@@ -2680,13 +2680,13 @@ namespace SyvaDex
                     if( isBuy && triggerValue < item.LTP )
                     {
                         field.Focus();
-                        ShowMessage(owner, StringPool.Get(-184319985), StringPool.Get(-184358646), IconType.Error);
+                        UFT_Helper.ShowMessageBox(owner, StringPool.Get(-184319985), StringPool.Get(-184358646), IconType.Error);
                         return false;
                     }
                     if( !isBuy && triggerValue > item.LTP )
                     {
                         field.Focus();
-                        ShowMessage(owner, StringPool.Get(-184319985), StringPool.Get(-184358597), IconType.Error);
+                        UFT_Helper.ShowMessageBox(owner, StringPool.Get(-184319985), StringPool.Get(-184358597), IconType.Error);
                         return false;
                     }
                 }
@@ -2740,18 +2740,18 @@ namespace SyvaDex
             if( item.IsBlankRow ) return;
 
             string defQty;
-            UTF_EditBox focusBox = NorenStores.Settings.GetBool(UFTConstants.FocusPriceFirstKey, true) ? priceBox : qtyBox;
+            UTF_EditBox focusBox = NorenStores.settingsStore.GetValue(UFTConstants.FocusPriceFirstKey, true) ? priceBox : qtyBox;
             int lots;
-            bool alwaysSetQty = NorenStores.Settings.GetBool(UFTConstants.AutoFillQtyKey, false);
+            bool alwaysSetQty = NorenStores.settingsStore.GetValue(UFTConstants.AutoFillQtyKey, false);
             // Without bForceQty or the auto-fill setting, the quantity box is left as it is and
             // only focus is applied.
             if( bForceQty | alwaysSetQty )
             {
                 // When per-exchange quantities are on, the settings key has the exchange appended,
                 // so each exchange keeps its own default.
-                string key = NorenStores.Settings.GetBool(UFTConstants.QtyPerExchKey, false)
+                string key = NorenStores.settingsStore.GetValue(UFTConstants.QtyPerExchKey, false)
                     ? UFTConstants.DefaultQtyKey + StringPool.Get(-184386852) + item.ScripInfo.Exchange : UFTConstants.DefaultQtyKey;
-                defQty = NorenStores.Settings.GetString(key, StringPool.Get(-184409973));
+                defQty = NorenStores.settingsStore.GetValue(key, StringPool.Get(-184409973));
                 // The matched default value fills one unit: 1 lot on lot-denominated exchanges,
                 // otherwise one LotSize of shares.
                 if( defQty == StringPool.Get(-184409973) )
@@ -2804,9 +2804,9 @@ namespace SyvaDex
 
             string defQty;
             int lots;
-            string key = NorenStores.Settings.GetBool(UFTConstants.QtyPerExchKey, false)
+            string key = NorenStores.settingsStore.GetValue(UFTConstants.QtyPerExchKey, false)
                 ? UFTConstants.DefaultQtyKey + StringPool.Get(-184386852) + item.ScripInfo.Exchange : UFTConstants.DefaultQtyKey;
-            defQty = NorenStores.Settings.GetString(key, StringPool.Get(-184409973));
+            defQty = NorenStores.settingsStore.GetValue(key, StringPool.Get(-184409973));
             if( defQty == StringPool.Get(-184409973) )
             {
                 if( SyreVex.ExchangePref.IsExchLoggedInLots(item.ScripInfo.Exchange) )
@@ -2844,12 +2844,12 @@ namespace SyvaDex
             if( item == null ) return;
             if( item.IsBlankRow ) return;
 
-            UTF_EditBox focusBox = NorenStores.Settings.GetBool(UFTConstants.FocusPriceFirstKey, true) ? priceBox : qtyBox;
+            UTF_EditBox focusBox = NorenStores.settingsStore.GetValue(UFTConstants.FocusPriceFirstKey, true) ? priceBox : qtyBox;
             string defQty;
             int lots;
-            string key = NorenStores.Settings.GetBool(UFTConstants.QtyPerExchKey, false)
+            string key = NorenStores.settingsStore.GetValue(UFTConstants.QtyPerExchKey, false)
                 ? UFTConstants.DefaultQtyKey + StringPool.Get(-184386852) + item.ScripInfo.Exchange : UFTConstants.DefaultQtyKey;
-            defQty = NorenStores.Settings.GetString(key, StringPool.Get(-184409973));
+            defQty = NorenStores.settingsStore.GetValue(key, StringPool.Get(-184409973));
             if( defQty == StringPool.Get(-184409973) )
             {
                 if( SyreVex.ExchangePref.IsExchLoggedInLots(item.ScripInfo.Exchange) )
@@ -2913,12 +2913,12 @@ namespace SyvaDex
                 priceBox = firstPriceBox;
                 qtyBox = firstQtyBox;
             }
-            UTF_EditBox focusBox = NorenStores.Settings.GetBool(UFTConstants.FocusPriceFirstKey, true) ? priceBox : qtyBox;
+            UTF_EditBox focusBox = NorenStores.settingsStore.GetValue(UFTConstants.FocusPriceFirstKey, true) ? priceBox : qtyBox;
 
             string text;
-            string key = NorenStores.Settings.GetBool(UFTConstants.QtyPerExchKey, false)
+            string key = NorenStores.settingsStore.GetValue(UFTConstants.QtyPerExchKey, false)
                 ? UFTConstants.DefaultQtyKey + StringPool.Get(-184386852) + item.ScripInfo.Exchange : UFTConstants.DefaultQtyKey;
-            string defQty = NorenStores.Settings.GetString(key, StringPool.Get(-184409973));
+            string defQty = NorenStores.settingsStore.GetValue(key, StringPool.Get(-184409973));
             if( defQty == StringPool.Get(-184409973) )
             {
                 if( SyreVex.ExchangePref.IsExchLoggedInLots(item.ScripInfo.Exchange) )
@@ -2986,7 +2986,7 @@ namespace SyvaDex
             // work, such as a window opening or a layout pass, has finished.
             Application.Current.Dispatcher.BeginInvoke(new Action(() =>
             {
-                UTF_EditBox focusBox = NorenStores.Settings.GetBool(UFTConstants.FocusPriceFirstKey, true) ? priceBox : qtyBox;
+                UTF_EditBox focusBox = NorenStores.settingsStore.GetValue(UFTConstants.FocusPriceFirstKey, true) ? priceBox : qtyBox;
                 if( !focusBox.IsVisible ) return;
 
                 FocusManager.SetFocusedElement(owner, focusBox);
@@ -3001,7 +3001,7 @@ namespace SyvaDex
             // modify windows.
             Application.Current.Dispatcher.BeginInvoke(new Action(() =>
             {
-                UTF_EditBox focusBox = NorenStores.Settings.GetBool(UFTConstants.FocusPriceFirstModKey, true) ? priceBox : qtyBox;
+                UTF_EditBox focusBox = NorenStores.settingsStore.GetValue(UFTConstants.FocusPriceFirstModKey, true) ? priceBox : qtyBox;
                 if( !focusBox.IsVisible ) return;
 
                 FocusManager.SetFocusedElement(owner, focusBox);
@@ -3018,13 +3018,13 @@ namespace SyvaDex
             // scrip's own percentage is used, and otherwise defaultValue.
             if( priceType == StringPool.Get(-184307793) )
             {
-                string protection = NorenStores.Settings.GetString(UFTConstants.MktProtMarketKey, string.Empty);
+                string protection = NorenStores.settingsStore.GetValue(UFTConstants.MktProtMarketKey, string.Empty);
                 if( GetDoubleValue(protection) > 0d )
                     return protection;
             }
             else if( priceType == StringPool.Get(-184307788) )
             {
-                string protection = NorenStores.Settings.GetString(UFTConstants.MktProtStopMarketKey, string.Empty);
+                string protection = NorenStores.settingsStore.GetValue(UFTConstants.MktProtStopMarketKey, string.Empty);
                 if( GetDoubleValue(protection) > 0d )
                     return protection;
             }
@@ -3143,7 +3143,7 @@ namespace SyvaDex
             if( request is null ) return true;
             // When confirmation is turned off, orders proceed without a dialog. A null request
             // also proceeds.
-            if( !NorenStores.Settings.GetBool(UFTConstants.ConfirmOrderKey, false) ) return true;
+            if( !NorenStores.settingsStore.GetValue(UFTConstants.ConfirmOrderKey, false) ) return true;
 
             string msg;
             string protection;
@@ -3168,13 +3168,13 @@ namespace SyvaDex
                 msg = msg + StringPool.Get(-184357278) + request.AuNum.ToString();
 
             // Only a result of 1, meaning Yes, lets the order go.
-            return ShowMessage((Window)null, StringPool.Get(-184303454), msg, MsgBoxButtons.YesNo, IconType.Question, true, StringPool.Get(-184303539)) == 1;
+            return UFT_Helper.ShowMessageBox((Window)null, StringPool.Get(-184303454), msg, MsgBoxButtons.YesNo, IconType.Question, true, StringPool.Get(-184303539)) == 1;
         }
 
         public static bool ConfirmOrder(OmsProtos.ModifyOrderParams request, UFT_Stores.OrderBookItem order, string qty, string price)
         {
             if( request is null || order == null ) return true;
-            if( !NorenStores.Settings.GetBool(UFTConstants.ConfirmOrderKey, false) ) return true;
+            if( !NorenStores.settingsStore.GetValue(UFTConstants.ConfirmOrderKey, false) ) return true;
 
             string msg;
             string protection;
@@ -3195,13 +3195,13 @@ namespace SyvaDex
             if( !string.IsNullOrEmpty(order.auctionNum) )
                 msg = msg + StringPool.Get(-184357278) + order.auctionNum;
 
-            return ShowMessage((Window)null, StringPool.Get(-184357358) + order.OrderNum, msg, MsgBoxButtons.YesNo, IconType.Question, true, StringPool.Get(-184357314)) == 1;
+            return UFT_Helper.ShowMessageBox((Window)null, StringPool.Get(-184357358) + order.OrderNum, msg, MsgBoxButtons.YesNo, IconType.Question, true, StringPool.Get(-184357314)) == 1;
         }
 
-        public static bool ConfirmOrder(OmsProtos.ModifyOrderParams request, SyreVex.CNTOrderBookItem order, string qty, string price)
+        public static bool ConfirmOrder(OmsProtos.ModifyOrderParams request, CNTOrderBookItem order, string qty, string price)
         {
             if( request is null || order is null ) return true;
-            if( !NorenStores.Settings.GetBool(UFTConstants.ConfirmOrderKey, false) ) return true;
+            if( !NorenStores.settingsStore.GetValue(UFTConstants.ConfirmOrderKey, false) ) return true;
 
             string msg;
             string protection;
@@ -3219,7 +3219,7 @@ namespace SyvaDex
             msg = msg + string.Format(order.TradingSymbol + StringPool.Get(-184315813) + qty + StringPool.Get(-184357271) + UFTConstants.CurrencySymbol
                     + price + protection + StringPool.Get(-184303466) + order.Account);
 
-            return ShowMessage((Window)null, StringPool.Get(-184357358) + order.OrderNum, msg, MsgBoxButtons.YesNo, IconType.Question, true, StringPool.Get(-184357314)) == 1;
+            return UFT_Helper.ShowMessageBox((Window)null, StringPool.Get(-184357358) + order.OrderNum, msg, MsgBoxButtons.YesNo, IconType.Question, true, StringPool.Get(-184357314)) == 1;
         }
 
         public static bool CheckOrderPresets(OmsProtos.PlaceOrderParams request, UFT_Stores.MarketWatchItem item, string qty)
@@ -3229,10 +3229,10 @@ namespace SyvaDex
             string warning;
             ExchPresetValues exchPreset = null;
             ExchPresetValues allPreset = null;
-            if( NorenStores.Session.ExchPresets.ContainsKey(item.Exchange) )
-                exchPreset = NorenStores.Session.ExchPresets[item.Exchange];
-            if( NorenStores.Session.ExchPresets.ContainsKey(StringPool.Get(-184311949)) )
-                allPreset = NorenStores.Session.ExchPresets[StringPool.Get(-184311949)];
+            if( NorenStores.userData.ExchPresets.ContainsKey(item.Exchange) )
+                exchPreset = NorenStores.userData.ExchPresets[item.Exchange];
+            if( NorenStores.userData.ExchPresets.ContainsKey(StringPool.Get(-184311949)) )
+                allPreset = NorenStores.userData.ExchPresets[StringPool.Get(-184311949)];
 
             // With no preset for this exchange and none at the all-exchange level, every order
             // passes.
@@ -3320,7 +3320,7 @@ namespace SyvaDex
 
             warning += StringPool.Get(-184318701);
             // A result of 1 means Yes was chosen; any other answer blocks the order.
-            return ShowMessage((Window)null, StringPool.Get(-184303454), warning, MsgBoxButtons.YesNo, IconType.Question, false, string.Empty) == 1;
+            return UFT_Helper.ShowMessageBox((Window)null, StringPool.Get(-184303454), warning, MsgBoxButtons.YesNo, IconType.Question, false, string.Empty) == 1;
         }
 
         public static bool ConfirmCautionaryMessage(UFT_Stores.MarketWatchItem item, OmsProtos.PlaceOrderParams request)
@@ -3350,7 +3350,7 @@ namespace SyvaDex
 
                 // The dialog offers a copy action that puts the shown text on the clipboard.
                 Action copyMessage = () => Clipboard.SetDataObject(message);
-                if( ShowMessage((Window)null, StringPool.Get(-184321279), message, StringPool.Get(-184367345), copyMessage,
+                if( UFT_Helper.ShowMessageBox((Window)null, StringPool.Get(-184321279), message, StringPool.Get(-184367345), copyMessage,
                         MsgBoxButtons.YesNo, IconType.Question, false, StringPool.Get(-184357435)) != 1 )
                 {
                     // When the user declines, the refusal is reported to the broker before the
@@ -3388,7 +3388,7 @@ namespace SyvaDex
             // The dialog appears only when the price is above the limit. A price at or below the
             // limit passes without one.
             return !(priceValue > limitValue)
-                || ShowMessage((Window)null, StringPool.Get(-184321279), StringPool.Get(-184357381), MsgBoxButtons.YesNo, IconType.Warning, true, StringPool.Get(-184357557)) == 1;
+                || UFT_Helper.ShowMessageBox((Window)null, StringPool.Get(-184321279), StringPool.Get(-184357381), MsgBoxButtons.YesNo, IconType.Warning, true, StringPool.Get(-184357557)) == 1;
         }
 
         public static bool LinkToLine(ref OmsProtos.PlaceOrderParams request, string lineKey, string qty, string price)
@@ -3420,19 +3420,19 @@ namespace SyvaDex
             // A linked order may not exceed the line's unplaced quantity.
             if( orderQty > line.UnPlacedQty )
             {
-                ShowMessage((Window)null, StringPool.Get(-184319985), StringPool.Get(-184357542) + line.UnPlacedQty.ToString(), IconType.Error);
+                UFT_Helper.ShowMessageBox((Window)null, StringPool.Get(-184319985), StringPool.Get(-184357542) + line.UnPlacedQty.ToString(), IconType.Error);
                 return false;
             }
             // Buys may not be priced above the line price, and sells may not be priced below it.
             // For example, with a line price of 100, a buy at 101 or a sell at 99 is refused.
             if( isBuy && orderPrice > line.PriceTofill )
             {
-                ShowMessage((Window)null, StringPool.Get(-184319985), StringPool.Get(-184357619) + line.PriceTofill.ToString(), IconType.Error);
+                UFT_Helper.ShowMessageBox((Window)null, StringPool.Get(-184319985), StringPool.Get(-184357619) + line.PriceTofill.ToString(), IconType.Error);
                 return false;
             }
             if( !isBuy && orderPrice < line.PriceTofill )
             {
-                ShowMessage((Window)null, StringPool.Get(-184319985), StringPool.Get(-184357569) + line.PriceTofill.ToString(), IconType.Error);
+                UFT_Helper.ShowMessageBox((Window)null, StringPool.Get(-184319985), StringPool.Get(-184357569) + line.PriceTofill.ToString(), IconType.Error);
                 return false;
             }
 
@@ -3567,7 +3567,7 @@ namespace SyvaDex
             // An instrument that cannot be traded shows a dialog and returns false.
             bool isTradable = SyreVex.ExchangePref.IsTradableInstrument(scrip.InstrumentName);
             if( !isTradable )
-                ShowMessage(owner, StringPool.Get(-184319985), StringPool.Get(-184356112) + scrip.InstrumentName + StringPool.Get(-184294111), IconType.Error);
+                UFT_Helper.ShowMessageBox(owner, StringPool.Get(-184319985), StringPool.Get(-184356112) + scrip.InstrumentName + StringPool.Get(-184294111), IconType.Error);
 
             return isTradable;
         }
@@ -3578,14 +3578,14 @@ namespace SyvaDex
 
             string msg = StringPool.Get(-184356222);
             // Scrips of the matched option type need that type to be enabled for the session.
-            if( item.OptionType == StringPool.Get(-184312585) && !NorenStores.Session.EnabledOrdTypes.Contains(StringPool.Get(-184312585)) )
+            if( item.OptionType == StringPool.Get(-184312585) && !NorenStores.userData.EnabledOrdTypes.Contains(StringPool.Get(-184312585)) )
             {
                 if( bShowMsg | bWriteLog )
                 {
                     if( bShowMsg )
-                        ShowMessage(owner, StringPool.Get(-184319985), msg, IconType.Error);
+                        UFT_Helper.ShowMessageBox(owner, StringPool.Get(-184319985), msg, IconType.Error);
                     if( bWriteLog )
-                        WriteToLog(msg, StringPool.Get(-184298115), LogMsgType.Info);
+                        UFT_Helper.ShowLogMessage(msg, StringPool.Get(-184298115), LogMsgType.Info);
                 }
                 return false;
             }
@@ -3605,7 +3605,7 @@ namespace SyvaDex
             if( source == null || NorenStores.AccountLock.Account is null )
             {
                 if( bShowMsg )
-                    ShowMessage((Window)null, StringPool.Get(-184319985), msg, IconType.Error);
+                    UFT_Helper.ShowMessageBox((Window)null, StringPool.Get(-184319985), msg, IconType.Error);
                 return false;
             }
 
@@ -3631,7 +3631,7 @@ namespace SyvaDex
             }
 
             if( bShowMsg )
-                ShowMessage((Window)null, StringPool.Get(-184319985), msg, IconType.Error);
+                UFT_Helper.ShowMessageBox((Window)null, StringPool.Get(-184319985), msg, IconType.Error);
             return false;
         }
 
@@ -3641,7 +3641,7 @@ namespace SyvaDex
             try
             {
                 // No source, an empty source, or the override permission all pass.
-                if( order == null || string.IsNullOrEmpty(order.OrdSrc) || NorenStores.Session.Permissions.Contains(StringPool.Get(-184356238)) )
+                if( order == null || string.IsNullOrEmpty(order.OrdSrc) || NorenStores.userData.EnabledSegSet.Contains(StringPool.Get(-184356238)) )
                     return true;
 
                 // Only sources starting with one of the two prefixes are blocked.
@@ -3650,7 +3650,7 @@ namespace SyvaDex
 
                 error = StringPool.Get(-184356296);
                 if( bShowMsg )
-                    ShowMessage((Window)null, StringPool.Get(-184319985), error, IconType.Error);
+                    UFT_Helper.ShowMessageBox((Window)null, StringPool.Get(-184319985), error, IconType.Error);
                 return false;
             }
             catch
@@ -3675,7 +3675,7 @@ namespace SyvaDex
             int length = searchText.Length;
             if( string.IsNullOrEmpty (exchange) )
             {
-                ShowMessage((Window)null, StringPool.Get(-184319985), StringPool.Get(-184355845), IconType.Error );
+                UFT_Helper.ShowMessageBox((Window)null, StringPool.Get(-184319985), StringPool.Get(-184355845), IconType.Error );
                 return false;
             }
             if  (  exchange == StringPool.Get(-184318558) || exchange == StringPool.Get(-184407512) || exchange == StringPool.Get(-184299207)
@@ -3687,7 +3687,7 @@ namespace SyvaDex
                 // exactly 13.
                 if(  length != 12 )
                 {
-                    ShowMessage((Window)null, StringPool.Get(-184319985), StringPool.Get(-184355922) + exchange + StringPool.Get(-184356020), IconType.Error );
+                    UFT_Helper.ShowMessageBox((Window)null, StringPool.Get(-184319985), StringPool.Get(-184355922) + exchange + StringPool.Get(-184356020), IconType.Error );
                     return false;
                 }
              }
@@ -3696,7 +3696,7 @@ namespace SyvaDex
              {
                 if(  length != 13  )
                 {
-                    ShowMessage((Window)null, StringPool.Get(-184319985), StringPool.Get(-184355922) + exchange + StringPool.Get(-184355978), IconType.Error );
+                    UFT_Helper.ShowMessageBox((Window)null, StringPool.Get(-184319985), StringPool.Get(-184355922) + exchange + StringPool.Get(-184355978), IconType.Error );
                     return false;
                 }
              }
@@ -3705,14 +3705,14 @@ namespace SyvaDex
              {
                 if(  length < 13 )
                 {
-                    ShowMessage((Window)null, StringPool.Get(-184319985), StringPool.Get(-184355922) + exchange + StringPool.Get(-184356040), IconType.Error );
+                    UFT_Helper.ShowMessageBox((Window)null, StringPool.Get(-184319985), StringPool.Get(-184355922) + exchange + StringPool.Get(-184356040), IconType.Error );
                     return false;
                 }
              }
             // Every exchange, listed or not, needs at least 12 characters.
             if( length < 12 )
             {
-                    ShowMessage((Window)null, StringPool.Get(-184319985), StringPool.Get(-184355922) + exchange + StringPool.Get(-184356641), IconType.Error );
+                    UFT_Helper.ShowMessageBox((Window)null, StringPool.Get(-184319985), StringPool.Get(-184355922) + exchange + StringPool.Get(-184356641), IconType.Error );
                     return false;
             }
             return true;
@@ -3744,14 +3744,14 @@ namespace SyvaDex
             // compared with the session minimum as it stands.
             double orderValue = GetLongValue( qty) * GetDoubleValue( price) ;
             string msg = string.Empty;
-            if( orderValue < NorenStores.Session.MinOrderValue )
+            if( orderValue < NorenStores.userData.MinOrderValue )
             {
                 // The session minimum is divided by 10,000,000 only for display in the message.
                 // The comparison above uses the undivided value.
-                msg = StringPool.Get(-184356760) + (NorenStores.Session.MinOrderValue / 10000000L) + StringPool.Get(-184356863);
+                msg = StringPool.Get(-184356760) + (NorenStores.userData.MinOrderValue / 10000000L) + StringPool.Get(-184356863);
                 if( bShowMsg )
                 {
-                    ShowMessage((Window)null, caption == null ? StringPool.Get(-184319985) : caption, msg, IconType.Error);
+                    UFT_Helper.ShowMessageBox((Window)null, caption == null ? StringPool.Get(-184319985) : caption, msg, IconType.Error);
                 }
                 if( bWriteLog )
                 {
@@ -3760,7 +3760,7 @@ namespace SyvaDex
                     if( !string.IsNullOrEmpty( context ) )
                         msg = msg + StringPool.Get(-184356840) + context + StringPool.Get(-184315813)
                                     + qty + StringPool.Get(-184411378) + price;
-                    WriteToLog(msg, string.Empty, LogMsgType.Error);
+                    UFT_Helper.ShowLogMessage(msg, string.Empty, LogMsgType.Error);
                 }
 
                 // An empty return means the value passed; any other text is the rejection message.

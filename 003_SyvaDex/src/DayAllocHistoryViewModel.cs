@@ -187,14 +187,14 @@ namespace SyvaDex
                         if (actType[0] == (byte)'1')
                         {
 
-                            UFT_Helper.UFTMessageBox(Parent, "No Records Found...", "No Allocated History Received..!! " , NorenConstants.IconType.Information);
+                            UFT_Helper.ShowMessageBox(Parent, "No Records Found...", "No Allocated History Received..!! " , NorenConstants.IconType.Information);
                             return;
                         }
                         else if (AllocHistList.Count == 0)
                         {  
                             // The payload is decoded as ASCII text for display.
                             string str = System.Text.Encoding.ASCII.GetString(payload);
-                            UFT_Helper.UFTMessageBox(Parent, "No Records Found...","No Allocated History Received...!! " + str, NorenConstants.IconType.Information);
+                            UFT_Helper.ShowMessageBox(Parent, "No Records Found...","No Allocated History Received...!! " + str, NorenConstants.IconType.Information);
                             return;
                         }
                         else

@@ -12,14 +12,14 @@ namespace SyvaDex
             InitializeComponent();             
             // The view model is kept in a shared store, so every window reuses one instance and
             // its rows.
-            if(NorenStores.OmsDayAllocHistStore == null)
+            if(NorenStores.dayAllocHistoryViewModel == null)
             {
-                NorenStores.OmsDayAllocHistStore = new DayAllocHistoryViewModel();
+                NorenStores.dayAllocHistoryViewModel = new DayAllocHistoryViewModel();
             }
-            this.DataContext = NorenStores.OmsDayAllocHistStore;
+            this.DataContext = NorenStores.dayAllocHistoryViewModel;
             // Points the shared view model at this window, so message boxes are owned by the
             // latest window opened.
-            NorenStores.OmsDayAllocHistStore.SetParent(this);
+            NorenStores.dayAllocHistoryViewModel.SetParent(this);
         }
 
     }

@@ -214,7 +214,7 @@ namespace SyvaDex
            
             NotifyNoSearch(true);
             setChecked = false;
-            UFT_Helper.archBroker.Invoke(200, AllowSearchAgain);
+            UFT_Helper.RunOnStaThreadWhenReady.Invoke(200, AllowSearchAgain);
         }
         #endregion
 
@@ -234,7 +234,7 @@ namespace SyvaDex
                 setChecked = false;
             else
             {
-                UFT_Helper.archBroker.Invoke(350, delegate ()
+                UFT_Helper.RunOnStaThreadWhenReady.Invoke(350, delegate ()
                 {
                     setChecked = false;
                 });
@@ -388,7 +388,7 @@ namespace SyvaDex
             {
                 NotifyNoSearch(true);
                 // Focus goes back to the text box after a delay, once the popup has closed.
-                UFT_Helper.archBroker.Invoke(150, delegate ()
+                UFT_Helper.RunOnStaThreadWhenReady.Invoke(150, delegate ()
                 {
                     txtSearch.Focus();
                 });
@@ -415,7 +415,7 @@ namespace SyvaDex
 
         public void FocusSearchLater()
         {
-            UFT_Helper.archBroker.Invoke(200, delegate ()
+            UFT_Helper.RunOnStaThreadWhenReady.Invoke(200, delegate ()
             {
                 txtSearch.Focus();
             });

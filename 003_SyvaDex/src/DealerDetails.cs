@@ -15,8 +15,8 @@ namespace SyvaDex
             // The view model is published through the shared store before binding, so code
             // reaching it from there gets the same instance as this window; each new window
             // replaces the stored one.
-            NorenStores.oDealerDetailViewModel = new DealerDetailsViewModel();
-            m_DealerDetailsViewModel = NorenStores.oDealerDetailViewModel;
+            NorenStores.dealerDetailsViewModel = new DealerDetailsViewModel();
+            m_DealerDetailsViewModel = NorenStores.dealerDetailsViewModel;
             DataContext = m_DealerDetailsViewModel;
             m_DealerDetailsViewModel.view(this);
         }

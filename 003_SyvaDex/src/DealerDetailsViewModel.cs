@@ -435,13 +435,13 @@ namespace SyvaDex
         {
             get 
             { 
-                if(NorenStores.userdetails.UserPrivilege == UserPrev.Customer)
+                if(NorenStores.userData.UserPrivilege == UserPrev.Customer)
                 {
                     return NorenConstants.StrAllExchanges.ToList();
                 }
                 else
                 {
-                    return NorenStores.userdetails.GetBranchedExchs();
+                    return NorenStores.userData.GetBranchedExchs();
                 }
             }
         }
@@ -903,13 +903,13 @@ namespace SyvaDex
         {
             get 
             {
-                if(NorenStores.userdetails.UserPrivilege == UserPrev.Customer)
+                if(NorenStores.userData.UserPrivilege == UserPrev.Customer)
                 {
                     return ProductData.StrAllProducts;
                 }
                 else
                 {
-                    return NorenStores.userdetails.GetBranchedProducts;
+                    return NorenStores.userData.GetBranchedProducts;
                 }
             }
         }
@@ -917,13 +917,13 @@ namespace SyvaDex
         {
             get 
             { 
-                if(NorenStores.userdetails.UserPrivilege == UserPrev.Customer)
+                if(NorenStores.userData.UserPrivilege == UserPrev.Customer)
                 {
                     return NorenConstants.StrAllOrderTypes.ToList();
                 }
                 else
                 {
-                    return NorenStores.userdetails.EnabledOrdTypes;
+                    return NorenStores.userData.EnabledOrdTypes;
                 }
             }
         }
@@ -931,13 +931,13 @@ namespace SyvaDex
         {
             get 
             {
-                if(NorenStores.userdetails.UserPrivilege == UserPrev.Customer)
+                if(NorenStores.userData.UserPrivilege == UserPrev.Customer)
                 {
-                    return NorenStores.userdetails.GetBranchedAccessTypes;
+                    return NorenStores.userData.GetBranchedAccessTypes;
                 }
                 else
                 {
-                   return new ObservableCollection<string>(NorenStores.userdetails.GetBranchedLimitedAccessTypes);
+                   return new ObservableCollection<string>(NorenStores.userData.GetBranchedLimitedAccessTypes);
                 }
             }
         }
@@ -1167,7 +1167,7 @@ namespace SyvaDex
         {
             // Only users at Branch level or lower (a value that is numerically the same or higher)
             // are locked to the first branch in their list.
-            if ((int)NorenStores.userdetails.UserPrivilege >= (int)UserPrev.Branch)
+            if ((int)NorenStores.userData.UserPrivilege >= (int)UserPrev.Branch)
             {
                 if (BranchIdList != null)
                 {
@@ -1458,23 +1458,23 @@ namespace SyvaDex
             user.UserId = UserId;
             // The lambda sets the outgoing field. CompareAndAssign decides whether to call it by
             // comparing the loaded value with the form value.
-            UFT_Helper.CompareAndAssign<string>(UserDetails.UserName, UserName, (x) => { user.UserName = x; });
-            UFT_Helper.CompareAndAssign<string>(UserDetails.EmailId, EmailId, (x) => { user.EmailId = x; });
-            UFT_Helper.CompareAndAssign<string>(UserDetails.PanNum, PanNumber, (x) => { user.PanNum = x; });
-            UFT_Helper.CompareAndAssign<string>(UserDetails.Addr, Address, (x) => { user.Addr = x; });
-            if (!string.IsNullOrEmpty(MobileNo)) UFT_Helper.CompareAndAssign<ulong>(UserDetails.MobNum, MilaBex.UFT_Convertor.GetULongValue(MobileNo), (x) => { user.MobNum = x; });
+            UFT_Helper.SetValueIfChanged<string>(UserDetails.UserName, UserName, (x) => { user.UserName = x; });
+            UFT_Helper.SetValueIfChanged<string>(UserDetails.EmailId, EmailId, (x) => { user.EmailId = x; });
+            UFT_Helper.SetValueIfChanged<string>(UserDetails.PanNum, PanNumber, (x) => { user.PanNum = x; });
+            UFT_Helper.SetValueIfChanged<string>(UserDetails.Addr, Address, (x) => { user.Addr = x; });
+            if (!string.IsNullOrEmpty(MobileNo)) UFT_Helper.SetValueIfChanged<ulong>(UserDetails.MobNum, MilaBex.UFT_Convertor.GetULongValue(MobileNo), (x) => { user.MobNum = x; });
             // An empty MWCount always sends 0 instead of comparing it with the loaded value.
             if (!string.IsNullOrEmpty(MWCount))
-                UFT_Helper.CompareAndAssign<uint>(UserDetails.MaxContractSub, MilaBex.UFT_Convertor.GetUIntValue(MWCount),
+                UFT_Helper.SetValueIfChanged<uint>(UserDetails.MaxContractSub, MilaBex.UFT_Convertor.GetUIntValue(MWCount),
                     (x) => { user.MaxContractSub = x; });
             else { user.MaxContractSub = 0; }
             try
             {
                 string dOB = DOBSelected?.ToString(n.cor(-184353979));
-                UFT_Helper.CompareAndAssign<string>(UserDetails.Dob, dOB, (x) => { user.Dob = x; });
+                UFT_Helper.SetValueIfChanged<string>(UserDetails.Dob, dOB, (x) => { user.Dob = x; });
             }
             catch { }
-            UFT_Helper.CompareAndAssign<bool>(UserDetails.PasswordReset, IsResetPassword, (x) => { user.PasswordReset = x; });
+            UFT_Helper.SetValueIfChanged<bool>(UserDetails.PasswordReset, IsResetPassword, (x) => { user.PasswordReset = x; });
             if (!IsResetPassword)
             {
                 if (!string.IsNullOrEmpty(dealerDetails.dealerPass.dealerPasswordBox.Password) && !string.IsNullOrWhiteSpace(dealerDetails.dealerPass.dealerPasswordBox.Password))
@@ -1486,18 +1486,18 @@ namespace SyvaDex
             // shows the default again after saving.
             if (string.IsNullOrWhiteSpace(RoundOfPreference))
                 RoundOfPreference = n.cor(-184317514);
-            UFT_Helper.CompareAndAssign<uint>(UserDetails.DisplayPrecision, MilaBex.UFT_Convertor.GetUIntValue(RoundOfPreference), (x) => { user.DisplayPrecision = x; });
-            UFT_Helper.CompareAndAssign<bool>(UserDetails.AcctOverview, IsCheckedAccountOverview, (x) => { user.AcctOverview = x; });
-            UFT_Helper.CompareAndAssign<string>(UserDetails.UserAccessGrp, SelectedRole, (x) => { user.UserAccessGrp = x; });
-            UFT_Helper.CompareAndAssign<bool>(UserDetails.AcctOverview, IsAccOviewEnbl, (x) => { user.AcctOverview = x; });
-            UFT_Helper.CompareAndAssign<bool>(UserDetails.ViewOnly, IsViewOnly, (x) => { user.ViewOnly = x; });
-            UFT_Helper.CompareAndAssign<bool>(UserDetails.RedSuperUser, IsCheckedAutoSqrOffUser, (x) => { user.RedSuperUser = x; });
-            UFT_Helper.CompareAndAssign<bool>(UserDetails.PropOrdFlag, IsCheckedProOrders, (x) => { user.PropOrdFlag = x; });
-            UFT_Helper.CompareAndAssign<uint>(UserDetails.UserPrivilege, (uint)(SelectedPrivilegeIndex + 1), (x) => { user.UserPrivilege = x; });
+            UFT_Helper.SetValueIfChanged<uint>(UserDetails.DisplayPrecision, MilaBex.UFT_Convertor.GetUIntValue(RoundOfPreference), (x) => { user.DisplayPrecision = x; });
+            UFT_Helper.SetValueIfChanged<bool>(UserDetails.AcctOverview, IsCheckedAccountOverview, (x) => { user.AcctOverview = x; });
+            UFT_Helper.SetValueIfChanged<string>(UserDetails.UserAccessGrp, SelectedRole, (x) => { user.UserAccessGrp = x; });
+            UFT_Helper.SetValueIfChanged<bool>(UserDetails.AcctOverview, IsAccOviewEnbl, (x) => { user.AcctOverview = x; });
+            UFT_Helper.SetValueIfChanged<bool>(UserDetails.ViewOnly, IsViewOnly, (x) => { user.ViewOnly = x; });
+            UFT_Helper.SetValueIfChanged<bool>(UserDetails.RedSuperUser, IsCheckedAutoSqrOffUser, (x) => { user.RedSuperUser = x; });
+            UFT_Helper.SetValueIfChanged<bool>(UserDetails.PropOrdFlag, IsCheckedProOrders, (x) => { user.PropOrdFlag = x; });
+            UFT_Helper.SetValueIfChanged<uint>(UserDetails.UserPrivilege, (uint)(SelectedPrivilegeIndex + 1), (x) => { user.UserPrivilege = x; });
             // Repeated fields are sent only when the list changed. A list cleared to nothing is
             // sent as one marker entry, because an empty repeated field reads the same as
             // "unchanged" on the wire.
-            if (!UFT_Helper.ListsAreEqual(UserDetails.AcctIds.ToList(), AddedAccounts.ToList()))
+            if (!UFT_Helper.UnorderedEqual(UserDetails.AcctIds.ToList(), AddedAccounts.ToList()))
             {
                 if (AddedAccounts.Count == 0)
                 {
@@ -1520,7 +1520,7 @@ namespace SyvaDex
             }
             // Tokens are compared with the loaded Products, not with display names, so the grid
             // names are converted first.
-            if (!UFT_Helper.ListsAreEqual(UserDetails.Products.ToList(), tokensList))
+            if (!UFT_Helper.UnorderedEqual(UserDetails.Products.ToList(), tokensList))
             {
                 if (tokensList.Count == 0)
                 {
@@ -1537,7 +1537,7 @@ namespace SyvaDex
             {
                 ordTypesList.Add(item.ToString());
             }
-            if (!UFT_Helper.ListsAreEqual(UserDetails.UserOrdTypes.ToList(), ordTypesList))
+            if (!UFT_Helper.UnorderedEqual(UserDetails.UserOrdTypes.ToList(), ordTypesList))
             {
                 if (ordTypesList.Count == 0)
                 {
@@ -1569,7 +1569,7 @@ namespace SyvaDex
             }
             // The comparison runs against the converted names, so the display alias and its stored
             // form count as the same selection.
-            if (!UFT_Helper.ListsAreEqual(UserDetails.UserAccessTypes.ToList(), AccessTypesList))
+            if (!UFT_Helper.UnorderedEqual(UserDetails.UserAccessTypes.ToList(), AccessTypesList))
             {
                 if (AccessTypesList.Count == 0)
                 {
@@ -1583,7 +1583,7 @@ namespace SyvaDex
 
             // The status is sent only when it changed. Changing it to the first status item also
             // resets LastAttemptCount to 0.
-            if (UFT_Helper.CompareAndAssign<string>(UserDetails.Status, SelectedStatus, (x) => { user.Status = x; }))
+            if (UFT_Helper.SetValueIfChanged<string>(UserDetails.Status, SelectedStatus, (x) => { user.Status = x; }))
             {
                 if (SelectedStatus == n.cor(-184358700))
                 {
@@ -1628,7 +1628,7 @@ namespace SyvaDex
             }
             // The IP list is sent only when the joined string differs from the loaded one, so the
             // order and suffix of entries must match the way they were loaded.
-            UFT_Helper.CompareAndAssign<string>(UserDetails.UserIpAddr, ipAddressUserD, (x) => { user.UserIpAddr = x; });
+            UFT_Helper.SetValueIfChanged<string>(UserDetails.UserIpAddr, ipAddressUserD, (x) => { user.UserIpAddr = x; });
 
             /*Compare mac address list */
             string macAddressUserD = string.Empty;
@@ -1649,7 +1649,7 @@ namespace SyvaDex
             {
                 macAddressUserD = string.IsNullOrEmpty(macAddressUserD) ? MacAddress : macAddressUserD + MacAddress + n.cor(-184317131);
             }
-            UFT_Helper.CompareAndAssign<string>(UserDetails.UserMacAddr, macAddressUserD, (x) => { user.UserMacAddr = x; });
+            UFT_Helper.SetValueIfChanged<string>(UserDetails.UserMacAddr, macAddressUserD, (x) => { user.UserMacAddr = x; });
 
             /* Make modify functional call*/
             MilaBex.ReqBroker.SendModifyUser(NorenStores.responseHandler.OnModifyUserResponse, user, n.cor(-184353924));
@@ -1747,13 +1747,13 @@ namespace SyvaDex
         }
         public void CallBack_Save()
         {
-            UFT_Helper.ShowMessageOnWindowBlur(dealerDetails, n.cor(-184315821), n.cor(-184354037), IconType.Info);
+            UFT_Helper.ShowMessageBox(dealerDetails, n.cor(-184315821), n.cor(-184354037), IconType.Info);
             UFT_Helper.ShowLogMessage(n.cor(-184354037), n.cor(-184315367), LogMsgType.Outgoing);
             dealerDetails.Close();
         }
         public void CallBack_Cancel_Save()
         {
-            UFT_Helper.ShowMessageOnWindowBlur(dealerDetails, n.cor(-184315821), n.cor(-184354005), IconType.Info);
+            UFT_Helper.ShowMessageBox(dealerDetails, n.cor(-184315821), n.cor(-184354005), IconType.Info);
             UFT_Helper.ShowLogMessage(n.cor(-184354005), n.cor(-184315367), LogMsgType.Outgoing);
             dealerDetails.Close();
         }
@@ -1765,7 +1765,7 @@ namespace SyvaDex
             if (string.IsNullOrEmpty(SelectedBrokerId) || string.IsNullOrWhiteSpace(SelectedBrokerId))
             {
                 dealerDetails.brokerComboBox.Focus();
-                UFT_Helper.ShowMessageOnWindowBlur(dealerDetails, n.cor(-184319985), n.cor(-184315866), IconType.Warn);
+                UFT_Helper.ShowMessageBox(dealerDetails, n.cor(-184319985), n.cor(-184315866), IconType.Warn);
                 return (int)UFTStatus.Failed;
             }
             if (string.IsNullOrEmpty(SelectedBranchId) || string.IsNullOrWhiteSpace(SelectedBranchId))
@@ -1773,7 +1773,7 @@ namespace SyvaDex
                 if(string.IsNullOrEmpty(BranchIdText) || string.IsNullOrWhiteSpace(BranchIdText))
                 {
                     dealerDetails.branchIdSearchLookUp.Focus();
-                    UFT_Helper.ShowMessageOnWindowBlur(dealerDetails, n.cor(-184319985), n.cor(-184315449), IconType.Warn);
+                    UFT_Helper.ShowMessageBox(dealerDetails, n.cor(-184319985), n.cor(-184315449), IconType.Warn);
                     return (int)UFTStatus.Failed;
                 }
             }
@@ -1782,81 +1782,81 @@ namespace SyvaDex
             if (IsAddUser && !BranchIdList.Contains(BranchIdText) && BranchIdText.Contains(n.cor(-184318481)))
             {
                 dealerDetails.branchIdSearchLookUp.Focus();
-                UFT_Helper.ShowMessageOnWindowBlur(dealerDetails, n.cor(-184319985), n.cor(-184315420), IconType.Warn);
+                UFT_Helper.ShowMessageBox(dealerDetails, n.cor(-184319985), n.cor(-184315420), IconType.Warn);
                 return (int)UFTStatus.Failed;
             }
             if (string.IsNullOrEmpty(UserId) || string.IsNullOrWhiteSpace(UserId))
             {
                 dealerDetails.userId_TextBox.Focus();
-                UFT_Helper.ShowMessageOnWindowBlur(dealerDetails, n.cor(-184319985), n.cor(-184354614), IconType.Warn);
+                UFT_Helper.ShowMessageBox(dealerDetails, n.cor(-184319985), n.cor(-184354614), IconType.Warn);
                 return (int)UFTStatus.Failed;
             }
             // The same substring is also rejected in a new UserId. Existing users are not checked.
             if(IsAddUser && UserId.Contains(n.cor(-184318481)))
             {
-                UFT_Helper.ShowMessageOnWindowBlur(dealerDetails, n.cor(-184319985), n.cor(-184354604), IconType.Warn);
+                UFT_Helper.ShowMessageBox(dealerDetails, n.cor(-184319985), n.cor(-184354604), IconType.Warn);
                 dealerDetails.userId_TextBox.Focus();
                 return (int)UFTStatus.Failed;
             }
             if (string.IsNullOrEmpty(UserName) || string.IsNullOrWhiteSpace(UserName))
             {
                 dealerDetails.userName_TextBox.Focus();
-                UFT_Helper.ShowMessageOnWindowBlur(dealerDetails, n.cor(-184319985), n.cor(-184354573), IconType.Warn);
+                UFT_Helper.ShowMessageBox(dealerDetails, n.cor(-184319985), n.cor(-184354573), IconType.Warn);
                 return (int)UFTStatus.Failed;
             }
             if (string.IsNullOrEmpty(EmailId) || string.IsNullOrWhiteSpace(EmailId))
             {
                 dealerDetails.emailId_TextBox.Focus();
-                UFT_Helper.ShowMessageOnWindowBlur(dealerDetails, n.cor(-184319985), n.cor(-184315614), IconType.Warn);
+                UFT_Helper.ShowMessageBox(dealerDetails, n.cor(-184319985), n.cor(-184315614), IconType.Warn);
                 return (int)UFTStatus.Failed;
             }
             if (string.IsNullOrEmpty(SelectedPrivilege) || string.IsNullOrWhiteSpace(SelectedPrivilege))
             {
                 dealerDetails.selectPrivilegeComboBox.Focus();
-                UFT_Helper.ShowMessageOnWindowBlur(dealerDetails, n.cor(-184319985), n.cor(-184354657), IconType.Warn);
+                UFT_Helper.ShowMessageBox(dealerDetails, n.cor(-184319985), n.cor(-184354657), IconType.Warn);
                 return (int)UFTStatus.Failed;
             }
             // A higher number is a lower privilege. The logged-in user may only assign their own
             // level or a lower one. For example, an own privilege of 2 with index 0 chosen (sent
             // as 1) is rejected because 2 > 1.
-            if((int)NorenStores.userdetails.UserPrivilege > (SelectedPrivilegeIndex + 1))
+            if((int)NorenStores.userData.UserPrivilege > (SelectedPrivilegeIndex + 1))
             {
                 dealerDetails.selectPrivilegeComboBox.Focus();
-                UFT_Helper.ShowMessageOnWindowBlur(null, n.cor(-184319985),
+                UFT_Helper.ShowMessageBox(null, n.cor(-184319985),
                     n.cor(-184354625), IconType.Warn);
                 return (int)UFTStatus.Failed;
             }
             if (string.IsNullOrEmpty(SelectedRole) || string.IsNullOrWhiteSpace(SelectedRole))
             {
                 dealerDetails.selectRoleComboBox.Focus();
-                UFT_Helper.ShowMessageOnWindowBlur(dealerDetails, n.cor(-184319985), n.cor(-184354712), IconType.Warn);
+                UFT_Helper.ShowMessageBox(dealerDetails, n.cor(-184319985), n.cor(-184354712), IconType.Warn);
                 return (int)UFTStatus.Failed;
             }
             // A null date compares as false here and falls through to the null check below.
             if (DOBSelected > DateTime.Today)
             {
                 dealerDetails.dOB_DatePicker.Focus();
-                UFT_Helper.ShowMessageOnWindowBlur(dealerDetails, n.cor(-184319985), n.cor(-184354699), IconType.Warn);
+                UFT_Helper.ShowMessageBox(dealerDetails, n.cor(-184319985), n.cor(-184354699), IconType.Warn);
                 return (int)UFTStatus.Failed;
             }
-            if (DOBSelected == null || !UFT_Helper.ValidateDate(dealerDetails.dOB_DatePicker))
+            if (DOBSelected == null || !UFT_Helper.IsValidDate(dealerDetails.dOB_DatePicker))
             {
                 dealerDetails.dOB_DatePicker.Focus();
-                UFT_Helper.ShowMessageOnWindowBlur(dealerDetails, n.cor(-184319985), n.cor(-184354358), IconType.Warn);
+                UFT_Helper.ShowMessageBox(dealerDetails, n.cor(-184319985), n.cor(-184354358), IconType.Warn);
                 return (int)UFTStatus.Failed;
             }
             // The date of birth must be on or before the day 18 years before today.
             if (dealerDetails.dOB_DatePicker.SelectedDate > DateTime.Today.AddYears(-18))
             {
                 dealerDetails.dOB_DatePicker.Focus();
-                UFT_Helper.ShowMessageOnWindowBlur(dealerDetails, n.cor(-184319985), n.cor(-184354322), IconType.Warn);
+                UFT_Helper.ShowMessageBox(dealerDetails, n.cor(-184319985), n.cor(-184354322), IconType.Warn);
                 return (int)UFTStatus.Failed;
             }
             // On a mismatch both password boxes are cleared, so the user must retype both.
             if (dealerDetails.userPassword.dealerPasswordBox.Password != dealerDetails.dealerPass.dealerPasswordBox.Password)
             {
                 dealerDetails.userPassword.Focus();
-                UFT_Helper.ShowMessageOnWindowBlur(dealerDetails, n.cor(-184319985), n.cor(-184354408), IconType.Warn);
+                UFT_Helper.ShowMessageBox(dealerDetails, n.cor(-184319985), n.cor(-184354408), IconType.Warn);
                 Clear();
                 return (int)UFTStatus.Failed;
             }
@@ -1889,13 +1889,13 @@ namespace SyvaDex
             if (string.IsNullOrEmpty(SelectedExchange) || string.IsNullOrWhiteSpace(SelectedExchange))
             {
                 dealerDetails.expListSearchLookUp.Focus();
-                UFT_Helper.ShowMessageOnWindowBlur(dealerDetails, n.cor(-184319985), n.cor(-184314340), IconType.Warn);
+                UFT_Helper.ShowMessageBox(dealerDetails, n.cor(-184319985), n.cor(-184314340), IconType.Warn);
                 return (int)UFTStatus.Failed;
             }
             if (string.IsNullOrEmpty(SelectedEnableDisable) || string.IsNullOrWhiteSpace(SelectedEnableDisable))
             {
                 dealerDetails.enableDisableComboBox.Focus();
-                UFT_Helper.ShowMessageOnWindowBlur(dealerDetails, n.cor(-184319985), n.cor(-184314308), IconType.Warn);
+                UFT_Helper.ShowMessageBox(dealerDetails, n.cor(-184319985), n.cor(-184314308), IconType.Warn);
                 return (int)UFTStatus.Failed;
             }
             // The expiry may be today but not earlier. ExpiryDateSelected defaults to now, which
@@ -1903,13 +1903,13 @@ namespace SyvaDex
             if (ExpiryDateSelected < DateTime.Today)
             {
                 dealerDetails.expDateDatePicker.Focus();
-                UFT_Helper.ShowMessageOnWindowBlur(dealerDetails, n.cor(-184319985), n.cor(-184354496), IconType.Warn);
+                UFT_Helper.ShowMessageBox(dealerDetails, n.cor(-184319985), n.cor(-184354496), IconType.Warn);
                 return (int)UFTStatus.Failed;
             }
             if (string.IsNullOrEmpty(ExchUserInfo) || string.IsNullOrWhiteSpace(ExchUserInfo))
             {
                 dealerDetails.expUserInfo.Focus();
-                UFT_Helper.ShowMessageOnWindowBlur(dealerDetails, n.cor(-184319985), n.cor(-184354447), IconType.Warn);
+                UFT_Helper.ShowMessageBox(dealerDetails, n.cor(-184319985), n.cor(-184354447), IconType.Warn);
                 return (int)UFTStatus.Failed;
             }
             // When the segment check fails, focus moves to the info box and Failed is returned
@@ -2114,8 +2114,8 @@ namespace SyvaDex
             // by RevertToPreviousAccessTypes.
             dealerDetails.accessTypesGrid.SelectedItems.Clear();
 
-            NorenStores.userdetails.RevertToPreviousAccessTypes(NorenStores.userdetails.GetBranchedLimitedAccessTypes,
-                ref NorenStores.userdetails.GetBranchedAccessTypes);
+            NorenStores.userData.RevertToPreviousAccessTypes(NorenStores.userData.GetBranchedLimitedAccessTypes,
+                ref NorenStores.userData.GetBranchedAccessTypes);
 
             foreach (var item in userDetails.UserAccessTypes)
             {

@@ -31,7 +31,7 @@ namespace SyvaDex
             DataContext = vm;
             vm.AttachView(this);
 
-            if (NorenStores.Session.UserPrivilege == NorenConstants.UserPrev.TRADER_DESK)
+            if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.TRADER_DESK)
                 UFT_DataGrid.Focus();
             vm.InitializeView();
 
@@ -60,10 +60,10 @@ namespace SyvaDex
             {
                 isFirstTime = false;
                 vm.cmdRefresh.Execute(null);
-                vm.IsDealerPriv = NorenStores.Session.UserPrivilege == UserPrev.DEALER_DESK;
+                vm.IsDealerPriv = NorenStores.userData.UserPrivilege == UserPrev.DEALER_DESK;
                 ucToggleSwitchPendingLmtOrders.Focusable = vm.IsPendingLmtOrdersVisible;
             }
-            vm.IsUserHasSqrOffPrivilege = NorenStores.Settings.SettingValue(UFTConstants.MENU_ENABLE_SQROFF, false);
+            vm.IsUserHasSqrOffPrivilege = NorenStores.settingsStore.SettingValue(UFTConstants.MENU_ENABLE_SQROFF, false);
             UpdateTreeFilter();
             // Focus is deferred 200 ms through the timer rather than set directly here.
             UFT_Helper.THREAD_TIMER.Invoke(200, () => UFT_DataGrid.Focus());
@@ -112,9 +112,9 @@ namespace SyvaDex
         {
             // Only trader-desk and dealer-desk sessions may open this window; any other privilege
             // gets a warning and the base check is skipped.
-            if (NorenStores.Session.UserPrivilege != UserPrev.TRADER_DESK && NorenStores.Session.UserPrivilege != UserPrev.DEALER_DESK)
+            if (NorenStores.userData.UserPrivilege != UserPrev.TRADER_DESK && NorenStores.userData.UserPrivilege != UserPrev.DEALER_DESK)
             {
-                UFT_Helper.ShowMessage(null, "Only for Dealer accounts.",
+                UFT_Helper.ShowMessageBox(null, "Only for Dealer accounts.",
                     "Dealer Positions Window", IconType.Warning);
                 return false;
             }
@@ -147,7 +147,7 @@ namespace SyvaDex
         {
             if (vm.SelectedPositionItem == null) return;
 
-            if (NorenStores.Session.IsMktDataExchange(vm.SelectedPositionItem.ExchSeg))
+            if (NorenStores.userData.IsMktDataExchange(vm.SelectedPositionItem.ExchSeg))
                 UFT_Invoker.CreateOrderTicket(vm.SelectedPositionItem, true, false, true);
         }
 

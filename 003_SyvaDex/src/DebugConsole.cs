@@ -65,7 +65,7 @@ namespace SyvaDex
             if (string.IsNullOrWhiteSpace(textDebugKey))
             {
                 _owner.txtKey.Focus();
-                UFT_Helper.ErrorMsgBox(_owner, "Authentication", "Invalid passkey");
+                UFT_Helper.ShowMessageBox(_owner, "Authentication", "Invalid passkey");
                 return;
             }
 
@@ -73,7 +73,7 @@ namespace SyvaDex
             if (textDebugKey != "<debug-passkey>")
             {
                 _owner.txtKey.Focus();
-                UFT_Helper.ErrorMsgBox(_owner, "Authentication", "Invalid passkey");
+                UFT_Helper.ShowMessageBox(_owner, "Authentication", "Invalid passkey");
                 return;
             }
 
@@ -274,7 +274,7 @@ namespace SyvaDex
                     return;
                 }
 
-                UFTConfig.bDebugMode = true;
+                UFTConfig.bEnableDebug = true;
                 MilaBex.NorenUtils.bDebugMode = true;
                 return;
             }
@@ -307,7 +307,7 @@ namespace SyvaDex
                     return;
                 }
 
-                NorenStores.cozyStore.SetCMQLogLevel(logLevel);
+                NorenStores.Noren_ApiMain.SetCMQLogLevel(logLevel);
                 return;
             }
 
@@ -494,19 +494,19 @@ namespace SyvaDex
             // null.
             if (_strCommand.Contains("NororenFeed"))
             {
-                storeObj = NorenStores.cozyStore.GetSubStore(NorenStores.cozyStore._feed_endpoint);
+                storeObj = NorenStores.Noren_ApiMain.GetSubStore(NorenStores.Noren_ApiMain._feed_endpoint);
             }
             else if (_strCommand.Contains("OrderStore"))
             {
-                storeObj = NorenStores.cozyStore.GetSubStore(NorenStores.cozyStore._order_endpoint);
+                storeObj = NorenStores.Noren_ApiMain.GetSubStore(NorenStores.Noren_ApiMain._order_endpoint);
             }
             else if (_strCommand.Contains("RequestMarketStore"))
             {
-                storeObj = NorenStores.cozyStore.GetSubStore(NorenStores.cozyStore._req_endpoint);
+                storeObj = NorenStores.Noren_ApiMain.GetSubStore(NorenStores.Noren_ApiMain._req_endpoint);
             }
             else if (_strCommand.Contains("TouchLine"))
             {
-                storeObj = NorenStores.cozyStore.GetSubStore(NorenStores.cozyStore._touchline_endpoint);
+                storeObj = NorenStores.Noren_ApiMain.GetSubStore(NorenStores.Noren_ApiMain._touchline_endpoint);
             }
             else
             {

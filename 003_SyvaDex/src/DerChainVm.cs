@@ -205,7 +205,7 @@ namespace SyvaDex
             if (lstmrkt is null || lstmrkt.Count == 0)
             {
                 //not record to process
-                UFT_Helper.DisplayMessage(Win, UFTMessages.REC_LST_MSG, MessageCaptions.INFO, NorenConstants.IconType.Information);
+                UFT_Helper.ShowMessageBox(Win, UFTMessages.REC_LST_MSG, MessageCaptions.INFO, NorenConstants.IconType.Information);
                 return;
             }
 
@@ -231,13 +231,13 @@ namespace SyvaDex
                 //Existing Scrip List
                 if (string.IsNullOrEmpty(selGrpName))
                 {
-                    UFT_Helper.DisplayMessage(Win, UFTMessages.SAVE_SELECT_LST_MSG, MessageCaptions.INFO, NorenConstants.IconType.Information);
+                    UFT_Helper.ShowMessageBox(Win, UFTMessages.SAVE_SELECT_LST_MSG, MessageCaptions.INFO, NorenConstants.IconType.Information);
                     return;
                 }
 
                 // Asks for confirmation before changing an existing list; any answer but Yes
                 // cancels.
-                if (UFT_Helper.DisplayMessage(null, UFTMessages.SAVE_SCRIP_LST_CONFIRM_MSG, MessageCaptions.CONFIRM) != (int)NorenConstants.MessageBoxOptions.Yes)
+                if (UFT_Helper.ShowMessageBox(null, UFTMessages.SAVE_SCRIP_LST_CONFIRM_MSG, MessageCaptions.CONFIRM) != (int)NorenConstants.MessageBoxOptions.Yes)
                 { return; }
 
                 var wl = AppStore._AppStoreObject.MainWindow.GetWatchListVM(selGrpName);

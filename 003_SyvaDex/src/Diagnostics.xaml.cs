@@ -213,7 +213,7 @@ namespace SyvaDex
 
             brokInfo.ConnectTime = info.ConnectedTime;
             // The connection dot is green while connected and red otherwise.
-            brokInfo.ClrConnection = info.bIsConnected ? UFTConstants.UFT_BRUSH_GREEN : UFTConstants.UFT_BRUSH_RED;
+            brokInfo.ClrConnection = info.bIsConnected ? UFTConstants.Brush_Green : UFTConstants.Brush_Red;
 
             // Without socket meters, the buffer fields keep whatever values they held before.
             if (sockInfo == null)

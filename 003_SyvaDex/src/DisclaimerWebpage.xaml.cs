@@ -42,7 +42,7 @@ namespace SyvaDex
         {
             // Any posted message, whatever its content, closes the window.
             Close();
-            if (NorenStores.userData.ahhf.Count == 1)
+            if (NorenStores.userData.ConfigReportSearchValues.Count == 1)
             {
                 NorenStores.NorenWindows.loginWindow.NavigateToBridge(true);
             }//if
@@ -59,10 +59,10 @@ namespace SyvaDex
         {
             try
             {
-                string wvUserData = UFTConstants.aave + UFTConstants.aawo;
+                string wvUserData = UFTConstants.USER_FOLDERPATH + UFTConstants.aawo;
                 var env = await CoreWebView2Environment.CreateAsync(null, wvUserData);
                 await webview2.EnsureCoreWebView2Async(env);
-                UFT_Helper.acma(webview2);
+                UFT_Helper.DisableWebViewInteractions(webview2);
             }
             catch (Exception ex)
             {
@@ -71,8 +71,8 @@ namespace SyvaDex
                 // externally.
                 webview2.Visibility = Visibility.Visible;
                 stackPanel1.Visibility = Visibility.Visible;
-                UFT_Helper.acma(null, n.cor(-184319985), logMsg, NorenConstants.IconType.eitt);
-                UFT_Helper.acma(logMsg, string.Empty, NorenConstants.LogMsgType.anoe);
+                UFT_Helper.ShowMessageBox(null, n.cor(-184319985), logMsg, NorenConstants.IconType.eitt);
+                UFT_Helper.ShowLogMessage(logMsg, string.Empty, NorenConstants.LogMsgType.anoe);
                 UFT_Helper.LogException(ex);
             }//catch
         }//InitializeWebView
@@ -100,8 +100,8 @@ namespace SyvaDex
             catch (Exception)
             {
                 string logMsg = n.cor(-184480046);
-                UFT_Helper.acma(null, n.cor(-184319985), logMsg, NorenConstants.IconType.eacx);
-                UFT_Helper.acma(logMsg, string.Empty, NorenConstants.LogMsgType.alxk);
+                UFT_Helper.ShowMessageBox(null, n.cor(-184319985), logMsg, NorenConstants.IconType.eacx);
+                UFT_Helper.ShowLogMessage(logMsg, string.Empty, NorenConstants.LogMsgType.alxk);
             }//catch
         }//ConnectWebview2
 

@@ -59,14 +59,14 @@ public sealed partial class EULAWin : UFT_Window
 			// stays open with no message.
 			if (m_EulaRich.Content.ToString() != string.Empty)
 			{
-				acma(TextHelper.TermsofUseAccepted, string.Empty, LogMsgType.AppLogs);
-				qwq.yav(UFTConstants.m_IsCurrentEULAUserAgreed, m_ChkAgree.IsChecked, false);
+				ShowLogMessage(TextHelper.TermsofUseAccepted, string.Empty, LogMsgType.AppLogs);
+				settingsStore.SetValue(UFTConstants.strAcceptedEula, m_ChkAgree.IsChecked, false);
 				Close();
 			}
 		}
 		else
 		{
-		acma(null, TextHelper.ChkTermsToCont, TextHelper.BtnAgreeTxt, IconType.Information);
+		ShowMessageBox(null, TextHelper.ChkTermsToCont, TextHelper.BtnAgreeTxt, IconType.Information);
 		}
 	}
 
@@ -87,9 +87,9 @@ public sealed partial class EULAWin : UFT_Window
 	{
 		if (File.Exists(_strEulaSavePath))
 		{
-			if (qwq.yau(UFTConstants.m_IsCurrentEULAUserAgreed, false) is false)
+			if (settingsStore.GetValue(UFTConstants.strAcceptedEula, false) is false)
 			{
-				var strResult = acma(null, TextHelper.ChkTermsToExit, TextHelper.BtnExitTxt,
+				var strResult = ShowMessageBox(null, TextHelper.ChkTermsToExit, TextHelper.BtnExitTxt,
 					MsgBoxButtons.YesNo, IconType.Alert, true);
 
 				if (strResult == 1)

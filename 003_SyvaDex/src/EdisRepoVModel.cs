@@ -39,7 +39,7 @@ public sealed class EdisRepoVModel : BaseWinViewModel
 		srcStockExch.Add(TextHelper.StrNseFut);
 		 // A stored exchange name outside the three seeded keys would make the dictionary lookup
 		 // in the setter throw.
-		 selStockExch = qwq.yau(UFTConstants.m_SelectedESRExch, string.Empty);
+		 selStockExch = NorenStores.settingsStore.GetValue(UFTConstants.m_SelectedESRExch, string.Empty);
 		if (string.IsNullOrEmpty(selStockExch)) selStockExch = TextHelper.StrNse;
 	}
 
@@ -108,7 +108,7 @@ public sealed class EdisRepoVModel : BaseWinViewModel
 
 	private void LoadPrevMemIDList()
 	{
-		var result = qwq.yau(UFTConstants.m_EsrDefMemIDs, string.Empty);
+		var result = NorenStores.settingsStore.GetValue(UFTConstants.m_EsrDefMemIDs, string.Empty);
 		Dictionary<string, string> dc = new();
 		if (!string.IsNullOrEmpty(result)) UFT_Helper.TryDeserailizeString(result, ref dc);
 		// Guards against the parser setting the ref argument to null.
@@ -125,7 +125,7 @@ public sealed class EdisRepoVModel : BaseWinViewModel
 		// A blank member ID stops generation, so nothing is saved or produced.
 		if (string.IsNullOrWhiteSpace(strDefMemId))
 		{
-			NotifyManager.sdh(TextHelper.EnterMemberId, false);
+			NotifyManager.NotifyFailedLog(TextHelper.EnterMemberId, false);
 			return;
 		}
 
@@ -143,9 +143,9 @@ public sealed class EdisRepoVModel : BaseWinViewModel
 		GetdicMemberIdList()[selStockExch] = strDefMemId;
 
 		string memIdLst = string.Empty;
-		UFT_Helper.acme(GetdicMemberIdList(), ref memIdLst);
-		qwq.yau(UFTConstants.m_EsrDefMemIDs, memIdLst, string.Empty);
-		qwq.yau(UFTConstants.m_SelectedESRExch, selStockExch, string.Empty);
+		UFT_Helper.TrySerializeString(GetdicMemberIdList(), ref memIdLst);
+		NorenStores.settingsStore.SetValue(UFTConstants.m_EsrDefMemIDs, memIdLst, string.Empty);
+		NorenStores.settingsStore.SetValue(UFTConstants.m_SelectedESRExch, selStockExch, string.Empty);
 		// Only the first checked option runs; with none checked, the default report runs with the
 		// flag set to true.
 		if (para1) UFT_Stores.eDisReportGen.GenTpin();

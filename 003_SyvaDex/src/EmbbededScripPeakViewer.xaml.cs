@@ -300,7 +300,7 @@ namespace SyvaDex
             {
                 // PreciPoints indexes csPrecision directly and picks the format string used for
                 // every price field below. A value outside that array's range throws on the tick.
-                string _precsion = UFTConstants.csPrecision[selMarWatch.ScripInfo.PreciPoints];
+                string _precsion = UFTConstants.DecimalFormats[selMarWatch.ScripInfo.PreciPoints];
 
                 // Order counts and quantities use default formatting. Prices below use the
                 // instrument's precision format.

@@ -20,11 +20,11 @@ namespace SyvaDex
         public EntityManager()
         {
             this.InitializeComponent();
-            // The new view model is also published through NorenStores.entMgrVM, because the
+            // The new view model is also published through NorenStores.entityManagerViewModel, because the
             // response handlers look it up there. Opening a second window replaces the shared
             // reference.
-            NorenStores.entMgrVM = new EntityManagerViewModel();
-            _entMgrVM = NorenStores.entMgrVM;
+            NorenStores.entityManagerViewModel = new EntityManagerViewModel();
+            _entMgrVM = NorenStores.entityManagerViewModel;
             this.DataContext = _entMgrVM;
             // Gives the view model the window, which SearchEntities needs to focus the search box.
             _entMgrVM.Initialize(this);

@@ -411,8 +411,8 @@ namespace SyvaDex
             if (IsAccount)
             {
                 string msg = string.Format(@"You sure you want to delete the account {0} & all of it's users?", SelectedEntityItems[0].Id);
-                MsgBoxResult answer = UFT_Helper.ShowMessageBox(null, @"UFT", msg, MsgBoxButtons.YesNo, IconType.Question, false, string.Empty);
-                if (answer == MsgBoxResult.Yes)
+                int answer = UFT_Helper.ShowMessageBox(null, @"UFT", msg, MsgBoxButtons.YesNo, IconType.Question, false, string.Empty);
+                if (answer == 1)
                     MilaBex.ReqBroker.SendDeleteAccount(OnDeleteAccountResponse, SelectedEntityItems[0].Id);
             }
             else
@@ -569,12 +569,12 @@ namespace SyvaDex
                     // error, which is reported here.
                     if (NorenUtils.IsSuccesCode(respByte) == true)
                     {
-                        if (NorenStores.entMgrVM != null)
+                        if (NorenStores.entityManagerViewModel != null)
                         {
                             string req = System.Text.Encoding.ASCII.GetString(reqByte);
-                            NorenStores.entMgrVM.DeleteAccount(req);
+                            NorenStores.entityManagerViewModel.DeleteAccount(req);
                             UFT_Helper.ShowMessageBox(null, @"UFT", @"Activation of users are success." + req, IconType.Information);
-                            UFT_Helper.LogToFile(@"Activation of users are success." + req, @"UFT");
+                            UFT_Helper.ShowLogMessage(@"Activation of users are success." + req, @"UFT");
                         }
                     }
                     else
@@ -602,22 +602,22 @@ namespace SyvaDex
                     if (res.StatusMsg == @"Invalid Request")
                     {
                         UFT_Helper.ShowMessageBox(null, @"UFT", @"Given id {'s} not found.", IconType.None);
-                        UFT_Helper.LogToFile(@"Given id {'s} not found.", @"UFT");
+                        UFT_Helper.ShowLogMessage(@"Given id {'s} not found.", @"UFT");
                     }
                     else if (res.StatusMsg == @"ActivationSuccess")
                     {
                         UFT_Helper.ShowMessageBox(null, @"UFT", @"Given id {'s} have been activated.", IconType.Information);
-                        UFT_Helper.LogToFile(@"Given id {'s} have been activated.", @"UFT");
+                        UFT_Helper.ShowLogMessage(@"Given id {'s} have been activated.", @"UFT");
                     }
                     else if (res.StatusMsg == @"AlreadyActivated")
                     {
                         UFT_Helper.ShowMessageBox(null, @"UFT", @"Given id {'s} are already activated.", IconType.Warning);
-                        UFT_Helper.LogToFile(@"Given id {'s} are already activated.", @"UFT");
+                        UFT_Helper.ShowLogMessage(@"Given id {'s} are already activated.", @"UFT");
                     }
                     else
                     {
                         UFT_Helper.ShowMessageBox(null, @"UFT", res.StatusMsg, IconType.Warning);
-                        UFT_Helper.LogToFile(res.StatusMsg, @"UFT");
+                        UFT_Helper.ShowLogMessage(res.StatusMsg, @"UFT");
                     }
                 }
                 else

@@ -104,7 +104,7 @@ internal sealed partial class EntityStore
         if (_Brokers == null)
         {
             _Brokers = new ObservableCollection<string>();
-            if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.BRANCH_ADMIN && UFT_Helper.acmb(n.cor(-184479896)))
+            if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.BRANCH_ADMIN && UFT_Helper.IsRoleEnabled(n.cor(-184479896)))
             {
                 NorenStores.clientsDb.knx(NorenStores.userData.ahjm());
                 _Brokers.Add(NorenStores.userData.ahjm());
@@ -261,7 +261,7 @@ internal sealed partial class EntityStore
         NorenStores.Noren_ApiMain.SetAssignedAcIds(GetAccounts());
         if (NorenStores.AppStatus != NorenConstants.AppStatus.logout)
         {
-            if (UFT_Helper.acmb(n.cor(-184478126)) || UFT_Helper.acmb(n.cor(-184478098)) || UFT_Helper.acmb(n.cor(-184478086)))
+            if (UFT_Helper.IsRoleEnabled(n.cor(-184478126)) || UFT_Helper.IsRoleEnabled(n.cor(-184478098)) || UFT_Helper.IsRoleEnabled(n.cor(-184478086)))
             {
                 OrderBroker.Refresh_OrdTrdSub_On_RefreshEntity(NorenStores.userData.ajdb());
             }
@@ -315,7 +315,7 @@ internal sealed partial class EntityStore
         NorenStores.Noren_ApiMain.SetAssignedAcIds(GetAccounts());
         if (NorenStores.AppStatus != NorenConstants.AppStatus.logout)
         {
-            if (UFT_Helper.acmb(n.cor(-184478126)) || UFT_Helper.acmb(n.cor(-184478098)) || UFT_Helper.acmb(n.cor(-184478086)))
+            if (UFT_Helper.IsRoleEnabled(n.cor(-184478126)) || UFT_Helper.IsRoleEnabled(n.cor(-184478098)) || UFT_Helper.IsRoleEnabled(n.cor(-184478086)))
             {
                 OrderBroker.Refresh_OrdTrdSub_On_RefreshEntity(NorenStores.userData.ajdb());
             }
@@ -426,21 +426,21 @@ internal sealed partial class EntityStore
         {
             return defaultClientId;
         }
-        if (NorenStores.userData.ahhm.ContainsKey(n.cor(-184478200)))
+        if (NorenStores.userData.UserPreference.ContainsKey(n.cor(-184478200)))
         {
-            return NorenStores.userData.ahhm[n.cor(-184478200)];
+            return NorenStores.userData.UserPreference[n.cor(-184478200)];
         }
-        if (NorenStores.userData.ahhm.ContainsKey(n.cor(-184478202) + l))
+        if (NorenStores.userData.UserPreference.ContainsKey(n.cor(-184478202) + l))
         {
-            return NorenStores.userData.ahhm[n.cor(-184478202) + l];
+            return NorenStores.userData.UserPreference[n.cor(-184478202) + l];
         }
-        if (NorenStores.userData.ahhm.ContainsKey(h + n.cor(-184478189)))
+        if (NorenStores.userData.UserPreference.ContainsKey(h + n.cor(-184478189)))
         {
-            return NorenStores.userData.ahhm[h + n.cor(-184478189)];
+            return NorenStores.userData.UserPreference[h + n.cor(-184478189)];
         }
-        if (NorenStores.userData.ahhm.ContainsKey(h + n.cor(-184318481) + l))
+        if (NorenStores.userData.UserPreference.ContainsKey(h + n.cor(-184318481) + l))
         {
-            return NorenStores.userData.ahhm[h + n.cor(-184318481) + l];
+            return NorenStores.userData.UserPreference[h + n.cor(-184318481) + l];
         }
         return defaultClientId;
     }
@@ -454,8 +454,8 @@ internal sealed partial class EntityStore
         {
             return;
         }
-        NorenStores.userData.ahhm.Remove(h + n.cor(-184318481) + l);
-        NorenStores.userData.ahhm.Add(h + n.cor(-184318481) + l, o);
+        NorenStores.userData.UserPreference.Remove(h + n.cor(-184318481) + l);
+        NorenStores.userData.UserPreference.Add(h + n.cor(-184318481) + l, o);
         DefCliIdPref defCliIdPref = DefCliIdPref.FindDefCliIdPref(h + n.cor(-184318481) + l);
         if (defCliIdPref != null)
         {
@@ -548,17 +548,17 @@ internal sealed partial class EntityStore
         GetActiveAccounts().Clear();
         NorenStores.clientsDb.knx();
         NorenStores.clientsDb.koa();
-        if (NorenStores.userData.ahgq.Contains(n.cor(-184368192)) && !NorenStores.userData.ahgq.Contains(n.cor(-184478164)) && NorenStores.userData.UserPrivilege != NorenConstants.UserPrev.CLIENT_USER && NorenStores.userData.UserPrivilege != NorenConstants.UserPrev.CLIENT_NE_USER)
+        if (NorenStores.userData.EnabledSegSet.Contains(n.cor(-184368192)) && !NorenStores.userData.EnabledSegSet.Contains(n.cor(-184478164)) && NorenStores.userData.UserPrivilege != NorenConstants.UserPrev.CLIENT_USER && NorenStores.userData.UserPrivilege != NorenConstants.UserPrev.CLIENT_NE_USER)
         {
-            ReqBroker.SendReqToGetActiveClients(NorenStores.NorenUFT_Handler.rmk);
+            ReqBroker.SendReqToGetActiveClients(NorenStores.NorenUFT_Handler.OnGetClientsIdList);
         }
-        else if (NorenStores.userData.ahgq.Contains(n.cor(-184478164)))
+        else if (NorenStores.userData.EnabledSegSet.Contains(n.cor(-184478164)))
         {
             ReqBroker.SendReqToGetClientsWithBrkRegInfo(NorenStores.NorenUFT_Handler.rml);
         }
         else
         {
-            ReqBroker.SendReqToGetClients(NorenStores.NorenUFT_Handler.rmk);
+            ReqBroker.SendReqToGetClients(NorenStores.NorenUFT_Handler.OnGetClientsIdList);
         }
         if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.BROKER)
         {
@@ -715,7 +715,7 @@ internal sealed partial class EntityStore
         {
             return;
         }
-        if (UFT_Helper.acmb(n.cor(-184368192)) && UFT_Helper.acmb(n.cor(-184368149)))
+        if (UFT_Helper.IsRoleEnabled(n.cor(-184368192)) && UFT_Helper.IsRoleEnabled(n.cor(-184368149)))
         {
             NorenStores.reqBroker.FindAccountDetails(MessageUtility, h);
         }
@@ -745,12 +745,12 @@ internal sealed partial class EntityStore
                     {
                         text = ASCIIEncoding.ASCII.GetString(o);
                     }
-                    NotifyManager.sdj(n.cor(-184479455) + text, true);
+                    NotifyManager.NotifyError(n.cor(-184479455) + text, true);
                 }
                 else
                 {
                     HandleClients(clientDetails);
-                    NotifyManager.sdi(n.cor(-184478015) + clientDetails.AcctId + n.cor(-184368329) + clientDetails.AcctName + n.cor(-184395972), true);
+                    NotifyManager.NotifyWarning(n.cor(-184478015) + clientDetails.AcctId + n.cor(-184368329) + clientDetails.AcctName + n.cor(-184395972), true);
                     NorenStores.entityStore.defaultClientId = clientDetails.AcctId;
                 }
             }
@@ -761,7 +761,7 @@ internal sealed partial class EntityStore
                 {
                     text2 = ASCIIEncoding.ASCII.GetString(o);
                 }
-                NotifyManager.sdj(n.cor(-184479455) + text2, true);
+                NotifyManager.NotifyError(n.cor(-184479455) + text2, true);
             }
         });
     }

@@ -2,7 +2,6 @@ using DevExpress.Xpf.Bars;
 using MilaBex;
 using SyreVex;
 using OmsProtos;
-using PROUserTradeSummary;
 using System;
 using System.Collections.Generic;
 using System.Windows;
@@ -18,7 +17,7 @@ public sealed class ExchMsgViewModel : BaseWinViewModel
 
     private RelayCommand _cmdGetExchMessages;
 
-    public List<string> EnabledExch => NorenStores.userData.ahgh;
+    public List<string> EnabledExch => NorenStores.userData.UserExchSegs;
 
     public string Exchange
     {

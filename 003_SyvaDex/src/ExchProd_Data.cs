@@ -191,7 +191,7 @@ namespace SyvaDex
     /// Static lookups filled from ProductInfo messages and keyed by exchange alias. They are shared
     /// by every screen.
     /// </summary>
-    public static class ExchProd_Data
+    public static partial class ExchProd_Data
     {
         static Dictionary<string, string> dProducts = new Dictionary<string, string>();
         static Dictionary<string, List<string>> dExchSegMapping = new Dictionary<string, List<string>>();

@@ -19,14 +19,14 @@ namespace SyvaDex
         bool bFirstInit = true;
 
         /// <summary>
-        /// Each new window replaces NorenStores.exclusionVM, so the shared reference points at the
+        /// Each new window replaces NorenStores.exclusionListViewModel, so the shared reference points at the
         /// latest window's view model.
         /// </summary>
         public ExclusionList()
         {
             InitializeComponent();
-            NorenStores.exclusionVM = new ExclusionListViewModel(this);
-            vModelExclusion = NorenStores.exclusionVM;
+            NorenStores.exclusionListViewModel = new ExclusionListViewModel(this);
+            vModelExclusion = NorenStores.exclusionListViewModel;
             DataContext = vModelExclusion;
             Cmb_Client.PopulateClients(NorenStores._dictClientNameToAcId);
             Cmb_Client.DataSelected(AddClientToExclusionList);

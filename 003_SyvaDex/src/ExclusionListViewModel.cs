@@ -153,7 +153,7 @@ namespace SyvaDex
             }
             catch (Exception ex) 
             { 
-                UFT_Helper.ProcessException(ex);
+                UFT_Helper.LogException(ex);
             }
         }
 

@@ -53,8 +53,8 @@ namespace SyvaDex
 
             // Exchanges listed under this config key are left out of the picker. A null list
             // excludes nothing.
-            var restrictedEx = NorenStores.SessionStore.GetConfigList(StatusCodes.ExpirySquareOffConfigKey);
-            foreach (var exch in NorenStores.SessionStore.EnabledExchanges)
+            var restrictedEx = NorenStores.userData.GetConfigList(StatusCodes.ExpirySquareOffConfigKey);
+            foreach (var exch in NorenStores.userData.EnabledExchanges)
             {
                 if (restrictedEx != null && restrictedEx.Contains(exch))
                     continue;
@@ -90,7 +90,7 @@ namespace SyvaDex
                 // ProdList holds at most the options product. When the new exchange does not carry
                 // it, the list is emptied and the product combo is deselected, so SquareOffCmd
                 // rejects the request.
-                if (NorenStores.SessionStore.GetProducts(sSelectedExchange, UFTConstants.ProductFilter.Default).Contains(sOptionsProduct))
+                if (NorenStores.userData.GetProducts(sSelectedExchange, UFTConstants.ProductFilter.Default).Contains(sOptionsProduct))
                 {
                     if (!ProdList.Contains(sOptionsProduct))
                     {
@@ -175,7 +175,7 @@ namespace SyvaDex
             if (string.IsNullOrEmpty(SelectedExchange))
             {
                 vwin.cbx_Exchange.Focus();
-                UFT_Helper.ShowMessage(vwin, "Error", "Exchange can not be empty", IconType.Error);
+                UFT_Helper.ShowMessageBox(vwin, "Error", "Exchange can not be empty", IconType.Error);
                 return;
             }
 
@@ -184,7 +184,7 @@ namespace SyvaDex
             if (string.IsNullOrEmpty(SelectedProduct) || ProdList.Count == 0)
             {
                 vwin.cbx_Products.Focus();
-                UFT_Helper.ShowMessage(vwin, "Error", $"{NorenConstants.OptionsExchCD} {sOptionsProduct} not found", IconType.Error);
+                UFT_Helper.ShowMessageBox(vwin, "Error", $"{NorenConstants.OptionsExchCD} {sOptionsProduct} not found", IconType.Error);
                 return;
             }
 
@@ -192,10 +192,10 @@ namespace SyvaDex
 
             // Accepted range is 1 to GetMaxExpiryDays inclusive. The bound is read again for the
             // message so it matches the check.
-            if (day > NorenStores.SessionStore.GetMaxExpiryDays() || day < 1)
+            if (day > NorenStores.userData.GetMaxExpiryDays() || day < 1)
             {
                 vwin.txt_days.Focus();
-                UFT_Helper.ShowMessage(vwin, "Error", $"Days count must be between 1 to {NorenStores.SessionStore.GetMaxExpiryDays()}", IconType.Error);
+                UFT_Helper.ShowMessageBox(vwin, "Error", $"Days count must be between 1 to {NorenStores.userData.GetMaxExpiryDays()}", IconType.Error);
                 return;
             }
 

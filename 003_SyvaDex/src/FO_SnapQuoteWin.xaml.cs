@@ -43,9 +43,9 @@ namespace SyvaDex
         public override void WindowClosing()
         {
             string SnapQuoteFoiList = string.Empty;
-            UFT_Helper.ToJson(wmWindow.lSQFieldsToDisplay, ref SnapQuoteFoiList);
+            UFT_Helper.TrySerializeString(wmWindow.lSQFieldsToDisplay, ref SnapQuoteFoiList);
 
-            _ = NorenStores.SettingsStore.Value(wmWindow.SQFoiConfigKey, SnapQuoteFoiList, string.Empty);
+            _ = NorenStores.settingsStore.Value(wmWindow.SQFoiConfigKey, SnapQuoteFoiList, string.Empty);
 
             if (wmWindow.bwmRefresh)
                 NorenStores.QuoteBar.QuoteBarFoiRefreshCmd();

@@ -26,7 +26,7 @@ namespace SyvaDex
                 return;
 
             // The FavScrip role's ownership must be held before any window opens.
-            if (!UFT_Helper.GetOwnership(FavScripWindow.RoleKey)) 
+            if (!UFT_Helper.IsRoleEnabled(FavScripWindow.RoleKey)) 
                 return;
 
             if (FavScripItem.IsBlankRow) 
@@ -34,7 +34,7 @@ namespace SyvaDex
 
             if (!SyreVex.ExchangePref.IsTradableInstrument(FavScripItem.ScripInfo?.InstrumentName))
             {
-                UFT_Helper.ShowMessage(
+                UFT_Helper.ShowMessageBox(
                     null,
                     "Error", $"{FavScripItem.ScripInfo?.InstrumentName} Is Not Tradable Instrument", IconType.Error);
                 return;
@@ -42,7 +42,7 @@ namespace SyvaDex
 
             if (FavScripItem.Exchange == NorenConstants.UnknownExchCD)
             {
-                UFT_Helper.ShowMessage(null, "Error", $"Fav Scrip exchange is disabled", IconType.Error);
+                UFT_Helper.ShowMessageBox(null, "Error", $"Fav Scrip exchange is disabled", IconType.Error);
                 return;
             }
 
@@ -115,8 +115,8 @@ namespace SyvaDex
             lstFavScrips = NorenStores.FavScrips.favScripWins.Keys.ToList();
             lstFavScrips ??= [];
 
-            UFT_Helper.ToJson(lstFavScrips, ref favScrips);
-            NorenStores.SettingsStore.Value(UFTConstants.CachedFavoriteScrips, favScrips, string.Empty);
+            UFT_Helper.TrySerializeString(lstFavScrips, ref favScrips);
+            NorenStores.settingsStore.Value(UFTConstants.CachedFavoriteScrips, favScrips, string.Empty);
 
             foreach (var fswin in NorenStores.FavScrips.favScripWins)
             {
@@ -132,13 +132,13 @@ namespace SyvaDex
         /// </summary>
         public void LoadFavScrip()
         {
-            string favScripInfo = NorenStores.SettingsStore.Value(UFTConstants.CachedFavoriteScrips, string.Empty);
+            string favScripInfo = NorenStores.settingsStore.Value(UFTConstants.CachedFavoriteScrips, string.Empty);
 
             if (string.IsNullOrEmpty(favScripInfo))
                 return;
 
             var lstOfScrips = new List<string>();
-            UFT_Helper.FromJson(favScripInfo, ref lstOfScrips);
+            UFT_Helper.TryDeserailizeString(favScripInfo, ref lstOfScrips);
 
             if (lstOfScrips == null || lstOfScrips.Count == 0)
                 return;

@@ -140,7 +140,7 @@ namespace SyvaDex
 
             // Registers a clone under this window's hash code. HandleClosing registers with the
             // same hash code on close.
-            MarketWatchItem? Clone = UFT_Stores.MarketWatchStore.RegisterScrip(FavScript, fsWin.GetHashCode(), true, false, false);
+            MarketWatchItem? Clone = UFT_Stores.MarketWatchStore.UpdateSubscription(FavScript, fsWin.GetHashCode(), true, false, false);
 
             if (Clone == null)
                 return;
@@ -178,7 +178,7 @@ namespace SyvaDex
                 tempOrd.PriceType = exchPreference.defOrderType;
                 tempOrd.OrdDuration = exchPreference.defOrdDuration;
                 tempOrd.OrdRemarks = string.Empty;
-                tempOrd.UserId = NorenStores.SessionStore.LoggedInUser;
+                tempOrd.UserId = NorenStores.userData.LoggedInUser;
                 tempOrd.OrdSrc = SyreVex.PluginConstants.Src;
 
                 // A market order sends a price of 0 and shows the market-price text instead of a
@@ -195,7 +195,7 @@ namespace SyvaDex
 
                 // Options 2 and 3 use fixed participant values. Any other value looks it up by
                 // exchange and account, and resets when that lookup is empty.
-                int fillingOption = NorenStores.SettingsStore.Value(UFTConstants.DefaultCliAccForFilling, 0);
+                int fillingOption = NorenStores.settingsStore.Value(UFTConstants.DefaultCliAccForFilling, 0);
 
                 if (fillingOption == 2)
                     tempOrd.ParticId = UFTConstants.DefaultValue_NN;
@@ -213,7 +213,7 @@ namespace SyvaDex
                 // ApplyLimitOffset. Its return value becomes the price shown.
                 if(CurrentScrip.ScripInfo.OptionType != UFTConstants.NoOptionType)
                 {
-                    string lmtOffset = NorenStores.SettingsStore.Value(UFTConstants.DefaultLimitOffsetValue, string.Empty);
+                    string lmtOffset = NorenStores.settingsStore.Value(UFTConstants.DefaultLimitOffsetValue, string.Empty);
                     double dLmtOffset = GetDoubleValue.Invoke(lmtOffset);
 
                     if (dLmtOffset > 0 && exchPreference.defOrderType == OrderType.Market)
@@ -241,7 +241,7 @@ namespace SyvaDex
                 var isSliced = OrdSlicer.SliceOrder(ref tempOrd, CurrentScrip);
 
                 if (!isSliced.Item1)
-                    NorenStores.OrderStore.PlaceNewOrder(tempOrd, 0, string.Empty, scripDetails.InstrumentName);
+                    NorenStores.orderStore.PlaceNewOrder(tempOrd, 0, string.Empty, scripDetails.InstrumentName);
                 else if (!OrdSlicer.SliceOrder(ref tempOrd, CurrentScrip, isSliced.Item2, isSliced.Item3, false))
                 {
                     MilaBex.ReqBroker.SendCausMsgLogUpdate(tempOrd, true);

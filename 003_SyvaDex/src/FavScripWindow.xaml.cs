@@ -100,7 +100,7 @@ namespace SyvaDex
             NorenStores.FavScrips.OnFavScripClose(vm.CurrentScrip);
 
             if(vm.CurrentScrip != null)
-                UFT_Stores.MarketWatchStore.RegisterScrip(vm.CurrentScrip, this.GetHashCode(), true, false);
+                UFT_Stores.MarketWatchStore.UpdateSubscription(vm.CurrentScrip, this.GetHashCode(), true, false);
         }
     }
 }

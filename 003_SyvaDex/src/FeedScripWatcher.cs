@@ -122,13 +122,13 @@ namespace SyvaDex
                        }
                   }
                 }
-                UFT_Helper.WriteLine("status", string.Empty, default(NorenConstants.LogMsgType));
+                UFT_Helper.ShowLogMessage("status", string.Empty, default(NorenConstants.LogMsgType));
 
             }
             catch (Exception exc) 
             {
-                UFT_Helper.CatchBlockShowErrMsg(exc);
-                UFT_Helper.WriteLine("status", string.Empty, default(NorenConstants.LogMsgType));
+                UFT_Helper.LogException(exc);
+                UFT_Helper.ShowLogMessage("status", string.Empty, default(NorenConstants.LogMsgType));
             }
         }
 

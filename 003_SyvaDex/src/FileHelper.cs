@@ -18,7 +18,7 @@ namespace SyvaDex
                 {
                     // Only the log viewer opened for the current user is killed, matched by its
                     // window title. Viewers for other users keep running.
-                    if (p.MainWindowTitle == UFTConstants.BrireniaLogStr + "-" + NorenStores.UserDetails.LoggedInUser + " : LogViewer")
+                    if (p.MainWindowTitle == UFTConstants.BrireniaLogStr + "-" + NorenStores.userData.LoggedInUser + " : LogViewer")
                     { p.Kill(); }
                 }
             }

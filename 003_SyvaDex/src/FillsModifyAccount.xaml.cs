@@ -23,11 +23,11 @@ namespace SyvaDex
             InitializeComponent();
             // Created lazily and then kept, so a reopened window sees whatever state the previous
             // one left behind.
-            if (NorenStores.FillsModifyModel == null)
+            if (NorenStores.fillsModifyAccountViewModel == null)
             {
-                NorenStores.FillsModifyModel = new FillsModifyAccoutViewModel();
+                NorenStores.fillsModifyAccountViewModel = new FillsModifyAccoutViewModel();
             }
-            objWindowViewModel = NorenStores.FillsModifyModel;
+            objWindowViewModel = NorenStores.fillsModifyAccountViewModel;
             DataContext = objWindowViewModel;
             objWindowViewModel.SetWindow(this);
             clientSearchBox.SetAccount(NorenStores.DefaultAccount);
@@ -37,7 +37,7 @@ namespace SyvaDex
         }
 
         /// <summary>
-        /// paramters[0] is the fill that was clicked (a FillBookItem or a CNTFillBookItem). A
+        /// paramters[0] is the fill that was clicked (a FillBookItem or a FillBookItem). A
         /// second element, when present, must be a bool; it selects trade-bust mode, and any other
         /// type throws on the cast.
         /// </summary>
@@ -71,7 +71,7 @@ namespace SyvaDex
                 objWindowViewModel.CurrentFill = fillBookItem;
                 objWindowViewModel.FillItem = fillBookItem;
             }
-            else if (obFills is CNTFillBookItem cntFillBookItem)
+            else if (obFills is FillBookItem cntFillBookItem)
             {
                 objWindowViewModel.CurrentFill = cntFillBookItem;
                 objWindowViewModel.CNTFill = cntFillBookItem;
@@ -97,9 +97,9 @@ namespace SyvaDex
             if (objWindowViewModel.FillsModifyList.Count == 0)
             {
                 if (objWindowViewModel.IsTradeBust)
-                    UFT_Helper.OnShowMessage(this, nameof(Res.strEditAccthdr), nameof(Res.strSelectOneTradeBust), NorenConstants.IconType.Info);
+                    UFT_Helper.ShowMessageBox(this, nameof(Res.strEditAccthdr), nameof(Res.strSelectOneTradeBust), NorenConstants.IconType.Info);
                 else
-                    UFT_Helper.OnShowMessage(this, nameof(Res.strEditAccthdr), nameof(Res.strSelectOneFills), NorenConstants.IconType.Info);
+                    UFT_Helper.ShowMessageBox(this, nameof(Res.strEditAccthdr), nameof(Res.strSelectOneFills), NorenConstants.IconType.Info);
                 return;
             }
 
@@ -134,7 +134,7 @@ namespace SyvaDex
                             // target. Requests sent for earlier rows in the loop are not undone.
                             if (objRootModifyParam.AcctId == objFills.Account)
                             {
-                                UFT_Helper.OnShowMessage(this, nameof(Res.strEditAccthdr), nameof(Res.strModifyAccountSentError), NorenConstants.IconType.Info);
+                                UFT_Helper.ShowMessageBox(this, nameof(Res.strEditAccthdr), nameof(Res.strModifyAccountSentError), NorenConstants.IconType.Info);
                                 return;
                             }
 
@@ -143,7 +143,7 @@ namespace SyvaDex
                             else
                                 message = string.Format(Res.strModifyAccountSuccMsg, objWindowViewModel.FillItem.Account, objRootModifyParam.AcctId);
 
-                            NotifyManager.ShowLogNotification(message, true);
+                            NotifyManager.NotifyLog(message, true);
 
                             OrderBroker.SendFillAccountModify(OnOrderAccountModifyResponse, objRootModifyParam, objWindowViewModel.IsTradeBust);
                         }
@@ -153,7 +153,7 @@ namespace SyvaDex
                 {
                     if (objWindowViewModel.CNTFill == null)
                     {
-                        UFT_Helper.OnShowMessage(this, nameof(Res.strEditAccthdr), nameof(Res.strSelectOneFills), NorenConstants.IconType.Info);
+                        UFT_Helper.ShowMessageBox(this, nameof(Res.strEditAccthdr), nameof(Res.strSelectOneFills), NorenConstants.IconType.Info);
                         return;
                     }
 
@@ -170,12 +170,12 @@ namespace SyvaDex
 
                             if (objRootModifyParam.AcctId == objWindowViewModel.CNTFill.Account)
                             {
-                                UFT_Helper.OnShowMessage(this, nameof(Res.strEditAccthdr), nameof(Res.strModifyAccountSentError), NorenConstants.IconType.Info);
+                                UFT_Helper.ShowMessageBox(this, nameof(Res.strEditAccthdr), nameof(Res.strModifyAccountSentError), NorenConstants.IconType.Info);
                                 return;
                             }
 
                             message = string.Format(Res.strModifyAccountSuccMsg, objWindowViewModel.CNTFill.Account, objRootModifyParam.AcctId);
-                            NotifyManager.ShowLogNotification(message, true);
+                            NotifyManager.NotifyLog(message, true);
 
                             OrderBroker.SendFillAccountModify(OnOrderAccountModifyResponse, objRootModifyParam, objWindowViewModel.IsTradeBust);
                         }
@@ -186,7 +186,7 @@ namespace SyvaDex
             {
                 // Any failure, such as a non-numeric OrderNumber in ulong.Parse, abandons the rest
                 // of the loop. Requests that were already sent stay sent.
-                UFT_Helper.OnShowExceptionMsgLog(ex);
+                UFT_Helper.LogException(ex);
                 return;
             }
         }
@@ -223,9 +223,9 @@ namespace SyvaDex
                         if (objWindowViewModel.SelectedItem.IsAggrBlu)
                         {
                             if (objWindowViewModel.IsTradeBust)
-                                UFT_Helper.OnShowMessage(null, UFTConstants.strBasketOrderNumber + objWindowViewModel.SelectedItem.BasketOrdId, nameof(Res.strTradebustPop), NorenConstants.IconType.Error);
+                                UFT_Helper.ShowMessageBox(null, UFTConstants.strBasketOrderNumber + objWindowViewModel.SelectedItem.BasketOrdId, nameof(Res.strTradebustPop), NorenConstants.IconType.Error);
                             else
-                                UFT_Helper.OnShowMessage(null, UFTConstants.strBasketOrderNumber + objWindowViewModel.SelectedItem.BasketOrdId, nameof(Res.strBtnFillModifyMsg), NorenConstants.IconType.Error);
+                                UFT_Helper.ShowMessageBox(null, UFTConstants.strBasketOrderNumber + objWindowViewModel.SelectedItem.BasketOrdId, nameof(Res.strBtnFillModifyMsg), NorenConstants.IconType.Error);
                         }
                         else
                             objWindowViewModel.SelectedItem.CheckState = !objWindowViewModel.SelectedItem.CheckState;

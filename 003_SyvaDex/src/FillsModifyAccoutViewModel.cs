@@ -27,7 +27,7 @@ namespace SyvaDex
         public object oCurrentFill;
 
         public UFT_Stores.FillBookItem FillsItem;
-        public CNTFillBookItem CntFillsItem;
+        public FillBookItem CntFillsItem;
 
         private ObservableCollection<UFT_Stores.FillBookItem> _FillsModifyList;
         private RelayCommand _cmdUnCheckAll;
@@ -104,7 +104,7 @@ namespace SyvaDex
             }
         }
 
-        public CNTFillBookItem CNTFill
+        public FillBookItem CNTFill
         {
             get => CntFillsItem;
             set
@@ -373,9 +373,9 @@ namespace SyvaDex
                 if (tag.IsAggrBlu && check)
                 {
                     if (IsTradeBust)
-                        UFT_Helper.OnShowMessage(null, UFTConstants.strBasketOrderNumber + tag.BasketOrdId + " is aggregated trade. Please check the trade(s) indivisually for trade bust", NorenConstants.LogMsgType.UIMessage);
+                        UFT_Helper.ShowLogMessage(null, UFTConstants.strBasketOrderNumber + tag.BasketOrdId + " is aggregated trade. Please check the trade(s) indivisually for trade bust", NorenConstants.LogMsgType.UIMessage);
                     else
-                        UFT_Helper.OnShowMessage(null, UFTConstants.strBasketOrderNumber + tag.BasketOrdId + " is aggregated trade. Please check the trade(s) indivisually", NorenConstants.LogMsgType.UIMessage);
+                        UFT_Helper.ShowLogMessage(null, UFTConstants.strBasketOrderNumber + tag.BasketOrdId + " is aggregated trade. Please check the trade(s) indivisually", NorenConstants.LogMsgType.UIMessage);
                 }
                 else
                 {

@@ -26,10 +26,10 @@ namespace SyvaDex
             InitializeComponent();
             DataContext = NorenStores.loginWindowViewModel;
             panBox.mmd("PASSWORD", "PASSWORD", 15);
-            panBox.aiie();
+            panBox.AllowOnlyUpperAlphaNumeric();
             dobBox.mmd("VERIFY PASSWORD", "VERIFY PASSWORD", 15);
             dobBox.mmh();
-            UFT_Helper.acma(logoImage);
+            UFT_Helper.DisplayDataLogo(logoImage);
         }
         public void ShowResetPassword ()
         {
@@ -83,21 +83,21 @@ namespace SyvaDex
         private void OnSubmitClick (Object sender, RoutedEventArgs e)
         {
             string userId = userIdTextBox.Text;
-            string pan = panBox.aiib();
-            string dateOfBirth = dobBox.aiib();
+            string pan = panBox.Password();
+            string dateOfBirth = dobBox.Password();
             // Checks run in field order and stop at the first failure, focusing only the field
             // that failed.
             if (String.IsNullOrEmpty(userId) || userId.Length <= 0)
             {
                 userIdTextBox.Focus();
-                UFT_Helper.acma(NorenStores.NorenWindows.loginWindow, "Invalid Input", "Please enter your user ID.",
+                UFT_Helper.ShowMessageBox(NorenStores.NorenWindows.loginWindow, "Invalid Input", "Please enter your user ID.",
                                 NorenConstants.MsgBoxButtons.OK, NorenConstants.IconType.Warning, true);
                 return;
             }
             if (String.IsNullOrEmpty(pan) || pan.Length <= 0) 
             {
-                panBox.aiia();
-                UFT_Helper.acma(NorenStores.NorenWindows.loginWindow, "Invalid Input", "Please choose a password of atleast 8 characters in length.",
+                panBox.InputFocus();
+                UFT_Helper.ShowMessageBox(NorenStores.NorenWindows.loginWindow, "Invalid Input", "Please choose a password of atleast 8 characters in length.",
                                 NorenConstants.MsgBoxButtons.OK, NorenConstants.IconType.Warning, true);
                 return;
             }
@@ -105,8 +105,8 @@ namespace SyvaDex
             // it cannot change the length.
             if (pan.Length != 10) 
             {
-                panBox.aiia();
-                UFT_Helper.acma(NorenStores.NorenWindows.loginWindow, "Invalid Input", "Invalid PAN of your Trading Account.\nPlease enter your PAN in the correct format.",
+                panBox.InputFocus();
+                UFT_Helper.ShowMessageBox(NorenStores.NorenWindows.loginWindow, "Invalid Input", "Invalid PAN of your Trading Account.\nPlease enter your PAN in the correct format.",
                                 NorenConstants.MsgBoxButtons.OK, NorenConstants.IconType.Warning, true);
                 return;
             }
@@ -117,16 +117,16 @@ namespace SyvaDex
             {
                 if (String.IsNullOrEmpty(dateOfBirth) || dateOfBirth.Length <= 0) 
                 {
-                    dobBox.aiia();
-                    UFT_Helper.acma(NorenStores.NorenWindows.loginWindow, "Invalid Input", "Please enter your Date of Birth as per your Trading Account.",
+                    dobBox.InputFocus();
+                    UFT_Helper.ShowMessageBox(NorenStores.NorenWindows.loginWindow, "Invalid Input", "Please enter your Date of Birth as per your Trading Account.",
                                     NorenConstants.MsgBoxButtons.OK, NorenConstants.IconType.Warning, true);
                     return;
                 }
                 // The birth date is entered as 8 digits with no separators, as DDMMYYYY.
                 if (dateOfBirth.Length != 8) 
                 {
-                    dobBox.aiia();
-                    UFT_Helper.acma(NorenStores.NorenWindows.loginWindow, "Invalid Input", "Please enter your Date of Birth of your Trading Account in the correct format. e.g. (DD-MM-YYYY)",
+                    dobBox.InputFocus();
+                    UFT_Helper.ShowMessageBox(NorenStores.NorenWindows.loginWindow, "Invalid Input", "Please enter your Date of Birth of your Trading Account in the correct format. e.g. (DD-MM-YYYY)",
                                     NorenConstants.MsgBoxButtons.OK, NorenConstants.IconType.Warning, true);
                     return;
                 }
@@ -140,7 +140,7 @@ namespace SyvaDex
             {
                 if (!ReqBroker.SendResetPassword(new OnResponse(NorenStores.NorenUFT_Handler.rms), userId, pan, dateOfBirth))
                 {
-                    UFT_Helper.acma(NorenStores.NorenWindows.loginWindow, "Success", "Password reset request sent successfully.",
+                    UFT_Helper.ShowMessageBox(NorenStores.NorenWindows.loginWindow, "Success", "Password reset request sent successfully.",
                                     NorenConstants.MsgBoxButtons.OK, NorenConstants.IconType.Warning, true);
                     return;
                 }
@@ -149,14 +149,14 @@ namespace SyvaDex
             {
                 if (!ReqBroker.SendUnblockUser(userId, pan, dateOfBirth, new OnResponse(NorenStores.NorenUFT_Handler.rmt))) 
                 {
-                    UFT_Helper.acma(NorenStores.NorenWindows.loginWindow, "Success", "Unblock user request sent successfully.",
+                    UFT_Helper.ShowMessageBox(NorenStores.NorenWindows.loginWindow, "Success", "Unblock user request sent successfully.",
                                     NorenConstants.MsgBoxButtons.OK, NorenConstants.IconType.Warning, true);
                     return;
                 }
             } 
             else if (!ReqBroker.SendGetOTP(userId, pan, new OnResponse(NorenStores.NorenUFT_Handler.rmu))) 
             {
-                UFT_Helper.acma(NorenStores.NorenWindows.loginWindow, "Success", "OTP request sent successfully.",
+                UFT_Helper.ShowMessageBox(NorenStores.NorenWindows.loginWindow, "Success", "OTP request sent successfully.",
                                 NorenConstants.MsgBoxButtons.OK, NorenConstants.IconType.Warning, true);
             }
         }
@@ -164,8 +164,8 @@ namespace SyvaDex
         {
             userIdTextBox.Text = String.Empty;
             userIdTextBox.Focus();
-            dobBox.aiic();
-            panBox.aiic();
+            dobBox.Clear();
+            panBox.Clear();
         }
         /// <summary>
         /// Dragging the background moves the host window. A press that includes the right button is
@@ -207,7 +207,7 @@ namespace SyvaDex
                     userIdTextBox.Focus();
                     return;
                 }
-                panBox.aiia();
+                panBox.InputFocus();
             });
         }
         

@@ -531,7 +531,7 @@ namespace SyvaDex
         {
             foreach (var posItem in PositionsList!)
             {
-                posItem.ajat();
+                posItem.SubscribeLtp();
             }
         }
         public bool RequestPositions()
@@ -559,15 +559,15 @@ namespace SyvaDex
             }
             else
             {
-                if (NorenStores.entityStore.nkc().Count > 0)
+                if (NorenStores.entityStore.GetAccounts().Count > 0)
                 {
-                    AccountId = NorenStores.entityStore.nkc()[0];
+                    AccountId = NorenStores.entityStore.GetAccounts()[0];
                 }
             }
             // Nothing is sent without an account id, and the button state is left untouched.
             if (string.IsNullOrEmpty(AccountId))
             {
-                UFT_Helper.acma(null, "Please select an account id from exchange connection!", "Greek Neutralizer", NorenConstants.IconType.MessageBoxIcon_Warning);
+                UFT_Helper.ShowMessageBox(null, "Please select an account id from exchange connection!", "Greek Neutralizer", NorenConstants.IconType.MessageBoxIcon_Warning);
                 return false;
             }
             // The id is incremented on the view model registered for this caption. OnResponse
@@ -586,7 +586,7 @@ namespace SyvaDex
         {
             foreach (var posItem in PositionsList!)
             {
-                posItem.ajai();
+                posItem.UnsubscribeItem();
             }
         }
         /// <summary>
@@ -625,7 +625,7 @@ namespace SyvaDex
         public void OnPositionsCompleted(string status)
         {
             ResponseCount++;
-            UFT_Helper.acma($"{status} for Greek Neutralizer : GET POS - Positions Count : {PositionsList!.Count.ToString()}", string.Empty, NorenConstants.LogMsgType.Information);
+            UFT_Helper.ShowLogMessage($"{status} for Greek Neutralizer : GET POS - Positions Count : {PositionsList!.Count.ToString()}", string.Empty, NorenConstants.LogMsgType.Information);
             BindSummaryFromMap();
             EnablePosButton = true;
         }
@@ -797,7 +797,7 @@ namespace SyvaDex
                             posItem.dDelQtyUnltp = posItem.dDelta * posItem.NetQty;
                             // The price from the item is solved again for a second volatility
                             // figure, kept separately in Volatility.
-                            opPrice = posItem.ajaw();
+                            opPrice = posItem.OptionPrice();
 
                             posItem.Volatility = bsgreek.fCalcultateImplVol(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, vLow, vHigh, opPrice, 'C');
                         }
@@ -816,7 +816,7 @@ namespace SyvaDex
                             posItem.dTheta = nxq(bsgreek.fCalcultateTheta(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'P'));
                             posItem.dRho = nxp(bsgreek.fCalcultateRho(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'P'));
                             posItem.dDelQtyUnltp = posItem.dDelta * posItem.NetQty;
-                            opPrice = posItem.ajaw();
+                            opPrice = posItem.OptionPrice();
 
                             posItem.Volatility = bsgreek.fCalcultateImplVol(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, vLow, vHigh, opPrice, 'C');
                         }
@@ -1004,7 +1004,7 @@ namespace SyvaDex
                         posItem.dTheta = nxq(bsgreek.fCalcultateTheta(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'C'));
                         posItem.dRho = nxp(bsgreek.fCalcultateRho(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'C'));
                         posItem.dDelQtyUnltp = posItem.dDelta * posItem.AddNetQty;
-                        opPrice = posItem.ajaw();
+                        opPrice = posItem.OptionPrice();
                         posItem.Volatility = bsgreek.fCalcultateImplVol(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, vLow, vHigh, opPrice, 'C');
                     }
                 }
@@ -1020,7 +1020,7 @@ namespace SyvaDex
                         posItem.dTheta = nxq(bsgreek.fCalcultateTheta(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'P'));
                         posItem.dRho = nxp(bsgreek.fCalcultateRho(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'P'));
                         posItem.dDelQtyUnltp = posItem.dDelta * posItem.AddNetQty;
-                        opPrice = posItem.ajaw();
+                        opPrice = posItem.OptionPrice();
                         posItem.Volatility = bsgreek.fCalcultateImplVol(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, vLow, vHigh, opPrice, 'C');
                     }
                 }
@@ -1148,7 +1148,7 @@ namespace SyvaDex
                                 posItem.dTheta = nxq(bsgreek.fCalcultateTheta(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'C'));
                                 posItem.dRho = nxp(bsgreek.fCalcultateRho(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'C'));
                                 posItem.dDelQtyUnltp = posItem.dDelta * posItem.AddNetQty;
-                                opPrice = posItem.ajaw();
+                                opPrice = posItem.OptionPrice();
                                 posItem.Volatility = bsgreek.fCalcultateImplVol(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, vLow, vHigh, opPrice, 'C');
                             }
                         }
@@ -1164,7 +1164,7 @@ namespace SyvaDex
                                 posItem.dTheta = nxq(bsgreek.fCalcultateTheta(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'P'));
                                 posItem.dRho = nxp(bsgreek.fCalcultateRho(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'P'));
                                 posItem.dDelQtyUnltp = posItem.dDelta * posItem.AddNetQty;
-                                opPrice = posItem.ajaw();
+                                opPrice = posItem.OptionPrice();
                                 posItem.Volatility = bsgreek.fCalcultateImplVol(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, vLow, vHigh, opPrice, 'C');
                             }
                         }
@@ -1290,7 +1290,7 @@ namespace SyvaDex
             }
             else
             {
-                UFT_Helper.acma(null, "Ensure position has open quantity and option type not XX", "Greek Neutralizer", NorenConstants.IconType.MessageBoxIcon_Error);
+                UFT_Helper.ShowMessageBox(null, "Ensure position has open quantity and option type not XX", "Greek Neutralizer", NorenConstants.IconType.MessageBoxIcon_Error);
             }
         }
 

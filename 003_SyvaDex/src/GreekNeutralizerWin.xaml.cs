@@ -83,7 +83,7 @@ namespace SyvaDex
             greekNeutralizerVM = GreekStore.GetViewModel(this.ActualCaption);
             greekNeutralizerVM.LoadGreekWindow(this);
             base.OnInvokeDockWindow(args);
-            if (NorenStores.s_currentUser.UserPrivilege == UserPrev.OWNER && NorenStores.s_brokerHostData.GetAccountIDs().Count > 0)
+            if (NorenStores.userData.UserPrivilege == UserPrev.OWNER && NorenStores.s_brokerHostData.GetAccountIDs().Count > 0)
             {
                 // Increments the request counter before sending, so each positions request carries
                 // a new number.

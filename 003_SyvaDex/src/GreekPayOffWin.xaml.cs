@@ -29,12 +29,12 @@ namespace SyvaDex
         public GreekPayOffWin()
         {
             this.InitializeComponent();
-            if (NorenStores.s_greekPayOffViewModel == null)
+            if (NorenStores.greekPayOffViewModel == null)
             {
-                NorenStores.s_greekPayOffViewModel = new GreekPayOffViewModel();
+                NorenStores.greekPayOffViewModel = new GreekPayOffViewModel();
             }
-            NorenStores.s_greekPayOffViewModel.LinkView(this);
-            this.greekPayOffVM = NorenStores.s_greekPayOffViewModel;
+            NorenStores.greekPayOffViewModel.LinkView(this);
+            this.greekPayOffVM = NorenStores.greekPayOffViewModel;
             this.DataContext = this.greekPayOffVM;
         }
         /// <summary>
@@ -53,7 +53,7 @@ namespace SyvaDex
             // it was.
             if (positionsItem != null && positionsItem != null && positionsItem.NetQty != 0) 
             {
-                NorenStores.s_greekPayOffViewModel.CalculatePayOffGraph(positionsItem);
+                NorenStores.greekPayOffViewModel.CalculatePayOffGraph(positionsItem);
             }
         }
     }

@@ -24,12 +24,12 @@ namespace SyvaDex
         public GreekSumPayOffWin()
         {
             this.InitializeComponent();
-            if (NorenStores.s_greekSumPayOffViewModel == null)
+            if (NorenStores.greekSumPayOffViewModel == null)
             {
-                NorenStores.s_greekSumPayOffViewModel = new GreekSumPayOffViewModel();
+                NorenStores.greekSumPayOffViewModel = new GreekSumPayOffViewModel();
             }
-            NorenStores.s_greekSumPayOffViewModel.LinkView(this);
-            this.greekSumPayOffVM = NorenStores.s_greekSumPayOffViewModel;
+            NorenStores.greekSumPayOffViewModel.LinkView(this);
+            this.greekSumPayOffVM = NorenStores.greekSumPayOffViewModel;
             this.DataContext = this.greekSumPayOffVM;
         }
         /// <summary>

@@ -28,12 +28,12 @@ namespace SyvaDex
         public GreekVolatilitySmileWin()
         {
             this.InitializeComponent();
-            if (NorenStores.s_greekVolSmileViewModel == null)
+            if (NorenStores.greekVolSmileViewModel == null)
             {
-                NorenStores.s_greekVolSmileViewModel = new GreekVolSmileViewModel();
+                NorenStores.greekVolSmileViewModel = new GreekVolSmileViewModel();
             }
-            NorenStores.s_greekVolSmileViewModel.LinkView(this);
-            this.volatilitySmileVM = NorenStores.s_greekVolSmileViewModel;
+            NorenStores.greekVolSmileViewModel.LinkView(this);
+            this.volatilitySmileVM = NorenStores.greekVolSmileViewModel;
             this.DataContext = this.volatilitySmileVM;
         }
         /// <summary>
@@ -51,7 +51,7 @@ namespace SyvaDex
             PositionsItem positionsItem = args[0] as PositionsItem;
             if (positionsItem != null && positionsItem != null)
             {
-                NorenStores.s_greekVolSmileViewModel.CalculateVollSmileList(positionsItem);
+                NorenStores.greekVolSmileViewModel.CalculateVollSmileList(positionsItem);
             }
         }
     }

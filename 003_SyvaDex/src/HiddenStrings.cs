@@ -1,5 +1,6 @@
 // Stand-in for the program's hidden strings (the obfuscator's string table behind n.cor, x.cor, i.cor,
 // StringPool.Get/Text, StringTable.Get, Localizer.cor, ObfuscatedStrings.Get, m.c, App.ria and IN).
+// Also reached as IN(id), C47.E67(id) and WpfFuncns.Decrypt(cipher text).
 // It decodes nothing and holds no text: each id gives an opaque placeholder made from the id, so that
 // distinct ids stay distinct. The real strings are unknown.
 
@@ -51,5 +52,23 @@ namespace SyvaDex
     public sealed partial class App
     {
         public static string ria(int id) => n.cor(id);
+    }
+
+    /// <summary>Reached as <c>IN(id)</c> (with <c>using static SyvaDex.HiddenStringCalls;</c>).</summary>
+    public static class HiddenStringCalls
+    {
+        public static string IN(int id) => n.cor(id);
+    }
+
+    /// <summary>Reached as <c>C47.E67(id)</c>.</summary>
+    public static class C47
+    {
+        public static string E67(int id) => n.cor(id);
+    }
+
+    /// <summary>Reached as <c>WpfFuncns.Decrypt(text)</c>: an opaque placeholder made from the cipher text.</summary>
+    public static class WpfFuncns
+    {
+        public static string Decrypt(string cipherText) => "#" + cipherText;
     }
 }

@@ -133,7 +133,7 @@ namespace SyvaDex
                 // next-day-only rows.
                 HoldingData = HIParam.Holdingdata;
                 AcctId = HIParam.Holdingdata.AcctId;
-                AccountName = NorenStores.entityStore.aijl(AcctId);
+                AccountName = NorenStores.entityStore.GetClientName(AcctId);
                 Product = ExchProd_Data.nmb(HIParam.Holdingdata.Product, NorenConstants.UFTDataForm.Grid);
                 // unsubscribeData splits these two strings on '|' and pairs them by position, so
                 // both must be joined in the same order.
@@ -155,13 +155,13 @@ namespace SyvaDex
                         BSECode = HIParam.Holdingdata.Tokens[i];
                         // GetHashCode() identifies this row to the store. unsubscribeData passes
                         // the same value, so it must stay the same for the object's lifetime.
-                        BSEmwItem = MarketWatchStore.aetx(ExchSeg, HIParam.Holdingdata.Tokens[i], GetHashCode(), true, false, false);
+                        BSEmwItem = MarketWatchStore.SubscribeScrip(ExchSeg, HIParam.Holdingdata.Tokens[i], GetHashCode(), true, false, false);
                         if (BSEmwItem != null && BSEmwItem.ScripInfo != null)
                             NSESymbol = BSEmwItem.ScripInfo.SymbolName;
                     }
                     else if (ExchSeg == Cus_NormalStrConst.MSEI_Exchange)
                     {
-                        MSEmwItem = MarketWatchStore.aetx(ExchSeg, HIParam.Holdingdata.Tokens[i], GetHashCode(), true, false, false);
+                        MSEmwItem = MarketWatchStore.SubscribeScrip(ExchSeg, HIParam.Holdingdata.Tokens[i], GetHashCode(), true, false, false);
                         // Only the MSEI loaded flag is set here; the NSE and BSE flags are set
                         // after the loop.
                         IsMSELoaded = (MSEmwItem != null);
@@ -170,7 +170,7 @@ namespace SyvaDex
                     }
                     else
                     {
-                        NSEmwItem = MarketWatchStore.aetx(ExchSeg, HIParam.Holdingdata.Tokens[i], GetHashCode(), true, false, false);
+                        NSEmwItem = MarketWatchStore.SubscribeScrip(ExchSeg, HIParam.Holdingdata.Tokens[i], GetHashCode(), true, false, false);
                         NSESymbol = NSEmwItem?.ScripInfo?.SymbolName;
                     }
                 }
@@ -178,7 +178,7 @@ namespace SyvaDex
             else
             {
                 AcctId = HIParam.Btstholdingdata.AcctId;
-                AccountName = NorenStores.entityStore.aijl(AcctId);
+                AccountName = NorenStores.entityStore.GetClientName(AcctId);
                 Product = ExchProd_Data.nmb(HIParam.Btstholdingdata.Product, NorenConstants.UFTDataForm.Grid);
                 ExchSegs = string.Join("|", HIParam.Btstholdingdata.ExchSegs);
                 Tokens = string.Join("|", HIParam.Btstholdingdata.Tokens);
@@ -192,20 +192,20 @@ namespace SyvaDex
                     if (ExchSeg == Cus_NormalStrConst.BSE_Exchange)
                     {
                         BSECode = HIParam.Btstholdingdata.Tokens[i];
-                        BSEmwItem = MarketWatchStore.aetx(ExchSeg, HIParam.Btstholdingdata.Tokens[i], GetHashCode(), true, false, false);
+                        BSEmwItem = MarketWatchStore.SubscribeScrip(ExchSeg, HIParam.Btstholdingdata.Tokens[i], GetHashCode(), true, false, false);
                         if (BSEmwItem != null && BSEmwItem.ScripInfo != null)
                             NSESymbol = BSEmwItem.ScripInfo.SymbolName;
                     }
                     else if (ExchSeg == Cus_NormalStrConst.MSEI_Exchange)
                     {
-                        MSEmwItem = MarketWatchStore.aetx(ExchSeg, HIParam.Btstholdingdata.Tokens[i], GetHashCode(), true, false, false);
+                        MSEmwItem = MarketWatchStore.SubscribeScrip(ExchSeg, HIParam.Btstholdingdata.Tokens[i], GetHashCode(), true, false, false);
                         IsMSELoaded = (MSEmwItem != null);
                         if (MSEmwItem != null && MSEmwItem.ScripInfo != null)
                             NSESymbol = MSEmwItem.ScripInfo.SymbolName;
                     }
                     else
                     {
-                        NSEmwItem = MarketWatchStore.aetx(ExchSeg, HIParam.Btstholdingdata.Tokens[i], GetHashCode(), true, false, false);
+                        NSEmwItem = MarketWatchStore.SubscribeScrip(ExchSeg, HIParam.Btstholdingdata.Tokens[i], GetHashCode(), true, false, false);
                         NSESymbol = NSEmwItem?.ScripInfo?.SymbolName;
                     }
                 }
@@ -246,7 +246,7 @@ namespace SyvaDex
 
                 // When not eligible, or when the segment check fails, the indicator stays empty,
                 // matching its initializer.
-                if (NorenStores.userData.ahgh.Contains(Cus_NormalStrConst.SLBMEXCHGSEGS))
+                if (NorenStores.userData.UserExchSegs.Contains(Cus_NormalStrConst.SLBMEXCHGSEGS))
                     SlbmIndi = NorenStores.scripsDb.aiql(NSEmwItem.Token) != null ? "SLB Eligible" : string.Empty;
             }
             if (BSEmwItem != null)
@@ -479,7 +479,7 @@ namespace SyvaDex
 				int toksindx = 0;
 				foreach (string exch in exchSegs)
 				{
-					MarketWatchStore.aetx(exch, Tokens[toksindx], GetHashCode(), true, false);
+					MarketWatchStore.UnSubscribeScrip(exch, Tokens[toksindx], GetHashCode(), true, false);
 					toksindx++;
 				}
 			}

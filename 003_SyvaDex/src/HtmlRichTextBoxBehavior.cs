@@ -92,7 +92,7 @@ namespace SyvaDex
                 }
                 else
                 {
-                    UFT_Helper.acma("SyvaDex_can_not_open_invalid_link", string.Empty);
+                    UFT_Helper.ShowLogMessage("SyvaDex_can_not_open_invalid_link", string.Empty);
                 }
             }
             catch (Exception e)

@@ -50,7 +50,7 @@ namespace SyvaDex
 			cmdToggleSwitch = new RelayCommand(Execute_ToggleSwitch);
 			// Only administrators load pending IOI orders when the view model is built; because it
 			// is shared, this runs once per store instance, not once per window.
-			if (NorenStores.objUserDetails.UserPrivilege == NorenConstants.UserPrev.ADMIN)
+			if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.ADMIN)
 			{
 				BluGetIoiOrders(NorenStores.objBluOrdBroker.OnOrderReplyRecieved);
 			}
@@ -161,7 +161,7 @@ namespace SyvaDex
 			}
 		}
 
-		public Timer rqTimer;
+		public System.Timers.Timer rqTimer;
 
 		public bool bTimerReqSent
 		{
@@ -256,7 +256,7 @@ namespace SyvaDex
 				return;
 			// Nothing is sent unless the user presses OK; closing the box or pressing Cancel
 			// returns here.
-			if (UFT_Helper.Messagebox(App.MainWindow, Common.MessageHeader, @"Are you sure you want to cancel the Order " + SelectedItem.BasketOrdId + @" ?",
+			if (UFT_Helper.ShowMessageBox(App.MainWindow, Common.MessageHeader, @"Are you sure you want to cancel the Order " + SelectedItem.BasketOrdId + @" ?",
 						NorenConstants.MsgBoxButtons.OK | NorenConstants.MsgBoxButtons.Cancel,
 						NorenConstants.IconType.Warning, retRes: true) != (short)NorenConstants.MsgBoxResult.OK)
 				return;
@@ -311,9 +311,9 @@ namespace SyvaDex
 				return;
 			// The accept/reject popup model is created on first use and then shared through
 			// NorenStores.
-			if (NorenStores.objAcceptRejectViewModel == null)
-				NorenStores.objAcceptRejectViewModel = new AcceptRejectViewModel();
-			NorenStores.objAcceptRejectViewModel.ShowPopUp(BluExchOrTrader.Blu, SelectedItem, false);
+			if (NorenStores.acceptRejectViewModel == null)
+				NorenStores.acceptRejectViewModel = new AcceptRejectViewModel();
+			NorenStores.acceptRejectViewModel.ShowPopUp(BluExchOrTrader.Blu, SelectedItem, false);
 		}
 
 		/// <summary>

@@ -38,7 +38,7 @@ namespace SyvaDex
 
             if (parameter == null || (parameter != null && parameter.Length == 0))
             {
-                MarketWatchItem selectedScrip = UFT_Helper.GetSelectedScrip(false);
+                MarketWatchItem selectedScrip = UFT_Helper.GetSelMwItem(false);
 
                 if (selectedScrip != null)
                 {
@@ -64,7 +64,7 @@ namespace SyvaDex
             // from the current selection alone.
             if (parameter == null || (parameter != null && parameter.Length == 0))
             {
-                MarketWatchItem SelectedScrip = UFT_Helper.GetSelectedScrip(false);
+                MarketWatchItem SelectedScrip = UFT_Helper.GetSelMwItem(false);
                 if (SelectedScrip?.ScripInfo?.OptionType == "CE" || SelectedScrip?.ScripInfo?.OptionType == "PE")
                 {
                     UFT_Helper.ShowMessageBox(null, "View IV", "Please select only options scrips", MilaBex.NorenConstants.IconType.Warning);

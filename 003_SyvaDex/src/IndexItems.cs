@@ -29,7 +29,7 @@ namespace SyvaDex
         double _indClosePrice;
 
         /// <summary>
-        /// NorenStores.IndexWatchVM must already exist. The subscription is keyed by the hash of
+        /// NorenStores.indexWatchViewModel must already exist. The subscription is keyed by the hash of
         /// its viewhash, and that value differs from IndexWatch's own GetHashCode, which the window
         /// uses for subscribe and unsubscribe. When the store returns null, the fields stay at zero
         /// and are never updated.
@@ -38,8 +38,8 @@ namespace SyvaDex
         {
             Exchange = exchange;
             IndexToken = token;
-            ViewHash = NorenStores.IndexWatchVM.viewhash.GetHashCode();
-            mwItem = UFT_Stores.MarketWatchStore.GetMarketWatchItem(exchange, token, ViewHash, true);
+            ViewHash = NorenStores.indexWatchViewModel.viewhash.GetHashCode();
+            mwItem = UFT_Stores.MarketWatchStore.SubscribeScrip(exchange, token, ViewHash, true, false, false);
             if (mwItem != null)
             {
                 mwItem.PropertyChanged += mwItem_PropertyChanged;

@@ -23,8 +23,8 @@ namespace SyvaDex
         public IndexWatch()
         {
             InitializeComponent();
-            if (NorenStores.IndexWatchVM == null) NorenStores.IndexWatchVM = new IndexWatchViewModel();
-            indVM = NorenStores.IndexWatchVM;
+            if (NorenStores.indexWatchViewModel == null) NorenStores.indexWatchViewModel = new IndexWatchViewModel();
+            indVM = NorenStores.indexWatchViewModel;
             this.DataContext = indVM;
             indVM.SetParentWin(this);
 
@@ -35,7 +35,7 @@ namespace SyvaDex
             if (_layoutApplied)
             {
                 _layoutApplied = false;
-                var layoutPath = UFTConstants.LayoutsFolderPath;
+                var layoutPath = UFTConstants.aavf;
                 // An unset folder or a missing file just skips restoring the layout.
                 if (string.IsNullOrEmpty(layoutPath)) return;
 
@@ -50,7 +50,7 @@ namespace SyvaDex
                 // unsubscribes them.
                 foreach (var item in indVM.IndexList)
                 {
-                    UFT_Stores.MarketWatchStore.GetMarketWatchItem(item.Exchange, item.IndexToken, this.GetHashCode(), true);
+                    UFT_Stores.MarketWatchStore.SubscribeScrip(item.Exchange, item.IndexToken, this.GetHashCode(), true, false, false);
                 }
             }
         }
@@ -63,9 +63,9 @@ namespace SyvaDex
         {
             foreach (var item in indVM.IndexList)
             {
-                UFT_Stores.MarketWatchStore.UnSubcScripLTPStreaming(item.Exchange, item.IndexToken, this.GetHashCode(), true, false);
+                UFT_Stores.MarketWatchStore.UnSubscribeScrip(item.Exchange, item.IndexToken, this.GetHashCode(), true, false);
             }
-            var path = UFTConstants.LayoutsFolderPath;
+            var path = UFTConstants.aavf;
 
             if (string.IsNullOrEmpty(path)) return;
 

@@ -34,7 +34,7 @@ public sealed class IndexWatchViewModel : BaseWinViewModel
                 return;
             }
             _cmdAddIndices = value;
-            OnPropertyRaised("cmdAddIndices");
+            OnPropertyChanged("cmdAddIndices");
         }
     }
     public RelayCommand cmdAddIndexBar
@@ -47,7 +47,7 @@ public sealed class IndexWatchViewModel : BaseWinViewModel
                 return;
             }
             _cmdAddIndexBar = value;
-            OnPropertyRaised("cmdAddIndexBar");
+            OnPropertyChanged("cmdAddIndexBar");
         }
     }
     public RelayCommand cmdAddToMW
@@ -60,7 +60,7 @@ public sealed class IndexWatchViewModel : BaseWinViewModel
                 return;
             }
             _cmdAddToMW = value;
-            OnPropertyRaised("cmdAddToMW");
+            OnPropertyChanged("cmdAddToMW");
         }
     }
     public RelayCommand cmdRefreshIndex
@@ -73,7 +73,7 @@ public sealed class IndexWatchViewModel : BaseWinViewModel
                 return;
             }
             _cmdRefreshIndex = value;
-            OnPropertyRaised("cmdRefreshIndex");
+            OnPropertyChanged("cmdRefreshIndex");
         }
     }
     public ObservableCollectionCore<IndexItems> IndexList
@@ -86,7 +86,7 @@ public sealed class IndexWatchViewModel : BaseWinViewModel
                 return;
             }
             _indexList = value;
-            OnPropertyRaised("IndexList");
+            OnPropertyChanged("IndexList");
         }
     }
     public IndexItems SelectedItem
@@ -99,7 +99,7 @@ public sealed class IndexWatchViewModel : BaseWinViewModel
                 return;
             }
             _selectedItem = value;
-            OnPropertyRaised("SelectedItem");
+            OnPropertyChanged("SelectedItem");
         }
     }
     public ObservableCollectionCore<IndexItems> SelectedItems
@@ -112,7 +112,7 @@ public sealed class IndexWatchViewModel : BaseWinViewModel
                 return;
             }
             _selectedItems = value;
-            OnPropertyRaised("SelectedItems");
+            OnPropertyChanged("SelectedItems");
         }
     }
     public IndexWatchViewModel()
@@ -174,8 +174,8 @@ public sealed class IndexWatchViewModel : BaseWinViewModel
                 string[] colors = settingsItem.Value.Split('|');
                 // SetUpColor and SetDownColor each save again, so a load writes the value back
                 // twice.
-                SetUpColor(UFT_Helper.GetBrushFromHex(colors[0]));
-                SetDownColor(UFT_Helper.GetBrushFromHex(colors[1]));
+                SetUpColor(UFT_Helper.GetBrushFromID(colors[0]));
+                SetDownColor(UFT_Helper.GetBrushFromID(colors[1]));
             }
             catch (System.Exception ex)
             {
@@ -189,7 +189,7 @@ public sealed class IndexWatchViewModel : BaseWinViewModel
         // only once.
         ReqBroker.GetIndicesForExch(ExchangeSegments.NSE, OnIndexReceived);
         ReqBroker.GetIndicesForExch(ExchangeSegments.BSE, OnIndexReceived);
-        foreach (string s in NorenStores.loginInfo.exchangeArr)
+        foreach (string s in NorenStores.userData.exchangeArr)
         {
             if (s != ExchangeSegments.NSE && s != ExchangeSegments.BSE)
             {
@@ -223,32 +223,32 @@ public sealed class IndexWatchViewModel : BaseWinViewModel
     {
         if (SelectedItems == null || SelectedItems.Count == 0)
         {
-            UFT_Helper.ShowMessage(App.MainWindow, "Please select items to add", "Add to Spot Rates", IconType.Warning);
+            UFT_Helper.ShowMessageBox(App.MainWindow, "Please select items to add", "Add to Spot Rates", IconType.Warning);
             return;
         }
-        if (NorenStores.rateController.spotRates == null)
+        if (NorenStores.NorenWindows.spotRates == null)
         {
             // The spot rates holder is created on first use, so adding works before it has ever
             // been opened.
-            NorenStores.rateController.spotRates = new SpotRates();
+            NorenStores.NorenWindows.spotRates = new SpotRates();
         }
         foreach (IndexItems idxItem in SelectedItems)
         {
             // Each item gets both a row and its data, so the row shows values straight away.
-            NorenStores.rateController.spotRates.InsertSPRow(idxItem.IndexToken, idxItem.IndexName, idxItem.Exchange);
-            NorenStores.rateController.spotRates.AddData(idxItem.IndexToken, idxItem.IndexName, idxItem.Exchange);
+            NorenStores.NorenWindows.spotRates.InsertSPRow(idxItem.IndexToken, idxItem.IndexName, idxItem.Exchange);
+            NorenStores.NorenWindows.spotRates.AddData(idxItem.IndexToken, idxItem.IndexName, idxItem.Exchange);
         }
     }
     public void AddToIndexes()
     {
         if (SelectedItems == null || SelectedItems.Count == 0)
         {
-            UFT_Helper.ShowMessage(App.MainWindow, "Please select items to add", "Add to Indexes", IconType.Warning);
+            UFT_Helper.ShowMessageBox(App.MainWindow, "Please select items to add", "Add to Indexes", IconType.Warning);
             return;
         }
         foreach (IndexItems idxItem in SelectedItems)
         {
-            NorenStores.indexValues.AddIndex(idxItem.IndexToken, idxItem.IndexName, idxItem.Exchange);
+            NorenStores.spotRatesViewModel.AddIndex(idxItem.IndexToken, idxItem.IndexName, idxItem.Exchange);
         }
     }
     public void OnAdminResp(IndexWatch iw)
@@ -262,7 +262,7 @@ public sealed class IndexWatchViewModel : BaseWinViewModel
     {
         if (SelectedItems == null || SelectedItems.Count == 0)
         {
-            UFT_Helper.ShowMessage(App.MainWindow, "Please select items to add", "Add to Market Watch", IconType.Warning);
+            UFT_Helper.ShowMessageBox(App.MainWindow, "Please select items to add", "Add to Market Watch", IconType.Warning);
             return;
         }
         foreach (IndexItems iw in SelectedItems)

@@ -95,13 +95,13 @@ namespace SyvaDex
             Brush brushValue = value as Brush;
             // These are reference comparisons, so only the exact shared brush instances are
             // swapped. Any other brush, even one of the same colour, yields null.
-            if (brushValue == UFTConstants.REDBRUSH)
+            if (brushValue == UFTConstants.Brush_Red)
             {
-                return UFTConstants.GREENBRUSH;
+                return UFTConstants.Brush_Green;
             }
-            else if (brushValue == UFTConstants.GREENBRUSH)
+            else if (brushValue == UFTConstants.Brush_Green)
             {
-                return UFTConstants.REDBRUSH;
+                return UFTConstants.Brush_Red;
             }
             return null; // Default case
         }
@@ -115,6 +115,13 @@ namespace SyvaDex
 
     public sealed partial class IsNonZeroValueConverter : IValueConverter
     {
+        public object Convert(object value, System.Type targetType,
+            object parameter, System.Globalization.CultureInfo culture)
+        {
+            double d;
+            return value != null && double.TryParse(value.ToString(), System.Globalization.NumberStyles.Any, culture, out d) && d != 0.0;
+        }
+
         public object ConvertBack(object value, System.Type targetType,
             object parameter, System.Globalization.CultureInfo culture)
         {
@@ -220,7 +227,7 @@ namespace SyvaDex
             // none, the window stays in its cleared state.
             if (prms == null || (prms != null && prms.Length == 0))
             {
-                item = UFT_Helper.GetCrossSelectItem(false);
+                item = UFT_Helper.GetSelMwItem(false);
                 if (item == null)
                 {
                     return;
@@ -262,7 +269,7 @@ namespace SyvaDex
             }
             catch(Exception ex)
             {
-                UFT_Helper.ProcessException(ex);
+                UFT_Helper.LogException(ex);
             }
         }
 
@@ -428,7 +435,7 @@ namespace SyvaDex
             }
             catch(Exception e)
             {
-                UFT_Helper.ProcessException(e);
+                UFT_Helper.LogException(e);
             }
         }
 

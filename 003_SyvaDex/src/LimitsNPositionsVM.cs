@@ -44,13 +44,13 @@ namespace SyvaDex
             cmdClickRefresh = new RelayCommand(PriCmdClickRefresh);
             cmdBtnAll = new RelayCommand(PriCmdAllSetClick);
             cmdBtnInstance = new RelayCommand(PriCmdInstanceSetClick);
-            if (NorenStores.gpCommonStores.UserPrivilege == NorenConstants.UserPrev.Dealer ||
-                NorenStores.gpCommonStores.UserPrivilege == NorenConstants.UserPrev.SuperAdmin)
+            if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.Dealer ||
+                NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.SuperAdmin)
             {
                 IsDealer = true;
             }
-            if (NorenStores.gpCommonStores.UserPrivilege == NorenConstants.UserPrev.AAdmin ||
-                NorenStores.gpCommonStores.UserPrivilege == NorenConstants.UserPrev.Admin)
+            if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.AAdmin ||
+                NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.Admin)
             {
                 isAdmin = true;
 
@@ -451,8 +451,8 @@ namespace SyvaDex
             {
                 // Dealers and SuperAdmins bind to the shared store list; every other privilege
                 // uses this instance's own list.
-                if (NorenStores.gpCommonStores.UserPrivilege != NorenConstants.UserPrev.Dealer &&
-                    NorenStores.gpCommonStores.UserPrivilege != NorenConstants.UserPrev.SuperAdmin)
+                if (NorenStores.userData.UserPrivilege != NorenConstants.UserPrev.Dealer &&
+                    NorenStores.userData.UserPrivilege != NorenConstants.UserPrev.SuperAdmin)
                 {
                     return OwnPositionsList;
                 }
@@ -630,22 +630,22 @@ namespace SyvaDex
             // account are ignored.
             if (isAdmin && SelectedItem != null && SelectedItem.Entity != h.AcctId) return;
             PositionsItem popupdatedRow;
-            if (NorenStores.gpCommonStores.IsDerivative(h.ExchSeg))
+            if (NorenStores.userData.IsDerivative(h.ExchSeg))
             {
                 // A derivative position is dropped if its segment is not in DerExchanges, or if
                 // any child order's segment is inactive.
-                if (!NorenStores.gpCommonStores.DerExchanges.Contains(h.ExchSeg)) return;// exchange blocked by head              
+                if (!NorenStores.userData.DerExchanges.Contains(h.ExchSeg)) return;// exchange blocked by head              
                 if (h.ChildOrders is not null)
                 {
                     foreach (ChildOrders? childerOruct in h.ChildOrders)
                     {                        
-                        if (childerOruct is not null && !NorenStores.gpCommonStores.IsExchangeActive(childerOruct.ExchSeg)) return; // Child exchange blocked by head
+                        if (childerOruct is not null && !NorenStores.userData.IsExchangeActive(childerOruct.ExchSeg)) return; // Child exchange blocked by head
                     }
                 }
             }
             else
             {
-                if (!NorenStores.gpCommonStores.IsExchangeActive(h.ExchSeg)) return;
+                if (!NorenStores.userData.IsExchangeActive(h.ExchSeg)) return;
             }
             popupdatedRow = new PositionsItem(h, IsDealer, positionOption, false, false, false);
             DlrPositionsList.Add(popupdatedRow);
@@ -723,7 +723,7 @@ namespace SyvaDex
             }
             catch (Exception ex)
             {
-                UFT_Helper.log(ex);
+                UFT_Helper.LogException(ex);
             }
 
         }
@@ -733,7 +733,7 @@ namespace SyvaDex
             // afterwards.
             if (string.IsNullOrEmpty(Selectedlvl))
             {
-                UFT_Helper.ShowDXMessageBox(null, "Select Level", "Invalid", NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(null, "Select Level", "Invalid", NorenConstants.IconType.Error);
                 return;
             }
             UFT_Invoker.SetUserLimitLevel(Selectedlvl);
@@ -781,7 +781,7 @@ namespace SyvaDex
             }
             else
             {
-                if (UFT_Helper.ShowDXMessageBox(null, "Do you want to refresh All Limits ??", "Caution", NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, false, string.Empty) != 1)
+                if (UFT_Helper.ShowMessageBox(null, "Do you want to refresh All Limits ??", "Caution", NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, false, string.Empty) != 1)
                 {
                     return;
                 }
@@ -911,7 +911,7 @@ namespace SyvaDex
                     optMtm += item.OptMToM;
                 }
             }
-            int precision = NorenStores.gpCommonStores.GetPricePrecision();
+            int precision = NorenStores.userData.GetPricePrecision();
             StatusBarMTM = UFT_Convertor.GetDecimalPreci_Str(mtm, precision);
             StatusBarFutMTM = UFT_Convertor.GetDecimalPreci_Str(futMtm, precision);
             StatusBarOptMTM = UFT_Convertor.GetDecimalPreci_Str(optMtm, precision);
@@ -942,7 +942,7 @@ namespace SyvaDex
                 exchGroup = parts[0];
                 segment = parts[1];
             }
-            else if (NorenStores.gpCommonStores.Segments.Contains(positionsFilterText))
+            else if (NorenStores.userData.Segments.Contains(positionsFilterText))
             {
                 segment = positionsFilterText;
             }
@@ -950,7 +950,7 @@ namespace SyvaDex
             {
                 exchGroup = positionsFilterText;
             }
-            Exchanges = NorenStores.gpCommonStores.GetExchanges(exchGroup);
+            Exchanges = NorenStores.userData.GetExchanges(exchGroup);
             // A group that expands to exchanges is matched exactly against their comma-joined
             // list. For example, two exchanges E1 and E2 give "E1,E2". Otherwise the raw group
             // text is used as a prefix.

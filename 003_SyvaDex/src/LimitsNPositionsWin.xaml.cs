@@ -11,7 +11,6 @@ using System.Linq;
 using System.Windows.Threading;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Core.Serialization;
-using static SyreVex.FormatConvertor;
 
 namespace SyvaDex
 {
@@ -183,7 +182,7 @@ namespace SyvaDex
             if (pViewModel.SelectedPosItem is null) { return; }
             // The order window opens only for positions whose exchange segment passes
             // IsMatchingBackground; other rows ignore the double click.
-            if (NorenStores.gUFTHelper.IsMatchingBackground(pViewModel.SelectedPosItem.ExchSeg))
+            if (NorenStores.userData.IsMatchingBackground(pViewModel.SelectedPosItem.ExchSeg))
             {
                 UFT_Invoker.InvokeOrderWin(pViewModel.SelectedPosItem, false, false, false);
             }

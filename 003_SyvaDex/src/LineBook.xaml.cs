@@ -12,7 +12,6 @@ using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 using static MilaBex.NorenConstants;
-using static SyreVex.FormatConvertor;
 
 namespace SyvaDex
 {
@@ -29,15 +28,15 @@ namespace SyvaDex
         {
             this.InitializeComponent();
 
-            if (NorenStores.gLineBookViewModel == null)
+            if (NorenStores.lineBookViewModel == null)
             {
-                NorenStores.gLineBookViewModel = new LineBookViewModel();
+                NorenStores.lineBookViewModel = new LineBookViewModel();
             }
-            this.pLineBookVM = NorenStores.gLineBookViewModel;
+            this.pLineBookVM = NorenStores.lineBookViewModel;
             this.DataContext = pLineBookVM;
             this.pLineBookVM.SetLineBookWindow(this);
 
-            string pCloseOnEsc = UFTConfig.GetManID("LINEBOOK_ESC_KEY")?.ToString().Trim();
+            string pCloseOnEsc = UFTConfig.GetConfigValue("LINEBOOK_ESC_KEY")?.ToString().Trim();
 
             // Esc closes the window when the setting is missing, blank, or not read as true. Only
             // a value GetBoolValue reads as true turns Esc closing off.

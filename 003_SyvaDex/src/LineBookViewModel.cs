@@ -228,12 +228,12 @@ namespace SyvaDex
         public void getLineBookOrders()
         {
             //Get User details
-            BluReqBroker.BluGetLineUserDetails(NorenStores.gBluCallbackHelper.BluGetLineUserDetailsCb, null, Encoding.ASCII.GetBytes("bluGetLineUserDetails"), NorenStores.gUFTHelper.LoggedInUser);
+            BluReqBroker.BluGetLineUserDetails(NorenStores.gBluCallbackHelper.BluGetLineUserDetailsCb, null, Encoding.ASCII.GetBytes("bluGetLineUserDetails"), NorenStores.userData.LoggedInUser);
 
             if (!NorenStores.gOrderWin.subLineOrdersWin.IsVisible)
             {
-                BluOrdBroker.BluGetPendingAssignBaksetLine(NorenStores.gBluCallbackHelper.BluGetAssignBaksetLine, NorenStores.gUFTHelper.LoggedInUser);
-                BluOrdBroker.BluGetPendingAssignBaksetSubLine(NorenStores.gBluCallbackHelper.BluGetAssignBaksetSubLine, NorenStores.gUFTHelper.LoggedInUser);
+                BluOrdBroker.BluGetPendingAssignBaksetLine(NorenStores.gBluCallbackHelper.BluGetAssignBaksetLine, NorenStores.userData.LoggedInUser);
+                BluOrdBroker.BluGetPendingAssignBaksetSubLine(NorenStores.gBluCallbackHelper.BluGetAssignBaksetSubLine, NorenStores.userData.LoggedInUser);
             }
         }
 
@@ -267,7 +267,7 @@ namespace SyvaDex
                 }
                 else
                 {
-                    UFT_Helper.ShowMsg(null , "No Pending Lines Orders to cancel", "Cancel Manual Fill", IconType.Information);
+                    UFT_Helper.ShowMessageBox(null , "No Pending Lines Orders to cancel", "Cancel Manual Fill", IconType.Information);
                 }
             }
         }
@@ -318,7 +318,7 @@ namespace SyvaDex
             // This check covers both a null result and an empty selection from GetSelectedRows.
             if (selectedItems == null || selectedItems.Count == 0)
             {
-                UFT_Helper.ShowMsg(App.MainWindow, "Cancel Manual Fill", "Please select a Row", IconType.Error);
+                UFT_Helper.ShowMessageBox(App.MainWindow, "Cancel Manual Fill", "Please select a Row", IconType.Error);
                 return;
             }
 
@@ -353,7 +353,7 @@ namespace SyvaDex
                 // generic message is shown, since ValMsg reflects only one of them.
                 if (selectedItems.Count == 1)
                 {
-                    UFT_Helper.ShowMsg(
+                    UFT_Helper.ShowMessageBox(
                         App.MainWindow,
                         "Cancel Manual Fill",
                         ValMsg,
@@ -361,7 +361,7 @@ namespace SyvaDex
                 }
                 else
                 {
-                    UFT_Helper.ShowMsg(
+                    UFT_Helper.ShowMessageBox(
                         App.MainWindow,
                         "Cancel Manual Fill",
                         "No Sub Line Orders to Cancel",
@@ -385,7 +385,7 @@ namespace SyvaDex
 
             // Only a result of 1 goes on to cancel; any other result returns with nothing
             // cancelled.
-            if (UFT_Helper.ShowMsg
+            if (UFT_Helper.ShowMessageBox
                 (App.MainWindow,
                 "Line Routing",
                 Msg,

@@ -1,6 +1,5 @@
 using DevExpress.Xpf.Core;
 using System.Windows.Forms;
-using static SyreVex.FormatConvertor;
 
 namespace SyvaDex
 {

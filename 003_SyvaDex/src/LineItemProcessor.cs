@@ -224,7 +224,7 @@ namespace SyvaDex
             {
                 if (item.ScripInfo == null || item.ScripInfo.ScripInfo == null)
                 {
-                    UFT_Helper.ShowMessage(null, "Line Item", "Scrip details not found for " + item.ExchSeg + " | " + item.TradSym, NorenConstants.IconType.Error);
+                    UFT_Helper.ShowMessageBox(null, "Line Item", "Scrip details not found for " + item.ExchSeg + " | " + item.TradSym, NorenConstants.IconType.Error);
                 }
                 else
                 {
@@ -475,7 +475,7 @@ namespace SyvaDex
             {
                 if (item.ScripInfo == null || item.ScripInfo.ScripInfo == null)
                 {
-                    UFT_Helper.ShowMessage(null, "Line Item", "Scrip details not found for " + item.ExchSeg + " | " + item.TradSym, NorenConstants.IconType.Error);
+                    UFT_Helper.ShowMessageBox(null, "Line Item", "Scrip details not found for " + item.ExchSeg + " | " + item.TradSym, NorenConstants.IconType.Error);
                 }
                 else
                 {

@@ -14,7 +14,7 @@ namespace SyvaDex
 		private string _BrokerName=NorenExtension.NorenExtension.UFT_Current_BrokerName;
 		private string _LogMsg;
 		private Brush _Foreground;
-		private UFT_IndexColor _colorCustomize;
+		private ColorCustomize _colorCustomize;
 
 		public long Index
 		{
@@ -46,7 +46,7 @@ namespace SyvaDex
 			set { _Foreground = value; }
 		}
 
-		public UFT_IndexColor colorCustomize
+		public ColorCustomize colorCustomize
 		{
 			get { return _colorCustomize; }
 			set { _colorCustomize = value; }

@@ -33,7 +33,7 @@ namespace SyvaDex
             {
                 // User data lives under the roaming AppData folder, so cookies persist between
                 // runs unless ClearCrumbs removes them.
-                string WebView2EnvFolder = string.Format(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\" + UFTConstants.Folder + @"\WebView2_UserData", Array.Empty<object>());
+                string WebView2EnvFolder = string.Format(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\" + UFTConstants.APP_NAME + @"\WebView2_UserData", Array.Empty<object>());
                 CoreWebView2Environment webView2Environment = await CoreWebView2Environment.CreateAsync(null, WebView2EnvFolder, null);
                 await WBrowse.EnsureCoreWebView2Async(webView2Environment);
                 UFT_Helper.SetBrowserFeatureControl(WBrowse);
@@ -42,7 +42,7 @@ namespace SyvaDex
             {
                 string strMsg = UFT_Message.LoginWebView2Err;
                 WBrowse.Visibility = Visibility.Hidden;
-                UFT_Helper.ShowMsg(null, UFTConstants.GTITLE, strMsg, MilaBex.NorenConstants.IconType.Stop);
+                UFT_Helper.ShowMessageBox(null, UFTConstants.GTITLE, strMsg, MilaBex.NorenConstants.IconType.Stop);
                 UFT_Helper.ShowLogMessage(strMsg, string.Empty);
                 UFT_Helper.LogException(e);
             }
@@ -53,7 +53,7 @@ namespace SyvaDex
         {
             // The body runs after a 1000 ms delay. The broker wait polls up to 10 times with 1 s
             // between attempts, about 10 s in all, then exits for relogin if no broker is online.
-            UFT_Helper.DelayedInvoke(1000, async () =>
+            UFT_Helper.RunOnStaThreadWhenReady(1000, async () =>
             {
                 try
                 {
@@ -85,7 +85,7 @@ namespace SyvaDex
                     }
                     if (!broker_online)
                     {
-                        UFT_Helper.ShowMsg(null, UFTConstants.GTITLE, UFT_Message.LoginBrokerServerErr, MilaBex.NorenConstants.IconType.Warning);
+                        UFT_Helper.ShowMessageBox(null, UFTConstants.GTITLE, UFT_Message.LoginBrokerServerErr, MilaBex.NorenConstants.IconType.Warning);
                         UFT_Exit.ExitApplication(MilaBex.NorenConstants.ExitType.GOTOLOGIN, string.Empty);
                         return;
                     }

@@ -91,12 +91,12 @@ namespace SyvaDex
         internal void PerformLogin()
         {
             PerfMonitor.PerfStart("subjButton_Clicked ");
-            ScripsStore.xyv();
+            ScripsStore.LoadScripCache();
             NorenStores.NorenWindows.loginWindow.HideLoaderCtrl();
             SetProgressMessage("Connecting to web server..");
             NorenStores.NorenWindows.loginPrefPage.pls.Value = 0;
             NorenStores.NorenWindows.loginPrefPage.pls.Visibility = Visibility.Visible;
-            ReqBroker.SendRequestToGetRoleInfo(NorenStores.userData.UserRoleName, n.cor(-184457122), NorenStores.NorenUFT_Handler.rnb);
+            ReqBroker.SendRequestToGetRoleInfo(NorenStores.userData.UserRoleName, n.cor(-184457122), NorenStores.NorenUFT_Handler.OnGetRoleData);
         }
 
         /// <summary>
@@ -106,24 +106,24 @@ namespace SyvaDex
         /// </summary>
         private void BuildStartupRequests()
         {
-            SyreVex.OnResponse onConfig = NorenStores.NorenUFT_Handler.rnq;
-            this.pendingRequests.Add(n.cor(-184457171), () => ReqBroker.SendReqToGetProductsInfo(NorenStores.NorenUFT_Handler.rmm));
+            SyreVex.OnResponse onConfig = NorenStores.NorenUFT_Handler.OnUpdateSettings;
+            this.pendingRequests.Add(n.cor(-184457171), () => ReqBroker.SendReqToGetProductsInfo(NorenStores.NorenUFT_Handler.OnUsrGetAssignedProducts));
             if (NorenStores.userData.ajcn())
                 this.pendingRequests.Add(n.cor(-184457154), () => ReqBroker.GetProAccounts(NorenStores.NorenUFT_Handler.rnr));
 
-            if (UFT_Helper.acmb(n.cor(-184379944)) || UFT_Helper.acmb(n.cor(-184456768)) || UFT_Helper.acmb(n.cor(-184456751)))
-                this.pendingRequests.Add(n.cor(-184456733), () => ReqBroker.SendGetREDProfiles(NorenStores.NorenUFT_Handler.rmf, -1));
+            if (UFT_Helper.IsRoleEnabled(n.cor(-184379944)) || UFT_Helper.IsRoleEnabled(n.cor(-184456768)) || UFT_Helper.IsRoleEnabled(n.cor(-184456751)))
+                this.pendingRequests.Add(n.cor(-184456733), () => ReqBroker.SendGetREDProfiles(NorenStores.NorenUFT_Handler.OnUpdateMsgReceived, -1));
 
-            if (NorenStores.userData.ahgq.Contains(n.cor(-184456768)))
-                pendingRequests.Add(n.cor(-184456824), () => ReqBroker.GetAllRules(NorenStores.NorenUFT_Handler.rmg));
-            if (NorenStores.userData.ahgq.Contains(n.cor(-184368192)) && !NorenStores.userData.ahgq.Contains(n.cor(-184478164)) && NorenStores.userData.UserPrivilege != UserPrev.CLIENT && NorenStores.userData.UserPrivilege != UserPrev.DEALER)
-                pendingRequests.Add(n.cor(-184456804), () => ReqBroker.SendReqToGetActiveClients(NorenStores.NorenUFT_Handler.rmk));
-            else if (NorenStores.userData.ahgq.Contains(n.cor(-184478164)))
+            if (NorenStores.userData.EnabledSegSet.Contains(n.cor(-184456768)))
+                pendingRequests.Add(n.cor(-184456824), () => ReqBroker.GetAllRules(NorenStores.NorenUFT_Handler.OnUpdateRuleMsgReceived));
+            if (NorenStores.userData.EnabledSegSet.Contains(n.cor(-184368192)) && !NorenStores.userData.EnabledSegSet.Contains(n.cor(-184478164)) && NorenStores.userData.UserPrivilege != UserPrev.CLIENT && NorenStores.userData.UserPrivilege != UserPrev.DEALER)
+                pendingRequests.Add(n.cor(-184456804), () => ReqBroker.SendReqToGetActiveClients(NorenStores.NorenUFT_Handler.OnGetClientsIdList));
+            else if (NorenStores.userData.EnabledSegSet.Contains(n.cor(-184478164)))
                 pendingRequests.Add(n.cor(-184456793), () => ReqBroker.SendReqToGetClientsWithBrkRegInfo(NorenStores.NorenUFT_Handler.rml));
             else
-                pendingRequests.Add(n.cor(-184456793), () => ReqBroker.SendReqToGetClients(NorenStores.NorenUFT_Handler.rmk));
+                pendingRequests.Add(n.cor(-184456793), () => ReqBroker.SendReqToGetClients(NorenStores.NorenUFT_Handler.OnGetClientsIdList));
 
-            if (NorenStores.userData.ahgq.Contains(n.cor(-184456887)))
+            if (NorenStores.userData.EnabledSegSet.Contains(n.cor(-184456887)))
             {
                 pendingRequests.Add(n.cor(-184318622), () => ReqBroker.GetConfigData(onConfig, n.cor(-184318622), n.cor(-184456425), string.Empty));
                 NorenStores.bluApiMain.AddRegistration();
@@ -131,16 +131,16 @@ namespace SyvaDex
                     NorenStores.onlineUserViewModel = new OnlineUserViewModel();
 
                 pendingRequests.Add(n.cor(-184456892), () => ReqBroker.GetOnlineUsers(NorenStores.onlineUserViewModel.ssg));
-                if (NorenStores.userData.ahgq.Contains(n.cor(-184413480)))
+                if (NorenStores.userData.EnabledSegSet.Contains(n.cor(-184413480)))
                     pendingRequests.Add(n.cor(-184456851), () => NorenBluApi.BluOrdBroker.BluGetPendingAssignBakset(NorenStores.NorenBlu_Handler.rfy, NorenStores.userData.LoggedInUser));
-                if (NorenStores.userData.ahgq.Contains(n.cor(-184458093)))
+                if (NorenStores.userData.EnabledSegSet.Contains(n.cor(-184458093)))
                 {
                     pendingRequests.Add(n.cor(-184456841), () => NorenBluApi.BluOrdBroker.BluGetPendingAssignBaksetLine(NorenStores.NorenBlu_Handler.rfz, NorenStores.userData.LoggedInUser));
                     pendingRequests.Add(n.cor(-184456929), () => NorenBluApi.BluOrdBroker.BluGetPendingAssignBaksetSubLine(NorenStores.NorenBlu_Handler.rga, NorenStores.userData.LoggedInUser));
                 }
             }
 
-            if (NorenStores.userData.ahgq.Contains(n.cor(-184456902)))
+            if (NorenStores.userData.EnabledSegSet.Contains(n.cor(-184456902)))
             {
                 // The key for this request is built from the user's privilege, and the same value
                 // is later compared against in ProgressDisplay, so both places read it from this
@@ -149,7 +149,7 @@ namespace SyvaDex
                 pendingRequests.Add(UFTConstants.abfp, () => ReqBroker.GetConfigData(onConfig, UFTConstants.abfp, UFTConstants.abfp, string.Empty));
                 pendingRequests.Add(n.cor(-184456410), () => ReqBroker.GetConfigData(onConfig, n.cor(-184456410), n.cor(-184456394), string.Empty));
             }
-            if (NorenStores.userData.ahgq.Contains(n.cor(-184455458)))
+            if (NorenStores.userData.EnabledSegSet.Contains(n.cor(-184455458)))
                 pendingRequests.Add(n.cor(-184456999), () => ReqBroker.GetConfigData(onConfig, n.cor(-184456999), n.cor(-184456999), string.Empty));
 
             this.pendingRequests.Add(n.cor(-184456992), () => ReqBroker.GetConfigData(onConfig, n.cor(-184456992), n.cor(-184456961), string.Empty));
@@ -161,11 +161,11 @@ namespace SyvaDex
             // is on.
             if (!NorenStores.loginWindowViewModel.QuickLogin || NorenStores.Noren_ApiMain.bIs2FAEnabled)
             {
-                if (UFT_Helper.acmb(n.cor(-184478126)) || UFT_Helper.acmb(n.cor(-184478086)))
-                    pendingRequests.Add(n.cor(-184455432), () => ReqBroker.Send_Order_RecoveryReq(NorenStores.NorenUFT_Handler.rmi, ++UFT_Stores.OrdersStore.aftj, NorenStores.NorenUFT_Handler.rlw.SetReqNumber, 0));
-                if (UFT_Helper.acmb(n.cor(-184478098)))
-                    pendingRequests.Add(n.cor(-184455537), () => ReqBroker.Send_Trade_RecoveryReq(NorenStores.NorenUFT_Handler.rmj, ++UFT_Stores.TradesStore.agkq, NorenStores.NorenUFT_Handler.rly.SetReqNumber, 0));
-                if (UFT_Helper.acmb(n.cor(-184455534)))
+                if (UFT_Helper.IsRoleEnabled(n.cor(-184478126)) || UFT_Helper.IsRoleEnabled(n.cor(-184478086)))
+                    pendingRequests.Add(n.cor(-184455432), () => ReqBroker.Send_Order_RecoveryReq(NorenStores.NorenUFT_Handler.OnOrdGetAllUserOrders, ++UFT_Stores.OrdersStore.aftj, NorenStores.NorenUFT_Handler.safOrdBatchProcessor.SetReqNumber, 0));
+                if (UFT_Helper.IsRoleEnabled(n.cor(-184478098)))
+                    pendingRequests.Add(n.cor(-184455537), () => ReqBroker.Send_Trade_RecoveryReq(NorenStores.NorenUFT_Handler.OnOrdGetAllUserTrades, ++UFT_Stores.TradesStore.agkq, NorenStores.NorenUFT_Handler.safTrdBatchProcessor.SetReqNumber, 0));
+                if (UFT_Helper.IsRoleEnabled(n.cor(-184455534)))
                     this.pendingRequests.Add(n.cor(-184455517), () => ReqBroker.Send_OFSOrder_RecoveryReq());
             }
 
@@ -195,9 +195,9 @@ namespace SyvaDex
         }
         public void GetSubscriptions()
         {
-            if (UFT_Helper.acmb(n.cor(-184478126)) || UFT_Helper.acmb(n.cor(-184478098)) || UFT_Helper.acmb(n.cor(-184478086)))
+            if (UFT_Helper.IsRoleEnabled(n.cor(-184478126)) || UFT_Helper.IsRoleEnabled(n.cor(-184478098)) || UFT_Helper.IsRoleEnabled(n.cor(-184478086)))
             {
-                bool blockStoplossSubscription = UFT_Helper.acmb(n.cor(-184455534));
+                bool blockStoplossSubscription = UFT_Helper.IsRoleEnabled(n.cor(-184455534));
                 OrderBroker.AddOrderSubscription(NorenStores.userData.ajdb(), blockStoplossSubscription);
             }
 
@@ -208,34 +208,34 @@ namespace SyvaDex
             ReqBroker.AddAdminMsgSub();
             ReqBroker.AddBrkExchMsgSubscription(NorenStores.userData.UserPrivilege);
 
-            if (NorenStores.userData.ahgq.Contains(n.cor(-184455571)) || NorenStores.userData.ahgq.Contains(n.cor(-184455553)))
+            if (NorenStores.userData.EnabledSegSet.Contains(n.cor(-184455571)) || NorenStores.userData.EnabledSegSet.Contains(n.cor(-184455553)))
             {
                 ReqBroker.AddPositinAlertsPushSubscription();
                 ReqBroker.AddPositinAlertsPopSubscription();
             }
 
-            if (NorenStores.userData.ahgq.Contains(n.cor(-184455655)))
+            if (NorenStores.userData.EnabledSegSet.Contains(n.cor(-184455655)))
             {
                 NorenStores.Noren_ApiMain.NorenApi_AddSubscription(n.cor(-184455618), NorenStores.Noren_ApiMain.GetRequestEndPoint(), new string[] { n.cor(-184455645) }, new NorenApiSubscription<OmsProtos.GetPositions>(NorenStores.NorenUFT_Handler.rme));
             }
-            if (UFT_Helper.acmb(n.cor(-184455208)))
+            if (UFT_Helper.IsRoleEnabled(n.cor(-184455208)))
             {
-                ReqBroker.AddThresholdPosAlertsSubscription(NorenStores.NorenUFT_Handler.rmi);
+                ReqBroker.AddThresholdPosAlertsSubscription(NorenStores.NorenUFT_Handler.OnOrdGetAllUserOrders);
             }
 
             ReqBroker.AddSqrOffAlertSub();
             ReqBroker.AddAdminDealerAlertSub();
 
-            if (NorenStores.userData.ahgq.Contains(n.cor(-184368192)))
+            if (NorenStores.userData.EnabledSegSet.Contains(n.cor(-184368192)))
             {
                 ReqBroker.AddSearchAndActivateClientSub();
             }
 
-            if (NorenStores.userData.ahgq.Contains(n.cor(-184456887)))
+            if (NorenStores.userData.EnabledSegSet.Contains(n.cor(-184456887)))
             {
-                if (NorenStores.userData.ahgq.Contains(n.cor(-184413480)))
+                if (NorenStores.userData.EnabledSegSet.Contains(n.cor(-184413480)))
                 {
-                    if (NorenStores.userData.ahgq.Contains(n.cor(-184406356)))
+                    if (NorenStores.userData.EnabledSegSet.Contains(n.cor(-184406356)))
                     {
                         BluOrdBroker.AddAllBluSubscription();
                         BluOrdBroker.AddAllBluSubscriptionAdminRegion();
@@ -246,31 +246,31 @@ namespace SyvaDex
                     }
                     BluOrdBroker.AddBluFixRejSubscription();
                 }
-                if (NorenStores.userData.ahgq.Contains(n.cor(-184413480)) || NorenStores.userData.ahgq.Contains(n.cor(-184458093)))
+                if (NorenStores.userData.EnabledSegSet.Contains(n.cor(-184413480)) || NorenStores.userData.EnabledSegSet.Contains(n.cor(-184458093)))
                 {
                     BluReqBroker.AddAlertSubscription();
                     BluOrdBroker.AddBluLinkingSub();
                     BluOrdBroker.AddBluUnLinkingSub();
                 }
-                if (NorenStores.userData.ahgq.Contains(n.cor(-184458093)))
+                if (NorenStores.userData.EnabledSegSet.Contains(n.cor(-184458093)))
                 {
                     BluReqBroker.AddBluLineSubscription();
                 }
-                if (NorenStores.userData.ahgq.Contains(n.cor(-184297232)))
+                if (NorenStores.userData.EnabledSegSet.Contains(n.cor(-184297232)))
                 {
                     NorenStores.NorenBlu_Handler.rfj();
                 }
             }
 
-            if (NorenStores.userData.ahgq.Contains(n.cor(-184413480)) || NorenStores.userData.ahgq.Contains(n.cor(-184458093)))
+            if (NorenStores.userData.EnabledSegSet.Contains(n.cor(-184413480)) || NorenStores.userData.EnabledSegSet.Contains(n.cor(-184458093)))
             {
                 BluReqBroker.AddBluLineGlobalPauseSubscription();
             }
 
-            if (NorenStores.userData.ahgq.Contains(n.cor(-184455193)))
+            if (NorenStores.userData.EnabledSegSet.Contains(n.cor(-184455193)))
                 ReqBroker.SengUIMsgTypeSub((uint)NorenStores.userData.UserPrivilege);
 
-            if (NorenStores.userData.ahgq.Contains(n.cor(-184455288)))
+            if (NorenStores.userData.EnabledSegSet.Contains(n.cor(-184455288)))
             {
                 if (NorenStores.userData.UserPrivilege == UserPrev.BROKER || NorenStores.userData.UserPrivilege == UserPrev.BRANCH)
                     ReqBroker.AddRequestLimitSub();
@@ -291,12 +291,12 @@ namespace SyvaDex
         private void GetDataForEnables()
         {
             var priv = NorenConstants.GetDescription(NorenStores.userData.UserPrivilege);
-            SyreVex.OnResponse resp = NorenStores.NorenUFT_Handler.rnq;
+            SyreVex.OnResponse resp = NorenStores.NorenUFT_Handler.OnUpdateSettings;
             ReqBroker.GetConfigData(resp, n.cor(-184455280), n.cor(-184455257), string.Empty);
             ReqBroker.GetConfigData(resp, n.cor(-184455357), n.cor(-184455320), string.Empty);
 
             if (NorenStores.userData.UserPrivilege != UserPrev.CLIENT)
-                if (NorenStores.userData.ahgq.Contains(n.cor(-184479275)) || NorenStores.userData.ahgq.Contains(n.cor(-184479217)))
+                if (NorenStores.userData.EnabledSegSet.Contains(n.cor(-184479275)) || NorenStores.userData.EnabledSegSet.Contains(n.cor(-184479217)))
                     ReqBroker.GetConfigData(resp, n.cor(-184455309), n.cor(-184455309), string.Empty);
             ReqBroker.GetConfigData(resp, n.cor(-184455419), n.cor(-184455383), string.Empty);
 
@@ -310,23 +310,23 @@ namespace SyvaDex
                 }
             }
 
-            if (UFT_Helper.acmb(n.cor(-184455374)))
+            if (UFT_Helper.IsRoleEnabled(n.cor(-184455374)))
                 ReqBroker.GetConfigData(resp, n.cor(-184455997), n.cor(-184455982), string.Empty);
 
-            if (UFT_Helper.acmb(n.cor(-184456887)))
+            if (UFT_Helper.IsRoleEnabled(n.cor(-184456887)))
             {
-                ReqBroker.GetConfigData(NorenStores.NorenUFT_Handler.rnq, n.cor(-184455946), n.cor(-184456035), string.Empty);
-                ReqBroker.GetConfigData(NorenStores.NorenUFT_Handler.rnq, n.cor(-184456019), n.cor(-184456002), string.Empty);
+                ReqBroker.GetConfigData(NorenStores.NorenUFT_Handler.OnUpdateSettings, n.cor(-184455946), n.cor(-184456035), string.Empty);
+                ReqBroker.GetConfigData(NorenStores.NorenUFT_Handler.OnUpdateSettings, n.cor(-184456019), n.cor(-184456002), string.Empty);
             }
 
-            if (UFT_Helper.acmb(n.cor(-184456121)))
+            if (UFT_Helper.IsRoleEnabled(n.cor(-184456121)))
             {
-                ReqBroker.GetConfigData(NorenStores.NorenUFT_Handler.rnq, n.cor(-184456091), n.cor(-184456179), string.Empty);
+                ReqBroker.GetConfigData(NorenStores.NorenUFT_Handler.OnUpdateSettings, n.cor(-184456091), n.cor(-184456179), string.Empty);
             }
 
-            if (UFT_Helper.acmb(n.cor(-184456149)))
+            if (UFT_Helper.IsRoleEnabled(n.cor(-184456149)))
             {
-                ReqBroker.GetConfigData(NorenStores.NorenUFT_Handler.rnq, n.cor(-184456139), n.cor(-184455737), string.Empty);
+                ReqBroker.GetConfigData(NorenStores.NorenUFT_Handler.OnUpdateSettings, n.cor(-184456139), n.cor(-184455737), string.Empty);
             }
 
             ReqBroker.GetConfigData(resp, n.cor(-184455704), n.cor(-184455706), priv);
@@ -338,32 +338,32 @@ namespace SyvaDex
 
             ReqBroker.GetConfigData(resp, priv, n.cor(-184455689) + priv, string.Empty);
             ReqBroker.GetPostLoginChkInfo(NorenStores.userData.ahjm, n.cor(-184455784), n.cor(-184455763), null);
-            if (UFT_Helper.acmb(n.cor(-184321549)))
+            if (UFT_Helper.IsRoleEnabled(n.cor(-184321549)))
             {
                 ReqBroker.Send_GetAuctionScrips(NorenStores.NorenUFT_Handler.rmp);
                 FeedBroker.AddAuctionFeedSubscription();
             }
 
-            if (UFT_Helper.acmb(n.cor(-184455757)))
+            if (UFT_Helper.IsRoleEnabled(n.cor(-184455757)))
             {
                 NorenStores.entityStore.nka = true;
                 ReqBroker.Register_IVR_StartCALL(NorenStores.entityStore.nkc);
                 ReqBroker.Register_IVR_StopCALL(NorenStores.entityStore.nkd);
             }
 
-            if (UFT_Helper.acmb(n.cor(-184413480)))
+            if (UFT_Helper.IsRoleEnabled(n.cor(-184413480)))
             {
                 NorenBluApi.BluReqBroker.BluGetBasketOrderUpdateForUser(NorenStores.NorenBlu_Handler.rfx, null);
                 NorenStores.bluStore.aiwg();
             }
 
-            if (UFT_Helper.acmb(n.cor(-184458093)))
+            if (UFT_Helper.IsRoleEnabled(n.cor(-184458093)))
             {
                 BluReqBroker.BluGetLineUserDetails(NorenStores.NorenBlu_Handler.rfq, null, System.Text.Encoding.ASCII.GetBytes(n.cor(-184457897)), NorenStores.userData.LoggedInUser);
                 NorenStores.bluStore.adhm();
             }
 
-            if (UFT_Helper.acmb(n.cor(-184455858)))
+            if (UFT_Helper.IsRoleEnabled(n.cor(-184455858)))
             {
                 if (NorenStores.thresholdAlertsViewModel != null)
                     NorenStores.thresholdAlertsViewModel.aacx();

@@ -27,8 +27,8 @@ namespace SyvaDex
 
             // Sets up the second-factor box before first use; the limit of 15 is above the longest
             // accepted entry of 10 characters.
-            PinBox.mmd(UFTConfig.aaur, UFTConfig.aaur, 15);
-            PinBox.aiie();
+            PinBox.SetWaterMark(UFTConfig.aaur, UFTConfig.aaur, 15);
+            PinBox.AllowOnlyUpperAlphaNumeric();
 
             try
             {
@@ -47,7 +47,7 @@ namespace SyvaDex
         {
             try
             {
-                System.Windows.Application.Current.Resources[App.ria(-184455900)] = UFT_Helper.aitg();
+                System.Windows.Application.Current.Resources[App.ria(-184455900)] = UFTConfig.AppTitle;
 
                 if (string.IsNullOrWhiteSpace(UFTConfig.aauw))
                 {
@@ -132,7 +132,7 @@ namespace SyvaDex
 
         private void RestoreUserId()
         {
-            var lsUserId = NorenStores.settingsStore.GetValue(UFTConstants.aawx, string.Empty);
+            var lsUserId = NorenStores.settingsStore.GetValue(UFTConstants.strLastUser, string.Empty);
 
             // Focus and text changes are deferred until the controls have loaded; focusing earlier
             // may have no effect.
@@ -141,7 +141,7 @@ namespace SyvaDex
                 if (!string.IsNullOrEmpty(lsUserId))
                 {
                     UserIdBox.Text = lsUserId;
-                    PwdBox.aiia();
+                    PwdBox.InputFocus();
                 }
                 else
                 {
@@ -153,15 +153,15 @@ namespace SyvaDex
         private void LoginButton_Click(object sender, System.Windows.RoutedEventArgs e)
         {
             // Login is blocked while this file exists, unless the stored flag allows it.
-            if (System.IO.File.Exists(System.IO.Path.Combine(UFTConstants.aavv, App.ria(-184454443))) && !NorenStores.settingsStore.GetValue(UFTConstants.abci, false))
+            if (System.IO.File.Exists(System.IO.Path.Combine(UFTConstants.USER_FOLDERPATH, App.ria(-184454443))) && !NorenStores.settingsStore.GetValue(UFTConstants.strAcceptedEula, false))
             {
                 UFT_Helper.ShowPopUpMessage(null, App.ria(-184287922), App.ria(-184454519), MilaBex.NorenConstants.IconType.Exclamation);
                 return;
             }
 
             var lsUserID = UserIdBox.Text;
-            var lsPWD = PwdBox.aiib();
-            var pinCode = PinBox.aiib();
+            var lsPWD = PwdBox.Password();
+            var pinCode = PinBox.Password();
 
             #region Check User Entries
 
@@ -173,13 +173,13 @@ namespace SyvaDex
             }
             else if (string.IsNullOrEmpty(lsPWD) || lsPWD.Length == 0)
             {
-                PwdBox.aiia();
+                PwdBox.InputFocus();
                 UFT_Helper.ShowMessageBox(NorenStores.NorenWindows.loginWindow, App.ria(-184474961), App.ria(-184454581), MilaBex.NorenConstants.MsgBoxButtons.OK, MilaBex.NorenConstants.IconType.Exclamation, true);
                 return;
             }
             else if (lsUserID == lsPWD)
             {
-                PwdBox.aiia();
+                PwdBox.InputFocus();
                 UFT_Helper.ShowMessageBox(NorenStores.NorenWindows.loginWindow, App.ria(-184474961), App.ria(-184386738), MilaBex.NorenConstants.MsgBoxButtons.OK, MilaBex.NorenConstants.IconType.Exclamation, true);
                 return;
             }
@@ -188,8 +188,8 @@ namespace SyvaDex
             {
                 if (string.IsNullOrEmpty(pinCode) || pinCode.Length == 0)
                 {
-                    PinBox.aiia();
-                    UFT_Helper.ShowMessageBox(NorenStores.NorenWindows.loginWindow, App.ria(-184474961), App.ria(-184454570) + PinBox.aiid(), MilaBex.NorenConstants.MsgBoxButtons.OK, MilaBex.NorenConstants.IconType.Exclamation, true);
+                    PinBox.InputFocus();
+                    UFT_Helper.ShowMessageBox(NorenStores.NorenWindows.loginWindow, App.ria(-184474961), App.ria(-184454570) + PinBox.NullText(), MilaBex.NorenConstants.MsgBoxButtons.OK, MilaBex.NorenConstants.IconType.Exclamation, true);
                     return;
                 }
 
@@ -202,7 +202,7 @@ namespace SyvaDex
                     pinCode = pinCode.ToUpper();
                     if (!UFT_Helper.ValidateClientCode(pinCode))
                     {
-                        PinBox.aiia();
+                        PinBox.InputFocus();
                         UFT_Helper.ShowMessageBox(NorenStores.NorenWindows.loginWindow, App.ria(-184474961), App.ria(-184475015), MilaBex.NorenConstants.MsgBoxButtons.OK, MilaBex.NorenConstants.IconType.Exclamation, true);
                         return;
                     }
@@ -216,7 +216,7 @@ namespace SyvaDex
                     // separator.
                     if (MilaBex.UFT_Convertor.GetLongValue(pinCode) == 0)
                     {
-                        PinBox.aiia();
+                        PinBox.InputFocus();
                         UFT_Helper.ShowMessageBox(NorenStores.NorenWindows.loginWindow, App.ria(-184474961), App.ria(-184454534), MilaBex.NorenConstants.MsgBoxButtons.OK, MilaBex.NorenConstants.IconType.Exclamation, true);
                         return;
                     }
@@ -231,8 +231,8 @@ namespace SyvaDex
                     // check is the one that has an effect.
                     if (pinCode.Length < 4 || pinCode.Length > 10)
                     {
-                        PinBox.aiia();
-                        UFT_Helper.ShowMessageBox(NorenStores.NorenWindows.loginWindow, App.ria(-184474961), App.ria(-184367001) + PinBox.aiid(), MilaBex.NorenConstants.MsgBoxButtons.OK, MilaBex.NorenConstants.IconType.Exclamation, true);
+                        PinBox.InputFocus();
+                        UFT_Helper.ShowMessageBox(NorenStores.NorenWindows.loginWindow, App.ria(-184474961), App.ria(-184367001) + PinBox.NullText(), MilaBex.NorenConstants.MsgBoxButtons.OK, MilaBex.NorenConstants.IconType.Exclamation, true);
                         return;
                     }
 
@@ -240,8 +240,8 @@ namespace SyvaDex
                     // rejected.
                     if (MilaBex.UFT_Convertor.GetLongValue(pinCode) == 0)
                     {
-                        PinBox.aiia();
-                        UFT_Helper.ShowMessageBox(NorenStores.NorenWindows.loginWindow, App.ria(-184474961), App.ria(-184367001) + PinBox.aiid(), MilaBex.NorenConstants.MsgBoxButtons.OK, MilaBex.NorenConstants.IconType.Exclamation, true);
+                        PinBox.InputFocus();
+                        UFT_Helper.ShowMessageBox(NorenStores.NorenWindows.loginWindow, App.ria(-184474961), App.ria(-184367001) + PinBox.NullText(), MilaBex.NorenConstants.MsgBoxButtons.OK, MilaBex.NorenConstants.IconType.Exclamation, true);
                         return;
                     }
 
@@ -268,18 +268,18 @@ namespace SyvaDex
         public void ResetLogin()
         {
             UserIdBox.IsEnabled = true;
-            PwdBox.aiic();
-            PinBox.aiic();
-            PwdBox.mlz.IsEnabled = true;
+            PwdBox.Clear();
+            PinBox.Clear();
+            PwdBox.pwFld.IsEnabled = true;
             LoginButton.IsEnabled = true;
-            PwdBox.aiia();
+            PwdBox.InputFocus();
             NorenStores.NorenWindows.loginWindow.HideLoaderCtrl();
         }
 
         private void LoadLoginSettings()
         {
-            NorenStores.loginWindowViewModel.QuickLogin = NorenStores.settingsStore.GetValue(UFTConstants.aaxh, false);
-            NorenStores.loginWindowViewModel.ConfirmDwnld = NorenStores.settingsStore.GetValue(UFTConstants.aaxi, true);
+            NorenStores.loginWindowViewModel.QuickLogin = NorenStores.settingsStore.GetValue(UFTConstants.strQuickLogin, false);
+            NorenStores.loginWindowViewModel.ConfirmDwnld = NorenStores.settingsStore.GetValue(UFTConstants.strConfirmDwnLd, true);
         }
 
         private void InitLoginView()
@@ -355,7 +355,7 @@ namespace SyvaDex
         private void GetOtpText_MouseLeftButtonUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
             var lsUserID = UserIdBox.Text;
-            var lsPWD = PwdBox.aiib();
+            var lsPWD = PwdBox.Password();
 
             #region Check User Entries
 
@@ -367,13 +367,13 @@ namespace SyvaDex
             }
             else if (string.IsNullOrEmpty(lsPWD) || lsPWD.Length == 0)
             {
-                PwdBox.aiia();
+                PwdBox.InputFocus();
                 UFT_Helper.ShowMessageBox(NorenStores.NorenWindows.loginWindow, App.ria(-184474961), App.ria(-184454581), MilaBex.NorenConstants.MsgBoxButtons.OK, MilaBex.NorenConstants.IconType.Exclamation, true);
                 return;
             }
             else if (lsUserID == lsPWD)
             {
-                PwdBox.aiia();
+                PwdBox.InputFocus();
                 UFT_Helper.ShowMessageBox(NorenStores.NorenWindows.loginWindow, App.ria(-184474961), App.ria(-184386738), MilaBex.NorenConstants.MsgBoxButtons.OK, MilaBex.NorenConstants.IconType.Exclamation, true);
                 return;
             }
@@ -383,12 +383,12 @@ namespace SyvaDex
             var _result = -1;
 
             NorenStores.NorenWindows.uftPopup = new Windows.UFT_Popup();
-            NorenStores.NorenWindows.uftPopup.ahus(App.ria(-184454394), false);
+            NorenStores.NorenWindows.uftPopup.SetCheckOption(App.ria(-184454394), false);
             NorenStores.NorenWindows.uftPopup.ahus(UFTConfig.aaup, App.ria(-184454973));
             NorenStores.NorenWindows.uftPopup.ajff();
             // The result is 1 only when the user confirms with OK; any other value skips the
             // request.
-            NorenStores.NorenWindows.uftPopup.ahus(App.MainWindow, App.ria(-184319943), _2faCode, ref _result, MilaBex.NorenConstants.MsgBoxButtons.OKCancel, MilaBex.NorenConstants.IconType.Exclamation, false);
+            NorenStores.NorenWindows.uftPopup.ShowMessage(App.MainWindow, App.ria(-184319943), _2faCode, ref _result, MilaBex.NorenConstants.MsgBoxButtons.OKCancel, MilaBex.NorenConstants.IconType.Exclamation, false);
 
             if (_result == 1 && !MilaBex.ReqBroker.SendGetOTP(lsUserID, lsPWD, NorenStores.NorenUFT_Handler.rmu))
             {

@@ -184,9 +184,9 @@ namespace SyvaDex
                             else if (iSucceededLogin == NorenStores.AppDetails.BrokerList.Count && iTotalBrokers != 0 && bManual == false)
                             {
                                 if (iSOSucceededLogin != 0)
-                                    UFT_Helper.ShowMsg(null, AppConstants.GTITLE, AppConstants.LOAD_DCMR, MilaBex.NorenConstants.IconType.Stop);
+                                    UFT_Helper.ShowMessageBox(null, AppConstants.GTITLE, AppConstants.LOAD_DCMR, MilaBex.NorenConstants.IconType.Stop);
                                 else
-                                    UFT_Helper.ShowMsg(null, AppConstants.GTITLE, AppConstants.NO_LOAD_DCMR, MilaBex.NorenConstants.IconType.Stop);
+                                    UFT_Helper.ShowMessageBox(null, AppConstants.GTITLE, AppConstants.NO_LOAD_DCMR, MilaBex.NorenConstants.IconType.Stop);
                             }
                         }
 

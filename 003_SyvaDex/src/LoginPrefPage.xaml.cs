@@ -74,7 +74,7 @@ namespace SyvaDex
                     NorenStores.newsStore.afiu(); // --- Add Eq. exchList
                     NorenStores.settingsStore.SaveExchangeSettings(_selectedExchanges);
 
-                    ScripsStore.xyu();
+                    ScripsStore.BuildScripIndexes();
                     NorenStores.loginWindowViewModel.ppc();
                     NorenStores.userData.ajdi();
                     NorenStores.userData.ajdr();
@@ -134,12 +134,12 @@ namespace SyvaDex
             // result.
             if (!System.IO.File.Exists(lsFilePath))
             {
-                ScripsStore.xyq.Clear();
+                ScripsStore.ExchDwnldInfos.Clear();
             }
             else if (NorenStores.loginWindowViewModel.ClearDwnld)
             {
                 System.IO.File.Delete(lsFilePath);
-                ScripsStore.xyq.Clear();
+                ScripsStore.ExchDwnldInfos.Clear();
             }
             _selectedExchanges?.Clear();
 
@@ -193,12 +193,12 @@ namespace SyvaDex
         {
             bool bFirstRun = true;
             // Returns when both lists are null. If only one is null, AddRange throws.
-            if (NorenStores.userData.ahgh == null && NorenStores.userData.ahgf == null)
+            if (NorenStores.userData.UserExchSegs == null && NorenStores.userData.InteropExchs == null)
                 return;
 
             // Merge
-            _allExchanges.AddRange(NorenStores.userData.ahgh);
-            _allExchanges.AddRange(NorenStores.userData.ahgf);
+            _allExchanges.AddRange(NorenStores.userData.UserExchSegs);
+            _allExchanges.AddRange(NorenStores.userData.InteropExchs);
 
             _selectedExchanges = LoadSavedExchanges();
             // The name is the reverse of what the flag means. With no saved list, bFirstRun is
@@ -253,8 +253,8 @@ namespace SyvaDex
         #region Download Status Handler
         public void UpdateDownloadCounts()
         {
-            if (ScripsStore.xyq == null) return;
-            foreach (var loExchItem in ScripsStore.xyq)
+            if (ScripsStore.ExchDwnldInfos == null) return;
+            foreach (var loExchItem in ScripsStore.ExchDwnldInfos)
             {
                 if (ViewModel.poo.ContainsKey(loExchItem.Key))
                     ViewModel.poo[loExchItem.Key].Count = loExchItem.Value.ScripCount;

@@ -141,7 +141,7 @@ namespace SyvaDex
                 NorenStores.Noren_ApiMain.SetAppInstallInfo( GetInstallID(oUshUserData.UserId), UFT_Helper.NowAsULong());
 
 
-                NorenStores.Noren_ApiMain.SetUserIdAndBrokerId(NorenStores.userData.LoggedInUser, NorenStores.userData.GetBrokerId(), NorenStores.userData.Region);
+                NorenStores.Noren_ApiMain.SetUserIdAndBrokerId(NorenStores.userData.LoggedInUser, NorenStores.userData.get_LoggedInBroker(), NorenStores.userData.Region);
                 NorenStores.Noren_ApiMain.SetUserPrivilege(NorenStores.userData.UserPrivilege);
                 NorenStores.Noren_ApiMain.SetOrderTypes(NorenStores.userData.EnabledOrdTypes);
 
@@ -149,7 +149,7 @@ namespace SyvaDex
 
                 ReqBroker.AddLogOutSubscription();
 
-                NorenStores.settingsStore.SaveValue(UFTConstants.strLastUser, oUshUserData.UserId,string.Empty);
+                NorenStores.settingsStore.SetValue(UFTConstants.strLastUser, oUshUserData.UserId,string.Empty);
 
                 //Writing to connection History
                 UFTConfig.ConnectionHistory();
@@ -198,9 +198,9 @@ namespace SyvaDex
                 else
                 {
                     NorenStores.NorenWindows.forgotPasswordPage = new ForgotPasswordPage();
-                    NorenStores.NorenWindows.forgotPasswordPage.txtUserId.Text = strUser;
+                    NorenStores.NorenWindows.forgotPasswordPage.userIdTextBox.Text = strUser;
 
-                    NorenStores.NorenWindows.forgotPasswordPage.ShowForgotPasswordMode();
+                    NorenStores.NorenWindows.forgotPasswordPage.ShowResetPassword();
 
                     frameMain.Navigate(NorenStores.NorenWindows.forgotPasswordPage);
                 }
@@ -214,7 +214,7 @@ namespace SyvaDex
         public void OpenWindowForSecondLogin(string strUser)
         {
             NorenStores.NorenWindows.forgotPasswordPage = new ForgotPasswordPage();
-            NorenStores.NorenWindows.forgotPasswordPage.txtUserId.Text = strUser;
+            NorenStores.NorenWindows.forgotPasswordPage.userIdTextBox.Text = strUser;
 
             NorenStores.NorenWindows.forgotPasswordPage.ShowSecondLoginMode();
 
@@ -224,7 +224,7 @@ namespace SyvaDex
         public void OpenWindowforqr(string strUser)
         {
             NorenStores.NorenWindows.forgotPasswordPage = new ForgotPasswordPage();
-            NorenStores.NorenWindows.forgotPasswordPage.txtUserId.Text = strUser;
+            NorenStores.NorenWindows.forgotPasswordPage.userIdTextBox.Text = strUser;
 
             NorenStores.NorenWindows.forgotPasswordPage.ShowQrMode();
 
@@ -253,7 +253,7 @@ namespace SyvaDex
         public void LaunchLoginPrefPage()
         {
             NorenStores.NorenWindows.loginPrefPage = new LoginPrefPage();
-            NorenStores.NorenWindows.loginPrefPage.LoadPreferences();
+            NorenStores.NorenWindows.loginPrefPage.LoadExchanges();
 
             // The loader is hidden before navigating, so the preference page is not covered by the
             // wait indicator.
@@ -265,7 +265,7 @@ namespace SyvaDex
 
             // Quick login downloads straight away only when no download confirmation is required.
             if (NorenStores.loginWindowViewModel.QuickLogin && NorenStores.loginWindowViewModel.ConfirmDwnld == false)
-                NorenStores.NorenWindows.loginPrefPage.QuickdowaNDLogin();
+                NorenStores.NorenWindows.loginPrefPage.AutoContinue();
 
 
             //show the window again after 800 milliseconds
@@ -286,7 +286,7 @@ namespace SyvaDex
 
             NorenStores.NorenWindows.loginExtAuth.Show();
 
-            NorenStores.NorenWindows.loginExtAuth.KickOff(UFTConfig.extauth);
+            NorenStores.NorenWindows.loginExtAuth.NavigateEnroll(UFTConfig.extauth);
 
             NorenStores.NorenWindows.loginExtAuth.Activate();
         }
@@ -294,10 +294,10 @@ namespace SyvaDex
         //Save Login settings
         private void SaveLoginSettings()
         {
-            NorenStores.settingsStore.SaveEntry(UFTConstants.strQuickLogin, NorenStores.loginWindowViewModel.QuickLogin, false);
+            NorenStores.settingsStore.SetValue(UFTConstants.strQuickLogin, NorenStores.loginWindowViewModel.QuickLogin, false);
             // The two entries are saved with different flags. The meaning of the third argument
             // depends on SaveEntry.
-            NorenStores.settingsStore.SaveEntry(UFTConstants.strConfirmDwnLd, NorenStores.loginWindowViewModel.ConfirmDwnld, true);
+            NorenStores.settingsStore.SetValue(UFTConstants.strConfirmDwnLd, NorenStores.loginWindowViewModel.ConfirmDwnld, true);
         }
 
         private void LoginWin_Loaded(object sender, RoutedEventArgs e)
@@ -312,15 +312,15 @@ namespace SyvaDex
 
             Dispatcher.BeginInvoke(new Action(() =>
             {
-                string strEulaPath = Path.Combine(UFTConstants.strUserDir, n.cor(-184454443));
+                string strEulaPath = Path.Combine(UFTConstants.USER_FOLDERPATH, n.cor(-184454443));
 
                 // The EULA is shown only if it has not been accepted yet and the file exists in
                 // the user directory. A missing file skips the prompt silently.
-                if (!NorenStores.settingsStore.GetValueWithDefault(UFTConstants.strAcceptedEula, false) && File.Exists(strEulaPath))
+                if (!NorenStores.settingsStore.GetValue(UFTConstants.strAcceptedEula, false) && File.Exists(strEulaPath))
                 {
                     EULAWin eula_popup = new EULAWin();
 
-                    eula_popup.LoadEULA(strEulaPath);
+                    eula_popup.ShowEULA(strEulaPath);
                 }
 
             }), DispatcherPriority.Render);
@@ -348,7 +348,7 @@ namespace SyvaDex
                 // The last user is read before the API is built, because it is passed into the
                 // constructor.
                 NorenStores.Noren_ApiMain = new NorenApiMain(n.cor(-184453436), NorenStores.NorenUFT_Handler, strLastUser, UFTConfig.bEnableDebug);
-                NorenStores.Noren_ApiMain.SetApplicationAppDataPath(UFTConstants.strUserDir);
+                NorenStores.Noren_ApiMain.SetApplicationAppDataPath(UFTConstants.USER_FOLDERPATH);
                 NorenStores.Noren_ApiMain.SetAppVerionData(NorenStores.loginWindowViewModel.versionNum, n.cor(-184320413));
 
                 NorenStores.norenBroker = new OrderBroker();
@@ -375,7 +375,7 @@ namespace SyvaDex
 
         private string GetInstallID(string user)
         {
-            string str = NorenStores.settingsStore.GetValueWithDefault(UFTConstants.kInstallId, string.Empty);
+            string str = NorenStores.settingsStore.GetValue(UFTConstants.kInstallId, string.Empty);
 
             if (!string.IsNullOrWhiteSpace(str))
             {
@@ -396,7 +396,7 @@ namespace SyvaDex
             str = Guid.NewGuid().ToString();
 
             //if new installation, then add new id
-            NorenStores.settingsStore.SaveEntry(UFTConstants.kInstallId, user + n.cor(-184453410) + str, string.Empty);
+            NorenStores.settingsStore.SetValue(UFTConstants.kInstallId, user + n.cor(-184453410) + str, string.Empty);
 
             return str;
         }

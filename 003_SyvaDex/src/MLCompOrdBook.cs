@@ -18,11 +18,11 @@ namespace SyvaDex
             InitializeComponent();
             // Every panel instance shares one stored view model, so its state survives the panel
             // being closed and reopened.
-            if (NorenStores.vmMLCompOrdBook == null)
+            if (NorenStores.mlCompOrdBookViewModel == null)
             {
-                NorenStores.vmMLCompOrdBook = new MLCompOrdBookViewModel();
+                NorenStores.mlCompOrdBookViewModel = new MLCompOrdBookViewModel();
             }
-            vm = NorenStores.vmMLCompOrdBook;
+            vm = NorenStores.mlCompOrdBookViewModel;
 
             DataContext = vm;
             vm.SetCtrl(this);

@@ -48,7 +48,7 @@ namespace SyvaDex
 		public ObservableCollection<OrderBookItem> SelectedItems { get => _SelectedItems; set { if (Equals(_SelectedItems, value)) return; _SelectedItems = value; Raise(() => SelectedItems); } }
 		ObservableCollection<OrderBookItem> _SelectedItems;
 
-		public ObservableCollection<OrderBookItem>? OrdersList => NorenStores.CompOrders?.MLCompOrders;
+		public ObservableCollection<OrderBookItem>? OrdersList => NorenStores.multiLegOrderBookViewModel?.MLCompOrders;
 
 		public OrderBookItem SelectedItem { get => _SelectedItem; set { if (Equals(_SelectedItem, value)) return; _SelectedItem = value; Raise(() => SelectedItem); } }
 		OrderBookItem _SelectedItem;
@@ -70,7 +70,7 @@ namespace SyvaDex
 				{
 					if (_ActualSelectedItem.ParentID!=0 && _ActualSelectedItem.bHasChildren == false)
 					{
-						var objItem = NorenStores.CompOrders.GetOrder(_ActualSelectedItem.ParentID);
+						var objItem = NorenStores.multiLegOrderBookViewModel.GetOrder(_ActualSelectedItem.ParentID);
 
 						if (objItem != null) SelectedItem = objItem;
 					}
@@ -171,14 +171,14 @@ namespace SyvaDex
 		void OnOrdEntryInvoke(object p)
 		{
 			if (UFT_Helper.IsUserDoNotHaveAccessForTrade()) return;
-			if (SelectedItem == null) NorenStores.OrdEntryMgr.ShowBuyOrderEntry(NorenStores.CompOrders?.vwOpenOrdBook.vwA.SelectedItem);
+			if (SelectedItem == null) NorenStores.OrdEntryMgr.ShowBuyOrderEntry(NorenStores.multiLegOrderBookViewModel?.vwOpenOrdBook.vwA.SelectedItem);
 			else NorenStores.OrdEntryMgr.ShowBuyOrderEntry(SelectedItem);
 		}
 
 		void OnSellOrdEntryInvoke(object p)
 		{
 			if (UFT_Helper.IsUserDoNotHaveAccessForTrade()) return;
-			if (SelectedItem == null) NorenStores.OrdEntryMgr.ShowSellOrderEntry(NorenStores.CompOrders?.vwOpenOrdBook.vwA.SelectedItem);
+			if (SelectedItem == null) NorenStores.OrdEntryMgr.ShowSellOrderEntry(NorenStores.multiLegOrderBookViewModel?.vwOpenOrdBook.vwA.SelectedItem);
 			else NorenStores.OrdEntryMgr.ShowSellOrderEntry(SelectedItem);
 		}
 
@@ -198,7 +198,7 @@ namespace SyvaDex
 			if (SelectedItem == null) return;
 			if (SelectedItem.SnoOrderType == null && SelectedItem.TotalFillQty == 0)
 			{
-				UFT_Helper.ShowCustomMessageBox(null, App.CAPTION_INFORMATION, "SNO-Order only creates for Market-Orders. So re-generate is not possible for non-executed non market orders. Please modify the order and send again", MessageBoxButton.OK, MessageBoxImage.Warning);
+				UFT_Helper.ShowMessageBox(null, App.CAPTION_INFORMATION, "SNO-Order only creates for Market-Orders. So re-generate is not possible for non-executed non market orders. Please modify the order and send again", MessageBoxButton.OK, MessageBoxImage.Warning);
 				return;
 			}
 			RedSqroff objReq = new();
@@ -208,7 +208,7 @@ namespace SyvaDex
 				objReq.NorenOrdNum = ulong.Parse(SelectedItem.SnoNorenOrdNum);
 			}
 			else objReq.NorenOrdNum = ulong.Parse(SelectedItem.OrderNum);
-			UFT_Helper.WriteOnOrderMsgBox("Re-generation SNO orders for " + objReq.NorenOrdNum.ToString());
+			UFT_Helper.ShowLogMessage("Re-generation SNO orders for " + objReq.NorenOrdNum.ToString());
 			OrderBroker.SendReGenerateOrders(objReq);
 		}
 
@@ -222,7 +222,7 @@ namespace SyvaDex
 			if (!DataValidator.FormValidation(SelectedItem)) return;
 			if (SelectedItem.SnoOrderType == null && SelectedItem.TotalFillQty == 0)
 			{
-				UFT_Helper.ShowCustomMessageBox(null, App.CAPTION_INFORMATION, "SNO square off allowed only for Market-Orders or Partially Executed orders. So sq-off is not possible for non-executed non market orders", MessageBoxButton.OK, MessageBoxImage.Warning);
+				UFT_Helper.ShowMessageBox(null, App.CAPTION_INFORMATION, "SNO square off allowed only for Market-Orders or Partially Executed orders. So sq-off is not possible for non-executed non market orders", MessageBoxButton.OK, MessageBoxImage.Warning);
 				return;
 			}
 			RedSqroff objReq = new();
@@ -235,7 +235,7 @@ namespace SyvaDex
 			{
 				objReq.NorenOrdNum = ulong.Parse(SelectedItem.OrderNum);
 			}
-			UFT_Helper.WriteOnOrderMsgBox("SNO square off for " + objReq.NorenOrdNum.ToString());
+			UFT_Helper.ShowLogMessage("SNO square off for " + objReq.NorenOrdNum.ToString());
 			OrderBroker.SendSnoCloseOrders(objReq);
 		}
 
@@ -258,7 +258,7 @@ namespace SyvaDex
 			if (objLvl == null) return;
 			RedGetParamInput objReq = new()
 			{
-				EntityId = UFT_Helper.ConvertLevelInfoType(objLvl.entityType) + objLvl.strEntityId
+				EntityId = UFT_Helper.GetPropNameForLevel(objLvl.entityType) + objLvl.strEntityId
 			};
 			if (!string.IsNullOrEmpty(objLvl.strSegment)) objReq.Segment = objLvl.strSegment;
 			else if (!string.IsNullOrEmpty(objLvl.strExchange)) objReq.ExchSeg = objLvl.strExchange;
@@ -276,17 +276,17 @@ namespace SyvaDex
 
 			if (string.IsNullOrWhiteSpace(SelectedItem.OrderText))
 			{
-				if (bShowMsg) UFT_Helper.ShowCustomMessageBox(null, App.CAPTION_INFORMATION, "Order text is empty", MessageBoxButton.OK, MessageBoxImage.Information);
+				if (bShowMsg) UFT_Helper.ShowMessageBox(null, App.CAPTION_INFORMATION, "Order text is empty", MessageBoxButton.OK, MessageBoxImage.Information);
 				return null;
 			}
 
 			if (!SelectedItem.OrderText.Contains("OBL: CLID: ") && !SelectedItem.OrderText.Contains("OBL: PAN: ") && !SelectedItem.OrderText.Contains("OBL: PARENT: ") && !SelectedItem.OrderText.Contains("Blu_OBPara : "))
 			{
-				if (bShowMsg) UFT_Helper.ShowCustomMessageBox(null, App.CAPTION_INFORMATION, "CLID or PAN or Parent not found", MessageBoxButton.OK, MessageBoxImage.Information);
+				if (bShowMsg) UFT_Helper.ShowMessageBox(null, App.CAPTION_INFORMATION, "CLID or PAN or Parent not found", MessageBoxButton.OK, MessageBoxImage.Information);
 				return null;
 			}
 
-			LvlInfoFormat objLvl = UFT_Helper.GetFldsFromOrdText(SelectedItem.OrderText);
+			LvlInfoFormat objLvl = UFT_Helper.GetEntityInfoFromObject(SelectedItem.OrderText);
 			if (objLvl == null) return null;
 			if (string.IsNullOrEmpty(objLvl.strEntityId)) return null;
 			return objLvl;
@@ -307,7 +307,7 @@ namespace SyvaDex
 			ObservableCollection<OrderBookItem> objOBLst = [];
 			if (SelectedItems == null || SelectedItems.Count == 0)
 			{
-				UFT_Helper.ShowCustomMessageBox(App.MainWindow, App.CAPTION_INFORMATION, "Please select orders in order book before this function", MessageBoxButton.OK, MessageBoxImage.Information);
+				UFT_Helper.ShowMessageBox(App.MainWindow, App.CAPTION_INFORMATION, "Please select orders in order book before this function", MessageBoxButton.OK, MessageBoxImage.Information);
 				return;
 			}
 
@@ -315,14 +315,14 @@ namespace SyvaDex
 			foreach (OrderBookItem SelectedItem in SelectedItems)
 			{
 				if (SelectedItem.ParentID == 0) ObItem = SelectedItem;
-				else ObItem = NorenStores.CompOrders.GetOrder(SelectedItem.ParentID);
+				else ObItem = NorenStores.multiLegOrderBookViewModel.GetOrder(SelectedItem.ParentID);
 
 				if (ObItem == null) continue;
 				if (!objOBLst.Contains(ObItem)) objOBLst.Add(ObItem);
 			}
 
-			if (NorenStores.OrderLinkVM == null) NorenStores.OrderLinkVM = new OrderLinkViewModel();
-			NorenStores.OrderLinkVM.LoadOrders(objOBLst);
+			if (NorenStores.orderLinkViewModel == null) NorenStores.orderLinkViewModel = new OrderLinkViewModel();
+			NorenStores.orderLinkViewModel.LoadOrders(objOBLst);
 		}
 
 		/// <summary>
@@ -337,7 +337,7 @@ namespace SyvaDex
 			objOBLst = [];
 			if (SelectedItems == null || SelectedItems.Count == 0)
 			{
-				UFT_Helper.ShowCustomMessageBox(App.MainWindow, App.CAPTION_INFORMATION, "Please select orders in order book before this function", MessageBoxButton.OK, MessageBoxImage.Information);
+				UFT_Helper.ShowMessageBox(App.MainWindow, App.CAPTION_INFORMATION, "Please select orders in order book before this function", MessageBoxButton.OK, MessageBoxImage.Information);
 				return;
 			}
 
@@ -346,7 +346,7 @@ namespace SyvaDex
 			{
 				if (SelectedItem == null) continue;
 				if (SelectedItem.ParentID == 0) ObItem = SelectedItem;
-				else ObItem = NorenStores.CompOrders.GetOrder(SelectedItem.ParentID);
+				else ObItem = NorenStores.multiLegOrderBookViewModel.GetOrder(SelectedItem.ParentID);
 
 				if (ObItem == null) continue;
 				if (!ObItem.IsBasketOrder) continue;
@@ -356,7 +356,7 @@ namespace SyvaDex
 				if (!string.IsNullOrEmpty(ObItem.AlgoName))
 				{
 					strOrdId = "Parent Order " + ObItem.OrderNum;
-					UFT_Helper.WriteOnOrderMsgBox(strOrdId);
+					UFT_Helper.ShowLogMessage(strOrdId);
 				}
 				else objOBLst.Add(ObItem);
 			}
@@ -365,11 +365,11 @@ namespace SyvaDex
 			{
 				if (SelectedItems?.Count == 1)
 				{
-					UFT_Helper.ShowCustomMessageBox(App.MainWindow, App.CAPTION_INFORMATION, strOrdId, MessageBoxButton.OK, MessageBoxImage.Information);
+					UFT_Helper.ShowMessageBox(App.MainWindow, App.CAPTION_INFORMATION, strOrdId, MessageBoxButton.OK, MessageBoxImage.Information);
 				}
 				else
 				{
-					UFT_Helper.ShowCustomMessageBox(App.MainWindow, App.CAPTION_INFORMATION, "Basket Orders not found.", MessageBoxButton.OK, MessageBoxImage.Information);
+					UFT_Helper.ShowMessageBox(App.MainWindow, App.CAPTION_INFORMATION, "Basket Orders not found.", MessageBoxButton.OK, MessageBoxImage.Information);
 				}
 				return;
 			}
@@ -407,8 +407,8 @@ namespace SyvaDex
 
 			if (objOrdNumLst.Count == 0)
 			{
-				if (SelectedItems.Count == 1) UFT_Helper.ShowCustomMessageBox(App.MainWindow, App.CAPTION_INFORMATION, strOMsg, MessageBoxButton.OK, MessageBoxImage.Information);
-				else UFT_Helper.ShowCustomMessageBox(App.MainWindow, App.CAPTION_INFORMATION, "One or more selected orders cannot be Cancelled. Refer Log-Details and Cancelled Order-Book for more details", MessageBoxButton.OK, MessageBoxImage.Information);
+				if (SelectedItems.Count == 1) UFT_Helper.ShowMessageBox(App.MainWindow, App.CAPTION_INFORMATION, strOMsg, MessageBoxButton.OK, MessageBoxImage.Information);
+				else UFT_Helper.ShowMessageBox(App.MainWindow, App.CAPTION_INFORMATION, "One or more selected orders cannot be Cancelled. Refer Log-Details and Cancelled Order-Book for more details", MessageBoxButton.OK, MessageBoxImage.Information);
 				return;
 			}
 
@@ -418,7 +418,7 @@ namespace SyvaDex
 			{
 				if (objOrdNumLst.Count == 1) msg = "You have selected " + objOrdNumLst[0] + " to be Cancelled. Do you want to continue?";
 				else msg = "You have selected " + objOrdNumLst.Count + " order(s) to be Cancelled. Do you want to continue?";
-				var dlgRes = UFT_Helper.ShowCustomMessageBox(App.MainWindow, "Confirmation", msg, MessageBoxButton.YesNo, MessageBoxImage.Warning);
+				var dlgRes = UFT_Helper.ShowMessageBox(App.MainWindow, "Confirmation", msg, MessageBoxButton.YesNo, MessageBoxImage.Warning);
 				if (dlgRes != MessageBoxResult.Yes) return;
 			}
 
@@ -449,7 +449,7 @@ namespace SyvaDex
 			if (!DataValidator.FormValidation(SelectedItem, true)) return;
 			if (SelectedItem.PriceType != "LIMIT" && SelectedItem.OpType != "LIMIT")
 			{
-				UFT_Helper.ShowCustomMessageBox(App.MainWindow, "Conditional Orders Cannot be modified", "Only Limit orders can be modified from Order Book. For Other Price Type, Please Cancel killed Order and re-enter order to modify", MessageBoxButton.OK, MessageBoxImage.Warning);
+				UFT_Helper.ShowMessageBox(App.MainWindow, "Conditional Orders Cannot be modified", "Only Limit orders can be modified from Order Book. For Other Price Type, Please Cancel killed Order and re-enter order to modify", MessageBoxButton.OK, MessageBoxImage.Warning);
 				return;
 			}
 
@@ -484,7 +484,7 @@ namespace SyvaDex
 			if (SelectedItem == null) return;
 			if (!DataValidator.ValidateAcceptReject(SelectedItem)) return;
 			OrderBroker.SendReqToAcceptRejOrder(SelectedItem.OrderNum, true);
-			UFT_Helper.ShowCustomMessageBox(App.MainWindow, "Order Accepted", "Order has been accepted. Order status : " + SelectedItem.OrderNum, MessageBoxButton.OK, MessageBoxImage.Information);
+			UFT_Helper.ShowMessageBox(App.MainWindow, "Order Accepted", "Order has been accepted. Order status : " + SelectedItem.OrderNum, MessageBoxButton.OK, MessageBoxImage.Information);
 		}
 
 		/// <summary>
@@ -495,11 +495,11 @@ namespace SyvaDex
 			if (SelectedItem == null) return;
 			if (!DataValidator.ValidateAcceptReject(SelectedItem)) return;
 
-			var dlgRes = UFT_Helper.ShowCustomMessageBox(App.MainWindow, "Confirmation", "Are you sure to reject the order : " + SelectedItem.OrderNum + " ?", MessageBoxButton.YesNo, MessageBoxImage.Warning);
+			var dlgRes = UFT_Helper.ShowMessageBox(App.MainWindow, "Confirmation", "Are you sure to reject the order : " + SelectedItem.OrderNum + " ?", MessageBoxButton.YesNo, MessageBoxImage.Warning);
 			if (dlgRes != MessageBoxResult.Yes) return;
 
 			OrderBroker.SendReqToAcceptRejOrder(SelectedItem.OrderNum, false);
-			UFT_Helper.ShowCustomMessageBox(App.MainWindow, "Order Rejected", "Order has been rejected. Order status : " + SelectedItem.OrderNum, MessageBoxButton.OK, MessageBoxImage.Information);
+			UFT_Helper.ShowMessageBox(App.MainWindow, "Order Rejected", "Order has been rejected. Order status : " + SelectedItem.OrderNum, MessageBoxButton.OK, MessageBoxImage.Information);
 		}
 
 		internal void RefreshView()

@@ -30,8 +30,8 @@ namespace SyvaDex
         public MLOpenOrdBook()
         {
             InitializeComponent();
-            if (NorenStores.OpenOrdBookVM == null) NorenStores.OpenOrdBookVM = new MLOpenOrdBookViewModel();
-            vwA = NorenStores.OpenOrdBookVM;
+            if (NorenStores.mlOpenOrdBookViewModel == null) NorenStores.mlOpenOrdBookViewModel = new MLOpenOrdBookViewModel();
+            vwA = NorenStores.mlOpenOrdBookViewModel;
             this.DataContext = vwA;
             vwA.OnOrdEntryInvoked(this);
         }

@@ -233,7 +233,7 @@ namespace SyvaDex
             // request is refused.
             if (SelectedItem.SnoOrderType == null && SelectedItem.TotalFillQty == 0)
             {
-                UFT_Helper.DialogBoxShow(null, App.GetAppString(ResKey.MsgID_Order_Book), App.GetAppString(ResKey.Sqroff_Not_Allowed), IconType.Information);
+                UFT_Helper.ShowMessageBox(null, App.GetAppString(ResKey.MsgID_Order_Book), App.GetAppString(ResKey.Sqroff_Not_Allowed), IconType.Information);
                 return;
             }
 
@@ -248,7 +248,7 @@ namespace SyvaDex
             else
                 redSqroff.NorenOrdNum = ulong.Parse(SelectedItem.OrderNum);
 
-            UFT_Helper.TestLogMsgBox("Sqroff Order Called " + redSqroff.NorenOrdNum.ToString(), "", LogMsgType.MsgBox);
+            UFT_Helper.ShowLogMessage("Sqroff Order Called " + redSqroff.NorenOrdNum.ToString(), "", LogMsgType.MsgBox);
             MilaBex.OrderBroker.SendReGenerateOrders(redSqroff);
         }
 
@@ -265,7 +265,7 @@ namespace SyvaDex
 
             if (SelectedItem.SnoOrderType == null && SelectedItem.TotalFillQty == 0)
             {
-                UFT_Helper.DialogBoxShow(null, App.GetAppString(ResKey.MsgID_Order_Book), App.GetAppString(ResKey.Sqroff_Not_Allowed), IconType.Information);
+                UFT_Helper.ShowMessageBox(null, App.GetAppString(ResKey.MsgID_Order_Book), App.GetAppString(ResKey.Sqroff_Not_Allowed), IconType.Information);
                 return;
             }
             RedSqroff redSqroff = new RedSqroff();
@@ -276,18 +276,18 @@ namespace SyvaDex
             else
                 redSqroff.NorenOrdNum = ulong.Parse(SelectedItem.OrderNum);
 
-            UFT_Helper.TestLogMsgBox("SnoClose Order Called " + redSqroff.NorenOrdNum.ToString(), "", LogMsgType.MsgBox);
+            UFT_Helper.ShowLogMessage("SnoClose Order Called " + redSqroff.NorenOrdNum.ToString(), "", LogMsgType.MsgBox);
             MilaBex.OrderBroker.SendSnoCloseOrders(redSqroff);
         }
 
         public void cmdUpdateLimits_Click(object obj)
         {
-            MilaBex.LvlInfoFormat lvlInfo = null;
+            LvlInfoFormat lvlInfo = null;
             // A non-null argument is used only if it is a LvlInfoFormat. Any other type becomes
             // null through the as cast, and the method returns without fetching limits.
             if (obj != null)
             {
-                lvlInfo = obj as MilaBex.LvlInfoFormat;
+                lvlInfo = obj as LvlInfoFormat;
             }
             else
             {
@@ -300,7 +300,7 @@ namespace SyvaDex
 
             RedGetParamInput getParamInput = new RedGetParamInput();
             // The entity ID is the token for the entity type followed by the entity ID text.
-            getParamInput.EntityId = UFT_Helper.GetEntityIdToken(lvlInfo.entityType) + lvlInfo.strEntityId;
+            getParamInput.EntityId = UFT_Helper.GetPropNameForLevel(lvlInfo.entityType) + lvlInfo.strEntityId;
 
             // Segment takes precedence over exchange: when a segment is present, the exchange is
             // never sent.
@@ -326,7 +326,7 @@ namespace SyvaDex
         /// entity ID is empty. A message appears only for the blank-text and no-marker cases, and
         /// only when bShowMessage is true.
         /// </summary>
-        public MilaBex.LvlInfoFormat GetLvlInfoFromHirarchyOrderText(bool bShowMessage)
+        public LvlInfoFormat GetLvlInfoFromHirarchyOrderText(bool bShowMessage)
         {
             if (SelectedItem == null)
                 return null;
@@ -336,7 +336,7 @@ namespace SyvaDex
             if (string.IsNullOrWhiteSpace(SelectedItem.OrderText))
             {
                 if (bShowMessage)
-                    UFT_Helper.DialogBoxShow(null, App.GetAppString(ResKey.MsgID_Order_Book), App.GetAppString(ResKey.Limit_Change_Rejected), IconType.Warning);
+                    UFT_Helper.ShowMessageBox(null, App.GetAppString(ResKey.MsgID_Order_Book), App.GetAppString(ResKey.Limit_Change_Rejected), IconType.Warning);
 
                 return null;
             }
@@ -347,13 +347,13 @@ namespace SyvaDex
                 !SelectedItem.OrderText.Contains(UFTConstants.HARCHY_CMD_PARENT_SET_Upper))
             {
                 if (bShowMessage)
-                    UFT_Helper.DialogBoxShow(null, App.GetAppString(ResKey.MsgID_Order_Book), App.GetAppString(ResKey.Invalid_Hirarchy_Order_Info), IconType.Warning);
+                    UFT_Helper.ShowMessageBox(null, App.GetAppString(ResKey.MsgID_Order_Book), App.GetAppString(ResKey.Invalid_Hirarchy_Order_Info), IconType.Warning);
 
                 return null;
             }
 
             // Now Selected item is correct, and it has valid Hirarchy command, Go for this.
-            MilaBex.LvlInfoFormat lvlInfo = UFT_Helper.LvlInfoFromText(SelectedItem.OrderText);
+            LvlInfoFormat lvlInfo = UFT_Helper.GetEntityInfoFromObject(SelectedItem.OrderText);
             if (lvlInfo == null)
                 return null;
 
@@ -368,7 +368,7 @@ namespace SyvaDex
             ObservableCollection<UFT_Stores.OrderBookItem> lstOrders = new ObservableCollection<UFT_Stores.OrderBookItem>();
             if (SelectedItems == null || SelectedItems.Count == 0)
             {
-                UFT_Helper.DialogBoxShow(App.MainWindow, App.GetAppString(ResKey.MsgID_Order_Book),
+                UFT_Helper.ShowMessageBox(App.MainWindow, App.GetAppString(ResKey.MsgID_Order_Book),
                    App.GetAppString(ResKey.MSG_link_orders), IconType.Information);
 
                 return;
@@ -398,9 +398,9 @@ namespace SyvaDex
                 }
             }
             // The link view model is created on first use and reused afterwards.
-            if (NorenStores.stoOrderLink == null)
-                NorenStores.stoOrderLink = new OrderLinkViewModel();
-            NorenStores.stoOrderLink.LinkOrder(lstOrders);
+            if (NorenStores.orderLinkViewModel == null)
+                NorenStores.orderLinkViewModel = new OrderLinkViewModel();
+            NorenStores.orderLinkViewModel.LinkOrder(lstOrders);
         }
 
         public void cmdBLUOrderUnLinking_click(object obj)
@@ -410,7 +410,7 @@ namespace SyvaDex
             ObservableCollection<UFT_Stores.OrderBookItem> lstBlus = new ObservableCollection<UFT_Stores.OrderBookItem>();
             if (SelectedItems == null || SelectedItems.Count == 0)
             {
-                UFT_Helper.DialogBoxShow(App.MainWindow, App.GetAppString(ResKey.MsgID_Order_Book),
+                UFT_Helper.ShowMessageBox(App.MainWindow, App.GetAppString(ResKey.MsgID_Order_Book),
                    App.GetAppString(ResKey.MSG_unlink_orders), IconType.Information);
 
                 return;
@@ -439,7 +439,7 @@ namespace SyvaDex
                         if (!string.IsNullOrEmpty(selectedOrder.AlgoName))
                         {
                             errorMsg = "Vwap  : " + selectedOrder.OrderNum;
-                            UFT_Helper.TestLogMsgBox(errorMsg, "", LogMsgType.MsgBox);
+                            UFT_Helper.ShowLogMessage(errorMsg, "", LogMsgType.MsgBox);
                         }
                         else
                         {
@@ -455,11 +455,11 @@ namespace SyvaDex
             {
                 if (SelectedItems?.Count == 1)
                 {
-                    UFT_Helper.DialogBoxShow(App.MainWindow, App.GetAppString(ResKey.MsgID_Order_Book),
+                    UFT_Helper.ShowMessageBox(App.MainWindow, App.GetAppString(ResKey.MsgID_Order_Book),
                  errorMsg, IconType.Information);
                 }
                 else
-                    UFT_Helper.DialogBoxShow(App.MainWindow, App.GetAppString(ResKey.MsgID_Order_Book),
+                    UFT_Helper.ShowMessageBox(App.MainWindow, App.GetAppString(ResKey.MsgID_Order_Book),
                  "BLU", IconType.Information);
                 return;
             }
@@ -495,10 +495,10 @@ namespace SyvaDex
             if (lstStr.Count == 0)
             {
                 if (SelectedItems.Count == 1)
-                    UFT_Helper.DialogBoxShow(App.MainWindow, App.GetAppString(ResKey.MsgID_Order_Book),
+                    UFT_Helper.ShowMessageBox(App.MainWindow, App.GetAppString(ResKey.MsgID_Order_Book),
                         strErrDetails, IconType.Information);
                 else
-                    UFT_Helper.DialogBoxShow(App.MainWindow, App.GetAppString(ResKey.MsgID_Order_Book),
+                    UFT_Helper.ShowMessageBox(App.MainWindow, App.GetAppString(ResKey.MsgID_Order_Book),
                         App.GetAppString(ResKey.MSG0019), IconType.Information);
                 return;
             }
@@ -514,7 +514,7 @@ namespace SyvaDex
                     strOrdernum = string.Format(App.GetAppString(ResKey.MSG_Cancel_Order_Confirn), lstStr.Count);
 
 
-                if (UFT_Helper.DialogBoxShow(App.MainWindow,
+                if (UFT_Helper.ShowMessageBox(App.MainWindow,
                         App.GetAppString(ResKey.MsgID_Order_Book),
                         strOrdernum,
                         MsgBoxButtons.OKCancel, IconType.Question) != MessageBoxResult.OK)
@@ -553,7 +553,7 @@ namespace SyvaDex
             if (SelectedItem.PriceType != UFTConstants.ORDER_PRICE_LIMIT &&
                 SelectedItem.OpType != UFTConstants.ORDER_PRICE_LIMIT)
             {
-                UFT_Helper.DialogBoxShow(App.MainWindow,
+                UFT_Helper.ShowMessageBox(App.MainWindow,
                     App.GetAppString(ResKey.Invalid_Orders_To_Modify),
                     App.GetAppString(ResKey.MSG_ONLYLIMIT),
                     IconType.Information);
@@ -614,7 +614,7 @@ namespace SyvaDex
             MilaBex.OrderBroker.SendReqToAcceptRejOrder(SelectedItem.OrderNum, true);
             // The success message follows the send call directly. Accept asks for no confirmation;
             // reject does.
-            UFT_Helper.DialogBoxShow(App.MainWindow,
+            UFT_Helper.ShowMessageBox(App.MainWindow,
                                       App.GetAppString(ResKey.MsgID_Order_Book),
                                       App.GetAppString(ResKey.MsgID_Accepted_Order) + SelectedItem.OrderNum,
                                       IconType.Checkmark);
@@ -629,7 +629,7 @@ namespace SyvaDex
 
             // The confirmation text is built from a resource string, then the order number, then a
             // literal closing bracket and question mark.
-            if (UFT_Helper.DialogBoxShow(App.MainWindow,
+            if (UFT_Helper.ShowMessageBox(App.MainWindow,
                                          App.GetAppString(ResKey.MsgID_Order_Book),
                                          App.GetAppString(ResKey.MSG_REJECT_ORD_CONFIRM) + SelectedItem.OrderNum + ") ?",
                                          MsgBoxButtons.OKCancel,
@@ -638,7 +638,7 @@ namespace SyvaDex
                 return;
 
             MilaBex.OrderBroker.SendReqToAcceptRejOrder(SelectedItem.OrderNum, false);
-            UFT_Helper.DialogBoxShow(App.MainWindow,
+            UFT_Helper.ShowMessageBox(App.MainWindow,
                                       App.GetAppString(ResKey.MsgID_Order_Book),
                                       App.GetAppString(ResKey.MSG_REJECTED_ORDER) + SelectedItem.OrderNum,
                                       IconType.Checkmark);

@@ -43,16 +43,16 @@ namespace SyvaDex
             NorenStores.mainWindowViewModel.pyb(this);
             pvx.Children.Add(NorenStores.uftStatusBar);
             pvb.Children.Add(NorenStores.indxBarCtrl);
-            if (NorenStores.userData.ahgq.Contains(n.cor(-184451570)))
+            if (NorenStores.userData.EnabledSegSet.Contains(n.cor(-184451570)))
             {
                 pvp.Children.Add(NorenStores.traderTickerBar);
                 NorenStores.mainWindowViewModel.ShowTradeTickerBar = NorenStores.settingsStore.GetValue(UFTConstants.abce, false);
             }
             Icon = NorenStores.GetAppIcon();
             UFT_DockWindow.SetOnDestroyCallBack(NorenStores.mainWindowViewModel.pyb);
-            // Input tracking is attached only when UFTConfig.aauf is blank. Otherwise the idle
+            // Input tracking is attached only when UFTConfig.UnlockKey is blank. Otherwise the idle
             // timer is never reset by user input.
-            if (string.IsNullOrWhiteSpace(UFTConfig.aauf))
+            if (string.IsNullOrWhiteSpace(UFTConfig.UnlockKey))
             {
                 InputManager.Current.PreProcessInput += OnPreProcessInput;
             }
@@ -65,7 +65,7 @@ namespace SyvaDex
             };
             idleTimer.Tick += OnIdleTimerTick;
             NorenStores.pluginsLoader = new SyvaDex.UFT_Stores.PluginsLoader(this);
-            if (NorenStores.userData.ahgq.Contains(n.cor(-184451564)))
+            if (NorenStores.userData.EnabledSegSet.Contains(n.cor(-184451564)))
             {
                 NorenStores.pluginsLoader.LoadAll();
             }
@@ -104,7 +104,7 @@ namespace SyvaDex
             {
                 title = string.Format("Hi " + NorenStores.mainWindowViewModel.AppName, Array.Empty<object>());
             }
-            UFT_Helper.acma(App.MainWindow, "Market Watch", title, IconType.None);
+            UFT_Helper.ShowMessageBox(App.MainWindow, "Market Watch", title, IconType.None);
             bool marketWatch = MarketWatchStore.aetx(false);
             // The download result is reported only when the list already holds entries.
             if (MarketWatchStore.aetj.Count > 0)
@@ -115,7 +115,7 @@ namespace SyvaDex
                 }
                 else
                 {
-                    UFT_Helper.acma("Couldn't download script file", string.Empty);
+                    UFT_Helper.ShowLogMessage("Couldn't download script file", string.Empty);
                 }
             }
             // If the first load returned false, it is tried once more with rfq set.
@@ -132,7 +132,7 @@ namespace SyvaDex
                     if (string.IsNullOrEmpty(NorenStores.userData.ahiv))
                     {
                         (NorenStores.NorenWindows.defaultPopup as Window)?.Hide();
-                        if (UFT_Helper.acma(null, title, "One or more of your login details were unrecognized by Exchange and/or SEBI. Please try to login again with your unique 2FA", MsgBoxButtons.YesNo, IconType.Error, showCancel: true) == 1)
+                        if (UFT_Helper.ShowMessageBox(null, title, "One or more of your login details were unrecognized by Exchange and/or SEBI. Please try to login again with your unique 2FA", MsgBoxButtons.YesNo, IconType.Error, showCancel: true) == 1)
                         {
                             NorenStores.uft_GCommands.lIIilIliIl11.vpt("2FA Changed, please login again");
                         }
@@ -294,11 +294,11 @@ namespace SyvaDex
 
         /// <summary>
         /// Changes the idle interval in minutes and restarts the countdown. A value of zero or
-        /// less, or a non-blank UFTConfig.aauf, leaves the timer unchanged.
+        /// less, or a non-blank UFTConfig.UnlockKey, leaves the timer unchanged.
         /// </summary>
         public void pvz(long h)
         {
-            if (h > 0 && string.IsNullOrWhiteSpace(UFTConfig.aauf))
+            if (h > 0 && string.IsNullOrWhiteSpace(UFTConfig.UnlockKey))
             {
                 idleTimer.Stop();
                 idleTimer.Interval = TimeSpan.FromMinutes(h);
@@ -329,10 +329,10 @@ namespace SyvaDex
             NorenStores.snapQInstStore.ykl();
             MarketWatchStore.aeuc();
             UFTFocusAssist.Initialize(NorenStores.mainWindowViewModel.DocumentList);
-            pve.RestoreLayout(UFTConstants.aave + UFTConstants.aawl + n.cor(-184451295));
+            pve.RestoreLayout(UFTConstants.USER_FOLDERPATH + UFTConstants.aawl + n.cor(-184451295));
 
             bool openOnStart = NorenStores.settingsStore.GetValue(UFTConstants.abes, false);
-            if (openOnStart && NorenStores.userData.ahgq.Contains(n.cor(-184451274)))
+            if (openOnStart && NorenStores.userData.EnabledSegSet.Contains(n.cor(-184451274)))
             {
                 UFT_Invoker.acor();
             }
@@ -344,7 +344,7 @@ namespace SyvaDex
                 PositionsItem.agbg(GeneralConvertor.GetIntValue(setting.Value));
             }
 
-            bool hasBrokerFeature = NorenStores.userData.ahgq.Contains(n.cor(-184456887));
+            bool hasBrokerFeature = NorenStores.userData.EnabledSegSet.Contains(n.cor(-184456887));
             if (hasBrokerFeature)
             {
                 NorenStores.acceptRejectViewModel?.czr();
@@ -356,13 +356,13 @@ namespace SyvaDex
             // subscriptions are added only for them, and only with the same feature check as
             // above.
             bool isManager = privilege == UserPrev.Admin || privilege == UserPrev.SubAdmin || privilege == UserPrev.Dealer;
-            if (isManager && NorenStores.userData.ahgq.Contains(n.cor(-184456887)))
+            if (isManager && NorenStores.userData.EnabledSegSet.Contains(n.cor(-184456887)))
             {
                 MilaBex.ReqBroker.AddLoginSubscriptionAll();
                 MilaBex.ReqBroker.AddLogOutSubscriptionAll();
             }
 
-            if (NorenStores.userData.ahgq.Contains(n.cor(-184451880)))
+            if (NorenStores.userData.EnabledSegSet.Contains(n.cor(-184451880)))
             {
                 NorenStores.onlineUserViewModel?.ssi();
             }

@@ -99,11 +99,11 @@ namespace SyvaDex
             // the settings return null, every item keeps its default of visible.
             pyb();
             // Locking is allowed only when this config value is empty or whitespace.
-            bAllowLock = string.IsNullOrWhiteSpace(UFTConfig.aauf) ? true : false;
+            bAllowLock = string.IsNullOrWhiteSpace(UFTConfig.UnlockKey) ? true : false;
 
             // The circuit-limit display is turned on when either value is present and is never
             // turned off again in this constructor.
-            if (NorenStores.userData.ahgq.Contains("ValCA") || NorenStores.userData.ahgq.Contains("ValJK"))
+            if (NorenStores.userData.EnabledSegSet.Contains("ValCA") || NorenStores.userData.EnabledSegSet.Contains("ValJK"))
             {
                 bIsCktLimitVisible = true;
             }
@@ -641,18 +641,18 @@ namespace SyvaDex
             {
                 // The scrip basket stays visible if any one of these three items is present, and
                 // it is hidden only when all three are absent.
-                if (!UFT_Helper.acmb("Watch_Name")
-                    && !UFT_Helper.acmb("BaskName")
-                    && !UFT_Helper.acmb("NameData_Virtual_Trader"))
+                if (!UFT_Helper.IsRoleEnabled("Watch_Name")
+                    && !UFT_Helper.IsRoleEnabled("BaskName")
+                    && !UFT_Helper.IsRoleEnabled("NameData_Virtual_Trader"))
                     bShowScripBasket = false;
             }
             {
                 // The same rule applies to the order-book entry: it is hidden only when none of
                 // the four checks succeed.
-                if (!UFT_Helper.acmb("OBMaimDes")
-                    && !UFT_Helper.acmb("OBMainDes")
-                    && !UFT_Helper.acmb("ValIU")
-                    && !UFT_Helper.acmb("UT"))
+                if (!UFT_Helper.IsRoleEnabled("OBMaimDes")
+                    && !UFT_Helper.IsRoleEnabled("OBMainDes")
+                    && !UFT_Helper.IsRoleEnabled("ValIU")
+                    && !UFT_Helper.IsRoleEnabled("UT"))
                     bShowOBMain = false;
             }
         }
@@ -794,7 +794,7 @@ namespace SyvaDex
             btnItem.ItemClick += OnLaunchItemClick;
             // The icon path is built from the title. A missing file leaves the button without
             // glyphs rather than failing.
-            var Img_URI = UFTConstants.aavv + "FS"
+            var Img_URI = UFTConstants.USER_FOLDERPATH + "FS"
             + Title
             + "PNG";
             if (File.Exists(Img_URI))
@@ -912,7 +912,7 @@ namespace SyvaDex
                                     + "&susertoken="
                                     + NorenStores.userData.ahjm() + "HR" + Parameters;
                             var CompleteUrl = Url + "AS" + NorenUtils.GetBase64Encode(paramwithtoken);
-                            UFT_Helper.acma("Used LaunchWeb " + _lastLaunchedItem + " as Administrator "
+                            UFT_Helper.ShowLogMessage("Used LaunchWeb " + _lastLaunchedItem + " as Administrator "
                                 + NorenStores.userData.LoggedInUser, string.Empty, NorenConstants.LogMsgType.Info);
                             if (isReadOnly)
                             {
@@ -935,7 +935,7 @@ namespace SyvaDex
                                 + "&susertoken="
                                 + NorenStores.userData.ahjm() + "HR" + Parameters;
                         var CompleteUrl = Url + "AS" + NorenUtils.GetBase64Encode(paramwithtoken);
-                        UFT_Helper.acma("Used LaunchWeb As RowBranch " + Node, string.Empty, NorenConstants.LogMsgType.Info);
+                        UFT_Helper.ShowLogMessage("Used LaunchWeb As RowBranch " + Node, string.Empty, NorenConstants.LogMsgType.Info);
                         if (NorenStores.userData.ajdq())
                             UFT_Invoker.acoe("HRURL", CompleteUrl);
                         else
@@ -944,7 +944,7 @@ namespace SyvaDex
                 }
                 else if (string.IsNullOrEmpty(dataType) || !dataType.Contains("LDEC"))
                 {
-                    UFT_Helper.acma("DecMD",
+                    UFT_Helper.ShowLogMessage("DecMD",
                     "DMD", NorenConstants.LogMsgType.Info);
                 }
             });

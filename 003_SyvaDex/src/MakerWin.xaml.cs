@@ -13,9 +13,9 @@ namespace SyvaDex
         {
             InitializeComponent();
             // The new view model is published to the shared store before anything else uses it, so
-            // later lookups through NorenStores.MakerData reach this window's instance.
-            NorenStores.MakerData = new MakerWinViewModel();
-            _mvm = NorenStores.MakerData;
+            // later lookups through NorenStores.makerWinViewModel reach this window's instance.
+            NorenStores.makerWinViewModel = new MakerWinViewModel();
+            _mvm = NorenStores.makerWinViewModel;
             DataContext = _mvm;
 
             // Submit and reset reach the client box and cash field through this reference, so it

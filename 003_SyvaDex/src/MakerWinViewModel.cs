@@ -88,7 +88,7 @@ namespace SyvaDex
             pack.RemarksText = Remarks;
 
 
-            UFT_Helper.ShowHistory("RMS Cash Request: " + pack.EntityId + " --> Value: " + Cash);
+            UFT_Helper.ShowLogMessage("RMS Cash Request: " + pack.EntityId + " --> Value: " + Cash);
             MilaBex.ReqBroker.SendRequestToApproveLimits(pack);
 
             // The form is cleared right after sending, whatever the later approval result.

@@ -42,11 +42,11 @@ namespace SyvaDex
                 if (!UFT_Stores.MarketWatchStore.StringTbls.Contains(caption))
                     UFT_Stores.MarketWatchStore.StringTbls.Add(caption);
             }
-            else if (caption != UFTConstants.strDefTableName)
+            else if (caption != UFTConstants.abfd)
             {
                 // For EXEC users the pro table returns early and so has no add-scrip control; that
                 // check comes after InitializeComponent, so the window still loads.
-                if (caption == UFTConstants.strProTableName && NorenStores.WS_LoginResponse.UserPrivilege == MilaBex.NorenConstants.UserPrev.EXEC)
+                if (caption == UFTConstants.strProTableName && NorenStores.userData.UserPrivilege == MilaBex.NorenConstants.UserPrev.EXEC)
                     return;
 
                 _AddScripControl = new AddScripControl(false);
@@ -126,7 +126,7 @@ namespace SyvaDex
 
             // Store changes and grid batching run on the UI dispatcher; Begin/EndDataUpdate holds
             // grid refreshes back until every item is in.
-            UFT_Helper.UiDispatcher.Invoke(100, () =>
+            UFT_Helper.RunOnStaThreadWhenReady.Invoke(100, () =>
             {
                 _MrktWatchGridBx.BeginDataUpdate();
 

@@ -23,15 +23,15 @@ namespace SyvaDex
         {
             InitializeComponent();
 
-            if (NorenStores.ModifyAcceptRejectVM == null)
+            if (NorenStores.modifyAcceptRejectViewModel == null)
             {
-                NorenStores.ModifyAcceptRejectVM = new ModifyAcceptRejectViewModel();
+                NorenStores.modifyAcceptRejectViewModel = new ModifyAcceptRejectViewModel();
             }
 
-            DataContext = NorenStores.ModifyAcceptRejectVM;
+            DataContext = NorenStores.modifyAcceptRejectViewModel;
             // Runs after DataContext is set so the view model can work with a window that already
             // shows its bindings.
-            NorenStores.ModifyAcceptRejectVM.sendBasket_Csm(this);
+            NorenStores.modifyAcceptRejectViewModel.sendBasket_Csm(this);
 
             LayoutManager.Register(StringTable.Get(-184447520), bluBookDataGrid);
             LayoutManager.Register(StringTable.Get(-184447607), lineBookDataGrid);
@@ -56,9 +56,9 @@ namespace SyvaDex
 
             if (hitInfo.HitTest == TableViewHitTest.DataArea && hitInfo.Column.ActualVisibleIndex == 0)
             {
-                if (NorenStores.ModifyAcceptRejectVM.SelectedItem != null)
+                if (NorenStores.modifyAcceptRejectViewModel.SelectedItem != null)
                 {
-                    NorenStores.ModifyAcceptRejectVM.SelectedItem.CheckState = !NorenStores.ModifyAcceptRejectVM.SelectedItem.CheckState;
+                    NorenStores.modifyAcceptRejectViewModel.SelectedItem.CheckState = !NorenStores.modifyAcceptRejectViewModel.SelectedItem.CheckState;
                 }
 
 
@@ -72,11 +72,11 @@ namespace SyvaDex
         /// </summary>
         private void bluBookMouseDoubleClickEvent(object sender, MouseButtonEventArgs e)
         {
-            if (NorenStores.ModifyAcceptRejectVM.SelectedItem == null) { return; }
+            if (NorenStores.modifyAcceptRejectViewModel.SelectedItem == null) { return; }
 
-            NorenStores.ModifyAcceptRejectVM.AcceptRejectBluParams = NorenStores.ModifyAcceptRejectVM.SelectedItem;
+            NorenStores.modifyAcceptRejectViewModel.AcceptRejectBluParams = NorenStores.modifyAcceptRejectViewModel.SelectedItem;
 
-            NorenStores.ModifyAcceptRejectVM.AcceptRejectBack = NorenStores.ModifyAcceptRejectVM.AcceptRejectBluParams?.TransType == StringTable.Get(-184318925) ? NorenStores.ModifyAcceptRejectVM?.BuyAcceptImageSource : NorenStores.ModifyAcceptRejectVM?.SellAcceptImageSource;
+            NorenStores.modifyAcceptRejectViewModel.AcceptRejectBack = NorenStores.modifyAcceptRejectViewModel.AcceptRejectBluParams?.TransType == StringTable.Get(-184318925) ? NorenStores.modifyAcceptRejectViewModel?.BuyAcceptImageSource : NorenStores.modifyAcceptRejectViewModel?.SellAcceptImageSource;
 
         }
         /// <summary>
@@ -87,14 +87,14 @@ namespace SyvaDex
         {
             base.OnShowWindow(paramList);
 
-            if (!NorenStores.ModifyAcceptRejectVM.IsBluBookInvoke)
+            if (!NorenStores.modifyAcceptRejectViewModel.IsBluBookInvoke)
             {
                 UFTFocusAssist.RemoveFrmInvokeList(NorenStores.ScriptPadStore.InvokeKey);
             }
 
             if (bluBookDataGrid != null && bluBookDataGrid.VisibleItems.Count > 0)
             {
-                UFT_Helper.forDelayInvoke.Invoke(100, () => {
+                UFT_Helper.RunOnStaThreadWhenReady.Invoke(100, () => {
                     SelectFirstBluBookItem();
                 });
             }
@@ -124,7 +124,7 @@ namespace SyvaDex
 
         private void SelectFirstBluBookItem()
         {
-            NorenStores.ModifyAcceptRejectVM.SelectedItem = (BluBookItem)bluBookDataGrid.VisibleItems[0];
+            NorenStores.modifyAcceptRejectViewModel.SelectedItem = (BluBookItem)bluBookDataGrid.VisibleItems[0];
         }
 
 
@@ -136,8 +136,8 @@ namespace SyvaDex
         {
             base.WindowClosing();
 
-            NorenStores.ModifyAcceptRejectVM.IsBluBookInvoke = false;
-            NorenStores.ModifyAcceptRejectVM.CurrentBasketOrdsIds.Clear();
+            NorenStores.modifyAcceptRejectViewModel.IsBluBookInvoke = false;
+            NorenStores.modifyAcceptRejectViewModel.CurrentBasketOrdsIds.Clear();
         }
 
         private void BasketBookItemSelectAsCheckMark(object sender, RoutedEventArgs e)
@@ -158,9 +158,9 @@ namespace SyvaDex
 
             if (hitInfo.HitTest == TableViewHitTest.DataArea && hitInfo.Column.ActualVisibleIndex == 0)
             {
-                if (NorenStores.ModifyAcceptRejectVM.SelectedLineItem != null)
+                if (NorenStores.modifyAcceptRejectViewModel.SelectedLineItem != null)
                 {
-                    NorenStores.ModifyAcceptRejectVM.SelectedLineItem.LineModifyCheckState = !NorenStores.ModifyAcceptRejectVM.SelectedLineItem.LineModifyCheckState;
+                    NorenStores.modifyAcceptRejectViewModel.SelectedLineItem.LineModifyCheckState = !NorenStores.modifyAcceptRejectViewModel.SelectedLineItem.LineModifyCheckState;
                 }
 
 
@@ -173,7 +173,7 @@ namespace SyvaDex
         {
             if (e.Key == Key.Space && Keyboard.Modifiers == ModifierKeys.None)
             {
-                NorenStores.ModifyAcceptRejectVM.ChooseToRejectMod_LINEBOOK();
+                NorenStores.modifyAcceptRejectViewModel.ChooseToRejectMod_LINEBOOK();
             }
         }
     }

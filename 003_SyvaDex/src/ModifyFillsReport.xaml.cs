@@ -18,7 +18,7 @@ namespace SyvaDex
     {
 
         /// <summary>
-        /// Refers to the same instance as NorenStores.ModifyFillsVM, which is shared across
+        /// Refers to the same instance as NorenStores.modifyFillsReportViewModel, which is shared across
         /// windows.
         /// </summary>
         public ModifyFillsReportViewModel ModifyFillsReportVM;
@@ -27,16 +27,16 @@ namespace SyvaDex
         {
             InitializeComponent();
 
-            if (NorenStores.ModifyFillsVM == null)
+            if (NorenStores.modifyFillsReportViewModel == null)
             {
-                NorenStores.ModifyFillsVM = new ModifyFillsReportViewModel();
+                NorenStores.modifyFillsReportViewModel = new ModifyFillsReportViewModel();
             }
 
             // The view model reads clientSearchBox through this window reference, so it must be
             // set before any refresh.
-            NorenStores.ModifyFillsVM.initialize(this);
-            ModifyFillsReportVM = NorenStores.ModifyFillsVM;
-            clientSearchBox.inputDataContext(NorenStores.ClientStore);
+            NorenStores.modifyFillsReportViewModel.initialize(this);
+            ModifyFillsReportVM = NorenStores.modifyFillsReportViewModel;
+            clientSearchBox.inputDataContext(NorenStores.entityStore);
             DataContext = ModifyFillsReportVM;
         }
 
@@ -58,7 +58,7 @@ namespace SyvaDex
         {
             base.OnInvokeDockWindow(paramList);
 
-            if (NorenStores.currentLoginInfo.UserPrivilege == NorenConstants.UserPrev.PRO && NorenStores.UpInfo.getUpList().Count > 0)
+            if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.PRO && NorenStores.UpInfo.getUpList().Count > 0)
             {
                 ModifyFillsReportVM.IsVisiblePrev = false;
                 ReqBroker.SendRequestToGetModifyFills(NorenStores.UpInfo.getUpList()[0], ModifyFillsReportVM.GetModifyFillsCallback);
@@ -232,7 +232,7 @@ namespace SyvaDex
 
             if (string.IsNullOrEmpty(AccountId))
             {
-                UFT_Helper.showSnackBar(null, StringTable.Get(-184317225), StringTable.Get(-184474021), NorenConstants.IconType.info);
+                UFT_Helper.ShowMessageBox(null, StringTable.Get(-184317225), StringTable.Get(-184474021), NorenConstants.IconType.info);
                 return;
             }
 
@@ -370,7 +370,7 @@ namespace SyvaDex
                 if (IsINSTorALL)
                 {
                     EnableRefreshButton = true;
-                    UFT_Helper.showSnackBar(StringTable.Get(-184446333) + AccountId + StringTable.Get(-184318696) + ModifiedFillsList.Count.ToString(), StringTable.Get(-184315367), NorenConstants.LogMsgType.Info);
+                    UFT_Helper.ShowLogMessage(StringTable.Get(-184446333) + AccountId + StringTable.Get(-184318696) + ModifiedFillsList.Count.ToString(), StringTable.Get(-184315367), NorenConstants.LogMsgType.Info);
                 }
                 else if (_modifiedFillEntry != null)
                 {

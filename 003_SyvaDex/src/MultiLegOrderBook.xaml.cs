@@ -55,7 +55,7 @@ namespace SyvaDex
 
             // The market watch store is locked before the history request is sent through the RMS
             // message handler.
-            NorenStores.MarketWatch_Store.LockForNextRms();
+            NorenStores.marketWatchStore.LockForNextRms();
             ReqBroker.SendGetOrdHistory(NorenStores.NorenServices.HandleRmsMessage, ordNo, null);
         }
 
@@ -155,7 +155,7 @@ namespace SyvaDex
             // The UserId filter needs both grids to be present. If either is missing, the user
             // filter is left unchanged.
             if (viewModel.OpenOrderGrid != null && viewModel.CompletedOrderGrid != null)
-                SearchBluLineOrderId("UserId", NorenStores.App_Store.LoggedInUser, true);
+                SearchBluLineOrderId("UserId", NorenStores.userData.LoggedInUser, true);
         }
 
         private void Loaded_AlignAll(object sender, RoutedEventArgs e)
@@ -263,9 +263,9 @@ namespace SyvaDex
             InitializeComponent();
             // Each entry window creates a new store and replaces the shared
             // MultiLegOrderEntry_Store, so the latest window owns it.
-            NorenStores.MultiLegOrderEntry_Store = new MultiLegOrderEntryViewModel();
-            this.DataContext = NorenStores.MultiLegOrderEntry_Store;
-            NorenStores.MultiLegOrderEntry_Store.AttachView(this);
+            NorenStores.multiLegOrderEntryViewModel = new MultiLegOrderEntryViewModel();
+            this.DataContext = NorenStores.multiLegOrderEntryViewModel;
+            NorenStores.multiLegOrderEntryViewModel.AttachView(this);
 
             // Line 1
             ScripSearchBox_1.AttachDevProvider(NorenStores.ScripDetail_Store);
@@ -279,7 +279,7 @@ namespace SyvaDex
             // Client ID
             clientSearchBox.AttachDevProvider(NorenStores.ClientSearch_Store);
             // A client selection is routed to the store's ProcessAccUidChange.
-            clientSearchBox.RegisterSelectionChanged(NorenStores.MultiLegOrderEntry_Store.ProcessAccUidChange);
+            clientSearchBox.RegisterSelectionChanged(NorenStores.multiLegOrderEntryViewModel.ProcessAccUidChange);
         }
 
         private void exchSelectionChanged_1(object sender, SelectionChangedEventArgs e)
@@ -347,7 +347,7 @@ namespace SyvaDex
         public override void WindowClosing()
         {
             // The store is released before the base close runs.
-            NorenStores.MultiLegOrderEntry_Store?.WindowClosing();
+            NorenStores.multiLegOrderEntryViewModel?.WindowClosing();
             base.WindowClosing();
         }
     }

@@ -9,14 +9,14 @@ namespace SyvaDex
     {
         private MultiProductViewModel _viewModel;
         /// <summary>
-        /// The new view model is also stored in NorenStores.SaveOrderPopUp so code outside this
+        /// The new view model is also stored in NorenStores.multiProductViewModel so code outside this
         /// window can reach it; each new window replaces it.
         /// </summary>
         public MultiProductConversion()
         {
             InitializeComponent();
-            NorenStores.SaveOrderPopUp = new MultiProductViewModel();
-            _viewModel = NorenStores.SaveOrderPopUp;
+            NorenStores.multiProductViewModel = new MultiProductViewModel();
+            _viewModel = NorenStores.multiProductViewModel;
             base.DataContext = _viewModel;
 
             _viewModel.SetWindow(this);

@@ -123,7 +123,7 @@ namespace SyvaDex
 
                 if (NorenStores.ScriptCodeStore.IsForexSegment(position.ExchSeg))
                 {
-                    UFT_Helper.ShowMessage(null, "UFT Trader", "You cannot convert FOREX scrips.", IconType.Warning);
+                    UFT_Helper.ShowMessageBox(null, "UFT Trader", "You cannot convert FOREX scrips.", IconType.Warning);
                     return 0;
                 }
                 else if (position.Product == ExchProd_Data.GetProduct("MIS") ||
@@ -132,7 +132,7 @@ namespace SyvaDex
                     string errmsg = string.Format(
                         "You cannot convert intraday position {0} using convert utility", 
                         position.Product);
-                    UFT_Helper.ShowMessage(null, "UFT Trader", errmsg, IconType.Warning);
+                    UFT_Helper.ShowMessageBox(null, "UFT Trader", errmsg, IconType.Warning);
                     return 0;
                 }
 
@@ -239,7 +239,7 @@ namespace SyvaDex
                 pItem.OldProduct = position.Product;
                 pItem.OrdSrc = UFTConstants.ORDER_SOURCE_WEB;
                 _prodlist = NorenStores.ScriptCodeStore.GetProductList(
-                    posObj.mwItem?.Exchange, UFTConstants.ExchangeCategory.NONE);
+                    posObj.mwItem?.Exchange, UFTConstants.OrderMode.Default);
                 SelectedProduct = null;
                 foreach (string prod in _prodlist)
                 {
@@ -263,7 +263,7 @@ namespace SyvaDex
             }
             else
             {
-                UFT_Helper.ShowMessage(null, "UFT Trader", "No Target Product Found for Selected Exchange", IconType.Information);
+                UFT_Helper.ShowMessageBox(null, "UFT Trader", "No Target Product Found for Selected Exchange", IconType.Information);
                 return 0;
             }
             return 1;
@@ -284,7 +284,7 @@ namespace SyvaDex
                 string errorMessage;
                 if (!DataValidator.ValidateAccountId(pos.AcctId, out errorMessage))
                 {
-                    UFT_Helper.ShowMessage(
+                    UFT_Helper.ShowLogMessage(
                         errorMessage, string.Empty, LogMsgType.Error);
                     continue;
                 }
@@ -292,7 +292,7 @@ namespace SyvaDex
                 if (isFirstRequest)
                 {
                     isFirstRequest = false;
-                    UFT_Helper.ShowMessage(
+                    UFT_Helper.ShowLogMessage(
                         "Getter Conversion Requirement Sent", string.Empty, LogMsgType.Trace);
                 }
 
@@ -365,7 +365,7 @@ namespace SyvaDex
                     // Status values are matched by exact string; any other status shows nothing.
                     if (ack.ReqStatus == "Received by OMS Server")
                     {
-                        UFT_Helper.ShowMessage(
+                        UFT_Helper.ShowLogMessage(
                         "Order Conversion Request with User Message : " + UserMessage + ".", "Position Conversion", LogMsgType.Trace);
                         // The window closes only if it is active, and the conversion option is
                         // then disabled in the main views.
@@ -379,7 +379,7 @@ namespace SyvaDex
                     else if (ack.ReqStatus == "PositionConv_Reject")
                     {
 
-                        UFT_Helper.ShowMessage(
+                        UFT_Helper.ShowLogMessage(
                                     "Order Conversion Request with User Message : " + UserMessage + " -> Reason :" + ack.RejReason, "Position Conversion", LogMsgType.Trace);
 
                     }

@@ -133,7 +133,7 @@ namespace SyvaDex
                 }
                 else if (LimitMulti.Value.dTotValue.GreaterThan(1000000000000000))
                 {
-                    UFT_Helper.ShowMessage(null, "GETTER", LimitMulti.Value.strFieldName + " Upto 1 Lakh - Crore Value Allowed", IconType.Warning);
+                    UFT_Helper.ShowMessageBox(null, "GETTER", LimitMulti.Value.strFieldName + " Upto 1 Lakh - Crore Value Allowed", IconType.Warning);
                     return false;
                 }
             }

@@ -12,15 +12,15 @@ namespace SyvaDex
             InitializeComponent();
             // The view model is kept in NorenStores and reused when the window is created again,
             // so its state outlives any one window.
-            if (NorenStores._NORSubIDViewModel == null)
-                NorenStores._NORSubIDViewModel = new NorenTargetSubIdViewModel();
+            if (NorenStores.norenTargetSubIdViewModel == null)
+                NorenStores.norenTargetSubIdViewModel = new NorenTargetSubIdViewModel();
 
-            _ViewModel = NorenStores._NORSubIDViewModel;
+            _ViewModel = NorenStores.norenTargetSubIdViewModel;
             base.DataContext = _ViewModel;
 
             cucSBGlobatClientSearchBox.SetViewModel(NorenStores._MultipleSBCViewModel);
             cucSBGlobatClientSearchBox.SetSearchAction(new System.Action(OnClientSelected));
-            NorenStores._NORSubIDViewModel.SetWindow(this);
+            NorenStores.norenTargetSubIdViewModel.SetWindow(this);
         }
         public static string RoleKey
         {

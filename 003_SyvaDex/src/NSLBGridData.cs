@@ -318,7 +318,7 @@ public sealed class NSLBGridData : ObservableObject
         {
             // The lookup takes ExchSeg and TradingSymbol straight from the message, before their
             // presence checks further down.
-            mwItem = ScripsStore.xyu(fSlbmTradeUpdate.ExchSeg, fSlbmTradeUpdate.TradingSymbol);
+            mwItem = ScripsStore.GetByTradingSymbol(fSlbmTradeUpdate.ExchSeg, fSlbmTradeUpdate.TradingSymbol);
         }
         // When no MarketWatchItem is found, scripInfo stays null and is passed as null to the
         // quantity and price conversions.

@@ -56,9 +56,9 @@ public sealed partial class NSLBReportWin : UFT_DockWindow
     {
         // Without the role the window is refused with a message, and base.BeforeInvokeDockWindow
         // is not called.
-        if (!NorenStores.userData.ahgh.Contains("AfterTradeSLBM61"))
+        if (!NorenStores.userData.UserExchSegs.Contains("AfterTradeSLBM61"))
         {
-            UFT_Helper.acma(null, "Don't have access for this window.Screen 'AfterTrdSlbn61'.", "NotEnoughPriv", NorenConstants.IconType.NoAccess);
+            UFT_Helper.ShowMessageBox(null, "Don't have access for this window.Screen 'AfterTrdSlbn61'.", "NotEnoughPriv", NorenConstants.IconType.NoAccess);
             return false;
         }
 

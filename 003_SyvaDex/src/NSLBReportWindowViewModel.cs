@@ -47,7 +47,7 @@ public sealed class NSLBReportWindowViewModel : BaseWinViewModel
     {
         ReportList = new ObservableCollection<NSLBGridData>();
 
-        bDisRefreshAll = !UFT_Helper.acmb("SlbmAllTrades");
+        bDisRefreshAll = !UFT_Helper.IsRoleEnabled("SlbmAllTrades");
 
         cmdBtnAll = new RelayCommand(OnBtnAll);
 
@@ -188,7 +188,7 @@ public sealed class NSLBReportWindowViewModel : BaseWinViewModel
     {
         get
         {
-            return NorenStores.entityStore.nkc();
+            return NorenStores.entityStore.GetAccounts();
         }
     }
     public NorenConstants.EntityType CurrentEntityType
@@ -359,7 +359,7 @@ public sealed class NSLBReportWindowViewModel : BaseWinViewModel
             {
                 Encoding.ASCII.GetString(resulMsg);
                 SyreVex.ApiUtils.RespErrCodeHandler(resulMsg, show: true, showCode: true, "Slbm All Trade");
-                UFT_Helper.acma("Trade Received :" + ReportList.Count.ToString(), "NoTradesAvailable", NorenConstants.LogMsgType.Log);
+                UFT_Helper.ShowLogMessage("Trade Received :" + ReportList.Count.ToString(), "NoTradesAvailable", NorenConstants.LogMsgType.Log);
             }
         });
     }

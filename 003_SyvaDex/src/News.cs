@@ -31,7 +31,7 @@ namespace SyvaDex
                 // news items have been gathered.
                 if (Err == true)
                 {
-                    UFT_Helper.LogUserMessage(UFT_Helper.STR_MSG_NEWS_ENDED +  SyvaDex.UFT_Stores.NewsStore.NewsList.Count);
+                    UFT_Helper.ShowLogMessage(UFT_Helper.STR_MSG_NEWS_ENDED +  SyvaDex.UFT_Stores.NewsStore.NewsList.Count);
                     return;
                 }
 
@@ -39,7 +39,7 @@ namespace SyvaDex
                 // null.
                 OmsProtos.News newsObj = tsObj as OmsProtos.News;
                
-                NorenStores.news_store.HandleNewsObject(newsObj);
+                NorenStores.newsStore.HandleNewsObject(newsObj);
                 return;
             });
         }
@@ -50,14 +50,14 @@ namespace SyvaDex
             {
                 if (Err == true)
                 {                    
-                    UFT_Helper.LogUserMessage(UFT_Helper.STR_MSG_NEWS_ENDED + SyvaDex.UFT_Stores.NewsStore.NewsList.Count);
+                    UFT_Helper.ShowLogMessage(UFT_Helper.STR_MSG_NEWS_ENDED + SyvaDex.UFT_Stores.NewsStore.NewsList.Count);
                     return;
                 }
                 else
                 {
                     OmsProtos.News newsObj = tsObj as OmsProtos.News;
 
-                    NorenStores.news_store.HandleNewsObject(newsObj);
+                    NorenStores.newsStore.HandleNewsObject(newsObj);
                     return;
                 }
             });
@@ -77,11 +77,11 @@ namespace SyvaDex
                     // other error is reported as a failure.
                     if (NorenUtils.CheckForErrCode(Cookey, NorenConstants.STR_NEWSNOTFOUND_ERRORCODE) == true)
                     {
-                        UFT_Helper.LogUserMessage(UFT_Helper.STR_MSG_NEWSNOTIFIY_ENDED);
+                        UFT_Helper.ShowLogMessage(UFT_Helper.STR_MSG_NEWSNOTIFIY_ENDED);
                     }
                     else
                     {
-                        UFT_Helper.LogUserMessage(UFT_Helper.STR_MSG_NEWSNOTIFIY_FAILED);
+                        UFT_Helper.ShowLogMessage(UFT_Helper.STR_MSG_NEWSNOTIFIY_FAILED);
                     }
                     return;
                 }
@@ -126,7 +126,7 @@ namespace SyvaDex
             {
                 if (Err == true)
                 {
-                    UFT_Helper.LogUserMessage(UFT_Helper.STR_MSG_REFRESHNEWSSTATUS_ENDED);
+                    UFT_Helper.ShowLogMessage(UFT_Helper.STR_MSG_REFRESHNEWSSTATUS_ENDED);
                     return;
                 }
 
@@ -302,8 +302,8 @@ namespace SyvaDex
             // related instrument is listed on another exchange.
             if (!NorenStores.session_store.exchanges.Contains(NorenConstants.STR_NSE_FULLFORM))
             {
-                UFT_Helper.LogUserMessage("User have no activated exchange NSE");
-                UFT_Helper.DialogueBox(null, UFT_Helper.ERRORSTR_SCRIPNOTAVAILABLENOEXCHANGE, "User have no activated exchange NSE", IconType.WARNING);
+                UFT_Helper.ShowLogMessage("User have no activated exchange NSE");
+                UFT_Helper.ShowMessageBox(null, UFT_Helper.ERRORSTR_SCRIPNOTAVAILABLENOEXCHANGE, "User have no activated exchange NSE", IconType.WARNING);
                 return;
             }            
             // The first leg is tried first; the second leg is used only when the first one is not
@@ -315,7 +315,7 @@ namespace SyvaDex
                 scrip = ScripsStore.GetMarketWatchScrips(CurrentNews.ExchSeg2, CurrentNews.Token2);
                 if (scrip == null)
                 {
-                    UFT_Helper.DialogueBox(null, UFT_Helper.ERRORSTR_SCRIPNOTAVAILABLENOEXCHANGE, UFT_Helper.ERRORSTR_SCRIPNOTAVAILABLE, IconType.WARNING);
+                    UFT_Helper.ShowMessageBox(null, UFT_Helper.ERRORSTR_SCRIPNOTAVAILABLENOEXCHANGE, UFT_Helper.ERRORSTR_SCRIPNOTAVAILABLE, IconType.WARNING);
                     return;
                 }                
             }
@@ -332,8 +332,8 @@ namespace SyvaDex
             }
             if (!NorenStores.session_store.exchanges.Contains(NorenConstants.STR_NSE_FULLFORM))
             {
-                UFT_Helper.LogUserMessage("User have no activated exchange NSE");
-                UFT_Helper.DialogueBox(null, UFT_Helper.ERRORSTR_SCRIPNOTAVAILABLENOEXCHANGE, "User have no activated exchange NSE", IconType.WARNING);
+                UFT_Helper.ShowLogMessage("User have no activated exchange NSE");
+                UFT_Helper.ShowMessageBox(null, UFT_Helper.ERRORSTR_SCRIPNOTAVAILABLENOEXCHANGE, "User have no activated exchange NSE", IconType.WARNING);
                 return;
             }
             
@@ -344,7 +344,7 @@ namespace SyvaDex
                 scrip = ScripsStore.GetMarketWatchScrips(CurrentNews.ExchSeg2, CurrentNews.Token2);
                 if (scrip == null)
                 {
-                    UFT_Helper.DialogueBox(null, UFT_Helper.ERRORSTR_SCRIPNOTAVAILABLENOEXCHANGE, UFT_Helper.ERRORSTR_SCRIPNOTAVAILABLE, IconType.WARNING);
+                    UFT_Helper.ShowMessageBox(null, UFT_Helper.ERRORSTR_SCRIPNOTAVAILABLENOEXCHANGE, UFT_Helper.ERRORSTR_SCRIPNOTAVAILABLE, IconType.WARNING);
                     return;
                 }
             }
@@ -398,7 +398,7 @@ namespace SyvaDex
         public NeutralTheme() { }
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            return NorenStores.ThemeStore.GetNeturalTheme();
+            return NorenStores.themeStore.GetNeturalTheme();
         }
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
@@ -470,16 +470,16 @@ namespace SyvaDex
         {
             if (alCBT_Tag == 0)
             {
-                NorenStores.news_store.RequestForNewsRefreshTime();
+                NorenStores.newsStore.RequestForNewsRefreshTime();
             }
             else if (alCBT_Tag == 1)
             {
-                NorenStores.news_store.RequestForNewsSubscription(UFT_Stores.StringConstants.BSE);
+                NorenStores.newsStore.RequestForNewsSubscription(UFT_Stores.StringConstants.BSE);
                 return;
             }
             else if (alCBT_Tag == 2)
             {
-                NorenStores.news_store.RequestForNewsSubscription(UFT_Stores.StringConstants.NSE);
+                NorenStores.newsStore.RequestForNewsSubscription(UFT_Stores.StringConstants.NSE);
                 return;
             }
 

@@ -19,7 +19,7 @@ namespace SyvaDex
     public sealed partial class NewsWin : UFT_DockWindow
     {
         /// <summary>
-        /// Points to the same instance as NorenStores.NewsViewModel, so every news window opened
+        /// Points to the same instance as NorenStores.newsViewModel, so every news window opened
         /// shares one model and its selection state.
         /// </summary>
         public NewsViewModel vm;
@@ -28,14 +28,14 @@ namespace SyvaDex
             InitializeComponent();
 
             // Create the ViewModel
-            if (NorenStores.NewsViewModel == null)
+            if (NorenStores.newsViewModel == null)
             {
-                NorenStores.NewsViewModel = new NewsViewModel();
+                NorenStores.newsViewModel = new NewsViewModel();
             }
-            this.DataContext = vm = NorenStores.NewsViewModel;
+            this.DataContext = vm = NorenStores.newsViewModel;
 
             // 윈도우 핸들 전달
-            NorenStores.NewsViewModel.WindowHandle(this);
+            NorenStores.newsViewModel.WindowHandle(this);
 
             // Without the role only the Keyword tab stays visible; the News and RTD tabs are
             // hidden, not removed, so tab indices keep their positions.

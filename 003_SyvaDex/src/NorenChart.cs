@@ -20,14 +20,14 @@ namespace SyvaDex
     {
         public delegate void OrderUpdateHandler(NorenResponseMsg s);
         public OrderUpdateHandler OrderUpdateCallback;
-        NorenApiResponseHandler DataResolver;
+        ChartDataResponseHandler DataResolver;
 
-        public NorenApiResponseList(NorenApiResponseHandler resolver)
+        public NorenApiResponseList(ChartDataResponseHandler resolver)
         {
             DataResolver = resolver;
         }
 
-        public override void HandleMsg(System.Net.Http.HttpResponseMessage response, string dataStr)
+        public override void FetchReposonse(System.Net.Http.HttpResponseMessage response, string dataStr)
         {
             var ret = new T();
             if (ret == null)
@@ -240,7 +240,7 @@ namespace SyvaDex
     {
         public static VWapViewModel vwapViewModel = new VWapViewModel();
         public static VWapControl vwapControl = new VWapControl();
-        public static MilaBex.RESTClient restClient = new MilaBex.RESTClient();
+        public static RESTClient restClient = new RESTClient();
         public static ChartSettingsWin chartSettings = null;
         public static string bmrssd = string.Empty;
         public static string wmrssd = string.Empty;

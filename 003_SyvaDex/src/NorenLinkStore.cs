@@ -146,7 +146,7 @@ public sealed class NorenLinkStore
                     // throwing.
                     Application.Current.Dispatcher.Invoke(delegate
                     {
-                        UFT_Helper.acma(n.cor(-184444893), string.Empty, MilaBex.NorenConstants.LogMsgType.Error);
+                        UFT_Helper.ShowLogMessage(n.cor(-184444893), string.Empty, MilaBex.NorenConstants.LogMsgType.Error);
                         NorenStores.mainWindowViewModel.bIsNorenLinkServerDown = 1;
                     });
                 }
@@ -154,7 +154,7 @@ public sealed class NorenLinkStore
                 {
                     // Startup failures are logged and not rethrown, because this body runs on a
                     // pool thread where an exception would otherwise go unobserved.
-                    UFT_Helper.acma(n.cor(-184442399) + ex?.ToString(), string.Empty, MilaBex.NorenConstants.LogMsgType.Error);
+                    UFT_Helper.ShowLogMessage(n.cor(-184442399) + ex?.ToString(), string.Empty, MilaBex.NorenConstants.LogMsgType.Error);
                 }
             });
         }
@@ -165,7 +165,7 @@ public sealed class NorenLinkStore
             // The server state field takes 0 after a disconnect, 1 once the server has started,
             // and 2 while a client is connected.
             NorenStores.mainWindowViewModel.bIsNorenLinkServerDown = 2;
-            UFT_Helper.acma(n.cor(-184443259), string.Empty, MilaBex.NorenConstants.LogMsgType.Error);
+            UFT_Helper.ShowLogMessage(n.cor(-184443259), string.Empty, MilaBex.NorenConstants.LogMsgType.Error);
         }
 
         public void OnClientDisconnected(object sender, ClientDisconnectedEventArgs args)
@@ -176,7 +176,7 @@ public sealed class NorenLinkStore
             NorenStores.mainWindowViewModel.bIsNorenLinkServerDown = 0;
             LinkServer.__n499ecf4d359b036b1a53a70c();
             ResetSubscriptions();
-            UFT_Helper.acma(n.cor(-184443213), string.Empty, MilaBex.NorenConstants.LogMsgType.Error);
+            UFT_Helper.ShowLogMessage(n.cor(-184443213), string.Empty, MilaBex.NorenConstants.LogMsgType.Error);
         }
 
         public void OnMessageReceived(object sender, MessageReceivedEventArgs args)
@@ -248,7 +248,7 @@ public sealed class NorenLinkStore
             // prices are still pushed below.
             if (!GetLinkedScrips().ContainsKey(text))
             {
-                SyvaDex.UFT_Stores.MarketWatchStore.aetx(item.Exchange, item.Token, id, blnRemove: true, isBulk: false, IsFBW: false);
+                SyvaDex.UFT_Stores.MarketWatchStore.SubscribeScrip(item.Exchange, item.Token, id, blnRemove: true, isBulk: false, IsFBW: false);
                 GetLinkedScrips().Add(text, item);
                 // The count starts at 2 after a reset and moves by one per distinct linked scrip,
                 // so with three scrips linked it reads 5.
@@ -267,7 +267,7 @@ public sealed class NorenLinkStore
             // the count unchanged.
             if (GetLinkedScrips().ContainsKey(key))
             {
-                SyvaDex.UFT_Stores.MarketWatchStore.aetx(item.Exchange, item.Token, id, blnRemove: true, isBulk: false);
+                SyvaDex.UFT_Stores.MarketWatchStore.UpdateSubscription(item.Exchange, item.Token, id, blnRemove: true, isBulk: false);
                 GetLinkedScrips().Remove(key);
                 // Only lowered when a key was actually removed, which keeps the count at 2 plus
                 // the number of linked scrips.
@@ -291,7 +291,7 @@ public sealed class NorenLinkStore
                     {
                         // The item is read from the scrip store by key rather than taken from the
                         // details message, so the pushed values are the store's current ones.
-                        SyvaDex.UFT_Stores.MarketWatchItem marketWatchItem = ScripsStore.xyu(key);
+                        SyvaDex.UFT_Stores.MarketWatchItem marketWatchItem = ScripsStore.GetByTokenKey(key);
                         if (marketWatchItem != null)
                         {
                             XLLinkItem objparam = new XLLinkItem();
@@ -403,12 +403,12 @@ public sealed class NorenLinkStore
             {
                 // The implied volatility and the Greeks below are rounded through the same
                 // precision setting so every value sent uses one number of decimals.
-                target.Ltp_IvFut = UFT_Convertor.GetIvPreci(source.Ltp_IvFut, SyvaDex.UFT_Stores.MarketWatchItem.I1i1lii1IlIi);
-                target.Bid_IvFut = UFT_Convertor.GetIvPreci(source.Bid_IvFut, SyvaDex.UFT_Stores.MarketWatchItem.I1i1lii1IlIi);
-                target.Ask_IvFut = UFT_Convertor.GetIvPreci(source.Ask_IvFut, SyvaDex.UFT_Stores.MarketWatchItem.I1i1lii1IlIi);
-                target.Ltp_IvCash = UFT_Convertor.GetIvPreci(source.Ltp_IvCash, SyvaDex.UFT_Stores.MarketWatchItem.I1i1lii1IlIi);
-                target.Bid_IvCash = UFT_Convertor.GetIvPreci(source.Bid_IvCash, SyvaDex.UFT_Stores.MarketWatchItem.I1i1lii1IlIi);
-                target.Ask_IvCash = UFT_Convertor.GetIvPreci(source.Ask_IvCash, SyvaDex.UFT_Stores.MarketWatchItem.I1i1lii1IlIi);
+                target.Ltp_IvFut = UFT_Convertor.GetIvPreci(source.Ltp_IvFut, SyvaDex.UFT_Stores.MarketWatchItem.DefaultIVDivider);
+                target.Bid_IvFut = UFT_Convertor.GetIvPreci(source.Bid_IvFut, SyvaDex.UFT_Stores.MarketWatchItem.DefaultIVDivider);
+                target.Ask_IvFut = UFT_Convertor.GetIvPreci(source.Ask_IvFut, SyvaDex.UFT_Stores.MarketWatchItem.DefaultIVDivider);
+                target.Ltp_IvCash = UFT_Convertor.GetIvPreci(source.Ltp_IvCash, SyvaDex.UFT_Stores.MarketWatchItem.DefaultIVDivider);
+                target.Bid_IvCash = UFT_Convertor.GetIvPreci(source.Bid_IvCash, SyvaDex.UFT_Stores.MarketWatchItem.DefaultIVDivider);
+                target.Ask_IvCash = UFT_Convertor.GetIvPreci(source.Ask_IvCash, SyvaDex.UFT_Stores.MarketWatchItem.DefaultIVDivider);
             }
             // For the two exchanges matched here the open interest sent is the total OI; for all
             // others it is the item's own OI.
@@ -428,11 +428,11 @@ public sealed class NorenLinkStore
             target.Remarks = source.Remarks;
             target.CA = source.CorpAction;
             target.IndSettle = source.IndClosePrice;
-            target.Delta = UFT_Convertor.GetIvPreci(source.Delta, SyvaDex.UFT_Stores.MarketWatchItem.I1i1lii1IlIi);
-            target.Gamma = UFT_Convertor.GetIvPreci(source.Gamma, SyvaDex.UFT_Stores.MarketWatchItem.I1i1lii1IlIi);
-            target.Vega = UFT_Convertor.GetIvPreci(source.Vega, SyvaDex.UFT_Stores.MarketWatchItem.I1i1lii1IlIi);
-            target.Theta = UFT_Convertor.GetIvPreci(source.Theta, SyvaDex.UFT_Stores.MarketWatchItem.I1i1lii1IlIi);
-            target.Rho = UFT_Convertor.GetIvPreci(source.Rho, SyvaDex.UFT_Stores.MarketWatchItem.I1i1lii1IlIi);
+            target.Delta = UFT_Convertor.GetIvPreci(source.Delta, SyvaDex.UFT_Stores.MarketWatchItem.DefaultIVDivider);
+            target.Gamma = UFT_Convertor.GetIvPreci(source.Gamma, SyvaDex.UFT_Stores.MarketWatchItem.DefaultIVDivider);
+            target.Vega = UFT_Convertor.GetIvPreci(source.Vega, SyvaDex.UFT_Stores.MarketWatchItem.DefaultIVDivider);
+            target.Theta = UFT_Convertor.GetIvPreci(source.Theta, SyvaDex.UFT_Stores.MarketWatchItem.DefaultIVDivider);
+            target.Rho = UFT_Convertor.GetIvPreci(source.Rho, SyvaDex.UFT_Stores.MarketWatchItem.DefaultIVDivider);
             target.ReportingQty = source.ReportingQty;
             target.FreezQty = source.FreezQty;
             target.ClosePrice = source.ClosePrice;
@@ -1023,8 +1023,8 @@ public sealed class NorenLinkStore
                 {
                     if (!IsRtdServerRegistered())
                     {
-                        UFT_Helper.acma(n.cor(-184443626), string.Empty, MilaBex.NorenConstants.LogMsgType.Error);
-                        UFT_Helper.acma(null, n.cor(-184444606), n.cor(-184443626), MilaBex.NorenConstants.IconType.Error);
+                        UFT_Helper.ShowLogMessage(n.cor(-184443626), string.Empty, MilaBex.NorenConstants.LogMsgType.Error);
+                        UFT_Helper.ShowMessageBox(null, n.cor(-184444606), n.cor(-184443626), MilaBex.NorenConstants.IconType.Error);
                     }
                     else
                     {
@@ -1121,8 +1121,8 @@ public sealed class NorenLinkStore
             // user is shown an error before the follow-up action runs.
             if (IsUserRegistration && !ax.ay.cqh())
             {
-                UFT_Helper.acma(n.cor(-184444429), string.Empty, MilaBex.NorenConstants.LogMsgType.Error);
-                UFT_Helper.acma(null, n.cor(-184444606), n.cor(-184444429), MilaBex.NorenConstants.IconType.Error);
+                UFT_Helper.ShowLogMessage(n.cor(-184444429), string.Empty, MilaBex.NorenConstants.LogMsgType.Error);
+                UFT_Helper.ShowMessageBox(null, n.cor(-184444606), n.cor(-184444429), MilaBex.NorenConstants.IconType.Error);
                 await ax.ay.ahzx();
             }
         }
@@ -1131,7 +1131,7 @@ public sealed class NorenLinkStore
         {
             if (!IsComServerInstalled<Connect>())
             {
-                UFT_Helper.acma(n.cor(-184442262), string.Empty, MilaBex.NorenConstants.LogMsgType.Error);
+                UFT_Helper.ShowLogMessage(n.cor(-184442262), string.Empty, MilaBex.NorenConstants.LogMsgType.Error);
                 return false;
             }
             return true;
@@ -1222,23 +1222,23 @@ public sealed class NorenLinkStore
                 {
                     SyvaDex.UFT_Stores.MarketWatchViewModel.aewj().Clear();
                 }
-                UFT_Helper.acma(n.cor(-184444667), string.Empty, MilaBex.NorenConstants.LogMsgType.Error);
+                UFT_Helper.ShowLogMessage(n.cor(-184444667), string.Empty, MilaBex.NorenConstants.LogMsgType.Error);
                 if (await CreateWorkbookAsync(GetExcelFilePath(), content))
                 {
-                    UFT_Helper.acma(n.cor(-184444612), string.Empty, MilaBex.NorenConstants.LogMsgType.Error);
+                    UFT_Helper.ShowLogMessage(n.cor(-184444612), string.Empty, MilaBex.NorenConstants.LogMsgType.Error);
                     // The workbook is opened only after it was written without error.
                     ApiUtils.Safe_StartProcess(GetExcelFilePath());
                 }
             }
             catch (Exception)
             {
-                UFT_Helper.acma(n.cor(-184443159), string.Empty, MilaBex.NorenConstants.LogMsgType.Error);
+                UFT_Helper.ShowLogMessage(n.cor(-184443159), string.Empty, MilaBex.NorenConstants.LogMsgType.Error);
             }
         }
 
         public void UpdateExcelFilePath()
         {
-            SetExcelFilePath(Path.Combine(UFTConstants.aave, UFTConstants.aawr + n.cor(-184386852) + NorenStores.userData.LoggedInUser + n.cor(-184444557)));
+            SetExcelFilePath(Path.Combine(UFTConstants.USER_FOLDERPATH, UFTConstants.aawr + n.cor(-184386852) + NorenStores.userData.LoggedInUser + n.cor(-184444557)));
         }
 
         public void EnsureServerRunning()
@@ -1330,7 +1330,7 @@ public sealed class NorenLinkStore
                 {
                     // Failures are logged and reported as false, so the caller skips opening the
                     // file.
-                    UFT_Helper.acma(n.cor(-184444586) + ex.Message, string.Empty, MilaBex.NorenConstants.LogMsgType.Error);
+                    UFT_Helper.ShowLogMessage(n.cor(-184444586) + ex.Message, string.Empty, MilaBex.NorenConstants.LogMsgType.Error);
                     return false;
                 }
             });

@@ -302,8 +302,8 @@ namespace SyvaDex
             string cFolder = string.Empty;
             string cFolder2 = string.Empty;
 
-            cFolder = UFTConfig.GetData("UFT_UID");
-            cFolder2 = UFTConfig.GetData("UFT_CLIENT_ID");
+            cFolder = UFTConfig.GetConfigValue("UFT_UID");
+            cFolder2 = UFTConfig.GetConfigValue("UFT_CLIENT_ID");
 
             // Split always returns at least one element, so the first entry is always taken.
             string[] newFolder = cFolder.Split(',');
@@ -317,7 +317,7 @@ namespace SyvaDex
             cFolder = System.Text.RegularExpressions.Regex.Replace(cFolder, "[^a-zA-Z0-9 -]", "_");
             cFolder2 = System.Text.RegularExpressions.Regex.Replace(cFolder2, "[^a-zA-Z0-9 -]", "_");
 
-            var folderPrefix = $@"{System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData)}\{UFTConstants.uftFileFolder}\{cFolder}";
+            var folderPrefix = $@"{System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData)}\{UFTConstants.APP_NAME}\{cFolder}";
             string oldPath = string.Format($"{folderPrefix}_{v}");
             string newPath = string.Format($"{folderPrefix}_{cFolder2}_{v}");
 
@@ -340,14 +340,14 @@ namespace SyvaDex
             Application.Current.Dispatcher.Invoke(() =>
             {
                 MarketWatchStore.UpdateLTP();
-                FeedScripWatcher.Start();
+                FeedScripWatcher.AddPendingFeedScrips();
                 userData.LoadOpenPosition();
                 // Picks up a reconciliation deferred by StartDelistedFeedWatcher, and clears the
                 // flag first so it runs once.
                 if (_reconcilePending)
                 {
                     _reconcilePending = false;
-                    UFT_Helper.ReconcileAll();
+                    reconHelper.StartReconcile();
                 }                
             });
         }
@@ -366,7 +366,7 @@ namespace SyvaDex
                     _reconcilePending = true;
                     return;
                 }
-                UFT_Helper.ReconcileAll();
+                reconHelper.StartReconcile();
             });
         }
 
@@ -374,7 +374,7 @@ namespace SyvaDex
         {
             Application.Current.Dispatcher.Invoke(() =>
             {
-                FeedScripWatcher.Start();
+                FeedScripWatcher.AddPendingFeedScrips();
             });
         }
         public static void UpdateLTPInMktWatch()
@@ -421,7 +421,7 @@ namespace SyvaDex
             obavvaStore = new ObavvaStore();
             bluAlertStore = new BluAlertStore();
             bluBatchStore = new BluBatchProcessStore();
-            NorenUFT_Handler.Init();
+            NorenUFT_Handler.InitProBatch();
         }
     }
 }

@@ -99,7 +99,7 @@ namespace SyvaDex
                 if (basketAck.ReqStatus == n.cor(-184317295))
                 {
                     string errorMessage = n.cor(-184441060) + basketAck.RejReason;
-                    UFT_Helper.acma(errorMessage, n.cor(-184440962), NorenConstants.LogMsgType.Error);
+                    UFT_Helper.ShowLogMessage(errorMessage, n.cor(-184440962), NorenConstants.LogMsgType.Error);
                     NorenStores.bluStore.adhk(errorMessage, false, true);
                 }
             });
@@ -124,7 +124,7 @@ namespace SyvaDex
                 if (basketAck.ReqStatus == n.cor(-184317295))
                 {
                     string errorMessage = n.cor(-184441521) + basketAck.RejReason;
-                    UFT_Helper.acma(errorMessage, n.cor(-184440962), NorenConstants.LogMsgType.Error);
+                    UFT_Helper.ShowLogMessage(errorMessage, n.cor(-184440962), NorenConstants.LogMsgType.Error);
                     NorenStores.bluStore.adhk(errorMessage, false, true);
                 }
             });
@@ -143,7 +143,7 @@ namespace SyvaDex
 
                 // A grabbed basket started by another user is not logged when ahgq holds that
                 // entry; the rest of the processing still runs.
-                if (basketParams.GrabInd && NorenStores.userData.ahgq.Contains(n.cor(-184317527)) && basketParams.BasketInitiatorUserId != NorenStores.userData.LoggedInUser)
+                if (basketParams.GrabInd && NorenStores.userData.EnabledSegSet.Contains(n.cor(-184317527)) && basketParams.BasketInitiatorUserId != NorenStores.userData.LoggedInUser)
                 {
                     showLog = false;
                 }
@@ -152,11 +152,11 @@ namespace SyvaDex
                 // path hands the basket to qxc.acws, with true for a basket.
                 if (basketParams.CancelledQty > 0 || basketParams.BasketStatus == 54 || basketParams.BasketStatus == 52)
                 {
-                    if (showLog) UFT_Helper.acma(basketParams, n.cor(-184358783));
+                    if (showLog) UFT_Helper.acmb(basketParams, n.cor(-184358783));
                 }
                 else
                 {
-                    if (showLog) UFT_Helper.acma(basketParams, n.cor(-184440117));
+                    if (showLog) UFT_Helper.acmb(basketParams, n.cor(-184440117));
                     NorenStores.bluAlertStore.acws(basketParams, true);
                 }
 
@@ -170,7 +170,7 @@ namespace SyvaDex
                 // basket.
                 if (basketParams.BasketOwnerUserId != NorenStores.userData.LoggedInUser)
                 {
-                    if (!NorenStores.userData.ahgq.Contains(n.cor(-184406356)) || NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.Admin || NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.SuperAdmin)
+                    if (!NorenStores.userData.EnabledSegSet.Contains(n.cor(-184406356)) || NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.Admin || NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.SuperAdmin)
                     {
                         NorenStores.bluStore.adhj(basketParams.BasketOrderId);
                         return;
@@ -218,11 +218,11 @@ namespace SyvaDex
 
                 if (subLineParams.CancelledQty > 0)
                 {
-                    UFT_Helper.TryDeserailizeString(subLineParams, n.cor(-184358783));
+                    UFT_Helper.acmb(subLineParams, n.cor(-184358783));
                 }
                 else
                 {
-                    UFT_Helper.acmc(subLineParams, n.cor(-184440117));
+                    UFT_Helper.acmb(subLineParams, n.cor(-184440117));
                     NorenStores.bluAlertStore.acws(subLineParams, false);
                 }
                 NorenStores.acceptRejectViewModel?.czk(subLineParams, BuilderType.SubLine);
@@ -253,9 +253,9 @@ namespace SyvaDex
                 if (!isError && basketAck.ReqStatus == n.cor(-184317295))
                 {
                     string errorMessage = n.cor(-184440104) + basketAck.RejReason;
-                    UFT_Helper.acma(errorMessage, n.cor(-184440962), NorenConstants.LogMsgType.Error);
+                    UFT_Helper.ShowLogMessage(errorMessage, n.cor(-184440962), NorenConstants.LogMsgType.Error);
                     NorenStores.bluStore.adhk(errorMessage, true, true);
-                    UFT_Helper.acma((Window)null, NorenConstants.MultiPopUpCategory.Blu, errorMessage, NorenConstants.IconType.Warning);
+                    UFT_Helper.ShowMessageBox((Window)null, NorenConstants.MultiPopUpCategory.Blu, errorMessage, NorenConstants.IconType.Warning);
                 }
             });
         }
@@ -279,7 +279,7 @@ namespace SyvaDex
                 if (basketAck.ReqStatus == n.cor(-184317295))
                 {
                     NorenStores.bluStore.adhk(basketAck.RejReason, false, true);
-                    UFT_Helper.acma(n.cor(-184440072) + basketAck.RejReason, n.cor(-184440962), NorenConstants.LogMsgType.Error);
+                    UFT_Helper.ShowLogMessage(n.cor(-184440072) + basketAck.RejReason, n.cor(-184440962), NorenConstants.LogMsgType.Error);
                 }
             });
         }
@@ -358,11 +358,11 @@ namespace SyvaDex
                     {
                         if (string.IsNullOrEmpty(totBasketLimit.RejReason))
                         {
-                            UFT_Helper.acma(n.cor(-184441188), n.cor(-184318622), NorenConstants.LogMsgType.Normal);
+                            UFT_Helper.ShowLogMessage(n.cor(-184441188), n.cor(-184318622), NorenConstants.LogMsgType.Normal);
                         }
                         else
                         {
-                            UFT_Helper.acma(totBasketLimit.RejReason, n.cor(-184318622), NorenConstants.LogMsgType.Normal);
+                            UFT_Helper.ShowLogMessage(totBasketLimit.RejReason, n.cor(-184318622), NorenConstants.LogMsgType.Normal);
                             NorenStores.bluStore.adhk(totBasketLimit.RejReason, true, true);
                             if (SyreVex.NorenControlsStore.UFT_Actions.ShowMessageBoxDailog((Window)null, n.cor(-184319943), totBasketLimit.RejReason + n.cor(-184441270), ApiConstants.MsgBoxButtons.YesNo) != 1)
                             {
@@ -378,8 +378,8 @@ namespace SyvaDex
                     {
                         // Any other ReqStatus is stored, logged and shown as an error popup.
                         NorenStores.bluStore.adhk(totBasketLimit.RejReason, true, true);
-                        UFT_Helper.acma(n.cor(-184441238) + totBasketLimit.RejReason, n.cor(-184318622), NorenConstants.LogMsgType.Normal);
-                        UFT_Helper.acma((Window)null, n.cor(-184319985), totBasketLimit.RejReason, NorenConstants.IconType.Error);
+                        UFT_Helper.ShowLogMessage(n.cor(-184441238) + totBasketLimit.RejReason, n.cor(-184318622), NorenConstants.LogMsgType.Normal);
+                        UFT_Helper.ShowMessageBox((Window)null, n.cor(-184319985), totBasketLimit.RejReason, NorenConstants.IconType.Error);
                     }
                 }
             });
@@ -448,7 +448,7 @@ namespace SyvaDex
                     // ends here: both views are refreshed and one log entry is written.
                     NorenStores.bluLineUnderlineViewModel?.ice();
                     NorenStores.bluUnderlinesViewModel?.jbo();
-                    UFT_Helper.acma(n.cor(-184440925), string.Empty, NorenConstants.LogMsgType.Normal);
+                    UFT_Helper.ShowLogMessage(n.cor(-184440925), string.Empty, NorenConstants.LogMsgType.Normal);
                     return;
                 }
 
@@ -475,7 +475,7 @@ namespace SyvaDex
                 if (basketAck.ReqStatus == n.cor(-184317295))
                 {
                     NorenStores.bluStore.adhk(basketAck.RejReason, false, true);
-                    UFT_Helper.acma(n.cor(-184440994) + basketAck.RejReason, n.cor(-184440962), NorenConstants.LogMsgType.Error);
+                    UFT_Helper.ShowLogMessage(n.cor(-184440994) + basketAck.RejReason, n.cor(-184440962), NorenConstants.LogMsgType.Error);
                 }
             });
         }
@@ -608,17 +608,17 @@ namespace SyvaDex
                     NotifyTabClass notifySettings = UFT_SettingStore.actr[n.cor(-184452946)];
                     if (notifySettings.Sound)
                     {
-                        UFT_Helper.acmh();
+                        UFT_Helper.PlaySound();
                     }
                     if (notifySettings.Toast)
                     {
-                        NotifyManager.sdj(alert.AlertText, false);
+                        NotifyManager.NotifyError(alert.AlertText, false);
                     }
                     if (notifySettings.Popup)
                     {
-                        UFT_Helper.acma((Window)null, NorenConstants.MultiPopUpCategory.BluAlert, alert.AlertText, NorenConstants.IconType.Information);
+                        UFT_Helper.ShowMessageBox((Window)null, NorenConstants.MultiPopUpCategory.BluAlert, alert.AlertText, NorenConstants.IconType.Information);
                     }
-                    UFT_Helper.acma(alert.AlertText, n.cor(-184318622), NorenConstants.LogMsgType.Alert);
+                    UFT_Helper.ShowLogMessage(alert.AlertText, n.cor(-184318622), NorenConstants.LogMsgType.Alert);
                     NorenStores.bluStore.adhj(alert);
                     NorenStores.bluAlertReportVM?.gth();
                 }
@@ -791,7 +791,7 @@ namespace SyvaDex
                 }
                 else
                 {
-                    NotifyManager.sdh(basketAck.RejReason, false);
+                    NotifyManager.NotifyFailedLog(basketAck.RejReason, false);
                     NorenStores.bluStore.adhk(basketAck.RejReason, true, true);
                 }
             });
@@ -866,11 +866,11 @@ namespace SyvaDex
                 if (basketAck.ReqStatus == n.cor(-184317295))
                 {
                     NorenStores.bluStore.adhj(n.cor(-184441707) + basketAck.RejReason, true, true);
-                    UFT_Helper.acma(n.cor(-184441707) + basketAck.RejReason, n.cor(-184318622), NorenConstants.LogMsgType.Normal);
+                    UFT_Helper.ShowLogMessage(n.cor(-184441707) + basketAck.RejReason, n.cor(-184318622), NorenConstants.LogMsgType.Normal);
                     return;
                 }
                 NorenStores.bluStore.adhj(n.cor(-184441667) + basketAck.BasketOrderId.ToString(), true, false);
-                UFT_Helper.acma(n.cor(-184441667) + basketAck.BasketOrderId.ToString(), n.cor(-184318622), NorenConstants.LogMsgType.Normal);
+                UFT_Helper.ShowLogMessage(n.cor(-184441667) + basketAck.BasketOrderId.ToString(), n.cor(-184318622), NorenConstants.LogMsgType.Normal);
             });
         }
         /// <summary>
@@ -893,11 +893,11 @@ namespace SyvaDex
                 if (basketAck.ReqStatus == n.cor(-184317295))
                 {
                     NorenStores.bluStore.adhj(n.cor(-184441750) + basketAck.RejReason, false, true);
-                    UFT_Helper.acma(n.cor(-184441750) + basketAck.RejReason, n.cor(-184318622), NorenConstants.LogMsgType.Normal);
+                    UFT_Helper.ShowLogMessage(n.cor(-184441750) + basketAck.RejReason, n.cor(-184318622), NorenConstants.LogMsgType.Normal);
                     return;
                 }
                 NorenStores.bluStore.adhj(n.cor(-184441739) + basketAck.BasketOrderId.ToString() + n.cor(-184318481) + basketAck.LineOrderId.ToString(), false, false);
-                UFT_Helper.acma(n.cor(-184441739) + basketAck.BasketOrderId.ToString() + n.cor(-184318481) + basketAck.LineOrderId.ToString(), n.cor(-184318622), NorenConstants.LogMsgType.Normal);
+                UFT_Helper.ShowLogMessage(n.cor(-184441739) + basketAck.BasketOrderId.ToString() + n.cor(-184318481) + basketAck.LineOrderId.ToString(), n.cor(-184318622), NorenConstants.LogMsgType.Normal);
                 BluReqBroker.BluGetLineUserDetails(NorenStores.NorenBlu_Handler.FHandle_Blu_LineOwnerDetails, null, null, NorenStores.userData.LoggedInUser);
             });
         }
@@ -920,11 +920,11 @@ namespace SyvaDex
                 if (basketAck.ReqStatus == n.cor(-184317295))
                 {
                     NorenStores.bluStore.adhj(n.cor(-184441819) + basketAck.RejReason, false, true);
-                    UFT_Helper.acma(n.cor(-184441819) + basketAck.RejReason, n.cor(-184318622), NorenConstants.LogMsgType.Normal);
+                    UFT_Helper.ShowLogMessage(n.cor(-184441819) + basketAck.RejReason, n.cor(-184318622), NorenConstants.LogMsgType.Normal);
                     return;
                 }
                 NorenStores.bluStore.adhj(n.cor(-184441405) + basketAck.BasketOrderId.ToString() + n.cor(-184318481) + basketAck.LineOrderId.ToString() + n.cor(-184318481) + basketAck.SubLineOrderId.ToString(), false, false);
-                UFT_Helper.acma(n.cor(-184441405) + basketAck.BasketOrderId.ToString() + n.cor(-184318481) + basketAck.LineOrderId.ToString() + n.cor(-184318481) + basketAck.SubLineOrderId.ToString(), string.Empty, NorenConstants.LogMsgType.Normal);
+                UFT_Helper.ShowLogMessage(n.cor(-184441405) + basketAck.BasketOrderId.ToString() + n.cor(-184318481) + basketAck.LineOrderId.ToString() + n.cor(-184318481) + basketAck.SubLineOrderId.ToString(), string.Empty, NorenConstants.LogMsgType.Normal);
                 BluReqBroker.BluGetLineUserDetails(NorenStores.NorenBlu_Handler.FHandle_Blu_LineOwnerDetails, null, null, NorenStores.userData.LoggedInUser);
             });
         }
@@ -953,8 +953,8 @@ namespace SyvaDex
                         BluReqBroker.BluGetAggregatedFills(FHandle_Blu_LineFills_Request, fillsRequest);
                         return;
                     }
-                    UFT_Helper.acma((Window)null, n.cor(-184441354), n.cor(-184441453) + payload, NorenConstants.IconType.Warning);
-                    UFT_Helper.acma(n.cor(-184441453) + payload, n.cor(-184318622), NorenConstants.LogMsgType.Warning);
+                    UFT_Helper.ShowMessageBox((Window)null, n.cor(-184441354), n.cor(-184441453) + payload, NorenConstants.IconType.Warning);
+                    UFT_Helper.ShowLogMessage(n.cor(-184441453) + payload, n.cor(-184318622), NorenConstants.LogMsgType.Warning);
                 }
             });
         }
@@ -1130,8 +1130,8 @@ namespace SyvaDex
                         notifyMessage = n.cor(-184441544) + actionText + n.cor(-184318696) + errorMsg;
                     }
 
-                    NotifyManager.sdh(notifyMessage, false);
-                    UFT_Helper.acma(notifyMessage, n.cor(-184312690), NorenConstants.LogMsgType.Normal);
+                    NotifyManager.NotifyFailedLog(notifyMessage, false);
+                    UFT_Helper.ShowLogMessage(notifyMessage, n.cor(-184312690), NorenConstants.LogMsgType.Normal);
                 }
 
             }); 

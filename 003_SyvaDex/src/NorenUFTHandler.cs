@@ -57,11 +57,11 @@ namespace SyvaDex
         /// </summary>
         public void InitProBatch()
         {
-            safOrdBatchProcessor = new BatchProcessor<SafBroadcastParams>(NorenStores.OrdersStore.InitOrdGridSrc, NorenStores.OrdersStore.OnOrdGridResponseEnd, FlushMode.Batch, FlushSize.Normal);
-            safOrdBatchProcessorElse = new BatchProcessor<SafBroadcastParams>(NorenStores.OrdersStore.UpdateOrdGridSrc, null, FlushMode.Batch, FlushSize.Normal);
-            safTrdBatchProcessor = new BatchProcessor<SafBroadcastParams>(NorenStores.TradesStore.InitTrdGridSrc, NorenStores.TradesStore.OnTrdGridResponseEnd, FlushMode.Batch, FlushSize.Normal);
-            safTrdBatchProcessorElse = new BatchProcessor<SafBroadcastParams>(NorenStores.TradesStore.UpdateTrdGridSrc, null, FlushMode.Batch, FlushSize.Normal);
-            safFillBatchProcessorElse = new BatchProcessor<FillBroadcastParams>(NorenStores.TradesStore.UpdateFillGridSrc, null, FlushMode.Batch, FlushSize.Normal);
+            safOrdBatchProcessor = new BatchProcessor<SafBroadcastParams>(NorenStores.orderStore.InitOrdGridSrc, NorenStores.orderStore.OnOrdGridResponseEnd, FlushMode.Batch, FlushSize.Normal);
+            safOrdBatchProcessorElse = new BatchProcessor<SafBroadcastParams>(NorenStores.orderStore.UpdateOrdGridSrc, null, FlushMode.Batch, FlushSize.Normal);
+            safTrdBatchProcessor = new BatchProcessor<SafBroadcastParams>(NorenStores.tradeStore.InitTrdGridSrc, NorenStores.tradeStore.OnTrdGridResponseEnd, FlushMode.Batch, FlushSize.Normal);
+            safTrdBatchProcessorElse = new BatchProcessor<SafBroadcastParams>(NorenStores.tradeStore.UpdateTrdGridSrc, null, FlushMode.Batch, FlushSize.Normal);
+            safFillBatchProcessorElse = new BatchProcessor<FillBroadcastParams>(NorenStores.tradeStore.UpdateFillGridSrc, null, FlushMode.Batch, FlushSize.Normal);
             // Each pair matches a grid-init or update delegate with an optional end-of-response
             // delegate. The end delegate is null for broadcast streams, which have no terminating
             // packet.
@@ -71,7 +71,7 @@ namespace SyvaDex
 
         /// <summary>
         /// Handles the login reply. A status of STATUS_OK moves the app into
-        /// RECONNECTION_SUCCESS_INIT, and the steps that later call AppInitializer.CompleteStep
+        /// RECONNECTION_SUCCESS_INIT, and the steps that later call loginHelper.ProgressDisplay
         /// only act while the app is in that state. Non-OK statuses are sorted into
         /// already-logged-in, bad credentials, inactive account, and a generic error.
         /// </summary>
@@ -104,7 +104,7 @@ namespace SyvaDex
                         {
                             NorenStores.NorenWindows.loginWindow.HideLoaderCtrl();
 
-                            UFT_Helper.UFT_MsgBox(null, ResourceConstants.Alert, loginRsp.Msg, MsgBoxButtons.OK, IconType.WARNING, true, string.Empty);
+                            UFT_Helper.ShowMessageBox(null, ResourceConstants.Alert, loginRsp.Msg, MsgBoxButtons.OK, IconType.WARNING, true, string.Empty);
                         }
 
                         // Must stay the last step on success; the early return below keeps the
@@ -119,12 +119,12 @@ namespace SyvaDex
                     // when the user tries again.
                     if (loginRsp.ReqStatus == ResourceConstants.OmsLoginAlreadyLoggedIn || loginRsp.ReqStatus == ResourceConstants.OmsLoginNotLoggedOutFromSecOms)
                     {
-                        NorenStores.settingsStore.SetValue(UFTConstants.LAST_LOGIN_USER, loginRsp.UserId, string.Empty);
+                        NorenStores.settingsStore.SetValue(UFTConstants.strLastUser, loginRsp.UserId, string.Empty);
                         // Delayed so the box appears after the login layout has finished closing.
                         // The other delays in this file (250 and 500 ms) serve the same purpose.
-                        UFT_Helper.UFT_RunTaskWhenTimerExists(350, () =>
+                        UFT_Helper.RunOnStaThreadWhenReady(350, () =>
                         {
-                            UFT_Helper.UFT_MsgBox(App.MainWindow, ResourceConstants.OmsLoginAlreadyLoggedIn, "Please login again", IconType.EXCLAMATION);
+                            UFT_Helper.ShowMessageBox(App.MainWindow, ResourceConstants.OmsLoginAlreadyLoggedIn, "Please login again", IconType.EXCLAMATION);
                         });
                         NorenStores.NorenWindows.loginWindow.SaveLoginState(loginRsp.UserId);
                         return;
@@ -133,9 +133,9 @@ namespace SyvaDex
                     // extra text around the key phrase.
                     if (loginRsp.ReqStatus.ToUpper().Contains(ResourceConstants.OmsLoginValidateUidPwdFailed))
                     {
-                        UFT_Helper.UFT_RunTaskWhenTimerExists(500, () =>
+                        UFT_Helper.RunOnStaThreadWhenReady(500, () =>
                         {
-                            UFT_Helper.UFT_MsgBox(App.MainWindow, "Login Failed", loginRsp.ReqStatus + ". Please check your user id and password", IconType.WARNING);
+                            UFT_Helper.ShowMessageBox(App.MainWindow, "Login Failed", loginRsp.ReqStatus + ". Please check your user id and password", IconType.WARNING);
                         });
 
                         NorenStores.NorenWindows.loginWindow.IncrementLoginFailed(loginRsp.UserId);
@@ -148,7 +148,7 @@ namespace SyvaDex
                         loginRsp.ReqStatus = "Sorry Your Session has been " + NorenStores.NorenWindows.loginPage.LoginOrUpdate;
                     }
                     NorenStores.NorenWindows.loginPage.ResetLogin();
-                    UFT_Helper.UFT_MsgBox(App.MainWindow, "Login", loginRsp.ReqStatus, IconType.ERROR);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, "Login", loginRsp.ReqStatus, IconType.ERROR);
                     UFT_Helper.ShowLogMessage("Login failed: " + loginRsp.ReqStatus, string.Empty, LogMsgType.ERROR);
                     UFT_Helper.UFT_ResetLoginProgress();
                     return;
@@ -258,7 +258,7 @@ namespace SyvaDex
                     }
                     if (NorenStores.AppStatus == AppStatus.RECONNECTION_SUCCESS_INIT)
                     {
-                        NorenStores.AppInitializer.CompleteStep("Limit Profile Received");
+                        NorenStores.loginHelper.ProgressDisplay(n.cor(-184456733));
                     }
                     MilaBex.NorenUtils.CheckForErrCode(subRespon, "");
                     return;
@@ -276,12 +276,12 @@ namespace SyvaDex
                     UFT_Helper.ShowLogMessage("Limit-Rule Profile Received", string.Empty, LogMsgType.FAST_LOG);
                     if (NorenStores.AppStatus == AppStatus.RECONNECTION_SUCCESS_INIT)
                     {
-                        NorenStores.AppInitializer.CompleteStep("Limit Rule Profile Received");
+                        NorenStores.loginHelper.ProgressDisplay(n.cor(-184456824));
                     }
                     MilaBex.NorenUtils.CheckForErrCode(subRespon, "");
                     return;
                 }
-                NorenStores.RedRuleStore.SetRules(proto as RedRuleList);
+                NorenStores.redRulesStore.SetRules(proto as RedRuleList);
             });
         }
 
@@ -375,7 +375,7 @@ namespace SyvaDex
                     UFT_Helper.ShowLogMessage("OFS orders received - " + OFSOrdersStore.OfsOrdersList.Count.ToString(), string.Empty, LogMsgType.FAST_LOG);
                     if (NorenStores.AppStatus == AppStatus.RECONNECTION_SUCCESS_INIT)
                     {
-                        NorenStores.AppInitializer.CompleteStep("OFS Orders");
+                        NorenStores.loginHelper.ProgressDisplay(n.cor(-184455517));
                     }
                     else if (NorenStores.AppStatus == AppStatus.RECONNECTION_SUCCESS_UPDATE)
                     {
@@ -413,7 +413,7 @@ namespace SyvaDex
                 {
                     return;
                 }
-                UFT_Helper.UFT_ShowOrderAck(orderAck);
+                UFT_Helper.LogOrderAck(orderAck);
             });
         }
 
@@ -432,12 +432,12 @@ namespace SyvaDex
                         // Master roles other than investor and dealer finish the "Assigned
                         // Clients" step instead of "Assigned Users". The step name must match the
                         // one the initializer registered for that role.
-                        if (NorenStores.Session.RoleName.Contains("MASTER") && NorenStores.Session.UserPrivilege != UserPrev.ROLE_INVESTOR && NorenStores.Session.UserPrivilege != UserPrev.ROLE_DEALER)
+                        if (NorenStores.userData.UserRoleName.Contains("MASTER") && NorenStores.userData.UserPrivilege != UserPrev.ROLE_INVESTOR && NorenStores.userData.UserPrivilege != UserPrev.ROLE_DEALER)
                         {
-                            NorenStores.AppInitializer.CompleteStep("Assigned Clients");
+                            NorenStores.loginHelper.ProgressDisplay("Assigned Clients");
                             return;
                         }
-                        NorenStores.AppInitializer.CompleteStep("Assigned Users");
+                        NorenStores.loginHelper.ProgressDisplay("Assigned Users");
                         return;
                     }
                 }
@@ -460,7 +460,7 @@ namespace SyvaDex
                     }
                     if (NorenStores.AppStatus == AppStatus.RECONNECTION_SUCCESS_INIT)
                     {
-                        NorenStores.AppInitializer.CompleteStep("Assigned Users");
+                        NorenStores.loginHelper.ProgressDisplay("Assigned Users");
                         return;
                     }
                 }
@@ -477,19 +477,19 @@ namespace SyvaDex
             {
                 if (isResFailed)
                 {
-                    if (NorenStores.Session.GetAssignedEntities() != null)
+                    if (NorenStores.userData.GetAssignedEntities() != null)
                     {
-                        UFT_Helper.ShowLogMessage("Assigned entities received - " + NorenStores.Session.GetAssignedEntities().Count.ToString(), string.Empty, LogMsgType.FAST_LOG);
+                        UFT_Helper.ShowLogMessage("Assigned entities received - " + NorenStores.userData.GetAssignedEntities().Count.ToString(), string.Empty, LogMsgType.FAST_LOG);
                     }
                     if (NorenStores.AppStatus == AppStatus.RECONNECTION_SUCCESS_INIT)
                     {
-                        NorenStores.AppInitializer.CompleteStep("Assigned Entities");
+                        NorenStores.loginHelper.ProgressDisplay("Assigned Entities");
                         return;
                     }
                 }
                 else
                 {
-                    NorenStores.Session.SetAssignedEntities(entityList);
+                    NorenStores.userData.SetAssignedEntities(entityList);
                 }
             });
         }
@@ -505,11 +505,11 @@ namespace SyvaDex
                 if (isResponseFailed)
                 {
                     UFT_Helper.ShowLogMessage("Assigned exchanges received", string.Empty, LogMsgType.FAST_LOG);
-                    NorenStores.Session.ClearExchanges();
-                    NorenStores.Session.ClearProducts();
+                    NorenStores.userData.ClearExchanges();
+                    NorenStores.userData.ClearProducts();
                     if (NorenStores.AppStatus == AppStatus.RECONNECTION_SUCCESS_INIT)
                     {
-                        NorenStores.AppInitializer.CompleteStep("Assigned Products");
+                        NorenStores.loginHelper.ProgressDisplay(n.cor(-184457171));
                         return;
                     }
                 }
@@ -550,7 +550,7 @@ namespace SyvaDex
                     ExchName = Encoding.ASCII.GetString(reqID);
                 }
 
-                MarketWatchStore.InsertScripDataToMarketWatchList(scripDetails, ExchName);
+                ScripsStore.UpdateScrip(scripDetails);
 
                 NorenStores.ScripWatcher.AddOrUpdateScrip(scripDetails);
             });
@@ -585,11 +585,11 @@ namespace SyvaDex
             {
                 if (isResFailed)
                 {
-                    MarketWatchStore.OnScripUpdatesCompleted();
+                    ScripsStore.BuildScripIndexes();
                     MilaBex.NorenUtils.CheckForErrCode(subRespon, "");
                     return;
                 }
-                MarketWatchStore.UpdateScripDetailsTable(proto as Scripdetails);
+                ScripsStore.UpdateScrip(proto as Scripdetails);
             });
         }
 
@@ -647,9 +647,9 @@ namespace SyvaDex
                     // Accepts any status that contains STATUS_OK, not just an exact match.
                     if (rqUserAuthKeyResponse.ReqStatus.Contains(STATUS_OK))
                     {
-                        UFT_Helper.UFT_RunTaskWhenTimerExists(250, () =>
+                        UFT_Helper.RunOnStaThreadWhenReady(250, () =>
                         {
-                            UFT_Helper.UFT_MsgBox(null, ResourceConstants.Success, rqUserAuthKeyResponse.ReqStatus, IconType.INFORMATION);
+                            UFT_Helper.ShowMessageBox(null, ResourceConstants.Success, rqUserAuthKeyResponse.ReqStatus, IconType.INFORMATION);
                         });
 
                         if (reqID == null)
@@ -663,7 +663,7 @@ namespace SyvaDex
                         NorenStores.NorenWindows.passwordVerifyWindow.Close();
                         return;
                     }
-                    UFT_Helper.UFT_MsgBox(null, ResourceConstants.Error, rqUserAuthKeyResponse.ReqStatus, MsgBoxButtons.OK, IconType.EXCLAMATION, true, string.Empty);
+                    UFT_Helper.ShowMessageBox(null, ResourceConstants.Error, rqUserAuthKeyResponse.ReqStatus, MsgBoxButtons.OK, IconType.EXCLAMATION, true, string.Empty);
                     return;
                 }
                 MilaBex.NorenUtils.CheckForErrCode(subRespon, "");
@@ -688,17 +688,17 @@ namespace SyvaDex
                     if (rqUserAuthKeyResponse.ReqStatus == "Ok")
                     {
                         string userName = Encoding.ASCII.GetString(reqID);
-                        NorenStores.settingsStore.SetValue(UFTConstants.LAST_LOGIN_USER, userName, string.Empty);
-                        UFT_Helper.UFT_RunTaskWhenTimerExists(250, () =>
+                        NorenStores.settingsStore.SetValue(UFTConstants.strLastUser, userName, string.Empty);
+                        UFT_Helper.RunOnStaThreadWhenReady(250, () =>
                         {
-                            UFT_Helper.UFT_MsgBox(null, ResourceConstants.Alert, "Password reset successfully. Please login with the new password", IconType.INFORMATION);
+                            UFT_Helper.ShowMessageBox(null, ResourceConstants.Alert, "Password reset successfully. Please login with the new password", IconType.INFORMATION);
                         });
                         NorenStores.NorenWindows.ResetPwdVM.ClearSecurityQues();
                         NorenStores.NorenWindows.loginPage.ResetLogin();
                         NorenStores.NorenWindows.loginWindow.MainFrame.Navigate(NorenStores.NorenWindows.loginPage);
                         return;
                     }
-                    UFT_Helper.UFT_MsgBox(null, ResourceConstants.Error, rqUserAuthKeyResponse.ReqStatus, MsgBoxButtons.OK, IconType.EXCLAMATION, true, string.Empty);
+                    UFT_Helper.ShowMessageBox(null, ResourceConstants.Error, rqUserAuthKeyResponse.ReqStatus, MsgBoxButtons.OK, IconType.EXCLAMATION, true, string.Empty);
                     return;
                 }
                 MilaBex.NorenUtils.CheckForErrCode(subRespon, "");
@@ -719,17 +719,17 @@ namespace SyvaDex
                     if (rqUserAuthKeyResponse.ReqStatus == "Ok")
                     {
                         string userName = Encoding.ASCII.GetString(reqID);
-                        NorenStores.settingsStore.SetValue(UFTConstants.LAST_LOGIN_USER, userName, string.Empty);
-                        UFT_Helper.UFT_RunTaskWhenTimerExists(250, () =>
+                        NorenStores.settingsStore.SetValue(UFTConstants.strLastUser, userName, string.Empty);
+                        UFT_Helper.RunOnStaThreadWhenReady(250, () =>
                         {
-                            UFT_Helper.UFT_MsgBox(null, ResourceConstants.Alert, "Password changed successfully. Please login again", IconType.INFORMATION);
+                            UFT_Helper.ShowMessageBox(null, ResourceConstants.Alert, "Password changed successfully. Please login again", IconType.INFORMATION);
                         });
                         NorenStores.NorenWindows.ResetPwdVM.ClearSecurityQues();
                         NorenStores.NorenWindows.loginPage.ResetLogin();
                         NorenStores.NorenWindows.loginWindow.MainFrame.Navigate(NorenStores.NorenWindows.loginPage);
                         return;
                     }
-                    UFT_Helper.UFT_MsgBox(null, ResourceConstants.Error, rqUserAuthKeyResponse.ReqStatus, MsgBoxButtons.OK, IconType.EXCLAMATION, true, string.Empty);
+                    UFT_Helper.ShowMessageBox(null, ResourceConstants.Error, rqUserAuthKeyResponse.ReqStatus, MsgBoxButtons.OK, IconType.EXCLAMATION, true, string.Empty);
                 }
             });
         }
@@ -749,16 +749,16 @@ namespace SyvaDex
                     // REQ_USER_AUTH_RESP_SUCCESS.
                     if (rqUserAuthKeyResponse.ReqStatus.ToUpper().Contains(REQ_USER_AUTH_RESP_SUCCESS))
                     {
-                        UFT_Helper.UFT_RunTaskWhenTimerExists(250, () =>
+                        UFT_Helper.RunOnStaThreadWhenReady(250, () =>
                         {
-                            UFT_Helper.UFT_MsgBox(null, ResourceConstants.Alert, UserInterfaceConstants.LogIn, IconType.INFORMATION);
+                            UFT_Helper.ShowMessageBox(null, ResourceConstants.Alert, UserInterfaceConstants.LogIn, IconType.INFORMATION);
                         });
 
                         NorenStores.NorenWindows.loginPage.RegisterPageVM.ClearAllPage();
                         NorenStores.NorenWindows.loginPage.RegisterPageVM.NavigateToLoginPage();
                         return;
                     }
-                    UFT_Helper.UFT_MsgBox(null, ResourceConstants.Error, rqUserAuthKeyResponse.ReqStatus, MsgBoxButtons.OK, IconType.EXCLAMATION, true, string.Empty);
+                    UFT_Helper.ShowMessageBox(null, ResourceConstants.Error, rqUserAuthKeyResponse.ReqStatus, MsgBoxButtons.OK, IconType.EXCLAMATION, true, string.Empty);
                 }
             });
         }
@@ -777,12 +777,12 @@ namespace SyvaDex
                     if (rqUserAuthKeyResponse.ReqStatus == "Ok")
                     {
                         UFT_Helper.UFT_CloseChangePwdPopup();
-                        UFT_Helper.UFT_MsgBox(App.MainWindow, ResourceConstants.Success, "Password changed successfully for " + NorenStores.Session.LoggedInUser, IconType.INFORMATION);
-                        UFT_Helper.ShowLogMessage("Password changed successfully for " + NorenStores.Session.LoggedInUser, string.Empty, LogMsgType.ENTIRE_MSG);
+                        UFT_Helper.ShowMessageBox(App.MainWindow, ResourceConstants.Success, "Password changed successfully for " + NorenStores.userData.LoggedInUser, IconType.INFORMATION);
+                        UFT_Helper.ShowLogMessage("Password changed successfully for " + NorenStores.userData.LoggedInUser, string.Empty, LogMsgType.ENTIRE_MSG);
                         return;
                     }
                     NorenStores.NorenWindows.changePwdPopup.ClearPasswords();
-                    UFT_Helper.UFT_MsgBox(App.MainWindow, ResourceConstants.Error, rqUserAuthKeyResponse.ReqStatus, IconType.ERROR);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, ResourceConstants.Error, rqUserAuthKeyResponse.ReqStatus, IconType.ERROR);
                     return;
                 }
                 MilaBex.NorenUtils.CheckForErrCode(subRespon, "");
@@ -795,7 +795,7 @@ namespace SyvaDex
             {
                 if (isResFailed)
                 {
-                    UFT_Helper.UFT_MsgBox(null, ResourceConstants.Alert, "Unable to process the request", IconType.WARNING);
+                    UFT_Helper.ShowMessageBox(null, ResourceConstants.Alert, "Unable to process the request", IconType.WARNING);
                 }
             });
         }
@@ -922,7 +922,7 @@ namespace SyvaDex
                     // other tag is taken as the name of the role being edited.
                     if (roleName == "LOGGEDIN_ROLE")
                     {
-                        NorenStores.Session.SetRoleData(roleData);
+                        NorenStores.userData.GetRolePrev(roleData);
                         return;
                     }
                     NorenStores.RolesVM.SetRoleData(roleName, roleData);
@@ -940,7 +940,7 @@ namespace SyvaDex
                 }
                 if (reqString == "LOGGEDIN_ROLE")
                 {
-                    NorenStores.Session.SetRoleData(roleData);
+                    NorenStores.userData.GetRolePrev(roleData);
                 }
                 MilaBex.NorenUtils.CheckForErrCode(subRespon, "");
             });
@@ -970,11 +970,11 @@ namespace SyvaDex
                         {
                             if (!string.IsNullOrEmpty(key) && !string.IsNullOrWhiteSpace(key) && !NorenStores.AssignedStore.GetUserIds().Contains(key))
                             {
-                                NorenStores.EntityStore.AddUser(key);
+                                NorenStores.entityStore.AddUser(key);
                                 NorenStores.AssignedStore.GetUserIds().Add(key);
                             }
                         }
-                        NorenStores.EntityStore.RefreshEntities(EntityType.USER);
+                        NorenStores.entityStore.RefreshEntities(EntityType.USER);
                         if (NorenStores.UserSettingsVM != null)
                         {
                             NorenStores.UserSettingsVM.RefreshUsers();
@@ -1017,7 +1017,7 @@ namespace SyvaDex
                 {
                     if (entityList.Entities != null)
                     {
-                        NorenStores.EntityStore.LogStep("Client list update started");
+                        NorenStores.entityStore.LogStep("Client list update started");
                         NorenStores.AssignedStore.GetClientIds().Clear();
                         // BeginUpdate and EndUpdate suppress a change notification per added id,
                         // so the bound grid refreshes once. EndUpdate runs only if the lock is
@@ -1030,7 +1030,7 @@ namespace SyvaDex
                         {
                             if (item != null && !string.IsNullOrEmpty(item.Id))
                             {
-                                NorenStores.EntityStore.AddClient(item.Id);
+                                NorenStores.entityStore.AddClient(item.Id);
                                 NorenStores.AssignedStore.GetClientIds().Add(item.Id);
                             }
                         }
@@ -1038,8 +1038,8 @@ namespace SyvaDex
                         {
                             NorenStores.AssignedStore.GetClientIds().EndUpdate();
                         }
-                        NorenStores.EntityStore.LogStep("Client list update completed");
-                        NorenStores.EntityStore.RefreshEntities(EntityType.CLIENT);
+                        NorenStores.entityStore.LogStep("Client list update completed");
+                        NorenStores.entityStore.RefreshEntities(EntityType.CLIENT);
                         return;
                     }
                 }
@@ -1114,19 +1114,19 @@ namespace SyvaDex
                         string reqString = Encoding.ASCII.GetString(reqID);
                         if (reqString == "ADD")
                         {
-                            UFT_Helper.UFT_MsgBox(null, ResourceConstants.Success, "User added successfully", IconType.INFORMATION);
+                            UFT_Helper.ShowMessageBox(null, ResourceConstants.Success, "User added successfully", IconType.INFORMATION);
                             UFT_Helper.ShowLogMessage("User added successfully", string.Empty, LogMsgType.NONE);
                             return;
                         }
                         if (reqString == "MODIFY")
                         {
-                            UFT_Helper.UFT_MsgBox(null, ResourceConstants.Success, "User modified successfully", IconType.INFORMATION);
+                            UFT_Helper.ShowMessageBox(null, ResourceConstants.Success, "User modified successfully", IconType.INFORMATION);
                             UFT_Helper.ShowLogMessage("User modified successfully", string.Empty, LogMsgType.NONE);
                             return;
                         }
                         if (reqString == "RESET")
                         {
-                            UFT_Helper.UFT_MsgBox(null, ResourceConstants.Success, "User reset successfully", IconType.INFORMATION);
+                            UFT_Helper.ShowMessageBox(null, ResourceConstants.Success, "User reset successfully", IconType.INFORMATION);
                             UFT_Helper.ShowLogMessage("User reset successfully", string.Empty, LogMsgType.NONE);
                             return;
                         }
@@ -1156,7 +1156,7 @@ namespace SyvaDex
                         {
                             string userId = Encoding.ASCII.GetString(reqID);
                             NorenStores.LoginHistoryVM.RemoveEntity(userId);
-                            UFT_Helper.UFT_MsgBox(null, ResourceConstants.Alert, "User deleted successfully - " + userId, IconType.WARNING);
+                            UFT_Helper.ShowMessageBox(null, ResourceConstants.Alert, "User deleted successfully - " + userId, IconType.WARNING);
                             UFT_Helper.ShowLogMessage("User deleted successfully - " + userId, string.Empty, LogMsgType.NONE);
                             return;
                         }
@@ -1179,7 +1179,7 @@ namespace SyvaDex
                     {
                         if (Encoding.ASCII.GetString(reqID) == "ADD")
                         {
-                            UFT_Helper.UFT_MsgBox(null, ResourceConstants.Success, "User added successfully", IconType.INFORMATION);
+                            UFT_Helper.ShowMessageBox(null, ResourceConstants.Success, "User added successfully", IconType.INFORMATION);
                             UFT_Helper.ShowLogMessage("User added successfully", string.Empty, LogMsgType.NONE);
                             return;
                         }
@@ -1209,7 +1209,7 @@ namespace SyvaDex
                         {
                             string userId = Encoding.ASCII.GetString(reqID);
                             NorenStores.LoginHistoryVM.RemoveEntity(userId);
-                            UFT_Helper.UFT_MsgBox(null, ResourceConstants.Alert, "Investor deleted successfully - " + userId, IconType.WARNING);
+                            UFT_Helper.ShowMessageBox(null, ResourceConstants.Alert, "Investor deleted successfully - " + userId, IconType.WARNING);
                             UFT_Helper.ShowLogMessage("Investor deleted successfully - " + userId, string.Empty, LogMsgType.NONE);
                             return;
                         }
@@ -1257,14 +1257,14 @@ namespace SyvaDex
                             {
                                 int result = -1;
                                 UFT_Popup popup = new UFT_Popup();
-                                popup.SetOption("Delete the investor account as well", false);
+                                popup.SetCheckOption("Delete the investor account as well", false);
                                 string messageString = string.Format("Do you want to delete user {0} permanently?", userResponse1.UserId);
                                 // The modal popup blocks the dispatcher until answered. A result
                                 // of 1 means Yes.
-                                popup.ShowPopup(null, "Confirmation", messageString, ref result, MsgBoxButtons.YESNO, IconType.QUESTION, false, string.Empty);
+                                popup.ShowMessage(null, "Confirmation", messageString, ref result, MsgBoxButtons.YESNO, IconType.QUESTION, false, string.Empty);
                                 if (result == 1)
                                 {
-                                    if (popup.IsOptionChecked())
+                                    if (popup.GetCheckOption())
                                     {
                                         ReqBroker.SendDeleteInvestor(OnDeleteInvestor, userResponse1.UserId);
                                         return;
@@ -1276,7 +1276,7 @@ namespace SyvaDex
                             else
                             {
                                 string messageString = string.Format("Do you want to delete user {0} permanently?", userResponse1.UserId);
-                                if (UFT_Helper.UFT_MsgBox(null, "Confirmation", messageString, MsgBoxButtons.YESNO, IconType.QUESTION, false, string.Empty) == 1)
+                                if (UFT_Helper.ShowMessageBox(null, "Confirmation", messageString, MsgBoxButtons.YESNO, IconType.QUESTION, false, string.Empty) == 1)
                                 {
                                     ReqBroker.SendDeleteUser(OnDeleteUser, userResponse1.UserId);
                                     return;
@@ -1485,11 +1485,11 @@ namespace SyvaDex
             // falls through to the generic error box.
             if (MilaBex.NorenUtils.GetErrorMsg(subRespon, '"', '"') == "Login Rejected - Unknown Broker Client For Given User Id")
             {
-                UFT_Helper.UFT_MsgBox(null, ResourceConstants.Alert, "Your Social Login ID is not registered with us. Please Contact Support", IconType.WARNING);
+                UFT_Helper.ShowMessageBox(null, ResourceConstants.Alert, "Your Social Login ID is not registered with us. Please Contact Support", IconType.WARNING);
                 UFT_Helper.ShowLogMessage("Social Login ID is not registered with us. Please Contact Support", string.Empty, LogMsgType.NONE);
                 return;
             }
-            UFT_Helper.UFT_MsgBox(null, ResourceConstants.Error, MilaBex.NorenUtils.GetErrorMsg(subRespon, '"', '"'), IconType.ERROR);
+            UFT_Helper.ShowMessageBox(null, ResourceConstants.Error, MilaBex.NorenUtils.GetErrorMsg(subRespon, '"', '"'), IconType.ERROR);
             UFT_Helper.ShowLogMessage(MilaBex.NorenUtils.GetErrorMsg(subRespon, '"', '"'), string.Empty, LogMsgType.NONE);
         }
 
@@ -1520,11 +1520,11 @@ namespace SyvaDex
                         }
                         else if (reqString == PreferenceConstants.ORDER_GRID_SETTINGS)
                         {
-                            NorenStores.Session.OrderGridSettings(confData);
+                            NorenStores.userData.OrderGridSettings(confData);
                         }
                         else if (reqString == PreferenceConstants.INDIVIDUAL_COLOR)
                         {
-                            NorenStores.Session.IndividualColorSettings(confData);
+                            NorenStores.userData.IndividualColorSettings(confData);
                         }
                         else if (reqString == UFTConstants.FEEDSETTINGS)
                         {
@@ -1536,7 +1536,7 @@ namespace SyvaDex
                         }
                         else if (reqString == PreferenceConstants.PLACEORDSETTINGS)
                         {
-                            NorenStores.Session.PlaceOrderSettings(confData);
+                            NorenStores.userData.PlaceOrderSettings(confData);
                         }
                         else if (reqString == PreferenceConstants.NewScriptsSettings)
                         {
@@ -1544,86 +1544,86 @@ namespace SyvaDex
                         }
                         else if (reqString == PreferenceConstants.GENERALSETTINGS)
                         {
-                            NorenStores.Session.GeneralSettings(confData);
+                            NorenStores.userData.GeneralSettings(confData);
                         }
                         else if (reqString == PreferenceConstants.UFTMultiSessionSpecialFilter)
                         {
-                            NorenStores.Session.SpecialFilterSettings(confData);
+                            NorenStores.userData.SpecialFilterSettings(confData);
                         }
                         else if (reqString == PreferenceConstants.UiDefaultTheme)
                         {
-                            NorenStores.Session.UiDefaultThemeSettings(confData);
+                            NorenStores.userData.UiDefaultThemeSettings(confData);
                         }
                         else if (reqString == PreferenceConstants.GENERAL_SETTINGS_SHUT_ALERTS)
                         {
-                            NorenStores.Session.LoadGeneralSettingsShutAlerts(confData);
+                            NorenStores.userData.LoadGeneralSettingsShutAlerts(confData);
                         }
                         else if (reqString == PreferenceConstants.UserTheme)
                         {
-                            NorenStores.Session.UserThemeSettings(confData);
+                            NorenStores.userData.UserThemeSettings(confData);
                         }
                         else if (reqString == PreferenceConstants.WindowSettings)
                         {
-                            NorenStores.Session.WindowSettings(confData);
+                            NorenStores.userData.WindowSettings(confData);
                         }
                         else if (reqString == PreferenceConstants.HideToolBarWindows)
                         {
-                            NorenStores.Session.HideToolBarWindows(confData);
+                            NorenStores.userData.HideToolBarWindows(confData);
                         }
                         else if (reqString == PreferenceConstants.DefaultWatchListTabsPageCategory)
                         {
-                            NorenStores.Session.DefaultWatchListTabsPageCategoryHandle(confData);
+                            NorenStores.userData.DefaultWatchListTabsPageCategoryHandle(confData);
                         }
                         else if (reqString == PreferenceConstants.AccessTypeSettings)
                         {
-                            NorenStores.Session.AccessTypeSettings(confData);
+                            NorenStores.userData.AccessTypeSettings(confData);
                         }
                         else if (reqString == PreferenceConstants.StrategyColorSettings)
                         {
-                            NorenStores.Session.StategySettings(confData);
+                            NorenStores.userData.StategySettings(confData);
                         }
                         else if (reqString == PreferenceConstants.GoogleSheetSettings)
                         {
-                            NorenStores.Session.GoogleSheetsApiDetails(confData);
+                            NorenStores.userData.GoogleSheetsApiDetails(confData);
                         }
                         else if (reqString == PreferenceConstants.ApiSettings)
                         {
-                            NorenStores.Session.ApiSettings(confData);
+                            NorenStores.userData.ApiSettings(confData);
                         }
                         else if (reqString == PreferenceConstants.SenderCompIdSettings)
                         {
-                            NorenStores.Session.ApiSettings(confData);
+                            NorenStores.userData.ApiSettings(confData);
                         }
                         else if (reqString == PreferenceConstants.TotpSettingsKeys)
                         {
-                            NorenStores.Session.TOTPSettingsKeys(confData);
+                            NorenStores.userData.TOTPSettingsKeys(confData);
                         }
                         else if (reqString == PreferenceConstants.LOGIN_HISTORY_DATE_FILTERS)
                         {
-                            NorenStores.Session.LoadFilterSettings(confData);
+                            NorenStores.userData.LoadFilterSettings(confData);
                         }
                         else if (reqString == PreferenceConstants.FeedIVSettings)
                         {
-                            NorenStores.Session.LoadFeedIVSettings(confData);
+                            NorenStores.userData.LoadFeedIVSettings(confData);
                         }
                         else if (reqString == PreferenceConstants.ColumnsHide)
                         {
-                            NorenStores.Session.LoadColumnsHideSettings(confData);
+                            NorenStores.userData.LoadColumnsHideSettings(confData);
                         }
                         else if (reqString == PreferenceConstants.ColumnsHideAlerts)
                         {
-                            NorenStores.Session.LoadColumnsHideAlertsSettings(confData);
+                            NorenStores.userData.LoadColumnsHideAlertsSettings(confData);
                         }
-                        else if (reqString == NorenConstants.GetDescription(NorenStores.Session.UserPrivilege))
+                        else if (reqString == NorenConstants.GetDescription(NorenStores.userData.UserPrivilege))
                         {
-                            NorenStores.Session.LoadDefaultSettings(confData);
+                            NorenStores.userData.LoadDefaultSettings(confData);
                         }
                     }
                 }
                 else
                 {
                     UFT_Helper.ShowLogMessage(reqString + " is Successfully Updated", string.Empty, LogMsgType.NONE);
-                    NorenStores.AppInitializer.CompleteStep(reqString);
+                    NorenStores.loginHelper.ProgressDisplay(reqString);
                     // After order grid settings complete, the default symbols are refreshed unless
                     // the default popup page is open.
                     if (reqString == PreferenceConstants.ORDER_GRID_SETTINGS)
@@ -1653,7 +1653,7 @@ namespace SyvaDex
                     return;
                 }
                 UFT_Helper.ShowLogMessage("Assigned groups received", string.Empty, LogMsgType.NONE);
-                NorenStores.AppInitializer.CompleteStep("Assigned Groups");
+                NorenStores.loginHelper.ProgressDisplay("Assigned Groups");
             });
         }
 
@@ -1676,7 +1676,7 @@ namespace SyvaDex
                     if (subRespon != null && !MilaBex.NorenUtils.IsSuccesCode(subRespon))
                     {
                         string reason = Encoding.ASCII.GetString(subRespon);
-                        UFT_Helper.UFT_MsgBox(null, ResourceConstants.Error, action + " failed: " + reason, IconType.ERROR);
+                        UFT_Helper.ShowMessageBox(null, ResourceConstants.Error, action + " failed: " + reason, IconType.ERROR);
                         UFT_Helper.ShowLogMessage(action + " failed: " + reason, string.Empty, LogMsgType.NONE);
                         return;
                     }
@@ -1687,12 +1687,12 @@ namespace SyvaDex
                     {
                         if (ackData.ReqStatus == "Ok")
                         {
-                            UFT_Helper.UFT_MsgBox(null, ResourceConstants.Success, action + " completed successfully", IconType.INFORMATION);
+                            UFT_Helper.ShowMessageBox(null, ResourceConstants.Success, action + " completed successfully", IconType.INFORMATION);
                             UFT_Helper.ShowLogMessage(action + " completed successfully", string.Empty, LogMsgType.NONE);
                             NorenStores.ClientList.RefreshHoldings();
                             return;
                         }
-                        UFT_Helper.UFT_MsgBox(null, ResourceConstants.Error, action + " failed: " + ackData.RejReason, IconType.ERROR);
+                        UFT_Helper.ShowMessageBox(null, ResourceConstants.Error, action + " failed: " + ackData.RejReason, IconType.ERROR);
                         UFT_Helper.ShowLogMessage(action + " failed: " + ackData.RejReason, string.Empty, LogMsgType.NONE);
                     }
                 }
@@ -1782,22 +1782,22 @@ namespace SyvaDex
         {
             Application.Current.Dispatcher.Invoke(() =>
             {
-                if (NorenStores.Session.LoggedInUser == isLoggedIn.UserId && isLoggedIn.Userdetails != null)
+                if (NorenStores.userData.LoggedInUser == isLoggedIn.UserId && isLoggedIn.Userdetails != null)
                 {
-                    if (isLoggedIn.AccessType != "WEB-NET" && !NorenStores.Session.AllowedLoginTypes().Contains(isLoggedIn.AccessType))
+                    if (isLoggedIn.AccessType != "WEB-NET" && !NorenStores.userData.AllowedLoginTypes().Contains(isLoggedIn.AccessType))
                     {
                         return;
                     }
                     UFT_Helper.ShowLogMessage($"User is {isLoggedIn.UserId} successfully logged in from somewhere else", string.Empty, LogMsgType.IMMEDIATE);
 
-                    if (AppNetWork.GET_MY_IP_ADDRESS() + "*" + Process.GetCurrentProcess().Id.ToString() != isLoggedIn.LoginProcId && NorenStores.Session.SessionId != isLoggedIn.Userdetails.UserSessId)
+                    if (AppNetWork.GET_MY_IP_ADDRESS() + "*" + Process.GetCurrentProcess().Id.ToString() != isLoggedIn.LoginProcId && NorenStores.userData.SessionId != isLoggedIn.Userdetails.UserSessId)
                     {
                         string msg = $"User {isLoggedIn.UserId} is logged in somewhere else";
                         // The shell is hidden at once, and exit follows the delayed alert.
                         NorenStores.NorenWindows.UIShellWindow.Hide();
-                        UFT_Helper.UFT_RunTaskWhenTimerExists(500, () =>
+                        UFT_Helper.RunOnStaThreadWhenReady(500, () =>
                         {
-                            UFT_Helper.UFT_MsgBox(null, ResourceConstants.Alert, msg, MsgBoxButtons.OK, IconType.WARNING, true, string.Empty);
+                            UFT_Helper.ShowMessageBox(null, ResourceConstants.Alert, msg, MsgBoxButtons.OK, IconType.WARNING, true, string.Empty);
 
                             UFT_Exit.ExitApplication(ExitType.EXIT, string.Empty);
                         });
@@ -1806,7 +1806,7 @@ namespace SyvaDex
                 }
                 else
                 {
-                    NorenStores.Session.SaveAppLoginStatus(isLoggedIn, true);
+                    NorenStores.userData.SaveAppLoginStatus(isLoggedIn, true);
                 }
             });
         }
@@ -1815,9 +1815,9 @@ namespace SyvaDex
         {
             Application.Current.Dispatcher.Invoke(() =>
             {
-                if (NorenStores.Session.LoggedInUser == isLoggedIn.UserId)
+                if (NorenStores.userData.LoggedInUser == isLoggedIn.UserId)
                 {
-                    if (isLoggedIn.AccessType != "WEB-NET" && !NorenStores.Session.AllowedLoginTypes().Contains(isLoggedIn.AccessType))
+                    if (isLoggedIn.AccessType != "WEB-NET" && !NorenStores.userData.AllowedLoginTypes().Contains(isLoggedIn.AccessType))
                     {
                         return;
                     }
@@ -1825,16 +1825,16 @@ namespace SyvaDex
                     UFT_Helper.ShowLogMessage($"User is {isLoggedIn.UserId} successfully logged out from somewhere else", string.Empty, LogMsgType.IMMEDIATE);
                     string msg = $"User {isLoggedIn.UserId} is logged out from somewhere else";
                     NorenStores.NorenWindows.UIShellWindow.Hide();
-                    UFT_Helper.UFT_RunTaskWhenTimerExists(500, () =>
+                    UFT_Helper.RunOnStaThreadWhenReady(500, () =>
                     {
-                        UFT_Helper.UFT_MsgBox(null, ResourceConstants.Alert, msg, MsgBoxButtons.OK, IconType.WARNING, true, string.Empty);
+                        UFT_Helper.ShowMessageBox(null, ResourceConstants.Alert, msg, MsgBoxButtons.OK, IconType.WARNING, true, string.Empty);
                         UFT_Exit.ExitApplication(ExitType.EXIT, string.Empty);
                     });
                     return;
                 }
                 // Logout of another user only records that user's status. Logout of the current
                 // user elsewhere closes this client.
-                NorenStores.Session.SaveAppLoginStatus(isLoggedIn, false);
+                NorenStores.userData.SaveAppLoginStatus(isLoggedIn, false);
             });
         }
 
@@ -1845,12 +1845,12 @@ namespace SyvaDex
                 PositionsItem positionsItem = new PositionsItem(GetPositions, false, false, false, false, false);
                 // "DEALER" is checked first, so a role name that holds both "DEALER" and "DL_NET"
                 // goes only to order management.
-                if (NorenStores.Session.RoleName.Contains("DEALER"))
+                if (NorenStores.userData.UserRoleName.Contains("DEALER"))
                 {
                     NorenStores.OrderManagementVM?.BindDataToOrderManagement(positionsItem);
                     return;
                 }
-                if (NorenStores.Session.RoleName.Contains("DL_NET"))
+                if (NorenStores.userData.UserRoleName.Contains("DL_NET"))
                 {
                     NorenStores.NetPositionVM?.UpdatePosSingleResponse(positionsItem);
                 }
@@ -1861,12 +1861,12 @@ namespace SyvaDex
         {
             Application.Current.Dispatcher.Invoke(() =>
             {
-                if (NorenStores.Session.RoleName.Contains("DEALER"))
+                if (NorenStores.userData.UserRoleName.Contains("DEALER"))
                 {
                     NorenStores.OrderManagementVM?.RemoveDataOrderManagement(popKeys.Keys);
                     return;
                 }
-                if (NorenStores.Session.RoleName.Contains("DL_NET"))
+                if (NorenStores.userData.UserRoleName.Contains("DL_NET"))
                 {
                     NorenStores.NetPositionVM?.UpdateCB_CLosedPositions(popKeys.Keys);
                 }
@@ -1881,7 +1881,7 @@ namespace SyvaDex
                 if (getPositions != null)
                 {
                     PositionsItem positionsItem = new PositionsItem(getPositions, false, false, false, false, false);
-                    if (NorenStores.Session.RoleName.Contains("ALERT"))
+                    if (NorenStores.userData.UserRoleName.Contains("ALERT"))
                     {
                         NorenStores.PositionAlertVM?.AddOrUpdatePosition(positionsItem);
                     }
@@ -1964,19 +1964,19 @@ namespace SyvaDex
                 }
                 if (isResFailed)
                 {
-                    if (reqString == NorenStores.DlrNetPosVM?.RequestNumer.ToString())
+                    if (reqString == NorenStores.dlrNetPosViewModel?.RequestNumer.ToString())
                     {
-                        UFT_Helper.ShowLogMessage("Net positions received for " + NorenStores.Session.LoggedInUser + " - " + NorenStores.DlrNetPosVM.PositionsList?.Count.ToString(), string.Empty, LogMsgType.FAST_LOG);
-                        NorenStores.DlrNetPosVM.OnPositionsLoaded();
+                        UFT_Helper.ShowLogMessage("Net positions received for " + NorenStores.userData.LoggedInUser + " - " + NorenStores.dlrNetPosViewModel.PositionsList?.Count.ToString(), string.Empty, LogMsgType.FAST_LOG);
+                        NorenStores.dlrNetPosViewModel.OnPositionsLoaded();
                     }
                     NorenStores.ReconnectHandler.CompleteStep("Net Positions");
                 }
                 if (!isResFailed)
                 {
                     NorenStores.ReconnectHandler.ResponseCount++;
-                    if (reqString == NorenStores.DlrNetPosVM?.RequestNumer.ToString() && getPositions != null)
+                    if (reqString == NorenStores.dlrNetPosViewModel?.RequestNumer.ToString() && getPositions != null)
                     {
-                        NorenStores.DlrNetPosVM.AddPositions(getPositions, false, false);
+                        NorenStores.dlrNetPosViewModel.AddPositions(getPositions, false, false);
                     }
                 }
             });
@@ -1994,19 +1994,19 @@ namespace SyvaDex
                 }
                 if (isResFailed)
                 {
-                    if (reqString == NorenStores.DlrNetPosVM?.RequestNumer.ToString())
+                    if (reqString == NorenStores.dlrNetPosViewModel?.RequestNumer.ToString())
                     {
-                        UFT_Helper.ShowLogMessage("Dealer positions received for " + NorenStores.Session.LoggedInUser + " - " + NorenStores.DlrNetPosVM.PositionsList?.Count.ToString(), string.Empty, LogMsgType.FAST_LOG);
-                        NorenStores.DlrNetPosVM.OnPositionsLoaded();
+                        UFT_Helper.ShowLogMessage("Dealer positions received for " + NorenStores.userData.LoggedInUser + " - " + NorenStores.dlrNetPosViewModel.PositionsList?.Count.ToString(), string.Empty, LogMsgType.FAST_LOG);
+                        NorenStores.dlrNetPosViewModel.OnPositionsLoaded();
                     }
                     NorenStores.ReconnectHandler.CompleteStep("Dealer Positions");
                 }
                 if (!isResFailed)
                 {
                     NorenStores.ReconnectHandler.ResponseCount++;
-                    if (reqString == NorenStores.DlrNetPosVM?.RequestNumer.ToString() && getPositions != null)
+                    if (reqString == NorenStores.dlrNetPosViewModel?.RequestNumer.ToString() && getPositions != null)
                     {
-                        NorenStores.DlrNetPosVM.AddOrUpdatePosition(getPositions, false, true);
+                        NorenStores.dlrNetPosViewModel.AddOrUpdatePosition(getPositions, false, true);
                     }
                 }
             });
@@ -2017,7 +2017,7 @@ namespace SyvaDex
             Application.Current.Dispatcher.Invoke(() =>
             {
                 GetPositions getPositions = proto as GetPositions;
-                NorenStores.DlrNetPosVM.AddOrUpdatePosition(getPositions, true, false);
+                NorenStores.dlrNetPosViewModel.AddOrUpdatePosition(getPositions, true, false);
             });
         }
 
@@ -2026,7 +2026,7 @@ namespace SyvaDex
             Application.Current.Dispatcher.Invoke(() =>
             {
                 GetPositions getPositions = proto as GetPositions;
-                NorenStores.DlrNetPosVM.AddOrUpdatePosition(getPositions, false, false);
+                NorenStores.dlrNetPosViewModel.AddOrUpdatePosition(getPositions, false, false);
             });
         }
 
@@ -2048,7 +2048,7 @@ namespace SyvaDex
                 Scripdetails scripdetails = UFT_Convertor.ProtoDeSerializer<Scripdetails>(scripMsg.Data, scripMsg.Offset, scripMsg.Size, true);
                 if (scripdetails != null)
                 {
-                    MarketWatchStore.UpdateScripDetailsTable(scripdetails);
+                    ScripsStore.UpdateScrip(scripdetails);
                 }
             });
             base.OnAUScripUpdate(scripMsg, src);
@@ -2234,7 +2234,7 @@ namespace SyvaDex
             {
                 if (fillBroadcastData != null)
                 {
-                    NorenStores.TradesStore.AddIndvFillToTradeList(fillBroadcastData);
+                    NorenStores.tradeStore.AddIndvFillToTradeList(fillBroadcastData);
                 }
             });
         }

@@ -180,12 +180,12 @@ namespace SyvaDex
 
             // Each block below runs only when its module constant is in the list; otherwise those
             // fields remain null and callers must allow for that.
-            if (NorenStores.userData.ahgq.Contains(MS.constBluenet))
+            if (NorenStores.userData.EnabledSegSet.Contains(MS.constBluenet))
             {
                 NorenStores.thresholdAlertsViewModel = new ThresholdAlertsViewModel();
             }
 
-            if (NorenStores.userData.ahgq.Contains(MS.const_BLU))
+            if (NorenStores.userData.EnabledSegSet.Contains(MS.const_BLU))
             {
                 NorenStores.bluStore.aivw();
                 bluCreateBasketWindow = new BluCreateBaksetWindow();
@@ -195,7 +195,7 @@ namespace SyvaDex
                 acceptRejectWindow = new AcceptRejectWindow();
             }
 
-            if (NorenStores.userData.ahgq.Contains(MS.const_SPOT))
+            if (NorenStores.userData.EnabledSegSet.Contains(MS.const_SPOT))
             {
                 spotRates = new SpotRates();
             }

@@ -232,7 +232,7 @@ namespace SyvaDex
             DataValidator.mnm(ref ModOrdParams, Item);
 
             NorenStores.norenBroker.SendReqToModifyOrder(ModOrdParams, modifyFlag, pItem.Exchange);
-            UFT_Helper.acma(pItem.TransactionType, pItem.SymName, pItem.Quantity.ToString(), Price.ToString());
+            UFT_Helper.ShowOrderMessage(pItem.TransactionType, pItem.SymName, pItem.Quantity.ToString(), Price.ToString());
         }
 
         /// <summary>
@@ -331,28 +331,28 @@ namespace SyvaDex
 
             if (CurrentScrip != null && CurrentScrip.ScripInfo != null)
             {
-                View.txtPrice.ahbi(CurrentScrip.ScripInfo);
-                View.txtTriggPrice.ahbi(CurrentScrip.ScripInfo);
+                View.txtPrice.SetScripInfo(CurrentScrip.ScripInfo);
+                View.txtTriggPrice.SetScripInfo(CurrentScrip.ScripInfo);
 
                 // The EQ check runs after the non-NFO reset, so EQ scrips end with the flag true
                 // on any exchange.
                 if (Item.Exchange != "NFO")
                 {
-                    View.txtPrice.iI11I1l1IlIi = false;
-                    View.txtTriggPrice.iI11I1l1IlIi = false;
+                    View.txtPrice.IsChoiceColumnVisible = false;
+                    View.txtTriggPrice.IsChoiceColumnVisible = false;
                 }
 
                     if (Item.OptionType == "EQ" )
                     {
-                        View.txtPrice.iI11I1l1IlIi = true;
-                        View.txtTriggPrice.iI11I1l1IlIi = true;
+                        View.txtPrice.IsChoiceColumnVisible = true;
+                        View.txtTriggPrice.IsChoiceColumnVisible = true;
                         return;
                     }
             }
             else
             {
-                View.txtPrice.ahbi(null);
-                View.txtTriggPrice.ahbi(null);
+                View.txtPrice.SetScripInfo(null);
+                View.txtTriggPrice.SetScripInfo(null);
             }
         }
 

@@ -205,7 +205,7 @@ namespace SyvaDex
 			// regenerate request is built for it.
 			if (SelectedItem.SnoOrderType == null && SelectedItem.TotalFillQty == 0)
 			{
-				Show_WPF_Message(null, AllOrdPriceLimNotAllowed,
+				ShowMessageBox(null, AllOrdPriceLimNotAllowed,
 				 NorenMesg_Data.nmb(SnoModNoOrderToEdit));
 				return;
 			}
@@ -225,7 +225,7 @@ namespace SyvaDex
 				modf.NorenOrdNum = ulong.Parse(SelectedItem.OrderNum);
 			}
 
-			Show_WPF_Toast(NorenMesg_Data.mnm(Msg_Data.ASNOSENT) + modf.NorenOrdNum.ToString(),
+			ShowLogMessage(NorenMesg_Data.mnm(Msg_Data.ASNOSENT) + modf.NorenOrdNum.ToString(),
 				string.Empty);
 
 			OrderBroker.SendReGenerateOrders(modf);
@@ -240,7 +240,7 @@ namespace SyvaDex
 
 			if (SelectedItem.SnoOrderType == null && SelectedItem.TotalFillQty == 0)
 			{
-				Show_WPF_Message(null, AllOrdPriceLimNotAllowed,
+				ShowMessageBox(null, AllOrdPriceLimNotAllowed,
 				 NorenMesg_Data.nmb(SnoModNoOrderToEdit));
 				return;
 			}
@@ -259,7 +259,7 @@ namespace SyvaDex
 				modf.NorenOrdNum = ulong.Parse(SelectedItem.OrderNum);
 			}
 
-			Show_WPF_Toast(NorenMesg_Data.mnm(Msg_Data.ASNOSENT) + modf.NorenOrdNum.ToString(),
+			ShowLogMessage(NorenMesg_Data.mnm(Msg_Data.ASNOSENT) + modf.NorenOrdNum.ToString(),
 				string.Empty);
 
 			OrderBroker.SendSnoCloseOrders(modf);
@@ -283,7 +283,7 @@ namespace SyvaDex
 			RedGetParamInput mdno = new OmsProtos.RedGetParamInput();
 
 			// The entity id sent is the mirror string for the entity type followed by the raw id.
-			mdno.EntityId = UFT_Helper.EntityTypeToMirrorString(lvlinfo.entityType) + lvlinfo.strEntityId;
+			mdno.EntityId = UFT_Helper.GetPropNameForLevel(lvlinfo.entityType) + lvlinfo.strEntityId;
 
 			// Segment and exchange are exclusive: the exchange is sent only when no segment is
 			// present.
@@ -316,7 +316,7 @@ namespace SyvaDex
 			{
 				if (ShowMessage)
 				{
-					Show_WPF_Message(null, AllOrdPriceLimNotAllowed,
+					ShowMessageBox(null, AllOrdPriceLimNotAllowed,
 						 NorenMesg_Data.nmb(SnoOTextEmpty),
 						 IconType.Warning);
 				}
@@ -329,14 +329,14 @@ namespace SyvaDex
 			{
 				if (ShowMessage)
 				{
-					Show_WPF_Message(null, AllOrdPriceLimNotAllowed,
+					ShowMessageBox(null, AllOrdPriceLimNotAllowed,
 						NorenMesg_Data.nmb(SnoNotLvlOtext),
 						IconType.Warning);
 				}
 				return null;
 			}
 
-			LvlInfoFormat lvlinfo = UFT_Helper.Get_LVLINFO_From_OTEXT(SelectedItem.OrderText);
+			LvlInfoFormat lvlinfo = UFT_Helper.GetEntityInfoFromObject(SelectedItem.OrderText);
 			if (lvlinfo == null) return lvlinfo;
 
 			if (string.IsNullOrEmpty(lvlinfo.strEntityId)) return null;
@@ -357,16 +357,16 @@ namespace SyvaDex
 			// orders.
 			if (SelectedItems == null || SelectedItems.Count == 0)
 			{
-				Show_WPF_Message(App.MainWindow, AllOrdPriceLimNotAllowed,
+				ShowMessageBox(App.MainWindow, AllOrdPriceLimNotAllowed,
 					NorenMesg_Data.nmb(Msg_Data.PSELORD));
 				return;
 			}
 			// The link view model is created once and shared, so later calls replace its order set
 			// rather than opening a new instance.
-			if (NorenStores.Lbook == null)
-				NorenStores.Lbook = new OrderLinkViewModel();
+			if (NorenStores.orderLinkViewModel == null)
+				NorenStores.orderLinkViewModel = new OrderLinkViewModel();
 
-			NorenStores.Lbook.OrderSet(SelectedItems);
+			NorenStores.orderLinkViewModel.OrderSet(SelectedItems);
 		}
 		#endregion
 		internal void SetSelected_Or_Reset()

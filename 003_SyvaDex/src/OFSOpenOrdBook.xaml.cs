@@ -35,7 +35,7 @@ public sealed partial class OFSOpenOrdBook : UFT_DocumentPanel
         if (e.Key == Key.Tab && e.KeyboardDevice.Modifiers == ModifierKeys.None)
         {
             // Plain Tab only; Shift+Tab and other modified keys are ignored.
-            NorenStores.ofsOrderBookViewModel.sgc?.sev.DockController.Activate(NorenStores.ofsOrderBookViewModel.sge, true);
+            NorenStores.ofsOrderBookViewModel.sgc?.dockManager.DockController.Activate(NorenStores.ofsOrderBookViewModel.sge, true);
             // Focus is deferred so the docking activation can finish first.
             UFT_Helper.RunOnStaThreadWhenReady.Invoke(200, delegate
             {

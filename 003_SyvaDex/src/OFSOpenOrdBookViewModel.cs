@@ -300,7 +300,7 @@ namespace SyvaDex
                 trade.NorenOrdNum = UInt64.Parse(SelectedItem.OrderNum);
             }
 
-            UFT_Helper.WriteTraceLog_IfActive($"OFSOpenOrdBookViewModel_ExecReGenerateOrder :: NorenOrdNum = {trade.NorenOrdNum.ToString()} ");
+            UFT_Helper.ShowLogMessage($"OFSOpenOrdBookViewModel_ExecReGenerateOrder :: NorenOrdNum = {trade.NorenOrdNum.ToString()} ");
 
             MilaBex.OrderBroker.SendReGenerateOrders(trade);
         }
@@ -328,7 +328,7 @@ namespace SyvaDex
                 trade.NorenOrdNum = UInt64.Parse(SelectedItem.OrderNum);
             }
 
-            UFT_Helper.WriteTraceLog_IfActive($"OFSOpenOrdBookViewModel_ExecOrderExit :: NorenOrdNum = {trade.NorenOrdNum.ToString()} ");
+            UFT_Helper.ShowLogMessage($"OFSOpenOrdBookViewModel_ExecOrderExit :: NorenOrdNum = {trade.NorenOrdNum.ToString()} ");
 
             MilaBex.OrderBroker.SendSnoCloseOrders(trade);
         }
@@ -347,10 +347,10 @@ namespace SyvaDex
                 return;
             }
 
-            if (NorenStores.vmOrdLink == null)
-                NorenStores.vmOrdLink = new OrderLinkViewModel();
+            if (NorenStores.orderLinkViewModel == null)
+                NorenStores.orderLinkViewModel = new OrderLinkViewModel();
 
-            NorenStores.vmOrdLink.SetParentData(SelectedItems);
+            NorenStores.orderLinkViewModel.SetParentData(SelectedItems);
         }
         public void ExecuteModifyPrice(object obj)
         {
@@ -381,7 +381,7 @@ namespace SyvaDex
                     item.TradingSymbol == sym &&
                     item.Product != UFTConstants.UFT_ProdTypes_MTFBO &&
                     item.Product != UFTConstants.UFT_ProdTypes_TFBO &&
-                    item.PriceType != UFTConstants.OrderBook_PriceType_SL_MKT)
+                    item.PriceType != UFTConstants.OrderType.SL_MKT)
                 {
                     items.Add(item);
                 }
@@ -394,17 +394,17 @@ namespace SyvaDex
                 return;
             }
 
-            if (NorenStores.vmOrdModifyprice == null)
-                NorenStores.vmOrdModifyprice = new OBModifyPriceViewModel();
+            if (NorenStores.obModifyPriceViewModel == null)
+                NorenStores.obModifyPriceViewModel = new OBModifyPriceViewModel();
 
             // Clears rows left from an earlier open, because the price-change view model is shared
             // and is created only once.
-            NorenStores.vmOrdModifyprice.ResetItems();
+            NorenStores.obModifyPriceViewModel.ResetItems();
 
             // Runs after a delay of 100 on the dispatcher, so the market-watch subscriptions below
             // are made on the UI thread. The window opens only if at least one row passes
             // validation.
-            UFT_Helper.fnDispatcherInvoke3(100, () =>
+            UFT_Helper.RunOnStaThreadWhenReady(100, () =>
             {
                 foreach (var item in items)
                 {
@@ -416,18 +416,18 @@ namespace SyvaDex
 
                     if (item.DataIsValid_Expiry(mw, flag))
                     {
-                        NorenStores.vmOrdModifyprice.AddItem(item);
+                        NorenStores.obModifyPriceViewModel.AddItem(item);
                     }
                 }
 
-                if (NorenStores.vmOrdModifyprice.OrderItemsList.Count == 0)
+                if (NorenStores.obModifyPriceViewModel.OrderItemsList.Count == 0)
                     return;
 
                 NorenStores.cmdClientOprHub.Send(UFT_Cmds.OpenOrderModifyPrice, null);
 
                 // Focuses the first accepted row; the list cannot be empty at this point because
                 // of the count check above.
-                NorenStores.vmOrdModifyprice.ResetSelectedItem_DataGrid(NorenStores.vmOrdModifyprice.OrderItemsList[0]?.mwItem);
+                NorenStores.obModifyPriceViewModel.ResetSelectedItem_DataGrid(NorenStores.obModifyPriceViewModel.OrderItemsList[0]?.mwItem);
             });
         }
 

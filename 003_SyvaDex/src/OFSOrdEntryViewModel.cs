@@ -16,7 +16,7 @@ namespace SyvaDex
         private long _FilledQty;
         private long _UnfilledQty;
 
-        private Brush _OE_Color = UFTConstants.aavi;
+        private Brush _OE_Color = UFTConstants.BuyColor;
         public Brush OE_Color
         {
             get => _OE_Color;
@@ -69,8 +69,8 @@ namespace SyvaDex
                     _SelectedEx = value;
                     OnPropertyChanged();
                     InstrList = NorenStores.scripsDb.aiqj(_SelectedEx);
-                    ProdList = NorenStores.userData.ahji(_SelectedEx, UFTConstants.UFTSegES.Combined, true, false, false, string.Empty);
-                    OrderDur = NorenStores.userData.ahji(UFTConstants.UFTSegES.Combined, _SelectedEx, string.Empty);
+                    ProdList = NorenStores.userData.ahji(_SelectedEx, UFTConstants.OrderMode.Default, true, false, false, string.Empty);
+                    OrderDur = NorenStores.userData.ahji(UFTConstants.OrderMode.Default, _SelectedEx, string.Empty);
                     // Defaults are picked only for new bids, so a loaded order's selections are
                     // not overwritten in modify mode.
                     if (!IsModifyMode)
@@ -664,7 +664,7 @@ namespace SyvaDex
             if (!e.bIsPlaceAllowed)
             {
                 if (showError) {
-                    UFT_Helper.acma(null, Str.Err_Title.GetDescription(), Str.Err_Order_Block.GetDescription(), NorenConstants.IconType.Error);
+                    UFT_Helper.ShowMessageBox(null, Str.Err_Title.GetDescription(), Str.Err_Order_Block.GetDescription(), NorenConstants.IconType.Error);
                 }
                 oFSOrderEntry?.Close();
                 return false;
@@ -680,14 +680,14 @@ namespace SyvaDex
             }
             // The order is checked against the stored market watch item. An order whose scrip is
             // not in the store cannot be placed.
-            MarketWatchItem mItem = ScripsStore.aiqv(e.Exchange, e.Token);
+            MarketWatchItem mItem = ScripsStore.GetByToken(e.Exchange, e.Token);
             if (mItem == null)
             {
                 return false;
             }
             if (!mItem.bIsPlaceAllowed)
             {
-                UFT_Helper.acma(null, Str.Err_Title.GetDescription(), Str.Err_Order_Block.GetDescription(), NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(null, Str.Err_Title.GetDescription(), Str.Err_Order_Block.GetDescription(), NorenConstants.IconType.Error);
                 oFSOrderEntry?.Close();
                 return false;
             }
@@ -752,8 +752,8 @@ namespace SyvaDex
                 case UFTConstants.EnumPopDataForm.Normal:
                     // New bids and modifies ask for the product list with a different flag.
                     ProdList = NorenStores.userData.ahji(Exchange,
-                           UFTConstants.UFTSegES.Combined, true, false, false, string.Empty);
-                    OE_Color = UFTConstants.aavi;
+                           UFTConstants.OrderMode.Default, true, false, false, string.Empty);
+                    OE_Color = UFTConstants.BuyColor;
                     PlaceBtnText = Str.Place_Oe.GetDescription();
                     IsModifyMode = false;
                     if (oFSOrderEntry != null)
@@ -762,7 +762,7 @@ namespace SyvaDex
                         // controls are ready.
                         UFT_Helper.RunOnStaThreadWhenReady.Invoke(300, () =>
                         {
-                            AccountId = NorenStores.entityStore.aijo(Exchange,
+                            AccountId = NorenStores.entityStore.GetDefCliIdPref(Exchange,
                                 Str.CMPDealer.GetDescription());
                             oFSOrderEntry.slu.mjn(AccountId, true, Exchange);
                             CustFirmSelectionChanged(Exchange, AccountId, null);
@@ -777,15 +777,15 @@ namespace SyvaDex
                     break;
                 case UFTConstants.EnumPopDataForm.ModifyForm:
                     ProdList = NorenStores.userData.ahji(Exchange,
-                          UFTConstants.UFTSegES.Combined, false, false, false, string.Empty);
-                    OE_Color = UFTConstants.aavi;
+                          UFTConstants.OrderMode.Default, false, false, false, string.Empty);
+                    OE_Color = UFTConstants.BuyColor;
                     PlaceBtnText = Str.Mod_Oe.GetDescription();
                     IsModifyMode = true;
                     if (oFSOrderEntry != null)
                     {
                         UFT_Helper.RunOnStaThreadWhenReady.Invoke(300, () =>
                         {
-                            MarketWatchItem item = ScripsStore.aiqv(Exchange, this.Token);
+                            MarketWatchItem item = ScripsStore.GetByToken(Exchange, this.Token);
                             if (item != null)
                             {
                                 oFSOrderEntry.sli.dsb(item);
@@ -922,7 +922,7 @@ namespace SyvaDex
                     MarketWatchStore.aetx(markItem, false);
                     // The item is fetched again from the store after aetx, so CurrentScrip is the
                     // stored instance.
-                    markItem = ScripsStore.aiqv(markItem.Exchange, markItem.Token);
+                    markItem = ScripsStore.GetByToken(markItem.Exchange, markItem.Token);
                     CurrentScrip = markItem;
                     SelectedInstr = markItem.InstrumentName;
                     if (!IsModifyMode)
@@ -944,7 +944,7 @@ namespace SyvaDex
                         // it with the base price.
                         if (oFSOrderEntry.slq.IsEnabled)
                         {
-                            AskPrice = UFT_Helper.acma(markItem.AskPrice1, markItem.ScripInfo.PreciPoints).ToString();
+                            AskPrice = UFT_Helper.GetPriceAsDouble(markItem.AskPrice1, markItem.ScripInfo.PreciPoints).ToString();
                             Price =  AskPrice;
                         }
                         if (bIsCutOffValueEnabled)
@@ -988,11 +988,11 @@ namespace SyvaDex
                 // enabled. Otherwise the first entry is used, which needs srcCustFirm to be
                 // non-empty.
                 int selectedTab = NorenStores.settingsStore.GetValue(UFTConstants.aazj, 0);
-                if (selectedTab == 2 && NorenStores.userData.ahgq.Contains(Str.Custom_Firm_PlCode.GetDescription()))
+                if (selectedTab == 2 && NorenStores.userData.EnabledSegSet.Contains(Str.Custom_Firm_PlCode.GetDescription()))
                 {
                     selectedPcode = CustFirm_Str.CustToDisplay;
                 }
-                else if (selectedTab == 3 && NorenStores.userData.ahgq.Contains(Str.Custom_Firm_PlCode.GetDescription()))
+                else if (selectedTab == 3 && NorenStores.userData.EnabledSegSet.Contains(Str.Custom_Firm_PlCode.GetDescription()))
                 {
                     selectedPcode = CustFirm_Str.ProprietaryToDisplay;
                 }
@@ -1078,7 +1078,7 @@ namespace SyvaDex
         {
             if (!CurrentScrip.bIsPlaceAllowed)
             {
-                UFT_Helper.acma(oFSOrderEntry, Str.Err_Title.GetDescription()
+                UFT_Helper.ShowMessageBox(oFSOrderEntry, Str.Err_Title.GetDescription()
                     , Str.Err_Order_Block.GetDescription(), NorenConstants.IconType.Error);
                 return;
             }
@@ -1097,7 +1097,7 @@ namespace SyvaDex
                 // sent.
                 if (CurrentScrip.ScripBasePrice <= 0)
                 {
-                    UFT_Helper.acma(this.oFSOrderEntry, Str.Err_Title.GetDescription(), Str.Err_Order_NoCutOffPrice.GetDescription(), NorenConstants.IconType.Error);
+                    UFT_Helper.ShowMessageBox(this.oFSOrderEntry, Str.Err_Title.GetDescription(), Str.Err_Order_NoCutOffPrice.GetDescription(), NorenConstants.IconType.Error);
                     return;
                 }
                 placeOrderParams.PriceType = UFT_Str.al_OT_SLMkt;
@@ -1176,7 +1176,7 @@ namespace SyvaDex
             // nothing is sent.
             if (!CurrentScrip.bIsModifyAllowed)
             {
-                UFT_Helper.acma(oFSOrderEntry, Str.Err_Title.GetDescription()
+                UFT_Helper.ShowMessageBox(oFSOrderEntry, Str.Err_Title.GetDescription()
                     , Str.Err_Order_ModNotAllowed.GetDescription(), NorenConstants.IconType.Error);
                 return;
             }
@@ -1187,7 +1187,7 @@ namespace SyvaDex
             {
                 if (CurrentScrip.ScripBasePrice <= 0)
                 {
-                    UFT_Helper.acma(oFSOrderEntry, Str.Err_Title.GetDescription(), Str.Err_Order_NoCutOffPrice.GetDescription(), NorenConstants.IconType.Error);
+                    UFT_Helper.ShowMessageBox(oFSOrderEntry, Str.Err_Title.GetDescription(), Str.Err_Order_NoCutOffPrice.GetDescription(), NorenConstants.IconType.Error);
                     return;
                 }
                 o.PriceType = UFT_Str.al_OT_SLMkt;
@@ -1211,7 +1211,7 @@ namespace SyvaDex
             if (_FilledQty + this.oFSOrderEntry.slp.ajcg() <= CurrentObItem.TotalFillQty)
             {
                 string					longMsg = $"Order size reduced below already filled qty {_FilledQty + this.oFSOrderEntry.slp.ajcg()}<{CurrentObItem.TotalFillQty}>";
-                UFT_Helper.acma(oFSOrderEntry, Str.Err_Title.GetDescription(),
+                UFT_Helper.ShowMessageBox(oFSOrderEntry, Str.Err_Title.GetDescription(),
                     longMsg, NorenConstants.IconType.Error);
                 return;
             }
@@ -1223,7 +1223,7 @@ namespace SyvaDex
                 return;
             // The modify is always sent for the "NSE" segment, whatever Exchange holds.
             NorenStores.norenBroker.SendReqToModifyOrder(o, false, "NSE");
-            UFT_Helper.acma(CurrentObItem.TransactionType, scripData.TradingSymbol, this.oFSOrderEntry.slp.Text, this.oFSOrderEntry.slq.Text);
+            UFT_Helper.ShowOrderMessage(CurrentObItem.TransactionType, scripData.TradingSymbol, this.oFSOrderEntry.slp.Text, this.oFSOrderEntry.slq.Text);
             oFSOrderEntry.Close();
         }
 
@@ -1242,7 +1242,7 @@ namespace SyvaDex
             }
             if (string.IsNullOrEmpty(Exchange))
             {
-                UFT_Helper.acma(oFSOrderEntry, Str.Err_Title.GetDescription(),
+                UFT_Helper.ShowMessageBox(oFSOrderEntry, Str.Err_Title.GetDescription(),
                   Str.Err_NoExch.GetDescription(), NorenConstants.IconType.Error);
                 return false;
             }
@@ -1255,7 +1255,7 @@ namespace SyvaDex
             item = oFSOrderEntry.sli.aibg();
             if (item == null)
             {
-                UFT_Helper.acma(oFSOrderEntry, Str.Err_Title.GetDescription()
+                UFT_Helper.ShowMessageBox(oFSOrderEntry, Str.Err_Title.GetDescription()
                       , Str.Err_Order_SelScrip.GetDescription(), NorenConstants.IconType.Error);
 
                 return false;
@@ -1278,7 +1278,7 @@ namespace SyvaDex
             {
                 if (string.IsNullOrEmpty(Exch_Pcode))
                 {
-                    UFT_Helper.acma(oFSOrderEntry, Str.Err_Title.GetDescription()
+                    UFT_Helper.ShowMessageBox(oFSOrderEntry, Str.Err_Title.GetDescription()
                       , Str.Exch_Prop_Err.GetDescription(), NorenConstants.IconType.Error);
                     return false;
                 }
@@ -1294,7 +1294,7 @@ namespace SyvaDex
             if (string.IsNullOrEmpty(SelectedProduct))
             {
                 oFSOrderEntry.slr.Focus();
-                UFT_Helper.acma(oFSOrderEntry, Str.Err_Title.GetDescription()
+                UFT_Helper.ShowMessageBox(oFSOrderEntry, Str.Err_Title.GetDescription()
                    , "Validate Product Type", NorenConstants.IconType.Error);
                 return false;
             }
@@ -1318,7 +1318,7 @@ namespace SyvaDex
                 if (lotQty * n2price < 200000)
                 {
                     oFSOrderEntry.slq.Focus();
-                    UFT_Helper.acma(oFSOrderEntry, Str.Err_Title.GetDescription()
+                    UFT_Helper.ShowMessageBox(oFSOrderEntry, Str.Err_Title.GetDescription()
                         , "Minimum order size should be Rs. 2,00,000", NorenConstants.IconType.Error);
                     return false;
                 }
@@ -1336,7 +1336,7 @@ namespace SyvaDex
                 if (lotQty * n2price > scripMaxAmt)
                 {
                     oFSOrderEntry.slq.Focus();
-                    UFT_Helper.acma(oFSOrderEntry, Str.Err_Title.GetDescription()
+                    UFT_Helper.ShowMessageBox(oFSOrderEntry, Str.Err_Title.GetDescription()
                         , "Order Size Should be less than " + scripMaxAmt.ToString() + " for the scrip " + CurrentScrip.SymbolName, NorenConstants.IconType.Error);
                     return false;
                 }
@@ -1345,7 +1345,7 @@ namespace SyvaDex
                 if (IsCli && !string.IsNullOrEmpty(selectedPcode))
                 {
                     oFSOrderEntry.slv.Focus();
-                    UFT_Helper.acma(oFSOrderEntry, Str.Err_Title.GetDescription()
+                    UFT_Helper.ShowMessageBox(oFSOrderEntry, Str.Err_Title.GetDescription()
                         , "Change Custom Firm from CUST to NRI for SPAN instruments", NorenConstants.IconType.Error);
 
                     return false;
@@ -1376,7 +1376,7 @@ namespace SyvaDex
                     if (OFSOrdersStore.afjh().Any(x => x.UIStatus == NorenConstants.GetDescription(NorenConstants.OrderStatus.Open)
                     && x.UnfilledSize > 0 && x.TradingSymbol.Equals(fut_st.Trading_Symbol)))
                     {
-                        UFT_Helper.acma(oFSOrderEntry, Str.Err_Title.GetDescription(),
+                        UFT_Helper.ShowMessageBox(oFSOrderEntry, Str.Err_Title.GetDescription(),
                             $"Open order found for {fut_st.Trading_Symbol}.Cannot place cut-off order now."
                             , NorenConstants.IconType.Error);
                         return false;

@@ -32,14 +32,14 @@ namespace SyvaDex
         {
             InitializeComponent();
 
-            if (NorenStores.OFSViewModel == null)
-                NorenStores.OFSViewModel = new OFSOrdEntryViewModel();
+            if (NorenStores.ofsOrdEntryViewModel == null)
+                NorenStores.ofsOrdEntryViewModel = new OFSOrdEntryViewModel();
 
-            DataContext = NorenStores.OFSViewModel;
+            DataContext = NorenStores.ofsOrdEntryViewModel;
 
-            NorenStores.OFSViewModel.skn(this);
+            NorenStores.ofsOrdEntryViewModel.skn(this);
 
-            this.OFSViewModel = NorenStores.OFSViewModel;
+            this.OFSViewModel = NorenStores.ofsOrdEntryViewModel;
 
             this.AddScripControl = new AddScripControl(false);
 
@@ -91,13 +91,13 @@ namespace SyvaDex
             if (NorenStores.LoginSuccessfulModel.ahgh != null &&
                 !NorenStores.LoginSuccessfulModel.ahgh.Contains(n.cor(-184312051)))
             {
-                UFT_Helper.acma(null, n.cor(-184319985), n.cor(-184436378), IconType.Error);
+                UFT_Helper.ShowMessageBox(null, n.cor(-184319985), n.cor(-184436378), IconType.Error);
                 return false;
             }
 
-            if (!UFT_Helper.acmb(n.cor(-184436394)))
+            if (!UFT_Helper.IsRoleEnabled(n.cor(-184436394)))
             {
-                UFT_Helper.acma(null, n.cor(-184319985), n.cor(-184436454), IconType.Error);
+                UFT_Helper.ShowMessageBox(null, n.cor(-184319985), n.cor(-184436454), IconType.Error);
                 return false;
             }
             return base.BeforeInvokeWindow(prams);
@@ -127,12 +127,12 @@ namespace SyvaDex
             {
                 if (pram[0] is OrderBookItem data)
                 {
-                    NorenStores.OFSViewModel.skn(data);
+                    NorenStores.ofsOrdEntryViewModel.skn(data);
                 }
             }
             else
             {
-                var twi = UFT_Helper.aitw();
+                var twi = UFT_Helper.GetSelMwItem(false);
 
                 if (twi == null)
                 {
@@ -142,7 +142,7 @@ namespace SyvaDex
 
                 if (twi.Exchange != n.cor(-184312051))
                 {
-                    UFT_Helper.acma(null, n.cor(-184319985), n.cor(-184436425) + twi.Exchange + n.cor(-184434989), IconType.Error);
+                    UFT_Helper.ShowMessageBox(null, n.cor(-184319985), n.cor(-184436425) + twi.Exchange + n.cor(-184434989), IconType.Error);
                     return;
                 }
 

@@ -189,7 +189,7 @@ namespace SyvaDex
         {
             if (string.IsNullOrWhiteSpace(otpText))
             {
-                NotifyManager.sdh(n.cor(-184434838), false);
+                NotifyManager.NotifyFailedLog(n.cor(-184434838), false);
                 return;
             }
 
@@ -203,19 +203,19 @@ namespace SyvaDex
 
                     NorenStores.norenBroker.SendReqToModifyOrder(mdParams, false, Modified_orditem.Exchange);
 
-                    UFT_Helper.acma(Modified_orditem.TransactionType,
+                    UFT_Helper.ShowOrderMessage(Modified_orditem.TransactionType,
                         Modified_orditem.mwItem.Trading_Symbol, mdParams.QtyToFill.ToString(),Price);
                 }
                 else
                 {
                     plParams = this.curr_data as OmsProtos.PlaceOrderParams;
 
-                    var twItem = ScripsStore.xyu(plParams.ExchSeg, plParams.TradingSymbol);
+                    var twItem = ScripsStore.GetByTradingSymbol(plParams.ExchSeg, plParams.TradingSymbol);
                     string Price = GeneralConvertor.ConvertPaisaToRupees(plParams.PriceToFill,twItem?.ScripInfo).ToString();
 
                     NorenStores.norenBroker.PlaceNewOrder(plParams);
 
-                    UFT_Helper.acma(plParams.TransType, plParams.TradingSymbol, 
+                    UFT_Helper.ShowOrderMessage(plParams.TransType, plParams.TradingSymbol, 
                         plParams.QtyToFill.ToString(), Price);
                 }
                 
@@ -225,7 +225,7 @@ namespace SyvaDex
             {
                 otpText = string.Empty;
                 winRef.txtOTP.Focus();
-                UFT_Helper.acma(null, n.cor(-184319985), n.cor(-184434935), IconType.Error);
+                UFT_Helper.ShowMessageBox(null, n.cor(-184319985), n.cor(-184434935), IconType.Error);
                 iTryCount--;
 
                 if (iTryCount < 1)
@@ -240,7 +240,7 @@ namespace SyvaDex
         {
             if (pram == null || pram.Length == 0)
             {
-                UFT_Helper.acma(null, n.cor(-184319985), n.cor(-184434915), IconType.Error);
+                UFT_Helper.ShowMessageBox(null, n.cor(-184319985), n.cor(-184434915), IconType.Error);
                 StopTimer(true);
                 return;
             }
@@ -250,7 +250,7 @@ namespace SyvaDex
 
             if (plParams == null || curr_data==null)
             {
-                UFT_Helper.acma(null, n.cor(-184319985), n.cor(-184434915), IconType.Error);
+                UFT_Helper.ShowMessageBox(null, n.cor(-184319985), n.cor(-184434915), IconType.Error);
                 StopTimer(true);
                 return;
             }
@@ -332,8 +332,8 @@ namespace SyvaDex
             else
                 errmsg = n.cor(-184435459);
 
-            UFT_Helper.acma(winRef, n.cor(-184319985), errmsg, IconType.Error);
-            UFT_Helper.acma(errmsg, string.Empty, LogMsgType.AllLog);
+            UFT_Helper.ShowMessageBox(winRef, n.cor(-184319985), errmsg, IconType.Error);
+            UFT_Helper.ShowLogMessage(errmsg, string.Empty, LogMsgType.AllLog);
 
             bShowTryAgain = true;
         }
@@ -356,7 +356,7 @@ namespace SyvaDex
                     {
                         this.modift = SecureStringHelper.xzm(cldata.Tpin);
 
-                        NotifyManager.sdg(n.cor(-184435165), true);
+                        NotifyManager.NotifyLog(n.cor(-184435165), true);
                     }
                 }
 

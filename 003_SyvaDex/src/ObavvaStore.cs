@@ -202,7 +202,7 @@ namespace SyvaDex
             RefreshLimits(null, null);
             if (m_ScenEnabled)
                 UpdateScenarioMtoM();
-            UFT_Helper.Log("Response", "OK", MilaBex.NorenConstants.LogMsgType.InOut);
+            UFT_Helper.ShowLogMessage("Response", "OK", MilaBex.NorenConstants.LogMsgType.InOut);
         }
 
         public void AddOrUpdateLevelLimits(RedGetParamInput oUserLimits)
@@ -358,7 +358,7 @@ namespace SyvaDex
             }
             catch (Exception ex)
             {
-                UFT_Helper.ErrorPopUp(ex);
+                UFT_Helper.LogException(ex);
             }
         }
         public void Update_Position(OmsProtos.GetPositions oItem)

@@ -78,7 +78,7 @@ namespace SyvaDex
             var roleId = clazz.GetProperty(nameof(UFT_Helper.UFT_RoleId))?.GetValue(null) as string;
             if (string.IsNullOrEmpty(roleId)) return false;
 
-            if (!NorenStores.userData.ahgq.Contains(roleId)) return false;
+            if (!NorenStores.userData.EnabledSegSet.Contains(roleId)) return false;
 
             // Every segment is compared, the type name included, so a privilege description equal
             // to that name would also match.
@@ -189,7 +189,7 @@ namespace SyvaDex
             }
             else
             {
-                UFT_Helper.ShowMsg(null, "Insufficient Privilege", $"You cannot query Online API Users with your current privilege of '{NorenStores.userData.UserPrivilege.ToString()}'", NorenConstants.IconType.WARNING);
+                UFT_Helper.ShowMessageBox(null, "Insufficient Privilege", $"You cannot query Online API Users with your current privilege of '{NorenStores.userData.UserPrivilege.ToString()}'", NorenConstants.IconType.WARNING);
                 // Without sufficient privilege the screen is closed rather than left showing an
                 // empty list.
                 _onlineApiUsers.Closed = true;
@@ -242,10 +242,10 @@ namespace SyvaDex
                 // The logout is addressed by the selected user's access token, with the current
                 // user recorded as the source.
                 ReqBroker.SendLogoutfromOnlineUserAPI(new OmsProtos.KeyFields { Keys = { SelectedItem.AccessToken }, SrcUserId = NorenStores.userData.LoggedInUser});
-                NotifyManager.NotifyMessage("Forcing Logout of following user " + SelectedItem.UserId, false);
+                NotifyManager.NotifyLog("Forcing Logout of following user " + SelectedItem.UserId, false);
                 // The list is refreshed again afterwards through MainForm.Invoke with 1000 so the
                 // forced-out user can drop off the list.
-                UFT_Helper.MainForm.Invoke(1000, new Action(() =>
+                UFT_Helper.RunOnStaThreadWhenReady.Invoke(1000, new Action(() =>
                 {
                     RefreshOnlineUsers();
                 }));
@@ -265,7 +265,7 @@ namespace SyvaDex
                 // and re-enables the refresh button.
                 if (isError)
                 {
-                    UFT_Helper.ShowMsg("Total Users -> " + OnlineApiUsersList.Count.ToString(), string.Empty, NorenConstants.LogMsgType.INFO);
+                    UFT_Helper.ShowLogMessage("Total Users -> " + OnlineApiUsersList.Count.ToString(), string.Empty, NorenConstants.LogMsgType.INFO);
                     EnableRefreshButton = true;
                     return;
                 }

@@ -231,7 +231,7 @@ public sealed class OnlineUserItems : ObservableObject
 
 #region OnlineUserViewModel
 /// <summary>
-/// A single instance is shared through NorenStores.OnlineUserVM, so every OnlineUsers window binds
+/// A single instance is shared through NorenStores.onlineUserViewModel, so every OnlineUsers window binds
 /// to the same lists and commands.
 /// </summary>
 public sealed class OnlineUserViewModel : BaseWinViewModel
@@ -298,11 +298,11 @@ public sealed class OnlineUserViewModel : BaseWinViewModel
         OnlineUserTempList = [];
         OnlineTTUsers = [];
 
-        if (NorenStores.GuiUser.UserPrivilege is MilaBex.NorenConstants.UserPrev.Super or MilaBex.NorenConstants.UserPrev.Admin or MilaBex.NorenConstants.UserPrev.APIAdmin)
+        if (NorenStores.userData.UserPrivilege is MilaBex.NorenConstants.UserPrev.Super or MilaBex.NorenConstants.UserPrev.Admin or MilaBex.NorenConstants.UserPrev.APIAdmin)
             ReqBroker.GetOnlineUsers(OnOnlineUsersResponse);
         else
         {
-            UFT_Helper.ShowMessageBox(null, "INFO", $"User with privilege '{NorenStores.GuiUser.UserPrivilege.ToString()}' does not have permission\r\nto get online user data.", MilaBex.NorenConstants.IconType.Error1);
+            UFT_Helper.ShowMessageBox(null, "INFO", $"User with privilege '{NorenStores.userData.UserPrivilege.ToString()}' does not have permission\r\nto get online user data.", MilaBex.NorenConstants.IconType.Error1);
             // Relies on Init having been called first. It closes the window most recently passed
             // to Init.
             _onlineUser.Closed = true;
@@ -313,7 +313,7 @@ public sealed class OnlineUserViewModel : BaseWinViewModel
     public void SubscribeLoginLogOut()
     {
         // Subscribes only for a Super user whose allowed actions contain "LoginLogout".
-        if (NorenStores.GuiUser.UserPrivilege == MilaBex.NorenConstants.UserPrev.Super && NorenStores.GuiUser.ApiAdminAllowedActions.Contains("LoginLogout"))
+        if (NorenStores.userData.UserPrivilege == MilaBex.NorenConstants.UserPrev.Super && NorenStores.userData.ApiAdminAllowedActions.Contains("LoginLogout"))
         {
             ReqBroker.AddLoginSubscriptionAll();
             ReqBroker.AddLogOutSubscriptionAll();
@@ -365,7 +365,7 @@ public sealed class OnlineUserViewModel : BaseWinViewModel
             if (tItem.AccessType == "API")
             {
                 // APIAdmin is not supported to know the api user type.
-                if (NorenStores.GuiUser.UserPrivilege == MilaBex.NorenConstants.UserPrev.APIAdmin &&
+                if (NorenStores.userData.UserPrivilege == MilaBex.NorenConstants.UserPrev.APIAdmin &&
                 (tItem.UserPrev == MilaBex.NorenConstants.GetDescription(MilaBex.NorenConstants.UserPrev.Super) ||
                 tItem.UserPrev == MilaBex.NorenConstants.GetDescription(MilaBex.NorenConstants.UserPrev.Admin)))
                 { return; }
@@ -383,7 +383,7 @@ public sealed class OnlineUserViewModel : BaseWinViewModel
 
         // Logging out one's own API session exits the whole application without sending a logout
         // or asking for confirmation.
-        if (SelectedItem.UserId == NorenStores.GuiUser.LoggedInUser &&
+        if (SelectedItem.UserId == NorenStores.userData.LoggedInUser &&
         SelectedItem.AccessType == "API")
         {
             UFT_Exit.ExitApplication(MilaBex.NorenConstants.ExitType.EXIT, string.Empty);
@@ -398,12 +398,12 @@ public sealed class OnlineUserViewModel : BaseWinViewModel
             {
                 UserId = SelectedItem.UserId,
                 AccessType = SelectedItem.AccessType,
-                AddlSrcInfoes = { "CLIENTCODE-" + NorenStores.GuiUser.LoggedInUser }
+                AddlSrcInfoes = { "CLIENTCODE-" + NorenStores.userData.LoggedInUser }
             });
-            NotifyManager.ShowNotification("Logout User :" + SelectedItem.UserId, false);
+            NotifyManager.NotifyLog("Logout User :" + SelectedItem.UserId, false);
             // The list is requested again after a 1000 timer delay instead of immediately after
             // the logout is sent.
-            UFT_Helper.ApplicationTimer.Invoke(1000, RefreshDelay);
+            UFT_Helper.RunOnStaThreadWhenReady.Invoke(1000, RefreshDelay);
         }
     }
 
@@ -421,10 +421,10 @@ public sealed class OnlineUserViewModel : BaseWinViewModel
                 // The grid switches to the fully built list in one assignment, and keeps showing
                 // the previous list until then.
                 OnlineUsersList = OnlineUserTempList;
-                NorenStores.GuiUser.LoggedForTTUsers(OnlineTTUsers);
+                NorenStores.userData.LoggedForTTUsers(OnlineTTUsers);
 
                 // Logged only when the app state is None.
-                if (NorenStores.AppState == MilaBex.NorenConstants.AppStatus.None) { NorenStores.Logger.LogMessage("Successfully Get Online Users List"); }
+                if (NorenStores.userData == MilaBex.NorenConstants.AppStatus.None) { NorenStores.logsViewModel.LogMessage("Successfully Get Online Users List"); }
 
                 UFT_Helper.ShowMessageBox("Number of Users Found: " + OnlineUsersList.Count, string.Empty, MilaBex.NorenConstants.LogMsgType.SysInfo);
                 EnableRefreshButton = true;
@@ -462,9 +462,9 @@ public sealed partial class OnlineUsers
     {
         InitializeComponent();
         // Reuses the global view model, so a reopened window shows the last fetched list.
-        NorenStores.OnlineUserVM ??= new OnlineUserViewModel();
+        NorenStores.onlineUserViewModel ??= new OnlineUserViewModel();
 
-        _viewModel = NorenStores.OnlineUserVM;
+        _viewModel = NorenStores.onlineUserViewModel;
         DataContext = _viewModel;
         // Points the shared view model at this window.
         _viewModel.Init(this);
@@ -478,7 +478,7 @@ public sealed partial class OnlineUsers
     {
         base.OnInvokeDockWindow(param);
         // Refreshes on invoke only once the application has started.
-        if (NorenStores.AppState == MilaBex.NorenConstants.AppStatus.Started)
+        if (NorenStores.userData == MilaBex.NorenConstants.AppStatus.Started)
             _viewModel.RefreshOnlineUser();
     }
 

@@ -36,11 +36,11 @@ public sealed partial class OpenBluBook : global::SyreVex.UFT_DocumentPanel
 			// same instance as long as qzx isn't replaced.
 			if (NorenStores.openBluBookViewModel.SelectedItem.BasketStatus == n.cor(-184433883) || NorenStores.openBluBookViewModel.SelectedItem.BasketStatus == n.cor(-184433865))
 			{
-				NorenStores.openBluBookViewModel.szq(at.Blu);
+				NorenStores.openBluBookViewModel.szq(OrderInfo.Blu);
 			}
 			else if (NorenStores.openBluBookViewModel.SelectedItem.BasketStatus == n.cor(-184434467))
 			{
-				NorenStores.openBluBookViewModel.szq(at.CancelBlu);
+				NorenStores.openBluBookViewModel.szq(OrderInfo.CancelBlu);
 			}
 			else
 			{

@@ -157,7 +157,7 @@ namespace SyvaDex
             // baskets.
             cmdLoadManualLineForBakset = new RelayCommand(() => cmdLoadLineForBakset_Executed(true));
             // The toolbar accept/reject always opens the blu accept flow, not as a rejection.
-            cmdAcceptReject = new RelayCommand(() => cmdAcceptReject_Executed(AcceptRejectType.Blu, false));
+            cmdAcceptReject = new RelayCommand(() => cmdAcceptReject_Executed(OrderInfo.Blu, false));
             cmdRefreshTimer = new RelayCommand(() => cmdRefreshTimer_Executed());
             cmdModifyBlu = new RCommand<object>(UFTConfig.FilterBlu, cmdModifyBlu_Executed);
             cmdCancelBlu = new RCommand<object>(UFTConfig.FilterBlu, cmdCancelBlu_Executed);
@@ -217,7 +217,7 @@ namespace SyvaDex
                 if (_bShowWorkingBlu != value)
                 {
                     _bShowWorkingBlu = value;
-                    FirePropertyChanged(nameof(bShowWorkingBlu));
+                    OnPropertyChanged(nameof(bShowWorkingBlu));
                 }
             }
         }
@@ -233,7 +233,7 @@ namespace SyvaDex
                 if (_bShowworkingbluchecked != value)
                 {
                     _bShowworkingbluchecked = value;
-                    FirePropertyChanged(nameof(bShowworkingbluchecked));
+                    OnPropertyChanged(nameof(bShowworkingbluchecked));
                 }
             }
         }
@@ -256,7 +256,7 @@ namespace SyvaDex
                     return;
                 }
                 _fixedTopRows = value;
-                FirePropertyChanged(nameof(FixedTopRows));
+                OnPropertyChanged(nameof(FixedTopRows));
             }
         }
 
@@ -274,7 +274,7 @@ namespace SyvaDex
                 if (_enableBaset != value)
                 {
                     _enableBaset = value;
-                    FirePropertyChanged(nameof(EnableBaset));
+                    OnPropertyChanged(nameof(EnableBaset));
                 }
             }
         }
@@ -293,7 +293,7 @@ namespace SyvaDex
                 if (_enableForFix != value)
                 {
                     _enableForFix = value;
-                    FirePropertyChanged(nameof(EnableForFix));
+                    OnPropertyChanged(nameof(EnableForFix));
                 }
             }
         }
@@ -312,7 +312,7 @@ namespace SyvaDex
                 if (_enableLines != value)
                 {
                     _enableLines = value;
-                    FirePropertyChanged(nameof(EnableLines));
+                    OnPropertyChanged(nameof(EnableLines));
                 }
             }
         }
@@ -329,7 +329,7 @@ namespace SyvaDex
                 if (_enableSubLines != value)
                 {
                     _enableSubLines = value;
-                    FirePropertyChanged(nameof(EnableSubLines));
+                    OnPropertyChanged(nameof(EnableSubLines));
                 }
             }
         }
@@ -348,7 +348,7 @@ namespace SyvaDex
                 if (_enableAlgoLines != value)
                 {
                     _enableAlgoLines = value;
-                    FirePropertyChanged(nameof(EnableAlgoLines));
+                    OnPropertyChanged(nameof(EnableAlgoLines));
                 }
             }
         }
@@ -365,7 +365,7 @@ namespace SyvaDex
                 if (_enableManualfill != value)
                 {
                     _enableManualfill = value;
-                    FirePropertyChanged(nameof(EnableManualfill));
+                    OnPropertyChanged(nameof(EnableManualfill));
                 }
             }
         }
@@ -384,7 +384,7 @@ namespace SyvaDex
                 if (_enableManualFillUpload != value)
                 {
                     _enableManualFillUpload = value;
-                    FirePropertyChanged(nameof(EnableManualFillUpload));
+                    OnPropertyChanged(nameof(EnableManualFillUpload));
                 }
             }
         }
@@ -399,7 +399,7 @@ namespace SyvaDex
                     return;
                 }
                 _enabledReassign = value;
-                FirePropertyChanged(nameof(EnabledReassign));
+                OnPropertyChanged(nameof(EnabledReassign));
             }
         }
 
@@ -417,7 +417,7 @@ namespace SyvaDex
                     return;
                 }
                 _currentBasketItem = value;
-                FirePropertyChanged(nameof(CurrentBasketItem));
+                OnPropertyChanged(nameof(CurrentBasketItem));
 
                 if (_currentBasketItem != null)
                 {
@@ -433,7 +433,7 @@ namespace SyvaDex
                         // For baskets, manual fill also requires EnableForFix, which the
                         // SelectedItem setter clears for FIX and confirmed C baskets. Lines are
                         // gated only by the feature list.
-                        if (NorenStores.UserStore.EnabledFeatures.Contains(UFTConfig.FilterManalFill) && EnableForFix)
+                        if (NorenStores.userData.EnabledSegSet.Contains(UFTConfig.FilterManalFill) && EnableForFix)
                         {
                             EnableManualfill = true;
                         }
@@ -442,7 +442,7 @@ namespace SyvaDex
                             EnableManualfill = false;
                         }
 
-                        if (NorenStores.UserStore.EnabledFeatures.Contains(UFTConfig.FilterManalFillUpload) && EnableForFix)
+                        if (NorenStores.userData.EnabledSegSet.Contains(UFTConfig.FilterManalFillUpload) && EnableForFix)
                         {
                             EnableManualFillUpload = true;
                         }
@@ -457,7 +457,7 @@ namespace SyvaDex
                         EnableLines = true;
                         EnableSubLines = false;
 
-                        if (NorenStores.UserStore.EnabledFeatures.Contains(UFTConfig.FilterManalFill))
+                        if (NorenStores.userData.EnabledSegSet.Contains(UFTConfig.FilterManalFill))
                         {
                             EnableManualfill = true;
                         }
@@ -466,7 +466,7 @@ namespace SyvaDex
                             EnableManualfill = false;
                         }
 
-                        if (NorenStores.UserStore.EnabledFeatures.Contains(UFTConfig.FilterManalFillUpload))
+                        if (NorenStores.userData.EnabledSegSet.Contains(UFTConfig.FilterManalFillUpload))
                         {
                             EnableManualFillUpload = true;
                         }
@@ -532,8 +532,8 @@ namespace SyvaDex
                     CurrentBasketItem = _selectedItem;
                     // CurrentBasketItem already notifies when it changes. This extra notification
                     // also covers re-selecting the same object.
-                    FirePropertyChanged(nameof(CurrentBasketItem));
-                    FirePropertyChanged(nameof(SelectedItem));
+                    OnPropertyChanged(nameof(CurrentBasketItem));
+                    OnPropertyChanged(nameof(SelectedItem));
                 }
 
                 catch
@@ -558,8 +558,8 @@ namespace SyvaDex
                     // Sub-line selection always disables reassign.
                     EnabledReassign = false;
 
-                    FirePropertyChanged(nameof(CurrentBasketItem));
-                    FirePropertyChanged(nameof(SelectedSubLineItem));
+                    OnPropertyChanged(nameof(CurrentBasketItem));
+                    OnPropertyChanged(nameof(SelectedSubLineItem));
                 }
                 catch
                 {
@@ -615,8 +615,8 @@ namespace SyvaDex
                             EnableAlgoLines = false;
                         }
 
-                        FirePropertyChanged(nameof(CurrentBasketItem));
-                        FirePropertyChanged(nameof(SelectedLineItem));
+                        OnPropertyChanged(nameof(CurrentBasketItem));
+                        OnPropertyChanged(nameof(SelectedLineItem));
                     }
                 }
                 catch (Exception)
@@ -638,7 +638,7 @@ namespace SyvaDex
                     return;
 
                 _cancelLineheader = value;
-                FirePropertyChanged(nameof(CancelLineheader));
+                OnPropertyChanged(nameof(CancelLineheader));
             }
         }
 
@@ -654,7 +654,7 @@ namespace SyvaDex
                     return;
 
                 _modifyLineheader = value;
-                FirePropertyChanged(nameof(ModifyLineHeader));
+                OnPropertyChanged(nameof(ModifyLineHeader));
             }
         }
 
@@ -673,7 +673,7 @@ namespace SyvaDex
                     return;
 
                 _manualFillHeader = value;
-                FirePropertyChanged(nameof(ManualFillHeader));
+                OnPropertyChanged(nameof(ManualFillHeader));
             }
         }
 
@@ -692,7 +692,7 @@ namespace SyvaDex
                     return;
 
                 _manualFillFilePath = value;
-                FirePropertyChanged(nameof(ManualFillFilePath));
+                OnPropertyChanged(nameof(ManualFillFilePath));
             }
         }
 
@@ -708,7 +708,7 @@ namespace SyvaDex
                 if (Equals(_selectedItems, value))
                     return;
                 _selectedItems = value;
-                FirePropertyChanged(nameof(SelectedItems));
+                OnPropertyChanged(nameof(SelectedItems));
             }
         }
 
@@ -724,7 +724,7 @@ namespace SyvaDex
                     return;
 
                 _cmdModifyBasket = value;
-                FirePropertyChanged(nameof(cmdModifyBasket));
+                OnPropertyChanged(nameof(cmdModifyBasket));
             }
         }
 
@@ -740,7 +740,7 @@ namespace SyvaDex
                     return;
 
                 _cmdCancelBasket = value;
-                FirePropertyChanged(nameof(cmdCancelBasket));
+                OnPropertyChanged(nameof(cmdCancelBasket));
             }
         }
 
@@ -756,7 +756,7 @@ namespace SyvaDex
                     return;
 
                 _cmdCreateLine = value;
-                FirePropertyChanged(nameof(cmdCreateLine));
+                OnPropertyChanged(nameof(cmdCreateLine));
             }
         }
 
@@ -772,7 +772,7 @@ namespace SyvaDex
                     return;
 
                 _cmdPinBasket = value;
-                FirePropertyChanged(nameof(cmdPinBasket));
+                OnPropertyChanged(nameof(cmdPinBasket));
             }
         }
 
@@ -788,7 +788,7 @@ namespace SyvaDex
                     return;
 
                 _cmdUnPinBasket = value;
-                FirePropertyChanged(nameof(cmdUnPinBasket));
+                OnPropertyChanged(nameof(cmdUnPinBasket));
             }
         }
 
@@ -804,7 +804,7 @@ namespace SyvaDex
                     return;
 
                 _cmdLoadLineForBakset = value;
-                FirePropertyChanged(nameof(cmdLoadLineForBakset));
+                OnPropertyChanged(nameof(cmdLoadLineForBakset));
             }
         }
 
@@ -820,7 +820,7 @@ namespace SyvaDex
                     return;
 
                 _cmdLoadManualLineForBakset = value;
-                FirePropertyChanged(nameof(cmdLoadManualLineForBakset));
+                OnPropertyChanged(nameof(cmdLoadManualLineForBakset));
             }
         }
 
@@ -836,7 +836,7 @@ namespace SyvaDex
                     return;
 
                 _cmdDoneForTheday = value;
-                FirePropertyChanged(nameof(cmdDoneForTheday));
+                OnPropertyChanged(nameof(cmdDoneForTheday));
             }
         }
 
@@ -852,7 +852,7 @@ namespace SyvaDex
                     return;
 
                 _cmdRejectFix = value;
-                FirePropertyChanged(nameof(cmdRejectFix));
+                OnPropertyChanged(nameof(cmdRejectFix));
             }
         }
 
@@ -868,7 +868,7 @@ namespace SyvaDex
                     return;
 
                 _cmdResendFix = value;
-                FirePropertyChanged(nameof(cmdResendFix));
+                OnPropertyChanged(nameof(cmdResendFix));
             }
         }
 
@@ -884,7 +884,7 @@ namespace SyvaDex
                     return;
 
                 _cmdCreateAlgoLine = value;
-                FirePropertyChanged(nameof(cmdCreateAlgoLine));
+                OnPropertyChanged(nameof(cmdCreateAlgoLine));
             }
         }
 
@@ -900,7 +900,7 @@ namespace SyvaDex
                     return;
 
                 _cmdAcceptReject = value;
-                FirePropertyChanged(nameof(cmdAcceptReject));
+                OnPropertyChanged(nameof(cmdAcceptReject));
             }
         }
 
@@ -916,7 +916,7 @@ namespace SyvaDex
                     return;
 
                 _cmdToStg = value;
-                FirePropertyChanged(nameof(cmdToStg));
+                OnPropertyChanged(nameof(cmdToStg));
             }
         }
 
@@ -932,7 +932,7 @@ namespace SyvaDex
                     return;
 
                 _cmdModifyBlu = value;
-                FirePropertyChanged(nameof(cmdModifyBlu));
+                OnPropertyChanged(nameof(cmdModifyBlu));
             }
         }
 
@@ -948,7 +948,7 @@ namespace SyvaDex
                     return;
 
                 _cmdCancelBlu = value;
-                FirePropertyChanged(nameof(cmdCancelBlu));
+                OnPropertyChanged(nameof(cmdCancelBlu));
             }
         }
 
@@ -967,7 +967,7 @@ namespace SyvaDex
                     return;
 
                 _cmdManualFill = value;
-                FirePropertyChanged(nameof(cmdManualFill));
+                OnPropertyChanged(nameof(cmdManualFill));
             }
         }
 
@@ -983,7 +983,7 @@ namespace SyvaDex
                     return;
 
                 _cmdCustBsktGrp = value;
-                FirePropertyChanged(nameof(cmdCustBsktGrp));
+                OnPropertyChanged(nameof(cmdCustBsktGrp));
             }
         }
 
@@ -999,7 +999,7 @@ namespace SyvaDex
                     return;
 
                 _cmdReassignBasket = value;
-                FirePropertyChanged(nameof(cmdReassignBasket));
+                OnPropertyChanged(nameof(cmdReassignBasket));
             }
         }
 
@@ -1015,7 +1015,7 @@ namespace SyvaDex
                     return;
 
                 _cmdReassignLines = value;
-                FirePropertyChanged(nameof(cmdReassignLines));
+                OnPropertyChanged(nameof(cmdReassignLines));
             }
         }
 
@@ -1031,7 +1031,7 @@ namespace SyvaDex
                     return;
 
                 _cmdReassignBasketToSelf = value;
-                FirePropertyChanged(nameof(cmdReassignBasketToSelf));
+                OnPropertyChanged(nameof(cmdReassignBasketToSelf));
             }
         }
 
@@ -1047,7 +1047,7 @@ namespace SyvaDex
                     return;
 
                 _cmdRefreshTimer = value;
-                FirePropertyChanged(nameof(cmdRefreshTimer));
+                OnPropertyChanged(nameof(cmdRefreshTimer));
             }
         }
 
@@ -1063,7 +1063,7 @@ namespace SyvaDex
                     return;
 
                 _cmdManualFillUpLoad = value;
-                FirePropertyChanged(nameof(cmdManualFillUpLoad));
+                OnPropertyChanged(nameof(cmdManualFillUpLoad));
             }
         }
 
@@ -1079,7 +1079,7 @@ namespace SyvaDex
                     return;
 
                 _cmdStopAcceptRejectTimer = value;
-                FirePropertyChanged(nameof(cmdStopAcceptRejectTimer));
+                OnPropertyChanged(nameof(cmdStopAcceptRejectTimer));
             }
         }
 
@@ -1098,7 +1098,7 @@ namespace SyvaDex
                     return;
 
                 _cmdPlaceLine = value;
-                FirePropertyChanged(nameof(cmdPlaceLine));
+                OnPropertyChanged(nameof(cmdPlaceLine));
             }
         }
 
@@ -1114,7 +1114,7 @@ namespace SyvaDex
                     return;
 
                 _cmdMultiModifyPrice = value;
-                FirePropertyChanged(nameof(cmdMultiModifyPrice));
+                OnPropertyChanged(nameof(cmdMultiModifyPrice));
             }
         }
 
@@ -1130,7 +1130,7 @@ namespace SyvaDex
                     return;
 
                 _cmdMultiApplyPrice = value;
-                FirePropertyChanged(nameof(cmdMultiApplyPrice));
+                OnPropertyChanged(nameof(cmdMultiApplyPrice));
             }
         }
 
@@ -1143,7 +1143,7 @@ namespace SyvaDex
                     return;
 
                 _cmdBluSummary = value;
-                FirePropertyChanged(nameof(cmdBluSummary));
+                OnPropertyChanged(nameof(cmdBluSummary));
             }
         }
 
@@ -1156,7 +1156,7 @@ namespace SyvaDex
                     return;
 
                 _cmdScripAlert = value;
-                FirePropertyChanged(nameof(cmdScripAlert));
+                OnPropertyChanged(nameof(cmdScripAlert));
             }
         }
 
@@ -1169,7 +1169,7 @@ namespace SyvaDex
                     return;
 
                 _cmdBluScripAlert = value;
-                FirePropertyChanged(nameof(cmdBluScripAlert));
+                OnPropertyChanged(nameof(cmdBluScripAlert));
             }
         }
 
@@ -1182,7 +1182,7 @@ namespace SyvaDex
                     return;
 
                 _cmdAcknowledge = value;
-                FirePropertyChanged(nameof(cmdAcknowledge));
+                OnPropertyChanged(nameof(cmdAcknowledge));
             }
         }
 
@@ -1194,7 +1194,7 @@ namespace SyvaDex
                 if (_bTimerReqSent == value)
                     return;
                 _bTimerReqSent = value;
-                FirePropertyChanged(nameof(bTimerReqSent));
+                OnPropertyChanged(nameof(bTimerReqSent));
             }
         }
 
@@ -1206,7 +1206,7 @@ namespace SyvaDex
                 if (_bRefresh == value)
                     return;
                 _bRefresh = value;
-                FirePropertyChanged(nameof(bRefresh));
+                OnPropertyChanged(nameof(bRefresh));
             }
         }
 
@@ -1219,7 +1219,7 @@ namespace SyvaDex
                     return;
 
                 _lastRefreshTime = value;
-                FirePropertyChanged(nameof(LastRefreshTime));
+                OnPropertyChanged(nameof(LastRefreshTime));
             }
         }
 
@@ -1232,7 +1232,7 @@ namespace SyvaDex
                     return;
 
                 _cmdToggleSwitch = value;
-                FirePropertyChanged(nameof(cmdToggleSwitch));
+                OnPropertyChanged(nameof(cmdToggleSwitch));
             }
         }
 
@@ -1245,7 +1245,7 @@ namespace SyvaDex
                     return;
 
                 _cmdAcceptRejectFixBasketForSelf = value;
-                FirePropertyChanged(nameof(cmdAcceptRejectFixBasketForSelf));
+                OnPropertyChanged(nameof(cmdAcceptRejectFixBasketForSelf));
             }
         }
 
@@ -1258,7 +1258,7 @@ namespace SyvaDex
                     return;
 
                 _cmdModifyPendingFixWO = value;
-                FirePropertyChanged(nameof(cmdModifyPendingFixWO));
+                OnPropertyChanged(nameof(cmdModifyPendingFixWO));
             }
         }
 
@@ -1271,7 +1271,7 @@ namespace SyvaDex
                     return;
 
                 _cmdCancelPendingFixWO = value;
-                FirePropertyChanged(nameof(cmdCancelPendingFixWO));
+                OnPropertyChanged(nameof(cmdCancelPendingFixWO));
             }
         }
 
@@ -1284,7 +1284,7 @@ namespace SyvaDex
                     return;
 
                 _cmdAcceptRejectFixAlgoBasketForSelf = value;
-                FirePropertyChanged(nameof(cmdAcceptRejectFixAlgoBasketForSelf));
+                OnPropertyChanged(nameof(cmdAcceptRejectFixAlgoBasketForSelf));
             }
         }
 
@@ -1297,7 +1297,7 @@ namespace SyvaDex
                     return;
 
                 _cmdModifyPendingFixAlgo = value;
-                FirePropertyChanged(nameof(cmdModifyPendingFixAlgo));
+                OnPropertyChanged(nameof(cmdModifyPendingFixAlgo));
             }
         }
 
@@ -1310,7 +1310,7 @@ namespace SyvaDex
                     return;
 
                 _cmdCancelPendingFixAlgo = value;
-                FirePropertyChanged(nameof(cmdCancelPendingFixAlgo));
+                OnPropertyChanged(nameof(cmdCancelPendingFixAlgo));
             }
         }
 
@@ -1323,7 +1323,7 @@ namespace SyvaDex
                     return;
 
                 _cmdSetFilterWorking = value;
-                FirePropertyChanged(nameof(cmdSetFilterWorking));
+                OnPropertyChanged(nameof(cmdSetFilterWorking));
             }
         }
 
@@ -1336,7 +1336,7 @@ namespace SyvaDex
                     return;
 
                 _cmdSetFilterComplete = value;
-                FirePropertyChanged(nameof(cmdSetFilterComplete));
+                OnPropertyChanged(nameof(cmdSetFilterComplete));
             }
         }
 
@@ -1349,7 +1349,7 @@ namespace SyvaDex
                     return;
 
                 _cmdSetFilterAll = value;
-                FirePropertyChanged(nameof(cmdSetFilterAll));
+                OnPropertyChanged(nameof(cmdSetFilterAll));
             }
         }
 
@@ -1362,7 +1362,7 @@ namespace SyvaDex
                     return;
 
                 _cmdClearFilter = value;
-                FirePropertyChanged(nameof(cmdClearFilter));
+                OnPropertyChanged(nameof(cmdClearFilter));
             }
         }
 
@@ -1375,7 +1375,7 @@ namespace SyvaDex
                     return;
 
                 _cmdUserCustomize = value;
-                FirePropertyChanged(nameof(cmdUserCustomize));
+                OnPropertyChanged(nameof(cmdUserCustomize));
             }
         }
 
@@ -1388,7 +1388,7 @@ namespace SyvaDex
                     return;
 
                 _cmdCovertDayToGTC = value;
-                FirePropertyChanged(nameof(cmdCovertDayToGTC));
+                OnPropertyChanged(nameof(cmdCovertDayToGTC));
             }
         }
 
@@ -1401,7 +1401,7 @@ namespace SyvaDex
                     return;
 
                 _cmdCovertGTCToDAY = value;
-                FirePropertyChanged(nameof(cmdCovertGTCToDAY));
+                OnPropertyChanged(nameof(cmdCovertGTCToDAY));
             }
         }
 
@@ -1414,7 +1414,7 @@ namespace SyvaDex
                     return;
 
                 _cmdAggregatedBluFills = value;
-                FirePropertyChanged(nameof(cmdAggregatedBluFills));
+                OnPropertyChanged(nameof(cmdAggregatedBluFills));
             }
         }
 
@@ -1427,7 +1427,7 @@ namespace SyvaDex
                     return;
 
                 _cmdBluHistory = value;
-                FirePropertyChanged(nameof(cmdBluHistory));
+                OnPropertyChanged(nameof(cmdBluHistory));
             }
         }
         public RelayCommand cmdHold
@@ -1439,7 +1439,7 @@ namespace SyvaDex
                     return;
 
                 _cmdHold = value;
-                FirePropertyChanged(nameof(cmdHold));
+                OnPropertyChanged(nameof(cmdHold));
             }
         }
 
@@ -1452,7 +1452,7 @@ namespace SyvaDex
                     return;
 
                 _cmdUnhold = value;
-                FirePropertyChanged(nameof(cmdUnhold));
+                OnPropertyChanged(nameof(cmdUnhold));
             }
         }
 
@@ -1465,7 +1465,7 @@ namespace SyvaDex
                     return;
 
                 _cmdHoldUnholdShortcut = value;
-                FirePropertyChanged(nameof(cmdHoldUnholdShortcut));
+                OnPropertyChanged(nameof(cmdHoldUnholdShortcut));
             }
         }
         public RCommand<object> cmdVWAPStatistics
@@ -1477,7 +1477,7 @@ namespace SyvaDex
                     return;
 
                 _cmdVWAPStatistics = value;
-                FirePropertyChanged(nameof(cmdVWAPStatistics));
+                OnPropertyChanged(nameof(cmdVWAPStatistics));
             }
         }
         public int IsGlobalPause
@@ -1489,7 +1489,7 @@ namespace SyvaDex
                     return;
 
                 _isGlobalPause = value;
-                FirePropertyChanged(nameof(IsGlobalPause));
+                OnPropertyChanged(nameof(IsGlobalPause));
             }
         }
 
@@ -1502,7 +1502,7 @@ namespace SyvaDex
                     return;
 
                 _globalPauseTooltip = value;
-                FirePropertyChanged(nameof(GlobalPauseTooltip));
+                OnPropertyChanged(nameof(GlobalPauseTooltip));
             }
         }
 
@@ -1590,7 +1590,7 @@ namespace SyvaDex
         {
             obk = top;
             // Reads the saved interface filter setting, with false when it has not been stored.
-            bShowWorkingBlu = NorenStores.Settings.GetBool(UFTConstants.FilterInterface, false);
+            bShowWorkingBlu = NorenStores.settingsStore.GetValue(UFTConstants.FilterInterface, false);
         }
 
         public void cmdRejectFix_Executed()
@@ -1668,7 +1668,7 @@ namespace SyvaDex
                 return;
             }
 
-            UFT_Helper.VirtualMessage(App.MainWindow, BrineLor.Warning, BrineLor.SelectBasketOrLine, NorenConstants.IconType.Warning);
+            UFT_Helper.ShowMessageBox(App.MainWindow, BrineLor.Warning, BrineLor.SelectBasketOrLine, NorenConstants.IconType.Warning);
         }
 
         /// <summary>
@@ -1686,7 +1686,7 @@ namespace SyvaDex
         private void cmdCustBsktGrp_Executed(object obj)
         {
             // The whole multi-selection is passed to the custom basket group window.
-            NorenStores.Invoker.InvokeWindow(BrineLor.CustomBasketGroup, new object[] { SelectedItems });
+            UFT_Invoker.InvokeWindow(BrineLor.CustomBasketGroup, new object[] { SelectedItems });
         }
 
         public void cmdManualFillUpLoad_Executed(object obj)
@@ -1705,7 +1705,7 @@ namespace SyvaDex
                 }
             }
 
-            NorenStores.BluActions.ShowWindow();
+            NorenStores.bluActions.ShowWindow();
         }
 
         /// <summary>
@@ -1723,11 +1723,11 @@ namespace SyvaDex
             // one.
             if (SelectedItem.ExchSeg == Exchange.NFO.ToString())
             {
-                NorenStores.Invoker.InvokeWindow(BrineLor.ExeNFOManlFIll, new object[] { SelectedItem });
+                UFT_Invoker.InvokeWindow(BrineLor.ExeNFOManlFIll, new object[] { SelectedItem });
             }
             else
             {
-                NorenStores.Invoker.InvokeWindow(BrineLor.MnMnlFil, new object[] { SelectedItem });
+                UFT_Invoker.InvokeWindow(BrineLor.MnMnlFil, new object[] { SelectedItem });
             }
         }
 
@@ -1741,7 +1741,7 @@ namespace SyvaDex
 
             // Opens the line window with false, true, a third mode alongside create and modify.
             // The data argument is unused.
-            NorenStores.Invoker.InvokeWindow(BrineLor.MODFLStr, new object[] { SelectedLineItem, false, true });
+            UFT_Invoker.InvokeWindow(BrineLor.MODFLStr, new object[] { SelectedLineItem, false, true });
         }
 
         /// <summary>
@@ -1762,11 +1762,11 @@ namespace SyvaDex
             // Determine the action to use based on the type of option:
             if (SelectedItem?.ScripInfo?.ScripInfo?.OptionType == NorenConstants.OptionType.PE.ToString())
             {
-                NorenStores.Invoker.InvokeWindow(BrineLor.NFOPEManualFillBook, new object[] { SelectedItem, isBuyTransType, true, false });
+                UFT_Invoker.InvokeWindow(BrineLor.NFOPEManualFillBook, new object[] { SelectedItem, isBuyTransType, true, false });
             }
             else
             {
-                NorenStores.Invoker.InvokeWindow(BrineLor.CreateManlFIllBook, new object[] { SelectedItem, isBuyTransType, true, false });
+                UFT_Invoker.InvokeWindow(BrineLor.CreateManlFIllBook, new object[] { SelectedItem, isBuyTransType, true, false });
             }
             // Refreshes the basket as soon as the window is requested, without waiting for the
             // window to finish.
@@ -1794,7 +1794,7 @@ namespace SyvaDex
                 if (Equals(_basketsToReassign, value))
                     return;
                 _basketsToReassign = value;
-                FirePropertyChanged(nameof(BasketsToReassign));
+                OnPropertyChanged(nameof(BasketsToReassign));
             }
         }
 
@@ -1806,7 +1806,7 @@ namespace SyvaDex
                 if (Equals(_linesToReassign, value))
                     return;
                 _linesToReassign = value;
-                FirePropertyChanged(nameof(LinesToReassign));
+                OnPropertyChanged(nameof(LinesToReassign));
             }
         }
 
@@ -1825,7 +1825,7 @@ namespace SyvaDex
 
             if (selectedBaskets == null || selectedBaskets.Count == 0)
             {
-                UFT_Helper.VirtualMessage(App.MainWindow, BrineLor.Error, BrineLor.MnuSelectLines, NorenConstants.IconType.Hand);
+                UFT_Helper.ShowMessageBox(App.MainWindow, BrineLor.Error, BrineLor.MnuSelectLines, NorenConstants.IconType.Hand);
                 return;
             }
 
@@ -1852,11 +1852,11 @@ namespace SyvaDex
                 // generic message, because msg holds only the last failure.
                 if (selectedBaskets.Count == 1)
                 {
-                    UFT_Helper.VirtualMessage(App.MainWindow, BrineLor.Error, msg, NorenConstants.IconType.Hand);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, BrineLor.Error, msg, NorenConstants.IconType.Hand);
                 }
                 else
                 {
-                    UFT_Helper.VirtualMessage(App.MainWindow, BrineLor.Error, BrineLor.ModifyBsktQty, NorenConstants.IconType.Hand);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, BrineLor.Error, BrineLor.ModifyBsktQty, NorenConstants.IconType.Hand);
                 }
                 return;
             }
@@ -1887,7 +1887,7 @@ namespace SyvaDex
                 if (item.ScripInfo == null)
                 {
                     msg = $"Unable to Create {item.ExchSeg}:{item.TradSym} Basket";
-                    UFT_Helper.VirtualDebugMessage(msg, string.Empty, NorenConstants.LogMsgType.Info);
+                    UFT_Helper.ShowLogMessage(msg, string.Empty, NorenConstants.LogMsgType.Info);
                     continue;
                 }
 
@@ -1934,7 +1934,7 @@ namespace SyvaDex
                 newBaskOrder.UserId = item.UserId;
                 // The new owner is always the logged-in user. This is what makes the self-reassign
                 // path assign baskets to the current trader.
-                newBaskOrder.BasketOwnerUserId = NorenStores.UserStore.LoggedInUser;
+                newBaskOrder.BasketOwnerUserId = NorenStores.userData.LoggedInUser;
                 newBaskOrder.OrdRemarks = item.OrdRemarks;
                 newBaskOrder.ClOrdId = item.ClOrdId;
                 newBaskOrder.OrgClOrdId = item.OrgClOrdId;
@@ -1962,7 +1962,7 @@ namespace SyvaDex
             // Only the last one is shown, and only after every other basket has been sent.
             if (!string.IsNullOrEmpty(msg))
             {
-                UFT_Helper.VirtualMessage(null, BrineLor.Error, msg, NorenConstants.IconType.Hand);
+                UFT_Helper.ShowMessageBox(null, BrineLor.Error, msg, NorenConstants.IconType.Hand);
                 return;
             }
         }
@@ -1980,7 +1980,7 @@ namespace SyvaDex
 
             if (selectedBaskets == null || selectedBaskets.Count == 0)
             {
-                UFT_Helper.VirtualMessage(App.MainWindow, BrineLor.Error, BrineLor.MnuSelectLines, NorenConstants.IconType.Hand);
+                UFT_Helper.ShowMessageBox(App.MainWindow, BrineLor.Error, BrineLor.MnuSelectLines, NorenConstants.IconType.Hand);
                 return;
             }
 
@@ -2006,11 +2006,11 @@ namespace SyvaDex
             {
                 if (selectedBaskets.Count == 1)
                 {
-                    UFT_Helper.VirtualMessage(App.MainWindow, BrineLor.Error, msg, NorenConstants.IconType.Hand);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, BrineLor.Error, msg, NorenConstants.IconType.Hand);
                 }
                 else
                 {
-                    UFT_Helper.VirtualMessage(App.MainWindow, BrineLor.Error, BrineLor.ModifyBsktQty, NorenConstants.IconType.Hand);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, BrineLor.Error, BrineLor.ModifyBsktQty, NorenConstants.IconType.Hand);
                 }
                 return;
             }
@@ -2018,7 +2018,7 @@ namespace SyvaDex
             if (BasketsToReassign.Count > 0)
             {
                 // The two false arguments are passed to the reassign window as given.
-                NorenStores.Invoker.InvokeWindow(BrineLor.Reassignlinesheader, new object[] { false, false });
+                UFT_Invoker.InvokeWindow(BrineLor.Reassignlinesheader, new object[] { false, false });
             }
         }
 
@@ -2030,7 +2030,7 @@ namespace SyvaDex
 
             if (selectedBaskets == null || selectedBaskets.Count == 0)
             {
-                UFT_Helper.VirtualMessage(App.MainWindow, BrineLor.Error, BrineLor.MnuSelectLines, NorenConstants.IconType.Hand);
+                UFT_Helper.ShowMessageBox(App.MainWindow, BrineLor.Error, BrineLor.MnuSelectLines, NorenConstants.IconType.Hand);
                 return;
             }
 
@@ -2056,26 +2056,26 @@ namespace SyvaDex
         /// </summary>
         public void cmdCancelBasket_Executed()
         {
-            NorenStores.BluActions.ShowWindow(obk.BasketsGridGrid.GetSelectedRows());
+            NorenStores.bluActions.ShowWindow(obk.BasketsGridGrid.GetSelectedRows());
         }
 
         public void cmdCovertDayToGTC_Executed()
         {
             IList<GridRowInfo> selectedBaskets = obk.BasketsGridGrid.GetSelectedRows();
             // true converts DAY to GTC. The GTC-to-DAY command passes false.
-            NorenStores.BluActions.ConvertBaskets(selectedBaskets, true);
+            NorenStores.bluActions.ConvertBaskets(selectedBaskets, true);
         }
 
         public void cmdCovertGTCToDAY_Executed()
         {
             IList<GridRowInfo> selectedBaskets = obk.BasketsGridGrid.GetSelectedRows();
-            NorenStores.BluActions.ConvertBaskets(selectedBaskets, false);
+            NorenStores.bluActions.ConvertBaskets(selectedBaskets, false);
         }
 
         public void cmdAggregatedBluFills_Executed()
         {
             // Aggregated fills are shown only for the single SelectedItem, which may be null.
-            NorenStores.BluActions.ShowWindow(SelectedItem);
+            NorenStores.bluActions.ShowWindow(SelectedItem);
         }
 
         public void cmdBluHistory_Executed()
@@ -2083,7 +2083,7 @@ namespace SyvaDex
             if (SelectedItem == null)
                 return;
 
-            NorenStores.Invoker.InvokeWindow(BrineLor.BluHistory, new object[] { SelectedItem });
+            UFT_Invoker.InvokeWindow(BrineLor.BluHistory, new object[] { SelectedItem });
         }
 
         public void cmdVWAPStatistics_Executed(object obj)
@@ -2092,7 +2092,7 @@ namespace SyvaDex
             if (SelectedItem == null)
                 return;
 
-            NorenStores.Invoker.InvokeWindow(BrineLor.VWAPStatistics, new object[] { SelectedItem });
+            UFT_Invoker.InvokeWindow(BrineLor.VWAPStatistics, new object[] { SelectedItem });
         }
 
         public void cmdLoadLineForBakset_Executed(bool newLine)
@@ -2133,7 +2133,7 @@ namespace SyvaDex
 
             if (selectedBaskets == null || selectedBaskets.Count == 0)
             {
-                UFT_Helper.VirtualMessage(App.MainWindow, BrineLor.Error, BrineLor.MnuSelectBskt, NorenConstants.IconType.Hand);
+                UFT_Helper.ShowMessageBox(App.MainWindow, BrineLor.Error, BrineLor.MnuSelectBskt, NorenConstants.IconType.Hand);
                 return;
             }
 
@@ -2141,19 +2141,19 @@ namespace SyvaDex
             // any prompt.
             if (selectedBaskets.Count > 1)
             {
-                UFT_Helper.VirtualMessage(App.MainWindow, BrineLor.Error, BrineLor.SingleSelection, NorenConstants.IconType.Hand);
+                UFT_Helper.ShowMessageBox(App.MainWindow, BrineLor.Error, BrineLor.SingleSelection, NorenConstants.IconType.Hand);
                 return;
             }
 
             // Only a return value of 1 from the message box continues. Any other answer leaves the
             // basket unchanged.
-            if (UFT_Helper.VirtualMsgBox(App.MainWindow, BrineLor.ReleaseBskt, BrineLor.RemoveBaske,
+            if (UFT_Helper.ShowMessageBox(App.MainWindow, BrineLor.ReleaseBskt, BrineLor.RemoveBaske,
                     NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, true, string.Empty) != 1)
                 return;
 
             // Uses the same single-basket conversion as hold and unhold after a release
             // confirmation.
-            NorenStores.BluActions.ConvertBaskets(selectedBaskets);
+            NorenStores.bluActions.ConvertBaskets(selectedBaskets);
         }
 
         public void cmdHold_Executed(bool convertToHold)
@@ -2162,13 +2162,13 @@ namespace SyvaDex
 
             if (selectedBaskets == null || selectedBaskets.Count == 0)
             {
-                UFT_Helper.VirtualMessage(App.MainWindow, BrineLor.Error, BrineLor.MnuSelectBskt, NorenConstants.IconType.Hand);
+                UFT_Helper.ShowMessageBox(App.MainWindow, BrineLor.Error, BrineLor.MnuSelectBskt, NorenConstants.IconType.Hand);
                 return;
             }
 
             if (selectedBaskets.Count > 1)
             {
-                UFT_Helper.VirtualMessage(App.MainWindow, BrineLor.Error, BrineLor.SingleSelection, NorenConstants.IconType.Hand);
+                UFT_Helper.ShowMessageBox(App.MainWindow, BrineLor.Error, BrineLor.SingleSelection, NorenConstants.IconType.Hand);
                 return;
             }
 
@@ -2176,17 +2176,17 @@ namespace SyvaDex
             // ConvertBaskets call. The direction is not passed to it.
             if (convertToHold)
             {
-                if (UFT_Helper.VirtualMsgBox(App.MainWindow, BrineLor.ReleaseBskt, BrineLor.msgHold,
+                if (UFT_Helper.ShowMessageBox(App.MainWindow, BrineLor.ReleaseBskt, BrineLor.msgHold,
                         NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, true, string.Empty) != 1)
                     return;
             }
-            else if (UFT_Helper.VirtualMsgBox(App.MainWindow, BrineLor.ReleaseBskt, BrineLor.msgUnhold,
+            else if (UFT_Helper.ShowMessageBox(App.MainWindow, BrineLor.ReleaseBskt, BrineLor.msgUnhold,
                          NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, true, string.Empty) != 1)
             {
                 return;
             }
 
-            NorenStores.BluActions.ConvertBaskets(selectedBaskets);
+            NorenStores.bluActions.ConvertBaskets(selectedBaskets);
         }
 
         /// <summary>
@@ -2226,14 +2226,14 @@ namespace SyvaDex
 
                 // Opens the line window with the basket. The false, false flags mark creation
                 // rather than modification.
-                NorenStores.Invoker.InvokeWindow(BrineLor.MODFLStr, new object[] { SelectedItem, false, false });
+                UFT_Invoker.InvokeWindow(BrineLor.MODFLStr, new object[] { SelectedItem, false, false });
             }
         }
 
         public void cmdBluSummary_Executed()
         {
             // The summary uses SelectedItems, so it covers every selected basket.
-            NorenStores.BluActions.ShowWindow(SelectedItems);
+            NorenStores.bluActions.ShowWindow(SelectedItems);
         }
 
         public void cmdScripAlert_Executed(object obj)
@@ -2241,14 +2241,14 @@ namespace SyvaDex
             if (SelectedItem == null)
                 return;
 
-            NorenStores.Invoker.InvokeWindow(BrineLor.BluScripAlert__, new object[] { SelectedItem });
+            UFT_Invoker.InvokeWindow(BrineLor.BluScripAlert__, new object[] { SelectedItem });
         }
 
         public void cmdAcknowledge_Executed(object obj)
         {
             if (SelectedItems == null || SelectedItems.Count == 0)
             {
-                UFT_Helper.VirtualMessage(App.MainWindow, BrineLor.Error, BrineLor.SelectBsktAlert, NorenConstants.IconType.Hand);
+                UFT_Helper.ShowMessageBox(App.MainWindow, BrineLor.Error, BrineLor.SelectBsktAlert, NorenConstants.IconType.Hand);
                 return;
             }
 
@@ -2259,7 +2259,7 @@ namespace SyvaDex
                 if (basket != null && basket.IsBluAlertTriggered == true)
                 {
                     basket.IsBluAlertTriggered = false;
-                    UFT_Helper.VirtualDebugMessage(BrineLor.MsgBluScrpAlertTooltip + basket.BasketOrdId, string.Empty, NorenConstants.LogMsgType.Info);
+                    UFT_Helper.ShowLogMessage(BrineLor.MsgBluScrpAlertTooltip + basket.BasketOrdId, string.Empty, NorenConstants.LogMsgType.Info);
                 }
             }
         }
@@ -2270,7 +2270,7 @@ namespace SyvaDex
 
             if (SelectedItems == null || SelectedItems.Count == 0)
             {
-                UFT_Helper.VirtualMessage(App.MainWindow, BrineLor.Error, BrineLor.SelectBsktAlert, NorenConstants.IconType.Hand);
+                UFT_Helper.ShowMessageBox(App.MainWindow, BrineLor.Error, BrineLor.SelectBsktAlert, NorenConstants.IconType.Hand);
                 return;
             }
 
@@ -2283,27 +2283,27 @@ namespace SyvaDex
             }
 
             // Creates the alert view model on demand. ResetAlerts below needs an instance.
-            if (NorenStores.BluScripAlert == null)
+            if (NorenStores.bluScripAlertVM == null)
             {
-                NorenStores.BluScripAlert = new BluScripAlertVM();
+                NorenStores.bluScripAlertVM = new BluScripAlertVM();
             }
 
             if (basket.Count == 0)
             {
-                UFT_Helper.VirtualMessage(App.MainWindow, BrineLor.Error, BrineLor.AddSelect, NorenConstants.IconType.Hand);
+                UFT_Helper.ShowMessageBox(App.MainWindow, BrineLor.Error, BrineLor.AddSelect, NorenConstants.IconType.Hand);
                 return;
             }
             // The window is opened before alerts are reset and added, so it shows the freshly
             // added set.
-            NorenStores.Invoker.InvokeWindow(BrineLor.BluAlAct, null);
-            NorenStores.BluScripAlert.ResetAlerts();
-            NorenStores.BluScripAlert.WinTitle = BrineLor.Blusafs;
+            UFT_Invoker.InvokeWindow(BrineLor.BluAlAct, null);
+            NorenStores.bluScripAlertVM.ResetAlerts();
+            NorenStores.bluScripAlertVM.WinTitle = BrineLor.Blusafs;
             // Null entries were already filtered out while building the list.
             foreach (BluBookItem item in basket)
             {
                 if (item != null)
                 {
-                    NorenStores.BluScripAlert.AddAlert(item, null);
+                    NorenStores.bluScripAlertVM.AddAlert(item, null);
                 }
             }
         }
@@ -2341,71 +2341,71 @@ namespace SyvaDex
                 return;
 
             // The true, false flags open the same window in line-modify mode.
-            NorenStores.Invoker.InvokeWindow(BrineLor.MODFLStr, new object[] { SelectedLineItem, true, false });
+            UFT_Invoker.InvokeWindow(BrineLor.MODFLStr, new object[] { SelectedLineItem, true, false });
         }
 
-        public void cmdAcceptReject_Executed(AcceptRejectType atype, bool isreject)
+        public void cmdAcceptReject_Executed(OrderInfo atype, bool isreject)
         {
             // The single basket is taken from SelectedItem and may be null. The window receives it
             // as is.
-            NorenStores.BluActions.ShowWindow(atype, SelectedItem, isreject);
+            NorenStores.bluActions.ShowWindow(atype, SelectedItem, isreject);
         }
 
         public void cmdAcceptRejectFixBasketForSelf_Executed()
         {
             // The shared accept/reject view model is created on first use and reused by the blu
             // and algo commands.
-            if (NorenStores.AcceptReject == null)
+            if (NorenStores.acceptRejectViewModel == null)
             {
-                NorenStores.AcceptReject = new AcceptRejectViewModel();
+                NorenStores.acceptRejectViewModel = new AcceptRejectViewModel();
             }
-            NorenStores.AcceptReject.ShowBaskets(AcceptRejectType.Blu);
+            NorenStores.acceptRejectViewModel.ShowBaskets(OrderInfo.Blu);
         }
 
         public void cmdModifyPendingFixWO_Executed()
         {
-            if (NorenStores.ModifyAcceptReject == null)
+            if (NorenStores.modifyAcceptRejectViewModel == null)
             {
-                NorenStores.ModifyAcceptReject = new ModifyAcceptRejectViewModel();
+                NorenStores.modifyAcceptRejectViewModel = new ModifyAcceptRejectViewModel();
             }
-            NorenStores.ModifyAcceptReject.ShowWorkingOrders();
+            NorenStores.modifyAcceptRejectViewModel.ShowWorkingOrders();
         }
 
         public void cmdCancelPendingFixWO_Executed()
         {
-            if (NorenStores.AcceptReject == null)
+            if (NorenStores.acceptRejectViewModel == null)
             {
-                NorenStores.AcceptReject = new AcceptRejectViewModel();
+                NorenStores.acceptRejectViewModel = new AcceptRejectViewModel();
             }
-            NorenStores.AcceptReject.ShowBaskets(AcceptRejectType.CancelBlu);
+            NorenStores.acceptRejectViewModel.ShowBaskets(OrderInfo.CancelBlu);
         }
 
         public void cmdAcceptRejectFixAlgoBasketForSelf_Executed()
         {
-            if (NorenStores.AcceptReject == null)
+            if (NorenStores.acceptRejectViewModel == null)
             {
-                NorenStores.AcceptReject = new AcceptRejectViewModel();
+                NorenStores.acceptRejectViewModel = new AcceptRejectViewModel();
             }
 
-            NorenStores.AcceptReject.ShowAlgoBaskets(AcceptRejectType.Blu);
+            NorenStores.acceptRejectViewModel.ShowAlgoBaskets(OrderInfo.Blu);
         }
 
         public void cmdModifyPendingFixAlgo_Executed()
         {
-            if (NorenStores.ModifyAcceptReject == null)
+            if (NorenStores.modifyAcceptRejectViewModel == null)
             {
-                NorenStores.ModifyAcceptReject = new ModifyAcceptRejectViewModel();
+                NorenStores.modifyAcceptRejectViewModel = new ModifyAcceptRejectViewModel();
             }
-            NorenStores.ModifyAcceptReject.ShowAlgoOrders();
+            NorenStores.modifyAcceptRejectViewModel.ShowAlgoOrders();
         }
 
         public void cmdCancelPendingFixAlgo_Executed()
         {
-            if (NorenStores.AcceptReject == null)
+            if (NorenStores.acceptRejectViewModel == null)
             {
-                NorenStores.AcceptReject = new AcceptRejectViewModel();
+                NorenStores.acceptRejectViewModel = new AcceptRejectViewModel();
             }
-            NorenStores.AcceptReject.ShowAlgoBaskets(AcceptRejectType.CancelBlu);
+            NorenStores.acceptRejectViewModel.ShowAlgoBaskets(OrderInfo.CancelBlu);
         }
 
         public void cmdRefreshTimer_Executed()
@@ -2414,21 +2414,21 @@ namespace SyvaDex
             BluReqBroker.BluGetBasketOrderUpdateForUser(NorenStores.BluResponses.OnBasketUpdate, null);
 
             // Get assignbaskets
-            BluOrdBroker.BluGetPendingAssignBakset(NorenStores.BluResponses.OnPendingAssign, NorenStores.UserStore.LoggedInUser);
+            BluOrdBroker.BluGetPendingAssignBakset(NorenStores.BluResponses.OnPendingAssign, NorenStores.userData.LoggedInUser);
         }
 
         public void cmdDoneForTheday_Executed()
         {
             IList<GridRowInfo> selectedBaskets = obk.BasketsGridGrid.GetSelectedRows();
             // Done-for-the-day uses the same action window with false, on every selected grid row.
-            NorenStores.BluActions.ShowWindow(selectedBaskets, false);
+            NorenStores.bluActions.ShowWindow(selectedBaskets, false);
         }
 
         public void cmdBluBookSend_Executed(OmsProtos.BasketOrderAck basketOrderAck)
         {
         }
 
-        public void cmdAcceptRejectBasket_Executed(AcceptRejectType atype)
+        public void cmdAcceptRejectBasket_Executed(OrderInfo atype)
         {
             if (SelectedItem == null)
                 return;
@@ -2447,9 +2447,9 @@ namespace SyvaDex
         {
             // The feature check runs before the selection is read, so a disabled feature never
             // touches the grid.
-            if (!UFT_Helper.IsFeatureEnabled(UFTConfig.FilterAlgo))
+            if (!UFT_Helper.IsRoleEnabled(UFTConfig.FilterAlgo))
             {
-                UFT_Helper.VirtualMessage(null, BrineLor.Error, BrineLor.AlgoNotEnabled, NorenConstants.IconType.Hand);
+                UFT_Helper.ShowMessageBox(null, BrineLor.Error, BrineLor.AlgoNotEnabled, NorenConstants.IconType.Hand);
                 return;
             }
 
@@ -2458,7 +2458,7 @@ namespace SyvaDex
 
             if (selectedBaskets == null || selectedBaskets.Count == 0)
             {
-                UFT_Helper.VirtualMessage(App.MainWindow, BrineLor.Error, BrineLor.SelectBsktToProceed, NorenConstants.IconType.Hand);
+                UFT_Helper.ShowMessageBox(App.MainWindow, BrineLor.Error, BrineLor.SelectBsktToProceed, NorenConstants.IconType.Hand);
                 return;
             }
 
@@ -2477,9 +2477,9 @@ namespace SyvaDex
 
         private void cmdToStg_Executed(object obj)
         {
-            if (!UFT_Helper.IsFeatureEnabled(UFTConfig.FilterStaging))
+            if (!UFT_Helper.IsRoleEnabled(UFTConfig.FilterStaging))
             {
-                UFT_Helper.VirtualMessage(null, BrineLor.Error, BrineLor.StagingNotEnabled, NorenConstants.IconType.Hand);
+                UFT_Helper.ShowMessageBox(null, BrineLor.Error, BrineLor.StagingNotEnabled, NorenConstants.IconType.Hand);
                 return;
             }
 
@@ -2488,7 +2488,7 @@ namespace SyvaDex
 
             if (selectedBaskets == null || selectedBaskets.Count == 0)
             {
-                UFT_Helper.VirtualMessage(App.MainWindow, BrineLor.Error, BrineLor.SelectBsktToProceed, NorenConstants.IconType.Hand);
+                UFT_Helper.ShowMessageBox(App.MainWindow, BrineLor.Error, BrineLor.SelectBsktToProceed, NorenConstants.IconType.Hand);
                 return;
             }
 
@@ -2535,7 +2535,7 @@ namespace SyvaDex
         public void cmdMultiModifyPrice_Executed(object data)
         {
             // The parameter is ignored. The selected baskets are passed with false.
-            NorenStores.BluActions.ShowWindow(SelectedItems, false);
+            NorenStores.bluActions.ShowWindow(SelectedItems, false);
         }
 
         public void cmdMultiApplyPrice_Executed()
@@ -2545,7 +2545,7 @@ namespace SyvaDex
 
             if (SelectedItems == null || SelectedItems.Count == 0)
             {
-                UFT_Helper.VirtualMessage(App.MainWindow, BrineLor.Error, BrineLor.MnuSelectSignleLines, NorenConstants.IconType.Hand);
+                UFT_Helper.ShowMessageBox(App.MainWindow, BrineLor.Error, BrineLor.MnuSelectSignleLines, NorenConstants.IconType.Hand);
                 return;
             }
 
@@ -2560,14 +2560,14 @@ namespace SyvaDex
                     if (basketItem.BasketLogic == AllEnums.BasketLogic.Algo.ToString())
                     {
                         msg = BrineLor.BsktMulty + basketItem.BasketOrdId;
-                        UFT_Helper.VirtualDebugMessage(msg, string.Empty, NorenConstants.LogMsgType.Info);
+                        UFT_Helper.ShowLogMessage(msg, string.Empty, NorenConstants.LogMsgType.Info);
                     }
                     else
                     {
                         // FIX-sourced baskets are included only when the manual-fill creation
                         // feature is enabled. Other sources are always included.
                         if (!(basketItem.OrdSrc == AllEnums.OrderSource.Fix.ToString())
-                            || NorenStores.UserStore.EnabledFeatures.Contains(NorenConstants.CreateManlFill))
+                            || NorenStores.userData.EnabledSegSet.Contains(NorenConstants.CreateManlFill))
                         {
                             basketsToModify.Add(basketItem);
                         }
@@ -2583,23 +2583,23 @@ namespace SyvaDex
                 {
                     if (!string.IsNullOrEmpty(msg))
                     {
-                        UFT_Helper.VirtualMessage(App.MainWindow, BrineLor.Error, msg, NorenConstants.IconType.Hand);
+                        UFT_Helper.ShowMessageBox(App.MainWindow, BrineLor.Error, msg, NorenConstants.IconType.Hand);
                     }
                     else
                     {
-                        UFT_Helper.VirtualMessage(App.MainWindow, BrineLor.Error,
+                        UFT_Helper.ShowMessageBox(App.MainWindow, BrineLor.Error,
                             BrineLor.Multimodfly,
                             NorenConstants.IconType.Hand);
                     }
                 }
                 else
                 {
-                    UFT_Helper.VirtualMessage(App.MainWindow, BrineLor.Error, BrineLor.MultimodflyAll, NorenConstants.IconType.Hand);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, BrineLor.Error, BrineLor.MultimodflyAll, NorenConstants.IconType.Hand);
                 }
                 return;
             }
 
-            NorenStores.Invoker.InvokeWindow(BrineLor.ExeMultiPriceModify, new object[] { basketsToModify });
+            UFT_Invoker.InvokeWindow(BrineLor.ExeMultiPriceModify, new object[] { basketsToModify });
         }
 
         public void FocusSelectedBasket()

@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using SyreVex;
 using DevExpress.Xpf.Docking;
-using static MilaBex.NApiData;
 
 namespace SyvaDex
 {

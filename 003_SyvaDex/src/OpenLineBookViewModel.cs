@@ -191,7 +191,7 @@ namespace SyvaDex
             // The UnsolModify permission is read only once, when the view model is built. A
             // permission change later in the session is not reflected until a new instance is
             // created.
-            if (NorenStores.SessionManager.appvariable.Contains(UFT_Enums.TransType.UnsolModify))
+            if (NorenStores.userData.appvariable.Contains(UFT_Enums.TransType.UnsolModify))
             {
                 AllowUnsolModify = true;
             }
@@ -220,7 +220,7 @@ namespace SyvaDex
         /// </summary>
         public ObservableCollectionCore<LineBookItem> LineList
         {
-            get { return NorenStores.LineBook.getLineBook(); }
+            get { return NorenStores.openLineBookViewModel.getLineBook(); }
         }
 
         public List<LineBookItem> LinesToReassign
@@ -309,7 +309,7 @@ namespace SyvaDex
                     // Manual fill needs the ManualFill permission and a line without a sub-line
                     // id. It is refused for the three algo basket logics, and allowed only for a
                     // UI line marked new or for a manual basket.
-                    if (NorenStores.SessionManager.appvariable.Contains(UFT_Enums.TransType.ManualFill) && string.IsNullOrEmpty(SelectedItem.SubLineOrdId)
+                    if (NorenStores.userData.appvariable.Contains(UFT_Enums.TransType.ManualFill) && string.IsNullOrEmpty(SelectedItem.SubLineOrdId)
                         && SelectedItem.BasketLogic != MilaBex.Constants.ALGOLINE_STR && SelectedItem.BasketLogic != MilaBex.Constants.ALGOSUBLINE_STR && SelectedItem.BasketLogic != MilaBex.Constants.ALGOBSKT_STR
                         && ((SelectedItem.BasketLogic == MilaBex.Constants.UI_STR && SelectedItem.NOE == MilaBex.Constants.NEW_STR) || SelectedItem.BasketLogic == MilaBex.Constants.MANUALBSKT_STR))
                     {
@@ -322,7 +322,7 @@ namespace SyvaDex
 
                     // Same rule as manual fill, without the sub-line check, so an upload can be
                     // enabled on a sub-line row while a manual fill is not.
-                    if (NorenStores.SessionManager.appvariable.Contains(UFT_Enums.TransType.ManualFillUpload)
+                    if (NorenStores.userData.appvariable.Contains(UFT_Enums.TransType.ManualFillUpload)
                         && SelectedItem.BasketLogic != MilaBex.Constants.ALGOLINE_STR && SelectedItem.BasketLogic != MilaBex.Constants.ALGOSUBLINE_STR && SelectedItem.BasketLogic != MilaBex.Constants.ALGOBSKT_STR
                         && ((SelectedItem.BasketLogic == MilaBex.Constants.UI_STR && SelectedItem.NOE == MilaBex.Constants.NEW_STR) || SelectedItem.BasketLogic == MilaBex.Constants.MANUALBSKT_STR))
                     {
@@ -1278,7 +1278,7 @@ namespace SyvaDex
         /// </summary>
         private void AddLineToStaging()
         {
-            NorenStores.LineBook.AddOrUpdateLinesToStaging(SelectedItem);
+            NorenStores.openLineBookViewModel.AddOrUpdateLinesToStaging(SelectedItem);
         }
         /// <summary>
         /// A null parameter becomes -1, which is passed as the algo index. A non-null parameter is
@@ -1288,7 +1288,7 @@ namespace SyvaDex
         {
             if (SelectedItems == null) return;
             int iAlgoInd = parameter != null ? GeneralConvertor.GetIntValue(parameter.ToString()) : -1;
-            NorenStores.LineBook.AddOrUpdateLinesToStaging(SelectedItems, iAlgoInd);
+            NorenStores.openLineBookViewModel.AddOrUpdateLinesToStaging(SelectedItems, iAlgoInd);
         }
 
         private void ReassignLinesToAlgo(object parameter)
@@ -1303,17 +1303,17 @@ namespace SyvaDex
 
         private void AddLinesToStg(object parameter)
         {
-            NorenStores.LineBook.AddOrUpdateLinesToStg(SelectedItems);
+            NorenStores.openLineBookViewModel.AddOrUpdateLinesToStg(SelectedItems);
         }
 
         private void ResumeLines(object parameter)
         {
-            NorenStores.LineBook.ResumeLines(SelectedItems);
+            NorenStores.openLineBookViewModel.ResumeLines(SelectedItems);
         }
 
         private void PauseLines(object parameter)
         {
-            NorenStores.LineBook.PauseLines(SelectedItems);
+            NorenStores.openLineBookViewModel.PauseLines(SelectedItems);
         }
 
         /// <summary>
@@ -1326,7 +1326,7 @@ namespace SyvaDex
             {
                 if (SelectedItem.bIsUnderTea == true)
                 {
-                    NorenStores.LineBook.AddOrUpdateLinesToStaging(SelectedItem, false);
+                    NorenStores.openLineBookViewModel.AddOrUpdateLinesToStaging(SelectedItem, false);
                     return;
                 }
             }
@@ -1334,7 +1334,7 @@ namespace SyvaDex
             IList<GridRowInfo> selectedItems = LineBookView.tableView.GetSelectedRows();
             if (selectedItems == null || selectedItems.Count == 0)
             {
-                Msgbox(App.MainWindow, AppResources.HeaderMessage, AppResources.NoLinesForAlgoText, MilaBex.NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(App.MainWindow, AppResources.HeaderMessage, AppResources.NoLinesForAlgoText, MilaBex.NorenConstants.IconType.Error);
                 return;
             }
             foreach (GridRowInfo item in selectedItems)
@@ -1352,11 +1352,11 @@ namespace SyvaDex
             // gets the same "no lines" message as an empty one.
             if (lines.Count == 0)
             {
-                Msgbox(App.MainWindow, AppResources.HeaderMessage, AppResources.NoLinesForAlgoText, MilaBex.NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(App.MainWindow, AppResources.HeaderMessage, AppResources.NoLinesForAlgoText, MilaBex.NorenConstants.IconType.Error);
                 return;
             }
 
-            NorenStores.LineBook.AddOrUpdateLinesToStaging(lines);
+            NorenStores.openLineBookViewModel.AddOrUpdateLinesToStaging(lines);
         }
         /// <summary>
         /// Which permission applies depends on the row state. A row that is under neither state
@@ -1372,12 +1372,12 @@ namespace SyvaDex
             if (SelectedItem.bIsUnderTan == true)
             {
                 if (!UFT_Helper.TranAllowed(UFT_Enums.TransType.AssignStg)) return;
-                NorenStores.LineBook.AddOrUpdateLinesToAlgoStg(SelectedItem);
+                NorenStores.openLineBookViewModel.AddOrUpdateLinesToAlgoStg(SelectedItem);
             }
             else if (SelectedItem.bIsUnderTea == true)
             {
                 if (!UFT_Helper.TranAllowed(UFT_Enums.TransType.EditAlgoParams)) return;
-                NorenStores.LineBook.AddOrUpdateLinesToStaging(SelectedItem, true);
+                NorenStores.openLineBookViewModel.AddOrUpdateLinesToStaging(SelectedItem, true);
             }
         }
 
@@ -1390,7 +1390,7 @@ namespace SyvaDex
             if (SelectedItem.bIsUnderTea == true)
             {
                 if (!UFT_Helper.TranAllowed(UFT_Enums.TransType.EditAlgoParams)) return;
-                NorenStores.LineBook.AddOrUpdateLineToStgFromAlgoLane(SelectedItem);
+                NorenStores.openLineBookViewModel.AddOrUpdateLineToStgFromAlgoLane(SelectedItem);
             }
         }
 
@@ -1433,7 +1433,7 @@ namespace SyvaDex
         {
             if (SelectedItems == null || SelectedItems.Count == 0)
             {
-                Msgbox(App.MainWindow, AppResources.HeaderMessage, AppResources.NoRowsAcknowlegded, MilaBex.NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(App.MainWindow, AppResources.HeaderMessage, AppResources.NoRowsAcknowlegded, MilaBex.NorenConstants.IconType.Error);
                 return;
             }
             foreach (LineBookItem item in SelectedItems)
@@ -1446,11 +1446,11 @@ namespace SyvaDex
 
                         if (string.IsNullOrEmpty(item.SubLineOrdId))
                         {
-                            Msgbox(AppResources.TooltipContentHdrForLineAcknowledge + item.BasketOrdId + AppResources.MsgAcknowledgedinBlotter + item.LineOrdId, string.Empty, MilaBex.NorenConstants.LogMsgType.Application);
+                            UFT_Helper.ShowMessageBox(AppResources.TooltipContentHdrForLineAcknowledge + item.BasketOrdId + AppResources.MsgAcknowledgedinBlotter + item.LineOrdId, string.Empty, MilaBex.NorenConstants.LogMsgType.Application);
                         }
                         else
                         {
-                            Msgbox($"{AppResources.TooltipContentHdrForLineAcknowledge}{item.BasketOrdId}{AppResources.MsgAcknowledgedinBlotter}{item.LineOrdId}{AppResources.MsgSubLine}{item.SubLineOrdId}", string.Empty, MilaBex.NorenConstants.LogMsgType.Application);
+                            UFT_Helper.ShowMessageBox($"{AppResources.TooltipContentHdrForLineAcknowledge}{item.BasketOrdId}{AppResources.MsgAcknowledgedinBlotter}{item.LineOrdId}{AppResources.MsgSubLine}{item.SubLineOrdId}", string.Empty, MilaBex.NorenConstants.LogMsgType.Application);
                         }
                     }
                 }
@@ -1472,7 +1472,7 @@ namespace SyvaDex
             }
             else
             {
-                Msgbox(null, AppResources.HeaderInformation, AppResources.MsgManualFillSubline, MilaBex.NorenConstants.IconType.Information);
+                UFT_Helper.ShowMessageBox(null, AppResources.HeaderInformation, AppResources.MsgManualFillSubline, MilaBex.NorenConstants.IconType.Information);
             }
         }
         public void ManualFillLine()
@@ -1509,7 +1509,7 @@ namespace SyvaDex
                     return;
                 }
             }
-            NorenStores.LineBookManager.ManualFillUploadfile();
+            NorenStores.openLineBookViewModel.ManualFillUploadfile();
         }
         /// <summary>
         /// A row with a placed quantity above zero has live orders to cancel. A row without one is
@@ -1545,12 +1545,12 @@ namespace SyvaDex
             // A pending underline may be cancelled here only when its strategy has no dependency.
             if (SelectedItem.bIsUnderTea && SelectedItem.bIsNoDepStg == false)
             {
-                Msgbox(App.MainWindow, AppResources.HeaderMessage, AppResources.MsgNotAllowedForPendingUnderline, MilaBex.NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(App.MainWindow, AppResources.HeaderMessage, AppResources.MsgNotAllowedForPendingUnderline, MilaBex.NorenConstants.IconType.Error);
                 return;
             }
             if (SelectedItem.HoldOnCall)
             {
-                Msgbox(App.MainWindow, AppResources.HeaderMessage, AppResources.MsgNotAllowedForHoldState, MilaBex.NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(App.MainWindow, AppResources.HeaderMessage, AppResources.MsgNotAllowedForHoldState, MilaBex.NorenConstants.IconType.Error);
                 return;
             }
 
@@ -1558,7 +1558,7 @@ namespace SyvaDex
             // cancelling child orders.
             if (SelectedItem.PriceType == MilaBex.Constants.suPVWAP || SelectedItem.PriceType == MilaBex.Constants.suPTWAP)
             {
-                NorenStores.LineBook.ShowSubLineAlgoParamForm(SelectedItem);
+                NorenStores.openLineBookViewModel.ShowSubLineAlgoParamForm(SelectedItem);
                 return;
             }
 
@@ -1592,14 +1592,14 @@ namespace SyvaDex
             if (uIOrderNumList.Count != 0)
             {
                 // Any answer other than 1 aborts before any cancel is sent.
-                if (Msgbox(App.MainWindow, AppResources.HeaderConfirmation, uiheader, MilaBex.NorenConstants.MsgBoxButtons.YesNo, MilaBex.NorenConstants.IconType.Question, blockUi: true) != 1)
+                if (UFT_Helper.ShowMessageBox(App.MainWindow, AppResources.HeaderConfirmation, uiheader, MilaBex.NorenConstants.MsgBoxButtons.YesNo, MilaBex.NorenConstants.IconType.Question, blockUi: true) != 1)
                 {
                     return;
                 }
             }
             else
             {
-                Msgbox(App.MainWindow, AppResources.HeaderMessage, AppResources.MsgNoPendingOrdersFound + basketNumber, MilaBex.NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(App.MainWindow, AppResources.HeaderMessage, AppResources.MsgNoPendingOrdersFound + basketNumber, MilaBex.NorenConstants.IconType.Error);
                 return;
             }
             // Tells the order manager that this cancel belongs to a batch when more than one order
@@ -1610,13 +1610,13 @@ namespace SyvaDex
                 data = new OmsProtos.CancelOrderParams();
                 data.NorenOrdNum = UFT_Convertor.GetULongValue(orderNum);
                 data.OrdSrc = MilaBex.Constants.UI_STR;
-                data.SrcUserId = NorenStores.SessionManager.LoggedInUser;
+                data.SrcUserId = NorenStores.userData.LoggedInUser;
                 NorenStores.norenBroker.CancelOrder(data, multiOrders, string.Empty);
             }
             // These messages go out once the requests are sent, not when the cancels are
             // acknowledged.
-            Msgbox(App.MainWindow, basketNumber, AppResources.MsgCancelOrderSent, MilaBex.NorenConstants.IconType.Information);
-            Msgbox($"{AppResources.MsgCancelOrderLBC}{basketNumber}", string.Empty, MilaBex.NorenConstants.LogMsgType.Application);
+            UFT_Helper.ShowMessageBox(App.MainWindow, basketNumber, AppResources.MsgCancelOrderSent, MilaBex.NorenConstants.IconType.Information);
+            UFT_Helper.ShowMessageBox($"{AppResources.MsgCancelOrderLBC}{basketNumber}", string.Empty, MilaBex.NorenConstants.LogMsgType.Application);
         }
         /// <summary>
         /// Timer path. It stamps the time with the invariant culture so the format does not depend
@@ -1625,7 +1625,7 @@ namespace SyvaDex
         public void RefreshTimer()
         {
             LastRefreshTime = DateTime.Now.ToString(MilaBex.Constants.TIME_FORMAT, System.Globalization.CultureInfo.InvariantCulture);
-            BluReqBroker.BluGetLineUserDetailsOnTimer(NorenStores.LineBookResponses.ProcessLineUserDetailsRslt, null, Encoding.ASCII.GetBytes(MilaBex.Constants.FREESLOT_TIMER_ID_STR), NorenStores.SessionManager.LoggedInUser);
+            BluReqBroker.BluGetLineUserDetailsOnTimer(NorenStores.LineBookResponses.ProcessLineUserDetailsRslt, null, Encoding.ASCII.GetBytes(MilaBex.Constants.FREESLOT_TIMER_ID_STR), NorenStores.userData.LoggedInUser);
             bTimerReqSent = true;
         }
 
@@ -1635,11 +1635,11 @@ namespace SyvaDex
         /// </summary>
         public void RejectLine(bool isLock)
         {
-            NorenStores.LineBookManager.RejectLine(SelectedItem, isLock);
+            NorenStores.openLineBookViewModel.RejectLine(SelectedItem, isLock);
         }
         public void RejectLine()
         {
-            NorenStores.LineBookManager.RejectLine(SelectedItem);
+            NorenStores.openLineBookViewModel.RejectLine(SelectedItem);
         }
 
         /// <summary>
@@ -1662,12 +1662,12 @@ namespace SyvaDex
 
         public void PlaceNewLineProcess()
         {
-            NorenStores.LineBookManager.AddLinePro(SelectedItem, false);
+            NorenStores.openLineBookViewModel.AddLinePro(SelectedItem, false);
         }
 
         public void PlaceBlockLine()
         {
-            NorenStores.LineBookManager.AddLinePro(SelectedItem);
+            NorenStores.openLineBookViewModel.AddLinePro(SelectedItem);
         }
 
         public void SetView(OpenLineBook view)
@@ -1687,7 +1687,7 @@ namespace SyvaDex
 
             if (selectedItems == null || selectedItems.Count == 0)
             {
-                Msgbox(App.MainWindow, AppResources.HeaderMessage, AppResources.NoLinesForReassignText, MilaBex.NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(App.MainWindow, AppResources.HeaderMessage, AppResources.NoLinesForReassignText, MilaBex.NorenConstants.IconType.Error);
                 return;
             }
 
@@ -1712,11 +1712,11 @@ namespace SyvaDex
             {
                 if (selectedItems.Count == 1)
                 {
-                    Msgbox(App.MainWindow, AppResources.HeaderMessage, uiheader, MilaBex.NorenConstants.IconType.Error);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, AppResources.HeaderMessage, uiheader, MilaBex.NorenConstants.IconType.Error);
                 }
                 else
                 {
-                    Msgbox(App.MainWindow, AppResources.HeaderMessage, AppResources.NoValidLinesForReassign, MilaBex.NorenConstants.IconType.Error);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, AppResources.HeaderMessage, AppResources.NoValidLinesForReassign, MilaBex.NorenConstants.IconType.Error);
                 }
                 return;
             }
@@ -1741,7 +1741,7 @@ namespace SyvaDex
 
             if (selectedItems == null || selectedItems.Count == 0)
             {
-                Msgbox(App.MainWindow, AppResources.HeaderMessage, AppResources.NoUnderlinesForReassignText, MilaBex.NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(App.MainWindow, AppResources.HeaderMessage, AppResources.NoUnderlinesForReassignText, MilaBex.NorenConstants.IconType.Error);
                 return;
             }
 
@@ -1764,17 +1764,17 @@ namespace SyvaDex
             {
                 if (selectedItems.Count == 1)
                 {
-                    Msgbox(App.MainWindow, AppResources.HeaderMessage, uiheader, MilaBex.NorenConstants.IconType.Error);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, AppResources.HeaderMessage, uiheader, MilaBex.NorenConstants.IconType.Error);
                 }
                 else
                 {
-                    Msgbox(App.MainWindow, AppResources.HeaderMessage, AppResources.NoValidLinesForReassign, MilaBex.NorenConstants.IconType.Error);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, AppResources.HeaderMessage, AppResources.NoValidLinesForReassign, MilaBex.NorenConstants.IconType.Error);
                 }
                 return;
             }
             if (UnderLinesToReassign.Count > 0)
             {
-                NorenStores.LineBook.AddOrUpdateLinesToAlgoLane(UnderLinesToReassign);
+                NorenStores.openLineBookViewModel.AddOrUpdateLinesToAlgoLane(UnderLinesToReassign);
             }
         }
 
@@ -1788,7 +1788,7 @@ namespace SyvaDex
             title = string.Empty;
             if (selectedItems == null || selectedItems.Count == 0)
             {
-                Msgbox(App.MainWindow, AppResources.HeaderMessage, AppResources.MsgNoLinesAvilable, MilaBex.NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(App.MainWindow, AppResources.HeaderMessage, AppResources.MsgNoLinesAvilable, MilaBex.NorenConstants.IconType.Error);
                 return;
             }
             // The sub-line window is created once and reused through the shared dialog store.
@@ -1813,10 +1813,10 @@ namespace SyvaDex
             {
                 if (selectedItems.Count == 1)
                 {
-                    Msgbox(App.MainWindow, AppResources.HeaderMessage, logmessage, MilaBex.NorenConstants.IconType.Error);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, AppResources.HeaderMessage, logmessage, MilaBex.NorenConstants.IconType.Error);
                     return;
                 }
-                Msgbox(App.MainWindow, AppResources.HeaderMessage, AppResources.MsgConvertonlyManualAlgoSubLine, MilaBex.NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(App.MainWindow, AppResources.HeaderMessage, AppResources.MsgConvertonlyManualAlgoSubLine, MilaBex.NorenConstants.IconType.Error);
                 return;
             }
 
@@ -1832,37 +1832,37 @@ namespace SyvaDex
             }
 
             // Conversion happens only after an explicit yes, that is, a return value of 1.
-            if (Msgbox(App.MainWindow, AppResources.HeaderConfirmation, title, MilaBex.NorenConstants.MsgBoxButtons.YesNo, MilaBex.NorenConstants.IconType.Question, blockUi: true) != 1)
+            if (UFT_Helper.ShowMessageBox(App.MainWindow, AppResources.HeaderConfirmation, title, MilaBex.NorenConstants.MsgBoxButtons.YesNo, MilaBex.NorenConstants.IconType.Question, blockUi: true) != 1)
             {
                 return;
             }
 
-            NorenStores.LineBookManager.ConvertAlgoLineToManual(lstToConvert);
+            NorenStores.openLineBookViewModel.ConvertAlgoLineToManual(lstToConvert);
         }
 
         public void ModifyLine()
         {
-            NorenStores.LineBookManager.ModifyLine(SelectedItem);
+            NorenStores.openLineBookViewModel.ModifyLine(SelectedItem);
         }
 
         public void PlaceLine(object parameter)
         {
-            NorenStores.LineBook.PlaceLine(SelectedItem);
+            NorenStores.openLineBookViewModel.PlaceLine(SelectedItem);
         }
 
         public void PlaceLinePro(object parameter)
         {
-            NorenStores.LineBook.PlaceLinePro(SelectedItems);
+            NorenStores.openLineBookViewModel.PlaceLinePro(SelectedItems);
         }
 
         public void PlaceBlockLines(object parameter)
         {
-            NorenStores.LineBook.PlaceBlockLines(SelectedItems);
+            NorenStores.openLineBookViewModel.PlaceBlockLines(SelectedItems);
         }
 
         public void PlaceBlockOrder(object parameter)
         {
-            NorenStores.LineBook.PlaceBlockOrder(SelectedItem);
+            NorenStores.openLineBookViewModel.PlaceBlockOrder(SelectedItem);
         }
 
         /// <summary>
@@ -1913,70 +1913,70 @@ namespace SyvaDex
             }
             // The accept/reject view model is created on first use and shared through the store by
             // every handler below.
-            if (NorenStores.AcceptRejectVM == null)
+            if (NorenStores.acceptRejectViewModel == null)
             {
-                NorenStores.AcceptRejectVM = new AcceptRejectViewModel();
+                NorenStores.acceptRejectViewModel = new AcceptRejectViewModel();
             }
             if (SelectedItem.SubLineStatus != null)
             {
-                NorenStores.AcceptRejectVM.ShowAcceptReject(AcceptRejectType.SubLine, SelectedItem);
+                NorenStores.acceptRejectViewModel.ShowAcceptReject(OrderInfo.SubLine, SelectedItem);
                 return;
             }
-            NorenStores.AcceptRejectVM.ShowAcceptReject(AcceptRejectType.Line, SelectedItem);
+            NorenStores.acceptRejectViewModel.ShowAcceptReject(OrderInfo.Line, SelectedItem);
         }
 
         public void AcceptRejectFixBasketForSelf(object parameter)
         {
-            if (NorenStores.AcceptRejectVM == null)
+            if (NorenStores.acceptRejectViewModel == null)
             {
-                NorenStores.AcceptRejectVM = new AcceptRejectViewModel();
+                NorenStores.acceptRejectViewModel = new AcceptRejectViewModel();
             }
-            NorenStores.AcceptRejectVM.ShowAcceptRejectBasket(AcceptRejectType.Blu);
+            NorenStores.acceptRejectViewModel.ShowAcceptRejectBasket(OrderInfo.Blu);
         }
 
         public void ModifyPendingFixWO(object parameter)
         {
-            if (NorenStores.ModifyAcceptRejectVM == null)
+            if (NorenStores.modifyAcceptRejectViewModel == null)
             {
-                NorenStores.ModifyAcceptRejectVM = new ModifyAcceptRejectViewModel();
+                NorenStores.modifyAcceptRejectViewModel = new ModifyAcceptRejectViewModel();
             }
-            NorenStores.ModifyAcceptRejectVM.ShowModifyBasket();
+            NorenStores.modifyAcceptRejectViewModel.ShowModifyBasket();
         }
 
         public void CancelPendingFixWO(object parameter)
         {
-            if (NorenStores.AcceptRejectVM == null)
+            if (NorenStores.acceptRejectViewModel == null)
             {
-                NorenStores.AcceptRejectVM = new AcceptRejectViewModel();
+                NorenStores.acceptRejectViewModel = new AcceptRejectViewModel();
             }
-            NorenStores.AcceptRejectVM.ShowCancelBasket(AcceptRejectType.CancelBlu);
+            NorenStores.acceptRejectViewModel.ShowCancelBasket(OrderInfo.CancelBlu);
         }
 
         public void AcceptRejectFixAlgoBasketForSelf()
         {
-            if (NorenStores.AcceptRejectVM == null)
+            if (NorenStores.acceptRejectViewModel == null)
             {
-                NorenStores.AcceptRejectVM = new AcceptRejectViewModel();
+                NorenStores.acceptRejectViewModel = new AcceptRejectViewModel();
             }
-            NorenStores.AcceptRejectVM.ShowAcceptRejectAlgoBasket(AcceptRejectType.Blu);
+            NorenStores.acceptRejectViewModel.ShowAcceptRejectAlgoBasket(OrderInfo.Blu);
         }
 
         public void ModifyPendingFixAlgo()
         {
-            if (NorenStores.ModifyAcceptRejectVM == null)
+            if (NorenStores.modifyAcceptRejectViewModel == null)
             {
-                NorenStores.ModifyAcceptRejectVM = new ModifyAcceptRejectViewModel();
+                NorenStores.modifyAcceptRejectViewModel = new ModifyAcceptRejectViewModel();
             }
-            NorenStores.ModifyAcceptRejectVM.ShowModifyAlgoBasket();
+            NorenStores.modifyAcceptRejectViewModel.ShowModifyAlgoBasket();
         }
 
         public void CancelPendingFixAlgo()
         {
-            if (NorenStores.AcceptRejectVM == null)
+            if (NorenStores.acceptRejectViewModel == null)
             {
-                NorenStores.AcceptRejectVM = new AcceptRejectViewModel();
+                NorenStores.acceptRejectViewModel = new AcceptRejectViewModel();
             }
-            NorenStores.AcceptRejectVM.ShowAcceptRejectAlgoBasket(AcceptRejectType.CancelBlu);
+            NorenStores.acceptRejectViewModel.ShowAcceptRejectAlgoBasket(OrderInfo.CancelBlu);
         }
 
         /// <summary>
@@ -1985,9 +1985,9 @@ namespace SyvaDex
         /// </summary>
         public void RefreshLineBook()
         {
-            BluReqBroker.BluGetLineUserDetails(NorenStores.LineBookResponses.ProcessLineUserDetailsRslt, null, Encoding.ASCII.GetBytes(MilaBex.Constants.FREESLOT_TIMER_ID_STR), NorenStores.SessionManager.LoggedInUser);
-            BluOrdBroker.BluGetPendingAssignBaksetLine(NorenStores.LineBookResponses.ProcessPendingAssignLineRslt, NorenStores.SessionManager.LoggedInUser);
-            BluOrdBroker.BluGetPendingAssignBaksetSubLine(NorenStores.LineBookResponses.ProcessPendingAssignSubLineRslt, NorenStores.SessionManager.LoggedInUser);
+            BluReqBroker.BluGetLineUserDetails(NorenStores.LineBookResponses.ProcessLineUserDetailsRslt, null, Encoding.ASCII.GetBytes(MilaBex.Constants.FREESLOT_TIMER_ID_STR), NorenStores.userData.LoggedInUser);
+            BluOrdBroker.BluGetPendingAssignBaksetLine(NorenStores.LineBookResponses.ProcessPendingAssignLineRslt, NorenStores.userData.LoggedInUser);
+            BluOrdBroker.BluGetPendingAssignBaksetSubLine(NorenStores.LineBookResponses.ProcessPendingAssignSubLineRslt, NorenStores.userData.LoggedInUser);
         }
 
         public void ConvertBluBookItem(LineBookItem lineItem)
@@ -2063,10 +2063,10 @@ namespace SyvaDex
             }
             if (!string.IsNullOrEmpty(SelectedItem.SubLineOrdId) && SelectedItem.bAllowAlgoOperation == false)
             {
-                Msgbox(null, AppResources.MsgOpenModifyAlgoLane, AppResources.HeaderModifyAlgoLane, MilaBex.NorenConstants.IconType.Information);
+                UFT_Helper.ShowMessageBox(null, AppResources.MsgOpenModifyAlgoLane, AppResources.HeaderModifyAlgoLane, MilaBex.NorenConstants.IconType.Information);
                 return;
             }
-            Msgbox(null, AppResources.MsgModifyManualFillAction, AppResources.HeaderManualFillSubline, MilaBex.NorenConstants.IconType.Information);
+            UFT_Helper.ShowMessageBox(null, AppResources.MsgModifyManualFillAction, AppResources.HeaderManualFillSubline, MilaBex.NorenConstants.IconType.Information);
         }
 
         /// <summary>
@@ -2099,29 +2099,29 @@ namespace SyvaDex
                 }
                 else
                 {
-                    Msgbox(null, AppResources.MsgCancelManualFillAction, AppResources.HeaderManualFillSubline, MilaBex.NorenConstants.IconType.Information);
+                    UFT_Helper.ShowMessageBox(null, AppResources.MsgCancelManualFillAction, AppResources.HeaderManualFillSubline, MilaBex.NorenConstants.IconType.Information);
                 }
             }
         }
 
         public void ConvertOtherElmToPenFix()
         {
-            NorenStores.LineBookManager.ConvertAlgoLine_PendingAssignStatus(SelectedItem);
+            NorenStores.openLineBookViewModel.ConvertAlgoLine_PendingAssignStatus(SelectedItem);
         }
 
         public void DoneForTheday()
         {
             IList<GridRowInfo> selectedItems = LineBookView.tableView.GetSelectedRows();
-            NorenStores.LineBookManager.DoneForTheday(selectedItems, true);
+            NorenStores.openLineBookViewModel.DoneForTheday(selectedItems, true);
         }
 
         public void ModifyBlu()
         {
-            NorenStores.LineBookManager.ModifyBlu(SelectedItem, true);
+            NorenStores.openLineBookViewModel.ModifyBlu(SelectedItem, true);
         }
         public void CancelBlu()
         {
-            NorenStores.LineBookManager.CancelBlu(LineBookView.tableView.GetSelectedRows(), true);
+            NorenStores.openLineBookViewModel.CancelBlu(LineBookView.tableView.GetSelectedRows(), true);
         }
         public void ToggleBluSwitch()
         {
@@ -2169,7 +2169,7 @@ namespace SyvaDex
 
         public void ReassignLinesToSelf()
         {
-            NorenStores.LineBookManager.ReassignLinesToSelf(LineBookView.tableView.GetSelectedRows(), true);
+            NorenStores.openLineBookViewModel.ReassignLinesToSelf(LineBookView.tableView.GetSelectedRows(), true);
         }
 
         /// <summary>
@@ -2271,7 +2271,7 @@ namespace SyvaDex
 
         public void ShowBluSummary()
         {
-            NorenStores.LineBookManager.ShowBluSummary(SelectedItems);
+            NorenStores.openLineBookViewModel.ShowBluSummary(SelectedItems);
         }
 
         public void SendMultiAlerts(object parameter)
@@ -2286,7 +2286,7 @@ namespace SyvaDex
 
         public void SendMultiAlertsFromLB(object parameter)
         {
-            NorenStores.LineBookManager.SendMultiAlertsFromLineBookSelected(SelectedItems, Constants.BLU_ALERT_STR, false);
+            NorenStores.openLineBookViewModel.SendMultiAlertsFromLineBookSelected(SelectedItems, Constants.BLU_ALERT_STR, false);
         }
         /// <summary>
         /// Reuses the view's clear-filter button handler. The filter flags here are left as they
@@ -2299,12 +2299,12 @@ namespace SyvaDex
 
         public void ShowUserCustomize()
         {
-            NorenStores.LineBook.ShowUserCustomize();
+            NorenStores.openLineBookViewModel.ShowUserCustomize();
         }
 
         public void MultiModifyCriteria(object parameter)
         {
-            NorenStores.LineBookManager.ModifyLineInBasketOrder(SelectedItems, false);
+            NorenStores.openLineBookViewModel.ModifyLineInBasketOrder(SelectedItems, false);
         }
 
         /// <summary>
@@ -2318,7 +2318,7 @@ namespace SyvaDex
             BluBookItem bluItem = null;
             if (selectedItems == null || selectedItems.Count == 0)
             {
-                Msgbox(App.MainWindow, AppResources.HeaderMessage, AppResources.MsgNoRowSelected, MilaBex.NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(App.MainWindow, AppResources.HeaderMessage, AppResources.MsgNoRowSelected, MilaBex.NorenConstants.IconType.Error);
                 return;
             }
             foreach (GridRowInfo item in selectedItems)
@@ -2326,10 +2326,10 @@ namespace SyvaDex
                 LineBookItem lineItem = item.Row as LineBookItem;
                 if (lineItem != null)
                 {
-                    bluItem = NorenStores.LineBook.GetBlu(lineItem.BasketOrdId);
+                    bluItem = NorenStores.openLineBookViewModel.GetBlu(lineItem.BasketOrdId);
                     if (bluItem == null)
                     {
-                        Msgbox(AppResources.MsgBasketNotInBlotter + lineItem.BasketOrdId + AppResources.BrokerMsgBoxWalkInOrdersOwnBy + lineItem.BktOwnUserId, string.Empty, MilaBex.NorenConstants.LogMsgType.Application);
+                        UFT_Helper.ShowMessageBox(AppResources.MsgBasketNotInBlotter + lineItem.BasketOrdId + AppResources.BrokerMsgBoxWalkInOrdersOwnBy + lineItem.BktOwnUserId, string.Empty, MilaBex.NorenConstants.LogMsgType.Application);
                     }
                     else if (bluItems.All(h => h.BasketOrdId != lineItem.BasketOrdId))
                     {
@@ -2337,14 +2337,14 @@ namespace SyvaDex
                     }
                 }
             }
-            NorenStores.LineBookManager.ModifyBluPrice(bluItems, true);
+            NorenStores.openLineBookViewModel.ModifyBluPrice(bluItems, true);
         }
 
         public void BrokerViewBasket()
         {
             if (SelectedItem == null)
             {
-                Msgbox(null, AppResources.MsgErrorHeader, AppResources.MsgInvalidOrderforVieworder, MilaBex.NorenConstants.IconType.Information);
+                UFT_Helper.ShowMessageBox(null, AppResources.MsgErrorHeader, AppResources.MsgInvalidOrderforVieworder, MilaBex.NorenConstants.IconType.Information);
                 return;
             }
 
@@ -2370,7 +2370,7 @@ namespace SyvaDex
         {
             if (SelectedItem == null)
             {
-                Msgbox(null, AppResources.MsgErrorHeader, AppResources.MsgInvalidOrderforVieworder, MilaBex.NorenConstants.IconType.Information);
+                UFT_Helper.ShowMessageBox(null, AppResources.MsgErrorHeader, AppResources.MsgInvalidOrderforVieworder, MilaBex.NorenConstants.IconType.Information);
                 return;
             }
 
@@ -2395,7 +2395,7 @@ namespace SyvaDex
             LineBookItem lineItem = SelectedItem;
             if (!SelectedItem.IsBranchOffLine)
             {
-                lineItem = NorenStores.LineBook.getLine(SelectedItem.BasketOrdId, SelectedItem.LineOrdId, string.Empty);
+                lineItem = NorenStores.openLineBookViewModel.getLine(SelectedItem.BasketOrdId, SelectedItem.LineOrdId, string.Empty);
             }
             if (lineItem == null)
             {
@@ -2433,7 +2433,7 @@ namespace SyvaDex
 
             // The index is taken from the full store list and converted to a grid row handle, so
             // sorting and filtering in the grid do not misplace the focus.
-            int visibleListIndex = NorenStores.LineBook.getLineBook().IndexOf(SelectedItem);
+            int visibleListIndex = NorenStores.openLineBookViewModel.getLineBook().IndexOf(SelectedItem);
             if (visibleListIndex < 0)
                 return;
             int rowHandle = LineBookView.entryGrid.GetRowHandleByListIndex(visibleListIndex);
@@ -2450,20 +2450,20 @@ namespace SyvaDex
 
             if (selectedRows == null || selectedRows.Count == 0)
             {
-                Msgbox(App.MainWindow, AppResources.HeaderMessage, AppResources.msgNoChecboxSelectSingleOne, MilaBex.NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(App.MainWindow, AppResources.HeaderMessage, AppResources.msgNoChecboxSelectSingleOne, MilaBex.NorenConstants.IconType.Error);
                 return;
             }
 
             if (selectedRows.Count > 1)
             {
-                Msgbox(App.MainWindow, AppResources.HeaderMessage, AppResources.MsgSelectSinglechecboxWorkingLine, MilaBex.NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(App.MainWindow, AppResources.HeaderMessage, AppResources.MsgSelectSinglechecboxWorkingLine, MilaBex.NorenConstants.IconType.Error);
                 return;
             }
 
-            if (Msgbox(App.MainWindow, AppResources.HeaderConfirmation, AppResources.MsgUncheckChecboxWorkingLine, MilaBex.NorenConstants.MsgBoxButtons.YesNo, MilaBex.NorenConstants.IconType.Question, blockUi: true) != 1)
+            if (UFT_Helper.ShowMessageBox(App.MainWindow, AppResources.HeaderConfirmation, AppResources.MsgUncheckChecboxWorkingLine, MilaBex.NorenConstants.MsgBoxButtons.YesNo, MilaBex.NorenConstants.IconType.Question, blockUi: true) != 1)
                 return;
 
-            NorenStores.LineBookManager.HoldUnholdLines(selectedRows);
+            NorenStores.openLineBookViewModel.HoldUnholdLines(selectedRows);
         }
 
         /// <summary>
@@ -2476,27 +2476,27 @@ namespace SyvaDex
 
             if (selectedRows == null || selectedRows.Count == 0)
             {
-                Msgbox(App.MainWindow, AppResources.HeaderMessage, AppResources.msgNoChecboxSelectSingleOne, MilaBex.NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(App.MainWindow, AppResources.HeaderMessage, AppResources.msgNoChecboxSelectSingleOne, MilaBex.NorenConstants.IconType.Error);
                 return;
             }
 
             if (selectedRows.Count > 1)
             {
-                Msgbox(App.MainWindow, AppResources.HeaderMessage, AppResources.MsgSelectSinglechecboxWorkingLine, MilaBex.NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(App.MainWindow, AppResources.HeaderMessage, AppResources.MsgSelectSinglechecboxWorkingLine, MilaBex.NorenConstants.IconType.Error);
                 return;
             }
 
             if (isHold)
             {
-                if (Msgbox(App.MainWindow, AppResources.HeaderConfirmation, AppResources.MsgConfirmHoldLine, MilaBex.NorenConstants.MsgBoxButtons.YesNo, MilaBex.NorenConstants.IconType.Question, blockUi: true) != 1)
+                if (UFT_Helper.ShowMessageBox(App.MainWindow, AppResources.HeaderConfirmation, AppResources.MsgConfirmHoldLine, MilaBex.NorenConstants.MsgBoxButtons.YesNo, MilaBex.NorenConstants.IconType.Question, blockUi: true) != 1)
                     return;
             }
-            else if (Msgbox(App.MainWindow, AppResources.HeaderConfirmation, AppResources.MsgConfirmUnholdLine, MilaBex.NorenConstants.MsgBoxButtons.YesNo, MilaBex.NorenConstants.IconType.Question, blockUi: true) != 1)
+            else if (UFT_Helper.ShowMessageBox(App.MainWindow, AppResources.HeaderConfirmation, AppResources.MsgConfirmUnholdLine, MilaBex.NorenConstants.MsgBoxButtons.YesNo, MilaBex.NorenConstants.IconType.Question, blockUi: true) != 1)
             {
                 return;
             }
 
-            NorenStores.LineBookManager.HoldUnholdLines(selectedRows);
+            NorenStores.openLineBookViewModel.HoldUnholdLines(selectedRows);
         }
 
         /// <summary>
@@ -2513,8 +2513,8 @@ namespace SyvaDex
             if (bluBroadcastParams.HoldOcInd == true)
             {
                 parentFormMsg = $"{AppResources.MsgForceHoldUnholdBlu}{SelectedItem.BasketOrdId}{AppResources.MsgSeparatorSpace}{FeildLiterals.express.LOB_STR}{AppResources.MsgSeparatorSpace}{SelectedItem.LineOrdId}?";
-                Msgbox(parentFormMsg, AppResources.HeaderInformation, MilaBex.NorenConstants.LogMsgType.Application);
-                Msgbox(null, AppResources.HoldUnholdBluMsgHdr, parentFormMsg, MilaBex.NorenConstants.IconType.Information);
+                UFT_Helper.ShowMessageBox(parentFormMsg, AppResources.HeaderInformation, MilaBex.NorenConstants.LogMsgType.Application);
+                UFT_Helper.ShowMessageBox(null, AppResources.HoldUnholdBluMsgHdr, parentFormMsg, MilaBex.NorenConstants.IconType.Information);
 
                 return;
             }
@@ -2537,18 +2537,18 @@ namespace SyvaDex
             {
                 return;
             }
-            BluBookItem bluBookItem = NorenStores.LineBook.GetBlu(SelectedItem.BasketOrdId);
+            BluBookItem bluBookItem = NorenStores.openLineBookViewModel.GetBlu(SelectedItem.BasketOrdId);
             if (bluBookItem != null)
             {
-                NorenStores.LineBookManager.ShowBluSummary(bluBookItem);
+                NorenStores.openLineBookViewModel.ShowBluSummary(bluBookItem);
             }
             else
             {
                 // The basket is not in this user's blotter, so the owning user is reported in the
                 // log and in the dialog.
                 string msg = AppResources.MsgOtherUersBlu + $"{SelectedItem.BktOwnUserId}";
-                Msgbox(msg, string.Empty, MilaBex.NorenConstants.LogMsgType.Application);
-                Msgbox(App.MainWindow, AppResources.HeaderMessage, msg, MilaBex.NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(msg, string.Empty, MilaBex.NorenConstants.LogMsgType.Application);
+                UFT_Helper.ShowMessageBox(App.MainWindow, AppResources.HeaderMessage, msg, MilaBex.NorenConstants.IconType.Error);
             }
         }
 
@@ -2562,7 +2562,7 @@ namespace SyvaDex
 
             if (selectedItems == null || selectedItems.Count == 0)
             {
-                Msgbox(App.MainWindow, AppResources.HeaderMessage, AppResources.MsgNoRowsAvailable, MilaBex.NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(App.MainWindow, AppResources.HeaderMessage, AppResources.MsgNoRowsAvailable, MilaBex.NorenConstants.IconType.Error);
                 return;
             }
 
@@ -2582,12 +2582,12 @@ namespace SyvaDex
                     continue;
                 }
 
-                walkInOrder = NorenStores.LineBook.GetBlu(modItem.BasketOrdId);
+                walkInOrder = NorenStores.openLineBookViewModel.GetBlu(modItem.BasketOrdId);
 
                 if (walkInOrder == null)
                 {
                     message = Constants.BASKET_STR + modItem.BasketOrdId + AppResources.BrokerMsgBoxWalkInOrdersOwnBy + modItem.BktOwnUserId;
-                    Msgbox(message, string.Empty, MilaBex.NorenConstants.LogMsgType.Application);
+                    UFT_Helper.ShowMessageBox(message, string.Empty, MilaBex.NorenConstants.LogMsgType.Application);
                 }
                 else if (DataValidator.ValidateForAddLine(walkInOrder, ref message, false) && blutoModify.All(h => h.BasketOrdId != modItem.BasketOrdId))
                 {
@@ -2601,11 +2601,11 @@ namespace SyvaDex
             {
                 if (selectedItems.Count == 1)
                 {
-                    Msgbox(App.MainWindow, AppResources.HeaderMessage, message, MilaBex.NorenConstants.IconType.Error);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, AppResources.HeaderMessage, message, MilaBex.NorenConstants.IconType.Error);
                 }
                 else
                 {
-                    Msgbox(App.MainWindow, AppResources.HeaderMessage, AppResources.MsgLinesOnlyModfiyAlgo, MilaBex.NorenConstants.IconType.Error);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, AppResources.HeaderMessage, AppResources.MsgLinesOnlyModfiyAlgo, MilaBex.NorenConstants.IconType.Error);
                 }
                 return;
             }
@@ -2627,7 +2627,7 @@ namespace SyvaDex
             string toAss = string.Empty;
             if (selectedItems == null || selectedItems.Count == 0)
             {
-                Msgbox(App.MainWindow, AppResources.HeaderMessage, AppResources.MsgNoLinesSelected, MilaBex.NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(App.MainWindow, AppResources.HeaderMessage, AppResources.MsgNoLinesSelected, MilaBex.NorenConstants.IconType.Error);
                 return;
             }
             foreach (GridRowInfo item in selectedItems)
@@ -2635,10 +2635,10 @@ namespace SyvaDex
                 LineBookItem modItem = item.Row as LineBookItem;
                 if (modItem != null && lstToMultiplace.All(h => h.BasketOrdId != modItem.BasketOrdId))
                 {
-                    if (modItem.BktOwnUserId != NorenStores.SessionManager.LoggedInUser)
+                    if (modItem.BktOwnUserId != NorenStores.userData.LoggedInUser)
                     {
                         toAss = $"{AppResources.MsgBasketNoFound}{modItem.BasketOrdId}{FeildLiterals.express.LOB_STR}{modItem.LineOrdId}{AppResources.MsgAssignedtouser}" + modItem.BktOwnUserId;
-                        Msgbox(toAss, string.Empty, MilaBex.NorenConstants.LogMsgType.Application);
+                        UFT_Helper.ShowMessageBox(toAss, string.Empty, MilaBex.NorenConstants.LogMsgType.Application);
                     }
                     else
                     {
@@ -2651,11 +2651,11 @@ namespace SyvaDex
             {
                 if (selectedItems.Count == 1)
                 {
-                    Msgbox(App.MainWindow, AppResources.HeaderMessage, toAss, MilaBex.NorenConstants.IconType.Error);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, AppResources.HeaderMessage, toAss, MilaBex.NorenConstants.IconType.Error);
                 }
                 else
                 {
-                    Msgbox(App.MainWindow, AppResources.HeaderMessage, AppResources.NoValidLinesForReassign, MilaBex.NorenConstants.IconType.Error);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, AppResources.HeaderMessage, AppResources.NoValidLinesForReassign, MilaBex.NorenConstants.IconType.Error);
                 }
                 return;
             }

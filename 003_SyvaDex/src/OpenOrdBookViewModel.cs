@@ -49,7 +49,7 @@ namespace SyvaDex
         private void BuyOrderEntry(object _parm)
         {
             // A true result from this check cancels the action before any entry window opens.
-            if (UFT_Helper.acmb(WpfFuncns.Decrypt("9sjJ8sXFuLqnpwAo1cj7uw==")))
+            if (UFT_Helper.IsRoleEnabled(WpfFuncns.Decrypt("9sjJ8sXFuLqnpwAo1cj7uw==")))
             {
                 return;
             }
@@ -71,7 +71,7 @@ namespace SyvaDex
         /// </summary>
         private void SellOrderEntry(object _parm)
         {
-            if (UFT_Helper.acmb(WpfFuncns.Decrypt("9sjJ8sXFuLqnpwAo1cj7uw==")))
+            if (UFT_Helper.IsRoleEnabled(WpfFuncns.Decrypt("9sjJ8sXFuLqnpwAo1cj7uw==")))
             {
                 return;
             }
@@ -412,7 +412,7 @@ namespace SyvaDex
             // true means accept; RejectOrder sends false through the same call.
             MilaBex.OrderBroker.SendReqToAcceptRejOrder(this.SelectedItem.OrderNum, true);
 
-            UFT_Helper.acma(App.MainWindow, "Status", WpfFuncns.Decrypt("Jvj0z2KS7eah7+2+SI4DlniPOXZ2+arg3so8tR4asKg=") + this.SelectedItem.OrderNum, MilaBex.NorenConstants.IconType.NotifySubscribe);
+            UFT_Helper.ShowMessageBox(App.MainWindow, "Status", WpfFuncns.Decrypt("Jvj0z2KS7eah7+2+SI4DlniPOXZ2+arg3so8tR4asKg=") + this.SelectedItem.OrderNum, MilaBex.NorenConstants.IconType.NotifySubscribe);
         }
 
         public void RejectOrder(object _parm = null)
@@ -423,12 +423,12 @@ namespace SyvaDex
             if (!DataValidator.mnn(this.SelectedItem))
                 return;
 
-            if (UFT_Helper.acma(App.MainWindow, WpfFuncns.Decrypt("1acWLUPq8MaddOeDTakPyw=="), WpfFuncns.Decrypt("Jvj0z2KS7eaSIvRcXeIxGtGJyA7UZqHx3J+kMWcIdao=") + this.SelectedItem.OrderNum + WpfFuncns.Decrypt("ZNEcI0Is8R6HkzYDM2O4iQ=="), MilaBex.NorenConstants.MsgBoxButtons.YesNo, MilaBex.NorenConstants.IconType.Error, true, string.Empty) != 1)
+            if (UFT_Helper.ShowMessageBox(App.MainWindow, WpfFuncns.Decrypt("1acWLUPq8MaddOeDTakPyw=="), WpfFuncns.Decrypt("Jvj0z2KS7eaSIvRcXeIxGtGJyA7UZqHx3J+kMWcIdao=") + this.SelectedItem.OrderNum + WpfFuncns.Decrypt("ZNEcI0Is8R6HkzYDM2O4iQ=="), MilaBex.NorenConstants.MsgBoxButtons.YesNo, MilaBex.NorenConstants.IconType.Error, true, string.Empty) != 1)
                 return;
 
             MilaBex.OrderBroker.SendReqToAcceptRejOrder(this.SelectedItem.OrderNum, false);
 
-            UFT_Helper.acma(App.MainWindow, WpfFuncns.Decrypt("Jvj0z2KS7eah7+2+SI4DlniPOXZ2+arg3so8tR4asKg="), WpfFuncns.Decrypt("GOwffkSkehf1x+HooWQIZXOqZcE5xC8Bv/uniGhZUgc=") + this.SelectedItem.OrderNum, MilaBex.NorenConstants.IconType.NotifySubscribe);
+            UFT_Helper.ShowMessageBox(App.MainWindow, WpfFuncns.Decrypt("Jvj0z2KS7eah7+2+SI4DlniPOXZ2+arg3so8tR4asKg="), WpfFuncns.Decrypt("GOwffkSkehf1x+HooWQIZXOqZcE5xC8Bv/uniGhZUgc=") + this.SelectedItem.OrderNum, MilaBex.NorenConstants.IconType.NotifySubscribe);
         }
 
         /// <summary>
@@ -450,7 +450,7 @@ namespace SyvaDex
             else
                 order.NorenOrdNum = ulong.Parse(this.SelectedItem.OrderNum);
 
-            UFT_Helper.acma(WpfFuncns.Decrypt("N2MTUbQ36K7ODCQIRvXgWmeFSWTHF1S3qPwksWOv0nQ=") + order.NorenOrdNum.ToString(), string.Empty);
+            UFT_Helper.ShowLogMessage(WpfFuncns.Decrypt("N2MTUbQ36K7ODCQIRvXgWmeFSWTHF1S3qPwksWOv0nQ=") + order.NorenOrdNum.ToString(), string.Empty);
 
             MilaBex.OrderBroker.SendReGenerateOrders(order);
         }
@@ -475,7 +475,7 @@ namespace SyvaDex
             else
                 order.NorenOrdNum = ulong.Parse(this.SelectedItem.OrderNum);
 
-            UFT_Helper.acma(WpfFuncns.Decrypt("/8GXy9O4jJ7Lz2BQSgQT8VeFSWTHF1S3qPwksWOv0nQ=") + order.NorenOrdNum.ToString(), string.Empty);
+            UFT_Helper.ShowLogMessage(WpfFuncns.Decrypt("/8GXy9O4jJ7Lz2BQSgQT8VeFSWTHF1S3qPwksWOv0nQ=") + order.NorenOrdNum.ToString(), string.Empty);
 
             MilaBex.OrderBroker.SendSnoCloseOrders(order);
         }
@@ -485,11 +485,8 @@ namespace SyvaDex
         /// </summary>
         public void CancelFilteredOrds(object _parm)
         {
-            string[] role = MilaBex.UFT_Repository.roleNames[MilaBex.UFT_Repository.GetUserRole().ToString()].Split(',', StringSplitOptions.RemoveEmptyEntries);
-
-            // The role string is split on commas, so the required role only has to appear as one
-            // of the listed entries.
-            if (!role.Contains(WpfFuncns.Decrypt("7wo14tR8L68qHfRbBqz7dA==")))
+            // The required role only has to be one of the user's role items.
+            if (!UFT_Helper.IsRoleEnabled(WpfFuncns.Decrypt("7wo14tR8L68qHfRbBqz7dA==")))
             {
                 return;
             }
@@ -498,14 +495,14 @@ namespace SyvaDex
             // not stop the method in that case.
             if (this.orderBookView?.tpb?.VisibleItems?.Count == 0)
             {
-                UFT_Helper.acma(null, WpfFuncns.Decrypt("xpy51Q7+7/N5rHgC/zLD4w=="), WpfFuncns.Decrypt("edRr1a4DshCzLJX8N4Im/LbkM0KSvVrP+TnwtdZtqa8="), MilaBex.NorenConstants.IconType.Stop);
+                UFT_Helper.ShowMessageBox(null, WpfFuncns.Decrypt("xpy51Q7+7/N5rHgC/zLD4w=="), WpfFuncns.Decrypt("edRr1a4DshCzLJX8N4Im/LbkM0KSvVrP+TnwtdZtqa8="), MilaBex.NorenConstants.IconType.Stop);
                 return;
             }
             // Requires an active filter, so that an unfiltered book can never be cancelled in bulk
             // from here.
             if (string.IsNullOrEmpty(this.orderBookView?.tpb?.FilterString))
             {
-                UFT_Helper.acma(null, WpfFuncns.Decrypt("xpy51Q7+7/N5rHgC/zLD4w=="), WpfFuncns.Decrypt("2YBvg6gvyF969Kg4R8y9v1WYl4YIY7pVaHr2WYbl+Eg="), MilaBex.NorenConstants.IconType.Stop);
+                UFT_Helper.ShowMessageBox(null, WpfFuncns.Decrypt("xpy51Q7+7/N5rHgC/zLD4w=="), WpfFuncns.Decrypt("2YBvg6gvyF969Kg4R8y9v1WYl4YIY7pVaHr2WYbl+Eg="), MilaBex.NorenConstants.IconType.Stop);
                 return;
             }
 
@@ -529,18 +526,18 @@ namespace SyvaDex
                 // generic message is shown.
                 if (this.orderBookView?.tpb?.VisibleItems?.Count == 1)
                 {
-                    UFT_Helper.acma(App.MainWindow, WpfFuncns.Decrypt("xpy51Q7+7/N5rHgC/zLD4w=="), sMsgShow, MilaBex.NorenConstants.IconType.Stop);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, WpfFuncns.Decrypt("xpy51Q7+7/N5rHgC/zLD4w=="), sMsgShow, MilaBex.NorenConstants.IconType.Stop);
                 }
                 else
                 {
-                    UFT_Helper.acma(App.MainWindow, WpfFuncns.Decrypt("xpy51Q7+7/N5rHgC/zLD4w=="), WpfFuncns.Decrypt("3lr3GYurWh5S12j98/TJIHZ3X4aZ1MV65Pk+cSs9CTZB+qmhaRvkDA=="), MilaBex.NorenConstants.IconType.Stop);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, WpfFuncns.Decrypt("xpy51Q7+7/N5rHgC/zLD4w=="), WpfFuncns.Decrypt("3lr3GYurWh5S12j98/TJIHZ3X4aZ1MV65Pk+cSs9CTZB+qmhaRvkDA=="), MilaBex.NorenConstants.IconType.Stop);
                 }
 
                 return;
             }
             string sMsg = string.Format(WpfFuncns.Decrypt("2uuzkVj8djoLtqLBW12yCrzT9rV+o11dTwjuQVMog/glrqLnVPWzmR)9CSnGG1ErXYs8ri7A4r9Dk+tW42aXlBOF/9J1EQ=="), lstToCancel.Count);
 
-            if (UFT_Helper.acma(App.MainWindow, WpfFuncns.Decrypt("1acWLUPq8MaddOeDTakPyw=="), sMsg, MilaBex.NorenConstants.MsgBoxButtons.YesNo, MilaBex.NorenConstants.IconType.Error) != 1)
+            if (UFT_Helper.ShowMessageBox(App.MainWindow, WpfFuncns.Decrypt("1acWLUPq8MaddOeDTakPyw=="), sMsg, MilaBex.NorenConstants.MsgBoxButtons.YesNo, MilaBex.NorenConstants.IconType.Error) != 1)
                 return;
 
             // The notify flag passed to CancelOrder is true only when more than one order is
@@ -577,7 +574,7 @@ namespace SyvaDex
 
             if (irows == null || irows.Count == 0)
             {
-                UFT_Helper.acma(App.MainWindow, WpfFuncns.Decrypt("xpy51Q7+7/N5rHgC/zLD4w=="), WpfFuncns.Decrypt("iOw4s1EIkJ44ysgdxsWPtDzdIvv0GeATn+Gul8GtdCw="), MilaBex.NorenConstants.IconType.Stop);
+                UFT_Helper.ShowMessageBox(App.MainWindow, WpfFuncns.Decrypt("xpy51Q7+7/N5rHgC/zLD4w=="), WpfFuncns.Decrypt("iOw4s1EIkJ44ysgdxsWPtDzdIvv0GeATn+Gul8GtdCw="), MilaBex.NorenConstants.IconType.Stop);
                 return;
             }
 
@@ -609,7 +606,7 @@ namespace SyvaDex
 
             if (irows == null || irows.Count == 0)
             {
-                UFT_Helper.acma(App.MainWindow, WpfFuncns.Decrypt("xpy51Q7+7/N5rHgC/zLD4w=="), WpfFuncns.Decrypt("iOw4s1EIkJ44ysgdxsWPtDzdIvv0GeATn+Gul8GtdCw="), MilaBex.NorenConstants.IconType.Stop);
+                UFT_Helper.ShowMessageBox(App.MainWindow, WpfFuncns.Decrypt("xpy51Q7+7/N5rHgC/zLD4w=="), WpfFuncns.Decrypt("iOw4s1EIkJ44ysgdxsWPtDzdIvv0GeATn+Gul8GtdCw="), MilaBex.NorenConstants.IconType.Stop);
                 return;
             }
 
@@ -621,7 +618,7 @@ namespace SyvaDex
                     {
                         sMsg = WpfFuncns.Decrypt("Vo0EpzBRv/KduP0/GJo9ZeKqVJTnXCIifsI5l0uAHvGNsGez6c8ldw==") + lBlu.OrderNum;
 
-                        UFT_Helper.acma(sMsg, string.Empty);
+                        UFT_Helper.ShowLogMessage(sMsg, string.Empty);
                         continue;
                     }
 
@@ -635,11 +632,11 @@ namespace SyvaDex
                 // if the row was not a basket order.
                 if (irows != null && irows.Count == 1)
                 {
-                    UFT_Helper.acma(App.MainWindow, WpfFuncns.Decrypt("xpy51Q7+7/N5rHgC/zLD4w=="), sMsg, MilaBex.NorenConstants.IconType.Stop);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, WpfFuncns.Decrypt("xpy51Q7+7/N5rHgC/zLD4w=="), sMsg, MilaBex.NorenConstants.IconType.Stop);
                 }
                 else
                 {
-                    UFT_Helper.acma(App.MainWindow, WpfFuncns.Decrypt("xpy51Q7+7/N5rHgC/zLD4w=="), WpfFuncns.Decrypt("VZPPb2eE0E5msjWCzpK44hmmPFwHQ7UDzLz1dvhZqsbww7AnrTvZ5A=="), MilaBex.NorenConstants.IconType.Stop);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, WpfFuncns.Decrypt("xpy51Q7+7/N5rHgC/zLD4w=="), WpfFuncns.Decrypt("VZPPb2eE0E5msjWCzpK44hmmPFwHQ7UDzLz1dvhZqsbww7AnrTvZ5A=="), MilaBex.NorenConstants.IconType.Stop);
                 }
 
                 return;
@@ -659,7 +656,7 @@ namespace SyvaDex
 
             if (this.SelectedItems == null || this.SelectedItems.Count == 0)
             {
-                UFT_Helper.acma(App.MainWindow, WpfFuncns.Decrypt("xpy51Q7+7/N5rHgC/zLD4w=="), WpfFuncns.Decrypt("+jPWXp0lYn4waqsDlN810yJvluRyMifBdsx2FpcbrGjU078NkPxYWRGg82Cmgmkb"), MilaBex.NorenConstants.IconType.Stop);
+                UFT_Helper.ShowMessageBox(App.MainWindow, WpfFuncns.Decrypt("xpy51Q7+7/N5rHgC/zLD4w=="), WpfFuncns.Decrypt("+jPWXp0lYn4waqsDlN810yJvluRyMifBdsx2FpcbrGjU078NkPxYWRGg82Cmgmkb"), MilaBex.NorenConstants.IconType.Stop);
                 return;
             }
 
@@ -712,7 +709,7 @@ namespace SyvaDex
 
             if (ltModify.Count == 0)
             {
-                UFT_Helper.acma(App.MainWindow, WpfFuncns.Decrypt("xpy51Q7+7/N5rHgC/zLD4w=="), WpfFuncns.Decrypt("0Cc1lloXSqZz53LSmfdG+3bcqDCjEx5gvw+GaBfu8N/71Qbg8q8ItX2dfWz2o66g") + sSym, MilaBex.NorenConstants.IconType.Stop);
+                UFT_Helper.ShowMessageBox(App.MainWindow, WpfFuncns.Decrypt("xpy51Q7+7/N5rHgC/zLD4w=="), WpfFuncns.Decrypt("0Cc1lloXSqZz53LSmfdG+3bcqDCjEx5gvw+GaBfu8N/71Qbg8q8ItX2dfWz2o66g") + sSym, MilaBex.NorenConstants.IconType.Stop);
                 return;
             }
 
@@ -796,7 +793,7 @@ namespace SyvaDex
 
             if (olist == null)
             {
-                UFT_Helper.acma(WpfFuncns.Decrypt("HGQAa0D7W3BV2nuGHKWs9ugwggu+yl1wn+eZ9LLqTA0="), string.Empty);
+                UFT_Helper.ShowLogMessage(WpfFuncns.Decrypt("HGQAa0D7W3BV2nuGHKWs9ugwggu+yl1wn+eZ9LLqTA0="), string.Empty);
                 return;
             }
 
@@ -897,18 +894,18 @@ namespace SyvaDex
                     {
                         // Save document
                         File.WriteAllText(dlg.FileName, colHeaders);
-                        UFT_Helper.acma(null, WpfFuncns.Decrypt("2Qq3u/sdh8+/5A1MaNuWsA=="), WpfFuncns.Decrypt("uJLH2p2XCWxPE1jFOG1d0A==") + iCount.ToString());
+                        UFT_Helper.ShowMessageBox(null, WpfFuncns.Decrypt("2Qq3u/sdh8+/5A1MaNuWsA=="), WpfFuncns.Decrypt("uJLH2p2XCWxPE1jFOG1d0A==") + iCount.ToString());
                     }
                 }
 
                 else
                 {
-                    UFT_Helper.acma(WpfFuncns.Decrypt("HGQAa0D7W3BV2nuGHKWs9ugwggu+yl1wn+eZ9LLqTA0="), string.Empty);
+                    UFT_Helper.ShowLogMessage(WpfFuncns.Decrypt("HGQAa0D7W3BV2nuGHKWs9ugwggu+yl1wn+eZ9LLqTA0="), string.Empty);
                 }
             }
             catch (Exception ex)
             {
-                UFT_Helper.acma(null, WpfFuncns.Decrypt("xpy51Q7+7/N5rHgC/zLD4w=="), WpfFuncns.Decrypt("u7X/kAE9X8nBDVG3mO3KYkH/4ot6pETfKhDlxgW2DdU="), MilaBex.NorenConstants.IconType.Stop);
+                UFT_Helper.ShowMessageBox(null, WpfFuncns.Decrypt("xpy51Q7+7/N5rHgC/zLD4w=="), WpfFuncns.Decrypt("u7X/kAE9X8nBDVG3mO3KYkH/4ot6pETfKhDlxgW2DdU="), MilaBex.NorenConstants.IconType.Stop);
             }
         }
 
@@ -948,7 +945,7 @@ namespace SyvaDex
             catch (Exception ex)
             {
                 UFT_Helper.LogException(ex);
-                UFT_Helper.acma(WpfFuncns.Decrypt("PXt4DlRmmtkVrUtAAMClgA=="), string.Empty);
+                UFT_Helper.ShowLogMessage(WpfFuncns.Decrypt("PXt4DlRmmtkVrUtAAMClgA=="), string.Empty);
                 this.orderBookView.tpb.EndDataUpdate();
 
             }

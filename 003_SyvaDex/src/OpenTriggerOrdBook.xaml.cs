@@ -29,9 +29,9 @@ namespace SyvaDex
             if (e.Key == Key.Tab && e.KeyboardDevice.Modifiers == ModifierKeys.None)
             {
                 NorenStores.triggerOrderBookViewModel.tqi.DockController.Activate(NorenStores.triggerOrderBookViewModel.trg, true);
-                // Focus is requested after Activate, through UFT_Helper.app.Invoke rather than
+                // Focus is requested after Activate, through UFT_Helper.RunOnStaThreadWhenReady.Invoke rather than
                 // directly.
-                UFT_Helper.app.Invoke(200, () => { NorenStores.triggerOrderBookViewModel.trg.DockedElement.Focus(); });
+                UFT_Helper.RunOnStaThreadWhenReady.Invoke(200, () => { NorenStores.triggerOrderBookViewModel.trg.DockedElement.Focus(); });
             }
         }
     }

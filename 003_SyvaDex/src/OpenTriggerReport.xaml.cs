@@ -28,7 +28,7 @@ namespace SyvaDex
             if (e.Key == Key.Tab && e.KeyboardDevice.Modifiers == ModifierKeys.None)
             {
                 NorenStores.triggerOrderReportViewModel.trs.DockController.Activate(NorenStores.triggerOrderReportViewModel.try_, true);
-                UFT_Helper.app.Invoke(200, () => { NorenStores.triggerOrderReportViewModel.try_.DockedElement.Focus(); });
+                UFT_Helper.RunOnStaThreadWhenReady.Invoke(200, () => { NorenStores.triggerOrderReportViewModel.try_.DockedElement.Focus(); });
             }
         }
 

@@ -17,7 +17,7 @@ public sealed partial class OptionCalculatorViewModel : BaseWinViewModel {
     private double iv = 0.00000001;
     private double high_iv = 7;
     private bool updating;
-    private double rate = UFT_Convertor.GetDoubleValue(NorenStores.appSettings.GetValue(UFTConstants.AppSettings.DefRiskFreeRate, "0.09"));
+    private double rate = UFT_Convertor.GetDoubleValue(NorenStores.settingsStore.GetValue(UFTConstants.AppSettings.DefRiskFreeRate, "0.09"));
     private OptionCalculatorWin thisWin;
     private MarketWatchItem? scripItem;
 
@@ -203,7 +203,7 @@ public sealed partial class OptionCalculatorViewModel : BaseWinViewModel {
     public void GetGreeks() {
         double spot = this.SpotPrice;
         double strike = UFT_Convertor.GetDoubleValue(this.SelectedStrike);
-        int extraDay = NorenStores.appSettings.GetValue(UFTConstants.AppSettings.IncludeExpiryDay, false) ? 1 : 0;
+        int extraDay = NorenStores.settingsStore.GetValue(UFTConstants.AppSettings.IncludeExpiryDay, false) ? 1 : 0;
         // Time to expiry in years on a 365-day basis, plus one day when the expiry day is counted.
         // Example: expiry 10 days after settlement with the extra day gives 11 / 365 ≈ 0.0301
         // years.
@@ -235,14 +235,14 @@ public sealed partial class OptionCalculatorViewModel : BaseWinViewModel {
         if (this.SpotPrice <= 0d) {
             this.thisWin.txtSpotPrice.Focus();
             if (!silent) {
-                UFT_Helper.ShowMessage(this.thisWin, "Option Calculator", "Please enter the spot price.", NorenConstants.IconType.Warning);
+                UFT_Helper.ShowMessageBox(this.thisWin, "Option Calculator", "Please enter the spot price.", NorenConstants.IconType.Warning);
             }
             return;
         }
 
         double spot = this.SpotPrice;
         double strike = UFT_Convertor.GetDoubleValue(this.SelectedStrike);
-        int extraDay = NorenStores.appSettings.GetValue(UFTConstants.AppSettings.IncludeExpiryDay, false) ? 1 : 0;
+        int extraDay = NorenStores.settingsStore.GetValue(UFTConstants.AppSettings.IncludeExpiryDay, false) ? 1 : 0;
         // Must match the time-to-expiry calculation in GetGreeks, or the implied volatility and
         // the greeks would use different horizons.
         double years = ((this.ExpiryDate - this.SettleDate).TotalDays + extraDay) / 365d;
@@ -722,10 +722,10 @@ public sealed partial class OptionCalculatorViewModel : BaseWinViewModel {
     /// </summary>
     private double getVoaltLimit()
     {
-        double r = UFT_Convertor.GetDoubleValue(NorenStores.appSettings.GetValue(UFTConstants.AppSettings.DefIvPercentage, "50"));
+        double r = UFT_Convertor.GetDoubleValue(NorenStores.settingsStore.GetValue(UFTConstants.AppSettings.DefIvPercentage, "50"));
         // Also switches the percent display flag, so resetting the fields reapplies the display
         // setting.
-        this.bShowVolInPerc = NorenStores.appSettings.GetValue(UFTConstants.AppSettings.DefPerIvPercent, false);
+        this.bShowVolInPerc = NorenStores.settingsStore.GetValue(UFTConstants.AppSettings.DefPerIvPercent, false);
         if (!this.bShowVolInPerc) {
             return r;
         }
@@ -740,7 +740,7 @@ public sealed partial class OptionCalculatorViewModel : BaseWinViewModel {
         this.Volatality = this.getVoaltLimit();
         // The risk-free rate is reloaded from settings on each reset, which discards any value the
         // user typed.
-        this.RiskFreeRate = UFT_Convertor.GetDoubleValue(NorenStores.appSettings.GetValue(UFTConstants.AppSettings.DefRiskFreeRate, "0.09"));
+        this.RiskFreeRate = UFT_Convertor.GetDoubleValue(NorenStores.settingsStore.GetValue(UFTConstants.AppSettings.DefRiskFreeRate, "0.09"));
 
         this.SettleDate = DateTime.Today;
 

@@ -22,7 +22,7 @@ namespace SyvaDex
         private string _putTrdSymbol;
         private bool _showDefaultBtn = true;
         private bool _isModifyMode;
-        private Brush _oeColor = UFTConstants.aavi;
+        private Brush _oeColor = UFTConstants.BuyColor;
         private UFT_Stores.MarketWatchItem _callCurrentScrip;
         private UFT_Stores.MarketWatchItem _putCurrentScrip;
         private DateTime _dateTime = DateTime.Now;
@@ -108,7 +108,7 @@ namespace SyvaDex
                 }
 
                 _windowTitle = value;
-                NotifyPropChanged(nameof(WindowTitle));
+                OnPropertyChanged(nameof(WindowTitle));
             }
         }
 
@@ -123,7 +123,7 @@ namespace SyvaDex
                 }
 
                 _callTradSymbol = value;
-                NotifyPropChanged(nameof(CallTradSymbol));
+                OnPropertyChanged(nameof(CallTradSymbol));
             }
         }
 
@@ -138,7 +138,7 @@ namespace SyvaDex
                 }
 
                 _putTrdSymbol = value;
-                NotifyPropChanged(nameof(PutTrdSymbol));
+                OnPropertyChanged(nameof(PutTrdSymbol));
             }
         }
 
@@ -153,7 +153,7 @@ namespace SyvaDex
                 }
 
                 _showDefaultBtn = value;
-                NotifyPropChanged(nameof(bShowDefaultBtn));
+                OnPropertyChanged(nameof(bShowDefaultBtn));
             }
         }
 
@@ -168,7 +168,7 @@ namespace SyvaDex
                 }
 
                 _isModifyMode = value;
-                NotifyPropChanged(nameof(IsModifyMode));
+                OnPropertyChanged(nameof(IsModifyMode));
             }
         }
 
@@ -183,7 +183,7 @@ namespace SyvaDex
                 }
 
                 _oeColor = value;
-                NotifyPropChanged(nameof(OE_Color));
+                OnPropertyChanged(nameof(OE_Color));
             }
         }
 
@@ -198,7 +198,7 @@ namespace SyvaDex
                 }
 
                 _callCurrentScrip = value;
-                NotifyPropChanged(nameof(CallCurrentScrip));
+                OnPropertyChanged(nameof(CallCurrentScrip));
             }
         }
 
@@ -213,7 +213,7 @@ namespace SyvaDex
                 }
 
                 _putCurrentScrip = value;
-                NotifyPropChanged(nameof(PutCurrentScrip));
+                OnPropertyChanged(nameof(PutCurrentScrip));
             }
         }
 
@@ -228,7 +228,7 @@ namespace SyvaDex
                 }
 
                 _dateTime = value;
-                NotifyPropChanged(nameof(dateTime));
+                OnPropertyChanged(nameof(dateTime));
             }
         }
 
@@ -243,7 +243,7 @@ namespace SyvaDex
                 }
 
                 _reqMsg = value;
-                NotifyPropChanged(nameof(ReqMsg));
+                OnPropertyChanged(nameof(ReqMsg));
             }
         }
 
@@ -258,7 +258,7 @@ namespace SyvaDex
                 }
 
                 _accountId = value;
-                NotifyPropChanged(nameof(AccountId));
+                OnPropertyChanged(nameof(AccountId));
             }
         }
 
@@ -273,7 +273,7 @@ namespace SyvaDex
                 }
 
                 _currentScrip2 = value;
-                NotifyPropChanged(nameof(CurrentScrip2));
+                OnPropertyChanged(nameof(CurrentScrip2));
             }
         }
 
@@ -288,16 +288,16 @@ namespace SyvaDex
                 }
 
                 isLongStraddle = value;
-                NotifyPropChanged(nameof(IsLongStraddle));
+                OnPropertyChanged(nameof(IsLongStraddle));
 
                 if (IsLongStraddle)
                 {
-                    OE_Color = UFTConstants.aavi;
+                    OE_Color = UFTConstants.BuyColor;
                     PlaceBtnText = AppConstants.x;
                 }
                 else
                 {
-                    OE_Color = UFTConstants.aavj;
+                    OE_Color = UFTConstants.SellColor;
                     PlaceBtnText = AppConstants.z;
                 }
             }
@@ -314,7 +314,7 @@ namespace SyvaDex
                 }
 
                 _currentObItem = value;
-                NotifyPropChanged(nameof(currentObItem));
+                OnPropertyChanged(nameof(currentObItem));
             }
         }
 
@@ -329,7 +329,7 @@ namespace SyvaDex
                 }
 
                 _prodList = value;
-                NotifyPropChanged(nameof(ProdList));
+                OnPropertyChanged(nameof(ProdList));
             }
         }
 
@@ -344,7 +344,7 @@ namespace SyvaDex
                 }
 
                 _selectedProduct = value;
-                NotifyPropChanged(nameof(SelectedProduct));
+                OnPropertyChanged(nameof(SelectedProduct));
             }
         }
 
@@ -359,7 +359,7 @@ namespace SyvaDex
                 }
 
                 _orderTypes = value;
-                NotifyPropChanged(nameof(OrderTypes));
+                OnPropertyChanged(nameof(OrderTypes));
             }
         }
 
@@ -374,7 +374,7 @@ namespace SyvaDex
                 }
 
                 _selectedOrderType = value;
-                NotifyPropChanged(nameof(SelectedOrderType));
+                OnPropertyChanged(nameof(SelectedOrderType));
             }
         }
 
@@ -389,7 +389,7 @@ namespace SyvaDex
                 }
 
                 _triggerPrice = value;
-                NotifyPropChanged(nameof(TriggerPrice));
+                OnPropertyChanged(nameof(TriggerPrice));
             }
         }
 
@@ -404,7 +404,7 @@ namespace SyvaDex
                 }
 
                 _mktProtPerc = value;
-                NotifyPropChanged(nameof(mktProtPerc));
+                OnPropertyChanged(nameof(mktProtPerc));
             }
         }
 
@@ -419,7 +419,7 @@ namespace SyvaDex
                 }
 
                 _discQty = value;
-                NotifyPropChanged(nameof(DiscQty));
+                OnPropertyChanged(nameof(DiscQty));
             }
         }
 
@@ -434,7 +434,7 @@ namespace SyvaDex
                 }
 
                 _ordDuration = value;
-                NotifyPropChanged(nameof(OrdDuration));
+                OnPropertyChanged(nameof(OrdDuration));
             }
         }
 
@@ -449,7 +449,7 @@ namespace SyvaDex
                 }
 
                 _remarks = value;
-                NotifyPropChanged(nameof(Remarks));
+                OnPropertyChanged(nameof(Remarks));
             }
         }
 
@@ -464,7 +464,7 @@ namespace SyvaDex
                 }
 
                 _orderDur = value;
-                NotifyPropChanged(nameof(OrderDur));
+                OnPropertyChanged(nameof(OrderDur));
             }
         }
 
@@ -479,7 +479,7 @@ namespace SyvaDex
                 }
 
                 _selectedOrderDur = value;
-                NotifyPropChanged(nameof(SelectedOrderDur));
+                OnPropertyChanged(nameof(SelectedOrderDur));
             }
         }
 
@@ -494,7 +494,7 @@ namespace SyvaDex
                 }
 
                 _srcCustFirm = value;
-                NotifyPropChanged(nameof(srcCustFirm));
+                OnPropertyChanged(nameof(srcCustFirm));
             }
         }
 
@@ -509,7 +509,7 @@ namespace SyvaDex
                 }
 
                 _selectedPcode = value;
-                NotifyPropChanged(nameof(selectedPcode));
+                OnPropertyChanged(nameof(selectedPcode));
             }
         }
 
@@ -524,7 +524,7 @@ namespace SyvaDex
                 }
 
                 _price = value;
-                NotifyPropChanged(nameof(Price));
+                OnPropertyChanged(nameof(Price));
             }
         }
 
@@ -539,7 +539,7 @@ namespace SyvaDex
                 }
 
                 _allowModify = value;
-                NotifyPropChanged(nameof(AllowModify));
+                OnPropertyChanged(nameof(AllowModify));
             }
         }
 
@@ -554,7 +554,7 @@ namespace SyvaDex
                 }
 
                 _qty = value;
-                NotifyPropChanged(nameof(Qty));
+                OnPropertyChanged(nameof(Qty));
             }
         }
 
@@ -569,7 +569,7 @@ namespace SyvaDex
                 }
 
                 _trailingPrice = value;
-                NotifyPropChanged(nameof(TrailingPrice));
+                OnPropertyChanged(nameof(TrailingPrice));
             }
         }
 
@@ -584,7 +584,7 @@ namespace SyvaDex
                 }
 
                 _bookProfit = value;
-                NotifyPropChanged(nameof(BookProfit));
+                OnPropertyChanged(nameof(BookProfit));
             }
         }
 
@@ -599,7 +599,7 @@ namespace SyvaDex
                 }
 
                 _placeBtnText = value;
-                NotifyPropChanged(nameof(PlaceBtnText));
+                OnPropertyChanged(nameof(PlaceBtnText));
             }
         }
 
@@ -614,7 +614,7 @@ namespace SyvaDex
                 }
 
                 _exchPcodeList = value;
-                NotifyPropChanged(nameof(ExchPcodeList));
+                OnPropertyChanged(nameof(ExchPcodeList));
             }
         }
 
@@ -629,7 +629,7 @@ namespace SyvaDex
                 }
 
                 _exchPcode = value;
-                NotifyPropChanged(nameof(Exch_Pcode));
+                OnPropertyChanged(nameof(Exch_Pcode));
             }
         }
 
@@ -644,7 +644,7 @@ namespace SyvaDex
                 }
 
                 _token = value;
-                NotifyPropChanged(nameof(Token));
+                OnPropertyChanged(nameof(Token));
             }
         }
 
@@ -668,7 +668,7 @@ namespace SyvaDex
                 try
                 {
                     exchange = value;
-                    NotifyPropChanged(nameof(Exchange));
+                    OnPropertyChanged(nameof(Exchange));
 
                     // The product list depends on the direction. Long and short straddles fetch
                     // products under different keys, so the list has to be rebuilt when the
@@ -676,20 +676,20 @@ namespace SyvaDex
                     if (IsLongStraddle)
                     {
                         ProdList = AlgoQuickStore.ewr(AppConstants.f, NorenStores.userData.ahji(exchange,
-                            UFTConstants.xa.Single, true, false, false, string.Empty));
+                            UFTConstants.OrderMode.Single, true, false, false, string.Empty));
                     }
                     else
                     {
                         ProdList = AlgoQuickStore.ewr(AppConstants.k, NorenStores.userData.ahji(exchange,
-                            UFTConstants.xa.Single, true, false, false, string.Empty));
+                            UFTConstants.OrderMode.Single, true, false, false, string.Empty));
                     }
 
                     // Order types and durations are re-queried for each exchange. Each list then
                     // defaults to its first entry, and an empty list leaves the previous selection
                     // in place.
-                    OrderTypes = new ObservableCollection<string>(NorenStores.userData.ahjj(UFTConstants.xa.Single,
+                    OrderTypes = new ObservableCollection<string>(NorenStores.userData.ahjj(UFTConstants.OrderMode.Single,
                         exchange, string.Empty));
-                    OrderDur = NorenStores.userData.ahji(UFTConstants.xa.Single, exchange, string.Empty);
+                    OrderDur = NorenStores.userData.ahji(UFTConstants.OrderMode.Single, exchange, string.Empty);
 
                     if (OrderTypes.Count > 0)
                     {
@@ -737,7 +737,7 @@ namespace SyvaDex
                 }
 
                 _isCli = value;
-                NotifyPropChanged(nameof(IsCli));
+                OnPropertyChanged(nameof(IsCli));
             }
         }
 
@@ -752,7 +752,7 @@ namespace SyvaDex
                 }
 
                 _isPro = value;
-                NotifyPropChanged(nameof(IsPro));
+                OnPropertyChanged(nameof(IsPro));
             }
         }
 
@@ -767,7 +767,7 @@ namespace SyvaDex
                 }
 
                 _isCheckMarginClicked = value;
-                NotifyPropChanged(nameof(IsCheckMarginClicked));
+                OnPropertyChanged(nameof(IsCheckMarginClicked));
             }
         }
 
@@ -782,7 +782,7 @@ namespace SyvaDex
                 }
 
                 _isBasketMarginVisible = value;
-                NotifyPropChanged(nameof(IsBasketMarginVisible));
+                OnPropertyChanged(nameof(IsBasketMarginVisible));
             }
         }
 
@@ -797,7 +797,7 @@ namespace SyvaDex
                 }
 
                 _statusRemarks = value;
-                NotifyPropChanged(nameof(StatusRemarks));
+                OnPropertyChanged(nameof(StatusRemarks));
             }
         }
 
@@ -812,7 +812,7 @@ namespace SyvaDex
                 }
 
                 _statusRequiredMargin = value;
-                NotifyPropChanged(nameof(StatusRequiredMargin));
+                OnPropertyChanged(nameof(StatusRequiredMargin));
             }
         }
 
@@ -827,7 +827,7 @@ namespace SyvaDex
                 }
 
                 _statusTotalMargin = value;
-                NotifyPropChanged(nameof(StatusTotalMargin));
+                OnPropertyChanged(nameof(StatusTotalMargin));
             }
         }
 
@@ -842,7 +842,7 @@ namespace SyvaDex
                 }
 
                 _statusPostTradeMargin = value;
-                NotifyPropChanged(nameof(StatusPostTradeMargin));
+                OnPropertyChanged(nameof(StatusPostTradeMargin));
             }
         }
 
@@ -857,7 +857,7 @@ namespace SyvaDex
                 }
 
                 _statusBarColor = value;
-                NotifyPropChanged(nameof(StatusBar_Color));
+                OnPropertyChanged(nameof(StatusBar_Color));
             }
         }
 
@@ -872,7 +872,7 @@ namespace SyvaDex
                 }
 
                 _optionExchSrc = value;
-                NotifyPropChanged(nameof(optionExchSrc));
+                OnPropertyChanged(nameof(optionExchSrc));
             }
         }
 
@@ -887,7 +887,7 @@ namespace SyvaDex
                 }
 
                 _expDateSrc = value;
-                NotifyPropChanged(nameof(expDateSrc));
+                OnPropertyChanged(nameof(expDateSrc));
             }
         }
 
@@ -902,7 +902,7 @@ namespace SyvaDex
                 }
 
                 _strikesSrc = value;
-                NotifyPropChanged(nameof(strikesSrc));
+                OnPropertyChanged(nameof(strikesSrc));
             }
         }
 
@@ -917,7 +917,7 @@ namespace SyvaDex
                 }
 
                 _selectedExpiry = value;
-                NotifyPropChanged(nameof(selectedExpiry));
+                OnPropertyChanged(nameof(selectedExpiry));
             }
         }
 
@@ -932,7 +932,7 @@ namespace SyvaDex
                 }
 
                 _selectedStrike = value;
-                NotifyPropChanged(nameof(SelectedStrike));
+                OnPropertyChanged(nameof(SelectedStrike));
             }
         }
 
@@ -947,7 +947,7 @@ namespace SyvaDex
                 }
 
                 _cmdMinimizeOE = value;
-                NotifyPropChanged(nameof(cmdMinimizeOE));
+                OnPropertyChanged(nameof(cmdMinimizeOE));
             }
         }
 
@@ -962,7 +962,7 @@ namespace SyvaDex
                 }
 
                 _cmdCloseOE = value;
-                NotifyPropChanged(nameof(cmdCloseOE));
+                OnPropertyChanged(nameof(cmdCloseOE));
             }
         }
 
@@ -977,7 +977,7 @@ namespace SyvaDex
                 }
 
                 _cmdDefaultBtn = value;
-                NotifyPropChanged(nameof(cmdDefaultBtn));
+                OnPropertyChanged(nameof(cmdDefaultBtn));
             }
         }
 
@@ -992,7 +992,7 @@ namespace SyvaDex
                 }
 
                 _cmdClickMargin = value;
-                NotifyPropChanged(nameof(cmdClickMargin));
+                OnPropertyChanged(nameof(cmdClickMargin));
             }
         }
 
@@ -1007,7 +1007,7 @@ namespace SyvaDex
                 }
 
                 _cmdClickPayOff = value;
-                NotifyPropChanged(nameof(cmdClickPayOff));
+                OnPropertyChanged(nameof(cmdClickPayOff));
             }
         }
 
@@ -1022,7 +1022,7 @@ namespace SyvaDex
             cmdMinimizeOE = new RelayCommand(CmdMinimizedOE);
             cmdCloseOE = new RelayCommand(cmdCloseOEWindow);
 
-            ReqBroker.GetConfigData(NorenStores.NorenUFT_Handler.rnq, AppConstants.ew,
+            ReqBroker.GetConfigData(NorenStores.NorenUFT_Handler.OnUpdateSettings, AppConstants.ew,
                 AppConstants.dt, NorenConstants.GetDescription(NorenStores.userData.UserPrivilege));
             StraddleWin.tzv.mpu(NorenStores.scripsDb);
             StraddleWin.tzv.mpu(false);
@@ -1154,7 +1154,7 @@ namespace SyvaDex
                 LoadScrip(CallCurrentScrip, false);
                 // Subscribes the call leg for market data under this view model's hash code.
                 // UnsubscribeScrip later removes it with the same key.
-                UFT_Stores.MarketWatchStore.aetx(CallCurrentScrip, GetHashCode(), false, false, false);
+                UFT_Stores.MarketWatchStore.UpdateSubscription(CallCurrentScrip, GetHashCode(), false, false, false);
                 CallTradSymbol = CallCurrentScrip?.Trading_Symbol;
                 PutCurrentScrip = ScripsStore.xyt(item.Exchange, item.ScripInfo.InstrumentName,
                     item.ScripInfo.SymbolName, AppConstants.ka, SelectedStrike, selectedExpiry, false);
@@ -1338,7 +1338,7 @@ namespace SyvaDex
                     ReqBroker.PlaceAlgoOptionStraddle(aab, PlaceAlgoResponse, string.Empty,
                         qkw.InstrumentName);
 
-                    UFT_Helper.acma(qop.TransType, qkw.TradingSymbol, StraddleWin.uaf.Text,
+                    UFT_Helper.ShowOrderMessage(qop.TransType, qkw.TradingSymbol, StraddleWin.uaf.Text,
                         AppConstants.wr, false);
                 }
                 else
@@ -1347,7 +1347,7 @@ namespace SyvaDex
                     {
                         ReqBroker.PlaceAlgoOptionStraddle(aab, PlaceAlgoResponse, string.Empty,
                             qkw.InstrumentName);
-                        UFT_Helper.acma(qop.TransType, qkw.TradingSymbol, StraddleWin.uaf.Text,
+                        UFT_Helper.ShowOrderMessage(qop.TransType, qkw.TradingSymbol, StraddleWin.uaf.Text,
                             AppConstants.wr, false);
                     }
                     else
@@ -1482,7 +1482,7 @@ namespace SyvaDex
                 {
                     ReqBroker.SendReqToModifyOptStraddleOrder(aab, ResponseOnModifyOptStraddle);
 
-                    UFT_Helper.acma(qop.TransType, qkw.TradingSymbol, StraddleWin.uaf.Text, AppConstants.wr,
+                    UFT_Helper.ShowOrderMessage(qop.TransType, qkw.TradingSymbol, StraddleWin.uaf.Text, AppConstants.wr,
                         false);
                 }
                 else
@@ -1490,7 +1490,7 @@ namespace SyvaDex
                     if (OrdSlicer.afnu(ref aab, CallCurrentScrip, splitResult.Item2, splitResult.Item3))
                     {
                         ReqBroker.SendReqToModifyOptStraddleOrder(aab, ResponseOnModifyOptStraddle);
-                        UFT_Helper.acma(qop.TransType, qkw.TradingSymbol, StraddleWin.uaf.Text, AppConstants.wr,
+                        UFT_Helper.ShowOrderMessage(qop.TransType, qkw.TradingSymbol, StraddleWin.uaf.Text, AppConstants.wr,
                             false);
                     }
                     else
@@ -1567,13 +1567,13 @@ namespace SyvaDex
             {
                 int activeTerminalIndex = NorenStores.settingsStore.GetValue(UFTConstants.aazj, 0);
 
-                if (activeTerminalIndex == 2 && NorenStores.userData.ahgq.Contains(AppConstants.bn))
+                if (activeTerminalIndex == 2 && NorenStores.userData.EnabledSegSet.Contains(AppConstants.bn))
                 {
                     selectedPcode = AppConstants.bo;
                     return;
                 }
 
-                if (activeTerminalIndex == 3 && NorenStores.userData.ahgq.Contains(n.cor(-184309580)))
+                if (activeTerminalIndex == 3 && NorenStores.userData.EnabledSegSet.Contains(n.cor(-184309580)))
                 {
                     selectedPcode = AppConstants.jr;
                     return;
@@ -1642,7 +1642,7 @@ namespace SyvaDex
 
             if (!NorenStores.algoQuickStore.ewq(prodKey, Exchange))
             {
-                UFT_Helper.acma(StraddleWin, n.cor(-184319985),
+                UFT_Helper.ShowMessageBox(StraddleWin, n.cor(-184319985),
                     prodKey + n.cor(-184309727) + Exchange + n.cor(-184309297), NorenConstants.IconType.Warning);
                 return false;
             }
@@ -1650,7 +1650,7 @@ namespace SyvaDex
             // One specific exchange accepts only long straddles.
             if (Exchange == n.cor(-184312051) && !isBuy)
             {
-                UFT_Helper.acma(StraddleWin, n.cor(-184319985), n.cor(-184309465), NorenConstants.IconType.Warning);
+                UFT_Helper.ShowMessageBox(StraddleWin, n.cor(-184319985), n.cor(-184309465), NorenConstants.IconType.Warning);
                 return false;
             }
 
@@ -1661,7 +1661,7 @@ namespace SyvaDex
 
             if (IsPro && string.IsNullOrEmpty(Exch_Pcode))
             {
-                UFT_Helper.acma(StraddleWin, n.cor(-184319985), n.cor(-184313433), NorenConstants.IconType.Warning);
+                UFT_Helper.ShowMessageBox(StraddleWin, n.cor(-184319985), n.cor(-184313433), NorenConstants.IconType.Warning);
                 return false;
             }
 
@@ -1673,7 +1673,7 @@ namespace SyvaDex
             if (CallCurrentScrip == null)
             {
                 StraddleWin.tzv.aihx();
-                UFT_Helper.acma(StraddleWin, n.cor(-184319985), AppConstants.we, NorenConstants.IconType.Warning);
+                UFT_Helper.ShowMessageBox(StraddleWin, n.cor(-184319985), AppConstants.we, NorenConstants.IconType.Warning);
                 return false;
             }
 
@@ -1685,7 +1685,7 @@ namespace SyvaDex
             if (string.IsNullOrEmpty(SelectedProduct))
             {
                 StraddleWin.uai.Focus();
-                UFT_Helper.acma(StraddleWin, n.cor(-184319985), n.cor(-184308040), NorenConstants.IconType.Warning);
+                UFT_Helper.ShowMessageBox(StraddleWin, n.cor(-184319985), n.cor(-184308040), NorenConstants.IconType.Warning);
                 return false;
             }
 
@@ -1702,7 +1702,7 @@ namespace SyvaDex
                 MilaBex.UFT_Convertor.GetLongValue(Qty), CallCurrentScrip.ScripInfo);
             if (NorenStores.userData.ahjg > 0 && lots > NorenStores.userData.ahjg)
             {
-                UFT_Helper.acma(StraddleWin, n.cor(-184319985),
+                UFT_Helper.ShowMessageBox(StraddleWin, n.cor(-184319985),
                     n.cor(-184428987) + lots.ToString() + n.cor(-184428970) + NorenStores.userData.ahjg.ToString(),
                     NorenConstants.IconType.Error);
                 return false;
@@ -1727,14 +1727,14 @@ namespace SyvaDex
             if (MilaBex.UFT_Convertor.GetDoubleValue(BookProfit) <= 1d)
             {
                 StraddleWin.uah.Focus();
-                UFT_Helper.acma(StraddleWin, n.cor(-184319985), n.cor(-184429015), NorenConstants.IconType.Warning);
+                UFT_Helper.ShowMessageBox(StraddleWin, n.cor(-184319985), n.cor(-184429015), NorenConstants.IconType.Warning);
                 return false;
             }
 
             if (MilaBex.UFT_Convertor.GetDoubleValue(TrailingPrice) <= 1d)
             {
                 StraddleWin.uah.Focus();
-                UFT_Helper.acma(StraddleWin, n.cor(-184319985), n.cor(-184428606), NorenConstants.IconType.Warning);
+                UFT_Helper.ShowMessageBox(StraddleWin, n.cor(-184319985), n.cor(-184428606), NorenConstants.IconType.Warning);
                 return false;
             }
 
@@ -1743,7 +1743,7 @@ namespace SyvaDex
             if (protVal > 100d || protVal < 0d)
             {
                 StraddleWin.uac.Focus();
-                UFT_Helper.acma(StraddleWin, n.cor(-184319985), n.cor(-184307010), NorenConstants.IconType.Warning);
+                UFT_Helper.ShowMessageBox(StraddleWin, n.cor(-184319985), n.cor(-184307010), NorenConstants.IconType.Warning);
                 return false;
             }
 
@@ -1781,7 +1781,7 @@ namespace SyvaDex
 
                 if (NorenStores.entityStore != null)
                 {
-                    string defaultAccId = NorenStores.entityStore.aijj();
+                    string defaultAccId = NorenStores.entityStore.GetSelectedClientId();
 
                     if (UFT_Helper.aitx() && !NorenStores.entityStore.njx)
                     {
@@ -1804,7 +1804,7 @@ namespace SyvaDex
                 if (flag)
                 {
                     LoadCustFirm(Exchange, null, null);
-                    UFT_Helper.acma(
+                    UFT_Helper.ApplyDefaultOrderMode(
                         StraddleWin.tzy,
                         StraddleWin.tzz,
                         StraddleWin.uab
@@ -1927,7 +1927,7 @@ namespace SyvaDex
             StraddleWin.tzv.aihx();
             if (opt == null)
             {
-                NotifyManager.sdj(AppConstants.wn, false);
+                NotifyManager.NotifyError(AppConstants.wn, false);
                 return;
             }
 
@@ -2017,8 +2017,8 @@ namespace SyvaDex
             AllowModify = false;
             Exchange = ob.Exchange;
             currentObItem = ob;
-            CallCurrentScrip = ScripsStore.xyu(Exchange, ob.TradingSymbol);
-            PutCurrentScrip = ScripsStore.xyu(Exchange, ob.TradingSymbolLeg2);
+            CallCurrentScrip = ScripsStore.GetByTradingSymbol(Exchange, ob.TradingSymbol);
+            PutCurrentScrip = ScripsStore.GetByTradingSymbol(Exchange, ob.TradingSymbolLeg2);
 
             StraddleWin.tzv.mld(CallCurrentScrip, false);
             StraddleWin.uaa.mjn(ob.Account, false, string.Empty);
@@ -2211,7 +2211,7 @@ namespace SyvaDex
                 dateTime = DateTime.Now;
 
                 ReqMsg = commonMsg;
-                UFT_Helper.acma(commonMsg, n.cor(-184315367), NorenConstants.LogMsgType.Info);
+                UFT_Helper.ShowLogMessage(commonMsg, n.cor(-184315367), NorenConstants.LogMsgType.Info);
 
                 ClearText();
                 ReqBroker.SendGetBasketMarginMarket(order, BasketMarginResponse);
@@ -2262,7 +2262,7 @@ namespace SyvaDex
                     // The server sends amounts in paisa, and the divisor 100 turns them into
                     // rupees. Example: 1234567 becomes 12345.67.
                     marginUsed = PriceConvertor.dConvertPaisaToRupees(orderResponse.MarginUsed, 100u);
-                    StatusTotalMargin = UFTConstants.abfo + string.Format(AppConstants.be, marginUsed);
+                    StatusTotalMargin = UFTConstants.CurrencySymbol + string.Format(AppConstants.be, marginUsed);
                 }
 
                 if (orderResponse.ShouldSerializeMarginUsedPrev())
@@ -2273,16 +2273,16 @@ namespace SyvaDex
                     // the previous margin. Example: used 15000.00 and previous 12000.00 show
                     // 3000.00.
                     double reqMargin = marginUsed - marginPrev;
-                    StatusRequiredMargin = UFTConstants.abfo + string.Format(AppConstants.be, reqMargin);
+                    StatusRequiredMargin = UFTConstants.CurrencySymbol + string.Format(AppConstants.be, reqMargin);
                 }
 
                 if (orderResponse.ShouldSerializeMarginUsedTrade())
                 {
                     double marginTrade = PriceConvertor.dConvertPaisaToRupees(orderResponse.MarginUsedTrade, 100u);
-                    StatusPostTradeMargin = UFTConstants.abfo + string.Format(AppConstants.be, marginTrade);
+                    StatusPostTradeMargin = UFTConstants.CurrencySymbol + string.Format(AppConstants.be, marginTrade);
                 }
 
-                UFT_Helper.acma(
+                UFT_Helper.ShowLogMessage(
                     string.Format(AppConstants.o3, resp, StatusRequiredMargin, StatusTotalMargin,
                         StatusPostTradeMargin, StatusRemarks), n.cor(-184315367),
                     NorenConstants.LogMsgType.Info);
@@ -2291,7 +2291,7 @@ namespace SyvaDex
             }
             catch (Exception e)
             {
-                UFT_Helper.acma(AppConstants.op, string.Empty, NorenConstants.LogMsgType.Exception);
+                UFT_Helper.ShowLogMessage(AppConstants.op, string.Empty, NorenConstants.LogMsgType.Exception);
                 UFT_Helper.LogException(e);
             }
         }
@@ -2304,7 +2304,7 @@ namespace SyvaDex
 
         private void UnsubscribeScrip()
         {
-            UFT_Stores.MarketWatchStore.aetx(CallCurrentScrip, GetHashCode(), false, false);
+            UFT_Stores.MarketWatchStore.UpdateSubscription(CallCurrentScrip, GetHashCode(), false, false);
         }
 
         public void BasketMarginResponse(ProtoBuf.IExtensible package, bool isError, byte[] data, byte[] errData)
@@ -2326,7 +2326,7 @@ namespace SyvaDex
                     }
                     else
                     {
-                        UFT_Helper.acma(AppConstants.oh, n.cor(-184315367), NorenConstants.LogMsgType.Info);
+                        UFT_Helper.ShowLogMessage(AppConstants.oh, n.cor(-184315367), NorenConstants.LogMsgType.Info);
                     }
                 }
                 catch
@@ -2351,12 +2351,12 @@ namespace SyvaDex
 
                 if (ack.ReqStatus)
                 {
-                    UFT_Helper.acma(AppConstants.en + ack.AqId.ToString(), n.cor(-184315367),
+                    UFT_Helper.ShowLogMessage(AppConstants.en + ack.AqId.ToString(), n.cor(-184315367),
                         NorenConstants.LogMsgType.Info);
                     return;
                 }
 
-                UFT_Helper.acma(AppConstants.ek + ack.AqId.ToString() + AppConstants.ku + ack.RejReason,
+                UFT_Helper.ShowLogMessage(AppConstants.ek + ack.AqId.ToString() + AppConstants.ku + ack.RejReason,
                     n.cor(-184315367), NorenConstants.LogMsgType.Info);
             });
         }
@@ -2376,12 +2376,12 @@ namespace SyvaDex
 
                 if (ack.ReqStatus)
                 {
-                    UFT_Helper.acma(AppConstants.mk + ack.AqId.ToString(), n.cor(-184315367),
+                    UFT_Helper.ShowLogMessage(AppConstants.mk + ack.AqId.ToString(), n.cor(-184315367),
                         NorenConstants.LogMsgType.Info);
                     return;
                 }
 
-                UFT_Helper.acma(AppConstants.nb + ack.AqId.ToString() + AppConstants.ku + ack.RejReason,
+                UFT_Helper.ShowLogMessage(AppConstants.nb + ack.AqId.ToString() + AppConstants.ku + ack.RejReason,
                     n.cor(-184315367), NorenConstants.LogMsgType.Info);
             });
         }

@@ -32,7 +32,7 @@ namespace SyvaDex
         #region Fields
 
         /// <summary>
-        /// Shared with NorenStores.straddleViewModel; the constructor assigns both to the same
+        /// Shared with NorenStores.optionStraddleViewModel; the constructor assigns both to the same
         /// instance.
         /// </summary>
         public OptionStraddleViewModel viewModel;
@@ -52,15 +52,15 @@ namespace SyvaDex
             InitializeComponent();
 
             // Each new window replaces the store-wide view model, so other code reading
-            // NorenStores.straddleViewModel sees the newest window's model.
-            NorenStores.straddleViewModel = new OptionStraddleViewModel();
-            DataContext = NorenStores.straddleViewModel;
-            NorenStores.straddleViewModel.Attach(this);
-            viewModel = NorenStores.straddleViewModel;
+            // NorenStores.optionStraddleViewModel sees the newest window's model.
+            NorenStores.optionStraddleViewModel = new OptionStraddleViewModel();
+            DataContext = NorenStores.optionStraddleViewModel;
+            NorenStores.optionStraddleViewModel.Attach(this);
+            viewModel = NorenStores.optionStraddleViewModel;
 
 
             clientSearchBox.SetItemsSource(NorenStores._clientInfoStore);
-            clientSearchBox.SelectionChanged(NorenStores.straddleViewModel.clientSelectionChanged);
+            clientSearchBox.SelectionChanged(NorenStores.optionStraddleViewModel.clientSelectionChanged);
         }
 
         #endregion
@@ -93,7 +93,7 @@ namespace SyvaDex
             viewModel.IsLongStraddle = isLongOrder;
             if (viewModel != null)
             {
-                viewModel.IsBasketMarginVisible = NorenStores._filterStore.IsBasketMarginVisible;
+                viewModel.IsBasketMarginVisible = NorenStores.userData.IsBasketMarginVisible;
             }
             // A single-line open passes false, so Reset runs in single-line mode before Edit fills
             // the order.
@@ -103,7 +103,7 @@ namespace SyvaDex
             {
                 if (mwItem != null)
                 {
-                    NorenStores.straddleViewModel.NewStraddle(mwItem);
+                    NorenStores.optionStraddleViewModel.NewStraddle(mwItem);
                 }
             }
             else
@@ -117,7 +117,7 @@ namespace SyvaDex
                         // left as Reset set it.
                         if (isSingleLine)
                         {
-                            NorenStores.straddleViewModel.Edit(orderBookItem, isLongOrder);
+                            NorenStores.optionStraddleViewModel.Edit(orderBookItem, isLongOrder);
                         }
                     }
                 }

@@ -38,7 +38,7 @@ namespace SyvaDex
         {
             try
             {
-                string sfilePath = Path.Combine(UFTConstants.SAVEFOLDER_MISCFILES, UFTConstants.STRATEGYFILES_FILENAME);
+                string sfilePath = Path.Combine(UFTConstants.USER_FOLDERPATH, UFTConstants.STRATEGYFILES_FILENAME);
                 if (!File.Exists(sfilePath))
                 {
                     return;
@@ -59,7 +59,7 @@ namespace SyvaDex
             }
             catch (Exception ex)
             {
-                UFT_Helper.ShowErrorLog(ex);
+                UFT_Helper.LogException(ex);
             }
         }
 
@@ -153,7 +153,7 @@ namespace SyvaDex
             }
             catch (Exception ex)
             {
-                UFT_Helper.ShowErrorLog(ex);
+                UFT_Helper.LogException(ex);
             }
             return _lines;
         }

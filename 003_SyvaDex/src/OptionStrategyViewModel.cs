@@ -88,9 +88,9 @@ namespace SyvaDex
         public OptionStrategyViewModel()
         {
              
-            if (NorenStores.entityStore != null && NorenStores.entityStore.nkc().Count > 0)
+            if (NorenStores.entityStore != null && NorenStores.entityStore.GetAccounts().Count > 0)
             {
-                AccountId = NorenStores.entityStore.aijj();
+                AccountId = NorenStores.entityStore.GetSelectedClientId();
             }
             cmdInitialized = new Action(cmdInitializedMethod);
             EnabledExch = new ObservableCollection<string>();
@@ -652,7 +652,7 @@ namespace SyvaDex
                 {
                     foreach (StgOrderItem item in StgOrdersList)
                     {
-                        MarketWatchStore.aetx(item.mwItem, GetHashCode(), false, true);
+                        MarketWatchStore.UpdateSubscription(item.mwItem, GetHashCode(), false, true);
                     }
                 }
                 StgOrdersList.Clear();
@@ -667,7 +667,7 @@ namespace SyvaDex
                     if (sToken != CurrentScrip.Token)
                     {
                         sToken = CurrentScrip.Token;
-                        MarketWatchStore.aetx(CurrentScrip, GetHashCode(), false, true, false);
+                        MarketWatchStore.UpdateSubscription(CurrentScrip, GetHashCode(), false, true, false);
                         SpotPriceTxt = "Spot: " + CurrentScrip.UndScrip?.LTP.ToString("f" + CurrentScrip.ScripInfo.PreciPoints);
                     }
                     
@@ -679,7 +679,7 @@ namespace SyvaDex
                     {
                         strategyItem.PropertyChanged += OnStgOrderItemPropertyChanged;
                        
-                        MarketWatchStore.aetx(strategyItem.mwItem, GetHashCode(), false, true, false);
+                        MarketWatchStore.UpdateSubscription(strategyItem.mwItem, GetHashCode(), false, true, false);
                         StgOrdersList.Add(strategyItem);
                     }
                 }
@@ -821,7 +821,7 @@ namespace SyvaDex
             {
                 foreach (StgOrderItem item in StgOrdersList)
                 {
-                    MarketWatchStore.aetx(item.mwItem, GetHashCode(), false, true);
+                    MarketWatchStore.UpdateSubscription(item.mwItem, GetHashCode(), false, true);
                 }
             }
 
@@ -860,7 +860,7 @@ namespace SyvaDex
                 }
                 if (e.PropertyName == "selExpDate" || e.PropertyName == "selStrike" || e.PropertyName == "selOptType")
                 {
-                    MarketWatchStore.aetx(item.mwItem, GetHashCode(), false, true);
+                    MarketWatchStore.UpdateSubscription(item.mwItem, GetHashCode(), false, true);
                     // This uses CurrentScrip without a null check, unlike the expiry branch above,
                     // so these edits assume a scrip is loaded. The lookup can return null; then
                     // the leg has no contract and nothing is registered.
@@ -868,7 +868,7 @@ namespace SyvaDex
                         item.selOptType, item.selStrike, item.selExpDate);
                     if (item.mwItem != null)
                     {
-                        MarketWatchStore.aetx(item.mwItem, GetHashCode(), false, true, false);
+                        MarketWatchStore.UpdateSubscription(item.mwItem, GetHashCode(), false, true, false);
                     }
                 }
             }
@@ -898,18 +898,18 @@ namespace SyvaDex
                             scriptBasedOnOEToken.ScripInfo.ExpiryDate);
                         if (tempScrip == null)
                         {
-                            NotifyManager.sdj("Invalid scrip.Please check in option chain or scrip info.", false);
+                            NotifyManager.NotifyError("Invalid scrip.Please check in option chain or scrip info.", false);
                             return;
                         }
                     }
                     // ResetForm sets CurrentScrip to null and clears the legs, so it must run
                     // before the new scrip is assigned below, not after.
                     ResetForm();
-                    MarketWatchStore.aetx(tempScrip, GetHashCode(), false, true, false);
+                    MarketWatchStore.UpdateSubscription(tempScrip, GetHashCode(), false, true, false);
                     Symbol = tempScrip.Trading_Symbol;
                     CurrentScrip = tempScrip;
                     SpotPriceTxt = "Spot: " + tempScrip.UndScrip?.LTP.ToString("f" + tempScrip.ScripInfo.PreciPoints);
-                    AccountId = NorenStores.entityStore.aijo(Exchange, IndexType.None);
+                    AccountId = NorenStores.entityStore.GetDefCliIdPref(Exchange, IndexType.None);
                     _win.egu.mjn(AccountId, true, Exchange);
                     LoadCustFirm(Exchange, AccountId);
                     // bIsLot is read after ResetForm, so lot mode applies to legs built from this
@@ -964,7 +964,7 @@ namespace SyvaDex
                 tempScrip = NorenStores.scripsDb.xyd(obScrip.ScripInfo);
                 if (tempScrip == null)
                 {
-                    NotifyManager.sdj("Invalid Scrip.Please Check in Option Chain or Scrip info", false);
+                    NotifyManager.NotifyError("Invalid Scrip.Please Check in Option Chain or Scrip info", false);
                     return;
                 }
 
@@ -1001,7 +1001,7 @@ namespace SyvaDex
 
             if (tempScrip == null)
             {
-                NotifyManager.sdj("Invalid Scrip.Please Check in Option Chain or Scrip info", false);
+                NotifyManager.NotifyError("Invalid Scrip.Please Check in Option Chain or Scrip info", false);
                 return;
             }
             // The resolved option is pushed into the symbol control first, because
@@ -1063,11 +1063,11 @@ namespace SyvaDex
             if (particId == null)
             {
                 int defaultVal = NorenStores.settingsStore.GetValue(UserSettings.CliPcodeOrder, 0);
-                if (defaultVal == 2 && NorenStores.userData.ahgq.Contains(CliPcode.ALL))
+                if (defaultVal == 2 && NorenStores.userData.EnabledSegSet.Contains(CliPcode.ALL))
                 {
                     selectedPcode = CliPcode.ALL;
                 }
-                else if (defaultVal == 3 && NorenStores.userData.ahgq.Contains(CliPcode.NRI))
+                else if (defaultVal == 3 && NorenStores.userData.EnabledSegSet.Contains(CliPcode.NRI))
                 {
                     selectedPcode = CliPcode.NRI;
                 }
@@ -1412,7 +1412,7 @@ namespace SyvaDex
             else
             {
                 bShowDefaultBtn = false;
-                string code = NorenStores.entityStore.aijj();
+                string code = NorenStores.entityStore.GetSelectedClientId();
                 if (UFT_Helper.aitx())
                 {
                     if (string.IsNullOrEmpty(code) || !NorenStores.entityStore.njx)
@@ -1451,19 +1451,19 @@ namespace SyvaDex
             if (!_bIsPayoffChainClicked && !IsModifyMode && string.IsNullOrWhiteSpace(SelectedStg))
             {
                 _win.egi.Focus();
-                UFT_Helper.acma(_win, OrderEntryMsg.InvldInput, OrderEntryMsg.CnfrmOrderStrategy, IconType.Error);
+                UFT_Helper.ShowMessageBox(_win, OrderEntryMsg.InvldInput, OrderEntryMsg.CnfrmOrderStrategy, IconType.Error);
                 return false;
             }
 
             if (StgOrdersList.Count == 0)
             {
-                UFT_Helper.acma(_win, OrderEntryMsg.InvldInput, OrderEntryMsg.Cnfrm_Strategy, IconType.Error);
+                UFT_Helper.ShowMessageBox(_win, OrderEntryMsg.InvldInput, OrderEntryMsg.Cnfrm_Strategy, IconType.Error);
                 return false;
             }
 
             if (!NorenStores.algoQuickStore.ewq(OPT_STRADDLE_DFO, Exchange))
             {
-                UFT_Helper.acma(_win, OrderEntryMsg.InvldInput, "Function is Disabled for this User in " + Exchange + " Exchange", IconType.Error);
+                UFT_Helper.ShowMessageBox(_win, OrderEntryMsg.InvldInput, "Function is Disabled for this User in " + Exchange + " Exchange", IconType.Error);
                 return false;
             }
 
@@ -1477,14 +1477,14 @@ namespace SyvaDex
             if (GeneralConvertor.GetUnixTime(EndTime) <= GeneralConvertor.GetUnixTime(DateTime.Now))
             {
                 _win.egm.Focus();
-                UFT_Helper.acma(_win, OrderEntryMsg.InvldInput, OrderEntryMsg.EndDtMoreThanCurDT, IconType.Error);
+                UFT_Helper.ShowMessageBox(_win, OrderEntryMsg.InvldInput, OrderEntryMsg.EndDtMoreThanCurDT, IconType.Error);
                 return false;
             }
 
             // Equal start and end times pass this check.
             if (EndTime < StartTime)
             {
-                UFT_Helper.acma(_win, OrderEntryMsg.InvldInput, OrderEntryMsg.EndDtMoreThanStartDt, IconType.Error);
+                UFT_Helper.ShowMessageBox(_win, OrderEntryMsg.InvldInput, OrderEntryMsg.EndDtMoreThanStartDt, IconType.Error);
                 return false;
             }
 
@@ -1494,7 +1494,7 @@ namespace SyvaDex
             }
             if (IsPro && string.IsNullOrEmpty(Exch_Pcode))
             {
-                UFT_Helper.acma(_win, OrderEntryMsg.InvldInput, OrderEntryMsg.InvldExchPcode, IconType.Error);
+                UFT_Helper.ShowMessageBox(_win, OrderEntryMsg.InvldInput, OrderEntryMsg.InvldExchPcode, IconType.Error);
                 return false;
             }
             if (!_win.egk.mld(_win, OrderEntryMsg.InvldSym))
@@ -1505,21 +1505,21 @@ namespace SyvaDex
             if (_win.egj.SelectedItem == null)
             {
                 _win.egj.Focus();
-                UFT_Helper.acma(_win, OrderEntryMsg.InvldInput, OrderEntryMsg.ProdSel, IconType.Error);
+                UFT_Helper.ShowMessageBox(_win, OrderEntryMsg.InvldInput, OrderEntryMsg.ProdSel, IconType.Error);
                 return false;
             }
 
             if (CurrentScrip == null)
             {
                 _win.egk.aihx();
-                UFT_Helper.acma(_win, OrderEntryMsg.InvldInput, OrderEntryMsg.InvldSym, IconType.Error);
+                UFT_Helper.ShowMessageBox(_win, OrderEntryMsg.InvldInput, OrderEntryMsg.InvldSym, IconType.Error);
                 return false;
             }
 
             // Only new orders are blocked on this instrument; modifications skip the check.
             if (!IsModifyMode && CurrentScrip.ScripInfo.InstrumentName == SyreVex.InstrumentName.Com)
             {
-                UFT_Helper.acma(_win, OrderEntryMsg.InvldInput, OrderEntryMsg.InvldOptSel, IconType.Error);
+                UFT_Helper.ShowMessageBox(_win, OrderEntryMsg.InvldInput, OrderEntryMsg.InvldOptSel, IconType.Error);
                 return false;
             }
 
@@ -1531,7 +1531,7 @@ namespace SyvaDex
             if (string.IsNullOrEmpty(SelectedProduct))
             {
                 _win.egr.Focus();
-                UFT_Helper.acma(_win, OrderEntryMsg.InvldInput, OrderEntryMsg.PdtNtSel, IconType.Error);
+                UFT_Helper.ShowMessageBox(_win, OrderEntryMsg.InvldInput, OrderEntryMsg.PdtNtSel, IconType.Error);
                 return false;
             }
 
@@ -1560,14 +1560,14 @@ namespace SyvaDex
             if (MilaBex.UFT_Convertor.GetDoubleValue(BookLoss) <= 1)
             {
                 _win.egp.Focus();
-                UFT_Helper.acma(_win, OrderEntryMsg.InvldInput, "Invalid Value for Target Price", IconType.Error);
+                UFT_Helper.ShowMessageBox(_win, OrderEntryMsg.InvldInput, "Invalid Value for Target Price", IconType.Error);
                 return false;
             }
 
             if (MilaBex.UFT_Convertor.GetDoubleValue(BookProfit) <= 1)
             {
                 _win.egq.Focus();
-                UFT_Helper.acma(_win, OrderEntryMsg.InvldInput, "Invalid Value for Stop Loss", IconType.Error);
+                UFT_Helper.ShowMessageBox(_win, OrderEntryMsg.InvldInput, "Invalid Value for Stop Loss", IconType.Error);
                 return false;
             }
 
@@ -1577,7 +1577,7 @@ namespace SyvaDex
             if (algoMaktProfpercentage > 100 || algoMaktProfpercentage < 0)
             {
                 _win.ego.Focus();
-                UFT_Helper.acma(_win, OrderEntryMsg.InvldInput, "Invalid Market Protection Percentage", IconType.Error);
+                UFT_Helper.ShowMessageBox(_win, OrderEntryMsg.InvldInput, "Invalid Market Protection Percentage", IconType.Error);
                 return false;
             }
 
@@ -1592,7 +1592,7 @@ namespace SyvaDex
 
                     if (temp > NorenStores.userData.ahje)
                     {
-                        UFT_Helper.acma(_win, OrderEntryMsg.InvldInput, "Trying to place an order for " + temp.ToString() + " lots, while freeze quantity for the symbol is " + NorenStores.userData.ahje.ToString(), IconType.Error);
+                        UFT_Helper.ShowMessageBox(_win, OrderEntryMsg.InvldInput, "Trying to place an order for " + temp.ToString() + " lots, while freeze quantity for the symbol is " + NorenStores.userData.ahje.ToString(), IconType.Error);
                         return false;
                     }
                 }
@@ -1621,7 +1621,7 @@ namespace SyvaDex
                         CurrentScrip.ScripInfo.SymbolName, item.selOptType, item.selStrike, item.selExpDate);
                     // The lookup may find no contract; the null-conditional keeps the message from
                     // throwing, and the symbol part is then left blank.
-                    UFT_Helper.acma(_win, OrderEntryMsg.InvldInput, "Duplicate scrip found -" + dubScrip?.ScripInfo.TradingSymbol, IconType.Error);
+                    UFT_Helper.ShowMessageBox(_win, OrderEntryMsg.InvldInput, "Duplicate scrip found -" + dubScrip?.ScripInfo.TradingSymbol, IconType.Error);
                     return true;
                 }
                 _userSelOpt.Add(sTemp, item);
@@ -1642,7 +1642,7 @@ namespace SyvaDex
             foreach (StgOrderItem strategyItem in optStrategyObj)
             {
                 strategyItem.PropertyChanged += OnStgOrderItemPropertyChanged;
-                MarketWatchStore.aetx(strategyItem.mwItem, GetHashCode(), false, true, false);
+                MarketWatchStore.UpdateSubscription(strategyItem.mwItem, GetHashCode(), false, true, false);
                 StgOrdersList.Add(strategyItem);
             }
         }
@@ -1652,7 +1652,7 @@ namespace SyvaDex
 
             if (item != null)
             {
-                MarketWatchStore.aetx(item.mwItem, GetHashCode(), false, true);
+                MarketWatchStore.UpdateSubscription(item.mwItem, GetHashCode(), false, true);
                 StgOrdersList.Remove(item);
             }
         }
@@ -1710,7 +1710,7 @@ namespace SyvaDex
             Exchange = strAlgoOrder.Exchange;
             Symbol = strAlgoOrder.TradingSymbol;
             _win.egk.mld(Exchange, strAlgoOrder.Token, false);
-            MarketWatchItem mwItem = ScripsStore.aiqv(Exchange, strAlgoOrder.Token);
+            MarketWatchItem mwItem = ScripsStore.GetByToken(Exchange, strAlgoOrder.Token);
 
             // The first leg comes from the order's own token and quantity, and the remaining legs
             // come from AQMultiOrders in stored order. This matches how PlaceOrder splits leg 0
@@ -1723,7 +1723,7 @@ namespace SyvaDex
             {
                 foreach (AlgoQuicksMulti aqm in strAlgoOrder.AQMultiOrders)
                 {
-                    MarketWatchItem Mw = ScripsStore.aiqv(Exchange, aqm.Token);
+                    MarketWatchItem Mw = ScripsStore.GetByToken(Exchange, aqm.Token);
                     AddModifyLeg(Mw, aqm.TransType,
            Mw.ExpiryDate, Mw.StrikePrice.ToString(),
             Mw.OptionType, aqm.QtyToFill.ToString());
@@ -1767,7 +1767,7 @@ namespace SyvaDex
             {
                 // The current scrip is deregistered before CurrentScrip is cleared, while the
                 // reference still exists.
-                MarketWatchStore.aetx(CurrentScrip, GetHashCode(), false, true);
+                MarketWatchStore.UpdateSubscription(CurrentScrip, GetHashCode(), false, true);
                 if (ProdList.Count > 0)
                 {
                     SelectedProduct = ProdList[0];
@@ -1777,7 +1777,7 @@ namespace SyvaDex
                 CurrentObItem = null;
                 if (NorenStores.entityStore != null)
                 {
-                    string code = NorenStores.entityStore.aijj();
+                    string code = NorenStores.entityStore.GetSelectedClientId();
                     if (UFT_Helper.aitx() && !NorenStores.entityStore.njx)
                     {
                         AccountId = string.Empty;
@@ -1813,7 +1813,7 @@ namespace SyvaDex
                 SpotPriceTxt = string.Empty;
                 StartTime = NorenStores.algoQuickStore.ewq(OPT_STRADDLE_DFO, true);
                 EndTime = NorenStores.algoQuickStore.ewq(OPT_STRADDLE_DFO, false);
-                UFT_Helper.acma(_win.egs, _win.egt, _win.egv);
+                UFT_Helper.ApplyDefaultOrderMode(_win.egs, _win.egt, _win.egv);
             }
             catch { }
         }
@@ -1827,7 +1827,7 @@ namespace SyvaDex
         {
             if (StgOrdersList.Count == 0)
             {
-                 UFT_Helper.acma(_win, OrderEntryMsg.InvldInput, "Please select atleast one option  to proceed", IconType.Error);
+                 UFT_Helper.ShowMessageBox(_win, OrderEntryMsg.InvldInput, "Please select atleast one option  to proceed", IconType.Error);
                 return;
             }
 
@@ -1959,15 +1959,15 @@ namespace SyvaDex
                     // Only rejections show a dialog; accepted orders are just logged.
                     if (response.ReqStatus)
                     {
-                        UFT_Helper.acma("OrderRcvMsg.OrderPlaced" + response.AqId.ToString(),
+                        UFT_Helper.ShowLogMessage("OrderRcvMsg.OrderPlaced" + response.AqId.ToString(),
                             "Algo Orders", MilaBex.NorenConstants.LogMsgType.Algo);
                     }
                     else
                     {
-                        UFT_Helper.acma("OrderRcvMsg.OrderPlacementErr" + response.AqId.ToString() +
+                        UFT_Helper.ShowLogMessage("OrderRcvMsg.OrderPlacementErr" + response.AqId.ToString() +
                             "OrderRcvMsg.Because" + response.RejReason,
                             "Algo Orders", MilaBex.NorenConstants.LogMsgType.Algo);
-                        UFT_Helper.acma(_win, OrderEntryMsg.InvldInput, OrderEntryMsg.OrdRejected + response.RejReason, MilaBex.NorenConstants.IconType.Error);
+                        UFT_Helper.ShowMessageBox(_win, OrderEntryMsg.InvldInput, OrderEntryMsg.OrdRejected + response.RejReason, MilaBex.NorenConstants.IconType.Error);
                     }
                 }
             });

@@ -76,7 +76,7 @@ namespace SyvaDex
             else
             {
                 UFT_Helper.DebugMessage(UFT_Constants.AccessFailureMessage, string.Empty, default(MilaBex.NorenConstants.LogMsgType));
-                UFT_Helper.ShowMessage(null, UFT_Constants.AccessFailureMessage, UFT_Constants.AccessFailureMessage, MilaBex.NorenConstants.IconType.Warning);
+                UFT_Helper.ShowMessageBox(null, UFT_Constants.AccessFailureMessage, UFT_Constants.AccessFailureMessage, MilaBex.NorenConstants.IconType.Warning);
             }
         }
 
@@ -93,7 +93,7 @@ namespace SyvaDex
             else
             {
                 UFT_Helper.DebugMessage(UFT_Constants.AccessFailureMessage, string.Empty, default(MilaBex.NorenConstants.LogMsgType));
-                UFT_Helper.ShowMessage(null, UFT_Constants.AccessFailureMessage, UFT_Constants.AccessFailureMessage, MilaBex.NorenConstants.IconType.Warning);
+                UFT_Helper.ShowMessageBox(null, UFT_Constants.AccessFailureMessage, UFT_Constants.AccessFailureMessage, MilaBex.NorenConstants.IconType.Warning);
             }
         }
 
@@ -126,7 +126,7 @@ namespace SyvaDex
             else
             {
                 UFT_Helper.DebugMessage(UFT_Constants.AccessFailureMessage, string.Empty, default(MilaBex.NorenConstants.LogMsgType));
-                UFT_Helper.ShowMessage(null, UFT_Constants.AccessFailureMessage, UFT_Constants.AccessFailureMessage, MilaBex.NorenConstants.IconType.Warning);
+                UFT_Helper.ShowMessageBox(null, UFT_Constants.AccessFailureMessage, UFT_Constants.AccessFailureMessage, MilaBex.NorenConstants.IconType.Warning);
             }
         }
 
@@ -143,7 +143,7 @@ namespace SyvaDex
             else
             {
                 UFT_Helper.DebugMessage(UFT_Constants.AccessFailureMessage, string.Empty, default(MilaBex.NorenConstants.LogMsgType));
-                UFT_Helper.ShowMessage(null, UFT_Constants.AccessFailureMessage, UFT_Constants.AccessFailureMessage, MilaBex.NorenConstants.IconType.Warning);
+                UFT_Helper.ShowMessageBox(null, UFT_Constants.AccessFailureMessage, UFT_Constants.AccessFailureMessage, MilaBex.NorenConstants.IconType.Warning);
             }
         }
 

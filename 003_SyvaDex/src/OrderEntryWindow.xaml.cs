@@ -29,7 +29,7 @@ public sealed partial class OrderEntryWindow : WindowBase
 
     public OrderEntryWindowViewModel ViewModel
     {
-        get { return NorenStores.OrderEntryViewModel; }
+        get { return NorenStores.orderEntryViewModel; }
     }
 
     public ScripPeakViewer GetMViewerCtrl()

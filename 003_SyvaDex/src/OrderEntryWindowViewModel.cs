@@ -32,8 +32,8 @@ public class OrderEntryWindowViewModel : BaseWinViewModel
         cmdSelectMktOrd = new RelayCommand(cmdSelectMktOrd_Handler);
         cmdSelectSlOrd = new RelayCommand(cmdSelectSlOrd_Handler);
         bShowOtpConcTypes = UFT_Helper.GetSettingValue(UFTConstants.SETKEY_SHOW_OTPTYPES);
-        otpConcTypes = new List<string>() { UFTConstants.OTPTYP_DAY, UFTConstants.OTPTYP_GTC };
-        selConcType = UFTConstants.OTPTYP_DAY;
+        otpConcTypes = new List<string>() { UFTConstants.TDAY, UFTConstants.OTPTYP_GTC };
+        selConcType = UFTConstants.TDAY;
     }
 
     public System.Windows.Media.ImageSource appIcon
@@ -458,12 +458,12 @@ public class OrderEntryWindowViewModel : BaseWinViewModel
         cmdMinimizeOE = new RelayCommand(minimizeOE);
         cmdCloseOE = new RelayCommand(closeOE);
 
-        var userConfig = NorenStores.AppConfig;
+        var userConfig = NorenStores.userData;
         // Both exchanges must be present to drop the filter; one alone keeps it on.
-        if (userConfig.UserClientType.Contains(UFTConstants.NFO) && userConfig.UserClientType.Contains(UFTConstants.BFO))
+        if (userConfig.UserClientType.Contains(UFTConstants.ExchangeSegment.NFO) && userConfig.UserClientType.Contains(UFTConstants.ExchangeSegment.BFO))
             bDoFirmFilter = false;
 
-        if (NorenStores.AppConfig.UserPrivilege == NorenConstants.UserPrev.ADMIN)
+        if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.ADMIN)
             bEnableBrokerageCalc = true;
     }
     #endregion
@@ -502,7 +502,7 @@ public class OrderEntryWindowViewModel : BaseWinViewModel
     {
         // GTC is preselected whenever OrdersStore.bShowGTC is set, on every form switch, replacing
         // the DAY default set in the constructor.
-        entryViewModel.selConcType = OrdersStore.bShowGTC ? UFTConstants.OTPTYP_GTC : UFTConstants.OTPTYP_DAY;
+        entryViewModel.selConcType = OrdersStore.bShowGTC ? UFTConstants.OTPTYP_GTC : UFTConstants.TDAY;
         // A new form starts with no margin result shown, so a stale check is not taken as valid
         // for it.
         IsCheckMarginClicked = false;
@@ -524,13 +524,13 @@ public class OrderEntryWindowViewModel : BaseWinViewModel
     public void SelectMktOrder()
     {
         if(CurrentViewModel != null)
-            CurrentViewModel.SetOrderType(UFTConstants.PRCTYP_MKT);
+            CurrentViewModel.SetOrderType(UFTConstants.OrderType.MKT);
     }
 
     public void SelectSlOrder()
     {
         if (CurrentViewModel != null)
-            CurrentViewModel.SetOrderType(UFTConstants.PRCTYP_SL);
+            CurrentViewModel.SetOrderType(UFTConstants.OrderType.SL_LMT);
     }
 
     internal virtual void SetOrderType(string ordSide)
@@ -555,7 +555,7 @@ public class OrderEntryWindowViewModel : BaseWinViewModel
         dateTime = DateTime.Now;
         ReqMsg = requestMsg;
 
-        UFT_Helper.displayInfoToolTipDialog(requestMsg, UFTConstants.TITLE_ORDER_MARGIN, NorenConstants.LogMsgType.NEW);
+        UFT_Helper.ShowPopUpMessage(requestMsg, UFTConstants.TITLE_ORDER_MARGIN, NorenConstants.LogMsgType.NEW);
 
         ClearMarginStatus();
         ReqBroker.SendGetOrderMargin(NorenStores.ResponseHandler.OnOrderMarginResponse, orderMargin, string.Empty);
@@ -591,18 +591,18 @@ public class OrderEntryWindowViewModel : BaseWinViewModel
                 // exactly; any other text is shown as a failure.
                 if (StatusRemarks.Contains(UFTConstants.MARGIN_REMARK_OK) || StatusRemarks == UFTConstants.MARGIN_REMARK_OK_ALT)
                 {
-                    StatusBar_Color = UFTConstants.MarginOkBrush;
+                    StatusBar_Color = UFTConstants.Brush_Green;
                     StatusTxtMarginUsed = UFTConstants.TXT_MARGIN_USED;
                 }
                 else if (StatusRemarks == UFTConstants.MARGIN_REMARK_ALT)
                 {
-                    StatusBar_Color = UFTConstants.MarginFailBrush;
+                    StatusBar_Color = UFTConstants.Brush_Red;
                     StatusTxtTotalCash = UFTConstants.TXT_TOTAL_CASH_ALT;
                     StatusTxtMarginUsed = UFTConstants.TXT_MARGIN_USED_ALT;
                 }
                 else
                 {
-                    StatusBar_Color = UFTConstants.MarginFailBrush;
+                    StatusBar_Color = UFTConstants.Brush_Red;
                     StatusTxtMarginUsed = UFTConstants.TXT_MARGIN_USED;
                 }
             }
@@ -611,14 +611,14 @@ public class OrderEntryWindowViewModel : BaseWinViewModel
                 // Amounts arrive in paise; dividing by 100 gives rupees, e.g. 1234550 becomes
                 // 12345.50.
                 double totalCash = PriceConvertor.dConvertPaisaToRupees(marginAck.TotalCash, 100u);
-                StatusTotalCash = UFTConstants.RUPEE_SYMBOL + string.Format(UFTConstants.Rs_2DecNum, totalCash);
+                StatusTotalCash = UFTConstants.CurrencySymbol + string.Format(UFTConstants.Rs_2DecNum, totalCash);
             }
             if (marginAck.ShouldSerializeMarginUsed())
             {
                 double marginUsed = PriceConvertor.dConvertPaisaToRupees(marginAck.MarginUsed, 100u);
-                StatusOrderMargin = UFTConstants.RUPEE_SYMBOL + string.Format(UFTConstants.Rs_2DecNum, marginUsed);
+                StatusOrderMargin = UFTConstants.CurrencySymbol + string.Format(UFTConstants.Rs_2DecNum, marginUsed);
             }
-            UFT_Helper.displayInfoToolTipDialog(string.Format(
+            UFT_Helper.ShowPopUpMessage(string.Format(
                 UFTConstants.FMT_MARGIN_STATUS, StatusRemarks, StatusTxtTotalCash, StatusTotalCash, StatusTxtMarginUsed, StatusOrderMargin),
                 UFTConstants.TITLE_ORDER_MARGIN, NorenConstants.LogMsgType.NEW);
             // Set only after a complete, successful parse; an exception leaves it unchanged and
@@ -627,7 +627,7 @@ public class OrderEntryWindowViewModel : BaseWinViewModel
         }
         catch (Exception ex)
         {
-            UFT_Helper.displayInfoToolTipDialog(UFTConstants.MSG_MARGIN_FAILED, string.Empty, NorenConstants.LogMsgType.ALERT);
+            UFT_Helper.ShowPopUpMessage(UFTConstants.MSG_MARGIN_FAILED, string.Empty, NorenConstants.LogMsgType.ALERT);
             ex.err();
         }
     }
@@ -655,7 +655,7 @@ public class OrderEntryWindowViewModel : BaseWinViewModel
         {
             return Visibility.Collapsed;
         }
-        if (scrips.Exchange != UFTConstants.NFO && scrips.Exchange != UFTConstants.BFO)
+        if (scrips.Exchange != UFTConstants.ExchangeSegment.NFO && scrips.Exchange != UFTConstants.ExchangeSegment.BFO)
         {
             return Visibility.Collapsed;
         }
@@ -666,7 +666,7 @@ public class OrderEntryWindowViewModel : BaseWinViewModel
             bDoNotChangeExchg = true;
             NorenStores.WindowStore.OrderEntryWin.rbMktOrders.IsChecked = true;
 
-            UFT_Helper.delayedUiInvoke(100, () =>
+            UFT_Helper.RunOnStaThreadWhenReady(100, () =>
             {
                 bDoNotChangeExchg = false;
             });
@@ -674,14 +674,14 @@ public class OrderEntryWindowViewModel : BaseWinViewModel
         try
         {
             // The twin is searched on the other exchange: NFO looks in BFO, and BFO in NFO.
-            string curExchg = scrips.Exchange == UFTConstants.NFO ? UFTConstants.BFO : UFTConstants.NFO;
+            string curExchg = scrips.Exchange == UFTConstants.ExchangeSegment.NFO ? UFTConstants.ExchangeSegment.BFO : UFTConstants.ExchangeSegment.NFO;
             var nearbyItem = ScripsStore.GetNearbyPriceScrip(scrips.ScripInfo.UniqueKey, curExchg);
             if (nearbyItem == null)
             {
                 return Visibility.Collapsed;
             }
             mwItem1 = scrips;
-            txtlbl1 = mwItem1.Exchange + UFTConstants.NEARBY_LBL_SEP + UFTConstants.RUPEE_SYMBOL;
+            txtlbl1 = mwItem1.Exchange + UFTConstants.NEARBY_LBL_SEP + UFTConstants.CurrencySymbol;
             // The previous twin's subscription is updated before it is replaced, but only when the
             // twin changes, so reopening the same contract keeps its feed.
             if (mwItem2 != null && mwItem2 != nearbyItem)
@@ -689,7 +689,7 @@ public class OrderEntryWindowViewModel : BaseWinViewModel
                 MarketWatchStore.UpdateSubscription(mwItem2, GetHashCode(), true, false);
             }
             mwItem2 = nearbyItem;
-            txtlbl2 = mwItem2.Exchange + UFTConstants.NEARBY_LBL_SEP + UFTConstants.RUPEE_SYMBOL;
+            txtlbl2 = mwItem2.Exchange + UFTConstants.NEARBY_LBL_SEP + UFTConstants.CurrencySymbol;
             // The subscription is keyed by this view model's hash code, so it matches the call
             // above for the previous twin.
             MarketWatchStore.UpdateSubscription(mwItem2, GetHashCode(), true, false, false);
@@ -711,7 +711,7 @@ public class OrderEntryWindowViewModel : BaseWinViewModel
         {
             return;
         }
-        if (exchg != UFTConstants.NFO && exchg != UFTConstants.BFO)
+        if (exchg != UFTConstants.ExchangeSegment.NFO && exchg != UFTConstants.ExchangeSegment.BFO)
         {
             return;
         }

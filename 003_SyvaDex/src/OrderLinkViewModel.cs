@@ -185,9 +185,9 @@ namespace SyvaDex
                     if (unAlloc < item.Quantity)
                     {
                         if(string.IsNullOrEmpty(LineInfo.SubLineOrdId))
-                            UFT_Helper.UFT_TraderMsgBox("Order - " + item.OrderNum + ", Quantity - " + item.Quantity.ToString() + " has been satifisfied by Basket Ord No - " + LineInfo.BasketOrdId + "|" + LineInfo.LineOrdId + ", Unalloc qty - " + unAlloc.ToString(), "Order Link", LogMsgType.Warning);
+                            UFT_Helper.ShowLogMessage("Order - " + item.OrderNum + ", Quantity - " + item.Quantity.ToString() + " has been satifisfied by Basket Ord No - " + LineInfo.BasketOrdId + "|" + LineInfo.LineOrdId + ", Unalloc qty - " + unAlloc.ToString(), "Order Link", LogMsgType.Warning);
                         else
-                            UFT_Helper.UFT_TraderMsgBox("Order - " + item.OrderNum + ", Quantity - " + item.Quantity.ToString() + " has been satifisfied by Basket Ord No - "
+                            UFT_Helper.ShowLogMessage("Order - " + item.OrderNum + ", Quantity - " + item.Quantity.ToString() + " has been satifisfied by Basket Ord No - "
                                 + LineInfo.BasketOrdId + "|" + LineInfo.LineOrdId + "|" + LineInfo.SubLineOrdId + " Unalloc qty - " + LineInfo.UnAllocatedQty.ToString(), "Order Link", LogMsgType.Warning);
                         bLinkOrd = false;
                     }
@@ -201,7 +201,7 @@ namespace SyvaDex
                             if (LineInfo.TransType == "B" && item.Price > LineInfo.PriceTofill)
                             {
                                 strArr = "New order price is greater than Basket order price '" + LineInfo.PriceTofill.ToString();
-                                if (UFT_Helper.UFT_TraderMsgBox(_ordWin, "Order Link Confirmation", ", " + strArr + "'\nDo you want to continue?", MsgBoxButtons.YesNo, IconType.Warning) == 1)
+                                if (UFT_Helper.ShowMessageBox(_ordWin, "Order Link Confirmation", ", " + strArr + "'\nDo you want to continue?", MsgBoxButtons.YesNo, IconType.Warning) == 1)
                                 {
                                     bLinkOrd = true;
                                 }
@@ -210,7 +210,7 @@ namespace SyvaDex
                             else if (LineInfo.TransType == "S" && item.Price < LineInfo.PriceTofill)
                             {
                                 strArr = "New order price is less than Basket order price '" + LineInfo.PriceTofill.ToString();
-                                if (UFT_Helper.UFT_TraderMsgBox(_ordWin, "Order Link Confirmation", ", " + strArr + "'\nDo you want to continue?", MsgBoxButtons.YesNo, IconType.Warning) == 1)
+                                if (UFT_Helper.ShowMessageBox(_ordWin, "Order Link Confirmation", ", " + strArr + "'\nDo you want to continue?", MsgBoxButtons.YesNo, IconType.Warning) == 1)
                                 {
                                     bLinkOrd = true;
                                 }
@@ -222,7 +222,7 @@ namespace SyvaDex
                             if (LineInfo.TransType == "B" && item.Price > MilaBex.UFT_Convertor.GetDoubleValue(LineInfo.SoftLimitPrice))
                             {
                                 strArr = "New order price is greater than Basket order Limit price '" + LineInfo.SoftLimitPrice;
-                                if (UFT_Helper.UFT_TraderMsgBox(_ordWin, "Order Link Confirmation", ", " + strArr + "'\nDo you want to continue?",
+                                if (UFT_Helper.ShowMessageBox(_ordWin, "Order Link Confirmation", ", " + strArr + "'\nDo you want to continue?",
                                             MsgBoxButtons.YesNo, IconType.Warning) == 1)
                                 {
                                     bLinkOrd = true;
@@ -232,7 +232,7 @@ namespace SyvaDex
                             else if (LineInfo.TransType == "S" && item.Price < MilaBex.UFT_Convertor.GetDoubleValue(LineInfo.SoftLimitPrice))
                             {
                                 strArr = "New order price is less than Basket order Limit price '" + LineInfo.SoftLimitPrice;
-                                if (UFT_Helper.UFT_TraderMsgBox(_ordWin, "Order Link Confirmation", ", " + strArr + "'\nDo you want to continue?",
+                                if (UFT_Helper.ShowMessageBox(_ordWin, "Order Link Confirmation", ", " + strArr + "'\nDo you want to continue?",
                                             MsgBoxButtons.YesNo, IconType.Warning) == 1)
                                 {
                                     bLinkOrd = true;
@@ -393,7 +393,7 @@ namespace SyvaDex
                     if (item.OrdSrc.StartsWith(NorenConstants.PRODTYPE_BASK) || item.OrdSrc.StartsWith(NorenConstants.PRODTYPE_MCF))
                     {
                         errMsg = "Basket Order cannot be copied";
-                        UFT_Helper.UFT_TraderMsgBox(errMsg, string.Empty, LogMsgType.CopiedToClip);
+                        UFT_Helper.ShowLogMessage(errMsg, string.Empty, LogMsgType.CopiedToClip);
                         continue;
                     }
 
@@ -421,12 +421,12 @@ namespace SyvaDex
                 // message; larger selections always show the generic one.
                 if (parmOrderBookItemCollection?.Count == 1)
                 {
-                    UFT_Helper.UFT_TraderMsgBox(App.MainWindow, "Info", errMsg, IconType.Info);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, "Info", errMsg, IconType.Info);
                     return;
                 }
                 else
                 {
-                    UFT_Helper.UFT_TraderMsgBox(App.MainWindow, "Info", "There is no Basket Order to link this order", IconType.Info);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, "Info", "There is no Basket Order to link this order", IconType.Info);
                 }
                 return;
             }
@@ -443,7 +443,7 @@ namespace SyvaDex
                 NorenStores.OrdBookWin.InvokeMethod("show_link_win", null);
             }
             else
-                UFT_Helper.UFT_TraderMsgBox(null, "Info", "There is no Basket Order to link this order", IconType.Info);
+                UFT_Helper.ShowMessageBox(null, "Info", "There is no Basket Order to link this order", IconType.Info);
         }
 
         /// <summary>
@@ -527,27 +527,27 @@ namespace SyvaDex
                             // trimmed to the deepest non-zero ID.
                             if (ackBT.SubLineOrderId != 0)
                             {
-                                UFT_Helper.UFT_TraderMsgBox("Order Link Request Status = " + strArr + ", Status - 'Rejected', Reason - " + ackBT.BasketOrderId + "|" + ackBT.LineOrderId + "|" + ackBT.SubLineOrderId + ", " + ackBT.RejReason, string.Empty, LogMsgType.CopiedToClip);
+                                UFT_Helper.ShowLogMessage("Order Link Request Status = " + strArr + ", Status - 'Rejected', Reason - " + ackBT.BasketOrderId + "|" + ackBT.LineOrderId + "|" + ackBT.SubLineOrderId + ", " + ackBT.RejReason, string.Empty, LogMsgType.CopiedToClip);
                             }
                             else if (ackBT.LineOrderId != 0)
                             {
-                                UFT_Helper.UFT_TraderMsgBox("Order Link Request Status = " + strArr + ", Status - 'Rejected', Reason - " + ackBT.BasketOrderId + "|" + ackBT.LineOrderId + ", " + ackBT.RejReason, string.Empty, LogMsgType.CopiedToClip);
+                                UFT_Helper.ShowLogMessage("Order Link Request Status = " + strArr + ", Status - 'Rejected', Reason - " + ackBT.BasketOrderId + "|" + ackBT.LineOrderId + ", " + ackBT.RejReason, string.Empty, LogMsgType.CopiedToClip);
                             }
                             else
-                                UFT_Helper.UFT_TraderMsgBox("Order Link Request Status = " + strArr + ", Status - 'Rejected', Reason - " + ackBT.BasketOrderId + ", " + ackBT.RejReason, string.Empty, LogMsgType.CopiedToClip);
+                                UFT_Helper.ShowLogMessage("Order Link Request Status = " + strArr + ", Status - 'Rejected', Reason - " + ackBT.BasketOrderId + ", " + ackBT.RejReason, string.Empty, LogMsgType.CopiedToClip);
                         }
                         else
                         {
                             if (ackBT.SubLineOrderId != 0)
                             {
-                                UFT_Helper.UFT_TraderMsgBox("Order Link Request Status = " + strArr + ", Basket Order Details - " + ackBT.BasketOrderId + "|" + ackBT.LineOrderId + "|" + ackBT.SubLineOrderId, string.Empty, LogMsgType.CopiedToClip);
+                                UFT_Helper.ShowLogMessage("Order Link Request Status = " + strArr + ", Basket Order Details - " + ackBT.BasketOrderId + "|" + ackBT.LineOrderId + "|" + ackBT.SubLineOrderId, string.Empty, LogMsgType.CopiedToClip);
                             }
                             else if (ackBT.LineOrderId != 0)
                             {
-                                UFT_Helper.UFT_TraderMsgBox("Order Link Request Status = " + strArr + ", Basket Order Details - " + ackBT.BasketOrderId + "|" + ackBT.LineOrderId, string.Empty, LogMsgType.CopiedToClip);
+                                UFT_Helper.ShowLogMessage("Order Link Request Status = " + strArr + ", Basket Order Details - " + ackBT.BasketOrderId + "|" + ackBT.LineOrderId, string.Empty, LogMsgType.CopiedToClip);
                             }
                             else
-                                UFT_Helper.UFT_TraderMsgBox("Order Link Request Status = " + strArr + ", Basket Order Details - " + ackBT.BasketOrderId, string.Empty, LogMsgType.CopiedToClip);
+                                UFT_Helper.ShowLogMessage("Order Link Request Status = " + strArr + ", Basket Order Details - " + ackBT.BasketOrderId, string.Empty, LogMsgType.CopiedToClip);
                         }
                     }
                 }

@@ -17,12 +17,12 @@ namespace SyvaDex
 
             // The view model is shared through NorenStores, so a reopened window reuses the
             // existing instance and its state instead of creating a new one.
-            if(NorenStores.OrderLinkVM == null)
+            if(NorenStores.orderLinkViewModel == null)
             {
-                NorenStores.OrderLinkVM = new OrderLinkViewModel();
+                NorenStores.orderLinkViewModel = new OrderLinkViewModel();
             }
-            NorenStores.OrderLinkVM.SetOrderLinkWindow(this);
-            DataContext = NorenStores.OrderLinkVM;
+            NorenStores.orderLinkViewModel.SetOrderLinkWindow(this);
+            DataContext = NorenStores.orderLinkViewModel;
         }
 
         private void cmbEntity_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -32,15 +32,15 @@ namespace SyvaDex
             if (cmbEntity.SelectedItem == null) return;
 
             string selectedEntity = cmbEntity.SelectedItem.ToString();
-            NorenStores.OrderLinkVM.SetSelectedEntity(selectedEntity);
-            NorenStores.OrderLinkVM.UpdateEntityHeader();
+            NorenStores.orderLinkViewModel.SetSelectedEntity(selectedEntity);
+            NorenStores.orderLinkViewModel.UpdateEntityHeader();
         }
         public override void OnShowWindow(object[] args)
         {
             base.OnShowWindow(args);
             // Each time the window is shown it starts with no entity selected, even though the
             // view model is shared.
-            NorenStores.OrderLinkVM.ResetSelectedEntity();
+            NorenStores.orderLinkViewModel.ResetSelectedEntity();
         }
     }
 }

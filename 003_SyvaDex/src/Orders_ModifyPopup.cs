@@ -138,9 +138,9 @@ namespace SyvaDex
             // configured SSR user if the session lists that user.
             if (!bloadbystore)
             {
-                csbLineOwnId = NorenStores.SessionStore.LoggedInUser;
-                string strssr = NorenStores.ConfigStore.GetValue(UFTConstants.SSR_USER, NorenStores.SessionStore.LoggedInUser);
-                if (NorenStores.SessionStore.GetSsrUsers() != null && NorenStores.SessionStore.GetSsrUsers().Contains(strssr))
+                csbLineOwnId = NorenStores.userData.LoggedInUser;
+                string strssr = NorenStores.ConfigStore.GetValue(UFTConstants.SSR_USER, NorenStores.userData.LoggedInUser);
+                if (NorenStores.userData.GetSsrUsers() != null && NorenStores.userData.GetSsrUsers().Contains(strssr))
                 {
                     csbLineOwnId = strssr;
                 }
@@ -213,7 +213,7 @@ namespace SyvaDex
                         linesToRemove.Add(item);
                         continue;
                     }
-                    NorenStores.OrderStore.PlaceSubLineOrder(item.lQtyToPlace, item.lineItem, g_srTag);
+                    NorenStores.orderStore.PlaceSubLineOrder(item.lQtyToPlace, item.lineItem, g_srTag);
                 }
 
                 // Lines with nothing to place are removed after the loop, because removing them
@@ -374,7 +374,7 @@ namespace SyvaDex
                     if (duplicateLines.Count > 0)
                     {
                         UFT_Helper.ShowLogMessage("ReqMap update event timed out. deleting duplicate orders", string.Empty, LogMsgType.Info);
-                        NorenStores.OrderStore.DeleteLineOrders(duplicateLines);
+                        NorenStores.orderStore.DeleteLineOrders(duplicateLines);
                     }
                 }
             }
@@ -465,7 +465,7 @@ namespace SyvaDex
                 d.blu_brdinfo = h;
                 foreach (var item in d.srcCsbList)
                 {
-                    NorenStores.OrderStore.PlaceSubLineOrder(item.lQtyToPlace, item.lineItem, false, false);
+                    NorenStores.orderStore.PlaceSubLineOrder(item.lQtyToPlace, item.lineItem, false, false);
                 }
                 // Resets the poll budget to its initial 14 ticks for the new polling run.
                 d.nBasketOpps = 14;

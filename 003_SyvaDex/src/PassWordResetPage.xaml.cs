@@ -30,7 +30,7 @@ public sealed partial class PassWordResetPage
         if (string.IsNullOrEmpty(passWord))
         {
             txtPassword.SetKeyboardFocus();
-            UFT_Helper.ShowMessage(
+            UFT_Helper.ShowMessageBox(
                 NorenStores.UFTPages.UFTWindow, "Password",
             $"Please enter your current password.",
                 MilaBex.NorenConstants.IconType.Error);
@@ -40,7 +40,7 @@ public sealed partial class PassWordResetPage
         if (string.IsNullOrEmpty(newPassword))
         {
             txtNewPassword.SetKeyboardFocus();
-            UFT_Helper.ShowMessage(
+            UFT_Helper.ShowMessageBox(
                 NorenStores.UFTPages.UFTWindow, "Password",
             "Please enter new password",
                 MilaBex.NorenConstants.IconType.Error);
@@ -50,7 +50,7 @@ public sealed partial class PassWordResetPage
         if (string.IsNullOrEmpty(newPassword2))
         {
             txtNewPassword2.SetKeyboardFocus();
-            UFT_Helper.ShowMessage(
+            UFT_Helper.ShowMessageBox(
                 NorenStores.UFTPages.UFTWindow, "Password",
                 "Please re-enter new password",
                 MilaBex.NorenConstants.IconType.Error);
@@ -61,7 +61,7 @@ public sealed partial class PassWordResetPage
         if (!newPassword.Equals(newPassword2))
         {
             txtNewPassword.SetKeyboardFocus();
-            UFT_Helper.ShowMessage(
+            UFT_Helper.ShowMessageBox(
                 NorenStores.UFTPages.UFTWindow, "Password",
                 "Password not matched, Please re-enter new password",
                 MilaBex.NorenConstants.IconType.Error);
@@ -76,7 +76,7 @@ public sealed partial class PassWordResetPage
         if (newPassword.Equals(oldPassWord))
         {
             txtNewPassword.SetKeyboardFocus();
-            UFT_Helper.ShowMessage(
+            UFT_Helper.ShowMessageBox(
                 NorenStores.UFTPages.UFTWindow, "Password",
                 $"New password and old password are same, please select different password.",
                 MilaBex.NorenConstants.MsgBoxButtons.OK, MilaBex.NorenConstants.IconType.Warning, true, string.Empty);

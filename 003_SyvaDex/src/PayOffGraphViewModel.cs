@@ -159,14 +159,14 @@ public sealed class PayOffGraphViewModel : BaseWinViewModel
                 maturityDate = Convert.ToDateTime(positionitem.mwItem.ScripInfo.ExpiryDate);
             }
             TimeSpan days_to_maturity = (maturityDate - SettleDate);
-            var plus_one = (NorenStores.UserData.IsExpDayIncldAtsSettleDate(UFTConstants.ExpiryCode, false)) ? 1 : 0;
+            var plus_one = (NorenStores.userData.IsExpDayIncldAtsSettleDate(UFTConstants.ExpiryCode, false)) ? 1 : 0;
 
             // Example: expiry 10 days after SettleDate, with the expiry day included, gives 11 /
             // 365 ≈ 0.0301 years.
             var years_to_maturity = (days_to_maturity.TotalDays + plus_one) / 365;
             // The risk-free rate comes from the user's global settings, with "7.25" passed as the
             // default.
-            var interest_rate = MilaBex.UFT_Convertor.GetDoubleValue(NorenStores.UserData.GetGlobal_Value(UFTConstants.glRFRatperc, "7.25"));
+            var interest_rate = MilaBex.UFT_Convertor.GetDoubleValue(NorenStores.userData.GetGlobal_Value(UFTConstants.glRFRatperc, "7.25"));
             double dividend_yeild = 0;
             var volatalitylow = VolatalityLow;
             var volatalityhigh = VolatalityHigh;

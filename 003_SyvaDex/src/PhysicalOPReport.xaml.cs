@@ -47,7 +47,7 @@ namespace SyvaDex
 				&& NorenStores.AppStatus == AppStatus.Connected
 				)
 			{
-				UFT_Helper.ShowNotification(null, "Order Placement", "This Window is not applicable for Facilitator", IconType.Warning);
+				UFT_Helper.ShowMessageBox(null, "Order Placement", "This Window is not applicable for Facilitator", IconType.Warning);
 				return false;
 			}
 

@@ -46,7 +46,7 @@ namespace SyvaDex
 		{
 			if (parameters == null || parameters.Length == 0)
 			{
-				UFT_Helper.ShowNotification(null, "Order Placement", "No scrip or script params provided", IconType.Warning);
+				UFT_Helper.ShowMessageBox(null, "Order Placement", "No scrip or script params provided", IconType.Warning);
 				return false;
 			}
 
@@ -70,7 +70,7 @@ namespace SyvaDex
 				string msg = "No orders found";
 				// Delayed by 250 ms so the warning appears after the refused window has finished
 				// its invocation.
-				UFT_Helper.RunOnStaThreadWhenReady.Invoke(250, () => UFT_Helper.ShowNotification(null, "Order Placement", msg, IconType.Warning));
+				UFT_Helper.RunOnStaThreadWhenReady.Invoke(250, () => UFT_Helper.ShowMessageBox(null, "Order Placement", msg, IconType.Warning));
 				return false;
 			}
 
@@ -78,7 +78,7 @@ namespace SyvaDex
 			if (MyVm.IsModifyMode)
 			{
 				string msg = "Modification cannot be done as the feed values are available only in placement mode";
-				UFT_Helper.RunOnStaThreadWhenReady.Invoke(250, () => UFT_Helper.ShowNotification(null, "Order Placement", msg, IconType.Warning));
+				UFT_Helper.RunOnStaThreadWhenReady.Invoke(250, () => UFT_Helper.ShowMessageBox(null, "Order Placement", msg, IconType.Warning));
 			}
 
 			// The feed starts only after lines are bound and at least one exists.
@@ -95,8 +95,8 @@ namespace SyvaDex
 			// absolute one mandatory again.
 			if (MyVm.Exchange != "NSE")
 			{
-				this.txtMarketPrice.IsMandatory = false;
-				this.txtMarketPricePct.IsMandatory = false;
+				this.txtMarketPrice.IsRequired = false;
+				this.txtMarketPricePct.IsRequired = false;
 			}
 			if (selectedText == UFT_Helper.UFStr(eUFStr.ProOrder_MktProt_None))
 			{
@@ -129,7 +129,7 @@ namespace SyvaDex
 				txtMarketPrice.IsEnabled = true;
 				txtMarketPricePct.IsEnabled = false;
 				MyVm.mktProtPerc = UFT_Helper.GetStaticStrValue(eUFStr.STR_PlaceholderVal);
-				txtMarketPrice.IsMandatory = true;
+				txtMarketPrice.IsRequired = true;
 			}
 			else
 			{

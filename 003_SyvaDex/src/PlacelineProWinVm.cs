@@ -159,10 +159,10 @@ namespace SyvaDex
                     NotifyPropertyChanged(nameof(Exchange));
 
                     if (value == null) return;
-                    ProdList = VariableStore.GetInstrumentTypes(_exchange, UFTConstants.OrdEntryType.Regular, true, false, false, string.Empty);
-                    OrderTypes = new ObservableCollection<string>(VariableStore.GetOrderTypes(UFTConstants.OrdEntryType.Regular, _exchange, string.Empty));
-                    OrderDur = new ObservableCollection<string>(VariableStore.GetOrderDurations(UFTConstants.OrdEntryType.Regular, _exchange, string.Empty));
-                    OrderDurBse = new ObservableCollection<string>(VariableStore.GetOrderDurations(UFTConstants.OrdEntryType.Regular, "BSE", string.Empty));
+                    ProdList = VariableStore.GetInstrumentTypes(_exchange, UFTConstants.OrderMode.Regular, true, false, false, string.Empty);
+                    OrderTypes = new ObservableCollection<string>(VariableStore.GetOrderTypes(UFTConstants.OrderMode.Regular, _exchange, string.Empty));
+                    OrderDur = new ObservableCollection<string>(VariableStore.GetOrderDurations(UFTConstants.OrderMode.Regular, _exchange, string.Empty));
+                    OrderDurBse = new ObservableCollection<string>(VariableStore.GetOrderDurations(UFTConstants.OrderMode.Regular, "BSE", string.Empty));
                     if (OrderTypes.Count > 0) SelectedOrderType = OrderTypes[0];
                     if (OrderDur.Count > 0) SelectedOrderDur = OrderDur[0];
                     if (OrderDurBse.Count > 0) SelectedBseOrderDur = OrderDurBse[0];
@@ -176,7 +176,7 @@ namespace SyvaDex
                 }
                 catch (Exception ex)
                 {
-                    UFT_Helper.ReportException(ex);
+                    UFT_Helper.LogException(ex);
                 }
             }
         }
@@ -758,7 +758,7 @@ namespace SyvaDex
                     if (remTotal > 0)
                     {
                         string message = "Error While Distributing Qty. Placed Qty " + remTotal.ToString();
-                        UFT_Helper.ShowDialog(_windowRef, "Incomplete Distribution", message, NorenConstants.IconType.Information);
+                        UFT_Helper.ShowMessageBox(_windowRef, "Incomplete Distribution", message, NorenConstants.IconType.Information);
                         return;
                     }
                 }
@@ -1054,7 +1054,7 @@ namespace SyvaDex
                 }
                 if (isError)
                 {
-                    UFT_Helper.ShowDialog(_windowRef, "Order Check Failed", "Please Tick Any Checkboxes against Lines for which you need to check Error Message(s).", NorenConstants.IconType.Error);
+                    UFT_Helper.ShowMessageBox(_windowRef, "Order Check Failed", "Please Tick Any Checkboxes against Lines for which you need to check Error Message(s).", NorenConstants.IconType.Error);
                 }
                 return;
             }
@@ -1097,7 +1097,7 @@ namespace SyvaDex
             CurrentScrip = lineItems[0].ScripInfo;
             if (CurrentScrip == null)
             {
-                UFT_Helper.ShowDialog(_windowRef, "Order Check Failed", "Line has No Scrip Info", NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(_windowRef, "Order Check Failed", "Line has No Scrip Info", NorenConstants.IconType.Error);
                 _windowRef.Close();
                 return;
             }
@@ -1116,7 +1116,7 @@ namespace SyvaDex
             bShowBseDur = anyExch || (isNseOrBse && !onlyBse && !onlyNse) ? true : false;
             Exchange = bShowBseDur ? "NSE" : CurrentScrip.Exchange;
             _windowRef._tglBtnAmoLftClk.Visibility = DataValidator.IsAmoAllowed(CurrentScrip) ? Visibility.Visible : Visibility.Collapsed;
-            OrderTypes = new ObservableCollection<string>(VariableStore.GetOrderTypes(UFTConstants.OrdEntryType.Regular, Exchange, string.Empty));
+            OrderTypes = new ObservableCollection<string>(VariableStore.GetOrderTypes(UFTConstants.OrderMode.Regular, Exchange, string.Empty));
             // Stop-loss types are removed from this dialog's list. SPL is offered only for scrips
             // whose OptionType equals it, and then it is the only choice.
             OrderTypes.Remove(PlcConstants.OrdTypeSL);
@@ -1479,7 +1479,7 @@ namespace SyvaDex
                         }
                     }
                 }
-                catch (Exception ex) { UFT_Helper.ReportException(ex); }
+                catch (Exception ex) { UFT_Helper.LogException(ex); }
             }
             if (!isPreview) _windowRef.Close();
             return lstData;
@@ -1546,7 +1546,7 @@ namespace SyvaDex
             MarketWatchItem lineScrip = lineItems[0].ScripInfo;
             if (lineScrip == null)
             {
-                UFT_Helper.ShowDialog(_windowRef, "Order Check Failed", "Line has No Scrip Info", NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(_windowRef, "Order Check Failed", "Line has No Scrip Info", NorenConstants.IconType.Error);
                 _windowRef.Close();
                 return;
             }
@@ -1558,7 +1558,7 @@ namespace SyvaDex
             }
             if (lineScrip == null)
             {
-                UFT_Helper.ShowDialog(_windowRef, "Order Check Failed", "Line has No Scrip Info. Please Check Scrip File.", NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(_windowRef, "Order Check Failed", "Line has No Scrip Info. Please Check Scrip File.", NorenConstants.IconType.Error);
                 _windowRef.Close();
                 return;
             }
@@ -1695,7 +1695,7 @@ namespace SyvaDex
                         }
                     }
                 }
-                catch (Exception ex) { UFT_Helper.ReportException(ex); }
+                catch (Exception ex) { UFT_Helper.LogException(ex); }
             }
             if (!isPreview) _windowRef.Close();
             return lstDataRet;
@@ -1762,7 +1762,7 @@ namespace SyvaDex
                 if (curScrip == null)
                 {
                     _isSelEI = true;
-                    UFT_Helper.DisplayUserWarning("BasketID" + item.BasketOrdId + " LineID:" + item.LineOrdId, string.Empty, NorenConstants.LogMsgType.Info);
+                    UFT_Helper.ShowLogMessage("BasketID" + item.BasketOrdId + " LineID:" + item.LineOrdId, string.Empty, NorenConstants.LogMsgType.Info);
                     return;
                 }
                 // Records whether this item is among those handed to LaunchWinBlockPlace.
@@ -1790,7 +1790,7 @@ namespace SyvaDex
         {
             if (srcLineToPlaceOrd.Count == 0)
             {
-                UFT_Helper.ShowDialog(_windowRef, "Order Check Failed", "No Line Item Selected for Placing", NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(_windowRef, "Order Check Failed", "No Line Item Selected for Placing", NorenConstants.IconType.Error);
                 return false;
             }
 
@@ -1800,7 +1800,7 @@ namespace SyvaDex
                 double BSE = GeneralConvertor.GetDoubleValue(bsePerc);
                 if (NSE > 100 || NSE < 0 || BSE > 100 || BSE < 0)
                 {
-                    UFT_Helper.ShowDialog(_windowRef, "Order Check Failed", "Please verify NSE and BSE percentage.", NorenConstants.IconType.Error);
+                    UFT_Helper.ShowMessageBox(_windowRef, "Order Check Failed", "Please verify NSE and BSE percentage.", NorenConstants.IconType.Error);
                     return false;
                 }
             }
@@ -1809,13 +1809,13 @@ namespace SyvaDex
                 if (GeneralConvertor.GetDoubleValue(txtQtyPerc) <= 0)
                 {
                     _windowRef._coedPrc.Focus();
-                    UFT_Helper.ShowDialog(_windowRef, "Order Check Failed", "Please Enter Valid Quantity(Perc).", NorenConstants.IconType.Error);
+                    UFT_Helper.ShowMessageBox(_windowRef, "Order Check Failed", "Please Enter Valid Quantity(Perc).", NorenConstants.IconType.Error);
                     return false;
                 }
                 if (GeneralConvertor.GetDoubleValue(txtQtyPerc) > 100 || GeneralConvertor.GetDoubleValue(txtQtyPerc) <= 0)
                 {
                     _windowRef._coedPrc.Focus();
-                    UFT_Helper.ShowDialog(_windowRef, "Order Check Failed", "Partipication Quantity Should 0>x<=100.", NorenConstants.IconType.Error);
+                    UFT_Helper.ShowMessageBox(_windowRef, "Order Check Failed", "Partipication Quantity Should 0>x<=100.", NorenConstants.IconType.Error);
                     return false;
                 }
             }
@@ -1824,7 +1824,7 @@ namespace SyvaDex
                 if (GeneralConvertor.GetLongValue(txtQtyAbs) <= 0)
                 {
                     _windowRef._plugScrip.Focus();
-                    UFT_Helper.ShowDialog(_windowRef, "Order Check Failed", "Please Enter Valid Quantity.", NorenConstants.IconType.Error);
+                    UFT_Helper.ShowMessageBox(_windowRef, "Order Check Failed", "Please Enter Valid Quantity.", NorenConstants.IconType.Error);
                     return false;
                 }
                 if (!DataValidator.VerifyOrderQty(txtQtyAbs, srcLineToPlaceOrd[0].lineItem.ScripInfo.ScripInfo, PlcConstants.BLK_ORD_LOT_VALIDATE_MSG, _windowRef))
@@ -1852,14 +1852,14 @@ namespace SyvaDex
             }
             if (qtySelectedLines == 0)
             {
-                UFT_Helper.ShowDialog(_windowRef, "Order Check Failed", "Please Select Single Line Item.", NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(_windowRef, "Order Check Failed", "Please Select Single Line Item.", NorenConstants.IconType.Error);
                 return false;
             }
             if (!DataValidator.VerifyScripTradeRestriction(srcLineToPlaceOrd[0].lineItem.ScripInfo.ScripInfo, _windowRef)) return false;
             if (string.IsNullOrEmpty(SelectedOrderType))
             {
                 _windowRef._coTyp.Focus();
-                UFT_Helper.ShowDialog(_windowRef, "Order Check Failed", "Order Type Not Selected", NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(_windowRef, "Order Check Failed", "Order Type Not Selected", NorenConstants.IconType.Error);
                 return false;
             }
 
@@ -1885,7 +1885,7 @@ namespace SyvaDex
                 }
                 if (tanTea)
                 {
-                    if (UFT_Helper.ShowDialog(null, "Order Desk", "Positions under LODR Review will be sent in T+2 MAV.\nProceed?",
+                    if (UFT_Helper.ShowMessageBox(null, "Order Desk", "Positions under LODR Review will be sent in T+2 MAV.\nProceed?",
                         NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, true, string.Empty) != 1) return false;
                 }
             }
@@ -1920,7 +1920,7 @@ namespace SyvaDex
                 long maxQty = item.lineItem.bAllowAlgoOperation ? item.lineItem.UnPlacedQty : item.lineItem.UnAllocatedQty;
                 if (MilaBex.UFT_Convertor.GetLongValue(item.qtyToPlc) > maxQty)
                 {
-                    UFT_Helper.ShowDialog(_windowRef, "Quantity Check Failed", lineRef + " Quantity to Place exceeds Available Quantity " + maxQty.ToString(), NorenConstants.IconType.Information);
+                    UFT_Helper.ShowMessageBox(_windowRef, "Quantity Check Failed", lineRef + " Quantity to Place exceeds Available Quantity " + maxQty.ToString(), NorenConstants.IconType.Information);
                     return false;
                 }
                 // An empty BSE duration inherits the dialog's BSE duration. EOS, or a segment that
@@ -1934,7 +1934,7 @@ namespace SyvaDex
                 }
                 if (mwItem.ScripInfo.OptionType == PlcConstants.OrdTypeSPL && SelectedOrderDur == "EOS")
                 {
-                    UFT_Helper.ShowDialog(_windowRef, "Invalid Order", lineRef + Exchange + " : Order Type Not Supported with EOS Validity.", NorenConstants.IconType.Error);
+                    UFT_Helper.ShowMessageBox(_windowRef, "Invalid Order", lineRef + Exchange + " : Order Type Not Supported with EOS Validity.", NorenConstants.IconType.Error);
                     return false;
                 }
                 // Disclosed quantity is checked per leg outside block mode. Block orders always
@@ -1957,7 +1957,7 @@ namespace SyvaDex
                 {
                     if (orderType == PlcConstants.OrdTypeSL || orderType == PlcConstants.OrdTypeSLMKT)
                     {
-                        UFT_Helper.ShowDialog(_windowRef, "Invalid Order", lineRef + orderType + " Order Type Not Allowed for Algo Lines.", NorenConstants.IconType.Error);
+                        UFT_Helper.ShowMessageBox(_windowRef, "Invalid Order", lineRef + orderType + " Order Type Not Allowed for Algo Lines.", NorenConstants.IconType.Error);
                         return false;
                     }
                 }
@@ -1965,7 +1965,7 @@ namespace SyvaDex
                 {
                     if (SelectedOrderDur == "EOS")
                     {
-                        UFT_Helper.ShowDialog(_windowRef, "Invalid Order", $"{Exchange}{PlcConstants.CUST_WIDE_CODE_PRO}{orderType} Not Allowed with Validity {SelectedOrderDur}", NorenConstants.IconType.Error);
+                        UFT_Helper.ShowMessageBox(_windowRef, "Invalid Order", $"{Exchange}{PlcConstants.CUST_WIDE_CODE_PRO}{orderType} Not Allowed with Validity {SelectedOrderDur}", NorenConstants.IconType.Error);
                         return false;
                     }
                     if (!DataValidator.VerifyOrderPrice(item.trigPrice, mwItem.ScripInfo, _windowRef._coedTrigPrc, _windowRef, "Trigger Price"))
@@ -1997,7 +1997,7 @@ namespace SyvaDex
                     if (prot > 100 || prot < 0)
                     {
                         _windowRef._coedMktProt.Focus();
-                        UFT_Helper.ShowDialog(_windowRef, "Order Check Failed", "Market Protection Should be Between 0 and 100.", NorenConstants.IconType.Error);
+                        UFT_Helper.ShowMessageBox(_windowRef, "Order Check Failed", "Market Protection Should be Between 0 and 100.", NorenConstants.IconType.Error);
                         return false;
                     }
                 }
@@ -2014,12 +2014,12 @@ namespace SyvaDex
             {
                 string message = "Attempting to Place PreMarket/PreMarket Orders " + tp;
                 if (bDiscQtyInPreAmo) message = "Attempting to Place Orders" + tp;
-                if (UFT_Helper.ShowDialog(null, "Order Desk", message, NorenConstants.MsgBoxButtons.OKCancel, NorenConstants.IconType.Question, true, "For Placing Selected Orders, Please Click On Yes Button... For Cancelling this Operation Click On No Button") != 1)
+                if (UFT_Helper.ShowMessageBox(null, "Order Desk", message, NorenConstants.MsgBoxButtons.OKCancel, NorenConstants.IconType.Question, true, "For Placing Selected Orders, Please Click On Yes Button... For Cancelling this Operation Click On No Button") != 1)
                     return false;
             }
             if (IsAMO && isSubmit)
             {
-                if (UFT_Helper.ShowDialog(null, "Order Desk", "Attempting to Place AMO Orders " + tp, NorenConstants.MsgBoxButtons.OKCancel,
+                if (UFT_Helper.ShowMessageBox(null, "Order Desk", "Attempting to Place AMO Orders " + tp, NorenConstants.MsgBoxButtons.OKCancel,
                     NorenConstants.IconType.Question, true, "For Placing Selected Orders, Please Click On Yes Button... For Cancelling this Operation Click On No Button") != 1)
                     return false;
             }
@@ -2041,10 +2041,10 @@ namespace SyvaDex
             {
                 if (counter == srcLineToPlaceOrd.Count)
                 {
-                    UFT_Helper.ShowDialog(_windowRef, "Order Check Failed", "Error(s) Reported in All Selected Orders.", NorenConstants.IconType.Error);
+                    UFT_Helper.ShowMessageBox(_windowRef, "Order Check Failed", "Error(s) Reported in All Selected Orders.", NorenConstants.IconType.Error);
                     return false;
                 }
-                if (UFT_Helper.ShowDialog(null, "Order Desk", "Error(s) Reported in Some Line(s) Continue to Place Selected Orders",
+                if (UFT_Helper.ShowMessageBox(null, "Order Desk", "Error(s) Reported in Some Line(s) Continue to Place Selected Orders",
                     NorenConstants.MsgBoxButtons.OKCancel, NorenConstants.IconType.Question, true, "For Placing Selected Orders, Please Click On Yes Button... For Cancelling this Operation Click On No Button") != 1) return false;
             }
             return true;
@@ -2090,7 +2090,7 @@ namespace SyvaDex
             }
             if (isError)
             {
-                UFT_Helper.ShowDialog(_windowRef, "Incomplete Distribution", "Error(s) Reported in Selected Line(s). Please Check Line Remarks.", NorenConstants.IconType.Information);
+                UFT_Helper.ShowMessageBox(_windowRef, "Incomplete Distribution", "Error(s) Reported in Selected Line(s). Please Check Line Remarks.", NorenConstants.IconType.Information);
             }
         }
         /// <summary>

@@ -169,7 +169,7 @@ namespace SyvaDex
                         return;
                     }
                     int confirmRes = -1;
-                    bool ignoreOpenOrders = NorenStores.Settings.GetBool(UFTConstants.ExitIgnoreOpenOrdersKey, false);
+                    bool ignoreOpenOrders = NorenStores.settingsStore.GetValue(UFTConstants.ExitIgnoreOpenOrdersKey, false);
                     UFT_Popup confirmPopup = new UFT_Popup();
                     confirmPopup.SetCheckBoxOption(NorenConstants.IgnoreOpenOrdersText, ignoreOpenOrders);
                     string msg = string.Concat(NorenConstants.ExitCountPrefix, numExits.ToString(), NorenConstants.ExitCountSuffix);
@@ -179,7 +179,7 @@ namespace SyvaDex
                     // saved only after Yes.
                     if (confirmRes != 1)
                         return;
-                    NorenStores.Settings.SetValue(UFTConstants.ExitIgnoreOpenOrdersKey, confirmPopup.GetCheckBoxState(), false);
+                    NorenStores.settingsStore.SetValue(UFTConstants.ExitIgnoreOpenOrdersKey, confirmPopup.GetCheckBoxState(), false);
                 }
 
                 foreach (var posItm in posList)
@@ -205,7 +205,7 @@ namespace SyvaDex
                     }
                     // Each position gets a fresh popup, seeded with the last saved
                     // ignore-open-orders choice and wired to rerun the exit if the box is toggled.
-                    bool ignoreOpen = NorenStores.Settings.GetBool(UFTConstants.ExitIgnoreOpenOrdersKey, false);
+                    bool ignoreOpen = NorenStores.settingsStore.GetValue(UFTConstants.ExitIgnoreOpenOrdersKey, false);
                     UFT_Popup exitPopup = new UFT_Popup();
                     exitPopup.SetCheckBoxOption(NorenConstants.IgnoreOpenOrdersText, ignoreOpen);
                     exitPopup.SetCheckChangedCallback(OnIgnoreOpenOrdersChanged);
@@ -245,7 +245,7 @@ namespace SyvaDex
                     }
                     // The checkbox state is saved after each position so the next popup starts
                     // from the user's latest choice.
-                    NorenStores.Settings.SetValue(UFTConstants.ExitIgnoreOpenOrdersKey, exitPopup.GetCheckBoxState(), false);
+                    NorenStores.settingsStore.SetValue(UFTConstants.ExitIgnoreOpenOrdersKey, exitPopup.GetCheckBoxState(), false);
                 }
             });
         }

@@ -226,7 +226,7 @@ namespace SyvaDex
         /// <summary>
         /// Gets a list of enabled exchanges.
         /// </summary>
-        public List<string> EnabledExch => NorenStores.userData.ahgh;
+        public List<string> EnabledExch => NorenStores.userData.UserExchSegs;
 
 
         #region Properties
@@ -464,14 +464,14 @@ namespace SyvaDex
             }
             string key = string.Empty;
 
-            if (NorenStores.entityStore.nkc().Contains(h.AcctId))
+            if (NorenStores.entityStore.GetAccounts().Contains(h.AcctId))
             {
                 PositionsItem pos;
                 if (EnabledExch.Contains(h.ExchSeg))
                 {
                     if (h.NetQty != 0)
                     {
-                        ProdList = NorenStores.userData.ahji(h.ExchSeg, UFTConstants.xa.Cash, 
+                        ProdList = NorenStores.userData.ahji(h.ExchSeg, UFTConstants.OrderMode.Cash, 
                             false, false, false, string.Empty);
                         if (ProdList.Contains(h.Product))
                         {
@@ -480,13 +480,13 @@ namespace SyvaDex
                             // vbr(List<string>) and vbt, so all of them must change together or
                             // removals will silently miss.
                             key = h.AcctId + "|" + h.ExchSeg + "|" + h.Product + "|" + h.Token;
-                            // A known key updates the existing item in place through agbg instead
+                            // A known key updates the existing item in place through UpdatePosition instead
                             // of replacing it. This keeps grid rows and selections bound to the
                             // same object.
                             if(positionsByKey.TryGetValue(key, out pos))
                             {
                                 if (pos != null)
-                                    pos.agbg(h, false, false);
+                                    pos.UpdatePosition(h, false, false);
                             }
                             else
                             {
@@ -496,7 +496,7 @@ namespace SyvaDex
                                 PositionsList.Add(h);
                                 positionsByKey.TryAdd(key, h);
                                 SelectedPositionItems.Add(h);
-                                h.agbg(key);
+                                h.UpdatePosition(key);
                             }                           
                             // This runs after every accepted add or update, but not for positions
                             // that are rejected.
@@ -508,7 +508,7 @@ namespace SyvaDex
                 else if (!string.IsNullOrEmpty(h.InteropExchSeg) &&
                   h.NetQty != 0 && h.ChilldItems.Count > 1)
                 {
-                    ProdList = NorenStores.userData.ahji(h.ChilldItems[0].ExchSeg, UFTConstants.xa.Cash,
+                    ProdList = NorenStores.userData.ahji(h.ChilldItems[0].ExchSeg, UFTConstants.OrderMode.Cash,
                             false, false, false, string.Empty);
                     if (ProdList.Contains(h.Product))
                     {
@@ -519,7 +519,7 @@ namespace SyvaDex
                         if (positionsByKey.TryGetValue(key, out pos))
                         {
                             if (pos != null)
-                                pos.agbg(h, false, false);                            
+                                pos.UpdatePosition(h, false, false);                            
                         }
                         else
                         {
@@ -532,14 +532,14 @@ namespace SyvaDex
                                 if (positionsByKey.TryGetValue(key, out pos))
                                 {
                                     if (pos != null)
-                                        pos.agbg(h, false, false);
+                                        pos.UpdatePosition(h, false, false);
                                 }
                                 else
                                 {
                                     PositionsList.Add(h);
                                     positionsByKey.TryAdd(key, h);
                                     SelectedPositionItems.Add(h);
-                                    h.agbg(key);
+                                    h.UpdatePosition(key);
                                 }
                             }
                             else
@@ -547,7 +547,7 @@ namespace SyvaDex
                                 PositionsList.Add(h);
                                 positionsByKey.TryAdd(key, h);
                                 SelectedPositionItems.Add(h);
-                                h.agbg(key);
+                                h.UpdatePosition(key);
                             }                                
                         }         
 
@@ -693,7 +693,7 @@ namespace SyvaDex
                     {
                         // A flat position only gets a message. The continue keeps its key out of
                         // the removal list, so it stays in the grid.
-                        UFT_Helper.acma($"Square off not allowed for position: {key}", string.Empty);
+                        UFT_Helper.ShowLogMessage($"Square off not allowed for position: {key}", string.Empty);
                         continue;
                     }
 
@@ -707,7 +707,7 @@ namespace SyvaDex
             this.vbs(keys);
             // The window is offered for closing only when acmb returns false; vbw then closes it
             // only if the list is empty.
-            if(!UFT_Helper.acmb("happens only if sqr off records are created"))
+            if(!UFT_Helper.IsRoleEnabled("happens only if sqr off records are created"))
             {
                 this.vbw();
             }
@@ -737,7 +737,7 @@ namespace SyvaDex
             if (SelectedPositionItems.Count == 0)
             {
                 // Show a message if no items are selected for square off
-                UFT_Helper.acma(NorenStores.NorenWindows.positionAlerts, "Positions",
+                UFT_Helper.ShowMessageBox(NorenStores.NorenWindows.positionAlerts, "Positions",
                     "No Positions selected for square off!", IconType.Warning);
                 return;
             }
@@ -749,7 +749,7 @@ namespace SyvaDex
             if (mktProtValue > 100 || mktProtValue < 0)
             {
                 positionAlertWindow.vfd.Focus();
-                UFT_Helper.acma(positionAlertWindow, "Positions",
+                UFT_Helper.ShowMessageBox(positionAlertWindow, "Positions",
                     "Market protection should be between 0 to 100", IconType.Error);
                 return;
             }
@@ -874,7 +874,7 @@ namespace SyvaDex
                 if (sorted == null || ((sorted != null && sorted.Count == 0)))
                 {
                     // Show a message indicating no positions are selected
-                    UFT_Helper.acma(null, "Positions",
+                    UFT_Helper.ShowMessageBox(null, "Positions",
                         "Please select position to sqr off quantity!", IconType.Error);
                     return;
                 }
@@ -887,7 +887,7 @@ namespace SyvaDex
                 if (marketProtValue > 100 || marketProtValue < 0)
                 {
                     positionAlertWindow.vfd.Focus();
-                    UFT_Helper.acma(null, "Positions",
+                    UFT_Helper.ShowMessageBox(null, "Positions",
                         "Market protection should be between 0 to 100", IconType.Error);
                     return;
                 }
@@ -907,7 +907,7 @@ namespace SyvaDex
                     // If every selected position is flat, nothing is prompted or sent.
                     if (nmCnt == 0)
                     {
-                        UFT_Helper.acma(null, "Positions",
+                        UFT_Helper.ShowMessageBox(null, "Positions",
                             "Open Qty is 0", IconType.Error);
                         return;
                     }
@@ -917,18 +917,18 @@ namespace SyvaDex
                     bool useDarkTheme = NorenStores.settingsStore.GetValue(UFTConstants.aazv, false);
                     // Create a confirmation popup
                     UFT_Popup dPopup = new UFT_Popup();
-                    dPopup.ahus("Positions", useDarkTheme);
+                    dPopup.SetCheckOption("Positions", useDarkTheme);
 
                     // Show a confirmation message for multiple positions
                     string confirmMsg = $"Only Qty of {nmCnt} open positions will be square off. Do you want to Proceed?";
-                    dPopup.ahus(null, "Positions", confirmMsg, ref btnNumber, MsgBoxButtons.YesNo, IconType.Question);
+                    dPopup.ShowMessage(null, "Positions", confirmMsg, ref btnNumber, MsgBoxButtons.YesNo, IconType.Question);
                     // Any answer other than button 1 cancels the whole batch.
                     if (btnNumber != 1)
                         return;
 
                     // Persist the preference for showing the confirmation message
                     NorenStores.settingsStore.SetValue(UFTConstants.aazv,
-                        dPopup.ahus(), false);
+                        dPopup.GetCheckOption(), false);
                 }
 
                 // Declare variables for processing positions
@@ -945,7 +945,7 @@ namespace SyvaDex
                         if (askGlobalConfirmation)
                         {
                             string msg3 = $"{pos.Product} position square off is not supported";
-                            UFT_Helper.acma(null, "Positions", msg3, IconType.Warning);
+                            UFT_Helper.ShowMessageBox(null, "Positions", msg3, IconType.Warning);
                         }
                         continue;
                     }
@@ -959,10 +959,10 @@ namespace SyvaDex
 
                     bool GetCurrentTheme = NorenStores.settingsStore.GetValue(UFTConstants.aazv, false);
                     UFT_Popup popUp = new UFT_Popup();
-                    popUp.ahus("Positions", GetCurrentTheme);
+                    popUp.SetCheckOption("Positions", GetCurrentTheme);
                     // The popup's close callback goes to vbs(bool), which resumes from the pending
                     // fields stored just before.
-                    popUp.ahus(new Action<bool>(this.vbs));
+                    popUp.SetCheckedChanged(new Action<bool>(this.vbs));
                     // Check the net quantity of the position and perform buy or sell logic
                     if (pos.NetQty != 0)
                     {
@@ -996,7 +996,7 @@ namespace SyvaDex
                         // A flat position is skipped, and its preference is not persisted.
                         if (askGlobalConfirmation)
                         {
-                            UFT_Helper.acma(null, "Positions",
+                            UFT_Helper.ShowMessageBox(null, "Positions",
                                 "Open Qty is 0", IconType.Error);
                         }
                         continue;
@@ -1004,7 +1004,7 @@ namespace SyvaDex
 
                     // Persist the preference for showing the confirmation message
                     NorenStores.settingsStore.SetValue(UFTConstants.aazv,
-                        popUp.ahus(), false);                    
+                        popUp.GetCheckOption(), false);                    
                 }
             });
         }
@@ -1116,14 +1116,14 @@ namespace SyvaDex
                 if (singleSelect)
                 {
                     string msg1 = $"Do you want to Sqr off {tsym} of {quantity} into Market order?";                    
-                    uftPopup.ahus(null,"Positions",
+                    uftPopup.ShowMessage(null,"Positions",
                         msg1, ref btnNumber, MsgBoxButtons.YesNo, IconType.Question);
                 }
                 // For multiple positions the order goes out without a per-position prompt. For a
                 // single one, it needs button 1.
                 if (!singleSelect || btnNumber == 1)
                     UFT_Helper.acma(showConfirmPopup,
-                        false, uftPopup.ahus(), true,
+                        false, uftPopup.GetCheckOption(), true,
                         false, showSquareOffConfirm, positionsItem,
                         percentage, mktProtPerc, marketWatchItem);
             }
@@ -1133,12 +1133,12 @@ namespace SyvaDex
                 // button 1 on the OK/Retry warning.
                 if (singleSelect)
                 {
-                    uftPopup.ahus(null, "Positions",
+                    uftPopup.ShowMessage(null, "Positions",
                         "Invalid position qty, only interested in RM Parked position!",
                         ref btnNumber, MsgBoxButtons.OKRetry, IconType.Warning);
                     if (btnNumber == 1)
                         UFT_Helper.acma(showConfirmPopup,
-                            false, uftPopup.ahus(), true,
+                            false, uftPopup.GetCheckOption(), true,
                             false, showSquareOffConfirm, positionsItem,
                             percentage, mktProtPerc, marketWatchItem);
                 }
@@ -1179,7 +1179,7 @@ namespace SyvaDex
                 if (actualQty == 0)
                 {
                     if (singleSelect)
-                        UFT_Helper.acma(null, "Positions",
+                        UFT_Helper.ShowMessageBox(null, "Positions",
                             "Invalid Buy Qty", IconType.Warning);
                 }
                 qty = actualQty;                
@@ -1251,14 +1251,14 @@ namespace SyvaDex
                 if (singleSelect)
                 {
                     var msg2 = $"Do you want to Sqr off {tsym} of {quantity} into Market order?";                    
-                    uftPopup.ahus(null, "Positions",
+                    uftPopup.ShowMessage(null, "Positions",
                         msg2, ref btnNumber, MsgBoxButtons.YesNo, IconType.Question);
                 }
                 // The fourth argument is false here and true on the buy side, which marks this as
                 // the sell order.
                 if (!singleSelect || btnNumber == 1)
                     UFT_Helper.acma(showConfirmPopup,
-                        false, uftPopup.ahus(), false,
+                        false, uftPopup.GetCheckOption(), false,
                         false, showSquareOffConfirm, positionsItem,
                         percentage, mktProtPerc, marketWatchItem);
             }
@@ -1268,12 +1268,12 @@ namespace SyvaDex
                 // single-select user answers button 1.
                 if (singleSelect)
                 {
-                    uftPopup.ahus(null, "Positions",
+                    uftPopup.ShowMessage(null, "Positions",
                         "Invalid position qty, only interested in RM Parked position!",
                         ref btnNumber, MsgBoxButtons.OKRetry, IconType.Warning);
                     if (btnNumber == 1)
                         UFT_Helper.acma(showConfirmPopup,
-                            false, uftPopup.ahus(), true,
+                            false, uftPopup.GetCheckOption(), true,
                             false, showSquareOffConfirm, positionsItem,
                             percentage, mktProtPerc, marketWatchItem);
                 }

@@ -53,7 +53,7 @@ internal sealed class PosHandler
 
             if (t.Equals(UFTConstants.azcq) || t.Contains(UFTConstants.azcp))
             {
-                UFT_Helper.ShowMsgBox(null, UFTConstants.cnhv, UFTConstants.eqfg, NorenConstants.IconType.Warn);
+                UFT_Helper.ShowMessageBox(null, UFTConstants.cnhv, UFTConstants.eqfg, NorenConstants.IconType.Warn);
                 return;
             }
 
@@ -97,14 +97,14 @@ internal sealed class PosHandler
             // holds no items.
             if (trdPItems == null || (trdPItems != null && trdPItems.Count == 0))
             {
-                UFT_Helper.ShowMsgBox(null, UFTConstants.cnhv, UFTConstants.fdzn, NorenConstants.IconType.Warn);
+                UFT_Helper.ShowMessageBox(null, UFTConstants.cnhv, UFTConstants.fdzn, NorenConstants.IconType.Warn);
                 return;
             }
 
             double lmtPer = UFT_Convertor.GetDoubleValue(c);
             if (lmtPer > 100 || lmtPer < 0)
             {
-                UFT_Helper.ShowMsgBox(null, UFTConstants.cnhv, UFTConstants.ytwf, NorenConstants.IconType.Warn);
+                UFT_Helper.ShowMessageBox(null, UFTConstants.cnhv, UFTConstants.ytwf, NorenConstants.IconType.Warn);
                 return;
             }
 
@@ -130,7 +130,7 @@ internal sealed class PosHandler
 
                 if (posCount == 0)
                 {
-                    UFT_Helper.ShowMsgBox(null, UFTConstants.cnhv, UFTConstants.wwib, NorenConstants.IconType.Warn);
+                    UFT_Helper.ShowMessageBox(null, UFTConstants.cnhv, UFTConstants.wwib, NorenConstants.IconType.Warn);
                     return;
                 }
 
@@ -170,7 +170,7 @@ internal sealed class PosHandler
                     if (isOperationFrom_LmtPer)
                     {
                         string infoString = string.Format(UFTConstants.msjj, pItem.Product);
-                        UFT_Helper.ShowMsgBox(null, UFTConstants.cnhv, infoString, NorenConstants.IconType.Error);
+                        UFT_Helper.ShowMessageBox(null, UFTConstants.cnhv, infoString, NorenConstants.IconType.Error);
                     }
                     continue;
                 }
@@ -232,7 +232,7 @@ internal sealed class PosHandler
                 {
                     if (isOperationFrom_LmtPer)
                     {
-                        UFT_Helper.ShowMsgBox(null, UFTConstants.cnhv, UFTConstants.wwib, NorenConstants.IconType.Warn);
+                        UFT_Helper.ShowMessageBox(null, UFTConstants.cnhv, UFTConstants.wwib, NorenConstants.IconType.Warn);
                     }
                     continue;
                 }
@@ -495,7 +495,7 @@ internal sealed class PosHandler
                 {
                     if (showError)
                     {
-                        UFT_Helper.ShowMsgBox(null, UFTConstants.cnhv, UFTConstants.dzqg, NorenConstants.IconType.Error);
+                        UFT_Helper.ShowMessageBox(null, UFTConstants.cnhv, UFTConstants.dzqg, NorenConstants.IconType.Error);
                     }
                 }
                 oqty = tempY;
@@ -520,7 +520,7 @@ internal sealed class PosHandler
                 {
                     if (showError)
                     {
-                        UFT_Helper.ShowMsgBox(null, UFTConstants.cnhv, UFTConstants.dzqg, NorenConstants.IconType.Error);
+                        UFT_Helper.ShowMessageBox(null, UFTConstants.cnhv, UFTConstants.dzqg, NorenConstants.IconType.Error);
                     }
                 }
 

@@ -90,7 +90,7 @@ namespace SyvaDex
             }
         }
 
-        public List<string> EnabledExch => NorenStores.Settings.EnabledExchanges;
+        public List<string> EnabledExch => NorenStores.settingsStore.EnabledExchanges;
 
         public List<string> ProdList
         {
@@ -171,11 +171,11 @@ namespace SyvaDex
             // A position is kept only if its account is known, its exchange is enabled and its net
             // quantity is non-zero. Anything else is dropped without notice, including an update
             // that brings an existing row to zero.
-            if (NorenStores.Accounts.GetAccountIds().Contains(pos.AcctId) && EnabledExch.Contains(pos.ExchSeg) && pos.NetQty != 0)
+            if (NorenStores.entityStore.GetAccountIds().Contains(pos.AcctId) && EnabledExch.Contains(pos.ExchSeg) && pos.NetQty != 0)
             {
                 // The product list is rebuilt for each accepted position's exchange. ProdList
                 // therefore holds the list for the last exchange seen, not one shared list.
-                ProdList = NorenStores.Settings.GetProductList(pos.ExchSeg, ExchType.All, false, false, false, string.Empty);
+                ProdList = NorenStores.settingsStore.GetProductList(pos.ExchSeg, ExchType.All, false, false, false, string.Empty);
                 if (ProdList.Contains(pos.Product))
                 {
                     var id = $"{pos.AcctId}~{pos.ExchSeg}~{pos.Product}~{pos.Token}";
@@ -258,20 +258,20 @@ namespace SyvaDex
                 if (item.CfBuyQty + item.DayBuyQty > item.CfSellQty + item.DaySellQty)
                 {
                     running_qty = item.CfBuyQty + item.DayBuyQty - (item.CfSellQty + item.DaySellQty);
-                    running_qty = CALVERIX_Convertor.GetActualQty(running_qty, item.mwItem.ScripInfo);
-                    CALVERIX_Helper.PlaceOrder(item, nameof(TransactionType.S), running_qty,
+                    running_qty = UFT_Convertor.GetActualQty(running_qty, item.mwItem.ScripInfo);
+                    UFT_Helper.PlaceOrder(item, nameof(TransactionType.S), running_qty,
                         positionAlerts.Title, mktProtPerc, null, null);
                 }
                 else if (item.CfBuyQty + item.DayBuyQty < item.CfSellQty + item.DaySellQty)
                 {
                     running_qty = item.CfSellQty + item.DaySellQty - (item.CfBuyQty + item.DayBuyQty);
-                    running_qty = CALVERIX_Convertor.GetActualQty(running_qty, item.mwItem.ScripInfo);
-                    CALVERIX_Helper.PlaceOrder(item, TransactionType.B.ToString(), running_qty,
+                    running_qty = UFT_Convertor.GetActualQty(running_qty, item.mwItem.ScripInfo);
+                    UFT_Helper.PlaceOrder(item, TransactionType.B.ToString(), running_qty,
                         positionAlerts.Title, mktProtPerc, null, null);
                 }
                 else
                 {
-                    CALVERIX_Helper.WriteLog($"Position is zero, Sqroff not required {id}", string.Empty, default(LogMsgType));
+                    UFT_Helper.ShowLogMessage($"Position is zero, Sqroff not required {id}", string.Empty, default(LogMsgType));
                     continue;
                 }
 
@@ -281,7 +281,7 @@ namespace SyvaDex
             RemovePositions(id_list);
             // The window hides when it becomes empty, but only if the IsRemoveZeroQtyOnSqrOff
             // setting is off.
-            if (!CALVERIX_Helper.GetBoolSetting(nameof(SettingBaseViewModel.IsRemoveZeroQtyOnSqrOff)))
+            if (!UFT_Helper.GetSettingValue(nameof(SettingBaseViewModel.IsRemoveZeroQtyOnSqrOff)))
                 HideIfEmpty();
         }
 
@@ -289,18 +289,18 @@ namespace SyvaDex
         {
             if (SelectedPositionItems.Count == 0)
             {
-                CALVERIX_Helper.ShowNotification(NorenStores.Windows.MainWindow, NotificationTitle.Information,
+                UFT_Helper.ShowMessageBox(NorenStores.Windows.MainWindow, NotificationTitle.Information,
                     "Select Position to Sqr.Off.", IconType.Information);
                 return;
             }
 
             // The protection text must parse to a value from 0 to 100. If it is out of range,
             // focus goes back to the input and no order is sent.
-            var percentage = CALVERIX_Convertor.GetDoubleValue(mktProtPerc);
+            var percentage = UFT_Convertor.GetDoubleValue(mktProtPerc);
             if (percentage > 100 || percentage < 0)
             {
                 positionAlerts.txtMktProtPerc.Focus();
-                CALVERIX_Helper.ShowNotification(positionAlerts, NotificationTitle.Information,
+                UFT_Helper.ShowMessageBox(positionAlerts, NotificationTitle.Information,
                     "Invalid Market Protection.\nPercentage between 0-100.",
                     IconType.Warning);
                 return;

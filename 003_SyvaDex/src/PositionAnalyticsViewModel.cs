@@ -161,8 +161,8 @@ public sealed class PositionAnalyticsViewModel : BaseWinViewModel
             }
             catch (Exception ex)
             {
-                UFT_Helper.Log("IsDaywisePos STACKTRACE", string.Empty, LogMsgType.OtherErrors);
-                UFT_Helper.ExpLog(ex);
+                UFT_Helper.ShowLogMessage("IsDaywisePos STACKTRACE", string.Empty, LogMsgType.OtherErrors);
+                UFT_Helper.LogException(ex);
             }
             RaisepropertyChanged(nameof(IsDaywisePos));
 
@@ -191,7 +191,7 @@ public sealed class PositionAnalyticsViewModel : BaseWinViewModel
     {
 
         // The percentage is saved on every request so the value in use is kept for later sessions.
-        NorenStores.UserSettings.AddOrUpdateProperty(UFTConstants.CTMPERCENTAGE, CTMPerc, 0);
+        NorenStores.settingsStore.AddOrUpdateProperty(UFTConstants.CTMPERCENTAGE, CTMPerc, 0);
 
 
         // Incrementing first makes every reply still in flight for an older request stale, because
@@ -285,7 +285,7 @@ public sealed class PositionAnalyticsViewModel : BaseWinViewModel
             else
             {
                 DisableBtn();
-                UFT_Helper.Log($"SelectedPosType is: {strrequest}", nameof(OnPosTypeChanged), LogMsgType.OtherErrors);
+                UFT_Helper.ShowLogMessage($"SelectedPosType is: {strrequest}", nameof(OnPosTypeChanged), LogMsgType.OtherErrors);
                 ReqBroker.SendGetUserPositionsInt(pOnResponse, strExchSeg, strProduct, strPositionsMasterRequestSender, strReqNumber);
             }
         }
@@ -314,7 +314,7 @@ public sealed class PositionAnalyticsViewModel : BaseWinViewModel
     }
     public void ApplyCTM()
     {
-        NorenStores.UserSettings.AddOrUpdateProperty(UFTConstants.CTMPERCENTAGE, CTMPerc, 0);
+        NorenStores.settingsStore.AddOrUpdateProperty(UFTConstants.CTMPERCENTAGE, CTMPerc, 0);
 
 
 
@@ -447,7 +447,7 @@ public sealed class PositionAnalyticsViewModel : BaseWinViewModel
             }
             catch (Exception ex)
             {
-                UFT_Helper.ExpLog(ex);
+                UFT_Helper.LogException(ex);
             }
             t.PhysicalDelQty = t.GetPhysicalDelQty();
             t.PhysicalDelQtyExcludeCTM = t.GetPhysicalDelQtyExcludeCTM();
@@ -556,7 +556,7 @@ public sealed class PositionAnalyticsViewModel : BaseWinViewModel
         ResponseCount++;
         var strPosType = IsDaywisePos ? "[Day-Wise]" : "[Net-Wise]";
         var strPos = string.Format("{0} {1} Your 'Positions Count': {2}, Request for [{3}]", strPosType, strrequest, PositionsList.Count.ToString(), NorenConstants.GetDescription(NorenConstants.EntityType.PositionUpdate));
-        UFT_Helper.Log(strPos, string.Empty, LogMsgType.Information);
+        UFT_Helper.ShowLogMessage(strPos, string.Empty, LogMsgType.Information);
         strPosCount = PositionsList.Count.ToString("N0");
         // A count or error reply ends the batch: the button is enabled again, the count is shown
         // and the summary list is filled in.
@@ -601,7 +601,7 @@ public sealed class PositionAnalyticsViewModel : BaseWinViewModel
         }
         catch (Exception ex)
         {
-            UFT_Helper.ExpLog(ex);
+            UFT_Helper.LogException(ex);
         }
     }
     #region Holding_methods...
@@ -617,7 +617,7 @@ public sealed class PositionAnalyticsViewModel : BaseWinViewModel
     public void GetHoldingListResponse()
     {
         if (!String.IsNullOrEmpty(SelectedSummaryItem.AcctId))
-            UFT_Helper.Log("GetHoldings List Completed for Selected User::" + SelectedSummaryItem.AcctId + ", Holdings List Count: " + HoldingsList.Count.ToString(), string.Empty, LogMsgType.Information);
+            UFT_Helper.ShowLogMessage("GetHoldings List Completed for Selected User::" + SelectedSummaryItem.AcctId + ", Holdings List Count: " + HoldingsList.Count.ToString(), string.Empty, LogMsgType.Information);
     }
     #endregion Holding_methods...
 

@@ -22,8 +22,8 @@ namespace SyvaDex
         public PositionConversion()
         {
             this.InitializeComponent();
-            NorenStores.PositionConversionVM = new PositionConversionViewModel();
-            this.pC_VM = NorenStores.PositionConversionVM;
+            NorenStores.positionConversionViewModel = new PositionConversionViewModel();
+            this.pC_VM = NorenStores.positionConversionViewModel;
             this.DataContext = pC_VM;
             this.pC_VM.PositionConversionWindow(this);
         }

@@ -21,7 +21,7 @@ namespace SyvaDex
 
         public Object Convert(Object value, Type targetType, Object property, System.Globalization.CultureInfo culture)
         {
-            PositionConversionViewModel? positionsStore = NorenStores.PositionConversionVM;
+            PositionConversionViewModel? positionsStore = NorenStores.positionConversionViewModel;
             PositionsItem? posItem = null;
             // The parameter must be a boxed int; a string parameter from XAML makes this cast
             // throw.

@@ -408,7 +408,7 @@ namespace SyvaDex
             {
                 // Returning 0 tells the caller not to show the dialog. This path is reached before
                 // the grid and product list are touched.
-                UFT_Helper.ShowMsg(null, C47.E67(6706), C47.E67(16814), NorenConstants.IconType.Warning);
+                UFT_Helper.ShowMessageBox(null, C47.E67(6706), C47.E67(16814), NorenConstants.IconType.Warning);
                 return 0;
             }
 
@@ -420,7 +420,7 @@ namespace SyvaDex
             else
                 CustFirm = C47.E67(6989);
 
-            _prodlist = NorenStores.SharedData.LogInProductNames(data.mwItem?.Exchange, UFTConstants.ExchInsType.Undefined, true, false, false, string.Empty);
+            _prodlist = NorenStores.SharedData.LogInProductNames(data.mwItem?.Exchange, UFTConstants.OrderMode.Default, true, false, false, string.Empty);
             ProdList.Clear();
             // The selection is cleared before the list is rebuilt, so the combo never points at a
             // product from an earlier position.
@@ -439,7 +439,7 @@ namespace SyvaDex
             }
             else
             {
-                UFT_Helper.ShowMsg(null, C47.E67(6706), C47.E67(1121), NorenConstants.IconType.Warning);
+                UFT_Helper.ShowMessageBox(null, C47.E67(6706), C47.E67(1121), NorenConstants.IconType.Warning);
                 return 0;
             }
 
@@ -468,7 +468,7 @@ namespace SyvaDex
                 if (long.Parse(StrSelectedQty) == 0)
                 {
                     msg = C47.E67(6724) + StrQuantity + C47.E67(6678);
-                    UFT_Helper.ShowMsg(mPositionConversionView, C47.E67(6706), msg, NorenConstants.IconType.Warning);
+                    UFT_Helper.ShowMessageBox(mPositionConversionView, C47.E67(6706), msg, NorenConstants.IconType.Warning);
                     // On a zero or too-large quantity, the entry is reset to the maximum allowed
                     // before returning, so the next click starts from a valid value.
                     StrSelectedQty = StrQuantity;
@@ -477,7 +477,7 @@ namespace SyvaDex
                 if (long.Parse(StrSelectedQty) > long.Parse(StrQuantity))
                 {
                     msg = C47.E67(6737) + StrQuantity + C47.E67(6678);
-                    UFT_Helper.ShowMsg(mPositionConversionView, C47.E67(6706), msg, NorenConstants.IconType.Warning);
+                    UFT_Helper.ShowMessageBox(mPositionConversionView, C47.E67(6706), msg, NorenConstants.IconType.Warning);
                     StrSelectedQty = StrQuantity;
                     return;
                 }
@@ -486,7 +486,7 @@ namespace SyvaDex
             }
             catch
             {
-                UFT_Helper.ShowMsg(mPositionConversionView, C47.E67(6706), C47.E67(16705), NorenConstants.IconType.Warning);
+                UFT_Helper.ShowMessageBox(mPositionConversionView, C47.E67(6706), C47.E67(16705), NorenConstants.IconType.Warning);
                 return;
             }
 
@@ -505,7 +505,7 @@ namespace SyvaDex
             posConv.Product = ExchProd_Data.ExchToLocal(SelectedProduct, NorenConstants.UFTDataForm.Exch);
             posConv.AcctId = CurrentPositon.AcctId;
             posConv.OrdSrc = C47.E67(16964);
-            UFT_Helper.WriteMsg(C47.E67(5738) + CurrentPositon.Product + C47.E67(16743) + SelectedProduct + C47.E67(16960) + StrSelectedQty, string.Empty, NorenConstants.LogMsgType.Input);
+            UFT_Helper.ShowLogMessage(C47.E67(5738) + CurrentPositon.Product + C47.E67(16743) + SelectedProduct + C47.E67(16960) + StrSelectedQty, string.Empty, NorenConstants.LogMsgType.Input);
             // The send is asynchronous: OnResponse runs later on a callback thread. Until then the
             // window stays open and no result is shown.
             OrderBroker.SendPositionConversion(posConv, OnResponse, null);
@@ -575,19 +575,19 @@ namespace SyvaDex
                     if (ack.ReqStatus == C47.E67(16817))
                     {
                         string ackMsg = C47.E67(16741);
-                        UFT_Helper.ShowMsg(mPositionConversionView, C47.E67(16905), ackMsg, NorenConstants.IconType.Info);
-                        UFT_Helper.WriteMsg(ackMsg, C47.E67(16955), NorenConstants.LogMsgType.Input);
+                        UFT_Helper.ShowMessageBox(mPositionConversionView, C47.E67(16905), ackMsg, NorenConstants.IconType.Info);
+                        UFT_Helper.ShowLogMessage(ackMsg, C47.E67(16955), NorenConstants.LogMsgType.Input);
                         mPositionConversionView.Close();
-                        NorenStores.PositionsViewModel.IsPositionConvEnabled = false;
-                        if (NorenStores.PositionTreeViewModel != null)
-                            NorenStores.PositionTreeViewModel.IsPositionConvEnabled = false;
+                        NorenStores.positionsViewModel.IsPositionConvEnabled = false;
+                        if (NorenStores.positionsTreeViewModel != null)
+                            NorenStores.positionsTreeViewModel.IsPositionConvEnabled = false;
                     }
                     else if (ack.ReqStatus == C47.E67(16818))
                     {
                         // On rejection, the dialog stays open and the server's reason is shown in
                         // the status field, so the user can adjust and retry.
                         PosConvStatus = ack.RejReason;
-                        UFT_Helper.WriteMsg(C47.E67(6859) + ack.RejReason, C47.E67(16955), NorenConstants.LogMsgType.Input);
+                        UFT_Helper.ShowLogMessage(C47.E67(6859) + ack.RejReason, C47.E67(16955), NorenConstants.LogMsgType.Input);
                     }
                 }
             });

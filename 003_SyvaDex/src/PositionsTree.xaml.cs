@@ -21,8 +21,8 @@ namespace SyvaDex
             InitializeComponent();
             // The view model is stored globally so that a conversion response can reach this
             // window's IsPositionConvEnabled. Each new window replaces the stored instance.
-            NorenStores.PositionTreeViewModel = new PositionsTreeViewModel();
-            mViewModel = NorenStores.PositionTreeViewModel;
+            NorenStores.positionsTreeViewModel = new PositionsTreeViewModel();
+            mViewModel = NorenStores.positionsTreeViewModel;
             DataContext = mViewModel;
             mViewModel.SetWindow(this);
 
@@ -38,7 +38,7 @@ namespace SyvaDex
             if (isAdmin)
             {
                 if (NorenStores.SharedData.UserPrivilege  == NorenConstants.UserPrev.SuperAdmin)
-                    mViewModel.ProdConvShown = UFT_Helper.GetAppSettingBool(C47.E67(16967));
+                    mViewModel.ProdConvShown = UFT_Helper.GetSettingValue(C47.E67(16967));
                 else
                     mViewModel.ProdConvShown = false;
             }

@@ -185,7 +185,7 @@ namespace SyvaDex
                 // any other check.
                 if (NorenStores.SharedData.IsSBOUser(posItem.ExchSeg))
                 {
-                    UFT_Helper.ShowMsg(null, C47.E67(6706), C47.E67(16790), NorenConstants.IconType.Information);
+                    UFT_Helper.ShowMessageBox(null, C47.E67(6706), C47.E67(16790), NorenConstants.IconType.Information);
                     return;
                 }
 
@@ -195,13 +195,13 @@ namespace SyvaDex
                     posItem.Product == ExchProd_Data.ExchToLocal(C47.E67(16845), NorenConstants.UFTDataForm.UI))
                 {
                     string msg = string.Format(C47.E67(16882), posItem.Product);
-                    UFT_Helper.ShowMsg(null, C47.E67(6706), msg, NorenConstants.IconType.Information);
+                    UFT_Helper.ShowMessageBox(null, C47.E67(6706), msg, NorenConstants.IconType.Information);
                     return;
                 }
                 bool isAdminMode = false;
                 // This is admin mode only when the main positions view exists and is in admin
                 // entity mode. If the view is null, it counts as non-admin.
-                if ( NorenStores.PositionsViewModel?.CurrentEntityType == NorenConstants.EntityType.Admin) 
+                if ( NorenStores.positionsViewModel?.CurrentEntityType == NorenConstants.EntityType.Admin) 
                   isAdminMode = true;
 
                 UFT_Invoker.ConfigureProductConversion(posItem, isAdminMode);
@@ -211,7 +211,7 @@ namespace SyvaDex
                 return;
             }
             // This is reached only when nothing is selected.
-            UFT_Helper.ShowMsg(null, C47.E67(6706), C47.E67(16877), NorenConstants.IconType.Warning);
+            UFT_Helper.ShowMessageBox(null, C47.E67(6706), C47.E67(16877), NorenConstants.IconType.Warning);
         }
 
         public void CopiedData()

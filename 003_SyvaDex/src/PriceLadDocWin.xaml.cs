@@ -39,7 +39,7 @@ namespace SyvaDex
             // open.
             if (ParamsArray == null || ParamsArray.Length == 0 || ParamsArray[0] == null)
             {
-                UFT_Helper.acma(null, Securitykeydecoder.b(110, '='), Securitykeydecoder.b(863, '-'), NorenConstants.IconType.Failure);
+                UFT_Helper.ShowMessageBox(null, Securitykeydecoder.b(110, '='), Securitykeydecoder.b(863, '-'), NorenConstants.IconType.Failure);
                 return false;
             }
 

@@ -118,10 +118,10 @@ namespace SyvaDex
         {
             // Orders open only when the privilege list contains "SO"; otherwise the user is told
             // twice, once in the log and once in a dialog, and nothing is opened.
-            if (!NorenStores.userData.ahgq.Contains("SO"))
+            if (!NorenStores.userData.EnabledSegSet.Contains("SO"))
             {
-                UFT_Helper.acma("You dont have privilege to submit order, contact admin.", string.Empty, MilaBex.NorenConstants.LogMsgType.Normal);
-                UFT_Helper.acma(null, "Order Submit", "You dont have privilege to submit order, contact admin.", MilaBex.NorenConstants.IconType.Information);
+                UFT_Helper.ShowLogMessage("You dont have privilege to submit order, contact admin.", string.Empty, MilaBex.NorenConstants.LogMsgType.Normal);
+                UFT_Helper.ShowMessageBox(null, "Order Submit", "You dont have privilege to submit order, contact admin.", MilaBex.NorenConstants.IconType.Information);
                 return;
             }
             if (bidSelected)

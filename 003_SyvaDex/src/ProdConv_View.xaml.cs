@@ -28,7 +28,7 @@ namespace SyvaDex
         {
             if (NorenStores.userData.UserPrivilege > MilaBex.NorenConstants.UserPrev.CoUserAssignFundOnly)
             {
-                UFT_Helper.acma(null, "Access Control", "Access to window denied.", MilaBex.NorenConstants.IconType.Information);
+                UFT_Helper.ShowMessageBox(null, "Access Control", "Access to window denied.", MilaBex.NorenConstants.IconType.Information);
                 return false;
             }
             return base.BeforeInvokeDockWindow(myForms);

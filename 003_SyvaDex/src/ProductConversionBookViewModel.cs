@@ -239,11 +239,11 @@ namespace SyvaDex
                     if(TraceIdentifier != null)
                     {
                         msgToLog = System.Text.Encoding.ASCII.GetString(TraceIdentifier);
-                        UFT_Helper.acma("Report: " + msgToLog);
+                        UFT_Helper.ShowLogMessage("Report: " + msgToLog);
                     }
                     else
                     {
-                        UFT_Helper.acma("Report: NULL");
+                        UFT_Helper.ShowLogMessage("Report: NULL");
                     }
                     return;
                 }

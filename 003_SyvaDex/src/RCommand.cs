@@ -66,8 +66,8 @@ namespace SyvaDex
                 }
                 else
                 {
-                    UFT_Helper.AddToLogView(UFT_Lang.not_authorized, string.Empty);
-                    UFT_Helper.ShowMsgDialogBox(null, "Login", UFT_Lang.not_authorized, NorenConstants.IconType.HELP);
+                    UFT_Helper.ShowLogMessage(UFT_Lang.not_authorized, string.Empty);
+                    UFT_Helper.ShowMessageBox(null, "Login", UFT_Lang.not_authorized, NorenConstants.IconType.HELP);
                 }
             }
             else
@@ -81,8 +81,8 @@ namespace SyvaDex
                 else
                 {
                     boolwatchfocus = false;
-                    UFT_Helper.AddToLogView(UFT_Lang.not_authorized, string.Empty);
-                    UFT_Helper.ShowMsgDialogBox(null, "Login", UFT_Lang.not_authorized, NorenConstants.IconType.HELP);
+                    UFT_Helper.ShowLogMessage(UFT_Lang.not_authorized, string.Empty);
+                    UFT_Helper.ShowMessageBox(null, "Login", UFT_Lang.not_authorized, NorenConstants.IconType.HELP);
                 }
 
             }

@@ -90,12 +90,12 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
         // A product is offered only if its display form is in the allowed list. CNC is added
         // before MTF, so CNC becomes the default when both are allowed. If neither is allowed,
         // SelectedProduct stays null and ValidateScripInput rejects every scrip-wise search.
-        if(NorenStores.userData.ahgj.Contains(ExchProd_Data.nmb("CNC", MilaBex.NorenConstants.UFTDataForm.Display)))
+        if(NorenStores.userData.EnabledProdTypes.Contains(ExchProd_Data.nmb("CNC", MilaBex.NorenConstants.UFTDataForm.Display)))
         {
             this.ProductList.Add(ExchProd_Data.nmb("CNC", MilaBex.NorenConstants.UFTDataForm.Display));
         }
 
-        if(NorenStores.userData.ahgj.Contains(ExchProd_Data.nmb("MTF", MilaBex.NorenConstants.UFTDataForm.Display)))
+        if(NorenStores.userData.EnabledProdTypes.Contains(ExchProd_Data.nmb("MTF", MilaBex.NorenConstants.UFTDataForm.Display)))
         {
             this.ProductList.Add(ExchProd_Data.nmb("MTF", MilaBex.NorenConstants.UFTDataForm.Display));
         }
@@ -728,7 +728,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
         }
     }
 
-    public ObservableCollection<string> Accounts => NorenStores.entityStore.nkc();
+    public ObservableCollection<string> Accounts => NorenStores.entityStore.GetAccounts();
 
     public string StatusBarTotalInv
     {
@@ -1073,7 +1073,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
         {
             if(showMessage)
             {
-                UFT_Helper.acma(null, "syvadex", "Select Exchange", MilaBex.NorenConstants.IconType.MessageBoxInformation);
+                UFT_Helper.ShowMessageBox(null, "syvadex", "Select Exchange", MilaBex.NorenConstants.IconType.MessageBoxInformation);
             }
 
             return false;
@@ -1083,7 +1083,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
         {
             if(showMessage)
             {
-                UFT_Helper.acma(null, "syvadex", "Authorized44", MilaBex.NorenConstants.IconType.MessageBoxInformation);
+                UFT_Helper.ShowMessageBox(null, "syvadex", "Authorized44", MilaBex.NorenConstants.IconType.MessageBoxInformation);
             }
 
             return false;
@@ -1103,7 +1103,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
                 this.holdingsView.wbr.aihx();
                 if(showMessage)
                 {
-                    UFT_Helper.acma(null, "syvadex", "Symbol", MilaBex.NorenConstants.IconType.MessageBoxInformation);
+                    UFT_Helper.ShowMessageBox(null, "syvadex", "Symbol", MilaBex.NorenConstants.IconType.MessageBoxInformation);
                 }
 
                 return false;
@@ -1126,7 +1126,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
                 this.holdingsView.wbr.aihx();
                 if(showMessage)
                 {
-                    UFT_Helper.acma(null, "syvadex", "Trading Symbol", MilaBex.NorenConstants.IconType.MessageBoxInformation);
+                    UFT_Helper.ShowMessageBox(null, "syvadex", "Trading Symbol", MilaBex.NorenConstants.IconType.MessageBoxInformation);
                 }
 
                 return false;
@@ -1135,7 +1135,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
 
         if(this.SelectedProduct == null)
         {
-            UFT_Helper.acma(null, "syvadex", "Select Product", MilaBex.NorenConstants.IconType.MessageBoxInformation);
+            UFT_Helper.ShowMessageBox(null, "syvadex", "Select Product", MilaBex.NorenConstants.IconType.MessageBoxInformation);
             return false;
         }
 
@@ -1236,7 +1236,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
         {
             if(showMessage)
             {
-                UFT_Helper.acma(null, "syvadex", "Client Id cannot be empty", MilaBex.NorenConstants.IconType.MessageBoxInformation);
+                UFT_Helper.ShowMessageBox(null, "syvadex", "Client Id cannot be empty", MilaBex.NorenConstants.IconType.MessageBoxInformation);
             }
 
             if(this.IsCli)
@@ -1448,7 +1448,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
     {
         // Modify is offered only when the privilege list contains this key, and only for an item
         // flagged IsHolding. Without the privilege the click does nothing and shows no message.
-        if(NorenStores.userData.ahgq.Contains("Authorized"))
+        if(NorenStores.userData.EnabledSegSet.Contains("Authorized"))
         {
             if(this.SelectedHoldnItem != null && this.SelectedHoldnItem.IsHolding)
             {
@@ -1456,7 +1456,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
             }
             else
             {
-                UFT_Helper.acma(null, "syvadex", "Select a holding to modify", MilaBex.NorenConstants.IconType.MessageBoxInformation);
+                UFT_Helper.ShowMessageBox(null, "syvadex", "Select a holding to modify", MilaBex.NorenConstants.IconType.MessageBoxInformation);
             }
         }
     }
@@ -1470,7 +1470,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
         }
         else
         {
-            UFT_Helper.acma(null, "syvadex", "Select a holding to modify", MilaBex.NorenConstants.IconType.MessageBoxInformation);
+            UFT_Helper.ShowMessageBox(null, "syvadex", "Select a holding to modify", MilaBex.NorenConstants.IconType.MessageBoxInformation);
         }
     }
 
@@ -1579,9 +1579,9 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
         string? edisAccountId = null;
         if(NorenStores.userData.UserPrivilege == MilaBex.NorenConstants.UserPrev.OmsAdmin)
         {
-            if(NorenStores.entityStore.nkc()?.Count > 0)
+            if(NorenStores.entityStore.GetAccounts()?.Count > 0)
             {
-                edisAccountId = NorenStores.entityStore.nkc()[0];
+                edisAccountId = NorenStores.entityStore.GetAccounts()[0];
             }
             else
             {
@@ -1628,7 +1628,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
     {
         if(this.SelectedHoldingsItems == null || this.SelectedHoldingsItems.Count == 0)
         {
-            UFT_Helper.acma(null, "syvadex", "Authorized52", MilaBex.NorenConstants.IconType.MessageBoxInformation);
+            UFT_Helper.ShowMessageBox(null, "syvadex", "Authorized52", MilaBex.NorenConstants.IconType.MessageBoxInformation);
         }
         else
         {
@@ -1679,7 +1679,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
 
             // The watch is named after the account id, followed by a newline.
             System.String watchName = watchAccountId + System.Environment.NewLine;
-            global::SyvaDex.NorenStores.qwk.acig("Authorized0", watchName, scripItems);
+            global::SyvaDex.NorenStores.uft_GCommands.acig("Authorized0", watchName, scripItems);
         }
     }
 

@@ -384,7 +384,7 @@ namespace SyvaDex
                     {
                         if (HoldingsList != null && split.Length > 2 && !string.IsNullOrEmpty(actno))
                         {
-                            UFT_Helper.DisplayErrMsg("Fetched holdings for " + actno + " - " + HoldingsList.Count.ToString(), string.Empty,
+                            UFT_Helper.ShowLogMessage("Fetched holdings for " + actno + " - " + HoldingsList.Count.ToString(), string.Empty,
                                                      MilaBex.NorenConstants.LogMsgType.Information);
                         }
                     }
@@ -490,7 +490,7 @@ namespace SyvaDex
         {
             if (SelectedHoldingsItems == null || SelectedHoldingsItems.Count == 0)
             {
-                UFT_Helper.ErrorDisplay(null, "Please select holdings item", ("CreateBasketErrTitle"),
+                UFT_Helper.ShowMessageBox(null, "Please select holdings item", ("CreateBasketErrTitle"),
                                                                        MilaBex.NorenConstants.IconType.Information);
                 return;
             }
@@ -511,7 +511,7 @@ namespace SyvaDex
             List<UFT_Stores.MarketWatchItem> mwItems = new List<UFT_Stores.MarketWatchItem>();
             if (HoldingsList == null || HoldingsList.Count == 0)
             {
-                UFT_Helper.ErrorDisplay(null, "Please select holdings item", ("Open Master Error"),
+                UFT_Helper.ShowMessageBox(null, "Please select holdings item", ("Open Master Error"),
                                                                    MilaBex.NorenConstants.IconType.Information);
                 return;
             }
@@ -532,7 +532,7 @@ namespace SyvaDex
 
             if (mwItems.Count == 0)
             {
-                UFT_Helper.ErrorDisplay(null, "Please select holdings item", ("Open Master Error"),
+                UFT_Helper.ShowMessageBox(null, "Please select holdings item", ("Open Master Error"),
                                                                    MilaBex.NorenConstants.IconType.Information);
                 return;
             }
@@ -601,13 +601,13 @@ namespace SyvaDex
         /// </summary>
         private void UpdateWatchGroup()
         {
-            if (NorenStores.WatchGroupModel == null)
+            if (NorenStores.watchGrpWinViewModel == null)
             {
-                NorenStores.WatchGroupModel = new UFT_Stores.WatchGrpWinViewModel();
+                NorenStores.watchGrpWinViewModel = new UFT_Stores.WatchGrpWinViewModel();
             }
-            if (NorenStores.WatchGroupModel != null && HoldingsList != null)
+            if (NorenStores.watchGrpWinViewModel != null && HoldingsList != null)
             {
-                NorenStores.WatchGroupModel.SetHoldings(HoldingsList);
+                NorenStores.watchGrpWinViewModel.SetHoldings(HoldingsList);
             }
         }
 

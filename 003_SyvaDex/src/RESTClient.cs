@@ -74,7 +74,7 @@ namespace SyvaDex
                     str = await responseTask.Result.Content.ReadAsStringAsync();
                     Console.WriteLine("HTTP Response : {0}", str);
                     if (str != "Please login first")
-                        m.OnResponse(responseTask.Result, str);
+                        m.FetchReposonse(responseTask.Result, str);
                 }
             });
         }

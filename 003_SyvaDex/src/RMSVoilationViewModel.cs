@@ -48,7 +48,7 @@ namespace SyvaDex
 
             // Admin and audit users reload every violation with a blank order number; other users
             // reload only the order of the first listed row, and nothing happens on an empty list.
-            if (NorenStores._u.UserPrivilege == UserPrev.ADMIN || NorenStores._u.UserPrivilege == UserPrev.AUDIT)
+            if (NorenStores.userData.UserPrivilege == UserPrev.ADMIN || NorenStores.userData.UserPrivilege == UserPrev.AUDIT)
             {
                 LoadViolations(string.Empty);
                 return;
@@ -65,8 +65,8 @@ namespace SyvaDex
             RiskVoilList.Clear();
             // Clearing runs first, so a non-admin, non-audit user asking with a blank order number
             // ends with an empty list and no server request.
-            if (string.IsNullOrWhiteSpace(orderNum) && NorenStores._u.UserPrivilege != UserPrev.ADMIN
-                && NorenStores._u.UserPrivilege != UserPrev.AUDIT) return;
+            if (string.IsNullOrWhiteSpace(orderNum) && NorenStores.userData.UserPrivilege != UserPrev.ADMIN
+                && NorenStores.userData.UserPrivilege != UserPrev.AUDIT) return;
 
             // Each request gets a fresh id, sent as the user key; responses carrying an older id
             // are dropped in the callback, so only the latest load fills the list.
@@ -116,7 +116,7 @@ namespace SyvaDex
                     else
                     {
                         RiskVoilList.Update();
-                        UFT_Helper.bacx("All Risk Violations are displayed.", string.Empty, LogMsgType.Info);
+                        UFT_Helper.ShowLogMessage("All Risk Violations are displayed.", string.Empty, LogMsgType.Info);
                     }
                 }
                 catch (Exception ex)

@@ -26,8 +26,8 @@ namespace SyvaDex
 
             // The Clear button starts collapsed in XAML and is shown only for admin and audit
             // users.
-            if (NorenStores._u.UserPrivilege == NorenConstants.UserPrev.ADMIN ||
-                NorenStores._u.UserPrivilege == NorenConstants.UserPrev.AUDIT)
+            if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.ADMIN ||
+                NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.AUDIT)
                 cmdClear.Visibility = Visibility.Visible;
         }
 

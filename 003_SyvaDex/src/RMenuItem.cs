@@ -55,7 +55,7 @@ namespace SyvaDex
                     return;
                 }
 
-                Visibility = NorenStores._u.ahgq!.Contains(_rightKey) ? Visibility.Visible : Visibility.Collapsed;
+                Visibility = NorenStores.userData.EnabledSegSet!.Contains(_rightKey) ? Visibility.Visible : Visibility.Collapsed;
             }
         }
     }

@@ -18,10 +18,10 @@ namespace SyvaDex
         {
             InitializeComponent();
 
-            // The view model is also stored in NorenStores._v, so the latest window's instance is
+            // The view model is also stored in NorenStores.reGenerateOrdersViewModel, so the latest window's instance is
             // the one reachable from there.
-            NorenStores._v = new ReGenerateOrdersViewModel();
-            viewModel = NorenStores._v;
+            NorenStores.reGenerateOrdersViewModel = new ReGenerateOrdersViewModel();
+            viewModel = NorenStores.reGenerateOrdersViewModel;
             DataContext = viewModel;
             viewModel.SetHost(this);
         }

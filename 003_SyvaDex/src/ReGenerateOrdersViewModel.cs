@@ -30,7 +30,7 @@ namespace SyvaDex
         {
             get
             {
-                return NorenStores._u.ahgh;
+                return NorenStores.userData.UserExchSegs;
             }
         }
 
@@ -61,7 +61,7 @@ namespace SyvaDex
                     // products checked below that the exchange enables for OMS, in that order.
                     ProdList.Clear();
 
-                    List<string> prdList = NorenStores._u.ahji(_cmbExch, UFTConstants.ty.OMS)!;
+                    List<string> prdList = NorenStores.userData.ahji(_cmbExch, UFTConstants.OrderMode.Order)!;
                     if (prdList.Contains(ExchProd_Data.GetProdName(Constants.sRG, UFTDataForm.LongForm)))
                         ProdList.Add(ExchProd_Data.GetProdName(Constants.sRG, UFTDataForm.LongForm));
 
@@ -134,7 +134,7 @@ namespace SyvaDex
             p.ExchSeg = Exchange;
             p.Product = ExchProd_Data.GetProdName(SelectedProduct!, UFTDataForm.Code)!;
 
-            UFT_Helper.bacx("Sending ReGenerate For " + Exchange + " - " + SelectedProduct, string.Empty, LogMsgType.Info);
+            UFT_Helper.ShowLogMessage("Sending ReGenerate For " + Exchange + " - " + SelectedProduct, string.Empty, LogMsgType.Info);
 
             OrderBroker.SendReGenerateOrders(p);
         }

@@ -49,7 +49,7 @@ namespace SyvaDex
             OrderTypes.Add("ALL");
             ProdList.Add("ALL");
 
-            OrderTypes.AddRange(NorenStores.ConstStore.GetOrderTypes(UFTConstants.OrderTypeGroup.Normal, string.Empty, string.Empty));
+            OrderTypes.AddRange(NorenStores.ConstStore.GetOrderTypes(UFTConstants.OrderMode.Regular, string.Empty, string.Empty));
             ProdList.AddRange(NorenStores.ConstStore.ProductTypes);
 
             CheckScripWise = false;
@@ -791,7 +791,7 @@ namespace SyvaDex
         public void SetEntityIDTypeNValue(EntityType entityType, string entityValue)
         {
             SelectedEntityId = entityValue;
-            SelectedEntityType = GetDescription(entityType);
+            SelectedEntityType = MilaBex.NorenConstants.GetDescription(entityType);
         }
 
         private void OnClickBlock()
@@ -805,8 +805,8 @@ namespace SyvaDex
             // moves focus back to the remarks box and nothing is sent.
             if (string.IsNullOrEmpty(RemarksText))
             {
-                MessageBoxResult result = UFT_Helper.ShowInputMsgBox(null, "Confirm", "Remarks are empty. Do you want to skip remarks?", MsgBoxButtons.YesNo, IconType.Warning, true, string.Empty);
-                if (result != MessageBoxResult.OK)
+                int result = UFT_Helper.ShowMessageBox(null, "Confirm", "Remarks are empty. Do you want to skip remarks?", MsgBoxButtons.YesNo, IconType.Warning, true, string.Empty);
+                if (result != 1)
                 {
                     _redblockwindow.RemarksText_InputControl.Focus();
                     return;
@@ -814,10 +814,10 @@ namespace SyvaDex
             }
 
             MilaBex.ReqBroker.SendAddRiskBlock(GetRiskBlockCriteria(item));
-            NotifyManager.ShowInputInfoMsg("Blocking the input info...", false);
+            NotifyManager.NotifyLog("Blocking the input info...", false);
             // The list is refreshed two seconds after the add request, not on its reply, so a slow
             // server can make the new block missing from that refresh.
-            UFT_Helper.UFTSyncContext.Invoke(2000, OnClickViewBlockList);
+            UFT_Helper.RunOnStaThreadWhenReady.Invoke(2000, OnClickViewBlockList);
         }
 
         /// <summary>
@@ -833,7 +833,7 @@ namespace SyvaDex
                 {
                     if (string.IsNullOrEmpty(SelectedProfile))
                     {
-                        UFT_Helper.ShowInputMsgBox(null, "Incomplete Input", "Select profile", IconType.Error);
+                        UFT_Helper.ShowMessageBox(null, "Incomplete Input", "Select profile", IconType.Error);
                         return false;
                     }
                 }
@@ -841,7 +841,7 @@ namespace SyvaDex
                 {
                     if (string.IsNullOrEmpty(SelectedEntityId))
                     {
-                        UFT_Helper.ShowInputMsgBox(null, "Incomplete Input", "Select Entity", IconType.Error);
+                        UFT_Helper.ShowMessageBox(null, "Incomplete Input", "Select Entity", IconType.Error);
                         return false;
                     }
                 }
@@ -863,11 +863,11 @@ namespace SyvaDex
             // is.
             if (!viewAllBlks && !viewSqroff && !viewNonSqrOff && !viewIntraSqrOff)
             {
-                UFT_Helper.UFTSyncContext.Invoke(150, () =>
+                UFT_Helper.RunOnStaThreadWhenReady.Invoke(150, () =>
                 {
                     ((DevExpress.Xpf.Core.DropDownButtonBase)_redblockwindow.ClickButton).IsPopupOpen = true;
                 });
-                NotifyManager.ShowNegativeSuccessMsg("Select one of the options", false);
+                NotifyManager.NotifyFailedLog("Select one of the options", false);
                 return;
             }
 
@@ -935,12 +935,12 @@ namespace SyvaDex
             // the grid, which can be more than one.
             if (BlockList.Count == 0 || SelectedBlockItem == null)
             {
-                UFT_Helper.ShowInputMsgBox(null, "Incomplete Input", "Please select risk block to unblock", IconType.Error);
+                UFT_Helper.ShowMessageBox(null, "Incomplete Input", "Please select risk block to unblock", IconType.Error);
                 return;
             }
 
-            MessageBoxResult result = UFT_Helper.ShowInputMsgBox(null, "Confirm", "Do you want to unblock this input", MsgBoxButtons.YesNo, IconType.Warning, true, string.Empty);
-            if (result == MessageBoxResult.OK)
+            int result = UFT_Helper.ShowMessageBox(null, "Confirm", "Do you want to unblock this input", MsgBoxButtons.YesNo, IconType.Warning, true, string.Empty);
+            if (result == 1)
             {
                 // Selected rows are copied first because removing rows from BlockList changes the
                 // grid's SelectedItems while it would be read; iterating the copy keeps every
@@ -961,7 +961,7 @@ namespace SyvaDex
                     UnBlock((BlockListGridData)rowToRemove);
                     BlockList.Remove((BlockListGridData)rowToRemove);
                 }
-                NotifyManager.ShowInputInfoMsg("Unblocking the input info...", false);
+                NotifyManager.NotifyLog("Unblocking the input info...", false);
 
             }
         }
@@ -1002,15 +1002,15 @@ namespace SyvaDex
                 {
                     // The entity type is matched against the description text of each EntityType;
                     // a value matching none of them leaves every entity field empty.
-                    if (SelectedEntityType == GetDescription(EntityType.Uid))
+                    if (SelectedEntityType == MilaBex.NorenConstants.GetDescription(EntityType.Uid))
                         criteria.AcctId = SelectedEntityId;
-                    else if (SelectedEntityType == GetDescription(EntityType.Bid))
+                    else if (SelectedEntityType == MilaBex.NorenConstants.GetDescription(EntityType.Bid))
                         criteria.BrokerId = SelectedEntityId;
-                    else if (SelectedEntityType == GetDescription(EntityType.Rid))
+                    else if (SelectedEntityType == MilaBex.NorenConstants.GetDescription(EntityType.Rid))
                         criteria.Region = SelectedEntityId;
-                    else if (SelectedEntityType == GetDescription(EntityType.Fid))
+                    else if (SelectedEntityType == MilaBex.NorenConstants.GetDescription(EntityType.Fid))
                         criteria.FamilyId = SelectedEntityId;
-                    else if (SelectedEntityType == GetDescription(EntityType.Cid))
+                    else if (SelectedEntityType == MilaBex.NorenConstants.GetDescription(EntityType.Cid))
                         criteria.UserId = SelectedEntityId;
                 }
             }
@@ -1129,11 +1129,11 @@ namespace SyvaDex
         {
             if (BlockList.Count == 0)
             {
-                UFT_Helper.ShowInputMsgBox(null, "Incomplete Input", "Nothing to delete!", IconType.Error);
+                UFT_Helper.ShowMessageBox(null, "Incomplete Input", "Nothing to delete!", IconType.Error);
                 return;
             }
 
-            UFT_Helper.ShowInputMsgBox(null, "INFO", "This feature is not yet complete", IconType.Information);
+            UFT_Helper.ShowMessageBox(null, "INFO", "This feature is not yet complete", IconType.Information);
         }
 
         /// <summary>
@@ -1152,7 +1152,7 @@ namespace SyvaDex
                 }
                 else
                 {
-                    UFT_Helper.DisplayNotification("Notification for Admin", "Error", LogMsgType.red);
+                    UFT_Helper.ShowLogMessage("Notification for Admin", "Error", LogMsgType.red);
                 }
             });
         }

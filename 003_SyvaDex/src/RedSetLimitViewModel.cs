@@ -138,7 +138,7 @@ namespace SyvaDex
         {
             if (CopyParam == null)
             {
-                UFT_Helper.ShowInfoBox(null, "No Limit Preset to Load", "Load Preset", NorenConstants.IconType.IconError);
+                UFT_Helper.ShowMessageBox(null, "No Limit Preset to Load", "Load Preset", NorenConstants.IconType.IconError);
                 return;
             }
             else
@@ -171,7 +171,7 @@ namespace SyvaDex
             // An empty box stops the update and keeps the window open.
             if (string.IsNullOrEmpty(redSetLimitsWindow.cmbProfile.Text))
             {
-                UFT_Helper.ShowInfoBox(redSetLimitsWindow, "Profile Name Should not be empty", "Create Profile", NorenConstants.IconType.IconWarning);
+                UFT_Helper.ShowMessageBox(redSetLimitsWindow, "Profile Name Should not be empty", "Create Profile", NorenConstants.IconType.IconWarning);
                 return;
             }
             // A non-admin caller is stopped here with a message built from sFamName. The window
@@ -179,9 +179,9 @@ namespace SyvaDex
             if (!bAdmin)
             {
                 if (sFamName == UFTConstants.LIMIT_REJECTED_BY_HIGHER_ENTITY)
-                    UFT_Helper.ShowInfoBox(redSetLimitsWindow, "Profile Name Should not be empty", sFamName + UFTConstants.VIEWMODEL_ENTITY_TXT, NorenConstants.IconType.IconWarning);
+                    UFT_Helper.ShowMessageBox(redSetLimitsWindow, "Profile Name Should not be empty", sFamName + UFTConstants.VIEWMODEL_ENTITY_TXT, NorenConstants.IconType.IconWarning);
                 else
-                    UFT_Helper.ShowInfoBox(redSetLimitsWindow, "Profile Name Should not be empty", sFamName + UFTConstants.VIEWMODEL_UNAUTHORIZED_TXT, NorenConstants.IconType.IconWarning);
+                    UFT_Helper.ShowMessageBox(redSetLimitsWindow, "Profile Name Should not be empty", sFamName + UFTConstants.VIEWMODEL_UNAUTHORIZED_TXT, NorenConstants.IconType.IconWarning);
                 return;
             }
             if (showLimtMulti == Visibility.Visible)
@@ -367,7 +367,7 @@ namespace SyvaDex
                 {
                     // Refetches the entity's limits after a 500 delay so the store reflects the
                     // update. It is skipped in validate mode.
-                    UFT_Helper.InvokeDispatcher.Invoke(500, () =>
+                    UFT_Helper.RunOnStaThreadWhenReady.Invoke(500, () =>
                     {
                         ReqBroker.ReqGetEntityLimits(NorenStores.LimitStore.OnLimitsOnGetLimitsUpdate, redGetParamInput, false, RedParam.EntityInfo[1]);
                     });
@@ -417,7 +417,7 @@ namespace SyvaDex
             // The permission message appears only when the entity id is present and the search
             // type is not an account search. Nothing else is done here.
             if (RedParam.EntityInfo != null && RedParam.EntityInfo.Length > 1 && RedParam.EntityInfo[0] != UFT_CConstants.ACCOUNTSEARCH)
-                UFT_Helper.ShowInfoBox(null, "No Copy Preset Permission", "Copy Preset", NorenConstants.IconType.IconError);
+                UFT_Helper.ShowMessageBox(null, "No Copy Preset Permission", "Copy Preset", NorenConstants.IconType.IconError);
         }
         public ObservableCollection<MultiplierItem> srcLimitMulti { get => _srcLimitMulti; set { if (object.Equals(_srcLimitMulti, value)) return; _srcLimitMulti = value; NotifyPropertyChanged("srcLimitMulti"); } }
         public Visibility showLimtMulti { get => _showLimtMulti; set { if (_showLimtMulti == value) return; _showLimtMulti = value; NotifyPropertyChanged("showLimtMulti"); } }

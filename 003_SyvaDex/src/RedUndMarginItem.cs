@@ -34,8 +34,8 @@ namespace SyvaDex
             Symbol = row.Symbol;
             // Long and short deltas are each checked against CfDelta; if either side counts as
             // "Net" the row shows "Net", otherwise "Gross".
-            string text = PositionsItem.agbg(LongDelta, CfDelta);
-            string text2 = PositionsItem.agbg(ShortDelta, CfDelta);
+            string text = PositionsItem.UFT_GetDeltaInc(LongDelta, CfDelta);
+            string text2 = PositionsItem.UFT_GetDeltaInc(ShortDelta, CfDelta);
             // Example: long gives "Net" and short gives "Gross", so the row shows "Net".
             DeltaInc = (text == "Net" || text2 == "Net") ? "Net" : "Gross";
         }

@@ -84,7 +84,7 @@ namespace SyvaDex
                 UFT_Invoker.acod(NorenStores.redViewLimitsViewModel.SelectedItem, string.Empty);
                 // Profiles are requested before the entity limits, and both answers go to handlers
                 // on qwf.
-                MilaBex.ReqBroker.SendGetREDProfiles(new OnResponse(NorenStores.NorenUFT_Handler.rmf), -1);
+                MilaBex.ReqBroker.SendGetREDProfiles(new OnResponse(NorenStores.NorenUFT_Handler.OnUpdateMsgReceived), -1);
                 OmsProtos.Limits limits = NorenStores.redViewLimitsViewModel.SelectedItem.redParam.Limits;
                 if (limits.EntityId == null) return;
                 OmsProtos.RedGetParamInput redGetParamInput = new OmsProtos.RedGetParamInput();

@@ -49,7 +49,7 @@ namespace SyvaDex
             {
                 if (!NorenStores.entityStore.aijm(args[1].ToString()))
                 {
-                    UFT_Helper.acma(null, "Insuffient Privilege..", "View-Limit", NorenConstants.IconType.Error);
+                    UFT_Helper.ShowMessageBox(null, "Insuffient Privilege..", "View-Limit", NorenConstants.IconType.Error);
                     return false;
                 }
                 // Clearing bRefreshAll makes sure the activation path is not blocked by an earlier

@@ -428,12 +428,12 @@ public sealed class RedViewLimitsViewModel : BaseWinViewModel
             _enabledSegExchanges.Add(UFTCommonLabels.ALL);
             if (isExchSegment)
             {
-                foreach (var item in NorenStores.TradeTerminal.ViewableSegs)
+                foreach (var item in NorenStores.userData.ViewableSegs)
                     _enabledSegExchanges.Add(item);
             }
             else
             {
-                foreach (var item in NorenStores.TradeTerminal.UserExchanges)
+                foreach (var item in NorenStores.userData.UserExchanges)
                     _enabledSegExchanges.Add(item);
             }
             comboindex = 0;
@@ -447,7 +447,7 @@ public sealed class RedViewLimitsViewModel : BaseWinViewModel
         {
             _enabledProducts.Clear();
             _enabledProducts.Add(UFTCommonLabels.ALL);
-            foreach (var item in NorenStores.TradeTerminal.ViewableProducts)
+            foreach (var item in NorenStores.userData.ViewableProducts)
                 _enabledProducts.Add(item);
             return _enabledProducts;
         }
@@ -517,19 +517,19 @@ public sealed class RedViewLimitsViewModel : BaseWinViewModel
             // isError only changes the trace text; the row is added or updated either way.
             if (isError)
             {
-                UFT_Helper.LoggerNew.LogInfo("Default Values for: " + _param.Limits.EntityId, string.Empty, MilaBex.NorenConstants.LogMsgType.TRACE);
+                UFT_Helper.ShowLogMessage("Default Values for: " + _param.Limits.EntityId, string.Empty, MilaBex.NorenConstants.LogMsgType.TRACE);
 
             }
             else
             {
-                UFT_Helper.LoggerNew.LogInfo("Limits received: " + _param.Limits.EntityId, string.Empty, MilaBex.NorenConstants.LogMsgType.TRACE);
+                UFT_Helper.ShowLogMessage("Limits received: " + _param.Limits.EntityId, string.Empty, MilaBex.NorenConstants.LogMsgType.TRACE);
             }
 
         }
         catch (Exception ex)
         {
-            UFT_Helper.LoggerNew.LogInfo("Exception in Handle_ParamResp 0", string.Empty, MilaBex.NorenConstants.LogMsgType.ERROR);
-            UFT_Helper.LogExceptionInFile(ex);
+            UFT_Helper.ShowLogMessage("Exception in Handle_ParamResp 0", string.Empty, MilaBex.NorenConstants.LogMsgType.ERROR);
+            UFT_Helper.LogException(ex);
         }
     }
 
@@ -576,8 +576,8 @@ public sealed class RedViewLimitsViewModel : BaseWinViewModel
         }
         catch (Exception ex)
         {
-            UFT_Helper.LoggerNew.LogInfo("Exception in Handle_ParamResp 0", string.Empty, MilaBex.NorenConstants.LogMsgType.ERROR);
-            UFT_Helper.LogExceptionInFile(ex);
+            UFT_Helper.ShowLogMessage("Exception in Handle_ParamResp 0", string.Empty, MilaBex.NorenConstants.LogMsgType.ERROR);
+            UFT_Helper.LogException(ex);
         }
     }
 
@@ -609,7 +609,7 @@ public sealed class RedViewLimitsViewModel : BaseWinViewModel
         }
         catch (Exception ex)
         {
-            UFT_Helper.LogExceptionInFile(ex);
+            UFT_Helper.LogException(ex);
         }
     }
     public void ClearLimits()
@@ -653,7 +653,7 @@ public sealed class RedViewLimitsViewModel : BaseWinViewModel
         // TUI.GetClients instead.
         if (!bRefreshAll && string.IsNullOrEmpty(_entity))
         {
-            UFT_Helper.ShowMsgBox(null, UFTCommonLabels.SLECT_USER_ID, UFTCommonLabels.HEADER_WARN, NorenConstants.IconType.WARNING);
+            UFT_Helper.ShowMessageBox(null, UFTCommonLabels.SLECT_USER_ID, UFTCommonLabels.HEADER_WARN, NorenConstants.IconType.WARNING);
             return;
         }
 
@@ -704,8 +704,8 @@ public sealed class RedViewLimitsViewModel : BaseWinViewModel
                 var clients = TUI.GetClients();
                 if (clients == null) return;
                 if (clients.Count == 0) return;
-                UFT_Helper.LoggerNew.LogInfo("SENDING REQS", string.Empty, MilaBex.NorenConstants.LogMsgType.ERROR);
-                UFT_Helper.LoggerNew.LogInfo("SENDING REQS", string.Empty, MilaBex.NorenConstants.LogMsgType.ERROR);
+                UFT_Helper.ShowLogMessage("SENDING REQS", string.Empty, MilaBex.NorenConstants.LogMsgType.ERROR);
+                UFT_Helper.ShowLogMessage("SENDING REQS", string.Empty, MilaBex.NorenConstants.LogMsgType.ERROR);
                 // The lists are locked only when not already locked, and are then unlocked at the
                 // end. An exception thrown between the two skips EndUpdate, because the catch
                 // block does not unlock them.
@@ -717,7 +717,7 @@ public sealed class RedViewLimitsViewModel : BaseWinViewModel
                     // request then goes to active or non-active limits depending on the user's
                     // role and privilege.
                     _getParam.EntityId = UFTCommonLabels.cWsOms.Replace(UFTCommonLabels.cDest, string.Empty);
-                    if (NorenStores.TradeTerminal.GroupRoles.Contains(NorenConstants.UserGroupRoles.RMS) && NorenStores.TradeTerminal.UserPrivilege != NorenConstants.UserPrev.Client && NorenStores.TradeTerminal.UserPrivilege != NorenConstants.UserPrev.CG)
+                    if (NorenStores.userData.GroupRoles.Contains(NorenConstants.UserGroupRoles.RMS) && NorenStores.userData.UserPrivilege != NorenConstants.UserPrev.Client && NorenStores.userData.UserPrivilege != NorenConstants.UserPrev.CG)
                     {
 
                         if (isUpdate)
@@ -749,12 +749,12 @@ public sealed class RedViewLimitsViewModel : BaseWinViewModel
                         // The first entity goes in EntityId and the rest go in EntityIdLists, each
                         // with the type prefix. For clients [A, B, C], EntityId gets the prefix
                         // plus A, and the list gets the prefix plus B and the prefix plus C.
-                        cStrings = string.Concat(UFT_Helper.mpType_ToString(_etype), clients[0]);
+                        cStrings = string.Concat(UFT_Helper.GetPropNameForLevel(_etype), clients[0]);
                         _getParam.EntityId = cStrings;
                         for (int i = 1; i < clients.Count; i++)
                         {
                             var client = clients[i];
-                            _getParam.EntityIdLists.Add(string.Concat(UFT_Helper.mpType_ToString(_etype), client));
+                            _getParam.EntityIdLists.Add(string.Concat(UFT_Helper.GetPropNameForLevel(_etype), client));
                         }
                         if (isUpdate)
                         {
@@ -780,7 +780,7 @@ public sealed class RedViewLimitsViewModel : BaseWinViewModel
             }
 
         }
-        catch (Exception ex) { UFT_Helper.LogExceptionInFile(ex); }
+        catch (Exception ex) { UFT_Helper.LogException(ex); }
 
     }
 
@@ -807,7 +807,7 @@ public sealed class RedViewLimitsViewModel : BaseWinViewModel
                 this.bUnderlyingVisible = true;
                 this.RowSpanVal = 0;
 
-                UFT_Helper.LoggerNew.LogInfo("Underlying SPAN Margin Error: " + umesg + " DT Rows: " + this.UnderlyingMarginList.Count.ToString(), string.Empty, MilaBex.NorenConstants.LogMsgType.TRACE);
+                UFT_Helper.ShowLogMessage("Underlying SPAN Margin Error: " + umesg + " DT Rows: " + this.UnderlyingMarginList.Count.ToString(), string.Empty, MilaBex.NorenConstants.LogMsgType.TRACE);
             }
             else
             {
@@ -838,7 +838,7 @@ public sealed class RedViewLimitsViewModel : BaseWinViewModel
                 {
                     umesg = System.Text.Encoding.ASCII.GetString(erromesg);
                 }
-                UFT_Helper.LoggerNew.LogInfo("SPANMrgn ScripGroup Error: " + umesg + " DT Rows: " + this.srcScripGrpInfo.Count.ToString(), string.Empty, MilaBex.NorenConstants.LogMsgType.TRACE);
+                UFT_Helper.ShowLogMessage("SPANMrgn ScripGroup Error: " + umesg + " DT Rows: " + this.srcScripGrpInfo.Count.ToString(), string.Empty, MilaBex.NorenConstants.LogMsgType.TRACE);
             }
             else
             {
@@ -868,10 +868,10 @@ public sealed class RedViewLimitsViewModel : BaseWinViewModel
         else
             pType = SelectedProduct;
 
-        UFT_Helper.LoggerNew.LogInfo(string.Format("Positions for {0}-{1}", SelectedExchange, SelectedProduct), UFTCommonLabels.POSTIONS, NorenConstants.LogMsgType.ERROR);
+        UFT_Helper.ShowLogMessage(string.Format("Positions for {0}-{1}", SelectedExchange, SelectedProduct), UFTCommonLabels.POSTIONS, NorenConstants.LogMsgType.ERROR);
 
         // UF and RD users request all positions; other users request only their own.
-        if (NorenStores.TradeTerminal.UserPrivilege == NorenConstants.UserPrev.UF || NorenStores.TradeTerminal.UserPrivilege == NorenConstants.UserPrev.RD)
+        if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.UF || NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.RD)
         {
             msgCounter++;
             var _input = new GetAllPositions();
@@ -879,7 +879,7 @@ public sealed class RedViewLimitsViewModel : BaseWinViewModel
             // request each. All of them share the same counter, so every reply is accepted.
             if (!isExchSegment && !string.IsNullOrEmpty(SelectedExchange) && SelectedExchange != UFTCommonLabels.ALL)
             {
-                var tmpexchseg = NorenStores.TradeTerminal.GetTmpExchSegs(SelectedExchange);
+                var tmpexchseg = NorenStores.userData.GetTmpExchSegs(SelectedExchange);
                 foreach (var item in tmpexchseg)
                 {
                     // Fields are reset on each pass because the same input object is reused for
@@ -908,12 +908,12 @@ public sealed class RedViewLimitsViewModel : BaseWinViewModel
             // specific product is chosen.
             if (!isExchSegment && !string.IsNullOrEmpty(SelectedExchange) && SelectedExchange != UFTCommonLabels.ALL)
             {
-                foreach (var item in NorenStores.TradeTerminal.GetTmpExchSegs(SelectedExchange))
+                foreach (var item in NorenStores.userData.GetTmpExchSegs(SelectedExchange))
                     MilaBex.ReqBroker.SendGetUserPositionsInt(Handle_ClientPositions, item, pType, _posReqTag, msgCounter.ToString());
             }
             else if (SelectedExchange == UFTCommonLabels.ALL && pType != UFTCommonLabels.ALL)
             {
-                foreach (var item in NorenStores.TradeTerminal.ViewableSegs)
+                foreach (var item in NorenStores.userData.ViewableSegs)
                     MilaBex.ReqBroker.SendGetUserPositionsInt(Handle_ClientPositions, item, pType, _posReqTag, msgCounter.ToString());
             }
             else
@@ -936,10 +936,10 @@ public sealed class RedViewLimitsViewModel : BaseWinViewModel
     {
         // EntityId is the type prefix followed by the entity, while dictionary keys also carry
         // ":Level". This ContainsKey check compares against the key without the level.
-        _getParam.EntityId = UFT_Helper.mpType_ToString(_etype) + _entity;
+        _getParam.EntityId = UFT_Helper.GetPropNameForLevel(_etype) + _entity;
         if (!_updEntytDict.ContainsKey(_getParam.EntityId))
         {
-            RedParamItem _paramItem = UFT_Helper.mpType_To_RedParamItem(_etype, _entity, _getParam);
+            RedParamItem _paramItem = UFT_Helper.GetParamItem(_etype, _entity, _getParam);
             ViewLimitsList.Add(_paramItem);
             // The placeholder row is registered under the same "EntityId:Level" form used by
             // Handle_ParamResp, so the first real response replaces or updates this row.
@@ -1039,8 +1039,8 @@ public sealed class RedViewLimitsViewModel : BaseWinViewModel
                 string[] brushes = result.Value.Split('|');
                 // Setting these properties calls save_brush_settings, so loading also writes the
                 // values back.
-                brush_LmtChngd = UFT_Helper.ColorPicker_MediaColortoBrush(brushes[0]);
-                brush_ShoulFilld = UFT_Helper.ColorPicker_MediaColortoBrush(brushes[1]);
+                brush_LmtChngd = UFT_Helper.GetBrushFromID(brushes[0]);
+                brush_ShoulFilld = UFT_Helper.GetBrushFromID(brushes[1]);
             }
             catch
             {
@@ -1069,17 +1069,17 @@ public sealed class RedViewLimitsViewModel : BaseWinViewModel
     }
     public void ViewDayAllocHistory()
     {
-        if (NorenStores.dAllocHistViewModel == null) NorenStores.dAllocHistViewModel = new DayAllocHistoryViewModel();
-        NorenStores.dAllocHistViewModel.InvokeDayAllocHistory(SelectedItem?.Entity);
+        if (NorenStores.dayAllocHistoryViewModel == null) NorenStores.dayAllocHistoryViewModel = new DayAllocHistoryViewModel();
+        NorenStores.dayAllocHistoryViewModel.InvokeDayAllocHistory(SelectedItem?.Entity);
     }
 
     private void ViewBlockReason()
     {
-        if (NorenStores.TradeTerminal.UserPrivilege == NorenConstants.UserPrev.UF || NorenStores.TradeTerminal.UserPrivilege == NorenConstants.UserPrev.RD)
+        if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.UF || NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.RD)
         {
             if (SelectedItem==null)
             {
-                UFT_Helper.ShowMsgBox(null, UFTCommonLabels.SELECT_RECORD, UFTCommonLabels.cjtr, NorenConstants.IconType.WARNING);
+                UFT_Helper.ShowMessageBox(null, UFTCommonLabels.SELECT_RECORD, UFTCommonLabels.cjtr, NorenConstants.IconType.WARNING);
                 return;
             }
             // Block-funds details are available to UF and RD users only, and need a selected row.
@@ -1087,7 +1087,7 @@ public sealed class RedViewLimitsViewModel : BaseWinViewModel
         }
         else
         {
-            UFT_Helper.ShowMsgBox(null, UFTCommonLabels.SELECT_RECORD, UFTCommonLabels.cjtt, NorenConstants.IconType.WARNING);
+            UFT_Helper.ShowMessageBox(null, UFTCommonLabels.SELECT_RECORD, UFTCommonLabels.cjtt, NorenConstants.IconType.WARNING);
         }
     }
 
@@ -1113,7 +1113,7 @@ public sealed class RedViewLimitsViewModel : BaseWinViewModel
             {
                 // payload[0] is read here even when the payload is empty; with no payload the id
                 // is 0 and this branch is only reached while msgCounter is still 0.
-                UFT_Helper.LoggerNew.LogInfo("RMS: Positions Req Receive " + payload[0] + " " + "GridCnt" + PositionsList.Count.ToString(), string.Empty, MilaBex.NorenConstants.LogMsgType.TRACE);
+                UFT_Helper.ShowLogMessage("RMS: Positions Req Receive " + payload[0] + " " + "GridCnt" + PositionsList.Count.ToString(), string.Empty, MilaBex.NorenConstants.LogMsgType.TRACE);
             }
             else
             {

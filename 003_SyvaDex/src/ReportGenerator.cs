@@ -366,7 +366,7 @@ namespace SyvaDex
                     csv.WriteToFile(sfd.FileName);
                     // The open prompt is shown only after WriteToFile returns, so it never offers
                     // a file that was not written.
-                    var result = UFT_Helper.ShowMsgBox(null, "Export to Excel completed", "Do you want to open the csv file?",
+                    var result = UFT_Helper.ShowMessageBox(null, "Export to Excel completed", "Do you want to open the csv file?",
                         NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.info, true);
                     if (result == (int)System.Windows.Forms.DialogResult.OK)
                         ApiUtils.Safe_StartProcess(sfd.FileName);

@@ -19,13 +19,13 @@ namespace SyvaDex
         public ReportGeneratorWindow()
         {
             InitializeComponent();
-            NorenStores.ReportGen_vmdl = new ReportGenViewModel();
-            DataContext = NorenStores.ReportGen_vmdl;
-            NorenStores.ReportGen_vmdl.InitPropertyChanged(this);
+            NorenStores.reportGenViewModel = new ReportGenViewModel();
+            DataContext = NorenStores.reportGenViewModel;
+            NorenStores.reportGenViewModel.InitPropertyChanged(this);
             myClients.SetSource(NorenStores.FavClientSource);
 
             // Access keys on the ribbon are refreshed only when this setting is enabled.
-            if (UFT_Helper.IsBooleanAppSettingTrue7_2(nameof(NorenVariables.QP_EnableAccessKeys)))
+            if (UFT_Helper.GetSettingValue(nameof(NorenVariables.QP_EnableAccessKeys)))
             {
                 dxRibbon.RefreshAccessKeys();
             }
@@ -141,7 +141,7 @@ namespace SyvaDex
 
                 // The end time is the current time when the request is built.
                 cData.to = endtime.ToString();
-                UFT_Helper.LogMsg(string.Format("Chart Request:: Ex:{0} Token:{1}", data[0], data[2]), "CHART", NorenConstants.LogMsgType.Information);
+                UFT_Helper.ShowLogMessage(string.Format("Chart Request:: Ex:{0} Token:{1}", data[0], data[2]), "CHART", NorenConstants.LogMsgType.Information);
 
                 // The request is sent only when the ApiChartDayURL app setting exists. Otherwise
                 // the method logs the problem and returns false.
@@ -155,7 +155,7 @@ namespace SyvaDex
                 }
                 else
                 {
-                    UFT_Helper.LogMsg("Unable to get chart url", "CHART", NorenConstants.LogMsgType.Information);
+                    UFT_Helper.ShowLogMessage("Unable to get chart url", "CHART", NorenConstants.LogMsgType.Information);
                     result = false;
                 }
             }

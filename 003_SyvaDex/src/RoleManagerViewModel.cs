@@ -776,14 +776,14 @@ namespace SyvaDex
             MilaBex.ReqBroker.SendRequestAddUpdateRole(rdata);
             // The notice is raised as soon as the request is sent. It does not wait for a reply
             // from the server.
-            NotifyManager.NotifyMessage("Successfully Added New Role: " + this.textRoleName, false);
+            NotifyManager.NotifyLog("Successfully Added New Role: " + this.textRoleName, false);
             // Points viewRoleName at the new role so that a following Update targets it.
             this.viewRoleName = textRoleName;
             this.winTitle = "Role Manager - " + this.viewRoleName;
 
             // Role names are re-requested so the new role appears in the list. Checks and
             // viewRoleName are kept.
-            UFT_Helper.dispatcher.Invoke(500, () => ReloadRoleNames());    
+            UFT_Helper.RunOnStaThreadWhenReady.Invoke(500, () => ReloadRoleNames());    
         }
         void OnDeleteRole(object obj)
         {
@@ -796,7 +796,7 @@ namespace SyvaDex
             if (UFT_Helper.ShowMessageBox(this.rmwindow_, "NOREN TRADER", "Do you want to delete Role : [" + SelectedRoleName + "] ?", NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question) != 1)
                 return;
             MilaBex.ReqBroker.SendRequestToDeleteRole(SelectedRoleName);
-            NotifyManager.NotifyMessage("Successfully deleted Role: " + this.SelectedRoleName, false);
+            NotifyManager.NotifyLog("Successfully deleted Role: " + this.SelectedRoleName, false);
             // The local removal is followed by a full refresh, which clears the list and
             // re-requests it from the server.
             this.RoleNameList.Remove(this.SelectedRoleName);
@@ -844,7 +844,7 @@ namespace SyvaDex
             }
 
             MilaBex.ReqBroker.SendRequestAddUpdateRole(rdata);
-            NotifyManager.NotifyMessage("Successfully Updated Role: " + this.viewRoleName, false);
+            NotifyManager.NotifyLog("Successfully Updated Role: " + this.viewRoleName, false);
         }   
        
         /// <summary>

@@ -110,7 +110,7 @@ public sealed partial class RoleManagerWindow : WindowBase
 		}
 		catch (Exception ex)
 		{
-			CALVERIX_Helper.acMb(ex);
+			UFT_Helper.LogException(ex);
 		}
 	}
 

@@ -53,7 +53,7 @@ namespace SyvaDex
         {
             if (NorenStores.Instance.MyRoles.Contains(SLBMPosWindow.RoleKey) == false)
             {
-                UFT_Helper.ShowAlert(null, UFT_StrCons.ADD_ROLE_ID_FIRST, StatusMessages.MSG_ADD_ROLE_TO_SUBSCRIBE_OHLCV(SLBMPosWindow.RoleKey), NorenConstants.IconType.Warning);
+                UFT_Helper.ShowMessageBox(null, UFT_StrCons.ADD_ROLE_ID_FIRST, StatusMessages.MSG_ADD_ROLE_TO_SUBSCRIBE_OHLCV(SLBMPosWindow.RoleKey), NorenConstants.IconType.Warning);
                 return false;
             }
             return base.BeforeInvokeDockWindow(ParaList);

@@ -154,7 +154,7 @@ public sealed class SLBMPosWindowViewModel : BaseWinViewModel {
 
 				SyreVex.ApiUtils.RespErrCodeHandler(arrErrMsg, true, true, "대차대주 고객잔고");
 
-				UFT_Helper.acma(@"//Desc \\  Record Count: " + SLBMPosList.Count.ToString(), "수신 완료", NorenConstants.LogMsgType.Debug);
+				UFT_Helper.ShowLogMessage(@"//Desc \\  Record Count: " + SLBMPosList.Count.ToString(), "수신 완료", NorenConstants.LogMsgType.Debug);
 			}
 		});
 	}

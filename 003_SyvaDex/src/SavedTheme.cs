@@ -10,7 +10,7 @@ public sealed class SavedTheme :IValueConverter
 {
     public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
     {
-        return NorenStores.Settings.GetSavedTheme();
+        return NorenStores.settingsStore.GetSavedTheme();
     }
     public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
     {

@@ -591,7 +591,7 @@ namespace SyvaDex
         {
             if (string.IsNullOrEmpty(SelectedGroup))
             {
-                UFT_Helper.ShowCustomMessageBox(null, EvleriaStrings.UFT_NOTIFICATION_ITEMTYPE, NorenConstants.UFT_APP_DISPLAYNAME, NorenConstants.IconType.Information);
+                UFT_Helper.ShowMessageBox(null, EvleriaStrings.UFT_NOTIFICATION_ITEMTYPE, NorenConstants.UFT_APP_DISPLAYNAME, NorenConstants.IconType.Information);
                 return false;
             }
             return true;
@@ -672,7 +672,7 @@ namespace SyvaDex
                 if (isError)
                 {
                     //Error
-                    UFT_Helper.ShowCustomMessageBox(string.Concat(EvleriaStrings.UFT_VALIDATION_ERR, ":" ,sMsg[0]),string.Empty,LogMsgType.ErrorLog);
+                    UFT_Helper.ShowLogMessage(string.Concat(EvleriaStrings.UFT_VALIDATION_ERR, ":" ,sMsg[0]),string.Empty,LogMsgType.ErrorLog);
 
                     if(null_scanner.Keys.Count > 0)
                     {
@@ -719,7 +719,7 @@ namespace SyvaDex
                 if (isError)
                 {
                     //Error
-                    UFT_Helper.ShowCustomMessageBox(string.Concat(EvleriaStrings.UFT_VALIDATION_ERR, ":",sMsg[0]), string.Empty, LogMsgType.ErrorLog);
+                    UFT_Helper.ShowLogMessage(string.Concat(EvleriaStrings.UFT_VALIDATION_ERR, ":",sMsg[0]), string.Empty, LogMsgType.ErrorLog);
                     EnableGetBtn = true;
                 }
                 else

@@ -84,7 +84,7 @@ namespace SyvaDex
 
             Position = ordItem;
 
-            var acc = NorenStores.Accounts.GetAccount(ordItem.AcctId);
+            var acc = NorenStores.entityStore.GetAccount(ordItem.AcctId);
             if (acc != null)
                 Family = acc.AcFamily;
 
@@ -666,7 +666,7 @@ namespace SyvaDex
         /// Recomputes every scenario figure for one position from its latest prices. Futures and
         /// options shift the underlying price, while any other instrument shifts its own last
         /// traded price. Options are then repriced with Black-Scholes at each shifted price. Any
-        /// exception is passed to CALVERIX_Helper.OnException and not rethrown. The properties
+        /// exception is passed to UFT_Helper.LogException and not rethrown. The properties
         /// assigned before the failure keep their new values, and the rest keep their old ones.
         /// </summary>
         public void OnPriceChanged(PositionsItem position)
@@ -766,7 +766,7 @@ namespace SyvaDex
                     // highest of the available quote volatilities, so the order of possIV does not
                     // matter. When all six are null, DefaultIfEmpty gives 0, the guard below
                     // fails, and the option figures are cleared rather than priced.
-                    double sigma = NorenStores.Settings.ScenarioIV == 0 ? possIV.DefaultIfEmpty(0).Max() : NorenStores.Settings.ScenarioIV;
+                    double sigma = NorenStores.settingsStore.ScenarioIV == 0 ? possIV.DefaultIfEmpty(0).Max() : NorenStores.settingsStore.ScenarioIV;
                     // The volatility actually used is exposed, whether it came from the setting or
                     // from the quotes.
                     IV = sigma;
@@ -895,7 +895,7 @@ namespace SyvaDex
             }
             catch (Exception ex)
             {
-                CALVERIX_Helper.OnException(ex);
+                UFT_Helper.LogException(ex);
             }
         }
 

@@ -11,8 +11,8 @@ using DevExpress.Xpf.Grid;
 using MilaBex;
 using SyreVex;
 using static SyreVex.GeneralConvertor;
-using static SyreVex.CALVERIX_Helper;
-using static SyvaDex.CALVERIX_Helper;
+using static SyreVex.UFT_Helper;
+using static SyvaDex.UFT_Helper;
 using static MilaBex.NorenConstants;
 using static MilaBex.DealerRoutings;
 using static MilaBex.ReqBroker;
@@ -77,7 +77,7 @@ namespace SyvaDex
 			Expdate = DateTime.Today;
 			cmdBtnAll = new RelayCommand(btnAll_Click);
 			cmdBtnApply = new RelayCommand(btnApply_Click);
-			if (NorenStores.Session.UserPrivilege == UserPrev.dealer || NorenStores.Session.UserPrivilege == UserPrev.owner)
+			if (NorenStores.userData.UserPrivilege == UserPrev.dealer || NorenStores.userData.UserPrivilege == UserPrev.owner)
 			{
 				isDealer = true;
 			}
@@ -488,7 +488,7 @@ namespace SyvaDex
 				}
 			}
 
-			List<string> dlrProdList = NorenStores.Session.DealerExpProduct;
+			List<string> dlrProdList = NorenStores.userData.DealerExpProduct;
 			if (dlrProdList is not null)
 			{
 				foreach (var prod in dlrProdList)
@@ -580,9 +580,9 @@ namespace SyvaDex
 			if (SingleItem == null)
 				return;
 
-			if (NorenStores.Session.IsMultiLegExchSeg(SingleItem.ExchSeg))
+			if (NorenStores.userData.IsMultiLegExchSeg(SingleItem.ExchSeg))
 			{
-				if (!NorenStores.Session.ExchSegments.Contains(SingleItem.ExchSeg))
+				if (!NorenStores.userData.ExchSegments.Contains(SingleItem.ExchSeg))
 					return;
 
 				if (SingleItem.ChildOrders != null)
@@ -592,7 +592,7 @@ namespace SyvaDex
 						if (childOrder != null)
 						{
 
-							if (!NorenStores.Session.ChkExchsegIncld(childOrder.ExchSeg))
+							if (!NorenStores.userData.ChkExchsegIncld(childOrder.ExchSeg))
 							{
 								return;
 							}
@@ -602,7 +602,7 @@ namespace SyvaDex
 			}
 			else
 			{
-				if (!NorenStores.Session.ChkExchsegIncld(SingleItem.ExchSeg))
+				if (!NorenStores.userData.ChkExchsegIncld(SingleItem.ExchSeg))
 				{
 					return;
 				}
@@ -639,7 +639,7 @@ namespace SyvaDex
 
 				if (DlrPositions.TryGetValue(s, out var v))
 				{
-					CALVERIX_Helper.showMessages($"Position deleted from the dealer dict for token {SingleItem.TradingSymbol}", CALVERIX_Helper.LogTypes.report, LogMsgType.info);
+					UFT_Helper.showMessages($"Position deleted from the dealer dict for token {SingleItem.TradingSymbol}", UFT_Helper.LogTypes.report, LogMsgType.info);
 					PositionsList.Remove(v);
 
 					v.Position.Dispose();
@@ -678,7 +678,7 @@ namespace SyvaDex
 			}
 			catch (Exception ex)
 			{
-				CALVERIX_Helper.LogExceptions(ex);
+				UFT_Helper.LogExceptions(ex);
 			}
 		}
 
@@ -704,7 +704,7 @@ namespace SyvaDex
 				if (NorenStores.Limits.DlrUsrClntPosDict.TryGetValue(ScenData.Position.AcctId, out var PositonList))
 					PositonList.Remove(ScenData);
 
-				CALVERIX_Helper.showMessages($"Position deleted from the dealer dict for token {SingleItem.TradingSymbol}", CALVERIX_Helper.LogTypes.report, LogMsgType.info);
+				UFT_Helper.showMessages($"Position deleted from the dealer dict for token {SingleItem.TradingSymbol}", UFT_Helper.LogTypes.report, LogMsgType.info);
 
 				// The item is unlinked from the grid and the per-account list before Dispose, so
 				// no view holds a disposed position.
@@ -747,7 +747,7 @@ namespace SyvaDex
 			}
 			catch (Exception ex)
 			{
-				CALVERIX_Helper.LogExceptions(ex);
+				UFT_Helper.LogExceptions(ex);
 			}
 		}
 		/// <summary>
@@ -845,9 +845,9 @@ namespace SyvaDex
 
 			#region chek exchange segment exists
 
-			if (NorenStores.Session.IsMultiLegExchSeg(SingleItem.ExchSeg))
+			if (NorenStores.userData.IsMultiLegExchSeg(SingleItem.ExchSeg))
 			{
-				if (!NorenStores.Session.ExchSegments.Contains(SingleItem.ExchSeg))
+				if (!NorenStores.userData.ExchSegments.Contains(SingleItem.ExchSeg))
 					return;
 
 				if (SingleItem.ChildOrders != null)
@@ -857,7 +857,7 @@ namespace SyvaDex
 						if (childOrder != null)
 						{
 
-							if (!NorenStores.Session.ChkExchsegIncld(childOrder.ExchSeg))
+							if (!NorenStores.userData.ChkExchsegIncld(childOrder.ExchSeg))
 							{
 								return;
 							}
@@ -867,7 +867,7 @@ namespace SyvaDex
 			}
 			else
 			{
-				if (!NorenStores.Session.ChkExchsegIncld(SingleItem.ExchSeg))
+				if (!NorenStores.userData.ChkExchsegIncld(SingleItem.ExchSeg))
 				{
 					return;
 				}
@@ -892,7 +892,7 @@ namespace SyvaDex
 			}
 			catch (Exception ex)
 			{
-				CALVERIX_Helper.LogExceptions(ex);
+				UFT_Helper.LogExceptions(ex);
 			}
 
 			ScenPosItem PositionData = new(PositionsItem);

@@ -132,7 +132,7 @@ namespace SyvaDex
             var strmsg = string.Empty;
             if (selRows == null || selRows.Count == 0)
             {
-                UFT_Helper.ShowOKMsgBox(App.MainWindow, "Selection Error", "Please Select Alerts to Delete!", NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(App.MainWindow, "Selection Error", "Please Select Alerts to Delete!", NorenConstants.IconType.Error);
                 return;
             }
 
@@ -148,7 +148,7 @@ namespace SyvaDex
                 strmsg = "Are you sure, You want to Delete Selected Scrip Alert Users ?";
             }
 
-            var res = UFT_Helper.ShowOKMsgBox(App.MainWindow, "Delete Alert User ?", strmsg,
+            var res = UFT_Helper.ShowMessageBox(App.MainWindow, "Delete Alert User ?", strmsg,
                  NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, true);
             // Only a return value of 1 from the Yes/No box goes ahead with the delete.
             if (res != 1)
@@ -296,7 +296,7 @@ namespace SyvaDex
             }
             catch (Exception ex)
             {
-                UFT_Helper.ShowOKMsgBox(null, "Selection Error", "Load Failed, Look at Log Window", NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(null, "Selection Error", "Load Failed, Look at Log Window", NorenConstants.IconType.Error);
             }
         }
 
@@ -420,7 +420,7 @@ namespace SyvaDex
             // A client id, when given, must be a user known to the user store.
             if (items.Count > 9 && !string.IsNullOrEmpty(items[9]))
             {
-                if (NorenStores.UserStore.WsUserInfo(items[9]) == null)
+                if (NorenStores.userData.WsUserInfo(items[9]) == null)
                 {
                     UFT_Helper.ShowLogMessage("Invalid User Id ! " + items[9]);
                     return false;
@@ -434,7 +434,7 @@ namespace SyvaDex
         {
             if (ScripAlertList.Count == 0)
             {
-                UFT_Helper.ShowOKMsgBox(null, "Selection Error", "No Scrips found to Export ", NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(null, "Selection Error", "No Scrips found to Export ", NorenConstants.IconType.Error);
                 return;
             }
             SaveFileDialog dialog = new SaveFileDialog();
@@ -482,7 +482,7 @@ namespace SyvaDex
             if (!string.IsNullOrEmpty(data))
             {
                 File.WriteAllText(filePath, data);
-                UFT_Helper.ShowOKMsgBox(null, "Export Alerts !", "Successfully Exported Scrip Count : " + cnt.ToString());
+                UFT_Helper.ShowMessageBox(null, "Export Alerts !", "Successfully Exported Scrip Count : " + cnt.ToString());
             }
         }
         /// <summary>
@@ -523,7 +523,7 @@ namespace SyvaDex
         {
             OmsProtos.OiCreation req = new OiCreation();
 
-            req.SrcUserId = NorenStores.SessionStore.LoggedInUser;
+            req.SrcUserId = NorenStores.userData.LoggedInUser;
 
             req.AlName = GetAlertType(items[2], items[3]);
             req.Exchange = mktItem?.Exchange;
@@ -578,7 +578,7 @@ namespace SyvaDex
             req.PricePrecision = mktItem.ScripInfo.PreciPoints;
             req.Multiplier = mktItem.ScripInfo.Multiplier;
 
-            req.SrcBrokerId = NorenStores.SessionStore.getBrokerID();
+            req.SrcBrokerId = NorenStores.userData.getBrokerID();
             if (items.Count > 9)
             {
                 req.ClientId = items[9];

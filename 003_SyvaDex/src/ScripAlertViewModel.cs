@@ -58,7 +58,7 @@ namespace SyvaDex
 
             EnabledCondition.Add(Rascal9966.ohd0PIq8WSj77457());
 
-            EnabledExch.AddRange(NorenStores.GlobalData.enabledexchs);
+            EnabledExch.AddRange(NorenStores.userData.enabledexchs);
         }
 
         /// <summary>
@@ -270,7 +270,7 @@ namespace SyvaDex
                 // Client search is shown only to non-admin users while client mode is on; admins
                 // never see it through this setter.
                 RaisePropertyChangedEvent(Rascal9747.apAKPuaI5At16878());
-                if (NorenStores.GlobalData.UserPrivilege != NorenConstants.UserPrev.Admin && IsClient)
+                if (NorenStores.userData.UserPrivilege != NorenConstants.UserPrev.Admin && IsClient)
                     IsClientSearchVisible = true;
                 else
                     IsClientSearchVisible = false;
@@ -345,7 +345,7 @@ namespace SyvaDex
             {
                 IsClient = true;
                 // Admins get client mode set, but the search box is not filled or shown.
-                if (NorenStores.GlobalData.UserPrivilege != NorenConstants.UserPrev.Admin)
+                if (NorenStores.userData.UserPrivilege != NorenConstants.UserPrev.Admin)
                 {
                     CroScripAlert.CroClientSearch.SetTextSearch(oialert.AccId, false, string.Empty);
                     IsClientSearchVisible = true;
@@ -445,7 +445,7 @@ namespace SyvaDex
 
             // Client search is hidden only for an admin with at least one client in the store; it
             // is not shown again here.
-            if (NorenStores.GlobalData.UserPrivilege == NorenConstants.UserPrev.Admin)
+            if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.Admin)
                 if (NorenStores.AllClientData.GetAllClients().Count > 0)
                     IsClientSearchVisible = false;
             CroScripAlert.CroClientSearch.ShowSearch(true);
@@ -462,7 +462,7 @@ namespace SyvaDex
                 var mw = CroScripAlert.CroScripBasket.SelectedSecurity();
 
                 OiCreation oc = new OiCreation();
-                oc.SrcUserId = NorenStores.GlobalData.LoggedInUser;
+                oc.SrcUserId = NorenStores.userData.LoggedInUser;
                 oc.AlName = GetAlertName(SelectAlert, SelectedCondition);
                 oc.Exchange = mw?.Exchange;
                 oc.Token = mw?.Token;
@@ -495,7 +495,7 @@ namespace SyvaDex
                 oc.PricePrecision = mw.ScripInfo.PreciPoints;
                 oc.Multiplier = mw.ScripInfo.Multiplier;
 
-                oc.SrcBrokerId = NorenStores.GlobalData.GetApiBrokerId();
+                oc.SrcBrokerId = NorenStores.userData.GetApiBrokerId();
 
                 oc.Sms = IsSMS;
                 oc.Email = IsEmail;
@@ -504,7 +504,7 @@ namespace SyvaDex
                 // search hidden sends the first client in the store instead.
                 if (IsClient && IsClientSearchVisible)
                     oc.ClientId = CroScripAlert.CroClientSearch.GetUserID();
-                else if (IsClient && NorenStores.GlobalData.UserPrivilege == NorenConstants.UserPrev.Admin
+                else if (IsClient && NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.Admin
                          && NorenStores.AllClientData.GetAllClients().Count > 0)
                     oc.ClientId = NorenStores.AllClientData.GetAllClients()[0];
 
@@ -545,7 +545,7 @@ namespace SyvaDex
             if (string.IsNullOrEmpty(Exchange))
             {
                 CroScripAlert.CmbExchange.Focus();
-                UFT_Helper.ShowCustomMsgBox(CroScripAlert, Rascal9747.qUttEbiQ7xW29984(), Rascal10020.ygXphh9diNx35403(),
+                UFT_Helper.ShowMessageBox(CroScripAlert, Rascal9747.qUttEbiQ7xW29984(), Rascal10020.ygXphh9diNx35403(),
                     NorenConstants.IconType.Warning);
                 return false;
             }
@@ -553,7 +553,7 @@ namespace SyvaDex
             if (string.IsNullOrEmpty(SelectedCondition))
             {
                 CroScripAlert.CmbExchange.Focus();
-                UFT_Helper.ShowCustomMsgBox(CroScripAlert, Rascal9747.qUttEbiQ7xW29984(), Rascal9963.qaXyn32l4cf40574(),
+                UFT_Helper.ShowMessageBox(CroScripAlert, Rascal9747.qUttEbiQ7xW29984(), Rascal9963.qaXyn32l4cf40574(),
                     NorenConstants.IconType.Warning);
                 return false;
             }
@@ -561,7 +561,7 @@ namespace SyvaDex
             if (string.IsNullOrEmpty(SelectAlert))
             {
                 CroScripAlert.CmbExchange.Focus();
-                UFT_Helper.ShowCustomMsgBox(CroScripAlert, Rascal9747.qUttEbiQ7xW29984(), Rascal10020.SD3WZe9ltd91774(),
+                UFT_Helper.ShowMessageBox(CroScripAlert, Rascal9747.qUttEbiQ7xW29984(), Rascal10020.SD3WZe9ltd91774(),
                     NorenConstants.IconType.Warning);
                 return false;
             }
@@ -573,7 +573,7 @@ namespace SyvaDex
             // A scrip with this option type is refused whatever alert type is chosen.
             if (sd?.OptionType == Rascal10003.LUM1CpfWLjl55750())
             {
-                UFT_Helper.ShowCustomMsgBox(null, Rascal9983.sqGsDLDDLMP80835(), Rascal9747.iGPgM87gH2n66309(),
+                UFT_Helper.ShowMessageBox(null, Rascal9983.sqGsDLDDLMP80835(), Rascal9747.iGPgM87gH2n66309(),
                     NorenConstants.IconType.Warning);
                 return false;
             }
@@ -587,7 +587,7 @@ namespace SyvaDex
             if (SelectAlert == EnabledAlertList[2] && !DataValidator.IsValidValue(Value, sd))
             {
                 CroScripAlert.TxtValue.Focus();
-                UFT_Helper.ShowCustomMsgBox(null, Rascal9983.sqGsDLDDLMP80835(), Rascal9975.Eo1YqINJ8ZS78031(),
+                UFT_Helper.ShowMessageBox(null, Rascal9983.sqGsDLDDLMP80835(), Rascal9975.Eo1YqINJ8ZS78031(),
                     NorenConstants.IconType.Warning);
                 return false;
             }
@@ -609,7 +609,7 @@ namespace SyvaDex
                 if (!DataValidator.IsValidValue(Value))
                 {
                     CroScripAlert.TxtValue.Focus();
-                    UFT_Helper.ShowCustomMsgBox(CroScripAlert, Rascal9983.sqGsDLDDLMP80835(),
+                    UFT_Helper.ShowMessageBox(CroScripAlert, Rascal9983.sqGsDLDDLMP80835(),
                         Rascal9975.Eo1YqINJ8ZS78031(), NorenConstants.IconType.Warning);
                     return false;
                 }

@@ -7,7 +7,7 @@ namespace SyvaDex;
 public sealed partial class ScripBasketWindow : SyreVex.WindowBase
 {
     /// <summary>
-    /// Code-behind that forwards every control event to the shared NorenStores.ScripBasketLayout
+    /// Code-behind that forwards every control event to the shared NorenStores.scripBasketViewModel
     /// view model; the handlers hold no state of their own.
     /// </summary>
     public ScripBasketWindow()
@@ -15,15 +15,15 @@ public sealed partial class ScripBasketWindow : SyreVex.WindowBase
         this.InitializeComponent();
         // A new view model replaces any earlier one in NorenStores, so each handler below works on
         // this window's instance.
-        NorenStores.ScripBasketLayout = new ScripBasketViewModel();
-        this.DataContext = NorenStores.ScripBasketLayout;
+        NorenStores.scripBasketViewModel = new ScripBasketViewModel();
+        this.DataContext = NorenStores.scripBasketViewModel;
         // Runs after InitializeComponent so the named controls exist when the view model receives
         // the window.
-        NorenStores.ScripBasketLayout.InitializeWindow(this);
+        NorenStores.scripBasketViewModel.InitializeWindow(this);
         ScripsearchTextBox.SetSearchBoxMode(NorenStores.CurrentSearchScripsMode);
         // The search box is limited to the segment the view model holds once InitializeWindow has
         // run.
-        ScripsearchTextBox.SetSearchOnType(NorenStores.ScripBasketLayout.SelectedSegment);
+        ScripsearchTextBox.SetSearchOnType(NorenStores.scripBasketViewModel.SelectedSegment);
         ScripsearchTextBox.SetInstance();
         ScripsearchTextBox.SetAllowShowCommonItems(false);
         ScripsearchTextBox.SetShowCommonItemsAlways(false);
@@ -32,31 +32,31 @@ public sealed partial class ScripBasketWindow : SyreVex.WindowBase
     {
         // Each radio button applies its option to the current ScripInfoList when it becomes
         // checked.
-        NorenStores.ScripBasketLayout.SetBasketOption(NorenStores.ScripBasketLayout.ScripInfoList, UFTConstants.BasketOption.Buy);
+        NorenStores.scripBasketViewModel.SetBasketOption(NorenStores.scripBasketViewModel.ScripInfoList, UFTConstants.BasketOption.Buy);
     }
     private void Radio_Sell(object sender, RoutedEventArgs e)
     {
-        NorenStores.ScripBasketLayout.SetBasketOption(NorenStores.ScripBasketLayout.ScripInfoList, UFTConstants.BasketOption.Sell);
+        NorenStores.scripBasketViewModel.SetBasketOption(NorenStores.scripBasketViewModel.ScripInfoList, UFTConstants.BasketOption.Sell);
     }
     private void Radio_MIS(object sender, RoutedEventArgs e)
     {
-        NorenStores.ScripBasketLayout.SetBasketOption(NorenStores.ScripBasketLayout.ScripInfoList, UFTConstants.BasketOption.MIS);
+        NorenStores.scripBasketViewModel.SetBasketOption(NorenStores.scripBasketViewModel.ScripInfoList, UFTConstants.BasketOption.MIS);
     }
     private void Radio_TrailingOffsett(object sender, RoutedEventArgs e)
     {
-        NorenStores.ScripBasketLayout.SetBasketOption(NorenStores.ScripBasketLayout.ScripInfoList, UFTConstants.BasketOption.TrailingOffset);
+        NorenStores.scripBasketViewModel.SetBasketOption(NorenStores.scripBasketViewModel.ScripInfoList, UFTConstants.BasketOption.TrailingOffset);
     }
     private void RecentIndex_SelectionChanged(object sender, SelectionChangedEventArgs e)
     {
-        NorenStores.ScripBasketLayout.OnChangingIndex();
+        NorenStores.scripBasketViewModel.OnChangingIndex();
     }
     private void CombinedScripCombobox_SelectionChanged(object sender, SelectionChangedEventArgs e)
     {
-        NorenStores.ScripBasketLayout.OnChangedCombinedScripCombobox();
+        NorenStores.scripBasketViewModel.OnChangedCombinedScripCombobox();
     }
     private void OrderType_SelectionChanged(object sender, SelectionChangedEventArgs e)
     {
-        NorenStores.ScripBasketLayout.OnChangedOrderType();
+        NorenStores.scripBasketViewModel.OnChangedOrderType();
     }
 
 }

@@ -141,7 +141,7 @@ public sealed class ScripBasketViewModel : BaseWinViewModel
             // Changing exchange reloads the product list. It also resets the instrument type, so
             // the search box never keeps a prefix from the previous exchange.
             ProdList = NorenStores.VT_OBJ.Get_PRODUCT_LIST_For_Selected_EXCHANGE(_selectedExchange,
-                                                                                 UFTConstants.UFTDataType.UFTUnknown,
+                                                                                 UFTConstants.OrderMode.Default,
                                                                                  false, false, false, string.Empty);
 
             InstrumnetsList.Clear();
@@ -556,7 +556,7 @@ public sealed class ScripBasketViewModel : BaseWinViewModel
                 // In a margin basket each added scrip takes the current percentage, so an empty or
                 // out-of-range value rejects the whole pick. The search selection is cleared in
                 // that case, so the same items are not added later by mistake.
-                Sched1HitAsync(150, showErrMargin);
+                RunOnStaThreadWhenReady(150, showErrMargin);
                 _host!.txtBoxUserSearch.ClearSelctedItems();
                 return;
             }
@@ -566,13 +566,13 @@ public sealed class ScripBasketViewModel : BaseWinViewModel
             var dd = Percentage.GetDoubleValue();
             if (dd > 1000)
             {
-                Sched1HitAsync(150, marginCantbeGreater1000);
+                RunOnStaThreadWhenReady(150, marginCantbeGreater1000);
                 _host!.txtBoxUserSearch.ClearSelctedItems();
                 return;
             }
             if (dd < 0)
             {
-                Sched1HitAsync(150, marginCantbeLess0);
+                RunOnStaThreadWhenReady(150, marginCantbeLess0);
                 _host!.txtBoxUserSearch.ClearSelctedItems();
                 return;
             }
@@ -598,7 +598,7 @@ public sealed class ScripBasketViewModel : BaseWinViewModel
             // still added.
             if (ScripsList.Where(scrip => scrip.Token == oItem.Token).Count() > 0)
             {
-                acma(_host!, "Alert", "Instrument Already Exist in Basket", IconType.Warning);
+                ShowMessageBox(_host!, "Alert", "Instrument Already Exist in Basket", IconType.Warning);
                 continue;
             }
 
@@ -721,7 +721,7 @@ public sealed class ScripBasketViewModel : BaseWinViewModel
         // here.
         if (_uftDataForm == UFTDataForm.UFTView || _uftDataForm == UFTDataForm.UFTDelete)
         {
-            acma(_host!, "WorkFlow", "This action is not supported from here", IconType.Warning);
+            ShowMessageBox(_host!, "WorkFlow", "This action is not supported from here", IconType.Warning);
             return;
         }
         ScripsList.Remove(SelectedScrip);
@@ -735,7 +735,7 @@ public sealed class ScripBasketViewModel : BaseWinViewModel
         // in Add and Edit modes.
         if (_uftDataForm == UFTDataForm.UFTView || _uftDataForm == UFTDataForm.UFTDelete)
         {
-            acma(_host!, "WorkFlow", "This action is not supported from here", IconType.Warning);
+            ShowMessageBox(_host!, "WorkFlow", "This action is not supported from here", IconType.Warning);
             return;
         }
         ScripsList.Clear();
@@ -964,19 +964,19 @@ public sealed class ScripBasketViewModel : BaseWinViewModel
                 if (_uftDataForm == UFTDataForm.UFTAdd)
                 {
                     ReqBroker.SendReqTo_AMD_MarginBasket(req_ScripBask, "Add");
-                    acma(_host!, "Alert", "A new Basket " + req_ScripBask.BasketName, IconType.Success);
+                    ShowMessageBox(_host!, "Alert", "A new Basket " + req_ScripBask.BasketName, IconType.Success);
                     Do_ClearScripBasketInfo();
                 }
                 else if (_uftDataForm == UFTDataForm.UFTEdit)
                 {
                     ReqBroker.SendReqTo_AMD_MarginBasket(req_ScripBask, "Modify");
-                    acma(_host!, "Alert", "A Basket has been modified " + req_ScripBask.BasketName, IconType.Success);
+                    ShowMessageBox(_host!, "Alert", "A Basket has been modified " + req_ScripBask.BasketName, IconType.Success);
                     Do_ClearScripBasketInfo();
                 }
                 else if (_uftDataForm == UFTDataForm.UFTDelete)
                 {
                     ReqBroker.SendReqTo_AMD_MarginBasket(req_ScripBask, "Delete");
-                    acma(_host!, "Alert", "A Basket as been deleted" + req_ScripBask.BasketName, IconType.Success);
+                    ShowMessageBox(_host!, "Alert", "A Basket as been deleted" + req_ScripBask.BasketName, IconType.Success);
                     Do_ClearScripBasketInfo();
                 }
                 break;
@@ -987,7 +987,7 @@ public sealed class ScripBasketViewModel : BaseWinViewModel
                 if (_uftDataForm == UFTDataForm.UFTAdd)
                 {
                     ReqBroker.SendReqTo_AMD_RestrictedBasket(req_ScripBask, "Add");
-                    acma(_host!, "Alert", "A new Basket " + req_ScripBask.BasketName, IconType.Success);
+                    ShowMessageBox(_host!, "Alert", "A new Basket " + req_ScripBask.BasketName, IconType.Success);
                     Do_ClearScripBasketInfo();
                 }
                 else if (_uftDataForm == UFTDataForm.UFTEdit)
@@ -1022,17 +1022,17 @@ public sealed class ScripBasketViewModel : BaseWinViewModel
         {
             if (_uftDataForm == UFTDataForm.UFTAdd)
             {
-                acma(_host!, "Alert", "A new Basket " + req_ScripBask.BasketName, IconType.Success);
+                ShowMessageBox(_host!, "Alert", "A new Basket " + req_ScripBask.BasketName, IconType.Success);
                 Do_ClearScripBasketInfo();
             }
             else if (_uftDataForm == UFTDataForm.UFTEdit)
             {
-                acma(_host!, "Alert", "A Basket has been modified " + req_ScripBask.BasketName, IconType.Success);
+                ShowMessageBox(_host!, "Alert", "A Basket has been modified " + req_ScripBask.BasketName, IconType.Success);
                 Do_ClearScripBasketInfo();
             }
             else if (_uftDataForm == UFTDataForm.UFTDelete)
             {
-                acma(_host!, "Alert", "A Basket as been deleted" + req_ScripBask.BasketName, IconType.Success);
+                ShowMessageBox(_host!, "Alert", "A Basket as been deleted" + req_ScripBask.BasketName, IconType.Success);
                 Do_ClearScripBasketInfo();
             }
         }
@@ -1103,14 +1103,14 @@ public sealed class ScripBasketViewModel : BaseWinViewModel
             if (string.IsNullOrEmpty(this.SelectedExchange))
             {
                 _host!.CmbExchange.Focus();
-                acma(_host!, "Alert", "Please provide valid Exchange name", IconType.Warning);
+                ShowMessageBox(_host!, "Alert", "Please provide valid Exchange name", IconType.Warning);
                 return false;
             }
 
             if (string.IsNullOrEmpty(this.SelectedProduct))
             {
                 _host!.CmbProduct.Focus();
-                acma(_host!, "Alert", "Please provide valid Product name", IconType.Warning);
+                ShowMessageBox(_host!, "Alert", "Please provide valid Product name", IconType.Warning);
                 return false;
             }
 
@@ -1120,7 +1120,7 @@ public sealed class ScripBasketViewModel : BaseWinViewModel
                 if (string.IsNullOrEmpty(this.BasketName))
                 {
                     _host!.txtBoxAddNewBasketName.Focus();
-                    acma(_host!, "Alert", "Please provide valid Basket name", IconType.Warning);
+                    ShowMessageBox(_host!, "Alert", "Please provide valid Basket name", IconType.Warning);
                     return false;
                 }
             }
@@ -1129,7 +1129,7 @@ public sealed class ScripBasketViewModel : BaseWinViewModel
                 if (string.IsNullOrEmpty(this.SelectedBasketName))
                 {
                     _host!.CmbBasket.Focus();
-                    acma(_host!, "Alert", "Please provide valid Basket name", IconType.Warning);
+                    ShowMessageBox(_host!, "Alert", "Please provide valid Basket name", IconType.Warning);
                     return false;
                 }
             }
@@ -1141,7 +1141,7 @@ public sealed class ScripBasketViewModel : BaseWinViewModel
                     if (string.IsNullOrEmpty(this.Percentage))
                     {
                         _host!.txtBoxMrgnPerc.Focus();
-                        acma(_host!, "Alert", "Please provide valid Margin percentage", IconType.Warning);
+                        ShowMessageBox(_host!, "Alert", "Please provide valid Margin percentage", IconType.Warning);
                         return false;
                     }
 
@@ -1151,13 +1151,13 @@ public sealed class ScripBasketViewModel : BaseWinViewModel
                     if (dd > 1000)
                     {
                         _host!.txtBoxMrgnPerc.Focus();
-                        acma(_host!, "Alert", "Please provide valid(<=1000) Margin percentage", IconType.Warning);
+                        ShowMessageBox(_host!, "Alert", "Please provide valid(<=1000) Margin percentage", IconType.Warning);
                         return false;
                     }
                     if (dd < 0)
                     {
                         _host!.txtBoxMrgnPerc.Focus();
-                        acma(_host!, "Alert", "Please provide valid(0 & 1000) Margin percentage", IconType.Warning);
+                        ShowMessageBox(_host!, "Alert", "Please provide valid(0 & 1000) Margin percentage", IconType.Warning);
                         return false;
                     }
                 }
@@ -1166,7 +1166,7 @@ public sealed class ScripBasketViewModel : BaseWinViewModel
                 if (ScripsList.Count == 0)
                 {
                     _host!.txtBoxUserSearch.Focus();
-                    acma(_host!, "Alert", "Please select valid Instruments from search ctrl", IconType.Warning);
+                    ShowMessageBox(_host!, "Alert", "Please select valid Instruments from search ctrl", IconType.Warning);
                     return false;
                 }
             }
@@ -1205,7 +1205,7 @@ public sealed class ScripBasketViewModel : BaseWinViewModel
             MarketWatchItem? oMarketWatchItem = ScripsStore.GetMarketWatchData(SelectedExchange, token);
             if (oMarketWatchItem == null)
             {
-                acma(NorenStores.NOREN_NSE_CM_PREFIX + SelectedExchange + " scrip not found: " + token, string.Empty, LogMsgType.LogMsg);
+                ShowLogMessage(NorenStores.NOREN_NSE_CM_PREFIX + SelectedExchange + " scrip not found: " + token, string.Empty, LogMsgType.LogMsg);
                 continue;
             }
 
@@ -1268,9 +1268,9 @@ public sealed class ScripBasketViewModel : BaseWinViewModel
 
             if (isError) return;
 
-            // The update goes through the shared NorenStores.ScripBasketVM instance rather than
+            // The update goes through the shared NorenStores.scripBasketViewModel instance rather than
             // this, so the reply reaches whichever view model the store holds.
-            NorenStores.ScripBasketVM.Upd_ScripsList(resp1);
+            NorenStores.scripBasketViewModel.Upd_ScripsList(resp1);
             ddMsg("Received\n" + resp1.BasketName);
         });
     }
@@ -1283,7 +1283,7 @@ public sealed class ScripBasketViewModel : BaseWinViewModel
 
             if (isError) return;
 
-            NorenStores.ScripBasketVM.Upd_ScripsList(resp1);
+            NorenStores.scripBasketViewModel.Upd_ScripsList(resp1);
             ddMsg("Received\n" + resp1.BasketName);
         });
     }
@@ -1296,7 +1296,7 @@ public sealed class ScripBasketViewModel : BaseWinViewModel
 
             if (isError) return;
 
-            NorenStores.ScripBasketVM.Upd_ScripsList(resp1);
+            NorenStores.scripBasketViewModel.Upd_ScripsList(resp1);
             ddMsg("Received\n" + resp1.BasketName);
         });
     }
@@ -1309,7 +1309,7 @@ public sealed class ScripBasketViewModel : BaseWinViewModel
 
             if (isError) return;
 
-            NorenStores.ScripBasketVM.Upd_AssignedList(res.Keys);
+            NorenStores.scripBasketViewModel.Upd_AssignedList(res.Keys);
             ddMsg("Received Assigned Profile to Basket");
         });
     }
@@ -1322,7 +1322,7 @@ public sealed class ScripBasketViewModel : BaseWinViewModel
 
             if (isError) return;
 
-            NorenStores.ScripBasketVM.Upd_AssignedList(res.Keys);
+            NorenStores.scripBasketViewModel.Upd_AssignedList(res.Keys);
             ddMsg("Received Assigned Profile to Basket");
         });
     }
@@ -1335,7 +1335,7 @@ public sealed class ScripBasketViewModel : BaseWinViewModel
 
             if (isError) return;
 
-            NorenStores.ScripBasketVM.Upd_AssignedList(res.Keys);
+            NorenStores.scripBasketViewModel.Upd_AssignedList(res.Keys);
             ddMsg("Received Assigned Profile to Basket");
         });
     }
@@ -1346,14 +1346,14 @@ public sealed class ScripBasketViewModel : BaseWinViewModel
     /// </summary>
     void showErrMargin()
     {
-        UFT_Helper.acma(_host!, "Alert", "Please provide valid Margin percentage", MilaBex.NorenConstants.IconType.Warning);
+        UFT_Helper.ShowMessageBox(_host!, "Alert", "Please provide valid Margin percentage", MilaBex.NorenConstants.IconType.Warning);
     }
     void marginCantbeGreater1000()
     {
-        UFT_Helper.acma(_host!, "Alert", "Please provide valid(<=1000) Margin percentage", MilaBex.NorenConstants.IconType.Warning);
+        UFT_Helper.ShowMessageBox(_host!, "Alert", "Please provide valid(<=1000) Margin percentage", MilaBex.NorenConstants.IconType.Warning);
     }
     void marginCantbeLess0()
     {
-        UFT_Helper.acma(_host!, "Alert", "Please provide valid(0 & 1000) Margin percentage", MilaBex.NorenConstants.IconType.Warning);
+        UFT_Helper.ShowMessageBox(_host!, "Alert", "Please provide valid(0 & 1000) Margin percentage", MilaBex.NorenConstants.IconType.Warning);
     }
 }

@@ -130,7 +130,7 @@ public sealed partial class ScripGroupViewModel : BaseWinViewModel
     {
         if (string.IsNullOrEmpty(selectedGroup))
         {
-            UFT_Helper.ShowMsgBox(null, Static.AlertTitleText, Static.SelectProfileText, IconType.Error);
+            UFT_Helper.ShowMessageBox(null, Static.AlertTitleText, Static.SelectProfileText, IconType.Error);
             return;
         }
 
@@ -163,7 +163,7 @@ public sealed partial class ScripGroupViewModel : BaseWinViewModel
             {
                 if (string.IsNullOrEmpty(textGroupName) || string.IsNullOrWhiteSpace(textGroupName))
                 {
-                    UFT_Helper.ShowMsgBox(null, Static.AlertTitleText, Static.InputGroupNameText, IconType.Error);
+                    UFT_Helper.ShowMessageBox(null, Static.AlertTitleText, Static.InputGroupNameText, IconType.Error);
                     return;
                 }
 
@@ -171,14 +171,14 @@ public sealed partial class ScripGroupViewModel : BaseWinViewModel
                 // The server gets the final say.
                 if (this.GroupNames != null && this.GroupNames.Contains(textGroupName))
                 {
-                    UFT_Helper.ShowMsgBox(null, Static.AlertTitleText, Static.ProfileAlreadyExistsText, IconType.Error);
+                    UFT_Helper.ShowMessageBox(null, Static.AlertTitleText, Static.ProfileAlreadyExistsText, IconType.Error);
                     return;
                 }
 
                 var scripGrpPb = new ScripGroupData();
                 if (string.IsNullOrEmpty(textGroupName))
                 {
-                    UFT_Helper.ShowMsgBox(null, Static.AlertTitleText, Static.InputGroupNameText, IconType.Error);
+                    UFT_Helper.ShowMessageBox(null, Static.AlertTitleText, Static.InputGroupNameText, IconType.Error);
                     return;
                 }
                 else if (!String.IsNullOrEmpty(textGroupName)) { scripGrpPb.ScripGroupName = textGroupName; }
@@ -224,7 +224,7 @@ public sealed partial class ScripGroupViewModel : BaseWinViewModel
                         MarketWatchItem objMwItem = objScripGroupWin.xpu.aibg();
                         if (objMwItem == null)
                         {
-                            UFT_Helper.ShowMsgBox(null, Static.AlertTitleText, Static.InvalidTrdSymText, IconType.Error);
+                            UFT_Helper.ShowMessageBox(null, Static.AlertTitleText, Static.InvalidTrdSymText, IconType.Error);
                             return;
                         }
                         else
@@ -243,7 +243,7 @@ public sealed partial class ScripGroupViewModel : BaseWinViewModel
                             MarketWatchItem objMwItem = objScripGroupWin.xpu.aibg();
                             if (objMwItem == null)
                             {
-                                UFT_Helper.ShowMsgBox(null, Static.AlertTitleText, Static.InvalidTrdSymText, IconType.Error);
+                                UFT_Helper.ShowMessageBox(null, Static.AlertTitleText, Static.InvalidTrdSymText, IconType.Error);
                                 return;
                             }
                             else
@@ -315,7 +315,7 @@ public sealed partial class ScripGroupViewModel : BaseWinViewModel
             var rulesArr = new List<uint>(); int qtyCount = 0;
             if (String.IsNullOrEmpty(viewProfileName))
             {
-                UFT_Helper.ShowMsgBox(null, Static.AlertTitleText, Static.SelectProfileText, IconType.Error);
+                UFT_Helper.ShowMessageBox(null, Static.AlertTitleText, Static.SelectProfileText, IconType.Error);
                 return;
             }
             else if (!String.IsNullOrEmpty(viewProfileName)) { pb.ScripGroupName = viewProfileName; } else return;
@@ -354,7 +354,7 @@ public sealed partial class ScripGroupViewModel : BaseWinViewModel
             pb.SrcBrokerId = NorenStores.GetInstance().GetBrokerId();
 
             string msg = "Do you want to Modify '" + viewProfileName + "'";
-            int gRespId = UFT_Helper.ShowMsgBox(null, Static.UpdateProfileText, msg, MsgBoxButtons.OKCancel, IconType.Warning, false);
+            int gRespId = UFT_Helper.ShowMessageBox(null, Static.UpdateProfileText, msg, MsgBoxButtons.OKCancel, IconType.Warning, false);
             // Only the value 1 from the message box counts as a confirmed modify. Any other value
             // cancels without sending.
             if (gRespId != 1) return;
@@ -379,7 +379,7 @@ public sealed partial class ScripGroupViewModel : BaseWinViewModel
             // Without one the modify is refused.
             if (ScripGroup == null || ScripGroup.Count < 1)
             {
-                UFT_Helper.ShowMsgBox(null, Static.AlertTitleText, Static.EmptyProfileText, IconType.Error);
+                UFT_Helper.ShowMessageBox(null, Static.AlertTitleText, Static.EmptyProfileText, IconType.Error);
                 return;
             }
 
@@ -419,7 +419,7 @@ public sealed partial class ScripGroupViewModel : BaseWinViewModel
                     MarketWatchItem objMwItem = objScripGroupWin.xpu.aibg();
                     if (objMwItem == null)
                     {
-                        UFT_Helper.ShowMsgBox(null, Static.AlertTitleText, Static.InvalidTrdSymText, IconType.Error);
+                        UFT_Helper.ShowMessageBox(null, Static.AlertTitleText, Static.InvalidTrdSymText, IconType.Error);
                         return;
                     }
                     else
@@ -471,32 +471,32 @@ public sealed partial class ScripGroupViewModel : BaseWinViewModel
     {
         if (!(chkAllExch) && objScripGroupWin.xpu.drk.IsEnabled && objScripGroupWin.xpu.drk.SelectedItem == null)
         {
-            UFT_Helper.ShowMsgBox(null, Static.AlertTitleText, Static.SelectExchText, IconType.Error);
+            UFT_Helper.ShowMessageBox(null, Static.AlertTitleText, Static.SelectExchText, IconType.Error);
             return false;
         }
         if (!chkAllInstr && objScripGroupWin.xpu.drq.IsEnabled && objScripGroupWin.xpu.drq.SelectedItem == null)
         {
-            UFT_Helper.ShowMsgBox(null, Static.AlertTitleText, Static.SelectInstrText, IconType.Error);
+            UFT_Helper.ShowMessageBox(null, Static.AlertTitleText, Static.SelectInstrText, IconType.Error);
             return false;
         }
         if (!chkAllSym && objScripGroupWin.xpu.drr.aihm() == null)
         {
-            UFT_Helper.ShowMsgBox(null, Static.AlertTitleText, Static.SelectSymbolText, IconType.Error);
+            UFT_Helper.ShowMessageBox(null, Static.AlertTitleText, Static.SelectSymbolText, IconType.Error);
             return false;
         }
         if (!chkAllOp && objScripGroupWin.xpu.drt.IsEnabled && objScripGroupWin.xpu.drt.SelectedItem == null)
         {
-            UFT_Helper.ShowMsgBox(null, Static.AlertTitleText, Static.SelectOpTypeText, IconType.Error);
+            UFT_Helper.ShowMessageBox(null, Static.AlertTitleText, Static.SelectOpTypeText, IconType.Error);
             return false;
         }
         if (!chkAllStrike && objScripGroupWin.xpu.drv.IsEnabled && objScripGroupWin.xpu.drv.SelectedItem == null)
         {
-            UFT_Helper.ShowMsgBox(null, Static.AlertTitleText, Static.SelectStrikeText, IconType.Error);
+            UFT_Helper.ShowMessageBox(null, Static.AlertTitleText, Static.SelectStrikeText, IconType.Error);
             return false;
         }
         if (!chkAllExp && objScripGroupWin.xpu.drx.IsEnabled && objScripGroupWin.xpu.drx.SelectedItem == null)
         {
-            UFT_Helper.ShowMsgBox(null, Static.AlertTitleText, Static.SelectExpiryText, IconType.Error);
+            UFT_Helper.ShowMessageBox(null, Static.AlertTitleText, Static.SelectExpiryText, IconType.Error);
             return false;
         }
 
@@ -528,9 +528,9 @@ public sealed partial class ScripGroupViewModel : BaseWinViewModel
     /// </summary>
     public bool IsGrossSellPosLmtBuyValid()
     {
-        if (!String.IsNullOrEmpty(PosLmtVal) && UFT_Convertor.GetDoubleValue(PosLmtVal) < 0) { UFT_Helper.ShowMsgBox(null, Static.AlertTitleText, Static.InvalidPosLmtText, IconType.Error); return false; }
-        if (!String.IsNullOrEmpty(GrossExpoLmt) && UFT_Convertor.GetDoubleValue(GrossExpoLmt) < 0) { UFT_Helper.ShowMsgBox(null, Static.AlertTitleText, Static.InvalidGrossExpText, IconType.Error); return false; }
-        if (!String.IsNullOrEmpty(BuyExpoLmt) && UFT_Convertor.GetDoubleValue(BuyExpoLmt) < 0) { UFT_Helper.ShowMsgBox(null, Static.AlertTitleText, Static.InvalidBuyExpText, IconType.Error); return false; }
+        if (!String.IsNullOrEmpty(PosLmtVal) && UFT_Convertor.GetDoubleValue(PosLmtVal) < 0) { UFT_Helper.ShowMessageBox(null, Static.AlertTitleText, Static.InvalidPosLmtText, IconType.Error); return false; }
+        if (!String.IsNullOrEmpty(GrossExpoLmt) && UFT_Convertor.GetDoubleValue(GrossExpoLmt) < 0) { UFT_Helper.ShowMessageBox(null, Static.AlertTitleText, Static.InvalidGrossExpText, IconType.Error); return false; }
+        if (!String.IsNullOrEmpty(BuyExpoLmt) && UFT_Convertor.GetDoubleValue(BuyExpoLmt) < 0) { UFT_Helper.ShowMessageBox(null, Static.AlertTitleText, Static.InvalidBuyExpText, IconType.Error); return false; }
 
         return true;
     }
@@ -539,7 +539,7 @@ public sealed partial class ScripGroupViewModel : BaseWinViewModel
     {
         if (string.IsNullOrEmpty(selectedGroup))
         {
-            UFT_Helper.ShowMsgBox(null, Static.AlertTitleText, Static.SelectProfileText, IconType.Error);
+            UFT_Helper.ShowMessageBox(null, Static.AlertTitleText, Static.SelectProfileText, IconType.Error);
             return;
         }
         else { this.viewProfileName = selectedGroup; }
@@ -665,13 +665,13 @@ public sealed partial class ScripGroupViewModel : BaseWinViewModel
         // and arrive in the same callback.
         if (isModify)
         {
-            UFT_Helper.ShowMsgBox(null, Static.InfoTitleText, Static.ProfileUpdatedText, IconType.Information);
-            UFT_Helper.DebugLogMsg(Static.ProfileUpdatedText, Static.RecievedApiMsg);
+            UFT_Helper.ShowMessageBox(null, Static.InfoTitleText, Static.ProfileUpdatedText, IconType.Information);
+            UFT_Helper.ShowLogMessage(Static.ProfileUpdatedText, Static.RecievedApiMsg);
         }
         else
         {
-            UFT_Helper.ShowMsgBox(null, Static.InfoTitleText, Static.CreatedProfileText, IconType.Information);
-            UFT_Helper.DebugLogMsg(Static.CreatedProfileText, Static.RecievedApiMsg);
+            UFT_Helper.ShowMessageBox(null, Static.InfoTitleText, Static.CreatedProfileText, IconType.Information);
+            UFT_Helper.ShowLogMessage(Static.CreatedProfileText, Static.RecievedApiMsg);
         }
     }
 }

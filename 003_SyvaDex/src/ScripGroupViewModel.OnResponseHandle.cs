@@ -27,7 +27,7 @@ namespace SyvaDex
                         // On the error path nothing is shown to the user. The handler only logs,
                         // and only when CheckForErrCode passes.
                         if (NorenUtils.CheckForErrCode(byResponse, Static.RecievedApiMsg) && GroupNames != null)
-                            UFT_Helper.DebugLogMsg(Static.RecievedGrpsLstText + GroupNames.Count().ToString());
+                            UFT_Helper.ShowLogMessage(Static.RecievedGrpsLstText + GroupNames.Count().ToString());
                     }
                     else
                     {
@@ -58,7 +58,7 @@ namespace SyvaDex
                     if (bError)
                     {
                         if (NorenUtils.CheckForErrCode(byResponse, Static.RecievedApiMsg) && this.rulesList != null && this.rulesList.Count > 0)
-                            UFT_Helper.DebugLogMsg(Static.ScripGrpRulesLstRecvdText);
+                            UFT_Helper.ShowLogMessage(Static.ScripGrpRulesLstRecvdText);
                     }
                     else
                     {
@@ -96,7 +96,7 @@ namespace SyvaDex
                     if (bError)
                     {
                         if (NorenUtils.CheckForErrCode(byResponse, Static.RecievedApiMsg) && !String.IsNullOrEmpty(this.viewProfileName))
-                            UFT_Helper.DebugLogMsg(Static.RecievedProfileText + this.viewProfileName);
+                            UFT_Helper.ShowLogMessage(Static.RecievedProfileText + this.viewProfileName);
                     }
                     else
                     {
@@ -111,7 +111,7 @@ namespace SyvaDex
                         bindScripGrpData(pb);
 
                         if (pb != null && !String.IsNullOrEmpty(pb.ScripGroupName))
-                            UFT_Helper.DebugLogMsg(Static.RecievedProfileText + pb.ScripGroupName);
+                            UFT_Helper.ShowLogMessage(Static.RecievedProfileText + pb.ScripGroupName);
                     }
                 }
                 catch { }
@@ -134,7 +134,7 @@ namespace SyvaDex
                         // This checks that ProfileName is empty, so the log line carries an empty
                         // name.
                         if (NorenUtils.CheckForErrCode(byResponse, Static.RecievedApiMsg) && String.IsNullOrEmpty(this.ProfileName))
-                            UFT_Helper.DebugLogMsg(Static.RecievedProfileText + this.ProfileName);
+                            UFT_Helper.ShowLogMessage(Static.RecievedProfileText + this.ProfileName);
                     }
                     else
                     {
@@ -169,7 +169,7 @@ namespace SyvaDex
                     }
                     else
                     {
-                        if (pb != null) { UFT_Helper.DebugLogMsg(Static.CreatedGrpText); }
+                        if (pb != null) { UFT_Helper.ShowLogMessage(Static.CreatedGrpText); }
                     }
                 }
                 catch { }
@@ -196,7 +196,7 @@ namespace SyvaDex
                     }
                     else
                     {
-                        if (pb != null) { UFT_Helper.DebugLogMsg(Static.DeletedGrpText); }
+                        if (pb != null) { UFT_Helper.ShowLogMessage(Static.DeletedGrpText); }
                     }
                 }
                 catch { }

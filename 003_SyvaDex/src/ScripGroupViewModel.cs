@@ -72,7 +72,7 @@ namespace SyvaDex
                     // The comparison is ordinal, so names that differ only in case count as
                     // different and still raise a change.
                     if (string.Equals(this.profileNames, value, StringComparison.Ordinal)) return;
-                    this.profileNames = value; Refresh(nameof(ProfileNames));
+                    this.profileNames = value; OnPropertyChanged(nameof(ProfileNames));
                 }
             }
 
@@ -82,7 +82,7 @@ namespace SyvaDex
                 set
                 {
                     if (this.bculCheck == value) return;
-                    this.bculCheck = value; Refresh(nameof(bCheck));
+                    this.bculCheck = value; OnPropertyChanged(nameof(bCheck));
                 }
             }
         }
@@ -106,7 +106,7 @@ namespace SyvaDex
                 set
                 {
                     if (this.bCheckP == value) return;
-                    this.bCheckP = value; Refresh(nameof(bCheck));
+                    this.bCheckP = value; OnPropertyChanged(nameof(bCheck));
                 }
             }
 
@@ -121,7 +121,7 @@ namespace SyvaDex
                 set
                 {
                     if (this.ruleIdP == value) return;
-                    this.ruleIdP = value; Refresh(nameof(RuleId));
+                    this.ruleIdP = value; OnPropertyChanged(nameof(RuleId));
                 }
             }
 
@@ -131,7 +131,7 @@ namespace SyvaDex
                 set
                 {
                     if (string.Equals(this.ruleNameP, value, StringComparison.Ordinal)) return;
-                    this.ruleNameP = value; Refresh(nameof(RuleName));
+                    this.ruleNameP = value; OnPropertyChanged(nameof(RuleName));
                 }
             }
 
@@ -141,7 +141,7 @@ namespace SyvaDex
                 set
                 {
                     if (string.Equals(this.ruleTypeP, value, StringComparison.Ordinal)) return;
-                    this.ruleTypeP = value; Refresh(nameof(RuleType));
+                    this.ruleTypeP = value; OnPropertyChanged(nameof(RuleType));
                 }
             }
 
@@ -154,7 +154,7 @@ namespace SyvaDex
                 set
                 {
                     if (string.Equals(this.ruleSubTagP, value, StringComparison.Ordinal)) return;
-                    this.ruleSubTagP = value; Refresh(nameof(RuleSubTag));
+                    this.ruleSubTagP = value; OnPropertyChanged(nameof(RuleSubTag));
                 }
             }
 
@@ -167,7 +167,7 @@ namespace SyvaDex
                 set
                 {
                     if (string.Equals(this.ruleHintP, value, StringComparison.Ordinal)) return;
-                    this.ruleHintP = value; Refresh(nameof(RuleHint));
+                    this.ruleHintP = value; OnPropertyChanged(nameof(RuleHint));
                 }
             }
         }
@@ -193,7 +193,7 @@ namespace SyvaDex
                 set
                 {
                     if (string.Equals(exchSeg, value, StringComparison.Ordinal)) return;
-                    exchSeg = value; Refresh(nameof(Exchange));
+                    exchSeg = value; OnPropertyChanged(nameof(Exchange));
                 }
             }
 
@@ -203,7 +203,7 @@ namespace SyvaDex
                 set
                 {
                     if (string.Equals(instrName, value, StringComparison.Ordinal)) return;
-                    instrName = value; Refresh(nameof(Instrument));
+                    instrName = value; OnPropertyChanged(nameof(Instrument));
                 }
             }
 
@@ -213,7 +213,7 @@ namespace SyvaDex
                 set
                 {
                     if (string.Equals(symName, value, StringComparison.Ordinal)) return;
-                    symName = value; Refresh(nameof(Symbol));
+                    symName = value; OnPropertyChanged(nameof(Symbol));
                 }
             }
 
@@ -227,7 +227,7 @@ namespace SyvaDex
                 set
                 {
                     if (string.Equals(strikePrice, value, StringComparison.Ordinal)) return;
-                    strikePrice = value; Refresh(nameof(StrikePrice));
+                    strikePrice = value; OnPropertyChanged(nameof(StrikePrice));
                 }
             }
 
@@ -237,7 +237,7 @@ namespace SyvaDex
                 set
                 {
                     if (string.Equals(optType, value, StringComparison.Ordinal)) return;
-                    optType = value; Refresh(nameof(OptionType));
+                    optType = value; OnPropertyChanged(nameof(OptionType));
                 }
             }
 
@@ -247,7 +247,7 @@ namespace SyvaDex
                 set
                 {
                     if (string.Equals(expDate, value, StringComparison.Ordinal)) return;
-                    expDate = value; Refresh(nameof(ExpiryDate));
+                    expDate = value; OnPropertyChanged(nameof(ExpiryDate));
                 }
             }
 
@@ -261,7 +261,7 @@ namespace SyvaDex
                 set
                 {
                     if (string.Equals(this.trdSym, value, StringComparison.Ordinal)) return;
-                    this.trdSym = value; Refresh(nameof(TrdSym));
+                    this.trdSym = value; OnPropertyChanged(nameof(TrdSym));
                 }
             }
 
@@ -272,7 +272,7 @@ namespace SyvaDex
                 set
                 {
                     if (string.Equals(this.objPosVal, value, StringComparison.Ordinal)) return;
-                    this.objPosVal = value; Refresh(nameof(PosVal));
+                    this.objPosVal = value; OnPropertyChanged(nameof(PosVal));
                 }
             }
 
@@ -283,7 +283,7 @@ namespace SyvaDex
                 set
                 {
                     if (string.Equals(this.objProdVal, value, StringComparison.Ordinal)) return;
-                    this.objProdVal = value; Refresh(nameof(Product));
+                    this.objProdVal = value; OnPropertyChanged(nameof(Product));
                 }
             }
 
@@ -298,7 +298,7 @@ namespace SyvaDex
                 set
                 {
                     if (string.Equals(this.objExposureVal, value, StringComparison.Ordinal)) return;
-                    this.objExposureVal = value; Refresh(nameof(Exposure));
+                    this.objExposureVal = value; OnPropertyChanged(nameof(Exposure));
                 }
             }
 
@@ -309,7 +309,7 @@ namespace SyvaDex
                 set
                 {
                     if (string.Equals(this.objExposureBuyLimitVal, value, StringComparison.Ordinal)) return;
-                    this.objExposureBuyLimitVal = value; Refresh(nameof(ExposureBuyLimit));
+                    this.objExposureBuyLimitVal = value; OnPropertyChanged(nameof(ExposureBuyLimit));
                 }
             }
         }

@@ -43,18 +43,18 @@ namespace SyvaDex
 
             // The view model is kept in NorenStores and shared. Reopening the window reuses the
             // existing instance and its state instead of building a new one.
-            if (NorenStores.viewModelScripGroup == null)
+            if (NorenStores.scripGroupViewModel == null)
             {
-                NorenStores.viewModelScripGroup = new ScripGroupViewModel();
+                NorenStores.scripGroupViewModel = new ScripGroupViewModel();
             }
 
-            _vm = NorenStores.viewModelScripGroup;
+            _vm = NorenStores.scripGroupViewModel;
 
-            DataContext = NorenStores.viewModelScripGroup;
+            DataContext = NorenStores.scripGroupViewModel;
 
             // SetParent is called after DataContext is assigned, so the view model points at the
             // most recently constructed window.
-            NorenStores.viewModelScripGroup.SetParent(this);
+            NorenStores.scripGroupViewModel.SetParent(this);
         }
 
         public static string RoleKey
@@ -68,20 +68,20 @@ namespace SyvaDex
 
             // Returns when no shared view model exists. The three loads below run in order:
             // groups, then the selected profile, then that profile's instruments.
-            if (NorenStores.viewModelScripGroup == null) return;
+            if (NorenStores.scripGroupViewModel == null) return;
 
-            NorenStores.viewModelScripGroup.InitLoadScripGroup();
+            NorenStores.scripGroupViewModel.InitLoadScripGroup();
 
-            NorenStores.viewModelScripGroup.InitLoadSelProfile();
+            NorenStores.scripGroupViewModel.InitLoadSelProfile();
 
-            NorenStores.viewModelScripGroup.InitLoadSelProfScripGrid();
+            NorenStores.scripGroupViewModel.InitLoadSelProfScripGrid();
         }
 
         private void grdScripGroup_RowDoubleClick1(object sender, DevExpress.Xpf.Grid.RowDoubleClickEventArgs e)
         {
-            if (NorenStores.viewModelScripGroup != null)
+            if (NorenStores.scripGroupViewModel != null)
             {
-                NorenStores.viewModelScripGroup.UpdateEditProfile();
+                NorenStores.scripGroupViewModel.UpdateEditProfile();
             }
         }
 
@@ -91,9 +91,9 @@ namespace SyvaDex
         /// </summary>
         private void gdScripGroup_Click(object sender, MouseButtonEventArgs e)
         {
-            if (NorenStores.viewModelScripGroup.selProfile != null)
+            if (NorenStores.scripGroupViewModel.selProfile != null)
             {
-                NorenStores.viewModelScripGroup.selProfile.bCheck = !NorenStores.viewModelScripGroup.selProfile.bCheck;
+                NorenStores.scripGroupViewModel.selProfile.bCheck = !NorenStores.scripGroupViewModel.selProfile.bCheck;
             }
         }
 
@@ -112,9 +112,9 @@ namespace SyvaDex
             if (res.HitTest == DevExpress.Xpf.Grid.TableViewHitTest.Row &&
                 res.Column.ActualVisibleIndex == 0)
             {
-                if (NorenStores.viewModelScripGroup.selProfile != null)
+                if (NorenStores.scripGroupViewModel.selProfile != null)
                 {
-                    NorenStores.viewModelScripGroup.selProfile.bCheck = !NorenStores.viewModelScripGroup.selProfile.bCheck;
+                    NorenStores.scripGroupViewModel.selProfile.bCheck = !NorenStores.scripGroupViewModel.selProfile.bCheck;
                 }
             }
         }

@@ -14,7 +14,7 @@ namespace SyvaDex
   {
     /// <summary>
     /// The window registers itself through set_ScripsPivotWin. The view model can be shared across
-    /// window instances through NorenStores.mobj_Pivots, so this always points at the latest window
+    /// window instances through NorenStores.scripPivotsViewModel, so this always points at the latest window
     /// to register.
     /// </summary>
     private ScripPivotsWin scripPivotsWin;
@@ -249,7 +249,7 @@ namespace SyvaDex
             return;
           // MwItem must already be set, because each conversion uses its ScripInfo. OnShowWindow
           // assigns it before it sends the request. If it is null here, the exception goes to
-          // UFT_Helper.onException instead of reaching the caller.
+          // UFT_Helper.LogException instead of reaching the caller.
           this.Support1 = PriceConvertor.ConvertPaisaToRupees(dataPoints.Support1, this.MwItem.ScripInfo);
           this.Support2 = PriceConvertor.ConvertPaisaToRupees(dataPoints.Support2, this.MwItem.ScripInfo);
           this.Support3 = PriceConvertor.ConvertPaisaToRupees(dataPoints.Support3, this.MwItem.ScripInfo);
@@ -263,7 +263,7 @@ namespace SyvaDex
         }
         catch (Exception ex)
         {
-          UFT_Helper.onException(ex);
+          UFT_Helper.LogException(ex);
         }
       }));
     }

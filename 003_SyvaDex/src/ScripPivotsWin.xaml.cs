@@ -18,9 +18,9 @@ namespace SyvaDex
     public ScripPivotsWin()
     {
       this.InitializeComponent();
-      if (NorenStores.mobj_Pivots == null)
-        NorenStores.mobj_Pivots = new ScripPivotsViewModel();
-      this.DataContext = (object) (this.ScripsPivotVm = NorenStores.mobj_Pivots);
+      if (NorenStores.scripPivotsViewModel == null)
+        NorenStores.scripPivotsViewModel = new ScripPivotsViewModel();
+      this.DataContext = (object) (this.ScripsPivotVm = NorenStores.scripPivotsViewModel);
       this.ScripsPivotVm.set_ScripsPivotWin(this);
     }
 
@@ -30,13 +30,13 @@ namespace SyvaDex
       this.ScripsPivotVm.resetData();
       MarketWatchItem marketWatchItem;
       if (args == null || args[0] == null)
-        marketWatchItem = UFT_Helper.getCurrentItem(false);
+        marketWatchItem = UFT_Helper.GetSelMwItem(false);
       else
         marketWatchItem = args[0] as MarketWatchItem;
       bool isCashSegment = ExchangePref.GetSegment(marketWatchItem.Exchange) == "CM";
-      MarketWatchItem old = MarketWatchStore.getItemRef(marketWatchItem, this.GetHashCode(), true, false, false);
+      MarketWatchItem old = MarketWatchStore.UpdateSubscription(marketWatchItem, this.GetHashCode(), true, false, false);
       if (this.ScripsPivotVm.MwItem != null && old != this.ScripsPivotVm.MwItem)
-        MarketWatchStore.getItemRef(this.ScripsPivotVm.MwItem, this.GetHashCode(), true, false);
+        MarketWatchStore.UpdateSubscription(this.ScripsPivotVm.MwItem, this.GetHashCode(), true, false);
       this.ScripsPivotVm.MwItem = old;
       NorenStores.mobj_vendor.GetPivotData(marketWatchItem.Exchange, marketWatchItem.Trading_Symbol, isCashSegment, new OnResponse(this.ScripsPivotVm.HandlePivotResponse));
     }

@@ -17,17 +17,17 @@ namespace SyvaDex
     public ScripProperties()
     {
       this.InitializeComponent();
-      NorenStores.mobj_scripPropertyVm = new ScripPropertiesViewModel();
-      NorenStores.mobj_scripPropertyVm.set_ScripPropertiesWin(this);
-      NorenStores.mobj_scripPropertyVm.resetData();
-      this.DataContext = (object) NorenStores.mobj_scripPropertyVm;
+      NorenStores.scripPropertiesViewModel = new ScripPropertiesViewModel();
+      NorenStores.scripPropertiesViewModel.set_ScripPropertiesWin(this);
+      NorenStores.scripPropertiesViewModel.resetData();
+      this.DataContext = (object) NorenStores.scripPropertiesViewModel;
     }
 
     public override void OnShowWindow(object[] args)
     {
       base.OnShowWindow(args);
       ((Selector) this.property_host).SelectedIndex = 0;
-      this.Dispatcher.BeginInvoke((Action) (() => NorenStores.mobj_scripPropertyVm.updateSelectedWindow()));
+      this.Dispatcher.BeginInvoke((Action) (() => NorenStores.scripPropertiesViewModel.updateSelectedWindow()));
     }
   }
 }

@@ -460,7 +460,7 @@ namespace SyvaDex
 				// A broker error shows the reason and stops, so nothing from that response reaches
 				// the window. The reason text is empty when no error bytes came.
 				if (flgBrokErr) {
-					UFT_Helper.ShowCntrldMsgBox($"Rejection Reason: { strErr }", string.Empty, NorenConstants.LogMsgType.FATAL);
+					UFT_Helper.ShowLogMessage($"Rejection Reason: { strErr }", string.Empty, NorenConstants.LogMsgType.FATAL);
 					return;
 				}
 
@@ -518,7 +518,7 @@ namespace SyvaDex
 				var strErr = string.Empty;
 				if (oByteErrorMsg != null) strErr = System.Text.Encoding.ASCII.GetString(oByteErrorMsg);
 				if (flgBrokErr) {
-					UFT_Helper.ShowCntrldMsgBox($"Rejection Reason: { strErr }", string.Empty, NorenConstants.LogMsgType.FATAL);
+					UFT_Helper.ShowLogMessage($"Rejection Reason: { strErr }", string.Empty, NorenConstants.LogMsgType.FATAL);
 					return;
 				}
 
@@ -586,7 +586,7 @@ namespace SyvaDex
 				var strErrMsg = string.Empty;
 				if (oByteErrorMsg != null) strErrMsg = System.Text.Encoding.ASCII.GetString(oByteErrorMsg);
 				if (flgBrokErr) {
-					UFT_Helper.ShowCntrldMsgBox($"Rejection Reason: { strErrMsg }", string.Empty, NorenConstants.LogMsgType.FATAL);
+					UFT_Helper.ShowLogMessage($"Rejection Reason: { strErrMsg }", string.Empty, NorenConstants.LogMsgType.FATAL);
 					return;
 				}
 
@@ -647,7 +647,7 @@ namespace SyvaDex
 				var strErr = string.Empty;
 				if (oByteErrorMsg != null) strErr = System.Text.Encoding.ASCII.GetString(oByteErrorMsg);
 				if (flgBrokErr) {
-					UFT_Helper.ShowCntrldMsgBox($"Rejection Reason: { strErr }", string.Empty, NorenConstants.LogMsgType.FATAL);
+					UFT_Helper.ShowLogMessage($"Rejection Reason: { strErr }", string.Empty, NorenConstants.LogMsgType.FATAL);
 					return;
 				}
 
@@ -666,7 +666,7 @@ namespace SyvaDex
 				var strErr = string.Empty;
 				if (oByteErrorMsg != null) strErr = System.Text.Encoding.ASCII.GetString(oByteErrorMsg);
 				if (flgBrokErr) {
-					UFT_Helper.ShowCntrldMsgBox($"Rejection Reason: { strErr }", string.Empty, NorenConstants.LogMsgType.FATAL);
+					UFT_Helper.ShowLogMessage($"Rejection Reason: { strErr }", string.Empty, NorenConstants.LogMsgType.FATAL);
 					return;
 				}
 
@@ -726,7 +726,7 @@ namespace SyvaDex
 				var strErr = string.Empty;
 				if (oByteErrorMsg != null) strErr = System.Text.Encoding.ASCII.GetString(oByteErrorMsg);
 				if (flgBrokErr) {
-					UFT_Helper.ShowCntrldMsgBox($"Rejection Reason: { strErr }", string.Empty, NorenConstants.LogMsgType.FATAL);
+					UFT_Helper.ShowLogMessage($"Rejection Reason: { strErr }", string.Empty, NorenConstants.LogMsgType.FATAL);
 					return;
 				}
 
@@ -745,7 +745,7 @@ namespace SyvaDex
 				string strErr = string.Empty;
 				if (oByteErrorMsg != null) strErr = System.Text.Encoding.ASCII.GetString(oByteErrorMsg);
 				if (flgBrokErr) {
-					UFT_Helper.ShowCntrldMsgBox($"Rejection Reason: { strErr }", string.Empty, NorenConstants.LogMsgType.FATAL);
+					UFT_Helper.ShowLogMessage($"Rejection Reason: { strErr }", string.Empty, NorenConstants.LogMsgType.FATAL);
 					return;
 				}
 
@@ -764,7 +764,7 @@ namespace SyvaDex
 				var strErr = string.Empty;
 				if (oByteErrorMsg != null) strErr = System.Text.Encoding.ASCII.GetString(oByteErrorMsg);
 				if (flgBrokErr) {
-					UFT_Helper.ShowCntrldMsgBox($"Rejection Reason: { strErr }", string.Empty, NorenConstants.LogMsgType.FATAL);
+					UFT_Helper.ShowLogMessage($"Rejection Reason: { strErr }", string.Empty, NorenConstants.LogMsgType.FATAL);
 					return;
 				}
 
@@ -869,7 +869,7 @@ namespace SyvaDex
 		internal void UpdtTimerSyncCtrlH()
 		{
 			//  Refreshing the visibility status of timeline object periodically
-			UFT_Helper.dispatchTimer350.Invoke(350, scripDataProviderTimerTick);
+			UFT_Helper.RunOnStaThreadWhenReady.Invoke(350, scripDataProviderTimerTick);
 		}
 
 		private void updtAccordSrcCmboBox()

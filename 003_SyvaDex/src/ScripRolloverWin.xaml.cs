@@ -256,7 +256,7 @@ namespace SyvaDex
             // This is reached only when no item qualified, and then nothing above has changed.
             if(!bChkBoxChkd)
             {
-                UFT_Helper.ShowMsgBox(_sobjWndw, AppConstants.AppTitle, "One or more scrips were not confirmed for roll over!" + AppConstants.NewLine +
+                UFT_Helper.ShowMessageBox(_sobjWndw, AppConstants.AppTitle, "One or more scrips were not confirmed for roll over!" + AppConstants.NewLine +
                     "Confirm the rollovers, Click - 'No' to un-check all.", NorenConstants.IconType.Info);
                 return;
             }
@@ -309,7 +309,7 @@ namespace SyvaDex
 
             if (!bChkBoxChkd)
             {
-                UFT_Helper.ShowMsgBox(_sobjWndw, AppConstants.AppTitle, "Check atleast one scrip to delete from the list!", NorenConstants.IconType.Info);
+                UFT_Helper.ShowMessageBox(_sobjWndw, AppConstants.AppTitle, "Check atleast one scrip to delete from the list!", NorenConstants.IconType.Info);
                 return;
             }
             

@@ -396,7 +396,7 @@ namespace SyvaDex
             }
             catch (Exception ex)
             {
-                UFT_Helper.LogError(ex);
+                UFT_Helper.LogException(ex);
                 return null;
             }
         }
@@ -445,7 +445,7 @@ namespace SyvaDex
             }
             catch (Exception ex)
             {
-                UFT_Helper.LogError(ex);
+                UFT_Helper.LogException(ex);
                 return null;
             }
         }
@@ -501,7 +501,7 @@ namespace SyvaDex
 
                     str = bufferSegment + "|" + searchtext;
                 }
-                catch (Exception ex) { UFT_Helper.LogError(ex); }
+                catch (Exception ex) { UFT_Helper.LogException(ex); }
 
 
                 bufferClause = SqlLitedbCommands.ScripSearchNotBlank + segment + SqlLitedbCommands.AndClause; //search within single seg
@@ -559,7 +559,7 @@ namespace SyvaDex
                     int seg_Index2 = segment.IndexOf(SqlLitedbCommands.Delimiter, seg_Index1 + 1);
                     str = segment.Substring(seg_Index1 + 1, seg_Index2 - (seg_Index1 + 1)) + "|" + searchtext;
                 }
-                catch (Exception ex) { UFT_Helper.LogError(ex); }
+                catch (Exception ex) { UFT_Helper.LogException(ex); }
 
                 bufferClause = SqlLitedbCommands.ScripSearchNotBlank + segment + SqlLitedbCommands.AndClause;
             }
@@ -669,7 +669,7 @@ namespace SyvaDex
             }
             catch (Exception ex)
             {
-                UFT_Helper.LogError(ex);
+                UFT_Helper.LogException(ex);
             }
             return expiries;
         }
@@ -711,7 +711,7 @@ namespace SyvaDex
             }
             catch (Exception ex)
             {
-                UFT_Helper.LogError(ex);
+                UFT_Helper.LogException(ex);
             }
             return strikes;
         }
@@ -742,7 +742,7 @@ namespace SyvaDex
             }
             catch (Exception ex)
             {
-                UFT_Helper.LogError(ex);
+                UFT_Helper.LogException(ex);
             }
             return optionTypes;
         }

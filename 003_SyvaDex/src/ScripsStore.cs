@@ -51,7 +51,7 @@ namespace SyvaDex
 				// logged and dropped before any counter other than pla changes.
 				if (Updates.Scripupdate == null || string.IsNullOrEmpty(Updates.ExchSeg) || string.IsNullOrEmpty(Updates.Token))
 				{
-					UFT_Helper.acma(Localizer.cor(-184510147));
+					UFT_Helper.ShowLogMessage(Localizer.cor(-184510147));
 					return;
 				}
 
@@ -80,7 +80,7 @@ namespace SyvaDex
 					// further down, so deletes never add entries.
 					if (Updates.Scripupdate.MsgFlag == 1)
 					{
-						UFT_Helper.acma(Localizer.cor(-184508692) + Updates.Scripupdate.TradingSymbol);
+						UFT_Helper.ShowLogMessage(Localizer.cor(-184508692) + Updates.Scripupdate.TradingSymbol);
 						RemoveScrip(Key);
 						return;
 					}
@@ -89,7 +89,7 @@ namespace SyvaDex
 					// never reach the cache file.
 					if (DataValidator.mnk(Updates.Scripupdate.ExpiryDate, Updates.Scripupdate.MaturityDateStr))
 					{
-						UFT_Helper.acma(Localizer.cor(-184508791) + Updates.Scripupdate.TradingSymbol);
+						UFT_Helper.ShowLogMessage(Localizer.cor(-184508791) + Updates.Scripupdate.TradingSymbol);
 						RemoveScrip(Key);
 						return;
 					}
@@ -122,7 +122,7 @@ namespace SyvaDex
 			catch (Exception ex)
 			{
 				UFT_Helper.LogException(ex);
-				UFT_Helper.acma(Localizer.cor(-184508770) + Updates.ExchSeg + "|" + Updates.Token + Localizer.cor(-184508761) + ex.Message);
+				UFT_Helper.ShowLogMessage(Localizer.cor(-184508770) + Updates.ExchSeg + "|" + Updates.Token + Localizer.cor(-184508761) + ex.Message);
 			}
 		}
 
@@ -176,7 +176,7 @@ namespace SyvaDex
 					// ExchScrips cannot change while it is enumerated.
 					if (DataValidator.mnk(entry.Value.Leg1ExpDate, entry.Value.MaturityDate))
 					{
-						UFT_Helper.acma(Localizer.cor(-184508791) + entry.Value.TradingSymbol);
+						UFT_Helper.ShowLogMessage(Localizer.cor(-184508791) + entry.Value.TradingSymbol);
 						NotFoundScrips.Add(entry.Key);
 						continue;
 					}
@@ -256,7 +256,7 @@ namespace SyvaDex
 			}
 			catch (Exception ex)
 			{
-				UFT_Helper.acma(Localizer.cor(-184508834));
+				UFT_Helper.ShowLogMessage(Localizer.cor(-184508834));
 				UFT_Helper.LogException(ex);
 			}
 
@@ -280,7 +280,7 @@ namespace SyvaDex
 				// When IsLoaded is set, a true result from the check skips this update.
 				if (IsLoaded)
 				{
-					if (UFT_Helper.acma(scrip, Updates)) 
+					if (UFT_Helper.ScripInfoChanged(scrip, Updates)) 
 					{ return false; }
 				}
 
@@ -335,7 +335,7 @@ namespace SyvaDex
 			catch (Exception ex)
 			{
 				UFT_Helper.LogException(ex);
-				UFT_Helper.acma(Localizer.cor(-184508893) + Updates.Token);
+				UFT_Helper.ShowLogMessage(Localizer.cor(-184508893) + Updates.Token);
 
 				return false;
 			}
@@ -422,7 +422,7 @@ namespace SyvaDex
 			}
 			catch (Exception ex)
 			{
-				UFT_Helper.acma(Localizer.cor(-184508461));
+				UFT_Helper.ShowLogMessage(Localizer.cor(-184508461));
 				UFT_Helper.LogException(ex);
 			}
 		}
@@ -470,7 +470,7 @@ namespace SyvaDex
 			}
 			catch (Exception ex)
 			{
-				UFT_Helper.acma(Localizer.cor(-184508530));
+				UFT_Helper.ShowLogMessage(Localizer.cor(-184508530));
 				UFT_Helper.LogException(ex);
 			}
 
@@ -1599,15 +1599,15 @@ namespace SyvaDex
 			// Lot display is decided once per item and cached in a nullable flag. A lot size of 1
 			// or the INDICES segment never divide, since dividing would change nothing or make no
 			// sense.
-			if (!John.adwn.HasValue)
+			if (!John.IsMarked.HasValue)
 			{
-				if (John.adwk.LotSize == 1 || John.adwk.Exchange == "INDICES")
+				if (John.Scrip.LotSize == 1 || John.Scrip.Exchange == "INDICES")
 				{
-					John.adwn = false;
+					John.IsMarked = false;
 				}
 				else
 				{
-					John.adwn = ExchangePref.IsExchLoggedInLots(John.adwk.Exchange);
+					John.IsMarked = ExchangePref.IsExchLoggedInLots(John.Scrip.Exchange);
 				}
 			}
 
@@ -1623,102 +1623,102 @@ namespace SyvaDex
 
 			if (Marketfeed.ShouldSerializeAskPrice1())
 			{
-				John.adwy = FormatPrice(Marketfeed.AskPrice1, John.adwk, true);
+				John.adwy = FormatPrice(Marketfeed.AskPrice1, John.Scrip, true);
 			}
 
 			if (Marketfeed.ShouldSerializeAskPrice2())
 			{
-				John.adwz = FormatPrice(Marketfeed.AskPrice2, John.adwk, true);
+				John.adwz = FormatPrice(Marketfeed.AskPrice2, John.Scrip, true);
 			}
 
 			if (Marketfeed.ShouldSerializeAskPrice3())
 			{
-				John.adxa = FormatPrice(Marketfeed.AskPrice3, John.adwk, true);
+				John.adxa = FormatPrice(Marketfeed.AskPrice3, John.Scrip, true);
 			}
 
 			if (Marketfeed.ShouldSerializeAskPrice4())
 			{
-				John.adxb = FormatPrice(Marketfeed.AskPrice4, John.adwk, true);
+				John.adxb = FormatPrice(Marketfeed.AskPrice4, John.Scrip, true);
 			}
 
 			if (Marketfeed.ShouldSerializeAskPrice5())
 			{
-				John.adxc = FormatPrice(Marketfeed.AskPrice5, John.adwk, true);
+				John.adxc = FormatPrice(Marketfeed.AskPrice5, John.Scrip, true);
 			}
 
 			if (Marketfeed.ShouldSerializeAskQty1())
 			{
-				John.adwo = FormatQty(Marketfeed.AskQty1, John, string.Empty);
+				John.Raw01 = FormatQty(Marketfeed.AskQty1, John, string.Empty);
 			}
 
 			if (Marketfeed.ShouldSerializeAskQty2())
 			{
-				John.adwp = FormatQty(Marketfeed.AskQty2, John, string.Empty);
+				John.Raw02 = FormatQty(Marketfeed.AskQty2, John, string.Empty);
 			}
 
 			if (Marketfeed.ShouldSerializeAskQty3())
 			{
-				John.adwq = FormatQty(Marketfeed.AskQty3, John, string.Empty);
+				John.Raw03 = FormatQty(Marketfeed.AskQty3, John, string.Empty);
 			}
 
 			if (Marketfeed.ShouldSerializeAskQty4())
 			{
-				John.adwr = FormatQty(Marketfeed.AskQty4, John, string.Empty);
+				John.Raw04 = FormatQty(Marketfeed.AskQty4, John, string.Empty);
 			}
 
 			if (Marketfeed.ShouldSerializeAskQty5())
 			{
-				John.adws = FormatQty(Marketfeed.AskQty5, John, string.Empty);
+				John.Raw05 = FormatQty(Marketfeed.AskQty5, John, string.Empty);
 			}
 
 			if (Marketfeed.ShouldSerializeAskOrders1())
 			{
-				John.adwt = Marketfeed.AskOrders1.ToString();
+				John.Raw06 = Marketfeed.AskOrders1.ToString();
 			}
 
 			if (Marketfeed.ShouldSerializeAskOrders2())
 			{
-				John.adwu = Marketfeed.AskOrders2.ToString();
+				John.Raw07 = Marketfeed.AskOrders2.ToString();
 			}
 
 			if (Marketfeed.ShouldSerializeAskOrders3())
 			{
-				John.adwv = Marketfeed.AskOrders3.ToString();
+				John.Raw08 = Marketfeed.AskOrders3.ToString();
 			}
 
 			if (Marketfeed.ShouldSerializeAskOrders4())
 			{
-				John.adww = Marketfeed.AskOrders4.ToString();
+				John.Raw09 = Marketfeed.AskOrders4.ToString();
 			}
 
 			if (Marketfeed.ShouldSerializeAskOrders5())
 			{
-				John.adwx = Marketfeed.AskOrders5.ToString();
+				John.Raw10 = Marketfeed.AskOrders5.ToString();
 			}
 
 			if (Marketfeed.ShouldSerializeBidPrice1())
 			{
-				John.adxn = FormatPrice(Marketfeed.BidPrice1, John.adwk, true);
+				John.adxn = FormatPrice(Marketfeed.BidPrice1, John.Scrip, true);
 			}
 
 			if (Marketfeed.ShouldSerializeBidPrice2())
 			{
-				John.adxo = FormatPrice(Marketfeed.BidPrice2, John.adwk, true);
+				John.adxo = FormatPrice(Marketfeed.BidPrice2, John.Scrip, true);
 			}
 
 			if (Marketfeed.ShouldSerializeBidPrice3())
 			{
-				John.adxp = FormatPrice(Marketfeed.BidPrice3, John.adwk, true);
+				John.adxp = FormatPrice(Marketfeed.BidPrice3, John.Scrip, true);
 			}
 
 			if (Marketfeed.ShouldSerializeBidPrice4())
 			{
-				John.adxq = FormatPrice(Marketfeed.BidPrice4, John.adwk, true);
+				John.adxq = FormatPrice(Marketfeed.BidPrice4, John.Scrip, true);
 			}
 
 			if (Marketfeed.ShouldSerializeBidPrice5())
 			{
-				John.adxr = FormatPrice(Marketfeed.BidPrice5, John.adwk, true);
+				John.adxr = FormatPrice(Marketfeed.BidPrice5, John.Scrip, true);
 			}
 
 			if (Marketfeed.ShouldSerializeBidQty1())
@@ -1784,7 +1784,7 @@ namespace SyvaDex
 			if (Marketfeed.ShouldSerializeLtp())
 			{
 				John.adxu = Marketfeed.Ltp;
-				John.adxv = FormatPrice(Marketfeed.Ltp, John.adwk, true);
+				John.adxv = FormatPrice(Marketfeed.Ltp, John.Scrip, true);
 			}
 
 			if (Marketfeed.ShouldSerializeLtq())
@@ -1794,42 +1794,42 @@ namespace SyvaDex
 
 			if (Marketfeed.ShouldSerializeOpenPrice())
 			{
-				John.adxx = FormatPrice(Marketfeed.OpenPrice, John.adwk, false);
+				John.adxx = FormatPrice(Marketfeed.OpenPrice, John.Scrip, false);
 			}
 
 			if (Marketfeed.ShouldSerializeClosePrice())
 			{
-				John.adyg = FormatPrice(Marketfeed.ClosePrice, John.adwk, false);
+				John.adyg = FormatPrice(Marketfeed.ClosePrice, John.Scrip, false);
 			}
 
 			if (Marketfeed.ShouldSerializeDayHighPrice())
 			{
 				John.adxy = Marketfeed.DayHighPrice;
-				John.adxz = FormatPrice(Marketfeed.DayHighPrice, John.adwk, false);
+				John.adxz = FormatPrice(Marketfeed.DayHighPrice, John.Scrip, false);
 			}
 
 			if (Marketfeed.ShouldSerializeDayLowPrice())
 			{
 				John.adyb = Marketfeed.DayLowPrice;
-				John.adyc = FormatPrice(Marketfeed.DayLowPrice, John.adwk, false);
+				John.adyc = FormatPrice(Marketfeed.DayLowPrice, John.Scrip, false);
 			}
 
 			if (Marketfeed.ShouldSerializePrevClose())
 			{
 				John.adye = Marketfeed.PrevClose;
-				John.adyf = FormatPrice(Marketfeed.PrevClose, John.adwk, false);
+				John.adyf = FormatPrice(Marketfeed.PrevClose, John.Scrip, false);
 			}
 
 			if (Marketfeed.ShouldSerializeHigh52w())
 			{
 				John.adyw = Marketfeed.High52w;
-				John.adyx = FormatPrice(Marketfeed.High52w, John.adwk, false);
+				John.adyx = FormatPrice(Marketfeed.High52w, John.Scrip, false);
 			}
 
 			if (Marketfeed.ShouldSerializeLow52w())
 			{
 				John.adyy = Marketfeed.Low52w;
-				John.adyz = FormatPrice(Marketfeed.Low52w, John.adwk, false);
+				John.adyz = FormatPrice(Marketfeed.Low52w, John.Scrip, false);
 			}
 
 			// Re-evaluated when either the day high or the 52-week high arrives, because the
@@ -1869,13 +1869,13 @@ namespace SyvaDex
 
 			if (Marketfeed.ShouldSerializeIndClosePrice())
 			{
-				John.adyh = FormatPrice(Marketfeed.IndClosePrice, John.adwk, false);
+				John.adyh = FormatPrice(Marketfeed.IndClosePrice, John.Scrip, false);
 			}
 
 			if (Marketfeed.ShouldSerializeAtp())
 			{
 				John.adyi = Marketfeed.Atp;
-				John.adyj = FormatPrice(Marketfeed.Atp, John.adwk, false);
+				John.adyj = FormatPrice(Marketfeed.Atp, John.Scrip, false);
 			}
 
 			if (Marketfeed.ShouldSerializeVolume())
@@ -1889,15 +1889,15 @@ namespace SyvaDex
 			{
 				// Turnover uses stored ATP times stored volume, so it is recomputed when either
 				// changes. The product is in raw price units until GetInLakhs scales it.
-				John.adym = PriceConvertor.GetInLakhs(John.adyi * John.adyk, John.adwk).ToString("###,###,##0.00");
+				John.adym = PriceConvertor.GetInLakhs(John.adyi * John.adyk, John.Scrip).ToString("###,###,##0.00");
 			}
 
 			if (Marketfeed.ShouldSerializeLtp() || Marketfeed.ShouldSerializePrevClose())
 			{
 				// Net change uses the stored Ltp and PrevClose, so an update carrying only one of
 				// them still recomputes against the last known value of the other.
-				var netChange = PriceConvertor.ConvertPaisaToRupees(John.adxu - John.adye, John.adwk);
-				John.adyn = FormatPrice(John.adxu - John.adye, John.adwk, false);
+				var netChange = PriceConvertor.ConvertPaisaToRupees(John.adxu - John.adye, John.Scrip);
+				John.adyn = FormatPrice(John.adxu - John.adye, John.Scrip, false);
 
 				// CompareValues returns 1 when the old value is larger, so 1 here means the net
 				// change is below the previous sign value, and the colour and marker follow that.
@@ -1941,22 +1941,22 @@ namespace SyvaDex
 
 			if (Marketfeed.ShouldSerializeUpperCkt())
 			{
-				John.adys = FormatPrice(Marketfeed.UpperCkt, John.adwk, false);
+				John.adys = FormatPrice(Marketfeed.UpperCkt, John.Scrip, false);
 			}
 
 			if (Marketfeed.ShouldSerializeLowerCkt())
 			{
-				John.adyt = FormatPrice(Marketfeed.LowerCkt, John.adwk, false);
+				John.adyt = FormatPrice(Marketfeed.LowerCkt, John.Scrip, false);
 			}
 
 			if (Marketfeed.ShouldSerializeExcHighRange())
 			{
-				John.adyu = FormatPrice(Marketfeed.ExcHighRange, John.adwk, false);
+				John.adyu = FormatPrice(Marketfeed.ExcHighRange, John.Scrip, false);
 			}
 
 			if (Marketfeed.ShouldSerializeExcLowRange())
 			{
-				John.adyv = FormatPrice(Marketfeed.ExcLowRange, John.adwk, false);
+				John.adyv = FormatPrice(Marketfeed.ExcLowRange, John.Scrip, false);
 			}
 
 			if (Marketfeed.ShouldSerializeTotalOi())
@@ -1993,17 +1993,17 @@ namespace SyvaDex
 
 			if (Marketfeed.ShouldSerializeSetmntPrice())
 			{
-				John.adzf = FormatPrice(Marketfeed.SetmntPrice, John.adwk, false);
+				John.adzf = FormatPrice(Marketfeed.SetmntPrice, John.Scrip, false);
 			}
 
 			if (Marketfeed.ShouldSerializeBrp())
 			{
-				John.adzg = FormatPrice(Marketfeed.Brp, John.adwk, false);
+				John.adzg = FormatPrice(Marketfeed.Brp, John.Scrip, false);
 			}
 
 			if (Marketfeed.ShouldSerializeFaceValue())
 			{
-				John.adzh = FormatPrice(Marketfeed.FaceValue, John.adwk, false);
+				John.adzh = FormatPrice(Marketfeed.FaceValue, John.Scrip, false);
 			}
 
 			if (Marketfeed.ShouldSerializeLtt())
@@ -2028,7 +2028,7 @@ namespace SyvaDex
 
 			if (Marketfeed.ShouldSerializeCloseRefPrc())
 			{
-				John.adzm = FormatPrice(Marketfeed.CloseRefPrc, John.adwk, false);
+				John.adzm = FormatPrice(Marketfeed.CloseRefPrc, John.Scrip, false);
 			}
 		}
 
@@ -2039,40 +2039,40 @@ namespace SyvaDex
 			if (Marketfeed.ShouldSerializeLtp())
 			{
 				John.adxu = Marketfeed.Ltp;
-				John.adxv = FormatPrice(Marketfeed.Ltp, John.adwk, true);
+				John.adxv = FormatPrice(Marketfeed.Ltp, John.Scrip, true);
 			}
 
 			if (Marketfeed.ShouldSerializePrevClose())
 			{
 				John.adye = Marketfeed.PrevClose;
-				John.adyf = FormatPrice(Marketfeed.PrevClose, John.adwk, false);
+				John.adyf = FormatPrice(Marketfeed.PrevClose, John.Scrip, false);
 			}
 
 			if (Marketfeed.ShouldSerializeOpenPrice())
 			{
-				John.adxx = FormatPrice(Marketfeed.OpenPrice, John.adwk, false);
+				John.adxx = FormatPrice(Marketfeed.OpenPrice, John.Scrip, false);
 			}
 
 			if (Marketfeed.ShouldSerializeClosePrice())
 			{
-				John.adyg = FormatPrice(Marketfeed.ClosePrice, John.adwk, false);
+				John.adyg = FormatPrice(Marketfeed.ClosePrice, John.Scrip, false);
 			}
 
 			if (Marketfeed.ShouldSerializeDayHighPrice())
 			{
 				John.adxy = Marketfeed.DayHighPrice;
-				John.adxz = FormatPrice(Marketfeed.DayHighPrice, John.adwk, false);
+				John.adxz = FormatPrice(Marketfeed.DayHighPrice, John.Scrip, false);
 			}
 
 			if (Marketfeed.ShouldSerializeDayLowPrice())
 			{
 				John.adyb = Marketfeed.DayLowPrice;
-				John.adyc = FormatPrice(Marketfeed.DayLowPrice, John.adwk, false);
+				John.adyc = FormatPrice(Marketfeed.DayLowPrice, John.Scrip, false);
 			}
 
 			if (Marketfeed.ShouldSerializeIndClosePrice())
 			{
-				John.adyh = FormatPrice(Marketfeed.IndClosePrice, John.adwk, false);
+				John.adyh = FormatPrice(Marketfeed.IndClosePrice, John.Scrip, false);
 			}
 		}
 
@@ -2084,10 +2084,10 @@ namespace SyvaDex
 			{
 				found = 0;
 			}
-			else if (John.adwn == true)
+			else if (John.IsMarked == true)
 			{
 				// Integer division, so a partial lot is dropped: 130 with lot size 25 shows 5.
-				found = Qty / John.adwk.LotSize;
+				found = Qty / John.Scrip.LotSize;
 			}
 
 			if (!string.IsNullOrEmpty(Format))
@@ -2107,7 +2107,7 @@ namespace SyvaDex
 
 			int Precision = Scrip.PreciPoints;
 
-			double maxPrice = UFT_Helper.acma(Precision);
+			double maxPrice = UFT_Helper.GetMaxPriceForPrecision(Precision);
 
 			// Only the fields that ask for it show the substitute text when the price reaches the
 			// ceiling for this precision.
@@ -2119,13 +2119,13 @@ namespace SyvaDex
 			string formatStr;
 			// Precisions past the end of the preset table build a format string on the fly, so any
 			// PreciPoints value stays in range.
-			if (Precision >= UFTConstants.abfs.Length)
+			if (Precision >= UFTConstants.DecimalFormats.Length)
 			{
 				formatStr = Localizer.cor(-184321555) + Precision;
 			}
 			else
 			{
-				formatStr = UFTConstants.abfs[Precision];
+				formatStr = UFTConstants.DecimalFormats[Precision];
 			}
 
 			// Invariant culture keeps the decimal separator fixed whatever the user's locale is.

@@ -308,7 +308,7 @@ namespace SyvaDex
         {
             try
             {
-                string[] files = Directory.GetFiles(UFTConstants.aavv,
+                string[] files = Directory.GetFiles(UFTConstants.USER_FOLDERPATH,
                                                     n.cor(-184481049));
                 // The early return happens only when exactly three files are found. Any other
                 // count, including zero, falls through to the loop.
@@ -525,7 +525,7 @@ namespace SyvaDex
             SetValue(UFTConstants.aazx,
                      NorenStores.uft_GCommands.acif,
                      false);
-            NorenStores.NorenWindows.mainWindow.pve.SaveLayout(UFTConstants.aave +
+            NorenStores.NorenWindows.mainWindow.pve.SaveLayout(UFTConstants.USER_FOLDERPATH +
                                                 UFTConstants.aawl +
                                                 n.cor(-184451295));
             SetValue(UFTConstants.aayh,
@@ -546,7 +546,7 @@ namespace SyvaDex
 
             // Window visibility and its Left|Top position are saved only when the feature flag
             // text is present and the window exists.
-            if (NorenStores.userData.ahgq.Contains(n.cor(-184451274)) &&
+            if (NorenStores.userData.EnabledSegSet.Contains(n.cor(-184451274)) &&
                 NorenStores.NorenWindows.spotRates != null)
             {
                 if (NorenStores.NorenWindows.spotRates.IsVisible == true)
@@ -574,7 +574,7 @@ namespace SyvaDex
             }
 
             string value = string.Empty;
-            UFT_Helper.acme(NorenStores.userData.ahhm,
+            UFT_Helper.TrySerializeString(NorenStores.userData.UserPreference,
                                  ref value);
             NorenStores.settingsStore.SetValue(UFTConstants.aaxy,
                                      value,
@@ -586,7 +586,7 @@ namespace SyvaDex
                      NorenStores.checkerWinViewModel?.AutoApproveMargin,
                      string.Empty);
             value = string.Empty;
-            UFT_Helper.acme(UFT_Popup.ahug,
+            UFT_Helper.TrySerializeString(UFT_Popup.ahug,
                                  ref value);
             NorenStores.settingsStore.SetValue(UFTConstants.aaxz,
                                      value,
@@ -603,7 +603,7 @@ namespace SyvaDex
             // from it.
             UFT_SettingStore.LoadSettings(Path.Combine(UFTConstants.aavg,
                                                UFTConstants.aawe));
-            OrdersStore.afte = NorenStores.settingsStore.GetValue(UFTConstants.aaxu,
+            OrdersStore.ShowToasts = NorenStores.settingsStore.GetValue(UFTConstants.aaxu,
                                                         true);
             OrdersStore.aftg = NorenStores.settingsStore.GetValue(UFTConstants.aaxv,
                                                         false);
@@ -633,7 +633,7 @@ namespace SyvaDex
             }
 
             // The value 6 is used when the key is absent.
-            MarketWatchItem.I1i1lii1IlIi = NorenStores.settingsStore.GetValue(UFTConstants.abat,
+            MarketWatchItem.DefaultIVDivider = NorenStores.settingsStore.GetValue(UFTConstants.abat,
                                                                     6);
             MarketWatchItem.aesy(NorenStores.settingsStore.GetValue(UFTConstants.aayl,
                                                           1));
@@ -660,7 +660,7 @@ namespace SyvaDex
 
             NorenStores.statusBarViewModel.IsShowOnlyOrderChecked = NorenStores.settingsStore.GetValue(UFTConstants.abcf,
                                                                               false);
-            if (UFT_Helper.acmb(n.cor(-184456887)))
+            if (UFT_Helper.IsRoleEnabled(n.cor(-184456887)))
             {
                 NorenStores.bluAlertStore?.aiuy();
             }
@@ -776,7 +776,7 @@ namespace SyvaDex
             string value = string.Empty;
             if (exchanges != null)
             {
-                UFT_Helper.acme(exchanges,
+                UFT_Helper.TrySerializeString(exchanges,
                                      ref value);
                 SetValue(UFTConstants.aaxc,
                          value,
@@ -784,7 +784,7 @@ namespace SyvaDex
             }
 
             string value2 = string.Empty;
-            UFT_Helper.acme(ScripsStore.xyq,
+            UFT_Helper.TrySerializeString(ScripsStore.ExchDwnldInfos,
                                  ref value2);
             SetValue(UFTConstants.aaxb,
                      value2,
@@ -796,7 +796,7 @@ namespace SyvaDex
             string value = string.Empty;
             if (items != null)
             {
-                UFT_Helper.acme(items,
+                UFT_Helper.TrySerializeString(items,
                                      ref value);
                 SetValue(UFTConstants.abeo,
                          value,
@@ -831,7 +831,7 @@ namespace SyvaDex
             }
 
             string value = string.Empty;
-            UFT_Helper.acme(items,
+            UFT_Helper.TrySerializeString(items,
                                  ref value);
             SetValue(UFTConstants.aazy,
                      value,

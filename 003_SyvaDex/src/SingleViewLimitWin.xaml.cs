@@ -37,18 +37,18 @@ public sealed partial class SingleViewLimitWin : UFT_DockWindow, System.Windows.
 		{
 			if (NorenStores.userData.UserPrivilege != NorenConstants.UserPrev.qub)
 			{
-				UFT_Helper.acma(null, n.cor(-184319985), n.cor(-184505639), IconType.Information);
+				UFT_Helper.ShowMessageBox(null, n.cor(-184319985), n.cor(-184505639), IconType.Information);
 				return false;
 			}
-			if (NorenStores.entityStore.nkc()?.Count == 0)
+			if (NorenStores.entityStore.GetAccounts()?.Count == 0)
 			{
-				UFT_Helper.acma(null, n.cor(-184319985), n.cor(-184505715), IconType.Information);
+				UFT_Helper.ShowMessageBox(null, n.cor(-184319985), n.cor(-184505715), IconType.Information);
 				return false;
 			}
 		}
 		else if (!(args[0] is RedParamItem))
 		{
-			UFT_Helper.acma(null, n.cor(-184319985), n.cor(-184505639), IconType.Information);
+			UFT_Helper.ShowMessageBox(null, n.cor(-184319985), n.cor(-184505639), IconType.Information);
 			return false;
 		}
 		return base.BeforeInvokeDockWindow(args);

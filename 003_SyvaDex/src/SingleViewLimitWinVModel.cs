@@ -516,17 +516,17 @@ public sealed partial class SingleViewLimitWinVModel : BaseWinViewModel
 			{
 				return false;
 			}
-			if (NorenStores.entityStore.nkc()?.Count == 0)
+			if (NorenStores.entityStore.GetAccounts()?.Count == 0)
 			{
 				return false;
 			}
-			id = UFT_Helper.acma(EntityType.ClientId) + NorenStores.entityStore.nkc()[0];
+			id = UFT_Helper.GetPropNameForLevel(EntityType.ClientId) + NorenStores.entityStore.GetAccounts()[0];
 		}
 		requestedEntityId = id;
 		RedGetParamInput redGetParamInput = new RedGetParamInput();
 		redGetParamInput.EntityId = id;
 		ReqBroker.RequestClientLimitsAllLvl(OnLimitsResponse, redGetParamInput, UFTConstants.abfk, false);
-		UFT_Helper.acma(n.cor(-184506258) + requestedEntityId, n.cor(-184315367), LogMsgType.Info);
+		UFT_Helper.ShowLogMessage(n.cor(-184506258) + requestedEntityId, n.cor(-184315367), LogMsgType.Info);
 		return true;
 	}
 
@@ -654,7 +654,7 @@ public sealed partial class SingleViewLimitWinVModel : BaseWinViewModel
 			RedGetParamInput redGetParamInput = new RedGetParamInput();
 			redGetParamInput.EntityId = requestedEntityId;
 			ReqBroker.RequestClientLimitsAllLvl(OnLimitsResponse, redGetParamInput, UFTConstants.abfk, false);
-			UFT_Helper.acma(n.cor(-184506258) + requestedEntityId, n.cor(-184315367), LogMsgType.Info);
+			UFT_Helper.ShowLogMessage(n.cor(-184506258) + requestedEntityId, n.cor(-184315367), LogMsgType.Info);
 		}
 	}
 
@@ -680,7 +680,7 @@ public sealed partial class SingleViewLimitWinVModel : BaseWinViewModel
 				// The final message re-enables refresh, which RefreshLimits disabled. A request
 				// that never sends it leaves refresh disabled until Reset.
 				bEnableRefresh = true;
-				UFT_Helper.acma(n.cor(-184505841) + requestedEntityId, string.Empty, LogMsgType.Info);
+				UFT_Helper.ShowLogMessage(n.cor(-184505841) + requestedEntityId, string.Empty, LogMsgType.Info);
 			}
 		});
 	}

@@ -1056,7 +1056,7 @@ namespace SyvaDex
             // After a 400 ms delay, the price is filled from the best ask for a buy or the best
             // bid for a sell. The price is then cleared for market price types, where no price is
             // sent.
-            UFT_Helper.DelayedInvoke(400, () =>
+            UFT_Helper.RunOnStaThreadWhenReady(400, () =>
             {
                 UpdateCurrentScrip(miw);
                 bool isBuyTrans = UFT_Convertor.IsBuyTransaction(SelectedTransType, true);
@@ -1514,7 +1514,7 @@ namespace SyvaDex
             if (bsktPlaceOrdBuffer.Count > 0)
                 StartOrderTimer(ordDelay);
 
-            NotifyManager.ShowNotification("Basket orders placed", false);
+            NotifyManager.NotifyLog("Basket orders placed", false);
             UFT_Helper.ConvertIntegerToString("Basket orders placed", "", NorenConstants.LogMsgType.Log);
         }
 

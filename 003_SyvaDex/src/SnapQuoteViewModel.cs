@@ -829,7 +829,7 @@ namespace SyvaDex
             {
                 // FieldUniqId takes the deserialized set; if it ends up null, the visibilities are
                 // left as they are.
-                UFT_Helper.DeserializeJsonToObject<HashSet<string>>(_js_settings, ref hs);
+                UFT_Helper.TryDeserailizeString<HashSet<string>>(_js_settings, ref hs);
                 FieldUniqId = hs;
                 if (FieldUniqId != null)
                 {
@@ -911,11 +911,11 @@ namespace SyvaDex
                         CurrentScrip.ScripInfo.Token != anItem.ScripInfo.Token)
                     {
                         FeedScripWatcher.UnWatch(fwItem_current, CurrentInstance.GetHashCode(), true);
-                        MarketWatchStore.UpdateRTDTracking(CurrentScrip, CurrentInstance.GetHashCode(), false, false);
+                        MarketWatchStore.UpdateSubscription(CurrentScrip, CurrentInstance.GetHashCode(), false, false);
                     }
                 }
                 // changes made @UFT-1.44-L2_Depth_Request
-                MarketWatchStore.UpdateRTDTracking(anItem, CurrentInstance.GetHashCode(), true, false, false);
+                MarketWatchStore.UpdateSubscription(anItem, CurrentInstance.GetHashCode(), true, false, false);
                 // Subscriptions are keyed on the window's hash code, so OnClosing must unwatch
                 // with that same key.
                 fwItem_current = FeedScripWatcher.Watch(anItem, CurrentInstance.GetHashCode(), true);//Forcefully request
@@ -924,7 +924,7 @@ namespace SyvaDex
                 fwItem_Primary = (fwItem_current.undlyingApi == null) ? fwItem_current : fwItem_current.undlyingApi;
                 // The first repaint is delayed by 100 ms, giving the forced feed request time to
                 // fill the item.
-                UFT_Helper.DelayedInvoke.Invoke(100, UpdateUI_bh);
+                UFT_Helper.RunOnStaThreadWhenReady.Invoke(100, UpdateUI_bh);
             }
             CurrentScrip = anItem;
             // Resetting the term counter makes later position requests start again from term "1".
@@ -1218,7 +1218,7 @@ namespace SyvaDex
                 var cs = CurrentScrip;
                 // The format string is looked up by the scrip's PreciPoints, so that value must be
                 // a valid index into FmtStrPrc2.
-                var DecimalPoint = UFTConstants.FmtStrPrc2[cs.ScripInfo.PreciPoints];
+                var DecimalPoint = UFTConstants.DecimalFormats[cs.ScripInfo.PreciPoints];
                 IC_.bh_10.Text = cs.BidOrders1.ToString();
                 IC_.bh_11.Text = cs.BidOrders2.ToString();
                 IC_.bh_12.Text = cs.BidOrders3.ToString();
@@ -1382,11 +1382,11 @@ namespace SyvaDex
                 try
                 {
                     string[] _cbclrprs = _bdprs.Value.Split('|');
-                    BuyDark = UFT_Helper.GetColorFromHex(_cbclrprs[0]);
-                    BuyAlternate = UFT_Helper.GetColorFromHex(_cbclrprs[1]);
-                    SellDark = UFT_Helper.GetColorFromHex(_cbclrprs[2]);
-                    SellAlternate = UFT_Helper.GetColorFromHex(_cbclrprs[3]);
-                    TextForeground = UFT_Helper.GetColorFromHex(_cbclrprs[4]);
+                    BuyDark = UFT_Helper.GetBrushFromID(_cbclrprs[0]);
+                    BuyAlternate = UFT_Helper.GetBrushFromID(_cbclrprs[1]);
+                    SellDark = UFT_Helper.GetBrushFromID(_cbclrprs[2]);
+                    SellAlternate = UFT_Helper.GetBrushFromID(_cbclrprs[3]);
+                    TextForeground = UFT_Helper.GetBrushFromID(_cbclrprs[4]);
                 }
                 catch { }
             }
@@ -1491,12 +1491,12 @@ namespace SyvaDex
         /// </summary>
         private void OnNextScripClicked()
         {
-            UFT_Helper.DelayedInvoke.Invoke(200, NextScrip);
+            UFT_Helper.RunOnStaThreadWhenReady.Invoke(200, NextScrip);
         }
 
         private void OnPrevScripClicked()
         {
-            UFT_Helper.DelayedInvoke.Invoke(200, PrevScrip);
+            UFT_Helper.RunOnStaThreadWhenReady.Invoke(200, PrevScrip);
         }
 
         /// <summary>
@@ -1826,8 +1826,8 @@ namespace SyvaDex
                 try
                 {
                     string[] _clrprs = _sqclrs.Value.Split('|');
-                    BuyColor = UFT_Helper.GetColorFromHex(_clrprs[0]);
-                    SellColor = UFT_Helper.GetColorFromHex(_clrprs[1]);
+                    BuyColor = UFT_Helper.GetBrushFromID(_clrprs[0]);
+                    SellColor = UFT_Helper.GetBrushFromID(_clrprs[1]);
                 }
                 catch (Exception ex)
                 {
@@ -1846,8 +1846,8 @@ namespace SyvaDex
             bIsPinned = false;
             IC_Timer(false);
             Timer_3.Close();
-            FeedScripWatcher.UnWatch(CurrentScrip.fwmItem, CurrentInstance.GetHashCode(), true);
-            MarketWatchStore.UpdateRTDTracking(CurrentScrip, CurrentInstance.GetHashCode(), false, false);
+            FeedScripWatcher.UnWatch(CurrentScrip.FeedWatch, CurrentInstance.GetHashCode(), true);
+            MarketWatchStore.UpdateSubscription(CurrentScrip, CurrentInstance.GetHashCode(), false, false);
         }
     }
 }

@@ -67,7 +67,7 @@ namespace SyvaDex
             // none.
             if (_OptionalArgument == null || _OptionalArgument?.Length == 0)
             {
-                argData = UFT_Helper.GetSelectedScrip(false);
+                argData = UFT_Helper.GetSelMwItem(false);
                 if (argData == null) return;
             }
             else
@@ -159,7 +159,7 @@ namespace SyvaDex
                 {
                     keySuppressed = true;
                     suppressedKeyArgs = e;
-                    UFT_Helper.DelayedAction(1000, () =>
+                    UFT_Helper.RunOnStaThreadWhenReady(1000, () =>
                     {
                         keySuppressed = false;
                         suppressedKeyArgs = null;

@@ -39,11 +39,11 @@ namespace SyvaDex
         public SnapQInstStore()
         {
             sqWinDict = new Dictionary<string, SnapQuoteWindow>();
-            numWindows = UFT_Helper.IsFeatureEnabled(UFTConstants.FEATURE_SNAPQ_EXTENDED) ? 6 : 3;
-            cmdPosInfo = UFT_Helper.IsFeatureEnabled(UFTConstants.FEATURE_SNAPQ_POSINFO) ? true : false;
+            numWindows = UFT_Helper.IsRoleEnabled(UFTConstants.FEATURE_SNAPQ_EXTENDED) ? 6 : 3;
+            cmdPosInfo = UFT_Helper.IsRoleEnabled(UFTConstants.FEATURE_SNAPQ_POSINFO) ? true : false;
             // Admins get fill updates for every user; other users get only their own, as checked
             // in Handle_NewFill.
-            IsAdmin = NorenStores.loginInfo.UserPrivilege == NorenConstants.UserPrev.allow_admin ? true : false;
+            IsAdmin = NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.allow_admin ? true : false;
 
             sqFreeNameList = new List<string>();
             for (int i = 1; i <= numWindows; i++)
@@ -51,7 +51,7 @@ namespace SyvaDex
                 sqFreeNameList.Add(UFTConstants.PREFIX_SNAP_QUOTE + i.ToString());
             }
 
-            ToPinAfterShow = NorenStores.UserSettings.GetSetting<bool>(UFTConstants.USTG_COMMON_SNAPQ_PIN, false);
+            ToPinAfterShow = NorenStores.settingsStore.GetSetting<bool>(UFTConstants.USTG_COMMON_SNAPQ_PIN, false);
         }
 
         /// <summary>
@@ -60,13 +60,13 @@ namespace SyvaDex
         /// </summary>
         public void Handle_NewScripSelected(object[] param)
         {
-            if (!UFT_Helper.IsFeatureEnabled(UFTConstants.FEATURE_SNAPQ)) { return; }
+            if (!UFT_Helper.IsRoleEnabled(UFTConstants.FEATURE_SNAPQ)) { return; }
 
             MarketWatchItem scrip = null;
             object obj;
             if (param == null || param.Length == 0)
             {
-                obj = UFT_Helper.cod_GetActiveScripDepth(false);
+                obj = UFT_Helper.GetSelMwItem(false);
                 if (obj == null) { return; }
             }
             else
@@ -85,12 +85,12 @@ namespace SyvaDex
                 case PositionsItem pi:
                     // For hedge segments that have a synthetic exchange, the quote shows the
                     // synthetic underlying's scrip instead of the position's own one.
-                    if (NorenStores.loginInfo.isScripHedge(pi.ExchSeg))
+                    if (NorenStores.userData.isScripHedge(pi.ExchSeg))
                     {
                         //check and use syn Underlying Scrip instead
-                        if (NorenStores.loginInfo.HedgeScripsDict != null && NorenStores.loginInfo.HedgeScripsDict.ContainsKey(pi.ExchSeg))
+                        if (NorenStores.userData.HedgeScripsDict != null && NorenStores.userData.HedgeScripsDict.ContainsKey(pi.ExchSeg))
                         {
-                            string synUnd = NorenStores.loginInfo.GetSyntheticExch(pi.ExchSeg);
+                            string synUnd = NorenStores.userData.GetSyntheticExch(pi.ExchSeg);
                             scrip = ScripsStore.FindScripByKey(pi.UniqueKey, synUnd);
                         }
                         else
@@ -130,7 +130,7 @@ namespace SyvaDex
                     scrip = ScripsStore.FindScrip(ci.Exchange, ci.TrdSym);
                     break;
                 default:
-                    scrip = UFT_Helper.cod_GetActiveScripDepth(false);
+                    scrip = UFT_Helper.GetSelMwItem(false);
                     break;
             }
 
@@ -225,29 +225,29 @@ namespace SyvaDex
             }
 
             sSQWindowString = String.Empty;
-            UFT_Helper.SerializeObject(sqUniqList, ref sSQWindowString);
+            UFT_Helper.TrySerializeString(sqUniqList, ref sSQWindowString);
 
             // When nothing serialises, the stored setting is left as it was rather than being
             // cleared.
             if (string.IsNullOrWhiteSpace(sSQWindowString)) { return; }
 
-            NorenStores.UserSettings.SetSetting<object>(UFTConstants.USTG_COMMON_SNAPQ_RESTORE, sSQWindowString, string.Empty);
+            NorenStores.settingsStore.SetSetting<object>(UFTConstants.USTG_COMMON_SNAPQ_RESTORE, sSQWindowString, string.Empty);
         }
 
         internal void RestoreSnapQuoteWindows()
         {
-            if (!UFT_Helper.IsFeatureEnabled(UFTConstants.FEATURE_SNAPQ)) { return; }
+            if (!UFT_Helper.IsRoleEnabled(UFTConstants.FEATURE_SNAPQ)) { return; }
 
             string[] parts;
             SnapQuoteWindow newWindow;
 
             List<string> lstOut = new List<string>();
 
-            string json_str = NorenStores.UserSettings.GetSetting(UFTConstants.USTG_COMMON_SNAPQ_RESTORE, string.Empty);
+            string json_str = NorenStores.settingsStore.GetValue(UFTConstants.USTG_COMMON_SNAPQ_RESTORE, string.Empty);
 
             if (string.IsNullOrWhiteSpace(json_str)) { return; }
 
-            UFT_Helper.DeserializeObject(json_str, ref lstOut);
+            UFT_Helper.TryDeserailizeString(json_str, ref lstOut);
 
             if (lstOut == null || lstOut.Count == 0) { return; }
 
@@ -316,7 +316,7 @@ namespace SyvaDex
             // only when the position-info feature is on.
             if (!cmdPosInfo || fillBookItem == null || fillBookItem.ScripInfo == null) { return; }
 
-            if (!IsAdmin && NorenStores.loginInfo.LoggedInUser != fillBookItem.User) { return; }
+            if (!IsAdmin && NorenStores.userData.LoggedInUser != fillBookItem.User) { return; }
 
             foreach (var wnd in sqWinDict)
             {

@@ -1,4 +1,3 @@
-using NorenRTD.Response;
 using System;
 using System.CodeDom;
 using System.Windows;

@@ -741,7 +741,7 @@ namespace SyvaDex
             }
 
             // The investor flag is read once at construction and is not updated later.
-            if (NorenStores.loginInfo.UserPrivilege == MilaBex.NorenConstants.UserPrev.INVESTOR)
+            if (NorenStores.userData.UserPrivilege == MilaBex.NorenConstants.UserPrev.INVESTOR)
                 bIsInv = true;
             else
                 bIsInv = false;
@@ -831,8 +831,8 @@ namespace SyvaDex
             // Products are reloaded for the chosen exchange with order-entry privilege, and the
             // first one is preselected.
             ProdList.Clear();
-            var prods = NorenStores.loginInfo.getProductList(spc.stkCtrl.exchList.SelectedItem.ToString(),
-                UFTConstants.AssignedPriv.ORDERENTRY, false, false, false, string.Empty);
+            var prods = NorenStores.userData.getProductList(spc.stkCtrl.exchList.SelectedItem.ToString(),
+                UFTConstants.OrderMode.Order, false, false, false, string.Empty);
             // This loop runs before the null check below, so a null product list throws here.
             foreach (var prod in prods)
             {
@@ -858,7 +858,7 @@ namespace SyvaDex
             if (spangridList.Count <= 0)
             {
                 if (getFromPos)
-                    UFT_Helper.NotifyMsg(null, "Message", "", MilaBex.NorenConstants.IconType.WARNING);
+                    UFT_Helper.ShowMessageBox(null, "Message", "", MilaBex.NorenConstants.IconType.WARNING);
                 return;
             }
             OmsProtos.PositionDataSpan posData;
@@ -917,7 +917,7 @@ namespace SyvaDex
             // because both sides are plain bools.
             if (checkedrows == 0 & getFromPos)
             {
-                UFT_Helper.NotifyMsg(null, "Message", "Please select atleast one row", MilaBex.NorenConstants.IconType.WARNING);
+                UFT_Helper.ShowMessageBox(null, "Message", "Please select atleast one row", MilaBex.NorenConstants.IconType.WARNING);
                 return;
             }
             ReqBroker.SendSpanCalcReq(onrecv_spanCalcAsync, posSpanCalc);
@@ -1114,7 +1114,7 @@ namespace SyvaDex
                         // Check for the correct number of fields
                         if (fields.Length != 12)
                         {
-                            UFT_Helper.NotifyMsg($"Invalid Line {l + 1}, skipping.");
+                            UFT_Helper.ShowLogMessage($"Invalid Line {l + 1}, skipping.");
                             continue;
                         }
 
@@ -1123,26 +1123,26 @@ namespace SyvaDex
                         if (mw == null)
                         {
                             var str_span = string.Format("{0}-{1}-{2}-{3}-{4}-{5}", fields[0], fields[1], fields[2], fields[5], fields[6], fields[4]);
-                            UFT_Helper.NotifyMsg("unable to get the scrip information of the Scrip " + str_span + ", skipping.");
+                            UFT_Helper.ShowLogMessage("unable to get the scrip information of the Scrip " + str_span + ", skipping.");
                             continue;
                         }
                         // Check for valid account id
                         if (fields[7] != string.Empty && !NorenStores.exchAcctInfo.ContainsSpecialAcct(fields[7]))
                         {
-                            UFT_Helper.NotifyMsg($"Invalid Line {l + 1}, Pro account Id, skipping.");
+                            UFT_Helper.ShowLogMessage($"Invalid Line {l + 1}, Pro account Id, skipping.");
                             continue;
                         }
                         // Check the user Id assigned privileges
-                        if (!NorenStores.loginInfo.getExchsPrivQry(fields[3], mw.Exchange, UFTConstants.AssignedPriv.ORDERENTRY))
+                        if (!NorenStores.userData.getExchsPrivQry(fields[3], mw.Exchange, UFTConstants.OrderMode.Order))
                         {
-                            UFT_Helper.NotifyMsg($"Invalid Line {l + 1}, skipping.");
+                            UFT_Helper.ShowLogMessage($"Invalid Line {l + 1}, skipping.");
                             continue;
                         }
 
                         // Check quantity validations
                         if (!DataValidator.QtyValid(fields[10], mw.ScripInfo, "Qty"))
                         {
-                            UFT_Helper.NotifyMsg($"Invalid NetQty - {fields[10]} , Lotsize - {mw.ScripInfo.LotSize}, Line {l + 1}, skipping.");
+                            UFT_Helper.ShowLogMessage($"Invalid NetQty - {fields[10]} , Lotsize - {mw.ScripInfo.LotSize}, Line {l + 1}, skipping.");
                             continue;
                         }
 
@@ -1194,7 +1194,7 @@ namespace SyvaDex
                     if (spangridList.Count > 0)
                     {
                         var str = "Imported " + spangridList.Count.ToString();
-                        UFT_Helper.NotifyMsg(str, string.Empty);
+                        UFT_Helper.ShowLogMessage(str, string.Empty);
                     }
 
 
@@ -1204,7 +1204,7 @@ namespace SyvaDex
                 {
                     if (spc.stkCtrl.scripCtrl.GetMarketWatchItem() == null)
                     {
-                        UFT_Helper.NotifyMsg(null, "Message", "Update Qty", MilaBex.NorenConstants.IconType.WARNING);
+                        UFT_Helper.ShowMessageBox(null, "Message", "Update Qty", MilaBex.NorenConstants.IconType.WARNING);
                         return;
                     }
                     // The contract comes from the scrip control, and the stock control's item is
@@ -1240,7 +1240,7 @@ namespace SyvaDex
             }
             catch (Exception e)
             {
-                UFT_Helper.NotifyException(e);
+                UFT_Helper.LogException(e);
             }
         }
         /// <summary>
@@ -1252,7 +1252,7 @@ namespace SyvaDex
         {
             if (Qty == 0 && OpenBuyQty == 0 && OpenSellQty == 0)
             {
-                UFT_Helper.NotifyMsg(null, "Message", "Only values greater than zero are allowed", MilaBex.NorenConstants.IconType.WARNING);
+                UFT_Helper.ShowMessageBox(null, "Message", "Only values greater than zero are allowed", MilaBex.NorenConstants.IconType.WARNING);
                 spc.quantity.Focus();
                 return false;
             }
@@ -1290,7 +1290,7 @@ namespace SyvaDex
                 {
                     if (string.IsNullOrEmpty(spc.sp_acct.GetClientID().ToString()))
                     {
-                        UFT_Helper.NotifyMsg(null, "Message", "Select Client Id", MilaBex.NorenConstants.IconType.WARNING);
+                        UFT_Helper.ShowMessageBox(null, "Message", "Select Client Id", MilaBex.NorenConstants.IconType.WARNING);
                         spc.sp_acct.SetFocus();
                         return false;
                     }
@@ -1299,7 +1299,7 @@ namespace SyvaDex
                 {
                     if (string.IsNullOrEmpty(Exch_Pcode))
                     {
-                        UFT_Helper.NotifyMsg(null, "Message", "Select Client Id", MilaBex.NorenConstants.IconType.WARNING);
+                        UFT_Helper.ShowMessageBox(null, "Message", "Select Client Id", MilaBex.NorenConstants.IconType.WARNING);
                         return false;
                     }
                 }
@@ -1317,7 +1317,7 @@ namespace SyvaDex
             // choose a client instead.
             if (defaultAccount)
             {
-                UFT_Helper.NotifyMsg(null, "Message", "Select Client Id", MilaBex.NorenConstants.IconType.WARNING);
+                UFT_Helper.ShowMessageBox(null, "Message", "Select Client Id", MilaBex.NorenConstants.IconType.WARNING);
                 return;
             }
 
@@ -1325,7 +1325,7 @@ namespace SyvaDex
             {
                 if (string.IsNullOrEmpty(spc.sp_acct.GetClientID().ToString()))
                 {
-                    UFT_Helper.NotifyMsg(null, "Message", "Select Client Id", MilaBex.NorenConstants.IconType.WARNING);
+                    UFT_Helper.ShowMessageBox(null, "Message", "Select Client Id", MilaBex.NorenConstants.IconType.WARNING);
                     return;
                 }
             }
@@ -1333,7 +1333,7 @@ namespace SyvaDex
             {
                 if (string.IsNullOrEmpty(Exch_Pcode))
                 {
-                    UFT_Helper.NotifyMsg(null, "Message", "Select Pro Account", MilaBex.NorenConstants.IconType.WARNING);
+                    UFT_Helper.ShowMessageBox(null, "Message", "Select Pro Account", MilaBex.NorenConstants.IconType.WARNING);
                     return;
                 }
             }
@@ -1351,9 +1351,9 @@ namespace SyvaDex
                 Account = IsCli ? spc.sp_acct.GetClientID() : Exch_Pcode;
                 var str =
                     $"Applying this change will clear all the existing records of {Account}. Do you want to proceed?";
-                if (UFT_Helper.NotifyMsg(null, "Alert",
+                if (UFT_Helper.ShowMessageBox(null, "Alert",
                         str, MilaBex.NorenConstants.MsgBoxButtons.OkCancel,
-                        MilaBex.NorenConstants.IconType.QUESTION) != MessageBoxResult.OK)
+                        MilaBex.NorenConstants.IconType.QUESTION) != 1)
                 {
                     return;
                 }
@@ -1382,7 +1382,7 @@ namespace SyvaDex
             // request stale, because onrecv_positionCalcAsync discards replies that carry any
             // other number.
             poscalcReqNo = (++RequestNumer).ToString();
-            UFT_Helper.NotifyMsg(string.Format("Applying default qty for squared off positions.Please renter qty in spangrid for proper inputs"), "SpanCalculator");
+            UFT_Helper.ShowLogMessage(string.Format("Applying default qty for squared off positions.Please renter qty in spangrid for proper inputs"), "SpanCalculator");
             // posCount is zeroed before the fetch and incremented once per row handed to
             // AddToSpanGrid by UpdatespanCalcGrid, so it counts the rows offered by this fetch,
             // including ones that were then skipped as all zero.
@@ -1403,7 +1403,7 @@ namespace SyvaDex
             // derivative segments, not from the parent. The first child in a non-derivative
             // segment, or any child without scrip data, ends the loop, and later children are not
             // processed.
-            if (NorenStores.loginInfo.IsExchClassificationAbs(getPositions.ExchSeg))
+            if (NorenStores.userData.IsExchClassificationAbs(getPositions.ExchSeg))
             {
                 if (getPositions.ChildOrders != null)
                 {
@@ -1411,7 +1411,7 @@ namespace SyvaDex
                     {
                         if (childOrders != null)
                         {
-                            if (NorenStores.loginInfo.IsExchClassificationDer(childOrders.ExchSeg))
+                            if (NorenStores.userData.IsExchClassificationDer(childOrders.ExchSeg))
                             {
                                 PositionsItem childpositionItem = new PositionsItem(childOrders, posItem, false);
                                 if (childpositionItem.mwItem == null) return;
@@ -1494,7 +1494,7 @@ namespace SyvaDex
             bShowPopup = getFromPos;
             if (string.IsNullOrEmpty(symbol))
             {
-                UFT_Helper.NotifyMsg(null, "Message", "Select Client Id", MilaBex.NorenConstants.IconType.WARNING);
+                UFT_Helper.ShowMessageBox(null, "Message", "Select Client Id", MilaBex.NorenConstants.IconType.WARNING);
                 return;
             }
             // Unlike DoGetPositions, this path clears the existing grid and totals without asking
@@ -1520,7 +1520,7 @@ namespace SyvaDex
             }
             string poscalcReqNo;
             poscalcReqNo = (++RequestNumer).ToString();
-            UFT_Helper.NotifyMsg(string.Format("Applying default qty for squared off positions.Please renter qty in spangrid for proper inputs"), "SpanCalculator");
+            UFT_Helper.ShowLogMessage(string.Format("Applying default qty for squared off positions.Please renter qty in spangrid for proper inputs"), "SpanCalculator");
             posCount = 0;
             ReqBroker.SendGetPositionsInt(onrecv_positionCalcAsync, symbol, true, "SGETP2", poscalcReqNo, null,null);
         }
@@ -1536,8 +1536,8 @@ namespace SyvaDex
         {
             // Grid and account mode are cleared only when the user confirms, but the displayed
             // totals are cleared and doReset runs even on Cancel.
-            if (UFT_Helper.NotifyMsg(null, "Message", "This will clear your SPAN Calculator Grid", MilaBex.NorenConstants.MsgBoxButtons.OkCancel,
-                    MilaBex.NorenConstants.IconType.APP)==MessageBoxResult.OK)
+            if (UFT_Helper.ShowMessageBox(null, "Message", "This will clear your SPAN Calculator Grid", MilaBex.NorenConstants.MsgBoxButtons.OkCancel,
+                    MilaBex.NorenConstants.IconType.APP) == 1)
             {
                 spangridList.Clear();
                 spanGridDict.Clear();
@@ -1692,7 +1692,7 @@ namespace SyvaDex
                     {
                         if (MilaBex.NorenUtils.CheckForErrCode(eosReason, "SpanCalculator"))
                         {
-                            UFT_Helper.NotifyMsg("Not a valid response. Please recheck the Span Calculator values", string.Empty);
+                            UFT_Helper.ShowLogMessage("Not a valid response. Please recheck the Span Calculator values", string.Empty);
                         }
                         return;
                     }
@@ -1722,39 +1722,39 @@ namespace SyvaDex
                     spanData.TotalMarginAT = spanAndMargin.SpanTrade + spanAndMargin.ExposureTrade + spanAndMargin.AdditionalTrade + spanAndMargin.TenderTrade + spanAndMargin.DeliveryTrade + spanAndMargin.SpecialTrade;
 
                     double span = spanAndMargin.Span;
-                    // Each displayed value is UFTConstants.ForeText followed by the number in "N"
+                    // Each displayed value is UFTConstants.CurrencySymbol followed by the number in "N"
                     // format, which uses the current culture's group separator and two decimals,
                     // e.g. 1234567.5 becomes "1,234,567.50" under an English culture.
-                    StatusSpan =UFTConstants.ForeText+string.Format("{0:N}",span);
+                    StatusSpan =UFTConstants.CurrencySymbol+string.Format("{0:N}",span);
                     double exm = spanAndMargin.Exposure;
-                    StatusExposureMargin =UFTConstants.ForeText+string.Format("{0:N}", exm);
+                    StatusExposureMargin =UFTConstants.CurrencySymbol+string.Format("{0:N}", exm);
                     double addn = spanAndMargin.Additional;
-                    StatusTotalAddn = UFTConstants.ForeText+string.Format("{0:N}", addn);
+                    StatusTotalAddn = UFTConstants.CurrencySymbol+string.Format("{0:N}", addn);
                     double tender = spanAndMargin.Tender;
-                    StatusTotalTender = UFTConstants.ForeText+string.Format("{0:N}", tender);
+                    StatusTotalTender = UFTConstants.CurrencySymbol+string.Format("{0:N}", tender);
                     double delivery = spanAndMargin.Delivery;
-                    StatusTotalDelivery = UFTConstants.ForeText+string.Format("{0:N}", delivery);
+                    StatusTotalDelivery = UFTConstants.CurrencySymbol+string.Format("{0:N}", delivery);
                     double special = spanAndMargin.Special;
-                    StatusTotalSpecial = UFTConstants.ForeText+string.Format("{0:N}", special);
+                    StatusTotalSpecial = UFTConstants.CurrencySymbol+string.Format("{0:N}", special);
                     // The displayed totals are summed again in double rather than read back from
                     // spanData, so both places must be kept in step if a component is added or
                     // removed.
                     double totalmargin = span + exm + addn +tender + delivery + special;
-                    StatusTotalMargin = UFTConstants.ForeText + string.Format("{0:N}", totalmargin);
+                    StatusTotalMargin = UFTConstants.CurrencySymbol + string.Format("{0:N}", totalmargin);
                     double span_Trade = spanAndMargin.SpanTrade;
-                    StatusSpanAT =UFTConstants.ForeText+string.Format("{0:N}", span_Trade);
+                    StatusSpanAT =UFTConstants.CurrencySymbol+string.Format("{0:N}", span_Trade);
                     double e_Trade = spanAndMargin.ExposureTrade;
-                    StatusExposureMarginAT = UFTConstants.ForeText+string.Format("{0:N}", e_Trade);
+                    StatusExposureMarginAT = UFTConstants.CurrencySymbol+string.Format("{0:N}", e_Trade);
                     double a_Trade = spanAndMargin.AdditionalTrade;
-                    StatusTotalAddnAT =UFTConstants.ForeText+ string.Format("{0:N}", a_Trade);
+                    StatusTotalAddnAT =UFTConstants.CurrencySymbol+ string.Format("{0:N}", a_Trade);
                     double t_Trade = spanAndMargin.TenderTrade;
-                    StatusTotalTenderAT = UFTConstants.ForeText+string.Format("{0:N}", t_Trade);
+                    StatusTotalTenderAT = UFTConstants.CurrencySymbol+string.Format("{0:N}", t_Trade);
                     double d_Trade = spanAndMargin.DeliveryTrade;
-                    StatusTotalDeliveryAT =UFTConstants.ForeText+ string.Format("{0:N}", d_Trade);
+                    StatusTotalDeliveryAT =UFTConstants.CurrencySymbol+ string.Format("{0:N}", d_Trade);
                     double s_Trade = spanAndMargin.SpecialTrade;
-                    StatusTotalSpecialAT = UFTConstants.ForeText+string.Format("{0:N}", s_Trade);
+                    StatusTotalSpecialAT = UFTConstants.CurrencySymbol+string.Format("{0:N}", s_Trade);
                     double totmaA_Trade = span_Trade+e_Trade+a_Trade+t_Trade+d_Trade+s_Trade;
-                    StatusTotalMarginAT =UFTConstants.ForeText+string.Format("{0:N}", totmaA_Trade);
+                    StatusTotalMarginAT =UFTConstants.CurrencySymbol+string.Format("{0:N}", totmaA_Trade);
                 }
                 catch { }
             });

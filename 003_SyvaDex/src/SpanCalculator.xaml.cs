@@ -82,7 +82,7 @@ public sealed partial class SpanCalculator : UFT_DockWindow
                 // before the window is shown.
                 if (!oMsg.Entitytype.Equals(NorenConstants.EntityType.CLI.ToString()))
                 {
-                    UFT_Helper.MessageBox(null, "Cannot Open", "Calculator called for invalid entity type : " + oMsg.Entitytype,
+                    UFT_Helper.ShowMessageBox(null, "Cannot Open", "Calculator called for invalid entity type : " + oMsg.Entitytype,
                                                    NorenConstants.IconType.Error);
                     return false;
                 }
@@ -91,7 +91,7 @@ public sealed partial class SpanCalculator : UFT_DockWindow
                 // not opened.
                 if (String.IsNullOrEmpty(oMsg.Entity))
                 {
-                    UFT_Helper.MessageBox(null, "Cannot Open", "No Account passed in redirect " + oMsg.Entitytype,
+                    UFT_Helper.ShowMessageBox(null, "Cannot Open", "No Account passed in redirect " + oMsg.Entitytype,
                                                                NorenConstants.IconType.Error);
                     return false;
                 }
@@ -138,14 +138,14 @@ public sealed partial class SpanCalculator : UFT_DockWindow
         {
             if (!oMsg.Entitytype.Equals(NorenConstants.EntityType.CLI.ToString()))
             {
-                UFT_Helper.MessageBox(null, "Cannot Open", "Calculator called for invalid entity type : " + oMsg.Entitytype,
+                UFT_Helper.ShowMessageBox(null, "Cannot Open", "Calculator called for invalid entity type : " + oMsg.Entitytype,
                                                NorenConstants.IconType.Error);
                 return;
             }
 
             if (String.IsNullOrEmpty(oMsg.Entity))
             {
-                UFT_Helper.MessageBox(null, "Cannot Open", "No Account passed in redirect " + oMsg.Entitytype,
+                UFT_Helper.ShowMessageBox(null, "Cannot Open", "No Account passed in redirect " + oMsg.Entitytype,
                                                            NorenConstants.IconType.Error);
                 return;
             }
@@ -406,7 +406,7 @@ public sealed class SpanParamItem : ObservableObject
         }
         catch
         {
-            UFT_Helper.MessageBox("Copy SPAN Calc params", string.Empty);
+            UFT_Helper.ShowLogMessage("Copy SPAN Calc params", string.Empty);
         }
         spanParam = obj;
     }
@@ -424,7 +424,7 @@ public sealed class SpanReportsViewModel : BaseWinViewModel
         cmdGenerateReport = new RelayCommand(OnGenerateReport);
 
         // Only NFO and CDS exchanges the user is enabled for can be chosen for a report.
-        foreach (var exch in NorenStores.userData.ahgh)
+        foreach (var exch in NorenStores.userData.UserExchSegs)
         {
             if (exch == NorenConstants.Exchange.NFO.ToString() || exch == NorenConstants.Exchange.CDS.ToString())
             {
@@ -476,7 +476,7 @@ public sealed class SpanReportsViewModel : BaseWinViewModel
             return;
         }
 
-        var res = UFT_Helper.MessageBox(null, "Confirm Action", "Get report for Exchange :" + selExch + "?",
+        var res = UFT_Helper.ShowMessageBox(null, "Confirm Action", "Get report for Exchange :" + selExch + "?",
                 NorenConstants.MsgBoxButtons.OKCancel,
                 NorenConstants.IconType.Info, hideCopyBtn: true);
 
@@ -545,12 +545,12 @@ public sealed class SpanReportsViewModel : BaseWinViewModel
                         {
                             {
                                 string s = NorenUtils.GetErrorMsg(aRespMsg);
-                                UFT_Helper.MessageBox(null, "Error", s, NorenConstants.IconType.Error);
+                                UFT_Helper.ShowMessageBox(null, "Error", s, NorenConstants.IconType.Error);
                             }
                         }
                         else
                         {
-                            UFT_Helper.MessageBox("Margins Records " + SpanGridList.Count.ToString(), string.Empty);
+                            UFT_Helper.ShowLogMessage("Margins Records " + SpanGridList.Count.ToString(), string.Empty);
                         }
                     }
 
@@ -594,7 +594,7 @@ public sealed partial class SpanReportsWindow : SyreVex.WindowBase
         // MBR users are refused here, even though the calculator lets them in.
         if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.MBR)
         {
-            UFT_Helper.MessageBox(null, "Error", "User does not have permissions for this include more",
+            UFT_Helper.ShowMessageBox(null, "Error", "User does not have permissions for this include more",
                                                        NorenConstants.IconType.Error);
             return false;
         }

@@ -25,11 +25,11 @@ namespace SyvaDex
         {
             this.InitializeComponent();
 
-            if (NorenStores.SpotRatesVm == null)
-                NorenStores.SpotRatesVm = new SpotRatesViewModel();
+            if (NorenStores.spotRatesViewModel == null)
+                NorenStores.spotRatesViewModel = new SpotRatesViewModel();
 
-            DataContext = NorenStores.SpotRatesVm;
-            NorenStores.SpotRatesVm.SetView(this);
+            DataContext = NorenStores.spotRatesViewModel;
+            NorenStores.spotRatesViewModel.SetView(this);
 
             CreateHolderWindow();
 
@@ -45,7 +45,7 @@ namespace SyvaDex
             if (!bInfoAccessed)
             {
 
-                NorenStores.SpotRatesVm.InitializeIndexes();
+                NorenStores.spotRatesViewModel.InitializeIndexes();
             }
 
 
@@ -55,7 +55,7 @@ namespace SyvaDex
         public void AddIndex(string code, string displayname, string exchange)
         {
 
-            NorenStores.SpotRatesVm.AddIndex(code, displayname, exchange);
+            NorenStores.spotRatesViewModel.AddIndex(code, displayname, exchange);
 
 
 
@@ -66,7 +66,7 @@ namespace SyvaDex
             // the rebuilt key in DeleteSelectedIndex.
             string ckey = code + "|" + displayname + "|" + exchange;
 
-            NorenStores.SpotRatesVm.SaveIndexKey(ckey);
+            NorenStores.spotRatesViewModel.SaveIndexKey(ckey);
         }
 
         private void CreateHolderWindow()
@@ -78,7 +78,7 @@ namespace SyvaDex
             holderWindow.Topmost = true;
             holderWindow.bIsAlwaysTopMost = true;
             holderWindow.SetupWindow();
-            string winpos = NorenStores.Settings.GetValue(UFTConstants.SpotRatesWindowPos, string.Empty);
+            string winpos = NorenStores.settingsStore.GetValue(UFTConstants.SpotRatesWindowPos, string.Empty);
             if (!string.IsNullOrEmpty(winpos))
             {
                 holderWindow.WindowStartupLocation = WindowStartupLocation.Manual;

@@ -206,7 +206,7 @@ namespace SyvaDex
         {
             if (!IndList.Contains(ckey))
                 IndList.Add(ckey);
-            NorenStores.Settings.SaveSpotRateList(IndList);
+            NorenStores.settingsStore.SaveSpotRateList(IndList);
         }
 
 
@@ -248,14 +248,14 @@ namespace SyvaDex
         public List<string> LoadSavedIndexes()
         {
             List<string> tlist = null;
-            string savedList = NorenStores.Settings.GetValue(UFTConstants.SpotRatesList, null);
+            string savedList = NorenStores.settingsStore.GetValue(UFTConstants.SpotRatesList, null);
 
             // A missing or empty setting yields an empty list, which triggers the defaults in
             // InitializeIndexes.
             if (string.IsNullOrEmpty(savedList))
                 return new List<string>();
 
-            UFT_Helper.DeserializeJson(savedList, ref tlist);
+            UFT_Helper.TryDeserailizeString(savedList, ref tlist);
 
             return tlist;
         }
@@ -296,7 +296,7 @@ namespace SyvaDex
                 // silently.
                 if (bInitilizeSub)
                 {
-                    UFT_Helper.ShowToast(App.MainWindow, UFTConstants.SpotRatesTitle
+                    UFT_Helper.ShowMessageBox(App.MainWindow, UFTConstants.SpotRatesTitle
 , UFTConstants.IndexAlreadyAdded, NorenConstants.IconType.Information);
                 }
                 return false;
@@ -346,7 +346,7 @@ namespace SyvaDex
             if (IndList.Contains(_datakey))
                 IndList.Remove(_datakey);
 
-            NorenStores.Settings.SaveSpotRateList(IndList);
+            NorenStores.settingsStore.SaveSpotRateList(IndList);
         }
 
         void AddSelectedToTitle()

@@ -112,7 +112,7 @@ namespace SyvaDex
          
             srcCustFirm = new ObservableCollection<string>();
 
-            SpreadExch = NorenStores.Session.GetExchangeList(UFTConstants.ListType.SPX);
+            SpreadExch = NorenStores.userData.GetExchangeList(UFTConstants.ListType.SPX);
             
             SpreadExpiry = new  ObservableCollection<string>();
 
@@ -194,7 +194,7 @@ namespace SyvaDex
 
             UFT_Helper.LoadFilters();
             // Reopens the last basket folder saved by LoadBasketFiles.
-            var lastBsktFile = NorenStores.Settings.Load(UFTConstants.LastBsktFile, string.Empty);
+            var lastBsktFile = NorenStores.settingsStore.Load(UFTConstants.LastBsktFile, string.Empty);
             if (!IsNullOrEmpty(lastBsktFile))
             {
                 LoadBasketFiles(lastBsktFile, true);
@@ -262,11 +262,11 @@ namespace SyvaDex
                 _Exchange = value;
                 RaisePropertyChanged();
 
-                TransTypes = NorenStores.Session.GetTransTypes(_Exchange);
+                TransTypes = NorenStores.userData.GetTransTypes(_Exchange);
 
-                ProdList = NorenStores.Session.GetProducts(_Exchange, UFTConstants.ListType.NOM, true, false, false, string.Empty);
+                ProdList = NorenStores.userData.GetProducts(_Exchange, UFTConstants.ListType.NOM, true, false, false, string.Empty);
                 
-                OrderDurations = NorenStores.Session.GetOrderDurations(UFTConstants.ListType.NOM, _Exchange, string.Empty);
+                OrderDurations = NorenStores.userData.GetOrderDurations(UFTConstants.ListType.NOM, _Exchange, string.Empty);
                 if (ProdList.Count > 0)
                 {
                     SelectedProduct = ProdList[0];
@@ -696,7 +696,7 @@ namespace SyvaDex
             set => SetProperty(ref _selectedCliSet, value, RaisePropertyChanged);
         }
 
-        public ObservableCollection<string> cliGrpNames => NorenStores.Session.GetClientGroupNames();
+        public ObservableCollection<string> cliGrpNames => NorenStores.userData.GetClientGroupNames();
 
         public ObservableCollection<string> ExchPcodeList
         {
@@ -785,13 +785,13 @@ namespace SyvaDex
 
             if (selPcode is null)
             {
-                int clipedef = NorenStores.Settings.Load(UFTConstants.CliPcodeDefault, 0);
+                int clipedef = NorenStores.settingsStore.Load(UFTConstants.CliPcodeDefault, 0);
 
                 if (clipedef == 2 &&
-                    NorenStores.Session.PcodeList.Contains("PRO"))
+                    NorenStores.userData.PcodeList.Contains("PRO"))
                     selectedPcode = "PRO";
                 else if (clipedef == 3 &&
-                    NorenStores.Session.PcodeList.Contains("DMA"))
+                    NorenStores.userData.PcodeList.Contains("DMA"))
                     selectedPcode = "DMA";
                 else
                     selectedPcode = srcCustFirm[0];
@@ -937,9 +937,9 @@ namespace SyvaDex
             {
                 // The item limit is not applied in modify mode, because editing does not add a
                 // row. A limit of 0 or less means unlimited.
-                if (NorenStores.Session.GetMaxBasketItems() > 0 && BasketsList.Count >= NorenStores.Session.GetMaxBasketItems() && _BasketType != BasketType.modify)
+                if (NorenStores.userData.GetMaxBasketItems() > 0 && BasketsList.Count >= NorenStores.userData.GetMaxBasketItems() && _BasketType != BasketType.modify)
                 {
-                    UFT_Helper.MsgBox(view, "Alert", $"Max. number of items allowed for baskets is {NorenStores.Session.GetMaxBasketItems()}", IconType.EX);
+                    UFT_Helper.MsgBox(view, "Alert", $"Max. number of items allowed for baskets is {NorenStores.userData.GetMaxBasketItems()}", IconType.EX);
                     return;
                 }
 
@@ -972,13 +972,13 @@ namespace SyvaDex
                         return;
                     }
 
-                    if (!NorenStores.Session.ClientSets.ContainsKey(selectedCliSet))
+                    if (!NorenStores.userData.ClientSets.ContainsKey(selectedCliSet))
                     {
                         UFT_Helper.MsgBox(view, "Alert", "Selected client set not found.", IconType.ER);
                         return;
                     }
 
-                    if (NorenStores.Session.ClientSets[selectedCliSet].Count == 0)
+                    if (NorenStores.userData.ClientSets[selectedCliSet].Count == 0)
                     {
                         UFT_Helper.MsgBox(view, "Alert", "No clients in client set " + selectedCliSet + ".", IconType.ER);
                         return;
@@ -1167,13 +1167,13 @@ namespace SyvaDex
                 if (!IsCliSet)
                     return;
 
-                if (NorenStores.Session.GetMaxBasketItems() > 0 && BasketsList.Count >= NorenStores.Session.GetMaxBasketItems())
+                if (NorenStores.userData.GetMaxBasketItems() > 0 && BasketsList.Count >= NorenStores.userData.GetMaxBasketItems())
                 {
-                    UFT_Helper.MsgBox(view, "Alert", $"Max. number of items allowed for baskets is {NorenStores.Session.GetMaxBasketItems()}", IconType.EX);
+                    UFT_Helper.MsgBox(view, "Alert", $"Max. number of items allowed for baskets is {NorenStores.userData.GetMaxBasketItems()}", IconType.EX);
                     return;
                 }
 
-                foreach (string client in NorenStores.Session.ClientSets[selectedCliSet])
+                foreach (string client in NorenStores.userData.ClientSets[selectedCliSet])
                 {
                     clientItem = new BasketItemData();
                     clientItem.Product = item.Product;
@@ -1199,9 +1199,9 @@ namespace SyvaDex
                     // The item limit is checked again inside the loop because each client, slice
                     // and duplicate adds rows. Hitting the limit stops the remaining clients, but
                     // rows already added stay in the list.
-                    if (NorenStores.Session.GetMaxBasketItems() > 0 && BasketsList.Count >= NorenStores.Session.GetMaxBasketItems())
+                    if (NorenStores.userData.GetMaxBasketItems() > 0 && BasketsList.Count >= NorenStores.userData.GetMaxBasketItems())
                     {
-                        UFT_Helper.MsgBox(view, "Alert", $"Max. number of items allowed for baskets is {NorenStores.Session.GetMaxBasketItems()}", IconType.EX);
+                        UFT_Helper.MsgBox(view, "Alert", $"Max. number of items allowed for baskets is {NorenStores.userData.GetMaxBasketItems()}", IconType.EX);
                         break;
                     }
 
@@ -1249,9 +1249,9 @@ namespace SyvaDex
             if (dupCount == 0)
                 return;
 
-            if (NorenStores.Session.GetMaxBasketItems() > 0 && BasketsList.Count >= NorenStores.Session.GetMaxBasketItems())
+            if (NorenStores.userData.GetMaxBasketItems() > 0 && BasketsList.Count >= NorenStores.userData.GetMaxBasketItems())
             {
-                UFT_Helper.MsgBox(view, "Alert", $"Max. number of items allowed for baskets is {NorenStores.Session.GetMaxBasketItems()}", IconType.EX);
+                UFT_Helper.MsgBox(view, "Alert", $"Max. number of items allowed for baskets is {NorenStores.userData.GetMaxBasketItems()}", IconType.EX);
                 return;
             }
 
@@ -1277,9 +1277,9 @@ namespace SyvaDex
                 dupItem.Group = item.Group;
                 dupItem.mwScripInfo = item.mwScripInfo;
 
-                if (NorenStores.Session.GetMaxBasketItems() > 0 && BasketsList.Count >= NorenStores.Session.GetMaxBasketItems())
+                if (NorenStores.userData.GetMaxBasketItems() > 0 && BasketsList.Count >= NorenStores.userData.GetMaxBasketItems())
                 {
-                    UFT_Helper.MsgBox(view, "Alert", $"Max. number of items allowed for baskets is {NorenStores.Session.GetMaxBasketItems()}", IconType.EX);
+                    UFT_Helper.MsgBox(view, "Alert", $"Max. number of items allowed for baskets is {NorenStores.userData.GetMaxBasketItems()}", IconType.EX);
                     break;
                 }
 
@@ -1372,9 +1372,9 @@ namespace SyvaDex
             ObservableCollectionCore<BasketItemData> lstBasketItem;
             // Uses '>' rather than the '>=' used when adding, because a basket exactly at the
             // limit may still be placed.
-            if (NorenStores.Session.GetMaxBasketItems() > 0 && BasketsList.Count > NorenStores.Session.GetMaxBasketItems())
+            if (NorenStores.userData.GetMaxBasketItems() > 0 && BasketsList.Count > NorenStores.userData.GetMaxBasketItems())
             {
-                UFT_Helper.MsgBox(view, "Alert", $"Max. number of items allowed for baskets is {NorenStores.Session.GetMaxBasketItems()}", IconType.EX);
+                UFT_Helper.MsgBox(view, "Alert", $"Max. number of items allowed for baskets is {NorenStores.userData.GetMaxBasketItems()}", IconType.EX);
                 return;
             }
 
@@ -1462,7 +1462,7 @@ namespace SyvaDex
                     orderParams.OrdDuration = item1.OrdDuration;
                     orderParams.OrdRemarks = item1.Remarks;
                     orderParams.OrdSrc = "BASKET";
-                    orderParams.UserId = NorenStores.Session.LoggedInUser;
+                    orderParams.UserId = NorenStores.userData.LoggedInUser;
 
                     if (amoFlag == "AMO")
                     {
@@ -1874,9 +1874,9 @@ namespace SyvaDex
 
                     // Import stops at the session's basket limit. A limit of 0 or less means no
                     // limit. Rows after the limit are not read.
-                    if (NorenStores.Session.GetMaxBasketItems() > 0 && BasketsList.Count >= NorenStores.Session.GetMaxBasketItems())
+                    if (NorenStores.userData.GetMaxBasketItems() > 0 && BasketsList.Count >= NorenStores.userData.GetMaxBasketItems())
                     {
-                        UFT_Helper.MsgBox(view, "Alert", $"Max. number of items allowed for baskets is {NorenStores.Session.GetMaxBasketItems()}", IconType.EX);
+                        UFT_Helper.MsgBox(view, "Alert", $"Max. number of items allowed for baskets is {NorenStores.userData.GetMaxBasketItems()}", IconType.EX);
                         break;
                     }
 
@@ -2036,7 +2036,7 @@ namespace SyvaDex
                     }
                 }
 
-                if (!NorenStores.Session.IsValidPriceType(items[10]))
+                if (!NorenStores.userData.IsValidPriceType(items[10]))
                 {
                     RcvMsg("Exit import Unknown PriceType");
                     error += "Exit import Unknown PriceType" + "\n";
@@ -2050,13 +2050,13 @@ namespace SyvaDex
                     error += "Exit import Unknown Option Type" + "\n";
                 }
 
-                if (NorenStores.Session.IsValidProduct(items[9], mwItem.Exchange, UFTConstants.ListType.NOM) == false)
+                if (NorenStores.userData.IsValidProduct(items[9], mwItem.Exchange, UFTConstants.ListType.NOM) == false)
                 {
                     RcvMsg("Exit import Unknown Product Name");
                     error += "Exit import Unknown Product" + "\n";
                 }
 
-                if (NorenStores.Session.IsValidOrderDuration(mwItem.Exchange, items[11]) == false)
+                if (NorenStores.userData.IsValidOrderDuration(mwItem.Exchange, items[11]) == false)
                 {
                     RcvMsg("Exit import Unknown Order Duration");
                     error += "Exit import Unknown Order Duration" + "\n";
@@ -2203,7 +2203,7 @@ namespace SyvaDex
                 if (!Directory.Exists(strDirName))
                     return;
 
-                NorenStores.Settings.Save(UFTConstants.LastBsktFile, strDirName, string.Empty);
+                NorenStores.settingsStore.SetValue(UFTConstants.LastBsktFile, strDirName, string.Empty);
 
                 var _filePaths = Directory.GetFiles(strDirName)
                         .Where(filter => filter.EndsWith(".csv", StringComparison.OrdinalIgnoreCase) 
@@ -2288,9 +2288,9 @@ namespace SyvaDex
                 UFT_Helper.MsgBox(view, "Alert", "No Orders in Basket", IconType.ER);
                 return;
             }
-            if (NorenStores.Session.GetMaxBasketItems() > 0 && BasketsList.Count > NorenStores.Session.GetMaxBasketItems())
+            if (NorenStores.userData.GetMaxBasketItems() > 0 && BasketsList.Count > NorenStores.userData.GetMaxBasketItems())
             {
-                UFT_Helper.MsgBox(view, "Alert", $"Max. number of items allowed for baskets is {NorenStores.Session.GetMaxBasketItems()}", IconType.EX);
+                UFT_Helper.MsgBox(view, "Alert", $"Max. number of items allowed for baskets is {NorenStores.userData.GetMaxBasketItems()}", IconType.EX);
                 return;
             }
             EnablePlaceAlgoBtn = false;

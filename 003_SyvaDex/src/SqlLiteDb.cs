@@ -108,7 +108,7 @@ namespace SyvaDex
             }
             catch (Exception)
             {
-                UFT_Helper.MessageBox("Error reading MarketWatches", "", NorenConstants.LogMsgType.Error);
+                UFT_Helper.ShowLogMessage("Error reading MarketWatches", "", NorenConstants.LogMsgType.Error);
                 return null;
             }
         }

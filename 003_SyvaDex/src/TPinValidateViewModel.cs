@@ -186,7 +186,7 @@ namespace SyvaDex
         {
             if (string.IsNullOrEmpty(TPIN))
             {
-                UFT_Helper.ShowSystemMsg(_targetWin, InfoMsgs.TPinRequired, UFTConstants.EnterTPin, NorenConstants.IconType.Info);
+                UFT_Helper.ShowMessageBox(_targetWin, InfoMsgs.TPinRequired, UFTConstants.EnterTPin, NorenConstants.IconType.Info);
                 _targetWin.tedTpin.Focus();
             }
             else
@@ -221,12 +221,12 @@ namespace SyvaDex
                     // invalid-TPIN handling below.
                     if (_clientDetails.Status == UFTKeys.TPinValidStatus)
                     {
-                        UFT_Helper.ShowSystemMsg("Valid TPIN!", UFTConstants.TPinValidation, NorenConstants.LogMsgType.LogInfo);
+                        UFT_Helper.ShowLogMessage("Valid TPIN!", UFTConstants.TPinValidation, NorenConstants.LogMsgType.LogInfo);
 
                         if (IsModify)
                         {
                             NorenStores.BrokerConnector.SendReqToModifyOrder(currentmodorderparam, false, CurrrentObItem.Exchange);
-                            UFT_Helper.ShowSystemMsg(CurrrentObItem.TransactionType, ScripInfo.TradingSymbol, currentmodorderparam.QtyToFill.ToString(), MilaBex.PriceConvertor.ConvertPaisaToRupees(currentmodorderparam.PriceToFill));
+                            UFT_Helper.ShowOrderMessage(CurrrentObItem.TransactionType, ScripInfo.TradingSymbol, currentmodorderparam.QtyToFill.ToString(), MilaBex.PriceConvertor.ConvertPaisaToRupees(currentmodorderparam.PriceToFill));
                         }
                         else
                         {
@@ -238,7 +238,7 @@ namespace SyvaDex
                             currentorderparam.OrdRemarks = _remarksText;
                             NorenStores.BrokerConnector.PlaceNewOrder(currentorderparam, 0, string.Empty, ScripInfo.InstrumentName);
 
-                            UFT_Helper.ShowSystemMsg(currentorderparam.TransType, ScripInfo.TradingSymbol, currentorderparam.QtyToFill.ToString(),
+                            UFT_Helper.ShowOrderMessage(currentorderparam.TransType, ScripInfo.TradingSymbol, currentorderparam.QtyToFill.ToString(),
                                 MilaBex.PriceConvertor.ConvertPaisaToRupees(currentorderparam.PriceToFill), false);
                         }
 
@@ -255,8 +255,8 @@ namespace SyvaDex
                     }
 
 
-                    UFT_Helper.ShowSystemMsg(_targetWin, InfoMsgs.InvalidTPin, "Invalid TPIN:" + TPIN + " for client: " + AccountId, NorenConstants.IconType.Error);
-                    UFT_Helper.ShowSystemMsg("Invalid TPIN for client: " + AccountId, UFTConstants.TPinValidation, NorenConstants.LogMsgType.LogInfo);
+                    UFT_Helper.ShowMessageBox(_targetWin, InfoMsgs.InvalidTPin, "Invalid TPIN:" + TPIN + " for client: " + AccountId, NorenConstants.IconType.Error);
+                    UFT_Helper.ShowLogMessage("Invalid TPIN for client: " + AccountId, UFTConstants.TPinValidation, NorenConstants.LogMsgType.LogInfo);
                 }
             });
         }

@@ -33,18 +33,18 @@ namespace SyvaDex
 
 
         /// <summary>
-        /// The view model is kept in NorenStores.MyLogin and created only once. Every window shares
+        /// The view model is kept in NorenStores.tPinValidateViewModel and created only once. Every window shares
         /// it and re-points it at itself, so the responses close the most recently created window.
         /// </summary>
         private void _SetViewModels()
         {
-            if (NorenStores.MyLogin == null)
+            if (NorenStores.tPinValidateViewModel == null)
             {
-                NorenStores.MyLogin = new TPinValidateViewModel();
+                NorenStores.tPinValidateViewModel = new TPinValidateViewModel();
             }
-            DataContext = NorenStores.MyLogin;
+            DataContext = NorenStores.tPinValidateViewModel;
 
-            NorenStores.MyLogin._SetCurrObject(this);
+            NorenStores.tPinValidateViewModel._SetCurrObject(this);
         }
         #endregion
     }

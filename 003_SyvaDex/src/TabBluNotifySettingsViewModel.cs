@@ -133,7 +133,7 @@ namespace SyvaDex
         public void SaveData()
         {
 
-            NorenStores.SettingsStore.SaveBluANotifySettings(UFTConstants.BluNotifySettings, BluNotifyLists);
+            NorenStores.settingsStore.SaveBluANotifySettings(UFTConstants.BluNotifySettings, BluNotifyLists);
         }
         #endregion
   

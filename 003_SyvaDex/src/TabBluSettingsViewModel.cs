@@ -87,7 +87,7 @@ namespace SyvaDex
             EnabledExch = new List<string>();
             // The exchange list is copied from the store and then gets one extra entry, so
             // changing this list leaves the store's list untouched.
-            EnabledExch.AddRange(NorenStores.userData.ahgh);
+            EnabledExch.AddRange(NorenStores.userData.UserExchSegs);
             EnabledExch.Add(n.cor(-184318552));
             SelectedAccounts = new List<string>();
             cmdDelete = new RelayCommand(OnDelete);
@@ -117,7 +117,7 @@ namespace SyvaDex
             EnabledEqtExch = new List<string>();
             // The equity-exchange choices are filled only when both exchanges are available.
             // Otherwise the list stays empty and SelectedEqtExc stays null.
-            if (NorenStores.userData.ahgh.Contains(n.cor(-184318558)) && NorenStores.userData.ahgh.Contains(n.cor(-184318532)))
+            if (NorenStores.userData.UserExchSegs.Contains(n.cor(-184318558)) && NorenStores.userData.UserExchSegs.Contains(n.cor(-184318532)))
             {
                 EnabledEqtExch.Add(string.Empty);
                 EnabledEqtExch.Add(n.cor(-184318552));
@@ -137,7 +137,7 @@ namespace SyvaDex
             }
             // This subscribes to the shared user collection so that a saved user can be reselected
             // once it is added later.
-            NorenStores.userData.ajdd().CollectionChanged += OnEnabledUserChanged;
+            NorenStores.userData.get_LoginUserList().CollectionChanged += OnEnabledUserChanged;
         }
 
         internal void zne(TabBluSettings myTab)
@@ -904,7 +904,7 @@ namespace SyvaDex
                 // notifies but does not reload order types.
                 if (value == null)
                     return;
-                EnabledOrdTypes = NorenStores.userData.ahjj(UFTConstants.xa.Blu, zmy, string.Empty);
+                EnabledOrdTypes = NorenStores.userData.ahjj(UFTConstants.OrderMode.Blu, zmy, string.Empty);
 
                 if (EnabledOrdTypes?.Count > 0)
                 {
@@ -976,7 +976,7 @@ namespace SyvaDex
         {
             get
             {
-                return NorenStores.userData.ajdd();
+                return NorenStores.userData.get_LoginUserList();
             }
         }
         public string SelectedUser
@@ -1023,13 +1023,13 @@ namespace SyvaDex
             {
                 if (string.IsNullOrWhiteSpace(selectedCliSet))
                 {
-                    UFT_Helper.acma(_targetWin, n.cor(-184319985), n.cor(-184496471), IconType.Error);
+                    UFT_Helper.ShowMessageBox(_targetWin, n.cor(-184319985), n.cor(-184496471), IconType.Error);
                     owner.zkv.Focus();
                     return;
                 }
                 // The indexer throws if the set name is missing from the dictionary. The null
                 // check only covers a stored null group.
-                List<string> cliGrp = NorenStores.userData.ahht[selectedCliSet];
+                List<string> cliGrp = NorenStores.userData.ClientGroups[selectedCliSet];
                 if (cliGrp == null) return;
 
                 foreach (string item in cliGrp)
@@ -1047,7 +1047,7 @@ namespace SyvaDex
                     // Only null is rejected here, so an empty pro ID is added as it is.
                     if (SelectedProId == null)
                     {
-                        UFT_Helper.acma(_targetWin, n.cor(-184319985), n.cor(-184496458), IconType.Error);
+                        UFT_Helper.ShowMessageBox(_targetWin, n.cor(-184319985), n.cor(-184496458), IconType.Error);
                         owner.zku.Focus();
                         return;
                     }
@@ -1059,7 +1059,7 @@ namespace SyvaDex
                     // the add.
                     if (!owner.zkt.mjn(_targetWin))
                     {
-                        UFT_Helper.acma(_targetWin, n.cor(-184319985), n.cor(-184496557), IconType.Error);
+                        UFT_Helper.ShowMessageBox(_targetWin, n.cor(-184319985), n.cor(-184496557), IconType.Error);
                         owner.zkt.Focus();
                         return;
                     }
@@ -1074,13 +1074,13 @@ namespace SyvaDex
         {
             // AlertAccList and the stored set are kept in step. An id already in the set is only
             // logged, never added twice.
-            if (!NorenStores.userData.ahho.Contains(pr))
+            if (!NorenStores.userData.SavedSelections.Contains(pr))
             {
                 AlertAccList.Add(pr);
-                NorenStores.userData.ahho.Add(pr);
+                NorenStores.userData.SavedSelections.Add(pr);
             }
             else
-                UFT_Helper.acma(pr + n.cor(-184496528), string.Empty, LogMsgType.Information);
+                UFT_Helper.ShowLogMessage(pr + n.cor(-184496528), string.Empty, LogMsgType.Information);
         }
         // this is used to clear client field in BLU Settings
         private void ClearClientField()
@@ -1109,14 +1109,14 @@ namespace SyvaDex
 
             // A preference entry keyed by the current exchange is created on first use, so later
             // saves always include it.
-            if (NorenStores.userData.ahhl.ContainsKey(zmy))
-                targetValues = NorenStores.userData.ahhl[zmy];
+            if (NorenStores.userData.AlgoExchPreference.ContainsKey(zmy))
+                targetValues = NorenStores.userData.AlgoExchPreference[zmy];
             else
             {
                 // create new
                 targetValues = new ExchPrefValues();
                 targetValues.Exchange = zmy;
-                NorenStores.userData.ahhl.Add(zmy, targetValues);
+                NorenStores.userData.AlgoExchPreference.Add(zmy, targetValues);
             }
 
             if (toUpdateMe == UFTConstants.wy.OrderType)
@@ -1132,7 +1132,7 @@ namespace SyvaDex
             // here.
             if (this.bDefaultvolcheck && this.Defaultvol == 0)
             {
-                UFT_Helper.acmb(_targetWin, n.cor(-184496610), n.cor(-184496606), IconType.Error);
+                UFT_Helper.ShowMessageBox(_targetWin, n.cor(-184496610), n.cor(-184496606), IconType.Error);
                 znd.zjv.Focus();
                 return;
             }
@@ -1150,13 +1150,13 @@ namespace SyvaDex
                 // fails at this step and 1, 3, 2 fails at the next.
                 if (GetDoubleValue(apx1) >= GetDoubleValue(apx2))
                 {
-                    UFT_Helper.acmb(_targetWin, n.cor(-184496610), n.cor(-184496157), IconType.Error);
+                    UFT_Helper.ShowMessageBox(_targetWin, n.cor(-184496610), n.cor(-184496157), IconType.Error);
                     znd.zjz.Focus();
                     return;
                 }
                 if (GetDoubleValue(apx2) >= GetDoubleValue(apx3))
                 {
-                    UFT_Helper.acmb(_targetWin, n.cor(-184496610), n.cor(-184496251), IconType.Error);
+                    UFT_Helper.ShowMessageBox(_targetWin, n.cor(-184496610), n.cor(-184496251), IconType.Error);
                     znd.zka.Focus();
                     return;
                 }
@@ -1172,13 +1172,13 @@ namespace SyvaDex
                 // The same strict ascending rule applies to the second band set.
                 if (GetDoubleValue(cix1) >= GetDoubleValue(cix2))
                 {
-                    UFT_Helper.acmb(_targetWin, n.cor(-184496610), n.cor(-184496157), IconType.Error);
+                    UFT_Helper.ShowMessageBox(_targetWin, n.cor(-184496610), n.cor(-184496157), IconType.Error);
                     znd.zkd.Focus();
                     return;
                 }
                 if (GetDoubleValue(cix2) >= GetDoubleValue(cix3))
                 {
-                    UFT_Helper.acmb(_targetWin, n.cor(-184496610), n.cor(-184496251), IconType.Error);
+                    UFT_Helper.ShowMessageBox(_targetWin, n.cor(-184496610), n.cor(-184496251), IconType.Error);
                     znd.zke.Focus();
                     return;
                 }
@@ -1190,7 +1190,7 @@ namespace SyvaDex
             if (this.bDefETO)
                 if (!Regex.IsMatch(this.ETOVal, n.cor(-184496217)))
                 {
-                    UFT_Helper.acmb(_targetWin, n.cor(-184496610), n.cor(-184496309), IconType.Error);
+                    UFT_Helper.ShowMessageBox(_targetWin, n.cor(-184496610), n.cor(-184496309), IconType.Error);
                     znd.zkj.Focus();
                     return;
                 }
@@ -1206,7 +1206,7 @@ namespace SyvaDex
             if ((includeEnds && (dValue < min || dValue > max)) || (!includeEnds && (dValue <= min || dValue > max)))
             {
                 string message = includeEnds ? culpritSensor + n.cor(-184496383) + min + n.cor(-184383844) + max : culpritSensor + n.cor(-184496299) + min + n.cor(-184383844) + max;
-                UFT_Helper.acmb(_targetWin, n.cor(-184496610), message, IconType.Error);
+                UFT_Helper.ShowMessageBox(_targetWin, n.cor(-184496610), message, IconType.Error);
                 toClearMe.Focus();
                 return false;
             }
@@ -1283,7 +1283,7 @@ namespace SyvaDex
 
             // The alert-account set is serialised to a single string before being stored.
             string bucket = string.Empty;
-            UFT_Helper.acme<HashSet<string>>(NorenStores.userData.ahho, ref bucket);
+            UFT_Helper.TrySerializeString<HashSet<string>>(NorenStores.userData.SavedSelections, ref bucket);
             NorenStores.settingsStore.SetValue(UFTConstants.abdp, bucket, string.Empty);
         }
 
@@ -1293,7 +1293,7 @@ namespace SyvaDex
             // single key.
             string bucket = string.Empty;
             bucket = string.Empty;
-            UFT_Helper.acme<Dictionary<string, ExchPrefValues>>(NorenStores.userData.ahhl, ref bucket);
+            UFT_Helper.TrySerializeString<Dictionary<string, ExchPrefValues>>(NorenStores.userData.AlgoExchPreference, ref bucket);
             NorenStores.settingsStore.SetValue(UFTConstants.abcu, bucket, string.Empty);
         }
 
@@ -1306,7 +1306,7 @@ namespace SyvaDex
         {
 
 
-            this.PreciEnExch = new ObservableCollection<string>(NorenStores.userData.ahgh);
+            this.PreciEnExch = new ObservableCollection<string>(NorenStores.userData.UserExchSegs);
             // The extra exchange entry sits at index 0, ahead of the real exchanges.
             this.PreciEnExch.Insert(0, n.cor(-184318552));
             this.IsCliPreci = true;
@@ -1348,7 +1348,7 @@ namespace SyvaDex
             this.SelectedUser = NorenStores.settingsStore.GetValue(UFTConstants.abdo, NorenStores.userData.LoggedInUser);
 
             // The alert list is appended from the stored set, not replaced.
-            foreach (string item in NorenStores.userData.ahho)
+            foreach (string item in NorenStores.userData.SavedSelections)
                 this.AlertAccList.Add(item);
 
         }

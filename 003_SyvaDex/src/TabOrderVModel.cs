@@ -1007,7 +1007,7 @@ namespace SyvaDex
             double mppSlMkt = MilaBex.UFT_Convertor.GetDoubleValue(this.mppSlMkt);
             if (mppMkt > 100 || mppMkt < 0 || mppSlMkt > 100 || mppSlMkt < 0)
             {
-                UFT_Helper.ShowMessage(_targetWin, MsgTitleWarning, MsgMppRange, IconType.Warning);
+                UFT_Helper.ShowMessageBox(_targetWin, MsgTitleWarning, MsgMppRange, IconType.Warning);
             }
             else
             {
@@ -1028,14 +1028,14 @@ namespace SyvaDex
                 double per = SyreVex.ExchangePref.GetMinDiscQtyPercentage(vals.Value.Exchange);
                 if (qty < per)
                 {
-                    UFT_Helper.ShowMessage(_targetWin, MsgTitleWarning, vals.Value.Exchange + UFTConstants.MsgMinDiscQty + per, IconType.Warning);
+                    UFT_Helper.ShowMessageBox(_targetWin, MsgTitleWarning, vals.Value.Exchange + UFTConstants.MsgMinDiscQty + per, IconType.Warning);
                     // Only the first failing entry is reported. These values are already saved by
                     // ApplyPrefSettings.
                     return;
                 }
                 if(qty>100)
                 {
-                    UFT_Helper.ShowMessage(_targetWin, MsgTitleWarning, vals.Value.Exchange + UFTConstants.MsgMaxDiscQty, IconType.Warning);
+                    UFT_Helper.ShowMessageBox(_targetWin, MsgTitleWarning, vals.Value.Exchange + UFTConstants.MsgMaxDiscQty, IconType.Warning);
                     return;
                 }
             }

@@ -550,7 +550,7 @@ namespace SyvaDex
         {
             this.defExchData = new ObservableCollection<SegExchData>();
 
-            foreach (KeyValuePair<string, List<string>> keyValuePair in NorenStores.userData.ahhg)
+            foreach (KeyValuePair<string, List<string>> keyValuePair in NorenStores.userData.ExchEXchs)
             {
                 SegExchData aa = new SegExchData(keyValuePair.Key, keyValuePair.Value);
                 defExchData.Add(aa);
@@ -601,7 +601,7 @@ namespace SyvaDex
         {
             if (string.IsNullOrEmpty(SelectedExchP))
             {
-                acma(_targetWin, dotNetCoreUFT.LC_DX("-184319985"), dotNetCoreUFT.LC_DX("-184299442"), MilaBex.NorenConstants.IconType.Error);
+                ShowMessageBox(_targetWin, dotNetCoreUFT.LC_DX("-184319985"), dotNetCoreUFT.LC_DX("-184299442"), MilaBex.NorenConstants.IconType.Error);
                 Dock_parent.cmbxExch.Focus();
                 return;
             }
@@ -612,14 +612,14 @@ namespace SyvaDex
             {
                 if (string.IsNullOrWhiteSpace(selectedCliSet))
                 {
-                    acma(_targetWin, dotNetCoreUFT.LC_DX("-184319985"), dotNetCoreUFT.LC_DX("-184496471"), MilaBex.NorenConstants.IconType.Error);
+                    ShowMessageBox(_targetWin, dotNetCoreUFT.LC_DX("-184319985"), dotNetCoreUFT.LC_DX("-184496471"), MilaBex.NorenConstants.IconType.Error);
                     Dock_parent.cbClientFirmNameGrp.Focus();
                     return;
                 }
 
                 // Each member of the chosen set is stored as a separate entry under its own ID,
                 // taken as the text before the first '|' of the stored item.
-                foreach (var item in NorenStores.userData.ahht[selectedCliSet])
+                foreach (var item in NorenStores.userData.ClientGroups[selectedCliSet])
                 {
                     string cfc = item.Split(new char[] { '|' })[0];
                     AddPreciToList(cfc);
@@ -635,7 +635,7 @@ namespace SyvaDex
                         // Proc
                         if (SelectedProId == null)
                         {
-                            acma(_targetWin, dotNetCoreUFT.LC_DX("-184319985"), dotNetCoreUFT.LC_DX("-184496458"), MilaBex.NorenConstants.IconType.Error);
+                            ShowMessageBox(_targetWin, dotNetCoreUFT.LC_DX("-184319985"), dotNetCoreUFT.LC_DX("-184496458"), MilaBex.NorenConstants.IconType.Error);
                             Dock_parent.cbProID.Focus();
                             return;
                         }
@@ -647,7 +647,7 @@ namespace SyvaDex
                         // Client
                         if (!Dock_parent.preciCliSearchBox.mjn(_targetWin))
                         {
-                            acma(_targetWin, dotNetCoreUFT.LC_DX("-184319985"), dotNetCoreUFT.LC_DX("-184496557"), MilaBex.NorenConstants.IconType.Error);
+                            ShowMessageBox(_targetWin, dotNetCoreUFT.LC_DX("-184319985"), dotNetCoreUFT.LC_DX("-184496557"), MilaBex.NorenConstants.IconType.Error);
                             Dock_parent.preciCliSearchBox.Focus();
                             return;
                         }
@@ -691,9 +691,9 @@ namespace SyvaDex
             // precision entry; a second save for the same pair replaces the first.
             string tmpKey = tmp.strExch + dotNetCoreUFT.LC_DX("-184318481") + tmp.ID;
             string tmpVal = tmp.strExch + dotNetCoreUFT.LC_DX("-184317131") + tmp.ID + dotNetCoreUFT.LC_DX("-184317131") + tmp.Preci + dotNetCoreUFT.LC_DX("-184317131") + tmp.Rounding;
-            if (!NorenStores.userData.ahhn.ContainsKey(tmpKey))
+            if (!NorenStores.userData.ViewPreference.ContainsKey(tmpKey))
             {
-                NorenStores.userData.ahhn.Add(tmpKey, tmpVal);
+                NorenStores.userData.ViewPreference.Add(tmpKey, tmpVal);
                 PreciList.Add(tmp);
                 return;
             }
@@ -708,8 +708,8 @@ namespace SyvaDex
                     // to the end of the grid rather than keeping its place.
                     PreciList.Remove(pCli);
                     PreciList.Add(tmp);
-                    NorenStores.userData.ahhn.Remove(tmpKey);
-                    NorenStores.userData.ahhn[tmpKey] = tmpVal;
+                    NorenStores.userData.ViewPreference.Remove(tmpKey);
+                    NorenStores.userData.ViewPreference[tmpKey] = tmpVal;
                     return;
                 }
             }
@@ -719,13 +719,13 @@ namespace SyvaDex
         {
             if (string.IsNullOrEmpty(acDefForExch))
             {
-                acma(_targetWin, dotNetCoreUFT.LC_DX("-184319985"), dotNetCoreUFT.LC_DX("-184299442"), MilaBex.NorenConstants.IconType.Error);
+                ShowMessageBox(_targetWin, dotNetCoreUFT.LC_DX("-184319985"), dotNetCoreUFT.LC_DX("-184299442"), MilaBex.NorenConstants.IconType.Error);
                 return;
             }
 
             if (string.IsNullOrEmpty(acDefForTransType))
             {
-                acma(_targetWin, dotNetCoreUFT.LC_DX("-184319985"), dotNetCoreUFT.LC_DX("-184493814"), MilaBex.NorenConstants.IconType.Error);
+                ShowMessageBox(_targetWin, dotNetCoreUFT.LC_DX("-184319985"), dotNetCoreUFT.LC_DX("-184493814"), MilaBex.NorenConstants.IconType.Error);
                 return;
             }
 
@@ -740,8 +740,8 @@ namespace SyvaDex
 
             // Remove before Add keeps one default per exchange and trade type; Add alone would
             // throw on an existing key.
-            NorenStores.userData.ahhm.Remove(tmpKey);
-            NorenStores.userData.ahhm.Add(tmpKey, Dock_parent.cliSearchBox.aihf());
+            NorenStores.userData.UserPreference.Remove(tmpKey);
+            NorenStores.userData.UserPreference.Add(tmpKey, Dock_parent.cliSearchBox.aihf());
 
             // Update UI Control
             DefCliIdPref exstRcrd = DefCliIdPref.myv(tmpKey);
@@ -759,10 +759,10 @@ namespace SyvaDex
             if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.Client_User)
                 Dock_parent.tsGridPref.Visibility = Visibility.Collapsed;
 
-            acDefEnabledExch = new ObservableCollection<string>(NorenStores.userData.ahgh);
+            acDefEnabledExch = new ObservableCollection<string>(NorenStores.userData.UserExchSegs);
             acDefEnabledExch.Insert(0, dotNetCoreUFT.LC_DX("-184311949"));
 
-            PreciEnExch = new ObservableCollection<string>(NorenStores.userData.ahgh);
+            PreciEnExch = new ObservableCollection<string>(NorenStores.userData.UserExchSegs);
             PreciEnExch.Insert(0, dotNetCoreUFT.LC_DX("-184311949"));
             PreciEnExch.Insert(1, dotNetCoreUFT.LC_DX("-184318552"));
             // Both item types call back into this view model for deletion, so these hooks must be
@@ -774,12 +774,12 @@ namespace SyvaDex
             // The grid is rebuilt from the store on each load, so entries added but not saved are
             // dropped.
             defAcPref.Clear();
-            foreach (var item in NorenStores.userData.ahhm)
+            foreach (var item in NorenStores.userData.UserPreference)
             {
                 defAcPref.Add(new DefCliIdPref(item.Key, item.Value));
             }
 
-            foreach (var item in NorenStores.userData.ahhn)
+            foreach (var item in NorenStores.userData.ViewPreference)
             {
                 // Stored values are split on '|' into exchange, ID, precision and rounding in that
                 // order; a value with fewer than four parts throws here.
@@ -810,39 +810,39 @@ namespace SyvaDex
         /// </summary>
         private void Save_PreferenceToFile()
         {
-            NorenStores.userData.ahhi.Clear();
+            NorenStores.userData.DefaultExchSegs.Clear();
 
             foreach (var item in SegExchData.yah)
             {
                 // Only the first entry per segment is kept if two rows share a segment.
-                if (!NorenStores.userData.ahhi.ContainsKey(item.Segment))
-                    NorenStores.userData.ahhi.Add(item.Segment, item.SelectedExch);
+                if (!NorenStores.userData.DefaultExchSegs.ContainsKey(item.Segment))
+                    NorenStores.userData.DefaultExchSegs.Add(item.Segment, item.SelectedExch);
             }
 
             string txt = string.Empty;
-            UFT_Helper.acme(NorenStores.userData.ahhi, ref txt);
+            UFT_Helper.TrySerializeString(NorenStores.userData.DefaultExchSegs, ref txt);
             NorenStores.settingsStore.SetValue(UFTConstants.aaxd, txt, string.Empty);
 
             txt = string.Empty;
-            UFT_Helper.acme(NorenStores.userData.ahhj, ref txt); // Preci
+            UFT_Helper.TrySerializeString(NorenStores.userData.ExchPreference, ref txt); // Preci
             NorenStores.settingsStore.SetValue(UFTConstants.aaxe, txt, string.Empty);
 
 
             // For Default Pref
-            NorenStores.userData.ahhm.Clear();
+            NorenStores.userData.UserPreference.Clear();
             foreach (DefCliIdPref item in defAcPref)
             {
-                if (!NorenStores.userData.ahhm.ContainsKey(item.strKey))
-                    NorenStores.userData.ahhm.Add(item.strKey, item.strValue);
+                if (!NorenStores.userData.UserPreference.ContainsKey(item.strKey))
+                    NorenStores.userData.UserPreference.Add(item.strKey, item.strValue);
             }
 
             txt = string.Empty;
-            UFT_Helper.acme(NorenStores.userData.ahhm, ref txt);
+            UFT_Helper.TrySerializeString(NorenStores.userData.UserPreference, ref txt);
             NorenStores.settingsStore.SetValue(UFTConstants.aaxy, txt, string.Empty);
 
             // txt is not reset before this call, so the result depends on how acme treats a
             // non-empty ref string.
-            UFT_Helper.acme(NorenStores.userData.ahhn, ref txt);
+            UFT_Helper.TrySerializeString(NorenStores.userData.ViewPreference, ref txt);
             NorenStores.settingsStore.SetValue(UFTConstants.abbi, txt, string.Empty);
         }
 
@@ -933,7 +933,7 @@ namespace SyvaDex
             // after the row is removed.
             string key = SelectedPreceItem.strExch + dotNetCoreUFT.LC_DX("-184318481") + SelectedPreceItem.ID;
             PreciList.Remove(SelectedPreceItem);
-            NorenStores.userData.ahhn.Remove(key);
+            NorenStores.userData.ViewPreference.Remove(key);
         }
 
         private bool deletePref(PreciAccItem param)
@@ -943,7 +943,7 @@ namespace SyvaDex
                 return false;
 
             PreciList.Remove(p);
-            NorenStores.userData.ahhn.Remove(p.strExch + dotNetCoreUFT.LC_DX("-184318481") + p.ID);
+            NorenStores.userData.ViewPreference.Remove(p.strExch + dotNetCoreUFT.LC_DX("-184318481") + p.ID);
             return true;
         }
 

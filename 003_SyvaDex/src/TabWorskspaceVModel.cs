@@ -142,13 +142,13 @@ namespace SyvaDex
         {
             if (string.IsNullOrEmpty(WorkspaceName))
             {
-                UFT_Helper.OpenMessageBox(_targetWin, NorenConstants.WindowName, "Please enter workspacename!", IconType.Information);
+                UFT_Helper.ShowMessageBox(_targetWin, NorenConstants.WindowName, "Please enter workspacename!", IconType.Information);
                 return;
             }
 
             if (NorenStores.uft_WorkSpace.IsWorkspaceExisits(WorkspaceName))
             {
-                UFT_Helper.OpenMessageBox(_targetWin, NorenConstants.WindowName,
+                UFT_Helper.ShowMessageBox(_targetWin, NorenConstants.WindowName,
                     "Workspacename already exists!\r\nPlease choose a different name.", IconType.Information);
                 return;
             }
@@ -158,7 +158,7 @@ namespace SyvaDex
             NorenStores.mwStore.SelectedWorkSpace = WorkspaceName;
 
             NotifyManager.SendMessage("Workspace saved - " + WorkspaceName, false);
-            UFT_Helper.OpenMessageBox("Workspace saved - " + WorkspaceName, string.Empty, NorenConstants.LogMsgType.FYI);
+            UFT_Helper.ShowLogMessage("Workspace saved - " + WorkspaceName, string.Empty, NorenConstants.LogMsgType.FYI);
             WorkspaceName = string.Empty;
         }
 
@@ -179,7 +179,7 @@ namespace SyvaDex
 
             if (string.IsNullOrEmpty(wspace))
             {
-                UFT_Helper.OpenMessageBox(_targetWin, NorenConstants.WindowName, "Please select any workspaces!", IconType.Information);
+                UFT_Helper.ShowMessageBox(_targetWin, NorenConstants.WindowName, "Please select any workspaces!", IconType.Information);
                 return;
             }
 
@@ -210,13 +210,13 @@ namespace SyvaDex
         {
             if (string.IsNullOrEmpty(SelectedWorkSpace))
             {
-                UFT_Helper.OpenMessageBox(_targetWin, NorenConstants.WindowName, "Please select any workspaces!", IconType.Information);
+                UFT_Helper.ShowMessageBox(_targetWin, NorenConstants.WindowName, "Please select any workspaces!", IconType.Information);
                 return;
             }
 
             // Proceeds only when the dialog returns 1. Any other result, including closing the
             // dialog, leaves the workspace in place.
-            if (UFT_Helper.OpenMessageBox(_targetWin, NorenConstants.WindowName,
+            if (UFT_Helper.ShowMessageBox(_targetWin, NorenConstants.WindowName,
                 "Delete Selected workspace - " + SelectedWorkSpace + " ?",
                 NorenConstants.MsgBoxButtons.YESNO, NorenConstants.IconType.Question, true, string.Empty) != 1)
                 return;
@@ -233,7 +233,7 @@ namespace SyvaDex
         {
             if (string.IsNullOrEmpty(SelectedWorkSpace))
             {
-                UFT_Helper.OpenMessageBox(_targetWin, NorenConstants.WindowName, "Please select any workspaces!", IconType.Information);
+                UFT_Helper.ShowMessageBox(_targetWin, NorenConstants.WindowName, "Please select any workspaces!", IconType.Information);
                 return;
             }
 
@@ -241,7 +241,7 @@ namespace SyvaDex
 
             // A result other than 1 cancels. The true flag passed to UpdateWorkspace differs from
             // the auto-save call in LoadWorkspaceName, which passes false.
-            if (UFT_Helper.OpenMessageBox(_targetWin, NorenConstants.WindowName, strMsg,
+            if (UFT_Helper.ShowMessageBox(_targetWin, NorenConstants.WindowName, strMsg,
                 NorenConstants.MsgBoxButtons.YESNO, NorenConstants.IconType.Question, true, string.Empty) != 1)
                 return;
             NorenStores.uft_WorkSpace.UpdateWorkspace(SelectedWorkSpace, true);
@@ -258,7 +258,7 @@ namespace SyvaDex
             var wspacepath = UFTConstants.strinspath + "\\Workspace\\";
             if (!Directory.Exists(wspacepath))
             {
-                UFT_Helper.OpenMessageBox(null, NorenConstants.WindowName, "Workspace not available to restore!", IconType.Information);
+                UFT_Helper.ShowMessageBox(null, NorenConstants.WindowName, "Workspace not available to restore!", IconType.Information);
                 return;
             }
 
@@ -267,12 +267,12 @@ namespace SyvaDex
             // or one file is treated as nothing to restore.
             if (files == null || files.Length < 2)
             {
-                UFT_Helper.OpenMessageBox(null, NorenConstants.WindowName, "Workspace not available to restore!", IconType.Information);
+                UFT_Helper.ShowMessageBox(null, NorenConstants.WindowName, "Workspace not available to restore!", IconType.Information);
                 return;
             }
 
             var strMsg = "Replace all workspaces to it's defaults?";
-            if (UFT_Helper.OpenMessageBox(_targetWin, NorenConstants.WindowName, strMsg, NorenConstants.MsgBoxButtons.YESNO, NorenConstants.IconType.Question, true, string.Empty) != 1)
+            if (UFT_Helper.ShowMessageBox(_targetWin, NorenConstants.WindowName, strMsg, NorenConstants.MsgBoxButtons.YESNO, NorenConstants.IconType.Question, true, string.Empty) != 1)
                 return;
             NorenStores.uft_WorkSpace.ReplaceWorkspace(wspacepath);
         }

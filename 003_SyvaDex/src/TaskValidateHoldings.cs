@@ -99,7 +99,7 @@ namespace SyvaDex
                         if (isHolding && dataAddItem.Segment == "Security" && strOldToken == hdItem.UniqueKey)
                         {
                             string BuyMsg = $"{strAcctId} already {strSegment} for {strOldToken} in {holdingMsg} with Qty {holdingQty}.\n\nProceed adding more ?";
-                            if (UFT_Helper.OpenMessageBox(null, "Buy", BuyMsg, MsgBoxButtons.YESNOCANCEL, IconType.Warning, false, string.Empty) == 1)
+                            if (UFT_Helper.ShowMessageBox(null, "Buy", BuyMsg, MsgBoxButtons.YESNOCANCEL, IconType.Warning, false, string.Empty) == 1)
                                 continue;
 
                             // nextHandler is cleared before CancelChain, so TaskComplete cannot
@@ -122,7 +122,7 @@ namespace SyvaDex
                                 TradeSymbol = strOldToken;
 
                             var BuyMsg = $"{strAcctId} already {strOldSegment} for {TradeSymbol} in {holdingMsg} with Qty {holdingQty}.\n\nProceed adding more ?";
-                            if (UFT_Helper.OpenMessageBox(null, "Buy", BuyMsg, 
+                            if (UFT_Helper.ShowMessageBox(null, "Buy", BuyMsg, 
                                     MsgBoxButtons.YESNOCANCEL, IconType.Warning, false, string.Empty) != 1)
                             {
                                 nextHandler = null;

@@ -115,7 +115,7 @@ namespace SyvaDex
 
         public void RefreshAlert()
         {
-            int mbr = UFT_Helper.ShowWindow(null, "Refresh Alerts", "Do you want to refresh Alerts", NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Warning, true, string.Empty);
+            int mbr = UFT_Helper.ShowMessageBox(null, "Refresh Alerts", "Do you want to refresh Alerts", NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Warning, true, string.Empty);
             if (mbr == 1)
             {
                 // The button stays disabled until OnInvokeDockWindow runs again or an error reply
@@ -250,7 +250,7 @@ namespace SyvaDex
             // The object's own hash code is passed to the market watch store as the key under
             // which this helper holds the item.
             HashCode = GetHashCode();
-            mwItem = MarketWatchStore.GetMarketWatchItem(p_Exch, p_TradSym, HashCode, true, false, false);
+            mwItem = MarketWatchStore.UpdateSubscription(ScripsStore.GetByTradingSymbol(p_Exch, p_TradSym), HashCode, true, false, false);
 
             if (mwItem != null)
             {

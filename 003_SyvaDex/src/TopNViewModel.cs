@@ -199,7 +199,7 @@ namespace SyvaDex
         {
             get
             {
-                return NorenStores.This._EnabledExch;
+                return NorenStores.userData._EnabledExch;
             }
         }
 
@@ -318,7 +318,7 @@ namespace SyvaDex
         /// </summary>
         public void GetTopNKeys()
         {
-            foreach (var exch in NorenStores.This._EnabledExch)
+            foreach (var exch in NorenStores.userData._EnabledExch)
             {
                 MilaBex.ReqBroker.GetTopNKeysforEnabledExch(exch, ReceivedTopNKeys);
             }
@@ -466,12 +466,12 @@ namespace SyvaDex
 
             if (string.IsNullOrEmpty(Type))
             {
-                UFT_Helper.ShowMessageOKBox(_TopNWin, "Failure", "Please select a Type", MilaBex.NorenConstants.IconType.Warning);
+                UFT_Helper.ShowMessageBox(_TopNWin, "Failure", "Please select a Type", MilaBex.NorenConstants.IconType.Warning);
                 return false;
             }
             if (string.IsNullOrEmpty(Criteria))
             {
-                UFT_Helper.ShowMessageOKBox(_TopNWin, "Failure", "Please select a criteria", MilaBex.NorenConstants.IconType.Warning);
+                UFT_Helper.ShowMessageBox(_TopNWin, "Failure", "Please select a criteria", MilaBex.NorenConstants.IconType.Warning);
                 return false;
             }
 
@@ -503,7 +503,7 @@ namespace SyvaDex
                 // The map may hold a null row, and such an entry is only removed, not released.
                 var topnItem = TopNSubMap[mwitem];
                 if (topnItem != null)
-                    MarketWatchStore.SubscribeMWItem(topnItem.mwItem, topnItem.HashCode, true, false);
+                    MarketWatchStore.UpdateSubscription(topnItem.mwItem, topnItem.HashCode, true, false);
             }
             TopNSubMap.Clear();
         }
@@ -640,11 +640,11 @@ namespace SyvaDex
                     {
                         // The count is whatever the list holds at this moment. This branch adds no
                         // rows itself.
-                        UFT_Helper.ShowMessage($"{Exchange} Top {TopNBasketList.Count} successfully updated", @"Information");
+                        UFT_Helper.ShowLogMessage($"{Exchange} Top {TopNBasketList.Count} successfully updated", @"Information");
                     }
                     else
                     {
-                        UFT_Helper.ShowMessage($"{Exchange} Bottom {TopNBasketList.Count} successfully updated", @"Information");
+                        UFT_Helper.ShowLogMessage($"{Exchange} Bottom {TopNBasketList.Count} successfully updated", @"Information");
                     }
                 }
                 else

@@ -23,15 +23,15 @@ namespace SyvaDex
             InitializeComponent();
             // The view model is shared through the store, so every ticker bar shows the same six
             // fills and the same setting.
-            if (NorenStores._TickerBarViewModel == null)
+            if (NorenStores.traderTickerBarViewModel == null)
             {
-                NorenStores._TickerBarViewModel = new TraderTickerBarViewModel();
+                NorenStores.traderTickerBarViewModel = new TraderTickerBarViewModel();
             }
-            this.DataContext = NorenStores._TickerBarViewModel;
-            NorenStores._TickerBarViewModel.SetTickerBar(this);
+            this.DataContext = NorenStores.traderTickerBarViewModel;
+            NorenStores.traderTickerBarViewModel.SetTickerBar(this);
             // This is set after SetTickerBar, because the property setter uses the bar to hide
             // fills from other users.
-            NorenStores._TickerBarViewModel.ShowOnlyMyTrades = NorenStores._ConfigSettings.GetSetting<bool>(UFTConstants.WM_USERSPEC_TICKERBARTRADES, false);
+            NorenStores.traderTickerBarViewModel.ShowOnlyMyTrades = NorenStores._ConfigSettings.GetSetting<bool>(UFTConstants.WM_USERSPEC_TICKERBARTRADES, false);
         }
 
 

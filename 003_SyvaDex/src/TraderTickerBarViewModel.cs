@@ -204,7 +204,7 @@ namespace SyvaDex
         /// </summary>
         public void GotNewFillInfo(SyvaDex.UFT_Stores.FillBookItem fb)
         {
-            if (NorenStores.This.UserPrivilege == MilaBex.NorenConstants.UserPrev.DealerPrev && NorenStores._UserGroupStore.GetAllUserGroups().Count > 0)
+            if (NorenStores.userData.UserPrivilege == MilaBex.NorenConstants.UserPrev.DealerPrev && NorenStores._UserGroupStore.GetAllUserGroups().Count > 0)
             {
                 IsVisiblePriv = false;
 
@@ -216,7 +216,7 @@ namespace SyvaDex
 
             // When only the user's trades are wanted, other users' fills are dropped before they
             // are colored or placed.
-            if (ShowOnlyMyTrades && fb.User != NorenStores.This.LoggedInUser)
+            if (ShowOnlyMyTrades && fb.User != NorenStores.userData.LoggedInUser)
                 return;
 
             if (_Ttickerbar != null)
@@ -291,7 +291,7 @@ namespace SyvaDex
 
         bool IsMyTrade(SyvaDex.UFT_Stores.FillBookItem fb)
         {
-            return fb.User == NorenStores.This.LoggedInUser;
+            return fb.User == NorenStores.userData.LoggedInUser;
         }
 
         /// <summary>

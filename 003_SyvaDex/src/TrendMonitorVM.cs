@@ -312,7 +312,7 @@ namespace SyvaDex
         {
             foreach (var exch in new string[] { TrendConstants.PrimaryExch, TrendConstants.SecondaryExch, TrendConstants.ThirdExch })
             {
-                if (NorenStores.Session.Exchanges.Contains(exch))
+                if (NorenStores.userData.Exchanges.Contains(exch))
                 {
                     sComboExchItems.Add(exch);
                 }

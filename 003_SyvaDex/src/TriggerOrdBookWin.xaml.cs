@@ -23,8 +23,8 @@ namespace SyvaDex
         public TriggerOrdBookWin()
         {
             InitializeComponent();
-            NorenStores.TriggerOrderBookVM.SetView(this);
-            triggerOrderBookViewModel = NorenStores.TriggerOrderBookVM;
+            NorenStores.triggerOrderBookViewModel.SetView(this);
+            triggerOrderBookViewModel = NorenStores.triggerOrderBookViewModel;
             clientSearchBox.SetSource(NorenStores.ClientList);
             DataContext = triggerOrderBookViewModel;
         }
@@ -42,17 +42,17 @@ namespace SyvaDex
 
             triggerOrderBookViewModel.Refresh();
 
-            if (NorenStores.Session.UserPrivilege == UserPrev.CLI)
+            if (NorenStores.userData.UserPrivilege == UserPrev.CLI)
             {
-                if (NorenStores.ClientStore.GetClients().Count > 0)
+                if (NorenStores.entityStore.GetClients().Count > 0)
                 {
                     triggerOrderBookViewModel.IsVisiblePrev = false;
 
-                    MilaBex.ReqBroker.GetAllGTTOrderForClient($"{GttKeys.ClientPending}{NorenStores.ClientStore.GetClients()[0]}", NorenStores.GttStore.OnGttPendingOrders,
-                        NorenStores.ClientStore.GetClients()[0]);
+                    MilaBex.ReqBroker.GetAllGTTOrderForClient($"{GttKeys.ClientPending}{NorenStores.entityStore.GetClients()[0]}", NorenStores.GttStore.OnGttPendingOrders,
+                        NorenStores.entityStore.GetClients()[0]);
 
-                    MilaBex.ReqBroker.GetAllGTTClosedOrderForClient($"{GttKeys.ClientClosed}{NorenStores.ClientStore.GetClients()[0]}", NorenStores.GttStore.OnGttClosedOrders,
-                        NorenStores.ClientStore.GetClients()[0]);
+                    MilaBex.ReqBroker.GetAllGTTClosedOrderForClient($"{GttKeys.ClientClosed}{NorenStores.entityStore.GetClients()[0]}", NorenStores.GttStore.OnGttClosedOrders,
+                        NorenStores.entityStore.GetClients()[0]);
                 }
             }
 

@@ -19,9 +19,9 @@ namespace SyvaDex
         public TriggerOrdReportWin()
         {
             InitializeComponent();
-            if (NorenStores.TriggerOrderReportVM == null) NorenStores.TriggerOrderReportVM = new TriggerOrderReportViewModel();
-            NorenStores.TriggerOrderReportVM.SetView(this);
-            triggerOrderReportViewModel = NorenStores.TriggerOrderReportVM;
+            if (NorenStores.triggerOrderReportViewModel == null) NorenStores.triggerOrderReportViewModel = new TriggerOrderReportViewModel();
+            NorenStores.triggerOrderReportViewModel.SetView(this);
+            triggerOrderReportViewModel = NorenStores.triggerOrderReportViewModel;
             DataContext = triggerOrderReportViewModel;
         }
 
@@ -33,15 +33,15 @@ namespace SyvaDex
 
             // Dealers load orders keyed by their own user id. Every other role loads broker-wide
             // orders keyed by broker id. Pending and closed orders go to separate store handlers.
-            if (NorenStores.Session.UserPrivilege == UserPrev.DLR)
+            if (NorenStores.userData.UserPrivilege == UserPrev.DLR)
             {
-                ReqBroker.GetAllGTTClosedOrderForDealer(GttKeys.DealerClosed + NorenStores.Session.LoggedInUser, NorenStores.GttStore.OnGttClosedOrders, "-");
-                ReqBroker.GetAllGTTPendingOrderForDealer(GttKeys.DealerPending + NorenStores.Session.LoggedInUser, NorenStores.GttStore.OnGttPendingOrders, "-");
+                ReqBroker.GetAllGTTClosedOrderForDealer(GttKeys.DealerClosed + NorenStores.userData.LoggedInUser, NorenStores.GttStore.OnGttClosedOrders, "-");
+                ReqBroker.GetAllGTTPendingOrderForDealer(GttKeys.DealerPending + NorenStores.userData.LoggedInUser, NorenStores.GttStore.OnGttPendingOrders, "-");
             }
             else
             {
-                ReqBroker.GetAllGTTOrderForBroker(GttKeys.BrokerPending + NorenStores.Session.GetBrokerId(), NorenStores.GttStore.OnGttPendingOrders, "-");
-                ReqBroker.GetAllGTTClosedOrderForBroker(GttKeys.BrokerClosed + NorenStores.Session.GetBrokerId(), NorenStores.GttStore.OnGttClosedOrders, "-");
+                ReqBroker.GetAllGTTOrderForBroker(GttKeys.BrokerPending + NorenStores.userData.get_LoggedInBroker(), NorenStores.GttStore.OnGttPendingOrders, "-");
+                ReqBroker.GetAllGTTClosedOrderForBroker(GttKeys.BrokerClosed + NorenStores.userData.get_LoggedInBroker(), NorenStores.GttStore.OnGttClosedOrders, "-");
             }
             // The refresh button is enabled only after the requests have been sent.
             triggerOrderReportViewModel.EnableRefreshButton = true;

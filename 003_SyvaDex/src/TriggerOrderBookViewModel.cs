@@ -123,7 +123,7 @@ namespace SyvaDex
 
             if (gridRows is null || gridRows.Count == 0)
             {
-                UFT_Helper.MessageBox(App.MainWindow, Properties.Resources.msg_caption_delete, Properties.Resources.msg_no_selection, NorenConstants.IconType.Information);
+                UFT_Helper.ShowMessageBox(App.MainWindow, Properties.Resources.msg_caption_delete, Properties.Resources.msg_no_selection, NorenConstants.IconType.Information);
                 return;
             }
 
@@ -139,7 +139,7 @@ namespace SyvaDex
                 message = Properties.Resources.msg_delete_confirm_all;
             }
 
-            int result = UFT_Helper.MessageBox(App.MainWindow, Properties.Resources.msg_caption_Cancel_All, message, NorenConstants.MsgBoxButtons.Yes_No, NorenConstants.IconType.Question);
+            int result = UFT_Helper.ShowMessageBox(App.MainWindow, Properties.Resources.msg_caption_Cancel_All, message, NorenConstants.MsgBoxButtons.Yes_No, NorenConstants.IconType.Question);
             if (result != (int)NorenConstants.MsgboxResult.Yes_Ok)
             {
                 return;
@@ -170,7 +170,7 @@ namespace SyvaDex
             // it has to be released with the same key before the rows are dropped.
             foreach (var item in this.ScripAlertList)
             {
-                UFT_Stores.MarketWatchStore.Remove_Scrip(item.mwitem1, this.GetHashCode(), true);
+                UFT_Stores.MarketWatchStore.UpdateSubscription(item.mwitem1, this.GetHashCode(), true, false);
             }
             if (this.ScripAlertList.Count > 0)
             {
@@ -227,7 +227,7 @@ namespace SyvaDex
             }
             if (string.IsNullOrEmpty(this.AccountId))
             {
-                UFT_Helper.MessageBox(null, Properties.Resources.msg_caption_error, Properties.Resources.invalid_client_msg, NorenConstants.IconType.Information);
+                UFT_Helper.ShowMessageBox(null, Properties.Resources.msg_caption_error, Properties.Resources.invalid_client_msg, NorenConstants.IconType.Information);
                 return false;
             }
 
@@ -270,7 +270,7 @@ namespace SyvaDex
             var selectedRow = this.OpenOrdBook.ViewModel.SelectedItem;
             if (selectedRow == null)
             {
-                UFT_Helper.MessageBox(null, Properties.Resources.msg_caption_error, Properties.Resources.msg_replace_selection, NorenConstants.IconType.Information);
+                UFT_Helper.ShowMessageBox(null, Properties.Resources.msg_caption_error, Properties.Resources.msg_replace_selection, NorenConstants.IconType.Information);
                 return;
             }
             bool ret = selectedRow.TransType == FormObjects.buy ? true : false;
@@ -376,7 +376,7 @@ namespace SyvaDex
 
                 // The subscription key is this instance's hash code; RequestAllAlertBook releases
                 // it with the same key.
-                UFT_Stores.MarketWatchStore.Add_Scrip(item.mwitem1, this.GetHashCode());
+                UFT_Stores.MarketWatchStore.UpdateSubscription(item.mwitem1, this.GetHashCode(), true, false, false);
                 // Copies the current prices right away so the row does not show empty values until
                 // the next timer tick.
                 RegisterOiAlert(item);
@@ -864,7 +864,7 @@ namespace SyvaDex
         /// </summary>
         public void OnAllAlBookRefreshComplete(string msg)
         {
-            UFT_Helper.WriteInfo_FD("OnAllAlBookRefreshComplete: " + msg + ": " + this.ScripAlertList.Count.ToString(), "TriggerOrderBookViewModel");
+            UFT_Helper.ShowLogMessage("OnAllAlBookRefreshComplete: " + msg + ": " + this.ScripAlertList.Count.ToString(), "TriggerOrderBookViewModel");
             this.EnableRefreshButton = true;
         }
         /// <summary>
@@ -873,7 +873,7 @@ namespace SyvaDex
         /// </summary>
         public void OnAllAlBookClosedRefreshComplete(string msg)
         {
-            UFT_Helper.WriteInfo_FD("OnAllAlBookClosedRefreshComplete: " + msg + ": " + this.CloseScripAlertList.Count.ToString(), "TriggerOrderBookViewModel");
+            UFT_Helper.ShowLogMessage("OnAllAlBookClosedRefreshComplete: " + msg + ": " + this.CloseScripAlertList.Count.ToString(), "TriggerOrderBookViewModel");
             this.EnableRefreshButton = true;
         }
 
@@ -906,7 +906,7 @@ namespace SyvaDex
                         {
                             msg += ": " + message.OiId;
                         }
-                        UFT_Helper.WriteInfo_FD(msg, "TriggerOrderBookViewModel");
+                        UFT_Helper.ShowLogMessage(msg, "TriggerOrderBookViewModel");
                     }
                 }
             });

@@ -713,9 +713,9 @@ namespace SyvaDex
         public void rcvdAlertFrmStore()
         {
             if (UFT_StoreManager.Instance.UserPrivilege == NorenConstants.UserPrev.OWN)
-                UFT_Helper.ShowLogMsgWindow($"{UFT_CONSTANTS.LOGGED_IN_TRADER} {UFT_StoreManager.Instance.LoggedInUser}\n\nTotal alerts {TriggerOrderList.Count}", UFT_CONSTANTS.TRIGGER_ORDERS, NorenConstants.LogMsgType.INFO);
+                UFT_Helper.ShowLogMessage($"{UFT_CONSTANTS.LOGGED_IN_TRADER} {UFT_StoreManager.Instance.LoggedInUser}\n\nTotal alerts {TriggerOrderList.Count}", UFT_CONSTANTS.TRIGGER_ORDERS, NorenConstants.LogMsgType.INFO);
             else
-                UFT_Helper.ShowLogMsgWindow($"{UFT_CONSTANTS.LOGGED_IN_USER} {UFT_StoreManager.Instance.getCurrentLoginUserId()}\n\nTotal alerts {TriggerOrderList.Count}", UFT_CONSTANTS.TRIGGER_ORDERS, NorenConstants.LogMsgType.INFO);
+                UFT_Helper.ShowLogMessage($"{UFT_CONSTANTS.LOGGED_IN_USER} {UFT_StoreManager.Instance.getCurrentLoginUserId()}\n\nTotal alerts {TriggerOrderList.Count}", UFT_CONSTANTS.TRIGGER_ORDERS, NorenConstants.LogMsgType.INFO);
             this.EnableRefreshButton = true;
         }
 
@@ -726,9 +726,9 @@ namespace SyvaDex
         public void rcvdClosedAlertFrmStore()
         {
             if (UFT_StoreManager.Instance.UserPrivilege == NorenConstants.UserPrev.OWN)
-                UFT_Helper.ShowLogMsgWindow($"{UFT_CONSTANTS.LOGGED_IN_TRADER} {UFT_StoreManager.Instance.LoggedInUser}\n\nTotal alerts {CloseTriggerOrderList.Count}", UFT_CONSTANTS.TRIGGER_ORDERS, NorenConstants.LogMsgType.INFO);
+                UFT_Helper.ShowLogMessage($"{UFT_CONSTANTS.LOGGED_IN_TRADER} {UFT_StoreManager.Instance.LoggedInUser}\n\nTotal alerts {CloseTriggerOrderList.Count}", UFT_CONSTANTS.TRIGGER_ORDERS, NorenConstants.LogMsgType.INFO);
             else
-                UFT_Helper.ShowLogMsgWindow($"{UFT_CONSTANTS.LOGGED_IN_TRADER} {UFT_StoreManager.Instance.getCurrentLoginUserId()}{UFT_CONSTANTS.COLON}{CloseTriggerOrderList.Count}", UFT_CONSTANTS.TRIGGER_ORDERS, NorenConstants.LogMsgType.INFO);
+                UFT_Helper.ShowLogMessage($"{UFT_CONSTANTS.LOGGED_IN_TRADER} {UFT_StoreManager.Instance.getCurrentLoginUserId()}{UFT_CONSTANTS.COLON}{CloseTriggerOrderList.Count}", UFT_CONSTANTS.TRIGGER_ORDERS, NorenConstants.LogMsgType.INFO);
             this.EnableRefreshButton = true;
         }
 
@@ -754,7 +754,7 @@ namespace SyvaDex
                     {
                         msg = msg + UFT_CONSTANTS.COLON + oiStatus.OiId;
                     }
-                    UFT_Helper.ShowLogMsgWindow(msg, UFT_CONSTANTS.TRIGGER_ORDERS, NorenConstants.LogMsgType.INFO);
+                    UFT_Helper.ShowLogMessage(msg, UFT_CONSTANTS.TRIGGER_ORDERS, NorenConstants.LogMsgType.INFO);
                     // Only the open list is updated here. A row with the same object in the closed
                     // list stays there.
                     if (TriggerOrderReportMap.ContainsKey(oiStatus.OiId))

@@ -43,9 +43,9 @@ namespace SyvaDex
             EnabledCondition.Add(ConstantsApp.def.ccr);
             EntryMode(UFTConstants.xf.et4);
             // A default account is set only when the client store has at least one client id.
-            if (NorenStores.ClientStore != null && NorenStores.ClientStore.GetClientIds().Count > 0)
+            if (NorenStores.entityStore != null && NorenStores.entityStore.GetClientIds().Count > 0)
             {
-                AccountId = NorenStores.ClientStore.GetDefaultClientId();
+                AccountId = NorenStores.entityStore.GetSelectedClientId();
             }
             OnScripChanged = new Action(OnScripSelected);
             ProdList = new List<string>();
@@ -53,7 +53,7 @@ namespace SyvaDex
             OrderTypes = new ObservableCollection<string>();
             // OrderTypes is replaced at once with the configured list. Brsg is then removed, so it
             // can only be set directly for spread scrips.
-            OrderTypes = new ObservableCollection<string>(NorenStores.AppConfig.GetOrderTypes(UFTConstants.xa.InitOrder, string.Empty, string.Empty));
+            OrderTypes = new ObservableCollection<string>(NorenStores.userData.GetOrderTypes(UFTConstants.OrderMode.InitOrder, string.Empty, string.Empty));
             if (OrderTypes.Contains(ConstantsApp.def.Brsg))
                 OrderTypes.Remove(ConstantsApp.def.Brsg);
             cmdClickOEOrderMargin = new RelayCommand(new Action(cmdClickOEOrderMargin_Click));
@@ -163,7 +163,7 @@ namespace SyvaDex
         {
             get
             {
-                return NorenStores.AppConfig.GetEnabledAlertTypes();
+                return NorenStores.userData.GetEnabledAlertTypes();
             }
         }
         public string SelectAlert
@@ -410,8 +410,8 @@ namespace SyvaDex
                 self.OnPropertyChanged(ConstantsApp.def.cqk3);
             }
         }
-        private CNTOrderBookItem _currentCNTItem;
-        public CNTOrderBookItem CurrentCNTItem
+        private OrderBookItem _currentCNTItem;
+        public OrderBookItem CurrentCNTItem
         {
             get
             {
@@ -470,24 +470,24 @@ namespace SyvaDex
                     {
                         // Modify mode asks for the product list with the first flag false. New
                         // entry passes true.
-                        ProdList = NorenStores.AppConfig.GetProducts(_exchange, UFTConstants.xa.InitOrder, false, false, false, string.Empty);
+                        ProdList = NorenStores.userData.GetProducts(_exchange, UFTConstants.OrderMode.InitOrder, false, false, false, string.Empty);
                     }
                     else
                     {
-                        ProdList = NorenStores.AppConfig.GetProducts(_exchange, UFTConstants.xa.InitOrder, true, false, false, string.Empty);
+                        ProdList = NorenStores.userData.GetProducts(_exchange, UFTConstants.OrderMode.InitOrder, true, false, false, string.Empty);
                     }
-                    OrderTypes = new ObservableCollection<string>(NorenStores.AppConfig.GetOrderTypes(UFTConstants.xa.InitOrder, _exchange, string.Empty));
+                    OrderTypes = new ObservableCollection<string>(NorenStores.userData.GetOrderTypes(UFTConstants.OrderMode.InitOrder, _exchange, string.Empty));
                     if (OrderTypes.Contains(ConstantsApp.def.Brsg))
                         OrderTypes.Remove(ConstantsApp.def.Brsg);
-                    OrderDur = NorenStores.AppConfig.GetOrderDurations(UFTConstants.xa.InitOrder, _exchange, string.Empty);
+                    OrderDur = NorenStores.userData.GetOrderDurations(UFTConstants.OrderMode.InitOrder, _exchange, string.Empty);
                     // For Bgfw the Brrj duration is removed from the list before it is offered.
                     if (_exchange == ConstantsApp.def.Bgfw)
                     {
-                        var w = NorenStores.AppConfig.GetOrderDurations(UFTConstants.xa.InitOrder, _exchange, string.Empty);
+                        var w = NorenStores.userData.GetOrderDurations(UFTConstants.OrderMode.InitOrder, _exchange, string.Empty);
                         w.Remove(ConstantsApp.def.Brrj);
                         OrderDur = w;
                     }
-                    TransTypes = NorenStores.AppConfig.GetTransTypes(isBuy, _exchange);
+                    TransTypes = NorenStores.userData.GetTransTypes(isBuy, _exchange);
                     if (OrderTypes.Count > 0)
                         SelectedOrderType = OrderTypes[0];
                     if (OrderDur.Count > 0)
@@ -500,17 +500,17 @@ namespace SyvaDex
                         selectedTransType = TransTypes[0];
                     triggerOrderWin?.ClientIdCombo.SetExchange(_exchange);
                     SetPcodeList(_exchange, null, null);
-                    ExchPcodeList = NorenStores.ClientStore.GetExchPcodeList(_exchange);
+                    ExchPcodeList = NorenStores.entityStore.GetExchPcodeList(_exchange);
                     if (ExchPcodeList.Count > 0)
                         Exch_Pcode = ExchPcodeList[0];
                     // The choice column of the price and trigger boxes is shown only on Bgfw.
                     // Disclosed quantity is re-validated for the new exchange and duration.
                     if (triggerOrderWin != null)
                     {
-                        triggerOrderWin.UC_EditText_Price.IsChoiceColumnVisible = _exchange == ConstantsApp.def.Bgfw ? true : false;
-                        triggerOrderWin.UC_EditText_TriggerPrice.IsChoiceColumnVisible = _exchange == ConstantsApp.def.Bgfw ? true : false;
-                        triggerOrderWin.UC_EditText_OcoScripPrice.IsChoiceColumnVisible = _exchange == ConstantsApp.def.Bgfw ? true : false;
-                        triggerOrderWin.UC_EditText_OcoTriggerPrice.IsChoiceColumnVisible = _exchange == ConstantsApp.def.Bgfw ? true : false;
+                        triggerOrderWin.PriceBox.IsChoiceColumnVisible = _exchange == ConstantsApp.def.Bgfw ? true : false;
+                        triggerOrderWin.TriggerPriceBox.IsChoiceColumnVisible = _exchange == ConstantsApp.def.Bgfw ? true : false;
+                        triggerOrderWin.OcoPriceBox.IsChoiceColumnVisible = _exchange == ConstantsApp.def.Bgfw ? true : false;
+                        triggerOrderWin.OcoTriggerPriceBox.IsChoiceColumnVisible = _exchange == ConstantsApp.def.Bgfw ? true : false;
                         DataValidator.ReValidateViews(triggerOrderWin?.UC_EditText_DiscQty, _exchange, SelectedOrderDur, null);
                         DataValidator.ReValidateViews(triggerOrderWin?.UC_EditText_OcoDiscQty, _exchange, SelectedOrderDur, null);
                     }
@@ -522,7 +522,7 @@ namespace SyvaDex
         /// <summary>
         /// Selects the order type named in the message, but only if the current exchange offers it.
         /// </summary>
-        internal override void MVMV_Exchange(string Msg)
+        internal override void SetOrderType(string Msg)
         {
             try
             {
@@ -551,7 +551,7 @@ namespace SyvaDex
                 self.OnPropertyChanged(ConstantsApp.def.ghm);
                 // Flipping the side reloads trans types, since they depend on both side and
                 // exchange.
-                TransTypes = NorenStores.AppConfig.GetTransTypes(isBuy, _exchange);
+                TransTypes = NorenStores.userData.GetTransTypes(isBuy, _exchange);
                 if (TransTypes.Count > 0)
                     selectedTransType = TransTypes[0];
             }
@@ -748,16 +748,16 @@ namespace SyvaDex
                     OCOSelectedCondition = ConstantsApp.def.ccr;
                     SelectAlert = ConstantsApp.def.row;
                     OcoSelectedAlert = ConstantsApp.def.row;
-                    triggerOrderWin.ConditionCombo.IsEnabled = false;
+                    triggerOrderWin.ConditionTypeComboBox.IsEnabled = false;
                     triggerOrderWin.OcoConditionCombo.IsEnabled = false;
-                    triggerOrderWin.AlertCombo.IsEnabled = false;
+                    triggerOrderWin.AlertTypeComboBox.IsEnabled = false;
                     triggerOrderWin.OcoAlertCombo.IsEnabled = false;
                 }
                 else
                 {
-                    triggerOrderWin.ConditionCombo.IsEnabled = true;
+                    triggerOrderWin.ConditionTypeComboBox.IsEnabled = true;
                     triggerOrderWin.OcoConditionCombo.IsEnabled = true;
-                    triggerOrderWin.AlertCombo.IsEnabled = true;
+                    triggerOrderWin.AlertTypeComboBox.IsEnabled = true;
                     triggerOrderWin.OcoAlertCombo.IsEnabled = true;
                 }
             }
@@ -994,7 +994,7 @@ namespace SyvaDex
         {
             get
             {
-                return NorenStores.AppConfig.EnabledExchanges;
+                return NorenStores.userData.EnabledExchanges;
             }
         }
         private bool _isBluMode;
@@ -1483,7 +1483,7 @@ namespace SyvaDex
         /// Margin requests are sent through the shared order-entry view model, captured when this
         /// object is built.
         /// </summary>
-        private OrderEntryWindowViewModel _orderEntryViewModel = NorenStores.OrderEntryViewModel;
+        private OrderEntryWindowViewModel _orderEntryViewModel = NorenStores.orderEntryViewModel;
         /// <summary>
         /// Puts the form back to defaults. DefaultWinFillBasicFields runs first, and Exchange is
         /// set to empty, so the exchange lists reload. With auto square-off on and no channel, no
@@ -1513,10 +1513,10 @@ namespace SyvaDex
                 {
                     SelectedOrderDur = OrderDur[0];
                 }
-                if (NorenStores.ClientStore != null)
+                if (NorenStores.entityStore != null)
                 {
-                    string accid = NorenStores.ClientStore.GetDefaultClientId();
-                    if (UFT_Helper.IsAutoSquareOffEnabled() && !NorenStores.ClientStore.IsChannelAvailable)
+                    string accid = NorenStores.entityStore.GetSelectedClientId();
+                    if (UFT_Helper.IsAutoSquareOffEnabled() && !NorenStores.entityStore.IsChannelAvailable)
                     {
                         AccountId = string.Empty;
                         triggerOrderWin.ClientIdCombo.ClearClientId();
@@ -1545,7 +1545,7 @@ namespace SyvaDex
                 // form returns to Cli with no pcode.
                 if (clearAvailableFunds)
                 {
-                    UFT_Helper.ClearComboboxValue(triggerOrderWin.CliRadio, triggerOrderWin.ProRadio, triggerOrderWin.ExchPcodeCombo);
+                    UFT_Helper.ClearComboboxValue(triggerOrderWin.ClientRadioButton, triggerOrderWin.ProRadioButton, triggerOrderWin.ExchPcodeCombo);
                 }
                 else
                 {
@@ -1568,8 +1568,8 @@ namespace SyvaDex
             Exchange = string.Empty;
             Exchange = mwitem.Exchange;
             Symbol = mwitem.Trading_Symbol;
-            AskPrice = UFT_Helper.Convert_DoubleToString(mwitem.AskPrice1, mwitem.ScripInfo.PreciPoints).ToString();
-            BidPrice = UFT_Helper.Convert_DoubleToString(mwitem.BidPrice1, mwitem.ScripInfo.PreciPoints).ToString();
+            AskPrice = UFT_Helper.GetPriceAsDouble(mwitem.AskPrice1, mwitem.ScripInfo.PreciPoints).ToString();
+            BidPrice = UFT_Helper.GetPriceAsDouble(mwitem.BidPrice1, mwitem.ScripInfo.PreciPoints).ToString();
             Price = resetFund ? AskPrice : BidPrice;
             OcoPrice = resetFund ? AskPrice : BidPrice;
             auctionNumber = mwitem.AuctionNum.ToString();
@@ -1615,13 +1615,13 @@ namespace SyvaDex
             {
                 OcoPrice = "0";
             }
-            DateValidate(triggerOrderWin.ValidUptoDate, IsModifyMode);
+            DateValidate(triggerOrderWin.ValidTillDatePicker, IsModifyMode);
             // The account is chosen for the exchange and side after EntryMode has set the side.
-            AccountId = NorenStores.ClientStore.GetClientIdForExchange(Exchange, GetSideValue());
+            AccountId = NorenStores.entityStore.GetClientIdForExchange(Exchange, GetSideValue());
             triggerOrderWin.ClientIdCombo.SetClientId(AccountId, true, Exchange);
             SetPcodeList(Exchange, AccountId, null);
             triggerOrderWin.UC_EditText_DiscQty.Text = "0";
-            triggerOrderWin.UC_EditText_Qty.Focus();
+            triggerOrderWin.QuantityBox.Focus();
             return true;
         }
         /// <summary>
@@ -1709,7 +1709,7 @@ namespace SyvaDex
             // resetFund picks buy-side modify (et2) or sell-side modify (et3). EntryMode sets
             // IsModifyMode, which DateValidate then uses to allow today.
             EntryMode(resetFund ? UFTConstants.xf.et2 : UFTConstants.xf.et3);
-            DateValidate(triggerOrderWin.ValidUptoDate, IsModifyMode);
+            DateValidate(triggerOrderWin.ValidTillDatePicker, IsModifyMode);
             // A stored validity time is restored only for GTT alerts. Otherwise it is cleared.
             if (AlItm.ValidityTime != null && IsGTT)
             {
@@ -1726,7 +1726,7 @@ namespace SyvaDex
             if (AlItm.CustFirm == ConstantsApp.def.Bgrf)
             {
                 triggerOrderWin.ClientIdCombo.SetClientId(AlItm.AccId, false, Exchange);
-                triggerOrderWin.CliRadio.IsChecked = true;
+                triggerOrderWin.ClientRadioButton.IsChecked = true;
                 if (AlItm.PatricId == ConstantsApp.def.Brnh)
                 {
                     selectedPcode = ConstantsApp.def.Brnh;
@@ -1737,16 +1737,16 @@ namespace SyvaDex
                 }
                 else
                 {
-                    selectedPcode = NorenStores.ClientStore.GetParticipantId(Exchange, AlItm.AccId);
+                    selectedPcode = NorenStores.entityStore.GetParticipantId(Exchange, AlItm.AccId);
                 }
             }
             else
             {
-                triggerOrderWin.ProRadio.IsChecked = true;
+                triggerOrderWin.ProRadioButton.IsChecked = true;
                 Exch_Pcode = AlItm.AccId;
             }
             RemarksText = AlItm.Remarks;
-            triggerOrderWin.UC_EditText_Qty.Focus();
+            triggerOrderWin.QuantityBox.Focus();
             return true;
         }
         /// <summary>
@@ -1766,21 +1766,21 @@ namespace SyvaDex
 
             if (accId == null)
             {
-                srcCustFirm = NorenStores.ClientStore.GetCustFirmList(exch, triggerOrderWin.ClientIdCombo.ClientId());
+                srcCustFirm = NorenStores.entityStore.GetCustFirmList(exch, triggerOrderWin.ClientIdCombo.ClientId());
             }
             else
             {
-                srcCustFirm = NorenStores.ClientStore.GetCustFirmList(exch, accId);
+                srcCustFirm = NorenStores.entityStore.GetCustFirmList(exch, accId);
             }
 
             if (parcID == null)
             {
-                int SI1lr = NorenStores.Settings.GetInt(UFTConstants.DefaultPcodeKey, 0);
-                if (SI1lr == 2 && NorenStores.AppConfig.ParticipantTypes.Contains(ConstantsApp.def.cmk2))
+                int SI1lr = NorenStores.settingsStore.GetValue(UFTConstants.DefaultPcodeKey, 0);
+                if (SI1lr == 2 && NorenStores.userData.ParticipantTypes.Contains(ConstantsApp.def.cmk2))
                 {
                     selectedPcode = ConstantsApp.def.Brnh;
                 }
-                else if (SI1lr == 3 && NorenStores.AppConfig.ParticipantTypes.Contains(ConstantsApp.def.clm3))
+                else if (SI1lr == 3 && NorenStores.userData.ParticipantTypes.Contains(ConstantsApp.def.clm3))
                 {
                     selectedPcode = ConstantsApp.def.Brmx;
                 }
@@ -1869,7 +1869,7 @@ namespace SyvaDex
             {
                 case UFTConstants.xf.et4:
                     {
-                        ProdList = NorenStores.AppConfig.GetProducts(_exchange, UFTConstants.xa.InitOrder, true, false, false, string.Empty);
+                        ProdList = NorenStores.userData.GetProducts(_exchange, UFTConstants.OrderMode.InitOrder, true, false, false, string.Empty);
                         OE_Color = UFTConstants.BuyColor;
                         PlaceBtnText = ConstantsApp.def.Brmv;
                         IsBuy = true;
@@ -1899,7 +1899,7 @@ namespace SyvaDex
                     }
                 case UFTConstants.xf.et0:
                     {
-                        ProdList = NorenStores.AppConfig.GetProducts(_exchange, UFTConstants.xa.InitOrder, true, false, false, string.Empty);
+                        ProdList = NorenStores.userData.GetProducts(_exchange, UFTConstants.OrderMode.InitOrder, true, false, false, string.Empty);
                         OE_Color = UFTConstants.SellColor;
                         PlaceBtnText = ConstantsApp.def.Brms;
                         IsBuy = false;
@@ -1934,7 +1934,7 @@ namespace SyvaDex
                     }
                 case UFTConstants.xf.et2:
                     {
-                        ProdList = NorenStores.AppConfig.GetProducts(_exchange, UFTConstants.xa.InitOrder, false, false, false, string.Empty);
+                        ProdList = NorenStores.userData.GetProducts(_exchange, UFTConstants.OrderMode.InitOrder, false, false, false, string.Empty);
                         OE_Color = UFTConstants.BuyColor;
                         PlaceBtnText = ConstantsApp.def.Brjv;
                         IsBuy = true;
@@ -1973,7 +1973,7 @@ namespace SyvaDex
 
                 case UFTConstants.xf.et3:
                     {
-                        ProdList = NorenStores.AppConfig.GetProducts(_exchange, UFTConstants.xa.InitOrder, false, false, false, string.Empty);
+                        ProdList = NorenStores.userData.GetProducts(_exchange, UFTConstants.OrderMode.InitOrder, false, false, false, string.Empty);
                         OE_Color = UFTConstants.SellColor;
                         PlaceBtnText = ConstantsApp.def.Brjv;
                         IsBuy = false;
@@ -2096,7 +2096,7 @@ namespace SyvaDex
                         Msg.RedOrgQty = UFT_Convertor.GetActualQty(CurrentObItem.Quantity, scripInfo);
                         Msg.TotalFillQty = UFT_Convertor.GetActualQty(CurrentObItem.TotalFillQty, scripInfo);
                         Msg.RedOrgPrice = PriceConvertor.ConvertRupeesToPaisa(CurrentObItem.Price, scripInfo);
-                        Msg.QtyToFill = triggerOrderWin.UC_EditText_Qty.GetIntValue() + UFT_Convertor.GetActualQty(CurrentObItem.TotalFillQty, scripInfo);
+                        Msg.QtyToFill = triggerOrderWin.QuantityBox.GetQtyValue() + UFT_Convertor.GetActualQty(CurrentObItem.TotalFillQty, scripInfo);
                         if (SelectedOrderType == ConstantsApp.def.cqb || SelectedOrderType == ConstantsApp.def.clq2)
                         {
                             Msg.RedOrgTriggerPrice = PriceConvertor.ConvertRupeesToPaisa(CurrentObItem.TriggerPrice, scripInfo);
@@ -2113,7 +2113,7 @@ namespace SyvaDex
                 }
                 else
                 {
-                    Msg.QtyToFill = triggerOrderWin.UC_EditText_Qty.GetIntValue();
+                    Msg.QtyToFill = triggerOrderWin.QuantityBox.GetQtyValue();
                 }
 
                 if (IsPro)
@@ -2140,7 +2140,7 @@ namespace SyvaDex
                 }
                 Msg.Product = ExchProd_Data.ExchangeProdToLibProdExceptCovAndBo(SelectedProduct, NorenConstants.UFTDataForm.Library);
                 Msg.Token = scripInfo.Token;
-                Msg.PriceToFill = PriceConvertor.ConvertRupeesToPaisa(triggerOrderWin.UC_EditText_Price.Text, scripInfo);
+                Msg.PriceToFill = PriceConvertor.ConvertRupeesToPaisa(triggerOrderWin.PriceBox.Text, scripInfo);
                 Msg.PriceType = SelectedOrderType;
                 if (SelectedOrderType == ConstantsApp.def.cqw)
                 {
@@ -2149,17 +2149,17 @@ namespace SyvaDex
                 else if (SelectedOrderType == ConstantsApp.def.cqb)
                 {
                     Msg.PriceType = ConstantsApp.def.cqb;
-                    Msg.TriggerPrice = PriceConvertor.ConvertRupeesToPaisa(triggerOrderWin.UC_EditText_TriggerPrice.Text, scripInfo);
+                    Msg.TriggerPrice = PriceConvertor.ConvertRupeesToPaisa(triggerOrderWin.TriggerPriceBox.Text, scripInfo);
                 }
                 else if (SelectedOrderType == ConstantsApp.def.clq2)
                 {
                     Msg.PriceType = ConstantsApp.def.clq2;
                     // clq2 orders send a zero fill price and only a trigger price.
                     Msg.PriceToFill = 0;
-                    Msg.TriggerPrice = PriceConvertor.ConvertRupeesToPaisa(triggerOrderWin.UC_EditText_TriggerPrice.Text, scripInfo);
+                    Msg.TriggerPrice = PriceConvertor.ConvertRupeesToPaisa(triggerOrderWin.TriggerPriceBox.Text, scripInfo);
                 }
 
-                string msg = string.Format(ConstantsApp.def.Bgkw, Exchange, SelectedOrderType, SelectedProduct, Msg.AcctId, Symbol, triggerOrderWin.UC_EditText_Qty.GetIntValue(), triggerOrderWin.UC_EditText_Price.Text);
+                string msg = string.Format(ConstantsApp.def.Bgkw, Exchange, SelectedOrderType, SelectedProduct, Msg.AcctId, Symbol, triggerOrderWin.QuantityBox.GetQtyValue(), triggerOrderWin.PriceBox.Text);
                 _orderEntryViewModel.SendOrderMarginRequest(Msg, msg);
             }
             catch (FormatException ex)
@@ -2213,7 +2213,7 @@ namespace SyvaDex
                 // are read from this item without a null check.
                 MarketWatchItem currentMWItem = triggerOrderWin.ScripSearch.GetCurrentMWItemWithLtpUpdated();
                 OiCreation Msg = new OiCreation();
-                Msg.SrcUserId = NorenStores.AppConfig.LoggedInUser;
+                Msg.SrcUserId = NorenStores.userData.LoggedInUser;
                 Msg.AlName = getOcoAlert(OcoSelectedAlert, OCOSelectedCondition);
                 Msg.Exchange = currentMWItem?.Exchange;
                 Msg.Token = currentMWItem?.Token;
@@ -2250,7 +2250,7 @@ namespace SyvaDex
                 Msg.RemarksText = triggerOrderWin.RemarksEdit.Text;
                 Msg.PricePrecision = currentMWItem.ScripInfo.PreciPoints;
                 Msg.Multiplier = currentMWItem.ScripInfo.Multiplier;
-                Msg.SrcBrokerId = NorenStores.AppConfig.GetBrokerId();
+                Msg.SrcBrokerId = NorenStores.userData.get_LoggedInBroker();
                 // The validity time goes out only when the date box is ticked. Otherwise the field
                 // is left unset.
                 if (IsDateChecked == true)
@@ -2265,18 +2265,18 @@ namespace SyvaDex
                 Msg.PlaceOrderParams.TransType = IsBuy ? ConstantsApp.def.Bgkn : ConstantsApp.def.Bgkb;
                 Msg.PlaceOrderParams.PriceType = SelectedOrderType;
                 Msg.PlaceOrderParams.OrdDuration = SelectedOrderDur;
-                Msg.PlaceOrderParams.PriceToFill = PriceConvertor.ConvertRupeesToPaisa(triggerOrderWin.UC_EditText_Price.Text, scripInfo);
+                Msg.PlaceOrderParams.PriceToFill = PriceConvertor.ConvertRupeesToPaisa(triggerOrderWin.PriceBox.Text, scripInfo);
                 Msg.PlaceOrderParams.Product = ExchProd_Data.ExchangeProdToLibProdExceptCovAndBo(SelectedProduct, NorenConstants.UFTDataForm.Library);
                 // AccountId is only a default here. Both branches below overwrite it, with
                 // Exch_Pcode for Pro (when it is set) or with the combo's client id.
                 Msg.PlaceOrderParams.AcctId = AccountId;
-                Msg.PlaceOrderParams.UserId = NorenStores.AppConfig.LoggedInUser;
+                Msg.PlaceOrderParams.UserId = NorenStores.userData.LoggedInUser;
                 Msg.PlaceOrderParams.OrdSrc = ConstantsApp.def.cqc2;
-                Msg.PlaceOrderParams.QtyToFill = triggerOrderWin.UC_EditText_Qty.GetIntValue();
+                Msg.PlaceOrderParams.QtyToFill = triggerOrderWin.QuantityBox.GetIntValue();
                 Msg.PlaceOrderParams.DiscQty = triggerOrderWin.UC_EditText_DiscQty.GetIntValue();
                 if (SelectedOrderType == ConstantsApp.def.cqb || SelectedOrderType == ConstantsApp.def.clq2)
                 {
-                    Msg.PlaceOrderParams.TriggerPrice = PriceConvertor.ConvertRupeesToPaisa(triggerOrderWin.UC_EditText_TriggerPrice.Text, scripInfo);
+                    Msg.PlaceOrderParams.TriggerPrice = PriceConvertor.ConvertRupeesToPaisa(triggerOrderWin.TriggerPriceBox.Text, scripInfo);
                 }
 
                 // A Pro order marks CustFirm as Bgwu and sends no participant id. A client order
@@ -2307,7 +2307,7 @@ namespace SyvaDex
                     }
                     else
                     {
-                        Msg.PlaceOrderParams.ParticId = NorenStores.ClientStore.GetParticipantId(Exchange, Msg.PlaceOrderParams.AcctId);
+                        Msg.PlaceOrderParams.ParticId = NorenStores.entityStore.GetParticipantId(Exchange, Msg.PlaceOrderParams.AcctId);
                         // An empty lookup result clears the field with ResetParticId rather than
                         // sending an empty string.
                         if (string.IsNullOrEmpty(Msg.PlaceOrderParams.ParticId))
@@ -2324,16 +2324,16 @@ namespace SyvaDex
                 Msg.PlaceOrderParamsLeg2.TransType = IsBuy ? ConstantsApp.def.Bgkn : ConstantsApp.def.Bgkb;
                 Msg.PlaceOrderParamsLeg2.PriceType = OcoSelectedOrderType;
                 Msg.PlaceOrderParamsLeg2.OrdDuration = SelectedOrderDur;
-                Msg.PlaceOrderParamsLeg2.PriceToFill = PriceConvertor.ConvertRupeesToPaisa(triggerOrderWin.UC_EditText_OcoScripPrice.Text, scripInfo);
+                Msg.PlaceOrderParamsLeg2.PriceToFill = PriceConvertor.ConvertRupeesToPaisa(triggerOrderWin.OcoPriceBox.Text, scripInfo);
                 Msg.PlaceOrderParamsLeg2.Product = ExchProd_Data.ExchangeProdToLibProdExceptCovAndBo(SelectedProduct, NorenConstants.UFTDataForm.Library);
                 Msg.PlaceOrderParamsLeg2.AcctId = AccountId;
-                Msg.PlaceOrderParamsLeg2.UserId = NorenStores.AppConfig.LoggedInUser;
+                Msg.PlaceOrderParamsLeg2.UserId = NorenStores.userData.LoggedInUser;
                 Msg.PlaceOrderParamsLeg2.OrdSrc = ConstantsApp.def.cqc2;
-                Msg.PlaceOrderParamsLeg2.QtyToFill = triggerOrderWin.UC_EditText_OcoQty.GetIntValue();
+                Msg.PlaceOrderParamsLeg2.QtyToFill = triggerOrderWin.OcoQuantityBox.GetIntValue();
                 Msg.PlaceOrderParamsLeg2.DiscQty = triggerOrderWin.UC_EditText_OcoDiscQty.GetIntValue();
                 if (OcoSelectedOrderType == ConstantsApp.def.cqb || OcoSelectedOrderType == ConstantsApp.def.clq2)
                 {
-                    Msg.PlaceOrderParamsLeg2.TriggerPrice = PriceConvertor.ConvertRupeesToPaisa(triggerOrderWin.UC_EditText_OcoTriggerPrice.Text, scripInfo);
+                    Msg.PlaceOrderParamsLeg2.TriggerPrice = PriceConvertor.ConvertRupeesToPaisa(triggerOrderWin.OcoTriggerPriceBox.Text, scripInfo);
                 }
 
                 if (IsPro == true)
@@ -2359,7 +2359,7 @@ namespace SyvaDex
                     }
                     else
                     {
-                        Msg.PlaceOrderParamsLeg2.ParticId = NorenStores.ClientStore.GetParticipantId(Exchange, Msg.PlaceOrderParams.AcctId);
+                        Msg.PlaceOrderParamsLeg2.ParticId = NorenStores.entityStore.GetParticipantId(Exchange, Msg.PlaceOrderParams.AcctId);
                         if (string.IsNullOrEmpty(Msg.PlaceOrderParamsLeg2.ParticId))
                         {
                             Msg.PlaceOrderParamsLeg2.ResetParticId();
@@ -2406,7 +2406,7 @@ namespace SyvaDex
             {
                 MarketWatchItem currentMWItem = triggerOrderWin.ScripSearch.GetCurrentMWItemWithLtpUpdated();
                 OiCreation Msg = new OiCreation();
-                Msg.SrcUserId = NorenStores.AppConfig.LoggedInUser;
+                Msg.SrcUserId = NorenStores.userData.LoggedInUser;
                 // The alert name is the combination of the chosen alert type and condition, mapped
                 // by getAlert. An unmapped type gives an empty name.
                 Msg.AlName = getAlert(SelectAlert, SelectedCondition);
@@ -2443,16 +2443,16 @@ namespace SyvaDex
                 Msg.PlaceOrderParams.TransType = IsBuy ? ConstantsApp.def.Bgkn : ConstantsApp.def.Bgkb;
                 Msg.PlaceOrderParams.PriceType = SelectedOrderType;
                 Msg.PlaceOrderParams.OrdDuration = SelectedOrderDur;
-                Msg.PlaceOrderParams.PriceToFill = PriceConvertor.ConvertRupeesToPaisa(triggerOrderWin.UC_EditText_Price.Text, scripInfo);
+                Msg.PlaceOrderParams.PriceToFill = PriceConvertor.ConvertRupeesToPaisa(triggerOrderWin.PriceBox.Text, scripInfo);
                 Msg.PlaceOrderParams.Product = ExchProd_Data.ExchangeProdToLibProdExceptCovAndBo(SelectedProduct, NorenConstants.UFTDataForm.Library);
                 Msg.PlaceOrderParams.AcctId = AccountId;
-                Msg.PlaceOrderParams.UserId = NorenStores.AppConfig.LoggedInUser;
+                Msg.PlaceOrderParams.UserId = NorenStores.userData.LoggedInUser;
                 Msg.PlaceOrderParams.OrdSrc = ConstantsApp.def.cqc2;
-                Msg.PlaceOrderParams.QtyToFill = triggerOrderWin.UC_EditText_Qty.GetIntValue();
+                Msg.PlaceOrderParams.QtyToFill = triggerOrderWin.QuantityBox.GetIntValue();
                 Msg.PlaceOrderParams.DiscQty = triggerOrderWin.UC_EditText_DiscQty.GetIntValue();
                 if (SelectedOrderType == ConstantsApp.def.cqb || SelectedOrderType == ConstantsApp.def.clq2)
                 {
-                    Msg.PlaceOrderParams.TriggerPrice = PriceConvertor.ConvertRupeesToPaisa(triggerOrderWin.UC_EditText_TriggerPrice.Text, scripInfo);
+                    Msg.PlaceOrderParams.TriggerPrice = PriceConvertor.ConvertRupeesToPaisa(triggerOrderWin.TriggerPriceBox.Text, scripInfo);
                 }
 
                 if (IsPro == true)
@@ -2478,7 +2478,7 @@ namespace SyvaDex
                     }
                     else
                     {
-                        Msg.PlaceOrderParams.ParticId = NorenStores.ClientStore.GetParticipantId(Exchange, Msg.PlaceOrderParams.AcctId);
+                        Msg.PlaceOrderParams.ParticId = NorenStores.entityStore.GetParticipantId(Exchange, Msg.PlaceOrderParams.AcctId);
                         if (string.IsNullOrEmpty(Msg.PlaceOrderParams.ParticId))
                         {
                             Msg.PlaceOrderParams.ResetParticId();
@@ -2486,7 +2486,7 @@ namespace SyvaDex
                     }
                 }
 
-                Msg.SrcBrokerId = NorenStores.AppConfig.GetBrokerId();
+                Msg.SrcBrokerId = NorenStores.userData.get_LoggedInBroker();
                 if (IsReplace == true)
                 {
                     Msg.OiId = OIID;
@@ -2513,7 +2513,7 @@ namespace SyvaDex
             if (UFT_Helper.isMarketWatchEntry())
             {
                 bShowDefaultBtn = true;
-                triggerOrderWin.UC_EditText_Price.Text = String.Empty;
+                triggerOrderWin.PriceBox.Text = String.Empty;
                 triggerOrderWin.OwnerWindow.Close();
 
                 if (UFT_Helper.IsAutoSquareOffEnabled())
@@ -2525,12 +2525,12 @@ namespace SyvaDex
             else
             {
                 bShowDefaultBtn = false;
-                string clientId = NorenStores.ClientStore.GetDefaultClientId();
+                string clientId = NorenStores.entityStore.GetSelectedClientId();
                 if (UFT_Helper.IsAutoSquareOffEnabled())
                 {
                     // Without a default client or a live channel, the account is cleared rather
                     // than set to one that cannot be used.
-                    if (string.IsNullOrEmpty(clientId) || !NorenStores.ClientStore.IsChannelAvailable)
+                    if (string.IsNullOrEmpty(clientId) || !NorenStores.entityStore.IsChannelAvailable)
                     {
                         triggerOrderWin.ClientIdCombo.ClearClientId();
                     }
@@ -2541,7 +2541,7 @@ namespace SyvaDex
                     }
                     triggerOrderWin.ClientIdCombo.RefreshAccountNumber();
                 }
-                UFT_Helper.DelayedInvoke.Invoke(1000, new Action(ResetOrderWindow));
+                UFT_Helper.RunOnStaThreadWhenReady.Invoke(1000, new Action(ResetOrderWindow));
             }
 
         }
@@ -2555,7 +2555,7 @@ namespace SyvaDex
             bool isOCOMktOrderType = false;
             bool isMktOrderType = false;
 
-            if (DataValidator.IsValidQty(triggerOrderWin.UC_EditText_OcoQty.Text, CurrentScrip.ScripInfo, triggerOrderWin.UC_EditText_OcoQty, triggerOrderWin.OwnerWindow, ConstantsApp.def.Brno) == false)
+            if (DataValidator.IsValidQty(triggerOrderWin.OcoQuantityBox.Text, CurrentScrip.ScripInfo, triggerOrderWin.OcoQuantityBox, triggerOrderWin.OwnerWindow, ConstantsApp.def.Brno) == false)
                 return false;
 
             // isOCOMktOrderType is true for leg-two types that carry a limit price, so only those
@@ -2568,41 +2568,41 @@ namespace SyvaDex
             }
 
             if (isOCOMktOrderType == true
-                && DataValidator.IsValidReplyPrice(triggerOrderWin.UC_EditText_OcoScripPrice.Text, CurrentScrip.ScripInfo, triggerOrderWin.UC_EditText_OcoScripPrice, triggerOrderWin.OwnerWindow, ConstantsApp.def.cpt) == false)
+                && DataValidator.IsValidReplyPrice(triggerOrderWin.OcoPriceBox.Text, CurrentScrip.ScripInfo, triggerOrderWin.OcoPriceBox, triggerOrderWin.OwnerWindow, ConstantsApp.def.cpt) == false)
                 return false;
 
             if (OcoSelectedOrderType == ConstantsApp.def.cqb || OcoSelectedOrderType == ConstantsApp.def.clq2)
             {
                 if (SelectedOrderDur == ConstantsApp.def.Brrj2)
                 {
-                    UFT_Helper.ShowDialog(triggerOrderWin.OwnerWindow, ConstantsApp.def.cwg, $"{Exchange}{ConstantsApp.def.Bgsb}{OcoSelectedOrderType}{ConstantsApp.def.Bgrt}{SelectedOrderDur}", NorenConstants.IconType.Error);
+                    UFT_Helper.ShowMessageBox(triggerOrderWin.OwnerWindow, ConstantsApp.def.cwg, $"{Exchange}{ConstantsApp.def.Bgsb}{OcoSelectedOrderType}{ConstantsApp.def.Bgrt}{SelectedOrderDur}", NorenConstants.IconType.Error);
                     return false;
                 }
-                if (DataValidator.IsValidReplyPrice(triggerOrderWin.UC_EditText_OcoTriggerPrice.Text, CurrentScrip.ScripInfo, triggerOrderWin.UC_EditText_OcoTriggerPrice, triggerOrderWin.OwnerWindow, ConstantsApp.def.cwh) == false)
+                if (DataValidator.IsValidReplyPrice(triggerOrderWin.OcoTriggerPriceBox.Text, CurrentScrip.ScripInfo, triggerOrderWin.OcoTriggerPriceBox, triggerOrderWin.OwnerWindow, ConstantsApp.def.cwh) == false)
                     return false;
                 if (OcoSelectedOrderType == ConstantsApp.def.cqb
-                    && DataValidator.IsValidTriggerPriceForPriceType(IsBuy, triggerOrderWin.UC_EditText_OcoTriggerPrice.Text, triggerOrderWin.UC_EditText_OcoScripPrice.Text, CurrentScrip.ScripInfo, triggerOrderWin.UC_EditText_OcoTriggerPrice, triggerOrderWin.OwnerWindow) == false)
+                    && DataValidator.IsValidTriggerPriceForPriceType(IsBuy, triggerOrderWin.OcoTriggerPriceBox.Text, triggerOrderWin.OcoPriceBox.Text, CurrentScrip.ScripInfo, triggerOrderWin.OcoTriggerPriceBox, triggerOrderWin.OwnerWindow) == false)
                     return false;
             }
 
-            if (DataValidator.IsValidDiscQty(CurrentScrip.ScripInfo, triggerOrderWin.UC_EditText_OcoDiscQty.Text, triggerOrderWin.UC_EditText_OcoQty.Text, triggerOrderWin.UC_EditText_OcoDiscQty, triggerOrderWin.OwnerWindow) == false)
+            if (DataValidator.IsValidDiscQty(CurrentScrip.ScripInfo, triggerOrderWin.UC_EditText_OcoDiscQty.Text, triggerOrderWin.OcoQuantityBox.Text, triggerOrderWin.UC_EditText_OcoDiscQty, triggerOrderWin.OwnerWindow) == false)
                 return false;
             if (OcoSelectedOrderType == ConstantsApp.def.cqb || OcoSelectedOrderType == ConstantsApp.def.clq2)
             {
-                if (DataValidator.IsValidReplyPriceFromRange(triggerOrderWin.UC_EditText_OcoTriggerPrice.Text, CurrentScrip, triggerOrderWin.UC_EditText_OcoTriggerPrice, triggerOrderWin.OwnerWindow, ConstantsApp.def.cwh) == false)
+                if (DataValidator.IsValidReplyPriceFromRange(triggerOrderWin.OcoTriggerPriceBox.Text, CurrentScrip, triggerOrderWin.OcoTriggerPriceBox, triggerOrderWin.OwnerWindow, ConstantsApp.def.cwh) == false)
                     return false;
             }
             if (isOCOMktOrderType == true ||
                 (OcoSelectedOrderType == ConstantsApp.def.Brsg))
             {
-                if (DataValidator.IsValidReplyPriceFromRange(triggerOrderWin.UC_EditText_OcoScripPrice.Text, CurrentScrip, triggerOrderWin.UC_EditText_OcoScripPrice, triggerOrderWin.OwnerWindow, ConstantsApp.def.cpt) == false)
+                if (DataValidator.IsValidReplyPriceFromRange(triggerOrderWin.OcoPriceBox.Text, CurrentScrip, triggerOrderWin.OcoPriceBox, triggerOrderWin.OwnerWindow, ConstantsApp.def.cpt) == false)
                     return false;
             }
             ////OCO-Value Validation
             if (SelectAlert == ConstantsApp.def.Brrt && DataValidator.IsValidValue(OCOValue, CurrentScrip.ScripInfo) == false)
             {
                 triggerOrderWin.UC_EditText_OcoValue.Focus();
-                UFT_Helper.ShowDialog(null, ConstantsApp.def.cwx, ConstantsApp.def.cpj3, NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(null, ConstantsApp.def.cwx, ConstantsApp.def.cpj3, NorenConstants.IconType.Error);
                 return false;
             }
             if (OcoSelectedOrderType != ConstantsApp.def.Brsg && SelectAlert != ConstantsApp.def.Brrt)
@@ -2647,7 +2647,7 @@ namespace SyvaDex
             {
                 if (string.IsNullOrEmpty(Exch_Pcode))
                 {
-                    UFT_Helper.ShowDialog(triggerOrderWin.OwnerWindow, ConstantsApp.def.cwx, ConstantsApp.def.Bgfn, NorenConstants.IconType.Error);
+                    UFT_Helper.ShowMessageBox(triggerOrderWin.OwnerWindow, ConstantsApp.def.cwx, ConstantsApp.def.Bgfn, NorenConstants.IconType.Error);
                     return false;
                 }
             }
@@ -2661,21 +2661,21 @@ namespace SyvaDex
             if (CurrentScrip == null)
             {
                 triggerOrderWin.ScripSearch.ClearScrip();
-                UFT_Helper.ShowDialog(triggerOrderWin.OwnerWindow, ConstantsApp.def.cwx, ConstantsApp.def.cik, NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(triggerOrderWin.OwnerWindow, ConstantsApp.def.cwx, ConstantsApp.def.cik, NorenConstants.IconType.Error);
                 return false;
             }
 
             if (string.IsNullOrEmpty(SelectedOrderType) && !showAucNum)
             {
-                triggerOrderWin.OrderTypeCombo.Focus();
-                UFT_Helper.ShowDialog(triggerOrderWin.OwnerWindow, ConstantsApp.def.cwx, ConstantsApp.def.Bgeh, NorenConstants.IconType.Error);
+                triggerOrderWin.OrderTypeComboBox.Focus();
+                UFT_Helper.ShowMessageBox(triggerOrderWin.OwnerWindow, ConstantsApp.def.cwx, ConstantsApp.def.Bgeh, NorenConstants.IconType.Error);
                 return false;
             }
 
             if (string.IsNullOrEmpty(SelectedProduct))
             {
                 triggerOrderWin.ProductCombo.Focus();
-                UFT_Helper.ShowDialog(triggerOrderWin.OwnerWindow, ConstantsApp.def.cwx, ConstantsApp.def.Bgrd, NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(triggerOrderWin.OwnerWindow, ConstantsApp.def.cwx, ConstantsApp.def.Bgrd, NorenConstants.IconType.Error);
                 return false;
             }
 
@@ -2684,18 +2684,18 @@ namespace SyvaDex
             // see a zero price.
             if (SelectedOrderType == ConstantsApp.def.cqw || SelectedOrderType == ConstantsApp.def.clq2)
             {
-                triggerOrderWin.UC_EditText_Price.Text = "0";
+                triggerOrderWin.PriceBox.Text = "0";
             }
             if (SelectedOrderType == ConstantsApp.def.Brsg)
             {
                 if (CurrentScrip != null && CurrentScrip.ScripInfo.OptionType != ConstantsApp.def.Brsg)
                 {
-                    UFT_Helper.ShowDialog(triggerOrderWin.OwnerWindow, ConstantsApp.def.cwx, ConstantsApp.def.Bgik, NorenConstants.IconType.Error);
+                    UFT_Helper.ShowMessageBox(triggerOrderWin.OwnerWindow, ConstantsApp.def.cwx, ConstantsApp.def.Bgik, NorenConstants.IconType.Error);
                     return false;
                 }
             }
 
-            if (DataValidator.IsValidQty(triggerOrderWin.UC_EditText_Qty.Text, CurrentScrip.ScripInfo, triggerOrderWin.UC_EditText_Qty, triggerOrderWin.OwnerWindow, ConstantsApp.def.Brno) == false)
+            if (DataValidator.IsValidQty(triggerOrderWin.QuantityBox.Text, CurrentScrip.ScripInfo, triggerOrderWin.QuantityBox, triggerOrderWin.OwnerWindow, ConstantsApp.def.Brno) == false)
                 return false;
             // Despite its name, isMktOrderType is true for every order type that carries its own
             // limit price, meaning anything other than cqw, Brsg and clq2. Only those types get
@@ -2706,7 +2706,7 @@ namespace SyvaDex
                 isMktOrderType = true;
             }
             if (isMktOrderType == true &&
-                DataValidator.IsValidReplyPrice(triggerOrderWin.UC_EditText_Price.Text, CurrentScrip.ScripInfo, triggerOrderWin.UC_EditText_Price, triggerOrderWin.OwnerWindow, ConstantsApp.def.cpt) == false)
+                DataValidator.IsValidReplyPrice(triggerOrderWin.PriceBox.Text, CurrentScrip.ScripInfo, triggerOrderWin.PriceBox, triggerOrderWin.OwnerWindow, ConstantsApp.def.cpt) == false)
                 return false;
 
             // Trigger-price types (cqb, clq2) are refused with the Brrj2 duration before any price
@@ -2715,30 +2715,30 @@ namespace SyvaDex
             {
                 if (SelectedOrderDur == ConstantsApp.def.Brrj2)
                 {
-                    UFT_Helper.ShowDialog(triggerOrderWin.OwnerWindow, ConstantsApp.def.cwg, $"{Exchange}{ConstantsApp.def.Bgsb}{SelectedOrderType}{ConstantsApp.def.Bgrt}{SelectedOrderDur}", NorenConstants.IconType.Error);
+                    UFT_Helper.ShowMessageBox(triggerOrderWin.OwnerWindow, ConstantsApp.def.cwg, $"{Exchange}{ConstantsApp.def.Bgsb}{SelectedOrderType}{ConstantsApp.def.Bgrt}{SelectedOrderDur}", NorenConstants.IconType.Error);
                     return false;
                 }
-                if (DataValidator.IsValidReplyPrice(triggerOrderWin.UC_EditText_TriggerPrice.Text, CurrentScrip.ScripInfo, triggerOrderWin.UC_EditText_TriggerPrice, triggerOrderWin.OwnerWindow, ConstantsApp.def.cwh) == false)
+                if (DataValidator.IsValidReplyPrice(triggerOrderWin.TriggerPriceBox.Text, CurrentScrip.ScripInfo, triggerOrderWin.TriggerPriceBox, triggerOrderWin.OwnerWindow, ConstantsApp.def.cwh) == false)
                     return false;
                 // The check of trigger against limit price for the side applies only to cqb,
                 // because clq2 sends a zero limit price.
                 if (SelectedOrderType == ConstantsApp.def.cqb
-                    && DataValidator.IsValidTriggerPriceForPriceType(IsBuy, triggerOrderWin.UC_EditText_TriggerPrice.Text, triggerOrderWin.UC_EditText_Price.Text, CurrentScrip.ScripInfo, triggerOrderWin.UC_EditText_TriggerPrice, triggerOrderWin.OwnerWindow) == false)
+                    && DataValidator.IsValidTriggerPriceForPriceType(IsBuy, triggerOrderWin.TriggerPriceBox.Text, triggerOrderWin.PriceBox.Text, CurrentScrip.ScripInfo, triggerOrderWin.TriggerPriceBox, triggerOrderWin.OwnerWindow) == false)
                     return false;
             }
 
-            if (DataValidator.IsValidDiscQty(CurrentScrip.ScripInfo, triggerOrderWin.UC_EditText_DiscQty.Text, triggerOrderWin.UC_EditText_Qty.Text, triggerOrderWin.UC_EditText_DiscQty, triggerOrderWin.OwnerWindow) == false)
+            if (DataValidator.IsValidDiscQty(CurrentScrip.ScripInfo, triggerOrderWin.UC_EditText_DiscQty.Text, triggerOrderWin.QuantityBox.Text, triggerOrderWin.UC_EditText_DiscQty, triggerOrderWin.OwnerWindow) == false)
                 return false;
 
             if (SelectedOrderType == ConstantsApp.def.cqb || SelectedOrderType == ConstantsApp.def.clq2)
             {
-                if (DataValidator.IsValidReplyPriceFromRange(triggerOrderWin.UC_EditText_TriggerPrice.Text, CurrentScrip, triggerOrderWin.UC_EditText_TriggerPrice, triggerOrderWin.OwnerWindow, ConstantsApp.def.cwh) == false)
+                if (DataValidator.IsValidReplyPriceFromRange(triggerOrderWin.TriggerPriceBox.Text, CurrentScrip, triggerOrderWin.TriggerPriceBox, triggerOrderWin.OwnerWindow, ConstantsApp.def.cwh) == false)
                     return false;
             }
 
             if (isMktOrderType == true || (SelectedOrderType == ConstantsApp.def.Brsg))
             {
-                if (DataValidator.IsValidReplyPriceFromRange(triggerOrderWin.UC_EditText_Price.Text, CurrentScrip, triggerOrderWin.UC_EditText_Price, triggerOrderWin.OwnerWindow, ConstantsApp.def.cpt) == false)
+                if (DataValidator.IsValidReplyPriceFromRange(triggerOrderWin.PriceBox.Text, CurrentScrip, triggerOrderWin.PriceBox, triggerOrderWin.OwnerWindow, ConstantsApp.def.cpt) == false)
                     return false;
             }
             return true;
@@ -2764,16 +2764,16 @@ namespace SyvaDex
 
             if (string.IsNullOrEmpty(SelectedCondition))
             {
-                triggerOrderWin.ConditionCombo.Focus();
-                UFT_Helper.ShowDialog(triggerOrderWin.OwnerWindow, ConstantsApp.def.cwg, ConstantsApp.def.cqg3, NorenConstants.IconType.Error);
+                triggerOrderWin.ConditionTypeComboBox.Focus();
+                UFT_Helper.ShowMessageBox(triggerOrderWin.OwnerWindow, ConstantsApp.def.cwg, ConstantsApp.def.cqg3, NorenConstants.IconType.Error);
                 return false;
             }
 
             //Order Alert Validation
             if (string.IsNullOrEmpty(SelectAlert))
             {
-                triggerOrderWin.AlertCombo.Focus();
-                UFT_Helper.ShowDialog(triggerOrderWin.OwnerWindow, ConstantsApp.def.cwg, ConstantsApp.def.Bgez, NorenConstants.IconType.Error);
+                triggerOrderWin.AlertTypeComboBox.Focus();
+                UFT_Helper.ShowMessageBox(triggerOrderWin.OwnerWindow, ConstantsApp.def.cwg, ConstantsApp.def.Bgez, NorenConstants.IconType.Error);
                 return false;
             }
 
@@ -2781,8 +2781,8 @@ namespace SyvaDex
             // Validity, because both builders assign it only under these two flags.
             if (!IsDay && !IsGTT)
             {
-                triggerOrderWin.DayRadio.Focus();
-                UFT_Helper.ShowDialog(triggerOrderWin.OwnerWindow, ConstantsApp.def.cwg, ConstantsApp.def.Bgsx, NorenConstants.IconType.Error);
+                triggerOrderWin.DayRadioButton.Focus();
+                UFT_Helper.ShowMessageBox(triggerOrderWin.OwnerWindow, ConstantsApp.def.cwg, ConstantsApp.def.Bgsx, NorenConstants.IconType.Error);
                 return false;
             }
 
@@ -2797,7 +2797,7 @@ namespace SyvaDex
             if (SelectAlert == ConstantsApp.def.Brrt && DataValidator.IsValidValue(Value, CurrentScrip.ScripInfo) == false)
             {
                 triggerOrderWin.UC_EditText_Value.Focus();
-                UFT_Helper.ShowDialog(triggerOrderWin.OwnerWindow, ConstantsApp.def.cwx, ConstantsApp.def.cpj3, NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(triggerOrderWin.OwnerWindow, ConstantsApp.def.cwx, ConstantsApp.def.cpj3, NorenConstants.IconType.Error);
                 return false;
             }
 
@@ -2820,7 +2820,7 @@ namespace SyvaDex
                 if (DataValidator.IsValidNumber(Value) == false)
                 {
                     triggerOrderWin.UC_EditText_Value.Focus();
-                    UFT_Helper.ShowDialog(triggerOrderWin.OwnerWindow, ConstantsApp.def.cwx, ConstantsApp.def.cpj3, NorenConstants.IconType.Error);
+                    UFT_Helper.ShowMessageBox(triggerOrderWin.OwnerWindow, ConstantsApp.def.cwx, ConstantsApp.def.cpj3, NorenConstants.IconType.Error);
                     return false;
                 }
             }
@@ -2837,7 +2837,7 @@ namespace SyvaDex
                 // date box with no date chosen.
                 if (string.IsNullOrEmpty(ValidityTime.ToString()))
                 {
-                    UFT_Helper.ShowDialog(triggerOrderWin.OwnerWindow, ConstantsApp.def.cwx, ConstantsApp.def.Bgol, NorenConstants.IconType.Error);
+                    UFT_Helper.ShowMessageBox(triggerOrderWin.OwnerWindow, ConstantsApp.def.cwx, ConstantsApp.def.Bgol, NorenConstants.IconType.Error);
                     return false;
                 }
                 if (IsModifyMode)
@@ -2848,7 +2848,7 @@ namespace SyvaDex
                     // PopulateEntryWindow(ScripAlItems, ...) having set it.
                     if (ValidityTime < currentScripAlItem.ValidityTime && ValidityTime == DateTime.Today)
                     {
-                        UFT_Helper.ShowDialog(triggerOrderWin.OwnerWindow, ConstantsApp.def.cwx, ConstantsApp.def.Bgoi, NorenConstants.IconType.Error);
+                        UFT_Helper.ShowMessageBox(triggerOrderWin.OwnerWindow, ConstantsApp.def.cwx, ConstantsApp.def.Bgoi, NorenConstants.IconType.Error);
                         return false;
                     }
                 }
@@ -2988,13 +2988,13 @@ namespace SyvaDex
                         expLeg1 = ScripsStore.DBName(mtItm.Exchange, mtItm.ScripInfo.SpreadTradingSymbolLeg1);
                         expLeg2 = ScripsStore.DBName(mtItm.Exchange, mtItm.ScripInfo.SpreadTradingSymbolLeg2);
                     }
-                    if (triggerOrderWin.UC_EditText_Price.IsEnabled)
+                    if (triggerOrderWin.PriceBox.IsEnabled)
                     {
                         // This local IsBuy hides the property. It is derived from GetSideValue, so
                         // Bgfm sides work too.
                         bool IsBuy = UFT_Convertor.IsBuyTransaction(GetSideValue(), true);
-                        AskPrice = UFT_Helper.Convert_DoubleToString(mtItm.AskPrice1, mtItm.ScripInfo.PreciPoints).ToString();
-                        BidPrice = UFT_Helper.Convert_DoubleToString(mtItm.BidPrice1, mtItm.ScripInfo.PreciPoints).ToString();
+                        AskPrice = UFT_Helper.GetPriceAsDouble(mtItm.AskPrice1, mtItm.ScripInfo.PreciPoints).ToString();
+                        BidPrice = UFT_Helper.GetPriceAsDouble(mtItm.BidPrice1, mtItm.ScripInfo.PreciPoints).ToString();
                         Price = IsBuy ? AskPrice : BidPrice;
                         OcoPrice = IsBuy ? AskPrice : BidPrice;
                     }
@@ -3029,14 +3029,14 @@ namespace SyvaDex
             NorenStores.MainWindow.DockLayout.GetScripInfoPanel().SetCurrentScrip(scrip);
             if (CurrentScrip != null && CurrentScrip.ScripInfo != null)
             {
-                triggerOrderWin.UC_EditText_Qty.SetQtyScripInfo(CurrentScrip.ScripInfo);
-                triggerOrderWin.UC_EditText_Price.SetPriceScripInfo(CurrentScrip.ScripInfo);
-                triggerOrderWin.UC_EditText_DiscQty.SetQtyScripInfo(CurrentScrip.ScripInfo);
-                triggerOrderWin.UC_EditText_TriggerPrice.SetPriceScripInfo(CurrentScrip.ScripInfo);
-                triggerOrderWin.UC_EditText_OcoQty.SetQtyScripInfo(CurrentScrip.ScripInfo);
-                triggerOrderWin.UC_EditText_OcoScripPrice.SetPriceScripInfo(CurrentScrip.ScripInfo);
-                triggerOrderWin.UC_EditText_OcoDiscQty.SetQtyScripInfo(CurrentScrip.ScripInfo);
-                triggerOrderWin.UC_EditText_OcoTriggerPrice.SetPriceScripInfo(CurrentScrip.ScripInfo);
+                triggerOrderWin.QuantityBox.SetScripInfo(CurrentScrip.ScripInfo);
+                triggerOrderWin.PriceBox.SetScripInfo(CurrentScrip.ScripInfo);
+                triggerOrderWin.UC_EditText_DiscQty.SetScripInfo(CurrentScrip.ScripInfo);
+                triggerOrderWin.TriggerPriceBox.SetScripInfo(CurrentScrip.ScripInfo);
+                triggerOrderWin.OcoQuantityBox.SetScripInfo(CurrentScrip.ScripInfo);
+                triggerOrderWin.OcoPriceBox.SetScripInfo(CurrentScrip.ScripInfo);
+                triggerOrderWin.UC_EditText_OcoDiscQty.SetScripInfo(CurrentScrip.ScripInfo);
+                triggerOrderWin.OcoTriggerPriceBox.SetScripInfo(CurrentScrip.ScripInfo);
                 Token = scrip.Token;
                 // Setting Exchange here reloads its lists and resets the selections. That is why
                 // callers set order type and product after this call.
@@ -3045,14 +3045,14 @@ namespace SyvaDex
             }
             else// Clear the screip details
             {
-                triggerOrderWin.UC_EditText_Qty.SetQtyScripInfo(null);
-                triggerOrderWin.UC_EditText_Price.SetPriceScripInfo(null);
+                triggerOrderWin.QuantityBox.SetScripInfo(null);
+                triggerOrderWin.PriceBox.SetPriceScripInfo(null);
                 triggerOrderWin.UC_EditText_DiscQty.SetQtyScripInfo(null);
-                triggerOrderWin.UC_EditText_TriggerPrice.SetPriceScripInfo(null);
-                triggerOrderWin.UC_EditText_OcoQty.SetQtyScripInfo(null);
-                triggerOrderWin.UC_EditText_OcoScripPrice.SetPriceScripInfo(null);
+                triggerOrderWin.TriggerPriceBox.SetPriceScripInfo(null);
+                triggerOrderWin.OcoQuantityBox.SetQtyScripInfo(null);
+                triggerOrderWin.OcoPriceBox.SetPriceScripInfo(null);
                 triggerOrderWin.UC_EditText_OcoDiscQty.SetQtyScripInfo(null);
-                triggerOrderWin.UC_EditText_OcoTriggerPrice.SetPriceScripInfo(null);
+                triggerOrderWin.OcoTriggerPriceBox.SetPriceScripInfo(null);
                 Token = string.Empty;
             }
             triggerOrderWin.UC_EditText_DiscQty.Text = "0";
@@ -3093,7 +3093,7 @@ namespace SyvaDex
                         {
                             Msg2 += " ,  OiId : " + OiStatus.OiId;
                         }
-                        UFT_Helper.DisplayLogmessage(Msg2, "Trigger Place Order", NorenConstants.LogMsgType.Debug);
+                        UFT_Helper.ShowLogMessage(Msg2, "Trigger Place Order", NorenConstants.LogMsgType.Debug);
                     }
                 }
             });
@@ -3106,7 +3106,7 @@ namespace SyvaDex
         void ResetOrderWindow()
         {
             bShowDefaultBtn = true;
-            UTF_EditBox edtTxt = NorenStores.Settings.GetBool(UFTConstants.FocusPriceKey, true) ? triggerOrderWin.UC_EditText_Price : triggerOrderWin.UC_EditText_Qty;
+            UTF_EditBox edtTxt = NorenStores.settingsStore.GetValue(UFTConstants.FocusPriceKey, true) ? triggerOrderWin.PriceBox : triggerOrderWin.QuantityBox;
             System.Windows.Input.FocusManager.SetFocusedElement(triggerOrderWin.OwnerWindow, edtTxt);
             System.Windows.Input.Keyboard.Focus(edtTxt);
             edtTxt.Clear();

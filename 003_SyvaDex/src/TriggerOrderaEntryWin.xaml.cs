@@ -46,7 +46,7 @@ namespace SyvaDex
 
             // The request runs once per panel construction; nothing in this control waits for its
             // result.
-            ReqBroker.GetConfigData(NorenStores.NorenUFT_Handler.rnq, "OrdVal_Limit_NormalOrd_ObjCond_Flag", "SUBUSER", string.Empty);
+            ReqBroker.GetConfigData(NorenStores.NorenUFT_Handler.OnUpdateSettings, "OrdVal_Limit_NormalOrd_ObjCond_Flag", "SUBUSER", string.Empty);
 
         }
         /// <summary>
@@ -80,8 +80,8 @@ namespace SyvaDex
             // so after a non-NFO exchange it stays false.
             if (this.ViewModel.Exchange !=  "NFO")
             {
-                this.PriceBox.iI11I1l1IlIi = false;
-                this.TriggerPriceBox.iI11I1l1IlIi = false;
+                this.PriceBox.IsChoiceColumnVisible = false;
+                this.TriggerPriceBox.IsChoiceColumnVisible = false;
             }
             if (text == QuCons.gey)
             {
@@ -148,8 +148,8 @@ namespace SyvaDex
             text = this.OcoOrderTypeComboBox.SelectedItem.ToString();
             if (this.ViewModel.Exchange != "NFO")
             {
-                this.OcoPriceBox.iI11I1l1IlIi = false;
-                this.OcoTriggerPriceBox.iI11I1l1IlIi = false;
+                this.OcoPriceBox.IsChoiceColumnVisible = false;
+                this.OcoTriggerPriceBox.IsChoiceColumnVisible = false;
             }
             if (text == QuCons.gey)
             {
@@ -233,20 +233,20 @@ namespace SyvaDex
                 ViewModel.SelectedCondition = OptCond[0];
                 ConditionOperatorComboBox.IsEnabled = false;
                 // In every branch these two flags are set to opposite values.
-                this.ConditionValueBox.lIi11lIli1iI = false;
-                this.ConditionValueBox.I1i1lii1IlIi = true;
+                this.ConditionValueBox.IsFloatNumeric = false;
+                this.ConditionValueBox.IsNumeric = true;
             }
             else
             if (text == QuCons.aafq)
             {
-                this.ConditionValueBox.lIi11lIli1iI = false;
-                this.ConditionValueBox.I1i1lii1IlIi = true;
+                this.ConditionValueBox.IsFloatNumeric = false;
+                this.ConditionValueBox.IsNumeric = true;
             }
             else
             if (text == QuCons.defg)
             {
-                this.ConditionValueBox.lIi11lIli1iI = false;
-                this.ConditionValueBox.I1i1lii1IlIi = true;
+                this.ConditionValueBox.IsFloatNumeric = false;
+                this.ConditionValueBox.IsNumeric = true;
             }
             else
             if (text == QuCons.defe)
@@ -257,8 +257,8 @@ namespace SyvaDex
                 ViewModel.SelectedCondition = OptCond[0];
                 ConditionOperatorComboBox.IsEnabled = false;
                 this.ConditionValueBox.IsEnabled = false;
-                this.ConditionValueBox.lIi11lIli1iI = true;
-                this.ConditionValueBox.I1i1lii1IlIi = false;
+                this.ConditionValueBox.IsFloatNumeric = true;
+                this.ConditionValueBox.IsNumeric = false;
             }
             else
             if (text == QuCons.defa)
@@ -267,22 +267,22 @@ namespace SyvaDex
                 ViewModel.SelectedCondition = OptCond[3];
                 ConditionOperatorComboBox.IsEnabled = false;
                 this.ConditionValueBox.IsEnabled = false;
-                this.ConditionValueBox.lIi11lIli1iI = true;
-                this.ConditionValueBox.I1i1lii1IlIi = false;
+                this.ConditionValueBox.IsFloatNumeric = true;
+                this.ConditionValueBox.IsNumeric = false;
             }
             else
             if (text == QuCons.deft)
             {
                 // This repeats the enable from above and only sets the two flags.
                 this.ConditionValueBox.IsEnabled = true;
-                this.ConditionValueBox.I1i1lii1IlIi = true;
-                this.ConditionValueBox.lIi11lIli1iI = false;
+                this.ConditionValueBox.IsNumeric = true;
+                this.ConditionValueBox.IsFloatNumeric = false;
             }
             else
             {
                 this.ConditionValueBox.IsEnabled = true;
-                this.ConditionValueBox.lIi11lIli1iI = true;
-                this.ConditionValueBox.I1i1lii1IlIi = false;
+                this.ConditionValueBox.IsFloatNumeric = true;
+                this.ConditionValueBox.IsNumeric = false;
             }
         }
 

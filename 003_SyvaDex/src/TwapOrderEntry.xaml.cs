@@ -75,7 +75,7 @@ namespace SyvaDex
                 // usually see the substituted item rather than null.
                 if (args[0] == null)
                 {
-                    args[0] = UFT_Helper.aitw(false);
+                    args[0] = UFT_Helper.GetSelMwItem(false);
                 }
                 MarketWatchItem item = args[0] as MarketWatchItem;
                 string side;

@@ -49,7 +49,7 @@ namespace SyvaDex
                         // A null key or one without a '|' throws inside the try and leaves item
                         // null, so no window opens.
                         string[] parts = scripKey.Split('|');
-                        item = ScripsStore.aiqv(parts[0], parts[1]);
+                        item = ScripsStore.GetByToken(parts[0], parts[1]);
                     }
                     catch
                     {
@@ -96,7 +96,7 @@ namespace SyvaDex
                 }
             }
             // The log call runs for every target, including unmatched ones.
-            UFT_Helper.acma(n.cor(-184488016), string.Empty, default(NorenConstants.LogMsgType));
+            UFT_Helper.ShowLogMessage(n.cor(-184488016), string.Empty, default(NorenConstants.LogMsgType));
         }
 
         public void RegisterAction(string source, string target, PluginParameters parameters)
@@ -105,12 +105,12 @@ namespace SyvaDex
 
         public string GetDefaultClientId()
         {
-            return NorenStores.entityStore.aijj();
+            return NorenStores.entityStore.GetSelectedClientId();
         }
 
         public string GetDefaultClientId(string exchange = "ALL", string product = "ALL")
         {
-            return NorenStores.entityStore.aijo(exchange, product);
+            return NorenStores.entityStore.GetDefCliIdPref(exchange, product);
         }
 
         public string GetClientSearchPrefix()
@@ -120,7 +120,7 @@ namespace SyvaDex
 
         public void UpdateLastSelectedCliId(string clientId)
         {
-            NorenStores.entityStore.aijn(clientId);
+            NorenStores.entityStore.SetDefaultClientId(clientId);
         }
 
         public void FindAndActivateAccount(string accountId)
@@ -130,12 +130,12 @@ namespace SyvaDex
 
         public AccountInfo GetAccountInfo(string accountId)
         {
-            return NorenStores.entityStore.aijk(accountId);
+            return NorenStores.entityStore.GetClientInfo(accountId);
         }
 
         public string GetAccountName(string accountId)
         {
-            return NorenStores.entityStore.aijl(accountId);
+            return NorenStores.entityStore.GetClientName(accountId);
         }
 
         public string GetPCodeForAcId(string accountId, string exchange)
@@ -145,13 +145,13 @@ namespace SyvaDex
 
         public ObservableCollection<string> GetAccountIds()
         {
-            AccountIds = NorenStores.entityStore.nkc();
+            AccountIds = NorenStores.entityStore.GetAccounts();
             return AccountIds;
         }
 
         public ObservableCollection<string> GetDealerIds()
         {
-            DealerIds = NorenStores.entityStore.nke();
+            DealerIds = NorenStores.entityStore.GetDealers();
             return DealerIds;
         }
 
@@ -178,25 +178,25 @@ namespace SyvaDex
             // type 5.
             if (title == n.cor(-184319985))
             {
-                UFT_Helper.acma(owner, title, message, icon);
+                UFT_Helper.ShowMessageBox(owner, title, message, (NorenConstants.IconType)icon);
                 return;
             }
-            UFT_Helper.acma(owner, title, message, (NorenConstants.IconType)5);
+            UFT_Helper.ShowMessageBox(owner, title, message, (NorenConstants.IconType)5);
         }
 
         public int ShowMessageBoxDlg(Window owner, string title, string message, ApiConstants.MsgBoxButtons buttons = (ApiConstants.MsgBoxButtons)6, ApiConstants.IconType icon = (ApiConstants.IconType)4, bool flag = true, string extra = "")
         {
-            return UFT_Helper.acma(owner, title, message, buttons, icon, flag, extra);
+            return UFT_Helper.ShowMessageBox(owner, title, message, (NorenConstants.MsgBoxButtons)buttons, (NorenConstants.IconType)icon, flag, extra);
         }
 
         public int ShowMessageBoxDailog(Window owner, string title, string message, ApiConstants.MsgBoxButtons buttons = (ApiConstants.MsgBoxButtons)6)
         {
-            return UFT_Helper.acma(owner, title, message, buttons, (NorenConstants.IconType)4, true, string.Empty);
+            return UFT_Helper.ShowMessageBox(owner, title, message, buttons, (NorenConstants.IconType)4, true, string.Empty);
         }
 
         public void AddLog(string title, string message, ApiConstants.LogMsgType msgType = default)
         {
-            UFT_Helper.acma(title, message, msgType);
+            UFT_Helper.ShowLogMessage(title, message, msgType);
         }
 
         public void NPlug_SaveSettings(string key, object value, object defaultValue)
@@ -221,31 +221,31 @@ namespace SyvaDex
 
         public void InvokeCustomColumnWindow(object source)
         {
-            UFT_Invoker.acof(source);
+            UFT_Invoker.InvokeWindow_CustomColumn(source);
         }
 
         public void InvokeCustomizeColorsWindow(object source)
         {
-            UFT_Invoker.acog(source);
+            UFT_Invoker.InvokeWindow_CustomizeColors(source);
         }
 
         public void InvokePropertyColumnChooserWindow(object source)
         {
-            UFT_Invoker.acoh(source);
+            UFT_Invoker.InvokeWindow_PropertyColumnChooser(source);
         }
 
         public List<string> GetEnabledExchange()
         {
             List<string> exchanges = new List<string>();
             // The two exchange lists are joined without removing duplicates.
-            exchanges.AddRange(NorenStores.userData.ahgh);
-            exchanges.AddRange(NorenStores.userData.ahgf);
+            exchanges.AddRange(NorenStores.userData.UserExchSegs);
+            exchanges.AddRange(NorenStores.userData.InteropExchs);
             return exchanges;
         }
 
         public string GetTokenFromSymbol(string symbol, string exchange)
         {
-            MarketWatchItem item = ScripsStore.xyu(exchange, symbol);
+            MarketWatchItem item = ScripsStore.GetByTradingSymbol(exchange, symbol);
             if (item != null)
             {
                 return item.Token;
@@ -286,12 +286,12 @@ namespace SyvaDex
 
         public List<string> GetProductsForExch(string exchange)
         {
-            return NorenStores.userData.ahji(exchange, default(UFTConstants.xa), false, false, false, string.Empty);
+            return NorenStores.userData.ahji(exchange, default(UFTConstants.OrderMode), false, false, false, string.Empty);
         }
 
         public List<string> GetOrderTypes()
         {
-            return NorenStores.userData.ahjj((UFTConstants.xa)4, string.Empty, string.Empty);
+            return NorenStores.userData.ahjj((UFTConstants.OrderMode)4, string.Empty, string.Empty);
         }
 
         public string GetProdLibName(string product)
@@ -301,7 +301,7 @@ namespace SyvaDex
 
         public void ShowToastMessage(string message, int duration, bool flag)
         {
-            NotifyManager.sdg(message, duration, flag);
+            NotifyManager.NotifyLog(message, duration, flag);
         }
 
         public string[] FormEntityName(string name)
@@ -326,7 +326,7 @@ namespace SyvaDex
 
         public ScripData GetScripInfoFrmTrdSym(string exchange, string tradingSymbol)
         {
-            MarketWatchItem item = ScripsStore.xyu(exchange, tradingSymbol);
+            MarketWatchItem item = ScripsStore.GetByTradingSymbol(exchange, tradingSymbol);
             if (item != null)
             {
                 return item.ScripInfo;
@@ -336,7 +336,7 @@ namespace SyvaDex
 
         public ScripData GetScripInfoFrmToken(string exchange, string token)
         {
-            MarketWatchItem item = ScripsStore.aiqv(exchange, token);
+            MarketWatchItem item = ScripsStore.GetByToken(exchange, token);
             if (item != null)
             {
                 return item.ScripInfo;
@@ -346,7 +346,7 @@ namespace SyvaDex
 
         public ScripData GetScripInfoFrmToken(string key)
         {
-            MarketWatchItem item = ScripsStore.xyu(key);
+            MarketWatchItem item = ScripsStore.GetByTokenKey(key);
             if (item != null)
             {
                 return item.ScripInfo;
@@ -425,12 +425,12 @@ namespace SyvaDex
 
         public bool IsRoleEnabled(string roleKey)
         {
-            return UFT_Helper.acmb(roleKey);
+            return UFT_Helper.IsRoleEnabled(roleKey);
         }
 
         public string GetApplicationAppDataPath()
         {
-            return UFTConstants.aave;
+            return UFTConstants.USER_FOLDERPATH;
         }
 
         public DateTime GetDatetimeFromEpoch(long epochSeconds)
@@ -450,12 +450,12 @@ namespace SyvaDex
 
         public ObservableCollection<string> GetEnabledUsers()
         {
-            return NorenStores.userData.ajcq();
+            return NorenStores.userData.get_UserList();
         }
 
         public ObservableCollection<string> GetOnlineUsers()
         {
-            return NorenStores.userData.ajdd();
+            return NorenStores.userData.get_LoginUserList();
         }
 
         public bool ORD_ValidatePrice(string price, ScripData scrip, UIElement element, Window owner, string caption)
@@ -468,7 +468,7 @@ namespace SyvaDex
         /// </summary>
         public bool RemoveWatchFromPlugin(string exchange, string token, int watchId, bool flag = true, bool force = false)
         {
-            MarketWatchStore.aetx(exchange, token, watchId, flag, force);
+            MarketWatchStore.UnSubscribeScrip(exchange, token, watchId, flag, force);
             return true;
         }
 
@@ -478,20 +478,20 @@ namespace SyvaDex
         /// </summary>
         public bool RemoveWatchFromPlugin(Action<MwItem> callback, string exchange, string token, int watchId, bool flag = true, bool force = false)
         {
-            MarketWatchItem item = ScripsStore.aiqv(exchange, token);
+            MarketWatchItem item = ScripsStore.GetByToken(exchange, token);
             if (item != null && callback != null)
             {
-                if (item.aesc != null)
+                if (item.SelMarketWatchItemClbk != null)
                 {
-                    item.aesc.Remove(callback);
-                    if (item.aesc.Count == 0)
+                    item.SelMarketWatchItemClbk.Remove(callback);
+                    if (item.SelMarketWatchItemClbk.Count == 0)
                     {
                         item.PropertyChanged -= UFT_Helper.acma;
                     }
                 }
                 // Returns true without touching the store when the scrip is unknown or the
                 // callback is null.
-                return MarketWatchStore.aetx(item, watchId, flag, force);
+                return MarketWatchStore.UpdateSubscription(item, watchId, flag, force);
             }
             return true;
         }
@@ -500,20 +500,20 @@ namespace SyvaDex
         {
             // Subscribes to the watch first, then attaches the callback only if both the item and
             // the callback exist.
-            MarketWatchItem item = MarketWatchStore.aetx(exchange, token, watchId, flag, force, false);
+            MarketWatchItem item = MarketWatchStore.SubscribeScrip(exchange, token, watchId, flag, force, false);
             if (item != null && callback != null)
             {
-                if (item.aesc == null)
+                if (item.SelMarketWatchItemClbk == null)
                 {
-                    item.aesc = new List<Action<MwItem>>();
+                    item.SelMarketWatchItemClbk = new List<Action<MwItem>>();
                 }
-                item.aesc.Add(callback);
+                item.SelMarketWatchItemClbk.Add(callback);
                 // Attached once per added callback, so the same handler can be subscribed several
                 // times to one item.
-                item.PropertyChanged += UFT_Helper.acma;
+                item.PropertyChanged += UFT_Helper.UpdateDepthView;
                 // Pushes the current state to the new callback right away instead of waiting for
                 // the next change.
-                UFT_Helper.acma(item, callback);
+                UFT_Helper.ShowSelectedBookItem(item, callback);
             }
             return true;
         }
@@ -525,17 +525,17 @@ namespace SyvaDex
 
         public bool RemoveWatchFromPlugin_Feed(string exchange, string token, int watchId, bool flag = true, bool force = false)
         {
-            MarketWatchItem item = ScripsStore.aiqv(exchange, token);
+            MarketWatchItem item = ScripsStore.GetByToken(exchange, token);
             if (item != null)
             {
-                FeedScripWatcher.aijt(item.aesa, watchId, flag);
+                FeedScripWatcher.aijt(item.FeedWatch, watchId, flag);
             }
             return true;
         }
 
         public bool AddWatchFromPlugin_Feed(string exchange, string token, int watchId, bool flag = true, bool force = false)
         {
-            FeedScripWatcher.nqo(ScripsStore.aiqv(exchange, token), watchId, flag);
+            FeedScripWatcher.nqo(ScripsStore.GetByToken(exchange, token), watchId, flag);
             return true;
         }
 
@@ -552,14 +552,14 @@ namespace SyvaDex
         {
             try
             {
-                MarketWatchItem item = ScripsStore.xyu(key);
+                MarketWatchItem item = ScripsStore.GetByTokenKey(key);
                 if (item == null)
                 {
                     return null;
                 }
-                if (fromFeed && item.aesa != null)
+                if (fromFeed && item.FeedWatch != null)
                 {
-                    return PropertyAccessorService.GetValue(item.aesa, propertyName, true);
+                    return PropertyAccessorService.GetValue(item.FeedWatch, propertyName, true);
                 }
                 return PropertyAccessorService.GetValue(item, propertyName, false);
             }
@@ -595,7 +595,7 @@ namespace SyvaDex
 
         public void InvokeWindow(WindowBase window, bool isModal = false, object[] args = null)
         {
-            UFT_Invoker.acod(window, isModal, args);
+            UFT_Invoker.InvokeWindow(window, isModal, args);
         }
 
         public void InvokeWindow(string windowKey, object[] args = null)
@@ -611,7 +611,7 @@ namespace SyvaDex
                 ScripData scrip = args[0] as ScripData;
                 if (scrip != null)
                 {
-                    args[0] = ScripsStore.xyu(scrip.Exchange, scrip.TradingSymbol);
+                    args[0] = ScripsStore.GetByTradingSymbol(scrip.Exchange, scrip.TradingSymbol);
                 }
             }
             NorenStores.uft_GCommands.acig(windowKey, args);
@@ -633,7 +633,7 @@ namespace SyvaDex
 
         public double getNav(string key)
         {
-            MarketWatchItem item = ScripsStore.xyu(key);
+            MarketWatchItem item = ScripsStore.GetByTokenKey(key);
             if (item != null && item.feedInfo != null)
             {
                 return UFT_Convertor.GetDoubleValue(item.feedInfo.Nav);
@@ -685,11 +685,11 @@ namespace SyvaDex
             {
                 return accounts;
             }
-            if (!NorenStores.userData.ahht.ContainsKey(group))
+            if (!NorenStores.userData.ClientGroups.ContainsKey(group))
             {
                 return accounts;
             }
-            accounts.AddRange(NorenStores.userData.ahht[group]);
+            accounts.AddRange(NorenStores.userData.ClientGroups[group]);
             return accounts;
         }
 

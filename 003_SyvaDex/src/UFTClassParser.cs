@@ -11,9 +11,7 @@ using SyvaDex.UFT_Stores.Data.Model;
 using static MilaBex.NorenConstants;
 using static MilaBex.UFT_Convertor;
 using static MilaBex.PriceConvertor;
-using static NorenRTD.ORDER_NODE;
 using static System.Net.Mime.MediaTypeNames;
-using static MilaBex.OrderHelper;
 
 namespace SyvaDex
 {
@@ -70,7 +68,7 @@ namespace SyvaDex
             {
                 orderBookItem.AccountName = AccountStores.GetAccountInfo(safBroadcastParams.AcctId);
             }
-            orderBookItem.OrderStatus = GetDescription((OrderStatus)safBroadcastParams.OrdStatus);
+            orderBookItem.OrderStatus = MilaBex.NorenConstants.GetDescription((OrderStatus)safBroadcastParams.OrdStatus);
             orderBookItem.User = safBroadcastParams.UserId;
             orderBookItem.CreatedBy = safBroadcastParams.UserId;
             if (safBroadcastParams.ShouldSerializeFixRemarks())
@@ -393,7 +391,7 @@ namespace SyvaDex
             orderBookItem.KidId = safBroadcastParams.NorenKidId;
             orderBookItem.PriceType = safBroadcastParams.PriceType;
             orderBookItem.OrdDuration = safBroadcastParams.OrdDuration;
-            orderBookItem.OrderStatus = GetDescription((OrderStatus)safBroadcastParams.OrdStatus);
+            orderBookItem.OrderStatus = MilaBex.NorenConstants.GetDescription((OrderStatus)safBroadcastParams.OrdStatus);
             // Uses only the scrip already attached to the row. No new lookup is made, so a row
             // created without scrip details keeps converting without them.
             if (orderBookItem.mwItem != null)
@@ -654,7 +652,7 @@ namespace SyvaDex
             {
                 orderBookItem.AccountName = AccountStores.GetAccountInfo(safBroadcastParams.AcctId);
             }
-            orderBookItem.OrderStatus = GetDescription((OrderStatus)safBroadcastParams.OrdStatus);
+            orderBookItem.OrderStatus = MilaBex.NorenConstants.GetDescription((OrderStatus)safBroadcastParams.OrdStatus);
             orderBookItem.User = safBroadcastParams.UserId;
             orderBookItem.CreatedBy = safBroadcastParams.UserId;
             orderBookItem.ReportType = NorenConstants.GetDescription((OrderStatus)safBroadcastParams.ReportType);
@@ -1003,7 +1001,7 @@ namespace SyvaDex
             orderBookItem.KidId = safBroadcastParams.NorenKidId;
             orderBookItem.PriceType = safBroadcastParams.PriceType;
             orderBookItem.OrdDuration = safBroadcastParams.OrdDuration;
-            orderBookItem.OrderStatus = GetDescription((OrderStatus)safBroadcastParams.OrdStatus);
+            orderBookItem.OrderStatus = MilaBex.NorenConstants.GetDescription((OrderStatus)safBroadcastParams.OrdStatus);
             orderBookItem.NorenTimeStamp = GetDateAndTimeFromLongV(safBroadcastParams.NorenTimeStamp, string.Empty);
             orderBookItem.lNorenTimeStamp = orderBookItem.NorenTimeStamp;
             orderBookItem.NorenNSec = safBroadcastParams.NorenNsecs.ToString();

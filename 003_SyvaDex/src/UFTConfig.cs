@@ -1,4 +1,5 @@
 using CozyMQ.Messages;
+using MilaBex;
 using DevExpress.Xpf.Core;
 using SyreVex;
 using System;
@@ -16,7 +17,7 @@ using System.Windows;
 
 namespace SyvaDex
 {
-    internal static class UFTConfig
+    internal static partial class UFTConfig
     {
         private static Dictionary<string, string> DictConfigs = new Dictionary<string, string>();
         public static Dictionary<string, string> FavUsersList = new Dictionary<string, string>();
@@ -217,7 +218,7 @@ namespace SyvaDex
             {
                 if (!File.Exists(UFTConstants.USERINFO_FILE_PATH))
                 {
-                    UFT_Helper.ShowMessageBox(null, "User info file not found", UFT_Helper.MessageCaption, MilaBex.NorenConstants.IconType.ERROR);
+                    UFT_Helper.ShowMessageBox(null, UFT_Helper.MessageCaption, "User info file not found", MilaBex.NorenConstants.IconType.ERROR);
                     Application.Current.Shutdown();
                     return;
                 }
@@ -321,7 +322,7 @@ namespace SyvaDex
                 return;
             }
 
-            if (NorenStores.UserSession.UserPrivilege == MilaBex.NorenConstants.UserPrev.ADMIN || NorenStores.UserSession.UserPrivilege == MilaBex.NorenConstants.UserPrev.SUPER_USER)
+            if (NorenStores.userData.UserPrivilege == MilaBex.NorenConstants.UserPrev.ADMIN || NorenStores.userData.UserPrivilege == MilaBex.NorenConstants.UserPrev.SUPER_USER)
             {
                 IsByPassLoginWin = true;
             }
@@ -335,7 +336,7 @@ namespace SyvaDex
             path = u = activeKey = string.Empty;
 
             //ActivePath
-            string activePath = NorenStores.Settings.GetValue(UFTConstants.CONFIG_CONST_AT_PATH,string.Empty);
+            string activePath = NorenStores.settingsStore.GetValue(UFTConstants.CONFIG_CONST_AT_PATH,string.Empty);
 
             if (string.IsNullOrWhiteSpace(activePath) || !FavUsersList.ContainsKey(activePath))
             {

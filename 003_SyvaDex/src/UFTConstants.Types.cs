@@ -41,13 +41,34 @@ namespace SyvaDex
 
         public enum WindowMode { Edit }
 
-        public enum OrderMode { Regular, Amo, Bracket, Basket, Modify, Quick }
+        /// <summary>
+        /// What a product, order-type or duration list is for (one enum under two names in the code: the
+        /// order screens' mode and the list filter xa). The first seven keep xa's numbering, which some
+        /// callers cast from a number; Default (0) when the caller does not say.
+        /// </summary>
+        public enum OrderMode { Default, Order, InitOrder, Single, Basket, Blu, Cash, Regular, Amo, Bracket, Modify, Quick }
 
         public enum PrefType { OrderType, Product, Duration }
 
-        /// <summary>
-        /// What a product or order-type list is for; Default (0) when the caller does not say.
-        /// </summary>
-        public enum xa { Default, Order, InitOrder, Single, Basket, Blu, Cash }
+
+        /// <summary>Side an order form opens on (the bid side buys).</summary>
+        public enum BidType { BID, ASK }
+
+        /// <summary>Direction chosen in the market-activity-group definition screen.</summary>
+        public enum Direction { BUY, SELL, CLIENT, PROOF }
+
+        /// <summary>Side the sub-line form watches.</summary>
+        public enum WatchMode { Buy, Sell }
+
+        /// <summary>Order side as a number (buy 0, sell 1).</summary>
+        public enum VarOrderSideType { OsBuy, OsSell }
+
+        /// <summary>What a basket edit applies to.</summary>
+        public enum BasketOption { Buy, Sell, MIS, TrailingOffset }
+
+        /// <summary>Chart windows and their setting tabs, and the numbered watch lists, that UFT_Invoker opens.</summary>
+        public enum xc { ChartsWindow, ChartsSettings, ChartsSidePanel }
+        public enum xd { GeneralParameters, Indicators, Instruments, Timeframes }
+        public enum xe { WatchListN1, WatchListN2, WatchListN3, WatchListN4, WatchListN5, WatchListN6, WatchListN7 }
     }
 }

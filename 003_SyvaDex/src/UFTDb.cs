@@ -31,7 +31,7 @@ namespace SyvaDex
         /// </summary>
         public List<object> RunScripSearchQuery(string search_text, string exchange,int scripType=-1)
         {
-            return NorenStores.ScripDb.RunQuery(search_text, exchange, scripType);
+            return NorenStores.scripsDb.RunQuery(search_text, exchange, scripType);
         }
 
         /// <summary>
@@ -40,58 +40,58 @@ namespace SyvaDex
         /// </summary>
         public List<object> ExecuteCompanyNameSearchQuery(string search_text, string exchange, bool isexpand, string scriptype = "")
         {
-            return NorenStores.ScripDb.RunQueryEx(search_text, exchange, isexpand, scriptype, true);
+            return NorenStores.scripsDb.RunQueryEx(search_text, exchange, isexpand, scriptype, true);
         }
         public List<object> ExecuteExpandSearch(string search_text)//Expand Search
         {
-            return NorenStores.ScripDb.RunQuery(search_text, true);
+            return NorenStores.scripsDb.RunQuery(search_text, true);
         }
 
         public List<object> ExecuteSearchQuery(string search_text, string exchange, bool isexpand, string scriptype = "",
                     bool incloptional =  false)
         {
             // incloptional defaults to false when the plugin omits it.
-            return NorenStores.ScripDb.RunQuery(search_text, exchange, isexpand, scriptype, true,
+            return NorenStores.scripsDb.RunQuery(search_text, exchange, isexpand, scriptype, true,
                         incloptional);
         }
 
         public List<object> ExecuteSymbolExpandSearch(string search_text)
         {
-            return NorenStores.ScripDb.RunQueryEx(search_text, true);
+            return NorenStores.scripsDb.RunQueryEx(search_text, true);
         }
 
         public List<object> ExecuteSymbolSearchQuery(string search_text, string exchange, bool capitalize, bool isexpand,
                     string scriptype = "", string symbolsearchtype= "GROUP")
         {
             // symbolsearchtype defaults to "GROUP".
-            return NorenStores.ScripDb.RunQuery(search_text, exchange, capitalize, isexpand, scriptype, true, symbolsearchtype);
+            return NorenStores.scripsDb.RunQuery(search_text, exchange, capitalize, isexpand, scriptype, true, symbolsearchtype);
         }
 
         public List<object> ExecuteUniqueKeySearchQuery(string search_text, string exchange, bool isexpand, string symbolindexname = "")
         {
-            return NorenStores.ScripDb.RunQuery(search_text, exchange, isexpand, symbolindexname, true);
+            return NorenStores.scripsDb.RunQuery(search_text, exchange, isexpand, symbolindexname, true);
 
         }
 
         public List<object> ExecuteIsinSearchQuery(string search_text, string exchange, bool isexpand, string scriptype = "")
         {
-            return NorenStores.ScripDb.RunIsinQuery(search_text, exchange, isexpand, scriptype, true);
+            return NorenStores.scripsDb.RunIsinQuery(search_text, exchange, isexpand, scriptype, true);
 
         }
 
         public object GetFirstItemFromExpandAction(string search_text)
         {
-            return NorenStores.ScripDb.GetFirstExpandItem(search_text,true);
+            return NorenStores.scripsDb.GetFirstExpandItem(search_text,true);
         }
 
         public List<string> GetInstrumnetsForExch(string exch)
         {
-            return NorenStores.UserSession.GetInstruments(exch, false);
+            return NorenStores.userData.GetInstruments(exch, false);
         }
 
         public ScripData FindNearSymbol(string searchTxt,ScripData selScripData, bool isbasket)
         {
-            return NorenStores.ScripDb.RunQuery(searchTxt, selScripData, isbasket);
+            return NorenStores.scripsDb.RunQuery(searchTxt, selScripData, isbasket);
         }
 
         public ScripData GetScripInfo(string Exchange, string Token, string eora, string Exp,string strikePrice, string optionType)
@@ -102,22 +102,22 @@ namespace SyvaDex
 
         public List<object> GetOptionExchList()
         {
-            return NorenStores.ScripDb.GetOptionExchanges();
+            return NorenStores.scripsDb.GetOptionExchanges();
         }
 
         public List<string> Get_ExpDates_List(string exch, string instname, string symbol,string isex)
         {
-            return NorenStores.ScripDb.RunQueryEx(exch, instname, symbol, isex);
+            return NorenStores.scripsDb.RunQueryEx(exch, instname, symbol, isex);
         }
         
         public List<string> Get_Options_List(string exch, string instname, string symbol, string expiry)
         {
-            return NorenStores.ScripDb.RunQuery(exch, instname, symbol, expiry);
+            return NorenStores.scripsDb.RunQuery(exch, instname, symbol, expiry);
         }
 
         public List<string> Get_Strikes_List(string exch, string instname, string symbol, string expiry,string opttype)
         {
-            return NorenStores.ScripDb.RunQuery(exch, instname, symbol, expiry, opttype);
+            return NorenStores.scripsDb.RunQuery(exch, instname, symbol, expiry, opttype);
 
         }
 
@@ -155,7 +155,7 @@ namespace SyvaDex
             return NorenStores.ClientDb.Query(selAcc, isdescfirst, offset);
         }
         
-        public void CacheClientDetailsInLocal(ClientsDb.Account account)
+        public void CacheClientDetailsInLocal(AccountInfo account)
         {
             // Uses the Query overload that takes an Account, with no return value used.
             NorenStores.ClientDb.Query(account);

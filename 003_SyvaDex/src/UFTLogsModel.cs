@@ -52,17 +52,17 @@ namespace SyvaDex
             // Foreground per log type. Buy trades reuse the buy-order colour and sell trades the
             // sell-order colour. Types missing here fall back to the default input-text brush in
             // LogMessage.
-            _brushDictionary.Add(NorenConstants.LogMsgType.Sent, UFT_Helper.GetBrush(UFTColorsRes.Sent));
-            _brushDictionary.Add(NorenConstants.LogMsgType.Recv, UFT_Helper.GetBrush(UFTColorsRes.Recv));
-            _brushDictionary.Add(NorenConstants.LogMsgType.MTrade, UFT_Helper.GetBrush(UFTColorsRes.MTrade));
-            _brushDictionary.Add(NorenConstants.LogMsgType.Warning, UFT_Helper.GetBrush(UFTColorsRes.Warning));
-            _brushDictionary.Add(NorenConstants.LogMsgType.BOrder, UFT_Helper.GetBrush(UFTColorsRes.BOrder));
-            _brushDictionary.Add(NorenConstants.LogMsgType.SOrder, UFT_Helper.GetBrush(UFTColorsRes.SOrder));
-            _brushDictionary.Add(NorenConstants.LogMsgType.MOrder, UFT_Helper.GetBrush(UFTColorsRes.MOrder));
-            _brushDictionary.Add(NorenConstants.LogMsgType.BTrade2, UFT_Helper.GetBrush(UFTColorsRes.BOrder));
-            _brushDictionary.Add(NorenConstants.LogMsgType.STrade2, UFT_Helper.GetBrush(UFTColorsRes.SOrder));
-            _brushDictionary.Add(NorenConstants.LogMsgType.BTrade, UFT_Helper.GetBrush(UFTColorsRes.BOrder));
-            _brushDictionary.Add(NorenConstants.LogMsgType.STrade, UFT_Helper.GetBrush(UFTColorsRes.SOrder));
+            _brushDictionary.Add(NorenConstants.LogMsgType.Sent, UFT_Helper.GetBrushFromID(UFTColorsRes.Sent));
+            _brushDictionary.Add(NorenConstants.LogMsgType.Recv, UFT_Helper.GetBrushFromID(UFTColorsRes.Recv));
+            _brushDictionary.Add(NorenConstants.LogMsgType.MTrade, UFT_Helper.GetBrushFromID(UFTColorsRes.MTrade));
+            _brushDictionary.Add(NorenConstants.LogMsgType.Warning, UFT_Helper.GetBrushFromID(UFTColorsRes.Warning));
+            _brushDictionary.Add(NorenConstants.LogMsgType.BOrder, UFT_Helper.GetBrushFromID(UFTColorsRes.BOrder));
+            _brushDictionary.Add(NorenConstants.LogMsgType.SOrder, UFT_Helper.GetBrushFromID(UFTColorsRes.SOrder));
+            _brushDictionary.Add(NorenConstants.LogMsgType.MOrder, UFT_Helper.GetBrushFromID(UFTColorsRes.MOrder));
+            _brushDictionary.Add(NorenConstants.LogMsgType.BTrade2, UFT_Helper.GetBrushFromID(UFTColorsRes.BOrder));
+            _brushDictionary.Add(NorenConstants.LogMsgType.STrade2, UFT_Helper.GetBrushFromID(UFTColorsRes.SOrder));
+            _brushDictionary.Add(NorenConstants.LogMsgType.BTrade, UFT_Helper.GetBrushFromID(UFTColorsRes.BOrder));
+            _brushDictionary.Add(NorenConstants.LogMsgType.STrade, UFT_Helper.GetBrushFromID(UFTColorsRes.SOrder));
             // Create a DispatcherTimer instance
             dispatcherTimer = new DispatcherTimer();
 
@@ -106,7 +106,7 @@ namespace SyvaDex
         }
 
         #region Local Vars
-        Brush _inputTextBrushDefault = UFT_Helper.GetBrush(UFTColorsRes.InputText);
+        Brush _inputTextBrushDefault = UFT_Helper.GetBrushFromID(UFTColorsRes.InputText);
         Dictionary<NorenConstants.LogMsgType, Brush> _brushDictionary = new Dictionary<NorenConstants.LogMsgType, Brush>();
 
         #endregion Local Vars
@@ -296,7 +296,7 @@ namespace SyvaDex
 
         void OnClearLog()
         {
-            var result = UFT_Helper.ShowMessage(msgBoxButton: NorenConstants.MsgBoxButtons.OKCancel,
+            var result = UFT_Helper.ShowMessageBox(msgBoxButton: NorenConstants.MsgBoxButtons.OKCancel,
             caption: "Clear Logs",
             message: "Are you sure you want to clear logs..?",
             MessageImage: NorenConstants.IconType.Warning);
@@ -411,7 +411,7 @@ namespace SyvaDex
         internal void OnClearFilter(string param)
         {
             Logger.LogsGrid.FilterString = Logger.GetFilterString(param);
-            NorenStores.settings.SaveProperty(UFTConstants.LOG_FILTER, Logger.LogsGrid.FilterString, string.Empty);
+            NorenStores.settings.SaveProperty(UFTConstants.LogsFilter, Logger.LogsGrid.FilterString, string.Empty);
         }
 
 
@@ -459,13 +459,13 @@ namespace SyvaDex
 
                 if (string.IsNullOrEmpty(exportType) || exportType == BrineLor.CaptureLogValue)
                 {
-                    if (!Directory.Exists(UFTConstants.BASE_PATH + UFTConstants.LOG_PATH))
+                    if (!Directory.Exists(UFTConstants.USER_FOLDERPATH + UFTConstants.LOG_PATH))
                     {
-                        Directory.CreateDirectory(UFTConstants.BASE_PATH + UFTConstants.LOG_PATH);
+                        Directory.CreateDirectory(UFTConstants.USER_FOLDERPATH + UFTConstants.LOG_PATH);
                     }
                     // Flush pending grid items before the file logger starts.
                     DispatcherTimerTick(null, null);
-                    string exportFile = UFTConstants.BASE_PATH + UFTConstants.LOG_PATH + BrineLor.LogFilePrefix + DateTime.Now.ToString("yyyyMMdd") + BrineLor.LogFileExtension;
+                    string exportFile = UFTConstants.USER_FOLDERPATH + UFTConstants.LOG_PATH + BrineLor.LogFilePrefix + DateTime.Now.ToString("yyyyMMdd") + BrineLor.LogFileExtension;
                     sessionLogger.StartFileLogger(exportFile);
                 }
             }
@@ -490,21 +490,21 @@ namespace SyvaDex
         /// </summary>
         public void ChangePredefinedClr()
         {
-            if (NorenStores.PredefinedClr == null)
+            if (NorenStores.bluColorCustViewModel == null)
             {
-                NorenStores.PredefinedClr = new BluColorCustViewModel();
+                NorenStores.bluColorCustViewModel = new BluColorCustViewModel();
             }
-            NorenStores.PredefinedClr.SetAtIndex(BrineLor.ClrBuyOrder, BrineLor.ClrBuyOrderColor1, BrineLor.ClrBuyOrderColor2, ChartTypes.UserObjTypes.BuyOrder);
-            NorenStores.PredefinedClr.SetAtIndex(BrineLor.ClrSellOrder, BrineLor.ClrSellOrderColor1, BrineLor.ClrSellOrderColor2, ChartTypes.UserObjTypes.SellOrder);
+            NorenStores.bluColorCustViewModel.SetAtIndex(BrineLor.ClrBuyOrder, BrineLor.ClrBuyOrderColor1, BrineLor.ClrBuyOrderColor2, ColorCustomize.BuyOrder);
+            NorenStores.bluColorCustViewModel.SetAtIndex(BrineLor.ClrSellOrder, BrineLor.ClrSellOrderColor1, BrineLor.ClrSellOrderColor2, ColorCustomize.SellOrder);
 
-            NorenStores.PredefinedClr.SetAtIndex(BrineLor.ClrBuyTrade, BrineLor.ClrBuyTradeColor1, BrineLor.ClrBuyTradeColor2, ChartTypes.UserObjTypes.BuyTrade);
-            NorenStores.PredefinedClr.SetAtIndex(BrineLor.ClrSellTrade, BrineLor.ClrSellTradeColor1, BrineLor.ClrSellTradeColor2, ChartTypes.UserObjTypes.SellTrade);
+            NorenStores.bluColorCustViewModel.SetAtIndex(BrineLor.ClrBuyTrade, BrineLor.ClrBuyTradeColor1, BrineLor.ClrBuyTradeColor2, ColorCustomize.BuyTrade);
+            NorenStores.bluColorCustViewModel.SetAtIndex(BrineLor.ClrSellTrade, BrineLor.ClrSellTradeColor1, BrineLor.ClrSellTradeColor2, ColorCustomize.SellTrade);
 
-            NorenStores.PredefinedClr.SetAtIndex(BrineLor.ClrTradeModifyBuy, BrineLor.ClrTradeModifyBuyColor1, BrineLor.ClrTradeModifyBuyColor2, ChartTypes.UserObjTypes.TradeModifyBuy);
-            NorenStores.PredefinedClr.SetAtIndex(BrineLor.ClrTradeModifySell, BrineLor.ClrTradeModifySellColor1, BrineLor.ClrTradeModifySellColor2, ChartTypes.UserObjTypes.TradeModifySell);
-            NorenStores.PredefinedClr.SetAtIndex(BrineLor.ClrCancelOrder, BrineLor.ClrCancelOrderColor1, BrineLor.ClrCancelOrderColor2, ChartTypes.UserObjTypes.CancelOrder);
-            NorenStores.PredefinedClr.SetAtIndex(BrineLor.ClrRejectedOrder, BrineLor.ClrRejectedOrderColor1, BrineLor.ClrRejectedOrderColor2, ChartTypes.UserObjTypes.Rejectedrder);
-            NorenStores.PredefinedClr.SetAtIndex(BrineLor.ClrAlert, BrineLor.ClrAlertColor1, BrineLor.ClrAlertColor2, ChartTypes.UserObjTypes.BluAlert);
+            NorenStores.bluColorCustViewModel.SetAtIndex(BrineLor.ClrTradeModifyBuy, BrineLor.ClrTradeModifyBuyColor1, BrineLor.ClrTradeModifyBuyColor2, ColorCustomize.TradeModifyBuy);
+            NorenStores.bluColorCustViewModel.SetAtIndex(BrineLor.ClrTradeModifySell, BrineLor.ClrTradeModifySellColor1, BrineLor.ClrTradeModifySellColor2, ColorCustomize.TradeModifySell);
+            NorenStores.bluColorCustViewModel.SetAtIndex(BrineLor.ClrCancelOrder, BrineLor.ClrCancelOrderColor1, BrineLor.ClrCancelOrderColor2, ColorCustomize.CancelOrder);
+            NorenStores.bluColorCustViewModel.SetAtIndex(BrineLor.ClrRejectedOrder, BrineLor.ClrRejectedOrderColor1, BrineLor.ClrRejectedOrderColor2, ColorCustomize.Rejectedrder);
+            NorenStores.bluColorCustViewModel.SetAtIndex(BrineLor.ClrAlert, BrineLor.ClrAlertColor1, BrineLor.ClrAlertColor2, ColorCustomize.BluAlert);
             NorenStores.ChartManager.OnUpdateMultipleChartTF(UFTConstants.PREDEFINED_CLR, null);
         }
         /// <summary>
@@ -587,34 +587,34 @@ namespace SyvaDex
         /// STrade map to the order types, while BTrade2 and STrade2 map to the trade types. Any
         /// type not listed maps to Default.
         /// </summary>
-        public ChartTypes.UserObjTypes GetLogTypeToObjType(NorenConstants.LogMsgType logType)
+        public ColorCustomize GetLogTypeToObjType(NorenConstants.LogMsgType logType)
         {
             switch (logType)
             {
                 case NorenConstants.LogMsgType.BOrder:
-                    return ChartTypes.UserObjTypes.BuyOrder;
+                    return ColorCustomize.BuyOrder;
                 case NorenConstants.LogMsgType.SOrder:
-                    return ChartTypes.UserObjTypes.SellOrder;
+                    return ColorCustomize.SellOrder;
                 case NorenConstants.LogMsgType.BTrade2:
-                    return ChartTypes.UserObjTypes.BuyTrade;
+                    return ColorCustomize.BuyTrade;
                 case NorenConstants.LogMsgType.STrade2:
-                    return ChartTypes.UserObjTypes.SellTrade;
+                    return ColorCustomize.SellTrade;
                 case NorenConstants.LogMsgType.Rejectedrder:
-                    return ChartTypes.UserObjTypes.Rejectedrder;
+                    return ColorCustomize.Rejectedrder;
                 case NorenConstants.LogMsgType.CancelOrder:
-                    return ChartTypes.UserObjTypes.CancelOrder;
+                    return ColorCustomize.CancelOrder;
                 case NorenConstants.LogMsgType.MTrade2:
-                    return ChartTypes.UserObjTypes.TradeModifyBuy;
+                    return ColorCustomize.TradeModifyBuy;
                 case NorenConstants.LogMsgType.STrade2M:
-                    return ChartTypes.UserObjTypes.TradeModifySell;
+                    return ColorCustomize.TradeModifySell;
                 case NorenConstants.LogMsgType.BTrade:
-                    return ChartTypes.UserObjTypes.BuyOrder;
+                    return ColorCustomize.BuyOrder;
                 case NorenConstants.LogMsgType.STrade:
-                    return ChartTypes.UserObjTypes.SellOrder;
+                    return ColorCustomize.SellOrder;
                 case NorenConstants.LogMsgType.BluAlert:
-                    return ChartTypes.UserObjTypes.BluAlert;
+                    return ColorCustomize.BluAlert;
                 default:
-                    return ChartTypes.UserObjTypes.Default;
+                    return ColorCustomize.Default;
             }
         }
 

@@ -28,15 +28,15 @@ internal static class UFT_Exit
         int val = -1;
 
         var popup = new SyvaDex.Windows.UFT_Popup();
-        popup.SetPopup1YesChecked("squaroff_Onclose", NorenStores.LocalSettingsStore.GetValue(UFTConstants.SQROFF_CLOSE_CHECK, true));			//Seet popup properties
+        popup.SetPopup1YesChecked("squaroff_Onclose", NorenStores.settingsStore.GetValue(UFTConstants.SQROFF_CLOSE_CHECK, true));			//Seet popup properties
         if (!String.IsNullOrWhiteSpace(UFTConfig.SQROFF_CLOSE_MSG))
-            popup.SetPopup2YesChecked("squaroff_Onclose2", NorenStores.LocalSettingsStore.GetValue(UFTConstants.SQROFF_CLOSE2_CHECK, true));
+            popup.SetPopup2YesChecked("squaroff_Onclose2", NorenStores.settingsStore.GetValue(UFTConstants.SQROFF_CLOSE2_CHECK, true));
         popup.SetPopupVals( App.Current.MainWindow, NorenResx.GetString("SQROFF_CLOSE"), NorenResx.GetString("SQROFF_CLOSE2"), ref val, MsgBoxButtons.OKCancel, IconType.Warning, (false), string.Empty);
         
         // Both checkbox states are saved whatever button the user pressed, so the choices carry
         // over to the next prompt.
-        NorenStores.LocalSettingsStore.SetValue(UFTConstants.SQROFF_CLOSE_CHECK, popup.GetPopup1YesChecked() );		//Save the user's radio selections
-        NorenStores.LocalSettingsStore.SetValue(UFTConstants.SQROFF_CLOSE2_CHECK, popup.GetPopup2YesChecked() );		//save the user's radio selections
+        NorenStores.settingsStore.SetValue(UFTConstants.SQROFF_CLOSE_CHECK, popup.GetPopup1YesChecked() );		//Save the user's radio selections
+        NorenStores.settingsStore.SetValue(UFTConstants.SQROFF_CLOSE2_CHECK, popup.GetPopup2YesChecked() );		//save the user's radio selections
 				
         return val;
     }
@@ -55,7 +55,7 @@ internal static class UFT_Exit
             BatchProcessorInstance.CloseAllDataProcessorQ(2000); 
             NorenStores.SenderCozyInstance?.CloseSenders();
             NorenStores.ReceiverRTDInstance?.CloseReceivers();
-            if (clearCache) NorenStores.CacheStore.ClearAll(); 
+            if (clearCache) NorenStores.basketOrderViewModel.ClearAll(); 
 
             Application.Current.Shutdown();
         }
@@ -121,7 +121,7 @@ internal static class UFT_Exit
             break;
         case ExitType.EXIT:
             closing = true;
-            UFT_Helper.ShowStatus(NorenResx.GetString("MSG_EXIT_APP"));
+            UFT_Helper.ShowLogMessage(NorenResx.GetString("MSG_EXIT_APP"));
             TryExitCloseApplication(true);
             break;
         case ExitType.GOTOLOGIN:
@@ -136,21 +136,21 @@ internal static class UFT_Exit
             break; 
         case ExitType.DELETE_SAVE_EXIT:
             closing = true;
-            UFT_Helper.ShowStatus(NorenResx.GetString("MSG_EXIT_APP"));
-            NorenStores.LocalSettingsStore.Save();
-            NorenStores.CacheStore.ClearAll();
+            UFT_Helper.ShowLogMessage(NorenResx.GetString("MSG_EXIT_APP"));
+            NorenStores.settingsStore.SaveSettings();
+            NorenStores.basketOrderViewModel.ClearAll();
             UFT_SettingStore.ResetToDefaultSettingsAndSave(); 
             TryExitCloseApplication(true);
             break;
         case ExitType.RESTART:
-            UFT_Helper.ShowStatus(NorenResx.GetString("MSG_RESTART_APP"));
+            UFT_Helper.ShowLogMessage(NorenResx.GetString("MSG_RESTART_APP"));
             closing = true;
             restart = true;
             // Settings are reset and the cache cleared only when the app is ready or at the login
             // stage; in other states it relaunches without touching stored settings.
             if (NorenStores.AppStatus == AppStatus.APP_READY || NorenStores.AppStatus == AppStatus.ATTEMPT_LOGIN || NorenStores.AppStatus == AppStatus.LOGIN_FAILED) {
-                NorenStores.LocalSettingsStore.Save();
-                NorenStores.CacheStore.ClearAll();
+                NorenStores.settingsStore.SaveSettings();
+                NorenStores.basketOrderViewModel.ClearAll();
                 UFT_SettingStore.ResetToDefaultSettingsAndSave(); 
                 // RestartProcess is called before shutdown so the relaunch is queued while this
                 // process is still alive.
@@ -169,9 +169,9 @@ internal static class UFT_Exit
             string errorMsg = reason + " Exiting.";
             Thread errorMsgThread = new Thread(() => MessageBox.Show(errorMsg, NorenResx.GetString("OMNITRADER"), MessageBoxButton.OK, MessageBoxImage.Warning));
             errorMsgThread.Start();
-            UFT_Helper.ShowStatus("Error in application: Exiting.");
-            NorenStores.LocalSettingsStore.Save();
-            NorenStores.CacheStore.ClearAll();
+            UFT_Helper.ShowLogMessage("Error in application: Exiting.");
+            NorenStores.settingsStore.SaveSettings();
+            NorenStores.basketOrderViewModel.ClearAll();
             UFT_SettingStore.ResetToDefaultSettingsAndSave();
             TryExitCloseApplication(true);
             break;
@@ -189,16 +189,16 @@ internal static class UFT_Exit
         Application.Current.MainWindow.Hide();
         
         UFT_Helper.ResetWindowStates();
-        NorenStores.LocalSettingsStore.Save();
-        NorenStores.CacheStore.ClearAll();
+        NorenStores.settingsStore.SaveSettings();
+        NorenStores.basketOrderViewModel.ClearAll();
 				
         // Unpinning also happens when the square-off-on-close option is set, not only when the
         // market watch is pinned.
-        if (SyvaDex.UFT_Stores.MarketWatchStore.mwPinned == true || NorenStores.LocalSettingsStore.GetValue(UFTConstants.SQROFF_CLOSE_CHECK, true)) {		//if marketwtch is pinned, unpin it
+        if (SyvaDex.UFT_Stores.MarketWatchStore.mwPinned == true || NorenStores.settingsStore.GetValue(UFTConstants.SQROFF_CLOSE_CHECK, true)) {		//if marketwtch is pinned, unpin it
             SyvaDex.UFT_Stores.MarketWatchStore.UnpinSelectedMW(); 
         }
         
-        UFT_Helper.ShowStatus(NorenResx.GetString("MSG_RESTART_APP"));
+        UFT_Helper.ShowLogMessage(NorenResx.GetString("MSG_RESTART_APP"));
         
         UFT_SettingStore.ResetToDefaultSettingsAndSave(); 
         
@@ -207,7 +207,7 @@ internal static class UFT_Exit
         
         // Logout is sent before the API and data feeds are closed in TryExitCloseApplication,
         // which is still needed to deliver it.
-        ReqBroker.SendLogout(NorenStores.EngineInstance.LoggedInUser);
+        ReqBroker.SendLogout(NorenStores.userData.LoggedInUser);
         TryExitCloseApplication(true);
         }
     #endregion         

@@ -410,7 +410,7 @@ namespace SyvaDex
             string licenseSku = enterprisePropInfo?.GetValue(null) as String;
             if (!string.IsNullOrEmpty(licenseSku))
             {
-                return NorenStores.userData.ahgq.Contains(licenseSku);
+                return NorenStores.userData.EnabledSegSet.Contains(licenseSku);
             }
 
             return true;
@@ -518,7 +518,7 @@ namespace SyvaDex
 
                 if (!System.IO.Directory.Exists(filepath + "Plugins"))
                 {
-                    UFT_Helper.acma(App.MainWindow, "INFORMATION", "Plugins folder not found in base folder", MilaBex.NorenConstants.IconType.Information);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, "INFORMATION", "Plugins folder not found in base folder", MilaBex.NorenConstants.IconType.Information);
                     return;
                 }
 
@@ -529,7 +529,7 @@ namespace SyvaDex
 
                 if (!System.IO.File.Exists(filepath))
                 {
-                    UFT_Helper.acma(App.MainWindow, "INFORMATION", "NorenReleaseCheck.exe plugin file not found in Plugins folder", MilaBex.NorenConstants.IconType.Information);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, "INFORMATION", "NorenReleaseCheck.exe plugin file not found in Plugins folder", MilaBex.NorenConstants.IconType.Information);
                     return;
                 }
                 SyreVex.ApiUtils.Safe_StartProcess(filepath);
@@ -572,7 +572,7 @@ namespace SyvaDex
 
             if (!b_remove_direct)
             {
-                if (UFT_Helper.acma(App.MainWindow, "REMOVE SCRIP", "Are You Sure you want to remove " + scrip_to_remove + " ?",
+                if (UFT_Helper.ShowMessageBox(App.MainWindow, "REMOVE SCRIP", "Are You Sure you want to remove " + scrip_to_remove + " ?",
                                 MilaBex.NorenConstants.MsgBoxButtons.YesNo,
                                 MilaBex.NorenConstants.IconType.Warning) != 1)
                 {
@@ -618,7 +618,7 @@ namespace SyvaDex
             }
             else
             {
-                UFT_Invoker.acod(UFT_Helper.aitw(false));
+                UFT_Invoker.acod(UFT_Helper.GetSelMwItem(false));
             }
         }
         
@@ -644,7 +644,7 @@ namespace SyvaDex
             }
             else
             {
-                wlItem = UFT_Helper.aitw(false);
+                wlItem = UFT_Helper.GetSelMwItem(false);
             }
 
             if (wlItem == null)
@@ -660,7 +660,7 @@ namespace SyvaDex
             // wc.
             if (!NorenStores.settingsStore.GetValue(UFTConstants.abaj, false))
             {
-                if (!UFT_Helper.acmb("MARKET WATCH - CHARTS"))
+                if (!UFT_Helper.IsRoleEnabled("MARKET WATCH - CHARTS"))
                     return;
 
                 // The symbol has the form Exchange|Token|Trading_Symbol. For example, exchange X,
@@ -673,7 +673,7 @@ namespace SyvaDex
             }
 
 
-            if (!UFT_Helper.acmb(UFTConstants.wc))
+            if (!UFT_Helper.IsRoleEnabled(UFTConstants.wc))
                 return;
 
             // The abal setting chooses between the web chart and the native chart window.
@@ -700,7 +700,7 @@ namespace SyvaDex
             }
             else
             {
-                wlItem = UFT_Helper.aitw(false);
+                wlItem = UFT_Helper.GetSelMwItem(false);
             }
 
             if (wlItem == null)
@@ -792,7 +792,7 @@ namespace SyvaDex
             {
                 // The selected watch-list row is used only when obj's text equals wR7. Any other
                 // unmatched input opens the window with a null item.
-                MarketWatchItem wlItem = obj?.ToString() == UFTConstants.wR7 ? UFT_Helper.aitw(true) : null;
+                MarketWatchItem wlItem = obj?.ToString() == UFTConstants.wR7 ? UFT_Helper.GetSelMwItem(true) : null;
                 UFT_Invoker.acod(wlItem, true, false, 0, null);
             }
         }
@@ -846,7 +846,7 @@ namespace SyvaDex
             }
             else
             {
-                MarketWatchItem wlItem = obj?.ToString() == UFTConstants.wR7 ? UFT_Helper.aitw(true) : null;
+                MarketWatchItem wlItem = obj?.ToString() == UFTConstants.wR7 ? UFT_Helper.GetSelMwItem(true) : null;
                 UFT_Invoker.acod(wlItem, false, false, 0, null);
             }
         }
@@ -862,7 +862,7 @@ namespace SyvaDex
             }
             else
             {
-                MarketWatchItem wlItem = UFT_Helper.aitw(false);
+                MarketWatchItem wlItem = UFT_Helper.GetSelMwItem(false);
                 UFT_Invoker.acoe(wlItem, true, false, 0, null);
             }
         }
@@ -895,7 +895,7 @@ namespace SyvaDex
 
             if (System.String.IsNullOrEmpty(winKeyWord)) return;
 
-            if (mainParams is { Length: > 2 } && !UFT_Helper.acmb(mainParams[2].ToString()))
+            if (mainParams is { Length: > 2 } && !UFT_Helper.IsRoleEnabled(mainParams[2].ToString()))
             {
                 return;
             }
@@ -955,7 +955,7 @@ namespace SyvaDex
             }
             else
             {
-                MarketWatchItem selectedItem = obj?.ToString() == UFTConstants.wR7 ? UFT_Helper.aitw(true) : null;
+                MarketWatchItem selectedItem = obj?.ToString() == UFTConstants.wR7 ? UFT_Helper.GetSelMwItem(true) : null;
                 UFT_Invoker.acod(selectedItem, true, true, 0, null);
             }
         }
@@ -978,7 +978,7 @@ namespace SyvaDex
             }
             else
             {
-                MarketWatchItem selectedItem = obj?.ToString() == UFTConstants.wR7 ? UFT_Helper.aitw(true) : null;
+                MarketWatchItem selectedItem = obj?.ToString() == UFTConstants.wR7 ? UFT_Helper.GetSelMwItem(true) : null;
                 UFT_Invoker.acod(selectedItem, true, 0, null);
             }
         }
@@ -999,7 +999,7 @@ namespace SyvaDex
             }
             else
             {
-                MarketWatchItem selectedItem = obj?.ToString() == UFTConstants.wR7 ? UFT_Helper.aitw(true) : null;
+                MarketWatchItem selectedItem = obj?.ToString() == UFTConstants.wR7 ? UFT_Helper.GetSelMwItem(true) : null;
                 UFT_Invoker.acod(selectedItem, false, 0, null);
             }
         }
@@ -1039,12 +1039,12 @@ namespace SyvaDex
                     // stops.
                     if (wlItem.Exchange != UFTConstants.wX4)
                     {
-                        UFT_Helper.acma(App.MainWindow, "INFORMATION", "Exchange " + wlItem?.Exchange, MilaBex.NorenConstants.IconType.Information);
+                        UFT_Helper.ShowMessageBox(App.MainWindow, "INFORMATION", "Exchange " + wlItem?.Exchange, MilaBex.NorenConstants.IconType.Information);
                         return;
                     }
                     if (!wlItem.bIsPlaceAllowed)
                     {
-                        UFT_Helper.acma(App.MainWindow, "INFORMATION", "Place Order On MW/OrderBox/Option Chain", MilaBex.NorenConstants.IconType.Information);
+                        UFT_Helper.ShowMessageBox(App.MainWindow, "INFORMATION", "Place Order On MW/OrderBox/Option Chain", MilaBex.NorenConstants.IconType.Information);
                         return;
                     }
                 }
@@ -1054,17 +1054,17 @@ namespace SyvaDex
             {
                 // The selected row is validated on this path, but it is not passed to the window;
                 // extra_win_params stays null.
-                wlItem = UFT_Helper.aitw(false);
+                wlItem = UFT_Helper.GetSelMwItem(false);
                 if (wlItem != null)
                 {
                     if (wlItem.Exchange != UFTConstants.wX4)
                     {
-                        UFT_Helper.acma(App.MainWindow, "INFORMATION", "Exchange " + wlItem?.Exchange, MilaBex.NorenConstants.IconType.Information);
+                        UFT_Helper.ShowMessageBox(App.MainWindow, "INFORMATION", "Exchange " + wlItem?.Exchange, MilaBex.NorenConstants.IconType.Information);
                         return;
                     }
                     if (!wlItem.bIsPlaceAllowed)
                     {
-                        UFT_Helper.acma(App.MainWindow, "INFORMATION", "Place Order On MW/OrderBox/Option Chain", MilaBex.NorenConstants.IconType.Information);
+                        UFT_Helper.ShowMessageBox(App.MainWindow, "INFORMATION", "Place Order On MW/OrderBox/Option Chain", MilaBex.NorenConstants.IconType.Information);
                         return;
                     }
                 }
@@ -1094,7 +1094,7 @@ namespace SyvaDex
             }
             else
             {
-                MarketWatchItem selectedItem = obj?.ToString() == UFTConstants.wR7 ? UFT_Helper.aitw(true) : null;
+                MarketWatchItem selectedItem = obj?.ToString() == UFTConstants.wR7 ? UFT_Helper.GetSelMwItem(true) : null;
                 UFT_Invoker.acod(selectedItem, false, true, 0, null);
             }
         }
@@ -1115,7 +1115,7 @@ namespace SyvaDex
             }
             else
             {
-                MarketWatchItem selectedItem = obj?.ToString() == UFTConstants.wR7 ? UFT_Helper.aitw(true) : null;
+                MarketWatchItem selectedItem = obj?.ToString() == UFTConstants.wR7 ? UFT_Helper.GetSelMwItem(true) : null;
                 UFT_Invoker.acod(selectedItem, true, 0, 0);
             }
         }
@@ -1136,7 +1136,7 @@ namespace SyvaDex
             }
             else
             {
-                MarketWatchItem selectedItem = obj?.ToString() == UFTConstants.wR7 ? UFT_Helper.aitw(true) : null;
+                MarketWatchItem selectedItem = obj?.ToString() == UFTConstants.wR7 ? UFT_Helper.GetSelMwItem(true) : null;
                 UFT_Invoker.acod(selectedItem, false, 0, 0);
             }
         }
@@ -1157,7 +1157,7 @@ namespace SyvaDex
             }
             else
             {
-                MarketWatchItem selectedItem = obj?.ToString() == UFTConstants.wR7 ? UFT_Helper.aitw(true) : null;
+                MarketWatchItem selectedItem = obj?.ToString() == UFTConstants.wR7 ? UFT_Helper.GetSelMwItem(true) : null;
                 UFT_Invoker.acod(selectedItem, true, 0, 0, 0);
             }
         }
@@ -1178,7 +1178,7 @@ namespace SyvaDex
             }
             else
             {
-                MarketWatchItem selectedItem = obj?.ToString() == UFTConstants.wR7 ? UFT_Helper.aitw(true) : null;
+                MarketWatchItem selectedItem = obj?.ToString() == UFTConstants.wR7 ? UFT_Helper.GetSelMwItem(true) : null;
                 UFT_Invoker.acod(selectedItem, false, 0, 0, 0);
             }
         }
@@ -1199,7 +1199,7 @@ namespace SyvaDex
             }
             else
             {
-                MarketWatchItem selectedItem = obj?.ToString() == UFTConstants.wR7 ? UFT_Helper.aitw(true) : null;
+                MarketWatchItem selectedItem = obj?.ToString() == UFTConstants.wR7 ? UFT_Helper.GetSelMwItem(true) : null;
                 UFT_Invoker.acod(selectedItem, true);
             }
         }
@@ -1220,7 +1220,7 @@ namespace SyvaDex
             }
             else
             {
-                MarketWatchItem selectedItem = obj?.ToString() == UFTConstants.wR7 ? UFT_Helper.aitw(true) : null;
+                MarketWatchItem selectedItem = obj?.ToString() == UFTConstants.wR7 ? UFT_Helper.GetSelMwItem(true) : null;
                 UFT_Invoker.acod(selectedItem, false);
             }
         }
@@ -1359,7 +1359,7 @@ namespace SyvaDex
                 Object obj
             )
         {
-            UFT_Invoker.acof(false);
+            UFT_Invoker.InvokeWindow_CustomColumn(false);
         }
         #endregion
 
@@ -1516,7 +1516,7 @@ namespace SyvaDex
             {
                 // As in the order-entry handlers, the selected row is used only when obj's text
                 // equals wR7.
-                MarketWatchItem selectedItem = obj?.ToString() == UFTConstants.wR7 ? UFT_Helper.aitw(true) : null;
+                MarketWatchItem selectedItem = obj?.ToString() == UFTConstants.wR7 ? UFT_Helper.GetSelMwItem(true) : null;
                 UFT_Invoker.acod(selectedItem, true, false, 0);
             }
         }
@@ -1529,7 +1529,7 @@ namespace SyvaDex
                 UFT_Invoker.acod(wlItem, false, false, 0);
             else
             {
-                MarketWatchItem selectedItem = obj?.ToString() == UFTConstants.wR7 ? UFT_Helper.aitw(true) : null;
+                MarketWatchItem selectedItem = obj?.ToString() == UFTConstants.wR7 ? UFT_Helper.GetSelMwItem(true) : null;
                 UFT_Invoker.acod(selectedItem, false, false, 0);
             }
         }
@@ -1558,7 +1558,7 @@ namespace SyvaDex
             }
             else
             {
-                MarketWatchItem wlItem = obj?.ToString() == UFTConstants.wR7 ? UFT_Helper.aitw(true) : null;
+                MarketWatchItem wlItem = obj?.ToString() == UFTConstants.wR7 ? UFT_Helper.GetSelMwItem(true) : null;
                 UFT_Invoker.acod(wlItem, false, false);
             }
         }
@@ -1582,7 +1582,7 @@ namespace SyvaDex
             }
             else
             {
-                MarketWatchItem wlItem = obj?.ToString() == UFTConstants.wR7 ? UFT_Helper.aitw(true) : null;
+                MarketWatchItem wlItem = obj?.ToString() == UFTConstants.wR7 ? UFT_Helper.GetSelMwItem(true) : null;
                 UFT_Invoker.acod(wlItem, true, false);
             }
         }
@@ -1605,7 +1605,7 @@ namespace SyvaDex
                 String scriptexe = string.Empty;
 
 
-                if (NorenStores.entityStore.nkc()?.Count > 0)
+                if (NorenStores.entityStore.GetAccounts()?.Count > 0)
                 {
                     String tokenkey = NorenStores.userData.ajef();
 
@@ -1617,13 +1617,13 @@ namespace SyvaDex
                     if (String.IsNullOrEmpty(tokenkey) ||
                         String.IsNullOrEmpty(narenurltoken))
                     {
-                        UFT_Helper.acma("BLU Settings", "Missing Token Key or BLU URL Token", MilaBex.NorenConstants.LogMsgType.Error);
+                        UFT_Helper.ShowLogMessage("BLU Settings", "Missing Token Key or BLU URL Token", MilaBex.NorenConstants.LogMsgType.Error);
                         return;
                     }
 
-                    String uri = UFT_Helper.acma(NorenStores.entityStore.nkc()[0], tokenkey);
+                    String uri = UFT_Helper.GenerateHMAC_SHA512String(NorenStores.entityStore.GetAccounts()[0], tokenkey);
 
-                    scriptexe = narenurltoken + UFTConstants.wI6 + NorenStores.entityStore.nkc()[0] + UFTConstants.wI7 + uri;
+                    scriptexe = narenurltoken + UFTConstants.wI6 + NorenStores.entityStore.GetAccounts()[0] + UFTConstants.wI7 + uri;
 
                     if (!String.IsNullOrEmpty(scriptexe))
                     {
@@ -1653,13 +1653,13 @@ namespace SyvaDex
                 String scriptexe = string.Empty;
 
 
-                if (NorenStores.entityStore.nkc()?.Count > 0)
+                if (NorenStores.entityStore.GetAccounts()?.Count > 0)
                 {
                     String tokenkey = NorenStores.userData.ahjo();
                     String pennyurl = NorenStores.userData.ahjp();
                     String altcsecpat = NorenStores.userData.ahjr();
 
-                    String password = UFT_Helper.aitt(NorenStores.entityStore.nkc()[0]);
+                    String password = UFT_Helper.aitt(NorenStores.entityStore.GetAccounts()[0]);
 
                     String narenurltoken = NorenStores.userData.ahjs();
 
@@ -1669,7 +1669,7 @@ namespace SyvaDex
                         String.IsNullOrEmpty(altcsecpat) ||
                         String.IsNullOrEmpty(narenurltoken))
                     {
-                        UFT_Helper.acma("BLU Settings", "Missing Token Key or BLU URL Token", MilaBex.NorenConstants.LogMsgType.Error);
+                        UFT_Helper.ShowLogMessage("BLU Settings", "Missing Token Key or BLU URL Token", MilaBex.NorenConstants.LogMsgType.Error);
                         return;
                     }
 
@@ -1742,7 +1742,7 @@ namespace SyvaDex
             }
             else
             {
-                UFT_Helper.acma(null, "INFORMATION", UFTConstants.wX3, NorenConstants.IconType.Information);
+                UFT_Helper.ShowMessageBox(null, "INFORMATION", UFTConstants.wX3, NorenConstants.IconType.Information);
                 return;
             }
 
@@ -1770,7 +1770,7 @@ namespace SyvaDex
                 Object obj
             )
         {
-            UFT_Invoker.acof(UFTConstants.xd.Instruments);
+            UFT_Invoker.InvokeWindow_CustomColumn(UFTConstants.xd.Instruments);
         }
 
         private void ShowChartTimeframesPanel
@@ -1778,7 +1778,7 @@ namespace SyvaDex
                 Object obj
             )
         {
-            UFT_Invoker.acog(UFTConstants.xd.Timeframes);
+            UFT_Invoker.InvokeWindow_CustomizeColors(UFTConstants.xd.Timeframes);
         }
 
         private void ProcessSelectedItem
@@ -1944,7 +1944,7 @@ namespace SyvaDex
                 // user is prompted instead of a chart opening.
                 if (wlItem.Trading_Symbol == null)
                 {
-                    NotifyManager.sdh("Please load watchlist first", false);
+                    NotifyManager.NotifyFailedLog("Please load watchlist first", false);
                     return;
                 }
                 if (NorenStores.settingsStore.GetValue(UFTConstants.abal, false))
@@ -1973,7 +1973,7 @@ namespace SyvaDex
                 return;
             }
 
-            bool status = UFT_Helper.acmb(UFTConstants.wW9);
+            bool status = UFT_Helper.IsRoleEnabled(UFTConstants.wW9);
 
             if (status)
             {

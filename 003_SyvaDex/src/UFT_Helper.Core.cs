@@ -78,4 +78,64 @@ public static partial class UFT_Helper
     {
         return (ulong)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
     }
+
+    /// <summary>
+    /// The caption of the program's message boxes: the application's name.
+    /// </summary>
+    public static string MessageCaption => UFTConstants.APP_NAME;
+
+    /// <summary>
+    /// A message box with an OK button, centred on its owner.
+    /// </summary>
+    public static int ShowMessageBox(System.Windows.Window owner, string title, string body, IconType iconType)
+    {
+        return ShowMessageBox(owner, title, body, MsgBoxButtons.OK, iconType, true);
+    }
+
+    /// <summary>
+    /// A frozen brush from a colour name or #hex value; null for an id that is neither.
+    /// </summary>
+    public static System.Windows.Media.Brush GetBrushFromID(string id)
+    {
+        try
+        {
+            var brush = (System.Windows.Media.Brush)new System.Windows.Media.BrushConverter().ConvertFromInvariantString(id);
+            brush?.Freeze();
+            return brush;
+        }
+        catch (FormatException)
+        {
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// The image in the file of that name beside the executable; null when the file is missing or is
+    /// not in a format WPF can decode.
+    /// </summary>
+    public static System.Windows.Media.ImageSource GetImageSourceFormSVG(string fileName)
+    {
+        try
+        {
+            string path = System.IO.Path.Combine(UFTConstants.APP_BASEPATH, fileName ?? string.Empty);
+            if (!System.IO.File.Exists(path))
+            {
+                return null;
+            }
+            return System.Windows.Media.Imaging.BitmapFrame.Create(new Uri(path, UriKind.Absolute));
+        }
+        catch (Exception)
+        {
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Whether the logged-in user's role holds this item (a feature, module, plug-in role or
+    /// segment), as the role-info reply after login gave them.
+    /// </summary>
+    public static bool IsRoleEnabled(string roleKey)
+    {
+        return !string.IsNullOrEmpty(roleKey) && NorenStores.userData.EnabledSegSet != null && NorenStores.userData.EnabledSegSet.Contains(roleKey);
+    }
 }

@@ -171,7 +171,7 @@ public static partial class UFT_Helper
     /// Show Notify Window
     /// </summary>
     public static bool ShowNotifyWindow(string body, NotifyType notifyType) {
-        Application.Current.Dispatcher.Invoke(() => NotifyManager.ShowNotifyWindow(body, notifyType));
+        Application.Current.Dispatcher.Invoke(() => NotifyManager.NotifyLog(body, notifyType));
         return true;
     }
     public static bool ValidateEmail(string value) {
@@ -245,7 +245,7 @@ public static partial class UFT_Helper
     /// <summary>
     /// ShowLogMessage
     /// </summary>
-    public static bool ShowLogMessage(string timestamp, string logMessage, LogMsgType msgType = LogMsgType.Normal)
+    public static bool ShowLogMessage(string timestamp, string logMessage = "", LogMsgType msgType = LogMsgType.Normal)
     {
         // Tells the log store whether the caller is off the UI thread.
         bool isdisp = Thread.CurrentThread != Application.Current.Dispatcher.Thread;
@@ -341,7 +341,7 @@ public static partial class UFT_Helper
 
     internal static bool MktwatchScripInfoExists(string scrip)
     {
-        return NorenStores.LoginDictone.lstLoginExchSeg.Contains(scrip);
+        return NorenStores.userData.lstLoginExchSeg.Contains(scrip);
     }
 
     internal static string GetPropNameForLevel(EntityType entityType)
@@ -377,11 +377,11 @@ public static partial class UFT_Helper
     public static RedParamItem GetParamItem(EntityType entityType, string entity, OmsProtos.RedGetParamInput getParamInput)
     {
         RedParamItem redParamItem = new();
-        redParamItem.EntityInfo[0] = GetDescription(entityType);
+        redParamItem.EntityInfo[0] = MilaBex.NorenConstants.GetDescription(entityType);
         redParamItem.EntityInfo[1] = entity;
 
         redParamItem.Entity = entity;
-        redParamItem.Entitytype = GetDescription(entityType);
+        redParamItem.Entitytype = MilaBex.NorenConstants.GetDescription(entityType);
         redParamItem.redParam.Limits.EntityId = GetPropNameForLevel(entityType) + entity;
 
         if (entityType == EntityType.User) {
@@ -511,7 +511,7 @@ public static partial class UFT_Helper
         if (string.IsNullOrEmpty(exchName))
             return false;
 
-        if (NorenStores.LoginDictone.lstProspectExch.Contains(exchName)) {
+        if (NorenStores.userData.lstProspectExch.Contains(exchName)) {
             return true;
         }
 
@@ -523,7 +523,7 @@ public static partial class UFT_Helper
         if (string.IsNullOrEmpty(segmentName))
             return false;
 
-        if (NorenStores.LoginDictone.lstProspectSegm.Contains(segmentName)) {
+        if (NorenStores.userData.lstProspectSegm.Contains(segmentName)) {
             return true;
         }
 
@@ -548,7 +548,7 @@ public static partial class UFT_Helper
     /// </summary>
     public static void LogoutApp(bool restore)
     {
-        NotifyManager.ShowNotifyWindow("NormalLogOut", false);
+        NotifyManager.NotifyLog("NormalLogOut", false);
         ShowMLogMessage("NormalLogOut", string.Empty, LogMsgType.NoLog);
         NorenStores.UpdateRunningStatus(AppStatus.LoggedOut);
         NorenStores.SignoutStore.DoNormalSignout = restore;
@@ -573,7 +573,7 @@ public static partial class UFT_Helper
             ShowMLogMessage("ScrLock : Validation", string.Empty, LogMsgType.Standard);
 
             //show screen validation
-            if (!NorenStores.AppConfigStore.GetBool(UFTConstants.AppCfgConfirmOnScrLock, true)) {
+            if (!NorenStores.settingsStore.GetValue(UFTConstants.AppCfgConfirmOnScrLock, true)) {
                 return;
             }
 
@@ -591,14 +591,14 @@ public static partial class UFT_Helper
 
             int retCode = -1;
             NorenStores.NotifyStore.Scrl = new SyvaDex.Windows.UFT_Popup();
-            NorenStores.NotifyStore.Scrl.ShowMessage("Do not prompt this again.", true);
+            NorenStores.NotifyStore.Scrl.SetCheckOption("Do not prompt this again.", true);
             NorenStores.NotifyStore.Scrl.ShowMessage(App.MainWindow, "Permission",
                         "The application is unlocked, disconnected from internet for a period of 10 minutes. Do you still want to continue the connection ?",
                         ref retCode, MsgBoxButtons.YesNo, IconType.Q, true, string.Empty);
 
             // The "do not prompt" checkbox result is stored inverted through ShowMessage(), and
             // mirrored into open settings.
-            NorenStores.AppConfigStore.SetValue(UFTConstants.AppCfgConfirmOnScrLock, NorenStores.NotifyStore.Scrl.ShowMessage(), true);
+            NorenStores.settingsStore.SetValue(UFTConstants.AppCfgConfirmOnScrLock, NorenStores.NotifyStore.Scrl.ShowMessage(), true);
 
             if (NorenStores.NotifyStore.SettingsWin is not null)
                 NorenStores.NotifyStore.SettingsWin.SettingsVM.ConnPage.ScrlCfg.chkPromptRecon = NorenStores.NotifyStore.Scrl.ShowMessage();
@@ -657,24 +657,24 @@ public static partial class UFT_Helper
     /// </summary>
     public static string GetDictionaryOfGreeks(string exchange, string greekname)
     {
-        if (NorenStores.LoginDictone.NCADictGreeks is null || NorenStores.LoginDictone.NCADictGreeks.Count == 0) {
+        if (NorenStores.userData.NCADictGreeks is null || NorenStores.userData.NCADictGreeks.Count == 0) {
             return null;
         }
 
         // Lookup order: the exact exchange_greek key, then CDS_greek, then exchange_EOPTIONS, then
         // exchange_COPTIONS. The fixed model name is the last fallback. An empty dictionary
         // returns null instead.
-        if (NorenStores.LoginDictone.NCADictGreeks.ContainsKey(exchange + "_" + greekname)) {
-            return NorenStores.LoginDictone.NCADictGreeks[exchange + "_" + greekname];
+        if (NorenStores.userData.NCADictGreeks.ContainsKey(exchange + "_" + greekname)) {
+            return NorenStores.userData.NCADictGreeks[exchange + "_" + greekname];
         }
-        else if (NorenStores.LoginDictone.NCADictGreeks.ContainsKey("CDS_" + greekname)) {
-            return NorenStores.LoginDictone.NCADictGreeks["CDS_" + greekname];
+        else if (NorenStores.userData.NCADictGreeks.ContainsKey("CDS_" + greekname)) {
+            return NorenStores.userData.NCADictGreeks["CDS_" + greekname];
         }
-        else if (NorenStores.LoginDictone.NCADictGreeks.ContainsKey(exchange + "_EOPTIONS")) {
-            return NorenStores.LoginDictone.NCADictGreeks[exchange + "_EOPTIONS"];
+        else if (NorenStores.userData.NCADictGreeks.ContainsKey(exchange + "_EOPTIONS")) {
+            return NorenStores.userData.NCADictGreeks[exchange + "_EOPTIONS"];
         }
-        else if (NorenStores.LoginDictone.NCADictGreeks.ContainsKey(exchange + "_COPTIONS")) {
-            return NorenStores.LoginDictone.NCADictGreeks[exchange + "_COPTIONS"];
+        else if (NorenStores.userData.NCADictGreeks.ContainsKey(exchange + "_COPTIONS")) {
+            return NorenStores.userData.NCADictGreeks[exchange + "_COPTIONS"];
         }
         else {
             return "Greeks_Bsm_Chdmpq";
@@ -685,12 +685,12 @@ public static partial class UFT_Helper
     /// </summary>
     public static double GetDictOfCDS_ExchangeSymbol(string? longname)
     {
-        if (NorenStores.LoginDictone.dictCDSExchangeLookup is null || NorenStores.LoginDictone.dictCDSExchangeLookup.Count == 0 || string.IsNullOrEmpty(longname)) {
+        if (NorenStores.userData.dictCDSExchangeLookup is null || NorenStores.userData.dictCDSExchangeLookup.Count == 0 || string.IsNullOrEmpty(longname)) {
             // A missing dictionary, an empty name or an unknown name all give 1.
             return 1;
         }
-        if (NorenStores.LoginDictone.dictCDSExchangeLookup.ContainsKey(longname)) {
-            return NorenStores.LoginDictone.dictCDSExchangeLookup[longname];
+        if (NorenStores.userData.dictCDSExchangeLookup.ContainsKey(longname)) {
+            return NorenStores.userData.dictCDSExchangeLookup[longname];
         }
         return 1;
     }
@@ -699,10 +699,10 @@ public static partial class UFT_Helper
 /// </summary>
     public static Dictionary<string, string> GetDictOfLoginAdditionalInfo()
     {
-        if (NorenStores.LoginDictone.dictLoginAdditionalInfo is null || NorenStores.LoginDictone.dictLoginAdditionalInfo.Count == 0) {
+        if (NorenStores.userData.dictLoginAdditionalInfo is null || NorenStores.userData.dictLoginAdditionalInfo.Count == 0) {
             return null;
         }
-        return NorenStores.LoginDictone.dictLoginAdditionalInfo;
+        return NorenStores.userData.dictLoginAdditionalInfo;
     }
     /// <summary>
     /// Requests the risk configuration data once.
@@ -716,19 +716,19 @@ public static partial class UFT_Helper
         _configRequested = true;
 
         MilaBex.ReqBroker.GetConfigData(new OnResponse(NorenStores.OthlvlParamsStore.OnConfigDataResponse),
-            "Rq_GlblLimit", "GLOBAL", GetDescription(NorenStores.LoginDictone.UserPrivilege));
+            "Rq_GlblLimit", "GLOBAL", MilaBex.NorenConstants.GetDescription(NorenStores.userData.UserPrivilege));
 
         MilaBex.ReqBroker.GetConfigData(new OnResponse(NorenStores.OthlvlParamsStore.OnConfigDataResponse),
-                    "Rq_ExhCLimit", "optionSpecialParams", GetDescription(NorenStores.LoginDictone.UserPrivilege));
+                    "Rq_ExhCLimit", "optionSpecialParams", MilaBex.NorenConstants.GetDescription(NorenStores.userData.UserPrivilege));
 
         MilaBex.ReqBroker.GetConfigData(new OnResponse(NorenStores.OthlvlParamsStore.OnConfigDataResponse),
-                            "Rq_OthLimit", "redlevels", GetDescription(NorenStores.LoginDictone.UserPrivilege));
+                            "Rq_OthLimit", "redlevels", MilaBex.NorenConstants.GetDescription(NorenStores.userData.UserPrivilege));
 
         MilaBex.ReqBroker.GetConfigData(new OnResponse(NorenStores.OthlvlParamsStore.OnConfigDataResponse),
-                            "Rq_SqrUpTime", "autoSquareOffTime", GetDescription(NorenStores.LoginDictone.UserPrivilege));
+                            "Rq_SqrUpTime", "autoSquareOffTime", MilaBex.NorenConstants.GetDescription(NorenStores.userData.UserPrivilege));
 
         MilaBex.ReqBroker.GetConfigData(new OnResponse(NorenStores.OthlvlParamsStore.OnConfigDataResponse),
-                            "Rq_MarketTimings", "MarketTimings", GetDescription(NorenStores.LoginDictone.UserPrivilege));
+                            "Rq_MarketTimings", "MarketTimings", MilaBex.NorenConstants.GetDescription(NorenStores.userData.UserPrivilege));
     }
 
     /// <summary>
@@ -798,7 +798,7 @@ public static partial class UFT_Helper
     /// </summary>
     public static void ShowDebugMessage(Exception ex)
     {
-        if (!UFTConfig.IsDebugMode) {
+        if (!UFTConfig.bEnableDebug) {
             return;
         }
         if (ex is null) {
@@ -813,7 +813,7 @@ public static partial class UFT_Helper
 
     internal static void LogDebugMessage(string message)
     {
-        if (!UFTConfig.IsDebugMode) {
+        if (!UFTConfig.bEnableDebug) {
             return;
         }
         ShowMLogMessage("Debug : " + message, string.Empty, LogMsgType.Info);
@@ -866,7 +866,7 @@ public static partial class UFT_Helper
             return;
 
         // Partial fills are not logged here. They show up through fill updates.
-        if (item.ReportType == GetDescription(OrderStatus.PartiallyFilled))
+        if (item.ReportType == MilaBex.NorenConstants.GetDescription(OrderStatus.PartiallyFilled))
             return;
 
         string source = "Others";
@@ -891,7 +891,7 @@ public static partial class UFT_Helper
 
         // SBU privilege treats every order as its own, so it always gets toasts and "Self" as
         // source.
-        bool isOwn = item.User == NorenStores.LoginDictone.LoggedInUser || NorenStores.LoginDictone.UserPrivilege == UserPrev.SBU;
+        bool isOwn = item.User == NorenStores.userData.LoggedInUser || NorenStores.userData.UserPrivilege == UserPrev.SBU;
         if (isOwn || NotifyAllUsers) {
             if (isOwn) {
                 source = "Self";
@@ -900,11 +900,11 @@ public static partial class UFT_Helper
                 if (setting.Toast && OrdersStore.ShowToasts) {
                     // Rejected and canceled use a warning toast. Every other status gets an info
                     // toast.
-                    if (setting.Notification == GetDescription(OrderStatus.Rejected) || setting.Notification == GetDescription(OrderStatus.Canceled)) {
-                        NotifyManager.ShowNotifyWarning($"{BrineLor.OrdNoLabel}: {item.OrderNum} - {item.UIStatus} : {item.curOrderText}", false);
+                    if (setting.Notification == MilaBex.NorenConstants.GetDescription(OrderStatus.Rejected) || setting.Notification == MilaBex.NorenConstants.GetDescription(OrderStatus.Canceled)) {
+                        NotifyManager.NotifyWarning($"{BrineLor.OrdNoLabel}: {item.OrderNum} - {item.UIStatus} : {item.curOrderText}", false);
                     }
                     else {
-                        NotifyManager.ShowNotifyInfo($"{item.ReportType}: {item.SymName}, {item.TransactionType}, {item.Quantity}*@{item.Price}", false);
+                        NotifyManager.NotifyLog($"{item.ReportType}: {item.SymName}, {item.TransactionType}, {item.Quantity}*@{item.Price}", false);
                     }
                 }
                 if (setting.Sound) {
@@ -917,14 +917,14 @@ public static partial class UFT_Helper
 
     public static LogMsgType GetOrderLogType(OrderBookItem item)
     {
-        if (item.ReportType == GetDescription(OrderStatus.New)) {
+        if (item.ReportType == MilaBex.NorenConstants.GetDescription(OrderStatus.New)) {
             // Trans type code 1 is buy. Anything else is logged as sell.
             return item.TransTypeCode != 1 ? LogMsgType.OrderSell : LogMsgType.OrderBuy;
         }
-        if (item.ReportType == GetDescription(OrderStatus.Canceled)) {
+        if (item.ReportType == MilaBex.NorenConstants.GetDescription(OrderStatus.Canceled)) {
             return LogMsgType.OrderCancelled;
         }
-        if (item.ReportType == GetDescription(OrderStatus.Rejected)) {
+        if (item.ReportType == MilaBex.NorenConstants.GetDescription(OrderStatus.Rejected)) {
             return LogMsgType.OrderRejected;
         }
         return item.TransTypeCode != 1 ? LogMsgType.OrderSell : LogMsgType.OrderBuy;
@@ -937,21 +937,21 @@ public static partial class UFT_Helper
 
         RunOnStaThreadWhenReady(250, () =>
         {
-            int defaultMode = NorenStores.AppConfigStore.GetInt(UFTConstants.AppCfgDefaultOrderMode, 0);
+            int defaultMode = NorenStores.settingsStore.GetValue(UFTConstants.AppCfgDefaultOrderMode, 0);
             exchCombo.SelectedIndex = 0;
             // Mode 1 chooses all accounts when that is allowed. Modes 2 and 3 pick NFO or BFO only
             // when the matching FO segment was granted at login. Any other case stays on single
             // mode with the first exchange.
-            if (defaultMode == 1 && NorenStores.LoginDictone.IsAllAccountsAllowed()) {
+            if (defaultMode == 1 && NorenStores.userData.IsAllAccountsAllowed()) {
                 allMode.IsChecked = true;
                 return;
             }
             singleMode.IsChecked = true;
-            if (defaultMode == 2 && NorenStores.LoginDictone.lstLoginExchSeg.Contains("NSE_FO")) {
+            if (defaultMode == 2 && NorenStores.userData.lstLoginExchSeg.Contains("NSE_FO")) {
                 exchCombo.SelectedItem = "NFO";
                 return;
             }
-            if (defaultMode == 3 && NorenStores.LoginDictone.lstLoginExchSeg.Contains("BSE_FO")) {
+            if (defaultMode == 3 && NorenStores.userData.lstLoginExchSeg.Contains("BSE_FO")) {
                 exchCombo.SelectedItem = "BFO";
             }
         });
@@ -964,7 +964,7 @@ public static partial class UFT_Helper
 
         RunOnStaThreadWhenReady(250, () =>
         {
-            if (NorenStores.AppConfigStore.GetInt(UFTConstants.AppCfgDefaultOrderMode, 0) == 1 && NorenStores.LoginDictone.IsAllAccountsAllowed()) {
+            if (NorenStores.settingsStore.GetValue(UFTConstants.AppCfgDefaultOrderMode, 0) == 1 && NorenStores.userData.IsAllAccountsAllowed()) {
                 allMode.IsChecked = true;
                 return;
             }
@@ -983,7 +983,7 @@ public static partial class UFT_Helper
         if (NorenStores.AppStatus == AppStatus.LoggedOut || NorenStores.AppStatus == AppStatus.Init)
             return;
 
-        if (item.ReportType == GetDescription(OrderStatus.PartiallyFilled))
+        if (item.ReportType == MilaBex.NorenConstants.GetDescription(OrderStatus.PartiallyFilled))
             return;
 
         _logBuilder.Clear();
@@ -1027,12 +1027,12 @@ public static partial class UFT_Helper
         }
         if (!string.IsNullOrWhiteSpace(item.curOrderText)) {
             _logBuilder.Append(" (").Append(item.curOrderText).Append(')');
-            if (OrdersStore.ShowToasts && item.OrdSrc == "UFT" && item.User == NorenStores.LoginDictone.LoggedInUser) {
-                NotifyManager.ShowNotifyWarning($"{BrineLor.OrdNoLabel}: {item.OrderNum} is rejected: {item.curOrderText}", false);
+            if (OrdersStore.ShowToasts && item.OrdSrc == "UFT" && item.User == NorenStores.userData.LoggedInUser) {
+                NotifyManager.NotifyWarning($"{BrineLor.OrdNoLabel}: {item.OrderNum} is rejected: {item.curOrderText}", false);
             }
         }
 
-        string source = item.User == NorenStores.LoginDictone.LoggedInUser ? "Self" : "Others";
+        string source = item.User == NorenStores.userData.LoggedInUser ? "Self" : "Others";
         if (ordType == OrdType.Spread) {
             // Spread buy or sell comes from the leg 2 transaction text.
             ShowMLogMessage(_logBuilder.ToString(), source, item.Leg2Info.TransactionType == "BUY" ? LogMsgType.OrderBuy : LogMsgType.OrderSell);
@@ -1071,7 +1071,7 @@ public static partial class UFT_Helper
             _logBuilder.Append(" (").Append(item.CurRejReason).Append(')');
         }
 
-        bool isOwn = item.User == NorenStores.LoginDictone.LoggedInUser || NorenStores.LoginDictone.UserPrivilege == UserPrev.SBU;
+        bool isOwn = item.User == NorenStores.userData.LoggedInUser || NorenStores.userData.UserPrivilege == UserPrev.SBU;
         if (isOwn || NotifyAllUsers) {
             if (isOwn) {
                 source = "Self";
@@ -1103,7 +1103,7 @@ public static partial class UFT_Helper
             if (OrdersStore.ShowToasts && setting.Toast) {
                 // Only "B" maps to BUY. Any other code is shown as SELL.
                 transType = transType == "B" ? "BUY" : "SELL";
-                NotifyManager.ShowNotifyWindow("Alert Triggered : " + transType + " " + symbol + " " + qty + "*@" + price, false);
+                NotifyManager.NotifyLog("Alert Triggered : " + transType + " " + symbol + " " + qty + "*@" + price, false);
             }
             if (setting.Sound) {
                 PlaySound();
@@ -1116,7 +1116,7 @@ public static partial class UFT_Helper
         if (OrdersStore.ShowToasts && UFT_SettingStore.NotifySettings.ContainsKey("Alert")) {
             NotifyTabClass setting = UFT_SettingStore.NotifySettings["Alert"];
             if (setting.Toast) {
-                NotifyManager.ShowNotifyWindow("Alert Expired", false);
+                NotifyManager.NotifyLog("Alert Expired", false);
             }
             if (setting.Sound) {
                 PlaySound();
@@ -1127,14 +1127,14 @@ public static partial class UFT_Helper
     public static void ShowAlertCreated(string transType, string symbol, string qty, string price)
     {
         if (OrdersStore.ShowToasts && !OrdersStore.MuteAlertCreation) {
-            NotifyManager.ShowNotifyWindow("Alert Created : " + transType + " " + symbol + " " + qty + "*@" + price, false);
+            NotifyManager.NotifyLog("Alert Created : " + transType + " " + symbol + " " + qty + "*@" + price, false);
         }
     }
 
     public static void ShowAlertDeleted()
     {
         if (OrdersStore.ShowToasts) {
-            NotifyManager.ShowNotifyWindow("Alert Deleted", false);
+            NotifyManager.NotifyLog("Alert Deleted", false);
         }
     }
 
@@ -1142,14 +1142,14 @@ public static partial class UFT_Helper
     {
         // Only a full fill, or a partial fill status on the order, can notify. Other statuses are
         // silently skipped.
-        string status = item.UIStatus == GetDescription(OrderStatus.Filled) ? item.UIStatus
-            : item.OrderStatus == GetDescription(TradeStatus.PartFill) ? item.OrderStatus : null;
+        string status = item.UIStatus == MilaBex.NorenConstants.GetDescription(OrderStatus.Filled) ? item.UIStatus
+            : item.OrderStatus == MilaBex.NorenConstants.GetDescription(TradeStatus.PartFill) ? item.OrderStatus : null;
 
         if (status is null || !UFT_SettingStore.NotifySettings.TryGetValue(status, out NotifyTabClass setting))
             return;
 
         if (setting.Toast && OrdersStore.ShowToasts) {
-            NotifyManager.ShowNotifyInfo($"{status}: {item.SymName} {item.TransactionType} {item.FillQty}*@{item.Price}", false);
+            NotifyManager.NotifyLog($"{status}: {item.SymName} {item.TransactionType} {item.FillQty}*@{item.Price}", false);
         }
         if (setting.Sound) {
             PlaySound();
@@ -1336,7 +1336,7 @@ public static partial class UFT_Helper
             if (!UserData.IsBackupEnabled)
                 return;
 
-            string backupPath = UFTConstants.AppDataPath + UFTConstants.SettingsBkupFolder;
+            string backupPath = UFTConstants.USER_FOLDERPATH + UFTConstants.SettingsBkupFolder;
             if (!Directory.Exists(backupPath))
             {
                 Directory.CreateDirectory(backupPath);
@@ -1478,9 +1478,9 @@ public static partial class UFT_Helper
     {
         bool isViolated = false;
 
-        int currentUserPref = (int)NorenStores.LoginDictone.UserPrivilege;
+        int currentUserPref = (int)NorenStores.userData.UserPrivilege;
 
-        switch ((int)NorenStores.LoginDictone.UserPrivilege) {
+        switch ((int)NorenStores.userData.UserPrivilege) {
             case (int)UserPrev.Broker:
                 break;
             case (int)UserPrev.RM:
@@ -1607,7 +1607,7 @@ public static partial class UFT_Helper
             if (DataValidator.ValidatePriceMultiple(basitem.PriceToFill.ToString(), basitem.mwScripInfo, null, null, "Enter a valid Input Price") == false)
             {
                 string priceformat = PriceConvertor.GetPriceFormat(basitem.mwScripInfo.ScripInfo);
-                errorFor = "LCR: " + UFTConstants.PriceSymbol + basitem.mwScripInfo.Lower_Circuit.ToString(priceformat) + "   UCR:" + UFTConstants.PriceSymbol + basitem.mwScripInfo.Upper_Circuit.ToString(priceformat) + Environment.NewLine;
+                errorFor = "LCR: " + UFTConstants.CurrencySymbol + basitem.mwScripInfo.Lower_Circuit.ToString(priceformat) + "   UCR:" + UFTConstants.CurrencySymbol + basitem.mwScripInfo.Upper_Circuit.ToString(priceformat) + Environment.NewLine;
             }
         }
         if (basitem.PriceType == "SL-LMT" || basitem.PriceType == "SL-MKT")
@@ -1615,7 +1615,7 @@ public static partial class UFT_Helper
             if (DataValidator.ValidatePriceMultiple(basitem.TriggerPrice.ToString(), basitem.mwScripInfo, null, null, "Enter a valid Trigger Price") == false)
             {
                 string priceformat = PriceConvertor.GetPriceFormat(basitem.mwScripInfo.ScripInfo);
-                errorFor += "Trigger LCR: " + UFTConstants.PriceSymbol + basitem.mwScripInfo.Lower_Circuit.ToString(priceformat) + "   UCR:" + UFTConstants.PriceSymbol + basitem.mwScripInfo.Upper_Circuit.ToString(priceformat) + Environment.NewLine;
+                errorFor += "Trigger LCR: " + UFTConstants.CurrencySymbol + basitem.mwScripInfo.Lower_Circuit.ToString(priceformat) + "   UCR:" + UFTConstants.CurrencySymbol + basitem.mwScripInfo.Upper_Circuit.ToString(priceformat) + Environment.NewLine;
             }
         }
         basitem.ImportError += errorFor;
@@ -1910,32 +1910,32 @@ public static partial class UFT_Helper
     }
     public static bool ShouldShowMainWindow()
     {
-        bool retVal = NorenStores.AppConfigStore.GetBool(UFTConstants.AppCfgShowMainWinOnStart, true);
+        bool retVal = NorenStores.settingsStore.GetValue(UFTConstants.AppCfgShowMainWinOnStart, true);
         return retVal;
     }
     public static bool ShouldShowMwOnCalert()
     {
-        bool retVal = NorenStores.AppConfigStore.GetBool(UFTConstants.AppCfgVisMwCyberAlert, true);
+        bool retVal = NorenStores.settingsStore.GetValue(UFTConstants.AppCfgVisMwCyberAlert, true);
         return retVal;
     }
     public static bool ShouldShowPositionOnCalert()
     {
-        bool retVal = NorenStores.AppConfigStore.GetBool(UFTConstants.AppCfgVisPosCyberAlert, false);
+        bool retVal = NorenStores.settingsStore.GetValue(UFTConstants.AppCfgVisPosCyberAlert, false);
         return retVal;
     }
     public static bool ShouldShowOnScreen()
     {
-        bool retVal = NorenStores.AppConfigStore.GetBool(UFTConstants.AppCfgDisplayOnScreen, false);
+        bool retVal = NorenStores.settingsStore.GetValue(UFTConstants.AppCfgDisplayOnScreen, false);
         return retVal;
     }
     public static bool ShouldShowStatusBar()
     {
-        bool retVal = NorenStores.AppConfigStore.GetBool(UFTConstants.AppCfgShowStatusBar, true);
+        bool retVal = NorenStores.settingsStore.GetValue(UFTConstants.AppCfgShowStatusBar, true);
         return retVal;
     }
     public static bool ShouldShowNewsTicker()
     {
-        bool retVal = NorenStores.AppConfigStore.GetBool(UFTConstants.AppCfgShowNewsTicker, false);
+        bool retVal = NorenStores.settingsStore.GetValue(UFTConstants.AppCfgShowNewsTicker, false);
         return retVal;
     }
 
@@ -2170,7 +2170,7 @@ public static partial class UFT_Helper
         // before display.
         if (input.PriceToFill == Int64.MaxValue || input.PriceToFill == Int64.MinValue)
             input.PriceToFill = 0;
-        retVal.Append("*@" + UFTConstants.PriceSymbol + MilaBex.PriceConvertor.ConvertPaisaToRupees(input.PriceToFill, scrip?.ScripInfo).ToString());
+        retVal.Append("*@" + UFTConstants.CurrencySymbol + MilaBex.PriceConvertor.ConvertPaisaToRupees(input.PriceToFill, scrip?.ScripInfo).ToString());
 
         ShowMLogMessage(retVal.ToString().Replace("Id: ", "Close Pending Order : ").Replace('*', ' '), "BasketParams", LogMsgType.Sent);
 
@@ -2201,7 +2201,7 @@ public static partial class UFT_Helper
         str.Append("*" + MilaBex.UFT_Convertor.GetDisplayQty(input.QtyToFill, scrip?.ScripInfo).ToString());
         if (input.PriceToFill == Int64.MaxValue || input.PriceToFill == Int64.MinValue)
             input.PriceToFill = 0;
-        str.Append("*@" + UFTConstants.PriceSymbol + PriceConvertor.ConvertPaisaToRupees(input.PriceToFill, scrip?.ScripInfo).ToString());
+        str.Append("*@" + UFTConstants.CurrencySymbol + PriceConvertor.ConvertPaisaToRupees(input.PriceToFill, scrip?.ScripInfo).ToString());
 
         ShowMLogMessage(str.ToString().Replace("Id: ", "Place Basket Line : ").Replace('*', ' '), "BasketParams", LogMsgType.Sent);
 
@@ -2234,9 +2234,9 @@ public static partial class UFT_Helper
         retVal.Append("*" + MilaBex.UFT_Convertor.GetDisplayQty(input.QtyToFill, scrip?.ScripInfo).ToString());
         // The sub line keeps the sentinel price untouched and shows "NA" instead.
         if (!(input.PriceToFill == Int64.MaxValue || input.PriceToFill == Int64.MinValue))
-            retVal.Append("*@" + UFTConstants.PriceSymbol + PriceConvertor.ConvertPaisaToRupees(input.PriceToFill, scrip?.ScripInfo).ToString());
+            retVal.Append("*@" + UFTConstants.CurrencySymbol + PriceConvertor.ConvertPaisaToRupees(input.PriceToFill, scrip?.ScripInfo).ToString());
         else
-            retVal.Append("*@" + UFTConstants.PriceSymbol + "NA");
+            retVal.Append("*@" + UFTConstants.CurrencySymbol + "NA");
 
         ShowMLogMessage(retVal.ToString().Replace("Id: ", "Place Basket SubLine : ").Replace('*', ' '), "BasketParams", LogMsgType.Sent);
 
@@ -2289,12 +2289,12 @@ public static partial class UFT_Helper
         // sentinel new price shows as "NA".
         if (input.OrgPriceToFill != 0 && input.OrgPriceToFill != Int64.MaxValue && input.OrgPriceToFill != Int64.MinValue && input.OrgPriceToFill != input.PriceToFill) {
             if (input.PriceToFill != Int64.MaxValue && input.PriceToFill != Int64.MinValue) {
-                str.Append(" Price: " + UFTConstants.PriceSymbol + PriceConvertor.ConvertPaisaToRupees(input.OrgPriceToFill, scrip?.ScripInfo).ToString()
-                + " -> " + UFTConstants.PriceSymbol + PriceConvertor.ConvertPaisaToRupees(input.PriceToFill, scrip?.ScripInfo).ToString());
+                str.Append(" Price: " + UFTConstants.CurrencySymbol + PriceConvertor.ConvertPaisaToRupees(input.OrgPriceToFill, scrip?.ScripInfo).ToString()
+                + " -> " + UFTConstants.CurrencySymbol + PriceConvertor.ConvertPaisaToRupees(input.PriceToFill, scrip?.ScripInfo).ToString());
             }
             else {
-                str.Append(" Price: " + UFTConstants.PriceSymbol + PriceConvertor.ConvertPaisaToRupees(input.OrgPriceToFill,scrip?.ScripInfo).ToString()
-                + " -> " + UFTConstants.PriceSymbol + "NA");
+                str.Append(" Price: " + UFTConstants.CurrencySymbol + PriceConvertor.ConvertPaisaToRupees(input.OrgPriceToFill,scrip?.ScripInfo).ToString()
+                + " -> " + UFTConstants.CurrencySymbol + "NA");
             }
         }
 
@@ -2347,12 +2347,12 @@ public static partial class UFT_Helper
         if (input.OrgPriceToFill != 0 && input.OrgPriceToFill != Int64.MaxValue && input.OrgPriceToFill != Int64.MinValue && input.OrgPriceToFill != input.PriceToFill) {
             isMdfied = true;
             if (input.PriceToFill != Int64.MaxValue && input.PriceToFill != Int64.MinValue) {
-                str.Append(" Price: " + UFTConstants.PriceSymbol + PriceConvertor.ConvertPaisaToRupees(input.OrgPriceToFill, scrip?.ScripInfo).ToString() +
-                    " -> " + UFTConstants.PriceSymbol + PriceConvertor.ConvertPaisaToRupees(input.PriceToFill, scrip?.ScripInfo).ToString());
+                str.Append(" Price: " + UFTConstants.CurrencySymbol + PriceConvertor.ConvertPaisaToRupees(input.OrgPriceToFill, scrip?.ScripInfo).ToString() +
+                    " -> " + UFTConstants.CurrencySymbol + PriceConvertor.ConvertPaisaToRupees(input.PriceToFill, scrip?.ScripInfo).ToString());
             }
             else {
-                str.Append(" Price: " + UFTConstants.PriceSymbol + PriceConvertor.ConvertPaisaToRupees(input.OrgPriceToFill, scrip?.ScripInfo).ToString() + 
-                    " -> " + UFTConstants.PriceSymbol + "NA");
+                str.Append(" Price: " + UFTConstants.CurrencySymbol + PriceConvertor.ConvertPaisaToRupees(input.OrgPriceToFill, scrip?.ScripInfo).ToString() + 
+                    " -> " + UFTConstants.CurrencySymbol + "NA");
             }
         }
 
@@ -2408,12 +2408,12 @@ public static partial class UFT_Helper
         if (input.OrgPriceToFill != 0 && input.OrgPriceToFill != Int64.MaxValue && input.OrgPriceToFill != Int64.MinValue && input.OrgPriceToFill != input.PriceToFill) {
             isMdfied = true;
             if (input.PriceToFill != Int64.MaxValue && input.PriceToFill != Int64.MinValue) {
-                str.Append(" Price: " + UFTConstants.PriceSymbol + PriceConvertor.ConvertPaisaToRupees(input.OrgPriceToFill, scrip?.ScripInfo).ToString() +
-                    " -> " + UFTConstants.PriceSymbol + PriceConvertor.ConvertPaisaToRupees(input.PriceToFill, scrip?.ScripInfo).ToString());
+                str.Append(" Price: " + UFTConstants.CurrencySymbol + PriceConvertor.ConvertPaisaToRupees(input.OrgPriceToFill, scrip?.ScripInfo).ToString() +
+                    " -> " + UFTConstants.CurrencySymbol + PriceConvertor.ConvertPaisaToRupees(input.PriceToFill, scrip?.ScripInfo).ToString());
             }
             else {
-                str.Append(" Price: " + UFTConstants.PriceSymbol + PriceConvertor.ConvertPaisaToRupees(input.OrgPriceToFill, scrip?.ScripInfo).ToString() +
-                    " -> " + UFTConstants.PriceSymbol + "NA");
+                str.Append(" Price: " + UFTConstants.CurrencySymbol + PriceConvertor.ConvertPaisaToRupees(input.OrgPriceToFill, scrip?.ScripInfo).ToString() +
+                    " -> " + UFTConstants.CurrencySymbol + "NA");
             }
         }
 
@@ -2587,7 +2587,7 @@ public static partial class UFT_Helper
         if (!string.IsNullOrEmpty(flags))
             logMsg = logMsg + " Flags : " + flags.Remove(flags.Length - 1, 1);
 
-        NorenStores.OrnStore.PlaceRMSSqrOffOrder(sqrOff, "RMS SquareOff : " + logMsg);
+        NorenStores.ofsOrdEntryViewModel.PlaceRMSSqrOffOrder(sqrOff, "RMS SquareOff : " + logMsg);
     }
 
     /// <summary>
@@ -2625,7 +2625,7 @@ public static partial class UFT_Helper
         tmpPlcOrd.TransType = transType;
         tmpPlcOrd.OrdDuration = "DAY";
         tmpPlcOrd.OrdSrc = "UFT";
-        tmpPlcOrd.UserId = NorenStores.LoginDictone.LoggedInUser;
+        tmpPlcOrd.UserId = NorenStores.userData.LoggedInUser;
 
         tmpPlcOrd.PriceType = isPriceFill == true ? "LMT" : "MKT";
 
@@ -2677,7 +2677,7 @@ public static partial class UFT_Helper
             {
                 tmpPlcOrd.QtyToFill = MilaBex.UFT_Convertor.GetActualQty(displayOrderQty, obj.mwItem.ScripInfo);
 
-                NorenStores.OrnStore.PlaceNewOrder(tmpPlcOrd, 12, string.Empty, obj.mwItem.ScripInfo.InstrumentName);
+                NorenStores.ofsOrdEntryViewModel.PlaceNewOrder(tmpPlcOrd, 12, string.Empty, obj.mwItem.ScripInfo.InstrumentName);
             }
             else
             {
@@ -2694,14 +2694,14 @@ public static partial class UFT_Helper
                 {
                     tmpPlcOrd.QtyToFill = MilaBex.UFT_Convertor.GetActualQty(freezQty, obj.mwItem.ScripInfo);
 
-                    NorenStores.OrnStore.PlaceNewOrder(tmpPlcOrd, 12, string.Empty, obj.mwItem.ScripInfo.InstrumentName);
+                    NorenStores.ofsOrdEntryViewModel.PlaceNewOrder(tmpPlcOrd, 12, string.Empty, obj.mwItem.ScripInfo.InstrumentName);
                 }
 
                 if (remainder != 0)
                 {
                     tmpPlcOrd.QtyToFill = MilaBex.UFT_Convertor.GetActualQty(remainder, obj.mwItem.ScripInfo);
 
-                    NorenStores.OrnStore.PlaceNewOrder(tmpPlcOrd, 12, string.Empty, obj.mwItem.ScripInfo.InstrumentName);
+                    NorenStores.ofsOrdEntryViewModel.PlaceNewOrder(tmpPlcOrd, 12, string.Empty, obj.mwItem.ScripInfo.InstrumentName);
                 }
             }
         }

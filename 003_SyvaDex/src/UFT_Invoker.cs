@@ -41,7 +41,7 @@ namespace SyvaDex
             if (NorenStores.CurrentLayoutMode == NorenConstants.AppStatus.LightMode &&
                 NorenStores.PluginStore.Plugins.ContainsKey(TypeName))
             {
-                UFT_Helper.MsgBoxU_OK(null, UI_Languages.WARNING, NorenStores.PluginStore.Plugins[TypeName], NorenConstants.IconType.WARNING);
+                UFT_Helper.ShowMessageBox(null, UI_Languages.WARNING, NorenStores.PluginStore.Plugins[TypeName], NorenConstants.IconType.WARNING);
                 return null;
             }
             if (NorenStores.PluginStore.PluginList.ContainsKey(TypeName))
@@ -183,7 +183,7 @@ namespace SyvaDex
             // owner, so it can stay up independently of the main window.
             if (winobj.Owner == null && !bPreLoad)
             {
-                winobj.Owner = NorenStores.mainAppModel.mainUFTWin;
+                winobj.Owner = NorenStores.NorenWindows.mainWindow;
             }
 
             winobj.ShowInTaskbar = UFTConfig.ShowInTaskBar;
@@ -234,7 +234,7 @@ namespace SyvaDex
 
                 if (winobj.Owner == null && !bPreLoad)
                 {
-                    winobj.Owner = NorenStores.mainAppModel.mainUFTWin;
+                    winobj.Owner = NorenStores.NorenWindows.mainWindow;
                 }
 
                 winobj.ShowInTaskbar = UFTConfig.ShowInTaskBar;
@@ -277,7 +277,7 @@ namespace SyvaDex
             //Or Pg-1
             if (!ExchangePref.IsTradableInstrument(mws?.ScripInfo?.InstrumentName))
             {
-                UFT_Helper.MsgBoxU_OK(null, UI_Languages.WARNING, UI_Languages.Err_Invalid_Instrument + mws.ScripInfo.InstrumentName + UI_Languages.Err_Invalid_Not_Tradable_Instrument, NorenConstants.IconType.WARNING);
+                UFT_Helper.ShowMessageBox(null, UI_Languages.WARNING, UI_Languages.Err_Invalid_Instrument + mws.ScripInfo.InstrumentName + UI_Languages.Err_Invalid_Not_Tradable_Instrument, NorenConstants.IconType.WARNING);
                 return;
             }
             if (mws?.ScripInfo?.InstrumentName == UI_Languages.INS_BKTIC)
@@ -291,21 +291,21 @@ namespace SyvaDex
             // open, and the same parameter array then reaches OnShowWindow.
             if (mws?.ScripInfo?.Exchange == UI_Languages.INS_OFS)
             {
-                if (NorenStores.mainAppModel.mainOFSOrWinObj == null)
+                if (NorenStores.NorenWindows.ofsOrderEntry == null)
                 {
-                    NorenStores.mainAppModel.mainOFSOrWinObj = new OFSOrderEntry();
+                    NorenStores.NorenWindows.ofsOrderEntry = new OFSOrderEntry();
                 }
                 NorenStores.OFSOrderEntryViewModel.ClearOFSView(UFTConstants.BidType.BID);
                 object[] oParam = new object[] { mws };
-                if (!NorenStores.mainAppModel.mainOFSOrWinObj.BeforeInvokeWindow(oParam))
+                if (!NorenStores.NorenWindows.ofsOrderEntry.BeforeInvokeWindow(oParam))
                     return;
-                InvokeWindow(NorenStores.mainAppModel.mainOFSOrWinObj, false, oParam);
+                InvokeWindow(NorenStores.NorenWindows.ofsOrderEntry, false, oParam);
 
                 return;
             }
             // standard order entry window
-            NorenStores.mainAppModel.mainOrWinObj.ShowOrderEntry(NorenStores.mainAppModel.mainSingleInstOrWinObj);
-            InvokeWindow(NorenStores.mainAppModel.mainOrWinObj, false, null);
+            NorenStores.NorenWindows.orderEntryWindow.ShowOrderEntry(NorenStores.mainAppModel.mainSingleInstOrWinObj);
+            InvokeWindow(NorenStores.NorenWindows.orderEntryWindow, false, null);
 
             // Filling is queued on the dispatcher, so it runs after this method returns and after
             // the single-instrument page has been swapped in and shown. Moving these calls before
@@ -313,26 +313,26 @@ namespace SyvaDex
             App.Current.Dispatcher.BeginInvoke(new Action(() =>
             {
                 //Single instrument order entry
-                NorenStores.OrderEntryViewModel.ResetOrderEntry(true);
+                NorenStores.orderEntryViewModel.ResetOrderEntry(true);
                 // The scrip is filled first and the side/price second. The later call can then
                 // override the side and price that the scrip fill sets up. With a null mws only
                 // the BID or ASK type below is applied.
-                NorenStores.OrderEntryViewModel.FillOrderEntry(mws, IsFromKey);
-                NorenStores.OrderEntryViewModel.FillOrderEntry(mws, IsBidOrder, Price);
+                NorenStores.orderEntryViewModel.FillOrderEntry(mws, IsFromKey);
+                NorenStores.orderEntryViewModel.FillOrderEntry(mws, IsBidOrder, Price);
                 if (mws == null)
                 {
-                    NorenStores.OrderEntryViewModel.FillOrderEntry(IsBidOrder ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
+                    NorenStores.orderEntryViewModel.FillOrderEntry(IsBidOrder ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
                 }
-                NorenStores.VMOrderEntryWin.SetActiveViewModel(NorenStores.OrderEntryViewModel);
+                NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.orderEntryViewModel);
 
                 // In Blu mode the single-instrument validation and the quantity prefill are
                 // skipped.
-                if (!NorenStores.OrderEntryViewModel.IsBluMode)
+                if (!NorenStores.orderEntryViewModel.IsBluMode)
                 {
                     DataValidator.ValidateValues(IsBidOrder, 
                         NorenStores.mainAppModel.mainSingleInstOrWinObj.barcodes, 
                         NorenStores.mainAppModel.mainSingleInstOrWinObj.barfields, mws, 
-                        NorenStores.mainAppModel.mainOrWinObj, true, false);
+                        NorenStores.NorenWindows.orderEntryWindow, true, false);
                     // The quantity or amount is written after ValidateValues, so it is the value
                     // left in the box. Empty text and the ZERO text are ignored, and the validated
                     // default stays.
@@ -351,7 +351,7 @@ namespace SyvaDex
         {
             if (!ExchangePref.IsTradableInstrument(mws?.ScripInfo?.InstrumentName))
             {
-                UFT_Helper.MsgBoxU_OK(null, UI_Languages.WARNING, UI_Languages.Err_Invalid_Instrument + mws.ScripInfo.InstrumentName + UI_Languages.Err_Invalid_Not_Tradable_Instrument, NorenConstants.IconType.WARNING);
+                UFT_Helper.ShowMessageBox(null, UI_Languages.WARNING, UI_Languages.Err_Invalid_Instrument + mws.ScripInfo.InstrumentName + UI_Languages.Err_Invalid_Not_Tradable_Instrument, NorenConstants.IconType.WARNING);
                 return;
             }
             // BKTIC scrips are not opened in quick order entry; the call returns without a
@@ -359,8 +359,8 @@ namespace SyvaDex
             if (mws?.ScripInfo?.InstrumentName == UI_Languages.INS_BKTIC)
                 return;
 
-            NorenStores.mainAppModel.mainOrWinObj.ShowOrderEntry(NorenStores.mainAppModel.mainQuickOrWinObj);
-            InvokeWindow(NorenStores.mainAppModel.mainOrWinObj, false, null);
+            NorenStores.NorenWindows.orderEntryWindow.ShowOrderEntry(NorenStores.mainAppModel.mainQuickOrWinObj);
+            InvokeWindow(NorenStores.NorenWindows.orderEntryWindow, false, null);
 
             App.Current.Dispatcher.BeginInvoke(new Action(() =>
             {
@@ -369,9 +369,9 @@ namespace SyvaDex
                     NorenStores.QuickOrderEntryViewModel.FillOrderEntry(mws, IsBidOrder, Price);
                 else
                     NorenStores.QuickOrderEntryViewModel.FillOrderEntry(IsBidOrder ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
-                NorenStores.VMOrderEntryWin.SetActiveViewModel(NorenStores.QuickOrderEntryViewModel);
+                NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.QuickOrderEntryViewModel);
                 DataValidator.ValidateValues(IsBidOrder, NorenStores.mainAppModel.mainQuickOrWinObj.txtScrip, NorenStores.mainAppModel.mainQuickOrWinObj.txtQty, mws,
-                    NorenStores.mainAppModel.mainOrWinObj, true, false);
+                    NorenStores.NorenWindows.orderEntryWindow, true, false);
                 // Applied after validation, so a non-empty quantity other than ZERO replaces the
                 // validated value.
                 if (!string.IsNullOrEmpty(QtyorAmnt) && QtyorAmnt != UI_Languages.ZERO)
@@ -387,8 +387,8 @@ namespace SyvaDex
         {
             if (mws == null) return;
 
-            NorenStores.mainAppModel.mainOrWinObj.ShowOrderEntry(NorenStores.mainAppModel.mainBLOrWinObj);
-            InvokeWindow(NorenStores.mainAppModel.mainOrWinObj, false, null);
+            NorenStores.NorenWindows.orderEntryWindow.ShowOrderEntry(NorenStores.mainAppModel.mainBLOrWinObj);
+            InvokeWindow(NorenStores.NorenWindows.orderEntryWindow, false, null);
 
             App.Current.Dispatcher.BeginInvoke(new Action(() =>
             {
@@ -397,8 +397,8 @@ namespace SyvaDex
                 NorenStores.BLOrderEntryViewModel.IsBLOrder = true;
                 NorenStores.BLOrderEntryViewModel.FillOrderEntry(mws);
                 NorenStores.BLOrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
-                NorenStores.VMOrderEntryWin.SetActiveViewModel(NorenStores.BLOrderEntryViewModel);
-                DataValidator.ValidateValues(NorenStores.mainAppModel.mainBLOrWinObj.txtScrip, NorenStores.mainAppModel.mainBLOrWinObj.txtQty, NorenStores.mainAppModel.mainOrWinObj);
+                NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.BLOrderEntryViewModel);
+                DataValidator.ValidateValues(NorenStores.mainAppModel.mainBLOrWinObj.txtScrip, NorenStores.mainAppModel.mainBLOrWinObj.txtQty, NorenStores.NorenWindows.orderEntryWindow);
             }));
 
         }
@@ -416,16 +416,16 @@ namespace SyvaDex
                 NorenStores.BLOrderEntryViewModel.FillOrderEntry(LB);
                 NorenStores.BLOrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
                 NorenStores.BLOrderEntryViewModel.FillDragedValues(LB);
-                NorenStores.VMOrderEntryWin.SetActiveViewModel(NorenStores.BLOrderEntryViewModel);
-                NorenStores.mainAppModel.mainOrWinObj.ShowOrderEntry(NorenStores.mainAppModel.mainBLOrWinObj);
-                InvokeWindow(NorenStores.mainAppModel.mainOrWinObj, false, null);
+                NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.BLOrderEntryViewModel);
+                NorenStores.NorenWindows.orderEntryWindow.ShowOrderEntry(NorenStores.mainAppModel.mainBLOrWinObj);
+                InvokeWindow(NorenStores.NorenWindows.orderEntryWindow, false, null);
                 System.Windows.Input.FocusManager.SetFocusedElement(NorenStores.mainAppModel.mainBLOrWinObj, NorenStores.mainAppModel.mainBLOrWinObj.txtQty);
                 Keyboard.Focus(NorenStores.mainAppModel.mainBLOrWinObj.txtQty);
                 NorenStores.mainAppModel.mainBLOrWinObj.txtQty.SelectAll();
             }
             else
             {
-                UFT_Helper.MsgBoxU_OK(null, UI_Languages.WARNING, UI_Languages.Err_Invalid_Instrument + LB.ScripInfo.ScripInfo.InstrumentName + UI_Languages.Err_Invalid_Not_Tradable_Instrument, NorenConstants.IconType.WARNING);
+                UFT_Helper.ShowMessageBox(null, UI_Languages.WARNING, UI_Languages.Err_Invalid_Instrument + LB.ScripInfo.ScripInfo.InstrumentName + UI_Languages.Err_Invalid_Not_Tradable_Instrument, NorenConstants.IconType.WARNING);
             }
         }
 
@@ -433,7 +433,7 @@ namespace SyvaDex
         {
             if (!ExchangePref.IsTradableInstrument(mws?.ScripInfo?.InstrumentName))
             {
-                UFT_Helper.MsgBoxU_OK(null, UI_Languages.WARNING, UI_Languages.Err_Invalid_Instrument + mws.ScripInfo.InstrumentName + UI_Languages.Err_Invalid_Not_Tradable_Instrument, NorenConstants.IconType.WARNING);
+                UFT_Helper.ShowMessageBox(null, UI_Languages.WARNING, UI_Languages.Err_Invalid_Instrument + mws.ScripInfo.InstrumentName + UI_Languages.Err_Invalid_Not_Tradable_Instrument, NorenConstants.IconType.WARNING);
                 return;
             }
             if (mws != null)
@@ -441,13 +441,13 @@ namespace SyvaDex
                 // Only exchanges accepted as equity-interop can open BL order entry.
                 if (!ExchangePref.IsEqtInteropExch(mws?.Exchange))
                 {
-                    UFT_Helper.MsgBoxU_OK(App.MainWindow, UI_Languages.ERROR, UI_Languages.Err_Exch_Not_Supported + mws?.Exchange, NorenConstants.IconType.WARNING);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, UI_Languages.ERROR, UI_Languages.Err_Exch_Not_Supported + mws?.Exchange, NorenConstants.IconType.WARNING);
                     return;
                 }
             }
 
-            NorenStores.mainAppModel.mainOrWinObj.ShowOrderEntry(NorenStores.mainAppModel.mainBLOrWinObj);
-            InvokeWindow(NorenStores.mainAppModel.mainOrWinObj, false, null);
+            NorenStores.NorenWindows.orderEntryWindow.ShowOrderEntry(NorenStores.mainAppModel.mainBLOrWinObj);
+            InvokeWindow(NorenStores.NorenWindows.orderEntryWindow, false, null);
 
             App.Current.Dispatcher.BeginInvoke(new Action(() =>
             {
@@ -468,9 +468,9 @@ namespace SyvaDex
                 {
                     NorenStores.BLOrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
                 }
-                NorenStores.VMOrderEntryWin.SetActiveViewModel(NorenStores.BLOrderEntryViewModel);
+                NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.BLOrderEntryViewModel);
                 DataValidator.ValidateValues(IsBid, NorenStores.mainAppModel.mainBLOrWinObj.txtScrip, NorenStores.mainAppModel.mainBLOrWinObj.txtQty, mws,
-                    NorenStores.mainAppModel.mainOrWinObj, true, false);
+                    NorenStores.NorenWindows.orderEntryWindow, true, false);
                 if (!string.IsNullOrEmpty(QtyorAmnt) && QtyorAmnt != UI_Languages.ZERO)
                     NorenStores.mainAppModel.mainBLOrWinObj.txtQty.Text = QtyorAmnt;
             }));
@@ -483,12 +483,12 @@ namespace SyvaDex
         {
             // This opens the OFS window cleared to BID. The scrip, side, price and quantity
             // arguments are not used.
-            if (NorenStores.mainAppModel.mainOFSOrWinObj == null)
+            if (NorenStores.NorenWindows.ofsOrderEntry == null)
             {
-                NorenStores.mainAppModel.mainOFSOrWinObj = new OFSOrderEntry();
+                NorenStores.NorenWindows.ofsOrderEntry = new OFSOrderEntry();
             }
             NorenStores.OFSOrderEntryViewModel.ClearOFSView(UFTConstants.BidType.BID);
-            InvokeWindow(NorenStores.mainAppModel.mainOFSOrWinObj, false, null);
+            InvokeWindow(NorenStores.NorenWindows.ofsOrderEntry, false, null);
         }
 
         /// <summary>
@@ -510,19 +510,19 @@ namespace SyvaDex
 
             if (!ExchangePref.IsTradableInstrument(mwItem?.ScripInfo?.InstrumentName))
             {
-                UFT_Helper.MsgBoxU_OK(null, UI_Languages.WARNING, UI_Languages.Err_Invalid_Instrument + mwItem.ScripInfo.InstrumentName + UI_Languages.Err_Invalid_Not_Tradable_Instrument, NorenConstants.IconType.WARNING);
+                UFT_Helper.ShowMessageBox(null, UI_Languages.WARNING, UI_Languages.Err_Invalid_Instrument + mwItem.ScripInfo.InstrumentName + UI_Languages.Err_Invalid_Not_Tradable_Instrument, NorenConstants.IconType.WARNING);
                 return;
             }
-            NorenStores.mainAppModel.mainOrWinObj.ShowOrderEntry(NorenStores.mainAppModel.mainSingleInstOrWinObj);
-            InvokeWindow(NorenStores.mainAppModel.mainOrWinObj, false, null);
+            NorenStores.NorenWindows.orderEntryWindow.ShowOrderEntry(NorenStores.mainAppModel.mainSingleInstOrWinObj);
+            InvokeWindow(NorenStores.NorenWindows.orderEntryWindow, false, null);
 
             App.Current.Dispatcher.BeginInvoke(new Action(() =>
             {
-                NorenStores.OrderEntryViewModel.ResetOrderEntry(true);
-                NorenStores.OrderEntryViewModel.FillOptionChainEntry(mwItem, IsBid);
-                NorenStores.VMOrderEntryWin.SetActiveViewModel(NorenStores.OrderEntryViewModel);
+                NorenStores.orderEntryViewModel.ResetOrderEntry(true);
+                NorenStores.orderEntryViewModel.FillOptionChainEntry(mwItem, IsBid);
+                NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.orderEntryViewModel);
                 DataValidator.ValidateValues(IsBid, NorenStores.mainAppModel.mainSingleInstOrWinObj.barcodes, NorenStores.mainAppModel.mainSingleInstOrWinObj.barfields, mwItem,
-                    NorenStores.mainAppModel.mainOrWinObj, true, false);
+                    NorenStores.NorenWindows.orderEntryWindow, true, false);
             }));
         }
 
@@ -539,19 +539,19 @@ namespace SyvaDex
 
             if (!ExchangePref.IsTradableInstrument(mwItem?.ScripInfo?.InstrumentName))
             {
-                UFT_Helper.MsgBoxU_OK(null, UI_Languages.WARNING, UI_Languages.Err_Invalid_Instrument + mwItem.ScripInfo.InstrumentName + UI_Languages.Err_Invalid_Not_Tradable_Instrument, NorenConstants.IconType.WARNING);
+                UFT_Helper.ShowMessageBox(null, UI_Languages.WARNING, UI_Languages.Err_Invalid_Instrument + mwItem.ScripInfo.InstrumentName + UI_Languages.Err_Invalid_Not_Tradable_Instrument, NorenConstants.IconType.WARNING);
                 return;
             }
-            NorenStores.mainAppModel.mainOrWinObj.ShowOrderEntry(NorenStores.mainAppModel.mainSingleInstOrWinObj);
-            InvokeWindow(NorenStores.mainAppModel.mainOrWinObj, false, null);
+            NorenStores.NorenWindows.orderEntryWindow.ShowOrderEntry(NorenStores.mainAppModel.mainSingleInstOrWinObj);
+            InvokeWindow(NorenStores.NorenWindows.orderEntryWindow, false, null);
 
             App.Current.Dispatcher.BeginInvoke(new Action(() =>
             {
-                NorenStores.OrderEntryViewModel.ResetOrderEntry(true);
-                NorenStores.OrderEntryViewModel.FillOptionChainEntry(mwItem, IsBid);
-                NorenStores.VMOrderEntryWin.SetActiveViewModel(NorenStores.OrderEntryViewModel);
+                NorenStores.orderEntryViewModel.ResetOrderEntry(true);
+                NorenStores.orderEntryViewModel.FillOptionChainEntry(mwItem, IsBid);
+                NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.orderEntryViewModel);
                 DataValidator.ValidateValues(IsBid, NorenStores.mainAppModel.mainSingleInstOrWinObj.barcodes, NorenStores.mainAppModel.mainSingleInstOrWinObj.barfields, mwItem,
-                    NorenStores.mainAppModel.mainOrWinObj, true, false);
+                    NorenStores.NorenWindows.orderEntryWindow, true, false);
             }));
         }
 
@@ -572,32 +572,32 @@ namespace SyvaDex
             }
             if (obItem?.Exchange == UI_Languages.INS_OFS)
             {
-                if (NorenStores.mainAppModel.mainOFSOrWinObj == null)
+                if (NorenStores.NorenWindows.ofsOrderEntry == null)
                 {
-                    NorenStores.mainAppModel.mainOFSOrWinObj = new OFSOrderEntry();
+                    NorenStores.NorenWindows.ofsOrderEntry = new OFSOrderEntry();
                 }
                 NorenStores.OFSOrderEntryViewModel.ClearOFSView(UFTConstants.BidType.BID);
                 object[] oParam = new object[] { obItem };
-                if (!NorenStores.mainAppModel.mainOFSOrWinObj.BeforeInvokeWindow(oParam))
+                if (!NorenStores.NorenWindows.ofsOrderEntry.BeforeInvokeWindow(oParam))
                     return;
-                InvokeWindow(NorenStores.mainAppModel.mainOFSOrWinObj, false, oParam);
+                InvokeWindow(NorenStores.NorenWindows.ofsOrderEntry, false, oParam);
                 return;
             }
-            NorenStores.mainAppModel.mainOrWinObj.ShowOrderEntry(NorenStores.mainAppModel.mainSingleInstOrWinObj);
-            InvokeWindow(NorenStores.mainAppModel.mainOrWinObj, false, null);
+            NorenStores.NorenWindows.orderEntryWindow.ShowOrderEntry(NorenStores.mainAppModel.mainSingleInstOrWinObj);
+            InvokeWindow(NorenStores.NorenWindows.orderEntryWindow, false, null);
 
             App.Current.Dispatcher.BeginInvoke(new Action(() =>
             {
-                NorenStores.OrderEntryViewModel.ResetOrderEntry(true);
+                NorenStores.orderEntryViewModel.ResetOrderEntry(true);
                 // The scrip is filled before the order details, and the side comes last so it
                 // overrides. Edit mode is then turned off, so the order is entered as a new one
                 // rather than a modification.
-                NorenStores.OrderEntryViewModel.FillOrderEntry(obItem.mwItem, IsFromKey);
-                NorenStores.OrderEntryViewModel.FillOrderEntry(obItem);
-                NorenStores.OrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
-                NorenStores.OrderEntryViewModel.SetEditMode(false, false);
-                NorenStores.VMOrderEntryWin.SetActiveViewModel(NorenStores.OrderEntryViewModel);
-                DataValidator.ValidateValues(NorenStores.mainAppModel.mainSingleInstOrWinObj.barcodes, NorenStores.mainAppModel.mainSingleInstOrWinObj.barfields, NorenStores.mainAppModel.mainOrWinObj);
+                NorenStores.orderEntryViewModel.FillOrderEntry(obItem.mwItem, IsFromKey);
+                NorenStores.orderEntryViewModel.FillOrderEntry(obItem);
+                NorenStores.orderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
+                NorenStores.orderEntryViewModel.SetEditMode(false, false);
+                NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.orderEntryViewModel);
+                DataValidator.ValidateValues(NorenStores.mainAppModel.mainSingleInstOrWinObj.barcodes, NorenStores.mainAppModel.mainSingleInstOrWinObj.barfields, NorenStores.NorenWindows.orderEntryWindow);
             }));
         }
 
@@ -610,19 +610,19 @@ namespace SyvaDex
 
             // Holdings are filled before the window is shown. A false return from the holdings
             // fill stops the open, and nothing is displayed.
-            NorenStores.OrderEntryViewModel.ResetOrderEntry(true);
-            NorenStores.OrderEntryViewModel.FillOrderEntry((MarketWatchItem)null, false);
-            if (!NorenStores.OrderEntryViewModel.FillOrderEntry(hItem, IsBid, strQty))
+            NorenStores.orderEntryViewModel.ResetOrderEntry(true);
+            NorenStores.orderEntryViewModel.FillOrderEntry((MarketWatchItem)null, false);
+            if (!NorenStores.orderEntryViewModel.FillOrderEntry(hItem, IsBid, strQty))
                 return;
 
-            NorenStores.mainAppModel.mainOrWinObj.ShowOrderEntry(NorenStores.mainAppModel.mainSingleInstOrWinObj);
-            InvokeWindow(NorenStores.mainAppModel.mainOrWinObj, false, null);
+            NorenStores.NorenWindows.orderEntryWindow.ShowOrderEntry(NorenStores.mainAppModel.mainSingleInstOrWinObj);
+            InvokeWindow(NorenStores.NorenWindows.orderEntryWindow, false, null);
 
             App.Current.Dispatcher.BeginInvoke(new Action(() =>
             {
-                NorenStores.OrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
-                NorenStores.VMOrderEntryWin.SetActiveViewModel(NorenStores.OrderEntryViewModel);
-                DataValidator.ValidateValues(NorenStores.mainAppModel.mainSingleInstOrWinObj.barcodes, NorenStores.mainAppModel.mainSingleInstOrWinObj.barfields, NorenStores.mainAppModel.mainOrWinObj);
+                NorenStores.orderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
+                NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.orderEntryViewModel);
+                DataValidator.ValidateValues(NorenStores.mainAppModel.mainSingleInstOrWinObj.barcodes, NorenStores.mainAppModel.mainSingleInstOrWinObj.barfields, NorenStores.NorenWindows.orderEntryWindow);
             }));
         }
 
@@ -634,21 +634,21 @@ namespace SyvaDex
             if (fbItem == null) return;
             if (fbItem.ScripInfo == null) return;
 
-            NorenStores.mainAppModel.mainOrWinObj.ShowOrderEntry(NorenStores.mainAppModel.mainSingleInstOrWinObj);
-            InvokeWindow(NorenStores.mainAppModel.mainOrWinObj, false, null);
+            NorenStores.NorenWindows.orderEntryWindow.ShowOrderEntry(NorenStores.mainAppModel.mainSingleInstOrWinObj);
+            InvokeWindow(NorenStores.NorenWindows.orderEntryWindow, false, null);
 
             App.Current.Dispatcher.BeginInvoke(new Action(() =>
             {
-                NorenStores.OrderEntryViewModel.ResetOrderEntry(true);
+                NorenStores.orderEntryViewModel.ResetOrderEntry(true);
                 // The scrip is cleared with a null fill before the trade or position fill, so
                 // fields from a previous scrip do not carry over.
-                NorenStores.OrderEntryViewModel.FillOrderEntry((MarketWatchItem)null, false);
-                NorenStores.OrderEntryViewModel.FillOrderEntry(fbItem, IsBid);
-                NorenStores.OrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
-                NorenStores.OrderEntryViewModel.SetEditMode(false, false);
-                NorenStores.VMOrderEntryWin.SetActiveViewModel(NorenStores.OrderEntryViewModel);
+                NorenStores.orderEntryViewModel.FillOrderEntry((MarketWatchItem)null, false);
+                NorenStores.orderEntryViewModel.FillOrderEntry(fbItem, IsBid);
+                NorenStores.orderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
+                NorenStores.orderEntryViewModel.SetEditMode(false, false);
+                NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.orderEntryViewModel);
                 DataValidator.ValidateValues(IsBid, NorenStores.mainAppModel.mainSingleInstOrWinObj.barcodes, NorenStores.mainAppModel.mainSingleInstOrWinObj.barfields, fbItem.ScripInfo,
-                    NorenStores.mainAppModel.mainOrWinObj, false, false);
+                    NorenStores.NorenWindows.orderEntryWindow, false, false);
             }));
         }
 
@@ -660,22 +660,22 @@ namespace SyvaDex
             if (posItem == null) return;
             if (posItem.mwItem == null) return;
 
-            NorenStores.mainAppModel.mainOrWinObj.ShowOrderEntry(NorenStores.mainAppModel.mainSingleInstOrWinObj);
-            InvokeWindow(NorenStores.mainAppModel.mainOrWinObj, false, null);
+            NorenStores.NorenWindows.orderEntryWindow.ShowOrderEntry(NorenStores.mainAppModel.mainSingleInstOrWinObj);
+            InvokeWindow(NorenStores.NorenWindows.orderEntryWindow, false, null);
             // The scrip is resolved on the calling thread before the queued fill runs, so the fill
             // and the validation both use the same item.
             MarketWatchItem mwItem = GetPositionScrip(posItem);
 
             App.Current.Dispatcher.BeginInvoke(new Action(() =>
             {
-                NorenStores.OrderEntryViewModel.ResetOrderEntry(true);
-                NorenStores.OrderEntryViewModel.FillOrderEntry((MarketWatchItem)null, false);
-                NorenStores.OrderEntryViewModel.FillOrderEntry(posItem, IsBid, mwItem);
-                NorenStores.OrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
-                NorenStores.OrderEntryViewModel.SetEditMode(false, false);
-                NorenStores.VMOrderEntryWin.SetActiveViewModel(NorenStores.OrderEntryViewModel);
+                NorenStores.orderEntryViewModel.ResetOrderEntry(true);
+                NorenStores.orderEntryViewModel.FillOrderEntry((MarketWatchItem)null, false);
+                NorenStores.orderEntryViewModel.FillOrderEntry(posItem, IsBid, mwItem);
+                NorenStores.orderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
+                NorenStores.orderEntryViewModel.SetEditMode(false, false);
+                NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.orderEntryViewModel);
                 DataValidator.ValidateValues(IsBid, NorenStores.mainAppModel.mainSingleInstOrWinObj.barcodes, NorenStores.mainAppModel.mainSingleInstOrWinObj.barfields, mwItem,
-                    NorenStores.mainAppModel.mainOrWinObj, false, false);
+                    NorenStores.NorenWindows.orderEntryWindow, false, false);
             }));
         }
 
@@ -686,27 +686,27 @@ namespace SyvaDex
         public static void InvokeOrderPage1(LineBookItem LB, bool IsBid, bool isRegular)
         {
             //Or Pg-1
-            NorenStores.OrderEntryViewModel.ResetOrderEntry(false);
+            NorenStores.orderEntryViewModel.ResetOrderEntry(false);
             if (LB == null) return;
 
             // The scrip is filled before the tradability check, so the view model holds it even
             // when the warning is shown instead.
-            NorenStores.OrderEntryViewModel.FillOrderEntry(LB.ScripInfo, isRegular);
+            NorenStores.orderEntryViewModel.FillOrderEntry(LB.ScripInfo, isRegular);
 
             if (ExchangePref.IsTradableInstrument(LB.ScripInfo?.ScripInfo?.InstrumentName))
             {
-                NorenStores.OrderEntryViewModel.FillOrderEntry(LB);
-                NorenStores.OrderEntryViewModel.FillDragedValues(LB);
-                NorenStores.VMOrderEntryWin.SetActiveViewModel(NorenStores.OrderEntryViewModel);
-                NorenStores.mainAppModel.mainOrWinObj.ShowOrderEntry(NorenStores.mainAppModel.mainSingleInstOrWinObj);
-                InvokeWindow(NorenStores.mainAppModel.mainOrWinObj, false, null);
+                NorenStores.orderEntryViewModel.FillOrderEntry(LB);
+                NorenStores.orderEntryViewModel.FillDragedValues(LB);
+                NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.orderEntryViewModel);
+                NorenStores.NorenWindows.orderEntryWindow.ShowOrderEntry(NorenStores.mainAppModel.mainSingleInstOrWinObj);
+                InvokeWindow(NorenStores.NorenWindows.orderEntryWindow, false, null);
 
-                NorenStores.OrderEntryViewModel.FinishViewModelLoading();
-                DataValidator.ValidateValues(IsBid, NorenStores.mainAppModel.mainSingleInstOrWinObj.barcodes, NorenStores.mainAppModel.mainSingleInstOrWinObj.barfields, LB, NorenStores.mainAppModel.mainOrWinObj);
+                NorenStores.orderEntryViewModel.FinishViewModelLoading();
+                DataValidator.ValidateValues(IsBid, NorenStores.mainAppModel.mainSingleInstOrWinObj.barcodes, NorenStores.mainAppModel.mainSingleInstOrWinObj.barfields, LB, NorenStores.NorenWindows.orderEntryWindow);
             }
             else
             {
-                UFT_Helper.MsgBoxU_OK(null, UI_Languages.WARNING, UI_Languages.Err_Invalid_Instrument + LB.ScripInfo.ScripInfo.InstrumentName + UI_Languages.Err_Invalid_Not_Tradable_Instrument, NorenConstants.IconType.WARNING);
+                UFT_Helper.ShowMessageBox(null, UI_Languages.WARNING, UI_Languages.Err_Invalid_Instrument + LB.ScripInfo.ScripInfo.InstrumentName + UI_Languages.Err_Invalid_Not_Tradable_Instrument, NorenConstants.IconType.WARNING);
             }
 
 
@@ -714,26 +714,26 @@ namespace SyvaDex
         public static void InvokeOrderPage1_BLU(LineBookItem LBItem, bool IsBidOrder, bool isNewBLUOrder)
         {
             //Or Pg-1
-            NorenStores.BlockOrderEntryViewModel.SetFromBLMode(false);
+            NorenStores.blockOrderEntryViewModel.SetFromBLMode(false);
             if (LBItem == null) return;
 
             if (ExchangePref.IsTradableInstrument(LBItem.ScripInfo?.ScripInfo?.InstrumentName))
             {
-                NorenStores.BlockOrderEntryViewModel.FillDragedValues(LBItem);
-                NorenStores.BlockOrderEntryViewModel.FillDragedValues(IsBidOrder ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
-                NorenStores.BlockOrderEntryViewModel.FillOrderEntry(LBItem);
-                NorenStores.VMOrderEntryWin.SetActiveViewModel(NorenStores.BlockOrderEntryViewModel);
-                NorenStores.mainAppModel.mainOrWinObj.ShowOrderEntry(NorenStores.mainAppModel.mainBlockOrWinObj);
+                NorenStores.blockOrderEntryViewModel.FillDragedValues(LBItem);
+                NorenStores.blockOrderEntryViewModel.FillDragedValues(IsBidOrder ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
+                NorenStores.blockOrderEntryViewModel.FillOrderEntry(LBItem);
+                NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.blockOrderEntryViewModel);
+                NorenStores.NorenWindows.orderEntryWindow.ShowOrderEntry(NorenStores.NorenWindows.blockOrderEntry);
                 // The block page sets the entry header from its title after the page is swapped in
                 // and before the window is shown.
-                NorenStores.mainAppModel.mainOrWinObj.GetEntryHeader().SetHeader(NorenStores.BlockOrderEntryViewModel.OrderEntryTitle);
-                InvokeWindow(NorenStores.mainAppModel.mainOrWinObj, false, null);
-                NorenStores.BlockOrderEntryViewModel.FinishViewModelLoading();
-                DataValidator.ValidateValues(IsBidOrder, NorenStores.mainAppModel.mainBlockOrWinObj.txtScrip, NorenStores.mainAppModel.mainBlockOrWinObj.txtQty, LBItem, NorenStores.mainAppModel.mainOrWinObj);
+                NorenStores.NorenWindows.orderEntryWindow.GetEntryHeader().SetHeader(NorenStores.blockOrderEntryViewModel.OrderEntryTitle);
+                InvokeWindow(NorenStores.NorenWindows.orderEntryWindow, false, null);
+                NorenStores.blockOrderEntryViewModel.FinishViewModelLoading();
+                DataValidator.ValidateValues(IsBidOrder, NorenStores.NorenWindows.blockOrderEntry.txtScrip, NorenStores.NorenWindows.blockOrderEntry.txtQty, LBItem, NorenStores.NorenWindows.orderEntryWindow);
             }
             else
             {
-                UFT_Helper.MsgBoxU_OK(null, UI_Languages.WARNING, UI_Languages.Err_Invalid_Instrument + LBItem.ScripInfo.ScripInfo.InstrumentName + UI_Languages.Err_Invalid_Not_Tradable_Instrument, NorenConstants.IconType.WARNING);
+                UFT_Helper.ShowMessageBox(null, UI_Languages.WARNING, UI_Languages.Err_Invalid_Instrument + LBItem.ScripInfo.ScripInfo.InstrumentName + UI_Languages.Err_Invalid_Not_Tradable_Instrument, NorenConstants.IconType.WARNING);
             }
         }
 
@@ -747,43 +747,43 @@ namespace SyvaDex
         public static void InvokeOrderPage1_BLU(LineBookItem LBItem, bool IsBidOrder, bool isNewBLUOrder, bool isBLOrder)
         {
             //Or Pg-1
-            NorenStores.BluOrderEntryViewModel.SetFromBLMode(false);
+            NorenStores.bluOrderEntryViewModel.SetFromBLMode(false);
             if (LBItem == null) return;
             if (ExchangePref.IsTradableInstrument(LBItem?.ScripInfo?.ScripInfo?.InstrumentName))
             {
-                NorenStores.BluOrderEntryViewModel.IsBLOrder = isBLOrder;
-                NorenStores.BluOrderEntryViewModel.FillOrderEntry(LBItem);
-                NorenStores.VMOrderEntryWin.SetActiveViewModel(NorenStores.BluOrderEntryViewModel);
-                NorenStores.mainAppModel.mainOrWinObj.ShowOrderEntry(NorenStores.mainAppModel.mainBLUOrWinObj);
-                InvokeWindow(NorenStores.mainAppModel.mainOrWinObj, false, null);
-                NorenStores.BluOrderEntryViewModel.FinishViewModelLoading();
-                BluOrderEntry boe = NorenStores.mainAppModel.mainBLUOrWinObj;
+                NorenStores.bluOrderEntryViewModel.IsBLOrder = isBLOrder;
+                NorenStores.bluOrderEntryViewModel.FillOrderEntry(LBItem);
+                NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.bluOrderEntryViewModel);
+                NorenStores.NorenWindows.orderEntryWindow.ShowOrderEntry(NorenStores.NorenWindows.bluOrderEntry);
+                InvokeWindow(NorenStores.NorenWindows.orderEntryWindow, false, null);
+                NorenStores.bluOrderEntryViewModel.FinishViewModelLoading();
+                BluOrderEntry boe = NorenStores.NorenWindows.bluOrderEntry;
                 DataValidator.ValidateValues(IsBidOrder, boe.txtScrip, boe.txtcboProdCode, boe.txtPrice, boe.chkMarkCloseOrderFlag, LBItem, boe);
             }
             else
             {
-                UFT_Helper.MsgBoxU_OK(null, UI_Languages.WARNING, UI_Languages.Err_Invalid_Instrument + LBItem.ScripInfo.ScripInfo.InstrumentName + UI_Languages.Err_Invalid_Not_Tradable_Instrument, NorenConstants.IconType.WARNING);
+                UFT_Helper.ShowMessageBox(null, UI_Languages.WARNING, UI_Languages.Err_Invalid_Instrument + LBItem.ScripInfo.ScripInfo.InstrumentName + UI_Languages.Err_Invalid_Not_Tradable_Instrument, NorenConstants.IconType.WARNING);
             }
         }
 
         public static void InvokeOrderPage1_BLU( MarketWatchItem mItem, bool IsBidAction, bool IsFromKey)
         {
             //Or Pg-1
-            NorenStores.BluOrderEntryViewModel?.SetFromBLMode(true);
+            NorenStores.bluOrderEntryViewModel?.SetFromBLMode(true);
             if (mItem != null)
             {
                 if (!ExchangePref.IsTradableInstrument(mItem.ScripInfo?.InstrumentName))
                 {
-                    UFT_Helper.MsgBoxU_OK(null, UI_Languages.WARNING, UI_Languages.Err_Invalid_Instrument + mItem.ScripInfo.InstrumentName + UI_Languages.Err_Invalid_Not_Tradable_Instrument, NorenConstants.IconType.WARNING);
+                    UFT_Helper.ShowMessageBox(null, UI_Languages.WARNING, UI_Languages.Err_Invalid_Instrument + mItem.ScripInfo.InstrumentName + UI_Languages.Err_Invalid_Not_Tradable_Instrument, NorenConstants.IconType.WARNING);
                     return;
                 }
             }
 
-            NorenStores.VMOrderEntryWin.SetActiveViewModel(NorenStores.BluOrderEntryViewModel);
-            NorenStores.mainAppModel.mainOrWinObj.ShowOrderEntry(NorenStores.mainAppModel?.mainBLUOrWinObj);
-            InvokeWindow(NorenStores.mainAppModel.mainOrWinObj, false, null);
-            NorenStores.BluOrderEntryViewModel.FillOrderEntry(mItem, IsBidAction);
-            NorenStores.BluOrderEntryViewModel.FillOrderEntry(IsBidAction ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
+            NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.bluOrderEntryViewModel);
+            NorenStores.NorenWindows.orderEntryWindow.ShowOrderEntry(NorenStores.mainAppModel?.mainBLUOrWinObj);
+            InvokeWindow(NorenStores.NorenWindows.orderEntryWindow, false, null);
+            NorenStores.bluOrderEntryViewModel.FillOrderEntry(mItem, IsBidAction);
+            NorenStores.bluOrderEntryViewModel.FillOrderEntry(IsBidAction ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
             System.Windows.Input.FocusManager.SetFocusedElement(NorenStores.mainAppModel?.mainBLUOrWinObj, NorenStores.mainAppModel?.mainBLUOrWinObj.txtPrice);
             Keyboard.Focus(NorenStores.mainAppModel?.mainBLUOrWinObj.txtPrice);
             NorenStores.mainAppModel?.mainBLUOrWinObj.txtPrice.SelectAll();
@@ -799,35 +799,35 @@ namespace SyvaDex
             {
                 if (!ExchangePref.IsTradableInstrument(mws.ScripInfo?.InstrumentName))
                 {
-                    UFT_Helper.MsgBoxU_OK(null, UI_Languages.WARNING, UI_Languages.Err_Invalid_Instrument + mws.ScripInfo.InstrumentName + UI_Languages.Err_Invalid_Not_Tradable_Instrument, NorenConstants.IconType.WARNING);
+                    UFT_Helper.ShowMessageBox(null, UI_Languages.WARNING, UI_Languages.Err_Invalid_Instrument + mws.ScripInfo.InstrumentName + UI_Languages.Err_Invalid_Not_Tradable_Instrument, NorenConstants.IconType.WARNING);
                     return;
                 }
                 // A conditional order needs the scrip's unique key, and scrips whose option type
                 // is the NA value are refused with a message.
                 if (string.IsNullOrEmpty(mws.ScripInfo.UniqueKey))
                 {
-                    UFT_Helper.MsgBoxU_OK(null, UI_Languages.WARNING, UI_Languages.Err_Invalid_UniqueKey, NorenConstants.IconType.WARNING);
+                    UFT_Helper.ShowMessageBox(null, UI_Languages.WARNING, UI_Languages.Err_Invalid_UniqueKey, NorenConstants.IconType.WARNING);
                     return;
                 }
                 if (mws.ScripInfo.OptionType == UI_Languages.OPT_TYPE_NA)
                 {
-                    UFT_Helper.MsgBoxU_OK(null, UI_Languages.WARNING, UI_Languages.Err_Option_Not_Supported, NorenConstants.IconType.WARNING);
+                    UFT_Helper.ShowMessageBox(null, UI_Languages.WARNING, UI_Languages.Err_Option_Not_Supported, NorenConstants.IconType.WARNING);
                     return;
                 }
             }
-            NorenStores.mainAppModel.mainOrWinObj.ShowOrderEntry(NorenStores.mainAppModel.mainConditionalOrWinObj);
-            InvokeWindow(NorenStores.mainAppModel.mainOrWinObj, false, null);
+            NorenStores.NorenWindows.orderEntryWindow.ShowOrderEntry(NorenStores.NorenWindows.triggerOrderEntryWin);
+            InvokeWindow(NorenStores.NorenWindows.orderEntryWindow, false, null);
 
             App.Current.Dispatcher.BeginInvoke(new Action(() =>
             {
-                NorenStores.ConditionalOrderEntryViewModel.ResetOrderEntry();
+                NorenStores.triggerOrderEntryViewModel.ResetOrderEntry();
                 if (mws == null)
-                    NorenStores.ConditionalOrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
+                    NorenStores.triggerOrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
                 else
-                    NorenStores.ConditionalOrderEntryViewModel.FillOrderEntry(mws, IsBid);
-                NorenStores.VMOrderEntryWin.SetActiveViewModel(NorenStores.ConditionalOrderEntryViewModel);
-                DataValidator.ValidateValues(IsBid, NorenStores.mainAppModel.mainConditionalOrWinObj.txtScrip, NorenStores.mainAppModel.mainConditionalOrWinObj.txtQty, mws,
-                    NorenStores.mainAppModel.mainOrWinObj, true, false);
+                    NorenStores.triggerOrderEntryViewModel.FillOrderEntry(mws, IsBid);
+                NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.triggerOrderEntryViewModel);
+                DataValidator.ValidateValues(IsBid, NorenStores.NorenWindows.triggerOrderEntryWin.txtScrip, NorenStores.NorenWindows.triggerOrderEntryWin.txtQty, mws,
+                    NorenStores.NorenWindows.orderEntryWindow, true, false);
             }));
         }
 
@@ -842,26 +842,26 @@ namespace SyvaDex
             {
                 if (string.IsNullOrEmpty(obItem.mwItem.ScripInfo.UniqueKey))
                 {
-                    UFT_Helper.MsgBoxU_OK(null, UI_Languages.WARNING, UI_Languages.Err_Invalid_UniqueKey, NorenConstants.IconType.WARNING);
+                    UFT_Helper.ShowMessageBox(null, UI_Languages.WARNING, UI_Languages.Err_Invalid_UniqueKey, NorenConstants.IconType.WARNING);
                     return;
                 }
                 if (obItem.mwItem.ScripInfo.OptionType == UI_Languages.OPT_TYPE_NA)
                 {
-                    UFT_Helper.MsgBoxU_OK(null, UI_Languages.WARNING, UI_Languages.Err_Option_Not_Supported, NorenConstants.IconType.WARNING);
+                    UFT_Helper.ShowMessageBox(null, UI_Languages.WARNING, UI_Languages.Err_Option_Not_Supported, NorenConstants.IconType.WARNING);
                     return;
                 }
             }
-            NorenStores.mainAppModel.mainOrWinObj.ShowOrderEntry(NorenStores.mainAppModel.mainConditionalOrWinObj);
-            InvokeWindow(NorenStores.mainAppModel.mainOrWinObj, false, null);
+            NorenStores.NorenWindows.orderEntryWindow.ShowOrderEntry(NorenStores.NorenWindows.triggerOrderEntryWin);
+            InvokeWindow(NorenStores.NorenWindows.orderEntryWindow, false, null);
 
             App.Current.Dispatcher.BeginInvoke(new Action(() =>
             {
-                NorenStores.ConditionalOrderEntryViewModel.ResetOrderEntry();
-                NorenStores.ConditionalOrderEntryViewModel.FillOrderEntry(obItem);
-                NorenStores.ConditionalOrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
-                NorenStores.VMOrderEntryWin.SetActiveViewModel(NorenStores.ConditionalOrderEntryViewModel);
-                DataValidator.ValidateValues(IsBid, NorenStores.mainAppModel.mainConditionalOrWinObj.txtScrip, NorenStores.mainAppModel.mainConditionalOrWinObj.txtQty, obItem.mwItem,
-                    NorenStores.mainAppModel.mainOrWinObj, true, false);
+                NorenStores.triggerOrderEntryViewModel.ResetOrderEntry();
+                NorenStores.triggerOrderEntryViewModel.FillOrderEntry(obItem);
+                NorenStores.triggerOrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
+                NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.triggerOrderEntryViewModel);
+                DataValidator.ValidateValues(IsBid, NorenStores.NorenWindows.triggerOrderEntryWin.txtScrip, NorenStores.NorenWindows.triggerOrderEntryWin.txtQty, obItem.mwItem,
+                    NorenStores.NorenWindows.orderEntryWindow, true, false);
             }));
         }
 
@@ -872,7 +872,7 @@ namespace SyvaDex
         {
             if (!ExchangePref.IsTradableInstrument(mws?.ScripInfo?.InstrumentName))
             {
-                UFT_Helper.MsgBoxU_OK(null, UI_Languages.WARNING, UI_Languages.Err_Invalid_Instrument + mws.ScripInfo.InstrumentName + UI_Languages.Err_Invalid_Not_Tradable_Instrument, NorenConstants.IconType.WARNING);
+                UFT_Helper.ShowMessageBox(null, UI_Languages.WARNING, UI_Languages.Err_Invalid_Instrument + mws.ScripInfo.InstrumentName + UI_Languages.Err_Invalid_Not_Tradable_Instrument, NorenConstants.IconType.WARNING);
                 return;
             }
             if (mws != null)
@@ -882,19 +882,19 @@ namespace SyvaDex
                 if (mws.ScripInfo?.OptionType == UI_Languages.OPT_TYPE_NA)
                     mws = null;
             }
-            NorenStores.mainAppModel.mainOrWinObj.ShowOrderEntry(NorenStores.mainAppModel.mainCOOrWinObj);
-            InvokeWindow(NorenStores.mainAppModel.mainOrWinObj, false, null);
+            NorenStores.NorenWindows.orderEntryWindow.ShowOrderEntry(NorenStores.NorenWindows.coverOrderEntry);
+            InvokeWindow(NorenStores.NorenWindows.orderEntryWindow, false, null);
 
             App.Current.Dispatcher.BeginInvoke(new Action(() =>
             {
-                NorenStores.COOrderEntryViewModel.ResetOrderEntry();
+                NorenStores.coverOrderEntryViewModel.ResetOrderEntry();
                 if (mws != null)
-                    NorenStores.COOrderEntryViewModel.FillOrderEntry(mws, IsBid, Price, TrigPrice);
+                    NorenStores.coverOrderEntryViewModel.FillOrderEntry(mws, IsBid, Price, TrigPrice);
                 else
-                    NorenStores.COOrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
-                NorenStores.VMOrderEntryWin.SetActiveViewModel(NorenStores.COOrderEntryViewModel);
-                DataValidator.ValidateValues(IsBid, NorenStores.mainAppModel.mainCOOrWinObj.txtScrip, NorenStores.mainAppModel.mainCOOrWinObj.txtQty, mws,
-                    NorenStores.mainAppModel.mainOrWinObj, true, false);
+                    NorenStores.coverOrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
+                NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.coverOrderEntryViewModel);
+                DataValidator.ValidateValues(IsBid, NorenStores.NorenWindows.coverOrderEntry.txtScrip, NorenStores.NorenWindows.coverOrderEntry.txtQty, mws,
+                    NorenStores.NorenWindows.orderEntryWindow, true, false);
             }));
         }
 
@@ -905,23 +905,23 @@ namespace SyvaDex
         {
             if (!ExchangePref.IsTradableInstrument(posItem?.mwItem.ScripInfo?.InstrumentName))
             {
-                UFT_Helper.MsgBoxU_OK(null, UI_Languages.WARNING, UI_Languages.Err_Invalid_Instrument + posItem.mwItem.ScripInfo.InstrumentName + UI_Languages.Err_Invalid_Not_Tradable_Instrument, NorenConstants.IconType.WARNING);
+                UFT_Helper.ShowMessageBox(null, UI_Languages.WARNING, UI_Languages.Err_Invalid_Instrument + posItem.mwItem.ScripInfo.InstrumentName + UI_Languages.Err_Invalid_Not_Tradable_Instrument, NorenConstants.IconType.WARNING);
                 return;
             }
-            NorenStores.mainAppModel.mainOrWinObj.ShowOrderEntry(NorenStores.mainAppModel.mainCOOrWinObj);
-            InvokeWindow(NorenStores.mainAppModel.mainOrWinObj, false, null);
+            NorenStores.NorenWindows.orderEntryWindow.ShowOrderEntry(NorenStores.NorenWindows.coverOrderEntry);
+            InvokeWindow(NorenStores.NorenWindows.orderEntryWindow, false, null);
             MarketWatchItem mwItem = GetPositionScrip(posItem);
 
             App.Current.Dispatcher.BeginInvoke(new Action(() =>
             {
-                NorenStores.COOrderEntryViewModel.ResetOrderEntry();
+                NorenStores.coverOrderEntryViewModel.ResetOrderEntry();
                 if (posItem != null)
-                    NorenStores.COOrderEntryViewModel.FillOrderEntry(posItem, IsBid, Price, TrigPrice, mwItem);
+                    NorenStores.coverOrderEntryViewModel.FillOrderEntry(posItem, IsBid, Price, TrigPrice, mwItem);
                 else
-                    NorenStores.COOrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
-                NorenStores.VMOrderEntryWin.SetActiveViewModel(NorenStores.COOrderEntryViewModel);
-                DataValidator.ValidateValues(IsBid, NorenStores.mainAppModel.mainCOOrWinObj.txtScrip, NorenStores.mainAppModel.mainCOOrWinObj.txtQty, mwItem,
-                    NorenStores.mainAppModel.mainOrWinObj, false, false);
+                    NorenStores.coverOrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
+                NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.coverOrderEntryViewModel);
+                DataValidator.ValidateValues(IsBid, NorenStores.NorenWindows.coverOrderEntry.txtScrip, NorenStores.NorenWindows.coverOrderEntry.txtQty, mwItem,
+                    NorenStores.NorenWindows.orderEntryWindow, false, false);
             }));
         }
 
@@ -938,16 +938,16 @@ namespace SyvaDex
                 if (obItem.mwItem.ScripInfo?.OptionType == UI_Languages.OPT_TYPE_NA)
                     return;
             }
-            NorenStores.mainAppModel.mainOrWinObj.ShowOrderEntry(NorenStores.mainAppModel.mainCOOrWinObj);
-            InvokeWindow(NorenStores.mainAppModel.mainOrWinObj, false, null);
+            NorenStores.NorenWindows.orderEntryWindow.ShowOrderEntry(NorenStores.NorenWindows.coverOrderEntry);
+            InvokeWindow(NorenStores.NorenWindows.orderEntryWindow, false, null);
 
             App.Current.Dispatcher.BeginInvoke(new Action(() =>
             {
-                NorenStores.COOrderEntryViewModel.ResetOrderEntry();
-                NorenStores.COOrderEntryViewModel.FillOrderEntry(obItem);
-                NorenStores.COOrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
-                NorenStores.VMOrderEntryWin.SetActiveViewModel(NorenStores.COOrderEntryViewModel);
-                DataValidator.ValidateValues(NorenStores.mainAppModel.mainCOOrWinObj.txtScrip, NorenStores.mainAppModel.mainCOOrWinObj.txtQty, NorenStores.mainAppModel.mainOrWinObj);
+                NorenStores.coverOrderEntryViewModel.ResetOrderEntry();
+                NorenStores.coverOrderEntryViewModel.FillOrderEntry(obItem);
+                NorenStores.coverOrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
+                NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.coverOrderEntryViewModel);
+                DataValidator.ValidateValues(NorenStores.NorenWindows.coverOrderEntry.txtScrip, NorenStores.NorenWindows.coverOrderEntry.txtQty, NorenStores.NorenWindows.orderEntryWindow);
             }));
         }
 
@@ -958,7 +958,7 @@ namespace SyvaDex
         {
             if (!ExchangePref.IsTradableInstrument(mws?.ScripInfo?.InstrumentName))
             {
-                UFT_Helper.MsgBoxU_OK(null, UI_Languages.WARNING, UI_Languages.Err_Invalid_Instrument + mws.ScripInfo.InstrumentName + UI_Languages.Err_Invalid_Not_Tradable_Instrument, NorenConstants.IconType.WARNING);
+                UFT_Helper.ShowMessageBox(null, UI_Languages.WARNING, UI_Languages.Err_Invalid_Instrument + mws.ScripInfo.InstrumentName + UI_Languages.Err_Invalid_Not_Tradable_Instrument, NorenConstants.IconType.WARNING);
                 return;
             }
             if (mws != null)
@@ -966,19 +966,19 @@ namespace SyvaDex
                 if (mws.ScripInfo?.OptionType == UI_Languages.OPT_TYPE_NA)
                     mws = null;
             }
-            NorenStores.mainAppModel.mainOrWinObj.ShowOrderEntry(NorenStores.mainAppModel.mainBOOrWinObj);
-            InvokeWindow(NorenStores.mainAppModel.mainOrWinObj, false, null);
+            NorenStores.NorenWindows.orderEntryWindow.ShowOrderEntry(NorenStores.NorenWindows.bracketOrderEntry);
+            InvokeWindow(NorenStores.NorenWindows.orderEntryWindow, false, null);
 
             App.Current.Dispatcher.BeginInvoke(new Action(() =>
             {
-                NorenStores.BOOrderEntryViewModel.ResetOrderEntry();
+                NorenStores.bracketOrderEntryViewModel.ResetOrderEntry();
                 if (mws != null)
-                    NorenStores.BOOrderEntryViewModel.FillOrderEntry(mws, IsBid, Price, dTarget, dStopLoss);
+                    NorenStores.bracketOrderEntryViewModel.FillOrderEntry(mws, IsBid, Price, dTarget, dStopLoss);
                 else
-                    NorenStores.BOOrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
-                NorenStores.VMOrderEntryWin.SetActiveViewModel(NorenStores.BOOrderEntryViewModel);
-                DataValidator.ValidateValues(IsBid, NorenStores.mainAppModel.mainBOOrWinObj.txtScrip, NorenStores.mainAppModel.mainBOOrWinObj.txtQty, mws,
-                    NorenStores.mainAppModel.mainOrWinObj, true, false);
+                    NorenStores.bracketOrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
+                NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.bracketOrderEntryViewModel);
+                DataValidator.ValidateValues(IsBid, NorenStores.NorenWindows.bracketOrderEntry.txtScrip, NorenStores.NorenWindows.bracketOrderEntry.txtQty, mws,
+                    NorenStores.NorenWindows.orderEntryWindow, true, false);
             }));
         }
 
@@ -989,23 +989,23 @@ namespace SyvaDex
         {
             if (!ExchangePref.IsTradableInstrument(posItem.mwItem?.ScripInfo?.InstrumentName))
             {
-                UFT_Helper.MsgBoxU_OK(null, UI_Languages.WARNING, UI_Languages.Err_Invalid_Instrument + posItem.mwItem.ScripInfo.InstrumentName + UI_Languages.Err_Invalid_Not_Tradable_Instrument, NorenConstants.IconType.WARNING);
+                UFT_Helper.ShowMessageBox(null, UI_Languages.WARNING, UI_Languages.Err_Invalid_Instrument + posItem.mwItem.ScripInfo.InstrumentName + UI_Languages.Err_Invalid_Not_Tradable_Instrument, NorenConstants.IconType.WARNING);
                 return;
             }
-            NorenStores.mainAppModel.mainOrWinObj.ShowOrderEntry(NorenStores.mainAppModel.mainBOOrWinObj);
-            InvokeWindow(NorenStores.mainAppModel.mainOrWinObj, false, null);
+            NorenStores.NorenWindows.orderEntryWindow.ShowOrderEntry(NorenStores.NorenWindows.bracketOrderEntry);
+            InvokeWindow(NorenStores.NorenWindows.orderEntryWindow, false, null);
             MarketWatchItem mwItem = GetPositionScrip(posItem);
 
             App.Current.Dispatcher.BeginInvoke(new Action(() =>
             {
-                NorenStores.BOOrderEntryViewModel.ResetOrderEntry();
+                NorenStores.bracketOrderEntryViewModel.ResetOrderEntry();
                 if (posItem != null)
-                    NorenStores.BOOrderEntryViewModel.FillOrderEntry(posItem, IsBid, Price, dTarget, dStopLoss, mwItem);
+                    NorenStores.bracketOrderEntryViewModel.FillOrderEntry(posItem, IsBid, Price, dTarget, dStopLoss, mwItem);
                 else
-                    NorenStores.BOOrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
-                NorenStores.VMOrderEntryWin.SetActiveViewModel(NorenStores.BOOrderEntryViewModel);
-                DataValidator.ValidateValues(IsBid, NorenStores.mainAppModel.mainBOOrWinObj.txtScrip, NorenStores.mainAppModel.mainBOOrWinObj.txtQty, mwItem,
-                    NorenStores.mainAppModel.mainOrWinObj, false, false);
+                    NorenStores.bracketOrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
+                NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.bracketOrderEntryViewModel);
+                DataValidator.ValidateValues(IsBid, NorenStores.NorenWindows.bracketOrderEntry.txtScrip, NorenStores.NorenWindows.bracketOrderEntry.txtQty, mwItem,
+                    NorenStores.NorenWindows.orderEntryWindow, false, false);
             }));
         }
 
@@ -1021,16 +1021,16 @@ namespace SyvaDex
                 if (obItem.mwItem.ScripInfo?.OptionType == UI_Languages.OPT_TYPE_NA)
                     return;
             }
-            NorenStores.mainAppModel.mainOrWinObj.ShowOrderEntry(NorenStores.mainAppModel.mainBOOrWinObj);
-            InvokeWindow(NorenStores.mainAppModel.mainOrWinObj, false, null);
+            NorenStores.NorenWindows.orderEntryWindow.ShowOrderEntry(NorenStores.NorenWindows.bracketOrderEntry);
+            InvokeWindow(NorenStores.NorenWindows.orderEntryWindow, false, null);
 
             App.Current.Dispatcher.BeginInvoke(new Action(() =>
             {
-                NorenStores.BOOrderEntryViewModel.ResetOrderEntry();
-                NorenStores.BOOrderEntryViewModel.FillOrderEntry(obItem);
-                NorenStores.BOOrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
-                NorenStores.VMOrderEntryWin.SetActiveViewModel(NorenStores.BOOrderEntryViewModel);
-                DataValidator.ValidateValues(NorenStores.mainAppModel.mainBOOrWinObj.txtScrip, NorenStores.mainAppModel.mainBOOrWinObj.txtQty, NorenStores.mainAppModel.mainOrWinObj);
+                NorenStores.bracketOrderEntryViewModel.ResetOrderEntry();
+                NorenStores.bracketOrderEntryViewModel.FillOrderEntry(obItem);
+                NorenStores.bracketOrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
+                NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.bracketOrderEntryViewModel);
+                DataValidator.ValidateValues(NorenStores.NorenWindows.bracketOrderEntry.txtScrip, NorenStores.NorenWindows.bracketOrderEntry.txtQty, NorenStores.NorenWindows.orderEntryWindow);
             }));
         }
 
@@ -1043,19 +1043,19 @@ namespace SyvaDex
             {
                 if (!ExchangePref.IsTradableInstrument(mws.ScripInfo?.InstrumentName))
                 {
-                    UFT_Helper.MsgBoxU_OK(null, UI_Languages.WARNING, UI_Languages.Err_Invalid_Instrument + mws.ScripInfo.InstrumentName + UI_Languages.Err_Invalid_Not_Tradable_Instrument, NorenConstants.IconType.WARNING);
+                    UFT_Helper.ShowMessageBox(null, UI_Languages.WARNING, UI_Languages.Err_Invalid_Instrument + mws.ScripInfo.InstrumentName + UI_Languages.Err_Invalid_Not_Tradable_Instrument, NorenConstants.IconType.WARNING);
                     return;
                 }
                 // After-market entry refuses NA option types with a message. A null scrip opens
                 // with only the side filled.
                 if (mws.ScripInfo?.OptionType == UI_Languages.OPT_TYPE_NA)
                 {
-                    UFT_Helper.MsgBoxU_OK(null, UI_Languages.WARNING, UI_Languages.Err_Option_Not_Allowed, NorenConstants.IconType.WARNING);
+                    UFT_Helper.ShowMessageBox(null, UI_Languages.WARNING, UI_Languages.Err_Option_Not_Allowed, NorenConstants.IconType.WARNING);
                     return;
                 }
             }
-            NorenStores.mainAppModel.mainOrWinObj.ShowOrderEntry(NorenStores.mainAppModel.mainAmoOrWinObj);
-            InvokeWindow(NorenStores.mainAppModel.mainOrWinObj, false, null);
+            NorenStores.NorenWindows.orderEntryWindow.ShowOrderEntry(NorenStores.mainAppModel.mainAmoOrWinObj);
+            InvokeWindow(NorenStores.NorenWindows.orderEntryWindow, false, null);
 
             App.Current.Dispatcher.BeginInvoke(new Action(() =>
             {
@@ -1066,9 +1066,9 @@ namespace SyvaDex
                     NorenStores.AmoOrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
                 // IsAMO is set after the fill, so it is not overwritten by the fill.
                 NorenStores.AmoOrderEntryViewModel.IsAMO = IsAMO;
-                NorenStores.VMOrderEntryWin.SetActiveViewModel(NorenStores.AmoOrderEntryViewModel);
+                NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.AmoOrderEntryViewModel);
                 DataValidator.ValidateValues(IsBid, NorenStores.mainAppModel.mainAmoOrWinObj.txtScrip, NorenStores.mainAppModel.mainAmoOrWinObj.txtQty, mws,
-                    NorenStores.mainAppModel.mainOrWinObj, true, false);
+                    NorenStores.NorenWindows.orderEntryWindow, true, false);
             }));
         }
 
@@ -1081,12 +1081,12 @@ namespace SyvaDex
         {
             if (!ExchangePref.IsTradableInstrument(scrpAItem?.mwitem2?.ScripInfo?.InstrumentName))
             {
-                UFT_Helper.MsgBoxU_OK(null, UI_Languages.WARNING, UI_Languages.Err_Invalid_Instrument + scrpAItem.mwitem2.ScripInfo.InstrumentName + 
+                UFT_Helper.ShowMessageBox(null, UI_Languages.WARNING, UI_Languages.Err_Invalid_Instrument + scrpAItem.mwitem2.ScripInfo.InstrumentName + 
                     UI_Languages.Err_Invalid_Not_Tradable_Instrument, NorenConstants.IconType.WARNING);
                 return;
             }
-            NorenStores.mainAppModel.mainOrWinObj.ShowOrderEntry(NorenStores.mainAppModel.mainAmoOrWinObj);
-            InvokeWindow(NorenStores.mainAppModel.mainOrWinObj, false, null);
+            NorenStores.NorenWindows.orderEntryWindow.ShowOrderEntry(NorenStores.mainAppModel.mainAmoOrWinObj);
+            InvokeWindow(NorenStores.NorenWindows.orderEntryWindow, false, null);
 
             App.Current.Dispatcher.BeginInvoke(new Action(() =>
             {
@@ -1098,9 +1098,9 @@ namespace SyvaDex
                     NorenStores.AmoOrderEntryViewModel.FillOrderEntry(scrpAItem, IsBidAction, Price);
                 else
                     NorenStores.AmoOrderEntryViewModel.FillOrderEntry(IsBidAction ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
-                NorenStores.VMOrderEntryWin.SetActiveViewModel(NorenStores.AmoOrderEntryViewModel);
+                NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.AmoOrderEntryViewModel);
                 DataValidator.ValidateValues(IsBidAction, NorenStores.mainAppModel.mainAmoOrWinObj.txtScrip, NorenStores.mainAppModel.mainAmoOrWinObj.txtQty, scrpAItem.mwitem2,
-                    NorenStores.mainAppModel.mainOrWinObj, true, false);
+                    NorenStores.NorenWindows.orderEntryWindow, true, false);
             }));
 
         }
@@ -1113,7 +1113,7 @@ namespace SyvaDex
         {
             if (mws == null)
             {
-                UFT_Helper.MsgBoxU_OK(null, UI_Languages.WARNING, UI_Languages.Err_Select_Scrip, NorenConstants.IconType.WARNING);
+                UFT_Helper.ShowMessageBox(null, UI_Languages.WARNING, UI_Languages.Err_Select_Scrip, NorenConstants.IconType.WARNING);
                 return;
             }
             // OFS scrips show their info through the socket window list instead of this properties
@@ -1123,19 +1123,19 @@ namespace SyvaDex
                 NorenStores.VMUFT.AddMktWindowFromSocket(UI_Languages.OFS_SCRIP_INFO, new object[] { mws });
                 return;
             }
-            if (NorenStores.mainAppModel.mainScripProperties == null)
+            if (NorenStores.NorenWindows.scripProperties == null)
             {
-                NorenStores.mainAppModel.mainScripProperties = new ScripProperties();
+                NorenStores.NorenWindows.scripProperties = new ScripProperties();
             }
             if (mws != null)
             {
                 // The data is cleared before loading, so fields from the previous scrip do not
                 // remain.
-                NorenStores.ScripPropertiesViewModel.ClearData();
-                NorenStores.ScripPropertiesViewModel.LoadScrip(mws);
-                NorenStores.ScripPropertiesViewModel.FinishLoading();
+                NorenStores.scripPropertiesViewModel.ClearData();
+                NorenStores.scripPropertiesViewModel.LoadScrip(mws);
+                NorenStores.scripPropertiesViewModel.FinishLoading();
             }
-            InvokeWindow(NorenStores.mainAppModel.mainScripProperties, false, null);
+            InvokeWindow(NorenStores.NorenWindows.scripProperties, false, null);
         }
         #endregion
 
@@ -1156,7 +1156,7 @@ namespace SyvaDex
 
             try
             {
-                UFT_DockLayoutManager dlv = NorenStores.mainAppModel.mainUFTWin.dlv;
+                UFT_DockLayoutManager dlv = NorenStores.NorenWindows.mainWindow.dlv;
 
                 if (!NorenStores.GlobalAppModel.HashdocWindow.ContainsKey(strCaption.ToUpper()))
                 {
@@ -1201,8 +1201,8 @@ namespace SyvaDex
             }
             catch (Exception ex)
             {
-                UFT_Helper.MsgSplash(ex);
-                UFT_Helper.MsgBoxU_OK(UI_Languages.Err_Invalid_Target_Name + strCaption, String.Empty, NorenConstants.LogMsgType.ERROR);
+                UFT_Helper.LogException(ex);
+                UFT_Helper.ShowLogMessage(UI_Languages.Err_Invalid_Target_Name + strCaption, String.Empty, NorenConstants.LogMsgType.ERROR);
             }
         }
 
@@ -1221,7 +1221,7 @@ namespace SyvaDex
 
             try
             {
-                UFT_DockLayoutManager dlv = NorenStores.mainAppModel.mainUFTWin.dlv;
+                UFT_DockLayoutManager dlv = NorenStores.NorenWindows.mainWindow.dlv;
 
                 if (!NorenStores.GlobalAppModel.HashdocWindow.ContainsKey(strCaption.ToUpper()))
                 {
@@ -1266,8 +1266,8 @@ namespace SyvaDex
             }
             catch (Exception ex)
             {
-                UFT_Helper.MsgSplash(ex);
-                UFT_Helper.MsgBoxU_OK(UI_Languages.Err_Invalid_Target_Name + strCaption, String.Empty, NorenConstants.LogMsgType.ERROR);
+                UFT_Helper.LogException(ex);
+                UFT_Helper.ShowLogMessage(UI_Languages.Err_Invalid_Target_Name + strCaption, String.Empty, NorenConstants.LogMsgType.ERROR);
             }
         }
 
@@ -1281,7 +1281,7 @@ namespace SyvaDex
 
             try
             {
-                UFT_DockLayoutManager dlv = NorenStores.mainAppModel.mainUFTWin.dlv;
+                UFT_DockLayoutManager dlv = NorenStores.NorenWindows.mainWindow.dlv;
 
                 if (!NorenStores.GlobalAppModel.HashdocWindow.ContainsKey(strCaption.ToUpper()))
                 {
@@ -1320,8 +1320,8 @@ namespace SyvaDex
             }
             catch (Exception ex)
             {
-                UFT_Helper.MsgSplash(ex);
-                UFT_Helper.MsgBoxU_OK(UI_Languages.Err_Invalid_Target_Name + strCaption, String.Empty, NorenConstants.LogMsgType.ERROR);
+                UFT_Helper.LogException(ex);
+                UFT_Helper.ShowLogMessage(UI_Languages.Err_Invalid_Target_Name + strCaption, String.Empty, NorenConstants.LogMsgType.ERROR);
             }
         }
 
@@ -1332,7 +1332,7 @@ namespace SyvaDex
 
             try
             {
-                UFT_DockLayoutManager dlv = NorenStores.mainAppModel.mainUFTWin.dlv;
+                UFT_DockLayoutManager dlv = NorenStores.NorenWindows.mainWindow.dlv;
 
                 if (!NorenStores.GlobalAppModel.HashdocWindow.ContainsKey(strCaption.ToUpper()))
                 {
@@ -1379,8 +1379,8 @@ namespace SyvaDex
             }
             catch (Exception ex)
             {
-                UFT_Helper.MsgSplash(ex);
-                UFT_Helper.MsgBoxU_OK(UI_Languages.Err_Invalid_Target_Name + strCaption, String.Empty, NorenConstants.LogMsgType.ERROR);
+                UFT_Helper.LogException(ex);
+                UFT_Helper.ShowLogMessage(UI_Languages.Err_Invalid_Target_Name + strCaption, String.Empty, NorenConstants.LogMsgType.ERROR);
             }
             return null;
         }
@@ -1389,16 +1389,16 @@ namespace SyvaDex
         {
             if (String.IsNullOrEmpty(label)) return;
 
-            if (NorenStores.mainAppModel.mainDisclaimerWeb == null)
+            if (NorenStores.NorenWindows.disclaimerWebpage == null)
             {
-                NorenStores.mainAppModel.mainDisclaimerWeb = new DisclaimerWebpage();
+                NorenStores.NorenWindows.disclaimerWebpage = new DisclaimerWebpage();
             }
 
-            NorenStores.mainAppModel.mainDisclaimerWeb.SetWebLink(label);
+            NorenStores.NorenWindows.disclaimerWebpage.SetWebLink(label);
 
             // isUrl is passed as the preload flag, so with true the page shows regardless of
             // layout mode and skips OnShowWindow.
-            InvokeWindow(NorenStores.mainAppModel.mainDisclaimerWeb, isUrl, null);
+            InvokeWindow(NorenStores.NorenWindows.disclaimerWebpage, isUrl, null);
         }
 
         /// <summary>
@@ -1414,7 +1414,7 @@ namespace SyvaDex
 
             try
             {
-                UFT_DockLayoutManager dlv = NorenStores.mainAppModel.mainUFTWin.dlv;
+                UFT_DockLayoutManager dlv = NorenStores.NorenWindows.mainWindow.dlv;
 
                 if (!NorenStores.GlobalAppModel.HashdocWindow.ContainsKey(strCaption.ToUpper()))
                 {
@@ -1441,7 +1441,7 @@ namespace SyvaDex
                     // Market watch panels always dock into the document group, whatever the
                     // workspace dock mode. Unlike other panels they do not go through
                     // DockOrFloatWindow.
-                    dlv.DockController.Dock(mwWin, NorenStores.mainAppModel.mainUFTWin.mainDocGroup, DevExpress.Xpf.Layout.Core.DockType.Fill);
+                    dlv.DockController.Dock(mwWin, NorenStores.NorenWindows.mainWindow.mainDocGroup, DevExpress.Xpf.Layout.Core.DockType.Fill);
                 }
                 else
                 {
@@ -1455,7 +1455,7 @@ namespace SyvaDex
             }
             catch (Exception ex)
             {
-                UFT_Helper.MsgBoxU_OK(UI_Languages.Err_Invalid_Target_Name + strCaption, String.Empty, NorenConstants.LogMsgType.ERROR);
+                UFT_Helper.ShowLogMessage(UI_Languages.Err_Invalid_Target_Name + strCaption, String.Empty, NorenConstants.LogMsgType.ERROR);
             }
             return null;
         }
@@ -1471,11 +1471,11 @@ namespace SyvaDex
             try
             {
 
-                if (NorenStores.mainAppModel.mainUFTWin == null)
+                if (NorenStores.NorenWindows.mainWindow == null)
                 {
                     return;
                 }
-                UFT_DockLayoutManager _dm = NorenStores.mainAppModel.mainUFTWin.dlv;
+                UFT_DockLayoutManager _dm = NorenStores.NorenWindows.mainWindow.dlv;
 
 
                 // Keys here are the caption exactly as passed. The chart and market watch invokers
@@ -1524,7 +1524,7 @@ namespace SyvaDex
             }
             catch (Exception ex)
             {
-                UFT_Helper.MsgBoxU_OK(UI_Languages.Err_Invalid_Target_Name + strCaption, String.Empty, NorenConstants.LogMsgType.ERROR);
+                UFT_Helper.ShowLogMessage(UI_Languages.Err_Invalid_Target_Name + strCaption, String.Empty, NorenConstants.LogMsgType.ERROR);
             }
         }
 
@@ -1546,7 +1546,7 @@ namespace SyvaDex
                 fg.FloatLocation = new Point(50, 50);
                 return;
             }
-            _dm.DockController.Dock(wb, NorenStores.mainAppModel.mainUFTWin.mainDocGroup, DevExpress.Xpf.Layout.Core.DockType.Fill);
+            _dm.DockController.Dock(wb, NorenStores.NorenWindows.mainWindow.mainDocGroup, DevExpress.Xpf.Layout.Core.DockType.Fill);
         }
 
         /// <summary>
@@ -1587,7 +1587,7 @@ namespace SyvaDex
             MarketWatch win = null;
             try
             {
-                UFT_DockLayoutManager _dm = NorenStores.mainAppModel.mainUFTWin.dlv;
+                UFT_DockLayoutManager _dm = NorenStores.NorenWindows.mainWindow.dlv;
 
                 if (!NorenStores.GlobalAppModel.HashdocWindow.ContainsKey(strCaption.ToUpper())) return false;
 
@@ -1601,7 +1601,7 @@ namespace SyvaDex
             }
             catch (Exception ex)
             {
-                UFT_Helper.MsgBoxU_OK(UI_Languages.Err_Invalid_Target_Name + strCaption, String.Empty, NorenConstants.LogMsgType.ERROR);
+                UFT_Helper.ShowLogMessage(UI_Languages.Err_Invalid_Target_Name + strCaption, String.Empty, NorenConstants.LogMsgType.ERROR);
             }
 
             return false;
@@ -1642,21 +1642,21 @@ namespace SyvaDex
 
                 // The preference defaults to floating when unset.
                 bFloat = NorenStores.UserPrefs.GetBoolValue(UFTConstants.SPOT_RATES_FLOAT, true);
-                if (NorenStores.mainAppModel.mainSpotRates == null)
+                if (NorenStores.NorenWindows.spotRates == null)
                 {
                     bNewWin = true;
-                    NorenStores.mainAppModel.mainSpotRates = new SpotRates();
+                    NorenStores.NorenWindows.spotRates = new SpotRates();
                 }
-                holderWin = NorenStores.mainAppModel.mainSpotRates.HolderWin;
-                dockWin = NorenStores.mainAppModel.mainSpotRates.DockWin;
+                holderWin = NorenStores.NorenWindows.spotRates.HolderWin;
+                dockWin = NorenStores.NorenWindows.spotRates.DockWin;
 
                 if (NorenStores.GlobalAppModel.HashdocWindow.ContainsKey(UI_Languages.SPOT_RATES))
                     dockWin = NorenStores.GlobalAppModel.HashdocWindow[UI_Languages.SPOT_RATES];
 
                 // display mode changed since last time
-                if (!bNewWin && NorenStores.mainAppModel.mainSpotRates.bFloatMode != bFloat)
+                if (!bNewWin && NorenStores.NorenWindows.spotRates.bFloatMode != bFloat)
                 {
-                    if (NorenStores.mainAppModel.mainSpotRates.bFloatMode)
+                    if (NorenStores.NorenWindows.spotRates.bFloatMode)
                     {
                         holderWin.Hide();
                         holderWin.mainPanel.Children.Clear();
@@ -1667,8 +1667,8 @@ namespace SyvaDex
                     }
                 }
 
-                NorenStores.SpotRatesViewModel.RefreshRates();
-                NorenStores.mainAppModel.mainSpotRates.bFloatMode = bFloat;
+                NorenStores.spotRatesViewModel.RefreshRates();
+                NorenStores.NorenWindows.spotRates.bFloatMode = bFloat;
 
                 if (bFloat)
                 {
@@ -1676,19 +1676,19 @@ namespace SyvaDex
                     // control is added. This keeps it from being parented twice.
                     RemoveSpotRatesDock();
                     holderWin.mainPanel.Children.Clear();
-                    holderWin.mainPanel.Children.Add(NorenStores.mainAppModel.mainSpotRates);
+                    holderWin.mainPanel.Children.Add(NorenStores.NorenWindows.spotRates);
                     // Preload is passed so the holder is shown regardless of layout mode.
                     InvokeWindow(holderWin, true, null);
                 }
                 else
                 {
                     dockWin.Visibility = Visibility.Visible;
-                    dockWin.Content = NorenStores.mainAppModel.mainSpotRates;
-                    dlv = NorenStores.mainAppModel.mainUFTWin.dlv;
+                    dockWin.Content = NorenStores.NorenWindows.spotRates;
+                    dlv = NorenStores.NorenWindows.mainWindow.dlv;
 
                     if (!NorenStores.GlobalAppModel.HashdocWindow.ContainsKey(UI_Languages.SPOT_RATES))
                     {
-                        NorenStores.DocumentStore.DocumentList.Add(NorenStores.mainAppModel.mainSpotRates.DockWin);
+                        NorenStores.DocumentStore.DocumentList.Add(NorenStores.NorenWindows.spotRates.DockWin);
                         NorenStores.GlobalAppModel.HashdocWindow.Add(UI_Languages.SPOT_RATES, dockWin);
                         dlv.BringToFront(dockWin);
                         // Win32 compatibility is enabled before the float-then-dock sequence that
@@ -1697,7 +1697,7 @@ namespace SyvaDex
                         dlv.DockController.Float(dockWin);
                         // The panel is floated and then docked at the top of the top layout group.
                         // This is done only on first placement; later calls restore it.
-                        dlv.DockController.Dock(dockWin, NorenStores.mainAppModel.mainUFTWin.topLayoutGroup, DevExpress.Xpf.Layout.Core.DockType.Top);
+                        dlv.DockController.Dock(dockWin, NorenStores.NorenWindows.mainWindow.topLayoutGroup, DevExpress.Xpf.Layout.Core.DockType.Top);
                     }
                     else
                     {
@@ -1710,7 +1710,7 @@ namespace SyvaDex
             }
             catch (Exception ex)
             {
-                UFT_Helper.MsgSplash(ex);
+                UFT_Helper.LogException(ex);
             }
         }
 
@@ -1725,7 +1725,7 @@ namespace SyvaDex
             // Content is cleared before removal so the shared SpotRates control is free to be
             // added to the holder window.
             dockWin.Content = null;
-            NorenStores.mainAppModel.mainUFTWin.dlv.DockController.RemovePanel(dockWin);
+            NorenStores.NorenWindows.mainWindow.dlv.DockController.RemovePanel(dockWin);
             NorenStores.DocumentStore.DocumentList.Remove(dockWin);
             NorenStores.GlobalAppModel.HashdocWindow.Remove(UI_Languages.SPOT_RATES);
             dockWin.Visibility = Visibility.Hidden;
@@ -1755,13 +1755,13 @@ namespace SyvaDex
         public static void InvokeWindow_PayOffPosGraph(ObservableCollection<PositionsItem> posItem, bool isLinear, string optType,
             bool bShowVIX, string vixData, string metricsData)
         {
-            if (NorenStores.mainAppModel.mainPayOffGraph == null)
+            if (NorenStores.NorenWindows.payOffGraph == null)
             {
-                NorenStores.mainAppModel.mainPayOffGraph = new PayOffGraph();
+                NorenStores.NorenWindows.payOffGraph = new PayOffGraph();
             }
-            NorenStores.mainAppModel.mainPayOffGraph.InvokeWinData(posItem, isLinear, bShowVIX);
-            NorenStores.mainAppModel.mainPayOffGraph.InvokeWinData(optType, vixData, metricsData);
-            InvokeWindow(NorenStores.mainAppModel.mainPayOffGraph, false, null);
+            NorenStores.NorenWindows.payOffGraph.InvokeWinData(posItem, isLinear, bShowVIX);
+            NorenStores.NorenWindows.payOffGraph.InvokeWinData(optType, vixData, metricsData);
+            InvokeWindow(NorenStores.NorenWindows.payOffGraph, false, null);
             
         }
 
@@ -1769,9 +1769,9 @@ namespace SyvaDex
         public static void InvokeWindow_PosPayOffGraph(ObservableCollection<PositionsItem> posItem, bool isLinear, string optType,
             bool bShowVIX, string vixData, string metricsData)
         {
-            if (NorenStores.mainAppModel.mainPosPayOffGraph == null)
+            if (NorenStores.NorenWindows.posPayOffGraph == null)
             {
-                NorenStores.mainAppModel.mainPosPayOffGraph = new PosPayOffGraph();
+                NorenStores.NorenWindows.posPayOffGraph = new PosPayOffGraph();
             }
             // The first position is used as the base item, so the collection must not be empty.
             // The steps run in order: strikes, option type, validation, strategy data.
@@ -1780,42 +1780,42 @@ namespace SyvaDex
             NorenStores.PayOffViewModel.OptionType(optType, vixData, metricsData);
             NorenStores.PayOffViewModel.ValidateOptionStrikes(posItem);
             NorenStores.PayOffViewModel.UpdateStrategyData(posItem);
-            InvokeWindow(NorenStores.mainAppModel.mainPosPayOffGraph, false, null);
+            InvokeWindow(NorenStores.NorenWindows.posPayOffGraph, false, null);
         }
 
         public static void InvokeWindow_ConeView(ObservableCollection<MarketWatchItem> mItem, long Days, String Expiry)
         {
-            if (NorenStores.mainAppModel.mainOSSVC == null)
+            if (NorenStores.NorenWindows.optStraddlePayOff == null)
             {
-                NorenStores.mainAppModel.mainOSSVC = new OptStraddlePayOff();
+                NorenStores.NorenWindows.optStraddlePayOff = new OptStraddlePayOff();
             }
             NorenStores.OSSViewModels.AddPayOff(mItem, Days);
             NorenStores.OSSViewModels.AddPayOff(UI_Languages.Min_Max_Strangle, UI_Languages.Min_Max_V_Strangle, UI_Languages.Min_Max_H_Strangle);
 
-            InvokeWindow(NorenStores.mainAppModel.mainOSSVC, false, null);
+            InvokeWindow(NorenStores.NorenWindows.optStraddlePayOff, false, null);
         }
 
         public static void InvokeWindow_AutoSquareOffWin(int iValue)
         {
-            if (NorenStores.mainAppModel.mainAutoSqroff == null)
+            if (NorenStores.NorenWindows.autoSquareOff == null)
             {
-                NorenStores.mainAppModel.mainAutoSqroff = new AutoSquareOff();
+                NorenStores.NorenWindows.autoSquareOff = new AutoSquareOff();
             }
             NorenStores.AutoSqrOffViewModels.UpdatePercentage(iValue);
-            InvokeWindow(NorenStores.mainAppModel.mainAutoSqroff, false, null);
+            InvokeWindow(NorenStores.NorenWindows.autoSquareOff, false, null);
         }
 
         public static void InvokeWindow_CreateStopLossOrderWin(PositionsItem pItem)
         {
-            if (NorenStores.mainAppModel.mainCreateSLWin == null)
+            if (NorenStores.NorenWindows.createSLOrderEntry == null)
             {
-                NorenStores.mainAppModel.mainCreateSLWin = new CreateSLOrderEntry();
+                NorenStores.NorenWindows.createSLOrderEntry = new CreateSLOrderEntry();
             }
         
-            NorenStores.CreateSLViewModel.FillValues_CreateSL();
-            NorenStores.mainAppModel.mainOrWinObj.ShowOrderEntry(NorenStores.mainAppModel.mainCreateSLWin);
-            InvokeWindow(NorenStores.mainAppModel.mainOrWinObj, false, null);
-            NorenStores.VMOrderEntryWin.SetActiveViewModel(NorenStores.CreateSLViewModel);
+            NorenStores.createSLViewModel.FillValues_CreateSL();
+            NorenStores.NorenWindows.orderEntryWindow.ShowOrderEntry(NorenStores.NorenWindows.createSLOrderEntry);
+            InvokeWindow(NorenStores.NorenWindows.orderEntryWindow, false, null);
+            NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.createSLViewModel);
         }
 
         #endregion
@@ -1825,36 +1825,36 @@ namespace SyvaDex
         // invoke a window to assign a basket
         public static void InvokeWindow_AssignBasket(int CopyorRef, string strBasketName)
         {
-            if (NorenStores.mainAppModel.mainAssignBasket == null)
+            if (NorenStores.NorenWindows.assignBasket == null)
             {
-                NorenStores.mainAppModel.mainAssignBasket = new AssignBasket();
+                NorenStores.NorenWindows.assignBasket = new AssignBasket();
             }
-            NorenStores.AssignBasketViewModels.FillOptionData(CopyorRef, strBasketName);
-            InvokeWindow(NorenStores.mainAppModel.mainAssignBasket, false, null);
+            NorenStores.assignBasketViewModel.FillOptionData(CopyorRef, strBasketName);
+            InvokeWindow(NorenStores.NorenWindows.assignBasket, false, null);
         }
 
         public static void InvokeWindow_AssignScripGroupToClient(string strClientId)
         {
-            if (NorenStores.mainAppModel.mainAssignSGToClientWin == null)
+            if (NorenStores.NorenWindows.assignScripGroupWin == null)
             {
-                NorenStores.mainAppModel.mainAssignSGToClientWin = new AssignScripGroupWin();
+                NorenStores.NorenWindows.assignScripGroupWin = new AssignScripGroupWin();
             }
             NorenStores.AssignScripGroupToClientModels.FillSGData(strClientId);
-            InvokeWindow(NorenStores.mainAppModel.mainAssignSGToClientWin, false, null);
+            InvokeWindow(NorenStores.NorenWindows.assignScripGroupWin, false, null);
         }
 
         // invoke a window for position conversion
         public static void InvokeWindow_PayOffMain(PositionsItem posItem, bool isPositionAvilable)
         {
-            if (NorenStores.mainAppModel.mainPosConversionWin == null)
+            if (NorenStores.NorenWindows.positionConversion == null)
             {
-                NorenStores.mainAppModel.mainPosConversionWin = new PositionConversion();
+                NorenStores.NorenWindows.positionConversion = new PositionConversion();
             }
             // A zero result from filling means there is nothing to convert, and the window is not
             // shown. The same applies to the multi-position calculation below.
             if (NorenStores.PosConversionViewModels.FillValues(posItem, isPositionAvilable) == 0)
                 return;
-            InvokeWindow(NorenStores.mainAppModel.mainPosConversionWin, false, null);
+            InvokeWindow(NorenStores.NorenWindows.positionConversion, false, null);
         }
 
         /// <summary>
@@ -1864,84 +1864,84 @@ namespace SyvaDex
         /// <param name="isPositionAvilable"></param>
         public static void InvokeWindow_PayOffMulti(List<PositionsItem> posItem, bool isPositionAvilable)
         {
-            if (NorenStores.mainAppModel.mainConvertWin == null)
+            if (NorenStores.NorenWindows.multiProductConversion == null)
             {
-                NorenStores.mainAppModel.mainConvertWin = new MultiProductConversion();
+                NorenStores.NorenWindows.multiProductConversion = new MultiProductConversion();
             }
             if (NorenStores.MultiProductConversionViewModel.CalculateStrategyData(posItem) == 0)
                 return;
 
-            InvokeWindow(NorenStores.mainAppModel.mainConvertWin, false, null);
+            InvokeWindow(NorenStores.NorenWindows.multiProductConversion, false, null);
         }
 
         // invoke a window which shows regenerate orders params
         public static void InvokeWindow_ReGenOrders()
         {
-            if (NorenStores.mainAppModel.mainReGenOrders == null)
+            if (NorenStores.NorenWindows.reGenerateOrders == null)
             {
-                NorenStores.mainAppModel.mainReGenOrders = new ReGenerateOrders();
+                NorenStores.NorenWindows.reGenerateOrders = new ReGenerateOrders();
             }
             NorenStores.RegenOrderViewModel.UpdateData();
-            InvokeWindow(NorenStores.mainAppModel.mainReGenOrders, false, null);
+            InvokeWindow(NorenStores.NorenWindows.reGenerateOrders, false, null);
         }
 
         public static void InvokeWindow_About(bool bPreLoad)
         {
-            if (NorenStores.mainAppModel.mainAboutWin == null)
+            if (NorenStores.NorenWindows.aboutUFT == null)
             {
-                NorenStores.mainAppModel.mainAboutWin = new AboutUFT();
+                NorenStores.NorenWindows.aboutUFT = new AboutUFT();
             }
-            InvokeWindow(NorenStores.mainAppModel.mainAboutWin, bPreLoad, null);
+            InvokeWindow(NorenStores.NorenWindows.aboutUFT, bPreLoad, null);
         }
 
         public static void InvokeWindow_DebugConsole(bool bPreLoad)
         {
-            if (NorenStores.mainAppModel.mainDebugConsole == null)
+            if (NorenStores.NorenWindows.debugConsole == null)
             {
-                NorenStores.mainAppModel.mainDebugConsole = new DebugConsole();
+                NorenStores.NorenWindows.debugConsole = new DebugConsole();
             }
-            InvokeWindow(NorenStores.mainAppModel.mainDebugConsole, bPreLoad, null);
+            InvokeWindow(NorenStores.NorenWindows.debugConsole, bPreLoad, null);
         }
 
         public static void InvokeWindow_UserProfile(object param)
         {
-            if (NorenStores.mainAppModel.mainUserProfileWin == null)
+            if (NorenStores.NorenWindows.userProfileWin == null)
             {
-                NorenStores.mainAppModel.mainUserProfileWin = new UserProfileWin();
+                NorenStores.NorenWindows.userProfileWin = new UserProfileWin();
             }
-            InvokeWindow(NorenStores.mainAppModel.mainUserProfileWin, false, new object[] { param });
+            InvokeWindow(NorenStores.NorenWindows.userProfileWin, false, new object[] { param });
         }
 
         public static void InvokeWindow_News(NewsItem newsItem)
         {
-            if (NorenStores.mainAppModel.mainNewsPopup == null)
+            if (NorenStores.NorenWindows.newsPopup == null)
             {
-                NorenStores.mainAppModel.mainNewsPopup = new NewsPopup();
+                NorenStores.NorenWindows.newsPopup = new NewsPopup();
             }
-            InvokeWindow(NorenStores.mainAppModel.mainNewsPopup, false, null);
+            InvokeWindow(NorenStores.NorenWindows.newsPopup, false, null);
             // The news item is loaded after the window is shown, and the multi-leg view is reset
             // after the window is shown.
-            NorenStores.NewsViewModel.ShowNews(newsItem);
+            NorenStores.newsViewModel.ShowNews(newsItem);
         }
 
         public static void InvokeWindow_MultiLeg()
         {
-            if (NorenStores.mainAppModel.mainMultiLegWin == null)
+            if (NorenStores.NorenWindows.multiLegOrderEntry == null)
             {
-                NorenStores.mainAppModel.mainMultiLegWin = new MultiLegOrderEntry();
+                NorenStores.NorenWindows.multiLegOrderEntry = new MultiLegOrderEntry();
             }
-            InvokeWindow(NorenStores.mainAppModel.mainMultiLegWin, false, null);
+            InvokeWindow(NorenStores.NorenWindows.multiLegOrderEntry, false, null);
             NorenStores.MultiLegViewModel.ResetView();
         }
 
         public static void InvokeWindow_ReportGenerator()
         {
-            if (NorenStores.mainAppModel.mainReportGenWin == null)
+            if (NorenStores.NorenWindows.reportGeneratorWindow == null)
             {
-                NorenStores.mainAppModel.mainReportGenWin = new ReportGeneratorWindow();
+                NorenStores.NorenWindows.reportGeneratorWindow = new ReportGeneratorWindow();
             }
             NorenStores.ReportGeneratorViewModel.LoadData();
-            InvokeWindow(NorenStores.mainAppModel.mainReportGenWin, false, null);
+            InvokeWindow(NorenStores.NorenWindows.reportGeneratorWindow, false, null);
         }
         #endregion
 
@@ -1984,26 +1984,26 @@ namespace SyvaDex
 		/// <param name="isdefault">clear the view</param>
 		public static void InvokeWindow_Basket_Entry(bool IsAmoBasket, object obj, bool isdefault)
         {
-            if (NorenStores.mainAppModel.mainBasketOrderWin == null)
+            if (NorenStores.NorenWindows.basketOrderWindow == null)
             {
-                NorenStores.mainAppModel.mainBasketOrderWin = new BasketOrderWindow();
+                NorenStores.NorenWindows.basketOrderWindow = new BasketOrderWindow();
             }
-            NorenStores.VM_BasketOrder.IsCOBOBasket = false;
+            NorenStores.basketOrderViewModel.IsCOBOBasket = false;
             // IsNormalBasket is only ever set to true here and is never cleared. The AMO flag is
             // always set from the argument.
             if (!IsAmoBasket)
-                NorenStores.VM_BasketOrder.IsNormalBasket = true;
-            NorenStores.VM_BasketOrder.IsAmoBasketWindow = IsAmoBasket;
+                NorenStores.basketOrderViewModel.IsNormalBasket = true;
+            NorenStores.basketOrderViewModel.IsAmoBasketWindow = IsAmoBasket;
 
             if (isdefault)
-                NorenStores.VM_BasketOrder.ClearOFSView(true);
+                NorenStores.basketOrderViewModel.ClearOFSView(true);
 
             // BeforeInvokeWindow can veto the open. The same single-item array then goes to
             // OnShowWindow.
-            if (!NorenStores.mainAppModel.mainBasketOrderWin.BeforeInvokeWindow(new object[] { obj }))
+            if (!NorenStores.NorenWindows.basketOrderWindow.BeforeInvokeWindow(new object[] { obj }))
                 return;
 
-            InvokeWindow(NorenStores.mainAppModel.mainBasketOrderWin, false, new object[] { obj });
+            InvokeWindow(NorenStores.NorenWindows.basketOrderWindow, false, new object[] { obj });
         }
 
         /// <summary>
@@ -2013,51 +2013,51 @@ namespace SyvaDex
         /// <param name="isdefault"></param>
         public static void InvokeWindow_COBasket_Entry(object obj, bool isdefault)
         {
-            if (NorenStores.mainAppModel.mainBasketOrderWin == null)
+            if (NorenStores.NorenWindows.basketOrderWindow == null)
             {
-                NorenStores.mainAppModel.mainBasketOrderWin = new BasketOrderWindow();
+                NorenStores.NorenWindows.basketOrderWindow = new BasketOrderWindow();
             }
-            NorenStores.VM_BasketOrder.IsAmoBasketWindow = false;
-            NorenStores.VM_BasketOrder.IsCOBasket = true;
+            NorenStores.basketOrderViewModel.IsAmoBasketWindow = false;
+            NorenStores.basketOrderViewModel.IsCOBasket = true;
 
             if (isdefault)
-                NorenStores.VM_BasketOrder.ClearOFSView(true);
+                NorenStores.basketOrderViewModel.ClearOFSView(true);
 
-            if (!NorenStores.mainAppModel.mainBasketOrderWin.BeforeInvokeWindow(new object[] { obj }))
+            if (!NorenStores.NorenWindows.basketOrderWindow.BeforeInvokeWindow(new object[] { obj }))
                 return;
-            InvokeWindow(NorenStores.mainAppModel.mainBasketOrderWin, false, new object[] { obj });
+            InvokeWindow(NorenStores.NorenWindows.basketOrderWindow, false, new object[] { obj });
         }
 
         public static void InvokeWindow_BOBasket_Entry(object obj, bool isdefault)
         {
 
-            if (NorenStores.mainAppModel.mainBasketOrderWin == null)
+            if (NorenStores.NorenWindows.basketOrderWindow == null)
             {
-                NorenStores.mainAppModel.mainBasketOrderWin = new BasketOrderWindow();
+                NorenStores.NorenWindows.basketOrderWindow = new BasketOrderWindow();
             }
-            NorenStores.VM_BasketOrder.IsAmoBasketWindow = false;
-            NorenStores.VM_BasketOrder.IsBOBasket = true;
+            NorenStores.basketOrderViewModel.IsAmoBasketWindow = false;
+            NorenStores.basketOrderViewModel.IsBOBasket = true;
 
             if (isdefault)
-                NorenStores.VM_BasketOrder.ClearOFSView(true);
+                NorenStores.basketOrderViewModel.ClearOFSView(true);
 
-            if (!NorenStores.mainAppModel.mainBasketOrderWin.BeforeInvokeWindow(new object[] { obj }))
+            if (!NorenStores.NorenWindows.basketOrderWindow.BeforeInvokeWindow(new object[] { obj }))
                 return;
-            InvokeWindow(NorenStores.mainAppModel.mainBasketOrderWin, false, new object[] { obj });
+            InvokeWindow(NorenStores.NorenWindows.basketOrderWindow, false, new object[] { obj });
         }
 
         public static void InvokeWindow_BlockBasket(object Obj, bool isdefault)
         {
-            if (NorenStores.mainAppModel.mainBlockBasketOrderWin == null)
+            if (NorenStores.NorenWindows.blockBasketOrderWin == null)
             {
-                NorenStores.mainAppModel.mainBlockBasketOrderWin = new BlockBasketOrderWin();
+                NorenStores.NorenWindows.blockBasketOrderWin = new BlockBasketOrderWin();
             }
 
             if (isdefault)
                 NorenStores.VM_BlockBasketOrderWin.ClearOFSView(true);
 
 
-            InvokeWindow(NorenStores.mainAppModel.mainBlockBasketOrderWin, false, new object[] { Obj });
+            InvokeWindow(NorenStores.NorenWindows.blockBasketOrderWin, false, new object[] { Obj });
         }
         #endregion
 
@@ -2067,27 +2067,27 @@ namespace SyvaDex
         /// </summary>
         public static void InvokeWindowExclusionList()
         {
-            if (NorenStores.mainAppModel.mainExcList == null)
+            if (NorenStores.NorenWindows.exclusionList == null)
             {
-                NorenStores.mainAppModel.mainExcList = new ExclusionList();
+                NorenStores.NorenWindows.exclusionList = new ExclusionList();
             }
 
-            InvokeWindow(NorenStores.mainAppModel.mainExcList, false, null);
+            InvokeWindow(NorenStores.NorenWindows.exclusionList, false, null);
         }
 
         public static void InvokeWindow_Diagnostics(bool bPreLoad)
         {
-            if (NorenStores.mainAppModel.mainDiagnostics == null)
+            if (NorenStores.NorenWindows.diagnostics == null)
             {
-                NorenStores.mainAppModel.mainDiagnostics = new Diagnostics();
+                NorenStores.NorenWindows.diagnostics = new Diagnostics();
             }
             else
             {
                 // An existing diagnostics window is refreshed. A newly created one is not
                 // refreshed here.
-                NorenStores.mainAppModel.mainDiagnostics.Refresh();
+                NorenStores.NorenWindows.diagnostics.Refresh();
             }
-            InvokeWindow(NorenStores.mainAppModel.mainDiagnostics, bPreLoad, null);
+            InvokeWindow(NorenStores.NorenWindows.diagnostics, bPreLoad, null);
         }
 
         /// <summary>
@@ -2095,11 +2095,11 @@ namespace SyvaDex
         /// </summary>
         public static void InvokeWindow_Setting()
         {
-            if (NorenStores.mainAppModel.mainUISettings == null)
+            if (NorenStores.NorenWindows.uiSettings == null)
             {
-                NorenStores.mainAppModel.mainUISettings = new UI_Settings();
+                NorenStores.NorenWindows.uiSettings = new UI_Settings();
             }
-            InvokeWindow(NorenStores.mainAppModel.mainUISettings, false, null);
+            InvokeWindow(NorenStores.NorenWindows.uiSettings, false, null);
         }
 
 
@@ -2108,13 +2108,13 @@ namespace SyvaDex
         /// </summary>
         public static void InvokeWindow_OrderHistory()
         {
-            if (NorenStores.mainAppModel.mainOrderHistoryWin == null)
+            if (NorenStores.NorenWindows.orderHistoryWindow == null)
             {
-                NorenStores.mainAppModel.mainOrderHistoryWin = new OrderHistoryWindow();
+                NorenStores.NorenWindows.orderHistoryWindow = new OrderHistoryWindow();
             }
-            InvokeWindow(NorenStores.mainAppModel.mainOrderHistoryWin, false, null);
+            InvokeWindow(NorenStores.NorenWindows.orderHistoryWindow, false, null);
             // Columns are best-fitted after the window is shown, once the grid has been laid out.
-            NorenStores.mainAppModel.mainOrderHistoryWin.dgHistView.BestFitColumns();
+            NorenStores.NorenWindows.orderHistoryWindow.dgHistView.BestFitColumns();
         }
 
 
@@ -2124,12 +2124,12 @@ namespace SyvaDex
         /// </summary>
         public static void InvokeWindow_PositionsView(PositionsItem posItem, bool isPositionAvilable, bool isOverall, bool bRefresh)
         {
-            if (NorenStores.mainAppModel.mainPositionsTreeWin == null)
+            if (NorenStores.NorenWindows.positionsTree == null)
             {
-                NorenStores.mainAppModel.mainPositionsTreeWin = new PositionsTree();
+                NorenStores.NorenWindows.positionsTree = new PositionsTree();
             }
-            NorenStores.mainAppModel.mainPositionsTreeWin.resetPositionView(posItem, isPositionAvilable, isOverall, bRefresh);
-            InvokeWindow(NorenStores.mainAppModel.mainPositionsTreeWin, false, null);
+            NorenStores.NorenWindows.positionsTree.resetPositionView(posItem, isPositionAvilable, isOverall, bRefresh);
+            InvokeWindow(NorenStores.NorenWindows.positionsTree, false, null);
         }
 
         /// <summary>
@@ -2137,40 +2137,40 @@ namespace SyvaDex
         /// </summary>
         public static void InvokeWindow_BasketEntry(UFTConstants.ScripAddFormType scripAddFormType, UFTConstants.GrpFormSource scripSelFormType)
         {
-            if (NorenStores.mainAppModel.mainCPAdd == null)
+            if (NorenStores.NorenWindows.scripBasketWindow == null)
             {
-                NorenStores.mainAppModel.mainCPAdd = new ScripBasketWindow();
+                NorenStores.NorenWindows.scripBasketWindow = new ScripBasketWindow();
             }
-            NorenStores.ScripBasketViewModel.ResetOrderEntry(scripAddFormType, scripSelFormType);
-            InvokeWindow(NorenStores.mainAppModel.mainCPAdd, false, null);
+            NorenStores.scripBasketViewModel.ResetOrderEntry(scripAddFormType, scripSelFormType);
+            InvokeWindow(NorenStores.NorenWindows.scripBasketWindow, false, null);
         }
 
         public static void InvokeWindow_PositionAlerts()
         {
-            if (NorenStores.mainAppModel.mainPositionAlertWin == null)
+            if (NorenStores.NorenWindows.positionAlerts == null)
             {
-                NorenStores.mainAppModel.mainPositionAlertWin = new PositionAlerts();
+                NorenStores.NorenWindows.positionAlerts = new PositionAlerts();
             }
 
-            InvokeWindow_BS(NorenStores.mainAppModel.mainPositionAlertWin, false, null);
+            InvokeWindow_BS(NorenStores.NorenWindows.positionAlerts, false, null);
         }
         public static void InvokeWindow_PositionAlertInterop()
         {
-            if (NorenStores.mainAppModel.mainPositionAlertInteropWin == null)
+            if (NorenStores.NorenWindows.positionAlertInterop == null)
             {
-                NorenStores.mainAppModel.mainPositionAlertInteropWin = new PositionAlertInterop();
+                NorenStores.NorenWindows.positionAlertInterop = new PositionAlertInterop();
             }
 
-            InvokeWindow_BS(NorenStores.mainAppModel.mainPositionAlertInteropWin, false, null);
+            InvokeWindow_BS(NorenStores.NorenWindows.positionAlertInterop, false, null);
         }
         public static void InvokeWindow_CircuitAlertInterop()
         {
-            if (NorenStores.mainAppModel.mainCircuitAlertInteropWin == null)
+            if (NorenStores.NorenWindows.circuitLimitAlertWin == null)
             {
-                NorenStores.mainAppModel.mainCircuitAlertInteropWin = new CircuitLimitAlertWin();
+                NorenStores.NorenWindows.circuitLimitAlertWin = new CircuitLimitAlertWin();
             }
 
-            InvokeWindow_BS(NorenStores.mainAppModel.mainCircuitAlertInteropWin, false, null);
+            InvokeWindow_BS(NorenStores.NorenWindows.circuitLimitAlertWin, false, null);
         }
         /// <summary>
         /// shows the unlock window when no unlock key is set
@@ -2186,11 +2186,11 @@ namespace SyvaDex
                 // instead of showing while the modal unlock window is up.
                 NorenStores.UpdateUICommuncatedStatus(NorenConstants.AppStatus.PopUndockMode);
 
-                NorenStores.mainAppModel.mainUlockUFT = new UnlockUFT();
-                NorenStores.mainAppModel.mainUlockUFT.Owner = App.MainWindow;
-                UFT_Helper.LockUFTAgain();
+                NorenStores.NorenWindows.unlockUFT = new UnlockUFT();
+                NorenStores.NorenWindows.unlockUFT.Owner = App.MainWindow;
+                UFT_Helper.HideAppWindows();
                 // ShowDialog blocks here until the unlock window closes.
-                NorenStores.mainAppModel.mainUlockUFT.ShowDialog();
+                NorenStores.NorenWindows.unlockUFT.ShowDialog();
             }
             catch (Exception ex) { }
         }
@@ -2199,14 +2199,14 @@ namespace SyvaDex
         {
             if (redItem == null) return;
 
-            if (NorenStores.mainAppModel.mainRedSetLimitsWin == null)
+            if (NorenStores.NorenWindows.redSetLimitsWindow == null)
             {
-                NorenStores.mainAppModel.mainRedSetLimitsWin = new RedSetLimitsWindow();
+                NorenStores.NorenWindows.redSetLimitsWindow = new RedSetLimitsWindow();
             }
             // The edit check box is cleared on every open so limits start read-only.
-            NorenStores.mainAppModel.mainRedSetLimitsWin.chkEdit.IsChecked = false;
-            NorenStores.mainAppModel.mainRedSetLimitsWin.vmRedLimits.FillLimits(redItem, strParam);
-            InvokeWindow(NorenStores.mainAppModel.mainRedSetLimitsWin, false, null);
+            NorenStores.NorenWindows.redSetLimitsWindow.chkEdit.IsChecked = false;
+            NorenStores.NorenWindows.redSetLimitsWindow.vmRedLimits.FillLimits(redItem, strParam);
+            InvokeWindow(NorenStores.NorenWindows.redSetLimitsWindow, false, null);
         }
 
         /// <summary>
@@ -2218,20 +2218,20 @@ namespace SyvaDex
             {
                 NorenWindowObjects.mainLogger = new UFT_Logger();
             }
-            if (NorenStores.mainAppModel.mainFloatLogWin == null)
+            if (NorenStores.NorenWindows.floatLogWindow == null)
             {
-                NorenStores.mainAppModel.mainFloatLogWin = new FloatLogWindow();
+                NorenStores.NorenWindows.floatLogWindow = new FloatLogWindow();
             }
             // The shared logger control is added only once, so it always has a single parent.
-            if (NorenStores.mainAppModel.mainFloatLogWin.logPanel.Children.Count == 0)
+            if (NorenStores.NorenWindows.floatLogWindow.logPanel.Children.Count == 0)
             {
-                NorenStores.mainAppModel.mainFloatLogWin.logPanel.Children.Add(NorenWindowObjects.mainLogger);
+                NorenStores.NorenWindows.floatLogWindow.logPanel.Children.Add(NorenWindowObjects.mainLogger);
             }
             // The stored font size must parse as a double. Preload is used, so the log shows in
             // any layout mode.
             NorenWindowObjects.mainLogger.txtLog.FontSize = double.Parse(NorenStores.UserPrefs.GetValue(UFTConstants.LOG_FONT_SIZE, UI_Languages.DEFAULT_LOG_FONT_SIZE));
             NorenWindowObjects.mainLogger.txtLog.FontFamily = new FontFamily(NorenStores.UserPrefs.GetValue(UFTConstants.LOG_FONT_FAMILY, UI_Languages.DEFAULT_LOG_FONT_FAMILY));
-            InvokeWindow(NorenStores.mainAppModel.mainFloatLogWin, true, null);
+            InvokeWindow(NorenStores.NorenWindows.floatLogWindow, true, null);
             NorenWindowObjects.mainLogger.ScrollToEnd();
         }
 
@@ -2239,54 +2239,54 @@ namespace SyvaDex
         {
             if (param == null) return;
 
-            if (NorenStores.mainAppModel.mainCustomColumnWin == null)
+            if (NorenStores.NorenWindows.customColumn == null)
             {
-                NorenStores.mainAppModel.mainCustomColumnWin = new CustomColumn();
+                NorenStores.NorenWindows.customColumn = new CustomColumn();
             }
-            NorenStores.mainAppModel.mainCustomColumnWin.LoadColumns(param);
-            InvokeWindow(NorenStores.mainAppModel.mainCustomColumnWin, false, null);
+            NorenStores.NorenWindows.customColumn.LoadColumns(param);
+            InvokeWindow(NorenStores.NorenWindows.customColumn, false, null);
         }
 
         public static void InvokeWindow_CustomizeColors(object param)
         {
             if (param == null) return;
 
-            if (NorenStores.mainAppModel.mainCustomizeColorsWin == null)
+            if (NorenStores.NorenWindows.customizeColors == null)
             {
-                NorenStores.mainAppModel.mainCustomizeColorsWin = new CustomizeColors();
+                NorenStores.NorenWindows.customizeColors = new CustomizeColors();
             }
-            NorenStores.mainAppModel.mainCustomizeColorsWin.vmColors.LoadColors(param);
-            InvokeWindow(NorenStores.mainAppModel.mainCustomizeColorsWin, false, null);
+            NorenStores.NorenWindows.customizeColors.vmColors.LoadColors(param);
+            InvokeWindow(NorenStores.NorenWindows.customizeColors, false, null);
         }
 
         public static void InvokeWindow_PropertyColumnChooser(object param)
         {
-            if (NorenStores.mainAppModel.mainColumnChooserWin == null)
+            if (NorenStores.NorenWindows.propertyColumnChooser == null)
             {
-                NorenStores.mainAppModel.mainColumnChooserWin = new PropertyColumnChooser();
+                NorenStores.NorenWindows.propertyColumnChooser = new PropertyColumnChooser();
             }
-            NorenStores.mainAppModel.mainColumnChooserWin.DataContext = param;
-            InvokeWindow(NorenStores.mainAppModel.mainColumnChooserWin, false, null);
+            NorenStores.NorenWindows.propertyColumnChooser.DataContext = param;
+            InvokeWindow(NorenStores.NorenWindows.propertyColumnChooser, false, null);
         }
 
         public static void InvokeWindow_SecureUrlLauncher(string strUrl, string strUserId, string strSession, int iType, string strParam, bool bOpenExternal)
         {
-            if (NorenStores.mainAppModel.mainSecureUrlLauncher == null)
+            if (NorenStores.NorenWindows.secureUrlLauncher == null)
             {
-                NorenStores.mainAppModel.mainSecureUrlLauncher = new SecureUrlLancher();
+                NorenStores.NorenWindows.secureUrlLauncher = new SecureUrlLancher();
             }
-            NorenStores.mainAppModel.mainSecureUrlLauncher.LaunchUrl(strUrl, strUserId, strSession, iType, strParam, bOpenExternal);
-            InvokeWindow(NorenStores.mainAppModel.mainSecureUrlLauncher, false, null);
+            NorenStores.NorenWindows.secureUrlLauncher.LaunchUrl(strUrl, strUserId, strSession, iType, strParam, bOpenExternal);
+            InvokeWindow(NorenStores.NorenWindows.secureUrlLauncher, false, null);
         }
 
         public static void InvokeWindow_RoleManager()
         {
-            if (NorenStores.mainAppModel.mainRoleManagerWin == null)
+            if (NorenStores.NorenWindows.roleManagerWindow == null)
             {
-                NorenStores.mainAppModel.mainRoleManagerWin = new RoleManagerWindow();
+                NorenStores.NorenWindows.roleManagerWindow = new RoleManagerWindow();
             }
-            NorenStores.RoleManagerViewModel.LoadRoles();
-            InvokeWindow(NorenStores.mainAppModel.mainRoleManagerWin, false, null);
+            NorenStores.roleManagerViewModel.LoadRoles();
+            InvokeWindow(NorenStores.NorenWindows.roleManagerWindow, false, null);
         }
 
         /// <summary>
@@ -2295,9 +2295,9 @@ namespace SyvaDex
         /// <param name="oParam"></param>
         public static void InvokeWindow_UserDetails(OmsProtos.UserDetails oParam, bool isToDisplay)
         {
-            if (NorenStores.mainAppModel.mainUserDetWin == null)
+            if (NorenStores.NorenWindows.dealerDetails == null)
             {
-                NorenStores.mainAppModel.mainUserDetWin = new DealerDetails();
+                NorenStores.NorenWindows.dealerDetails = new DealerDetails();
             }
           
             NorenStores.UserDetailsViewModels.FillData(oParam);
@@ -2308,13 +2308,13 @@ namespace SyvaDex
                 // refused and the window stays closed. FillData has already run at that point.
                 if (isToDisplay && oParam.UserPrivilege < (uint)NorenStores.UserStoresObj.UserPrivilege)
                 {
-                    UFT_Helper.MsgBoxU_OK(null, UI_Languages.WARNING, UI_Languages.ERROR_INSUFFICIENT_PRIVILEGE_EXTENDED, NorenConstants.IconType.WARNING);
+                    UFT_Helper.ShowMessageBox(null, UI_Languages.WARNING, UI_Languages.ERROR_INSUFFICIENT_PRIVILEGE_EXTENDED, NorenConstants.IconType.WARNING);
                     return;
                 }
 
                 NorenStores.UserDetailsViewModels.ToggleUI(oParam, isToDisplay);
             }
-            InvokeWindow(NorenStores.mainAppModel.mainUserDetWin, false, null);
+            InvokeWindow(NorenStores.NorenWindows.dealerDetails, false, null);
         }
 
         /// <summary>
@@ -2323,9 +2323,9 @@ namespace SyvaDex
         /// <param name="oParam"></param>
         public static void InvokeWindow_Account_Details(OmsProtos.ClientDetails oParam, bool isToDisplay)
         {
-            if (NorenStores.mainAppModel.mainAccDetWin == null)
+            if (NorenStores.NorenWindows.accountDetails == null)
             {
-                NorenStores.mainAppModel.mainAccDetWin = new AccountDetails();
+                NorenStores.NorenWindows.accountDetails = new AccountDetails();
             }
             // Values are populated even for null input. Toggling is done only with data present.
             NorenStores.AccountDetailViewModel.PopulateValues(oParam);
@@ -2333,7 +2333,7 @@ namespace SyvaDex
             {
                 NorenStores.AccountDetailViewModel.ToggleUi(oParam, isToDisplay);
             }
-            InvokeWindow(NorenStores.mainAppModel.mainAccDetWin, false, null);
+            InvokeWindow(NorenStores.NorenWindows.accountDetails, false, null);
         }
 
         /// <summary>
@@ -2342,9 +2342,9 @@ namespace SyvaDex
         /// <param name="oParam"></param>
         public static void InvokeWindow_Investor_Details(OmsProtos.UserDetails oParam, bool isToDisplay)
         {
-            if (NorenStores.mainAppModel.mainInvestorWin == null)
+            if (NorenStores.NorenWindows.investorDetailsWindow == null)
             {
-                NorenStores.mainAppModel.mainInvestorWin = new InvestorDetailsWindow();
+                NorenStores.NorenWindows.investorDetailsWindow = new InvestorDetailsWindow();
             }
 
             NorenStores.VMInvestorView.FillData(oParam);
@@ -2357,7 +2357,7 @@ namespace SyvaDex
                 NorenStores.VMInvestorView.FillData(investorDet, isToDisplay);
             }
 
-            InvokeWindow(NorenStores.mainAppModel.mainInvestorWin, false, null);
+            InvokeWindow(NorenStores.NorenWindows.investorDetailsWindow, false, null);
         }
 
 		/// <summary>
@@ -2366,34 +2366,34 @@ namespace SyvaDex
 		/// <param name="oParam"></param>
 		public static void InvokeWindow_AssignAccountDet(OmsProtos.UserDetails oParam, bool isial)
 		{
-			if (NorenStores.mainAppModel.mainAssignAccWin == null)
+			if (NorenStores.NorenWindows.assignAccount == null)
 			{
-				NorenStores.mainAppModel.mainAssignAccWin = new AssignAccount();
+				NorenStores.NorenWindows.assignAccount = new AssignAccount();
 			}
             // The assign-account view model is created lazily, just like the window.
-            if (NorenStores.VMAssignAccountWin == null)
+            if (NorenStores.assignAccountViewModel == null)
             {
-                NorenStores.VMAssignAccountWin = new AssignAccountViewModel();
+                NorenStores.assignAccountViewModel = new AssignAccountViewModel();
             }
 
-			NorenStores.VMAssignAccountWin.FillData(oParam);
-			InvokeWindow(NorenStores.mainAppModel.mainAssignAccWin, false, null);
+			NorenStores.assignAccountViewModel.FillData(oParam);
+			InvokeWindow(NorenStores.NorenWindows.assignAccount, false, null);
 		}
 
         public static void InvokeWindow_ModifyAcceptReject(OmsProtos.BluBroadcastInfo BLUBcastInfo)
         {
             try
             {
-                if (NorenStores.mainAppModel.ModifyAcceptRejectWinProp == null)
+                if (NorenStores.NorenWindows.modifyAcceptRejectWin == null)
                 {
-                    NorenStores.mainAppModel.ModifyAcceptRejectWinProp = new ModifyAcceptRejectWin();
+                    NorenStores.NorenWindows.modifyAcceptRejectWin = new ModifyAcceptRejectWin();
                 }
 				NorenStores.BLUModifyAcceptRejectViewModel.ResetView();
                 // Reset runs each time, but the window is only opened when hidden. The new
                 // broadcast is filled after that, and any exception is swallowed.
-                if (!NorenStores.mainAppModel.ModifyAcceptRejectWinProp.IsVisible)
+                if (!NorenStores.NorenWindows.modifyAcceptRejectWin.IsVisible)
                 {
-                    InvokeWindow(NorenStores.mainAppModel.ModifyAcceptRejectWinProp, false, null);
+                    InvokeWindow(NorenStores.NorenWindows.modifyAcceptRejectWin, false, null);
                 }
 				NorenStores.BLUModifyAcceptRejectViewModel.FillData(BLUBcastInfo);
             }
@@ -2403,43 +2403,43 @@ namespace SyvaDex
 		// invoke a window for magnify trigger details
 		public static void InvokeWindow_CreateMagDefWin(UFTConstants.GrpFormSource mDetails)
         {
-            if (NorenStores.mainAppModel.mainCreateMagWin == null)
-                NorenStores.mainAppModel.mainCreateMagWin = new CreateMagDefWin();
+            if (NorenStores.NorenWindows.createMagDefWin == null)
+                NorenStores.NorenWindows.createMagDefWin = new CreateMagDefWin();
 
-            NorenStores.CreateMagDefViewModel.FillMagData_New();
-            NorenStores.CreateMagDefViewModel.FillValuesOnCreateMag(mDetails);
-            InvokeWindow(NorenStores.mainAppModel.mainCreateMagWin, false, null);
+            NorenStores.createMagDefViewModel.FillMagData_New();
+            NorenStores.createMagDefViewModel.FillValuesOnCreateMag(mDetails);
+            InvokeWindow(NorenStores.NorenWindows.createMagDefWin, false, null);
         }
 
         // invoke a window for magnify trigger details
         public static void InvokeWindow_EditMagDef(UFTConstants.GrpFormSource mDetails)
         {
-            if (NorenStores.mainAppModel.mainCreateMagWin == null)
-                NorenStores.mainAppModel.mainCreateMagWin = new CreateMagDefWin();
+            if (NorenStores.NorenWindows.createMagDefWin == null)
+                NorenStores.NorenWindows.createMagDefWin = new CreateMagDefWin();
 
-            NorenStores.CreateMagDefViewModel.FillMagData_New();
-            NorenStores.CreateMagDefViewModel.FillValuesOnCreateMag(mDetails);
-            InvokeWindow(NorenStores.mainAppModel.mainCreateMagWin, false, null);
+            NorenStores.createMagDefViewModel.FillMagData_New();
+            NorenStores.createMagDefViewModel.FillValuesOnCreateMag(mDetails);
+            InvokeWindow(NorenStores.NorenWindows.createMagDefWin, false, null);
         }
 
         public static void InvokeWindow_ExerciseOption(UFTConstants.GrpFormSource mDetails)
         {
-            if (NorenStores.mainAppModel.mainCreateMagWin == null)
-                NorenStores.mainAppModel.mainCreateMagWin = new CreateMagDefWin();
+            if (NorenStores.NorenWindows.createMagDefWin == null)
+                NorenStores.NorenWindows.createMagDefWin = new CreateMagDefWin();
 
-            NorenStores.CreateMagDefViewModel.FillMagData_New();
-            NorenStores.CreateMagDefViewModel.FillValuesOnCreateMag(mDetails);
-            InvokeWindow(NorenStores.mainAppModel.mainCreateMagWin, false, null);
+            NorenStores.createMagDefViewModel.FillMagData_New();
+            NorenStores.createMagDefViewModel.FillValuesOnCreateMag(mDetails);
+            InvokeWindow(NorenStores.NorenWindows.createMagDefWin, false, null);
         }
 
         public static void InvokeWindow_MarkMakerDef(UFTConstants.GrpFormSource mDetails)
         {
-            if (NorenStores.mainAppModel.mainCreateMagWin == null)
-                NorenStores.mainAppModel.mainCreateMagWin = new CreateMagDefWin();
+            if (NorenStores.NorenWindows.createMagDefWin == null)
+                NorenStores.NorenWindows.createMagDefWin = new CreateMagDefWin();
 
-            NorenStores.CreateMagDefViewModel.FillMagData_New();
-            NorenStores.CreateMagDefViewModel.FillValuesOnCreateMag(mDetails);
-            InvokeWindow(NorenStores.mainAppModel.mainCreateMagWin, false, null);
+            NorenStores.createMagDefViewModel.FillMagData_New();
+            NorenStores.createMagDefViewModel.FillValuesOnCreateMag(mDetails);
+            InvokeWindow(NorenStores.NorenWindows.createMagDefWin, false, null);
         }
 
 		/// <summary>
@@ -2469,12 +2469,12 @@ namespace SyvaDex
         /// </summary>
         public static void InvokeWindow_TPinValidation(OmsProtos.PlaceOrderParams orderParams, ScripData scripData)
         {
-            if (NorenStores.mainAppModel.mainTPinValidationWin == null)
+            if (NorenStores.NorenWindows.tPinValidationWin == null)
             {
-                NorenStores.mainAppModel.mainTPinValidationWin = new TPinValidationwin();
+                NorenStores.NorenWindows.tPinValidationWin = new TPinValidationwin();
             }
             NorenStores.TPinValidationViewModel.FillData(orderParams, scripData);
-            InvokeWindow(NorenStores.mainAppModel.mainTPinValidationWin, false, null);
+            InvokeWindow(NorenStores.NorenWindows.tPinValidationWin, false, null);
         }
 
         /// <summary>
@@ -2482,12 +2482,12 @@ namespace SyvaDex
         /// </summary>
         public static void InvokeWindow_TPinValidation(OmsProtos.ModifyOrderParams orderParams, ScripData scripData, OrderBookItem obItem)
         {
-            if (NorenStores.mainAppModel.mainTPinValidationWin == null)
+            if (NorenStores.NorenWindows.tPinValidationWin == null)
             {
-                NorenStores.mainAppModel.mainTPinValidationWin = new TPinValidationwin();
+                NorenStores.NorenWindows.tPinValidationWin = new TPinValidationwin();
             }
             NorenStores.TPinValidationViewModel.FillData(orderParams, scripData, obItem);
-            InvokeWindow(NorenStores.mainAppModel.mainTPinValidationWin, false, null);
+            InvokeWindow(NorenStores.NorenWindows.tPinValidationWin, false, null);
         }
 
         public static void InvokeWindow_InteropParams(UFTConstants.interopParam mDetails)
@@ -2503,15 +2503,15 @@ namespace SyvaDex
         /// <param name="param"></param>
         public static void InvokeWebLinksWin(object param)
         {
-            if (NorenStores.mainAppModel.mainWebLinksWin == null)
+            if (NorenStores.NorenWindows.webLinksWin == null)
             {
-                NorenStores.mainAppModel.mainWebLinksWin = new WebLinksWin();
+                NorenStores.NorenWindows.webLinksWin = new WebLinksWin();
             }
 
             // Web links open as preload, so they show in any layout mode. The title is then set
             // after showing.
-            InvokeWindow(NorenStores.mainAppModel.mainWebLinksWin, true, new object[] { param });
-            NorenStores.mainAppModel.mainWebLinksWin.InvokeHtmlTitle(null);
+            InvokeWindow(NorenStores.NorenWindows.webLinksWin, true, new object[] { param });
+            NorenStores.NorenWindows.webLinksWin.InvokeHtmlTitle(null);
         }
         #endregion
 

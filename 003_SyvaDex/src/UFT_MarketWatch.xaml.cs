@@ -48,7 +48,7 @@ using SyvaDex.UFT_Stores;
 			if (data == null || data.Count <= 0) return;
 			// BeginDataUpdate and EndDataUpdate bracket the adds so the grid refreshes once for
 			// the whole batch rather than once per instrument.
-			UFT_Helper.dpt.Invoke(100, () =>
+			UFT_Helper.RunOnStaThreadWhenReady.Invoke(100, () =>
 			{
 				DG.BeginDataUpdate();
 				asc.ExitReadOnlyState();

@@ -39,7 +39,7 @@ namespace SyvaDex
                 // not yet visible.
                 if (!this.IsVisible)
                 {
-                    UFT_Helper.TimeDelay.Invoke(150, () =>
+                    UFT_Helper.RunOnStaThreadWhenReady.Invoke(150, () =>
                     {
                         UFT_Invoker.RelaxCloseSequence();
                     });

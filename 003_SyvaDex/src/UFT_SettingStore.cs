@@ -33,7 +33,7 @@ namespace SyvaDex
         {
             lock (_lock)
             {
-                _appSettingsFile = Path.Combine(UFTConstants.aavv, AppSettingsFileName);
+                _appSettingsFile = Path.Combine(UFTConstants.USER_FOLDERPATH, AppSettingsFileName);
                 _appSettings = ReadStore(_appSettingsFile);
             }
         }

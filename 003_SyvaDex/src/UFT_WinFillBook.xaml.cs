@@ -128,7 +128,7 @@ namespace SyvaDex
         // branch.
         if (mw != null && mw.ScripInfo.OptionType == n.cor(-184312585))
         {
-          if (UFT_Helper.acmb(n.cor(-184478086)))
+          if (UFT_Helper.IsRoleEnabled(n.cor(-184478086)))
           {
             NorenStores.uft_GCommands.acig(n.cor(-184428461), args); return false;
           }
@@ -140,7 +140,7 @@ namespace SyvaDex
           {
             if (OMW?.Exchange == n.cor(-184312051))
             {
-              if (UFT_Helper.acmb(n.cor(-184455534)))
+              if (UFT_Helper.IsRoleEnabled(n.cor(-184455534)))
               {
                 NorenStores.uft_GCommands.acig(n.cor(-184428430), args); return false;
               }
@@ -151,7 +151,7 @@ namespace SyvaDex
           {
             if (od?.ScripInfo?.ScripInfo?.OptionType == n.cor(-184312585))
             {
-              if (UFT_Helper.acmb(n.cor(-184478086)))
+              if (UFT_Helper.IsRoleEnabled(n.cor(-184478086)))
               {
                 NorenStores.uft_GCommands.acig(n.cor(-184428461), args); return false;
               }
@@ -161,7 +161,7 @@ namespace SyvaDex
           if (ld != null)
           {
             if (ld?.ScripInfo?.ScripInfo?.OptionType == n.cor(-184312585)
-              && UFT_Helper.acmb(n.cor(-184478086)))
+              && UFT_Helper.IsRoleEnabled(n.cor(-184478086)))
             {
               NorenStores.uft_GCommands.acig(n.cor(-184428461), args); return false;
             }

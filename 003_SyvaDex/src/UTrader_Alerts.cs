@@ -113,11 +113,11 @@ public sealed partial class PopupAlerts
 
             //Set popup position
             if (Top != 5)
-                UFT_Helper.BeginInvoke(300, () => { Top = 5; });
+                UFT_Helper.RunOnStaThreadWhenReady(300, () => { Top = 5; });
         }
         catch (Exception e)
         {
-            UFT_Helper.TE(e);
+            UFT_Helper.LogException(e);
         }
     }
 
@@ -237,12 +237,12 @@ public sealed class PopupAlertsViewModel : BaseWinViewModel
 
         // The duration comes from settings in seconds and defaults to 3, so a value of 5 hides the
         // popup after 5 seconds.
-        timer.Interval = TimeSpan.FromSeconds(NorenStores.AppSettings.GetInt(UFTConstants.PopupDuration, 3));
+        timer.Interval = TimeSpan.FromSeconds(NorenStores.settingsStore.GetValue(UFTConstants.PopupDuration, 3));
 
         timer.Start();
-        if (NorenStores.AppSettings.GetBool(UFTConstants.PopupSound, false))
+        if (NorenStores.settingsStore.GetValue(UFTConstants.PopupSound, false))
         {
-            UFT_Helper.PlaySpecialSound();
+            UFT_Helper.PlaySound();
         }
 
         // Show is called only when the window is hidden, which avoids calling it again on a popup

@@ -102,7 +102,7 @@ public sealed class UnlockUFTViewModel : BaseWinViewModel
     {
         get
         {
-            return NorenStores.UserInfo.LoggedInUser;
+            return NorenStores.userData.LoggedInUser;
         }
     }
 
@@ -152,11 +152,11 @@ public sealed class UnlockUFTViewModel : BaseWinViewModel
         string sPassword = oUnlockWin.itPassword.GetPassword();
         if (string.IsNullOrEmpty(sPassword))
         {
-            UFT_Helper.ShowMessage(null, string.Empty, string.Empty, MilaBex.NorenConstants.IconType.Warning);
+            UFT_Helper.ShowMessageBox(null, string.Empty, string.Empty, MilaBex.NorenConstants.IconType.Warning);
             return;
         }
         bEnable = false;
-        MilaBex.ReqBroker.SendValidatePassword(new SyreVex.OnResponse(NorenStores.SessionHandler.OnValidatePassword), NorenStores.UserInfo.LoggedInUser, sPassword);
+        MilaBex.ReqBroker.SendValidatePassword(new SyreVex.OnResponse(NorenStores.SessionHandler.OnValidatePassword), NorenStores.userData.LoggedInUser, sPassword);
         bEnable = true;
     }
 

@@ -45,7 +45,7 @@ public sealed class UpdateManager
             // install this version.
             var fileName = $"{sUpdateDir}\\{UpdateStatusFile}";
             var UpdateFileItems = new Dictionary<string, string>();
-            UFT_Helper.LoadJson(fileName, ref UpdateFileItems);
+            UFT_Helper.TryDeserializeFile(fileName, ref UpdateFileItems);
             if (UpdateFileItems != null)
             {
                 if (UpdateFileItems.ContainsKey($"IgnoreThisVersion"))
@@ -266,6 +266,6 @@ public sealed class UpdateManager
                 { $"IgnoreThisVersion", UpdateStatus }
             };
 
-        UFT_Helper.SaveJson(dict, fileName);
+        UFT_Helper.TrySave2File(dict, fileName);
     }
 }

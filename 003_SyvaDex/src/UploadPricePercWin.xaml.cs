@@ -17,7 +17,7 @@ public sealed partial class UploadPricePercWin : WindowBase
 
         oUploadPriceVM = new UploadPriceViewModel();
         DataContext = oUploadPriceVM;
-        NorenStores.UploadPriceVM = oUploadPriceVM;
+        NorenStores.uploadPriceViewModel = oUploadPriceVM;
         oUploadPriceVM.Initialize(this);
 
     }
@@ -46,7 +46,7 @@ public sealed partial class UploadPricePercWin : WindowBase
         base.WindowClosing();
 
         var sValue = oUploadPriceVM.SelectedPriceType + "#" + oUploadPriceVM.Percentage;
-        NorenStores.UserSettings.SaveKeyValue(UFTConstants.UploadPriceSettingsKey, sValue, string.Empty);
+        NorenStores.settingsStore.SetValue(UFTConstants.UploadPriceSettingsKey, sValue, string.Empty);
     }
 
     private void cmbPriceType_SelectionChanged(object sender, SelectionChangedEventArgs e)

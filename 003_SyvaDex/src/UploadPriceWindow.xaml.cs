@@ -294,8 +294,8 @@ namespace SyvaDex
                     if (!DataValidator.mno(prc.ToString(), md, null, null, NYPx.px(UFTConstants.abew)))
                     {
                         var format = MilaBex.PriceConvertor.GetPriceFormat(md.ScripInfo);
-                        var circuitrange = UFTConstants.abfo + md.Lower_Circuit.ToString(format) + NYPx.px(UFTConstants.abfe)
-                                           + UFTConstants.abfo + md.Upper_Circuit.ToString(format);
+                        var circuitrange = UFTConstants.CurrencySymbol + md.Lower_Circuit.ToString(format) + NYPx.px(UFTConstants.abfe)
+                                           + UFTConstants.CurrencySymbol + md.Upper_Circuit.ToString(format);
                         lst.strErr += NYPx.px("The") + circuitrange + Environment.NewLine;
                     }
                 }
@@ -352,8 +352,8 @@ namespace SyvaDex
                     if (!DataValidator.mno(prcBSE.ToString(), md, null, null, NYPx.px(UFTConstants.abew)))
                     {
                         var format = MilaBex.PriceConvertor.GetPriceFormat(md.ScripInfo);
-                        var circuitrange = UFTConstants.abfo + md.Lower_Circuit.ToString(format) + NYPx.px(UFTConstants.abfe)
-                                           + UFTConstants.abfo + md.Upper_Circuit.ToString(format);
+                        var circuitrange = UFTConstants.CurrencySymbol + md.Lower_Circuit.ToString(format) + NYPx.px(UFTConstants.abfe)
+                                           + UFTConstants.CurrencySymbol + md.Upper_Circuit.ToString(format);
                         lst.strErr += NYPx.px("TheBSE") + circuitrange + Environment.NewLine;
                     }
                 }

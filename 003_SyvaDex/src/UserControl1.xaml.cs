@@ -47,7 +47,7 @@ namespace SyvaDex
         {
             if(UFTFillBookVM?.bShowMyTrades ?? false)
             {
-                ShowType(@"Account", NorenStores.UserDetails.LoggedInUser,true);
+                ShowType(@"Account", NorenStores.userData.LoggedInUser,true);
                 return;
                 
                 

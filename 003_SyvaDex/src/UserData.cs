@@ -527,20 +527,20 @@ namespace SyvaDex
                 EnabledOrdTypes.Insert(0, StringPool.Text(-184309673));
             }
 
-            value = NorenStores.Settings.GetValue(UFTConstants.DefaultExchSegKey, string.Empty);
+            value = NorenStores.settingsStore.GetValue(UFTConstants.DefaultExchSegKey, string.Empty);
             if (!string.IsNullOrEmpty(value))
             {
                 // Each saved setting is restored only if present. A value that deserialises to
                 // null is replaced by an empty collection so later lookups need no null checks.
-                UFT_Helper.DeserializeFromStr(value, ref DefaultExchSegs);
+                UFT_Helper.TryDeserailizeString(value, ref DefaultExchSegs);
                 if (DefaultExchSegs == null)
                     DefaultExchSegs = new Dictionary<string, string>();
             }
 
-            value = NorenStores.Settings.GetValue(UFTConstants.ExchPreferenceKey, string.Empty);
+            value = NorenStores.settingsStore.GetValue(UFTConstants.ExchPreferenceKey, string.Empty);
             if (!string.IsNullOrEmpty(value))
             {
-                UFT_Helper.DeserializeFromStr(value, ref ExchPreference);
+                UFT_Helper.TryDeserailizeString(value, ref ExchPreference);
                 if (ExchPreference == null)
                     ExchPreference = new Dictionary<string, ExchPrefValues>();
             }
@@ -553,42 +553,42 @@ namespace SyvaDex
                     ExchPreference.Add(exchSeg, new ExchPrefValues(exchSeg));
             }
 
-            value = NorenStores.Settings.GetValue(UFTConstants.ExchPresetKey, string.Empty);
+            value = NorenStores.settingsStore.GetValue(UFTConstants.ExchPresetKey, string.Empty);
             if (!string.IsNullOrEmpty(value))
             {
-                UFT_Helper.DeserializeFromStr(value, ref ExchPresets);
+                UFT_Helper.TryDeserailizeString(value, ref ExchPresets);
                 if (ExchPresets == null)
                     ExchPresets = new Dictionary<string, ExchPresetValues>();
             }
 
-            value = NorenStores.Settings.GetValue(UFTConstants.AlgoExchPreferenceKey, string.Empty);
+            value = NorenStores.settingsStore.GetValue(UFTConstants.AlgoExchPreferenceKey, string.Empty);
             if (!string.IsNullOrEmpty(value))
             {
-                UFT_Helper.DeserializeFromStr(value, ref AlgoExchPreference);
+                UFT_Helper.TryDeserailizeString(value, ref AlgoExchPreference);
                 if (AlgoExchPreference == null)
                     AlgoExchPreference = new Dictionary<string, ExchPrefValues>();
             }
 
-            var viewPref = NorenStores.Settings.GetValue(UFTConstants.ViewPreferenceKey, string.Empty);
+            var viewPref = NorenStores.settingsStore.GetValue(UFTConstants.ViewPreferenceKey, string.Empty);
             if (!string.IsNullOrWhiteSpace(viewPref))
             {
-                UFT_Helper.DeserializeFromStr(viewPref, ref ViewPreference);
+                UFT_Helper.TryDeserailizeString(viewPref, ref ViewPreference);
                 if (ViewPreference == null)
                     ViewPreference = new Dictionary<string, string>();
             }
 
-            var savedSelections = NorenStores.Settings.GetValue(UFTConstants.SavedSelectionsKey, string.Empty);
+            var savedSelections = NorenStores.settingsStore.GetValue(UFTConstants.SavedSelectionsKey, string.Empty);
             if (!string.IsNullOrWhiteSpace(savedSelections))
             {
-                UFT_Helper.DeserializeFromStr(savedSelections, ref SavedSelections);
+                UFT_Helper.TryDeserailizeString(savedSelections, ref SavedSelections);
                 if (SavedSelections == null)
                     SavedSelections = new HashSet<string>();
             }
 
-            value = NorenStores.Settings.GetValue(UFTConstants.UserSettingsKey, string.Empty);
+            value = NorenStores.settingsStore.GetValue(UFTConstants.UserSettingsKey, string.Empty);
             if (!string.IsNullOrEmpty(value))
             {
-                UFT_Helper.DeserializeFromStr(value, ref _UserSettings);
+                UFT_Helper.TryDeserailizeString(value, ref _UserSettings);
                 if (_UserSettings == null)
                     _UserSettings = new Dictionary<string, string>();
             }
@@ -604,7 +604,7 @@ namespace SyvaDex
         private bool ValidateAccountOverview(UserDetails details)
         {
             string message = string.Empty;
-            if (NorenStores.AppConfig.bIsAcOViewEnabled)
+            if (NorenStores.userData.bIsAcOViewEnabled)
             {
                 if (details.UserPrivilege != 4u)
                     message = StringPool.Text(-184045000);
@@ -632,21 +632,21 @@ namespace SyvaDex
         internal void ShowPriceList()
         {
             int show;
-            if (!UFT_Helper.HasAccess(StringPool.Text(-184535048)) ||
-                !NorenStores.UserDataStore.EnabledOrdTypes.Contains(StringPool.Text(-184307793)))
+            if (!UFT_Helper.IsRoleEnabled(StringPool.Text(-184535048)) ||
+                !NorenStores.userData.EnabledOrdTypes.Contains(StringPool.Text(-184307793)))
                 show = 0;
             else
                 show = 1;
             OrdersStore.AddPriceTField = show != 0;
-            TradesStore.AddPriceTField = UFT_Helper.HasAccess(StringPool.Text(-184451570));
-            UFT_Helper.ShowOrderConfirmation = NorenStores.Settings.GetBool(UFTConstants.OrderConfirmationKey, false);
+            TradesStore.AddPriceTField = UFT_Helper.IsRoleEnabled(StringPool.Text(-184451570));
+            UFT_Helper.ShowOrderConfirmation = NorenStores.settingsStore.GetValue(UFTConstants.OrderConfirmationKey, false);
 
             try
             {
-                var strUserPre = NorenStores.Settings.GetValue(UFTConstants.UserPreferenceKey, string.Empty);
+                var strUserPre = NorenStores.settingsStore.GetValue(UFTConstants.UserPreferenceKey, string.Empty);
                 if (!string.IsNullOrWhiteSpace(strUserPre))
                 {
-                    UFT_Helper.DeserializeFromStr(strUserPre, ref UserPreference);
+                    UFT_Helper.TryDeserailizeString(strUserPre, ref UserPreference);
                     if (UserPreference == null)
                         UserPreference = new Dictionary<string, string>();
                     var removeScripName = new List<string>();
@@ -654,7 +654,7 @@ namespace SyvaDex
                     // from a Dictionary while enumerating it throws.
                     foreach (var keyPair in UserPreference)
                     {
-                        if (!NorenStores.Accounts.IsValidAccount(keyPair.Value))
+                        if (!NorenStores.entityStore.IsValidAccount(keyPair.Value))
                             removeScripName.Add(keyPair.Key);
                     }
 
@@ -675,11 +675,11 @@ namespace SyvaDex
             // The leading empty entry gives the selector a blank choice ahead of the
             // role-dependent options.
             get_AccPrvPowerOfAtrn().Add(string.Empty);
-            if (UFT_Helper.HasAccess(StringPool.Text(-184309609)))
+            if (UFT_Helper.IsRoleEnabled(StringPool.Text(-184309609)))
                 get_AccPrvPowerOfAtrn().Add(StringPool.Text(-184309573));
-            if (UFT_Helper.HasAccess(StringPool.Text(-184309580)))
+            if (UFT_Helper.IsRoleEnabled(StringPool.Text(-184309580)))
                 get_AccPrvPowerOfAtrn().Add(StringPool.Text(-184309670));
-            if (UFT_Helper.HasAccess(StringPool.Text(-184533309)))
+            if (UFT_Helper.IsRoleEnabled(StringPool.Text(-184533309)))
                 IsBranch = true;
         }
 
@@ -764,7 +764,7 @@ namespace SyvaDex
                     return;
                 UserAuthKey = authKey.LoginPassword;
                 NorenStores.AuthKeyView?.SetLoginPassword(authKey.LoginPassword);
-                NotifyManager.ShowNotification(StringPool.Text(-184046168), true);
+                NotifyManager.NotifyLog(StringPool.Text(-184046168), true);
             });
         }
 
@@ -948,7 +948,7 @@ namespace SyvaDex
             var prodTypes = new HashSet<string>();
             if (string.IsNullOrEmpty(exchSeg))
                 return prodTypes.ToList();
-            List<string> segments = NorenStores.UserDataStore.GetGroupExchSegs(StringPool.Text(-184313188));
+            List<string> segments = NorenStores.userData.GetGroupExchSegs(StringPool.Text(-184313188));
             if (segments == null)
                 return prodTypes.ToList();
             foreach (var segment in segments)
@@ -1160,7 +1160,7 @@ namespace SyvaDex
                     // The extra type is offered only when the previous one survived the segment
                     // filter and the role grants the matching item.
                     if (order.Contains(StringPool.Text(-184312585)) &&
-                        NorenStores.UserDataStore.EnabledSegSet.Contains(StringPool.Text(-184398977)))
+                        NorenStores.userData.EnabledSegSet.Contains(StringPool.Text(-184398977)))
                         order.Add(StringPool.Text(-184317747));
                     return ApplyAlgoExchPreference(exchSeg, UFTConstants.PrefType.OrderType, order);
             }
@@ -1303,7 +1303,7 @@ namespace SyvaDex
         {
             if (string.IsNullOrEmpty(exchSeg) || string.IsNullOrEmpty(duration))
                 return false;
-            List<string> durations = NorenStores.UserDataStore.GetOrderDurations(UFTConstants.OrderMode.Regular, exchSeg, string.Empty);
+            List<string> durations = NorenStores.userData.GetOrderDurations(UFTConstants.OrderMode.Regular, exchSeg, string.Empty);
             if (durations == null)
                 return false;
             return durations.Contains(duration);
@@ -1331,7 +1331,7 @@ namespace SyvaDex
             string exchSeg = string.Empty;
             if (DefaultExchSegs != null && DefaultExchSegs.ContainsKey(exchGroup))
             {
-                exchSeg = NorenStores.UserDataStore.GetDefaultExchSeg(exchGroup);
+                exchSeg = NorenStores.userData.GetDefaultExchSeg(exchGroup);
             }
             else if (exchGroup == StringPool.Text(-184313188))
             {
@@ -1479,15 +1479,15 @@ namespace SyvaDex
         {
             if (loggedIn && response.AccessType == StringPool.Text(-184317505))
             {
-                if (NorenStores.UserDataStore.UserPrivilege == UserPrev.Branch)
+                if (NorenStores.userData.UserPrivilege == UserPrev.Branch)
                 {
-                    if (response.Userdetails.BrokerId != NorenStores.UserDataStore.get_LoggedInBroker())
+                    if (response.Userdetails.BrokerId != NorenStores.userData.get_LoggedInBroker())
                         return;
                 }
-                else if (NorenStores.UserDataStore.UserPrivilege == UserPrev.Dealer)
+                else if (NorenStores.userData.UserPrivilege == UserPrev.Dealer)
                 {
                     if (response.UserPrivilege == 1u || response.UserPrivilege == 2u ||
-                        response.Userdetails.Region != NorenStores.UserDataStore.Region)
+                        response.Userdetails.Region != NorenStores.userData.Region)
                         return;
                 }
 
@@ -1542,7 +1542,7 @@ namespace SyvaDex
                 IconType.Information, true, string.Empty);
             UFT_Helper.ShowLogMessage(StringPool.Text(-184045471) + UserRoleName + StringPool.Text(-184366030),
                 string.Empty, LogMsgType.Error);
-            ReqBroker.SendLogout(NorenStores.UserDataStore.LoggedInUser);
+            ReqBroker.SendLogout(NorenStores.userData.LoggedInUser);
             UFT_Exit.ExitApplication(ExitType.ERROR_EXIT, string.Empty);
         }
 
@@ -1579,7 +1579,7 @@ namespace SyvaDex
                 List<string> members = item.Data.Split(',').ToList();
                 set_CurrentGroupMembers(new List<string>(members));
                 AccountGroupMembers.Add(item.Name, get_CurrentGroupMembers());
-                AccountInfo account = NorenStores.Accounts.GetAccountInfo(item.Name);
+                AccountInfo account = NorenStores.entityStore.GetClientInfo(item.Name);
                 if (account != null)
                     NorenStores.AccountsView.AddAccount(account);
             }
@@ -1769,8 +1769,8 @@ namespace SyvaDex
                             return;
                         // A mismatched session id for the same user means another login replaced
                         // this one. A reply for a different user is not treated as invalid.
-                        if (NorenStores.UserDataStore.LoggedInUser == response.UserId &&
-                            NorenStores.UserDataStore.UserSessionID != response.UserSessId)
+                        if (NorenStores.userData.LoggedInUser == response.UserId &&
+                            NorenStores.userData.UserSessionID != response.UserSessId)
                             isValid = false;
                     }
                     else
@@ -1789,13 +1789,13 @@ namespace SyvaDex
                 if (isValid)
                     return;
 
-                string message = StringPool.Text(-184046237) + NorenStores.UserDataStore.LoggedInUser + StringPool.Text(-184046222);
+                string message = StringPool.Text(-184046237) + NorenStores.userData.LoggedInUser + StringPool.Text(-184046222);
                 UFT_Helper.ShowLogMessage(message, string.Empty, LogMsgType.Error);
                 UFT_Helper.ShowLogMessage(StringPool.Text(-184046310), string.Empty, LogMsgType.Error);
                 // The window is hidden at once so no further orders can be entered. The message
                 // and exit follow after 500 ms on the delayed callback.
                 NorenStores.MainView.MainWindow.Hide();
-                UFT_Helper.DelayInvoke(500, () =>
+                UFT_Helper.RunOnStaThreadWhenReady(500, () =>
                 {
                     UFT_Helper.ShowMessageBox(null, StringPool.Text(-184046277), message + StringPool.Text(-184044863),
                         MsgBoxButtons.OK, IconType.Error, true, string.Empty);
@@ -1831,8 +1831,8 @@ namespace SyvaDex
                 _UserSettings.Add(key, value);
 
             string serialized = string.Empty;
-            UFT_Helper.SerializeToStr(_UserSettings, ref serialized);
-            NorenStores.Settings.SetValue(UFTConstants.UserSettingsKey, serialized, string.Empty);
+            UFT_Helper.TrySerializeString(_UserSettings, ref serialized);
+            NorenStores.settingsStore.SetValue(UFTConstants.UserSettingsKey, serialized, string.Empty);
         }
 
         /// <summary>
@@ -1891,9 +1891,9 @@ namespace SyvaDex
                 set_BackOfficeUrl(item.Data);
 
             if (!string.IsNullOrEmpty(get_PaymentGatewayUrl()))
-                NorenStores.MainMenu.ShowPaymentGateWay = true;
+                NorenStores.mainWindowViewModel.ShowPaymentGateWay = true;
             if (!string.IsNullOrEmpty(get_BackOfficeUrl()))
-                NorenStores.MainMenu.ShowBackOffice = true;
+                NorenStores.mainWindowViewModel.ShowBackOffice = true;
         }
 
         /// <summary>
@@ -1970,7 +1970,7 @@ namespace SyvaDex
                     return;
 
                 var groups = new Dictionary<string, List<string>>();
-                UFT_Helper.DeserializeFromFile(path, ref groups);
+                UFT_Helper.TryDeserializeFile(path, ref groups);
                 if (groups == null || groups.Count == 0)
                     return;
 
@@ -1995,7 +1995,7 @@ namespace SyvaDex
                         if (entries.Contains(entry))
                             continue;
                         string[] parts = entry.Split('|');
-                        if (!NorenStores.Accounts.IsValidAccount(parts[0]))
+                        if (!NorenStores.entityStore.IsValidAccount(parts[0]))
                         {
                             UFT_Helper.ShowLogMessage(StringPool.Text(-184045235) + parts[0], string.Empty, LogMsgType.Error);
                             continue;
@@ -2044,8 +2044,8 @@ namespace SyvaDex
 
             set_BackOfficeExp(UFT_Convertor.GetLongValue(item.Data));
 
-            if (NorenStores.UserDataStore.get_BackOfficeExp() > 0)
-                UFT_Helper.ShowLogMessage($"{StringPool.Text(-184294829)}{NorenStores.UserDataStore.get_BackOfficeExp()}",
+            if (NorenStores.userData.get_BackOfficeExp() > 0)
+                UFT_Helper.ShowLogMessage($"{StringPool.Text(-184294829)}{NorenStores.userData.get_BackOfficeExp()}",
                     string.Empty, LogMsgType.Error);
         }
 
@@ -2067,7 +2067,7 @@ namespace SyvaDex
             if (get_SearchControlBackOfficeExp() <= 0)
                 set_SearchControlBackOfficeExp(1);
 
-            UFT_Helper.ShowLogMessage($"{StringPool.Text(-184045287)}{NorenStores.UserDataStore.get_SearchControlBackOfficeExp()}",
+            UFT_Helper.ShowLogMessage($"{StringPool.Text(-184045287)}{NorenStores.userData.get_SearchControlBackOfficeExp()}",
                 string.Empty, LogMsgType.Error);
         }
 
@@ -2097,8 +2097,8 @@ namespace SyvaDex
                     item.Data == StringPool.Text(-184479424))
                 {
                     IsBasketMarginVisible = true;
-                    if (NorenStores.BasketOrder != null)
-                        NorenStores.BasketOrder.IsBasketMarginVisible = IsBasketMarginVisible;
+                    if (NorenStores.userData != null)
+                        NorenStores.userData.IsBasketMarginVisible = IsBasketMarginVisible;
                 }
             }
             catch
@@ -2119,7 +2119,7 @@ namespace SyvaDex
 
             set_RoleOrdThreshValue(UFT_Convertor.GetIntValue(item.Data));
 
-            UFT_Helper.ShowLogMessage($"{StringPool.Text(-184045254)}{NorenStores.UserDataStore.get_RoleOrdThreshValue()}",
+            UFT_Helper.ShowLogMessage($"{StringPool.Text(-184045254)}{NorenStores.userData.get_RoleOrdThreshValue()}",
                 string.Empty, LogMsgType.Error);
         }
 
@@ -2136,7 +2136,7 @@ namespace SyvaDex
 
             set_RoleOrdThreshSecs(UFT_Convertor.GetIntValue(item.Data));
 
-            UFT_Helper.ShowLogMessage($"{StringPool.Text(-184043816)}{NorenStores.UserDataStore.get_RoleOrdThreshSecs()}",
+            UFT_Helper.ShowLogMessage($"{StringPool.Text(-184043816)}{NorenStores.userData.get_RoleOrdThreshSecs()}",
                 string.Empty, LogMsgType.Error);
         }
 

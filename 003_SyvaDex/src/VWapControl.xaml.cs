@@ -101,7 +101,7 @@ namespace SyvaDex
             {
                 // Any failure while saving is reported with a plain message box instead of
                 // surfacing to the caller.
-                UFT_Helper.UFT_Show((Window)null, "VWAP Exit", NorenConstants._OK, NorenConstants.IconType.INFO);
+                UFT_Helper.ShowMessageBox((Window)null, "VWAP Exit", NorenConstants._OK, NorenConstants.IconType.INFO);
             }
         }
         #endregion

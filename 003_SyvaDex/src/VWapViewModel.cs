@@ -93,7 +93,7 @@ namespace SyvaDex
             if (selScr == null)
             {
                 VW_Control.UC_Chart.InitStack();
-                UFT_Helper.MessageBox(null, "At least one watch scrip need to be selected!", "Statistics", NorenConstants.IconType.Warning);
+                UFT_Helper.ShowMessageBox(null, "At least one watch scrip need to be selected!", "Statistics", NorenConstants.IconType.Warning);
                 return;
             }
 
@@ -372,7 +372,7 @@ namespace SyvaDex
                         if (!string.IsNullOrEmpty(sPause) && sPause != NorenConstants.NoData)
                         {
                             var exchSym = Symbol.Split('|');
-                            UFT_Helper.WriteLog(string.Format("Vwap History of {0} | {1} loaded. | Loaded Count is : {2}", exchSym[0], exchSym[2], OneMinVWapList.Count), "MarketWatch", NorenConstants.LogMsgType.Info);
+                            UFT_Helper.ShowLogMessage(string.Format("Vwap History of {0} | {1} loaded. | Loaded Count is : {2}", exchSym[0], exchSym[2], OneMinVWapList.Count), "MarketWatch", NorenConstants.LogMsgType.Info);
                         }
                     }
                     catch

@@ -33,14 +33,14 @@ namespace SyvaDex
 
             // The view model is shared through NorenStores, so the first window creates it and
             // later instances reuse the same state.
-            if (NorenStores.WatchGrpWin_VM == null)
+            if (NorenStores.watchGrpWinViewModel == null)
             {
-                NorenStores.WatchGrpWin_VM = new WatchGrpWinViewModel();
+                NorenStores.watchGrpWinViewModel = new WatchGrpWinViewModel();
             }
 
             // DataContext and _stores must point at the same shared instance, since handlers below
             // call _stores directly.
-            DataContext = _stores = NorenStores.WatchGrpWin_VM;
+            DataContext = _stores = NorenStores.watchGrpWinViewModel;
 
             _stores.ShowViewEvent(this);
 

@@ -30,14 +30,14 @@ namespace SyvaDex
             _initFlag = true;
 
             // A missing property leaves the URL as an empty string.
-            if (UFTConfig.GetConfigProperty(UFTConstants.UIKey_Chart_Scrip) != null)
+            if (UFTConfig.GetConfigValue(UFTConstants.UIKey_Chart_Scrip) != null)
             {
-                _scripChartURL = UFTConfig.GetConfigProperty(UFTConstants.UIKey_Chart_Scrip);
+                _scripChartURL = UFTConfig.GetConfigValue(UFTConstants.UIKey_Chart_Scrip);
             }
 
-            if (UFTConfig.GetConfigProperty(UFTConstants.UIKey_Chart_Option) != null)
+            if (UFTConfig.GetConfigValue(UFTConstants.UIKey_Chart_Option) != null)
             {
-                _optionChartURL = UFTConfig.GetConfigProperty(UFTConstants.UIKey_Chart_Option);
+                _optionChartURL = UFTConfig.GetConfigValue(UFTConstants.UIKey_Chart_Option);
             }
         }
 
@@ -130,7 +130,7 @@ namespace SyvaDex
             }
             catch (Exception ex)
             {
-                UFT_Helper.Send_Exception_ToServer(ex);
+                UFT_Helper.LogException(ex);
             }
         }
 
@@ -147,7 +147,7 @@ namespace SyvaDex
             }
             catch (Exception ex)
             {
-                UFT_Helper.Send_Exception_ToServer(ex);
+                UFT_Helper.LogException(ex);
             }
         }
     }

@@ -79,7 +79,7 @@ namespace SyvaDex
         {
             try
             {
-                string usrDataFolder = UFTConstants.UserAccountPath + UFTConstants.UserDataFolder;
+                string usrDataFolder = UFTConstants.USER_FOLDERPATH + UFTConstants.UserDataFolder;
 
                 // Initialize WebView2
                 var environment = await CoreWebView2Environment.CreateAsync(null, usrDataFolder);
@@ -94,9 +94,9 @@ namespace SyvaDex
                 string errMsg = "Unable to Initialize WebView2.";
                 webView_Main.Visibility = Visibility.Hidden;
                 sp_WebViewError.Visibility = Visibility.Visible;
-                UFT_Helper.Show_Toast(null, "Web Chart", errMsg, NorenConstants.IconType.Warning);
-                UFT_Helper.Log_Message(errMsg, string.Empty, NorenConstants.LogMsgType.Error);
-                UFT_Helper.Send_Exception_ToServer(ex);
+                UFT_Helper.ShowMessageBox(null, "Web Chart", errMsg, NorenConstants.IconType.Warning);
+                UFT_Helper.ShowLogMessage(errMsg, string.Empty, NorenConstants.LogMsgType.Error);
+                UFT_Helper.LogException(ex);
             }
         }
 
@@ -168,7 +168,7 @@ namespace SyvaDex
                 || (args != null && args.Length == 0)
                 || (args != null && args[0] == null))
             {
-                UFT_Helper.Show_Toast(null, "Web Chart", "Invalid MWItem For Chart.", NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(null, "Web Chart", "Invalid MWItem For Chart.", NorenConstants.IconType.Error);
                 return;
             }
 
@@ -202,7 +202,7 @@ namespace SyvaDex
             }
             catch (Exception ex)
             {
-                UFT_Helper.Send_Exception_ToServer(ex);
+                UFT_Helper.LogException(ex);
             }
         }
 
@@ -220,7 +220,7 @@ namespace SyvaDex
 
             if (mwItem == null)
             {
-                UFT_Helper.Log_Message("MWItem NULL.", string.Empty, NorenConstants.LogMsgType.Error);
+                UFT_Helper.ShowLogMessage("MWItem NULL.", string.Empty, NorenConstants.LogMsgType.Error);
                 return;
             }
 
@@ -229,7 +229,7 @@ namespace SyvaDex
             int hashID = this.GetHashCode();
 
             // Every call adds a new handler to the new clone; earlier clones keep their handlers.
-            MWItem = MarketWatchStore.OwnerGroup_Item_Add_Clone(mwItem, hashID, true, false, false);
+            MWItem = MarketWatchStore.UpdateSubscription(mwItem, hashID, true, false, false);
             MWItem.PropertyChanged += MWItem_PropertyChanged;
 
             string exch = mwItem.Exchange + ":" + mwItem.Trading_Symbol;
@@ -418,7 +418,7 @@ namespace SyvaDex
                 if (!string.IsNullOrEmpty(otn_pair.Key) && otn_pair.Value != null)
                 {
                     int hashID = this.GetHashCode();
-                    MarketWatchStore.MW_Item_RemoveClone(otn_pair.Value, hashID, true, false);
+                    MarketWatchStore.UpdateSubscription(otn_pair.Value, hashID, true, false);
                 }
             }
             SubcribeScripDictMap.Clear();

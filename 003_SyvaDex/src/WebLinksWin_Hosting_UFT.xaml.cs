@@ -19,7 +19,7 @@ namespace SyvaDex
         {
             try
             {
-                string linkPath = Path.Combine(UFTConstants.UserDirPath, UFTConstants.WebLinkXmlName);
+                string linkPath = Path.Combine(UFTConstants.USER_FOLDERPATH, UFTConstants.WebLinkXmlName);
                 // With no file, the provider keeps no source and the list stays empty; load errors
                 // are swallowed.
                 if (File.Exists(linkPath))

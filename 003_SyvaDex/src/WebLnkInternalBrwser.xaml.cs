@@ -31,7 +31,7 @@ namespace SyvaDex
         }
         private async void InitWbControl()
         {
-            string dataSubDir = UFTConstants.pn_dirNameDATA + UFTConstants.pn_dirNameBrw;
+            string dataSubDir = UFTConstants.pn_dirNameDATA + UFTConstants.aawo;
 
             try
             {
@@ -54,7 +54,7 @@ namespace SyvaDex
                 wV_LnkBrowsr.Visibility = Visibility.Hidden;
                 stPnlError.Visibility = Visibility.Visible;
 
-                UFT_Helper.ShowMessage(wndNoren: null, tle: "Error", res: msg, icontype: NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(wndNoren: null, tle: "Error", res: msg, icontype: NorenConstants.IconType.Error);
                 UFT_Helper.ShowLogMessage(msg1: msg);
                 UFT_Helper.LogException(ex: ex);
             }
@@ -93,7 +93,7 @@ namespace SyvaDex
 
             if (objs == null || objs.Length == 0 || objs[0]==null)
             {
-                UFT_Helper.ShowMessage(null, "Error", "Invalid Link or URI", NorenConstants.IconType.Warning);
+                UFT_Helper.ShowMessageBox(null, "Error", "Invalid Link or URI", NorenConstants.IconType.Warning);
                 return;
             }
 
@@ -101,7 +101,7 @@ namespace SyvaDex
             string lnk = objs[0] as string;
             if (string.IsNullOrEmpty(lnk))
             {
-                UFT_Helper.ShowMessage(null, "Error", "Empty Link or URI", NorenConstants.IconType.Warning);
+                UFT_Helper.ShowMessageBox(null, "Error", "Empty Link or URI", NorenConstants.IconType.Warning);
                 return;
             }
 

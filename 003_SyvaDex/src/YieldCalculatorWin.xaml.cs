@@ -31,7 +31,7 @@ namespace SyvaDex
 			}
 			catch
 			{
-				UFT_Helper.ShowMessage(this, MilaBex.NorenGlobal.ApplicationName, "Check Input Values", MilaBex.NorenConstants.IconType.Error);
+				UFT_Helper.ShowMessageBox(this, MilaBex.NorenGlobal.ApplicationName, "Check Input Values", MilaBex.NorenConstants.IconType.Error);
 			}
 		}
 
@@ -52,7 +52,7 @@ namespace SyvaDex
 			}
 			catch
 			{
-				UFT_Helper.ShowMessage(this, MilaBex.NorenGlobal.ApplicationName, "Check Input Values", MilaBex.NorenConstants.IconType.Error);
+				UFT_Helper.ShowMessageBox(this, MilaBex.NorenGlobal.ApplicationName, "Check Input Values", MilaBex.NorenConstants.IconType.Error);
 			}
 		}
 	}

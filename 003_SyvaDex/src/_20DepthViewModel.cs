@@ -44,8 +44,8 @@ namespace SyvaDex
         /// BuyAlternate, which gives a fixed value to go back to once the user's colours are
         /// loaded.
         /// </summary>
-        public static Brush BuyDarkDefault = UFT_Helper.GetColorBrushfromStr("#FF87CEFA");
-        public static Brush BuyAlternateDefault = UFT_Helper.GetColorBrushfromStr("#FFE0FFFF");
+        public static Brush BuyDarkDefault = UFT_Helper.GetBrushFromID("#FF87CEFA");
+        public static Brush BuyAlternateDefault = UFT_Helper.GetBrushFromID("#FFE0FFFF");
         public static Brush BuyDark { get; set; } = new SolidColorBrush(Color.FromArgb(255, 135, 206, 250));
         public static Brush BuyAlternate { get; set; } = new SolidColorBrush(Color.FromArgb(255, 224, 255, 255));
         public static Brush SellDark { get; set; } = new SolidColorBrush(Color.FromArgb(255, 240, 119, 127));
@@ -246,11 +246,11 @@ namespace SyvaDex
                 try
                 {
                     string[] c_list = setColor.Value.Split('|');
-                    BuyDark = UFT_Helper.GetColorBrushfromStr(c_list[0]);
-                    BuyAlternate = UFT_Helper.GetColorBrushfromStr(c_list[1]);
-                    SellDark = UFT_Helper.GetColorBrushfromStr(c_list[2]);
-                    SellAlternate = UFT_Helper.GetColorBrushfromStr(c_list[3]);
-                    TextForeground = UFT_Helper.GetColorBrushfromStr(c_list[4]);
+                    BuyDark = UFT_Helper.GetBrushFromID(c_list[0]);
+                    BuyAlternate = UFT_Helper.GetBrushFromID(c_list[1]);
+                    SellDark = UFT_Helper.GetBrushFromID(c_list[2]);
+                    SellAlternate = UFT_Helper.GetBrushFromID(c_list[3]);
+                    TextForeground = UFT_Helper.GetBrushFromID(c_list[4]);
                 }
                 catch { }
 

@@ -13,9 +13,9 @@ namespace SyvaDex
             InitializeComponent();
             // Every new window replaces the shared view model in NorenStores, so only the last
             // window opened is reached through p_20DepthEvntSrv.
-            NorenStores.p_20DepthEvntSrv = new _20DepthViewModel();
-            NorenStores.p_20DepthEvntSrv.Depth_Initilizer(this);
-            this.DataContext = NorenStores.p_20DepthEvntSrv;
+            NorenStores.depth20ViewModel = new _20DepthViewModel();
+            NorenStores.depth20ViewModel.Depth_Initilizer(this);
+            this.DataContext = NorenStores.depth20ViewModel;
         }
 
         /// <summary>
@@ -33,7 +33,7 @@ namespace SyvaDex
 
             //IMPORTANT EVENT SUB
             if (winMsg != null){
-                NorenStores.p_20DepthEvntSrv.Depth_ScripSubscribe(winMsg, false,false);
+                NorenStores.depth20ViewModel.Depth_ScripSubscribe(winMsg, false,false);
             }
         }
 
@@ -42,7 +42,7 @@ namespace SyvaDex
             base.WindowClosing();
             // This goes through the shared store, so when several windows are open it clears the
             // view model of the last one created.
-            NorenStores.p_20DepthEvntSrv.ClearDepthData();
+            NorenStores.depth20ViewModel.ClearDepthData();
              //IMPORTANT EVENT UN-SUB -20Dep...
         }
 

@@ -43,7 +43,7 @@ namespace SyvaDex
                 NorenStores.MainView.DockHost?.DockManager.DockController.Activate(NorenStores.MainView.EntryPanel, true);
                 // Focus is set through the dispatcher after the panel is activated, so activation
                 // finishes before the box takes focus.
-                UFT_Helper.Dispatcher.Invoke(200, () => { NorenStores.MainView.EntryPanel.EntryBox.Focus(); });
+                UFT_Helper.RunOnStaThreadWhenReady.Invoke(200, () => { NorenStores.MainView.EntryPanel.EntryBox.Focus(); });
             }
         }
     }

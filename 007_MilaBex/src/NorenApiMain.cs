@@ -58,6 +58,18 @@ namespace MilaBex
         public List<string> m_AssignedAcIds = new List<string>();
         public List<string> m_PROAcIds = new List<string>();
 
+        /// <summary>
+        /// The hosts this API can connect to: the server's host first, then the backup hosts of
+        /// the config (BACKUP_SERVER_HOST, comma-separated). ConnectToBackupServer moves to the next.
+        /// </summary>
+        public List<string> avilListEndPts = new List<string>();
+        int m_CurHostIndex;
+
+        /// <summary>The further connections made by SetupNewConnection, by name.</summary>
+        readonly Dictionary<string, NorenApiMain> m_OtherConnections = new Dictionary<string, NorenApiMain>();
+        /// <summary>True for a connection made by SetupNewConnection (its links are bound to it, not to the process-wide API).</summary>
+        readonly bool m_bOtherConnection;
+
         readonly Dictionary<string, NorenDeviceCb> m_DeviceCbs = new Dictionary<string, NorenDeviceCb>();
 
         /// <summary>
@@ -76,6 +88,16 @@ namespace MilaBex
             m_theCozyApp = new cozyMain();
 
             NorenStore.m_NorenApiMain = this;
+        }
+
+        /// <summary>A further connection (SetupNewConnection): it does not replace the process-wide API.</summary>
+        NorenApiMain(string serviceName, NorenApiNotify notify, string userId)
+        {
+            ServiceName = string.IsNullOrEmpty(serviceName) ? string.Empty : serviceName + ": ";
+            m_NorenAppNotifier = notify;
+            srcUserId = userId ?? string.Empty;
+            m_bOtherConnection = true;
+            m_theCozyApp = new cozyMain();
         }
 
         #region Application data
@@ -116,14 +138,14 @@ namespace MilaBex
         }
 
         /// <summary>The accounts this user may trade for; the order subscriptions are made per account.</summary>
-        public void SetAssignedAcIds(List<string> accIds)
+        public void SetAssignedAcIds(IEnumerable<string> accIds)
         {
-            m_AssignedAcIds = accIds ?? new List<string>();
+            m_AssignedAcIds = accIds == null ? new List<string>() : new List<string>(accIds);
         }
 
-        public void SetPRO_AcIds(List<string> accIds)
+        public void SetPRO_AcIds(IEnumerable<string> accIds)
         {
-            m_PROAcIds = accIds ?? new List<string>();
+            m_PROAcIds = accIds == null ? new List<string>() : new List<string>(accIds);
         }
 
         public string GetUserId() { return srcUserId; }
@@ -174,6 +196,12 @@ namespace MilaBex
                 host = DEFAULT_SERVER_HOST;
             int port = GetPort(CONFIG_SERVER_PORT, DEFAULT_SERVER_PORT);
 
+            avilListEndPts = new List<string> { host.Trim() };
+            foreach (string backup in (NorenUtils.GetConfigValue(CONFIG_BACKUP_SERVER_HOST) ?? string.Empty).Split(','))
+                if (!string.IsNullOrWhiteSpace(backup) && !avilListEndPts.Contains(backup.Trim()))
+                    avilListEndPts.Add(backup.Trim());
+            m_CurHostIndex = 0;
+
             bool ok = ConnectEndPoint(_req_endpoint, host.Trim(), GetPort(CONFIG_REQ_PORT, port));
             ok &= ConnectEndPoint(_order_endpoint, host.Trim(), GetPort(CONFIG_ORDER_PORT, port));
             ok &= ConnectEndPoint(_feed_endpoint, host.Trim(), GetPort(CONFIG_FEED_PORT, port));
@@ -188,7 +216,8 @@ namespace MilaBex
         /// </summary>
         bool ConnectEndPoint(string endpoint, string host, int port)
         {
-            NorenDeviceCb deviceCb = new NorenDeviceCb(endpoint, endpoint, m_NorenAppNotifier);
+            NorenDeviceCb deviceCb = new NorenDeviceCb(endpoint, endpoint, m_NorenAppNotifier,
+                m_bOtherConnection ? this : null);
             deviceCb.SetCozyDevice();
             lock (m_DeviceCbs)
                 m_DeviceCbs[endpoint] = deviceCb;
@@ -245,6 +274,161 @@ namespace MilaBex
         public CozySocketMeters GetSockMeters(string endpoint)
         {
             return m_theCozyApp.getDevice(endpoint)?.SockMeters;
+        }
+
+        /// <summary>The address ("host:port") the endpoint's device links to; empty when there is no device.</summary>
+        public string GetBrokerActualEndPoint(string endpoint)
+        {
+            return m_theCozyApp.getDevice(endpoint)?.EndPoint ?? string.Empty;
+        }
+
+        /// <summary>
+        /// Moves every endpoint to the next host of avilListEndPts (same ports). A link that is
+        /// down takes the new address on its next reconnect attempt, which replays the stored
+        /// subscriptions and registrations; a link that is up is connected to it now and they are
+        /// replayed. False when there is no other host.
+        /// </summary>
+        public bool ConnectToBackupServer()
+        {
+            if (avilListEndPts == null || avilListEndPts.Count < 2)
+                return false;
+            m_CurHostIndex = (m_CurHostIndex + 1) % avilListEndPts.Count;
+            string host = avilListEndPts[m_CurHostIndex];
+            Noren_AddToLog(ServiceName + "Switching to server " + host, string.Empty);
+
+            bool ok = true;
+            foreach (string endpoint in new[] { _req_endpoint, _order_endpoint, _feed_endpoint, _touchline_endpoint })
+            {
+                CozyDevice device = string.IsNullOrEmpty(endpoint) ? null : m_theCozyApp.getDevice(endpoint);
+                if (device == null)
+                    continue;
+                string current = device.EndPoint ?? string.Empty;
+                int colon = current.LastIndexOf(':');
+                string address = host + (colon >= 0 ? current.Substring(colon) : ":" + DEFAULT_SERVER_PORT);
+                if (!device.isConnected())
+                {
+                    device.EndPoint = address;
+                    continue;
+                }
+                if (device.ConnectDevice(address) != 0)
+                {
+                    NorenUtils.AddToLog(ServiceName + "Cannot connect to " + address, endpoint, LogMsgType.ERROR);
+                    ok = false;
+                    continue;
+                }
+                GetDeviceCb(endpoint)?.ReplayStores();
+            }
+            return ok;
+        }
+
+        /// <summary>The subscriptions kept for the endpoint's reconnects (key: the joined subscription).</summary>
+        public Dictionary<string, string[]> GetSubStore(string endpoint)
+        {
+            return GetDeviceCb(endpoint)?.m_SubBackupStores;
+        }
+
+        /// <summary>Log level of the messaging layer.</summary>
+        public void SetCMQLogLevel(cozyMain.LogLevel level)
+        {
+            cozyMain.SetLogLevel(level);
+        }
+
+        /// <summary>
+        /// A further connection of this user, named name, to the first host of hosts that answers
+        /// ("host" or "host:port"; the ports of the config otherwise). It has its own endpoints and
+        /// does not replace this API; a connection of that name is closed first. Null when no host
+        /// answers.
+        /// </summary>
+        public INorenApi SetupNewConnection(string name, List<string> hosts)
+        {
+            if (string.IsNullOrEmpty(name) || hosts == null)
+                return null;
+            lock (m_OtherConnections)
+            {
+                if (m_OtherConnections.TryGetValue(name, out NorenApiMain previous))
+                {
+                    previous.CloseConnection();
+                    m_OtherConnections.Remove(name);
+                }
+            }
+
+            int port = GetPort(CONFIG_SERVER_PORT, DEFAULT_SERVER_PORT);
+            foreach (string entry in hosts)
+            {
+                if (string.IsNullOrWhiteSpace(entry))
+                    continue;
+                string host = entry.Trim();
+                int hostPort = port;
+                int colon = host.LastIndexOf(':');
+                if (colon > 0 && int.TryParse(host.Substring(colon + 1), out int given))
+                {
+                    hostPort = given;
+                    host = host.Substring(0, colon);
+                }
+
+                NorenApiMain connection = new NorenApiMain(ServiceName + name, m_NorenAppNotifier, srcUserId);
+                connection._config_endpoint = name;
+                connection._touchline_endpoint = _touchline_endpoint;
+                connection.avilListEndPts = new List<string> { host };
+                bool ok = connection.ConnectEndPoint(connection._req_endpoint, host, GetPort(CONFIG_REQ_PORT, hostPort));
+                ok &= connection.ConnectEndPoint(connection._order_endpoint, host, GetPort(CONFIG_ORDER_PORT, hostPort));
+                ok &= connection.ConnectEndPoint(connection._feed_endpoint, host, GetPort(CONFIG_FEED_PORT, hostPort));
+                if (!string.IsNullOrEmpty(connection._touchline_endpoint))
+                    ok &= connection.ConnectEndPoint(connection._touchline_endpoint, host, GetPort(CONFIG_TOUCHLINE_PORT, hostPort));
+                if (!ok)
+                {
+                    connection.CloseConnection();
+                    continue;
+                }
+                lock (m_OtherConnections)
+                    m_OtherConnections[name] = connection;
+                return connection;
+            }
+            return null;
+        }
+
+        /// <summary>True when the connection of that name is up (its request link), on host when one is given.</summary>
+        public bool IsConnectionActive(string name, string host)
+        {
+            NorenApiMain connection;
+            lock (m_OtherConnections)
+            {
+                if (name == null || !m_OtherConnections.TryGetValue(name, out connection))
+                    return false;
+            }
+            CozyDevice device = connection.m_theCozyApp.getDevice(connection._req_endpoint);
+            if (device == null || !device.isConnected())
+                return false;
+            return string.IsNullOrEmpty(host) || (device.EndPoint ?? string.Empty).StartsWith(host.Trim(), StringComparison.OrdinalIgnoreCase);
+        }
+
+        /// <summary>
+        /// The links of the further connections, for the diagnostics: for each device its meters
+        /// with [process id, "name endpoint", socket meters], the process id added to processIds.
+        /// Returns this process's id (the first item of every entry).
+        /// </summary>
+        public string GetOtherConnectionInfo(ref List<string> processIds, ref Dictionary<CozyDeviceMeters, List<object>> info)
+        {
+            string processId = Environment.ProcessId.ToString();
+            processIds ??= new List<string>();
+            info ??= new Dictionary<CozyDeviceMeters, List<object>>();
+            if (!processIds.Contains(processId))
+                processIds.Add(processId);
+
+            List<KeyValuePair<string, NorenApiMain>> connections;
+            lock (m_OtherConnections)
+                connections = new List<KeyValuePair<string, NorenApiMain>>(m_OtherConnections);
+            foreach (KeyValuePair<string, NorenApiMain> connection in connections)
+            {
+                foreach (string endpoint in new[] { connection.Value._req_endpoint, connection.Value._order_endpoint, connection.Value._feed_endpoint, connection.Value._touchline_endpoint })
+                {
+                    CozyDevice device = string.IsNullOrEmpty(endpoint) ? null : connection.Value.m_theCozyApp.getDevice(endpoint);
+                    if (device == null || info.ContainsKey(device.Meters))
+                        continue;
+                    info[device.Meters] = new List<object> { processId, connection.Key + " " + endpoint, device.SockMeters };
+                }
+            }
+            return processId;
         }
 
         #endregion

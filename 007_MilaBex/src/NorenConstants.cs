@@ -10,7 +10,7 @@ namespace MilaBex
     /// and the terminal. Several builds of the terminal name the same enum member differently, so
     /// the enums carry every readable name their callers use.
     /// </summary>
-    public static class NorenConstants
+    public static partial class NorenConstants
     {
         #region Status and subscription names
 
@@ -170,6 +170,8 @@ namespace MilaBex
         /// <summary>Set to NO to run without the touchline endpoint.</summary>
         public const string CONFIG_TOUCHLINE_ENABLED = "TOUCHLINE_ENABLED";
         public const string CONFIG_UPDATE_URL = "UPDATE_URL";
+        /// <summary>Hosts to switch to when the server is unavailable (comma-separated).</summary>
+        public const string CONFIG_BACKUP_SERVER_HOST = "BACKUP_SERVER_HOST";
         public const string DEFAULT_SERVER_HOST = "127.0.0.1";
         public const int DEFAULT_SERVER_PORT = 5100;
         public const string DEFAULT_SERVER_NAME = "Default";
@@ -184,7 +186,7 @@ namespace MilaBex
             INFORMATION, ER, TIMES, MessageBoxInformation, Success, ERROR, EX, QUESTION, EXCLAMATION,
             IERROR, QM, WARN, Important, MessageBoxError, INFO, IconWarning, Query, info, Q, IconError,
             Checkmark, NotifySubscribe, HELP, Ask, Ok, Error1, APP, MessageBoxIcon_Warning,
-            MessageBoxIcon_Error, Failure, E, I, Quest, QuestionMark, NoAccess, Alert, QuickOrder
+            MessageBoxIcon_Error, Failure, E, I, Quest, QuestionMark, NoAccess, Alert, QuickOrder, information, MessageQuestion, warning
         }
 
         public enum LogMsgType
@@ -197,7 +199,7 @@ namespace MilaBex
             OnScreen, InOut, LogMsg, error, OrderCancelled, OrderRejected, MultiLeg, FillSell, FillBuy,
             FillUpdSell, FillUpdBuy, BasketBuy, BasketSell, Recv, MTrade, MOrder, Rejectedrder, CancelOrder,
             MTrade2, STrade2M, BluAlert, AllLog, OnlyFile, Security, ALERT, AppLogs, AUTHLOG, RESPONSE,
-            WARNING, none
+            WARNING, none, Success, red
         }
 
         /// <summary>
@@ -232,7 +234,7 @@ namespace MilaBex
             SUPER_USER, Client_User, FACILITATOR, OWNER, INV, IBT_34, UP_MASTER, CG, PRO, DealerPrev, dealer,
             owner, ADMIN_MGMNT_ADMIN, ADMIN_MGMNT_CLIENT, MISWTH, AAdmin, EXEC, ROLE_INVESTOR, ROLE_DEALER,
             allow_admin, CNT, BrokerAdmin, CLIENT_NE_USER, REGION_ADMIN, SupportPlus, Trader, TraderCtcl,
-            Administrator, BranchHead, RegionHead, RegularUser, OfsAdmin, SubAdmin
+            Administrator, BranchHead, RegionHead, RegularUser, OfsAdmin, SubAdmin, uid
         }
 
         public enum UFTDataForm
@@ -272,7 +274,7 @@ namespace MilaBex
             SPLASH_SCREEN, RegularMode, logout, CONNECTED, SUBSCRIBING, SYNCHRONIZATION_COMPLETED, Trading,
             TRIAL, Running, closing, SOD, LoginProgress, NONE, AUTO, StartUp, LoggedIn, Initializing,
             CONNECTED_ONLINE, Finished, UserLoggedOut, RECONNECTION_SUCCESS_UPDATE, DefaultMode, Loading,
-            Active, Authenticated
+            Active, Authenticated, Connecting, ATTEMPT_LOGIN, LOGIN_FAILED, APP_READY
         }
 
         /// <summary>
@@ -390,7 +392,7 @@ namespace MilaBex
         {
             PriceAlert, Basket, Blu, BluAlert, Line, ORDER_ALERT, TRADE_ALERT, Logs, SubLineOrderRedrive,
             OrderRedrive, OrderStatus, DedicatedSuccessOrderStatus, DedicatedFailedOrderStatus, QuickOrder,
-            BK_POPUP_REJECT
+            BK_POPUP_REJECT, project_syvadex
         }
 
         public enum ReqType

@@ -352,6 +352,13 @@ namespace MilaBex
             return null;
         }
 
+        /// <summary>Replays the stored subscriptions and registrations (after a switch to another server).</summary>
+        internal void ReplayStores()
+        {
+            ReconSubscriptions();
+            ReconRegistration();
+        }
+
         /// <summary>
         /// Sends each stored subscription again to this endpoint. The last argument is false on
         /// every replay call.

@@ -28,6 +28,8 @@ namespace MilaBex
         const string AcceptRejectKey = "swAccRejOrd";
         const string SnoCloseKey = "swSnoClsOrd";
         const string ReGenerateKey = "swRgnOrd";
+        const string FillAccountModifyKey = "swMdfyFllAcct";
+        const string TradeBustKey = "swTrdBst";
 
         /// <summary>The terminal sends its location id with the orders (a setting of the broker).</summary>
         public static bool bEnblLocId;
@@ -46,7 +48,7 @@ namespace MilaBex
         /// account the terminal does not allow the action on is not sent. echoTag comes back with
         /// the acknowledgement; iOrdWindow and the instrument name go to the log.
         /// </summary>
-        public bool PlaceNewOrder(PlaceOrderParams order, int iOrdWindow, string echoTag, string instrumentName)
+        public bool PlaceNewOrder(PlaceOrderParams order, int iOrdWindow = 0, string echoTag = null, string instrumentName = null)
         {
             NorenApiMain api = Api;
             if (api == null || order == null)
@@ -127,6 +129,16 @@ namespace MilaBex
         public static bool SendReGenerateOrders(IExtensible order)
         {
             return ReqBroker.Request("Regenerate order", ReGenerateKey, order, null, Api?._order_endpoint);
+        }
+
+        /// <summary>
+        /// Moves a fill to another account (AcctId: the new one), or with bTradeBust busts it and
+        /// allocates it there; the server answers with an OrderAck, the order number as the echo.
+        /// </summary>
+        public static bool SendFillAccountModify(OnResponse callback, OraFillModCanParams fill, bool bTradeBust)
+        {
+            return ReqBroker.Request<OrderAck>((bTradeBust ? "Trade bust " : "Modify fill account ") + fill?.FillId + " -> " + fill?.AcctId,
+                bTradeBust ? TradeBustKey : FillAccountModifyKey, fill, callback, fill?.NorenOrdNum.ToString(), Api?._order_endpoint);
         }
 
         #endregion

@@ -69,6 +69,22 @@ namespace MilaBex
             return GeneralConvertor.GetInPreci(value, 2);
         }
 
+        /// <summary>
+        /// A rupee amount from ConvertPaisaToRupeesForAmount without the scrip's price multiplier:
+        /// the price times quantity that averages into an average price.
+        /// </summary>
+        public static double GetAvgPrice(double amount, ScripData scrip)
+        {
+            double multiplier = scrip != null && scrip.PriceMultiplier > 0 ? scrip.PriceMultiplier : 1;
+            return amount / multiplier;
+        }
+
+        /// <summary>An amount in paisa (price times quantity) in lakhs of rupees (100,000).</summary>
+        public static double GetInLakhs(double paisaAmount, ScripData scrip)
+        {
+            return ConvertPaisaToRupeesForAmount(paisaAmount, scrip) / 100000;
+        }
+
         /// <summary>The number format that shows the scrip's decimals ("0.00" for two).</summary>
         public static string GetPriceFormat(ScripData scrip)
         {

@@ -124,6 +124,14 @@ namespace MilaBex
         public const string IvrStartCall = "IVR_START";
         public const string IvrStopCall = "IVR_STOP";
         public const string RiskSurveillance = "RS";
+        public const string NslbTradesBroker = "slbmGtTrds:B";
+        public const string NslbTradesAccount = "slbmGtTrds:A";
+        public const string NslbTradesRegion = "slbmGtTrds:R";
+        public const string NslbTradesAll = "slbmGtTrds";
+        public const string EdisReport = "crGtEdisRpt";
+        public const string EdisReportNsdl = "crGtEdisRpt:N";
+        public const string EdisReportMF = "crGtEdisRpt:MF";
+        public const string PrevQR = "crGtPrvQr";
     }
 
     /// <summary>
@@ -820,6 +828,53 @@ namespace MilaBex
         public static bool SendDeleteRiskBlock(IExtensible block)
         {
             return Request("Delete risk block", ReqKeys.DeleteRiskBlock, block);
+        }
+
+        #endregion
+
+        #region Reports of the terminal's report screens (instance: NorenStores.reqBroker)
+
+        /// <summary>The securities lending (NSLB) trades of a branch/broker; reqNo comes back as the echo.</summary>
+        public bool GetBrokerTrade(OnResponse callback, object brokerId, object reqNo)
+        {
+            return Request<CfSlbmTradeUpdate>("NSLB trades of broker " + brokerId, ReqKeys.NslbTradesBroker, KeysOf(brokerId), callback, Text(reqNo));
+        }
+
+        public bool GetAccountTrade(OnResponse callback, object accountId, object reqNo)
+        {
+            return Request<CfSlbmTradeUpdate>("NSLB trades of account " + accountId, ReqKeys.NslbTradesAccount, KeysOf(accountId), callback, Text(reqNo));
+        }
+
+        public bool GetRegionTrade(OnResponse callback, object regionId, object reqNo)
+        {
+            return Request<CfSlbmTradeUpdate>("NSLB trades of region " + regionId, ReqKeys.NslbTradesRegion, KeysOf(regionId), callback, Text(reqNo));
+        }
+
+        public bool NSLBTradeAll(OnResponse callback, object reqNo)
+        {
+            return Request<CfSlbmTradeUpdate>("NSLB trades", ReqKeys.NslbTradesAll, KeysOf(), callback, Text(reqNo));
+        }
+
+        /// <summary>The eDIS (CDSL) report rows; reqNo comes back as the echo of every row and of the end.</summary>
+        public bool GeteDISReport(OnResponse callback, object reqNo)
+        {
+            return Request<EdisReportMsg>("eDIS report", ReqKeys.EdisReport, KeysOf(), callback, Text(reqNo));
+        }
+
+        public bool GeteDISReportinNSDL(OnResponse callback, object reqNo)
+        {
+            return Request<EdisReportMsg>("eDIS report (NSDL)", ReqKeys.EdisReportNsdl, KeysOf(), callback, Text(reqNo));
+        }
+
+        public bool GeteDISReportMF(OnResponse callback, object reqNo)
+        {
+            return Request<EdisReportMsg>("eDIS report (mutual funds)", ReqKeys.EdisReportMF, KeysOf(), callback, Text(reqNo));
+        }
+
+        /// <summary>The authenticator key of this user's second factor given before (its QR value in Keys[0]).</summary>
+        public bool SendGetPrevQR(OnResponse callback)
+        {
+            return Request<KeyFields>("Previous QR of " + UserId, ReqKeys.PrevQR, KeysOf(UserId), callback, UserId);
         }
 
         #endregion

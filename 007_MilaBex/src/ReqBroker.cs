@@ -499,6 +499,12 @@ namespace MilaBex
             return Request<GetPositions>("All positions " + message, NOREN_REQ_GETALLPOSITIONS_INT, Keys(entity), callback, source + "|" + reqNo);
         }
 
+        /// <summary>Every position of this user that the filter given matches (exchange, product, changed since UpdateTime).</summary>
+        public static bool SendGetAllPositionsInt(OnResponse callback, GetAllPositions filter, string source, string reqNo, string message = "")
+        {
+            return Request<GetPositions>("All positions " + message, NOREN_REQ_GETALLPOSITIONS_INT, filter, callback, source + "|" + reqNo);
+        }
+
         public static bool SendGetPositionsForDealerInt(OnResponse callback, string accountId, bool bRefresh, string source, string reqNo)
         {
             return Request<GetPositions>("Dealer positions of " + accountId, NOREN_REQ_GETPOSITIONS_USER_INT,
@@ -647,9 +653,9 @@ namespace MilaBex
         }
 
         /// <summary>The risk blocks of a type (ALL, SQROFF, NSQROFF); tag comes back as the echo.</summary>
-        public static bool SendReq_GetRedBlockList(OnResponse callback, string blockType, string tag)
+        public static bool SendReq_GetRedBlockList(OnResponse callback, string blockType, object tag)
         {
-            return Request<BlockCriteria>("Risk blocks " + blockType, NOREN_REQ_GET_RED_BLOCKS, Keys(blockType), callback, tag);
+            return Request<BlockCriteria>("Risk blocks " + blockType, NOREN_REQ_GET_RED_BLOCKS, Keys(blockType), callback, tag?.ToString());
         }
 
         public static bool SendViewRiskBlock(OnResponse callback, BlockCriteria block)

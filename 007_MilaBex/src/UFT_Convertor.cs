@@ -134,6 +134,19 @@ namespace MilaBex
 
         public static double GetInPreci(double value, int iPreci = 2) => GeneralConvertor.GetInPreci(value, iPreci);
 
+        /// <summary>
+        /// A value counted in steps of the round step given as text ("0.0001"), in rupees,
+        /// truncated (not rounded) to iPreci decimals; without a readable step it counts in 10^-iPreci.
+        /// </summary>
+        public static double GetInPreci_Trunc(long value, string roundStep, int iPreci)
+        {
+            int preci = iPreci < 0 || iPreci > 15 ? 2 : iPreci;
+            double scale = Math.Pow(10, preci);
+            double step = GeneralConvertor.GetDoubleValue(roundStep);
+            double rupees = step > 0 ? value * step : value / scale;
+            return Math.Truncate(Math.Round(rupees * scale, 6)) / scale;
+        }
+
         /// <summary>The value rounded to iPreci decimals, as text with exactly that many decimals.</summary>
         public static string GetInPreci_Str(double value, int iPreci = 2)
         {
@@ -262,7 +275,27 @@ namespace MilaBex
             return unixSeconds <= 0 ? naText ?? string.Empty : GetDateAndTimeFromUnixTime((ulong)unixSeconds, naText);
         }
 
-        public static string GetDateAndTimeFromLong(ulong unixSeconds, string naText = "") => GetDateAndTimeFromUnixTime(unixSeconds, naText);
+        /// <summary>Unix seconds as Indian time; 0 gives DateTime.MinValue (the text forms are GetDateAndTimeFromLongV).</summary>
+        public static DateTime GetDateAndTimeFromLong(ulong unixSeconds, string naText = "")
+        {
+            return unixSeconds == 0 || unixSeconds > long.MaxValue ? DateTime.MinValue : GetDateTimeFromUnixTime(unixSeconds);
+        }
+
+        /// <summary>Unix seconds as Indian time; 0 (not set) gives null.</summary>
+        public static DateTime? GetDateDateTime(ulong unixSeconds)
+        {
+            return unixSeconds == 0 || unixSeconds > long.MaxValue ? null : GetDateTimeFromUnixTime(unixSeconds);
+        }
+
+        public static DateTime? GetDateDateTime(long unixSeconds) => unixSeconds <= 0 ? null : GetDateDateTime((ulong)unixSeconds);
+
+        /// <summary>True when the time (Unix seconds) lies more than days days back, or was never set (0).</summary>
+        public static bool CompareDateTime(ulong unixSeconds, int days)
+        {
+            if (unixSeconds == 0 || unixSeconds > long.MaxValue)
+                return true;
+            return FromUnixTime(unixSeconds).AddDays(days) < DateTime.UtcNow;
+        }
 
         public static string GetDateAndTimeFromLongV(ulong unixSeconds, string naText = "") => GetDateAndTimeFromUnixTime(unixSeconds, naText);
 
@@ -292,6 +325,12 @@ namespace MilaBex
             return new DateTimeOffset(dateTime.ToUniversalTime()).ToUnixTimeSeconds();
         }
 
+        /// <summary>Unix seconds of a time that may be unset (0 when it is).</summary>
+        public static long GetUnixTime(DateTime? dateTime)
+        {
+            return dateTime.HasValue ? GetUnixTime(dateTime.Value) : 0;
+        }
+
         /// <summary>Unix seconds of a date/time text in Indian time; 0 when it cannot be read.</summary>
         public static long GetUnixTime(string dateTime)
         {
@@ -300,12 +339,12 @@ namespace MilaBex
         }
 
         /// <summary>Unix seconds of today's date at the given "HH:mm:ss" (Indian time).</summary>
-        public static long GetUnixTimeFrmTime(string time)
+        public static ulong GetUnixTimeFrmTime(string time)
         {
             if (!TimeSpan.TryParse(time, CultureInfo.InvariantCulture, out TimeSpan span))
                 return 0;
             DateTime today = TimeZoneInfo.ConvertTimeFromUtc(DateTime.UtcNow, INDIAN_ZONE).Date;
-            return GetUnixTime(DateTime.SpecifyKind(today + span, DateTimeKind.Unspecified));
+            return (ulong)Math.Max(0, GetUnixTime(DateTime.SpecifyKind(today + span, DateTimeKind.Unspecified)));
         }
 
         public static long ConvertStringToLongDateTime(string dateTime) => GetUnixTime(dateTime);

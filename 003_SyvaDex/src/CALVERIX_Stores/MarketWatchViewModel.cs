@@ -119,7 +119,7 @@ namespace SyvaDex.UFT_Stores
             // The window flag and IsUserMW are opposites. IsUserMW is true when the group is
             // editable.
             this.IsUserMW = !thisWindow.isUserMarketWatch;
-            this.IsRefMyScrip = NorenStores.UserInfo.UserPrivilege == MilaBex.NorenConstants.UserPrev.USRP009;
+            this.IsRefMyScrip = NorenStores.userData.UserPrivilege == MilaBex.NorenConstants.UserPrev.USRP009;
             // DevEx Bug: Need to hide toolbar on load start for user watch group
             this.DisableToolBar = thisWindow.isUserMarketWatch ? true : false;           
             this.cmdOpenScripSearch = new RelayCommand(() => this.ShowHideToolBar(true));    // Open Scrip search button
@@ -163,7 +163,7 @@ namespace SyvaDex.UFT_Stores
                 thisWindow.isUserMarketWatch = true;
             }
 
-            if (this.GroupName == CALVERIXConstants.MWDefaultGroupName && NorenStores.UserInfo.UserPrivilege == MilaBex.NorenConstants.UserPrev.USRP009)
+            if (this.GroupName == CALVERIXConstants.MWDefaultGroupName && NorenStores.userData.UserPrivilege == MilaBex.NorenConstants.UserPrev.USRP009)
             {
                 this.IsUserMW = false;
 
@@ -172,7 +172,7 @@ namespace SyvaDex.UFT_Stores
 
             // The subscribe option is hidden when there are no user sessions. SubScrips checks the
             // same count again at run time.
-            this.showSubOption = NorenStores.UserInfo.GetUserSessionCount() == 0 ? Visibility.Collapsed : Visibility.Visible;
+            this.showSubOption = NorenStores.userData.GetUserSessionCount() == 0 ? Visibility.Collapsed : Visibility.Visible;
 
             // This registers the window with the store, which relies on the commands and flags set
             // above.
@@ -720,7 +720,7 @@ namespace SyvaDex.UFT_Stores
             if (!newItem.IsBlankRow && this.MrktWatchList.Contains(newItem))
             {
                 if (showErrorMsg)
-                    CALVERIX_Helper.showAlert(null, "Market Watch", "This scrip is already available in this group", MilaBex.NorenConstants.IconType.WARNING);
+                    UFT_Helper.ShowMessageBox(null, "Market Watch", "This scrip is already available in this group", MilaBex.NorenConstants.IconType.WARNING);
                 return false;
             }
             string keyValue = newItem.UndScrip;
@@ -847,12 +847,12 @@ namespace SyvaDex.UFT_Stores
 
                 // The link is started only when it is not already connected and the server is not
                 // flagged as down (a flag value of 1).
-                if (!NorenLinkStore.IsNorenLinkConnected() && NorenStores.MainVM.bIsNorenLinkServerDown != 1)
+                if (!NorenLinkStore.IsNorenLinkConnected() && NorenStores.mainWindowViewModel.bIsNorenLinkServerDown != 1)
                     NorenStores.NorenLink.LinktoExcel();
                 NorenStores.NorenLink.InvokeTaskSchd();
                 NorenStores.NorenLink.CopytoExcelWithoutHeaders(dataSend, true);
             }
-            catch (Exception es) { CALVERIX_Helper.ErrorHandler(es); }
+            catch (Exception es) { UFT_Helper.LogException(es); }
         }
 
         /// <summary>
@@ -887,7 +887,7 @@ namespace SyvaDex.UFT_Stores
             }
             catch (Exception exp)
             {
-                CALVERIX_Helper.ErrorHandler(exp);
+                UFT_Helper.LogException(exp);
             }
         }
 
@@ -977,7 +977,7 @@ namespace SyvaDex.UFT_Stores
             }
             catch (Exception exp)
             {
-                CALVERIX_Helper.ErrorHandler(exp);
+                UFT_Helper.LogException(exp);
             }
         }
 
@@ -988,7 +988,7 @@ namespace SyvaDex.UFT_Stores
         {
             try
             {
-                if (!NorenLinkStore.IsNorenLinkConnected() && NorenStores.MainVM.bIsNorenLinkServerDown != 1)
+                if (!NorenLinkStore.IsNorenLinkConnected() && NorenStores.mainWindowViewModel.bIsNorenLinkServerDown != 1)
                     NorenStores.NorenLink.LinktoExcel();
                 await NorenStores.NorenLink.StartNorenLinkMVisorEXE();
                 NorenStores.NorenLink.InvokeTaskSchd();
@@ -1035,7 +1035,7 @@ namespace SyvaDex.UFT_Stores
         {
             try
             {
-                if (!NorenLinkStore.IsNorenLinkConnected() && NorenStores.MainVM.bIsNorenLinkServerDown != 1)
+                if (!NorenLinkStore.IsNorenLinkConnected() && NorenStores.mainWindowViewModel.bIsNorenLinkServerDown != 1)
                     NorenStores.NorenLink.LinktoExcel();
                 await NorenStores.NorenLink.StartNorenLinkMVisorEXE();
                 NorenStores.NorenLink.InvokeTaskSchd();
@@ -1085,12 +1085,12 @@ namespace SyvaDex.UFT_Stores
             // selected, the clipboard gets just the header line.
             if (this.SelectedItems == null || this.SelectedItems.Count == 0)
             {
-                CALVERIX_Helper.showAlert(null, "Market Watch", "Please select scrips to copy", MilaBex.NorenConstants.IconType.WARNING);
+                UFT_Helper.ShowMessageBox(null, "Market Watch", "Please select scrips to copy", MilaBex.NorenConstants.IconType.WARNING);
                 return;
             }
             try
             {
-                if (!NorenLinkStore.IsNorenLinkConnected() && NorenStores.MainVM.bIsNorenLinkServerDown != 1)
+                if (!NorenLinkStore.IsNorenLinkConnected() && NorenStores.mainWindowViewModel.bIsNorenLinkServerDown != 1)
                     NorenStores.NorenLink.LinktoExcel();
                 await NorenStores.NorenLink.StartNorenLinkMVisorEXE();
                 NorenStores.NorenLink.InvokeTaskSchd();
@@ -1135,7 +1135,7 @@ namespace SyvaDex.UFT_Stores
         {
             if (thisWin.isUserMarketWatch)
             {
-                CALVERIX_Helper.showAlert(null, "Market Watch", "This is a custom symbol group and not allowed for modification", MilaBex.NorenConstants.IconType.WARNING);
+                UFT_Helper.ShowMessageBox(null, "Market Watch", "This is a custom symbol group and not allowed for modification", MilaBex.NorenConstants.IconType.WARNING);
                 return;
             }
 
@@ -1161,7 +1161,7 @@ namespace SyvaDex.UFT_Stores
                         this.UpdateUndTokenToOptionsMap(scrip, true);
                     }
                     else
-                        MarketWatchStore.UpdateScripSubscription(scrip.Exchange + "|" + scrip.Token, GetHashCode(scrip), true, false);
+                        MarketWatchStore.UnSubscribeQuote(scrip.Exchange + "|" + scrip.Token, GetHashCode(scrip), false);
                     // Each scrip is removed from both lists. In card mode the grid list may still
                     // hold it at a different position.
                     this.MrktWatchList.Remove(scrip);
@@ -1183,7 +1183,7 @@ namespace SyvaDex.UFT_Stores
                         this.UpdateUndTokenToOptionsMap(scrip, false);
                     }
                     else
-                        MarketWatchStore.UpdateScripSubscription(scrip.Exchange + "|" + scrip.Token, GetHashCode(scrip), true, false);
+                        MarketWatchStore.UnSubscribeQuote(scrip.Exchange + "|" + scrip.Token, GetHashCode(scrip), false);
                     this.MrktWatchList.Remove(scrip);
                     this.MrktWatchCardList.Remove(scrip);
                 }
@@ -1217,18 +1217,18 @@ namespace SyvaDex.UFT_Stores
                     // optionScrips is the empty list from above.
                     if (this.MrktWatchCardList.All(h => h.Token != scrip.ScripInfo.UndToken) && !optionScrips.Any(h => this.MrktWatchCardList.Any(h1 => h1.Token == h)))
                     {
-                        MarketWatchStore.UpdateScripSubscription(scrip.Exchange + "|" + scrip.Token, GetHashCode(scrip), true, false);
+                        MarketWatchStore.UnSubscribeQuote(scrip.Exchange + "|" + scrip.Token, GetHashCode(scrip), false);
                         return;
                     }
-                    MarketWatchStore.UpdateScripSubscription(scrip.Exchange + "|" + scrip.Token, GetHashCode(scrip), true, false);
+                    MarketWatchStore.UnSubscribeQuote(scrip.Exchange + "|" + scrip.Token, GetHashCode(scrip), false);
                     return;
                 }
                 if (this.MrktWatchList.All(h => h.Token != scrip.ScripInfo.UndToken) && !optionScrips.Any(h => this.MrktWatchList.Any(h1 => h1.Token == h)))
                 {
-                    MarketWatchStore.UpdateScripSubscription(scrip.Exchange + "|" + scrip.Token, GetHashCode(scrip), true, false);
+                    MarketWatchStore.UnSubscribeQuote(scrip.Exchange + "|" + scrip.Token, GetHashCode(scrip), false);
                     return;
                 }
-                MarketWatchStore.UpdateScripSubscription(scrip.Exchange + "|" + scrip.Token, GetHashCode(scrip), true, false);
+                MarketWatchStore.UnSubscribeQuote(scrip.Exchange + "|" + scrip.Token, GetHashCode(scrip), false);
             }
             else
             {
@@ -1249,11 +1249,11 @@ namespace SyvaDex.UFT_Stores
                     }
                     if (bFound)
                         return;
-                    MarketWatchStore.UpdateScripSubscription(scrip.Exchange + "|" + scrip.Token, GetHashCode(scrip), true, false);
+                    MarketWatchStore.UnSubscribeQuote(scrip.Exchange + "|" + scrip.Token, GetHashCode(scrip), false);
                     this.UndTokenToOptionsMap.Remove(scrip.Token);
                 }
                 else
-                    MarketWatchStore.UpdateScripSubscription(scrip.Exchange + "|" + scrip.Token, GetHashCode(scrip), true, false);
+                    MarketWatchStore.UnSubscribeQuote(scrip.Exchange + "|" + scrip.Token, GetHashCode(scrip), false);
             }
         }
 
@@ -1340,15 +1340,15 @@ namespace SyvaDex.UFT_Stores
         private void RefreshScrips()
         {
             MarketWatchStore.RefreshMarketWatch();
-            NotifyManager.NotifyInfo("Market Watch Refreshed", false);
+            NotifyManager.NotifyLog("Market Watch Refreshed", false);
         }
         private void SubScrips()
         {
-            if (NorenStores.UserInfo.GetUserSessionCount() == 0) return;
+            if (NorenStores.userData.GetUserSessionCount() == 0) return;
 
             // This allows new subscriptions only while the store's counter is below the session
             // count. A session count of 0 returns silently above.
-            if (NorenStores.UserInfo.GetUserSessionCount() <= MarketWatchStore.iCounter)
+            if (NorenStores.userData.GetUserSessionCount() <= MarketWatchStore.iCounter)
             {
                 NotifyManager.NotifyDevX("Max Subscribtion Reached", false);
                 return;
@@ -1363,7 +1363,7 @@ namespace SyvaDex.UFT_Stores
                 foreach (MarketWatchItem scrip in itemstoless)
                 {
                     if (!scrip.bIsSubbed)
-                        MarketWatchStore.SubMarketWatchScrip(scrip, GetHashCode(scrip), true, true, true);
+                        MarketWatchStore.UpdateSubscription(scrip, GetHashCode(scrip), true, true, true);
                 }
             }
             else // Normal Mode is Active
@@ -1374,7 +1374,7 @@ namespace SyvaDex.UFT_Stores
                 foreach (MarketWatchItem scrip in itemstoless)
                 {
                     if (!scrip.bIsSubbed)
-                        MarketWatchStore.SubMarketWatchScrip(scrip, GetHashCode(scrip), true, true, true);
+                        MarketWatchStore.UpdateSubscription(scrip, GetHashCode(scrip), true, true, true);
                 }
 
             }
@@ -1384,11 +1384,11 @@ namespace SyvaDex.UFT_Stores
         /// </summary>
         private void RefMyScrips()
         {
-            if (NorenStores.BseScripLoader != null && NorenStores.UserInfo.UserPrivilege == MilaBex.NorenConstants.UserPrev.USRP009)
+            if (NorenStores.BseScripLoader != null && NorenStores.userData.UserPrivilege == MilaBex.NorenConstants.UserPrev.USRP009)
             {
                 NorenStores.BseScripLoader.GetBSEScrips();
             }
-            NotifyManager.NotifyInfo("Market Watch Scrips Reloaded", false);
+            NotifyManager.NotifyLog("Market Watch Scrips Reloaded", false);
         }
         /// <summary>
         /// This makes the list match initScripList. Items not in it are unsubscribed and removed,
@@ -1410,7 +1410,7 @@ namespace SyvaDex.UFT_Stores
             }
             foreach (MarketWatchItem mwscrip in itemstoadd)
             {
-                MarketWatchStore.UpdateScripSubscription(mwscrip.Exchange + "|" + mwscrip.Token, GetHashCode(mwscrip), true, false);
+                MarketWatchStore.UnSubscribeQuote(mwscrip.Exchange + "|" + mwscrip.Token, GetHashCode(mwscrip), false);
                 this.MrktWatchList.Remove(mwscrip);
                 this.MrktWatchCardList.Remove(mwscrip);
             }
@@ -1432,7 +1432,7 @@ namespace SyvaDex.UFT_Stores
             {
                 foreach (MarketWatchItem item in this.MrktWatchList)
                 {
-                    MarketWatchStore.UpdateScripSubscription(item.Exchange + "|" + item.Token, GetHashCode(item), true, false);
+                    MarketWatchStore.UnSubscribeQuote(item.Exchange + "|" + item.Token, GetHashCode(item), false);
                 }
                 MrktWatchList.Clear();
                 this.MrktWatchCardList.Clear();
@@ -1448,7 +1448,7 @@ namespace SyvaDex.UFT_Stores
                 }
                 foreach (MarketWatchItem mwscrip in itemstoless)
                 {
-                    MarketWatchStore.UpdateScripSubscription(mwscrip.Exchange + "|" + mwscrip.Token, GetHashCode(mwscrip), true, false);
+                    MarketWatchStore.UnSubscribeQuote(mwscrip.Exchange + "|" + mwscrip.Token, GetHashCode(mwscrip), false);
                     this.MrktWatchList.Remove(mwscrip);
                     this.MrktWatchCardList.Remove(mwscrip);
                 }
@@ -1457,7 +1457,7 @@ namespace SyvaDex.UFT_Stores
             {
                 // The scrip is subscribed before it is added. It stays subscribed even if
                 // AddScripMW refuses it, for example a blank row in card mode.
-                MarketWatchStore.SubMarketWatchScrip(mwscrip, GetHashCode(mwscrip), true, true, true);
+                MarketWatchStore.UpdateSubscription(mwscrip, GetHashCode(mwscrip), true, true, true);
                 AddScripMW(mwscrip, false, true, -1);
             }
         }
@@ -1466,7 +1466,7 @@ namespace SyvaDex.UFT_Stores
         /// </summary>
         private void RestoreScrips()
         {
-            if (CALVERIX_Helper.showAlert(null, "Market Watch", "Are you sure to restore all deleted scrips", MilaBex.NorenConstants.MsgBoxButtons.YesNo, MilaBex.NorenConstants.IconType.QUESTION, false, string.Empty) == 1)
+            if (UFT_Helper.ShowMessageBox(null, "Market Watch", "Are you sure to restore all deleted scrips", MilaBex.NorenConstants.MsgBoxButtons.YesNo, MilaBex.NorenConstants.IconType.QUESTION, false, string.Empty) == 1)
             {
                 // Sorting and filters are cleared before the restore, so restored rows appear in
                 // list order and are not hidden.
@@ -1550,7 +1550,7 @@ namespace SyvaDex.UFT_Stores
                     continue;
                 // This subscribes by "Exchange|Token" string and rebuilds the options map for the
                 // default group. Calling it twice adds duplicate option tokens to that map.
-                MarketWatchStore.SubMarketWatchScrip(itm.Exchange + "|" + itm.Token, GetHashCode(itm), true, true, true);
+                MarketWatchStore.UpdateSubscription(itm.Exchange + "|" + itm.Token, GetHashCode(itm), true, true, true);
             }
 
             if (GroupName == CALVERIXConstants.MWDefaultGroupName)
@@ -1585,11 +1585,11 @@ namespace SyvaDex.UFT_Stores
         {
             if (this.IsTradeTickerChecked)
             {
-                NorenStores.MainVM.OpenTradeTickerBar(true);
+                NorenStores.mainWindowViewModel.OpenTradeTickerBar(true);
             }
             else
             {
-                NorenStores.MainVM.OpenTradeTickerBar(false);
+                NorenStores.mainWindowViewModel.OpenTradeTickerBar(false);
             }
 
         }
@@ -1640,11 +1640,11 @@ namespace SyvaDex.UFT_Stores
                 + getTrendUpColor.ToString() + "|"
                 + getTrendDownClr.ToString();
 
-            CALVERIX_SettingStore.SetSettings(CALVERIXConstants.MarketWatch_Settings, settingStore, string.Empty);
+            UFT_SettingStore.SetSettings(CALVERIXConstants.MarketWatch_Settings, settingStore, string.Empty);
         }
         public static void LoadMWTreeMapSettings()
         {
-            SettingsItem item = CALVERIX_SettingStore.GetSettings(CALVERIXConstants.MarketWatch_Settings, false);
+            SettingsItem item = UFT_SettingStore.GetSettings(CALVERIXConstants.MarketWatch_Settings, false);
             if (item != null)
             {
                 try
@@ -1658,11 +1658,11 @@ namespace SyvaDex.UFT_Stores
                     // times, each time with a mix of newly loaded and not-yet-loaded values.
                     IsTrndColorCheck = bool.Parse(setting[0]);
                     IsBackgroundColor = bool.Parse(setting[1]);
-                    getPercentUpClr = CALVERIX_Helper.ConvertStringToSolidColorBrush(setting[2]);
-                    getPercentDownClr = CALVERIX_Helper.ConvertStringToSolidColorBrush(setting[3]);
-                    getMarketWatchRowColor = CALVERIX_Helper.ConvertStringToSolidColorBrush(setting[4]);
-                    getTrendUpColor = CALVERIX_Helper.ConvertStringToSolidColorBrush(setting[5]);
-                    getTrendDownClr = CALVERIX_Helper.ConvertStringToSolidColorBrush(setting[6]);
+                    getPercentUpClr = UFT_Helper.GetBrushFromID(setting[2]);
+                    getPercentDownClr = UFT_Helper.GetBrushFromID(setting[3]);
+                    getMarketWatchRowColor = UFT_Helper.GetBrushFromID(setting[4]);
+                    getTrendUpColor = UFT_Helper.GetBrushFromID(setting[5]);
+                    getTrendDownClr = UFT_Helper.GetBrushFromID(setting[6]);
 
                     // The up and down brushes are also pushed into shared pens and application
                     // resources. Other views that bind to PnlUpForeground and PnlDnForeground then
@@ -1734,8 +1734,8 @@ namespace SyvaDex.UFT_Stores
             }
             catch (Exception se)
             {
-                CALVERIX_Helper.ErrorHandler(se);
-                CALVERIX_Helper.LogMessage("ShowAllScrips", string.Empty, MilaBex.NorenConstants.LogMsgType.ERROR);
+                UFT_Helper.LogException(se);
+                UFT_Helper.ShowLogMessage("ShowAllScrips", string.Empty, MilaBex.NorenConstants.LogMsgType.ERROR);
                 // The data update is closed on failure too. The list may then be partly rebuilt.
                 this.thisWin.gridControl_marketwatch.EndDataUpdate();
             }

@@ -574,7 +574,7 @@ namespace SyvaDex.UFT_Stores
             }
             else
             {
-                CALVERIX_Helper.acma(null, "Error", "Underlying not available.", MilaBex.NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(null, "Error", "Underlying not available.", MilaBex.NorenConstants.IconType.Error);
             }
             this.undScrip = und;
         }
@@ -598,7 +598,7 @@ namespace SyvaDex.UFT_Stores
                 return;
             }
 
-            CALVERIX_Invoker.acod(SelectedOpChain, true, false);
+            UFT_Invoker.acod(SelectedOpChain, true, false);
         }
         public void OutOfMoneySellOEEventHandler(object parameter)
         {
@@ -607,7 +607,7 @@ namespace SyvaDex.UFT_Stores
                 return;
             }
 
-            CALVERIX_Invoker.acod(SelectedOpChain, false, false);
+            UFT_Invoker.acod(SelectedOpChain, false, false);
 
 
         }
@@ -689,7 +689,7 @@ namespace SyvaDex.UFT_Stores
             }
             catch (Exception ex)
             {
-                CALVERIX_Helper.acmb(ex);
+                UFT_Helper.LogException(ex);
             }
         }
         public void Copytoclipboard()
@@ -758,7 +758,7 @@ namespace SyvaDex.UFT_Stores
                 // An empty selection shows an error instead of copying only the header row.
                 if (SelectedOpItems == null || SelectedOpItems.Count == 0)
                 {
-                    CALVERIX_Helper.acma(null, "Error", "No selections", MilaBex.NorenConstants.IconType.Error);
+                    UFT_Helper.ShowMessageBox(null, "Error", "No selections", MilaBex.NorenConstants.IconType.Error);
                     return;
                 }
                 if (!NorenLinkStore.quu() && NorenStores.mainWindowViewModel.bIsNorenLinkServerDown != 1)
@@ -872,7 +872,7 @@ namespace SyvaDex.UFT_Stores
             var undname = this.optionChainWin?.instrSources.aihm()?.ScripInfo.SymbolName;
             if (string.IsNullOrEmpty(undname))
             {
-                CALVERIX_Helper.acma(null, "Error", "Please select underlying.", MilaBex.NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(null, "Error", "Please select underlying.", MilaBex.NorenConstants.IconType.Error);
                 return;
             }
             string _mwName = "OpChain-" + undname;
@@ -881,11 +881,11 @@ namespace SyvaDex.UFT_Stores
             // existing one only in case counts as a duplicate.
             if (NorenStores.uftWorkSpace.agyp.ContainsKey(_mwName.ToUpper() ?? string.Empty))
             {
-                CALVERIX_Helper.acma(null, "Error", "Already exists as Market Watch", MilaBex.NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(null, "Error", "Already exists as Market Watch", MilaBex.NorenConstants.IconType.Error);
                 return;
             }
-            CALVERIX_Invoker.acod(_mwName, false);
-            NotifyManager.sdg(" Saved as MarketWatch:" + _mwName, false);
+            UFT_Invoker.acod(_mwName, false);
+            NotifyManager.NotifyLog(" Saved as MarketWatch:" + _mwName, false);
 
             void SwapContracts(ObservableCollection<OpChainItem> data)
             {
@@ -998,7 +998,7 @@ namespace SyvaDex.UFT_Stores
             // The 500 ms delay lets several selection changes that arrive together (exchange,
             // underlying, expiry, depth) fold into one load, because fetchingOpchain turns away
             // every later call until the delayed GetOptionChain has finished.
-            CALVERIX_Helper.aclv.Invoke(500, () =>
+            UFT_Helper.RunOnStaThreadWhenReady.Invoke(500, () =>
             {
                 GetOptionChain();
                 fetchingOpchain = false;
@@ -1019,7 +1019,7 @@ namespace SyvaDex.UFT_Stores
             undScripName = this.optionChainWin?.instrSources.aihm()?.ScripInfo.SymbolName;
             if (string.IsNullOrEmpty(undScripName))
             {
-                CALVERIX_Helper.acma(null, "Error", "Pls Select Underlying, then Get Chain", MilaBex.NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(null, "Error", "Pls Select Underlying, then Get Chain", MilaBex.NorenConstants.IconType.Error);
                 return;
             }
             oc = "Chain:" + undScripName;
@@ -1027,7 +1027,7 @@ namespace SyvaDex.UFT_Stores
             if (string.IsNullOrEmpty(this.selectedExpiry))
             {
                 this.optionChainWin?.expirySource.Focus();
-                CALVERIX_Helper.acma(null, "Error", "Please select Expiry, then Get Chain", MilaBex.NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(null, "Error", "Please select Expiry, then Get Chain", MilaBex.NorenConstants.IconType.Error);
                 return;
             }
             oc += "-" + this.selectedExpiry;
@@ -1074,8 +1074,8 @@ namespace SyvaDex.UFT_Stores
                 }
                 foreach (var ocItem in items)
                 {
-                    MarketWatchStore.aetx(ocItem.callScrip?.Exchange, ocItem.callScrip?.Token, this.optionChainWin.GetHashCode(), false, false, false);
-                    MarketWatchStore.aetx(ocItem.putScrip?.Exchange, ocItem.putScrip?.Token, this.optionChainWin.GetHashCode(), false, false, false);
+                    MarketWatchStore.SubscribeScrip(ocItem.callScrip?.Exchange, ocItem.callScrip?.Token, this.optionChainWin.GetHashCode(), false, false, false);
+                    MarketWatchStore.SubscribeScrip(ocItem.putScrip?.Exchange, ocItem.putScrip?.Token, this.optionChainWin.GetHashCode(), false, false, false);
                     opchainSrc.Add(ocItem);
                     // Only the first row for each strike is kept in the lookup, so a repeated
                     // strike price does not throw on Add.
@@ -1091,7 +1091,7 @@ namespace SyvaDex.UFT_Stores
                 UpdateUnderlying();
                 // Column best-fit waits 800 ms, longer than the 500 ms load delay, so the grid can
                 // lay out the new rows first.
-                CALVERIX_Helper.aclv.Invoke(800, () => bestFitColumnFilter());
+                UFT_Helper.RunOnStaThreadWhenReady.Invoke(800, () => bestFitColumnFilter());
             }
             catch (Exception)
             {

@@ -35,7 +35,7 @@ namespace SyvaDex.CALVERIX_Windows
             // confirmation.
             if (string.IsNullOrWhiteSpace(baseFolder.Text))
             {
-                CALVERIX_Helper.ShowAlert(this, "Must", "Base Folder is empty", NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(this, "Must", "Base Folder is empty", NorenConstants.IconType.Error);
                 return;
             }
 
@@ -43,13 +43,13 @@ namespace SyvaDex.CALVERIX_Windows
             // below runs only when its box is exactly true.
             if (chkScripCache.IsChecked == false && chkPrefCache.IsChecked == false && ScrpCustomization.IsChecked == false && chkBaseSQLite.IsChecked == false)
             {
-                CALVERIX_Helper.ShowAlert(this, "Must", "Select any to perform", NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(this, "Must", "Select any to perform", NorenConstants.IconType.Error);
                 return;
             }
 
             // Only an explicit Yes continues. No, or closing the prompt, leaves the window open
             // with nothing deleted.
-            if (CALVERIX_Helper.ShowAlert(this, "Careful!!", "Please ensure you select the correct base folder, as this action can't be undone.\n\nAre you sure you want to perform this action?", NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, true, string.Empty) != NorenConstants.MsgBoxResult.Yes)
+            if (UFT_Helper.ShowMessageBox(this, "Careful!!", "Please ensure you select the correct base folder, as this action can't be undone.\n\nAre you sure you want to perform this action?", NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, true, string.Empty) != NorenConstants.MsgBoxResult.Yes)
             {
                 return;
             }
@@ -62,7 +62,7 @@ namespace SyvaDex.CALVERIX_Windows
 
                 if (!Directory.Exists(sBaseFolder))
                 {
-                    CALVERIX_Helper.ShowAlert(this, "Must", "Folder doesn't exists\n" + baseFolder.Text, NorenConstants.IconType.Error);
+                    UFT_Helper.ShowMessageBox(this, "Must", "Folder doesn't exists\n" + baseFolder.Text, NorenConstants.IconType.Error);
                     return;
                 }
 
@@ -224,8 +224,8 @@ namespace SyvaDex.CALVERIX_Windows
                 }
 
                 // The same success text is shown whichever boxes were ticked.
-                NotifyManager.ShowNotification("Scrip Cache Cleared successfully!", showWarningBox: true);
-                if (CALVERIX_Helper.ShowAlert(this, "Success", "Scrip Cache Cleared successfully!\n\nDo you want to select different folder?", NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, false, string.Empty) != NorenConstants.MsgBoxResult.Yes)
+                NotifyManager.NotifyLog("Scrip Cache Cleared successfully!", showWarningBox: true);
+                if (UFT_Helper.ShowMessageBox(this, "Success", "Scrip Cache Cleared successfully!\n\nDo you want to select different folder?", NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, false, string.Empty) != NorenConstants.MsgBoxResult.Yes)
                 {
                     this.Close();
                     return;
@@ -253,12 +253,12 @@ namespace SyvaDex.CALVERIX_Windows
 
                 // Only the stored base path changes here. Nothing is cleared in the newly chosen
                 // folder.
-                CALVERIX_SettingStore.BaseFolderPath = folderPath;
+                UFT_SettingStore.BaseFolderPath = folderPath;
             }
             catch (Exception ex)
             {
-                CALVERIX_Helper.ShowAlert(ex);
-                CALVERIX_Helper.Logger("ClearCacheWin<btnClear_Click>", string.Empty, NorenConstants.LogMsgType.Error);
+                UFT_Helper.ShowAlert(ex);
+                UFT_Helper.ShowLogMessage("ClearCacheWin<btnClear_Click>", string.Empty, NorenConstants.LogMsgType.Error);
             }
             this.Close();
         }

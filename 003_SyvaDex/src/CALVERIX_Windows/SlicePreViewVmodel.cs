@@ -1,7 +1,7 @@
 using System.Collections.ObjectModel;
 using System.Collections.Generic;
 
-namespace SyvaDex.CALVERIX_Windows
+namespace SyvaDex.UFT_Windows
 {
     public sealed class SlicePreViewVmodel : BaseWinViewModel
     {

@@ -50,7 +50,7 @@ namespace SyvaDex.CustomControls
             SetDetailsAction(() => FetchAccountDetails());
             // A stored filter value above zero turns the popup name filter on, and the same value
             // is passed as its setting.
-            long value = NorenStores.AppSettings.GetValue(UFTConstants.GridNameFilter, 0);
+            long value = NorenStores.settingsStore.GetValue(UFTConstants.GridNameFilter, 0);
             SetFilterEditSettings((double)value, value > 0);
             PreviewTextInput += AjAutoCompleteTextBox_PreviewTextInput;
             txtSearch.PreviewKeyDown += AjAutoCompleteTextBox_PreviewKeyDown;
@@ -67,7 +67,7 @@ namespace SyvaDex.CustomControls
             // once; the default is 2.
             if (_clientSearchType < 0)
             {
-                _clientSearchType = NorenStores.AppSettings.GetValue(UFTConstants.ClientSearchType, 2);
+                _clientSearchType = NorenStores.settingsStore.GetValue(UFTConstants.ClientSearchType, 2);
             }
 
             // Every box is kept in a static list so ApplySearchSettings can reach all of them;
@@ -188,8 +188,8 @@ namespace SyvaDex.CustomControls
 
             // The not-found notice is shown only to users holding both rights, only once until an
             // account is selected again, and only for more than two typed characters.
-            if (NorenStores.UserDetails.Rights.Contains("ucoTrader")
-                && NorenStores.UserDetails.Rights.Contains("udtTrader"))
+            if (NorenStores.userData.Rights.Contains("ucoTrader")
+                && NorenStores.userData.Rights.Contains("udtTrader"))
             {
                 if (searchModel.PopupResults.Count == 0)
                 {
@@ -298,9 +298,9 @@ namespace SyvaDex.CustomControls
             txtSearch.CaretIndex = txtSearch.Text.Length;
             ShowToolTip(matchedAccount, string.Empty);
             GetValueChangedAction()?.Invoke();
-            if (!NorenStores.ClientStore.IsDefaultAccountLocked && matchedAccount != null && syncDefaultAccount)
+            if (!NorenStores.entityStore.IsDefaultAccountLocked && matchedAccount != null && syncDefaultAccount)
             {
-                NorenStores.ClientStore.DefaultAccountId = matchedAccount.AcId;
+                NorenStores.entityStore.DefaultAccountId = matchedAccount.AcId;
             }
         }
 
@@ -310,9 +310,9 @@ namespace SyvaDex.CustomControls
             SetAccount(account, true, string.Empty);
             txtSearch.CaretIndex = txtSearch.Text.Length;
             GetValueChangedAction()?.Invoke();
-            if (!NorenStores.ClientStore.IsDefaultAccountLocked && account != null && syncDefaultAccount)
+            if (!NorenStores.entityStore.IsDefaultAccountLocked && account != null && syncDefaultAccount)
             {
-                NorenStores.ClientStore.DefaultAccountId = account.AcId;
+                NorenStores.entityStore.DefaultAccountId = account.AcId;
             }
 
             txtSearch.SelectAll();
@@ -458,7 +458,7 @@ namespace SyvaDex.CustomControls
                 return;
             }
 
-            ShowToolTip(NorenStores.ClientStore.GetAccount(acId), toolTip);
+            ShowToolTip(NorenStores.entityStore.GetAccount(acId), toolTip);
         }
 
         public void ShowToolTip(string toolTip)
@@ -490,7 +490,7 @@ namespace SyvaDex.CustomControls
 
             if (!string.IsNullOrEmpty(toolTip))
             {
-                string brokerage = NorenStores.ClientStore.GetBrokerage(toolTip, account);
+                string brokerage = NorenStores.entityStore.GetBrokerage(toolTip, account);
                 if (!string.IsNullOrWhiteSpace(brokerage))
                 {
                     tooltip += $@"{Environment.NewLine}Brokerage : {brokerage}";
@@ -562,7 +562,7 @@ namespace SyvaDex.CustomControls
                 string[] charArray = txtSearch.Text.Split(' ');
                 if (charArray.Length != 0)
                 {
-                    return NorenStores.ClientStore.GetAccount(charArray[0]);
+                    return NorenStores.entityStore.GetAccount(charArray[0]);
                 }
             }
             else
@@ -582,14 +582,14 @@ namespace SyvaDex.CustomControls
 
             if (string.IsNullOrEmpty(code))
             {
-                var data = NorenStores.ClientStore.GetDefaultText();
+                var data = NorenStores.entityStore.GetDefaultText();
                 SetText(data, defaultVal, true);
                 return;
             }
 
             content = __getAcIdAcName(code);
             SetText(content, defaultVal);
-            selectedViewModelItem = NorenStores.ClientStore.GetAccount(code);
+            selectedViewModelItem = NorenStores.entityStore.GetAccount(code);
             lastSelectedItem = selectedViewModelItem;
             ShowToolTip((AccountInfo)selectedViewModelItem, toolTip);
         }
@@ -600,7 +600,7 @@ namespace SyvaDex.CustomControls
 
             if (account == null)
             {
-                var data = NorenStores.ClientStore.GetDefaultText();
+                var data = NorenStores.entityStore.GetDefaultText();
                 SetText(data, defaultVal, true);
                 return;
             }
@@ -614,27 +614,27 @@ namespace SyvaDex.CustomControls
 
         internal void SelectCurrentAccount(string customMsg)
         {
-            if (string.IsNullOrEmpty(NorenStores.ClientStore.GetCurrentAccountId()))
+            if (string.IsNullOrEmpty(NorenStores.entityStore.GetCurrentAccountId()))
             {
                 return;
             }
 
-            SetAccount(NorenStores.ClientStore.GetCurrentAccountId(), true, customMsg);
+            SetAccount(NorenStores.entityStore.GetCurrentAccountId(), true, customMsg);
         }
 
         internal void SelectAccount(string customMsg, string AcId)
         {
-            if (string.IsNullOrEmpty(NorenStores.ClientStore.GetAccountId(customMsg, AcId)))
+            if (string.IsNullOrEmpty(NorenStores.entityStore.GetAccountId(customMsg, AcId)))
             {
                 return;
             }
 
-            SetAccount(NorenStores.ClientStore.GetAccountId(customMsg, AcId), true, customMsg);
+            SetAccount(NorenStores.entityStore.GetAccountId(customMsg, AcId), true, customMsg);
         }
 
         public string __getAcIdAcName(string acId)
         {
-            string acName = NorenStores.ClientStore.GetAccountName(acId);
+            string acName = NorenStores.entityStore.GetClientName(acId);
             if (string.IsNullOrEmpty(acName))
             {
                 return string.Empty;
@@ -687,7 +687,7 @@ namespace SyvaDex.CustomControls
                 {
                     // Text typed without picking from the list is still accepted when it exactly
                     // resolves to an account.
-                    var account = NorenStores.ClientStore.GetAccount(txtSearch.Text);
+                    var account = NorenStores.entityStore.GetAccount(txtSearch.Text);
                     if (account != null)
                     {
                         searchTimer.Stop();
@@ -695,9 +695,9 @@ namespace SyvaDex.CustomControls
                         selectedViewModelItem = account;
                         success = true;
 
-                        if (!NorenStores.ClientStore.IsDefaultAccountLocked && account != null && syncDefaultAccount)
+                        if (!NorenStores.entityStore.IsDefaultAccountLocked && account != null && syncDefaultAccount)
                         {
-                            NorenStores.ClientStore.DefaultAccountId = account.AcId;
+                            NorenStores.entityStore.DefaultAccountId = account.AcId;
                         }
                     }
                 }
@@ -710,7 +710,7 @@ namespace SyvaDex.CustomControls
             if (!success)
             {
                 txtSearch.Focus();
-                UFT_Helper.ShowAlert(ownerWindow, UFT_Helper.AppTitle, UFT_Helper.AskingUserToSelectClientMsg, NorenConstants.IconType.Information);
+                UFT_Helper.ShowMessageBox(ownerWindow, UFT_Helper.MessageCaption, UFT_Helper.AskingUserToSelectClientMsg, NorenConstants.IconType.Information);
             }
 
             return success;
@@ -719,7 +719,7 @@ namespace SyvaDex.CustomControls
         public void ResetToDefault()
         {
             isUpdatingText = true;
-            SetText(NorenStores.ClientStore.GetDefaultText(), true, true);
+            SetText(NorenStores.entityStore.GetDefaultText(), true, true);
             isUpdatingText = false;
             selectedViewModelItem = null;
             searchModel.toolTip = null;
@@ -746,7 +746,7 @@ namespace SyvaDex.CustomControls
             // Fewer than three characters are refused before any store lookup or server request.
             if (text.Length < 3)
             {
-                NotifyManager.ShowWarning("At least 3 characters required.", false);
+                NotifyManager.NotifyWarning("At least 3 characters required.", false);
                 searchModel.toolTip = null;
                 return;
             }
@@ -754,12 +754,12 @@ namespace SyvaDex.CustomControls
             if (selectedViewModelItem != null)
                 return;
 
-            var acc = NorenStores.ClientStore.GetAccount(text);
+            var acc = NorenStores.entityStore.GetAccount(text);
 
             if (acc != null)
             {
                 SetAccount(acc.AcId, true, string.Empty);
-                NorenStores.ClientStore.DefaultAccountId = acc.AcId;
+                NorenStores.entityStore.DefaultAccountId = acc.AcId;
                 GetValueChangedAction()?.Invoke();
                 return;
             }
@@ -768,7 +768,7 @@ namespace SyvaDex.CustomControls
             // does not run the request again for the same entry.
             SetItemSelected(true);
             searchModel.toolTip = null;
-            NorenStores.ClientStore.RequestClient(text);
+            NorenStores.entityStore.RequestClient(text);
         }
 
         /// <summary>
@@ -818,7 +818,7 @@ namespace SyvaDex.CustomControls
                         return;
                     }
 
-                    var account = NorenStores.ClientStore.GetAccount(response.AcctId);
+                    var account = NorenStores.entityStore.GetAccount(response.AcctId);
 
                     if (account == null)
                     {
@@ -843,11 +843,11 @@ namespace SyvaDex.CustomControls
 
         private void AjAutoCompleteTextBox_GotFocus(object sender, RoutedEventArgs e)
         {
-            if (IsKeyboardFocusWithin && !string.IsNullOrEmpty(txtSearch.Text) && txtSearch.Text == NorenStores.ClientStore.GetDefaultText())
+            if (IsKeyboardFocusWithin && !string.IsNullOrEmpty(txtSearch.Text) && txtSearch.Text == NorenStores.entityStore.GetDefaultText())
             {
                 // The caret move is delayed so it runs after the focus handling that would
                 // otherwise reset the caret.
-                UFT_Helper.DelayedAction.Invoke(150, new Action(MoveCaretToEnd));
+                UFT_Helper.RunOnStaThreadWhenReady.Invoke(150, new Action(MoveCaretToEnd));
             }
         }
 

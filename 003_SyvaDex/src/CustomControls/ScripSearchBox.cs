@@ -674,7 +674,7 @@ namespace SyvaDex.CustomControls
             {
                 ((System.Windows.UIElement)this.mpp).Focus();
                 if (!string.IsNullOrEmpty(l))
-                    UFT_Helper.acma(h, "Script: ", l, MilaBex.NorenConstants.IconType.Error);
+                    UFT_Helper.ShowMessageBox(h, "Script: ", l, MilaBex.NorenConstants.IconType.Error);
             }
             return flag;
         }

@@ -81,7 +81,7 @@ namespace SyvaDex.CustomControls
             }
             catch (Exception ex)
             {
-                UFT_Helper.ShowError(ex);
+                UFT_Helper.LogException(ex);
             }
         }
 

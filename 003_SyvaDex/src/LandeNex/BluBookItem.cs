@@ -17,8 +17,8 @@ namespace SyvaDex.UFT_Stores
     /// </summary>
     public sealed class BluBookItem : ObservableObject
     {
-        private RowColor _bluRowColor;
-        public RowColor BluRowColor
+        private ColorCustomize _bluRowColor;
+        public ColorCustomize BluRowColor
         {
             get
             {

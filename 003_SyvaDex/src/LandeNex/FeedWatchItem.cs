@@ -12,14 +12,13 @@ using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using static SyreVex.SyreVex;
 
 namespace SyvaDex.UFT_Stores {
     /// <summary>
     /// Plain public fields with no change notification, so a UI bound to this row does not see
     /// updates on its own.
     /// </summary>
-    public sealed class FeedWatchItem {
+    public sealed partial class FeedWatchItem {
         public SyreVex.ScripData Scrip;
         public string Title;
         public FeedWatchItem LinkedItem;

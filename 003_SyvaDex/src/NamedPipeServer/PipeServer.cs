@@ -65,7 +65,7 @@ namespace SyvaDex.NamedPipeServer
             }
             catch (Exception e)
             {
-                _ = UFT_Helper.LogError(e);
+                UFT_Helper.LogException(e);
                 throw;
             }
         }
@@ -87,7 +87,7 @@ namespace SyvaDex.NamedPipeServer
             }
             catch (Exception e)
             {
-                _ = UFT_Helper.LogError(e);
+                UFT_Helper.LogException(e);
                 throw;
             }
             finally
@@ -107,7 +107,7 @@ namespace SyvaDex.NamedPipeServer
             }
             catch (Exception e)
             {
-                _ = UFT_Helper.LogError(e);
+                UFT_Helper.LogException(e);
                 throw;
             }
         }
@@ -226,7 +226,7 @@ namespace SyvaDex.NamedPipeServer
             {
                 // When no client is connected, this throws at once rather than returning a faulted
                 // task.
-                UFT_Helper.LogUserMessage(UFT_Helper.ERRORSTR_CLIENTNOTCONNECTED);
+                UFT_Helper.ShowLogMessage(UFT_Helper.ERRORSTR_CLIENTNOTCONNECTED);
                 throw new IOException(UFT_Helper.ERRORSTR_EXCEPTIONGETTINGCONNECTIONINFO);
             }
             return message_result.Task;
@@ -256,7 +256,7 @@ namespace SyvaDex.NamedPipeServer
             }
             else
             {
-                UFT_Helper.LogUserMessage(UFT_Helper.ERRORSTR_CLIENTNOTCONNECTED);                
+                UFT_Helper.ShowLogMessage(UFT_Helper.ERRORSTR_CLIENTNOTCONNECTED);                
                 throw new IOException(UFT_Helper.ERRORSTR_EXCEPTIONGETTINGCONNECTIONINFO);
             }
             return task_result.Task;

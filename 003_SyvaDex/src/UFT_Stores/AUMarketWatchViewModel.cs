@@ -16,7 +16,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using SyvaDex.UFT_Stores;
-using SyreVex.NorenConstants;
 
 namespace SyvaDex.UFT_Stores
 {
@@ -293,7 +292,7 @@ namespace SyvaDex.UFT_Stores
                     // The store is told which window holds the item, keyed by this view model's
                     // hash code. Deleting and reloading use the same key, so it must stay stable
                     // for the life of the view model.
-                    MarketWatchStore.AddItem(tmpMkwitem.auParentItem, GetHashCode(), false, false,false);                    
+                    MarketWatchStore.UpdateSubscription(tmpMkwitem.auParentItem, GetHashCode(), false, false,false);                    
                 }
             }
         }
@@ -332,7 +331,7 @@ namespace SyvaDex.UFT_Stores
             }
             catch (Exception ex) {
                 UFT_Helper.LogException(ex);
-                UFT_Helper.LogAppMessages(m.c(-387624993), string.Empty, LogMsgType.Error);
+                UFT_Helper.ShowLogMessage(m.c(-387624993), string.Empty, LogMsgType.Error);
                 // Batching is ended here too, so that a failure part-way does not leave the grid
                 // frozen.
                 targetwin.mktWatch.EndDataUpdate();
@@ -353,7 +352,7 @@ namespace SyvaDex.UFT_Stores
                 MrktWatchList.Remove(row);
                 // The same AddItem call is used to drop the item from this window's registration
                 // in the store. Its flags differ from those used when adding.
-                MarketWatchStore.AddItem(row.auParentItem, GetHashCode(), false, false);
+                MarketWatchStore.UpdateSubscription(row.auParentItem, GetHashCode(), false, false);
             }
             targetwin.mktWatch.EndDataUpdate();
             // The single selection is moved back to the current item, since the selected row may
@@ -374,7 +373,7 @@ namespace SyvaDex.UFT_Stores
                 if (MrktWatchList.Contains(item) == false)
                 {
                     MrktWatchList.Add(item);                    
-                    MarketWatchStore.AddItem(item.auParentItem, GetHashCode(), false, false,false);
+                    MarketWatchStore.UpdateSubscription(item.auParentItem, GetHashCode(), false, false,false);
                 }
                 
             }

@@ -112,7 +112,7 @@ namespace SyvaDex.UFT_Stores
 
             if (selectedRowHandles == null || selectedRowHandles.Count == 0)
             {
-                UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", "No orders selected to cancel (DFD)", NorenConstants.IconType.Warning);
+                UFT_Helper.ShowMessageBox(App.MainWindow, "Invalid Selection!", "No orders selected to cancel (DFD)", NorenConstants.IconType.Warning);
 
                 return;
             }
@@ -143,7 +143,7 @@ namespace SyvaDex.UFT_Stores
                     // successInfo keeps only the latest failure text. It is shown to the user only
                     // when a single row was selected.
                     successInfo = "Unable to find basketorderId: Exec as line? " + lineitem?.BasketOrdId;
-                    UFT_Helper.UFT_Log_Write("Unable to find basketorderId: Exec as line? " + lineitem?.BasketOrdId, string.Empty, NorenConstants.LogMsgType.Alert);
+                    UFT_Helper.ShowLogMessage("Unable to find basketorderId: Exec as line? " + lineitem?.BasketOrdId, string.Empty, NorenConstants.LogMsgType.Alert);
                     continue;
                 }
 
@@ -158,11 +158,11 @@ namespace SyvaDex.UFT_Stores
             {
                 if (selectedRowHandles.Count == 1)
                 {
-                    UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", successInfo, NorenConstants.IconType.Warning);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, "Invalid Selection!", successInfo, NorenConstants.IconType.Warning);
                 }
                 else
                 {
-                    UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", "Individual limit basket orders can be marked as day at the day end", NorenConstants.IconType.Warning);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, "Invalid Selection!", "Individual limit basket orders can be marked as day at the day end", NorenConstants.IconType.Warning);
                 }
 
                 return;
@@ -181,7 +181,7 @@ namespace SyvaDex.UFT_Stores
             }
 
 
-            if (UFT_Helper.UFT_Log_Write(App.MainWindow, NorenConstants.GetDescription(NorenConstants.LogMsgType.SalesMan), message, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, true, String.Empty) != 1)
+            if (UFT_Helper.ShowMessageBox(App.MainWindow, NorenConstants.GetDescription(NorenConstants.LogMsgType.SalesMan), message, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, true, String.Empty) != 1)
                 return;
 
             foreach (var order in validOrders)
@@ -195,10 +195,10 @@ namespace SyvaDex.UFT_Stores
 
                 // The request is sent as the logged-in user. CancelledBy is filled only when that
                 // user is not the basket owner, so an owner's own action leaves it empty.
-                cancel_forday.UserId = NorenStores.UserInfo.LoggedInUser;
+                cancel_forday.UserId = NorenStores.userData.LoggedInUser;
 
-                if (order.BktOwnUserId != NorenStores.UserInfo.LoggedInUser)
-                    cancel_forday.CancelledBy = NorenStores.UserInfo.LoggedInUser;
+                if (order.BktOwnUserId != NorenStores.userData.LoggedInUser)
+                    cancel_forday.CancelledBy = NorenStores.userData.LoggedInUser;
 
                 DataValidator.ValidateRequest(cancel_forday);
                 // OrdSrc is assigned after ValidateRequest runs on the request.
@@ -219,7 +219,7 @@ namespace SyvaDex.UFT_Stores
 
             if (lineobjects == null || lineobjects.Count == 0)
             {
-                UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", "No orders selected for Underline", NorenConstants.IconType.Warning);
+                UFT_Helper.ShowMessageBox(App.MainWindow, "Invalid Selection!", "No orders selected for Underline", NorenConstants.IconType.Warning);
                 return;
             }
 
@@ -230,12 +230,12 @@ namespace SyvaDex.UFT_Stores
                 {
                     if (optionUnderlineOnly)
                     {
-                        if (NorenStores.LineUnderlineVM == null)
+                        if (NorenStores.bluLineUnderlineViewModel == null)
                         {
-                            NorenStores.LineUnderlineVM = new BluLineUnderlineViewModel();
+                            NorenStores.bluLineUnderlineViewModel = new BluLineUnderlineViewModel();
                         }
 
-                        if (!NorenStores.LineUnderlineVM.CanUnderline(order))
+                        if (!NorenStores.bluLineUnderlineViewModel.CanUnderline(order))
                         {
                             continue;
                         }
@@ -249,28 +249,28 @@ namespace SyvaDex.UFT_Stores
 
             if (validOrders.Count == 0)
             {
-                UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", "Individual limit orders can be marked for Underline", NorenConstants.IconType.Warning);
+                UFT_Helper.ShowMessageBox(App.MainWindow, "Invalid Selection!", "Individual limit orders can be marked for Underline", NorenConstants.IconType.Warning);
                 return;
             }
 
 
-            if (NorenStores.ScripAlertVM == null)
+            if (NorenStores.bluScripAlertVM == null)
             {
-                NorenStores.ScripAlertVM = new BluScripAlertVM();
+                NorenStores.bluScripAlertVM = new BluScripAlertVM();
             }
 
             // Other windows are closed and the alert view is reset before the lines are added, so
             // the view shows only this selection.
             NorenStores.EventBus.Execute("CloseAllWindows", null);
 
-            NorenStores.ScripAlertVM.Reset();
-            NorenStores.ScripAlertVM.WinTitle = Title;
+            NorenStores.bluScripAlertVM.Reset();
+            NorenStores.bluScripAlertVM.WinTitle = Title;
 
             foreach (LineBookItem item in validOrders)
             {
                 if (item != null)
                 {
-                    NorenStores.ScripAlertVM.AddLine(null, item);
+                    NorenStores.bluScripAlertVM.AddLine(null, item);
                 }
             }
         }
@@ -312,7 +312,7 @@ namespace SyvaDex.UFT_Stores
                         }
                         catch (Exception)
                         {
-                            UFT_Helper.UFT_Log_Write("MCX order upload error", "Some lines may not have been processed in upload", NorenConstants.LogMsgType.Alert);
+                            UFT_Helper.ShowLogMessage("MCX order upload error", "Some lines may not have been processed in upload", NorenConstants.LogMsgType.Alert);
                             continue;
                         }
                     }
@@ -320,7 +320,7 @@ namespace SyvaDex.UFT_Stores
                 catch (Exception)
                 {
                     // Errors opening or reading the file land here and show a single warning.
-                    UFT_Helper.UFT_Log_Write((Window)null, "Invalid Selection!", "Error while processing order file", NorenConstants.IconType.Warning);
+                    UFT_Helper.ShowMessageBox((Window)null, "Invalid Selection!", "Error while processing order file", NorenConstants.IconType.Warning);
                 }
             }
         }
@@ -359,7 +359,7 @@ namespace SyvaDex.UFT_Stores
                 // An unknown basket id is only logged. Baskets are never created from the upload.
                 if (basketBookItem == null)
                 {
-                    UFT_Helper.UFT_Log_Write("Invalid basket order id :" + basketordId, String.Empty, NorenConstants.LogMsgType.Alert);
+                    UFT_Helper.ShowLogMessage("Invalid basket order id :" + basketordId, String.Empty, NorenConstants.LogMsgType.Alert);
                     return;
                 }
                 NorenStores.BluBook.UpdateBluBookItemUploadFields(basketBookItem, arrvalues);
@@ -394,11 +394,11 @@ namespace SyvaDex.UFT_Stores
             {
                 if (accept)
                 {
-                    UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", "No orders selected for accept", NorenConstants.IconType.Warning);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, "Invalid Selection!", "No orders selected for accept", NorenConstants.IconType.Warning);
                 }
                 else
                 {
-                    UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", "No orders selected for partial fill", NorenConstants.IconType.Warning);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, "Invalid Selection!", "No orders selected for partial fill", NorenConstants.IconType.Warning);
                 }
 
                 return;
@@ -456,7 +456,7 @@ namespace SyvaDex.UFT_Stores
             // One mismatched symbol rejects the whole selection, even if other rows matched.
             if (hasNonValidItems)
             {
-                UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", "Different exchange & symbols mixup not allowed for accept - " + tradingsymbol, NorenConstants.IconType.Warning);
+                UFT_Helper.ShowMessageBox(App.MainWindow, "Invalid Selection!", "Different exchange & symbols mixup not allowed for accept - " + tradingsymbol, NorenConstants.IconType.Warning);
                 return;
             }
 
@@ -466,23 +466,23 @@ namespace SyvaDex.UFT_Stores
                 {
                     if (!string.IsNullOrEmpty(message))
                     {
-                        UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", message, NorenConstants.IconType.Warning);
+                        UFT_Helper.ShowMessageBox(App.MainWindow, "Invalid Selection!", message, NorenConstants.IconType.Warning);
                         return;
                     }
                     if (accept)
                     {
-                        UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", "No valid orders selected for Accept", NorenConstants.IconType.Warning);
+                        UFT_Helper.ShowMessageBox(App.MainWindow, "Invalid Selection!", "No valid orders selected for Accept", NorenConstants.IconType.Warning);
                         return;
                     }
-                    UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", "No valid orders selected for Partial fill", NorenConstants.IconType.Warning);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, "Invalid Selection!", "No valid orders selected for Partial fill", NorenConstants.IconType.Warning);
                     return;
                 }
                 if (accept)
                 {
-                    UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", "Multiple orders selected none valid for Accept, Orders should be uniquekey", NorenConstants.IconType.Warning);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, "Invalid Selection!", "Multiple orders selected none valid for Accept, Orders should be uniquekey", NorenConstants.IconType.Warning);
                     return;
                 }
-                UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", "Multiple orders selected none valid for Accept, Orders should be uniquekey", NorenConstants.IconType.Warning);
+                UFT_Helper.ShowMessageBox(App.MainWindow, "Invalid Selection!", "Multiple orders selected none valid for Accept, Orders should be uniquekey", NorenConstants.IconType.Warning);
                 return;
             }
 
@@ -506,10 +506,10 @@ namespace SyvaDex.UFT_Stores
             {
                 if (accept)
                 {
-                    UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", "No basket orders selected for accept", NorenConstants.IconType.Warning);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, "Invalid Selection!", "No basket orders selected for accept", NorenConstants.IconType.Warning);
                     return;
                 }
-                UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", "No basket orders selected for partial fill", NorenConstants.IconType.Warning);
+                UFT_Helper.ShowMessageBox(App.MainWindow, "Invalid Selection!", "No basket orders selected for partial fill", NorenConstants.IconType.Warning);
                 return;
             }
 
@@ -527,7 +527,7 @@ namespace SyvaDex.UFT_Stores
                     if (basketitem.BasketLogic == "ACCEPT_NOT_ALLOWED")
                     {
                         message = "Accept not allowed for basket order - " + basketitem.BasketOrdId;
-                        UFT_Helper.UFT_Log_Write(message, String.Empty, NorenConstants.LogMsgType.Alert);
+                        UFT_Helper.ShowLogMessage(message, String.Empty, NorenConstants.LogMsgType.Alert);
                     }
                     else
                     {
@@ -549,7 +549,7 @@ namespace SyvaDex.UFT_Stores
 
             if (hasNonValidItems)
             {
-                UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", "Different exchange & symbols mixup not allowed for accept", NorenConstants.IconType.Warning);
+                UFT_Helper.ShowMessageBox(App.MainWindow, "Invalid Selection!", "Different exchange & symbols mixup not allowed for accept", NorenConstants.IconType.Warning);
                 return;
             }
 
@@ -559,13 +559,13 @@ namespace SyvaDex.UFT_Stores
                 {
                     if (!string.IsNullOrEmpty(message))
                     {
-                        UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", message, NorenConstants.IconType.Warning);
+                        UFT_Helper.ShowMessageBox(App.MainWindow, "Invalid Selection!", message, NorenConstants.IconType.Warning);
                         return;
                     }
-                    UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", "No valid basket order selected for accept", NorenConstants.IconType.Warning);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, "Invalid Selection!", "No valid basket order selected for accept", NorenConstants.IconType.Warning);
                     return;
                 }
-                UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", "No valid basket orders selected for accept", NorenConstants.IconType.Warning);
+                UFT_Helper.ShowMessageBox(App.MainWindow, "Invalid Selection!", "No valid basket orders selected for accept", NorenConstants.IconType.Warning);
                 return;
             }
 
@@ -577,49 +577,49 @@ namespace SyvaDex.UFT_Stores
         /// For every basket logic, the accept/reject view is tried first. If it declines, the
         /// modify accept/reject view is created on demand and shown instead.
         /// </summary>
-        public void ShowAcceptReject(AcceptRejectSource source, BluBookItem basketItem, bool isAccept)
+        public void ShowAcceptReject(OrderInfo source, BluBookItem basketItem, bool isAccept)
         {
             if (basketItem == null)
             {
                 return;
             }
 
-            if (NorenStores.AcceptRejectVM == null)
+            if (NorenStores.acceptRejectViewModel == null)
             {
-                NorenStores.AcceptRejectVM = new AcceptRejectViewModel();
+                NorenStores.acceptRejectViewModel = new AcceptRejectViewModel();
             }
 
             if (basketItem.BasketLogic == "ACCEPT_ALL")
             {
-                if (!NorenStores.AcceptRejectVM.TryShow(source, basketItem, isAccept))
+                if (!NorenStores.acceptRejectViewModel.TryShow(source, basketItem, isAccept))
                 {
-                    if (NorenStores.ModifyAcceptRejectVM == null)
+                    if (NorenStores.modifyAcceptRejectViewModel == null)
                     {
-                        NorenStores.ModifyAcceptRejectVM = new ModifyAcceptRejectViewModel();
+                        NorenStores.modifyAcceptRejectViewModel = new ModifyAcceptRejectViewModel();
                     }
-                    NorenStores.ModifyAcceptRejectVM?.Show(basketItem, isAccept);
+                    NorenStores.modifyAcceptRejectViewModel?.Show(basketItem, isAccept);
                     return;
                 }
             }
             else if (basketItem.BasketLogic == UFTConstants.ACCEPT_PARTIAL_FILL || basketItem.BasketLogic == UFTConstants.MCX_PARTIAL_FILL)
             {
-                if (!NorenStores.AcceptRejectVM.TryShow(source, basketItem, isAccept))
+                if (!NorenStores.acceptRejectViewModel.TryShow(source, basketItem, isAccept))
                 {
-                    if (NorenStores.ModifyAcceptRejectVM == null)
+                    if (NorenStores.modifyAcceptRejectViewModel == null)
                     {
-                        NorenStores.ModifyAcceptRejectVM = new ModifyAcceptRejectViewModel();
+                        NorenStores.modifyAcceptRejectViewModel = new ModifyAcceptRejectViewModel();
                     }
-                    NorenStores.ModifyAcceptRejectVM?.Show(basketItem, isAccept);
+                    NorenStores.modifyAcceptRejectViewModel?.Show(basketItem, isAccept);
                     return;
                 }
             }
-            else if (!NorenStores.AcceptRejectVM.TryShow(source, basketItem, isAccept))
+            else if (!NorenStores.acceptRejectViewModel.TryShow(source, basketItem, isAccept))
             {
-                if (NorenStores.ModifyAcceptRejectVM == null)
+                if (NorenStores.modifyAcceptRejectViewModel == null)
                 {
-                    NorenStores.ModifyAcceptRejectVM = new ModifyAcceptRejectViewModel();
+                    NorenStores.modifyAcceptRejectViewModel = new ModifyAcceptRejectViewModel();
                 }
-                NorenStores.ModifyAcceptRejectVM?.Show(basketItem, isAccept);
+                NorenStores.modifyAcceptRejectViewModel?.Show(basketItem, isAccept);
             }
         }
 
@@ -638,7 +638,7 @@ namespace SyvaDex.UFT_Stores
 
             if (selectedRowHandles == null || selectedRowHandles.Count == 0)
             {
-                UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", "No basket orders selected for cancel", NorenConstants.IconType.Warning);
+                UFT_Helper.ShowMessageBox(App.MainWindow, "Invalid Selection!", "No basket orders selected for cancel", NorenConstants.IconType.Warning);
                 return;
             }
 
@@ -664,10 +664,10 @@ namespace SyvaDex.UFT_Stores
                 {
                     // With a single row, that row's own validation message is shown. With several
                     // rows, a generic message is used.
-                    UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", invalidInfo, NorenConstants.IconType.Warning);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, "Invalid Selection!", invalidInfo, NorenConstants.IconType.Warning);
                     return;
                 }
-                UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", "No valid basket orders selected for cancel", NorenConstants.IconType.Warning);
+                UFT_Helper.ShowMessageBox(App.MainWindow, "Invalid Selection!", "No valid basket orders selected for cancel", NorenConstants.IconType.Warning);
                 return;
             }
 
@@ -680,7 +680,7 @@ namespace SyvaDex.UFT_Stores
                 message = "Cancel selected basket orders?";
             }
 
-            if (UFT_Helper.UFT_Log_Write(App.MainWindow, NorenConstants.GetDescription(NorenConstants.LogMsgType.SalesMan), message, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, true, String.Empty) != 1)
+            if (UFT_Helper.ShowMessageBox(App.MainWindow, NorenConstants.GetDescription(NorenConstants.LogMsgType.SalesMan), message, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, true, String.Empty) != 1)
                 return;
 
             foreach (var basket in validOrders)
@@ -690,10 +690,10 @@ namespace SyvaDex.UFT_Stores
                 cancel_basket.AcctId = basket.AccId;
                 cancel_basket.TradingSymbol = basket.TradSym;
                 cancel_basket.OrdSrc = UFTConstants.NOREN_MOBILE;
-                cancel_basket.UserId = NorenStores.UserInfo.LoggedInUser;
+                cancel_basket.UserId = NorenStores.userData.LoggedInUser;
 
-                if (basket.BktOwnUserId != NorenStores.UserInfo.LoggedInUser)
-                    cancel_basket.CancelledBy = NorenStores.UserInfo.LoggedInUser;
+                if (basket.BktOwnUserId != NorenStores.userData.LoggedInUser)
+                    cancel_basket.CancelledBy = NorenStores.userData.LoggedInUser;
 
                 DataValidator.ValidateRequest(cancel_basket);
                 BluOrdBroker.BluCancelBasket(new OnResponse(NorenStores.ResponseHandler.HandleCancelBasketResponse), cancel_basket);
@@ -720,10 +720,10 @@ namespace SyvaDex.UFT_Stores
             {
                 if (markAsDay)
                 {
-                    UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", "No basket orders selected to mark as day", NorenConstants.IconType.Warning);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, "Invalid Selection!", "No basket orders selected to mark as day", NorenConstants.IconType.Warning);
                     return;
                 }
-                UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", "No basket orders selected to mark as good till cancel", NorenConstants.IconType.Warning);
+                UFT_Helper.ShowMessageBox(App.MainWindow, "Invalid Selection!", "No basket orders selected to mark as good till cancel", NorenConstants.IconType.Warning);
                 return;
             }
 
@@ -758,10 +758,10 @@ namespace SyvaDex.UFT_Stores
             {
                 if (selectedRowHandles.Count == 1)
                 {
-                    UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", invalidInfo, NorenConstants.IconType.Warning);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, "Invalid Selection!", invalidInfo, NorenConstants.IconType.Warning);
                     return;
                 }
-                UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", "No valid basket orders selected to change duration", NorenConstants.IconType.Warning);
+                UFT_Helper.ShowMessageBox(App.MainWindow, "Invalid Selection!", "No valid basket orders selected to change duration", NorenConstants.IconType.Warning);
                 return;
             }
 
@@ -781,7 +781,7 @@ namespace SyvaDex.UFT_Stores
                 message = $"Change basket order - {validOrders.Count} selected orders to good till cancel orders?";
             }
 
-            if (UFT_Helper.UFT_Log_Write(App.MainWindow, NorenConstants.GetDescription(NorenConstants.LogMsgType.SalesMan), message, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, true, String.Empty) != 1)
+            if (UFT_Helper.ShowMessageBox(App.MainWindow, NorenConstants.GetDescription(NorenConstants.LogMsgType.SalesMan), message, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, true, String.Empty) != 1)
                 return;
 
             foreach (var basket in validOrders)
@@ -844,7 +844,7 @@ namespace SyvaDex.UFT_Stores
 
             if (selectedRowHandles == null || selectedRowHandles.Count == 0)
             {
-                UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", "No orders selected for basket cancel", NorenConstants.IconType.Warning);
+                UFT_Helper.ShowMessageBox(App.MainWindow, "Invalid Selection!", "No orders selected for basket cancel", NorenConstants.IconType.Warning);
                 return;
             }
 
@@ -864,7 +864,7 @@ namespace SyvaDex.UFT_Stores
                         // A basket missing from the cache is logged. Its message becomes the one
                         // shown if it was the only row.
                         invalidInfo = "Unable to find basket order id: " + lineitem.BasketOrdId;
-                        UFT_Helper.UFT_Log_Write(invalidInfo, string.Empty, NorenConstants.LogMsgType.Alert);
+                        UFT_Helper.ShowLogMessage(invalidInfo, string.Empty, NorenConstants.LogMsgType.Alert);
                     }
                     else if (DataValidator.IsBasketCancelValid(order, ref invalidInfo, true))
                     {
@@ -877,10 +877,10 @@ namespace SyvaDex.UFT_Stores
             {
                 if (selectedRowHandles.Count == 1)
                 {
-                    UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", invalidInfo, NorenConstants.IconType.Warning);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, "Invalid Selection!", invalidInfo, NorenConstants.IconType.Warning);
                     return;
                 }
-                UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", "Individual limit basket orders can be marked as day at the day end", NorenConstants.IconType.Warning);
+                UFT_Helper.ShowMessageBox(App.MainWindow, "Invalid Selection!", "Individual limit basket orders can be marked as day at the day end", NorenConstants.IconType.Warning);
                 return;
             }
 
@@ -893,7 +893,7 @@ namespace SyvaDex.UFT_Stores
                 message = $"Mark selected basket orders for the day?";
             }
 
-            if (UFT_Helper.UFT_Log_Write(App.MainWindow, NorenConstants.GetDescription(NorenConstants.LogMsgType.SalesMan), message, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, true, String.Empty) != 1)
+            if (UFT_Helper.ShowMessageBox(App.MainWindow, NorenConstants.GetDescription(NorenConstants.LogMsgType.SalesMan), message, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, true, String.Empty) != 1)
                 return;
 
             foreach (var basket in validOrders)
@@ -903,10 +903,10 @@ namespace SyvaDex.UFT_Stores
                 cancel_basket.AcctId = basket.AccId;
                 cancel_basket.TradingSymbol = basket.TradSym;
                 cancel_basket.OrdSrc = UFTConstants.NOREN_MOBILE;
-                cancel_basket.UserId = NorenStores.UserInfo.LoggedInUser;
+                cancel_basket.UserId = NorenStores.userData.LoggedInUser;
 
-                if (basket.BktOwnUserId != NorenStores.UserInfo.LoggedInUser)
-                    cancel_basket.CancelledBy = NorenStores.UserInfo.LoggedInUser;
+                if (basket.BktOwnUserId != NorenStores.userData.LoggedInUser)
+                    cancel_basket.CancelledBy = NorenStores.userData.LoggedInUser;
 
                 DataValidator.ValidateRequest(cancel_basket);
                 BluOrdBroker.BluCancelBasket(new OnResponse(NorenStores.ResponseHandler.HandleCancelBasketResponse), cancel_basket);
@@ -926,7 +926,7 @@ namespace SyvaDex.UFT_Stores
 
             if (selectedRowHandles == null || selectedRowHandles.Count == 0)
             {
-                UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", "No orders selected for cancel", NorenConstants.IconType.Warning);
+                UFT_Helper.ShowMessageBox(App.MainWindow, "Invalid Selection!", "No orders selected for cancel", NorenConstants.IconType.Warning);
                 return;
             }
 
@@ -941,10 +941,10 @@ namespace SyvaDex.UFT_Stores
                         {
                             // A line the user already owns is refused when algo operations are not
                             // allowed for it. The refusal is both logged and shown.
-                            if (lineitem.LineOwnUserId == NorenStores.UserInfo.LoggedInUser && !lineitem.bAllowAlgoOperation)
+                            if (lineitem.LineOwnUserId == NorenStores.userData.LoggedInUser && !lineitem.bAllowAlgoOperation)
                             {
-                                UFT_Helper.UFT_Log_Write($"Order - {lineitem.BasketOrdId}-{lineitem.LineOrdId}, algo operation not allowed for user - {lineitem.LineOwnUserId}", string.Empty, NorenConstants.LogMsgType.Alert);
-                                UFT_Helper.UFT_Log_Write((Window)null, "Not allowed!", $"Order - {lineitem.BasketOrdId}-{lineitem.LineOrdId}, algo operation not allowed for user - {lineitem.LineOwnUserId}", NorenConstants.IconType.Error);
+                                UFT_Helper.ShowLogMessage($"Order - {lineitem.BasketOrdId}-{lineitem.LineOrdId}, algo operation not allowed for user - {lineitem.LineOwnUserId}", string.Empty, NorenConstants.LogMsgType.Alert);
+                                UFT_Helper.ShowMessageBox((Window)null, "Not allowed!", $"Order - {lineitem.BasketOrdId}-{lineitem.LineOrdId}, algo operation not allowed for user - {lineitem.LineOwnUserId}", NorenConstants.IconType.Error);
                             }
                             else
                             {
@@ -962,10 +962,10 @@ namespace SyvaDex.UFT_Stores
                         || lineitem.BasketLogic == UFTConstants.MCX_PARTIAL_FILL
                         ))
                     {
-                        if (lineitem.LineOwnUserId == NorenStores.UserInfo.LoggedInUser && !lineitem.bAllowAlgoOperation)
+                        if (lineitem.LineOwnUserId == NorenStores.userData.LoggedInUser && !lineitem.bAllowAlgoOperation)
                         {
-                            UFT_Helper.UFT_Log_Write($"Order - {lineitem.BasketOrdId}-{lineitem.LineOrdId}, algo operation not allowed for user - {lineitem.LineOwnUserId}", string.Empty, NorenConstants.LogMsgType.Alert);
-                            UFT_Helper.UFT_Log_Write((Window)null, "Not allowed!", $"Order - {lineitem.BasketOrdId}-{lineitem.LineOrdId}, algo operation not allowed for user - {lineitem.LineOwnUserId}", NorenConstants.IconType.Error);
+                            UFT_Helper.ShowLogMessage($"Order - {lineitem.BasketOrdId}-{lineitem.LineOrdId}, algo operation not allowed for user - {lineitem.LineOwnUserId}", string.Empty, NorenConstants.LogMsgType.Alert);
+                            UFT_Helper.ShowMessageBox((Window)null, "Not allowed!", $"Order - {lineitem.BasketOrdId}-{lineitem.LineOrdId}, algo operation not allowed for user - {lineitem.LineOwnUserId}", NorenConstants.IconType.Error);
                         }
                         else if (DataValidator.IsLineCancelValid(lineitem, true, ref InvalidMessage, true))
                         {
@@ -982,11 +982,11 @@ namespace SyvaDex.UFT_Stores
             {
                 if (selectedRowHandles.Count == 1)
                 {
-                    UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", InvalidMessage, NorenConstants.IconType.Warning);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, "Invalid Selection!", InvalidMessage, NorenConstants.IconType.Warning);
                 }
                 else
                 {
-                    UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", "No Valid orders selected for cancel", NorenConstants.IconType.Warning);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, "Invalid Selection!", "No Valid orders selected for cancel", NorenConstants.IconType.Warning);
                 }
 
                 return;
@@ -1024,7 +1024,7 @@ namespace SyvaDex.UFT_Stores
                     if (im.ScripInfo == null)
                     {
                         InvalidMessage = string.Format($"Valid scrip not available for exchange: {im.ExchSeg} and symbol: {im.TradSym}");
-                        UFT_Helper.UFT_Log_Write(InvalidMessage, String.Empty, NorenConstants.LogMsgType.Alert);
+                        UFT_Helper.ShowLogMessage(InvalidMessage, String.Empty, NorenConstants.LogMsgType.Alert);
                         continue;
                     }
 
@@ -1051,7 +1051,7 @@ namespace SyvaDex.UFT_Stores
                     // Basket and line ids are parsed strictly here, so a non-numeric id throws and
                     // stops the rest of the loop.
                     cancel_line.BasketOrderId = UInt64.Parse(im.BasketOrdId);
-                    cancel_line.LineOwnerUserId = NorenStores.UserInfo.LoggedInUser;
+                    cancel_line.LineOwnerUserId = NorenStores.userData.LoggedInUser;
                     cancel_line.LineOrderId = UInt64.Parse(im.LineOrdId);
                     cancel_line.ExecutionMode = UFTConstants.LINE_BY_LINE;
                     cancel_line.PriceType = im.PriceType;
@@ -1068,7 +1068,7 @@ namespace SyvaDex.UFT_Stores
             }
             if (!string.IsNullOrEmpty(InvalidMessage))
             {
-                UFT_Helper.UFT_Log_Write((Window)null, "Invalid Selection!", InvalidMessage, NorenConstants.IconType.Warning);
+                UFT_Helper.ShowMessageBox((Window)null, "Invalid Selection!", InvalidMessage, NorenConstants.IconType.Warning);
                 return;
             }
         }
@@ -1079,27 +1079,27 @@ namespace SyvaDex.UFT_Stores
         /// </summary>
         public void AnalyseAggregatedFills(BluBookItem selected_order)
         {
-            if (!NorenStores.UserInfo.Permissions.Contains("ANLFLL"))
+            if (!NorenStores.userData.EnabledSegSet.Contains("ANLFLL"))
             {
                 return;
             }
 
             if (selected_order == null)
             {
-                UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", "Nothing is selected", NorenConstants.IconType.Warning);
+                UFT_Helper.ShowMessageBox(App.MainWindow, "Invalid Selection!", "Nothing is selected", NorenConstants.IconType.Warning);
                 return;
             }
 
-            if(NorenStores.AggrFillsVM == null)
+            if(NorenStores.bluAggrFillsViewModel == null)
             {
-                NorenStores.AggrFillsVM = new BluAggrFillsViewModel();
+                NorenStores.bluAggrFillsViewModel = new BluAggrFillsViewModel();
             }            
 
             // Previous aggregated-fill results are cleared and the basket is loaded into the view
             // before the request, so the response fills a fresh view.
             NorenStores.BluBook.ResetAggrFills();
 
-            NorenStores.AggrFillsVM.LoadBasket(selected_order);
+            NorenStores.bluAggrFillsViewModel.LoadBasket(selected_order);
 
             BluReqBroker.BluCheckAggregatedFills(new OnResponse(NorenStores.ResponseHandler.BluHandleAggregatedFillsResponse), MilaBex.UFT_Convertor.GetULongValue(selected_order.BasketOrdId));
         }
@@ -1122,7 +1122,7 @@ namespace SyvaDex.UFT_Stores
                 {
                     request = new OmsProtos.BasketOrderParams();
                     request.BasketOrderId = MilaBex.UFT_Convertor.GetULongValue(item.BasketOrdId);
-                    request.UserId = NorenStores.UserInfo.LoggedInUser;
+                    request.UserId = NorenStores.userData.LoggedInUser;
                     if (item.HoldOnCall)
                     {
                         request.HoldOcInd = false;
@@ -1174,8 +1174,8 @@ namespace SyvaDex.UFT_Stores
                         if (line_book_item != null && line_book_item.HoldOnCall == true && lineitem.HoldOnCall == true)
                         {
                             blumessage = $"Hold basket order - {lineitem.BasketOrdId} - {lineitem.LineOrdId} -{lineitem.SubLineOrdId} cannot be released first as holding entity is on hold. Please releasing the holding entity and try again!";
-                            UFT_Helper.UFT_Log_Write(blumessage, "Some lines may not have been processed in upload", NorenConstants.LogMsgType.Alert);
-                            UFT_Helper.UFT_Log_Write((Window)null, "Invalid req", blumessage, NorenConstants.IconType.Error);
+                            UFT_Helper.ShowLogMessage(blumessage, "Some lines may not have been processed in upload", NorenConstants.LogMsgType.Alert);
+                            UFT_Helper.ShowMessageBox((Window)null, "Invalid req", blumessage, NorenConstants.IconType.Error);
                             return;
                         }
 
@@ -1194,8 +1194,8 @@ namespace SyvaDex.UFT_Stores
                             if (basket_book_item.HoldOnCall == true && lineitem.HoldOnCall == true)
                             {
                                 blumessage = $"Hold basket order - {lineitem.BasketOrdId} - {lineitem.LineOrdId} cannot be released as the holding entity is on hold. Please releasing the holding entity and try again!";
-                                UFT_Helper.UFT_Log_Write(blumessage, "Some lines may not have been processed in upload", NorenConstants.LogMsgType.Alert);
-                                UFT_Helper.UFT_Log_Write((Window)null, "Invalid req", blumessage, NorenConstants.IconType.Error);
+                                UFT_Helper.ShowLogMessage(blumessage, "Some lines may not have been processed in upload", NorenConstants.LogMsgType.Alert);
+                                UFT_Helper.ShowMessageBox((Window)null, "Invalid req", blumessage, NorenConstants.IconType.Error);
                                 return;
                             }
                         }
@@ -1214,7 +1214,7 @@ namespace SyvaDex.UFT_Stores
                     }
 
                     #region HOL&UNHOL_LINE_ALLOCATION
-                    request.UserId = NorenStores.UserInfo.LoggedInUser;
+                    request.UserId = NorenStores.userData.LoggedInUser;
                     if (lineitem.HoldOnCall)
                     {
                         request.HoldOcInd = false;
@@ -1260,20 +1260,20 @@ namespace SyvaDex.UFT_Stores
                 NorenStores.BluWindows.CreateLineWindow = new SyvaDex.UFT_Stores.BluCreateLine();
             }
 
-            if (itemToExecuteLine.LineOwnUserId != NorenStores.UserInfo.LoggedInUser)
+            if (itemToExecuteLine.LineOwnUserId != NorenStores.userData.LoggedInUser)
             {
-                UFT_Helper.UFT_Log_Write($"Order - {itemToExecuteLine.BasketOrdId}-{itemToExecuteLine.LineOrdId}, does not belong to user - {itemToExecuteLine.LineOwnUserId}", String.Empty, NorenConstants.LogMsgType.Alert);
+                UFT_Helper.ShowLogMessage($"Order - {itemToExecuteLine.BasketOrdId}-{itemToExecuteLine.LineOrdId}, does not belong to user - {itemToExecuteLine.LineOwnUserId}", String.Empty, NorenConstants.LogMsgType.Alert);
                 return;
             }
 
-            var result = UFT_Helper.UFT_Log_Write(App.MainWindow, NorenConstants.GetDescription(NorenConstants.LogMsgType.SalesMan), $"Execute line by line for line - {itemToExecuteLine.LineOrdId}?", NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, true, String.Empty);
+            var result = UFT_Helper.ShowMessageBox(App.MainWindow, NorenConstants.GetDescription(NorenConstants.LogMsgType.SalesMan), $"Execute line by line for line - {itemToExecuteLine.LineOrdId}?", NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, true, String.Empty);
             if (result != 1)
                 return;
 
             List<LineBookItem> lineBookItems = new System.Collections.Generic.List<LineBookItem>();
             lineBookItems.Add(itemToExecuteLine);
-            NorenStores.Actions.CancelLinesLineByLine(lineBookItems);
-            UFT_Helper.UFT_Log_Write(App.MainWindow, "Execute line by line order sent for processing", $"Line order - {itemToExecuteLine.LineOrdId}", NorenConstants.IconType.Error);
+            NorenStores.bluActions.CancelLinesLineByLine(lineBookItems);
+            UFT_Helper.ShowMessageBox(App.MainWindow, "Execute line by line order sent for processing", $"Line order - {itemToExecuteLine.LineOrdId}", NorenConstants.IconType.Error);
 
         }
 
@@ -1288,13 +1288,13 @@ namespace SyvaDex.UFT_Stores
             if (blubookitems == null || blubookitems.Count <= 0)
                 return;
 
-            if (NorenStores.SummaryVM == null)
+            if (NorenStores.bluSummaryViewModel == null)
             {
-                NorenStores.SummaryVM = new BluSummaryViewModel();
+                NorenStores.bluSummaryViewModel = new BluSummaryViewModel();
             }
 
             NorenStores.EventBus.Execute(UFTConstants.LineGridEvent_Summary, blubookitems);
-            NorenStores.SummaryVM.LoadSummary(blubookitems);
+            NorenStores.bluSummaryViewModel.LoadSummary(blubookitems);
         }
 
         public void ShowSummary(ObservableCollection<LineBookItem> lineBookItems)
@@ -1302,13 +1302,13 @@ namespace SyvaDex.UFT_Stores
             if (lineBookItems == null || lineBookItems.Count <= 0)
                 return;
 
-            if (NorenStores.SummaryVM == null)
+            if (NorenStores.bluSummaryViewModel == null)
             {
-                NorenStores.SummaryVM = new BluSummaryViewModel();
+                NorenStores.bluSummaryViewModel = new BluSummaryViewModel();
             }
 
             NorenStores.EventBus.Execute(UFTConstants.LineGridEvent_Summary, lineBookItems);
-            NorenStores.SummaryVM.LoadSummary(lineBookItems);
+            NorenStores.bluSummaryViewModel.LoadSummary(lineBookItems);
         }
 
 
@@ -1326,10 +1326,10 @@ namespace SyvaDex.UFT_Stores
             // view basket from line pane
             string retMsg = String.Empty;
 
-            if (selected_line.BktOwnUserId != NorenStores.UserInfo.LoggedInUser)
+            if (selected_line.BktOwnUserId != NorenStores.userData.LoggedInUser)
             {
-                UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid!", $"Basket does not belong to user - {selected_line.BktOwnUserId}", NorenConstants.IconType.Warning);
-                UFT_Helper.UFT_Log_Write($"Basket does not belong to user - {selected_line.BktOwnUserId}", String.Empty, NorenConstants.LogMsgType.Alert);
+                UFT_Helper.ShowMessageBox(App.MainWindow, "Invalid!", $"Basket does not belong to user - {selected_line.BktOwnUserId}", NorenConstants.IconType.Warning);
+                UFT_Helper.ShowLogMessage($"Basket does not belong to user - {selected_line.BktOwnUserId}", String.Empty, NorenConstants.LogMsgType.Alert);
                 return;
             }
 
@@ -1458,9 +1458,9 @@ namespace SyvaDex.UFT_Stores
             if (selected_line == null)
                 return;
 
-            if (selected_line.LineOwnUserId != NorenStores.UserInfo.LoggedInUser)
+            if (selected_line.LineOwnUserId != NorenStores.userData.LoggedInUser)
             {
-                UFT_Helper.UFT_Log_Write($"Order - {selected_line.BasketOrdId}-{selected_line.LineOrdId}, does not belong to user - {selected_line.LineOwnUserId}", String.Empty, NorenConstants.LogMsgType.Alert);
+                UFT_Helper.ShowLogMessage($"Order - {selected_line.BasketOrdId}-{selected_line.LineOrdId}, does not belong to user - {selected_line.LineOwnUserId}", String.Empty, NorenConstants.LogMsgType.Alert);
                 return;
             }
 
@@ -1481,7 +1481,7 @@ namespace SyvaDex.UFT_Stores
                 return null;
             }
 
-            var cachedvalue = NorenStores.Settings.GetValue(UFTConstants.LastSelectedOption_ImmExpiryName, String.Empty);
+            var cachedvalue = NorenStores.settingsStore.GetValue(UFTConstants.LastSelectedOption_ImmExpiryName, String.Empty);
             if (!string.IsNullOrEmpty(cachedvalue))
             {
                 if (cachedvalue == UFTConstants.Nillable)
@@ -1616,7 +1616,7 @@ namespace SyvaDex.UFT_Stores
                     if (item.IsAggrBlu)
                     {
                         msg = $"Basket order - {item.BasketOrdId} is not an aggregated fill basket";
-                        UFT_Helper.UFT_Log_Write($"Dont need ot analyse - order num - {item.OrderNum}, BasketOrderNumber - {item.BasketOrdId}, , since it is BLU", String.Empty, NorenConstants.LogMsgType.Alert);
+                        UFT_Helper.ShowLogMessage($"Dont need ot analyse - order num - {item.OrderNum}, BasketOrderNumber - {item.BasketOrdId}, , since it is BLU", String.Empty, NorenConstants.LogMsgType.Alert);
                         continue;
                     }
                     NotPresentInBLU.Add(item);
@@ -1626,12 +1626,12 @@ namespace SyvaDex.UFT_Stores
             {
                 if (GetBluOrderDict().Keys?.Count == 1)
                 {
-                    UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", msg, NorenConstants.IconType.Warning);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, "Invalid Selection!", msg, NorenConstants.IconType.Warning);
                     return;
                 }
                 else
                 {
-                    UFT_Helper.UFT_Log_Write(App.MainWindow, "Invalid Selection!", $"None of the basket orders selected are in aggregated fills format", NorenConstants.IconType.Warning);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, "Invalid Selection!", $"None of the basket orders selected are in aggregated fills format", NorenConstants.IconType.Warning);
                 }
                 return;
             }
@@ -1640,7 +1640,7 @@ namespace SyvaDex.UFT_Stores
                 // The dealer must confirm before each remaining order is passed to the per-order
                 // aggregation check.
                 msg2 = string.Format($"{NotPresentInBLU.Count} orders selected are non aggregated fill basket orders. Refresh order book and would you like to proceed with analysis?");
-                if (UFT_Helper.UFT_Log_Write(App.MainWindow, NorenConstants.GetDescription(NorenConstants.LogMsgType.SalesMan), msg2, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, true, String.Empty) != 1)
+                if (UFT_Helper.ShowMessageBox(App.MainWindow, NorenConstants.GetDescription(NorenConstants.LogMsgType.SalesMan), msg2, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, true, String.Empty) != 1)
                     return;
 
                 // The loop iterates over a snapshot, so the collection is not enumerated while the

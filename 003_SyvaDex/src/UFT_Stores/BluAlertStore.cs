@@ -365,7 +365,7 @@ namespace SyvaDex.UFT_Stores
         /// </summary>
         public bool UserLoginCheck(string LineAcId)
         {
-            if (!(NorenStores.AppState.LoggedinUserList.Contains(StorePropConstants.All) || NorenStores.AppState.LoggedinUserList.Contains(LineAcId) || NorenStores.AppState.LoggedinUserList.Count == 0))
+            if (!(NorenStores.userData.LoggedinUserList.Contains(StorePropConstants.All) || NorenStores.userData.LoggedinUserList.Contains(LineAcId) || NorenStores.userData.LoggedinUserList.Count == 0))
             {
                 return false;
             }
@@ -510,22 +510,22 @@ namespace SyvaDex.UFT_Stores
         /// </summary>
         public void GetUltraSettings()
         {
-            SetBluAlertAlgoOrdComp(NorenStores.SettingsStore.UFT_GetBoolSetting(UFTConstants.BluAlOrdComp, false));
-            SetBluAlertOrdCanc(NorenStores.SettingsStore.UFT_GetBoolSetting(UFTConstants.BluAlOrdCanc, false));
-            SetBluAlertBranErr(NorenStores.SettingsStore.UFT_GetBoolSetting(UFTConstants.BluAlBranErr, false));
-            SetBluAlertOrdRej(NorenStores.SettingsStore.UFT_GetBoolSetting(UFTConstants.BluAlOrddRej, false));
-            SetBluAlertQtyFilled(NorenStores.SettingsStore.UFT_GetBoolSetting(UFTConstants.BluAlQtyFill, false));
-            SetBluAlertStatusQtyInd(NorenStores.SettingsStore.UFT_GetBoolSetting(UFTConstants.BluAlStatus, false));
+            SetBluAlertAlgoOrdComp(NorenStores.settingsStore.GetValue(UFTConstants.BluAlOrdComp, false));
+            SetBluAlertOrdCanc(NorenStores.settingsStore.GetValue(UFTConstants.BluAlOrdCanc, false));
+            SetBluAlertBranErr(NorenStores.settingsStore.GetValue(UFTConstants.BluAlBranErr, false));
+            SetBluAlertOrdRej(NorenStores.settingsStore.GetValue(UFTConstants.BluAlOrddRej, false));
+            SetBluAlertQtyFilled(NorenStores.settingsStore.GetValue(UFTConstants.BluAlQtyFill, false));
+            SetBluAlertStatusQtyInd(NorenStores.settingsStore.GetValue(UFTConstants.BluAlStatus, false));
 
-            SetOfferQtyPer(NorenStores.SettingsStore.UFT_GetSetting(UFTConstants.OfferQtyPercent, 0));
-            SetMktCapPer(MilaBex.UFT_Convertor.GetDoubleValue(NorenStores.SettingsStore.UFT_GetSetting(UFTConstants.MarketCapPer, "0")));
-            SetIssueCapPer(MilaBex.UFT_Convertor.GetDoubleValue(NorenStores.SettingsStore.UFT_GetSetting(UFTConstants.IssueCapPer, "0")));
-            SetIssueCapClear(MilaBex.UFT_Convertor.GetDoubleValue(NorenStores.SettingsStore.UFT_GetSetting(UFTConstants.BluAlIssueRecVal, "0")));
-            SetMktCapClear(MilaBex.UFT_Convertor.GetDoubleValue(NorenStores.SettingsStore.UFT_GetSetting(UFTConstants.BluAlMktRecVal, "0")));
-            SetStatusMktCapPer(MilaBex.UFT_Convertor.GetDoubleValue(NorenStores.SettingsStore.UFT_GetSetting(UFTConstants.BluAlStatusMktCapPer, "0")));
-            SetStatusIssueCapPer(MilaBex.UFT_Convertor.GetDoubleValue(NorenStores.SettingsStore.UFT_GetSetting(UFTConstants.BluAlStatusIssueCapPer, "0")));
-            SetStatusOfferQtyPer(MilaBex.UFT_Convertor.GetDoubleValue(NorenStores.SettingsStore.UFT_GetSetting(UFTConstants.BluAlStatusOfferQtyPer, "0")));
-            SetQtyFillMktCapPer(MilaBex.UFT_Convertor.GetDoubleValue(NorenStores.SettingsStore.UFT_GetSetting(UFTConstants.BluAlQtyFillMktCapPer, "0")));
+            SetOfferQtyPer(NorenStores.settingsStore.GetValue(UFTConstants.OfferQtyPercent, 0));
+            SetMktCapPer(MilaBex.UFT_Convertor.GetDoubleValue(NorenStores.settingsStore.GetValue(UFTConstants.MarketCapPer, "0")));
+            SetIssueCapPer(MilaBex.UFT_Convertor.GetDoubleValue(NorenStores.settingsStore.GetValue(UFTConstants.IssueCapPer, "0")));
+            SetIssueCapClear(MilaBex.UFT_Convertor.GetDoubleValue(NorenStores.settingsStore.GetValue(UFTConstants.BluAlIssueRecVal, "0")));
+            SetMktCapClear(MilaBex.UFT_Convertor.GetDoubleValue(NorenStores.settingsStore.GetValue(UFTConstants.BluAlMktRecVal, "0")));
+            SetStatusMktCapPer(MilaBex.UFT_Convertor.GetDoubleValue(NorenStores.settingsStore.GetValue(UFTConstants.BluAlStatusMktCapPer, "0")));
+            SetStatusIssueCapPer(MilaBex.UFT_Convertor.GetDoubleValue(NorenStores.settingsStore.GetValue(UFTConstants.BluAlStatusIssueCapPer, "0")));
+            SetStatusOfferQtyPer(MilaBex.UFT_Convertor.GetDoubleValue(NorenStores.settingsStore.GetValue(UFTConstants.BluAlStatusOfferQtyPer, "0")));
+            SetQtyFillMktCapPer(MilaBex.UFT_Convertor.GetDoubleValue(NorenStores.settingsStore.GetValue(UFTConstants.BluAlQtyFillMktCapPer, "0")));
         }
 
         /// <summary>
@@ -1131,13 +1131,13 @@ namespace SyvaDex.UFT_Stores
         /// </summary>
         public void SaveSentBluAlgoOms()
         {
-            string folderPath = Path.Combine(UFTConstants.AppDataPath, StorePropConstants.BluAlertFolder);
+            string folderPath = Path.Combine(UFTConstants.USER_FOLDERPATH, StorePropConstants.BluAlertFolder);
             if (!Directory.Exists(folderPath))
             {
                 Directory.CreateDirectory(folderPath);
             }
-            string filePath = Path.Combine(UFTConstants.AppDataPath, StorePropConstants.BluAlertFolder, StorePropConstants.SentBluAlgoOmsFile);
-            UFT_Helper.SerializeToFile<Dictionary<string, bool>>(SentBluAlgoOms, filePath);
+            string filePath = Path.Combine(UFTConstants.USER_FOLDERPATH, StorePropConstants.BluAlertFolder, StorePropConstants.SentBluAlgoOmsFile);
+            UFT_Helper.TrySave2File<Dictionary<string, bool>>(SentBluAlgoOms, filePath);
         }
 
         /// <summary>
@@ -1148,10 +1148,10 @@ namespace SyvaDex.UFT_Stores
         {
             if (SentBluAlgoOms.Count == 0)
             {
-                string filePath = Path.Combine(UFTConstants.AppDataPath, StorePropConstants.BluAlertFolder, StorePropConstants.SentBluAlgoOmsFile);
+                string filePath = Path.Combine(UFTConstants.USER_FOLDERPATH, StorePropConstants.BluAlertFolder, StorePropConstants.SentBluAlgoOmsFile);
                 if (File.Exists(filePath))
                 {
-                    UFT_Helper.DeserializeFromFile<Dictionary<string, bool>>(filePath, ref SentBluAlgoOms);
+                    UFT_Helper.TryDeserializeFile<Dictionary<string, bool>>(filePath, ref SentBluAlgoOms);
                 }
                 if (SentBluAlgoOms.Count > 0)
                 {
@@ -1357,7 +1357,7 @@ namespace SyvaDex.UFT_Stores
             {
                 OmsProtos.BluAlert BluAlert = new();
 
-                BluAlert.UserId = NorenStores.AppState.LoggedInUser;
+                BluAlert.UserId = NorenStores.userData.LoggedInUser;
                 BluAlert.BasketOrderId = MilaBex.UFT_Convertor.GetLongValue(LineItem.BasketOrdId);
                 if (!status)
                 {
@@ -1441,7 +1441,7 @@ namespace SyvaDex.UFT_Stores
                 {
                     OmsProtos.BluAlert BluAlert = new OmsProtos.BluAlert();
 
-                    BluAlert.UserId = NorenStores.AppState.LoggedInUser;
+                    BluAlert.UserId = NorenStores.userData.LoggedInUser;
                     BluAlert.BasketOrderId = MilaBex.UFT_Convertor.GetLongValue(LineItem.BasketOrdId);
                     if (!status)
                     {
@@ -1480,12 +1480,12 @@ namespace SyvaDex.UFT_Stores
                             }
                             else
                             {
-                                UFT_Helper.ShowMessageBoxConfirmation(null, StorePropConstants.wrongInput, StorePropConstants.QtyinputErr, IconType.information);
+                                UFT_Helper.ShowMessageBox(null, StorePropConstants.wrongInput, StorePropConstants.QtyinputErr, IconType.information);
                             }
                         }
                         else
                         {
-                            UFT_Helper.ShowMessageBoxConfirmation(null, StorePropConstants.wrongInput, StorePropConstants.StatusErr1, IconType.information);
+                            UFT_Helper.ShowMessageBox(null, StorePropConstants.wrongInput, StorePropConstants.StatusErr1, IconType.information);
                         }
                         FillAlertDataWithBlank(BluAlert);
                     }
@@ -1511,7 +1511,7 @@ namespace SyvaDex.UFT_Stores
                 {
                     OmsProtos.BluAlert BluAlert = new OmsProtos.BluAlert();
 
-                    BluAlert.UserId = NorenStores.AppState.LoggedInUser;
+                    BluAlert.UserId = NorenStores.userData.LoggedInUser;
                     BluAlert.BasketOrderId = MilaBex.UFT_Convertor.GetLongValue(LineItem.BasketOrdId);
                     if (!status)
                     {
@@ -1564,7 +1564,7 @@ namespace SyvaDex.UFT_Stores
                                 }
                                 else
                                 {
-                                    UFT_Helper.ShowMessageBoxConfirmation(null, StorePropConstants.mktCapTitle, StorePropConstants.MktcapErr, IconType.information);
+                                    UFT_Helper.ShowMessageBox(null, StorePropConstants.mktCapTitle, StorePropConstants.MktcapErr, IconType.information);
                                 }
                             }
                         }
@@ -1581,7 +1581,7 @@ namespace SyvaDex.UFT_Stores
         public void BluOpenBasket(BasketAcceptItemData OpenBasketItemData)
         {
             OmsProtos.BluAlert BluAlert = new();
-            BluAlert.UserId = NorenStores.AppState.LoggedInUser;
+            BluAlert.UserId = NorenStores.userData.LoggedInUser;
             BluAlert.BasketOrderId = MilaBex.UFT_Convertor.GetLongValue(OpenBasketItemData.BasketOrdId);
             if (!string.IsNullOrEmpty(OpenBasketItemData.LineOrdId) && OpenBasketItemData.LineOrdId != "0")
             {
@@ -1638,12 +1638,12 @@ namespace SyvaDex.UFT_Stores
                     }
                     else
                     {
-                        UFT_Helper.ShowMessageBoxConfirmation(null, StorePropConstants.wrongInput, StorePropConstants.QtyinputErr, IconType.information);
+                        UFT_Helper.ShowMessageBox(null, StorePropConstants.wrongInput, StorePropConstants.QtyinputErr, IconType.information);
                     }
                 }
                 else
                 {
-                    UFT_Helper.ShowMessageBoxConfirmation(null, StorePropConstants.wrongInput, StorePropConstants.StatusErr1, IconType.information);
+                    UFT_Helper.ShowMessageBox(null, StorePropConstants.wrongInput, StorePropConstants.StatusErr1, IconType.information);
                 }
                 FillAlertDataWithBlank(BluAlert);
             }
@@ -1682,12 +1682,12 @@ namespace SyvaDex.UFT_Stores
                         }
                         else
                         {
-                            UFT_Helper.ShowMessageBoxConfirmation(null, StorePropConstants.mktCapTitle, StorePropConstants.MktcapErr, IconType.information);
+                            UFT_Helper.ShowMessageBox(null, StorePropConstants.mktCapTitle, StorePropConstants.MktcapErr, IconType.information);
                         }
                     }
                     else
                     {
-                        UFT_Helper.ShowMessageBoxConfirmation(null, StorePropConstants.mktCapTitle, StorePropConstants.Issuecaperr, IconType.information);
+                        UFT_Helper.ShowMessageBox(null, StorePropConstants.mktCapTitle, StorePropConstants.Issuecaperr, IconType.information);
                     }
                 }
                 FillAlertDataWithBlank(BluAlert);
@@ -1714,11 +1714,11 @@ namespace SyvaDex.UFT_Stores
                     // the refresh.
                     if (TotalAlreadyBluAlertsSent == TotalBluAlertsSent)
                     {
-                        if (NorenStores.BluAlertRpt == null)
+                        if (NorenStores.bluAlertReportVM == null)
                         {
-                            NorenStores.BluAlertRpt = new BluAlertReportVM();
+                            NorenStores.bluAlertReportVM = new BluAlertReportVM();
                         }
-                        NorenStores.BluAlertRpt?.UFT_ForceRefreshData();
+                        NorenStores.bluAlertReportVM?.UFT_ForceRefreshData();
                         TotalBluAlertsSent = 0;
                         this.TotalAlreadyBluAlertsSent = 0;
                     }
@@ -1736,15 +1736,15 @@ namespace SyvaDex.UFT_Stores
                         // status and OiId.
                         if (oiStatus.OI_STATUS == "Timeout")
                         {
-                            UFT_Helper.ShowMultiPopup(null, MultiPopUpCategory.project_syvadex, StorePropConstants.contactAdmin, IconType.information);
+                            UFT_Helper.ShowPopUpMessage(null, MultiPopUpCategory.project_syvadex, StorePropConstants.contactAdmin, IconType.information);
                         }
                         else
                         {
-                            UFT_Helper.ShowMultiPopup(null, MultiPopUpCategory.project_syvadex, StorePropConstants.contactAdmin1 + basketdata, IconType.warning);
+                            UFT_Helper.ShowPopUpMessage(null, MultiPopUpCategory.project_syvadex, StorePropConstants.contactAdmin1 + basketdata, IconType.warning);
                         }
 
                         //updatetolog
-                        UFT_Helper.UftLoggerAction(StorePropConstants.blualertfailed + basketdata, "", LogMsgType.Error);
+                        UFT_Helper.ShowLogMessage(StorePropConstants.blualertfailed + basketdata, "", LogMsgType.Error);
                     }
                 }
             });
@@ -1763,11 +1763,11 @@ namespace SyvaDex.UFT_Stores
                     // paths reset them before each batch.
                     if (TotalAlreadyBluAlertsFetched == TotalBluAlertsFetched)
                     {
-                        if (NorenStores.BluAlertRpt == null)
+                        if (NorenStores.bluAlertReportVM == null)
                         {
-                            NorenStores.BluAlertRpt = new BluAlertReportVM();
+                            NorenStores.bluAlertReportVM = new BluAlertReportVM();
                         }
-                        NorenStores.BluAlertRpt?.UFT_ForceRefreshData();
+                        NorenStores.bluAlertReportVM?.UFT_ForceRefreshData();
                     }
                 }
                 else
@@ -1781,7 +1781,7 @@ namespace SyvaDex.UFT_Stores
                         }
 
                         //updatetolog
-                        UFT_Helper.UftLoggerAction(wantdata, "", LogMsgType.Error);
+                        UFT_Helper.ShowLogMessage(wantdata, "", LogMsgType.Error);
                     }
                 }
             });
@@ -1817,7 +1817,7 @@ namespace SyvaDex.UFT_Stores
                         //show log
                         string orderids = (evt.BasketOrderId + evt.LineOrderId) > 0 ? ("Order Id " + evt.LineOrderId.ToString()) : string.Empty;
                         //updatetolog
-                        UFT_Helper.UftLoggerAction(StorePropConstants.desAlgoExVal + orderids, "", LogMsgType.Success);
+                        UFT_Helper.ShowLogMessage(StorePropConstants.desAlgoExVal + orderids, "", LogMsgType.Success);
                     }
                 }
             });

@@ -19,9 +19,6 @@ using System.Windows;
 using static DevExpress.Utils.Filtering.Internal.FilterCriteriaComparerBase;
 using static MilaBex.NorenConstants;
 using static MilaBex.UFT_Convertor;
-using static Utility;
-using static MilaBex.DataValidator;
-using static MilaBex.UtilityRoutines;
 using static SyvaDex.UFT_Windows.NotifyManager;
 using static SyvaDex.UFT_Helper;
 
@@ -574,18 +571,18 @@ namespace SyvaDex.UFT_Stores
                             var setting = actr[ConfigurationObject.BASKET_REJECTIONS];
                             if (setting.Toast)
                             {
-                                NotifyManager.sdj(_REMARKS + oBaskBookItem.RejReason, false);
+                                NotifyManager.NotifyError(_REMARKS + oBaskBookItem.RejReason, false);
                             }
                             if (setting.Sound)
                             {
-                                UFT_Helper.acmh();
+                                UFT_Helper.PlaySound();
                             }
                             if (setting.Popup)
                             {
                                 QP_PopUpMessage(null, MultiPopUpCategory.BK_POPUP_REJECT, oBaskBookItem.RejReason, IconType.ERROR);
                             }
                         }
-                        UFT_Helper.ShowLogStatus(_REMARKS + oBaskBookItem.RejReason, Constants._STATUS, LogMsgType.NormalLog);
+                        UFT_Helper.ShowLogMessage(_REMARKS + oBaskBookItem.RejReason, Constants._STATUS, LogMsgType.NormalLog);
                     }
                 }
             }
@@ -677,7 +674,7 @@ namespace SyvaDex.UFT_Stores
                 {
                     qxa.RaiseBasketRejectionNotification($"{_APP}#{key}#{oLineItem.ExchSeg}#{oLineItem.TradSym}#{oLineItem.AccId}#{oLineItem.AlgoExeState}#{oLineItem.AlgoStatus}", true);
                 }
-                UFT_Helper.ShowLogStatus($"{_APP}#{key}#{oLineItem.ExchSeg}#{oLineItem.TradSym}#{oLineItem.AccId}#{oLineItem.AlgoExeState}#{oLineItem.AlgoStatus}", string.Empty, LogMsgType.NormalLog);
+                UFT_Helper.ShowLogMessage($"{_APP}#{key}#{oLineItem.ExchSeg}#{oLineItem.TradSym}#{oLineItem.AccId}#{oLineItem.AlgoExeState}#{oLineItem.AlgoStatus}", string.Empty, LogMsgType.NormalLog);
             }
         }
 

@@ -293,7 +293,7 @@ namespace SyvaDex.UFT_Stores
             }
             // A local copy is taken because the ref overload needs a variable. The algo fields are
             // written onto the same row object.
-            BluBookItem bookItem = h;
+            LineBookItem bookItem = h;
             UpdateBluItemC(ref bookItem, l);
 
             h.BktOwnUserId = l.BasketOwnerUserId.ToString();
@@ -510,7 +510,7 @@ namespace SyvaDex.UFT_Stores
 
             // The extra update runs only when the logged-in user owns neither the line nor the
             // sub-line.
-            if (l.LineOwnerUserId != NorenStores.m_PluginInfo.LoggedInUser && l.SubLineOwnerUserId != NorenStores.m_PluginInfo.LoggedInUser)
+            if (l.LineOwnerUserId != NorenStores.userData.LoggedInUser && l.SubLineOwnerUserId != NorenStores.userData.LoggedInUser)
             {
                 UpdateBluItem(l);
             }
@@ -558,11 +558,11 @@ namespace SyvaDex.UFT_Stores
                 // Any IOC fill signals the quick-order tray. The toast, sound and popup fire only
                 // for lines owned by the logged-in user and only when the tray has notify
                 // settings.
-                if (h.Status == GetDescription(OrderStatus.IOC_Fill))
+                if (h.Status == MilaBex.NorenConstants.GetDescription(OrderStatus.IOC_Fill))
                 {
                     NorenStores.settingsAppStore?.RaiseCompleteQuickOrderTraySignal();
                 }
-                if (h.Status == GetDescription(OrderStatus.IOC_Fill) && h.LineOwnUserId == NorenStores.m_PluginInfo.LoggedInUser && UFT_SettingStore.un_popup_tray_details.ContainsKey(UFT_StaticConstants.QuickOrders_TRAYNAME))
+                if (h.Status == MilaBex.NorenConstants.GetDescription(OrderStatus.IOC_Fill) && h.LineOwnUserId == NorenStores.userData.LoggedInUser && UFT_SettingStore.un_popup_tray_details.ContainsKey(UFT_StaticConstants.QuickOrders_TRAYNAME))
                 {
                     string strmsg = string.Empty;
                     if (!string.IsNullOrEmpty(h.SubLineOrdId))
@@ -573,7 +573,7 @@ namespace SyvaDex.UFT_Stores
                     {
                         strmsg = $"QuickOrder Line OrderID {h.BasketOrdId}-{h.LineOrdId} COMPLETE With {h.ExchSeg}-{h.TradSym}-{h.AccId}";
                     }
-                    UFT_Helper.Logger_Error_Information(strmsg, "QuickOrder Detail!!", NorenConstants.LogMsgType.RESPONSE);
+                    UFT_Helper.ShowLogMessage(strmsg, "QuickOrder Detail!!", NorenConstants.LogMsgType.RESPONSE);
 
                     NotifyTabClass notify_settings = UFT_SettingStore.un_popup_tray_details[UFT_StaticConstants.QuickOrders_TRAYNAME];
                     if (notify_settings.Toast)
@@ -582,11 +582,11 @@ namespace SyvaDex.UFT_Stores
                     }
                     if (notify_settings.Sound)
                     {
-                        UFT_Helper.PlayMediaPlayer();
+                        UFT_Helper.PlaySound();
                     }
                     if (notify_settings.Popup)
                     {
-                        UFT_Helper.Logger_Error_Information(null, MultiPopUpCategory.QuickOrder, strmsg, IconType.QuickOrder);
+                        UFT_Helper.ShowPopUpMessage(null, MultiPopUpCategory.QuickOrder, strmsg, IconType.QuickOrder);
                     }
                 }
             }
@@ -746,7 +746,7 @@ namespace SyvaDex.UFT_Stores
         /// external block (EXT) is read only when no exchange algo block is present. With neither
         /// block, the algo fields keep their previous values.
         /// </summary>
-        private void UpdateBluItemC(ref BluBookItem h, OmsProtos.BluBroadcastParams l)
+        private void UpdateBluItemC(ref LineBookItem h, OmsProtos.BluBroadcastParams l)
         {
             if (h == null || l is null)
             {

@@ -393,7 +393,7 @@ namespace SyvaDex.UFT_Stores
             // while the OMS market is closed.
             if (!UFT_Helper.IsMarketOpen("OMS"))
             {
-                UFT_Helper.ShowMessage(null, $"Currently market is closed.", "Closed", NorenConstants.IconType.TIMES);
+                UFT_Helper.ShowMessageBox(null, $"Currently market is closed.", "Closed", NorenConstants.IconType.TIMES);
                 return;
             }
 
@@ -406,7 +406,7 @@ namespace SyvaDex.UFT_Stores
             AlgoParam.bluType = ApiConstants.BluType.NEW_BLU_AND_LINE_BULK_ORDER;
 
             //Delay by few msec..
-            UFT_Helper.InvokeDelayed(250, () => _SingletonApp.uiThreadInvokerCallback(AlgoParam));
+            UFT_Helper.RunOnStaThreadWhenReady(250, () => _SingletonApp.uiThreadInvokerCallback(AlgoParam));
         }
         public void PlaceBasketOrders(List<BasketItemData> items)
         {
@@ -421,7 +421,7 @@ namespace SyvaDex.UFT_Stores
             OmsProtos.BasketOrderParams bluParam = null;
             if (!UFT_Helper.IsMarketOpen("OMS"))
             {
-                UFT_Helper.ShowMessage(null, $"Currently market is closed.", "Closed", NorenConstants.IconType.TIMES);
+                UFT_Helper.ShowMessageBox(null, $"Currently market is closed.", "Closed", NorenConstants.IconType.TIMES);
                 return;
             }
             List<AlgoBasketOrderInfo> bList = new List<AlgoBasketOrderInfo>();
@@ -447,7 +447,7 @@ namespace SyvaDex.UFT_Stores
                 // An empty list after the loop shows the market-closed text even though the market
                 // was open, and only for bulk requests.
                 if ((isSingle == false))
-                    UFT_Helper.ShowMessage(null, $"Currently market is closed.", "Closed", NorenConstants.IconType.TIMES);
+                    UFT_Helper.ShowMessageBox(null, $"Currently market is closed.", "Closed", NorenConstants.IconType.TIMES);
                 return;
             }
             // -1 is passed as the mode for new basket orders.
@@ -465,7 +465,7 @@ namespace SyvaDex.UFT_Stores
             OmsProtos.BasketOrderParams bluParam = null;
             if (!UFT_Helper.IsMarketOpen("OMS"))
             {
-                UFT_Helper.ShowMessage(null, $"Currently market is closed.", "Closed", NorenConstants.IconType.TIMES);
+                UFT_Helper.ShowMessageBox(null, $"Currently market is closed.", "Closed", NorenConstants.IconType.TIMES);
                 return;
             }
             List<AlgoBasketOrderInfo> bList = new List<AlgoBasketOrderInfo>();
@@ -485,7 +485,7 @@ namespace SyvaDex.UFT_Stores
             if (bList.Count == 0)
             {
                 if ((isSingle == false))
-                    UFT_Helper.ShowMessage(null, $"Currently market is closed.", "Closed", NorenConstants.IconType.TIMES);
+                    UFT_Helper.ShowMessageBox(null, $"Currently market is closed.", "Closed", NorenConstants.IconType.TIMES);
                 return;
             }
             PlaceBasketOrders(bList, -1);
@@ -575,7 +575,7 @@ namespace SyvaDex.UFT_Stores
             bool isSingle = ((items.Count == 1) ? true : false);
             if (!UFT_Helper.IsMarketOpen("OMS"))
             {
-                UFT_Helper.ShowMessage(null, $"Currently market is closed.", "Closed", NorenConstants.IconType.TIMES);
+                UFT_Helper.ShowMessageBox(null, $"Currently market is closed.", "Closed", NorenConstants.IconType.TIMES);
                 return;
             }
 
@@ -594,8 +594,8 @@ namespace SyvaDex.UFT_Stores
                         // The popup is shown only for single-item requests; bulk requests log and
                         // set status so one failure does not raise a dialog per item.
                         if (isSingle == true)
-                            UFT_Helper.ShowMessage(null, $"Cancel Basket", $"{logMessage}", NorenConstants.IconType.TIMES);
-                        UFT_Helper.PrintLogAndStatus($"{logMessage}", string.Empty, NorenConstants.LogMsgType.Normal);
+                            UFT_Helper.ShowMessageBox(null, $"Cancel Basket", $"{logMessage}", NorenConstants.IconType.TIMES);
+                        UFT_Helper.ShowLogMessage($"{logMessage}", string.Empty, NorenConstants.LogMsgType.Normal);
                     }
                     else
                     {
@@ -612,7 +612,7 @@ namespace SyvaDex.UFT_Stores
             if (bList.Count == 0)
             {
                 if ((isSingle == false))
-                    UFT_Helper.ShowMessage(null, $"Currently market is closed.", "Closed", NorenConstants.IconType.TIMES);
+                    UFT_Helper.ShowMessageBox(null, $"Currently market is closed.", "Closed", NorenConstants.IconType.TIMES);
                 return;
             }
             PlaceBasketOrders(bList, -1);
@@ -630,7 +630,7 @@ namespace SyvaDex.UFT_Stores
             bool isSingle = ((items.Count == 1) ? true : false);
             if (!UFT_Helper.IsMarketOpen("OMS"))
             {
-                UFT_Helper.ShowMessage(null, $"Currently market is closed.", "Closed", NorenConstants.IconType.TIMES);
+                UFT_Helper.ShowMessageBox(null, $"Currently market is closed.", "Closed", NorenConstants.IconType.TIMES);
                 return;
             }
             AlgoBasketOrderInfo AlgoParam;
@@ -669,8 +669,8 @@ namespace SyvaDex.UFT_Stores
                 {
                     string logMessage = $"Unallocated qty is Zero. Line={item.BasketOrdId}/{item.LineOrdId}/{item.SubLineOrdId}";
                     if (isSingle == true)
-                        UFT_Helper.ShowMessage(null, $"Cancel Line", logMessage, NorenConstants.IconType.TIMES);
-                    UFT_Helper.PrintLogAndStatus(logMessage, string.Empty, NorenConstants.LogMsgType.Normal);
+                        UFT_Helper.ShowMessageBox(null, $"Cancel Line", logMessage, NorenConstants.IconType.TIMES);
+                    UFT_Helper.ShowLogMessage(logMessage, string.Empty, NorenConstants.LogMsgType.Normal);
                 }
                 else if (item.bAllowPlaceAlgo)
                 {
@@ -688,7 +688,7 @@ namespace SyvaDex.UFT_Stores
             if (bList.Count == 0)
             {
                 if ((isSingle == false))
-                    UFT_Helper.ShowMessage(null, $"Currently market is closed.", "Closed", NorenConstants.IconType.TIMES);
+                    UFT_Helper.ShowMessageBox(null, $"Currently market is closed.", "Closed", NorenConstants.IconType.TIMES);
                 return;
             }
             // The caller's mode is passed on; the LMT overload below passes no mode.
@@ -706,7 +706,7 @@ namespace SyvaDex.UFT_Stores
             bool isSingle = ((items.Count == 1) ? true : false);
             if (!UFT_Helper.IsMarketOpen("OMS"))
             {
-                UFT_Helper.ShowMessage(null, $"Currently market is closed.", "Closed", NorenConstants.IconType.TIMES);
+                UFT_Helper.ShowMessageBox(null, $"Currently market is closed.", "Closed", NorenConstants.IconType.TIMES);
                 return;
             }
             AlgoBasketOrderInfo AlgoParam;
@@ -739,8 +739,8 @@ namespace SyvaDex.UFT_Stores
                 {
                     string logMessage = $"Unallocated qty is Zero. Line={item.BasketOrdId}/{item.LineOrdId}/{item.SubLineOrdId}";
                     if (isSingle == true)
-                        UFT_Helper.ShowMessage(null, $"Cancel Line", logMessage, NorenConstants.IconType.TIMES);
-                    UFT_Helper.PrintLogAndStatus(logMessage, string.Empty, NorenConstants.LogMsgType.Normal);
+                        UFT_Helper.ShowMessageBox(null, $"Cancel Line", logMessage, NorenConstants.IconType.TIMES);
+                    UFT_Helper.ShowLogMessage(logMessage, string.Empty, NorenConstants.LogMsgType.Normal);
                 }
                 else if (item.bAllowPlaceAlgo)
                 {
@@ -756,7 +756,7 @@ namespace SyvaDex.UFT_Stores
             if (bList.Count == 0)
             {
                 if ((isSingle == false))
-                    UFT_Helper.ShowMessage(null, $"Currently market is closed.", "Closed", NorenConstants.IconType.TIMES);
+                    UFT_Helper.ShowMessageBox(null, $"Currently market is closed.", "Closed", NorenConstants.IconType.TIMES);
                 return;
             }
             PlaceBasketOrders(bList);

@@ -31,7 +31,7 @@ internal sealed partial class BluStore
 
         if (!UFT_Helper.UFT_CheckWhiteLabel(ScreenId.ALLOCATION_SCREEN))
         {
-            UFT_Helper.UFT_ShowMessageInThread(null, StrMsgCaption.Error, StrMessages.UFT_BLU_AlgoNotAvail, MilaBex.NorenConstants.IconType.Error);
+            UFT_Helper.ShowMessageBox(null, StrMsgCaption.Error, StrMessages.UFT_BLU_AlgoNotAvail, MilaBex.NorenConstants.IconType.Error);
             return;
         }
 
@@ -48,14 +48,14 @@ internal sealed partial class BluStore
                     string strMessage = string.Format(string.Concat(StrMessages.UFT_BLU_Order, item.BasketOrdId));
                     if (bResponse)
                     {
-                        UFT_Helper.UFT_ShowMessageInThread(null, StrMsgCaption.Error, strMessage, MilaBex.NorenConstants.IconType.Error);
+                        UFT_Helper.ShowMessageBox(null, StrMsgCaption.Error, strMessage, MilaBex.NorenConstants.IconType.Error);
                     }
 
-                    UFT_Helper.UFT_WriteLogEntry(strMessage, string.Empty, MilaBex.NorenConstants.LogMsgType.Alert);
+                    UFT_Helper.ShowLogMessage(strMessage, string.Empty, MilaBex.NorenConstants.LogMsgType.Alert);
                     continue;
                 }
 
-                AlgoBasketOrderInfo algoBasketOrderInfo = NorenStores.BLU_store.convertItemToAlgoOrderInfoForBluBlock(item, msgMode);
+                AlgoBasketOrderInfo algoBasketOrderInfo = NorenStores.bluStore.convertItemToAlgoOrderInfoForBluBlock(item, msgMode);
                 if (algoBasketOrderInfo != null)
                 {
                     algoBasketOrderInfo.algoWinMode = AlgoEntryMode.ModifyAlgoMsg;
@@ -71,7 +71,7 @@ internal sealed partial class BluStore
         {
             if (!bResponse)
             {
-                UFT_Helper.UFT_ShowMessageInThread(null, StrMsgCaption.Error, StrMessages.UFT_BLU_NoAlgoOrders, MilaBex.NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(null, StrMsgCaption.Error, StrMessages.UFT_BLU_NoAlgoOrders, MilaBex.NorenConstants.IconType.Error);
             }
         }
         else
@@ -147,7 +147,7 @@ internal sealed partial class BluStore
             {
                 NorenStores.BLU_processor.handleBluResponse(a, b);
             }, basketOrderParams2);
-            NorenStores.BLU_store.bluModifyBasketOrders("BasketOrdId=" + basketOrderParams2.BasketOrderId + "_" + basketOrderParams2.LineOrderId + "_" + basketOrderParams2.SubLineOrderId, false, false);
+            NorenStores.bluStore.bluModifyBasketOrders("BasketOrdId=" + basketOrderParams2.BasketOrderId + "_" + basketOrderParams2.LineOrderId + "_" + basketOrderParams2.SubLineOrderId, false, false);
             Thread.Sleep(1000);
             basketOrderParams.Algoexec = executor;
             // A passthrough containing "Selling" raises the alert indicator on the sub-line being
@@ -215,7 +215,7 @@ internal sealed partial class BluStore
         // algo name but no exe info is not rejected here.
         if (string.IsNullOrEmpty(lineOrderItem.AlgoName) || lineOrderItem.algoExeInfo?.TotalOrdQty <= 0L)
         {
-            UFT_Helper.UFT_ShowMessageInThread(null, StrMsgCaption.Error, StrMessages.UFT_BLU_NoAlgoOrders, MilaBex.NorenConstants.IconType.Error);
+            UFT_Helper.ShowMessageBox(null, StrMsgCaption.Error, StrMessages.UFT_BLU_NoAlgoOrders, MilaBex.NorenConstants.IconType.Error);
             return;
         }
 
@@ -225,11 +225,11 @@ internal sealed partial class BluStore
         {
             if (msgFlag == 1)
             {
-                UFT_Helper.UFT_ShowMessageInThread(null, StrMsgCaption.Error, StrMessages.UFT_BLU_Running, MilaBex.NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(null, StrMsgCaption.Error, StrMessages.UFT_BLU_Running, MilaBex.NorenConstants.IconType.Error);
             }
             else
             {
-                UFT_Helper.UFT_ShowMessageInThread(null, StrMsgCaption.Error, StrMessages.UFT_BLU_Paused, MilaBex.NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(null, StrMsgCaption.Error, StrMessages.UFT_BLU_Paused, MilaBex.NorenConstants.IconType.Error);
             }
 
             return;
@@ -257,8 +257,8 @@ internal sealed partial class BluStore
         }
 
         algoExecutorStatus.MsgFlag = msgFlag;
-        algoExecutorStatus.AlgoStatus = str + " by " + NorenStores.GLOBAL_store.LoggedInUser;
-        algoExecutorStatus.SrcUserId = NorenStores.GLOBAL_store.LoggedInUser;
+        algoExecutorStatus.AlgoStatus = str + " by " + NorenStores.userData.LoggedInUser;
+        algoExecutorStatus.SrcUserId = NorenStores.userData.LoggedInUser;
         OrderBroker.PauseResumeSuspAlgo(delegate(ResponseData responseData)
         {
             NorenStores.BLU_processor.across_OnPauseResumeSuspResp(responseData);
@@ -289,7 +289,7 @@ internal sealed partial class BluStore
             algoExecutorStatus.SubLineOrderIds[0] = GeneralConvertor.GetULongValue(subLineOrdId);
         }
 
-        algoExecutorStatus.SrcUserId = NorenStores.GLOBAL_store.LoggedInUser;
+        algoExecutorStatus.SrcUserId = NorenStores.userData.LoggedInUser;
         ReqBroker.GetAlgoExeInfo(delegate(ResponseData responseData)
         {
             NorenStores.BLU_processor.across_algoExeInfoResponse(responseData);
@@ -300,7 +300,7 @@ internal sealed partial class BluStore
     {
         if (!UFT_Helper.UFT_CheckWhiteLabel(ScreenId.ORDERING_SCREEN))
         {
-            UFT_Helper.UFT_ShowMessageInThread(null, StrMsgCaption.Error, StrMessages.UFT_BLU_AlgoNotAvail, MilaBex.NorenConstants.IconType.Error);
+            UFT_Helper.ShowMessageBox(null, StrMsgCaption.Error, StrMessages.UFT_BLU_AlgoNotAvail, MilaBex.NorenConstants.IconType.Error);
             return;
         }
 
@@ -330,10 +330,10 @@ internal sealed partial class BluStore
             {
                 if (bResponse)
                 {
-                    UFT_Helper.UFT_ShowMessageInThread(null, StrMsgCaption.Error, StrMessages.UFT_BLU_NoAlgoOrders, MilaBex.NorenConstants.IconType.Error);
+                    UFT_Helper.ShowMessageBox(null, StrMsgCaption.Error, StrMessages.UFT_BLU_NoAlgoOrders, MilaBex.NorenConstants.IconType.Error);
                 }
 
-                UFT_Helper.UFT_WriteLogEntry($"Cannot open Algo Window Normal since no Algo is assigned for the order {item.BasketOrdId}_{item.LineOrdId}_{item.SubLineOrdId}", string.Empty, MilaBex.NorenConstants.LogMsgType.Alert);
+                UFT_Helper.ShowLogMessage($"Cannot open Algo Window Normal since no Algo is assigned for the order {item.BasketOrdId}_{item.LineOrdId}_{item.SubLineOrdId}", string.Empty, MilaBex.NorenConstants.LogMsgType.Alert);
                 continue;
             }
 
@@ -359,7 +359,7 @@ internal sealed partial class BluStore
         {
             if (!bResponse)
             {
-                UFT_Helper.UFT_ShowMessageInThread(null, StrMsgCaption.Error, StrMessages.UFT_BLU_NoValidLineOrders, MilaBex.NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(null, StrMsgCaption.Error, StrMessages.UFT_BLU_NoValidLineOrders, MilaBex.NorenConstants.IconType.Error);
             }
         }
         else
@@ -381,7 +381,7 @@ internal sealed partial class BluStore
         // or has a known total quantity of zero or less.
         if (!lineOrder.bAllowAlgoOperation || string.IsNullOrEmpty(lineOrder.AlgoName) || lineOrder.algoExeInfo?.TotalOrdQty <= 0L)
         {
-            UFT_Helper.UFT_ShowMessageInThread(null, StrMsgCaption.Error, StrMessages.UFT_BLU_NoAlgoOrders, MilaBex.NorenConstants.IconType.Error);
+            UFT_Helper.ShowMessageBox(null, StrMsgCaption.Error, StrMessages.UFT_BLU_NoAlgoOrders, MilaBex.NorenConstants.IconType.Error);
             return;
         }
 
@@ -422,7 +422,7 @@ internal sealed partial class BluStore
         if (GeneralConvertor.GetLongValue(lineOrderItem.SubLineOrdId) > 0)
         {
             long num = 0L;
-            num = ((!(NorenStores.BLU_store.getLineOrderItem(lineOrderItem.BasketOrdId, lineOrderItem.LineOrdId, string.Empty) is LineBookItem lineBookItem) || lineBookItem.UnAllocatedQty <= 0) ? 0 : lineBookItem.UnAllocatedQty);
+            num = ((!(NorenStores.bluStore.getLineOrderItem(lineOrderItem.BasketOrdId, lineOrderItem.LineOrdId, string.Empty) is LineBookItem lineBookItem) || lineBookItem.UnAllocatedQty <= 0) ? 0 : lineBookItem.UnAllocatedQty);
             algoBasketOrderInfo.ParentUnAlocQty = num;
         }
 
@@ -626,7 +626,7 @@ internal sealed partial class BluStore
         // still allowed.
         if (lineOrder.HoldOnCall && !bSuspend)
         {
-            UFT_Helper.UFT_ShowMessageInThread(null, "TBI", "TBI", MilaBex.NorenConstants.IconType.Information);
+            UFT_Helper.ShowMessageBox(null, "TBI", "TBI", MilaBex.NorenConstants.IconType.Information);
             return;
         }
 
@@ -683,7 +683,7 @@ internal sealed partial class BluStore
 
         if (item.ScripInfo == null)
         {
-            UFT_Helper.UFT_ShowMessageInThread(null, StrMsgCaption.Error, "Invalid scrip details in the basket order " + item.ExchSeg + " " + item.TradSym + " . Kindly try again!", MilaBex.NorenConstants.IconType.Error);
+            UFT_Helper.ShowMessageBox(null, StrMsgCaption.Error, "Invalid scrip details in the basket order " + item.ExchSeg + " " + item.TradSym + " . Kindly try again!", MilaBex.NorenConstants.IconType.Error);
             return;
         }
 

@@ -74,19 +74,19 @@ namespace SyvaDex.UFT_Stores
 
                         if (!DataValidator.ValidateQtyTo(quantityFilled.ToString()))
                         {
-                            UFT_Helper.ShowMsgInFeedStatus("Basket: " + basketItem.BasketOrdId + " is invalid.");
+                            UFT_Helper.ShowLogMessage("Basket: " + basketItem.BasketOrdId + " is invalid.");
                             return;
                         }
 
                         if (!DataValidator.ValidateActualQtyToFill(quantityFilled.ToString(), basketItem.ScripInfo.ScripInfo))
                         {
-                            UFT_Helper.ShowMsgInFeedStatus("Basket: " + basketItem.BasketOrdId + ", Valid quantity is " + quantityFilled.ToString() + ", and multiple of " + basketItem.ScripInfo.LotSize);
+                            UFT_Helper.ShowLogMessage("Basket: " + basketItem.BasketOrdId + ", Valid quantity is " + quantityFilled.ToString() + ", and multiple of " + basketItem.ScripInfo.LotSize);
                             return;
                         }
 
                         if (!DataValidator.ValidatePriceTo(priceFilled.ToString(), basketItem.ScripInfo.ScripInfo))
                         {
-                            UFT_Helper.ShowMessage(null, "Invalid Price...!");
+                            UFT_Helper.ShowLogMessage(null, "Invalid Price...!");
                             return;
                         }
 
@@ -118,19 +118,19 @@ namespace SyvaDex.UFT_Stores
 
                         if (!DataValidator.ValidateQtyTo(marketQtyFilled.ToString()))
                         {
-                            UFT_Helper.ShowMsgInFeedStatus("Basket: " + basketItem.BasketOrdId + " is invalid.");
+                            UFT_Helper.ShowLogMessage("Basket: " + basketItem.BasketOrdId + " is invalid.");
                             return;
                         }
 
                         if (!DataValidator.ValidateActualQtyToFill(marketQtyFilled.ToString(), basketItem.ScripInfo.ScripInfo))
                         {
-                            UFT_Helper.ShowMsgInFeedStatus("Basket: " + basketItem.BasketOrdId + ", Valid quantity is " + marketQtyFilled.ToString() + ", and multiple of " + basketItem.ScripInfo.LotSize);
+                            UFT_Helper.ShowLogMessage("Basket: " + basketItem.BasketOrdId + ", Valid quantity is " + marketQtyFilled.ToString() + ", and multiple of " + basketItem.ScripInfo.LotSize);
                             return;
                         }
 
                         if (!DataValidator.ValidatePriceTo(marketPriceFilled.ToString(), basketItem.ScripInfo.ScripInfo))
                         {
-                            UFT_Helper.ShowMessage(null, "Invalid Price...!");
+                            UFT_Helper.ShowLogMessage(null, "Invalid Price...!");
                             return;
                         }
 
@@ -158,19 +158,19 @@ namespace SyvaDex.UFT_Stores
 
                 if (!DataValidator.ValidateQtyTo(quantityFilled.ToString()))
                 {
-                    UFT_Helper.ShowMsgInFeedStatus("Basket: " + basketItem.BasketOrdId + " is invalid.");
+                    UFT_Helper.ShowLogMessage("Basket: " + basketItem.BasketOrdId + " is invalid.");
                     return;
                 }
 
                 if (!DataValidator.ValidateActualQtyToFill(quantityFilled.ToString(), basketItem.ScripInfo.ScripInfo))
                 {
-                    UFT_Helper.ShowMsgInFeedStatus("Basket: " + basketItem.BasketOrdId + ", Valid quantity is " + quantityFilled.ToString() + ", and multiple of " + basketItem.ScripInfo.LotSize);
+                    UFT_Helper.ShowLogMessage("Basket: " + basketItem.BasketOrdId + ", Valid quantity is " + quantityFilled.ToString() + ", and multiple of " + basketItem.ScripInfo.LotSize);
                     return;
                 }
 
                 if (!DataValidator.ValidatePriceTo(priceFilled.ToString(), basketItem.ScripInfo.ScripInfo))
                 {
-                    UFT_Helper.ShowMessage(null, "Invalid Price...!");
+                    UFT_Helper.ShowLogMessage(null, "Invalid Price...!");
                     return;
                 }
 
@@ -230,19 +230,19 @@ namespace SyvaDex.UFT_Stores
 
                         if (!DataValidator.ValidateQtyTo(quantityFilled.ToString()))
                         {
-                            UFT_Helper.ShowMsgInFeedStatus("Basket order: " + basketLineItem.BasketOrdId + " line: "+basketLineItem.LineOrdId + " is invalid.");
+                            UFT_Helper.ShowLogMessage("Basket order: " + basketLineItem.BasketOrdId + " line: "+basketLineItem.LineOrdId + " is invalid.");
                             return;
                         }
 
                         if (!DataValidator.ValidateActualQtyToFill(quantityFilled.ToString(), basketLineItem.ScripInfo.ScripInfo))
                         {
-                            UFT_Helper.ShowMsgInFeedStatus("Basket order: " + basketLineItem.BasketOrdId + " line: "+ basketLineItem.LineOrdId + ", Valid quantity is " + quantityFilled.ToString() + ", and multiple of " + basketLineItem.ScripInfo.LotSize);
+                            UFT_Helper.ShowLogMessage("Basket order: " + basketLineItem.BasketOrdId + " line: "+ basketLineItem.LineOrdId + ", Valid quantity is " + quantityFilled.ToString() + ", and multiple of " + basketLineItem.ScripInfo.LotSize);
                             return;
                         }
 
                         if (!DataValidator.ValidatePriceTo(priceFilled.ToString(), basketLineItem.ScripInfo.ScripInfo))
                         {
-                            UFT_Helper.ShowMessage(null, "Invalid Price...!");
+                            UFT_Helper.ShowLogMessage(null, "Invalid Price...!");
                             return;
                         }
 
@@ -266,19 +266,19 @@ namespace SyvaDex.UFT_Stores
 
                         if (!DataValidator.ValidateQtyTo(marketQtyFilled.ToString()))
                         {
-                            UFT_Helper.ShowMsgInFeedStatus("Basket order: " + basketLineItem.BasketOrdId + " line: "+basketLineItem.LineOrdId + " is invalid.");
+                            UFT_Helper.ShowLogMessage("Basket order: " + basketLineItem.BasketOrdId + " line: "+basketLineItem.LineOrdId + " is invalid.");
                             return;
                         }
 
                         if (!DataValidator.ValidateActualQtyToFill(marketQtyFilled.ToString(), basketLineItem.ScripInfo.ScripInfo))
                         {
-                            UFT_Helper.ShowMsgInFeedStatus("Basket order: " + basketLineItem.BasketOrdId + " line: "+ basketLineItem.LineOrdId + ", Valid quantity is " + marketQtyFilled.ToString() + ", and multiple of " + basketLineItem.ScripInfo.LotSize);
+                            UFT_Helper.ShowLogMessage("Basket order: " + basketLineItem.BasketOrdId + " line: "+ basketLineItem.LineOrdId + ", Valid quantity is " + marketQtyFilled.ToString() + ", and multiple of " + basketLineItem.ScripInfo.LotSize);
                             return;
                         }
 
                         if (!DataValidator.ValidatePriceTo(marketPriceFilled.ToString(), basketLineItem.ScripInfo.ScripInfo))
                         {
-                            UFT_Helper.ShowMessage(null, "Invalid Price...!");
+                            UFT_Helper.ShowLogMessage(null, "Invalid Price...!");
                             return;
                         }
 
@@ -303,19 +303,19 @@ namespace SyvaDex.UFT_Stores
 
                 if (!DataValidator.ValidateQtyTo(quantityFilled.ToString()))
                 {
-                    UFT_Helper.ShowMsgInFeedStatus("Basket order: " + basketLineItem.BasketOrdId + " line: "+basketLineItem.LineOrdId + " is invalid.");
+                    UFT_Helper.ShowLogMessage("Basket order: " + basketLineItem.BasketOrdId + " line: "+basketLineItem.LineOrdId + " is invalid.");
                     return;
                 }
 
                 if (!DataValidator.ValidateActualQtyToFill(quantityFilled.ToString(), basketLineItem.ScripInfo.ScripInfo))
                 {
-                    UFT_Helper.ShowMsgInFeedStatus("Basket order: " + basketLineItem.BasketOrdId + " line: "+ basketLineItem.LineOrdId + ", Valid quantity is " + quantityFilled.ToString() + ", and multiple of " + basketLineItem.ScripInfo.LotSize);
+                    UFT_Helper.ShowLogMessage("Basket order: " + basketLineItem.BasketOrdId + " line: "+ basketLineItem.LineOrdId + ", Valid quantity is " + quantityFilled.ToString() + ", and multiple of " + basketLineItem.ScripInfo.LotSize);
                     return;
                 }
 
                 if (!DataValidator.ValidatePriceTo(priceFilled.ToString(), basketLineItem.ScripInfo.ScripInfo))
                 {
-                    UFT_Helper.ShowMessage(null, "Invalid Price...!");
+                    UFT_Helper.ShowLogMessage(null, "Invalid Price...!");
                     return;
                 }
 
@@ -394,7 +394,7 @@ namespace SyvaDex.UFT_Stores
             BluOrdBroker.BluManualFillBasket(new OnResponse(NorenStores.BluOrders.ManualFillBasketResponse), basketOrderParams);
 
             // Runs right after the send is issued. It does not wait for ManualFillBasketResponse.
-            NorenStores.BluStore.SetQtyPriceForNextOrder("BsktOrdID: " + bluOrd.BasketOrdId, true, false);
+            NorenStores.bluStore.SetQtyPriceForNextOrder("BsktOrdID: " + bluOrd.BasketOrdId, true, false);
         }
 
         /// <summary>
@@ -447,7 +447,7 @@ namespace SyvaDex.UFT_Stores
 
             // The second argument differs from the basket version (false here, true there). This
             // sets how SetQtyPriceForNextOrder treats a line fill.
-            NorenStores.BluStore.SetQtyPriceForNextOrder("BsktOrdID: " + bluOrd.BasketOrdId + ", LineOrdID: " + bluOrd.LineOrdId , false, false);
+            NorenStores.bluStore.SetQtyPriceForNextOrder("BsktOrdID: " + bluOrd.BasketOrdId + ", LineOrdID: " + bluOrd.LineOrdId , false, false);
         }
 
         /// <summary>
@@ -533,12 +533,12 @@ namespace SyvaDex.UFT_Stores
             {
                 if (bookItem.BktInitiatorUserId != NorenStores.LoginedInfo.LoggedInUser)
                 {
-                    UFT_Helper.ShowMsgInFeedStatus("Logged in BktInitatorUser ID is not correct. ID is: " + bookItem.BktInitiatorUserId, "Order placing.", NorenConstants.LogMsgType.Error);
+                    UFT_Helper.ShowLogMessage("Logged in BktInitatorUser ID is not correct. ID is: " + bookItem.BktInitiatorUserId, "Order placing.", NorenConstants.LogMsgType.Error);
                     return false;
                 }
                 else
                 {
-                    UFT_Helper.ShowMsgInFeedStatus("Logged in BktOwner UserID is not correct. BktOwnerID is: " + bookItem.BktOwnUserId, "Order placing.", NorenConstants.LogMsgType.Error);
+                    UFT_Helper.ShowLogMessage("Logged in BktOwner UserID is not correct. BktOwnerID is: " + bookItem.BktOwnUserId, "Order placing.", NorenConstants.LogMsgType.Error);
                     return false;
                 }
             }

@@ -227,7 +227,7 @@ namespace SyvaDex.UFT_Stores
         {
             if (!string.IsNullOrEmpty(objLineBookItem.AlgoName))
             {
-                UFT_Helper.LogToDesk("Unsupported Order |" + objLineBookItem.OrderNum + "", string.Empty, LogMsgType.ERROR);
+                UFT_Helper.ShowLogMessage("Unsupported Order |" + objLineBookItem.OrderNum + "", string.Empty, LogMsgType.ERROR);
                 return;
             }
 
@@ -297,15 +297,15 @@ namespace SyvaDex.UFT_Stores
                         // id.
                         if (ack.SubLineOrderId != 0)
                         {
-                            UFT_Helper.LogToDesk("Message:" + payLoad + "|" + "Basket Ord Num:" + ack.BasketOrderId.ToString() + "|" + ack.LineOrderId.ToString() + "|" + ack.SubLineOrderId.ToString() + "|" + "Remarks:" + ack.RejReason, string.Empty, LogMsgType.ERROR);
+                            UFT_Helper.ShowLogMessage("Message:" + payLoad + "|" + "Basket Ord Num:" + ack.BasketOrderId.ToString() + "|" + ack.LineOrderId.ToString() + "|" + ack.SubLineOrderId.ToString() + "|" + "Remarks:" + ack.RejReason, string.Empty, LogMsgType.ERROR);
                         }
                         else if (ack.LineOrderId != 0)
                         {
-                            UFT_Helper.LogToDesk("Message:" + payLoad + "|" + "Basket Ord Num:" + ack.BasketOrderId.ToString() + "|" + ack.LineOrderId.ToString() + "|" + "Remarks:" + ack.RejReason, string.Empty, LogMsgType.ERROR);
+                            UFT_Helper.ShowLogMessage("Message:" + payLoad + "|" + "Basket Ord Num:" + ack.BasketOrderId.ToString() + "|" + ack.LineOrderId.ToString() + "|" + "Remarks:" + ack.RejReason, string.Empty, LogMsgType.ERROR);
                         }
                         else
                         {
-                            UFT_Helper.LogToDesk("Message:" + payLoad + "|" + "Basket Ord Num:" + ack.BasketOrderId.ToString() + "|" + "Remarks:" + ack.RejReason, string.Empty, LogMsgType.ERROR);
+                            UFT_Helper.ShowLogMessage("Message:" + payLoad + "|" + "Basket Ord Num:" + ack.BasketOrderId.ToString() + "|" + "Remarks:" + ack.RejReason, string.Empty, LogMsgType.ERROR);
                         }
                     }
                     else
@@ -315,15 +315,15 @@ namespace SyvaDex.UFT_Stores
                         // out and the ids are listed down to the deepest non-zero one.
                         if (ack.SubLineOrderId != 0)
                         {
-                            UFT_Helper.LogToDesk("Message:" + payLoad + "|" + "Basket Ord Num:" + ack.BasketOrderId.ToString() + "|" + ack.LineOrderId.ToString() + "|" + ack.SubLineOrderId.ToString(), string.Empty, LogMsgType.ERROR);
+                            UFT_Helper.ShowLogMessage("Message:" + payLoad + "|" + "Basket Ord Num:" + ack.BasketOrderId.ToString() + "|" + ack.LineOrderId.ToString() + "|" + ack.SubLineOrderId.ToString(), string.Empty, LogMsgType.ERROR);
                         }
                         else if (ack.LineOrderId != 0)
                         {
-                            UFT_Helper.LogToDesk("Message:" + payLoad + "|" + "Basket Ord Num:" + ack.BasketOrderId.ToString() + "|" + ack.LineOrderId.ToString(), string.Empty, LogMsgType.ERROR);
+                            UFT_Helper.ShowLogMessage("Message:" + payLoad + "|" + "Basket Ord Num:" + ack.BasketOrderId.ToString() + "|" + ack.LineOrderId.ToString(), string.Empty, LogMsgType.ERROR);
                         }
                         else
                         {
-                            UFT_Helper.LogToDesk("Message:" + payLoad + "|" + "Basket Ord Num:" + ack.BasketOrderId.ToString(), string.Empty, LogMsgType.ERROR);
+                            UFT_Helper.ShowLogMessage("Message:" + payLoad + "|" + "Basket Ord Num:" + ack.BasketOrderId.ToString(), string.Empty, LogMsgType.ERROR);
                         }
                     }
                 }

@@ -52,7 +52,7 @@ namespace SyvaDex.UFT_Stores
         private Dictionary<string, ObservableCollection<MultiLU_ItemData>> _fillsummarydata;
 
         //to whome UI need to refresh
-        private RefreshTarget _whomeNeedToRefresh;
+        private OrderInfo _whomeNeedToRefresh;
         private static int helpfor_reassignLines = 0;
         public static List<LineBookItem> _reassignlines = new List<LineBookItem>();
         private string _refreshTargetID = string.Empty;
@@ -145,7 +145,7 @@ namespace SyvaDex.UFT_Stores
             set { _fillsummarydata = value; }
         }
 
-        public RefreshTarget WhomeNeedToRefresh
+        public OrderInfo WhomeNeedToRefresh
         {
             get { return _whomeNeedToRefresh; }
             set { _whomeNeedToRefresh = value; }
@@ -204,7 +204,7 @@ namespace SyvaDex.UFT_Stores
             // refresh.
             UpdateFreesedTimer.Start();
             serviceTarget.Add("");
-            if (UFT_Helper.IsFeatureEnabled(""))
+            if (UFT_Helper.IsRoleEnabled(""))
             {
                 serviceTarget.Add("");
             }
@@ -214,13 +214,13 @@ namespace SyvaDex.UFT_Stores
             {
                 NorenStores.bluStore.IsFreezeNewOrder = false;
             }
-            if (UFT_Helper.IsFeatureEnabled(""))
+            if (UFT_Helper.IsRoleEnabled(""))
             {
                 NorenStores.bluStore.ShowBluVar = true;
             }
         }
 
-        public void SetWhomeNeedToRefresh(RefreshTarget target)
+        public void SetWhomeNeedToRefresh(OrderInfo target)
         {
             this.WhomeNeedToRefresh = target;
         }
@@ -298,7 +298,7 @@ namespace SyvaDex.UFT_Stores
             // target never play a sound.
             switch (WhomeNeedToRefresh)
             {
-                case RefreshTarget.Blu:
+                case OrderInfo.Blu:
                     // A missing or null setting entry plays nothing. Only the Sound flag is read
                     // here. Toast and popup flags are ignored on this path.
                     if (UFT_SettingStore.Notifications.TryGetValue(NotificationStoreKeys.BasketUpdate, out NotifyTabClass instance))
@@ -307,36 +307,36 @@ namespace SyvaDex.UFT_Stores
                         {
                             if (instance.Sound)
                             {
-                                UFT_Helper.PlayMsgSound();
+                                UFT_Helper.PlaySound();
                             }
                         }
                     }
                     break;
-                case RefreshTarget.Line:
+                case OrderInfo.Line:
                     if (UFT_SettingStore.Notifications.TryGetValue(NotificationStoreKeys.LineUpdate, out NotifyTabClass instance1))
                     {
                         if (instance1 != null)
                         {
                             if (instance1.Sound)
                             {
-                                UFT_Helper.PlayMsgSound();
+                                UFT_Helper.PlaySound();
                             }
                         }
                     }
                     break;
-                case RefreshTarget.CancelBlu:
+                case OrderInfo.CancelBlu:
                     if (UFT_SettingStore.Notifications.TryGetValue(NotificationStoreKeys.BasketUpdate, out NotifyTabClass instance2))
                     {
                         if (instance2 != null)
                         {
                             if (instance2.Sound)
                             {
-                                UFT_Helper.PlayMsgSound();
+                                UFT_Helper.PlaySound();
                             }
                         }
                     }
                     break;
-                case RefreshTarget.SubLine:
+                case OrderInfo.SubLine:
                     break;
                 default:
                     break;
@@ -863,16 +863,16 @@ namespace SyvaDex.UFT_Stores
                     // more than one, a generic message is shown instead.
                     if (reassignableLines.Count == 1)
                     {
-                        UFT_Helper.Show_MultiPopUp(null, UFTConstants.REDRIVEHEADER, message, NorenConstants.IconType.Information);
+                        UFT_Helper.ShowMessageBox(null, UFTConstants.REDRIVEHEADER, message, NorenConstants.IconType.Information);
                     }
                     else
                     {
-                        UFT_Helper.Show_MultiPopUp(App.MainRequestThread, UFTConstants.REDRIVEHEADER, UFTConstants.NOREDRIVABLEORDERS, NorenConstants.IconType.Information);
+                        UFT_Helper.ShowMessageBox(App.MainRequestThread, UFTConstants.REDRIVEHEADER, UFTConstants.NOREDRIVABLEORDERS, NorenConstants.IconType.Information);
                     }
                 }
                 else
                 {
-                    UFT_Helper.Show_MultiPopUp(App.MainRequestThread, UFTConstants.REDRIVEHEADER, UFTConstants.ACCOUNTIDISNOTCURRENT, NorenConstants.IconType.Information);
+                    UFT_Helper.ShowMessageBox(App.MainRequestThread, UFTConstants.REDRIVEHEADER, UFTConstants.ACCOUNTIDISNOTCURRENT, NorenConstants.IconType.Information);
                 }
 
                 // The counter is reset only after the limit is reached, which starts a new round
@@ -896,15 +896,15 @@ namespace SyvaDex.UFT_Stores
                     if (instance == null) return;
                     if (instance.Toast)
                     {
-                        NotifyManager.Show_Toast($"ReDrive-LID:{lid},Msg:{text},BID:{bid}", false);
+                        NotifyManager.NotifyLog($"ReDrive-LID:{lid},Msg:{text},BID:{bid}", false);
                     }
                     if (instance.Sound)
                     {
-                        UFT_Helper.PlayMsgSound();
+                        UFT_Helper.PlaySound();
                     }
                     if (instance.Popup)
                     {
-                        UFT_Helper.Show_MultiPopUp(null, MultiPopUpCategory.SubLineOrderRedrive, $"ReDrive-LID:{lid},Msg:{text},BID:{bid}", NorenConstants.IconType.Important);
+                        UFT_Helper.ShowMessageBox(null, MultiPopUpCategory.SubLineOrderRedrive, $"ReDrive-LID:{lid},Msg:{text},BID:{bid}", NorenConstants.IconType.Important);
                     }
                 }
             }
@@ -915,19 +915,19 @@ namespace SyvaDex.UFT_Stores
                     if (instance == null) return;
                     if (instance.Toast)
                     {
-                        NotifyManager.Show_Toast($"ReDrive-LID:{lid},Msg:{text},BID:{bid}", false);
+                        NotifyManager.NotifyLog($"ReDrive-LID:{lid},Msg:{text},BID:{bid}", false);
                     }
                     if (instance.Sound)
                     {
-                        UFT_Helper.PlayMsgSound();
+                        UFT_Helper.PlaySound();
                     }
                     if (instance.Popup)
                     {
-                        UFT_Helper.Show_MultiPopUp(null, MultiPopUpCategory.OrderRedrive, $"ReDrive-LID:{lid},Msg:{text},BID:{bid}", NorenConstants.IconType.Important);
+                        UFT_Helper.ShowMessageBox(null, MultiPopUpCategory.OrderRedrive, $"ReDrive-LID:{lid},Msg:{text},BID:{bid}", NorenConstants.IconType.Important);
                     }
                 }
             }
-            UFT_Helper.WriteLog($"ReDrive-LID:{lid},Msg:{text},BID:{bid}", "", default(NorenConstants.LogMsgType));
+            UFT_Helper.ShowLogMessage($"ReDrive-LID:{lid},Msg:{text},BID:{bid}", "", default(NorenConstants.LogMsgType));
         }
 
         public void Order_Status_Notification(string text, bool success)
@@ -941,20 +941,20 @@ namespace SyvaDex.UFT_Stores
                 {
                     if (success)
                     {
-                        NotifyManager.Show_SuccessToast(text, false);
+                        NotifyManager.NotifyLog(text, false);
                     }
                     else
                     {
-                        NotifyManager.Show_ErrorToast(text, false);
+                        NotifyManager.NotifyError(text, false);
                     }
                 }
                 if (instance.Sound)
                 {
-                    UFT_Helper.PlayMsgSound();
+                    UFT_Helper.PlaySound();
                 }
                 if (instance.Popup)
                 {
-                    UFT_Helper.Show_MultiPopUp(null, MultiPopUpCategory.OrderStatus, text, NorenConstants.IconType.Important);
+                    UFT_Helper.ShowMessageBox(null, MultiPopUpCategory.OrderStatus, text, NorenConstants.IconType.Important);
                 }
             }
         }
@@ -973,20 +973,20 @@ namespace SyvaDex.UFT_Stores
                     {
                         if (success)
                         {
-                            NotifyManager.Show_SuccessToast(text, false);
+                            NotifyManager.NotifyLog(text, false);
                         }
                         else
                         {
-                            NotifyManager.Show_ErrorToast(text, false);
+                            NotifyManager.NotifyError(text, false);
                         }
                     }
                     if (instance.Sound)
                     {
-                        UFT_Helper.PlayMsgSound();
+                        UFT_Helper.PlaySound();
                     }
                     if (instance.Popup)
                     {
-                        UFT_Helper.Show_MultiPopUp(null, MultiPopUpCategory.DedicatedSuccessOrderStatus, text, NorenConstants.IconType.Important);
+                        UFT_Helper.ShowMessageBox(null, MultiPopUpCategory.DedicatedSuccessOrderStatus, text, NorenConstants.IconType.Important);
                     }
                 }
             }
@@ -997,15 +997,15 @@ namespace SyvaDex.UFT_Stores
                     if (instance == null) return;
                     if (instance.Toast)
                     {
-                        NotifyManager.Show_ErrorToast(text, false);
+                        NotifyManager.NotifyError(text, false);
                     }
                     if (instance.Sound)
                     {
-                        UFT_Helper.PlayMsgSound();
+                        UFT_Helper.PlaySound();
                     }
                     if (instance.Popup)
                     {
-                        UFT_Helper.Show_MultiPopUp(null, MultiPopUpCategory.DedicatedFailedOrderStatus, text, NorenConstants.IconType.Important);
+                        UFT_Helper.ShowMessageBox(null, MultiPopUpCategory.DedicatedFailedOrderStatus, text, NorenConstants.IconType.Important);
                     }
                 }
             }

@@ -440,12 +440,12 @@ namespace SyvaDex.UFT_Stores
             // the user gets a warning and nothing is sent.
             if (listOrders.Count != 0)
             {
-                if (UFT_Helper.acma(App.MainWindow, UFT_Helper.Cancel_BLU_Title, strFinalPromptMsg, MsgBoxButtons.YesNo, IconType.Question, true, string.Empty) != 1)
+                if (UFT_Helper.ShowMessageBox(App.MainWindow, UFT_Helper.Cancel_BLU_Title, strFinalPromptMsg, MsgBoxButtons.YesNo, IconType.Question, true, string.Empty) != 1)
                     return;
             }
             else
             {
-                UFT_Helper.acma(App.MainWindow, UFT_Helper.Cancel_Algo_Title, "You dont have any orders under this Bluid" + sCapOrdID,
+                UFT_Helper.ShowMessageBox(App.MainWindow, UFT_Helper.Cancel_Algo_Title, "You dont have any orders under this Bluid" + sCapOrdID,
                     IconType.Warning);
                 return;
             }
@@ -464,8 +464,8 @@ namespace SyvaDex.UFT_Stores
 
                 // The success message is shown once all cancel calls have been issued, without
                 // waiting for a reply.
-                UFT_Helper.acma(App.MainWindow, sCapOrdID, "Successfully cancelled your Fix Line :", IconType.Ok);
-                UFT_Helper.acma("Cancel Fix Blu Requested Time" + sCapOrdID, string.Empty, NorenConstants.LogMsgType.Info);
+                UFT_Helper.ShowMessageBox(App.MainWindow, sCapOrdID, "Successfully cancelled your Fix Line :", IconType.Ok);
+                UFT_Helper.ShowLogMessage("Cancel Fix Blu Requested Time" + sCapOrdID, string.Empty, NorenConstants.LogMsgType.Info);
             }
         }
 
@@ -477,20 +477,20 @@ namespace SyvaDex.UFT_Stores
             }
 
             // Each row type gets the same value for both colours.
-            NorenStores.bluColorCustViewModel.hbo("Buying Fix Line", "#FFD4FFDD", "#FFD4FFDD", BluBookItem.BluType.BuyBlu);
-            NorenStores.bluColorCustViewModel.hbo("Selling Fix Line", "#FFFFE8DE", "#FFFFE8DE", BluBookItem.BluType.SellBlu);
-            NorenStores.bluColorCustViewModel.hbo("Buying Fix Line Child Row", "#FFF9FFFA", "#FFF9FFFA", BluBookItem.BluType.FixBuy);
-            NorenStores.bluColorCustViewModel.hbo("Selling Fix Line Child Row", "#FFFFFDFB", "#FFFFFDFB", BluBookItem.BluType.FixSell);
-            NorenStores.bluColorCustViewModel.hbo("Buying Line Child Row", "#FFFCFFFC", "#FFFCFFFC", BluBookItem.BluType.LineBuy);
-            NorenStores.bluColorCustViewModel.hbo("Selling Line Child Row", "#FFFFFDFD", "#FFFFFDFD", BluBookItem.BluType.LineSell);
-            NorenStores.bluColorCustViewModel.hbo("Buying Under-Line Child Row", "#FFF9FFF9", "#FFF9FFF9", BluBookItem.BluType.UnderLineBuy);
-            NorenStores.bluColorCustViewModel.hbo("Selling Under-Line Child Row", "#FFFFFEFA", "#FFFFFEFA", BluBookItem.BluType.UnderLineSell);
-            NorenStores.bluColorCustViewModel.hbo("Buying Fix Line Child Row - PendBlu", "#FFF9FFF9", "#FFF9FFF9", BluBookItem.BluType.FixBuyPending);
-            NorenStores.bluColorCustViewModel.hbo("Selling Fix Line Child Row - PendBlu", "#FFFDFFEF", "#FFFDFFEF", BluBookItem.BluType.FixSellPending);
-            NorenStores.bluColorCustViewModel.hbo("SuspendedLine", "#FFFFEFEF", "#FFFFEFEF", BluBookItem.BluType.SuspendedLine);
-            NorenStores.bluColorCustViewModel.hbo("SuspendedUnderLine", "#FFFFFCE4", "#FFFFFCE4", BluBookItem.BluType.SuspendedUnderline);
-            NorenStores.bluColorCustViewModel.hbo("BluAlert", "#FFE8FFE8", "#FFE8FFE8", BluBookItem.BluType.BluAlert);
-            NorenStores.bluColorCustViewModel.hbo("BluHoldOnCall", "#FFFFF5E3", "#FFFFF5E3", BluBookItem.BluType.BluHold);
+            NorenStores.bluColorCustViewModel.hbo("Buying Fix Line", "#FFD4FFDD", "#FFD4FFDD", ColorCustomize.BuyBlu);
+            NorenStores.bluColorCustViewModel.hbo("Selling Fix Line", "#FFFFE8DE", "#FFFFE8DE", ColorCustomize.SellBlu);
+            NorenStores.bluColorCustViewModel.hbo("Buying Fix Line Child Row", "#FFF9FFFA", "#FFF9FFFA", ColorCustomize.FixBuy);
+            NorenStores.bluColorCustViewModel.hbo("Selling Fix Line Child Row", "#FFFFFDFB", "#FFFFFDFB", ColorCustomize.FixSell);
+            NorenStores.bluColorCustViewModel.hbo("Buying Line Child Row", "#FFFCFFFC", "#FFFCFFFC", ColorCustomize.LineBuy);
+            NorenStores.bluColorCustViewModel.hbo("Selling Line Child Row", "#FFFFFDFD", "#FFFFFDFD", ColorCustomize.LineSell);
+            NorenStores.bluColorCustViewModel.hbo("Buying Under-Line Child Row", "#FFF9FFF9", "#FFF9FFF9", ColorCustomize.UnderLineBuy);
+            NorenStores.bluColorCustViewModel.hbo("Selling Under-Line Child Row", "#FFFFFEFA", "#FFFFFEFA", ColorCustomize.UnderLineSell);
+            NorenStores.bluColorCustViewModel.hbo("Buying Fix Line Child Row - PendBlu", "#FFF9FFF9", "#FFF9FFF9", ColorCustomize.FixBuyPending);
+            NorenStores.bluColorCustViewModel.hbo("Selling Fix Line Child Row - PendBlu", "#FFFDFFEF", "#FFFDFFEF", ColorCustomize.FixSellPending);
+            NorenStores.bluColorCustViewModel.hbo("SuspendedLine", "#FFFFEFEF", "#FFFFEFEF", ColorCustomize.SuspendedLine);
+            NorenStores.bluColorCustViewModel.hbo("SuspendedUnderLine", "#FFFFFCE4", "#FFFFFCE4", ColorCustomize.SuspendedUnderline);
+            NorenStores.bluColorCustViewModel.hbo("BluAlert", "#FFE8FFE8", "#FFE8FFE8", ColorCustomize.BluAlert);
+            NorenStores.bluColorCustViewModel.hbo("BluHoldOnCall", "#FFFFF5E3", "#FFFFF5E3", ColorCustomize.BluHold);
             // Raised after all colours are set, so listeners read the full set.
             NorenStores.uft_GCommands.acig("Color-FileHasChanged", null);
         }
@@ -510,7 +510,7 @@ namespace SyvaDex.UFT_Stores
                     // A row without scrip info is only logged and is not sent.
                     if (line.ScripInfo == null)
                     {
-                        UFT_Helper.acma($"No Symbol defined in existing out-standing orders with Inst: {line.ExchSeg}, Symbol: {line.TradSym} !\nPlease assign many symbol for the below selected rows to avoid future processing issues.", string.Empty, NorenConstants.LogMsgType.Info);
+                        UFT_Helper.ShowLogMessage($"No Symbol defined in existing out-standing orders with Inst: {line.ExchSeg}, Symbol: {line.TradSym} !\nPlease assign many symbol for the below selected rows to avoid future processing issues.", string.Empty, NorenConstants.LogMsgType.Info);
                     }
                     else
                     {
@@ -590,13 +590,13 @@ namespace SyvaDex.UFT_Stores
                 else
                 {
                     //For Exempted EXCH Send a flat error message
-                    UFT_Helper.acma(App.MainWindow, "Exchange Not Supported", $"LE operation is supported only for equity instruments as of now.Selected exchange is {lineBookItem.ExchSeg}", IconType.Warning);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, "Exchange Not Supported", $"LE operation is supported only for equity instruments as of now.Selected exchange is {lineBookItem.ExchSeg}", IconType.Warning);
                     return;
                 }
             }
             else
             {
-                UFT_Helper.acma(null, "Algo Operations", "Algo operations are not allowed during stock floor!", IconType.Ok);
+                UFT_Helper.ShowMessageBox(null, "Algo Operations", "Algo operations are not allowed during stock floor!", IconType.Ok);
             }
         }
 
@@ -616,7 +616,7 @@ namespace SyvaDex.UFT_Stores
                 if (l.HoldOnCall)
                 {
                     sRejInfo = strCaption + "This order is already in PendingBlu Fixline with Id Hold.";
-                    UFT_Helper.acma(sRejInfo, string.Empty, NorenConstants.LogMsgType.Info);
+                    UFT_Helper.ShowLogMessage(sRejInfo, string.Empty, NorenConstants.LogMsgType.Info);
                     continue;
                 }
                 else if (l?.ScripInfo?.ScripInfo?.InstrumentName == "EXEOPTS")
@@ -645,7 +645,7 @@ namespace SyvaDex.UFT_Stores
                         if (l.ExchSeg != BluHandler.Nse && l.ExchSeg != BluHandler.nse && l.ExchSeg != BluHandler.Equities)
                         {
                             sRejInfo = strCaption + "Fixline order is not allowed for Cash/Non-cash combination rows.";
-                            UFT_Helper.acma(App.MainWindow, "Exchange Not Supported", sRejInfo, IconType.Warning);
+                            UFT_Helper.ShowMessageBox(App.MainWindow, "Exchange Not Supported", sRejInfo, IconType.Warning);
                             // A mixed selection aborts the whole request, not just that row.
                             return;
                         }
@@ -653,7 +653,7 @@ namespace SyvaDex.UFT_Stores
                     else if (!string.IsNullOrEmpty(sSymbol) && !sSymbol.Equals(l.ScripInfo.Trading_Symbol))
                     {
                         sRejInfo = strCaption + "Fixline order is not allowed for Cash/Non-cash combination rows.";
-                        UFT_Helper.acma(App.MainWindow, "Exchange Not Supported", sRejInfo, IconType.Warning);
+                        UFT_Helper.ShowMessageBox(App.MainWindow, "Exchange Not Supported", sRejInfo, IconType.Warning);
                         return;
                     }
                 }
@@ -666,17 +666,17 @@ namespace SyvaDex.UFT_Stores
             {
                 if (lineBookItems.Count == 1)
                 {
-                    UFT_Helper.acma(App.MainWindow, "Exchange Not Supported", sRejInfo, IconType.Warning);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, "Exchange Not Supported", sRejInfo, IconType.Warning);
                 }
                 else
                 {
-                    UFT_Helper.acma(App.MainWindow, UFT_Helper.Cancel_Algo_Title, "All selected rows are already in PendingBlu", IconType.Warning);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, UFT_Helper.Cancel_Algo_Title, "All selected rows are already in PendingBlu", IconType.Warning);
                 }
                 return;
             }
             else if (!string.IsNullOrEmpty(sRejInfo))
             {
-                UFT_Helper.acma(App.MainWindow, UFT_Helper.Cancel_Algo_Title, "Few Symbol are already in PendingBlu", IconType.Warning);
+                UFT_Helper.ShowMessageBox(App.MainWindow, UFT_Helper.Cancel_Algo_Title, "Few Symbol are already in PendingBlu", IconType.Warning);
             }
             // The event carries only the list, while the break request adds a true flag under the
             // same event name.
@@ -701,19 +701,19 @@ namespace SyvaDex.UFT_Stores
                 if (GeneralConvertor.GetLongValue(l.SubLineOrdId) > 0)
                 {
                     sRejInfo = strCaption + "This order is already broken to PendingBlu";
-                    UFT_Helper.acma(sRejInfo, string.Empty, NorenConstants.LogMsgType.Info);
+                    UFT_Helper.ShowLogMessage(sRejInfo, string.Empty, NorenConstants.LogMsgType.Info);
                     continue;
                 }
                 else if (l.HoldOnCall)
                 {
                     sRejInfo = strCaption + "Hold order break from PendingBlu is not supported now!";
-                    UFT_Helper.acma(sRejInfo, string.Empty, NorenConstants.LogMsgType.Info);
+                    UFT_Helper.ShowLogMessage(sRejInfo, string.Empty, NorenConstants.LogMsgType.Info);
                     continue;
                 }
                 else if (l.UnAllocatedQty == 0)
                 {
                     sRejInfo = strCaption + "Zero qty order cannot be permitted for PendingBlu break!";
-                    UFT_Helper.acma(sRejInfo, string.Empty, NorenConstants.LogMsgType.Info);
+                    UFT_Helper.ShowLogMessage(sRejInfo, string.Empty, NorenConstants.LogMsgType.Info);
                     continue;
                 }
 
@@ -721,7 +721,7 @@ namespace SyvaDex.UFT_Stores
                 if (l.ExchSeg != BluHandler.Nse && l.ExchSeg != BluHandler.nse && l.ExchSeg != BluHandler.Equities)
                 {
                     sRejInfo = strCaption + "PendingBlu break is supported only for cash exchanges. Selected exchange is " + l.ExchSeg;
-                    UFT_Helper.acma(App.MainWindow, "Exchange Not Supported", sRejInfo, IconType.Warning);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, "Exchange Not Supported", sRejInfo, IconType.Warning);
                     return;
                 }
 
@@ -732,7 +732,7 @@ namespace SyvaDex.UFT_Stores
                 else if (!sSymbol.Equals(l.ScripInfo.SymbolName))
                 {
                     sRejInfo = strCaption + "PendingBlu break is not allowed for multiple symbol rows.";
-                    UFT_Helper.acma(App.MainWindow, "Exchange Not Supported", sRejInfo, IconType.Warning);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, "Exchange Not Supported", sRejInfo, IconType.Warning);
                     return;
                 }
 
@@ -740,7 +740,7 @@ namespace SyvaDex.UFT_Stores
                 if (!string.IsNullOrWhiteSpace(l.AlgoName))
                 {
                     sRejInfo = strCaption + "Algo order cannot be broken to PendingBlu.";
-                    UFT_Helper.acma(sRejInfo, string.Empty, NorenConstants.LogMsgType.Info);
+                    UFT_Helper.ShowLogMessage(sRejInfo, string.Empty, NorenConstants.LogMsgType.Info);
                 }
                 else
                 {
@@ -752,17 +752,17 @@ namespace SyvaDex.UFT_Stores
             {
                 if (lineBookItems.Count == 1)
                 {
-                    UFT_Helper.acma(App.MainWindow, "Exchange Not Supported", sRejInfo, IconType.Warning);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, "Exchange Not Supported", sRejInfo, IconType.Warning);
                 }
                 else
                 {
-                    UFT_Helper.acma(App.MainWindow, UFT_Helper.Cancel_Algo_Title, "None of the selected rows can be broken to PendingBlu", IconType.Warning);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, UFT_Helper.Cancel_Algo_Title, "None of the selected rows can be broken to PendingBlu", IconType.Warning);
                 }
                 return;
             }
             else if (!string.IsNullOrEmpty(sRejInfo))
             {
-                UFT_Helper.acma(App.MainWindow, UFT_Helper.Cancel_Algo_Title, "Few selected rows cannot be broken to PendingBlu", IconType.Warning);
+                UFT_Helper.ShowMessageBox(App.MainWindow, UFT_Helper.Cancel_Algo_Title, "Few selected rows cannot be broken to PendingBlu", IconType.Warning);
             }
             // The extra true marks this as a break request under the shared event name.
             NorenStores.uft_GCommands.acig("Blu Operation:AlgoPendRequest", new object[] { linebookitems, true });
@@ -815,7 +815,7 @@ namespace SyvaDex.UFT_Stores
             List<LineBookItem> selectedItems = new List<LineBookItem>();
             if (lineBookItems == null || lineBookItems.Count == 0)
             {
-                UFT_Helper.acma(App.MainWindow, UFT_Helper.Cancel_Algo_Title, "Please select at least one row", IconType.Warning);
+                UFT_Helper.ShowMessageBox(App.MainWindow, UFT_Helper.Cancel_Algo_Title, "Please select at least one row", IconType.Warning);
                 return;
             }
             foreach (var item in lineBookItems)
@@ -827,7 +827,7 @@ namespace SyvaDex.UFT_Stores
             }
             if (selectedItems.Count == 0)
             {
-                UFT_Helper.acma(App.MainWindow, UFT_Helper.Cancel_Algo_Title, "Please select at least one row", IconType.Warning);
+                UFT_Helper.ShowMessageBox(App.MainWindow, UFT_Helper.Cancel_Algo_Title, "Please select at least one row", IconType.Warning);
                 return;
             }
             // Null entries are dropped first, so the handler receives only real rows.
@@ -839,7 +839,7 @@ namespace SyvaDex.UFT_Stores
             List<LineBookItem> selectedItems = new List<LineBookItem>();
             if (lineBookItems == null || lineBookItems.Count == 0)
             {
-                UFT_Helper.acma(App.MainWindow, UFT_Helper.Cancel_Algo_Title, "Please select at least one row", IconType.Warning);
+                UFT_Helper.ShowMessageBox(App.MainWindow, UFT_Helper.Cancel_Algo_Title, "Please select at least one row", IconType.Warning);
                 return;
             }
             foreach (var item in lineBookItems)
@@ -851,7 +851,7 @@ namespace SyvaDex.UFT_Stores
             }
             if (selectedItems.Count == 0)
             {
-                UFT_Helper.acma(App.MainWindow, UFT_Helper.Cancel_Algo_Title, "Please select at least one row", IconType.Warning);
+                UFT_Helper.ShowMessageBox(App.MainWindow, UFT_Helper.Cancel_Algo_Title, "Please select at least one row", IconType.Warning);
                 return;
             }
             // Same filtering as the overload above, without an operation type.

@@ -40,7 +40,7 @@ namespace SyvaDex.UFT_Stores
             cmdClickRefresh = new RelayCommand(() => { ClickRefreshHandler(); });
             cmdClearFilters = new RelayCommand(() => { ClearFilters(); });
             // The exit command is offered only when product "H" or "B" is enabled for the user.
-            if (!NorenStores.User.EnabledProducts.Contains("H") && !NorenStores.User.EnabledProducts.Contains("B"))
+            if (!NorenStores.userData.UserProducts.Contains("H") && !NorenStores.userData.UserProducts.Contains("B"))
             {
                 IsVisibleExitOrder = false;
             }
@@ -639,7 +639,7 @@ namespace SyvaDex.UFT_Stores
                 oCOP = new CancelOrderParams();
                 oCOP.NorenOrdNum = MilaBex.UFT_Convertor.GetULongValue(item);
                 oCOP.OrdSrc = "TT";
-                oCOP.SrcUserId = NorenStores.User.LoggedInUser;
+                oCOP.SrcUserId = NorenStores.userData.LoggedInUser;
 
                 NorenStores.norenBroker.CancelOrder(oCOP);
             }
@@ -793,7 +793,7 @@ namespace SyvaDex.UFT_Stores
             }
 
             // The window opens only when the store accepts the key.
-            if (NorenStores.BluStore.SetBluOrderLinkList(sKey))
+            if (NorenStores.bluStore.SetBluOrderLinkList(sKey))
             {
                 NorenStores. CmdStore.OpenWindow("SyvaDex.OrderLinkWindow");
             }

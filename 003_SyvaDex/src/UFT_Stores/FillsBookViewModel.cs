@@ -325,13 +325,13 @@ namespace SyvaDex.UFT_Stores
 
             ObservableCollection<FillBookItem> soselectedrows = new ObservableCollection<FillBookItem>();
             string errormsg = string.Empty;
-            var vfir = obj as SyreVex.CNTFillBookItem;
+            var vfir = obj as FillBookItem;
 
-            // A single CNTFillBookItem passed in is validated and published on its own; any other
+            // A single FillBookItem passed in is validated and published on its own; any other
             // argument falls back to the grid selection.
             if (vfir != null)
             {
-                if (vfir is SyreVex.CNTFillBookItem CNTSelectedItem)
+                if (vfir is FillBookItem CNTSelectedItem)
                 {
                     if (CNTSelectedItem == null)
                     {
@@ -386,10 +386,10 @@ namespace SyvaDex.UFT_Stores
                 }
                 // One modify window view model is shared through NorenStores and reused by both
                 // the account change and the bust paths.
-                if (null == NorenStores.FillsModifyAccoutWindow)
-                    NorenStores.FillsModifyAccoutWindow = new FillsModifyAccoutViewModel();
+                if (null == NorenStores.fillsModifyAccountViewModel)
+                    NorenStores.fillsModifyAccountViewModel = new FillsModifyAccoutViewModel();
 
-                NorenStores.FillsModifyAccoutWindow.FillAccountInitialization(soselectedrows, selectedAccount);
+                NorenStores.fillsModifyAccountViewModel.FillAccountInitialization(soselectedrows, selectedAccount);
                 // The event carries the focused item, not the filtered row list; the rows reach
                 // the window through FillAccountInitialization.
                 BaseWinViewModel.EventAggregator.PublishEvent("ModifyFillAccount", new object[] { SelectedItem });
@@ -437,10 +437,10 @@ namespace SyvaDex.UFT_Stores
                 }
                 return;
             }
-            if (null == NorenStores.FillsModifyAccoutWindow)
-                NorenStores.FillsModifyAccoutWindow = new FillsModifyAccoutViewModel();
+            if (null == NorenStores.fillsModifyAccountViewModel)
+                NorenStores.fillsModifyAccountViewModel = new FillsModifyAccoutViewModel();
 
-            NorenStores.FillsModifyAccoutWindow.FillAccountInitialization(soselectedrows, selectedAccount);
+            NorenStores.fillsModifyAccountViewModel.FillAccountInitialization(soselectedrows, selectedAccount);
             // The extra true in the event payload is the only thing telling the shared window that
             // this is a bust and not an account change.
             BaseWinViewModel.EventAggregator.PublishEvent("ModifyFillAccount", new object[] { SelectedItem, true });
@@ -455,8 +455,8 @@ namespace SyvaDex.UFT_Stores
         public void FillBookInitialization(FillBook ctrl)
         {
             _ctrlFillsBook = ctrl;
-            bShowMyTrades = NorenStores.Settings.GetValuefromArray(UFTConstants.SHOW_USER, false);
-            bAutoFilter = NorenStores.Settings.GetValuefromArray(UFTConstants.SHOW_AUTOFILTERS, true);
+            bShowMyTrades = NorenStores.settingsStore.GetValuefromArray(UFTConstants.SHOW_USER, false);
+            bAutoFilter = NorenStores.settingsStore.GetValuefromArray(UFTConstants.SHOW_AUTOFILTERS, true);
             //set grid control in storage 
             TradesStore.TradesList.SetTargetGrid(_ctrlFillsBook.cntTradesGrid);
 
@@ -523,7 +523,7 @@ namespace SyvaDex.UFT_Stores
 
                         // A transaction type that matches neither the buy nor the sell group adds
                         // to no total at all.
-                        if (((FillBookItem)it).TransactionType == UFTConstants.BUY ||
+                        if (((FillBookItem)it).TransactionType == UFTConstants.TBUY ||
                             ((FillBookItem)it).TransactionType == Resource.resMgr.GetStringEX("abc_msg_233") || //"Buy Deal"
                             ((FillBookItem)it).TransactionType == Resource.resMgr.GetStringEX("abc_msg_234")) //"Buy DK"
                         {
@@ -531,7 +531,7 @@ namespace SyvaDex.UFT_Stores
                             buyAmt = buyAmt + MilaBex.PriceConvertor.ConvertPaisaToRupeesForAmount((lQty * lPrice), ScripIndex);
                             buyATPAmt = buyATPAmt + MilaBex.PriceConvertor.GetAvgPrice(svalue, ScripIndex);
                         }
-                        else if (((FillBookItem)it).TransactionType == UFTConstants.SELL ||
+                        else if (((FillBookItem)it).TransactionType == UFTConstants.TSELL ||
                             ((FillBookItem)it).TransactionType == Resource.resMgr.GetStringEX("abc_msg_235") || //"Sell Deal"
                             ((FillBookItem)it).TransactionType == Resource.resMgr.GetStringEX("abc_msg_236")) //"Sell DK"
                         {
@@ -559,9 +559,9 @@ namespace SyvaDex.UFT_Stores
                     if (sellQty != 0) { sellATP = sellATPAmt / sellQty; }
                     StatusBarSellATP = MilaBex.UFT_Convertor.GetDecimalPreci_Str(MilaBex.PriceConvertor.GetDblValWithPrec(sellATP), prec);
 
-                    // Net value is buy minus sell scaled by UFTConfig.COMPANY; for example buys
+                    // Net value is buy minus sell scaled by UFTConfig.BookCurrency; for example buys
                     // 1500 and sells 1000 with a factor of -1 give -500.
-                    netBS = (buyAmt - sellAmt) * UFTConfig.COMPANY;
+                    netBS = (buyAmt - sellAmt) * UFTConfig.BookCurrency;
                     StatusBarNetVal = MilaBex.UFT_Convertor.GetDecimalPreci_Str(netBS, prec);
 
                     {

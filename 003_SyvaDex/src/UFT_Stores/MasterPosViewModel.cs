@@ -1253,7 +1253,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
                     if (showError)
                     {
                         positionWin.tbPercentQty.Focus();
-                        UFT_Helper.TriggerMsg(null, "Error", "% Quantity must be more than or equal to Lot Size", IconType.Error);
+                        UFT_Helper.ShowMessageBox(null, "Error", "% Quantity must be more than or equal to Lot Size", IconType.Error);
                     }
                 }
                 netQty = ActualQty;
@@ -1285,7 +1285,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
                     if (showError)
                     {
                         positionWin.tbSquareOffQty.Focus();
-                        UFT_Helper.TriggerMsg(null, "Error", "Quantity must be more than or equal to Lot Size", IconType.Error);
+                        UFT_Helper.ShowMessageBox(null, "Error", "Quantity must be more than or equal to Lot Size", IconType.Error);
                     }
                 }
                 netQty = ActualQty;
@@ -1357,7 +1357,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
                 {
                     strMsg = $"{cConfSell} {tradingsym} for Qty: {lotsize} @ Price {PriceTxt}";
                 }
-                popup.ShowPopup(null, Constants.ORDER_SELL_TITILE, strMsg, ref msgReturn, MsgBoxButtons.OKCancel, IconType.MessageQuestion,
+                popup.ShowMessage(null, Constants.ORDER_SELL_TITILE, strMsg, ref msgReturn, MsgBoxButtons.OKCancel, IconType.MessageQuestion,
                     true);
             }
             // A result of 1 means OK was pressed. When no confirmation is needed, the order goes
@@ -1371,7 +1371,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
                 {
                     AuxPriceTxt = PriceTxt;
                 }
-                UFT_Helper.SquareOffPosition(IsAmo, IsDaywisePos, popup.GetValue(), !IsSqrPercQty, false,
+                UFT_Helper.SendRMSSquareOff(IsAmo, IsDaywisePos, popup.GetValue(), !IsSqrPercQty, false,
                     IsSlice, posItem, lastPrice,
                     mktProtPerc, mwitem, AuxPriceTxt);
                 // The inputs are cleared after sending so the next square-off does not reuse the
@@ -1386,7 +1386,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
             // SquareOffPosition, which handles the zero-quantity case itself.
             if (confirmationReq)
             {
-                popup.ShowPopup(null, Constants.NOQTY_TO_SQUARE_TITILE, Constants.NOQTY_TO_SQUARE_MSG, ref msgReturn, MsgBoxButtons.OK,
+                popup.ShowMessage(null, Constants.NOQTY_TO_SQUARE_TITILE, Constants.NOQTY_TO_SQUARE_MSG, ref msgReturn, MsgBoxButtons.OK,
                 IconType.Error, true);
 
                 if (msgReturn == 1)
@@ -1396,7 +1396,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
                     {
                         AuxPriceTxt = PriceTxt;
                     }
-                    UFT_Helper.SquareOffPosition(IsAmo, IsDaywisePos, popup.GetValue(), !IsSqrPercQty, false,
+                    UFT_Helper.SendRMSSquareOff(IsAmo, IsDaywisePos, popup.GetValue(), !IsSqrPercQty, false,
                         IsSlice, posItem, lastPrice,
                         mktProtPerc, mwitem, AuxPriceTxt);
                     SqrQty = null;
@@ -1463,7 +1463,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
                 {
                     strMsg = $"{Constants.Message_Buy} {tradingsym} for Qty: {lotsize} @ Price {PriceTxt}";
                 }
-                popup.ShowPopup(null, Constants.ORDER_BUY_TITILE
+                popup.ShowMessage(null, Constants.ORDER_BUY_TITILE
                     , strMsg, ref msgReturn,
                     MsgBoxButtons.OKCancel, IconType.MessageQuestion, true);
             }
@@ -1474,7 +1474,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
                 {
                     AuxPriceTxt = PriceTxt;
                 }
-                UFT_Helper.SquareOffPosition(IsAmo, IsDaywisePos, popup.GetValue(), !IsSqrPercQty, false,
+                UFT_Helper.SendRMSSquareOff(IsAmo, IsDaywisePos, popup.GetValue(), !IsSqrPercQty, false,
                     IsSlice, posItem, lastPrice, mktProtPerc, mwitem, AuxPriceTxt);
                 SqrQty = null;
                 SqrPercQty = null;
@@ -1484,7 +1484,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
         {
             if (confirmationReq)
             {
-                popup.ShowPopup(null, Constants.NOQTY_TO_SQUARE_TITILE, Constants.NOQTY_TO_SQUARE_MSG, ref msgReturn, MsgBoxButtons.OK,
+                popup.ShowMessage(null, Constants.NOQTY_TO_SQUARE_TITILE, Constants.NOQTY_TO_SQUARE_MSG, ref msgReturn, MsgBoxButtons.OK,
                 IconType.Error, true);
                 if (msgReturn == 1)
                 {
@@ -1493,7 +1493,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
                     {
                         AuxPriceTxt = PriceTxt;
                     }
-                    UFT_Helper.SquareOffPosition(IsAmo, IsDaywisePos, popup.GetValue(), !IsSqrPercQty, false,
+                    UFT_Helper.SendRMSSquareOff(IsAmo, IsDaywisePos, popup.GetValue(), !IsSqrPercQty, false,
                         IsSlice, posItem, lastPrice, mktProtPerc, mwitem, AuxPriceTxt);
                     SqrQty = null;
                     SqrPercQty = null;
@@ -1525,7 +1525,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
             // touched.
             if (PriceTxt.Equals(cZero) || PriceTxt.Contains("%"))
             {
-                UFT_Helper.TriggerMsg(null, Constants.INFORMATION, Constants.SQUARE_OFF_ERROR_MSG, IconType.Information);
+                UFT_Helper.ShowMessageBox(null, Constants.INFORMATION, Constants.SQUARE_OFF_ERROR_MSG, IconType.Information);
                 return;
             }
 
@@ -1566,14 +1566,14 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
             }
             if (SelectedPositions == null || (SelectedPositions != null && SelectedPositions.Count == 0))
             {
-                UFT_Helper.TriggerMsg(null, Constants.INFORMATION, Constants.NOPOSITION_SQROF_MSG, IconType.Information);
+                UFT_Helper.ShowMessageBox(null, Constants.INFORMATION, Constants.NOPOSITION_SQROF_MSG, IconType.Information);
                 return;
             }
             double Prot_Percent = UFT_Convertor.GetDoubleValue(mktProtPerc);
             if (Prot_Percent > 100 || Prot_Percent < 0)
             {
                 positionWin.tbMktProt.Focus();
-                UFT_Helper.TriggerMsg(null, Constants.INFORMATION, "Invalid Market Protection", IconType.Information);
+                UFT_Helper.ShowMessageBox(null, Constants.INFORMATION, "Invalid Market Protection", IconType.Information);
                 return;
             }
             
@@ -1594,7 +1594,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
                 }
                 if (countPosCount == 0)
                 {
-                    UFT_Helper.TriggerMsg(null, Constants.INFORMATION, Constants.ClosedPos, IconType.Information);
+                    UFT_Helper.ShowMessageBox(null, Constants.INFORMATION, Constants.ClosedPos, IconType.Information);
                     return;
                 }
                 else
@@ -1602,8 +1602,8 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
                     int msgReturn_mutli = -1;
                     bool isShowPopup = ClientConfig.GetBoolValue(UFTConstants.SquareShowPopup, false);
                     UFT_Popup popup = new UFT_Popup();
-                    popup.ShowPopup(cNoMoreMsg, isShowPopup);
-                    popup.ShowPopup(null, Constants.INFORMATION,
+                    popup.SetCheckOption(cNoMoreMsg, isShowPopup);
+                    popup.ShowMessage(null, Constants.INFORMATION,
                         $"Are you sure, do you want to Square Off Total {countPosCount} positions ?"
                         , ref msgReturn_mutli, MsgBoxButtons.OKCancel, IconType.MessageQuestion, true);
 
@@ -1637,7 +1637,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
                     if (showLogic)
                     {
                         string msg = String.Format(Constants.INTRADAE_BO_CO_SQROF_MSG_FORMAT, pos.Product);
-                        UFT_Helper.TriggerMsg(null, Constants.INFORMATION, msg, IconType.Error);
+                        UFT_Helper.ShowMessageBox(null, Constants.INFORMATION, msg, IconType.Error);
                     }
                     continue;
                 }
@@ -1648,8 +1648,8 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
 
                 bool showpopup = ClientConfig.GetBoolValue(UFTConstants.SquareShowPopup, false);
                 UFT_Popup popup = new UFT_Popup();
-                popup.ShowPopup(cNoMoreMsg, showpopup);
-                popup.ShowPopup(SquareOffVisible);
+                popup.SetCheckOption(cNoMoreMsg, showpopup);
+                popup.SetCheckedChanged(SquareOffVisible);
                 if (IsSqrPercQty)
                 {
                     netQty = SqrOffPecrQty;
@@ -1681,7 +1681,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
                 else
                 {
                     if (!showLogic) continue;
-                    UFT_Helper.TriggerMsg(null, Constants.INFORMATION, Constants.ClosedPos, IconType.Information);
+                    UFT_Helper.ShowMessageBox(null, Constants.INFORMATION, Constants.ClosedPos, IconType.Information);
                     continue;
                 }
                 ClientConfig.SetConfigValue(UFTConstants.SquareShowPopup, (object)popup.GetValue(), false);
@@ -1756,7 +1756,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
             }
             else
             {
-                UFT_Helper.TriggerMsg(null, Constants.INFORMATION, Constants.NOPOSITION_SQROF_MSG, IconType.Information);
+                UFT_Helper.ShowMessageBox(null, Constants.INFORMATION, Constants.NOPOSITION_SQROF_MSG, IconType.Information);
             }
            
         }
@@ -1785,7 +1785,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
                     || posItem.Product == ExchProd_Data.GetProductType(cBO, UFTDataForm.Long))
                 {
                     string msg = String.Format(Constants.INTRADAE_BO_CO_SQROF_MSG_FORMAT, posItem.Product);
-                    UFT_Helper.TriggerMsg(null, Constants.INFORMATION, msg, IconType.Error);
+                    UFT_Helper.ShowMessageBox(null, Constants.INFORMATION, msg, IconType.Error);
                     return;
                 }
                 bool Is_BulkConversion = false;
@@ -1797,7 +1797,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
             }
             else
             {
-                UFT_Helper.TriggerMsg(null, Constants.INFORMATION, Constants.NOPOSITION_SQROF_MSG, IconType.Information);
+                UFT_Helper.ShowMessageBox(null, Constants.INFORMATION, Constants.NOPOSITION_SQROF_MSG, IconType.Information);
             }
         }
     }
@@ -1908,95 +1908,95 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
                     switch (cols)
                     {
                         case 1:
-                            csvExporter.SetCell(cBlank, cHeaderAction);
+                            csvExporter.Append(cBlank, cHeaderAction);
                             break;
 
                         case 2:
-                            csvExporter.SetCell(cBlank, cHeaderPos);
+                            csvExporter.Append(cBlank, cHeaderPos);
                             break;
 
                         case 3:
                             if (posItem.NetQty > 0)
-                                csvExporter.SetCell(cCliType, cHeaderPos);
+                                csvExporter.Append(cCliType, cHeaderPos);
                             else
-                                csvExporter.SetCell(cBlank, cHeaderPos);
+                                csvExporter.Append(cBlank, cHeaderPos);
                             break;
 
                         case 4:
-                            csvExporter.SetCell(posItem.mwItem.ScripInfo.SymbolName, cHeaderNum);
+                            csvExporter.Append(posItem.mwItem.ScripInfo.SymbolName, cHeaderNum);
                             break;
 
                         case 5:
-                            csvExporter.SetCell(posItem.mwItem.ScripInfo.InstrumentName, cHeaderPos);
+                            csvExporter.Append(posItem.mwItem.ScripInfo.InstrumentName, cHeaderPos);
                             break;
 
                         case 6:
-                            csvExporter.SetCell(cBlank, cHeaderPos);
+                            csvExporter.Append(cBlank, cHeaderPos);
                             break;
 
                         case 7:
-                            csvExporter.SetCell(string.Empty, cHeaderExpiry);
+                            csvExporter.Append(string.Empty, cHeaderExpiry);
                             break;
 
                         case 8:
-                            csvExporter.SetCell(string.Empty, cHeaderPos);
+                            csvExporter.Append(string.Empty, cHeaderPos);
                             break;
 
                         case 9:
-                            csvExporter.SetCell(string.Empty, cHeaderString);
+                            csvExporter.Append(string.Empty, cHeaderString);
                             break;
 
                         case 10:
-                            csvExporter.SetCell(cEQT_Conv, cHeaderNum);
+                            csvExporter.Append(cEQT_Conv, cHeaderNum);
                             break;
 
                         case 11:
-                            csvExporter.SetCell(string.Empty, cHeaderString);
+                            csvExporter.Append(string.Empty, cHeaderString);
                             break;
 
                         case 12:
                             long quantity = posItem.NetQty;
                             if (posItem.NetQty < 0) quantity *= -1;
-                            csvExporter.SetCell(quantity.ToString(), cHeaderValue);
+                            csvExporter.Append(quantity.ToString(), cHeaderValue);
                             break;
 
                         case 13:
-                            csvExporter.SetCell(string.Empty, cHeaderValue1);
+                            csvExporter.Append(string.Empty, cHeaderValue1);
                             break;
 
                         case 14:
                             string clientId = AccBalance.CliCode(posItem.ExchSeg, posItem.AcctId);
-                            csvExporter.SetCell(clientId, cHeaderPayOut);
+                            csvExporter.Append(clientId, cHeaderPayOut);
                             break;
 
                         case 15:
                             if (CurrentEntityType == EntityType.Client)
                             {
-                                csvExporter.SetCell(cBlank, cHeaderPos);
+                                csvExporter.Append(cBlank, cHeaderPos);
                             }
                             else
                             {
-                                csvExporter.SetCell(cCliType, cHeaderPos);
+                                csvExporter.Append(cCliType, cHeaderPos);
                             }
                             break;
 
                         case 16:
-                            csvExporter.SetCell(posItem.AcctId, cHeaderNum);
+                            csvExporter.Append(posItem.AcctId, cHeaderNum);
                             break;
 
                         case 17:
-                            csvExporter.SetCell(string.Empty, cHeaderPos1);
+                            csvExporter.Append(string.Empty, cHeaderPos1);
                             break;
 
                         case 18:
-                            csvExporter.SetCell(string.Empty, cHeaderPos1);
+                            csvExporter.Append(string.Empty, cHeaderPos1);
                             break;
                     }
                 }
-                csvExporter.Addline();
+                csvExporter.AppendLine();
 
             }
-            csvExporter.Addline();
+            csvExporter.AppendLine();
         }
         processNeatbolt(csvExporter);
     }
@@ -2043,18 +2043,18 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
         int printCounter = 11;
         csvExporter = new CsvExporter("");
 
-        csvExporter.SetCell(cNeatOptHeader1, cHeaderOpt);
-        csvExporter.SetCell(cSquareOffQty, cHeaderOpt);
-        csvExporter.SetCell(cNeatOptHeader3, cHeaderOpt);
-        csvExporter.SetCell(cNeatOptHeader4, cHeaderOpt);
-        csvExporter.SetCell(cNeatOptHeader5, cHeaderOpt);
-        csvExporter.SetCell(cNeatOptHeader6, cHeaderOpt);
-        csvExporter.SetCell(cNeatOptHeader7, cHeaderOpt);
-        csvExporter.SetCell(cNeatOptHeader8, cHeaderOpt);
-        csvExporter.SetCell(cNeatOptHeader9, cHeaderOpt);
-        csvExporter.SetCell(cNeatOptHeader10, cHeaderOpt);
-        csvExporter.SetCell(cNeatOptHeader11, cHeaderOpt);
-        csvExporter.Addline();
+        csvExporter.Append(cNeatOptHeader1, cHeaderOpt);
+        csvExporter.Append(cSquareOffQty, cHeaderOpt);
+        csvExporter.Append(cNeatOptHeader3, cHeaderOpt);
+        csvExporter.Append(cNeatOptHeader4, cHeaderOpt);
+        csvExporter.Append(cNeatOptHeader5, cHeaderOpt);
+        csvExporter.Append(cNeatOptHeader6, cHeaderOpt);
+        csvExporter.Append(cNeatOptHeader7, cHeaderOpt);
+        csvExporter.Append(cNeatOptHeader8, cHeaderOpt);
+        csvExporter.Append(cNeatOptHeader9, cHeaderOpt);
+        csvExporter.Append(cNeatOptHeader10, cHeaderOpt);
+        csvExporter.Append(cNeatOptHeader11, cHeaderOpt);
+        csvExporter.AppendLine();
 
         for (int lineCount = 0; lineCount < 1; lineCount++)
         {
@@ -2066,63 +2066,63 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
                     {
                         case 1:
                             if (posItem.NetQty > 0)
-                                csvExporter.SetCell(cFBuy, cHeaderOpt);
+                                csvExporter.Append(cFBuy, cHeaderOpt);
                             else
-                                csvExporter.SetCell(cFSell, cHeaderOpt);
+                                csvExporter.Append(cFSell, cHeaderOpt);
                             break;
 
                         case 2:
                             long qty = posItem.NetQty;
                             if (posItem.NetQty < 0) qty *= -1;
-                            csvExporter.SetCell(qty.ToString(), cHeaderOpt);
+                            csvExporter.Append(qty.ToString(), cHeaderOpt);
                             break;
 
                         case 3:
                             long newQty = posItem.NetQty;
                             if (posItem.NetQty < 0) newQty *= -1;
-                            csvExporter.SetCell(newQty.ToString(), cHeaderOpt);
+                            csvExporter.Append(newQty.ToString(), cHeaderOpt);
                             break;
 
                         case 4:
-                            csvExporter.SetCell(posItem.mwItem.ScripInfo.Token, cHeaderOpt);
+                            csvExporter.Append(posItem.mwItem.ScripInfo.Token, cHeaderOpt);
                             break;
 
                         case 5:
-                            csvExporter.SetCell(cZero, cHeaderOpt);
+                            csvExporter.Append(cZero, cHeaderOpt);
                             break;
 
                         case 6:
-                            csvExporter.SetCell(posItem.AcctId, cHeaderOpt);
+                            csvExporter.Append(posItem.AcctId, cHeaderOpt);
                             break;
 
                         case 7:
-                            csvExporter.SetCell(cFNOType, cHeaderOpt);
+                            csvExporter.Append(cFNOType, cHeaderOpt);
                             break;
 
                         case 8:
-                            csvExporter.SetCell(cFNOMkt, cHeaderOpt);
+                            csvExporter.Append(cFNOMkt, cHeaderOpt);
                             break;
 
                         case 9:
-                            csvExporter.SetCell(cNeatOptField9, cHeaderOpt);
+                            csvExporter.Append(cNeatOptField9, cHeaderOpt);
                             break;
 
                         case 10:
                             string vID = string.Empty;
                             if(!string.IsNullOrWhiteSpace(AccBalance.CliCode(cNSECO, posItem.AcctId)))
                                 vID = AccBalance.CliCode(cNSECO, posItem.AcctId);
-                            csvExporter.SetCell(vID, cHeaderOpt);
+                            csvExporter.Append(vID, cHeaderOpt);
                             break;
 
                         case 11:
-                            csvExporter.SetCell(string.Empty, cHeaderOpt);
+                            csvExporter.Append(string.Empty, cHeaderOpt);
                             break;
                     }
                 }
-                csvExporter.Addline();
+                csvExporter.AppendLine();
 
             }
-            csvExporter.Addline();
+            csvExporter.AppendLine();
         }
 
         processNeatbolt(csvExporter);
@@ -2165,134 +2165,134 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
                     switch (cols)
                     {
                         case 1:
-                            csvExporter.SetCell(cBlank, cHeaderAction);
+                            csvExporter.Append(cBlank, cHeaderAction);
                             break;
                         case 2:
-                            csvExporter.SetCell(cNeatField2, cHeaderSeries);
+                            csvExporter.Append(cNeatField2, cHeaderSeries);
                             break;
                         case 3:
-                            csvExporter.SetCell(cNeatField3, cHeaderSeries);
+                            csvExporter.Append(cNeatField3, cHeaderSeries);
                             break;
                         case 4:
-                            csvExporter.SetCell(cBlank, cHeaderPos);
+                            csvExporter.Append(cBlank, cHeaderPos);
                             break;
                         case 5:
-                            csvExporter.SetCell(cZero, cHeaderSeries);
+                            csvExporter.Append(cZero, cHeaderSeries);
                             break;
                         case 6:
                             if (posItem.NetQty > 0)
-                                csvExporter.SetCell(cCliType, cHeaderPos);
+                                csvExporter.Append(cCliType, cHeaderPos);
                             else
-                                csvExporter.SetCell(cBlank, cHeaderPos);
+                                csvExporter.Append(cBlank, cHeaderPos);
                             break;
                         case 7:
-                            csvExporter.SetCell(posItem.mwItem.ScripInfo.InstrumentName, cHeaderInstrument);
+                            csvExporter.Append(posItem.mwItem.ScripInfo.InstrumentName, cHeaderInstrument);
                             break;
                         case 8:
-                            csvExporter.SetCell(posItem.mwItem.ScripInfo.SymbolName, cHeaderNum);
+                            csvExporter.Append(posItem.mwItem.ScripInfo.SymbolName, cHeaderNum);
                             break;
                         case 9:
                             // Expiry is stored as Unix seconds and written as an upper-cased date
                             // in the Indian time zone.
-                            csvExporter.SetCell(TimeZoneInfo.ConvertTimeFromUtc(UFT_Convertor.FromUnixTime(UFT_Convertor.GetULongValue(posItem.mwItem.ScripInfo.ExchExpiryDate)), UFT_Convertor.INDIAN_ZONE).ToString(FormatStrings.DefaultDateFormat).ToUpper(), cHeaderValue);
+                            csvExporter.Append(TimeZoneInfo.ConvertTimeFromUtc(UFT_Convertor.FromUnixTime(UFT_Convertor.GetULongValue(posItem.mwItem.ScripInfo.ExchExpiryDate)), UFT_Convertor.INDIAN_ZONE).ToString(FormatStrings.DefaultDateFormat).ToUpper(), cHeaderValue);
                             break;
                         case 10:
                             // Rows whose instrument starts with cFN leave strike and option type
                             // blank.
                             if (posItem.InstrumentName.StartsWith(cFN))
                             {
-                                csvExporter.SetCell(string.Empty, cHeaderValue);
+                                csvExporter.Append(string.Empty, cHeaderValue);
                                 break;
                             }
                             if (type == cNFO)
-                                csvExporter.SetCell(Math.Round(posItem.mwItem.ScripInfo.StrikePrice, 2).ToString(FormatStrings.PriceFormat), cHeaderValue);
+                                csvExporter.Append(Math.Round(posItem.mwItem.ScripInfo.StrikePrice, 2).ToString(FormatStrings.PriceFormat), cHeaderValue);
                             else
-                                csvExporter.SetCell(Math.Round(posItem.mwItem.ScripInfo.StrikePrice, 2).ToString(), cHeaderValue);
+                                csvExporter.Append(Math.Round(posItem.mwItem.ScripInfo.StrikePrice, 2).ToString(), cHeaderValue);
                             break;
                         case 11:
                             if (posItem.InstrumentName.StartsWith(cFN))
                             {
-                                csvExporter.SetCell(string.Empty, cHeaderPos);
+                                csvExporter.Append(string.Empty, cHeaderPos);
                                 break;
                             }
-                            csvExporter.SetCell(posItem.mwItem.ScripInfo.OptionType, cHeaderPos);
+                            csvExporter.Append(posItem.mwItem.ScripInfo.OptionType, cHeaderPos);
                             break;
                         case 12:
-                            csvExporter.SetCell(cBlank, cHeaderPos);
+                            csvExporter.Append(cBlank, cHeaderPos);
                             break;
                         case 13:
-                            csvExporter.SetCell(string.Empty, cHeaderExpiry);
+                            csvExporter.Append(string.Empty, cHeaderExpiry);
                             break;
                         case 14:
-                            csvExporter.SetCell(string.Empty, cHeaderPos);
+                            csvExporter.Append(string.Empty, cHeaderPos);
                             break;
                         case 15:
                             if (type == cNFO)
-                                csvExporter.SetCell(string.Empty, cHeaderValue1);
+                                csvExporter.Append(string.Empty, cHeaderValue1);
                             else
-                                csvExporter.SetCell(string.Empty, cHeaderString);
+                                csvExporter.Append(string.Empty, cHeaderString);
                             break;
                         case 16:
-                            csvExporter.SetCell(cEQT_Conv, cHeaderNum);
+                            csvExporter.Append(cEQT_Conv, cHeaderNum);
                             break;
                         case 17:
                             if (type == cNFO)
-                                csvExporter.SetCell(string.Empty, cHeaderStrike);
+                                csvExporter.Append(string.Empty, cHeaderStrike);
                             else
-                                csvExporter.SetCell(string.Empty, cHeaderString);
+                                csvExporter.Append(string.Empty, cHeaderString);
                             break;
                         case 18:
                             long qty = posItem.NetQty;
                             if (posItem.NetQty < 0) qty *= -1;
-                            csvExporter.SetCell(qty.ToString(), cHeaderValue);
+                            csvExporter.Append(qty.ToString(), cHeaderValue);
                             break;
                         case 19:
-                            csvExporter.SetCell(string.Empty, cHeaderValue1);
+                            csvExporter.Append(string.Empty, cHeaderValue1);
                             break;
                         case 20:
                             string clientId = AccBalance.CliCode(posItem.ExchSeg, posItem.AcctId);
                             if(clientId == null)
                             {
-                                csvExporter.SetCell(string.Empty, cHeaderPayOut);
+                                csvExporter.Append(string.Empty, cHeaderPayOut);
                             }
                             else
                             {
-                                csvExporter.SetCell(clientId, cHeaderPayOut);
+                                csvExporter.Append(clientId, cHeaderPayOut);
                             }
 
                             break;
                         case 21:
                             if (CurrentEntityType == EntityType.Client)
                             {
-                                csvExporter.SetCell(cBlank, cHeaderPos);
+                                csvExporter.Append(cBlank, cHeaderPos);
                             }
                             else
                             {
-                                csvExporter.SetCell(cCliType, cHeaderPos);
+                                csvExporter.Append(cCliType, cHeaderPos);
                             }
                             break;
                         case 22:
-                            csvExporter.SetCell(posItem.AcctId, cHeaderNum);
+                            csvExporter.Append(posItem.AcctId, cHeaderNum);
                             break;
                         case 23:
-                            csvExporter.SetCell(string.Empty, cHeaderRemark);
+                            csvExporter.Append(string.Empty, cHeaderRemark);
                             break;
                         case 24:
-                            csvExporter.SetCell(cZero, cHeaderPos);
+                            csvExporter.Append(cZero, cHeaderPos);
                             break;
                         case 25:
-                            csvExporter.SetCell(string.Empty, cHeaderSerial);
+                            csvExporter.Append(string.Empty, cHeaderSerial);
                             break;
                         case 26:
-                            csvExporter.SetCell(string.Empty, cHeaderNum);
+                            csvExporter.Append(string.Empty, cHeaderNum);
                             break;
                     }
 
                 }
-                csvExporter.Addline();
+                csvExporter.AppendLine();
 
             }
-            csvExporter.Addline();
+            csvExporter.AppendLine();
         }
         processNeatbolt(csvExporter);
     }
@@ -2313,7 +2313,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
         {
             try
             {
-                csvExporter.ExportCsvTo(saveFileDialog.FileName);
+                csvExporter.Export(saveFileDialog.FileName);
                 if (UFT_Helper.TriggerMsg(null, Constants.INFORMATION, LorbeTra.Windows.MsgFormats.msgNeatbolt, MsgBoxButtons.OKCancel) == 1)
                 {
                     SyreVex.ApiUtils.Safe_StartProcess(saveFileDialog.FileName);
@@ -2440,9 +2440,9 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
                 // The stored format is buy|sell|button. A short or malformed value is ignored, and
                 // whatever brushes are already set stay in place.
                 string[] brushes = setting.Value.Split('|');
-                BuySideBrush = UFT_Helper.GetBrush(brushes[0]);
-                SellSideBrush = UFT_Helper.GetBrush(brushes[1]);
-                SqrOffButtonBrush = UFT_Helper.GetBrush(brushes[2]);
+                BuySideBrush = UFT_Helper.GetBrushFromID(brushes[0]);
+                SellSideBrush = UFT_Helper.GetBrushFromID(brushes[1]);
+                SqrOffButtonBrush = UFT_Helper.GetBrushFromID(brushes[2]);
             }
             catch
             {
@@ -2484,7 +2484,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
     {
         if (SelectedPositionItems == null || SelectedPositionItems.Count == 0)
         {
-            UFT_Helper.TriggerMsg(null, Constants.INFORMATION, Constants.SELECT_ORDER_ERROR_MSG, IconType.Information);
+            UFT_Helper.ShowMessageBox(null, Constants.INFORMATION, Constants.SELECT_ORDER_ERROR_MSG, IconType.Information);
             return;
         }
         List<PositionsItem> posItems = new();
@@ -2587,7 +2587,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
             // marks positions as loaded instead of applying a single row.
             if (IsLoginResponse)
             {
-                UFT_Helper.TriggerLogMsg($"{LoginDetails.LoggedInUser} Client PositionsList : {PositionsList.Count}");
+                UFT_Helper.ShowLogMessage($"{LoginDetails.LoggedInUser} Client PositionsList : {PositionsList.Count}");
                 UpdatePosition(strAckIDs[0]);
                 DataStatus.SetLoaded(cPositions);
                 return;

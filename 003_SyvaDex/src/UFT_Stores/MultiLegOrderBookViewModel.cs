@@ -797,7 +797,7 @@ namespace SyvaDex.UFT_Stores
                     OrdersStore.aftk.Add(native.NorenOrdNum, orderBookItem);
                 }
 
-                UFT_Helper.acma(orderBookItem, isNew, ordType);
+                UFT_Helper.LogSpreadOrderUpdate(orderBookItem, isNew, ordType);
                 if (orderBookItem.User == NorenStores.userData.LoggedInUser)
                 {
                     NorenStores.orderAuthViewModel?.ues(orderBookItem, false);
@@ -805,7 +805,7 @@ namespace SyvaDex.UFT_Stores
             }
             catch (Exception ex)
             {
-                UFT_Helper.acma("Multi Leg Order Book update failed", string.Empty, NorenConstants.LogMsgType.Error);
+                UFT_Helper.ShowLogMessage("Multi Leg Order Book update failed", string.Empty, NorenConstants.LogMsgType.Error);
                 UFT_Helper.LogException(ex);
             }
         }
@@ -842,11 +842,11 @@ namespace SyvaDex.UFT_Stores
             {
                 if (SelectedItems.Count == 1)
                 {
-                    UFT_Helper.acma(App.MainWindow, "Cancel Order Failed", str, NorenConstants.IconType.Warning);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, "Cancel Order Failed", str, NorenConstants.IconType.Warning);
                     return;
                 }
 
-                UFT_Helper.acma(App.MainWindow, "Cancel Order Failed", "Failed to Cancel the Orders", NorenConstants.IconType.Warning);
+                UFT_Helper.ShowMessageBox(App.MainWindow, "Cancel Order Failed", "Failed to Cancel the Orders", NorenConstants.IconType.Warning);
                 return;
             }
 
@@ -863,7 +863,7 @@ namespace SyvaDex.UFT_Stores
                     message = $"Do you want to cancel the selected {list.Count} orders ?";
                 }
 
-                if (UFT_Helper.acma(App.MainWindow, "Cancel Order(s) ?", message, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Ask, true, string.Empty) != 1)
+                if (UFT_Helper.ShowMessageBox(App.MainWindow, "Cancel Order(s) ?", message, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Ask, true, string.Empty) != 1)
                 {
                     return;
                 }
@@ -905,7 +905,7 @@ namespace SyvaDex.UFT_Stores
             // Allowed when either PriceType or OpType is "LMT".
             if (SelectedItem.PriceType != "LMT" && SelectedItem.OpType != "LMT")
             {
-                UFT_Helper.acma(App.MainWindow, "Invalid Order Type", "Only LMT/LIMIT type Order can be Modified.", NorenConstants.IconType.Warning);
+                UFT_Helper.ShowMessageBox(App.MainWindow, "Invalid Order Type", "Only LMT/LIMIT type Order can be Modified.", NorenConstants.IconType.Warning);
                 return;
             }
 
@@ -933,10 +933,10 @@ namespace SyvaDex.UFT_Stores
 
             // flag is true only when the second leg's TransactionType is exactly "B".
             flag = orderBookItem.Leg2Info.TransactionType == "B" ? true : false;
-            NorenStores.orderEntryViewModel.ujm(false);
-            NorenStores.orderEntryViewModel.ujl(orderBookItem, flag);
-            NorenStores.orderEntryWindowViewModel.umk(NorenStores.orderEntryViewModel);
-            winaowExt.uld((UserControl)NorenStores.NorenWindows.orderEntry);
+            NorenStores.orderEntryViewModel.ResetOrderEntry(false);
+            NorenStores.orderEntryViewModel.FillOrderEntry(orderBookItem, flag);
+            NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.orderEntryViewModel);
+            winaowExt.ShowOrderEntry((UserControl)NorenStores.NorenWindows.orderEntry);
             DataValidator.mnm(NorenStores.NorenWindows.orderEntry.ugc, NorenStores.NorenWindows.orderEntry.ugb, winaowExt);
             UFT_Invoker.acod(winaowExt, false, null);
         }
@@ -992,7 +992,7 @@ namespace SyvaDex.UFT_Stores
             }
 
             OrderBroker.SendReqToAcceptRejOrder(SelectedItem.OrderNum, true);
-            UFT_Helper.acma(App.MainWindow, "Accept Order", $"Success. Order Number : {SelectedItem.OrderNum}", NorenConstants.IconType.Success);
+            UFT_Helper.ShowMessageBox(App.MainWindow, "Accept Order", $"Success. Order Number : {SelectedItem.OrderNum}", NorenConstants.IconType.Success);
         }
 
         /// <summary>
@@ -1010,13 +1010,13 @@ namespace SyvaDex.UFT_Stores
                 return;
             }
 
-            if (UFT_Helper.acma(App.MainWindow, "Reject Order ?", $"Order Number : {SelectedItem.OrderNum} ?", NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Ask, true, string.Empty) != 1)
+            if (UFT_Helper.ShowMessageBox(App.MainWindow, "Reject Order ?", $"Order Number : {SelectedItem.OrderNum} ?", NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Ask, true, string.Empty) != 1)
             {
                 return;
             }
 
             OrderBroker.SendReqToAcceptRejOrder(SelectedItem.OrderNum, false);
-            UFT_Helper.acma(App.MainWindow, "Reject Order", $"Success. Order Number : {SelectedItem.OrderNum}", NorenConstants.IconType.Success);
+            UFT_Helper.ShowMessageBox(App.MainWindow, "Reject Order", $"Success. Order Number : {SelectedItem.OrderNum}", NorenConstants.IconType.Success);
         }
 
         /// <summary>

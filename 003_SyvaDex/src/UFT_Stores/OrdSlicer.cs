@@ -44,7 +44,7 @@ namespace SyvaDex.UFT_Stores
       else
       {
         OrdSlicer.IsSliceLimitSet = true;
-        UFT_Helper.acma($"{n.cor(-184058464)}{(object) OrdSlicer.SliceLimit}");
+        UFT_Helper.ShowLogMessage($"{n.cor(-184058464)}{(object) OrdSlicer.SliceLimit}");
       }
     }
 
@@ -111,7 +111,7 @@ namespace SyvaDex.UFT_Stores
       }
       else
       {
-        bool actionConfirmation = UFT_Helper.acmb(n.cor(-184535556));
+        bool actionConfirmation = UFT_Helper.IsRoleEnabled(n.cor(-184535556));
         string message = string.Empty;
         if (exceedsFreezeQty)
           message = message + n.cor(-184058624) + mwItem.FreezQty.ToString(n.cor(-184303009)) + n.cor(-184064272);
@@ -120,14 +120,14 @@ namespace SyvaDex.UFT_Stores
           long limit = 0;
           // The global limit wins when positive. Otherwise a per-exchange entry is used, and the
           // message shows 0 when neither exists.
-          if (NorenStores.userData.ahhw > 0L)
-            limit = NorenStores.userData.ahhw;
-          else if (NorenStores.userData.ahhx.ContainsKey(mwItem.Exchange))
-            limit = NorenStores.userData.ahhx[mwItem.Exchange];
+          if (NorenStores.userData.LimitRaisingValue > 0L)
+            limit = NorenStores.userData.LimitRaisingValue;
+          else if (NorenStores.userData.LimitRaising.ContainsKey(mwItem.Exchange))
+            limit = NorenStores.userData.LimitRaising[mwItem.Exchange];
           message = message + n.cor(-184058575) + limit.ToString(n.cor(-184303009)) + n.cor(-184064272);
         }
         message += n.cor(-184057111);
-        confirmed = UFT_Helper.acma((Window) null, n.cor(-184321279), message, NorenConstants.MsgBoxButtons.OKCancel, NorenConstants.IconType.Question, actionConfirmation, string.Empty) == 1;
+        confirmed = UFT_Helper.ShowMessageBox((Window) null, n.cor(-184321279), message, NorenConstants.MsgBoxButtons.OKCancel, NorenConstants.IconType.Question, actionConfirmation, string.Empty) == 1;
       }
       if (!confirmed)
         return false;
@@ -155,7 +155,7 @@ namespace SyvaDex.UFT_Stores
         order.OrdRemarks = string.Format(remarks + sliceInfo.agju, Array.Empty<object>());
         NorenStores.norenBroker.PlaceNewOrder(order, 12, string.Empty, mwItem.ScripInfo.InstrumentName);
       }
-      UFT_Helper.acma($"{n.cor(-184057191)}{qtyToFill}{n.cor(-184057169)}{(object) ordList.Count}{n.cor(-184057167)}");
+      UFT_Helper.ShowLogMessage($"{n.cor(-184057191)}{qtyToFill}{n.cor(-184057169)}{(object) ordList.Count}{n.cor(-184057167)}");
       return true;
     }
 
@@ -202,7 +202,7 @@ namespace SyvaDex.UFT_Stores
         basketItemData.QtyLots = UFT_Convertor.GetQtyinLots(sliceInfo.agjt, mwScripInfo.ScripInfo);
         basketItemDataList.Add(basketItemData);
       }
-      UFT_Helper.acma($"{n.cor(-184057265)}{item.QtyToFill}{n.cor(-184057260)}{(ordList.Count).ToString()}");
+      UFT_Helper.ShowLogMessage($"{n.cor(-184057265)}{item.QtyToFill}{n.cor(-184057260)}{(ordList.Count).ToString()}");
       return basketItemDataList;
     }
 
@@ -221,7 +221,7 @@ namespace SyvaDex.UFT_Stores
       {
         if (OrdSlicer.CheckSlicing(basketItemData).Item1)
         {
-          if (!confirmed && UFT_Helper.acma((Window) null, n.cor(-184321279), message, NorenConstants.MsgBoxButtons.OKCancel, NorenConstants.IconType.Question, false, string.Empty) != 1)
+          if (!confirmed && UFT_Helper.ShowMessageBox((Window) null, n.cor(-184321279), message, NorenConstants.MsgBoxButtons.OKCancel, NorenConstants.IconType.Question, false, string.Empty) != 1)
             return true;
           confirmed = true;
           List<BasketItemData> collection = OrdSlicer.SliceBasketItem(basketItemData);
@@ -252,21 +252,21 @@ namespace SyvaDex.UFT_Stores
       (bool, bool, long) tuple = OrdSlicer.CheckSlicing(item);
       if (!tuple.Item1)
         return (false, false);
-      bool actionConfirmation = UFT_Helper.acmb(n.cor(-184535556));
+      bool actionConfirmation = UFT_Helper.IsRoleEnabled(n.cor(-184535556));
       string message = string.Empty;
       if (tuple.Item2)
         message = message + n.cor(-184058624) + mwScripInfo.FreezQty.ToString(n.cor(-184303009)) + n.cor(-184064272);
       if (tuple.Item3 > 0L)
       {
         long limit = 0;
-        if (NorenStores.userData.ahhw > 0L)
-          limit = NorenStores.userData.ahhw;
-        else if (NorenStores.userData.ahhx.ContainsKey(mwScripInfo.Exchange))
-          limit = NorenStores.userData.ahhx[mwScripInfo.Exchange];
+        if (NorenStores.userData.LimitRaisingValue > 0L)
+          limit = NorenStores.userData.LimitRaisingValue;
+        else if (NorenStores.userData.LimitRaising.ContainsKey(mwScripInfo.Exchange))
+          limit = NorenStores.userData.LimitRaising[mwScripInfo.Exchange];
         message = message + n.cor(-184058575) + limit.ToString(n.cor(-184303009)) + n.cor(-184064272);
       }
       string messageText = message + n.cor(-184056879);
-      bool confirmed = UFT_Helper.acma((Window) null, n.cor(-184321279), messageText, NorenConstants.MsgBoxButtons.OKCancel, NorenConstants.IconType.Question, actionConfirmation, string.Empty) == 1;
+      bool confirmed = UFT_Helper.ShowMessageBox((Window) null, n.cor(-184321279), messageText, NorenConstants.MsgBoxButtons.OKCancel, NorenConstants.IconType.Question, actionConfirmation, string.Empty) == 1;
       return (true, confirmed);
     }
 
@@ -288,7 +288,7 @@ namespace SyvaDex.UFT_Stores
       }
       else
       {
-        bool actionConfirmation = UFT_Helper.acmb(n.cor(-184535556));
+        bool actionConfirmation = UFT_Helper.IsRoleEnabled(n.cor(-184535556));
         // The check runs on the per-leg quantity, not the algo total. Example: 1000 over 4 legs
         // checks 250.
         long legQty = algo._PlaceOrder.QtyToFill / algo.IbLegsTrailingPrice;
@@ -298,14 +298,14 @@ namespace SyvaDex.UFT_Stores
         if (qtyLimit > 0L)
         {
           long limit = 0;
-          if (NorenStores.userData.ahhw > 0L)
-            limit = NorenStores.userData.ahhw;
-          else if (NorenStores.userData.ahhx.ContainsKey(mwItem.Exchange))
-            limit = NorenStores.userData.ahhx[mwItem.Exchange];
+          if (NorenStores.userData.LimitRaisingValue > 0L)
+            limit = NorenStores.userData.LimitRaisingValue;
+          else if (NorenStores.userData.LimitRaising.ContainsKey(mwItem.Exchange))
+            limit = NorenStores.userData.LimitRaising[mwItem.Exchange];
           message = message + n.cor(-184058575) + limit.ToString(n.cor(-184303009)) + n.cor(-184064272);
         }
         message += n.cor(-184056913);
-        confirmed = UFT_Helper.acma((Window) null, n.cor(-184321279), message, NorenConstants.MsgBoxButtons.OKCancel, NorenConstants.IconType.Question, actionConfirmation, string.Empty) == 1;
+        confirmed = UFT_Helper.ShowMessageBox((Window) null, n.cor(-184321279), message, NorenConstants.MsgBoxButtons.OKCancel, NorenConstants.IconType.Question, actionConfirmation, string.Empty) == 1;
       }
       return confirmed;
     }
@@ -388,7 +388,7 @@ namespace SyvaDex.UFT_Stores
           }
           else
           {
-            UFT_Helper.acma((Window) null, n.cor(-184319985), n.cor(-184504572), NorenConstants.IconType.Error);
+            UFT_Helper.ShowMessageBox((Window) null, n.cor(-184319985), n.cor(-184504572), NorenConstants.IconType.Error);
             return;
           }
           for (int index = 0; index < sliceCount; ++index)
@@ -676,7 +676,7 @@ namespace SyvaDex.UFT_Stores
       long displayQty = UFT_Convertor.GetDisplayQty(discQty, mwItem.ScripInfo);
       if (displayQty <= qty)
         return true;
-      UFT_Helper.acma((Window) null, n.cor(-184319985), $"{n.cor(-184057009)}{displayQty.ToString()}{n.cor(-184057007)}{qty.ToString()}", NorenConstants.IconType.Error);
+      UFT_Helper.ShowMessageBox((Window) null, n.cor(-184319985), $"{n.cor(-184057009)}{displayQty.ToString()}{n.cor(-184057007)}{qty.ToString()}", NorenConstants.IconType.Error);
       return false;
     }
 
@@ -704,7 +704,7 @@ namespace SyvaDex.UFT_Stores
         // A remainder that is not a whole lot is only logged. It is dropped from placement rather
         // than sent as an odd-lot order.
         if (remainingQty % (long) mwItem.ScripInfo.LotSize != 0L)
-          UFT_Helper.acma($"{n.cor(-184505122)}{(object) remainingQty}{n.cor(-184505117)}");
+          UFT_Helper.ShowLogMessage($"{n.cor(-184505122)}{(object) remainingQty}{n.cor(-184505117)}");
         else
         {
           hasRemainder = true;

@@ -8,7 +8,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows;
-using static MilaBex.Globals;
 namespace SyvaDex.UFT_Stores
 {
     /// <summary>
@@ -56,14 +55,14 @@ namespace SyvaDex.UFT_Stores
             cmdClearFilters = new RelayCommand(new Action(ClearFilters));
             // The exit command stays visible if either stop-loss cancel button is configured. It
             // is hidden only when both are absent.
-            if (!NorenStores.SessData.ObBtnConfig.Contains(UFTConstants.BTN_CancelPendingStopLossOrder) &&
-                !NorenStores.SessData.ObBtnConfig.Contains(UFTConstants.BTN_CancelPendingTradeLinkedStopLoss)
+            if (!NorenStores.userData.ObBtnConfig.Contains(UFTConstants.BTN_CancelPendingStopLossOrder) &&
+                !NorenStores.userData.ObBtnConfig.Contains(UFTConstants.BTN_CancelPendingTradeLinkedStopLoss)
                 )
             {
                 IsVisibleExitOrder = false;
             }
             // Order recovery is shown only when the menu configuration lists it.
-            bShowOfsRec = NorenStores.SessData.ObMenuConfig.Contains(UFTConstants.BTN_RecoverOrders);
+            bShowOfsRec = NorenStores.userData.ObMenuConfig.Contains(UFTConstants.BTN_RecoverOrders);
         }
         public ObservableCollection<UFT_DocumentPanel> OrderBookPanels
         {
@@ -329,7 +328,7 @@ namespace SyvaDex.UFT_Stores
         public void OrderBookLayout()
         {
             // Live data shaping is turned on only for OfsAdmin users.
-            if (objOpenOrdBook != null && NorenStores.SessData.UserPrivilege == NorenConstants.UserPrev.OfsAdmin)
+            if (objOpenOrdBook != null && NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.OfsAdmin)
             {
                 objOpenOrdBook.gridOpenOrdBook.AllowLiveDataShaping = true;
                 objCompOrdBook.gridCompOrdBook.AllowLiveDataShaping = true;
@@ -340,7 +339,7 @@ namespace SyvaDex.UFT_Stores
             // With no orders in the store, an information box is shown and nothing is sent.
             if (OrdersStore.GetInstance().Count == 0)
             {
-                UFT_Helper.ApplicationMessageBox(null, BrineLor.CAPTION_Info, BrineLor.caps_ord, NorenConstants.IconType.Information);
+                UFT_Helper.ShowMessageBox(null, BrineLor.CAPTION_Info, BrineLor.caps_ord, NorenConstants.IconType.Information);
                 return;
             }
             string asMsg;
@@ -348,7 +347,7 @@ namespace SyvaDex.UFT_Stores
             // + "3" + caps_ord + " ?".
             asMsg = string.Format(BrineLor.PN_MSG_ALL_ORD_CAN + "{0}" + BrineLor.caps_ord + " ?", OrdersStore.GetInstance().Count);
             // Cancel-all is sent only on an explicit Yes. Any other result does nothing.
-            int iRes = UFT_Helper.ApplicationMessageBox(App.MainWindow, BrineLor.caps_con, asMsg, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question);
+            int iRes = UFT_Helper.ShowMessageBox(App.MainWindow, BrineLor.caps_con, asMsg, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question);
             if (iRes == (int)NorenConstants.ResMessageBox.Yes)
             {
                 NorenStores.AppManager.CancelAllOrders();
@@ -385,7 +384,7 @@ namespace SyvaDex.UFT_Stores
             if (s == null)
             {
                 if (!bComOrd)
-                    UFT_Helper.ApplicationMessageBox(App.MainWindow, BrineLor.CAPTION_Info, BrineLor.NoSel, NorenConstants.IconType.Information);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, BrineLor.CAPTION_Info, BrineLor.NoSel, NorenConstants.IconType.Information);
                 return;
             }
             // Orders whose status does not allow modification stop here, before any entry view
@@ -423,7 +422,7 @@ namespace SyvaDex.UFT_Stores
                 {
                     string sMsg = string.Format(BrineLor.intro_CNC_MMO_AMO, s.Product, s.UIStatus);
                     if (!bComOrd)
-                        UFT_Helper.ApplicationMessageBox(null, BrineLor.CAPTION_Info, sMsg, NorenConstants.IconType.Information);
+                        UFT_Helper.ShowMessageBox(null, BrineLor.CAPTION_Info, sMsg, NorenConstants.IconType.Information);
                     return;
                 }
                 else if (s.Product == ExchProd_Data.GetProdText(UFT_IndTerms.sCNC, NorenConstants.UFTDataForm.Default))
@@ -463,20 +462,20 @@ namespace SyvaDex.UFT_Stores
             // once.
             if (bComOrd)
             {
-                UFT_Helper.DelayedInvoke(500, () => UFT_Invoker.ShowOrderWindowDeleg(objOrWin, false));
+                UFT_Helper.RunOnStaThreadWhenReady(500, () => UFT_Invoker.ShowOrderWindowDeleg(objOrWin, false));
                 return;
             }
             UFT_Invoker.ShowOrderWindowDeleg(objOrWin, false);
         }
         /// <summary>
-        /// This is the keyboard-navigator counterpart for CNTOrderBookItem rows. It differs from
+        /// This is the keyboard-navigator counterpart for OrderBookItem rows. It differs from
         /// ModifyOrderWindow in several ways: buy is detected only by the text "BUY", SetVMProp
         /// receives true, there is no status or scrip-detail validation, and there is no block-deal
         /// branch.
         /// </summary>
         public void CalledFromKeyNavigatorCNC(object obj)
         {
-            CNTOrderBookItem s = obj as CNTOrderBookItem;
+            OrderBookItem s = obj as OrderBookItem;
             bool bIsBuy = s.TransactionType == "BUY" ? true : false;
             if (s.Product == ExchProd_Data.GetProdText(UFT_IndTerms.sCNC, NorenConstants.UFTDataForm.Default) || s.Product == ExchProd_Data.GetProdText(UFT_IndTerms.sCNCA, NorenConstants.UFTDataForm.Default))
             {
@@ -499,7 +498,7 @@ namespace SyvaDex.UFT_Stores
                 else if (s.SnoOrderType == UFTConstants.AMO || s.SnoOrderType == UFTConstants.MMO)
                 {
                     string sMsg = string.Format(BrineLor.intro_CNC_MMO_AMO, s.Product, s.UIStatus);
-                    UFT_Helper.ApplicationMessageBox(null, BrineLor.CAPTION_Info, sMsg, NorenConstants.IconType.Information);
+                    UFT_Helper.ShowMessageBox(null, BrineLor.CAPTION_Info, sMsg, NorenConstants.IconType.Information);
                     return;
                 }
                 else if (s.Product == ExchProd_Data.GetProdText(UFT_IndTerms.sCNC, NorenConstants.UFTDataForm.Default))
@@ -542,7 +541,7 @@ namespace SyvaDex.UFT_Stores
             IList<GridRowInfo> dataRows = objOpenOrdBook.tableViewOpen.GetSelectedRows();
             if (dataRows == null || dataRows.Count == 0)
             {
-                UFT_Helper.ApplicationMessageBox(App.MainWindow, BrineLor.CAPTION_Info, BrineLor.intro_mnOrdSel, NorenConstants.IconType.Information);
+                UFT_Helper.ShowMessageBox(App.MainWindow, BrineLor.CAPTION_Info, BrineLor.intro_mnOrdSel, NorenConstants.IconType.Information);
                 return;
             }
             foreach (GridRowInfo row in dataRows)
@@ -560,10 +559,10 @@ namespace SyvaDex.UFT_Stores
             {
                 if (dataRows.Count == 1)
                 {
-                    UFT_Helper.ApplicationMessageBox(App.MainWindow, BrineLor.CAPTION_Info, reton, NorenConstants.IconType.Information);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, BrineLor.CAPTION_Info, reton, NorenConstants.IconType.Information);
                     return;
                 }
-                UFT_Helper.ApplicationMessageBox(App.MainWindow, BrineLor.CAPTION_Info, BrineLor.intro_mnValidOrd, NorenConstants.IconType.Information);
+                UFT_Helper.ShowMessageBox(App.MainWindow, BrineLor.CAPTION_Info, BrineLor.intro_mnValidOrd, NorenConstants.IconType.Information);
                 return;
             }
             // Confirmation is on by default and is skipped only when the setting is turned off.
@@ -573,7 +572,7 @@ namespace SyvaDex.UFT_Stores
                     order = BrineLor.CaptCanConOr + "' " + orders[0].OrderNum + " '?";
                 else
                     order = BrineLor.CaptCanConOrs1 + "(" + orders.Count + ")" + BrineLor.CaptCanConOrs2;
-                int resDisplay1 = UFT_Helper.ApplicationMessageBox(App.MainWindow, BrineLor.CAPTION_Question, order, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, true);
+                int resDisplay1 = UFT_Helper.ShowMessageBox(App.MainWindow, BrineLor.CAPTION_Question, order, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, true);
                 if (resDisplay1 != (int)NorenConstants.ResMessageBox.Yes)
                     return;
             }
@@ -587,7 +586,7 @@ namespace SyvaDex.UFT_Stores
                 // request.
                 od.NorenOrdNum = UFT_Convertor.GetULongValue(orders[i].OrderNum);
                 od.OrdSrc = "OrdBook";
-                od.SrcUserId = NorenStores.SessData.LoggedInUser;
+                od.SrcUserId = NorenStores.userData.LoggedInUser;
                 NorenStores.norenBroker.CancelOrder(od, bMultiOrd, orders[i].Exchange);
             }
             UFT_Helper.EnqueWindowCloseDeque();
@@ -667,7 +666,7 @@ namespace SyvaDex.UFT_Stores
                         }
                     }
                 }
-                int iEn = NorenStores.SessData.GetDecimalNo();
+                int iEn = NorenStores.userData.GetDecimalNo();
                 StatusBarBuyQty = iBuyQty.ToString(UFTConstants.ThousandSeparator);
                 StatusBarBuyVal = UFT_Convertor.GetDecimalPreci_Str(dBuyVal, iEn);
                 StatusBarSellVal = UFT_Convertor.GetDecimalPreci_Str(dSellVal, iEn);

@@ -37,6 +37,10 @@ namespace SyvaDex.UFT_Stores
 
 
         public static bool CheckUserPrevValue = true;
+        /// <summary>Order, trade and alert toasts are shown (user setting, on by default).</summary>
+        public static bool ShowToasts = true;
+        /// <summary>The "alert created" toast is left out even when toasts are shown.</summary>
+        public static bool MuteAlertCreation;
         public static bool IsTgetMsgTriggered;
         public static bool IsComplete, IsSnapshotStarted, IsFirstSnapshot;
 
@@ -92,7 +96,7 @@ namespace SyvaDex.UFT_Stores
         {
             // Updates for disabled exchange segments are dropped before any list or dictionary
             // changes.
-            if (!NorenStores.YYOms_Stores.IsSegmentEnabled(safBroadcastParams.ExchSeg))
+            if (!NorenStores.userData.IsExchSegEnabled(safBroadcastParams.ExchSeg))
             {
                 return;
             }
@@ -110,7 +114,7 @@ namespace SyvaDex.UFT_Stores
                     BookNorenCollection().RemoveSafely(orderBookItem);
                     TradeNorenCollection().AddNext(orderBookItem);
                 }
-                UFT_Helper.AddLog(orderBookItem, false);
+                UFT_Helper.LogOrderUpdate(orderBookItem, false);
             }
             else
             {
@@ -128,11 +132,11 @@ namespace SyvaDex.UFT_Stores
                 // Dictionary.Add throws on a duplicate key. This is reached only when TryGetValue
                 // missed, so each NorenOrdNum is stored once.
                 OrderItems.Add(safBroadcastParams.NorenOrdNum, orderBookItem);
-                UFT_Helper.AddLog(orderBookItem, true);
+                UFT_Helper.LogOrderUpdate(orderBookItem, true);
             }
             // Only updates for the logged-in user raise a notification. IsSnapshot is passed
             // through so the notification manager can tell replayed orders from live ones.
-            if (orderBookItem.User == NorenStores.YYOms_Stores.LoggedInUser)
+            if (orderBookItem.User == NorenStores.userData.LoggedInUser)
             {
                 NorenStores.NotificationManager?.AddOrderNotification(orderBookItem, IsSnapshot);
             }
@@ -155,23 +159,23 @@ namespace SyvaDex.UFT_Stores
                 // on other accounts skip this filter.
                 if (safBroadcastParams.AcctId == CNTOrdersStore.GetCNTAccountId())
                 {
-                    NorenStores.CNTOrdersStore.OnGetCNTOrderUpdate(safBroadcastParams, null);
-                    if (NorenStores.YYOms_Stores.UserPrivilege == NorenConstants.UserPrev.Admin || NorenStores.YYOms_Stores.UserPrivilege == NorenConstants.UserPrev.SuperAdmin)
+                    NorenStores.CNTOrderStore.OnGetCNTOrderUpdate(safBroadcastParams, null);
+                    if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.Admin || NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.SuperAdmin)
                     {
                         UpdatesanitizeUsedOrders(safBroadcastParams);
                         continue;
                     }
-                    if (NorenStores.YYOms_Stores.UserPrivilege == NorenConstants.UserPrev.Broker && safBroadcastParams.BrokerId == NorenStores.YYOms_Stores.GetLoggedInBrokerId())
+                    if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.Broker && safBroadcastParams.BrokerId == NorenStores.userData.get_LoggedInBroker())
                     {
                         UpdatesanitizeUsedOrders(safBroadcastParams);
                         continue;
                     }
-                    if (NorenStores.YYOms_Stores.UserPrivilege == NorenConstants.UserPrev.Region && safBroadcastParams.Region == NorenStores.YYOms_Stores.Region)
+                    if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.Region && safBroadcastParams.Region == NorenStores.userData.Region)
                     {
                         UpdatesanitizeUsedOrders(safBroadcastParams);
                         continue;
                     }
-                    if (NorenStores.YYOms_Stores.UserPrivilege == NorenConstants.UserPrev.User && safBroadcastParams.UserId == NorenStores.YYOms_Stores.LoggedInUser)
+                    if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.User && safBroadcastParams.UserId == NorenStores.userData.LoggedInUser)
                     {
                         UpdatesanitizeUsedOrders(safBroadcastParams);
                         continue;
@@ -225,10 +229,10 @@ namespace SyvaDex.UFT_Stores
                 CancelOrderParams cancelOrderParams = new CancelOrderParams();
                 cancelOrderParams.NorenOrdNum = UFT_Convertor.GetULongValue(item2);
                 cancelOrderParams.OrdSrc = string.Empty;
-                cancelOrderParams.SrcUserId = NorenStores.YYOms_Stores.LoggedInUser;
+                cancelOrderParams.SrcUserId = NorenStores.userData.LoggedInUser;
                 NorenStores.CancelOrderOperation.CancelOrder(cancelOrderParams, isMulipleOrders, string.Empty);
             }
-            UFT_Helper.AddLog("You cancelled all orders from : " + NorenStores.YYOms_Stores.LoggedInUser, string.Empty, NorenConstants.LogMsgType.Info);
+            UFT_Helper.ShowLogMessage("You cancelled all orders from : " + NorenStores.userData.LoggedInUser, string.Empty, NorenConstants.LogMsgType.Info);
             UFT_Helper.PlaySound();
         }
 
@@ -284,7 +288,7 @@ namespace SyvaDex.UFT_Stores
 
         public void Updateorderresponse(byte[] obj)
         {
-            UFT_Helper.AddLog("Book OrderCount :" + OrderItems.Count, string.Empty, NorenConstants.LogMsgType.Debug);
+            UFT_Helper.ShowLogMessage("Book OrderCount :" + OrderItems.Count, string.Empty, NorenConstants.LogMsgType.Debug);
             if (NorenStores.LoadingStatus == NorenConstants.AppStatus.Loading)
             {
                 NorenStores.YYUI_OrderBook.ShowLoadingMessage("We are fetching your Orders.Please wait...");
@@ -321,7 +325,7 @@ namespace SyvaDex.UFT_Stores
                 }
                 catch (Exception)
                 {
-                    UFT_Helper.AddLog("Startcomplete error in thread : ", string.Empty, NorenConstants.LogMsgType.Info);
+                    UFT_Helper.ShowLogMessage("Startcomplete error in thread : ", string.Empty, NorenConstants.LogMsgType.Info);
                 }
             });
 
@@ -389,7 +393,7 @@ namespace SyvaDex.UFT_Stores
         {
             // Place and modify requests are deferred by 300 ms through DelayedInvoke instead of
             // being sent immediately.
-            UFT_Helper.DelayedInvoke.Invoke(300, delegate
+            UFT_Helper.RunOnStaThreadWhenReady.Invoke(300, delegate
             {
                 UFT_Invoker.UFT_ExecutePlaceorder(placeOrderParams, scripData);
             });
@@ -397,7 +401,7 @@ namespace SyvaDex.UFT_Stores
 
         public void AModifyorder(ModifyOrderParams modifyOrderParams, ScripData scripData, OrderBookItem yyOrderBookItem)
         {
-            UFT_Helper.DelayedInvoke.Invoke(300, delegate
+            UFT_Helper.RunOnStaThreadWhenReady.Invoke(300, delegate
             {
                 UFT_Invoker.UFT_ExecutePlaceorder(modifyOrderParams, scripData, yyOrderBookItem);
             });

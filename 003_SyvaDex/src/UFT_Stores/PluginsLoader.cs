@@ -89,7 +89,7 @@ public sealed class PluginsLoader
         {
             // The plugin subfolder name comes from the store configuration. If that folder or its
             // files are missing, nothing is composed and Plugins stays null.
-            string text = UFTConfig.GetStoreItem(n.cor(-184057688));
+            string text = UFTConfig.GetConfigValue(n.cor(-184057688));
             string path = Path.Combine(UFTConstants.PluginsBasePath, text);
             if (!Directory.Exists(path))
             {
@@ -165,13 +165,13 @@ public sealed class PluginsLoader
                 }
                 if (item.Value.PluggerRoleKey == n.cor(-184057853))
                 {
-                    if (!NorenStores.userData.AllowedFeatures.Contains(n.cor(-184356077)))
+                    if (!NorenStores.userData.EnabledSegSet.Contains(n.cor(-184356077)))
                     {
                         message = n.cor(-184057781) + item.Value.PluggerName + n.cor(-184057814);
                         UFT_Helper.ShowLogMessage(message, string.Empty);
                     }
                 }
-                else if (!NorenStores.userData.AllowedPluginRoles.Contains(item.Value.PluggerRoleKey))
+                else if (!NorenStores.userData.EnabledSegSet.Contains(item.Value.PluggerRoleKey))
                 {
                     message = n.cor(-184057781) + item.Value.PluggerName + n.cor(-184476704);
                     UFT_Helper.ShowLogMessage(message, string.Empty);
@@ -179,7 +179,7 @@ public sealed class PluginsLoader
                 // Every rejection check runs only while message is still empty, so the first
                 // failing check decides the reason that is stored. Checks are in this order: role,
                 // module, version, schema, integration, name.
-                if (string.IsNullOrEmpty(message) && item.Value.PluggerRoleKey == n.cor(-184526486) && !NorenStores.userData.AllowedModules.Contains(n.cor(-184312051)))
+                if (string.IsNullOrEmpty(message) && item.Value.PluggerRoleKey == n.cor(-184526486) && !NorenStores.userData.EnabledSegSet.Contains(n.cor(-184312051)))
                 {
                     message = n.cor(-184057781) + item.Value.PluggerName + n.cor(-184057408);
                     UFT_Helper.ShowLogMessage(message, string.Empty);
@@ -249,7 +249,7 @@ public sealed class PluginsLoader
                 {
                     // This call runs before MenuName and GroupName get their defaults, so a plugin
                     // that opens here still sees its original values.
-                    UFT_Invoker.InvokePlugin(item.Value.PluggerName, null);
+                    UFT_Invoker.InvokePlugin(item.Value.PluggerName, (PluginParameters)null);
                 }
                 // IsNullOrWhiteSpace also covers null and empty, so the first test adds nothing. A
                 // blank menu becomes the default tab, and a blank group becomes an empty caption.
@@ -267,12 +267,12 @@ public sealed class PluginsLoader
                 if (!item.Value.HideInRibbon)
                 {
                     bool placed = false;
-                    for (int i = 0; i < mainWindow.MainRibbon.Items.Count; i++)
+                    for (int i = 0; i < mainWindow.pve.Items.Count; i++)
                     {
                         // This cast throws if the ribbon holds any page that is not a
                         // UFT_RibbonPage. The outer catch then skips the plugin, after it has
                         // already been added to LoadedPlugins.
-                        UFT_RibbonPage ribbonPage = (UFT_RibbonPage)mainWindow.MainRibbon.Items[i];
+                        UFT_RibbonPage ribbonPage = (UFT_RibbonPage)mainWindow.pve.Items[i];
                         if (ribbonPage.Caption.ToString() == item.Value.MenuName)
                         {
                             for (int j = 0; j < ribbonPage.Groups.Count; j++)
@@ -304,7 +304,7 @@ public sealed class PluginsLoader
                         pageGroup.Caption = item.Value.GroupName;
                         pageGroup.Items.Add(innerbarcmp);
                         newPage.Groups.Add(pageGroup);
-                        mainWindow.MainRibbon.Items.Add(newPage);
+                        mainWindow.pve.Items.Add(newPage);
                     }
                 }
                 // Shortcuts are only bound for plugins that have a ribbon button, since the key
@@ -372,7 +372,7 @@ public sealed class PluginsLoader
                 return;
             }
             PluginParameters parameters = new PluginParameters();
-            MarketWatchItem mItem = UFT_Helper.GetSelectedMarketWatchItem(false);
+            MarketWatchItem mItem = UFT_Helper.GetSelMwItem(false);
             if (mItem != null)
             {
                 // The symbol key joins exchange, token and trading symbol with one separator. With
@@ -531,9 +531,9 @@ public sealed class PluginsLoader
                         component.RibbonGrpName = string.Empty;
                     }
                     bool placed = false;
-                    for (int i = 0; i < mainWindow.MainRibbon.Items.Count; i++)
+                    for (int i = 0; i < mainWindow.pve.Items.Count; i++)
                     {
-                        UFT_RibbonPage ribbonPage = (UFT_RibbonPage)mainWindow.MainRibbon.Items[i];
+                        UFT_RibbonPage ribbonPage = (UFT_RibbonPage)mainWindow.pve.Items[i];
                         if (ribbonPage.Caption.ToString() == component.RibbonTabName)
                         {
                             for (int j = 0; j < ribbonPage.Groups.Count; j++)
@@ -565,7 +565,7 @@ public sealed class PluginsLoader
                         pageGroup.Caption = component.RibbonGrpName;
                         pageGroup.Items.Add(barButtonItem);
                         newPage.Groups.Add(pageGroup);
-                        mainWindow.MainRibbon.Items.Add(newPage);
+                        mainWindow.pve.Items.Add(newPage);
                     }
                     UFT_Helper.ShowLogMessage(n.cor(-184056140) + component.ComponentName + n.cor(-184057458) + component.Version + n.cor(-184056231), string.Empty, NorenConstants.LogMsgType.Normal);
                 }
@@ -590,7 +590,7 @@ public sealed class PluginsLoader
             // The whitelist file holds Base64 of ASCII JSON text. A missing file or one that fails
             // to parse leaves the list empty, and an empty list allows every integration ID.
             byte[] bytes = Convert.FromBase64String(File.ReadAllText(path));
-            UFT_Helper.DeserializeFromJson(System.Text.Encoding.ASCII.GetString(bytes), ref _pluginsWhiteList);
+            UFT_Helper.TryDeserailizeString(System.Text.Encoding.ASCII.GetString(bytes), ref _pluginsWhiteList);
             // DeserializeFromJson takes the field by ref and may set it to null. Resetting it here
             // keeps the ContainsKey calls from throwing.
             if (_pluginsWhiteList == null)
@@ -610,7 +610,7 @@ public sealed class PluginsLoader
         {
             // If the sender is not a button, this throws a null reference, and it is silently
             // ignored just like any failure inside the invoked extension.
-            UFT_Invoker.InvokePlugin((inobj as BarButtonItem).Tag as IExtPluginCompo);
+            UFT_Invoker.InvokePluginComponent((inobj as BarButtonItem).Tag as IExtPluginCompo);
         }
         catch (Exception)
         {

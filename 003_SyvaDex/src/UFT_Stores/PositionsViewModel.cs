@@ -264,19 +264,19 @@ namespace SyvaDex.UFT_Stores
             SelectedPositionItems.CollectionChanged += SelectedPositionItems_CollectionChanged;
 
             // bDisRefreshAll is true when the session lacks the cPAM field.
-            bDisRefreshAll = !UFT_Helper.ContainField(UFTConstants.cPAM);
+            bDisRefreshAll = !UFT_Helper.IsRoleEnabled(UFTConstants.cPAM);
 
             // Only Trader and TraderCtcl sessions set the shared IsTradeInv flag. It selects the
             // GetAllPositions path in RefreshAll and update mode in AddPosition.
-            if (NorenStores.UserSession.UserPrivilege == UserPrev.Trader || NorenStores.UserSession.UserPrivilege == UserPrev.TraderCtcl)
+            if (NorenStores.userData.UserPrivilege == UserPrev.Trader || NorenStores.userData.UserPrivilege == UserPrev.TraderCtcl)
             {
                 IsTradeInv = true;
             }
 
             // DisableDaywise follows the presence of the DaywisePositions module.
-            DisableDaywise = UFT_Helper.ContainField(ModuleID_Operations.DaywisePositions);
+            DisableDaywise = UFT_Helper.IsRoleEnabled(ModuleID_Operations.DaywisePositions);
 
-            _DealerRefreshAll = UFT_Helper.ContainField(ModuleID_Operations.DealerRefreshAll);
+            _DealerRefreshAll = UFT_Helper.IsRoleEnabled(ModuleID_Operations.DealerRefreshAll);
 
 
             // Both lists are rebuilt on each read with AllStr first, so both counts are at least
@@ -302,7 +302,7 @@ namespace SyvaDex.UFT_Stores
             timer.Tick += ttmr_Tick;
             timer.Start();
 
-            if (NorenStores.UserSession.UserPrivilege == UserPrev.Viewer)
+            if (NorenStores.userData.UserPrivilege == UserPrev.Viewer)
             {
                 // A null account list compares false here, so only a known list of at most one
                 // account gets this layout. Single-account viewers start in refresh-all mode with
@@ -365,7 +365,7 @@ namespace SyvaDex.UFT_Stores
 
         /// <summary>
         /// A null value is stored but neither saved nor applied. A non-null value is saved, and the
-        /// list is rebound through whichever instance NorenStores.PositionsVM holds.
+        /// list is rebound through whichever instance NorenStores.positionsViewModel holds.
         /// </summary>
         public static Brush BackgroundColor
         {
@@ -376,7 +376,7 @@ namespace SyvaDex.UFT_Stores
                 if (ThemeBackground != null)
                 {
                     SaveColorSettings();
-                    NorenStores.PositionsVM?.RefreshPositionsList();
+                    NorenStores.positionsViewModel?.RefreshPositionsList();
                 }
             }
         }
@@ -408,9 +408,9 @@ namespace SyvaDex.UFT_Stores
                 try
                 {
                     string[] colorValues = resToken.Value.Split('|', StringSplitOptions.None);
-                    RateColor = UFT_Helper.GetBrushFromString(colorValues[0]);
-                    RedColor = UFT_Helper.GetBrushFromString(colorValues[1]);
-                    BackgroundColor = UFT_Helper.GetBrushFromString(colorValues[2]);
+                    RateColor = UFT_Helper.GetBrushFromID(colorValues[0]);
+                    RedColor = UFT_Helper.GetBrushFromID(colorValues[1]);
+                    BackgroundColor = UFT_Helper.GetBrushFromID(colorValues[2]);
                 }
                 catch
                 {
@@ -670,7 +670,7 @@ namespace SyvaDex.UFT_Stores
             {
                 _EnabledSegExchanges.Clear();
                 _EnabledSegExchanges.Add(AllStr);
-                foreach (string itm in NorenStores.UserSession.EnabledExchanges)
+                foreach (string itm in NorenStores.userData.EnabledExchanges)
                 {
                     if (itm == SegGroup1A || itm == SegGroup1B)
                     {
@@ -721,7 +721,7 @@ namespace SyvaDex.UFT_Stores
             {
                 _EnabledProducts.Clear();
                 _EnabledProducts.Add(AllStr);
-                foreach (string itm in NorenStores.UserSession.EnabledProductList)
+                foreach (string itm in NorenStores.userData.EnabledProductList)
                 {
                     _EnabledProducts.Add(itm);
                 }
@@ -1232,8 +1232,8 @@ namespace SyvaDex.UFT_Stores
 
                 catch (Exception ex)
                 {
-                    UFT_Helper.WriteLog("ClickRefresh: ", string.Empty, LogMsgType.Error);
-                    UFT_Helper.HandelException(ex);
+                    UFT_Helper.ShowLogMessage("ClickRefresh: ", string.Empty, LogMsgType.Error);
+                    UFT_Helper.LogException(ex);
                 }
                 OnPropertyChanged(nameof(IsDaywisePos));
             }
@@ -1434,21 +1434,21 @@ namespace SyvaDex.UFT_Stores
 
             // A composite segment passes only if its group is enabled and the segment of every
             // non-null child order is enabled too. One disabled child drops the whole record.
-            if (NorenStores.UserSession.CheckSegmentExchange(position.ExchSeg))
+            if (NorenStores.userData.CheckSegmentExchange(position.ExchSeg))
             {
-                if (!NorenStores.UserSession.EnabledSegmentGroups.Contains(position.ExchSeg))
+                if (!NorenStores.userData.EnabledSegmentGroups.Contains(position.ExchSeg))
                     return;
 
                 if (position.ChildOrders != null)
                 {
                     foreach (ChildOrders child in position.ChildOrders)
                     {
-                        if (child != null && !NorenStores.UserSession.IsSegmentEnabled(child.ExchSeg))
+                        if (child != null && !NorenStores.userData.IsExchSegEnabled(child.ExchSeg))
                             return;
                     }
                 }
             }
-            else if (!NorenStores.UserSession.IsSegmentEnabled(position.ExchSeg))
+            else if (!NorenStores.userData.IsExchSegEnabled(position.ExchSeg))
             {
                 return;
             }
@@ -1570,7 +1570,7 @@ namespace SyvaDex.UFT_Stores
             }
             catch (Exception ex)
             {
-                UFT_Helper.HandelException(ex);
+                UFT_Helper.LogException(ex);
             }
         }
 
@@ -1584,15 +1584,15 @@ namespace SyvaDex.UFT_Stores
         {
             ResponseCount++;
             string posType = IsDaywisePos ? "DayPos" : "NetPos";
-            UFT_Helper.WriteLog(string.Format("{0} Positions Response: {1}, Count: {2}, Entity: {3}", posType, responseMsg, PositionsList.Count.ToString(), NorenConstants.GetDescription(CurrentEntityType)), string.Empty, LogMsgType.Info);
+            UFT_Helper.ShowLogMessage(string.Format("{0} Positions Response: {1}, Count: {2}, Entity: {3}", posType, responseMsg, PositionsList.Count.ToString(), NorenConstants.GetDescription(CurrentEntityType)), string.Empty, LogMsgType.Info);
 
             // Dealer mode keeps conversion and square-off disabled, as set by ApplyEntityFilter.
             if (CurrentEntityType != EntityType.Dealer)
             {
                 IsPositionConvEnabled = true;
-                if (NorenStores.PosConversionVM != null)
+                if (NorenStores.positionsViewModel != null)
                 {
-                    NorenStores.PosConversionVM.IsPositionConvEnabled = true;
+                    NorenStores.positionsViewModel.IsPositionConvEnabled = true;
                 }
                 SquareOffEnabled = true;
             }
@@ -1628,7 +1628,7 @@ namespace SyvaDex.UFT_Stores
         {
             if (!IsSpeedMode)
             {
-                if (PositionsList.Count <= 10 || NorenStores.UserSession.UserPrivilege == UserPrev.Viewer)
+                if (PositionsList.Count <= 10 || NorenStores.userData.UserPrivilege == UserPrev.Viewer)
                 {
                     ExtendViewInterval(1000ul);
                     return;
@@ -1664,7 +1664,7 @@ namespace SyvaDex.UFT_Stores
 
         private void ResetWindowLayout()
         {
-            if (UFT_Helper.UFTConfirmPopup(null, "Confirm", "Do you want to reset the positions window?", MsgBoxButtons.OKCancel, IconType.Warning, false, string.Empty) != 1)
+            if (UFT_Helper.ShowMessageBox(null, "Confirm", "Do you want to reset the positions window?", MsgBoxButtons.OKCancel, IconType.Warning, false, string.Empty) != 1)
                 return;
 
             ClearPositions();
@@ -1699,9 +1699,9 @@ namespace SyvaDex.UFT_Stores
                     RefreshAllEnabled = false;
                 }
                 IsPositionConvEnabled = false;
-                if (NorenStores.PosConversionVM != null)
+                if (NorenStores.positionsViewModel != null)
                 {
-                    NorenStores.PosConversionVM.IsPositionConvEnabled = false;
+                    NorenStores.positionsViewModel.IsPositionConvEnabled = false;
                 }
                 SquareOffEnabled = false;
                 SLSquareOffEnabled = false;
@@ -1712,9 +1712,9 @@ namespace SyvaDex.UFT_Stores
             IsFilterDisabled = false;
             RefreshAllEnabled = true;
             IsPositionConvEnabled = true;
-            if (NorenStores.PosConversionVM != null)
+            if (NorenStores.positionsViewModel != null)
             {
-                NorenStores.PosConversionVM.IsPositionConvEnabled = true;
+                NorenStores.positionsViewModel.IsPositionConvEnabled = true;
             }
             SquareOffEnabled = true;
             SLSquareOffEnabled = true;
@@ -1758,7 +1758,7 @@ namespace SyvaDex.UFT_Stores
                         if (isTrade)
                         {
                             _PosWindow.txtSqrPercQty.Focus();
-                            UFT_Helper.UFTPopup(null, "Information", "Square-off quantity is less than the lot size.", IconType.Exclamation);
+                            UFT_Helper.ShowMessageBox(null, "Information", "Square-off quantity is less than the lot size.", IconType.Exclamation);
                         }
                     }
                     qty = calcQty;
@@ -1782,7 +1782,7 @@ namespace SyvaDex.UFT_Stores
                     if (isTrade)
                     {
                         _PosWindow.txtSqrQty.Focus();
-                        UFT_Helper.UFTPopup(null, "Information", "Square-off quantity is less than the lot size.", IconType.Exclamation);
+                        UFT_Helper.ShowMessageBox(null, "Information", "Square-off quantity is less than the lot size.", IconType.Exclamation);
                     }
                 }
                 qty = calcQty;
@@ -1872,7 +1872,7 @@ namespace SyvaDex.UFT_Stores
                         prcTxt = PriceTxt;
                     }
 
-                    UFT_Helper.CE_func(isSplitOrdr0, IsDaywisePos, ufTPopup.IsOptionChecked(), !IsSqrPercQty, false, isTrade, item, frezQty, mktProtPerc, grpMwItem, prcTxt);
+                    UFT_Helper.SendRMSSquareOff(isSplitOrdr0, IsDaywisePos, ufTPopup.GetCheckOption(), !IsSqrPercQty, false, isTrade, item, frezQty, mktProtPerc, grpMwItem, prcTxt);
 
                     SqrQty = null;
                     SqrPercQty = null;
@@ -1897,7 +1897,7 @@ namespace SyvaDex.UFT_Stores
                             prcTxt = PriceTxt;
                         }
 
-                        UFT_Helper.CE_func(isSplitOrdr0, IsDaywisePos, ufTPopup.IsOptionChecked(), !IsSqrPercQty, false, isTrade, item, frezQty, mktProtPerc, grpMwItem, prcTxt);
+                        UFT_Helper.SendRMSSquareOff(isSplitOrdr0, IsDaywisePos, ufTPopup.GetCheckOption(), !IsSqrPercQty, false, isTrade, item, frezQty, mktProtPerc, grpMwItem, prcTxt);
                         SqrQty = null;
                         SqrPercQty = null;
 
@@ -1982,7 +1982,7 @@ namespace SyvaDex.UFT_Stores
                         prcTxt = PriceTxt;
                     }
 
-                    UFT_Helper.CE_func(isSplitOrdr0, IsDaywisePos, ufTPopup.IsOptionChecked(), !IsSqrPercQty, false, isTrade, item, frezQty, mktProtPerc, grpMwItem, prcTxt);
+                    UFT_Helper.SendRMSSquareOff(isSplitOrdr0, IsDaywisePos, ufTPopup.GetCheckOption(), !IsSqrPercQty, false, isTrade, item, frezQty, mktProtPerc, grpMwItem, prcTxt);
 
                     SqrQty = null;
                     SqrPercQty = null;
@@ -2007,7 +2007,7 @@ namespace SyvaDex.UFT_Stores
                             prcTxt = PriceTxt;
                         }
 
-                        UFT_Helper.CE_func(isSplitOrdr0, IsDaywisePos, ufTPopup.IsOptionChecked(), !IsSqrPercQty, false, isTrade, item, frezQty, mktProtPerc, grpMwItem, prcTxt);
+                        UFT_Helper.SendRMSSquareOff(isSplitOrdr0, IsDaywisePos, ufTPopup.GetCheckOption(), !IsSqrPercQty, false, isTrade, item, frezQty, mktProtPerc, grpMwItem, prcTxt);
 
                         SqrQty = null;
                         SqrPercQty = null;
@@ -2049,7 +2049,7 @@ namespace SyvaDex.UFT_Stores
             // rejected before anything else is checked.
             if (PriceTxt.Equals("0") || PriceTxt.Contains("-"))
             {
-                UFT_Helper.UFTPopup(null, "Information", "Please enter a valid price.", IconType.Stop);
+                UFT_Helper.ShowMessageBox(null, "Information", "Please enter a valid price.", IconType.Stop);
                 return;
             }
 
@@ -2086,7 +2086,7 @@ namespace SyvaDex.UFT_Stores
 
             if (sqrItems == null || sqrItems.Count == 0)
             {
-                UFT_Helper.UFTPopup(null, "Information", "Please select atleast one contracts", IconType.Stop);
+                UFT_Helper.ShowMessageBox(null, "Information", "Please select atleast one contracts", IconType.Stop);
                 return;
             }
 
@@ -2094,7 +2094,7 @@ namespace SyvaDex.UFT_Stores
             if (dmktProtPercVal > 100 || dmktProtPercVal < 0)
             {
                 _PosWindow.txtSlSqOffMktPct.Focus();
-                UFT_Helper.UFTPopup(null, "Information", "Market Protection Percentage Should be between 0-100.", IconType.Stop);
+                UFT_Helper.ShowMessageBox(null, "Information", "Market Protection Percentage Should be between 0-100.", IconType.Stop);
                 return;
             }
 
@@ -2116,12 +2116,12 @@ namespace SyvaDex.UFT_Stores
 
                 if (openCount == 0)
                 {
-                    UFT_Helper.UFTPopup(null, "Information", "Position Already Squared off", IconType.Stop);
+                    UFT_Helper.ShowMessageBox(null, "Information", "Position Already Squared off", IconType.Stop);
                     return;
                 }
 
                 int msgBoxResult = -1;
-                bool splitOrder = NorenStores.SettingsStore.GetBoolValue(UFTConstants.SqrOffSplitOrder, false);
+                bool splitOrder = NorenStores.settingsStore.GetValue(UFTConstants.SqrOffSplitOrder, false);
                 UFT_Popup confirmPopup = new UFT_Popup();
                 confirmPopup.SetCheckOption("Split Order", splitOrder);
 
@@ -2130,7 +2130,7 @@ namespace SyvaDex.UFT_Stores
                 if (msgBoxResult != 1)
                     return;
 
-                NorenStores.SettingsStore.SaveValue(UFTConstants.SqrOffSplitOrder, confirmPopup.IsOptionChecked(), false);
+                NorenStores.settingsStore.SetValue(UFTConstants.SqrOffSplitOrder, confirmPopup.GetCheckOption(), false);
             }
 
             // Only the Investor entity marks the orders as trades.
@@ -2148,7 +2148,7 @@ namespace SyvaDex.UFT_Stores
                     if (isSingleItem)
                     {
                         string pMsg = string.Format("{0} positions can not be squared off from here.", item.Product);
-                        UFT_Helper.UFTPopup(null, "Information", pMsg, IconType.Exclamation);
+                        UFT_Helper.ShowMessageBox(null, "Information", pMsg, IconType.Exclamation);
                     }
                     continue;
                 }
@@ -2158,7 +2158,7 @@ namespace SyvaDex.UFT_Stores
                     undScrip = ScripsStore.GetUndScrip(item.UniqueKey, optnType);
                 }
 
-                bool splitOrder = NorenStores.SettingsStore.GetBoolValue(UFTConstants.SqrOffSplitOrder, false);
+                bool splitOrder = NorenStores.settingsStore.GetValue(UFTConstants.SqrOffSplitOrder, false);
                 // Each row gets its own popup. Its split-order checkbox is wired to
                 // MultiAddToBlotter, which replays this row's square-off with the new setting
                 // while _isQuickSqrForMulti is true.
@@ -2199,13 +2199,13 @@ namespace SyvaDex.UFT_Stores
                 {
                     if (isSingleItem)
                     {
-                        UFT_Helper.UFTPopup(null, "Information", "Position Already Squared off", IconType.Stop);
+                        UFT_Helper.ShowMessageBox(null, "Information", "Position Already Squared off", IconType.Stop);
                     }
                     continue;
                 }
 
                 // The checkbox state of the last row processed becomes the saved default.
-                NorenStores.SettingsStore.SaveValue(UFTConstants.SqrOffSplitOrder, ufTPopup.IsOptionChecked(), false);
+                NorenStores.settingsStore.SetValue(UFTConstants.SqrOffSplitOrder, ufTPopup.GetCheckOption(), false);
             }
         }
 
@@ -2217,7 +2217,7 @@ namespace SyvaDex.UFT_Stores
         {
             if (SelectedPositionItem == null)
             {
-                UFT_Helper.UFTPopup(null, "Information", Msg_SelectOneContract_Str, IconType.Stop);
+                UFT_Helper.ShowMessageBox(null, "Information", Msg_SelectOneContract_Str, IconType.Stop);
                 return;
             }
 
@@ -2227,9 +2227,9 @@ namespace SyvaDex.UFT_Stores
 
             // The stop-loss view model is created once and reused; each call initialises it again
             // for the selected row.
-            if (NorenStores.StopLossVM == null)
+            if (NorenStores.createSLViewModel == null)
             {
-                NorenStores.StopLossVM = new CreateSLViewModel();
+                NorenStores.createSLViewModel = new CreateSLViewModel();
             }
 
             if (parameter != null && parameter is string)
@@ -2254,14 +2254,14 @@ namespace SyvaDex.UFT_Stores
             if (dmktProtPercVal > 100 || dmktProtPercVal < 0)
             {
                 _PosWindow.txtSlSqOffMktPct.Focus();
-                UFT_Helper.UFTPopup(null, "Information", "Market Protection Percentage Should be between 0-100.", IconType.Stop);
+                UFT_Helper.ShowMessageBox(null, "Information", "Market Protection Percentage Should be between 0-100.", IconType.Stop);
                 return;
             }
 
             // Flat positions are rejected here.
             if (SelectedPositionItem.NetQty == 0)
             {
-                UFT_Helper.UFTPopup(null, "Information", "Please select proper Segment and Product.", IconType.Stop);
+                UFT_Helper.ShowMessageBox(null, "Information", "Please select proper Segment and Product.", IconType.Stop);
                 return;
             }
 
@@ -2270,7 +2270,7 @@ namespace SyvaDex.UFT_Stores
             if (SelectedPositionItem.Product == ExchProd_Data.GetProductName(UFTConstants.ProductCodeA, UFTDataForm.Display) || SelectedPositionItem.Product == ExchProd_Data.GetProductName(UFTConstants.ProductCodeB, UFTDataForm.Display))
             {
                 string pMsg = String.Format(UFTConstants.Msg_SLNotAllowedFormat, SelectedPositionItem.Product);
-                UFT_Helper.UFTPopup(null, "Information", pMsg, IconType.Exclamation);
+                UFT_Helper.ShowMessageBox(null, "Information", pMsg, IconType.Exclamation);
             }
 
             if (optnType != null)
@@ -2278,7 +2278,7 @@ namespace SyvaDex.UFT_Stores
                 undScrip = ScripsStore.GetUndScrip(SelectedPositionItem.UniqueKey, optnType);
             }
 
-            NorenStores.SettingsStore.GetBoolValue(UFTConstants.SqrOffSplitOrder, false);
+            NorenStores.settingsStore.GetValue(UFTConstants.SqrOffSplitOrder, false);
 
             if (IsSqrPercQty)
             {
@@ -2291,19 +2291,19 @@ namespace SyvaDex.UFT_Stores
 
             if (SelectedPositionItem.NetQty > 0)
             {
-                NorenStores.StopLossVM.InitializeStopLossViewModel(SelectedPositionItem, undScrip, sqrPercentValue, orderQty, orderLotQty, IsSqrPercQty, isGiveUpEntity, isTrade, mktProtPerc, IsDaywisePos);
+                NorenStores.createSLViewModel.InitializeStopLossViewModel(SelectedPositionItem, undScrip, sqrPercentValue, orderQty, orderLotQty, IsSqrPercQty, isGiveUpEntity, isTrade, mktProtPerc, IsDaywisePos);
 
-                NorenStores.StopLossVM.Refresh_StopLossViewModel(SelectedPositionItem);
+                NorenStores.createSLViewModel.Refresh_StopLossViewModel(SelectedPositionItem);
             }
             else if (SelectedPositionItem.NetQty < 0)
             {
-                NorenStores.StopLossVM.InitializeStopLossViewModel(SelectedPositionItem, undScrip, sqrPercentValue, orderQty, orderLotQty, IsSqrPercQty, isGiveUpEntity, isTrade, mktProtPerc, IsDaywisePos);
+                NorenStores.createSLViewModel.InitializeStopLossViewModel(SelectedPositionItem, undScrip, sqrPercentValue, orderQty, orderLotQty, IsSqrPercQty, isGiveUpEntity, isTrade, mktProtPerc, IsDaywisePos);
 
-                NorenStores.StopLossVM.Refresh_StopLossViewModel(SelectedPositionItem);
+                NorenStores.createSLViewModel.Refresh_StopLossViewModel(SelectedPositionItem);
             }
             else
             {
-                UFT_Helper.UFTPopup(null, "Information", "Position Already Squared off", IconType.Stop);
+                UFT_Helper.ShowMessageBox(null, "Information", "Position Already Squared off", IconType.Stop);
             }
         }
 
@@ -2360,7 +2360,7 @@ namespace SyvaDex.UFT_Stores
             {
                 foreach (PositionsItem item in SelectedPositionItems)
                 {
-                    if (NorenStores.UserSession.CheckSegmentExchange(item.ExchSeg))
+                    if (NorenStores.userData.CheckSegmentExchange(item.ExchSeg))
                     {
                         PositionsItem spsItm;
                         foreach (ChildOrders cpi in item.ChilldItems)
@@ -2381,7 +2381,7 @@ namespace SyvaDex.UFT_Stores
             }
             else
             {
-                UFT_Helper.UFTPopup(null, "Information", "Please select atleast one contract item", IconType.Stop);
+                UFT_Helper.ShowMessageBox(null, "Information", "Please select atleast one contract item", IconType.Stop);
             }
         }
 
@@ -2406,7 +2406,7 @@ namespace SyvaDex.UFT_Stores
             {
                 PositionsItem stItm = psLts[0];
 
-                if (NorenStores.UserSession.CheckSegmentExchange(stItm.ExchSeg))
+                if (NorenStores.userData.CheckSegmentExchange(stItm.ExchSeg))
                 {
                     UFT_Invoker.PositionConversion(stItm, false, true, false);
                     return;
@@ -2416,7 +2416,7 @@ namespace SyvaDex.UFT_Stores
                 if (stItm.Product == ExchProd_Data.GetProductName(UFTConstants.ProductCodeA, UFTDataForm.Display) || stItm.Product == ExchProd_Data.GetProductName(UFTConstants.ProductCodeB, UFTDataForm.Display))
                 {
                     msg = String.Format(UFTConstants.Msg_ConversionNotAllowedFormat, stItm.Product);
-                    UFT_Helper.UFTPopup(null, "Information", msg, IconType.Exclamation);
+                    UFT_Helper.ShowMessageBox(null, "Information", msg, IconType.Exclamation);
                     return;
                 }
 
@@ -2430,7 +2430,7 @@ namespace SyvaDex.UFT_Stores
             }
             else
             {
-                UFT_Helper.UFTPopup(null, "Information", "Please select atleast one contract item", IconType.Stop);
+                UFT_Helper.ShowMessageBox(null, "Information", "Please select atleast one contract item", IconType.Stop);
             }
         }
 
@@ -2468,8 +2468,8 @@ namespace SyvaDex.UFT_Stores
             }
             catch (Exception ex)
             {
-                UFT_Helper.WriteLog("ClickRefresh: ", string.Empty, LogMsgType.Error);
-                UFT_Helper.HandelException(ex);
+                UFT_Helper.ShowLogMessage("ClickRefresh: ", string.Empty, LogMsgType.Error);
+                UFT_Helper.LogException(ex);
             }
         }
 
@@ -2532,32 +2532,32 @@ namespace SyvaDex.UFT_Stores
 
             if (exchange == SegGroup1)
             {
-                if (NorenStores.UserSession.IsSegmentEnabled(SegGroup1A))
+                if (NorenStores.userData.IsExchSegEnabled(SegGroup1A))
                     childSegs.Add(SegGroup1A);
-                if (NorenStores.UserSession.IsSegmentEnabled(SegGroup1B))
+                if (NorenStores.userData.IsExchSegEnabled(SegGroup1B))
                     childSegs.Add(SegGroup1B);
-                if (NorenStores.UserSession.IsSegmentEnabled(SegGroup1C))
+                if (NorenStores.userData.IsExchSegEnabled(SegGroup1C))
                     childSegs.Add(SegGroup1C);
             }
             else if (exchange == SegGroup2)
             {
-                if (NorenStores.UserSession.IsSegmentEnabled(SegGroup2A))
+                if (NorenStores.userData.IsExchSegEnabled(SegGroup2A))
                     childSegs.Add(SegGroup2A);
-                if (NorenStores.UserSession.IsSegmentEnabled(SegGroup2B))
+                if (NorenStores.userData.IsExchSegEnabled(SegGroup2B))
                     childSegs.Add(SegGroup2B);
             }
             else if (exchange == SegGroup3)
             {
-                if (NorenStores.UserSession.IsSegmentEnabled(SegGroup3A))
+                if (NorenStores.userData.IsExchSegEnabled(SegGroup3A))
                     childSegs.Add(SegGroup3A);
-                if (NorenStores.UserSession.IsSegmentEnabled(SegGroup3B))
+                if (NorenStores.userData.IsExchSegEnabled(SegGroup3B))
                     childSegs.Add(SegGroup3B);
             }
             else if (exchange == SegGroup4)
             {
-                if (NorenStores.UserSession.IsSegmentEnabled(SegGroup4A))
+                if (NorenStores.userData.IsExchSegEnabled(SegGroup4A))
                     childSegs.Add(SegGroup4A);
-                if (NorenStores.UserSession.IsSegmentEnabled(SegGroup4B))
+                if (NorenStores.userData.IsExchSegEnabled(SegGroup4B))
                     childSegs.Add(SegGroup4B);
             }
 
@@ -2616,7 +2616,7 @@ namespace SyvaDex.UFT_Stores
                 product = ExchProd_Data.GetProductName(SelectedProduct, UFTDataForm.Code);
             }
 
-            UFT_Helper.WriteLog(string.Format("{0} GetPositions: Account {1}, Exchange {2}, Product {3}, Entity {4}", posType, accountId, SelectedExchange, SelectedProduct, NorenConstants.GetDescription(entityType)), LogCategory, LogMsgType.Error);
+            UFT_Helper.ShowLogMessage(string.Format("{0} GetPositions: Account {1}, Exchange {2}, Product {3}, Entity {4}", posType, accountId, SelectedExchange, SelectedProduct, NorenConstants.GetDescription(entityType)), LogCategory, LogMsgType.Error);
 
             // Dealer replies go through PosGridScriptErrors; all other replies go through
             // FillGridScript.
@@ -2636,7 +2636,7 @@ namespace SyvaDex.UFT_Stores
                     }
                 }
             }
-            else if (NorenStores.UserSession.CheckSegmentExchange(SelectedExchange))
+            else if (NorenStores.userData.CheckSegmentExchange(SelectedExchange))
             {
                 DisableGetPosButton();
                 List<string> exchSegs = new List<string>();
@@ -2655,7 +2655,7 @@ namespace SyvaDex.UFT_Stores
                 // its earlier value.
                 if (SelectedExchange != AllStr && SelectedProduct != AllStr && !exchList.Contains(SelectedExchange))
                 {
-                    UFT_Helper.UFTPopup(null, "Information", SelectedProduct + " product is not available for " + SelectedExchange, IconType.Exclamation);
+                    UFT_Helper.ShowMessageBox(null, "Information", SelectedProduct + " product is not available for " + SelectedExchange, IconType.Exclamation);
                     return;
                 }
 
@@ -2746,7 +2746,7 @@ namespace SyvaDex.UFT_Stores
                 if (SelectedProduct == ProductGroup1 || SelectedProduct == ProductGroup2)
                 {
                     bool isFirstGroup = !(SelectedProduct == ProductGroup2);
-                    List<string> groupProducts = NorenStores.UserSession.GetExchangeProducts(SelectedExchange, isFirstGroup);
+                    List<string> groupProducts = NorenStores.userData.GetExchangeProducts(SelectedExchange, isFirstGroup);
                     if (groupProducts != null && groupProducts.Count > 0)
                     {
                         allPositions.Product = ExchProd_Data.GetProductName(groupProducts[0], UFTDataForm.Code);
@@ -2763,14 +2763,14 @@ namespace SyvaDex.UFT_Stores
                     // products, a single exchange uses that exchange's products, and AllStr keeps
                     // the session's enabled product list. The first product found becomes Product
                     // and the rest go into AuxProducts.
-                    List<string> products = NorenStores.UserSession.EnabledProductList;
+                    List<string> products = NorenStores.userData.EnabledProductList;
                     if (SelectedExchange == SegGroup1 || SelectedExchange == SegGroup2 || SelectedExchange == SegGroup3 || SelectedExchange == SegGroup4)
                     {
-                        products = NorenStores.UserSession.GetSegmentGroupProducts(SelectedExchange);
+                        products = NorenStores.userData.GetSegmentGroupProducts(SelectedExchange);
                     }
                     else if (SelectedExchange != AllStr)
                     {
-                        products = NorenStores.UserSession.GetExchangeProducts(SelectedExchange, UFTConstants.ProductFilter.None, false, false, false, string.Empty);
+                        products = NorenStores.userData.GetExchangeProducts(SelectedExchange, UFTConstants.OrderMode.Default, false, false, false, string.Empty);
                     }
 
                     if (products != null)
@@ -2841,11 +2841,11 @@ namespace SyvaDex.UFT_Stores
             {
                 if (SelectedExchange != AllStr && SelectedProduct != AllStr && !exchList.Contains(SelectedExchange))
                 {
-                    UFT_Helper.UFTPopup(null, "Information", SelectedProduct + " product is not available for " + SelectedExchange, IconType.Exclamation);
+                    UFT_Helper.ShowMessageBox(null, "Information", SelectedProduct + " product is not available for " + SelectedExchange, IconType.Exclamation);
                     return;
                 }
 
-                if (NorenStores.UserSession.CheckSegmentExchange(SelectedExchange))
+                if (NorenStores.userData.CheckSegmentExchange(SelectedExchange))
                 {
                     DisableGetPosButton();
                     List<string> exchSegs = new List<string>();
@@ -2860,7 +2860,7 @@ namespace SyvaDex.UFT_Stores
                 else
                 {
                     DisableGetPosButton();
-                    UFT_Helper.WriteLog("GetUserPositions: " + logMsg, LogCategory, LogMsgType.Error);
+                    UFT_Helper.ShowLogMessage("GetUserPositions: " + logMsg, LogCategory, LogMsgType.Error);
                     ReqBroker.SendGetUserPositionsInt(new OnResponse(FillGridScript), SelectedExchange, product, ReqSource, reqNo);
                 }
             }
@@ -2989,29 +2989,29 @@ namespace SyvaDex.UFT_Stores
             CsvExporter csv = new CsvExporter(CsvSeparator);
             foreach (PositionsItem item in exportItems)
             {
-                csv.AddField(CsvNo, CsvFmt1);
-                csv.AddField(CsvNo, CsvFmt2);
+                csv.Append(CsvNo, CsvFmt1);
+                csv.Append(CsvNo, CsvFmt2);
                 // Y for a long position, N for a short one.
-                csv.AddField(item.NetQty > 0 ? CsvYes : CsvNo, CsvFmt2);
-                csv.AddField(item.mwItem.ScripInfo.SymbolName, CsvFmt3);
-                csv.AddField(item.mwItem.ScripInfo.InstrumentName, CsvFmt2);
-                csv.AddField(CsvNo, CsvFmt2);
-                csv.AddField(string.Empty, CsvFmt4);
-                csv.AddField(string.Empty, CsvFmt2);
-                csv.AddField(string.Empty, CsvFmt5);
-                csv.AddField(CsvOrderType, CsvFmt3);
-                csv.AddField(string.Empty, CsvFmt5);
-                csv.AddField(AbsQty(item.NetQty), CsvFmt6);
-                csv.AddField(string.Empty, CsvFmt7);
-                csv.AddField(NorenStores.AccountStore.GetClientId(item.ExchSeg, item.AcctId), CsvFmt8);
+                csv.Append(item.NetQty > 0 ? CsvYes : CsvNo, CsvFmt2);
+                csv.Append(item.mwItem.ScripInfo.SymbolName, CsvFmt3);
+                csv.Append(item.mwItem.ScripInfo.InstrumentName, CsvFmt2);
+                csv.Append(CsvNo, CsvFmt2);
+                csv.Append(string.Empty, CsvFmt4);
+                csv.Append(string.Empty, CsvFmt2);
+                csv.Append(string.Empty, CsvFmt5);
+                csv.Append(CsvOrderType, CsvFmt3);
+                csv.Append(string.Empty, CsvFmt5);
+                csv.Append(AbsQty(item.NetQty), CsvFmt6);
+                csv.Append(string.Empty, CsvFmt7);
+                csv.Append(NorenStores.AccountStore.GetClientId(item.ExchSeg, item.AcctId), CsvFmt8);
                 // N for the Investor entity, Y for any other.
-                csv.AddField(CurrentEntityType == EntityType.Investor ? CsvNo : CsvYes, CsvFmt2);
-                csv.AddField(item.AcctId, CsvFmt3);
-                csv.AddField(string.Empty, CsvFmt9);
-                csv.AddField(string.Empty, CsvFmt9);
-                csv.NewLine();
+                csv.Append(CurrentEntityType == EntityType.Investor ? CsvNo : CsvYes, CsvFmt2);
+                csv.Append(item.AcctId, CsvFmt3);
+                csv.Append(string.Empty, CsvFmt9);
+                csv.Append(string.Empty, CsvFmt9);
+                csv.AppendLine();
             }
-            csv.NewLine();
+            csv.AppendLine();
             SaveExportFile(csv);
         }
 
@@ -3073,32 +3073,32 @@ namespace SyvaDex.UFT_Stores
                 return;
 
             CsvExporter csv = new CsvExporter(CsvSeparator);
-            csv.AddField("Buy/Sell", CsvFmt10);
-            csv.AddField("Sqr Qty.:", CsvFmt10);
-            csv.AddField("Disclosed Qty", CsvFmt10);
-            csv.AddField("Token", CsvFmt10);
-            csv.AddField("Price", CsvFmt10);
-            csv.AddField("Account", CsvFmt10);
-            csv.AddField("Order Type", CsvFmt10);
-            csv.AddField("Validity", CsvFmt10);
-            csv.AddField("Product", CsvFmt10);
-            csv.AddField("Client Id", CsvFmt10);
-            csv.AddField("Remarks", CsvFmt10);
-            csv.NewLine();
+            csv.Append("Buy/Sell", CsvFmt10);
+            csv.Append("Sqr Qty.:", CsvFmt10);
+            csv.Append("Disclosed Qty", CsvFmt10);
+            csv.Append("Token", CsvFmt10);
+            csv.Append("Price", CsvFmt10);
+            csv.Append("Account", CsvFmt10);
+            csv.Append("Order Type", CsvFmt10);
+            csv.Append("Validity", CsvFmt10);
+            csv.Append("Product", CsvFmt10);
+            csv.Append("Client Id", CsvFmt10);
+            csv.Append("Remarks", CsvFmt10);
+            csv.AppendLine();
 
             foreach (PositionsItem item in exportItems)
             {
                 // The side is ProductCodeB for a long position and "S" for a short one. Quantity
                 // and disclosed quantity are both the absolute net quantity, and the price is "0".
-                csv.AddField(item.NetQty > 0 ? UFTConstants.ProductCodeB : "S", CsvFmt10);
-                csv.AddField(AbsQty(item.NetQty), CsvFmt10);
-                csv.AddField(AbsQty(item.NetQty), CsvFmt10);
-                csv.AddField(item.mwItem.ScripInfo.Token, CsvFmt10);
-                csv.AddField("0", CsvFmt10);
-                csv.AddField(item.AcctId, CsvFmt10);
-                csv.AddField(CsvOrderType, CsvFmt10);
-                csv.AddField("DAY", CsvFmt10);
-                csv.AddField("CNC", CsvFmt10);
+                csv.Append(item.NetQty > 0 ? UFTConstants.ProductCodeB : "S", CsvFmt10);
+                csv.Append(AbsQty(item.NetQty), CsvFmt10);
+                csv.Append(AbsQty(item.NetQty), CsvFmt10);
+                csv.Append(item.mwItem.ScripInfo.Token, CsvFmt10);
+                csv.Append("0", CsvFmt10);
+                csv.Append(item.AcctId, CsvFmt10);
+                csv.Append(CsvOrderType, CsvFmt10);
+                csv.Append("DAY", CsvFmt10);
+                csv.Append("CNC", CsvFmt10);
 
                 // The client id is always looked up for group-1 B, including for children of
                 // composite rows.
@@ -3107,11 +3107,11 @@ namespace SyvaDex.UFT_Stores
                 {
                     clientId = NorenStores.AccountStore.GetClientId(SegGroup1B, item.AcctId);
                 }
-                csv.AddField(clientId, CsvFmt10);
-                csv.AddField(string.Empty, CsvFmt10);
-                csv.NewLine();
+                csv.Append(clientId, CsvFmt10);
+                csv.Append(string.Empty, CsvFmt10);
+                csv.AppendLine();
             }
-            csv.NewLine();
+            csv.AppendLine();
             SaveExportFile(csv);
         }
 
@@ -3146,58 +3146,58 @@ namespace SyvaDex.UFT_Stores
                 // strike and option type.
                 bool isFuture = item.InstrumentName.StartsWith(CsvFutPrefix);
 
-                csv.AddField(CsvNo, CsvFmt1);
-                csv.AddField("1", CsvFmt11);
-                csv.AddField("1", CsvFmt11);
-                csv.AddField(CsvNo, CsvFmt2);
-                csv.AddField("0", CsvFmt11);
-                csv.AddField(item.NetQty > 0 ? CsvYes : CsvNo, CsvFmt2);
-                csv.AddField(item.mwItem.ScripInfo.InstrumentName, CsvFmt12);
-                csv.AddField(item.mwItem.ScripInfo.SymbolName, CsvFmt3);
+                csv.Append(CsvNo, CsvFmt1);
+                csv.Append("1", CsvFmt11);
+                csv.Append("1", CsvFmt11);
+                csv.Append(CsvNo, CsvFmt2);
+                csv.Append("0", CsvFmt11);
+                csv.Append(item.NetQty > 0 ? CsvYes : CsvNo, CsvFmt2);
+                csv.Append(item.mwItem.ScripInfo.InstrumentName, CsvFmt12);
+                csv.Append(item.mwItem.ScripInfo.SymbolName, CsvFmt3);
                 // The expiry is stored as Unix time. It is converted to the INDIAN_ZONE time zone
                 // and written as a two-digit day, the current culture's month abbreviation in
                 // upper case, and a four-digit year.
-                csv.AddField(TimeZoneInfo.ConvertTimeFromUtc(UFT_Convertor.FromUnixTime(UFT_Convertor.GetULongValue(item.mwItem.ScripInfo.ExchExpiryDate)), UFT_Convertor.INDIAN_ZONE).ToString("ddMMMyyyy").ToUpper(), CsvFmt6);
+                csv.Append(TimeZoneInfo.ConvertTimeFromUtc(UFT_Convertor.FromUnixTime(UFT_Convertor.GetULongValue(item.mwItem.ScripInfo.ExchExpiryDate)), UFT_Convertor.INDIAN_ZONE).ToString("ddMMMyyyy").ToUpper(), CsvFmt6);
 
                 // Group-2 A always writes two decimals, so a strike of 100 becomes "100.00". Other
                 // segments write the rounded value as it is, so 100 becomes "100" and 100.5
                 // becomes "100.5".
                 if (isFuture)
                 {
-                    csv.AddField(string.Empty, CsvFmt6);
+                    csv.Append(string.Empty, CsvFmt6);
                 }
                 else if (exchSeg == SegGroup2A)
                 {
-                    csv.AddField(Math.Round(item.mwItem.ScripInfo.StrikePrice, 2).ToString("0.00"), CsvFmt6);
+                    csv.Append(Math.Round(item.mwItem.ScripInfo.StrikePrice, 2).ToString("0.00"), CsvFmt6);
                 }
                 else
                 {
-                    csv.AddField(Math.Round(item.mwItem.ScripInfo.StrikePrice, 2).ToString(), CsvFmt6);
+                    csv.Append(Math.Round(item.mwItem.ScripInfo.StrikePrice, 2).ToString(), CsvFmt6);
                 }
 
-                csv.AddField(isFuture ? string.Empty : item.mwItem.ScripInfo.OptionType, CsvFmt2);
-                csv.AddField(CsvNo, CsvFmt2);
-                csv.AddField(string.Empty, CsvFmt4);
-                csv.AddField(string.Empty, CsvFmt2);
+                csv.Append(isFuture ? string.Empty : item.mwItem.ScripInfo.OptionType, CsvFmt2);
+                csv.Append(CsvNo, CsvFmt2);
+                csv.Append(string.Empty, CsvFmt4);
+                csv.Append(string.Empty, CsvFmt2);
                 // Some fields use a different format key for group-2 A.
-                csv.AddField(string.Empty, exchSeg == SegGroup2A ? CsvFmt7 : CsvFmt5);
-                csv.AddField(CsvOrderType, CsvFmt3);
-                csv.AddField(string.Empty, exchSeg == SegGroup2A ? CsvFmt13 : CsvFmt5);
-                csv.AddField(AbsQty(item.NetQty), CsvFmt6);
-                csv.AddField(string.Empty, CsvFmt7);
+                csv.Append(string.Empty, exchSeg == SegGroup2A ? CsvFmt7 : CsvFmt5);
+                csv.Append(CsvOrderType, CsvFmt3);
+                csv.Append(string.Empty, exchSeg == SegGroup2A ? CsvFmt13 : CsvFmt5);
+                csv.Append(AbsQty(item.NetQty), CsvFmt6);
+                csv.Append(string.Empty, CsvFmt7);
 
                 string clientId = NorenStores.AccountStore.GetClientId(item.ExchSeg, item.AcctId);
-                csv.AddField(clientId ?? string.Empty, CsvFmt8);
+                csv.Append(clientId ?? string.Empty, CsvFmt8);
 
-                csv.AddField(CurrentEntityType == EntityType.Investor ? CsvNo : CsvYes, CsvFmt2);
-                csv.AddField(item.AcctId, CsvFmt3);
-                csv.AddField(string.Empty, CsvFmt14);
-                csv.AddField("0", CsvFmt2);
-                csv.AddField(string.Empty, CsvFmt15);
-                csv.AddField(string.Empty, CsvFmt3);
-                csv.NewLine();
+                csv.Append(CurrentEntityType == EntityType.Investor ? CsvNo : CsvYes, CsvFmt2);
+                csv.Append(item.AcctId, CsvFmt3);
+                csv.Append(string.Empty, CsvFmt14);
+                csv.Append("0", CsvFmt2);
+                csv.Append(string.Empty, CsvFmt15);
+                csv.Append(string.Empty, CsvFmt3);
+                csv.AppendLine();
             }
-            csv.NewLine();
+            csv.AppendLine();
             SaveExportFile(csv);
         }
 
@@ -3222,15 +3222,15 @@ namespace SyvaDex.UFT_Stores
 
             try
             {
-                csv.SaveToFile(saveDialog.FileName);
-                if (UFT_Helper.UFTConfirmPopup(null, "Confirm", "File exported successfully. Do you want to open it?", MsgBoxButtons.OKCancel, IconType.Information, true, string.Empty) == 1)
+                csv.Export(saveDialog.FileName);
+                if (UFT_Helper.ShowMessageBox(null, "Confirm", "File exported successfully. Do you want to open it?", MsgBoxButtons.OKCancel, IconType.Information, true, string.Empty) == 1)
                 {
                     ApiUtils.Safe_StartProcess(saveDialog.FileName);
                 }
             }
             catch (Exception ex)
             {
-                UFT_Helper.HandelException(ex);
+                UFT_Helper.LogException(ex);
             }
         }
 
@@ -3289,9 +3289,9 @@ namespace SyvaDex.UFT_Stores
                 return false;
             }
 
-            if (UFT_Helper.UFTConfirmPopup(null, "Confirm", "Basket Order operations are not available in TEQ entity", MsgBoxButtons.OKCancel, IconType.Warning, true, string.Empty) == 1)
+            if (UFT_Helper.ShowMessageBox(null, "Confirm", "Basket Order operations are not available in TEQ entity", MsgBoxButtons.OKCancel, IconType.Warning, true, string.Empty) == 1)
             {
-                NorenStores.PositionsVM?.ClickRefresh();
+                NorenStores.positionsViewModel?.ClickRefresh();
             }
 
             return false;
@@ -3348,7 +3348,7 @@ namespace SyvaDex.UFT_Stores
         {
             if (SelectedPositionItems == null || SelectedPositionItems.Count == 0)
             {
-                UFT_Helper.UFTPopup(null, "Information", UFTConstants.Msg_SelectContractsForBasket, IconType.Stop);
+                UFT_Helper.ShowMessageBox(null, "Information", UFTConstants.Msg_SelectContractsForBasket, IconType.Stop);
                 return;
             }
 
@@ -3473,7 +3473,7 @@ namespace SyvaDex.UFT_Stores
                     }
                 }
 
-                int digitPrecision = NorenStores.UserSession.DigitPrecision;
+                int digitPrecision = NorenStores.userData.DigitPrecision;
 
                 StatusBarBuyQty = brokrg_t.ToString(DecimalFormatString);
                 StatusBarBuyVal = UFT_Convertor.GetDecimalPreci_Str(brokrg_d, digitPrecision);
@@ -3601,7 +3601,7 @@ namespace SyvaDex.UFT_Stores
             GetPositions position = serverResponseData as GetPositions;
             // isFromDealer is true here, so these records never take the update path in
             // AddPosition and are always appended.
-            NorenStores.PositionsVM.AddPosition(position, true);
+            NorenStores.positionsViewModel.AddPosition(position, true);
         }
 
         #endregion

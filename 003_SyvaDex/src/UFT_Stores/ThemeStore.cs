@@ -250,12 +250,12 @@ namespace SyvaDex.UFT_Stores {
                     string Id = oMagDefn.MagName + '|' + constItem.Exchange + '|' + constItem.Token;
                     // Creates the definition view model if none exists, so the grid always
                     // receives constituents on a first load.
-                    if (NorenStores.MagDefVM == null) {
-                        NorenStores.MagDefVM = new CreateMagDefViewModel();
+                    if (NorenStores.createMagDefViewModel == null) {
+                        NorenStores.createMagDefViewModel = new CreateMagDefViewModel();
                     }
-                    if (!NorenStores.MagDefVM.ConstituentsGrid.ContainsKey(Id))
+                    if (!NorenStores.createMagDefViewModel.ConstituentsGrid.ContainsKey(Id))
                     {
-                        NorenStores.MagDefVM.ConstituentsGrid.Add(Id, constItem); }
+                        NorenStores.createMagDefViewModel.ConstituentsGrid.Add(Id, constItem); }
                 }
 
                 GetStore().Add(oMagDefn.MagName, tItem);
@@ -350,10 +350,10 @@ namespace SyvaDex.UFT_Stores {
                 // grid does not exist, and existing grid entries keep their old object rather than
                 // the rebuilt one.
                 string Id = oMagDefn.MagName + '|' + constItem.Exchange + '|' + constItem.Token;
-                if ((NorenStores.MagDefVM != null) && (NorenStores.MagDefVM.ConstituentsGrid != null)
-                    && !NorenStores.MagDefVM.ConstituentsGrid.ContainsKey(Id))
+                if ((NorenStores.createMagDefViewModel != null) && (NorenStores.createMagDefViewModel.ConstituentsGrid != null)
+                    && !NorenStores.createMagDefViewModel.ConstituentsGrid.ContainsKey(Id))
                 {
-                    NorenStores.MagDefVM.ConstituentsGrid.Add(Id, constItem);
+                    NorenStores.createMagDefViewModel.ConstituentsGrid.Add(Id, constItem);
                 }
             }
         }

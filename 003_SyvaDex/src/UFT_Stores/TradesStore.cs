@@ -182,7 +182,7 @@ internal sealed class TradesStore
 	{
 		if (NorenStores.fillsBookViewModel.FillBookList != null)
 		{
-			UFT_Helper.acma($"{"Trades point: "}{NorenStores.fillsBookViewModel.FillBookList.Count}", string.Empty, LogMsgType.Info);
+			UFT_Helper.ShowLogMessage($"{"Trades point: "}{NorenStores.fillsBookViewModel.FillBookList.Count}", string.Empty, LogMsgType.Info);
 			SortTrades();
 		}
 		if (NorenStores.AppStatus == AppStatus.Ready)
@@ -248,7 +248,7 @@ internal sealed class TradesStore
 			}
 			catch (Exception)
 			{
-				UFT_Helper.acma("Trades point: DataBaseUpdateThread -> TradesList is null", string.Empty, LogMsgType.Debug);
+				UFT_Helper.ShowLogMessage("Trades point: DataBaseUpdateThread -> TradesList is null", string.Empty, LogMsgType.Debug);
 			}
 		});
 		await Task.Run(delegate

@@ -596,7 +596,7 @@ namespace SyvaDex.UFT_Stores
             SelectedGrpName = string.Empty;
             // Admins always get the admin group offered in the list, even before it has been
             // created.
-            if ((NorenStores.OmsData.UserPrivilege == NorenConstants.UserPrev.Admin) && GrpNamesList.Contains(UFTConstants.AdminGrpName) == false)
+            if ((NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.Admin) && GrpNamesList.Contains(UFTConstants.AdminGrpName) == false)
                 GrpNamesList.Add(UFTConstants.AdminGrpName);
             if ((GrpNamesList != null) && (GrpNamesList.Count > 0))
             {
@@ -610,12 +610,12 @@ namespace SyvaDex.UFT_Stores
             if (string.IsNullOrEmpty(DelSelectedGrpName)) return;
             // Delete needs the "del" right; the admin group cannot be deleted while the user is an
             // admin.
-            if (!UFT_Helper.HasRights("del"))
+            if (!UFT_Helper.IsRoleEnabled("del"))
             {
                 UFT_Helper.ShowMessageBox(watchGrpWin, Lngstr.Failure, Lngstr.Atleast_one_tab_needed, IconType.Error);
                 return;
             }
-            if (DelSelectedGrpName.Equals(UFTConstants.AdminGrpName) && NorenStores.OmsData.UserPrivilege == NorenConstants.UserPrev.Admin)
+            if (DelSelectedGrpName.Equals(UFTConstants.AdminGrpName) && NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.Admin)
             {
                 UFT_Helper.ShowMessageBox(watchGrpWin, Lngstr.Failure, UFTConstants.CannotDeleteAdminGrpMsg, IconType.Error);
                 return;
@@ -636,21 +636,21 @@ namespace SyvaDex.UFT_Stores
                 // A limit of -1 or lower means any number of groups is allowed. The reserved
                 // group, and the admin group for admins, are left out of the count; with a limit
                 // of 5 and six names including the reserved one, a sixth group can still be added.
-                if (NorenStores.OmsData.MaxGrpNameCnt > -1)
+                if (NorenStores.userData.MaxGrpNameCnt > -1)
                 {
                     var Lst_GNames = new List<string>(MarketWatchStore.GetGroupNames());
 
                     Lst_GNames.Remove(UFTConstants.ReservedGrpName);
-                    if (NorenStores.OmsData.UserPrivilege == NorenConstants.UserPrev.Admin)
+                    if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.Admin)
                         Lst_GNames.Remove(UFTConstants.AdminGrpName);
-                    if (Lst_GNames.Count >= NorenStores.OmsData.MaxGrpNameCnt)
+                    if (Lst_GNames.Count >= NorenStores.userData.MaxGrpNameCnt)
                     {
-                        UFT_Helper.ShowMessageBox(watchGrpWin, Lngstr.Failure, $"{Lngstr.Not_Allowed_to_Add_More_WatchList_Than} {NorenStores.OmsData.MaxGrpNameCnt}", IconType.Error);
+                        UFT_Helper.ShowMessageBox(watchGrpWin, Lngstr.Failure, $"{Lngstr.Not_Allowed_to_Add_More_WatchList_Than} {NorenStores.userData.MaxGrpNameCnt}", IconType.Error);
                         return;
                     }
                 }
                 UFT_Invoker.InvokeAddGroup(strUserGrpName, false);
-                NotifyManager.ShowNotification($"{Lngstr.Group} {Lngstr.Created}: {strUserGrpName}", false);
+                NotifyManager.NotifyLog($"{Lngstr.Group} {Lngstr.Created}: {strUserGrpName}", false);
                 // Items chosen earlier in a market watch grid are added to the new group, and the
                 // selection is then discarded so it is not reused by the next create.
                 if (multiSelMwatchItemList != null)
@@ -671,7 +671,7 @@ namespace SyvaDex.UFT_Stores
                 // before the old group is removed.
                 CopyPasteView(true, prevSelectedGroup);
                 UFT_Invoker.InvokeAddGroup(strUserGrpName, false);
-                NotifyManager.ShowNotification($"{Lngstr.Group} {Lngstr.Renamed}: {strUserGrpName}", false);
+                NotifyManager.NotifyLog($"{Lngstr.Group} {Lngstr.Renamed}: {strUserGrpName}", false);
 
                 
                 {
@@ -724,7 +724,7 @@ namespace SyvaDex.UFT_Stores
                 UFT_Helper.ShowMessageBox(window, Lngstr.Failure, Lngstr.Group_Name_Reserved, IconType.Error);
                 return false;
             }
-            if((strUserGrpName == UFTConstants.AdminGrpName ) && (NorenStores.OmsData.UserPrivilege == NorenConstants.UserPrev.Admin))
+            if((strUserGrpName == UFTConstants.AdminGrpName ) && (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.Admin))
             {
                 UFT_Helper.ShowMessageBox(window, Lngstr.Failure, Lngstr.Group_Name_Reserved, IconType.Error);
                 return false;
@@ -823,15 +823,15 @@ namespace SyvaDex.UFT_Stores
                     // Interop positions are expanded into one entry per child order on a known
                     // exchange segment, and only when the segment is listed in InterOps; the
                     // parent itself is never added.
-                    if (NorenStores.OmsData.IsInteropSeg(pos.ExchSeg))
+                    if (NorenStores.userData.IsInteropSeg(pos.ExchSeg))
                     {
-                        if (NorenStores.OmsData.InterOps.Contains(pos.ExchSeg) && pos.ChilldItems != null)
+                        if (NorenStores.userData.InterOps.Contains(pos.ExchSeg) && pos.ChilldItems != null)
                         {
                             foreach (OmsProtos.ChildOrders child in pos.ChilldItems)
                             {
                                 if (child != null)
                                 {
-                                    if (NorenStores.OmsData.IsExchSeg(child.ExchSeg))
+                                    if (NorenStores.userData.IsExchSegEnabled(child.ExchSeg))
                                     {
                                         PositionsItem posInner = new PositionsItem(child, pos, true);
                                         if (posInner != null && posInner.mwItem != null)
@@ -855,7 +855,7 @@ namespace SyvaDex.UFT_Stores
                     {
                         // Non-interop positions must be on a recognised exchange segment and must
                         // carry a scrip item to be kept.
-                        if (NorenStores.OmsData.IsExchSeg(pos.ExchSeg) == false) continue;
+                        if (NorenStores.userData.IsExchSegEnabled(pos.ExchSeg) == false) continue;
                         if (this.positions.Contains(pos)) continue;
                         if (pos.mwItem != null)
                         {
@@ -875,13 +875,13 @@ namespace SyvaDex.UFT_Stores
         /// </summary>
         public void ProcessORLGPositions()
         {
-            if( NorenStores.WatchGrpVM == null)
+            if( NorenStores.watchGrpWinViewModel == null)
             {
-                NorenStores.WatchGrpVM = new WatchGrpWinViewModel();
+                NorenStores.watchGrpWinViewModel = new WatchGrpWinViewModel();
             }
             // The shared view model is created if missing, but the processing below always works
             // on this instance's own lists.
-            if (NorenStores.WatchGrpVM != null && positions != null)
+            if (NorenStores.watchGrpWinViewModel != null && positions != null)
             {
                 ProcessPositions(positions);
             }
@@ -894,9 +894,9 @@ namespace SyvaDex.UFT_Stores
             // This handles a single streamed position record with the same interop and segment
             // rules as ProcessPositions, then re-merges straight away so the grid updates per
             // record.
-            if (NorenStores.OmsData.IsInteropSeg(pos.ExchSeg))
+            if (NorenStores.userData.IsInteropSeg(pos.ExchSeg))
             {
-                if (NorenStores.OmsData.InterOps.Contains(pos.ExchSeg) == false)
+                if (NorenStores.userData.InterOps.Contains(pos.ExchSeg) == false)
                 {
                     return;
                 }
@@ -906,7 +906,7 @@ namespace SyvaDex.UFT_Stores
                     {
                         if (child != null)
                         {
-                            if (NorenStores.OmsData.IsExchSeg(child.ExchSeg))
+                            if (NorenStores.userData.IsExchSegEnabled(child.ExchSeg))
                             { 
                                 PositionsItem posInner = new PositionsItem(child, pos, true);
                                 if (posInner.mwItem != null)
@@ -925,7 +925,7 @@ namespace SyvaDex.UFT_Stores
             }
             else
             {
-                if (NorenStores.OmsData.IsExchSeg(pos.ExchSeg) == false) return;
+                if (NorenStores.userData.IsExchSegEnabled(pos.ExchSeg) == false) return;
                 if (this.positions.Contains(pos)) return;
                 if (pos.mwItem != null)
                 {
@@ -1012,7 +1012,7 @@ namespace SyvaDex.UFT_Stores
                         }
                     }
                 }
-                UFT_Helper.LogMsg($"{Lngstr.Group}-UpdatedFromPosAndHoldings#{marketWatchItems.Count.ToString()}" , string.Empty, LogMsgType.Important);
+                UFT_Helper.ShowLogMessage($"{Lngstr.Group}-UpdatedFromPosAndHoldings#{marketWatchItems.Count.ToString()}" , string.Empty, LogMsgType.Important);
                 // Each pass pushes the merged scrip list into the special group's grid, so the
                 // grid is refilled every time a callback brings new holdings or positions.
                 PerformRollOver();
@@ -1037,9 +1037,9 @@ namespace SyvaDex.UFT_Stores
 
             // Fetch Holdings
 
-            if (NorenStores.UserSession?.GetClientList().Count > 0)
+            if (NorenStores.userData?.GetClientList().Count > 0)
             {
-                MilaBex.ReqBroker.SendGetHoldingsforInvestor(handleFetchORLGHoldings, NorenStores.UserSession?.GetClientList()[0], request_id);
+                MilaBex.ReqBroker.SendGetHoldingsforInvestor(handleFetchORLGHoldings, NorenStores.userData?.GetClientList()[0], request_id);
             }
 
             MilaBex.ReqBroker.SendGetUserPositionsInt(handleORLGPositionsResponse, OmsExtension.Constants.tdType_Trd, OmsExtension.Constants.tdType_Trd, OmsExtension.Constants.tdType_Rmw, request_id);
@@ -1108,7 +1108,7 @@ namespace SyvaDex.UFT_Stores
                     // callbacks just append a holding and leave the merge to this point.
                     if ((requestID == RequestNumer.ToString()) && holdings != null && string.IsNullOrEmpty(strExtracted) == false && marketWatchItems != null)
                     {
-                        UFT_Helper.LogMsg($"{Lngstr.Group}-HoldingsFetched#{holdings.Count.ToString()}", string.Empty, LogMsgType.Important);
+                        UFT_Helper.ShowLogMessage($"{Lngstr.Group}-HoldingsFetched#{holdings.Count.ToString()}", string.Empty, LogMsgType.Important);
                         ProcHoldings();
                     }
 
@@ -1129,7 +1129,7 @@ namespace SyvaDex.UFT_Stores
             // Activating the admin group as an admin first opens it in its special mode and fills
             // it from a fresh holdings and positions fetch. It then falls through and is added
             // again as a normal group, like every other name.
-            if (SelectedGrpName.Equals(UFTConstants.AdminGrpName) && NorenStores.OmsData.UserPrivilege == NorenConstants.UserPrev.Admin)
+            if (SelectedGrpName.Equals(UFTConstants.AdminGrpName) && NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.Admin)
             {
                 UFT_Invoker.InvokeAddGroup(UFTConstants.AdminGrpName, true);
                 GetMultiSelectedMwatchItemsForRoll(UFTConstants.AdminGrpName);
@@ -1143,7 +1143,7 @@ namespace SyvaDex.UFT_Stores
         {
             // Focus is handed back to this window after a 300 ms delay, giving the group that was
             // just activated time to take focus first.
-            UFT_Helper.DelayedInvoke(300, ActivateWin);
+            UFT_Helper.RunOnStaThreadWhenReady(300, ActivateWin);
         }
         private void ActivateWin()
         {
@@ -1175,7 +1175,7 @@ namespace SyvaDex.UFT_Stores
                 // Save document
                 if (MarketWatchStore.SaveMWToPath(saveFileDialog.FileName))
                 {
-                    NotifyManager.ShowNotification(UFTConstants.ExportSuccessMsg, true);
+                    NotifyManager.NotifyLog(UFTConstants.ExportSuccessMsg, true);
                 }
             }
         }
@@ -1192,33 +1192,33 @@ namespace SyvaDex.UFT_Stores
 
                 if (string.IsNullOrWhiteSpace(extension))
                 {
-                    NotifyManager.ShowNotificationImportant(UFTConstants.InvalidFileMsg, true);
+                    NotifyManager.NotifyWarning(UFTConstants.InvalidFileMsg, true);
                     return;
                 }   
 
                 // Files with the new extension (compared ignoring case) go to the current loader,
                 // and any other extension to the old-format loader. A file without an extension is
                 // rejected before either is tried.
-                if (string.Equals(extension, UFTConstants.NewWatchFileExt, StringComparison.OrdinalIgnoreCase))
+                if (string.Equals(extension, UFTConstants.WatchFileExt, StringComparison.OrdinalIgnoreCase))
                 {
                     if (!MarketWatchStore.LoadMWFromPath(openFileDialog.FileName))
                     {
-                        NotifyManager.ShowNotificationImportant(UFTConstants.ImportFailedMsg, true);
+                        NotifyManager.NotifyWarning(UFTConstants.ImportFailedMsg, true);
                     }
                     else
                     {
-                        NotifyManager.ShowNotification(UFTConstants.ImportSuccessMsg, true);
+                        NotifyManager.NotifyLog(UFTConstants.ImportSuccessMsg, true);
                     }
                 }
                 else
                 {
                     if (!MarketWatchStore.LoadMWFromPathOld(openFileDialog.FileName))
                     {
-                        NotifyManager.ShowNotificationImportant(UFTConstants.ImportFailedMsg, true);
+                        NotifyManager.NotifyWarning(UFTConstants.ImportFailedMsg, true);
                     }
                     else
                     {
-                        NotifyManager.ShowNotification(UFTConstants.ImportSuccessMsg, true);
+                        NotifyManager.NotifyLog(UFTConstants.ImportSuccessMsg, true);
                     }
                 }
             }
@@ -1253,7 +1253,7 @@ namespace SyvaDex.UFT_Stores
             {
                 if (MarketWatchViewModel.CopiedLayout == null)
                 {
-                    NotifyManager.ShowNotificationImportant(UFTConstants.NoCopiedViewMsg, true);
+                    NotifyManager.NotifyWarning(UFTConstants.NoCopiedViewMsg, true);
                     return;
                 }
                 else
@@ -1285,7 +1285,7 @@ namespace SyvaDex.UFT_Stores
             {
                 if (MarketWatchViewModel.CopiedLayout == null)
                 {
-                    NotifyManager.ShowNotificationImportant(UFTConstants.NoCopiedViewMsg, true);
+                    NotifyManager.NotifyWarning(UFTConstants.NoCopiedViewMsg, true);
                     return;
                 }
                 else
@@ -1300,7 +1300,7 @@ namespace SyvaDex.UFT_Stores
         {
             if (MarketWatchViewModel.CopiedLayout == null)
             {
-                NotifyManager.ShowNotificationImportant(UFTConstants.NoCopiedViewMsg, true);
+                NotifyManager.NotifyWarning(UFTConstants.NoCopiedViewMsg, true);
                 return;
             }
             foreach (var item in NorenStores.DockStore.GrdDict)
@@ -1327,7 +1327,7 @@ namespace SyvaDex.UFT_Stores
                 UFT_Helper.ShowMessageBox(watchGrpWin, Lngstr.Failure, Lngstr.Select_Group_To_Rename, IconType.Error);
                 return;
             }
-            if(SelectedGrpName.Equals(UFTConstants.AdminGrpName) && NorenStores.OmsData.UserPrivilege == NorenConstants.UserPrev.Admin)
+            if(SelectedGrpName.Equals(UFTConstants.AdminGrpName) && NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.Admin)
             {
                 UFT_Helper.ShowMessageBox(watchGrpWin, Lngstr.Failure, UFTConstants.CannotRenameAdminGrpMsg, IconType.Error);
                 return;
@@ -1349,9 +1349,9 @@ namespace SyvaDex.UFT_Stores
                 this._bIndexOptionInstructionList.Clear();
                 // The instruction file is only read when the tree option is on; the lists are
                 // cleared first so turning it off leaves them empty.
-                if (!NorenStores.OmsData.IsTreeExpr)
+                if (!NorenStores.userData.IsTreeExpr)
                     return;
-                string instructionsFilePath = System.IO.Path.Combine(UFTConstants.AppDataPath, UFTConstants.IndexPairsFileName);
+                string instructionsFilePath = System.IO.Path.Combine(UFTConstants.USER_FOLDERPATH, UFTConstants.IndexPairsFileName);
                 if (!System.IO.File.Exists(instructionsFilePath)) { return; }
                 String instructionFileContents = System.IO.File.ReadAllText(instructionsFilePath);
                 if (string.IsNullOrWhiteSpace(instructionFileContents)) { return; }
@@ -1564,7 +1564,7 @@ namespace SyvaDex.UFT_Stores
         /// </summary>
         public bool IfIndexPairsFileExists()
         {
-            string instructionsFilePath = System.IO.Path.Combine(UFTConstants.AppDataPath, UFTConstants.IndexPairsFileName);
+            string instructionsFilePath = System.IO.Path.Combine(UFTConstants.USER_FOLDERPATH, UFTConstants.IndexPairsFileName);
             if (!System.IO.File.Exists(instructionsFilePath)) { return false; }
             String instructionFileContents = System.IO.File.ReadAllText(instructionsFilePath);
             if (string.IsNullOrWhiteSpace(instructionFileContents)) { return false; }

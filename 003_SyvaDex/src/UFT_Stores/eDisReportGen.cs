@@ -214,10 +214,10 @@ namespace SyvaDex.UFT_Stores
         {
             if (NorenStores.userData.UserPrivilege != UserPrev.Admin && NorenStores.userData.UserPrivilege != UserPrev.Manager)
             {
-                UFT_Helper.acma (null, n.cor(-184319985), n.cor(-184050413), IconType.Error);
+                UFT_Helper.ShowMessageBox (null, n.cor(-184319985), n.cor(-184050413), IconType.Error);
                 return;
             }
-            UFT_Helper.acma (null, n.cor(-184416584), n.cor(-184048955), IconType.Information);
+            UFT_Helper.ShowMessageBox (null, n.cor(-184416584), n.cor(-184048955), IconType.Information);
             // Each request gets a new id, and responses whose header tag differs from the current
             // id are dropped, so a late stream from an earlier request cannot mix into this one.
             requestId++;
@@ -236,10 +236,10 @@ namespace SyvaDex.UFT_Stores
         {
             if (NorenStores.userData.UserPrivilege != UserPrev.Admin && NorenStores.userData.UserPrivilege != UserPrev.Manager)
             {
-                UFT_Helper.acma (null, n.cor(-184319985), n.cor(-184050413), IconType.Error);
+                UFT_Helper.ShowMessageBox (null, n.cor(-184319985), n.cor(-184050413), IconType.Error);
                 return;
             }
-            UFT_Helper.acma (null, n.cor(-184416584), n.cor(-184048955), IconType.Information);
+            UFT_Helper.ShowMessageBox (null, n.cor(-184416584), n.cor(-184048955), IconType.Information);
             requestId++;
             reportItems.Clear();
             secondaryItems.Clear();
@@ -255,10 +255,10 @@ namespace SyvaDex.UFT_Stores
         {
             if (NorenStores.userData.UserPrivilege != UserPrev.Admin && NorenStores.userData.UserPrivilege != UserPrev.Manager)
             {
-                UFT_Helper.acma (null, n.cor(-184319985), n.cor(-184050413), IconType.Error);
+                UFT_Helper.ShowMessageBox (null, n.cor(-184319985), n.cor(-184050413), IconType.Error);
                 return;
             }
-            UFT_Helper.acma (null, n.cor(-184416584), n.cor(-184048955), IconType.Information);
+            UFT_Helper.ShowMessageBox (null, n.cor(-184416584), n.cor(-184048955), IconType.Information);
             requestId++;
             reportItems.Clear();
             secondaryItems.Clear();
@@ -276,10 +276,10 @@ namespace SyvaDex.UFT_Stores
         {
             if (NorenStores.userData.UserPrivilege != UserPrev.Admin && NorenStores.userData.UserPrivilege != UserPrev.Manager)
             {
-                UFT_Helper.acma (null, n.cor(-184319985), n.cor(-184050413), IconType.Error);
+                UFT_Helper.ShowMessageBox (null, n.cor(-184319985), n.cor(-184050413), IconType.Error);
                 return;
             }
-            UFT_Helper.acma (null, n.cor(-184416584), n.cor(-184048955), IconType.Information);
+            UFT_Helper.ShowMessageBox (null, n.cor(-184416584), n.cor(-184048955), IconType.Information);
             requestId++;
             reportItems.Clear();
             secondaryItems.Clear();
@@ -295,10 +295,10 @@ namespace SyvaDex.UFT_Stores
         {
             if (NorenStores.userData.UserPrivilege != UserPrev.Admin && NorenStores.userData.UserPrivilege != UserPrev.Manager)
             {
-                UFT_Helper.acma (null, n.cor(-184319985), n.cor(-184050413), IconType.Error);
+                UFT_Helper.ShowMessageBox (null, n.cor(-184319985), n.cor(-184050413), IconType.Error);
                 return;
             }
-            UFT_Helper.acma (null, n.cor(-184416584), n.cor(-184048955), IconType.Information);
+            UFT_Helper.ShowMessageBox (null, n.cor(-184416584), n.cor(-184048955), IconType.Information);
             requestId++;
             reportItems.Clear();
             secondaryItems.Clear();
@@ -316,10 +316,10 @@ namespace SyvaDex.UFT_Stores
         {
             if (NorenStores.userData.UserPrivilege != UserPrev.Admin && NorenStores.userData.UserPrivilege != UserPrev.Manager)
             {
-                UFT_Helper.acma (null, n.cor(-184319985), n.cor(-184050413), IconType.Error);
+                UFT_Helper.ShowMessageBox (null, n.cor(-184319985), n.cor(-184050413), IconType.Error);
                 return;
             }
-            UFT_Helper.acma (null, n.cor(-184416584), n.cor(-184048955), IconType.Information);
+            UFT_Helper.ShowMessageBox (null, n.cor(-184416584), n.cor(-184048955), IconType.Information);
             requestId++;
             reportItems.Clear();
             secondaryItems.Clear();
@@ -367,13 +367,13 @@ namespace SyvaDex.UFT_Stores
                     // empty file.
                     if (reportItems.Count > 0)
                     {
-                        UFT_Helper.acma (n.cor(-184050326), string.Empty, LogMsgType.Info);
-                        UFT_Helper.acma (null, n.cor(-184416584), n.cor(-184050326), IconType.Information);
+                        UFT_Helper.ShowLogMessage (n.cor(-184050326), string.Empty, LogMsgType.Info);
+                        UFT_Helper.ShowMessageBox (null, n.cor(-184416584), n.cor(-184050326), IconType.Information);
                         ExportSummaryReport ();
                         return;
                     }
-                    UFT_Helper.acma (n.cor(-184050314), string.Empty, LogMsgType.Info);
-                    UFT_Helper.acma (null, n.cor(-184319985), n.cor(-184050314), IconType.Error);
+                    UFT_Helper.ShowLogMessage (n.cor(-184050314), string.Empty, LogMsgType.Info);
+                    UFT_Helper.ShowMessageBox (null, n.cor(-184319985), n.cor(-184050314), IconType.Error);
                     return;
                 }
             });
@@ -409,8 +409,8 @@ namespace SyvaDex.UFT_Stores
                 {
                     if (reportItems.Count > 0)
                     {
-                        UFT_Helper.acma (n.cor(-184050326), string.Empty, LogMsgType.Info);
-                        UFT_Helper.acma (null, n.cor(-184416584), n.cor(-184050326), IconType.Information);
+                        UFT_Helper.ShowLogMessage (n.cor(-184050326), string.Empty, LogMsgType.Info);
+                        UFT_Helper.ShowMessageBox (null, n.cor(-184416584), n.cor(-184050326), IconType.Information);
                         // The flags are checked in a fixed order and the first one set wins; each
                         // Generate method clears the others so at most one is set, and with none
                         // set the summary is written.
@@ -442,8 +442,8 @@ namespace SyvaDex.UFT_Stores
                         ExportSummaryReport ();
                         return;
                     }
-                    UFT_Helper.acma (n.cor(-184050314), string.Empty, LogMsgType.Info);
-                    UFT_Helper.acma (null, n.cor(-184319985), n.cor(-184050314), IconType.Error);
+                    UFT_Helper.ShowLogMessage (n.cor(-184050314), string.Empty, LogMsgType.Info);
+                    UFT_Helper.ShowMessageBox (null, n.cor(-184319985), n.cor(-184050314), IconType.Error);
                     return;
                 }
             });
@@ -519,28 +519,28 @@ namespace SyvaDex.UFT_Stores
                     switch (column)
                     {
                         case 1:
-                            exporter.adkm(item.Date, n.cor(-184386014));
+                            exporter.Append(item.Date, n.cor(-184386014));
                             break;
                         case 2:
-                            exporter.adkm(item.GetAccountId(), n.cor(-184386014));
+                            exporter.Append(item.GetAccountId(), n.cor(-184386014));
                             break;
                         case 3:
-                            exporter.adkm(item.Isin, n.cor(-184386014));
+                            exporter.Append(item.Isin, n.cor(-184386014));
                             break;
                         case 4:
-                            exporter.adkm(item.GetClientId(), n.cor(-184386014));
+                            exporter.Append(item.GetClientId(), n.cor(-184386014));
                             break;
                         case 5:
-                            exporter.adkm(item.GetDpId(), n.cor(-184386014));
+                            exporter.Append(item.GetDpId(), n.cor(-184386014));
                             break;
                         case 6:
-                            exporter.adkm(item.Qty, n.cor(-184386014));
+                            exporter.Append(item.Qty, n.cor(-184386014));
                             break;
                         case 7:
-                            exporter.adkm(item.GetTransactionId(), n.cor(-184386014));
+                            exporter.Append(item.GetTransactionId(), n.cor(-184386014));
                             break;
                         case 8:
-                            exporter.adkm(item.GetStatus(), n.cor(-184386014));
+                            exporter.Append(item.GetStatus(), n.cor(-184386014));
                             break;
                     }
                 }
@@ -548,9 +548,9 @@ namespace SyvaDex.UFT_Stores
                 // rows get the extra trailing cell.
                 if (item.Date != n.cor(-184341642))
                 {
-                    exporter.adkm(n.cor(-184317131));
+                    exporter.Append(n.cor(-184317131));
                 }
-                exporter.aixm();
+                exporter.RemoveTailSplitter();
             }
             SaveReport(exporter);
         }
@@ -566,7 +566,7 @@ namespace SyvaDex.UFT_Stores
             int columnCount = 18;
             CsvExporter exporter = new CsvExporter(n.cor(-184293618));
             // Called once before the rows, unlike the upload exports, which never call it.
-            exporter.adkn();
+            exporter.AppendLine();
             foreach (eDisItem item in reportItems)
             {
                 for (int column = 1; column <= columnCount; column++)
@@ -574,64 +574,64 @@ namespace SyvaDex.UFT_Stores
                     switch (column)
                     {
                         case 1:
-                            exporter.adkm(n.cor(-184301677), n.cor(-184386014));
+                            exporter.Append(n.cor(-184301677), n.cor(-184386014));
                             break;
                         case 2:
-                            exporter.adkm(n.cor(-184319498), n.cor(-184386014));
+                            exporter.Append(n.cor(-184319498), n.cor(-184386014));
                             break;
                         case 3:
-                            exporter.adkm(n.cor(-184409973), n.cor(-184386014));
+                            exporter.Append(n.cor(-184409973), n.cor(-184386014));
                             break;
                         case 4:
-                            exporter.adkm(item.GetDpAccountNumber(), n.cor(-184386014));
+                            exporter.Append(item.GetDpAccountNumber(), n.cor(-184386014));
                             break;
                         case 5:
-                            exporter.adkm(item.Isin, n.cor(-184386014));
+                            exporter.Append(item.Isin, n.cor(-184386014));
                             break;
                         case 6:
                             // These columns read the static UploadSource and UploadReference
                             // directly, and this export runs even when the reference is empty.
-                            exporter.adkm(UploadSource, n.cor(-184386014));
+                            exporter.Append(UploadSource, n.cor(-184386014));
                             break;
                         case 7:
-                            exporter.adkm(UploadReference, n.cor(-184386014));
+                            exporter.Append(UploadReference, n.cor(-184386014));
                             break;
                         case 8:
-                            exporter.adkm(item.GetTransactionId(), n.cor(-184386014));
+                            exporter.Append(item.GetTransactionId(), n.cor(-184386014));
                             break;
                         case 9:
-                            exporter.adkm(item.GetTransactionId(), n.cor(-184386014));
+                            exporter.Append(item.GetTransactionId(), n.cor(-184386014));
                             break;
                         case 10:
-                            exporter.adkm(item.Qty, n.cor(-184386014));
+                            exporter.Append(item.Qty, n.cor(-184386014));
                             break;
                         case 11:
-                            exporter.adkm(n.cor(-184317514), n.cor(-184386014));
+                            exporter.Append(n.cor(-184317514), n.cor(-184386014));
                             break;
                         case 12:
-                            exporter.adkm(item.Qty, n.cor(-184386014));
+                            exporter.Append(item.Qty, n.cor(-184386014));
                             break;
                         case 13:
-                            exporter.adkm(string.Empty, n.cor(-184386014));
+                            exporter.Append(string.Empty, n.cor(-184386014));
                             break;
                         case 14:
-                            exporter.adkm(string.Empty, n.cor(-184386014));
+                            exporter.Append(string.Empty, n.cor(-184386014));
                             break;
                         case 15:
-                            exporter.adkm(string.Empty, n.cor(-184386014));
+                            exporter.Append(string.Empty, n.cor(-184386014));
                             break;
                         case 16:
-                            exporter.adkm(n.cor(-184301677), n.cor(-184386014));
+                            exporter.Append(n.cor(-184301677), n.cor(-184386014));
                             break;
                         case 17:
-                            exporter.adkm(n.cor(-184440412), n.cor(-184386014));
+                            exporter.Append(n.cor(-184440412), n.cor(-184386014));
                             break;
                         case 18:
-                            exporter.adkm(item.GetAccountId(), n.cor(-184386014));
+                            exporter.Append(item.GetAccountId(), n.cor(-184386014));
                             break;
                     }
                 }
-                exporter.aixm();
+                exporter.RemoveTailSplitter();
             }
             SaveReport(exporter);
         }
@@ -646,7 +646,7 @@ namespace SyvaDex.UFT_Stores
             // value instead of an empty cell.
             int columnCount = 18;
             CsvExporter exporter = new CsvExporter(n.cor(-184293618));
-            exporter.adkn();
+            exporter.AppendLine();
             foreach (eDisItem item in reportItems)
             {
                 for (int column = 1; column <= columnCount; column++)
@@ -654,62 +654,62 @@ namespace SyvaDex.UFT_Stores
                     switch (column)
                     {
                         case 1:
-                            exporter.adkm(n.cor(-184301677), n.cor(-184386014));
+                            exporter.Append(n.cor(-184301677), n.cor(-184386014));
                             break;
                         case 2:
-                            exporter.adkm(n.cor(-184319498), n.cor(-184386014));
+                            exporter.Append(n.cor(-184319498), n.cor(-184386014));
                             break;
                         case 3:
-                            exporter.adkm(n.cor(-184409973), n.cor(-184386014));
+                            exporter.Append(n.cor(-184409973), n.cor(-184386014));
                             break;
                         case 4:
-                            exporter.adkm(item.GetDpAccountNumber(), n.cor(-184386014));
+                            exporter.Append(item.GetDpAccountNumber(), n.cor(-184386014));
                             break;
                         case 5:
-                            exporter.adkm(item.Isin, n.cor(-184386014));
+                            exporter.Append(item.Isin, n.cor(-184386014));
                             break;
                         case 6:
-                            exporter.adkm(UploadSource, n.cor(-184386014));
+                            exporter.Append(UploadSource, n.cor(-184386014));
                             break;
                         case 7:
-                            exporter.adkm(UploadReference, n.cor(-184386014));
+                            exporter.Append(UploadReference, n.cor(-184386014));
                             break;
                         case 8:
-                            exporter.adkm(item.GetTransactionId(), n.cor(-184386014));
+                            exporter.Append(item.GetTransactionId(), n.cor(-184386014));
                             break;
                         case 9:
-                            exporter.adkm(item.GetTransactionId(), n.cor(-184386014));
+                            exporter.Append(item.GetTransactionId(), n.cor(-184386014));
                             break;
                         case 10:
-                            exporter.adkm(item.Qty, n.cor(-184386014));
+                            exporter.Append(item.Qty, n.cor(-184386014));
                             break;
                         case 11:
-                            exporter.adkm(n.cor(-184317514), n.cor(-184386014));
+                            exporter.Append(n.cor(-184317514), n.cor(-184386014));
                             break;
                         case 12:
-                            exporter.adkm(item.Qty, n.cor(-184386014));
+                            exporter.Append(item.Qty, n.cor(-184386014));
                             break;
                         case 13:
-                            exporter.adkm(n.cor(-184049026), n.cor(-184386014));
+                            exporter.Append(n.cor(-184049026), n.cor(-184386014));
                             break;
                         case 14:
-                            exporter.adkm(string.Empty, n.cor(-184386014));
+                            exporter.Append(string.Empty, n.cor(-184386014));
                             break;
                         case 15:
-                            exporter.adkm(string.Empty, n.cor(-184386014));
+                            exporter.Append(string.Empty, n.cor(-184386014));
                             break;
                         case 16:
-                            exporter.adkm(n.cor(-184301677), n.cor(-184386014));
+                            exporter.Append(n.cor(-184301677), n.cor(-184386014));
                             break;
                         case 17:
-                            exporter.adkm(n.cor(-184440412), n.cor(-184386014));
+                            exporter.Append(n.cor(-184440412), n.cor(-184386014));
                             break;
                         case 18:
-                            exporter.adkm(item.GetAccountId(), n.cor(-184386014));
+                            exporter.Append(item.GetAccountId(), n.cor(-184386014));
                             break;
                     }
                 }
-                exporter.aixm();
+                exporter.RemoveTailSplitter();
             }
             SaveReport(exporter);
         }
@@ -735,71 +735,71 @@ namespace SyvaDex.UFT_Stores
                     switch (column)
                     {
                         case 1:
-                            exporter.adkm(n.cor(-184301677), n.cor(-184386014));
+                            exporter.Append(n.cor(-184301677), n.cor(-184386014));
                             break;
                         case 2:
                             // Record type and subtype come from the item's field defaults, which
                             // AddReportItem never overrides.
-                            exporter.adkm(item.GetRecordType(), n.cor(-184386014));
+                            exporter.Append(item.GetRecordType(), n.cor(-184386014));
                             break;
                         case 3:
-                            exporter.adkm(item.GetRecordSubType(), n.cor(-184386014));
+                            exporter.Append(item.GetRecordSubType(), n.cor(-184386014));
                             break;
                         case 4:
-                            exporter.adkm(item.GetDpAccountNumber(), n.cor(-184386014));
+                            exporter.Append(item.GetDpAccountNumber(), n.cor(-184386014));
                             break;
                         case 5:
-                            exporter.adkm(item.Isin, n.cor(-184386014));
+                            exporter.Append(item.Isin, n.cor(-184386014));
                             break;
                         case 6:
-                            exporter.adkm(source, n.cor(-184386014));
+                            exporter.Append(source, n.cor(-184386014));
                             break;
                         case 7:
-                            exporter.adkm(reference, n.cor(-184386014));
+                            exporter.Append(reference, n.cor(-184386014));
                             break;
                         case 8:
-                            exporter.adkm(item.GetTransactionId(), n.cor(-184386014));
+                            exporter.Append(item.GetTransactionId(), n.cor(-184386014));
                             break;
                         case 9:
                             // The entry time is reformatted from the string stored in
                             // AddReportItem; if that conversion fails the ?. leaves a null cell
                             // instead of throwing.
-                            exporter.adkm(MilaBex.UFT_Convertor.GetFormattedDate(item.GetEntryTime(), n.cor(-184301369))?.ToUpper(), n.cor(-184386014));
+                            exporter.Append(MilaBex.UFT_Convertor.GetFormattedDate(item.GetEntryTime(), n.cor(-184301369))?.ToUpper(), n.cor(-184386014));
                             break;
                         case 10:
-                            exporter.adkm(item.Qty + n.cor(-184049143), n.cor(-184386014));
+                            exporter.Append(item.Qty + n.cor(-184049143), n.cor(-184386014));
                             break;
                         case 11:
-                            exporter.adkm(n.cor(-184317514), n.cor(-184386014));
+                            exporter.Append(n.cor(-184317514), n.cor(-184386014));
                             break;
                         case 12:
-                            exporter.adkm(item.Qty + n.cor(-184049143), n.cor(-184386014));
+                            exporter.Append(item.Qty + n.cor(-184049143), n.cor(-184386014));
                             break;
                         case 13:
-                            exporter.adkm(string.Empty, n.cor(-184386014));
+                            exporter.Append(string.Empty, n.cor(-184386014));
                             break;
                         case 14:
-                            exporter.adkm(string.Empty, n.cor(-184386014));
+                            exporter.Append(string.Empty, n.cor(-184386014));
                             break;
                         case 15:
-                            exporter.adkm(string.Empty, n.cor(-184386014));
+                            exporter.Append(string.Empty, n.cor(-184386014));
                             break;
                         case 16:
-                            exporter.adkm(n.cor(-184301677), n.cor(-184386014));
+                            exporter.Append(n.cor(-184301677), n.cor(-184386014));
                             break;
                     }
                 }
-                exporter.aixm();
+                exporter.RemoveTailSplitter();
             }
             // A blank line separates the rows from the trailer.
-            exporter.aixm();
+            exporter.RemoveTailSplitter();
             // Trailer: a fixed label, the row count, and the current time formatted two ways; the
             // count is reportItems.Count, so 3 fetched rows give 3.
-            exporter.adkm(n.cor(-184049149), n.cor(-184386014));
-            exporter.adkm(reportItems.Count.ToString(), n.cor(-184386014));
-            exporter.adkm(DateTime.Now.ToString(n.cor(-184539935)), n.cor(-184386014));
-            exporter.adkm(DateTime.Now.ToString(n.cor(-184301369)), n.cor(-184386014));
-            exporter.aixm();
+            exporter.Append(n.cor(-184049149), n.cor(-184386014));
+            exporter.Append(reportItems.Count.ToString(), n.cor(-184386014));
+            exporter.Append(DateTime.Now.ToString(n.cor(-184539935)), n.cor(-184386014));
+            exporter.Append(DateTime.Now.ToString(n.cor(-184301369)), n.cor(-184386014));
+            exporter.RemoveTailSplitter();
             SaveUploadFile(exporter);
         }
 
@@ -822,67 +822,67 @@ namespace SyvaDex.UFT_Stores
                     switch (column)
                     {
                         case 1:
-                            exporter.adkm(n.cor(-184301677), n.cor(-184386014));
+                            exporter.Append(n.cor(-184301677), n.cor(-184386014));
                             break;
                         case 2:
-                            exporter.adkm(item.GetRecordType(), n.cor(-184386014));
+                            exporter.Append(item.GetRecordType(), n.cor(-184386014));
                             break;
                         case 3:
-                            exporter.adkm(item.GetRecordSubType(), n.cor(-184386014));
+                            exporter.Append(item.GetRecordSubType(), n.cor(-184386014));
                             break;
                         case 4:
-                            exporter.adkm(item.GetDpAccountNumber(), n.cor(-184386014));
+                            exporter.Append(item.GetDpAccountNumber(), n.cor(-184386014));
                             break;
                         case 5:
-                            exporter.adkm(item.Isin, n.cor(-184386014));
+                            exporter.Append(item.Isin, n.cor(-184386014));
                             break;
                         case 6:
-                            exporter.adkm(source, n.cor(-184386014));
+                            exporter.Append(source, n.cor(-184386014));
                             break;
                         case 7:
-                            exporter.adkm(reference, n.cor(-184386014));
+                            exporter.Append(reference, n.cor(-184386014));
                             break;
                         case 8:
                             // Unlike the CDSL and MF uploads, this column uses the transaction
                             // response id rather than the transaction id.
-                            exporter.adkm(item.GetTransactionResponseId(), n.cor(-184386014));
+                            exporter.Append(item.GetTransactionResponseId(), n.cor(-184386014));
                             break;
                         case 9:
-                            exporter.adkm(MilaBex.UFT_Convertor.GetFormattedDate(item.GetEntryTime(), n.cor(-184301369))?.ToUpper(), n.cor(-184386014));
+                            exporter.Append(MilaBex.UFT_Convertor.GetFormattedDate(item.GetEntryTime(), n.cor(-184301369))?.ToUpper(), n.cor(-184386014));
                             break;
                         case 10:
-                            exporter.adkm(item.Qty + n.cor(-184049143), n.cor(-184386014));
+                            exporter.Append(item.Qty + n.cor(-184049143), n.cor(-184386014));
                             break;
                         case 11:
-                            exporter.adkm(n.cor(-184317514), n.cor(-184386014));
+                            exporter.Append(n.cor(-184317514), n.cor(-184386014));
                             break;
                         case 12:
-                            exporter.adkm(item.Qty + n.cor(-184049143), n.cor(-184386014));
+                            exporter.Append(item.Qty + n.cor(-184049143), n.cor(-184386014));
                             break;
                         case 13:
-                            exporter.adkm(string.Empty, n.cor(-184386014));
+                            exporter.Append(string.Empty, n.cor(-184386014));
                             break;
                         case 14:
                             // The NSDL rows carry the export time in column 14, which is empty in
                             // the CDSL and MF uploads.
-                            exporter.adkm(DateTime.Now.ToString(n.cor(-184539935)), n.cor(-184386014));
+                            exporter.Append(DateTime.Now.ToString(n.cor(-184539935)), n.cor(-184386014));
                             break;
                         case 15:
-                            exporter.adkm(string.Empty, n.cor(-184386014));
+                            exporter.Append(string.Empty, n.cor(-184386014));
                             break;
                         case 16:
-                            exporter.adkm(n.cor(-184301677), n.cor(-184386014));
+                            exporter.Append(n.cor(-184301677), n.cor(-184386014));
                             break;
                     }
                 }
-                exporter.aixm();
+                exporter.RemoveTailSplitter();
             }
-            exporter.aixm();
-            exporter.adkm(n.cor(-184049149), n.cor(-184386014));
-            exporter.adkm(reportItems.Count.ToString(), n.cor(-184386014));
-            exporter.adkm(DateTime.Now.ToString(n.cor(-184539935)), n.cor(-184386014));
-            exporter.adkm(DateTime.Now.ToString(n.cor(-184301369)), n.cor(-184386014));
-            exporter.aixm();
+            exporter.RemoveTailSplitter();
+            exporter.Append(n.cor(-184049149), n.cor(-184386014));
+            exporter.Append(reportItems.Count.ToString(), n.cor(-184386014));
+            exporter.Append(DateTime.Now.ToString(n.cor(-184539935)), n.cor(-184386014));
+            exporter.Append(DateTime.Now.ToString(n.cor(-184301369)), n.cor(-184386014));
+            exporter.RemoveTailSplitter();
             SaveUploadFile(exporter);
         }
 
@@ -905,65 +905,65 @@ namespace SyvaDex.UFT_Stores
                     switch (column)
                     {
                         case 1:
-                            exporter.adkm(n.cor(-184301677), n.cor(-184386014));
+                            exporter.Append(n.cor(-184301677), n.cor(-184386014));
                             break;
                         case 2:
-                            exporter.adkm(item.GetRecordType(), n.cor(-184386014));
+                            exporter.Append(item.GetRecordType(), n.cor(-184386014));
                             break;
                         case 3:
-                            exporter.adkm(item.GetRecordSubType(), n.cor(-184386014));
+                            exporter.Append(item.GetRecordSubType(), n.cor(-184386014));
                             break;
                         case 4:
-                            exporter.adkm(item.GetDpAccountNumber(), n.cor(-184386014));
+                            exporter.Append(item.GetDpAccountNumber(), n.cor(-184386014));
                             break;
                         case 5:
-                            exporter.adkm(item.Isin, n.cor(-184386014));
+                            exporter.Append(item.Isin, n.cor(-184386014));
                             break;
                         case 6:
-                            exporter.adkm(source, n.cor(-184386014));
+                            exporter.Append(source, n.cor(-184386014));
                             break;
                         case 7:
-                            exporter.adkm(reference, n.cor(-184386014));
+                            exporter.Append(reference, n.cor(-184386014));
                             break;
                         case 8:
-                            exporter.adkm(item.GetTransactionId(), n.cor(-184386014));
+                            exporter.Append(item.GetTransactionId(), n.cor(-184386014));
                             break;
                         case 9:
-                            exporter.adkm(MilaBex.UFT_Convertor.GetFormattedDate(item.GetEntryTime(), n.cor(-184301369))?.ToUpper(), n.cor(-184386014));
+                            exporter.Append(MilaBex.UFT_Convertor.GetFormattedDate(item.GetEntryTime(), n.cor(-184301369))?.ToUpper(), n.cor(-184386014));
                             break;
                         case 10:
-                            exporter.adkm(item.Qty + n.cor(-184049143), n.cor(-184386014));
+                            exporter.Append(item.Qty + n.cor(-184049143), n.cor(-184386014));
                             break;
                         case 11:
-                            exporter.adkm(n.cor(-184317514), n.cor(-184386014));
+                            exporter.Append(n.cor(-184317514), n.cor(-184386014));
                             break;
                         case 12:
-                            exporter.adkm(item.Qty + n.cor(-184049143), n.cor(-184386014));
+                            exporter.Append(item.Qty + n.cor(-184049143), n.cor(-184386014));
                             break;
                         case 13:
                             // Column 13 holds a fixed value for mutual fund uploads, where the
                             // share uploads leave it empty.
-                            exporter.adkm(n.cor(-184049026), n.cor(-184386014));
+                            exporter.Append(n.cor(-184049026), n.cor(-184386014));
                             break;
                         case 14:
-                            exporter.adkm(string.Empty, n.cor(-184386014));
+                            exporter.Append(string.Empty, n.cor(-184386014));
                             break;
                         case 15:
-                            exporter.adkm(string.Empty, n.cor(-184386014));
+                            exporter.Append(string.Empty, n.cor(-184386014));
                             break;
                         case 16:
-                            exporter.adkm(n.cor(-184301677), n.cor(-184386014));
+                            exporter.Append(n.cor(-184301677), n.cor(-184386014));
                             break;
                     }
                 }
-                exporter.aixm();
+                exporter.RemoveTailSplitter();
             }
-            exporter.aixm();
-            exporter.adkm(n.cor(-184049149), n.cor(-184386014));
-            exporter.adkm(reportItems.Count.ToString(), n.cor(-184386014));
-            exporter.adkm(DateTime.Now.ToString(n.cor(-184539935)), n.cor(-184386014));
-            exporter.adkm(DateTime.Now.ToString(n.cor(-184301369)), n.cor(-184386014));
-            exporter.aixm();
+            exporter.RemoveTailSplitter();
+            exporter.Append(n.cor(-184049149), n.cor(-184386014));
+            exporter.Append(reportItems.Count.ToString(), n.cor(-184386014));
+            exporter.Append(DateTime.Now.ToString(n.cor(-184539935)), n.cor(-184386014));
+            exporter.Append(DateTime.Now.ToString(n.cor(-184301369)), n.cor(-184386014));
+            exporter.RemoveTailSplitter();
             SaveUploadFile(exporter);
         }
 
@@ -989,7 +989,7 @@ namespace SyvaDex.UFT_Stores
             {
                 exporter.aixn(dialog.FileName);
                 // A return of 1 is taken as the user answering yes to opening the saved file.
-                if (UFT_Helper.acma(null, n.cor(-184319943), n.cor(-184481358), MsgBoxButtons.YesNo, IconType.Question, true, string.Empty) == 1)
+                if (UFT_Helper.ShowMessageBox(null, n.cor(-184319943), n.cor(-184481358), MsgBoxButtons.YesNo, IconType.Question, true, string.Empty) == 1)
                 {
                     ApiUtils.Safe_StartProcess(dialog.FileName);
                 }
@@ -1022,7 +1022,7 @@ namespace SyvaDex.UFT_Stores
             try
             {
                 exporter.aixn(dialog.FileName);
-                if (UFT_Helper.acma(null, n.cor(-184319943), n.cor(-184481358), MsgBoxButtons.YesNo, IconType.Question, true, string.Empty) == 1)
+                if (UFT_Helper.ShowMessageBox(null, n.cor(-184319943), n.cor(-184481358), MsgBoxButtons.YesNo, IconType.Question, true, string.Empty) == 1)
                 {
                     ApiUtils.Safe_StartProcess(dialog.FileName);
                 }

@@ -21,11 +21,11 @@ namespace SyvaDex.UFT_Windows
             this.InitializeComponent();
             // Reuses the shared view model so the counts raised before this window opened remain
             // visible.
-            if (UFT_Stores.NorenStores.rbi == null)
+            if (NorenStores.rbi == null)
             {
-                UFT_Stores.NorenStores.rbi = new NotificationWinViewModel();
+                NorenStores.rbi = new NotificationWinViewModel();
             }
-            this.DataContext = UFT_Stores.NorenStores.rbi;
+            this.DataContext = NorenStores.rbi;
         }
 
         private void UcLoaded(object sender, RoutedEventArgs e)
@@ -34,9 +34,9 @@ namespace SyvaDex.UFT_Windows
           // only when the list is still empty; this keeps a reloaded window from adding rows
           // twice.
           this.Dispatcher.BeginInvoke(() => {
-               if (UFT_Stores.NorenStores.rbi.notificationSrc.Count == 0)
+               if (NorenStores.rbi.notificationSrc.Count == 0)
                {
-                                                   UFT_Stores.NorenStores.rbi.LoadNotificationDefault();
+                                                   NorenStores.rbi.LoadNotificationDefault();
                }
           });
         }

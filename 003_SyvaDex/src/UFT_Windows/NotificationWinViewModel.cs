@@ -99,7 +99,7 @@ namespace SyvaDex.UFT_Windows
                 notifyObjDict[notifyKey].notifyCount++;
                 // Assumes qxr is already set; the notifyPending setter checks it for null, but
                 // this line does not.
-                UFT_Stores.NorenStores.qxr.NewLogMsgEvent(message);
+                NorenStores.mainWindowViewModel.NewLogMsgEvent(message);
             }
         }
         public void AddNorifyMessageHold(string notifyKey, string message, string messageToPop)
@@ -117,10 +117,10 @@ namespace SyvaDex.UFT_Windows
                     notifyPending++;
                 }
                 notifyObjDict[notifyKey].notifyCount++;
-                UFT_Helper.PopupMessage((System.Windows.Window)null, MilaBex.NorenConstants.MultiPopUpCategory.Logs, message, MilaBex.NorenConstants.IconType.Info);
+                UFT_Helper.ShowPopUpMessage((System.Windows.Window)null, MilaBex.NorenConstants.MultiPopUpCategory.Logs, message, MilaBex.NorenConstants.IconType.Info);
 
                 // Flashing is a user setting that defaults to off.
-                if (UFT_Stores.NorenStores.qwq.yav(UFTConstants.aazu, false))
+                if (NorenStores.settingsStore.GetValue(UFTConstants.aazu, false))
                 {
                     UFT_Helper.FlashPopUps();
                 }
@@ -140,7 +140,7 @@ namespace SyvaDex.UFT_Windows
                 }
 
                 notifyObjDict[notifyKey].notifyCount++;
-                UFT_Helper.PopupMessage((System.Windows.Window)null, msgCategory, listingMessage, LogMessage, MilaBex.NorenConstants.IconType.Info);
+                UFT_Helper.ShowPopUpMessage((System.Windows.Window)null, msgCategory, listingMessage, LogMessage, MilaBex.NorenConstants.IconType.Info);
             }
         }
         /// <summary>
@@ -165,18 +165,18 @@ namespace SyvaDex.UFT_Windows
         /// </summary>
         void OrderHisNotClick()
         {
-            UFT_Stores.NorenStores.qwk.ShowWindow(MS.constOrderBook);
+            NorenStores.uft_GCommands.ShowWindow(MS.constOrderBook);
             NorenWindowObjects.logger?.LogN(MS.constOrderbookShowing);
             AddNorify(MS.constOrderStatusForNot);
         }
         void ApiHisNotClick()
         {
-            UFT_Stores.NorenStores.qwk.ShowWindow(MS.constOrderHistory);
+            NorenStores.uft_GCommands.ShowWindow(MS.constOrderHistory);
             AddNorify(MS.constApiHis);
         }
         void NotificationsClick()
         {
-            UFT_Stores.NorenStores.qwk.ShowWindow(MS.constNotifications);
+            NorenStores.uft_GCommands.ShowWindow(MS.constNotifications);
             AddNorify(MS.constNotifications);
         }
 

@@ -54,7 +54,7 @@ namespace SyvaDex.UFT_Windows
             Notify(message, MilaBex.NorenConstants.NotifyType.Log);
             if (popUp)
             {
-                UFT_Helper.PopupMessage(message, "", MilaBex.NorenConstants.LogMsgType.Log);
+                UFT_Helper.ShowPopUpMessage(message, "", MilaBex.NorenConstants.LogMsgType.Log);
             }
         }
 
@@ -63,7 +63,7 @@ namespace SyvaDex.UFT_Windows
             Notify(message, MilaBex.NorenConstants.NotifyType.FailedLog);
             if (popUp)
             {
-                UFT_Helper.PopupMessage(message, "", MilaBex.NorenConstants.LogMsgType.Log);
+                UFT_Helper.ShowPopUpMessage(message, "", MilaBex.NorenConstants.LogMsgType.Log);
             }
         }
         public static void NotifyWarning(string message, bool popUp)
@@ -71,7 +71,7 @@ namespace SyvaDex.UFT_Windows
             Notify(message, MilaBex.NorenConstants.NotifyType.Warning);
             if (popUp)
             {
-                UFT_Helper.PopupMessage(message, "", MilaBex.NorenConstants.LogMsgType.Log);
+                UFT_Helper.ShowPopUpMessage(message, "", MilaBex.NorenConstants.LogMsgType.Log);
             }
         }
 
@@ -80,7 +80,7 @@ namespace SyvaDex.UFT_Windows
             Notify(message, MilaBex.NorenConstants.NotifyType.Error);
             if (popUp)
             {
-                UFT_Helper.PopupMessage(message, "", MilaBex.NorenConstants.LogMsgType.Log);
+                UFT_Helper.ShowPopUpMessage(message, "", MilaBex.NorenConstants.LogMsgType.Log);
             }
         }
         public static void NotifyLog(string message, int type, bool popUp)
@@ -103,7 +103,7 @@ namespace SyvaDex.UFT_Windows
             }
             if (popUp)
             {
-                UFT_Helper.PopupMessage(message, "", MilaBex.NorenConstants.LogMsgType.Log);
+                UFT_Helper.ShowPopUpMessage(message, "", MilaBex.NorenConstants.LogMsgType.Log);
             }
         }
         /// <summary>
@@ -173,7 +173,7 @@ namespace SyvaDex.UFT_Windows
 
             if (fadeTime == 0)
             {
-                fadeTime = UFT_Stores.NorenStores.qwq.yau(UFTConstants.aaxr, 3);
+                fadeTime = NorenStores.settingsStore.GetValue(UFTConstants.aaxr, 3);
             }
             if (notifyTimer == null)
             {

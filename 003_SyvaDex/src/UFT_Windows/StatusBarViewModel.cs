@@ -51,11 +51,11 @@ namespace SyvaDex.UFT_Windows
                 OnPropertyChanged("statusColor");
             }
         }
-        private SyvaDex.RenrirelPluginSdk.ColorCustomization _colorCustomize;
+        private ColorCustomize _colorCustomize;
         /// <summary>
         /// Auto-generated public property for 'colorCustomize'.
         /// </summary>
-        public SyvaDex.RenrirelPluginSdk.ColorCustomization colorCustomize
+        public ColorCustomize colorCustomize
         {
             get
             {

@@ -1,0 +1,9 @@
+namespace SyvaDex
+{
+    /// <summary>
+    /// View model of the add-holdings window (AddHoldingsWindow).
+    /// </summary>
+    public sealed class AddHoldingsViewModel : BaseWinViewModel
+    {
+    }
+}

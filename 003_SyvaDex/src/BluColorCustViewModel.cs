@@ -1,0 +1,9 @@
+namespace SyvaDex
+{
+    /// <summary>
+    /// View model of the BLU colour customisation window (UserColorCustomize).
+    /// </summary>
+    public sealed class BluColorCustViewModel : BaseWinViewModel
+    {
+    }
+}

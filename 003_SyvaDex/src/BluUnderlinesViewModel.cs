@@ -1,0 +1,9 @@
+namespace SyvaDex
+{
+    /// <summary>
+    /// View model of the BLU underlines window (BluUnderlinesWin).
+    /// </summary>
+    public sealed class BluUnderlinesViewModel : BaseWinViewModel
+    {
+    }
+}

@@ -1,0 +1,20 @@
+using SyvaDex.UFT_Stores;
+
+namespace SyvaDex
+{
+    /// <summary>
+    /// View model of the closed-BLU panel of the BLU book: the row selected in its grid.
+    /// </summary>
+    public sealed class CloseBluBookViewModel : BaseWinViewModel
+    {
+        private CloseBluBook view;
+
+        private BluBookItem _SelectedItem;
+        public BluBookItem SelectedItem { get => _SelectedItem; set => SetProperty(ref _SelectedItem, value); }
+
+        public void Set_Events(CloseBluBook panel)
+        {
+            view = panel;
+        }
+    }
+}

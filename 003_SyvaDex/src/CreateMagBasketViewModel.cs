@@ -1,0 +1,9 @@
+namespace SyvaDex
+{
+    /// <summary>
+    /// View model of the create-basket window (CreateMagBasketWin).
+    /// </summary>
+    public sealed class CreateMagBasketViewModel : BaseWinViewModel
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace SyvaDex
+{
+    /// <summary>
+    /// View model of the order authorisation console (UFT_WinBuiltInConsole).
+    /// </summary>
+    public sealed class OrderAuthViewModel : BaseWinViewModel
+    {
+    }
+}

@@ -1,0 +1,244 @@
+using SyvaDex.UFT_Stores;
+
+namespace SyvaDex
+{
+    /// <summary>
+    /// The single-instrument order form (OrderEntry) inside the order entry window: the scrip,
+    /// side, price, trigger price and quantity it is filled with from a market watch row, an
+    /// order, a trade, a position, a holding or a BLU line, and the modes it is opened in.
+    /// </summary>
+    public class OrderEntryViewModel : OrderEntryWindowViewModel
+    {
+        private OrderEntry view;
+
+        private string _Symbol;
+        public string Symbol { get => _Symbol; set => SetProperty(ref _Symbol, value); }
+
+        private string _Exchange;
+        public string Exchange { get => _Exchange; set => SetProperty(ref _Exchange, value); }
+
+        private bool _IsBuy = true;
+        public bool IsBuy { get => _IsBuy; set => SetProperty(ref _IsBuy, value); }
+
+        private string _Price;
+        public string Price { get => _Price; set => SetProperty(ref _Price, value); }
+
+        private string _TriggerPrice;
+        public string TriggerPrice { get => _TriggerPrice; set => SetProperty(ref _TriggerPrice, value); }
+
+        private string _Qty;
+        public string Qty { get => _Qty; set => SetProperty(ref _Qty, value); }
+
+        /// <summary>
+        /// New total quantity of the order being modified.
+        /// </summary>
+        private string _modNewQty;
+        public string modNewQty { get => _modNewQty; set => SetProperty(ref _modNewQty, value); }
+
+        /// <summary>
+        /// Market protection percentage ("-1" when the product does not use it).
+        /// </summary>
+        private string _mktProtPerc;
+        public string mktProtPerc { get => _mktProtPerc; set => SetProperty(ref _mktProtPerc, value); }
+
+        private bool _OrderMarginEnabled = true;
+        public bool OrderMarginEnabled { get => _OrderMarginEnabled; set => SetProperty(ref _OrderMarginEnabled, value); }
+
+        /// <summary>
+        /// The order is entered for the dealer's own account (PRO).
+        /// </summary>
+        private bool _IsPro;
+        public bool IsPro { get => _IsPro; set => SetProperty(ref _IsPro, value); }
+
+        private bool _IsBluModifyMode;
+        public bool IsBluModifyMode { get => _IsBluModifyMode; set => SetProperty(ref _IsBluModifyMode, value); }
+
+        /// <summary>
+        /// The order being modified (null for a new order).
+        /// </summary>
+        private OrderBookItem _CurrentObItem;
+        public OrderBookItem CurrentObItem { get => _CurrentObItem; set => SetProperty(ref _CurrentObItem, value); }
+
+        private string _SelectedOrderType;
+        public string SelectedOrderType { get => _SelectedOrderType; set => SetProperty(ref _SelectedOrderType, value); }
+
+        private string _SelectedProduct;
+        public string SelectedProduct { get => _SelectedProduct; set => SetProperty(ref _SelectedProduct, value); }
+
+        private string _SelectedOrderDur;
+        public string SelectedOrderDur { get => _SelectedOrderDur; set => SetProperty(ref _SelectedOrderDur, value); }
+
+        private string _selectedTransType;
+        public string selectedTransType { get => _selectedTransType; set => SetProperty(ref _selectedTransType, value); }
+
+        /// <summary>
+        /// Participant code chosen for the order.
+        /// </summary>
+        private string _selectedPcode;
+        public string selectedPcode { get => _selectedPcode; set => SetProperty(ref _selectedPcode, value); }
+
+        /// <summary>
+        /// The order is for a client account (not PRO).
+        /// </summary>
+        private bool _IsCli = true;
+        public bool IsCli { get => _IsCli; set => SetProperty(ref _IsCli, value); }
+
+        /// <summary>
+        /// Caption of the place button.
+        /// </summary>
+        private string _PlaceBtnText;
+        public string PlaceBtnText { get => _PlaceBtnText; set => SetProperty(ref _PlaceBtnText, value); }
+
+        public void SetOrderEntry(OrderEntry orderEntry)
+        {
+            view = orderEntry;
+        }
+
+        /// <summary>
+        /// Empties the form before it is filled again; with bClearScrip the scrip goes too.
+        /// </summary>
+        public void ResetOrderEntry(bool bClearScrip)
+        {
+            if (bClearScrip)
+                FillOrderEntry((MarketWatchItem)null, false);
+            Price = string.Empty;
+            TriggerPrice = string.Empty;
+            Qty = string.Empty;
+            modNewQty = string.Empty;
+            IsModifyMode = false;
+            IsBluModifyMode = false;
+        }
+
+        /// <summary>
+        /// Puts a scrip into the form (null empties it).
+        /// </summary>
+        public void FillOrderEntry(MarketWatchItem scrip, bool isFromKey)
+        {
+            CurrentScrip = scrip;
+            Symbol = scrip?.Trading_Symbol ?? string.Empty;
+            Exchange = scrip?.Exchange ?? string.Empty;
+        }
+
+        /// <summary>
+        /// Side and price picked on a market watch row; a price of 0 or less leaves the price as
+        /// it is.
+        /// </summary>
+        public void FillOrderEntry(MarketWatchItem scrip, bool isBid, double price)
+        {
+            if (scrip != null && scrip != CurrentScrip)
+                FillOrderEntry(scrip, false);
+            IsBuy = isBid;
+            if (price > 0)
+                Price = price.ToString();
+        }
+
+        public void FillOrderEntry(UFTConstants.BidType bidType)
+        {
+            IsBuy = bidType == UFTConstants.BidType.BID;
+        }
+
+        /// <summary>
+        /// Price and trigger price of an order.
+        /// </summary>
+        public void FillOrderEntry(OrderBookItem order)
+        {
+            if (order == null)
+                return;
+            if (order.mwItem != null)
+                FillOrderEntry(order.mwItem, false);
+            Price = order.Price.ToString();
+            TriggerPrice = order.TriggerPrice.ToString();
+        }
+
+        /// <summary>
+        /// An order to place again (e.g. a rejected or trigger-pending one), on the given side.
+        /// </summary>
+        public void FillOrderEntry(OrderBookItem order, bool isBid)
+        {
+            FillOrderEntry(order);
+            IsBuy = isBid;
+        }
+
+        /// <summary>
+        /// Scrip and price of a trade.
+        /// </summary>
+        public void FillOrderEntry(FillBookItem trade, bool isBid)
+        {
+            if (trade == null)
+                return;
+            FillOrderEntry(trade.ScripInfo, false);
+            IsBuy = isBid;
+            Price = trade.FillPrice.ToString();
+        }
+
+        /// <summary>
+        /// Scrip, price and quantity of a BLU line.
+        /// </summary>
+        public void FillOrderEntry(LineBookItem line)
+        {
+            if (line == null)
+                return;
+            if (line.ScripInfo != null)
+                FillOrderEntry(line.ScripInfo, false);
+            Price = line.PriceTofill.ToString();
+            Qty = line.Qtytofill.ToString();
+        }
+
+        /// <summary>
+        /// A holding to sell or buy: its scrip on the first exchange it has and the quantity
+        /// given. False when the holding has no scrip.
+        /// </summary>
+        public bool FillOrderEntry(HoldingsItem holding, bool isBid, string qty)
+        {
+            MarketWatchItem scrip = holding?.NSEmwItem ?? holding?.BSEmwItem ?? holding?.MSEmwItem;
+            if (scrip == null)
+                return false;
+            FillOrderEntry(scrip, false);
+            IsBuy = isBid;
+            Qty = qty;
+            return true;
+        }
+
+        /// <summary>
+        /// A position to close or add to, on the scrip resolved for it.
+        /// </summary>
+        public void FillOrderEntry(PositionsItem position, bool isBid, MarketWatchItem scrip)
+        {
+            if (position == null)
+                return;
+            FillOrderEntry(scrip ?? position.mwItem, false);
+            IsBuy = isBid;
+        }
+
+        /// <summary>
+        /// An option picked in the option chain.
+        /// </summary>
+        public void FillOptionChainEntry(MarketWatchItem option, bool isBid)
+        {
+            FillOrderEntry(option, false);
+            IsBuy = isBid;
+        }
+
+        /// <summary>
+        /// A BLU line dragged onto the order form.
+        /// </summary>
+        public void FillDragedValues(LineBookItem line)
+        {
+            FillOrderEntry(line);
+        }
+
+        /// <summary>
+        /// End of a fill made while the form was hidden: all its bindings read the values again.
+        /// </summary>
+        public void FinishViewModelLoading()
+        {
+            OnPropertyChanged(string.Empty);
+        }
+
+        public void SetEditMode(bool isModify, bool isBluModify)
+        {
+            IsModifyMode = isModify;
+            IsBluModifyMode = isBluModify;
+        }
+    }
+}

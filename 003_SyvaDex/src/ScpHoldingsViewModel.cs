@@ -1,0 +1,9 @@
+namespace SyvaDex
+{
+    /// <summary>
+    /// View model of the scrip holdings window.
+    /// </summary>
+    public sealed class ScpHoldingsViewModel : BaseWinViewModel
+    {
+    }
+}

@@ -1,0 +1,488 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Windows.Media;
+using MilaBex;
+
+namespace SyvaDex
+{
+    /// <summary>
+    /// The members of UFTConstants that the callers use and no other part declares.
+    /// </summary>
+    public static partial class UFTConstants
+    {
+        // Colours of the buy and sell forms and of the status texts (colour names for the converters).
+        public static readonly Brush BuyColor = Brushes.RoyalBlue;
+        public static readonly Brush SellColor = Brushes.Firebrick;
+        public static readonly Brush QTBuy_color = UFT_Helper.GetBrushFromID(CONST_ID_GREEN);
+        public static readonly Brush QTSell_color = UFT_Helper.GetBrushFromID(CONST_ID_RED);
+        public static readonly Brush aavk = UFT_Helper.GetBrushFromID(CONST_ID_GREEN);
+        public const string ClosedStatusColor = CONST_ID_RED;
+        public const string OpenStatusColor = CONST_ID_GREEN;
+        public const string dnaPrimaryColor = "#FF1E88E5";
+
+        // Images beside the executable (null when missing).
+        public static readonly ImageSource BUY_IMG = UFT_Helper.GetImageSourceFormSVG("UpArrow.png");
+        public static readonly ImageSource SELL_IMG = UFT_Helper.GetImageSourceFormSVG("DownArrow.png");
+        public static readonly ImageSource UpArrowIcon = UFT_Helper.GetImageSourceFormSVG("UpArrow.png");
+        public static readonly ImageSource DownArrowIcon = UFT_Helper.GetImageSourceFormSVG("DownArrow.png");
+        public static readonly ImageSource DefaultSpotRateIcon = UFT_Helper.GetImageSourceFormSVG("SpotRate.png");
+
+        // Number formats: DecimalFormats by decimal places.
+        public static readonly string[] DecimalFormats = { "0", "0.0", "0.00", "0.000", "0.0000", "0.00000", "0.000000" };
+        public static readonly CultureInfo NumberFormatCulture = CultureInfo.InvariantCulture;
+        public const string FormatString_1 = "#,##0";
+        public const string FormatString_2 = "0.00";
+        public const string ThousandSeparator = "#,##0";
+        public const string Rs_2DecNum = "{0:N2}";
+        public const string DecimalFmt = "0.00";
+        public const string DigPriceFmt = "0.0000";
+        public const string FMT_MARGIN_STATUS = "{0} {1} {2} {3} {4}";
+        public const string Msg_SLNotAllowedFormat = nameof(Msg_SLNotAllowedFormat) + " {0}";
+        public const string Msg_ConversionNotAllowedFormat = nameof(Msg_ConversionNotAllowedFormat) + " {0}";
+
+        // Separators of keys and labels (KeySeparator and VarConnector texts are split on '|').
+        public const string KeySeparator = "|";
+        public const string Slash = "/";
+        public const string VarConnector = "|";
+        public const string NEARBY_LBL_SEP = " ";
+
+        // Order values as the API layer sends them (side letters from NorenConstants.TransType) and the kinds the order screens switch on.
+        public static readonly string CNT_BUY = MilaBex.NorenConstants.TransType.Buy.GetDescription();
+        public static readonly string CNT_SELL = MilaBex.NorenConstants.TransType.Sell.GetDescription();
+
+        /// <summary>Price types as the order screens list them ("SL-LMT", "SL-MKT", "MKT").</summary>
+        public static class OrderType
+        {
+            public const string MKT = "MKT";
+            public const string SL_LMT = "SL-LMT";
+            public const string SL_MKT = "SL-MKT";
+        }
+
+        /// <summary>Client or own (pro) order: the CustFirm value.</summary>
+        public static class CustFirmType
+        {
+            public const string CLIENT = nameof(CLIENT);
+            public const string PRO = nameof(PRO);
+        }
+
+        /// <summary>How a BLU basket's lines are worked (BasketLogic).</summary>
+        public static class OrderLogic
+        {
+            public const string BASKET = nameof(BASKET);
+            public const string CHAIN = nameof(CHAIN);
+            public const string LINE = nameof(LINE);
+        }
+
+        /// <summary>Exchange segments the order screens tell apart, by their exchange names.</summary>
+        public static class ExchangeSegment
+        {
+            public const string NSE = nameof(NSE);
+                    public const string MCX = nameof(MCX);
+        }
+
+        // Folders and file names of the program's own files.
+        public const string LOG_PATH = "Logs";
+        public const string SettingsBkupFolder = "SettingsBackup";
+        public static string CommonAppDataDirectory => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), APP_NAME);
+        public const string UserDataFolder = "UserData";
+        public static string SysDrvLocalAppData => Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + FOLDER_PATH_SEPERATER;
+        public static string pn_dirNameDATA => APP_NAME + FOLDER_PATH_SEPERATER;
+        public const string WebLinkXmlName = "WebLinks.xml";
+        public const string IndexPairsFileName = "IndexPairs.txt";
+        public const string STRATEGYFILES_FILENAME = "OptionStrategies.json";
+        public const string WatchFileExt = ".mwl";
+        public const string MCXupload = ".csv";
+        public const string ExportFileName = "WatchList" + WatchFileExt;
+        public const string ExportFilter = "Watch list (*" + WatchFileExt + ")|*" + WatchFileExt;
+        public const string ImportFilter = ExportFilter + "|All files (*.*)|*.*";
+
+        // Keys, tags, codes and texts whose values the code does not give. The program's own keys
+        // (settings, layouts, events, request tags) are the constant's name; for a text or code of the
+        // server's that the code hides, the constant's name stands in for it, as the hidden-string
+        // stand-in does for an id: no text is guessed.
+        public static class UFT_Features
+        {
+            public const string DisableModifyCutSL = nameof(DisableModifyCutSL);
+        }
+        public const string ACCEPT_PARTIAL_FILL = nameof(ACCEPT_PARTIAL_FILL);
+        public const string ACCOUNTIDISNOTCURRENT = nameof(ACCOUNTIDISNOTCURRENT);
+        public const string AGGR_NOT_POS = nameof(AGGR_NOT_POS);
+        public const string AMO = nameof(AMO);
+        public const string AUCModeMarket = nameof(AUCModeMarket);
+        public const string AbbrOption_GetDescription = nameof(AbbrOption_GetDescription);
+        public const string AccountProperty = nameof(AccountProperty);
+        public const string AcctAndGrpProperty = nameof(AcctAndGrpProperty);
+        public const string AddQuerySuffix = nameof(AddQuerySuffix);
+        public const string AdminGrpName = nameof(AdminGrpName);
+        public const string All = nameof(All);
+        public const string Auto_UnitChange = nameof(Auto_UnitChange);
+        public const string BO_PRODUCT = nameof(BO_PRODUCT);
+        public const string BSX = nameof(BSX);
+        public const string BTN_CancelPendingStopLossOrder = nameof(BTN_CancelPendingStopLossOrder);
+        public const string BTN_CancelPendingTradeLinkedStopLoss = nameof(BTN_CancelPendingTradeLinkedStopLoss);
+        public const string BTN_RecoverOrders = nameof(BTN_RecoverOrders);
+        public const string BUYOrderType_GetDescription = nameof(BUYOrderType_GetDescription);
+        public const string BUY_CALL = nameof(BUY_CALL);
+        public const string BUY_PUT = nameof(BUY_PUT);
+        public const string BasketOrderIdProperty = nameof(BasketOrderIdProperty);
+        public const string BlankRowSpec = nameof(BlankRowSpec);
+        public const string BluHalt = nameof(BluHalt);
+        public const string BluViewDirectEvent = nameof(BluViewDirectEvent);
+        public const string BluViewDirectEvent_Put = nameof(BluViewDirectEvent_Put);
+        public const string BrireniaLogStr = nameof(BrireniaLogStr);
+        public const string BrokerProperty = nameof(BrokerProperty);
+        public const string Buy_AMO = nameof(Buy_AMO);
+        public const string CAPTURE_AUTO_LOG = nameof(CAPTURE_AUTO_LOG);
+        public const string CE = nameof(CE);
+        public const string CNTWEB = nameof(CNTWEB);
+        public const string CONST_STR_APP_CFRM_BEFORE_CANCEL = nameof(CONST_STR_APP_CFRM_BEFORE_CANCEL);
+        public const string CONST_STR_FOR_SNO = nameof(CONST_STR_FOR_SNO);
+        public const string CONST_STR_FOR_SNO_RM = nameof(CONST_STR_FOR_SNO_RM);
+        public const string CONST_STR_GET_ENTITY_LIMIT_FROM_ORD_BOOK = nameof(CONST_STR_GET_ENTITY_LIMIT_FROM_ORD_BOOK);
+        public const string CTMPERCENTAGE = nameof(CTMPERCENTAGE);
+        public const string CUST = nameof(CUST);
+        public const string CUSTOMER = nameof(CUSTOMER);
+        public const string CUSTOMER_ERR_MSG = nameof(CUSTOMER_ERR_MSG);
+        public const string CUST_FIRM = nameof(CUST_FIRM);
+        public const string CachedFavoriteScrips = nameof(CachedFavoriteScrips);
+        public const string CannotDeleteAdminGrpMsg = nameof(CannotDeleteAdminGrpMsg);
+        public const string CannotRenameAdminGrpMsg = nameof(CannotRenameAdminGrpMsg);
+        public const string CashfutureastheUnderlying_Ask = nameof(CashfutureastheUnderlying_Ask);
+        public const string CashfutureastheUnderlying_Bid = nameof(CashfutureastheUnderlying_Bid);
+        public const string CashfutureastheUnderlying_LTP = nameof(CashfutureastheUnderlying_LTP);
+        public const string Chart_Switch = nameof(Chart_Switch);
+        public const string ChgInLmt = nameof(ChgInLmt);
+        public const string ColStatus = nameof(ColStatus);
+        public const string ConfigKey_20Dep_CompactMode = nameof(ConfigKey_20Dep_CompactMode);
+        public const string DRV = nameof(DRV);
+        public const string DefBtnAddText = nameof(DefBtnAddText);
+        public const string DefBtnRenameText = nameof(DefBtnRenameText);
+        public const string DefaultCliAccForFilling = nameof(DefaultCliAccForFilling);
+        public const string DefaultLimitOffsetValue = nameof(DefaultLimitOffsetValue);
+        public const string DefaultQtyKey = nameof(DefaultQtyKey);
+        public const string DefaultSpotExchange = nameof(DefaultSpotExchange);
+        public const string DefaultSpotName = nameof(DefaultSpotName);
+        public const string DefaultSpotToken = nameof(DefaultSpotToken);
+        public const string DefaultValue_NN = nameof(DefaultValue_NN);
+        public const string DefaultValue_P = nameof(DefaultValue_P);
+        public const string ERR_F8NoQty = nameof(ERR_F8NoQty);
+        public const string ERR_OrderREquottyZero = nameof(ERR_OrderREquottyZero);
+        public const string ERR_ScripNotAvailable = nameof(ERR_ScripNotAvailable);
+        public const string ERR_SelectScrip = nameof(ERR_SelectScrip);
+        public const string ERR_oe_premark = nameof(ERR_oe_premark);
+        public const string EXECUTE_LINE_BY_LINE = nameof(EXECUTE_LINE_BY_LINE);
+        public const string EnterTPin = nameof(EnterTPin);
+        public const string ExFirm = nameof(ExFirm);
+        public const string ExpiryCode = nameof(ExpiryCode);
+        public const string ExportDlgTitle = nameof(ExportDlgTitle);
+        public const string ExportSuccessMsg = nameof(ExportSuccessMsg);
+        public const string FEATURE_SNAPQ = nameof(FEATURE_SNAPQ);
+        public const string FEATURE_SNAPQ_EXTENDED = nameof(FEATURE_SNAPQ_EXTENDED);
+        public const string FEATURE_SNAPQ_POSINFO = nameof(FEATURE_SNAPQ_POSINFO);
+        public const string FillTimeProperty = nameof(FillTimeProperty);
+        public const string FourLeg = nameof(FourLeg);
+        public const string FutureastheUnderlying_Ask = nameof(FutureastheUnderlying_Ask);
+        public const string FutureastheUnderlying_Bid = nameof(FutureastheUnderlying_Bid);
+        public const string FutureastheUnderlying_LTP = nameof(FutureastheUnderlying_LTP);
+        public const string GTITLE = nameof(GTITLE);
+        public const string GreekNeutralizer = nameof(GreekNeutralizer);
+        public const string GroupLabel = nameof(GroupLabel);
+        public const string HARCHY_CMD_LIMIT_CHANGE = nameof(HARCHY_CMD_LIMIT_CHANGE);
+        public const string HARCHY_CMD_LIMIT_CHANGE_UPPER = nameof(HARCHY_CMD_LIMIT_CHANGE_UPPER);
+        public const string HARCHY_CMD_PARENT_SET = nameof(HARCHY_CMD_PARENT_SET);
+        public const string HARCHY_CMD_PARENT_SET_Upper = nameof(HARCHY_CMD_PARENT_SET_Upper);
+        public const string IVOverTwoDaysPreDefLTPKey = nameof(IVOverTwoDaysPreDefLTPKey);
+        public const string ImportDlgTitle = nameof(ImportDlgTitle);
+        public const string ImportFailedMsg = nameof(ImportFailedMsg);
+        public const string ImportSuccessMsg = nameof(ImportSuccessMsg);
+        public const string IndexAlreadyAdded = nameof(IndexAlreadyAdded);
+        public const string IndexInstrPrefix = nameof(IndexInstrPrefix);
+        public const string InvalidFileMsg = nameof(InvalidFileMsg);
+        public const string LIMITS_N_POSITIONS_SPLIT = nameof(LIMITS_N_POSITIONS_SPLIT);
+        public const string LIMITS_UPDATE = nameof(LIMITS_UPDATE);
+        public const string LIMITS_VALIDATE = nameof(LIMITS_VALIDATE);
+        public const string LIMIT_REJECTED_BY_HIGHER_ENTITY = nameof(LIMIT_REJECTED_BY_HIGHER_ENTITY);
+        public const string LIMIT_UPDATED = nameof(LIMIT_UPDATED);
+        public const string LINE_BY_LINE = nameof(LINE_BY_LINE);
+        public const string LineEvent_ApplyAccept = nameof(LineEvent_ApplyAccept);
+        public const string LineEvent_ApplyPartialFill = nameof(LineEvent_ApplyPartialFill);
+        public const string LineGridEvent_Summary = nameof(LineGridEvent_Summary);
+        public const string LineOrderIdProperty = nameof(LineOrderIdProperty);
+        public const string LogsFilter = nameof(LogsFilter);
+        public const string MARGIN_REMARK_ALT = nameof(MARGIN_REMARK_ALT);
+        public const string MARGIN_REMARK_OK = nameof(MARGIN_REMARK_OK);
+        public const string MARGIN_REMARK_OK_ALT = nameof(MARGIN_REMARK_OK_ALT);
+        public const string MCX_PARTIAL_FILL = nameof(MCX_PARTIAL_FILL);
+        public const string MMO = nameof(MMO);
+        public const string MPDG = nameof(MPDG);
+        public const string MPDGTM = nameof(MPDGTM);
+        public const string MSG_MARGIN_FAILED = nameof(MSG_MARGIN_FAILED);
+        public const string MSG_MARGIN_REQ = nameof(MSG_MARGIN_REQ);
+        public const string MTL = nameof(MTL);
+        public const string MULTI_APPLY_PRICE_WIN_WRITE = nameof(MULTI_APPLY_PRICE_WIN_WRITE);
+        public const string Mktby = nameof(Mktby);
+        public const string ModifyFileFooter = nameof(ModifyFileFooter);
+        public const string Msg_SelectContractsForBasket = nameof(Msg_SelectContractsForBasket);
+        public const string MyBaskWinRef = nameof(MyBaskWinRef);
+        public const string NOREDRIVABLEORDERS = nameof(NOREDRIVABLEORDERS);
+        public const string NOREN_MOBILE = nameof(NOREN_MOBILE);
+        public const string NORMAL_ORDER = nameof(NORMAL_ORDER);
+        public const string Nillable = nameof(Nillable);
+        public const string NoCopiedViewMsg = nameof(NoCopiedViewMsg);
+        public const string NoOptionType = nameof(NoOptionType);
+        public const string Nrl_Outstanding = nameof(Nrl_Outstanding);
+        public const string OCreek = nameof(OCreek);
+        public const string OE_TITLE_DEFAULT = nameof(OE_TITLE_DEFAULT);
+        public const string OPTIDX = nameof(OPTIDX);
+        public const string ORDER_PRICE_LIMIT = nameof(ORDER_PRICE_LIMIT);
+        public const string ORDER_SOURCE = nameof(ORDER_SOURCE);
+        public const string ORDER_SOURCE_WEB = nameof(ORDER_SOURCE_WEB);
+        public const string OTPTYP_GTC = nameof(OTPTYP_GTC);
+        public const string OWN = nameof(OWN);
+        public const string OmsSegObPlOrdPktNum = nameof(OmsSegObPlOrdPktNum);
+        public const string OpenReDriveRejectedOrder = nameof(OpenReDriveRejectedOrder);
+        public const string OptSpreadCall = nameof(OptSpreadCall);
+        public const string OrdPlacedSound = nameof(OrdPlacedSound);
+        public const string OrderStateOpen = nameof(OrderStateOpen);
+        public const string OwnUserIdKey = nameof(OwnUserIdKey);
+        public const string PLCOrdPro = nameof(PLCOrdPro);
+        public const string PREDEFINED_CLR = nameof(PREDEFINED_CLR);
+        public const string PREFIX_SNAP_QUOTE = nameof(PREFIX_SNAP_QUOTE);
+        public const string PREF_CANCEL_CONFIRM_ORD = nameof(PREF_CANCEL_CONFIRM_ORD);
+        public const string PRIMARY_USER_LIMITS = nameof(PRIMARY_USER_LIMITS);
+        public const string PcodeValueD2C = nameof(PcodeValueD2C);
+        public const string Placebtn_Sell = nameof(Placebtn_Sell);
+        public const string PlcOrdSuccessMsg = nameof(PlcOrdSuccessMsg);
+        public const string PreDefGrpPrefix = nameof(PreDefGrpPrefix);
+        public const string ProdValueMARGIN = nameof(ProdValueMARGIN);
+        public const string ProductCodeA = nameof(ProductCodeA);
+        public const string ProductCodeB = nameof(ProductCodeB);
+        public const string QUICK_ADDPROD_TAG = nameof(QUICK_ADDPROD_TAG);
+        public const string QUICK_SEARCHMODE_TAG = nameof(QUICK_SEARCHMODE_TAG);
+        public const string REDRIVEHEADER = nameof(REDRIVEHEADER);
+        public const string RMSLvl = nameof(RMSLvl);
+        public const string RMSRejLvl = nameof(RMSRejLvl);
+        public const string RateofIntrestKey = nameof(RateofIntrestKey);
+        public const string ReservedGrpName = nameof(ReservedGrpName);
+        public const string SELECTED_PRO_CODE = nameof(SELECTED_PRO_CODE);
+        public const string SETKEY_SHOW_OTPTYPES = nameof(SETKEY_SHOW_OTPTYPES);
+        public const string SHOW_AUTOFILTERS = nameof(SHOW_AUTOFILTERS);
+        public const string SHOW_USER = nameof(SHOW_USER);
+        public const string SLBuyHdr = nameof(SLBuyHdr);
+        public const string SLBuyStrConstant = nameof(SLBuyStrConstant);
+        public const string SLCnfMsg = nameof(SLCnfMsg);
+        public const string SLCnfMsgBuy = nameof(SLCnfMsgBuy);
+        public const string SLErrOnlyForNetZero = nameof(SLErrOnlyForNetZero);
+        public const string SLPriceStrConstant = nameof(SLPriceStrConstant);
+        public const string SLSellHdr = nameof(SLSellHdr);
+        public const string SLSellStrConstant = nameof(SLSellStrConstant);
+        public const string SLTitle = nameof(SLTitle);
+        public const string SNO_CLOSE = nameof(SNO_CLOSE);
+        public const string SNO_REVERSE = nameof(SNO_REVERSE);
+        public const string SOrdChild = nameof(SOrdChild);
+        public const string SOrdRef = nameof(SOrdRef);
+        public const string SPDG = nameof(SPDG);
+        public const string SPDGtm = nameof(SPDGtm);
+        public const string STRING_PRICE = nameof(STRING_PRICE);
+        public const string SYVADEX_EXPOSURELIMIT = nameof(SYVADEX_EXPOSURELIMIT);
+        public const string SYVADEX_EXPOSURELIMIT_BUY_FUTURES = nameof(SYVADEX_EXPOSURELIMIT_BUY_FUTURES);
+        public const string SYVADEX_EXPOSURELIMIT_BUY_OPTIONS = nameof(SYVADEX_EXPOSURELIMIT_BUY_OPTIONS);
+        public const string SYVADEX_EXPOSURELIMIT_CD = nameof(SYVADEX_EXPOSURELIMIT_CD);
+        public const string SYVADEX_EXPOSURELIMIT_CM = nameof(SYVADEX_EXPOSURELIMIT_CM);
+        public const string SYVADEX_EXPOSURELIMIT_SELL_FUTURES = nameof(SYVADEX_EXPOSURELIMIT_SELL_FUTURES);
+        public const string SYVADEX_EXPOSURELIMIT_SELL_OPTIONS = nameof(SYVADEX_EXPOSURELIMIT_SELL_OPTIONS);
+        public const string SYVADEX_MTMLOSSLIMIT = nameof(SYVADEX_MTMLOSSLIMIT);
+        public const string SYVADEX_PENDINGORDERLIMIT = nameof(SYVADEX_PENDINGORDERLIMIT);
+        public const string SYVADEX_TOLIMIT = nameof(SYVADEX_TOLIMIT);
+        public const string SecondSpotName = nameof(SecondSpotName);
+        public const string SecondSpotToken = nameof(SecondSpotToken);
+        public const string SelectIndexMsg = nameof(SelectIndexMsg);
+        public const string Sell_AMO = nameof(Sell_AMO);
+        public const string SetLimits = nameof(SetLimits);
+        public const string SettingsSection = nameof(SettingsSection);
+        public const string ShowOnlyOrderInStatusBar = nameof(ShowOnlyOrderInStatusBar);
+        public const string Show_ChartExternal_As = nameof(Show_ChartExternal_As);
+        public const string SliceOrderPrvGrdLayout = nameof(SliceOrderPrvGrdLayout);
+        public const string SnoOrderTypes_9PM = nameof(SnoOrderTypes_9PM);
+        public const string SnoOrderTypes_ris = nameof(SnoOrderTypes_ris);
+        public const string SpotRatesTitle = nameof(SpotRatesTitle);
+        public const string SpotRatesWindowKey = nameof(SpotRatesWindowKey);
+        public const string Spread = nameof(Spread);
+        public const string SrCode_Auto_BO = nameof(SrCode_Auto_BO);
+        public const string SrCode_Auto_CO = nameof(SrCode_Auto_CO);
+        public const string SrCode_Normal = nameof(SrCode_Normal);
+        public const string StoreRole_Dynamic_DepthView = nameof(StoreRole_Dynamic_DepthView);
+        public const string Straddle = nameof(Straddle);
+        public const string SubLineOrderIdProperty = nameof(SubLineOrderIdProperty);
+        public const string TITLE_KEY_EXCL1 = nameof(TITLE_KEY_EXCL1);
+        public const string TITLE_KEY_EXCL2 = nameof(TITLE_KEY_EXCL2);
+        public const string TITLE_KEY_EXCL3 = nameof(TITLE_KEY_EXCL3);
+        public const string TITLE_KEY_NEARBY = nameof(TITLE_KEY_NEARBY);
+        public const string TITLE_ORDER_MARGIN = nameof(TITLE_ORDER_MARGIN);
+        public const string TOGGLE_TYPE = nameof(TOGGLE_TYPE);
+        public const string TPinValidation = nameof(TPinValidation);
+        public const string TXT_MARGIN_USED = nameof(TXT_MARGIN_USED);
+        public const string TXT_MARGIN_USED_ALT = nameof(TXT_MARGIN_USED_ALT);
+        public const string TXT_TOTAL_CASH = nameof(TXT_TOTAL_CASH);
+        public const string TXT_TOTAL_CASH_ALT = nameof(TXT_TOTAL_CASH_ALT);
+        public const string TabHoldings = nameof(TabHoldings);
+        public const string TeaConst = nameof(TeaConst);
+        public const string ThreeLeg = nameof(ThreeLeg);
+        public const string Title_Alert = nameof(Title_Alert);
+        public const string Titleslorder = nameof(Titleslorder);
+        public const string TradingSymbolProperty = nameof(TradingSymbolProperty);
+        public const string TrueSP = nameof(TrueSP);
+        public const string UFT2ST_UpdateEntityLimits = nameof(UFT2ST_UpdateEntityLimits);
+        public const string UFT_ProdTypes_MTFBO = nameof(UFT_ProdTypes_MTFBO);
+        public const string UFT_ProdTypes_TFBO = nameof(UFT_ProdTypes_TFBO);
+        public const string UIKey_Chart_Option = nameof(UIKey_Chart_Option);
+        public const string UIKey_Chart_Scrip = nameof(UIKey_Chart_Scrip);
+        public const string UIMSGTYPE_ALERT = nameof(UIMSGTYPE_ALERT);
+        public const string UIMSGTYPE_BUY_RECOMM_MSG = nameof(UIMSGTYPE_BUY_RECOMM_MSG);
+        public const string UIMSGTYPE_CLIENT_TRADES = nameof(UIMSGTYPE_CLIENT_TRADES);
+        public const string UIMSGTYPE_EXCH_MSGS = nameof(UIMSGTYPE_EXCH_MSGS);
+        public const string UIMSGTYPE_EXPOSURE = nameof(UIMSGTYPE_EXPOSURE);
+        public const string UIMSGTYPE_INFO = nameof(UIMSGTYPE_INFO);
+        public const string UIMSGTYPE_MARKET_MSGS = nameof(UIMSGTYPE_MARKET_MSGS);
+        public const string UIMSGTYPE_SELL_RECOMM_MSG = nameof(UIMSGTYPE_SELL_RECOMM_MSG);
+        public const string USTG_COMMON_SNAPQ_PIN = nameof(USTG_COMMON_SNAPQ_PIN);
+        public const string UploadPriceSettingsKey = nameof(UploadPriceSettingsKey);
+        public const string UseFutureAsUnderlyingKey = nameof(UseFutureAsUnderlyingKey);
+        public const string VIEWMODEL_ENTITY_TXT = nameof(VIEWMODEL_ENTITY_TXT);
+        public const string VIEWMODEL_UNAUTHORIZED_TXT = nameof(VIEWMODEL_UNAUTHORIZED_TXT);
+        public const string ValPositionMargin = nameof(ValPositionMargin);
+        public const string WM_USERSPEC_FONTFAM = nameof(WM_USERSPEC_FONTFAM);
+        public const string WM_USERSPEC_FONTSIZE = nameof(WM_USERSPEC_FONTSIZE);
+        public const string WM_USERSPEC_TICKERBARTRADES = nameof(WM_USERSPEC_TICKERBARTRADES);
+        public const string aHideShowNewToolbar = nameof(aHideShowNewToolbar);
+        public const string appliesto_1 = nameof(appliesto_1);
+        public const string appliesto_2 = nameof(appliesto_2);
+        public const string appliesto_3 = nameof(appliesto_3);
+        public const string cPAM = nameof(cPAM);
+        public const string cUIDefaultNA = nameof(cUIDefaultNA);
+        public const string cap_warning = nameof(cap_warning);
+        public const string err_cap = nameof(err_cap);
+        public const string glRFRatperc = nameof(glRFRatperc);
+        public const string greeks = nameof(greeks);
+        public const string isAutoFilter = nameof(isAutoFilter);
+        public const string isShowMyAlert = nameof(isShowMyAlert);
+        public const string lstglb_RFRRate = nameof(lstglb_RFRRate);
+        public const string lstglb_TransactionOnTue = nameof(lstglb_TransactionOnTue);
+        public const string lstglb_UndLTP = nameof(lstglb_UndLTP);
+        public const string orderType_BPCBuy = nameof(orderType_BPCBuy);
+        public const string orderType_BStBuy = nameof(orderType_BStBuy);
+        public const string orderType_Buy = nameof(orderType_Buy);
+        public const string proBO = nameof(proBO);
+        public const string proCO = nameof(proCO);
+        public const string sUFT_MESSAGE_TYPE_FILTER = nameof(sUFT_MESSAGE_TYPE_FILTER);
+        public const string settingMasterLblQSOppOneTag = nameof(settingMasterLblQSOppOneTag);
+        public const string ssORDpCode = nameof(ssORDpCode);
+        public const string strBasketOrderNumber = nameof(strBasketOrderNumber);
+        public const string strOrderSource = nameof(strOrderSource);
+        public const string strPrepTableName = nameof(strPrepTableName);
+        public const string strPriceConvCurr = nameof(strPriceConvCurr);
+        public const string strPriceConvVal = nameof(strPriceConvVal);
+        public const string strProTableName = nameof(strProTableName);
+        public const string strRepName = nameof(strRepName);
+        public const string uOptionAll = nameof(uOptionAll);
+        public const string uOptionSelected = nameof(uOptionSelected);
+        public const string uOptionVisible = nameof(uOptionVisible);
+        public const string useradmin_iMaxInterval = nameof(useradmin_iMaxInterval);
+        public const string varOMSServiceName = nameof(varOMSServiceName);
+        public const string varPcodeIntraday = nameof(varPcodeIntraday);
+        public const string varSrcU = nameof(varSrcU);
+        public const string wIPosiProduct0 = nameof(wIPosiProduct0);
+        public const string wIPosiProduct1 = nameof(wIPosiProduct1);
+        public const string wOptionChain = nameof(wOptionChain);
+        public const string wOptionChain1 = nameof(wOptionChain1);
+        public const string wOrderAlert = nameof(wOrderAlert);
+
+        public const string OE_AutoFocus_OnQty = nameof(OE_AutoFocus_OnQty);
+        public const string RememberMe = nameof(RememberMe);
+
+        public const string AllOrdPriceLimNotAllowed = nameof(AllOrdPriceLimNotAllowed);
+        public const string SnoTypeCancel = nameof(SnoTypeCancel);
+        public const string SnoTypeModify = nameof(SnoTypeModify);
+
+        // The same, under the names of the obfuscated build.
+        public const string aaod = nameof(aaod);
+        public const string aaog = nameof(aaog);
+        public const string aaoh = nameof(aaoh);
+        public const string aavs = nameof(aavs);
+        public const string aavt = nameof(aavt);
+        public const string aazo = nameof(aazo);
+        public const string abfb = nameof(abfb);
+        public const string abfc = nameof(abfc);
+        public const string abfe = nameof(abfe);
+        public const string abfh = nameof(abfh);
+        public const string abfl = nameof(abfl);
+        public const string abfm = nameof(abfm);
+        public const string abfn = nameof(abfn);
+        public const string abfr = nameof(abfr);
+        public const string abfv = nameof(abfv);
+        public const string abfw = nameof(abfw);
+        public const string abfy = nameof(abfy);
+        public const string abga = nameof(abga);
+        public const string abgb = nameof(abgb);
+        public const string abgc = nameof(abgc);
+        public const string abge = nameof(abge);
+        public const string abgh = nameof(abgh);
+        public const string abgp = nameof(abgp);
+        public const string abgq = nameof(abgq);
+        public const string abhn = nameof(abhn);
+        public const string abho = nameof(abho);
+        public const string abhs = nameof(abhs);
+        public const string abhx = nameof(abhx);
+        public const string abih = nameof(abih);
+        public const string abijt = nameof(abijt);
+        public const string abik = nameof(abik);
+        public const string abio = nameof(abio);
+        public const string abip = nameof(abip);
+        public const string abiu = nameof(abiu);
+        public const string abiw = nameof(abiw);
+        public const string abiy = nameof(abiy);
+        public const string abjr = nameof(abjr);
+        public const string abjs = nameof(abjs);
+        public const string abjt = nameof(abjt);
+        public const string abju = nameof(abju);
+        public const string abjv = nameof(abjv);
+        public const string abjx = nameof(abjx);
+        public const string abjy = nameof(abjy);
+        public const string abko = nameof(abko);
+        public const string abkx = nameof(abkx);
+        public const string ablb = nameof(ablb);
+        public const string ablk = nameof(ablk);
+        public const string ablo = nameof(ablo);
+        public const string ablu = nameof(ablu);
+        public const string ably = nameof(ably);
+        public const string ablz = nameof(ablz);
+        public const string acla = nameof(acla);
+        public const string agao = nameof(agao);
+        public const string agei = nameof(agei);
+        public const string aggh = nameof(aggh);
+        public const string aggi = nameof(aggi);
+        public const string aggk = nameof(aggk);
+        public const string aggu = nameof(aggu);
+        public const string aggw = nameof(aggw);
+        public const string aggz = nameof(aggz);
+        public const string cs9k2f8k = nameof(cs9k2f8k);
+        public const string wE7 = nameof(wE7);
+        public const string wE8 = nameof(wE8);
+        public const string wG9 = nameof(wG9);
+        public const string wI6 = nameof(wI6);
+        public const string wI7 = nameof(wI7);
+        public const string wI9 = nameof(wI9);
+        public const string wJ0 = nameof(wJ0);
+        public const string wJ1 = nameof(wJ1);
+        public const string wR7 = nameof(wR7);
+        public const string wT3 = nameof(wT3);
+        public const string wT4 = nameof(wT4);
+        public const string wW9 = nameof(wW9);
+        public const string wX3 = nameof(wX3);
+        public const string wX4 = nameof(wX4);
+        public const string wc = nameof(wc);
+        public const string wzijm = nameof(wzijm);
+        public const string wzika = nameof(wzika);
+    }
+}
