@@ -41,17 +41,17 @@ namespace SyvaDex
             if (InitDbConnection(firmCode))
             {
                 var command = NorenDbConstants.AccountInfo_Table;
-                Create_Table(command);
+                ExecuteNonQuery(command);
                 command = NorenDbConstants.Exch_Table;
-                Create_Table(command);
+                ExecuteNonQuery(command);
                 command = NorenDbConstants.Instruments_Table;
-                Create_Table(command);
+                ExecuteNonQuery(command);
                 command = NorenDbConstants.InsName_Table;
-                Create_Table(command);
+                ExecuteNonQuery(command);
                 command = NorenDbConstants.ExColName_Table;
-                Create_Table(command);
+                ExecuteNonQuery(command);
                 command = NorenDbConstants.Exc_Table;
-                Create_Table(command);
+                ExecuteNonQuery(command);
                 DefineCommands();
             }
         }
@@ -69,32 +69,32 @@ namespace SyvaDex
         /// </summary>
         public void DefineCommands()
         {
-            this.actAccCommand = new SQLiteCommand("INSERT or IGNORE INTO AccountInfo (AcId, FnCId, AcName, FnCName, AcIdAcName, FnCIdFnCName) VALUES (@AccountId,@FirmCode,@AccountName,@FirmName,@AccountIdAccountName,@FirmCodeFirmName)", db);
+            this.actAccCommand = new SQLiteCommand("INSERT or IGNORE INTO AccountInfo (AcId, FnCId, AcName, FnCName, AcIdAcName, FnCIdFnCName) VALUES (@AccountId,@FirmCode,@AccountName,@FirmName,@AccountIdAccountName,@FirmCodeFirmName)", sqlite_conn);
             this.actAccCommand.Parameters.Add(new SQLiteParameter());
             this.actAccCommand.Parameters.Add(new SQLiteParameter());
             this.actAccCommand.Parameters.Add(new SQLiteParameter());
             this.actAccCommand.Prepare();
-            this.exchnaCommand = new SQLiteCommand("INSERT or IGNORE INTO Exch (EName) VALUES (@EName)", db);
+            this.exchnaCommand = new SQLiteCommand("INSERT or IGNORE INTO Exch (EName) VALUES (@EName)", sqlite_conn);
             this.exchnaCommand.Parameters.Add(new SQLiteParameter());
             this.exchnaCommand.Prepare();
-            this.instruCommand = new SQLiteCommand("INSERT or IGNORE INTO Instruments (Ins) VALUES (@Ins)", db);
+            this.instruCommand = new SQLiteCommand("INSERT or IGNORE INTO Instruments (Ins) VALUES (@Ins)", sqlite_conn);
             this.instruCommand.Parameters.Add(new SQLiteParameter());
             this.instruCommand.Prepare();
-            this.insnameCommand = new SQLiteCommand("INSERT or IGNORE INTO InsName (InsName) VALUES (@InsName)", db);
+            this.insnameCommand = new SQLiteCommand("INSERT or IGNORE INTO InsName (InsName) VALUES (@InsName)", sqlite_conn);
             this.insnameCommand.Parameters.Add(new SQLiteParameter());
             this.insnameCommand.Prepare();
-            this.excColCommand = new SQLiteCommand("INSERT or IGNORE INTO ExColName (ExCol) VALUES (@ExCol)", db);
+            this.excColCommand = new SQLiteCommand("INSERT or IGNORE INTO ExColName (ExCol) VALUES (@ExCol)", sqlite_conn);
             this.excColCommand.Parameters.Add(new SQLiteParameter());
             this.excColCommand.Prepare();
-            this.excnCommand = new SQLiteCommand("INSERT or IGNORE INTO Exc (ExID) VALUES (@ExID)", db);
+            this.excnCommand = new SQLiteCommand("INSERT or IGNORE INTO Exc (ExID) VALUES (@ExID)", sqlite_conn);
             this.excnCommand.Parameters.Add(new SQLiteParameter());
             this.excnCommand.Prepare();
-            ExecQuery(actAccCommand);
-            ExecQuery(exchnaCommand);
-            ExecQuery(instruCommand);
-            ExecQuery(insnameCommand);
-            ExecQuery(excColCommand);
-            ExecQuery(excnCommand);
+            CreateConnection(actAccCommand);
+            CreateConnection(exchnaCommand);
+            CreateConnection(instruCommand);
+            CreateConnection(insnameCommand);
+            CreateConnection(excColCommand);
+            CreateConnection(excnCommand);
         }
 
         public void Add_Account_Info(AccountInfo ai)
@@ -200,7 +200,7 @@ namespace SyvaDex
             }
             if (!string.IsNullOrEmpty(theCommand))
             {
-                var reader = Query(theCommand);
+                var reader = ExecuteReader(theCommand);
                 if (reader == null || !reader.HasRows)
                 {
                     return accounts;
@@ -260,7 +260,7 @@ namespace SyvaDex
                 else
                     return null;
             }
-            return Get_List_Objects(Query(NorenDbConstants.AccInfo_All));
+            return Get_List_Objects(ExecuteReader(NorenDbConstants.AccInfo_All));
         }
 
         public List<object> Get_AccountsWith_NFC(string filter, int nfc, bool logout)
@@ -282,7 +282,7 @@ namespace SyvaDex
             {
                 theCommand = $"SELECT * FROM AccountInfo WHERE {Get_Instrument(nfc)} LIKE \"{Escape_Value(filter)}%\" COLLATE NOCASE";
             }
-            return Get_List_Objects(Query(theCommand));
+            return Get_List_Objects(ExecuteReader(theCommand));
         }
         public List<object> Get_AccountsWith_NFC(string filter, int nfc, bool firstChar, bool logout)
         {
@@ -315,7 +315,7 @@ namespace SyvaDex
             }
             var theCommand = $"SELECT * FROM AccountInfo WHERE {between1} LIKE \"{Escape_Value(value)}%\" OR {between1} LIKE \"{Escape_Value(previous)}%\" OR {between1} LIKE \"{Escape_Value(next)}%\"";
             theCommand += " COLLATE NOCASE";
-            return Get_List_Objects(Query(theCommand));
+            return Get_List_Objects(ExecuteReader(theCommand));
         }
         /// <summary>
         /// Returns the neighbouring account in the query result. Returns null when ai is missing,
@@ -347,7 +347,7 @@ namespace SyvaDex
             Get_NextToPrevious(fnId, value, ref previous, ref after);
             var theCommand = $"SELECT * FROM AccountInfo WHERE {between1} LIKE \"{Escape_Value(value)}%\" OR {between1} LIKE \"{Escape_Value(previous)}%\" OR {between1} LIKE \"{Escape_Value(after)}%\"";
             theCommand += " COLLATE NOCASE";
-            accountInfos = Get_List_Objects(Query(theCommand));
+            accountInfos = Get_List_Objects(ExecuteReader(theCommand));
             if (accountInfos == null || accountInfos.Count == 0)
                 return null;
             try
@@ -393,7 +393,7 @@ namespace SyvaDex
             {
                 return bargainers;
             }
-            var reader = Query(command);
+            var reader = ExecuteReader(command);
             if (reader == null)
             {
                 return bargainers;
@@ -571,7 +571,7 @@ namespace SyvaDex
             try
             {
                 var command = NorenDbConstants.Select_Distinnct_From + col + "\" from AccountInfo\"";
-                reader = Query(command);
+                reader = ExecuteReader(command);
                 if (reader == null || !reader.HasRows)
                 {
                     obj = new List<string>();

@@ -560,7 +560,7 @@ namespace SyvaDex
             ackToSend.BasketOwnerUserId = alert.BasketOwnerUserId;
             ackToSend.BrokerId = NorenStores.userData.get_LoggedInBroker();
             ackToSend.Region = NorenStores.userData.Region;
-            ackToSend.FamilyId = NorenStores.entityStore.GetAccount(alert.AcctId)?.AcFamily;
+            ackToSend.FamilyId = NorenStores.entityStore.GetClientInfo(alert.AcctId)?.AcFamily;
             NorenBluApi.BluOrdBroker.SendAssignBasketResponse("Basket Assign: " + ackToSend.BasketOrderId.ToString(), ackToSend, (List<Msg>)lMsg, NorenStores.BluBroker.sBasketAssignReg);
         }
 
@@ -728,7 +728,7 @@ namespace SyvaDex
                             }
                             basketOrd.BrokerId = NorenStores.userData.get_LoggedInBroker();
                             basketOrd.Region = NorenStores.userData.Region;
-                            basketOrd.FamilyId = NorenStores.entityStore.GetAccount(basketLineOrder.AccountId)?.AcFamily;
+                            basketOrd.FamilyId = NorenStores.entityStore.GetClientInfo(basketLineOrder.AccountId)?.AcFamily;
 
                             if (basketLineOrder.BasketLogic == MilaBex.NorenConstants.OrderSource6 && UFT_Helper.ConfigBoolValue("TrancheInd"))
                             {
@@ -1441,7 +1441,7 @@ namespace SyvaDex
 
         private MarketWatchItem GetMarketWatchItem(string exchange, string tradingSymbol)
         {
-            return ScripsStore.GetMarketWatchItem(exchange, tradingSymbol);
+            return ScripsStore.GetByTradingSymbol(exchange, tradingSymbol);
         }
 
         public void ShowAcceptRejectWindow()
@@ -1802,7 +1802,7 @@ namespace SyvaDex
             {
                 if (NorenStores.userData.UserPrivilege == UserPrev.Dealer || NorenStores.userData.UserPrivilege == UserPrev.Manager)
                 {
-                    if (NorenStores.entityStore.GetAccount(grabAlert.AcctId) == null)
+                    if (NorenStores.entityStore.GetClientInfo(grabAlert.AcctId) == null)
                     {
                         return false;
                     }
@@ -2015,7 +2015,7 @@ namespace SyvaDex
 
                 if (algo.ShouldSerializeIndexToken())
                 {
-                    MarketWatchItem indexScrip = ScripsStore.GetScripByToken(algo.IndexExchSeg, algo.IndexToken);
+                    MarketWatchItem indexScrip = ScripsStore.GetByToken(algo.IndexExchSeg, algo.IndexToken);
                     AddAlgoDetail(order, new ALgoDetails(), "Index", indexScrip.SymbolName, false, false, false);
                 }
                 if (algo.ShouldSerializeIndexPrice())

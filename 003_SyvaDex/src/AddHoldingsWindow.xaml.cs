@@ -52,11 +52,11 @@ namespace SyvaDex
             // throws here.
             if ((bool)args[1])
             {
-                viewModel.SelectedProduct = ExchProd_Data.GetCashProd(GenConstants.strProdCash, NorenConstants.UFTDataForm.Coll);
+                viewModel.SelectedProduct = ExchProd_Data.ConvertProduct(GenConstants.strProdCash, NorenConstants.UFTDataForm.Coll);
                }
             else
             {
-                viewModel.SelectedProduct = ExchProd_Data.GetCashProd(GenConstants.strProdCollateral, NorenConstants.UFTDataForm.Coll);
+                viewModel.SelectedProduct = ExchProd_Data.ConvertProduct(GenConstants.strProdCollateral, NorenConstants.UFTDataForm.Coll);
                 
             }
 

@@ -44,11 +44,11 @@ namespace SyvaDex
             // args[1] and args[3] must be booleans, or the unboxing throws.
             if ((bool)args[1])
             {
-                viewModel.SelectedProduct = ExchProd_Data.GetCashProd(GenConstants.strProdCash, NorenConstants.UFTDataForm.Coll);
+                viewModel.SelectedProduct = ExchProd_Data.ConvertProduct(GenConstants.strProdCash, NorenConstants.UFTDataForm.Coll);
             }
             else
             {
-                viewModel.SelectedProduct = ExchProd_Data.GetCashProd(GenConstants.strProdCollateral, NorenConstants.UFTDataForm.Coll);
+                viewModel.SelectedProduct = ExchProd_Data.ConvertProduct(GenConstants.strProdCollateral, NorenConstants.UFTDataForm.Coll);
 
             }
 

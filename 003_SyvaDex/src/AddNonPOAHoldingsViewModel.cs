@@ -61,13 +61,13 @@ namespace SyvaDex
             CollateralIndList = new List<string>(CollateralIndicators);            
             // The product list offers only the collateral and cash products the user holds, in
             // that order, so the first entry becomes the default.
-            if (NorenStores.userInfo.UserProducts.Contains(ExchProd_Data.GetCashProd(GenConstants.strProdCollateral, NorenConstants.UFTDataForm.Coll)))
+            if (NorenStores.userInfo.UserProducts.Contains(ExchProd_Data.ConvertProduct(GenConstants.strProdCollateral, NorenConstants.UFTDataForm.Coll)))
             {
-                ProductList.Add(ExchProd_Data.GetCashProd(GenConstants.strProdCollateral, NorenConstants.UFTDataForm.Coll));
+                ProductList.Add(ExchProd_Data.ConvertProduct(GenConstants.strProdCollateral, NorenConstants.UFTDataForm.Coll));
             }
-            if (NorenStores.userInfo.UserProducts.Contains(ExchProd_Data.GetCashProd(GenConstants.strProdCash, NorenConstants.UFTDataForm.Coll)))
+            if (NorenStores.userInfo.UserProducts.Contains(ExchProd_Data.ConvertProduct(GenConstants.strProdCash, NorenConstants.UFTDataForm.Coll)))
             {
-                ProductList.Add(ExchProd_Data.GetCashProd(GenConstants.strProdCash, NorenConstants.UFTDataForm.Coll));
+                ProductList.Add(ExchProd_Data.ConvertProduct(GenConstants.strProdCash, NorenConstants.UFTDataForm.Coll));
             }
             if (ProductList.Count > 0)
             {
@@ -249,7 +249,7 @@ namespace SyvaDex
                                 objAddNonPOAHoldings.scripSearchBox.ProcessSearchPreference();
 
                             // Reset Filter after applying cash filter
-                            objAddNonPOAHoldings.scripSearchBox.ClearSearchBox();
+                            objAddNonPOAHoldings.scripSearchBox.ResetWatchScrip();
                             objAddNonPOAHoldings.scripSearchBox.LoadSearchBoxByData(NorenStores.userInfo.GetExchListByPE(SelectedExchSeg_));
                         }
 
@@ -267,7 +267,7 @@ namespace SyvaDex
                             else
                                 objAddNonPOAHoldings.scripSearchBox.ProcessSearchPreference();
                             // Reset Filter after applying cash filter
-                            objAddNonPOAHoldings.scripSearchBox.ClearSearchBox();
+                            objAddNonPOAHoldings.scripSearchBox.ResetWatchScrip();
                             objAddNonPOAHoldings.scripSearchBox.LoadSearchBoxBySegment(SelectedExchSeg_);
                         }
                     }
@@ -293,7 +293,7 @@ namespace SyvaDex
                 OnPropertyChanged("bSymSearch");
                 if (objAddNonPOAHoldings != null)
                 {
-                    objAddNonPOAHoldings.scripSearchBox.ClearSearchBox();
+                    objAddNonPOAHoldings.scripSearchBox.ResetWatchScrip();
                     if (bSymSearchEnabled)
                         objAddNonPOAHoldings.scripSearchBox.LoadSymbolFetch(SelectedExchSeg == GenConstants.strCM ? true : false);
                     else
@@ -337,12 +337,12 @@ namespace SyvaDex
                 // The account is the selected client in client mode and the entered code in
                 // own-account mode.
                 if (IsCli)
-                    objpoaItem.AcctId = objAddNonPOAHoldings.clientSearchBox.GetSelectedClientID();
+                    objpoaItem.AcctId = objAddNonPOAHoldings.clientSearchBox.__getSelectedViewId();
                 else if (IsPro)
                     objpoaItem.AcctId = Exch_Pcode;
 
                 // The product is converted from its collateral-form name to its trading-form name.
-                objpoaItem.Product = ExchProd_Data.GetCashProd(SelectedProduct, NorenConstants.UFTDataForm.Trad);
+                objpoaItem.Product = ExchProd_Data.ConvertProduct(SelectedProduct, NorenConstants.UFTDataForm.Trad);
                 // TotalQty is a string; a non-numeric value throws and is caught below.
                 objpoaItem.TotalQty = System.Convert.ToDouble(TotalQty);
                 // The price is converted from rupees to paise with a factor of 100; for example,
@@ -372,7 +372,7 @@ namespace SyvaDex
             if (ExchSegList.Count > 0)
                 SelectedExchSeg = ExchSegList[0];
 
-            objAddNonPOAHoldings.scripSearchBox.ClearSearchBox();
+            objAddNonPOAHoldings.scripSearchBox.ResetWatchScrip();
             objAddNonPOAHoldings.scripSearchBox.RefreshScansNeeded(true);
             TotalQty = GenStrings.LStrQty;
             UploadPrice = 0;
@@ -410,7 +410,7 @@ namespace SyvaDex
                 {
                     // Clears the search box when the instrument has no unique key, so a stale
                     // entry is not kept.
-                    objAddNonPOAHoldings.scripSearchBox.ClearSearchBox();
+                    objAddNonPOAHoldings.scripSearchBox.ResetWatchScrip();
                     UFT_Helper.ShowMessageBox((System.Windows.Window)objAddNonPOAHoldings, "Err_Info", "Symbol", NorenConstants.IconType.MessageBoxError);
                     return false;
                 }
@@ -422,7 +422,7 @@ namespace SyvaDex
                     return false;
                 if (string.IsNullOrEmpty(CurrentToken) || string.IsNullOrWhiteSpace(CurrentToken))
                 {
-                    objAddNonPOAHoldings.scripSearchBox.ClearSearchBox();
+                    objAddNonPOAHoldings.scripSearchBox.ResetWatchScrip();
                     UFT_Helper.ShowMessageBox((System.Windows.Window)objAddNonPOAHoldings, "Err_Info", GenStrings.Scrip, NorenConstants.IconType.MessageBoxError);
                     return false;
                 }

@@ -61,12 +61,12 @@ namespace SyvaDex
             this.Loaded += AddScripControl_Loaded;
 
             sbScripsQuickSearch.mAddMultiSearchToColl(NorenStores.USscrips);
-            sbScripsQuickSearch.mSetPriSearchExchange(StringTable.Get(-184311949));
+            sbScripsQuickSearch.SetExchangeFilter(StringTable.Get(-184311949));
             sbScripsQuickSearch.mssetdcolmnwidth[StringTable.Get(-184323954)].Width = 200;
             sbScripsQuickSearch.mssetdcolmnwidth[StringTable.Get(-184343167)].Width = 250;
 
             sbScrips.mAddMultiSearchToColl(NorenStores.USscrips);
-            sbScrips.mSetPriSearchExchange(StringTable.Get(-184311949));
+            sbScrips.SetExchangeFilter(StringTable.Get(-184311949));
             sbScrips.mFocusSameExchColmn(false);
             sbScrips.SearchByPeekingKeys();
             sbScrips.SetOnKeyEnterActionFn(() => GetSelectedScSymbol(null));
@@ -82,7 +82,7 @@ namespace SyvaDex
 
 
             sbVolFreezeSearch.mAddMultiSearchToColl(NorenStores.USscrips);
-            sbVolFreezeSearch.mSetPriSearchExchange(StringTable.Get(-184311949));
+            sbVolFreezeSearch.SetExchangeFilter(StringTable.Get(-184311949));
 
             sbVolFreezeSearch.mFocusSameExchColmn(true);
 
@@ -229,7 +229,7 @@ namespace SyvaDex
                 else
                 {
                     addScripControlVM.SelectedExch = addScripControlVM.EnabledExch[0];
-                    sbScripsQuickSearch.mSetPriSearchExchange(addScripControlVM.EnabledExch[0]);
+                    sbScripsQuickSearch.SetExchangeFilter(addScripControlVM.EnabledExch[0]);
                 }
             }
         }
@@ -268,7 +268,7 @@ namespace SyvaDex
                 else
                 {
                     addScripControlVM.SelectedExch = addScripControlVM.EnabledExch[0];
-                    sbScripsQuickSearch.mSetPriSearchExchange(addScripControlVM.EnabledExch[0]);
+                    sbScripsQuickSearch.SetExchangeFilter(addScripControlVM.EnabledExch[0]);
                 }
             }
         }
@@ -537,15 +537,15 @@ namespace SyvaDex
             {
                 addScripControlVM.SelectedExch = item.Exchange;
 
-                sbScripsQuickSearch.SelectedSearchRow(item, true);
+                sbScripsQuickSearch.SetScrip(item, true);
                 sbScripsQuickSearch.FocusSameExchOneSearchColumn();
 
                 return;
             }
 
             ResetContent();
-            sbScrips.ClearSearchText();
-            sbVolFreezeSearch.ClearSearchText();
+            sbScrips.ResetWatchScrip();
+            sbVolFreezeSearch.ResetWatchScrip();
 
             processGlobalFlag(true);
             processdefInst(false);
@@ -581,9 +581,9 @@ namespace SyvaDex
                 sbVolFreezeSearch.mSetPeekKeys(txtToCipher);
             }
 
-            sbScrips.SelectedSearchRow(item, true);
+            sbScrips.SetScrip(item, true);
 
-            sbVolFreezeSearch.SelectedSearchRow(item, true);
+            sbVolFreezeSearch.SetScrip(item, true);
 
             searchedSymbol = item.ScripInfo.SymbolName;
 
@@ -676,12 +676,12 @@ namespace SyvaDex
             if (!addScripControlVM.QuickSearchMode)
             {
                 searchedSymbol = string.Empty;
-                sbScrips.ClearSearchText();
-                sbVolFreezeSearch.ClearSearchText();
+                sbScrips.ResetWatchScrip();
+                sbVolFreezeSearch.ResetWatchScrip();
             }
             else
             {
-                sbScripsQuickSearch?.ClearSearchText();
+                sbScripsQuickSearch?.ResetWatchScrip();
             }
 
             if (GetSelectedScripFn != null)
@@ -952,11 +952,11 @@ namespace SyvaDex
                 return;
 
 
-            sbScripsQuickSearch.mSetPriSearchExchange(addScripControlVM.SelectedExch);
+            sbScripsQuickSearch.SetExchangeFilter(addScripControlVM.SelectedExch);
 
-            sbScrips.mSetPriSearchExchange(addScripControlVM.SelectedExch);
+            sbScrips.SetExchangeFilter(addScripControlVM.SelectedExch);
 
-            sbVolFreezeSearch.mSetPriSearchExchange(addScripControlVM.SelectedExch);
+            sbVolFreezeSearch.SetExchangeFilter(addScripControlVM.SelectedExch);
 
             setTouchlineFilter(addScripControlVM.SelectedExch);
 
@@ -970,9 +970,9 @@ namespace SyvaDex
             ResetContent();
             ResetPreferredSelections();
 
-            sbScrips.ClearSearchText();
-            sbScripsQuickSearch.ClearSearchText();
-            sbVolFreezeSearch.ClearSearchText();
+            sbScrips.ResetWatchScrip();
+            sbScripsQuickSearch.ResetWatchScrip();
+            sbVolFreezeSearch.ResetWatchScrip();
 
             LoadInstruments(addScripControlVM.SelectedExch);
 
@@ -1024,9 +1024,9 @@ namespace SyvaDex
             ResetPreferredSelections();
 
             if (!IsDisconnectTouchline(addScripControlVM.SelectedExch))
-                sbScrips.ClearSearchText();
+                sbScrips.ResetWatchScrip();
 
-            sbVolFreezeSearch.ClearSearchText();
+            sbVolFreezeSearch.ResetWatchScrip();
 
             if (!string.IsNullOrEmpty(addScripControlVM.SelectedInstr))
             {
@@ -1046,7 +1046,7 @@ namespace SyvaDex
                     }
                     else
                     {
-                        MarketWatchItem? scrip = ScripsStore.GetMultiMarketWatchItem(addScripControlVM.SelectedExch, addScripControlVM.SelectedInstr, sbScrips.SearchEdit.Text, null, null, null, IsUSEquity());
+                        MarketWatchItem? scrip = ScripsStore.GetDerivative(addScripControlVM.SelectedExch, addScripControlVM.SelectedInstr, sbScrips.SearchEdit.Text, null, null, null, IsUSEquity());
 
                         if (scrip == null)
                         {
@@ -1054,7 +1054,7 @@ namespace SyvaDex
                         }
                         else
                         {
-                            sbScrips.SelectedSearchRow(scrip, true);
+                            sbScrips.SetScrip(scrip, true);
                             searchedSymbol = scrip.ScripInfo.SymbolName;
                             ShowAdditionalInputs();
                         }
@@ -1085,7 +1085,7 @@ namespace SyvaDex
             ResetContent();
             ResetPreferredSelections();
 
-            searchedSymbol = sbScrips.mGetSearchItem().ScripInfo.SymbolName;
+            searchedSymbol = sbScrips.GetSelectedItem().ScripInfo.SymbolName;
 
             if (!string.IsNullOrEmpty(searchedSymbol))
             {
@@ -1095,7 +1095,7 @@ namespace SyvaDex
                     // stops cbInstr's handler from wiping the search that was just made.
                     processGlobalFlag(true);
 
-                    addScripControlVM.SelectedInstr = sbScrips.mGetSearchItem().ScripInfo.InstrumentName;
+                    addScripControlVM.SelectedInstr = sbScrips.GetSelectedItem().ScripInfo.InstrumentName;
 
                     string txtToCipher = $"{StringTable.Get(-184312009)}{addScripControlVM.SelectedExch}{StringTable.Get(-184312636)}{addScripControlVM.SelectedInstr}{StringTable.Get(-184312598)}";
 
@@ -1201,7 +1201,7 @@ namespace SyvaDex
 
         private void OnVolFreezeEnter()
         {
-            MarketWatchItem? item = sbVolFreezeSearch.mGetSearchItem();
+            MarketWatchItem? item = sbVolFreezeSearch.GetSelectedItem();
 
             if (item == null)
                 return;
@@ -1450,7 +1450,7 @@ namespace SyvaDex
         {
             if (addScripControlVM.QuickSearchMode)
             {
-                return sbScripsQuickSearch.mGetSearchItem();
+                return sbScripsQuickSearch.GetSelectedItem();
             }
             else
             {
@@ -1547,7 +1547,7 @@ namespace SyvaDex
                 return item;
             }
 
-            item = ScripsStore.GetMultiMarketWatchItem(addScripControlVM.SelectedExch, addScripControlVM.SelectedInstr, symbolText, addScripControlVM.SelectedOptionType, addScripControlVM.SelectedStrikePrice, addScripControlVM.SelectedExpiryDate, IsUSEquity());
+            item = ScripsStore.GetDerivative(addScripControlVM.SelectedExch, addScripControlVM.SelectedInstr, symbolText, addScripControlVM.SelectedOptionType, addScripControlVM.SelectedStrikePrice, addScripControlVM.SelectedExpiryDate, IsUSEquity());
 
             if (item == null)
             {
@@ -1558,7 +1558,7 @@ namespace SyvaDex
             }
             else if (bTextChanged)
             {
-                sbScrips.SelectedSearchRow(item, true);
+                sbScrips.SetScrip(item, true);
                 GetSelectedScSymbol(null);
                 UFT_Helper.RunOnStaThreadWhenReady.Invoke(350, () => sbScrips.FocusSearchText(false));
             }
@@ -1601,13 +1601,13 @@ namespace SyvaDex
             if (addScripControlVM.ExpiryDateList.Count > 0 && string.IsNullOrEmpty(addScripControlVM.SelectedExpiryDate))
                 return;
 
-            MarketWatchItem? item = ScripsStore.GetMultiMarketWatchItem(addScripControlVM.SelectedExch, addScripControlVM.SelectedInstr, searchedSymbol, addScripControlVM.SelectedOptionType, addScripControlVM.SelectedStrikePrice, addScripControlVM.SelectedExpiryDate, IsUSEquity());
+            MarketWatchItem? item = ScripsStore.GetDerivative(addScripControlVM.SelectedExch, addScripControlVM.SelectedInstr, searchedSymbol, addScripControlVM.SelectedOptionType, addScripControlVM.SelectedStrikePrice, addScripControlVM.SelectedExpiryDate, IsUSEquity());
 
             if (item == null)
                 return;
 
             if (showExpDtOptPriceInOneRow)
-                sbVolFreezeSearch.SelectedSearchRow(item, true);
+                sbVolFreezeSearch.SetScrip(item, true);
 
             // In one-row mode the item is still mirrored into sbVolFreezeSearch before load, but
             // the host is only notified once loading is done.
@@ -1637,7 +1637,7 @@ namespace SyvaDex
         {
             if (addScripControlVM.QuickSearchMode)
             {
-                sbScripsQuickSearch.ClearSearchText();
+                sbScripsQuickSearch.ResetWatchScrip();
                 sbScripsQuickSearch.FocusSearchText(true);
                 return;
             }
@@ -1654,7 +1654,7 @@ namespace SyvaDex
 
             if (addScripControlVM.QuickSearchMode)
             {
-                sbScripsQuickSearch.ClearSearchText();
+                sbScripsQuickSearch.ResetWatchScrip();
                 sbScripsQuickSearch.FocusSearchText(true);
                 return;
             }
@@ -1663,7 +1663,7 @@ namespace SyvaDex
             cbInstr.SelectedIndex = -1;
             addScripControlVM.SelectedInstr = string.Empty;
 
-            sbScrips.ClearSearchText();
+            sbScrips.ResetWatchScrip();
 
             ResetContent();
             addScripControlVM.SelectedOptionType = string.Empty;

@@ -45,10 +45,10 @@ namespace SyvaDex {
             // Any non-empty array must have at least three elements and a bool at [1]; a shorter
             // array or another type throws here or at [2].
             if ((bool)h[1]) {
-                this.viewModel.SelectedProduct = ExchProd_Data.GetProduct("CNC", MilaBex.NorenConstants.UFTDataForm.AddHoldings);
+                this.viewModel.SelectedProduct = ExchProd_Data.ConvertProduct("CNC", MilaBex.NorenConstants.UFTDataForm.AddHoldings);
             }
             else {
-                this.viewModel.SelectedProduct = ExchProd_Data.GetProduct("MIS", MilaBex.NorenConstants.UFTDataForm.AddHoldings);
+                this.viewModel.SelectedProduct = ExchProd_Data.ConvertProduct("MIS", MilaBex.NorenConstants.UFTDataForm.AddHoldings);
             }
             // Without [3], IsPro and IsCli keep whatever Reset left.
             if (h.Length > 3) {

@@ -19,44 +19,44 @@ namespace SyvaDex
         public AggFillsInfoItem() { }
 
         private string m_BluOrdId;
-        public string BluOrdId { get => m_BluOrdId; set { if (string.Equals(m_BluOrdId, value, StringComparison.Ordinal)) return; m_BluOrdId = value; sqk(nameof(BluOrdId)); } }
+        public string BluOrdId { get => m_BluOrdId; set { if (string.Equals(m_BluOrdId, value, StringComparison.Ordinal)) return; m_BluOrdId = value; OnPropertyChanged(nameof(BluOrdId)); } }
 
         private string m_AcctId;
-        public string AcctId { get => m_AcctId; set { if (string.Equals(m_AcctId, value, StringComparison.Ordinal)) return; m_AcctId = value; sqk(nameof(AcctId)); } }
+        public string AcctId { get => m_AcctId; set { if (string.Equals(m_AcctId, value, StringComparison.Ordinal)) return; m_AcctId = value; OnPropertyChanged(nameof(AcctId)); } }
 
         private string m_FillId;
-        public string FillId { get => m_FillId; set { if (string.Equals(m_FillId, value, StringComparison.Ordinal)) return; m_FillId = value; sqk(nameof(FillId)); } } 
+        public string FillId { get => m_FillId; set { if (string.Equals(m_FillId, value, StringComparison.Ordinal)) return; m_FillId = value; OnPropertyChanged(nameof(FillId)); } } 
         
         private string m_AggrFillTime;
-        public string AggrFillTime { get => m_AggrFillTime; set { if (string.Equals(m_AggrFillTime, value, StringComparison.Ordinal)) return; m_AggrFillTime = value; sqk(nameof(AggrFillTime)); } }
+        public string AggrFillTime { get => m_AggrFillTime; set { if (string.Equals(m_AggrFillTime, value, StringComparison.Ordinal)) return; m_AggrFillTime = value; OnPropertyChanged(nameof(AggrFillTime)); } }
 
         private string m_AggrFillExch;
-        public string AggrFillExch { get => m_AggrFillExch; set { if (string.Equals(m_AggrFillExch, value, StringComparison.Ordinal)) return; m_AggrFillExch = value; sqk(nameof(AggrFillExch)); } }
+        public string AggrFillExch { get => m_AggrFillExch; set { if (string.Equals(m_AggrFillExch, value, StringComparison.Ordinal)) return; m_AggrFillExch = value; OnPropertyChanged(nameof(AggrFillExch)); } }
 
         private long m_AggrFillQty;
-        public long AggrFillQty { get => m_AggrFillQty; set { if (m_AggrFillQty == value) return; m_AggrFillQty = value; sqk(nameof(AggrFillQty)); } }
+        public long AggrFillQty { get => m_AggrFillQty; set { if (m_AggrFillQty == value) return; m_AggrFillQty = value; OnPropertyChanged(nameof(AggrFillQty)); } }
 
         private double m_AggrFillAmt;
-        public double AggrFillAmt { get => m_AggrFillAmt; set { if (m_AggrFillAmt == value) return; m_AggrFillAmt = value; sqk(nameof(AggrFillAmt)); } }
+        public double AggrFillAmt { get => m_AggrFillAmt; set { if (m_AggrFillAmt == value) return; m_AggrFillAmt = value; OnPropertyChanged(nameof(AggrFillAmt)); } }
 
         private double m_AggrFillAvgPrice;
-        public double AggrFillAvgPrice { get => m_AggrFillAvgPrice; set { if (m_AggrFillAvgPrice == value) return; m_AggrFillAvgPrice = value; sqk(nameof(AggrFillAvgPrice)); } }
+        public double AggrFillAvgPrice { get => m_AggrFillAvgPrice; set { if (m_AggrFillAvgPrice == value) return; m_AggrFillAvgPrice = value; OnPropertyChanged(nameof(AggrFillAvgPrice)); } }
 
         private bool m_Checkstate = true;
-        public bool CheckState { get => m_Checkstate; set { if (m_Checkstate == value) return; m_Checkstate = value; sqk(nameof(CheckState)); } }
+        public bool CheckState { get => m_Checkstate; set { if (m_Checkstate == value) return; m_Checkstate = value; OnPropertyChanged(nameof(CheckState)); } }
 
         private string m_TransType;
-        public string TransType { get => m_TransType; set { if (string.Equals(m_TransType, value, StringComparison.Ordinal)) return; m_TransType = value; sqk(nameof(TransType)); } }
+        public string TransType { get => m_TransType; set { if (string.Equals(m_TransType, value, StringComparison.Ordinal)) return; m_TransType = value; OnPropertyChanged(nameof(TransType)); } }
 
         private string m_TrdBustInd = string.Empty;
-        public string TrdBustInd { get => m_TrdBustInd; set { if (string.Equals(m_TrdBustInd, value, StringComparison.Ordinal)) return; m_TrdBustInd = value; sqk(nameof(TrdBustInd)); } }
+        public string TrdBustInd { get => m_TrdBustInd; set { if (string.Equals(m_TrdBustInd, value, StringComparison.Ordinal)) return; m_TrdBustInd = value; OnPropertyChanged(nameof(TrdBustInd)); } }
 
         /// <summary>
         /// Starts as an empty collection, so readers see zero exchange fills rather than null
         /// unless null is assigned.
         /// </summary>
         private ObservableCollection<AggrExchFillitem> m_AggrExchFillsList = new ObservableCollection<AggrExchFillitem>();
-        public ObservableCollection<AggrExchFillitem> AggrExchFillsList { get => m_AggrExchFillsList; set { if (Object.Equals(m_AggrExchFillsList, value)) return; m_AggrExchFillsList = value; sqk(nameof(AggrExchFillsList)); } }
+        public ObservableCollection<AggrExchFillitem> AggrExchFillsList { get => m_AggrExchFillsList; set { if (Object.Equals(m_AggrExchFillsList, value)) return; m_AggrExchFillsList = value; OnPropertyChanged(nameof(AggrExchFillsList)); } }
     }
 
     public sealed class AggrExchFillitem : ObservableObject
@@ -64,28 +64,28 @@ namespace SyvaDex
         public AggrExchFillitem() { }
 
         private string m_NorenOrdNum;
-        public string NorenOrdNum { get => m_NorenOrdNum; set { if (string.Equals(m_NorenOrdNum, value, StringComparison.Ordinal)) return; m_NorenOrdNum = value; sqk(nameof(NorenOrdNum)); } }
+        public string NorenOrdNum { get => m_NorenOrdNum; set { if (string.Equals(m_NorenOrdNum, value, StringComparison.Ordinal)) return; m_NorenOrdNum = value; OnPropertyChanged(nameof(NorenOrdNum)); } }
 
         private string m_FillId;
-        public string FillId { get => m_FillId; set { if (string.Equals(m_FillId, value, StringComparison.Ordinal)) return; m_FillId = value; sqk(nameof(FillId)); } }
+        public string FillId { get => m_FillId; set { if (string.Equals(m_FillId, value, StringComparison.Ordinal)) return; m_FillId = value; OnPropertyChanged(nameof(FillId)); } }
 
         private string m_FillTime;
-        public string FillTime { get => m_FillTime; set { if (string.Equals(m_FillTime, value, StringComparison.Ordinal)) return; m_FillTime = value; sqk(nameof(FillTime)); } }
+        public string FillTime { get => m_FillTime; set { if (string.Equals(m_FillTime, value, StringComparison.Ordinal)) return; m_FillTime = value; OnPropertyChanged(nameof(FillTime)); } }
 
         private long m_FillQty;
-        public long FillQty { get => m_FillQty; set { if (m_FillQty == value) return; m_FillQty = value; sqk(nameof(FillQty)); } }
+        public long FillQty { get => m_FillQty; set { if (m_FillQty == value) return; m_FillQty = value; OnPropertyChanged(nameof(FillQty)); } }
 
         private double m_FillPrice;
-        public double FillPrice { get => m_FillPrice; set { if (m_FillPrice == value) return; m_FillPrice = value; sqk(nameof(FillPrice)); } }
+        public double FillPrice { get => m_FillPrice; set { if (m_FillPrice == value) return; m_FillPrice = value; OnPropertyChanged(nameof(FillPrice)); } }
 
         private long m_TotalFillQty;
-        public long TotalFillQty { get => m_TotalFillQty; set { if (m_TotalFillQty == value) return; m_TotalFillQty = value; sqk(nameof(TotalFillQty)); } }
+        public long TotalFillQty { get => m_TotalFillQty; set { if (m_TotalFillQty == value) return; m_TotalFillQty = value; OnPropertyChanged(nameof(TotalFillQty)); } }
 
         private double m_TotalFillAmt;
-        public double TotalFillAmt { get => m_TotalFillAmt; set { if (m_TotalFillAmt == value) return; m_TotalFillAmt = value; sqk(nameof(TotalFillAmt)); } }
+        public double TotalFillAmt { get => m_TotalFillAmt; set { if (m_TotalFillAmt == value) return; m_TotalFillAmt = value; OnPropertyChanged(nameof(TotalFillAmt)); } }
 
         private string m_TrdBustInd;
-        public string TrdBustInd { get => m_TrdBustInd; set { if (string.Equals(m_TrdBustInd, value, StringComparison.Ordinal)) return; m_TrdBustInd = value; sqk(nameof(TrdBustInd)); } }
+        public string TrdBustInd { get => m_TrdBustInd; set { if (string.Equals(m_TrdBustInd, value, StringComparison.Ordinal)) return; m_TrdBustInd = value; OnPropertyChanged(nameof(TrdBustInd)); } }
 
     }
     /// <summary>
@@ -255,7 +255,7 @@ namespace SyvaDex
             }
 
             string sMessage;
-            if (!DataValidator.mnm(m_refSelf.m_Client_SearchBox.aihf(), out sMessage, true)) 
+            if (!DataValidator.CheckAccountRestriction(m_refSelf.m_Client_SearchBox.__getSelectedViewId(), out sMessage, true)) 
             {
                 return;
             }
@@ -272,7 +272,7 @@ namespace SyvaDex
                     {
                         oBluFillsInfo.BasketOrderId = MilaBex.UFT_Convertor.GetULongValue(item.BluOrdId);
                         // The target account comes from the client search box, not from the row.
-                        oBluFillsInfo.AcctId = m_refSelf.m_Client_SearchBox.aihf();
+                        oBluFillsInfo.AcctId = m_refSelf.m_Client_SearchBox.__getSelectedViewId();
                         oBluFillsInfo.AggrFillId = item.FillId;
                         oBluFillsInfo.SrcUserId = NorenStores.userData.LoggedInUser;
 
@@ -338,7 +338,7 @@ namespace SyvaDex
                             // The refresh is scoped to the basket order id parsed from the last
                             // reply's text.
                             oBasketParams.BasketOrderId = MilaBex.UFT_Convertor.GetULongValue(sMsg);
-                            _ = DataValidator.mnm(oBasketParams);
+                            DataValidator.SetTimeStamp(oBasketParams);
 
                             BluReqBroker.BluGetAggregatedFills(NorenStores.NorenBlu_Handler.rgk, oBasketParams);
                         }

@@ -588,7 +588,7 @@ namespace SyvaDex
 
 
                     LoadCustBroker(_Exchange, null, null);
-                    ExchPcodeList = NorenStores.entityStore.aijq(_Exchange);
+                    ExchPcodeList = NorenStores.entityStore.GetDealers(_Exchange);
                     if (ExchPcodeList.Count > 0)
                     {
                         Exch_Pcode = ExchPcodeList[0];
@@ -819,7 +819,7 @@ namespace SyvaDex
                 // becomes false.
                 if (_bAllowSLPrice == false)
                 {
-                    OrderEntryObj.txtBxSLPrice.Text = UFT_Constants.NULL_VALUE;
+                    OrderEntryObj.txtBxSLPrice.Text = UFTConstants.NULL_VALUE;
                 }
 
             }
@@ -925,9 +925,9 @@ namespace SyvaDex
                     this.Symbol = curScrip.Trading_Symbol;
                     LoadScripData(curScrip, true);
                     IsBuyTransaction(GetBuySell(), true);
-                    this.SLPrice = UFT_Constants.NULL_VALUE;
-                    this.AvgStartPrice = UFT_Constants.NULL_VALUE;
-                    this.ProfitPrice = UFT_Constants.NULL_VALUE;
+                    this.SLPrice = UFTConstants.NULL_VALUE;
+                    this.AvgStartPrice = UFTConstants.NULL_VALUE;
+                    this.ProfitPrice = UFTConstants.NULL_VALUE;
                 }
             }
         }
@@ -1094,11 +1094,11 @@ namespace SyvaDex
 
             if (accountId == null)
             {
-                srcCustFirm = NorenStores.entityStore.aijp(Exch, this.OrderEntryObj.ctrlAccount.aihf());
+                srcCustFirm = NorenStores.entityStore.GetClientDealerList(Exch, this.OrderEntryObj.ctrlAccount.aihf());
             }
             else
             {
-                srcCustFirm = NorenStores.entityStore.aijp(Exch, accountId);
+                srcCustFirm = NorenStores.entityStore.GetClientDealerList(Exch, accountId);
             }
 
             
@@ -1220,7 +1220,7 @@ namespace SyvaDex
                     _PlaceOrder.TransType = selectedTransType == BN.Sell ? BN.SellCapital : BN.BuyCapital;
                 }
                 _PlaceOrder.UserId = NorenStores.userData.LoggedInUser;
-                _PlaceOrder.OrdSrc = UFT_Constants.ORD_SRC;
+                _PlaceOrder.OrdSrc = UFTConstants.ORD_SRC;
                 _PlaceOrder.QtyToFill = this.OrderEntryObj.tbQty.ajci();
                 _PlaceOrder.PriceToFill = 0;
                 _PlaceOrder.OrdRemarks = this.OrderEntryObj.txtRemarks.Text;
@@ -1244,7 +1244,7 @@ namespace SyvaDex
                     }
                     else
                     {
-                        _PlaceOrder.ParticId = NorenStores.entityStore.nkd(Exchange, _PlaceOrder.AcctId);
+                        _PlaceOrder.ParticId = NorenStores.entityStore.GetDealer(Exchange, _PlaceOrder.AcctId);
                         if (string.IsNullOrEmpty(_PlaceOrder.ParticId))
                         {
                             _PlaceOrder.ResetParticId();
@@ -1258,7 +1258,7 @@ namespace SyvaDex
                         _PlaceOrder.AcctId = Exch_Pcode;
                     }
 
-                    _PlaceOrder.CustFirm = UFT_Constants.OWN_CUST_FIRM;
+                    _PlaceOrder.CustFirm = UFTConstants.CustFirmType.PRO;
                 }
 
                 // An auction scrip overrides the market price type and carries the scrip's auction
@@ -1410,7 +1410,7 @@ namespace SyvaDex
             LoadScripData(selectedItem, false);
             if (string.IsNullOrEmpty(this.SLPrice))
             {
-                this.SLPrice = UFT_Constants.NULL_VALUE;
+                this.SLPrice = UFTConstants.NULL_VALUE;
             }
             if (_Isbuy == true)
             {
@@ -1455,7 +1455,7 @@ namespace SyvaDex
             {              
                 // The account control is emptied when no user is available or the store flag is
                 // off. Otherwise the logged-in user is reloaded as the account.
-                if (string.IsNullOrEmpty(LoggedInUser) || !NorenStores.entityStore.njx)
+                if (string.IsNullOrEmpty(LoggedInUser) || !NorenStores.entityStore.bAssignExchanges)
                 {
                     this.OrderEntryObj.ctrlAccount.mjs();
                 }
@@ -1509,7 +1509,7 @@ namespace SyvaDex
                 }
 
                 _PlaceOrder.UserId = NorenStores.userData.LoggedInUser;
-                _PlaceOrder.OrdSrc = UFT_Constants.ORD_SRC;
+                _PlaceOrder.OrdSrc = UFTConstants.ORD_SRC;
                 _PlaceOrder.QtyToFill = this.OrderEntryObj.tbQty.ajci();
                 _PlaceOrder.PriceToFill = 0;
                 _PlaceOrder.OrdRemarks = this.OrderEntryObj.txtRemarks.Text;
@@ -1529,7 +1529,7 @@ namespace SyvaDex
                     }
                     else
                     {
-                        _PlaceOrder.ParticId = NorenStores.entityStore.nkd(Exchange, _PlaceOrder.AcctId);
+                        _PlaceOrder.ParticId = NorenStores.entityStore.GetDealer(Exchange, _PlaceOrder.AcctId);
                         if (string.IsNullOrEmpty(_PlaceOrder.ParticId))
                         {
                             _PlaceOrder.ResetParticId();
@@ -1546,7 +1546,7 @@ namespace SyvaDex
                         _PlaceOrder.AcctId = Exch_Pcode;
                     }
 
-                    _PlaceOrder.CustFirm = UFT_Constants.OWN_CUST_FIRM;
+                    _PlaceOrder.CustFirm = UFTConstants.CustFirmType.PRO;
                 }
                 // A failed pre-send check returns without closing, so the user can correct the
                 // fields.
@@ -1588,7 +1588,7 @@ namespace SyvaDex
                 _AlgoQuick.AqId = GetULongValue(CurrentObItem.OrderNum);
                 _AlgoQuick.SrcAcctId = CurrentObItem.Account;
                 ReqBroker.ModifyAlgoOrder(_AlgoQuick, AlgoQuickReply, AlgoType);
-                UFT_Helper.ShowOrderMessage(CurrentObItem.TransactionType, curScrip.TradingSymbol, this.OrderEntryObj.tbQty.Text, UFT_Constants.NULL_VALUE);
+                UFT_Helper.ShowOrderMessage(CurrentObItem.TransactionType, curScrip.TradingSymbol, this.OrderEntryObj.tbQty.Text, UFTConstants.NULL_VALUE);
             }
             catch (FormatException _ex)
             {
@@ -1614,7 +1614,7 @@ namespace SyvaDex
             if (string.IsNullOrWhiteSpace(this.Exchange))
             {
                 this.OrderEntryObj.cmbExch.Focus();
-                UFT_Helper.ShowMessageBox(this.OrderEntryObj, "Validation Error", UFT_Constants.INV_EXCH, IconType.Error);
+                UFT_Helper.ShowMessageBox(this.OrderEntryObj, "Validation Error", UFTConstants.INV_EXCH, IconType.Error);
                 return false;
             }
 
@@ -1627,7 +1627,7 @@ namespace SyvaDex
             if (CurrentScrip == null)
             {
                 OrderEntryObj.scripSearch.aihx();
-                UFT_Helper.ShowMessageBox(OrderEntryObj, "Validation Error", UFT_Constants.INV_SCRP, IconType.Error);
+                UFT_Helper.ShowMessageBox(OrderEntryObj, "Validation Error", UFTConstants.INV_SCRP, IconType.Error);
                 return false;
             }
 
@@ -1684,7 +1684,7 @@ namespace SyvaDex
                 return false;
             }
 
-            if (OrderEntryObj.scripSearch.mld(OrderEntryObj, UFT_Constants.INV_SCRP) == false)
+            if (OrderEntryObj.scripSearch.mld(OrderEntryObj, UFTConstants.INV_SCRP) == false)
             {
                 return false;
             }
@@ -1692,7 +1692,7 @@ namespace SyvaDex
             if (OrderEntryObj.cmbExch.SelectedItem == null)
             {
                 OrderEntryObj.cmbExch.Focus();
-                UFT_Helper.ShowMessageBox(OrderEntryObj, "Validation Error", UFT_Constants.INV_PROD, IconType.Error);
+                UFT_Helper.ShowMessageBox(OrderEntryObj, "Validation Error", UFTConstants.INV_PROD, IconType.Error);
                 return false;
             }
 
@@ -1791,11 +1791,11 @@ namespace SyvaDex
             this.CurrentObItem = null;
             this.expLeg1 = string.Empty;
             this.expLeg2 = string.Empty;
-            this.SLPrice = UFT_Constants.NULL_VALUE;
-            this.AvgStartPrice = UFT_Constants.NULL_VALUE;
-            this.AvgEntryPrice = UFT_Constants.NULL_VALUE;
-            this.AvgQty = UFT_Constants.NULL_VALUE;
-            this.ProfitPrice = UFT_Constants.NULL_VALUE;
+            this.SLPrice = UFTConstants.NULL_VALUE;
+            this.AvgStartPrice = UFTConstants.NULL_VALUE;
+            this.AvgEntryPrice = UFTConstants.NULL_VALUE;
+            this.AvgQty = UFTConstants.NULL_VALUE;
+            this.ProfitPrice = UFTConstants.NULL_VALUE;
             AlgoType = panelName;
             this.IsScalp = panelName == "SC" ? true : false;
             this.LabelAvgQty = IsScalp ? "Qty" : "Protect Floor";
@@ -1811,7 +1811,7 @@ namespace SyvaDex
                 if (NorenStores.entityStore != null)
                 {
                     var LoggedInUser = NorenStores.entityStore.GetSelectedClientId();
-                    if (UFT_Helper.aitx() && !NorenStores.entityStore.njx)
+                    if (UFT_Helper.aitx() && !NorenStores.entityStore.bAssignExchanges)
                     { AccountId = string.Empty; OrderEntryObj.ctrlAccount.mjs(); }
                     else
                         AccountId = LoggedInUser;

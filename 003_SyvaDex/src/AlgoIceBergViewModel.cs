@@ -775,12 +775,12 @@ namespace SyvaDex
                 {
                     if (UFT_Convertor.GetLongValue(_Qty) != 0)
                     {
-                        DiscQty = DataValidator.GetDiscQty(value, Exchange, DiscQty, SelectedOrderDur, string.Empty);
+                        DiscQty = DataValidator.GetDefaultDisclosedQty(value, Exchange, DiscQty, SelectedOrderDur, string.Empty);
                     }
                 }
                 else
                 {
-                    DiscQty = DataValidator.GetDiscQty(value, Exchange, DiscQty, SelectedOrderDur, string.Empty);
+                    DiscQty = DataValidator.GetDefaultDisclosedQty(value, Exchange, DiscQty, SelectedOrderDur, string.Empty);
                 }
 
                 _Qty = value;
@@ -890,8 +890,8 @@ namespace SyvaDex
                     QuickScripUpdate(scrip, true);
                     if (SelectedOrderType == NorenStores.Spread)
                     {
-                        expLeg1 = ScripsStore.GetDefaultOptionForSpread(scrip.Exchange, scrip.ScripInfo.SpreadTradingSymbolLeg1);
-                        expLeg2 = ScripsStore.GetDefaultOptionForSpread(scrip.Exchange, scrip.ScripInfo.SpreadTradingSymbolLeg2);
+                        expLeg1 = ScripsStore.GetExpiryDate(scrip.Exchange, scrip.ScripInfo.SpreadTradingSymbolLeg1);
+                        expLeg2 = ScripsStore.GetExpiryDate(scrip.Exchange, scrip.ScripInfo.SpreadTradingSymbolLeg2);
                     }
                     // The side is derived from the transaction type, not from IsBuy, because
                     // outside NSE cash transType() returns the buy or sell constant built from
@@ -905,7 +905,7 @@ namespace SyvaDex
                         BidPrice = UFT_Helper.GetPriceAsDouble(scrip.BidPrice1, scrip.ScripInfo.PreciPoints).ToString();
                         Price = isBuy ? AskPrice : BidPrice;
                     }
-                    DataValidator.SetValidQty(isBuy, IsAlgoQuickOderEntry.TB_Price, IsAlgoQuickOderEntry.TB_Qty, scrip, IsAlgoQuickOderEntry.ow, true, false);
+                    DataValidator.SetDefaultQty(isBuy, IsAlgoQuickOderEntry.TB_Price, IsAlgoQuickOderEntry.TB_Qty, scrip, IsAlgoQuickOderEntry.ow, true, false);
                 }
             }
         }
@@ -939,7 +939,7 @@ namespace SyvaDex
                 IsAlgoQuickOderEntry.TB_TriggerPrice.PriceScripInfoChanged(CurrentScrip.ScripInfo);
                 // The default market protection comes from the scrip and order type and falls back
                 // to the current value. Without scrip info it resets to "0.00".
-                mktProtPerc = DataValidator.CalAlgoQuickOrderDefaultMktPerc(CurrentScrip, SelectedOrderType, mktProtPerc);
+                mktProtPerc = DataValidator.GetMarketProtection(CurrentScrip, SelectedOrderType, mktProtPerc);
                 Token = scrip.Token;
                 if (enableTabRMS)
                 {
@@ -1149,7 +1149,7 @@ namespace SyvaDex
             {
                 orderParam.QtyToFill = IsAlgoQuickOderEntry.TB_Qty.ConvertedDoubleValue();
                 orderParam.PriceToFill = PriceConvertor.ConvertRupeesToPaisa(Price1, scripInfo);
-                orderParam.Product = ExchProd_Data.GetExchProd.Invoke(SelectedProduct, MilaBex.NorenConstants.UFTDataForm.Oms_Login);
+                orderParam.Product = ExchProd_Data.ConvertProduct(SelectedProduct, MilaBex.NorenConstants.UFTDataForm.Oms_Login);
                 orderParam.ExchSeg = Exchange;
                 orderParam.TradingSymbol = Symbol;
                 orderParam.PriceType = SelectedOrderType;
@@ -1161,7 +1161,7 @@ namespace SyvaDex
                 if (Exchange == NorenStores.NSECM)
                     orderParam.TransType = UFT_Convertor.GetLibTransType(selectedTransType);
                 else
-                    orderParam.TransType = selectedTransType == UFTConstants.Buy_AMO ? TransactionType.Buy : TransactionType.Sell;
+                    orderParam.TransType = selectedTransType == UFTConstants.Buy_AMO ? UFTConstants.TransactionType.Buy : UFTConstants.TransactionType.Sell;
 
 
                 if (IsCli)
@@ -1223,7 +1223,7 @@ namespace SyvaDex
                 {
                     if (SelectedOrderType == NorenStores.SLOKT || SelectedOrderType == UFTConstants.OrderType.MKT)
                     {
-                        Price1 = DataValidator.CalAlgoQuickOrderPriceAsMktPerc(ref orderParam, CurrentScrip, v).ToString();
+                        Price1 = DataValidator.ApplyMarketProtection(ref orderParam, CurrentScrip, v).ToString();
                     }
                 }
 
@@ -1256,12 +1256,12 @@ namespace SyvaDex
                         return false;
                     }
                 }
-                if (!DataValidator.ValidateForm(orderParam, Symbol, IsAlgoQuickOderEntry.TB_Qty.Text, Price1))
+                if (!DataValidator.ConfirmOrder(orderParam, Symbol, IsAlgoQuickOderEntry.TB_Qty.Text, Price1))
                 {
                     return false;
                 }
 
-                DataValidator.ValidateSLM(ref orderParam, CurrentScrip);
+                DataValidator.AdjustPriceType(ref orderParam, CurrentScrip);
                 algoquicks._PlaceOrder = orderParam;
                 algoquicks.IbLegsTrailingPrice = TralingPrice;
                 // scripInfo is read directly from here on. It is null when CurrentScrip is null,
@@ -1269,7 +1269,7 @@ namespace SyvaDex
                 algoquicks.Token = scripInfo.Token;
                 algoquicks.SrcUserId = NorenStores.userData.LoggedInUser;
                 algoquicks.SrcBrokerId = NorenStores.userData.get_LoggedInBroker();
-                DataValidator.SetPlaceOrderClientFlag(algoquicks);
+                DataValidator.SetTimeStamp(algoquicks);
 
                 (bool IsOrdSlice, bool isQtyRandomize, long noOfOrders) = OrdSlicer.SliceAndRandomize(ref algoquicks, CurrentScrip);
                 // An order that needs no slicing goes straight to the broker. A sliced order is
@@ -1353,8 +1353,8 @@ namespace SyvaDex
             if (scrip.ScripInfo.OptionType == NorenStores.Spread)
             {
                 SelectedOrderType = NorenStores.Spread;
-                expLeg1 = ScripsStore.GetDefaultOptionForSpread(scrip.Exchange, scrip.ScripInfo.SpreadTradingSymbolLeg1);
-                expLeg2 = ScripsStore.GetDefaultOptionForSpread(scrip.Exchange, scrip.ScripInfo.SpreadTradingSymbolLeg2);
+                expLeg1 = ScripsStore.GetExpiryDate(scrip.Exchange, scrip.ScripInfo.SpreadTradingSymbolLeg1);
+                expLeg2 = ScripsStore.GetExpiryDate(scrip.Exchange, scrip.ScripInfo.SpreadTradingSymbolLeg2);
             }
             else if (OrderTypes.Count > 0)
             {
@@ -1399,7 +1399,7 @@ namespace SyvaDex
                 bShowDefaultBtn = true;
                 IsAlgoQuickOderEntry.TB_Price.Text = string.Empty;
                 IsAlgoQuickOderEntry.ow.Close();
-                if (UFT_Helper.is2FAApplicable())
+                if (NorenStores.Noren_ApiMain.bIs2FAEnabled)
                 {
                     AccountId = string.Empty;
                     IsAlgoQuickOderEntry.cb_Account.LoadPclist();
@@ -1409,7 +1409,7 @@ namespace SyvaDex
             {
                 bShowDefaultBtn = false;
                 string AcId = NorenStores.nvendorInfo.GetPCode();
-                if (UFT_Helper.is2FAApplicable())
+                if (NorenStores.Noren_ApiMain.bIs2FAEnabled)
                 {
                     if (string.IsNullOrEmpty(AcId) || !NorenStores.nvendorInfo.CheckVendorListForPcode)
                     {
@@ -1471,7 +1471,7 @@ namespace SyvaDex
 
                     // With two-factor login active and no vendor pcode match, the account is
                     // cleared and the combo loads without a preselected account.
-                    if (UFT_Helper.is2FAApplicable() && !NorenStores.nvendorInfo.CheckVendorListForPcode)
+                    if (NorenStores.Noren_ApiMain.bIs2FAEnabled && !NorenStores.nvendorInfo.CheckVendorListForPcode)
                     {
                         AccountId = string.Empty;
                         IsAlgoQuickOderEntry.cb_Account.LoadPclist();
@@ -1582,8 +1582,8 @@ namespace SyvaDex
                 OrderTypes.Remove(NorenStores.Spread);
             else if (orderBookItem.mwItem != null)
             {
-                expLeg1 = ScripsStore.GetDefaultOptionForSpread(orderBookItem.mwItem.Exchange, orderBookItem.mwItem.ScripInfo.SpreadTradingSymbolLeg1);
-                expLeg2 = ScripsStore.GetDefaultOptionForSpread(orderBookItem.mwItem.Exchange, orderBookItem.mwItem.ScripInfo.SpreadTradingSymbolLeg2);
+                expLeg1 = ScripsStore.GetExpiryDate(orderBookItem.mwItem.Exchange, orderBookItem.mwItem.ScripInfo.SpreadTradingSymbolLeg1);
+                expLeg2 = ScripsStore.GetExpiryDate(orderBookItem.mwItem.Exchange, orderBookItem.mwItem.ScripInfo.SpreadTradingSymbolLeg2);
             }
 
             // Qty is set before DiscQty so that the disclosed quantity from the order book
@@ -1639,7 +1639,7 @@ namespace SyvaDex
                 return;
             }
             bool isBuy = UFT_Convertor.IsBuyTransaction(transType(), true);
-            UFT_Invoker.InvokeValuation(IsAlgoQuickOderEntry.TB_Qty, IsAlgoQuickOderEntry.TB_Price, isBuy, CurrentScrip);
+            UFT_Invoker.InvokeWindow_AmtToQtyCalc(IsAlgoQuickOderEntry.TB_Qty, IsAlgoQuickOderEntry.TB_Price, isBuy, CurrentScrip);
         }
 
         #region "Algoquicks toolbar actions"
@@ -1704,7 +1704,7 @@ namespace SyvaDex
             {
                 orderParam.QtyToFill = IsAlgoQuickOderEntry.TB_Qty.ConvertedDoubleValue();
                 orderParam.PriceToFill = PriceConvertor.ConvertRupeesToPaisa(Price1, scripInfo);
-                orderParam.Product = ExchProd_Data.GetExchProd.Invoke(SelectedProduct, MilaBex.NorenConstants.UFTDataForm.Oms_Login);
+                orderParam.Product = ExchProd_Data.ConvertProduct(SelectedProduct, MilaBex.NorenConstants.UFTDataForm.Oms_Login);
                 orderParam.ExchSeg = Exchange;
                 orderParam.TradingSymbol = Symbol;
                 orderParam.PriceType = SelectedOrderType;
@@ -1715,7 +1715,7 @@ namespace SyvaDex
                 if (Exchange == NorenStores.NSECM)
                     orderParam.TransType = UFT_Convertor.GetLibTransType(selectedTransType);
                 else
-                    orderParam.TransType = selectedTransType == UFTConstants.Buy_AMO ? TransactionType.Buy : TransactionType.Sell;
+                    orderParam.TransType = selectedTransType == UFTConstants.Buy_AMO ? UFTConstants.TransactionType.Buy : UFTConstants.TransactionType.Sell;
 
                 if (IsCli)
                 {
@@ -1766,7 +1766,7 @@ namespace SyvaDex
                 {
                     if (SelectedOrderType == NorenStores.SLOKT || SelectedOrderType == UFTConstants.OrderType.MKT)
                     {
-                        Price1 = DataValidator.CalAlgoQuickOrderPriceAsMktPerc(ref orderParam, CurrentScrip, v).ToString();
+                        Price1 = DataValidator.ApplyMarketProtection(ref orderParam, CurrentScrip, v).ToString();
                     }
                 }
 
@@ -1780,12 +1780,12 @@ namespace SyvaDex
 
 
                 //Validate data
-                if (!DataValidator.ValidateForm(orderParam, Symbol, IsAlgoQuickOderEntry.TB_Qty.Text, Price1))
+                if (!DataValidator.ConfirmOrder(orderParam, Symbol, IsAlgoQuickOderEntry.TB_Qty.Text, Price1))
                 {
                     return;
                 }
 
-                DataValidator.ValidateSLM(ref orderParam, CurrentScrip);
+                DataValidator.AdjustPriceType(ref orderParam, CurrentScrip);
 
 
                 algoquicks._PlaceOrder = orderParam;
@@ -1796,7 +1796,7 @@ namespace SyvaDex
                 // The order id comes from the loaded order book item, so CurrentObItem must be
                 // set, as SetModifySettings does. ResetOrderEntryForm clears it to null.
                 algoquicks.AqId = UFT_Convertor.GetULongValue(CurrentObItem.OrderNum);
-                DataValidator.SetPlaceOrderClientFlag(algoquicks);
+                DataValidator.SetTimeStamp(algoquicks);
 
                 // The reply goes to AqEditActionResponse, which logs it as a modification.
                 ReqBroker.ModifyAlgoOrder(algoquicks, AqEditActionResponse, NorenStores.AqModifyIceberg);

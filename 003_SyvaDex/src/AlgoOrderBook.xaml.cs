@@ -50,7 +50,7 @@ namespace SyvaDex
             }
             else
             {
-               string client = sbClient.GetClientText();
+               string client = sbClient.__getSelectedViewId();
                 if(!(string.IsNullOrEmpty(client)))
                 {
                     ReqBroker.GetAllAlgoQuickOrdersUser(new OnResponse(vM.OnAlgoOrderBook), vM.LastRequestSentTime, client);

@@ -934,7 +934,7 @@ namespace SyvaDex
                 NorenStores.algoIceBergViewModel.efl(SelectedItem, IsBuy);
                 NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.algoIceBergViewModel);
                 OE.ShowOrderEntry(NorenStores.NorenWindows.algoIceBergOrderEntry);
-                DataValidator.mnm(NorenStores.NorenWindows.algoIceBergOrderEntry.ecz, NorenStores.NorenWindows.algoIceBergOrderEntry.ecy, OE);
+                DataValidator.FocusPriceOrQty(NorenStores.NorenWindows.algoIceBergOrderEntry.ecz, NorenStores.NorenWindows.algoIceBergOrderEntry.ecy, OE);
                 UFT_Invoker.acod(NorenStores.NorenWindows.orderEntryWindow as WindowBase);
             }
             else if (Action == UFTConstants.abik || Action == UFTConstants.abjx)
@@ -1031,7 +1031,7 @@ namespace SyvaDex
                     AlgoRequest.SrcUserId = NorenStores.userData.LoggedInUser;
                     AlgoRequest.SrcBrokerId = NorenStores.userData.ahjm();
 
-                    DataValidator.mnm(AlgoRequest);
+                    DataValidator.SetTimeStamp(AlgoRequest);
                     // Each order is sent as its own request; each acknowledgement is handled
                     // separately by emy(IExtensible, ...), so partial success is possible.
                     ReqBroker.SendReqToCancelAlgoQuickOrder(AlgoRequest, emy);
@@ -1142,7 +1142,7 @@ namespace SyvaDex
                 AlgoRequest.SrcUserId = NorenStores.userData.LoggedInUser;
                 AlgoRequest.SrcBrokerId = NorenStores.userData.ahjm();
 
-                DataValidator.mnm(AlgoRequest);
+                DataValidator.SetTimeStamp(AlgoRequest);
                 ReqBroker.SendReqToCancelOptSTraddleOrder(AlgoRequest, emy, item.AlgoName);
                 #endregion
             }

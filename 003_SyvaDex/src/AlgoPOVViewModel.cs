@@ -809,7 +809,7 @@ namespace SyvaDex
                     // percentage is rounded to two decimal places.
                     long price = MilaBex.PriceConvertor.ConvertRupeesToPaisa(p.Value, data);
                     var v = MilaBex.UFT_Convertor.GetDoubleValue(p.perc);
-                    aq.PriceBandSpeeds.Add(new AlgoPriceRangeSpeed() { Value = price, Perc = MilaBex.UFT_Convertor.GetInPreci(v, MilaBex.UFT_Constants.PreciSession.TwoDouble) });
+                    aq.PriceBandSpeeds.Add(new AlgoPriceRangeSpeed() { Value = price, Perc = MilaBex.UFT_Convertor.GetInPreci(v, UFTConstants.PreciSession.TwoDouble) });
                 }
                 MilaBex.ReqBroker.PlaceAlgoOrder(aq, OnOrderReceived, data.InstrumentName, AlgoType);
                 lastUsedremark = aoe.scripsSettingsControl.txtRemarks.Text;
@@ -1011,7 +1011,7 @@ namespace SyvaDex
                 {
                     long price = MilaBex.PriceConvertor.ConvertRupeesToPaisa(p.Value, data);
                     var v = MilaBex.UFT_Convertor.GetDoubleValue(p.perc);
-                    aq.PriceBandSpeeds.Add(new AlgoPriceRangeSpeed() { Value = price, Perc = MilaBex.UFT_Convertor.GetInPreci(v, MilaBex.UFT_Constants.PreciSession.TwoDouble) });
+                    aq.PriceBandSpeeds.Add(new AlgoPriceRangeSpeed() { Value = price, Perc = MilaBex.UFT_Convertor.GetInPreci(v, UFTConstants.PreciSession.TwoDouble) });
                 }
                 // The order number string is parsed as ulong. A bad value throws FormatException
                 // or OverflowException, which the catches below only log.
@@ -1102,7 +1102,7 @@ namespace SyvaDex
             }
             // New orders on index options are refused. Modify mode skips this check so existing
             // orders can still be edited.
-            if (!IsModifyMode && CurrentScrip.ScripInfo.InstrumentName == MilaBex.UFT_Constants.InstName.OPTIDX)
+            if (!IsModifyMode && CurrentScrip.ScripInfo.InstrumentName == UFTConstants.OPTIDX)
             {
                 UFT_Helper.alert_push(aoe, ResourceString.Validation_Failed, ResourceString.Only_Future_contracts_are_allowed_to_place_Order);
                 return false;

@@ -423,7 +423,7 @@ namespace SyvaDex
                 // quantity.
                 orderItem.PendingLegs = value.UpdateIbLegsTrailingPrice;
                 orderItem.NoOfLegs = value.IbLegsTrailingPrice;
-                orderItem.Product = ExchProd_Data.nmb(value._PlaceOrder.Product);
+                orderItem.Product = ExchProd_Data.ConvertProduct(value._PlaceOrder.Product);
                 orderItem.OrdSrc = value._PlaceOrder.OrdSrc;
                 orderItem.OrderNum = value.AqId.ToString();
                 orderItem.AlgoName = value.AlgoName;
@@ -882,7 +882,7 @@ namespace SyvaDex
             // Segment takes precedence over ExchSeg in the message when it is present. The side,
             // however, is always worked out from ExchSeg.
             var exchSeg = po.ShouldSerializeSegment() ? po.Segment : po.ExchSeg;
-            var product = ExchProd_Data.nmb(po.Product);
+            var product = ExchProd_Data.ConvertProduct(po.Product);
             var side = MilaBex.UFT_Convertor.GetUITransType(po.TransType, po.ExchSeg);
 
             // Display the dialog.

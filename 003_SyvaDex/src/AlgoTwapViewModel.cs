@@ -474,7 +474,7 @@ namespace SyvaDex
                     // already shown in the account control.
                     UpdateCustFIrm_PCode(_exchg, null, null);
 
-                    ExchPcodeList = NorenStores.entityStore.aijq(_exchg);
+                    ExchPcodeList = NorenStores.entityStore.GetDealers(_exchg);
 
                     if (ExchPcodeList.Count > 0)
                     {
@@ -954,11 +954,11 @@ namespace SyvaDex
             // is passed through as given.
             if (accountid == null)
             {
-                srcCustFirm = NorenStores.entityStore.aijp(exchg, TwapOrderEntryWin.aasz.aihf());
+                srcCustFirm = NorenStores.entityStore.GetClientDealerList(exchg, TwapOrderEntryWin.aasz.aihf());
             }
             else
             {
-                srcCustFirm = NorenStores.entityStore.aijp(exchg, accountid);
+                srcCustFirm = NorenStores.entityStore.GetClientDealerList(exchg, accountid);
             }
 
             if (pCode == null)
@@ -1094,7 +1094,7 @@ namespace SyvaDex
                 // below decide how they are worked.
                 plcOrd.PriceType = PriceType.Market;
 
-                plcOrd.Product = ExchProd_Data.nmb(SelectedProduct, UFTDataForm.Lib);
+                plcOrd.Product = ExchProd_Data.ConvertProduct(SelectedProduct, UFTDataForm.Lib);
 
                 plcOrd.OrdDuration = OrderDuration.DAY;
 
@@ -1139,7 +1139,7 @@ namespace SyvaDex
                     {
                         // When no participant id is found for this account and exchange, the field
                         // is reset so it is left out of the message rather than sent empty.
-                        plcOrd.ParticId = NorenStores.entityStore.nkd(Exchange, plcOrd.AcctId);
+                        plcOrd.ParticId = NorenStores.entityStore.GetDealer(Exchange, plcOrd.AcctId);
 
                         if (String.IsNullOrEmpty(plcOrd.ParticId))
                         {
@@ -1391,7 +1391,7 @@ namespace SyvaDex
 
                 if (UFT_Helper.aitx())
                 {
-                    if (string.IsNullOrEmpty(defaultAccount) || !NorenStores.entityStore.njx)
+                    if (string.IsNullOrEmpty(defaultAccount) || !NorenStores.entityStore.bAssignExchanges)
                     {
                         TwapOrderEntryWin.aasz.mjs();
                     }
@@ -1435,7 +1435,7 @@ namespace SyvaDex
 
                 plcOrd.PriceType = PriceType.Market;
 
-                plcOrd.Product = ExchProd_Data.nmb(SelectedProduct, UFTDataForm.Lib);
+                plcOrd.Product = ExchProd_Data.ConvertProduct(SelectedProduct, UFTDataForm.Lib);
 
                 plcOrd.OrdDuration = OrderDuration.DAY;
 
@@ -1474,7 +1474,7 @@ namespace SyvaDex
                     }
                     else
                     {
-                        plcOrd.ParticId = NorenStores.entityStore.nkd(Exchange, plcOrd.AcctId);
+                        plcOrd.ParticId = NorenStores.entityStore.GetDealer(Exchange, plcOrd.AcctId);
 
                         if (String.IsNullOrEmpty(plcOrd.ParticId))
                         {
@@ -1851,7 +1851,7 @@ namespace SyvaDex
                 {
                     string defaultAccount = NorenStores.entityStore.GetSelectedClientId();
 
-                    if (UFT_Helper.aitx() && !NorenStores.entityStore.njx)
+                    if (UFT_Helper.aitx() && !NorenStores.entityStore.bAssignExchanges)
                     {
                         AccountId = string.Empty;
 

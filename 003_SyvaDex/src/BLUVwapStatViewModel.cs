@@ -642,7 +642,7 @@ namespace SyvaDex
                     vWAPInstruments.ExchSeg = "NSE";
                     vWAPInstruments.Token = CurrentBluItem.ScripInfo.Token;
                     vWAPRequestList.Instruments.Add(vWAPInstruments);
-                    marketWatchItem = ScripsStore.xyx(CurrentBluItem.ScripInfo.ScripInfo.UniqueKey, "BSE");
+                    marketWatchItem = ScripsStore.GetPeerOnExch(CurrentBluItem.ScripInfo.ScripInfo.UniqueKey, "BSE");
                     if (marketWatchItem != null)
                     {
                         vWAPInstruments = new VWAPInstruments();
@@ -691,7 +691,7 @@ namespace SyvaDex
                     vWAPInstruments.ExchSeg = "NSE";
                     vWAPInstruments.Token = CurrentLineItem.ScripInfo.Token;
                     vWAPRequestList.Instruments.Add(vWAPInstruments);
-                    marketWatchItem = ScripsStore.xyx(CurrentLineItem.ScripInfo.ScripInfo.UniqueKey, "BSE");
+                    marketWatchItem = ScripsStore.GetPeerOnExch(CurrentLineItem.ScripInfo.ScripInfo.UniqueKey, "BSE");
                     if (marketWatchItem != null)
                     {
                         vWAPInstruments = new VWAPInstruments();

@@ -223,7 +223,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (!string.Equals(basketOrdId, value, StringComparison.Ordinal))
             {
                 basketOrdId = value;
-                DemandPropertyChanged(j.ajc);
+                OnPropertyChanged(j.ajc);
             }
         }
     }
@@ -239,7 +239,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (!string.Equals(basketInitiatorId, value, StringComparison.Ordinal))
             {
                 basketInitiatorId = value;
-                DemandPropertyChanged(j.aix);
+                OnPropertyChanged(j.aix);
             }
         }
     }
@@ -255,7 +255,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (!string.Equals(basketOwnerId, value, StringComparison.Ordinal))
             {
                 basketOwnerId = value;
-                DemandPropertyChanged(j.ajd);
+                OnPropertyChanged(j.ajd);
             }
         }
     }
@@ -271,7 +271,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (!string.Equals(exchange, value, StringComparison.Ordinal))
             {
                 exchange = value;
-                DemandPropertyChanged(j.bad);
+                OnPropertyChanged(j.bad);
             }
         }
     }
@@ -287,7 +287,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (!string.Equals(trdSym, value, StringComparison.Ordinal))
             {
                 trdSym = value;
-                DemandPropertyChanged(j.ckh);
+                OnPropertyChanged(j.ckh);
             }
         }
     }
@@ -303,7 +303,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (!string.Equals(accountId, value, StringComparison.Ordinal))
             {
                 accountId = value;
-                DemandPropertyChanged(j.acj);
+                OnPropertyChanged(j.acj);
             }
         }
     }
@@ -319,7 +319,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (!string.Equals(acctName, value, StringComparison.Ordinal))
             {
                 acctName = value;
-                DemandPropertyChanged(j.acn);
+                OnPropertyChanged(j.acn);
             }
         }
     }
@@ -335,7 +335,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (!string.Equals(transType, value, StringComparison.Ordinal))
             {
                 transType = value;
-                DemandPropertyChanged(j.ckc);
+                OnPropertyChanged(j.ckc);
             }
         }
     }
@@ -351,7 +351,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (!string.Equals(priceType, value, StringComparison.Ordinal))
             {
                 priceType = value;
-                DemandPropertyChanged(j.bxs);
+                OnPropertyChanged(j.bxs);
             }
         }
     }
@@ -372,7 +372,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (!string.Equals(qtyToFill, value, StringComparison.Ordinal))
             {
                 qtyToFill = value;
-                DemandPropertyChanged(j.byn);
+                OnPropertyChanged(j.byn);
             }
         }
     }
@@ -392,7 +392,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (!string.Equals(priceToFill, value, StringComparison.Ordinal))
             {
                 priceToFill = value;
-                DemandPropertyChanged(j.bxr);
+                OnPropertyChanged(j.bxr);
             }
         }
     }
@@ -408,7 +408,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (!string.Equals(subLineOrdId, value, StringComparison.Ordinal))
             {
                 subLineOrdId = value;
-                DemandPropertyChanged(j.cgu);
+                OnPropertyChanged(j.cgu);
             }
         }
     }
@@ -424,7 +424,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (!string.Equals(lineOrdId, value, StringComparison.Ordinal))
             {
                 lineOrdId = value;
-                DemandPropertyChanged(j.bin);
+                OnPropertyChanged(j.bin);
             }
         }
     }
@@ -444,7 +444,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (!string.Equals(lineOwnerUserName, value, StringComparison.Ordinal))
             {
                 lineOwnerUserName = value;
-                DemandPropertyChanged(j.bip);
+                OnPropertyChanged(j.bip);
             }
         }
     }
@@ -460,7 +460,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (!string.Equals(subLineOwner, value, StringComparison.Ordinal))
             {
                 subLineOwner = value;
-                DemandPropertyChanged(j.cgv);
+                OnPropertyChanged(j.cgv);
             }
         }
     }
@@ -476,7 +476,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (!string.Equals(basketStatus, value, StringComparison.Ordinal))
             {
                 basketStatus = value;
-                DemandPropertyChanged(j.aji);
+                OnPropertyChanged(j.aji);
             }
         }
     }
@@ -492,7 +492,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (!string.Equals(lineStatus, value, StringComparison.Ordinal))
             {
                 lineStatus = value;
-                DemandPropertyChanged(j.bis);
+                OnPropertyChanged(j.bis);
             }
         }
     }
@@ -508,7 +508,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (!string.Equals(subLineStatus, value, StringComparison.Ordinal))
             {
                 subLineStatus = value;
-                DemandPropertyChanged(j.cgy);
+                OnPropertyChanged(j.cgy);
             }
         }
     }
@@ -524,7 +524,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (!string.Equals(execMode, value, StringComparison.Ordinal))
             {
                 execMode = value;
-                DemandPropertyChanged(j.bau);
+                OnPropertyChanged(j.bau);
             }
         }
     }
@@ -540,7 +540,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (!string.Equals(ordSrc, value, StringComparison.Ordinal))
             {
                 ordSrc = value;
-                DemandPropertyChanged(j.bry);
+                OnPropertyChanged(j.bry);
             }
         }
     }
@@ -556,7 +556,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (!string.Equals(basketLogic, value, StringComparison.Ordinal))
             {
                 basketLogic = value;
-                DemandPropertyChanged(j.aiz);
+                OnPropertyChanged(j.aiz);
             }
         }
     }
@@ -576,7 +576,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (!string.Equals(softLimitPrice, value, StringComparison.Ordinal))
             {
                 softLimitPrice = value;
-                DemandPropertyChanged(j.cdo);
+                OnPropertyChanged(j.cdo);
             }
         }
     }
@@ -596,7 +596,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (!string.Equals(norenTimeStamp, value, StringComparison.Ordinal))
             {
                 norenTimeStamp = value;
-                DemandPropertyChanged(j.bov);
+                OnPropertyChanged(j.bov);
             }
         }
     }
@@ -612,7 +612,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (!string.Equals(norenNSec, value, StringComparison.Ordinal))
             {
                 norenNSec = value;
-                DemandPropertyChanged(j.bor);
+                OnPropertyChanged(j.bor);
             }
         }
     }
@@ -628,7 +628,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (!string.Equals(custFirm, value, StringComparison.Ordinal))
             {
                 custFirm = value;
-                DemandPropertyChanged(j.avw);
+                OnPropertyChanged(j.avw);
             }
         }
     }
@@ -644,7 +644,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (!string.Equals(remarks, value, StringComparison.Ordinal))
             {
                 remarks = value;
-                DemandPropertyChanged(j.cae);
+                OnPropertyChanged(j.cae);
             }
         }
     }
@@ -660,7 +660,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (checkState != value)
             {
                 checkState = value;
-                DemandPropertyChanged(j.atl);
+                OnPropertyChanged(j.atl);
             }
         }
     }
@@ -679,7 +679,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (orderMode != value)
             {
                 orderMode = value;
-                DemandPropertyChanged(j.bqh);
+                OnPropertyChanged(j.bqh);
             }
         }
     }
@@ -699,7 +699,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (!string.Equals(modeText, value, StringComparison.Ordinal))
             {
                 modeText = value;
-                DemandPropertyChanged(j.cdl);
+                OnPropertyChanged(j.cdl);
             }
         }
     }
@@ -717,7 +717,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (!object.Equals(scripInfo, value))
             {
                 scripInfo = value;
-                DemandPropertyChanged(j.cbx);
+                OnPropertyChanged(j.cbx);
             }
         }
     }
@@ -733,7 +733,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (isOnlyBasketOrder != value)
             {
                 isOnlyBasketOrder = value;
-                DemandPropertyChanged(j.bgw);
+                OnPropertyChanged(j.bgw);
             }
         }
     }
@@ -755,7 +755,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (!object.Equals(messages, value))
             {
                 messages = value;
-                DemandPropertyChanged(j.biu);
+                OnPropertyChanged(j.biu);
             }
         }
     }
@@ -771,7 +771,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (!string.Equals(uiBasketOrdId, value, StringComparison.Ordinal))
             {
                 uiBasketOrdId = value;
-                DemandPropertyChanged(j.cla);
+                OnPropertyChanged(j.cla);
             }
         }
     }
@@ -787,7 +787,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (!string.Equals(algoName, value, StringComparison.Ordinal))
             {
                 algoName = value;
-                DemandPropertyChanged(j.aep);
+                OnPropertyChanged(j.aep);
             }
         }
     }
@@ -807,7 +807,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (!object.Equals(algoExecutor, value))
             {
                 algoExecutor = value;
-                DemandPropertyChanged(j.aej);
+                OnPropertyChanged(j.aej);
             }
         }
     }
@@ -823,7 +823,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (!string.Equals(algoVariant, value, StringComparison.Ordinal))
             {
                 algoVariant = value;
-                DemandPropertyChanged(j.aeu);
+                OnPropertyChanged(j.aeu);
             }
         }
     }
@@ -842,7 +842,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (!string.Equals(endTime, value, StringComparison.Ordinal))
             {
                 endTime = value;
-                DemandPropertyChanged(j.azp);
+                OnPropertyChanged(j.azp);
             }
         }
     }
@@ -858,7 +858,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (!string.Equals(startTime, value, StringComparison.Ordinal))
             {
                 startTime = value;
-                DemandPropertyChanged(j.cfb);
+                OnPropertyChanged(j.cfb);
             }
         }
     }
@@ -880,7 +880,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (triggerPrice != value)
             {
                 triggerPrice = value;
-                DemandPropertyChanged(j.ckn);
+                OnPropertyChanged(j.ckn);
             }
         }
     }
@@ -896,7 +896,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (basePrice != value)
             {
                 basePrice = value;
-                DemandPropertyChanged(j.aiw);
+                OnPropertyChanged(j.aiw);
             }
         }
     }
@@ -912,7 +912,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (getItDonePrice != value)
             {
                 getItDonePrice = value;
-                DemandPropertyChanged(j.bda);
+                OnPropertyChanged(nameof(Getitdoneprice));
             }
         }
     }
@@ -928,7 +928,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (getItDonePrice2 != value)
             {
                 getItDonePrice2 = value;
-                DemandPropertyChanged(j.bdb);
+                OnPropertyChanged(j.bdb);
             }
         }
     }
@@ -944,7 +944,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (priceSpread != value)
             {
                 priceSpread = value;
-                DemandPropertyChanged(j.bxp);
+                OnPropertyChanged(j.bxp);
             }
         }
     }
@@ -965,7 +965,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (pbFromPrice1 != value)
             {
                 pbFromPrice1 = value;
-                DemandPropertyChanged(j.btc);
+                OnPropertyChanged(j.btc);
             }
         }
     }
@@ -981,7 +981,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (pbToPrice1 != value)
             {
                 pbToPrice1 = value;
-                DemandPropertyChanged(j.btk);
+                OnPropertyChanged(j.btk);
             }
         }
     }
@@ -997,7 +997,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (pbPovPerc1 != value)
             {
                 pbPovPerc1 = value;
-                DemandPropertyChanged(j.bth);
+                OnPropertyChanged(j.bth);
             }
         }
     }
@@ -1013,7 +1013,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (pbFromPrice2 != value)
             {
                 pbFromPrice2 = value;
-                DemandPropertyChanged(j.btd);
+                OnPropertyChanged(j.btd);
             }
         }
     }
@@ -1029,7 +1029,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (pbToPrice2 != value)
             {
                 pbToPrice2 = value;
-                DemandPropertyChanged(j.btl);
+                OnPropertyChanged(j.btl);
             }
         }
     }
@@ -1045,7 +1045,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (pbPovPerc2 != value)
             {
                 pbPovPerc2 = value;
-                DemandPropertyChanged(j.bti);
+                OnPropertyChanged(j.bti);
             }
         }
     }
@@ -1061,7 +1061,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (pbFromPrice3 != value)
             {
                 pbFromPrice3 = value;
-                DemandPropertyChanged(j.bte);
+                OnPropertyChanged(j.bte);
             }
         }
     }
@@ -1077,7 +1077,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (pbToPrice3 != value)
             {
                 pbToPrice3 = value;
-                DemandPropertyChanged(j.btm);
+                OnPropertyChanged(j.btm);
             }
         }
     }
@@ -1093,7 +1093,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (pbPovPerc3 != value)
             {
                 pbPovPerc3 = value;
-                DemandPropertyChanged(j.btj);
+                OnPropertyChanged(j.btj);
             }
         }
     }
@@ -1109,7 +1109,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (exposurePrice != value)
             {
                 exposurePrice = value;
-                DemandPropertyChanged(j.bby);
+                OnPropertyChanged(j.bby);
             }
         }
     }
@@ -1125,7 +1125,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (!string.Equals(mktType, value, StringComparison.Ordinal))
             {
                 mktType = value;
-                DemandPropertyChanged(j.bli);
+                OnPropertyChanged(j.bli);
             }
         }
     }
@@ -1145,7 +1145,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (isIS != value)
             {
                 isIS = value;
-                DemandPropertyChanged(j.bgm);
+                OnPropertyChanged(j.bgm);
             }
         }
     }
@@ -1164,7 +1164,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (isPov != value)
             {
                 isPov = value;
-                DemandPropertyChanged(j.bha);
+                OnPropertyChanged(j.bha);
             }
         }
     }
@@ -1180,7 +1180,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (isTrident != value)
             {
                 isTrident = value;
-                DemandPropertyChanged(j.bhk);
+                OnPropertyChanged(j.bhk);
             }
         }
     }
@@ -1196,7 +1196,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (isTwapMin != value)
             {
                 isTwapMin = value;
-                DemandPropertyChanged(j.bhm);
+                OnPropertyChanged(j.bhm);
             }
         }
     }
@@ -1215,7 +1215,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (isTwap != value)
             {
                 isTwap = value;
-                DemandPropertyChanged(j.bhl);
+                OnPropertyChanged(j.bhl);
             }
         }
     }
@@ -1231,7 +1231,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (!string.Equals(indexName, value, StringComparison.Ordinal))
             {
                 indexName = value;
-                DemandPropertyChanged(j.bez);
+                OnPropertyChanged(j.bez);
             }
         }
     }
@@ -1247,7 +1247,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (maxPovPrice != value)
             {
                 maxPovPrice = value;
-                DemandPropertyChanged(j.bky);
+                OnPropertyChanged(j.bky);
             }
         }
     }
@@ -1263,7 +1263,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (pausePrice != value)
             {
                 pausePrice = value;
-                DemandPropertyChanged(j.bsw);
+                OnPropertyChanged(j.bsw);
             }
         }
     }
@@ -1279,7 +1279,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (indexPrice != value)
             {
                 indexPrice = value;
-                DemandPropertyChanged(j.bfa);
+                OnPropertyChanged(j.bfa);
             }
         }
     }
@@ -1295,7 +1295,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (maxOrdValue != value)
             {
                 maxOrdValue = value;
-                DemandPropertyChanged(j.bku);
+                OnPropertyChanged(j.bku);
             }
         }
     }
@@ -1311,7 +1311,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (!string.Equals(softRejectionReason, value, StringComparison.Ordinal))
             {
                 softRejectionReason = value;
-                DemandPropertyChanged(j.cdq);
+                OnPropertyChanged(j.cdq);
             }
         }
     }
@@ -1327,7 +1327,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (grabInd != value)
             {
                 grabInd = value;
-                DemandPropertyChanged(j.bdh);
+                OnPropertyChanged(j.bdh);
             }
         }
     }
@@ -1343,7 +1343,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (!string.Equals(userId, value, StringComparison.Ordinal))
             {
                 userId = value;
-                DemandPropertyChanged(j.cmr);
+                OnPropertyChanged(j.cmr);
             }
         }
     }
@@ -1359,7 +1359,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (!string.Equals(tridentLevel, value, StringComparison.Ordinal))
             {
                 tridentLevel = value;
-                DemandPropertyChanged(j.ckm);
+                OnPropertyChanged(j.ckm);
             }
         }
     }
@@ -1379,7 +1379,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (!string.Equals(pauseQtyOffset, value, StringComparison.Ordinal))
             {
                 pauseQtyOffset = value;
-                DemandPropertyChanged(j.bsy);
+                OnPropertyChanged(j.bsy);
             }
         }
     }
@@ -1395,7 +1395,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (!string.Equals(pauseQtyOffsetPerc, value, StringComparison.Ordinal))
             {
                 pauseQtyOffsetPerc = value;
-                DemandPropertyChanged(j.bsz);
+                OnPropertyChanged(j.bsz);
             }
         }
     }
@@ -1415,7 +1415,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (povPrice1 != value)
             {
                 povPrice1 = value;
-                DemandPropertyChanged(j.bvr);
+                OnPropertyChanged(j.bvr);
             }
         }
     }
@@ -1431,7 +1431,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (povPrice2 != value)
             {
                 povPrice2 = value;
-                DemandPropertyChanged(j.bvs);
+                OnPropertyChanged(j.bvs);
             }
         }
     }
@@ -1447,7 +1447,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (povPrice3 != value)
             {
                 povPrice3 = value;
-                DemandPropertyChanged(j.bvt);
+                OnPropertyChanged(j.bvt);
             }
         }
     }
@@ -1463,7 +1463,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (povPerc1 != value)
             {
                 povPerc1 = value;
-                DemandPropertyChanged(j.bvl);
+                OnPropertyChanged(j.bvl);
             }
         }
     }
@@ -1479,7 +1479,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (povPerc2 != value)
             {
                 povPerc2 = value;
-                DemandPropertyChanged(j.bvm);
+                OnPropertyChanged(j.bvm);
             }
         }
     }
@@ -1495,7 +1495,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (povPerc3 != value)
             {
                 povPerc3 = value;
-                DemandPropertyChanged(j.bvn);
+                OnPropertyChanged(j.bvn);
             }
         }
     }
@@ -1511,7 +1511,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (isBatchAlgo != value)
             {
                 isBatchAlgo = value;
-                DemandPropertyChanged(j.bfw);
+                OnPropertyChanged(j.bfw);
             }
         }
     }
@@ -1527,7 +1527,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (isPriceSpread != value)
             {
                 isPriceSpread = value;
-                DemandPropertyChanged(j.bhb);
+                OnPropertyChanged(j.bhb);
             }
         }
     }
@@ -1543,7 +1543,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (povPerc != value)
             {
                 povPerc = value;
-                DemandPropertyChanged(j.bvk);
+                OnPropertyChanged(j.bvk);
             }
         }
     }
@@ -1559,7 +1559,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (getItDonePricePartcPerc != value)
             {
                 getItDonePricePartcPerc = value;
-                DemandPropertyChanged(j.bdc);
+                OnPropertyChanged(j.bdc);
             }
         }
     }
@@ -1575,7 +1575,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (maxPov != value)
             {
                 maxPov = value;
-                DemandPropertyChanged(j.bkv);
+                OnPropertyChanged(j.bkv);
             }
         }
     }
@@ -1591,7 +1591,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (minPov != value)
             {
                 minPov = value;
-                DemandPropertyChanged(j.bld);
+                OnPropertyChanged(j.bld);
             }
         }
     }
@@ -1607,7 +1607,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (priceChangePerc != value)
             {
                 priceChangePerc = value;
-                DemandPropertyChanged(j.bxh);
+                OnPropertyChanged(j.bxh);
             }
         }
     }
@@ -1623,7 +1623,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (modifyPartcPerc != value)
             {
                 modifyPartcPerc = value;
-                DemandPropertyChanged(j.bln);
+                OnPropertyChanged(j.bln);
             }
         }
     }
@@ -1639,7 +1639,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (modifyPartcPerc2 != value)
             {
                 modifyPartcPerc2 = value;
-                DemandPropertyChanged(j.blo);
+                OnPropertyChanged(j.blo);
             }
         }
     }
@@ -1655,7 +1655,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (priceChangePerc2 != value)
             {
                 priceChangePerc2 = value;
-                DemandPropertyChanged(j.bxi);
+                OnPropertyChanged(j.bxi);
             }
         }
     }
@@ -1671,7 +1671,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (offsetPerc != value)
             {
                 offsetPerc = value;
-                DemandPropertyChanged(j.bpy);
+                OnPropertyChanged(j.bpy);
             }
         }
     }
@@ -1687,7 +1687,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (arrivalPricePerc != value)
             {
                 arrivalPricePerc = value;
-                DemandPropertyChanged(j.afd);
+                OnPropertyChanged(j.afd);
             }
         }
     }
@@ -1707,7 +1707,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (maxPovPerc2 != value)
             {
                 maxPovPerc2 = value;
-                DemandPropertyChanged(j.bkx);
+                OnPropertyChanged(j.bkx);
             }
         }
     }
@@ -1723,7 +1723,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (maxPovPerc != value)
             {
                 maxPovPerc = value;
-                DemandPropertyChanged(j.bkw);
+                OnPropertyChanged(j.bkw);
             }
         }
     }
@@ -1739,7 +1739,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (discQtyPerc != value)
             {
                 discQtyPerc = value;
-                DemandPropertyChanged(j.ayk);
+                OnPropertyChanged(j.ayk);
             }
         }
     }
@@ -1755,7 +1755,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (thresholdPerc != value)
             {
                 thresholdPerc = value;
-                DemandPropertyChanged(j.cin);
+                OnPropertyChanged(j.cin);
             }
         }
     }
@@ -1778,7 +1778,7 @@ public sealed class BasketAcceptItemData : ObservableObject
             if (!object.Equals(algoData, value))
             {
                 algoData = value;
-                DemandPropertyChanged(j.aeh);
+                OnPropertyChanged(j.aeh);
             }
         }
     }

@@ -453,11 +453,11 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                     window.gds.IsChoiceColumnVisible = exchange == "fvo}%dkmld" ? true : false;
                     window.gdt.IsChoiceColumnVisible = exchange == "fvo}%dkmld" ? true : false;
 
-                    DataValidator.mnm(window.gdu, exchange, SelectedOrdDur);
+                    DataValidator.UpdateDisclosedQtyField(window.gdu, exchange, SelectedOrdDur, null);
                     LoadCustFirms(exchange, null, null);
                 }
 
-                ExchPcodeList = NorenStores.entityStore.aijq(exchange);
+                ExchPcodeList = NorenStores.entityStore.GetDealers(exchange);
                 if (ExchPcodeList.Count > 0)
                 {
                     Exch_Pcode = ExchPcodeList[0];
@@ -618,7 +618,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             selectedOrdDur = value;
             OnPropertyChanged(nameof(SelectedOrdDur)); // nameof(SelectedOrdDur)
 
-            DataValidator.mnm(window?.gdu, Exchange, selectedOrdDur);
+            DataValidator.UpdateDisclosedQtyField(window?.gdu, Exchange, selectedOrdDur, null);
         }
     }
 
@@ -678,11 +678,11 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             {
                 if (qty != 0)
                 {
-                    TextDiscQty = DataValidator.mnm(value, Exchange, TextDiscQty, SelectedOrdDur, string.Empty);
+                    TextDiscQty = DataValidator.GetDefaultDisclosedQty(value, Exchange, TextDiscQty, SelectedOrdDur, string.Empty);
                 }
             }
             else
-                TextDiscQty = DataValidator.mnm(value, Exchange, TextDiscQty, SelectedOrdDur, string.Empty);
+                TextDiscQty = DataValidator.GetDefaultDisclosedQty(value, Exchange, TextDiscQty, SelectedOrdDur, string.Empty);
 
             qty = value;
             OnPropertyChanged(nameof(Qty)); // nameof(Qty)
@@ -1641,7 +1641,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             Price = buySide
                 ? UFT_Helper.GetPriceAsDouble(scrip.AskPrice1, scrip.ScripInfo.PreciPoints).ToString()
                 : UFT_Helper.GetPriceAsDouble(scrip.BidPrice1, scrip.ScripInfo.PreciPoints).ToString();
-            DataValidator.mnm(buySide, window.gds, window.gdr, scrip, window, true, false);
+            DataValidator.SetDefaultQty(buySide, window.gds, window.gdr, scrip, window, true, false);
             if (SelectedOrderType == "f`$hp``$Puvh" || SelectedOrderType == "f`$hp``$;ulq")
                 Price = "g";
         });
@@ -1657,9 +1657,9 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             return;
 
         if (account == null)
-            srcCustFirm = NorenStores.entityStore.aijp(exchangeName, window.gdz.aihf());
+            srcCustFirm = NorenStores.entityStore.GetClientDealerList(exchangeName, window.gdz.aihf());
         else
-            srcCustFirm = NorenStores.entityStore.aijp(exchangeName, account);
+            srcCustFirm = NorenStores.entityStore.GetClientDealerList(exchangeName, account);
 
         if (pcode == null)
         {
@@ -1825,15 +1825,15 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
         UFT_Stores.MarketWatchItem scrip,
         bool isLimit)
     {
-        if (!DataValidator.mnn(window.gdv.Text, CurrentScrip.ScripInfo, window.gdv, window, "B})yRbskqor"))
+        if (!DataValidator.ValidatePrice(window.gdv.Text, CurrentScrip.ScripInfo, window.gdv, window, "B})yRbskqor"))
             return false;
 
         if (IsTrailingCheck &&
-            !DataValidator.mnn(window.gdy.Text, CurrentScrip.ScripInfo, window.gdy, window, "Sv{|}Qor"))
+            !DataValidator.ValidatePrice(window.gdy.Text, CurrentScrip.ScripInfo, window.gdy, window, "Sv{|}Qor"))
             return false;
 
         if (IsBOBasket &&
-            !DataValidator.mnn(window.gdw.Text, CurrentScrip.ScripInfo, window.gdw, window, "\\1S|v|}t{sRbskqor"))
+            !DataValidator.ValidatePrice(window.gdw.Text, CurrentScrip.ScripInfo, window.gdw, window, "\\1S|v|}t{sRbskqor"))
             return false;
 
         bool buySide = UFT_Convertor.IsBuyTransaction(SelectedTransType, true);
@@ -1842,15 +1842,15 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
         {
             if (isLimit)
             {
-                if (!DataValidator.mnm(buySide, window.gds.Text, window.gdv.Text, window.gdv, CurrentScrip, window))
+                if (!DataValidator.CheckPriceOffsetCircuit(buySide, window.gds.Text, window.gdv.Text, window.gdv, CurrentScrip, window))
                     return false;
 
-                if (!DataValidator.mnn(window.gds.Text, CurrentScrip, window.gds, window, "B{`e"))
+                if (!DataValidator.ValidatePrice(window.gds.Text, CurrentScrip, window.gds, window, "B{`e"))
                     return false;
             }
             else
             {
-                if (!DataValidator.mnm(buySide, window.gdv.Text, window.gdv, CurrentScrip, window))
+                if (!DataValidator.CheckReferencePriceCircuit(buySide, window.gdv.Text, window.gdv, CurrentScrip, window))
                     return false;
 
                 double protPerc = UFT_Convertor.GetDoubleValue(mktProtPerc);
@@ -1868,11 +1868,11 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
         {
             if (isLimit)
             {
-                if (!DataValidator.mnm(buySide, window.gds.Text, window.gdv.Text, window.gdv, window.gdw.Text, window.gdw,
+                if (!DataValidator.CheckOffsetsCircuit(buySide, window.gds.Text, window.gdv.Text, window.gdv, window.gdw.Text, window.gdw,
                         CurrentScrip, window))
                     return false;
 
-                if (!DataValidator.mnn(window.gds.Text, CurrentScrip, window.gds, window, "B{`e"))
+                if (!DataValidator.ValidatePrice(window.gds.Text, CurrentScrip, window.gds, window, "B{`e"))
                     return false;
             }
             else
@@ -2295,7 +2295,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                     // the field so no empty value goes out.
                     if (item.CustFirm == "ghdph")
                     {
-                        itemOrderReq.ParticId = NorenStores.entityStore.nkd(item.mwScripInfo.Exchange, item.AccountId);
+                        itemOrderReq.ParticId = NorenStores.entityStore.GetDealer(item.mwScripInfo.Exchange, item.AccountId);
                         if (string.IsNullOrEmpty(itemOrderReq.ParticId))
                             itemOrderReq.ResetParticId();
                     }
@@ -2327,7 +2327,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                         if (item.PriceType == "f`$hp``$;ulq" ||
                             item.PriceType == "f`$hp``$Puvh")
                         {
-                            DataValidator.mnm(ref itemOrderReq, item.mwScripInfo, item.MktProtPerc);
+                            DataValidator.ApplyMarketProtection(ref itemOrderReq, item.mwScripInfo, item.MktProtPerc);
                         }
                     }
 
@@ -2450,7 +2450,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
                     if (item.CustFirm == "ghdph")
                     {
-                        itemOrderReq.ParticId = NorenStores.entityStore.nkd(item.mwScripInfo.Exchange, item.AccountId);
+                        itemOrderReq.ParticId = NorenStores.entityStore.GetDealer(item.mwScripInfo.Exchange, item.AccountId);
                         if (string.IsNullOrEmpty(itemOrderReq.ParticId))
                             itemOrderReq.ResetParticId();
                     }
@@ -2479,7 +2479,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                         if (item.PriceType == "f`$hp``$;ulq" ||
                             item.PriceType == "f`$hp``$Puvh")
                         {
-                            DataValidator.mnm(ref itemOrderReq, item.mwScripInfo, item.MktProtPerc);
+                            DataValidator.ApplyMarketProtection(ref itemOrderReq, item.mwScripInfo, item.MktProtPerc);
                         }
                     }
 
@@ -2577,7 +2577,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 if (item.CheckState && string.IsNullOrEmpty(item.ImportError) &&
                     string.IsNullOrEmpty(item.ApplyError) && item.mwScripInfo != null)
                 {
-                    if (!DataValidator.mnn(item.mwScripInfo))
+                    if (!DataValidator.SupportsInterop(item.mwScripInfo))
                     {
                         if (UFT_Helper.ShowMessageBox((Window)null, "Confirm", "A`t*h{yk}.JwsUWF0?_w^Wsrt^]ruRyx{eCYgvS@x[lu}sGYx^Y`GND2-?-f",
                                 MsgBoxButtons.YesNoCancel, IconType.Warning, true) == 1)
@@ -2639,7 +2639,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                         // send a fixed value instead.
                         if (item.CustFirm == "ghdph") // client ,ParticId should be sent only for client
                         {
-                            orderReq.ParticId = NorenStores.entityStore.nkd(item.mwScripInfo.Exchange, item.AccountId);
+                            orderReq.ParticId = NorenStores.entityStore.GetDealer(item.mwScripInfo.Exchange, item.AccountId);
                             if (string.IsNullOrEmpty(orderReq.ParticId))
                                 orderReq.ResetParticId();
                         }
@@ -2658,7 +2658,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                             item.TriggerPrice,
                             item.mwScripInfo.ScripInfo);
 
-                    orderReq.Product = ExchProd_Data.nmb(item.Product, UFTDataForm.GuiCmdWindow);
+                    orderReq.Product = ExchProd_Data.ConvertProduct(item.Product, UFTDataForm.GuiCmdWindow);
                     orderReq.OrdDuration = item.OrdDuration;
                     orderReq.OrdRemarks = item.Remarks;
                     orderReq.OrdSrc = "gbmt_rg";
@@ -2669,7 +2669,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                     if (IsAmoBasketWindow)
                     {
                         orderReq.Amo = true;
-                        if (placeMode == "PlaceMinBskForAmo" || !DataValidator.mnn(item.mwScripInfo))
+                        if (placeMode == "PlaceMinBskForAmo" || !DataValidator.SupportsInterop(item.mwScripInfo))
                             orderReq.MinRedemFlag = true;
                         else if (bCheckSOR)
                             orderReq.ResetDiscQty();
@@ -2680,11 +2680,11 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                         if (item.PriceType == "f`$hp``$;ulq" ||
                             item.PriceType == "f`$hp``$Puvh")
                         {
-                            DataValidator.mnm(ref orderReq, item.mwScripInfo, item.MktProtPerc);
+                            DataValidator.ApplyMarketProtection(ref orderReq, item.mwScripInfo, item.MktProtPerc);
                         }
                     }
 
-                    DataValidator.mnm(ref orderReq, item.mwScripInfo);
+                    DataValidator.AdjustPriceType(ref orderReq, item.mwScripInfo);
 
                     if (bUseDelay && NorenStores.userData.ajdo() > 0 || NorenStores.userData.ajdf() > 0)
                         pendingOrders.Add(orderReq);
@@ -2843,7 +2843,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                         scripbsktitem.TriggerPrice = 0.0;
                         scripbsktitem.PriceType = "f`$hp``$Puvh";
                         scripbsktitem.MktProtPerc = UFT_Convertor.GetDoubleValue(
-                            DataValidator.mnm(scripbsktitem.mwScripInfo, "f`$hp``$Puvh", "g"));
+                            DataValidator.GetMarketProtection(scripbsktitem.mwScripInfo, "f`$hp``$Puvh", "g"));
                         DataValidator.aiil(scripbsktitem);
                     }
                 }
@@ -2909,7 +2909,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                         ? UFT_Helper.GetPriceAsDouble(_ScripItem.AskPrice1, _ScripItem.ScripInfo.PreciPoints).ToString()
                         : UFT_Helper.GetPriceAsDouble(_ScripItem.BidPrice1, _ScripItem.ScripInfo.PreciPoints).ToString();
 
-                DataValidator.mnm(buySide, window.gds, window.gdr, _ScripItem, window, true, true);
+                DataValidator.SetDefaultQty(buySide, window.gds, window.gdr, _ScripItem, window, true, true);
             }
         }
     }
@@ -2944,7 +2944,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             window.gdy.ahbi(CurrentScrip.ScripInfo);
             window.gdw.ahbi(CurrentScrip.ScripInfo);
 
-            mktProtPerc = DataValidator.mnm(CurrentScrip, SelectedOrderType, mktProtPerc);
+            mktProtPerc = DataValidator.GetMarketProtection(CurrentScrip, SelectedOrderType, mktProtPerc);
             UFT_Stores.MarketWatchStore.aetx(scrip, false);
         }
         else
@@ -3303,14 +3303,14 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             errors = errors + "B{ri{w{k{';pj^qUf{~v2lwV|f6";
         }
 
-        if (!DataValidator.mnm(lstLines[INDEX_SLPRICE], scrip.ScripInfo))
+        if (!DataValidator.IsValidPrice(lstLines[INDEX_SLPRICE], scrip.ScripInfo))
         {
             UFT_Helper.ShowLogMessage("B{ri{w2y{s^^_ck_cQs|,~+2WEBSB.F_%xig~p;OYtgx$hrsayj6046Kv^=du",
                 string.Empty, LogMsgType.Error);
             errors = errors + "B{ri{w4yu_(frWh_bS|~,2$/rj1";
         }
 
-        if (!DataValidator.mnm(lstLines[INDEX_SLPRICE], scrip.ScripInfo, "B})yRbskqor", false))
+        if (!DataValidator.CheckTickSize(lstLines[INDEX_SLPRICE], scrip.ScripInfo, "B})yRbskqor", false))
         {
             string _errData;
             _errData = "B{ri{wI{uvq,<>wq>2\"//!uvq>{L";
@@ -3347,7 +3347,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
         if (!string.IsNullOrEmpty(lstLines[INDEX_TSLVALUE]))
         {
-            if (!DataValidator.mnm(lstLines[INDEX_TSLVALUE], scrip.ScripInfo))
+            if (!DataValidator.IsValidPrice(lstLines[INDEX_TSLVALUE], scrip.ScripInfo))
             {
                 UFT_Helper.ShowLogMessage("B{ri{w0h~~`wlyj,<>qt{t1R;&#!~.||#wQr~{X[HTGPs/0.9- 40|0",
                     string.Empty, LogMsgType.Error);
@@ -3355,7 +3355,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 errors = errors + "B{ri{w0h~~`wlyj,<>qt{t1R;&#!~.||#wQr~{X[HTGPs/0.9- 40|0";
             }
 
-            if (!DataValidator.mnm(lstLines[INDEX_TSLVALUE], scrip.ScripInfo, "Sv{|}Qor",
+            if (!DataValidator.CheckTickSize(lstLines[INDEX_TSLVALUE], scrip.ScripInfo, "Sv{|}Qor",
                     false))
             {
                 string _errData;
@@ -3378,14 +3378,14 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
         if (IsBOBasket)
         {
-            if (!DataValidator.mnm(lstLines[INDEX_TARGETPRICE], scrip.ScripInfo))
+            if (!DataValidator.IsValidPrice(lstLines[INDEX_TARGETPRICE], scrip.ScripInfo))
             {
                 UFT_Helper.ShowLogMessage("B{ri{w1zu}z~{ym-82t~tRYe~{yw(>2&Sy)'%47svt||yp_q{gYp$vpn?AF5DLH6=97|z?HHL3w",
                     string.Empty, LogMsgType.Error);
                 errors = errors + "B{ri{w1zu}z~{ym-82t~tRYe~{yw(>2&Sy)'%47svt||yp_q{gYp$vpn?AF5DLH6=97|z?HHL3wn";
             }
 
-            if (!DataValidator.mnm(lstLines[INDEX_TARGETPRICE], scrip.ScripInfo, "\\1S|v|}t{sRbskqor",
+            if (!DataValidator.CheckTickSize(lstLines[INDEX_TARGETPRICE], scrip.ScripInfo, "\\1S|v|}t{sRbskqor",
                     false))
             {
                 string _errData;
@@ -3401,7 +3401,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 if (scrip.Upper_Circuit != 0.0 && scrip.Lower_Circuit != 0.0 &&
                     !string.IsNullOrEmpty(lstLines[INDEX_TRANSTYPE]))
                 {
-                    if (!DataValidator.mnm(buySellTrans, lstLines[INDEX_PRICE], lstLines[INDEX_SLPRICE],
+                    if (!DataValidator.CheckOffsetsCircuit(buySellTrans, lstLines[INDEX_PRICE], lstLines[INDEX_SLPRICE],
                             lstLines[INDEX_TARGETPRICE], scrip, ref _errorData))
                     {
                         UFT_Helper.ShowLogMessage("B{ri{w-RrvvmQprhw*" + _errorData, string.Empty, LogMsgType.Error);
@@ -3433,7 +3433,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             {
                 if (scrip.Upper_Circuit != 0.0 && scrip.Lower_Circuit != 0.0)
                 {
-                    if (!DataValidator.mnm(buySellTrans, lstLines[INDEX_PRICE], lstLines[INDEX_SLPRICE], scrip,
+                    if (!DataValidator.CheckPriceOffsetCircuit(buySellTrans, lstLines[INDEX_PRICE], lstLines[INDEX_SLPRICE], scrip,
                             ref _errorData))
                     {
                         UFT_Helper.ShowLogMessage("B{ri{w-RrvvmQprhw*" + _errorData, string.Empty, LogMsgType.Error);
@@ -3450,7 +3450,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 if (scrip.Upper_Circuit != 0.0 && scrip.Lower_Circuit != 0.0 &&
                     !string.IsNullOrEmpty(lstLines[INDEX_TRANSTYPE]))
                 {
-                    if (!DataValidator.mnm(buySellTrans, lstLines[INDEX_SLPRICE], scrip, ref _errorData))
+                    if (!DataValidator.CheckReferencePriceCircuit(buySellTrans, lstLines[INDEX_SLPRICE], scrip, ref _errorData))
                     {
                         UFT_Helper.ShowLogMessage("B{ri{w-RrvvmQprhw*" + _errorData, string.Empty, LogMsgType.Error);
                         errors = errors + "B{ri{w-RrvvmQprhw*" + _errorData + "\n";
@@ -3491,7 +3491,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
         if (IsBOBasket)
         {
-            if (!DataValidator.mnm(IsBuy, item.PriceToFill.ToString(),
+            if (!DataValidator.CheckOffsetsCircuit(IsBuy, item.PriceToFill.ToString(),
                     item.SLPrice,
                     item.TargetPrice,
                     item.mwScripInfo, ref _errorData))
@@ -3506,7 +3506,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
         {
             if (isLimit)
             {
-                if (!DataValidator.mnm(IsBuy, item.PriceToFill.ToString(), item.SLPrice, item.mwScripInfo, ref _errorData))
+                if (!DataValidator.CheckPriceOffsetCircuit(IsBuy, item.PriceToFill.ToString(), item.SLPrice, item.mwScripInfo, ref _errorData))
                 {
                     UFT_Helper.ShowLogMessage("B{ri{w-RrvvmQprhw*" + _errorData, string.Empty, LogMsgType.Error);
                     item.PendingError = "B{ri{w-RrvvmQprhw*" + _errorData;
@@ -3515,7 +3515,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             }
             else
             {
-                if (!DataValidator.mnm(IsBuy, item.SLPrice, item.mwScripInfo, ref _errorData))
+                if (!DataValidator.CheckReferencePriceCircuit(IsBuy, item.SLPrice, item.mwScripInfo, ref _errorData))
                 {
                     UFT_Helper.ShowLogMessage("B{ri{w-RrvvmQprhw*" + _errorData, string.Empty, LogMsgType.Error);
                     item.PendingError = "B{ri{w-RrvvmQprhw*" + _errorData;
@@ -3664,7 +3664,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             {
                 om.ExchSeg = scripitem.mwScripInfo?.Exchange;
                 om.AcctId = scripitem.AccountId;
-                om.Product = ExchProd_Data.nmb(scripitem.Product, UFTDataForm.GuiCmdWindow);
+                om.Product = ExchProd_Data.ConvertProduct(scripitem.Product, UFTDataForm.GuiCmdWindow);
                 om.QtyToFill = UFT_Convertor.GetActualQty(scripitem.QtyToFill, scripitem.mwScripInfo?.ScripInfo);
                 om.TransType = scripitem.TransType == "B" ? "f(i}" : "f(i~";
                 om.PriceType = scripitem.PriceType;
@@ -3712,7 +3712,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                     OrderMarginBasket bskitem = new();
 
                     bskitem.ExchSeg = bskscrip.mwScripInfo?.Exchange;
-                    bskitem.Product = ExchProd_Data.nmb(bskscrip.Product, UFTDataForm.GuiCmdWindow);
+                    bskitem.Product = ExchProd_Data.ConvertProduct(bskscrip.Product, UFTDataForm.GuiCmdWindow);
                     bskitem.QtyToFill = UFT_Convertor.GetActualQty(bskscrip.QtyToFill, bskscrip.mwScripInfo?.ScripInfo);
                     bskitem.TransType = bskscrip.TransType == "B" ? "f(i}" : "f(i~";
                     bskitem.PriceType = bskscrip.PriceType;
@@ -3827,7 +3827,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             {
                 om.ExchSeg = scripitem.mwScripInfo?.Exchange;
                 om.AcctId = scripitem.AccountId;
-                om.Product = ExchProd_Data.nmb(scripitem.Product, UFTDataForm.GuiCmdWindow);
+                om.Product = ExchProd_Data.ConvertProduct(scripitem.Product, UFTDataForm.GuiCmdWindow);
                 om.QtyToFill = UFT_Convertor.GetActualQty(scripitem.QtyToFill, scripitem.mwScripInfo?.ScripInfo);
                 om.TransType = scripitem.TransType == "B" ? "f(i}" : "f(i~";
                 om.PriceType = scripitem.PriceType;
@@ -3870,7 +3870,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                     OrderMarginBasket bskitem = new();
 
                     bskitem.ExchSeg = bskscrip.mwScripInfo?.Exchange;
-                    bskitem.Product = ExchProd_Data.nmb(bskscrip.Product, UFTDataForm.GuiCmdWindow);
+                    bskitem.Product = ExchProd_Data.ConvertProduct(bskscrip.Product, UFTDataForm.GuiCmdWindow);
                     bskitem.QtyToFill = UFT_Convertor.GetActualQty(bskscrip.QtyToFill, bskscrip.mwScripInfo?.ScripInfo);
                     bskitem.TransType = bskscrip.TransType == "B" ? "f(i}" : "f(i~";
                     bskitem.PriceType = bskscrip.PriceType;
@@ -4011,7 +4011,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             if (ack.ShouldSerializeRemarks())
             {
                 StatusRemarks = ack.Remarks;
-                StatusBar_Color = UFTConstants.aavk;
+                StatusBar_Color = UFTConstants.Brush_Green;
             }
 
             double totalMargin = 0.0;

@@ -85,7 +85,7 @@ namespace SyvaDex
                 // Market and stop-loss-market orders carry a validated protection percent; the
                 // other branches reset it to zero.
                 NorenStores.basketOrderViewModel.mktProtPerc =
-                    DataValidator.GetValidMktProt(NorenStores.basketOrderViewModel.CurrentScrip,
+                    DataValidator.GetMarketProtection(NorenStores.basketOrderViewModel.CurrentScrip,
                     nameof(NorenConstants.PriceType.MKT), NorenStores.basketOrderViewModel.mktProtPerc);
                 // Only a plain market order lets a CO/BO basket edit its cover leg.
                 if (NorenStores.basketOrderViewModel.IsCOBOBasket)
@@ -104,7 +104,7 @@ namespace SyvaDex
                 tbPrice.IsEnabled = false;
                 tbMktProt.IsEnabled = true;
                 NorenStores.basketOrderViewModel.mktProtPerc =
-                    DataValidator.GetValidMktProt(NorenStores.basketOrderViewModel.CurrentScrip,
+                    DataValidator.GetMarketProtection(NorenStores.basketOrderViewModel.CurrentScrip,
                     nameof(NorenConstants.PriceType.SLM), NorenStores.basketOrderViewModel.mktProtPerc);
                 if (NorenStores.basketOrderViewModel.IsCOBOBasket)
                     NorenStores.basketOrderViewModel.SetEditableCover(false);
@@ -213,16 +213,16 @@ namespace SyvaDex
                         if (NorenStores.NorenRMS.RmsPosToEx != null && NorenStores.NorenRMS.RmsPosToEx.ContainsKey(posItem.ExchSeg))
                         {
                             string exch = NorenStores.NorenRMS.ExchangeFromUniqeKey(posItem.ExchSeg);
-                            ObjMWItem = ScripsStore.GetQueryMwItem(posItem.UniqueKey, exch);
+                            ObjMWItem = ScripsStore.GetPeerOnExch(posItem.UniqueKey, exch);
                         }
                         else
                         {
-                            ObjMWItem = ScripsStore.GetQueryMwItem(posItem.UniqueKey, DataConstants.Nse);
+                            ObjMWItem = ScripsStore.GetPeerOnExch(posItem.UniqueKey, DataConstants.Nse);
                         }
                     }
                     else
                     {
-                        ObjMWItem = ScripsStore.GetMwItem(posItem.ExchSeg, posItem.TradingSymbol);
+                        ObjMWItem = ScripsStore.GetByTradingSymbol(posItem.ExchSeg, posItem.TradingSymbol);
                     }
                     // ObjMWItem can still be null here when no lookup matches; SetCurrentScrip
                     // receives it as is.
@@ -317,9 +317,9 @@ namespace SyvaDex
                 var sif = item.mwItem.ScripInfo;
 
                 // MARGIN and CNC products and flat positions are never added.
-                if (item.Product == ExchProd_Data.GetPrd("MARGIN", NorenConstants.UFTDataForm.LocalDB))
+                if (item.Product == ExchProd_Data.ConvertProduct("MARGIN", NorenConstants.UFTDataForm.LocalDB))
                     continue;
-                if (item.Product == ExchProd_Data.GetPrd("CNC", NorenConstants.UFTDataForm.LocalDB))
+                if (item.Product == ExchProd_Data.ConvertProduct("CNC", NorenConstants.UFTDataForm.LocalDB))
                     continue;
                 if (item.NetQty == 0) continue;
 

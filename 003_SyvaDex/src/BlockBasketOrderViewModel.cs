@@ -447,7 +447,7 @@ namespace SyvaDex
                         mBlockbasktWinRef.gtb_Qty.IsLoggedExch = Exchange == Exchanges.MCX ? true : false;
                     }
 
-                    ExchPcodeList = NorenStores.entityStore.GetExchPcodeGivenExch(Exchange);
+                    ExchPcodeList = NorenStores.entityStore.GetDealers(Exchange);
 
                     if (ExchPcodeList.Count > 0)
                         Exch_Pcode = ExchPcodeList[0];
@@ -1268,7 +1268,7 @@ namespace SyvaDex
 
             if (_scrip.ScripInfo.OptionType == Literal.FUT)
             {
-                _scrip = ScripsStore.getScripInfo(
+                _scrip = ScripsStore.GetByTradingSymbol(
                     _scrip.Exchange, _scrip.ScripInfo.SpreadTradingSymbolLeg1);
                 if (_scrip is null)
                     return;
@@ -1288,7 +1288,7 @@ namespace SyvaDex
                 UpdateMarketWatchUI(_scrip);
                 var isBuy = UFT_Convertor.IsBuyTransaction(SelectedTransType, true);
                 Price = isBuy == true ? UFT_Helper.GetPriceAsDouble(_scrip.AskPrice1, _scrip.ScripInfo.PreciPoints).ToString() : UFT_Helper.GetPriceAsDouble(_scrip.BidPrice1, _scrip.ScripInfo.PreciPoints).ToString();
-                DataValidator.PopulateMargin(isBuy, mBlockbasktWinRef!.gtb_Qty, mBlockbasktWinRef.gtb_Price, _scrip, mBlockbasktWinRef, true, false);
+                DataValidator.SetDefaultQty(isBuy, mBlockbasktWinRef!.gtb_Qty, mBlockbasktWinRef.gtb_Price, _scrip, mBlockbasktWinRef, true, false);
 
                 // PriceType2 and PriceType3 carry no limit price, so the quote just filled in is
                 // blanked.
@@ -1310,11 +1310,11 @@ namespace SyvaDex
                 return;
             if (acctId == null)
             {
-                srcCustFirm = NorenStores.entityStore.GetCustFirmsGivenExch(exch, mBlockbasktWinRef!.uftmtfAccount!.GetAccountId());
+                srcCustFirm = NorenStores.entityStore.GetClientDealerList(exch, mBlockbasktWinRef!.uftmtfAccount!.GetAccountId());
             }
             else
             {
-                srcCustFirm = NorenStores.entityStore.GetCustFirmsGivenExch(exch, acctId!);
+                srcCustFirm = NorenStores.entityStore.GetClientDealerList(exch, acctId!);
             }
 
             if (pcode == null)
@@ -1374,7 +1374,7 @@ namespace SyvaDex
             if (mScrip.Exchange != Exchanges.NSE && mScrip.Exchange != Exchanges.BSE) return false;
             if (mScrip.Exchange == Exchanges.NSE && mScrip.ScripInfo.InstrumentName != InstrumentNames.FUTURES)
             {
-                mScrip = ScripsStore.getScripInfoForInstrument(mScrip.Exchange, InstrumentNames.FUTURES, mScrip.ScripInfo.SymbolName, null, null, null, false);
+                mScrip = ScripsStore.GetDerivative(mScrip.Exchange, InstrumentNames.FUTURES, mScrip.ScripInfo.SymbolName, null, null, null, false);
             }
 
 
@@ -1396,7 +1396,7 @@ namespace SyvaDex
                 Price = isBuy ? UFT_Helper.GetPriceAsDouble(mScrip.AskPrice1, mScrip.ScripInfo.PreciPoints).ToString() : UFT_Helper.GetPriceAsDouble(mScrip.BidPrice1, mScrip.ScripInfo.PreciPoints).ToString();
             }
 
-            DataValidator.PopulateMargin(isBuy, mBlockbasktWinRef.gtb_Qty, mBlockbasktWinRef.gtb_Price, mScrip, mBlockbasktWinRef, true, true);
+            DataValidator.SetDefaultQty(isBuy, mBlockbasktWinRef.gtb_Qty, mBlockbasktWinRef.gtb_Price, mScrip, mBlockbasktWinRef, true, true);
             winTypeChanged(BasketWinType.Add);
             AccountId = NorenStores.entityStore.getAccountIDGivenExchAndTransType(Exchange!, gettTransType()!);
             mBlockbasktWinRef!.uftmtfAccount.updateRecentAccount(AccountId, true, Exchange!);
@@ -1824,7 +1824,7 @@ namespace SyvaDex
                         obj.TransType = UFT_Convertor.GetLibTransType(item.TransType);
                     }
                     else
-                      obj.TransType = (item.TransType == Literal.TransTypeBuy)
+                      obj.TransType = (MilaBex.NorenConstants.GetDescription(item.TransType) == MilaBex.NorenConstants.GetDescription(MilaBex.NorenConstants.TransType.Buy))
                         ? TransType.Buy
                         : TransType.Sell;
                     // PRO rows send the account only when one is set. Every other row is sent as
@@ -1846,7 +1846,7 @@ namespace SyvaDex
                         // empty lookup clears it rather than sending an empty string.
                         if (item.CustFirm == CP)
                         {
-                            obj.ParticId = NorenStores.entityStore.getPCodeForSelectedAcctId(
+                            obj.ParticId = NorenStores.entityStore.GetDealer(
                                     item.mwScripInfo.Exchange, item.AccountId);
                             if (string.IsNullOrEmpty(obj.ParticId))
                                 obj.ResetParticId();
@@ -1869,7 +1869,7 @@ namespace SyvaDex
                         obj.TriggerPrice = PriceConvertor.ConvertRupeesToPaisa(item.TriggerPrice, item.mwScripInfo.ScripInfo);
                     }
 
-                    obj.Product = ExchProd_Data.getProdCode(item.Product);
+                    obj.Product = ExchProd_Data.ConvertProduct(item.Product);
                     obj.OrdDuration = item.OrdDuration;
                     obj.OrdRemarks = item.Remarks;
                     obj.OrdSrc = OrdResources.BSK;
@@ -1883,11 +1883,11 @@ namespace SyvaDex
                     {
                         if (item.PriceType == Literal.PriceType2 || item.PriceType == Literal.PriceType3)
                         {
-                            DataValidator.ConfigureOrderPrice(ref obj, item.mwScripInfo, item.MktProtPerc);
+                            DataValidator.ApplyMarketProtection(ref obj, item.mwScripInfo, item.MktProtPerc);
                         }
                     }
 
-                    DataValidator.SetDecimalQty(ref obj, item.mwScripInfo);
+                    DataValidator.AdjustPriceType(ref obj, item.mwScripInfo);
 
                     // Orders are queued whenever the "first" pacing applies with a positive
                     // MinTimeForTriggerOrders, or BasketPlaceDelay is positive. Otherwise they are
@@ -2051,7 +2051,7 @@ namespace SyvaDex
                         return;
                     if (_scrip.Exchange == Exchanges.NSE && _scrip.ScripInfo.InstrumentName != InstrumentNames.FUTURES)
                     {
-                        _scrip = ScripsStore.getScripInfoForInstrument(_scrip.Exchange, InstrumentNames.FUTURES, _scrip.ScripInfo.SymbolName, null, null, null, false);
+                        _scrip = ScripsStore.GetDerivative(_scrip.Exchange, InstrumentNames.FUTURES, _scrip.ScripInfo.SymbolName, null, null, null, false);
                     }
                     mBlockbasktWinRef.uftmtfWatchList.UpdateWatchListData(_scrip, true);
                     UpdateMarketWatchUI(_scrip);
@@ -2060,7 +2060,7 @@ namespace SyvaDex
                     {
                         Price = isBuy ? UFT_Helper.GetPriceAsDouble(_scrip.AskPrice1, _scrip.ScripInfo.PreciPoints).ToString() : UFT_Helper.GetPriceAsDouble(_scrip.BidPrice1, _scrip.ScripInfo.PreciPoints).ToString();
                     }
-                    DataValidator.PopulateMargin(isBuy, mBlockbasktWinRef.gtb_Qty, mBlockbasktWinRef.gtb_Price, _scrip, mBlockbasktWinRef, true, true);
+                    DataValidator.SetDefaultQty(isBuy, mBlockbasktWinRef.gtb_Qty, mBlockbasktWinRef.gtb_Price, _scrip, mBlockbasktWinRef, true, true);
                 }
             }
         }
@@ -2089,7 +2089,7 @@ namespace SyvaDex
 
             if (mwitem.Exchange == Exchanges.NSE && mwitem.ScripInfo.InstrumentName != InstrumentNames.FUTURES)
             {
-                mwitem = ScripsStore.getScripInfoForInstrument(mwitem.Exchange, InstrumentNames.FUTURES, mwitem.ScripInfo.SymbolName, null, null, null, false);
+                mwitem = ScripsStore.GetDerivative(mwitem.Exchange, InstrumentNames.FUTURES, mwitem.ScripInfo.SymbolName, null, null, null, false);
                 mBlockbasktWinRef!.uftmtfWatchList.UpdateWatchListData(mwitem, true);
             }
 
@@ -2100,7 +2100,7 @@ namespace SyvaDex
                 mBlockbasktWinRef!.gtb_Price.FormatChangedEvent(CurrentScrip.ScripInfo);
                 mBlockbasktWinRef!.gtb_Qty.FormatChangedEvent(CurrentScrip.ScripInfo);
                 // Market protection is recalculated for the new scrip and the current price type.
-                mktProtPerc = DataValidator.SetPercentageFromInput(CurrentScrip, SelectedOrderType!, mktProtPerc);
+                mktProtPerc = DataValidator.GetMarketProtection(CurrentScrip, SelectedOrderType!, mktProtPerc);
 
                 MarketWatchStore.UpdateOnDepthSubscription(mwitem, false);
                 return;

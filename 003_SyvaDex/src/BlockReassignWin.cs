@@ -390,7 +390,7 @@ namespace SyvaDex
                             BluOrdBroker.BluModifyBasketSubLineAssignedUser(NorenStores.NorenBlu_Handler.rfl,request);
                             // Asks for a refresh of the parent basket line right after the request
                             // is sent.
-                            NorenStores.bluStore.adhk(x.cor(-184546193) + line.BasketOrdId + x.cor(-184318481) + line.LineOrdId,false,false);
+                            NorenStores.bluStore.SetQtyPriceForNextOrder(x.cor(-184546193) + line.BasketOrdId + x.cor(-184318481) + line.LineOrdId,false,false);
 
                             isModified = false;
                             removeList.Add(line);
@@ -482,7 +482,7 @@ namespace SyvaDex
                             BluOrdBroker.BluModifyBasketLineAssignedUser(NorenStores.NorenBlu_Handler.rfn,
                            request);
 
-                            NorenStores.bluStore.adhk(x.cor(-184545846) + line.BasketOrdId + x.cor(-184318481) + line.LineOrdId,false,false);
+                            NorenStores.bluStore.SetQtyPriceForNextOrder(x.cor(-184545846) + line.BasketOrdId + x.cor(-184318481) + line.LineOrdId,false,false);
 
                             isModified = false;
                             removeList.Add(line);
@@ -592,7 +592,7 @@ namespace SyvaDex
                             }
 
                             BluOrdBroker.BluModifyBasketAssignedUser(NorenStores.NorenBlu_Handler.rfn,request);
-                            NorenStores.bluStore.adhk(x.cor(-184432871) + bsk.BasketOrdId,true,false);
+                            NorenStores.bluStore.SetQtyPriceForNextOrder(x.cor(-184432871) + bsk.BasketOrdId,true,false);
                         }
                     }
                 }

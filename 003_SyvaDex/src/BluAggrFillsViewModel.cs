@@ -37,7 +37,7 @@ namespace SyvaDex
         /// <summary>
         /// The current items list of <see cref="AggrFillsInfoList"/>.
         /// </summary>
-        public ObservableCollection<AggFillsInfoItem> AggrFillsInfoList => NorenStores.bluStore.GetAggrFillsInfoList();
+        public ObservableCollection<AggFillsInfoItem> AggrFillsInfoList => NorenStores.bluStore.CollectionOfFwdFillItems;
 
         private ObservableCollection<AggFillsInfoItem> _selectedItems;
         public ObservableCollection<AggFillsInfoItem> SelectedItems

@@ -289,19 +289,19 @@ namespace SyvaDex
             // exchange alone does not locate the scrip.
             if (bluAlert.Exchange == Resource.NSE_INDICES)
             {
-                scripdata = ScripsStore.GetMarketWatchItem(Resource.NSE, bluAlert.Token)?.ScripInfo;
+                scripdata = ScripsStore.GetByToken(Resource.NSE, bluAlert.Token)?.ScripInfo;
                 // incase of NSE_INDICES item not found invoke BSE_INDICES 
                 if (scripdata is null)
                 {
-                    scripdata = ScripsStore.GetMarketWatchItem(Resource.BSE_INDICES, bluAlert.Token)?.ScripInfo;
+                    scripdata = ScripsStore.GetByToken(Resource.BSE_INDICES, bluAlert.Token)?.ScripInfo;
                 }
             }
             else
             {
-                scripdata = ScripsStore.GetMarketWatchItem(bluAlert.Exchange, bluAlert.Token)?.ScripInfo;
+                scripdata = ScripsStore.GetByToken(bluAlert.Exchange, bluAlert.Token)?.ScripInfo;
             }
 
-            item.scripinfo = ScripsStore.GetMarketWatchItem(bluAlert.Exchange, bluAlert.Token);   
+            item.scripinfo = ScripsStore.GetByToken(bluAlert.Exchange, bluAlert.Token);   
             
             // These alert kinds carry their value in paisa and need the scrip to convert to
             // rupees; without scrip data the raw value is kept by the final branch.

@@ -7,6 +7,7 @@ using System.Windows.Controls;
 using SyvaDex.Properties;
 using SyvaDex.UFT_Stores;
 using static MilaBex.NorenConstants;
+using NorenBluApi;
 
 namespace SyvaDex
 {

@@ -307,7 +307,7 @@ namespace SyvaDex
         {
 
             ScripData currentScrip = null;
-            MarketWatchItem scrip = OEWin.ScripSearch.SelectedScrip();
+            MarketWatchItem scrip = OEWin.ScripSearch.GetSelectedItem();
             if (scrip != null)
             {
 
@@ -316,7 +316,7 @@ namespace SyvaDex
                 BasketOrderParams manualFillParams = new BasketOrderParams();
                 // Parameters are reset first, so any field not set below keeps its reset value
                 // rather than a leftover from an earlier request.
-                DataValidator.ResetOrderPlusFillParams(manualFillParams);
+                DataValidator.SetTimeStamp(manualFillParams);
                 manualFillParams.TransType = TransType == "BUY" ? OmsConstants.ON_BUY : OmsConstants.ON_SELL;
 
                 manualFillParams.AcctId = AccountId;
@@ -380,13 +380,13 @@ namespace SyvaDex
         public void ManualFillBSE()
         {
             ScripData currentScrip = null;
-            MarketWatchItem scrip = OEWin.DestScripSearch.SelectedScrip();
+            MarketWatchItem scrip = OEWin.DestScripSearch.GetSelectedItem();
             if (scrip != null)
             {
 
                 currentScrip = scrip.ScripInfo;
                 BasketOrderParams manualFillParams = new BasketOrderParams();
-                DataValidator.ResetOrderPlusFillParams(manualFillParams);
+                DataValidator.SetTimeStamp(manualFillParams);
                 manualFillParams.TransType = TransType == "BUY" ? OmsConstants.ON_BUY : OmsConstants.ON_SELL;
 
 
@@ -436,13 +436,13 @@ namespace SyvaDex
         {
 
             ScripData currentScrip = null;
-            currentScrip = OEWin.ScripSearch.SelectedScrip().ScripInfo;
+            currentScrip = OEWin.ScripSearch.GetSelectedItem().ScripInfo;
             if (currentScrip != null)
             {
-                MarketWatchItem scrip = OEWin.ScripSearch.SelectedScrip();
+                MarketWatchItem scrip = OEWin.ScripSearch.GetSelectedItem();
 
                 BasketOrderParams bktOrderParams = new BasketOrderParams();
-                DataValidator.ResetOrderPlusFillParams(bktOrderParams);
+                DataValidator.SetTimeStamp(bktOrderParams);
                 bktOrderParams.TransType = TransType == "BUY" ? OmsConstants.ON_BUY : OmsConstants.ON_SELL;
 
 
@@ -501,14 +501,14 @@ namespace SyvaDex
         {
 
             ScripData currentScrip = null;
-            currentScrip = OEWin.DestScripSearch.SelectedScrip().ScripInfo;
+            currentScrip = OEWin.DestScripSearch.GetSelectedItem().ScripInfo;
             if (currentScrip != null)
             {
-                MarketWatchItem scrip = OEWin.DestScripSearch.SelectedScrip();
+                MarketWatchItem scrip = OEWin.DestScripSearch.GetSelectedItem();
 
 
                 BasketOrderParams bktOrderParams = new BasketOrderParams();
-                DataValidator.ResetOrderPlusFillParams(bktOrderParams);
+                DataValidator.SetTimeStamp(bktOrderParams);
                 bktOrderParams.TransType = TransType == "BUY" ? OmsConstants.ON_BUY : OmsConstants.ON_SELL;
 
 
@@ -571,9 +571,9 @@ namespace SyvaDex
                 UFT_Helper.ShowMessageBox(OEWin, "Warning", "The Accumulative qty needs to be less than or equal to " + AvailableQty, NorenConstants.IconType.Information);
                 return false;
             }
-            if (!OEWin.ScripSearch.ValidateScrip(OEWin, "Please Select Scrip."))
+            if (!OEWin.ScripSearch.Validate(OEWin, "Please Select Scrip."))
                 return false;
-            currentWatchItem = OEWin.ScripSearch.SelectedScrip();
+            currentWatchItem = OEWin.ScripSearch.GetSelectedItem();
 
             if (!DataValidator.ValidateQty(Qty.ToString(), currentWatchItem?.ScripInfo, OEWin.SourceQty, OEWin, "Please Select Quantity."))
                 return false;
@@ -632,9 +632,9 @@ namespace SyvaDex
                 UFT_Helper.ShowMessageBox(OEWin, "Warning", "The Accumulative qty needs to be less than or equal to " + AvailableQty, NorenConstants.IconType.Information);
                 return false;
             }
-            if (!OEWin.DestScripSearch.ValidateScrip(OEWin, "Please Select Scrip."))
+            if (!OEWin.DestScripSearch.Validate(OEWin, "Please Select Scrip."))
                 return false;
-            currentWatchItem = OEWin.DestScripSearch.SelectedScrip();
+            currentWatchItem = OEWin.DestScripSearch.GetSelectedItem();
 
             if (!DataValidator.ValidateQty(QtyBse.ToString(), currentWatchItem.ScripInfo, OEWin.DestQty, OEWin, "Please Select Quantity."))
                 return false;
@@ -683,7 +683,7 @@ namespace SyvaDex
         {
             if (IsCli)
             {
-                if (!OEWin.ClientSearchBox.ValidateCodeBasedOnExchange(OEWin))
+                if (!OEWin.ClientSearchBox.ValidateSelection(OEWin))
                     return false;
             }
             if (IsPro)
@@ -715,7 +715,7 @@ namespace SyvaDex
         public bool ValidateCreateNSEBasket()
         {
             MarketWatchItem currentWatchItem = null;
-            if (!OEWin.ScripSearch.ValidateScrip(OEWin, "Please Select Scrip."))
+            if (!OEWin.ScripSearch.Validate(OEWin, "Please Select Scrip."))
                 return false;
             if (string.IsNullOrEmpty(ExchangeNse))
             {
@@ -723,7 +723,7 @@ namespace SyvaDex
                 UFT_Helper.ShowMessageBox(OEWin, "Warning", "Please Select Exchange", NorenConstants.IconType.Information);
                 return false;
             }
-            currentWatchItem = OEWin.ScripSearch.SelectedScrip();
+            currentWatchItem = OEWin.ScripSearch.GetSelectedItem();
             ScripData currentScrip = currentWatchItem?.ScripInfo;
             bool isPriceMandatory = false;
             if (SelectedOrderType != NorenConstants.ON_LTP && SelectedOrderType != NorenConstants.ON_LTPonOpposit && SelectedOrderType != NorenConstants.ON_MktOrder)
@@ -784,7 +784,7 @@ namespace SyvaDex
         public bool ValidateCreateBSEBasket()
         {
             MarketWatchItem currentWatchItem = null;
-            if (!OEWin.DestScripSearch.ValidateScrip(OEWin, "Please Select Scrip."))
+            if (!OEWin.DestScripSearch.Validate(OEWin, "Please Select Scrip."))
                 return false;
             if (string.IsNullOrEmpty(ExchangeBse))
             {
@@ -802,7 +802,7 @@ namespace SyvaDex
                 UFT_Helper.ShowMessageBox(OEWin, "Warning", "Please Select Order Type.", NorenConstants.IconType.Information);
                 return false;
             }
-            currentWatchItem = OEWin.DestScripSearch.SelectedScrip();
+            currentWatchItem = OEWin.DestScripSearch.GetSelectedItem();
             ScripData currentScrip = currentWatchItem?.ScripInfo;
             bool isPriceMandatory = false;
             if (SelectedOrderType != NorenConstants.ON_LTP && SelectedOrderType != NorenConstants.ON_LTPonOpposit && SelectedOrderType != NorenConstants.ON_MktOrder)
@@ -1079,7 +1079,7 @@ namespace SyvaDex
             IsBSE = false;
             // Takes the account from the account box. If that is empty, it falls back to the
             // store's account number, but only when client accounts exist.
-            AccountId = OEWin.ClientSearchBox.GetCode();
+            AccountId = OEWin.ClientSearchBox.__getSelectedViewId();
             if (string.IsNullOrEmpty(AccountId) && NorenStores.AccountInfo != null && NorenStores.AccountInfo.GetClientAccounts().Count > 0)
             {
                 AccountId = NorenStores.AccountInfo.GetAccountNumber();

@@ -124,7 +124,7 @@ namespace SyvaDex
                     // Every changed row gets the same default client, and the PCode is looked up
                     // again for that row's own exchange.
                     item.AccountId = mwBluApplyClientTransTypeWin.ClientBox.GetDefaultClient();
-                    item.PCode = NorenStores.entityStore.GetPcode(item.Exchange, item.AccountId);
+                    item.PCode = NorenStores.entityStore.GetDealer(item.Exchange, item.AccountId);
                 }
             }
             
@@ -180,7 +180,7 @@ namespace SyvaDex
 
             if (IsClientChecked)
             {
-                if (mwBluApplyClientTransTypeWin.ClientBox.ValidateIsClientEmpty(mwBluApplyClientTransTypeWin) == false)
+                if (mwBluApplyClientTransTypeWin.ClientBox.ValidateSelection(mwBluApplyClientTransTypeWin) == false)
                     return;
             }
 
@@ -305,7 +305,7 @@ namespace SyvaDex
                     //No validation for MKT  order.
                     if (item.PriceType == UFTConstants.OrderType.SL_LMT)
                     {
-                        if (!DataValidator.ValidateSLMTOrder(isBuy, item.TriggerPrice.ToString(), item.PriceToFill.ToString(), item.mwScripInfo.ScripInfo, ref strErr))
+                        if (!DataValidator.ValidateTriggerPrice(isBuy, item.TriggerPrice.ToString(), item.PriceToFill.ToString(), item.mwScripInfo.ScripInfo, ref strErr))
                         {
                             item.ApplyError = strErr;
                         }
@@ -322,7 +322,7 @@ namespace SyvaDex
                         continue;
                     }
                     item.AccountId = mwBluApplyClientTransTypeWin.ClientBox.GetDefaultClient();
-                    item.pCode = NorenStores.entityStore.GetPcode(item.Exchange, item.AccountId);
+                    item.pCode = NorenStores.entityStore.GetDealer(item.Exchange, item.AccountId);
                     // CustFirm defaults to CUST and is changed only for MIS (to OWN) or CNC (to
                     // DRV); an empty or other PCode keeps CUST.
                     item.CustFirm = UFTConstants.CUST;

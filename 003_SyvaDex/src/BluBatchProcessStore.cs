@@ -43,8 +43,8 @@ namespace SyvaDex
                             // produce grid items and log actions.
                             bool shouldProcess = type switch
                             {
-                                BasketOrderType.Line => NorenStores.acceptRejectViewModel.LineBasketProcess(param, response),
-                                BasketOrderType.CancelBlu => NorenStores.acceptRejectViewModel.CancelBluBasketProcess(param, response),
+                                OrderInfo.Line => NorenStores.acceptRejectViewModel.LineBasketProcess(param, response),
+                                OrderInfo.CancelBlu => NorenStores.acceptRejectViewModel.CancelBluBasketProcess(param, response),
                                 _ => NorenStores.acceptRejectViewModel.BluBasketProcess(param, response)
                             };
 
@@ -54,12 +54,12 @@ namespace SyvaDex
                             if (basket != null) pendingItems.Add(basket);
 
                             OmsProtos.BasketOrderParams localParam = param;
-                            BasketOrderType localType = type;
+                            OrderInfo localType = type;
 
                             // Blu and Line responses get a fill popup; any other type adds a null
                             // entry, which the UI pass skips.
-                            pendingActions.Add(type == BasketOrderType.Blu ? () => UFT_Helper.ShowBasketFill(localParam, false) :
-                                   type == BasketOrderType.Line ? () => UFT_Helper.ShowBasketFill(localParam) : (Action)null);
+                            pendingActions.Add(type == OrderInfo.Blu ? () => UFT_Helper.ShowBasketFill(localParam, false) :
+                                   type == OrderInfo.Line ? () => UFT_Helper.ShowBasketFill(localParam) : (Action)null);
 
                             pendingActions.Add(() => NorenStores.acceptRejectViewModel.BasketsLogs(localType, localParam));
 

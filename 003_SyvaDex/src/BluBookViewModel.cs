@@ -62,7 +62,7 @@ namespace SyvaDex
 
                 globalPauseTooltip = value;
 
-                base.ProtectedPropertyChanged("GlobalPauseTooltip");
+                base.OnPropertyChanged("GlobalPauseTooltip");
             }
         }
 
@@ -239,7 +239,7 @@ namespace SyvaDex
 
                 // Rows that fail validation are dropped silently; message keeps only the last
                 // failure's text.
-                if (BasketItem != null && DataValidator.ValidateBasketCancel(BasketItem, ref message, true))
+                if (BasketItem != null && DataValidator.CheckBasketAccessForCancel(BasketItem, ref message, true))
                     cancelItems.Add(BasketItem);
             }
 

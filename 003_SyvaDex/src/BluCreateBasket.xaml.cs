@@ -50,7 +50,7 @@ namespace SyvaDex
         void OnClientSelected()
         {
 
-            string clientCode = SBoxCpCode.aihf();
+            string clientCode = SBoxCpCode.__getSelectedViewId();
             cbOnBehalfOf.Text = string.Empty;
             // Sub-ids for the new client are only loaded while CheckNOE is true. The first one is
             // preselected when the list is not empty.
@@ -105,7 +105,7 @@ namespace SyvaDex
                     }
                     else
                     {
-                        scripItem = ScripsStore.xyx(hbs?.CurrentScrip?.ScripInfo?.UniqueKey, "MCX");
+                        scripItem = ScripsStore.GetPeerOnExch(hbs?.CurrentScrip?.ScripInfo?.UniqueKey, "MCX");
                     }
 
                     SBoxScrip.mld(scripItem, true);
@@ -131,7 +131,7 @@ namespace SyvaDex
                 if (hbs.LastSelectedExch == "NCDEX" || hbs.LastSelectedExch == "MCX" || hbs.LastSelectedExch == "STIP2")
                 {
                     MarketWatchItem exchScrip = null;
-                    exchScrip = ScripsStore.xyx(hbs?.CurrentScrip?.ScripInfo.UniqueKey, selectedExch);
+                    exchScrip = ScripsStore.GetPeerOnExch(hbs?.CurrentScrip?.ScripInfo.UniqueKey, selectedExch);
 
                     SBoxScrip.mld(exchScrip, true);
                     hbs.hgs(exchScrip);
@@ -252,7 +252,7 @@ namespace SyvaDex
 
         void cbPantype_Checked(object sender, RoutedEventArgs e)
         {
-            string clientCode = SBoxCpCode.aihf();
+            string clientCode = SBoxCpCode.__getSelectedViewId();
             // The sub-id list and the on-behalf text are cleared even when no client is chosen, so
             // entries from a previous client never stay visible.
             if (hbs.EnabledSubId.Count > 0)
@@ -393,7 +393,7 @@ namespace SyvaDex
                 {
                     // Line items carry only BasketOrdId, so the full basket item is fetched from
                     // the store. If it is not found, only the transaction side is set.
-                    bookItem = NorenStores.bluStore.aiwi(lineItem.BasketOrdId);
+                    bookItem = NorenStores.bluStore.GetBluBkLines(lineItem.BasketOrdId);
                     NorenStores.bluCreateBasketViewModel.hgv(isRevise: true);
                     if (bookItem != null)
                     {
@@ -415,7 +415,7 @@ namespace SyvaDex
                 {
                     // Unlike the other paths, the sub-line path does not call hgv and always
                     // passes isOption false.
-                    bookItem = NorenStores.bluStore.aiwi(subLineItem.BasketOrdId);
+                    bookItem = NorenStores.bluStore.GetBluBkLines(subLineItem.BasketOrdId);
                     if (bookItem != null)
                     {
                         NorenStores.bluCreateBasketViewModel.hgs(bookItem, isBuy, isOption: false);
@@ -427,7 +427,7 @@ namespace SyvaDex
                 }
                 else
                 {
-                    fallbackScrip = UFT_Helper.GetSelMwItem(IsActiveWin: false);
+                    fallbackScrip = UFT_Helper.GetSelMwItem(false);
                     NorenStores.bluCreateBasketViewModel.hgv(isRevise: true);
                     if (fallbackScrip != null)
                     {
@@ -449,7 +449,7 @@ namespace SyvaDex
 
             // The validator is attached after the prefill, so it applies to the values just
             // loaded.
-            DataValidator.mnn(txt_OrdPrice, cbqty, this);
+            DataValidator.FocusPriceOrQtyForModify(txt_OrdPrice, cbqty, this);
         }
 
         public override bool BeforeInvokeWindow(object[] h)

@@ -1929,7 +1929,7 @@ namespace SyvaDex
             {
                 basketOrderParams = new OmsProtos.BasketOrderParams();
 
-                DataValidator.SetupInputObject(basketOrderParams);
+                DataValidator.SetTimeStamp(basketOrderParams);
                 basketOrderParams.OrdSrc = "UAT";
                 basketOrderParams.QtyToFill = UFT_Convertor.GetActualQty(UFT_Convertor.GetLongValue(Qty), scripData);
 
@@ -2094,7 +2094,7 @@ namespace SyvaDex
                     {
                         if (IsManualFilledLine)
                         {
-                            if (!DataValidator.IsContainCTSLPrecission(Price, currntLineItem.ScripInfo.ScripInfo))
+                            if (!DataValidator.IsValidPrice(Price, currntLineItem.ScripInfo.ScripInfo))
                             {
                                 OeForm.MR_tLimitPrice.Focus();
                                 UFT_Helper.ShowMessageBox(OeForm, $"{"Warning"}", $"{("Allow Only Ctsl Precission.")}", MilaBex.NorenConstants.IconType.Warning);
@@ -2103,7 +2103,7 @@ namespace SyvaDex
                         }
                         else
                         {
-                            if (!DataValidator.IsContainCTSLPrecission(Price, currntLineItem?.ScripInfo.ScripInfo, OeForm.MR_tLimitPrice, OeForm, $"{"Price"}"))
+                            if (!DataValidator.ValidatePrice(Price, currntLineItem?.ScripInfo.ScripInfo, OeForm.MR_tLimitPrice, OeForm, $"{"Price"}"))
                             {
                                 return false;
                             }
@@ -2114,7 +2114,7 @@ namespace SyvaDex
                     // SL_MKT and MKT it is checked only when it is not "0.0".
                     if (!string.IsNullOrEmpty(SoftLimitPrice) && (SelectedOrderType == OrderType.SL_LMT || (SelectedOrderType == OrderType.SL_MKT && SoftLimitPrice != "0.0" || SelectedOrderType == OrderType.MKT && SoftLimitPrice != "0.0")))
                     {
-                        if (!DataValidator.IsContainCTSLPrecission(SoftLimitPrice, currntLineItem?.ScripInfo.ScripInfo, OeForm.MR_tsoft, OeForm, $"{"Soft Price"}"))
+                        if (!DataValidator.ValidatePrice(SoftLimitPrice, currntLineItem?.ScripInfo.ScripInfo, OeForm.MR_tsoft, OeForm, $"{"Soft Price"}"))
                         {
                             return false;
                         }
@@ -2129,7 +2129,7 @@ namespace SyvaDex
                     if (SelectedOrderType == OrderType.SL_LMT)
                     {
 
-                        if (!DataValidator.IsContainCTSLPrecission(Price, CurrentBluBookItem?.ScripInfo.ScripInfo, OeForm.MR_tLimitPrice, OeForm, $"{"Price"}"))
+                        if (!DataValidator.ValidatePrice(Price, CurrentBluBookItem?.ScripInfo.ScripInfo, OeForm.MR_tLimitPrice, OeForm, $"{"Price"}"))
                         {
                             return false;
                         }
@@ -2139,7 +2139,7 @@ namespace SyvaDex
 
                         if (SelectedOrderType == OrderType.SL_LMT || (SelectedOrderType == OrderType.SL_MKT && OeForm.MR_tsoft.Text != "0.0" || SelectedOrderType == OrderType.MKT && OeForm.MR_tsoft.Text != "0.0"))
                         {
-                            if (!DataValidator.IsContainCTSLPrecission(SoftLimitPrice, CurrentBluBookItem?.ScripInfo.ScripInfo, OeForm.MR_tsoft, OeForm, $"{"Soft Price"}"))
+                            if (!DataValidator.ValidatePrice(SoftLimitPrice, CurrentBluBookItem?.ScripInfo.ScripInfo, OeForm.MR_tsoft, OeForm, $"{"Soft Price"}"))
                             {
                                 return false;
                             }
@@ -2231,14 +2231,14 @@ namespace SyvaDex
                 }
                 if (_IsPriceCheck || SelectedOrderType == OrderType.SL_MKT)
                 {
-                    if (!DataValidator.IsContainCTSLPrecission(OeForm.MR_tLimitPrice.Text, CurrentBluBookItem?.ScripInfo, OeForm.MR_tLimitPrice, null, $"{"Price"}"))
+                    if (!DataValidator.ValidatePrice(OeForm.MR_tLimitPrice.Text, CurrentBluBookItem?.ScripInfo, OeForm.MR_tLimitPrice, null, $"{"Price"}"))
                     {
                         return false;
                     }
                 }
                 if (!string.IsNullOrEmpty(SoftLimitPrice))
                 {
-                    if (!DataValidator.IsContainCTSLPrecission(OeForm.MR_tsoft.Text, CurrentBluBookItem?.ScripInfo, OeForm.MR_tsoft, null, $"{"Soft Price"}"))
+                    if (!DataValidator.ValidatePrice(OeForm.MR_tsoft.Text, CurrentBluBookItem?.ScripInfo, OeForm.MR_tsoft, null, $"{"Soft Price"}"))
                     {
                         return false;
                     }
@@ -2250,7 +2250,7 @@ namespace SyvaDex
                 {
                     return false;
                 }
-                if (SelectedOrderType == OrderType.SL_LMT && !DataValidator.IsContainCTSLPrecission(Price, currntLineItem.ScripInfo.ScripInfo, OeForm.MR_tLimitPrice, OeForm, $"{"Price"}"))
+                if (SelectedOrderType == OrderType.SL_LMT && !DataValidator.ValidatePrice(Price, currntLineItem.ScripInfo.ScripInfo, OeForm.MR_tLimitPrice, OeForm, $"{"Price"}"))
                 {
                     return false;
                 }
@@ -2278,7 +2278,7 @@ namespace SyvaDex
 
                 if (_IsPriceCheck || SelectedOrderType == OrderType.SL_MKT)
                 {
-                    if (!DataValidator.IsContainCTSLPrecission(OeForm.MR_tLimitPrice.Text, currntLineItem.ScripInfo, OeForm.MR_tLimitPrice, null, $"{"Price"}"))
+                    if (!DataValidator.ValidatePrice(OeForm.MR_tLimitPrice.Text, currntLineItem.ScripInfo, OeForm.MR_tLimitPrice, null, $"{"Price"}"))
                     {
                         return false;
                     }
@@ -2288,12 +2288,12 @@ namespace SyvaDex
                 {
                     if (SelectedOrderType == OrderType.SL_LMT || (SelectedOrderType == OrderType.SL_MKT && SoftLimitPrice != "0.0" || SelectedOrderType == OrderType.MKT && SoftLimitPrice != "0.0"))
                     {
-                        if (!DataValidator.IsContainCTSLPrecission(SoftLimitPrice, currntLineItem.ScripInfo.ScripInfo, OeForm.MR_tsoft, OeForm, $"{"Soft Price"}"))
+                        if (!DataValidator.ValidatePrice(SoftLimitPrice, currntLineItem.ScripInfo.ScripInfo, OeForm.MR_tsoft, OeForm, $"{"Soft Price"}"))
                         {
                             return false;
                         }
                     }
-                    if (!DataValidator.IsContainCTSLPrecission(OeForm.MR_tsoft.Text, currntLineItem.ScripInfo, OeForm.MR_tsoft, null, $"{"Soft Price"}"))
+                    if (!DataValidator.ValidatePrice(OeForm.MR_tsoft.Text, currntLineItem.ScripInfo, OeForm.MR_tsoft, null, $"{"Soft Price"}"))
                     {
                         return false;
                     }

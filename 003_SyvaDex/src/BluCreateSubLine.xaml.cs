@@ -158,7 +158,7 @@ namespace SyvaDex
             this.ScripChangedAction = new Action(this.OnScripChanged);
             this.EnabledExch = new List<string>();
             this.EnabledExch.Add(Res.UFT_Any);
-            this.EnabledExch.AddRange(NorenStores.userData.EnabledExchanges);
+            this.EnabledExch.AddRange(NorenStores.userData.UserExchs);
             this.OrderTypesTemp = NorenStores.userData.GetOrderTypes(UFTConstants.OrderMode.Regular, string.Empty, string.Empty);
             this.selectedServie = Res.UFT_Native;
             this.SelectedItems = new ObservableCollection<MultiLU_ItemData>();
@@ -1612,7 +1612,7 @@ namespace SyvaDex
             if (scripData != null && this.IsValid())
             {
                 boParams = new BasketOrderParams();
-                DataValidator.InitBasketOrderParams(boParams);
+                DataValidator.SetTimeStamp(boParams);
                 boParams.OrdSrc = Res.OrdSrc_EiasyFriend;
                 boParams.QtyToFill = UFT_Convertor.GetActualQty(UFT_Convertor.GetLongValue(this.Qty), scripData);
                 if (!string.IsNullOrEmpty(this.Price))
@@ -1657,7 +1657,7 @@ namespace SyvaDex
                     Thread.Sleep(1000);
                 }
                 boParams = new BasketOrderParams();
-                DataValidator.InitBasketOrderParams(boParams);
+                DataValidator.SetTimeStamp(boParams);
                 boParams.OrdSrc = Res.OrdSrc_EiasyFriend;
                 boParams.QtyToFill = UFT_Convertor.GetActualQty(UFT_Convertor.GetLongValue(this.Qty), scripData);
                 if (!string.IsNullOrEmpty(this.Price))
@@ -1785,7 +1785,7 @@ namespace SyvaDex
                 foreach (MultiLU_ItemData luItem in this.BasketSubLineList)
                 {
                     boParams = new BasketOrderParams();
-                    DataValidator.InitBasketOrderParams(boParams);
+                    DataValidator.SetTimeStamp(boParams);
                     boParams.TradingSymbol = luItem.TrdSym;
                     boParams.ExchSeg = luItem.Exchange;
                     boParams.TransType = ((luItem.TransType == Res.UFT_Buy) ? Res.UFT_TransTypeB : Res.UFT_TransTypeS);
@@ -1799,11 +1799,11 @@ namespace SyvaDex
                             boParams.AlertInd = true;
                         }
                     }
-                    if (!DataValidator.ValidateOrderQuantity(luItem.QtyToFill.ToString(), scripData, this.bcslw.txtOrderQty, this.bcslw, Res.BcslOrederQty))
+                    if (!DataValidator.ValidateQty(luItem.QtyToFill.ToString(), scripData, this.bcslw.txtOrderQty, this.bcslw, Res.BcslOrederQty))
                     {
                         return;
                     }
-                    if (this.SelectedOrderType == Res.PT_SL && !DataValidator.ValidateOrderPrice(luItem.PriceToFill.ToString(), scripData, this.bcslw.txtOrderPrice, this.bcslw, Res.UFT_LabelPrice))
+                    if (this.SelectedOrderType == Res.PT_SL && !DataValidator.ValidatePrice(luItem.PriceToFill.ToString(), scripData, this.bcslw.txtOrderPrice, this.bcslw, Res.UFT_LabelPrice))
                     {
                         return;
                     }
@@ -1869,7 +1869,7 @@ namespace SyvaDex
                     return;
                 }
                 boParams = new BasketOrderParams();
-                DataValidator.InitBasketOrderParams(boParams);
+                DataValidator.SetTimeStamp(boParams);
                 boParams.TradingSymbol = this.TradingSymbol;
                 boParams.ExchSeg = this.Exchange;
                 boParams.TransType = ((this.TransType == Res.UFT_Buy) ? Res.UFT_TransTypeB : Res.UFT_TransTypeS);
@@ -2344,7 +2344,7 @@ namespace SyvaDex
                 UFT_Helper.ShowMessageBox(this.bcslw, Res.BcslQtySelectInfo, Res.UFT_BcslSlctUsr_Its, IconType.Warning);
                 return false;
             }
-            if (!DataValidator.ValidateOrderQuantity(this.Qty.ToString(), this.CurrentLineItem.ScripInfo.ScripInfo, this.bcslw.txtOrderQty, this.bcslw, Res.BcslOrederQty))
+            if (!DataValidator.ValidateQty(this.Qty.ToString(), this.CurrentLineItem.ScripInfo.ScripInfo, this.bcslw.txtOrderQty, this.bcslw, Res.BcslOrederQty))
             {
                 return false;
             }
@@ -2359,7 +2359,7 @@ namespace SyvaDex
                         return false;
                     }
                 }
-                else if (!DataValidator.ValidateOrderPrice(this.Price, this.CurrentLineItem.ScripInfo.ScripInfo, this.bcslw.txtOrderPrice, this.bcslw, Res.UFT_LabelPrice))
+                else if (!DataValidator.ValidatePrice(this.Price, this.CurrentLineItem.ScripInfo.ScripInfo, this.bcslw.txtOrderPrice, this.bcslw, Res.UFT_LabelPrice))
                 {
                     return false;
                 }
@@ -2461,12 +2461,12 @@ namespace SyvaDex
             {
                 if (this.SelectedOrderType == Res.PT_SL || (this.SelectedOrderType == Res.PT_Limit && this.SoftLimitPrice != Res.DefaultZero) || (this.SelectedOrderType == Res.PT_Market && this.SoftLimitPrice != Res.DefaultZero))
                 {
-                    if (!DataValidator.ValidateOrderPrice(this.SoftLimitPrice, this.CurrentLineItem.ScripInfo.ScripInfo, this.bcslw.txtSoftPrice, this.bcslw, Res.BcslSlLabelTxt))
+                    if (!DataValidator.ValidatePrice(this.SoftLimitPrice, this.CurrentLineItem.ScripInfo.ScripInfo, this.bcslw.txtSoftPrice, this.bcslw, Res.BcslSlLabelTxt))
                     {
                         return false;
                     }
                 }
-                if (!DataValidator.ValidateOrderPrice(this.bcslw.txtSoftPrice.Text, this.CurrentLineItem.ScripInfo, this.bcslw.txtSoftPrice, null, Res.BcslSlLabelTxt))
+                if (!DataValidator.ValidatePrice(this.bcslw.txtSoftPrice.Text, this.CurrentLineItem.ScripInfo, this.bcslw.txtSoftPrice, null, Res.BcslSlLabelTxt))
                 {
                     return false;
                 }
@@ -2498,7 +2498,7 @@ namespace SyvaDex
             }
             if (flag || this.SelectedOrderType == Res.PT_Limit)
             {
-                if (!DataValidator.ValidateOrderPrice(this.bcslw.txtOrderPrice.Text, this.CurrentLineItem.ScripInfo, this.bcslw.txtOrderPrice, null, Res.UFT_LabelPrice))
+                if (!DataValidator.ValidatePrice(this.bcslw.txtOrderPrice.Text, this.CurrentLineItem.ScripInfo, this.bcslw.txtOrderPrice, null, Res.UFT_LabelPrice))
                 {
                     return false;
                 }

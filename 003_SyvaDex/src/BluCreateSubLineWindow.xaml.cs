@@ -118,12 +118,12 @@ namespace SyvaDex
                 // the buy side taken from the line.
                 if (isModify == true)
                 {
-                    bool isBuy = _selectedLine.TransType == TransType.BUY ? true : false;
+                    bool isBuy = _selectedLine.TransType == MilaBex.NorenConstants.TransType.BUY ? true : false;
                     NorenStores.bluCreateSublineViewModel.SetData(_selectedLine, isBuy, false);
                 }
                 else if (isSliced == true)
                 {
-                    bool isBuy = _selectedLine.TransType == TransType.BUY ? true : false;
+                    bool isBuy = _selectedLine.TransType == MilaBex.NorenConstants.TransType.BUY ? true : false;
                     NorenStores.bluCreateSublineViewModel.SetData(_selectedLine, isBuy, isSliced);
                 }
                 else

@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
+using MilaBex;
 
 namespace SyvaDex
 {
@@ -55,7 +56,7 @@ namespace SyvaDex
                 GetViewModel().SetProductType(false);
                 // "System" derives the protection value from the current scrip, while every other
                 // mode clears it to the invalid marker.
-                GetViewModel().mktProtPerc = DataValidator._GetValidData(GetViewModel().CurrentScrip,
+                GetViewModel().mktProtPerc = DataValidator.GetMarketProtection(GetViewModel().CurrentScrip,
                     "System", GetViewModel().mktProtPerc);
             }
             else if (strSelHeader == "%")

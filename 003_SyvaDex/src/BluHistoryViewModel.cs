@@ -265,7 +265,7 @@ namespace SyvaDex
                 if(isFromBroadCast)
                 {
                     EnableHistoryButton = true;
-                    UFT_Helper.ShowMessageBox(" Response Received " + WindowTitle, string.Empty, NorenConstants.LogMsgType.Info);
+                    UFT_Helper.ShowLogMessage(" Response Received " + WindowTitle, string.Empty, NorenConstants.LogMsgType.Info);
                     return;
                 }
 

@@ -410,11 +410,11 @@ namespace SyvaDex
                      SelectedUser = NorenStores.userData.LoggedInUser;
                     if (_exchange == NorenConstants.EnabledExchangesAll)
                     {
-                        ExchPcodeList = NorenStores.entityStore.ClientAccountIdsList(NorenConstants.EnabledExchangesAll);
+                        ExchPcodeList = NorenStores.entityStore.GetDealers(NorenConstants.EnabledExchangesAll);
                     }
                     else
                     {
-                        ExchPcodeList = NorenStores.entityStore.ClientAccountIdsList(_exchange);
+                        ExchPcodeList = NorenStores.entityStore.GetDealers(_exchange);
                     }
 
                     if (ExchPcodeList.Count>0)
@@ -632,7 +632,7 @@ namespace SyvaDex
                 // The request is sent and the window closes or resets at once. The result arrives
                 // later through the response callback passed in here.
                 NorenBluApi.BluOrdBroker.BluManualFillBasket(NorenStores.NorenBlu_Handler.OnPlaceBasketOrderResponse, omsParams);
-                NorenStores.bluStore.ModifyFileHeader($"{NorenConstants.BasketOrderIDColon}{SelectedBluItem.BasketOrdId}", true);
+                NorenStores.bluStore.SetQtyPriceForNextOrder($"{NorenConstants.BasketOrderIDColon}{SelectedBluItem.BasketOrdId}", true);
                 CloseOrderEntryWin();
             }
         }
@@ -722,7 +722,7 @@ namespace SyvaDex
                 IsBuy = true;
             else IsBuy = false;
             SetDefaultsForTransactionBuySell(IsBuy ? UFTConstants.TransactionType.Buy : UFTConstants.TransactionType.Sell);
-            if (SelectedBluRow.CustFirm == MilaBex.NorenConstants.CustomerType.Customer)
+            if (SelectedBluRow.CustFirm == MilaBex.NorenConstants.CustomerType.Customer.ToString())
             {
                 IsCli = true;
                 researchWin.blubookcontrol.GetSelectedOrdAccIdAmongCli(SelectedBluRow.AccId);
@@ -836,7 +836,7 @@ namespace SyvaDex
             // the line or basket window title from this flag.
             IsFromLineBook = true;
             SetDefaultsForTransactionBuySell(IsBuy ? UFTConstants.TransactionType.Buy : UFTConstants.TransactionType.Sell);
-            if (SelectedLineRow.CustFirm == MilaBex.NorenConstants.CustomerType.Customer)
+            if (SelectedLineRow.CustFirm == MilaBex.NorenConstants.CustomerType.Customer.ToString())
             {
                 IsCli = true;
                 researchWin.blubookcontrol.GetSelectedOrdAccIdAmongCli(SelectedLineRow.AccId);
@@ -930,7 +930,7 @@ namespace SyvaDex
                         omsParams.Segment = scrip.Segment;
                     }
                     NorenBluApi.BluOrdBroker.BluManualFillBasketLine(NorenStores.NorenBlu_Handler.OnPlaceBasketLineOrderResponse, omsParams);
-                    NorenStores.bluStore.ModifyFileHeader($"{NorenConstants.BasketOrderIDColon}{omsParams.BasketOrderId.ToString()}{NorenConstants.LineOrderIDColon}{omsParams.LineOrderId.ToString()}", false);
+                    NorenStores.bluStore.SetQtyPriceForNextOrder($"{NorenConstants.BasketOrderIDColon}{omsParams.BasketOrderId.ToString()}{NorenConstants.LineOrderIDColon}{omsParams.LineOrderId.ToString()}", false);
                     CloseOrderEntryWin();
                 }
             }
@@ -981,7 +981,7 @@ namespace SyvaDex
                 isLimitPriceType = true;
             }
             
-            if (!DataValidator.ValidateQuantity(Qty.ToString(), scrip, researchWin.ManualFillEnterQtyEditor, researchWin, "Qty"))
+            if (!DataValidator.ValidateQty(Qty.ToString(), scrip, researchWin.ManualFillEnterQtyEditor, researchWin, "Qty"))
             {
                 return false;
             }
@@ -1002,7 +1002,7 @@ namespace SyvaDex
             // A spread price is checked against the tick size unless it still holds the default
             // price text.
             if (SelectedOrderType == NorenConstants.Spread && researchWin.txt_Price.Text != NorenConstants.DefaultPrice &&
-                !DataValidator.ValidatePriceTickSize(researchWin.txt_Price.Text,CurrentScrip.ScripInfo, "Price",true))
+                !DataValidator.CheckTickSize(researchWin.txt_Price.Text,CurrentScrip.ScripInfo, "Price",true))
             {
                 string str = NorenConstants.PriceNotMultipleOfTickSize + researchWin.txt_Price.Text + NorenConstants.TickSizeEquals + CurrentScrip.ScripInfo.TickSize.ToString();
                 researchWin.txt_Price.Focus();
@@ -1027,7 +1027,7 @@ namespace SyvaDex
                 UFT_Helper.ShowMessageBox(researchWin, $"{NorenConstants.Error}!", $"{NorenConstants.QtyToBeFilledCanNotBeGreaterThan}{AvailableQty}", MilaBex.NorenConstants.IconType.Error);
                 return false;
             }
-            else if (!DataValidator.ValidateQuantity(Qty.ToString(), SelectedLineItem.ScripInfo.ScripInfo, researchWin.ManualFillEnterQtyEditor, researchWin, NorenConstants.QtyLabel))
+            else if (!DataValidator.ValidateQty(Qty.ToString(), SelectedLineItem.ScripInfo.ScripInfo, researchWin.ManualFillEnterQtyEditor, researchWin, NorenConstants.QtyLabel))
             {
                 return false;
             }

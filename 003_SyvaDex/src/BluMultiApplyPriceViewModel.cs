@@ -359,7 +359,7 @@ namespace SyvaDex
 
             {
                 BasketOrderParams order = new BasketOrderParams();
-                DataValidator.mnm(order);
+                DataValidator.SetTimeStamp(order);
 
                 // Orders on this segment are keyed by the scrip's unique key and flagged with the
                 // segment symbol instead of using the trading symbol.
@@ -417,7 +417,7 @@ namespace SyvaDex
                 }
                 BluOrdBroker.BluModifyBasket(NorenStores.NorenBlu_Handler.rfk, order, "Uft.UI");
 
-                NorenStores.bluStore.adhk($"{UFTConstants.agao}{bluBookItem.BasketOrdId}", true);
+                NorenStores.bluStore.SetQtyPriceForNextOrder($"{UFTConstants.agao}{bluBookItem.BasketOrdId}", true);
             }
         }
 
@@ -426,7 +426,7 @@ namespace SyvaDex
             if (lineBookItem.ScripInfo != null)
             {
                 BasketOrderParams order = new BasketOrderParams();
-                DataValidator.mnm(order);
+                DataValidator.SetTimeStamp(order);
 
                 order.OrdSrc = NorenConstants.UsrOrdSourceTypes.UFT_Trader;
                 order.PriceType = lineBookItem.PriceType;
@@ -460,7 +460,7 @@ namespace SyvaDex
 
                 NorenBluApi.BluOrdBroker.BluModifyLine(NorenStores.NorenBlu_Handler.rfm, order);
 
-                NorenStores.bluStore.adhk($"{UFTConstants.agei}{order.BasketOrderId.ToString()} - {order.LineOrderId.ToString()}", false);
+                NorenStores.bluStore.SetQtyPriceForNextOrder($"{UFTConstants.agei}{order.BasketOrderId.ToString()} - {order.LineOrderId.ToString()}", false);
             }
             // The window is closed after each line, even when the row was skipped, so a multi-row
             // submit closes it on the first row and then again from CompleteSubmit.
@@ -521,7 +521,7 @@ namespace SyvaDex
             if (lineBookItem.ScripInfo != null)
             {
                 BasketOrderParams order = new BasketOrderParams();
-                DataValidator.mnm(order);
+                DataValidator.SetTimeStamp(order);
 
                 order.OrdSrc = NorenConstants.UsrOrdSourceTypes.UFT_Trader;
                 order.QtyToFill = UFT_Convertor.GetActualQty(lineBookItem.Qtytofill, lineBookItem.ScripInfo.ScripInfo);
@@ -548,7 +548,7 @@ namespace SyvaDex
 
                 NorenBluApi.BluOrdBroker.BluModifySubLine(NorenStores.NorenBlu_Handler.rfl, order);
 
-                NorenStores.bluStore.adhk($"Modify sub line order : {order.BasketOrderId.ToString()} - {order.LineOrderId.ToString()} - {order.SubLineOrderId.ToString()}", false);
+                NorenStores.bluStore.SetQtyPriceForNextOrder($"Modify sub line order : {order.BasketOrderId.ToString()} - {order.LineOrderId.ToString()} - {order.SubLineOrderId.ToString()}", false);
             }
             o_BluMultiApplyPriceWin.Close();
         }

@@ -404,7 +404,7 @@ namespace SyvaDex
             if (item.ScripInfo != null)
             {
                 BasketOrderParams orderParam = new BasketOrderParams();
-                DataValidator.InitalizeTemplateMsg(orderParam);
+                DataValidator.SetTimeStamp(orderParam);
 
                 // CDSFO orders are sent with the scrip's UniqueKey as symbol and segment "F". All
                 // others use Trading_Symbol.
@@ -498,7 +498,7 @@ namespace SyvaDex
             {
 
                 BasketOrderParams orderParam = new BasketOrderParams();
-                DataValidator.InitalizeTemplateMsg(orderParam);
+                DataValidator.SetTimeStamp(orderParam);
 
                 orderParam.OrdSrc = "N";
                 orderParam.PriceType = item.PriceType;
@@ -552,7 +552,7 @@ namespace SyvaDex
             {
 
                 BasketOrderParams orderParam = new BasketOrderParams();
-                DataValidator.InitalizeTemplateMsg(orderParam);
+                DataValidator.SetTimeStamp(orderParam);
 
                 orderParam.OrdSrc = "N";
                 orderParam.QtyToFill = UFT_Convertor.GetActualQty(item.Qtytofill, item.ScripInfo.ScripInfo);
@@ -628,7 +628,7 @@ namespace SyvaDex
             {
                 if (item.PriceType == "SL-LIMIT")
                 {
-                    if (!DataValidator.IsPriceFeildValid(Price.ToString(), item?.ScripInfo?.ScripInfo, _window.txtPrice, _window, "Price"))
+                    if (!DataValidator.ValidatePrice(Price.ToString(), item?.ScripInfo?.ScripInfo, _window.txtPrice, _window, "Price"))
                     {
                         return false;
                     }
@@ -642,7 +642,7 @@ namespace SyvaDex
 
                 if (isFlag || item.PriceType == "EXT-AFTER")
                 {
-                    if (!DataValidator.IsPriceFeildValid(_window.txtPrice.Text, item?.ScripInfo, _window.txtPrice, null, "Price"))
+                    if (!DataValidator.ValidatePrice(_window.txtPrice.Text, item?.ScripInfo, _window.txtPrice, null, "Price"))
                     {
                         return false;
                     }
@@ -654,13 +654,13 @@ namespace SyvaDex
                 if (item.PriceType == "SL-LIMIT" || (item.PriceType == "EXT-AFTER" && (_window.softLimitPrice.Text != "0.00")) ||
                     (item.PriceType == "EXT-MKT" && (_window.softLimitPrice.Text != "0.00")))
                 {
-                    if (!DataValidator.IsPriceFeildValid(SoftLimitPrice, item?.ScripInfo?.ScripInfo, _window.softLimitPrice, _window, "softLimit"))
+                    if (!DataValidator.ValidatePrice(SoftLimitPrice, item?.ScripInfo?.ScripInfo, _window.softLimitPrice, _window, "softLimit"))
                     {
                         return false;
                     }
                 }
 
-                if (!DataValidator.IsPriceFeildValid(_window.softLimitPrice.Text, item?.ScripInfo, _window.softLimitPrice, null, "softLimit"))
+                if (!DataValidator.ValidatePrice(_window.softLimitPrice.Text, item?.ScripInfo, _window.softLimitPrice, null, "softLimit"))
                 {
                     return false;
                 }
@@ -743,7 +743,7 @@ namespace SyvaDex
             {
                 if (item.PriceType == "SL-LIMIT")
                 {
-                    if (!DataValidator.IsPriceFeildValid(Price.ToString(), item?.ScripInfo?.ScripInfo, _window.txtPrice, _window, "Price"))
+                    if (!DataValidator.ValidatePrice(Price.ToString(), item?.ScripInfo?.ScripInfo, _window.txtPrice, _window, "Price"))
                     {
                         return false;
                     }
@@ -906,7 +906,7 @@ namespace SyvaDex
 
                 if (isFlag || item.PriceType == "EXT-AFTER" || Price != "0.00" || item.PriceType == "EXT-MKT")
                 {
-                    if (!DataValidator.IsPriceFeildValid(_window.txtPrice.Text, item?.ScripInfo, _window.txtPrice, null, "Price"))
+                    if (!DataValidator.ValidatePrice(_window.txtPrice.Text, item?.ScripInfo, _window.txtPrice, null, "Price"))
                     {
                         return false;
                     }
@@ -981,13 +981,13 @@ namespace SyvaDex
                 if (item.PriceType == "SL-LIMIT" || (item.PriceType == "EXT-AFTER" && (_window.softLimitPrice.Text != "0.00")) ||
                     (item.PriceType == "EXT-MKT" && (_window.softLimitPrice.Text != "0.00")))
                 {
-                    if (!DataValidator.IsPriceFeildValid(SoftLimitPrice, item?.ScripInfo?.ScripInfo, _window.softLimitPrice, _window, "softLimit"))
+                    if (!DataValidator.ValidatePrice(SoftLimitPrice, item?.ScripInfo?.ScripInfo, _window.softLimitPrice, _window, "softLimit"))
                     {
                         return false;
                     }
                 }
 
-                if (!DataValidator.IsPriceFeildValid(_window.softLimitPrice.Text, item?.ScripInfo, _window.softLimitPrice, null, "softLimit"))
+                if (!DataValidator.ValidatePrice(_window.softLimitPrice.Text, item?.ScripInfo, _window.softLimitPrice, null, "softLimit"))
                 {
                     return false;
                 }

@@ -75,8 +75,8 @@ namespace SyvaDex
                 pcboPriceMktProtectionPerc.IsEnabled = false;
                 triggerMktProtectionPerc.IsEnabled = false;
                 pcbTriggerMktProtectionPerc.IsEnabled = false;
-                vm().mktProtPercNse = DataValidator.GetIntervalMktPercentage(vm().CurrentScrip, Resource.MarketValue, vm().mktProtPercNse);
-                vm().mktProtPercBse = DataValidator.GetIntervalMktPercentage(vm().UniquekeyWatchItem, Resource.MarketValue, vm().mktProtPercBse);
+                vm().mktProtPercNse = DataValidator.GetMarketProtection(vm().CurrentScrip, Resource.MarketValue, vm().mktProtPercNse);
+                vm().mktProtPercBse = DataValidator.GetMarketProtection(vm().UniquekeyWatchItem, Resource.MarketValue, vm().mktProtPercBse);
 
             }
             else if (value == Resource.MannualValue_Market)
@@ -94,8 +94,8 @@ namespace SyvaDex
                 pcboPriceMktProtectionPerc.IsEnabled = true;
                 triggerMktProtectionPerc.IsEnabled = false;
                 pcbTriggerMktProtectionPerc.IsEnabled = true;
-                vm().mktProtPercNse = DataValidator.GetIntervalMktPercentage(vm().CurrentScrip, Resource.Account, vm().mktProtPercNse);
-                vm().mktProtPercBse = DataValidator.GetIntervalMktPercentage(vm().UniquekeyWatchItem, Resource.Account, vm().mktProtPercBse);
+                vm().mktProtPercNse = DataValidator.GetMarketProtection(vm().CurrentScrip, Resource.Account, vm().mktProtPercNse);
+                vm().mktProtPercBse = DataValidator.GetMarketProtection(vm().UniquekeyWatchItem, Resource.Account, vm().mktProtPercBse);
             }
             else if (value == Resource.MannualValue_Editable)
             {

@@ -768,7 +768,7 @@ namespace SyvaDex
                                     // token. A second send follows only when a market watch entry
                                     // for the same UniqueKey on the NSE key has a token.
                                     SendBluOrdAlert(item.ScripInfo.Exchange, item.ScripInfo.Token, item, null);
-                                    mw = ScripsStore.GetMarketWatchObject(item?.ScripInfo?.ScripInfo?.UniqueKey, BhavCopyKey.Exch_NSE);
+                                    mw = ScripsStore.GetPeerOnExch(item?.ScripInfo?.ScripInfo?.UniqueKey, BhavCopyKey.Exch_NSE);
 
                                     // With no token for the other exchange, only the first alert
                                     // goes out. The continue also skips the single send below, so
@@ -841,7 +841,7 @@ namespace SyvaDex
                                 {
                                     SendBluOrdAlert(item?.ScripInfo?.Exchange, item?.ScripInfo?.Token, null, item);
 
-                                    mw = ScripsStore.GetMarketWatchObject(item?.ScripInfo?.ScripInfo?.UniqueKey, BhavCopyKey.Exch_NSE);
+                                    mw = ScripsStore.GetPeerOnExch(item?.ScripInfo?.ScripInfo?.UniqueKey, BhavCopyKey.Exch_NSE);
 
                                     if (string.IsNullOrEmpty(mw?.ScripInfo?.Token))
                                         continue;

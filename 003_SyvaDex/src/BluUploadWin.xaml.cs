@@ -61,7 +61,7 @@ namespace SyvaDex
         /// </summary>
         private void OnClientIdLeave()
         {
-            string clientId = this.ClientSearchBox.GetText();
+            string clientId = this.ClientSearchBox.__getSelectedViewId();
 
             if (ViewModel.CheckNOE)
             {
@@ -91,7 +91,7 @@ namespace SyvaDex
         /// </summary>
         private void OnClientIdLeave(object sender, RoutedEventArgs e)
         {
-            string clientId = this.ClientSearchBox.GetText();
+            string clientId = this.ClientSearchBox.__getSelectedViewId();
 
             if (this.ViewModel.EnabledSubId.Count > 0)
                 this.ViewModel.EnabledSubId.Clear();
@@ -177,11 +177,11 @@ namespace SyvaDex
                     // never true here and the unique-key branch is always taken.
                     if (this.ViewModel.LastSelectedExch == "BSE")
                     {
-                        scripsInfo = ScripsStore.FindBySymbol(ViewModel?.CurrentScrip?.Exchange, ViewModel?.CurrentScrip?.ScripInfo.TradingSymbol);
+                        scripsInfo = ScripsStore.GetByTradingSymbol(ViewModel?.CurrentScrip?.Exchange, ViewModel?.CurrentScrip?.ScripInfo.TradingSymbol);
                     }
                     else
                     {
-                        scripsInfo = ScripsStore.FindByUniqueKey(ViewModel?.CurrentScrip?.ScripInfo?.UniqueKey, string.Empty);
+                        scripsInfo = ScripsStore.GetPeerOnExch(ViewModel?.CurrentScrip?.ScripInfo?.UniqueKey, string.Empty);
                     }
                     // Returns early and skips the default-scrip selection below; LastSelectedExch
                     // was already updated before the branch.
@@ -210,7 +210,7 @@ namespace SyvaDex
                 if (this.ViewModel.LastSelectedExch == "BSE" || this.ViewModel.LastSelectedExch == "MCX" || this.ViewModel.LastSelectedExch == "ANY")
                 {
                     MarketWatchItem scripsInfo1 = null;
-                    scripsInfo1 = ScripsStore.FindByUniqueKey(ViewModel?.CurrentScrip?.ScripInfo.UniqueKey, exchange);
+                    scripsInfo1 = ScripsStore.GetPeerOnExch(ViewModel?.CurrentScrip?.ScripInfo.UniqueKey, exchange);
                     ScripSearchBox_EqtToMcx.SelectScrip(scripsInfo1, true);
                     this.ViewModel.LastSelectedExch = exchange;
 

@@ -73,7 +73,7 @@ namespace SyvaDex
                     GetContext().SetReadyToSubmit(false);
                     // Market orders keep the current protection percentage, reformatted for the
                     // current scrip, instead of resetting it, and turn market protection on.
-                    GetContext().mktProtPerc = DataValidator.ToD2_String(GetContext().CurrentScrip, ComFunction.strMKT, GetContext().mktProtPerc);
+                    GetContext().mktProtPerc = DataValidator.GetMarketProtection(GetContext().CurrentScrip, ComFunction.strMKT, GetContext().mktProtPerc);
                     GetContext().SetMktProt(true);
                     break;
                 case ComFunction.strSL_LMT:
@@ -89,7 +89,7 @@ namespace SyvaDex
                     GetContext().SetReadyToSubmit(false);
                     // SL-MKT also reformats the kept protection value but leaves the market
                     // protection switch off.
-                    GetContext().mktProtPerc = DataValidator.ToD2_String(GetContext().CurrentScrip, ComFunction.strSL_MKT, GetContext().mktProtPerc);
+                    GetContext().mktProtPerc = DataValidator.GetMarketProtection(GetContext().CurrentScrip, ComFunction.strSL_MKT, GetContext().mktProtPerc);
                     GetContext().SetMktProt(false);
                     break;
                 // An unrecognised order type leaves the field enablement from the previous

@@ -243,7 +243,7 @@ namespace SyvaDex
           this.showNBShift = Visibility.Collapsed;
           // Passing false lets the exchange and order type decide whether trailing SL is offered.
           this.ChangeBO(false);
-          if (DataValidator.btnAmtToQtyVisibility(this.mExchange))
+          if (DataValidator.IsSupportedExchange(this.mExchange))
             this.isAmtEnabled = true;
           else
             this.isAmtEnabled = false;
@@ -826,8 +826,8 @@ namespace SyvaDex
           this.IsModifyMode = false;
           if (this.mBOEControls != null)
           {
-            this.mBOEControls.SBSymbol.SetScripBasicDetails(this.Exchange, this.Token, true);
-            this.mBOEControls.CBClient.UpdCurrAccount(this.AccountId, true, string.Empty);
+            this.mBOEControls.SBSymbol.SetScrip(this.Exchange, this.Token, true);
+            this.mBOEControls.CBClient.SetAccount(this.AccountId, true, string.Empty);
           }
           this.AllowModify = true;
           this.RemarkEnabled = true;
@@ -841,8 +841,8 @@ namespace SyvaDex
           this.IsModifyMode = false;
           if (this.mBOEControls != null)
           {
-            this.mBOEControls.SBSymbol.SetScripBasicDetails(this.Exchange, this.Token, true);
-            this.mBOEControls.CBClient.UpdCurrAccount(this.AccountId, true, string.Empty);
+            this.mBOEControls.SBSymbol.SetScrip(this.Exchange, this.Token, true);
+            this.mBOEControls.CBClient.SetAccount(this.AccountId, true, string.Empty);
           }
           this.AllowModify = true;
           this.RemarkEnabled = true;
@@ -855,8 +855,8 @@ namespace SyvaDex
           this.IsModifyMode = true;
           if (this.mBOEControls != null)
           {
-            this.mBOEControls.CBClient.UpdCurrAccount(string.Empty, false, string.Empty);
-            this.mBOEControls.SBSymbol.SetScripBasicDetails(this.Exchange, this.Token, false);
+            this.mBOEControls.CBClient.SetAccount(string.Empty, false, string.Empty);
+            this.mBOEControls.SBSymbol.SetScrip(this.Exchange, this.Token, false);
           }
           this.AllowModify = false;
           this.RemarkEnabled = false;
@@ -869,8 +869,8 @@ namespace SyvaDex
           this.IsModifyMode = true;
           if (this.mBOEControls != null)
           {
-            this.mBOEControls.CBClient.UpdCurrAccount(string.Empty, false, string.Empty);
-            this.mBOEControls.SBSymbol.SetScripBasicDetails(this.Exchange, this.Token, false);
+            this.mBOEControls.CBClient.SetAccount(string.Empty, false, string.Empty);
+            this.mBOEControls.SBSymbol.SetScrip(this.Exchange, this.Token, false);
           }
           this.AllowModify = false;
           this.RemarkEnabled = false;
@@ -913,7 +913,7 @@ namespace SyvaDex
             this.AccountId = string.Empty;
             // This block runs inside the try, so a null control reference throws here and the
             // remaining steps are skipped without any message.
-            this.mBOEControls.CBClient.ClearList();
+            this.mBOEControls.CBClient.ResetToDefault();
           }
           else
             this.AccountId = currAccount;
@@ -1059,7 +1059,7 @@ namespace SyvaDex
       else
         this.IsTrailingCheck = false;
       this.ResetDefaultValue(isBuy ? UFTConstants.UT_BUY_SELL.MODIFYBUY : UFTConstants.UT_BUY_SELL.MODIFYSELL);
-      this.mBOEControls.CBClient.UpdCurrAccount(obItem.Account, false, string.Empty);
+      this.mBOEControls.CBClient.SetAccount(obItem.Account, false, string.Empty);
       this.mBOEControls.qtyTxtBox.Focus();
       return true;
     }
@@ -1072,7 +1072,7 @@ namespace SyvaDex
     {
       this.Exchange = string.Empty;
       this.CurrentScrip = (MarketWatchItem) null;
-      MarketWatchItem itemByExchAndToken = ScripsStore.RetItemByExchAndToken(ordItem.Exchange, ordItem.Token);
+      MarketWatchItem itemByExchAndToken = ScripsStore.GetByToken(ordItem.Exchange, ordItem.Token);
       this.UpdateSLData(itemByExchAndToken, false);
       this.OrderNumber = ordItem.OrderNum;
       this.Exchange = ordItem.Exchange;
@@ -1094,7 +1094,7 @@ namespace SyvaDex
       else
         this.IsTrailingCheck = false;
       this.ResetDefaultValue(isBuy ? UFTConstants.UT_BUY_SELL.MODIFYBUY : UFTConstants.UT_BUY_SELL.MODIFYSELL);
-      this.mBOEControls.CBClient.UpdCurrAccount(ordItem.Account, false, string.Empty);
+      this.mBOEControls.CBClient.SetAccount(ordItem.Account, false, string.Empty);
       this.mBOEControls.qtyTxtBox.Focus();
       return true;
     }
@@ -1128,7 +1128,7 @@ namespace SyvaDex
         this.mBOEControls.UTF_StopLoss.SetScripInfo(this.CurrentScrip.ScripInfo);
         this.mBOEControls.UTF_Target.UpdScripInfoFUA(this.CurrentScrip.ScripInfo);
         this.mBOEControls.UTF_TrailingStop.UpdScripInfoFUA(this.CurrentScrip.ScripInfo);
-        this.mktProtPerc = DataValidator.FUAScripPropt(this.CurrentScrip, this.SelectedOrderType, this.mktProtPerc);
+        this.mktProtPerc = DataValidator.GetMarketProtection(this.CurrentScrip, this.SelectedOrderType, this.mktProtPerc);
         this.Token = scrItem.Token;
         if (!chkEnableVsbl)
           return;
@@ -1183,7 +1183,7 @@ namespace SyvaDex
         }
         else
           orderMargin.QtyToFill = this.mBOEControls.qtyTxtBox.UpdQty();
-        orderMargin.AcctId = this.mBOEControls.CBClient.RetAcc();
+        orderMargin.AcctId = this.mBOEControls.CBClient.__getSelectedViewId();
         orderMargin.ExchSeg = this.Exchange;
         orderMargin.Product = UFTConstants.BO_PRODUCT;
         orderMargin.PriceType = this.SelectedOrderType;
@@ -1215,10 +1215,10 @@ namespace SyvaDex
         // positive. It rewrites the price inside orderMargin, and toFill mirrors that price for
         // the log line.
         if (num > 0.0 && (this.SelectedOrderType == UFTConstants.MPDGTM || this.SelectedOrderType == UFTConstants.SPDGtm))
-          toFill = DataValidator.PriceProtection(ref orderMargin, this.CurrentScrip, num).ToString();
+          toFill = DataValidator.ApplyMarketProtection(ref orderMargin, this.CurrentScrip, num).ToString();
         string str = string.Format("Exchange - {0}, Order Type - {1}, Order Product - {2}, Account ID - {3}, Symbol - {4}, Qty - {5}, Price - {6}, Trigger Price - {7}",
                     this.Exchange, this.SelectedOrderType,
-                    ExchProd_Data.GetProductDesc(UFTConstants.BO_PRODUCT, NorenConstants.UFTDataForm.Default), orderMargin.AcctId,
+                    ExchProd_Data.ConvertProduct(UFTConstants.BO_PRODUCT, NorenConstants.UFTDataForm.Default), orderMargin.AcctId,
                     this.Symbol, this.mBOEControls.qtyTxtBox.UpdQty(),
                     toFill, this.mBOEControls.UTF_StopLoss.Text);
         this.mOEVM.StartCheckMargin(orderMargin, str);
@@ -1254,7 +1254,7 @@ namespace SyvaDex
         return;
       }
       bool isBuy = UFT_Convertor.IsBuyTransaction(this.GetSelectedOrderType(), true);
-      UFT_Invoker.AmtToQtyCalc(this.mBOEControls.qtyTxtBox, this.mBOEControls.UTF_Price, isBuy, this.CurrentScrip);
+      UFT_Invoker.InvokeWindow_AmtToQtyCalc(this.mBOEControls.qtyTxtBox, this.mBOEControls.UTF_Price, isBuy, this.CurrentScrip);
     }
 
     /// <summary>
@@ -1265,7 +1265,7 @@ namespace SyvaDex
     public bool ValidateFields()
     {
       bool flag1 = false;
-      if (!this.mBOEControls.CBClient.CmdChkValidAccount((Window) this.mBOEControls.GetParent))
+      if (!this.mBOEControls.CBClient.ValidateSelection((Window) this.mBOEControls.GetParent))
         return false;
       if (!this.mBOEControls.SBSymbol.CmdChkValidScrip((Window) this.mBOEControls.GetParent, "Please Select Scrip to continue"))
         return false;
@@ -1275,7 +1275,7 @@ namespace SyvaDex
         return false;
       }
       string accountMsg;
-      if (!DataValidator.ValidateAccountId((object) this.mBOEControls.CBClient.RetAcc(), out accountMsg, true))
+      if (!DataValidator.CheckAccountRestriction((object) this.mBOEControls.CBClient.__getSelectedViewId(), out accountMsg, true))
         return false;
       if (string.IsNullOrWhiteSpace(this.SelectedOrderType))
       {
@@ -1290,9 +1290,9 @@ namespace SyvaDex
         UFT_Helper.ShowMessageBox((Window) this.mBOEControls.GetParent, "Inform", "Market Protection Order is not Allowed for XX", NorenConstants.IconType.IERROR);
         return false;
       }
-      if (!DataValidator.ValidateScripInfo(this.CurrentScrip.ScripInfo, this.mBOEControls.GetParent))
+      if (!DataValidator.IsTradableInstrument(this.CurrentScrip.ScripInfo, this.mBOEControls.GetParent))
         return false;
-      if (!DataValidator.ValidateQtyOEBox(this.mBOEControls.qtyTxtBox.Text, this.CurrentScrip.ScripInfo,
+      if (!DataValidator.ValidateQty(this.mBOEControls.qtyTxtBox.Text, this.CurrentScrip.ScripInfo,
               (UIElement) this.mBOEControls.qtyTxtBox, (Window) this.mBOEControls.GetParent, "Price"))
         return false;
       // flag1 is true only when the order type carries a user price. It gates both the price check
@@ -1301,7 +1301,7 @@ namespace SyvaDex
           this.SelectedOrderType != "XX" &&
           this.SelectedOrderType != UFTConstants.MPDGTM)
         flag1 = true;
-      if (flag1 && !DataValidator.ValidatePriceOEBox(this.mBOEControls.UTF_Price.Text,
+      if (flag1 && !DataValidator.ValidatePrice(this.mBOEControls.UTF_Price.Text,
               this.CurrentScrip.ScripInfo, (UIElement) this.mBOEControls.UTF_Price,
               (Window) this.mBOEControls.GetParent, "Price"))
         return false;
@@ -1315,31 +1315,31 @@ namespace SyvaDex
               NorenConstants.IconType.IERROR);
           return false;
         }
-        if (!DataValidator.ValidatePriceOEBox(this.mBOEControls.UTF_TriPrice.Text,
+        if (!DataValidator.ValidatePrice(this.mBOEControls.UTF_TriPrice.Text,
                 this.CurrentScrip.ScripInfo, (UIElement) this.mBOEControls.UTF_TriPrice,
                 (Window) this.mBOEControls.GetParent, "Trigger"))
           return false;
         // The trigger is checked against the price only for MPDG. MPDGTM has no price to compare
         // against.
         if (this.SelectedOrderType == UFTConstants.MPDG &&
-            !DataValidator.ValidateTriggerOEBox(this.IsBuy,
+            !DataValidator.ValidateTriggerPrice(this.IsBuy,
                 this.mBOEControls.UTF_TriPrice.Text, this.mBOEControls.UTF_Price.Text,
                 this.CurrentScrip.ScripInfo,
                 (UIElement) this.mBOEControls.UTF_TriPrice,
                 (Window) this.mBOEControls.GetParent))
           return false;
       }
-      if (!DataValidator.ValidatePriceOEBox(this.mBOEControls.UTF_StopLoss.Text,
+      if (!DataValidator.ValidatePrice(this.mBOEControls.UTF_StopLoss.Text,
               this.CurrentScrip.ScripInfo,
               (UIElement) this.mBOEControls.UTF_StopLoss,
               (Window) this.mBOEControls.GetParent, "Stoploss"))
         return false;
-      if (!DataValidator.ValidatePriceOEBox(this.mBOEControls.UTF_Target.Text,
+      if (!DataValidator.ValidatePrice(this.mBOEControls.UTF_Target.Text,
               this.CurrentScrip.ScripInfo,
               (UIElement) this.mBOEControls.UTF_Target,
               (Window) this.mBOEControls.GetParent, "Target"))
         return false;
-      if (this.IsTrailingCheck && !DataValidator.ValidatePriceOEBox(
+      if (this.IsTrailingCheck && !DataValidator.ValidatePrice(
               this.mBOEControls.UTF_TrailingStop.Text, this.CurrentScrip.ScripInfo,
               (UIElement) this.mBOEControls.UTF_TrailingStop,
               (Window) this.mBOEControls.GetParent, "Trailing"))
@@ -1354,7 +1354,7 @@ namespace SyvaDex
                 (UIElement) this.mBOEControls.UTF_Target, this.CurrentScrip,
                 (Window) this.mBOEControls.GetParent))
           return false;
-        if (!DataValidator.ValidatePriceOEBox(this.mBOEControls.UTF_Price.Text,
+        if (!DataValidator.ValidatePrice(this.mBOEControls.UTF_Price.Text,
                 this.CurrentScrip, (UIElement) this.mBOEControls.UTF_Price,
                 (Window) this.mBOEControls.GetParent, "Price"))
           return false;
@@ -1434,10 +1434,10 @@ namespace SyvaDex
       bool isBuy = UFT_Convertor.IsBuyTransaction(this.CurrentObItem.TransactionType, true);
       double num = UFT_Convertor.GetDoubleValue(this.mktProtPerc);
       if (num > 0.0 && (this.SelectedOrderType == UFTConstants.MPDGTM || this.SelectedOrderType == UFTConstants.SPDGtm))
-        DataValidator.PriceProtection(ref modifyOrderParams, this.CurrentScrip, num, isBuy);
+        DataValidator.ApplyMarketProtection(ref modifyOrderParams, this.CurrentScrip, num, isBuy);
       if (!DataValidator.ValidateOpRejReason(this.CurrentScrip, string.Empty))
         return;
-      if (!DataValidator.ValidateOrderParams(modifyOrderParams, this.CurrentObItem,
+      if (!DataValidator.ConfirmOrder(modifyOrderParams, this.CurrentObItem,
               this.mBOEControls.qtyTxtBox.Text, this.mBOEControls.UTF_Price.Text))
         return;
       // The order goes through one of three paths: conditional submit, a confirmation dialog, or a
@@ -1471,7 +1471,7 @@ namespace SyvaDex
         placeOrderParams.ExchSeg = this.Exchange;
         placeOrderParams.TradingSymbol = this.Symbol;
         placeOrderParams.CustFirm = UFTConstants.CUST_FIRM;
-        placeOrderParams.AcctId = this.mBOEControls.CBClient.RetAcc();
+        placeOrderParams.AcctId = this.mBOEControls.CBClient.__getSelectedViewId();
         placeOrderParams.QtyToFill = this.mBOEControls.qtyTxtBox.UpdQty();
         placeOrderParams.PriceType = this.SelectedOrderType;
         placeOrderParams.OrdDuration = this.SelectedOrderDur;
@@ -1497,16 +1497,16 @@ namespace SyvaDex
         }
         double num = UFT_Convertor.GetDoubleValue(this.mktProtPerc);
         if (num > 0.0 && (this.SelectedOrderType == UFTConstants.MPDGTM || this.SelectedOrderType == UFTConstants.SPDGtm))
-          toFill = DataValidator.PriceProtection(ref placeOrderParams, this.CurrentScrip, num).ToString();
+          toFill = DataValidator.ApplyMarketProtection(ref placeOrderParams, this.CurrentScrip, num).ToString();
         // A margin result is enforced only if the user ran the margin check. Otherwise submission
         // goes ahead without one.
         if (NorenStores.orderEntryWindowViewModel.IsCheckMarginClicked && !DataValidator.ValidateMarginStatus(NorenStores.orderEntryWindowViewModel.StatusOrderMargin, NorenStores.orderEntryWindowViewModel.StatusTotalCash, NorenStores.orderEntryWindowViewModel.StatusRemarks))
           return false;
         if (!DataValidator.ValidateOpRejReason(this.CurrentScrip, string.Empty))
           return false;
-        if (!DataValidator.ValidateOrderParams(placeOrderParams, this.Symbol, this.mBOEControls.qtyTxtBox.Text, toFill))
+        if (!DataValidator.ConfirmOrder(placeOrderParams, this.Symbol, this.mBOEControls.qtyTxtBox.Text, toFill))
           return false;
-        if (!DataValidator.ValidateScripOrder(this.CurrentScrip, placeOrderParams))
+        if (!DataValidator.ConfirmCautionaryMessage(this.CurrentScrip, placeOrderParams))
           return false;
         if (UFT_Helper.ConfigBoolValue("LIBWSigma") && this.selConcType == "DT")
           NorenStores.RmsStore.IsConditionalClick((object) placeOrderParams, (OrderBookItem) null);
@@ -1548,7 +1548,7 @@ namespace SyvaDex
         if (!UFT_Helper.IsResetAccountOnOE())
           return;
         this.AccountId = string.Empty;
-        this.mBOEControls.CBClient.ClearList();
+        this.mBOEControls.CBClient.ResetToDefault();
       }
       else
       {
@@ -1557,9 +1557,9 @@ namespace SyvaDex
         if (UFT_Helper.IsResetAccountOnOE())
         {
           if (string.IsNullOrEmpty(currAccount) || !NorenStores.AccountsStore.IsAccountValid)
-            this.mBOEControls.CBClient.ClearList();
+            this.mBOEControls.CBClient.ResetToDefault();
           else
-            this.mBOEControls.CBClient.UpdCurrAccount(currAccount, true, this.Exchange);
+            this.mBOEControls.CBClient.SetAccount(currAccount, true, this.Exchange);
           this.mBOEControls.CBClient.ResetComboBox();
         }
         this.mBOEControls.qtyTxtBox.Text = "0";

@@ -152,11 +152,11 @@ namespace SyvaDex
         public void OrderSquareOff()
         {
             if (SelectedItem == null) return;
-            if (!DataValidator.mnm(SelectedItem)) return;
+            if (!DataValidator.IsProductAllowed(SelectedItem)) return;
 
             RedSqroff redSqroff = new RedSqroff()
             {
-                Product = (int)ExchProd_Data.nmb(SelectedItem.Product, NorenConstants.UFTDataForm.Data),
+                Product = (int)ExchProd_Data.ConvertProduct(SelectedItem.Product, NorenConstants.UFTDataForm.Data),
                 NorenOrdNum = SelectedItem.SnoOrderType == UFTConstants.abfb || SelectedItem.SnoOrderType == UFTConstants.abfc ? ulong.Parse(SelectedItem.SnoNorenOrdNum) : ulong.Parse(SelectedItem.OrderNum)
             };
 

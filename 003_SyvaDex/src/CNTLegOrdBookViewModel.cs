@@ -238,7 +238,7 @@ namespace SyvaDex
             NorenStores.OrderEntryVM.LoadModifyOrder(SelectedItem, buy);
             win.SetContent(NorenStores.OrderEntry.EntryView);
 
-            UFT_Invoker.ShowWindow(win, false);
+            UFT_Invoker.InvokeWindow(win, false, null);
         }
 
         private void OnExpandAll()

@@ -673,11 +673,11 @@ namespace SyvaDex
                 UFT_Helper.ShowMessageBox(App.MainWindow, n.cor(-184319985), n.cor(-184306269), IconType.Error);
                 return;
             }
-            if (!DataValidator.mnm(order, true))
+            if (!DataValidator.CanModifyOrder(order, true))
                 return;
 
             bool isBuy = order.TransTypeCode == 1;
-            if (order.Product == ExchProd_Data.nmb.Invoke(n.cor(-184294567), UFTDataForm.Default) || order.Product == ExchProd_Data.nmb.Invoke(n.cor(-184309645), UFTDataForm.Default))
+            if (order.Product == ExchProd_Data.ConvertProduct(n.cor(-184294567), UFTDataForm.Default) || order.Product == ExchProd_Data.ConvertProduct(n.cor(-184309645), UFTDataForm.Default))
             {
                 // A trigger-pending order of type abfc, and a rejected order of type abfb, both
                 // reopen the regular form, set to that type.
@@ -707,7 +707,7 @@ namespace SyvaDex
                         UFT_Helper.ShowMessageBox(null, n.cor(-184319985), msg2, IconType.Error);
                         return;
                     }
-                    else if (order.Product == ExchProd_Data.nmb.Invoke(n.cor(-184294567), UFTDataForm.Default))
+                    else if (order.Product == ExchProd_Data.ConvertProduct(n.cor(-184294567), UFTDataForm.Default))
                     {
                         NorenStores.coverOrderEntryViewModel.lqw();
                         NorenStores.coverOrderEntryViewModel.lqu(order, isBuy);
@@ -733,7 +733,7 @@ namespace SyvaDex
 
             // This runs for every path that reaches here. The forms themselves are chosen inside
             // the branches above.
-            UFT_Invoker.acod(NorenStores.NorenWindows.orderEntryWindow, false, null);
+            UFT_Invoker.InvokeWindow(NorenStores.NorenWindows.orderEntryWindow, false, null);
         }
 
         public void RefreshOrders()
@@ -766,7 +766,7 @@ namespace SyvaDex
                 orderBookItem = item.Row as OrderBookItem;
                 if (orderBookItem != null)
                 {
-                    if (DataValidator.mnm(orderBookItem, ref text, false, true) == true)
+                    if (DataValidator.CanModifyOrder(orderBookItem, ref text, false, true) == true)
                         list.Add(orderBookItem.OrderNum);
                 }
 
@@ -938,7 +938,7 @@ namespace SyvaDex
             OrderBookItem order = this.GetSelectedOrder(out is_open);
             if (order != null)
             {
-                if (order.Product == ExchProd_Data.nmb.Invoke(n.cor(-184294567), UFTDataForm.Default) || order.Product == ExchProd_Data.nmb.Invoke(n.cor(-184309645), UFTDataForm.Default))
+                if (order.Product == ExchProd_Data.ConvertProduct(n.cor(-184294567), UFTDataForm.Default) || order.Product == ExchProd_Data.ConvertProduct(n.cor(-184309645), UFTDataForm.Default))
                 {
                     if (is_open)
                     {
@@ -959,7 +959,7 @@ namespace SyvaDex
                 }
                 else
                 {
-                    string message = string.Format(n.cor(-184388072), ExchProd_Data.nmb.Invoke(n.cor(-184294567), UFTDataForm.Default), ExchProd_Data.nmb.Invoke(n.cor(-184309645), UFTDataForm.Default));
+                    string message = string.Format(n.cor(-184388072), ExchProd_Data.ConvertProduct(n.cor(-184294567), UFTDataForm.Default), ExchProd_Data.ConvertProduct(n.cor(-184309645), UFTDataForm.Default));
                     UFT_Helper.ShowMessageBox(null, n.cor(-184416584), message, IconType.Information);
                 }
             }
@@ -1045,7 +1045,7 @@ namespace SyvaDex
                     }
 
                     // The price type decides which overload of kad stores the order.
-                    if (DataValidator.mnj.Invoke(broadcast.PriceType))
+                    if (DataValidator.IsCloneID.Invoke(broadcast.PriceType))
                     {
                         CNTOrdersStore.kad(broadcast);
                     }

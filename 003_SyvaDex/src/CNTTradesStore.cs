@@ -158,7 +158,7 @@ namespace SyvaDex
             curTrade.OrderNumber = item.NorenOrdNum.ToString();
             curTrade.Exchange = item.ExchSeg;
             curTrade.PriceType = item.PriceType;
-            curTrade.Product = ExchProd_Data.GetProduct(item.Product, default(UFTDataForm));
+            curTrade.Product = ExchProd_Data.ConvertProduct(item.Product, default(UFTDataForm));
 
             if (item.ShouldSerializeRejReason())
             {
@@ -259,7 +259,7 @@ namespace SyvaDex
             // it.
             if (curTrade.ScripInfo == null)
             {
-                curTrade.ScripInfo = ScripsStore.GetScripInfoEx(curTrade.Exchange, curTrade.TradingSymbol, curTrade.Token);
+                curTrade.ScripInfo = ScripsStore.FindScrip(curTrade.Exchange, curTrade.TradingSymbol, curTrade.Token);
             }
 
             if (curTrade.ScripInfo != null)

@@ -112,7 +112,7 @@ namespace SyvaDex
             {
                 if (NorenStores.cntTradeBookViewModel.MainClients != null)
                 {
-                    clientSearchBox.SelectClientById(NorenStores.AccountFilterStore.SelectedAccId, true, string.Empty);
+                    clientSearchBox.SetAccount(NorenStores.AccountFilterStore.SelectedAccId, true, string.Empty);
                 }
             }
         }

@@ -659,8 +659,8 @@ namespace SyvaDex
                 {
                     // Positions in these two cash products are always skipped. The warning appears
                     // only when a single position was selected.
-                    if (posItem.Product == ExchProd_Data.GetProduct.Invoke("BI", UFTDataForm.Cash) ||
-                        posItem.Product == ExchProd_Data.GetProduct.Invoke("LI", UFTDataForm.Cash))
+                    if (posItem.Product == ExchProd_Data.ConvertProduct("BI", MilaBex.NorenConstants.UFTDataForm.Cash) ||
+                        posItem.Product == ExchProd_Data.ConvertProduct("LI", MilaBex.NorenConstants.UFTDataForm.Cash))
                     {
                         //cash cannot be sqspof using POSP
                         if (isMulti)

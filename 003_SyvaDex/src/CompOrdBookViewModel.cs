@@ -226,7 +226,7 @@ public sealed class CompOrdBookViewModel : BaseWinViewModel
             return;
         }
         RedSqroff omsRegen = new RedSqroff();
-        omsRegen.Product = ExchProd_Data.GetProd(SelectedItem.Product, NorenConstants.UFTDataForm.OrderBook);
+        omsRegen.Product = ExchProd_Data.ConvertProduct(SelectedItem.Product, NorenConstants.UFTDataForm.OrderBook);
         // Smart-order reference and child rows carry the parent number in SnoNorenOrdNum. Other
         // rows use their own OrderNum. ulong.Parse throws if the string is empty, not numeric or
         // out of ulong range.
@@ -248,7 +248,7 @@ public sealed class CompOrdBookViewModel : BaseWinViewModel
             return;
         }
         RedSqroff omsMsg = new RedSqroff();
-        omsMsg.Product = ExchProd_Data.GetProd(SelectedItem.Product, NorenConstants.UFTDataForm.OrderBook);
+        omsMsg.Product = ExchProd_Data.ConvertProduct(SelectedItem.Product, NorenConstants.UFTDataForm.OrderBook);
         if (SelectedItem.SnoOrderType == UFTConstants.SOrdRef || SelectedItem.SnoOrderType == UFTConstants.SOrdChild)
             omsMsg.NorenOrdNum = ulong.Parse(SelectedItem.SnoNorenOrdNum);
         else
@@ -278,7 +278,7 @@ public sealed class CompOrdBookViewModel : BaseWinViewModel
         else if (!string.IsNullOrEmpty(rmsLvl.strExchange))
             paramInp.ExchSeg = rmsLvl.strExchange;
         if (!string.IsNullOrEmpty(rmsLvl.strProduct))
-            paramInp.Product = ExchProd_Data.GetProd(rmsLvl.strProduct, NorenConstants.UFTDataForm.OrderBook);
+            paramInp.Product = ExchProd_Data.ConvertProduct(rmsLvl.strProduct, NorenConstants.UFTDataForm.OrderBook);
         // The reply is handled by EntityLimits.UpdateLimits.
         ReqBroker.ReqGetEntityLimitsToSet(NorenStores.EntityLimits.UpdateLimits, paramInp, true, UFTConstants.SetLimits);
     }

@@ -61,7 +61,7 @@ namespace SyvaDex
                     txtPrice.IsEnabled = false;
                     txtTrigPrice.IsEnabled = false;
                     model().SetBracketVisibility(false);
-					model().mktProtPerc = DataValidator.ValidateMarketProtPerc(model().CurrentScrip, MilaBex.NorenConstants.OrderType.MARKET, model().mktProtPerc);
+					model().mktProtPerc = DataValidator.GetMarketProtection(model().CurrentScrip, MilaBex.NorenConstants.OrderType.MARKET, model().mktProtPerc);
                     model().setMktPercVisibility(true);
                     break;
                 case MilaBex.NorenConstants.OrderType.SL_LIMIT:
@@ -75,7 +75,7 @@ namespace SyvaDex
                     txtPrice.IsEnabled = false;
                     txtTrigPrice.IsEnabled = true;
                     model().SetBracketVisibility(false);
-					model().mktProtPerc = DataValidator.ValidateMarketProtPerc(model().CurrentScrip, MilaBex.NorenConstants.OrderType.SL_MARKET, model().mktProtPerc);
+					model().mktProtPerc = DataValidator.GetMarketProtection(model().CurrentScrip, MilaBex.NorenConstants.OrderType.SL_MARKET, model().mktProtPerc);
                     model().setMktPercVisibility(false);
                     break;
                 default:
@@ -97,7 +97,7 @@ namespace SyvaDex
             if (cmbOrderProduct.SelectedItem == null)
                 return;
 
-            scmScrips.ClearSearchBox();
+            scmScrips.ResetWatchScrip();
             string strProduct = cmbOrderProduct.SelectedItem.ToString();
             scmScrips.OnProductTypeChosenTask(strProduct);
         }

@@ -279,7 +279,7 @@ namespace SyvaDex
 
                     // Amount-to-quantity entry is available only on exchanges DataValidator
                     // reports as price-amount enabled.
-                    if (DataValidator.CheckIsPriceAmtEnabled(exchange))
+                    if (DataValidator.IsSupportedExchange(exchange))
                     {
                         isAmtEnabled = true;
                     }
@@ -784,8 +784,8 @@ namespace SyvaDex
                     IsModifyMode = false;
                     if (coverOrderEntry != null)
                     {
-                        coverOrderEntry.scmScrips.SetSelectedScrip(Exchange, Token, true);
-                        coverOrderEntry.clmClients.SetAccId(AccountId, true, string.Empty);
+                        coverOrderEntry.scmScrips.SetScrip(Exchange, Token, true);
+                        coverOrderEntry.clmClients.SetAccount(AccountId, true, string.Empty);
                     }
                     AllowModify = true;
                     RemarkEnabled = true;
@@ -800,8 +800,8 @@ namespace SyvaDex
                     IsModifyMode = false;
                     if (coverOrderEntry != null)
                     {
-                        coverOrderEntry.scmScrips.SetSelectedScrip(Exchange, Token, true);
-                        coverOrderEntry.clmClients.SetAccId(AccountId, true, string.Empty);
+                        coverOrderEntry.scmScrips.SetScrip(Exchange, Token, true);
+                        coverOrderEntry.clmClients.SetAccount(AccountId, true, string.Empty);
                     }
                     AllowModify = true;
                     RemarkEnabled = true;
@@ -817,8 +817,8 @@ namespace SyvaDex
                     {
                         // An empty account with editing disabled clears the selector. Callers set
                         // the order's account afterwards.
-                        coverOrderEntry.clmClients.SetAccId(string.Empty, false, string.Empty);
-                        coverOrderEntry.scmScrips.SetSelectedScrip(Exchange, Token, false);
+                        coverOrderEntry.clmClients.SetAccount(string.Empty, false, string.Empty);
+                        coverOrderEntry.scmScrips.SetScrip(Exchange, Token, false);
                     }
                     AllowModify = false;
                     RemarkEnabled = false;
@@ -832,8 +832,8 @@ namespace SyvaDex
                     IsModifyMode = true;
                     if (coverOrderEntry != null)
                     {
-                        coverOrderEntry.clmClients.SetAccId(string.Empty, false, string.Empty);
-                        coverOrderEntry.scmScrips.SetSelectedScrip(Exchange, Token, false);
+                        coverOrderEntry.clmClients.SetAccount(string.Empty, false, string.Empty);
+                        coverOrderEntry.scmScrips.SetScrip(Exchange, Token, false);
                     }
                     AllowModify = false;
                     RemarkEnabled = false;
@@ -876,7 +876,7 @@ namespace SyvaDex
                     if (UFT_Helper.CheckIfValidationUser() && NorenStores.CurrPanStore.isPrimaryPAN == false)
                     {
                         AccountId = string.Empty;
-                        coverOrderEntry.clmClients.ClearDropDownSelectedValue();
+                        coverOrderEntry.clmClients.ResetToDefault();
 
                     }
                     else
@@ -1089,7 +1089,7 @@ namespace SyvaDex
 
             // The account is set after SetActView, because the modify views first clear the
             // account selector with an empty id.
-            coverOrderEntry.clmClients.SetAccId(_obItem.Account, false, string.Empty);
+            coverOrderEntry.clmClients.SetAccount(_obItem.Account, false, string.Empty);
             coverOrderEntry.txtQty.Focus();
 
             return true;
@@ -1108,7 +1108,7 @@ namespace SyvaDex
             CurrentScrip = null;
             // The order book row carries only exchange and token, so the scrip data is looked up
             // from the token file before it is attached.
-            MarketWatchItem _mwi = ScripsStore.GetMW_ScripDataFromTokenFile(_order.Exchange, _order.Token);
+            MarketWatchItem _mwi = ScripsStore.GetByToken(_order.Exchange, _order.Token);
             SetScripDataToUC(_mwi, false);
             OrderNumber = _order.OrderNum;
             Exchange = _order.Exchange;
@@ -1140,7 +1140,7 @@ namespace SyvaDex
             {
                 SetActView(UFT_OrderEntryAct.OE_ModifySell);
             }
-            coverOrderEntry.clmClients.SetAccId(_order.Account, false, string.Empty);
+            coverOrderEntry.clmClients.SetAccount(_order.Account, false, string.Empty);
             coverOrderEntry.txtQty.Focus();
             return true;
         }
@@ -1182,7 +1182,7 @@ namespace SyvaDex
                 coverOrderEntry.lglTrailingPrice.SetScripInfo(CurrentScrip.ScripInfo);
                 // The protection percent is recomputed for the new scrip and the current order
                 // type, starting from the value already entered.
-                mktProtPerc = DataValidator.GetMarketProtPerc(CurrentScrip, SelectedOrderType, mktProtPerc);
+                mktProtPerc = DataValidator.GetMarketProtection(CurrentScrip, SelectedOrderType, mktProtPerc);
 
                 Token = _mwi.Token;
                 if (showNb)
@@ -1257,7 +1257,7 @@ namespace SyvaDex
                     orderMarginElement.QtyToFill = coverOrderEntry.txtQty.GetQtyValue();
                 }
 
-                orderMarginElement.AcctId = coverOrderEntry.clmClients.GetSelectedAccId();
+                orderMarginElement.AcctId = coverOrderEntry.clmClients.__getSelectedViewId();
                 orderMarginElement.ExchSeg = Exchange;
                 orderMarginElement.Product = "CO";
                 orderMarginElement.Token = scripInfo.Token;
@@ -1306,11 +1306,11 @@ namespace SyvaDex
                         // For Market and StopMarket orders with protection above zero, the
                         // computed protection price replaces losAsString. The log line then shows
                         // that price instead of the raw box text.
-                        losAsString = DataValidator.GetMarketProtPerc(ref orderMarginElement, CurrentScrip, protPerc).ToString();
+                        losAsString = DataValidator.ApplyMarketProtection(ref orderMarginElement, CurrentScrip, protPerc).ToString();
                     }
                 }
 
-                string logMsg = string.Format("{0}|{1}|{2}|{3}|{4}|{5}|{6}|{7}", Exchange, SelectedOrderType, ExchProd_Data.Get("CO", MilaBex.NorenConstants.UFTDataForm.Segment), orderMarginElement.AcctId, Symbol, coverOrderEntry.txtQty.GetQtyValue(), losAsString, coverOrderEntry.txtStopLoss.Text);
+                string logMsg = string.Format("{0}|{1}|{2}|{3}|{4}|{5}|{6}|{7}", Exchange, SelectedOrderType, ExchProd_Data.ConvertProduct("CO", MilaBex.NorenConstants.UFTDataForm.Segment), orderMarginElement.AcctId, Symbol, coverOrderEntry.txtQty.GetQtyValue(), losAsString, coverOrderEntry.txtStopLoss.Text);
                 OEVM.OrderMarginDataFromScripUC(orderMarginElement, logMsg);
             }
             catch (FormatException e)
@@ -1339,7 +1339,7 @@ namespace SyvaDex
                 return;
             }
             bool isBuy = MilaBex.UFT_Convertor.IsBuyTransaction(GetEnteredTransType(), true);
-            UFT_Invoker.AmtToQtyConversionCentralize(coverOrderEntry.txtQty, coverOrderEntry.txtPrice, isBuy, CurrentScrip);
+            UFT_Invoker.InvokeWindow_AmtToQtyCalc(coverOrderEntry.txtQty, coverOrderEntry.txtPrice, isBuy, CurrentScrip);
         }
 
         /// <summary>
@@ -1367,7 +1367,7 @@ namespace SyvaDex
             }
 
             string errorMessage;
-            if (!DataValidator.ValidateForActiveAccount(coverOrderEntry.clmClients.GetSelectedAccId(), out errorMessage, true))
+            if (!DataValidator.CheckAccountRestriction(coverOrderEntry.clmClients.__getSelectedViewId(), out errorMessage, true))
             {
                 return false;
             }
@@ -1390,12 +1390,12 @@ namespace SyvaDex
                 return false;
             }
 
-            if (CurrentScrip == null || !DataValidator.ValidateScrip(CurrentScrip.ScripInfo, coverOrderEntry.lglCOEWindow))
+            if (CurrentScrip == null || !DataValidator.IsTradableInstrument(CurrentScrip.ScripInfo, coverOrderEntry.lglCOEWindow))
             {
                 return false;
             }
 
-            if (!DataValidator.ValidateBoxText(coverOrderEntry.txtQty.Text, CurrentScrip.ScripInfo, coverOrderEntry.txtQty, coverOrderEntry.lglCOEWindow, "Quantity"))
+            if (!DataValidator.ValidateQty(coverOrderEntry.txtQty.Text, CurrentScrip.ScripInfo, coverOrderEntry.txtQty, coverOrderEntry.lglCOEWindow, "Quantity"))
             {
                 return false;
             }
@@ -1407,7 +1407,7 @@ namespace SyvaDex
                 isEntryForPriceValidate = true;
             }
 
-            if (isEntryForPriceValidate && !DataValidator.ValidateBoxAmount(coverOrderEntry.txtPrice.Text, CurrentScrip.ScripInfo, coverOrderEntry.txtPrice, coverOrderEntry.lglCOEWindow, "Price"))
+            if (isEntryForPriceValidate && !DataValidator.ValidatePrice(coverOrderEntry.txtPrice.Text, CurrentScrip.ScripInfo, coverOrderEntry.txtPrice, coverOrderEntry.lglCOEWindow, "Price"))
             {
                 return false;
             }
@@ -1420,14 +1420,14 @@ namespace SyvaDex
                     UFT_Helper.ShowMessageBox(coverOrderEntry.lglCOEWindow, "Order Validation", $"{Exchange} doesn't support {SelectedOrderType} with {SelectedOrderDur}", MilaBex.NorenConstants.IconType.WARN);
                     return false;
                 }
-                if (!DataValidator.ValidateBoxAmount(coverOrderEntry.txtTrigPrice.Text, CurrentScrip.ScripInfo, coverOrderEntry.txtTrigPrice, coverOrderEntry.lglCOEWindow, "Trigger Price"))
+                if (!DataValidator.ValidatePrice(coverOrderEntry.txtTrigPrice.Text, CurrentScrip.ScripInfo, coverOrderEntry.txtTrigPrice, coverOrderEntry.lglCOEWindow, "Trigger Price"))
                 {
                     return false;
                 }
 
                 // The trigger-versus-price direction check applies only to StopLimit, because
                 // StopMarket has no price to compare against.
-                if (SelectedOrderType == UFT_EntryOrderType.StopLimit.ToString() && !DataValidator.CompareTriggerPriceWithPrice(IsBuy, coverOrderEntry.txtTrigPrice.Text, coverOrderEntry.txtPrice.Text, CurrentScrip.ScripInfo, coverOrderEntry.txtTrigPrice, coverOrderEntry.lglCOEWindow))
+                if (SelectedOrderType == UFT_EntryOrderType.StopLimit.ToString() && !DataValidator.ValidateTriggerPrice(IsBuy, coverOrderEntry.txtTrigPrice.Text, coverOrderEntry.txtPrice.Text, CurrentScrip.ScripInfo, coverOrderEntry.txtTrigPrice, coverOrderEntry.lglCOEWindow))
                 {
                     return false;
                 }
@@ -1435,12 +1435,12 @@ namespace SyvaDex
 
 
 
-            if (!DataValidator.ValidateBoxAmount(coverOrderEntry.txtStopLoss.Text, CurrentScrip.ScripInfo, coverOrderEntry.txtStopLoss, coverOrderEntry.lglCOEWindow, "Stop Loss Price"))
+            if (!DataValidator.ValidatePrice(coverOrderEntry.txtStopLoss.Text, CurrentScrip.ScripInfo, coverOrderEntry.txtStopLoss, coverOrderEntry.lglCOEWindow, "Stop Loss Price"))
             {
                 return false;
             }
 
-            if (IsTrailingCheck && !DataValidator.ValidateBoxAmount(coverOrderEntry.lglTrailingPrice.Text, CurrentScrip.ScripInfo, coverOrderEntry.lglTrailingPrice, coverOrderEntry.lglCOEWindow, "Trailing Price"))
+            if (IsTrailingCheck && !DataValidator.ValidatePrice(coverOrderEntry.lglTrailingPrice.Text, CurrentScrip.ScripInfo, coverOrderEntry.lglTrailingPrice, coverOrderEntry.lglCOEWindow, "Trailing Price"))
             {
                 return false;
             }
@@ -1450,19 +1450,19 @@ namespace SyvaDex
             // 100 inclusive.
             if (isEntryForPriceValidate)
             {
-                if (!DataValidator.CompareStopLossPriceWithPrice(IsBuy, coverOrderEntry.txtPrice.Text, coverOrderEntry.txtStopLoss.Text, coverOrderEntry.txtStopLoss, CurrentScrip, coverOrderEntry.lglCOEWindow))
+                if (!DataValidator.CheckPriceOffsetCircuit(IsBuy, coverOrderEntry.txtPrice.Text, coverOrderEntry.txtStopLoss.Text, coverOrderEntry.txtStopLoss, CurrentScrip, coverOrderEntry.lglCOEWindow))
                 {
                     return false;
                 }
 
-                if (!DataValidator.ValidateBoxAmount(coverOrderEntry.txtPrice.Text, CurrentScrip, coverOrderEntry.txtPrice, coverOrderEntry.lglCOEWindow, "Price"))
+                if (!DataValidator.ValidatePrice(coverOrderEntry.txtPrice.Text, CurrentScrip, coverOrderEntry.txtPrice, coverOrderEntry.lglCOEWindow, "Price"))
                 {
                     return false;
                 }
             }
             else
             {
-                if (!DataValidator.CompareStopLossPriceWithPrice(IsBuy, coverOrderEntry.txtStopLoss.Text, coverOrderEntry.txtStopLoss, CurrentScrip, coverOrderEntry.lglCOEWindow))
+                if (!DataValidator.CheckReferencePriceCircuit(IsBuy, coverOrderEntry.txtStopLoss.Text, coverOrderEntry.txtStopLoss, CurrentScrip, coverOrderEntry.lglCOEWindow))
                 {
                     return false;
                 }
@@ -1530,7 +1530,7 @@ namespace SyvaDex
             {
                 Price = UFT_Helper.GetPriceAsDouble(_mwi.LTP, _mwi.ScripInfo.PreciPoints).ToString();
             }
-            coverOrderEntry.scmScrips.SetSelectedScrip(_mwi, true);
+            coverOrderEntry.scmScrips.SetScrip(_mwi, true);
             SetScripDataToUC(_mwi, true);
         }
 
@@ -1550,7 +1550,7 @@ namespace SyvaDex
                 if (UFT_Helper.CheckIfValidationUser())
                 {
                     AccountId = string.Empty;
-                    coverOrderEntry.clmClients.ClearDropDownSelectedValue();
+                    coverOrderEntry.clmClients.ResetToDefault();
                 }
             }
             else
@@ -1563,13 +1563,13 @@ namespace SyvaDex
                     // current PAN is the primary one. Otherwise the drop-down is cleared.
                     if (string.IsNullOrEmpty(account) || NorenStores.CurrPanStore.isPrimaryPAN == false)
                     {
-                        coverOrderEntry.clmClients.ClearDropDownSelectedValue();
+                        coverOrderEntry.clmClients.ResetToDefault();
                     }
                     else
                     {
-                        coverOrderEntry.clmClients.SetAccId(account, true, Exchange);
+                        coverOrderEntry.clmClients.SetAccount(account, true, Exchange);
                     }
-                    coverOrderEntry.clmClients.ClearAccSearchTextBox();
+                    coverOrderEntry.clmClients.ResetToDefault();
                 }
                 // Quantity is reset to "0" now and cleared again inside the timer once focus is
                 // restored.
@@ -1712,7 +1712,7 @@ namespace SyvaDex
             {
                 if (SelectedOrderType == Protos.UFT_EntryOrderType.StopMarket.ToString() || SelectedOrderType == Protos.UFT_EntryOrderType.Market.ToString())
                 {
-                    DataValidator.GetMarketProtPerc(ref modifyOrderElement, CurrentScrip, protPerc, isBuy);
+                    DataValidator.ApplyMarketProtection(ref modifyOrderElement, CurrentScrip, protPerc, isBuy);
                 }
             }
 
@@ -1722,7 +1722,7 @@ namespace SyvaDex
             {
                 return;
             }
-            if (!DataValidator.ValidModifyOrderCheck(modifyOrderElement, CurrentObItem, coverOrderEntry.txtQty.Text, coverOrderEntry.txtPrice.Text))
+            if (!DataValidator.ConfirmOrder(modifyOrderElement, CurrentObItem, coverOrderEntry.txtQty.Text, coverOrderEntry.txtPrice.Text))
             {
                 return;
             }
@@ -1764,7 +1764,7 @@ namespace SyvaDex
             }
             try
             {
-                newOrder.AcctId = coverOrderEntry.clmClients.GetSelectedAccId();
+                newOrder.AcctId = coverOrderEntry.clmClients.__getSelectedViewId();
                 newOrder.QtyToFill = coverOrderEntry.txtQty.GetEnteredQty();
                 newOrder.PriceToFill = PriceConvertor.ConvertRupeesToPaisa(losAsString, scripInfo);
                 newOrder.Product = "CO";
@@ -1815,7 +1815,7 @@ namespace SyvaDex
                         // The value returned by the market-protection calculation replaces
                         // losAsString. ValidateOrderCheck below then checks that protected price,
                         // not the "0" left in the price box for Market and StopMarket orders.
-                        losAsString = DataValidator.GetMarketProtPerc(ref newOrder, CurrentScrip, protPerc).ToString();
+                        losAsString = DataValidator.ApplyMarketProtection(ref newOrder, CurrentScrip, protPerc).ToString();
                     }
                 }
 
@@ -1835,7 +1835,7 @@ namespace SyvaDex
                     return false;
                 }
 
-                if (!DataValidator.ValidateOrderCheck(newOrder, Symbol, coverOrderEntry.txtQty.Text, losAsString))
+                if (!DataValidator.ConfirmOrder(newOrder, Symbol, coverOrderEntry.txtQty.Text, losAsString))
                 {
                     return false;
                 }

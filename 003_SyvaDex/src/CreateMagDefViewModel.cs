@@ -637,11 +637,11 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
     public void CreateOrEditMag()
     {
         // View mode matches none of these branches, so the action button does nothing there.
-        if (THMAction == UFT_Stores.UFTConstants.THM_Action.AddMag)
+        if (THMAction == UFTConstants.THM_Action.AddMag)
             CreateMag();
-        else if (THMAction == UFT_Stores.UFTConstants.THM_Action.ModMag)
+        else if (THMAction == UFTConstants.THM_Action.ModMag)
             ModifyMag();
-        else if (THMAction == UFT_Stores.UFTConstants.THM_Action.DeleteMag)
+        else if (THMAction == UFTConstants.THM_Action.DeleteMag)
             DeleteReqMag();
     }
 
@@ -857,9 +857,9 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
         string ThmToken = string.Empty;
         // The key must be built the same way AddConstituents built it. In view or delete mode it
         // stays empty, so nothing is removed.
-        if (THMAction == UFT_Stores.UFTConstants.THM_Action.AddMag)
+        if (THMAction == UFTConstants.THM_Action.AddMag)
             ThmToken = MagName + "|" + SelectedItem.Exchange + "|" + SelectedItem.Token;
-        else if (THMAction == UFT_Stores.UFTConstants.THM_Action.ModMag)
+        else if (THMAction == UFTConstants.THM_Action.ModMag)
             ThmToken = SelectedThemeName + "|" + SelectedItem.Exchange + "|" + SelectedItem.Token;
 
         if (ConstituentsDef.ContainsKey(ThmToken))
@@ -1056,7 +1056,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
         {
             default:
                 return;
-            case UFT_Stores.UFTConstants.THM_Action.AddMag:
+            case UFTConstants.THM_Action.AddMag:
                 {
                     WinTittle = "Create Theme";
                     BtnText = "Create";
@@ -1071,7 +1071,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
                     AddButtonicon = IconChar.SquarePlus;
                     break;
                 }
-            case UFT_Stores.UFTConstants.THM_Action.ModMag:
+            case UFTConstants.THM_Action.ModMag:
                 {
                     WinTittle = "Modify Theme";
                     BtnText = "Modify";
@@ -1090,7 +1090,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
 
                     break;
                 }
-            case UFT_Stores.UFTConstants.THM_Action.ViewMag:
+            case UFTConstants.THM_Action.ViewMag:
                 {
                     WinTittle = "View Theme";
                     ShowThemeBasketText = Visibility.Collapsed;
@@ -1108,7 +1108,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
 
                     break;
                 }
-            case UFT_Stores.UFTConstants.THM_Action.DeleteMag:
+            case UFTConstants.THM_Action.DeleteMag:
                 {
                     WinTittle = "Delete Theme";
                     BtnText = "Delete";

@@ -62,7 +62,7 @@ namespace SyvaDex
                 MktProt.IsEnabled = false;
                 TriggerPrice.IsEnabled = true;
                 NorenStores.createSLViewModel.Bkpmktprot
-                    = DataValidator.SetValidValueToStr(
+                    = DataValidator.GetMarketProtection(
                         NorenStores.createSLViewModel.SelectedPositionItem.mwItem,
                         "StopLimit(SL)",
                         NorenStores.createSLViewModel.Bkpmktprot);

@@ -490,7 +490,7 @@ namespace SyvaDex
             // loaded, setup stops after a message.
             if (NorenStores.userData.IsInteropExchange(SelectedPositionItem.ExchSeg))
             {
-                var lc = ScripsStore.GetMarketWatchItem(SelectedPositionItem.UniqueKey, SelectedPositionItem.InteropExchSeg);
+                var lc = ScripsStore.GetPeerOnExch(SelectedPositionItem.UniqueKey, SelectedPositionItem.InteropExchSeg);
                 if (lc != null)
                 {
                     oe_SLOE.ucSearchScript.SetExchanges(lc.Exchange, lc.Token, false);
@@ -744,7 +744,7 @@ namespace SyvaDex
                     oms2.ExchSeg = _marketWatch.Exchange;
                 }
 
-                oms2.Product = ExchProd_Data.GetProduct(thisPosition.Product, NorenConstants.UFTDataForm.norenData);
+                oms2.Product = ExchProd_Data.ConvertProduct(thisPosition.Product, NorenConstants.UFTDataForm.norenData);
                 // Client versus pro is decided again here from _isPro, which SetDataForSliceOrder
                 // supplied.
                 IsCli = !_isPro;
@@ -842,7 +842,7 @@ namespace SyvaDex
                     {
                         oms2.QtyToFill = UFT_Convertor.GetActualQty(totalQty, thisPosition.mwItem.ScripInfo);
 
-                        DataValidator.ValidateOrder(ref oms2, thisPosition.mwItem);
+                        DataValidator.AdjustPriceType(ref oms2, thisPosition.mwItem);
 
                         _algo._PlaceOrder = oms2;
 
@@ -875,7 +875,7 @@ namespace SyvaDex
 
                             oms2.QtyToFill = UFT_Convertor.GetActualQty(freezeAmt, thisPosition.mwItem.ScripInfo);
 
-                            DataValidator.ValidateOrder(ref oms2, thisPosition.mwItem);
+                            DataValidator.AdjustPriceType(ref oms2, thisPosition.mwItem);
                             _algo._PlaceOrder = oms2;
                             NorenStores.OmsClient.PlaceSLOrder(_algo, UFTConstants.varOMSServiceName, RecOms_SLPlaceCallBack);
                             if (NorenStores.positionsViewModel != null)
@@ -889,7 +889,7 @@ namespace SyvaDex
                                 balanceQty -= balanceQty % thisPosition.mwItem.ScripInfo.LotSize;
                             oms2.QtyToFill = UFT_Convertor.GetActualQty(balanceQty, thisPosition.mwItem.ScripInfo);
 
-                            DataValidator.ValidateOrder(ref oms2, thisPosition.mwItem);
+                            DataValidator.AdjustPriceType(ref oms2, thisPosition.mwItem);
                             _algo._PlaceOrder = oms2;
                             NorenStores.OmsClient.PlaceSLOrder(_algo, UFTConstants.varOMSServiceName, RecOms_SLPlaceCallBack);
                             if (NorenStores.positionsViewModel != null)
@@ -978,7 +978,7 @@ namespace SyvaDex
                     oms2.ExchSeg = _marketWatch.Exchange;
                 }
 
-                oms2.Product = ExchProd_Data.GetProduct(thisPosition.Product, NorenConstants.UFTDataForm.norenData);
+                oms2.Product = ExchProd_Data.ConvertProduct(thisPosition.Product, NorenConstants.UFTDataForm.norenData);
                 IsCli = !_isPro;
 
                 if (IsCli)
@@ -1056,7 +1056,7 @@ namespace SyvaDex
                     {
                         oms2.QtyToFill = UFT_Convertor.GetActualQty(totalQty, thisPosition.mwItem.ScripInfo);
 
-                        DataValidator.ValidateOrder(ref oms2, thisPosition.mwItem);
+                        DataValidator.AdjustPriceType(ref oms2, thisPosition.mwItem);
 
                         _algo._PlaceOrder = oms2;
 
@@ -1078,7 +1078,7 @@ namespace SyvaDex
 
                             oms2.QtyToFill = UFT_Convertor.GetActualQty(freezeAmt, thisPosition.mwItem.ScripInfo);
 
-                            DataValidator.ValidateOrder(ref oms2, thisPosition.mwItem);
+                            DataValidator.AdjustPriceType(ref oms2, thisPosition.mwItem);
                             _algo._PlaceOrder = oms2;
                             NorenStores.OmsClient.PlaceSLOrder(_algo, UFTConstants.varOMSServiceName, RecOms_SLPlaceCallBack);
                             if (NorenStores.positionsViewModel != null)
@@ -1090,7 +1090,7 @@ namespace SyvaDex
                                 balanceQty -= balanceQty % thisPosition.mwItem.ScripInfo.LotSize;
                             oms2.QtyToFill = UFT_Convertor.GetActualQty(balanceQty, thisPosition.mwItem.ScripInfo);
 
-                            DataValidator.ValidateOrder(ref oms2, thisPosition.mwItem);
+                            DataValidator.AdjustPriceType(ref oms2, thisPosition.mwItem);
                             _algo._PlaceOrder = oms2;
                             NorenStores.OmsClient.PlaceSLOrder(_algo, UFTConstants.varOMSServiceName, RecOms_SLPlaceCallBack);
                             if (NorenStores.positionsViewModel != null)
@@ -1155,7 +1155,7 @@ namespace SyvaDex
                 ordMsg = UFTConstants.SLBuyHdr + thisAcct;
 
                 // The entry window opens only when a positive quantity remains.
-                UFT_Invoker.OpenSLOrderEntry(SelectedPositionItem);
+                UFT_Invoker.InvokeWindow_CreateStopLossOrderWin(SelectedPositionItem);
 
                 // The exchange code is chosen the same way as when the order is placed: a fixed
                 // code for the two special product codes, otherwise the store's code for the
@@ -1223,7 +1223,7 @@ namespace SyvaDex
 
                 ordMsg = UFTConstants.SLSellHdr + thisAcct;
 
-                UFT_Invoker.OpenSLOrderEntry(SelectedPositionItem);
+                UFT_Invoker.InvokeWindow_CreateStopLossOrderWin(SelectedPositionItem);
             }
             else
             {
@@ -1411,8 +1411,8 @@ namespace SyvaDex
                             thisMargin.RedOrgTriggerPrice = PriceConvertor.ConvertRupeesToPaisa(CurrentObItem.TriggerPrice, thisInfo);
                         }
 
-                        if (SelectedProduct == ExchProd_Data.GetProduct(UFTConstants.ProdValueMARGIN, NorenConstants.UFTDataForm.uftData) ||
-                            SelectedProduct == ExchProd_Data.GetProduct(UFTConstants.CNT_BUY, NorenConstants.UFTDataForm.uftData))
+                        if (SelectedProduct == ExchProd_Data.ConvertProduct(UFTConstants.ProdValueMARGIN, NorenConstants.UFTDataForm.uftData) ||
+                            SelectedProduct == ExchProd_Data.ConvertProduct(UFTConstants.CNT_BUY, NorenConstants.UFTDataForm.uftData))
                         {
                             thisMargin.SnoNorenOrdNum = Convert.ToUInt64(CurrentObItem.SnoNorenOrdNum);
                             thisMargin.SnoOrdType = Convert.ToInt32(CurrentObItem.SnoOrderType);
@@ -1450,7 +1450,7 @@ namespace SyvaDex
                 }
 
                 thisMargin.PriceType = selectedOrdType;
-                thisMargin.Product = ExchProd_Data.GetProduct(selectedPrd, NorenConstants.UFTDataForm.norenData);
+                thisMargin.Product = ExchProd_Data.ConvertProduct(selectedPrd, NorenConstants.UFTDataForm.norenData);
                 thisMargin.Token = thisInfo.Token;
                 thisMargin.PriceToFill = PriceConvertor.ConvertRupeesToPaisa(tprice, thisInfo);
 
@@ -1494,7 +1494,7 @@ namespace SyvaDex
                 string strMsg = $"{Exchange}{UFTConstants.VarConnector}{SelectedOrderType}{UFTConstants.VarConnector}{SelectedProduct}{UFTConstants.VarConnector}{thisMargin.AcctId}{UFTConstants.VarConnector}" +
                     $"{Symbol}{UFTConstants.VarConnector}{oe_SLOE.txtSLQty.GetActualQty().ToString()}{UFTConstants.VarConnector}{tprice}";
 
-                DataValidator.ValidateOrder(ref thisMargin, CurrentScrip);
+                DataValidator.AdjustPriceType(ref thisMargin, CurrentScrip);
 
 
                 OE_VM.ShowOrderMargin(thisMargin, strMsg);

@@ -300,14 +300,14 @@ namespace SyvaDex
                                     {
                                         bluItem.ScripInfo = ScripsStore.GetScripItemByToken(bluItem.TradSym, string.Empty);
                                     }
-                                    var _fitem = ScripsStore.FindMarketWatchItem("NFO", bluItem.ScripInfo.Trading_Symbol);
+                                    var _fitem = ScripsStore.GetByTradingSymbol("NFO", bluItem.ScripInfo.Trading_Symbol);
 
                                     if (_fitem != null)
                                         NorenStores.scripAlertViewModel.ChangeScrip(_fitem);
                                 }
                                 else
                                 {
-                                    var _fitem = ScripsStore.FindMarketWatchItem(bluItem.ExchSeg, bluItem.ScripInfo.Trading_Symbol);
+                                    var _fitem = ScripsStore.GetByTradingSymbol(bluItem.ExchSeg, bluItem.ScripInfo.Trading_Symbol);
 
                                     if (_fitem != null)
                                         NorenStores.scripAlertViewModel.ChangeScrip(_fitem);
@@ -328,14 +328,14 @@ namespace SyvaDex
                                     {
                                         lineItem.ScripInfo = ScripsStore.GetScripItemByToken(lineItem.TradSym, string.Empty);
                                     }
-                                    var _fitem = ScripsStore.FindMarketWatchItem("NFO", lineItem.ScripInfo.Trading_Symbol);
+                                    var _fitem = ScripsStore.GetByTradingSymbol("NFO", lineItem.ScripInfo.Trading_Symbol);
 
                                     if (_fitem != null)
                                         NorenStores.scripAlertViewModel.ChangeScrip(_fitem);
                                 }
                                 else
                                 {
-                                    var _fitem = ScripsStore.FindMarketWatchItem(lineItem.ExchSeg, lineItem.ScripInfo.Trading_Symbol);
+                                    var _fitem = ScripsStore.GetByTradingSymbol(lineItem.ExchSeg, lineItem.ScripInfo.Trading_Symbol);
 
                                     if (_fitem != null)
                                         NorenStores.scripAlertViewModel.ChangeScrip(_fitem);
@@ -351,7 +351,7 @@ namespace SyvaDex
                             {
                                 // Basket items are matched by exchange and token, not by trading
                                 // symbol.
-                                var _fitem = ScripsStore.FindMarketWatchItemByToken(_bItem.mwScripInfo.Exchange, _bItem.mwScripInfo.Token);
+                                var _fitem = ScripsStore.GetByToken(_bItem.mwScripInfo.Exchange, _bItem.mwScripInfo.Token);
 
                                 if (_fitem != null)
                                     NorenStores.scripAlertViewModel.ChangeScrip(_fitem);

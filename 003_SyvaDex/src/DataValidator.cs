@@ -167,8 +167,8 @@ namespace SyvaDex
             string error;
             if( ! CheckAccountRestriction( order, out error, true)) return false;
 
-            string firstProduct = ExchProd_Data.GetProduct( StringPool.Get(-184294567), UFTDataForm.Display );
-            string secondProduct = ExchProd_Data.GetProduct( StringPool.Get(-184309645), UFTDataForm.Display );
+            string firstProduct = ExchProd_Data.ConvertProduct( StringPool.Get(-184294567), UFTDataForm.Display );
+            string secondProduct = ExchProd_Data.ConvertProduct( StringPool.Get(-184309645), UFTDataForm.Display );
 
             // Only the two matched products pass, and then only after the account-lock check.
             if( order.Product != firstProduct && order.Product != secondProduct)
@@ -813,8 +813,8 @@ namespace SyvaDex
                 if( bTempOarderBook )
                     UFT_Helper.ShowLogMessage( error, string.Empty, LogMsgType.Error) ;
             }
-            else if( order.Product == ExchProd_Data.GetProduct( StringPool.Get(-184294567), UFTDataForm.Display ) ||
-                     order.Product == ExchProd_Data.GetProduct( StringPool.Get(-184309645), UFTDataForm.Display ) )
+            else if( order.Product == ExchProd_Data.ConvertProduct( StringPool.Get(-184294567), UFTDataForm.Display ) ||
+                     order.Product == ExchProd_Data.ConvertProduct( StringPool.Get(-184309645), UFTDataForm.Display ) )
             {
                 // exchange orders does not support
                 if( ! string.IsNullOrEmpty( order.SnoNorenOrdNum ))
@@ -894,8 +894,8 @@ namespace SyvaDex
                 if( bTempOarderBook )
                     UFT_Helper.ShowLogMessage( error, string.Empty, LogMsgType.Error);
             }
-            else if( order.Product == ExchProd_Data.GetProduct( StringPool.Get(-184294567), UFTDataForm.Display ) ||
-                     order.Product == ExchProd_Data.GetProduct( StringPool.Get(-184309645), UFTDataForm.Display ) )
+            else if( order.Product == ExchProd_Data.ConvertProduct( StringPool.Get(-184294567), UFTDataForm.Display ) ||
+                     order.Product == ExchProd_Data.ConvertProduct( StringPool.Get(-184309645), UFTDataForm.Display ) )
             {
                 // exchange orders does not support
                 if( ! string.IsNullOrEmpty( order.SnoNorenOrdNum ))
@@ -908,7 +908,7 @@ namespace SyvaDex
             }
             // The scrip lookup runs even when the status has already refused, so the error may be
             // overwritten by a scrip message.
-            UFT_Stores.MarketWatchItem item = ScripsStore.GetScrip( order.Exchange, order.Token);
+            UFT_Stores.MarketWatchItem item = ScripsStore.GetByToken( order.Exchange, order.Token);
             if( item == null )
             {
                 error = StringPool.Get(-184366056) + order.OrderNum + StringPool.Get(-184366038) + order.TradingSymbol + StringPool.Get(-184366030);
@@ -2672,7 +2672,7 @@ namespace SyvaDex
             }
             if( scrip is not null )
             {
-                UFT_Stores.MarketWatchItem item = ScripsStore.GetScrip(scrip.Exchange, scrip.Token);
+                UFT_Stores.MarketWatchItem item = ScripsStore.GetByToken(scrip.Exchange, scrip.Token);
                 // With a live LTP, a buy trigger may not be below the LTP and a sell trigger may
                 // not be above it. An LTP of 0 skips this check.
                 if( item != null && item.LTP != 0d )
@@ -2715,7 +2715,7 @@ namespace SyvaDex
             }
             if( scrip is not null )
             {
-                UFT_Stores.MarketWatchItem item = ScripsStore.GetScrip(scrip.Exchange, scrip.Token);
+                UFT_Stores.MarketWatchItem item = ScripsStore.GetByToken(scrip.Exchange, scrip.Token);
                 if( item != null && item.LTP != 0d )
                 {
                     if( isBuy && triggerValue < item.LTP )
@@ -3150,7 +3150,7 @@ namespace SyvaDex
             // The segment field is used when it is set on the request; otherwise the exchange
             // segment is shown.
             string segment = request.ShouldSerializeSegment() ? request.Segment : request.ExchSeg;
-            string product = ExchProd_Data.GetProduct(request.Product, UFTDataForm.Display);
+            string product = ExchProd_Data.ConvertProduct(request.Product, UFTDataForm.Display);
             string transType = GetUITransType(request.TransType, request.ExchSeg);
             protection = string.Empty;
             if( request.MktProtection > 0d )

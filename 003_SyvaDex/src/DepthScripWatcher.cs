@@ -4,6 +4,7 @@ using OmsProtos;
 using System;
 using System.Collections.Generic;
 using SyvaDex.UFT_Stores;
+using Constants = MilaBex.Constants;
 
 namespace SyvaDex
 {
@@ -75,7 +76,7 @@ namespace SyvaDex
             }
             catch (Exception ex)
             {
-                UFT_Helper.ShowLogMessage(ex);
+                UFT_Helper.LogException(ex);
                 UFT_Helper.ShowLogMessage("Unable to Resubscribe for Depth", string.Empty, NorenConstants.LogMsgType.Info);
             }
         }

@@ -298,7 +298,7 @@ namespace SyvaDex
             }
             catch (System.Exception ex)
             {
-                UFT_Helper.ShowLogMessage(ex);
+                UFT_Helper.LogException(ex);
                 UFT_Helper.ShowLogMessage(MessageCaptions.SAVE_SCRIP_LST_FAIL_MSG, string.Empty, NorenConstants.LogMsgType.Info);
                 Win.dgMultipleChainWindow.EndDataUpdate();
             }

@@ -71,8 +71,8 @@ namespace SyvaDex
                 // externally.
                 webview2.Visibility = Visibility.Visible;
                 stackPanel1.Visibility = Visibility.Visible;
-                UFT_Helper.ShowMessageBox(null, n.cor(-184319985), logMsg, NorenConstants.IconType.eitt);
-                UFT_Helper.ShowLogMessage(logMsg, string.Empty, NorenConstants.LogMsgType.anoe);
+                UFT_Helper.ShowMessageBox(null, n.cor(-184319985), logMsg, NorenConstants.IconType.Error);
+                UFT_Helper.ShowLogMessage(logMsg, string.Empty, NorenConstants.LogMsgType.Error);
                 UFT_Helper.LogException(ex);
             }//catch
         }//InitializeWebView
@@ -100,8 +100,8 @@ namespace SyvaDex
             catch (Exception)
             {
                 string logMsg = n.cor(-184480046);
-                UFT_Helper.ShowMessageBox(null, n.cor(-184319985), logMsg, NorenConstants.IconType.eacx);
-                UFT_Helper.ShowLogMessage(logMsg, string.Empty, NorenConstants.LogMsgType.alxk);
+                UFT_Helper.ShowMessageBox(null, n.cor(-184319985), logMsg, NorenConstants.IconType.Error);
+                UFT_Helper.ShowLogMessage(logMsg, string.Empty, NorenConstants.LogMsgType.Error);
             }//catch
         }//ConnectWebview2
 

@@ -66,234 +66,234 @@ namespace SyvaDex
             {
                 // The depth fields come in groups of five levels, 1 to 5: BO/BQ/BP are bid orders,
                 // quantity and price; SO/SQ/SP are the ask side.
-                if (_win.txtBO1.Text != this.selFeedWatch.fw_BO1)
+                if (_win.txtBO1.Text != this.selFeedWatch.Text21)
                 {
-                    _win.txtBO1.Text = this.selFeedWatch.fw_BO1;
+                    _win.txtBO1.Text = this.selFeedWatch.Text21;
                 }
 
-                if (_win.txtBO2.Text != this.selFeedWatch.fw_BO2)
+                if (_win.txtBO2.Text != this.selFeedWatch.Text22)
                 {
-                    _win.txtBO2.Text = this.selFeedWatch.fw_BO2;
+                    _win.txtBO2.Text = this.selFeedWatch.Text22;
                 }
 
-                if (_win.txtBO3.Text != this.selFeedWatch.fw_BO3)
+                if (_win.txtBO3.Text != this.selFeedWatch.Text23)
                 {
-                    _win.txtBO3.Text = this.selFeedWatch.fw_BO3;
+                    _win.txtBO3.Text = this.selFeedWatch.Text23;
                 }
 
-                if (_win.txtBO4.Text != this.selFeedWatch.fw_BO4)
+                if (_win.txtBO4.Text != this.selFeedWatch.Text24)
                 {
-                    _win.txtBO4.Text = this.selFeedWatch.fw_BO4;
+                    _win.txtBO4.Text = this.selFeedWatch.Text24;
                 }
 
-                if (_win.txtBO5.Text != this.selFeedWatch.fw_BO5)
+                if (_win.txtBO5.Text != this.selFeedWatch.Text25)
                 {
-                    _win.txtBO5.Text = this.selFeedWatch.fw_BO5;
+                    _win.txtBO5.Text = this.selFeedWatch.Text25;
                 }
 
-                if (_win.txtBQ1.Text != this.selFeedWatch.fw_BQ1)
+                if (_win.txtBQ1.Text != this.selFeedWatch.Text16)
                 {
-                    _win.txtBQ1.Text = this.selFeedWatch.fw_BQ1;
+                    _win.txtBQ1.Text = this.selFeedWatch.Text16;
                 }
 
-                if (_win.txtBQ2.Text != this.selFeedWatch.fw_BQ2)
+                if (_win.txtBQ2.Text != this.selFeedWatch.Text17)
                 {
-                    _win.txtBQ2.Text = this.selFeedWatch.fw_BQ2;
+                    _win.txtBQ2.Text = this.selFeedWatch.Text17;
                 }
 
-                if (_win.txtBQ3.Text != this.selFeedWatch.fw_BQ3)
+                if (_win.txtBQ3.Text != this.selFeedWatch.Text18)
                 {
-                    _win.txtBQ3.Text = this.selFeedWatch.fw_BQ3;
+                    _win.txtBQ3.Text = this.selFeedWatch.Text18;
                 }
 
-                if (_win.txtBQ4.Text != this.selFeedWatch.fw_BQ4)
+                if (_win.txtBQ4.Text != this.selFeedWatch.Text19)
                 {
-                    _win.txtBQ4.Text = this.selFeedWatch.fw_BQ4;
+                    _win.txtBQ4.Text = this.selFeedWatch.Text19;
                 }
 
-                if (_win.txtBQ5.Text != this.selFeedWatch.fw_BQ5)
+                if (_win.txtBQ5.Text != this.selFeedWatch.Text20)
                 {
-                    _win.txtBQ5.Text = this.selFeedWatch.fw_BQ5;
+                    _win.txtBQ5.Text = this.selFeedWatch.Text20;
                 }
 
-                if (_win.txtBP1.Text != this.selFeedWatch.fw_BP1)
+                if (_win.txtBP1.Text != this.selFeedWatch.Text26)
                 {
-                    _win.txtBP1.Text = this.selFeedWatch.fw_BP1;
+                    _win.txtBP1.Text = this.selFeedWatch.Text26;
                 }
 
-                if (_win.txtBP2.Text != this.selFeedWatch.fw_BP2)
+                if (_win.txtBP2.Text != this.selFeedWatch.Text27)
                 {
-                    _win.txtBP2.Text = this.selFeedWatch.fw_BP2;
+                    _win.txtBP2.Text = this.selFeedWatch.Text27;
                 }
 
-                if (_win.txtBP3.Text != this.selFeedWatch.fw_BP3)
+                if (_win.txtBP3.Text != this.selFeedWatch.Text28)
                 {
-                    _win.txtBP3.Text = this.selFeedWatch.fw_BP3;
+                    _win.txtBP3.Text = this.selFeedWatch.Text28;
                 }
 
-                if (_win.txtBP4.Text != this.selFeedWatch.fw_BP4)
+                if (_win.txtBP4.Text != this.selFeedWatch.Text29)
                 {
-                    _win.txtBP4.Text = this.selFeedWatch.fw_BP4;
+                    _win.txtBP4.Text = this.selFeedWatch.Text29;
                 }
 
-                if (_win.txtBP5.Text != this.selFeedWatch.fw_BP5)
+                if (_win.txtBP5.Text != this.selFeedWatch.Text30)
                 {
-                    _win.txtBP5.Text = this.selFeedWatch.fw_BP5;
+                    _win.txtBP5.Text = this.selFeedWatch.Text30;
                 }
 
-                if (_win.txtSO1.Text != this.selFeedWatch.fw_SO1)
+                if (_win.txtSO1.Text != this.selFeedWatch.Text06)
                 {
-                    _win.txtSO1.Text = this.selFeedWatch.fw_SO1;
+                    _win.txtSO1.Text = this.selFeedWatch.Text06;
                 }
 
-                if (_win.txtSO2.Text != this.selFeedWatch.fw_SO2)
+                if (_win.txtSO2.Text != this.selFeedWatch.Text07)
                 {
-                    _win.txtSO2.Text = this.selFeedWatch.fw_SO2;
+                    _win.txtSO2.Text = this.selFeedWatch.Text07;
                 }
 
-                if (_win.txtSO3.Text != this.selFeedWatch.fw_SO3)
+                if (_win.txtSO3.Text != this.selFeedWatch.Text08)
                 {
-                    _win.txtSO3.Text = this.selFeedWatch.fw_SO3;
+                    _win.txtSO3.Text = this.selFeedWatch.Text08;
                 }
 
-                if (_win.txtSO4.Text != this.selFeedWatch.fw_SO4)
+                if (_win.txtSO4.Text != this.selFeedWatch.Text09)
                 {
-                    _win.txtSO4.Text = this.selFeedWatch.fw_SO4;
+                    _win.txtSO4.Text = this.selFeedWatch.Text09;
                 }
 
-                if (_win.txtSO5.Text != this.selFeedWatch.fw_SO5)
+                if (_win.txtSO5.Text != this.selFeedWatch.Text10)
                 {
-                    _win.txtSO5.Text = this.selFeedWatch.fw_SO5;
+                    _win.txtSO5.Text = this.selFeedWatch.Text10;
                 }
 
-                if (_win.txtSQ1.Text != this.selFeedWatch.fw_SQ1)
+                if (_win.txtSQ1.Text != this.selFeedWatch.Text01)
                 {
-                    _win.txtSQ1.Text = this.selFeedWatch.fw_SQ1;
+                    _win.txtSQ1.Text = this.selFeedWatch.Text01;
                 }
 
-                if (_win.txtSQ2.Text != this.selFeedWatch.fw_SQ2)
+                if (_win.txtSQ2.Text != this.selFeedWatch.Text02)
                 {
-                    _win.txtSQ2.Text = this.selFeedWatch.fw_SQ2;
+                    _win.txtSQ2.Text = this.selFeedWatch.Text02;
                 }
 
-                if (_win.txtSQ3.Text != this.selFeedWatch.fw_SQ3)
+                if (_win.txtSQ3.Text != this.selFeedWatch.Text03)
                 {
-                    _win.txtSQ3.Text = this.selFeedWatch.fw_SQ3;
+                    _win.txtSQ3.Text = this.selFeedWatch.Text03;
                 }
 
-                if (_win.txtSQ4.Text != this.selFeedWatch.fw_SQ4)
+                if (_win.txtSQ4.Text != this.selFeedWatch.Text04)
                 {
-                    _win.txtSQ4.Text = this.selFeedWatch.fw_SQ4;
+                    _win.txtSQ4.Text = this.selFeedWatch.Text04;
                 }
 
-                if (_win.txtSQ5.Text != this.selFeedWatch.fw_SQ5)
+                if (_win.txtSQ5.Text != this.selFeedWatch.Text05)
                 {
-                    _win.txtSQ5.Text = this.selFeedWatch.fw_SQ5;
+                    _win.txtSQ5.Text = this.selFeedWatch.Text05;
                 }
 
-                if (_win.txtSP1.Text != this.selFeedWatch.fw_SP1)
+                if (_win.txtSP1.Text != this.selFeedWatch.Text11)
                 {
-                    _win.txtSP1.Text = this.selFeedWatch.fw_SP1;
+                    _win.txtSP1.Text = this.selFeedWatch.Text11;
                 }
 
-                if (_win.txtSP2.Text != this.selFeedWatch.fw_SP2)
+                if (_win.txtSP2.Text != this.selFeedWatch.Text12)
                 {
-                    _win.txtSP2.Text = this.selFeedWatch.fw_SP2;
+                    _win.txtSP2.Text = this.selFeedWatch.Text12;
                 }
 
-                if (_win.txtSP3.Text != this.selFeedWatch.fw_SP3)
+                if (_win.txtSP3.Text != this.selFeedWatch.Text13)
                 {
-                    _win.txtSP3.Text = this.selFeedWatch.fw_SP3;
+                    _win.txtSP3.Text = this.selFeedWatch.Text13;
                 }
 
-                if (_win.txtSP4.Text != this.selFeedWatch.fw_SP4)
+                if (_win.txtSP4.Text != this.selFeedWatch.Text14)
                 {
-                    _win.txtSP4.Text = this.selFeedWatch.fw_SP4;
+                    _win.txtSP4.Text = this.selFeedWatch.Text14;
                 }
 
-                if (_win.txtSP5.Text != this.selFeedWatch.fw_SP5)
+                if (_win.txtSP5.Text != this.selFeedWatch.Text15)
                 {
-                    _win.txtSP5.Text = this.selFeedWatch.fw_SP5;
+                    _win.txtSP5.Text = this.selFeedWatch.Text15;
                 }
 
-                if (_win.txtOpen.Text != this.selFeedWatch.fw_Open)
+                if (_win.txtOpen.Text != this.selFeedWatch.Text35)
                 {
-                    _win.txtOpen.Text = this.selFeedWatch.fw_Open;
+                    _win.txtOpen.Text = this.selFeedWatch.Text35;
                 }
 
-                if (_win.txtHigh.Text != this.selFeedWatch.fw_High)
+                if (_win.txtHigh.Text != this.selFeedWatch.Text36)
                 {
-                    _win.txtHigh.Text = this.selFeedWatch.fw_High;
+                    _win.txtHigh.Text = this.selFeedWatch.Text36;
                 }
 
-                if (_win.txtLow.Text != this.selFeedWatch.fw_Low)
+                if (_win.txtLow.Text != this.selFeedWatch.Text37)
                 {
-                    _win.txtLow.Text = this.selFeedWatch.fw_Low;
+                    _win.txtLow.Text = this.selFeedWatch.Text37;
                 }
 
-                if (_win.txtPrevCls.Text != this.selFeedWatch.fw_PreviousClose)
+                if (_win.txtPrevCls.Text != this.selFeedWatch.Text38)
                 {
-                    _win.txtPrevCls.Text = this.selFeedWatch.fw_PreviousClose;
+                    _win.txtPrevCls.Text = this.selFeedWatch.Text38;
                 }
 
-                if (_win.txtVolume.Text != this.selFeedWatch.fw_Volume)
+                if (_win.txtVolume.Text != this.selFeedWatch.Text42)
                 {
-                    _win.txtVolume.Text = this.selFeedWatch.fw_Volume;
+                    _win.txtVolume.Text = this.selFeedWatch.Text42;
                 }
 
-                if (_win.txtLTP.Text != this.selFeedWatch.fw_LTP)
+                if (_win.txtLTP.Text != this.selFeedWatch.Text33)
                 {
-                    _win.txtLTP.Text = this.selFeedWatch.fw_LTP;
+                    _win.txtLTP.Text = this.selFeedWatch.Text33;
                 }
 
-                if (_win.txtLTQ.Text != this.selFeedWatch.fw_LTQ)
+                if (_win.txtLTQ.Text != this.selFeedWatch.Text34)
                 {
-                    _win.txtLTQ.Text = this.selFeedWatch.fw_LTQ;
+                    _win.txtLTQ.Text = this.selFeedWatch.Text34;
                 }
 
-                if (_win.txtAVGPrc.Text != this.selFeedWatch.fw_AVGPrice)
+                if (_win.txtAVGPrc.Text != this.selFeedWatch.Text41)
                 {
-                    _win.txtAVGPrc.Text = this.selFeedWatch.fw_AVGPrice;
+                    _win.txtAVGPrc.Text = this.selFeedWatch.Text41;
                 }
 
-                if (_win.txtUprCkt.Text != this.selFeedWatch.fw_UpperCircuit)
+                if (_win.txtUprCkt.Text != this.selFeedWatch.Text47)
                 {
-                    _win.txtUprCkt.Text = this.selFeedWatch.fw_UpperCircuit;
+                    _win.txtUprCkt.Text = this.selFeedWatch.Text47;
                 }
 
-                if (_win.txtLwrCkt.Text != this.selFeedWatch.fw_LowerCircuit)
+                if (_win.txtLwrCkt.Text != this.selFeedWatch.Text48)
                 {
-                    _win.txtLwrCkt.Text = this.selFeedWatch.fw_LowerCircuit;
+                    _win.txtLwrCkt.Text = this.selFeedWatch.Text48;
                 }
 
-                if (_win.txtExcHigh.Text != this.selFeedWatch.fw_ExcHighRange)
+                if (_win.txtExcHigh.Text != this.selFeedWatch.Text49)
                 {
-                    _win.txtExcHigh.Text = this.selFeedWatch.fw_ExcHighRange;
+                    _win.txtExcHigh.Text = this.selFeedWatch.Text49;
                 }
 
-                if (_win.txtExcLow.Text != this.selFeedWatch.fw_ExcLowRange)
+                if (_win.txtExcLow.Text != this.selFeedWatch.Text50)
                 {
-                    _win.txtExcLow.Text = this.selFeedWatch.fw_ExcLowRange;
+                    _win.txtExcLow.Text = this.selFeedWatch.Text50;
                 }
 
-                if (_win.txt52WkHigh.Text != this.selFeedWatch.fw_52WkHigh)
+                if (_win.txt52WkHigh.Text != this.selFeedWatch.Text51)
                 {
-                    _win.txt52WkHigh.Text = this.selFeedWatch.fw_52WkHigh;
+                    _win.txt52WkHigh.Text = this.selFeedWatch.Text51;
                 }
 
-                if (_win.txt52WkLow.Text != this.selFeedWatch.fw_52WkLow)
+                if (_win.txt52WkLow.Text != this.selFeedWatch.Text52)
                 {
-                    _win.txt52WkLow.Text = this.selFeedWatch.fw_52WkLow;
+                    _win.txt52WkLow.Text = this.selFeedWatch.Text52;
                 }
 
-                if (_win.txtLUT.Text != this.selFeedWatch.fw_LUT)
+                if (_win.txtLUT.Text != this.selFeedWatch.Text62)
                 {
-                    _win.txtLUT.Text = this.selFeedWatch.fw_LUT;
+                    _win.txtLUT.Text = this.selFeedWatch.Text62;
                 }
 
-                if (_win.txtLTT.Text != this.selFeedWatch.fw_LTT)
+                if (_win.txtLTT.Text != this.selFeedWatch.Text61)
                 {
-                    _win.txtLTT.Text = this.selFeedWatch.fw_LTT;
+                    _win.txtLTT.Text = this.selFeedWatch.Text61;
                 }
             }
             else if (bOHLCview && (selMarWatch != null))

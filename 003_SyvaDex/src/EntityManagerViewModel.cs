@@ -364,13 +364,13 @@ namespace SyvaDex
         public void CmdClickAdd(object obj)
         {
             if(IsAccount)
-                UFT_Invoker.ShowAddEditEntityWindow((ClientDetails)null, false);
+                UFT_Invoker.InvokeWindow_Account_Details((ClientDetails)null, false);
             else
-                UFT_Invoker.ShowAddEditEntityWindow((UserDetails)null, false);
+                UFT_Invoker.InvokeWindow_UserDetails((UserDetails)null, false);
         }
         public void CmdClickAddInv(object obj)
         {
-            UFT_Invoker.ShowAddEditInvestorWindow((UserDetails)null, false);
+            UFT_Invoker.InvokeWindow_Investor_Details((UserDetails)null, false);
         }
         /// <summary>
         /// Only the first selected item is used. The details reply opens in VIEW mode through the

@@ -236,8 +236,8 @@ internal sealed partial class EntityStore
             GetActiveAccounts().EndUpdate();
         }
         NorenStores.clientsDb.zha(n.cor(-184478140));
-        NorenStores.clientsDb.knw(EntityType.Client);
-        NorenStores.clientsDb.knw(EntityType.Family);
+        NorenStores.clientsDb.knw(MilaBex.NorenConstants.EntityType.Client);
+        NorenStores.clientsDb.knw(MilaBex.NorenConstants.EntityType.Family);
         if (l)
         {
             // A single-client login makes that client the default. Otherwise a saved preference is
@@ -297,7 +297,7 @@ internal sealed partial class EntityStore
         accountInfo.AcIdAcName = h.AcctId + n.cor(-184368329) + h.AcctName + n.cor(-184395972);
         if (h.ShouldSerializePanNum())
         {
-            accountInfo.PanNum = DataValidator.aiik(h.PanNum);
+            accountInfo.PanNum = DataValidator.MaskSensitiveText(h.PanNum);
         }
         if (h.ActExchDetails != null)
         {
@@ -310,8 +310,8 @@ internal sealed partial class EntityStore
         }
         dicClientInfoForClientProp.Add(h.AcctId, accountInfo);
         NorenStores.clientsDb.knw(accountInfo);
-        NorenStores.clientsDb.knw(EntityType.Client);
-        NorenStores.clientsDb.knw(EntityType.Family);
+        NorenStores.clientsDb.knw(MilaBex.NorenConstants.EntityType.Client);
+        NorenStores.clientsDb.knw(MilaBex.NorenConstants.EntityType.Family);
         NorenStores.Noren_ApiMain.SetAssignedAcIds(GetAccounts());
         if (NorenStores.AppStatus != NorenConstants.AppStatus.logout)
         {
@@ -520,7 +520,7 @@ internal sealed partial class EntityStore
         {
             NorenStores.clientsDb.knz();
             NorenStores.clientsDb.knw(l);
-            NorenStores.clientsDb.knw(EntityType.Region);
+            NorenStores.clientsDb.knw(MilaBex.NorenConstants.EntityType.Region);
         }
         if (NorenStores.dealerDetailsViewModel != null)
         {
@@ -627,7 +627,7 @@ internal sealed partial class EntityStore
                 }
             }
         }
-        NorenStores.clientsDb.knw(EntityType.UnSubClient);
+        NorenStores.clientsDb.knw(MilaBex.NorenConstants.EntityType.UnSubClient);
         NorenStores.Noren_ApiMain.SetPRO_AcIds(GetUnsubscribedClients());
     }
 
@@ -717,7 +717,7 @@ internal sealed partial class EntityStore
         }
         if (UFT_Helper.IsRoleEnabled(n.cor(-184368192)) && UFT_Helper.IsRoleEnabled(n.cor(-184368149)))
         {
-            NorenStores.reqBroker.FindAccountDetails(MessageUtility, h);
+            NorenStores.reqBroker.SendGetAccountDetails(MessageUtility, h, h);
         }
     }
 

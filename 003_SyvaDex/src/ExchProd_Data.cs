@@ -258,10 +258,10 @@ namespace SyvaDex
             if (exchList == null)
             {
                 exchList = new List<string>();
-                exchList.AddRange(NorenStores.userData.EnabledExchanges); 
+                exchList.AddRange(NorenStores.userData.UserExchs); 
             }
-            else if (NorenStores.userData.EnabledExchanges != null)
-                exchList = exchList.Intersect(NorenStores.userData.EnabledExchanges).ToList();
+            else if (NorenStores.userData.UserExchs != null)
+                exchList = exchList.Intersect(NorenStores.userData.UserExchs).ToList();
             return exchList;
         };
 

@@ -58,7 +58,7 @@ namespace SyvaDex
                 else
                     UFT_Helper.ShowMessageBox(this, "Already found !", "Item exists in exclusion list !", MilaBex.NorenConstants.IconType.Warning);
             }
-            Cmb_Client.ResetSearchBox();
+            Cmb_Client.ResetToDefault();
         }
 
        

@@ -40,7 +40,7 @@ namespace SyvaDex
 
         public List<string> EnabledExch
         {
-            get { return NorenStores.userData.EnabledExchanges;}            
+            get { return NorenStores.userData.UserExchs;}            
         }
         public string SelectedExch
         {
@@ -183,7 +183,7 @@ namespace SyvaDex
                 }
                 else
                     UFT_Helper.ShowMessageBox(wndExclusion, "Already found !", "Item exists in exclusion list !", MilaBex.NorenConstants.IconType.Warning);
-                wndExclusion.Cmb_Client.ResetSearchBox();
+                wndExclusion.Cmb_Client.ResetToDefault();
                 return;
             }
             UFT_Helper.ShowMessageBox(wndExclusion, "Error !", "No client found, please check the client list and add into the exclusion list !", MilaBex.NorenConstants.IconType.Warning);

@@ -54,7 +54,7 @@ namespace SyvaDex
             // Exchanges listed under this config key are left out of the picker. A null list
             // excludes nothing.
             var restrictedEx = NorenStores.userData.GetConfigList(StatusCodes.ExpirySquareOffConfigKey);
-            foreach (var exch in NorenStores.userData.EnabledExchanges)
+            foreach (var exch in NorenStores.userData.UserExchs)
             {
                 if (restrictedEx != null && restrictedEx.Contains(exch))
                     continue;

@@ -183,7 +183,7 @@ namespace SyvaDex
 
                 // A market order sends a price of 0 and shows the market-price text instead of a
                 // number.
-                if (tempOrd.PriceType == OrderType.Market)
+                if (tempOrd.PriceType == UFTConstants.OrderType.MKT)
                 {
                     sprice = SyreVex.PluginConstants.MarketPrice;
                     tempOrd.PriceToFill = 0;
@@ -216,7 +216,7 @@ namespace SyvaDex
                     string lmtOffset = NorenStores.settingsStore.Value(UFTConstants.DefaultLimitOffsetValue, string.Empty);
                     double dLmtOffset = GetDoubleValue.Invoke(lmtOffset);
 
-                    if (dLmtOffset > 0 && exchPreference.defOrderType == OrderType.Market)
+                    if (dLmtOffset > 0 && exchPreference.defOrderType == UFTConstants.OrderType.MKT)
                     {
                         sprice = DataValidator.ApplyLimitOffset(ref tempOrd, CurrentScrip, dLmtOffset).ToString();
                     }
@@ -228,12 +228,12 @@ namespace SyvaDex
 
                 // Order of steps: validate, adjust, check the price band, then slice. Each check
                 // compares the adjusted order, and a failed check ends without a confirmation.
-                if (!DataValidator.ValidateOrder(tempOrd, scripDetails.TradingSymbol, qtyToFill, sprice))
+                if (!DataValidator.ConfirmOrder(tempOrd, scripDetails.TradingSymbol, qtyToFill, sprice))
                     return;
 
-                DataValidator.AdjustOrder(ref tempOrd, CurrentScrip);
+                DataValidator.AdjustPriceType(ref tempOrd, CurrentScrip);
 
-                if (!DataValidator.ValidatePriceBand(CurrentScrip, tempOrd))
+                if (!DataValidator.ConfirmCautionaryMessage(CurrentScrip, tempOrd))
                     return;
 
                 // Item1 false means the order is placed whole. Otherwise the slices are placed by

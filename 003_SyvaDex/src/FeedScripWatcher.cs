@@ -8,6 +8,7 @@ using System.Windows;
 using System.Collections.Generic;
 using System.Data.SqlTypes;
 using System.Linq;
+using Constants = MilaBex.Constants;
 
 namespace SyvaDex
 {
@@ -44,9 +45,9 @@ namespace SyvaDex
             Key = sd.ExchSeg + Constants.AtTheRateSymPrepare + sd.Token;
 
             if (dicFeedScrips.TryGetValue(Key, out var feedWatchItem))
-                ScripsStore.UpdateQuote_FW_MW(feedWatchItem, sd); //to update FW and if any Ref MW so dirty
+                ScripsStore.UpdateFeedItem(feedWatchItem, sd); //to update FW and if any Ref MW so dirty
             else if (dicFWOnlyTokens.TryGetValue(Key, out var item))
-                ScripsStore.UpdateFWQuote(item, sd);
+                ScripsStore.UpdateFeedPrices(item, sd);
         }
 
         /// <summary>
@@ -143,7 +144,7 @@ namespace SyvaDex
             if (feedWatchItem == null) 
                 return null;
             
-            ScripData i = feedWatchItem.ScripInfo; 
+            ScripData i = feedWatchItem.Scrip; 
             string exchAndToken = i.Exchange + Constants.AtTheRateSymPrepare + i.Token;
             try
             {
@@ -153,7 +154,7 @@ namespace SyvaDex
                     if (!string.IsNullOrEmpty(i.UndExchSeg) && !string.IsNullOrEmpty(i.UndToken))
                     {
                         var undMwItem = GetFeedWatchItem(i);
-                        feedWatchItem.UnderlyingFW = undMwItem;
+                        feedWatchItem.LinkedItem = undMwItem;
                         if (undMwItem != null)
                         {
                             string undMWExchAndToken = i.UndExchSeg + Constants.AtTheRateSymPrepare + i.UndToken;
@@ -181,7 +182,7 @@ namespace SyvaDex
                     if (!string.IsNullOrEmpty(i.UndExchSeg) && !string.IsNullOrEmpty(i.UndToken))
                     {
                         var undMwItem = GetFeedWatchItem(i);
-                        feedWatchItem.UnderlyingFW = undMwItem;
+                        feedWatchItem.LinkedItem = undMwItem;
                         if (undMwItem != null)
                         {
                             string undMWExchAndToken = i.UndExchSeg + Constants.AtTheRateSymPrepare + i.UndToken;
@@ -255,15 +256,15 @@ namespace SyvaDex
                 if (feedWatchItem == null)
                     return false;
 
-                ScripData i = feedWatchItem.ScripInfo;
+                ScripData i = feedWatchItem.Scrip;
                 string exchAndToken = i.Exchange + Constants.AtTheRateSymPrepare + i.Token;
 
                 if (MWFeedAdd(i.Exchange, i.Token, iWinID, false, bForceUnsubscribe))
                     dicFeedScrips.Remove(exchAndToken);
 
-                if (feedWatchItem.UnderlyingFW != null)
+                if (feedWatchItem.LinkedItem != null)
                 {
-                    ScripData undInfo = feedWatchItem.UnderlyingFW.ScripInfo;
+                    ScripData undInfo = feedWatchItem.LinkedItem.Scrip;
                     if (MWFeedAdd(undInfo.Exchange, undInfo.Token, iWinID, false, bForceUnsubscribe))
                         dicFeedScrips.Remove(undInfo.Exchange + Constants.AtTheRateSymPrepare + undInfo.Token);
                 }

@@ -109,7 +109,7 @@ namespace SyvaDex
                 return;
 
             // The target account has to be an unsigned long numeric before any request goes out.
-            if (!DataValidator.ValidateUnsignedLongNumeric(clientSearchBox.GetSelectedAccount(), out string sACValMsg, true))
+            if (!DataValidator.CheckAccountRestriction(clientSearchBox.__getSelectedViewId(), out string sACValMsg, true))
                 return;
 
             try
@@ -127,7 +127,7 @@ namespace SyvaDex
                         {
                             objRootModifyParam.NorenOrdNum = ulong.Parse(objFills.OrderNumber);
                             objRootModifyParam.FillId = objFills.FillId;
-                            objRootModifyParam.AcctId = clientSearchBox.GetSelectedAccount();
+                            objRootModifyParam.AcctId = clientSearchBox.__getSelectedViewId();
                             objRootModifyParam.OrdSrc = UFTConstants.strOrderSource;
 
                             // Stops on the first checked fill whose account already equals the
@@ -165,7 +165,7 @@ namespace SyvaDex
                             // fill id. The row only decides how many times it is sent.
                             objRootModifyParam.NorenOrdNum = ulong.Parse(objWindowViewModel.CNTFill.OrderNumber);
                             objRootModifyParam.FillId = objWindowViewModel.CNTFill.FillId;
-                            objRootModifyParam.AcctId = clientSearchBox.GetSelectedAccount();
+                            objRootModifyParam.AcctId = clientSearchBox.__getSelectedViewId();
                             objRootModifyParam.OrdSrc = UFTConstants.strOrderSource;
 
                             if (objRootModifyParam.AcctId == objWindowViewModel.CNTFill.Account)

@@ -252,7 +252,7 @@ namespace SyvaDex
 
             if (!IsMultipleAccount)
             {
-                var toaccid = fillsModifyWindow.clientSearchBox.GetSelectedAccount();
+                var toaccid = fillsModifyWindow.clientSearchBox.__getSelectedViewId();
                 // A single pcode is looked up for the current exchange and the new target account,
                 // and it is preselected.
                 ToAccPcode.Add(NorenStores.PTW_Map_AccountIdPiers.GetPierSymbol(CurrExch, toaccid));

@@ -787,19 +787,19 @@ namespace SyvaDex
                             // Implied volatility is solved from the option's own LTP, searched
                             // between VolatalityLow and VolatalityHigh. The result then drives
                             // delta, gamma, vega, theta and rho.
-                            posItem.IV = bsgreek.fCalcultateImplVol(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, vLow, vHigh, posItem.LTP, 'C');
+                            posItem.IV = bsgreek.BsVolaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, vLow, vHigh, posItem.LTP, 'C');
                             IVol = posItem.IV;
-                            posItem.dDelta = bsgreek.fCalcultateDelta(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'C');
-                            posItem.dGamma = bsgreek.fCalcultateGamma(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol);
-                            posItem.dVega = nxp(bsgreek.fCalcultateVega(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol));
-                            posItem.dTheta = nxq(bsgreek.fCalcultateTheta(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'C'));
-                            posItem.dRho = nxp(bsgreek.fCalcultateRho(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'C'));
+                            posItem.dDelta = bsgreek.BsDeltaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'C');
+                            posItem.dGamma = bsgreek.BsGammaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol);
+                            posItem.dVega = nxp(bsgreek.BsVegaForwardRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol));
+                            posItem.dTheta = nxq(bsgreek.BsThetaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'C'));
+                            posItem.dRho = nxp(bsgreek.BsRhoRateFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'C'));
                             posItem.dDelQtyUnltp = posItem.dDelta * posItem.NetQty;
                             // The price from the item is solved again for a second volatility
                             // figure, kept separately in Volatility.
                             opPrice = posItem.OptionPrice();
 
-                            posItem.Volatility = bsgreek.fCalcultateImplVol(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, vLow, vHigh, opPrice, 'C');
+                            posItem.Volatility = bsgreek.BsVolaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, vLow, vHigh, opPrice, 'C');
                         }
 
                     }
@@ -808,17 +808,17 @@ namespace SyvaDex
 
                         if (posItem.mwItem.UndScrip.LTP > 0 && tGap > 0)
                         {
-                            posItem.IV = bsgreek.fCalcultateImplVol(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, vLow, vHigh, posItem.LTP, 'P');
+                            posItem.IV = bsgreek.BsVolaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, vLow, vHigh, posItem.LTP, 'P');
                             IVol = posItem.IV;
-                            posItem.dDelta = bsgreek.fCalcultateDelta(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'P');
-                            posItem.dGamma = bsgreek.fCalcultateGamma(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol);
-                            posItem.dVega = nxp(bsgreek.fCalcultateVega(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol));
-                            posItem.dTheta = nxq(bsgreek.fCalcultateTheta(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'P'));
-                            posItem.dRho = nxp(bsgreek.fCalcultateRho(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'P'));
+                            posItem.dDelta = bsgreek.BsDeltaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'P');
+                            posItem.dGamma = bsgreek.BsGammaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol);
+                            posItem.dVega = nxp(bsgreek.BsVegaForwardRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol));
+                            posItem.dTheta = nxq(bsgreek.BsThetaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'P'));
+                            posItem.dRho = nxp(bsgreek.BsRhoRateFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'P'));
                             posItem.dDelQtyUnltp = posItem.dDelta * posItem.NetQty;
                             opPrice = posItem.OptionPrice();
 
-                            posItem.Volatility = bsgreek.fCalcultateImplVol(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, vLow, vHigh, opPrice, 'C');
+                            posItem.Volatility = bsgreek.BsVolaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, vLow, vHigh, opPrice, 'C');
                         }
 
                     }
@@ -996,32 +996,32 @@ namespace SyvaDex
                 {
                     if (posItem.mwItem.UndScrip!.LTP > 0 && tGap > 0)
                     {
-                        posItem.IV = bsgreek.fCalcultateImplVol(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo!.StrikePrice, tGap, Rate, dividendYield, vLow, vHigh, posItem.LTP, 'C');
+                        posItem.IV = bsgreek.BsVolaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo!.StrikePrice, tGap, Rate, dividendYield, vLow, vHigh, posItem.LTP, 'C');
                         IVol = posItem.IV;
-                        posItem.dDelta = bsgreek.fCalcultateDelta(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'C');
-                        posItem.dGamma = bsgreek.fCalcultateGamma(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol);
-                        posItem.dVega = nxp(bsgreek.fCalcultateVega(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol));
-                        posItem.dTheta = nxq(bsgreek.fCalcultateTheta(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'C'));
-                        posItem.dRho = nxp(bsgreek.fCalcultateRho(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'C'));
+                        posItem.dDelta = bsgreek.BsDeltaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'C');
+                        posItem.dGamma = bsgreek.BsGammaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol);
+                        posItem.dVega = nxp(bsgreek.BsVegaForwardRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol));
+                        posItem.dTheta = nxq(bsgreek.BsThetaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'C'));
+                        posItem.dRho = nxp(bsgreek.BsRhoRateFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'C'));
                         posItem.dDelQtyUnltp = posItem.dDelta * posItem.AddNetQty;
                         opPrice = posItem.OptionPrice();
-                        posItem.Volatility = bsgreek.fCalcultateImplVol(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, vLow, vHigh, opPrice, 'C');
+                        posItem.Volatility = bsgreek.BsVolaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, vLow, vHigh, opPrice, 'C');
                     }
                 }
                 else if (posItem.mwItem.ScripInfo.OptionType == "PE")
                 {
                     if (posItem.mwItem.UndScrip!.LTP > 0 && tGap > 0)
                     {
-                        posItem.IV = bsgreek.fCalcultateImplVol(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo!.StrikePrice, tGap, Rate, dividendYield, vLow, vHigh, posItem.LTP, 'P');
+                        posItem.IV = bsgreek.BsVolaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo!.StrikePrice, tGap, Rate, dividendYield, vLow, vHigh, posItem.LTP, 'P');
                         IVol = posItem.IV;
-                        posItem.dDelta = bsgreek.fCalcultateDelta(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'P');
-                        posItem.dGamma = bsgreek.fCalcultateGamma(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol);
-                        posItem.dVega = nxp(bsgreek.fCalcultateVega(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol));
-                        posItem.dTheta = nxq(bsgreek.fCalcultateTheta(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'P'));
-                        posItem.dRho = nxp(bsgreek.fCalcultateRho(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'P'));
+                        posItem.dDelta = bsgreek.BsDeltaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'P');
+                        posItem.dGamma = bsgreek.BsGammaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol);
+                        posItem.dVega = nxp(bsgreek.BsVegaForwardRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol));
+                        posItem.dTheta = nxq(bsgreek.BsThetaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'P'));
+                        posItem.dRho = nxp(bsgreek.BsRhoRateFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'P'));
                         posItem.dDelQtyUnltp = posItem.dDelta * posItem.AddNetQty;
                         opPrice = posItem.OptionPrice();
-                        posItem.Volatility = bsgreek.fCalcultateImplVol(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, vLow, vHigh, opPrice, 'C');
+                        posItem.Volatility = bsgreek.BsVolaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, vLow, vHigh, opPrice, 'C');
                     }
                 }
                 posItem.dNetValueLTP = posItem.AddNetQty * posItem.LTP;
@@ -1140,32 +1140,32 @@ namespace SyvaDex
                         {
                             if (posItem.mwItem.UndScrip.LTP > 0 && tGap > 0)
                             {
-                                posItem.IV = bsgreek.fCalcultateImplVol(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, vLow, vHigh, posItem.LTP, 'C');
+                                posItem.IV = bsgreek.BsVolaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, vLow, vHigh, posItem.LTP, 'C');
                                 IVol = posItem.IV;
-                                posItem.dDelta = bsgreek.fCalcultateDelta(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'C');
-                                posItem.dGamma = bsgreek.fCalcultateGamma(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol);
-                                posItem.dVega = nxp(bsgreek.fCalcultateVega(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol));
-                                posItem.dTheta = nxq(bsgreek.fCalcultateTheta(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'C'));
-                                posItem.dRho = nxp(bsgreek.fCalcultateRho(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'C'));
+                                posItem.dDelta = bsgreek.BsDeltaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'C');
+                                posItem.dGamma = bsgreek.BsGammaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol);
+                                posItem.dVega = nxp(bsgreek.BsVegaForwardRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol));
+                                posItem.dTheta = nxq(bsgreek.BsThetaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'C'));
+                                posItem.dRho = nxp(bsgreek.BsRhoRateFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'C'));
                                 posItem.dDelQtyUnltp = posItem.dDelta * posItem.AddNetQty;
                                 opPrice = posItem.OptionPrice();
-                                posItem.Volatility = bsgreek.fCalcultateImplVol(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, vLow, vHigh, opPrice, 'C');
+                                posItem.Volatility = bsgreek.BsVolaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, vLow, vHigh, opPrice, 'C');
                             }
                         }
                         else if (posItem.mwItem.ScripInfo.OptionType == "PE")
                         {
                             if (posItem.mwItem.UndScrip.LTP > 0 && tGap > 0)
                             {
-                                posItem.IV = bsgreek.fCalcultateImplVol(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, vLow, vHigh, posItem.LTP, 'P');
+                                posItem.IV = bsgreek.BsVolaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, vLow, vHigh, posItem.LTP, 'P');
                                 IVol = posItem.IV;
-                                posItem.dDelta = bsgreek.fCalcultateDelta(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'P');
-                                posItem.dGamma = bsgreek.fCalcultateGamma(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol);
-                                posItem.dVega = nxp(bsgreek.fCalcultateVega(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol));
-                                posItem.dTheta = nxq(bsgreek.fCalcultateTheta(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'P'));
-                                posItem.dRho = nxp(bsgreek.fCalcultateRho(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'P'));
+                                posItem.dDelta = bsgreek.BsDeltaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'P');
+                                posItem.dGamma = bsgreek.BsGammaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol);
+                                posItem.dVega = nxp(bsgreek.BsVegaForwardRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol));
+                                posItem.dTheta = nxq(bsgreek.BsThetaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'P'));
+                                posItem.dRho = nxp(bsgreek.BsRhoRateFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'P'));
                                 posItem.dDelQtyUnltp = posItem.dDelta * posItem.AddNetQty;
                                 opPrice = posItem.OptionPrice();
-                                posItem.Volatility = bsgreek.fCalcultateImplVol(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, vLow, vHigh, opPrice, 'C');
+                                posItem.Volatility = bsgreek.BsVolaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, vLow, vHigh, opPrice, 'C');
                             }
                         }
                         posItem.dNetValueLTP = posItem.AddNetQty * posItem.LTP;
@@ -1348,7 +1348,7 @@ namespace SyvaDex
             // Nothing is charted when no position qualifies.
             if (posList.Count > 0)
             {
-                UFT_Invoker.acod(posList, isselect, "MktView", false, "MktView_Chk", "MktView_Graph");
+                UFT_Invoker.InvokeWindow_PayOffPosGraph(posList, isselect, "MktView", false, "MktView_Chk", "MktView_Graph");
             }
         }
 
@@ -1364,7 +1364,7 @@ namespace SyvaDex
 
             if (posList.Count > 0)
             {
-                UFT_Invoker.acod(posList, false, "GNEUTRAL", true, "GNEUTRAL_CHK", "GNEUTRAL_CHART");
+                UFT_Invoker.InvokeWindow_PayOffPosGraph(posList, false, "GNEUTRAL", true, "GNEUTRAL_CHK", "GNEUTRAL_CHART");
             }
         }
 

@@ -220,25 +220,25 @@ namespace SyvaDex
                             {
                                 if (positionsItem.mwItem.ScripInfo.OptionType == "CE")
                                 {
-                                    opPrice = bsGreeks.GetOptionPrice(positionsItem.mwItem.UndScrip.LTP, strikePrice, T, r, b, volatility, 'C');
+                                    opPrice = bsGreeks.BSValForwardRate(positionsItem.mwItem.UndScrip.LTP, strikePrice, T, r, b, volatility, 'C');
                                 }
                                 else
                                 {
-                                    opPrice = bsGreeks.GetOptionPrice(positionsItem.mwItem.UndScrip.LTP, strikePrice, T, r, b, volatility, 'P');
+                                    opPrice = bsGreeks.BSValForwardRate(positionsItem.mwItem.UndScrip.LTP, strikePrice, T, r, b, volatility, 'P');
                                 }
                                 VolSmileItem vitem = new VolSmileItem();
                                 vitem.StrikePrice = strikePrice;
                                 // Looks up the option with the same type at the chosen strike; its
                                 // LTP is the market price solved for IV. It is used without a null
                                 // check.
-                                MarketWatchItem smwitem = ScripsStore.GetMW_ScripItemBySymbol(positionsItem.ExchSeg, positionsItem.mwItem.ScripInfo.InstrumentName, positionsItem.mwItem.ScripInfo.SymbolName, positionsItem.mwItem.ScripInfo.OptionType, strikePrice.ToString(), positionsItem.mwItem.ScripInfo.ExpiryDate, false);
+                                MarketWatchItem smwitem = ScripsStore.GetDerivative(positionsItem.ExchSeg, positionsItem.mwItem.ScripInfo.InstrumentName, positionsItem.mwItem.ScripInfo.SymbolName, positionsItem.mwItem.ScripInfo.OptionType, strikePrice.ToString(), positionsItem.mwItem.ScripInfo.ExpiryDate, false);
                                 if (positionsItem.mwItem.ScripInfo.OptionType == "CE")
                                 {
-                                    vitem.IV = bsGreeks.GetImpliedVolatilityFromOptionPrice(positionsItem.mwItem.UndScrip.LTP, strikePrice, T, r, b, volLow, volHigh, smwitem.LTP, 'C');
+                                    vitem.IV = bsGreeks.BsVolaFwdRate(positionsItem.mwItem.UndScrip.LTP, strikePrice, T, r, b, volLow, volHigh, smwitem.LTP, 'C');
                                 }
                                 else
                                 {
-                                    vitem.IV = bsGreeks.GetImpliedVolatilityFromOptionPrice(positionsItem.mwItem.UndScrip.LTP, strikePrice, T, r, b, volLow, volHigh, smwitem.LTP, 'P');
+                                    vitem.IV = bsGreeks.BsVolaFwdRate(positionsItem.mwItem.UndScrip.LTP, strikePrice, T, r, b, volLow, volHigh, smwitem.LTP, 'P');
                                 }
                                 VolSmileList.Add(vitem);
                             }

@@ -52,18 +52,18 @@ namespace SyvaDex
         public static void RegisterGridOption(MarketWatchViewModel _mktWatch, MarketWatch mktWatchUC)
         {
             StoregMarketList(_mktWatch);
-            ((DevExpress.Xpf.Grid.GridControl)mktWatchUC.MarketWatchGrid).Columns["ColumnIV"].Visible = true;
-            ((DevExpress.Xpf.Grid.GridControl)mktWatchUC.MarketWatchGrid).Columns["ColumnIV"].ShowInColumnChooser = true;
-            ((DevExpress.Xpf.Grid.GridControl)mktWatchUC.MarketWatchGrid).Columns["ColumnDelta"].Visible = true;
-            ((DevExpress.Xpf.Grid.GridControl)mktWatchUC.MarketWatchGrid).Columns["ColumnDelta"].ShowInColumnChooser = true;
-            ((DevExpress.Xpf.Grid.GridControl)mktWatchUC.MarketWatchGrid).Columns["ColumnVega"].Visible = true;
-            ((DevExpress.Xpf.Grid.GridControl)mktWatchUC.MarketWatchGrid).Columns["ColumnVega"].ShowInColumnChooser = true;
-            ((DevExpress.Xpf.Grid.GridControl)mktWatchUC.MarketWatchGrid).Columns["ColumnTheta"].Visible = true;
-            ((DevExpress.Xpf.Grid.GridControl)mktWatchUC.MarketWatchGrid).Columns["ColumnTheta"].ShowInColumnChooser = true;
-            ((DevExpress.Xpf.Grid.GridControl)mktWatchUC.MarketWatchGrid).Columns["ColumnGamma"].Visible = true;
-            ((DevExpress.Xpf.Grid.GridControl)mktWatchUC.MarketWatchGrid).Columns["ColumnGamma"].ShowInColumnChooser = true;
-            ((DevExpress.Xpf.Grid.GridControl)mktWatchUC.MarketWatchGrid).Columns["ColumnRho"].Visible = true;
-            ((DevExpress.Xpf.Grid.GridControl)mktWatchUC.MarketWatchGrid).Columns["ColumnRho"].ShowInColumnChooser = true;
+            ((DevExpress.Xpf.Grid.GridControl)mktWatchUC._MrktWatchGridBx).Columns["ColumnIV"].Visible = true;
+            ((DevExpress.Xpf.Grid.GridControl)mktWatchUC._MrktWatchGridBx).Columns["ColumnIV"].ShowInColumnChooser = true;
+            ((DevExpress.Xpf.Grid.GridControl)mktWatchUC._MrktWatchGridBx).Columns["ColumnDelta"].Visible = true;
+            ((DevExpress.Xpf.Grid.GridControl)mktWatchUC._MrktWatchGridBx).Columns["ColumnDelta"].ShowInColumnChooser = true;
+            ((DevExpress.Xpf.Grid.GridControl)mktWatchUC._MrktWatchGridBx).Columns["ColumnVega"].Visible = true;
+            ((DevExpress.Xpf.Grid.GridControl)mktWatchUC._MrktWatchGridBx).Columns["ColumnVega"].ShowInColumnChooser = true;
+            ((DevExpress.Xpf.Grid.GridControl)mktWatchUC._MrktWatchGridBx).Columns["ColumnTheta"].Visible = true;
+            ((DevExpress.Xpf.Grid.GridControl)mktWatchUC._MrktWatchGridBx).Columns["ColumnTheta"].ShowInColumnChooser = true;
+            ((DevExpress.Xpf.Grid.GridControl)mktWatchUC._MrktWatchGridBx).Columns["ColumnGamma"].Visible = true;
+            ((DevExpress.Xpf.Grid.GridControl)mktWatchUC._MrktWatchGridBx).Columns["ColumnGamma"].ShowInColumnChooser = true;
+            ((DevExpress.Xpf.Grid.GridControl)mktWatchUC._MrktWatchGridBx).Columns["ColumnRho"].Visible = true;
+            ((DevExpress.Xpf.Grid.GridControl)mktWatchUC._MrktWatchGridBx).Columns["ColumnRho"].ShowInColumnChooser = true;
 
             StartPillars();
         }
@@ -128,7 +128,7 @@ namespace SyvaDex
             {
                 if (_symbol is null) continue;
                 var _ivVal = GetIvValueFromQuote(_symbol);
-                var ivVal = _ivVal.GetIvPreci(MarketWatchItem.DefaultIVDivider);
+                var ivVal = UFT_Convertor.GetInPreci(_ivVal ?? 0, MarketWatchItem.DefaultIVDivider);
                 // The IV arrives as a percentage, so 18.5 becomes 0.185 for the model.
                 ivVal = ivVal / 100;
                 
@@ -174,15 +174,15 @@ namespace SyvaDex
                         if (GreeksUnderlying > 0 && timeToExpirationInYears > 0)
                         {
                             //Delta          
-                            _symbol.Delta = blackScholesGreeks.CalculateDelta(GreeksUnderlying, _symbol.ScripInfo.StrikePrice, timeToExpirationInYears, RiskFreeRate, DividendYield, ivVal, 'C');
+                            _symbol.Delta = blackScholesGreeks.BsDeltaFwdRate(GreeksUnderlying, _symbol.ScripInfo.StrikePrice, timeToExpirationInYears, RiskFreeRate, DividendYield, ivVal, 'C');
                             //Gamma           
-                            _symbol.Gamma = blackScholesGreeks.CalculateGamma(GreeksUnderlying, _symbol.ScripInfo.StrikePrice, timeToExpirationInYears, RiskFreeRate, DividendYield, ivVal);
+                            _symbol.Gamma = blackScholesGreeks.BsGammaFwdRate(GreeksUnderlying, _symbol.ScripInfo.StrikePrice, timeToExpirationInYears, RiskFreeRate, DividendYield, ivVal);
                             // Vega           
-                            _symbol.Vega = GreeksRoundVega(blackScholesGreeks.CalculateVega(GreeksUnderlying, _symbol.ScripInfo.StrikePrice, timeToExpirationInYears, RiskFreeRate, DividendYield, ivVal));
+                            _symbol.Vega = GreeksRoundVega(blackScholesGreeks.BsVegaForwardRate(GreeksUnderlying, _symbol.ScripInfo.StrikePrice, timeToExpirationInYears, RiskFreeRate, DividendYield, ivVal));
                             //Theta          
-                            _symbol.Theta = GreeksRoundTheta(blackScholesGreeks.CalculateTheta(GreeksUnderlying, _symbol.ScripInfo.StrikePrice, timeToExpirationInYears, RiskFreeRate, DividendYield, ivVal, 'C'));
+                            _symbol.Theta = GreeksRoundTheta(blackScholesGreeks.BsThetaFwdRate(GreeksUnderlying, _symbol.ScripInfo.StrikePrice, timeToExpirationInYears, RiskFreeRate, DividendYield, ivVal, 'C'));
                             //Rho           
-                            _symbol.Rho = GreeksRoundVega(blackScholesGreeks.CalculateRho(GreeksUnderlying, _symbol.ScripInfo.StrikePrice, timeToExpirationInYears, RiskFreeRate, DividendYield, ivVal, 'C'));
+                            _symbol.Rho = GreeksRoundVega(blackScholesGreeks.BsRhoRateFwdRate(GreeksUnderlying, _symbol.ScripInfo.StrikePrice, timeToExpirationInYears, RiskFreeRate, DividendYield, ivVal, 'C'));
                         }
                     }
                     else if (_symbol.ScripInfo.OptionType == "P")
@@ -190,15 +190,15 @@ namespace SyvaDex
                         if (GreeksUnderlying > 0 && timeToExpirationInYears > 0)
                         {
                             //Delta          
-                            _symbol.Delta = blackScholesGreeks.CalculateDelta(GreeksUnderlying, _symbol.ScripInfo.StrikePrice, timeToExpirationInYears, RiskFreeRate, DividendYield, ivVal, 'P');
+                            _symbol.Delta = blackScholesGreeks.BsDeltaFwdRate(GreeksUnderlying, _symbol.ScripInfo.StrikePrice, timeToExpirationInYears, RiskFreeRate, DividendYield, ivVal, 'P');
                             //Gamma           
-                            _symbol.Gamma = blackScholesGreeks.CalculateGamma(GreeksUnderlying, _symbol.ScripInfo.StrikePrice, timeToExpirationInYears, RiskFreeRate, DividendYield, ivVal);
+                            _symbol.Gamma = blackScholesGreeks.BsGammaFwdRate(GreeksUnderlying, _symbol.ScripInfo.StrikePrice, timeToExpirationInYears, RiskFreeRate, DividendYield, ivVal);
                             // Vega           
-                            _symbol.Vega = GreeksRoundVega(blackScholesGreeks.CalculateVega(GreeksUnderlying, _symbol.ScripInfo.StrikePrice, timeToExpirationInYears, RiskFreeRate, DividendYield, ivVal));
+                            _symbol.Vega = GreeksRoundVega(blackScholesGreeks.BsVegaForwardRate(GreeksUnderlying, _symbol.ScripInfo.StrikePrice, timeToExpirationInYears, RiskFreeRate, DividendYield, ivVal));
                             //Theta          
-                            _symbol.Theta = GreeksRoundTheta(blackScholesGreeks.CalculateTheta(GreeksUnderlying, _symbol.ScripInfo.StrikePrice, timeToExpirationInYears, RiskFreeRate, DividendYield, ivVal, 'P'));
+                            _symbol.Theta = GreeksRoundTheta(blackScholesGreeks.BsThetaFwdRate(GreeksUnderlying, _symbol.ScripInfo.StrikePrice, timeToExpirationInYears, RiskFreeRate, DividendYield, ivVal, 'P'));
                             //Rho           
-                            _symbol.Rho = GreeksRoundVega(blackScholesGreeks.CalculateRho(GreeksUnderlying, _symbol.ScripInfo.StrikePrice, timeToExpirationInYears, RiskFreeRate, DividendYield, ivVal, 'P'));
+                            _symbol.Rho = GreeksRoundVega(blackScholesGreeks.BsRhoRateFwdRate(GreeksUnderlying, _symbol.ScripInfo.StrikePrice, timeToExpirationInYears, RiskFreeRate, DividendYield, ivVal, 'P'));
                         }
                     }
                     NorenStores.UFTEventAggregator_Con.MarketWatchGreeks_QuoteUpdate(_symbol);

@@ -134,7 +134,7 @@ namespace SyvaDex
                 HoldingData = HIParam.Holdingdata;
                 AcctId = HIParam.Holdingdata.AcctId;
                 AccountName = NorenStores.entityStore.GetClientName(AcctId);
-                Product = ExchProd_Data.nmb(HIParam.Holdingdata.Product, NorenConstants.UFTDataForm.Grid);
+                Product = ExchProd_Data.ConvertProduct(HIParam.Holdingdata.Product, NorenConstants.UFTDataForm.Grid);
                 // unsubscribeData splits these two strings on '|' and pairs them by position, so
                 // both must be joined in the same order.
                 ExchSegs = string.Join("|", HIParam.Holdingdata.ExchSegs);
@@ -179,7 +179,7 @@ namespace SyvaDex
             {
                 AcctId = HIParam.Btstholdingdata.AcctId;
                 AccountName = NorenStores.entityStore.GetClientName(AcctId);
-                Product = ExchProd_Data.nmb(HIParam.Btstholdingdata.Product, NorenConstants.UFTDataForm.Grid);
+                Product = ExchProd_Data.ConvertProduct(HIParam.Btstholdingdata.Product, NorenConstants.UFTDataForm.Grid);
                 ExchSegs = string.Join("|", HIParam.Btstholdingdata.ExchSegs);
                 Tokens = string.Join("|", HIParam.Btstholdingdata.Tokens);
                 InteropExchSeg = HIParam.Btstholdingdata.InteropExchSeg;
@@ -440,7 +440,7 @@ namespace SyvaDex
             #region Holding Summay data update
             // Under this privilege the shared market watch items receive the holding quantity,
             // with UsedQty added back onto TotalQty.
-            if (NorenStores.userData.UserPrivilege == UserPrev.DuebleHolding)
+            if (NorenStores.userData.UserPrivilege == MilaBex.NorenConstants.UserPrev.DuebleHolding)
             {
                 if (NSEmwItem != null)
                 {
@@ -555,7 +555,7 @@ namespace SyvaDex
             if (EqualityComparer<T>.Default.Equals(storage, value))
                 return false;
             storage = value;
-            sqk(new PropertyChangedEventArgs(propertyName));
+            OnPropertyChanged(new PropertyChangedEventArgs(propertyName));
             return true;
         }
         #endregion

@@ -252,7 +252,7 @@ namespace SyvaDex
 			string sError = string.Empty;
 			if (SelectedItem == null)
 				return;
-			if (DataValidator.CancelBasket(SelectedItem, ref sError, true) == false)
+			if (DataValidator.CheckBasketAccessForCancel(SelectedItem, ref sError, true) == false)
 				return;
 			// Nothing is sent unless the user presses OK; closing the box or pressing Cancel
 			// returns here.

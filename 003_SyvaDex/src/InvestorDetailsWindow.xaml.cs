@@ -12,6 +12,7 @@ using System.Windows.Data;
 using System.Windows.Media;
 using DevExpress.Xpf.Bars;
 using SyvaDex.UFT_Stores;
+using MilaBex;
 
 namespace SyvaDex
 {

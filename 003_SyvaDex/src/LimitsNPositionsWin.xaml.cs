@@ -184,7 +184,7 @@ namespace SyvaDex
             // IsMatchingBackground; other rows ignore the double click.
             if (NorenStores.userData.IsMatchingBackground(pViewModel.SelectedPosItem.ExchSeg))
             {
-                UFT_Invoker.InvokeOrderWin(pViewModel.SelectedPosItem, false, false, false);
+                UFT_Invoker.InvokeWindow_PositionsView(pViewModel.SelectedPosItem, false, false, false);
             }
         }
 

@@ -220,7 +220,7 @@ namespace SyvaDex
             }
             if (UFT_Helper.IsRoleEnabled(n.cor(-184455208)))
             {
-                ReqBroker.AddThresholdPosAlertsSubscription(NorenStores.NorenUFT_Handler.OnOrdGetAllUserOrders);
+                ReqBroker.AddThresholdPosAlertsSubscription(NorenStores.NorenUFT_Handler.OnInitThresholdData);
             }
 
             ReqBroker.AddSqrOffAlertSub();
@@ -304,9 +304,9 @@ namespace SyvaDex
             {
                 // The null-conditional makes the comparison false when the store is null, so
                 // holdings are not requested in that case.
-                if (NorenStores.entityStore?.nkc().Count > 0)
+                if (NorenStores.entityStore?.GetAccounts().Count > 0)
                 {
-                    ReqBroker.SendGetHoldingsforInvestor(NorenStores.redViewHoldingsViewModel.vth, NorenStores.entityStore?.nkc()[0], n.cor(-184317514));
+                    ReqBroker.SendGetHoldingsforInvestor(NorenStores.redViewHoldingsViewModel.vth, NorenStores.entityStore?.GetAccounts()[0], n.cor(-184317514));
                 }
             }
 
@@ -436,7 +436,7 @@ namespace SyvaDex
                 PerfMonitor.PerfStop($"bultakProgressDspChanged ");
                 Increment();
                 scripsLoaded = true;
-                ScripsStore.xyt();
+                ScripsStore.BuildScripIndexes();
                 // Starts the request chain only after the scrips have loaded, so the startup
                 // requests always run after the instrument data is in place.
                 ProcessNextRequest();
@@ -455,7 +455,7 @@ namespace SyvaDex
             Increment();
             // A zero snapshot is recorded in LoginPrefPage.WaitDone before the request is sent, and the
             // same value is passed with the request.
-            ulong scripSnapshot = ScripsStore.aiqr(exchange);
+            ulong scripSnapshot = ScripsStore.GetExchUpdTime(exchange);
             LoginPrefPage.WaitDone = (scripSnapshot == 0);
             ReqBroker.Send_GetScripsRequest(NorenStores.NorenUFT_Handler.rmq, exchange, scripSnapshot);
         }

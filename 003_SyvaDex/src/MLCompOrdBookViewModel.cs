@@ -42,15 +42,15 @@ namespace SyvaDex
 		/// so an order missing from this map cannot be modified unless it is itself top level.
 		/// </summary>
 		readonly Dictionary<string, OrderBookItem> _OrderBookLookup = [];
-		public ObservableCollection<OrderBookItem> OrderBookList { get => _OrderBookList; set { if (Equals(_OrderBookList, value)) return; _OrderBookList = value; Raise(() => OrderBookList); } }
+		public ObservableCollection<OrderBookItem> OrderBookList { get => _OrderBookList; set { if (Equals(_OrderBookList, value)) return; _OrderBookList = value; OnPropertyChanged(nameof(OrderBookList)); } }
 		ObservableCollection<OrderBookItem> _OrderBookList;
 
-		public ObservableCollection<OrderBookItem> SelectedItems { get => _SelectedItems; set { if (Equals(_SelectedItems, value)) return; _SelectedItems = value; Raise(() => SelectedItems); } }
+		public ObservableCollection<OrderBookItem> SelectedItems { get => _SelectedItems; set { if (Equals(_SelectedItems, value)) return; _SelectedItems = value; OnPropertyChanged(nameof(SelectedItems)); } }
 		ObservableCollection<OrderBookItem> _SelectedItems;
 
 		public ObservableCollection<OrderBookItem>? OrdersList => NorenStores.multiLegOrderBookViewModel?.MLCompOrders;
 
-		public OrderBookItem SelectedItem { get => _SelectedItem; set { if (Equals(_SelectedItem, value)) return; _SelectedItem = value; Raise(() => SelectedItem); } }
+		public OrderBookItem SelectedItem { get => _SelectedItem; set { if (Equals(_SelectedItem, value)) return; _SelectedItem = value; OnPropertyChanged(nameof(SelectedItem)); } }
 		OrderBookItem _SelectedItem;
 
 		public OrderBookItem ActualSelectedItem
@@ -64,7 +64,7 @@ namespace SyvaDex
 			{
 				if (Equals(_ActualSelectedItem, value)) return;
 				_ActualSelectedItem = value;
-				Raise(() => ActualSelectedItem);
+				OnPropertyChanged(nameof(ActualSelectedItem));
 
 				if (_ActualSelectedItem != null)
 				{
@@ -88,24 +88,24 @@ namespace SyvaDex
 
 		public OrderBookItem _ActualSelectedItem;
 
-		public RCommand<object> cmdModifyOrder { get => _cmdModifyOrder; set { if (Equals(_cmdModifyOrder, value)) return; _cmdModifyOrder = value; Raise(() => cmdModifyOrder); } }
+		public RCommand<object> cmdModifyOrder { get => _cmdModifyOrder; set { if (Equals(_cmdModifyOrder, value)) return; _cmdModifyOrder = value; OnPropertyChanged(nameof(cmdModifyOrder)); } }
 		RCommand<object> _cmdModifyOrder;
-		public RCommand<object> cmdCancelOrder { get => _cmdCancelOrder; set { if (Equals(_cmdCancelOrder, value)) return; _cmdCancelOrder = value; Raise(() => cmdCancelOrder); } }
+		public RCommand<object> cmdCancelOrder { get => _cmdCancelOrder; set { if (Equals(_cmdCancelOrder, value)) return; _cmdCancelOrder = value; OnPropertyChanged(nameof(cmdCancelOrder)); } }
 		RCommand<object> _cmdCancelOrder;
-		public RelayCommand cmdExpandAll { get => _cmdExpandAll; set { if (Equals(_cmdExpandAll, value)) return; _cmdExpandAll = value; Raise(() => cmdExpandAll); } }
+		public RelayCommand cmdExpandAll { get => _cmdExpandAll; set { if (Equals(_cmdExpandAll, value)) return; _cmdExpandAll = value; OnPropertyChanged(nameof(cmdExpandAll)); } }
 		RelayCommand _cmdExpandAll;
-		public RelayCommand cmdCollapseAll { get => _cmdCollapseAll; set { if (Equals(_cmdCollapseAll, value)) return; _cmdCollapseAll = value; Raise(() => cmdCollapseAll); } }
+		public RelayCommand cmdCollapseAll { get => _cmdCollapseAll; set { if (Equals(_cmdCollapseAll, value)) return; _cmdCollapseAll = value; OnPropertyChanged(nameof(cmdCollapseAll)); } }
 		RelayCommand _cmdCollapseAll;
-		public RCommand<object> cmdAcceptOrder { get => _cmdAcceptOrder; set { if (Equals(_cmdAcceptOrder, value)) return; _cmdAcceptOrder = value; Raise(() => cmdAcceptOrder); } }
+		public RCommand<object> cmdAcceptOrder { get => _cmdAcceptOrder; set { if (Equals(_cmdAcceptOrder, value)) return; _cmdAcceptOrder = value; OnPropertyChanged(nameof(cmdAcceptOrder)); } }
 		RCommand<object> _cmdAcceptOrder;
-		public RCommand<object> cmdRejectOrder { get => _cmdRejectOrder; set { if (Equals(_cmdRejectOrder, value)) return; _cmdRejectOrder = value; Raise(() => cmdRejectOrder); } }
+		public RCommand<object> cmdRejectOrder { get => _cmdRejectOrder; set { if (Equals(_cmdRejectOrder, value)) return; _cmdRejectOrder = value; OnPropertyChanged(nameof(cmdRejectOrder)); } }
 		RCommand<object> _cmdRejectOrder;
-		public RCommand<object> cmdOrderLinkBlu { get => _cmdOrderLinkBlu; set { if (Equals(_cmdOrderLinkBlu, value)) return; _cmdOrderLinkBlu = value; Raise(() => cmdOrderLinkBlu); } }
+		public RCommand<object> cmdOrderLinkBlu { get => _cmdOrderLinkBlu; set { if (Equals(_cmdOrderLinkBlu, value)) return; _cmdOrderLinkBlu = value; OnPropertyChanged(nameof(cmdOrderLinkBlu)); } }
 		RCommand<object> _cmdOrderLinkBlu;
-		public RCommand<object> cmdOrderUnlinkBlu { get => _cmdOrderUnlinkBlu; set { if (Equals(_cmdOrderUnlinkBlu, value)) return; _cmdOrderUnlinkBlu = value; Raise(() => cmdOrderUnlinkBlu); } }
+		public RCommand<object> cmdOrderUnlinkBlu { get => _cmdOrderUnlinkBlu; set { if (Equals(_cmdOrderUnlinkBlu, value)) return; _cmdOrderUnlinkBlu = value; OnPropertyChanged(nameof(cmdOrderUnlinkBlu)); } }
 		RCommand<object> _cmdOrderUnlinkBlu;
-		public RCommand<object> cmdBuyOrdEntry { get => _cmdBuyOrdEntry; set { if (Equals(_cmdBuyOrdEntry, value)) return; _cmdBuyOrdEntry = value; Raise(() => cmdBuyOrdEntry); } }
-		public RCommand<object> cmdSellOrdEntry { get => _cmdSellOrdEntry; set { if (Equals(_cmdSellOrdEntry, value)) return; _cmdSellOrdEntry = value; Raise(() => cmdSellOrdEntry); } }
+		public RCommand<object> cmdBuyOrdEntry { get => _cmdBuyOrdEntry; set { if (Equals(_cmdBuyOrdEntry, value)) return; _cmdBuyOrdEntry = value; OnPropertyChanged(nameof(cmdBuyOrdEntry)); } }
+		public RCommand<object> cmdSellOrdEntry { get => _cmdSellOrdEntry; set { if (Equals(_cmdSellOrdEntry, value)) return; _cmdSellOrdEntry = value; OnPropertyChanged(nameof(cmdSellOrdEntry)); } }
 		RCommand<object> _cmdBuyOrdEntry;
 		RCommand<object> _cmdSellOrdEntry;
 
@@ -134,18 +134,18 @@ namespace SyvaDex
 			_vwCompOrdBook = obj;
 		}
 
-		public OrderBookItem prevSelectedItem { get => _prevSelectedItem; set { if (Equals(_prevSelectedItem, value)) return; _prevSelectedItem = value; Raise(() => prevSelectedItem); } }
+		public OrderBookItem prevSelectedItem { get => _prevSelectedItem; set { if (Equals(_prevSelectedItem, value)) return; _prevSelectedItem = value; OnPropertyChanged(nameof(prevSelectedItem)); } }
 		OrderBookItem _prevSelectedItem;
 
-		public RCommand<object> cmdReGenerateOrder { get => _cmdReGenerateOrder; set { if (Equals(_cmdReGenerateOrder, value)) return; _cmdReGenerateOrder = value; Raise(() => cmdReGenerateOrder); } }
+		public RCommand<object> cmdReGenerateOrder { get => _cmdReGenerateOrder; set { if (Equals(_cmdReGenerateOrder, value)) return; _cmdReGenerateOrder = value; OnPropertyChanged(nameof(cmdReGenerateOrder)); } }
 		RCommand<object> _cmdReGenerateOrder;
-		public RCommand<object> cmdExitOrder { get => _cmdExitOrder; set { if (Equals(_cmdExitOrder, value)) return; _cmdExitOrder = value; Raise(() => cmdExitOrder); } }
+		public RCommand<object> cmdExitOrder { get => _cmdExitOrder; set { if (Equals(_cmdExitOrder, value)) return; _cmdExitOrder = value; OnPropertyChanged(nameof(cmdExitOrder)); } }
 		RCommand<object> _cmdExitOrder;
-		public RCommand<object> cmdUpdateLimits { get => _cmdUpdateLimits; set { if (Equals(_cmdUpdateLimits, value)) return; _cmdUpdateLimits = value; Raise(() => cmdUpdateLimits); } }
+		public RCommand<object> cmdUpdateLimits { get => _cmdUpdateLimits; set { if (Equals(_cmdUpdateLimits, value)) return; _cmdUpdateLimits = value; OnPropertyChanged(nameof(cmdUpdateLimits)); } }
 		RCommand<object> _cmdUpdateLimits;
-		public RCommand<object> cmdOrderHistory { get => _cmdOrderHistory; set { if (Equals(_cmdOrderHistory, value)) return; _cmdOrderHistory = value; Raise(() => cmdOrderHistory); } }
+		public RCommand<object> cmdOrderHistory { get => _cmdOrderHistory; set { if (Equals(_cmdOrderHistory, value)) return; _cmdOrderHistory = value; OnPropertyChanged(nameof(cmdOrderHistory)); } }
 		RCommand<object> _cmdOrderHistory;
-		public RCommand<object> cmdRiskViolations { get => _cmdRiskViolations; set { if (Equals(_cmdRiskViolations, value)) return; _cmdRiskViolations = value; Raise(() => cmdRiskViolations); } }
+		public RCommand<object> cmdRiskViolations { get => _cmdRiskViolations; set { if (Equals(_cmdRiskViolations, value)) return; _cmdRiskViolations = value; OnPropertyChanged(nameof(cmdRiskViolations)); } }
 		RCommand<object> _cmdRiskViolations;
 
 		int _iCompOrd;
@@ -158,7 +158,7 @@ namespace SyvaDex
 			{
 				if (_iCompOrd == value) return;
 				_iCompOrd = value;
-				Raise(() => iCompOrd);
+				OnPropertyChanged(nameof(iCompOrd));
 				NorenStores.SettingStore.iCompOrd = _iCompOrd; // saving value in setting store
 			}
 		}
@@ -202,7 +202,7 @@ namespace SyvaDex
 				return;
 			}
 			RedSqroff objReq = new();
-			objReq.Product = ExchProd_Data.ConvertOmsProductFromMW3(SelectedItem.Product);
+			objReq.Product = ExchProd_Data.ConvertProduct(SelectedItem.Product);
 			if (SelectedItem.SnoOrderType == UFTConstants.CONST_STR_FOR_SNO || SelectedItem.SnoOrderType == UFTConstants.CONST_STR_FOR_SNO_RM)
 			{
 				objReq.NorenOrdNum = ulong.Parse(SelectedItem.SnoNorenOrdNum);
@@ -226,7 +226,7 @@ namespace SyvaDex
 				return;
 			}
 			RedSqroff objReq = new();
-			objReq.Product = ExchProd_Data.ConvertOmsProductFromMW3(SelectedItem.Product);
+			objReq.Product = ExchProd_Data.ConvertProduct(SelectedItem.Product);
 			if (SelectedItem.SnoOrderType == UFTConstants.CONST_STR_FOR_SNO || SelectedItem.SnoOrderType == UFTConstants.CONST_STR_FOR_SNO_RM)
 			{
 				objReq.NorenOrdNum = ulong.Parse(SelectedItem.SnoNorenOrdNum);
@@ -262,7 +262,7 @@ namespace SyvaDex
 			};
 			if (!string.IsNullOrEmpty(objLvl.strSegment)) objReq.Segment = objLvl.strSegment;
 			else if (!string.IsNullOrEmpty(objLvl.strExchange)) objReq.ExchSeg = objLvl.strExchange;
-			if (!string.IsNullOrEmpty(objLvl.strProduct)) objReq.Product = ExchProd_Data.ConvertOmsProductFromMW3(objLvl.strProduct);
+			if (!string.IsNullOrEmpty(objLvl.strProduct)) objReq.Product = ExchProd_Data.ConvertProduct(objLvl.strProduct);
 			ReqBroker.ReqGetEntityLimitsToSet(new OnResponse(NorenStores.RespHandler.OnEntityLimits), objReq, true, UFTConstants.CONST_STR_GET_ENTITY_LIMIT_FROM_ORD_BOOK);
 		}
 
@@ -473,7 +473,7 @@ namespace SyvaDex
 			// Validation is run against the modify view after its content is set, then the window
 			// is shown.
 			DataValidator.FormValidation(NorenStores.ModifyOrderStore.ModifyOrderView.FormPanel, NorenStores.ModifyOrderStore.ModifyOrderView.FormData, winModify);
-			UFT_Invoker.ShowWindow(winModify, false, null);
+			UFT_Invoker.InvokeWindow(winModify, false, null);
 		}
 		/// <summary>
 		/// The confirmation box appears right after the request is sent, not after any reply, and

@@ -238,7 +238,7 @@ namespace SyvaDex
             }
 
             RedSqroff redSqroff = new RedSqroff();
-            redSqroff.Product = ExchProd_Data.uft2InternalProduct(SelectedItem.Product, UFTDataForm.eNoren);
+            redSqroff.Product = ExchProd_Data.ConvertProduct(SelectedItem.Product, UFTDataForm.eNoren);
 
             // For SNO close and reverse orders the request carries the SNO order number instead of
             // the row's own number. Either text must parse as an unsigned number, or ulong.Parse
@@ -269,7 +269,7 @@ namespace SyvaDex
                 return;
             }
             RedSqroff redSqroff = new RedSqroff();
-            redSqroff.Product = ExchProd_Data.uft2InternalProduct(SelectedItem.Product, UFTDataForm.eNoren);
+            redSqroff.Product = ExchProd_Data.ConvertProduct(SelectedItem.Product, UFTDataForm.eNoren);
 
             if (SelectedItem.SnoOrderType == UFTConstants.SNO_CLOSE || SelectedItem.SnoOrderType == UFTConstants.SNO_REVERSE)
                 redSqroff.NorenOrdNum = ulong.Parse(SelectedItem.SnoNorenOrdNum);
@@ -310,7 +310,7 @@ namespace SyvaDex
                 getParamInput.ExchSeg = lvlInfo.strExchange;
 
             if (!string.IsNullOrEmpty(lvlInfo.strProduct))
-                getParamInput.Product = ExchProd_Data.uft2InternalProduct(lvlInfo.strProduct, UFTDataForm.eNoren);
+                getParamInput.Product = ExchProd_Data.ConvertProduct(lvlInfo.strProduct, UFTDataForm.eNoren);
 
             MilaBex.ReqBroker.ReqGetEntityLimitsToSet(
                 stoLimits.NewGetLvlValuesHandler,
@@ -481,7 +481,7 @@ namespace SyvaDex
                 {
                     if (!String.IsNullOrEmpty(item.OrderNum))
                     {
-                        if (DataValidator.ValidateUserForOrder(item, ref strErrDetails, false, true))
+                        if (DataValidator.CanModifyOrder(item, ref strErrDetails, false, true))
                         {
                             lstStr.Add(item.OrderNum);
                         }
@@ -545,7 +545,7 @@ namespace SyvaDex
         {
             if (SelectedItem == null)
                 return;
-            if (DataValidator.ValidateUserForOrder(SelectedItem, true) == false)
+            if (DataValidator.CanModifyOrder(SelectedItem, true) == false)
                 return;
 
             // Modification is allowed when either the price type or the op type is a limit. A
@@ -597,10 +597,10 @@ namespace SyvaDex
             stoOEWindow.SetOrderEntryViewModel((OrderEntryWindowViewModel)stoOrdEntryVMdl);
             ordEntryWindow.AddWindowContent(stoOEScreen.winOrdEntryUserControl);
 
-            DataValidator.ValidateForModifyOrder(stoOEScreen.winOrdEntryUserControl.txtLimitPrice,
+            DataValidator.FocusPriceOrQtyForModify(stoOEScreen.winOrdEntryUserControl.txtLimitPrice,
                                                  stoOEScreen.winOrdEntryUserControl.txtQty,
                                                  ordEntryWindow);
-            UFT_Invoker.ShowWindow(ordEntryWindow, false, null);
+            UFT_Invoker.InvokeWindow(ordEntryWindow, false, null);
 
         }
 

@@ -741,7 +741,7 @@ namespace SyvaDex
             try
             {
                 if (pwi.pvc.Tag != null)
-                    SystemTime = ScripsStore.xyh == "DAT"
+                    SystemTime = ScripsStore.SelectedKey == "DAT"
                     ? DateTime.Now.ToString(pwi.pvc.Tag.ToString())
                     : ScripsStore.xyg;
             }
@@ -923,7 +923,7 @@ namespace SyvaDex
                         }
                         else
                         {
-                            UFT_Invoker.acod(Url, Parameters, ent.UserSessOtp, 0, _lastLaunchedItem, isReadOnly);
+                            UFT_Invoker.InvokeWindow_SecureUrlLauncher(Url, Parameters, ent.UserSessOtp, 0, _lastLaunchedItem, isReadOnly);
                         }
                     }
                     else

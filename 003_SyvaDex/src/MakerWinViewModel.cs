@@ -62,7 +62,7 @@ namespace SyvaDex
         public void SubmitIat()
         {
             //----------
-            if (!_made._clientSearchBox.DrrValidate(_made))
+            if (!_made._clientSearchBox.ValidateSelection(_made))
             {
                 _made.ShowMessageBox("Maker Checker", "Please select a client.", MilaBex.NorenConstants.IconType.Error);
                 return;
@@ -84,7 +84,7 @@ namespace SyvaDex
             pack.EntityId = _made._clientSearchBox.ClientCode;
             // Cash is typed in rupees and sent in paisa, e.g. "12.50" becomes 1250 before the cast
             // to double.
-            pack.AuxDaylongCash = (double)MilaBex.PriceConvertor.ConvertRupeesToPaisa(Cash);
+            pack.AuxDaylongCash = (double)MilaBex.PriceConvertor.ConvertRupeesToPaisa(Cash, null);
             pack.RemarksText = Remarks;
 
 

@@ -143,7 +143,7 @@ namespace SyvaDex
                     return;
 
 
-                UFT_Invoker.AddSetOrder(ObjViewModelLocal.SelectedPositionItem, false, true, false);
+                UFT_Invoker.InvokeWindow_PositionsView(ObjViewModelLocal.SelectedPositionItem, false, true, false);
             }
         }
 

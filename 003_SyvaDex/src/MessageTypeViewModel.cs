@@ -319,7 +319,7 @@ namespace SyvaDex
                 data = SelectedMsgTypeItem.GetUIMessageProto();
                 // The instrument key is "segment|symbol", and nothing opens when the scrip is not
                 // in the market watch store.
-                var instrument = ScripsStore.Instance.GetMWScrip(data.ExchSeg + '|' + data.TradingSymbol);
+                var instrument = ScripsStore.GetByExchTrdSymKey(data.ExchSeg + '|' + data.TradingSymbol);
                 if (data.ShouldSerializeTransType())
                     isBuy = data.TransType == "B" ? true : false;
                 if (instrument != null)
@@ -327,11 +327,11 @@ namespace SyvaDex
                     // The richest overload is used for the prices present: entry, stop and target,
                     // then entry and stop, then entry only.
                     if (data.ShouldSerializeProfitPrice() && data.ShouldSerializeStopPrice())
-                        UFT_Invoker.CallShowOrderWindow(instrument, isBuy, MilaBex.UFT_Convertor.GetDoubleValue(data.RecoPrice), MilaBex.UFT_Convertor.GetDoubleValue(data.StopPrice), MilaBex.UFT_Convertor.GetDoubleValue(data.ProfitPrice));
+                        UFT_Invoker.InvokeBOOrderPage(instrument, isBuy, MilaBex.UFT_Convertor.GetDoubleValue(data.RecoPrice), MilaBex.UFT_Convertor.GetDoubleValue(data.ProfitPrice), MilaBex.UFT_Convertor.GetDoubleValue(data.StopPrice));
                     else if (data.ShouldSerializeStopPrice())
-                        UFT_Invoker.CallShowOrderWindow(instrument, isBuy, MilaBex.UFT_Convertor.GetDoubleValue(data.RecoPrice), MilaBex.UFT_Convertor.GetDoubleValue(data.StopPrice));
+                        UFT_Invoker.InvokeCOOrderPage(instrument, isBuy, MilaBex.UFT_Convertor.GetDoubleValue(data.RecoPrice), MilaBex.UFT_Convertor.GetDoubleValue(data.StopPrice));
                     else
-                        UFT_Invoker.CallShowOrderWindow(instrument, isBuy, false, MilaBex.UFT_Convertor.GetDoubleValue(data.RecoPrice));
+                        UFT_Invoker.InvokeAmoOrderPage(instrument, isBuy, false, MilaBex.UFT_Convertor.GetDoubleValue(data.RecoPrice));
                 }
             }
         }
@@ -347,17 +347,17 @@ namespace SyvaDex
                 if (SelectedMsgTypeItem.EnumMsgType != UIMsgType.BUY_RECOMMENDATION && SelectedMsgTypeItem.EnumMsgType != UIMsgType.SELL_RECOMMENDATION && SelectedMsgTypeItem.EnumMsgType != UIMsgType.MKT_MSGS)
                     return;
                 data = SelectedMsgTypeItem.GetUIMessageProto();
-                var instrument = ScripsStore.Instance.GetMWScrip(data.ExchSeg + '|' + data.TradingSymbol);
+                var instrument = ScripsStore.GetByExchTrdSymKey(data.ExchSeg + '|' + data.TradingSymbol);
                 if (data.ShouldSerializeTransType())
                     isBuy = data.TransType == "B" ? true : false;
                 if (instrument != null)
                 {
                     if (data.ShouldSerializeProfitPrice() && data.ShouldSerializeStopPrice())
-                        UFT_Invoker.CallShowOrderWindow(instrument, isBuy, MilaBex.UFT_Convertor.GetDoubleValue(data.RecoPrice), MilaBex.UFT_Convertor.GetDoubleValue(data.StopPrice), MilaBex.UFT_Convertor.GetDoubleValue(data.ProfitPrice));
+                        UFT_Invoker.InvokeBOOrderPage(instrument, isBuy, MilaBex.UFT_Convertor.GetDoubleValue(data.RecoPrice), MilaBex.UFT_Convertor.GetDoubleValue(data.ProfitPrice), MilaBex.UFT_Convertor.GetDoubleValue(data.StopPrice));
                     else if (data.ShouldSerializeStopPrice())
-                        UFT_Invoker.CallShowOrderWindow(instrument, isBuy, MilaBex.UFT_Convertor.GetDoubleValue(data.RecoPrice), MilaBex.UFT_Convertor.GetDoubleValue(data.StopPrice));
+                        UFT_Invoker.InvokeCOOrderPage(instrument, isBuy, MilaBex.UFT_Convertor.GetDoubleValue(data.RecoPrice), MilaBex.UFT_Convertor.GetDoubleValue(data.StopPrice));
                     else
-                        UFT_Invoker.CallShowOrderWindow(instrument, isBuy, false, MilaBex.UFT_Convertor.GetDoubleValue(data.RecoPrice));
+                        UFT_Invoker.InvokeAmoOrderPage(instrument, isBuy, false, MilaBex.UFT_Convertor.GetDoubleValue(data.RecoPrice));
                 }
             }
         }

@@ -209,7 +209,7 @@ namespace SyvaDex
             {
                 if (IsCli)
                 {
-                    AccountId = reportWnd.clientSearchBox.GetUserInputText();
+                    AccountId = reportWnd.clientSearchBox.__getSelectedViewId();
                 }
                 else if (IsPro)
                 {
@@ -217,7 +217,7 @@ namespace SyvaDex
                 }
                 else
                 {
-                    AccountId = reportWnd.clientSearchBox.GetUserInputText();
+                    AccountId = reportWnd.clientSearchBox.__getSelectedViewId();
                 }
 
             }
@@ -257,7 +257,7 @@ namespace SyvaDex
             modifiedFillsObj.OrderNumber = _modifiedFillEntry.NorenOrdNum.ToString();
             modifiedFillsObj.Exchange = _modifiedFillEntry.ExchSeg;
             modifiedFillsObj.PriceType = _modifiedFillEntry.PriceType;
-            modifiedFillsObj.Product = ExchProd_Data.getProductBasedOnExchange(_modifiedFillEntry.Product, NorenConstants.UFTDataForm.None);
+            modifiedFillsObj.Product = ExchProd_Data.ConvertProduct(_modifiedFillEntry.Product, NorenConstants.UFTDataForm.None);
 
             if (_modifiedFillEntry.ShouldSerializeRejReason())
             {
@@ -288,7 +288,7 @@ namespace SyvaDex
             // message token and its data drives quantity and price scaling below; when not found,
             // scripData stays null for those conversions.
             if (modifiedFillsObj.ScripInfo == null)
-                modifiedFillsObj.ScripInfo = ScripsStore.getUniqueScrip(modifiedFillsObj.Exchange, modifiedFillsObj.TradingSymbol, modifiedFillsObj.Token);
+                modifiedFillsObj.ScripInfo = ScripsStore.FindScrip(modifiedFillsObj.Exchange, modifiedFillsObj.TradingSymbol, modifiedFillsObj.Token);
 
             if (modifiedFillsObj.ScripInfo != null)
             {
@@ -301,7 +301,7 @@ namespace SyvaDex
 
             if (_modifiedFillEntry.ShouldSerializeFillTime())
             {
-                modifiedFillsObj.TradeTime = UFT_Convertor.ConvertStringToDateTime(_modifiedFillEntry.FillTime);
+                modifiedFillsObj.TradeTime = _modifiedFillEntry.FillTime;
             }
 
             if (_modifiedFillEntry.ShouldSerializeFillId())

@@ -296,10 +296,10 @@ namespace SyvaDex
             ScripSearchBox_3.AttachFormDataProvider();
             ScripSearchBox_4.AttachFormDataProvider();
 
-            ScripSearchBox_1.SetSearchExchange(selText);
-            ScripSearchBox_2.SetSearchExchange(selText);
-            ScripSearchBox_3.SetSearchExchange(selText);
-            ScripSearchBox_4.SetSearchExchange(selText);
+            ScripSearchBox_1.SetExchangeFilter(selText);
+            ScripSearchBox_2.SetExchangeFilter(selText);
+            ScripSearchBox_3.SetExchangeFilter(selText);
+            ScripSearchBox_4.SetExchangeFilter(selText);
         }
 
         private void exchSelectionChanged_2(object sender, SelectionChangedEventArgs e)

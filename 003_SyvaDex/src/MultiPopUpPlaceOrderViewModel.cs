@@ -174,7 +174,7 @@ namespace SyvaDex
             {
                 // The market watch lookup key is the exchange segment and trading symbol joined by
                 // ScripKeySeparator.
-                UFT_Stores.MarketWatchItem mwItem = ScripsStore.GetMarketWatchItem
+                UFT_Stores.MarketWatchItem mwItem = ScripsStore.GetByExchTrdSymKey
                     (CurrentScrip.ExchSeg + ScripKeySeparator + CurrentScrip.TradingSymbol);
 
 
@@ -193,16 +193,16 @@ namespace SyvaDex
                     // recommended and stop prices; otherwise it gets the recommended price alone.
                     if (CurrentScrip.ShouldSerializeProfitPrice() && CurrentScrip.ShouldSerializeStopPrice())
                     {
-                        UFT_Invoker.OpenOrderWindow(mwItem, IsBUY, CurrentScrip.RecoPrice.GetDoubleValue(), 
-                            CurrentScrip.StopPrice.GetDoubleValue(), CurrentScrip.ProfitPrice.GetDoubleValue());
+                        UFT_Invoker.InvokeBOOrderPage(mwItem, IsBUY, CurrentScrip.RecoPrice.GetDoubleValue(), 
+                            CurrentScrip.ProfitPrice.GetDoubleValue(), CurrentScrip.StopPrice.GetDoubleValue());
                     }
                     else if (CurrentScrip.ShouldSerializeStopPrice())
                     {
-                        UFT_Invoker.OpenOrderWindow(mwItem, IsBUY, CurrentScrip.RecoPrice.GetDoubleValue(), CurrentScrip.StopPrice.GetDoubleValue());
+                        UFT_Invoker.InvokeCOOrderPage(mwItem, IsBUY, CurrentScrip.RecoPrice.GetDoubleValue(), CurrentScrip.StopPrice.GetDoubleValue());
                     }
                     else
                     {
-                        UFT_Invoker.OpenOrderWindow(mwItem, IsBUY, false, CurrentScrip.RecoPrice.GetDoubleValue(), null);
+                        UFT_Invoker.InvokeOrderPage1(mwItem, IsBUY, false, CurrentScrip.RecoPrice.GetDoubleValue(), null);
                     }
                 }
 

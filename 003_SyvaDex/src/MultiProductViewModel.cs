@@ -112,7 +112,7 @@ namespace SyvaDex
             // Starts from all allowed products; after each position this list is narrowed to that
             // position's targets, so the final choice is limited to products valid for every
             // position processed.
-            foreach (string prod in ExchProd_Data.AllowedProducts)
+            foreach (string prod in ExchProd_Data.exchList)
             {
                 exchSegList.Add(prod);
             }
@@ -126,8 +126,8 @@ namespace SyvaDex
                     UFT_Helper.ShowMessageBox(null, "UFT Trader", "You cannot convert FOREX scrips.", IconType.Warning);
                     return 0;
                 }
-                else if (position.Product == ExchProd_Data.GetProduct("MIS") ||
-                    position.Product == ExchProd_Data.GetProduct("I"))
+                else if (position.Product == ExchProd_Data.ConvertProduct("MIS") ||
+                    position.Product == ExchProd_Data.ConvertProduct("I"))
                 {
                     string errmsg = string.Format(
                         "You cannot convert intraday position {0} using convert utility", 
@@ -308,8 +308,8 @@ namespace SyvaDex
                 orderClass.ExchSeg = pos.ExchSeg;
                 orderClass.TradingSymbol = pos.TradingSymbol;
 
-                orderClass.PrevProduct = ExchProd_Data.GetProduct(pos.OldProduct, UFTDataForm.DataConversion);
-                orderClass.Product = ExchProd_Data.GetProduct(SelectedProduct, UFTDataForm.DataConversion);
+                orderClass.PrevProduct = ExchProd_Data.ConvertProduct(pos.OldProduct, UFTDataForm.DataConversion);
+                orderClass.Product = ExchProd_Data.ConvertProduct(SelectedProduct, UFTDataForm.DataConversion);
                 orderClass.AcctId = pos.AcctId;
                 orderClass.OrdSrc = UFTConstants.ORDER_SOURCE_WEB;
 
@@ -330,8 +330,8 @@ namespace SyvaDex
                     orderClass3.ExchSeg = pos.ExchSeg;
                     orderClass3.TradingSymbol = pos.TradingSymbol;
 
-                    orderClass3.PrevProduct = ExchProd_Data.GetProduct(pos.OldProduct, UFTDataForm.DataConversion);
-                    orderClass3.Product = ExchProd_Data.GetProduct(SelectedProduct, UFTDataForm.DataConversion);
+                    orderClass3.PrevProduct = ExchProd_Data.ConvertProduct(pos.OldProduct, UFTDataForm.DataConversion);
+                    orderClass3.Product = ExchProd_Data.ConvertProduct(SelectedProduct, UFTDataForm.DataConversion);
                     orderClass3.AcctId = pos.AcctId;
                     orderClass3.OrdSrc = UFTConstants.ORDER_SOURCE_WEB;
                     OrderBroker.SendPositionConversion(orderClass3, OnConversionResponse, orderMsg);

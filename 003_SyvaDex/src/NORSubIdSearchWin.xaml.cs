@@ -33,7 +33,7 @@ namespace SyvaDex
         public override void OnShowWindow(object[] existing_parameters)
         {
             base.OnShowWindow(existing_parameters);
-            cucSBGlobatClientSearchBox.ClearSearch();
+            cucSBGlobatClientSearchBox.ResetToDefault();
 
             if (_ViewModel.TargetSubIdList.Count > 0)
                 _ViewModel.TargetSubIdList.Clear();

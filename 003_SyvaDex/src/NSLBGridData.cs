@@ -49,7 +49,7 @@ public sealed class NSLBGridData : ObservableObject
                 return;
             }
             exchSeg = value;
-            nsLBGridData.sqk(j.bak);
+            nsLBGridData.OnPropertyChanged(j.bak);
         }
     }
     public string? TransType
@@ -66,7 +66,7 @@ public sealed class NSLBGridData : ObservableObject
                 return;
             }
             transType = value;
-            nsLBGridData.sqk(j.ckc);
+            nsLBGridData.OnPropertyChanged(j.ckc);
         }
     }
     public string Product
@@ -83,7 +83,7 @@ public sealed class NSLBGridData : ObservableObject
                 return;
             }
             product = value;
-            nsLBGridData.sqk(j.bxy);
+            nsLBGridData.OnPropertyChanged(j.bxy);
         }
     }
     public string? AcctId
@@ -100,7 +100,7 @@ public sealed class NSLBGridData : ObservableObject
                 return;
             }
             acctId = value;
-            nsLBGridData.sqk(j.acl);
+            nsLBGridData.OnPropertyChanged(j.acl);
         }
     }
     public string? BrokerId
@@ -117,7 +117,7 @@ public sealed class NSLBGridData : ObservableObject
                 return;
             }
             brokerId = value;
-            nsLBGridData.sqk(j.arh);
+            nsLBGridData.OnPropertyChanged(j.arh);
         }
     }
     public string? SymbolName
@@ -134,7 +134,7 @@ public sealed class NSLBGridData : ObservableObject
                 return;
             }
             symbolName = value;
-            nsLBGridData.sqk(j.chb);
+            nsLBGridData.OnPropertyChanged(j.chb);
         }
     }
     public string ExpiryDate
@@ -151,7 +151,7 @@ public sealed class NSLBGridData : ObservableObject
                 return;
             }
             expiryDate = value;
-            nsLBGridData.sqk(j.bbe);
+            nsLBGridData.OnPropertyChanged(j.bbe);
         }
     }
     public string? InstrumentName
@@ -168,7 +168,7 @@ public sealed class NSLBGridData : ObservableObject
                 return;
             }
             instrumentName = value;
-            nsLBGridData.sqk(j.bfg);
+            nsLBGridData.OnPropertyChanged(j.bfg);
         }
     }
     public string TradingSymbol
@@ -185,7 +185,7 @@ public sealed class NSLBGridData : ObservableObject
                 return;
             }
             tradingSymbol = value;
-            nsLBGridData.sqk(j.cjw);
+            nsLBGridData.OnPropertyChanged(j.cjw);
         }
     }
     public string FillId
@@ -202,7 +202,7 @@ public sealed class NSLBGridData : ObservableObject
                 return;
             }
             fillId = value;
-            nsLBGridData.sqk(j.bcg);
+            nsLBGridData.OnPropertyChanged(j.bcg);
         }
     }
     public long FillQty
@@ -219,7 +219,7 @@ public sealed class NSLBGridData : ObservableObject
                 return;
             }
             fillQty = value;
-            nsLBGridData.sqk(j.bci);
+            nsLBGridData.OnPropertyChanged(j.bci);
         }
     }
     public double FillPrice
@@ -238,7 +238,7 @@ public sealed class NSLBGridData : ObservableObject
                 return;
             }
             fillPrice = value;
-            nsLBGridData.sqk(j.bch);
+            nsLBGridData.OnPropertyChanged(j.bch);
         }
     }
     public string SetlmntType
@@ -255,7 +255,7 @@ public sealed class NSLBGridData : ObservableObject
                 return;
             }
             setlmntType = value;
-            nsLBGridData.sqk(j.ccv);
+            nsLBGridData.OnPropertyChanged(j.ccv);
         }
     }
     public string SetlmntNum
@@ -272,7 +272,7 @@ public sealed class NSLBGridData : ObservableObject
                 return;
             }
             setlmntNum = value;
-            nsLBGridData.sqk(j.ccu);
+            nsLBGridData.OnPropertyChanged(j.ccu);
         }
     }
     public string Region
@@ -289,7 +289,7 @@ public sealed class NSLBGridData : ObservableObject
                 return;
             }
             region = value;
-            nsLBGridData.sqk(j.bzx);
+            nsLBGridData.OnPropertyChanged(j.bzx);
         }
     }
     public MarketWatchItem? mwItem
@@ -308,7 +308,7 @@ public sealed class NSLBGridData : ObservableObject
                 return;
             }
             marketWatchItem = value;
-            nsLBGridData.sqk(j.bnf);
+            nsLBGridData.OnPropertyChanged(j.bnf);
         }
     }
 
@@ -336,7 +336,7 @@ public sealed class NSLBGridData : ObservableObject
             TransType = UFT_Convertor.GetUITransType(fSlbmTradeUpdate.TransType, fSlbmTradeUpdate.ExchSeg);
 
         if (fSlbmTradeUpdate.ShouldSerializeProduct())
-            Product = ExchProd_Data.nmb(fSlbmTradeUpdate.Product, NorenConstants.UFTDataForm.BookContractNote);
+            Product = ExchProd_Data.ConvertProduct(fSlbmTradeUpdate.Product, NorenConstants.UFTDataForm.BookContractNote);
 
         if (fSlbmTradeUpdate.ShouldSerializeAcctId())
             AcctId = fSlbmTradeUpdate.AcctId;

@@ -109,7 +109,7 @@ public sealed class NSLBReportWindowViewModel : BaseWinViewModel
                 return;
             }
             disRefreshAll = value;
-            nsLBReportWindowViewModel.frd(j.bda);
+            nsLBReportWindowViewModel.frd(nameof(bDisRefreshAll));
         }
     }
 

@@ -110,7 +110,7 @@ namespace SyvaDex
                     if (newsObj.ShouldSerializeExchSegLeg2() == true) news_info.ExchSeg2 = newsObj.ExchSegLeg2;
                     if (newsObj.ShouldSerializeTokenLeg2() == true) news_info.Token2 = newsObj.TokenLeg2;
                     
-                    UFT_Invoker.OnNewsPushNotify(news_info);
+                    UFT_Invoker.InvokeWindow_News(news_info);
                 }
 
                 return;
@@ -140,7 +140,7 @@ namespace SyvaDex
                     {
                         return;
                     }
-                    var scrip = ScripsStore.GetMarketWatchScrips(newsObj.ExchSeg, newsObj.Token);
+                    var scrip = ScripsStore.GetByToken(newsObj.ExchSeg, newsObj.Token);
 
                     if (scrip is not null)
                     {
@@ -308,11 +308,11 @@ namespace SyvaDex
             }            
             // The first leg is tried first; the second leg is used only when the first one is not
             // found on the market watch.
-            var scrip = ScripsStore.GetMarketWatchScrips(CurrentNews.ExchSeg, CurrentNews.Token);
+            var scrip = ScripsStore.GetByToken(CurrentNews.ExchSeg, CurrentNews.Token);
 
             if (scrip == null)
             {
-                scrip = ScripsStore.GetMarketWatchScrips(CurrentNews.ExchSeg2, CurrentNews.Token2);
+                scrip = ScripsStore.GetByToken(CurrentNews.ExchSeg2, CurrentNews.Token2);
                 if (scrip == null)
                 {
                     UFT_Helper.ShowMessageBox(null, UFT_Helper.ERRORSTR_SCRIPNOTAVAILABLENOEXCHANGE, UFT_Helper.ERRORSTR_SCRIPNOTAVAILABLE, IconType.WARNING);
@@ -321,7 +321,7 @@ namespace SyvaDex
             }
             
             // With a single argument this is a buy; SellScrip passes false for a sell.
-            UFT_Invoker.ExecuteTrade(scrip);            
+            UFT_Invoker.InvokeOrderPage1(scrip, true, false, 0, null);            
         }
 
         public void SellScrip()
@@ -337,11 +337,11 @@ namespace SyvaDex
                 return;
             }
             
-            var scrip = ScripsStore.GetMarketWatchScrips(CurrentNews.ExchSeg, CurrentNews.Token);
+            var scrip = ScripsStore.GetByToken(CurrentNews.ExchSeg, CurrentNews.Token);
 
             if (scrip == null)
             {                
-                scrip = ScripsStore.GetMarketWatchScrips(CurrentNews.ExchSeg2, CurrentNews.Token2);
+                scrip = ScripsStore.GetByToken(CurrentNews.ExchSeg2, CurrentNews.Token2);
                 if (scrip == null)
                 {
                     UFT_Helper.ShowMessageBox(null, UFT_Helper.ERRORSTR_SCRIPNOTAVAILABLENOEXCHANGE, UFT_Helper.ERRORSTR_SCRIPNOTAVAILABLE, IconType.WARNING);
@@ -349,7 +349,7 @@ namespace SyvaDex
                 }
             }
 
-            UFT_Invoker.ExecuteTrade(scrip, false);
+            UFT_Invoker.InvokeOrderPage1(scrip, false, false, 0, null);
         }
 
         private void ExecuteBuyScripCommand()

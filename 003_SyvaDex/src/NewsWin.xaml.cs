@@ -75,7 +75,7 @@ namespace SyvaDex
                 }
                 // The list's SelectedItem is bound to this property, so it already holds the
                 // clicked item by mouse-up.
-                UFT_Invoker.Invoke(vm.SelectedListItem);
+                UFT_Invoker.InvokeWindow_News(vm.SelectedListItem);
             }
             catch
             {

@@ -205,7 +205,7 @@ namespace SyvaDex
                         var sl = symbol.Split('|');
                         var exch = sl[0];
                         var tradSymbol = sl[1];
-                        UFT_Invoker.InvokeOrder(ScripsStore.GetScrip(exch , tradSymbol), okNoConfirm, false, chartData.Price);
+                        UFT_Invoker.InvokeAmoOrderPage(ScripsStore.GetByTradingSymbol(exch , tradSymbol), okNoConfirm, false, chartData.Price);
                     }
                     catch { }
                 }

@@ -201,7 +201,7 @@ public sealed class NorenLinkStore
                         // same shape as the keys built in Subscribe and Unsubscribe.
                         string[] array = message.Split('|');
                         message = array[0] + n.cor(-184317131) + array[1];
-                        SyvaDex.UFT_Stores.MarketWatchItem mwItem = ScripsStore.aiqs(message);
+                        SyvaDex.UFT_Stores.MarketWatchItem mwItem = ScripsStore.GetByTokenKey(message);
                         if (mwItem != null)
                         {
                             Unsubscribe(mwItem, id);
@@ -211,7 +211,7 @@ public sealed class NorenLinkStore
                     {
                         // Any message not carrying the removal marker is treated as a plain lookup
                         // key for a subscribe request.
-                        SyvaDex.UFT_Stores.MarketWatchItem mwItem2 = ScripsStore.aiqs(message);
+                        SyvaDex.UFT_Stores.MarketWatchItem mwItem2 = ScripsStore.GetByTokenKey(message);
                         if (mwItem2 != null)
                         {
                             int id2 = GetHashCode() + 100;
@@ -403,12 +403,12 @@ public sealed class NorenLinkStore
             {
                 // The implied volatility and the Greeks below are rounded through the same
                 // precision setting so every value sent uses one number of decimals.
-                target.Ltp_IvFut = UFT_Convertor.GetIvPreci(source.Ltp_IvFut, SyvaDex.UFT_Stores.MarketWatchItem.DefaultIVDivider);
-                target.Bid_IvFut = UFT_Convertor.GetIvPreci(source.Bid_IvFut, SyvaDex.UFT_Stores.MarketWatchItem.DefaultIVDivider);
-                target.Ask_IvFut = UFT_Convertor.GetIvPreci(source.Ask_IvFut, SyvaDex.UFT_Stores.MarketWatchItem.DefaultIVDivider);
-                target.Ltp_IvCash = UFT_Convertor.GetIvPreci(source.Ltp_IvCash, SyvaDex.UFT_Stores.MarketWatchItem.DefaultIVDivider);
-                target.Bid_IvCash = UFT_Convertor.GetIvPreci(source.Bid_IvCash, SyvaDex.UFT_Stores.MarketWatchItem.DefaultIVDivider);
-                target.Ask_IvCash = UFT_Convertor.GetIvPreci(source.Ask_IvCash, SyvaDex.UFT_Stores.MarketWatchItem.DefaultIVDivider);
+                target.Ltp_IvFut = UFT_Convertor.GetInPreci(source.Ltp_IvFut, SyvaDex.UFT_Stores.MarketWatchItem.DefaultIVDivider);
+                target.Bid_IvFut = UFT_Convertor.GetInPreci(source.Bid_IvFut, SyvaDex.UFT_Stores.MarketWatchItem.DefaultIVDivider);
+                target.Ask_IvFut = UFT_Convertor.GetInPreci(source.Ask_IvFut, SyvaDex.UFT_Stores.MarketWatchItem.DefaultIVDivider);
+                target.Ltp_IvCash = UFT_Convertor.GetInPreci(source.Ltp_IvCash, SyvaDex.UFT_Stores.MarketWatchItem.DefaultIVDivider);
+                target.Bid_IvCash = UFT_Convertor.GetInPreci(source.Bid_IvCash, SyvaDex.UFT_Stores.MarketWatchItem.DefaultIVDivider);
+                target.Ask_IvCash = UFT_Convertor.GetInPreci(source.Ask_IvCash, SyvaDex.UFT_Stores.MarketWatchItem.DefaultIVDivider);
             }
             // For the two exchanges matched here the open interest sent is the total OI; for all
             // others it is the item's own OI.
@@ -428,11 +428,11 @@ public sealed class NorenLinkStore
             target.Remarks = source.Remarks;
             target.CA = source.CorpAction;
             target.IndSettle = source.IndClosePrice;
-            target.Delta = UFT_Convertor.GetIvPreci(source.Delta, SyvaDex.UFT_Stores.MarketWatchItem.DefaultIVDivider);
-            target.Gamma = UFT_Convertor.GetIvPreci(source.Gamma, SyvaDex.UFT_Stores.MarketWatchItem.DefaultIVDivider);
-            target.Vega = UFT_Convertor.GetIvPreci(source.Vega, SyvaDex.UFT_Stores.MarketWatchItem.DefaultIVDivider);
-            target.Theta = UFT_Convertor.GetIvPreci(source.Theta, SyvaDex.UFT_Stores.MarketWatchItem.DefaultIVDivider);
-            target.Rho = UFT_Convertor.GetIvPreci(source.Rho, SyvaDex.UFT_Stores.MarketWatchItem.DefaultIVDivider);
+            target.Delta = UFT_Convertor.GetInPreci(source.Delta, SyvaDex.UFT_Stores.MarketWatchItem.DefaultIVDivider);
+            target.Gamma = UFT_Convertor.GetInPreci(source.Gamma, SyvaDex.UFT_Stores.MarketWatchItem.DefaultIVDivider);
+            target.Vega = UFT_Convertor.GetInPreci(source.Vega, SyvaDex.UFT_Stores.MarketWatchItem.DefaultIVDivider);
+            target.Theta = UFT_Convertor.GetInPreci(source.Theta, SyvaDex.UFT_Stores.MarketWatchItem.DefaultIVDivider);
+            target.Rho = UFT_Convertor.GetInPreci(source.Rho, SyvaDex.UFT_Stores.MarketWatchItem.DefaultIVDivider);
             target.ReportingQty = source.ReportingQty;
             target.FreezQty = source.FreezQty;
             target.ClosePrice = source.ClosePrice;

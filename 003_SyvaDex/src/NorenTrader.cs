@@ -69,7 +69,7 @@ namespace SyvaDex
             PriceType = String.IsNullOrEmpty(blk.PriceType) ? "NONE" : blk.PriceType;
             Product = String.IsNullOrEmpty(blk.Product)
                 ? "NONE"
-                : ExchProd_Data.ConvertCode(blk.Product, NorenConstants.UFTDataForm.DESCRIPTION);
+                : ExchProd_Data.ConvertProduct(blk.Product, NorenConstants.UFTDataForm.DESCRIPTION);
             TradingSymbol = blk.TradingSymbol;
 
             // An empty TransType means the rule blocks both sides. Any value other than "B" is
@@ -100,7 +100,7 @@ namespace SyvaDex
                 // returns null, StrikePrice stays null.
                 if (!String.IsNullOrEmpty(blk.ExchSeg) && !String.IsNullOrEmpty(blk.TradingSymbol))
                 {
-                    MarketWatchItem scrip = ScripsStore.GetScrip(blk.ExchSeg, blk.TradingSymbol);
+                    MarketWatchItem scrip = ScripsStore.GetByTradingSymbol(blk.ExchSeg, blk.TradingSymbol);
 
                     if (scrip != null)
                     {
@@ -538,7 +538,7 @@ namespace SyvaDex
                 GetViewModel().OrderMarginEnabled = true;
                 // LIMIT and STP_MARKET keep the protection percentage after revalidating it
                 // against the current scrip. Every other type forces it to "0".
-                GetViewModel().mktProtPerc = DataValidator.ValidateNumericField(GetViewModel().CurrentScrip, "LIMIT", GetViewModel().mktProtPerc);
+                GetViewModel().mktProtPerc = DataValidator.GetMarketProtection(GetViewModel().CurrentScrip, "LIMIT", GetViewModel().mktProtPerc);
 
             }
 
@@ -555,7 +555,7 @@ namespace SyvaDex
                 PriceBox.IsEnabled = false;
                 TriggerPriceBox.IsEnabled = true;
                 GetViewModel().OrderMarginEnabled = true;
-                GetViewModel().mktProtPerc = DataValidator.ValidateNumericField(GetViewModel().CurrentScrip, "STP_MARKET", GetViewModel().mktProtPerc);
+                GetViewModel().mktProtPerc = DataValidator.GetMarketProtection(GetViewModel().CurrentScrip, "STP_MARKET", GetViewModel().mktProtPerc);
 
             }
 

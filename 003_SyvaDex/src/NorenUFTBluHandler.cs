@@ -100,7 +100,7 @@ namespace SyvaDex
                 {
                     string errorMessage = n.cor(-184441060) + basketAck.RejReason;
                     UFT_Helper.ShowLogMessage(errorMessage, n.cor(-184440962), NorenConstants.LogMsgType.Error);
-                    NorenStores.bluStore.adhk(errorMessage, false, true);
+                    NorenStores.bluStore.SetQtyPriceForNextOrder(errorMessage, false, true);
                 }
             });
         }
@@ -125,7 +125,7 @@ namespace SyvaDex
                 {
                     string errorMessage = n.cor(-184441521) + basketAck.RejReason;
                     UFT_Helper.ShowLogMessage(errorMessage, n.cor(-184440962), NorenConstants.LogMsgType.Error);
-                    NorenStores.bluStore.adhk(errorMessage, false, true);
+                    NorenStores.bluStore.SetQtyPriceForNextOrder(errorMessage, false, true);
                 }
             });
         }
@@ -162,7 +162,7 @@ namespace SyvaDex
 
                 // Both views are optional; the null-conditional calls skip whichever one is not
                 // set.
-                NorenStores.acceptRejectViewModel?.czk(basketParams, BuilderType.Blu);
+                NorenStores.acceptRejectViewModel?.czk(basketParams, OrderInfo.Blu);
                 NorenStores.modifyAcceptRejectViewModel?.qfu(basketParams);
 
                 // For baskets owned by someone else, adhj always runs for admins and super-admins,
@@ -184,7 +184,7 @@ namespace SyvaDex
         }
         /// <summary>
         /// Same flow as the basket broadcast, without the ownership and log-suppression checks.
-        /// Here acws gets false and the builder gets BuilderType.Line.
+        /// Here acws gets false and the builder gets OrderInfo.Line.
         /// </summary>
         public void FHandle_Blu_Line_Status_Broadcast(IExtensible ieBroker, byte[] arr, object data)
         {
@@ -202,7 +202,7 @@ namespace SyvaDex
                     UFT_Helper.acmb(lineParams, n.cor(-184440117));
                     NorenStores.bluAlertStore.acws(lineParams, false);
                 }
-                NorenStores.acceptRejectViewModel?.czk(lineParams, BuilderType.Line);
+                NorenStores.acceptRejectViewModel?.czk(lineParams, OrderInfo.Line);
             });
         }
         /// <summary>
@@ -225,7 +225,7 @@ namespace SyvaDex
                     UFT_Helper.acmb(subLineParams, n.cor(-184440117));
                     NorenStores.bluAlertStore.acws(subLineParams, false);
                 }
-                NorenStores.acceptRejectViewModel?.czk(subLineParams, BuilderType.SubLine);
+                NorenStores.acceptRejectViewModel?.czk(subLineParams, OrderInfo.SubLine);
             });
         }
         /// <summary>
@@ -254,8 +254,8 @@ namespace SyvaDex
                 {
                     string errorMessage = n.cor(-184440104) + basketAck.RejReason;
                     UFT_Helper.ShowLogMessage(errorMessage, n.cor(-184440962), NorenConstants.LogMsgType.Error);
-                    NorenStores.bluStore.adhk(errorMessage, true, true);
-                    UFT_Helper.ShowMessageBox((Window)null, NorenConstants.MultiPopUpCategory.Blu, errorMessage, NorenConstants.IconType.Warning);
+                    NorenStores.bluStore.SetQtyPriceForNextOrder(errorMessage, true, true);
+                    UFT_Helper.ShowPopUpMessage((Window)null, NorenConstants.MultiPopUpCategory.Blu, errorMessage, NorenConstants.IconType.Warning);
                 }
             });
         }
@@ -275,10 +275,10 @@ namespace SyvaDex
                     NorenStores.bluCreateLineViewModel.CheckMultiline = false;
                     return;
                 }
-                NorenStores.bluStore.aiwi(basketAck.BasketOrderId.ToString());
+                NorenStores.bluStore.GetBluBkLines(basketAck.BasketOrderId.ToString());
                 if (basketAck.ReqStatus == n.cor(-184317295))
                 {
-                    NorenStores.bluStore.adhk(basketAck.RejReason, false, true);
+                    NorenStores.bluStore.SetQtyPriceForNextOrder(basketAck.RejReason, false, true);
                     UFT_Helper.ShowLogMessage(n.cor(-184440072) + basketAck.RejReason, n.cor(-184440962), NorenConstants.LogMsgType.Error);
                 }
             });
@@ -363,7 +363,7 @@ namespace SyvaDex
                         else
                         {
                             UFT_Helper.ShowLogMessage(totBasketLimit.RejReason, n.cor(-184318622), NorenConstants.LogMsgType.Normal);
-                            NorenStores.bluStore.adhk(totBasketLimit.RejReason, true, true);
+                            NorenStores.bluStore.SetQtyPriceForNextOrder(totBasketLimit.RejReason, true, true);
                             if (SyreVex.NorenControlsStore.UFT_Actions.ShowMessageBoxDailog((Window)null, n.cor(-184319943), totBasketLimit.RejReason + n.cor(-184441270), ApiConstants.MsgBoxButtons.YesNo) != 1)
                             {
                                 return;
@@ -377,7 +377,7 @@ namespace SyvaDex
                     else
                     {
                         // Any other ReqStatus is stored, logged and shown as an error popup.
-                        NorenStores.bluStore.adhk(totBasketLimit.RejReason, true, true);
+                        NorenStores.bluStore.SetQtyPriceForNextOrder(totBasketLimit.RejReason, true, true);
                         UFT_Helper.ShowLogMessage(n.cor(-184441238) + totBasketLimit.RejReason, n.cor(-184318622), NorenConstants.LogMsgType.Normal);
                         UFT_Helper.ShowMessageBox((Window)null, n.cor(-184319985), totBasketLimit.RejReason, NorenConstants.IconType.Error);
                     }
@@ -410,7 +410,7 @@ namespace SyvaDex
                     if (payload.Contains(n.cor(-184441226)))
                     {
                         string[] parts = payload.Split('|');
-                        UFT_Stores.BluBookItem basketItem = NorenStores.bluStore.aiwi(parts[0]);
+                        UFT_Stores.BluBookItem basketItem = NorenStores.bluStore.GetBluBkLines(parts[0]);
                         NorenStores.uft_GCommands.acig(n.cor(-184441319), new object[] { basketItem });
                     }
                     else if (payload.Contains(n.cor(-184441286)))
@@ -421,27 +421,27 @@ namespace SyvaDex
                     else if (payload.Contains(n.cor(-184440881)))
                     {
                         string[] parts = payload.Split('|');
-                        UFT_Stores.BluBookItem basketItem = NorenStores.bluStore.aiwi(parts[0]);
+                        UFT_Stores.BluBookItem basketItem = NorenStores.bluStore.GetBluBkLines(parts[0]);
                         NorenStores.uft_GCommands.acig(n.cor(-184441319), new object[] { basketItem, true });
                     }
                     else if (payload.Contains(n.cor(-184440873)))
                     {
                         string[] parts = payload.Split('|');
-                        UFT_Stores.BluBookItem basketItem = NorenStores.bluStore.aiwi(parts[0]);
-                        UFT_Stores.LineBookItem lineItem = NorenStores.bluStore.aiwr(parts[0], parts[1]);
+                        UFT_Stores.BluBookItem basketItem = NorenStores.bluStore.GetBluBkLines(parts[0]);
+                        UFT_Stores.LineBookItem lineItem = NorenStores.bluStore.GetBluBkLine(parts[0], parts[1]);
                         // When aiwr finds no line item, the item returned by adhj with a null
                         // third argument is used instead.
                         if (lineItem == null)
                         {
-                            lineItem = NorenStores.bluStore.adhj(parts[0], parts[1], (string)null);
+                            lineItem = NorenStores.bluStore.GetBluBkLine(parts[0], parts[1], (string)null);
                         }
                         NorenStores.uft_GCommands.acig(n.cor(-184441319), new object[] { lineItem, true, basketItem });
                     }
                     else if (payload.Contains(n.cor(-184440835)))
                     {
                         string[] parts = payload.Split('|');
-                        NorenStores.bluStore.aiwi(parts[0]);
-                        UFT_Stores.LineBookItem lineItem = NorenStores.bluStore.aiwr(parts[0], parts[1]);
+                        NorenStores.bluStore.GetBluBkLines(parts[0]);
+                        UFT_Stores.LineBookItem lineItem = NorenStores.bluStore.GetBluBkLine(parts[0], parts[1]);
                         NorenStores.uft_GCommands.acig(n.cor(-184440957), new object[] { lineItem });
                     }
                     // Every error branch, and an error payload that matches none of the markers,
@@ -474,7 +474,7 @@ namespace SyvaDex
                 }
                 if (basketAck.ReqStatus == n.cor(-184317295))
                 {
-                    NorenStores.bluStore.adhk(basketAck.RejReason, false, true);
+                    NorenStores.bluStore.SetQtyPriceForNextOrder(basketAck.RejReason, false, true);
                     UFT_Helper.ShowLogMessage(n.cor(-184440994) + basketAck.RejReason, n.cor(-184440962), NorenConstants.LogMsgType.Error);
                 }
             });
@@ -530,8 +530,8 @@ namespace SyvaDex
             var messages = new List<Msg>((List<Msg>)data);
             // No dispatcher step here. The basket and a copy of the messages go onto quh tagged
             // CancelBlu, and qxp.gzo is called on the caller thread. The two handlers below do the
-            // same with BuilderType.Blu and BuilderType.Line.
-            NorenHandlerData.quh.Enqueue(new Tuple<BasketOrderParams, object, BuilderType>(basketParams, messages, BuilderType.CancelBlu));
+            // same with OrderInfo.Blu and OrderInfo.Line.
+            NorenHandlerData.quh.Enqueue(new Tuple<BasketOrderParams, object, OrderInfo>(basketParams, messages, OrderInfo.CancelBlu));
             NorenStores.bluBatchStore.gzo();
 
         }
@@ -540,14 +540,14 @@ namespace SyvaDex
             var basketParams = ieBroker as OmsProtos.BasketOrderParams;
 
             var messages = new List<Msg>((List<Msg>)data);
-            NorenHandlerData.quh.Enqueue(new Tuple<BasketOrderParams, object, BuilderType>(basketParams, messages, BuilderType.Blu));
+            NorenHandlerData.quh.Enqueue(new Tuple<BasketOrderParams, object, OrderInfo>(basketParams, messages, OrderInfo.Blu));
             NorenStores.bluBatchStore.gzo();
         }
         public void FHandle_Blu_ModifiedLine_Broadcast(IExtensible ieBroker, byte[] arr, object data)
         {
             var basketParams = ieBroker as OmsProtos.BasketOrderParams;
             var messages = new List<Msg>((List<Msg>)data);
-            NorenHandlerData.quh.Enqueue(new Tuple<BasketOrderParams, object, BuilderType>(basketParams, messages, BuilderType.Line));
+            NorenHandlerData.quh.Enqueue(new Tuple<BasketOrderParams, object, OrderInfo>(basketParams, messages, OrderInfo.Line));
             NorenStores.bluBatchStore.gzo();
         }
         /// <summary>
@@ -575,9 +575,9 @@ namespace SyvaDex
                         UFT_Helper.acmb(basketParams);
                         return;
                     }
-                    UFT_Invoker.acod(BuilderType.SubLine, basketParams);
+                    UFT_Invoker.acod(OrderInfo.SubLine, basketParams);
                 }
-                NorenStores.acceptRejectViewModel.czk(basketParams, messages, BuilderType.SubLine);
+                NorenStores.acceptRejectViewModel.czk(basketParams, messages, OrderInfo.SubLine);
                 UFT_Helper.acmb(basketParams);
             });
         }
@@ -616,7 +616,7 @@ namespace SyvaDex
                     }
                     if (notifySettings.Popup)
                     {
-                        UFT_Helper.ShowMessageBox((Window)null, NorenConstants.MultiPopUpCategory.BluAlert, alert.AlertText, NorenConstants.IconType.Information);
+                        UFT_Helper.ShowPopUpMessage((Window)null, NorenConstants.MultiPopUpCategory.BluAlert, alert.AlertText, NorenConstants.IconType.Information);
                     }
                     UFT_Helper.ShowLogMessage(alert.AlertText, n.cor(-184318622), NorenConstants.LogMsgType.Alert);
                     NorenStores.bluStore.adhj(alert);
@@ -787,12 +787,12 @@ namespace SyvaDex
                 // notification and stores the reason.
                 if (basketAck.ReqStatus == "SUCCESS")
                 {
-                    NorenStores.bluStore.adhk(n.cor(-184441038) + basketAck.BasketOrderId.ToString(), true, false);
+                    NorenStores.bluStore.SetQtyPriceForNextOrder(n.cor(-184441038) + basketAck.BasketOrderId.ToString(), true, false);
                 }
                 else
                 {
                     NotifyManager.NotifyFailedLog(basketAck.RejReason, false);
-                    NorenStores.bluStore.adhk(basketAck.RejReason, true, true);
+                    NorenStores.bluStore.SetQtyPriceForNextOrder(basketAck.RejReason, true, true);
                 }
             });
         }
@@ -807,11 +807,11 @@ namespace SyvaDex
                 {
                     if (basketAck.ReqStatus == "SUCCESS")
                     {
-                        NorenStores.bluStore.adhk(n.cor(-184441641) + basketAck.BasketOrderId.ToString(), true, false);
+                        NorenStores.bluStore.SetQtyPriceForNextOrder(n.cor(-184441641) + basketAck.BasketOrderId.ToString(), true, false);
                     }
                     else
                     {
-                        NorenStores.bluStore.adhk(basketAck.RejReason, true, true);
+                        NorenStores.bluStore.SetQtyPriceForNextOrder(basketAck.RejReason, true, true);
                     }
                 }
             });
@@ -865,11 +865,11 @@ namespace SyvaDex
 
                 if (basketAck.ReqStatus == n.cor(-184317295))
                 {
-                    NorenStores.bluStore.adhj(n.cor(-184441707) + basketAck.RejReason, true, true);
+                    NorenStores.bluStore.SetQtyPriceForNextOrder(n.cor(-184441707) + basketAck.RejReason, true, true);
                     UFT_Helper.ShowLogMessage(n.cor(-184441707) + basketAck.RejReason, n.cor(-184318622), NorenConstants.LogMsgType.Normal);
                     return;
                 }
-                NorenStores.bluStore.adhj(n.cor(-184441667) + basketAck.BasketOrderId.ToString(), true, false);
+                NorenStores.bluStore.SetQtyPriceForNextOrder(n.cor(-184441667) + basketAck.BasketOrderId.ToString(), true, false);
                 UFT_Helper.ShowLogMessage(n.cor(-184441667) + basketAck.BasketOrderId.ToString(), n.cor(-184318622), NorenConstants.LogMsgType.Normal);
             });
         }
@@ -892,11 +892,11 @@ namespace SyvaDex
 
                 if (basketAck.ReqStatus == n.cor(-184317295))
                 {
-                    NorenStores.bluStore.adhj(n.cor(-184441750) + basketAck.RejReason, false, true);
+                    NorenStores.bluStore.SetQtyPriceForNextOrder(n.cor(-184441750) + basketAck.RejReason, false, true);
                     UFT_Helper.ShowLogMessage(n.cor(-184441750) + basketAck.RejReason, n.cor(-184318622), NorenConstants.LogMsgType.Normal);
                     return;
                 }
-                NorenStores.bluStore.adhj(n.cor(-184441739) + basketAck.BasketOrderId.ToString() + n.cor(-184318481) + basketAck.LineOrderId.ToString(), false, false);
+                NorenStores.bluStore.SetQtyPriceForNextOrder(n.cor(-184441739) + basketAck.BasketOrderId.ToString() + n.cor(-184318481) + basketAck.LineOrderId.ToString(), false, false);
                 UFT_Helper.ShowLogMessage(n.cor(-184441739) + basketAck.BasketOrderId.ToString() + n.cor(-184318481) + basketAck.LineOrderId.ToString(), n.cor(-184318622), NorenConstants.LogMsgType.Normal);
                 BluReqBroker.BluGetLineUserDetails(NorenStores.NorenBlu_Handler.FHandle_Blu_LineOwnerDetails, null, null, NorenStores.userData.LoggedInUser);
             });
@@ -919,11 +919,11 @@ namespace SyvaDex
 
                 if (basketAck.ReqStatus == n.cor(-184317295))
                 {
-                    NorenStores.bluStore.adhj(n.cor(-184441819) + basketAck.RejReason, false, true);
+                    NorenStores.bluStore.SetQtyPriceForNextOrder(n.cor(-184441819) + basketAck.RejReason, false, true);
                     UFT_Helper.ShowLogMessage(n.cor(-184441819) + basketAck.RejReason, n.cor(-184318622), NorenConstants.LogMsgType.Normal);
                     return;
                 }
-                NorenStores.bluStore.adhj(n.cor(-184441405) + basketAck.BasketOrderId.ToString() + n.cor(-184318481) + basketAck.LineOrderId.ToString() + n.cor(-184318481) + basketAck.SubLineOrderId.ToString(), false, false);
+                NorenStores.bluStore.SetQtyPriceForNextOrder(n.cor(-184441405) + basketAck.BasketOrderId.ToString() + n.cor(-184318481) + basketAck.LineOrderId.ToString() + n.cor(-184318481) + basketAck.SubLineOrderId.ToString(), false, false);
                 UFT_Helper.ShowLogMessage(n.cor(-184441405) + basketAck.BasketOrderId.ToString() + n.cor(-184318481) + basketAck.LineOrderId.ToString() + n.cor(-184318481) + basketAck.SubLineOrderId.ToString(), string.Empty, NorenConstants.LogMsgType.Normal);
                 BluReqBroker.BluGetLineUserDetails(NorenStores.NorenBlu_Handler.FHandle_Blu_LineOwnerDetails, null, null, NorenStores.userData.LoggedInUser);
             });
@@ -949,7 +949,7 @@ namespace SyvaDex
                     {
                         var fillsRequest = new OmsProtos.BasketOrderParams();
                         fillsRequest.BasketOrderId = UFT_Convertor.GetULongValue(payload);
-                        DataValidator.mnm(fillsRequest);
+                        DataValidator.SetTimeStamp(fillsRequest);
                         BluReqBroker.BluGetAggregatedFills(FHandle_Blu_LineFills_Request, fillsRequest);
                         return;
                     }

@@ -65,7 +65,7 @@ namespace SyvaDex
             // Each pair matches a grid-init or update delegate with an optional end-of-response
             // delegate. The end delegate is null for broadcast streams, which have no terminating
             // packet.
-            tlFeedBatchProcessorElse = new BatchProcessor<Scripdetails>(ScripsStore.UpdateTLBatchData, null, FlushMode.OnTimer, FlushSize.Normal);
+            tlFeedBatchProcessorElse = new BatchProcessor<Scripdetails>(ScripsStore.UpdateFeeds, null, FlushMode.OnTimer, FlushSize.Normal);
             tlDepthBatchProcessorElse = new BatchProcessor<Scripdetails>(FeedScripWatcher.UpdateDepthBatchData, null, FlushMode.OnTimer, FlushSize.Normal);
         }
 
@@ -372,7 +372,7 @@ namespace SyvaDex
             {
                 if (isResFailed)
                 {
-                    UFT_Helper.ShowLogMessage("OFS orders received - " + OFSOrdersStore.OfsOrdersList.Count.ToString(), string.Empty, LogMsgType.FAST_LOG);
+                    UFT_Helper.ShowLogMessage("OFS orders received - " + OFSOrdersStore.OrdersList.Count.ToString(), string.Empty, LogMsgType.FAST_LOG);
                     if (NorenStores.AppStatus == AppStatus.RECONNECTION_SUCCESS_INIT)
                     {
                         NorenStores.loginHelper.ProgressDisplay(n.cor(-184455517));
@@ -385,7 +385,7 @@ namespace SyvaDex
                     return;
                 }
                 NorenStores.ReconnectHandler.ResponseCount++;
-                NorenStores.OfsStore.UpdateBracketGridSrc(orderBroadcastData, false);
+                NorenStores.OFSOrderStore.UpdateBracketGridSrc(orderBroadcastData, false);
             });
         }
 
@@ -515,7 +515,7 @@ namespace SyvaDex
                 }
                 else
                 {
-                    ExchProd_Data.SaveExcgList(proto as ProductInfo);
+                    ExchProd_Data.PopulateProdInfo(proto as ProductInfo);
                 }
             });
         }
@@ -618,14 +618,14 @@ namespace SyvaDex
                         // saved.
                         if (LoginPrefPage.DownloadCount > 0)
                         {
-                            ScripsStore.InitializeScripDetails(LoginWindowViewModel.DownloadingExchange.ExchName, LoginPrefPage.DownloadCount, true);
+                            ScripsStore.SetExchDwnldInfo(LoginWindowViewModel.DownloadingExchange.ExchName, LoginPrefPage.DownloadCount, true);
                         }
                     }
                     NorenStores.AppInitializer.SaveSecFile();
                     MilaBex.NorenUtils.CheckForErrCode(subRespon, "");
                     return;
                 }
-                ScripsStore.SaveScripDetails(proto as Scripdetails);
+                ScripsStore.UpdateScrip(proto as Scripdetails);
             }, DispatcherPriority.Send);
         }
 
@@ -1289,18 +1289,18 @@ namespace SyvaDex
                             {
                                 if (userResponse1.UserPrivilege == 5u)
                                 {
-                                    UFT_Invoker.ClientChangesInProfile(userResponse1, true);
+                                    UFT_Invoker.InvokeWindow_Investor_Details(userResponse1, true);
                                     return;
                                 }
-                                UFT_Invoker.UserChangesInProfile(userResponse1, true);
+                                UFT_Invoker.InvokeWindow_UserDetails(userResponse1, true);
                                 return;
                             }
                             if (userResponse1.UserPrivilege == 5u)
                             {
-                                UFT_Invoker.ClientChangesInProfile(userResponse1, false);
+                                UFT_Invoker.InvokeWindow_Investor_Details(userResponse1, false);
                                 return;
                             }
-                            UFT_Invoker.UserChangesInProfile(userResponse1, false);
+                            UFT_Invoker.InvokeWindow_UserDetails(userResponse1, false);
                             return;
                         }
                     }
@@ -1345,10 +1345,10 @@ namespace SyvaDex
                         {
                             if (ResponStr == UserInterfaceConstants.Edit)
                             {
-                                UFT_Invoker.ChangesInProfile(clientDetailsPacket, true);
+                                UFT_Invoker.InvokeWindow_Account_Details(clientDetailsPacket, true);
                                 return;
                             }
-                            UFT_Invoker.ChangesInProfile(clientDetailsPacket, false);
+                            UFT_Invoker.InvokeWindow_Account_Details(clientDetailsPacket, false);
                             return;
                         }
                     }
@@ -1722,7 +1722,7 @@ namespace SyvaDex
         {
             Application.Current.Dispatcher.Invoke(() =>
             {
-                NorenStores.OfsStore.UpdateBracketGridSrc(orderBroadcastData, false);
+                NorenStores.OFSOrderStore.UpdateBracketGridSrc(orderBroadcastData, false);
             });
         }
 
@@ -1748,7 +1748,7 @@ namespace SyvaDex
                 {
                     if (scripDetails != null)
                     {
-                        ScripsStore.UpdateScripDatas(scripDetails);
+                        ScripsStore.UpdateImpliedVol(scripDetails);
                     }
                     NorenStores.ScripWatcher.AddOrUpdateScrip(scripDetails);
                 }
@@ -2034,7 +2034,7 @@ namespace SyvaDex
         {
             Application.Current.Dispatcher.Invoke(() =>
             {
-                ExchProd_Data.UpdateMarketStatus(marketStatus);
+                ExchProd_Data.ResetMarketStatusTradable(marketStatus);
             });
             // The base handler is called after the synchronous dispatcher update, so the market
             // status is already applied when it runs.

@@ -229,7 +229,7 @@ namespace SyvaDex
 
             // Runs after every field is set, because it takes the params by ref and may change
             // them before sending.
-            DataValidator.mnm(ref ModOrdParams, Item);
+            DataValidator.AdjustPriceType(ref ModOrdParams, Item);
 
             NorenStores.norenBroker.SendReqToModifyOrder(ModOrdParams, modifyFlag, pItem.Exchange);
             UFT_Helper.ShowOrderMessage(pItem.TransactionType, pItem.SymName, pItem.Quantity.ToString(), Price.ToString());

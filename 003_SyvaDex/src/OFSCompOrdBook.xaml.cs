@@ -34,7 +34,7 @@ namespace SyvaDex
         /// </summary>
         private void OnRowDoubleClick(object sender, RowDoubleClickEventArgs e)
         {
-            MilaBex.LvlInfoFormat item = ViewModel.ainh(false);
+            LvlInfoFormat item = ViewModel.ainh(false);
 
             if (item != null && ViewModel.cmdUpdateLimits.vps())
             {

@@ -211,8 +211,8 @@ namespace SyvaDex
 			}
 
 			RedSqroff modf = new OmsProtos.RedSqroff();
-			modf.Product = ExchProd_Data.ExchProdToInt(SelectedItem.Product,
-					UFTDataForm.ReatimeData);
+			modf.Product = ExchProd_Data.ConvertProduct(SelectedItem.Product,
+					MilaBex.NorenConstants.UFTDataForm.ReatimeData);
 
 
 			// Cancel and modify rows are addressed by the order number they refer to, not by their
@@ -246,8 +246,8 @@ namespace SyvaDex
 			}
 
 			RedSqroff modf = new OmsProtos.RedSqroff();
-			modf.Product = ExchProd_Data.ExchProdToInt(SelectedItem.Product,
-					UFTDataForm.ReatimeData);
+			modf.Product = ExchProd_Data.ConvertProduct(SelectedItem.Product,
+					MilaBex.NorenConstants.UFTDataForm.ReatimeData);
 
 
 			if (SelectedItem.SnoOrderType == SnoTypeCancel || SelectedItem.SnoOrderType == SnoTypeModify)
@@ -296,8 +296,8 @@ namespace SyvaDex
 			}
 
 			if (!string.IsNullOrEmpty(lvlinfo.strProduct))
-			{ mdno.Product = ExchProd_Data.ExchProdToInt(lvlinfo.strProduct, 
-				UFTDataForm.ReatimeData); }
+			{ mdno.Product = ExchProd_Data.ConvertProduct(lvlinfo.strProduct, 
+				MilaBex.NorenConstants.UFTDataForm.ReatimeData); }
 
 			ReqBroker.ReqGetEntityLimitsToSet(NorenStores.Coordinator.ReceiveGetConfigResponse, mdno,
 				   true, UFTConstants.UFT2ST_UpdateEntityLimits);

@@ -408,7 +408,7 @@ namespace SyvaDex
             {
                 foreach (var item in items)
                 {
-                    var mw = ScripsStore.GetItem(item.Exchange, item.Token);
+                    var mw = ScripsStore.GetByToken(item.Exchange, item.Token);
 
                     // Each order's scrip is subscribed before validation, so the price-change rows
                     // can show live quotes.

@@ -84,7 +84,7 @@ namespace SyvaDex
                         if (OrderTypes.Count > 0)
                             SelectedOrderType = UFT_Str.al_OT_Limit;
                         oFSOrderEntry?.slu.mjn(_SelectedEx);
-                        ExchPcodeList = NorenStores.entityStore.aijq(_SelectedEx);
+                        ExchPcodeList = NorenStores.entityStore.GetDealers(_SelectedEx);
                         if (ExchPcodeList.Count > 0)
                             Exch_Pcode = ExchPcodeList[0];
                     }
@@ -949,7 +949,7 @@ namespace SyvaDex
                         }
                         if (bIsCutOffValueEnabled)
                             Price = CurrentScrip.ScripBasePrice.ToString();
-                        DataValidator.mnm(true, oFSOrderEntry.slq, oFSOrderEntry.slp, markItem, oFSOrderEntry, true, false);
+                        DataValidator.SetDefaultQty(true, oFSOrderEntry.slq, oFSOrderEntry.slp, markItem, oFSOrderEntry, true, false);
 
                         UpdateInstrState();
                     }
@@ -974,11 +974,11 @@ namespace SyvaDex
             // With no account passed, the account currently shown in the client selector is used.
             if (AccountId == null)
             {
-                srcCustFirm = NorenStores.entityStore.aijp(exchange, oFSOrderEntry.slu.aihf());
+                srcCustFirm = NorenStores.entityStore.GetClientDealerList(exchange, oFSOrderEntry.slu.aihf());
             }
             else
             {
-                srcCustFirm = NorenStores.entityStore.aijp(exchange, AccountId);
+                srcCustFirm = NorenStores.entityStore.GetClientDealerList(exchange, AccountId);
             }
 
             if (PCode == null)
@@ -1110,7 +1110,7 @@ namespace SyvaDex
                 placeOrderParams.PriceToFill = PriceConvertor.ConvertRupeesToPaisa(Price, CurrentScrip.ScripInfo);
             }
             placeOrderParams.CustFirm = CustFirm_Str.CustFirm;
-            placeOrderParams.Product = ExchProd_Data.nmb(SelectedProduct, NorenConstants.UFTDataForm.Normal);
+            placeOrderParams.Product = ExchProd_Data.ConvertProduct(SelectedProduct, NorenConstants.UFTDataForm.Normal);
             placeOrderParams.AcctId = AccountId;
             // For client bids, the account and participant come from the client selector.
             // AccountId set earlier is overwritten here.
@@ -1131,7 +1131,7 @@ namespace SyvaDex
                     // When neither display choice is selected, the participant is looked up for
                     // the account. An empty lookup result clears the field, so no participant is
                     // sent.
-                    placeOrderParams.ParticId = NorenStores.entityStore.nkd(Exchange, placeOrderParams.AcctId);
+                    placeOrderParams.ParticId = NorenStores.entityStore.GetDealer(Exchange, placeOrderParams.AcctId);
                     if (string.IsNullOrEmpty(placeOrderParams.ParticId))
                     {
                         placeOrderParams.ResetParticId();
@@ -1218,8 +1218,8 @@ namespace SyvaDex
             // The params are adjusted against the scrip first, then checked against the order book
             // row and the quantity and price text. A failed check returns without sending or
             // closing.
-            DataValidator.mnm(ref o, CurrentScrip);
-            if (!DataValidator.mnm(o, CurrentObItem, this.oFSOrderEntry.slp.Text, this.oFSOrderEntry.slq.Text))
+            DataValidator.AdjustPriceType(ref o, CurrentScrip);
+            if (!DataValidator.ConfirmOrder(o, CurrentObItem, this.oFSOrderEntry.slp.Text, this.oFSOrderEntry.slq.Text))
                 return;
             // The modify is always sent for the "NSE" segment, whatever Exchange holds.
             NorenStores.norenBroker.SendReqToModifyOrder(o, false, "NSE");
@@ -1260,7 +1260,7 @@ namespace SyvaDex
 
                 return false;
             }
-            if (!DataValidator.mnm(item.ScripInfo, oFSOrderEntry))
+            if (!DataValidator.IsTradableInstrument(item.ScripInfo, oFSOrderEntry))
             {
                 return false;
             }
@@ -1299,7 +1299,7 @@ namespace SyvaDex
                 return false;
             }
 
-            if (!DataValidator.mnm(Qty.ToString(), item.ScripInfo, oFSOrderEntry.slp, oFSOrderEntry
+            if (!DataValidator.ValidateQty(Qty.ToString(), item.ScripInfo, oFSOrderEntry.slp, oFSOrderEntry
                 , Str.Err_Order_QtyInput.GetDescription()))
             {
                 return false;
@@ -1352,12 +1352,12 @@ namespace SyvaDex
                 }
             }
             if (isTextm) {
-                if (!DataValidator.mnn(oFSOrderEntry.slq.Text, item.ScripInfo, oFSOrderEntry.slq, oFSOrderEntry
+                if (!DataValidator.ValidatePrice(oFSOrderEntry.slq.Text, item.ScripInfo, oFSOrderEntry.slq, oFSOrderEntry
                  , Str.Err_Order_P_Ind.GetDescription()))
                 {
                     return false;
                 }
-                if (!DataValidator.mnm(oFSOrderEntry.slq.Text, item, oFSOrderEntry.slq, oFSOrderEntry
+                if (!DataValidator.ValidateQty(oFSOrderEntry.slq.Text, item, oFSOrderEntry.slq, oFSOrderEntry
                 , Str.Err_Order_P_Ind.GetDescription()))
                     {
                     return false;
@@ -1368,7 +1368,7 @@ namespace SyvaDex
             // check.
             if (!IsModifyMode && OFSOrdersStore.afjh() != null && OFSOrdersStore.afjh().Count > 0 && SelectedInstr.Equals(UFT_Str.normal_order_cutoff))
             {
-                MarketWatchItem fut_st = ScripsStore.xyt(item.Exchange, UFT_Str.normal_oder_nifty_future, item.SymbolName, item.OptionType, string.Empty, item.ExpiryDate, false);
+                MarketWatchItem fut_st = ScripsStore.GetDerivative(item.Exchange, UFT_Str.normal_oder_nifty_future, item.SymbolName, item.OptionType, string.Empty, item.ExpiryDate, false);
                 if (fut_st != null)
                 {
                     // All three conditions must hold: status Open, unfilled size above zero and

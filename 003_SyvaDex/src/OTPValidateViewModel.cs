@@ -297,7 +297,7 @@ namespace SyvaDex
                         DiscQty = temp_param.DiscQty,
                         QtyToFill = temp_param.QtyToFill,
                         PriceToFill = temp_param.PriceToFill,
-                        Product = ExchProd_Data.nmb(Modified_orditem.Product, UFTDataForm.NTW),
+                        Product = ExchProd_Data.ConvertProduct(Modified_orditem.Product, UFTDataForm.NTW),
                         ExchSeg = Modified_orditem.Exchange,
                         TradingSymbol = Modified_orditem.TradingSymbol,
                         PriceType = temp_param.PriceType,

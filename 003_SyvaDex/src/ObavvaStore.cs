@@ -15,6 +15,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
 using Application = System.Windows.Application;
+using Constants = MilaBex.Constants;
 
 namespace SyvaDex
 {
@@ -53,7 +54,7 @@ namespace SyvaDex
                 if (Equals(m_VMList, value))
                     return;
                 m_VMList = value;
-                UINotifyPropertyChanged();
+                OnPropertyChanged();
             }
         }
         public NorenCollection<UFT_Stores.Data.Model.RiskViewItems> oLimitsList
@@ -64,7 +65,7 @@ namespace SyvaDex
                 if (Equals(m_LimitsList, value))
                     return;
                 m_LimitsList = value;
-                UINotifyPropertyChanged();
+                OnPropertyChanged();
             }
         }
         public long RequestNumer
@@ -75,7 +76,7 @@ namespace SyvaDex
                 if (m_RequestNumber == value)
                     return;
                 m_RequestNumber = value;
-                UINotifyPropertyChanged();
+                OnPropertyChanged();
             }
         }
         public NorenConstants.EntityType CurrentEntityType
@@ -86,7 +87,7 @@ namespace SyvaDex
                 if (m_CurrentEntityType == value)
                     return;
                 m_CurrentEntityType = value;
-                UINotifyPropertyChanged();
+                OnPropertyChanged();
             }
         }
 
@@ -98,7 +99,7 @@ namespace SyvaDex
                 if (Equals(m_PositionsList, value))
                     return;
                 m_PositionsList = value;
-                UINotifyPropertyChanged();
+                OnPropertyChanged();
             }
         }
         public ObservableCollection<string> olvlComboItems
@@ -109,7 +110,7 @@ namespace SyvaDex
                 if (Equals(m_lvlComboItems, value))
                     return;
                 m_lvlComboItems = value;
-                UINotifyPropertyChanged();
+                OnPropertyChanged();
             }
         }
         public ObavvaStore()
@@ -319,11 +320,11 @@ namespace SyvaDex
                 {
                     if (string.IsNullOrEmpty(req.Product))
                     {
-                        req.Product = ExchProd_Data.reform_Product_corePack(prod, NorenConstants.UFTDataForm.Underlying);
+                        req.Product = ExchProd_Data.ConvertProduct(prod, NorenConstants.UFTDataForm.Underlying);
                     }
                     else
                     {
-                        req.AuxProducts.Add(ExchProd_Data.reform_Product_corePack(prod, NorenConstants.UFTDataForm.Underlying));
+                        req.AuxProducts.Add(ExchProd_Data.ConvertProduct(prod, NorenConstants.UFTDataForm.Underlying));
                     }
                 }
             }

@@ -426,7 +426,7 @@ public sealed class OnlineUserViewModel : BaseWinViewModel
                 // Logged only when the app state is None.
                 if (NorenStores.userData == MilaBex.NorenConstants.AppStatus.None) { NorenStores.logsViewModel.LogMessage("Successfully Get Online Users List"); }
 
-                UFT_Helper.ShowMessageBox("Number of Users Found: " + OnlineUsersList.Count, string.Empty, MilaBex.NorenConstants.LogMsgType.SysInfo);
+                UFT_Helper.ShowLogMessage("Number of Users Found: " + OnlineUsersList.Count, string.Empty, MilaBex.NorenConstants.LogMsgType.SysInfo);
                 EnableRefreshButton = true;
             }
             else

@@ -1518,7 +1518,7 @@ namespace SyvaDex
             if (line != null)
             {
                 // A false result from the validator blocks opening the modify window.
-                if (DataValidator.GetBlockTradingDisabilitiesLine(line, true, true, false, false, false) == false)
+                if (DataValidator.CanAllocateLine(line, true, true, false, false, false) == false)
                 {
                     return;
                 }
@@ -1526,15 +1526,15 @@ namespace SyvaDex
                 // NFO lines use the four-argument overload of sendModifyLineWindow, and other
                 // segments use the three-argument one. The second argument is true only for buy
                 // ("B") lines.
-                if (line.ExchSeg == Exchange.NFO.ToString())
+                if (line.ExchSeg == MilaBex.NorenConstants.Exchange.NFO.ToString())
                 {
                     if (line.TransType == "B")
                     {
-                        UFT_Invoker.sendModifyLineWindow(line, true, false, false);
+                        UFT_Invoker.InvokeOrderPage1_BLU(line, true, false, false);
                     }
                     else
                     {
-                        UFT_Invoker.sendModifyLineWindow(line, false, false, false);
+                        UFT_Invoker.InvokeOrderPage1_BLU(line, false, false, false);
                     }
                 }
                 else
@@ -1551,21 +1551,21 @@ namespace SyvaDex
             }
             else if (SelectedLineItem != null)
             {
-                if (DataValidator.GetBlockTradingDisabilitiesLine(SelectedLineItem, true, true, false, false, false) == false)
+                if (DataValidator.CanAllocateLine(SelectedLineItem, true, true, false, false, false) == false)
                 {
                     return;
                 }
 
 
-                if (SelectedLineItem.ExchSeg == Exchange.NFO.ToString())
+                if (SelectedLineItem.ExchSeg == MilaBex.NorenConstants.Exchange.NFO.ToString())
                 {
                     if (SelectedLineItem.TransType == "B")
                     {
-                        UFT_Invoker.sendModifyLineWindow(SelectedLineItem, true, false, false);
+                        UFT_Invoker.InvokeOrderPage1_BLU(SelectedLineItem, true, false, false);
                     }
                     else
                     {
-                        UFT_Invoker.sendModifyLineWindow(SelectedLineItem, false, false, false);
+                        UFT_Invoker.InvokeOrderPage1_BLU(SelectedLineItem, false, false, false);
                     }
                 }
                 else
@@ -1721,7 +1721,7 @@ namespace SyvaDex
 
             // NFO baskets open the NFO manual-fill window. All other segments open the generic
             // one.
-            if (SelectedItem.ExchSeg == Exchange.NFO.ToString())
+            if (SelectedItem.ExchSeg == MilaBex.NorenConstants.Exchange.NFO.ToString())
             {
                 UFT_Invoker.InvokeWindow(BrineLor.ExeNFOManlFIll, new object[] { SelectedItem });
             }
@@ -1756,7 +1756,7 @@ namespace SyvaDex
 
             bool isBuyTransType = SelectedItem.TransType == "B";
 
-            if (!DataValidator.GetBlockTradingDisabilitiesBasket(SelectedItem, ref msg, true))
+            if (!DataValidator.CanModifyBasket(SelectedItem, ref msg, true))
                 return;
 
             // Determine the action to use based on the type of option:
@@ -1909,7 +1909,7 @@ namespace SyvaDex
                 // of the clock.
                 userStamp = long.Parse(userStamp.ToString().Substring(epochSeconds.ToString().Length)) * 1000000;
 
-                if (item.ExchSeg == Exchange.NFO.ToString())
+                if (item.ExchSeg == MilaBex.NorenConstants.Exchange.NFO.ToString())
                 {
                     newBaskOrder.TradingSymbol = item.ScripInfo.ScripInfo.UniqueKey;
                     newBaskOrder.Segment = item.Segment;
@@ -2221,7 +2221,7 @@ namespace SyvaDex
                 SelectedItem.BasketLogic != AllEnums.BasketLogic.FIXAlgo.ToString() &&
                 SelectedItem.BasketLogic != AllEnums.BasketLogic.FIXAlgoChild.ToString())
             {
-                if (!DataValidator.GetBlockTradingDisabilitiesBasket(SelectedItem, true, false, false))
+                if (!DataValidator.CanAllocateBasket(SelectedItem, true, false, false))
                     return;
 
                 // Opens the line window with the basket. The false, false flags mark creation
@@ -2337,7 +2337,7 @@ namespace SyvaDex
 
             string msg = string.Empty;
 
-            if (!DataValidator.GetBlockTradingDisabilitiesLine(SelectedLineItem, ref msg, true, true))
+            if (!DataValidator.CanModifyLine(SelectedLineItem, ref msg, true, true))
                 return;
 
             // The true, false flags open the same window in line-modify mode.
@@ -2553,7 +2553,7 @@ namespace SyvaDex
             {
                 // A basket must pass validation before any other rule applies. The validator's
                 // last message is kept for the single-selection error.
-                if (basketItem != null && DataValidator.GetBlockTradingDisabilitiesBasket(basketItem, ref msg, false))
+                if (basketItem != null && DataValidator.CanModifyBasket(basketItem, ref msg, false))
                 {
                     // Algo baskets are left out of multi-price modify. Only a log entry records
                     // this, and it replaces msg.

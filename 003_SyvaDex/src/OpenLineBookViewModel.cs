@@ -14,6 +14,7 @@ using SyreVex;
 using NorenBluApi;
 using SyvaDex.UFT_Stores;
 using static SyvaDex.UFT_Helper;
+using Constants = MilaBex.Constants;
 
 namespace SyvaDex
 {
@@ -1446,11 +1447,11 @@ namespace SyvaDex
 
                         if (string.IsNullOrEmpty(item.SubLineOrdId))
                         {
-                            UFT_Helper.ShowMessageBox(AppResources.TooltipContentHdrForLineAcknowledge + item.BasketOrdId + AppResources.MsgAcknowledgedinBlotter + item.LineOrdId, string.Empty, MilaBex.NorenConstants.LogMsgType.Application);
+                            UFT_Helper.ShowLogMessage(AppResources.TooltipContentHdrForLineAcknowledge + item.BasketOrdId + AppResources.MsgAcknowledgedinBlotter + item.LineOrdId, string.Empty, MilaBex.NorenConstants.LogMsgType.Application);
                         }
                         else
                         {
-                            UFT_Helper.ShowMessageBox($"{AppResources.TooltipContentHdrForLineAcknowledge}{item.BasketOrdId}{AppResources.MsgAcknowledgedinBlotter}{item.LineOrdId}{AppResources.MsgSubLine}{item.SubLineOrdId}", string.Empty, MilaBex.NorenConstants.LogMsgType.Application);
+                            UFT_Helper.ShowLogMessage($"{AppResources.TooltipContentHdrForLineAcknowledge}{item.BasketOrdId}{AppResources.MsgAcknowledgedinBlotter}{item.LineOrdId}{AppResources.MsgSubLine}{item.SubLineOrdId}", string.Empty, MilaBex.NorenConstants.LogMsgType.Application);
                         }
                     }
                 }
@@ -1616,7 +1617,7 @@ namespace SyvaDex
             // These messages go out once the requests are sent, not when the cancels are
             // acknowledged.
             UFT_Helper.ShowMessageBox(App.MainWindow, basketNumber, AppResources.MsgCancelOrderSent, MilaBex.NorenConstants.IconType.Information);
-            UFT_Helper.ShowMessageBox($"{AppResources.MsgCancelOrderLBC}{basketNumber}", string.Empty, MilaBex.NorenConstants.LogMsgType.Application);
+            UFT_Helper.ShowLogMessage($"{AppResources.MsgCancelOrderLBC}{basketNumber}", string.Empty, MilaBex.NorenConstants.LogMsgType.Application);
         }
         /// <summary>
         /// Timer path. It stamps the time with the invariant culture so the format does not depend
@@ -2004,7 +2005,7 @@ namespace SyvaDex
             // string.
             bool assign = lineItem.TransType == MilaBex.Constants.BASKET_ASSIGN_STR ? true : false;
             NorenStores.SubLineCreator.LoadLineForSubLine(lineItem, assign, false);
-            UFT_Invoker.ShowWindow(NorenStores.dtsPluginDialog.pluginAssignBasketokFrm, false, null);
+            UFT_Invoker.InvokeWindow(NorenStores.dtsPluginDialog.pluginAssignBasketokFrm, false, null);
         }
 
         /// <summary>
@@ -2329,7 +2330,7 @@ namespace SyvaDex
                     bluItem = NorenStores.openLineBookViewModel.GetBlu(lineItem.BasketOrdId);
                     if (bluItem == null)
                     {
-                        UFT_Helper.ShowMessageBox(AppResources.MsgBasketNotInBlotter + lineItem.BasketOrdId + AppResources.BrokerMsgBoxWalkInOrdersOwnBy + lineItem.BktOwnUserId, string.Empty, MilaBex.NorenConstants.LogMsgType.Application);
+                        UFT_Helper.ShowLogMessage(AppResources.MsgBasketNotInBlotter + lineItem.BasketOrdId + AppResources.BrokerMsgBoxWalkInOrdersOwnBy + lineItem.BktOwnUserId, string.Empty, MilaBex.NorenConstants.LogMsgType.Application);
                     }
                     else if (bluItems.All(h => h.BasketOrdId != lineItem.BasketOrdId))
                     {
@@ -2513,7 +2514,7 @@ namespace SyvaDex
             if (bluBroadcastParams.HoldOcInd == true)
             {
                 parentFormMsg = $"{AppResources.MsgForceHoldUnholdBlu}{SelectedItem.BasketOrdId}{AppResources.MsgSeparatorSpace}{FeildLiterals.express.LOB_STR}{AppResources.MsgSeparatorSpace}{SelectedItem.LineOrdId}?";
-                UFT_Helper.ShowMessageBox(parentFormMsg, AppResources.HeaderInformation, MilaBex.NorenConstants.LogMsgType.Application);
+                UFT_Helper.ShowLogMessage(parentFormMsg, AppResources.HeaderInformation, MilaBex.NorenConstants.LogMsgType.Application);
                 UFT_Helper.ShowMessageBox(null, AppResources.HoldUnholdBluMsgHdr, parentFormMsg, MilaBex.NorenConstants.IconType.Information);
 
                 return;
@@ -2527,7 +2528,7 @@ namespace SyvaDex
 
             unholdBasketOrderParams.HoldOcInd = false;
             parentFormMsg = $"{MilaBex.NorenConstants.MsgAsBasketNumber}" + unholdBasketOrderParams.BasketOrderId.ToString() + $"{FeildLiterals.express.LOB_STR}" + unholdBasketOrderParams.LineOrderId.ToString();
-            DataValidator.ValidateAndSetGenParams(unholdBasketOrderParams);
+            DataValidator.SetTimeStamp(unholdBasketOrderParams);
             BluReqBroker.SendHoldUnholdReq(unholdBasketOrderParams, parentFormMsg);
         }
 
@@ -2547,7 +2548,7 @@ namespace SyvaDex
                 // The basket is not in this user's blotter, so the owning user is reported in the
                 // log and in the dialog.
                 string msg = AppResources.MsgOtherUersBlu + $"{SelectedItem.BktOwnUserId}";
-                UFT_Helper.ShowMessageBox(msg, string.Empty, MilaBex.NorenConstants.LogMsgType.Application);
+                UFT_Helper.ShowLogMessage(msg, string.Empty, MilaBex.NorenConstants.LogMsgType.Application);
                 UFT_Helper.ShowMessageBox(App.MainWindow, AppResources.HeaderMessage, msg, MilaBex.NorenConstants.IconType.Error);
             }
         }
@@ -2587,7 +2588,7 @@ namespace SyvaDex
                 if (walkInOrder == null)
                 {
                     message = Constants.BASKET_STR + modItem.BasketOrdId + AppResources.BrokerMsgBoxWalkInOrdersOwnBy + modItem.BktOwnUserId;
-                    UFT_Helper.ShowMessageBox(message, string.Empty, MilaBex.NorenConstants.LogMsgType.Application);
+                    UFT_Helper.ShowLogMessage(message, string.Empty, MilaBex.NorenConstants.LogMsgType.Application);
                 }
                 else if (DataValidator.ValidateForAddLine(walkInOrder, ref message, false) && blutoModify.All(h => h.BasketOrdId != modItem.BasketOrdId))
                 {
@@ -2638,7 +2639,7 @@ namespace SyvaDex
                     if (modItem.BktOwnUserId != NorenStores.userData.LoggedInUser)
                     {
                         toAss = $"{AppResources.MsgBasketNoFound}{modItem.BasketOrdId}{FeildLiterals.express.LOB_STR}{modItem.LineOrdId}{AppResources.MsgAssignedtouser}" + modItem.BktOwnUserId;
-                        UFT_Helper.ShowMessageBox(toAss, string.Empty, MilaBex.NorenConstants.LogMsgType.Application);
+                        UFT_Helper.ShowLogMessage(toAss, string.Empty, MilaBex.NorenConstants.LogMsgType.Application);
                     }
                     else
                     {

@@ -406,7 +406,7 @@ namespace SyvaDex
             if (this.SelectedItem == null)
                 return;
 
-            if (!DataValidator.mnn(this.SelectedItem))
+            if (!DataValidator.CanReleaseOrder(this.SelectedItem))
                 return;
 
             // true means accept; RejectOrder sends false through the same call.
@@ -420,7 +420,7 @@ namespace SyvaDex
             if (this.SelectedItem == null)
                 return;
 
-            if (!DataValidator.mnn(this.SelectedItem))
+            if (!DataValidator.CanReleaseOrder(this.SelectedItem))
                 return;
 
             if (UFT_Helper.ShowMessageBox(App.MainWindow, WpfFuncns.Decrypt("1acWLUPq8MaddOeDTakPyw=="), WpfFuncns.Decrypt("Jvj0z2KS7eaSIvRcXeIxGtGJyA7UZqHx3J+kMWcIdao=") + this.SelectedItem.OrderNum + WpfFuncns.Decrypt("ZNEcI0Is8R6HkzYDM2O4iQ=="), MilaBex.NorenConstants.MsgBoxButtons.YesNo, MilaBex.NorenConstants.IconType.Error, true, string.Empty) != 1)
@@ -441,7 +441,7 @@ namespace SyvaDex
                 return;
 
             RedSqroff order = new RedSqroff();
-            order.Product = ExchProd_Data.nmb(this.SelectedItem.Product, MilaBex.NorenConstants.UFTDataForm.Orderbook);
+            order.Product = ExchProd_Data.ConvertProduct(this.SelectedItem.Product, MilaBex.NorenConstants.UFTDataForm.Orderbook);
 
             // ulong.Parse throws on an empty or non-numeric order number, and nothing in this
             // method catches it.
@@ -464,11 +464,11 @@ namespace SyvaDex
             if (this.SelectedItem == null)
                 return;
 
-            if (!DataValidator.mnm(this.SelectedItem))
+            if (!DataValidator.IsProductAllowed(this.SelectedItem))
                 return;
 
             RedSqroff order = new RedSqroff();
-            order.Product = ExchProd_Data.nmb(this.SelectedItem.Product, MilaBex.NorenConstants.UFTDataForm.Orderbook);
+            order.Product = ExchProd_Data.ConvertProduct(this.SelectedItem.Product, MilaBex.NorenConstants.UFTDataForm.Orderbook);
 
             if (this.SelectedItem.SnoOrderType == UFTConstants.abfb || this.SelectedItem.SnoOrderType == UFTConstants.abfc)
                 order.NorenOrdNum = ulong.Parse(this.SelectedItem.SnoNorenOrdNum);
@@ -514,7 +514,7 @@ namespace SyvaDex
             // that fail are skipped.
             foreach (OrderBookItem item1 in orderBookView.tpb.VisibleItems)
             {
-                if (DataValidator.mnm(item1, ref sMsgShow, false, true))
+                if (DataValidator.CanModifyOrder(item1, ref sMsgShow, false, true))
                 {
                     lstToCancel.Add(item1.OrderNum);
                 }
@@ -675,7 +675,7 @@ namespace SyvaDex
             {
                 string sItemSym = string.Empty;
 
-                if (item != null && DataValidator.mnm(item, false))
+                if (item != null && DataValidator.CanModifyOrder(item, false))
                 {
                     if (item?.mwItem?.ScripInfo?.Segment == WpfFuncns.Decrypt("DEuTvL82o3V7P35Gd0NwTA"))
                     {
@@ -687,7 +687,7 @@ namespace SyvaDex
                     }
 
                     // Rows whose Product is either of these two products are left out.
-                    if (item != null && item.Product != ExchProd_Data.nmb(WpfFuncns.Decrypt("x0zBBPRpnnOL5m7/7zidrA=="), default(MilaBex.NorenConstants.UFTDataForm)) && item.Product != ExchProd_Data.nmb(WpfFuncns.Decrypt("kNwcvmvNJk8cvPD8fl51Fw=="), default(MilaBex.NorenConstants.UFTDataForm)))
+                    if (item != null && item.Product != ExchProd_Data.ConvertProduct(WpfFuncns.Decrypt("x0zBBPRpnnOL5m7/7zidrA=="), default(MilaBex.NorenConstants.UFTDataForm)) && item.Product != ExchProd_Data.ConvertProduct(WpfFuncns.Decrypt("kNwcvmvNJk8cvPD8fl51Fw=="), default(MilaBex.NorenConstants.UFTDataForm)))
                     {
                         // A row matches on the built key or on the first item's UniqueKey; when
                         // the first item's exchange equals that literal, the row's key is also

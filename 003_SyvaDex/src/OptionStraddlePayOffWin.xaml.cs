@@ -76,11 +76,11 @@ namespace SyvaDex
         public double GetOptionPayOff(double underlying_exptPrice, UFT_Stores.MarketWatchItem optionItem)
         {
             double payOff = 0;
-            if (optionItem.ScripInfo.OptionType == UFT_Constants.CE)
+            if (optionItem.ScripInfo.OptionType == UFTConstants.CE)
                 payOff = Math.Max(0, underlying_exptPrice - optionItem.ScripInfo.StrikePrice);
-            else if (optionItem.ScripInfo.OptionType == UFT_Constants.PE)
+            else if (optionItem.ScripInfo.OptionType == UFTConstants.PE)
                 payOff = Math.Max(0, optionItem.ScripInfo.StrikePrice - underlying_exptPrice);
-            else if (optionItem.ScripInfo.OptionType == UFT_Constants.FUTURE_TYPE)
+            else if (optionItem.ScripInfo.OptionType == UFTConstants.FUTURE_TYPE)
                 payOff = Math.Max(0, underlying_exptPrice - optionItem.LTP);
 
             return payOff;

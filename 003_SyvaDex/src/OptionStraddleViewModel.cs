@@ -713,7 +713,7 @@ namespace SyvaDex
 
                     LoadCustFirm(exchange, null, null);
 
-                    ExchPcodeList = NorenStores.entityStore.aijq(exchange);
+                    ExchPcodeList = NorenStores.entityStore.GetDealers(exchange);
 
                     if (ExchPcodeList.Count > 0)
                     {
@@ -1148,7 +1148,7 @@ namespace SyvaDex
                 // Builds the call leg from the underlying, the selected strike and the selected
                 // expiry. The put leg is built from the same inputs, so both legs always share the
                 // same strike and expiry.
-                CallCurrentScrip = ScripsStore.xyt(item.Exchange, item.ScripInfo.InstrumentName,
+                CallCurrentScrip = ScripsStore.GetDerivative(item.Exchange, item.ScripInfo.InstrumentName,
                     item.ScripInfo.SymbolName, AppConstants.jq, SelectedStrike, selectedExpiry, false);
 
                 LoadScrip(CallCurrentScrip, false);
@@ -1156,7 +1156,7 @@ namespace SyvaDex
                 // UnsubscribeScrip later removes it with the same key.
                 UFT_Stores.MarketWatchStore.UpdateSubscription(CallCurrentScrip, GetHashCode(), false, false, false);
                 CallTradSymbol = CallCurrentScrip?.Trading_Symbol;
-                PutCurrentScrip = ScripsStore.xyt(item.Exchange, item.ScripInfo.InstrumentName,
+                PutCurrentScrip = ScripsStore.GetDerivative(item.Exchange, item.ScripInfo.InstrumentName,
                     item.ScripInfo.SymbolName, AppConstants.ka, SelectedStrike, selectedExpiry, false);
 
                 if (PutCurrentScrip != null)
@@ -1179,7 +1179,7 @@ namespace SyvaDex
                 {
                     LoadScrip(item, false);
                     CallTradSymbol = item.Trading_Symbol;
-                    PutCurrentScrip = ScripsStore.xyt(item.Exchange, item.ScripInfo.InstrumentName,
+                    PutCurrentScrip = ScripsStore.GetDerivative(item.Exchange, item.ScripInfo.InstrumentName,
                         item.ScripInfo.SymbolName, AppConstants.ka, item.ScripInfo.StrikePrice.ToString(), item.ScripInfo.ExpiryDate, false);
 
                     if (PutCurrentScrip != null)
@@ -1211,7 +1211,7 @@ namespace SyvaDex
                 StraddleWin.uaf.ahbh(CallCurrentScrip.ScripInfo);
 
                 mktProtPerc =
-                    DataValidator.mnm(CallCurrentScrip, SelectedOrderType, mktProtPerc);
+                    DataValidator.GetMarketProtection(CallCurrentScrip, SelectedOrderType, mktProtPerc);
 
                 Token = snap.Token;
             }
@@ -1250,7 +1250,7 @@ namespace SyvaDex
                 // Algo straddles are sent at price zero with a fixed price type and duration,
                 // whatever the user picked on screen.
                 qop.PriceToFill = 0;
-                qop.Product = ExchProd_Data.nmb.Invoke(SelectedProduct, NorenConstants.UFTDataForm.Code);
+                qop.Product = ExchProd_Data.ConvertProduct(SelectedProduct, NorenConstants.UFTDataForm.Code);
                 qop.ExchSeg = Exchange;
                 qop.TradingSymbol = CallCurrentScrip?.Trading_Symbol;
 
@@ -1283,7 +1283,7 @@ namespace SyvaDex
                     }
                     else
                     {
-                        qop.ParticId = NorenStores.entityStore.nkd(Exchange, qop.AcctId);
+                        qop.ParticId = NorenStores.entityStore.GetDealer(Exchange, qop.AcctId);
 
                         if (string.IsNullOrEmpty(qop.ParticId))
                         {
@@ -1308,7 +1308,7 @@ namespace SyvaDex
                 // Parsed before the checks, so a malformed protection value reaches the
                 // FormatException handler.
                 double protVal = MilaBex.UFT_Convertor.GetDoubleValue(mktProtPerc);
-                if (!DataValidator.mnm(CallCurrentScrip, (PlaceOrderParams)null))
+                if (!DataValidator.ConfirmCautionaryMessage(CallCurrentScrip, (PlaceOrderParams)null))
                 {
                     return false;
                 }
@@ -1330,7 +1330,7 @@ namespace SyvaDex
                     PriceConvertor.ConvertRupeesToPaisa(TrailingPrice, CallCurrentScrip.ScripInfo);
                 aab.BpPrice = PriceConvertor.ConvertRupeesToPaisa(BookProfit, CallCurrentScrip.ScripInfo);
 
-                DataValidator.mnm(aab);
+                DataValidator.SetTimeStamp(aab);
 
                 (bool, bool, long) splitResult = OrdSlicer.afnu(ref qop, CallCurrentScrip);
                 if (!splitResult.Item1)
@@ -1401,7 +1401,7 @@ namespace SyvaDex
             {
                 qop.QtyToFill = StraddleWin.uaf.ajci();
                 qop.PriceToFill = 0;
-                qop.Product = ExchProd_Data.nmb.Invoke(SelectedProduct, NorenConstants.UFTDataForm.Code);
+                qop.Product = ExchProd_Data.ConvertProduct(SelectedProduct, NorenConstants.UFTDataForm.Code);
                 qop.ExchSeg = Exchange;
                 qop.TradingSymbol = CallCurrentScrip?.Trading_Symbol;
 
@@ -1430,7 +1430,7 @@ namespace SyvaDex
                     }
                     else
                     {
-                        qop.ParticId = NorenStores.entityStore.nkd(Exchange, qop.AcctId);
+                        qop.ParticId = NorenStores.entityStore.GetDealer(Exchange, qop.AcctId);
 
                         if (string.IsNullOrEmpty(qop.ParticId))
                         {
@@ -1451,7 +1451,7 @@ namespace SyvaDex
                 qop.Amo = false;
 
                 double protVal = MilaBex.UFT_Convertor.GetDoubleValue(mktProtPerc);
-                if (!DataValidator.mnm(CallCurrentScrip, (PlaceOrderParams)null))
+                if (!DataValidator.ConfirmCautionaryMessage(CallCurrentScrip, (PlaceOrderParams)null))
                 {
                     return false;
                 }
@@ -1463,7 +1463,7 @@ namespace SyvaDex
 
                 // Only the modify path makes this extra adjustment to the order params before they
                 // are copied into the algo request.
-                DataValidator.mnm(ref qop, CallCurrentScrip);
+                DataValidator.AdjustPriceType(ref qop, CallCurrentScrip);
 
                 aab._PlaceOrder = qop;
                 aab.Token = qkw.Token;
@@ -1475,7 +1475,7 @@ namespace SyvaDex
                 aab.BpPrice = PriceConvertor.ConvertRupeesToPaisa(BookProfit, CallCurrentScrip.ScripInfo);
                 aab.AqId = MilaBex.UFT_Convertor.GetULongValue(currentObItem.OrderNum);
 
-                DataValidator.mnm(aab);
+                DataValidator.SetTimeStamp(aab);
 
                 (bool, bool, long) splitResult = OrdSlicer.afnu(ref qop, CallCurrentScrip);
                 if (!splitResult.Item1)
@@ -1553,11 +1553,11 @@ namespace SyvaDex
             // A null account means the account currently shown in the selector is used.
             if (acc == null)
             {
-                srcCustFirm = NorenStores.entityStore.aijp(exch, StraddleWin.uaa.aihf());
+                srcCustFirm = NorenStores.entityStore.GetClientDealerList(exch, StraddleWin.uaa.aihf());
             }
             else
             {
-                srcCustFirm = NorenStores.entityStore.aijp(exch, acc);
+                srcCustFirm = NorenStores.entityStore.GetClientDealerList(exch, acc);
             }
 
             // With no pcode given, some terminal modes preselect a fixed firm code if the user
@@ -1677,7 +1677,7 @@ namespace SyvaDex
                 return false;
             }
 
-            if (!DataValidator.mnm(CallCurrentScrip.ScripInfo, StraddleWin))
+            if (!DataValidator.IsTradableInstrument(CallCurrentScrip.ScripInfo, StraddleWin))
             {
                 return false;
             }
@@ -1689,7 +1689,7 @@ namespace SyvaDex
                 return false;
             }
 
-            if (!DataValidator.mnm(StraddleWin.uaf.Text, CallCurrentScrip.ScripInfo, StraddleWin.uaf, StraddleWin,
+            if (!DataValidator.ValidateQty(StraddleWin.uaf.Text, CallCurrentScrip.ScripInfo, StraddleWin.uaf, StraddleWin,
                     n.cor(-184328306)))
             {
                 return false;
@@ -1698,7 +1698,7 @@ namespace SyvaDex
             // The quantity is converted to lots for the straddle and capped by the user's lot
             // limit. A limit of 0 or less means no cap. Example: with a limit of 10, an entry that
             // comes to 12 lots is rejected.
-            long lots = MilaBex.UFT_Convertor.GetQtyinLotsOptStraddle(
+            long lots = MilaBex.UFT_Convertor.GetQtyinLots(
                 MilaBex.UFT_Convertor.GetLongValue(Qty), CallCurrentScrip.ScripInfo);
             if (NorenStores.userData.ahjg > 0 && lots > NorenStores.userData.ahjg)
             {
@@ -1708,14 +1708,14 @@ namespace SyvaDex
                 return false;
             }
 
-            if (!DataValidator.mnn(StraddleWin.uag.Text, CallCurrentScrip.ScripInfo, StraddleWin.uag, StraddleWin,
+            if (!DataValidator.ValidatePrice(StraddleWin.uag.Text, CallCurrentScrip.ScripInfo, StraddleWin.uag, StraddleWin,
                     n.cor(-184429053)))
             {
                 StraddleWin.uag.Focus();
                 return false;
             }
 
-            if (!DataValidator.mnn(StraddleWin.uah.Text, CallCurrentScrip.ScripInfo, StraddleWin.uah, StraddleWin,
+            if (!DataValidator.ValidatePrice(StraddleWin.uah.Text, CallCurrentScrip.ScripInfo, StraddleWin.uah, StraddleWin,
                     n.cor(-184372367)))
             {
                 StraddleWin.uah.Focus();
@@ -1783,7 +1783,7 @@ namespace SyvaDex
                 {
                     string defaultAccId = NorenStores.entityStore.GetSelectedClientId();
 
-                    if (UFT_Helper.aitx() && !NorenStores.entityStore.njx)
+                    if (UFT_Helper.aitx() && !NorenStores.entityStore.bAssignExchanges)
                     {
                         AccountId = string.Empty;
                         StraddleWin.uaa.mjs();
@@ -2117,7 +2117,7 @@ namespace SyvaDex
 
                     orderMargin.ExchSeg = CallCurrentScrip?.Exchange;
                     orderMargin.AcctId = StraddleWin.uaa.aihf();
-                    orderMargin.Product = ExchProd_Data.nmb.Invoke(SelectedProduct, NorenConstants.UFTDataForm.Code);
+                    orderMargin.Product = ExchProd_Data.ConvertProduct(SelectedProduct, NorenConstants.UFTDataForm.Code);
                     // The entered quantity is converted to an actual quantity per leg using that
                     // leg's scrip info. The call is the main order and the put is added as a
                     // basket item.
@@ -2153,7 +2153,7 @@ namespace SyvaDex
 
                     OrderMarginBasket orderMarginBasket = new OrderMarginBasket();
                     orderMarginBasket.ExchSeg = PutCurrentScrip?.Exchange;
-                    orderMarginBasket.Product = ExchProd_Data.nmb.Invoke(SelectedProduct, NorenConstants.UFTDataForm.Code);
+                    orderMarginBasket.Product = ExchProd_Data.ConvertProduct(SelectedProduct, NorenConstants.UFTDataForm.Code);
                     orderMarginBasket.QtyToFill = MilaBex.UFT_Convertor.GetActualQty(
                         MilaBex.UFT_Convertor.GetLongValue(Qty), PutCurrentScrip?.ScripInfo);
                     orderMarginBasket.TransType = IsLongStraddle ? AppConstants.e : AppConstants.g;
@@ -2253,7 +2253,7 @@ namespace SyvaDex
                 if (orderResponse.ShouldSerializeRemarks())
                 {
                     StatusRemarks = orderResponse.Remarks;
-                    StatusBar_Color = UFTConstants.aavk;
+                    StatusBar_Color = UFTConstants.Brush_Green;
                 }
 
                 double marginUsed = 0;

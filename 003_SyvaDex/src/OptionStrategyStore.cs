@@ -50,7 +50,7 @@ namespace SyvaDex
                 // The file holds Base64 text that decodes to ASCII, which is then deserialized
                 // into stgDict.
                 var data = Convert.FromBase64String(File.ReadAllText(sfilePath));
-                UFT_Helper.Deserialize(Encoding.ASCII.GetString(data),
+                UFT_Helper.TryDeserailizeString(Encoding.ASCII.GetString(data),
                 ref stgDict);
                 if (stgDict == null)
                 {
@@ -129,7 +129,7 @@ namespace SyvaDex
                             {
                                 stgoptline.OptionTypeSrc = new ObservableCollection<string>(mwOptypes);
                                 stgoptline.selOptType = astgOrder.opType;
-                                stgoptline.mwItem = ScripsStore.GetScripMWItem(mwItem.Exchange, mwItem.InstrumentName, mwItem.SymbolName, stgoptline.selOptType,
+                                stgoptline.mwItem = ScripsStore.GetDerivative(mwItem.Exchange, mwItem.InstrumentName, mwItem.SymbolName, stgoptline.selOptType,
                                     stgoptline.selStrike, stgoptline.selExpDate, false);
                                 if (stgoptline.mwItem != null)
                                 {

@@ -539,7 +539,7 @@ namespace SyvaDex
                     // Passing null for the account makes LoadCustFirm read it from the account
                     // control.
                     LoadCustFirm(_exchange, null, null);
-                    ExchPcodeList = NorenStores.entityStore.aijq(_exchange);
+                    ExchPcodeList = NorenStores.entityStore.GetDealers(_exchange);
                     if (ExchPcodeList.Count > 0)
                     {
                         Exch_Pcode = ExchPcodeList[0];
@@ -864,7 +864,7 @@ namespace SyvaDex
                     // This uses CurrentScrip without a null check, unlike the expiry branch above,
                     // so these edits assume a scrip is loaded. The lookup can return null; then
                     // the leg has no contract and nothing is registered.
-                    item.mwItem = ScripsStore.xyt(CurrentScrip.Exchange, CurrentScrip.InstrumentName, CurrentScrip.SymbolName,
+                    item.mwItem = ScripsStore.FindDerivative(CurrentScrip.Exchange, CurrentScrip.InstrumentName, CurrentScrip.SymbolName,
                         item.selOptType, item.selStrike, item.selExpDate);
                     if (item.mwItem != null)
                     {
@@ -888,12 +888,12 @@ namespace SyvaDex
                 if (scriptBasedOnOEToken != null)
                 {
                     MarketWatchItem tempScrip = null;
-                    tempScrip = ScripsStore.xyt(scriptBasedOnOEToken.Exchange, scriptBasedOnOEToken.ScripInfo.InstrumentName,
+                    tempScrip = ScripsStore.FindDerivative(scriptBasedOnOEToken.Exchange, scriptBasedOnOEToken.ScripInfo.InstrumentName,
                         scriptBasedOnOEToken.ScripInfo.SymbolName, "CE", scriptBasedOnOEToken.ScripInfo.StrikePrice.ToString(),
                         scriptBasedOnOEToken.ScripInfo.ExpiryDate);
                     if (tempScrip == null)
                     {
-                        tempScrip = ScripsStore.xyt(scriptBasedOnOEToken.Exchange, scriptBasedOnOEToken.ScripInfo.InstrumentName,
+                        tempScrip = ScripsStore.FindDerivative(scriptBasedOnOEToken.Exchange, scriptBasedOnOEToken.ScripInfo.InstrumentName,
                             scriptBasedOnOEToken.ScripInfo.SymbolName, "PE", scriptBasedOnOEToken.ScripInfo.StrikePrice.ToString(),
                             scriptBasedOnOEToken.ScripInfo.ExpiryDate);
                         if (tempScrip == null)
@@ -989,12 +989,12 @@ namespace SyvaDex
                 // The first lookup overwrites tempScrip, so the base scrip is kept here for the PE
                 // retry.
                 MarketWatchItem baseScrip = tempScrip;
-                tempScrip = ScripsStore.xyt(Exchange, tempScrip.ScripInfo.InstrumentName,tempScrip.ScripInfo.SymbolName,
+                tempScrip = ScripsStore.FindDerivative(Exchange, tempScrip.ScripInfo.InstrumentName,tempScrip.ScripInfo.SymbolName,
                     "CE", strikePrice, expiryDate);
                 // If no strike was found, strikePrice is still empty when these lookups run.
                 if (tempScrip == null)
                 {
-                    tempScrip = ScripsStore.xyt(Exchange, baseScrip.ScripInfo.InstrumentName,baseScrip.ScripInfo.SymbolName,
+                    tempScrip = ScripsStore.FindDerivative(Exchange, baseScrip.ScripInfo.InstrumentName,baseScrip.ScripInfo.SymbolName,
                             "PE", strikePrice, expiryDate);
                 }
             }
@@ -1053,11 +1053,11 @@ namespace SyvaDex
 
             if (accid == null)
             {
-                srcCustFirm = NorenStores.entityStore.aijp(exchange,_win.egu.aihf());
+                srcCustFirm = NorenStores.entityStore.GetClientDealerList(exchange,_win.egu.aihf());
             }
             else
             {
-                srcCustFirm = NorenStores.entityStore.aijp(exchange,accid);
+                srcCustFirm = NorenStores.entityStore.GetClientDealerList(exchange,accid);
             }
 
             if (particId == null)
@@ -1153,7 +1153,7 @@ namespace SyvaDex
                 poData.TradingSymbol = StgOrdersList[0].mwItem.Trading_Symbol;
                 poData.ExchSeg = Exchange;
                 poData.PriceType = OrderStrip.Market;
-                poData.Product = ExchProd_Data.nmb(SelectedProduct, UFTDataForm.Exchange);
+                poData.Product = ExchProd_Data.ConvertProduct(SelectedProduct, UFTDataForm.Exchange);
                 poData.OrdDuration = DurationType.Day_p;
                 if (Exchange == SyreVex.ExchIds.CDS_FuOp)
                 {
@@ -1187,7 +1187,7 @@ namespace SyvaDex
                     }
                     else
                     {
-                        poData.ParticId = NorenStores.entityStore.nkd(Exchange, poData.AcctId);
+                        poData.ParticId = NorenStores.entityStore.GetDealer(Exchange, poData.AcctId);
                         if (string.IsNullOrEmpty(poData.ParticId))
                         {
                             poData.ResetParticId();
@@ -1295,7 +1295,7 @@ namespace SyvaDex
                 poData.TradingSymbol = StgOrdersList[0].mwItem.Trading_Symbol;
                 poData.ExchSeg = Exchange;
                 poData.PriceType = OrderStrip.Market;
-                poData.Product = ExchProd_Data.nmb(SelectedProduct, UFTDataForm.Exchange);
+                poData.Product = ExchProd_Data.ConvertProduct(SelectedProduct, UFTDataForm.Exchange);
                 poData.OrdDuration = DurationType.Day_p;
                 if (Exchange == ExchIds.CDS_FuOp)
                 {
@@ -1327,7 +1327,7 @@ namespace SyvaDex
                     }
                     else
                     {
-                        poData.ParticId = NorenStores.entityStore.nkd(Exchange, poData.AcctId);
+                        poData.ParticId = NorenStores.entityStore.GetDealer(Exchange, poData.AcctId);
                         if (string.IsNullOrEmpty(poData.ParticId))
                         {
                             poData.ResetParticId();
@@ -1415,7 +1415,7 @@ namespace SyvaDex
                 string code = NorenStores.entityStore.GetSelectedClientId();
                 if (UFT_Helper.aitx())
                 {
-                    if (string.IsNullOrEmpty(code) || !NorenStores.entityStore.njx)
+                    if (string.IsNullOrEmpty(code) || !NorenStores.entityStore.bAssignExchanges)
                     {
                         _win.egu.mjs();
                     }
@@ -1587,7 +1587,7 @@ namespace SyvaDex
             {
                 foreach (StgOrderItem item in StgOrdersList)
                 {
-                    long temp = MilaBex.UFT_Convertor.GetQtyinLotsOptStraddle(
+                    long temp = MilaBex.UFT_Convertor.GetQtyinLots(
                         MilaBex.UFT_Convertor.GetLongValue(item.Qty), item.mwItem.ScripInfo);
 
                     if (temp > NorenStores.userData.ahje)
@@ -1617,7 +1617,7 @@ namespace SyvaDex
                 string sTemp = item.selExpDate + "_" + item.selStrike + "_" + item.selOptType;
                 if (_userSelOpt.ContainsKey(sTemp))
                 {
-                    MarketWatchItem dubScrip = ScripsStore.xyt(Exchange, CurrentScrip.ScripInfo.InstrumentName,
+                    MarketWatchItem dubScrip = ScripsStore.FindDerivative(Exchange, CurrentScrip.ScripInfo.InstrumentName,
                         CurrentScrip.ScripInfo.SymbolName, item.selOptType, item.selStrike, item.selExpDate);
                     // The lookup may find no contract; the null-conditional keeps the message from
                     // throwing, and the symbol part is then left blank.
@@ -1778,7 +1778,7 @@ namespace SyvaDex
                 if (NorenStores.entityStore != null)
                 {
                     string code = NorenStores.entityStore.GetSelectedClientId();
-                    if (UFT_Helper.aitx() && !NorenStores.entityStore.njx)
+                    if (UFT_Helper.aitx() && !NorenStores.entityStore.bAssignExchanges)
                     {
                         AccountId = string.Empty;
                         _win.egu.mjs();

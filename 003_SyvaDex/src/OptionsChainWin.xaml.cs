@@ -71,12 +71,12 @@ namespace SyvaDex
 
             // Orders are placed only when the logged-in user's allowed plugins include the agile
             // order pad; otherwise the access failure is logged and shown as a warning.
-            if (NorenStores.LoggedinUser.AllowPlug.Contains(UFT_Constants.AgileOrderPadID))
+            if (NorenStores.LoggedinUser.AllowPlug.Contains(UFTConstants.AgileOrderPadID))
                 UFT_Invoker.PlaceOpChainOrder(_viewModel.SelectedOpChain, false, true);
             else
             {
-                UFT_Helper.DebugMessage(UFT_Constants.AccessFailureMessage, string.Empty, default(MilaBex.NorenConstants.LogMsgType));
-                UFT_Helper.ShowMessageBox(null, UFT_Constants.AccessFailureMessage, UFT_Constants.AccessFailureMessage, MilaBex.NorenConstants.IconType.Warning);
+                UFT_Helper.DebugMessage(UFTConstants.AccessFailureMessage, string.Empty, default(MilaBex.NorenConstants.LogMsgType));
+                UFT_Helper.ShowMessageBox(null, UFTConstants.AccessFailureMessage, UFTConstants.AccessFailureMessage, MilaBex.NorenConstants.IconType.Warning);
             }
         }
 
@@ -88,12 +88,12 @@ namespace SyvaDex
             if (_viewModel.SelectedOpChain == null)
                 return;
 
-            if (NorenStores.LoggedinUser.AllowPlug.Contains(UFT_Constants.AgileOrderPadID))
+            if (NorenStores.LoggedinUser.AllowPlug.Contains(UFTConstants.AgileOrderPadID))
                 UFT_Invoker.PlaceOpChainOrder(_viewModel.SelectedOpChain, true, true);
             else
             {
-                UFT_Helper.DebugMessage(UFT_Constants.AccessFailureMessage, string.Empty, default(MilaBex.NorenConstants.LogMsgType));
-                UFT_Helper.ShowMessageBox(null, UFT_Constants.AccessFailureMessage, UFT_Constants.AccessFailureMessage, MilaBex.NorenConstants.IconType.Warning);
+                UFT_Helper.DebugMessage(UFTConstants.AccessFailureMessage, string.Empty, default(MilaBex.NorenConstants.LogMsgType));
+                UFT_Helper.ShowMessageBox(null, UFTConstants.AccessFailureMessage, UFTConstants.AccessFailureMessage, MilaBex.NorenConstants.IconType.Warning);
             }
         }
 
@@ -121,12 +121,12 @@ namespace SyvaDex
             if (_viewModel.SelectedOpChain == null)
                 return;
 
-            if (NorenStores.LoggedinUser.AllowPlug.Contains(UFT_Constants.AgileOrderPadID))
+            if (NorenStores.LoggedinUser.AllowPlug.Contains(UFTConstants.AgileOrderPadID))
                 UFT_Invoker.PlaceOpChainOrder(_viewModel.SelectedOpChain, false, false);
             else
             {
-                UFT_Helper.DebugMessage(UFT_Constants.AccessFailureMessage, string.Empty, default(MilaBex.NorenConstants.LogMsgType));
-                UFT_Helper.ShowMessageBox(null, UFT_Constants.AccessFailureMessage, UFT_Constants.AccessFailureMessage, MilaBex.NorenConstants.IconType.Warning);
+                UFT_Helper.DebugMessage(UFTConstants.AccessFailureMessage, string.Empty, default(MilaBex.NorenConstants.LogMsgType));
+                UFT_Helper.ShowMessageBox(null, UFTConstants.AccessFailureMessage, UFTConstants.AccessFailureMessage, MilaBex.NorenConstants.IconType.Warning);
             }
         }
 
@@ -138,12 +138,12 @@ namespace SyvaDex
             if (_viewModel.SelectedOpChain == null)
                 return;
 
-            if (NorenStores.LoggedinUser.AllowPlug.Contains(UFT_Constants.AgileOrderPadID))
+            if (NorenStores.LoggedinUser.AllowPlug.Contains(UFTConstants.AgileOrderPadID))
                 UFT_Invoker.PlaceOpChainOrder(_viewModel.SelectedOpChain, true, false);
             else
             {
-                UFT_Helper.DebugMessage(UFT_Constants.AccessFailureMessage, string.Empty, default(MilaBex.NorenConstants.LogMsgType));
-                UFT_Helper.ShowMessageBox(null, UFT_Constants.AccessFailureMessage, UFT_Constants.AccessFailureMessage, MilaBex.NorenConstants.IconType.Warning);
+                UFT_Helper.DebugMessage(UFTConstants.AccessFailureMessage, string.Empty, default(MilaBex.NorenConstants.LogMsgType));
+                UFT_Helper.ShowMessageBox(null, UFTConstants.AccessFailureMessage, UFTConstants.AccessFailureMessage, MilaBex.NorenConstants.IconType.Warning);
             }
         }
 

@@ -85,7 +85,7 @@ namespace SyvaDex
                         viewModel.EnableDealorSLVisibility(false);
                         viewModel.OrderMarginEnabled = true;
                         viewModel.mktProtPerc =
-                            DataValidator.CheckForMarketProtPerc(viewModel.CurrentScrip, Literals.MISProductCode, viewModel.mktProtPerc);
+                            DataValidator.GetMarketProtection(viewModel.CurrentScrip, Literals.MISProductCode, viewModel.mktProtPerc);
                         break;
                     }
                 case Literals.NRMProductCode:
@@ -104,7 +104,7 @@ namespace SyvaDex
                         viewModel.EnableDealorSLVisibility(false);
                         viewModel.OrderMarginEnabled = true;
                         viewModel.mktProtPerc =
-                            DataValidator.CheckForMarketProtPerc(viewModel.CurrentScrip, Literals.NRIProductCode, viewModel.mktProtPerc);
+                            DataValidator.GetMarketProtection(viewModel.CurrentScrip, Literals.NRIProductCode, viewModel.mktProtPerc);
                         break;
                     }
                 case Literals.MISSLProductCode:

@@ -675,7 +675,7 @@ public class OrderEntryWindowViewModel : BaseWinViewModel
         {
             // The twin is searched on the other exchange: NFO looks in BFO, and BFO in NFO.
             string curExchg = scrips.Exchange == UFTConstants.ExchangeSegment.NFO ? UFTConstants.ExchangeSegment.BFO : UFTConstants.ExchangeSegment.NFO;
-            var nearbyItem = ScripsStore.GetNearbyPriceScrip(scrips.ScripInfo.UniqueKey, curExchg);
+            var nearbyItem = ScripsStore.GetPeerOnExch(scrips.ScripInfo.UniqueKey, curExchg);
             if (nearbyItem == null)
             {
                 return Visibility.Collapsed;

@@ -205,7 +205,7 @@ public sealed class PayOffGraphViewModel : BaseWinViewModel
                             double final_val = double.Parse(to);
                             var add_points = new LineChart();
                             add_points.X_axis = final_val;
-                            var strikeScrip = ScripsStore.GetScrip(positionitem.ExchSeg,
+                            var strikeScrip = ScripsStore.GetDerivative(positionitem.ExchSeg,
                                 positionitem.mwItem.ScripInfo.InstrumentName,
                                 positionitem.mwItem.ScripInfo.SymbolName, positionitem.mwItem.ScripInfo.OptionType,
                                 final_val.ToString(), positionitem.mwItem.ScripInfo.ExpiryDate, false);
@@ -217,13 +217,13 @@ public sealed class PayOffGraphViewModel : BaseWinViewModel
                             // "CE" is priced as a call; any other option type is priced as a put.
                             if (positionitem.mwItem.ScripInfo.OptionType == "CE")
                             {
-                                add_points.Y_axis = blackScholesGreeks.getNPV(positionitem.mwItem.UndScrip.LTP, final_val,
+                                add_points.Y_axis = blackScholesGreeks.BsVolaFwdRate(positionitem.mwItem.UndScrip.LTP, final_val,
                                     years_to_maturity, interest_rate, dividend_yeild,
                                     volatalitylow, volatalityhigh, strikeScrip.LTP, 'C');
                             }
                             else
                             {
-                                add_points.Y_axis = blackScholesGreeks.getNPV(positionitem.mwItem.UndScrip.LTP, final_val,
+                                add_points.Y_axis = blackScholesGreeks.BsVolaFwdRate(positionitem.mwItem.UndScrip.LTP, final_val,
                                     years_to_maturity, interest_rate, dividend_yeild,
                                     volatalitylow, volatalityhigh, strikeScrip.LTP, 'P');
                             }

@@ -171,7 +171,7 @@ namespace SyvaDex
                     {
                         _windowRef._coedPrice.IsEnabled = _exchange == PlcConstants.PRICE_EDIT_EXCHANGE ? true : false;
                         _windowRef._coedTrigPrc.IsEnabled = _exchange == PlcConstants.PRICE_EDIT_EXCHANGE ? true : false;
-                        DataValidator.VerifyValidationForQty(_windowRef._coedDiscQty, _exchange, SelectedOrderDur);
+                        DataValidator.UpdateDisclosedQtyField(_windowRef._coedDiscQty, _exchange, SelectedOrderDur, null);
                     }
                 }
                 catch (Exception ex)
@@ -260,7 +260,7 @@ namespace SyvaDex
 
                 _dur = value;
                 NotifyPropertyChanged(nameof(SelectedOrderDur));
-                DataValidator.VerifyValidationForQty(_windowRef?._coedDiscQty, Exchange, _dur);
+                DataValidator.UpdateDisclosedQtyField(_windowRef?._coedDiscQty, Exchange, _dur, null);
             }
         }
         public ObservableCollection<string> OrderDurBse
@@ -1300,11 +1300,11 @@ namespace SyvaDex
                         {
                             if (orderType == PlcConstants.OrdTypeSLMKT || orderType == PlcConstants.OrdTypeMKT)
                             {
-                                double calPrc = DataValidator.CalculatePriceWithProtectionPerc(ref po, mktWatch, prot);
+                                double calPrc = DataValidator.ApplyMarketProtection(ref po, mktWatch, prot);
                                 string tempStr = calPrc.ToString();
                             }
                         }
-                        DataValidator.CalculateScripValueWithScripFreeze(ref po, mktWatch);
+                        DataValidator.AdjustPriceType(ref po, mktWatch);
                         // The left AMO toggle sets the flag. In AMO mode the right toggle decides
                         // instead, and MinRedemFlag is raised only together with it.
                         po.Amo = _windowRef._tglBtnAmoLftClk.IsChecked.GetValueOrDefault() ? true : false;
@@ -1336,7 +1336,7 @@ namespace SyvaDex
                                     if (orderType == PlcConstants.OrdTypeSLMKT
                                         || orderType == PlcConstants.OrdTypeMKT)
                                     {
-                                        double calPrc = DataValidator.CalculatePriceWithProtectionPerc(ref po, nseMWItem, prot);
+                                        double calPrc = DataValidator.ApplyMarketProtection(ref po, nseMWItem, prot);
                                         string tempStr = calPrc.ToString();
                                     }
                                 }
@@ -1361,7 +1361,7 @@ namespace SyvaDex
                                         // type, before the BSE price is protected.
                                         po.PriceToFill = 0;
                                         po.PriceType = SelectedOrderType;
-                                        double calPrc = DataValidator.CalculatePriceWithProtectionPerc(ref po, bseMWItem, prot);
+                                        double calPrc = DataValidator.ApplyMarketProtection(ref po, bseMWItem, prot);
                                         string tempStr = calPrc.ToString();
                                     }
                                 }
@@ -1554,7 +1554,7 @@ namespace SyvaDex
             // failed lookup closes the window.
             if (lineScrip.Exchange == "NSE" && lineScrip.ScripInfo.InstrumentName != "OPTSTK")
             {
-                lineScrip = ScripsStore.GetScripFromSearchText(lineScrip.Exchange, "OPTSTK", lineScrip.ScripInfo.SymbolName, null, null, null, false);
+                lineScrip = ScripsStore.GetDerivative(lineScrip.Exchange, "OPTSTK", lineScrip.ScripInfo.SymbolName, null, null, null, false);
             }
             if (lineScrip == null)
             {
@@ -1661,7 +1661,7 @@ namespace SyvaDex
                                 po.AcctId = item.lineItem.AccId;
                             po.CustFirm = PlcConstants.CUST_DT_CODE;
                         }
-                        DataValidator.CalculateScripValueWithScripFreeze(ref po, item.undScripInfo);
+                        DataValidator.AdjustPriceType(ref po, item.undScripInfo);
                         if (item.bIsAnyExch == true)
                         {
                             long nse = GeneralConvertor.GetLongValue(item.NSEQty);
@@ -1741,7 +1741,7 @@ namespace SyvaDex
                 && item.SubLineStatus != NorenConstants.GetDescription(NorenConstants.OrderStatus.ERROR)
                 && item.SubLineStatus != NorenConstants.GetDescription(NorenConstants.OrderStatus.OPEN)) return;
 
-            if (!DataValidator.VerifyExecIDFilter(item, false, true, false, false, false))
+            if (!DataValidator.CanAllocateLine(item, false, true, false, false, false))
             {
                 _isSelEI = true;
                 return;
@@ -1757,7 +1757,7 @@ namespace SyvaDex
                 if (!string.IsNullOrWhiteSpace(item.AlgoName)) return;
                 if (curScrip != null && curScrip.Exchange == "NSE" && curScrip.ScripInfo.InstrumentName != "OPTSTK")
                 {
-                    curScrip = ScripsStore.GetScripFromSearchText(curScrip.Exchange, "OPTSTK", curScrip.ScripInfo.SymbolName, null, null, null, false);
+                    curScrip = ScripsStore.GetDerivative(curScrip.Exchange, "OPTSTK", curScrip.ScripInfo.SymbolName, null, null, null, false);
                 }
                 if (curScrip == null)
                 {
@@ -1827,7 +1827,7 @@ namespace SyvaDex
                     UFT_Helper.ShowMessageBox(_windowRef, "Order Check Failed", "Please Enter Valid Quantity.", NorenConstants.IconType.Error);
                     return false;
                 }
-                if (!DataValidator.VerifyOrderQty(txtQtyAbs, srcLineToPlaceOrd[0].lineItem.ScripInfo.ScripInfo, PlcConstants.BLK_ORD_LOT_VALIDATE_MSG, _windowRef))
+                if (!DataValidator.CheckLotSize(txtQtyAbs, srcLineToPlaceOrd[0].lineItem.ScripInfo.ScripInfo, PlcConstants.BLK_ORD_LOT_VALIDATE_MSG, _windowRef))
                 {
                     _windowRef._plugScrip.Focus();
                     return false;
@@ -1855,7 +1855,7 @@ namespace SyvaDex
                 UFT_Helper.ShowMessageBox(_windowRef, "Order Check Failed", "Please Select Single Line Item.", NorenConstants.IconType.Error);
                 return false;
             }
-            if (!DataValidator.VerifyScripTradeRestriction(srcLineToPlaceOrd[0].lineItem.ScripInfo.ScripInfo, _windowRef)) return false;
+            if (!DataValidator.IsTradableInstrument(srcLineToPlaceOrd[0].lineItem.ScripInfo.ScripInfo, _windowRef)) return false;
             if (string.IsNullOrEmpty(SelectedOrderType))
             {
                 _windowRef._coTyp.Focus();
@@ -1899,7 +1899,7 @@ namespace SyvaDex
 
                 bool bIsBuy = item.lineItem.TransType == "B" ? true : false;
                 bool bBseQtyAvail = bAnyExch && GeneralConvertor.GetLongValue(item.BSEQty) > 0;
-                if (!DataValidator.VerifyOrderQty(item.qtyToPlc, mwItem.ScripInfo, _windowRef._plugScrip, _windowRef, PlcConstants.BLK_ORD_LOT_VALIDATE_MSG + lineRef))
+                if (!DataValidator.ValidateQty(item.qtyToPlc, mwItem.ScripInfo, _windowRef._plugScrip, _windowRef, PlcConstants.BLK_ORD_LOT_VALIDATE_MSG + lineRef))
                     return false;
 
                 // MKT, SPL and SLMKT carry no limit price. Every other type needs one, plus a BSE
@@ -1907,11 +1907,11 @@ namespace SyvaDex
                 bool bNeedPrice = orderType != PlcConstants.OrdTypeMKT && orderType != PlcConstants.OrdTypeSPL && orderType != PlcConstants.OrdTypeSLMKT;
                 if (bNeedPrice)
                 {
-                    if (!DataValidator.VerifyOrderPrice(item.ordPrice, mwItem.ScripInfo, _windowRef._coedPrice, _windowRef, "Price" + lineRef))
+                    if (!DataValidator.ValidatePrice(item.ordPrice, mwItem.ScripInfo, _windowRef._coedPrice, _windowRef, "Price" + lineRef))
                         return false;
                     if (bBseQtyAvail)
                     {
-                        if (!DataValidator.VerifyOrderPrice(item.bsePrice, item.bseScripInfo?.ScripInfo, _windowRef._coedPrice, _windowRef, "BSE Price" + lineRef))
+                        if (!DataValidator.ValidatePrice(item.bsePrice, item.bseScripInfo?.ScripInfo, _windowRef._coedPrice, _windowRef, "BSE Price" + lineRef))
                             return false;
                     }
                 }
@@ -1968,9 +1968,9 @@ namespace SyvaDex
                         UFT_Helper.ShowMessageBox(_windowRef, "Invalid Order", $"{Exchange}{PlcConstants.CUST_WIDE_CODE_PRO}{orderType} Not Allowed with Validity {SelectedOrderDur}", NorenConstants.IconType.Error);
                         return false;
                     }
-                    if (!DataValidator.VerifyOrderPrice(item.trigPrice, mwItem.ScripInfo, _windowRef._coedTrigPrc, _windowRef, "Trigger Price"))
+                    if (!DataValidator.ValidatePrice(item.trigPrice, mwItem.ScripInfo, _windowRef._coedTrigPrc, _windowRef, "Trigger Price"))
                         return false;
-                    if (orderType == PlcConstants.OrdTypeSL && !DataValidator.VerifyTriggerPrice(bIsBuy, item.trigPrice, item.ordPrice, mwItem.ScripInfo, _windowRef._coedTrigPrc, _windowRef))
+                    if (orderType == PlcConstants.OrdTypeSL && !DataValidator.ValidateTriggerPrice(bIsBuy, item.trigPrice, item.ordPrice, mwItem.ScripInfo, _windowRef._coedTrigPrc, _windowRef))
                         return false;
                 }
                 if (!DataValidator.VerifyMarketProtection(bIsBuy, item.ordPrice, mktProtPerc, orderType, mwItem, item.lineItem, _windowRef, false))
@@ -2058,7 +2058,7 @@ namespace SyvaDex
             long qtyVal = GeneralConvertor.GetLongValue(qty);
             long discVal = GeneralConvertor.GetLongValue(discQty);
             if (scrip == null || qtyVal <= 0 || discVal <= 0) return true;
-            return DataValidator.VerifyDiscQty(scrip, discQty, qty, _windowRef._coedDiscQty, _windowRef);
+            return DataValidator.ValidateDisclosedQty(scrip, discQty, qty, _windowRef._coedDiscQty, _windowRef);
         }
         private void cmdApplyPricePriceHandler()
         {

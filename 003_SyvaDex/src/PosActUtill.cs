@@ -186,8 +186,8 @@ namespace SyvaDex
                 {
                     // Positions in these two products are skipped. The warning is shown only in
                     // single-position mode so a batch does not raise one popup per skipped item.
-                    if (posItm.Product == ExchProd_Data.GetProductName(NorenConstants.NetCover, UFTDataForm.ComonOrds) ||
-                        posItm.Product == ExchProd_Data.GetProductName(NorenConstants.NetSell, UFTDataForm.ComonOrds))
+                    if (posItm.Product == ExchProd_Data.ConvertProduct(NorenConstants.NetCover, UFTDataForm.ComonOrds) ||
+                        posItm.Product == ExchProd_Data.ConvertProduct(NorenConstants.NetSell, UFTDataForm.ComonOrds))
                     {
                         if (qtyCheckReqd)
                         {
@@ -611,8 +611,8 @@ namespace SyvaDex
                 if (orderWleItem == null)
                     orderWleItem = posItm.mwItem;
 
-                if (posItm.Product == ExchProd_Data.GetProductName(NorenConstants.NetCover, UFTDataForm.ComonOrds) ||
-                    posItm.Product == ExchProd_Data.GetProductName(NorenConstants.NetSell, UFTDataForm.ComonOrds))
+                if (posItm.Product == ExchProd_Data.ConvertProduct(NorenConstants.NetCover, UFTDataForm.ComonOrds) ||
+                    posItm.Product == ExchProd_Data.ConvertProduct(NorenConstants.NetSell, UFTDataForm.ComonOrds))
                 {
                     if (qtyCheckReqd)
                     {

@@ -938,8 +938,8 @@ namespace SyvaDex
                 {
                     // LNT and CNC products are skipped. The warning appears only when per-position
                     // messages are allowed.
-                    if (pos.Product == ExchProd_Data.nmb("LNT", UFTDataForm.X) ||
-                        pos.Product == ExchProd_Data.nmb("CNC", UFTDataForm.X))
+                    if (pos.Product == ExchProd_Data.ConvertProduct("LNT", UFTDataForm.X) ||
+                        pos.Product == ExchProd_Data.ConvertProduct("CNC", UFTDataForm.X))
                     {
                         // Show a message indicating the product is not supported
                         if (askGlobalConfirmation)
@@ -953,7 +953,7 @@ namespace SyvaDex
                     // null, and the quantity and symbol helpers fall back to the position's own
                     // item.
                     if (scripKey != null)
-                        mwItem = ScripsStore.xyx(pos.UniqueKey, scripKey);
+                        mwItem = ScripsStore.GetPeerOnExch(pos.UniqueKey, scripKey);
 
                     // Create a popup for quantity buy or sell confirmation
 

@@ -165,7 +165,7 @@ internal sealed class PosHandler
             {
                 // Positions in these two products are skipped. The error is shown only when a
                 // single position is processed, so a batch skips them silently.
-                if (pItem.Product == ExchProd_Data.nmb(NorenConstants.axdu) || pItem.Product == ExchProd_Data.nmb(NorenConstants.awqk))
+                if (pItem.Product == ExchProd_Data.ConvertProduct(NorenConstants.axdu) || pItem.Product == ExchProd_Data.ConvertProduct(NorenConstants.awqk))
                 {
                     if (isOperationFrom_LmtPer)
                     {
@@ -178,7 +178,7 @@ internal sealed class PosHandler
                 MarketWatchItem mwItem = null;
                 if (mob != null)
                 {
-                    mwItem = ScripsStore.xyx(pItem.UniqueKey, mob);                    
+                    mwItem = ScripsStore.GetPeerOnExch(pItem.UniqueKey, mob);                    
                 }
 
                 bool c1 = NorenStores.settingsStore.GetValue(UFTConstants.aazv, false);

@@ -59,7 +59,7 @@ namespace SyvaDex
                 return;
 
             if (NorenStores.userData.checkIfDerivativeInSameExchange(NorenStores.posAlertInteropViewModel?.SelectedItem.ExchSeg))
-                UFT_Invoker.rankBoxcheckbox(NorenStores.posAlertInteropViewModel.SelectedItem, false, false, false);
+                UFT_Invoker.InvokeWindow_PositionsView(NorenStores.posAlertInteropViewModel.SelectedItem, false, false, false);
         }
 
         

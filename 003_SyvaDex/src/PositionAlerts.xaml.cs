@@ -42,7 +42,7 @@ namespace SyvaDex
                 return;
 
             if (NorenStores.userData.checkIfDerivativeInSameExchange(NorenStores.redLimitsViewModel?.SelectedPositionItem.ExchSeg))
-                UFT_Invoker.rankBoxcheckbox(NorenStores.redLimitsViewModel.SelectedPositionItem, false, false, false);
+                UFT_Invoker.InvokeWindow_PositionsView(NorenStores.redLimitsViewModel.SelectedPositionItem, false, false, false);
         }
 
         #endregion

@@ -171,7 +171,7 @@ namespace SyvaDex
             // A position is kept only if its account is known, its exchange is enabled and its net
             // quantity is non-zero. Anything else is dropped without notice, including an update
             // that brings an existing row to zero.
-            if (NorenStores.entityStore.GetAccountIds().Contains(pos.AcctId) && EnabledExch.Contains(pos.ExchSeg) && pos.NetQty != 0)
+            if (NorenStores.entityStore.GetAccounts().Contains(pos.AcctId) && EnabledExch.Contains(pos.ExchSeg) && pos.NetQty != 0)
             {
                 // The product list is rebuilt for each accepted position's exchange. ProdList
                 // therefore holds the list for the last exchange seen, not one shared list.
@@ -259,14 +259,14 @@ namespace SyvaDex
                 {
                     running_qty = item.CfBuyQty + item.DayBuyQty - (item.CfSellQty + item.DaySellQty);
                     running_qty = UFT_Convertor.GetActualQty(running_qty, item.mwItem.ScripInfo);
-                    UFT_Helper.PlaceOrder(item, nameof(TransactionType.S), running_qty,
+                    UFT_Helper.PlaceOrder(item, nameof(MilaBex.NorenConstants.TransType.S), running_qty,
                         positionAlerts.Title, mktProtPerc, null, null);
                 }
                 else if (item.CfBuyQty + item.DayBuyQty < item.CfSellQty + item.DaySellQty)
                 {
                     running_qty = item.CfSellQty + item.DaySellQty - (item.CfBuyQty + item.DayBuyQty);
                     running_qty = UFT_Convertor.GetActualQty(running_qty, item.mwItem.ScripInfo);
-                    UFT_Helper.PlaceOrder(item, TransactionType.B.ToString(), running_qty,
+                    UFT_Helper.PlaceOrder(item, MilaBex.NorenConstants.TransType.B.ToString(), running_qty,
                         positionAlerts.Title, mktProtPerc, null, null);
                 }
                 else

@@ -51,69 +51,69 @@ public sealed class PositionAnalyticsViewModel : BaseWinViewModel
 
     #region Properties declare...
     DateTime dtExpdate;
-    public DateTime Expdate { get => dtExpdate; set { if (DateTime.Equals(dtExpdate, value)) return; dtExpdate = value; RaisepropertyChanged(nameof(Expdate)); } }
+    public DateTime Expdate { get => dtExpdate; set { if (DateTime.Equals(dtExpdate, value)) return; dtExpdate = value; OnPropertyChanged(nameof(Expdate)); } }
 
 
 
 
     ObservableCollection<PositionsItem> _PositionsList;
-    public ObservableCollection<PositionsItem> PositionsList { get => _PositionsList; set { if (object.Equals(_PositionsList, value)) return; _PositionsList = value; RaisepropertyChanged(nameof(PositionsList)); } }
+    public ObservableCollection<PositionsItem> PositionsList { get => _PositionsList; set { if (object.Equals(_PositionsList, value)) return; _PositionsList = value; OnPropertyChanged(nameof(PositionsList)); } }
     ObservableCollection<PositionsItem> _SelectedPositionItems;
-    public ObservableCollection<PositionsItem> SelectedPositionItems { get => _SelectedPositionItems; set { if (object.Equals(_SelectedPositionItems, value)) return; _SelectedPositionItems = value; RaisepropertyChanged(nameof(SelectedPositionItems)); } }
+    public ObservableCollection<PositionsItem> SelectedPositionItems { get => _SelectedPositionItems; set { if (object.Equals(_SelectedPositionItems, value)) return; _SelectedPositionItems = value; OnPropertyChanged(nameof(SelectedPositionItems)); } }
 
     ObservableCollection<PositionsItem> _PositionsSummaryList;
-    public ObservableCollection<PositionsItem> PositionsSummaryList { get => _PositionsSummaryList; set { if (object.Equals(_PositionsSummaryList, value)) return; _PositionsSummaryList = value; RaisepropertyChanged(nameof(PositionsSummaryList)); } }
+    public ObservableCollection<PositionsItem> PositionsSummaryList { get => _PositionsSummaryList; set { if (object.Equals(_PositionsSummaryList, value)) return; _PositionsSummaryList = value; OnPropertyChanged(nameof(PositionsSummaryList)); } }
 
     PositionsItem? _SelectedSummaryItem;
-    public PositionsItem? SelectedSummaryItem { get => _SelectedSummaryItem; set { if (object.Equals(_SelectedSummaryItem, value)) return; _SelectedSummaryItem = value; RaisepropertyChanged(nameof(SelectedSummaryItem)); } }
+    public PositionsItem? SelectedSummaryItem { get => _SelectedSummaryItem; set { if (object.Equals(_SelectedSummaryItem, value)) return; _SelectedSummaryItem = value; OnPropertyChanged(nameof(SelectedSummaryItem)); } }
 
     ObservableCollection<PositionsItem> _SelectedSummaryItems;
-    public ObservableCollection<PositionsItem> SelectedSummaryItems { get => _SelectedSummaryItems; set { if (object.Equals(_SelectedSummaryItems, value)) return; _SelectedSummaryItems = value; RaisepropertyChanged(nameof(SelectedSummaryItems)); } }
+    public ObservableCollection<PositionsItem> SelectedSummaryItems { get => _SelectedSummaryItems; set { if (object.Equals(_SelectedSummaryItems, value)) return; _SelectedSummaryItems = value; OnPropertyChanged(nameof(SelectedSummaryItems)); } }
 
 
     RelayCommand _cmdClickGetPositions;
-    public RelayCommand cmdClickGetPositions { get => _cmdClickGetPositions; set { if (object.Equals(_cmdClickGetPositions, value)) return; _cmdClickGetPositions = value; RaisepropertyChanged(nameof(cmdClickGetPositions)); } }
+    public RelayCommand cmdClickGetPositions { get => _cmdClickGetPositions; set { if (object.Equals(_cmdClickGetPositions, value)) return; _cmdClickGetPositions = value; OnPropertyChanged(nameof(cmdClickGetPositions)); } }
 
     RelayCommand _cmdApplyCTM;
-    public RelayCommand cmdApplyCTM { get => _cmdApplyCTM; set { if (object.Equals(_cmdApplyCTM, value)) return; _cmdApplyCTM = value; RaisepropertyChanged(nameof(cmdApplyCTM)); } }
+    public RelayCommand cmdApplyCTM { get => _cmdApplyCTM; set { if (object.Equals(_cmdApplyCTM, value)) return; _cmdApplyCTM = value; OnPropertyChanged(nameof(cmdApplyCTM)); } }
 
     bool _bMasterAdminMode;
-    public bool bMasterAdminMode { get => _bMasterAdminMode; set { if (_bMasterAdminMode == value) return; _bMasterAdminMode = value; RaisepropertyChanged(nameof(bMasterAdminMode)); } }
+    public bool bMasterAdminMode { get => _bMasterAdminMode; set { if (_bMasterAdminMode == value) return; _bMasterAdminMode = value; OnPropertyChanged(nameof(bMasterAdminMode)); } }
 
     string _SelectedPosType = nameof(ExchProd_Types.FUTURES);
-    public string SelectedPosType { get => _SelectedPosType; set { if (string.Equals(_SelectedPosType, value, StringComparison.Ordinal)) return; _SelectedPosType = value; RaisepropertyChanged(nameof(SelectedPosType)); } }
+    public string SelectedPosType { get => _SelectedPosType; set { if (string.Equals(_SelectedPosType, value, StringComparison.Ordinal)) return; _SelectedPosType = value; OnPropertyChanged(nameof(SelectedPosType)); } }
 
     ulong maxLastUpdateTimeStamp;
     string prev_strKey = string.Empty;
 
     PositionsItem? _SelectedPositionItem;
-    public PositionsItem SelectedPositionItem { get => _SelectedPositionItem; set { if (object.Equals(_SelectedPositionItem, value)) return; _SelectedPositionItem = value; RaisepropertyChanged(nameof(SelectedPositionItem)); } }
+    public PositionsItem SelectedPositionItem { get => _SelectedPositionItem; set { if (object.Equals(_SelectedPositionItem, value)) return; _SelectedPositionItem = value; OnPropertyChanged(nameof(SelectedPositionItem)); } }
     bool _bEnblGetPosBtn = true;
-    public bool bEnblGetPosBtn { get => _bEnblGetPosBtn; set { if (_bEnblGetPosBtn == value) return; _bEnblGetPosBtn = value; RaisepropertyChanged(nameof(bEnblGetPosBtn)); } }
+    public bool bEnblGetPosBtn { get => _bEnblGetPosBtn; set { if (_bEnblGetPosBtn == value) return; _bEnblGetPosBtn = value; OnPropertyChanged(nameof(bEnblGetPosBtn)); } }
 
     RelayCommand _cmdShowAllPos;
-    public RelayCommand cmdShowAllPos { get => _cmdShowAllPos; set { if (object.Equals(_cmdShowAllPos, value)) return; _cmdShowAllPos = value; RaisepropertyChanged(nameof(cmdShowAllPos)); } }
+    public RelayCommand cmdShowAllPos { get => _cmdShowAllPos; set { if (object.Equals(_cmdShowAllPos, value)) return; _cmdShowAllPos = value; OnPropertyChanged(nameof(cmdShowAllPos)); } }
     long _RequestNumer;
-    public long RequestNumer { get => _RequestNumer; set { if (_RequestNumer == value) return; _RequestNumer = value; RaisepropertyChanged(nameof(RequestNumer)); } }
+    public long RequestNumer { get => _RequestNumer; set { if (_RequestNumer == value) return; _RequestNumer = value; OnPropertyChanged(nameof(RequestNumer)); } }
     long _ResponseCount;
-    public long ResponseCount { get => _ResponseCount; set { if (_ResponseCount == value) return; _ResponseCount = value; RaisepropertyChanged(nameof(ResponseCount)); } }
+    public long ResponseCount { get => _ResponseCount; set { if (_ResponseCount == value) return; _ResponseCount = value; OnPropertyChanged(nameof(ResponseCount)); } }
     double _CTMPerc = NSS.GetCTMPerc();
-    public double CTMPerc { get => _CTMPerc; set { if (_CTMPerc == value) return; _CTMPerc = value; RaisepropertyChanged(nameof(CTMPerc)); } }
+    public double CTMPerc { get => _CTMPerc; set { if (_CTMPerc == value) return; _CTMPerc = value; OnPropertyChanged(nameof(CTMPerc)); } }
     bool _bExcludeCOBO = true;
-    public bool bExcludeCOBO { get => _bExcludeCOBO; set { if (_bExcludeCOBO == value) return; _bExcludeCOBO = value; RaisepropertyChanged(nameof(bExcludeCOBO)); } }
+    public bool bExcludeCOBO { get => _bExcludeCOBO; set { if (_bExcludeCOBO == value) return; _bExcludeCOBO = value; OnPropertyChanged(nameof(bExcludeCOBO)); } }
     bool _bExcludeMIS = true;
-    public bool bExcludeMIS { get => _bExcludeMIS; set { if (_bExcludeMIS == value) return; _bExcludeMIS = value; RaisepropertyChanged(nameof(bExcludeMIS)); } }
+    public bool bExcludeMIS { get => _bExcludeMIS; set { if (_bExcludeMIS == value) return; _bExcludeMIS = value; OnPropertyChanged(nameof(bExcludeMIS)); } }
     string _strPosCount;
-    public string strPosCount { get => _strPosCount; set { if (string.Equals(_strPosCount, value, StringComparison.Ordinal)) return; _strPosCount = value; RaisepropertyChanged(nameof(strPosCount)); } }
+    public string strPosCount { get => _strPosCount; set { if (string.Equals(_strPosCount, value, StringComparison.Ordinal)) return; _strPosCount = value; OnPropertyChanged(nameof(strPosCount)); } }
 
     Dictionary<string, PositionsItem> pDicPositions;
 
     Dictionary<string, PositionsItem> _g_SummaryMap;
-    public Dictionary<string, PositionsItem> g_SummaryMap { get => _g_SummaryMap; set { if (Equals(_g_SummaryMap, value)) return; _g_SummaryMap = value; RaisepropertyChanged(nameof(g_SummaryMap)); } }
+    public Dictionary<string, PositionsItem> g_SummaryMap { get => _g_SummaryMap; set { if (Equals(_g_SummaryMap, value)) return; _g_SummaryMap = value; OnPropertyChanged(nameof(g_SummaryMap)); } }
 
 
     Dictionary<string, PositionsItem> _g_SummaryMaptemp;
-    public Dictionary<string, PositionsItem> g_SummaryMaptemp { get => _g_SummaryMaptemp; set { if (Equals(_g_SummaryMaptemp, value)) return; _g_SummaryMaptemp = value; RaisepropertyChanged(nameof(g_SummaryMaptemp)); } }
+    public Dictionary<string, PositionsItem> g_SummaryMaptemp { get => _g_SummaryMaptemp; set { if (Equals(_g_SummaryMaptemp, value)) return; _g_SummaryMaptemp = value; OnPropertyChanged(nameof(g_SummaryMaptemp)); } }
 
     ObservableCollection<HoldingsItem> _HoldingsList;
     public ObservableCollection<HoldingsItem> HoldingsList
@@ -124,12 +124,12 @@ public sealed class PositionAnalyticsViewModel : BaseWinViewModel
             if (Equals(_HoldingsList, value))
                 return;
             _HoldingsList = value;
-            RaisepropertyChanged(nameof(HoldingsList));
+            OnPropertyChanged(nameof(HoldingsList));
         }
     }
 
     HoldingsItem _SelectedHoldnItem;
-    public HoldingsItem SelectedHoldnItem { get => _SelectedHoldnItem; set { if (object.Equals(_SelectedHoldnItem, value)) return; _SelectedHoldnItem = value; RaisepropertyChanged(nameof(SelectedHoldnItem)); } }
+    public HoldingsItem SelectedHoldnItem { get => _SelectedHoldnItem; set { if (object.Equals(_SelectedHoldnItem, value)) return; _SelectedHoldnItem = value; OnPropertyChanged(nameof(SelectedHoldnItem)); } }
 
     bool _IsDaywisePos = false;
     bool DaywisePos
@@ -140,8 +140,8 @@ public sealed class PositionAnalyticsViewModel : BaseWinViewModel
             if (_IsDaywisePos == value)
                 return;
             _IsDaywisePos = value;
-            RaisepropertyChanged(nameof(IsDaywisePos));
-            RaisepropertyChanged("IsNetPosStyle");
+            OnPropertyChanged(nameof(IsDaywisePos));
+            OnPropertyChanged("IsNetPosStyle");
         }
     }
     public bool IsDaywisePos
@@ -164,7 +164,7 @@ public sealed class PositionAnalyticsViewModel : BaseWinViewModel
                 UFT_Helper.ShowLogMessage("IsDaywisePos STACKTRACE", string.Empty, LogMsgType.OtherErrors);
                 UFT_Helper.LogException(ex);
             }
-            RaisepropertyChanged(nameof(IsDaywisePos));
+            OnPropertyChanged(nameof(IsDaywisePos));
 
         }
     }
@@ -232,9 +232,9 @@ public sealed class PositionAnalyticsViewModel : BaseWinViewModel
                         // The first product fills Product and the rest go to AuxProducts, so a
                         // request never has an empty primary product while extra products exist.
                         if (string.IsNullOrEmpty(p1.Product))
-                            p1.Product = ExchProd_Data.GetExchProduct.Invoke(type, NorenConstants.UFTDataForm.NorenUFTAPI);
+                            p1.Product = ExchProd_Data.ConvertProduct(type, NorenConstants.UFTDataForm.NorenUFTAPI);
                         else
-                            p1.AuxProducts.Add(ExchProd_Data.GetExchProduct.Invoke(type, NorenConstants.UFTDataForm.NorenUFTAPI));
+                            p1.AuxProducts.Add(ExchProd_Data.ConvertProduct(type, NorenConstants.UFTDataForm.NorenUFTAPI));
                     }
             }
             else if (!string.IsNullOrEmpty(strProduct))

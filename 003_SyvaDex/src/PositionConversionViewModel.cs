@@ -462,7 +462,7 @@ namespace SyvaDex
             {
                 // If any check fails, including a non-numeric or overflowing quantity thrown by
                 // long.Parse, the catch below shows a warning and nothing is sent.
-                if (!DataValidator.CheckClientId(CurrentPositon.AcctId, out retVal, true))
+                if (!DataValidator.CheckAccountRestriction(CurrentPositon.AcctId, out retVal, true))
                     return;
 
                 if (long.Parse(StrSelectedQty) == 0)
@@ -481,7 +481,7 @@ namespace SyvaDex
                     StrSelectedQty = StrQuantity;
                     return;
                 }
-                if (!DataValidator.MarginLevel(StrSelectedQty.ToString(), CurrentPositon.mwItem.ScripInfo, mPositionConversionView.PositionGrid, mPositionConversionView, C47.E67(16965)))
+                if (!DataValidator.ValidateQty(StrSelectedQty.ToString(), CurrentPositon.mwItem.ScripInfo, mPositionConversionView.PositionGrid, mPositionConversionView, C47.E67(16965)))
                     return;
             }
             catch
@@ -501,8 +501,8 @@ namespace SyvaDex
             posConv.TradingSymbol = CurrentPositon.mwItem?.Trading_Symbol;
             // Both products are converted from display names to exchange codes. PrevProduct
             // identifies which holding is being converted.
-            posConv.PrevProduct = ExchProd_Data.ExchToLocal(CurrentPositon.Product, NorenConstants.UFTDataForm.Exch);
-            posConv.Product = ExchProd_Data.ExchToLocal(SelectedProduct, NorenConstants.UFTDataForm.Exch);
+            posConv.PrevProduct = ExchProd_Data.ConvertProduct(CurrentPositon.Product, NorenConstants.UFTDataForm.Exch);
+            posConv.Product = ExchProd_Data.ConvertProduct(SelectedProduct, NorenConstants.UFTDataForm.Exch);
             posConv.AcctId = CurrentPositon.AcctId;
             posConv.OrdSrc = C47.E67(16964);
             UFT_Helper.ShowLogMessage(C47.E67(5738) + CurrentPositon.Product + C47.E67(16743) + SelectedProduct + C47.E67(16960) + StrSelectedQty, string.Empty, NorenConstants.LogMsgType.Input);

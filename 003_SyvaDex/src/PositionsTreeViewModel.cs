@@ -191,8 +191,8 @@ namespace SyvaDex
 
                 // These two products cannot be converted. They are compared in the UI display
                 // form, because posItem.Product holds the display name.
-                if (posItem.Product == ExchProd_Data.ExchToLocal(C47.E67(16873), NorenConstants.UFTDataForm.UI) || 
-                    posItem.Product == ExchProd_Data.ExchToLocal(C47.E67(16845), NorenConstants.UFTDataForm.UI))
+                if (posItem.Product == ExchProd_Data.ConvertProduct(C47.E67(16873), NorenConstants.UFTDataForm.UI) || 
+                    posItem.Product == ExchProd_Data.ConvertProduct(C47.E67(16845), NorenConstants.UFTDataForm.UI))
                 {
                     string msg = string.Format(C47.E67(16882), posItem.Product);
                     UFT_Helper.ShowMessageBox(null, C47.E67(6706), msg, NorenConstants.IconType.Information);
@@ -204,7 +204,7 @@ namespace SyvaDex
                 if ( NorenStores.positionsViewModel?.CurrentEntityType == NorenConstants.EntityType.Admin) 
                   isAdminMode = true;
 
-                UFT_Invoker.ConfigureProductConversion(posItem, isAdminMode);
+                UFT_Invoker.InvokeWindow_PayOffMain(posItem, isAdminMode);
                 // The tree window closes once the conversion dialog has been configured. The null
                 // check covers a model created without SetWindow.
                 mPositionsTree?.Close();

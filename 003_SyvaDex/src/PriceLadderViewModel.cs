@@ -132,14 +132,14 @@ namespace SyvaDex
                     return;
                 // A bid row carries its price in BidPrice, because SetActiveLaddering writes
                 // BidPrice for rows whose IsBuy is false.
-                UFT_Invoker.acod(CurrentScrip, sideBuy, false, selectedBidLaddItem.BidPrice);
+                UFT_Invoker.InvokeAmoOrderPage(CurrentScrip, sideBuy, false, selectedBidLaddItem.BidPrice);
             }
             else
             {
                 if (selectedAskLaddItem == null || CurrentScrip == null)
                     return;
                 // Ask rows are built with IsBuy true, so their price lives in AskPrice.
-                UFT_Invoker.acod(CurrentScrip, sideBuy, false, selectedAskLaddItem.AskPrice);
+                UFT_Invoker.InvokeAmoOrderPage(CurrentScrip, sideBuy, false, selectedAskLaddItem.AskPrice);
             }
         }
 
@@ -283,12 +283,12 @@ namespace SyvaDex
                 // The row keys must match the keys BeatPulse reads back, and every key must be
                 // added here, or the indexer in BeatPulse throws KeyNotFoundException.
                 string key = "BA6";
-                this.AddBidLadder(key, new TransactionData(false, feedData.adxi, feedData.adxd, feedData.adxn));
+                this.AddBidLadder(key, new TransactionData(false, feedData.Text21, feedData.Text16, feedData.Text26));
 
-                this.AddBidLadder("BA5", new TransactionData(false, feedData.adxj, feedData.adxe, feedData.adxo));
-                this.AddBidLadder("BA4", new TransactionData(false, feedData.adxk, feedData.adxf, feedData.adxp));
-                this.AddBidLadder("BA3", new TransactionData(false, feedData.adxl, feedData.adxg, feedData.adxq));
-                this.AddBidLadder("BA2", new TransactionData(false, feedData.adxm, feedData.adxh, feedData.adxr));
+                this.AddBidLadder("BA5", new TransactionData(false, feedData.Text22, feedData.Text17, feedData.Text27));
+                this.AddBidLadder("BA4", new TransactionData(false, feedData.Text23, feedData.Text18, feedData.Text28));
+                this.AddBidLadder("BA3", new TransactionData(false, feedData.Text24, feedData.Text19, feedData.Text29));
+                this.AddBidLadder("BA2", new TransactionData(false, feedData.Text25, feedData.Text20, feedData.Text30));
                 // Row key BA1 takes depth level 6; keys and levels are paired by the calls here
                 // and in BeatPulse, not by their numbers.
                 this.AddBidLadder("BA1", new TransactionData(false, depthScrip.BidOrders6, depthScrip.BidQty6, depthScrip.BidPrice6));
@@ -309,12 +309,12 @@ namespace SyvaDex
 
                 // Ask rows are created with IsBuy true, so SetActiveLaddering later writes their
                 // price to AskPrice.
-                this.AddAskLadder("SA1", new TransactionData(true, feedData.adwt, feedData.adwo, feedData.adwy));
+                this.AddAskLadder("SA1", new TransactionData(true, feedData.Text06, feedData.Text01, feedData.Text11));
 
-                this.AddAskLadder("SA2", new TransactionData(true, feedData.adwu, feedData.adwp, feedData.adwz));
-                this.AddAskLadder("SA3", new TransactionData(true, feedData.adwv, feedData.adwq, feedData.adxa));
-                this.AddAskLadder("SA4", new TransactionData(true, feedData.adww, feedData.adwr, feedData.adxb));
-                this.AddAskLadder("SA5", new TransactionData(true, feedData.adwx, feedData.adws, feedData.adxc));
+                this.AddAskLadder("SA2", new TransactionData(true, feedData.Text07, feedData.Text02, feedData.Text12));
+                this.AddAskLadder("SA3", new TransactionData(true, feedData.Text08, feedData.Text03, feedData.Text13));
+                this.AddAskLadder("SA4", new TransactionData(true, feedData.Text09, feedData.Text04, feedData.Text14));
+                this.AddAskLadder("SA5", new TransactionData(true, feedData.Text10, feedData.Text05, feedData.Text15));
                 this.AddAskLadder("SA6", new TransactionData(true, depthScrip.AskOrders6, depthScrip.AskQty6, depthScrip.AskPrice6));
                 this.AddAskLadder("SA7", new TransactionData(true, depthScrip.AskOrders7, depthScrip.AskQty7, depthScrip.AskPrice7));
                 this.AddAskLadder("SA8", new TransactionData(true, depthScrip.AskOrders8, depthScrip.AskQty8, depthScrip.AskPrice8));
@@ -366,20 +366,20 @@ namespace SyvaDex
             }
 
             // The sign image and price colour are updated only when the turnover text changes.
-            if (this.uft_Win.TurnoverTB.Text != this.CurrentFeedData.adyn)
+            if (this.uft_Win.TurnoverTB.Text != this.CurrentFeedData.Text44)
             {
-                this.uft_Win.TurnoverTB.Text = this.CurrentFeedData.adyn;
+                this.uft_Win.TurnoverTB.Text = this.CurrentFeedData.Text44;
 
-                this.uft_Win.PriceSignTB.Source = this.CurrentFeedData.adzq;
-                this.uft_Win.PriceTB123.SetValue(System.Windows.Documents.TextElement.ForegroundProperty, this.CurrentFeedData.adzr);
+                this.uft_Win.PriceSignTB.Source = this.CurrentFeedData.Icon;
+                this.uft_Win.PriceTB123.SetValue(System.Windows.Documents.TextElement.ForegroundProperty, this.CurrentFeedData.RowBrush);
             }
-            if (this.uft_Win.VolumeTB.Text != this.CurrentFeedData.adyo)
+            if (this.uft_Win.VolumeTB.Text != this.CurrentFeedData.Text45)
             {
-                this.uft_Win.VolumeTB.Text = this.CurrentFeedData.adyo;
+                this.uft_Win.VolumeTB.Text = this.CurrentFeedData.Text45;
             }
-            if (this.uft_Win.PricePercentTB.Text != this.CurrentFeedData.adxv)
+            if (this.uft_Win.PricePercentTB.Text != this.CurrentFeedData.Text33)
             {
-                this.uft_Win.PricePercentTB.Text = this.CurrentFeedData.adxv;
+                this.uft_Win.PricePercentTB.Text = this.CurrentFeedData.Text33;
             }
 
 
@@ -390,12 +390,12 @@ namespace SyvaDex
 
             // Each key must get the same source level it was built from in InitializeLaddering, or
             // rows would change levels on every tick.
-            SetActiveLaddering(this.dctLaddData["BA6"], CurrentFeedData.adxi, CurrentFeedData.adxd, CurrentFeedData.adxn);
+            SetActiveLaddering(this.dctLaddData["BA6"], CurrentFeedData.Text21, CurrentFeedData.Text16, CurrentFeedData.Text26);
 
-            SetActiveLaddering(this.dctLaddData["BA5"], CurrentFeedData.adxj, CurrentFeedData.adxe, CurrentFeedData.adxo);
-            SetActiveLaddering(this.dctLaddData["BA4"], CurrentFeedData.adxk, CurrentFeedData.adxf, CurrentFeedData.adxp);
-            SetActiveLaddering(this.dctLaddData["BA3"], CurrentFeedData.adxl, CurrentFeedData.adxg, CurrentFeedData.adxq);
-            SetActiveLaddering(this.dctLaddData["BA2"], CurrentFeedData.adxm, CurrentFeedData.adxh, CurrentFeedData.adxr);
+            SetActiveLaddering(this.dctLaddData["BA5"], CurrentFeedData.Text22, CurrentFeedData.Text17, CurrentFeedData.Text27);
+            SetActiveLaddering(this.dctLaddData["BA4"], CurrentFeedData.Text23, CurrentFeedData.Text18, CurrentFeedData.Text28);
+            SetActiveLaddering(this.dctLaddData["BA3"], CurrentFeedData.Text24, CurrentFeedData.Text19, CurrentFeedData.Text29);
+            SetActiveLaddering(this.dctLaddData["BA2"], CurrentFeedData.Text25, CurrentFeedData.Text20, CurrentFeedData.Text30);
             SetActiveLaddering(this.dctLaddData["BA1"], DepthScrip.BidOrders6, DepthScrip.BidQty6, DepthScrip.BidPrice6);
             SetActiveLaddering(this.dctLaddData["BA7"], DepthScrip.BidOrders7, DepthScrip.BidQty7, DepthScrip.BidPrice7);
             SetActiveLaddering(this.dctLaddData["BA8"], DepthScrip.BidOrders8, DepthScrip.BidQty8, DepthScrip.BidPrice8);
@@ -413,12 +413,12 @@ namespace SyvaDex
             SetActiveLaddering(this.dctLaddData["BA20"], DepthScrip.BidOrders20, DepthScrip.BidQty20, DepthScrip.BidPrice20);
 
 
-            SetActiveLaddering(this.dctLaddData["SA1"], CurrentFeedData.adwt, CurrentFeedData.adwo, CurrentFeedData.adwy);
+            SetActiveLaddering(this.dctLaddData["SA1"], CurrentFeedData.Text06, CurrentFeedData.Text01, CurrentFeedData.Text11);
 
-            SetActiveLaddering(this.dctLaddData["SA2"], CurrentFeedData.adwu, CurrentFeedData.adwp, CurrentFeedData.adwz);
-            SetActiveLaddering(this.dctLaddData["SA3"], CurrentFeedData.adwv, CurrentFeedData.adwq, CurrentFeedData.adxa);
-            SetActiveLaddering(this.dctLaddData["SA4"], CurrentFeedData.adww, CurrentFeedData.adwr, CurrentFeedData.adxb);
-            SetActiveLaddering(this.dctLaddData["SA5"], CurrentFeedData.adwx, CurrentFeedData.adws, CurrentFeedData.adxc);
+            SetActiveLaddering(this.dctLaddData["SA2"], CurrentFeedData.Text07, CurrentFeedData.Text02, CurrentFeedData.Text12);
+            SetActiveLaddering(this.dctLaddData["SA3"], CurrentFeedData.Text08, CurrentFeedData.Text03, CurrentFeedData.Text13);
+            SetActiveLaddering(this.dctLaddData["SA4"], CurrentFeedData.Text09, CurrentFeedData.Text04, CurrentFeedData.Text14);
+            SetActiveLaddering(this.dctLaddData["SA5"], CurrentFeedData.Text10, CurrentFeedData.Text05, CurrentFeedData.Text15);
             SetActiveLaddering(this.dctLaddData["SA6"], DepthScrip.AskOrders6, DepthScrip.AskQty6, DepthScrip.AskPrice6);
             SetActiveLaddering(this.dctLaddData["SA7"], DepthScrip.AskOrders7, DepthScrip.AskQty7, DepthScrip.AskPrice7);
             SetActiveLaddering(this.dctLaddData["SA8"], DepthScrip.AskOrders8, DepthScrip.AskQty8, DepthScrip.AskPrice8);

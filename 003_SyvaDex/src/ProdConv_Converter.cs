@@ -16,11 +16,11 @@ namespace SyvaDex
 
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            return ExchProd_Data.fetchExchProdData(value.ToString(), MilaBex.NorenConstants.UFTDataForm.NormalDatasetProductAlias);
+            return ExchProd_Data.ConvertProduct(value.ToString(), MilaBex.NorenConstants.UFTDataForm.NormalDatasetProductAlias);
         }
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            return ExchProd_Data.fetchExchProdData(value.ToString(), MilaBex.NorenConstants.UFTDataForm.ProductNames);
+            return ExchProd_Data.ConvertProduct(value.ToString(), MilaBex.NorenConstants.UFTDataForm.ProductNames);
         }
     }
 
@@ -37,11 +37,11 @@ namespace SyvaDex
 
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            return ExchProd_Data.fetchExchProdData(value.ToString(), MilaBex.NorenConstants.UFTDataForm.ProductNames);
+            return ExchProd_Data.ConvertProduct(value.ToString(), MilaBex.NorenConstants.UFTDataForm.ProductNames);
         }
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            return ExchProd_Data.fetchExchProdData(value.ToString(), MilaBex.NorenConstants.UFTDataForm.NormalDatasetProductAlias);
+            return ExchProd_Data.ConvertProduct(value.ToString(), MilaBex.NorenConstants.UFTDataForm.NormalDatasetProductAlias);
         }
     }
     public sealed class ProductClass

@@ -90,14 +90,14 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
         // A product is offered only if its display form is in the allowed list. CNC is added
         // before MTF, so CNC becomes the default when both are allowed. If neither is allowed,
         // SelectedProduct stays null and ValidateScripInput rejects every scrip-wise search.
-        if(NorenStores.userData.EnabledProdTypes.Contains(ExchProd_Data.nmb("CNC", MilaBex.NorenConstants.UFTDataForm.Display)))
+        if(NorenStores.userData.EnabledProdTypes.Contains(ExchProd_Data.ConvertProduct("CNC", MilaBex.NorenConstants.UFTDataForm.Display)))
         {
-            this.ProductList.Add(ExchProd_Data.nmb("CNC", MilaBex.NorenConstants.UFTDataForm.Display));
+            this.ProductList.Add(ExchProd_Data.ConvertProduct("CNC", MilaBex.NorenConstants.UFTDataForm.Display));
         }
 
-        if(NorenStores.userData.EnabledProdTypes.Contains(ExchProd_Data.nmb("MTF", MilaBex.NorenConstants.UFTDataForm.Display)))
+        if(NorenStores.userData.EnabledProdTypes.Contains(ExchProd_Data.ConvertProduct("MTF", MilaBex.NorenConstants.UFTDataForm.Display)))
         {
-            this.ProductList.Add(ExchProd_Data.nmb("MTF", MilaBex.NorenConstants.UFTDataForm.Display));
+            this.ProductList.Add(ExchProd_Data.ConvertProduct("MTF", MilaBex.NorenConstants.UFTDataForm.Display));
         }
 
         if(this.ProductList.Count > 0)
@@ -985,7 +985,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
                         }
                         else
                         {
-                            List<UFT_Stores.MarketWatchItem>? linkedScrips = ScripsStore.aiqt(scripItem.ScripInfo.UniqueKey);
+                            List<UFT_Stores.MarketWatchItem>? linkedScrips = ScripsStore.GetPeers(scripItem.ScripInfo.UniqueKey);
                             if(linkedScrips != null)
                             {
                                 foreach(UFT_Stores.MarketWatchItem linkedScrip in linkedScrips)
@@ -1001,7 +1001,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
                     }
                     else
                     {
-                        List<UFT_Stores.MarketWatchItem>? linkedScrips = ScripsStore.aiqt(scripItem.ScripInfo.UniqueKey);
+                        List<UFT_Stores.MarketWatchItem>? linkedScrips = ScripsStore.GetPeers(scripItem.ScripInfo.UniqueKey);
                         if(linkedScrips != null)
                         {
                             foreach(UFT_Stores.MarketWatchItem linkedScrip in linkedScrips)
@@ -1017,7 +1017,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
                 }
                 catch
                 {
-                    List<UFT_Stores.MarketWatchItem>? fallbackScrips = ScripsStore.aiqt(scripItem.ScripInfo.UniqueKey);
+                    List<UFT_Stores.MarketWatchItem>? fallbackScrips = ScripsStore.GetPeers(scripItem.ScripInfo.UniqueKey);
                     if(fallbackScrips != null)
                     {
                         foreach(UFT_Stores.MarketWatchItem fallbackScrip in fallbackScrips)
@@ -1040,7 +1040,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
             // A scrip-wise request is not tied to a client account. The account is sent as "0",
             // and the product is converted to its internal form.
             holdingRequest.AcctId = "0";
-            holdingRequest.Product = ExchProd_Data.nmb(this.SelectedProduct, MilaBex.NorenConstants.UFTDataForm.Internal);
+            holdingRequest.Product = ExchProd_Data.ConvertProduct(this.SelectedProduct, MilaBex.NorenConstants.UFTDataForm.Internal);
             holdingRequest.SrcUserId = NorenStores.userData.LoggedInUser;
 
             string? scripKey;
@@ -1299,7 +1299,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
                 }
                 else
                 {
-                    List<UFT_Stores.MarketWatchItem>? linkedScrips = ScripsStore.aiqt(interopKey);
+                    List<UFT_Stores.MarketWatchItem>? linkedScrips = ScripsStore.GetPeers(interopKey);
                     if(linkedScrips != null)
                     {
                         foreach(UFT_Stores.MarketWatchItem linkedScrip in linkedScrips)
@@ -1315,7 +1315,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
             }
             catch
             {
-                List<UFT_Stores.MarketWatchItem>? fallbackScrips = ScripsStore.aiqt(interopKey);
+                List<UFT_Stores.MarketWatchItem>? fallbackScrips = ScripsStore.GetPeers(interopKey);
                 if(fallbackScrips != null)
                 {
                     foreach(UFT_Stores.MarketWatchItem fallbackScrip in fallbackScrips)
@@ -1336,7 +1336,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
         }
 
         holdingRequest.AcctId = "0";
-        holdingRequest.Product = ExchProd_Data.nmb(this.SelectedProduct, MilaBex.NorenConstants.UFTDataForm.Internal);
+        holdingRequest.Product = ExchProd_Data.ConvertProduct(this.SelectedProduct, MilaBex.NorenConstants.UFTDataForm.Internal);
         holdingRequest.SrcUserId = NorenStores.userData.LoggedInUser;
         this.bEnableHoldgBtn = false;
         SyreVex.OnResponse responseHandler;
@@ -1642,7 +1642,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
         // usable scrip.
         if(this.HoldingsList == null || this.HoldingsList.Count == 0)
         {
-            global::SyvaDex.UFT_Helper.acma(null, "syvadex", "Authorized0", global::MilaBex.NorenConstants.IconType.MessageBoxInformation);
+            global::SyvaDex.UFT_Helper.ShowMessageBox(null, "syvadex", "Authorized0", global::MilaBex.NorenConstants.IconType.MessageBoxInformation);
         }
         else
         {
@@ -1650,7 +1650,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
             string? watchAccountId = this.AccountId;
             if(string.IsNullOrEmpty(watchAccountId))
             {
-                global::SyvaDex.UFT_Helper.acma(null, "syvadex", "Authorized0", global::MilaBex.NorenConstants.IconType.MessageBoxInformation);
+                global::SyvaDex.UFT_Helper.ShowMessageBox(null, "syvadex", "Authorized0", global::MilaBex.NorenConstants.IconType.MessageBoxInformation);
                 return;
             }
 
@@ -1673,7 +1673,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
 
             if(scripItems.Count == 0)
             {
-                global::SyvaDex.UFT_Helper.acma(null, "syvadex", "Authorized0", global::MilaBex.NorenConstants.IconType.MessageBoxInformation);
+                global::SyvaDex.UFT_Helper.ShowMessageBox(null, "syvadex", "Authorized0", global::MilaBex.NorenConstants.IconType.MessageBoxInformation);
                 return;
             }
 

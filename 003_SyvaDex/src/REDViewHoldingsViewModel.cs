@@ -539,7 +539,7 @@ namespace SyvaDex
             string tabNam = UFTConstants.TabHoldings;
             // Opens the holdings watch first. The key lookup in the store uses the upper-cased tab
             // name.
-            UFT_Invoker.OpenFloatingWindow(tabNam, false);
+            UFT_Invoker.InvokeMarketWatch(tabNam, false);
 
             // When no window is registered under that name, each scrip is created one by one.
             // Otherwise the scrips are added in bulk to the existing window's model.
@@ -555,7 +555,7 @@ namespace SyvaDex
                 var marketWatchWindow = (MarketWatch?)NorenStores.StoreMarketWatches.nseMWWindows[(tabNam ?? string.Empty).ToUpper()];
                 if (marketWatchWindow == null)
                     return;
-                marketWatchWindow._Model.AddScripsInMW(mwItems);
+                marketWatchWindow.AddScripWFeed(mwItems);
             }
         }
 
@@ -592,7 +592,7 @@ namespace SyvaDex
                 }
             }
 
-            marketWatchWindow._Model.AddScripsInMW(mwItems);
+            marketWatchWindow.AddScripWFeed(mwItems);
         }
 
         /// <summary>

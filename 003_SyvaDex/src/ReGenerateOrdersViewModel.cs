@@ -7,6 +7,7 @@ using static MilaBex.NorenConstants;
 using SyreVex;
 using OmsProtos;
 using System.Collections.ObjectModel;
+using Constants = MilaBex.Constants;
 
 namespace SyvaDex
 {
@@ -62,11 +63,11 @@ namespace SyvaDex
                     ProdList.Clear();
 
                     List<string> prdList = NorenStores.userData.ahji(_cmbExch, UFTConstants.OrderMode.Order)!;
-                    if (prdList.Contains(ExchProd_Data.GetProdName(Constants.sRG, UFTDataForm.LongForm)))
-                        ProdList.Add(ExchProd_Data.GetProdName(Constants.sRG, UFTDataForm.LongForm));
+                    if (prdList.Contains(ExchProd_Data.ConvertProduct(Constants.sRG, UFTDataForm.LongForm)))
+                        ProdList.Add(ExchProd_Data.ConvertProduct(Constants.sRG, UFTDataForm.LongForm));
 
-                    if (prdList.Contains(ExchProd_Data.GetProdName(Constants.sBK, UFTDataForm.LongForm)))
-                        ProdList.Add(ExchProd_Data.GetProdName(Constants.sBK, UFTDataForm.LongForm));
+                    if (prdList.Contains(ExchProd_Data.ConvertProduct(Constants.sBK, UFTDataForm.LongForm)))
+                        ProdList.Add(ExchProd_Data.ConvertProduct(Constants.sBK, UFTDataForm.LongForm));
 
                     // If neither product is enabled, the list stays empty and the previous
                     // SelectedProduct is kept.
@@ -132,7 +133,7 @@ namespace SyvaDex
         {
             RedSqroff p = new RedSqroff();
             p.ExchSeg = Exchange;
-            p.Product = ExchProd_Data.GetProdName(SelectedProduct!, UFTDataForm.Code)!;
+            p.Product = ExchProd_Data.ConvertProduct(SelectedProduct!, UFTDataForm.Code)!;
 
             UFT_Helper.ShowLogMessage("Sending ReGenerate For " + Exchange + " - " + SelectedProduct, string.Empty, LogMsgType.Info);
 

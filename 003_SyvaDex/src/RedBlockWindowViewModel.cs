@@ -1037,7 +1037,7 @@ namespace SyvaDex
             }
             if (SelectedProduct != "ALL")
             {
-                criteria.Product = ExchProd_Data.GetProdType(SelectedProduct, UFTDataForm.RestAPI);
+                criteria.Product = ExchProd_Data.ConvertProduct(SelectedProduct, UFTDataForm.RestAPI);
             }
             if (SelectedTransType != "ALL")
             {

@@ -97,7 +97,7 @@ namespace SyvaDex
             {
                 if (level.Length > 0)
                     level += " ^ ";
-                level += ExchProd_Data.UFT_ConvertToActualProduct(limits.Product, UFTDataForm.Long);
+                level += ExchProd_Data.ConvertProduct(limits.Product, UFTDataForm.Long);
             }
             return level;
         }

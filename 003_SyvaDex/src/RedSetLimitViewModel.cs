@@ -57,11 +57,11 @@ namespace SyvaDex
             cmdLoadPreset = new RelayCommand(() => LoadPreset());
             cmdClickUpdateBtn = new RelayCommand(()=> ClickUpdateBtn());
             cmdColumnChooser = new RelayCommand(() => ClickColumnChooser());
-            cmdShowFamily = new RCommand<object>(UFT_CConstants.SHOW_DETAILS, (h) => ClickShowFamily(h));
+            cmdShowFamily = new RCommand<object>(UFTConstants.SHOW_DETAILS, (h) => ClickShowFamily(h));
             srcLimitMulti = new ObservableCollection<MultiplierItem>();
             // Multiplier mode is decided once, at construction. It chooses which grid is shown and
             // where the exposure limits are read from on update.
-            showLimtMulti = UFT_Helper.IsMultiLimitSetter(UFT_CConstants.MULTILIMITSETTER) ? Visibility.Visible : Visibility.Collapsed;
+            showLimtMulti = UFT_Helper.IsMultiLimitSetter(UFTConstants.MULTILIMITSETTER) ? Visibility.Visible : Visibility.Collapsed;
             if (showLimtMulti == Visibility.Visible)
             {
                 Load_Limit();
@@ -87,7 +87,7 @@ namespace SyvaDex
             bShowFamInfo = false;
             // The family link is offered only for an account search that carries an id in
             // EntityInfo[1]. That id must name an account with a non-blank family.
-            if (RedParam.EntityInfo != null && RedParam.EntityInfo.Length > 1 && RedParam.EntityInfo[0] == UFT_CConstants.SEARCHENTITY_ACCOUNTSEARCH)
+            if (RedParam.EntityInfo != null && RedParam.EntityInfo.Length > 1 && RedParam.EntityInfo[0] == UFTConstants.SEARCHENTITY_ACCOUNTSEARCH)
             {
                 AccountInfo ac = NorenStores.AccountStore.GetAccountInfoDetail(RedParam.EntityInfo[1]);
                 if (ac != null && !string.IsNullOrWhiteSpace(ac.AcFamily))
@@ -107,7 +107,7 @@ namespace SyvaDex
                 SelectedProfile = risk.redParam.Limits.ProfileName;
             // Editing is enabled only when the level is SELF. Every other level opens read-only.
             isEnabled = false;
-            if (RedParam.Level.Equals(UFT_CConstants.SELF))
+            if (RedParam.Level.Equals(UFTConstants.SELF))
                 isEnabled = true;
             // The checkbox is set directly rather than through binding. ClickUpdateBtn reads it
             // back from the control.
@@ -395,7 +395,7 @@ namespace SyvaDex
                 return;
             OmsProtos.RedGetParamInput redGetParamInput = new()
             {
-                EntityId = UFT_CConstants.FAMILY + ac.AcFamily,
+                EntityId = UFTConstants.FAMILY + ac.AcFamily,
             };
             // Uses the same segment, product and exchange filters as the open limits, so the
             // family figures match the row being edited.
@@ -416,7 +416,7 @@ namespace SyvaDex
                 return;
             // The permission message appears only when the entity id is present and the search
             // type is not an account search. Nothing else is done here.
-            if (RedParam.EntityInfo != null && RedParam.EntityInfo.Length > 1 && RedParam.EntityInfo[0] != UFT_CConstants.ACCOUNTSEARCH)
+            if (RedParam.EntityInfo != null && RedParam.EntityInfo.Length > 1 && RedParam.EntityInfo[0] != UFTConstants.ACCOUNTSEARCH)
                 UFT_Helper.ShowMessageBox(null, "No Copy Preset Permission", "Copy Preset", NorenConstants.IconType.IconError);
         }
         public ObservableCollection<MultiplierItem> srcLimitMulti { get => _srcLimitMulti; set { if (object.Equals(_srcLimitMulti, value)) return; _srcLimitMulti = value; NotifyPropertyChanged("srcLimitMulti"); } }

@@ -48,7 +48,7 @@ namespace SyvaDex
                 // Exact double comparison, so any change in value, however small, raises a notice.
                 if (additionalMargin == value) return;
                 additionalMargin = value;
-                sqk("AdditionalMargin");
+                OnPropertyChanged("AdditionalMargin");
             }
         }
 
@@ -59,7 +59,7 @@ namespace SyvaDex
             {
                 if (cfDelta == value) return;
                 cfDelta = value;
-                sqk("CfDelta");
+                OnPropertyChanged("CfDelta");
             }
         }
 
@@ -70,7 +70,7 @@ namespace SyvaDex
             {
                 if (deliveryMargin == value) return;
                 deliveryMargin = value;
-                sqk("DeliveryMargin");
+                OnPropertyChanged("DeliveryMargin");
             }
         }
 
@@ -83,7 +83,7 @@ namespace SyvaDex
                 // raise a notice.
                 if (string.Equals(exchSeg, value, StringComparison.Ordinal)) return;
                 exchSeg = value;
-                sqk("ExchSeg");
+                OnPropertyChanged("ExchSeg");
             }
         }
 
@@ -94,7 +94,7 @@ namespace SyvaDex
             {
                 if (exposure == value) return;
                 exposure = value;
-                sqk("Exposure");
+                OnPropertyChanged("Exposure");
             }
         }
 
@@ -105,7 +105,7 @@ namespace SyvaDex
             {
                 if (longDelta == value) return;
                 longDelta = value;
-                sqk("LongDelta");
+                OnPropertyChanged("LongDelta");
             }
         }
 
@@ -116,7 +116,7 @@ namespace SyvaDex
             {
                 if (positionLimit == value) return;
                 positionLimit = value;
-                sqk("PositionLimit");
+                OnPropertyChanged("PositionLimit");
             }
         }
 
@@ -127,7 +127,7 @@ namespace SyvaDex
             {
                 if (premium == value) return;
                 premium = value;
-                sqk("Premium");
+                OnPropertyChanged("Premium");
             }
         }
 
@@ -138,7 +138,7 @@ namespace SyvaDex
             {
                 if (string.Equals(product, value, StringComparison.Ordinal)) return;
                 product = value;
-                sqk("Product");
+                OnPropertyChanged("Product");
             }
         }
 
@@ -149,7 +149,7 @@ namespace SyvaDex
             {
                 if (span == value) return;
                 span = value;
-                sqk("Span");
+                OnPropertyChanged("Span");
             }
         }
 
@@ -160,7 +160,7 @@ namespace SyvaDex
             {
                 if (shortDelta == value) return;
                 shortDelta = value;
-                sqk("ShortDelta");
+                OnPropertyChanged("ShortDelta");
             }
         }
 
@@ -171,7 +171,7 @@ namespace SyvaDex
             {
                 if (specialMargin == value) return;
                 specialMargin = value;
-                sqk("SpecialMargin");
+                OnPropertyChanged("SpecialMargin");
             }
         }
 
@@ -182,7 +182,7 @@ namespace SyvaDex
             {
                 if (tenderMargin == value) return;
                 tenderMargin = value;
-                sqk("TenderMargin");
+                OnPropertyChanged("TenderMargin");
             }
         }
 
@@ -193,7 +193,7 @@ namespace SyvaDex
             {
                 if (string.Equals(symbol, value, StringComparison.Ordinal)) return;
                 symbol = value;
-                sqk("Symbol");
+                OnPropertyChanged("Symbol");
             }
         }
 
@@ -206,7 +206,7 @@ namespace SyvaDex
                 // being built.
                 if (string.Equals(deltaInc, value, StringComparison.Ordinal)) return;
                 deltaInc = value;
-                sqk("DeltaInc");
+                OnPropertyChanged("DeltaInc");
             }
         }
 

@@ -676,7 +676,7 @@ public sealed class RedViewLimitsViewModel : BaseWinViewModel
                 }
 
                 if (!string.IsNullOrWhiteSpace(SelectedProduct) && SelectedProduct != UFTCommonLabels.ALL)
-                    _getParam.Product = ExchProd_Data.mpPrd_2_MarketAPIKey(SelectedProduct, NorenConstants.UFTDataForm.ClientGroup);
+                    _getParam.Product = ExchProd_Data.ConvertProduct(SelectedProduct, NorenConstants.UFTDataForm.ClientGroup);
             }
 
             if (!bRefreshAll)
@@ -864,7 +864,7 @@ public sealed class RedViewLimitsViewModel : BaseWinViewModel
         // "ALL" is passed through unchanged; any other product is mapped to its market API key. A
         // null SelectedProduct is also sent to the mapper.
         if (SelectedProduct != UFTCommonLabels.ALL)
-            pType = ExchProd_Data.mpPrd_2_MarketAPIKey(SelectedProduct, NorenConstants.UFTDataForm.ClientGroup);
+            pType = ExchProd_Data.ConvertProduct(SelectedProduct, NorenConstants.UFTDataForm.ClientGroup);
         else
             pType = SelectedProduct;
 

@@ -628,7 +628,7 @@ namespace SyvaDex
 
             if (!string.IsNullOrEmpty(response.TradingSymbol))
             {
-                ScripData? info = ScripsStore.GetScripInfoFromTradingSymbol(Exchange, response.TradingSymbol)?.ScripInfo;
+                ScripData? info = ScripsStore.GetByTradingSymbol(Exchange, response.TradingSymbol)?.ScripInfo;
 
                 if (info != null)
                 {
@@ -640,7 +640,7 @@ namespace SyvaDex
                     item.LTT = UFT_Convertor.GetTimeFromUnixTime((ulong)response.Ltt, Exchange);
                     // Percentage change is rounded to 2 decimal places.
                     item.PercChange = UFT_Convertor.GetInPreci(response.LtpChangePerc, 2);
-                    item.mwItem = ScripsStore.GetScripInfoFromTradingSymbol(Exchange, response.TradingSymbol);
+                    item.mwItem = ScripsStore.GetByTradingSymbol(Exchange, response.TradingSymbol);
                     item.Volume = response.Volume;
 
                     if (addInHighRankList == true)

@@ -84,7 +84,7 @@ namespace SyvaDex
 
             Position = ordItem;
 
-            var acc = NorenStores.entityStore.GetAccount(ordItem.AcctId);
+            var acc = NorenStores.entityStore.GetClientInfo(ordItem.AcctId);
             if (acc != null)
                 Family = acc.AcFamily;
 
@@ -784,27 +784,27 @@ namespace SyvaDex
                     // failed input is never shown next to stale values.
                     if (StockPrice != 0 && StrikePrice > 0 && sigma != 0)
                     {
-                        TheoPrice = objGreeks.GPBlackScholesValue(StockPrice, StrikePrice, timeInYears, r, divident, sigma, optionType);
-                        TheoPrice_UP2 = objGreeks.GPBlackScholesValue(StockPrice_UP2, StrikePrice, timeInYears, r, divident, sigma, optionType);
-                        TheoPrice_UP4 = objGreeks.GPBlackScholesValue(StockPrice_UP4, StrikePrice, timeInYears, r, divident, sigma, optionType);
-                        TheoPrice_UP6 = objGreeks.GPBlackScholesValue(StockPrice_UP6, StrikePrice, timeInYears, r, divident, sigma, optionType);
-                        TheoPrice_UP8 = objGreeks.GPBlackScholesValue(StockPrice_UP8, StrikePrice, timeInYears, r, divident, sigma, optionType);
-                        TheoPrice_UP10 = objGreeks.GPBlackScholesValue(StockPrice_UP10, StrikePrice, timeInYears, r, divident, sigma, optionType);
-                        TheoPrice_DWN2 = objGreeks.GPBlackScholesValue(StockPrice_DWN2, StrikePrice, timeInYears, r, divident, sigma, optionType);
-                        TheoPrice_DWN4 = objGreeks.GPBlackScholesValue(StockPrice_DWN4, StrikePrice, timeInYears, r, divident, sigma, optionType);
-                        TheoPrice_DWN6 = objGreeks.GPBlackScholesValue(StockPrice_DWN6, StrikePrice, timeInYears, r, divident, sigma, optionType);
-                        TheoPrice_DWN8 = objGreeks.GPBlackScholesValue(StockPrice_DWN8, StrikePrice, timeInYears, r, divident, sigma, optionType);
-                        TheoPrice_DWN10 = objGreeks.GPBlackScholesValue(StockPrice_DWN10, StrikePrice, timeInYears, r, divident, sigma, optionType);
+                        TheoPrice = objGreeks.BSValForwardRate(StockPrice, StrikePrice, timeInYears, r, divident, sigma, optionType);
+                        TheoPrice_UP2 = objGreeks.BSValForwardRate(StockPrice_UP2, StrikePrice, timeInYears, r, divident, sigma, optionType);
+                        TheoPrice_UP4 = objGreeks.BSValForwardRate(StockPrice_UP4, StrikePrice, timeInYears, r, divident, sigma, optionType);
+                        TheoPrice_UP6 = objGreeks.BSValForwardRate(StockPrice_UP6, StrikePrice, timeInYears, r, divident, sigma, optionType);
+                        TheoPrice_UP8 = objGreeks.BSValForwardRate(StockPrice_UP8, StrikePrice, timeInYears, r, divident, sigma, optionType);
+                        TheoPrice_UP10 = objGreeks.BSValForwardRate(StockPrice_UP10, StrikePrice, timeInYears, r, divident, sigma, optionType);
+                        TheoPrice_DWN2 = objGreeks.BSValForwardRate(StockPrice_DWN2, StrikePrice, timeInYears, r, divident, sigma, optionType);
+                        TheoPrice_DWN4 = objGreeks.BSValForwardRate(StockPrice_DWN4, StrikePrice, timeInYears, r, divident, sigma, optionType);
+                        TheoPrice_DWN6 = objGreeks.BSValForwardRate(StockPrice_DWN6, StrikePrice, timeInYears, r, divident, sigma, optionType);
+                        TheoPrice_DWN8 = objGreeks.BSValForwardRate(StockPrice_DWN8, StrikePrice, timeInYears, r, divident, sigma, optionType);
+                        TheoPrice_DWN10 = objGreeks.BSValForwardRate(StockPrice_DWN10, StrikePrice, timeInYears, r, divident, sigma, optionType);
 
                         // The greeks are computed only at the unshifted underlying price, not at
                         // the scenario steps.
-                        dDelta = objGreeks.GPBlackScholesDelta(StockPrice, StrikePrice, timeInYears, r, divident, sigma, optionType);
-                        dGamma = objGreeks.GPBlackScholesGamma(StockPrice, StrikePrice, timeInYears, r, divident, sigma);
+                        dDelta = objGreeks.BsDeltaFwdRate(StockPrice, StrikePrice, timeInYears, r, divident, sigma, optionType);
+                        dGamma = objGreeks.BsGammaFwdRate(StockPrice, StrikePrice, timeInYears, r, divident, sigma);
                         // The raw vega from Black-Scholes is passed through getgpVEGA before it is
                         // stored.
-                        dVega = getgpVEGA(objGreeks.GPBlackScholesVega(StockPrice, StrikePrice, timeInYears, r, divident, sigma));
+                        dVega = getgpVEGA(objGreeks.BsVegaForwardRate(StockPrice, StrikePrice, timeInYears, r, divident, sigma));
                         // The raw theta is passed through getgpTHETA before it is stored.
-                        dTheta = getgpTHETA(objGreeks.GPBlackScholesTheta(StockPrice, StrikePrice, timeInYears, r, divident, sigma, optionType));
+                        dTheta = getgpTHETA(objGreeks.BsThetaFwdRate(StockPrice, StrikePrice, timeInYears, r, divident, sigma, optionType));
 
                         // ROV is the theoretical value of the whole position. Because nQty is
                         // signed, a net short quantity gives a negative value.

@@ -375,7 +375,7 @@ namespace SyvaDex
                 }
             }
 
-            if (items[2] == "FUTUREOIALERT" && !DataValidator.ValidateValueForMktItem(items[5], mktItem.ScripInfo))
+            if (items[2] == "FUTUREOIALERT" && !DataValidator.IsValidPrice(items[5], mktItem.ScripInfo))
             {
                 UFT_Helper.ShowLogMessage("Not a Valid Trigger Value");
                 return false;
@@ -392,13 +392,13 @@ namespace SyvaDex
             {
                 if (isIndexTPO)
                 {
-                    if (!DataValidator.ValidateValueForMktItem(items[5], mktItem.ScripInfo))
+                    if (!DataValidator.IsValidPrice(items[5], mktItem.ScripInfo))
                     {
                         UFT_Helper.ShowLogMessage("Not a Valid Trigger Value");
                         return false;
                     }
                     // This second check logs nothing of its own when it fails.
-                    if (!DataValidator.ValidateValueForMktItem(items[5], mktItem.ScripInfo, "Value", true))
+                    if (!DataValidator.CheckTickSize(items[5], mktItem.ScripInfo, "Value", true))
                     {
                         return false;
                     }
@@ -684,7 +684,7 @@ namespace SyvaDex
                 return _dicMarketWatch[key];
             }
 
-            matchItem = ScripsStore.GetMarketWatchItem(exchange, tradsym);
+            matchItem = ScripsStore.GetByTradingSymbol(exchange, tradsym);
             _dicMarketWatch.Add(key, matchItem);
             return matchItem;
         }
@@ -780,7 +780,7 @@ namespace SyvaDex
             oiUser.Token = req.Token;
             oiUser.AccId = req.ClientId;
 
-            var dbItem = ScripsStore.GetMainTokenInfo(req.Exchange, req.Token);
+            var dbItem = ScripsStore.GetByToken(req.Exchange, req.Token);
             scripData = dbItem?.ScripInfo;
             if (scripData != null)
             {
@@ -880,7 +880,7 @@ namespace SyvaDex
                 return;
             }
 
-            var mktItem = ScripsStore.GetMarketWatchItem(SelectedItem.Exchange, SelectedItem.TradSym);
+            var mktItem = ScripsStore.GetByTradingSymbol(SelectedItem.Exchange, SelectedItem.TradSym);
             if (mktItem != null)
             {
                 NorenStores.PluginInvoker.Invoke("SnapQuote", mktItem);

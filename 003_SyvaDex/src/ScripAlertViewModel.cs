@@ -373,7 +373,7 @@ namespace SyvaDex
             CroScripAlert.CroScripBasket.LoadGridData(oialert.Exchange, oialert.Token, true);
             // The store key is the exchange and token joined by a separator; mw is null when the
             // scrip is not in the store.
-            mw = ScripsStore.GetMarketWatchFromStore(oialert.Exchange + Rascal9966.DBvXYBpbaUj99044() + oialert.Token);
+            mw = ScripsStore.GetByTokenKey(oialert.Exchange + Rascal9966.DBvXYBpbaUj99044() + oialert.Token);
 
             ShowFields(mw);
 
@@ -584,7 +584,7 @@ namespace SyvaDex
             // condition and client checks have passed.
             if (SelectAlert == EnabledAlertList[5] || SelectAlert == EnabledAlertList[6]) return true;
 
-            if (SelectAlert == EnabledAlertList[2] && !DataValidator.IsValidValue(Value, sd))
+            if (SelectAlert == EnabledAlertList[2] && !DataValidator.IsValidPrice(Value, sd))
             {
                 CroScripAlert.TxtValue.Focus();
                 UFT_Helper.ShowMessageBox(null, Rascal9983.sqGsDLDDLMP80835(), Rascal9975.Eo1YqINJ8ZS78031(),
@@ -614,7 +614,7 @@ namespace SyvaDex
                     return false;
                 }
             }
-            else if (!DataValidator.IsValidValue(Value, sd, CroScripAlert.TxtValue, CroScripAlert,
+            else if (!DataValidator.ValidatePrice(Value, sd, CroScripAlert.TxtValue, CroScripAlert,
                          Rascal9996.LZwOUv1hd3I69562()))
             {
                 return false;

@@ -14,7 +14,7 @@ using static SyvaDex.UFTConstants;
 using static MilaBex.UFT_Convertor;
 using static SyvaDex.UFT_Helper;
 using static MilaBex.ReqBroker;
-using UFTDataForm = SyvaDex.UFTConstants.UFTDataForm;
+using UFTDataForm = MilaBex.NorenConstants.UFTDataForm;
 
 namespace SyvaDex;
 
@@ -647,7 +647,7 @@ public sealed class ScripBasketViewModel : BaseWinViewModel
         ScripBasket req_ScripBask = new()
         {
             ExchSeg = SelectedExchange,
-            Product = ExchProd_Data.getMappedProductName_sendToRelay(SelectedProduct, NorenConstants.UFTDataForm.UFTEdit),
+            Product = ExchProd_Data.ConvertProduct(SelectedProduct, NorenConstants.UFTDataForm.UFTEdit),
         };
 
         // The lists are cleared before the request goes out. The results arrive later through the
@@ -682,7 +682,7 @@ public sealed class ScripBasketViewModel : BaseWinViewModel
         ScripBasket req_ScripBask = new()
         {
             ExchSeg = SelectedExchange,
-            Product = ExchProd_Data.getMappedProductName_sendToRelay(SelectedProduct, NorenConstants.UFTDataForm.UFTEdit),
+            Product = ExchProd_Data.ConvertProduct(SelectedProduct, NorenConstants.UFTDataForm.UFTEdit),
             BasketName = SelectedBasketName,
         };
 
@@ -1044,7 +1044,7 @@ public sealed class ScripBasketViewModel : BaseWinViewModel
         ScripBasket? req_ScripBask = new()
         {
             ExchSeg = SelectedExchange,
-            Product = ExchProd_Data.getMappedProductName_sendToRelay(SelectedProduct, NorenConstants.UFTDataForm.UFTEdit),
+            Product = ExchProd_Data.ConvertProduct(SelectedProduct, NorenConstants.UFTDataForm.UFTEdit),
         };
 
         // In Add mode the new name comes from the text box. In every other mode it comes from the
@@ -1202,7 +1202,7 @@ public sealed class ScripBasketViewModel : BaseWinViewModel
             // Tokens are looked up against the exchange selected now, not the exchange the request
             // was sent for. A token that is not in the local scrip store is logged and skipped, so
             // the grid can hold fewer rows than the basket.
-            MarketWatchItem? oMarketWatchItem = ScripsStore.GetMarketWatchData(SelectedExchange, token);
+            MarketWatchItem? oMarketWatchItem = ScripsStore.GetByToken(SelectedExchange, token);
             if (oMarketWatchItem == null)
             {
                 ShowLogMessage(NorenStores.NOREN_NSE_CM_PREFIX + SelectedExchange + " scrip not found: " + token, string.Empty, LogMsgType.LogMsg);

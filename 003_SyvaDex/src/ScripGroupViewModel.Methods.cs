@@ -292,7 +292,7 @@ public sealed partial class ScripGroupViewModel : BaseWinViewModel
 
                 // A not-applicable product sends no Product field. SelectedProduct must not be
                 // null here, or Equals throws and the catch drops the request.
-                if (!SelectedProduct.Equals(Static.NotApplicableText)) { scripGrpPb.Product = ExchProd_Data.ProdDataForm(this.SelectedProduct, UFTDataForm.Server); }
+                if (!SelectedProduct.Equals(Static.NotApplicableText)) { scripGrpPb.Product = ExchProd_Data.ConvertProduct(this.SelectedProduct, UFTDataForm.Server); }
 
                 scripGrpPb.RuleIds = rulesArr.ToArray();
                 scripGrpPb.SrcUserId = NorenStores.GetInstance().LoggedInUser;
@@ -347,7 +347,7 @@ public sealed partial class ScripGroupViewModel : BaseWinViewModel
                     rulesArr.Remove((uint)ScripGroupRules.GrossExp);
             }
 
-            if (!SelectedProduct.Equals(Static.NotApplicableText)) { pb.Product = ExchProd_Data.ProdDataForm(this.SelectedProduct, UFTDataForm.Server); }
+            if (!SelectedProduct.Equals(Static.NotApplicableText)) { pb.Product = ExchProd_Data.ConvertProduct(this.SelectedProduct, UFTDataForm.Server); }
 
             pb.RuleIds = rulesArr.ToArray();
             pb.SrcUserId = NorenStores.GetInstance().LoggedInUser;
@@ -458,7 +458,7 @@ public sealed partial class ScripGroupViewModel : BaseWinViewModel
         }
         // This also covers a null or empty product, which SendModifyProfile's later Equals check
         // would not.
-        if (SelectedProduct != Static.NotApplicableText && !string.IsNullOrEmpty(SelectedProduct)) { scripGrpPb.Product = ExchProd_Data.ProdDataForm(this.SelectedProduct, UFTDataForm.Server); }
+        if (SelectedProduct != Static.NotApplicableText && !string.IsNullOrEmpty(SelectedProduct)) { scripGrpPb.Product = ExchProd_Data.ConvertProduct(this.SelectedProduct, UFTDataForm.Server); }
 
         SendModifyProfile(scripGrpPb);
     }

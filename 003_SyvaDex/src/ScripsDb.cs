@@ -40,7 +40,7 @@ namespace SyvaDex
         //single place insert
         public void PrepareScripInsertCommand()
         {
-            _sqlCmdscrip = new SQLiteCommand(SqlLitedbCommands.ScripInsert, _DbCon);
+            _sqlCmdscrip = new SQLiteCommand(SqlLitedbCommands.ScripInsert, sqlite_conn);
 
             _sqlCmdscrip.Parameters.Add(new System.Data.SQLite.SQLiteParameter()); //token exchange
             _sqlCmdscrip.Parameters.Add(new System.Data.SQLite.SQLiteParameter()); //exch
@@ -164,7 +164,7 @@ namespace SyvaDex
 
         public void DeleteAllScripsFromDb()
         {
-            using SQLiteCommand cmd = new SQLiteCommand(SqlLitedbCommands.ScripDeleteAll, _DbCon);
+            using SQLiteCommand cmd = new SQLiteCommand(SqlLitedbCommands.ScripDeleteAll, sqlite_conn);
             cmd.ExecuteNonQuery();
         }
 
@@ -199,7 +199,7 @@ namespace SyvaDex
 
                 if (isWatch) //default so check this field first
                 {
-                    item = ScripsStore.GetMarketWatchItemFromToken(token);
+                    item = ScripsStore.GetByTokenKey(token);
                     if (item != null)
                     {
                         if (scripinfoOnly)
@@ -303,7 +303,7 @@ namespace SyvaDex
                 
                 string sql = $"{SqlLitedbCommands.UnionSearchStart}{_searchAll}{SqlLitedbCommands.UnionSearchMiddle}{symlogic}{SqlLitedbCommands.UnionSearchEnd}";
 
-                List<object> items = GetScripResult(QueryData(sql), ScripDBFields.AsMarketWatchItem, limitto3k, scripinfo); 
+                List<object> items = GetScripResult(ExecuteReader(sql), ScripDBFields.AsMarketWatchItem, limitto3k, scripinfo); 
                 if(items == null)
                     items = new List<object>();
                 return items;
@@ -311,7 +311,7 @@ namespace SyvaDex
 
             _searchAll += SqlLitedbCommands.ScripSearchAll_OrderBy;
 
-            return GetScripResult(QueryData(_searchAll), ScripDBFields.AsMarketWatchItem, limitto3k, scripinfo); 
+            return GetScripResult(ExecuteReader(_searchAll), ScripDBFields.AsMarketWatchItem, limitto3k, scripinfo); 
         }
 
         public List<object> SearchScrips(string searchtext, string segment, bool limitto3k, string expPrefix, bool scripinfo)
@@ -348,7 +348,7 @@ namespace SyvaDex
 
             _searchAll += SqlLitedbCommands.SymbolSearchOrderBy;
 
-            return GetScripResult(QueryData(_searchAll), ScripDBFields.AsMarketWatchItem, limitto3k, scripinfo);
+            return GetScripResult(ExecuteReader(_searchAll), ScripDBFields.AsMarketWatchItem, limitto3k, scripinfo);
         }
 
         internal MarketWatchItem ScanScrip(string token, MarketWatchItem startItem, bool scanForward)
@@ -367,7 +367,7 @@ namespace SyvaDex
             string str = SqlLitedbCommands.ScripSearchWhere + EscapeSql(token);
             str += SqlLitedbCommands.TokenSearchOrderBy;
 
-            items = GetScripResult(QueryData(str), ScripDBFields.AsMarketWatchItem, true, false);
+            items = GetScripResult(ExecuteReader(str), ScripDBFields.AsMarketWatchItem, true, false);
 
             if (items == null || items.Count == 0)
                 return null;
@@ -417,7 +417,7 @@ namespace SyvaDex
             string str = SqlLitedbCommands.ScripSearchWhere + EscapeSql(token);
             str += SqlLitedbCommands.TokenSearchOrderBy;
 
-            items = GetScripResult(QueryData(str), ScripDBFields.AsMarketWatchItem, true, true);
+            items = GetScripResult(ExecuteReader(str), ScripDBFields.AsMarketWatchItem, true, true);
 
             if (items == null || items.Count == 0) 
                 return null;
@@ -473,7 +473,7 @@ namespace SyvaDex
             }
 
             str += SqlLitedbCommands.InstrumentSearchOrderBy;
-            return GetScripResult(QueryData(str), ScripDBFields.AsMarketWatchItem, limitto3k, scripinfo);
+            return GetScripResult(ExecuteReader(str), ScripDBFields.AsMarketWatchItem, limitto3k, scripinfo);
         }
 
         public List<object> GetScrips(string searchtext, string segment, bool limitto3k, bool startWith, string expPrefix, bool scripinfo, string vcsdTarget)
@@ -537,7 +537,7 @@ namespace SyvaDex
                 bufferClause += SqlLitedbCommands.ScripSearchTargetOrderBy;
             }
 
-            return GetScripResult(QueryData(bufferClause), ScripDBFields.AsMarketWatchItem, limitto3k, scripinfo);
+            return GetScripResult(ExecuteReader(bufferClause), ScripDBFields.AsMarketWatchItem, limitto3k, scripinfo);
         }
 
         public List<object> GetScripsStartWith(string searchtext, string segment, bool limitto3k, string expPrefix, bool scripinfo)
@@ -573,7 +573,7 @@ namespace SyvaDex
 
             bufferClause += SqlLitedbCommands.TradingSymbolOrderBy;
 
-            return GetScripResult(QueryData(bufferClause), ScripDBFields.AsMarketWatchItem, limitto3k, scripinfo);
+            return GetScripResult(ExecuteReader(bufferClause), ScripDBFields.AsMarketWatchItem, limitto3k, scripinfo);
         }
 
         /// <summary>
@@ -586,7 +586,7 @@ namespace SyvaDex
 
             string str = $"{SqlLitedbCommands.ExpirySearchStart}{EscapeSql(searchMatch)}{SqlLitedbCommands.ExpirySearchSymbol}{EscapeSql(searchtext)}{SqlLitedbCommands.ExpirySearchEnd}";
 
-            return GetScripResult(QueryData(str), ScripDBFields.AsMarketWatchItem, true, false);           
+            return GetScripResult(ExecuteReader(str), ScripDBFields.AsMarketWatchItem, true, false);           
         }
 
         public List<object> GetScripsByTokenMatch(string token, bool scripinfo)
@@ -595,7 +595,7 @@ namespace SyvaDex
                 return new List<object>();
 
             string str = SqlLitedbCommands.ScripSearchWhere + EscapeSql(token) + SqlLitedbCommands.TokenMatchOrderBy;
-            return GetScripResult(QueryData(str), ScripDBFields.AsMarketWatchItem, true, scripinfo);
+            return GetScripResult(ExecuteReader(str), ScripDBFields.AsMarketWatchItem, true, scripinfo);
         }
 
         public List<object> GetScripsByToken(string token, bool scripinfo)
@@ -604,7 +604,7 @@ namespace SyvaDex
                 return new List<object>();
 
             string str = SqlLitedbCommands.ScripSearchWhere + EscapeSql(token) + SqlLitedbCommands.TokenSearchOrderBy;
-            return GetScripResult(QueryData(str), ScripDBFields.AsMarketWatchItem, true, scripinfo);
+            return GetScripResult(ExecuteReader(str), ScripDBFields.AsMarketWatchItem, true, scripinfo);
         }
 
         public List<object> GetScripsFromInstrumentName(string scripKey)
@@ -613,7 +613,7 @@ namespace SyvaDex
                 return new List<object>();
 
             string str = SqlLitedbCommands.ScripSearchWhere + EscapeSql(scripKey) + SqlLitedbCommands.KeySearchOrderBy;
-            return GetScripResult(QueryData(str), ScripDBFields.AsMarketWatchItem, true, false);
+            return GetScripResult(ExecuteReader(str), ScripDBFields.AsMarketWatchItem, true, false);
         }
 
         public List<object> GetColumnValues(string query, string column, int limit)
@@ -623,7 +623,7 @@ namespace SyvaDex
             if (string.IsNullOrWhiteSpace(query))
                 return items;
 
-            SQLiteDataReader rdr = QueryData(query);
+            SQLiteDataReader rdr = ExecuteReader(query);
             if (rdr == null)
                 return items;
 
@@ -653,7 +653,7 @@ namespace SyvaDex
                     command += SqlLitedbCommands.OptionTypeParamFilter;
                 command += SqlLitedbCommands.ExpiriesEnd;
 
-                using SQLiteCommand cmd = new SQLiteCommand(command, _DbCon);
+                using SQLiteCommand cmd = new SQLiteCommand(command, sqlite_conn);
                 cmd.Parameters.AddWithValue(ScripDBFields.ParamExchange, exchange);
                 cmd.Parameters.AddWithValue(ScripDBFields.ParamSymbol, symbol);
                 cmd.Parameters.AddWithValue(ScripDBFields.ParamInstrument, instrument);
@@ -679,7 +679,7 @@ namespace SyvaDex
             List<string> strikes = new List<string>();
             try
             {
-                using SQLiteCommand cmd = new SQLiteCommand(SqlLitedbCommands.StrikesSelect, _DbCon);
+                using SQLiteCommand cmd = new SQLiteCommand(SqlLitedbCommands.StrikesSelect, sqlite_conn);
                 cmd.Parameters.AddWithValue(ScripDBFields.ParamExchange, exchange);
                 cmd.Parameters.AddWithValue(ScripDBFields.ParamSymbol, symbol);
                 cmd.Parameters.AddWithValue(ScripDBFields.ParamInstrument, instrument);
@@ -694,7 +694,7 @@ namespace SyvaDex
                     {
                         if (string.IsNullOrEmpty(format))
                         {
-                            MarketWatchItem item = ScripsStore.GetMarketWatchItemFromToken(rdr.GetString(1));
+                            MarketWatchItem item = ScripsStore.GetByTokenKey(rdr.GetString(1));
                             if (item == null)
                                 format = ScripDBFields.DefaultStrikeFormat;
                             else
@@ -726,7 +726,7 @@ namespace SyvaDex
                     command += SqlLitedbCommands.ExpiryParamFilter;
                 command += SqlLitedbCommands.ScripFilterEnd;
 
-                using SQLiteCommand cmd = new SQLiteCommand(command, _DbCon);
+                using SQLiteCommand cmd = new SQLiteCommand(command, sqlite_conn);
                 cmd.Parameters.AddWithValue(ScripDBFields.ParamExchange, exchange);
                 cmd.Parameters.AddWithValue(ScripDBFields.ParamSymbol, symbol);
                 cmd.Parameters.AddWithValue(ScripDBFields.ParamInstrument, instrument);
@@ -754,7 +754,7 @@ namespace SyvaDex
                 return null;
 
             string str = SqlLitedbCommands.SymbolsSelect + EscapeSql(exchange) + SqlLitedbCommands.SymbolsEnd;
-            SQLiteDataReader rdr = QueryData(str);
+            SQLiteDataReader rdr = ExecuteReader(str);
             if (rdr == null)
                 return symbols;
 
@@ -779,7 +779,7 @@ namespace SyvaDex
             command += $"{SqlLitedbCommands.ExchangeEquals}{EscapeSql(exchange)}{SqlLitedbCommands.SymbolNameEquals}{EscapeSql(symbol)}{SqlLitedbCommands.ExpiryEquals}{EscapeSql(expiry)}{SqlLitedbCommands.Delimiter}";
             command += SqlLitedbCommands.StrikeListOrderBy;
 
-            SQLiteDataReader rdr = QueryData(command);
+            SQLiteDataReader rdr = ExecuteReader(command);
             if (rdr == null)
                 return strikes;
 
@@ -793,7 +793,7 @@ namespace SyvaDex
                 {
                     if (string.IsNullOrEmpty(format))
                     {
-                        MarketWatchItem item = ScripsStore.GetMarketWatchItemFromToken(rdr[ScripDBFields.AsMarketWatchItem] as string);
+                        MarketWatchItem item = ScripsStore.GetByTokenKey(rdr[ScripDBFields.AsMarketWatchItem] as string);
                         if (item != null)
                             format = "F" + item.ScripInfo.PreciPoints;
                         else
@@ -843,7 +843,7 @@ namespace SyvaDex
                 _finalString.Append($"{SqlLitedbCommands.AndTradingSymbol}{EscapeSql(tradingSymbol)}{SqlLitedbCommands.Delimiter}");
             }
 
-            SQLiteDataReader rdr = QueryData(_finalString.ToString());
+            SQLiteDataReader rdr = ExecuteReader(_finalString.ToString());
 
             if (rdr == null) 
                 return tokenSeg;
@@ -880,12 +880,12 @@ namespace SyvaDex
 
         internal List<object> GetIndices()
         {
-            return GetScripResult(QueryData(SqlLitedbCommands.GetIndexItems), ScripDBFields.IndexTokenSeg, true, false);
+            return GetScripResult(ExecuteReader(SqlLitedbCommands.GetIndexItems), ScripDBFields.IndexTokenSeg, true, false);
         }
 
         internal List<object> GetExchItems()
         {
-            return GetScripResult(QueryData(SqlLitedbCommands.GetExchsItems), ScripDBFields.IndexTokenSeg, true, false);
+            return GetScripResult(ExecuteReader(SqlLitedbCommands.GetExchsItems), ScripDBFields.IndexTokenSeg, true, false);
         }
 
         internal List<object> GetRankMatchedScrips(string expPrefix, string symbol)
@@ -898,7 +898,7 @@ namespace SyvaDex
 
             string command = string.Format($"{SqlLitedbCommands.ScripsearchSymbolRanked}{expPrefix}{SqlLitedbCommands.RankedSymbol}{EscapeSql(symbol)}{SqlLitedbCommands.Delimiter}");
             command += " order by Rank asc limit 15";
-            return GetScripResult(QueryData(command), ScripDBFields.RankedTokenSeg, true, false);
+            return GetScripResult(ExecuteReader(command), ScripDBFields.RankedTokenSeg, true, false);
         }
 
         public List<object> GetMatchedScrips(string exchange, string symbol, string expiry, string[] instruments)
@@ -927,7 +927,7 @@ namespace SyvaDex
             str += string.Format($"{SqlLitedbCommands.UnionMatchStart}{exchange}{SqlLitedbCommands.SymbolNameEquals}{symbol}{SqlLitedbCommands.InstrumentFilter}{EscapeSql(instruments[1])}{SqlLitedbCommands.ExpiryFilter}{expiry}{SqlLitedbCommands.Delimiter}");
             str += SqlLitedbCommands.MatchEnd;
 
-            return GetScripResult(QueryData(str), ScripDBFields.AsMarketWatchItem, true, false);
+            return GetScripResult(ExecuteReader(str), ScripDBFields.AsMarketWatchItem, true, false);
         }
 
         internal MarketWatchItem GetMarketScrip(ScripData scrip)
@@ -946,7 +946,7 @@ namespace SyvaDex
                 str = string.Format(SqlLitedbCommands.ScripByTokenSeg, EscapeSql(tokenSeg));
             }
 
-            List<object> items = GetScripResult(QueryData(str), ScripDBFields.AsMarketWatchItem, true, false);
+            List<object> items = GetScripResult(ExecuteReader(str), ScripDBFields.AsMarketWatchItem, true, false);
             if (items == null || items?.Count == 0)
                 return null;
 
@@ -956,7 +956,7 @@ namespace SyvaDex
         internal MarketWatchItem GetMarketScrip(string segment, string symbol, string address)
         {
             string str = string.Format($"{SqlLitedbCommands.ScripSelect}{SqlLitedbCommands.ExchangeEquals}{EscapeSql(segment)}{SqlLitedbCommands.Delimiter}{SqlLitedbCommands.AndSymbolName}{EscapeSql(symbol)}{SqlLitedbCommands.Delimiter}{SqlLitedbCommands.AndTradingSymbol}{EscapeSql(address)}{SqlLitedbCommands.Delimiter}{SqlLitedbCommands.MktIndicatorFilter}{SqlLitedbCommands.MarketScripLimit}");
-            List<object> items = GetScripResult(QueryData(str), ScripDBFields.AsMarketWatchItem, true, false);
+            List<object> items = GetScripResult(ExecuteReader(str), ScripDBFields.AsMarketWatchItem, true, false);
             if (items == null || items?.Count == 0)
                 return null;
 
@@ -974,7 +974,7 @@ namespace SyvaDex
 
             if(ExchangePref.IsEqtInteropExch(scrip.Exchange))
             {
-                var eqt = ScripsStore.GetEqFutOptScripsFromIndiceReal(scrip.ScripInfo.UniqueKey);
+                var eqt = ScripsStore.GetPeers(scrip.ScripInfo.UniqueKey);
                 if(eqt!=null)
                     matchedScrips.AddRange(eqt);
             }
@@ -983,7 +983,7 @@ namespace SyvaDex
                 var undscrip = scrip.UndScrip;
                 if (undscrip != null)
                 {
-                    var futscrip = ScripsStore.GetEqFutOptScripsFromIndiceReal(undscrip.ScripInfo.UniqueKey);
+                    var futscrip = ScripsStore.GetPeers(undscrip.ScripInfo.UniqueKey);
                     if (futscrip != null)
                         matchedScrips.AddRange(futscrip);
                 }
@@ -999,7 +999,7 @@ namespace SyvaDex
             string symbolName = EscapeSql(scrip.ScripInfo.SymbolName);
 
             string str = string.Format($"{SqlLitedbCommands.ScripSelect}{SqlLitedbCommands.ExchangeEquals}{segment}{SqlLitedbCommands.Delimiter}{SqlLitedbCommands.AndSymbolName}{symbolName}{SqlLitedbCommands.Delimiter}{SqlLitedbCommands.MktIndicatorFilter}{SqlLitedbCommands.ComparableLimit}");
-            var scs = GetScripResult(QueryData(str), ScripDBFields.AsMarketWatchItem, true, false);
+            var scs = GetScripResult(ExecuteReader(str), ScripDBFields.AsMarketWatchItem, true, false);
             if (scs != null)
             {
                 foreach (var sc in scs)
@@ -1012,7 +1012,7 @@ namespace SyvaDex
             command += string.Format($"{SqlLitedbCommands.UnionMatchStart}{segment}{SqlLitedbCommands.SymbolNameEquals}{symbolName}{SqlLitedbCommands.ComparableOptions}");
             command += SqlLitedbCommands.ComparableEnd;
 
-            var sls = GetScripResult(QueryData(command), ScripDBFields.AsMarketWatchItem, false, false);
+            var sls = GetScripResult(ExecuteReader(command), ScripDBFields.AsMarketWatchItem, false, false);
             if (sls != null)
             {
                 foreach (var sc in sls)
@@ -1033,7 +1033,7 @@ namespace SyvaDex
                 string str = string.Format(SqlLitedbCommands.ScripsearchOnSymbolName_InstrumentName);
                 str += " limit 200";
 
-                var matchIndices = GetScripResult(QueryData(str), ScripDBFields.AsMarketWatchItem, false, false);
+                var matchIndices = GetScripResult(ExecuteReader(str), ScripDBFields.AsMarketWatchItem, false, false);
                 if (matchIndices != null)
                 {
                     foreach (var variable in matchIndices)
@@ -1060,9 +1060,9 @@ namespace SyvaDex
             ExecuteCommand(SqlLitedbCommands.ScripsWatchCreate1);
             ClearScripsWatch();
 
-            using SQLiteTransaction trans = _DbCon.BeginTransaction();
+            using SQLiteTransaction trans = sqlite_conn.BeginTransaction();
 
-            using (SQLiteCommand cmd = new SQLiteCommand(SqlLitedbCommands.ScripsWatchInsert, _DbCon))
+            using (SQLiteCommand cmd = new SQLiteCommand(SqlLitedbCommands.ScripsWatchInsert, sqlite_conn))
             {
                 var n = cmd.Parameters.Add(ScripDBFields.Token, DbType.String);
 
@@ -1106,7 +1106,7 @@ namespace SyvaDex
 
             _finalString.Append(SqlLitedbCommands.ScripFilterEnd);
 
-            SQLiteDataReader rdr = QueryData(_finalString.ToString());
+            SQLiteDataReader rdr = ExecuteReader(_finalString.ToString());
 
             if (rdr == null) 
                 return null;
@@ -1116,7 +1116,7 @@ namespace SyvaDex
 
             while (rdr.Read())
             {
-                return ScripsStore.GetMarketWatchItemFromToken((string)rdr[ScripDBFields.AsMarketWatchItem]);
+                return ScripsStore.GetByTokenKey((string)rdr[ScripDBFields.AsMarketWatchItem]);
             }
 
             return null;
@@ -1161,7 +1161,7 @@ namespace SyvaDex
 
             _finalString.Append($"{SqlLitedbCommands.AndClause}{condition}");
 
-            SQLiteDataReader rdr = QueryData(_finalString.ToString());
+            SQLiteDataReader rdr = ExecuteReader(_finalString.ToString());
             if (rdr == null)
                 return null;
 
@@ -1170,7 +1170,7 @@ namespace SyvaDex
 
             while (rdr.Read())
             {
-                MarketWatchItem item = ScripsStore.GetMarketWatchItemFromToken((string)rdr[column]);
+                MarketWatchItem item = ScripsStore.GetByTokenKey((string)rdr[column]);
                 if (item != null)
                     items.Add(item);
             }
@@ -1224,7 +1224,7 @@ namespace SyvaDex
 
             _finalString.Append($"{SqlLitedbCommands.GroupCloseAnd}{condition}");
 
-            SQLiteDataReader rdr = QueryData(_finalString.ToString());
+            SQLiteDataReader rdr = ExecuteReader(_finalString.ToString());
             if (rdr == null)
                 return null;
 
@@ -1233,7 +1233,7 @@ namespace SyvaDex
 
             while (rdr.Read())
             {
-                MarketWatchItem item = ScripsStore.GetMarketWatchItemFromToken((string)rdr[column]);
+                MarketWatchItem item = ScripsStore.GetByTokenKey((string)rdr[column]);
                 if (item != null)
                     items.Add(item);
             }
@@ -1247,7 +1247,7 @@ namespace SyvaDex
                 return null;
 
             string str = SqlLitedbCommands.ScripByTokenSegStart + EscapeSql(tokenSeg) + SqlLitedbCommands.ScripLimitOneEnd;
-            List<object> items = GetScripResult(QueryData(str), ScripDBFields.AsMarketWatchItem, true, false);
+            List<object> items = GetScripResult(ExecuteReader(str), ScripDBFields.AsMarketWatchItem, true, false);
             if (items != null && items.Count > 0)
                 return items[0] as MarketWatchItem;
 
@@ -1260,7 +1260,7 @@ namespace SyvaDex
                 return null;
 
             string str = SqlLitedbCommands.ScripByUndTokenSegStart + EscapeSql(undTokenSeg) + SqlLitedbCommands.ScripLimitOneEnd;
-            List<object> items = GetScripResult(QueryData(str), ScripDBFields.AsMarketWatchItem, true, false);
+            List<object> items = GetScripResult(ExecuteReader(str), ScripDBFields.AsMarketWatchItem, true, false);
             if (items != null && items.Count > 0)
                 return items[0] as MarketWatchItem;
 

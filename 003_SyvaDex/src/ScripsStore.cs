@@ -87,7 +87,7 @@ namespace SyvaDex
 
 					// Expired scrips are dropped on update as well as at index build, so they
 					// never reach the cache file.
-					if (DataValidator.mnk(Updates.Scripupdate.ExpiryDate, Updates.Scripupdate.MaturityDateStr))
+					if (DataValidator.ValidateCloneID(Updates.Scripupdate.ExpiryDate, Updates.Scripupdate.MaturityDateStr))
 					{
 						UFT_Helper.ShowLogMessage(Localizer.cor(-184508791) + Updates.Scripupdate.TradingSymbol);
 						RemoveScrip(Key);
@@ -108,7 +108,7 @@ namespace SyvaDex
 					if (Updates.Scripupdate.MsgFlag == 1)
 					{ return; }
 
-					if (DataValidator.mnk(Updates.Scripupdate.ExpiryDate, Updates.Scripupdate.MaturityDateStr))
+					if (DataValidator.ValidateCloneID(Updates.Scripupdate.ExpiryDate, Updates.Scripupdate.MaturityDateStr))
 					{ return; }
 
 					ExchScrips.Add(Key, new ScripData(Updates.Scripupdate, Updates.ExchSeg, Updates.Token));
@@ -174,7 +174,7 @@ namespace SyvaDex
 				{
 					// Expired scrips are collected and removed only after the loop, since
 					// ExchScrips cannot change while it is enumerated.
-					if (DataValidator.mnk(entry.Value.Leg1ExpDate, entry.Value.MaturityDate))
+					if (DataValidator.ValidateCloneID(entry.Value.Leg1ExpDate, entry.Value.MaturityDate))
 					{
 						UFT_Helper.ShowLogMessage(Localizer.cor(-184508791) + entry.Value.TradingSymbol);
 						NotFoundScrips.Add(entry.Key);
@@ -284,7 +284,7 @@ namespace SyvaDex
 					{ return false; }
 				}
 
-				return xyt(Updates, ref scrip);
+				return UpdateScripsInfo_MW(Updates, ref scrip);
 			}
 
 			//dynamic scrips
@@ -1613,223 +1613,223 @@ namespace SyvaDex
 
 			if (Marketfeed.ShouldSerializeCaMsg())
 			{
-				John.adzn = Marketfeed.CaMsg;
+				John.Info1 = Marketfeed.CaMsg;
 			}
 
 			if (Marketfeed.ShouldSerializeExDate())
 			{
-				John.adzo = UFT_Convertor.GetDate((ulong)Marketfeed.ExDate);
+				John.Info2 = UFT_Convertor.GetDate((ulong)Marketfeed.ExDate);
 			}
 
 			if (Marketfeed.ShouldSerializeAskPrice1())
 			{
-				John.adwy = FormatPrice(Marketfeed.AskPrice1, John.Scrip, true);
+				John.Text11 = FormatPrice(Marketfeed.AskPrice1, John.Scrip, true);
 			}
 
 			if (Marketfeed.ShouldSerializeAskPrice2())
 			{
-				John.adwz = FormatPrice(Marketfeed.AskPrice2, John.Scrip, true);
+				John.Text12 = FormatPrice(Marketfeed.AskPrice2, John.Scrip, true);
 			}
 
 			if (Marketfeed.ShouldSerializeAskPrice3())
 			{
-				John.adxa = FormatPrice(Marketfeed.AskPrice3, John.Scrip, true);
+				John.Text13 = FormatPrice(Marketfeed.AskPrice3, John.Scrip, true);
 			}
 
 			if (Marketfeed.ShouldSerializeAskPrice4())
 			{
-				John.adxb = FormatPrice(Marketfeed.AskPrice4, John.Scrip, true);
+				John.Text14 = FormatPrice(Marketfeed.AskPrice4, John.Scrip, true);
 			}
 
 			if (Marketfeed.ShouldSerializeAskPrice5())
 			{
-				John.adxc = FormatPrice(Marketfeed.AskPrice5, John.Scrip, true);
+				John.Text15 = FormatPrice(Marketfeed.AskPrice5, John.Scrip, true);
 			}
 
 			if (Marketfeed.ShouldSerializeAskQty1())
 			{
-				John.Raw01 = FormatQty(Marketfeed.AskQty1, John, string.Empty);
+				John.Text01 = FormatQty(Marketfeed.AskQty1, John, string.Empty);
 			}
 
 			if (Marketfeed.ShouldSerializeAskQty2())
 			{
-				John.Raw02 = FormatQty(Marketfeed.AskQty2, John, string.Empty);
+				John.Text02 = FormatQty(Marketfeed.AskQty2, John, string.Empty);
 			}
 
 			if (Marketfeed.ShouldSerializeAskQty3())
 			{
-				John.Raw03 = FormatQty(Marketfeed.AskQty3, John, string.Empty);
+				John.Text03 = FormatQty(Marketfeed.AskQty3, John, string.Empty);
 			}
 
 			if (Marketfeed.ShouldSerializeAskQty4())
 			{
-				John.Raw04 = FormatQty(Marketfeed.AskQty4, John, string.Empty);
+				John.Text04 = FormatQty(Marketfeed.AskQty4, John, string.Empty);
 			}
 
 			if (Marketfeed.ShouldSerializeAskQty5())
 			{
-				John.Raw05 = FormatQty(Marketfeed.AskQty5, John, string.Empty);
+				John.Text05 = FormatQty(Marketfeed.AskQty5, John, string.Empty);
 			}
 
 			if (Marketfeed.ShouldSerializeAskOrders1())
 			{
-				John.Raw06 = Marketfeed.AskOrders1.ToString();
+				John.Text06 = Marketfeed.AskOrders1.ToString();
 			}
 
 			if (Marketfeed.ShouldSerializeAskOrders2())
 			{
-				John.Raw07 = Marketfeed.AskOrders2.ToString();
+				John.Text07 = Marketfeed.AskOrders2.ToString();
 			}
 
 			if (Marketfeed.ShouldSerializeAskOrders3())
 			{
-				John.Raw08 = Marketfeed.AskOrders3.ToString();
+				John.Text08 = Marketfeed.AskOrders3.ToString();
 			}
 
 			if (Marketfeed.ShouldSerializeAskOrders4())
 			{
-				John.Raw09 = Marketfeed.AskOrders4.ToString();
+				John.Text09 = Marketfeed.AskOrders4.ToString();
 			}
 
 			if (Marketfeed.ShouldSerializeAskOrders5())
 			{
-				John.Raw10 = Marketfeed.AskOrders5.ToString();
+				John.Text10 = Marketfeed.AskOrders5.ToString();
 			}
 
 			if (Marketfeed.ShouldSerializeBidPrice1())
 			{
-				John.adxn = FormatPrice(Marketfeed.BidPrice1, John.Scrip, true);
+				John.Text26 = FormatPrice(Marketfeed.BidPrice1, John.Scrip, true);
 			}
 
 			if (Marketfeed.ShouldSerializeBidPrice2())
 			{
-				John.adxo = FormatPrice(Marketfeed.BidPrice2, John.Scrip, true);
+				John.Text27 = FormatPrice(Marketfeed.BidPrice2, John.Scrip, true);
 			}
 
 			if (Marketfeed.ShouldSerializeBidPrice3())
 			{
-				John.adxp = FormatPrice(Marketfeed.BidPrice3, John.Scrip, true);
+				John.Text28 = FormatPrice(Marketfeed.BidPrice3, John.Scrip, true);
 			}
 
 			if (Marketfeed.ShouldSerializeBidPrice4())
 			{
-				John.adxq = FormatPrice(Marketfeed.BidPrice4, John.Scrip, true);
+				John.Text29 = FormatPrice(Marketfeed.BidPrice4, John.Scrip, true);
 			}
 
 			if (Marketfeed.ShouldSerializeBidPrice5())
 			{
-				John.adxr = FormatPrice(Marketfeed.BidPrice5, John.Scrip, true);
+				John.Text30 = FormatPrice(Marketfeed.BidPrice5, John.Scrip, true);
 			}
 
 			if (Marketfeed.ShouldSerializeBidQty1())
 			{
-				John.adxd = FormatQty(Marketfeed.BidQty1, John, string.Empty);
+				John.Text16 = FormatQty(Marketfeed.BidQty1, John, string.Empty);
 			}
 
 			if (Marketfeed.ShouldSerializeBidQty2())
 			{
-				John.adxe = FormatQty(Marketfeed.BidQty2, John, string.Empty);
+				John.Text17 = FormatQty(Marketfeed.BidQty2, John, string.Empty);
 			}
 
 			if (Marketfeed.ShouldSerializeBidQty3())
 			{
-				John.adxf = FormatQty(Marketfeed.BidQty3, John, string.Empty);
+				John.Text18 = FormatQty(Marketfeed.BidQty3, John, string.Empty);
 			}
 
 			if (Marketfeed.ShouldSerializeBidQty4())
 			{
-				John.adxg = FormatQty(Marketfeed.BidQty4, John, string.Empty);
+				John.Text19 = FormatQty(Marketfeed.BidQty4, John, string.Empty);
 			}
 
 			if (Marketfeed.ShouldSerializeBidQty5())
 			{
-				John.adxh = FormatQty(Marketfeed.BidQty5, John, string.Empty);
+				John.Text20 = FormatQty(Marketfeed.BidQty5, John, string.Empty);
 			}
 
 			if (Marketfeed.ShouldSerializeBidOrders1())
 			{
-				John.adxi = Marketfeed.BidOrders1.ToString();
+				John.Text21 = Marketfeed.BidOrders1.ToString();
 			}
 
 			if (Marketfeed.ShouldSerializeBidOrders2())
 			{
-				John.adxj = Marketfeed.BidOrders2.ToString();
+				John.Text22 = Marketfeed.BidOrders2.ToString();
 			}
 
 			if (Marketfeed.ShouldSerializeBidOrders3())
 			{
-				John.adxk = Marketfeed.BidOrders3.ToString();
+				John.Text23 = Marketfeed.BidOrders3.ToString();
 			}
 
 			if (Marketfeed.ShouldSerializeBidOrders4())
 			{
-				John.adxl = Marketfeed.BidOrders4.ToString();
+				John.Text24 = Marketfeed.BidOrders4.ToString();
 			}
 
 			if (Marketfeed.ShouldSerializeBidOrders5())
 			{
-				John.adxm = Marketfeed.BidOrders5.ToString();
+				John.Text25 = Marketfeed.BidOrders5.ToString();
 			}
 
 			if (Marketfeed.ShouldSerializeTotalBuyQty())
 			{
-				John.adxs = FormatQty(Marketfeed.TotalBuyQty, John, "###,###,##0");
+				John.Text31 = FormatQty(Marketfeed.TotalBuyQty, John, "###,###,##0");
 			}
 
 			if (Marketfeed.ShouldSerializeTotalSellQty())
 			{
-				John.adxt = FormatQty(Marketfeed.TotalSellQty, John, "###,###,##0");
+				John.Text32 = FormatQty(Marketfeed.TotalSellQty, John, "###,###,##0");
 			}
 
 			if (Marketfeed.ShouldSerializeLtp())
 			{
-				John.adxu = Marketfeed.Ltp;
-				John.adxv = FormatPrice(Marketfeed.Ltp, John.Scrip, true);
+				John.Raw01 = Marketfeed.Ltp;
+				John.Text33 = FormatPrice(Marketfeed.Ltp, John.Scrip, true);
 			}
 
 			if (Marketfeed.ShouldSerializeLtq())
 			{
-				John.adxw = FormatQty(Marketfeed.Ltq, John, string.Empty);
+				John.Text34 = FormatQty(Marketfeed.Ltq, John, string.Empty);
 			}
 
 			if (Marketfeed.ShouldSerializeOpenPrice())
 			{
-				John.adxx = FormatPrice(Marketfeed.OpenPrice, John.Scrip, false);
+				John.Text35 = FormatPrice(Marketfeed.OpenPrice, John.Scrip, false);
 			}
 
 			if (Marketfeed.ShouldSerializeClosePrice())
 			{
-				John.adyg = FormatPrice(Marketfeed.ClosePrice, John.Scrip, false);
+				John.Text39 = FormatPrice(Marketfeed.ClosePrice, John.Scrip, false);
 			}
 
 			if (Marketfeed.ShouldSerializeDayHighPrice())
 			{
-				John.adxy = Marketfeed.DayHighPrice;
-				John.adxz = FormatPrice(Marketfeed.DayHighPrice, John.Scrip, false);
+				John.Raw02 = Marketfeed.DayHighPrice;
+				John.Text36 = FormatPrice(Marketfeed.DayHighPrice, John.Scrip, false);
 			}
 
 			if (Marketfeed.ShouldSerializeDayLowPrice())
 			{
-				John.adyb = Marketfeed.DayLowPrice;
-				John.adyc = FormatPrice(Marketfeed.DayLowPrice, John.Scrip, false);
+				John.Raw03 = Marketfeed.DayLowPrice;
+				John.Text37 = FormatPrice(Marketfeed.DayLowPrice, John.Scrip, false);
 			}
 
 			if (Marketfeed.ShouldSerializePrevClose())
 			{
-				John.adye = Marketfeed.PrevClose;
-				John.adyf = FormatPrice(Marketfeed.PrevClose, John.Scrip, false);
+				John.Raw04 = Marketfeed.PrevClose;
+				John.Text38 = FormatPrice(Marketfeed.PrevClose, John.Scrip, false);
 			}
 
 			if (Marketfeed.ShouldSerializeHigh52w())
 			{
-				John.adyw = Marketfeed.High52w;
-				John.adyx = FormatPrice(Marketfeed.High52w, John.Scrip, false);
+				John.Raw09 = Marketfeed.High52w;
+				John.Text51 = FormatPrice(Marketfeed.High52w, John.Scrip, false);
 			}
 
 			if (Marketfeed.ShouldSerializeLow52w())
 			{
-				John.adyy = Marketfeed.Low52w;
-				John.adyz = FormatPrice(Marketfeed.Low52w, John.Scrip, false);
+				John.Raw10 = Marketfeed.Low52w;
+				John.Text52 = FormatPrice(Marketfeed.Low52w, John.Scrip, false);
 			}
 
 			// Re-evaluated when either the day high or the 52-week high arrives, because the
@@ -1838,13 +1838,13 @@ namespace SyvaDex
 			if (Marketfeed.ShouldSerializeHigh52w()
 				|| Marketfeed.ShouldSerializeDayHighPrice())
 			{
-				if (John.adyw == 0)
+				if (John.Raw09 == 0)
 				{
-					John.adya = Visibility.Hidden;
+					John.Visibility1 = Visibility.Hidden;
 				}
 				else
 				{
-					John.adya = John.adxy > John.adyw 
+					John.Visibility1 = John.Raw02 > John.Raw09 
 									? Visibility.Visible 
 									: Visibility.Hidden;
 				}
@@ -1855,13 +1855,13 @@ namespace SyvaDex
 			if (Marketfeed.ShouldSerializeLow52w()
 				|| Marketfeed.ShouldSerializeDayLowPrice())
 			{
-				if (John.adyy == 0)
+				if (John.Raw10 == 0)
 				{
-					John.adyd = Visibility.Hidden;
+					John.Visibility2 = Visibility.Hidden;
 				}
 				else
 				{
-					John.adyd = John.adyb < John.adyy
+					John.Visibility2 = John.Raw03 < John.Raw10
 									? Visibility.Visible
 									: Visibility.Hidden;
 				}
@@ -1869,19 +1869,19 @@ namespace SyvaDex
 
 			if (Marketfeed.ShouldSerializeIndClosePrice())
 			{
-				John.adyh = FormatPrice(Marketfeed.IndClosePrice, John.Scrip, false);
+				John.Text40 = FormatPrice(Marketfeed.IndClosePrice, John.Scrip, false);
 			}
 
 			if (Marketfeed.ShouldSerializeAtp())
 			{
-				John.adyi = Marketfeed.Atp;
-				John.adyj = FormatPrice(Marketfeed.Atp, John.Scrip, false);
+				John.Raw05 = Marketfeed.Atp;
+				John.Text41 = FormatPrice(Marketfeed.Atp, John.Scrip, false);
 			}
 
 			if (Marketfeed.ShouldSerializeVolume())
 			{
-				John.adyk = Marketfeed.Volume;
-				John.adyl = Marketfeed.Volume.ToString("###,###,##0");
+				John.Raw06 = Marketfeed.Volume;
+				John.Text42 = Marketfeed.Volume.ToString("###,###,##0");
 			}
 
 			if (Marketfeed.ShouldSerializeVolume()
@@ -1889,146 +1889,146 @@ namespace SyvaDex
 			{
 				// Turnover uses stored ATP times stored volume, so it is recomputed when either
 				// changes. The product is in raw price units until GetInLakhs scales it.
-				John.adym = PriceConvertor.GetInLakhs(John.adyi * John.adyk, John.Scrip).ToString("###,###,##0.00");
+				John.Text43 = PriceConvertor.GetInLakhs(John.Raw05 * John.Raw06, John.Scrip).ToString("###,###,##0.00");
 			}
 
 			if (Marketfeed.ShouldSerializeLtp() || Marketfeed.ShouldSerializePrevClose())
 			{
 				// Net change uses the stored Ltp and PrevClose, so an update carrying only one of
 				// them still recomputes against the last known value of the other.
-				var netChange = PriceConvertor.ConvertPaisaToRupees(John.adxu - John.adye, John.Scrip);
-				John.adyn = FormatPrice(John.adxu - John.adye, John.Scrip, false);
+				var netChange = PriceConvertor.ConvertPaisaToRupees(John.Raw01 - John.Raw04, John.Scrip);
+				John.Text44 = FormatPrice(John.Raw01 - John.Raw04, John.Scrip, false);
 
 				// CompareValues returns 1 when the old value is larger, so 1 here means the net
 				// change is below the previous sign value, and the colour and marker follow that.
-				John.adzp = CompareValues(netChange, John.adzp);
-				if (John.adzp == 0)
+				John.Number = CompareValues(netChange, John.Number);
+				if (John.Number == 0)
 				{
-					John.adzr = MarketWatchViewModel.aewt();
-					John.adzq = null;
+					John.RowBrush = MarketWatchViewModel.aewt();
+					John.Icon = null;
 				}
-				else if (John.adzp == 1)
+				else if (John.Number == 1)
 				{
-					John.adzr = MarketWatchViewModel.aiyn();
-					John.adzq = UFTConstants.aavs;
+					John.RowBrush = MarketWatchViewModel.aiyn();
+					John.Icon = UFTConstants.UpArrowIcon;
 				}
 				else
 				{
-					John.adzr = MarketWatchViewModel.aewm();
-					John.adzq = UFTConstants.aavt;
+					John.RowBrush = MarketWatchViewModel.aewm();
+					John.Icon = UFTConstants.DownArrowIcon;
 				}
 
-				if (John.adye != 0)
+				if (John.Raw04 != 0)
 				{
 					// Percent change against previous close, in raw units so scaling cancels: Ltp
 					// 10500 and PrevClose 10000 give 5.00. Skipped when PrevClose is zero, so the
 					// last shown percent stays rather than dividing by zero.
-					double percChange = (double)(John.adxu - John.adye) / John.adye * 100.0;
-					John.adyo = UFT_Convertor.GetInPreci(percChange, 2).ToString("###,###,##0.00");
+					double percChange = (double)(John.Raw01 - John.Raw04) / John.Raw04 * 100.0;
+					John.Text45 = UFT_Convertor.GetInPreci(percChange, 2).ToString("###,###,##0.00");
 				}
 			}
 
 			if (Marketfeed.ShouldSerializeOi())
 			{
-				John.adyp = Marketfeed.Oi;
-				John.adyq = Marketfeed.Oi.ToString();
+				John.Raw07 = Marketfeed.Oi;
+				John.Text46 = Marketfeed.Oi.ToString();
 			}
 
 			if (Marketfeed.ShouldSerializePrevOi())
 			{
-				John.adyr = Marketfeed.PrevOi;
+				John.Raw08 = Marketfeed.PrevOi;
 			}
 
 			if (Marketfeed.ShouldSerializeUpperCkt())
 			{
-				John.adys = FormatPrice(Marketfeed.UpperCkt, John.Scrip, false);
+				John.Text47 = FormatPrice(Marketfeed.UpperCkt, John.Scrip, false);
 			}
 
 			if (Marketfeed.ShouldSerializeLowerCkt())
 			{
-				John.adyt = FormatPrice(Marketfeed.LowerCkt, John.Scrip, false);
+				John.Text48 = FormatPrice(Marketfeed.LowerCkt, John.Scrip, false);
 			}
 
 			if (Marketfeed.ShouldSerializeExcHighRange())
 			{
-				John.adyu = FormatPrice(Marketfeed.ExcHighRange, John.Scrip, false);
+				John.Text49 = FormatPrice(Marketfeed.ExcHighRange, John.Scrip, false);
 			}
 
 			if (Marketfeed.ShouldSerializeExcLowRange())
 			{
-				John.adyv = FormatPrice(Marketfeed.ExcLowRange, John.Scrip, false);
+				John.Text50 = FormatPrice(Marketfeed.ExcLowRange, John.Scrip, false);
 			}
 
 			if (Marketfeed.ShouldSerializeTotalOi())
 			{
-				John.adzb = Marketfeed.TotalOi.ToString("###,###,##0");
+				John.Text54 = Marketfeed.TotalOi.ToString("###,###,##0");
 			}
 
 			if (Marketfeed.ShouldSerializeOi() || Marketfeed.ShouldSerializePrevOi())
 			{
-				if (John.adyr != 0)
+				if (John.Raw08 != 0)
 				{
 					// Open-interest change in percent: Oi 1200 against PrevOi 1000 gives 20.00.
 					// Runs when either value arrives, so it always uses the latest pair held on
 					// the item.
-					double percChange = (double)(John.adyp - John.adyr) / John.adyr * 100.0;
-					John.adza = UFT_Convertor.GetInPreci(percChange, 2).ToString("###,###,##0.00");
+					double percChange = (double)(John.Raw07 - John.Raw08) / John.Raw08 * 100.0;
+					John.Text53 = UFT_Convertor.GetInPreci(percChange, 2).ToString("###,###,##0.00");
 				}
 			}
 
 			if (Marketfeed.ShouldSerializeIssueCapital())
 			{
-				John.adzc = Marketfeed.IssueCapital.ToString("###,###,##0");
+				John.Text55 = Marketfeed.IssueCapital.ToString("###,###,##0");
 			}
 
 			if (Marketfeed.ShouldSerializeHigh52wDate())
 			{
-				John.adzd = Marketfeed.High52wDate;
+				John.Text56 = Marketfeed.High52wDate;
 			}
 
 			if (Marketfeed.ShouldSerializeLow52wDate())
 			{
-				John.adze = Marketfeed.Low52wDate;
+				John.Text57 = Marketfeed.Low52wDate;
 			}
 
 			if (Marketfeed.ShouldSerializeSetmntPrice())
 			{
-				John.adzf = FormatPrice(Marketfeed.SetmntPrice, John.Scrip, false);
+				John.Text58 = FormatPrice(Marketfeed.SetmntPrice, John.Scrip, false);
 			}
 
 			if (Marketfeed.ShouldSerializeBrp())
 			{
-				John.adzg = FormatPrice(Marketfeed.Brp, John.Scrip, false);
+				John.Text59 = FormatPrice(Marketfeed.Brp, John.Scrip, false);
 			}
 
 			if (Marketfeed.ShouldSerializeFaceValue())
 			{
-				John.adzh = FormatPrice(Marketfeed.FaceValue, John.Scrip, false);
+				John.Text60 = FormatPrice(Marketfeed.FaceValue, John.Scrip, false);
 			}
 
 			if (Marketfeed.ShouldSerializeLtt())
 			{
-				John.adzi = UFT_Convertor.GetTimeFromUnixTime((ulong)Marketfeed.Ltt, Updates.ExchSeg);
+				John.Text61 = UFT_Convertor.GetTimeFromUnixTime((ulong)Marketfeed.Ltt, Updates.ExchSeg);
 			}
 
 			if (Marketfeed.ShouldSerializeFeedTime())
 			{
-				John.adzj = UFT_Convertor.GetTimeFromUnixTime((ulong)Marketfeed.FeedTime, Updates.ExchSeg);
+				John.Text62 = UFT_Convertor.GetTimeFromUnixTime((ulong)Marketfeed.FeedTime, Updates.ExchSeg);
 			}
 
 			if (Marketfeed.ShouldSerializeImbalQtyAtEqPrc())
 			{
-				John.adzk = FormatQty(Marketfeed.ImbalQtyAtEqPrc, John, "###,###,##0");
+				John.Text63 = FormatQty(Marketfeed.ImbalQtyAtEqPrc, John, "###,###,##0");
 			}
 
 			if (Marketfeed.ShouldSerializeImbalQtyMktAtEqPrc())
 			{
-				John.adzl = FormatQty(Marketfeed.ImbalQtyMktAtEqPrc, John, "###,###,##0");
+				John.Text64 = FormatQty(Marketfeed.ImbalQtyMktAtEqPrc, John, "###,###,##0");
 			}
 
 			if (Marketfeed.ShouldSerializeCloseRefPrc())
 			{
-				John.adzm = FormatPrice(Marketfeed.CloseRefPrc, John.Scrip, false);
+				John.Text65 = FormatPrice(Marketfeed.CloseRefPrc, John.Scrip, false);
 			}
 		}
 
@@ -2038,41 +2038,41 @@ namespace SyvaDex
 
 			if (Marketfeed.ShouldSerializeLtp())
 			{
-				John.adxu = Marketfeed.Ltp;
-				John.adxv = FormatPrice(Marketfeed.Ltp, John.Scrip, true);
+				John.Raw01 = Marketfeed.Ltp;
+				John.Text33 = FormatPrice(Marketfeed.Ltp, John.Scrip, true);
 			}
 
 			if (Marketfeed.ShouldSerializePrevClose())
 			{
-				John.adye = Marketfeed.PrevClose;
-				John.adyf = FormatPrice(Marketfeed.PrevClose, John.Scrip, false);
+				John.Raw04 = Marketfeed.PrevClose;
+				John.Text38 = FormatPrice(Marketfeed.PrevClose, John.Scrip, false);
 			}
 
 			if (Marketfeed.ShouldSerializeOpenPrice())
 			{
-				John.adxx = FormatPrice(Marketfeed.OpenPrice, John.Scrip, false);
+				John.Text35 = FormatPrice(Marketfeed.OpenPrice, John.Scrip, false);
 			}
 
 			if (Marketfeed.ShouldSerializeClosePrice())
 			{
-				John.adyg = FormatPrice(Marketfeed.ClosePrice, John.Scrip, false);
+				John.Text39 = FormatPrice(Marketfeed.ClosePrice, John.Scrip, false);
 			}
 
 			if (Marketfeed.ShouldSerializeDayHighPrice())
 			{
-				John.adxy = Marketfeed.DayHighPrice;
-				John.adxz = FormatPrice(Marketfeed.DayHighPrice, John.Scrip, false);
+				John.Raw02 = Marketfeed.DayHighPrice;
+				John.Text36 = FormatPrice(Marketfeed.DayHighPrice, John.Scrip, false);
 			}
 
 			if (Marketfeed.ShouldSerializeDayLowPrice())
 			{
-				John.adyb = Marketfeed.DayLowPrice;
-				John.adyc = FormatPrice(Marketfeed.DayLowPrice, John.Scrip, false);
+				John.Raw03 = Marketfeed.DayLowPrice;
+				John.Text37 = FormatPrice(Marketfeed.DayLowPrice, John.Scrip, false);
 			}
 
 			if (Marketfeed.ShouldSerializeIndClosePrice())
 			{
-				John.adyh = FormatPrice(Marketfeed.IndClosePrice, John.Scrip, false);
+				John.Text40 = FormatPrice(Marketfeed.IndClosePrice, John.Scrip, false);
 			}
 		}
 

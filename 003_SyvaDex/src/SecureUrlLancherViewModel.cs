@@ -116,7 +116,7 @@ public sealed class SecureUrlLancherViewModel : BaseViewModel
 
     public void LaunchSecureUrl()
     {
-        if (!owner.clientSearch.IsValidClientCode(owner))
+        if (!owner.clientSearch.ValidateSelection(owner))
         {
             return;
         }
@@ -162,7 +162,7 @@ public sealed class SecureUrlLancherViewModel : BaseViewModel
                 return;
             }
 
-            string _passMsg = UFT_Helper.BuildHash(userId, apiKey);
+            string _passMsg = UFT_Helper.GenerateHMAC_SHA512String(userId, apiKey);
 
             uLink = spdId + "userid=" + userId + "&jffers=" + _passMsg;
         }
@@ -189,7 +189,7 @@ public sealed class SecureUrlLancherViewModel : BaseViewModel
         if (!string.IsNullOrEmpty(uLink))
         {
             if (bInternalBrowser)
-                UFT_Invoker.ExecuteUrlInInternalWebBrowser(this.Title, uLink);
+                UFT_Invoker.InvokeChart_WinDowsWeb(this.Title, uLink);
             else
                 ApiUtils.Safe_StartProcess(uLink);
         }
@@ -220,7 +220,7 @@ public sealed class SecureUrlLancherViewModel : BaseViewModel
                     {
                         if (vm.bInternalBrowser)
                         {
-                            UFT_Invoker.ExecuteUrlInInternalWebBrowser(vm.Title, openLink);
+                            UFT_Invoker.InvokeChart_WinDowsWeb(vm.Title, openLink);
                         }
                         else
                         {

@@ -614,9 +614,9 @@ namespace SyvaDex
 
             NorenStores.uft_GCommands.acif = NorenStores.settingsStore.GetValue(UFTConstants.aazx,
                                                             false);
-            NorenStores.entityStore.njy = NorenStores.settingsStore.GetValue(UFTConstants.abam,
+            NorenStores.entityStore.bAssignExchWithPcodes = NorenStores.settingsStore.GetValue(UFTConstants.abam,
                                                            false);
-            ScripsStore.xyh = NorenStores.settingsStore.GetValue(UFTConstants.aazr,
+            ScripsStore.SelectedKey = NorenStores.settingsStore.GetValue(UFTConstants.aazr,
                                                        n.cor(-184450906));
 
             Dictionary<string, bool> dictionary = null;

@@ -65,12 +65,12 @@ namespace SyvaDex
         private string _StatusBarBookedPNL = DataLiteral.STRING_DASH;
         private string _StatusBarUnrealizedMToM = DataLiteral.STRING_DASH;
 
-        private Brush _StatusBarNetQty_color = UFTConstants.QTBuy_color;
-        private Brush _StatusBarBAtp_color = UFTConstants.QTBuy_color;
-        private Brush _StatusBarSAtp_color = UFTConstants.QTBuy_color;
-        private Brush _StatusBarNetVal_color = UFTConstants.QTBuy_color;
-        private Brush _StatusBarBookedPNL_color = UFTConstants.QTBuy_color;
-        private Brush _StatusBarUnrealizedMToM_color = UFTConstants.QTBuy_color;
+        private Brush _StatusBarNetQty_color = UFTConstants.Brush_Green;
+        private Brush _StatusBarBAtp_color = UFTConstants.Brush_Green;
+        private Brush _StatusBarSAtp_color = UFTConstants.Brush_Green;
+        private Brush _StatusBarNetVal_color = UFTConstants.Brush_Green;
+        private Brush _StatusBarBookedPNL_color = UFTConstants.Brush_Green;
+        private Brush _StatusBarUnrealizedMToM_color = UFTConstants.Brush_Green;
 
         //new for snapQuote v 1.2.6.0
         public bool _isNse = true;
@@ -772,11 +772,11 @@ namespace SyvaDex
                         IndexPositionCurrIndex = obj.Key;
                         // Activation is local here, so the search box is synced by hand and the
                         // recent list keeps its order.
-                        CurrentInstance.IC_Scrip.SetSelectedScrip(CurrentScrip);
+                        CurrentInstance.ctlSearch.SetSelectedScrip(CurrentScrip);
                         break;
                     }
                 }
-                CurrentInstance.IC_cRecentScrp.ClosePopup();
+                CurrentInstance.cmbSelector.ClosePopup();
             }
             catch { }
         }
@@ -895,7 +895,7 @@ namespace SyvaDex
             if (anItem == null)
                 return;
 
-            CurrentInstance.IC_Scrip.SetFeedMode(!anItem.bIsAuScrip);
+            CurrentInstance.ctlSearch.SetFeedMode(!anItem.bIsAuScrip);
             if (anItem.bIsAuScrip)
             {
                 fwItem_current = null;
@@ -921,7 +921,7 @@ namespace SyvaDex
                 fwItem_current = FeedScripWatcher.Watch(anItem, CurrentInstance.GetHashCode(), true);//Forcefully request
                 // fwItem_Primary is the underlying's feed item when there is one, otherwise the
                 // current item.
-                fwItem_Primary = (fwItem_current.undlyingApi == null) ? fwItem_current : fwItem_current.undlyingApi;
+                fwItem_Primary = (fwItem_current.LinkedItem == null) ? fwItem_current : fwItem_current.LinkedItem;
                 // The first repaint is delayed by 100 ms, giving the forced feed request time to
                 // fill the item.
                 UFT_Helper.RunOnStaThreadWhenReady.Invoke(100, UpdateUI_bh);
@@ -941,7 +941,7 @@ namespace SyvaDex
             {
                 try
                 {
-                    CurrentInstance.IC_Scrip.SetSelectedScrip(CurrentScrip);
+                    CurrentInstance.ctlSearch.SetSelectedScrip(CurrentScrip);
                     OnMWRowClick(CurrentScrip);//updation of recent scrips
                 }
                 catch (Exception ex)
@@ -976,7 +976,7 @@ namespace SyvaDex
 
                 // The twin on the other exchange is looked up by the same UniqueKey; if none
                 // exists the toggle stays hidden.
-                var availableOtherExchangeScripItem = ScripsStore.GetMarketWatchItem(CurrentScrip.ScripInfo.UniqueKey,
+                var availableOtherExchangeScripItem = ScripsStore.GetPeerOnExch(CurrentScrip.ScripInfo.UniqueKey,
                     otherExch);
 
                 if (availableOtherExchangeScripItem == null)
@@ -998,7 +998,7 @@ namespace SyvaDex
             // recent list is not touched.
             if (isReload)
             {
-                CurrentInstance.IC_Scrip.SetSelectedScrip(CurrentScrip);
+                CurrentInstance.ctlSearch.SetSelectedScrip(CurrentScrip);
             }
         }
 
@@ -1007,103 +1007,103 @@ namespace SyvaDex
             SnapQuoteWindow IC_ = CurrentInstance;
             if (fwItem_current != null)
             {
-                if (IC_.bh_10.Text != fwItem_current.Bid_Orders1)
-                    IC_.bh_10.Text = fwItem_current.Bid_Orders1;
-                if (IC_.bh_11.Text != fwItem_current.Bid_Orders2)
-                    IC_.bh_11.Text = fwItem_current.Bid_Orders2;
-                if (IC_.bh_12.Text != fwItem_current.Bid_Orders3)
-                    IC_.bh_12.Text = fwItem_current.Bid_Orders3;
-                if (IC_.bh_13.Text != fwItem_current.Bid_Orders4)
-                    IC_.bh_13.Text = fwItem_current.Bid_Orders4;
-                if (IC_.bh_14.Text != fwItem_current.Bid_Orders5)
-                    IC_.bh_14.Text = fwItem_current.Bid_Orders5;
+                if (IC_.bh_10.Text != fwItem_current.Text21)
+                    IC_.bh_10.Text = fwItem_current.Text21;
+                if (IC_.bh_11.Text != fwItem_current.Text22)
+                    IC_.bh_11.Text = fwItem_current.Text22;
+                if (IC_.bh_12.Text != fwItem_current.Text23)
+                    IC_.bh_12.Text = fwItem_current.Text23;
+                if (IC_.bh_13.Text != fwItem_current.Text24)
+                    IC_.bh_13.Text = fwItem_current.Text24;
+                if (IC_.bh_14.Text != fwItem_current.Text25)
+                    IC_.bh_14.Text = fwItem_current.Text25;
 
-                if (IC_.bh_0.Text != fwItem_current.Bid_Qty1)
-                    IC_.bh_0.Text = fwItem_current.Bid_Qty1;
-                if (IC_.bh_1.Text != fwItem_current.Bid_Qty2)
-                    IC_.bh_1.Text = fwItem_current.Bid_Qty2;
-                if (IC_.bh_2.Text != fwItem_current.Bid_Qty3)
-                    IC_.bh_2.Text = fwItem_current.Bid_Qty3;
-                if (IC_.bh_3.Text != fwItem_current.Bid_Qty4)
-                    IC_.bh_3.Text = fwItem_current.Bid_Qty4;
-                if (IC_.bh_4.Text != fwItem_current.Bid_Qty5)
-                    IC_.bh_4.Text = fwItem_current.Bid_Qty5;
+                if (IC_.bh_0.Text != fwItem_current.Text16)
+                    IC_.bh_0.Text = fwItem_current.Text16;
+                if (IC_.bh_1.Text != fwItem_current.Text17)
+                    IC_.bh_1.Text = fwItem_current.Text17;
+                if (IC_.bh_2.Text != fwItem_current.Text18)
+                    IC_.bh_2.Text = fwItem_current.Text18;
+                if (IC_.bh_3.Text != fwItem_current.Text19)
+                    IC_.bh_3.Text = fwItem_current.Text19;
+                if (IC_.bh_4.Text != fwItem_current.Text20)
+                    IC_.bh_4.Text = fwItem_current.Text20;
 
-                if (IC_.bh_5.Text != fwItem_current.Bid_Price1)
-                    IC_.bh_5.Text = fwItem_current.Bid_Price1;
-                if (IC_.bh_6.Text != fwItem_current.Bid_Price2)
-                    IC_.bh_6.Text = fwItem_current.Bid_Price2;
-                if (IC_.bh_7.Text != fwItem_current.Bid_Price3)
-                    IC_.bh_7.Text = fwItem_current.Bid_Price3;
-                if (IC_.bh_8.Text != fwItem_current.Bid_Price4)
-                    IC_.bh_8.Text = fwItem_current.Bid_Price4;
-                if (IC_.bh_9.Text != fwItem_current.Bid_Price5)
-                    IC_.bh_9.Text = fwItem_current.Bid_Price5;
+                if (IC_.bh_5.Text != fwItem_current.Text26)
+                    IC_.bh_5.Text = fwItem_current.Text26;
+                if (IC_.bh_6.Text != fwItem_current.Text27)
+                    IC_.bh_6.Text = fwItem_current.Text27;
+                if (IC_.bh_7.Text != fwItem_current.Text28)
+                    IC_.bh_7.Text = fwItem_current.Text28;
+                if (IC_.bh_8.Text != fwItem_current.Text29)
+                    IC_.bh_8.Text = fwItem_current.Text29;
+                if (IC_.bh_9.Text != fwItem_current.Text30)
+                    IC_.bh_9.Text = fwItem_current.Text30;
 
-                if (IC_.sh_10.Text != fwItem_current.Ask_Orders1)
-                    IC_.sh_10.Text = fwItem_current.Ask_Orders1;
-                if (IC_.sh_11.Text != fwItem_current.Ask_Orders2)
-                    IC_.sh_11.Text = fwItem_current.Ask_Orders2;
-                if (IC_.sh_12.Text != fwItem_current.Ask_Orders3)
-                    IC_.sh_12.Text = fwItem_current.Ask_Orders3;
-                if (IC_.sh_13.Text != fwItem_current.Ask_Orders4)
-                    IC_.sh_13.Text = fwItem_current.Ask_Orders4;
-                if (IC_.sh_14.Text != fwItem_current.Ask_Orders5)
-                    IC_.sh_14.Text = fwItem_current.Ask_Orders5;
+                if (IC_.sh_10.Text != fwItem_current.Text06)
+                    IC_.sh_10.Text = fwItem_current.Text06;
+                if (IC_.sh_11.Text != fwItem_current.Text07)
+                    IC_.sh_11.Text = fwItem_current.Text07;
+                if (IC_.sh_12.Text != fwItem_current.Text08)
+                    IC_.sh_12.Text = fwItem_current.Text08;
+                if (IC_.sh_13.Text != fwItem_current.Text09)
+                    IC_.sh_13.Text = fwItem_current.Text09;
+                if (IC_.sh_14.Text != fwItem_current.Text10)
+                    IC_.sh_14.Text = fwItem_current.Text10;
 
-                if (IC_.sh_0.Text != fwItem_current.Ask_Qty1)
-                    IC_.sh_0.Text = fwItem_current.Ask_Qty1;
-                if (IC_.sh_1.Text != fwItem_current.Ask_Qty2)
-                    IC_.sh_1.Text = fwItem_current.Ask_Qty2;
-                if (IC_.sh_2.Text != fwItem_current.Ask_Qty3)
-                    IC_.sh_2.Text = fwItem_current.Ask_Qty3;
-                if (IC_.sh_3.Text != fwItem_current.Ask_Qty4)
-                    IC_.sh_3.Text = fwItem_current.Ask_Qty4;
-                if (IC_.sh_4.Text != fwItem_current.Ask_Qty5)
-                    IC_.sh_4.Text = fwItem_current.Ask_Qty5;
+                if (IC_.sh_0.Text != fwItem_current.Text01)
+                    IC_.sh_0.Text = fwItem_current.Text01;
+                if (IC_.sh_1.Text != fwItem_current.Text02)
+                    IC_.sh_1.Text = fwItem_current.Text02;
+                if (IC_.sh_2.Text != fwItem_current.Text03)
+                    IC_.sh_2.Text = fwItem_current.Text03;
+                if (IC_.sh_3.Text != fwItem_current.Text04)
+                    IC_.sh_3.Text = fwItem_current.Text04;
+                if (IC_.sh_4.Text != fwItem_current.Text05)
+                    IC_.sh_4.Text = fwItem_current.Text05;
 
-                if (IC_.sh_5.Text != fwItem_current.Ask_Price1)
-                    IC_.sh_5.Text = fwItem_current.Ask_Price1;
-                if (IC_.sh_6.Text != fwItem_current.Ask_Price2)
-                    IC_.sh_6.Text = fwItem_current.Ask_Price2;
-                if (IC_.sh_7.Text != fwItem_current.Ask_Price3)
-                    IC_.sh_7.Text = fwItem_current.Ask_Price3;
-                if (IC_.sh_8.Text != fwItem_current.Ask_Price4)
-                    IC_.sh_8.Text = fwItem_current.Ask_Price4;
-                if (IC_.sh_9.Text != fwItem_current.Ask_Price5)
-                    IC_.sh_9.Text = fwItem_current.Ask_Price5;
+                if (IC_.sh_5.Text != fwItem_current.Text11)
+                    IC_.sh_5.Text = fwItem_current.Text11;
+                if (IC_.sh_6.Text != fwItem_current.Text12)
+                    IC_.sh_6.Text = fwItem_current.Text12;
+                if (IC_.sh_7.Text != fwItem_current.Text13)
+                    IC_.sh_7.Text = fwItem_current.Text13;
+                if (IC_.sh_8.Text != fwItem_current.Text14)
+                    IC_.sh_8.Text = fwItem_current.Text14;
+                if (IC_.sh_9.Text != fwItem_current.Text15)
+                    IC_.sh_9.Text = fwItem_current.Text15;
 
-                if (IC_.TBQty.Text != fwItem_current.TotalBuyQty)
-                    IC_.TBQty.Text = fwItem_current.TotalBuyQty;
-                if (IC_.TSQty.Text != fwItem_current.TotalSellQty)
-                    IC_.TSQty.Text = fwItem_current.TotalSellQty;
+                if (IC_.TBQty.Text != fwItem_current.Text31)
+                    IC_.TBQty.Text = fwItem_current.Text31;
+                if (IC_.TSQty.Text != fwItem_current.Text32)
+                    IC_.TSQty.Text = fwItem_current.Text32;
 
                 // cLtp_1 is the one compared, but both LTP fields are written together so they
                 // stay equal.
-                if (IC_.cLtp_1.Text != fwItem_current.LTP)
+                if (IC_.cLtp_1.Text != fwItem_current.Text33)
                 {
-                    IC_.cLtp.Text = fwItem_current.LTP;
-                    IC_.cLtp_1.Text = fwItem_current.LTP;
+                    IC_.cLtp.Text = fwItem_current.Text33;
+                    IC_.cLtp_1.Text = fwItem_current.Text33;
                 }
-                if (IC_.cLtq.Text != fwItem_current.LTQ)
-                    IC_.cLtq.Text = fwItem_current.LTQ;
+                if (IC_.cLtq.Text != fwItem_current.Text34)
+                    IC_.cLtq.Text = fwItem_current.Text34;
 
-                if (IC_.cOpen.Text != fwItem_current.Open)
-                    IC_.cOpen.Text = fwItem_current.Open;
-                if (IC_.cHigh.Text != fwItem_current.High)
-                    IC_.cHigh.Text = fwItem_current.High;
-                if (IC_.cLow.Text != fwItem_current.Low)
-                    IC_.cLow.Text = fwItem_current.Low;
-                if (IC_.cClose.Text != fwItem_current.ClosePrice)
-                    IC_.cClose.Text = fwItem_current.ClosePrice;
-                if (IC_.cPrevClose.Text != fwItem_current.Previous_Close)
-                    IC_.cPrevClose.Text = fwItem_current.Previous_Close;
+                if (IC_.cOpen.Text != fwItem_current.Text35)
+                    IC_.cOpen.Text = fwItem_current.Text35;
+                if (IC_.cHigh.Text != fwItem_current.Text36)
+                    IC_.cHigh.Text = fwItem_current.Text36;
+                if (IC_.cLow.Text != fwItem_current.Text37)
+                    IC_.cLow.Text = fwItem_current.Text37;
+                if (IC_.cClose.Text != fwItem_current.Text39)
+                    IC_.cClose.Text = fwItem_current.Text39;
+                if (IC_.cPrevClose.Text != fwItem_current.Text38)
+                    IC_.cPrevClose.Text = fwItem_current.Text38;
 
-                if (fwItem_current.Is52wkHighVisibility != IC_.gHighLabel.Visibility)
-                    IC_.gHighLabel.Visibility = fwItem_current.Is52wkHighVisibility;
+                if (fwItem_current.Visibility1 != IC_.gHighLabel.Visibility)
+                    IC_.gHighLabel.Visibility = fwItem_current.Visibility1;
 
-                if (fwItem_current.Is52wkLowVisibility != IC_.gLowLabel.Visibility)
-                    IC_.gLowLabel.Visibility = fwItem_current.Is52wkLowVisibility;
+                if (fwItem_current.Visibility2 != IC_.gLowLabel.Visibility)
+                    IC_.gLowLabel.Visibility = fwItem_current.Visibility2;
 
                 // When bIndSetlFrmUnd is set, the indicative close comes from the underlying's
                 // feed item, fwItem_Primary, which is the current item itself when it has no
@@ -1114,90 +1114,90 @@ namespace SyvaDex
                     {
                         IC_.indClose.Text = DataLiteral.STRING_DASH;
                     }
-                    else if (!Equals(fwItem_Primary.IndClosePrice, IC_.indClose.Text))
+                    else if (!Equals(fwItem_Primary.Text40, IC_.indClose.Text))
                     {
-                        IC_.indClose.Text = fwItem_Primary.IndClosePrice;
+                        IC_.indClose.Text = fwItem_Primary.Text40;
                     }
                 }
                 else
                 {
-                    if (!Equals(fwItem_current.IndClosePrice, IC_.indClose.Text))
+                    if (!Equals(fwItem_current.Text40, IC_.indClose.Text))
                     {
-                        IC_.indClose.Text = fwItem_current.IndClosePrice;
+                        IC_.indClose.Text = fwItem_current.Text40;
                     }
                 }
-                if (IC_.atp.Text != fwItem_current.ATP)
-                    IC_.atp.Text = fwItem_current.ATP;
-                if (IC_.volume.Text != fwItem_current.Volume)
-                    IC_.volume.Text = fwItem_current.Volume;
-                if (IC_.value.Text != fwItem_current.Value)
-                    IC_.value.Text = fwItem_current.Value;
+                if (IC_.atp.Text != fwItem_current.Text41)
+                    IC_.atp.Text = fwItem_current.Text41;
+                if (IC_.volume.Text != fwItem_current.Text42)
+                    IC_.volume.Text = fwItem_current.Text42;
+                if (IC_.value.Text != fwItem_current.Text43)
+                    IC_.value.Text = fwItem_current.Text43;
 
                 // NetCHG_ltb is the comparison field; the text, sign image and colour are
                 // refreshed only when the net change text differs.
-                if (IC_.NetCHG_ltb.Text != fwItem_current.NetChange)
+                if (IC_.NetCHG_ltb.Text != fwItem_current.Text44)
                 {
-                    IC_.NetCHG_lt.Text = fwItem_current.NetChange;
+                    IC_.NetCHG_lt.Text = fwItem_current.Text44;
                     IC_.NetCHG_ltb.Text = IC_.NetCHG_lt.Text;
-                    IC_.colordNetChange_sym.Source = fwItem_current.NetChange_symb;
+                    IC_.colordNetChange_sym.Source = fwItem_current.Icon;
                     IC_.colordNetChange_txt.SetValue(TextElement.ForegroundProperty,
-                        fwItem_current.NetChange_color);
+                        fwItem_current.Number);
                 }
-                if (IC_.NetCHG_percnt.Text != fwItem_current.PercChange)
+                if (IC_.NetCHG_percnt.Text != fwItem_current.Text45)
                 {
                     IC_.NetCHG_perc.Text = DataLiteral.STRING_OPEN +
-                                              fwItem_current.PercChange + DataLiteral.STRING_CLOSE;
-                    IC_.NetCHG_percnt.Text = fwItem_current.PercChange;
+                                              fwItem_current.Text45 + DataLiteral.STRING_CLOSE;
+                    IC_.NetCHG_percnt.Text = fwItem_current.Text45;
                 }
-                if (IC_.OI.Text != fwItem_current.OI)
-                    IC_.OI.Text = fwItem_current.OI;
-                if (IC_.uprCirc.Text != fwItem_current.Upper_Circuit)
-                    IC_.uprCirc.Text = fwItem_current.Upper_Circuit;
-                if (IC_.lwrCirc.Text != fwItem_current.Lower_Circuit)
-                    IC_.lwrCirc.Text = fwItem_current.Lower_Circuit;
-                if (IC_.excHigh.Text != fwItem_current.ExcHighRange)
-                    IC_.excHigh.Text = fwItem_current.ExcHighRange;
-                if (IC_.excLow.Text != fwItem_current.ExcLowRange)
-                    IC_.excLow.Text = fwItem_current.ExcLowRange;
-                if (IC_.wkHigh52.Text != fwItem_current.WkHigh52)
-                    IC_.wkHigh52.Text = fwItem_current.WkHigh52;
-                if (IC_.wkLow52.Text != fwItem_current.WkLow52)
-                    IC_.wkLow52.Text = fwItem_current.WkLow52;
-                if (IC_.pchOI.Text != fwItem_current.PercChangeOI)
-                    IC_.pchOI.Text = fwItem_current.PercChangeOI;
+                if (IC_.OI.Text != fwItem_current.Text46)
+                    IC_.OI.Text = fwItem_current.Text46;
+                if (IC_.uprCirc.Text != fwItem_current.Text47)
+                    IC_.uprCirc.Text = fwItem_current.Text47;
+                if (IC_.lwrCirc.Text != fwItem_current.Text48)
+                    IC_.lwrCirc.Text = fwItem_current.Text48;
+                if (IC_.excHigh.Text != fwItem_current.Text49)
+                    IC_.excHigh.Text = fwItem_current.Text49;
+                if (IC_.excLow.Text != fwItem_current.Text50)
+                    IC_.excLow.Text = fwItem_current.Text50;
+                if (IC_.wkHigh52.Text != fwItem_current.Text51)
+                    IC_.wkHigh52.Text = fwItem_current.Text51;
+                if (IC_.wkLow52.Text != fwItem_current.Text52)
+                    IC_.wkLow52.Text = fwItem_current.Text52;
+                if (IC_.pchOI.Text != fwItem_current.Text53)
+                    IC_.pchOI.Text = fwItem_current.Text53;
 
                 if (fwItem_Primary != null)
                 {
-                    if (fwItem_Primary.TotalOI != IC_.totOI.Text)
-                        IC_.totOI.Text = fwItem_Primary.TotalOI;
-                    if (fwItem_Primary.LTP != IC_.currPosLTP.Text)
-                        IC_.currPosLTP.Text = fwItem_Primary.LTP;
+                    if (fwItem_Primary.Text54 != IC_.totOI.Text)
+                        IC_.totOI.Text = fwItem_Primary.Text54;
+                    if (fwItem_Primary.Text33 != IC_.currPosLTP.Text)
+                        IC_.currPosLTP.Text = fwItem_Primary.Text33;
                 }
 
-                if (IC_.ordQuota.Text != fwItem_current.IssueCap)
-                    IC_.ordQuota.Text = fwItem_current.IssueCap;
-                if (IC_.fiftyHigh.Text != fwItem_current.WkHigh52Date)
-                    IC_.fiftyHigh.Text = fwItem_current.WkHigh52Date;
-                if (IC_.fiftyLow.Text != fwItem_current.WkLow52Date)
-                    IC_.fiftyLow.Text = fwItem_current.WkLow52Date;
-                if (IC_.setlml.Text != fwItem_current.SetmntPrice)
-                    IC_.setlml.Text = fwItem_current.SetmntPrice;
-                if (IC_.baseRef.Text != fwItem_current.BRef_Price)
-                    IC_.baseRef.Text = fwItem_current.BRef_Price;
-                if (IC_.fVal.Text != fwItem_current.FaceValue)
-                    IC_.fVal.Text = fwItem_current.FaceValue;
-                if (IC_.lstUpdTime.Text != fwItem_current.LUT)
-                    IC_.lstUpdTime.Text = fwItem_current.LUT;
-                if (IC_.ltt.Text != fwItem_current.LTT)
-                    IC_.ltt.Text = fwItem_current.LTT;
-                if (IC_.imblQty.Text != fwItem_current.ImbalQtyEqb)
-                    IC_.imblQty.Text = fwItem_current.ImbalQtyEqb;
-                if (IC_.imblQtyMkt.Text != fwItem_current.ImbalQtyMktEqb)
-                    IC_.imblQtyMkt.Text = fwItem_current.ImbalQtyMktEqb;
-                if (IC_.closeRefPrice.Text != fwItem_current.CloseRefPrice)
-                    IC_.closeRefPrice.Text = fwItem_current.CloseRefPrice;
-                if (IC_.header.Text != fwItem_current.HeaderText)
-                    IC_.header.Text = fwItem_current.HeaderText;
+                if (IC_.ordQuota.Text != fwItem_current.Text55)
+                    IC_.ordQuota.Text = fwItem_current.Text55;
+                if (IC_.fiftyHigh.Text != fwItem_current.Text56)
+                    IC_.fiftyHigh.Text = fwItem_current.Text56;
+                if (IC_.fiftyLow.Text != fwItem_current.Text57)
+                    IC_.fiftyLow.Text = fwItem_current.Text57;
+                if (IC_.setlml.Text != fwItem_current.Text58)
+                    IC_.setlml.Text = fwItem_current.Text58;
+                if (IC_.baseRef.Text != fwItem_current.Text59)
+                    IC_.baseRef.Text = fwItem_current.Text59;
+                if (IC_.fVal.Text != fwItem_current.Text60)
+                    IC_.fVal.Text = fwItem_current.Text60;
+                if (IC_.lstUpdTime.Text != fwItem_current.Text62)
+                    IC_.lstUpdTime.Text = fwItem_current.Text62;
+                if (IC_.ltt.Text != fwItem_current.Text61)
+                    IC_.ltt.Text = fwItem_current.Text61;
+                if (IC_.imblQty.Text != fwItem_current.Text63)
+                    IC_.imblQty.Text = fwItem_current.Text63;
+                if (IC_.imblQtyMkt.Text != fwItem_current.Text64)
+                    IC_.imblQtyMkt.Text = fwItem_current.Text64;
+                if (IC_.closeRefPrice.Text != fwItem_current.Text65)
+                    IC_.closeRefPrice.Text = fwItem_current.Text65;
+                if (IC_.header.Text != fwItem_current.Title)
+                    IC_.header.Text = fwItem_current.Title;
 
                 // This branch returns in both cases, so nothing after the feed-item block runs
                 // while fwItem_current is set.
@@ -1288,12 +1288,12 @@ namespace SyvaDex
                 }
                 else if (cs.NetChange_color == 1)
                 {
-                    IC_.colordNetChange_sym.Source = UFTConstants.BUY_IMG;
+                    IC_.colordNetChange_sym.Source = UFTConstants.UpArrowIcon;
                     IC_.colordNetChange_txt.SetValue(TextElement.ForegroundProperty, MarketWatchViewModel.NetChangeColourPOSI);
                 }
                 else
                 {
-                    IC_.colordNetChange_sym.Source = UFTConstants.SELL_IMG;
+                    IC_.colordNetChange_sym.Source = UFTConstants.DownArrowIcon;
                     IC_.colordNetChange_txt.SetValue(TextElement.ForegroundProperty, MarketWatchViewModel.NetChangeColourNEGA);
 
                 }
@@ -1471,7 +1471,7 @@ namespace SyvaDex
             }
             if (bShowScripsearch)
             {
-                CurrentInstance.IC_Scrip.FocusSearchBox();
+                CurrentInstance.ctlSearch.FocusSearchBox();
             }
             else
             {
@@ -1483,7 +1483,7 @@ namespace SyvaDex
 
         public void OnClickSQSwitch()
         {
-            CurrentInstance.IC_Switch.IsChecked = !CurrentInstance.IC_Switch.IsChecked;
+            CurrentInstance.tglMode.IsChecked = !CurrentInstance.tglMode.IsChecked;
         }
 
         /// <summary>
@@ -1512,13 +1512,13 @@ namespace SyvaDex
             {
                 IndexPositionCurrIndex = 0;
                 OnActivate(DictRecentScrips[0], true, false);
-                CurrentInstance.IC_Scrip.SetSelectedScrip(CurrentScrip);
+                CurrentInstance.ctlSearch.SetSelectedScrip(CurrentScrip);
                 return;
             }
             if (nextIndex < DictRecentScrips.Count && DictRecentScrips.ContainsKey(nextIndex))
             {
                 OnActivate(DictRecentScrips[nextIndex], true, false);
-                CurrentInstance.IC_Scrip.SetSelectedScrip(CurrentScrip);
+                CurrentInstance.ctlSearch.SetSelectedScrip(CurrentScrip);
                 IndexPositionCurrIndex = nextIndex;
             }
         }
@@ -1535,13 +1535,13 @@ namespace SyvaDex
             {
                 IndexPositionCurrIndex = DictRecentScrips.Count - 1;
                 OnActivate(DictRecentScrips[DictRecentScrips.Count - 1], true, false);
-                CurrentInstance.IC_Scrip.SetSelectedScrip(CurrentScrip);
+                CurrentInstance.ctlSearch.SetSelectedScrip(CurrentScrip);
                 return;
             }
             if (prevIndex < DictRecentScrips.Count && DictRecentScrips.ContainsKey(prevIndex))
             {
                 OnActivate(DictRecentScrips[prevIndex], true, false);
-                CurrentInstance.IC_Scrip.SetSelectedScrip(CurrentScrip);
+                CurrentInstance.ctlSearch.SetSelectedScrip(CurrentScrip);
                 IndexPositionCurrIndex = prevIndex;
             }
         }
@@ -1572,7 +1572,7 @@ namespace SyvaDex
             }
             if (reloadedItem == null)
             {
-                CurrentInstance.IC_Scrip.SearchEditor.Focus();
+                CurrentInstance.ctlSearch.SearchEditor.Focus();
                 return;
             }
             OnActivate(reloadedItem, false, false);
@@ -1580,11 +1580,11 @@ namespace SyvaDex
 
         public void OnScripSelected()
         {
-            MarketWatchItem selectedItem = CurrentInstance.IC_Scrip.GetSelectedScrip();
+            MarketWatchItem selectedItem = CurrentInstance.ctlSearch.GetSelectedScrip();
             if (selectedItem == null)
                 return;
             OnActivate(selectedItem, false, false);
-            CurrentInstance.OnScripActivated();
+            CurrentInstance.ReplaySuppressedKey();
         }
 
         private void ShowPositionBlock(PositionsItem posItem)
@@ -1680,15 +1680,15 @@ namespace SyvaDex
         {
             if (aValue > 0)
             {
-                return UFTConstants.QTBuy_color;
+                return UFTConstants.Brush_Green;
             }
             else if (aValue < 0)
             {
-                return UFTConstants.QTSell_color;
+                return UFTConstants.Brush_Red;
             }
             // Zero maps to the window's status text colour; before a window is attached this
             // returns null.
-            return CurrentInstance?.txtStatusForeground.Foreground;
+            return CurrentInstance?.tbStatus.Foreground;
         }
 
         private void FetchAccountPositions()
@@ -1717,12 +1717,12 @@ namespace SyvaDex
             StatusBarNetVal = DataLiteral.STRING_DASH;
             StatusBarBookedPNL = DataLiteral.STRING_DASH;
             StatusBarUnrealizedMToM = DataLiteral.STRING_DASH;
-            StatusBarNetQty_color = UFTConstants.QTBuy_color;
-            StatusBarBAtp_color = UFTConstants.QTBuy_color;
-            StatusBarSAtp_color = UFTConstants.QTBuy_color;
-            StatusBarNetVal_color = UFTConstants.QTBuy_color;
-            StatusBarBookedPNL_color = UFTConstants.QTBuy_color;
-            StatusBarUnrealizedMToM_color = UFTConstants.QTBuy_color;
+            StatusBarNetQty_color = UFTConstants.Brush_Green;
+            StatusBarBAtp_color = UFTConstants.Brush_Green;
+            StatusBarSAtp_color = UFTConstants.Brush_Green;
+            StatusBarNetVal_color = UFTConstants.Brush_Green;
+            StatusBarBookedPNL_color = UFTConstants.Brush_Green;
+            StatusBarUnrealizedMToM_color = UFTConstants.Brush_Green;
         }
 
         public void SetPositionBlock(PositionsItem aitem, string aTerm, bool IsLiveData)

@@ -91,7 +91,7 @@ namespace SyvaDex
                         if (NorenStores.userData.HedgeScripsDict != null && NorenStores.userData.HedgeScripsDict.ContainsKey(pi.ExchSeg))
                         {
                             string synUnd = NorenStores.userData.GetSyntheticExch(pi.ExchSeg);
-                            scrip = ScripsStore.FindScripByKey(pi.UniqueKey, synUnd);
+                            scrip = ScripsStore.GetPeerOnExch(pi.UniqueKey, synUnd);
                         }
                         else
                             scrip = pi.mwItem;
@@ -139,7 +139,7 @@ namespace SyvaDex
             // particular window is preferred.
             foreach (var wnd in sqWinDict)
             {
-                if (!wnd.Value.sqMain.bIsPinned) { anyAvailWindow = wnd.Value; break; }
+                if (!wnd.Value.viewModel.bIsPinned) { anyAvailWindow = wnd.Value; break; }
             }
             if (anyAvailWindow == null)
             {
@@ -168,14 +168,14 @@ namespace SyvaDex
 
             lastWindow = anyAvailWindow;
 
-            UFT_Invoker.cod_Show(anyAvailWindow, false, scrip);
+            UFT_Invoker.InvokeWindow(anyAvailWindow, false, new object[] { scrip });
 
             if (ToPinAfterShow)
             {
                 // With pin-after-show enabled, an unpinned window gets pinned; an already pinned
                 // one is only re-registered with the focus list.
-                if (!anyAvailWindow.sqMain.bIsPinned) { anyAvailWindow.sqMain.PinUnpin(); }
-                else UFTFocusAssist.AddRemoveFromList(anyAvailWindow.sqMain.bIsPinned, anyAvailWindow, false);
+                if (!anyAvailWindow.viewModel.bIsPinned) { anyAvailWindow.viewModel.PinUnpin(); }
+                else UFTFocusAssist.AddRemoveFromList(anyAvailWindow.viewModel.bIsPinned, anyAvailWindow, false);
             }
         }
 
@@ -183,7 +183,7 @@ namespace SyvaDex
         {
             foreach (var wnd in sqWinDict)
             {
-                wnd.Value.sqMain.Handle_PosInfo(pi, netrid, remove);
+                wnd.Value.viewModel.Handle_PosInfo(pi, netrid, remove);
             }
         }
 
@@ -191,7 +191,7 @@ namespace SyvaDex
         {
             foreach (var wnd in sqWinDict)
             {
-                wnd.Value.sqMain.Handle_PosNetInfo(reciveAny);
+                wnd.Value.viewModel.Handle_PosNetInfo(reciveAny);
             }
         }
 
@@ -211,12 +211,12 @@ namespace SyvaDex
             foreach (var wnd in sqWinDict)
             {
                 uniq = String.Empty;
-                if (wnd.Value.sqMain.bIsPinned == true)
+                if (wnd.Value.viewModel.bIsPinned == true)
                 {
                     //save to config
-                    if (wnd.Value.sqMain.CurrentScrip == null) { continue; }
-                    exch = wnd.Value.sqMain.CurrentScrip.Exchange;
-                    token = wnd.Value.sqMain.CurrentScrip.Token;
+                    if (wnd.Value.viewModel.CurrentScrip == null) { continue; }
+                    exch = wnd.Value.viewModel.CurrentScrip.Exchange;
+                    token = wnd.Value.viewModel.CurrentScrip.Token;
                     uniq = wnd.Value.strUniqId + "-" + exch + ":" + token;
                     sqUniqList.Add(uniq);
                 }
@@ -275,11 +275,11 @@ namespace SyvaDex
 
                 // Restored windows come back pinned, so a later quote request will not take them
                 // over until no free window remains.
-                newWindow.sqMain.bIsPinned = true;
+                newWindow.viewModel.bIsPinned = true;
 
                 lastWindow = newWindow;
 
-                UFT_Invoker.cod_Show(newWindow, false, scrip);
+                UFT_Invoker.InvokeWindow(newWindow, false, new object[] { scrip });
 
                 UFTFocusAssist.AddRemoveFromList(true, newWindow, true);
             }
@@ -289,7 +289,7 @@ namespace SyvaDex
         {
             foreach (var wnd in sqWinDict)
             {
-                wnd.Value.sqMain.DDOMSwitch(true);
+                wnd.Value.viewModel.DDOMSwitch(true);
             }
         }
 
@@ -297,8 +297,8 @@ namespace SyvaDex
         {
             foreach (var wnd in sqWinDict)
             {
-                if (buyBrush != null) { wnd.Value.sqMain.SQBuyColor = buyBrush; }
-                if (sellBrush != null) { wnd.Value.sqMain.SQSellColor = sellBrush; }
+                if (buyBrush != null) { wnd.Value.viewModel.SQBuyColor = buyBrush; }
+                if (sellBrush != null) { wnd.Value.viewModel.SQSellColor = sellBrush; }
             }
         }
 
@@ -306,7 +306,7 @@ namespace SyvaDex
         {
             foreach (var wnd in sqWinDict)
             {
-                wnd.Value.sqMain.bIndSetlFrmUnd = enabled;
+                wnd.Value.viewModel.bIndSetlFrmUnd = enabled;
             }
         }
 
@@ -320,9 +320,9 @@ namespace SyvaDex
 
             foreach (var wnd in sqWinDict)
             {
-                if (wnd.Value.IsVisible && wnd.Value.sqMain.CurrentScrip != null && wnd.Value.sqMain.CurrentScrip.Trading_Symbol == fillBookItem.ScripInfo.Trading_Symbol)
+                if (wnd.Value.IsVisible && wnd.Value.viewModel.CurrentScrip != null && wnd.Value.viewModel.CurrentScrip.Trading_Symbol == fillBookItem.ScripInfo.Trading_Symbol)
                 {
-                    wnd.Value.sqMain.PositionInd.Handle_GetPositions();
+                    wnd.Value.viewModel.PositionInd.Handle_GetPositions();
                 }
             }
         }

@@ -895,7 +895,7 @@ namespace SyvaDex
                         posData.SymbolName = items.mwitem.ScripInfo.OrgSymbolName;
                     else
                         posData.SymbolName = items.SymbolName;
-                    posData.Product = ExchProd_Data.UnConvert_FilProduct(items.Product, MilaBex.NorenConstants.UFTDataForm.OrderPlacement);
+                    posData.Product = ExchProd_Data.ConvertProduct(items.Product, MilaBex.NorenConstants.UFTDataForm.OrderPlacement);
                     posData.ExpiryDate = items.ExpiryDate;
                     posData.NetQty = items.NetQty;//netqty is already converted while adding the item to the grid
                     posData.OpenBuyQty = items.openBuyQty;
@@ -1261,23 +1261,23 @@ namespace SyvaDex
             {
                 if (Qty < 0)
                 {
-                    if (!DataValidator.QtyValid(Qty.ToString().Replace("-", string.Empty), MarketWatchItem.ScripInfo, spc.quantity,null,"netQty"))
+                    if (!DataValidator.ValidateQty(Qty.ToString().Replace("-", string.Empty), MarketWatchItem.ScripInfo, spc.quantity,null,"netQty"))
                         return false;
                 }
                 else
                 {
-                    if (!DataValidator.QtyValid(Qty.ToString(), MarketWatchItem.ScripInfo, spc.quantity, null, "netQty"))
+                    if (!DataValidator.ValidateQty(Qty.ToString(), MarketWatchItem.ScripInfo, spc.quantity, null, "netQty"))
                         return false;
                 }
             }
             if (OpenBuyQty != 0)
             {
-                if (!DataValidator.QtyValid(OpenBuyQty.ToString(), MarketWatchItem.ScripInfo, spc.openBuyQty, null, "netQty"))
+                if (!DataValidator.ValidateQty(OpenBuyQty.ToString(), MarketWatchItem.ScripInfo, spc.openBuyQty, null, "netQty"))
                     return false;
             }
             if (OpenSellQty != 0)
             {
-                if (!DataValidator.QtyValid(OpenSellQty.ToString(), MarketWatchItem.ScripInfo, spc.openSellQty, null, "netQty"))
+                if (!DataValidator.ValidateQty(OpenSellQty.ToString(), MarketWatchItem.ScripInfo, spc.openSellQty, null, "netQty"))
                     return false;
             }
 

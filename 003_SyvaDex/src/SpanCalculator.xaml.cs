@@ -109,7 +109,7 @@ public sealed partial class SpanCalculator : UFT_DockWindow
             base.OnInvokeDockWindow(oArgs);
             // If qwx is null sUID is null, and the null-forgiving operators below still pass it on
             // as null.
-            var sUID = NorenStores.entityStore?.nkc()[0];
+            var sUID = NorenStores.entityStore?.GetAccounts()[0];
 
             spanVM.ywr();
             // The last filter is reapplied only when the window was invoked with arguments.

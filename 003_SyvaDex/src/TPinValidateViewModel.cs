@@ -226,7 +226,7 @@ namespace SyvaDex
                         if (IsModify)
                         {
                             NorenStores.BrokerConnector.SendReqToModifyOrder(currentmodorderparam, false, CurrrentObItem.Exchange);
-                            UFT_Helper.ShowOrderMessage(CurrrentObItem.TransactionType, ScripInfo.TradingSymbol, currentmodorderparam.QtyToFill.ToString(), MilaBex.PriceConvertor.ConvertPaisaToRupees(currentmodorderparam.PriceToFill));
+                            UFT_Helper.ShowOrderMessage(CurrrentObItem.TransactionType, ScripInfo.TradingSymbol, currentmodorderparam.QtyToFill.ToString(), MilaBex.PriceConvertor.dConvertPaisaToRupees(currentmodorderparam.PriceToFill).ToString());
                         }
                         else
                         {
@@ -239,7 +239,7 @@ namespace SyvaDex
                             NorenStores.BrokerConnector.PlaceNewOrder(currentorderparam, 0, string.Empty, ScripInfo.InstrumentName);
 
                             UFT_Helper.ShowOrderMessage(currentorderparam.TransType, ScripInfo.TradingSymbol, currentorderparam.QtyToFill.ToString(),
-                                MilaBex.PriceConvertor.ConvertPaisaToRupees(currentorderparam.PriceToFill), false);
+                                MilaBex.PriceConvertor.dConvertPaisaToRupees(currentorderparam.PriceToFill).ToString(), false);
                         }
 
                         // Closes only on success; after a failure the window stays open for

@@ -1094,9 +1094,9 @@ namespace SyvaDex
             {
                 // The extra exchange entry looks up its pro IDs under a different exchange code.
                 if (selectedExchP == n.cor(-184318552))
-                    ProIDList = NorenStores.entityStore.aijq(n.cor(-184318558));
+                    ProIDList = NorenStores.entityStore.GetDealers(n.cor(-184318558));
                 else
-                    ProIDList = NorenStores.entityStore.aijq(selectedExchP);
+                    ProIDList = NorenStores.entityStore.GetDealers(selectedExchP);
 
                 // The first pro ID is preselected only when the list is non-empty. A previous
                 // selection is otherwise kept.

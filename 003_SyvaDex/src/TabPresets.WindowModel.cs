@@ -583,13 +583,13 @@ namespace SyvaDex
         {
             if (IsProPreci)
             {
-                ProIDList = NorenStores.entityStore.aijq(_SelectedExchP);
+                ProIDList = NorenStores.entityStore.GetDealers(_SelectedExchP);
                 // For this one exchange choice, pro IDs come from a different exchange key; the
                 // first lookup above is overwritten in both branches.
                 if (_SelectedExchP == dotNetCoreUFT.LC_DX("-184318552"))
-                    ProIDList = NorenStores.entityStore.aijq(dotNetCoreUFT.LC_DX("-184318558"));
+                    ProIDList = NorenStores.entityStore.GetDealers(dotNetCoreUFT.LC_DX("-184318558"));
                 else
-                    ProIDList = NorenStores.entityStore.aijq(_SelectedExchP);
+                    ProIDList = NorenStores.entityStore.GetDealers(_SelectedExchP);
 
                 // The first ID is preselected; on an empty list the previous selection stays.
                 if (ProIDList.Count > 0)
@@ -896,7 +896,7 @@ namespace SyvaDex
             NorenStores.settingsStore.SetValue(UFTConstants.abam, chkAdvnPref, false);
             // The advanced flag is saved and also pushed to the live store so it applies without a
             // restart.
-            NorenStores.entityStore.njy = chkAdvnPref;
+            NorenStores.entityStore.bAssignExchWithPcodes = chkAdvnPref;
 
             NorenStores.settingsStore.SetValue(UFTConstants.aban, searchPrefix, string.Empty);
             NorenStores.settingsStore.SetValue(UFTConstants.aayu, clientAutoSelInt, 0);

@@ -42,7 +42,7 @@ namespace SyvaDex
             // mwItem is always null at this point in a new instance, so the lookup always runs.
             if (mwItem is null)
             {
-                mwItem = ScripsStore.GetTS_mwItem(snMsg.ExchSeg, snMsg.TradingSymbol);
+                mwItem = ScripsStore.GetByTradingSymbol(snMsg.ExchSeg, snMsg.TradingSymbol);
             }
             if (mwItem is null)
             {
@@ -63,7 +63,7 @@ namespace SyvaDex
             PrevClose = PriceConvertor.ConvertPaisaToRupees(snMsg.PrevClose, scripInfo);
             // BreachPerc is copied as received, without any unit conversion.
             BreachPerc = snMsg.BreachPerc;
-            NorenTimeStamp = UFT_Convertor.GetDateAndTimeFromLongV(snMsg.NorenTimeStamp, string.Empty);
+            NorenTimeStamp = UFT_Convertor.GetDateAndTimeFromLong(snMsg.NorenTimeStamp, string.Empty);
             // Precision is taken from the looked-up scrip, not from the message.
             PreciPoints = mwItem.ScripInfo.PreciPoints;
         }

@@ -655,7 +655,7 @@ namespace SyvaDex
                     // at least as many entries as TradingSymbols.
                     for (int i = 0; i < response2.TradingSymbols.Count; i++)
                     {
-                        var item = ScripsStore.GetItem(Exchange, response2.TradingSymbols[i]);
+                        var item = ScripsStore.GetByTradingSymbol(Exchange, response2.TradingSymbols[i]);
                         // Symbols that the scrip store does not know are skipped, so the list can
                         // end up shorter than the response.
                         if (item != null)

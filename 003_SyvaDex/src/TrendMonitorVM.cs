@@ -72,8 +72,8 @@ namespace SyvaDex
         /// </summary>
         private static readonly Dictionary<string, string> cScanPattern = new Dictionary<string, string>
         {
-            {UFT_Constants.UpperHighBr, UFT_Constants.HighBreakout},
-            {UFT_Constants.LowerLowBr, UFT_Constants.LowBreakout}
+            {UFTConstants.UpperHighBr, UFTConstants.HighBreakout},
+            {UFTConstants.LowerLowBr, UFTConstants.LowBreakout}
         };
 
 
@@ -269,8 +269,8 @@ namespace SyvaDex
             sComboItems = new ObservableCollection<ComboItem>();
             HLBreakComboItems = new ObservableCollection<ComboItem>
             {
-                new ComboItem { Name = UFT_Constants.UpperHighBr, IsSelected = true },
-                new ComboItem { Name = UFT_Constants.LowerLowBr, IsSelected = true }
+                new ComboItem { Name = UFTConstants.UpperHighBr, IsSelected = true },
+                new ComboItem { Name = UFTConstants.LowerLowBr, IsSelected = true }
             };
             sComboExchItems = new List<string>();
 
@@ -279,7 +279,7 @@ namespace SyvaDex
 
             UpTrends = new List<string>()
             {
-                UFT_Constants.UpTrend,
+                UFTConstants.UpTrend,
                 TrendConstants.UpTrendCond1,
                 TrendConstants.UpTrendCond2,
                 TrendConstants.UpTrendCond3,
@@ -513,7 +513,7 @@ namespace SyvaDex
                     {
                         // The sign (1 for high, -1 for low) is placed in the tag and comes back as
                         // TrendCode.
-                        var Count = item.Name.Contains(UFT_Constants.HighBr) ? 1 : -1;
+                        var Count = item.Name.Contains(UFTConstants.HighBr) ? 1 : -1;
 
                         // Counted before the request is sent, so a reply cannot bring the count to
                         // zero while other requests are still being issued.

@@ -42,17 +42,17 @@ namespace SyvaDex
 
             triggerOrderBookViewModel.Refresh();
 
-            if (NorenStores.userData.UserPrivilege == UserPrev.CLI)
+            if (NorenStores.userData.UserPrivilege == MilaBex.NorenConstants.UserPrev.CLI)
             {
-                if (NorenStores.entityStore.GetClients().Count > 0)
+                if (NorenStores.entityStore.GetAccounts().Count > 0)
                 {
                     triggerOrderBookViewModel.IsVisiblePrev = false;
 
-                    MilaBex.ReqBroker.GetAllGTTOrderForClient($"{GttKeys.ClientPending}{NorenStores.entityStore.GetClients()[0]}", NorenStores.GttStore.OnGttPendingOrders,
-                        NorenStores.entityStore.GetClients()[0]);
+                    MilaBex.ReqBroker.GetAllGTTOrderForClient($"{GttKeys.ClientPending}{NorenStores.entityStore.GetAccounts()[0]}", NorenStores.GttStore.OnGttPendingOrders,
+                        NorenStores.entityStore.GetAccounts()[0]);
 
-                    MilaBex.ReqBroker.GetAllGTTClosedOrderForClient($"{GttKeys.ClientClosed}{NorenStores.entityStore.GetClients()[0]}", NorenStores.GttStore.OnGttClosedOrders,
-                        NorenStores.entityStore.GetClients()[0]);
+                    MilaBex.ReqBroker.GetAllGTTClosedOrderForClient($"{GttKeys.ClientClosed}{NorenStores.entityStore.GetAccounts()[0]}", NorenStores.GttStore.OnGttClosedOrders,
+                        NorenStores.entityStore.GetAccounts()[0]);
                 }
             }
 

@@ -290,7 +290,7 @@ namespace SyvaDex
         {
             ScripAlItems item = new ScripAlItems();
             ScripData? sd = null;
-            item.mwitem1 = ScripsStore.GetScrip_FromToken(oi.Exchange, oi.Token);
+            item.mwitem1 = ScripsStore.GetByToken(oi.Exchange, oi.Token);
             sd = item.mwitem1?.ScripInfo;
             // From here on mwitem1 is non-null, which the price copying in RegisterOiAlert and
             // UpdateAlertBookMarketData depends on.
@@ -308,7 +308,7 @@ namespace SyvaDex
                 item.PlaceExchange = oi.PlaceOrderParams.ExchSeg;
                 item.PriceType = oi.PlaceOrderParams.PriceType;
                 item.OrdDuration = oi.PlaceOrderParams.OrdDuration;
-                item.Product = ExchProd_Data.ExchProductType_From_Nv.Invoke(oi.PlaceOrderParams.Product, NorenConstants.UFTDataForm.form_entry);
+                item.Product = ExchProd_Data.ConvertProduct(oi.PlaceOrderParams.Product, NorenConstants.UFTDataForm.form_entry);
                 // Quantities and prices arrive in raw units and are converted with the scrip's
                 // data, for example a price in paisa shown in rupees.
                 item.Qty = UFT_Convertor.GetDisplayQty(oi.PlaceOrderParams.QtyToFill, sd);
@@ -430,7 +430,7 @@ namespace SyvaDex
         {
             ScripAlItems item = new ScripAlItems();
             ScripData? sd = null;
-            item.mwitem1 = ScripsStore.GetScrip_FromToken(oi.Exchange, oi.Token);
+            item.mwitem1 = ScripsStore.GetByToken(oi.Exchange, oi.Token);
             sd = item.mwitem1?.ScripInfo;
             if (sd != null)
             {
@@ -447,7 +447,7 @@ namespace SyvaDex
                 item.PlaceExchange = oi.PlaceOrderParams.ExchSeg;
                 item.PriceType = oi.PlaceOrderParams.PriceType;
                 item.OrdDuration = oi.PlaceOrderParams.OrdDuration;
-                item.Product = ExchProd_Data.ExchProductType_From_Nv.Invoke(oi.PlaceOrderParams.Product, NorenConstants.UFTDataForm.form_entry);
+                item.Product = ExchProd_Data.ConvertProduct(oi.PlaceOrderParams.Product, NorenConstants.UFTDataForm.form_entry);
                 item.Qty = UFT_Convertor.GetDisplayQty(oi.PlaceOrderParams.QtyToFill, sd);
                 item.TriggerPrice = PriceConvertor.ConvertPaisaToRupees(oi.PlaceOrderParams.TriggerPrice, sd);
                 item.DiscQty = UFT_Convertor.GetDisplayQty(oi.PlaceOrderParams.DiscQty, sd);
@@ -603,7 +603,7 @@ namespace SyvaDex
                     return;
                 }
                 this.cmdrefresh = value;
-                OnProertyChanged(nameof(this.cmdReplaceOI));
+                OnPropertyChanged(nameof(this.cmdReplaceOI));
             }
         }
 
@@ -621,7 +621,7 @@ namespace SyvaDex
                     return;
                 }
                 this.cmDeleteOi = value;
-                OnProertyChanged(nameof(this.cmdDeleteOI));
+                OnPropertyChanged(nameof(this.cmdDeleteOI));
             }
         }
 
@@ -639,7 +639,7 @@ namespace SyvaDex
                     return;
                 }
                 this.cmdrefreshallalert = value;
-                OnProertyChanged(nameof(this.cmdRefreshAllAlert));
+                OnPropertyChanged(nameof(this.cmdRefreshAllAlert));
             }
         }
 
@@ -657,7 +657,7 @@ namespace SyvaDex
                     return;
                 }
                 this.cmdgetgttorders = value;
-                OnProertyChanged(nameof(this.cmdGetGttOrders));
+                OnPropertyChanged(nameof(this.cmdGetGttOrders));
             }
         }
 
@@ -675,7 +675,7 @@ namespace SyvaDex
                     return;
                 }
                 this._scripalertlist = value;
-                OnProertyChanged(nameof(this.ScripAlertList));
+                OnPropertyChanged(nameof(this.ScripAlertList));
             }
         }
 
@@ -693,7 +693,7 @@ namespace SyvaDex
                     return;
                 }
                 this._closedscripalertlist = value;
-                OnProertyChanged(nameof(this.CloseScripAlertList));
+                OnPropertyChanged(nameof(this.CloseScripAlertList));
             }
         }
 
@@ -711,7 +711,7 @@ namespace SyvaDex
                     return;
                 }
                 this._enabelrefreshbuttom = value;
-                OnProertyChanged(nameof(this.EnableRefreshButton));
+                OnPropertyChanged(nameof(this.EnableRefreshButton));
             }
         }
 
@@ -729,7 +729,7 @@ namespace SyvaDex
                     return;
                 }
                 this._accountid = value;
-                OnProertyChanged(nameof(this.AccountId));
+                OnPropertyChanged(nameof(this.AccountId));
             }
         }
 
@@ -747,7 +747,7 @@ namespace SyvaDex
                     return;
                 }
                 _isCli = value;
-                OnProertyChanged(nameof(this.IsCli));
+                OnPropertyChanged(nameof(this.IsCli));
             }
         }
 
@@ -765,7 +765,7 @@ namespace SyvaDex
                     return;
                 }
                 _isPri = value;
-                OnProertyChanged(nameof(this.IsPro));
+                OnPropertyChanged(nameof(this.IsPro));
             }
         }
 
@@ -783,7 +783,7 @@ namespace SyvaDex
                     return;
                 }
                 _isInst = value;
-                OnProertyChanged(nameof(this.IsInst));
+                OnPropertyChanged(nameof(this.IsInst));
             }
         }
 
@@ -801,7 +801,7 @@ namespace SyvaDex
                     return;
                 }
                 this._pcodeList = value;
-                OnProertyChanged(nameof(this.ExchPcodeList));
+                OnPropertyChanged(nameof(this.ExchPcodeList));
             }
         }
 
@@ -819,7 +819,7 @@ namespace SyvaDex
                     return;
                 }
                 this._exchPcode = value;
-                OnProertyChanged(nameof(this.Exch_Pcode));
+                OnPropertyChanged(nameof(this.Exch_Pcode));
             }
         }
 
@@ -837,7 +837,7 @@ namespace SyvaDex
                     return;
                 }
                 _isVisiblePrev = value;
-                OnProertyChanged(nameof(this.IsVisiblePrev));
+                OnPropertyChanged(nameof(this.IsVisiblePrev));
             }
         }
 
@@ -855,7 +855,7 @@ namespace SyvaDex
                     return;
                 }
                 this._panels = value;
-                OnProertyChanged(nameof(this.OrderBookPanels));
+                OnPropertyChanged(nameof(this.OrderBookPanels));
             }
         }
 

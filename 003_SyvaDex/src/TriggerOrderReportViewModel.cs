@@ -229,7 +229,7 @@ namespace SyvaDex
                     // Success is either a remark containing the GTT success text or a remark
                     // exactly equal to the plain success text. Any other remark, including an
                     // empty one, is shown as insufficient.
-                    if (marginAck.Remarks.Contains(UFT_CONSTANTS.MARGIN_CHECK_SUCCESS_GTT) || marginAck.Remarks == UFT_CONSTANTS.MARGIN_CHECK_SUCCESS)
+                    if (marginAck.Remarks.Contains(UFTConstants.MARGIN_REMARK_OK) || marginAck.Remarks == UFTConstants.MARGIN_REMARK_OK_ALT)
                     {
                         item.MarginStatus = "Sufficient Margin";
                     }
@@ -258,7 +258,7 @@ namespace SyvaDex
             else
                 om.TransType = (item.TransType == "BUY" ? "B" : "S");
             om.PriceType = item.PriceType;
-            om.Product = ExchProd_Data.GetApiProdTypeFromXtsProdType(item.Product, NorenConstants.UFTDataForm.GTT);
+            om.Product = ExchProd_Data.ConvertProduct(item.Product, NorenConstants.UFTDataForm.GTT);
             om.Token = item.Token;
             // Requires mwitem1 and its ScripInfo, because the conversion is scrip-specific.
             om.PriceToFill = PriceConvertor.ConvertRupeesToPaisa(item.Price, item.mwitem1.ScripInfo);
@@ -299,7 +299,7 @@ namespace SyvaDex
             {
                 if (item.PriceType == "SL-LMT" || item.PriceType == "SL-MKT")
                 {
-                    string toastMsg = DataValidator.SetPromarketPricing(ref om, item.mwitem1, execRange).ToString();
+                    string toastMsg = DataValidator.ApplyMarketProtection(ref om, item.mwitem1, execRange).ToString();
                 }
             }
 
@@ -360,14 +360,14 @@ namespace SyvaDex
             // With nothing ticked, the user is told so and no request is sent.
             if (delList.Count == 0)
             {
-                UFT_Helper.ShowMessageBox(MainWin.Instance, UFT_CONSTANTS.MsgBoxTitleInformation, UFT_CONSTANTS.NO_ALERT_SELECTED_TO_DELETE, NorenConstants.IconType.Information);
+                UFT_Helper.ShowMessageBox(MainWin.Instance, UFTConstants.MsgBoxTitleInformation, UFTConstants.NO_ALERT_SELECTED_TO_DELETE, NorenConstants.IconType.Information);
                 return;
             }
             else if (delList.Count == 1)
                 msg = $"Do you want to delete Alert {delList[0].OiId} ?";
             else
                 msg = $"Do you want to delete all selected Alerts ?";
-            MessageBoxResult result = UFT_Helper.ShowMessageBox(MainWin.Instance, UFT_CONSTANTS.MsgBoxTitleConfirmation, msg, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, true, string.Empty);
+            MessageBoxResult result = UFT_Helper.ShowMessageBox(MainWin.Instance, UFTConstants.MsgBoxTitleConfirmation, msg, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, true, string.Empty);
             // Any result other than OK, including closing the dialog, cancels all the deletes.
             if (result != MessageBoxResult.OK)
                 return;
@@ -400,7 +400,7 @@ namespace SyvaDex
                 scripItem.PlaceExchange = oiCreation.PlaceOrderParams.ExchSeg;
                 scripItem.PriceType = oiCreation.PlaceOrderParams.PriceType;
                 scripItem.OrdDuration = oiCreation.PlaceOrderParams.OrdDuration;
-                scripItem.Product = ExchProd_Data.GetApiProdTypeFromXtsProdType(oiCreation.PlaceOrderParams.Product, NorenConstants.UFTDataForm.RMS);
+                scripItem.Product = ExchProd_Data.ConvertProduct(oiCreation.PlaceOrderParams.Product, NorenConstants.UFTDataForm.RMS);
                 scripItem.Qty = UFT_Convertor.GetDisplayQty(oiCreation.PlaceOrderParams.QtyToFill, sd);
                 scripItem.TriggerPrice = PriceConvertor.ConvertPaisaToRupees(oiCreation.PlaceOrderParams.TriggerPrice, sd);
                 scripItem.DiscQty = UFT_Convertor.GetDisplayQty(oiCreation.PlaceOrderParams.DiscQty, sd);
@@ -483,9 +483,9 @@ namespace SyvaDex
             if (typeOfAlert == AlertType.RPF)
             {
                 if (isSecondLeg)
-                    return UFT_CONSTANTS.ALERT_TYPE_STOP_LOSS + triggerValue;
+                    return UFTConstants.ALERT_TYPE_STOP_LOSS + triggerValue;
                 else
-                    return UFT_CONSTANTS.ALERT_TYPE_PROFIT + triggerValue;
+                    return UFTConstants.ALERT_TYPE_PROFIT + triggerValue;
             }
             return translatedAlert;
         }
@@ -508,7 +508,7 @@ namespace SyvaDex
                 return;
             }
             item = new ScripAlItems();
-            item.mwitem1 = ScripsStore.Instance.GetRecordWithExch(oiCreation.Exchange, oiCreation.Token);
+            item.mwitem1 = ScripsStore.GetByToken(oiCreation.Exchange, oiCreation.Token);
             sd = item.mwitem1?.ScripInfo;
             // ScripInfo is needed to convert every quantity and price below, so an unknown scrip
             // produces no row.
@@ -525,7 +525,7 @@ namespace SyvaDex
                 item.PlaceExchange = oiCreation.PlaceOrderParams.ExchSeg;
                 item.PriceType = oiCreation.PlaceOrderParams.PriceType;
                 item.OrdDuration = oiCreation.PlaceOrderParams.OrdDuration;
-                item.Product = ExchProd_Data.GetApiProdTypeFromXtsProdType(oiCreation.PlaceOrderParams.Product, NorenConstants.UFTDataForm.RMS);
+                item.Product = ExchProd_Data.ConvertProduct(oiCreation.PlaceOrderParams.Product, NorenConstants.UFTDataForm.RMS);
                 item.Qty = UFT_Convertor.GetDisplayQty(oiCreation.PlaceOrderParams.QtyToFill, sd);
                 item.TriggerPrice = PriceConvertor.ConvertPaisaToRupees(oiCreation.PlaceOrderParams.TriggerPrice, sd);
                 item.DiscQty = UFT_Convertor.GetDisplayQty(oiCreation.PlaceOrderParams.DiscQty, sd);
@@ -597,7 +597,7 @@ namespace SyvaDex
                 return;
             }
             item = new ScripAlItems();
-            item.mwitem1 = ScripsStore.Instance.GetRecordWithExch(oiCreation.Exchange, oiCreation.Token);
+            item.mwitem1 = ScripsStore.GetByToken(oiCreation.Exchange, oiCreation.Token);
             sd = item.mwitem1?.ScripInfo;
             if (sd != null)
             {
@@ -613,7 +613,7 @@ namespace SyvaDex
                 item.PlaceExchange = oiCreation.PlaceOrderParams.ExchSeg;
                 item.PriceType = oiCreation.PlaceOrderParams.PriceType;
                 item.OrdDuration = oiCreation.PlaceOrderParams.OrdDuration;
-                item.Product = ExchProd_Data.GetApiProdTypeFromXtsProdType(oiCreation.PlaceOrderParams.Product, NorenConstants.UFTDataForm.RMS);
+                item.Product = ExchProd_Data.ConvertProduct(oiCreation.PlaceOrderParams.Product, NorenConstants.UFTDataForm.RMS);
                 item.Qty = UFT_Convertor.GetDisplayQty(oiCreation.PlaceOrderParams.QtyToFill, sd);
                 item.TriggerPrice = PriceConvertor.ConvertPaisaToRupees(oiCreation.PlaceOrderParams.TriggerPrice, sd);
                 item.DiscQty = UFT_Convertor.GetDisplayQty(oiCreation.PlaceOrderParams.DiscQty, sd);
@@ -676,31 +676,31 @@ namespace SyvaDex
             switch (typeOfAlert)
             {
                 case AlertType.PRC_ABOV:
-                    return UFT_CONSTANTS.ALERT_TYPE_PRICE_ABOVE + triggerValue;
+                    return UFTConstants.ALERT_TYPE_PRICE_ABOVE + triggerValue;
                 case AlertType.PRC_BELOW:
-                    return UFT_CONSTANTS.ALERT_TYPE_PRICE_BELOW + triggerValue;
+                    return UFTConstants.ALERT_TYPE_PRICE_BELOW + triggerValue;
                 case AlertType.PRC_PER_ABOV:
-                    return UFT_CONSTANTS.ALERT_TYPE_PRICE_PERC_ABOVE + triggerValue;
+                    return UFTConstants.ALERT_TYPE_PRICE_PERC_ABOVE + triggerValue;
                 case AlertType.PRC_PER_BELOW:
-                    return UFT_CONSTANTS.ALERT_TYPE_PRICE_PERC_BELOW + triggerValue;
+                    return UFTConstants.ALERT_TYPE_PRICE_PERC_BELOW + triggerValue;
                 case AlertType.MKT_PROT_PER_ABOV:
-                    return UFT_CONSTANTS.ALERT_TYPE_MKT_PROT_PERC_ABOV;
+                    return UFTConstants.ALERT_TYPE_MKT_PROT_PERC_ABOV;
                 case AlertType.MKT_PROT_PER_BELOW:
-                    return UFT_CONSTANTS.ALERT_TYPE_MKT_PROT_PERC_BLW;
+                    return UFTConstants.ALERT_TYPE_MKT_PROT_PERC_BLW;
                 case AlertType.QTY_CHG:
-                    return UFT_CONSTANTS.ALERT_TYPE_QTY_CHNG + triggerValue;
+                    return UFTConstants.ALERT_TYPE_QTY_CHNG + triggerValue;
                 case AlertType.PNL_EXIT:
-                    return UFT_CONSTANTS.ALERT_TYPE_PNL_EXIT + triggerValue;
+                    return UFTConstants.ALERT_TYPE_PNL_EXIT + triggerValue;
                 case AlertType.PROF_TRALS:
-                    return UFT_CONSTANTS.ALERT_TYPE_PROFIT_TRAIL + triggerValue;
+                    return UFTConstants.ALERT_TYPE_PROFIT_TRAIL + triggerValue;
                 case AlertType.LOSS_TRAIL:
-                    return UFT_CONSTANTS.ALERT_TYPE_LOSS_TRAIL + triggerValue;
+                    return UFTConstants.ALERT_TYPE_LOSS_TRAIL + triggerValue;
                 case AlertType.LIMT_PRX_TRALS:
-                    return UFT_CONSTANTS.ALERT_TYPE_LIM_PRIC_TRAIL + triggerValue;
+                    return UFTConstants.ALERT_TYPE_LIM_PRIC_TRAIL + triggerValue;
                 case AlertType.LIMT_PRX_CHG:
-                    return UFT_CONSTANTS.ALERT_TYPE_LIM_PRIC_ABS_CHNG + triggerValue;
+                    return UFTConstants.ALERT_TYPE_LIM_PRIC_ABS_CHNG + triggerValue;
                 case AlertType.MKT_PROT_PERC_CHG:
-                    return UFT_CONSTANTS.ALERT_TYPE_MKT_PROT_PERC_ABT_CHNG + triggerValue;
+                    return UFTConstants.ALERT_TYPE_MKT_PROT_PERC_ABT_CHNG + triggerValue;
 
             }
             return string.Empty;
@@ -713,9 +713,9 @@ namespace SyvaDex
         public void rcvdAlertFrmStore()
         {
             if (UFT_StoreManager.Instance.UserPrivilege == NorenConstants.UserPrev.OWN)
-                UFT_Helper.ShowLogMessage($"{UFT_CONSTANTS.LOGGED_IN_TRADER} {UFT_StoreManager.Instance.LoggedInUser}\n\nTotal alerts {TriggerOrderList.Count}", UFT_CONSTANTS.TRIGGER_ORDERS, NorenConstants.LogMsgType.INFO);
+                UFT_Helper.ShowLogMessage($"{UFTConstants.LOGGED_IN_TRADER} {UFT_StoreManager.Instance.LoggedInUser}\n\nTotal alerts {TriggerOrderList.Count}", UFTConstants.TRIGGER_ORDERS, NorenConstants.LogMsgType.INFO);
             else
-                UFT_Helper.ShowLogMessage($"{UFT_CONSTANTS.LOGGED_IN_USER} {UFT_StoreManager.Instance.getCurrentLoginUserId()}\n\nTotal alerts {TriggerOrderList.Count}", UFT_CONSTANTS.TRIGGER_ORDERS, NorenConstants.LogMsgType.INFO);
+                UFT_Helper.ShowLogMessage($"{UFTConstants.LOGGED_IN_USER} {UFT_StoreManager.Instance.getCurrentLoginUserId()}\n\nTotal alerts {TriggerOrderList.Count}", UFTConstants.TRIGGER_ORDERS, NorenConstants.LogMsgType.INFO);
             this.EnableRefreshButton = true;
         }
 
@@ -726,9 +726,9 @@ namespace SyvaDex
         public void rcvdClosedAlertFrmStore()
         {
             if (UFT_StoreManager.Instance.UserPrivilege == NorenConstants.UserPrev.OWN)
-                UFT_Helper.ShowLogMessage($"{UFT_CONSTANTS.LOGGED_IN_TRADER} {UFT_StoreManager.Instance.LoggedInUser}\n\nTotal alerts {CloseTriggerOrderList.Count}", UFT_CONSTANTS.TRIGGER_ORDERS, NorenConstants.LogMsgType.INFO);
+                UFT_Helper.ShowLogMessage($"{UFTConstants.LOGGED_IN_TRADER} {UFT_StoreManager.Instance.LoggedInUser}\n\nTotal alerts {CloseTriggerOrderList.Count}", UFTConstants.TRIGGER_ORDERS, NorenConstants.LogMsgType.INFO);
             else
-                UFT_Helper.ShowLogMessage($"{UFT_CONSTANTS.LOGGED_IN_TRADER} {UFT_StoreManager.Instance.getCurrentLoginUserId()}{UFT_CONSTANTS.COLON}{CloseTriggerOrderList.Count}", UFT_CONSTANTS.TRIGGER_ORDERS, NorenConstants.LogMsgType.INFO);
+                UFT_Helper.ShowLogMessage($"{UFTConstants.LOGGED_IN_TRADER} {UFT_StoreManager.Instance.getCurrentLoginUserId()}{MilaBex.NorenConstants.COLON}{CloseTriggerOrderList.Count}", UFTConstants.TRIGGER_ORDERS, NorenConstants.LogMsgType.INFO);
             this.EnableRefreshButton = true;
         }
 
@@ -752,9 +752,9 @@ namespace SyvaDex
                     string msg = oiStatus.OI_STATUS;
                     if (!string.IsNullOrEmpty(oiStatus.OiId))
                     {
-                        msg = msg + UFT_CONSTANTS.COLON + oiStatus.OiId;
+                        msg = msg + MilaBex.NorenConstants.COLON + oiStatus.OiId;
                     }
-                    UFT_Helper.ShowLogMessage(msg, UFT_CONSTANTS.TRIGGER_ORDERS, NorenConstants.LogMsgType.INFO);
+                    UFT_Helper.ShowLogMessage(msg, UFTConstants.TRIGGER_ORDERS, NorenConstants.LogMsgType.INFO);
                     // Only the open list is updated here. A row with the same object in the closed
                     // list stays there.
                     if (TriggerOrderReportMap.ContainsKey(oiStatus.OiId))

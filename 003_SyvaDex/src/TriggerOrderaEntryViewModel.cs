@@ -43,7 +43,7 @@ namespace SyvaDex
             EnabledCondition.Add(ConstantsApp.def.ccr);
             EntryMode(UFTConstants.xf.et4);
             // A default account is set only when the client store has at least one client id.
-            if (NorenStores.entityStore != null && NorenStores.entityStore.GetClientIds().Count > 0)
+            if (NorenStores.entityStore != null && NorenStores.entityStore.GetAccounts().Count > 0)
             {
                 AccountId = NorenStores.entityStore.GetSelectedClientId();
             }
@@ -500,7 +500,7 @@ namespace SyvaDex
                         selectedTransType = TransTypes[0];
                     triggerOrderWin?.ClientIdCombo.SetExchange(_exchange);
                     SetPcodeList(_exchange, null, null);
-                    ExchPcodeList = NorenStores.entityStore.GetExchPcodeList(_exchange);
+                    ExchPcodeList = NorenStores.entityStore.GetDealers(_exchange);
                     if (ExchPcodeList.Count > 0)
                         Exch_Pcode = ExchPcodeList[0];
                     // The choice column of the price and trigger boxes is shown only on Bgfw.
@@ -511,8 +511,8 @@ namespace SyvaDex
                         triggerOrderWin.TriggerPriceBox.IsChoiceColumnVisible = _exchange == ConstantsApp.def.Bgfw ? true : false;
                         triggerOrderWin.OcoPriceBox.IsChoiceColumnVisible = _exchange == ConstantsApp.def.Bgfw ? true : false;
                         triggerOrderWin.OcoTriggerPriceBox.IsChoiceColumnVisible = _exchange == ConstantsApp.def.Bgfw ? true : false;
-                        DataValidator.ReValidateViews(triggerOrderWin?.UC_EditText_DiscQty, _exchange, SelectedOrderDur, null);
-                        DataValidator.ReValidateViews(triggerOrderWin?.UC_EditText_OcoDiscQty, _exchange, SelectedOrderDur, null);
+                        DataValidator.UpdateDisclosedQtyField(triggerOrderWin?.UC_EditText_DiscQty, _exchange, SelectedOrderDur, null);
+                        DataValidator.UpdateDisclosedQtyField(triggerOrderWin?.UC_EditText_OcoDiscQty, _exchange, SelectedOrderDur, null);
                     }
                 }
                 catch { }
@@ -955,7 +955,7 @@ namespace SyvaDex
                 self.OnPropertyChanged(ConstantsApp.def.ghb);
                 // Disclosed quantity is re-checked on every duration change. The window may still
                 // be null at this point.
-                DataValidator.ReValidateViews(triggerOrderWin?.UC_EditText_DiscQty, Exchange, _selectedOrderDur, null);
+                DataValidator.UpdateDisclosedQtyField(triggerOrderWin?.UC_EditText_DiscQty, Exchange, _selectedOrderDur, null);
             }
         }
         private List<string> _transTypes;
@@ -994,7 +994,7 @@ namespace SyvaDex
         {
             get
             {
-                return NorenStores.userData.EnabledExchanges;
+                return NorenStores.userData.UserExchs;
             }
         }
         private bool _isBluMode;
@@ -1587,8 +1587,8 @@ namespace SyvaDex
             if (mwitem.ScripInfo.OptionType == ConstantsApp.def.Brsg)
             {
                 SelectedOrderType = ConstantsApp.def.Brsg;
-                expLeg1 = ScripsStore.DBName(mwitem.Exchange, mwitem.ScripInfo.SpreadTradingSymbolLeg1);
-                expLeg2 = ScripsStore.DBName(mwitem.Exchange, mwitem.ScripInfo.SpreadTradingSymbolLeg2);
+                expLeg1 = ScripsStore.GetExpiryDate(mwitem.Exchange, mwitem.ScripInfo.SpreadTradingSymbolLeg1);
+                expLeg2 = ScripsStore.GetExpiryDate(mwitem.Exchange, mwitem.ScripInfo.SpreadTradingSymbolLeg2);
             }
             else
             {
@@ -1699,8 +1699,8 @@ namespace SyvaDex
             if (CurrentScrip != null && CurrentScrip.ScripInfo.OptionType == ConstantsApp.def.Brsg)
             {
                 SelectedOrderType = ConstantsApp.def.Brsg;
-                expLeg1 = ScripsStore.DBName(CurrentScrip.Exchange, CurrentScrip.ScripInfo.SpreadTradingSymbolLeg1);
-                expLeg2 = ScripsStore.DBName(CurrentScrip.Exchange, CurrentScrip.ScripInfo.SpreadTradingSymbolLeg2);
+                expLeg1 = ScripsStore.GetExpiryDate(CurrentScrip.Exchange, CurrentScrip.ScripInfo.SpreadTradingSymbolLeg1);
+                expLeg2 = ScripsStore.GetExpiryDate(CurrentScrip.Exchange, CurrentScrip.ScripInfo.SpreadTradingSymbolLeg2);
             }
             PlaceBtnText = ConstantsApp.def.Brjv;
             if (null != triggerOrderWin)
@@ -1737,7 +1737,7 @@ namespace SyvaDex
                 }
                 else
                 {
-                    selectedPcode = NorenStores.entityStore.GetParticipantId(Exchange, AlItm.AccId);
+                    selectedPcode = NorenStores.entityStore.GetDealer(Exchange, AlItm.AccId);
                 }
             }
             else
@@ -1766,11 +1766,11 @@ namespace SyvaDex
 
             if (accId == null)
             {
-                srcCustFirm = NorenStores.entityStore.GetCustFirmList(exch, triggerOrderWin.ClientIdCombo.ClientId());
+                srcCustFirm = NorenStores.entityStore.GetClientDealerList(exch, triggerOrderWin.ClientIdCombo.ClientId());
             }
             else
             {
-                srcCustFirm = NorenStores.entityStore.GetCustFirmList(exch, accId);
+                srcCustFirm = NorenStores.entityStore.GetClientDealerList(exch, accId);
             }
 
             if (parcID == null)
@@ -2104,7 +2104,7 @@ namespace SyvaDex
 
                         // The Sno order number and type are copied only for the two products named
                         // here.
-                        if (SelectedProduct == ExchProd_Data.ExchangeProdToLibProdExceptCovAndBo(ConstantsApp.def.Brdr, NorenConstants.UFTDataForm.Display) || SelectedProduct == ExchProd_Data.ExchangeProdToLibProdExceptCovAndBo(ConstantsApp.def.Bgkn, NorenConstants.UFTDataForm.Display))
+                        if (SelectedProduct == ExchProd_Data.ConvertProduct(ConstantsApp.def.Brdr, NorenConstants.UFTDataForm.Display) || SelectedProduct == ExchProd_Data.ConvertProduct(ConstantsApp.def.Bgkn, NorenConstants.UFTDataForm.Display))
                         {
                             Msg.SnoNorenOrdNum = Convert.ToUInt64(CurrentObItem.SnoNorenOrdNum);
                             Msg.SnoOrdType = Convert.ToInt32(CurrentObItem.SnoOrderType);
@@ -2138,7 +2138,7 @@ namespace SyvaDex
                 {
                     Msg.TransType = IsBuy ? ConstantsApp.def.Bgkn : ConstantsApp.def.Bgkb;
                 }
-                Msg.Product = ExchProd_Data.ExchangeProdToLibProdExceptCovAndBo(SelectedProduct, NorenConstants.UFTDataForm.Library);
+                Msg.Product = ExchProd_Data.ConvertProduct(SelectedProduct, NorenConstants.UFTDataForm.Library);
                 Msg.Token = scripInfo.Token;
                 Msg.PriceToFill = PriceConvertor.ConvertRupeesToPaisa(triggerOrderWin.PriceBox.Text, scripInfo);
                 Msg.PriceType = SelectedOrderType;
@@ -2266,7 +2266,7 @@ namespace SyvaDex
                 Msg.PlaceOrderParams.PriceType = SelectedOrderType;
                 Msg.PlaceOrderParams.OrdDuration = SelectedOrderDur;
                 Msg.PlaceOrderParams.PriceToFill = PriceConvertor.ConvertRupeesToPaisa(triggerOrderWin.PriceBox.Text, scripInfo);
-                Msg.PlaceOrderParams.Product = ExchProd_Data.ExchangeProdToLibProdExceptCovAndBo(SelectedProduct, NorenConstants.UFTDataForm.Library);
+                Msg.PlaceOrderParams.Product = ExchProd_Data.ConvertProduct(SelectedProduct, NorenConstants.UFTDataForm.Library);
                 // AccountId is only a default here. Both branches below overwrite it, with
                 // Exch_Pcode for Pro (when it is set) or with the combo's client id.
                 Msg.PlaceOrderParams.AcctId = AccountId;
@@ -2307,7 +2307,7 @@ namespace SyvaDex
                     }
                     else
                     {
-                        Msg.PlaceOrderParams.ParticId = NorenStores.entityStore.GetParticipantId(Exchange, Msg.PlaceOrderParams.AcctId);
+                        Msg.PlaceOrderParams.ParticId = NorenStores.entityStore.GetDealer(Exchange, Msg.PlaceOrderParams.AcctId);
                         // An empty lookup result clears the field with ResetParticId rather than
                         // sending an empty string.
                         if (string.IsNullOrEmpty(Msg.PlaceOrderParams.ParticId))
@@ -2325,7 +2325,7 @@ namespace SyvaDex
                 Msg.PlaceOrderParamsLeg2.PriceType = OcoSelectedOrderType;
                 Msg.PlaceOrderParamsLeg2.OrdDuration = SelectedOrderDur;
                 Msg.PlaceOrderParamsLeg2.PriceToFill = PriceConvertor.ConvertRupeesToPaisa(triggerOrderWin.OcoPriceBox.Text, scripInfo);
-                Msg.PlaceOrderParamsLeg2.Product = ExchProd_Data.ExchangeProdToLibProdExceptCovAndBo(SelectedProduct, NorenConstants.UFTDataForm.Library);
+                Msg.PlaceOrderParamsLeg2.Product = ExchProd_Data.ConvertProduct(SelectedProduct, NorenConstants.UFTDataForm.Library);
                 Msg.PlaceOrderParamsLeg2.AcctId = AccountId;
                 Msg.PlaceOrderParamsLeg2.UserId = NorenStores.userData.LoggedInUser;
                 Msg.PlaceOrderParamsLeg2.OrdSrc = ConstantsApp.def.cqc2;
@@ -2359,7 +2359,7 @@ namespace SyvaDex
                     }
                     else
                     {
-                        Msg.PlaceOrderParamsLeg2.ParticId = NorenStores.entityStore.GetParticipantId(Exchange, Msg.PlaceOrderParams.AcctId);
+                        Msg.PlaceOrderParamsLeg2.ParticId = NorenStores.entityStore.GetDealer(Exchange, Msg.PlaceOrderParams.AcctId);
                         if (string.IsNullOrEmpty(Msg.PlaceOrderParamsLeg2.ParticId))
                         {
                             Msg.PlaceOrderParamsLeg2.ResetParticId();
@@ -2444,7 +2444,7 @@ namespace SyvaDex
                 Msg.PlaceOrderParams.PriceType = SelectedOrderType;
                 Msg.PlaceOrderParams.OrdDuration = SelectedOrderDur;
                 Msg.PlaceOrderParams.PriceToFill = PriceConvertor.ConvertRupeesToPaisa(triggerOrderWin.PriceBox.Text, scripInfo);
-                Msg.PlaceOrderParams.Product = ExchProd_Data.ExchangeProdToLibProdExceptCovAndBo(SelectedProduct, NorenConstants.UFTDataForm.Library);
+                Msg.PlaceOrderParams.Product = ExchProd_Data.ConvertProduct(SelectedProduct, NorenConstants.UFTDataForm.Library);
                 Msg.PlaceOrderParams.AcctId = AccountId;
                 Msg.PlaceOrderParams.UserId = NorenStores.userData.LoggedInUser;
                 Msg.PlaceOrderParams.OrdSrc = ConstantsApp.def.cqc2;
@@ -2478,7 +2478,7 @@ namespace SyvaDex
                     }
                     else
                     {
-                        Msg.PlaceOrderParams.ParticId = NorenStores.entityStore.GetParticipantId(Exchange, Msg.PlaceOrderParams.AcctId);
+                        Msg.PlaceOrderParams.ParticId = NorenStores.entityStore.GetDealer(Exchange, Msg.PlaceOrderParams.AcctId);
                         if (string.IsNullOrEmpty(Msg.PlaceOrderParams.ParticId))
                         {
                             Msg.PlaceOrderParams.ResetParticId();
@@ -2568,7 +2568,7 @@ namespace SyvaDex
             }
 
             if (isOCOMktOrderType == true
-                && DataValidator.IsValidReplyPrice(triggerOrderWin.OcoPriceBox.Text, CurrentScrip.ScripInfo, triggerOrderWin.OcoPriceBox, triggerOrderWin.OwnerWindow, ConstantsApp.def.cpt) == false)
+                && DataValidator.ValidatePrice(triggerOrderWin.OcoPriceBox.Text, CurrentScrip.ScripInfo, triggerOrderWin.OcoPriceBox, triggerOrderWin.OwnerWindow, ConstantsApp.def.cpt) == false)
                 return false;
 
             if (OcoSelectedOrderType == ConstantsApp.def.cqb || OcoSelectedOrderType == ConstantsApp.def.clq2)
@@ -2578,14 +2578,14 @@ namespace SyvaDex
                     UFT_Helper.ShowMessageBox(triggerOrderWin.OwnerWindow, ConstantsApp.def.cwg, $"{Exchange}{ConstantsApp.def.Bgsb}{OcoSelectedOrderType}{ConstantsApp.def.Bgrt}{SelectedOrderDur}", NorenConstants.IconType.Error);
                     return false;
                 }
-                if (DataValidator.IsValidReplyPrice(triggerOrderWin.OcoTriggerPriceBox.Text, CurrentScrip.ScripInfo, triggerOrderWin.OcoTriggerPriceBox, triggerOrderWin.OwnerWindow, ConstantsApp.def.cwh) == false)
+                if (DataValidator.ValidatePrice(triggerOrderWin.OcoTriggerPriceBox.Text, CurrentScrip.ScripInfo, triggerOrderWin.OcoTriggerPriceBox, triggerOrderWin.OwnerWindow, ConstantsApp.def.cwh) == false)
                     return false;
                 if (OcoSelectedOrderType == ConstantsApp.def.cqb
-                    && DataValidator.IsValidTriggerPriceForPriceType(IsBuy, triggerOrderWin.OcoTriggerPriceBox.Text, triggerOrderWin.OcoPriceBox.Text, CurrentScrip.ScripInfo, triggerOrderWin.OcoTriggerPriceBox, triggerOrderWin.OwnerWindow) == false)
+                    && DataValidator.ValidateTriggerPrice(IsBuy, triggerOrderWin.OcoTriggerPriceBox.Text, triggerOrderWin.OcoPriceBox.Text, CurrentScrip.ScripInfo, triggerOrderWin.OcoTriggerPriceBox, triggerOrderWin.OwnerWindow) == false)
                     return false;
             }
 
-            if (DataValidator.IsValidDiscQty(CurrentScrip.ScripInfo, triggerOrderWin.UC_EditText_OcoDiscQty.Text, triggerOrderWin.OcoQuantityBox.Text, triggerOrderWin.UC_EditText_OcoDiscQty, triggerOrderWin.OwnerWindow) == false)
+            if (DataValidator.ValidateDisclosedQty(CurrentScrip.ScripInfo, triggerOrderWin.UC_EditText_OcoDiscQty.Text, triggerOrderWin.OcoQuantityBox.Text, triggerOrderWin.UC_EditText_OcoDiscQty, triggerOrderWin.OwnerWindow) == false)
                 return false;
             if (OcoSelectedOrderType == ConstantsApp.def.cqb || OcoSelectedOrderType == ConstantsApp.def.clq2)
             {
@@ -2599,7 +2599,7 @@ namespace SyvaDex
                     return false;
             }
             ////OCO-Value Validation
-            if (SelectAlert == ConstantsApp.def.Brrt && DataValidator.IsValidValue(OCOValue, CurrentScrip.ScripInfo) == false)
+            if (SelectAlert == ConstantsApp.def.Brrt && DataValidator.IsValidPrice(OCOValue, CurrentScrip.ScripInfo) == false)
             {
                 triggerOrderWin.UC_EditText_OcoValue.Focus();
                 UFT_Helper.ShowMessageBox(null, ConstantsApp.def.cwx, ConstantsApp.def.cpj3, NorenConstants.IconType.Error);
@@ -2614,7 +2614,7 @@ namespace SyvaDex
             // are always validated as a quantity.
             if (triggerOrderWin.UC_EditText_OcoValue.IsSymbolTrigger)
             {
-                if (isMktOrderType == true && DataValidator.IsValidReplyPrice(OCOValue, CurrentScrip.ScripInfo, triggerOrderWin.UC_EditText_OcoValue, triggerOrderWin.OwnerWindow, ConstantsApp.def.clg) == false)
+                if (isMktOrderType == true && DataValidator.ValidatePrice(OCOValue, CurrentScrip.ScripInfo, triggerOrderWin.UC_EditText_OcoValue, triggerOrderWin.OwnerWindow, ConstantsApp.def.clg) == false)
                     return false;
             }
             else
@@ -2706,7 +2706,7 @@ namespace SyvaDex
                 isMktOrderType = true;
             }
             if (isMktOrderType == true &&
-                DataValidator.IsValidReplyPrice(triggerOrderWin.PriceBox.Text, CurrentScrip.ScripInfo, triggerOrderWin.PriceBox, triggerOrderWin.OwnerWindow, ConstantsApp.def.cpt) == false)
+                DataValidator.ValidatePrice(triggerOrderWin.PriceBox.Text, CurrentScrip.ScripInfo, triggerOrderWin.PriceBox, triggerOrderWin.OwnerWindow, ConstantsApp.def.cpt) == false)
                 return false;
 
             // Trigger-price types (cqb, clq2) are refused with the Brrj2 duration before any price
@@ -2718,16 +2718,16 @@ namespace SyvaDex
                     UFT_Helper.ShowMessageBox(triggerOrderWin.OwnerWindow, ConstantsApp.def.cwg, $"{Exchange}{ConstantsApp.def.Bgsb}{SelectedOrderType}{ConstantsApp.def.Bgrt}{SelectedOrderDur}", NorenConstants.IconType.Error);
                     return false;
                 }
-                if (DataValidator.IsValidReplyPrice(triggerOrderWin.TriggerPriceBox.Text, CurrentScrip.ScripInfo, triggerOrderWin.TriggerPriceBox, triggerOrderWin.OwnerWindow, ConstantsApp.def.cwh) == false)
+                if (DataValidator.ValidatePrice(triggerOrderWin.TriggerPriceBox.Text, CurrentScrip.ScripInfo, triggerOrderWin.TriggerPriceBox, triggerOrderWin.OwnerWindow, ConstantsApp.def.cwh) == false)
                     return false;
                 // The check of trigger against limit price for the side applies only to cqb,
                 // because clq2 sends a zero limit price.
                 if (SelectedOrderType == ConstantsApp.def.cqb
-                    && DataValidator.IsValidTriggerPriceForPriceType(IsBuy, triggerOrderWin.TriggerPriceBox.Text, triggerOrderWin.PriceBox.Text, CurrentScrip.ScripInfo, triggerOrderWin.TriggerPriceBox, triggerOrderWin.OwnerWindow) == false)
+                    && DataValidator.ValidateTriggerPrice(IsBuy, triggerOrderWin.TriggerPriceBox.Text, triggerOrderWin.PriceBox.Text, CurrentScrip.ScripInfo, triggerOrderWin.TriggerPriceBox, triggerOrderWin.OwnerWindow) == false)
                     return false;
             }
 
-            if (DataValidator.IsValidDiscQty(CurrentScrip.ScripInfo, triggerOrderWin.UC_EditText_DiscQty.Text, triggerOrderWin.QuantityBox.Text, triggerOrderWin.UC_EditText_DiscQty, triggerOrderWin.OwnerWindow) == false)
+            if (DataValidator.ValidateDisclosedQty(CurrentScrip.ScripInfo, triggerOrderWin.UC_EditText_DiscQty.Text, triggerOrderWin.QuantityBox.Text, triggerOrderWin.UC_EditText_DiscQty, triggerOrderWin.OwnerWindow) == false)
                 return false;
 
             if (SelectedOrderType == ConstantsApp.def.cqb || SelectedOrderType == ConstantsApp.def.clq2)
@@ -2794,7 +2794,7 @@ namespace SyvaDex
             }
             ////Trigger-Value Validation
 
-            if (SelectAlert == ConstantsApp.def.Brrt && DataValidator.IsValidValue(Value, CurrentScrip.ScripInfo) == false)
+            if (SelectAlert == ConstantsApp.def.Brrt && DataValidator.IsValidPrice(Value, CurrentScrip.ScripInfo) == false)
             {
                 triggerOrderWin.UC_EditText_Value.Focus();
                 UFT_Helper.ShowMessageBox(triggerOrderWin.OwnerWindow, ConstantsApp.def.cwx, ConstantsApp.def.cpj3, NorenConstants.IconType.Error);
@@ -2812,7 +2812,7 @@ namespace SyvaDex
             // validated as a quantity, and every other alert only needs to be a number.
             if (triggerOrderWin.UC_EditText_Value.IsSymbolTrigger)
             {
-                if (isMktOrderType == true && DataValidator.IsValidReplyPrice(Value, CurrentScrip.ScripInfo, triggerOrderWin.UC_EditText_Value, triggerOrderWin.OwnerWindow, ConstantsApp.def.clg) == false)
+                if (isMktOrderType == true && DataValidator.ValidatePrice(Value, CurrentScrip.ScripInfo, triggerOrderWin.UC_EditText_Value, triggerOrderWin.OwnerWindow, ConstantsApp.def.clg) == false)
                     return false;
             }
             else if (SelectAlert != ConstantsApp.def.Brly)
@@ -2985,8 +2985,8 @@ namespace SyvaDex
                     AssignScrip(mtItm);
                     if (SelectedOrderType == ConstantsApp.def.Brsg)
                     {
-                        expLeg1 = ScripsStore.DBName(mtItm.Exchange, mtItm.ScripInfo.SpreadTradingSymbolLeg1);
-                        expLeg2 = ScripsStore.DBName(mtItm.Exchange, mtItm.ScripInfo.SpreadTradingSymbolLeg2);
+                        expLeg1 = ScripsStore.GetExpiryDate(mtItm.Exchange, mtItm.ScripInfo.SpreadTradingSymbolLeg1);
+                        expLeg2 = ScripsStore.GetExpiryDate(mtItm.Exchange, mtItm.ScripInfo.SpreadTradingSymbolLeg2);
                     }
                     if (triggerOrderWin.PriceBox.IsEnabled)
                     {

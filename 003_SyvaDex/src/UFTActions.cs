@@ -56,7 +56,7 @@ namespace SyvaDex
                     }
                     if (item != null)
                     {
-                        UFT_Invoker.acod(item, isBuy, false, price);
+                        UFT_Invoker.InvokeAmoOrderPage(item, isBuy, false, price);
                     }
                 }
                 else
@@ -125,7 +125,7 @@ namespace SyvaDex
 
         public void FindAndActivateAccount(string accountId)
         {
-            NorenStores.entityStore.nke(accountId);
+            NorenStores.entityStore.QueryClientInfo(accountId);
         }
 
         public AccountInfo GetAccountInfo(string accountId)
@@ -140,7 +140,7 @@ namespace SyvaDex
 
         public string GetPCodeForAcId(string accountId, string exchange)
         {
-            return NorenStores.entityStore.nkd(accountId, exchange);
+            return NorenStores.entityStore.GetDealer(accountId, exchange);
         }
 
         public ObservableCollection<string> GetAccountIds()
@@ -167,7 +167,7 @@ namespace SyvaDex
             // must handle null.
             if (NorenStores.userData.ajcn())
             {
-                return NorenStores.entityStore.aijq(exchange);
+                return NorenStores.entityStore.GetDealers(exchange);
             }
             return null;
         }
@@ -296,7 +296,7 @@ namespace SyvaDex
 
         public string GetProdLibName(string product)
         {
-            return ExchProd_Data.nmb.Invoke(product, (NorenConstants.UFTDataForm)1);
+            return ExchProd_Data.ConvertProduct(product, (NorenConstants.UFTDataForm)1);
         }
 
         public void ShowToastMessage(string message, int duration, bool flag)
@@ -399,7 +399,7 @@ namespace SyvaDex
 
         public List<ScripData> GetScripInfoFrmUniqueKey(string key)
         {
-            List<MarketWatchItem> items = ScripsStore.aiqt(key);
+            List<MarketWatchItem> items = ScripsStore.GetPeers(key);
             // Returns null, not an empty list, when nothing matches.
             if (items == null || items.Count == 0)
             {
@@ -420,7 +420,7 @@ namespace SyvaDex
 
         public string GetProdUiAliasName(string product)
         {
-            return ExchProd_Data.nmb.Invoke(product, default(NorenConstants.UFTDataForm));
+            return ExchProd_Data.ConvertProduct(product, default(NorenConstants.UFTDataForm));
         }
 
         public bool IsRoleEnabled(string roleKey)
@@ -460,7 +460,7 @@ namespace SyvaDex
 
         public bool ORD_ValidatePrice(string price, ScripData scrip, UIElement element, Window owner, string caption)
         {
-            return DataValidator.mnn(price, scrip, element, owner, caption);
+            return DataValidator.ValidatePrice(price, scrip, element, owner, caption);
         }
 
         /// <summary>
@@ -486,7 +486,7 @@ namespace SyvaDex
                     item.SelMarketWatchItemClbk.Remove(callback);
                     if (item.SelMarketWatchItemClbk.Count == 0)
                     {
-                        item.PropertyChanged -= UFT_Helper.acma;
+                        item.PropertyChanged -= UFT_Helper.UpdateDepthView;
                     }
                 }
                 // Returns true without touching the store when the scrip is unknown or the
@@ -719,17 +719,17 @@ namespace SyvaDex
 
         public AlgoBasketOrderInfo GetBluInfo(string senderCompId, string targetSubId, string bluId)
         {
-            return NorenStores.bluStore.aixa(senderCompId, targetSubId, bluId);
+            return NorenStores.bluStore.GetAlgoBasketOrderInfo(senderCompId, targetSubId, bluId);
         }
 
         public bool IsBluUnderHold(string senderCompId, string targetSubId, string bluId)
         {
-            return NorenStores.bluStore.aixb(senderCompId, targetSubId, bluId);
+            return NorenStores.bluStore.IsHoldOnCall(senderCompId, targetSubId, bluId);
         }
 
         public string BluQtyPriceValidation(string senderCompId, string targetSubId, string bluId, string exchange, string quantity, string price)
         {
-            return NorenStores.bluStore.adhj(senderCompId, targetSubId, bluId, exchange, quantity, price);
+            return NorenStores.bluStore.ValidateAlgoRequest(senderCompId, targetSubId, bluId, exchange, quantity, price);
         }
 
         public void ShowAlgoNotifications(string message, int level)
@@ -740,7 +740,7 @@ namespace SyvaDex
 
         public string MaskPANData(string pan)
         {
-            return DataValidator.aiik(pan);
+            return DataValidator.MaskSensitiveText(pan);
         }
 
         public bool IsAlertsDefSettingsEnabled()

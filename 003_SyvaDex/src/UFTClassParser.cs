@@ -87,7 +87,7 @@ namespace SyvaDex
             // It uses the spread token when the broadcast carried one.
             if (orderBookItem.mwItem == null)
             {
-                orderBookItem.mwItem = ScripsStore.UFT_GetScripInfo2_TS(orderBookItem.PriceType, orderBookItem.Exchange, orderBookItem.TradingSymbol, orderBookItem.Token, orderBookItem.DSToken);
+                orderBookItem.mwItem = ScripsStore.FindScrip(orderBookItem.PriceType, orderBookItem.Exchange, orderBookItem.TradingSymbol, orderBookItem.Token, orderBookItem.DSToken);
             }
             // When no scrip is found, scripInfo stays null and every quantity and price below is
             // converted without scrip details.
@@ -128,7 +128,7 @@ namespace SyvaDex
 
             orderBookItem.BrokerId = safBroadcastParams.BrokerId;
             orderBookItem.RegionId = safBroadcastParams.Region;
-            orderBookItem.PanNum = DataValidator.CheckPanNum(safBroadcastParams.PanNum);
+            orderBookItem.PanNum = DataValidator.MaskSensitiveText(safBroadcastParams.PanNum);
             orderBookItem.OrdSrc = safBroadcastParams.OrdSrc;
             // curOrderText always holds the latest rejection text, even an empty one. OrderText
             // only changes when the broadcast actually carries RejReason.
@@ -660,7 +660,7 @@ namespace SyvaDex
             orderBookItem.NorenTimeStamp = GetDateAndTimeFromLongV(safBroadcastParams.NorenTimeStamp, string.Empty);
             orderBookItem.lNorenTimeStamp = orderBookItem.NorenTimeStamp;
             orderBookItem.BrokerId = safBroadcastParams.BrokerId;
-            orderBookItem.PanNum = DataValidator.CheckPanNum(safBroadcastParams.PanNum);
+            orderBookItem.PanNum = DataValidator.MaskSensitiveText(safBroadcastParams.PanNum);
             orderBookItem.OrdSrc = safBroadcastParams.OrdSrc;
             orderBookItem.curOrderText = safBroadcastParams.RejReason;
             orderBookItem.MLNorenTimeStamp = orderBookItem.NorenTimeStamp?.ToString();
@@ -834,7 +834,7 @@ namespace SyvaDex
                 // to the parent row.
                 if (legVisible)
                 {
-                    orderBookItem.mwItem = ScripsStore.UFT_TryParseScripInfo(orderBookItem.Exchange, orderBookItem.DSToken);
+                    orderBookItem.mwItem = ScripsStore.GetByToken(orderBookItem.Exchange, orderBookItem.DSToken);
                     if (orderBookItem.mwItem != null)
                     {
                         scripInfo = orderBookItem.mwItem.ScripInfo;
@@ -843,7 +843,7 @@ namespace SyvaDex
                 }
                 else
                 {
-                    childs.mwItem = ScripsStore.UFT_TryParseScripInfo(orderBookItem.Exchange, childs.Token);
+                    childs.mwItem = ScripsStore.GetByToken(orderBookItem.Exchange, childs.Token);
                     if (childs.mwItem != null)
                     {
                         scripInfo = childs.mwItem.ScripInfo;
@@ -894,7 +894,7 @@ namespace SyvaDex
                 }
                 else
                 {
-                    childs.mwItem = ScripsStore.UFT_TryParseScripInfo(orderBookItem.Exchange, childs.Token);
+                    childs.mwItem = ScripsStore.GetByToken(orderBookItem.Exchange, childs.Token);
                     if (childs.mwItem != null)
                     {
                         scripInfo = childs.mwItem.ScripInfo;
@@ -931,7 +931,7 @@ namespace SyvaDex
                     childs.NorenTimeStamp = orderBookItem.NorenTimeStamp;
                     childs.lNorenTimeStamp = orderBookItem.lNorenTimeStamp;
                     childs.MLNorenTimeStamp = orderBookItem.NorenTimeStamp?.ToString();
-                    childs.mwItem = ScripsStore.UFT_TryParseScripInfo(orderBookItem.Exchange, childs.Token);
+                    childs.mwItem = ScripsStore.GetByToken(orderBookItem.Exchange, childs.Token);
                     if (childs.mwItem != null)
                     {
                         scripInfo = childs.mwItem.ScripInfo;
@@ -960,7 +960,7 @@ namespace SyvaDex
                         childs.TradingSymbol = safBroadcastParams.TradingSymbolLeg4;
                         childs.TransactionType = GetUITransType(safBroadcastParams.TransTypeLeg4, orderBookItem.Exchange);
                         childs.NorenTimeStamp = orderBookItem.NorenTimeStamp;
-                        childs.mwItem = ScripsStore.UFT_TryParseScripInfo(orderBookItem.Exchange, childs.Token);
+                        childs.mwItem = ScripsStore.GetByToken(orderBookItem.Exchange, childs.Token);
                         if (childs.mwItem != null)
                         {
                             scripInfo = childs.mwItem.ScripInfo;
@@ -1392,7 +1392,7 @@ namespace SyvaDex
             // time.
             if (fillBookItem.ScripInfo == null)
             {
-                fillBookItem.ScripInfo = ScripsStore.UFT_GetItemDetails(fillBookItem.Exchange, fillBookItem.TradingSymbol, fillBookItem.Token);
+                fillBookItem.ScripInfo = ScripsStore.FindScrip(fillBookItem.Exchange, fillBookItem.TradingSymbol, fillBookItem.Token);
             }
             if (fillBookItem.ScripInfo != null)
             {

@@ -45,7 +45,7 @@ namespace SyvaDex
         /// <summary>Request tag of the role's configuration request (set by LoginHelper after login).</summary>
         public static string abfp = string.Empty;
         /// <summary>The order state of a working order, as the API layer names it.</summary>
-        public static readonly string UFT_ORDERSTATUSTYPE_OPEN = MilaBex.NorenConstants.OrderStatus.OPEN.GetDescription();
+        public static readonly string UFT_ORDERSTATUSTYPE_OPEN = MilaBex.NorenConstants.GetDescription(MilaBex.NorenConstants.OrderStatus.OPEN);
         /// <summary>Labels of the delta direction column (position delta against the carried-forward delta).</summary>
         public const string DELTA_INCREASE = "Increase";
         public const string DELTA_DECREASE = "Decrease";

@@ -312,26 +312,26 @@ namespace SyvaDex
         /// </summary>
         void OnSearchLog()
         {
-            if (Logger.Logs.SearchControl != null)
+            if (Logger.tv_Logs.SearchControl != null)
             {
-                if (Logger.Logs.SearchControl.IsVisible)
+                if (Logger.tv_Logs.SearchControl.IsVisible)
                 {
-                    Logger.Logs.HideSearchPanel();
+                    Logger.tv_Logs.HideSearchPanel();
                 }
                 else
                 {
-                    Logger.Logs.ShowSearchPanel(true);
+                    Logger.tv_Logs.ShowSearchPanel(true);
                 }
             }
             else
             {
-                Logger.Logs.ShowSearchPanel(true);
+                Logger.tv_Logs.ShowSearchPanel(true);
             }
         }
 
         void OnClearFilter()
         {
-            Logger.ClearLogSearchString();
+            Logger.ClearLogsFilter();
         }
 
 
@@ -347,61 +347,61 @@ namespace SyvaDex
         internal void OnSetLogFilter(string param)
         {
             if (Logger.cbDebug.IsChecked == true)
-                Logger.LogFilter.SelectedItems.Add("Debug");
+                Logger.cmb_SelectLogs.SelectedItems.Add("Debug");
             if (Logger.cbInfo.IsChecked == true)
-                Logger.LogFilter.SelectedItems.Add("Information");
+                Logger.cmb_SelectLogs.SelectedItems.Add("Information");
             if (Logger.cbWarn.IsChecked == true)
-                Logger.LogFilter.SelectedItems.Add("Warning");
+                Logger.cmb_SelectLogs.SelectedItems.Add("Warning");
             if (Logger.cbError.IsChecked == true)
-                Logger.LogFilter.SelectedItems.Add("Error");
+                Logger.cmb_SelectLogs.SelectedItems.Add("Error");
             if (Logger.cbExcep.IsChecked == true)
-                Logger.LogFilter.SelectedItems.Add("Exception");
+                Logger.cmb_SelectLogs.SelectedItems.Add("Exception");
             if (Logger.cbMorder.IsChecked == true)
-                Logger.LogFilter.SelectedItems.Add("MOrder");
+                Logger.cmb_SelectLogs.SelectedItems.Add("MOrder");
             if (Logger.cbBorder.IsChecked == true)
-                Logger.LogFilter.SelectedItems.Add("BOrder");
+                Logger.cmb_SelectLogs.SelectedItems.Add("BOrder");
             if (Logger.cbBtrade.IsChecked == true)
-                Logger.LogFilter.SelectedItems.Add("BTrade");
+                Logger.cmb_SelectLogs.SelectedItems.Add("BTrade");
             if (Logger.cbSent.IsChecked == true)
-                Logger.LogFilter.SelectedItems.Add("Sent");
+                Logger.cmb_SelectLogs.SelectedItems.Add("Sent");
             if (Logger.cbMtrade.IsChecked == true)
-                Logger.LogFilter.SelectedItems.Add("MTrade");
+                Logger.cmb_SelectLogs.SelectedItems.Add("MTrade");
             if (Logger.cbRecv.IsChecked == true)
-                Logger.LogFilter.SelectedItems.Add("Recv");
+                Logger.cmb_SelectLogs.SelectedItems.Add("Recv");
             if (Logger.cbSockRecv.IsChecked == true)
-                Logger.LogFilter.SelectedItems.Add("RecvSock");
+                Logger.cmb_SelectLogs.SelectedItems.Add("RecvSock");
             if (Logger.cbSockSent.IsChecked == true)
-                Logger.LogFilter.SelectedItems.Add("SentSock");
+                Logger.cmb_SelectLogs.SelectedItems.Add("SentSock");
             // Removals run after all additions, so a value is never added and removed in the same
             // pass.
             if (Logger.cbDebug.IsChecked == false)
-                Logger.LogFilter.SelectedItems.Remove("Debug");
+                Logger.cmb_SelectLogs.SelectedItems.Remove("Debug");
             if (Logger.cbInfo.IsChecked == false)
-                Logger.LogFilter.SelectedItems.Remove("Information");
+                Logger.cmb_SelectLogs.SelectedItems.Remove("Information");
             if (Logger.cbWarn.IsChecked == false)
-                Logger.LogFilter.SelectedItems.Remove("Warning");
+                Logger.cmb_SelectLogs.SelectedItems.Remove("Warning");
             if (Logger.cbError.IsChecked == false)
-                Logger.LogFilter.SelectedItems.Remove("Error");
+                Logger.cmb_SelectLogs.SelectedItems.Remove("Error");
             if (Logger.cbExcep.IsChecked == false)
-                Logger.LogFilter.SelectedItems.Remove("Exception");
+                Logger.cmb_SelectLogs.SelectedItems.Remove("Exception");
             if (Logger.cbMorder.IsChecked == false)
-                Logger.LogFilter.SelectedItems.Remove("MOrder");
+                Logger.cmb_SelectLogs.SelectedItems.Remove("MOrder");
             if (Logger.cbBorder.IsChecked == false)
-                Logger.LogFilter.SelectedItems.Remove("BOrder");
+                Logger.cmb_SelectLogs.SelectedItems.Remove("BOrder");
             if (Logger.cbBtrade.IsChecked == false)
-                Logger.LogFilter.SelectedItems.Remove("BTrade");
+                Logger.cmb_SelectLogs.SelectedItems.Remove("BTrade");
             if (Logger.cbSent.IsChecked == false)
-                Logger.LogFilter.SelectedItems.Remove("Sent");
+                Logger.cmb_SelectLogs.SelectedItems.Remove("Sent");
             if (Logger.cbMtrade.IsChecked == false)
-                Logger.LogFilter.SelectedItems.Remove("MTrade");
+                Logger.cmb_SelectLogs.SelectedItems.Remove("MTrade");
             if (Logger.cbRecv.IsChecked == false)
-                Logger.LogFilter.SelectedItems.Remove("Recv");
+                Logger.cmb_SelectLogs.SelectedItems.Remove("Recv");
             if (Logger.cbSockRecv.IsChecked == false)
-                Logger.LogFilter.SelectedItems.Remove("RecvSock");
+                Logger.cmb_SelectLogs.SelectedItems.Remove("RecvSock");
             if (Logger.cbSockSent.IsChecked == false)
-                Logger.LogFilter.SelectedItems.Remove("SentSock");
+                Logger.cmb_SelectLogs.SelectedItems.Remove("SentSock");
             // Check if any filter criteria is set
-            IsFilterSet = Logger.LogFilter.SelectedItems.Count > 0;
+            IsFilterSet = Logger.cmb_SelectLogs.SelectedItems.Count > 0;
         }
 
         /// <summary>
@@ -410,8 +410,8 @@ namespace SyvaDex
         /// </summary>
         internal void OnClearFilter(string param)
         {
-            Logger.LogsGrid.FilterString = Logger.GetFilterString(param);
-            NorenStores.settings.SaveProperty(UFTConstants.LogsFilter, Logger.LogsGrid.FilterString, string.Empty);
+            Logger.uftDataGrid.FilterString = Logger.BuildFilterString(param);
+            NorenStores.settings.SaveProperty(UFTConstants.LogsFilter, Logger.uftDataGrid.FilterString, string.Empty);
         }
 
 
@@ -621,7 +621,7 @@ namespace SyvaDex
         #endregion Internal Methods
         private void OnBestFitColumn()
         {
-            Logger?.Logs.BestFitColumns();
+            Logger?.tv_Logs.BestFitColumns();
         }
 
         private void OnUserCustomize()

@@ -609,16 +609,16 @@ namespace SyvaDex
         {
             if (obj is MarketWatchItem wlItem)
             {
-                UFT_Invoker.acod(wlItem);
+                UFT_Invoker.InvokeWindow_ScripProperties(wlItem);
             }
             else if (obj is OrderBookItem orItem)
             {
                 if (orItem.mwItem != null)
-                    UFT_Invoker.acod(orItem.mwItem);
+                    UFT_Invoker.InvokeWindow_ScripProperties(orItem.mwItem);
             }
             else
             {
-                UFT_Invoker.acod(UFT_Helper.GetSelMwItem(false));
+                UFT_Invoker.InvokeWindow_ScripProperties(UFT_Helper.GetSelMwItem(false));
             }
         }
         
@@ -668,7 +668,7 @@ namespace SyvaDex
                 String symbol = wlItem.Exchange + "|" + wlItem.Token + "|" + wlItem.Trading_Symbol;
 
 
-                UFT_Invoker.acod("WindowkiteHistorical", symbol);
+                UFT_Invoker.InvokePlugin("WindowkiteHistorical", symbol);
                 return;
             }
 
@@ -684,7 +684,7 @@ namespace SyvaDex
             }
             else
             {
-                UFT_Invoker.acoe(wlItem);
+                UFT_Invoker.InvokeChart(wlItem);
             }
         }
 
@@ -710,7 +710,7 @@ namespace SyvaDex
                 return;
 
             String symbol = wlItem.Exchange + "|" + wlItem.Token + "|" + wlItem.Trading_Symbol;
-            UFT_Invoker.acod("WindowkiteTrades", symbol);
+            UFT_Invoker.InvokePlugin("WindowkiteTrades", symbol);
             return;
 
         }
@@ -722,7 +722,7 @@ namespace SyvaDex
         {
             PluginParameters po_param = new PluginParameters();
 
-            UFT_Invoker.acod("OptionChain", po_param);
+            UFT_Invoker.InvokePlugin("OptionChain", po_param);
         }
 
         public void acit
@@ -733,7 +733,7 @@ namespace SyvaDex
             PluginParameters po_param = new PluginParameters();
 
 
-            UFT_Invoker.acod("MarketWatch", po_param);
+            UFT_Invoker.InvokePlugin("MarketWatch", po_param);
         }
 
         //------------------------------ END MARKET WATCH
@@ -748,52 +748,52 @@ namespace SyvaDex
         {
             if (obj is MarketWatchItem mwItem)
             {
-                UFT_Invoker.acod(mwItem, true, false, 0, null);
+                UFT_Invoker.InvokeOrderPage1(mwItem, true, false, 0, null);
             }
             else if (obj is OrderBookItem obItem)
             {
-                UFT_Invoker.acod(obItem, true, false, false);
+                UFT_Invoker.InvokeOrderPage1(obItem, true, false, false);
             }
             else if (obj is FillBookItem fbItem)
             {
-                UFT_Invoker.acod(fbItem, true, null);
+                UFT_Invoker.InvokeOrderPage1(fbItem, true, null);
             }
             else if (obj is LineBookItem lbItem)
             {
-                UFT_Invoker.acod(lbItem, true, false);
+                UFT_Invoker.InvokeOrderPage1(lbItem, true, false);
             }
             else if (obj is OpChainItem opItem)
             {
-                UFT_Invoker.acod(opItem, true, true);
+                UFT_Invoker.InvokeOrderPage1_OptChain(opItem, true, true);
             }
             else if (obj is HoldingsItem holItem)
             {
-                UFT_Invoker.acod(holItem, true, null);
+                UFT_Invoker.InvokeOrderPage1(holItem, true, null);
             }
             else if (obj is PositionsItem pItem)
             {
                 // The position's product picks the acod overload: one with two numbers, one with
                 // three, or one with null.
                 if (pItem.Product == UFTConstants.wIPosiProduct0)
-                    UFT_Invoker.acod(pItem, true, 0, 0);
+                    UFT_Invoker.InvokeCOOrderPage(pItem, true, 0, 0);
                 else if (pItem.Product == UFTConstants.wIPosiProduct1)
-                    UFT_Invoker.acod(pItem, true, 0, 0, 0);
+                    UFT_Invoker.InvokeBOOrderPage(pItem, true, 0, 0, 0);
                 else
-                    UFT_Invoker.acod(pItem, true, null);
+                    UFT_Invoker.InvokeOrderPage1(pItem, true, null);
             }
             else if (obj is OrderEntryWindowViewModel oew)
             {
                 // An order window that is in modify or Blu mode is ignored, so that a hotkey does
                 // not open a second order over it.
                 if (!oew.IsModifyMode && !oew.IsBluMode)
-                    UFT_Invoker.acod(oew.CurrentScrip, true, false, 0, null);
+                    UFT_Invoker.InvokeOrderPage1(oew.CurrentScrip, true, false, 0, null);
             }
             else
             {
                 // The selected watch-list row is used only when obj's text equals wR7. Any other
                 // unmatched input opens the window with a null item.
                 MarketWatchItem wlItem = obj?.ToString() == UFTConstants.wR7 ? UFT_Helper.GetSelMwItem(true) : null;
-                UFT_Invoker.acod(wlItem, true, false, 0, null);
+                UFT_Invoker.InvokeOrderPage1(wlItem, true, false, 0, null);
             }
         }
 
@@ -808,46 +808,46 @@ namespace SyvaDex
         {
             if (obj is MarketWatchItem mwItem)
             {
-                UFT_Invoker.acod(mwItem, false, false, 0, null);
+                UFT_Invoker.InvokeOrderPage1(mwItem, false, false, 0, null);
             }
             else if (obj is OrderBookItem obItem)
             {
-                UFT_Invoker.acod(obItem, false, false, false);
+                UFT_Invoker.InvokeOrderPage1(obItem, false, false, false);
             }
             else if (obj is FillBookItem fbItem)
             {
-                UFT_Invoker.acod(fbItem, false, null);
+                UFT_Invoker.InvokeOrderPage1(fbItem, false, null);
             }
             else if (obj is LineBookItem lbItem)
             {
-                UFT_Invoker.acod(lbItem, false, false);
+                UFT_Invoker.InvokeOrderPage1(lbItem, false, false);
             }
             else if (obj is OpChainItem opItem)
             {
-                UFT_Invoker.acod(opItem, false, true);
+                UFT_Invoker.InvokeOrderPage1_OptChain(opItem, false, true);
             }
             else if (obj is HoldingsItem holItem)
             {
-                UFT_Invoker.acod(holItem, false, null);
+                UFT_Invoker.InvokeOrderPage1(holItem, false, null);
             }
             else if (obj is PositionsItem pItem)
             {
                 if (pItem.Product == UFTConstants.wIPosiProduct0)
-                    UFT_Invoker.acod(pItem, false, 0, 0);
+                    UFT_Invoker.InvokeCOOrderPage(pItem, false, 0, 0);
                 else if (pItem.Product == UFTConstants.wIPosiProduct1)
-                    UFT_Invoker.acod(pItem, false, 0, 0, 0);
+                    UFT_Invoker.InvokeBOOrderPage(pItem, false, 0, 0, 0);
                 else
-                    UFT_Invoker.acod(pItem, false, null);
+                    UFT_Invoker.InvokeOrderPage1(pItem, false, null);
             }
             else if (obj is OrderEntryWindowViewModel oew)
             {
                 if (!oew.IsModifyMode && !oew.IsBluMode)
-                    UFT_Invoker.acod(oew.CurrentScrip, false, false, 0, null);
+                    UFT_Invoker.InvokeOrderPage1(oew.CurrentScrip, false, false, 0, null);
             }
             else
             {
                 MarketWatchItem wlItem = obj?.ToString() == UFTConstants.wR7 ? UFT_Helper.GetSelMwItem(true) : null;
-                UFT_Invoker.acod(wlItem, false, false, 0, null);
+                UFT_Invoker.InvokeOrderPage1(wlItem, false, false, 0, null);
             }
         }
 
@@ -858,12 +858,12 @@ namespace SyvaDex
         {
             if (obj is MarketWatchItem)
             {
-                UFT_Invoker.acoe((MarketWatchItem)obj, true, false, 0, null);
+                UFT_Invoker.InvokeQuickOrderPage((MarketWatchItem)obj, true, false, 0, null);
             }
             else
             {
                 MarketWatchItem wlItem = UFT_Helper.GetSelMwItem(false);
-                UFT_Invoker.acoe(wlItem, true, false, 0, null);
+                UFT_Invoker.InvokeQuickOrderPage(wlItem, true, false, 0, null);
             }
         }
 
@@ -942,21 +942,21 @@ namespace SyvaDex
             )
         {
             if (obj is MarketWatchItem wlItem)
-                UFT_Invoker.acod(wlItem, true, true, 0, null);
+                UFT_Invoker.InvokeOrderPage1(wlItem, true, true, 0, null);
             else if (obj is OrderBookItem obItem)
-                UFT_Invoker.acod(obItem, true, true, false);
+                UFT_Invoker.InvokeOrderPage1(obItem, true, true, false);
             else if (obj is LineBookItem lbItem)
-                UFT_Invoker.acod(lbItem, true, true);
+                UFT_Invoker.InvokeOrderPage1(lbItem, true, true);
             else if (obj is OrderEntryWindowViewModel oew)
             {
                 // Only modify mode blocks here. Blu mode does not, unlike aciu and aciv.
                 if (!oew.IsModifyMode)
-                    UFT_Invoker.acod(oew.CurrentScrip, true, true, 0, null);
+                    UFT_Invoker.InvokeOrderPage1(oew.CurrentScrip, true, true, 0, null);
             }
             else
             {
                 MarketWatchItem selectedItem = obj?.ToString() == UFTConstants.wR7 ? UFT_Helper.GetSelMwItem(true) : null;
-                UFT_Invoker.acod(selectedItem, true, true, 0, null);
+                UFT_Invoker.InvokeOrderPage1(selectedItem, true, true, 0, null);
             }
         }
 
@@ -966,20 +966,20 @@ namespace SyvaDex
             )
         {
             if (obj is MarketWatchItem wlItem)
-                UFT_Invoker.acod(wlItem, true, 0, null);
+                UFT_Invoker.InvokeBLOrderPage(wlItem, true, 0, null);
             else if (obj is OrderBookItem obItem)
-                UFT_Invoker.acod(obItem, true);
+                UFT_Invoker.InvokeBLOrderPage(obItem, true);
             else if (obj is LineBookItem lbItem)
-                UFT_Invoker.acod(lbItem, true);
+                UFT_Invoker.InvokeBLOrderPage(lbItem, true);
             else if (obj is OrderEntryWindowViewModel oew)
             {
                 if (!oew.IsModifyMode)
-                    UFT_Invoker.acod(oew.CurrentScrip, true, 0, null);
+                    UFT_Invoker.InvokeBLOrderPage(oew.CurrentScrip, true, 0, null);
             }
             else
             {
                 MarketWatchItem selectedItem = obj?.ToString() == UFTConstants.wR7 ? UFT_Helper.GetSelMwItem(true) : null;
-                UFT_Invoker.acod(selectedItem, true, 0, null);
+                UFT_Invoker.InvokeBLOrderPage(selectedItem, true, 0, null);
             }
         }
 
@@ -989,18 +989,18 @@ namespace SyvaDex
             )
         {
             if (obj is MarketWatchItem wlItem)
-                UFT_Invoker.acod(wlItem, false, 0, null);
+                UFT_Invoker.InvokeBLOrderPage(wlItem, false, 0, null);
             else if (obj is OrderBookItem obItem)
-                UFT_Invoker.acod(obItem, false);
+                UFT_Invoker.InvokeBLOrderPage(obItem, false);
             else if (obj is OrderEntryWindowViewModel oew)
             {
                 if (!oew.IsModifyMode)
-                    UFT_Invoker.acod(oew.CurrentScrip, false, 0, null);
+                    UFT_Invoker.InvokeBLOrderPage(oew.CurrentScrip, false, 0, null);
             }
             else
             {
                 MarketWatchItem selectedItem = obj?.ToString() == UFTConstants.wR7 ? UFT_Helper.GetSelMwItem(true) : null;
-                UFT_Invoker.acod(selectedItem, false, 0, null);
+                UFT_Invoker.InvokeBLOrderPage(selectedItem, false, 0, null);
             }
         }
 
@@ -1071,7 +1071,7 @@ namespace SyvaDex
             }
 
 
-            UFT_Invoker.acod(NorenStores.NorenWindows.ofsOrderEntry, false, extra_win_params);
+            UFT_Invoker.InvokeWindow(NorenStores.NorenWindows.ofsOrderEntry, false, extra_win_params);
 
 
         }
@@ -1082,20 +1082,20 @@ namespace SyvaDex
             )
         {
             if (obj is MarketWatchItem wlItem)
-                UFT_Invoker.acod(wlItem, false, true, 0, null);
+                UFT_Invoker.InvokeOrderPage1(wlItem, false, true, 0, null);
             else if (obj is OrderBookItem obItem)
-                UFT_Invoker.acod(obItem, false, true, false);
+                UFT_Invoker.InvokeOrderPage1(obItem, false, true, false);
             else if (obj is LineBookItem lbItem)
-                UFT_Invoker.acod(lbItem, false, true);
+                UFT_Invoker.InvokeOrderPage1(lbItem, false, true);
             else if (obj is OrderEntryWindowViewModel oew)
             {
                 if (!oew.IsModifyMode)
-                    UFT_Invoker.acod(oew.CurrentScrip, false, true, 0, null);
+                    UFT_Invoker.InvokeOrderPage1(oew.CurrentScrip, false, true, 0, null);
             }
             else
             {
                 MarketWatchItem selectedItem = obj?.ToString() == UFTConstants.wR7 ? UFT_Helper.GetSelMwItem(true) : null;
-                UFT_Invoker.acod(selectedItem, false, true, 0, null);
+                UFT_Invoker.InvokeOrderPage1(selectedItem, false, true, 0, null);
             }
         }
 
@@ -1105,18 +1105,18 @@ namespace SyvaDex
             )
         {
             if (obj is MarketWatchItem wlItem)
-                UFT_Invoker.acod(wlItem, true, 0, 0);
+                UFT_Invoker.InvokeCOOrderPage(wlItem, true, 0, 0);
             else if (obj is OrderBookItem obItem)
-                UFT_Invoker.acof(obItem, true);
+                UFT_Invoker.InvokeCOOrderPage(obItem, true);
             else if (obj is OrderEntryWindowViewModel oew)
             {
                 if (!oew.IsModifyMode)
-                    UFT_Invoker.acod(oew.CurrentScrip, true, 0, 0);
+                    UFT_Invoker.InvokeCOOrderPage(oew.CurrentScrip, true, 0, 0);
             }
             else
             {
                 MarketWatchItem selectedItem = obj?.ToString() == UFTConstants.wR7 ? UFT_Helper.GetSelMwItem(true) : null;
-                UFT_Invoker.acod(selectedItem, true, 0, 0);
+                UFT_Invoker.InvokeCOOrderPage(selectedItem, true, 0, 0);
             }
         }
 
@@ -1126,18 +1126,18 @@ namespace SyvaDex
             )
         {
             if (obj is MarketWatchItem wlItem)
-                UFT_Invoker.acod(wlItem, false, 0, 0);
+                UFT_Invoker.InvokeCOOrderPage(wlItem, false, 0, 0);
             else if (obj is OrderBookItem obItem)
-                UFT_Invoker.acof(obItem, false);
+                UFT_Invoker.InvokeCOOrderPage(obItem, false);
             else if (obj is OrderEntryWindowViewModel oew)
             {
                 if (!oew.IsModifyMode)
-                    UFT_Invoker.acod(oew.CurrentScrip, false, 0, 0);
+                    UFT_Invoker.InvokeCOOrderPage(oew.CurrentScrip, false, 0, 0);
             }
             else
             {
                 MarketWatchItem selectedItem = obj?.ToString() == UFTConstants.wR7 ? UFT_Helper.GetSelMwItem(true) : null;
-                UFT_Invoker.acod(selectedItem, false, 0, 0);
+                UFT_Invoker.InvokeCOOrderPage(selectedItem, false, 0, 0);
             }
         }
 
@@ -1147,18 +1147,18 @@ namespace SyvaDex
             )
         {
             if (obj is MarketWatchItem wlItem)
-                UFT_Invoker.acod(wlItem, true, 0, 0, 0);
+                UFT_Invoker.InvokeBOOrderPage(wlItem, true, 0, 0, 0);
             else if (obj is OrderBookItem obItem)
-                UFT_Invoker.acog(obItem, true);
+                UFT_Invoker.InvokeBOOrderPage(obItem, true);
             else if (obj is OrderEntryWindowViewModel oew)
             {
                 if (!oew.IsModifyMode)
-                    UFT_Invoker.acod(oew.CurrentScrip, true, 0, 0, 0);
+                    UFT_Invoker.InvokeBOOrderPage(oew.CurrentScrip, true, 0, 0, 0);
             }
             else
             {
                 MarketWatchItem selectedItem = obj?.ToString() == UFTConstants.wR7 ? UFT_Helper.GetSelMwItem(true) : null;
-                UFT_Invoker.acod(selectedItem, true, 0, 0, 0);
+                UFT_Invoker.InvokeBOOrderPage(selectedItem, true, 0, 0, 0);
             }
         }
 
@@ -1168,18 +1168,18 @@ namespace SyvaDex
             )
         {
             if (obj is MarketWatchItem wlItem)
-                UFT_Invoker.acod(wlItem, false, 0, 0, 0);
+                UFT_Invoker.InvokeBOOrderPage(wlItem, false, 0, 0, 0);
             else if (obj is OrderBookItem obItem)
-                UFT_Invoker.acog(obItem, false);
+                UFT_Invoker.InvokeBOOrderPage(obItem, false);
             else if (obj is OrderEntryWindowViewModel oew)
             {
                 if (!oew.IsModifyMode)
-                    UFT_Invoker.acod(oew.CurrentScrip, false, 0, 0, 0);
+                    UFT_Invoker.InvokeBOOrderPage(oew.CurrentScrip, false, 0, 0, 0);
             }
             else
             {
                 MarketWatchItem selectedItem = obj?.ToString() == UFTConstants.wR7 ? UFT_Helper.GetSelMwItem(true) : null;
-                UFT_Invoker.acod(selectedItem, false, 0, 0, 0);
+                UFT_Invoker.InvokeBOOrderPage(selectedItem, false, 0, 0, 0);
             }
         }
 
@@ -1189,18 +1189,18 @@ namespace SyvaDex
             )
         {
             if (obj is MarketWatchItem wlItem)
-                UFT_Invoker.acod(wlItem, true);
+                UFT_Invoker.InvokeConditionalOrderPage(wlItem, true);
             else if (obj is OrderBookItem obItem)
-                UFT_Invoker.acoe(obItem, true);
+                UFT_Invoker.InvokeConditionalOrderPage(obItem, true);
             else if (obj is OrderEntryWindowViewModel oew)
             {
                 if (!oew.IsModifyMode)
-                    UFT_Invoker.acod(oew.CurrentScrip, true);
+                    UFT_Invoker.InvokeConditionalOrderPage(oew.CurrentScrip, true);
             }
             else
             {
                 MarketWatchItem selectedItem = obj?.ToString() == UFTConstants.wR7 ? UFT_Helper.GetSelMwItem(true) : null;
-                UFT_Invoker.acod(selectedItem, true);
+                UFT_Invoker.InvokeConditionalOrderPage(selectedItem, true);
             }
         }
 
@@ -1210,18 +1210,18 @@ namespace SyvaDex
             )
         {
             if (obj is MarketWatchItem wlItem)
-                UFT_Invoker.acod(wlItem, false);
+                UFT_Invoker.InvokeConditionalOrderPage(wlItem, false);
             else if (obj is OrderBookItem obItem)
-                UFT_Invoker.acoe(obItem, false);
+                UFT_Invoker.InvokeConditionalOrderPage(obItem, false);
             else if (obj is OrderEntryWindowViewModel oew)
             {
                 if (!oew.IsModifyMode)
-                    UFT_Invoker.acod(oew.CurrentScrip, false);
+                    UFT_Invoker.InvokeConditionalOrderPage(oew.CurrentScrip, false);
             }
             else
             {
                 MarketWatchItem selectedItem = obj?.ToString() == UFTConstants.wR7 ? UFT_Helper.GetSelMwItem(true) : null;
-                UFT_Invoker.acod(selectedItem, false);
+                UFT_Invoker.InvokeConditionalOrderPage(selectedItem, false);
             }
         }
         #endregion
@@ -1511,13 +1511,13 @@ namespace SyvaDex
            )
         {
             if (obj is MarketWatchItem wlItem)
-                UFT_Invoker.acod(wlItem, true, false, 0);
+                UFT_Invoker.InvokeAmoOrderPage(wlItem, true, false, 0);
             else
             {
                 // As in the order-entry handlers, the selected row is used only when obj's text
                 // equals wR7.
                 MarketWatchItem selectedItem = obj?.ToString() == UFTConstants.wR7 ? UFT_Helper.GetSelMwItem(true) : null;
-                UFT_Invoker.acod(selectedItem, true, false, 0);
+                UFT_Invoker.InvokeAmoOrderPage(selectedItem, true, false, 0);
             }
         }
         public void ackp
@@ -1526,11 +1526,11 @@ namespace SyvaDex
            )
         {
             if (obj is MarketWatchItem wlItem)
-                UFT_Invoker.acod(wlItem, false, false, 0);
+                UFT_Invoker.InvokeAmoOrderPage(wlItem, false, false, 0);
             else
             {
                 MarketWatchItem selectedItem = obj?.ToString() == UFTConstants.wR7 ? UFT_Helper.GetSelMwItem(true) : null;
-                UFT_Invoker.acod(selectedItem, false, false, 0);
+                UFT_Invoker.InvokeAmoOrderPage(selectedItem, false, false, 0);
             }
         }
         #endregion
@@ -1543,23 +1543,23 @@ namespace SyvaDex
         {
             if (obj is MarketWatchItem mwItem)
             {
-                UFT_Invoker.acod(mwItem, false, false);
+                UFT_Invoker.InvokeOrderPage1_BLU(mwItem, false, false);
             }
             else if (obj is LineBookItem lbItem)
             {
-                UFT_Invoker.acod(lbItem, false, false, false);
+                UFT_Invoker.InvokeOrderPage1_BLU(lbItem, false, false, false);
             }
             else if (obj is OrderEntryWindowViewModel oew)
             {
                 // Unlike ackr's other branches, this sell-side branch passes true, the same value
                 // as the buy handler.
                 if (!oew.IsModifyMode && !oew.IsBluMode)
-                    UFT_Invoker.acod(oew.CurrentScrip, true, false);
+                    UFT_Invoker.InvokeOrderPage1_BLU(oew.CurrentScrip, true, false);
             }
             else
             {
                 MarketWatchItem wlItem = obj?.ToString() == UFTConstants.wR7 ? UFT_Helper.GetSelMwItem(true) : null;
-                UFT_Invoker.acod(wlItem, false, false);
+                UFT_Invoker.InvokeOrderPage1_BLU(wlItem, false, false);
             }
         }
         public void ackr
@@ -1569,21 +1569,21 @@ namespace SyvaDex
         {
             if (obj is MarketWatchItem pItem)
             {
-                UFT_Invoker.acod(pItem, true, false);
+                UFT_Invoker.InvokeOrderPage1_BLU(pItem, true, false);
             }
             else if (obj is LineBookItem lbItem)
             {
-                UFT_Invoker.acod(lbItem, true, false, false);
+                UFT_Invoker.InvokeOrderPage1_BLU(lbItem, true, false, false);
             }
             else if (obj is OrderEntryWindowViewModel oew)
             {
                 if (!oew.IsModifyMode && !oew.IsBluMode)
-                    UFT_Invoker.acod(oew.CurrentScrip, true, false);
+                    UFT_Invoker.InvokeOrderPage1_BLU(oew.CurrentScrip, true, false);
             }
             else
             {
                 MarketWatchItem wlItem = obj?.ToString() == UFTConstants.wR7 ? UFT_Helper.GetSelMwItem(true) : null;
-                UFT_Invoker.acod(wlItem, true, false);
+                UFT_Invoker.InvokeOrderPage1_BLU(wlItem, true, false);
             }
         }
         #endregion
@@ -1635,7 +1635,7 @@ namespace SyvaDex
             }
 
 
-            UFT_Invoker.acod(null, null, null, 1, UFTConstants.wT3, false);
+            UFT_Invoker.InvokeWindow_SecureUrlLauncher(null, null, null, 1, UFTConstants.wT3, false);
         }
 
         /// <summary>
@@ -1686,7 +1686,7 @@ namespace SyvaDex
                     }
                 }
             }
-            UFT_Invoker.acod(null, null, null, 2, UFTConstants.wT4, false);
+            UFT_Invoker.InvokeWindow_SecureUrlLauncher(null, null, null, 2, UFTConstants.wT4, false);
         }
 
         #endregion
@@ -1953,7 +1953,7 @@ namespace SyvaDex
                 }
                 else
                 {
-                    UFT_Invoker.acoe(wlItem);
+                    UFT_Invoker.InvokeChart(wlItem);
                 }
             }
         }
@@ -2014,11 +2014,11 @@ namespace SyvaDex
                 {
                     if (item is MarketWatch)
                     {
-                        if (item.Caption.ToString() == MarketWatch.qaa.Caption.ToString())
+                        if (item.Caption.ToString() == MarketWatch._curInstance.Caption.ToString())
                         {
                             // Breaking out here leaves windowsList partly filled, and openAlert
                             // false stops it from being used.
-                            UFT_Invoker.aiug(item.Caption.ToString());
+                            UFT_Invoker.ActivateWindow(item.Caption.ToString());
                             openAlert = false;
                             break;
                         }
@@ -2034,7 +2034,7 @@ namespace SyvaDex
                     //open any watchlist if alertscreen isn't open
                     if (windowsList.Count > 0)
                     {
-                        UFT_Invoker.aiug(windowsList[0]);
+                        UFT_Invoker.ActivateWindow(windowsList[0]);
                     }
                     else
                     {

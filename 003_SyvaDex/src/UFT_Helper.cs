@@ -175,7 +175,7 @@ public static partial class UFT_Helper
         return true;
     }
     public static bool ValidateEmail(string value) {
-        return DataValidator.ValidateEmail(value, out _, true);
+        return DataValidator.CheckAccountRestriction(value, out _, true);
     }
     /// <summary>
     /// Runs synchronously on the UI thread. Returns -1 for an empty body, otherwise the popup's
@@ -412,7 +412,7 @@ public static partial class UFT_Helper
 
         if (getParamInput.ShouldSerializeProduct()) {
             redParamItem.redParam.Limits.Product = getParamInput.Product;
-            redParamItem.Level += ExchProd_Data.UFT_ConvertToActualProduct(getParamInput.Product, UFTDataForm.Long);
+            redParamItem.Level += ExchProd_Data.ConvertProduct(getParamInput.Product, UFTDataForm.Long);
         }
 
         redParamItem.isDefaultValue = true;
@@ -1839,27 +1839,27 @@ public static partial class UFT_Helper
 
         // Only the first matching marker is replaced. An empty display name leaves the text as is.
         if (text.Contains("_MIS_")) {
-            prodName = ExchProd_Data.UFT_ConvertToActualProduct("I", UFTDataForm.Long);
+            prodName = ExchProd_Data.ConvertProduct("I", UFTDataForm.Long);
             if (!string.IsNullOrEmpty(prodName))
                 text = text.Replace("_MIS_", " " + prodName + " ");
         }
         else if (text.Contains("CNC_")) {
-            prodName = ExchProd_Data.UFT_ConvertToActualProduct("C", UFTDataForm.Long);
+            prodName = ExchProd_Data.ConvertProduct("C", UFTDataForm.Long);
             if (!string.IsNullOrEmpty(prodName))
                 text = text.Replace("CNC_", prodName + " ");
         }
         else if (text.Contains("_NRML_")) {
-            prodName = ExchProd_Data.UFT_ConvertToActualProduct("M", UFTDataForm.Long);
+            prodName = ExchProd_Data.ConvertProduct("M", UFTDataForm.Long);
             if (!string.IsNullOrEmpty(prodName))
                 text = text.Replace("_NRML_", " " + prodName + " ");
         }
         else if (text.Contains("_CO_")) {
-            prodName = ExchProd_Data.UFT_ConvertToActualProduct("H", UFTDataForm.Long);
+            prodName = ExchProd_Data.ConvertProduct("H", UFTDataForm.Long);
             if (!string.IsNullOrEmpty(prodName))
                 text = text.Replace("_CO_", " " + prodName + " ");
         }
         else if (text.Contains("_BO_")) {
-            prodName = ExchProd_Data.UFT_ConvertToActualProduct("B", UFTDataForm.Long);
+            prodName = ExchProd_Data.ConvertProduct("B", UFTDataForm.Long);
             if (!string.IsNullOrEmpty(prodName))
                 text = text.Replace("_BO_", " " + prodName + " ");
         }
@@ -2155,7 +2155,7 @@ public static partial class UFT_Helper
         else
             retVal.Append("Close Sell : ");
 
-        MarketWatchItem scrip = ScripsStore.GetScrip(input.ExchSeg, input.TradingSymbol);
+        MarketWatchItem scrip = ScripsStore.GetByTradingSymbol(input.ExchSeg, input.TradingSymbol);
 
         retVal.Append("Id: " + input.BasketOrderId.ToString());
         retVal.Append("*" + input.ExchSeg);
@@ -2190,7 +2190,7 @@ public static partial class UFT_Helper
             return;
 
         str.Append("Id: " + input.BasketOrderId.ToString() + "." + input.LineOrderId.ToString());
-        MarketWatchItem scrip = ScripsStore.GetScrip(input.ExchSeg, input.TradingSymbol);
+        MarketWatchItem scrip = ScripsStore.GetByTradingSymbol(input.ExchSeg, input.TradingSymbol);
         str.Append("*" + input.ExchSeg);
         str.Append("*" + input.TradingSymbol);
         if (input.TransType == "B")
@@ -2222,7 +2222,7 @@ public static partial class UFT_Helper
             return;
 
         retVal.Append("Id: " + input.BasketOrderId.ToString() + "." + input.LineOrderId.ToString() + "." + input.SubLineOrderId.ToString());
-        MarketWatchItem scrip = ScripsStore.GetScrip( input.ExchSeg, input.TradingSymbol );
+        MarketWatchItem scrip = ScripsStore.GetByTradingSymbol( input.ExchSeg, input.TradingSymbol );
         retVal.Append("*" + input.ExchSeg);
         retVal.Append("*" + input.TradingSymbol);
         
@@ -2327,7 +2327,7 @@ public static partial class UFT_Helper
         else
             str.Append("*SELL");
         str.Append("*" + input.AcctId);
-        MarketWatchItem scrip = ScripsStore.GetScrip(input.ExchSeg, input.TradingSymbol);
+        MarketWatchItem scrip = ScripsStore.GetByTradingSymbol(input.ExchSeg, input.TradingSymbol);
 
         if (input.CancelledQty > 0) {
             str.Append("*Cxl Qty: " + MilaBex.UFT_Convertor.GetDisplayQty(input.CancelledQty,scrip?.ScripInfo).ToString());
@@ -2388,7 +2388,7 @@ public static partial class UFT_Helper
         else
             str.Append("*SELL");
         str.Append("*" + input.AcctId);
-        MarketWatchItem scrip = ScripsStore.GetScrip(input.ExchSeg, input.TradingSymbol);
+        MarketWatchItem scrip = ScripsStore.GetByTradingSymbol(input.ExchSeg, input.TradingSymbol);
 
         if (input.CancelledQty > 0) {
             str.Append("*Cxl Qty: " + MilaBex.UFT_Convertor.GetDisplayQty(input.CancelledQty, scrip?.ScripInfo).ToString());
@@ -2440,7 +2440,7 @@ public static partial class UFT_Helper
         if (input is null)
             return;
 
-        MarketWatchItem scrip = ScripsStore.GetScrip(input.ExchSeg, input.TradingSymbol);
+        MarketWatchItem scrip = ScripsStore.GetByTradingSymbol(input.ExchSeg, input.TradingSymbol);
         str.Append("SubLine " + modifiedMsg + " : ");
         str.Append("Id: " + input.BasketOrderId.ToString() + "." + input.LineOrderId.ToString() + "." + input.SubLineOrderId.ToString());
         str.Append("*" + input.ExchSeg);
@@ -2470,7 +2470,7 @@ public static partial class UFT_Helper
         PositionsItem pos, long qty, string mktProt, MarketWatchItem scrip, string price)
     {
         // The account id must pass the same validation used for emails, otherwise nothing is sent.
-        if (!DataValidator.ValidateEmail(pos.AcctId, out _, true))
+        if (!DataValidator.CheckAccountRestriction(pos.AcctId, out _, true))
             return;
 
         string exchange = string.Empty;
@@ -2517,7 +2517,7 @@ public static partial class UFT_Helper
             logMsg = "Exch : " + pos.ExchSeg + " Sym : " + pos.TradingSymbol;
         }
         sqrOff.AcctId = pos.AcctId;
-        sqrOff.Product = ExchProd_Data.UFT_ConvertToActualProduct(pos.Product, UFTDataForm.Short);
+        sqrOff.Product = ExchProd_Data.ConvertProduct(pos.Product, UFTDataForm.Short);
         logMsg = logMsg + " Acct : " + pos.AcctId + " Prod : " + pos.Product;
 
         MarketWatchItem item = scrip ?? pos.mwItem;
@@ -2598,7 +2598,7 @@ public static partial class UFT_Helper
         // Empty or "NA" means a market order. Any other text is taken as a limit price in rupees.
         bool isPriceFill = String.IsNullOrEmpty(priceToFill) || priceToFill.Equals("NA") ? false : true;
 
-        if (!DataValidator.ValidateEmail(obj.AcctId, out var cltErr, true))
+        if (!DataValidator.CheckAccountRestriction(obj.AcctId, out var cltErr, true))
             return;
 
         PlaceOrderParams tmpPlcOrd = new PlaceOrderParams();
@@ -2617,7 +2617,7 @@ public static partial class UFT_Helper
         isExchTrading = NorenStores.AcctInfoStore.IsProTrading(tmpPlcOrd.ExchSeg, obj.AcctId);
         tmpPlcOrd.CustFirm = isExchTrading ? "P" : "C";
         tmpPlcOrd.AcctId = obj.AcctId;
-        tmpPlcOrd.Product = ExchProd_Data.UFT_ConvertToActualProduct(obj.Product, UFTDataForm.Short);
+        tmpPlcOrd.Product = ExchProd_Data.ConvertProduct(obj.Product, UFTDataForm.Short);
         tmpPlcOrd.OrdRemarks = txtRemarks;
         // Stays 0 for market orders. It is also left at 0 when the converted limit price is not
         // positive.
@@ -2641,7 +2641,7 @@ public static partial class UFT_Helper
             double mktProtValue = MilaBex.UFT_Convertor.GetDoubleValue(mktProt);
             if (mktProtValue > 0)
             {
-                DataValidator.ValidateMarketProtection(ref tmpPlcOrd, obj?.mwItem, mktProtValue);
+                DataValidator.ApplyMarketProtection(ref tmpPlcOrd, obj?.mwItem, mktProtValue);
             }
         }
         if (isPriceFill)

@@ -20,7 +20,7 @@ namespace SyvaDex
     /// <summary>
     /// for invoking windows
     /// </summary>
-    public static class UFT_Invoker
+    public static partial class UFT_Invoker
     {
         #region general invoke
         //**********************General Invoker*********************************
@@ -329,7 +329,7 @@ namespace SyvaDex
                 // skipped.
                 if (!NorenStores.orderEntryViewModel.IsBluMode)
                 {
-                    DataValidator.ValidateValues(IsBidOrder, 
+                    DataValidator.SetDefaultQty(IsBidOrder, 
                         NorenStores.mainAppModel.mainSingleInstOrWinObj.barcodes, 
                         NorenStores.mainAppModel.mainSingleInstOrWinObj.barfields, mws, 
                         NorenStores.NorenWindows.orderEntryWindow, true, false);
@@ -370,7 +370,7 @@ namespace SyvaDex
                 else
                     NorenStores.QuickOrderEntryViewModel.FillOrderEntry(IsBidOrder ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
                 NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.QuickOrderEntryViewModel);
-                DataValidator.ValidateValues(IsBidOrder, NorenStores.mainAppModel.mainQuickOrWinObj.txtScrip, NorenStores.mainAppModel.mainQuickOrWinObj.txtQty, mws,
+                DataValidator.SetDefaultQty(IsBidOrder, NorenStores.mainAppModel.mainQuickOrWinObj.txtScrip, NorenStores.mainAppModel.mainQuickOrWinObj.txtQty, mws,
                     NorenStores.NorenWindows.orderEntryWindow, true, false);
                 // Applied after validation, so a non-empty quantity other than ZERO replaces the
                 // validated value.
@@ -398,7 +398,7 @@ namespace SyvaDex
                 NorenStores.BLOrderEntryViewModel.FillOrderEntry(mws);
                 NorenStores.BLOrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
                 NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.BLOrderEntryViewModel);
-                DataValidator.ValidateValues(NorenStores.mainAppModel.mainBLOrWinObj.txtScrip, NorenStores.mainAppModel.mainBLOrWinObj.txtQty, NorenStores.NorenWindows.orderEntryWindow);
+                DataValidator.FocusPriceOrQty(NorenStores.mainAppModel.mainBLOrWinObj.txtScrip, NorenStores.mainAppModel.mainBLOrWinObj.txtQty, NorenStores.NorenWindows.orderEntryWindow);
             }));
 
         }
@@ -469,7 +469,7 @@ namespace SyvaDex
                     NorenStores.BLOrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
                 }
                 NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.BLOrderEntryViewModel);
-                DataValidator.ValidateValues(IsBid, NorenStores.mainAppModel.mainBLOrWinObj.txtScrip, NorenStores.mainAppModel.mainBLOrWinObj.txtQty, mws,
+                DataValidator.SetDefaultQty(IsBid, NorenStores.mainAppModel.mainBLOrWinObj.txtScrip, NorenStores.mainAppModel.mainBLOrWinObj.txtQty, mws,
                     NorenStores.NorenWindows.orderEntryWindow, true, false);
                 if (!string.IsNullOrEmpty(QtyorAmnt) && QtyorAmnt != UI_Languages.ZERO)
                     NorenStores.mainAppModel.mainBLOrWinObj.txtQty.Text = QtyorAmnt;
@@ -521,7 +521,7 @@ namespace SyvaDex
                 NorenStores.orderEntryViewModel.ResetOrderEntry(true);
                 NorenStores.orderEntryViewModel.FillOptionChainEntry(mwItem, IsBid);
                 NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.orderEntryViewModel);
-                DataValidator.ValidateValues(IsBid, NorenStores.mainAppModel.mainSingleInstOrWinObj.barcodes, NorenStores.mainAppModel.mainSingleInstOrWinObj.barfields, mwItem,
+                DataValidator.SetDefaultQty(IsBid, NorenStores.mainAppModel.mainSingleInstOrWinObj.barcodes, NorenStores.mainAppModel.mainSingleInstOrWinObj.barfields, mwItem,
                     NorenStores.NorenWindows.orderEntryWindow, true, false);
             }));
         }
@@ -550,7 +550,7 @@ namespace SyvaDex
                 NorenStores.orderEntryViewModel.ResetOrderEntry(true);
                 NorenStores.orderEntryViewModel.FillOptionChainEntry(mwItem, IsBid);
                 NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.orderEntryViewModel);
-                DataValidator.ValidateValues(IsBid, NorenStores.mainAppModel.mainSingleInstOrWinObj.barcodes, NorenStores.mainAppModel.mainSingleInstOrWinObj.barfields, mwItem,
+                DataValidator.SetDefaultQty(IsBid, NorenStores.mainAppModel.mainSingleInstOrWinObj.barcodes, NorenStores.mainAppModel.mainSingleInstOrWinObj.barfields, mwItem,
                     NorenStores.NorenWindows.orderEntryWindow, true, false);
             }));
         }
@@ -597,7 +597,7 @@ namespace SyvaDex
                 NorenStores.orderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
                 NorenStores.orderEntryViewModel.SetEditMode(false, false);
                 NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.orderEntryViewModel);
-                DataValidator.ValidateValues(NorenStores.mainAppModel.mainSingleInstOrWinObj.barcodes, NorenStores.mainAppModel.mainSingleInstOrWinObj.barfields, NorenStores.NorenWindows.orderEntryWindow);
+                DataValidator.FocusPriceOrQty(NorenStores.mainAppModel.mainSingleInstOrWinObj.barcodes, NorenStores.mainAppModel.mainSingleInstOrWinObj.barfields, NorenStores.NorenWindows.orderEntryWindow);
             }));
         }
 
@@ -622,7 +622,7 @@ namespace SyvaDex
             {
                 NorenStores.orderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
                 NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.orderEntryViewModel);
-                DataValidator.ValidateValues(NorenStores.mainAppModel.mainSingleInstOrWinObj.barcodes, NorenStores.mainAppModel.mainSingleInstOrWinObj.barfields, NorenStores.NorenWindows.orderEntryWindow);
+                DataValidator.FocusPriceOrQty(NorenStores.mainAppModel.mainSingleInstOrWinObj.barcodes, NorenStores.mainAppModel.mainSingleInstOrWinObj.barfields, NorenStores.NorenWindows.orderEntryWindow);
             }));
         }
 
@@ -647,7 +647,7 @@ namespace SyvaDex
                 NorenStores.orderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
                 NorenStores.orderEntryViewModel.SetEditMode(false, false);
                 NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.orderEntryViewModel);
-                DataValidator.ValidateValues(IsBid, NorenStores.mainAppModel.mainSingleInstOrWinObj.barcodes, NorenStores.mainAppModel.mainSingleInstOrWinObj.barfields, fbItem.ScripInfo,
+                DataValidator.SetDefaultQty(IsBid, NorenStores.mainAppModel.mainSingleInstOrWinObj.barcodes, NorenStores.mainAppModel.mainSingleInstOrWinObj.barfields, fbItem.ScripInfo,
                     NorenStores.NorenWindows.orderEntryWindow, false, false);
             }));
         }
@@ -674,7 +674,7 @@ namespace SyvaDex
                 NorenStores.orderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
                 NorenStores.orderEntryViewModel.SetEditMode(false, false);
                 NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.orderEntryViewModel);
-                DataValidator.ValidateValues(IsBid, NorenStores.mainAppModel.mainSingleInstOrWinObj.barcodes, NorenStores.mainAppModel.mainSingleInstOrWinObj.barfields, mwItem,
+                DataValidator.SetDefaultQty(IsBid, NorenStores.mainAppModel.mainSingleInstOrWinObj.barcodes, NorenStores.mainAppModel.mainSingleInstOrWinObj.barfields, mwItem,
                     NorenStores.NorenWindows.orderEntryWindow, false, false);
             }));
         }
@@ -702,7 +702,7 @@ namespace SyvaDex
                 InvokeWindow(NorenStores.NorenWindows.orderEntryWindow, false, null);
 
                 NorenStores.orderEntryViewModel.FinishViewModelLoading();
-                DataValidator.ValidateValues(IsBid, NorenStores.mainAppModel.mainSingleInstOrWinObj.barcodes, NorenStores.mainAppModel.mainSingleInstOrWinObj.barfields, LB, NorenStores.NorenWindows.orderEntryWindow);
+                DataValidator.SetDefaultQty(IsBid, NorenStores.mainAppModel.mainSingleInstOrWinObj.barcodes, NorenStores.mainAppModel.mainSingleInstOrWinObj.barfields, LB, NorenStores.NorenWindows.orderEntryWindow);
             }
             else
             {
@@ -729,7 +729,7 @@ namespace SyvaDex
                 NorenStores.NorenWindows.orderEntryWindow.GetEntryHeader().SetHeader(NorenStores.blockOrderEntryViewModel.OrderEntryTitle);
                 InvokeWindow(NorenStores.NorenWindows.orderEntryWindow, false, null);
                 NorenStores.blockOrderEntryViewModel.FinishViewModelLoading();
-                DataValidator.ValidateValues(IsBidOrder, NorenStores.NorenWindows.blockOrderEntry.txtScrip, NorenStores.NorenWindows.blockOrderEntry.txtQty, LBItem, NorenStores.NorenWindows.orderEntryWindow);
+                DataValidator.SetDefaultQty(IsBidOrder, NorenStores.NorenWindows.blockOrderEntry.txtScrip, NorenStores.NorenWindows.blockOrderEntry.txtQty, LBItem, NorenStores.NorenWindows.orderEntryWindow);
             }
             else
             {
@@ -758,7 +758,7 @@ namespace SyvaDex
                 InvokeWindow(NorenStores.NorenWindows.orderEntryWindow, false, null);
                 NorenStores.bluOrderEntryViewModel.FinishViewModelLoading();
                 BluOrderEntry boe = NorenStores.NorenWindows.bluOrderEntry;
-                DataValidator.ValidateValues(IsBidOrder, boe.txtScrip, boe.txtcboProdCode, boe.txtPrice, boe.chkMarkCloseOrderFlag, LBItem, boe);
+                DataValidator.SetDefaultQty(IsBidOrder, boe.txtScrip, boe.txtcboProdCode, boe.txtPrice, boe.chkMarkCloseOrderFlag, LBItem, boe);
             }
             else
             {
@@ -826,7 +826,7 @@ namespace SyvaDex
                 else
                     NorenStores.triggerOrderEntryViewModel.FillOrderEntry(mws, IsBid);
                 NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.triggerOrderEntryViewModel);
-                DataValidator.ValidateValues(IsBid, NorenStores.NorenWindows.triggerOrderEntryWin.txtScrip, NorenStores.NorenWindows.triggerOrderEntryWin.txtQty, mws,
+                DataValidator.SetDefaultQty(IsBid, NorenStores.NorenWindows.triggerOrderEntryWin.txtScrip, NorenStores.NorenWindows.triggerOrderEntryWin.txtQty, mws,
                     NorenStores.NorenWindows.orderEntryWindow, true, false);
             }));
         }
@@ -860,7 +860,7 @@ namespace SyvaDex
                 NorenStores.triggerOrderEntryViewModel.FillOrderEntry(obItem);
                 NorenStores.triggerOrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
                 NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.triggerOrderEntryViewModel);
-                DataValidator.ValidateValues(IsBid, NorenStores.NorenWindows.triggerOrderEntryWin.txtScrip, NorenStores.NorenWindows.triggerOrderEntryWin.txtQty, obItem.mwItem,
+                DataValidator.SetDefaultQty(IsBid, NorenStores.NorenWindows.triggerOrderEntryWin.txtScrip, NorenStores.NorenWindows.triggerOrderEntryWin.txtQty, obItem.mwItem,
                     NorenStores.NorenWindows.orderEntryWindow, true, false);
             }));
         }
@@ -893,7 +893,7 @@ namespace SyvaDex
                 else
                     NorenStores.coverOrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
                 NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.coverOrderEntryViewModel);
-                DataValidator.ValidateValues(IsBid, NorenStores.NorenWindows.coverOrderEntry.txtScrip, NorenStores.NorenWindows.coverOrderEntry.txtQty, mws,
+                DataValidator.SetDefaultQty(IsBid, NorenStores.NorenWindows.coverOrderEntry.txtScrip, NorenStores.NorenWindows.coverOrderEntry.txtQty, mws,
                     NorenStores.NorenWindows.orderEntryWindow, true, false);
             }));
         }
@@ -920,7 +920,7 @@ namespace SyvaDex
                 else
                     NorenStores.coverOrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
                 NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.coverOrderEntryViewModel);
-                DataValidator.ValidateValues(IsBid, NorenStores.NorenWindows.coverOrderEntry.txtScrip, NorenStores.NorenWindows.coverOrderEntry.txtQty, mwItem,
+                DataValidator.SetDefaultQty(IsBid, NorenStores.NorenWindows.coverOrderEntry.txtScrip, NorenStores.NorenWindows.coverOrderEntry.txtQty, mwItem,
                     NorenStores.NorenWindows.orderEntryWindow, false, false);
             }));
         }
@@ -947,7 +947,7 @@ namespace SyvaDex
                 NorenStores.coverOrderEntryViewModel.FillOrderEntry(obItem);
                 NorenStores.coverOrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
                 NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.coverOrderEntryViewModel);
-                DataValidator.ValidateValues(NorenStores.NorenWindows.coverOrderEntry.txtScrip, NorenStores.NorenWindows.coverOrderEntry.txtQty, NorenStores.NorenWindows.orderEntryWindow);
+                DataValidator.FocusPriceOrQty(NorenStores.NorenWindows.coverOrderEntry.txtScrip, NorenStores.NorenWindows.coverOrderEntry.txtQty, NorenStores.NorenWindows.orderEntryWindow);
             }));
         }
 
@@ -977,7 +977,7 @@ namespace SyvaDex
                 else
                     NorenStores.bracketOrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
                 NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.bracketOrderEntryViewModel);
-                DataValidator.ValidateValues(IsBid, NorenStores.NorenWindows.bracketOrderEntry.txtScrip, NorenStores.NorenWindows.bracketOrderEntry.txtQty, mws,
+                DataValidator.SetDefaultQty(IsBid, NorenStores.NorenWindows.bracketOrderEntry.txtScrip, NorenStores.NorenWindows.bracketOrderEntry.txtQty, mws,
                     NorenStores.NorenWindows.orderEntryWindow, true, false);
             }));
         }
@@ -1004,7 +1004,7 @@ namespace SyvaDex
                 else
                     NorenStores.bracketOrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
                 NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.bracketOrderEntryViewModel);
-                DataValidator.ValidateValues(IsBid, NorenStores.NorenWindows.bracketOrderEntry.txtScrip, NorenStores.NorenWindows.bracketOrderEntry.txtQty, mwItem,
+                DataValidator.SetDefaultQty(IsBid, NorenStores.NorenWindows.bracketOrderEntry.txtScrip, NorenStores.NorenWindows.bracketOrderEntry.txtQty, mwItem,
                     NorenStores.NorenWindows.orderEntryWindow, false, false);
             }));
         }
@@ -1030,7 +1030,7 @@ namespace SyvaDex
                 NorenStores.bracketOrderEntryViewModel.FillOrderEntry(obItem);
                 NorenStores.bracketOrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
                 NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.bracketOrderEntryViewModel);
-                DataValidator.ValidateValues(NorenStores.NorenWindows.bracketOrderEntry.txtScrip, NorenStores.NorenWindows.bracketOrderEntry.txtQty, NorenStores.NorenWindows.orderEntryWindow);
+                DataValidator.FocusPriceOrQty(NorenStores.NorenWindows.bracketOrderEntry.txtScrip, NorenStores.NorenWindows.bracketOrderEntry.txtQty, NorenStores.NorenWindows.orderEntryWindow);
             }));
         }
 
@@ -1067,7 +1067,7 @@ namespace SyvaDex
                 // IsAMO is set after the fill, so it is not overwritten by the fill.
                 NorenStores.AmoOrderEntryViewModel.IsAMO = IsAMO;
                 NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.AmoOrderEntryViewModel);
-                DataValidator.ValidateValues(IsBid, NorenStores.mainAppModel.mainAmoOrWinObj.txtScrip, NorenStores.mainAppModel.mainAmoOrWinObj.txtQty, mws,
+                DataValidator.SetDefaultQty(IsBid, NorenStores.mainAppModel.mainAmoOrWinObj.txtScrip, NorenStores.mainAppModel.mainAmoOrWinObj.txtQty, mws,
                     NorenStores.NorenWindows.orderEntryWindow, true, false);
             }));
         }
@@ -1099,7 +1099,7 @@ namespace SyvaDex
                 else
                     NorenStores.AmoOrderEntryViewModel.FillOrderEntry(IsBidAction ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
                 NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.AmoOrderEntryViewModel);
-                DataValidator.ValidateValues(IsBidAction, NorenStores.mainAppModel.mainAmoOrWinObj.txtScrip, NorenStores.mainAppModel.mainAmoOrWinObj.txtQty, scrpAItem.mwitem2,
+                DataValidator.SetDefaultQty(IsBidAction, NorenStores.mainAppModel.mainAmoOrWinObj.txtScrip, NorenStores.mainAppModel.mainAmoOrWinObj.txtQty, scrpAItem.mwitem2,
                     NorenStores.NorenWindows.orderEntryWindow, true, false);
             }));
 
@@ -1432,10 +1432,10 @@ namespace SyvaDex
                     // The grid and view IDs are set before LoadCustomization, so the saved column
                     // layout for this list name and type is what gets loaded.
                     DevExpress.Xpf.Core.Serialization.DXSerializer.SetSerializationID(mwWin, UI_Languages.MWDockSrlID + strType + strMwName);
-                    DevExpress.Xpf.Core.Serialization.DXSerializer.SetSerializationID(mwWin.dxgMarketWatch, UI_Languages.GridSrlID + strType + strMwName);
-                    DevExpress.Xpf.Core.Serialization.DXSerializer.SetSerializationID(mwWin.tvMarketWatch, UI_Languages.ViewSrlID + strType + strMwName);
-                    mwWin.dxgMarketWatch?.LoadCustomization();
-                    mwWin.LoadData(strMwName);
+                    DevExpress.Xpf.Core.Serialization.DXSerializer.SetSerializationID(mwWin._MrktWatchGridBx, UI_Languages.GridSrlID + strType + strMwName);
+                    DevExpress.Xpf.Core.Serialization.DXSerializer.SetSerializationID(mwWin._MrktWatchTableView, UI_Languages.ViewSrlID + strType + strMwName);
+                    mwWin._MrktWatchGridBx?.LoadColorSettings();
+                    mwWin.ReloadingWatchList(strMwName);
                     NorenStores.DocumentStore.DocumentList.Add(mwWin);
                     NorenStores.GlobalAppModel.HashdocWindow.Add(strCaption.ToUpper(), mwWin);
                     // Market watch panels always dock into the document group, whatever the
@@ -1744,7 +1744,7 @@ namespace SyvaDex
                 && NorenStores.UserStoresObj.ExchSegMap.ContainsKey(posItem.ExchSeg))
             {
                 string strExch = NorenStores.UserStoresObj.GetMappedExchange(posItem.ExchSeg);
-                return ScripsStore.GetScrip(posItem.UniqueKey, strExch);
+                return ScripsStore.GetPeerOnExch(posItem.UniqueKey, strExch);
             }
             return posItem.mwItem;
         }
@@ -2453,7 +2453,7 @@ namespace SyvaDex
 		{
 			if (_mwItem == null) return;
 
-			if (DataValidator.ReturnExchange(_mwItem.Exchange))
+			if (DataValidator.IsSupportedExchange(_mwItem.Exchange))
 			{
 				// A new calculator is created for each call. It opens modally only when the
 				// exchange check and its own setup both succeed.

@@ -94,7 +94,7 @@ namespace SyvaDex
     {
       if (OOUWViewModel.afrs == null) return;
       SetColumnFilter(n.cor(-184323954), string.Empty, false);
-      SetColumnFilter(n.cor(-184352647), NorenStores.entityStore.njz, false);
+      SetColumnFilter(n.cor(-184352647), NorenStores.entityStore.selectedBrkAcId, false);
       SetColumnFilter(n.cor(-184349363), string.Empty, false);
       SetColumnFilter(n.cor(-184335799), string.Empty, false);
       SetColumnFilter(n.cor(-184324532), string.Empty, false);

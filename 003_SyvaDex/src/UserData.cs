@@ -654,7 +654,7 @@ namespace SyvaDex
                     // from a Dictionary while enumerating it throws.
                     foreach (var keyPair in UserPreference)
                     {
-                        if (!NorenStores.entityStore.IsValidAccount(keyPair.Value))
+                        if (!NorenStores.entityStore.ClientIdExist(keyPair.Value))
                             removeScripName.Add(keyPair.Key);
                     }
 
@@ -850,7 +850,7 @@ namespace SyvaDex
                     bool isSpecial = ExchProd_Data.IsSpecialProduct(prod);
                     if (isSpecial && !SpecialProdTypes.Contains(prod))
                         SpecialProdTypes.Add(prod);
-                    if (ExchProd_Data.IsProductOfExch(exchSeg, prod))
+                    if (ExchProd_Data.ValidateExchProdCombination(exchSeg, prod))
                     {
                         exchProds.Add(prod);
                         if (isSpecial)
@@ -1995,7 +1995,7 @@ namespace SyvaDex
                         if (entries.Contains(entry))
                             continue;
                         string[] parts = entry.Split('|');
-                        if (!NorenStores.entityStore.IsValidAccount(parts[0]))
+                        if (!NorenStores.entityStore.ClientIdExist(parts[0]))
                         {
                             UFT_Helper.ShowLogMessage(StringPool.Text(-184045235) + parts[0], string.Empty, LogMsgType.Error);
                             continue;

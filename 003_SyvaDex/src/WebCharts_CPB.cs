@@ -388,7 +388,7 @@ namespace SyvaDex
                 {
                     string exchange = exch_token[0];
                     string token = exch_token[1];
-                    MarketWatchItem web_MWItem = ScripsStore.GetScrip_From_ExchnageNToken(exch_token[0], exch_token[1]);
+                    MarketWatchItem web_MWItem = ScripsStore.GetByToken(exch_token[0], exch_token[1]);
 
                     SubScrip_And_MakeClonedItem(web_MWItem, true);
                 }

@@ -2,6 +2,7 @@ using SyreVex;
 using System.Windows;
 using System.Windows.Controls;
 using SyvaDex.UFT_Stores;
+using System.IO;
 
 
 namespace SyvaDex

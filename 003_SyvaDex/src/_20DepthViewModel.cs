@@ -285,11 +285,11 @@ namespace SyvaDex
             {
                 // The third argument is fixed to false for both sides, and the last argument is
                 // always null.
-                UFT_Invoker.SendOEwindowMessage(CurrentScrip, buySell, false, SelectedDepth.AskPrice, null);
+                UFT_Invoker.InvokeOrderPage1(CurrentScrip, buySell, false, SelectedDepth.AskPrice, null);
             }
             else
             {
-                UFT_Invoker.SendOEwindowMessage(CurrentScrip, buySell, false, SelectedDepth.BidPrice, null);
+                UFT_Invoker.InvokeOrderPage1(CurrentScrip, buySell, false, SelectedDepth.BidPrice, null);
             }
         }
 

@@ -142,14 +142,14 @@ namespace SyvaDex
                     // For buy block the NSE side must be an OPTCUR instrument and is found by
                     // symbol. The BSE side uses the unique key of lineItem's own scrip.
                     bsScripsInfo_nse = scripInfoNse.Exchange == "NSE" && scripInfoNse.InstrumentName == "OPTCUR" ? scripInfoNse :
-                ScripsStore.GetAssociateScripInfo("NSE", "OPTCUR", scripInfoNse.ScripInfo.SymbolName, null, null, null, false);
+                ScripsStore.GetDerivative("NSE", "OPTCUR", scripInfoNse.ScripInfo.SymbolName, null, null, null, false);
                     bsScripsInfo_bse = scripInfoNse.Exchange == "BSE" ? scripInfoNse :
-                ScripsStore.FindInfoByUkey(lineItem.ScripInfo.ScripInfo.UniqueKey, "BSE");
+                ScripsStore.GetPeerOnExch(lineItem.ScripInfo.ScripInfo.UniqueKey, "BSE");
                 }
                 else
                 {
-                    bsScripsInfo_nse = scripInfoNse.Exchange == "NSE" ? scripInfoNse : ScripsStore.FindInfoByUkey(scripInfoNse.ScripInfo.UniqueKey, "NSE");
-                    bsScripsInfo_bse = scripInfoNse.Exchange == "BSE" ? scripInfoNse : ScripsStore.FindInfoByUkey(scripInfoNse.ScripInfo.UniqueKey, "BSE");
+                    bsScripsInfo_nse = scripInfoNse.Exchange == "NSE" ? scripInfoNse : ScripsStore.GetPeerOnExch(scripInfoNse.ScripInfo.UniqueKey, "NSE");
+                    bsScripsInfo_bse = scripInfoNse.Exchange == "BSE" ? scripInfoNse : ScripsStore.GetPeerOnExch(scripInfoNse.ScripInfo.UniqueKey, "BSE");
                 }
                 bool bRet = false;
                 string price_str = string.Empty;

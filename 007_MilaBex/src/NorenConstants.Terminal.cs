@@ -68,6 +68,8 @@ namespace MilaBex
         public const string DefaultPrice = "0";
         public const string DefaultQty = "0";
         public const string DecimalSeparator = ".";
+        /// <summary>What a number box holds when no valid number is entered (cleared).</summary>
+        public const string _NUMBER_INVALID_STR = "";
         /// <summary>Separator of the parts of a key built from API fields ("acct|symbol|product").</summary>
         public const string NORENAPI_TOKEN_DELIMITER = "|";
         public const string UnknownExchCD = "";

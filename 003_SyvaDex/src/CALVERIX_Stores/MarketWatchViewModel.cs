@@ -118,10 +118,10 @@ namespace SyvaDex.UFT_Stores
             this.thisWin = thisWindow;
             // The window flag and IsUserMW are opposites. IsUserMW is true when the group is
             // editable.
-            this.IsUserMW = !thisWindow.isUserMarketWatch;
+            this.IsUserMW = !thisWindow._SpecialTbl;
             this.IsRefMyScrip = NorenStores.userData.UserPrivilege == MilaBex.NorenConstants.UserPrev.USRP009;
             // DevEx Bug: Need to hide toolbar on load start for user watch group
-            this.DisableToolBar = thisWindow.isUserMarketWatch ? true : false;           
+            this.DisableToolBar = thisWindow._SpecialTbl ? true : false;           
             this.cmdOpenScripSearch = new RelayCommand(() => this.ShowHideToolBar(true));    // Open Scrip search button
             this.cmdDeleteScrip = new RelayCommand(this.DeleteScrip);                // delete button
             this.cmdSubScrips = new RelayCommand(this.SubScrips);                    // resubscribe scripss
@@ -160,14 +160,14 @@ namespace SyvaDex.UFT_Stores
                 // after the first assignment. Later checks on isUserMarketWatch then block editing
                 // for them.
                 this.IsUserMW = false;               
-                thisWindow.isUserMarketWatch = true;
+                thisWindow._SpecialTbl = true;
             }
 
             if (this.GroupName == CALVERIXConstants.MWDefaultGroupName && NorenStores.userData.UserPrivilege == MilaBex.NorenConstants.UserPrev.USRP009)
             {
                 this.IsUserMW = false;
 
-                thisWindow.isUserMarketWatch = true;
+                thisWindow._SpecialTbl = true;
             }
 
             // The subscribe option is hidden when there are no user sessions. SubScrips checks the
@@ -811,7 +811,7 @@ namespace SyvaDex.UFT_Stores
         {
             try
             {
-                List<GridColumn> gridColumns = this.thisWin.gridControl_marketwatch_tableView.VisibleColumns.ToList();
+                List<GridColumn> gridColumns = this.thisWin._MrktWatchTableView.VisibleColumns.ToList();
                 List<string> headers = gridColumns.Select(h => h.ActualColumnChooserHeaderCaption.ToString()).ToList();
                 List<string> lstEx = headers.Select(h => NorenStores.NorenLink.GetExcelName(h)).ToList();
                 // Blank rows are dropped so separators produce no formula lines. The headers come
@@ -873,8 +873,8 @@ namespace SyvaDex.UFT_Stores
                 // The list index is turned into a grid row handle because sorting or filtering can
                 // show the row at a different position. If the item is not in the list, IndexOf
                 // returns -1.
-                int visibleHandle = thisWin.gridControl_marketwatch.GetRowHandleByListIndex(index);
-                thisWin.gridControl_marketwatch_tableView.FocusedRowHandle = visibleHandle;
+                int visibleHandle = thisWin._MrktWatchGridBx.GetRowHandleByListIndex(index);
+                thisWin._MrktWatchTableView.FocusedRowHandle = visibleHandle;
 
                 // Hightlight new Row
                 if (this.SelectedItems != null)
@@ -906,7 +906,7 @@ namespace SyvaDex.UFT_Stores
         public void PasteScrips()
         {
             // Custom symbol groups are read-only, so pasting into them does nothing.
-            if (this.thisWin.isUserMarketWatch)
+            if (this.thisWin._SpecialTbl)
                 return;
             try
             {
@@ -925,7 +925,7 @@ namespace SyvaDex.UFT_Stores
                             // A blank row is pasted as the blank-symbol marker so separators copy
                             // across; other items use "Exchange|Token".
                             string symbol = copiItem.IsBlankRow ? CALVERIXConstants.BlankSymbol : copiItem.Exchange + "|" + copiItem.Token;
-                            MarketWatchStore.UpdateMarketWatchScrip(thisWin.MarketWatchGroupName, symbol, false, false, false, -1);
+                            MarketWatchStore.UpdateMarketWatchScrip(thisWin._tblName, symbol, false, false, false, -1);
                         }
                     }
                     // Only the default group keeps the underlying-to-options map, so only its
@@ -949,13 +949,13 @@ namespace SyvaDex.UFT_Stores
                             // Focus goes to the first one found.
                             if (copiItems.NSEmwItem != null)
                             {
-                                MarketWatchStore.UpdateMarketWatchScrip(thisWin.MarketWatchGroupName, copiItems.NSEmwItem.Exchange, copiItems.NSEmwItem.Token, false);
+                                MarketWatchStore.UpdateMarketWatchScrip(thisWin._tblName, copiItems.NSEmwItem.Exchange, copiItems.NSEmwItem.Token, false);
                                 if (focusItem == null)
                                     focusItem = copiItems.NSEmwItem;
                             }
                             if (copiItems.BSEmwItem != null)
                             {
-                                MarketWatchStore.UpdateMarketWatchScrip(thisWin.MarketWatchGroupName, copiItems.BSEmwItem.Exchange, copiItems.BSEmwItem.Token, false);
+                                MarketWatchStore.UpdateMarketWatchScrip(thisWin._tblName, copiItems.BSEmwItem.Exchange, copiItems.BSEmwItem.Token, false);
                                 if (focusItem == null)
                                     focusItem = copiItems.BSEmwItem;
                             }
@@ -970,7 +970,7 @@ namespace SyvaDex.UFT_Stores
                     {
                         if (copiItems != null)
                         {
-                            MarketWatchStore.UpdateMarketWatchScrip(thisWin.MarketWatchGroupName, copiItems.ExchSeg, copiItems.Token, false);
+                            MarketWatchStore.UpdateMarketWatchScrip(thisWin._tblName, copiItems.ExchSeg, copiItems.Token, false);
                         }
                     }
                 }
@@ -993,7 +993,7 @@ namespace SyvaDex.UFT_Stores
                 await NorenStores.NorenLink.StartNorenLinkMVisorEXE();
                 NorenStores.NorenLink.InvokeTaskSchd();
 
-                List<GridColumn> gridColumns = this.thisWin.gridControl_marketwatch_tableView.VisibleColumns.ToList();
+                List<GridColumn> gridColumns = this.thisWin._MrktWatchTableView.VisibleColumns.ToList();
                 List<string> headers = gridColumns.Select(h => h.ActualColumnChooserHeaderCaption.ToString()).ToList();
                 List<string> lstEx = headers.Select(h => NorenStores.NorenLink.GetExcelName(h)).ToList();
                 List<(string, string)> symbols = MrktWatchList.Where(h => !h.IsBlankRow).Select(h => (h.Trading_Symbol, h.Exchange)).ToList();
@@ -1040,7 +1040,7 @@ namespace SyvaDex.UFT_Stores
                 await NorenStores.NorenLink.StartNorenLinkMVisorEXE();
                 NorenStores.NorenLink.InvokeTaskSchd();
 
-                List<GridColumn> gridColumns = this.thisWin.gridControl_marketwatch_tableView.VisibleColumns.ToList();
+                List<GridColumn> gridColumns = this.thisWin._MrktWatchTableView.VisibleColumns.ToList();
                 List<string> headers = gridColumns.Select(h => h.ActualColumnChooserHeaderCaption.ToString()).ToList();
                 List<string> lstEx = headers.Select(h => NorenStores.NorenLink.GetExcelName(h)).ToList();
                 List<(string, string)> symbols = this.MrktWatchList.Where(h => !h.IsBlankRow).Select(h => (h.Trading_Symbol, h.Exchange)).ToList();
@@ -1095,7 +1095,7 @@ namespace SyvaDex.UFT_Stores
                 await NorenStores.NorenLink.StartNorenLinkMVisorEXE();
                 NorenStores.NorenLink.InvokeTaskSchd();
 
-                List<GridColumn> gridColumns = this.thisWin.gridControl_marketwatch_tableView.VisibleColumns.ToList();
+                List<GridColumn> gridColumns = this.thisWin._MrktWatchTableView.VisibleColumns.ToList();
                 List<string> headers = gridColumns.Select(h => h.ActualColumnChooserHeaderCaption.ToString()).ToList();
                 List<string> lstEx = headers.Select(h => NorenStores.NorenLink.GetExcelName(h)).ToList();
                 // Rows are taken in selection order, not grid order.
@@ -1133,7 +1133,7 @@ namespace SyvaDex.UFT_Stores
         /// </summary>
         public void DeleteScrip()
         {
-            if (thisWin.isUserMarketWatch)
+            if (thisWin._SpecialTbl)
             {
                 UFT_Helper.ShowMessageBox(null, "Market Watch", "This is a custom symbol group and not allowed for modification", MilaBex.NorenConstants.IconType.WARNING);
                 return;
@@ -1149,7 +1149,7 @@ namespace SyvaDex.UFT_Stores
                 // BeginDataUpdate and EndDataUpdate batch the removals into one grid refresh. An
                 // exception inside the loop would leave the update open, because there is no
                 // finally.
-                this.thisWin.gridControl_cardView.BeginDataUpdate();
+                this.thisWin._MrktWatchCardGridBx.BeginDataUpdate();
 
                 foreach (MarketWatchItem scrip in scrips2delete)
                 {
@@ -1167,14 +1167,14 @@ namespace SyvaDex.UFT_Stores
                     this.MrktWatchList.Remove(scrip);
                     this.MrktWatchCardList.Remove(scrip);
                 }
-                this.thisWin.gridControl_cardView.EndDataUpdate();
+                this.thisWin._MrktWatchCardGridBx.EndDataUpdate();
             }
             else // Normal Mode is Active
             {
                 if (this.SelectedItems == null) return;
 
                 ObservableCollection<MarketWatchItem> scrips2delete = new ObservableCollection<MarketWatchItem>(this.SelectedItems);
-                this.thisWin.gridControl_marketwatch.BeginDataUpdate();
+                this.thisWin._MrktWatchGridBx.BeginDataUpdate();
 
                 foreach (MarketWatchItem scrip in scrips2delete)
                 {
@@ -1187,7 +1187,7 @@ namespace SyvaDex.UFT_Stores
                     this.MrktWatchList.Remove(scrip);
                     this.MrktWatchCardList.Remove(scrip);
                 }
-                this.thisWin.gridControl_marketwatch.EndDataUpdate();
+                this.thisWin._MrktWatchGridBx.EndDataUpdate();
 
                 // Set selected Item to For Right Click Menu
                 this.SelectedItem = this.CurSelectedItem;
@@ -1470,9 +1470,9 @@ namespace SyvaDex.UFT_Stores
             {
                 // Sorting and filters are cleared before the restore, so restored rows appear in
                 // list order and are not hidden.
-                this.thisWin.gridControl_marketwatch.ClearSorting();
+                this.thisWin._MrktWatchGridBx.ClearSorting();
                 // Clear the filters
-                this.thisWin.gridControl_marketwatch_tableView.ClearFiltersBtnClick(null, null);
+                this.thisWin._MrktWatchTableView.ClearFiltersBtnClick(null, null);
                 MarketWatchStore.RestoreScrip(GroupName);
             }
         }
@@ -1484,7 +1484,7 @@ namespace SyvaDex.UFT_Stores
             if (this.IsTreeMapMode)
                 this.thisWin.MWVirtualizingWrapPanel.Focus();
             else
-                this.thisWin.gridControl_marketwatch_tableView.Focus();
+                this.thisWin._MrktWatchTableView.Focus();
         }
         /// <summary>
         /// Save the market watch group
@@ -1508,7 +1508,7 @@ namespace SyvaDex.UFT_Stores
             // The copy is taken even for read-only groups, so cut still works as copy there.
             // Deletion is skipped for them, without the warning DeleteScrip would show.
             CopyScrips();
-            if (this.thisWin.isUserMarketWatch)
+            if (this.thisWin._SpecialTbl)
                 return;
             DeleteScrip();
 
@@ -1523,12 +1523,12 @@ namespace SyvaDex.UFT_Stores
                 this.IsTreeMapMode = false;
                 // Live data shaping in the card grid is enabled only while the card view is shown.
                 // That avoids re-sorting work on a hidden grid.
-                this.thisWin.gridControl_cardView.AllowLiveDataShaping = false;
+                this.thisWin._MrktWatchCardGridBx.AllowLiveDataShaping = false;
             }
             else
             {
                 this.IsTreeMapMode = true;
-                this.thisWin.gridControl_cardView.AllowLiveDataShaping = true;
+                this.thisWin._MrktWatchCardGridBx.AllowLiveDataShaping = true;
             }
         }
         #endregion
@@ -1601,7 +1601,7 @@ namespace SyvaDex.UFT_Stores
         public void ShowHideToolBar(bool isScripSearch)
         {
             if (this.thisWin == null) return;
-            if (this.thisWin.isUserMarketWatch) return;
+            if (this.thisWin._SpecialTbl) return;
 
             // With the toolbar already shown but not focused, a search request only focuses the
             // box and does not toggle it.
@@ -1614,7 +1614,7 @@ namespace SyvaDex.UFT_Stores
             if (this.bShowHideToolBar)
                 this.thisWin.scripSearchBar?.FocusSearchBox(!this.bShowHideToolBar);
             if (!this.bShowHideToolBar)
-                this.thisWin.gridControl_marketwatch_tableView.Focus();
+                this.thisWin._MrktWatchTableView.Focus();
             // The toolbar state is saved so the next window opens the same way, through the
             // WSK_ShowHTMW setting read in LoadGrid.
             NorenStores.WinSettings.SetWinSize(CALVERIXConstants.WSK_ShowHTMW, this.bShowHideToolBar, true);
@@ -1684,10 +1684,10 @@ namespace SyvaDex.UFT_Stores
         /// </summary>
         private void AddSeparator()
         {
-            if (this.thisWin.isUserMarketWatch) return;
+            if (this.thisWin._SpecialTbl) return;
 
             // Get focus row handle
-            int iRowHandle = this.thisWin.gridControl_marketwatch_tableView.FocusedRowHandle;
+            int iRowHandle = this.thisWin._MrktWatchTableView.FocusedRowHandle;
             // The focused handle is used as a list index. Negative handles (group or new-item
             // rows) and out-of-range values are ignored, and the separator is inserted above the
             // focused row.
@@ -1711,13 +1711,13 @@ namespace SyvaDex.UFT_Stores
             if (this.thisWin == null) return MrktWatchList;
             try
             {
-                this.thisWin.gridControl_marketwatch.BeginDataUpdate();
+                this.thisWin._MrktWatchGridBx.BeginDataUpdate();
                 // Filters are cleared first so every row is returned. The current sort is kept, so
                 // the rebuilt list takes the displayed order, and sorting is cleared afterwards
                 // because the list already has that order.
-                this.thisWin.gridControl_marketwatch_tableView.ClearFiltersBtnClick(null, null);
+                this.thisWin._MrktWatchTableView.ClearFiltersBtnClick(null, null);
                
-                var visibleItems = this.thisWin.gridControl_marketwatch.DataController.GetAllFilteredAndSortedRows();
+                var visibleItems = this.thisWin._MrktWatchGridBx.DataController.GetAllFilteredAndSortedRows();
                 // The early return leaves BeginDataUpdate without a matching EndDataUpdate.
                 if (visibleItems == null)
                     return MrktWatchList;
@@ -1729,15 +1729,15 @@ namespace SyvaDex.UFT_Stores
                     MrktWatchList.Add(item as MarketWatchItem);
                 }
 
-                this.thisWin.gridControl_marketwatch.EndDataUpdate();
-                this.thisWin.gridControl_marketwatch.ClearSorting();
+                this.thisWin._MrktWatchGridBx.EndDataUpdate();
+                this.thisWin._MrktWatchGridBx.ClearSorting();
             }
             catch (Exception se)
             {
                 UFT_Helper.LogException(se);
                 UFT_Helper.ShowLogMessage("ShowAllScrips", string.Empty, MilaBex.NorenConstants.LogMsgType.ERROR);
                 // The data update is closed on failure too. The list may then be partly rebuilt.
-                this.thisWin.gridControl_marketwatch.EndDataUpdate();
+                this.thisWin._MrktWatchGridBx.EndDataUpdate();
             }
             return MrktWatchList;
         }

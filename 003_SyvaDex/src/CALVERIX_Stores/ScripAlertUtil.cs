@@ -35,7 +35,7 @@ namespace SyvaDex.UFT_Stores
                     oi_item_description += n.cor(-184318696) + oi_item.OiId;
                 }
 
-                UFT_Helper.acmb(oi_item_description, n.cor(-184315367));
+                UFT_Helper.ShowLogMessage(oi_item_description, n.cor(-184315367));
             };
 
             // Invoke blocks the calling thread until the UI thread has run the delegate.

@@ -39,7 +39,7 @@ namespace SyvaDex.CalsaVo
                 return;
             }
 
-            UFT_Invoker.OpenComponentAndDisplay(xO);
+            UFT_Invoker.InvokePluginComponent(xO);
         }
 
         public void ShowMessageBox(string message, string caption, int type)
@@ -79,7 +79,7 @@ namespace SyvaDex.CalsaVo
         public void AddLog(string message)
         {
             // Plugin log text is routed through the AUTHLOG message type, not shown as a dialog.
-            UFT_Helper.ShowMessageBox(message, string.Empty, MilaBex.NorenConstants.LogMsgType.AUTHLOG);
+            UFT_Helper.ShowLogMessage(message, string.Empty, MilaBex.NorenConstants.LogMsgType.AUTHLOG);
         }
     }
 }

@@ -298,9 +298,9 @@ namespace SyvaDex.CustomControls
             txtSearch.CaretIndex = txtSearch.Text.Length;
             ShowToolTip(matchedAccount, string.Empty);
             GetValueChangedAction()?.Invoke();
-            if (!NorenStores.entityStore.IsDefaultAccountLocked && matchedAccount != null && syncDefaultAccount)
+            if (!NorenStores.entityStore.defaultClientIdExists && matchedAccount != null && syncDefaultAccount)
             {
-                NorenStores.entityStore.DefaultAccountId = matchedAccount.AcId;
+                NorenStores.entityStore.defaultClientId = matchedAccount.AcId;
             }
         }
 
@@ -310,9 +310,9 @@ namespace SyvaDex.CustomControls
             SetAccount(account, true, string.Empty);
             txtSearch.CaretIndex = txtSearch.Text.Length;
             GetValueChangedAction()?.Invoke();
-            if (!NorenStores.entityStore.IsDefaultAccountLocked && account != null && syncDefaultAccount)
+            if (!NorenStores.entityStore.defaultClientIdExists && account != null && syncDefaultAccount)
             {
-                NorenStores.entityStore.DefaultAccountId = account.AcId;
+                NorenStores.entityStore.defaultClientId = account.AcId;
             }
 
             txtSearch.SelectAll();
@@ -458,7 +458,7 @@ namespace SyvaDex.CustomControls
                 return;
             }
 
-            ShowToolTip(NorenStores.entityStore.GetAccount(acId), toolTip);
+            ShowToolTip(NorenStores.entityStore.GetClientInfo(acId), toolTip);
         }
 
         public void ShowToolTip(string toolTip)
@@ -562,7 +562,7 @@ namespace SyvaDex.CustomControls
                 string[] charArray = txtSearch.Text.Split(' ');
                 if (charArray.Length != 0)
                 {
-                    return NorenStores.entityStore.GetAccount(charArray[0]);
+                    return NorenStores.entityStore.GetClientInfo(charArray[0]);
                 }
             }
             else
@@ -589,7 +589,7 @@ namespace SyvaDex.CustomControls
 
             content = __getAcIdAcName(code);
             SetText(content, defaultVal);
-            selectedViewModelItem = NorenStores.entityStore.GetAccount(code);
+            selectedViewModelItem = NorenStores.entityStore.GetClientInfo(code);
             lastSelectedItem = selectedViewModelItem;
             ShowToolTip((AccountInfo)selectedViewModelItem, toolTip);
         }
@@ -614,12 +614,12 @@ namespace SyvaDex.CustomControls
 
         internal void SelectCurrentAccount(string customMsg)
         {
-            if (string.IsNullOrEmpty(NorenStores.entityStore.GetCurrentAccountId()))
+            if (string.IsNullOrEmpty(NorenStores.entityStore.GetSelectedClientId()))
             {
                 return;
             }
 
-            SetAccount(NorenStores.entityStore.GetCurrentAccountId(), true, customMsg);
+            SetAccount(NorenStores.entityStore.GetSelectedClientId(), true, customMsg);
         }
 
         internal void SelectAccount(string customMsg, string AcId)
@@ -687,7 +687,7 @@ namespace SyvaDex.CustomControls
                 {
                     // Text typed without picking from the list is still accepted when it exactly
                     // resolves to an account.
-                    var account = NorenStores.entityStore.GetAccount(txtSearch.Text);
+                    var account = NorenStores.entityStore.GetClientInfo(txtSearch.Text);
                     if (account != null)
                     {
                         searchTimer.Stop();
@@ -695,9 +695,9 @@ namespace SyvaDex.CustomControls
                         selectedViewModelItem = account;
                         success = true;
 
-                        if (!NorenStores.entityStore.IsDefaultAccountLocked && account != null && syncDefaultAccount)
+                        if (!NorenStores.entityStore.defaultClientIdExists && account != null && syncDefaultAccount)
                         {
-                            NorenStores.entityStore.DefaultAccountId = account.AcId;
+                            NorenStores.entityStore.defaultClientId = account.AcId;
                         }
                     }
                 }
@@ -754,12 +754,12 @@ namespace SyvaDex.CustomControls
             if (selectedViewModelItem != null)
                 return;
 
-            var acc = NorenStores.entityStore.GetAccount(text);
+            var acc = NorenStores.entityStore.GetClientInfo(text);
 
             if (acc != null)
             {
                 SetAccount(acc.AcId, true, string.Empty);
-                NorenStores.entityStore.DefaultAccountId = acc.AcId;
+                NorenStores.entityStore.defaultClientId = acc.AcId;
                 GetValueChangedAction()?.Invoke();
                 return;
             }
@@ -768,7 +768,7 @@ namespace SyvaDex.CustomControls
             // does not run the request again for the same entry.
             SetItemSelected(true);
             searchModel.toolTip = null;
-            NorenStores.entityStore.RequestClient(text);
+            NorenStores.entityStore.QueryClientInfo(text);
         }
 
         /// <summary>
@@ -818,7 +818,7 @@ namespace SyvaDex.CustomControls
                         return;
                     }
 
-                    var account = NorenStores.entityStore.GetAccount(response.AcctId);
+                    var account = NorenStores.entityStore.GetClientInfo(response.AcctId);
 
                     if (account == null)
                     {

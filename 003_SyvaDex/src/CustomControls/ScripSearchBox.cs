@@ -599,7 +599,7 @@ namespace SyvaDex.CustomControls
                 if (string.IsNullOrEmpty(this.mpp.Text) || string.IsNullOrEmpty(this.Token))
                     return null;
                 else
-                    return SyvaDex.ScripsStore.xyu(Exchange + ":" + Token);
+                    return SyvaDex.ScripsStore.GetByTokenKey(Exchange + "|" + Token);
             }
             if (this.mpf != null)
                 return (SyvaDex.UFT_Stores.MarketWatchItem)this.mpf;
@@ -624,14 +624,14 @@ namespace SyvaDex.CustomControls
         {
             if (string.IsNullOrEmpty(exchange) || string.IsNullOrEmpty(token))
                 return;
-            SetScrip(exchange + ":" + token, update);
+            SetScrip(exchange + "|" + token, update);
         }
 
         public void SetScrip(string h, bool l)
         {
             if (string.IsNullOrEmpty(h))
                 return;
-            SyvaDex.UFT_Stores.MarketWatchItem e_WatchScrip_Item = SyvaDex.ScripsStore.xyu(h);
+            SyvaDex.UFT_Stores.MarketWatchItem e_WatchScrip_Item = SyvaDex.ScripsStore.GetByTokenKey(h);
             this.SetScrip(e_WatchScrip_Item, l);
         }
 

@@ -51,7 +51,7 @@ namespace SyvaDex.UFT_Stores
                     LineOwnerUserId = item.LineOwnUserId
                 };
 
-                DataValidator.ValidateRequest(cancel_line);
+                DataValidator.SetTimeStamp(cancel_line);
                 BluOrdBroker.BluCancelLine(cancel_line);
             }
         }
@@ -88,7 +88,7 @@ namespace SyvaDex.UFT_Stores
                     SubLineOwnerUserId = item.SubLineOwnUserId,
                     SubLineOrderId = MilaBex.UFT_Convertor.GetULongValue(item.SubLineOrdId)
                 };
-                DataValidator.ValidateRequest(cancel_subline);
+                DataValidator.SetTimeStamp(cancel_subline);
 
                 var islastitem = (i == accept_partialfill_orders.Count - 1);
                 BluOrdBroker.BluCancelSubLine(cancel_subline, new OnResponse(NorenStores.ResponseHandler.HandleSubLineAcceptCancelResponse), islastitem);
@@ -200,7 +200,7 @@ namespace SyvaDex.UFT_Stores
                 if (order.BktOwnUserId != NorenStores.userData.LoggedInUser)
                     cancel_forday.CancelledBy = NorenStores.userData.LoggedInUser;
 
-                DataValidator.ValidateRequest(cancel_forday);
+                DataValidator.SetTimeStamp(cancel_forday);
                 // OrdSrc is assigned after ValidateRequest runs on the request.
                 cancel_forday.OrdSrc = UFTConstants.NOREN_MOBILE;
                 BluOrdBroker.BluDoneFortheday(cancel_forday);
@@ -652,7 +652,7 @@ namespace SyvaDex.UFT_Stores
             foreach (var rowHandle in selectedRowHandles)
             {
                 order = rowHandle.Row as BluBookItem;
-                if (order != null && DataValidator.IsBasketCancelValid(order, ref invalidInfo, true))
+                if (order != null && DataValidator.CheckBasketAccessForCancel(order, ref invalidInfo, true))
                 {
                     validOrders.Add(order);
                 }
@@ -695,7 +695,7 @@ namespace SyvaDex.UFT_Stores
                 if (basket.BktOwnUserId != NorenStores.userData.LoggedInUser)
                     cancel_basket.CancelledBy = NorenStores.userData.LoggedInUser;
 
-                DataValidator.ValidateRequest(cancel_basket);
+                DataValidator.SetTimeStamp(cancel_basket);
                 BluOrdBroker.BluCancelBasket(new OnResponse(NorenStores.ResponseHandler.HandleCancelBasketResponse), cancel_basket);
             }
         }
@@ -866,7 +866,7 @@ namespace SyvaDex.UFT_Stores
                         invalidInfo = "Unable to find basket order id: " + lineitem.BasketOrdId;
                         UFT_Helper.ShowLogMessage(invalidInfo, string.Empty, NorenConstants.LogMsgType.Alert);
                     }
-                    else if (DataValidator.IsBasketCancelValid(order, ref invalidInfo, true))
+                    else if (DataValidator.CheckBasketAccessForCancel(order, ref invalidInfo, true))
                     {
                         validOrders.Add(order);
                     }
@@ -908,7 +908,7 @@ namespace SyvaDex.UFT_Stores
                 if (basket.BktOwnUserId != NorenStores.userData.LoggedInUser)
                     cancel_basket.CancelledBy = NorenStores.userData.LoggedInUser;
 
-                DataValidator.ValidateRequest(cancel_basket);
+                DataValidator.SetTimeStamp(cancel_basket);
                 BluOrdBroker.BluCancelBasket(new OnResponse(NorenStores.ResponseHandler.HandleCancelBasketResponse), cancel_basket);
             }
         }
@@ -1135,7 +1135,7 @@ namespace SyvaDex.UFT_Stores
                         NotificationKey = "Hold_basket:" + request.BasketOrderId;
                     }
 
-                    DataValidator.ValidateRequest(request);
+                    DataValidator.SetTimeStamp(request);
                     BluReqBroker.SendHoldUnholdReq(request, NotificationKey);
                 }
             }
@@ -1238,7 +1238,7 @@ namespace SyvaDex.UFT_Stores
                     }
                     #endregion
 
-                    DataValidator.ValidateRequest(request);
+                    DataValidator.SetTimeStamp(request);
                     BluReqBroker.SendHoldUnholdReq(request, NotificationKey);
                 }
             }
@@ -1486,11 +1486,11 @@ namespace SyvaDex.UFT_Stores
             {
                 if (cachedvalue == UFTConstants.Nillable)
                 {
-                    matchItem = ScripsStore.BluGetScrip(selectedScrip?.ScripInfo?.UniqueKey, String.Empty);
+                    matchItem = ScripsStore.GetPeerOnExch(selectedScrip?.ScripInfo?.UniqueKey, String.Empty);
                 }
                 else
                 {
-                    matchItem = ScripsStore.BluGetScrip(selectedScrip?.ScripInfo.UniqueKey, cachedvalue);
+                    matchItem = ScripsStore.GetPeerOnExch(selectedScrip?.ScripInfo.UniqueKey, cachedvalue);
                 }
 
             }
@@ -1513,7 +1513,7 @@ namespace SyvaDex.UFT_Stores
             List<MarketWatchItem> lstItems;
             MarketWatchItem firstContract = null;
 
-            lstItems = ScripsStore.BluGetScrips(exchseg, symbolname);
+            lstItems = ScripsStore.GetBySymbol(exchseg, symbolname);
             if (lstItems != null)
             {
                 if (!string.IsNullOrEmpty(expiry))

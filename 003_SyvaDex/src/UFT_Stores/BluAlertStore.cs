@@ -320,7 +320,7 @@ namespace SyvaDex.UFT_Stores
             MarketWatchItem NseData = null;
             MarketWatchItem BseData = null;
             List<MarketWatchItem> marketWatchItems = new List<MarketWatchItem>();
-            var scripMasterData = ScripsStore.GetScripDataFromScripMaster(UniqueKey);
+            var scripMasterData = ScripsStore.GetPeers(UniqueKey);
             if (scripMasterData != null)
             {
                 // An empty scrip master result still adds two null slots below. Callers that index
@@ -1383,7 +1383,7 @@ namespace SyvaDex.UFT_Stores
                         {
                             // The BSE counterpart is looked up by unique key and skipped when it
                             // has no token.
-                            MarketWatchItem BScripsDetails = ScripsStore.GetScripDetailbyexc(LineItem?.ScripInfo?.ScripInfo?.UniqueKey, ExchangeTypes.BSE);
+                            MarketWatchItem BScripsDetails = ScripsStore.GetPeerOnExch(LineItem?.ScripInfo?.ScripInfo?.UniqueKey, ExchangeTypes.BSE);
                             if (!string.IsNullOrEmpty(BScripsDetails?.ScripInfo?.Token))
                             {
                                 UpdateOrderCancelled(BluAlert, LineItem, BScripsDetails?.Exchange, BScripsDetails?.ScripInfo?.Token);

@@ -324,7 +324,7 @@ namespace SyvaDex.UFT_Stores
     }
     private MarketWatchItem GetWatchItemInfo(string seg, string tradingSymbol)
     {
-      return ScripsStore.GetScripData(seg, tradingSymbol);
+      return ScripsStore.GetByTradingSymbol(seg, tradingSymbol);
     }
   }
   /// <summary>

@@ -21,6 +21,7 @@ using static MilaBex.NorenConstants;
 using static MilaBex.UFT_Convertor;
 using static SyvaDex.UFT_Windows.NotifyManager;
 using static SyvaDex.UFT_Helper;
+using Constants = MilaBex.Constants;
 
 #endregion
 
@@ -383,7 +384,7 @@ namespace SyvaDex.UFT_Stores
 
         private MarketWatchItem? GetSpecifiedScripForLines(string strScripSeg, string strScripName)
         {
-            return ScripsStore.GetWatchScrip(strScripSeg, strScripName);
+            return ScripsStore.GetByTradingSymbol(strScripSeg, strScripName);
         }
 
         public void RaiseBluAlert(BluAlert oResp)
@@ -562,7 +563,7 @@ namespace SyvaDex.UFT_Stores
             {
                 if (oBaskBookItem.BktOwnUserId == qws.LoggedInUser)
                 {
-                    if (oBaskBookItem.ExecType == Constants.GetDescription(OrderStatus.REJECTION) || oBaskBookItem.BasketStatus == Constants.GetDescription(OrderStatus.BASKET_REJECTED))
+                    if (oBaskBookItem.ExecType == NorenConstants.GetDescription(OrderStatus.REJECTION) || oBaskBookItem.BasketStatus == NorenConstants.GetDescription(OrderStatus.BASKET_REJECTED))
                     {
                         // Toast, sound and popup each follow the saved setting. The status-bar log
                         // is written even when no setting exists.
@@ -730,7 +731,7 @@ namespace SyvaDex.UFT_Stores
             // fields keep their previous values across partial updates.
             if (oResp.ShouldSerializeSubLineStatus())
             {
-                blssub.SubLineStatus = Constants.GetDescription((OrderStatus)oResp.SubLineStatus);
+                blssub.SubLineStatus = NorenConstants.GetDescription((OrderStatus)oResp.SubLineStatus);
             }
             if (oResp.ShouldSerializeLineOrderId())
             {

@@ -66,7 +66,7 @@ namespace SyvaDex.UFT_Stores
                 else
                     item.SecondaryProtectionPrice = null;
                 if (!string.IsNullOrWhiteSpace(aedata.Algoexec.Product))
-                    item.lineProduct = ExchProd_Data.get_Prod_Description(aedata.Algoexec.Product, NorenConstants.UFTDataForm.ALGO);
+                    item.lineProduct = ExchProd_Data.ConvertProduct(aedata.Algoexec.Product, NorenConstants.UFTDataForm.ALGO);
 
                 // SL-LMT lines take their algo price from GetSlLimitAlgoPrice; every other price
                 // type converts PriceToFill from paisa directly.
@@ -157,7 +157,7 @@ namespace SyvaDex.UFT_Stores
                 item.AlgoExeState = DataValidator.get_Algo_Message(aedata.Extalgoexec.MsgFlag);
 
                 if (!string.IsNullOrWhiteSpace(aedata.Extalgoexec.Product))
-                    item.lineProduct = ExchProd_Data.get_Prod_Description(aedata.Extalgoexec.Product, NorenConstants.UFTDataForm.ALGO);
+                    item.lineProduct = ExchProd_Data.ConvertProduct(aedata.Extalgoexec.Product, NorenConstants.UFTDataForm.ALGO);
 
                 // When the external algo omits AlgoStatus, the status falls back to the text for
                 // its message flag; if neither is present the old status stays.
@@ -646,20 +646,20 @@ namespace SyvaDex.UFT_Stores
                     // unallocated parents must pass two checks before cancelling.
                     if (item.UnAllocatedQty != item.Qtytofill)
                     {
-                        if (!DataValidator.isLineCancelPending(item, isSingle, true, false))
+                        if (!DataValidator.CanSweepLine(item, isSingle, true, false))
                             continue;
                     }
                     else
                     {
-                        if (!DataValidator.isLineCancelPending(item, isSingle, true, true, false, false))
+                        if (!DataValidator.CanAllocateLine(item, isSingle, true, true, false, false))
                             continue;
-                        if (!DataValidator.isLineCancelPending(item, isSingle, true, false))
+                        if (!DataValidator.CanSweepLine(item, isSingle, true, false))
                             continue;
                     }
                 }
                 else
                 {
-                    if (!DataValidator.isLineCancelPending(item, isSingle, true, true, false, false))
+                    if (!DataValidator.CanAllocateLine(item, isSingle, true, true, false, false))
                         continue;
                 }
 
@@ -718,20 +718,20 @@ namespace SyvaDex.UFT_Stores
                 {
                     if (item.UnAllocatedQty != item.Qtytofill)
                     {
-                        if (!DataValidator.isLineCancelPending(item, isSingle, false, true))
+                        if (!DataValidator.CanSweepLine(item, isSingle, false, true))
                             continue;
                     }
                     else
                     {
-                        if (!DataValidator.isLineCancelPending(item, isSingle, true, false, true, false))
+                        if (!DataValidator.CanAllocateLine(item, isSingle, true, false, true, false))
                             continue;
-                        if (!DataValidator.isLineCancelPending(item, isSingle, false, true))
+                        if (!DataValidator.CanSweepLine(item, isSingle, false, true))
                             continue;
                     }
                 }
                 else
                 {
-                    if (!DataValidator.isLineCancelPending(item, isSingle, true, false, true, false))
+                    if (!DataValidator.CanAllocateLine(item, isSingle, true, false, true, false))
                         continue;
                 }
 

@@ -422,7 +422,7 @@ internal sealed partial class BluStore
         if (GeneralConvertor.GetLongValue(lineOrderItem.SubLineOrdId) > 0)
         {
             long num = 0L;
-            num = ((!(NorenStores.bluStore.getLineOrderItem(lineOrderItem.BasketOrdId, lineOrderItem.LineOrdId, string.Empty) is LineBookItem lineBookItem) || lineBookItem.UnAllocatedQty <= 0) ? 0 : lineBookItem.UnAllocatedQty);
+            num = ((!(NorenStores.bluStore.GetBluBkLine(lineOrderItem.BasketOrdId, lineOrderItem.LineOrdId, string.Empty) is LineBookItem lineBookItem) || lineBookItem.UnAllocatedQty <= 0) ? 0 : lineBookItem.UnAllocatedQty);
             algoBasketOrderInfo.ParentUnAlocQty = num;
         }
 
@@ -570,7 +570,7 @@ internal sealed partial class BluStore
         PluginParameters pluginParameters = new PluginParameters();
         pluginParameters.Add("BluIfos", algoBasketOrderInfos);
         pluginParameters.Add("IfIsNormalOrBLockAlgoWindow", noramlOrBlockAlgoWindow);
-        UFT_Invoker.invokeRegionAction("BLU-ALGO-MSG-REGION", pluginParameters);
+        UFT_Invoker.InvokePlugin("BLU-ALGO-MSG-REGION", pluginParameters);
     }
 
     private void openAlgoMsgWindowInRegion(AlgoBasketOrderInfo algoBasketOrderInfo)
@@ -599,7 +599,7 @@ internal sealed partial class BluStore
 
         PluginParameters pluginParameters = new PluginParameters();
         pluginParameters.Add("AlgoMsgInfo", algoBasketOrderInfos);
-        UFT_Invoker.invokeRegionAction("ALGO-MSG-REGION", pluginParameters);
+        UFT_Invoker.InvokePlugin("ALGO-MSG-REGION", pluginParameters);
     }
 
     public void openTEA_StratVariantSpecificAlgoMsgWindow(LineBookItem lineOrder)
@@ -612,7 +612,7 @@ internal sealed partial class BluStore
         PluginParameters pluginParameters = new PluginParameters();
         // The region receives "AlgoName_Pid" as a single string.
         pluginParameters.Add("TEA-SHOW-SUBGROUP-ALGO-SPECIFIC-VARIANT", lineOrder.AlgoName + "_" + lineOrder.Pid);
-        UFT_Invoker.invokeRegionAction("ALGO-MSG-REGION", pluginParameters);
+        UFT_Invoker.InvokePlugin("ALGO-MSG-REGION", pluginParameters);
     }
 
     public void suspendResumeAlgoOrdersForPID(LineBookItem lineOrder, bool bSuspend)
@@ -634,7 +634,7 @@ internal sealed partial class BluStore
         PluginParameters pluginParameters = new PluginParameters();
         // The region receives "Pid_SUSPEND" or "Pid_RESUME".
         pluginParameters.Add("TEA-PID-SUSP-RESUME-ALGO-ORDERS", lineOrder.Pid + "_" + text);
-        UFT_Invoker.invokeRegionAction("ALGO-MSG-REGION", pluginParameters);
+        UFT_Invoker.InvokePlugin("ALGO-MSG-REGION", pluginParameters);
     }
 
     public void forceUpdatedTEA_Params(List<ScripData> scripData)
@@ -647,7 +647,7 @@ internal sealed partial class BluStore
 
         PluginParameters pluginParameters = new PluginParameters();
         pluginParameters.Add("TEA-UPDATE-SCRIPS", scripData);
-        UFT_Invoker.invokeRegionAction("ALGO-MSG-REGION", pluginParameters);
+        UFT_Invoker.InvokePlugin("ALGO-MSG-REGION", pluginParameters);
     }
 
     public void cacheTokensForProOrders(string token)

@@ -72,7 +72,7 @@ namespace SyvaDex.UFT_Stores
 
                         if (!ValidatePriceFilledByMaxLP(priceFilled, basketItem)) { return; }
 
-                        if (!DataValidator.ValidateQtyTo(quantityFilled.ToString()))
+                        if (!DataValidator.IsValidQty(quantityFilled.ToString()))
                         {
                             UFT_Helper.ShowLogMessage("Basket: " + basketItem.BasketOrdId + " is invalid.");
                             return;
@@ -84,7 +84,7 @@ namespace SyvaDex.UFT_Stores
                             return;
                         }
 
-                        if (!DataValidator.ValidatePriceTo(priceFilled.ToString(), basketItem.ScripInfo.ScripInfo))
+                        if (!DataValidator.IsValidPrice(priceFilled.ToString(), basketItem.ScripInfo.ScripInfo))
                         {
                             UFT_Helper.ShowLogMessage(null, "Invalid Price...!");
                             return;
@@ -116,19 +116,19 @@ namespace SyvaDex.UFT_Stores
                         basketOrderParams.ExchSeg = "BSE";
                         basketOrderParams.TradingSymbol = basketItem.TradSym;
 
-                        if (!DataValidator.ValidateQtyTo(marketQtyFilled.ToString()))
+                        if (!DataValidator.IsValidQty(marketQtyFilled.ToString()))
                         {
                             UFT_Helper.ShowLogMessage("Basket: " + basketItem.BasketOrdId + " is invalid.");
                             return;
                         }
 
-                        if (!DataValidator.ValidateActualQtyToFill(marketQtyFilled.ToString(), basketItem.ScripInfo.ScripInfo))
+                        if (!DataValidator.CheckLotSize(marketQtyFilled.ToString(), basketItem.ScripInfo.ScripInfo, string.Empty, false))
                         {
                             UFT_Helper.ShowLogMessage("Basket: " + basketItem.BasketOrdId + ", Valid quantity is " + marketQtyFilled.ToString() + ", and multiple of " + basketItem.ScripInfo.LotSize);
                             return;
                         }
 
-                        if (!DataValidator.ValidatePriceTo(marketPriceFilled.ToString(), basketItem.ScripInfo.ScripInfo))
+                        if (!DataValidator.IsValidPrice(marketPriceFilled.ToString(), basketItem.ScripInfo.ScripInfo))
                         {
                             UFT_Helper.ShowLogMessage(null, "Invalid Price...!");
                             return;
@@ -156,19 +156,19 @@ namespace SyvaDex.UFT_Stores
                 basketOrderParams.TradingSymbol = basketItem.TradSym;
                 basketOrderParams.Segment = basketItem.ScripInfo.ScripInfo?.Segment;
 
-                if (!DataValidator.ValidateQtyTo(quantityFilled.ToString()))
+                if (!DataValidator.IsValidQty(quantityFilled.ToString()))
                 {
                     UFT_Helper.ShowLogMessage("Basket: " + basketItem.BasketOrdId + " is invalid.");
                     return;
                 }
 
-                if (!DataValidator.ValidateActualQtyToFill(quantityFilled.ToString(), basketItem.ScripInfo.ScripInfo))
+                if (!DataValidator.CheckLotSize(quantityFilled.ToString(), basketItem.ScripInfo.ScripInfo, string.Empty, false))
                 {
                     UFT_Helper.ShowLogMessage("Basket: " + basketItem.BasketOrdId + ", Valid quantity is " + quantityFilled.ToString() + ", and multiple of " + basketItem.ScripInfo.LotSize);
                     return;
                 }
 
-                if (!DataValidator.ValidatePriceTo(priceFilled.ToString(), basketItem.ScripInfo.ScripInfo))
+                if (!DataValidator.IsValidPrice(priceFilled.ToString(), basketItem.ScripInfo.ScripInfo))
                 {
                     UFT_Helper.ShowLogMessage(null, "Invalid Price...!");
                     return;
@@ -228,19 +228,19 @@ namespace SyvaDex.UFT_Stores
 
                         if (!ValidatePriceFilledByMaxLP(priceFilled, basketLineItem)) { return; }
 
-                        if (!DataValidator.ValidateQtyTo(quantityFilled.ToString()))
+                        if (!DataValidator.IsValidQty(quantityFilled.ToString()))
                         {
                             UFT_Helper.ShowLogMessage("Basket order: " + basketLineItem.BasketOrdId + " line: "+basketLineItem.LineOrdId + " is invalid.");
                             return;
                         }
 
-                        if (!DataValidator.ValidateActualQtyToFill(quantityFilled.ToString(), basketLineItem.ScripInfo.ScripInfo))
+                        if (!DataValidator.CheckLotSize(quantityFilled.ToString(), basketLineItem.ScripInfo.ScripInfo, string.Empty, false))
                         {
                             UFT_Helper.ShowLogMessage("Basket order: " + basketLineItem.BasketOrdId + " line: "+ basketLineItem.LineOrdId + ", Valid quantity is " + quantityFilled.ToString() + ", and multiple of " + basketLineItem.ScripInfo.LotSize);
                             return;
                         }
 
-                        if (!DataValidator.ValidatePriceTo(priceFilled.ToString(), basketLineItem.ScripInfo.ScripInfo))
+                        if (!DataValidator.IsValidPrice(priceFilled.ToString(), basketLineItem.ScripInfo.ScripInfo))
                         {
                             UFT_Helper.ShowLogMessage(null, "Invalid Price...!");
                             return;
@@ -264,19 +264,19 @@ namespace SyvaDex.UFT_Stores
                         basketOrderParams.ExchSeg = "BSE";
                         basketOrderParams.TradingSymbol = basketLineItem.TradSym;
 
-                        if (!DataValidator.ValidateQtyTo(marketQtyFilled.ToString()))
+                        if (!DataValidator.IsValidQty(marketQtyFilled.ToString()))
                         {
                             UFT_Helper.ShowLogMessage("Basket order: " + basketLineItem.BasketOrdId + " line: "+basketLineItem.LineOrdId + " is invalid.");
                             return;
                         }
 
-                        if (!DataValidator.ValidateActualQtyToFill(marketQtyFilled.ToString(), basketLineItem.ScripInfo.ScripInfo))
+                        if (!DataValidator.CheckLotSize(marketQtyFilled.ToString(), basketLineItem.ScripInfo.ScripInfo, string.Empty, false))
                         {
                             UFT_Helper.ShowLogMessage("Basket order: " + basketLineItem.BasketOrdId + " line: "+ basketLineItem.LineOrdId + ", Valid quantity is " + marketQtyFilled.ToString() + ", and multiple of " + basketLineItem.ScripInfo.LotSize);
                             return;
                         }
 
-                        if (!DataValidator.ValidatePriceTo(marketPriceFilled.ToString(), basketLineItem.ScripInfo.ScripInfo))
+                        if (!DataValidator.IsValidPrice(marketPriceFilled.ToString(), basketLineItem.ScripInfo.ScripInfo))
                         {
                             UFT_Helper.ShowLogMessage(null, "Invalid Price...!");
                             return;
@@ -301,7 +301,7 @@ namespace SyvaDex.UFT_Stores
                 basketOrderParams.TradingSymbol = basketLineItem.TradSym;
                 basketOrderParams.Segment = basketLineItem.ScripInfo.ScripInfo?.Segment;
 
-                if (!DataValidator.ValidateQtyTo(quantityFilled.ToString()))
+                if (!DataValidator.IsValidQty(quantityFilled.ToString()))
                 {
                     UFT_Helper.ShowLogMessage("Basket order: " + basketLineItem.BasketOrdId + " line: "+basketLineItem.LineOrdId + " is invalid.");
                     return;
@@ -313,7 +313,7 @@ namespace SyvaDex.UFT_Stores
                     return;
                 }
 
-                if (!DataValidator.ValidatePriceTo(priceFilled.ToString(), basketLineItem.ScripInfo.ScripInfo))
+                if (!DataValidator.IsValidPrice(priceFilled.ToString(), basketLineItem.ScripInfo.ScripInfo))
                 {
                     UFT_Helper.ShowLogMessage(null, "Invalid Price...!");
                     return;
@@ -691,21 +691,21 @@ namespace SyvaDex.UFT_Stores
 
         public ObservableCollection<AggFillsInfoItem> CollectionOfFwdFillItems
         {
-            get { return adhh; }
+            get { return _AggFillsInfoItemLinebyOrderId; }
         }
         
         public void SetCollectionOfFwdFillItems(ObservableCollection<AggFillsInfoItem> value)
         {
-            this.adhh = value;
+            this._AggFillsInfoItemLinebyOrderId = value;
         }
 
         public Dictionary<string, AggFillsInfoItem> PositionsInSymbol
         {
-            get { return adhi; }
+            get { return _AggFillsInfoItemLinebyUniqueId; }
         }
         public void SetPositionsInSymbol(Dictionary<string, AggFillsInfoItem> value)
         {
-            this.adhi = value;
+            this._AggFillsInfoItemLinebyUniqueId = value;
         }
     }
 }

@@ -904,7 +904,7 @@ namespace SyvaDex.UFT_Stores
                     }
                     if (instance.Popup)
                     {
-                        UFT_Helper.ShowMessageBox(null, MultiPopUpCategory.SubLineOrderRedrive, $"ReDrive-LID:{lid},Msg:{text},BID:{bid}", NorenConstants.IconType.Important);
+                        UFT_Helper.ShowPopUpMessage(null, MultiPopUpCategory.SubLineOrderRedrive, $"ReDrive-LID:{lid},Msg:{text},BID:{bid}", NorenConstants.IconType.Important);
                     }
                 }
             }
@@ -923,7 +923,7 @@ namespace SyvaDex.UFT_Stores
                     }
                     if (instance.Popup)
                     {
-                        UFT_Helper.ShowMessageBox(null, MultiPopUpCategory.OrderRedrive, $"ReDrive-LID:{lid},Msg:{text},BID:{bid}", NorenConstants.IconType.Important);
+                        UFT_Helper.ShowPopUpMessage(null, MultiPopUpCategory.OrderRedrive, $"ReDrive-LID:{lid},Msg:{text},BID:{bid}", NorenConstants.IconType.Important);
                     }
                 }
             }
@@ -954,7 +954,7 @@ namespace SyvaDex.UFT_Stores
                 }
                 if (instance.Popup)
                 {
-                    UFT_Helper.ShowMessageBox(null, MultiPopUpCategory.OrderStatus, text, NorenConstants.IconType.Important);
+                    UFT_Helper.ShowPopUpMessage(null, MultiPopUpCategory.OrderStatus, text, NorenConstants.IconType.Important);
                 }
             }
         }
@@ -986,7 +986,7 @@ namespace SyvaDex.UFT_Stores
                     }
                     if (instance.Popup)
                     {
-                        UFT_Helper.ShowMessageBox(null, MultiPopUpCategory.DedicatedSuccessOrderStatus, text, NorenConstants.IconType.Important);
+                        UFT_Helper.ShowPopUpMessage(null, MultiPopUpCategory.DedicatedSuccessOrderStatus, text, NorenConstants.IconType.Important);
                     }
                 }
             }
@@ -1005,7 +1005,7 @@ namespace SyvaDex.UFT_Stores
                     }
                     if (instance.Popup)
                     {
-                        UFT_Helper.ShowMessageBox(null, MultiPopUpCategory.DedicatedFailedOrderStatus, text, NorenConstants.IconType.Important);
+                        UFT_Helper.ShowPopUpMessage(null, MultiPopUpCategory.DedicatedFailedOrderStatus, text, NorenConstants.IconType.Important);
                     }
                 }
             }

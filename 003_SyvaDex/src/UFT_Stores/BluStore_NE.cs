@@ -239,22 +239,22 @@ namespace SyvaDex.UFT_Stores
             // line record is looked up with the same arguments.
             if (GeneralConvertor.GetLongValue(strAlgoQty) <= 0)
             {
-                bty = aiwi(sAcctId);
+                bty = GetBluBkLines(sAcctId);
 
                 if (bty == null)
                 {
                     return null;
                 }
-                return adhj(bty, null);
+                return convertItemToAlgoOrderInfoForBluBlock(bty, null);
             }
             else
             {
-                LineBookItem lty = adhj(sAcctId, strAlgoQty, sSubOrderNum);
+                LineBookItem lty = GetBluBkLine(sAcctId, strAlgoQty, sSubOrderNum);
                 if (lty == null)
                 {
                     return null;
                 }
-                return aiwu(lty, null);
+                return convertItemToAlgoOrderInfoForBluBlock(lty, null);
             }
         }
 
@@ -267,7 +267,7 @@ namespace SyvaDex.UFT_Stores
             BluBookItem bty = null;
             if (GeneralConvertor.GetLongValue(strAlgoQty) <= 0)
             {
-                bty = aiwi(sAcctId);
+                bty = GetBluBkLines(sAcctId);
                 if (bty == null)
                 {
                     return false;
@@ -284,7 +284,7 @@ namespace SyvaDex.UFT_Stores
                     subOrdNum = string.Empty;
                 }
 
-                LineBookItem lty = adhj(sAcctId, strAlgoQty, subOrdNum);
+                LineBookItem lty = GetBluBkLine(sAcctId, strAlgoQty, subOrdNum);
                 if (lty == null)
                 {
                     return false;
@@ -308,11 +308,11 @@ namespace SyvaDex.UFT_Stores
             lTotalQty = GeneralConvertor.GetLongValue(strAlgoQty);
             if (GeneralConvertor.GetLongValue(sBaskOrdID) <= 0)
             {
-                bty = aiwi(sAcctId);
+                bty = GetBluBkLines(sAcctId);
             }
             else
             {
-                lty = adhj(sAcctId, sBaskOrdID, sLineOrdID);
+                lty = GetBluBkLine(sAcctId, sBaskOrdID, sLineOrdID);
             }
 
             if (!string.IsNullOrWhiteSpace(strAlgoQty))
@@ -548,7 +548,7 @@ namespace SyvaDex.UFT_Stores
                             bParams.NorenTimeStamp = (ulong)timestamp;
                             bParams.NorenNsecs = (ulong)nsecs;
                             BluOrdBroker.BluModifyBasketSubLineAssignedUser(NorenStores.NorenBlu_Handler.rfl, bParams);
-                            NorenStores.bluStore.adhk($"Sent Notification for BluId:{line.BasketOrdId}:{line.LineOrdId}", false, false);
+                            NorenStores.bluStore.SetQtyPriceForNextOrder($"Sent Notification for BluId:{line.BasketOrdId}:{line.LineOrdId}", false, false);
                         }
                     }
                 }
@@ -558,7 +558,7 @@ namespace SyvaDex.UFT_Stores
         public void InvokeLineExecution(LineBookItem lineBookItem)
         {
             if (lineBookItem == null) { return; };
-            if (!DataValidator.mnm(lineBookItem, true, true, false, false, true))
+            if (!DataValidator.CanAllocateLine(lineBookItem, true, true, false, false, true))
             {
                 return;
             }
@@ -569,22 +569,22 @@ namespace SyvaDex.UFT_Stores
                 {
                     if (lineBookItem.TransType == BluHandler.Buy)
                     {
-                        UFT_Invoker.acod(lineBookItem, true, false, true);
+                        UFT_Invoker.InvokeOrderPage1_BLU(lineBookItem, true, false, true);
                     }
                     else
                     {
-                        UFT_Invoker.acod(lineBookItem, false, false, true);
+                        UFT_Invoker.InvokeOrderPage1_BLU(lineBookItem, false, false, true);
                     }
                 }
                 else if (ExchangePref.IsEqtInteropExch(lineBookItem.ExchSeg))
                 {
                     if (lineBookItem.TransType == BluHandler.Buy)
                     {
-                        UFT_Invoker.acod(lineBookItem, true);
+                        UFT_Invoker.InvokeBLOrderPage(lineBookItem, true);
                     }
                     else
                     {
-                        UFT_Invoker.acod(lineBookItem, false);
+                        UFT_Invoker.InvokeBLOrderPage(lineBookItem, false);
                     }
                 }
                 else
@@ -777,7 +777,7 @@ namespace SyvaDex.UFT_Stores
                 InvokeLineExecution(null);
                 return;
             }
-            if (!DataValidator.mnm(lineBookItem, true, true, false, false, false))
+            if (!DataValidator.CanAllocateLine(lineBookItem, true, true, false, false, false))
             {
                 return;
             }
@@ -787,27 +787,27 @@ namespace SyvaDex.UFT_Stores
             if (lineBookItem.ExchSeg == BluHandler.Equities && lineBookItem.bAllowAlgoOperation && lineBookItem.ExeVenue == BluHandler.Nse)
             {
                 venueItem.aemb(lineBookItem, BluHandler.Nse);
-                UFT_Invoker.acoe(venueItem, isBuy, false);
+                UFT_Invoker.InvokeOrderPage1_BLU(venueItem, isBuy, false);
                 return;
             }
             if (lineBookItem.ExchSeg == BluHandler.Equities && lineBookItem.bAllowAlgoOperation && lineBookItem.ExeVenue == BluHandler.nse)
             {
                 venueItem.aemb(lineBookItem, BluHandler.nse);
-                UFT_Invoker.acoe(venueItem, isBuy, false);
+                UFT_Invoker.InvokeOrderPage1_BLU(venueItem, isBuy, false);
                 return;
             }
             if (lineBookItem.ExchSeg == BluHandler.Equities)
             {
-                UFT_Invoker.acod(lineBookItem, isBuy, false, false);
+                UFT_Invoker.InvokeOrderPage1_BLU(lineBookItem, isBuy, false, false);
                 return;
             }
             // For non-equity rows, the algo flag chooses between the two entry paths.
             if (lineBookItem.bAllowAlgoOperation)
             {
-                UFT_Invoker.acoe(lineBookItem, isBuy, false);
+                UFT_Invoker.InvokeOrderPage1_BLU(lineBookItem, isBuy, false);
                 return;
             }
-            UFT_Invoker.acod(lineBookItem, isBuy, false);
+            UFT_Invoker.InvokeOrderPage1(lineBookItem, isBuy, false);
         }
 
         public void ProcessSelectedLines(ObservableCollection<LineBookItem> lineBookItems, int operationType)

@@ -361,7 +361,7 @@ namespace SyvaDex.UFT_Stores
                 {
                     // errormsg keeps only what the validator last wrote, so it is shown only when
                     // exactly one row was selected.
-                    if (DataValidator.ValidateFillBookItemForAccountChange(foir, ref errormsg))
+                    if (DataValidator.CanModifyFill(foir, ref errormsg))
                     {
                         if (foir.Account == selectedAccount)
                         {
@@ -416,7 +416,7 @@ namespace SyvaDex.UFT_Stores
 
             foreach (FillBookItem foir in SelectedItems)
             {
-                if (DataValidator.ValidateTradeBust(foir, ref errormsg))
+                if (DataValidator.CanCancelFill(foir, ref errormsg))
                 {
                     if (foir.Account == selectedAccount)
                     {
@@ -554,10 +554,10 @@ namespace SyvaDex.UFT_Stores
                     // A side with zero quantity keeps its average price at 0 instead of dividing
                     // by zero.
                     if (buyQty != 0) { buyATP = buyATPAmt / buyQty; }
-                    StatusBarBuyATP = MilaBex.UFT_Convertor.GetDecimalPreci_Str(MilaBex.PriceConvertor.GetDblValWithPrec(buyATP), prec);
+                    StatusBarBuyATP = MilaBex.UFT_Convertor.GetDecimalPreci_Str(MilaBex.PriceConvertor.DecimalRoundOff(buyATP), prec);
 
                     if (sellQty != 0) { sellATP = sellATPAmt / sellQty; }
-                    StatusBarSellATP = MilaBex.UFT_Convertor.GetDecimalPreci_Str(MilaBex.PriceConvertor.GetDblValWithPrec(sellATP), prec);
+                    StatusBarSellATP = MilaBex.UFT_Convertor.GetDecimalPreci_Str(MilaBex.PriceConvertor.DecimalRoundOff(sellATP), prec);
 
                     // Net value is buy minus sell scaled by UFTConfig.BookCurrency; for example buys
                     // 1500 and sells 1000 with a factor of -1 give -500.

@@ -18,6 +18,7 @@ using OmsProtos;
 using SyvaDex;
 using static SyvaDex.NorenStores;
 using SyvaDex.Windows;
+using Constants = MilaBex.Constants;
 
 namespace SyvaDex.UFT_Stores;
 
@@ -141,7 +142,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
             g_isBlocked = true;
         }
 
-        if (UFT_Helper.IsFeatureBlocked(cDaywisePos))
+        if (!UFT_Helper.IsRoleEnabled(cDaywisePos))
         {
             DisableDaywise = true;
         }
@@ -199,7 +200,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
         RequestNumer++;
         string reqNumber = RequestNumer.ToString();
         GetAllPositions aPos = new GetAllPositions();
-        List<string>? EnabExch_List = ExchProd_Data.GetEnabledExchangeSegment(string.Empty);
+        List<string>? EnabExch_List = ExchProd_Data.GetExchangeList(string.Empty);
         if (EnabExch_List != null)
         {
             // Position groups EQT, FNO, COMM and CDSE are added when one of their member segments
@@ -252,10 +253,10 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
         foreach (string prod in LoginDetails.EnabledProducts)
         {
             if (string.IsNullOrEmpty(aPos.Product))
-                aPos.Product = ExchProd_Data.GetProductType(prod, UFTDataForm.Short);
+                aPos.Product = ExchProd_Data.ConvertProduct(prod, UFTDataForm.Short);
             else
             {
-                aPos.AuxProducts.Add(ExchProd_Data.GetProductType(prod, UFTDataForm.Short));
+                aPos.AuxProducts.Add(ExchProd_Data.ConvertProduct(prod, UFTDataForm.Short));
             }
         }
 
@@ -1632,7 +1633,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
             {
                 // Intraday and BO products are never squared off here. A single selection shows
                 // the reason, and bulk mode skips them silently.
-                if (pos.Product == ExchProd_Data.GetProductType(cInt, UFTDataForm.Long) || pos.Product == ExchProd_Data.GetProductType(cBO, UFTDataForm.Long))
+                if (pos.Product == ExchProd_Data.ConvertProduct(cInt, UFTDataForm.Long) || pos.Product == ExchProd_Data.ConvertProduct(cBO, UFTDataForm.Long))
                 {
                     if (showLogic)
                     {
@@ -1752,7 +1753,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
             }
             if (SelectedPositions != null)
             {
-                UFT_Invoker.ShowMultiProdConvWin(SelectedPositions, false);
+                UFT_Invoker.InvokeWindow_PayOffMulti(SelectedPositions, false);
             }
             else
             {
@@ -1778,11 +1779,11 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
                 var posItem = posItems[0];
                 if (LoginDetails.IsExchangeSegment(posItem.ExchSeg))
                 {
-                    UFT_Invoker.ShowMultiProdConvWin(posItem, false, true, false);
+                    UFT_Invoker.InvokeWindow_PositionsView(posItem, false, true, false);
                     return;
                 }
-                if (posItem.Product == ExchProd_Data.GetProductType(cInt, UFTDataForm.Long)
-                    || posItem.Product == ExchProd_Data.GetProductType(cBO, UFTDataForm.Long))
+                if (posItem.Product == ExchProd_Data.ConvertProduct(cInt, UFTDataForm.Long)
+                    || posItem.Product == ExchProd_Data.ConvertProduct(cBO, UFTDataForm.Long))
                 {
                     string msg = String.Format(Constants.INTRADAE_BO_CO_SQROF_MSG_FORMAT, posItem.Product);
                     UFT_Helper.ShowMessageBox(null, Constants.INFORMATION, msg, IconType.Error);
@@ -1793,7 +1794,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
                 {
                     Is_BulkConversion = true;
                 }
-                UFT_Invoker.ShowMultiProdConvWin(posItem, Is_BulkConversion);
+                UFT_Invoker.InvokeWindow_PayOffMain(posItem, Is_BulkConversion);
             }
             else
             {
@@ -1814,7 +1815,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
 
         // Each call opens a new viewer under an increasing numbered key, so the earlier viewer
         // stays open.
-        UFT_Invoker.CloseViwer(cGreekNeutralizer + pIndex.ToString());
+        UFT_Invoker.InvokeGreekNeural(cGreekNeutralizer + pIndex.ToString());
         GreekNeutralizerViewModel model = GreekStore.GetGreekViewerWin(cGreekNeutralizer + pIndex.ToString());
         if (model != null)
         {

@@ -643,7 +643,7 @@ namespace SyvaDex.UFT_Stores
         {
             bool isNew = false;
             var key = native.NorenOrdNum.ToString();
-            var ordType = NorenConstants.OrdType.MKT;
+            var ordType = OrdType.MKT;
             OrderBookItem orderBookItem = null;
             // Events that fail the ajcy segment check are dropped before any collection is locked
             // or touched.
@@ -672,7 +672,7 @@ namespace SyvaDex.UFT_Stores
 
             // Only a PriceType of exactly "LMT" gives OrdType.LMT. Anything else, including null
             // or other casing, is passed on as MKT.
-            ordType = native.PriceType != "LMT" ? NorenConstants.OrdType.MKT : NorenConstants.OrdType.LMT;
+            ordType = native.PriceType != "LMT" ? OrdType.MKT : OrdType.LMT;
             try
             {
                 // Known order: when aatp returns true, the parent and its legs move from the open
@@ -830,7 +830,7 @@ namespace SyvaDex.UFT_Stores
             foreach (var selectedItem in SelectedItems)
             {
                 if (selectedItem == null || string.IsNullOrEmpty(selectedItem.OrderNum) ||
-                    !DataValidator.mnm(selectedItem, ref str, false, true))
+                    !DataValidator.CanModifyOrder(selectedItem, ref str, false, true))
                 {
                     continue;
                 }
@@ -897,7 +897,7 @@ namespace SyvaDex.UFT_Stores
                 return;
             }
 
-            if(!DataValidator.mnm(SelectedItem, true))
+            if(!DataValidator.CanModifyOrder(SelectedItem, true))
             {
                 return;
             }
@@ -937,8 +937,8 @@ namespace SyvaDex.UFT_Stores
             NorenStores.orderEntryViewModel.FillOrderEntry(orderBookItem, flag);
             NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.orderEntryViewModel);
             winaowExt.ShowOrderEntry((UserControl)NorenStores.NorenWindows.orderEntry);
-            DataValidator.mnm(NorenStores.NorenWindows.orderEntry.ugc, NorenStores.NorenWindows.orderEntry.ugb, winaowExt);
-            UFT_Invoker.acod(winaowExt, false, null);
+            DataValidator.FocusPriceOrQty(NorenStores.NorenWindows.orderEntry.ugc, NorenStores.NorenWindows.orderEntry.ugb, winaowExt);
+            UFT_Invoker.InvokeWindow(winaowExt, false, null);
         }
 
         /// <summary>
@@ -986,7 +986,7 @@ namespace SyvaDex.UFT_Stores
                 return;
             }
 
-            if (!DataValidator.mnn(SelectedItem))
+            if (!DataValidator.CanReleaseOrder(SelectedItem))
             {
                 return;
             }
@@ -1005,7 +1005,7 @@ namespace SyvaDex.UFT_Stores
                 return;
             }
 
-            if (!DataValidator.mnn(SelectedItem))
+            if (!DataValidator.CanReleaseOrder(SelectedItem))
             {
                 return;
             }

@@ -391,12 +391,12 @@ namespace SyvaDex.UFT_Stores
             // model is touched.
             if (!DataValidator.IsValidOrderStatus(s, true)) return;
             OrderEntryWindow objOrWin = NorenStores.Views.OrderEntryWin;
-            bool bIsBuy = s.TransTypeCode == (int)TransType.Buy;
+            bool bIsBuy = s.TransTypeCode == (int)MilaBex.NorenConstants.TransType.Buy;
 
             // CNC and CNCA routing works as follows. An after-market AMO or a pending MMO goes to
             // the regular entry view. Any other AMO/MMO state is refused with a message. Anything
             // else goes to the CNC or the auction view.
-            if (s.Product == ExchProd_Data.GetProdText(UFT_IndTerms.sCNC, NorenConstants.UFTDataForm.Default) || s.Product == ExchProd_Data.GetProdText(UFT_IndTerms.sCNCA, NorenConstants.UFTDataForm.Default))
+            if (s.Product == ExchProd_Data.ConvertProduct(UFT_IndTerms.sCNC, NorenConstants.UFTDataForm.Default) || s.Product == ExchProd_Data.ConvertProduct(UFT_IndTerms.sCNCA, NorenConstants.UFTDataForm.Default))
             {
                 if (s.UIStatus == NorenConstants.GetDescription(NorenConstants.OrderStatus.AfterMarket) && s.SnoOrderType == UFTConstants.AMO)
                 {
@@ -407,7 +407,7 @@ namespace SyvaDex.UFT_Stores
                     NorenStores.OrdEntryVM.ModifyObOrdBckAfterMkt(s, bIsBuy);
                     NorenStores.OrdWindowVM.LoadOrderEntryWindow(NorenStores.OrdEntryVM);
                     objOrWin.LoadOrderEntryControl(NorenStores.Views.RegularOrdView);
-                    DataValidator.IsValidScripDetails(NorenStores.Views.RegularOrdView.txtScripDetail, NorenStores.Views.RegularOrdView.txtOrderEntryExgToken, objOrWin);
+                    DataValidator.FocusPriceOrQty(NorenStores.Views.RegularOrdView.txtScripDetail, NorenStores.Views.RegularOrdView.txtOrderEntryExgToken, objOrWin);
                 }
                 else if (s.UIStatus == NorenConstants.GetDescription(NorenConstants.OrderStatus.Pending) && s.SnoOrderType == UFTConstants.MMO)
                 {
@@ -416,7 +416,7 @@ namespace SyvaDex.UFT_Stores
                     NorenStores.OrdEntryVM.ModifyObOrdBckAfterMkt(s, bIsBuy);
                     NorenStores.OrdWindowVM.LoadOrderEntryWindow(NorenStores.OrdEntryVM);
                     objOrWin.LoadOrderEntryControl(NorenStores.Views.RegularOrdView);
-                    DataValidator.IsValidScripDetails(NorenStores.Views.RegularOrdView.txtScripDetail, NorenStores.Views.RegularOrdView.txtOrderEntryExgToken, objOrWin);
+                    DataValidator.FocusPriceOrQty(NorenStores.Views.RegularOrdView.txtScripDetail, NorenStores.Views.RegularOrdView.txtOrderEntryExgToken, objOrWin);
                 }
                 else if (s.SnoOrderType == UFTConstants.AMO || s.SnoOrderType == UFTConstants.MMO)
                 {
@@ -425,13 +425,13 @@ namespace SyvaDex.UFT_Stores
                         UFT_Helper.ShowMessageBox(null, BrineLor.CAPTION_Info, sMsg, NorenConstants.IconType.Information);
                     return;
                 }
-                else if (s.Product == ExchProd_Data.GetProdText(UFT_IndTerms.sCNC, NorenConstants.UFTDataForm.Default))
+                else if (s.Product == ExchProd_Data.ConvertProduct(UFT_IndTerms.sCNC, NorenConstants.UFTDataForm.Default))
                 {
                     NorenStores.CncOrdVM.SetVMProp();
                     NorenStores.CncOrdVM.ModifyObOrdBckCNCEQ(s, bIsBuy);
                     NorenStores.OrdWindowVM.LoadOrderEntryWindow(NorenStores.CncOrdVM);
                     objOrWin.LoadOrderEntryControl(NorenStores.Views.CncOrdView);
-                    DataValidator.IsValidScripDetails(NorenStores.Views.CncOrdView.CNCScripDetail, NorenStores.Views.CncOrdView.CNCOrdEntryMktPro, objOrWin);
+                    DataValidator.FocusPriceOrQty(NorenStores.Views.CncOrdView.CNCScripDetail, NorenStores.Views.CncOrdView.CNCOrdEntryMktPro, objOrWin);
                 }
                 else //cncA
                 {
@@ -439,7 +439,7 @@ namespace SyvaDex.UFT_Stores
                     NorenStores.CncAuctionOrdVM.ModifyObOrdBckCNCAuction(s, bIsBuy);
                     NorenStores.OrdWindowVM.LoadOrderEntryWindow(NorenStores.CncAuctionOrdVM);
                     objOrWin.LoadOrderEntryControl(NorenStores.Views.CncAuctionOrdView);
-                    DataValidator.IsValidScripDetails(NorenStores.Views.CncAuctionOrdView.CNCAuctionScripDetail, NorenStores.Views.CncAuctionOrdView.CNCAuctionExcent, objOrWin);
+                    DataValidator.FocusPriceOrQty(NorenStores.Views.CncAuctionOrdView.CNCAuctionScripDetail, NorenStores.Views.CncAuctionOrdView.CNCAuctionExcent, objOrWin);
                 }
             }
             else if (s.IsBlockDeal)
@@ -448,7 +448,7 @@ namespace SyvaDex.UFT_Stores
                 NorenStores.BlockDealOrdVM.ModifyObOrdBckBlkMkt(s, bIsBuy);
                 NorenStores.OrdWindowVM.LoadOrderEntryWindow(NorenStores.BlockDealOrdVM);
                 objOrWin.LoadOrderEntryControl(NorenStores.Views.BlockDealOrdView);
-                DataValidator.IsValidScripDetails(NorenStores.Views.BlockDealOrdView.blkScripDetail, NorenStores.Views.BlockDealOrdView.BlkOrdEntExcentri, objOrWin);
+                DataValidator.FocusPriceOrQty(NorenStores.Views.BlockDealOrdView.blkScripDetail, NorenStores.Views.BlockDealOrdView.BlkOrdEntExcentri, objOrWin);
             }
             else
             {
@@ -456,16 +456,16 @@ namespace SyvaDex.UFT_Stores
                 NorenStores.OrdEntryVM.ModifyObOrdBckAfterMkt(s, bIsBuy);
                 NorenStores.OrdWindowVM.LoadOrderEntryWindow(NorenStores.OrdEntryVM);
                 objOrWin.LoadOrderEntryControl(NorenStores.Views.RegularOrdView);
-                DataValidator.IsValidScripDetails(NorenStores.Views.RegularOrdView.txtScripDetail, NorenStores.Views.RegularOrdView.txtOrderEntryExgToken, objOrWin);
+                DataValidator.FocusPriceOrQty(NorenStores.Views.RegularOrdView.txtScripDetail, NorenStores.Views.RegularOrdView.txtOrderEntryExgToken, objOrWin);
             }
             // On the keyboard path, showing the window waits 500 ms. The mouse path shows it at
             // once.
             if (bComOrd)
             {
-                UFT_Helper.RunOnStaThreadWhenReady(500, () => UFT_Invoker.ShowOrderWindowDeleg(objOrWin, false));
+                UFT_Helper.RunOnStaThreadWhenReady(500, () => UFT_Invoker.InvokeWindow(objOrWin, false, null));
                 return;
             }
-            UFT_Invoker.ShowOrderWindowDeleg(objOrWin, false);
+            UFT_Invoker.InvokeWindow(objOrWin, false, null);
         }
         /// <summary>
         /// This is the keyboard-navigator counterpart for OrderBookItem rows. It differs from
@@ -477,7 +477,7 @@ namespace SyvaDex.UFT_Stores
         {
             OrderBookItem s = obj as OrderBookItem;
             bool bIsBuy = s.TransactionType == "BUY" ? true : false;
-            if (s.Product == ExchProd_Data.GetProdText(UFT_IndTerms.sCNC, NorenConstants.UFTDataForm.Default) || s.Product == ExchProd_Data.GetProdText(UFT_IndTerms.sCNCA, NorenConstants.UFTDataForm.Default))
+            if (s.Product == ExchProd_Data.ConvertProduct(UFT_IndTerms.sCNC, NorenConstants.UFTDataForm.Default) || s.Product == ExchProd_Data.ConvertProduct(UFT_IndTerms.sCNCA, NorenConstants.UFTDataForm.Default))
             {
                 if (s.UIStatus == NorenConstants.GetDescription(NorenConstants.OrderStatus.AfterMarket) && s.SnoOrderType == UFTConstants.AMO)
                 {
@@ -501,7 +501,7 @@ namespace SyvaDex.UFT_Stores
                     UFT_Helper.ShowMessageBox(null, BrineLor.CAPTION_Info, sMsg, NorenConstants.IconType.Information);
                     return;
                 }
-                else if (s.Product == ExchProd_Data.GetProdText(UFT_IndTerms.sCNC, NorenConstants.UFTDataForm.Default))
+                else if (s.Product == ExchProd_Data.ConvertProduct(UFT_IndTerms.sCNC, NorenConstants.UFTDataForm.Default))
                 {
                     NorenStores.CncOrdVM.SetVMProp();
                     NorenStores.CncOrdVM.ModifyObOrdBckCNCEQ(s, bIsBuy);
@@ -714,7 +714,7 @@ namespace SyvaDex.UFT_Stores
                 }
                 // Exit applies only to CNC and CNCA products. For other products it does nothing,
                 // and the grid's own command decides through CanExecute.
-                if (obj.Product == ExchProd_Data.GetProdText(UFT_IndTerms.sCNC, NorenConstants.UFTDataForm.Default) || obj.Product == ExchProd_Data.GetProdText(UFT_IndTerms.sCNCA, NorenConstants.UFTDataForm.Default))
+                if (obj.Product == ExchProd_Data.ConvertProduct(UFT_IndTerms.sCNC, NorenConstants.UFTDataForm.Default) || obj.Product == ExchProd_Data.ConvertProduct(UFT_IndTerms.sCNCA, NorenConstants.UFTDataForm.Default))
                 {
                     if (IsOpenBook)
                     {

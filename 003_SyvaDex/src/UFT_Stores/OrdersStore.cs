@@ -395,7 +395,7 @@ namespace SyvaDex.UFT_Stores
             // being sent immediately.
             UFT_Helper.RunOnStaThreadWhenReady.Invoke(300, delegate
             {
-                UFT_Invoker.UFT_ExecutePlaceorder(placeOrderParams, scripData);
+                UFT_Invoker.InvokeWindow_TPinValidation(placeOrderParams, scripData);
             });
         }
 
@@ -403,7 +403,7 @@ namespace SyvaDex.UFT_Stores
         {
             UFT_Helper.RunOnStaThreadWhenReady.Invoke(300, delegate
             {
-                UFT_Invoker.UFT_ExecutePlaceorder(modifyOrderParams, scripData, yyOrderBookItem);
+                UFT_Invoker.InvokeWindow_TPinValidation(modifyOrderParams, scripData, yyOrderBookItem);
             });
         }
 

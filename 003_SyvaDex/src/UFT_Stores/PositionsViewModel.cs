@@ -670,7 +670,7 @@ namespace SyvaDex.UFT_Stores
             {
                 _EnabledSegExchanges.Clear();
                 _EnabledSegExchanges.Add(AllStr);
-                foreach (string itm in NorenStores.userData.EnabledExchanges)
+                foreach (string itm in NorenStores.userData.UserExchs)
                 {
                     if (itm == SegGroup1A || itm == SegGroup1B)
                     {
@@ -2143,7 +2143,7 @@ namespace SyvaDex.UFT_Stores
             foreach (PositionsItem item in sqrItems)
             {
                 // Rows with either of these two products are skipped.
-                if (item.Product == ExchProd_Data.GetProductName(UFTConstants.ProductCodeA, UFTDataForm.Display) || item.Product == ExchProd_Data.GetProductName(UFTConstants.ProductCodeB, UFTDataForm.Display))
+                if (item.Product == ExchProd_Data.ConvertProduct(UFTConstants.ProductCodeA, UFTDataForm.Display) || item.Product == ExchProd_Data.ConvertProduct(UFTConstants.ProductCodeB, UFTDataForm.Display))
                 {
                     if (isSingleItem)
                     {
@@ -2267,7 +2267,7 @@ namespace SyvaDex.UFT_Stores
 
             bool isGiveUpEntity = NorenStores.AccountStore.CheckForGiveUp(SelectedPositionItem.ExchSeg, SelectedPositionItem.AcctId);
 
-            if (SelectedPositionItem.Product == ExchProd_Data.GetProductName(UFTConstants.ProductCodeA, UFTDataForm.Display) || SelectedPositionItem.Product == ExchProd_Data.GetProductName(UFTConstants.ProductCodeB, UFTDataForm.Display))
+            if (SelectedPositionItem.Product == ExchProd_Data.ConvertProduct(UFTConstants.ProductCodeA, UFTDataForm.Display) || SelectedPositionItem.Product == ExchProd_Data.ConvertProduct(UFTConstants.ProductCodeB, UFTDataForm.Display))
             {
                 string pMsg = String.Format(UFTConstants.Msg_SLNotAllowedFormat, SelectedPositionItem.Product);
                 UFT_Helper.ShowMessageBox(null, "Information", pMsg, IconType.Exclamation);
@@ -2377,7 +2377,7 @@ namespace SyvaDex.UFT_Stores
             }
             if (psLts != null)
             {
-                UFT_Invoker.MultiProductConversion(psLts, false);
+                UFT_Invoker.InvokeWindow_PayOffMulti(psLts, false);
             }
             else
             {
@@ -2408,12 +2408,12 @@ namespace SyvaDex.UFT_Stores
 
                 if (NorenStores.userData.CheckSegmentExchange(stItm.ExchSeg))
                 {
-                    UFT_Invoker.PositionConversion(stItm, false, true, false);
+                    UFT_Invoker.InvokeWindow_PositionsView(stItm, false, true, false);
                     return;
                 }
 
                 string msg;
-                if (stItm.Product == ExchProd_Data.GetProductName(UFTConstants.ProductCodeA, UFTDataForm.Display) || stItm.Product == ExchProd_Data.GetProductName(UFTConstants.ProductCodeB, UFTDataForm.Display))
+                if (stItm.Product == ExchProd_Data.ConvertProduct(UFTConstants.ProductCodeA, UFTDataForm.Display) || stItm.Product == ExchProd_Data.ConvertProduct(UFTConstants.ProductCodeB, UFTDataForm.Display))
                 {
                     msg = String.Format(UFTConstants.Msg_ConversionNotAllowedFormat, stItm.Product);
                     UFT_Helper.ShowMessageBox(null, "Information", msg, IconType.Exclamation);
@@ -2426,7 +2426,7 @@ namespace SyvaDex.UFT_Stores
                     istrd = true;
                 }
 
-                UFT_Invoker.PositionConversion(stItm, istrd);
+                UFT_Invoker.InvokeWindow_PayOffMain(stItm, istrd);
             }
             else
             {
@@ -2592,7 +2592,7 @@ namespace SyvaDex.UFT_Stores
         {
             // Used below as the exchanges for SelectedProduct. Composite group names are added so
             // that a selected group is found in it.
-            List<string> exchList = ExchProd_Data.GetProductExchanges(SelectedProduct);
+            List<string> exchList = ExchProd_Data.GetExchangeList(SelectedProduct);
 
             if (string.IsNullOrEmpty(accountId))
                 return;
@@ -2613,7 +2613,7 @@ namespace SyvaDex.UFT_Stores
             string product = SelectedProduct;
             if (SelectedProduct != AllStr)
             {
-                product = ExchProd_Data.GetProductName(SelectedProduct, UFTDataForm.Code);
+                product = ExchProd_Data.ConvertProduct(SelectedProduct, UFTDataForm.Code);
             }
 
             UFT_Helper.ShowLogMessage(string.Format("{0} GetPositions: Account {1}, Exchange {2}, Product {3}, Entity {4}", posType, accountId, SelectedExchange, SelectedProduct, NorenConstants.GetDescription(entityType)), LogCategory, LogMsgType.Error);
@@ -2676,7 +2676,7 @@ namespace SyvaDex.UFT_Stores
         /// </summary>
         public void RefreshAll()
         {
-            List<string> exchList = ExchProd_Data.GetProductExchanges(SelectedProduct);
+            List<string> exchList = ExchProd_Data.GetExchangeList(SelectedProduct);
             AddCompositeExchanges(exchList);
 
             RequestNumer++;
@@ -2692,7 +2692,7 @@ namespace SyvaDex.UFT_Stores
             // codes below. Every other single product is converted to its code.
             if (SelectedProduct != AllStr && SelectedProduct != ProductGroup1 && SelectedProduct != ProductGroup2)
             {
-                product = ExchProd_Data.GetProductName(SelectedProduct, UFTDataForm.Code);
+                product = ExchProd_Data.ConvertProduct(SelectedProduct, UFTDataForm.Code);
             }
 
             LastRequestedProduct = product;
@@ -2749,11 +2749,11 @@ namespace SyvaDex.UFT_Stores
                     List<string> groupProducts = NorenStores.userData.GetExchangeProducts(SelectedExchange, isFirstGroup);
                     if (groupProducts != null && groupProducts.Count > 0)
                     {
-                        allPositions.Product = ExchProd_Data.GetProductName(groupProducts[0], UFTDataForm.Code);
+                        allPositions.Product = ExchProd_Data.ConvertProduct(groupProducts[0], UFTDataForm.Code);
                         groupProducts.RemoveAt(0);
                         foreach (string prd in groupProducts)
                         {
-                            allPositions.AuxProducts.Add(ExchProd_Data.GetProductName(prd, UFTDataForm.Code));
+                            allPositions.AuxProducts.Add(ExchProd_Data.ConvertProduct(prd, UFTDataForm.Code));
                         }
                     }
                 }
@@ -2779,11 +2779,11 @@ namespace SyvaDex.UFT_Stores
                         {
                             if (string.IsNullOrEmpty(allPositions.Product))
                             {
-                                allPositions.Product = ExchProd_Data.GetProductName(prd, UFTDataForm.Code);
+                                allPositions.Product = ExchProd_Data.ConvertProduct(prd, UFTDataForm.Code);
                             }
                             else
                             {
-                                allPositions.AuxProducts.Add(ExchProd_Data.GetProductName(prd, UFTDataForm.Code));
+                                allPositions.AuxProducts.Add(ExchProd_Data.ConvertProduct(prd, UFTDataForm.Code));
                             }
                         }
                     }
@@ -2885,7 +2885,7 @@ namespace SyvaDex.UFT_Stores
             if (SelectedPositionItem == null)
                 return;
 
-            UFT_Invoker.OpenGreekNeutralizer("GreekNeutralizer" + glblBasketCountTracker.ToString());
+            UFT_Invoker.InvokeGreekNeural("GreekNeutralizer" + glblBasketCountTracker.ToString());
             GreekNeutralizerViewModel greekViewModel = GreekStore.GetGreekNeutralizer("GreekNeutralizer" + glblBasketCountTracker.ToString());
             if (greekViewModel != null)
             {

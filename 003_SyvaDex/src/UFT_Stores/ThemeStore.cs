@@ -222,7 +222,7 @@ namespace SyvaDex.UFT_Stores {
 
                     foreach (ProductClass pc in constItem.ProdList)
                     {
-                        if (pc.ProductName == ExchProd_Data.GetProductDisplayName(mc.Product))
+                        if (pc.ProductName == ExchProd_Data.ConvertProduct(mc.Product))
                         {
                             iprodid = constItem.ProdList.IndexOf(pc);
                         }
@@ -231,7 +231,7 @@ namespace SyvaDex.UFT_Stores {
                     // Assumes the exchange has at least one product; an empty list makes
                     // ProdList[0] throw.
                     constItem.SelectedProduct = constItem.ProdList[iprodid].Id;
-                    constItem.Product = ExchProd_Data.GetProductDisplayName(mc.Product);
+                    constItem.Product = ExchProd_Data.ConvertProduct(mc.Product);
 
                     // Direction 0 is buy; any other value is sell.
                     if (mc.Direction == 0)
@@ -326,14 +326,14 @@ namespace SyvaDex.UFT_Stores {
 
                 foreach (ProductClass pc in constItem.ProdList)
                 {
-                    if (pc.ProductName == ExchProd_Data.GetProductDisplayName(mc.Product))
+                    if (pc.ProductName == ExchProd_Data.ConvertProduct(mc.Product))
                     {
                         iprodid = constItem.ProdList.IndexOf(pc);
                     }
                 }
 
                 constItem.SelectedProduct = constItem.ProdList[iprodid].Id;
-                constItem.Product = ExchProd_Data.GetProductDisplayName(mc.Product);
+                constItem.Product = ExchProd_Data.ConvertProduct(mc.Product);
 
                 if (mc.Direction == 0)
                 {

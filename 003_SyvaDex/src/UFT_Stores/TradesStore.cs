@@ -81,7 +81,7 @@ internal sealed class TradesStore
 				return;
 			}
 			UFTClassParser.aato(value, trade, isLive);
-			UFT_Helper.acma(value, isTrade: false);
+			UFT_Helper.LogFillUpdate(value, false);
 		}
 		else
 		{
@@ -89,7 +89,7 @@ internal sealed class TradesStore
 			UFTClassParser.aato(value, trade, isLive);
 			TradesList.AddNext(value);
 			TradeMap.Add(text, value);
-			UFT_Helper.acma(value, isTrade: true);
+			UFT_Helper.LogFillUpdate(value, true);
 			// Only live, newly added fills raise a notification; replayed loads and updates to
 			// known fills never do.
 			if (isLive && NotifyNewTrades)
@@ -229,7 +229,7 @@ internal sealed class TradesStore
 		if (TradeMap.TryGetValue(text, out var value) && value != null)
 		{
 			UFTClassParser.aato(value, fill);
-			UFT_Helper.acma(value, isTrade: false);
+			UFT_Helper.LogFillUpdate(value, false);
 		}
 	}
 

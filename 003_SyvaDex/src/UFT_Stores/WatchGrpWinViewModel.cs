@@ -649,7 +649,7 @@ namespace SyvaDex.UFT_Stores
                         return;
                     }
                 }
-                UFT_Invoker.InvokeAddGroup(strUserGrpName, false);
+                UFT_Invoker.InvokeMarketWatch(strUserGrpName, false);
                 NotifyManager.NotifyLog($"{Lngstr.Group} {Lngstr.Created}: {strUserGrpName}", false);
                 // Items chosen earlier in a market watch grid are added to the new group, and the
                 // selection is then discarded so it is not reused by the next create.
@@ -670,7 +670,7 @@ namespace SyvaDex.UFT_Stores
                 // is created under the entered name, and the old group's rows are copied into it
                 // before the old group is removed.
                 CopyPasteView(true, prevSelectedGroup);
-                UFT_Invoker.InvokeAddGroup(strUserGrpName, false);
+                UFT_Invoker.InvokeMarketWatch(strUserGrpName, false);
                 NotifyManager.NotifyLog($"{Lngstr.Group} {Lngstr.Renamed}: {strUserGrpName}", false);
 
                 
@@ -1131,12 +1131,12 @@ namespace SyvaDex.UFT_Stores
             // again as a normal group, like every other name.
             if (SelectedGrpName.Equals(UFTConstants.AdminGrpName) && NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.Admin)
             {
-                UFT_Invoker.InvokeAddGroup(UFTConstants.AdminGrpName, true);
+                UFT_Invoker.InvokeMarketWatch(UFTConstants.AdminGrpName, true);
                 GetMultiSelectedMwatchItemsForRoll(UFTConstants.AdminGrpName);
                 PerformRollOver();
             }
             // Every non-empty selection is added or activated as a normal group.
-            UFT_Invoker.InvokeAddGroup(SelectedGrpName, false);
+            UFT_Invoker.InvokeMarketWatch(SelectedGrpName, false);
             ActivateBtnFunc();
         }
         void ActivateBtnFunc()
@@ -1247,7 +1247,7 @@ namespace SyvaDex.UFT_Stores
                 // Copy always replaces the shared layout stream with a new one, so only the most
                 // recent copy can be pasted.
                 MarketWatchViewModel.CopiedLayout = new System.IO.MemoryStream();
-                mw.MWWIdget_.SaveLayoutToStream(MarketWatchViewModel.CopiedLayout);
+                mw._MrktWatchGridBx.SaveLayoutToStream(MarketWatchViewModel.CopiedLayout);
             }
             else
             {
@@ -1261,7 +1261,7 @@ namespace SyvaDex.UFT_Stores
                     // The shared stream is rewound before each restore, because the previous save
                     // or restore leaves it positioned at the end.
                     MarketWatchViewModel.CopiedLayout.Position = 0;
-                    mw.MWWIdget_.RestoreLayoutFromStream(MarketWatchViewModel.CopiedLayout);
+                    mw._MrktWatchGridBx.RestoreLayoutFromStream(MarketWatchViewModel.CopiedLayout);
                 }
             }
         }
@@ -1279,7 +1279,7 @@ namespace SyvaDex.UFT_Stores
             if (copy_paste)
             {
                 MarketWatchViewModel.CopiedLayout = new System.IO.MemoryStream();
-                mw.MWWIdget_.SaveLayoutToStream(MarketWatchViewModel.CopiedLayout);
+                mw._MrktWatchGridBx.SaveLayoutToStream(MarketWatchViewModel.CopiedLayout);
             }
             else
             {
@@ -1291,7 +1291,7 @@ namespace SyvaDex.UFT_Stores
                 else
                 {
                     MarketWatchViewModel.CopiedLayout.Position = 0;
-                    mw.MWWIdget_.RestoreLayoutFromStream(MarketWatchViewModel.CopiedLayout);
+                    mw._MrktWatchGridBx.RestoreLayoutFromStream(MarketWatchViewModel.CopiedLayout);
                 }
             }
         }
@@ -1311,7 +1311,7 @@ namespace SyvaDex.UFT_Stores
                     // One copied layout is applied to every open market watch grid, rewinding
                     // before each one; non-market-watch entries in the dictionary are skipped.
                     MarketWatchViewModel.CopiedLayout.Position = 0;
-                    w.MWWIdget_.RestoreLayoutFromStream(MarketWatchViewModel.CopiedLayout);
+                    w._MrktWatchGridBx.RestoreLayoutFromStream(MarketWatchViewModel.CopiedLayout);
                 }
             }
         }

@@ -54,8 +54,8 @@ namespace SyvaDex.UFT_Windows
         /// <summary>
         /// Also sets the main window's new-alert flag to true whenever any category is pending.
         /// </summary>
-        public int notifyPending { get { return notifyPending_; } set { if (notifyPending_ == value) { return; } notifyPending_ = value; Notify(); if (NorenStores.mainWindowViewModel != null) { NorenStores.mainWindowViewModel.bNewNotify = notifyPending_ > 0; } } }
-        public ObservableCollection<NotifyItem> notificationSrc { get { return notificationSource_; } set { if (Equals(notificationSource_, value)) { return; } notificationSource_ = value; Notify(); } }
+        public int notifyPending { get { return notifyPending_; } set { if (notifyPending_ == value) { return; } notifyPending_ = value; OnPropertyChanged(); if (NorenStores.mainWindowViewModel != null) { NorenStores.mainWindowViewModel.bNewNotify = notifyPending_ > 0; } } }
+        public ObservableCollection<NotifyItem> notificationSrc { get { return notificationSource_; } set { if (Equals(notificationSource_, value)) { return; } notificationSource_ = value; OnPropertyChanged(); } }
 
         /// <summary>
         /// Registers the three fixed categories; AddNorify ignores keys already present, so a

@@ -113,6 +113,22 @@ namespace DevExpress.Xpf.Grid
 
         protected abstract IEnumerable<ColumnBase> GetColumns();
 
+        public static readonly DependencyProperty AllowLiveDataShapingProperty =
+            DependencyProperty.Register(nameof(AllowLiveDataShaping), typeof(bool), typeof(DataControlBase));
+
+        /// <summary>Whether rows are re-sorted and re-filtered as their values change.</summary>
+        public bool AllowLiveDataShaping { get => (bool)GetValue(AllowLiveDataShapingProperty); set => SetValue(AllowLiveDataShapingProperty, value); }
+
+        /// <summary>Removes the sorting of every column.</summary>
+        public void ClearSorting()
+        {
+            foreach (ColumnBase column in GetColumns())
+            {
+                column.SortOrder = DevExpress.Data.ColumnSortOrder.None;
+                column.SortIndex = -1;
+            }
+        }
+
         public event CopyingToClipboardEventHandler CopyingToClipboard;
         public event PastingFromClipboardEventHandler PastingFromClipboard;
         public event CurrentItemChangedEventHandler CurrentItemChanged;
@@ -326,6 +342,23 @@ namespace DevExpress.Xpf.Grid
         /// <summary>Opens the expression editor of an unbound column (the stand-in has no editor to show).</summary>
         public void ShowUnboundExpressionEditor(ColumnBase column) { }
 
+        /// <summary>The search box of the view's search panel; null until the panel is first shown.</summary>
+        public Control SearchControl { get; private set; }
+
+        public void ShowSearchPanel(bool moveFocus)
+        {
+            SearchControl ??= new TextBox();
+            SearchControl.Visibility = Visibility.Visible;
+            if (moveFocus)
+                SearchControl.Focus();
+        }
+
+        public void HideSearchPanel()
+        {
+            if (SearchControl != null)
+                SearchControl.Visibility = Visibility.Collapsed;
+        }
+
         public event RowDoubleClickEventHandler RowDoubleClick;
         public event GridMenuEventHandler ShowGridMenu;
     }
@@ -339,6 +372,10 @@ namespace DevExpress.Xpf.Grid
 
         public bool ShowGroupPanel { get => (bool)GetValue(ShowGroupPanelProperty); set => SetValue(ShowGroupPanelProperty, value); }
         public bool EnableImmediatePosting { get => (bool)GetValue(EnableImmediatePostingProperty); set => SetValue(EnableImmediatePostingProperty, value); }
+
+        /// <summary>The grid's visible columns in their display order.</summary>
+        public IList<GridColumn> VisibleColumns =>
+            (Grid?.Columns ?? Enumerable.Empty<GridColumn>()).Where(c => c.Visible).OrderBy(c => c.VisibleIndex).ToList();
 
         public event CellValueChangedEventHandler CellValueChanged;
         public event CellValueChangedEventHandler CellValueChanging;

@@ -1291,7 +1291,7 @@ public sealed class RiskViewItems : ObservableObject
                 // added above and ends with a hyphen, for example "S-" for Segment "S". When the
                 // lookup succeeds, Segment "S" with Product "P" gives "S-" followed by the
                 // instrument type returned for "P".
-                prod += ExchProd_Data.GetInstrumentType(req.Product, 0);
+                prod += ExchProd_Data.ConvertProduct(req.Product, 0);
             }
             catch (Exception)
             {

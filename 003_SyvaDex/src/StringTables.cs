@@ -1,0 +1,2538 @@
+// Other builds' string and key tables that the files of this build still name (each class only with the
+// members its callers use). Their texts are not in the code: each member is an opaque placeholder made
+// from its key (as the hidden-string stand-in does), except where the value follows from the code:
+// a cached property-change argument holds the name of the property whose setter raises it, and a
+// member that stands for a value another class already holds refers to that class.
+using System.ComponentModel;
+
+namespace SyvaDex
+{
+    // Named by TriggerOrderaEntryViewModel.cs.
+    internal static partial class ConstantsApp
+    {
+        internal static class def
+        {
+            public const string ccp = "IsBluMode";
+            public const string cqo3 = "RemarkEnabled";
+            public const string ccm = "IsBluModifyMode";
+            public const string cqk4 = "currentScripAlItem";
+            public const string cls2 = "cmdDefaultBtn";
+            public const string clm2 = "bShowDefaultBtn";
+            public const string cpm = "SAExchange";
+            public const string cof2 = "expLeg1";
+            public const string cof3 = "expLeg2";
+            public const string ck2 = "IsCli";
+            public const string j3 = "IsPro";
+            public const string g = "srcCustFirm";
+            public const string f = "selectedPcode";
+            public const string e = "ExchPcodeList";
+            public const string j4 = "Exch_Pcode";
+            public const string i = "OcoSelectedOrderType";
+            public const string h = "OcoQty";
+            public const string cqj = "CurrentScrip";
+            public const string g3 = "OcoPrice";
+            public const string f3 = "OcoTriggerPrice";
+            public const string ccq2 = "OcoDiscQty";
+            public const string ccm2 = "cmdClickOEOrderMargin";
+            public const string clh3 = "OE_Color";
+            public const string Brmv = "#ConstantsApp.def.Brmv";
+            public const string r3 = "PlaceBtnText";
+            public const string cne = "IsModifyMode";
+            public const string cct2 = "IsCntModifyMode";
+            public const string Brxa = "#ConstantsApp.def.Brxa";
+            public const string cqe = "OrderEntryTitle";
+            public const string cct3 = "AccountIdName";
+            public const string cpj = "SAToken";
+            public const string ck3 = "auctionNumber";
+            public const string cm3 = "showAucNum";
+            public const string ck4 = "RemarksText";
+            public const string er3 = "Token";
+            public const string cpi = "SASymbol";
+            public const string Brsg = "#ConstantsApp.def.Brsg";
+            public const string cqw = "#ConstantsApp.def.cqw";
+            public const string clq2 = "#ConstantsApp.def.clq2";
+            public const string cmr = "#ConstantsApp.def.cmr";
+            public const string cqg2 = "#ConstantsApp.def.cqg2";
+            public const string ccq = "#ConstantsApp.def.ccq";
+            public const string ccr = "#ConstantsApp.def.ccr";
+            public const string Brjv = "#ConstantsApp.def.Brjv";
+            public const string cwg2 = "#ConstantsApp.def.cwg2";
+            public const string Bgrf = "#ConstantsApp.def.Bgrf";
+            public const string Brnh = "#ConstantsApp.def.Brnh";
+            public const string Bgsb = "#ConstantsApp.def.Bgsb";
+            public const string Brmx = "#ConstantsApp.def.Brmx";
+            public const string cmk2 = "#ConstantsApp.def.cmk2";
+            public const string clm3 = "#ConstantsApp.def.clm3";
+            public const string clh = "SelectAlert";
+            public const string cps3 = "#ConstantsApp.def.cps3";
+            public const string row = "#ConstantsApp.def.row";
+            public const string cps = "#ConstantsApp.def.cps";
+            public const string cps2 = "#ConstantsApp.def.cps2";
+            public const string cpz2 = "#ConstantsApp.def.cpz2";
+            public const string cpx = "#ConstantsApp.def.cpx";
+            public const string cct = "#ConstantsApp.def.cct";
+            public const string Bglb = "#ConstantsApp.def.Bglb";
+            public const string Brrr = "#ConstantsApp.def.Brrr";
+            public const string Brrt = "#ConstantsApp.def.Brrt";
+            public const string Bgla = "#ConstantsApp.def.Bgla";
+            public const string Brrq = "#ConstantsApp.def.Brrq";
+            public const string Brrs = "#ConstantsApp.def.Brrs";
+            public const string Bglc = "#ConstantsApp.def.Bglc";
+            public const string cpw2 = "#ConstantsApp.def.cpw2";
+            public const string cck = "#ConstantsApp.def.cck";
+            public const string Bgkx = "#ConstantsApp.def.Bgkx";
+            public const string cpw = "#ConstantsApp.def.cpw";
+            public const string Bgky = "#ConstantsApp.def.Bgky";
+            public const string ccn = "#ConstantsApp.def.ccn";
+            public const string Bglg = "#ConstantsApp.def.Bglg";
+            public const string Brly = "#ConstantsApp.def.Brly";
+            public const string Brqr = "#ConstantsApp.def.Brqr";
+            public const string Brqk = "#ConstantsApp.def.Brqk";
+            public const string Brms = "#ConstantsApp.def.Brms";
+            public const string Brnw = "#ConstantsApp.def.Brnw";
+            public const string cqa = "#ConstantsApp.def.cqa";
+            public const string Brke = "#ConstantsApp.def.Brke";
+            public const string Brqj = "#ConstantsApp.def.Brqj";
+            public const string Brqp = "#ConstantsApp.def.Brqp";
+            public const string cqn = "EnabledCondition";
+            public const string Brqn = "#ConstantsApp.def.Brqn";
+            public const string Brof = "#ConstantsApp.def.Brof";
+            public const string cgm = "#ConstantsApp.def.cgm";
+            public const string cqj2 = "#ConstantsApp.def.cqj2";
+            public const string cqb = "#ConstantsApp.def.cqb";
+            public const string Bgkn = "#ConstantsApp.def.Bgkn";
+            public const string Brdr = "#ConstantsApp.def.Brdr";
+            public const string cqm = "SelectedCondition";
+            public const string Bgfm = "#ConstantsApp.def.Bgfm";
+            public const string Bgkb = "#ConstantsApp.def.Bgkb";
+            public const string Bgkw = "#ConstantsApp.def.Bgkw";
+            public const string clrj = "#ConstantsApp.def.clrj";
+            public const string crp = "#ConstantsApp.def.crp";
+            public const string ccf2 = "#ConstantsApp.def.ccf2";
+            public const string cqc2 = "#ConstantsApp.def.cqc2";
+            public const string cpk = "OCOSelectedCondition";
+            public const string Bgwu = "#ConstantsApp.def.Bgwu";
+            public const string Brnk = "#ConstantsApp.def.Brnk";
+            public const string Brnl = "#ConstantsApp.def.Brnl";
+            public const string cql = "OcoSelectedAlert";
+            public const string Brno = "#ConstantsApp.def.Brno";
+            public const string cpt = "Price";
+            public const string Brrj2 = "#ConstantsApp.def.Brrj2";
+            public const string Bgrt = "#ConstantsApp.def.Bgrt";
+            public const string cwg = "#ConstantsApp.def.cwg";
+            public const string cwh = "#ConstantsApp.def.cwh";
+            public const string cwx = "#ConstantsApp.def.cwx";
+            public const string cpj3 = "#ConstantsApp.def.cpj3";
+            public const string cqo = "OCOValue";
+            public const string clg = "Value";
+            public const string Bgfn = "#ConstantsApp.def.Bgfn";
+            public const string cik = "#ConstantsApp.def.cik";
+            public const string Bgeh = "#ConstantsApp.def.Bgeh";
+            public const string Bgrd = "#ConstantsApp.def.Bgrd";
+            public const string Bgik = "#ConstantsApp.def.Bgik";
+            public const string cqg3 = "#ConstantsApp.def.cqg3";
+            public const string Bgez = "#ConstantsApp.def.Bgez";
+            public const string Bgsx = "#ConstantsApp.def.Bgsx";
+            public const string Bgol = "#ConstantsApp.def.Bgol";
+            public const string Bgoi = "#ConstantsApp.def.Bgoi";
+            public const string cph = "#ConstantsApp.def.cph";
+            public const string cqm2 = "IsDay";
+            public const string Bgtb = "#ConstantsApp.def.Bgtb";
+            public const string Bgth = "#ConstantsApp.def.Bgth";
+            public const string cqn2 = "IsGTT";
+            public const string cqk2 = "IsReplace";
+            public const string cql2 = "OIID";
+            public const string cpi2 = "IsPriceField";
+            public const string cql3 = "IsDateChecked";
+            public const string clh2 = "ValidityTime";
+            public const string cqk3 = "CurrentObItem";
+            public const string ccr2 = "CurrentCNTItem";
+            public const string cor2 = "AccountId";
+            public const string ghh = "Exchange";
+            public const string Bgfw = "#ConstantsApp.def.Bgfw";
+            public const string Brrj = "#ConstantsApp.def.Brrj";
+            public const string ghm = "IsBuy";
+            public const string clm = "TriggerPrice";
+            public const string cnu = "Qty";
+            public const string clr = "DiscQty";
+            public const string ccp2 = "Symbol";
+            public const string cqp2 = "AskPrice";
+            public const string clp2 = "BidPrice";
+            public const string clo2 = "IsAMO";
+            public const string Brnv = "#ConstantsApp.def.Brnv";
+            public const string Brjy = "#ConstantsApp.def.Brjy";
+            public const string Brjw = "#ConstantsApp.def.Brjw";
+            public const string cqo2 = "IsSingleOrder";
+            public const string clp = "IsOCO";
+            public const string ghn = "AllowModify";
+            public const string cqk = "cmdCreateScripAlert";
+            public const string clr2 = "Allow_CO_BO_Modify";
+            public const string clr3 = "Allow_Profit_Modify";
+            public const string ghh2 = "Allow_StopLoss_Modify";
+            public const string clt = "OrderMarginEnabled";
+            public const string clj = "OrderNumber";
+            public const string cpk2 = "ProdList";
+            public const string ghi = "SelectedProduct";
+            public const string ghd = "OrderTypes";
+            public const string ghc = "SelectedOrderType";
+            public const string clj2 = "OrderDur";
+            public const string cpl = "IsDateLoaded";
+            public const string ghb = "SelectedOrderDur";
+            public const string clj3 = "TransTypes";
+            public const string ccl2 = "selectedTransType";
+        }
+    }
+
+    // Named by BluCreateSubLine.xaml.cs, FillsModifyAccount.xaml.cs, FillsModifyAccoutViewModel.cs.
+    internal static partial class Res
+    {
+        public const string UFT_CreateSubLineAdd = "#Res.UFT_CreateSubLineAdd";
+        public const string PT_Market = MilaBex.NorenConstants.PriceTypeMarket;
+        public const string UFT_Buy = "#Res.UFT_Buy";
+        public const string PT_BestLmt = "#Res.PT_BestLmt";
+        public const string PT_BestMkt = "#Res.PT_BestMkt";
+        public const string PT_Limit = MilaBex.NorenConstants.LimitPrice;
+        public const string PT_SL = "#Res.PT_SL";
+        public const string XCP_c = "#Res.XCP_c";
+        public const string UFT_UABook = "#Res.UFT_UABook";
+        public const string UFT_UA = "#Res.UFT_UA";
+        public const string UFT_Native = "#Res.UFT_Native";
+        public const string UFT_BUY_Btn = "#Res.UFT_BUY_Btn";
+        public const string UFT_Any = "#Res.UFT_Any";
+        public const string UFT_Modify = "#Res.UFT_Modify";
+        public const string UFT_ManualFill = "#Res.UFT_ManualFill";
+        public const string UFT_LineOrderID_Manual = "#Res.UFT_LineOrderID_Manual";
+        public const string UFT_ViewOnly = "#Res.UFT_ViewOnly";
+        public const string UFT_LineOrderID_View = "#Res.UFT_LineOrderID_View";
+        public const string UFT_LineOrderID_Modify = "#Res.UFT_LineOrderID_Modify";
+        public const string UFT_SubLnExstRemove = "#Res.UFT_SubLnExstRemove";
+        public const string BcslOrderEntry = "#Res.BcslOrderEntry";
+        public const string OrdSrc_EiasyFriend = "#Res.OrdSrc_EiasyFriend";
+        public const string Exec_Normal = "#Res.Exec_Normal";
+        public const string UFT_Pipe = "#Res.UFT_Pipe";
+        public const string UFT_Manual_Fill_sent = "#Res.UFT_Manual_Fill_sent";
+        public const string DefaultZero = "#Res.DefaultZero";
+        public const string XCP_p = "#Res.XCP_p";
+        public const string UFT_CPDecimal = "#Res.UFT_CPDecimal";
+        public const string UFT_SEGI = "#Res.UFT_SEGI";
+        public const string UFT_Exceptions = "#Res.UFT_Exceptions";
+        public const string UFT_AddAlrtMsg = "#Res.UFT_AddAlrtMsg";
+        public const string UFT_TransTypeS = "#Res.UFT_TransTypeS";
+        public const string UFT_TransTypeB = "#Res.UFT_TransTypeB";
+        public const string UFT_IND = "#Res.UFT_IND";
+        public const string BcslOrederQty = "#Res.BcslOrederQty";
+        public const string UFT_LabelPrice = "#Res.UFT_LabelPrice";
+        public const string Pipe = "#Res.Pipe";
+        public const string BcslNoOrdPlcBrnOffUA = "#Res.BcslNoOrdPlcBrnOffUA";
+        public const string UFT_RunningStatus = "#Res.UFT_RunningStatus";
+        public const string UFT_algo = "#Res.UFT_algo";
+        public const string UFT_AlgoStopUA = "#Res.UFT_AlgoStopUA";
+        public const string BcslOrdLessThanBal = "#Res.BcslOrdLessThanBal";
+        public const string DefaultOne = "#Res.DefaultOne";
+        public const string BcslSubLineTitle = "#Res.BcslSubLineTitle";
+        public const string BcslMoreThanUnPlaced = "#Res.BcslMoreThanUnPlaced";
+        public const string BcslMoreThanUnAlloc = "#Res.BcslMoreThanUnAlloc";
+        public const string BcslModifyTitle = "#Res.BcslModifyTitle";
+        public const string BcslSelectModify = "#Res.BcslSelectModify";
+        public const string BcslQtyCheckTitle = "#Res.BcslQtyCheckTitle";
+        public const string BcslMoreThanUnAlloc_Its = "#Res.BcslMoreThanUnAlloc_Its";
+        public const string BcslQtySelectInfo = "#Res.BcslQtySelectInfo";
+        public const string BcslQtyExceedAvl = "#Res.BcslQtyExceedAvl";
+        public const string UFT_SelectExcgMsg = "#Res.UFT_SelectExcgMsg";
+        public const string UFT_CP_Quantity = "#Res.UFT_CP_Quantity";
+        public const string UFT_BcslSlctUsr_Its = "#Res.UFT_BcslSlctUsr_Its";
+        public const string BcslEntrvldPric = "#Res.BcslEntrvldPric";
+        public const string BcslSlctUser = "#Res.BcslSlctUser";
+        public const string BcslSlctOrderType = "#Res.BcslSlctOrderType";
+        public const string BcslExchPCode = "#Res.BcslExchPCode";
+        public const string BcslPriceCheckSL2High = "#Res.BcslPriceCheckSL2High";
+        public const string UFT_Sell = "#Res.UFT_Sell";
+        public const string BcslPriceCheckSL2Low = "#Res.BcslPriceCheckSL2Low";
+        public const string BcslSLHigh_cln = "#Res.BcslSLHigh_cln";
+        public const string BcslSlLw = "#Res.BcslSlLw";
+        public const string BcslSlLabelTxt = "#Res.BcslSlLabelTxt";
+        public const string BcslPrcNot11 = "#Res.BcslPrcNot11";
+        public const string BcslPrc_LSLP1 = "#Res.BcslPrc_LSLP1";
+        public const string BcslPrc_LSLM1 = "#Res.BcslPrc_LSLM1";
+        public const string UFT_BcslCnfmSubLnDel = "#Res.UFT_BcslCnfmSubLnDel";
+        public const string UFT_Del = "#Res.UFT_Del";
+        public const string PT_BestPrice = "#Res.PT_BestPrice";
+        public const string UFT_Pro = "#Res.UFT_Pro";
+        public const string UFT_QtyLabel = "#Res.UFT_QtyLabel";
+        public const string UFT_CreateSubLineBtn = "#Res.UFT_CreateSubLineBtn";
+        public const string strEditAccthdr = "#Res.strEditAccthdr";
+        public const string strSelectOneTradeBust = "#Res.strSelectOneTradeBust";
+        public const string strSelectOneFills = "#Res.strSelectOneFills";
+        public const string strModifyAccountSentError = "#Res.strModifyAccountSentError";
+        public const string strTradeBustAllocSuccMsg = "#Res.strTradeBustAllocSuccMsg";
+        public const string strModifyAccountSuccMsg = "#Res.strModifyAccountSuccMsg";
+        public const string strCnclOrd = "#Res.strCnclOrd";
+        public const string strTradebustPop = "#Res.strTradebustPop";
+        public const string strBtnFillModifyMsg = "#Res.strBtnFillModifyMsg";
+        public const string strTradeBustAllocate = "#Res.strTradeBustAllocate";
+        public const string strTradeBust = "#Res.strTradeBust";
+        public const string strFillsAccModify = "#Res.strFillsAccModify";
+        public const string strModifyfillAccount = "#Res.strModifyfillAccount";
+        public const string strAggrChk = "#Res.strAggrChk";
+        public const string strFloatingLog = "#Res.strFloatingLog";
+        public const string strTabPageLogGrid = "#Res.strTabPageLogGrid";
+    }
+
+    // Named by ScripsDb.cs.
+    internal static partial class SqlLitedbCommands
+    {
+        public const string Delimiter = "#SqlLitedbCommands.Delimiter";
+        public const string AndSymbolName = "#SqlLitedbCommands.AndSymbolName";
+        public const string MktIndicatorFilter = "#SqlLitedbCommands.MktIndicatorFilter";
+        public const string ComparableLimit = "#SqlLitedbCommands.ComparableLimit";
+        public const string ScripSelect = "#SqlLitedbCommands.ScripSelect";
+        public const string ExchangeEquals = "#SqlLitedbCommands.ExchangeEquals";
+        public const string MatchClose = "#SqlLitedbCommands.MatchClose";
+        public const string ScripSelectByExchange = "#SqlLitedbCommands.ScripSelectByExchange";
+        public const string SymbolNameEquals = "#SqlLitedbCommands.SymbolNameEquals";
+        public const string ComparableFutures = "#SqlLitedbCommands.ComparableFutures";
+        public const string UnionMatchStart = "#SqlLitedbCommands.UnionMatchStart";
+        public const string UnionAll = "#SqlLitedbCommands.UnionAll";
+        public const string ComparableOptions = "#SqlLitedbCommands.ComparableOptions";
+        public const string ComparableEnd = "#SqlLitedbCommands.ComparableEnd";
+        public const string ScripsearchOnSymbolName_InstrumentName = "#SqlLitedbCommands.ScripsearchOnSymbolName_InstrumentName";
+        public const string ScripsWatchCreate1 = "#SqlLitedbCommands.ScripsWatchCreate1";
+        public const string ScripsWatchInsert = "#SqlLitedbCommands.ScripsWatchInsert";
+        public const string ScripsWatchDeleteAll = "#SqlLitedbCommands.ScripsWatchDeleteAll";
+        public const string AndSeries = "#SqlLitedbCommands.AndSeries";
+        public const string AndInstrument = "#SqlLitedbCommands.AndInstrument";
+        public const string AndOptionType = "#SqlLitedbCommands.AndOptionType";
+        public const string ScripFilterEnd = "#SqlLitedbCommands.ScripFilterEnd";
+        public const string SelectColumnPrefix = "#SqlLitedbCommands.SelectColumnPrefix";
+        public const string FromScripsWhereExchange = "#SqlLitedbCommands.FromScripsWhereExchange";
+        public const string AndTradingSymbol = "#SqlLitedbCommands.AndTradingSymbol";
+        public const string AndClause = "#SqlLitedbCommands.AndClause";
+        public const string FromScripsWhere = "#SqlLitedbCommands.FromScripsWhere";
+        public const string OrClause = "#SqlLitedbCommands.OrClause";
+        public const string TokenSegEquals = "#SqlLitedbCommands.TokenSegEquals";
+        public const string SymbolGroupStart = "#SqlLitedbCommands.SymbolGroupStart";
+        public const string ExchangeGroupStart = "#SqlLitedbCommands.ExchangeGroupStart";
+        public const string SymbolNameIs = "#SqlLitedbCommands.SymbolNameIs";
+        public const string GroupCloseAnd = "#SqlLitedbCommands.GroupCloseAnd";
+        public const string ScripByTokenSegStart = "#SqlLitedbCommands.ScripByTokenSegStart";
+        public const string ScripLimitOneEnd = "#SqlLitedbCommands.ScripLimitOneEnd";
+        public const string ScripByUndTokenSegStart = "#SqlLitedbCommands.ScripByUndTokenSegStart";
+        public const string ScripDeleteAll = "#SqlLitedbCommands.ScripDeleteAll";
+        public const string ScripSearchWhere = "#SqlLitedbCommands.ScripSearchWhere";
+        public const string LikeClose = "#SqlLitedbCommands.LikeClose";
+        public const string StrikeSearchIntl = "#SqlLitedbCommands.StrikeSearchIntl";
+        public const string StrikeSearch = "#SqlLitedbCommands.StrikeSearch";
+        public const string TokenSearch = "#SqlLitedbCommands.TokenSearch";
+        public const string OrSymbolNameLike = "#SqlLitedbCommands.OrSymbolNameLike";
+        public const string GroupClose = "#SqlLitedbCommands.GroupClose";
+        public const string OrInstrumentLike = "#SqlLitedbCommands.OrInstrumentLike";
+        public const string ExpPrefixClose = "#SqlLitedbCommands.ExpPrefixClose";
+        public const string OrderWhereFrom = "#SqlLitedbCommands.OrderWhereFrom";
+        public const string OrderWhereTo = "#SqlLitedbCommands.OrderWhereTo";
+        public const string ExchangeFilterFrom = "#SqlLitedbCommands.ExchangeFilterFrom";
+        public const string ExchangeFilterTo = "#SqlLitedbCommands.ExchangeFilterTo";
+        public const string UnionSearchEnd = "#SqlLitedbCommands.UnionSearchEnd";
+        public const string UnionSearchStart = "#SqlLitedbCommands.UnionSearchStart";
+        public const string UnionSearchMiddle = "#SqlLitedbCommands.UnionSearchMiddle";
+        public const string ScripSearchAll_OrderBy = "#SqlLitedbCommands.ScripSearchAll_OrderBy";
+        public const string ScripSearchAllWhere = "#SqlLitedbCommands.ScripSearchAllWhere";
+        public const string SymbolSearch = "#SqlLitedbCommands.SymbolSearch";
+        public const string OrTokenLike = "#SqlLitedbCommands.OrTokenLike";
+        public const string SegmentCreate = "#SqlLitedbCommands.SegmentCreate";
+        public const string SymbolSearchOrderBy = "#SqlLitedbCommands.SymbolSearchOrderBy";
+        public const string TokenSearchOrderBy = "#SqlLitedbCommands.TokenSearchOrderBy";
+        public const string ScripInsert = "#SqlLitedbCommands.ScripInsert";
+        public const string InstrumentSearch = "#SqlLitedbCommands.InstrumentSearch";
+        public const string InstrumentSearchOrderBy = "#SqlLitedbCommands.InstrumentSearchOrderBy";
+        public const string ScripSearchNotBlank = "#SqlLitedbCommands.ScripSearchNotBlank";
+        public const string TargetLikeMiddle = "#SqlLitedbCommands.TargetLikeMiddle";
+        public const string OrKeyLike = "#SqlLitedbCommands.OrKeyLike";
+        public const string TargetLikeStart = "#SqlLitedbCommands.TargetLikeStart";
+        public const string ScripSearchTokenOrderBy = "#SqlLitedbCommands.ScripSearchTokenOrderBy";
+        public const string ScripSearchTargetOrderBy = "#SqlLitedbCommands.ScripSearchTargetOrderBy";
+        public const string TradingSymbolLikeStart = "#SqlLitedbCommands.TradingSymbolLikeStart";
+        public const string TradingSymbolOrderBy = "#SqlLitedbCommands.TradingSymbolOrderBy";
+        public const string ExpirySearchEnd = "#SqlLitedbCommands.ExpirySearchEnd";
+        public const string ExpirySearchStart = "#SqlLitedbCommands.ExpirySearchStart";
+        public const string ExpirySearchSymbol = "#SqlLitedbCommands.ExpirySearchSymbol";
+        public const string TokenMatchOrderBy = "#SqlLitedbCommands.TokenMatchOrderBy";
+        public const string KeySearchOrderBy = "#SqlLitedbCommands.KeySearchOrderBy";
+        public const string ExpiriesSelect = "#SqlLitedbCommands.ExpiriesSelect";
+        public const string OptionTypeParamFilter = "#SqlLitedbCommands.OptionTypeParamFilter";
+        public const string ExpiriesEnd = "#SqlLitedbCommands.ExpiriesEnd";
+        public const string StrikesSelect = "#SqlLitedbCommands.StrikesSelect";
+        public const string OptionTypesSelect = "#SqlLitedbCommands.OptionTypesSelect";
+        public const string ExpiryParamFilter = "#SqlLitedbCommands.ExpiryParamFilter";
+        public const string SymbolsSelect = "#SqlLitedbCommands.SymbolsSelect";
+        public const string SymbolsEnd = "#SqlLitedbCommands.SymbolsEnd";
+        public const string StrikeListSelect = "#SqlLitedbCommands.StrikeListSelect";
+        public const string ExpiryEquals = "#SqlLitedbCommands.ExpiryEquals";
+        public const string StrikeListOrderBy = "#SqlLitedbCommands.StrikeListOrderBy";
+        public const string GetIndexItems = "#SqlLitedbCommands.GetIndexItems";
+        public const string GetExchsItems = "#SqlLitedbCommands.GetExchsItems";
+        public const string RankedSymbol = "#SqlLitedbCommands.RankedSymbol";
+        public const string ScripsearchSymbolRanked = "#SqlLitedbCommands.ScripsearchSymbolRanked";
+        public const string ExpiryFilter = "#SqlLitedbCommands.ExpiryFilter";
+        public const string InstrumentFilter = "#SqlLitedbCommands.InstrumentFilter";
+        public const string MatchEnd = "#SqlLitedbCommands.MatchEnd";
+        public const string ScripByExchangeSymbol = "#SqlLitedbCommands.ScripByExchangeSymbol";
+        public const string ScripByTokenSeg = "#SqlLitedbCommands.ScripByTokenSeg";
+        public const string MarketScripLimit = "#SqlLitedbCommands.MarketScripLimit";
+    }
+
+    // Named by UFT_Invoker.cs.
+    internal static partial class UI_Languages
+    {
+        public const string OPT_TYPE_NA = "#UI_Languages.OPT_TYPE_NA";
+        public const string Err_Invalid_Not_Tradable_Instrument = "#UI_Languages.Err_Invalid_Not_Tradable_Instrument";
+        public const string WARNING = "#UI_Languages.WARNING";
+        public const string Err_Invalid_Instrument = "#UI_Languages.Err_Invalid_Instrument";
+        public const string Err_Option_Not_Allowed = "#UI_Languages.Err_Option_Not_Allowed";
+        public const string UI_VWAP = "#UI_Languages.UI_VWAP";
+        public const string Err_Select_Scrip = "#UI_Languages.Err_Select_Scrip";
+        public const string INS_OFS = "#UI_Languages.INS_OFS";
+        public const string OFS_SCRIP_INFO = "#UI_Languages.OFS_SCRIP_INFO";
+        public const string UI_Charts = "#UI_Languages.UI_Charts";
+        public const string ARROW_SMBOL = "#UI_Languages.ARROW_SMBOL";
+        public const string DockWinSrlID = "#UI_Languages.DockWinSrlID";
+        public const string Err_Invalid_Target_Name = "#UI_Languages.Err_Invalid_Target_Name";
+        public const string INDICES = "#UI_Languages.INDICES";
+        public const string POS_MTOM = "#UI_Languages.POS_MTOM";
+        public const string LimitsSrlID = "#UI_Languages.LimitsSrlID";
+        public const string GridSrlID = "#UI_Languages.GridSrlID";
+        public const string SummarySrlID = "#UI_Languages.SummarySrlID";
+        public const string WEB_SITE = "#UI_Languages.WEB_SITE";
+        public const string GreekNeutraliserLstSrlID = "#UI_Languages.GreekNeutraliserLstSrlID";
+        public const string GreekNeutralizerViewSrlID = "#UI_Languages.GreekNeutralizerViewSrlID";
+        public const string MW_PREDEFINED = "#UI_Languages.MW_PREDEFINED";
+        public const string MW_USERDEFINED = "#UI_Languages.MW_USERDEFINED";
+        public const string MWDockSrlID = "#UI_Languages.MWDockSrlID";
+        public const string ViewSrlID = "#UI_Languages.ViewSrlID";
+        public const string Comma = "#UI_Languages.Comma";
+        public const string SPOT_RATES = "#UI_Languages.SPOT_RATES";
+        public const string Min_Max_H_Strangle = "#UI_Languages.Min_Max_H_Strangle";
+        public const string Min_Max_Strangle = "#UI_Languages.Min_Max_Strangle";
+        public const string Min_Max_V_Strangle = "#UI_Languages.Min_Max_V_Strangle";
+        public const string DEFAULT_LOG_FONT_SIZE = "#UI_Languages.DEFAULT_LOG_FONT_SIZE";
+        public const string DEFAULT_LOG_FONT_FAMILY = "#UI_Languages.DEFAULT_LOG_FONT_FAMILY";
+        public const string ERROR_INSUFFICIENT_PRIVILEGE_EXTENDED = "#UI_Languages.ERROR_INSUFFICIENT_PRIVILEGE_EXTENDED";
+        public const string INS_BKTIC = "#UI_Languages.INS_BKTIC";
+        public const string ZERO = "#UI_Languages.ZERO";
+        public const string ERROR = "#UI_Languages.ERROR";
+        public const string Err_Exch_Not_Supported = "#UI_Languages.Err_Exch_Not_Supported";
+        public const string EXCH_BL = "#UI_Languages.EXCH_BL";
+        public const string UI_CHARTS = "#UI_Languages.UI_CHARTS";
+        public const string Err_Invalid_UniqueKey = "#UI_Languages.Err_Invalid_UniqueKey";
+        public const string Err_Option_Not_Supported = "#UI_Languages.Err_Option_Not_Supported";
+    }
+
+    // Named by BasketAcceptItemData.cs, NSLBGridData.cs, NSLBReportWindowViewModel.cs.
+    internal static partial class j
+    {
+        public const string bth = "PBPovPerc1";
+        public const string btd = "PBFromPrice2";
+        public const string btl = "PBToPrice2";
+        public const string bti = "PBPovPerc2";
+        public const string bte = "PBFromPrice3";
+        public const string btm = "PBToPrice3";
+        public const string btj = "PBPovPerc3";
+        public const string bby = "ExposurePrice";
+        public const string bli = "MktType";
+        public const string bgm = "IsIS";
+        public const string bha = "IsPOv";
+        public const string bhk = "IsTrident";
+        public const string bhm = "IsTwapMin";
+        public const string bhl = "IsTWap";
+        public const string bez = "IndexName";
+        public const string bky = "MaxPovPrice";
+        public const string bsw = "PausePrice";
+        public const string bfa = "IndexPrice";
+        public const string bku = "MaxOrdValue";
+        public const string cdq = "SoftRejectionReason";
+        public const string bdh = "GrabInd";
+        public const string cmr = "UserId";
+        public const string ckm = "TridentLevel";
+        public const string bsy = "PauseQtyOffset";
+        public const string bsz = "PauseQtyOffsetPerc";
+        public const string bvr = "PovPrice1";
+        public const string bvs = "PovPrice2";
+        public const string bvt = "PovPrice3";
+        public const string bvl = "PovPerc1";
+        public const string bvm = "PovPerc2";
+        public const string bvn = "PovPerc3";
+        public const string bfw = "IsBatchAlgo";
+        public const string bhb = "IsPriceSpread";
+        public const string bvk = "PovPerc";
+        public const string bdc = "GetItDonePricePartcPerc";
+        public const string bkv = "MaxPov";
+        public const string bld = "MinPov";
+        public const string bxh = "PriceChangePerc";
+        public const string bln = "ModifyPartcPerc";
+        public const string blo = "ModifyPartcPerc2";
+        public const string bxi = "PriceChangePerc2";
+        public const string bpy = "OffsetPerc";
+        public const string afd = "ArrivalPricePerc";
+        public const string bkx = "MaxPovPerc2";
+        public const string bkw = "MaxPovPerc";
+        public const string ayk = "DiscQtyPerc";
+        public const string cin = "ThresholdPerc";
+        public const string aeh = "AlgoData";
+        public const string ajc = "BasketOrdId";
+        public const string aix = "BasketInitiatorId";
+        public const string ajd = "BasketOwnerId";
+        public const string bad = "Exchange";
+        public const string ckh = "TrdSym";
+        public const string acj = "AccountId";
+        public const string acn = "AcctName";
+        public const string ckc = "TransType";
+        public const string bxs = "PriceType";
+        public const string byn = "QtyToFill";
+        public const string bxr = "PriceToFill";
+        public const string cgu = "SubLineOrdId";
+        public const string bin = "LineOrdId";
+        public const string bip = "lineOwnerUser";
+        public const string cgv = "SubLineOwner";
+        public const string aji = "BasketStatus";
+        public const string bis = "LineStatus";
+        public const string cgy = "SubLineStatus";
+        public const string bau = "ExecMode";
+        public const string bry = "OrdSrc";
+        public const string aiz = "BasketLogic";
+        public const string cdo = "SoftLimitPrice";
+        public const string bov = "NorenTimeStamp";
+        public const string bor = "NorenNSec";
+        public const string avw = "CustFirm";
+        public const string cae = "Remarks";
+        public const string atl = "CheckState";
+        public const string bqh = "oMode";
+        public const string cdl = "sMode";
+        public const string cbx = "ScripInfo";
+        public const string bgw = "IsOnlyBasketOrder";
+        public const string biu = "lMsg";
+        public const string cla = "UIBasketOrdId";
+        public const string aep = "AlgoName";
+        public const string aej = "algoexec";
+        public const string aeu = "AlgoVariant";
+        public const string azp = "EndTime";
+        public const string cfb = "StartTime";
+        public const string ckn = "TriggerPrice";
+        public const string aiw = "BasePrice";
+        public const string bda = "#j.bda";
+        public const string bdb = "Getitdoneprice2";
+        public const string bxp = "PriceSpread";
+        public const string btc = "PBFromPrice1";
+        public const string btk = "PBToPrice1";
+        public const string cir = "Title";
+        public const string cmn = "URI";
+        public const string bgo = "isMand";
+        public const string aju = "bHide";
+        public const string cfd = "Status";
+        public const string acl = "AcctId";
+        public const string arh = "BrokerId";
+        public const string chb = "SymbolName";
+        public const string bbe = "ExpiryDate";
+        public const string bfg = "InstrumentName";
+        public const string cjw = "TradingSymbol";
+        public const string bcg = "FillId";
+        public const string bci = "FillQty";
+        public const string bch = "FillPrice";
+        public const string ccv = "SetlmntType";
+        public const string ccu = "SetlmntNum";
+        public const string bzx = "Region";
+        public const string bnf = "mwItem";
+        public const string bak = "ExchSeg";
+        public const string bxy = "Product";
+        public const string q = "cmdBtnAll";
+        public const string cez = "InvestorViewDisabled";
+        public const string cdz = "minWidth";
+        public const string cef = "sliderWidth";
+        public const string ah = "CurrentEntityType";
+        public const string bho = "SelectedBlockItem";
+        public const string cdw = "ReportList";
+        public const string bfr = "bRefreshAll";
+        public const string me = "RequestNumber";
+    }
+
+    // Named by OptionStraddleViewModel.cs, LoginPanel.xaml.cs, LoginExtAuth.xaml.cs.
+    internal static partial class AppConstants
+    {
+        public const string ClientEUI = "#AppConstants.ClientEUI";
+        public const string LOGINREQ = "#AppConstants.LOGINREQ";
+        public const string LOGIN_CHECK_REQ = "#AppConstants.LOGIN_CHECK_REQ";
+        public const string NODIS = "#AppConstants.NODIS";
+        public const string DIS = "#AppConstants.DIS";
+        public const string GTITLE = "#AppConstants.GTITLE";
+        public const string LOAD_DCMR = "#AppConstants.LOAD_DCMR";
+        public const string NO_LOAD_DCMR = "#AppConstants.NO_LOAD_DCMR";
+        public const string SEPARATOR = "#AppConstants.SEPARATOR";
+        public const string HANDSHAKE_TAG = "#AppConstants.HANDSHAKE_TAG";
+        public const string ew = "#AppConstants.ew";
+        public const string dt = "#AppConstants.dt";
+        public const string jq = "#AppConstants.jq";
+        public const string ka = "#AppConstants.ka";
+        public const string wr = "#AppConstants.wr";
+        public const string jv = "#AppConstants.jv";
+        public const string cs = "#AppConstants.cs";
+        public const string wl = "#AppConstants.wl";
+        public const string e = "#AppConstants.e";
+        public const string g = "#AppConstants.g";
+        public const string bj = "#AppConstants.bj";
+        public const string bo = "#AppConstants.bo";
+        public const string jr = "#AppConstants.jr";
+        public const string kx = "#AppConstants.kx";
+        public const string br = "#AppConstants.br";
+        public const string ws = "#AppConstants.ws";
+        public const string k_ = "#AppConstants.k_";
+        public const string bn = "#AppConstants.bn";
+        public const string f = "#AppConstants.f";
+        public const string k = "#AppConstants.k";
+        public const string we = "#AppConstants.we";
+        public const string x = "#AppConstants.x";
+        public const string z = "#AppConstants.z";
+        public const string f8 = "#AppConstants.f8";
+        public const string v4 = "#AppConstants.v4";
+        public const string wb = "#AppConstants.wb";
+        public const string wn = "#AppConstants.wn";
+        public const string jz = "#AppConstants.jz";
+        public const string aha = "#AppConstants.aha";
+        public const string ea = "#AppConstants.ea";
+        public const string dv = "#AppConstants.dv";
+        public const string du = "#AppConstants.du";
+        public const string be = "#AppConstants.be";
+        public const string o3 = "#AppConstants.o3";
+        public const string op = "#AppConstants.op";
+        public const string oh = "#AppConstants.oh";
+        public const string en = "#AppConstants.en";
+        public const string ek = "#AppConstants.ek";
+        public const string ku = "#AppConstants.ku";
+        public const string mk = "#AppConstants.mk";
+        public const string nb = "#AppConstants.nb";
+    }
+
+    // Named by ScripGroupViewModel.Methods.cs, ScripGroupViewModel.OnResponseHandle.cs, ScripGroupViewModel.Properties.cs.
+    internal static partial class Static
+    {
+        public const string AlertTitleText = "#Static.AlertTitleText";
+        public const string SelectProfileText = "#Static.SelectProfileText";
+        public const string InputGroupNameText = "#Static.InputGroupNameText";
+        public const string ProfileAlreadyExistsText = "#Static.ProfileAlreadyExistsText";
+        public const string InvalidTrdSymText = "#Static.InvalidTrdSymText";
+        public const string AllText = "#Static.AllText";
+        public const string NotApplicableText = "#Static.NotApplicableText";
+        public const string UpdateProfileText = "#Static.UpdateProfileText";
+        public const string EmptyProfileText = "#Static.EmptyProfileText";
+        public const string EmptyZeroText = "#Static.EmptyZeroText";
+        public const string SelectExchText = "#Static.SelectExchText";
+        public const string SelectInstrText = "#Static.SelectInstrText";
+        public const string SelectSymbolText = "#Static.SelectSymbolText";
+        public const string SelectOpTypeText = "#Static.SelectOpTypeText";
+        public const string SelectStrikeText = "#Static.SelectStrikeText";
+        public const string SelectExpiryText = "#Static.SelectExpiryText";
+        public const string InvalidPosLmtText = "#Static.InvalidPosLmtText";
+        public const string InvalidGrossExpText = "#Static.InvalidGrossExpText";
+        public const string InvalidBuyExpText = "#Static.InvalidBuyExpText";
+        public const string AppliedText = "#Static.AppliedText";
+        public const string NotAppliedText = "#Static.NotAppliedText";
+        public const string TempColonText = "#Static.TempColonText";
+        public const string RightBracketText = "#Static.RightBracketText";
+        public const string LeftBracketText = "#Static.LeftBracketText";
+        public const string DotText = "#Static.DotText";
+        public const string NewColonText = "#Static.NewColonText";
+        public const string InfoTitleText = "#Static.InfoTitleText";
+        public const string ProfileUpdatedText = "#Static.ProfileUpdatedText";
+        public const string RecievedApiMsg = "#Static.RecievedApiMsg";
+        public const string CreatedProfileText = "#Static.CreatedProfileText";
+        public const string RecievedProfileText = "#Static.RecievedProfileText";
+        public const string CreatedGrpText = "#Static.CreatedGrpText";
+        public const string DeletedGrpText = "#Static.DeletedGrpText";
+        public const string RecievedGrpsLstText = "#Static.RecievedGrpsLstText";
+        public const string ScripGrpRulesLstRecvdText = "#Static.ScripGrpRulesLstRecvdText";
+    }
+
+    // Named by OpenLineBookViewModel.cs.
+    internal static partial class AppResources
+    {
+        public const string HeaderMessage = "#AppResources.HeaderMessage";
+        public const string NoLinesForAlgoText = "#AppResources.NoLinesForAlgoText";
+        public const string NoRowsAcknowlegded = "#AppResources.NoRowsAcknowlegded";
+        public const string MsgAcknowledgedinBlotter = "#AppResources.MsgAcknowledgedinBlotter";
+        public const string TooltipContentHdrForLineAcknowledge = "#AppResources.TooltipContentHdrForLineAcknowledge";
+        public const string MsgSubLine = "#AppResources.MsgSubLine";
+        public const string HeaderInformation = "#AppResources.HeaderInformation";
+        public const string MsgManualFillSubline = "#AppResources.MsgManualFillSubline";
+        public const string MsgNotAllowedForPendingUnderline = "#AppResources.MsgNotAllowedForPendingUnderline";
+        public const string MsgNotAllowedForHoldState = "#AppResources.MsgNotAllowedForHoldState";
+        public const string MsgSubLineOrder = "#AppResources.MsgSubLineOrder";
+        public const string HeaderConfirmation = "#AppResources.HeaderConfirmation";
+        public const string MsgNoPendingOrdersFound = "#AppResources.MsgNoPendingOrdersFound";
+        public const string MsgCancelOrderSent = "#AppResources.MsgCancelOrderSent";
+        public const string MsgCancelOrderLBC = "#AppResources.MsgCancelOrderLBC";
+        public const string NoLinesForReassignText = "#AppResources.NoLinesForReassignText";
+        public const string NoValidLinesForReassign = "#AppResources.NoValidLinesForReassign";
+        public const string NoUnderlinesForReassignText = "#AppResources.NoUnderlinesForReassignText";
+        public const string MsgNoLinesAvilable = "#AppResources.MsgNoLinesAvilable";
+        public const string MsgConvertonlyManualAlgoSubLine = "#AppResources.MsgConvertonlyManualAlgoSubLine";
+        public const string MsgConvertingManual = "#AppResources.MsgConvertingManual";
+        public const string MsgSubLines = "#AppResources.MsgSubLines";
+        public const string TitleConvertToMultpileManual = "#AppResources.TitleConvertToMultpileManual";
+        public const string MsgOpenModifyAlgoLane = "#AppResources.MsgOpenModifyAlgoLane";
+        public const string HeaderModifyAlgoLane = "#AppResources.HeaderModifyAlgoLane";
+        public const string MsgModifyManualFillAction = "#AppResources.MsgModifyManualFillAction";
+        public const string HeaderManualFillSubline = "#AppResources.HeaderManualFillSubline";
+        public const string MsgCancelManualFillAction = "#AppResources.MsgCancelManualFillAction";
+        public const string MsgNoRowSelected = "#AppResources.MsgNoRowSelected";
+        public const string BrokerMsgBoxWalkInOrdersOwnBy = "#AppResources.BrokerMsgBoxWalkInOrdersOwnBy";
+        public const string MsgBasketNotInBlotter = "#AppResources.MsgBasketNotInBlotter";
+        public const string MsgErrorHeader = "#AppResources.MsgErrorHeader";
+        public const string MsgInvalidOrderforVieworder = "#AppResources.MsgInvalidOrderforVieworder";
+        public const string MsgLineBook = "#AppResources.MsgLineBook";
+        public const string msgNoChecboxSelectSingleOne = "#AppResources.msgNoChecboxSelectSingleOne";
+        public const string MsgSelectSinglechecboxWorkingLine = "#AppResources.MsgSelectSinglechecboxWorkingLine";
+        public const string MsgUncheckChecboxWorkingLine = "#AppResources.MsgUncheckChecboxWorkingLine";
+        public const string MsgConfirmHoldLine = "#AppResources.MsgConfirmHoldLine";
+        public const string MsgConfirmUnholdLine = "#AppResources.MsgConfirmUnholdLine";
+        public const string MsgSeparatorSpace = "#AppResources.MsgSeparatorSpace";
+        public const string MsgForceHoldUnholdBlu = "#AppResources.MsgForceHoldUnholdBlu";
+        public const string HoldUnholdBluMsgHdr = "#AppResources.HoldUnholdBluMsgHdr";
+        public const string MsgOtherUersBlu = "#AppResources.MsgOtherUersBlu";
+        public const string MsgNoRowsAvailable = "#AppResources.MsgNoRowsAvailable";
+        public const string MsgLinesOnlyModfiyAlgo = "#AppResources.MsgLinesOnlyModfiyAlgo";
+        public const string MsgNoLinesSelected = "#AppResources.MsgNoLinesSelected";
+        public const string MsgAssignedtouser = "#AppResources.MsgAssignedtouser";
+        public const string MsgBasketNoFound = "#AppResources.MsgBasketNoFound";
+        public const string MsgMultiplacementQueryLoad = "#AppResources.MsgMultiplacementQueryLoad";
+        public const string HeaderModifyManualFill = "#AppResources.HeaderModifyManualFill";
+        public const string HeaderCancelManualFill = "#AppResources.HeaderCancelManualFill";
+        public const string HeaderCancelUnderLine = "#AppResources.HeaderCancelUnderLine";
+    }
+
+    // Named by BluSummaryViewModel.cs.
+    internal static partial class CONST
+    {
+        public const string BUY = "#CONST.BUY";
+        public const string SELL = "#CONST.SELL";
+        public const string SYMBOL_USD = "#CONST.SYMBOL_USD";
+        public const string SYMBOL_EURO = "#CONST.SYMBOL_EURO";
+        public const string Exch_NSE = "#CONST.Exch_NSE";
+        public const string F4 = "#CONST.F4";
+        public const string F2 = "#CONST.F2";
+        public const string SYMBOL_NOVALUE = "#CONST.SYMBOL_NOVALUE";
+        public const string SYMBOL_NOEXCH = "#CONST.SYMBOL_NOEXCH";
+        public const string SYMBOL_BUYORDERS = "#CONST.SYMBOL_BUYORDERS";
+        public const string SYMBOL_SELLORDERS = "#CONST.SYMBOL_SELLORDERS";
+        public const string MSG_SCRIPT_NOT_FOUND = "#CONST.MSG_SCRIPT_NOT_FOUND";
+        public const string MSG_MULTISCRIP_SELECTED_ERROR = "#CONST.MSG_MULTISCRIP_SELECTED_ERROR";
+        public const string PRODUCT_NAME = "#CONST.PRODUCT_NAME";
+    }
+
+    // Named by PlacelineProWinVm.cs.
+    internal static partial class PlcConstants
+    {
+        public const string ANY_EXCHANGE = "#PlcConstants.ANY_EXCHANGE";
+        public const string BSK_LOGIC_INDEPENDENT = "#PlcConstants.BSK_LOGIC_INDEPENDENT";
+        public const string OrdTypeSL = "#PlcConstants.OrdTypeSL";
+        public const string OrdTypeSLMKT = "#PlcConstants.OrdTypeSLMKT";
+        public const string OrdTypeSPL = "#PlcConstants.OrdTypeSPL";
+        public const string MRKT_PROT_DFLT = "#PlcConstants.MRKT_PROT_DFLT";
+        public const string CUST_CODE = "#PlcConstants.CUST_CODE";
+        public const string MOBILE_ORD_SRC = "#PlcConstants.MOBILE_ORD_SRC";
+        public const string EXCHANGE_FOR_TRANS_TYPE = "#PlcConstants.EXCHANGE_FOR_TRANS_TYPE";
+        public const string TRANS_TYPE_BUY = "#PlcConstants.TRANS_TYPE_BUY";
+        public const string TRANS_TYPE_SELL = "#PlcConstants.TRANS_TYPE_SELL";
+        public const string CUST_OWN_CODE = "#PlcConstants.CUST_OWN_CODE";
+        public const string CUST_WIDE_CODE_PRO = "#PlcConstants.CUST_WIDE_CODE_PRO";
+        public const string CUST_WIDE_CODE = "#PlcConstants.CUST_WIDE_CODE";
+        public const string CUST_DT_CODE = "#PlcConstants.CUST_DT_CODE";
+        public const string OrdTypeMKT = "#PlcConstants.OrdTypeMKT";
+        public const string OrdTypeLMT = "#PlcConstants.OrdTypeLMT";
+        public const string PRICE_EDIT_EXCHANGE = "#PlcConstants.PRICE_EDIT_EXCHANGE";
+        public const string BLK_ORD_LOT_VALIDATE_MSG = "#PlcConstants.BLK_ORD_LOT_VALIDATE_MSG";
+        public const string SEG_DISC_NOT_ALLOWED = "#PlcConstants.SEG_DISC_NOT_ALLOWED";
+        public const string Proced_TO_PLACE_ORDER = "#PlcConstants.Proced_TO_PLACE_ORDER";
+    }
+
+    // Named by BluAlertReportVM.cs, UFT_Stores/FillsBookViewModel.cs, BluAlertReportWin.xaml.cs.
+    internal static partial class Resource
+    {
+        public const string Show_BluAlert = "#Resource.Show_BluAlert";
+        public const string Show_ReplaceOI = "#Resource.Show_ReplaceOI";
+        public const string BluAlert_ReqToken = "#Resource.BluAlert_ReqToken";
+        public const string SubscribeRequestOut = "#Resource.SubscribeRequestOut";
+        public const string BluAlert = "#Resource.BluAlert";
+        public const string NSE_INDICES = "#Resource.NSE_INDICES";
+        public const string NSE = "#Resource.NSE";
+        public const string BSE_INDICES = "#Resource.BSE_INDICES";
+        public const string HIGH_LOW = "#Resource.HIGH_LOW";
+        public const string OPEN_HIGH_LOW = "#Resource.OPEN_HIGH_LOW";
+        public const string INTERVAL = "#Resource.INTERVAL";
+        public const string Minutes = "#Resource.Minutes";
+        public const string SelectOneBaskAleastMsge = "#Resource.SelectOneBaskAleastMsge";
+        public const string Error_Txt = "#Resource.Error_Txt";
+        public const string Sure_Delete = "#Resource.Sure_Delete";
+        public const string OI_Txt = "#Resource.OI_Txt";
+        public const string SureToDeleteOI_Question = "#Resource.SureToDeleteOI_Question";
+        public const string MsgBox_DeleteOI_Title = "#Resource.MsgBox_DeleteOI_Title";
+        public const string ReplacedOIId = "#Resource.ReplacedOIId";
+        public const string BasketOrdId_Txt = "#Resource.BasketOrdId_Txt";
+        public const string LineOrdId_Txt = "#Resource.LineOrdId_Txt";
+        public const string SubLineOrdId_Txt = "#Resource.SubLineOrdId_Txt";
+        public const string BluAlert_InWin = "#Resource.BluAlert_InWin";
+        public const string ClearAllFilter_EmptyString = "#Resource.ClearAllFilter_EmptyString";
+        public const string RoleKey_Txt = "#Resource.RoleKey_Txt";
+        public const string MultiLot_Up_addMultiplier = "#Resource.MultiLot_Up_addMultiplier";
+        public const string Invalid_Data = "#Resource.Invalid_Data";
+        public const string Import_Basket_ImportError = "#Resource.Import_Basket_ImportError";
+        public const string Empty_Multiplier_Factor = "#Resource.Empty_Multiplier_Factor";
+        public const string Please_Select_Records = "#Resource.Please_Select_Records";
+        public const string MannualValue_Editable = "#Resource.MannualValue_Editable";
+        public const string MannualValue = "#Resource.MannualValue";
+        public const string MarketValue = "#Resource.MarketValue";
+        public const string MannualValue_Market = "#Resource.MannualValue_Market";
+        public const string Account = "#Resource.Account";
+    }
+
+    // Named by BlockBasketOrderViewModel.cs.
+    internal static partial class Literal
+    {
+        public const string BlankTxt = "#Literal.BlankTxt";
+        public const string PriceType1 = "#Literal.PriceType1";
+        public const string PriceType2 = "#Literal.PriceType2";
+        public const string PriceType3 = "#Literal.PriceType3";
+        public const string Modify = "#Literal.Modify";
+        public const string FUT = "#Literal.FUT";
+        public const string CP = "#Literal.CP";
+        public const string PI = "#Literal.PI";
+        public const string PM = "#Literal.PM";
+        public const string TransTypeBuy = "#Literal.TransTypeBuy";
+        public const string PRO = "#Literal.PRO";
+        public const string Comma = "#Literal.Comma";
+        public const string NewLine = "#Literal.NewLine";
+        public const string ExpiryPrefix = "#Literal.ExpiryPrefix";
+        public const string TransTypeOptBuy = "#Literal.TransTypeOptBuy";
+        public const string TransTypeSpreadBuy = "#Literal.TransTypeSpreadBuy";
+        public const string TransTypeSell = "#Literal.TransTypeSell";
+        internal static class Duration
+        {
+            public const string Gtd = "#Literal.Duration.Gtd";
+        }
+        internal static class PriceType
+        {
+            public const string Market = "#Literal.PriceType.Market";
+        }
+    }
+
+    // Named by SnapQuoteViewModel.cs.
+    internal static partial class DataLiteral
+    {
+        public const string STRING_DASH = "#DataLiteral.STRING_DASH";
+        public const string STRING_OPEN = "#DataLiteral.STRING_OPEN";
+        public const string STRING_CLOSE = "#DataLiteral.STRING_CLOSE";
+        public const string SPACE_CONCAT_HYPHEN_CONCAT_SPACE = "#DataLiteral.SPACE_CONCAT_HYPHEN_CONCAT_SPACE";
+        public const string UNDEFINED_TEXT_5 = "#DataLiteral.UNDEFINED_TEXT_5";
+        public const string ZERO_TEXT_1 = "#DataLiteral.ZERO_TEXT_1";
+        public const string SQ_HEADER_CLOSE = "#DataLiteral.SQ_HEADER_CLOSE";
+        public const string SQ_HEADER_OPEN = "#DataLiteral.SQ_HEADER_OPEN";
+        public const string K_COLOR = "#DataLiteral.K_COLOR";
+        public const string COLON = MilaBex.NorenConstants.COLON;
+        public const string SNAPQUOTE_COMPACTMODE_SCRIPSEARCH = "#DataLiteral.SNAPQUOTE_COMPACTMODE_SCRIPSEARCH";
+        public const string STRING_PIPE = "#DataLiteral.STRING_PIPE";
+        public const string FMT_DECIMAL_PREFIX = "#DataLiteral.FMT_DECIMAL_PREFIX";
+        public const string FMT_DECIMAL_SUFFIX = "#DataLiteral.FMT_DECIMAL_SUFFIX";
+        public const string CMD_SQ_SETTINGS = "#DataLiteral.CMD_SQ_SETTINGS";
+        public const string CMD_INVOKE_20DEPTH = "#DataLiteral.CMD_INVOKE_20DEPTH";
+        public const string CMD_SCRIP_ALERT = "#DataLiteral.CMD_SCRIP_ALERT";
+        public const string CMD_OPEN_SNAPQUOTE = "#DataLiteral.CMD_OPEN_SNAPQUOTE";
+        public const string K_SQ_COLOR = "#DataLiteral.K_SQ_COLOR";
+        public const string SNAPQUOTE_COMPACTMODE = "#DataLiteral.SNAPQUOTE_COMPACTMODE";
+        public const string BLANK_STRING = "#DataLiteral.BLANK_STRING";
+        public const string SQ_INDSETL_FROM_UND = "#DataLiteral.SQ_INDSETL_FROM_UND";
+        public const string QTControl_SnapQuoteCnt_1_ = "#DataLiteral.QTControl_SnapQuoteCnt_1_";
+        public const string STRING_NSE = "#DataLiteral.STRING_NSE";
+        public const string STRING_BSE = "#DataLiteral.STRING_BSE";
+    }
+
+    // Named by ETypesViewer.xaml.cs, EULAWin.xaml.cs.
+    internal static partial class TextHelper
+    {
+        public const string m_Symbol = "#TextHelper.m_Symbol";
+        public const string m_Empty = "#TextHelper.m_Empty";
+        public const string m_Exch = "#TextHelper.m_Exch";
+        public const string m_AssetClass = "#TextHelper.m_AssetClass";
+        public const string m_Cust = "#TextHelper.m_Cust";
+        public const string m_Prods = "#TextHelper.m_Prods";
+        public const string m_SAdminAccess = "#TextHelper.m_SAdminAccess";
+        public const string TermsofUseAccepted = "#TextHelper.TermsofUseAccepted";
+        public const string ChkTermsToCont = "#TextHelper.ChkTermsToCont";
+        public const string BtnAgreeTxt = "#TextHelper.BtnAgreeTxt";
+        public const string ChkTermsToExit = "#TextHelper.ChkTermsToExit";
+        public const string BtnExitTxt = "#TextHelper.BtnExitTxt";
+    }
+
+    // Named by ScripsDb.cs.
+    internal static partial class ScripDBFields
+    {
+        public const string AsMarketWatchItem = "#ScripDBFields.AsMarketWatchItem";
+        public const string Token = "#ScripDBFields.Token";
+        public const string UndTokenSeg = "#ScripDBFields.UndTokenSeg";
+        public const string NoFilter = "#ScripDBFields.NoFilter";
+        public const string ParamExchange = "#ScripDBFields.ParamExchange";
+        public const string ParamSymbol = "#ScripDBFields.ParamSymbol";
+        public const string ParamInstrument = "#ScripDBFields.ParamInstrument";
+        public const string ParamOptionType = "#ScripDBFields.ParamOptionType";
+        public const string ParamExpiry = "#ScripDBFields.ParamExpiry";
+        public const string DefaultStrikeFormat = "#ScripDBFields.DefaultStrikeFormat";
+        public const string StrikePrice = "#ScripDBFields.StrikePrice";
+        public const string SymbolName = "#ScripDBFields.SymbolName";
+        public const string ExpiryDateFormat = "#ScripDBFields.ExpiryDateFormat";
+        public const string IndexTokenSeg = "#ScripDBFields.IndexTokenSeg";
+        public const string RankedTokenSeg = "#ScripDBFields.RankedTokenSeg";
+        public const string InstrumentPrefix = "#ScripDBFields.InstrumentPrefix";
+    }
+
+    // Named by TriggerOrderBookViewModel.cs.
+    internal static partial class FormObjects
+    {
+        public const string buy = "#FormObjects.buy";
+        public const string sell = "#FormObjects.sell";
+        public const string BIHHAN_BELL = "#FormObjects.BIHHAN_BELL";
+        public const string targetPrice = "#FormObjects.targetPrice";
+        public const string targeT = "#FormObjects.targeT";
+        public const string coCoNut_mkt = "#FormObjects.coCoNut_mkt";
+        public const string coCoNuTPrice = "#FormObjects.coCoNuTPrice";
+        public const string VWAP_TRGS = "#FormObjects.VWAP_TRGS";
+        public const string UPARROW = "#FormObjects.UPARROW";
+        public const string ltp = "#FormObjects.ltp";
+        public const string alert = "#FormObjects.alert";
+        public const string ltpPercentChng = "#FormObjects.ltpPercentChng";
+        public const string level = "#FormObjects.level";
+        public const string level_price = "#FormObjects.level_price";
+        public const string Gtt_Market_Target_Mtm = "#FormObjects.Gtt_Market_Target_Mtm";
+        public const string Gtt_Market_StopLoss_Mtm = "#FormObjects.Gtt_Market_StopLoss_Mtm";
+    }
+
+    // Named by TriggerOrderReportViewModel.cs.
+    internal static partial class AlertType
+    {
+        public const string QTY_CHG = "#AlertType.QTY_CHG";
+        public const string PNL_EXIT = "#AlertType.PNL_EXIT";
+        public const string PROF_TRALS = "#AlertType.PROF_TRALS";
+        public const string LOSS_TRAIL = "#AlertType.LOSS_TRAIL";
+        public const string LIMT_PRX_TRALS = "#AlertType.LIMT_PRX_TRALS";
+        public const string LIMT_PRX_CHG = "#AlertType.LIMT_PRX_CHG";
+        public const string MKT_PROT_PERC_CHG = "#AlertType.MKT_PROT_PERC_CHG";
+        public const string RPF = "#AlertType.RPF";
+        public const string PRC_ABOV = "#AlertType.PRC_ABOV";
+        public const string PRC_BELOW = "#AlertType.PRC_BELOW";
+        public const string PRC_PER_ABOV = "#AlertType.PRC_PER_ABOV";
+        public const string PRC_PER_BELOW = "#AlertType.PRC_PER_BELOW";
+        public const string MKT_PROT_PER_ABOV = "#AlertType.MKT_PROT_PER_ABOV";
+        public const string MKT_PROT_PER_BELOW = "#AlertType.MKT_PROT_PER_BELOW";
+    }
+
+    // Named by CreateMagDefViewModel.cs.
+    internal static partial class DefMessages
+    {
+        public const string DM_39_DLT_MGT = "#DefMessages.DM_39_DLT_MGT";
+        public const string DM_107_MGT_CONST_DELETE = "#DefMessages.DM_107_MGT_CONST_DELETE";
+        public const string DM_125_ENTER_UFT_SCRIP_IN_SEARCH = "#DefMessages.DM_125_ENTER_UFT_SCRIP_IN_SEARCH";
+        public const string DM_119_WritHereInTotalWeightageBlock = "#DefMessages.DM_119_WritHereInTotalWeightageBlock";
+        public const string DM_124_Weightage_Should_Not_Exceed = "#DefMessages.DM_124_Weightage_Should_Not_Exceed";
+        public const string DM_35_RSP_RECIVE = "#DefMessages.DM_35_RSP_RECIVE";
+        public const string DM_108_MGTADD_SUCC = "#DefMessages.DM_108_MGTADD_SUCC";
+        public const string DM_105_DLT_SUCC = "#DefMessages.DM_105_DLT_SUCC";
+        public const string DM_113_DLT_MGT_CONFIRM = "#DefMessages.DM_113_DLT_MGT_CONFIRM";
+        public const string DM_104_QESTM = "#DefMessages.DM_104_QESTM";
+        public const string DM_23_MGT_DEF_MSGBOX = "#DefMessages.DM_23_MGT_DEF_MSGBOX";
+        public const string DM_114_ENTER_MGT_NAME = "#DefMessages.DM_114_ENTER_MGT_NAME";
+        public const string DM_115_SELECT_MGT_NAME = "#DefMessages.DM_115_SELECT_MGT_NAME";
+        public const string DM_112_SELECT_MGT_TYPE = "#DefMessages.DM_112_SELECT_MGT_TYPE";
+        public const string DM_25_MGT_DEF_HELP = "#DefMessages.DM_25_MGT_DEF_HELP";
+        public const string DM_109_AT_LEAST_ONE_CONS = "#DefMessages.DM_109_AT_LEAST_ONE_CONS";
+        public const string DM_120_Weightage_Total_exceeds = "#DefMessages.DM_120_Weightage_Total_exceeds";
+    }
+
+    // Named by ScripAlertViewModel.cs.
+    internal static partial class Rascal9747
+    {
+        public static string h7saXJBKdv654119() => "#Rascal9747.h7saXJBKdv654119";
+        public static string FsIzytu8WOW91982() => "#Rascal9747.FsIzytu8WOW91982";
+        public static string BOPf24rsD5x18402() => "#Rascal9747.BOPf24rsD5x18402";
+        public static string aMFqHPgCP4u93006() => "#Rascal9747.aMFqHPgCP4u93006";
+        public static string c2NsKj3nNll5159() => "#Rascal9747.c2NsKj3nNll5159";
+        public static string hkbrgr3lf3y49145() => "#Rascal9747.hkbrgr3lf3y49145";
+        public static string mlYeZp7oIqf73812() => "#Rascal9747.mlYeZp7oIqf73812";
+        public static string n1miox9Ubny46789() => "#Rascal9747.n1miox9Ubny46789";
+        public static string apAKPuaI5At16878() => "#Rascal9747.apAKPuaI5At16878";
+        public static string HQEFvPJihRG24103() => "#Rascal9747.HQEFvPJihRG24103";
+        public static string E7UzSo2FfaJ17076() => "#Rascal9747.E7UzSo2FfaJ17076";
+        public static string oS0S0owIfop13091() => "#Rascal9747.oS0S0owIfop13091";
+        public static string g3QS8GuXujj33329() => "#Rascal9747.g3QS8GuXujj33329";
+        public static string qUttEbiQ7xW29984() => "#Rascal9747.qUttEbiQ7xW29984";
+        public static string iGPgM87gH2n66309() => "#Rascal9747.iGPgM87gH2n66309";
+        public static string AwNJs2CvuNf21561() => "#Rascal9747.AwNJs2CvuNf21561";
+        public static string RVqtCTEhRav97148() => "#Rascal9747.RVqtCTEhRav97148";
+        public static string VzHm3WZQVkZ61196() => "#Rascal9747.VzHm3WZQVkZ61196";
+        public static string mhPjLpf9CCx45332() => "#Rascal9747.mhPjLpf9CCx45332";
+    }
+
+    // Named by MLOpenOrdBookViewModel.cs.
+    internal static partial class ResKey
+    {
+        public const string Sqroff_Not_Allowed = "#ResKey.Sqroff_Not_Allowed";
+        public const string MsgID_Order_Book = "#ResKey.MsgID_Order_Book";
+        public const string Limit_Change_Rejected = "#ResKey.Limit_Change_Rejected";
+        public const string Invalid_Hirarchy_Order_Info = "#ResKey.Invalid_Hirarchy_Order_Info";
+        public const string MSG_link_orders = "#ResKey.MSG_link_orders";
+        public const string MSG_unlink_orders = "#ResKey.MSG_unlink_orders";
+        public const string MSG0019 = "#ResKey.MSG0019";
+        public const string MSG_CLOSING_BRACKET = "#ResKey.MSG_CLOSING_BRACKET";
+        public const string MsgID_Cancel_Order_Confirmation = "#ResKey.MsgID_Cancel_Order_Confirmation";
+        public const string MSG_Cancel_Order_Confirn = "#ResKey.MSG_Cancel_Order_Confirn";
+        public const string Invalid_Orders_To_Modify = "#ResKey.Invalid_Orders_To_Modify";
+        public const string MSG_ONLYLIMIT = "#ResKey.MSG_ONLYLIMIT";
+        public const string MsgID_Accepted_Order = "#ResKey.MsgID_Accepted_Order";
+        public const string MSG_REJECT_ORD_CONFIRM = "#ResKey.MSG_REJECT_ORD_CONFIRM";
+        public const string MSG_REJECTED_ORDER = "#ResKey.MSG_REJECTED_ORDER";
+    }
+
+    // Named by CoverOrderEntryViewModel.cs.
+    internal static partial class UFT_EntryOrderType
+    {
+        public const string Market = "#UFT_EntryOrderType.Market";
+        public const string StopMarket = "#UFT_EntryOrderType.StopMarket";
+        public const string Limit = "#UFT_EntryOrderType.Limit";
+        public const string StopLimit = "#UFT_EntryOrderType.StopLimit";
+    }
+
+    // Named by OpenLineBookViewModel.cs.
+    internal static partial class UFT_Enums
+    {
+        internal static class TransType
+        {
+            public const string PlaceLine = "#UFT_Enums.TransType.PlaceLine";
+            public const string PlaceLinePro = "#UFT_Enums.TransType.PlaceLinePro";
+            public const string PlaceBlockLine = "#UFT_Enums.TransType.PlaceBlockLine";
+            public const string AssignStg = "#UFT_Enums.TransType.AssignStg";
+            public const string CustBasketGroup = "#UFT_Enums.TransType.CustBasketGroup";
+            public const string ManualFillUpload = "#UFT_Enums.TransType.ManualFillUpload";
+            public const string Acknowledge = "#UFT_Enums.TransType.Acknowledge";
+            public const string EditAlgoParams = "#UFT_Enums.TransType.EditAlgoParams";
+            public const string ManualFill = "#UFT_Enums.TransType.ManualFill";
+            public const string FixBasket = "#UFT_Enums.TransType.FixBasket";
+            public const string PlaceBlockOrder = "#UFT_Enums.TransType.PlaceBlockOrder";
+            public const string ScripAlert = "#UFT_Enums.TransType.ScripAlert";
+            public const string ModifyPrice = "#UFT_Enums.TransType.ModifyPrice";
+            public const string UnsolModify = "#UFT_Enums.TransType.UnsolModify";
+            public const string VwapStatistics = "#UFT_Enums.TransType.VwapStatistics";
+        }
+    }
+
+    // Named by RedViewLimitsViewModel.cs.
+    internal static partial class UFTCommonLabels
+    {
+        public const string SELECT_RECORD = "#UFTCommonLabels.SELECT_RECORD";
+        public const string cjtr = "#UFTCommonLabels.cjtr";
+        public const string cjtt = "#UFTCommonLabels.cjtt";
+        public const string ALL = "#UFTCommonLabels.ALL";
+        public const string cpqr = "#UFTCommonLabels.cpqr";
+        public const string SLECT_USER_ID = "#UFTCommonLabels.SLECT_USER_ID";
+        public const string HEADER_WARN = "#UFTCommonLabels.HEADER_WARN";
+        public const string cWsOms = "#UFTCommonLabels.cWsOms";
+        public const string cDest = "#UFTCommonLabels.cDest";
+        public const string POSTIONS = "#UFTCommonLabels.POSTIONS";
+    }
+
+    // Named by CALVERIX_Stores/MarketWatchViewModel.cs, CALVERIX_Stores/BluSubLineItem.cs, AlgoIceBergOrderEntry.xaml.cs.
+    internal static partial class CALVERIXConstants
+    {
+        public const string MultiLotSettings = "#CALVERIXConstants.MultiLotSettings";
+        public const string sliceInProgress = "#CALVERIXConstants.sliceInProgress";
+        public const string BASKET_STATE_CHILD_CREATEINPROGRESS = "#CALVERIXConstants.BASKET_STATE_CHILD_CREATEINPROGRESS";
+        public const string MWDefaultGroupName = "#CALVERIXConstants.MWDefaultGroupName";
+        public const string OPT_CE = "#CALVERIXConstants.OPT_CE";
+        public const string OPT_PE = "#CALVERIXConstants.OPT_PE";
+        public const string WSK_ShowHTMW = "#CALVERIXConstants.WSK_ShowHTMW";
+        public const string WSK_ShowTradeTicker = "#CALVERIXConstants.WSK_ShowTradeTicker";
+        public const string MSMWDefaultGroupName = "#CALVERIXConstants.MSMWDefaultGroupName";
+        public const string MarketWatch_Settings = "#CALVERIXConstants.MarketWatch_Settings";
+        public const string PnlUpForeground = "#CALVERIXConstants.PnlUpForeground";
+        public const string PnlDnForeground = "#CALVERIXConstants.PnlDnForeground";
+        public const string BlankSymbol = "#CALVERIXConstants.BlankSymbol";
+        internal static class ABHInstrumentType
+        {
+            public const string Derivative = "#CALVERIXConstants.ABHInstrumentType.Derivative";
+            public const string Equity = "#CALVERIXConstants.ABHInstrumentType.Equity";
+        }
+    }
+
+    // Named by BluAlItems.cs, BluAggrFillsViewModel.cs.
+    internal static partial class SDG
+    {
+        public const string bzj = "cmdRefresh";
+        public const string bzi = "CurrentBluItem";
+        public const string bzh = "#SDG.bzh";
+        public const string aqp = "cmdToggleSwitch";
+        public const string byh = "SelectedItems";
+        public const string byu = "SelectedItem";
+        public const string bzy = "cmdAggrModify";
+        public const string bzk = "cmdAggrBust";
+        public const string aeb = "AlertValue1";
+        public const string aec = "AlertValue2";
+        public const string aed = "AlertValue3";
+        public const string aee = "AlertValue4";
+        public const string ckc = "TransType";
+        public const string cbw = "scripinfo";
+        public const string bqb = "OiId";
+        public const string ady = "AlertName";
+        public const string bad = "Exchange";
+        public const string cjw = "TradingSymbol";
+        public const string cit = "Token";
+        public const string cmr = "UserId";
+        public const string ajc = "BasketOrdId";
+        public const string bin = "LineOrdId";
+        public const string cgu = "SubLineOrdId";
+    }
+
+    // Named by BasketOrderWindow.xaml.cs, OptionStraddleViewModel.cs, NorenUFTHandler.cs.
+    internal static partial class DataConstants
+    {
+        public const string StrZero = "#DataConstants.StrZero";
+        public const string B = "#DataConstants.B";
+        public const string S = "#DataConstants.S";
+        public const string Nse = "#DataConstants.Nse";
+        public const string Pro = "#DataConstants.Pro";
+        public const string Cli = "#DataConstants.Cli";
+        public const string PriceType_MKT = "#DataConstants.PriceType_MKT";
+        public const string Day = "#DataConstants.Day";
+        public const string USER_ADD = "#DataConstants.USER_ADD";
+        public const string USER_DELETE = "#DataConstants.USER_DELETE";
+        public const string PLEA_SELECTACCOUNT = "#DataConstants.PLEA_SELECTACCOUNT";
+        public const string NFO_TREEROOTSUFFIX = "#DataConstants.NFO_TREEROOTSUFFIX";
+        public const string DELEXCH = "#DataConstants.DELEXCH";
+    }
+
+    // Named by BrokerInfo.cs.
+    internal static partial class Args
+    {
+        public const string ReqSent = "ReqSent";
+        public const string ElseSent = "ElseSent";
+        public const string SubsAdded = "SubsAdded";
+        public const string EndRespCount = "EndRespCount";
+        public const string RespCount = "RespCount";
+        public const string prev_RespCount = "prev_RespCount";
+        public const string ElseMsgCount = "ElseMsgCount";
+        public const string prev_ElseMsgCount = "prev_ElseMsgCount";
+        public const string WriteBufferMaxLen = "WriteBufferMaxLen";
+        public const string WriteBufferCurLen = "WriteBufferCurLen";
+        public const string ReadBufferMaxLen = "ReadBufferMaxLen";
+        public const string ReadBufferCurLen = "ReadBufferCurLen";
+        public const string PartialMessageLen = "PartialMessageLen";
+        public const string WriteCount = "WriteCount";
+        public const string ReadCount = "ReadCount";
+        public const string ClrConnection = "ClrConnection";
+        public const string DevEndPoint = "DevEndPoint";
+        public const string ConnectTime = "ConnectTime";
+        public const string ConfigBrokerName = "ConfigBrokerName";
+        public const string BrokerName = "BrokerName";
+        public const string BrokerGrpHeader = "BrokerGrpHeader";
+        public const string ReconCount = "ReconCount";
+        public const string ReconAtmpt = "ReconAtmpt";
+    }
+
+    // Named by 1._Clients.cs.
+    internal static partial class NorenDbConstants
+    {
+        public const string Account = "#NorenDbConstants.Account";
+        public const string Exch = "#NorenDbConstants.Exch";
+        public const string Ins = "#NorenDbConstants.Ins";
+        public const string ClientBampid = "#NorenDbConstants.ClientBampid";
+        public const string InsName = "#NorenDbConstants.InsName";
+        public const string ExID = "#NorenDbConstants.ExID";
+        public const string AccInfo_All = "#NorenDbConstants.AccInfo_All";
+        public const string AccountInfo_Table = "#NorenDbConstants.AccountInfo_Table";
+        public const string Exch_Table = "#NorenDbConstants.Exch_Table";
+        public const string Instruments_Table = "#NorenDbConstants.Instruments_Table";
+        public const string ExCol = "#NorenDbConstants.ExCol";
+        public const string InsName_Table = "#NorenDbConstants.InsName_Table";
+        public const string ExColName_Table = "#NorenDbConstants.ExColName_Table";
+        public const string AcIdAcName = "#NorenDbConstants.AcIdAcName";
+        public const string Exc_Table = "#NorenDbConstants.Exc_Table";
+        public const string Select_Distinnct_From = "#NorenDbConstants.Select_Distinnct_From";
+        public const string Column_0 = "#NorenDbConstants.Column_0";
+    }
+
+    // Named by BluCreateLine.xaml.cs, BluCreateIOIWindow.xaml.cs.
+    internal static partial class UFT_Strings
+    {
+        public const string ptypeLMT = "#UFT_Strings.ptypeLMT";
+        public const string ptypeMKT = "#UFT_Strings.ptypeMKT";
+        public const string ptypeSL_LMT = "#UFT_Strings.ptypeSL_LMT";
+        public const string ptypeSL_MKT = "#UFT_Strings.ptypeSL_MKT";
+        public const string transTypeBuy = "#UFT_Strings.transTypeBuy";
+        public const string nse = "#UFT_Strings.nse";
+        public const string xFEED_TYPE_BUY_FLAG = "#UFT_Strings.xFEED_TYPE_BUY_FLAG";
+        public const string nse_bse = "#UFT_Strings.nse_bse";
+        public const string nse_fut = "#UFT_Strings.nse_fut";
+        public const string prodBO = "#UFT_Strings.prodBO";
+        public const string prodSWING = "#UFT_Strings.prodSWING";
+    }
+
+    // Named by BlockBasketOrderViewModel.cs.
+    internal static partial class Exchanges
+    {
+        public const string NSE = global::SyvaDex.UFTConstants.ExchangeSegment.NSE;
+        public const string BSE = "#Exchanges.BSE";
+        public const string UFT = "#Exchanges.UFT";
+        public const string MCX = global::SyvaDex.UFTConstants.ExchangeSegment.MCX;
+    }
+
+    // Named by OFSOrdEntryViewModel.cs.
+    internal static partial class UFT_Str
+    {
+        public const string normal_order_cutoff = "#UFT_Str.normal_order_cutoff";
+        public const string al_OT_Normal = "#UFT_Str.al_OT_Normal";
+        public const string al_OT_SLMkt = "#UFT_Str.al_OT_SLMkt";
+        public const string al_OT_Limit = "#UFT_Str.al_OT_Limit";
+        public const string normal_oder_nifty_future = "#UFT_Str.normal_oder_nifty_future";
+        public const string margin_normal = "#UFT_Str.margin_normal";
+    }
+
+    // Named by OpenBluBookViewModel.cs.
+    internal static partial class AllEnums
+    {
+        internal static class BasketLogic
+        {
+            public const string FIXAlgoChild = "#AllEnums.BasketLogic.FIXAlgoChild";
+            public const string FIXAlgo = "#AllEnums.BasketLogic.FIXAlgo";
+            public const string FIXWorkingOrder = "#AllEnums.BasketLogic.FIXWorkingOrder";
+            public const string Algo = "#AllEnums.BasketLogic.Algo";
+            public const string NONFIXPendingWorkingOrder = "#AllEnums.BasketLogic.NONFIXPendingWorkingOrder";
+        }
+        internal static class NOEString
+        {
+            public const string Confirmed = "#AllEnums.NOEString.Confirmed";
+            public const string Pending = "#AllEnums.NOEString.Pending";
+        }
+        internal static class OrderSource
+        {
+            public const string Fix = "#AllEnums.OrderSource.Fix";
+        }
+    }
+
+    // Named by BluScripAlertVM.cs.
+    internal static partial class BhavCopyKey
+    {
+        public const string DeliveryPartialMarketArrowStr = "#BhavCopyKey.DeliveryPartialMarketArrowStr";
+        public const string DeliveryArrowStr = "#BhavCopyKey.DeliveryArrowStr";
+        public const string Exch_NSE = "#BhavCopyKey.Exch_NSE";
+    }
+
+    // Named by OFSOrdEntryViewModel.cs.
+    internal static partial class CustFirm_Str
+    {
+        public const string Client_Code = "#CustFirm_Str.Client_Code";
+        public const string CustToDisplay = "#CustFirm_Str.CustToDisplay";
+        public const string Pro_Code = "#CustFirm_Str.Pro_Code";
+        public const string ProprietaryToDisplay = "#CustFirm_Str.ProprietaryToDisplay";
+        public const string CustFirm = "#CustFirm_Str.CustFirm";
+        public const string ExchangeFirm = "#CustFirm_Str.ExchangeFirm";
+    }
+
+    // Named by CoverOrderEntryViewModel.cs.
+    internal static partial class Protos
+    {
+        internal static class UFT_EntryOrderType
+        {
+            public const string StopLimit = "#Protos.UFT_EntryOrderType.StopLimit";
+            public const string Market = "#Protos.UFT_EntryOrderType.Market";
+            public const string StopMarket = "#Protos.UFT_EntryOrderType.StopMarket";
+        }
+        internal static class OrderTransactionType_Constants
+        {
+            public const string S = "#Protos.OrderTransactionType_Constants.S";
+            public const string B = "#Protos.OrderTransactionType_Constants.B";
+        }
+        internal static class OrderPriceType_Constants
+        {
+            public const string AO = "#Protos.OrderPriceType_Constants.AO";
+        }
+    }
+
+    // Named by TriggerOrderaEntryWin.xaml.cs.
+    internal static partial class QuCons
+    {
+        public const string aafg = "#QuCons.aafg";
+        public const string aafa = "#QuCons.aafa";
+        public const string get = "#QuCons.get";
+        public const string gey = "#QuCons.gey";
+        public const string geu = "#QuCons.geu";
+        public const string aafw = "#QuCons.aafw";
+        public const string aafq = "#QuCons.aafq";
+        public const string defg = "#QuCons.defg";
+        public const string defe = "#QuCons.defe";
+        public const string defa = "#QuCons.defa";
+        public const string deft = "#QuCons.deft";
+    }
+
+    // Named by BluViewOnlyUnderlineWin.xaml.cs, BluViewOnlyUndOrdViewModel.cs.
+    internal static partial class UFTTag
+    {
+        public const string BluState = "#UFTTag.BluState";
+        public const string BluAlgo = "#UFTTag.BluAlgo";
+        public const string BluAlgoInstruction = "#UFTTag.BluAlgoInstruction";
+        public const string BluBuy = "#UFTTag.BluBuy";
+        public const string BluExch = "#UFTTag.BluExch";
+        public const string Symbol = "#UFTTag.Symbol";
+        public const string Symcond = "#UFTTag.Symcond";
+        public const string BluStateFilter = "#UFTTag.BluStateFilter";
+        public const string BluAlgoFilter = "#UFTTag.BluAlgoFilter";
+        public const string BluAlgoInstructionFilter = "#UFTTag.BluAlgoInstructionFilter";
+        public const string ubi = "#UFTTag.ubi";
+        public const string lblPendingstatus = "#UFTTag.lblPendingstatus";
+    }
+
+    // Named by ScripAlertViewModel.cs.
+    internal static partial class Rascal9966
+    {
+        public static string d9XInwLFa8f78187() => "#Rascal9966.d9XInwLFa8f78187";
+        public static string uLPwJDwcDab43812() => "#Rascal9966.uLPwJDwcDab43812";
+        public static string g0vpQ2W164aw5294() => "#Rascal9966.g0vpQ2W164aw5294";
+        public static string ohd0PIq8WSj77457() => "#Rascal9966.ohd0PIq8WSj77457";
+        public static string DBvXYBpbaUj99044() => "#Rascal9966.DBvXYBpbaUj99044";
+        public static string E6lDt6v6cu099720() => "#Rascal9966.E6lDt6v6cu099720";
+        public static string uADMenGqJDp49914() => "#Rascal9966.uADMenGqJDp49914";
+        public static string aZ3p7TqpRF385633() => "#Rascal9966.aZ3p7TqpRF385633";
+        public static string FJs8LyFrKx846614() => "#Rascal9966.FJs8LyFrKx846614";
+    }
+
+    // Named by BluAnyManualFillViewModel.cs.
+    internal static partial class OmsConstants
+    {
+        public const string ON_BUY = MilaBex.NorenConstants.ON_BUY;
+        public const string ON_SELL = MilaBex.NorenConstants.ON_SELL;
+        public const string ONB_EXEC_MANUAL_FILL = "#OmsConstants.ONB_EXEC_MANUAL_FILL";
+        public const string ON_NORMAL = "#OmsConstants.ON_NORMAL";
+    }
+
+    // Named by PlacelineProWin.xaml.cs.
+    internal static partial class eUFStr
+    {
+        public const string ProOrder_MktProt_None = "#eUFStr.ProOrder_MktProt_None";
+        public const string STR_PlaceholderVal = "#eUFStr.STR_PlaceholderVal";
+        public const string ProOrder_MktProt_Scrip = "#eUFStr.ProOrder_MktProt_Scrip";
+        public const string ProOrder_MktProt_Custom = "#eUFStr.ProOrder_MktProt_Custom";
+        public const string ProOrder_MktProt_Venue = "#eUFStr.ProOrder_MktProt_Venue";
+        public const string ProOrder_MktProt_NoneAsPerc = "#eUFStr.ProOrder_MktProt_NoneAsPerc";
+    }
+
+    // Named by AddNonPOAHoldingsViewModel.cs, AddNonPOAHoldings.xaml.cs.
+    internal static partial class GenConstants
+    {
+        public const string strProdCash = "#GenConstants.strProdCash";
+        public const string strProdCollateral = "#GenConstants.strProdCollateral";
+        public const string strCM = "#GenConstants.strCM";
+    }
+
+    // Named by BluMultiApplyPriceViewModel.cs.
+    internal static partial class OrderTypes
+    {
+        public const string UFT_SLM = "#OrderTypes.UFT_SLM";
+        public const string UFT_STOP_LMT = "#OrderTypes.UFT_STOP_LMT";
+        public const string UFT_MKT = "#OrderTypes.UFT_MKT";
+    }
+
+    // Named by ChartDataViewModel.cs.
+    internal static partial class ConstantString
+    {
+        public const string OneTick = "#ConstantString.OneTick";
+        public const string OneMin = "#ConstantString.OneMin";
+        public const string ThreeMin = "#ConstantString.ThreeMin";
+        public const string FiveMin = "#ConstantString.FiveMin";
+        public const string TenMin = "#ConstantString.TenMin";
+        public const string FifteenMin = "#ConstantString.FifteenMin";
+        public const string ThirtyMin = "#ConstantString.ThirtyMin";
+        public const string OneHour = "#ConstantString.OneHour";
+        public const string TwoHour = "#ConstantString.TwoHour";
+        public const string FourHour = "#ConstantString.FourHour";
+    }
+
+    // Named by ScripAlertViewModel.cs.
+    internal static partial class Rascal10022
+    {
+        public static string e97a3db2Eut39017() => "#Rascal10022.e97a3db2Eut39017";
+        public static string XL2SEcroeZd16129() => "#Rascal10022.XL2SEcroeZd16129";
+        public static string JYjEseiPwqF25962() => "#Rascal10022.JYjEseiPwqF25962";
+        public static string egI2dDTwokH1118() => "#Rascal10022.egI2dDTwokH1118";
+        public static string YxiIJiVrNMC34616() => "#Rascal10022.YxiIJiVrNMC34616";
+        public static string g0vpQ2W164aw5294() => "#Rascal10022.g0vpQ2W164aw5294";
+        public static string byxE6mskVkU28830() => "#Rascal10022.byxE6mskVkU28830";
+        public static string YKPHLiEYN2M21012() => "#Rascal10022.YKPHLiEYN2M21012";
+        public static string fBPsHPK4IN279183() => "#Rascal10022.fBPsHPK4IN279183";
+    }
+
+    // Named by ScripBasketViewModel.cs.
+    internal static partial class Btn_Ena
+    {
+        public const string btnENA_Mrgn_NEW_BASKET = "#Btn_Ena.btnENA_Mrgn_NEW_BASKET";
+        public const string btnENA_Mrgn_MOD_BASKET = "#Btn_Ena.btnENA_Mrgn_MOD_BASKET";
+        public const string btnENA_Mrgn_VIEW_BASKET = "#Btn_Ena.btnENA_Mrgn_VIEW_BASKET";
+        public const string btnENA_Mrgn_DEL_BASKET = "#Btn_Ena.btnENA_Mrgn_DEL_BASKET";
+        public const string btnENA_ResTrd_NEW_BASKET = "#Btn_Ena.btnENA_ResTrd_NEW_BASKET";
+        public const string btnENA_ResTrd_MOD_BASKET = "#Btn_Ena.btnENA_ResTrd_MOD_BASKET";
+        public const string btnENA_ResTrd_VIEW_BASKET = "#Btn_Ena.btnENA_ResTrd_VIEW_BASKET";
+        public const string btnENA_ResTrd_DEL_BASKET = "#Btn_Ena.btnENA_ResTrd_DEL_BASKET";
+        public const string btnENA_AlwTrd_NEW_BASKET = "#Btn_Ena.btnENA_AlwTrd_NEW_BASKET";
+        public const string btnENA_AlwTrd_MOD_BASKET = "#Btn_Ena.btnENA_AlwTrd_MOD_BASKET";
+        public const string btnENA_AlwTrd_VIEW_BASKET = "#Btn_Ena.btnENA_AlwTrd_VIEW_BASKET";
+        public const string btnENA_AlwTrd_DEL_BASKET = "#Btn_Ena.btnENA_AlwTrd_DEL_BASKET";
+    }
+
+    // Named by BasketBuilder.xaml.cs.
+    internal static partial class PropertyNames
+    {
+        public const string lineItem = "lineItem";
+        public const string ParentlineItem = "ParentlineItem";
+        public const string bluId = "bluId";
+        public const string Date = "Date";
+        public const string Price = "Price";
+        public const string Open = "Open";
+        public const string Close = "Close";
+        public const string High = "High";
+        public const string Low = "Low";
+        public const string Volume = "Volume";
+        public const string VolumeColor = "VolumeColor";
+    }
+
+    // Named by BluApplyClientTransTypeViewModel.cs.
+    internal static partial class NorConstants
+    {
+        public const string MKT = global::SyvaDex.UFTConstants.OrderType.MKT;
+        public const string LMT = "#NorConstants.LMT";
+    }
+
+    // Named by BluAggrFillsWindow.xaml.cs, BluAggrFillsViewModel.cs.
+    internal static partial class ACT
+    {
+        public const string Aggregate_Fill_Modify = "#ACT.Aggregate_Fill_Modify";
+        public const string Aggregate_Fill_Bust = "#ACT.Aggregate_Fill_Bust";
+        public const string SPAN = "#ACT.SPAN";
+        public const string TrdBustInd = "#ACT.TrdBustInd";
+    }
+
+    // Named by CoverOrderEntryViewModel.cs.
+    internal static partial class Message_Res
+    {
+        public const string SESS_Msg9 = "#Message_Res.SESS_Msg9";
+        public const string VALID_Msg9 = "#Message_Res.VALID_Msg9";
+        public const string SESS_3 = "#Message_Res.SESS_3";
+        public const string BROK = "#Message_Res.BROK";
+        public const string VALID_Msg17 = "#Message_Res.VALID_Msg17";
+        public const string SCRIP = "#Message_Res.SCRIP";
+        public const string QTY = "#Message_Res.QTY";
+        public const string PRICE = "#Message_Res.PRICE";
+    }
+
+    // Named by ScripAlertViewModel.cs.
+    internal static partial class Rascal9963
+    {
+        public static string qR6XseMNDjX63740() => "#Rascal9963.qR6XseMNDjX63740";
+        public static string qxsCyrTh6Lm41276() => "#Rascal9963.qxsCyrTh6Lm41276";
+        public static string K0MEzxxj3xE65691() => "#Rascal9963.K0MEzxxj3xE65691";
+        public static string qaXyn32l4cf40574() => "#Rascal9963.qaXyn32l4cf40574";
+        public static string E0ZhQ1a9OlT94913() => "#Rascal9963.E0ZhQ1a9OlT94913";
+        public static string c47x5cZaxOc73323() => "#Rascal9963.c47x5cZaxOc73323";
+        public static string PdmH7nQvIAM91163() => "#Rascal9963.PdmH7nQvIAM91163";
+    }
+
+    // Named by ScripAlertViewModel.cs.
+    internal static partial class Rascal9999
+    {
+        public static string a6Zy8Ocr77878190() => "#Rascal9999.a6Zy8Ocr77878190";
+        public static string vtaaeawU5hV23545() => "#Rascal9999.vtaaeawU5hV23545";
+        public static string Tv10WyfHS3047956() => "#Rascal9999.Tv10WyfHS3047956";
+        public static string dWTUgHv30wT55552() => "#Rascal9999.dWTUgHv30wT55552";
+        public static string GSNAkEbuDna12053() => "#Rascal9999.GSNAkEbuDna12053";
+        public static string SZSuXXCVsQg76518() => "#Rascal9999.SZSuXXCVsQg76518";
+    }
+
+    // Named by BluScripAlertVM.cs.
+    internal static partial class TranslateExchange
+    {
+        public const string NSE = "#TranslateExchange.NSE";
+        public const string NFO_STR = "#TranslateExchange.NFO_STR";
+    }
+
+    // Named by BluScripAlertVM.cs.
+    internal static partial class GuardRailErrorMsgs
+    {
+        public const string CreateAlert = "#GuardRailErrorMsgs.CreateAlert";
+        public const string ChooseOrder = "#GuardRailErrorMsgs.ChooseOrder";
+        public const string ScripMismatch = "#GuardRailErrorMsgs.ScripMismatch";
+    }
+
+    // Named by OpenLineBookViewModel.cs.
+    internal static partial class FeildLiterals
+    {
+        internal static class express
+        {
+            public const string LOB_STR = "#FeildLiterals.express.LOB_STR";
+            public const string SEP_STR = "#FeildLiterals.express.SEP_STR";
+        }
+    }
+
+    // Named by OrderEntry.xaml.cs.
+    internal static partial class Literals
+    {
+        public const string NRIProductCode = "#Literals.NRIProductCode";
+        public const string MISSLProductCode = "#Literals.MISSLProductCode";
+        public const string BOProductCode = "#Literals.BOProductCode";
+        public const string MISProductCode = "#Literals.MISProductCode";
+        public const string NRMProductCode = "#Literals.NRMProductCode";
+    }
+
+    // Named by RoleManagerImageSelector.cs.
+    internal static partial class PropChangeArgs
+    {
+        public const string _ParentID_PropChange_Args = "ParentID";
+        public const string _bHasChildren_PropChange_Args = "bHasChildren";
+        public const string _PropName_PropChange_Args = "PropName";
+        public const string _About_PropChange_Args = "About";
+        public const string _Type_PropChange_Args = "Type";
+        public const string _Checked_PropChange_Args = "Checked";
+        public const string _ID_PropChange_Args = "ID";
+    }
+
+    // Named by ScannerItem.cs.
+    internal static partial class str
+    {
+        public const string trdsym = "TrdSym";
+        public const string ltp = "LTP";
+        public const string volume = "Volume";
+        public const string avgp = "AvgPrice";
+        public const string ltt = "LTT";
+        public const string chp = "PercChange";
+        public const string mwitem = "mwItem";
+    }
+
+    // Named by SorOrderEntry.xaml.cs.
+    internal static partial class OrderEntryConstants
+    {
+        public const string OET_Limit = "#OrderEntryConstants.OET_Limit";
+        public const string OET_Market = "#OrderEntryConstants.OET_Market";
+        public const string OET_StopLossLimit = "#OrderEntryConstants.OET_StopLossLimit";
+        public const string OET_StopLossMarket = "#OrderEntryConstants.OET_StopLossMarket";
+        public const string OET_FreezeQty = "#OrderEntryConstants.OET_FreezeQty";
+        public const string TriggerPriceNoneText = "#OrderEntryConstants.TriggerPriceNoneText";
+    }
+
+    // Named by BlockBasketOrderViewModel.cs.
+    internal static partial class InstrumentNames
+    {
+        public const string FUTURES = "#InstrumentNames.FUTURES";
+    }
+
+    // Named by BracketOrderEntry.xaml.cs.
+    internal static partial class ComFunction
+    {
+        public const string strLMT = "#ComFunction.strLMT";
+        public const string strMKT = "#ComFunction.strMKT";
+        public const string strSL_LMT = "#ComFunction.strSL_LMT";
+        public const string strSL_MKT = "#ComFunction.strSL_MKT";
+    }
+
+    // Named by CNTTradeBookViewModel.cs.
+    internal static partial class PluginParameterKeys
+    {
+        public const string Pid_OrderForm_Script = "#PluginParameterKeys.Pid_OrderForm_Script";
+        public const string Pid_OrderForm_Price = "#PluginParameterKeys.Pid_OrderForm_Price";
+        public const string Pid_OrderForm_IsBuy = "#PluginParameterKeys.Pid_OrderForm_IsBuy";
+    }
+
+    // Named by ScripAlertViewModel.cs.
+    internal static partial class Rascal9974
+    {
+        public static string eE9bkVEOY3l9151() => "#Rascal9974.eE9bkVEOY3l9151";
+        public static string hWA8p0Exodw50584() => "#Rascal9974.hWA8p0Exodw50584";
+        public static string RT63Wis7HMT59265() => "#Rascal9974.RT63Wis7HMT59265";
+        public static string jOaEm9CAgVo18703() => "#Rascal9974.jOaEm9CAgVo18703";
+    }
+
+    // Named by ScripAlertViewModel.cs.
+    internal static partial class Rascal9996
+    {
+        public static string LZwOUv1hd3I69562() => "#Rascal9996.LZwOUv1hd3I69562";
+        public static string OqTNCrlDUn555887() => "#Rascal9996.OqTNCrlDUn555887";
+        public static string iocBOnLDJ0v72424() => "#Rascal9996.iocBOnLDJ0v72424";
+    }
+
+    // Named by ScripsDb.cs.
+    internal static partial class ExchAbbr
+    {
+        public const string NFO = global::SyvaDex.UFTConstants.ExchangeSegment.NFO;
+        public const string BFO = global::SyvaDex.UFTConstants.ExchangeSegment.BFO;
+        public const string NSE = global::SyvaDex.UFTConstants.ExchangeSegment.NSE;
+        public const string BSE = "#ExchAbbr.BSE";
+    }
+
+    // Named by TriggerOrdReportWin.xaml.cs, TriggerOrdBookWin.xaml.cs.
+    internal static partial class GttKeys
+    {
+        public const string ClientPending = "#GttKeys.ClientPending";
+        public const string ClientClosed = "#GttKeys.ClientClosed";
+        public const string DealerClosed = "#GttKeys.DealerClosed";
+        public const string DealerPending = "#GttKeys.DealerPending";
+        public const string BrokerPending = "#GttKeys.BrokerPending";
+        public const string BrokerClosed = "#GttKeys.BrokerClosed";
+    }
+
+    // Named by AddNonPOAHoldingsViewModel.cs.
+    internal static partial class GenStrings
+    {
+        public const string LStrQty = "#GenStrings.LStrQty";
+        public const string Scrip = "#GenStrings.Scrip";
+        public const string LStrDPAccID = "#GenStrings.LStrDPAccID";
+    }
+
+    // Named by AlgoIceBergViewModel.cs.
+    internal static partial class PCodeCustFirmType
+    {
+        public const string Client = "#PCodeCustFirmType.Client";
+        public const string Firm = "#PCodeCustFirmType.Firm";
+    }
+
+    // Named by HoldingsItem.cs.
+    internal static partial class Cus_NormalStrConst
+    {
+        public const string BSE_Exchange = "#Cus_NormalStrConst.BSE_Exchange";
+        public const string MSEI_Exchange = "#Cus_NormalStrConst.MSEI_Exchange";
+        public const string SLBMEXCHGSEGS = "#Cus_NormalStrConst.SLBMEXCHGSEGS";
+    }
+
+    // Named by BasketOrderWindow.xaml.cs.
+    internal static partial class StaticStrings
+    {
+        public const string NZ_SO_POSITIONS_AVAILABLE = "#StaticStrings.NZ_SO_POSITIONS_AVAILABLE";
+        public const string NM_BASKET_ORDER = "#StaticStrings.NM_BASKET_ORDER";
+        public const string NM_HOLDINGS_TO_BASKET = "#StaticStrings.NM_HOLDINGS_TO_BASKET";
+    }
+
+    // Named by BluScripAlertVM.cs.
+    internal static partial class CustomResourceKey
+    {
+        public const string PriceAlert = "#CustomResourceKey.PriceAlert";
+        public const string OrderRemoved = "#CustomResourceKey.OrderRemoved";
+        public const string ScripWarning = "#CustomResourceKey.ScripWarning";
+    }
+
+    // Named by BluSummaryViewModel.cs.
+    internal static partial class DATABASE
+    {
+        public const string UI_BUY_BACKGROUND_COLOR = "#DATABASE.UI_BUY_BACKGROUND_COLOR";
+        public const string UI_BUY_ORDER_COLOR = "#DATABASE.UI_BUY_ORDER_COLOR";
+        public const string UI_SELL_BACKGROUND_COLOR = "#DATABASE.UI_SELL_BACKGROUND_COLOR";
+        public const string UI_SELL_ORDER_COLOR = "#DATABASE.UI_SELL_ORDER_COLOR";
+    }
+
+    // Named by FavScripViewModel.cs.
+    internal static partial class TrdType
+    {
+        public const string BUY = "#TrdType.BUY";
+        public const string SELL = "#TrdType.SELL";
+    }
+
+    // Named by IndexWatchViewModel.cs.
+    internal static partial class ExchangeSegments
+    {
+        public const string NSE = global::SyvaDex.UFTConstants.ExchangeSegment.NSE;
+        public const string BSE = "#ExchangeSegments.BSE";
+    }
+
+    // Named by ScripAlertViewModel.cs.
+    internal static partial class Rascal10017
+    {
+        public static string chWqiiSgbwb26320() => "#Rascal10017.chWqiiSgbwb26320";
+        public static string ASjFqkmAtX627538() => "#Rascal10017.ASjFqkmAtX627538";
+        public static string jG1RiEkitti64535() => "#Rascal10017.jG1RiEkitti64535";
+    }
+
+    // Named by ScripAlertViewModel.cs.
+    internal static partial class Rascal10009
+    {
+        public static string GjThKWtgHkJ84392() => "#Rascal10009.GjThKWtgHkJ84392";
+        public static string yaENwSmO9b459345() => "#Rascal10009.yaENwSmO9b459345";
+        public static string F0o2fVF9X0v35694() => "#Rascal10009.F0o2fVF9X0v35694";
+    }
+
+    // Named by ScripAlertViewModel.cs.
+    internal static partial class Rascal10020
+    {
+        public static string ygXphh9diNx35403() => "#Rascal10020.ygXphh9diNx35403";
+        public static string SD3WZe9ltd91774() => "#Rascal10020.SD3WZe9ltd91774";
+        public static string Lomq0TcQbGF21151() => "#Rascal10020.Lomq0TcQbGF21151";
+    }
+
+    // Named by ScripAlertViewModel.cs.
+    internal static partial class Rascal9975
+    {
+        public static string Eo1YqINJ8ZS78031() => "#Rascal9975.Eo1YqINJ8ZS78031";
+        public static string Avm90IvaR0412() => "#Rascal9975.Avm90IvaR0412";
+    }
+
+    // Named by BlockBasketOrderViewModel.cs.
+    internal static partial class OMSDataForm
+    {
+        public const string Portfolio = "#OMSDataForm.Portfolio";
+    }
+
+    // Named by CoverOrderEntryViewModel.cs.
+    internal static partial class UFT_OptionType
+    {
+        public const string AO = "#UFT_OptionType.AO";
+    }
+
+    // Named by CoverOrderEntryViewModel.cs.
+    internal static partial class UFT_SegmentType
+    {
+        public const string CDS = "#UFT_SegmentType.CDS";
+    }
+
+    // Named by FavScripWindow.xaml.cs, FavScripStore.cs.
+    internal static partial class FExMast
+    {
+        public const string KeySeparator = global::SyvaDex.UFTConstants.KeySeparator;
+    }
+
+    // Named by GreeksWatchHelper.cs.
+    internal static partial class ExchangeConstants
+    {
+        public const string NSE_Name = "#ExchangeConstants.NSE_Name";
+    }
+
+    // Named by MasterPositions.xaml.cs.
+    internal static partial class LocalizeConstants
+    {
+        public const string lblNetPosCol = "#LocalizeConstants.lblNetPosCol";
+        public const string lblInformation = "#LocalizeConstants.lblInformation";
+    }
+
+    // Named by NorenUFTHandler.cs.
+    internal static partial class UserInterfaceConstants
+    {
+        public const string Edit = "#UserInterfaceConstants.Edit";
+        public const string LogIn = "#UserInterfaceConstants.LogIn";
+    }
+
+    // Named by OFSCompOrdBookViewModel.cs.
+    internal static partial class Msg_Data
+    {
+        public const string ASNOSENT = "#Msg_Data.ASNOSENT";
+        public const string PSELORD = "#Msg_Data.PSELORD";
+    }
+
+    // Named by ScannersViewModel.cs.
+    internal static partial class EvleriaStrings
+    {
+        public const string UFT_NOTIFICATION_ITEMTYPE = "#EvleriaStrings.UFT_NOTIFICATION_ITEMTYPE";
+        public const string UFT_VALIDATION_ERR = "#EvleriaStrings.UFT_VALIDATION_ERR";
+    }
+
+    // Named by ScripAlertViewModel.cs.
+    internal static partial class Rascal9983
+    {
+        public static string sqGsDLDDLMP80835() => "#Rascal9983.sqGsDLDDLMP80835";
+    }
+
+    // Named by ScripAlertViewModel.cs.
+    internal static partial class Rascal10025
+    {
+        public static string fr6zLMbZ5nU14352() => "#Rascal10025.fr6zLMbZ5nU14352";
+        public static string ghU3LnjdE0a47878() => "#Rascal10025.ghU3LnjdE0a47878";
+    }
+
+    // Named by UFTClassParser.cs.
+    internal static partial class RMS_Data
+    {
+        public const string Full = "#RMS_Data.Full";
+    }
+
+    // Named by BasketBuilder.xaml.cs.
+    internal static partial class CALVERIXConfig
+    {
+        public const string PWDMINSIZE = "#CALVERIXConfig.PWDMINSIZE";
+    }
+
+    // Named by BasketOrderWindow.xaml.cs.
+    internal static partial class NotificationMessage
+    {
+        public const string OPTIONS_NOT_ALLOWED = "#NotificationMessage.OPTIONS_NOT_ALLOWED";
+        public const string OPTIONS_NOT_ALLOWED_BUT_OK = "#NotificationMessage.OPTIONS_NOT_ALLOWED_BUT_OK";
+    }
+
+    // Named by BluCreateIOIWindow.xaml.cs, BluCreateLine.xaml.cs.
+    internal static partial class UFT_DataFormatter
+    {
+        public const string IOINullString = "#UFT_DataFormatter.IOINullString";
+    }
+
+    // Named by BluManualFillViewModel.cs.
+    internal static partial class OmsEnums
+    {
+        internal static class OrderSource
+        {
+            public const string T = "#OmsEnums.OrderSource.T";
+        }
+    }
+
+    // Named by CoverOrderEntryViewModel.cs.
+    internal static partial class UFT_BolSource
+    {
+        public const string DealerApp = "#UFT_BolSource.DealerApp";
+    }
+
+    // Named by CoverOrderEntryViewModel.cs.
+    internal static partial class UFT_ConcentratorType
+    {
+        public const string Internal = "#UFT_ConcentratorType.Internal";
+    }
+
+    // Named by LoginExtAuth.xaml.cs.
+    internal static partial class UFT_Message
+    {
+        public const string LoginWebView2Err = "#UFT_Message.LoginWebView2Err";
+        public const string LoginBrokerServerErr = "#UFT_Message.LoginBrokerServerErr";
+    }
+
+    // Named by MLOpenOrdBookViewModel.cs.
+    internal static partial class eReadOnlyEntity
+    {
+        public const string ORDER = "#eReadOnlyEntity.ORDER";
+    }
+
+    // Named by MessageTypeViewModel.cs, MessageTypeWindow.xaml.cs.
+    internal static partial class UFTRoles
+    {
+        public const string TURN_OVER_EXPOSURE = "#UFTRoles.TURN_OVER_EXPOSURE";
+        public const string MSG_LOGS = "#UFTRoles.MSG_LOGS";
+    }
+
+    // Named by OFSOpenOrdBookViewModel.cs.
+    internal static partial class UFT_Cmds
+    {
+        public const string OpenOrderModifyPrice = "#UFT_Cmds.OpenOrderModifyPrice";
+        public const string OFSCloseOrderHandle = "#UFT_Cmds.OFSCloseOrderHandle";
+    }
+
+    // Named by OptionStrategyStore.cs.
+    internal static partial class BuyOrSell
+    {
+        public const string Buy = "#BuyOrSell.Buy";
+        public const string Sell = "#BuyOrSell.Sell";
+    }
+
+    // Named by PositionAlertsViewModel.cs.
+    internal static partial class NotificationTitle
+    {
+        public const string Information = "#NotificationTitle.Information";
+    }
+
+    // Named by RedViewLimitsViewModel.cs.
+    internal static partial class DatabaseHelper
+    {
+        public const string KEY_ENTITY_LIMITS = "#DatabaseHelper.KEY_ENTITY_LIMITS";
+    }
+
+    // Named by ScripAlertViewModel.cs.
+    internal static partial class Rascal10024
+    {
+        public static string HsFNyHTWc2k25687() => "#Rascal10024.HsFNyHTWc2k25687";
+    }
+
+    // Named by ScripAlertViewModel.cs.
+    internal static partial class Rascal10004
+    {
+        public static string JXLT2MoUUOl50670() => "#Rascal10004.JXLT2MoUUOl50670";
+    }
+
+    // Named by ScripAlertViewModel.cs.
+    internal static partial class Rascal10005
+    {
+        public static string VMA2RLdAmfu20652() => "#Rascal10005.VMA2RLdAmfu20652";
+    }
+
+    // Named by SpanCalculator.xaml.cs.
+    internal static partial class UploadMode_1
+    {
+        public const string NET = "#UploadMode_1.NET";
+        public const string OP = "#UploadMode_1.OP";
+    }
+
+    // Named by TPinValidateViewModel.cs.
+    internal static partial class InfoMsgs
+    {
+        public const string TPinRequired = "#InfoMsgs.TPinRequired";
+        public const string InvalidTPin = "#InfoMsgs.InvalidTPin";
+    }
+
+    // Named by TriggerOrdBookWin.xaml.cs, TriggerOrdReportWin.xaml.cs.
+    internal static partial class RoleKeys
+    {
+        public const string TriggerOrderBook = "#RoleKeys.TriggerOrderBook";
+        public const string TriggerOrderReport = "#RoleKeys.TriggerOrderReport";
+    }
+
+    // Named by UFTClassParser.cs.
+    internal static partial class APP_Global
+    {
+        internal static class EXCHANGE
+        {
+            public const string NSEOP = "#APP_Global.EXCHANGE.NSEOP";
+        }
+    }
+
+    // Named by UFTClassParser.cs.
+    internal static partial class Price_Type
+    {
+        public const string SPD = "#Price_Type.SPD";
+    }
+
+    // Named by UFT_Exit.cs.
+    internal static partial class PyPrimeDS
+    {
+        public const string WARMUP_PROCESS_NAME = "#PyPrimeDS.WARMUP_PROCESS_NAME";
+        public const string PRIME_PROCESS_NAME = "#PyPrimeDS.PRIME_PROCESS_NAME";
+    }
+
+    // Named by mulPlaceLineItem.cs.
+    internal static partial class GLOBALS
+    {
+        public const string pCodesDrv = "#GLOBALS.pCodesDrv";
+    }
+
+    // Named by AlgoOrderBook.xaml.cs.
+    internal static partial class FldNames
+    {
+        public const string ALGO = "#FldNames.ALGO";
+    }
+
+    // Named by BasketOrderWindow.xaml.cs.
+    internal static partial class FOInstrunmentType
+    {
+        public const string OPT = "#FOInstrunmentType.OPT";
+    }
+
+    // Named by BlockBasketOrderViewModel.cs.
+    internal static partial class OrdResources
+    {
+        public const string BSK = "#OrdResources.BSK";
+    }
+
+    // Named by BluCreateSubLineWindow.xaml.cs.
+    internal static partial class BluButtonConstants
+    {
+        public const string PARKMISS = "#BluButtonConstants.PARKMISS";
+    }
+
+    // Named by BluSummaryViewModel.cs.
+    internal static partial class FUNCTION_TYPES
+    {
+        public const string FUN_COLOR_CUSTOMIZATION1 = "#FUNCTION_TYPES.FUN_COLOR_CUSTOMIZATION1";
+    }
+
+    // Named by CoverOrderEntryViewModel.cs.
+    internal static partial class UFT_APPModuleType
+    {
+        public const string OptionChain = "#UFT_APPModuleType.OptionChain";
+    }
+
+    // Named by CoverOrderEntryViewModel.cs.
+    internal static partial class UFT_OrderProductType_Constants
+    {
+        public const string NRML = "#UFT_OrderProductType_Constants.NRML";
+    }
+
+    // Named by CoverOrderEntryViewModel.cs.
+    internal static partial class UFT_OrderDuration_Constants
+    {
+        public const string EOS = "#UFT_OrderDuration_Constants.EOS";
+    }
+
+    // Named by CoverOrderEntryViewModel.cs.
+    internal static partial class UFT_ScripPaneInstrumentType
+    {
+        public const string COE = "#UFT_ScripPaneInstrumentType.COE";
+    }
+
+    // Named by CoverOrderEntryViewModel.cs.
+    internal static partial class UFT_API_Bol
+    {
+        public const string CM_CUSTOMERFIRM = "#UFT_API_Bol.CM_CUSTOMERFIRM";
+    }
+
+    // Named by IOIBookViewModel.cs.
+    internal static partial class Common
+    {
+        public const string MessageHeader = "#Common.MessageHeader";
+    }
+
+    // Named by IOIBookViewModel.cs.
+    internal static partial class BluExchOrTrader
+    {
+        public const string Blu = "#BluExchOrTrader.Blu";
+    }
+
+    // Named by MLOpenOrdBookViewModel.cs.
+    internal static partial class ViewSeed
+    {
+        public const string OrdBook = "#ViewSeed.OrdBook";
+    }
+
+    // Named by MLOpenOrdBookViewModel.cs.
+    internal static partial class UFTLogin
+    {
+        public const string LoggedInUser = "#UFTLogin.LoggedInUser";
+    }
+
+    // Named by MasterPositions.xaml.cs.
+    internal static partial class UFTTopics
+    {
+        public const string SquareOffPosTopics = "#UFTTopics.SquareOffPosTopics";
+    }
+
+    // Named by MessageTypeViewModel.cs.
+    internal static partial class WebAPIPostMsgs
+    {
+        public const string GET_EXCH_MSGS = "#WebAPIPostMsgs.GET_EXCH_MSGS";
+    }
+
+    // Named by OFSOrdEntryViewModel.cs.
+    internal static partial class TransType_Str
+    {
+        public const string Buy = "#TransType_Str.Buy";
+    }
+
+    // Named by OptionStrategyStore.cs.
+    internal static partial class ScripDepthExpiryType
+    {
+        public const string Near = "#ScripDepthExpiryType.Near";
+    }
+
+    // Named by PlacelineProWin.xaml.cs.
+    internal static partial class PostIDs
+    {
+        public const string PlacelineOrd_WIN = "#PostIDs.PlacelineOrd_WIN";
+    }
+
+    // Named by PositionAlertsViewModel.cs.
+    internal static partial class ExchType
+    {
+        public const string All = "#ExchType.All";
+    }
+
+    // Named by PositionsWindow.xaml.cs.
+    internal static partial class UFT_MenuKeys
+    {
+        public const string SquareOffFullMenuKey = "#UFT_MenuKeys.SquareOffFullMenuKey";
+    }
+
+    // Named by ReportGeneratorWindow.xaml.cs.
+    internal static partial class NorenVariables
+    {
+        public const string QP_EnableAccessKeys = "#NorenVariables.QP_EnableAccessKeys";
+    }
+
+    // Named by ScripAlertViewModel.cs.
+    internal static partial class Rascal10019
+    {
+        public static string Rtw4q9fPeHL65905() => "#Rascal10019.Rtw4q9fPeHL65905";
+    }
+
+    // Named by ScripAlertViewModel.cs.
+    internal static partial class Rascal10007
+    {
+        public static string q9aWTDO9Ngg4530() => "#Rascal10007.q9aWTDO9Ngg4530";
+    }
+
+    // Named by ScripAlertViewModel.cs.
+    internal static partial class Rascal10013
+    {
+        public static string WGiCLBgOMUk47161() => "#Rascal10013.WGiCLBgOMUk47161";
+    }
+
+    // Named by ScripAlertViewModel.cs.
+    internal static partial class Rascal10003
+    {
+        public static string LUM1CpfWLjl55750() => "#Rascal10003.LUM1CpfWLjl55750";
+    }
+
+    // Named by TPinValidateViewModel.cs.
+    internal static partial class UFTKeys
+    {
+        public const string TPinValidStatus = "#UFTKeys.TPinValidStatus";
+    }
+
+    // Named by TriggerOrderReportViewModel.cs.
+    internal static partial class ExchangeCodes
+    {
+        public const string EXCH_CD_COM = "#ExchangeCodes.EXCH_CD_COM";
+    }
+
+    // Named by UpdateManager.cs.
+    internal static partial class UFTSettings
+    {
+        public const string UFT_Version = "#UFTSettings.UFT_Version";
+    }
+
+    // Named by UserControl1.xaml.cs.
+    internal static partial class RoleName
+    {
+        public const string FBook = "#RoleName.FBook";
+    }
+
+    // Named by _20DepthViewModel.cs.
+    internal static partial class UFT_StoreKeys
+    {
+        public const string ChartWindow = "#UFT_StoreKeys.ChartWindow";
+    }
+
+}
+
+namespace SyvaDex.UFT_Stores
+{
+    // Named by UFT_Stores/WatchGrpWinViewModel.cs.
+    internal static partial class Lngstr
+    {
+        public const string Group = "#Lngstr.Group";
+        public const string Exists = "#Lngstr.Exists";
+        public const string Failure = "#Lngstr.Failure";
+        public const string No = "#Lngstr.No";
+        public const string WatchList = "#Lngstr.WatchList";
+        public const string Select_Group_To_Rename = "#Lngstr.Select_Group_To_Rename";
+        public const string Instrument = "#Lngstr.Instrument";
+        public const string Doesn_t = "#Lngstr.Doesn_t";
+        public const string Invalid_scrip = "#Lngstr.Invalid_scrip";
+        public const string Query_for_Addition = "#Lngstr.Query_for_Addition";
+        public const string Address_to = "#Lngstr.Address_to";
+        public const string Default_MarketWatch = "#Lngstr.Default_MarketWatch";
+        public const string Cannot_Delete = "#Lngstr.Cannot_Delete";
+        public const string Atleast_one_tab_needed = "#Lngstr.Atleast_one_tab_needed";
+        public const string Not_Allowed_to_Add_More_WatchList_Than = "#Lngstr.Not_Allowed_to_Add_More_WatchList_Than";
+        public const string Created = "#Lngstr.Created";
+        public const string Renamed = "#Lngstr.Renamed";
+        public const string Provide_Group_Name = "#Lngstr.Provide_Group_Name";
+        public const string Group_Name_Reserved = "#Lngstr.Group_Name_Reserved";
+    }
+
+    // Named by CALVERIX_Stores/MultiLU_ItemData.cs.
+    internal static partial class Prop
+    {
+        public static readonly PropertyChangedEventArgs Token = new PropertyChangedEventArgs("Token");
+        public static readonly PropertyChangedEventArgs Product = new PropertyChangedEventArgs("Product");
+        public static readonly PropertyChangedEventArgs OrderDur = new PropertyChangedEventArgs("OrderDur");
+        public static readonly PropertyChangedEventArgs CustFirm = new PropertyChangedEventArgs("CustFirm");
+        public static readonly PropertyChangedEventArgs AccountId = new PropertyChangedEventArgs("AccountId");
+        public static readonly PropertyChangedEventArgs TransType = new PropertyChangedEventArgs("TransType");
+        public static readonly PropertyChangedEventArgs PriceType = new PropertyChangedEventArgs("PriceType");
+        public static readonly PropertyChangedEventArgs QtyToFill = new PropertyChangedEventArgs("QtyToFill");
+        public static readonly PropertyChangedEventArgs PriceToFill = new PropertyChangedEventArgs("PriceToFill");
+        public static readonly PropertyChangedEventArgs SoftPrice = new PropertyChangedEventArgs("SoftPrice");
+        public static readonly PropertyChangedEventArgs UserId = new PropertyChangedEventArgs("UserId");
+        public static readonly PropertyChangedEventArgs Remarks = new PropertyChangedEventArgs("Remarks");
+        public static readonly PropertyChangedEventArgs QtyMultiplier = new PropertyChangedEventArgs("QtyMultiplier");
+        public static readonly PropertyChangedEventArgs TargetSubComId = new PropertyChangedEventArgs("TargetSubComId");
+        public static readonly PropertyChangedEventArgs BasketInitiatorId = new PropertyChangedEventArgs("BasketInitiatorId");
+        public static readonly PropertyChangedEventArgs SubLineOwnerId = new PropertyChangedEventArgs("SubLineOwnerId");
+        public static readonly PropertyChangedEventArgs BasketOwnerId = new PropertyChangedEventArgs("BasketOwnerId");
+        public static readonly PropertyChangedEventArgs LineOwnerId = new PropertyChangedEventArgs("LineOwnerId");
+        public static readonly PropertyChangedEventArgs BasketOrdId = new PropertyChangedEventArgs("BasketOrdId");
+        public static readonly PropertyChangedEventArgs LineOrdId = new PropertyChangedEventArgs("LineOrdId");
+        public static readonly PropertyChangedEventArgs ExecType = new PropertyChangedEventArgs("ExecType");
+        public static readonly PropertyChangedEventArgs Percentage = new PropertyChangedEventArgs("Percentage");
+        public static readonly PropertyChangedEventArgs Segment = new PropertyChangedEventArgs("Segment");
+        public static readonly PropertyChangedEventArgs AllocatedQty = new PropertyChangedEventArgs("AllocatedQty");
+        public static readonly PropertyChangedEventArgs CheckState = new PropertyChangedEventArgs("CheckState");
+        public static readonly PropertyChangedEventArgs Autoline = new PropertyChangedEventArgs("Autoline");
+        public static readonly PropertyChangedEventArgs ScripInfo = new PropertyChangedEventArgs("ScripInfo");
+        public static readonly PropertyChangedEventArgs mwItem = new PropertyChangedEventArgs("mwItem");
+        public static readonly PropertyChangedEventArgs spreadMWItem = new PropertyChangedEventArgs("spreadMWItem");
+        public static readonly PropertyChangedEventArgs ApplyError = new PropertyChangedEventArgs("ApplyError");
+        public static readonly PropertyChangedEventArgs BluPrice = new PropertyChangedEventArgs("BluPrice");
+        public static readonly PropertyChangedEventArgs BluSoftLimitPrice = new PropertyChangedEventArgs("BluSoftLimitPrice");
+        public static readonly PropertyChangedEventArgs Exchange = new PropertyChangedEventArgs("Exchange");
+        public static readonly PropertyChangedEventArgs strAlgoName = new PropertyChangedEventArgs("strAlgoName");
+        public static readonly PropertyChangedEventArgs algoExe = new PropertyChangedEventArgs("algoExe");
+        public static readonly PropertyChangedEventArgs FixRemarks = new PropertyChangedEventArgs("FixRemarks");
+        public static readonly PropertyChangedEventArgs CheckNOE = new PropertyChangedEventArgs("CheckNOE");
+        public static readonly PropertyChangedEventArgs TargetSubId = new PropertyChangedEventArgs("TargetSubId");
+        public static readonly PropertyChangedEventArgs SendCompId = new PropertyChangedEventArgs("SendCompId");
+        public static readonly PropertyChangedEventArgs ValidationErr = new PropertyChangedEventArgs("ValidationErr");
+        public static readonly PropertyChangedEventArgs BluId = new PropertyChangedEventArgs("BluId");
+        public static readonly PropertyChangedEventArgs IsMultiScripBlu = new PropertyChangedEventArgs("IsMultiScripBlu");
+        public static readonly PropertyChangedEventArgs TrdSym = new PropertyChangedEventArgs("TrdSym");
+        public static readonly PropertyChangedEventArgs IsMultiOrderTypeBlu = new PropertyChangedEventArgs("IsMultiOrderTypeBlu");
+        public static readonly PropertyChangedEventArgs BasketSoftPrice = new PropertyChangedEventArgs("BasketSoftPrice");
+        public static readonly PropertyChangedEventArgs BasketQty = new PropertyChangedEventArgs("BasketQty");
+        public static readonly PropertyChangedEventArgs BasketPrice = new PropertyChangedEventArgs("BasketPrice");
+        public static readonly PropertyChangedEventArgs OrdValue = new PropertyChangedEventArgs("OrdValue");
+        public static readonly PropertyChangedEventArgs ISIN = new PropertyChangedEventArgs("ISIN");
+        public static readonly PropertyChangedEventArgs PCode = new PropertyChangedEventArgs("PCode");
+    }
+
+    // Named by UFT_Stores/BluAlertStore.cs.
+    internal static partial class StorePropConstants
+    {
+        public const string StrOrdStatus = "#StorePropConstants.StrOrdStatus";
+        public const string BluAlertFolder = "#StorePropConstants.BluAlertFolder";
+        public const string SentBluAlgoOmsFile = "#StorePropConstants.SentBluAlgoOmsFile";
+        public const string BluAlgoOmsDateFormat = "#StorePropConstants.BluAlgoOmsDateFormat";
+        public const string StrSl = "#StorePropConstants.StrSl";
+        public const string StrSlm = "#StorePropConstants.StrSlm";
+        public const string StrAlgoOrdComp = "#StorePropConstants.StrAlgoOrdComp";
+        public const string Status = "#StorePropConstants.Status";
+        public const string NcrAa = "#StorePropConstants.NcrAa";
+        public const string AlgoQfp = "#StorePropConstants.AlgoQfp";
+        public const string wrongInput = "#StorePropConstants.wrongInput";
+        public const string QtyinputErr = "#StorePropConstants.QtyinputErr";
+        public const string StatusErr1 = "#StorePropConstants.StatusErr1";
+        public const string MktcapErr = "#StorePropConstants.MktcapErr";
+        public const string mktCapTitle = "#StorePropConstants.mktCapTitle";
+        public const string Issuecaperr = "#StorePropConstants.Issuecaperr";
+        public const string contactAdmin = "#StorePropConstants.contactAdmin";
+        public const string contactAdmin1 = "#StorePropConstants.contactAdmin1";
+        public const string blualertfailed = "#StorePropConstants.blualertfailed";
+        public const string desAlgoExVal = "#StorePropConstants.desAlgoExVal";
+        public const string All = "#StorePropConstants.All";
+    }
+
+    // Named by UFT_Stores/BluAlertStore.cs.
+    internal static partial class BasketTypes
+    {
+        public const string FAMA = "#BasketTypes.FAMA";
+        public const string BASK = "#BasketTypes.BASK";
+        public const string NEST = "#BasketTypes.NEST";
+        public const string OCORPI = "#BasketTypes.OCORPI";
+        public const string OCO = "#BasketTypes.OCO";
+        public const string OCOA = "#BasketTypes.OCOA";
+    }
+
+    // Named by UFT_Stores/BluStore_NE.cs.
+    internal static partial class BluHandler
+    {
+        public const string UpdateAlgoQty = "#BluHandler.UpdateAlgoQty";
+        public const string uft_ast = "#BluHandler.uft_ast";
+        public const string Equities = "#BluHandler.Equities";
+        public const string Buy = "#BluHandler.Buy";
+        public const string Nse = "#BluHandler.Nse";
+        public const string nse = "#BluHandler.nse";
+    }
+
+    // Named by UFT_Stores/BluAlertStore.cs.
+    internal static partial class ExchangeTypes
+    {
+        public const string NSE = global::SyvaDex.UFTConstants.ExchangeSegment.NSE;
+        public const string BSE = "#ExchangeTypes.BSE";
+    }
+
+    // Named by UFT_Stores/BluStore.5.cs.
+    internal static partial class StrMessages
+    {
+        public const string UFT_BLU_NoAlgoOrders = "#StrMessages.UFT_BLU_NoAlgoOrders";
+        public const string UFT_BLU_Running = "#StrMessages.UFT_BLU_Running";
+        public const string UFT_BLU_Paused = "#StrMessages.UFT_BLU_Paused";
+        public const string UFT_BLU_Pause = "#StrMessages.UFT_BLU_Pause";
+        public const string UFT_BLU_Resume = "#StrMessages.UFT_BLU_Resume";
+        public const string UFT_BLU_AlgoNotAvail = "#StrMessages.UFT_BLU_AlgoNotAvail";
+        public const string UFT_BLU_NoValidLineOrders = "#StrMessages.UFT_BLU_NoValidLineOrders";
+        public const string UFT_BLU_Order = "#StrMessages.UFT_BLU_Order";
+    }
+
+    // Named by UFT_Stores/BluStore.5.cs.
+    internal static partial class StrMsgCaption
+    {
+        public const string Error = "#StrMsgCaption.Error";
+    }
+
+    // Named by UFT_Stores/BluStore.cs.
+    internal static partial class NotificationStoreKeys
+    {
+        public const string BasketUpdate = "#NotificationStoreKeys.BasketUpdate";
+        public const string LineUpdate = "#NotificationStoreKeys.LineUpdate";
+        public const string SubLineReDriveUpdate = "#NotificationStoreKeys.SubLineReDriveUpdate";
+        public const string ReDriveUpdate = "#NotificationStoreKeys.ReDriveUpdate";
+        public const string OrderStatusUpdate = "#NotificationStoreKeys.OrderStatusUpdate";
+        public const string DedicatedSuccessOrderUpdate = "#NotificationStoreKeys.DedicatedSuccessOrderUpdate";
+        public const string DedicatedFailedOrderUpdate = "#NotificationStoreKeys.DedicatedFailedOrderUpdate";
+    }
+
+    // Named by UFT_Stores/OrderBookViewModel.cs.
+    internal static partial class UFT_IndTerms
+    {
+        public const string sCNCA = "#UFT_IndTerms.sCNCA";
+        public const string sCNC = "#UFT_IndTerms.sCNC";
+    }
+
+    // Named by UFT_Stores/ThemeStore.cs.
+    internal static partial class StratType_Data
+    {
+        public const string strLONG_ENTRY_ONLY = "#StratType_Data.strLONG_ENTRY_ONLY";
+        public const string strSYNTHETIC = "#StratType_Data.strSYNTHETIC";
+        public const string strBUY = "#StratType_Data.strBUY";
+        public const string strSELL = "#StratType_Data.strSELL";
+    }
+
+    // Named by UFT_Stores/BluAlertStore.cs.
+    internal static partial class PriceTypes
+    {
+        public const string SLM = "#PriceTypes.SLM";
+        public const string MKT = global::SyvaDex.UFTConstants.OrderType.MKT;
+    }
+
+    // Named by UFT_Stores/BluStore.7.cs.
+    internal static partial class AlgoExeStatus
+    {
+        public const string ALGO_UNLINKED = "#AlgoExeStatus.ALGO_UNLINKED";
+        public const string ALGO_LINKED = "#AlgoExeStatus.ALGO_LINKED";
+    }
+
+    // Named by UFT_Stores/BluStore.2.cs.
+    internal static partial class ConfigurationObject
+    {
+        public const string BUY_BASKET_ORDERS = "#ConfigurationObject.BUY_BASKET_ORDERS";
+        public const string BASKET_REJECTIONS = "#ConfigurationObject.BASKET_REJECTIONS";
+        public const string NFO = global::SyvaDex.UFTConstants.ExchangeSegment.NFO;
+        public const string SELL_BASKET_ORDERS = "#ConfigurationObject.SELL_BASKET_ORDERS";
+    }
+
+    // Named by UFT_Stores/BluStore.3.cs.
+    internal static partial class UFT_StaticConstants
+    {
+        public const string QuickOrders_TRAYNAME = "#UFT_StaticConstants.QuickOrders_TRAYNAME";
+        public const string LIMIT = "#UFT_StaticConstants.LIMIT";
+    }
+
+    // Named by UFT_Stores/BluStore.cs.
+    internal static partial class OrderCategoryTypes
+    {
+        public const string OpenOrder = "#OrderCategoryTypes.OpenOrder";
+    }
+
+    // Named by UFT_Stores/WatchGrpWinViewModel.cs.
+    internal static partial class OmsExtension
+    {
+        internal static class Constants
+        {
+            public const string tdType_Trd = "#OmsExtension.Constants.tdType_Trd";
+            public const string tdType_Rmw = "#OmsExtension.Constants.tdType_Rmw";
+        }
+    }
+
+    // Named by UFT_Stores/BluIOIStore.cs.
+    internal static partial class UFTEnums
+    {
+        internal static class IOIEvents
+        {
+            public const string IOINew = "#UFTEnums.IOIEvents.IOINew";
+        }
+    }
+
+    // Named by UFT_Stores/BluStore.5.cs.
+    internal static partial class ScreenId
+    {
+        public const string ORDERING_SCREEN = "#ScreenId.ORDERING_SCREEN";
+        public const string ALLOCATION_SCREEN = "#ScreenId.ALLOCATION_SCREEN";
+    }
+
+    // Named by UFT_Stores/MasterPosViewModel.cs.
+    internal static partial class FormatStrings
+    {
+        public const string DefaultDateFormat = "#FormatStrings.DefaultDateFormat";
+        public const string PriceFormat = "#FormatStrings.PriceFormat";
+    }
+
+    // Named by UFT_Stores/PositionsViewModel.cs.
+    internal static partial class ModuleID_Operations
+    {
+        public const string DaywisePositions = "#ModuleID_Operations.DaywisePositions";
+        public const string DealerRefreshAll = "#ModuleID_Operations.DealerRefreshAll";
+    }
+
+    // Named by CALVERIX_Stores/MarketWatchViewModel.cs.
+    internal static partial class WinViewNames
+    {
+        public const string AlertView = "#WinViewNames.AlertView";
+    }
+
+    // Named by UFT_Stores/BluAlertStore.cs.
+    internal static partial class TransTypes
+    {
+        public const string Sell = "#TransTypes.Sell";
+    }
+
+    // Named by UFT_Stores/BluAlertStore.cs.
+    internal static partial class MarketDepthConstants
+    {
+        public const string quant_1 = "#MarketDepthConstants.quant_1";
+    }
+
+    // Named by UFT_Stores/BluStore.7.cs.
+    internal static partial class NC
+    {
+        public const string C_SEND_ALGORDER_POPUP = "#NC.C_SEND_ALGORDER_POPUP";
+    }
+
+}
+namespace SyvaDex
+{
+    // Named by OFSOrdEntryViewModel.cs, always as Str.X.GetDescription() (MilaBex.NorenConstants.GetDescription
+    // reads the [Description]).
+    internal enum Str
+    {
+        [System.ComponentModel.Description("#Str.CMPDealer")] CMPDealer,
+        [System.ComponentModel.Description("#Str.Custom_Firm_PlCode")] Custom_Firm_PlCode,
+        [System.ComponentModel.Description("#Str.Err_NoExch")] Err_NoExch,
+        [System.ComponentModel.Description("#Str.Err_Order_Block")] Err_Order_Block,
+        [System.ComponentModel.Description("#Str.Err_Order_ModNotAllowed")] Err_Order_ModNotAllowed,
+        [System.ComponentModel.Description("#Str.Err_Order_NoCutOffPrice")] Err_Order_NoCutOffPrice,
+        [System.ComponentModel.Description("#Str.Err_Order_P_Ind")] Err_Order_P_Ind,
+        [System.ComponentModel.Description("#Str.Err_Order_QtyInput")] Err_Order_QtyInput,
+        [System.ComponentModel.Description("#Str.Err_Order_SelScrip")] Err_Order_SelScrip,
+        [System.ComponentModel.Description("#Str.Err_Prodcut_Sel")] Err_Prodcut_Sel,
+        [System.ComponentModel.Description("#Str.Err_Title")] Err_Title,
+        [System.ComponentModel.Description("#Str.Exch_Prop_Err")] Exch_Prop_Err,
+        [System.ComponentModel.Description("#Str.MOE_Title")] MOE_Title,
+        [System.ComponentModel.Description("#Str.Mod_Oe")] Mod_Oe,
+        [System.ComponentModel.Description("#Str.POE_Title")] POE_Title,
+        [System.ComponentModel.Description("#Str.Place_Oe")] Place_Oe,
+    }
+
+    // Named by UploadPriceWindow.xaml.cs: the price-type label for a key.
+    internal static class NYPx
+    {
+        public static string px(string key) => "#" + key;
+    }
+
+    // Named by BlockBasketOrderViewModel.cs and RCommand.cs: the UI text for a language key.
+    internal static class UFT_Lang
+    {
+        public const string not_authorized = "#UFT_Lang.not_authorized";
+
+        public static string LangStr(string key) => "#" + key;
+    }
+
+    // Named by UFT_Exit.cs: the resource text for a key.
+    internal static class NorenResx
+    {
+        public static string GetString(string key) => "#" + key;
+    }
+}
+
+namespace SyvaDex
+{
+    // Named by UFT_Stores/FillsBookViewModel.cs as Resource.resMgr.GetStringEX(key): the UI text for a key.
+    internal static partial class Resource
+    {
+        public static readonly ResourceTexts resMgr = new ResourceTexts();
+    }
+
+    internal sealed class ResourceTexts
+    {
+        public string GetString(string key) => "#" + key;
+
+        public string GetStringEX(string key) => "#" + key;
+    }
+}
+namespace SyvaDex
+{
+    // Named by DealerDetailsViewModel.cs as (int)UFTStatus.X: ValidateAllControlData's result, which its
+    // caller takes as valid only when it is 1.
+    internal enum UFTStatus
+    {
+        Failed = 0,
+        Success = 1,
+    }
+
+    // Named by ScripGroupViewModel.Methods.cs as (int)ScripGroupRules.X, compared with the rule ids the server
+    // sends (RedRuleList.OrderRuleIds). The server's numbers are not in the code: declaration order only.
+    internal enum ScripGroupRules
+    {
+        PositionLmt,
+        GrossExp,
+        SellExp,
+        BuyExp,
+    }
+}
+
+namespace SyvaDex.UFT_Stores
+{
+    // The private constants UFT_Stores/MasterPosViewModel.cs names unqualified (reached there with
+    // `using static SyvaDex.UFT_Stores.MasterPosTexts;`). Their texts are not in the code: opaque placeholders
+    // made from the key. The cHeader* ones are the wrapper formats of CsvExporter.Append(value, format), so
+    // their placeholders keep the "{0}" that carries the value.
+    internal static class MasterPosTexts
+    {
+        public const string cZero = "#MasterPosTexts.cZero";
+        public const string cConfSell = "#MasterPosTexts.cConfSell";
+        public const string cDaywisePos = "#MasterPosTexts.cDaywisePos";
+        public const string cNoMoreMsg = "#MasterPosTexts.cNoMoreMsg";
+        public const string cBO = "#MasterPosTexts.cBO";
+        public const string cInt = "#MasterPosTexts.cInt";
+        public const string cGreekNeutralizer = "#MasterPosTexts.cGreekNeutralizer";
+        public const string cNSE = "#MasterPosTexts.cNSE";
+        public const string cNFO = "#MasterPosTexts.cNFO";
+        public const string cMCX = "#MasterPosTexts.cMCX";
+        public const string cNSECO = "#MasterPosTexts.cNSECO";
+        public const string cEQT = "#MasterPosTexts.cEQT";
+        public const string cBlank = "#MasterPosTexts.cBlank";
+        public const string cCliType = "#MasterPosTexts.cCliType";
+        public const string cEQT_Conv = "#MasterPosTexts.cEQT_Conv";
+        public const string cNeatOptHeader1 = "#MasterPosTexts.cNeatOptHeader1";
+        public const string cSquareOffQty = "#MasterPosTexts.cSquareOffQty";
+        public const string cNeatOptHeader3 = "#MasterPosTexts.cNeatOptHeader3";
+        public const string cNeatOptHeader4 = "#MasterPosTexts.cNeatOptHeader4";
+        public const string cNeatOptHeader5 = "#MasterPosTexts.cNeatOptHeader5";
+        public const string cNeatOptHeader6 = "#MasterPosTexts.cNeatOptHeader6";
+        public const string cNeatOptHeader7 = "#MasterPosTexts.cNeatOptHeader7";
+        public const string cNeatOptHeader8 = "#MasterPosTexts.cNeatOptHeader8";
+        public const string cNeatOptHeader9 = "#MasterPosTexts.cNeatOptHeader9";
+        public const string cNeatOptHeader10 = "#MasterPosTexts.cNeatOptHeader10";
+        public const string cNeatOptHeader11 = "#MasterPosTexts.cNeatOptHeader11";
+        public const string cFBuy = "#MasterPosTexts.cFBuy";
+        public const string cFSell = "#MasterPosTexts.cFSell";
+        public const string cFNOType = "#MasterPosTexts.cFNOType";
+        public const string cFNOMkt = "#MasterPosTexts.cFNOMkt";
+        public const string cNeatOptField9 = "#MasterPosTexts.cNeatOptField9";
+        public const string cExch_NSEFO_LO = "#MasterPosTexts.cExch_NSEFO_LO";
+        public const string cFNO = "#MasterPosTexts.cFNO";
+        public const string cNeatField2 = "#MasterPosTexts.cNeatField2";
+        public const string cNeatField3 = "#MasterPosTexts.cNeatField3";
+        public const string cFN = "#MasterPosTexts.cFN";
+        public const string cCOMM = "#MasterPosTexts.cCOMM";
+        public const string cCDSE = "#MasterPosTexts.cCDSE";
+        public const string cCDS = "#MasterPosTexts.cCDS";
+        public const string cPositions = "#MasterPosTexts.cPositions";
+        public const string cNFOLO = "#MasterPosTexts.cNFOLO";
+        public const string cMCXLO = "#MasterPosTexts.cMCXLO";
+        public const string cCDSLO = "#MasterPosTexts.cCDSLO";
+        public const string cSquareOffPercQty = "#MasterPosTexts.cSquareOffPercQty";
+        public const string cTypCE = "#MasterPosTexts.cTypCE";
+        public const string cTypPE = "#MasterPosTexts.cTypPE";
+        public const string cSTOCKS = "#MasterPosTexts.cSTOCKS";
+        public const string cSTKOpts = "#MasterPosTexts.cSTKOpts";
+        public const string cBSKOpts = "#MasterPosTexts.cBSKOpts";
+
+        public const string cHeaderAction = "#MasterPosTexts.cHeaderAction:{0}";
+        public const string cHeaderPos = "#MasterPosTexts.cHeaderPos:{0}";
+        public const string cHeaderNum = "#MasterPosTexts.cHeaderNum:{0}";
+        public const string cHeaderExpiry = "#MasterPosTexts.cHeaderExpiry:{0}";
+        public const string cHeaderString = "#MasterPosTexts.cHeaderString:{0}";
+        public const string cHeaderValue = "#MasterPosTexts.cHeaderValue:{0}";
+        public const string cHeaderValue1 = "#MasterPosTexts.cHeaderValue1:{0}";
+        public const string cHeaderPayOut = "#MasterPosTexts.cHeaderPayOut:{0}";
+        public const string cHeaderPos1 = "#MasterPosTexts.cHeaderPos1:{0}";
+        public const string cHeaderOpt = "#MasterPosTexts.cHeaderOpt:{0}";
+        public const string cHeaderSeries = "#MasterPosTexts.cHeaderSeries:{0}";
+        public const string cHeaderInstrument = "#MasterPosTexts.cHeaderInstrument:{0}";
+        public const string cHeaderStrike = "#MasterPosTexts.cHeaderStrike:{0}";
+        public const string cHeaderRemark = "#MasterPosTexts.cHeaderRemark:{0}";
+        public const string cHeaderSerial = "#MasterPosTexts.cHeaderSerial:{0}";
+    }
+}
