@@ -20,7 +20,7 @@ namespace SyvaDex
             viewModel = NorenStores.addNonPOAHoldingsViewModel;
             DataContext = viewModel;
             viewModel.LoadAddHoldingsViewAction(this);
-            scripSearchBox.LoadDataProvider(NorenStores.wcfi);
+            scripSearchBox.SetOkName(NorenStores.scripsDb);
             // Set symbol and scrip search darafe to product watch
             scripSearchBox.LoadPlushWindow(viewModel.LoadSearchBox);
             scripSearchBox.RefreshMarketScans("ScripSearchBoxFav");
@@ -28,7 +28,7 @@ namespace SyvaDex
 
 
             // clientSearchBox
-            clientSearchBox.LoadDataProvider(NorenStores.clientProvider);
+            clientSearchBox.SetOkName(NorenStores.clientsDb);
         }
 
         public override void OnShowWindow(object[] args)

@@ -238,7 +238,7 @@ namespace SyvaDex
                         if (objAddNonPOAHoldings != null)
                         {
 
-                            objAddNonPOAHoldings.scripSearchBox.LoadSearchBoxByData(NorenStores.userInfo.GetExchListByPE(GenConstants.strCM));
+                            objAddNonPOAHoldings.scripSearchBox.SetExchangeFilter(NorenStores.userInfo.GetExchListByPE(GenConstants.strCM));
                             // Temporary to allow only search prefence find and name and symbol
                             objAddNonPOAHoldings.scripSearchBox.RefreshMarketScans("ScripSearchBoxFav");
                             // Symbol fetch is turned on only when symbol search is enabled;
@@ -250,7 +250,7 @@ namespace SyvaDex
 
                             // Reset Filter after applying cash filter
                             objAddNonPOAHoldings.scripSearchBox.ResetWatchScrip();
-                            objAddNonPOAHoldings.scripSearchBox.LoadSearchBoxByData(NorenStores.userInfo.GetExchListByPE(SelectedExchSeg_));
+                            objAddNonPOAHoldings.scripSearchBox.SetExchangeFilter(NorenStores.userInfo.GetExchListByPE(SelectedExchSeg_));
                         }
 
 
@@ -310,7 +310,7 @@ namespace SyvaDex
         {
             if (objAddNonPOAHoldings != null)
             {                
-                MarketWatchItem? curItem = objAddNonPOAHoldings.scripSearchBox.GetSelectedInstrument();
+                MarketWatchItem? curItem = objAddNonPOAHoldings.scripSearchBox.GetSelectedItem();
                 // The cash segment is identified by the unique key and other segments by the
                 // token; Validate checks whichever one applies.
                 if (curItem != null && curItem.ScripInfo is not null)
@@ -404,7 +404,7 @@ namespace SyvaDex
             }
             if (SelectedExchSeg == GenConstants.strCM)
             {
-                if (!objAddNonPOAHoldings.scripSearchBox.IsInstrumentValid((System.Windows.Window)objAddNonPOAHoldings, "Symbol"))
+                if (!objAddNonPOAHoldings.scripSearchBox.Validate((System.Windows.Window)objAddNonPOAHoldings, "Symbol"))
                     return false;
                 if (string.IsNullOrEmpty(CurrentUniqueKey) || string.IsNullOrWhiteSpace(CurrentUniqueKey))
                 {
@@ -418,7 +418,7 @@ namespace SyvaDex
             else
             {
                 // Dummy call for chk of scrip
-                if (!objAddNonPOAHoldings.scripSearchBox.IsInstrumentValid((System.Windows.Window)objAddNonPOAHoldings, GenStrings.Scrip))
+                if (!objAddNonPOAHoldings.scripSearchBox.Validate((System.Windows.Window)objAddNonPOAHoldings, GenStrings.Scrip))
                     return false;
                 if (string.IsNullOrEmpty(CurrentToken) || string.IsNullOrWhiteSpace(CurrentToken))
                 {
@@ -443,7 +443,7 @@ namespace SyvaDex
         {
             SelectedExchSeg = strExchSeg;
 
-            objAddNonPOAHoldings.scripSearchBox.SetSelectedItem(objMarketWatchItem, true);
+            objAddNonPOAHoldings.scripSearchBox.SetScrip(objMarketWatchItem, true);
 
             LoadContractDetails();
         }

@@ -768,14 +768,14 @@ namespace SyvaDex
         {
             if (SyreVex.ExchangePref.IsEqtInteropExch(exch))
             {
-                sbScrips.mSetVisibleColumns(true, false, true, false, false, true, false, false, false, false, false);
+                sbScrips.SetColumnsVisibility(true, false, true, false, false, true, false, false, false, false, false);
                 sbScrips.mAddMySynbolcol(StringTable.Get(-184323342), 60);
                 sbScrips.mAddMySynbolcol(StringTable.Get(-184338251), 30);
                 sbScrips.closingTag = StringTable.Get(-184312690);
                 return;
             }
 
-            sbScrips.mSetVisibleColumns(false, false, true, false, false, false, false, false, false, false, false);
+            sbScrips.SetColumnsVisibility(false, false, true, false, false, false, false, false, false, false, false);
             sbScrips.closingTag = null;
         }
 
@@ -1046,7 +1046,7 @@ namespace SyvaDex
                     }
                     else
                     {
-                        MarketWatchItem? scrip = ScripsStore.GetDerivative(addScripControlVM.SelectedExch, addScripControlVM.SelectedInstr, sbScrips.SearchEdit.Text, null, null, null, IsUSEquity());
+                        MarketWatchItem? scrip = ScripsStore.GetDerivative(addScripControlVM.SelectedExch, addScripControlVM.SelectedInstr, sbScrips.txtSearch.Text, null, null, null, IsUSEquity());
 
                         if (scrip == null)
                         {
@@ -1431,7 +1431,7 @@ namespace SyvaDex
 
             if (addScripControlVM.QuickSearchMode)
             {
-                sbScripsQuickSearch.ReturnMyScriptKeyAndSym(ref scripKey, ref sym);
+                sbScripsQuickSearch.GetInstIdAndExchange(ref scripKey, ref sym);
             }
             else
             {
@@ -1509,10 +1509,10 @@ namespace SyvaDex
 
             // When the text differs from the last confirmed symbol, the user typed without picking
             // from the dropdown. If that text resolves, it is committed and the cascade is rerun.
-            if (sbScrips.SearchEdit.Text != searchedSymbol)
+            if (sbScrips.txtSearch.Text != searchedSymbol)
             {
                 bTextChanged = true;
-                symbolText = sbScrips.SearchEdit.Text;
+                symbolText = sbScrips.txtSearch.Text;
 
                 if (string.IsNullOrWhiteSpace(symbolText))
                 {

@@ -249,7 +249,7 @@ namespace SyvaDex
             }
 
             // Returns without its own message; any feedback comes from the search box check.
-            if (!m_refSelf.m_Client_SearchBox.mjn(m_refSelf)) 
+            if (!m_refSelf.m_Client_SearchBox.ValidateSelection(m_refSelf)) 
             {
                 return;
             }

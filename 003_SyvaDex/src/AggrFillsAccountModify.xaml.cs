@@ -31,7 +31,7 @@ public sealed partial class AggrFillsAccountModify : WindowBase
 
         m_Vm = NorenStores.aggrFillsAccModifyViewModel;
         DataContext = m_Vm;
-        m_Client_SearchBox.mpu(NorenStores.clientsDb);
+        m_Client_SearchBox.SetOkName(NorenStores.clientsDb);
 
         // Repoints the shared view model at this window. Dialogs and search box checks then go to
         // the newest window.
@@ -64,7 +64,7 @@ public sealed partial class AggrFillsAccountModify : WindowBase
             m_Vm.ButtonContent = "Modify";
         }
 
-        m_Client_SearchBox.mjs();
+        m_Client_SearchBox.ShowClientList();
     }
 
     private void OnPreviewMouseDownGrd_MarketWatch(object sender, MouseButtonEventArgs e)

@@ -18,13 +18,13 @@ public sealed partial class AlgoIceBergOrderEntry : UserControl
 		base.DataContext = ViewModel();
 		sliceQuantityEditBox.Focus();
 		scripSearchBox.SetEntryObject(NorenStores.ScripSearchEntry);
-		scripSearchBox.SearchSegmentList(ViewModel().scripsearchSegmentList);
+		scripSearchBox.SetExchangeFilter(ViewModel().scripsearchSegmentList);
 		// Scrips are generated from the view model's segment list before the search is narrowed to
 		// NSE, so these two calls must stay in this order.
 		scripSearchBox.GenerateScripForSegment();
-		scripSearchBox.SearchSegmentList(new System.Collections.Generic.List<string> { "NSE" });
+		scripSearchBox.SetExchangeFilter(new System.Collections.Generic.List<string> { "NSE" });
 		clientSearchBox.SetEntryObject(NorenStores.ClientSearchEntry);
-		clientSearchBox.SetSelectionCallback(new System.Action(ViewModel().OnClientSelected));
+		clientSearchBox.RegisterValueChangedAction(new System.Action(ViewModel().OnClientSelected));
 	}
 
 	/// <summary>

@@ -557,11 +557,11 @@ namespace SyvaDex
                     // different product list than a new one.
                     if (IsModifyMode)
                     {
-                        ProdList = AlgoQuickStore.GetProdListWithStarted(NorenStores.AqTypeAlgoIceberg, NorenStores.userData.ProductTypeList(_Exchange, 0, false, false, false, string.Empty));
+                        ProdList = AlgoQuickStore.GetProdListWithStarted(NorenStores.AqTypeAlgoIceberg, NorenStores.userData.GetProductTypes(_Exchange, 0, false, false, false, string.Empty));
                     }
                     else
                     {
-                        ProdList = AlgoQuickStore.GetProdListWithStarted(NorenStores.AqTypeAlgoIceberg, NorenStores.userData.ProductTypeList(_Exchange, 0, true, false, false, string.Empty));
+                        ProdList = AlgoQuickStore.GetProdListWithStarted(NorenStores.AqTypeAlgoIceberg, NorenStores.userData.GetProductTypes(_Exchange, 0, true, false, false, string.Empty));
                     }
 
 
@@ -590,10 +590,10 @@ namespace SyvaDex
                     // then, only the view model state changes here.
                     if (IsAlgoQuickOderEntry is not null)
                     {
-                        IsAlgoQuickOderEntry.cb_Account.ExchChanged(_Exchange);
-                        IsAlgoQuickOderEntry.ucmwl.OnTransModeChanged();
-                        IsAlgoQuickOderEntry.TB_Price.IsEquitySegment = _Exchange == NorenStores.NSECM ? true : false;
-                        IsAlgoQuickOderEntry.TB_TriggerPrice.IsEquitySegment = _Exchange == NorenStores.NSECM ? true : false;
+                        IsAlgoQuickOderEntry.clientSearchBox.ExchChanged(_Exchange);
+                        IsAlgoQuickOderEntry.scripSearchBox.OnTransModeChanged();
+                        IsAlgoQuickOderEntry.priceEditBox.IsEquitySegment = _Exchange == NorenStores.NSECM ? true : false;
+                        IsAlgoQuickOderEntry.triggerPriceEditBox.IsEquitySegment = _Exchange == NorenStores.NSECM ? true : false;
                     }
                     // A null account tells cbm_Account_SelectionChanged to read the account from
                     // the combo box that ExchChanged just refreshed.
@@ -883,7 +883,7 @@ namespace SyvaDex
                 // CurrentScrip is cleared first so the contract picked from the market watch
                 // always counts as a change, even if it is the same item.
                 CurrentScrip = null;
-                var scrip = IsAlgoQuickOderEntry.ucmwl.GetSelectedContractScrip();
+                var scrip = IsAlgoQuickOderEntry.scripSearchBox.GetSelectedContractScrip();
                 if (scrip != null)
                 {
                     Symbol = scrip.Trading_Symbol;
@@ -899,13 +899,13 @@ namespace SyvaDex
                     bool isBuy = UFT_Convertor.IsBuyTransaction(transType(), true);
                     // Quotes refresh only while the price box is enabled, so a disabled price box
                     // keeps its current price.
-                    if (IsAlgoQuickOderEntry.TB_Price.IsEnabled)
+                    if (IsAlgoQuickOderEntry.priceEditBox.IsEnabled)
                     {
                         AskPrice = UFT_Helper.GetPriceAsDouble(scrip.AskPrice1, scrip.ScripInfo.PreciPoints).ToString();
                         BidPrice = UFT_Helper.GetPriceAsDouble(scrip.BidPrice1, scrip.ScripInfo.PreciPoints).ToString();
                         Price = isBuy ? AskPrice : BidPrice;
                     }
-                    DataValidator.SetDefaultQty(isBuy, IsAlgoQuickOderEntry.TB_Price, IsAlgoQuickOderEntry.TB_Qty, scrip, IsAlgoQuickOderEntry.ow, true, false);
+                    DataValidator.SetDefaultQty(isBuy, IsAlgoQuickOderEntry.priceEditBox, IsAlgoQuickOderEntry.quantityEditBox, scrip, IsAlgoQuickOderEntry.owner, true, false);
                 }
             }
         }
@@ -934,9 +934,9 @@ namespace SyvaDex
             NorenStores.MultiPriceUpdate.Dispstore.GetInstance().SetMWItem(scrip);
             if (CurrentScrip != null && CurrentScrip.ScripInfo != null)
             {
-                IsAlgoQuickOderEntry.TB_Qty.ScripInfoChanged(CurrentScrip.ScripInfo);
-                IsAlgoQuickOderEntry.TB_Price.PriceScripInfoChanged(CurrentScrip.ScripInfo);
-                IsAlgoQuickOderEntry.TB_TriggerPrice.PriceScripInfoChanged(CurrentScrip.ScripInfo);
+                IsAlgoQuickOderEntry.quantityEditBox.ScripInfoChanged(CurrentScrip.ScripInfo);
+                IsAlgoQuickOderEntry.priceEditBox.PriceScripInfoChanged(CurrentScrip.ScripInfo);
+                IsAlgoQuickOderEntry.triggerPriceEditBox.PriceScripInfoChanged(CurrentScrip.ScripInfo);
                 // The default market protection comes from the scrip and order type and falls back
                 // to the current value. Without scrip info it resets to "0.00".
                 mktProtPerc = DataValidator.GetMarketProtection(CurrentScrip, SelectedOrderType, mktProtPerc);
@@ -948,9 +948,9 @@ namespace SyvaDex
             }
             else
             {
-                IsAlgoQuickOderEntry.TB_Qty.ScripInfoChanged(null);
-                IsAlgoQuickOderEntry.TB_Price.PriceScripInfoChanged(null);
-                IsAlgoQuickOderEntry.TB_TriggerPrice.PriceScripInfoChanged(null);
+                IsAlgoQuickOderEntry.quantityEditBox.ScripInfoChanged(null);
+                IsAlgoQuickOderEntry.priceEditBox.PriceScripInfoChanged(null);
+                IsAlgoQuickOderEntry.triggerPriceEditBox.PriceScripInfoChanged(null);
                 Token = string.Empty;
                 mktProtPerc = "0.00";
             }
@@ -963,7 +963,7 @@ namespace SyvaDex
             switch (arg)
             {
                 case UFTConstants.QuickOrderMode.New:
-                    ProdList = AlgoQuickStore.GetProdListWithStarted(NorenStores.AqTypeAlgoIceberg, NorenStores.userData.ProductTypeList(_Exchange, 0, true, false, false, string.Empty));
+                    ProdList = AlgoQuickStore.GetProdListWithStarted(NorenStores.AqTypeAlgoIceberg, NorenStores.userData.GetProductTypes(_Exchange, 0, true, false, false, string.Empty));
                     OE_Color = UFTConstants.BuyColor;
                     PlaceBtnText = "Buy";
                     // The New and New_Sell cases differ in colour, button text and title. New also
@@ -974,8 +974,8 @@ namespace SyvaDex
                     showAucNum = false;
                     if (IsAlgoQuickOderEntry != null)
                     {
-                        IsAlgoQuickOderEntry.ucmwl.SetNSEConfigSettings(Exchange, Token, true);
-                        IsAlgoQuickOderEntry.cb_Account.LoadPclist(AccountId, true, Exchange);
+                        IsAlgoQuickOderEntry.scripSearchBox.SetNSEConfigSettings(Exchange, Token, true);
+                        IsAlgoQuickOderEntry.clientSearchBox.LoadPclist(AccountId, true, Exchange);
                         cbm_Account_SelectionChanged(Exchange, AccountId);
                     }
                     AllowModify = true;
@@ -983,17 +983,17 @@ namespace SyvaDex
                     break;
 
                 case UFTConstants.QuickOrderMode.New_Sell:
-                    ProdList = AlgoQuickStore.GetProdListWithStarted(NorenStores.AqTypeAlgoIceberg, NorenStores.userData.ProductTypeList(_Exchange, 0, true, false, false, string.Empty));
+                    ProdList = AlgoQuickStore.GetProdListWithStarted(NorenStores.AqTypeAlgoIceberg, NorenStores.userData.GetProductTypes(_Exchange, 0, true, false, false, string.Empty));
                     OE_Color = UFTConstants.SellColor;
                     PlaceBtnText = UFTConstants.Placebtn_Sell;
                     IsModifyMode = false;
                     if (IsAlgoQuickOderEntry != null)
                     {
                         if (showAucNum)
-                            IsAlgoQuickOderEntry.ucmwl.SetNSEConfigSettings(CurrentScrip, false);
+                            IsAlgoQuickOderEntry.scripSearchBox.SetNSEConfigSettings(CurrentScrip, false);
                         else
-                            IsAlgoQuickOderEntry.ucmwl.SetNSEConfigSettings(Exchange, Token, !showAucNum);
-                        IsAlgoQuickOderEntry.cb_Account.LoadPclist(AccountId, true, Exchange);
+                            IsAlgoQuickOderEntry.scripSearchBox.SetNSEConfigSettings(Exchange, Token, !showAucNum);
+                        IsAlgoQuickOderEntry.clientSearchBox.LoadPclist(AccountId, true, Exchange);
                         cbm_Account_SelectionChanged(Exchange, AccountId);
                     }
                     AllowModify = true;
@@ -1001,7 +1001,7 @@ namespace SyvaDex
                     break;
 
                 case UFTConstants.QuickOrderMode.Modify_Buy:
-                    ProdList = AlgoQuickStore.GetProdListWithStarted(NorenStores.AqTypeAlgoIceberg, NorenStores.userData.ProductTypeList(_Exchange, 0, false, false, false, string.Empty));
+                    ProdList = AlgoQuickStore.GetProdListWithStarted(NorenStores.AqTypeAlgoIceberg, NorenStores.userData.GetProductTypes(_Exchange, 0, false, false, false, string.Empty));
                     OE_Color = UFTConstants.BuyColor;
                     PlaceBtnText = "Modify";
                     IsModifyMode = true;
@@ -1009,8 +1009,8 @@ namespace SyvaDex
                     showAucNum = false;
                     if (IsAlgoQuickOderEntry != null)
                     {
-                        IsAlgoQuickOderEntry.cb_Account.LoadPclist(String.Empty, false, Exchange);
-                        IsAlgoQuickOderEntry.ucmwl.SetNSEConfigSettings(Exchange, Token, false);
+                        IsAlgoQuickOderEntry.clientSearchBox.LoadPclist(String.Empty, false, Exchange);
+                        IsAlgoQuickOderEntry.scripSearchBox.SetNSEConfigSettings(Exchange, Token, false);
                         cbm_Account_SelectionChanged(Exchange, String.Empty);
                     }
                     // In modify mode the instrument and account fields are locked, and the account
@@ -1020,7 +1020,7 @@ namespace SyvaDex
                     break;
 
                 case UFTConstants.QuickOrderMode.Modify_Sell:
-                    ProdList = AlgoQuickStore.GetProdListWithStarted(NorenStores.AqTypeAlgoIceberg, NorenStores.userData.ProductTypeList(_Exchange, 0, false, false, false, string.Empty));
+                    ProdList = AlgoQuickStore.GetProdListWithStarted(NorenStores.AqTypeAlgoIceberg, NorenStores.userData.GetProductTypes(_Exchange, 0, false, false, false, string.Empty));
                     OE_Color = UFTConstants.SellColor;
                     PlaceBtnText = "Modify";
                     IsModifyMode = true;
@@ -1028,8 +1028,8 @@ namespace SyvaDex
                     showAucNum = false;
                     if (IsAlgoQuickOderEntry != null)
                     {
-                        IsAlgoQuickOderEntry.cb_Account.LoadPclist(String.Empty, false, Exchange);
-                        IsAlgoQuickOderEntry.ucmwl.SetNSEConfigSettings(Exchange, Token, false);
+                        IsAlgoQuickOderEntry.clientSearchBox.LoadPclist(String.Empty, false, Exchange);
+                        IsAlgoQuickOderEntry.scripSearchBox.SetNSEConfigSettings(Exchange, Token, false);
                         cbm_Account_SelectionChanged(Exchange, String.Empty);
                     }
                     AllowModify = false;
@@ -1051,7 +1051,7 @@ namespace SyvaDex
             // A null acc means the account is taken from the account combo box. An empty string is
             // passed on as a real account value.
             if (acc == null)
-                srcCustFirm = NorenStores.nvendorInfo.GetPCodesList(exch, IsAlgoQuickOderEntry.cb_Account.GetPCode());
+                srcCustFirm = NorenStores.nvendorInfo.GetPCodesList(exch, IsAlgoQuickOderEntry.clientSearchBox.GetPCode());
             else
                 srcCustFirm = NorenStores.nvendorInfo.GetPCodesList(exch, acc);
 
@@ -1124,10 +1124,10 @@ namespace SyvaDex
 
         internal void AccountChanged()
         {
-            string acc = IsAlgoQuickOderEntry.cb_Account.GetPCode();
+            string acc = IsAlgoQuickOderEntry.clientSearchBox.GetPCode();
             // The account combo is reloaded for the current exchange before the participant codes
             // are refreshed, so the new list matches the chosen account.
-            IsAlgoQuickOderEntry.cb_Account.LoadPclist(acc, Exchange);
+            IsAlgoQuickOderEntry.clientSearchBox.LoadPclist(acc, Exchange);
             cbm_Account_SelectionChanged(Exchange, acc);
         }
 
@@ -1139,7 +1139,7 @@ namespace SyvaDex
         private bool AqPlaceOrder()
         {
             SyreVex.ScripData scripInfo = null;
-            string Price1 = IsAlgoQuickOderEntry.TB_Price.Text;
+            string Price1 = IsAlgoQuickOderEntry.priceEditBox.Text;
             AlgoQuicks algoquicks = new AlgoQuicks();
             PlaceOrderParams orderParam = new PlaceOrderParams();
 
@@ -1147,14 +1147,14 @@ namespace SyvaDex
                 scripInfo = CurrentScrip.ScripInfo;
             try
             {
-                orderParam.QtyToFill = IsAlgoQuickOderEntry.TB_Qty.ConvertedDoubleValue();
+                orderParam.QtyToFill = IsAlgoQuickOderEntry.quantityEditBox.ConvertedDoubleValue();
                 orderParam.PriceToFill = PriceConvertor.ConvertRupeesToPaisa(Price1, scripInfo);
                 orderParam.Product = ExchProd_Data.ConvertProduct(SelectedProduct, MilaBex.NorenConstants.UFTDataForm.Oms_Login);
                 orderParam.ExchSeg = Exchange;
                 orderParam.TradingSymbol = Symbol;
                 orderParam.PriceType = SelectedOrderType;
                 orderParam.OrdDuration = SelectedOrderDur;
-                orderParam.OrdRemarks = IsAlgoQuickOderEntry.TB_Remarks.Text;
+                orderParam.OrdRemarks = IsAlgoQuickOderEntry.remarksEditBox.Text;
                 orderParam.UserId = NorenStores.userData.LoggedInUser;
                 orderParam.OrdSrc = NorenStores.OrderSource_Oms;
 
@@ -1166,7 +1166,7 @@ namespace SyvaDex
 
                 if (IsCli)
                 {
-                    orderParam.AcctId = IsAlgoQuickOderEntry.cb_Account.GetPCode();
+                    orderParam.AcctId = IsAlgoQuickOderEntry.clientSearchBox.GetPCode();
                     orderParam.CustFirm = PCodeCustFirmType.Client;
                     // Outgoing participant codes are the inverse of cbm_Account_SelectionChanged.
                     // An auto-BO selection is sent as SrCode_Normal, and an order book PCode of
@@ -1203,14 +1203,14 @@ namespace SyvaDex
 
                 if (SelectedOrderType == NorenStores.SLAMKT)
                 {
-                    orderParam.TriggerPrice = PriceConvertor.ConvertRupeesToPaisa(IsAlgoQuickOderEntry.TB_TriggerPrice.Text, scripInfo);
+                    orderParam.TriggerPrice = PriceConvertor.ConvertRupeesToPaisa(IsAlgoQuickOderEntry.triggerPriceEditBox.Text, scripInfo);
                 }
                 else if (SelectedOrderType == NorenStores.SLOKT)
                 {
                     // For this stop type the limit price sent is zero and only the trigger price
                     // is converted. The price typed in the box is ignored.
                     orderParam.PriceToFill = 0;
-                    orderParam.TriggerPrice = PriceConvertor.ConvertRupeesToPaisa(IsAlgoQuickOderEntry.TB_TriggerPrice.Text, scripInfo);
+                    orderParam.TriggerPrice = PriceConvertor.ConvertRupeesToPaisa(IsAlgoQuickOderEntry.triggerPriceEditBox.Text, scripInfo);
                 }
 
 
@@ -1256,7 +1256,7 @@ namespace SyvaDex
                         return false;
                     }
                 }
-                if (!DataValidator.ConfirmOrder(orderParam, Symbol, IsAlgoQuickOderEntry.TB_Qty.Text, Price1))
+                if (!DataValidator.ConfirmOrder(orderParam, Symbol, IsAlgoQuickOderEntry.quantityEditBox.Text, Price1))
                 {
                     return false;
                 }
@@ -1279,7 +1279,7 @@ namespace SyvaDex
                 {
                     ReqBroker.PlaceAlgoIceBergOrder(algoquicks, AqOrdersActionResponse, string.Empty, scripInfo.InstrumentName);
 
-                    UFT_Helper.ShowOrderMessage(orderParam.TransType, scripInfo.TradingSymbol, IsAlgoQuickOderEntry.TB_Qty.Text, Price1, false);
+                    UFT_Helper.ShowOrderMessage(orderParam.TransType, scripInfo.TradingSymbol, IsAlgoQuickOderEntry.quantityEditBox.Text, Price1, false);
                 }
                 else
                 {
@@ -1288,7 +1288,7 @@ namespace SyvaDex
                     {
                         ReqBroker.PlaceAlgoIceBergOrder(algoquicks, AqOrdersActionResponse, string.Empty, scripInfo.InstrumentName);
 
-                        UFT_Helper.ShowOrderMessage(orderParam.TransType, scripInfo.TradingSymbol, IsAlgoQuickOderEntry.TB_Qty.Text, Price1, false);
+                        UFT_Helper.ShowOrderMessage(orderParam.TransType, scripInfo.TradingSymbol, IsAlgoQuickOderEntry.quantityEditBox.Text, Price1, false);
                     }
                     else
                         return false;
@@ -1384,9 +1384,9 @@ namespace SyvaDex
             // and the selected transaction type.
             AccountId = NorenStores.nvendorInfo.GetPCode(Exchange, transType());
 
-            IsAlgoQuickOderEntry.cb_Account.LoadPclist(AccountId, true, Exchange);
+            IsAlgoQuickOderEntry.clientSearchBox.LoadPclist(AccountId, true, Exchange);
             cbm_Account_SelectionChanged(Exchange, AccountId);
-            IsAlgoQuickOderEntry.TB_Qty.Focus();
+            IsAlgoQuickOderEntry.quantityEditBox.Focus();
             return true;
 
         }
@@ -1397,12 +1397,12 @@ namespace SyvaDex
             if (UFT_Helper.IsSingleExchangeMarketWatch())
             {
                 bShowDefaultBtn = true;
-                IsAlgoQuickOderEntry.TB_Price.Text = string.Empty;
-                IsAlgoQuickOderEntry.ow.Close();
+                IsAlgoQuickOderEntry.priceEditBox.Text = string.Empty;
+                IsAlgoQuickOderEntry.owner.Close();
                 if (NorenStores.Noren_ApiMain.bIs2FAEnabled)
                 {
                     AccountId = string.Empty;
-                    IsAlgoQuickOderEntry.cb_Account.LoadPclist();
+                    IsAlgoQuickOderEntry.clientSearchBox.LoadPclist();
                 }
             }
             else
@@ -1413,14 +1413,14 @@ namespace SyvaDex
                 {
                     if (string.IsNullOrEmpty(AcId) || !NorenStores.nvendorInfo.CheckVendorListForPcode)
                     {
-                        IsAlgoQuickOderEntry.cb_Account.LoadPclist();
+                        IsAlgoQuickOderEntry.clientSearchBox.LoadPclist();
                     }
                     else
                     {
-                        IsAlgoQuickOderEntry.cb_Account.LoadPclist(AcId, true, Exchange);
+                        IsAlgoQuickOderEntry.clientSearchBox.LoadPclist(AcId, true, Exchange);
                         cbm_Account_SelectionChanged(Exchange, AcId);
                     }
-                    IsAlgoQuickOderEntry.cb_Account.FocusOnCBox();
+                    IsAlgoQuickOderEntry.clientSearchBox.FocusOnCBox();
                 }
 
                 // The focus and price clear run after a 150 ms delay on another thread, so they
@@ -1429,14 +1429,14 @@ namespace SyvaDex
                 UFT_Helper.RunOnStaThreadWhenReady.Invoke(150, () =>
                 {
                     bShowDefaultBtn = true;
-                    UTF_EditBox focusMarkTB = IsAlgoQuickOderEntry.TB_Qty;
+                    UTF_EditBox focusMarkTB = IsAlgoQuickOderEntry.quantityEditBox;
                     // When the auto-focus setting is on (it defaults to true), focus goes to the
                     // price box rather than quantity.
                     if (NorenStores.Appstore.GetVal(UFTConstants.OE_AutoFocus_OnQty, true))
-                        focusMarkTB = IsAlgoQuickOderEntry.TB_Price;
-                    System.Windows.Input.FocusManager.SetFocusedElement(IsAlgoQuickOderEntry.ow, focusMarkTB);
+                        focusMarkTB = IsAlgoQuickOderEntry.priceEditBox;
+                    System.Windows.Input.FocusManager.SetFocusedElement(IsAlgoQuickOderEntry.owner, focusMarkTB);
                     System.Windows.Input.Keyboard.Focus(focusMarkTB);
-                    IsAlgoQuickOderEntry.TB_Price.Text = string.Empty;
+                    IsAlgoQuickOderEntry.priceEditBox.Text = string.Empty;
                 });
             }
         }
@@ -1474,7 +1474,7 @@ namespace SyvaDex
                     if (NorenStores.Noren_ApiMain.bIs2FAEnabled && !NorenStores.nvendorInfo.CheckVendorListForPcode)
                     {
                         AccountId = string.Empty;
-                        IsAlgoQuickOderEntry.cb_Account.LoadPclist();
+                        IsAlgoQuickOderEntry.clientSearchBox.LoadPclist();
                     }
                     else
                     {
@@ -1486,7 +1486,7 @@ namespace SyvaDex
 
 
 
-                IsAlgoQuickOderEntry.TB_Remarks.Text = string.Empty;
+                IsAlgoQuickOderEntry.remarksEditBox.Text = string.Empty;
                 AqId = string.Empty;
                 Allow_CO_BO_Modify = true;
                 Allow_Profit_Modify = true;
@@ -1537,13 +1537,13 @@ namespace SyvaDex
         {
             if (flag)
             {
-                IsAlgoQuickOderEntry.ucmwl.UpdateEnabledTypeList(NorenStores.Spread);
+                IsAlgoQuickOderEntry.scripSearchBox.UpdateEnabledTypeList(NorenStores.Spread);
             }
             else
             {
                 expLeg1 = string.Empty;
                 expLeg2 = string.Empty;
-                IsAlgoQuickOderEntry.ucmwl.UpdateEnabledTypeList(string.Empty);
+                IsAlgoQuickOderEntry.scripSearchBox.UpdateEnabledTypeList(string.Empty);
             }
         }
         public bool SetModifySettings(AlgoOrderBookItem orderBookItem, bool isBuy)
@@ -1607,7 +1607,7 @@ namespace SyvaDex
                 // ResetOrder loaded the account list with an empty account. It is reloaded here
                 // with the order's own account and PCode so the saved participant code is
                 // selected.
-                IsAlgoQuickOderEntry.cb_Account.LoadPclist(orderBookItem.Account, false, Exchange);
+                IsAlgoQuickOderEntry.clientSearchBox.LoadPclist(orderBookItem.Account, false, Exchange);
                 cbm_Account_SelectionChanged(Exchange, orderBookItem.Account, orderBookItem.PCode);
             }
             else
@@ -1618,8 +1618,8 @@ namespace SyvaDex
 
             SelectedProduct = orderBookItem.Product;
             SelectedOrderDur = orderBookItem.OrdDuration;
-            IsAlgoQuickOderEntry.TB_Remarks.Text = orderBookItem.OrdRemarks;
-            IsAlgoQuickOderEntry.TB_Qty.Focus();
+            IsAlgoQuickOderEntry.remarksEditBox.Text = orderBookItem.OrdRemarks;
+            IsAlgoQuickOderEntry.quantityEditBox.Focus();
             return true;
         }
 
@@ -1629,17 +1629,17 @@ namespace SyvaDex
         {
             // Valuation needs a valid market watch selection and a current scrip. Each check warns
             // the user in the order window and stops.
-            if (!IsAlgoQuickOderEntry.ucmwl.ValidateSelection(IsAlgoQuickOderEntry.ow, "Valuation not applicable for selected exchange"))
+            if (!IsAlgoQuickOderEntry.scripSearchBox.ValidateSelection(IsAlgoQuickOderEntry.owner, "Valuation not applicable for selected exchange"))
                 return;
 
             if (CurrentScrip == null)
             {
-                IsAlgoQuickOderEntry.ucmwl.OnTransModeChanged();
-                UFT_Helper.ShowMessageBox(IsAlgoQuickOderEntry.ow, "Error", "Valuation not applicable for selected exchange", NorenConstants.IconType.Warning);
+                IsAlgoQuickOderEntry.scripSearchBox.OnTransModeChanged();
+                UFT_Helper.ShowMessageBox(IsAlgoQuickOderEntry.owner, "Error", "Valuation not applicable for selected exchange", NorenConstants.IconType.Warning);
                 return;
             }
             bool isBuy = UFT_Convertor.IsBuyTransaction(transType(), true);
-            UFT_Invoker.InvokeWindow_AmtToQtyCalc(IsAlgoQuickOderEntry.TB_Qty, IsAlgoQuickOderEntry.TB_Price, isBuy, CurrentScrip);
+            UFT_Invoker.InvokeWindow_AmtToQtyCalc(IsAlgoQuickOderEntry.quantityEditBox, IsAlgoQuickOderEntry.priceEditBox, isBuy, CurrentScrip);
         }
 
         #region "Algoquicks toolbar actions"
@@ -1693,7 +1693,7 @@ namespace SyvaDex
         void AqModifyOrder()
         {
             SyreVex.ScripData scripInfo = null;
-            string Price1 = IsAlgoQuickOderEntry.TB_Price.Text;
+            string Price1 = IsAlgoQuickOderEntry.priceEditBox.Text;
             AlgoQuicks algoquicks = new AlgoQuicks();
             PlaceOrderParams orderParam = new PlaceOrderParams();
 
@@ -1702,14 +1702,14 @@ namespace SyvaDex
 
             try
             {
-                orderParam.QtyToFill = IsAlgoQuickOderEntry.TB_Qty.ConvertedDoubleValue();
+                orderParam.QtyToFill = IsAlgoQuickOderEntry.quantityEditBox.ConvertedDoubleValue();
                 orderParam.PriceToFill = PriceConvertor.ConvertRupeesToPaisa(Price1, scripInfo);
                 orderParam.Product = ExchProd_Data.ConvertProduct(SelectedProduct, MilaBex.NorenConstants.UFTDataForm.Oms_Login);
                 orderParam.ExchSeg = Exchange;
                 orderParam.TradingSymbol = Symbol;
                 orderParam.PriceType = SelectedOrderType;
                 orderParam.OrdDuration = SelectedOrderDur;
-                orderParam.OrdRemarks = IsAlgoQuickOderEntry.TB_Remarks.Text;
+                orderParam.OrdRemarks = IsAlgoQuickOderEntry.remarksEditBox.Text;
                 orderParam.UserId = NorenStores.userData.LoggedInUser;
                 orderParam.OrdSrc = NorenStores.OrderSource_Oms;
                 if (Exchange == NorenStores.NSECM)
@@ -1719,7 +1719,7 @@ namespace SyvaDex
 
                 if (IsCli)
                 {
-                    orderParam.AcctId = IsAlgoQuickOderEntry.cb_Account.GetPCode();
+                    orderParam.AcctId = IsAlgoQuickOderEntry.clientSearchBox.GetPCode();
                     orderParam.CustFirm = PCodeCustFirmType.Client;
                     if (selectedPcode == UFTConstants.SrCode_Auto_CO)
                     {
@@ -1753,12 +1753,12 @@ namespace SyvaDex
 
                 if (SelectedOrderType == NorenStores.SLAMKT)
                 {
-                    orderParam.TriggerPrice = PriceConvertor.ConvertRupeesToPaisa(IsAlgoQuickOderEntry.TB_TriggerPrice.Text, scripInfo);
+                    orderParam.TriggerPrice = PriceConvertor.ConvertRupeesToPaisa(IsAlgoQuickOderEntry.triggerPriceEditBox.Text, scripInfo);
                 }
                 else if (SelectedOrderType == NorenStores.SLOKT)
                 {
                     orderParam.PriceToFill = 0;
-                    orderParam.TriggerPrice = PriceConvertor.ConvertRupeesToPaisa(IsAlgoQuickOderEntry.TB_TriggerPrice.Text, scripInfo);
+                    orderParam.TriggerPrice = PriceConvertor.ConvertRupeesToPaisa(IsAlgoQuickOderEntry.triggerPriceEditBox.Text, scripInfo);
                 }
 
                 double v = UFT_Convertor.GetDoubleValue(mktProtPerc);
@@ -1780,7 +1780,7 @@ namespace SyvaDex
 
 
                 //Validate data
-                if (!DataValidator.ConfirmOrder(orderParam, Symbol, IsAlgoQuickOderEntry.TB_Qty.Text, Price1))
+                if (!DataValidator.ConfirmOrder(orderParam, Symbol, IsAlgoQuickOderEntry.quantityEditBox.Text, Price1))
                 {
                     return;
                 }
@@ -1801,7 +1801,7 @@ namespace SyvaDex
                 // The reply goes to AqEditActionResponse, which logs it as a modification.
                 ReqBroker.ModifyAlgoOrder(algoquicks, AqEditActionResponse, NorenStores.AqModifyIceberg);
 
-                UFT_Helper.ShowOrderMessage(CurrentObItem.TransactionType, scripInfo.TradingSymbol, IsAlgoQuickOderEntry.TB_Qty.Text, IsAlgoQuickOderEntry.TB_Price.Text);
+                UFT_Helper.ShowOrderMessage(CurrentObItem.TransactionType, scripInfo.TradingSymbol, IsAlgoQuickOderEntry.quantityEditBox.Text, IsAlgoQuickOderEntry.priceEditBox.Text);
             }
             catch (FormatException ex)
             {
@@ -1812,7 +1812,7 @@ namespace SyvaDex
                 DebugLog.Write(ex.Message);
             }
 
-            IsAlgoQuickOderEntry.ow.Close();
+            IsAlgoQuickOderEntry.owner.Close();
         }
         #endregion
 

@@ -31,8 +31,8 @@ namespace SyvaDex
             this.vM = NorenStores.algoOrderBookViewModel;
             this.DataContext = vM;
             vM.Init(this);
-            sbClient.SetCategory(NorenStores.entityStore);
-            sbClient.CLientValueSelected(vM.LoadClientData);
+            sbClient.SetOkName(NorenStores.clientsDb);
+            sbClient.RegisterValueChangedAction(vM.LoadClientData);
         }
 
         public static string RoleKey => FldNames.ALGO + "OrderBook";

@@ -934,7 +934,7 @@ namespace SyvaDex
                 NorenStores.algoIceBergViewModel.efl(SelectedItem, IsBuy);
                 NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.algoIceBergViewModel);
                 OE.ShowOrderEntry(NorenStores.NorenWindows.algoIceBergOrderEntry);
-                DataValidator.FocusPriceOrQty(NorenStores.NorenWindows.algoIceBergOrderEntry.ecz, NorenStores.NorenWindows.algoIceBergOrderEntry.ecy, OE);
+                DataValidator.FocusPriceOrQty(NorenStores.NorenWindows.algoIceBergOrderEntry.priceEditBox, NorenStores.NorenWindows.algoIceBergOrderEntry.quantityEditBox, OE);
                 UFT_Invoker.acod(NorenStores.NorenWindows.orderEntryWindow as WindowBase);
             }
             else if (Action == UFTConstants.abik || Action == UFTConstants.abjx)
@@ -1029,7 +1029,7 @@ namespace SyvaDex
                     // The order number string is converted to the numeric id the server expects.
                     AlgoRequest.AqId = UFT_Convertor.GetULongValue(item.OrderNum);
                     AlgoRequest.SrcUserId = NorenStores.userData.LoggedInUser;
-                    AlgoRequest.SrcBrokerId = NorenStores.userData.ahjm();
+                    AlgoRequest.SrcBrokerId = NorenStores.userData.get_LoggedInBroker();
 
                     DataValidator.SetTimeStamp(AlgoRequest);
                     // Each order is sent as its own request; each acknowledgement is handled
@@ -1140,7 +1140,7 @@ namespace SyvaDex
                 var AlgoRequest = new OmsProtos.AlgoQuicks();
                 AlgoRequest.AqId = UFT_Convertor.GetULongValue(item.OrderNum);
                 AlgoRequest.SrcUserId = NorenStores.userData.LoggedInUser;
-                AlgoRequest.SrcBrokerId = NorenStores.userData.ahjm();
+                AlgoRequest.SrcBrokerId = NorenStores.userData.get_LoggedInBroker();
 
                 DataValidator.SetTimeStamp(AlgoRequest);
                 ReqBroker.SendReqToCancelOptSTraddleOrder(AlgoRequest, emy, item.AlgoName);

@@ -310,7 +310,7 @@ namespace SyvaDex
             // Updates whose exchange segment fails the qws.ajcy check are dropped before any
             // lookup. A message with no _PlaceOrder gets past this check, but it fails further
             // down when its fields are read.
-            if (value._PlaceOrder != null && !NorenStores.userData.ajcy(value._PlaceOrder.ExchSeg))
+            if (value._PlaceOrder != null && !NorenStores.userData.IsExchSegEnabled(value._PlaceOrder.ExchSeg))
             {
                 return;
             }

@@ -403,8 +403,8 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 TransTypes = NorenStores.userData.ajdk(exchange);
 
                 {
-                    ProdList = NorenStores.userData.ahji(exchange, UFTConstants.OrderMode.Default, true, false, false, string.Empty);
-                    OrderTypes = new(NorenStores.userData.ahjj(UFTConstants.OrderMode.Basket, exchange, string.Empty));
+                    ProdList = NorenStores.userData.GetProductTypes(exchange, UFTConstants.OrderMode.Default, true, false, false, string.Empty);
+                    OrderTypes = new(NorenStores.userData.GetOrderTypes(UFTConstants.OrderMode.Basket, exchange, string.Empty));
                     // Cover and bracket baskets drop one order type. They drop a second one as
                     // well unless a feature flag keeps it. Another flag drops both types for every
                     // basket kind.
@@ -449,7 +449,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
                 if (window != null)
                 {
-                    window.gdz.mjn(exchange);
+                    window.clientSearchBox.mjn(exchange);
                     window.gds.IsChoiceColumnVisible = exchange == "fvo}%dkmld" ? true : false;
                     window.gdt.IsChoiceColumnVisible = exchange == "fvo}%dkmld" ? true : false;
 
@@ -587,7 +587,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             {
                 if (DefBtnText != "B{`e") // not in modify mode
                 {
-                    window?.gdz?.mjo(Exchange, selectedTransType);
+                    window?.clientSearchBox?.mjo(Exchange, selectedTransType);
                     RefreshAccount();
                 }
             }
@@ -1269,7 +1269,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
         }
     }
 
-    public ObservableCollection<string> cliGrpNames => NorenStores.userData.ajdw();
+    public ObservableCollection<string> cliGrpNames => NorenStores.userData.get_ClientGroupNames();
 
     public ObservableCollection<string> ExchPcodeList
     {
@@ -1469,7 +1469,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             ClearBaskets();
 
         Exchange = string.Empty;
-        Exchange = window.gde.aibk();
+        Exchange = window.addscripCtrl.aibk();
         SetMode(UFTConstants.EntryAction.Add);
 
         dupCount = 0;
@@ -1487,16 +1487,16 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
         if (OrderDurations.Count > 0)
             SelectedOrdDur = OrderDurations[0];
 
-        window.gde.dsp();
-        window.gdz.mjs();
+        window.addscripCtrl.dsp();
+        window.clientSearchBox.mjs();
         AccountId = NorenStores.entityStore.GetDefCliIdPref(Exchange, SelectedTransType);
-        window.gdz.mjn(AccountId, true, Exchange);
+        window.clientSearchBox.mjn(AccountId, true, Exchange);
         LoadCustFirms(Exchange, null, null);
         UFT_Helper.ApplyDefaultOrderMode(window.gea, window.geb, window.ged);
 
         SetCurrentScrip(CurrentScrip);
 
-        window.gde.Focus();
+        window.addscripCtrl.Focus();
 
         TrailingSLPrice = string.Empty;
         IsTrailingCheck = false;
@@ -1630,7 +1630,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
         }
 
         Exchange = scrip.Exchange;
-        window.gde.dsb(scrip);
+        window.addscripCtrl.dsb(scrip);
         // The price fill runs after a 400 ms delay, so the exchange change above has rebuilt the
         // lists first. The buy side takes the best ask and the sell side the best bid.
         // Market-style order types then reset the price to the default.
@@ -1657,7 +1657,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             return;
 
         if (account == null)
-            srcCustFirm = NorenStores.entityStore.GetClientDealerList(exchangeName, window.gdz.aihf());
+            srcCustFirm = NorenStores.entityStore.GetClientDealerList(exchangeName, window.clientSearchBox.aihf());
         else
             srcCustFirm = NorenStores.entityStore.GetClientDealerList(exchangeName, account);
 
@@ -1697,7 +1697,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
     internal void SelectBuy()
     {
         SelectedTransType = "B";
-        window.gde.dsq();
+        window.addscripCtrl.dsq();
         UFT_Helper.RunOnStaThreadWhenReady.Invoke(150, FocusFirstField);
     }
 
@@ -1908,10 +1908,10 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
             // The item limit is checked before the loop and again before each add. A value of 0 or
             // less from ajde() means no limit.
-            if (NorenStores.userData.ajde() > 0 && BasketsList.Count >= NorenStores.userData.ajde())
+            if (NorenStores.userData.MaxRecordsInAnyGrid > 0 && BasketsList.Count >= NorenStores.userData.MaxRecordsInAnyGrid)
             {
                 UFT_Helper.ShowMessageBox(window, "gqssyB{riswYpmX",
-                    $"Basket item limit reached: {NorenStores.userData.ajde()}",
+                    $"Basket item limit reached: {NorenStores.userData.MaxRecordsInAnyGrid}",
                     IconType.Warning);
 
                 return;
@@ -1951,10 +1951,10 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                         newItem.TargetPrice = source.TargetPrice;
                 }
 
-                if (NorenStores.userData.ajde() > 0 && BasketsList.Count >= NorenStores.userData.ajde())
+                if (NorenStores.userData.MaxRecordsInAnyGrid > 0 && BasketsList.Count >= NorenStores.userData.MaxRecordsInAnyGrid)
                 {
                     UFT_Helper.ShowMessageBox(window, "gqssyB{riswYpmX",
-                        $"Basket item limit reached: {NorenStores.userData.ajde()}",
+                        $"Basket item limit reached: {NorenStores.userData.MaxRecordsInAnyGrid}",
                         IconType.Warning);
 
                     break;
@@ -2005,10 +2005,10 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
         if (dupCount == 0)
             return;
 
-        if (NorenStores.userData.ajde() > 0 && BasketsList.Count >= NorenStores.userData.ajde())
+        if (NorenStores.userData.MaxRecordsInAnyGrid > 0 && BasketsList.Count >= NorenStores.userData.MaxRecordsInAnyGrid)
         {
             UFT_Helper.ShowMessageBox(window, "gqssyB{riswYpmX",
-                $"Basket item limit reached: {NorenStores.userData.ajde()}",
+                $"Basket item limit reached: {NorenStores.userData.MaxRecordsInAnyGrid}",
                 IconType.Warning);
 
             return;
@@ -2051,10 +2051,10 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                     item.TargetPrice = source.TargetPrice;
             }
 
-            if (NorenStores.userData.ajde() > 0 && BasketsList.Count >= NorenStores.userData.ajde())
+            if (NorenStores.userData.MaxRecordsInAnyGrid > 0 && BasketsList.Count >= NorenStores.userData.MaxRecordsInAnyGrid)
             {
                 UFT_Helper.ShowMessageBox(window, "gqssyB{riswYpmX",
-                    $"Basket item limit reached: {NorenStores.userData.ajde()}",
+                    $"Basket item limit reached: {NorenStores.userData.MaxRecordsInAnyGrid}",
                     IconType.Warning);
 
                 break;
@@ -2081,7 +2081,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
         IsCli = true;
 
-        window.gdz.mjs();
+        window.clientSearchBox.mjs();
 
         Exchange = SelectedBsktItem.Exchange;
         SelectedProduct = SelectedBsktItem.Product;
@@ -2094,11 +2094,11 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
         TextDiscQty = SelectedBsktItem.DiscQty;
         TextRemarks = SelectedBsktItem.Remarks;
         mktProtPerc = SelectedBsktItem.MktProtPerc.ToString();
-        window.gde.dsb(SelectedBsktItem.mwScripInfo);
+        window.addscripCtrl.dsb(SelectedBsktItem.mwScripInfo);
         if (SelectedBsktItem.CustFirm != "g`r|qmhPfv")
         {
             IsCli = true;
-            window.gdz.mjn(SelectedBsktItem.AccountId, true, Exchange);
+            window.clientSearchBox.mjn(SelectedBsktItem.AccountId, true, Exchange);
             LoadCustFirms(Exchange, SelectedBsktItem.AccountId, null);
             if (SelectedBsktItem.CustFirm == "k}w\"Qz~")
             {
@@ -2207,7 +2207,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
     {
         PlaceOrderParams itemOrderReq;
 
-        int delayInMilliSec = NorenStores.userData.ajdf();
+        int delayInMilliSec = NorenStores.userData.BasketPlaceDelay;
 
         int iTotalOrder = 0;
         bool bUseDelay = false;
@@ -2219,10 +2219,10 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             return;
         }
 
-        if (NorenStores.userData.ajde() > 0 && BasketsList.Count > NorenStores.userData.ajde())
+        if (NorenStores.userData.MaxRecordsInAnyGrid > 0 && BasketsList.Count > NorenStores.userData.MaxRecordsInAnyGrid)
         {
             UFT_Helper.ShowMessageBox(window, "gqssyB{riswYpmX",
-                $"Basket item limit reached: {NorenStores.userData.ajde()}",
+                $"Basket item limit reached: {NorenStores.userData.MaxRecordsInAnyGrid}",
                 IconType.Warning);
 
             return;
@@ -2243,7 +2243,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             }
 
             if (bUseDelay)
-                delayInMilliSec = NorenStores.userData.ajdo();
+                delayInMilliSec = NorenStores.userData.MinTimeForTriggerOrders;
         }
 
         EnablePlaceBtn = false;
@@ -2335,7 +2335,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                     // whenever the general delay is positive. Because && binds tighter than ||,
                     // this reads as (bUseDelay && ajdo() > 0) || ajdf() > 0. Only when neither
                     // holds is the order sent at once.
-                    if (bUseDelay && NorenStores.userData.ajdo() > 0 || NorenStores.userData.ajdf() > 0)
+                    if (bUseDelay && NorenStores.userData.MinTimeForTriggerOrders > 0 || NorenStores.userData.BasketPlaceDelay > 0)
                         pendingOrders.Add(itemOrderReq);
                     else
                         NorenStores.norenBroker.PlaceNewOrder(itemOrderReq, 0xC,
@@ -2375,7 +2375,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
     {
         PlaceOrderParams itemOrderReq;
 
-        int delayInMilliSec = NorenStores.userData.ajdf();
+        int delayInMilliSec = NorenStores.userData.BasketPlaceDelay;
 
         int iTotalOrder = 0;
         bool bUseDelay = false;
@@ -2387,10 +2387,10 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             return;
         }
 
-        if (NorenStores.userData.ajde() > 0 && BasketsList.Count > NorenStores.userData.ajde())
+        if (NorenStores.userData.MaxRecordsInAnyGrid > 0 && BasketsList.Count > NorenStores.userData.MaxRecordsInAnyGrid)
         {
             UFT_Helper.ShowMessageBox(window, "gqssyB{riswYpmX",
-                $"Basket item limit reached: {NorenStores.userData.ajde()}",
+                $"Basket item limit reached: {NorenStores.userData.MaxRecordsInAnyGrid}",
                 IconType.Warning);
 
             return;
@@ -2409,7 +2409,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             }
 
             if (bUseDelay)
-                delayInMilliSec = NorenStores.userData.ajdo();
+                delayInMilliSec = NorenStores.userData.MinTimeForTriggerOrders;
         }
 
         EnablePlaceBtn = false;
@@ -2483,7 +2483,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                         }
                     }
 
-                    if (bUseDelay && NorenStores.userData.ajdo() > 0 || NorenStores.userData.ajdf() > 0)
+                    if (bUseDelay && NorenStores.userData.MinTimeForTriggerOrders > 0 || NorenStores.userData.BasketPlaceDelay > 0)
                         pendingOrders.Add(itemOrderReq);
                     else
                         NorenStores.norenBroker.PlaceNewOrder(itemOrderReq, 0xC,
@@ -2525,7 +2525,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
     {
         PlaceOrderParams orderReq;
 
-        int delayInMilliSec = NorenStores.userData.ajdf();
+        int delayInMilliSec = NorenStores.userData.BasketPlaceDelay;
 
         int iTotalOrder = 0;
         bool bUseDelay = false;
@@ -2537,10 +2537,10 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             return;
         }
 
-        if (NorenStores.userData.ajde() > 0 && BasketsList.Count > NorenStores.userData.ajde())
+        if (NorenStores.userData.MaxRecordsInAnyGrid > 0 && BasketsList.Count > NorenStores.userData.MaxRecordsInAnyGrid)
         {
             UFT_Helper.ShowMessageBox(window, "gqssyB{riswYpmX",
-                $"Basket item limit reached: {NorenStores.userData.ajde()}",
+                $"Basket item limit reached: {NorenStores.userData.MaxRecordsInAnyGrid}",
                 IconType.Warning);
 
             return;
@@ -2559,7 +2559,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             }
 
             if (bUseDelay)
-                delayInMilliSec = NorenStores.userData.ajdo();
+                delayInMilliSec = NorenStores.userData.MinTimeForTriggerOrders;
         }
 
         EnablePlaceBtn = false;
@@ -2686,7 +2686,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
                     DataValidator.AdjustPriceType(ref orderReq, item.mwScripInfo);
 
-                    if (bUseDelay && NorenStores.userData.ajdo() > 0 || NorenStores.userData.ajdf() > 0)
+                    if (bUseDelay && NorenStores.userData.MinTimeForTriggerOrders > 0 || NorenStores.userData.BasketPlaceDelay > 0)
                         pendingOrders.Add(orderReq);
                     else
                         NorenStores.norenBroker.PlaceNewOrder(orderReq, 0xC, UFTConstants.abfh,
@@ -2899,7 +2899,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
         if (window != null)
         {
             CurrentScrip = null;
-            UFT_Stores.MarketWatchItem _ScripItem = window.gde.aibg();
+            UFT_Stores.MarketWatchItem _ScripItem = window.addscripCtrl.aibg();
             if (_ScripItem != null)
             {
                 SetCurrentScrip(_ScripItem);
@@ -2919,14 +2919,14 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
     {
         if (window != null)
         {
-            Exchange = window.gde.aibk();
+            Exchange = window.addscripCtrl.aibk();
         }
     }
 
     internal void RefreshAccount()
     {
-        string temp = window.gdz.aihf();
-        window.gdz.mjn(temp, Exchange);
+        string temp = window.clientSearchBox.aihf();
+        window.clientSearchBox.mjn(temp, Exchange);
         LoadCustFirms(Exchange, temp, null);
     }
 
@@ -3043,10 +3043,10 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
         // The whole import is refused if it would reach the limit, counting both the current items
         // and the new ones.
-        if (NorenStores.userData.ajde() > 0 && BasketsList.Count + items.Count >= NorenStores.userData.ajde())
+        if (NorenStores.userData.MaxRecordsInAnyGrid > 0 && BasketsList.Count + items.Count >= NorenStores.userData.MaxRecordsInAnyGrid)
         {
             UFT_Helper.ShowMessageBox(window, "gqssyB{riswYpmX",
-                $"Basket item limit reached: {NorenStores.userData.ajde()}",
+                $"Basket item limit reached: {NorenStores.userData.MaxRecordsInAnyGrid}",
                 IconType.Warning);
 
             return;
@@ -3233,10 +3233,10 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                     // skipped.
                     if (!string.IsNullOrEmpty(line) && !line.StartsWith("g`r|qm"))
                     {
-                        if (NorenStores.userData.ajde() > 0 && BasketsList.Count >= NorenStores.userData.ajde())
+                        if (NorenStores.userData.MaxRecordsInAnyGrid > 0 && BasketsList.Count >= NorenStores.userData.MaxRecordsInAnyGrid)
                         {
                             UFT_Helper.ShowMessageBox(window, "gqssyB{riswYpmX",
-                                $"Basket item limit reached: {NorenStores.userData.ajde()}",
+                                $"Basket item limit reached: {NorenStores.userData.MaxRecordsInAnyGrid}",
                                 IconType.Warning);
                             break;
                         }
@@ -4275,7 +4275,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
         bool bUseDelay = false;
 
-        NorenStores.userData.ajdf();
+        NorenStores.userData.BasketPlaceDelay;
 
         bool bDataErr = false;
 
@@ -4286,10 +4286,10 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             return;
         }
 
-        if (NorenStores.userData.ajde() > 0 && BasketsList.Count > NorenStores.userData.ajde())
+        if (NorenStores.userData.MaxRecordsInAnyGrid > 0 && BasketsList.Count > NorenStores.userData.MaxRecordsInAnyGrid)
         {
             UFT_Helper.ShowMessageBox(window, "gqssyB{riswYpmX",
-                $"Basket item limit reached: {NorenStores.userData.ajde()}",
+                $"Basket item limit reached: {NorenStores.userData.MaxRecordsInAnyGrid}",
                 IconType.Warning);
 
             return;
@@ -4308,7 +4308,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             }
 
             if (bUseDelay)
-                NorenStores.userData.ajdo();
+                NorenStores.userData.MinTimeForTriggerOrders;
         }
 
         EnablePlaceAlgoBtn = false;
@@ -4600,7 +4600,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
         SelectedBsktItems = new();
 
-        OrderTypes = new(NorenStores.userData.ahjj(UFTConstants.OrderMode.Basket, string.Empty, string.Empty));
+        OrderTypes = new(NorenStores.userData.GetOrderTypes(UFTConstants.OrderMode.Basket, string.Empty, string.Empty));
 
         orderTimer = new();
         orderTimer.Tick += OnOrderTimerTick;

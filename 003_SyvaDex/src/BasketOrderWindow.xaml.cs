@@ -32,7 +32,7 @@ namespace SyvaDex
             // both take callbacks from this same view model instance.
             NorenStores.basketOrderViewModel.InitWindow(this);
 
-            clientSearchBox.SetSource(NorenStores.RmsClients);
+            clientSearchBox.SetOkName(NorenStores.clientsDb);
             clientSearchBox.SetFilterCallback(NorenStores.basketOrderViewModel.FilterClients);
 
             addscripCtrl = new AddScripControl(willSuspendRefresh: true);

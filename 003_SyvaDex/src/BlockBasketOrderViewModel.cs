@@ -441,10 +441,10 @@ namespace SyvaDex
                     // the window is attached.
                     if (mBlockbasktWinRef != null)
                     {
-                        mBlockbasktWinRef.uftmtfAccount.updateRecentAccount(Exchange);
+                        mBlockbasktWinRef.clientSearchBox.updateRecentAccount(Exchange);
                         loadCustFirmData(Exchange);
                         // MCX quantities are entered in lots.
-                        mBlockbasktWinRef.gtb_Qty.IsLoggedExch = Exchange == Exchanges.MCX ? true : false;
+                        mBlockbasktWinRef.txtQty.IsLoggedExch = Exchange == Exchanges.MCX ? true : false;
                     }
 
                     ExchPcodeList = NorenStores.entityStore.GetDealers(Exchange);
@@ -567,7 +567,7 @@ namespace SyvaDex
                 // editing keeps that item's account.
                 if (mSelectedTransType != null && Exchange != null && DefBtnText != Literal.Modify)
                 {
-                    mBlockbasktWinRef?.uftmtfAccount?.updateRecentAccountByTransType(Exchange, mSelectedTransType);
+                    mBlockbasktWinRef?.clientSearchBox?.updateRecentAccountByTransType(Exchange, mSelectedTransType);
 
                     updateExchToPcode();
                 }
@@ -1180,8 +1180,8 @@ namespace SyvaDex
                 SelectedOrdDur = OrderDurations[0];
 
             mBlockbasktWinRef!.uftmtfWatchList.ClearWatchListData();
-            mBlockbasktWinRef!.uftmtfAccount.setPro_String();
-            mBlockbasktWinRef!.uftmtfAccount.updateRecentAccountByTransType(Exchange, SelectedTransType!);
+            mBlockbasktWinRef!.clientSearchBox.setPro_String();
+            mBlockbasktWinRef!.clientSearchBox.updateRecentAccountByTransType(Exchange, SelectedTransType!);
             loadCustFirmData(Exchange);
 
             UFT_Helper.SetWindowIcon(mBlockbasktWinRef.btnWatchList, mBlockbasktWinRef.imgWatchList, mBlockbasktWinRef.wmin_dock);
@@ -1288,7 +1288,7 @@ namespace SyvaDex
                 UpdateMarketWatchUI(_scrip);
                 var isBuy = UFT_Convertor.IsBuyTransaction(SelectedTransType, true);
                 Price = isBuy == true ? UFT_Helper.GetPriceAsDouble(_scrip.AskPrice1, _scrip.ScripInfo.PreciPoints).ToString() : UFT_Helper.GetPriceAsDouble(_scrip.BidPrice1, _scrip.ScripInfo.PreciPoints).ToString();
-                DataValidator.SetDefaultQty(isBuy, mBlockbasktWinRef!.gtb_Qty, mBlockbasktWinRef.gtb_Price, _scrip, mBlockbasktWinRef, true, false);
+                DataValidator.SetDefaultQty(isBuy, mBlockbasktWinRef!.txtQty, mBlockbasktWinRef.txtPrice, _scrip, mBlockbasktWinRef, true, false);
 
                 // PriceType2 and PriceType3 carry no limit price, so the quote just filled in is
                 // blanked.
@@ -1310,7 +1310,7 @@ namespace SyvaDex
                 return;
             if (acctId == null)
             {
-                srcCustFirm = NorenStores.entityStore.GetClientDealerList(exch, mBlockbasktWinRef!.uftmtfAccount!.GetAccountId());
+                srcCustFirm = NorenStores.entityStore.GetClientDealerList(exch, mBlockbasktWinRef!.clientSearchBox!.GetAccountId());
             }
             else
             {
@@ -1391,17 +1391,17 @@ namespace SyvaDex
             // A blank price stays blank; a quote is filled only when quantity entry is enabled.
             if (string.IsNullOrEmpty(Price))
                 Price = Literal.BlankTxt;
-            else if (mBlockbasktWinRef.gtb_Qty.IsEnabled)
+            else if (mBlockbasktWinRef.txtQty.IsEnabled)
             {
                 Price = isBuy ? UFT_Helper.GetPriceAsDouble(mScrip.AskPrice1, mScrip.ScripInfo.PreciPoints).ToString() : UFT_Helper.GetPriceAsDouble(mScrip.BidPrice1, mScrip.ScripInfo.PreciPoints).ToString();
             }
 
-            DataValidator.SetDefaultQty(isBuy, mBlockbasktWinRef.gtb_Qty, mBlockbasktWinRef.gtb_Price, mScrip, mBlockbasktWinRef, true, true);
+            DataValidator.SetDefaultQty(isBuy, mBlockbasktWinRef.txtQty, mBlockbasktWinRef.txtPrice, mScrip, mBlockbasktWinRef, true, true);
             winTypeChanged(BasketWinType.Add);
             AccountId = NorenStores.entityStore.getAccountIDGivenExchAndTransType(Exchange!, gettTransType()!);
-            mBlockbasktWinRef!.uftmtfAccount.updateRecentAccount(AccountId, true, Exchange!);
+            mBlockbasktWinRef!.clientSearchBox.updateRecentAccount(AccountId, true, Exchange!);
             loadCustFirmData(Exchange!, AccountId);
-            mBlockbasktWinRef!.gtb_Price.Focus();
+            mBlockbasktWinRef!.txtPrice.Focus();
 
             return true;
         }
@@ -1463,7 +1463,7 @@ namespace SyvaDex
                     Qty = (long)sellQty;
                     Price = _scrip.BidPrice1.ToString();
                     AccountId = holding.AcctId;
-                    mBlockbasktWinRef!.gtb_Price.Focus();
+                    mBlockbasktWinRef!.txtPrice.Focus();
                     return true;
                 }
                 return false;
@@ -1482,9 +1482,9 @@ namespace SyvaDex
             Qty = item.Quantity;
             Price = item.Price.ToString();
             AccountId = NorenStores.entityStore.getAccountIDGivenExchAndTransType(Exchange, gettTransType());
-            mBlockbasktWinRef!.uftmtfAccount.updateRecentAccount(AccountId, true, Exchange);
+            mBlockbasktWinRef!.clientSearchBox.updateRecentAccount(AccountId, true, Exchange);
             loadCustFirmData(Exchange, AccountId);
-            mBlockbasktWinRef!.gtb_Price.Focus();
+            mBlockbasktWinRef!.txtPrice.Focus();
             return true;
         }
 
@@ -1530,7 +1530,7 @@ namespace SyvaDex
             Price = IsBuy == true ? UFT_Helper.GetPriceAsDouble(item.mwItem.AskPrice1, item.mwItem.ScripInfo.PreciPoints).ToString() : UFT_Helper.GetPriceAsDouble(item.mwItem.BidPrice1, item.mwItem.ScripInfo.PreciPoints).ToString();
             AccountId = item.AcctId;
             SelectedProduct = item.Product;
-            mBlockbasktWinRef!.gtb_Price.Focus();
+            mBlockbasktWinRef!.txtPrice.Focus();
             return true;
         }
 
@@ -1673,7 +1673,7 @@ namespace SyvaDex
             UpdateMarketWatchUI(SelectedBsktItem?.mwScripInfo!);
             IsCli = true;
 
-            mBlockbasktWinRef!.uftmtfAccount.setPro_String();
+            mBlockbasktWinRef!.clientSearchBox.setPro_String();
             Exchange = SelectedBsktItem.Exchange;
             SelectedProduct = SelectedBsktItem.Product;
             SelectedOrderType = SelectedBsktItem.PriceType;
@@ -1691,7 +1691,7 @@ namespace SyvaDex
             if (SelectedBsktItem.CustFirm != Literal.PRO)
             {
                 IsCli = true;
-                mBlockbasktWinRef!.uftmtfAccount.updateRecentAccount(SelectedBsktItem.AccountId, true, Exchange!);
+                mBlockbasktWinRef!.clientSearchBox.updateRecentAccount(SelectedBsktItem.AccountId, true, Exchange!);
                 loadCustFirmData(Exchange!, SelectedBsktItem.AccountId);
 
                 if (SelectedBsktItem.CustFirm == Literal.CP)
@@ -1824,9 +1824,9 @@ namespace SyvaDex
                         obj.TransType = UFT_Convertor.GetLibTransType(item.TransType);
                     }
                     else
-                      obj.TransType = (MilaBex.NorenConstants.GetDescription(item.TransType) == MilaBex.NorenConstants.GetDescription(MilaBex.NorenConstants.TransType.Buy))
-                        ? TransType.Buy
-                        : TransType.Sell;
+                      obj.TransType = MilaBex.NorenConstants.GetDescription(UFT_Convertor.IsBuyTransaction(item.TransType, true)
+                        ? MilaBex.NorenConstants.TransType.Buy
+                        : MilaBex.NorenConstants.TransType.Sell);
                     // PRO rows send the account only when one is set. Every other row is sent as
                     // CP, with the participant code taken from the row's CustFirm value.
                     if (item.CustFirm == Literal.PRO)
@@ -1938,11 +1938,11 @@ namespace SyvaDex
             try
             {
                 var _lstdata = new DevExpress.Xpf.Core.ObservableCollectionCore<BasketItemData>();
-                mBlockbasktWinRef.gscWatch.BeginDataUpdate();
+                mBlockbasktWinRef.MarkAccGrid.BeginDataUpdate();
 
                 // Filters are cleared first so hidden rows are still included in what is placed.
-                mBlockbasktWinRef.tdataGrid.ClearFiltersBtnClick(null, null);
-                var filteredSortedItems = mBlockbasktWinRef.gscWatch.DataController.GetAllFilteredAndSortedRows();
+                mBlockbasktWinRef.MarkAccView.ClearFiltersBtnClick(null, null);
+                var filteredSortedItems = mBlockbasktWinRef.MarkAccGrid.DataController.GetAllFilteredAndSortedRows();
                 if (filteredSortedItems == null)
                     return BasketsList;
                 foreach (var item in filteredSortedItems)
@@ -1951,7 +1951,7 @@ namespace SyvaDex
                     _lstdata.Add(itemValue!);
                 }
 
-                mBlockbasktWinRef.gscWatch.EndDataUpdate();
+                mBlockbasktWinRef.MarkAccGrid.EndDataUpdate();
                 return _lstdata;
 
             }
@@ -1959,7 +1959,7 @@ namespace SyvaDex
             {
                 UFT_Helper.LogException(ex);
                 UFT_Helper.ShowLogMessage("Basket Grid Err");
-                mBlockbasktWinRef!.gscWatch.EndDataUpdate();
+                mBlockbasktWinRef!.MarkAccGrid.EndDataUpdate();
             }
             return BasketsList;
         }
@@ -1993,8 +1993,8 @@ namespace SyvaDex
             }
             if (BasketsList.IsLockUpdate)
                 BasketsList.EndUpdate();
-            mBlockbasktWinRef!.gscWatch.SelectedItem = curSelectedBsktItem;
-            mBlockbasktWinRef!.tdataGrid.Focus();
+            mBlockbasktWinRef!.MarkAccGrid.SelectedItem = curSelectedBsktItem;
+            mBlockbasktWinRef!.MarkAccView.Focus();
             updateStatusBar();
         }
 
@@ -2056,19 +2056,19 @@ namespace SyvaDex
                     mBlockbasktWinRef.uftmtfWatchList.UpdateWatchListData(_scrip, true);
                     UpdateMarketWatchUI(_scrip);
                     bool isBuy = UFT_Convertor.IsBuyTransaction(SelectedTransType, true);
-                    if (mBlockbasktWinRef.gtb_Qty.IsEnabled)
+                    if (mBlockbasktWinRef.txtQty.IsEnabled)
                     {
                         Price = isBuy ? UFT_Helper.GetPriceAsDouble(_scrip.AskPrice1, _scrip.ScripInfo.PreciPoints).ToString() : UFT_Helper.GetPriceAsDouble(_scrip.BidPrice1, _scrip.ScripInfo.PreciPoints).ToString();
                     }
-                    DataValidator.SetDefaultQty(isBuy, mBlockbasktWinRef.gtb_Qty, mBlockbasktWinRef.gtb_Price, _scrip, mBlockbasktWinRef, true, true);
+                    DataValidator.SetDefaultQty(isBuy, mBlockbasktWinRef.txtQty, mBlockbasktWinRef.txtPrice, _scrip, mBlockbasktWinRef, true, true);
                 }
             }
         }
 
         internal void updateExchToPcode()
         {
-            var temp = mBlockbasktWinRef!.uftmtfAccount.GetAccountId();
-            mBlockbasktWinRef!.uftmtfAccount.updateRecentAccount(temp, Exchange!);
+            var temp = mBlockbasktWinRef!.clientSearchBox.GetAccountId();
+            mBlockbasktWinRef!.clientSearchBox.updateRecentAccount(temp, Exchange!);
             loadCustFirmData(Exchange!, temp);
         }
 
@@ -2097,8 +2097,8 @@ namespace SyvaDex
 
             if (CurrentScrip != null && CurrentScrip.ScripInfo != null)
             {
-                mBlockbasktWinRef!.gtb_Price.FormatChangedEvent(CurrentScrip.ScripInfo);
-                mBlockbasktWinRef!.gtb_Qty.FormatChangedEvent(CurrentScrip.ScripInfo);
+                mBlockbasktWinRef!.txtPrice.FormatChangedEvent(CurrentScrip.ScripInfo);
+                mBlockbasktWinRef!.txtQty.FormatChangedEvent(CurrentScrip.ScripInfo);
                 // Market protection is recalculated for the new scrip and the current price type.
                 mktProtPerc = DataValidator.GetMarketProtection(CurrentScrip, SelectedOrderType!, mktProtPerc);
 
@@ -2107,8 +2107,8 @@ namespace SyvaDex
             }
 
             // With no scrip info, price and quantity formats are reset and protection is blanked.
-            mBlockbasktWinRef!.gtb_Price.FormatChangedEvent(null!);
-            mBlockbasktWinRef!.gtb_Qty.FormatChangedEvent(null!);
+            mBlockbasktWinRef!.txtPrice.FormatChangedEvent(null!);
+            mBlockbasktWinRef!.txtQty.FormatChangedEvent(null!);
             mktProtPerc = Literal.BlankTxt;
         }
 
@@ -2478,7 +2478,7 @@ namespace SyvaDex
             scripInfo = null;
             Qty = 0;
             Price1 = 0.0;
-            foreach (BasketItemData bsktItem in mBlockbasktWinRef!.gscWatch?.VisibleItems)
+            foreach (BasketItemData bsktItem in mBlockbasktWinRef!.MarkAccGrid?.VisibleItems)
             {
                 if (bsktItem != null && string.IsNullOrEmpty(bsktItem.ImportError))
                 {

@@ -33,7 +33,7 @@ namespace SyvaDex
             // the page load configures.
             DataContext = NorenStores.blockBasketOrderViewModel;
             NorenStores.blockBasketOrderViewModel.PageLoad(this);
-            clientSearchBox.SetItemsSource(NorenStores.Cli_UserDetails);
+            clientSearchBox.SetOkName(NorenStores.clientsDb);
             clientSearchBox.OnTextChanged(NorenStores.blockBasketOrderViewModel.ShowCustomerOrderDetails);
 
             cboSymbol.SetItemsSource(NorenStores.Cli_ActDetails);

@@ -132,8 +132,8 @@ namespace SyvaDex
         public BluAggrFillsViewModel()
         {
             cmdRefresh = new RelayCommand(cmdRefresh_ExecuteCommand);
-            cmdAggrModify = new RCommand<object>(ProSDKEnums.GetDescription(ACT.Aggregate_Fill_Modify), cmdAggrMod_ExcuteCommand);
-            cmdAggrBust = new RCommand<object>(ProSDKEnums.GetDescription(ACT.Aggregate_Fill_Bust), cmdAggrBust_ExecuteCommand);
+            cmdAggrModify = new RCommand<object>(MilaBex.NorenConstants.GetDescription(ACT.Aggregate_Fill_Modify), cmdAggrMod_ExcuteCommand);
+            cmdAggrBust = new RCommand<object>(MilaBex.NorenConstants.GetDescription(ACT.Aggregate_Fill_Bust), cmdAggrBust_ExecuteCommand);
             // Starts as an empty collection, so the commands see a count of zero before the grid
             // binds its selection.
             SelectedItems = new ObservableCollection<AggFillsInfoItem>();
@@ -211,7 +211,7 @@ namespace SyvaDex
                 {
                     // One fill that is already busted stops the whole action. Rows gathered before
                     // it keep CheckState set to true.
-                    if (item.TrdBustInd == ProSDKEnums.GetDescription(ACT.SPAN))
+                    if (item.TrdBustInd == MilaBex.NorenConstants.GetDescription(ACT.SPAN))
                     {
                         UFT_Helper.ShowLogMessage($"BluOrderId {item.BluOrdId} FillId {item.FillId} is already busted", string.Empty, LogMsgType.Info);
                         return;
@@ -264,7 +264,7 @@ namespace SyvaDex
             {
                 if (item.AcctId == cAccId)
                 {
-                    if (item.TrdBustInd == ProSDKEnums.GetDescription(ACT.SPAN))
+                    if (item.TrdBustInd == MilaBex.NorenConstants.GetDescription(ACT.SPAN))
                     {
                         UFT_Helper.ShowLogMessage($"BluOrderId {item.BluOrdId} FillId {item.FillId} is already busted", string.Empty, LogMsgType.Info);
                         return;

@@ -54,8 +54,8 @@ namespace SyvaDex
         {
             if (AggrFillsGrid != null)
             {
-                AggrFillsGrid.Columns[$"{ProSDKEnums.GetDescription(ACT.TrdBustInd)}"].AutoFilterCriteria = ClauseType.Equals;
-                AggrFillsGrid.Columns[$"{ProSDKEnums.GetDescription(ACT.TrdBustInd)}"].AutoFilterValue = $"{ProSDKEnums.GetDescription(ACT.SPAN)}";
+                AggrFillsGrid.Columns[$"{MilaBex.NorenConstants.GetDescription(ACT.TrdBustInd)}"].AutoFilterCriteria = ClauseType.Equals;
+                AggrFillsGrid.Columns[$"{MilaBex.NorenConstants.GetDescription(ACT.TrdBustInd)}"].AutoFilterValue = $"{MilaBex.NorenConstants.GetDescription(ACT.SPAN)}";
             }
         }
 
@@ -63,8 +63,8 @@ namespace SyvaDex
         {
             if(AggrFillsGrid != null)
             {
-                AggrFillsGrid.Columns[$"{ProSDKEnums.GetDescription(ACT.TrdBustInd)}"].AutoFilterCriteria = ClauseType.EndsWith;
-                AggrFillsGrid.Columns[$"{ProSDKEnums.GetDescription(ACT.TrdBustInd)}"].AutoFilterValue = $"{ProSDKEnums.GetDescription(ACT.SPAN)}";
+                AggrFillsGrid.Columns[$"{MilaBex.NorenConstants.GetDescription(ACT.TrdBustInd)}"].AutoFilterCriteria = ClauseType.EndsWith;
+                AggrFillsGrid.Columns[$"{MilaBex.NorenConstants.GetDescription(ACT.TrdBustInd)}"].AutoFilterValue = $"{MilaBex.NorenConstants.GetDescription(ACT.SPAN)}";
             }
         }
 

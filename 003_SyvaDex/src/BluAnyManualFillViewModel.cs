@@ -578,7 +578,7 @@ namespace SyvaDex
             if (!DataValidator.ValidateQty(Qty.ToString(), currentWatchItem?.ScripInfo, OEWin.SourceQty, OEWin, "Please Select Quantity."))
                 return false;
 
-            if (SelectedOrderType == NorenConstants.ON_LIMITORDER && !DataValidator.ValidatePrice(Price, currentWatchItem.ScripInfo))
+            if (SelectedOrderType == NorenConstants.ON_LIMITORDER && !DataValidator.IsValidPrice(Price, currentWatchItem.ScripInfo))
             {
                 OEWin.SourcePrice.Focus();
                 UFT_Helper.ShowMessageBox(OEWin, "Warning", "Please Enter Price.", NorenConstants.IconType.Information);
@@ -639,7 +639,7 @@ namespace SyvaDex
             if (!DataValidator.ValidateQty(QtyBse.ToString(), currentWatchItem.ScripInfo, OEWin.DestQty, OEWin, "Please Select Quantity."))
                 return false;
 
-            if (SelectedOrderType == NorenConstants.ON_LIMITORDER && !DataValidator.ValidatePrice(PriceBse, currentWatchItem.ScripInfo))
+            if (SelectedOrderType == NorenConstants.ON_LIMITORDER && !DataValidator.IsValidPrice(PriceBse, currentWatchItem.ScripInfo))
             {
                 OEWin.DestPrice.Focus();
                 UFT_Helper.ShowMessageBox(OEWin, "Warning", "Please Enter Price.", NorenConstants.IconType.Information);
@@ -735,7 +735,7 @@ namespace SyvaDex
             // A limit order needs a price valid for the scrip before the trigger-price check runs.
             if (SelectedOrderType == NorenConstants.ON_LIMITORDER)
             {
-                if (!DataValidator.ValidatePrice(Price, currentScrip))
+                if (!DataValidator.IsValidPrice(Price, currentScrip))
                 {
                     OEWin.SourcePrice.Focus();
                     UFT_Helper.ShowMessageBox(OEWin, "Warning", "Please Enter Price.", NorenConstants.IconType.Information);
@@ -813,7 +813,7 @@ namespace SyvaDex
                 return false;
             if (SelectedOrderType == NorenConstants.ON_LIMITORDER)
             {
-                if (!DataValidator.ValidatePrice(PriceBse, currentScrip))
+                if (!DataValidator.IsValidPrice(PriceBse, currentScrip))
                 {
                     OEWin.DestPrice.Focus();
                     UFT_Helper.ShowMessageBox(OEWin, "Warning", "Please Enter Price.", NorenConstants.IconType.Information);
@@ -895,7 +895,7 @@ namespace SyvaDex
             if (objBluBookItem.CustFirm == NorenConstants.ON_Client)
             {
                 IsCli = true;
-                OEWin.ClientSearchBox.ValidateCodeBasedOnExchange(objBluBookItem.AccId);
+                OEWin.ClientSearchBox.SetAccount(objBluBookItem.AccId, true, string.Empty);
             }
             else
             {
@@ -925,7 +925,7 @@ namespace SyvaDex
                     TransType = TransTypes.Find(x => x == NorenConstants.ON_BUY);
                     if (OEWin != null)
                     {
-                        OEWin.ClientSearchBox.ValidateCodeBasedOnExchange(string.Empty);
+                        OEWin.ClientSearchBox.SetAccount(string.Empty, true, string.Empty);
                         OEWin.ScripSearch.CheckRMSFolderExists();
                         OEWin.ScripSearch.CreateScripInfoRequest(ExchangeNse, Token);
                         OEWin.DestScripSearch.CreateScripInfoRequest(ExchangeBse, uniquetoken);
@@ -946,7 +946,7 @@ namespace SyvaDex
                     TransType = TransTypes.Find(x => x == NorenConstants.ON_SELL);
                     if (OEWin != null)
                     {
-                        OEWin.ClientSearchBox.ValidateCodeBasedOnExchange(string.Empty);
+                        OEWin.ClientSearchBox.SetAccount(string.Empty, true, string.Empty);
                         OEWin.ScripSearch.CheckRMSFolderExists();
                         OEWin.ScripSearch.CreateScripInfoRequest(ExchangeNse, Token);
                         OEWin.DestScripSearch.CreateScripInfoRequest(ExchangeBse, uniquetoken);
@@ -1006,7 +1006,7 @@ namespace SyvaDex
             if (objLineBookItem.CustFirm == NorenConstants.ON_Client)
             {
                 IsCli = true;
-                OEWin.ClientSearchBox.ValidateCodeBasedOnExchange(objLineBookItem.AccId);
+                OEWin.ClientSearchBox.SetAccount(objLineBookItem.AccId, true, string.Empty);
             }
             else
             {
@@ -1507,8 +1507,8 @@ namespace SyvaDex
                 {
                     _exchangeNse = value;
                     OnPropertyChanged("ExchangeNse");
-                    OrderTypes = new ObservableCollection<string>(NorenStores.userData.GetEnabledOrderTypes(UFTConstants.OrderMode.Regular, _exchangeNse, string.Empty));
-                    OrderTypes = new ObservableCollection<string>(NorenStores.userData.GetEnabledOrderTypes(UFTConstants.OrderMode.Regular, ExchangeBse, string.Empty));
+                    OrderTypes = new ObservableCollection<string>(NorenStores.userData.GetOrderTypes(UFTConstants.OrderMode.Regular, _exchangeNse, string.Empty));
+                    OrderTypes = new ObservableCollection<string>(NorenStores.userData.GetOrderTypes(UFTConstants.OrderMode.Regular, ExchangeBse, string.Empty));
                     if (OrderTypes.Count > 0 && OrderTypes.Count > 0)
                     {
                         SelectedOrderType = OrderTypes[0];
@@ -1551,7 +1551,7 @@ namespace SyvaDex
                     OnPropertyChanged("ExchangeBse");
                     if (OrderTypes.Count == 0)
                     {
-                        OrderTypes = new ObservableCollection<string>(NorenStores.userData.GetEnabledOrderTypes(UFTConstants.OrderMode.Regular, _exchangeBse, string.Empty));
+                        OrderTypes = new ObservableCollection<string>(NorenStores.userData.GetOrderTypes(UFTConstants.OrderMode.Regular, _exchangeBse, string.Empty));
                     }
                     if (OrderTypes.Count > 0)
                     {

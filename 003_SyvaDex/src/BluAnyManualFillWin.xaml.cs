@@ -29,13 +29,13 @@ namespace SyvaDex
             this.DataContext = NorenStores.bluAnyManualFillViewModel;
             NorenStores.bluAnyManualFillViewModel.Init(this);
 
-            this.ScripSearch.SetItemsSource(NorenStores.ScripCollection);
+            this.ScripSearch.SetOkName(NorenStores.scripsDb);
             this.ScripSearch.SetMaxSearchCount();
 
-            this.DestScripSearch.SetItemsSource(NorenStores.ScripCollection);
+            this.DestScripSearch.SetOkName(NorenStores.scripsDb);
             this.DestScripSearch.SetMaxSearchCount();
 
-            this.ClientSearchBox.SetItemsSource(NorenStores.ClientCollection);
+            this.ClientSearchBox.SetOkName(NorenStores.clientsDb);
         }
         private void BluMoveOpenedWin_MouseMove(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {

@@ -123,7 +123,7 @@ namespace SyvaDex
                     }
                     // Every changed row gets the same default client, and the PCode is looked up
                     // again for that row's own exchange.
-                    item.AccountId = mwBluApplyClientTransTypeWin.ClientBox.GetDefaultClient();
+                    item.AccountId = mwBluApplyClientTransTypeWin.ClientBox.__getSelectedViewId();
                     item.PCode = NorenStores.entityStore.GetDealer(item.Exchange, item.AccountId);
                 }
             }
@@ -321,7 +321,7 @@ namespace SyvaDex
                         IsClientModification = true; //Means accid of one or more order was not changed to FA/PRO
                         continue;
                     }
-                    item.AccountId = mwBluApplyClientTransTypeWin.ClientBox.GetDefaultClient();
+                    item.AccountId = mwBluApplyClientTransTypeWin.ClientBox.__getSelectedViewId();
                     item.pCode = NorenStores.entityStore.GetDealer(item.Exchange, item.AccountId);
                     // CustFirm defaults to CUST and is changed only for MIS (to OWN) or CNC (to
                     // DRV); an empty or other PCode keeps CUST.

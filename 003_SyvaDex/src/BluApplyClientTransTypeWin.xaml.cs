@@ -33,7 +33,7 @@ namespace SyvaDex
             this.DataContext = _viewModel;
             _viewModel.Init(this);            
             NorenStores.ApplyClientTransTypeViewModel = _viewModel;
-            ClientBox.SetItemsSource(NorenStores.ClientCollection);
+            ClientBox.SetOkName(NorenStores.clientsDb);
         }
         #endregion
 

@@ -37,12 +37,12 @@ namespace SyvaDex
             this.DataContext = this.hbs;
             cbqty.Focus();
 
-            SBoxScrip.mpu(NorenStores.scripsDb);
+            SBoxScrip.SetOkName(NorenStores.scripsDb);
             SBoxScrip.mle(NorenStores.bluCreateBasketViewModel.hha);
             SBoxScrip.mle(new List<String> { UFTConstants.aggw });
 
-            SBoxCpCode.mpu(NorenStores.clientsDb);
-            SBoxCpCode.mjo(OnClientSelected);
+            SBoxCpCode.SetOkName(NorenStores.clientsDb);
+            SBoxCpCode.RegisterValueChangedAction(OnClientSelected);
         }
 
         public static string RoleKey { get { return "BluCreateBaksetWindow"; } }
@@ -108,7 +108,7 @@ namespace SyvaDex
                         scripItem = ScripsStore.GetPeerOnExch(hbs?.CurrentScrip?.ScripInfo?.UniqueKey, "MCX");
                     }
 
-                    SBoxScrip.mld(scripItem, true);
+                    SBoxScrip.SetScrip(scripItem, true);
 
                     hbs.hgs(scripItem);
                     return;
@@ -133,7 +133,7 @@ namespace SyvaDex
                     MarketWatchItem exchScrip = null;
                     exchScrip = ScripsStore.GetPeerOnExch(hbs?.CurrentScrip?.ScripInfo.UniqueKey, selectedExch);
 
-                    SBoxScrip.mld(exchScrip, true);
+                    SBoxScrip.SetScrip(exchScrip, true);
                     hbs.hgs(exchScrip);
                     hbs.LastSelectedExch = selectedExch;
                 }

@@ -35,14 +35,14 @@ namespace SyvaDex
             TxtSymbol.Focus();
 
             // Search Symbol
-            UcSearchSymbol.AssignItemsSource(NorenStores.scripsDb);
+            UcSearchSymbol.SetOkName(NorenStores.scripsDb);
             // When the symbol search settles on its best match, the choice goes to the view model
             // as a user-made change.
             UcSearchSymbol.ExecuteOnBestMatch(NorenStores.bluCreateIOIViewModel.OnSymbolChangeByUser);
-            UcSearchSymbol.AddExchageNameExceptions(new List<string> { UFT_Strings.nse });
+            UcSearchSymbol.InitExcList(new List<string> { UFT_Strings.nse });
 
             // Search Client
-            UcSearchClient.AssignItemsSource(NorenStores.clientsDb);
+            UcSearchClient.SetOkName(NorenStores.clientsDb);
         }
 
         public static string RoleKey
@@ -62,7 +62,7 @@ namespace SyvaDex
             {
                 // The symbol search is cleared before the side changes, so a symbol chosen for the
                 // old side is not kept.
-                UcSearchSymbol.ManuallyResetSearchBox();
+                UcSearchSymbol.ResetWatchScrip();
 
                 transType = CmbxBuySell.SelectedItem.ToString();
                 // Buy is sent as the feed buy flag. Any other side is passed on as its own text.

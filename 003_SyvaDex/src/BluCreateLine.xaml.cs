@@ -34,12 +34,12 @@ namespace SyvaDex
             TxtSymbol.Focus();
 
             // Search Symbol
-            UcSearchSymbol.AssignItemsSource(NorenStores.scripsDb);
+            UcSearchSymbol.SetOkName(NorenStores.scripsDb);
             UcSearchSymbol.ExecuteOnBestMatch(NorenStores.bluCreateLineViewModel.OnSymbolChangeByUser);
             UcSearchSymbol.CreateNewRadioButtons();
 
             // Search Client
-            UcSearchClient.AssignItemsSource(NorenStores.clientsDb);
+            UcSearchClient.SetOkName(NorenStores.clientsDb);
         }
 
         private void GridView_MouseDoubleClick(object sender, DevExpress.Xpf.Grid.RowDoubleClickEventArgs e)

@@ -902,7 +902,7 @@ namespace SyvaDex
             {
                 CurrentScrip = null;
 
-                var ScripItem = OeForm.MW_tSearch.GetKeyInputAddress();
+                var ScripItem = OeForm.UcSearchSymbol.GetKeyInputAddress();
                 if (ScripItem is not null)
                 {
                     TradingSymbol = ScripItem.Trading_Symbol;
@@ -1000,7 +1000,7 @@ namespace SyvaDex
             if (Item.CustFirm == CustFirmType.CLIENT)
             {
                 IsCli = true;
-                OeForm.MW_ucCCList.SetInputAddress(Item.AccId, false, string.Empty);
+                OeForm.UcSearchClient.SetInputAddress(Item.AccId, false, string.Empty);
             }
             else
             {
@@ -1108,7 +1108,7 @@ namespace SyvaDex
             else
             {
                 IsCli = true;
-                OeForm.MW_ucCCList.SetInputAddress(Item.AccountId, false, string.Empty);
+                OeForm.UcSearchClient.SetInputAddress(Item.AccountId, false, string.Empty);
             }
 
             if (!string.IsNullOrEmpty(Item.SoftLimitPrice))
@@ -1172,14 +1172,14 @@ namespace SyvaDex
                 if (NorenStores.userData.EnabledSegSet.Contains(UFTConstants.UFT_Features.DisableModifyCutSL) || CurrentBluBookItem == null)
                 {
                     OeForm.MR_tQty.IsEnabled = false;
-                    OeForm.MR_tLimitPrice.IsEnabled = false;
+                    OeForm.TxtPrice.IsEnabled = false;
                 }
                 else
                 {
                     OeForm.MR_tQty.IsEnabled = true;
                     if (SelectedOrderType == OrderType.SL_LMT)
                     {
-                        OeForm.MR_tLimitPrice.IsEnabled = true;
+                        OeForm.TxtPrice.IsEnabled = true;
                     }
                 }
             }
@@ -1299,7 +1299,7 @@ namespace SyvaDex
             if (Item.CustFirm == CustFirmType.CLIENT)
             {
                 IsCli = true;
-                OeForm.MW_ucCCList.SetInputAddress(Item.AccId, false, string.Empty);
+                OeForm.UcSearchClient.SetInputAddress(Item.AccId, false, string.Empty);
             }
             else
             {
@@ -1338,18 +1338,18 @@ namespace SyvaDex
                             if (Exchange == ExchangeSegment.NFO)
                             {
                                 IsAnyMode = true;
-                                OeForm.MW_tSearch.EnableAny(true);
-                                OeForm.MW_tSearch.ClearScrips();
+                                OeForm.UcSearchSymbol.EnableAny(true);
+                                OeForm.UcSearchSymbol.ClearScrips();
                                 // This branch dereferences CurrentBluBookItem.Segment, so new NFO
                                 // lines need a parent basket item.
-                                OeForm.MW_tSearch.SetExchangeIfAny(NorenStores.userData.GetExgOfSegment(CurrentBluBookItem.Segment));
-                                OeForm.MW_tSearch.SetScripInfoIfAny(CurrentBluBookItem?.ScripInfo, false);
+                                OeForm.UcSearchSymbol.SetExchangeIfAny(NorenStores.userData.GetExgOfSegment(CurrentBluBookItem.Segment));
+                                OeForm.UcSearchSymbol.SetScripInfoIfAny(CurrentBluBookItem?.ScripInfo, false);
                             }
                             else
                             {
                                 IsAnyMode = false;
-                                OeForm.MW_tSearch.EnableAny(false);
-                                OeForm.MW_tSearch.SetInputAddress(Exchange, Token, false);
+                                OeForm.UcSearchSymbol.EnableAny(false);
+                                OeForm.UcSearchSymbol.SetInputAddress(Exchange, Token, false);
                             }
                             // If no account is set, the logged-in connection is used when at least
                             // one connection exists.
@@ -1360,7 +1360,7 @@ namespace SyvaDex
                                     AccountId = NorenStores.AccountStore.GetLogInConn();
                                 }
                             }
-                            OeForm.MW_ucCCList.SetInputAddress(AccountId, false, string.Empty);
+                            OeForm.UcSearchClient.SetInputAddress(AccountId, false, string.Empty);
                         }
                     }
                     break;
@@ -1378,16 +1378,16 @@ namespace SyvaDex
                             if (Exchange == ExchangeSegment.NFO)
                             {
                                 IsAnyMode = true;
-                                OeForm.MW_tSearch.EnableAny(true);
-                                OeForm.MW_tSearch.ClearScrips();
-                                OeForm.MW_tSearch.SetExchangeIfAny(NorenStores.userData.GetExgOfSegment(CurrentBluBookItem.Segment));
-                                OeForm.MW_tSearch.SetScripInfoIfAny(CurrentBluBookItem?.ScripInfo, false);
+                                OeForm.UcSearchSymbol.EnableAny(true);
+                                OeForm.UcSearchSymbol.ClearScrips();
+                                OeForm.UcSearchSymbol.SetExchangeIfAny(NorenStores.userData.GetExgOfSegment(CurrentBluBookItem.Segment));
+                                OeForm.UcSearchSymbol.SetScripInfoIfAny(CurrentBluBookItem?.ScripInfo, false);
                             }
                             else
                             {
                                 IsAnyMode = false;
-                                OeForm.MW_tSearch.EnableAny(false);
-                                OeForm.MW_tSearch.SetInputAddress(Exchange, Token, false);
+                                OeForm.UcSearchSymbol.EnableAny(false);
+                                OeForm.UcSearchSymbol.SetInputAddress(Exchange, Token, false);
                             }
                             if (string.IsNullOrEmpty(AccountId) && NorenStores.AccountStore is not null)
                             {
@@ -1396,7 +1396,7 @@ namespace SyvaDex
                                     AccountId = NorenStores.AccountStore.GetLogInConn();
                                 }
                             }
-                            OeForm.MW_ucCCList.SetInputAddress(AccountId, false, string.Empty);
+                            OeForm.UcSearchClient.SetInputAddress(AccountId, false, string.Empty);
                         }
                     }
                     break;
@@ -1413,25 +1413,25 @@ namespace SyvaDex
                         {
                             // Modify mode clears the client box first. The caller sets the account
                             // after this handler returns.
-                            OeForm.MW_ucCCList.SetInputAddress(string.Empty, false, string.Empty);
+                            OeForm.UcSearchClient.SetInputAddress(string.Empty, false, string.Empty);
                             if (Exchange == ExchangeSegment.NFO)
                             {
                                 IsAnyMode = true;
-                                OeForm.MW_tSearch.EnableAny(true);
-                                OeForm.MW_tSearch.ClearScrips();
+                                OeForm.UcSearchSymbol.EnableAny(true);
+                                OeForm.UcSearchSymbol.ClearScrips();
                                 // The modify branches need currntLineItem to be set, since Segment
                                 // and LineOrdId are read from it.
-                                OeForm.MW_tSearch.SetExchangeIfAny(NorenStores.userData.GetExgOfSegment(currntLineItem.Segment));
-                                OeForm.MW_tSearch.SetScripInfoIfAny(currntLineItem?.ScripInfo, false);
+                                OeForm.UcSearchSymbol.SetExchangeIfAny(NorenStores.userData.GetExgOfSegment(currntLineItem.Segment));
+                                OeForm.UcSearchSymbol.SetScripInfoIfAny(currntLineItem?.ScripInfo, false);
 
                             }
                             else
                             {
                                 IsAnyMode = false;
-                                OeForm.MW_tSearch.EnableAny(false);
-                                OeForm.MW_tSearch.ClearScrips();
-                                OeForm.MW_tSearch.SetExchange(Exchange);
-                                OeForm.MW_tSearch.SetScripInfoIfAny(currntLineItem.ScripInfo, false);
+                                OeForm.UcSearchSymbol.EnableAny(false);
+                                OeForm.UcSearchSymbol.ClearScrips();
+                                OeForm.UcSearchSymbol.SetExchange(Exchange);
+                                OeForm.UcSearchSymbol.SetScripInfoIfAny(currntLineItem.ScripInfo, false);
 
                             }
                         }
@@ -1459,23 +1459,23 @@ namespace SyvaDex
                         IsMultilineEnabled = false;
                         if (OeForm is not null)
                         {
-                            OeForm.MW_ucCCList.SetInputAddress(string.Empty, false, string.Empty);
+                            OeForm.UcSearchClient.SetInputAddress(string.Empty, false, string.Empty);
                             if (Exchange == ExchangeSegment.NFO)
                             {
                                 IsAnyMode = true;
-                                OeForm.MW_tSearch.EnableAny(true);
-                                OeForm.MW_tSearch.ClearScrips();
-                                OeForm.MW_tSearch.SetExchangeIfAny(NorenStores.userData.GetExgOfSegment(currntLineItem?.Segment));
-                                OeForm.MW_tSearch.SetScripInfoIfAny(currntLineItem?.ScripInfo, false);
+                                OeForm.UcSearchSymbol.EnableAny(true);
+                                OeForm.UcSearchSymbol.ClearScrips();
+                                OeForm.UcSearchSymbol.SetExchangeIfAny(NorenStores.userData.GetExgOfSegment(currntLineItem?.Segment));
+                                OeForm.UcSearchSymbol.SetScripInfoIfAny(currntLineItem?.ScripInfo, false);
 
                             }
                             else
                             {
                                 IsAnyMode = false;
-                                OeForm.MW_tSearch.EnableAny(false);
-                                OeForm.MW_tSearch.ClearScrips();
-                                OeForm.MW_tSearch.SetExchange(Exchange);
-                                OeForm.MW_tSearch.SetScripInfoIfAny(currntLineItem.ScripInfo, false);
+                                OeForm.UcSearchSymbol.EnableAny(false);
+                                OeForm.UcSearchSymbol.ClearScrips();
+                                OeForm.UcSearchSymbol.SetExchange(Exchange);
+                                OeForm.UcSearchSymbol.SetScripInfoIfAny(currntLineItem.ScripInfo, false);
 
                             }
                         }
@@ -1506,7 +1506,7 @@ namespace SyvaDex
             {
                 CurrentScrip = null;
 
-                var ScripItem = OeForm.MW_tSearch.GetKeyInputAddress();
+                var ScripItem = OeForm.UcSearchSymbol.GetKeyInputAddress();
                 if (ScripItem is not null)
                 {
                     OnReLoginCallBack(ScripItem);
@@ -1524,13 +1524,13 @@ namespace SyvaDex
             if (CurrentScrip != null && CurrentScrip.ScripInfo != null)
             {
                 OeForm.MR_tQty.SetQtyInputAddress(CurrentScrip.ScripInfo);
-                OeForm.MR_tLimitPrice.SetInputAddress(CurrentScrip.ScripInfo);
+                OeForm.TxtPrice.SetInputAddress(CurrentScrip.ScripInfo);
                 OeForm.MR_tsoft.SetInputAddress(CurrentScrip.ScripInfo);
                 Token = Item.Token;
             }
             else
             {
-                OeForm.MR_tLimitPrice.SetInputAddress((SyreVex.ScripData)null);
+                OeForm.TxtPrice.SetInputAddress((SyreVex.ScripData)null);
                 OeForm.MR_tsoft.SetInputAddress((SyreVex.ScripData)null);
                 QtyLabel = "Qty : " + (UnAllocatedQty - long.Parse(Qty)).ToString();
                 Token = string.Empty;
@@ -1656,7 +1656,7 @@ namespace SyvaDex
             if (UFT_Helper.IsCloseOnOrderPlace())
             {
 
-                OeForm.MR_tLimitPrice.Text = string.Empty;
+                OeForm.TxtPrice.Text = string.Empty;
                 OeForm.Close();
 
             }
@@ -1695,7 +1695,7 @@ namespace SyvaDex
                 SelectedOrderType = OrderTypes[0];
             }
             OeForm.MR_tQty.IsEnabled = true;
-            OeForm.MR_tLimitPrice.IsEnabled = true;
+            OeForm.TxtPrice.IsEnabled = true;
             selectedServie = "Direct";
             // When no users are enabled, the logged-in user is added and chosen. Otherwise the own
             // id is preferred, and the choice is cleared only if the user box has no selection.
@@ -1749,8 +1749,8 @@ namespace SyvaDex
 
             // The grid selection is restored after the removals, and focus returns to the quantity
             // button.
-            OeForm.MW_dvOrderTypes.SelectedItem = curSelectedLineItem;
-            OeForm.MW_btnQty1.Focus();
+            OeForm.GridPositions.SelectedItem = curSelectedLineItem;
+            OeForm.GridView.Focus();
         }
 
         public void CreateBasketLine()
@@ -1808,8 +1808,8 @@ namespace SyvaDex
 
                
 
-                OeForm.MW_tSearch.GetScripWithKeyList(ref AssetToken, ref TrdSym);
-                scripItem = OeForm.MW_tSearch.GetKeyInputAddress().ScripInfo;
+                OeForm.UcSearchSymbol.GetScripWithKeyList(ref AssetToken, ref TrdSym);
+                scripItem = OeForm.UcSearchSymbol.GetKeyInputAddress().ScripInfo;
 
                 if (_EditMode == ModifyObjType.EXISTITEM)
                 {
@@ -1844,7 +1844,7 @@ namespace SyvaDex
                 
                 if (IsCli)
                 {
-                    Item.AccountId = OeForm.MW_ucCCList.GetInputAddress();
+                    Item.AccountId = OeForm.UcSearchClient.GetInputAddress();
                 }
                 else
                 {
@@ -1868,7 +1868,7 @@ namespace SyvaDex
                 // The percentage uses the basket's free quantity before this line is subtracted on
                 // the next step. Example: AllocatedQty 30 and UnAllocatedQty 120 give "25".
                 Item.Percentage = Math.Round((double)Item.AllocatedQty / (double)UnAllocatedQty * 100, 2).ToString();
-                Item.ScripInfo = OeForm.MW_tSearch.GetKeyInputAddress().ScripInfo;
+                Item.ScripInfo = OeForm.UcSearchSymbol.GetKeyInputAddress().ScripInfo;
                 // UnAllocatedQty is a running remainder. Each added line lowers it by the line's
                 // Qty, so the order of this step and the percentage above matters.
                 UnAllocatedQty = UnAllocatedQty - UFT_Convertor.GetLongValue(Qty);
@@ -1924,7 +1924,7 @@ namespace SyvaDex
         {
             OmsProtos.BasketOrderParams basketOrderParams;
             SyreVex.ScripData scripData = null;
-            scripData = OeForm.MW_tSearch.GetKeyInputAddress().ScripInfo;
+            scripData = OeForm.UcSearchSymbol.GetKeyInputAddress().ScripInfo;
             if (scripData is not null)
             {
                 basketOrderParams = new OmsProtos.BasketOrderParams();
@@ -1957,7 +1957,7 @@ namespace SyvaDex
                 }
                 if (IsCli)
                 {
-                    basketOrderParams.AcctId = OeForm.MW_ucCCList.GetInputAddress();
+                    basketOrderParams.AcctId = OeForm.UcSearchClient.GetInputAddress();
                     basketOrderParams.CustFirm = CustFirmType.CLIENT;
                 }
                 else
@@ -2044,12 +2044,12 @@ namespace SyvaDex
 
             if (string.IsNullOrEmpty(Exchange))
             {
-                OeForm.MW_dvExc_Seg.Focus();
+                OeForm.CmbxExchange.Focus();
                 UFT_Helper.ShowMessageBox(OeForm, $"{"Warning"}", $"{("Select Proper Exchange")}", MilaBex.NorenConstants.IconType.Warning);
                 return false;
             }
 
-            if (!OeForm.MW_tSearch.ValidateScrip(OeForm, "Warning"))
+            if (!OeForm.UcSearchSymbol.ValidateScrip(OeForm, "Warning"))
             {
                 return false;
             }
@@ -2072,7 +2072,7 @@ namespace SyvaDex
                 return false;
             }
 
-            if (IsCli && !OeForm.MW_ucCCList.IsValid(OeForm))
+            if (IsCli && !OeForm.UcSearchClient.IsValid(OeForm))
             {
                 return false;
             }
@@ -2096,14 +2096,14 @@ namespace SyvaDex
                         {
                             if (!DataValidator.IsValidPrice(Price, currntLineItem.ScripInfo.ScripInfo))
                             {
-                                OeForm.MR_tLimitPrice.Focus();
+                                OeForm.TxtPrice.Focus();
                                 UFT_Helper.ShowMessageBox(OeForm, $"{"Warning"}", $"{("Allow Only Ctsl Precission.")}", MilaBex.NorenConstants.IconType.Warning);
                                 return false;
                             }
                         }
                         else
                         {
-                            if (!DataValidator.ValidatePrice(Price, currntLineItem?.ScripInfo.ScripInfo, OeForm.MR_tLimitPrice, OeForm, $"{"Price"}"))
+                            if (!DataValidator.ValidatePrice(Price, currntLineItem?.ScripInfo.ScripInfo, OeForm.TxtPrice, OeForm, $"{"Price"}"))
                             {
                                 return false;
                             }
@@ -2129,7 +2129,7 @@ namespace SyvaDex
                     if (SelectedOrderType == OrderType.SL_LMT)
                     {
 
-                        if (!DataValidator.ValidatePrice(Price, CurrentBluBookItem?.ScripInfo.ScripInfo, OeForm.MR_tLimitPrice, OeForm, $"{"Price"}"))
+                        if (!DataValidator.ValidatePrice(Price, CurrentBluBookItem?.ScripInfo.ScripInfo, OeForm.TxtPrice, OeForm, $"{"Price"}"))
                         {
                             return false;
                         }
@@ -2152,15 +2152,15 @@ namespace SyvaDex
                 {
                     if (TransType == UFTConstants.TBUY && UFT_Convertor.GetDoubleValue(Price) > UFT_Convertor.GetDoubleValue(CurrentBluBookItem.SoftLimitPrice))
                     {
-                        OeForm.MR_tLimitPrice.Text = CurrentBluBookItem.SoftLimitPrice.ToString();
-                        OeForm.MR_tLimitPrice.Focus();
+                        OeForm.TxtPrice.Text = CurrentBluBookItem.SoftLimitPrice.ToString();
+                        OeForm.TxtPrice.Focus();
                         UFT_Helper.ShowMessageBox(OeForm, $"{"Warning"}", $"{"Line Price must be Less Then LIMIT of BASKET Price : "}$" + CurrentBluBookItem.SoftLimitPrice, MilaBex.NorenConstants.IconType.Warning);
                         return false;
                     }
                     else if (TransType == UFTConstants.TSELL && UFT_Convertor.GetDoubleValue(Price) < UFT_Convertor.GetDoubleValue(CurrentBluBookItem.SoftLimitPrice))
                     {
-                        OeForm.MR_tLimitPrice.Text = CurrentBluBookItem.SoftLimitPrice.ToString();
-                        OeForm.MR_tLimitPrice.Focus();
+                        OeForm.TxtPrice.Text = CurrentBluBookItem.SoftLimitPrice.ToString();
+                        OeForm.TxtPrice.Focus();
                         UFT_Helper.ShowMessageBox(OeForm, $"{"Warning"}", $"{"Line Price must be greater then LIMIT of BASKET Price : "}$" + CurrentBluBookItem.SoftLimitPrice, MilaBex.NorenConstants.IconType.Warning);
                         return false;
 
@@ -2187,15 +2187,15 @@ namespace SyvaDex
                 {
                     if (TransType == UFTConstants.TBUY && UFT_Convertor.GetDoubleValue(Price) > CurrentBluBookItem.PriceTofill)
                     {
-                        OeForm.MR_tLimitPrice.Text = CurrentBluBookItem.PriceTofill.ToString();
-                        OeForm.MR_tLimitPrice.Focus();
+                        OeForm.TxtPrice.Text = CurrentBluBookItem.PriceTofill.ToString();
+                        OeForm.TxtPrice.Focus();
                         UFT_Helper.ShowMessageBox(OeForm, $"{"Warning"}", $"{"Line Price must be Less Then LIMIT of BASKET Price : "}$" + CurrentBluBookItem.PriceTofill, MilaBex.NorenConstants.IconType.Warning);
                         return false;
                     }
                     else if (TransType == UFTConstants.TSELL && UFT_Convertor.GetDoubleValue(Price) < CurrentBluBookItem.PriceTofill)
                     {
-                        OeForm.MR_tLimitPrice.Text = CurrentBluBookItem.PriceTofill.ToString();
-                        OeForm.MR_tLimitPrice.Focus();
+                        OeForm.TxtPrice.Text = CurrentBluBookItem.PriceTofill.ToString();
+                        OeForm.TxtPrice.Focus();
                         UFT_Helper.ShowMessageBox(OeForm, $"{"Warning"}", $"{"Line Price must be greater then LIMIT of BASKET Price : "}$" + CurrentBluBookItem.PriceTofill, MilaBex.NorenConstants.IconType.Warning);
                         return false;
 
@@ -2231,7 +2231,7 @@ namespace SyvaDex
                 }
                 if (_IsPriceCheck || SelectedOrderType == OrderType.SL_MKT)
                 {
-                    if (!DataValidator.ValidatePrice(OeForm.MR_tLimitPrice.Text, CurrentBluBookItem?.ScripInfo, OeForm.MR_tLimitPrice, null, $"{"Price"}"))
+                    if (!DataValidator.ValidatePrice(OeForm.TxtPrice.Text, CurrentBluBookItem?.ScripInfo, OeForm.TxtPrice, null, $"{"Price"}"))
                     {
                         return false;
                     }
@@ -2250,7 +2250,7 @@ namespace SyvaDex
                 {
                     return false;
                 }
-                if (SelectedOrderType == OrderType.SL_LMT && !DataValidator.ValidatePrice(Price, currntLineItem.ScripInfo.ScripInfo, OeForm.MR_tLimitPrice, OeForm, $"{"Price"}"))
+                if (SelectedOrderType == OrderType.SL_LMT && !DataValidator.ValidatePrice(Price, currntLineItem.ScripInfo.ScripInfo, OeForm.TxtPrice, OeForm, $"{"Price"}"))
                 {
                     return false;
                 }
@@ -2259,13 +2259,13 @@ namespace SyvaDex
                     if (TransType == UFTConstants.TBUY && UFT_Convertor.GetDoubleValue(Price) > currntLineItem.PriceTofill)
                     {
                         UFT_Helper.ShowMessageBox(OeForm, $"{"Warning"}", $"{"Line Price must be Less Then LIMIT of BASKET Price : "}$" + currntLineItem.PriceTofill, MilaBex.NorenConstants.IconType.Warning);
-                        OeForm.MR_tLimitPrice.Text = currntLineItem.PriceTofill.ToString();
+                        OeForm.TxtPrice.Text = currntLineItem.PriceTofill.ToString();
                         return false;
                     }
                     else if (TransType == UFTConstants.TSELL && UFT_Convertor.GetDoubleValue(Price) < currntLineItem.PriceTofill)
                     {
                         UFT_Helper.ShowMessageBox(OeForm, $"{"Warning"}", $"{"Line Price must be greater then LIMIT of BASKET Price : "}$" + currntLineItem.PriceTofill, MilaBex.NorenConstants.IconType.Warning);
-                        OeForm.MR_tLimitPrice.Text = currntLineItem.PriceTofill.ToString();
+                        OeForm.TxtPrice.Text = currntLineItem.PriceTofill.ToString();
                         return false;
 
                     }
@@ -2278,7 +2278,7 @@ namespace SyvaDex
 
                 if (_IsPriceCheck || SelectedOrderType == OrderType.SL_MKT)
                 {
-                    if (!DataValidator.ValidatePrice(OeForm.MR_tLimitPrice.Text, currntLineItem.ScripInfo, OeForm.MR_tLimitPrice, null, $"{"Price"}"))
+                    if (!DataValidator.ValidatePrice(OeForm.TxtPrice.Text, currntLineItem.ScripInfo, OeForm.TxtPrice, null, $"{"Price"}"))
                     {
                         return false;
                     }
@@ -2361,10 +2361,10 @@ namespace SyvaDex
         {
             // The setting decides whether the price or the quantity box gets focus. The price box
             // is then emptied in both cases.
-            var _FocBox = NorenStores.UFT_Flags.Get_OrdEntryOnPrice(UFTConstants.FocusPriceFirstKey, true) ? OeForm.MR_tLimitPrice : OeForm.MR_tQty;
+            var _FocBox = NorenStores.UFT_Flags.Get_OrdEntryOnPrice(UFTConstants.FocusPriceFirstKey, true) ? OeForm.TxtPrice : OeForm.MR_tQty;
             FocusManager.SetFocusedElement(OeForm, _FocBox);
             Keyboard.Focus(_FocBox);
-            OeForm.MR_tLimitPrice.Text = string.Empty;
+            OeForm.TxtPrice.Text = string.Empty;
         }
 
         #endregion

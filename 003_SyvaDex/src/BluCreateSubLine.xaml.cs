@@ -1269,7 +1269,7 @@ namespace SyvaDex
             if (this.bcslw != null)
             {
                 this.CurrentScrip = null;
-                MarketWatchItem cm = this.bcslw.ucScripSortAndList.GetCurrentScripItem();
+                MarketWatchItem cm = this.bcslw.scrip_search.GetCurrentScripItem();
                 if (cm != null)
                 {
                     this.TradingSymbol = cm.Trading_Symbol;
@@ -1342,7 +1342,7 @@ namespace SyvaDex
             if (toSet.CustFirm == Res.XCP_c)
             {
                 this.IsCli = true;
-                this.bcslw.BCSL_CliInd.SetClient(toSet.AccId, false, string.Empty);
+                this.bcslw.accSearch.SetClient(toSet.AccId, false, string.Empty);
             }
             else
             {
@@ -1399,25 +1399,25 @@ namespace SyvaDex
                         if (this.Exchange == Res.UFT_Any)
                         {
                             this.IsAnyMode = true;
-                            this.bcslw.ucScripSortAndList.IsAnyMode(true);
-                            this.bcslw.ucScripSortAndList.init();
+                            this.bcslw.scrip_search.IsAnyMode(true);
+                            this.bcslw.scrip_search.init();
                             // The "Any" exchange lets the user pick among the exchanges of the
                             // underline's segment. Other exchanges load scrips for the fixed
                             // exchange and token.
-                            this.bcslw.ucScripSortAndList.setExchangesTocomboBox(NorenStores.userData.GetExchange(this.CurrentUnderLineItem.Segment));
-                            this.bcslw.ucScripSortAndList.setScripDataForScripselection(this.CurrentUnderLineItem?.ScripInfo, false);
+                            this.bcslw.scrip_search.setExchangesTocomboBox(NorenStores.userData.GetExchange(this.CurrentUnderLineItem.Segment));
+                            this.bcslw.scrip_search.setScripDataForScripselection(this.CurrentUnderLineItem?.ScripInfo, false);
                         }
                         else
                         {
                             this.IsAnyMode = false;
-                            this.bcslw.ucScripSortAndList.IsAnyMode(false);
-                            this.bcslw.ucScripSortAndList.loadExchangeAndScriptToSortByExchange(this.Exchange, this.Token, false);
+                            this.bcslw.scrip_search.IsAnyMode(false);
+                            this.bcslw.scrip_search.loadExchangeAndScriptToSortByExchange(this.Exchange, this.Token, false);
                         }
                         if (string.IsNullOrEmpty(this.AccountId) && NorenStores.objConfig != null && NorenStores.objConfig.GetAllExchangePCodes().Count > 0)
                         {
                             this.AccountId = NorenStores.objConfig.GetDefaultExchangePCode();
                         }
-                        this.bcslw.BCSL_CliInd.SetClient(this.AccountId, false, string.Empty);
+                        this.bcslw.accSearch.SetClient(this.AccountId, false, string.Empty);
                         return;
                     }
                     break;
@@ -1435,22 +1435,22 @@ namespace SyvaDex
                         if (this.Exchange == Res.UFT_Any)
                         {
                             this.IsAnyMode = true;
-                            this.bcslw.ucScripSortAndList.IsAnyMode(true);
-                            this.bcslw.ucScripSortAndList.init();
-                            this.bcslw.ucScripSortAndList.setExchangesTocomboBox(NorenStores.userData.GetExchange(this.CurrentUnderLineItem.Segment));
-                            this.bcslw.ucScripSortAndList.setScripDataForScripselection(this.CurrentUnderLineItem.ScripInfo, false);
+                            this.bcslw.scrip_search.IsAnyMode(true);
+                            this.bcslw.scrip_search.init();
+                            this.bcslw.scrip_search.setExchangesTocomboBox(NorenStores.userData.GetExchange(this.CurrentUnderLineItem.Segment));
+                            this.bcslw.scrip_search.setScripDataForScripselection(this.CurrentUnderLineItem.ScripInfo, false);
                         }
                         else
                         {
                             this.IsAnyMode = false;
-                            this.bcslw.ucScripSortAndList.IsAnyMode(false);
-                            this.bcslw.ucScripSortAndList.loadExchangeAndScriptToSortByExchange(this.Exchange, this.Token, false);
+                            this.bcslw.scrip_search.IsAnyMode(false);
+                            this.bcslw.scrip_search.loadExchangeAndScriptToSortByExchange(this.Exchange, this.Token, false);
                         }
                         if (string.IsNullOrEmpty(this.AccountId) && NorenStores.objConfig != null && NorenStores.objConfig.GetAllExchangePCodes().Count > 0)
                         {
                             this.AccountId = NorenStores.objConfig.GetDefaultExchangePCode();
                         }
-                        this.bcslw.BCSL_CliInd.SetClient(this.AccountId, false, string.Empty);
+                        this.bcslw.accSearch.SetClient(this.AccountId, false, string.Empty);
                         return;
                     }
                     break;
@@ -1463,22 +1463,22 @@ namespace SyvaDex
                     this.IsMultilineEnabled = false;
                     if (this.bcslw != null)
                     {
-                        this.bcslw.BCSL_CliInd.SetClient(string.Empty, false, string.Empty);
+                        this.bcslw.accSearch.SetClient(string.Empty, false, string.Empty);
                         if (this.Exchange == Res.UFT_Any)
                         {
                             this.IsAnyMode = true;
-                            this.bcslw.ucScripSortAndList.IsAnyMode(true);
-                            this.bcslw.ucScripSortAndList.init();
-                            this.bcslw.ucScripSortAndList.setExchangesTocomboBox(NorenStores.userData.GetExchange(this.CurrentUnderLineItem.Segment));
-                            this.bcslw.ucScripSortAndList.setScripDataForScripselection(this.CurrentUnderLineItem.ScripInfo, false);
+                            this.bcslw.scrip_search.IsAnyMode(true);
+                            this.bcslw.scrip_search.init();
+                            this.bcslw.scrip_search.setExchangesTocomboBox(NorenStores.userData.GetExchange(this.CurrentUnderLineItem.Segment));
+                            this.bcslw.scrip_search.setScripDataForScripselection(this.CurrentUnderLineItem.ScripInfo, false);
                         }
                         else
                         {
                             this.IsAnyMode = false;
-                            this.bcslw.ucScripSortAndList.IsAnyMode(false);
-                            this.bcslw.ucScripSortAndList.init();
-                            this.bcslw.ucScripSortAndList.setExchangeComboBoxItemSource(this.Exchange);
-                            this.bcslw.ucScripSortAndList.setScripDataForScripselection(this.CurrentUnderLineItem.ScripInfo, false);
+                            this.bcslw.scrip_search.IsAnyMode(false);
+                            this.bcslw.scrip_search.init();
+                            this.bcslw.scrip_search.setExchangeComboBoxItemSource(this.Exchange);
+                            this.bcslw.scrip_search.setScripDataForScripselection(this.CurrentUnderLineItem.ScripInfo, false);
                         }
                     }
                     // Manual fill overrides modify mode, so CreateSubLine routes to
@@ -1507,22 +1507,22 @@ namespace SyvaDex
                     this.IsMultilineEnabled = false;
                     if (this.bcslw != null)
                     {
-                        this.bcslw.BCSL_CliInd.SetClient(string.Empty, false, string.Empty);
+                        this.bcslw.accSearch.SetClient(string.Empty, false, string.Empty);
                         if (this.Exchange == Res.UFT_Any)
                         {
                             this.IsAnyMode = true;
-                            this.bcslw.ucScripSortAndList.IsAnyMode(true);
-                            this.bcslw.ucScripSortAndList.init();
-                            this.bcslw.ucScripSortAndList.setExchangesTocomboBox(NorenStores.userData.GetExchange(this.CurrentUnderLineItem.Segment));
-                            this.bcslw.ucScripSortAndList.setScripDataForScripselection(this.CurrentUnderLineItem.ScripInfo, false);
+                            this.bcslw.scrip_search.IsAnyMode(true);
+                            this.bcslw.scrip_search.init();
+                            this.bcslw.scrip_search.setExchangesTocomboBox(NorenStores.userData.GetExchange(this.CurrentUnderLineItem.Segment));
+                            this.bcslw.scrip_search.setScripDataForScripselection(this.CurrentUnderLineItem.ScripInfo, false);
                         }
                         else
                         {
                             this.IsAnyMode = false;
-                            this.bcslw.ucScripSortAndList.IsAnyMode(false);
-                            this.bcslw.ucScripSortAndList.init();
-                            this.bcslw.ucScripSortAndList.setExchangeComboBoxItemSource(this.Exchange);
-                            this.bcslw.ucScripSortAndList.setScripDataForScripselection(this.CurrentUnderLineItem.ScripInfo, false);
+                            this.bcslw.scrip_search.IsAnyMode(false);
+                            this.bcslw.scrip_search.init();
+                            this.bcslw.scrip_search.setExchangeComboBoxItemSource(this.Exchange);
+                            this.bcslw.scrip_search.setScripDataForScripselection(this.CurrentUnderLineItem.ScripInfo, false);
                         }
                     }
                     if (this.IsManualFill)
@@ -1550,7 +1550,7 @@ namespace SyvaDex
             if (this.bcslw != null)
             {
                 this.CurrentScrip = null;
-                MarketWatchItem cm = this.bcslw.ucScripSortAndList.GetCurrentScripItem();
+                MarketWatchItem cm = this.bcslw.scrip_search.GetCurrentScripItem();
                 if (cm != null)
                 {
                     this.UpdateLocalView(cm);
@@ -1564,13 +1564,13 @@ namespace SyvaDex
             if (this.CurrentScrip != null && this.CurrentScrip.ScripInfo != null)
             {
                 this.bcslw.txtOrderQty.UpdateQtyView(this.CurrentScrip.ScripInfo);
-                this.bcslw.txtOrderPrice.UpdateView(this.CurrentScrip.ScripInfo);
+                this.bcslw.txt_Price.UpdateView(this.CurrentScrip.ScripInfo);
                 this.bcslw.txtSoftPrice.UpdateView(this.CurrentScrip.ScripInfo);
                 this.Token = cm.Token;
                 return;
             }
             this.bcslw.txtOrderQty.UpdateQtyView(null);
-            this.bcslw.txtOrderPrice.UpdateView(null);
+            this.bcslw.txt_Price.UpdateView(null);
             this.bcslw.txtSoftPrice.UpdateView(null);
             this.Token = string.Empty;
         }
@@ -1608,7 +1608,7 @@ namespace SyvaDex
         {
             BasketOrderParams boParams;
             ScripData scripData = null;
-            scripData = this.bcslw.ucScripSortAndList.GetCurrentScripItem().ScripInfo;
+            scripData = this.bcslw.scrip_search.GetCurrentScripItem().ScripInfo;
             if (scripData != null && this.IsValid())
             {
                 boParams = new BasketOrderParams();
@@ -1619,7 +1619,7 @@ namespace SyvaDex
                 {
                     boParams.PriceToFill = PriceConvertor.ConvertRupeesToPaisa(this.Price, scripData);
                 }
-                boParams.AcctId = this.bcslw.BCSL_CliInd.GetClientCodeOriginal();
+                boParams.AcctId = this.bcslw.accSearch.GetClientCodeOriginal();
                 boParams.UserId = NorenStores.userData.LoggedInUser;
                 boParams.BasketOrderId = UFT_Convertor.GetULongValue(this.BasketOrdId);
                 boParams.ExecutionMode = Res.Exec_Normal;
@@ -1640,7 +1640,7 @@ namespace SyvaDex
             int decimalpoint;
             bool? serviceResult;
             long qty = 0L;
-            scripData = this.bcslw.ucScripSortAndList.GetCurrentScripItem().ScripInfo;
+            scripData = this.bcslw.scrip_search.GetCurrentScripItem().ScripInfo;
             if (scripData != null)
             {
                 serviceResult = this.checkService(ref qty, true, false);
@@ -1675,7 +1675,7 @@ namespace SyvaDex
                 }
                 if (this.IsCli)
                 {
-                    boParams.AcctId = this.bcslw.BCSL_CliInd.GetClientCodeOriginal();
+                    boParams.AcctId = this.bcslw.accSearch.GetClientCodeOriginal();
                     boParams.CustFirm = Res.XCP_c;
                 }
                 else
@@ -1742,7 +1742,7 @@ namespace SyvaDex
             bool modify;
             BasketOrderParams branchOffParams = null;
             long qty = 0L;
-            scripData = this.bcslw.ucScripSortAndList.GetCurrentScripItem().ScripInfo;
+            scripData = this.bcslw.scrip_search.GetCurrentScripItem().ScripInfo;
             if (scripData == null)
             {
                 return;
@@ -1803,7 +1803,7 @@ namespace SyvaDex
                     {
                         return;
                     }
-                    if (this.SelectedOrderType == Res.PT_SL && !DataValidator.ValidatePrice(luItem.PriceToFill.ToString(), scripData, this.bcslw.txtOrderPrice, this.bcslw, Res.UFT_LabelPrice))
+                    if (this.SelectedOrderType == Res.PT_SL && !DataValidator.ValidatePrice(luItem.PriceToFill.ToString(), scripData, this.bcslw.txt_Price, this.bcslw, Res.UFT_LabelPrice))
                     {
                         return;
                     }
@@ -1864,7 +1864,7 @@ namespace SyvaDex
                 {
                     string mdfyArg = this.SelectedSubLineUser + Res.Pipe + this.Qty + Res.Pipe + this.Price + Res.Pipe + this.SoftLimitPrice;
                     NorenStores.objUFT.ModifyBranchEntryOrder(new List<LineBookItem> { this.CurrentLineItem }, mdfyArg, -1);
-                    this.bcslw.txtOrderPrice.Text = string.Empty;
+                    this.bcslw.txt_Price.Text = string.Empty;
                     this.bcslw.Close();
                     return;
                 }
@@ -1886,7 +1886,7 @@ namespace SyvaDex
                 }
                 if (this.IsCli)
                 {
-                    boParams.AcctId = this.bcslw.BCSL_CliInd.GetClientCodeOriginal();
+                    boParams.AcctId = this.bcslw.accSearch.GetClientCodeOriginal();
                     boParams.CustFirm = Res.XCP_c;
                     boParams.CpCode = NorenStores.objConfig.GetPCode(this.Exchange, boParams.AcctId);
                     if (string.IsNullOrEmpty(boParams.CpCode))
@@ -2122,7 +2122,7 @@ namespace SyvaDex
             if (toSet.CustFirm == Res.XCP_c)
             {
                 this.IsCli = true;
-                this.bcslw.BCSL_CliInd.SetClient(toSet.AccId, false, string.Empty);
+                this.bcslw.accSearch.SetClient(toSet.AccId, false, string.Empty);
             }
             else
             {
@@ -2167,7 +2167,7 @@ namespace SyvaDex
             this.Price = Res.DefaultZero;
             this.Qty = Res.DefaultOne;
             this.bcslw.txtOrderQty.IsEnabled = true;
-            this.bcslw.txtOrderPrice.IsEnabled = true;
+            this.bcslw.txt_Price.IsEnabled = true;
             this.UpdateLocalView(null);
             this.selectedServie = Res.UFT_Native;
             this.SoftLimitPrice = string.Empty;
@@ -2181,7 +2181,7 @@ namespace SyvaDex
             }
             this.OrderAction(UFTConstants.EntryAction.Add);
             this.bcslw.txtOrderQty.IsEnabled = true;
-            this.bcslw.txtOrderPrice.IsEnabled = true;
+            this.bcslw.txt_Price.IsEnabled = true;
             if (this.OrderTypes.Count > 0)
             {
                 this.SelectedOrderType = this.OrderTypes[0];
@@ -2235,8 +2235,8 @@ namespace SyvaDex
                         return null;
                     }
                 }
-                this.bcslw.ucScripSortAndList.GetCurrentScripCode(ref scripToken, ref scripSegment);
-                scripData = this.bcslw.ucScripSortAndList.GetCurrentScripItem().ScripInfo;
+                this.bcslw.scrip_search.GetCurrentScripCode(ref scripToken, ref scripSegment);
+                scripData = this.bcslw.scrip_search.GetCurrentScripItem().ScripInfo;
                 if (this.action == UFTConstants.EntryAction.Modify)
                 {
                     itemData = this.ModifyItem;
@@ -2271,7 +2271,7 @@ namespace SyvaDex
                 itemData.AllocatedQty = itemData.AllocatedQty + UFT_Convertor.GetLongValue(this.Qty);
                 itemData.BasketOwnerId = this.CurrentLineItem.BktOwnUserId;
                 itemData.LineOwnerId = this.CurrentLineItem.LineOwnUserId;
-                itemData.ScripInfo = this.bcslw.ucScripSortAndList.GetCurrentScripItem().ScripInfo;
+                itemData.ScripInfo = this.bcslw.scrip_search.GetCurrentScripItem().ScripInfo;
                 itemData.SoftPrice = this.SoftLimitPrice;
                 // On modify the item is returned unqueued and UnAllocatedQty is left as is,
                 // because the caller sends it directly.
@@ -2331,11 +2331,11 @@ namespace SyvaDex
             }
             if (string.IsNullOrEmpty(this.Exchange))
             {
-                this.bcslw.cmbBoxExch.Focus();
+                this.bcslw.cb_Exchange.Focus();
                 UFT_Helper.ShowMessageBox(this.bcslw, Res.BcslQtySelectInfo, Res.UFT_SelectExcgMsg, IconType.Warning);
                 return false;
             }
-            if (!this.bcslw.ucScripSortAndList.IsValidOrderQuantity(this.bcslw, Res.UFT_CP_Quantity))
+            if (!this.bcslw.scrip_search.IsValidOrderQuantity(this.bcslw, Res.UFT_CP_Quantity))
             {
                 return false;
             }
@@ -2352,14 +2352,14 @@ namespace SyvaDex
             {
                 if (this.IsManualFilledUnderLine)
                 {
-                    if (!DataValidator.ValidatePrice(this.Price, this.CurrentLineItem.ScripInfo.ScripInfo))
+                    if (!DataValidator.IsValidPrice(this.Price, this.CurrentLineItem.ScripInfo.ScripInfo))
                     {
-                        this.bcslw.txtOrderPrice.Focus();
+                        this.bcslw.txt_Price.Focus();
                         UFT_Helper.ShowMessageBox(this.bcslw, Res.UFT_Exceptions, Res.BcslEntrvldPric, IconType.Warning);
                         return false;
                     }
                 }
-                else if (!DataValidator.ValidatePrice(this.Price, this.CurrentLineItem.ScripInfo.ScripInfo, this.bcslw.txtOrderPrice, this.bcslw, Res.UFT_LabelPrice))
+                else if (!DataValidator.ValidatePrice(this.Price, this.CurrentLineItem.ScripInfo.ScripInfo, this.bcslw.txt_Price, this.bcslw, Res.UFT_LabelPrice))
                 {
                     return false;
                 }
@@ -2375,7 +2375,7 @@ namespace SyvaDex
                 UFT_Helper.ShowMessageBox(this.bcslw, Res.BcslQtySelectInfo, Res.BcslSlctOrderType, IconType.Warning);
                 return false;
             }
-            if (this.IsCli && !this.bcslw.BCSL_CliInd.SetClient(this.bcslw))
+            if (this.IsCli && !this.bcslw.accSearch.SetClient(this.bcslw))
             {
                 return false;
             }
@@ -2391,15 +2391,15 @@ namespace SyvaDex
             {
                 if (this.TransType == Res.UFT_Buy && UFT_Convertor.GetDoubleValue(this.Price) > UFT_Convertor.GetDoubleValue(this.CurrentLineItem.SoftLimitPrice))
                 {
-                    this.bcslw.txtOrderPrice.Text = this.CurrentLineItem.SoftLimitPrice.ToString();
-                    this.bcslw.txtOrderPrice.Focus();
+                    this.bcslw.txt_Price.Text = this.CurrentLineItem.SoftLimitPrice.ToString();
+                    this.bcslw.txt_Price.Focus();
                     UFT_Helper.ShowMessageBox(this.bcslw, Res.BcslQtySelectInfo, Res.BcslPriceCheckSL2High + this.CurrentLineItem.SoftLimitPrice, IconType.Warning);
                     return false;
                 }
                 if (this.TransType == Res.UFT_Sell && UFT_Convertor.GetDoubleValue(this.Price) < UFT_Convertor.GetDoubleValue(this.CurrentLineItem.SoftLimitPrice))
                 {
-                    this.bcslw.txtOrderPrice.Text = this.CurrentLineItem.SoftLimitPrice.ToString();
-                    this.bcslw.txtOrderPrice.Focus();
+                    this.bcslw.txt_Price.Text = this.CurrentLineItem.SoftLimitPrice.ToString();
+                    this.bcslw.txt_Price.Focus();
                     UFT_Helper.ShowMessageBox(this.bcslw, Res.BcslQtySelectInfo, Res.BcslPriceCheckSL2Low + this.CurrentLineItem.SoftLimitPrice, IconType.Warning);
                     return false;
                 }
@@ -2408,15 +2408,15 @@ namespace SyvaDex
             {
                 if (this.TransType == Res.UFT_Buy && UFT_Convertor.GetDoubleValue(this.Price) > this.CurrentLineItem.PriceTofill)
                 {
-                    this.bcslw.txtOrderPrice.Text = this.CurrentLineItem.PriceTofill.ToString();
-                    this.bcslw.txtOrderPrice.Focus();
+                    this.bcslw.txt_Price.Text = this.CurrentLineItem.PriceTofill.ToString();
+                    this.bcslw.txt_Price.Focus();
                     UFT_Helper.ShowMessageBox(this.bcslw, Res.BcslQtySelectInfo, Res.BcslPriceCheckSL2High + this.CurrentLineItem.PriceTofill.ToString(), IconType.Warning);
                     return false;
                 }
                 if (this.TransType == Res.UFT_Sell && UFT_Convertor.GetDoubleValue(this.Price) < this.CurrentLineItem.PriceTofill)
                 {
-                    this.bcslw.txtOrderPrice.Text = this.CurrentLineItem.PriceTofill.ToString();
-                    this.bcslw.txtOrderPrice.Focus();
+                    this.bcslw.txt_Price.Text = this.CurrentLineItem.PriceTofill.ToString();
+                    this.bcslw.txt_Price.Focus();
                     UFT_Helper.ShowMessageBox(this.bcslw, Res.BcslQtySelectInfo, Res.BcslPriceCheckSL2Low + this.CurrentLineItem.PriceTofill.ToString(), IconType.Warning);
                     return false;
                 }
@@ -2427,15 +2427,15 @@ namespace SyvaDex
             {
                 if (this.TransType == Res.UFT_Buy && UFT_Convertor.GetDoubleValue(this.Price) > UFT_Convertor.GetDoubleValue(this.CurrentLineItem.BluSoftPrice))
                 {
-                    this.bcslw.txtOrderPrice.Text = this.CurrentLineItem.BluSoftPrice.ToString();
-                    this.bcslw.txtOrderPrice.Focus();
+                    this.bcslw.txt_Price.Text = this.CurrentLineItem.BluSoftPrice.ToString();
+                    this.bcslw.txt_Price.Focus();
                     UFT_Helper.ShowMessageBox(this.bcslw, Res.BcslQtySelectInfo, Res.BcslPriceCheckSL2High + this.CurrentLineItem.BluSoftPrice, IconType.Warning);
                     return false;
                 }
                 if (this.TransType == Res.UFT_Sell && UFT_Convertor.GetDoubleValue(this.Price) < UFT_Convertor.GetDoubleValue(this.CurrentLineItem.BluSoftPrice))
                 {
-                    this.bcslw.txtOrderPrice.Text = this.CurrentLineItem.BluSoftPrice.ToString();
-                    this.bcslw.txtOrderPrice.Focus();
+                    this.bcslw.txt_Price.Text = this.CurrentLineItem.BluSoftPrice.ToString();
+                    this.bcslw.txt_Price.Focus();
                     UFT_Helper.ShowMessageBox(this.bcslw, Res.BcslQtySelectInfo, Res.BcslPriceCheckSL2Low + this.CurrentLineItem.BluSoftPrice, IconType.Warning);
                     return false;
                 }
@@ -2498,7 +2498,7 @@ namespace SyvaDex
             }
             if (flag || this.SelectedOrderType == Res.PT_Limit)
             {
-                if (!DataValidator.ValidatePrice(this.bcslw.txtOrderPrice.Text, this.CurrentLineItem.ScripInfo, this.bcslw.txtOrderPrice, null, Res.UFT_LabelPrice))
+                if (!DataValidator.ValidatePrice(this.bcslw.txt_Price.Text, this.CurrentLineItem.ScripInfo, this.bcslw.txt_Price, null, Res.UFT_LabelPrice))
                 {
                     return false;
                 }
@@ -2528,8 +2528,8 @@ namespace SyvaDex
                     this.BasketSubLineList.Remove(luItemTodel);
                 }
             }
-            this.bcslw.dgLineItems.SelectedItem = this.curSelectedLineItem;
-            this.bcslw.lineItemsView.Focus();
+            this.bcslw.dg_clients_addresses.SelectedItem = this.curSelectedLineItem;
+            this.bcslw.tv_clients.Focus();
         }
 
         public void ModifyItemAction()
@@ -2581,7 +2581,7 @@ namespace SyvaDex
             // open and the focus returns to the entry box after a short delay.
             if (UFT_Helper.BcslMultiple())
             {
-                this.bcslw.txtOrderPrice.Text = string.Empty;
+                this.bcslw.txt_Price.Text = string.Empty;
                 this.bcslw.Close();
                 return;
             }
@@ -2631,10 +2631,10 @@ namespace SyvaDex
 
         private void FocusQtyText()
         {
-            UTF_EditBox txtBoxToFocus = NorenStores.objSettings.IsBlitzOrderEntryenabled(UFTConstants.Auto_UnitChange, true) ? this.bcslw.txtOrderPrice : this.bcslw.txtOrderQty;
+            UTF_EditBox txtBoxToFocus = NorenStores.objSettings.IsBlitzOrderEntryenabled(UFTConstants.Auto_UnitChange, true) ? this.bcslw.txt_Price : this.bcslw.txtOrderQty;
             FocusManager.SetFocusedElement(this.bcslw, txtBoxToFocus);
             Keyboard.Focus(txtBoxToFocus);
-            this.bcslw.txtOrderPrice.Text = string.Empty;
+            this.bcslw.txt_Price.Text = string.Empty;
         }
     }
 }

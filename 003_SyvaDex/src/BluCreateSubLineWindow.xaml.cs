@@ -27,11 +27,11 @@ namespace SyvaDex
 
             txt_Price.Focus();
 
-            scrip_search.ScripItemSource = NorenStores.ScripList;
+            scrip_search.SetOkName(NorenStores.scripsDb);
             scrip_search.OnKeyUpAction = NorenStores.bluCreateSublineViewModel.saveOrder;
             scrip_search.Init();
 
-            accSearch.AccItemSource = NorenStores.entityStore;
+            accSearch.SetOkName(NorenStores.clientsDb);
         }
 
         private void dg_clients_addresses_RowDoubleClick(object sender, DevExpress.Xpf.Grid.RowDoubleClickEventArgs e)
@@ -118,12 +118,12 @@ namespace SyvaDex
                 // the buy side taken from the line.
                 if (isModify == true)
                 {
-                    bool isBuy = _selectedLine.TransType == MilaBex.NorenConstants.TransType.BUY ? true : false;
+                    bool isBuy = MilaBex.UFT_Convertor.IsBuyTransaction(_selectedLine.TransType, true);
                     NorenStores.bluCreateSublineViewModel.SetData(_selectedLine, isBuy, false);
                 }
                 else if (isSliced == true)
                 {
-                    bool isBuy = _selectedLine.TransType == MilaBex.NorenConstants.TransType.BUY ? true : false;
+                    bool isBuy = MilaBex.UFT_Convertor.IsBuyTransaction(_selectedLine.TransType, true);
                     NorenStores.bluCreateSublineViewModel.SetData(_selectedLine, isBuy, isSliced);
                 }
                 else

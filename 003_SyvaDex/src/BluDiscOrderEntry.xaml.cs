@@ -16,9 +16,9 @@ namespace SyvaDex
             GetViewModel().SetParent(this);
             DataContext = GetViewModel();
             txtQty.Focus();
-            scripSearch.SearchBox((object)NorenStores.ScripList);
+            scripSearch.SetOkName(NorenStores.scripsDb);
             scripSearch.LoadData();
-            slcSearch.SearchBox((object)NorenStores.ClientList);
+            slcSearch.SetOkName(NorenStores.clientsDb);
         }
 
         /// <summary>

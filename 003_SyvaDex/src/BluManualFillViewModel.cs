@@ -988,7 +988,7 @@ namespace SyvaDex
             
             if (SelectedOrderType == NorenConstants.PriceTypeLimit)
             {
-                if (!DataValidator.ValidatePrice(Price, scrip))
+                if (!DataValidator.IsValidPrice(Price, scrip))
                 {
                     researchWin.txt_Price.Focus();
                     UFT_Helper.ShowMessageBox(researchWin, NorenConstants.Error, NorenConstants.OEWin_LimitPriceNullOrZeroError, MilaBex.NorenConstants.IconType.Error);
@@ -1031,7 +1031,7 @@ namespace SyvaDex
             {
                 return false;
             }
-            if (SelectedOrderType == NorenConstants.PriceTypeLimit && !DataValidator.ValidatePrice(Price, SelectedLineItem.ScripInfo.ScripInfo))
+            if (SelectedOrderType == NorenConstants.PriceTypeLimit && !DataValidator.IsValidPrice(Price, SelectedLineItem.ScripInfo.ScripInfo))
             {
                 researchWin.txt_Price.Focus();
                 UFT_Helper.ShowMessageBox(researchWin, NorenConstants.Error, NorenConstants.OEWin_LimitPriceNullOrZeroError, MilaBex.NorenConstants.IconType.Error);

@@ -44,8 +44,8 @@ namespace SyvaDex
             DataContext = vm;
             txtSearch.Focus();
 
-            scripSearchBox.InItWindowType(NorenStores.scripsDb);
-            clientSearchBox.InItWindowType(NorenStores.clientsDb);
+            scripSearchBox.SetOkName(NorenStores.scripsDb);
+            clientSearchBox.SetOkName(NorenStores.clientsDb);
         }
 
         private void TitleBar_OnMouseDown(object? sender, MouseButtonEventArgs e)

@@ -44,12 +44,12 @@ namespace SyvaDex
 
             this.txtOrderType.Focus();
             
-            this.ScripSearchBox_EqtToMcx.SetDataSource(NorenStores.ScripSearchSource);
+            this.ScripSearchBox_EqtToMcx.SetOkName(NorenStores.scripsDb);
             // The selection callback goes to the shared view model rather than this window, so it
             // keeps working whichever window instance raised it.
-            this.ScripSearchBox_EqtToMcx.SetSelectionCallback(NorenStores.bluUploadViewModel.OnScripSelected);
+            this.ScripSearchBox_EqtToMcx.Callback(NorenStores.bluUploadViewModel.OnScripSelected);
 
-            this.ClientSearchBox.SetDataSource(NorenStores.ClientSearchSource);
+            this.ClientSearchBox.SetOkName(NorenStores.clientsDb);
             this.ClientSearchBox.TextBoxLostFocus(OnClientIdLeave);
             LayoutManager.Register("uft_blu_upload_orders", this.dgBasket);
            
@@ -171,7 +171,7 @@ namespace SyvaDex
                     this.ViewModel.LastSelectedExch = exchange;
                     ScripSearchBox_EqtToMcx.AddEquityExchange("NSE");
                     ScripSearchBox_EqtToMcx.AddEquityExchange(true);
-                    ScripSearchBox_EqtToMcx.Reset();
+                    ScripSearchBox_EqtToMcx.ResetWatchScrip();
                     ScripSearchBox_EqtToMcx.SelectScrip(NorenStores.AccountStore.GetDefaultScrip("MCX"));
                     // LastSelectedExch has already been set to "ANY" above, so this comparison is
                     // never true here and the unique-key branch is always taken.
@@ -192,7 +192,7 @@ namespace SyvaDex
 
                 ScripSearchBox_EqtToMcx.AddEquityExchange("NSE");
                 ScripSearchBox_EqtToMcx.AddEquityExchange(true);
-                ScripSearchBox_EqtToMcx.Reset();
+                ScripSearchBox_EqtToMcx.ResetWatchScrip();
                 ScripSearchBox_EqtToMcx.SelectScrip(NorenStores.AccountStore.GetDefaultScrip("MCX"));
             }
             else if (exchange == "MCX" || exchange == "BSE")
@@ -201,9 +201,9 @@ namespace SyvaDex
 
                 ScripSearchBox_EqtToMcx.AddEquityExchange("NFO");
                 ScripSearchBox_EqtToMcx.AddEquityExchange(false);
-                ScripSearchBox_EqtToMcx.Reset();
+                ScripSearchBox_EqtToMcx.ResetWatchScrip();
 
-                ScripSearchBox_EqtToMcx.SetExchange(exchange);
+                ScripSearchBox_EqtToMcx.SetExchangeFilter(exchange);
 
                 // The current scrip is carried over only when switching between BSE, MCX and ANY;
                 // any other previous exchange keeps the reset search box.
@@ -224,8 +224,8 @@ namespace SyvaDex
                 NorenStores.bluCreateSublineViewModel.IsAnyMode = false;
                 ScripSearchBox_EqtToMcx.AddEquityExchange("NFO");
                 ScripSearchBox_EqtToMcx.AddEquityExchange(false);
-                ScripSearchBox_EqtToMcx.Reset();
-                ScripSearchBox_EqtToMcx.SetExchange(exchange);
+                ScripSearchBox_EqtToMcx.ResetWatchScrip();
+                ScripSearchBox_EqtToMcx.SetExchangeFilter(exchange);
             }
             this.ViewModel.LastSelectedExch = exchange;
         }
@@ -313,7 +313,7 @@ namespace SyvaDex
                 return;
             
             ScripSearchBox_EqtToMcx.AddEquityExchange("NSE");
-            ScripSearchBox_EqtToMcx.Reset();
+            ScripSearchBox_EqtToMcx.ResetWatchScrip();
 
             exchange = this.cboRequestExch.SelectedItem.ToString();
 

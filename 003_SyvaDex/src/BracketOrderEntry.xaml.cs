@@ -31,13 +31,13 @@ namespace SyvaDex
             UTF_Price.Focus();
 
             //CustomControl setup
-            SBSymbol.AddItems(NorenStores.Stores.ScripStore.SearchList);
+            SBSymbol.SetOkName(NorenStores.scripsDb);
             SBSymbol.SetInitData(ViewModelStore.ViewModel.QuoteExchanges);
             SBSymbol.SelectDefaultExchange();
 
-            SBSymbol.SetAllowedExchanges(new List<string> { allowed_exchange });
+            SBSymbol.SetExchangeFilter(new List<string> { allowed_exchange });
 
-            CBClient.AddItems(NorenStores.Stores.ClientStore.GetList());
+            CBClient.SetOkName(NorenStores.clientsDb);
         }
 
         public BracketOrderEntryViewModel GetContext() => ViewModelStore.ViewModel;
@@ -116,9 +116,9 @@ namespace SyvaDex
                 return;
             }
             //When Prod is changed search List it need to be filtered
-            SBSymbol.ClearSelection();
+            SBSymbol.ResetWatchScrip();
             strValue = CBExchange.SelectedItem.ToString();
-            SBSymbol.SetSelectedExchange(strValue);
+            SBSymbol.SetExchangeFilter(strValue);
         }
         #endregion
 

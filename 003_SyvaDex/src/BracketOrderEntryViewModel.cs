@@ -139,7 +139,7 @@ namespace SyvaDex
       if (this.mBOEControls == null)
         return;
       this.CurrentScrip = (MarketWatchItem) null;
-      MarketWatchItem currentRow = this.mBOEControls.SBSymbol.RetSelectedScrip();
+      MarketWatchItem currentRow = this.mBOEControls.SBSymbol.GetSelectedItem();
       if (currentRow == null)
         return;
       this.Symbol = currentRow.Trading_Symbol;
@@ -899,7 +899,7 @@ namespace SyvaDex
       // including the lookups with an empty exchange.
       this.Exchange = string.Empty;
       this.Token = string.Empty;
-      this.mBOEControls?.scripBox.ClearValues();
+      this.mBOEControls?.SBSymbol.ClearValues();
       this.GetOrderTypes();
       if (this.OrderDur.Count > 0)
         this.SelectedOrderDur = this.OrderDur[0];
@@ -1245,12 +1245,12 @@ namespace SyvaDex
 
     private void cmdAmtToQtyCalcEvent()
     {
-      if (!this.mBOEControls.SBSymbol.CmdChkValidScrip((Window) this.mBOEControls.GetParent, "Please Select Scrip to continue"))
+      if (!this.mBOEControls.SBSymbol.Validate((Window) this.mBOEControls.ParentWindow, "Please Select Scrip to continue"))
         return;
       if (this.CurrentScrip == null)
       {
-        this.mBOEControls.SBSymbol.ClearValues();
-        UFT_Helper.ShowMessageBox((Window) this.mBOEControls.GetParent, "Inform", "Please Select Scrip to continue", NorenConstants.IconType.IERROR);
+        this.mBOEControls.SBSymbol.ResetWatchScrip();
+        UFT_Helper.ShowMessageBox((Window) this.mBOEControls.ParentWindow, "Inform", "Please Select Scrip to continue", NorenConstants.IconType.IERROR);
         return;
       }
       bool isBuy = UFT_Convertor.IsBuyTransaction(this.GetSelectedOrderType(), true);
@@ -1265,9 +1265,9 @@ namespace SyvaDex
     public bool ValidateFields()
     {
       bool flag1 = false;
-      if (!this.mBOEControls.CBClient.ValidateSelection((Window) this.mBOEControls.GetParent))
+      if (!this.mBOEControls.CBClient.ValidateSelection((Window) this.mBOEControls.ParentWindow))
         return false;
-      if (!this.mBOEControls.SBSymbol.CmdChkValidScrip((Window) this.mBOEControls.GetParent, "Please Select Scrip to continue"))
+      if (!this.mBOEControls.SBSymbol.Validate((Window) this.mBOEControls.ParentWindow, "Please Select Scrip to continue"))
         return false;
       if (this.mBOEControls.ScripNameTop.SelectedItem == null)
       {
@@ -1280,20 +1280,20 @@ namespace SyvaDex
       if (string.IsNullOrWhiteSpace(this.SelectedOrderType))
       {
         this.mBOEControls.cmOrderType.Focus();
-        UFT_Helper.ShowMessageBox((Window) this.mBOEControls.GetParent, "Inform", "Please select Order Type", NorenConstants.IconType.IERROR);
+        UFT_Helper.ShowMessageBox((Window) this.mBOEControls.ParentWindow, "Inform", "Please select Order Type", NorenConstants.IconType.IERROR);
         return false;
       }
       if (this.SelectedOrderType == UFTConstants.SPDGtm || this.SelectedOrderType == UFTConstants.MPDGTM)
         this.mBOEControls.UTF_Price.Text = "0";
       if (this.SelectedOrderType == "XX" && this.CurrentScrip != null && this.CurrentScrip.ScripInfo.OptionType != "XX")
       {
-        UFT_Helper.ShowMessageBox((Window) this.mBOEControls.GetParent, "Inform", "Market Protection Order is not Allowed for XX", NorenConstants.IconType.IERROR);
+        UFT_Helper.ShowMessageBox((Window) this.mBOEControls.ParentWindow, "Inform", "Market Protection Order is not Allowed for XX", NorenConstants.IconType.IERROR);
         return false;
       }
-      if (!DataValidator.IsTradableInstrument(this.CurrentScrip.ScripInfo, this.mBOEControls.GetParent))
+      if (!DataValidator.IsTradableInstrument(this.CurrentScrip.ScripInfo, this.mBOEControls.ParentWindow))
         return false;
       if (!DataValidator.ValidateQty(this.mBOEControls.qtyTxtBox.Text, this.CurrentScrip.ScripInfo,
-              (UIElement) this.mBOEControls.qtyTxtBox, (Window) this.mBOEControls.GetParent, "Price"))
+              (UIElement) this.mBOEControls.qtyTxtBox, (Window) this.mBOEControls.ParentWindow, "Price"))
         return false;
       // flag1 is true only when the order type carries a user price. It gates both the price check
       // and the check of stop-loss and target against that price.
@@ -1303,21 +1303,21 @@ namespace SyvaDex
         flag1 = true;
       if (flag1 && !DataValidator.ValidatePrice(this.mBOEControls.UTF_Price.Text,
               this.CurrentScrip.ScripInfo, (UIElement) this.mBOEControls.UTF_Price,
-              (Window) this.mBOEControls.GetParent, "Price"))
+              (Window) this.mBOEControls.ParentWindow, "Price"))
         return false;
       if (this.SelectedOrderType == UFTConstants.MPDG || this.SelectedOrderType == UFTConstants.MPDGTM)
       {
         // The two trigger-based types reject the MTL duration.
         if (this.SelectedOrderDur == UFTConstants.MTL)
         {
-          UFT_Helper.ShowMessageBox((Window) this.mBOEControls.GetParent, "Information",
+          UFT_Helper.ShowMessageBox((Window) this.mBOEControls.ParentWindow, "Information",
               $"{this.Exchange} {this.SelectedOrderType} with Order Duration - {this.SelectedOrderDur}",
               NorenConstants.IconType.IERROR);
           return false;
         }
         if (!DataValidator.ValidatePrice(this.mBOEControls.UTF_TriPrice.Text,
                 this.CurrentScrip.ScripInfo, (UIElement) this.mBOEControls.UTF_TriPrice,
-                (Window) this.mBOEControls.GetParent, "Trigger"))
+                (Window) this.mBOEControls.ParentWindow, "Trigger"))
           return false;
         // The trigger is checked against the price only for MPDG. MPDGTM has no price to compare
         // against.
@@ -1326,23 +1326,23 @@ namespace SyvaDex
                 this.mBOEControls.UTF_TriPrice.Text, this.mBOEControls.UTF_Price.Text,
                 this.CurrentScrip.ScripInfo,
                 (UIElement) this.mBOEControls.UTF_TriPrice,
-                (Window) this.mBOEControls.GetParent))
+                (Window) this.mBOEControls.ParentWindow))
           return false;
       }
       if (!DataValidator.ValidatePrice(this.mBOEControls.UTF_StopLoss.Text,
               this.CurrentScrip.ScripInfo,
               (UIElement) this.mBOEControls.UTF_StopLoss,
-              (Window) this.mBOEControls.GetParent, "Stoploss"))
+              (Window) this.mBOEControls.ParentWindow, "Stoploss"))
         return false;
       if (!DataValidator.ValidatePrice(this.mBOEControls.UTF_Target.Text,
               this.CurrentScrip.ScripInfo,
               (UIElement) this.mBOEControls.UTF_Target,
-              (Window) this.mBOEControls.GetParent, "Target"))
+              (Window) this.mBOEControls.ParentWindow, "Target"))
         return false;
       if (this.IsTrailingCheck && !DataValidator.ValidatePrice(
               this.mBOEControls.UTF_TrailingStop.Text, this.CurrentScrip.ScripInfo,
               (UIElement) this.mBOEControls.UTF_TrailingStop,
-              (Window) this.mBOEControls.GetParent, "Trailing"))
+              (Window) this.mBOEControls.ParentWindow, "Trailing"))
         return false;
       if (flag1)
       {
@@ -1352,11 +1352,11 @@ namespace SyvaDex
                 (UIElement) this.mBOEControls.UTF_StopLoss,
                 this.mBOEControls.UTF_Target.Text,
                 (UIElement) this.mBOEControls.UTF_Target, this.CurrentScrip,
-                (Window) this.mBOEControls.GetParent))
+                (Window) this.mBOEControls.ParentWindow))
           return false;
         if (!DataValidator.ValidatePrice(this.mBOEControls.UTF_Price.Text,
                 this.CurrentScrip, (UIElement) this.mBOEControls.UTF_Price,
-                (Window) this.mBOEControls.GetParent, "Price"))
+                (Window) this.mBOEControls.ParentWindow, "Price"))
           return false;
       }
       else
@@ -1367,7 +1367,7 @@ namespace SyvaDex
         {
           this.mBOEControls.UTF_MktProt.Focus();
           UFT_Helper.ShowMessageBox(
-              (Window) this.mBOEControls.GetParent, "Inform",
+              (Window) this.mBOEControls.ParentWindow, "Inform",
               "Incorrect value in market protection, eg: 3", NorenConstants.IconType.IERROR);
           return false;
         }
@@ -1451,7 +1451,7 @@ namespace SyvaDex
         NorenStores.orderStore.SendReqToModifyOrder(modifyOrderParams, false, string.Empty);
         UFT_Helper.ShowOrderMessage(this.CurrentObItem.TransactionType, scripData.TradingSymbol, this.mBOEControls.qtyTxtBox.Text, this.mBOEControls.UTF_Price.Text);
       }
-      ((Window) this.mBOEControls.GetParent).Close();
+      ((Window) this.mBOEControls.ParentWindow).Close();
     }
 
     /// <summary>
@@ -1542,7 +1542,7 @@ namespace SyvaDex
       {
         this.bShowDefaultBtn = true;
         this.mBOEControls.UTF_Price.Text = string.Empty;
-        ((Window) this.mBOEControls.GetParent).Close();
+        ((Window) this.mBOEControls.ParentWindow).Close();
         // The account is cleared after Close, so the next time the window opens the account must
         // be selected again.
         if (!UFT_Helper.IsResetAccountOnOE())
@@ -1560,7 +1560,7 @@ namespace SyvaDex
             this.mBOEControls.CBClient.ResetToDefault();
           else
             this.mBOEControls.CBClient.SetAccount(currAccount, true, this.Exchange);
-          this.mBOEControls.CBClient.ResetComboBox();
+          this.mBOEControls.CBClient.ResetToDefault();
         }
         this.mBOEControls.qtyTxtBox.Text = "0";
         UFT_Helper.RunOnStaThreadWhenReady(150, new Action(this.OrderQtyUpdate));
@@ -1601,7 +1601,7 @@ namespace SyvaDex
         this.Price = "0";
       else
         this.Price = UFT_Helper.GetPriceAsDouble((object) mwItem.LTP, mwItem.ScripInfo.PreciPoints).ToString();
-      this.mBOEControls.SBSymbol.UpdCurrScrip(mwItem, true);
+      this.mBOEControls.SBSymbol.SetScrip(mwItem, true);
       UpdateSLData(mwItem, true);
     }
 
@@ -1713,7 +1713,7 @@ namespace SyvaDex
     {
         this.bShowDefaultBtn = true;
         UTF_EditBox utfEditBox = NorenStores.settingsStore.GetValue(UFTConstants.FocusPriceFirstKey, true) ? this.mBOEControls.UTF_Price : this.mBOEControls.qtyTxtBox;
-        FocusManager.SetFocusedElement((DependencyObject) this.mBOEControls.GetParent, (IInputElement) utfEditBox);
+        FocusManager.SetFocusedElement((DependencyObject) this.mBOEControls.ParentWindow, (IInputElement) utfEditBox);
         Keyboard.Focus((IInputElement) utfEditBox);
         utfEditBox.Clear();
     }

@@ -30,8 +30,8 @@ namespace SyvaDex
 
             viewModel.SetView(this);
            
-            clientSearch.SetItemsSource(NorenStores.ClientList);
-            clientSearch.SetSelectionChangedAction(new Action(viewModel.OnClientSelected));
+            clientSearch.SetOkName(NorenStores.clientsDb);
+            clientSearch.RegisterValueChangedAction(new Action(viewModel.OnClientSelected));
             dockManager.ShowFloatWindowsInTaskbar = UFTConfig.FloatWindowsInTaskbar;
         }
 
@@ -136,7 +136,7 @@ namespace SyvaDex
 
             // The account picked elsewhere is carried over to the client search box.
             if (!string.IsNullOrEmpty(NorenStores.AccountSelector?.SelectedAccId))
-                clientSearch.SelectClient(NorenStores.AccountSelector.SelectedAccId, true);
+                clientSearch.SetAccount(NorenStores.AccountSelector.SelectedAccId, true, string.Empty);
 
             // Without data the book opens unfiltered.
             if(data == null || (data != null && data.Length == 0)) return;

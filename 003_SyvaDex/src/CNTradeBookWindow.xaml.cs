@@ -26,7 +26,7 @@ namespace SyvaDex
             this.ucViewModel = NorenStores.cntTradeBookViewModel;
             this.DataContext = this.ucViewModel;
             ucViewModel.SetParentWindow(this);
-            clientSearchBox.SetClients(NorenStores.UserClientIdWatch);
+            clientSearchBox.SetOkName(NorenStores.clientsDb);
 
             // The client picker routes its selection changes to the view model's command rather
             // than filtering here.

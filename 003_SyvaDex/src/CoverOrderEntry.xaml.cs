@@ -28,12 +28,12 @@ namespace SyvaDex
             this.DataContext = this.model();
 
             txtQty.Focus();
-            scmScrips.SetAutoCompleteSource(NorenStores.AllScrips);
+            scmScrips.SetOkName(NorenStores.scripsDb);
             scmScrips.OnQtyFound(this.model().ShowScripInfo);
             scmScrips.SearchExchanges();
             // Only NFO is passed as the exchange list for repeat command tasks.
-            scmScrips.OnRepeatCommandExecTask(new List<string>() {"NFO"});
-            clmClients.SetAutoCompleteSource(NorenStores.AllClients);
+            scmScrips.SetExchangeFilter(new List<string>() {"NFO"});
+            clmClients.SetOkName(NorenStores.clientsDb);
         }
         public CoverOrderEntryViewModel model() { return NorenStores.CoverOrdEntrywmModel; }
         /// <summary>

@@ -157,7 +157,7 @@ namespace SyvaDex
             {
                 // CurrentScrip is cleared first, so a failed lookup leaves no stale scrip behind.
                 CurrentScrip = null;
-                MarketWatchItem _mwi = coverOrderEntry.scmScrips.GetSelectedScrip();
+                MarketWatchItem _mwi = coverOrderEntry.scmScrips.GetSelectedItem();
                 if (_mwi != null)
                 {
                     Symbol = _mwi.Trading_Symbol;
@@ -1334,7 +1334,7 @@ namespace SyvaDex
             }
             if (CurrentScrip == null)
             {
-                coverOrderEntry.scmScrips.ClearSearchData();
+                coverOrderEntry.scmScrips.ResetWatchScrip();
                 UFT_Helper.ShowMessageBox(coverOrderEntry.lglCOEWindow, "Validation", Message_Res.SESS_Msg9, MilaBex.NorenConstants.IconType.WARN);
                 return;
             }

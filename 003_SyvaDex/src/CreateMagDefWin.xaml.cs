@@ -36,8 +36,8 @@ namespace SyvaDex
 			this.DataContext = viewModel;
             // Scrips must be loaded before the selection callback, which sends picks to the shared
             // view model.
-            ScripNameTextBox.SetScrips(NorenStores.Scrips);
-            ScripNameTextBox.SetOnScripSelected(NorenStores.createMagDefViewModel.OnScripSelected);
+            ScripNameTextBox.SetOkName(NorenStores.scripsDb);
+            ScripNameTextBox.Callback(NorenStores.createMagDefViewModel.OnScripSelected);
         }
         
 		public static string RoleKey => "CreateMagDef";
@@ -104,8 +104,8 @@ namespace SyvaDex
             // Closes and clears the scrip search before changing its exchange, so a scrip from the
             // old exchange is not left selected.
             ScripNameTextBox.SetPopupOpen(false);
-            ScripNameTextBox.ClearText();
-            ScripNameTextBox.SetExchange(exch);
+            ScripNameTextBox.ResetWatchScrip();
+            ScripNameTextBox.SetExchangeFilter(exch);
         }
 
         /// <summary>

@@ -51,7 +51,7 @@ namespace SyvaDex
             SelectScripBox.ItemsSource = NorenStores.SelectedClientsList;
             // Picking a scrip in the search box feeds straight into the view model's
             // GetAlertScrip.
-            SelectScripBox.SelectionChangeAction = NorenStores.scripAlertViewModel.GetAlertScrip;
+            SelectScripBox.Callback(NorenStores.scripAlertViewModel.GetAlertScrip);
             SelectScripBox.SelText = "NSE";
             SelectClientBox.ItemsSource = NorenStores.AlertClientListFull;
 
@@ -69,13 +69,13 @@ namespace SyvaDex
 
             // The current scrip is cleared before filtering, so it cannot stay selected under an
             // exchange it does not belong to.
-            SelectScripBox.ClearSelection();
+            SelectScripBox.ResetWatchScrip();
             _Exch = cbxExchangeMarket.SelectedItem.ToString();
 
             // IsFiltered is reset before Filter is called, so the box filters again for the new
             // exchange.
             SelectScripBox.IsFiltered = false;
-            SelectScripBox.Filter(_Exch);
+            SelectScripBox.SetExchangeFilter(_Exch);
            
         }
 

@@ -38,7 +38,7 @@ namespace SyvaDex
         protected object? oldInstName;
         /// <summary>
         /// When true, setChecked is cleared at once after a programmatic text change instead of
-        /// after a delay.
+        /// after a delay. Set by SetTimerInterval; the derived boxes read it as autocomplete mode.
         /// </summary>
         protected bool disableSearch;
         protected object? selCandidate;
@@ -115,6 +115,10 @@ namespace SyvaDex
             showPopupTimer.Interval = TimeSpan.FromMilliseconds(value);
         }
 
+        /// <summary>
+        /// Sets the data source that the derived boxes query (ClientsDb, ScripsDb); typing is
+        /// ignored until one is set.
+        /// </summary>
         public void SetOkName(object txt)
         {
             selCandidate = txt;
@@ -267,6 +271,7 @@ namespace SyvaDex
             if (selCandidate == null) return;
             dbSearchVM.PopupResults.Clear();
             searchText = null;
+            itemSelected = false;
             popup.IsOpen = false;
             txtSearch.FontWeight = FontWeights.Normal;
             // Stopping and then starting restarts the full debounce interval.

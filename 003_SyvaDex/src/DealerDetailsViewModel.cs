@@ -1996,7 +1996,7 @@ namespace SyvaDex
             SelectedAccounts.Clear();
             ClearExchDetails();
             //tabcntrol
-            dealerDetails.tabControl.SelectedIndex = 0;
+            dealerDetails.tabDealerDetails.SelectedIndex = 0;
         }
         public void ClearExchDetails()
         {

@@ -106,8 +106,8 @@ internal sealed partial class EntityStore
             _Brokers = new ObservableCollection<string>();
             if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.BRANCH_ADMIN && UFT_Helper.IsRoleEnabled(n.cor(-184479896)))
             {
-                NorenStores.clientsDb.knx(NorenStores.userData.ahjm());
-                _Brokers.Add(NorenStores.userData.ahjm());
+                NorenStores.clientsDb.knx(NorenStores.userData.get_LoggedInBroker());
+                _Brokers.Add(NorenStores.userData.get_LoggedInBroker());
                 return _Brokers;
             }
             ReqBroker.SendGetBrokers(NorenStores.NorenUFT_Handler.rnc);
@@ -237,7 +237,7 @@ internal sealed partial class EntityStore
         }
         NorenStores.clientsDb.zha(n.cor(-184478140));
         NorenStores.clientsDb.knw(MilaBex.NorenConstants.EntityType.Client);
-        NorenStores.clientsDb.knw(MilaBex.NorenConstants.EntityType.Family);
+        NorenStores.clientsDb.knw(MilaBex.NorenConstants.EntityType.FAMILY);
         if (l)
         {
             // A single-client login makes that client the default. Otherwise a saved preference is
@@ -311,7 +311,7 @@ internal sealed partial class EntityStore
         dicClientInfoForClientProp.Add(h.AcctId, accountInfo);
         NorenStores.clientsDb.knw(accountInfo);
         NorenStores.clientsDb.knw(MilaBex.NorenConstants.EntityType.Client);
-        NorenStores.clientsDb.knw(MilaBex.NorenConstants.EntityType.Family);
+        NorenStores.clientsDb.knw(MilaBex.NorenConstants.EntityType.FAMILY);
         NorenStores.Noren_ApiMain.SetAssignedAcIds(GetAccounts());
         if (NorenStores.AppStatus != NorenConstants.AppStatus.logout)
         {
@@ -516,7 +516,7 @@ internal sealed partial class EntityStore
         {
             dicRegion.Add(h, new ObservableCollection<string>(l));
         }
-        if (NorenStores.userData.ahjm() == h)
+        if (NorenStores.userData.get_LoggedInBroker() == h)
         {
             NorenStores.clientsDb.knz();
             NorenStores.clientsDb.knw(l);
@@ -554,7 +554,7 @@ internal sealed partial class EntityStore
         }
         else if (NorenStores.userData.EnabledSegSet.Contains(n.cor(-184478164)))
         {
-            ReqBroker.SendReqToGetClientsWithBrkRegInfo(NorenStores.NorenUFT_Handler.rml);
+            ReqBroker.SendReqToGetClientsWithBrkRegInfo(NorenStores.NorenUFT_Handler.OnGetClientsIdList);
         }
         else
         {

@@ -28,8 +28,8 @@ namespace SyvaDex
             NorenStores.exclusionListViewModel = new ExclusionListViewModel(this);
             vModelExclusion = NorenStores.exclusionListViewModel;
             DataContext = vModelExclusion;
-            Cmb_Client.PopulateClients(NorenStores._dictClientNameToAcId);
-            Cmb_Client.DataSelected(AddClientToExclusionList);
+            Cmb_Client.SetOkName(NorenStores.clientsDb);
+            Cmb_Client.RegisterValueChangedAction(AddClientToExclusionList);
 
         }
 

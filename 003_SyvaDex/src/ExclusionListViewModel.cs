@@ -174,7 +174,7 @@ namespace SyvaDex
                 UFT_Helper.ShowMessageBox(wndExclusion, "No Exchange Selected", "Please Select Exchange and then enter Client ID !", MilaBex.NorenConstants.IconType.Warning);
                 return;
             }
-            string item = wndExclusion.Cmb_Client.GetInputText();
+            string item = wndExclusion.Cmb_Client.__getSelectedViewId();
             if (!string.IsNullOrWhiteSpace(item))
             {
                 if (!ExcludedClientsList.Contains(item))

@@ -33,7 +33,7 @@ namespace SyvaDex
             clientSearchBox.SetAccount(NorenStores.DefaultAccount);
             // Changing the target account in the search box refreshes the "To PCode" list through
             // the view model.
-            clientSearchBox.SetOnAccountChanged(objWindowViewModel.OnToAccountChanged);
+            clientSearchBox.RegisterValueChangedAction(objWindowViewModel.OnToAccountChanged);
         }
 
         /// <summary>

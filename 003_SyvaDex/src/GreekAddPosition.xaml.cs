@@ -20,7 +20,7 @@ namespace SyvaDex
             NorenStores.greekAddPositionViewModel.nwb(this);
             viewModel = NorenStores.greekAddPositionViewModel;
 
-            scripSearchBox.mpu(NorenStores.scripsDb);
+            scripSearchBox.SetOkName(NorenStores.scripsDb);
             scripSearchBox.mll();
 
             DataContext = viewModel;

@@ -94,9 +94,26 @@ namespace SyvaDex
             ScripsStore.LoadScripCache();
             NorenStores.NorenWindows.loginWindow.HideLoaderCtrl();
             SetProgressMessage("Connecting to web server..");
-            NorenStores.NorenWindows.loginPrefPage.pls.Value = 0;
-            NorenStores.NorenWindows.loginPrefPage.pls.Visibility = Visibility.Visible;
+            NorenStores.NorenWindows.loginPrefPage.DownloadProgress.Value = 0;
+            NorenStores.NorenWindows.loginPrefPage.DownloadProgress.Visibility = Visibility.Visible;
             ReqBroker.SendRequestToGetRoleInfo(NorenStores.userData.UserRoleName, n.cor(-184457122), NorenStores.NorenUFT_Handler.OnGetRoleData);
+        }
+
+        /// <summary>
+        /// Wraps a reply handler that does not report to the start-up sequence itself: after the
+        /// closing call (IsEndofResp true) the request's key is handed to ProgressDisplay on the
+        /// UI thread, so the next start-up request is sent.
+        /// </summary>
+        private SyreVex.OnResponse CompletesStep(string key, SyreVex.OnResponse handler)
+        {
+            return (response, isEndOfResp, echoBack, payload) =>
+            {
+                handler(response, isEndOfResp, echoBack, payload);
+                if (isEndOfResp)
+                {
+                    Application.Current.Dispatcher.Invoke(() => ProgressDisplay(key));
+                }
+            };
         }
 
         /// <summary>
@@ -119,7 +136,7 @@ namespace SyvaDex
             if (NorenStores.userData.EnabledSegSet.Contains(n.cor(-184368192)) && !NorenStores.userData.EnabledSegSet.Contains(n.cor(-184478164)) && NorenStores.userData.UserPrivilege != UserPrev.CLIENT && NorenStores.userData.UserPrivilege != UserPrev.DEALER)
                 pendingRequests.Add(n.cor(-184456804), () => ReqBroker.SendReqToGetActiveClients(NorenStores.NorenUFT_Handler.OnGetClientsIdList));
             else if (NorenStores.userData.EnabledSegSet.Contains(n.cor(-184478164)))
-                pendingRequests.Add(n.cor(-184456793), () => ReqBroker.SendReqToGetClientsWithBrkRegInfo(NorenStores.NorenUFT_Handler.rml));
+                pendingRequests.Add(n.cor(-184456793), () => ReqBroker.SendReqToGetClientsWithBrkRegInfo(NorenStores.NorenUFT_Handler.OnGetClientsIdList));
             else
                 pendingRequests.Add(n.cor(-184456793), () => ReqBroker.SendReqToGetClients(NorenStores.NorenUFT_Handler.OnGetClientsIdList));
 
@@ -130,13 +147,13 @@ namespace SyvaDex
                 if (NorenStores.onlineUserViewModel == null)
                     NorenStores.onlineUserViewModel = new OnlineUserViewModel();
 
-                pendingRequests.Add(n.cor(-184456892), () => ReqBroker.GetOnlineUsers(NorenStores.onlineUserViewModel.ssg));
+                pendingRequests.Add(n.cor(-184456892), () => ReqBroker.GetOnlineUsers(CompletesStep(n.cor(-184456892), NorenStores.onlineUserViewModel.OnOnlineUsersResponse)));
                 if (NorenStores.userData.EnabledSegSet.Contains(n.cor(-184413480)))
-                    pendingRequests.Add(n.cor(-184456851), () => NorenBluApi.BluOrdBroker.BluGetPendingAssignBakset(NorenStores.NorenBlu_Handler.rfy, NorenStores.userData.LoggedInUser));
+                    pendingRequests.Add(n.cor(-184456851), () => NorenBluApi.BluOrdBroker.BluGetPendingAssignBakset(NorenStores.NorenBlu_Handler.FHandle_BlueParam_ClosureMsg_Action_Denied, NorenStores.userData.LoggedInUser));
                 if (NorenStores.userData.EnabledSegSet.Contains(n.cor(-184458093)))
                 {
-                    pendingRequests.Add(n.cor(-184456841), () => NorenBluApi.BluOrdBroker.BluGetPendingAssignBaksetLine(NorenStores.NorenBlu_Handler.rfz, NorenStores.userData.LoggedInUser));
-                    pendingRequests.Add(n.cor(-184456929), () => NorenBluApi.BluOrdBroker.BluGetPendingAssignBaksetSubLine(NorenStores.NorenBlu_Handler.rga, NorenStores.userData.LoggedInUser));
+                    pendingRequests.Add(n.cor(-184456841), () => NorenBluApi.BluOrdBroker.BluGetPendingAssignBaksetLine(NorenStores.NorenBlu_Handler.FHandle_BlueParam_ClosureMsgRevert_Action_Denied, NorenStores.userData.LoggedInUser));
+                    pendingRequests.Add(n.cor(-184456929), () => NorenBluApi.BluOrdBroker.BluGetPendingAssignBaksetSubLine(NorenStores.NorenBlu_Handler.FHandle_BlueParam_ClosureMsg_Action_Accepted, NorenStores.userData.LoggedInUser));
                 }
             }
 
@@ -347,8 +364,8 @@ namespace SyvaDex
             if (UFT_Helper.IsRoleEnabled(n.cor(-184455757)))
             {
                 NorenStores.entityStore.nka = true;
-                ReqBroker.Register_IVR_StartCALL(NorenStores.entityStore.nkc);
-                ReqBroker.Register_IVR_StopCALL(NorenStores.entityStore.nkd);
+                ReqBroker.Register_IVR_StartCALL(NorenStores.entityStore.MessageUtilityForSubscribeClient);
+                ReqBroker.Register_IVR_StopCALL(NorenStores.entityStore.MessageUtilityForUnsubscribeClient);
             }
 
             if (UFT_Helper.IsRoleEnabled(n.cor(-184413480)))
@@ -372,7 +389,7 @@ namespace SyvaDex
         }
         private void SetProgressMessage(string msg)
         {
-            NorenStores.NorenWindows.loginPrefPage.plr.Text = msg;
+            NorenStores.NorenWindows.loginPrefPage.StatusText.Text = msg;
         }
 
         /// <summary>
@@ -381,7 +398,7 @@ namespace SyvaDex
         /// </summary>
         public void ProgressDisplayInit()
         {
-            NorenStores.NorenWindows.loginPrefPage.pls.Visibility = Visibility.Visible;
+            NorenStores.NorenWindows.loginPrefPage.DownloadProgress.Visibility = Visibility.Visible;
             totalSteps = pendingRequests.Count + pendingExchanges.Count + 1;
         }
 
@@ -394,7 +411,7 @@ namespace SyvaDex
             double progress = 0;
             completedSteps++;
             progress = ((double)completedSteps / (double)totalSteps) * 100;
-            System.Windows.Application.Current.Dispatcher.Invoke(() => { NorenStores.NorenWindows.loginPrefPage.pls.Value = progress; });
+            System.Windows.Application.Current.Dispatcher.Invoke(() => { NorenStores.NorenWindows.loginPrefPage.DownloadProgress.Value = progress; });
 
         }
         public void ProcessNextRequest()
@@ -466,7 +483,7 @@ namespace SyvaDex
         /// </summary>
         internal void StopProgress()
         {
-            NorenStores.NorenWindows.loginPrefPage.pli.Stop();
+            NorenStores.NorenWindows.loginPrefPage.DownloadTimer.Stop();
             pendingRequests.Clear();
         }
     }

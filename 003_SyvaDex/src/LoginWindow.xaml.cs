@@ -102,7 +102,7 @@ namespace SyvaDex
                 {
 
                     App.UpdateManager = new UpdateManager(NorenStores.Noren_ApiMain._update_endpoint);
-                    App.UpdateManager.StartUpdate();
+                    _ = App.UpdateManager.CheckForUpdates();
                 }
             }
             catch (Exception ex)
@@ -130,7 +130,7 @@ namespace SyvaDex
 
                 // If the session rejects the user details, a logout is sent and the app exits for
                 // relogin. That happens before any heartbeat or subscription is registered.
-                if (!NorenStores.userData.Logged_In(oUshUserData.Userdetails))
+                if (!NorenStores.userData.LoadUserDetails(oUshUserData.Userdetails))
                 {
                     ReqBroker.SendLogout(NorenStores.userData.LoggedInUser);
                     UFT_Exit.ExitApplication(ExitType.GOTOLOGIN, string.Empty);

@@ -132,7 +132,7 @@ namespace SyvaDex
                     if (string.IsNullOrEmpty(NorenStores.userData.ahiv))
                     {
                         (NorenStores.NorenWindows.defaultPopup as Window)?.Hide();
-                        if (UFT_Helper.ShowMessageBox(null, title, "One or more of your login details were unrecognized by Exchange and/or SEBI. Please try to login again with your unique 2FA", MsgBoxButtons.YesNo, IconType.Error, showCancel: true) == 1)
+                        if (UFT_Helper.ShowMessageBox(null, title, "One or more of your login details were unrecognized by Exchange and/or SEBI. Please try to login again with your unique 2FA", MsgBoxButtons.YesNo, IconType.Error) == 1)
                         {
                             NorenStores.uft_GCommands.lIIilIliIl11.vpt("2FA Changed, please login again");
                         }
@@ -325,7 +325,7 @@ namespace SyvaDex
             pvs.ShowFloatWindowsInTaskbar = UFTConfig.FloatWindowsInTaskbar;
             pvs.OwnsFloatWindows = true;
             NorenStores.indxBarCtrl.agtr();
-            NorenStores.favScripStore.aijs();
+            NorenStores.favScripStore.LoadFavScrip();
             NorenStores.snapQInstStore.ykl();
             MarketWatchStore.aeuc();
             UFTFocusAssist.Initialize(NorenStores.mainWindowViewModel.DocumentList);

@@ -591,7 +591,7 @@ namespace SyvaDex
         /// </summary>
         public void pyb()
         {
-            var airr = NorenStores.settingsStore.aira();
+            var airr = NorenStores.settingsStore.LoadStoredList();
             if (airr == null) { return; }
             bShowUserId = airr.Contains("BtnU")
                 ? true
@@ -910,7 +910,7 @@ namespace SyvaDex
                                     + "&actid="
                                     + ent.UserSessOtp
                                     + "&susertoken="
-                                    + NorenStores.userData.ahjm() + "HR" + Parameters;
+                                    + NorenStores.userData.get_LoggedInBroker() + "HR" + Parameters;
                             var CompleteUrl = Url + "AS" + NorenUtils.GetBase64Encode(paramwithtoken);
                             UFT_Helper.ShowLogMessage("Used LaunchWeb " + _lastLaunchedItem + " as Administrator "
                                 + NorenStores.userData.LoggedInUser, string.Empty, NorenConstants.LogMsgType.Info);
@@ -933,7 +933,7 @@ namespace SyvaDex
                                 + "&actid="
                                 + ent.UserSessOtp
                                 + "&susertoken="
-                                + NorenStores.userData.ahjm() + "HR" + Parameters;
+                                + NorenStores.userData.get_LoggedInBroker() + "HR" + Parameters;
                         var CompleteUrl = Url + "AS" + NorenUtils.GetBase64Encode(paramwithtoken);
                         UFT_Helper.ShowLogMessage("Used LaunchWeb As RowBranch " + Node, string.Empty, NorenConstants.LogMsgType.Info);
                         if (NorenStores.userData.ajdq())

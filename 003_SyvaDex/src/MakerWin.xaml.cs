@@ -22,7 +22,7 @@ namespace SyvaDex
             // must be set before the Submit command can run.
             _mvm.wRef(this);
 
-            _clientSearchBox.SetBindingData(NorenStores.ClientSearchCollection);
+            _clientSearchBox.SetOkName(NorenStores.clientsDb);
         }
         //--------------------------------------------------------------------------------------------------------------------------------
     }

@@ -81,7 +81,7 @@ namespace SyvaDex
             //----------
             OmsProtos.Limits pack = new OmsProtos.Limits();
 
-            pack.EntityId = _made._clientSearchBox.ClientCode;
+            pack.EntityId = _made._clientSearchBox.__getSelectedViewId();
             // Cash is typed in rupees and sent in paisa, e.g. "12.50" becomes 1250 before the cast
             // to double.
             pack.AuxDaylongCash = (double)MilaBex.PriceConvertor.ConvertRupeesToPaisa(Cash, null);

@@ -115,7 +115,7 @@ namespace SyvaDex
             {
                 MsgTypelist.Clear();
             }
-            MilaBex.ReqBroker.GetUserUIMessageType(CustomPostMessagesReceiver, (uint)NorenStores.Instance.UserPrivilege);
+            MilaBex.ReqBroker.GetUserUIMessageType(CustomPostMessagesReceiver, (uint)NorenStores.userData.UserPrivilege);
         }
         /// <summary>
         /// Removes anything shaped like a tag, matching lazily across new lines. For example

@@ -36,7 +36,7 @@ namespace SyvaDex
             // set before any refresh.
             NorenStores.modifyFillsReportViewModel.initialize(this);
             ModifyFillsReportVM = NorenStores.modifyFillsReportViewModel;
-            clientSearchBox.inputDataContext(NorenStores.entityStore);
+            clientSearchBox.SetOkName(NorenStores.clientsDb);
             DataContext = ModifyFillsReportVM;
         }
 

@@ -268,18 +268,18 @@ namespace SyvaDex
             NorenStores.multiLegOrderEntryViewModel.AttachView(this);
 
             // Line 1
-            ScripSearchBox_1.AttachDevProvider(NorenStores.ScripDetail_Store);
+            ScripSearchBox_1.SetOkName(NorenStores.scripsDb);
             // Line 2
-            ScripSearchBox_2.AttachDevProvider(NorenStores.ScripDetail_Store);
+            ScripSearchBox_2.SetOkName(NorenStores.scripsDb);
             // Line 3
-            ScripSearchBox_3.AttachDevProvider(NorenStores.ScripDetail_Store);
+            ScripSearchBox_3.SetOkName(NorenStores.scripsDb);
             // Line 4
-            ScripSearchBox_4.AttachDevProvider(NorenStores.ScripDetail_Store);
+            ScripSearchBox_4.SetOkName(NorenStores.scripsDb);
 
             // Client ID
-            clientSearchBox.AttachDevProvider(NorenStores.ClientSearch_Store);
+            clientSearchBox.SetOkName(NorenStores.clientsDb);
             // A client selection is routed to the store's ProcessAccUidChange.
-            clientSearchBox.RegisterSelectionChanged(NorenStores.multiLegOrderEntryViewModel.ProcessAccUidChange);
+            clientSearchBox.RegisterValueChangedAction(NorenStores.multiLegOrderEntryViewModel.ProcessAccUidChange);
         }
 
         private void exchSelectionChanged_1(object sender, SelectionChangedEventArgs e)

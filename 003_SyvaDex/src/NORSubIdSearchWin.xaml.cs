@@ -19,7 +19,7 @@ namespace SyvaDex
             base.DataContext = _ViewModel;
 
             cucSBGlobatClientSearchBox.SetViewModel(NorenStores._MultipleSBCViewModel);
-            cucSBGlobatClientSearchBox.SetSearchAction(new System.Action(OnClientSelected));
+            cucSBGlobatClientSearchBox.RegisterValueChangedAction(new System.Action(OnClientSelected));
             NorenStores.norenTargetSubIdViewModel.SetWindow(this);
         }
         public static string RoleKey
@@ -44,7 +44,7 @@ namespace SyvaDex
         /// </summary>
         private void OnClientSelected()
         {
-            string temp = cucSBGlobatClientSearchBox.GetSearchText();
+            string temp = cucSBGlobatClientSearchBox.__getSelectedViewId();
             _ViewModel.AddSubId(temp);
         }
     }

@@ -488,13 +488,13 @@ namespace SyvaDex
             GetViewModel().SetBlockOrderEntry(this);
             DataContext = GetViewModel();
             QuantityBox.Focus();
-            ScripSearch.SetCacheProvider(NorenStores.ScripCache);
+            ScripSearch.SetOkName(NorenStores.scripsDb);
             ScripSearch.SetScripPairSource(GetViewModel().ScripPairs);
             ScripSearch.Select();
-            ClientSearch.SetCacheProvider(NorenStores.ClientCache);
+            ClientSearch.SetOkName(NorenStores.clientsDb);
             // Client picks from the search box are passed directly to the view model's
             // OnClientSelected.
-            ClientSearch.SetFireFunction(GetViewModel().OnClientSelected);
+            ClientSearch.RegisterValueChangedAction(GetViewModel().OnClientSelected);
         }
 
         /// <summary>

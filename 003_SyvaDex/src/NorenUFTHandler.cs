@@ -57,11 +57,11 @@ namespace SyvaDex
         /// </summary>
         public void InitProBatch()
         {
-            safOrdBatchProcessor = new BatchProcessor<SafBroadcastParams>(NorenStores.orderStore.InitOrdGridSrc, NorenStores.orderStore.OnOrdGridResponseEnd, FlushMode.Batch, FlushSize.Normal);
-            safOrdBatchProcessorElse = new BatchProcessor<SafBroadcastParams>(NorenStores.orderStore.UpdateOrdGridSrc, null, FlushMode.Batch, FlushSize.Normal);
-            safTrdBatchProcessor = new BatchProcessor<SafBroadcastParams>(NorenStores.tradeStore.InitTrdGridSrc, NorenStores.tradeStore.OnTrdGridResponseEnd, FlushMode.Batch, FlushSize.Normal);
-            safTrdBatchProcessorElse = new BatchProcessor<SafBroadcastParams>(NorenStores.tradeStore.UpdateTrdGridSrc, null, FlushMode.Batch, FlushSize.Normal);
-            safFillBatchProcessorElse = new BatchProcessor<FillBroadcastParams>(NorenStores.tradeStore.UpdateFillGridSrc, null, FlushMode.Batch, FlushSize.Normal);
+            safOrdBatchProcessor = new BatchProcessor<SafBroadcastParams>(NorenStores.orderStore.UpdateAnOrderList, NorenStores.orderStore.Updateorderresponse, FlushMode.Batch, FlushSize.Normal);
+            safOrdBatchProcessorElse = new BatchProcessor<SafBroadcastParams>(NorenStores.orderStore.UpdateAnOrderList_RecentOrders, null, FlushMode.Batch, FlushSize.Normal);
+            safTrdBatchProcessor = new BatchProcessor<SafBroadcastParams>(NorenStores.tradeStore.LoadTrades, NorenStores.tradeStore.OnTradesLoaded, FlushMode.Batch, FlushSize.Normal);
+            safTrdBatchProcessorElse = new BatchProcessor<SafBroadcastParams>(NorenStores.tradeStore.OnTradeUpdates, null, FlushMode.Batch, FlushSize.Normal);
+            safFillBatchProcessorElse = new BatchProcessor<FillBroadcastParams>(NorenStores.tradeStore.OnFillUpdates, null, FlushMode.Batch, FlushSize.Normal);
             // Each pair matches a grid-init or update delegate with an optional end-of-response
             // delegate. The end delegate is null for broadcast streams, which have no terminating
             // packet.
@@ -350,7 +350,7 @@ namespace SyvaDex
         /// <summary>
         /// Runs on the callback thread with no dispatcher hop, because the batch processor does the
         /// UI marshalling itself. The final packet calls EndOfResponse, which triggers
-        /// OnOrdGridResponseEnd.
+        /// OrdersStore.Updateorderresponse.
         /// </summary>
         public void OnOrdGetAllUserOrders(IExtensible proto, bool isResFailed, byte[] reqID = null, byte[] subRespon = null)
         {
@@ -654,9 +654,9 @@ namespace SyvaDex
 
                         if (reqID == null)
                         {
-                            NorenStores.NorenWindows.loginWindowViewModel.OnLoginChangePwdClickEvents();
+                            NorenStores.loginWindowViewModel.OnLoginChangePwdClickEvents();
                             NorenStores.NorenWindows.loginPage.ResetLogin();
-                            NorenStores.NorenWindows.loginWindow.MainFrame.Navigate(NorenStores.NorenWindows.loginPage);
+                            NorenStores.NorenWindows.loginWindow.frameMain.Navigate(NorenStores.NorenWindows.loginPage);
                             return;
                         }
                         NorenStores.NorenWindows.passwordVerifyWindow.ResetCloseOnCmd();
@@ -695,7 +695,7 @@ namespace SyvaDex
                         });
                         NorenStores.NorenWindows.ResetPwdVM.ClearSecurityQues();
                         NorenStores.NorenWindows.loginPage.ResetLogin();
-                        NorenStores.NorenWindows.loginWindow.MainFrame.Navigate(NorenStores.NorenWindows.loginPage);
+                        NorenStores.NorenWindows.loginWindow.frameMain.Navigate(NorenStores.NorenWindows.loginPage);
                         return;
                     }
                     UFT_Helper.ShowMessageBox(null, ResourceConstants.Error, rqUserAuthKeyResponse.ReqStatus, MsgBoxButtons.OK, IconType.EXCLAMATION, true, string.Empty);
@@ -726,7 +726,7 @@ namespace SyvaDex
                         });
                         NorenStores.NorenWindows.ResetPwdVM.ClearSecurityQues();
                         NorenStores.NorenWindows.loginPage.ResetLogin();
-                        NorenStores.NorenWindows.loginWindow.MainFrame.Navigate(NorenStores.NorenWindows.loginPage);
+                        NorenStores.NorenWindows.loginWindow.frameMain.Navigate(NorenStores.NorenWindows.loginPage);
                         return;
                     }
                     UFT_Helper.ShowMessageBox(null, ResourceConstants.Error, rqUserAuthKeyResponse.ReqStatus, MsgBoxButtons.OK, IconType.EXCLAMATION, true, string.Empty);

@@ -169,7 +169,7 @@ namespace SyvaDex
         /// </summary>
         private void QueueOrderModify(OrderBookItem pItem)
         {
-            if (NorenStores.userData.ajdf() > 0)
+            if (NorenStores.userData.BasketPlaceDelay > 0)
             {
                 pendingOrders.Add(pItem);
                 return;
@@ -254,7 +254,7 @@ namespace SyvaDex
         {
             // The interval in milliseconds is the same ajdf value that decides queueing. For
             // example, 250 sends one modify every 250 ms.
-            int iInt = NorenStores.userData.ajdf();
+            int iInt = NorenStores.userData.BasketPlaceDelay;
             if (pendingOrders.Count == 0)
                 return;
 

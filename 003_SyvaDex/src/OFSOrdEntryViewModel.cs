@@ -69,7 +69,7 @@ namespace SyvaDex
                     _SelectedEx = value;
                     OnPropertyChanged();
                     InstrList = NorenStores.scripsDb.aiqj(_SelectedEx);
-                    ProdList = NorenStores.userData.ahji(_SelectedEx, UFTConstants.OrderMode.Default, true, false, false, string.Empty);
+                    ProdList = NorenStores.userData.GetProductTypes(_SelectedEx, UFTConstants.OrderMode.Default, true, false, false, string.Empty);
                     OrderDur = NorenStores.userData.ahji(UFTConstants.OrderMode.Default, _SelectedEx, string.Empty);
                     // Defaults are picked only for new bids, so a loaded order's selections are
                     // not overwritten in modify mode.
@@ -751,7 +751,7 @@ namespace SyvaDex
             {
                 case UFTConstants.EnumPopDataForm.Normal:
                     // New bids and modifies ask for the product list with a different flag.
-                    ProdList = NorenStores.userData.ahji(Exchange,
+                    ProdList = NorenStores.userData.GetProductTypes(Exchange,
                            UFTConstants.OrderMode.Default, true, false, false, string.Empty);
                     OE_Color = UFTConstants.BuyColor;
                     PlaceBtnText = Str.Place_Oe.GetDescription();
@@ -776,7 +776,7 @@ namespace SyvaDex
                     bIsCutOffChecked = false;
                     break;
                 case UFTConstants.EnumPopDataForm.ModifyForm:
-                    ProdList = NorenStores.userData.ahji(Exchange,
+                    ProdList = NorenStores.userData.GetProductTypes(Exchange,
                           UFTConstants.OrderMode.Default, false, false, false, string.Empty);
                     OE_Color = UFTConstants.BuyColor;
                     PlaceBtnText = Str.Mod_Oe.GetDescription();

@@ -43,7 +43,7 @@ namespace SyvaDex
 
             this.AddScripControl = new AddScripControl(false);
 
-            AddScripControl.drk.ItemsSource = this.OFSViewModel.OFSSegments;
+            AddScripControl.cbExch.ItemsSource = this.OFSViewModel.OFSSegments;
             AddScripControl.dsi(true);
             AddScripControl.dsn(false);
             AddScripControl.dsl(false);
@@ -54,12 +54,12 @@ namespace SyvaDex
             AddScripControl.dsb(this.OFSViewModel.skk);
 
             AddScripControl.dsk(true);
-            AddScripControl.drw.Visibility = AddScripControl.dru.Visibility = AddScripControl.drs.Visibility = Visibility.Collapsed;
+            AddScripControl.stExpiry.Visibility = AddScripControl.stStrike.Visibility = AddScripControl.stOptType.Visibility = Visibility.Collapsed;
 
             PnlParent.Children.Add(AddScripControl);
 
-            CCMarketWatch_Search.mpu(NorenStores.ScripsSvc);
-            CCMarketWatch_Search.mjo(new Action(this.OFSViewModel.skq));
+            CCMarketWatch_Search.SetOkName(NorenStores.clientsDb);
+            CCMarketWatch_Search.RegisterValueChangedAction(new Action(this.OFSViewModel.skq));
         }
         #endregion
 
@@ -136,7 +136,7 @@ namespace SyvaDex
 
                 if (twi == null)
                 {
-                    AddScripControl.drk.SelectedItem = n.cor(-184312051);
+                    AddScripControl.cbExch.SelectedItem = n.cor(-184312051);
                     return;
                 }
 

@@ -675,19 +675,19 @@ namespace SyvaDex
                     // direction changes before this setter runs again.
                     if (IsLongStraddle)
                     {
-                        ProdList = AlgoQuickStore.ewr(AppConstants.f, NorenStores.userData.ahji(exchange,
+                        ProdList = AlgoQuickStore.ewr(AppConstants.f, NorenStores.userData.GetProductTypes(exchange,
                             UFTConstants.OrderMode.Single, true, false, false, string.Empty));
                     }
                     else
                     {
-                        ProdList = AlgoQuickStore.ewr(AppConstants.k, NorenStores.userData.ahji(exchange,
+                        ProdList = AlgoQuickStore.ewr(AppConstants.k, NorenStores.userData.GetProductTypes(exchange,
                             UFTConstants.OrderMode.Single, true, false, false, string.Empty));
                     }
 
                     // Order types and durations are re-queried for each exchange. Each list then
                     // defaults to its first entry, and an empty list leaves the previous selection
                     // in place.
-                    OrderTypes = new ObservableCollection<string>(NorenStores.userData.ahjj(UFTConstants.OrderMode.Single,
+                    OrderTypes = new ObservableCollection<string>(NorenStores.userData.GetOrderTypes(UFTConstants.OrderMode.Single,
                         exchange, string.Empty));
                     OrderDur = NorenStores.userData.ahji(UFTConstants.OrderMode.Single, exchange, string.Empty);
 
@@ -708,7 +708,7 @@ namespace SyvaDex
 
                     if (StraddleWin != null)
                     {
-                        StraddleWin.uaa.mjn(exchange);
+                        StraddleWin.clientSearchBox.mjn(exchange);
                     }
 
                     LoadCustFirm(exchange, null, null);
@@ -1024,15 +1024,15 @@ namespace SyvaDex
 
             ReqBroker.GetConfigData(NorenStores.NorenUFT_Handler.OnUpdateSettings, AppConstants.ew,
                 AppConstants.dt, NorenConstants.GetDescription(NorenStores.userData.UserPrivilege));
-            StraddleWin.tzv.mpu(NorenStores.scripsDb);
-            StraddleWin.tzv.mpu(false);
-            StraddleWin.tzv.mll();
-            StraddleWin.tzv.mle(OptionScrip_Selected);
-            StraddleWin.tzv.mlk(DataConstants.PLEA_SELECTACCOUNT);
+            StraddleWin.scripSearchBox.mpu(NorenStores.scripsDb);
+            StraddleWin.scripSearchBox.mpu(false);
+            StraddleWin.scripSearchBox.mll();
+            StraddleWin.scripSearchBox.mle(OptionScrip_Selected);
+            StraddleWin.scripSearchBox.mlk(DataConstants.PLEA_SELECTACCOUNT);
 
-            StraddleWin.tzu.SelectionChanged += OptionExch_SelectionChanged;
-            StraddleWin.tzw.SelectionChanged += OptionExpiry_SelectionChanged;
-            StraddleWin.tzx.SelectionChanged += OptionStrikes_SelectionChanged;
+            StraddleWin.comboBox1.SelectionChanged += OptionExch_SelectionChanged;
+            StraddleWin.comboBox2.SelectionChanged += OptionExpiry_SelectionChanged;
+            StraddleWin.comboBox3.SelectionChanged += OptionStrikes_SelectionChanged;
 
             List<object> exchange = NorenStores.scripsDb.aiqe();
 
@@ -1054,19 +1054,19 @@ namespace SyvaDex
 
         private void OptionExch_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
-            StraddleWin.tzv.aihx();
+            StraddleWin.scripSearchBox.aihx();
 
             if (string.IsNullOrEmpty(Exchange))
             {
                 return;
             }
 
-            StraddleWin.tzv.mlk(n.cor(-184312009) + Exchange + DataConstants.NFO_TREEROOTSUFFIX);
+            StraddleWin.scripSearchBox.mlk(n.cor(-184312009) + Exchange + DataConstants.NFO_TREEROOTSUFFIX);
         }
 
         private void OptionExpiry_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
-            UFT_Stores.MarketWatchItem item = StraddleWin?.tzv.aihm();
+            UFT_Stores.MarketWatchItem item = StraddleWin?.scripSearchBox.aihm();
 
             if (item != null)
             {
@@ -1088,7 +1088,7 @@ namespace SyvaDex
 
         private void OptionScrip_Selected()
         {
-            UFT_Stores.MarketWatchItem item = StraddleWin?.tzv.aihm();
+            UFT_Stores.MarketWatchItem item = StraddleWin?.scripSearchBox.aihm();
             string s = item?.ScripInfo.SymbolName;
             expDateSrc.Clear();
             strikesSrc.Clear();
@@ -1126,7 +1126,7 @@ namespace SyvaDex
         {
             // Does nothing unless the scrip selector reports a valid state. A null StraddleWin
             // passes this check, because null == false is false.
-            if (StraddleWin?.tzv.mpv() == false)
+            if (StraddleWin?.scripSearchBox.mpv() == false)
             {
                 return;
             }
@@ -1142,7 +1142,7 @@ namespace SyvaDex
             UnsubscribeScrip();
             CallCurrentScrip = null;
 
-            UFT_Stores.MarketWatchItem item = StraddleWin.tzv.aihm();
+            UFT_Stores.MarketWatchItem item = StraddleWin.scripSearchBox.aihm();
             if (item != null)
             {
                 // Builds the call leg from the underlying, the selected strike and the selected
@@ -1174,7 +1174,7 @@ namespace SyvaDex
                 // leg is found from that item's own strike and expiry.
                 CallCurrentScrip = null;
 
-                UFT_Stores.MarketWatchItem item = StraddleWin.tzv.aihm();
+                UFT_Stores.MarketWatchItem item = StraddleWin.scripSearchBox.aihm();
                 if (item != null)
                 {
                     LoadScrip(item, false);
@@ -1192,8 +1192,8 @@ namespace SyvaDex
 
         internal void OnAccountChanged()
         {
-            string selectedAccountId = StraddleWin.uaa.aihf();
-            StraddleWin.uaa.mjn(selectedAccountId, Exchange);
+            string selectedAccountId = StraddleWin.clientSearchBox.aihf();
+            StraddleWin.clientSearchBox.mjn(selectedAccountId, Exchange);
             LoadCustFirm(Exchange, selectedAccountId, null);
         }
 
@@ -1208,7 +1208,7 @@ namespace SyvaDex
 
             if (CallCurrentScrip != null && CallCurrentScrip.ScripInfo != null)
             {
-                StraddleWin.uaf.ahbh(CallCurrentScrip.ScripInfo);
+                StraddleWin.editBox4.ahbh(CallCurrentScrip.ScripInfo);
 
                 mktProtPerc =
                     DataValidator.GetMarketProtection(CallCurrentScrip, SelectedOrderType, mktProtPerc);
@@ -1217,7 +1217,7 @@ namespace SyvaDex
             }
             else
             {
-                StraddleWin.uaf.ahbh((ScripData)null);
+                StraddleWin.editBox4.ahbh((ScripData)null);
                 Token = string.Empty;
                 mktProtPerc = AppConstants.wr;
             }
@@ -1246,7 +1246,7 @@ namespace SyvaDex
 
             try
             {
-                qop.QtyToFill = StraddleWin.uaf.ajci();
+                qop.QtyToFill = StraddleWin.editBox4.ajci();
                 // Algo straddles are sent at price zero with a fixed price type and duration,
                 // whatever the user picked on screen.
                 qop.PriceToFill = 0;
@@ -1257,7 +1257,7 @@ namespace SyvaDex
                 qop.PriceType = AppConstants.jv;
                 qop.OrdDuration = AppConstants.cs;
 
-                qop.OrdRemarks = StraddleWin.uaj.Text;
+                qop.OrdRemarks = StraddleWin.editBox7.Text;
                 qop.UserId = NorenStores.userData.LoggedInUser;
 
                 qop.OrdSrc = AppConstants.wl;
@@ -1266,7 +1266,7 @@ namespace SyvaDex
 
                 if (IsCli)
                 {
-                    qop.AcctId = StraddleWin.uaa.aihf();
+                    qop.AcctId = StraddleWin.clientSearchBox.aihf();
                     qop.CustFirm = AppConstants.bj;
 
                     // For client orders, the participant id comes from the selected customer-firm
@@ -1338,7 +1338,7 @@ namespace SyvaDex
                     ReqBroker.PlaceAlgoOptionStraddle(aab, PlaceAlgoResponse, string.Empty,
                         qkw.InstrumentName);
 
-                    UFT_Helper.ShowOrderMessage(qop.TransType, qkw.TradingSymbol, StraddleWin.uaf.Text,
+                    UFT_Helper.ShowOrderMessage(qop.TransType, qkw.TradingSymbol, StraddleWin.editBox4.Text,
                         AppConstants.wr, false);
                 }
                 else
@@ -1347,7 +1347,7 @@ namespace SyvaDex
                     {
                         ReqBroker.PlaceAlgoOptionStraddle(aab, PlaceAlgoResponse, string.Empty,
                             qkw.InstrumentName);
-                        UFT_Helper.ShowOrderMessage(qop.TransType, qkw.TradingSymbol, StraddleWin.uaf.Text,
+                        UFT_Helper.ShowOrderMessage(qop.TransType, qkw.TradingSymbol, StraddleWin.editBox4.Text,
                             AppConstants.wr, false);
                     }
                     else
@@ -1399,7 +1399,7 @@ namespace SyvaDex
 
             try
             {
-                qop.QtyToFill = StraddleWin.uaf.ajci();
+                qop.QtyToFill = StraddleWin.editBox4.ajci();
                 qop.PriceToFill = 0;
                 qop.Product = ExchProd_Data.ConvertProduct(SelectedProduct, NorenConstants.UFTDataForm.Code);
                 qop.ExchSeg = Exchange;
@@ -1408,7 +1408,7 @@ namespace SyvaDex
                 qop.PriceType = AppConstants.jv;
                 qop.OrdDuration = AppConstants.cs;
 
-                qop.OrdRemarks = StraddleWin.uaj.Text;
+                qop.OrdRemarks = StraddleWin.editBox7.Text;
                 qop.UserId = NorenStores.userData.LoggedInUser;
 
                 qop.OrdSrc = AppConstants.wl;
@@ -1417,7 +1417,7 @@ namespace SyvaDex
 
                 if (IsCli)
                 {
-                    qop.AcctId = StraddleWin.uaa.aihf();
+                    qop.AcctId = StraddleWin.clientSearchBox.aihf();
                     qop.CustFirm = AppConstants.bj;
 
                     if (selectedPcode == AppConstants.bo)
@@ -1482,7 +1482,7 @@ namespace SyvaDex
                 {
                     ReqBroker.SendReqToModifyOptStraddleOrder(aab, ResponseOnModifyOptStraddle);
 
-                    UFT_Helper.ShowOrderMessage(qop.TransType, qkw.TradingSymbol, StraddleWin.uaf.Text, AppConstants.wr,
+                    UFT_Helper.ShowOrderMessage(qop.TransType, qkw.TradingSymbol, StraddleWin.editBox4.Text, AppConstants.wr,
                         false);
                 }
                 else
@@ -1490,7 +1490,7 @@ namespace SyvaDex
                     if (OrdSlicer.afnu(ref aab, CallCurrentScrip, splitResult.Item2, splitResult.Item3))
                     {
                         ReqBroker.SendReqToModifyOptStraddleOrder(aab, ResponseOnModifyOptStraddle);
-                        UFT_Helper.ShowOrderMessage(qop.TransType, qkw.TradingSymbol, StraddleWin.uaf.Text, AppConstants.wr,
+                        UFT_Helper.ShowOrderMessage(qop.TransType, qkw.TradingSymbol, StraddleWin.editBox4.Text, AppConstants.wr,
                             false);
                     }
                     else
@@ -1539,7 +1539,7 @@ namespace SyvaDex
             if (UFT_Helper.aitx())
             {
                 AccountId = string.Empty;
-                StraddleWin.uaa.mjs();
+                StraddleWin.clientSearchBox.mjs();
             }
         }
 
@@ -1553,7 +1553,7 @@ namespace SyvaDex
             // A null account means the account currently shown in the selector is used.
             if (acc == null)
             {
-                srcCustFirm = NorenStores.entityStore.GetClientDealerList(exch, StraddleWin.uaa.aihf());
+                srcCustFirm = NorenStores.entityStore.GetClientDealerList(exch, StraddleWin.clientSearchBox.aihf());
             }
             else
             {
@@ -1654,7 +1654,7 @@ namespace SyvaDex
                 return false;
             }
 
-            if (IsCli && !StraddleWin.uaa.mjn(StraddleWin))
+            if (IsCli && !StraddleWin.clientSearchBox.mjn(StraddleWin))
             {
                 return false;
             }
@@ -1665,14 +1665,14 @@ namespace SyvaDex
                 return false;
             }
 
-            if (!StraddleWin.tzv.mld(StraddleWin, AppConstants.we))
+            if (!StraddleWin.scripSearchBox.mld(StraddleWin, AppConstants.we))
             {
                 return false;
             }
 
             if (CallCurrentScrip == null)
             {
-                StraddleWin.tzv.aihx();
+                StraddleWin.scripSearchBox.aihx();
                 UFT_Helper.ShowMessageBox(StraddleWin, n.cor(-184319985), AppConstants.we, NorenConstants.IconType.Warning);
                 return false;
             }
@@ -1684,12 +1684,12 @@ namespace SyvaDex
 
             if (string.IsNullOrEmpty(SelectedProduct))
             {
-                StraddleWin.uai.Focus();
+                StraddleWin.comboBox4.Focus();
                 UFT_Helper.ShowMessageBox(StraddleWin, n.cor(-184319985), n.cor(-184308040), NorenConstants.IconType.Warning);
                 return false;
             }
 
-            if (!DataValidator.ValidateQty(StraddleWin.uaf.Text, CallCurrentScrip.ScripInfo, StraddleWin.uaf, StraddleWin,
+            if (!DataValidator.ValidateQty(StraddleWin.editBox4.Text, CallCurrentScrip.ScripInfo, StraddleWin.editBox4, StraddleWin,
                     n.cor(-184328306)))
             {
                 return false;
@@ -1708,17 +1708,17 @@ namespace SyvaDex
                 return false;
             }
 
-            if (!DataValidator.ValidatePrice(StraddleWin.uag.Text, CallCurrentScrip.ScripInfo, StraddleWin.uag, StraddleWin,
+            if (!DataValidator.ValidatePrice(StraddleWin.editBox5.Text, CallCurrentScrip.ScripInfo, StraddleWin.editBox5, StraddleWin,
                     n.cor(-184429053)))
             {
-                StraddleWin.uag.Focus();
+                StraddleWin.editBox5.Focus();
                 return false;
             }
 
-            if (!DataValidator.ValidatePrice(StraddleWin.uah.Text, CallCurrentScrip.ScripInfo, StraddleWin.uah, StraddleWin,
+            if (!DataValidator.ValidatePrice(StraddleWin.editBox6.Text, CallCurrentScrip.ScripInfo, StraddleWin.editBox6, StraddleWin,
                     n.cor(-184372367)))
             {
-                StraddleWin.uah.Focus();
+                StraddleWin.editBox6.Focus();
                 return false;
             }
 
@@ -1726,14 +1726,14 @@ namespace SyvaDex
             // of exactly 1 is rejected. Both failures move focus to the same box.
             if (MilaBex.UFT_Convertor.GetDoubleValue(BookProfit) <= 1d)
             {
-                StraddleWin.uah.Focus();
+                StraddleWin.editBox6.Focus();
                 UFT_Helper.ShowMessageBox(StraddleWin, n.cor(-184319985), n.cor(-184429015), NorenConstants.IconType.Warning);
                 return false;
             }
 
             if (MilaBex.UFT_Convertor.GetDoubleValue(TrailingPrice) <= 1d)
             {
-                StraddleWin.uah.Focus();
+                StraddleWin.editBox6.Focus();
                 UFT_Helper.ShowMessageBox(StraddleWin, n.cor(-184319985), n.cor(-184428606), NorenConstants.IconType.Warning);
                 return false;
             }
@@ -1742,7 +1742,7 @@ namespace SyvaDex
             // Market protection is a percentage and must be between 0 and 100 inclusive.
             if (protVal > 100d || protVal < 0d)
             {
-                StraddleWin.uac.Focus();
+                StraddleWin.editBox1.Focus();
                 UFT_Helper.ShowMessageBox(StraddleWin, n.cor(-184319985), n.cor(-184307010), NorenConstants.IconType.Warning);
                 return false;
             }
@@ -1786,7 +1786,7 @@ namespace SyvaDex
                     if (UFT_Helper.aitx() && !NorenStores.entityStore.bAssignExchanges)
                     {
                         AccountId = string.Empty;
-                        StraddleWin.uaa.mjs();
+                        StraddleWin.clientSearchBox.mjs();
                     }
                     else
                     {
@@ -1794,9 +1794,9 @@ namespace SyvaDex
                     }
                 }
 
-                StraddleWin.uaj.Text = string.Empty;
+                StraddleWin.editBox7.Text = string.Empty;
 
-                StraddleWin.uaa.mjn(AccountId, true, string.Empty);
+                StraddleWin.clientSearchBox.mjn(AccountId, true, string.Empty);
 
                 IsCheckMarginClicked = false;
                 bShowDefaultBtn = true;
@@ -1805,9 +1805,9 @@ namespace SyvaDex
                 {
                     LoadCustFirm(Exchange, null, null);
                     UFT_Helper.ApplyDefaultOrderMode(
-                        StraddleWin.tzy,
-                        StraddleWin.tzz,
-                        StraddleWin.uab
+                        StraddleWin.longRadio,
+                        StraddleWin.shortRadio,
+                        StraddleWin.comboBoxEdit1
                     );
                 }
                 else
@@ -1838,7 +1838,7 @@ namespace SyvaDex
             // durations and customer firms, even when the exchange is unchanged.
             Exchange = string.Empty;
             Exchange = item.Exchange;
-            StraddleWin.tzv.mld(item, true);
+            StraddleWin.scripSearchBox.mld(item, true);
             string s = item?.ScripInfo.SymbolName;
             expDateSrc.Clear();
             strikesSrc.Clear();
@@ -1873,7 +1873,7 @@ namespace SyvaDex
 
             OptionsItem_Selected();
 
-            StraddleWin.uaf.Focus();
+            StraddleWin.editBox4.Focus();
         }
 
         public void SetScripFromMarketWatch(UFT_Stores.MarketWatchItem item)
@@ -1924,7 +1924,7 @@ namespace SyvaDex
 
             expDateSrc.Clear();
             strikesSrc.Clear();
-            StraddleWin.tzv.aihx();
+            StraddleWin.scripSearchBox.aihx();
             if (opt == null)
             {
                 NotifyManager.NotifyError(AppConstants.wn, false);
@@ -1932,7 +1932,7 @@ namespace SyvaDex
             }
 
             Exchange = opt.Exchange;
-            StraddleWin.tzv.mld(opt, true);
+            StraddleWin.scripSearchBox.mld(opt, true);
             List<object> exps = NorenStores.scripsDb.xye(Exchange, opt.ScripInfo.SymbolName);
             if (exps?.Count > 0)
             {
@@ -2020,20 +2020,20 @@ namespace SyvaDex
             CallCurrentScrip = ScripsStore.GetByTradingSymbol(Exchange, ob.TradingSymbol);
             PutCurrentScrip = ScripsStore.GetByTradingSymbol(Exchange, ob.TradingSymbolLeg2);
 
-            StraddleWin.tzv.mld(CallCurrentScrip, false);
-            StraddleWin.uaa.mjn(ob.Account, false, string.Empty);
+            StraddleWin.scripSearchBox.mld(CallCurrentScrip, false);
+            StraddleWin.clientSearchBox.mjn(ob.Account, false, string.Empty);
             // The customer firm on the stored order decides whether the client or pro option is
             // checked. For client orders the account and firm are reloaded for this exchange. For
             // pro orders the account field becomes the exchange pcode.
             if (ob.CustFirm == AppConstants.bj)
             {
-                StraddleWin.tzy.IsChecked = true;
-                StraddleWin.uaa.mjn(ob.Account, false, Exchange);
+                StraddleWin.longRadio.IsChecked = true;
+                StraddleWin.clientSearchBox.mjn(ob.Account, false, Exchange);
                 LoadCustFirm(Exchange, ob.Account, ob.PCode);
             }
             else
             {
-                StraddleWin.tzz.IsChecked = true;
+                StraddleWin.shortRadio.IsChecked = true;
                 Exch_Pcode = ob.Account;
             }
 
@@ -2055,7 +2055,7 @@ namespace SyvaDex
         {
             ObservableCollection<UFT_Stores.MarketWatchItem> qls =
                 new ObservableCollection<UFT_Stores.MarketWatchItem>();
-            if (!StraddleWin.tzv.mld(StraddleWin, AppConstants.we))
+            if (!StraddleWin.scripSearchBox.mld(StraddleWin, AppConstants.we))
             {
                 return;
             }
@@ -2104,7 +2104,7 @@ namespace SyvaDex
                 return;
             }
 
-            if (!StraddleWin.tzv.mld(StraddleWin, AppConstants.we))
+            if (!StraddleWin.scripSearchBox.mld(StraddleWin, AppConstants.we))
             {
                 return;
             }
@@ -2116,7 +2116,7 @@ namespace SyvaDex
                     OmsProtos.OrderMargin orderMargin = new OmsProtos.OrderMargin();
 
                     orderMargin.ExchSeg = CallCurrentScrip?.Exchange;
-                    orderMargin.AcctId = StraddleWin.uaa.aihf();
+                    orderMargin.AcctId = StraddleWin.clientSearchBox.aihf();
                     orderMargin.Product = ExchProd_Data.ConvertProduct(SelectedProduct, NorenConstants.UFTDataForm.Code);
                     // The entered quantity is converted to an actual quantity per leg using that
                     // leg's scrip info. The call is the main order and the put is added as a
@@ -2235,7 +2235,7 @@ namespace SyvaDex
                 StatusTotalMargin = AppConstants.ea;
                 StatusPostTradeMargin = AppConstants.ea;
 
-                StatusBar_Color = StraddleWin?.tzq.Foreground;
+                StatusBar_Color = StraddleWin?.straddleWindow.Foreground;
                 string resp = null;
 
                 // The result label depends on whether the server sent a message string.

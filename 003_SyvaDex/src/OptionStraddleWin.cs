@@ -59,8 +59,8 @@ namespace SyvaDex
             viewModel = NorenStores.optionStraddleViewModel;
 
 
-            clientSearchBox.SetItemsSource(NorenStores._clientInfoStore);
-            clientSearchBox.SelectionChanged(NorenStores.optionStraddleViewModel.clientSelectionChanged);
+            clientSearchBox.SetOkName(NorenStores.clientsDb);
+            clientSearchBox.RegisterValueChangedAction(NorenStores.optionStraddleViewModel.clientSelectionChanged);
         }
 
         #endregion

@@ -30,11 +30,11 @@ namespace SyvaDex
 
             this.DataContext = this.viewModel;
             txtLeg1Qty.Focus();
-            dbSymbol.ShowAll(NorenStores.scripsDb);
+            dbSymbol.SetOkName(NorenStores.scripsDb);
             dbSymbol.Response += this.viewModel.ujk;
             dbSymbol.Load();
 
-            dbClient.ShowAll(NorenStores.clientsDb);
+            dbClient.SetOkName(NorenStores.clientsDb);
             dbClient.Response += this.viewModel.ujm;
         }
         public OrderEntryViewModel viewModel

@@ -45,7 +45,7 @@ namespace SyvaDex
             AddScripControl.dsk();
             spRight.Children.Add(AddScripControl);
             AddScripControl.dsc(() => NorenStores.redBlockWindowViewModel.war());
-            AddScripControl.drr.mle(() => NorenStores.redBlockWindowViewModel.was());
+            AddScripControl.sbScrips.mle(() => NorenStores.redBlockWindowViewModel.was());
         }
 
         public static string RoleKey

@@ -31,14 +31,14 @@ namespace SyvaDex
 
             viewModel.vrp(this);
             this.FindResource("viewdata");
-            clientSearchBox.mpu(NorenStores.clientsDb);
-            clientSearchBox.mjo(NorenStores.redHoldingsViewModel.vru);
-            clientSearchBox.mjt();
-            clientSearchBox.mjh = true;
+            clientSearchBox.SetOkName(NorenStores.clientsDb);
+            clientSearchBox.RegisterValueChangedAction(NorenStores.redHoldingsViewModel.vru);
+            clientSearchBox.__tryPickSelectedItem();
+            clientSearchBox.IncludeAllAccounts = true;
 
             viewModel.IsCli= true;
             // Symbol search box
-            scripSearchBox.mpu(NorenStores.scripsDb);
+            scripSearchBox.SetOkName(NorenStores.scripsDb);
             scripSearchBox.mle(viewModel.vpv);
             scripSearchBox.mlk("NSE,NFO,BSE");
             scripSearchBox.mlk(true);

@@ -22,7 +22,7 @@ namespace SyvaDex
             NorenStores.reportGenViewModel = new ReportGenViewModel();
             DataContext = NorenStores.reportGenViewModel;
             NorenStores.reportGenViewModel.InitPropertyChanged(this);
-            myClients.SetSource(NorenStores.FavClientSource);
+            myClients.SetOkName(NorenStores.clientsDb);
 
             // Access keys on the ribbon are refreshed only when this setting is enabled.
             if (UFT_Helper.GetSettingValue(nameof(NorenVariables.QP_EnableAccessKeys)))

@@ -349,7 +349,7 @@ namespace SyvaDex
 
             // Must be set before any node is created, since every create call reads it to decide
             // whether the rights filter applies.
-            bMasterUser = NorenStores.Instance.UserPrivilege == NorenConstants.UserPrev.MASTER;
+            bMasterUser = NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.MASTER;
 
             // Each window is created before its items, so it takes the parent slot. Items whose
             // window was filtered out or never listed create it on demand.

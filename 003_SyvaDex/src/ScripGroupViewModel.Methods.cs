@@ -92,7 +92,7 @@ public sealed partial class ScripGroupViewModel : BaseWinViewModel
 
         textGroupName = null;
 
-        objScripGroupWin.xpu.drr.aihx();
+        objScripGroupWin._aScripCtrl.sbScrips.aihx();
         foreach (ScripGrpGridView item in AllScripGrpRules) item.bCheck = false;
 
         textGroupName = null;
@@ -185,7 +185,7 @@ public sealed partial class ScripGroupViewModel : BaseWinViewModel
 
                 // When a scrip is chosen, its fields come from the scrip. A dimension marked "all"
                 // is left unset, which the server reads as a wildcard.
-                var objMarketWatchItem = objScripGroupWin.xpu.aibg();
+                var objMarketWatchItem = objScripGroupWin._aScripCtrl.aibg();
                 if (objMarketWatchItem != null)
                 {
                     if (!(chkAllExch)) scripGrpPb.ExchSeg = objMarketWatchItem.Exchange;
@@ -217,11 +217,11 @@ public sealed partial class ScripGroupViewModel : BaseWinViewModel
                 else
                 {
                     //Bind Selected Market Pulse data to Pb
-                    if (!(chkAllExch) && objScripGroupWin.xpu.drk.IsEnabled && objScripGroupWin.xpu.drk.SelectedItem != null) { scripGrpPb.ExchSeg = objScripGroupWin.xpu.drk.SelectedItem.ToString(); }
+                    if (!(chkAllExch) && objScripGroupWin._aScripCtrl.cbExch.IsEnabled && objScripGroupWin._aScripCtrl.cbExch.SelectedItem != null) { scripGrpPb.ExchSeg = objScripGroupWin._aScripCtrl.cbExch.SelectedItem.ToString(); }
 
-                    if (!(chkAllSym) && objScripGroupWin.xpu.aibg() != null)
+                    if (!(chkAllSym) && objScripGroupWin._aScripCtrl.aibg() != null)
                     {
-                        MarketWatchItem objMwItem = objScripGroupWin.xpu.aibg();
+                        MarketWatchItem objMwItem = objScripGroupWin._aScripCtrl.aibg();
                         if (objMwItem == null)
                         {
                             UFT_Helper.ShowMessageBox(null, Static.AlertTitleText, Static.InvalidTrdSymText, IconType.Error);
@@ -232,15 +232,15 @@ public sealed partial class ScripGroupViewModel : BaseWinViewModel
                     }
                     else
                     {
-                        if (!(chkAllInstr) && objScripGroupWin.xpu.drq.IsEnabled && objScripGroupWin.xpu.drq.SelectedItem != null) { scripGrpPb.InstrumentName = objScripGroupWin.xpu.drq.SelectedItem.ToString(); }
+                        if (!(chkAllInstr) && objScripGroupWin._aScripCtrl.cbInstr.IsEnabled && objScripGroupWin._aScripCtrl.cbInstr.SelectedItem != null) { scripGrpPb.InstrumentName = objScripGroupWin._aScripCtrl.cbInstr.SelectedItem.ToString(); }
 
-                        if (!(chkAllStrike) && objScripGroupWin.xpu.drv.IsEnabled && objScripGroupWin.xpu.drv.SelectedItem != null) { scripGrpPb.StrikePrice = (long)UFT_Convertor.GetDoubleValue(objScripGroupWin.xpu.drv.SelectedItem.ToString()); }
+                        if (!(chkAllStrike) && objScripGroupWin._aScripCtrl.cbStrikePrice.IsEnabled && objScripGroupWin._aScripCtrl.cbStrikePrice.SelectedItem != null) { scripGrpPb.StrikePrice = (long)UFT_Convertor.GetDoubleValue(objScripGroupWin._aScripCtrl.cbStrikePrice.SelectedItem.ToString()); }
 
-                        if (!(chkAllOp) && objScripGroupWin.xpu.drt.IsEnabled && objScripGroupWin.xpu.drt.SelectedItem != null) { scripGrpPb.OptionType = objScripGroupWin.xpu.drt.SelectedItem.ToString(); }
+                        if (!(chkAllOp) && objScripGroupWin._aScripCtrl.cbOptType.IsEnabled && objScripGroupWin._aScripCtrl.cbOptType.SelectedItem != null) { scripGrpPb.OptionType = objScripGroupWin._aScripCtrl.cbOptType.SelectedItem.ToString(); }
 
-                        if (!(chkAllSym) && objScripGroupWin.xpu.aibg() != null)
+                        if (!(chkAllSym) && objScripGroupWin._aScripCtrl.aibg() != null)
                         {
-                            MarketWatchItem objMwItem = objScripGroupWin.xpu.aibg();
+                            MarketWatchItem objMwItem = objScripGroupWin._aScripCtrl.aibg();
                             if (objMwItem == null)
                             {
                                 UFT_Helper.ShowMessageBox(null, Static.AlertTitleText, Static.InvalidTrdSymText, IconType.Error);
@@ -386,7 +386,7 @@ public sealed partial class ScripGroupViewModel : BaseWinViewModel
             MarketWatchItem objMarketWatchItem = null;
             // A scrip is used only when the symbol is not "all" and the symbol picker holds a
             // value.
-            if (!chkAllSym && objScripGroupWin.xpu.drr.aihm() != null) objMarketWatchItem = objScripGroupWin.xpu.aibg();
+            if (!chkAllSym && objScripGroupWin._aScripCtrl.sbScrips.aihm() != null) objMarketWatchItem = objScripGroupWin._aScripCtrl.aibg();
             if (objMarketWatchItem != null)
             {
                 if (!(chkAllExch)) scripGrpPb.ExchSeg = objMarketWatchItem.Exchange;
@@ -412,11 +412,11 @@ public sealed partial class ScripGroupViewModel : BaseWinViewModel
             else
             {
                 //Bind Selected Group data to Pb
-                if (!(chkAllExch) && objScripGroupWin.xpu.drk.SelectedItem != null) scripGrpPb.ExchSeg = objScripGroupWin.xpu.drk.SelectedItem.ToString();
+                if (!(chkAllExch) && objScripGroupWin._aScripCtrl.cbExch.SelectedItem != null) scripGrpPb.ExchSeg = objScripGroupWin._aScripCtrl.cbExch.SelectedItem.ToString();
 
-                if (!(chkAllSym) && objScripGroupWin.xpu.drr.aihm() != null)
+                if (!(chkAllSym) && objScripGroupWin._aScripCtrl.sbScrips.aihm() != null)
                 {
-                    MarketWatchItem objMwItem = objScripGroupWin.xpu.aibg();
+                    MarketWatchItem objMwItem = objScripGroupWin._aScripCtrl.aibg();
                     if (objMwItem == null)
                     {
                         UFT_Helper.ShowMessageBox(null, Static.AlertTitleText, Static.InvalidTrdSymText, IconType.Error);
@@ -427,19 +427,19 @@ public sealed partial class ScripGroupViewModel : BaseWinViewModel
                 }
                 else
                 {
-                    if (!(chkAllInstr) && objScripGroupWin.xpu.drq.IsEnabled && objScripGroupWin.xpu.drq.SelectedItem != null) scripGrpPb.InstrumentName = objScripGroupWin.xpu.drq.SelectedItem.ToString();
-                    if (!(chkAllSym) && objScripGroupWin.xpu.drr.aihm() != null)
+                    if (!(chkAllInstr) && objScripGroupWin._aScripCtrl.cbInstr.IsEnabled && objScripGroupWin._aScripCtrl.cbInstr.SelectedItem != null) scripGrpPb.InstrumentName = objScripGroupWin._aScripCtrl.cbInstr.SelectedItem.ToString();
+                    if (!(chkAllSym) && objScripGroupWin._aScripCtrl.sbScrips.aihm() != null)
                     {
-                        MarketWatchItem objMwItem = objScripGroupWin.xpu.aibg();
+                        MarketWatchItem objMwItem = objScripGroupWin._aScripCtrl.aibg();
                         if (objMwItem != null)
                         {
                             scripGrpPb.SymbolName = objMwItem?.ScripInfo.SymbolName;
                             scripGrpPb.TradingSymbol = objMwItem?.ScripInfo.TradingSymbol;
                         }
                     }
-                    if (!(chkAllOp) && objScripGroupWin.xpu.drt.IsEnabled && objScripGroupWin.xpu.drt.SelectedItem != null) scripGrpPb.OptionType = objScripGroupWin.xpu.drt.SelectedItem.ToString();
-                    if (!(chkAllStrike) && objScripGroupWin.xpu.drv.IsEnabled && objScripGroupWin.xpu.drv.SelectedItem != null) scripGrpPb.StrikePrice = (long)UFT_Convertor.GetDoubleValue(objScripGroupWin.xpu.drv.SelectedItem.ToString());
-                    if (!(chkAllExp) && objScripGroupWin.xpu.drx.IsEnabled && objScripGroupWin.xpu.drx.SelectedItem != null) scripGrpPb.ExpiryDate = objScripGroupWin.xpu.drx.SelectedItem.ToString();
+                    if (!(chkAllOp) && objScripGroupWin._aScripCtrl.cbOptType.IsEnabled && objScripGroupWin._aScripCtrl.cbOptType.SelectedItem != null) scripGrpPb.OptionType = objScripGroupWin._aScripCtrl.cbOptType.SelectedItem.ToString();
+                    if (!(chkAllStrike) && objScripGroupWin._aScripCtrl.cbStrikePrice.IsEnabled && objScripGroupWin._aScripCtrl.cbStrikePrice.SelectedItem != null) scripGrpPb.StrikePrice = (long)UFT_Convertor.GetDoubleValue(objScripGroupWin._aScripCtrl.cbStrikePrice.SelectedItem.ToString());
+                    if (!(chkAllExp) && objScripGroupWin._aScripCtrl.cbExpiryDate.IsEnabled && objScripGroupWin._aScripCtrl.cbExpiryDate.SelectedItem != null) scripGrpPb.ExpiryDate = objScripGroupWin._aScripCtrl.cbExpiryDate.SelectedItem.ToString();
                 }
             }
         }
@@ -469,32 +469,32 @@ public sealed partial class ScripGroupViewModel : BaseWinViewModel
     /// </summary>
     public bool IsBasicRuleValidated()
     {
-        if (!(chkAllExch) && objScripGroupWin.xpu.drk.IsEnabled && objScripGroupWin.xpu.drk.SelectedItem == null)
+        if (!(chkAllExch) && objScripGroupWin._aScripCtrl.cbExch.IsEnabled && objScripGroupWin._aScripCtrl.cbExch.SelectedItem == null)
         {
             UFT_Helper.ShowMessageBox(null, Static.AlertTitleText, Static.SelectExchText, IconType.Error);
             return false;
         }
-        if (!chkAllInstr && objScripGroupWin.xpu.drq.IsEnabled && objScripGroupWin.xpu.drq.SelectedItem == null)
+        if (!chkAllInstr && objScripGroupWin._aScripCtrl.cbInstr.IsEnabled && objScripGroupWin._aScripCtrl.cbInstr.SelectedItem == null)
         {
             UFT_Helper.ShowMessageBox(null, Static.AlertTitleText, Static.SelectInstrText, IconType.Error);
             return false;
         }
-        if (!chkAllSym && objScripGroupWin.xpu.drr.aihm() == null)
+        if (!chkAllSym && objScripGroupWin._aScripCtrl.sbScrips.aihm() == null)
         {
             UFT_Helper.ShowMessageBox(null, Static.AlertTitleText, Static.SelectSymbolText, IconType.Error);
             return false;
         }
-        if (!chkAllOp && objScripGroupWin.xpu.drt.IsEnabled && objScripGroupWin.xpu.drt.SelectedItem == null)
+        if (!chkAllOp && objScripGroupWin._aScripCtrl.cbOptType.IsEnabled && objScripGroupWin._aScripCtrl.cbOptType.SelectedItem == null)
         {
             UFT_Helper.ShowMessageBox(null, Static.AlertTitleText, Static.SelectOpTypeText, IconType.Error);
             return false;
         }
-        if (!chkAllStrike && objScripGroupWin.xpu.drv.IsEnabled && objScripGroupWin.xpu.drv.SelectedItem == null)
+        if (!chkAllStrike && objScripGroupWin._aScripCtrl.cbStrikePrice.IsEnabled && objScripGroupWin._aScripCtrl.cbStrikePrice.SelectedItem == null)
         {
             UFT_Helper.ShowMessageBox(null, Static.AlertTitleText, Static.SelectStrikeText, IconType.Error);
             return false;
         }
-        if (!chkAllExp && objScripGroupWin.xpu.drx.IsEnabled && objScripGroupWin.xpu.drx.SelectedItem == null)
+        if (!chkAllExp && objScripGroupWin._aScripCtrl.cbExpiryDate.IsEnabled && objScripGroupWin._aScripCtrl.cbExpiryDate.SelectedItem == null)
         {
             UFT_Helper.ShowMessageBox(null, Static.AlertTitleText, Static.SelectExpiryText, IconType.Error);
             return false;
@@ -512,12 +512,12 @@ public sealed partial class ScripGroupViewModel : BaseWinViewModel
     /// </summary>
     public bool IsBasicDataGrpValid()
     {
-        if (!(chkAllExch) && objScripGroupWin.xpu.drk.IsEnabled && objScripGroupWin.xpu.drk.SelectedItem == null) { return false; }
-        if (!chkAllInstr && objScripGroupWin.xpu.drq.IsEnabled && objScripGroupWin.xpu.drq.SelectedItem == null) { return false; }
-        if (!chkAllSym && objScripGroupWin.xpu.drr.aihm() == null) { return false; }
-        if (!chkAllOp && objScripGroupWin.xpu.drt.IsEnabled && objScripGroupWin.xpu.drt.SelectedItem == null) { return false; }
-        if (!chkAllStrike && objScripGroupWin.xpu.drv.IsEnabled && objScripGroupWin.xpu.drv.SelectedItem == null) { return false; }
-        if (!chkAllExp && objScripGroupWin.xpu.drx.IsEnabled && objScripGroupWin.xpu.drx.SelectedItem == null) { return false; }
+        if (!(chkAllExch) && objScripGroupWin._aScripCtrl.cbExch.IsEnabled && objScripGroupWin._aScripCtrl.cbExch.SelectedItem == null) { return false; }
+        if (!chkAllInstr && objScripGroupWin._aScripCtrl.cbInstr.IsEnabled && objScripGroupWin._aScripCtrl.cbInstr.SelectedItem == null) { return false; }
+        if (!chkAllSym && objScripGroupWin._aScripCtrl.sbScrips.aihm() == null) { return false; }
+        if (!chkAllOp && objScripGroupWin._aScripCtrl.cbOptType.IsEnabled && objScripGroupWin._aScripCtrl.cbOptType.SelectedItem == null) { return false; }
+        if (!chkAllStrike && objScripGroupWin._aScripCtrl.cbStrikePrice.IsEnabled && objScripGroupWin._aScripCtrl.cbStrikePrice.SelectedItem == null) { return false; }
+        if (!chkAllExp && objScripGroupWin._aScripCtrl.cbExpiryDate.IsEnabled && objScripGroupWin._aScripCtrl.cbExpiryDate.SelectedItem == null) { return false; }
 
         return true;
     }
@@ -552,7 +552,7 @@ public sealed partial class ScripGroupViewModel : BaseWinViewModel
         chkAllExch = false; chkAllExp = false; chkAllStrike = false; chkAllOp = false; chkAllSym = false; chkAllInstr = false;
         // Set to not applicable so that a loaded group sends no product unless the user picks one.
         SelectedProduct = Static.NotApplicableText;
-        objScripGroupWin.xpu.drr.aihx();
+        objScripGroupWin._aScripCtrl.sbScrips.aihx();
 
     }
 

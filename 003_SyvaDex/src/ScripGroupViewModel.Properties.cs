@@ -71,17 +71,17 @@ public sealed partial class ScripGroupViewModel : BaseWinViewModel
     /// An "all" check box disables its own selector, because a checked box means the dimension is
     /// left open. Each setter passes the inverse of its flag to the matching window method.
     /// </summary>
-    public bool chkAllExch { get { return allExch; } set { if (allExch == value) return; allExch = value; OnPropertyChanged(nameof(chkAllExch)); objScripGroupWin.xpu.dso(!allExch); } }
+    public bool chkAllExch { get { return allExch; } set { if (allExch == value) return; allExch = value; OnPropertyChanged(nameof(chkAllExch)); objScripGroupWin._aScripCtrl.dso(!allExch); } }
     public bool allInstr;
-    public bool chkAllInstr { get { return allInstr; } set { if (allInstr == value) return; allInstr = value; OnPropertyChanged(nameof(chkAllInstr)); objScripGroupWin.xpu.dsp(!allInstr); } }
+    public bool chkAllInstr { get { return allInstr; } set { if (allInstr == value) return; allInstr = value; OnPropertyChanged(nameof(chkAllInstr)); objScripGroupWin._aScripCtrl.dsp(!allInstr); } }
     public bool allSym;
-    public bool chkAllSym { get { return allSym; } set { if (allSym == value) return; allSym = value; OnPropertyChanged(nameof(chkAllSym)); objScripGroupWin.xpu.dsq(!allSym); } }
+    public bool chkAllSym { get { return allSym; } set { if (allSym == value) return; allSym = value; OnPropertyChanged(nameof(chkAllSym)); objScripGroupWin._aScripCtrl.dsq(!allSym); } }
     public bool allOp;
-    public bool chkAllOp { get { return allOp; } set { if (allOp == value) return; allOp = value; OnPropertyChanged(nameof(chkAllOp)); objScripGroupWin.xpu.dsr(!allOp); } }
+    public bool chkAllOp { get { return allOp; } set { if (allOp == value) return; allOp = value; OnPropertyChanged(nameof(chkAllOp)); objScripGroupWin._aScripCtrl.dsr(!allOp); } }
     public bool allStrike;
-    public bool chkAllStrike { get { return allStrike; } set { if (allStrike == value) return; allStrike = value; OnPropertyChanged(nameof(chkAllStrike)); objScripGroupWin.xpu.dss(!allStrike); } }
+    public bool chkAllStrike { get { return allStrike; } set { if (allStrike == value) return; allStrike = value; OnPropertyChanged(nameof(chkAllStrike)); objScripGroupWin._aScripCtrl.dss(!allStrike); } }
     public bool allExp;
-    public bool chkAllExp { get { return allExp; } set { if (allExp == value) return; allExp = value; OnPropertyChanged(nameof(chkAllExp)); objScripGroupWin.xpu.dst(!allExp); } }
+    public bool chkAllExp { get { return allExp; } set { if (allExp == value) return; allExp = value; OnPropertyChanged(nameof(chkAllExp)); objScripGroupWin._aScripCtrl.dst(!allExp); } }
     private string selProduct;
     public string SelectedProduct { get { return selProduct; } set { if (string.Equals(selProduct, value, StringComparison.Ordinal)) return; selProduct = value; OnPropertyChanged(nameof(SelectedProduct)); } }
     private List<string> prodList;

@@ -183,7 +183,7 @@ namespace SyvaDex
 
 					// Scrips of exchanges that the check rejects stay in ExchScrips but get no
 					// index entry and no count.
-					if (!NorenStores.userData.ajcy(entry.Value.Exchange))
+					if (!NorenStores.userData.IsExchSegEnabled(entry.Value.Exchange))
 					{
 						continue;
 					}

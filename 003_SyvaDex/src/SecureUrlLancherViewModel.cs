@@ -122,7 +122,7 @@ public sealed class SecureUrlLancherViewModel : BaseViewModel
         }
 
 
-        string userId = owner.clientSearch.ClientIdOrDefault();
+        string userId = owner.clientSearch.__getSelectedViewId();
 
         if (string.IsNullOrEmpty(Title))
             Title = string.Empty;

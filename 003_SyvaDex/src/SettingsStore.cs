@@ -591,9 +591,12 @@ namespace SyvaDex
             NorenStores.settingsStore.SetValue(UFTConstants.aaxz,
                                      value,
                                      string.Empty);
-            FavScripStore.npl();
+            FavScripStore.FavScripSaveWindowLocation();
             NorenStores.snapQInstStore.ykk();
             WindowBase.SaveOpenWindowLocData();
+            // The popup windows' grid layouts are kept in memory by WindowBase; write them with
+            // the window places.
+            PopupLayoutStore.SaveAllLayoutsToFile();
             MarketWatchStore.aeud();
         }
 

@@ -23,12 +23,12 @@ namespace SyvaDex
             sorOrdEntryViewModel.SetSorOrderEntry(this);
 
             base.DataContext = GetSorOrdEntryViewModel();
-            this.ScripSearchBox.AddScripDataStore(NorenStores.scripDataStore);
+            this.ScripSearchBox.SetOkName(NorenStores.scripsDb);
             ScripSearchBox.SetKeyUpEvent(this.GetSorOrdEntryViewModel().ScripSearchBox_KeyUpEvent);
             ScripSearchBox.SetActive("NSE");
             ScripSearchBox.AcceptNonSearchValue(true);
 
-            ClientSearchBox.AddClients(NorenStores.wiw);
+            ClientSearchBox.SetOkName(NorenStores.clientsDb);
 
 
         }
@@ -103,7 +103,7 @@ namespace SyvaDex
             exchange = cbExchange.SelectedItem.ToString();
             // The search box and the view model get different exchange values, both looked up from
             // the same selected text.
-            ScripSearchBox.SetScripExchange(NorenStores.wew.GetScripExchange(exchange));
+            ScripSearchBox.SetExchangeFilter(NorenStores.wew.GetScripExchange(exchange));
             GetSorOrdEntryViewModel().Exchange = NorenStores.wew.GetExchangeText(exchange);
 
         }

@@ -43,7 +43,7 @@ public sealed partial class SpanCalculator : UFT_DockWindow
 
         //c. Set options
         addScrip.dsb(new List<string> { UploadMode_1.NET, UploadMode_1.OP });
-        addScrip.drz.Visibility = Visibility.Collapsed;
+        addScrip.sbVolFreezeSearch.Visibility = Visibility.Collapsed;
         addScrip.dsb(false, 0L);
         addScrip.dsm(false);
         addScrip.aibd();
@@ -60,8 +60,8 @@ public sealed partial class SpanCalculator : UFT_DockWindow
         DataContext = spanVM;
 
         //4.Search box behaviour
-        sbxClient.mpu(NorenStores.clientsDb);
-        sbxClient.mjo(OnSelectedClientChanged);
+        sbxClient.SetOkName(NorenStores.clientsDb);
+        sbxClient.RegisterValueChangedAction(OnSelectedClientChanged);
 
         // The view model is handed this window so it can work on the window's controls.
         NorenStores.spanCalcViewModel.ywq(this);
@@ -119,7 +119,7 @@ public sealed partial class SpanCalculator : UFT_DockWindow
                 bApplyLastFilter = false;
             }
 
-            sbxClient.StoAndSelectAccount(accountId: sUID!);
+            sbxClient.SetAccount(sUID!, true, string.Empty);
             NorenStores.spanCalcViewModel!.ywq(accountId: sUID!, bApplyLastFilter);
             return;
         }
@@ -174,7 +174,7 @@ public sealed partial class SpanCalculator : UFT_DockWindow
             else
             {
                 NorenStores.spanCalcViewModel.IsCli = true;
-                sbxClient.StoAndSelectAccount(oMsg.Entity);
+                sbxClient.SetAccount(oMsg.Entity, true, string.Empty);
                 NorenStores.spanCalcViewModel.Account = oMsg.Entity;
             }
             NorenStores.spanCalcViewModel.ywq(oMsg.Entity, true);
@@ -189,7 +189,7 @@ public sealed partial class SpanCalculator : UFT_DockWindow
             return;
         }
 
-        NorenStores.spanCalcViewModel.Account = sbxClient.GetSelected();
+        NorenStores.spanCalcViewModel.Account = sbxClient.__getSelectedViewId();
     }
 
     private void HandleEntityDoubleClick(object sender, MouseButtonEventArgs e)

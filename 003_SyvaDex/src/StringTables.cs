@@ -8,7 +8,7 @@ using System.ComponentModel;
 namespace SyvaDex
 {
     // Named by TriggerOrderaEntryViewModel.cs.
-    internal static partial class ConstantsApp
+    internal static class ConstantsApp
     {
         internal static class def
         {
@@ -184,7 +184,7 @@ namespace SyvaDex
     }
 
     // Named by BluCreateSubLine.xaml.cs, FillsModifyAccount.xaml.cs, FillsModifyAccoutViewModel.cs.
-    internal static partial class Res
+    internal static class Res
     {
         public const string UFT_CreateSubLineAdd = "#Res.UFT_CreateSubLineAdd";
         public const string PT_Market = MilaBex.NorenConstants.PriceTypeMarket;
@@ -279,7 +279,7 @@ namespace SyvaDex
     }
 
     // Named by ScripsDb.cs.
-    internal static partial class SqlLitedbCommands
+    internal static class SqlLitedbCommands
     {
         public const string Delimiter = "#SqlLitedbCommands.Delimiter";
         public const string AndSymbolName = "#SqlLitedbCommands.AndSymbolName";
@@ -381,7 +381,7 @@ namespace SyvaDex
     }
 
     // Named by UFT_Invoker.cs.
-    internal static partial class UI_Languages
+    internal static class UI_Languages
     {
         public const string OPT_TYPE_NA = "#UI_Languages.OPT_TYPE_NA";
         public const string Err_Invalid_Not_Tradable_Instrument = "#UI_Languages.Err_Invalid_Not_Tradable_Instrument";
@@ -427,7 +427,7 @@ namespace SyvaDex
     }
 
     // Named by BasketAcceptItemData.cs, NSLBGridData.cs, NSLBReportWindowViewModel.cs.
-    internal static partial class j
+    internal static class j
     {
         public const string bth = "PBPovPerc1";
         public const string btd = "PBFromPrice2";
@@ -554,7 +554,7 @@ namespace SyvaDex
     }
 
     // Named by OptionStraddleViewModel.cs, LoginPanel.xaml.cs, LoginExtAuth.xaml.cs.
-    internal static partial class AppConstants
+    internal static class AppConstants
     {
         public const string ClientEUI = "#AppConstants.ClientEUI";
         public const string LOGINREQ = "#AppConstants.LOGINREQ";
@@ -610,7 +610,7 @@ namespace SyvaDex
     }
 
     // Named by ScripGroupViewModel.Methods.cs, ScripGroupViewModel.OnResponseHandle.cs, ScripGroupViewModel.Properties.cs.
-    internal static partial class Static
+    internal static class Static
     {
         public const string AlertTitleText = "#Static.AlertTitleText";
         public const string SelectProfileText = "#Static.SelectProfileText";
@@ -650,7 +650,7 @@ namespace SyvaDex
     }
 
     // Named by OpenLineBookViewModel.cs.
-    internal static partial class AppResources
+    internal static class AppResources
     {
         public const string HeaderMessage = "#AppResources.HeaderMessage";
         public const string NoLinesForAlgoText = "#AppResources.NoLinesForAlgoText";
@@ -707,7 +707,7 @@ namespace SyvaDex
     }
 
     // Named by BluSummaryViewModel.cs.
-    internal static partial class CONST
+    internal static class CONST
     {
         public const string BUY = "#CONST.BUY";
         public const string SELL = "#CONST.SELL";
@@ -726,7 +726,7 @@ namespace SyvaDex
     }
 
     // Named by PlacelineProWinVm.cs.
-    internal static partial class PlcConstants
+    internal static class PlcConstants
     {
         public const string ANY_EXCHANGE = "#PlcConstants.ANY_EXCHANGE";
         public const string BSK_LOGIC_INDEPENDENT = "#PlcConstants.BSK_LOGIC_INDEPENDENT";
@@ -792,7 +792,7 @@ namespace SyvaDex
     }
 
     // Named by BlockBasketOrderViewModel.cs.
-    internal static partial class Literal
+    internal static class Literal
     {
         public const string BlankTxt = "#Literal.BlankTxt";
         public const string PriceType1 = "#Literal.PriceType1";
@@ -822,7 +822,7 @@ namespace SyvaDex
     }
 
     // Named by SnapQuoteViewModel.cs.
-    internal static partial class DataLiteral
+    internal static class DataLiteral
     {
         public const string STRING_DASH = "#DataLiteral.STRING_DASH";
         public const string STRING_OPEN = "#DataLiteral.STRING_OPEN";
@@ -852,7 +852,7 @@ namespace SyvaDex
     }
 
     // Named by ETypesViewer.xaml.cs, EULAWin.xaml.cs.
-    internal static partial class TextHelper
+    internal static class TextHelper
     {
         public const string m_Symbol = "#TextHelper.m_Symbol";
         public const string m_Empty = "#TextHelper.m_Empty";
@@ -869,7 +869,7 @@ namespace SyvaDex
     }
 
     // Named by ScripsDb.cs.
-    internal static partial class ScripDBFields
+    internal static class ScripDBFields
     {
         public const string AsMarketWatchItem = "#ScripDBFields.AsMarketWatchItem";
         public const string Token = "#ScripDBFields.Token";
@@ -890,7 +890,7 @@ namespace SyvaDex
     }
 
     // Named by TriggerOrderBookViewModel.cs.
-    internal static partial class FormObjects
+    internal static class FormObjects
     {
         public const string buy = "#FormObjects.buy";
         public const string sell = "#FormObjects.sell";
@@ -911,7 +911,7 @@ namespace SyvaDex
     }
 
     // Named by TriggerOrderReportViewModel.cs.
-    internal static partial class AlertType
+    internal static class AlertType
     {
         public const string QTY_CHG = "#AlertType.QTY_CHG";
         public const string PNL_EXIT = "#AlertType.PNL_EXIT";
@@ -930,7 +930,7 @@ namespace SyvaDex
     }
 
     // Named by CreateMagDefViewModel.cs.
-    internal static partial class DefMessages
+    internal static class DefMessages
     {
         public const string DM_39_DLT_MGT = "#DefMessages.DM_39_DLT_MGT";
         public const string DM_107_MGT_CONST_DELETE = "#DefMessages.DM_107_MGT_CONST_DELETE";
@@ -951,8 +951,8 @@ namespace SyvaDex
         public const string DM_120_Weightage_Total_exceeds = "#DefMessages.DM_120_Weightage_Total_exceeds";
     }
 
-    // Named by ScripAlertViewModel.cs.
-    internal static partial class Rascal9747
+    // Named by ScripAlertViewModel.cs: the obfuscated build's hidden-string getters (one per string); each gives an opaque placeholder made from its name, like the hidden-string stand-in.
+    internal static class Rascal9747
     {
         public static string h7saXJBKdv654119() => "#Rascal9747.h7saXJBKdv654119";
         public static string FsIzytu8WOW91982() => "#Rascal9747.FsIzytu8WOW91982";
@@ -976,7 +976,7 @@ namespace SyvaDex
     }
 
     // Named by MLOpenOrdBookViewModel.cs.
-    internal static partial class ResKey
+    internal static class ResKey
     {
         public const string Sqroff_Not_Allowed = "#ResKey.Sqroff_Not_Allowed";
         public const string MsgID_Order_Book = "#ResKey.MsgID_Order_Book";
@@ -996,7 +996,7 @@ namespace SyvaDex
     }
 
     // Named by CoverOrderEntryViewModel.cs.
-    internal static partial class UFT_EntryOrderType
+    internal static class UFT_EntryOrderType
     {
         public const string Market = "#UFT_EntryOrderType.Market";
         public const string StopMarket = "#UFT_EntryOrderType.StopMarket";
@@ -1005,7 +1005,7 @@ namespace SyvaDex
     }
 
     // Named by OpenLineBookViewModel.cs.
-    internal static partial class UFT_Enums
+    internal static class UFT_Enums
     {
         internal static class TransType
         {
@@ -1028,7 +1028,7 @@ namespace SyvaDex
     }
 
     // Named by RedViewLimitsViewModel.cs.
-    internal static partial class UFTCommonLabels
+    internal static class UFTCommonLabels
     {
         public const string SELECT_RECORD = "#UFTCommonLabels.SELECT_RECORD";
         public const string cjtr = "#UFTCommonLabels.cjtr";
@@ -1043,7 +1043,7 @@ namespace SyvaDex
     }
 
     // Named by CALVERIX_Stores/MarketWatchViewModel.cs, CALVERIX_Stores/BluSubLineItem.cs, AlgoIceBergOrderEntry.xaml.cs.
-    internal static partial class CALVERIXConstants
+    internal static class CALVERIXConstants
     {
         public const string MultiLotSettings = "#CALVERIXConstants.MultiLotSettings";
         public const string sliceInProgress = "#CALVERIXConstants.sliceInProgress";
@@ -1066,7 +1066,7 @@ namespace SyvaDex
     }
 
     // Named by BluAlItems.cs, BluAggrFillsViewModel.cs.
-    internal static partial class SDG
+    internal static class SDG
     {
         public const string bzj = "cmdRefresh";
         public const string bzi = "CurrentBluItem";
@@ -1094,7 +1094,7 @@ namespace SyvaDex
     }
 
     // Named by BasketOrderWindow.xaml.cs, OptionStraddleViewModel.cs, NorenUFTHandler.cs.
-    internal static partial class DataConstants
+    internal static class DataConstants
     {
         public const string StrZero = "#DataConstants.StrZero";
         public const string B = "#DataConstants.B";
@@ -1112,7 +1112,7 @@ namespace SyvaDex
     }
 
     // Named by BrokerInfo.cs.
-    internal static partial class Args
+    internal static class Args
     {
         public const string ReqSent = "ReqSent";
         public const string ElseSent = "ElseSent";
@@ -1140,7 +1140,7 @@ namespace SyvaDex
     }
 
     // Named by 1._Clients.cs.
-    internal static partial class NorenDbConstants
+    internal static class NorenDbConstants
     {
         public const string Account = "#NorenDbConstants.Account";
         public const string Exch = "#NorenDbConstants.Exch";
@@ -1162,7 +1162,7 @@ namespace SyvaDex
     }
 
     // Named by BluCreateLine.xaml.cs, BluCreateIOIWindow.xaml.cs.
-    internal static partial class UFT_Strings
+    internal static class UFT_Strings
     {
         public const string ptypeLMT = "#UFT_Strings.ptypeLMT";
         public const string ptypeMKT = "#UFT_Strings.ptypeMKT";
@@ -1178,7 +1178,7 @@ namespace SyvaDex
     }
 
     // Named by BlockBasketOrderViewModel.cs.
-    internal static partial class Exchanges
+    internal static class Exchanges
     {
         public const string NSE = global::SyvaDex.UFTConstants.ExchangeSegment.NSE;
         public const string BSE = "#Exchanges.BSE";
@@ -1187,7 +1187,7 @@ namespace SyvaDex
     }
 
     // Named by OFSOrdEntryViewModel.cs.
-    internal static partial class UFT_Str
+    internal static class UFT_Str
     {
         public const string normal_order_cutoff = "#UFT_Str.normal_order_cutoff";
         public const string al_OT_Normal = "#UFT_Str.al_OT_Normal";
@@ -1198,7 +1198,7 @@ namespace SyvaDex
     }
 
     // Named by OpenBluBookViewModel.cs.
-    internal static partial class AllEnums
+    internal static class AllEnums
     {
         internal static class BasketLogic
         {
@@ -1220,7 +1220,7 @@ namespace SyvaDex
     }
 
     // Named by BluScripAlertVM.cs.
-    internal static partial class BhavCopyKey
+    internal static class BhavCopyKey
     {
         public const string DeliveryPartialMarketArrowStr = "#BhavCopyKey.DeliveryPartialMarketArrowStr";
         public const string DeliveryArrowStr = "#BhavCopyKey.DeliveryArrowStr";
@@ -1228,7 +1228,7 @@ namespace SyvaDex
     }
 
     // Named by OFSOrdEntryViewModel.cs.
-    internal static partial class CustFirm_Str
+    internal static class CustFirm_Str
     {
         public const string Client_Code = "#CustFirm_Str.Client_Code";
         public const string CustToDisplay = "#CustFirm_Str.CustToDisplay";
@@ -1239,7 +1239,7 @@ namespace SyvaDex
     }
 
     // Named by CoverOrderEntryViewModel.cs.
-    internal static partial class Protos
+    internal static class Protos
     {
         internal static class UFT_EntryOrderType
         {
@@ -1259,7 +1259,7 @@ namespace SyvaDex
     }
 
     // Named by TriggerOrderaEntryWin.xaml.cs.
-    internal static partial class QuCons
+    internal static class QuCons
     {
         public const string aafg = "#QuCons.aafg";
         public const string aafa = "#QuCons.aafa";
@@ -1275,7 +1275,7 @@ namespace SyvaDex
     }
 
     // Named by BluViewOnlyUnderlineWin.xaml.cs, BluViewOnlyUndOrdViewModel.cs.
-    internal static partial class UFTTag
+    internal static class UFTTag
     {
         public const string BluState = "#UFTTag.BluState";
         public const string BluAlgo = "#UFTTag.BluAlgo";
@@ -1291,8 +1291,8 @@ namespace SyvaDex
         public const string lblPendingstatus = "#UFTTag.lblPendingstatus";
     }
 
-    // Named by ScripAlertViewModel.cs.
-    internal static partial class Rascal9966
+    // Named by ScripAlertViewModel.cs: the obfuscated build's hidden-string getters (one per string); each gives an opaque placeholder made from its name, like the hidden-string stand-in.
+    internal static class Rascal9966
     {
         public static string d9XInwLFa8f78187() => "#Rascal9966.d9XInwLFa8f78187";
         public static string uLPwJDwcDab43812() => "#Rascal9966.uLPwJDwcDab43812";
@@ -1306,7 +1306,7 @@ namespace SyvaDex
     }
 
     // Named by BluAnyManualFillViewModel.cs.
-    internal static partial class OmsConstants
+    internal static class OmsConstants
     {
         public const string ON_BUY = MilaBex.NorenConstants.ON_BUY;
         public const string ON_SELL = MilaBex.NorenConstants.ON_SELL;
@@ -1315,7 +1315,7 @@ namespace SyvaDex
     }
 
     // Named by PlacelineProWin.xaml.cs.
-    internal static partial class eUFStr
+    internal static class eUFStr
     {
         public const string ProOrder_MktProt_None = "#eUFStr.ProOrder_MktProt_None";
         public const string STR_PlaceholderVal = "#eUFStr.STR_PlaceholderVal";
@@ -1326,7 +1326,7 @@ namespace SyvaDex
     }
 
     // Named by AddNonPOAHoldingsViewModel.cs, AddNonPOAHoldings.xaml.cs.
-    internal static partial class GenConstants
+    internal static class GenConstants
     {
         public const string strProdCash = "#GenConstants.strProdCash";
         public const string strProdCollateral = "#GenConstants.strProdCollateral";
@@ -1334,7 +1334,7 @@ namespace SyvaDex
     }
 
     // Named by BluMultiApplyPriceViewModel.cs.
-    internal static partial class OrderTypes
+    internal static class OrderTypes
     {
         public const string UFT_SLM = "#OrderTypes.UFT_SLM";
         public const string UFT_STOP_LMT = "#OrderTypes.UFT_STOP_LMT";
@@ -1342,7 +1342,7 @@ namespace SyvaDex
     }
 
     // Named by ChartDataViewModel.cs.
-    internal static partial class ConstantString
+    internal static class ConstantString
     {
         public const string OneTick = "#ConstantString.OneTick";
         public const string OneMin = "#ConstantString.OneMin";
@@ -1356,8 +1356,8 @@ namespace SyvaDex
         public const string FourHour = "#ConstantString.FourHour";
     }
 
-    // Named by ScripAlertViewModel.cs.
-    internal static partial class Rascal10022
+    // Named by ScripAlertViewModel.cs: the obfuscated build's hidden-string getters (one per string); each gives an opaque placeholder made from its name, like the hidden-string stand-in.
+    internal static class Rascal10022
     {
         public static string e97a3db2Eut39017() => "#Rascal10022.e97a3db2Eut39017";
         public static string XL2SEcroeZd16129() => "#Rascal10022.XL2SEcroeZd16129";
@@ -1371,7 +1371,7 @@ namespace SyvaDex
     }
 
     // Named by ScripBasketViewModel.cs.
-    internal static partial class Btn_Ena
+    internal static class Btn_Ena
     {
         public const string btnENA_Mrgn_NEW_BASKET = "#Btn_Ena.btnENA_Mrgn_NEW_BASKET";
         public const string btnENA_Mrgn_MOD_BASKET = "#Btn_Ena.btnENA_Mrgn_MOD_BASKET";
@@ -1388,7 +1388,7 @@ namespace SyvaDex
     }
 
     // Named by BasketBuilder.xaml.cs.
-    internal static partial class PropertyNames
+    internal static class PropertyNames
     {
         public const string lineItem = "lineItem";
         public const string ParentlineItem = "ParentlineItem";
@@ -1404,23 +1404,22 @@ namespace SyvaDex
     }
 
     // Named by BluApplyClientTransTypeViewModel.cs.
-    internal static partial class NorConstants
+    internal static class NorConstants
     {
         public const string MKT = global::SyvaDex.UFTConstants.OrderType.MKT;
         public const string LMT = "#NorConstants.LMT";
     }
 
-    // Named by BluAggrFillsWindow.xaml.cs, BluAggrFillsViewModel.cs.
-    internal static partial class ACT
+    // Named by BluAggrFillsViewModel.cs.
+    internal static class I1I1lIllIIIi
     {
-        public const string Aggregate_Fill_Modify = "#ACT.Aggregate_Fill_Modify";
-        public const string Aggregate_Fill_Bust = "#ACT.Aggregate_Fill_Bust";
-        public const string SPAN = "#ACT.SPAN";
-        public const string TrdBustInd = "#ACT.TrdBustInd";
+        public const string string_28 = "#I1I1lIllIIIi.string_28";
+        public const string string_29 = "#I1I1lIllIIIi.string_29";
+        public const string string_30 = "#I1I1lIllIIIi.string_30";
     }
 
     // Named by CoverOrderEntryViewModel.cs.
-    internal static partial class Message_Res
+    internal static class Message_Res
     {
         public const string SESS_Msg9 = "#Message_Res.SESS_Msg9";
         public const string VALID_Msg9 = "#Message_Res.VALID_Msg9";
@@ -1432,8 +1431,8 @@ namespace SyvaDex
         public const string PRICE = "#Message_Res.PRICE";
     }
 
-    // Named by ScripAlertViewModel.cs.
-    internal static partial class Rascal9963
+    // Named by ScripAlertViewModel.cs: the obfuscated build's hidden-string getters (one per string); each gives an opaque placeholder made from its name, like the hidden-string stand-in.
+    internal static class Rascal9963
     {
         public static string qR6XseMNDjX63740() => "#Rascal9963.qR6XseMNDjX63740";
         public static string qxsCyrTh6Lm41276() => "#Rascal9963.qxsCyrTh6Lm41276";
@@ -1444,8 +1443,8 @@ namespace SyvaDex
         public static string PdmH7nQvIAM91163() => "#Rascal9963.PdmH7nQvIAM91163";
     }
 
-    // Named by ScripAlertViewModel.cs.
-    internal static partial class Rascal9999
+    // Named by ScripAlertViewModel.cs: the obfuscated build's hidden-string getters (one per string); each gives an opaque placeholder made from its name, like the hidden-string stand-in.
+    internal static class Rascal9999
     {
         public static string a6Zy8Ocr77878190() => "#Rascal9999.a6Zy8Ocr77878190";
         public static string vtaaeawU5hV23545() => "#Rascal9999.vtaaeawU5hV23545";
@@ -1456,14 +1455,14 @@ namespace SyvaDex
     }
 
     // Named by BluScripAlertVM.cs.
-    internal static partial class TranslateExchange
+    internal static class TranslateExchange
     {
         public const string NSE = "#TranslateExchange.NSE";
         public const string NFO_STR = "#TranslateExchange.NFO_STR";
     }
 
     // Named by BluScripAlertVM.cs.
-    internal static partial class GuardRailErrorMsgs
+    internal static class GuardRailErrorMsgs
     {
         public const string CreateAlert = "#GuardRailErrorMsgs.CreateAlert";
         public const string ChooseOrder = "#GuardRailErrorMsgs.ChooseOrder";
@@ -1471,7 +1470,7 @@ namespace SyvaDex
     }
 
     // Named by OpenLineBookViewModel.cs.
-    internal static partial class FeildLiterals
+    internal static class FeildLiterals
     {
         internal static class express
         {
@@ -1481,7 +1480,7 @@ namespace SyvaDex
     }
 
     // Named by OrderEntry.xaml.cs.
-    internal static partial class Literals
+    internal static class Literals
     {
         public const string NRIProductCode = "#Literals.NRIProductCode";
         public const string MISSLProductCode = "#Literals.MISSLProductCode";
@@ -1491,7 +1490,7 @@ namespace SyvaDex
     }
 
     // Named by RoleManagerImageSelector.cs.
-    internal static partial class PropChangeArgs
+    internal static class PropChangeArgs
     {
         public const string _ParentID_PropChange_Args = "ParentID";
         public const string _bHasChildren_PropChange_Args = "bHasChildren";
@@ -1503,7 +1502,7 @@ namespace SyvaDex
     }
 
     // Named by ScannerItem.cs.
-    internal static partial class str
+    internal static class str
     {
         public const string trdsym = "TrdSym";
         public const string ltp = "LTP";
@@ -1515,7 +1514,7 @@ namespace SyvaDex
     }
 
     // Named by SorOrderEntry.xaml.cs.
-    internal static partial class OrderEntryConstants
+    internal static class OrderEntryConstants
     {
         public const string OET_Limit = "#OrderEntryConstants.OET_Limit";
         public const string OET_Market = "#OrderEntryConstants.OET_Market";
@@ -1526,13 +1525,13 @@ namespace SyvaDex
     }
 
     // Named by BlockBasketOrderViewModel.cs.
-    internal static partial class InstrumentNames
+    internal static class InstrumentNames
     {
         public const string FUTURES = "#InstrumentNames.FUTURES";
     }
 
     // Named by BracketOrderEntry.xaml.cs.
-    internal static partial class ComFunction
+    internal static class ComFunction
     {
         public const string strLMT = "#ComFunction.strLMT";
         public const string strMKT = "#ComFunction.strMKT";
@@ -1541,15 +1540,15 @@ namespace SyvaDex
     }
 
     // Named by CNTTradeBookViewModel.cs.
-    internal static partial class PluginParameterKeys
+    internal static class PluginParameterKeys
     {
         public const string Pid_OrderForm_Script = "#PluginParameterKeys.Pid_OrderForm_Script";
         public const string Pid_OrderForm_Price = "#PluginParameterKeys.Pid_OrderForm_Price";
         public const string Pid_OrderForm_IsBuy = "#PluginParameterKeys.Pid_OrderForm_IsBuy";
     }
 
-    // Named by ScripAlertViewModel.cs.
-    internal static partial class Rascal9974
+    // Named by ScripAlertViewModel.cs: the obfuscated build's hidden-string getters (one per string); each gives an opaque placeholder made from its name, like the hidden-string stand-in.
+    internal static class Rascal9974
     {
         public static string eE9bkVEOY3l9151() => "#Rascal9974.eE9bkVEOY3l9151";
         public static string hWA8p0Exodw50584() => "#Rascal9974.hWA8p0Exodw50584";
@@ -1557,8 +1556,8 @@ namespace SyvaDex
         public static string jOaEm9CAgVo18703() => "#Rascal9974.jOaEm9CAgVo18703";
     }
 
-    // Named by ScripAlertViewModel.cs.
-    internal static partial class Rascal9996
+    // Named by ScripAlertViewModel.cs: the obfuscated build's hidden-string getters (one per string); each gives an opaque placeholder made from its name, like the hidden-string stand-in.
+    internal static class Rascal9996
     {
         public static string LZwOUv1hd3I69562() => "#Rascal9996.LZwOUv1hd3I69562";
         public static string OqTNCrlDUn555887() => "#Rascal9996.OqTNCrlDUn555887";
@@ -1566,7 +1565,7 @@ namespace SyvaDex
     }
 
     // Named by ScripsDb.cs.
-    internal static partial class ExchAbbr
+    internal static class ExchAbbr
     {
         public const string NFO = global::SyvaDex.UFTConstants.ExchangeSegment.NFO;
         public const string BFO = global::SyvaDex.UFTConstants.ExchangeSegment.BFO;
@@ -1575,7 +1574,7 @@ namespace SyvaDex
     }
 
     // Named by TriggerOrdReportWin.xaml.cs, TriggerOrdBookWin.xaml.cs.
-    internal static partial class GttKeys
+    internal static class GttKeys
     {
         public const string ClientPending = "#GttKeys.ClientPending";
         public const string ClientClosed = "#GttKeys.ClientClosed";
@@ -1586,7 +1585,7 @@ namespace SyvaDex
     }
 
     // Named by AddNonPOAHoldingsViewModel.cs.
-    internal static partial class GenStrings
+    internal static class GenStrings
     {
         public const string LStrQty = "#GenStrings.LStrQty";
         public const string Scrip = "#GenStrings.Scrip";
@@ -1594,14 +1593,14 @@ namespace SyvaDex
     }
 
     // Named by AlgoIceBergViewModel.cs.
-    internal static partial class PCodeCustFirmType
+    internal static class PCodeCustFirmType
     {
         public const string Client = "#PCodeCustFirmType.Client";
         public const string Firm = "#PCodeCustFirmType.Firm";
     }
 
     // Named by HoldingsItem.cs.
-    internal static partial class Cus_NormalStrConst
+    internal static class Cus_NormalStrConst
     {
         public const string BSE_Exchange = "#Cus_NormalStrConst.BSE_Exchange";
         public const string MSEI_Exchange = "#Cus_NormalStrConst.MSEI_Exchange";
@@ -1609,7 +1608,7 @@ namespace SyvaDex
     }
 
     // Named by BasketOrderWindow.xaml.cs.
-    internal static partial class StaticStrings
+    internal static class StaticStrings
     {
         public const string NZ_SO_POSITIONS_AVAILABLE = "#StaticStrings.NZ_SO_POSITIONS_AVAILABLE";
         public const string NM_BASKET_ORDER = "#StaticStrings.NM_BASKET_ORDER";
@@ -1617,7 +1616,7 @@ namespace SyvaDex
     }
 
     // Named by BluScripAlertVM.cs.
-    internal static partial class CustomResourceKey
+    internal static class CustomResourceKey
     {
         public const string PriceAlert = "#CustomResourceKey.PriceAlert";
         public const string OrderRemoved = "#CustomResourceKey.OrderRemoved";
@@ -1625,7 +1624,7 @@ namespace SyvaDex
     }
 
     // Named by BluSummaryViewModel.cs.
-    internal static partial class DATABASE
+    internal static class DATABASE
     {
         public const string UI_BUY_BACKGROUND_COLOR = "#DATABASE.UI_BUY_BACKGROUND_COLOR";
         public const string UI_BUY_ORDER_COLOR = "#DATABASE.UI_BUY_ORDER_COLOR";
@@ -1634,148 +1633,148 @@ namespace SyvaDex
     }
 
     // Named by FavScripViewModel.cs.
-    internal static partial class TrdType
+    internal static class TrdType
     {
         public const string BUY = "#TrdType.BUY";
         public const string SELL = "#TrdType.SELL";
     }
 
     // Named by IndexWatchViewModel.cs.
-    internal static partial class ExchangeSegments
+    internal static class ExchangeSegments
     {
         public const string NSE = global::SyvaDex.UFTConstants.ExchangeSegment.NSE;
         public const string BSE = "#ExchangeSegments.BSE";
     }
 
-    // Named by ScripAlertViewModel.cs.
-    internal static partial class Rascal10017
+    // Named by ScripAlertViewModel.cs: the obfuscated build's hidden-string getters (one per string); each gives an opaque placeholder made from its name, like the hidden-string stand-in.
+    internal static class Rascal10017
     {
         public static string chWqiiSgbwb26320() => "#Rascal10017.chWqiiSgbwb26320";
         public static string ASjFqkmAtX627538() => "#Rascal10017.ASjFqkmAtX627538";
         public static string jG1RiEkitti64535() => "#Rascal10017.jG1RiEkitti64535";
     }
 
-    // Named by ScripAlertViewModel.cs.
-    internal static partial class Rascal10009
+    // Named by ScripAlertViewModel.cs: the obfuscated build's hidden-string getters (one per string); each gives an opaque placeholder made from its name, like the hidden-string stand-in.
+    internal static class Rascal10009
     {
         public static string GjThKWtgHkJ84392() => "#Rascal10009.GjThKWtgHkJ84392";
         public static string yaENwSmO9b459345() => "#Rascal10009.yaENwSmO9b459345";
         public static string F0o2fVF9X0v35694() => "#Rascal10009.F0o2fVF9X0v35694";
     }
 
-    // Named by ScripAlertViewModel.cs.
-    internal static partial class Rascal10020
+    // Named by ScripAlertViewModel.cs: the obfuscated build's hidden-string getters (one per string); each gives an opaque placeholder made from its name, like the hidden-string stand-in.
+    internal static class Rascal10020
     {
         public static string ygXphh9diNx35403() => "#Rascal10020.ygXphh9diNx35403";
         public static string SD3WZe9ltd91774() => "#Rascal10020.SD3WZe9ltd91774";
         public static string Lomq0TcQbGF21151() => "#Rascal10020.Lomq0TcQbGF21151";
     }
 
-    // Named by ScripAlertViewModel.cs.
-    internal static partial class Rascal9975
+    // Named by ScripAlertViewModel.cs: the obfuscated build's hidden-string getters (one per string); each gives an opaque placeholder made from its name, like the hidden-string stand-in.
+    internal static class Rascal9975
     {
         public static string Eo1YqINJ8ZS78031() => "#Rascal9975.Eo1YqINJ8ZS78031";
         public static string Avm90IvaR0412() => "#Rascal9975.Avm90IvaR0412";
     }
 
     // Named by BlockBasketOrderViewModel.cs.
-    internal static partial class OMSDataForm
+    internal static class OMSDataForm
     {
         public const string Portfolio = "#OMSDataForm.Portfolio";
     }
 
     // Named by CoverOrderEntryViewModel.cs.
-    internal static partial class UFT_OptionType
+    internal static class UFT_OptionType
     {
         public const string AO = "#UFT_OptionType.AO";
     }
 
     // Named by CoverOrderEntryViewModel.cs.
-    internal static partial class UFT_SegmentType
+    internal static class UFT_SegmentType
     {
         public const string CDS = "#UFT_SegmentType.CDS";
     }
 
     // Named by FavScripWindow.xaml.cs, FavScripStore.cs.
-    internal static partial class FExMast
+    internal static class FExMast
     {
         public const string KeySeparator = global::SyvaDex.UFTConstants.KeySeparator;
     }
 
     // Named by GreeksWatchHelper.cs.
-    internal static partial class ExchangeConstants
+    internal static class ExchangeConstants
     {
         public const string NSE_Name = "#ExchangeConstants.NSE_Name";
     }
 
     // Named by MasterPositions.xaml.cs.
-    internal static partial class LocalizeConstants
+    internal static class LocalizeConstants
     {
         public const string lblNetPosCol = "#LocalizeConstants.lblNetPosCol";
         public const string lblInformation = "#LocalizeConstants.lblInformation";
     }
 
     // Named by NorenUFTHandler.cs.
-    internal static partial class UserInterfaceConstants
+    internal static class UserInterfaceConstants
     {
         public const string Edit = "#UserInterfaceConstants.Edit";
         public const string LogIn = "#UserInterfaceConstants.LogIn";
     }
 
     // Named by OFSCompOrdBookViewModel.cs.
-    internal static partial class Msg_Data
+    internal static class Msg_Data
     {
         public const string ASNOSENT = "#Msg_Data.ASNOSENT";
         public const string PSELORD = "#Msg_Data.PSELORD";
     }
 
     // Named by ScannersViewModel.cs.
-    internal static partial class EvleriaStrings
+    internal static class EvleriaStrings
     {
         public const string UFT_NOTIFICATION_ITEMTYPE = "#EvleriaStrings.UFT_NOTIFICATION_ITEMTYPE";
         public const string UFT_VALIDATION_ERR = "#EvleriaStrings.UFT_VALIDATION_ERR";
     }
 
-    // Named by ScripAlertViewModel.cs.
-    internal static partial class Rascal9983
+    // Named by ScripAlertViewModel.cs: the obfuscated build's hidden-string getters (one per string); each gives an opaque placeholder made from its name, like the hidden-string stand-in.
+    internal static class Rascal9983
     {
         public static string sqGsDLDDLMP80835() => "#Rascal9983.sqGsDLDDLMP80835";
     }
 
-    // Named by ScripAlertViewModel.cs.
-    internal static partial class Rascal10025
+    // Named by ScripAlertViewModel.cs: the obfuscated build's hidden-string getters (one per string); each gives an opaque placeholder made from its name, like the hidden-string stand-in.
+    internal static class Rascal10025
     {
         public static string fr6zLMbZ5nU14352() => "#Rascal10025.fr6zLMbZ5nU14352";
         public static string ghU3LnjdE0a47878() => "#Rascal10025.ghU3LnjdE0a47878";
     }
 
     // Named by UFTClassParser.cs.
-    internal static partial class RMS_Data
+    internal static class RMS_Data
     {
         public const string Full = "#RMS_Data.Full";
     }
 
     // Named by BasketBuilder.xaml.cs.
-    internal static partial class CALVERIXConfig
+    internal static class CALVERIXConfig
     {
         public const string PWDMINSIZE = "#CALVERIXConfig.PWDMINSIZE";
     }
 
     // Named by BasketOrderWindow.xaml.cs.
-    internal static partial class NotificationMessage
+    internal static class NotificationMessage
     {
         public const string OPTIONS_NOT_ALLOWED = "#NotificationMessage.OPTIONS_NOT_ALLOWED";
         public const string OPTIONS_NOT_ALLOWED_BUT_OK = "#NotificationMessage.OPTIONS_NOT_ALLOWED_BUT_OK";
     }
 
     // Named by BluCreateIOIWindow.xaml.cs, BluCreateLine.xaml.cs.
-    internal static partial class UFT_DataFormatter
+    internal static class UFT_DataFormatter
     {
         public const string IOINullString = "#UFT_DataFormatter.IOINullString";
     }
 
     // Named by BluManualFillViewModel.cs.
-    internal static partial class OmsEnums
+    internal static class OmsEnums
     {
         internal static class OrderSource
         {
@@ -1784,104 +1783,104 @@ namespace SyvaDex
     }
 
     // Named by CoverOrderEntryViewModel.cs.
-    internal static partial class UFT_BolSource
+    internal static class UFT_BolSource
     {
         public const string DealerApp = "#UFT_BolSource.DealerApp";
     }
 
     // Named by CoverOrderEntryViewModel.cs.
-    internal static partial class UFT_ConcentratorType
+    internal static class UFT_ConcentratorType
     {
         public const string Internal = "#UFT_ConcentratorType.Internal";
     }
 
     // Named by LoginExtAuth.xaml.cs.
-    internal static partial class UFT_Message
+    internal static class UFT_Message
     {
         public const string LoginWebView2Err = "#UFT_Message.LoginWebView2Err";
         public const string LoginBrokerServerErr = "#UFT_Message.LoginBrokerServerErr";
     }
 
     // Named by MLOpenOrdBookViewModel.cs.
-    internal static partial class eReadOnlyEntity
+    internal static class eReadOnlyEntity
     {
         public const string ORDER = "#eReadOnlyEntity.ORDER";
     }
 
     // Named by MessageTypeViewModel.cs, MessageTypeWindow.xaml.cs.
-    internal static partial class UFTRoles
+    internal static class UFTRoles
     {
         public const string TURN_OVER_EXPOSURE = "#UFTRoles.TURN_OVER_EXPOSURE";
         public const string MSG_LOGS = "#UFTRoles.MSG_LOGS";
     }
 
     // Named by OFSOpenOrdBookViewModel.cs.
-    internal static partial class UFT_Cmds
+    internal static class UFT_Cmds
     {
         public const string OpenOrderModifyPrice = "#UFT_Cmds.OpenOrderModifyPrice";
         public const string OFSCloseOrderHandle = "#UFT_Cmds.OFSCloseOrderHandle";
     }
 
     // Named by OptionStrategyStore.cs.
-    internal static partial class BuyOrSell
+    internal static class BuyOrSell
     {
         public const string Buy = "#BuyOrSell.Buy";
         public const string Sell = "#BuyOrSell.Sell";
     }
 
     // Named by PositionAlertsViewModel.cs.
-    internal static partial class NotificationTitle
+    internal static class NotificationTitle
     {
         public const string Information = "#NotificationTitle.Information";
     }
 
     // Named by RedViewLimitsViewModel.cs.
-    internal static partial class DatabaseHelper
+    internal static class DatabaseHelper
     {
         public const string KEY_ENTITY_LIMITS = "#DatabaseHelper.KEY_ENTITY_LIMITS";
     }
 
-    // Named by ScripAlertViewModel.cs.
-    internal static partial class Rascal10024
+    // Named by ScripAlertViewModel.cs: the obfuscated build's hidden-string getters (one per string); each gives an opaque placeholder made from its name, like the hidden-string stand-in.
+    internal static class Rascal10024
     {
         public static string HsFNyHTWc2k25687() => "#Rascal10024.HsFNyHTWc2k25687";
     }
 
-    // Named by ScripAlertViewModel.cs.
-    internal static partial class Rascal10004
+    // Named by ScripAlertViewModel.cs: the obfuscated build's hidden-string getters (one per string); each gives an opaque placeholder made from its name, like the hidden-string stand-in.
+    internal static class Rascal10004
     {
         public static string JXLT2MoUUOl50670() => "#Rascal10004.JXLT2MoUUOl50670";
     }
 
-    // Named by ScripAlertViewModel.cs.
-    internal static partial class Rascal10005
+    // Named by ScripAlertViewModel.cs: the obfuscated build's hidden-string getters (one per string); each gives an opaque placeholder made from its name, like the hidden-string stand-in.
+    internal static class Rascal10005
     {
         public static string VMA2RLdAmfu20652() => "#Rascal10005.VMA2RLdAmfu20652";
     }
 
     // Named by SpanCalculator.xaml.cs.
-    internal static partial class UploadMode_1
+    internal static class UploadMode_1
     {
         public const string NET = "#UploadMode_1.NET";
         public const string OP = "#UploadMode_1.OP";
     }
 
     // Named by TPinValidateViewModel.cs.
-    internal static partial class InfoMsgs
+    internal static class InfoMsgs
     {
         public const string TPinRequired = "#InfoMsgs.TPinRequired";
         public const string InvalidTPin = "#InfoMsgs.InvalidTPin";
     }
 
     // Named by TriggerOrdBookWin.xaml.cs, TriggerOrdReportWin.xaml.cs.
-    internal static partial class RoleKeys
+    internal static class RoleKeys
     {
         public const string TriggerOrderBook = "#RoleKeys.TriggerOrderBook";
         public const string TriggerOrderReport = "#RoleKeys.TriggerOrderReport";
     }
 
     // Named by UFTClassParser.cs.
-    internal static partial class APP_Global
+    internal static class APP_Global
     {
         internal static class EXCHANGE
         {
@@ -1890,206 +1889,206 @@ namespace SyvaDex
     }
 
     // Named by UFTClassParser.cs.
-    internal static partial class Price_Type
+    internal static class Price_Type
     {
         public const string SPD = "#Price_Type.SPD";
     }
 
     // Named by UFT_Exit.cs.
-    internal static partial class PyPrimeDS
+    internal static class PyPrimeDS
     {
         public const string WARMUP_PROCESS_NAME = "#PyPrimeDS.WARMUP_PROCESS_NAME";
         public const string PRIME_PROCESS_NAME = "#PyPrimeDS.PRIME_PROCESS_NAME";
     }
 
     // Named by mulPlaceLineItem.cs.
-    internal static partial class GLOBALS
+    internal static class GLOBALS
     {
         public const string pCodesDrv = "#GLOBALS.pCodesDrv";
     }
 
     // Named by AlgoOrderBook.xaml.cs.
-    internal static partial class FldNames
+    internal static class FldNames
     {
         public const string ALGO = "#FldNames.ALGO";
     }
 
     // Named by BasketOrderWindow.xaml.cs.
-    internal static partial class FOInstrunmentType
+    internal static class FOInstrunmentType
     {
         public const string OPT = "#FOInstrunmentType.OPT";
     }
 
     // Named by BlockBasketOrderViewModel.cs.
-    internal static partial class OrdResources
+    internal static class OrdResources
     {
         public const string BSK = "#OrdResources.BSK";
     }
 
     // Named by BluCreateSubLineWindow.xaml.cs.
-    internal static partial class BluButtonConstants
+    internal static class BluButtonConstants
     {
         public const string PARKMISS = "#BluButtonConstants.PARKMISS";
     }
 
     // Named by BluSummaryViewModel.cs.
-    internal static partial class FUNCTION_TYPES
+    internal static class FUNCTION_TYPES
     {
         public const string FUN_COLOR_CUSTOMIZATION1 = "#FUNCTION_TYPES.FUN_COLOR_CUSTOMIZATION1";
     }
 
     // Named by CoverOrderEntryViewModel.cs.
-    internal static partial class UFT_APPModuleType
+    internal static class UFT_APPModuleType
     {
         public const string OptionChain = "#UFT_APPModuleType.OptionChain";
     }
 
     // Named by CoverOrderEntryViewModel.cs.
-    internal static partial class UFT_OrderProductType_Constants
+    internal static class UFT_OrderProductType_Constants
     {
         public const string NRML = "#UFT_OrderProductType_Constants.NRML";
     }
 
     // Named by CoverOrderEntryViewModel.cs.
-    internal static partial class UFT_OrderDuration_Constants
+    internal static class UFT_OrderDuration_Constants
     {
         public const string EOS = "#UFT_OrderDuration_Constants.EOS";
     }
 
     // Named by CoverOrderEntryViewModel.cs.
-    internal static partial class UFT_ScripPaneInstrumentType
+    internal static class UFT_ScripPaneInstrumentType
     {
         public const string COE = "#UFT_ScripPaneInstrumentType.COE";
     }
 
     // Named by CoverOrderEntryViewModel.cs.
-    internal static partial class UFT_API_Bol
+    internal static class UFT_API_Bol
     {
         public const string CM_CUSTOMERFIRM = "#UFT_API_Bol.CM_CUSTOMERFIRM";
     }
 
     // Named by IOIBookViewModel.cs.
-    internal static partial class Common
+    internal static class Common
     {
         public const string MessageHeader = "#Common.MessageHeader";
     }
 
     // Named by IOIBookViewModel.cs.
-    internal static partial class BluExchOrTrader
+    internal static class BluExchOrTrader
     {
         public const string Blu = "#BluExchOrTrader.Blu";
     }
 
     // Named by MLOpenOrdBookViewModel.cs.
-    internal static partial class ViewSeed
+    internal static class ViewSeed
     {
         public const string OrdBook = "#ViewSeed.OrdBook";
     }
 
     // Named by MLOpenOrdBookViewModel.cs.
-    internal static partial class UFTLogin
+    internal static class UFTLogin
     {
         public const string LoggedInUser = "#UFTLogin.LoggedInUser";
     }
 
     // Named by MasterPositions.xaml.cs.
-    internal static partial class UFTTopics
+    internal static class UFTTopics
     {
         public const string SquareOffPosTopics = "#UFTTopics.SquareOffPosTopics";
     }
 
     // Named by MessageTypeViewModel.cs.
-    internal static partial class WebAPIPostMsgs
+    internal static class WebAPIPostMsgs
     {
         public const string GET_EXCH_MSGS = "#WebAPIPostMsgs.GET_EXCH_MSGS";
     }
 
     // Named by OFSOrdEntryViewModel.cs.
-    internal static partial class TransType_Str
+    internal static class TransType_Str
     {
         public const string Buy = "#TransType_Str.Buy";
     }
 
     // Named by OptionStrategyStore.cs.
-    internal static partial class ScripDepthExpiryType
+    internal static class ScripDepthExpiryType
     {
         public const string Near = "#ScripDepthExpiryType.Near";
     }
 
     // Named by PlacelineProWin.xaml.cs.
-    internal static partial class PostIDs
+    internal static class PostIDs
     {
         public const string PlacelineOrd_WIN = "#PostIDs.PlacelineOrd_WIN";
     }
 
     // Named by PositionAlertsViewModel.cs.
-    internal static partial class ExchType
+    internal static class ExchType
     {
         public const string All = "#ExchType.All";
     }
 
     // Named by PositionsWindow.xaml.cs.
-    internal static partial class UFT_MenuKeys
+    internal static class UFT_MenuKeys
     {
         public const string SquareOffFullMenuKey = "#UFT_MenuKeys.SquareOffFullMenuKey";
     }
 
     // Named by ReportGeneratorWindow.xaml.cs.
-    internal static partial class NorenVariables
+    internal static class NorenVariables
     {
         public const string QP_EnableAccessKeys = "#NorenVariables.QP_EnableAccessKeys";
     }
 
-    // Named by ScripAlertViewModel.cs.
-    internal static partial class Rascal10019
+    // Named by ScripAlertViewModel.cs: the obfuscated build's hidden-string getters (one per string); each gives an opaque placeholder made from its name, like the hidden-string stand-in.
+    internal static class Rascal10019
     {
         public static string Rtw4q9fPeHL65905() => "#Rascal10019.Rtw4q9fPeHL65905";
     }
 
-    // Named by ScripAlertViewModel.cs.
-    internal static partial class Rascal10007
+    // Named by ScripAlertViewModel.cs: the obfuscated build's hidden-string getters (one per string); each gives an opaque placeholder made from its name, like the hidden-string stand-in.
+    internal static class Rascal10007
     {
         public static string q9aWTDO9Ngg4530() => "#Rascal10007.q9aWTDO9Ngg4530";
     }
 
-    // Named by ScripAlertViewModel.cs.
-    internal static partial class Rascal10013
+    // Named by ScripAlertViewModel.cs: the obfuscated build's hidden-string getters (one per string); each gives an opaque placeholder made from its name, like the hidden-string stand-in.
+    internal static class Rascal10013
     {
         public static string WGiCLBgOMUk47161() => "#Rascal10013.WGiCLBgOMUk47161";
     }
 
-    // Named by ScripAlertViewModel.cs.
-    internal static partial class Rascal10003
+    // Named by ScripAlertViewModel.cs: the obfuscated build's hidden-string getters (one per string); each gives an opaque placeholder made from its name, like the hidden-string stand-in.
+    internal static class Rascal10003
     {
         public static string LUM1CpfWLjl55750() => "#Rascal10003.LUM1CpfWLjl55750";
     }
 
     // Named by TPinValidateViewModel.cs.
-    internal static partial class UFTKeys
+    internal static class UFTKeys
     {
         public const string TPinValidStatus = "#UFTKeys.TPinValidStatus";
     }
 
     // Named by TriggerOrderReportViewModel.cs.
-    internal static partial class ExchangeCodes
+    internal static class ExchangeCodes
     {
         public const string EXCH_CD_COM = "#ExchangeCodes.EXCH_CD_COM";
     }
 
     // Named by UpdateManager.cs.
-    internal static partial class UFTSettings
+    internal static class UFTSettings
     {
         public const string UFT_Version = "#UFTSettings.UFT_Version";
     }
 
     // Named by UserControl1.xaml.cs.
-    internal static partial class RoleName
+    internal static class RoleName
     {
         public const string FBook = "#RoleName.FBook";
     }
 
     // Named by _20DepthViewModel.cs.
-    internal static partial class UFT_StoreKeys
+    internal static class UFT_StoreKeys
     {
         public const string ChartWindow = "#UFT_StoreKeys.ChartWindow";
     }
@@ -2099,7 +2098,7 @@ namespace SyvaDex
 namespace SyvaDex.UFT_Stores
 {
     // Named by UFT_Stores/WatchGrpWinViewModel.cs.
-    internal static partial class Lngstr
+    internal static class Lngstr
     {
         public const string Group = "#Lngstr.Group";
         public const string Exists = "#Lngstr.Exists";
@@ -2123,7 +2122,7 @@ namespace SyvaDex.UFT_Stores
     }
 
     // Named by CALVERIX_Stores/MultiLU_ItemData.cs.
-    internal static partial class Prop
+    internal static class Prop
     {
         public static readonly PropertyChangedEventArgs Token = new PropertyChangedEventArgs("Token");
         public static readonly PropertyChangedEventArgs Product = new PropertyChangedEventArgs("Product");
@@ -2178,7 +2177,7 @@ namespace SyvaDex.UFT_Stores
     }
 
     // Named by UFT_Stores/BluAlertStore.cs.
-    internal static partial class StorePropConstants
+    internal static class StorePropConstants
     {
         public const string StrOrdStatus = "#StorePropConstants.StrOrdStatus";
         public const string BluAlertFolder = "#StorePropConstants.BluAlertFolder";
@@ -2204,7 +2203,7 @@ namespace SyvaDex.UFT_Stores
     }
 
     // Named by UFT_Stores/BluAlertStore.cs.
-    internal static partial class BasketTypes
+    internal static class BasketTypes
     {
         public const string FAMA = "#BasketTypes.FAMA";
         public const string BASK = "#BasketTypes.BASK";
@@ -2215,7 +2214,7 @@ namespace SyvaDex.UFT_Stores
     }
 
     // Named by UFT_Stores/BluStore_NE.cs.
-    internal static partial class BluHandler
+    internal static class BluHandler
     {
         public const string UpdateAlgoQty = "#BluHandler.UpdateAlgoQty";
         public const string uft_ast = "#BluHandler.uft_ast";
@@ -2226,14 +2225,14 @@ namespace SyvaDex.UFT_Stores
     }
 
     // Named by UFT_Stores/BluAlertStore.cs.
-    internal static partial class ExchangeTypes
+    internal static class ExchangeTypes
     {
         public const string NSE = global::SyvaDex.UFTConstants.ExchangeSegment.NSE;
         public const string BSE = "#ExchangeTypes.BSE";
     }
 
     // Named by UFT_Stores/BluStore.5.cs.
-    internal static partial class StrMessages
+    internal static class StrMessages
     {
         public const string UFT_BLU_NoAlgoOrders = "#StrMessages.UFT_BLU_NoAlgoOrders";
         public const string UFT_BLU_Running = "#StrMessages.UFT_BLU_Running";
@@ -2246,13 +2245,13 @@ namespace SyvaDex.UFT_Stores
     }
 
     // Named by UFT_Stores/BluStore.5.cs.
-    internal static partial class StrMsgCaption
+    internal static class StrMsgCaption
     {
         public const string Error = "#StrMsgCaption.Error";
     }
 
     // Named by UFT_Stores/BluStore.cs.
-    internal static partial class NotificationStoreKeys
+    internal static class NotificationStoreKeys
     {
         public const string BasketUpdate = "#NotificationStoreKeys.BasketUpdate";
         public const string LineUpdate = "#NotificationStoreKeys.LineUpdate";
@@ -2264,14 +2263,14 @@ namespace SyvaDex.UFT_Stores
     }
 
     // Named by UFT_Stores/OrderBookViewModel.cs.
-    internal static partial class UFT_IndTerms
+    internal static class UFT_IndTerms
     {
         public const string sCNCA = "#UFT_IndTerms.sCNCA";
         public const string sCNC = "#UFT_IndTerms.sCNC";
     }
 
     // Named by UFT_Stores/ThemeStore.cs.
-    internal static partial class StratType_Data
+    internal static class StratType_Data
     {
         public const string strLONG_ENTRY_ONLY = "#StratType_Data.strLONG_ENTRY_ONLY";
         public const string strSYNTHETIC = "#StratType_Data.strSYNTHETIC";
@@ -2280,21 +2279,21 @@ namespace SyvaDex.UFT_Stores
     }
 
     // Named by UFT_Stores/BluAlertStore.cs.
-    internal static partial class PriceTypes
+    internal static class PriceTypes
     {
         public const string SLM = "#PriceTypes.SLM";
         public const string MKT = global::SyvaDex.UFTConstants.OrderType.MKT;
     }
 
     // Named by UFT_Stores/BluStore.7.cs.
-    internal static partial class AlgoExeStatus
+    internal static class AlgoExeStatus
     {
         public const string ALGO_UNLINKED = "#AlgoExeStatus.ALGO_UNLINKED";
         public const string ALGO_LINKED = "#AlgoExeStatus.ALGO_LINKED";
     }
 
     // Named by UFT_Stores/BluStore.2.cs.
-    internal static partial class ConfigurationObject
+    internal static class ConfigurationObject
     {
         public const string BUY_BASKET_ORDERS = "#ConfigurationObject.BUY_BASKET_ORDERS";
         public const string BASKET_REJECTIONS = "#ConfigurationObject.BASKET_REJECTIONS";
@@ -2303,20 +2302,20 @@ namespace SyvaDex.UFT_Stores
     }
 
     // Named by UFT_Stores/BluStore.3.cs.
-    internal static partial class UFT_StaticConstants
+    internal static class UFT_StaticConstants
     {
         public const string QuickOrders_TRAYNAME = "#UFT_StaticConstants.QuickOrders_TRAYNAME";
         public const string LIMIT = "#UFT_StaticConstants.LIMIT";
     }
 
     // Named by UFT_Stores/BluStore.cs.
-    internal static partial class OrderCategoryTypes
+    internal static class OrderCategoryTypes
     {
         public const string OpenOrder = "#OrderCategoryTypes.OpenOrder";
     }
 
     // Named by UFT_Stores/WatchGrpWinViewModel.cs.
-    internal static partial class OmsExtension
+    internal static class OmsExtension
     {
         internal static class Constants
         {
@@ -2326,7 +2325,7 @@ namespace SyvaDex.UFT_Stores
     }
 
     // Named by UFT_Stores/BluIOIStore.cs.
-    internal static partial class UFTEnums
+    internal static class UFTEnums
     {
         internal static class IOIEvents
         {
@@ -2335,46 +2334,46 @@ namespace SyvaDex.UFT_Stores
     }
 
     // Named by UFT_Stores/BluStore.5.cs.
-    internal static partial class ScreenId
+    internal static class ScreenId
     {
         public const string ORDERING_SCREEN = "#ScreenId.ORDERING_SCREEN";
         public const string ALLOCATION_SCREEN = "#ScreenId.ALLOCATION_SCREEN";
     }
 
     // Named by UFT_Stores/MasterPosViewModel.cs.
-    internal static partial class FormatStrings
+    internal static class FormatStrings
     {
         public const string DefaultDateFormat = "#FormatStrings.DefaultDateFormat";
         public const string PriceFormat = "#FormatStrings.PriceFormat";
     }
 
     // Named by UFT_Stores/PositionsViewModel.cs.
-    internal static partial class ModuleID_Operations
+    internal static class ModuleID_Operations
     {
         public const string DaywisePositions = "#ModuleID_Operations.DaywisePositions";
         public const string DealerRefreshAll = "#ModuleID_Operations.DealerRefreshAll";
     }
 
     // Named by CALVERIX_Stores/MarketWatchViewModel.cs.
-    internal static partial class WinViewNames
+    internal static class WinViewNames
     {
         public const string AlertView = "#WinViewNames.AlertView";
     }
 
     // Named by UFT_Stores/BluAlertStore.cs.
-    internal static partial class TransTypes
+    internal static class TransTypes
     {
         public const string Sell = "#TransTypes.Sell";
     }
 
     // Named by UFT_Stores/BluAlertStore.cs.
-    internal static partial class MarketDepthConstants
+    internal static class MarketDepthConstants
     {
         public const string quant_1 = "#MarketDepthConstants.quant_1";
     }
 
     // Named by UFT_Stores/BluStore.7.cs.
-    internal static partial class NC
+    internal static class NC
     {
         public const string C_SEND_ALGORDER_POPUP = "#NC.C_SEND_ALGORDER_POPUP";
     }
@@ -2442,6 +2441,17 @@ namespace SyvaDex
 }
 namespace SyvaDex
 {
+    // Named by OFSCompOrdBookViewModel.cs as NorenMesg_Data.nmb(key) / mnm(key): the message text for a key.
+    internal static class NorenMesg_Data
+    {
+        public static string nmb(string key) => "#" + key;
+
+        public static string mnm(string key) => "#" + key;
+    }
+}
+
+namespace SyvaDex
+{
     // Named by DealerDetailsViewModel.cs as (int)UFTStatus.X: ValidateAllControlData's result, which its
     // caller takes as valid only when it is 1.
     internal enum UFTStatus
@@ -2458,6 +2468,27 @@ namespace SyvaDex
         GrossExp,
         SellExp,
         BuyExp,
+    }
+}
+
+namespace SyvaDex
+{
+    // Named by BluAggrFillsViewModel.cs and BluAggrFillsWindow.xaml.cs, always as GetDescription(ACT.X) (an
+    // enum's [Description] or, without one, its name). TrdBustInd keys the fills grid's column of the rows'
+    // TrdBustInd property, so it keeps its name; the others are labels/values whose texts are not in the code.
+    internal enum ACT
+    {
+        [System.ComponentModel.Description("#ACT.Aggregate_Fill_Modify")] Aggregate_Fill_Modify,
+        [System.ComponentModel.Description("#ACT.Aggregate_Fill_Bust")] Aggregate_Fill_Bust,
+        [System.ComponentModel.Description("#ACT.SPAN")] SPAN,
+        TrdBustInd,
+    }
+
+    // Named by UFTColorsRes.Designer.cs as off._(cipher text): a hidden-string call, answered by the one
+    // hidden-string stand-in (HiddenStrings.cs).
+    internal static class off
+    {
+        public static string _(string cipherText) => WpfFuncns.Decrypt(cipherText);
     }
 }
 

@@ -25,7 +25,7 @@ namespace SyvaDex
             InitializeComponent();
             NorenStores.triggerOrderBookViewModel.SetView(this);
             triggerOrderBookViewModel = NorenStores.triggerOrderBookViewModel;
-            clientSearchBox.SetSource(NorenStores.ClientList);
+            clientSearchBox.SetOkName(NorenStores.clientsDb);
             DataContext = triggerOrderBookViewModel;
         }
 
@@ -42,7 +42,7 @@ namespace SyvaDex
 
             triggerOrderBookViewModel.Refresh();
 
-            if (NorenStores.userData.UserPrivilege == MilaBex.NorenConstants.UserPrev.CLI)
+            if (NorenStores.userData.UserPrivilege == MilaBex.NorenConstants.UserPrev.CLIENT)
             {
                 if (NorenStores.entityStore.GetAccounts().Count > 0)
                 {

@@ -33,7 +33,7 @@ namespace SyvaDex
 
             // Dealers load orders keyed by their own user id. Every other role loads broker-wide
             // orders keyed by broker id. Pending and closed orders go to separate store handlers.
-            if (NorenStores.userData.UserPrivilege == MilaBex.NorenConstants.UserPrev.DLR)
+            if (NorenStores.userData.UserPrivilege == MilaBex.NorenConstants.UserPrev.DEALER)
             {
                 ReqBroker.GetAllGTTClosedOrderForDealer(GttKeys.DealerClosed + NorenStores.userData.LoggedInUser, NorenStores.GttStore.OnGttClosedOrders, "-");
                 ReqBroker.GetAllGTTPendingOrderForDealer(GttKeys.DealerPending + NorenStores.userData.LoggedInUser, NorenStores.GttStore.OnGttPendingOrders, "-");

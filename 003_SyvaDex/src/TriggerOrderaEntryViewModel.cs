@@ -470,11 +470,11 @@ namespace SyvaDex
                     {
                         // Modify mode asks for the product list with the first flag false. New
                         // entry passes true.
-                        ProdList = NorenStores.userData.GetProducts(_exchange, UFTConstants.OrderMode.InitOrder, false, false, false, string.Empty);
+                        ProdList = NorenStores.userData.GetProductTypes(_exchange, UFTConstants.OrderMode.InitOrder, false, false, false, string.Empty);
                     }
                     else
                     {
-                        ProdList = NorenStores.userData.GetProducts(_exchange, UFTConstants.OrderMode.InitOrder, true, false, false, string.Empty);
+                        ProdList = NorenStores.userData.GetProductTypes(_exchange, UFTConstants.OrderMode.InitOrder, true, false, false, string.Empty);
                     }
                     OrderTypes = new ObservableCollection<string>(NorenStores.userData.GetOrderTypes(UFTConstants.OrderMode.InitOrder, _exchange, string.Empty));
                     if (OrderTypes.Contains(ConstantsApp.def.Brsg))
@@ -498,7 +498,7 @@ namespace SyvaDex
                     // its own change event.
                     if (TransTypes.Count > 0)
                         selectedTransType = TransTypes[0];
-                    triggerOrderWin?.ClientIdCombo.SetExchange(_exchange);
+                    triggerOrderWin?.ClientSearch.SetExchange(_exchange);
                     SetPcodeList(_exchange, null, null);
                     ExchPcodeList = NorenStores.entityStore.GetDealers(_exchange);
                     if (ExchPcodeList.Count > 0)
@@ -1501,7 +1501,7 @@ namespace SyvaDex
             expLeg2 = String.Empty;
             Exchange = String.Empty;
             Token = string.Empty;
-            triggerOrderWin.ScripSearch.ClearScrip();
+            triggerOrderWin.ScripSearch.ResetWatchScrip();
             triggerOrderWin.UC_EditText_DiscQty.IsTabStop = UFT_Helper.IsMarketWatchKeyBoardSettingEnable() ? false : true;
             try
             {
@@ -1519,7 +1519,7 @@ namespace SyvaDex
                     if (UFT_Helper.IsAutoSquareOffEnabled() && !NorenStores.entityStore.IsChannelAvailable)
                     {
                         AccountId = string.Empty;
-                        triggerOrderWin.ClientIdCombo.ClearClientId();
+                        triggerOrderWin.ClientSearch.ClearClientId();
                     }
                     else
                     {
@@ -1618,7 +1618,7 @@ namespace SyvaDex
             DateValidate(triggerOrderWin.ValidTillDatePicker, IsModifyMode);
             // The account is chosen for the exchange and side after EntryMode has set the side.
             AccountId = NorenStores.entityStore.GetClientIdForExchange(Exchange, GetSideValue());
-            triggerOrderWin.ClientIdCombo.SetClientId(AccountId, true, Exchange);
+            triggerOrderWin.ClientSearch.SetClientId(AccountId, true, Exchange);
             SetPcodeList(Exchange, AccountId, null);
             triggerOrderWin.UC_EditText_DiscQty.Text = "0";
             triggerOrderWin.QuantityBox.Focus();
@@ -1725,7 +1725,7 @@ namespace SyvaDex
             // exchange pcode.
             if (AlItm.CustFirm == ConstantsApp.def.Bgrf)
             {
-                triggerOrderWin.ClientIdCombo.SetClientId(AlItm.AccId, false, Exchange);
+                triggerOrderWin.ClientSearch.SetClientId(AlItm.AccId, false, Exchange);
                 triggerOrderWin.ClientRadioButton.IsChecked = true;
                 if (AlItm.PatricId == ConstantsApp.def.Brnh)
                 {
@@ -1766,7 +1766,7 @@ namespace SyvaDex
 
             if (accId == null)
             {
-                srcCustFirm = NorenStores.entityStore.GetClientDealerList(exch, triggerOrderWin.ClientIdCombo.ClientId());
+                srcCustFirm = NorenStores.entityStore.GetClientDealerList(exch, triggerOrderWin.ClientSearch.ClientId());
             }
             else
             {
@@ -1869,7 +1869,7 @@ namespace SyvaDex
             {
                 case UFTConstants.xf.et4:
                     {
-                        ProdList = NorenStores.userData.GetProducts(_exchange, UFTConstants.OrderMode.InitOrder, true, false, false, string.Empty);
+                        ProdList = NorenStores.userData.GetProductTypes(_exchange, UFTConstants.OrderMode.InitOrder, true, false, false, string.Empty);
                         OE_Color = UFTConstants.BuyColor;
                         PlaceBtnText = ConstantsApp.def.Brmv;
                         IsBuy = true;
@@ -1881,7 +1881,7 @@ namespace SyvaDex
                         if (triggerOrderWin != null)
                         {
                             triggerOrderWin.ScripSearch.SetScrip(Exchange, Token, true);
-                            triggerOrderWin.ClientIdCombo.SetClientId(AccountId, true, Exchange);
+                            triggerOrderWin.ClientSearch.SetClientId(AccountId, true, Exchange);
                             SetPcodeList(Exchange, AccountId, null);
                         }
 
@@ -1899,7 +1899,7 @@ namespace SyvaDex
                     }
                 case UFTConstants.xf.et0:
                     {
-                        ProdList = NorenStores.userData.GetProducts(_exchange, UFTConstants.OrderMode.InitOrder, true, false, false, string.Empty);
+                        ProdList = NorenStores.userData.GetProductTypes(_exchange, UFTConstants.OrderMode.InitOrder, true, false, false, string.Empty);
                         OE_Color = UFTConstants.SellColor;
                         PlaceBtnText = ConstantsApp.def.Brms;
                         IsBuy = false;
@@ -1912,7 +1912,7 @@ namespace SyvaDex
                             // A sell on an auction scrip calls SetScrip with false in the last
                             // argument.
                             triggerOrderWin.ScripSearch.SetScrip(Exchange, Token, !showAucNum);
-                            triggerOrderWin.ClientIdCombo.SetClientId(AccountId, true, Exchange);
+                            triggerOrderWin.ClientSearch.SetClientId(AccountId, true, Exchange);
                             SetPcodeList(Exchange, AccountId, null);
                         }
 
@@ -1934,7 +1934,7 @@ namespace SyvaDex
                     }
                 case UFTConstants.xf.et2:
                     {
-                        ProdList = NorenStores.userData.GetProducts(_exchange, UFTConstants.OrderMode.InitOrder, false, false, false, string.Empty);
+                        ProdList = NorenStores.userData.GetProductTypes(_exchange, UFTConstants.OrderMode.InitOrder, false, false, false, string.Empty);
                         OE_Color = UFTConstants.BuyColor;
                         PlaceBtnText = ConstantsApp.def.Brjv;
                         IsBuy = true;
@@ -1946,7 +1946,7 @@ namespace SyvaDex
                             // In modify modes the client id is cleared and the scrip and account
                             // combos are set to their modify state, so the account cannot be
                             // changed here.
-                            triggerOrderWin.ClientIdCombo.SetClientId(string.Empty, false, Exchange);
+                            triggerOrderWin.ClientSearch.SetClientId(string.Empty, false, Exchange);
                             triggerOrderWin.ScripSearch.SetScrip(Exchange, Token, false);
                             SetPcodeList(Exchange, string.Empty, null);
                         }
@@ -1973,7 +1973,7 @@ namespace SyvaDex
 
                 case UFTConstants.xf.et3:
                     {
-                        ProdList = NorenStores.userData.GetProducts(_exchange, UFTConstants.OrderMode.InitOrder, false, false, false, string.Empty);
+                        ProdList = NorenStores.userData.GetProductTypes(_exchange, UFTConstants.OrderMode.InitOrder, false, false, false, string.Empty);
                         OE_Color = UFTConstants.SellColor;
                         PlaceBtnText = ConstantsApp.def.Brjv;
                         IsBuy = false;
@@ -1982,7 +1982,7 @@ namespace SyvaDex
                         RemarkEnabled = false;
                         if (triggerOrderWin != null)
                         {
-                            triggerOrderWin.ClientIdCombo.SetClientId(string.Empty, false, Exchange);
+                            triggerOrderWin.ClientSearch.SetClientId(string.Empty, false, Exchange);
                             triggerOrderWin.ScripSearch.SetScrip(Exchange, Token, false);
                             SetPcodeList(Exchange, string.Empty, null);
                         }
@@ -2125,7 +2125,7 @@ namespace SyvaDex
                 }
                 else
                 {
-                    Msg.AcctId = triggerOrderWin.ClientIdCombo.ClientId();
+                    Msg.AcctId = triggerOrderWin.ClientSearch.ClientId();
                 }
                 Msg.ExchSeg = Exchange;
                 // Only Bgfm takes the trans type from the selector. Other exchanges derive it from
@@ -2211,7 +2211,7 @@ namespace SyvaDex
                 // The exchange, token and symbol of the alert come from the search box's current
                 // item. The legs use Symbol and Exchange from the form. Precision and multiplier
                 // are read from this item without a null check.
-                MarketWatchItem currentMWItem = triggerOrderWin.ScripSearch.GetCurrentMWItemWithLtpUpdated();
+                MarketWatchItem currentMWItem = triggerOrderWin.ScripSearch.GetSelectedItem();
                 OiCreation Msg = new OiCreation();
                 Msg.SrcUserId = NorenStores.userData.LoggedInUser;
                 Msg.AlName = getOcoAlert(OcoSelectedAlert, OCOSelectedCondition);
@@ -2292,7 +2292,7 @@ namespace SyvaDex
                 }
                 else
                 {
-                    Msg.PlaceOrderParams.AcctId = triggerOrderWin.ClientIdCombo.ClientId();
+                    Msg.PlaceOrderParams.AcctId = triggerOrderWin.ClientSearch.ClientId();
                     Msg.PlaceOrderParams.CustFirm = ConstantsApp.def.Bgrf;
                     // The Brnh and Brmx selections are sent as the fixed ids Brnh and Bgsb. This
                     // mirrors the reverse mapping in SetPcodeList and PopulateEntryWindow. Any
@@ -2347,7 +2347,7 @@ namespace SyvaDex
                 }
                 else
                 {
-                    Msg.PlaceOrderParamsLeg2.AcctId = triggerOrderWin.ClientIdCombo.ClientId();
+                    Msg.PlaceOrderParamsLeg2.AcctId = triggerOrderWin.ClientSearch.ClientId();
                     Msg.PlaceOrderParamsLeg2.CustFirm = ConstantsApp.def.Bgrf;
                     if (selectedPcode == ConstantsApp.def.Brnh)
                     {
@@ -2404,7 +2404,7 @@ namespace SyvaDex
 
             if (ExistsMustHaveValue() == true)
             {
-                MarketWatchItem currentMWItem = triggerOrderWin.ScripSearch.GetCurrentMWItemWithLtpUpdated();
+                MarketWatchItem currentMWItem = triggerOrderWin.ScripSearch.GetSelectedItem();
                 OiCreation Msg = new OiCreation();
                 Msg.SrcUserId = NorenStores.userData.LoggedInUser;
                 // The alert name is the combination of the chosen alert type and condition, mapped
@@ -2466,7 +2466,7 @@ namespace SyvaDex
                 }
                 else
                 {
-                    Msg.PlaceOrderParams.AcctId = triggerOrderWin.ClientIdCombo.ClientId();
+                    Msg.PlaceOrderParams.AcctId = triggerOrderWin.ClientSearch.ClientId();
                     Msg.PlaceOrderParams.CustFirm = ConstantsApp.def.Bgrf;
                     if (selectedPcode == ConstantsApp.def.Brnh)
                     {
@@ -2514,12 +2514,12 @@ namespace SyvaDex
             {
                 bShowDefaultBtn = true;
                 triggerOrderWin.PriceBox.Text = String.Empty;
-                triggerOrderWin.OwnerWindow.Close();
+                triggerOrderWin.OrderEntry.Close();
 
                 if (UFT_Helper.IsAutoSquareOffEnabled())
                 {
                     AccountId = string.Empty;
-                    triggerOrderWin.ClientIdCombo.ClearClientId();
+                    triggerOrderWin.ClientSearch.ClearClientId();
                 }
             }
             else
@@ -2532,14 +2532,14 @@ namespace SyvaDex
                     // than set to one that cannot be used.
                     if (string.IsNullOrEmpty(clientId) || !NorenStores.entityStore.IsChannelAvailable)
                     {
-                        triggerOrderWin.ClientIdCombo.ClearClientId();
+                        triggerOrderWin.ClientSearch.ClearClientId();
                     }
                     else
                     {
-                        triggerOrderWin.ClientIdCombo.SetClientId(clientId, true, Exchange);
+                        triggerOrderWin.ClientSearch.SetClientId(clientId, true, Exchange);
                         SetPcodeList(Exchange, clientId, null);
                     }
-                    triggerOrderWin.ClientIdCombo.RefreshAccountNumber();
+                    triggerOrderWin.ClientSearch.RefreshAccountNumber();
                 }
                 UFT_Helper.RunOnStaThreadWhenReady.Invoke(1000, new Action(ResetOrderWindow));
             }
@@ -2555,7 +2555,7 @@ namespace SyvaDex
             bool isOCOMktOrderType = false;
             bool isMktOrderType = false;
 
-            if (DataValidator.IsValidQty(triggerOrderWin.OcoQuantityBox.Text, CurrentScrip.ScripInfo, triggerOrderWin.OcoQuantityBox, triggerOrderWin.OwnerWindow, ConstantsApp.def.Brno) == false)
+            if (DataValidator.IsValidQty(triggerOrderWin.OcoQuantityBox.Text, CurrentScrip.ScripInfo, triggerOrderWin.OcoQuantityBox, triggerOrderWin.OrderEntry, ConstantsApp.def.Brno) == false)
                 return false;
 
             // isOCOMktOrderType is true for leg-two types that carry a limit price, so only those
@@ -2568,34 +2568,34 @@ namespace SyvaDex
             }
 
             if (isOCOMktOrderType == true
-                && DataValidator.ValidatePrice(triggerOrderWin.OcoPriceBox.Text, CurrentScrip.ScripInfo, triggerOrderWin.OcoPriceBox, triggerOrderWin.OwnerWindow, ConstantsApp.def.cpt) == false)
+                && DataValidator.ValidatePrice(triggerOrderWin.OcoPriceBox.Text, CurrentScrip.ScripInfo, triggerOrderWin.OcoPriceBox, triggerOrderWin.OrderEntry, ConstantsApp.def.cpt) == false)
                 return false;
 
             if (OcoSelectedOrderType == ConstantsApp.def.cqb || OcoSelectedOrderType == ConstantsApp.def.clq2)
             {
                 if (SelectedOrderDur == ConstantsApp.def.Brrj2)
                 {
-                    UFT_Helper.ShowMessageBox(triggerOrderWin.OwnerWindow, ConstantsApp.def.cwg, $"{Exchange}{ConstantsApp.def.Bgsb}{OcoSelectedOrderType}{ConstantsApp.def.Bgrt}{SelectedOrderDur}", NorenConstants.IconType.Error);
+                    UFT_Helper.ShowMessageBox(triggerOrderWin.OrderEntry, ConstantsApp.def.cwg, $"{Exchange}{ConstantsApp.def.Bgsb}{OcoSelectedOrderType}{ConstantsApp.def.Bgrt}{SelectedOrderDur}", NorenConstants.IconType.Error);
                     return false;
                 }
-                if (DataValidator.ValidatePrice(triggerOrderWin.OcoTriggerPriceBox.Text, CurrentScrip.ScripInfo, triggerOrderWin.OcoTriggerPriceBox, triggerOrderWin.OwnerWindow, ConstantsApp.def.cwh) == false)
+                if (DataValidator.ValidatePrice(triggerOrderWin.OcoTriggerPriceBox.Text, CurrentScrip.ScripInfo, triggerOrderWin.OcoTriggerPriceBox, triggerOrderWin.OrderEntry, ConstantsApp.def.cwh) == false)
                     return false;
                 if (OcoSelectedOrderType == ConstantsApp.def.cqb
-                    && DataValidator.ValidateTriggerPrice(IsBuy, triggerOrderWin.OcoTriggerPriceBox.Text, triggerOrderWin.OcoPriceBox.Text, CurrentScrip.ScripInfo, triggerOrderWin.OcoTriggerPriceBox, triggerOrderWin.OwnerWindow) == false)
+                    && DataValidator.ValidateTriggerPrice(IsBuy, triggerOrderWin.OcoTriggerPriceBox.Text, triggerOrderWin.OcoPriceBox.Text, CurrentScrip.ScripInfo, triggerOrderWin.OcoTriggerPriceBox, triggerOrderWin.OrderEntry) == false)
                     return false;
             }
 
-            if (DataValidator.ValidateDisclosedQty(CurrentScrip.ScripInfo, triggerOrderWin.UC_EditText_OcoDiscQty.Text, triggerOrderWin.OcoQuantityBox.Text, triggerOrderWin.UC_EditText_OcoDiscQty, triggerOrderWin.OwnerWindow) == false)
+            if (DataValidator.ValidateDisclosedQty(CurrentScrip.ScripInfo, triggerOrderWin.UC_EditText_OcoDiscQty.Text, triggerOrderWin.OcoQuantityBox.Text, triggerOrderWin.UC_EditText_OcoDiscQty, triggerOrderWin.OrderEntry) == false)
                 return false;
             if (OcoSelectedOrderType == ConstantsApp.def.cqb || OcoSelectedOrderType == ConstantsApp.def.clq2)
             {
-                if (DataValidator.IsValidReplyPriceFromRange(triggerOrderWin.OcoTriggerPriceBox.Text, CurrentScrip, triggerOrderWin.OcoTriggerPriceBox, triggerOrderWin.OwnerWindow, ConstantsApp.def.cwh) == false)
+                if (DataValidator.IsValidReplyPriceFromRange(triggerOrderWin.OcoTriggerPriceBox.Text, CurrentScrip, triggerOrderWin.OcoTriggerPriceBox, triggerOrderWin.OrderEntry, ConstantsApp.def.cwh) == false)
                     return false;
             }
             if (isOCOMktOrderType == true ||
                 (OcoSelectedOrderType == ConstantsApp.def.Brsg))
             {
-                if (DataValidator.IsValidReplyPriceFromRange(triggerOrderWin.OcoPriceBox.Text, CurrentScrip, triggerOrderWin.OcoPriceBox, triggerOrderWin.OwnerWindow, ConstantsApp.def.cpt) == false)
+                if (DataValidator.IsValidReplyPriceFromRange(triggerOrderWin.OcoPriceBox.Text, CurrentScrip, triggerOrderWin.OcoPriceBox, triggerOrderWin.OrderEntry, ConstantsApp.def.cpt) == false)
                     return false;
             }
             ////OCO-Value Validation
@@ -2614,12 +2614,12 @@ namespace SyvaDex
             // are always validated as a quantity.
             if (triggerOrderWin.UC_EditText_OcoValue.IsSymbolTrigger)
             {
-                if (isMktOrderType == true && DataValidator.ValidatePrice(OCOValue, CurrentScrip.ScripInfo, triggerOrderWin.UC_EditText_OcoValue, triggerOrderWin.OwnerWindow, ConstantsApp.def.clg) == false)
+                if (isMktOrderType == true && DataValidator.ValidatePrice(OCOValue, CurrentScrip.ScripInfo, triggerOrderWin.UC_EditText_OcoValue, triggerOrderWin.OrderEntry, ConstantsApp.def.clg) == false)
                     return false;
             }
             else
             {
-                if (DataValidator.IsValidQty(OCOValue, CurrentScrip.ScripInfo, triggerOrderWin.UC_EditText_OcoValue, triggerOrderWin.OwnerWindow, ConstantsApp.def.Brno) == false)
+                if (DataValidator.IsValidQty(OCOValue, CurrentScrip.ScripInfo, triggerOrderWin.UC_EditText_OcoValue, triggerOrderWin.OrderEntry, ConstantsApp.def.Brno) == false)
                     return false;
             }
 
@@ -2637,7 +2637,7 @@ namespace SyvaDex
             // the client-id and the Exch_Pcode checks.
             if (IsCli == true)
             {
-                if (triggerOrderWin.ClientIdCombo.ValidateClientId(triggerOrderWin.OwnerWindow) == false)
+                if (triggerOrderWin.ClientSearch.ValidateClientId(triggerOrderWin.OrderEntry) == false)
                 {
                     return false;
                 }
@@ -2647,35 +2647,35 @@ namespace SyvaDex
             {
                 if (string.IsNullOrEmpty(Exch_Pcode))
                 {
-                    UFT_Helper.ShowMessageBox(triggerOrderWin.OwnerWindow, ConstantsApp.def.cwx, ConstantsApp.def.Bgfn, NorenConstants.IconType.Error);
+                    UFT_Helper.ShowMessageBox(triggerOrderWin.OrderEntry, ConstantsApp.def.cwx, ConstantsApp.def.Bgfn, NorenConstants.IconType.Error);
                     return false;
                 }
             }
 
             //Check Exchange
-            if (triggerOrderWin.ScripSearch.ValidateExchange(triggerOrderWin.OwnerWindow, ConstantsApp.def.cik) == false)
+            if (triggerOrderWin.ScripSearch.Validate(triggerOrderWin.OrderEntry, ConstantsApp.def.cik) == false)
             {
                 return false;
             }
 
             if (CurrentScrip == null)
             {
-                triggerOrderWin.ScripSearch.ClearScrip();
-                UFT_Helper.ShowMessageBox(triggerOrderWin.OwnerWindow, ConstantsApp.def.cwx, ConstantsApp.def.cik, NorenConstants.IconType.Error);
+                triggerOrderWin.ScripSearch.ResetWatchScrip();
+                UFT_Helper.ShowMessageBox(triggerOrderWin.OrderEntry, ConstantsApp.def.cwx, ConstantsApp.def.cik, NorenConstants.IconType.Error);
                 return false;
             }
 
             if (string.IsNullOrEmpty(SelectedOrderType) && !showAucNum)
             {
                 triggerOrderWin.OrderTypeComboBox.Focus();
-                UFT_Helper.ShowMessageBox(triggerOrderWin.OwnerWindow, ConstantsApp.def.cwx, ConstantsApp.def.Bgeh, NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(triggerOrderWin.OrderEntry, ConstantsApp.def.cwx, ConstantsApp.def.Bgeh, NorenConstants.IconType.Error);
                 return false;
             }
 
             if (string.IsNullOrEmpty(SelectedProduct))
             {
                 triggerOrderWin.ProductCombo.Focus();
-                UFT_Helper.ShowMessageBox(triggerOrderWin.OwnerWindow, ConstantsApp.def.cwx, ConstantsApp.def.Bgrd, NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(triggerOrderWin.OrderEntry, ConstantsApp.def.cwx, ConstantsApp.def.Bgrd, NorenConstants.IconType.Error);
                 return false;
             }
 
@@ -2690,12 +2690,12 @@ namespace SyvaDex
             {
                 if (CurrentScrip != null && CurrentScrip.ScripInfo.OptionType != ConstantsApp.def.Brsg)
                 {
-                    UFT_Helper.ShowMessageBox(triggerOrderWin.OwnerWindow, ConstantsApp.def.cwx, ConstantsApp.def.Bgik, NorenConstants.IconType.Error);
+                    UFT_Helper.ShowMessageBox(triggerOrderWin.OrderEntry, ConstantsApp.def.cwx, ConstantsApp.def.Bgik, NorenConstants.IconType.Error);
                     return false;
                 }
             }
 
-            if (DataValidator.IsValidQty(triggerOrderWin.QuantityBox.Text, CurrentScrip.ScripInfo, triggerOrderWin.QuantityBox, triggerOrderWin.OwnerWindow, ConstantsApp.def.Brno) == false)
+            if (DataValidator.IsValidQty(triggerOrderWin.QuantityBox.Text, CurrentScrip.ScripInfo, triggerOrderWin.QuantityBox, triggerOrderWin.OrderEntry, ConstantsApp.def.Brno) == false)
                 return false;
             // Despite its name, isMktOrderType is true for every order type that carries its own
             // limit price, meaning anything other than cqw, Brsg and clq2. Only those types get
@@ -2706,7 +2706,7 @@ namespace SyvaDex
                 isMktOrderType = true;
             }
             if (isMktOrderType == true &&
-                DataValidator.ValidatePrice(triggerOrderWin.PriceBox.Text, CurrentScrip.ScripInfo, triggerOrderWin.PriceBox, triggerOrderWin.OwnerWindow, ConstantsApp.def.cpt) == false)
+                DataValidator.ValidatePrice(triggerOrderWin.PriceBox.Text, CurrentScrip.ScripInfo, triggerOrderWin.PriceBox, triggerOrderWin.OrderEntry, ConstantsApp.def.cpt) == false)
                 return false;
 
             // Trigger-price types (cqb, clq2) are refused with the Brrj2 duration before any price
@@ -2715,30 +2715,30 @@ namespace SyvaDex
             {
                 if (SelectedOrderDur == ConstantsApp.def.Brrj2)
                 {
-                    UFT_Helper.ShowMessageBox(triggerOrderWin.OwnerWindow, ConstantsApp.def.cwg, $"{Exchange}{ConstantsApp.def.Bgsb}{SelectedOrderType}{ConstantsApp.def.Bgrt}{SelectedOrderDur}", NorenConstants.IconType.Error);
+                    UFT_Helper.ShowMessageBox(triggerOrderWin.OrderEntry, ConstantsApp.def.cwg, $"{Exchange}{ConstantsApp.def.Bgsb}{SelectedOrderType}{ConstantsApp.def.Bgrt}{SelectedOrderDur}", NorenConstants.IconType.Error);
                     return false;
                 }
-                if (DataValidator.ValidatePrice(triggerOrderWin.TriggerPriceBox.Text, CurrentScrip.ScripInfo, triggerOrderWin.TriggerPriceBox, triggerOrderWin.OwnerWindow, ConstantsApp.def.cwh) == false)
+                if (DataValidator.ValidatePrice(triggerOrderWin.TriggerPriceBox.Text, CurrentScrip.ScripInfo, triggerOrderWin.TriggerPriceBox, triggerOrderWin.OrderEntry, ConstantsApp.def.cwh) == false)
                     return false;
                 // The check of trigger against limit price for the side applies only to cqb,
                 // because clq2 sends a zero limit price.
                 if (SelectedOrderType == ConstantsApp.def.cqb
-                    && DataValidator.ValidateTriggerPrice(IsBuy, triggerOrderWin.TriggerPriceBox.Text, triggerOrderWin.PriceBox.Text, CurrentScrip.ScripInfo, triggerOrderWin.TriggerPriceBox, triggerOrderWin.OwnerWindow) == false)
+                    && DataValidator.ValidateTriggerPrice(IsBuy, triggerOrderWin.TriggerPriceBox.Text, triggerOrderWin.PriceBox.Text, CurrentScrip.ScripInfo, triggerOrderWin.TriggerPriceBox, triggerOrderWin.OrderEntry) == false)
                     return false;
             }
 
-            if (DataValidator.ValidateDisclosedQty(CurrentScrip.ScripInfo, triggerOrderWin.UC_EditText_DiscQty.Text, triggerOrderWin.QuantityBox.Text, triggerOrderWin.UC_EditText_DiscQty, triggerOrderWin.OwnerWindow) == false)
+            if (DataValidator.ValidateDisclosedQty(CurrentScrip.ScripInfo, triggerOrderWin.UC_EditText_DiscQty.Text, triggerOrderWin.QuantityBox.Text, triggerOrderWin.UC_EditText_DiscQty, triggerOrderWin.OrderEntry) == false)
                 return false;
 
             if (SelectedOrderType == ConstantsApp.def.cqb || SelectedOrderType == ConstantsApp.def.clq2)
             {
-                if (DataValidator.IsValidReplyPriceFromRange(triggerOrderWin.TriggerPriceBox.Text, CurrentScrip, triggerOrderWin.TriggerPriceBox, triggerOrderWin.OwnerWindow, ConstantsApp.def.cwh) == false)
+                if (DataValidator.IsValidReplyPriceFromRange(triggerOrderWin.TriggerPriceBox.Text, CurrentScrip, triggerOrderWin.TriggerPriceBox, triggerOrderWin.OrderEntry, ConstantsApp.def.cwh) == false)
                     return false;
             }
 
             if (isMktOrderType == true || (SelectedOrderType == ConstantsApp.def.Brsg))
             {
-                if (DataValidator.IsValidReplyPriceFromRange(triggerOrderWin.PriceBox.Text, CurrentScrip, triggerOrderWin.PriceBox, triggerOrderWin.OwnerWindow, ConstantsApp.def.cpt) == false)
+                if (DataValidator.IsValidReplyPriceFromRange(triggerOrderWin.PriceBox.Text, CurrentScrip, triggerOrderWin.PriceBox, triggerOrderWin.OrderEntry, ConstantsApp.def.cpt) == false)
                     return false;
             }
             return true;
@@ -2757,7 +2757,7 @@ namespace SyvaDex
             }
             // The exchange was already checked in ValidateBasic, so this second check repeats it
             // with the same message.
-            if (triggerOrderWin.ScripSearch.ValidateExchange(triggerOrderWin.OwnerWindow, ConstantsApp.def.cik) == false)
+            if (triggerOrderWin.ScripSearch.Validate(triggerOrderWin.OrderEntry, ConstantsApp.def.cik) == false)
             {
                 return false;
             }
@@ -2765,7 +2765,7 @@ namespace SyvaDex
             if (string.IsNullOrEmpty(SelectedCondition))
             {
                 triggerOrderWin.ConditionTypeComboBox.Focus();
-                UFT_Helper.ShowMessageBox(triggerOrderWin.OwnerWindow, ConstantsApp.def.cwg, ConstantsApp.def.cqg3, NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(triggerOrderWin.OrderEntry, ConstantsApp.def.cwg, ConstantsApp.def.cqg3, NorenConstants.IconType.Error);
                 return false;
             }
 
@@ -2773,7 +2773,7 @@ namespace SyvaDex
             if (string.IsNullOrEmpty(SelectAlert))
             {
                 triggerOrderWin.AlertTypeComboBox.Focus();
-                UFT_Helper.ShowMessageBox(triggerOrderWin.OwnerWindow, ConstantsApp.def.cwg, ConstantsApp.def.Bgez, NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(triggerOrderWin.OrderEntry, ConstantsApp.def.cwg, ConstantsApp.def.Bgez, NorenConstants.IconType.Error);
                 return false;
             }
 
@@ -2782,7 +2782,7 @@ namespace SyvaDex
             if (!IsDay && !IsGTT)
             {
                 triggerOrderWin.DayRadioButton.Focus();
-                UFT_Helper.ShowMessageBox(triggerOrderWin.OwnerWindow, ConstantsApp.def.cwg, ConstantsApp.def.Bgsx, NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(triggerOrderWin.OrderEntry, ConstantsApp.def.cwg, ConstantsApp.def.Bgsx, NorenConstants.IconType.Error);
                 return false;
             }
 
@@ -2797,7 +2797,7 @@ namespace SyvaDex
             if (SelectAlert == ConstantsApp.def.Brrt && DataValidator.IsValidPrice(Value, CurrentScrip.ScripInfo) == false)
             {
                 triggerOrderWin.UC_EditText_Value.Focus();
-                UFT_Helper.ShowMessageBox(triggerOrderWin.OwnerWindow, ConstantsApp.def.cwx, ConstantsApp.def.cpj3, NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(triggerOrderWin.OrderEntry, ConstantsApp.def.cwx, ConstantsApp.def.cpj3, NorenConstants.IconType.Error);
                 return false;
             }
 
@@ -2812,7 +2812,7 @@ namespace SyvaDex
             // validated as a quantity, and every other alert only needs to be a number.
             if (triggerOrderWin.UC_EditText_Value.IsSymbolTrigger)
             {
-                if (isMktOrderType == true && DataValidator.ValidatePrice(Value, CurrentScrip.ScripInfo, triggerOrderWin.UC_EditText_Value, triggerOrderWin.OwnerWindow, ConstantsApp.def.clg) == false)
+                if (isMktOrderType == true && DataValidator.ValidatePrice(Value, CurrentScrip.ScripInfo, triggerOrderWin.UC_EditText_Value, triggerOrderWin.OrderEntry, ConstantsApp.def.clg) == false)
                     return false;
             }
             else if (SelectAlert != ConstantsApp.def.Brly)
@@ -2820,13 +2820,13 @@ namespace SyvaDex
                 if (DataValidator.IsValidNumber(Value) == false)
                 {
                     triggerOrderWin.UC_EditText_Value.Focus();
-                    UFT_Helper.ShowMessageBox(triggerOrderWin.OwnerWindow, ConstantsApp.def.cwx, ConstantsApp.def.cpj3, NorenConstants.IconType.Error);
+                    UFT_Helper.ShowMessageBox(triggerOrderWin.OrderEntry, ConstantsApp.def.cwx, ConstantsApp.def.cpj3, NorenConstants.IconType.Error);
                     return false;
                 }
             }
             else
             {
-                if (DataValidator.IsValidQty(Value, CurrentScrip.ScripInfo, triggerOrderWin.UC_EditText_Value, triggerOrderWin.OwnerWindow, ConstantsApp.def.clg) == false)
+                if (DataValidator.IsValidQty(Value, CurrentScrip.ScripInfo, triggerOrderWin.UC_EditText_Value, triggerOrderWin.OrderEntry, ConstantsApp.def.clg) == false)
                     return false;
             }
 
@@ -2837,7 +2837,7 @@ namespace SyvaDex
                 // date box with no date chosen.
                 if (string.IsNullOrEmpty(ValidityTime.ToString()))
                 {
-                    UFT_Helper.ShowMessageBox(triggerOrderWin.OwnerWindow, ConstantsApp.def.cwx, ConstantsApp.def.Bgol, NorenConstants.IconType.Error);
+                    UFT_Helper.ShowMessageBox(triggerOrderWin.OrderEntry, ConstantsApp.def.cwx, ConstantsApp.def.Bgol, NorenConstants.IconType.Error);
                     return false;
                 }
                 if (IsModifyMode)
@@ -2848,7 +2848,7 @@ namespace SyvaDex
                     // PopulateEntryWindow(ScripAlItems, ...) having set it.
                     if (ValidityTime < currentScripAlItem.ValidityTime && ValidityTime == DateTime.Today)
                     {
-                        UFT_Helper.ShowMessageBox(triggerOrderWin.OwnerWindow, ConstantsApp.def.cwx, ConstantsApp.def.Bgoi, NorenConstants.IconType.Error);
+                        UFT_Helper.ShowMessageBox(triggerOrderWin.OrderEntry, ConstantsApp.def.cwx, ConstantsApp.def.Bgoi, NorenConstants.IconType.Error);
                         return false;
                     }
                 }
@@ -2978,7 +2978,7 @@ namespace SyvaDex
             if (triggerOrderWin != null)
             {
                 CurrentScrip = null;
-                MarketWatchItem mtItm = triggerOrderWin.ScripSearch.GetCurrentMWItemWithLtpUpdated();
+                MarketWatchItem mtItm = triggerOrderWin.ScripSearch.GetSelectedItem();
                 if (mtItm != null)
                 {
                     Symbol = mtItm.Trading_Symbol;
@@ -3060,8 +3060,8 @@ namespace SyvaDex
         }
         internal void Mm_LoadAlertWindow()
         {
-            string accId = triggerOrderWin.ClientIdCombo.ClientId();
-            triggerOrderWin.ClientIdCombo.SetClientId(accId, Exchange);
+            string accId = triggerOrderWin.ClientSearch.ClientId();
+            triggerOrderWin.ClientSearch.SetClientId(accId, Exchange);
             SetPcodeList(Exchange, accId, null);
         }
 
@@ -3107,7 +3107,7 @@ namespace SyvaDex
         {
             bShowDefaultBtn = true;
             UTF_EditBox edtTxt = NorenStores.settingsStore.GetValue(UFTConstants.FocusPriceKey, true) ? triggerOrderWin.PriceBox : triggerOrderWin.QuantityBox;
-            System.Windows.Input.FocusManager.SetFocusedElement(triggerOrderWin.OwnerWindow, edtTxt);
+            System.Windows.Input.FocusManager.SetFocusedElement(triggerOrderWin.OrderEntry, edtTxt);
             System.Windows.Input.Keyboard.Focus(edtTxt);
             edtTxt.Clear();
         }

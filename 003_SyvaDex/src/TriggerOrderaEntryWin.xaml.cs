@@ -38,11 +38,11 @@ namespace SyvaDex
             ViewModel.Symbol = "";
             NorenStores.triggerOrderEntryViewModel.aarn(this);
 
-            ScripSearch.mpu(NorenStores.scripsDb);
+            ScripSearch.SetOkName(NorenStores.scripsDb);
             ScripSearch.mle(ViewModel.aarm);
 
-            ClientSearch.mpu(NorenStores.clientsDb);
-            ClientSearch.mjo(this.ViewModel.aaru);
+            ClientSearch.SetOkName(NorenStores.clientsDb);
+            ClientSearch.RegisterValueChangedAction(this.ViewModel.aaru);
 
             // The request runs once per panel construction; nothing in this control waits for its
             // result.

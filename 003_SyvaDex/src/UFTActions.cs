@@ -178,7 +178,7 @@ namespace SyvaDex
             // type 5.
             if (title == n.cor(-184319985))
             {
-                UFT_Helper.ShowMessageBox(owner, title, message, (NorenConstants.IconType)icon);
+                UFT_Helper.ShowMessageBox(owner, title, message, ToNoren(icon, (NorenConstants.IconType)icon));
                 return;
             }
             UFT_Helper.ShowMessageBox(owner, title, message, (NorenConstants.IconType)5);
@@ -186,17 +186,31 @@ namespace SyvaDex
 
         public int ShowMessageBoxDlg(Window owner, string title, string message, ApiConstants.MsgBoxButtons buttons = (ApiConstants.MsgBoxButtons)6, ApiConstants.IconType icon = (ApiConstants.IconType)4, bool flag = true, string extra = "")
         {
-            return UFT_Helper.ShowMessageBox(owner, title, message, (NorenConstants.MsgBoxButtons)buttons, (NorenConstants.IconType)icon, flag, extra);
+            return UFT_Helper.ShowMessageBox(owner, title, message, ToNoren(buttons, (NorenConstants.MsgBoxButtons)buttons), ToNoren(icon, (NorenConstants.IconType)icon), flag, extra);
         }
 
         public int ShowMessageBoxDailog(Window owner, string title, string message, ApiConstants.MsgBoxButtons buttons = (ApiConstants.MsgBoxButtons)6)
         {
-            return UFT_Helper.ShowMessageBox(owner, title, message, buttons, (NorenConstants.IconType)4, true, string.Empty);
+            return UFT_Helper.ShowMessageBox(owner, title, message, ToNoren(buttons, (NorenConstants.MsgBoxButtons)buttons), (NorenConstants.IconType)4, true, string.Empty);
         }
 
         public void AddLog(string title, string message, ApiConstants.LogMsgType msgType = default)
         {
-            UFT_Helper.ShowLogMessage(title, message, msgType);
+            UFT_Helper.ShowLogMessage(title, message, ToNoren(msgType, default(NorenConstants.LogMsgType)));
+        }
+
+        /// <summary>
+        /// The plug-in contract's enums (ApiConstants) are numbered apart from NorenConstants, so a
+        /// value is carried over by its name; a name NorenConstants lacks (or a number the contract
+        /// does not name) gets the fallback.
+        /// </summary>
+        private static TTo ToNoren<TFrom, TTo>(TFrom value, TTo fallback)
+            where TFrom : struct, Enum
+            where TTo : struct, Enum
+        {
+            return Enum.IsDefined(typeof(TFrom), value) && Enum.TryParse(value.ToString(), false, out TTo result)
+                ? result
+                : fallback;
         }
 
         public void NPlug_SaveSettings(string key, object value, object defaultValue)
@@ -286,12 +300,12 @@ namespace SyvaDex
 
         public List<string> GetProductsForExch(string exchange)
         {
-            return NorenStores.userData.ahji(exchange, default(UFTConstants.OrderMode), false, false, false, string.Empty);
+            return NorenStores.userData.GetProductTypes(exchange, default(UFTConstants.OrderMode), false, false, false, string.Empty);
         }
 
         public List<string> GetOrderTypes()
         {
-            return NorenStores.userData.ahjj((UFTConstants.OrderMode)4, string.Empty, string.Empty);
+            return NorenStores.userData.GetOrderTypes((UFTConstants.OrderMode)4, string.Empty, string.Empty);
         }
 
         public string GetProdLibName(string product)
@@ -383,7 +397,7 @@ namespace SyvaDex
                 }
                 else if (pair.Key == n.cor(-184488126))
                 {
-                    alertValue = GeneralConvertor.GetDoubleValue.Invoke(pair.Value);
+                    alertValue = GeneralConvertor.GetDoubleValue(pair.Value);
                 }
                 else if (pair.Key == n.cor(-184488110))
                 {
@@ -671,9 +685,9 @@ namespace SyvaDex
         {
             List<string> groups = new List<string>();
             // The group list is fetched twice, once for the null check and once to copy.
-            if (NorenStores.userData.ajdw() != null)
+            if (NorenStores.userData.get_ClientGroupNames() != null)
             {
-                groups.AddRange(NorenStores.userData.ajdw());
+                groups.AddRange(NorenStores.userData.get_ClientGroupNames());
             }
             return groups;
         }

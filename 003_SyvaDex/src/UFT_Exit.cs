@@ -35,8 +35,8 @@ internal static class UFT_Exit
         
         // Both checkbox states are saved whatever button the user pressed, so the choices carry
         // over to the next prompt.
-        NorenStores.settingsStore.SetValue(UFTConstants.SQROFF_CLOSE_CHECK, popup.GetPopup1YesChecked() );		//Save the user's radio selections
-        NorenStores.settingsStore.SetValue(UFTConstants.SQROFF_CLOSE2_CHECK, popup.GetPopup2YesChecked() );		//save the user's radio selections
+        NorenStores.settingsStore.SetValue(UFTConstants.SQROFF_CLOSE_CHECK, popup.GetPopup1YesChecked(), true);		//Save the user's radio selections
+        NorenStores.settingsStore.SetValue(UFTConstants.SQROFF_CLOSE2_CHECK, popup.GetPopup2YesChecked(), true);		//save the user's radio selections
 				
         return val;
     }
@@ -48,13 +48,11 @@ internal static class UFT_Exit
     {
         try
         {
-            // Order is API, data queues (up to 2000 ms), senders, receivers, optional cache clear,
+            // Order is API, data queues (up to 2000 ms), optional cache clear,
             // then WPF shutdown; any exception is logged and the remaining steps, including
             // Shutdown, are skipped.
             NorenUtils.CloseNorenApi();
             BatchProcessorInstance.CloseAllDataProcessorQ(2000); 
-            NorenStores.SenderCozyInstance?.CloseSenders();
-            NorenStores.ReceiverRTDInstance?.CloseReceivers();
             if (clearCache) NorenStores.basketOrderViewModel.ClearAll(); 
 
             Application.Current.Shutdown();
@@ -192,18 +190,13 @@ internal static class UFT_Exit
         NorenStores.settingsStore.SaveSettings();
         NorenStores.basketOrderViewModel.ClearAll();
 				
-        // Unpinning also happens when the square-off-on-close option is set, not only when the
-        // market watch is pinned.
-        if (SyvaDex.UFT_Stores.MarketWatchStore.mwPinned == true || NorenStores.settingsStore.GetValue(UFTConstants.SQROFF_CLOSE_CHECK, true)) {		//if marketwtch is pinned, unpin it
-            SyvaDex.UFT_Stores.MarketWatchStore.UnpinSelectedMW(); 
-        }
         
         UFT_Helper.ShowLogMessage(NorenResx.GetString("MSG_RESTART_APP"));
         
         UFT_SettingStore.ResetToDefaultSettingsAndSave(); 
         
         //unregister blu 
-        NorenStores.BluRecordEngineInstance.UnRegistrationBlu();
+        NorenStores.bluApiMain?.UnRegistrationBlu();
         
         // Logout is sent before the API and data feeds are closed in TryExitCloseApplication,
         // which is still needed to deliver it.

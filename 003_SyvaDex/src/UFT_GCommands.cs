@@ -1918,7 +1918,7 @@ namespace SyvaDex
             // Any input other than a MarketWatchItem is ignored.
             if (obj is MarketWatchItem mwItem)
             {
-                NorenStores.favScripStore.npl(mwItem);
+                NorenStores.favScripStore.OnFavScripClick(mwItem);
             }
 
 

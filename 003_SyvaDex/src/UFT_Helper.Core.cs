@@ -2,6 +2,7 @@ using System;
 using System.Security.Cryptography;
 using System.Text;
 using static MilaBex.NorenConstants;
+using SyreVex;
 
 namespace SyvaDex;
 
@@ -137,5 +138,15 @@ public static partial class UFT_Helper
     public static bool IsRoleEnabled(string roleKey)
     {
         return !string.IsNullOrEmpty(roleKey) && NorenStores.userData.EnabledSegSet != null && NorenStores.userData.EnabledSegSet.Contains(roleKey);
+    }
+
+    /// <summary>
+    /// Hides the popup and docked windows before a restart; the main window is hidden by the
+    /// caller. Their places were already saved with the settings.
+    /// </summary>
+    public static void ResetWindowStates()
+    {
+        WindowBase.ShowHideWindows(true);
+        UFT_DockWindow.ShowHideWindows(true);
     }
 }

@@ -99,7 +99,7 @@ namespace SyvaDex
             if (TypeName == UI_Languages.UI_CHARTS)
             {
                 NorenChart UFTChart = new NorenChart();
-                object Control = UFTChart.CreateChart(Params);
+                object Control = UFTChart.Add(Params);
                 if (Control is UFT_DockWindow)
                 {
                     InvokeDockWindow(Control as UFT_DockWindow, (Control as UFT_DockWindow).WinCaption.ToString(), null);
@@ -108,7 +108,7 @@ namespace SyvaDex
             else if (TypeName == UI_Languages.UI_VWAP)
             {
                 VWap UFT_VWap = new VWap();
-                object Control = UFT_VWap.CreateVwap(Params);
+                object Control = UFT_VWap.ChartView(Params);
                 if (Control is UFT_DockWindow)
                 {
                     InvokeDockWindow(Control as UFT_DockWindow, (Control as UFT_DockWindow).WinCaption.ToString(), null);
@@ -826,7 +826,7 @@ namespace SyvaDex
                 else
                     NorenStores.triggerOrderEntryViewModel.FillOrderEntry(mws, IsBid);
                 NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.triggerOrderEntryViewModel);
-                DataValidator.SetDefaultQty(IsBid, NorenStores.NorenWindows.triggerOrderEntryWin.txtScrip, NorenStores.NorenWindows.triggerOrderEntryWin.txtQty, mws,
+                DataValidator.SetDefaultQty(IsBid, NorenStores.NorenWindows.triggerOrderEntryWin.PriceBox, NorenStores.NorenWindows.triggerOrderEntryWin.QuantityBox, mws,
                     NorenStores.NorenWindows.orderEntryWindow, true, false);
             }));
         }
@@ -860,7 +860,7 @@ namespace SyvaDex
                 NorenStores.triggerOrderEntryViewModel.FillOrderEntry(obItem);
                 NorenStores.triggerOrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
                 NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.triggerOrderEntryViewModel);
-                DataValidator.SetDefaultQty(IsBid, NorenStores.NorenWindows.triggerOrderEntryWin.txtScrip, NorenStores.NorenWindows.triggerOrderEntryWin.txtQty, obItem.mwItem,
+                DataValidator.SetDefaultQty(IsBid, NorenStores.NorenWindows.triggerOrderEntryWin.PriceBox, NorenStores.NorenWindows.triggerOrderEntryWin.QuantityBox, obItem.mwItem,
                     NorenStores.NorenWindows.orderEntryWindow, true, false);
             }));
         }
@@ -977,7 +977,7 @@ namespace SyvaDex
                 else
                     NorenStores.bracketOrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
                 NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.bracketOrderEntryViewModel);
-                DataValidator.SetDefaultQty(IsBid, NorenStores.NorenWindows.bracketOrderEntry.txtScrip, NorenStores.NorenWindows.bracketOrderEntry.txtQty, mws,
+                DataValidator.SetDefaultQty(IsBid, NorenStores.NorenWindows.bracketOrderEntry.UTF_Price, NorenStores.NorenWindows.bracketOrderEntry.qtyTxtBox, mws,
                     NorenStores.NorenWindows.orderEntryWindow, true, false);
             }));
         }
@@ -1004,7 +1004,7 @@ namespace SyvaDex
                 else
                     NorenStores.bracketOrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
                 NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.bracketOrderEntryViewModel);
-                DataValidator.SetDefaultQty(IsBid, NorenStores.NorenWindows.bracketOrderEntry.txtScrip, NorenStores.NorenWindows.bracketOrderEntry.txtQty, mwItem,
+                DataValidator.SetDefaultQty(IsBid, NorenStores.NorenWindows.bracketOrderEntry.UTF_Price, NorenStores.NorenWindows.bracketOrderEntry.qtyTxtBox, mwItem,
                     NorenStores.NorenWindows.orderEntryWindow, false, false);
             }));
         }
@@ -1030,7 +1030,7 @@ namespace SyvaDex
                 NorenStores.bracketOrderEntryViewModel.FillOrderEntry(obItem);
                 NorenStores.bracketOrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
                 NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.bracketOrderEntryViewModel);
-                DataValidator.FocusPriceOrQty(NorenStores.NorenWindows.bracketOrderEntry.txtScrip, NorenStores.NorenWindows.bracketOrderEntry.txtQty, NorenStores.NorenWindows.orderEntryWindow);
+                DataValidator.FocusPriceOrQty(NorenStores.NorenWindows.bracketOrderEntry.UTF_Price, NorenStores.NorenWindows.bracketOrderEntry.qtyTxtBox, NorenStores.NorenWindows.orderEntryWindow);
             }));
         }
 

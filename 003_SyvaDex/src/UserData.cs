@@ -89,6 +89,20 @@ namespace SyvaDex
         private string _PortalUrl;
         private long _BackOfficeExp;
         public bool IsBranch;
+        /// <summary>
+        /// Most rows a basket may hold; 0 (the default) means no limit.
+        /// </summary>
+        public int MaxRecordsInAnyGrid;
+        /// <summary>
+        /// Pause in milliseconds between the orders of a basket; 0 (the default) places them
+        /// without pause.
+        /// </summary>
+        public int BasketPlaceDelay;
+        /// <summary>
+        /// Pause in milliseconds used instead of BasketPlaceDelay when a basket holds trigger
+        /// orders; 0 (the default) means none.
+        /// </summary>
+        public int MinTimeForTriggerOrders;
         private int _RoleOrdThreshValue;
         private int _RoleOrdThreshSecs;
         private string _HelpUrl;
@@ -766,6 +780,24 @@ namespace SyvaDex
                 NorenStores.AuthKeyView?.SetLoginPassword(authKey.LoginPassword);
                 NotifyManager.NotifyLog(StringPool.Text(-184046168), true);
             });
+        }
+
+        /// <summary>
+        /// The authenticator (second factor) key this user was given before, as its QR value;
+        /// empty until the reply to SendGetPrevQR brings one.
+        /// </summary>
+        public string ahiv = string.Empty;
+
+        /// <summary>
+        /// Reply of SendGetPrevQR: keeps the QR value (Keys[0]) in ahiv. The closing call (no
+        /// message) and a reply without keys leave it unchanged.
+        /// </summary>
+        public void ahjk(IExtensible response, bool isEndOfResp, byte[] echoBack, byte[] payload)
+        {
+            if (response is KeyFields keys && keys.Keys.Count > 0 && !string.IsNullOrEmpty(keys.Keys[0]))
+            {
+                ahiv = keys.Keys[0];
+            }
         }
 
         public void OnGetUserAuthKeyResponse(IExtensible info, bool isError, byte[] out1, byte[] out2)

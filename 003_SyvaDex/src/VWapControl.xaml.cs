@@ -34,13 +34,13 @@ namespace SyvaDex
             // bindings see the same model the view model updates.
             _Viewmodel.UpdateDockControl(this);
 
-            cboScriptSearch.SetExch(NorenConstants.ALLSEGMENTS);
+            cboScriptSearch.SetExchangeFilter(NorenConstants.ALLSEGMENTS);
 
             ((BaseColumn)cboScriptSearch.Columns["Token"]).Width = 200;
             ((BaseColumn)cboScriptSearch.Columns["DisplayName"]).Width = 250;
 
             // Picking a different instrument in the search box triggers a fresh data request.
-            cboScriptSearch.SetChangeScripCallback(() =>
+            cboScriptSearch.Callback(() =>
             {
                 CallWebClient();
             });

@@ -125,6 +125,8 @@ namespace MilaBex
         public const string UFT_EXCHANGE_BSE = "BSE";
         public const string UFT_EXCHANGE_MCX = "MCX";
         public const string STR_NSE_FULLFORM = "NSE";
+        public const string EXCH_STR_NSE = "NSE";
+        public const string EXCH_STR_BSE = "BSE";
         public static readonly string[] StrAllExchanges = { "NSE", "BSE", "NFO", "BFO", "CDS", "BCD", "MCX" };
         public static readonly string[] StrAllOrderTypes = { "LMT", "MKT", "SL-LMT", "SL-MKT" };
         public static readonly string[] StrUserPrivilege = { "Admin", "Region", "Branch", "Dealer", "Client" };
@@ -215,6 +217,8 @@ namespace MilaBex
         }
 
         public const string Error = "Error";
+        /// <summary>Caption of the message shown for a reply the server refused (NorenUtils.CheckForErrCode).</summary>
+        public const string SERVER_ERROR_MSG = "Server Error";
         public const string _OK = "OK";
         public const string NoData = "NO_DATA";
         public const string UFT_APP_DISPLAYNAME = "UFT";
@@ -267,6 +271,14 @@ namespace MilaBex
 
         #region Scanners (options of each scanner window, its caption and the request it sends)
 
+        // Menu commands that open a scanner window (the window's action type).
+        public const string UFT_COMMAND_SCANNER_NSE = nameof(UFT_COMMAND_SCANNER_NSE);
+        public const string UFT_COMMAND_SCANNER_BSE = nameof(UFT_COMMAND_SCANNER_BSE);
+        public const string UFT_COMMAND_SCANNER_MCX = nameof(UFT_COMMAND_SCANNER_MCX);
+        public const string UFT_COMMAND_SCANNER_INDEX = nameof(UFT_COMMAND_SCANNER_INDEX);
+        public const string UFT_COMMAND_SCANNER_CIRCUIT = nameof(UFT_COMMAND_SCANNER_CIRCUIT);
+        public const string UFT_COMMAND_SCANNER_HOME = nameof(UFT_COMMAND_SCANNER_HOME);
+        public const string UFT_COMMAND_SCANNER_PIVOT = nameof(UFT_COMMAND_SCANNER_PIVOT);
         public const string UFT_MENU_SCANNERSNSE = "Scanners - NSE";
         public const string UFT_MENU_SCANNERSBSE = "Scanners - BSE";
         public const string UFT_MENU_SCANNERSMCX = "Scanners - MCX";

@@ -234,7 +234,7 @@ namespace MilaBex
             SUPER_USER, Client_User, FACILITATOR, OWNER, INV, IBT_34, UP_MASTER, CG, PRO, DealerPrev, dealer,
             owner, ADMIN_MGMNT_ADMIN, ADMIN_MGMNT_CLIENT, MISWTH, AAdmin, EXEC, ROLE_INVESTOR, ROLE_DEALER,
             allow_admin, CNT, BrokerAdmin, CLIENT_NE_USER, REGION_ADMIN, SupportPlus, Trader, TraderCtcl,
-            Administrator, BranchHead, RegionHead, RegularUser, OfsAdmin, SubAdmin, uid
+            Administrator, BranchHead, RegionHead, RegularUser, OfsAdmin, SubAdmin, uid, DuebleHolding
         }
 
         public enum UFTDataForm
@@ -264,7 +264,7 @@ namespace MilaBex
             Branch, AST, Products, ALL, Exchanges, UserType, Segment, Exchange, Product, Broker, instrument,
             ComapnyRedLimits, USER, GeneralUser, BankAcct, Account, ClientId, family, offalgo, branch, region,
             Admin, account, bargainerId, clientBampid, instrumentGrp, Uid, Bid, Rid, Fid, Cid, UPL, dealer,
-            FAMILY, BROKER, REGION, PositionUpdate
+            FAMILY, BROKER, REGION, PositionUpdate, UnSubClient
         }
 
         public enum AppStatus
@@ -436,6 +436,17 @@ namespace MilaBex
                     return attr.Description;
             }
             return name;
+        }
+
+        /// <summary>
+        /// As GetDescription, but undefinedText for a number that is no member of the enum (a
+        /// status cast from what the server sent).
+        /// </summary>
+        public static string GetDescription(this Enum value, string undefinedText)
+        {
+            if (value == null || !Enum.IsDefined(value.GetType(), value))
+                return undefinedText ?? string.Empty;
+            return GetDescription(value);
         }
     }
 }

@@ -31,8 +31,8 @@ namespace SyvaDex.CustomControls
             // DisableDefaultAccountSync is called or the default is locked.
             syncDefaultAccount = true;
             showNotFoundAlert = true;
-            popupView.ShowColumnHeaders = false;
-            popupGrid.MaxHeight = 400;
+            tvPopup.ShowColumnHeaders = false;
+            dgPopup.MaxHeight = 400;
 
             var column = new UFT_DgColumn()
             {
@@ -40,18 +40,18 @@ namespace SyvaDex.CustomControls
                 Binding = new Binding("AcName"),
                 Width = new GridColumnWidth(50, GridColumnUnitType.Pixel),
             };
-            popupGrid.Columns.Add(column);
-            onShowList = () => ShowClientList();
-            onMoveSelection = forward => MoveSelection(forward);
-            onSearchTextChanged = () => __synchronizeCodeList();
+            dgPopup.Columns.Add(column);
+            onSearch = () => ShowClientList();
+            onArrowKeyPress = forward => MoveSelection(forward);
+            onTextChanged = () => __synchronizeCodeList();
             onItemSelected = () => OnCompleted();
-            searchModel.hintText = "Client Name / Code";
-            SetValidateAction(() => ValidateClient());
-            SetDetailsAction(() => FetchAccountDetails());
+            dbSearchVM.hintText = "Client Name / Code";
+            SetOkAction(() => ValidateClient());
+            SetCancelAction(() => FetchAccountDetails());
             // A stored filter value above zero turns the popup name filter on, and the same value
             // is passed as its setting.
             long value = NorenStores.settingsStore.GetValue(UFTConstants.GridNameFilter, 0);
-            SetFilterEditSettings((double)value, value > 0);
+            SetTimerInterval((double)value, value > 0);
             PreviewTextInput += AjAutoCompleteTextBox_PreviewTextInput;
             txtSearch.PreviewKeyDown += AjAutoCompleteTextBox_PreviewKeyDown;
             txtSearch.MouseRightButtonUp += onRightClickPaste;
@@ -103,7 +103,7 @@ namespace SyvaDex.CustomControls
 
             foreach (var searchBox in _clientSearchBoxes)
             {
-                searchBox.SetFilterEditSettings(filterON, filterON > 0);
+                searchBox.SetTimerInterval(filterON, filterON > 0);
             }
         }
 
@@ -144,15 +144,15 @@ namespace SyvaDex.CustomControls
 
         private void __synchronizeCodeList()
         {
-            if (dataSource == null)
+            if (selCandidate == null)
             {
                 return;
             }
 
             // The timer is stopped on every text change so a pending search does not act on stale
             // text.
-            searchModel.toolTip = null;
-            searchTimer.Stop();
+            dbSearchVM.toolTip = null;
+            showPopupTimer.Stop();
             var text = txtSearch.Text;
 
             if (string.IsNullOrEmpty(text))
@@ -160,18 +160,18 @@ namespace SyvaDex.CustomControls
                 return;
             }
 
-            var results = ((ClientsDb)dataSource).Search(text, _clientSearchType, IncludeAllAccounts);
+            var results = ((ClientsDb)selCandidate).Get_AccountsWith_NFC(text, _clientSearchType, IncludeAllAccounts);
             if (results != null && results.Count > 0)
             {
                 // In autocomplete mode only the first match is used and no popup list is shown.
-                if (isAutoComplete)
+                if (disableSearch)
                 {
                     matchedAccount = results[0] as AccountInfo;
                     SelectMatchedAccount(matchedAccount);
                     return;
                 }
 
-                SetFilteredSource(results);
+                SetCandidates(results);
             }
             else
             {
@@ -188,22 +188,22 @@ namespace SyvaDex.CustomControls
 
             // The not-found notice is shown only to users holding both rights, only once until an
             // account is selected again, and only for more than two typed characters.
-            if (NorenStores.userData.Rights.Contains("ucoTrader")
-                && NorenStores.userData.Rights.Contains("udtTrader"))
+            if (NorenStores.userData.AccessTypes.Contains("ucoTrader")
+                && NorenStores.userData.AccessTypes.Contains("udtTrader"))
             {
-                if (searchModel.PopupResults.Count == 0)
+                if (dbSearchVM.PopupResults.Count == 0)
                 {
                     if (txtSearch.ToolTip != null && showNotFoundAlert && !string.IsNullOrWhiteSpace(txtSearch.Text) && txtSearch.Text.Length > 2)
                     {
                         showNotFoundAlert = false;
-                        searchModel.toolTip = "Entered client code not found. Use F5 to synch the data.";
-                        NotifyManager.ShowMessage("Entered client code not found", false);
+                        dbSearchVM.toolTip = "Entered client code not found. Use F5 to synch the data.";
+                        NotifyManager.NotifyLog("Entered client code not found", false);
                         return;
                     }
                 }
                 else
                 {
-                    searchModel.toolTip = null;
+                    dbSearchVM.toolTip = null;
                 }
             }
         }
@@ -231,11 +231,11 @@ namespace SyvaDex.CustomControls
                 textLength = txtSearch.Text.Length;
                 acId = __setItemSetwithOutFilter(account).Length;
 
-                // isUpdatingText is raised around the write so this programmatic text change is
+                // setChecked is raised around the write so this programmatic text change is
                 // not handled as a new search.
-                isUpdatingText = true;
+                setChecked = true;
                 txtSearch.Text = __setItemSetwithOutFilter(account);
-                isUpdatingText = false;
+                setChecked = false;
                 SyncSelectedAccount();
 
                 // Search type 2 selects all of the text instead of only the completed part.
@@ -292,8 +292,8 @@ namespace SyvaDex.CustomControls
                 return;
             }
 
-            selectedViewModelItem = matchedAccount;
-            lastSelectedItem = matchedAccount;
+            searchText = matchedAccount;
+            oldInstName = matchedAccount;
             SetAccount(matchedAccount, true, string.Empty);
             txtSearch.CaretIndex = txtSearch.Text.Length;
             ShowToolTip(matchedAccount, string.Empty);
@@ -306,7 +306,7 @@ namespace SyvaDex.CustomControls
 
         private void OnCompleted()
         {
-            var account = (AccountInfo)searchModel.SelectedItem;
+            var account = (AccountInfo)dbSearchVM.SelectedItem;
             SetAccount(account, true, string.Empty);
             txtSearch.CaretIndex = txtSearch.Text.Length;
             GetValueChangedAction()?.Invoke();
@@ -318,7 +318,7 @@ namespace SyvaDex.CustomControls
             txtSearch.SelectAll();
         }
 
-        private void ShowClientList()
+        public void ShowClientList()
         {
             if (checkTimer.IsEnabled)
             {
@@ -327,36 +327,36 @@ namespace SyvaDex.CustomControls
 
             if (!string.IsNullOrWhiteSpace(txtSearch.Text))
             {
-                if (selectedViewModelItem != null)
+                if (searchText != null)
                 {
                     string key = string.Empty;
                     if (_clientSearchType == 1)
                     {
-                        key = ((AccountInfo)selectedViewModelItem).AcName ?? string.Empty;
+                        key = ((AccountInfo)searchText).AcName ?? string.Empty;
                     }
                     else
                     {
-                        key = ((AccountInfo)selectedViewModelItem).AcId;
+                        key = ((AccountInfo)searchText).AcId;
                     }
 
                     if (key.Length > 2)
                     {
                         string prefix = key.Substring(0, 3);
-                        SetFilteredSource(((ClientsDb)dataSource).Search(prefix, _clientSearchType, false, IncludeAllAccounts));
+                        SetCandidates(((ClientsDb)selCandidate).Get_AccountsWith_NFC(prefix, _clientSearchType, false, IncludeAllAccounts));
                         return;
                     }
                 }
                 else if (txtSearch.Text.Length > 2)
                 {
                     string prefix = txtSearch.Text.Substring(0, 3);
-                    SetFilteredSource(((ClientsDb)dataSource).Search(prefix, _clientSearchType, true, IncludeAllAccounts));
+                    SetCandidates(((ClientsDb)selCandidate).Get_AccountsWith_NFC(prefix, _clientSearchType, true, IncludeAllAccounts));
                     return;
                 }
             }
 
             // With fewer than three characters, or nothing selected and empty text, the full list
             // is shown.
-            SetFilteredSource(((ClientsDb)dataSource).GetAll(IncludeAllAccounts));
+            SetCandidates(((ClientsDb)selCandidate).Get_AccountInfoWith_NFC(IncludeAllAccounts));
         }
 
         private bool MoveSelection(bool forward)
@@ -366,7 +366,7 @@ namespace SyvaDex.CustomControls
                 checkTimer.Stop();
             }
 
-            if (isAutoComplete)
+            if (disableSearch)
             {
                 AccountInfo account = null;
                 if (!IsItemSelected())
@@ -377,7 +377,7 @@ namespace SyvaDex.CustomControls
                 {
                     // When no next account exists, false is returned and the selection stays
                     // unchanged.
-                    account = ((ClientsDb)dataSource).GetNext((AccountInfo)lastSelectedItem, forward, _clientSearchType);
+                    account = ((ClientsDb)selCandidate).Get_AccountNext_Previous((AccountInfo)oldInstName, forward, _clientSearchType);
                     if (account == null)
                     {
                         return false;
@@ -425,7 +425,7 @@ namespace SyvaDex.CustomControls
             }
         }
 
-        private bool __tryPickSelectedItem()
+        public bool __tryPickSelectedItem()
         {
             if (!IsItemSelected())
             {
@@ -480,7 +480,7 @@ namespace SyvaDex.CustomControls
 
             if (account == null)
             {
-                searchModel.toolTip = null;
+                dbSearchVM.toolTip = null;
                 return;
             }
 
@@ -490,7 +490,7 @@ namespace SyvaDex.CustomControls
 
             if (!string.IsNullOrEmpty(toolTip))
             {
-                string brokerage = NorenStores.entityStore.GetBrokerage(toolTip, account);
+                string brokerage = NorenStores.entityStore.GetDealer(toolTip, account);
                 if (!string.IsNullOrWhiteSpace(brokerage))
                 {
                     tooltip += $@"{Environment.NewLine}Brokerage : {brokerage}";
@@ -517,7 +517,7 @@ namespace SyvaDex.CustomControls
                 tooltip = tooltip + $@"{Environment.NewLine}PAN Number : Click here to fetch";
             }
 
-            searchModel.toolTip = tooltip;
+            dbSearchVM.toolTip = tooltip;
         }
 
         public string __getSelectedViewId()
@@ -540,9 +540,9 @@ namespace SyvaDex.CustomControls
             }
             else
             {
-                if (selectedViewModelItem != null)
+                if (searchText != null)
                 {
-                    return ((AccountInfo)selectedViewModelItem).AcId;
+                    return ((AccountInfo)searchText).AcId;
                 }
             }
 
@@ -567,9 +567,9 @@ namespace SyvaDex.CustomControls
             }
             else
             {
-                if (selectedViewModelItem != null)
+                if (searchText != null)
                 {
-                    return (AccountInfo)selectedViewModelItem;
+                    return (AccountInfo)searchText;
                 }
             }
 
@@ -582,16 +582,16 @@ namespace SyvaDex.CustomControls
 
             if (string.IsNullOrEmpty(code))
             {
-                var data = NorenStores.entityStore.GetDefaultText();
-                SetText(data, defaultVal, true);
+                var data = NorenStores.entityStore.GetDefaultClientNodeName();
+                SearchText(data, defaultVal, true);
                 return;
             }
 
             content = __getAcIdAcName(code);
-            SetText(content, defaultVal);
-            selectedViewModelItem = NorenStores.entityStore.GetClientInfo(code);
-            lastSelectedItem = selectedViewModelItem;
-            ShowToolTip((AccountInfo)selectedViewModelItem, toolTip);
+            SearchText(content, defaultVal);
+            searchText = NorenStores.entityStore.GetClientInfo(code);
+            oldInstName = searchText;
+            ShowToolTip((AccountInfo)searchText, toolTip);
         }
 
         public void SetAccount(AccountInfo account, bool defaultVal, string toolTip)
@@ -600,16 +600,16 @@ namespace SyvaDex.CustomControls
 
             if (account == null)
             {
-                var data = NorenStores.entityStore.GetDefaultText();
-                SetText(data, defaultVal, true);
+                var data = NorenStores.entityStore.GetDefaultClientNodeName();
+                SearchText(data, defaultVal, true);
                 return;
             }
 
             content = __setItemSetwithOutFilter(account);
-            SetText(content, defaultVal);
-            selectedViewModelItem = account;
-            lastSelectedItem = selectedViewModelItem;
-            ShowToolTip((AccountInfo)selectedViewModelItem, toolTip);
+            SearchText(content, defaultVal);
+            searchText = account;
+            oldInstName = searchText;
+            ShowToolTip((AccountInfo)searchText, toolTip);
         }
 
         internal void SelectCurrentAccount(string customMsg)
@@ -624,12 +624,12 @@ namespace SyvaDex.CustomControls
 
         internal void SelectAccount(string customMsg, string AcId)
         {
-            if (string.IsNullOrEmpty(NorenStores.entityStore.GetAccountId(customMsg, AcId)))
+            if (string.IsNullOrEmpty(NorenStores.entityStore.GetDefCliIdPref(customMsg, AcId)))
             {
                 return;
             }
 
-            SetAccount(NorenStores.entityStore.GetAccountId(customMsg, AcId), true, customMsg);
+            SetAccount(NorenStores.entityStore.GetDefCliIdPref(customMsg, AcId), true, customMsg);
         }
 
         public string __getAcIdAcName(string acId)
@@ -690,9 +690,9 @@ namespace SyvaDex.CustomControls
                     var account = NorenStores.entityStore.GetClientInfo(txtSearch.Text);
                     if (account != null)
                     {
-                        searchTimer.Stop();
+                        showPopupTimer.Stop();
                         SetItemSelected(true);
-                        selectedViewModelItem = account;
+                        searchText = account;
                         success = true;
 
                         if (!NorenStores.entityStore.defaultClientIdExists && account != null && syncDefaultAccount)
@@ -718,11 +718,11 @@ namespace SyvaDex.CustomControls
 
         public void ResetToDefault()
         {
-            isUpdatingText = true;
-            SetText(NorenStores.entityStore.GetDefaultText(), true, true);
-            isUpdatingText = false;
-            selectedViewModelItem = null;
-            searchModel.toolTip = null;
+            setChecked = true;
+            SearchText(NorenStores.entityStore.GetDefaultClientNodeName(), true, true);
+            setChecked = false;
+            searchText = null;
+            dbSearchVM.toolTip = null;
         }
 
         public void DisableDefaultAccountSync()
@@ -747,11 +747,11 @@ namespace SyvaDex.CustomControls
             if (text.Length < 3)
             {
                 NotifyManager.NotifyWarning("At least 3 characters required.", false);
-                searchModel.toolTip = null;
+                dbSearchVM.toolTip = null;
                 return;
             }
 
-            if (selectedViewModelItem != null)
+            if (searchText != null)
                 return;
 
             var acc = NorenStores.entityStore.GetClientInfo(text);
@@ -767,7 +767,7 @@ namespace SyvaDex.CustomControls
             // An unknown code is marked selected and requested from the server, so this method
             // does not run the request again for the same entry.
             SetItemSelected(true);
-            searchModel.toolTip = null;
+            dbSearchVM.toolTip = null;
             NorenStores.entityStore.QueryClientInfo(text);
         }
 
@@ -783,15 +783,15 @@ namespace SyvaDex.CustomControls
 
             var account = __getSelectedViewModelItem();
             //check and show existing data
-            if (!string.IsNullOrWhiteSpace(account.PanNum) && !string.IsNullOrWhiteSpace(searchModel.toolTip))
+            if (!string.IsNullOrWhiteSpace(account.PanNum) && !string.IsNullOrWhiteSpace(dbSearchVM.toolTip))
             {
-                var exTooltip = searchModel.toolTip;
+                var exTooltip = dbSearchVM.toolTip;
                 //remove fetch details from tool tip
                 if (exTooltip.Contains("Click here to fetch"))
                 {
                     exTooltip = account.PanNum == "NOT_AVAILABLE" ? exTooltip.Replace("Click here to fetch", "N/A")
                         : exTooltip.Replace("Click here to fetch", "PAN Number : " + account.PanNum);
-                    searchModel.toolTip = exTooltip;
+                    dbSearchVM.toolTip = exTooltip;
                 }
 
                 return;
@@ -801,7 +801,7 @@ namespace SyvaDex.CustomControls
             // while one is pending.
             account.PanNum = "NOT_AVAILABLE";
 
-            NorenStores.OmsClient.SendGetAccountDetails(__accountDetailsCallBack, account.AcId, "NSECASH");
+            NorenStores.reqBroker.SendGetAccountDetails(__accountDetailsCallBack, account.AcId, "NSECASH");
         }
 
         public void __accountDetailsCallBack(IExtensible state, bool isResSer, byte[] incomingSerBytes, byte[] state2)
@@ -827,7 +827,7 @@ namespace SyvaDex.CustomControls
 
                     // An empty response PAN becomes the marker, so FetchAccountDetails then takes
                     // the existing-data branch instead of requesting again.
-                    account.PanNum = DataValidator.Normalize(response.PanNum);
+                    account.PanNum = DataValidator.MaskSensitiveText(response.PanNum);
 
                     if (string.IsNullOrWhiteSpace(response.PanNum))
                     {
@@ -836,14 +836,14 @@ namespace SyvaDex.CustomControls
 
                     FetchAccountDetails();
 
-                    NotifyManager.ShowMessage($"Client account details fetched for account id {account.AcId}. Pan Number {account.PanNum}", false);
+                    NotifyManager.NotifyLog($"Client account details fetched for account id {account.AcId}. Pan Number {account.PanNum}", false);
                 }
             });
         }
 
         private void AjAutoCompleteTextBox_GotFocus(object sender, RoutedEventArgs e)
         {
-            if (IsKeyboardFocusWithin && !string.IsNullOrEmpty(txtSearch.Text) && txtSearch.Text == NorenStores.entityStore.GetDefaultText())
+            if (IsKeyboardFocusWithin && !string.IsNullOrEmpty(txtSearch.Text) && txtSearch.Text == NorenStores.entityStore.GetDefaultClientNodeName())
             {
                 // The caret move is delayed so it runs after the focus handling that would
                 // otherwise reset the caret.

@@ -24,7 +24,7 @@ namespace SyvaDex.CustomControls
 
             // The grid and column map must exist before InitScripSearchGrid runs, because it adds
             // every column to both.
-            this.mpr.SelectionMode = MultiSelectMode.Row;
+            this.dgPopup.SelectionMode = MultiSelectMode.Row;
             // Keys here are the fixed names used by SetColumnsVisibility, SetColumnHeader and
             // SetColumnWidth; SetColumnsVisibility indexes all eleven directly and throws if one
             // is missing.
@@ -33,24 +33,24 @@ namespace SyvaDex.CustomControls
             this.excludedExchanges = new List<string>();
 
             InitScripSearchGrid();
-            this.mpu(true);
+            this.SearchText(true);
 
             // The base class calls back into these delegates, so the search logic here runs
             // without overriding base members.
-            this.moz = new Func<bool, bool>(this.SearchAndSelect);
-            this.moy = (Action)(() => OnTextChanged());
-            this.mpa = (Action)(() => InitScripDbSearch());
-            this.mpb = (Action)(() => OnSelectedItemChanged());
+            this.onArrowKeyPress = new Func<bool, bool>(this.SearchAndSelect);
+            this.onSearch = (Action)(() => OnTextChanged());
+            this.onTextChanged = (Action)(() => InitScripDbSearch());
+            this.onItemSelected = (Action)(() => OnSelectedItemChanged());
 
 
-            this.mpd.toolTip = defaultToolTip;
-            this.mpd.hintText = "Search Script";
+            this.dbSearchVM.toolTip = defaultToolTip;
+            this.dbSearchVM.hintText = "Search Script";
             this.Timer = new System.Windows.Threading.DispatcherTimer();
             // Three seconds after an autocomplete, DispatcherTimer_Tick selects the whole text if
             // the box still has focus.
             this.Timer.Interval = TimeSpan.FromMilliseconds(3000);
             this.Timer.Tick += new EventHandler(DispatcherTimer_Tick);
-            this.mpu();
+            this.ResetSearch();
 
             // The key and the search text start equal; SetSearchKey changes both, and the
             // two-argument overload lets them differ.
@@ -178,7 +178,7 @@ namespace SyvaDex.CustomControls
             tradingSymbolColumn.Binding = new Binding("Trading_Symbol");
             tradingSymbolColumn.BestFitMode = BestFitMode.Smart;
             tradingSymbolColumn.Width = new GridColumnWidth(80.0);
-            this.mpr.Columns.Add((GridColumn)tradingSymbolColumn);
+            this.dgPopup.Columns.Add((DevExpress.Xpf.Grid.GridColumn)tradingSymbolColumn);
             this.ColumnMap.Add("Trading Symbol", tradingSymbolColumn);
 
             UFT_DgColumn symbolNameColumn = new UFT_DgColumn();
@@ -187,7 +187,7 @@ namespace SyvaDex.CustomControls
             symbolNameColumn.BestFitMode = BestFitMode.Smart;
             symbolNameColumn.Width = new GridColumnWidth(150.0, GridColumnUnitType.Pixel);
             symbolNameColumn.Visible = false;
-            this.mpr.Columns.Add((GridColumn)symbolNameColumn);
+            this.dgPopup.Columns.Add((DevExpress.Xpf.Grid.GridColumn)symbolNameColumn);
             this.ColumnMap.Add("Symbol Name", symbolNameColumn);
 
             UFT_DgColumn expiryDate = new UFT_DgColumn();
@@ -195,7 +195,7 @@ namespace SyvaDex.CustomControls
             expiryDate.Binding = new Binding("Expiry");
             expiryDate.BestFitMode = BestFitMode.Smart;
             expiryDate.Width = new GridColumnWidth(70.0);
-            this.mpr.Columns.Add((GridColumn)expiryDate);
+            this.dgPopup.Columns.Add((DevExpress.Xpf.Grid.GridColumn)expiryDate);
             this.ColumnMap.Add("Expiry", expiryDate);
 
             UFT_DgColumn symbolColumn = new UFT_DgColumn();
@@ -204,7 +204,7 @@ namespace SyvaDex.CustomControls
             symbolColumn.Width = new GridColumnWidth(130.0);
             symbolColumn.BestFitMode = BestFitMode.Smart;
             symbolColumn.Visible = false;
-            this.mpr.Columns.Add((GridColumn)symbolColumn);
+            this.dgPopup.Columns.Add((DevExpress.Xpf.Grid.GridColumn)symbolColumn);
             this.ColumnMap.Add("Symbol", symbolColumn);
 
             UFT_DgColumn instNameColumn = new UFT_DgColumn();
@@ -212,7 +212,7 @@ namespace SyvaDex.CustomControls
             instNameColumn.Binding = new Binding("ScripInfo.InstrumentName");
             instNameColumn.Width = new GridColumnWidth(160.0);
             instNameColumn.BestFitMode = BestFitMode.Smart;
-            this.mpr.Columns.Add((GridColumn)instNameColumn);
+            this.dgPopup.Columns.Add((DevExpress.Xpf.Grid.GridColumn)instNameColumn);
             this.ColumnMap.Add("InstrumentName", instNameColumn);
 
             UFT_DgColumn optTypeColumn = new UFT_DgColumn();
@@ -220,7 +220,7 @@ namespace SyvaDex.CustomControls
             optTypeColumn.Binding = new Binding("ScripInfo.OptionType");
             optTypeColumn.BestFitMode = BestFitMode.Smart;
             optTypeColumn.Width = new GridColumnWidth(100.0);
-            this.mpr.Columns.Add((GridColumn)optTypeColumn);
+            this.dgPopup.Columns.Add((DevExpress.Xpf.Grid.GridColumn)optTypeColumn);
             this.ColumnMap.Add("Option Type", optTypeColumn);
 
             UFT_DgColumn sPriceColumn = new UFT_DgColumn();
@@ -228,7 +228,7 @@ namespace SyvaDex.CustomControls
             sPriceColumn.Binding = new Binding("ScripInfo.StrikePrice");
             sPriceColumn.BestFitMode = BestFitMode.Smart;
             sPriceColumn.Width = new GridColumnWidth(100.0);
-            this.mpr.Columns.Add((GridColumn)sPriceColumn);
+            this.dgPopup.Columns.Add((DevExpress.Xpf.Grid.GridColumn)sPriceColumn);
             this.ColumnMap.Add("StrikePrice", sPriceColumn);
 
             UFT_DgColumn tokenCol = new UFT_DgColumn();
@@ -248,7 +248,7 @@ namespace SyvaDex.CustomControls
             tokenBinding.Bindings.Add(binding2);
             tokenCol.Binding = tokenBinding;
 
-            this.mpr.Columns.Add((GridColumn)tokenCol);
+            this.dgPopup.Columns.Add((DevExpress.Xpf.Grid.GridColumn)tokenCol);
             this.ColumnMap.Add("Token", tokenCol);
 
             UFT_DgColumn comNameCol = new UFT_DgColumn();
@@ -256,7 +256,7 @@ namespace SyvaDex.CustomControls
             comNameCol.Binding = new Binding("ScripInfo.CompanyName");
             comNameCol.BestFitMode = BestFitMode.Smart;
             comNameCol.Width = new GridColumnWidth(120.0);
-            this.mpr.Columns.Add((GridColumn)comNameCol);
+            this.dgPopup.Columns.Add((DevExpress.Xpf.Grid.GridColumn)comNameCol);
             this.ColumnMap.Add("Company Name", comNameCol);
 
             UFT_DgColumn isinCol = new UFT_DgColumn();
@@ -265,7 +265,7 @@ namespace SyvaDex.CustomControls
             isinCol.BestFitMode = BestFitMode.Smart;
             isinCol.Visible = false;
             isinCol.Width = new GridColumnWidth(150.0);
-            this.mpr.Columns.Add((GridColumn)isinCol);
+            this.dgPopup.Columns.Add((DevExpress.Xpf.Grid.GridColumn)isinCol);
             this.ColumnMap.Add("ISIN", isinCol);
 
             UFT_DgColumn uniqueKeyCol = new UFT_DgColumn();
@@ -273,7 +273,7 @@ namespace SyvaDex.CustomControls
             uniqueKeyCol.Binding = new Binding("ScripInfo.UniqueKey");
             uniqueKeyCol.BestFitMode = BestFitMode.Smart;
             uniqueKeyCol.Width = new GridColumnWidth(200.0);
-            this.mpr.Columns.Add((GridColumn)uniqueKeyCol);
+            this.dgPopup.Columns.Add((DevExpress.Xpf.Grid.GridColumn)uniqueKeyCol);
             this.ColumnMap.Add("Unique Key", uniqueKeyCol);
         }
 
@@ -286,16 +286,16 @@ namespace SyvaDex.CustomControls
         {
             // Without a data source there is nothing to query, so the tooltip and selection state
             // are left as they are.
-            if (mpe == null) return;
+            if (selCandidate == null) return;
 
             if (!this.IsSymbolNameSearch && !this.IsUniqueKeySearch && !this.IsCompanyNameSearch && !this.IsIsinSearch)
-                this.mpd.toolTip = this.defaultToolTip;
-            this.mpc.Stop();
+                this.dbSearchVM.toolTip = this.defaultToolTip;
+            this.showPopupTimer.Stop();
             // Any earlier match is cleared before the new query, so a failed search never leaves a
             // stale symbol or autocomplete item.
             this.Symbol = string.Empty;
             this.autoCompleteItem = null;
-            string text = this.mpp.Text;
+            string text = this.txtSearch.Text;
             // Empty text only resets state; it never lists the whole store.
             if (string.IsNullOrEmpty(text))
             {
@@ -303,15 +303,15 @@ namespace SyvaDex.CustomControls
             }
             List<object> mwItems = null;
             if (this.IsSymbolNameSearch)
-                mwItems = ((SyvaDex.ScripsDb)this.mpe).xyd(text, this.ExcList, this.IsBroadSearch, this.IsAutoComplete, this.CurrentSearchKey, false, this.ExcList2);
+                mwItems = ((SyvaDex.ScripsDb)this.selCandidate).GetScrips(text, this.ExcList, this.IsBroadSearch, this.IsAutoComplete, this.CurrentSearchKey, false, this.ExcList2);
             else if (this.IsIsinSearch)
-                mwItems = ((SyvaDex.ScripsDb)this.mpe).xyf(text, this.ExcList, this.IsBroadSearch, this.CurrentSearchKey, false);
+                mwItems = ((SyvaDex.ScripsDb)this.selCandidate).GetScripsStartWith(text, this.ExcList, this.IsBroadSearch, this.CurrentSearchKey, false);
             else if (this.IsUniqueKeySearch)
-                mwItems = ((SyvaDex.ScripsDb)this.mpe).xyd(text, this.ExcList, this.IsBroadSearch, this.CurrentSearchKey, false);
+                mwItems = ((SyvaDex.ScripsDb)this.selCandidate).SearchScrips(text, this.ExcList, this.IsBroadSearch, this.CurrentSearchKey, false);
             else if (this.IsCompanyNameSearch)
-                mwItems = ((SyvaDex.ScripsDb)this.mpe).xye(text, this.ExcList, this.IsBroadSearch, this.CurrentSearchKey, false);
+                mwItems = ((SyvaDex.ScripsDb)this.selCandidate).ScanScripByInstrument(text, this.ExcList, this.IsBroadSearch, this.CurrentSearchKey, false);
             else
-                mwItems = ((SyvaDex.ScripsDb)this.mpe).xyd(text, this.ExcList, this.IsBroadSearch, this.CurrentSearchKey, false, false);
+                mwItems = ((SyvaDex.ScripsDb)this.selCandidate).GetScrips(text, this.ExcList, this.IsBroadSearch, this.CurrentSearchKey, false, false);
 
             // With no matches the drop-down is not refreshed, so the previous list stays in it.
             if (mwItems == null || mwItems.Count == 0) return;
@@ -324,7 +324,7 @@ namespace SyvaDex.CustomControls
                 return;
             }
 
-            this.mpu(mwItems);
+            this.SetCandidates(mwItems);
         }
 
         /// <summary>
@@ -333,13 +333,13 @@ namespace SyvaDex.CustomControls
         /// </summary>
         private void OnSelectedItemChanged()
         {
-            this.mpp.Text = this.GetTextToBind((SyvaDex.UFT_Stores.MarketWatchItem)this.mpd.SelectedItem);
-            this.mpp.FontWeight = FontWeights.Bold;
-            this.mpp.CaretIndex = this.mpp.Text.Length;
-            this.UpdateToolTip((SyvaDex.UFT_Stores.MarketWatchItem)this.mpd.SelectedItem);
-            this.Token = ((SyvaDex.UFT_Stores.MarketWatchItem)this.mpd.SelectedItem).Token;
-            this.Exchange = ((SyvaDex.UFT_Stores.MarketWatchItem)this.mpd.SelectedItem).Exchange;
-            this.Symbol = ((SyvaDex.UFT_Stores.MarketWatchItem)this.mpd.SelectedItem).Trading_Symbol;
+            this.txtSearch.Text = this.GetTextToBind((SyvaDex.UFT_Stores.MarketWatchItem)this.dbSearchVM.SelectedItem);
+            this.txtSearch.FontWeight = FontWeights.Bold;
+            this.txtSearch.CaretIndex = this.txtSearch.Text.Length;
+            this.UpdateToolTip((SyvaDex.UFT_Stores.MarketWatchItem)this.dbSearchVM.SelectedItem);
+            this.Token = ((SyvaDex.UFT_Stores.MarketWatchItem)this.dbSearchVM.SelectedItem).Token;
+            this.Exchange = ((SyvaDex.UFT_Stores.MarketWatchItem)this.dbSearchVM.SelectedItem).Exchange;
+            this.Symbol = ((SyvaDex.UFT_Stores.MarketWatchItem)this.dbSearchVM.SelectedItem).Trading_Symbol;
             this.SelectionCallback?.Invoke();
         }
 
@@ -356,33 +356,33 @@ namespace SyvaDex.CustomControls
                 int pos = 0;
                 int selLength = 0;
 
-                if (string.IsNullOrEmpty(this.mpp.Text))
+                if (string.IsNullOrEmpty(this.txtSearch.Text))
                     return;
 
                 // Without a space the selection starts after the typed text. For "RELI IND" it
                 // starts after "RELI", the first word only.
-                pos = this.mpp.Text.Length;
-                string[] strArray = this.mpp.Text.Split(' ');
+                pos = this.txtSearch.Text.Length;
+                string[] strArray = this.txtSearch.Text.Split(' ');
                 if (strArray != null && strArray.Length > 1)
                     pos = strArray[0].Length;
                 // A numeric entry that prefixes the token keeps the typed text and selects from
                 // the start. For "2885" with token "2885x" pos is 0 and the selection spans
                 // SymbolName.Length characters.
-                if (MilaBex.UFT_Convertor.GetLongValue(this.mpp.Text) > 0L && e_WatchScrip_Item.ScripInfo.Token.StartsWith(this.mpp.Text))
+                if (MilaBex.UFT_Convertor.GetLongValue(this.txtSearch.Text) > 0L && e_WatchScrip_Item.ScripInfo.Token.StartsWith(this.txtSearch.Text))
                 {
                     // The flag is raised around the programmatic text change so it is not handled
                     // as user typing, and it is cleared again before accepting.
-                    this.mpg = true;
+                    this.setChecked = true;
                     pos = 0;
                     selLength = e_WatchScrip_Item.ScripInfo.SymbolName.Length;
                 }
                 else
                 {
                     selLength = e_WatchScrip_Item.ScripInfo.SymbolName.Length;
-                    this.mpg = true;
-                    this.mpp.Text = e_WatchScrip_Item.ScripInfo.SymbolName;
+                    this.setChecked = true;
+                    this.txtSearch.Text = e_WatchScrip_Item.ScripInfo.SymbolName;
                 }
-                this.mpg = false;
+                this.setChecked = false;
 
                 // Accepting first sets Token, Exchange and Symbol and applies the bound text; the
                 // selection below is then laid over that final text.
@@ -392,7 +392,7 @@ namespace SyvaDex.CustomControls
                 if (selLength < pos)
                     selLength = pos;
 
-                this.mpp.Select(pos, selLength - pos);
+                this.txtSearch.Select(pos, selLength - pos);
 
                 // Restarting the timer means only the last autocomplete within three seconds leads
                 // to SelectAll.
@@ -408,8 +408,8 @@ namespace SyvaDex.CustomControls
 
         private void DispatcherTimer_Tick(object sender, EventArgs e)
         {
-            if (this.mpp.IsKeyboardFocusWithin && this.mpv())
-                this.mpp.SelectAll();
+            if (this.txtSearch.IsKeyboardFocusWithin && this.IsItemSelected())
+                this.txtSearch.SelectAll();
             this.Timer.Stop();
         }
 
@@ -417,19 +417,19 @@ namespace SyvaDex.CustomControls
         {
             // When autocompleting, only the typed prefix is searched: any highlighted suggestion
             // is cut from the end of the text first.
-            if (this.IsAutoComplete && !this.mpv())
+            if (this.IsAutoComplete && !this.IsItemSelected())
             {
-                string input = this.mpp.Text;
+                string input = this.txtSearch.Text;
                 try
                 {
-                    if (!string.IsNullOrEmpty(this.mpp.SelectedText))
-                        input = this.mpp.Text.Remove(input.Length - this.mpp.SelectedText.Length);
+                    if (!string.IsNullOrEmpty(this.txtSearch.SelectedText))
+                        input = this.txtSearch.Text.Remove(input.Length - this.txtSearch.SelectedText.Length);
                 }
                 catch
                 {
-                    input = this.mpp.Text;
+                    input = this.txtSearch.Text;
                 }
-                this.mpu(((SyvaDex.ScripsDb)this.mpe).xyd(input, this.ExcList, this.IsBroadSearch, this.IsAutoComplete, this.CurrentSearchText, false, this.ExcList2));
+                this.SetCandidates(((SyvaDex.ScripsDb)this.selCandidate).GetScrips(input, this.ExcList, this.IsBroadSearch, this.IsAutoComplete, this.CurrentSearchText, false, this.ExcList2));
             }
             else
             {
@@ -439,9 +439,9 @@ namespace SyvaDex.CustomControls
                     return;
 
                 if (!this.IsSymbolNameSearch)
-                    this.mpu(((SyvaDex.ScripsDb)this.mpe).xyd(this.CurrentSearchText, false));
+                    this.SetCandidates(((SyvaDex.ScripsDb)this.selCandidate).GetScripsByTokenMatch(this.CurrentSearchText, false));
                 else
-                    this.mpu(((SyvaDex.ScripsDb)this.mpe).xye(this.CurrentSearchText, false));
+                    this.SetCandidates(((SyvaDex.ScripsDb)this.selCandidate).GetScripsByToken(this.CurrentSearchText, false));
             }
         }
 
@@ -457,18 +457,18 @@ namespace SyvaDex.CustomControls
                     return false;
                 if (!this.IsSymbolNameSearch)
                 {
-                    this.mpu(((SyvaDex.ScripsDb)this.mpe).xyd(this.CurrentSearchText, false));
+                    this.SetCandidates(((SyvaDex.ScripsDb)this.selCandidate).GetScripsByTokenMatch(this.CurrentSearchText, false));
                 }
                 else
                 {
                     SyvaDex.UFT_Stores.MarketWatchItem e_WatchScrip_Item = null;
                     // The cached autocomplete item is used unless the base reports the state
-                    // checked by mpv, in which case the store is queried again with the last item
+                    // checked by IsItemSelected, in which case the store is queried again with the last item
                     // and h.
-                    if (!this.mpv())
+                    if (!this.IsItemSelected())
                         e_WatchScrip_Item = this.autoCompleteItem;
                     else
-                        e_WatchScrip_Item = ((SyvaDex.ScripsDb)this.mpe).xyd(this.CurrentSearchText, (SyvaDex.UFT_Stores.MarketWatchItem)this.mpj, h);
+                        e_WatchScrip_Item = ((SyvaDex.ScripsDb)this.selCandidate).ScanScrip(this.CurrentSearchText, (SyvaDex.UFT_Stores.MarketWatchItem)this.oldInstName, h);
                     if (e_WatchScrip_Item != null)
                     {
                         this.SetScrip(e_WatchScrip_Item, true);
@@ -480,11 +480,11 @@ namespace SyvaDex.CustomControls
             {
                 if (!this.IsSymbolNameSearch)
                 {
-                    this.mpu(((SyvaDex.ScripsDb)this.mpe).xyd(this.CurrentSearchText, false));
+                    this.SetCandidates(((SyvaDex.ScripsDb)this.selCandidate).GetScripsByTokenMatch(this.CurrentSearchText, false));
                 }
                 else
                 {
-                    this.mpu(((SyvaDex.ScripsDb)this.mpe).xye(this.CurrentSearchText, false));
+                    this.SetCandidates(((SyvaDex.ScripsDb)this.selCandidate).GetScripsByToken(this.CurrentSearchText, false));
                 }
             }
             return true;
@@ -499,7 +499,7 @@ namespace SyvaDex.CustomControls
             string text = this.defaultToolTip;
             if (this.IsSymbolNameSearch || this.IsUniqueKeySearch || this.IsCompanyNameSearch || this.IsIsinSearch)
             {
-                this.mpd.toolTip = null;
+                this.dbSearchVM.toolTip = null;
                 return;
             }
             if (h != null)
@@ -525,7 +525,7 @@ namespace SyvaDex.CustomControls
                 if (!string.IsNullOrEmpty(h.ScripInfo.SpreadTradingSymbolLeg2))
                     text = text + Environment.NewLine + "SpreadTradingSymbolLeg2: " + h.ScripInfo.SpreadTradingSymbolLeg2;
             }
-            this.mpd.toolTip = text;
+            this.dbSearchVM.toolTip = text;
         }
 
         /// <summary>
@@ -555,7 +555,7 @@ namespace SyvaDex.CustomControls
         internal void SetAutoComplete(long h)
         {
             this.IsAutoComplete = h > 0L;
-            this.mpu((double)h, h > 0L);
+            this.SetTimerInterval((double)h, h > 0L);
         }
 
         internal void Callback(Action h)
@@ -571,16 +571,16 @@ namespace SyvaDex.CustomControls
         /// </summary>
         public void AcceptAutoComplete()
         {
-            if (this.mpv())
+            if (this.IsItemSelected())
                 return;
             if (this.autoCompleteItem == null)
                 return;
-            if (!this.autoCompleteItem.ScripInfo.SymbolName.StartsWith(this.mpp.Text) && !this.autoCompleteItem.ScripInfo.Token.StartsWith(this.mpp.Text))
+            if (!this.autoCompleteItem.ScripInfo.SymbolName.StartsWith(this.txtSearch.Text) && !this.autoCompleteItem.ScripInfo.Token.StartsWith(this.txtSearch.Text))
                 return;
             this.SetScrip(this.autoCompleteItem, true);
-            this.mpp.Text = this.GetTextToBind(this.autoCompleteItem);
-            this.mpp.FontWeight = FontWeights.Bold;
-            this.mpp.CaretIndex = this.mpp.Text.Length;
+            this.txtSearch.Text = this.GetTextToBind(this.autoCompleteItem);
+            this.txtSearch.FontWeight = FontWeights.Bold;
+            this.txtSearch.CaretIndex = this.txtSearch.Text.Length;
             this.UpdateToolTip(this.autoCompleteItem);
             this.Token = this.autoCompleteItem.Token;
             this.Exchange = this.autoCompleteItem.Exchange;
@@ -589,20 +589,20 @@ namespace SyvaDex.CustomControls
         }
 
         /// <summary>
-        /// When the check done by mpx fails, the item is looked up again by "exchange:token". It
+        /// When the check done by IsDataLoaded fails, the item is looked up again by "exchange:token". It
         /// returns null if the text or token is empty.
         /// </summary>
         public SyvaDex.UFT_Stores.MarketWatchItem GetSelectedItem()
         {
-            if (!this.mpx())
+            if (!this.IsDataLoaded())
             {
-                if (string.IsNullOrEmpty(this.mpp.Text) || string.IsNullOrEmpty(this.Token))
+                if (string.IsNullOrEmpty(this.txtSearch.Text) || string.IsNullOrEmpty(this.Token))
                     return null;
                 else
                     return SyvaDex.ScripsStore.GetByTokenKey(Exchange + "|" + Token);
             }
-            if (this.mpf != null)
-                return (SyvaDex.UFT_Stores.MarketWatchItem)this.mpf;
+            if (base.searchText != null)
+                return (SyvaDex.UFT_Stores.MarketWatchItem)base.searchText;
             return null;
         }
 
@@ -650,9 +650,9 @@ namespace SyvaDex.CustomControls
             this.Token = e_WatchScrip_Item.Token;
             // The item is stored both as the selection and as the last item, which SearchAndSelect
             // later passes to the store lookup.
-            this.mpf = e_WatchScrip_Item;
-            this.mpj = this.mpf;
-            this.mpu(this.GetTextToBind(e_WatchScrip_Item), l);
+            base.searchText = e_WatchScrip_Item;
+            this.oldInstName = base.searchText;
+            this.SearchText(this.GetTextToBind(e_WatchScrip_Item), l);
             this.UpdateToolTip(e_WatchScrip_Item);
         }
 
@@ -663,16 +663,16 @@ namespace SyvaDex.CustomControls
         public bool Validate(System.Windows.Window h, string l)
         {
             bool flag = true;
-            if (this.mpx())
+            if (this.IsDataLoaded())
             {
                 if (string.IsNullOrEmpty(this.Symbol))
-                    flag = this.mpv();
+                    flag = this.IsItemSelected();
             }
             else
-                flag = !string.IsNullOrEmpty(this.mpp.Text);
+                flag = !string.IsNullOrEmpty(this.txtSearch.Text);
             if (!flag)
             {
-                ((System.Windows.UIElement)this.mpp).Focus();
+                ((System.Windows.UIElement)this.txtSearch).Focus();
                 if (!string.IsNullOrEmpty(l))
                     UFT_Helper.ShowMessageBox(h, "Script: ", l, MilaBex.NorenConstants.IconType.Error);
             }
@@ -682,12 +682,12 @@ namespace SyvaDex.CustomControls
         public bool GetErrorStatus()
         {
             bool flag1 = true;
-            if (!this.aiim())
+            if (!this.CanValidate())
                 return false;
-            if (this.mpx())
-                flag1 = this.mpw();
+            if (this.IsDataLoaded())
+                flag1 = this.HasValidSelection();
             else
-                flag1 = !string.IsNullOrEmpty(this.mpp.Text);
+                flag1 = !string.IsNullOrEmpty(this.txtSearch.Text);
             return flag1;
         }
 
@@ -696,7 +696,7 @@ namespace SyvaDex.CustomControls
             if (!string.IsNullOrEmpty(this.CurrentSearchText) && this.IsSymbolNameSearch)
             {
                 SyvaDex.UFT_Stores.MarketWatchItem e_WatchScrip_Item = null;
-                object obj = ((SyvaDex.ScripsDb)this.mpe).aiqm(this.CurrentSearchText, false);
+                object obj = ((SyvaDex.ScripsDb)this.selCandidate).GetOneScripItemFromKey(this.CurrentSearchText, false);
                 if (obj == null)
                     return;
                 e_WatchScrip_Item = obj as SyvaDex.UFT_Stores.MarketWatchItem;
@@ -712,20 +712,20 @@ namespace SyvaDex.CustomControls
         /// </summary>
         public void ResetWatchScrip()
         {
-            this.mpg = true;
-            this.mpp.Text = string.Empty;
+            this.setChecked = true;
+            this.txtSearch.Text = string.Empty;
             this.Exchange = string.Empty;
             this.Token = string.Empty;
             this.Symbol = string.Empty;
-            this.mpf = null;
+            base.searchText = null;
             if (!this.IsSymbolNameSearch && !this.IsUniqueKeySearch && !this.IsCompanyNameSearch && !this.IsIsinSearch)
-                this.mpd.toolTip = this.defaultToolTip;
-            this.mpg = false;
+                this.dbSearchVM.toolTip = this.defaultToolTip;
+            this.setChecked = false;
         }
 
         public void SetSearchEnabled(bool h)
         {
-            this.mpd.EnableSearch = h;
+            this.dbSearchVM.EnableSearch = h;
         }
 
         /// <summary>
@@ -825,8 +825,8 @@ namespace SyvaDex.CustomControls
         public void SetSymbolNameSearch()
         {
             this.IsSymbolNameSearch = true;
-            mpd.toolTip = null;
-            mpd.bShowToolTip = false;
+            dbSearchVM.toolTip = null;
+            dbSearchVM.bShowToolTip = false;
             this.SetColumnsVisibility(false, false, true, false, false, true, false, false, false, false, false);
         }
 
@@ -834,8 +834,8 @@ namespace SyvaDex.CustomControls
         {
             this.IsSymbolNameSearch = true;
 
-            mpd.toolTip = null;
-            mpd.bShowToolTip = false;
+            dbSearchVM.toolTip = null;
+            dbSearchVM.bShowToolTip = false;
             this.SetColumnsVisibility(true, false, true, false, false, false, false, false, false, false, false);
         }
 
@@ -847,16 +847,16 @@ namespace SyvaDex.CustomControls
         {
             this.IsIsinSearch = true;
             this.IsUniqueKeySearch = false;
-            mpd.toolTip = (null);
-            mpd.bShowToolTip = false;
+            dbSearchVM.toolTip = (null);
+            dbSearchVM.bShowToolTip = false;
             this.SetColumnsVisibility(false, false, false, false, false, false, false, false, false, true, true);
         }
 
         public void SetCompanyNameSearch()
         {
             this.IsCompanyNameSearch = true;
-            mpd.toolTip = null;
-            mpd.bShowToolTip = false;
+            dbSearchVM.toolTip = null;
+            dbSearchVM.bShowToolTip = false;
             this.SetColumnsVisibility(false, false, false, false, false, false, false, false, false, true, false);
         }
 
@@ -869,15 +869,15 @@ namespace SyvaDex.CustomControls
             if (h)
             {
                 this.IsUniqueKeySearch = h;
-                mpd.toolTip = null;
-                mpd.bShowToolTip = false;
+                dbSearchVM.toolTip = null;
+                dbSearchVM.bShowToolTip = false;
                 this.SetColumnsVisibility(false, false, false, true, false, false, false, false, false, true, false);
             }
             else
             {
                 this.IsUniqueKeySearch = h;
 
-                mpd.toolTip = this.defaultToolTip;
+                dbSearchVM.toolTip = this.defaultToolTip;
 
                 this.SetColumnsVisibility(false, false, false, false, true, true, true, true, true, true, false);
             }

@@ -46,9 +46,9 @@ namespace SyvaDex.CustomControls
             _parent = c;
             // b_show starts false, so construction always selects the masked box.
             if (b_show)
-                curEditBox = c?.txtbxpw;
+                curEditBox = c?.txtFld;
             else
-                curEditBox = c?.pwbxpw;
+                curEditBox = c?.pwFld;
         }
 
         #endregion
@@ -140,9 +140,9 @@ namespace SyvaDex.CustomControls
                 // Swapping curEditBox is what actually exposes or masks the text; the icon and
                 // tooltip alone change nothing visible in the input.
                 if (b_show)
-                    curEditBox = _parent?.txtbxpw;
+                    curEditBox = _parent?.txtFld;
                 else
-                    curEditBox = _parent?.pwbxpw;
+                    curEditBox = _parent?.pwFld;
             }
         }
         #endregion

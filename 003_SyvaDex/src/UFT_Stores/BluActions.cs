@@ -428,7 +428,7 @@ namespace SyvaDex.UFT_Stores
                     }
                     else
                     {
-                        if (!DataValidator.IsSubLineAcceptValid(lineitem, ref message, false))
+                        if (!DataValidator.CheckLineAccess(lineitem, ref message, false))
                             continue;
                     }
 
@@ -520,7 +520,7 @@ namespace SyvaDex.UFT_Stores
             foreach (var basketitem in selectedBaskets)
             {
                 matchingSymbol = string.Empty;
-                if (basketitem != null && DataValidator.IsBasketValid(basketitem, ref message, false))
+                if (basketitem != null && DataValidator.CheckBasketAccess(basketitem, ref message, false))
                 {
                     // Baskets whose logic forbids accept are only logged. They are neither
                     // accepted nor counted as a symbol mismatch.
@@ -748,7 +748,7 @@ namespace SyvaDex.UFT_Stores
                     continue;
                 }
 
-                if (DataValidator.IsBasketValid(order, ref invalidInfo, false))
+                if (DataValidator.CheckBasketAccess(order, ref invalidInfo, false))
                 {
                     validOrders.Add(order);
                 }
@@ -937,7 +937,7 @@ namespace SyvaDex.UFT_Stores
                 {
                     if (validateReassignAlgo)
                     {
-                        if (lineitem.bAllowReassignLine && DataValidator.IsLineReassignValid(lineitem, ref InvalidMessage, true))
+                        if (lineitem.bAllowReassignLine && DataValidator.CheckLineAccess(lineitem, ref InvalidMessage, true))
                         {
                             // A line the user already owns is refused when algo operations are not
                             // allowed for it. The refusal is both logged and shown.
@@ -1341,7 +1341,7 @@ namespace SyvaDex.UFT_Stores
 
             bool isBuy = selected_basket.TransType == UFTConstants.BUYOrderType_GetDescription ? true : false;
 
-            if (!DataValidator.IsBasketValid(selected_basket, ref retMsg, true))
+            if (!DataValidator.CheckBasketAccess(selected_basket, ref retMsg, true))
                 return;
 
 
@@ -1447,7 +1447,7 @@ namespace SyvaDex.UFT_Stores
                 return;
             }
 
-            if (!DataValidator.IsSubLineAcceptValid(selected_line, ref retmessage, true))
+            if (!DataValidator.CheckLineAccess(selected_line, ref retmessage, true))
                 return;
 
             NorenStores.EventBus.Execute(UFTConstants.LineEvent_ApplyPartialFill, selected_line, true, false);

@@ -17,6 +17,7 @@ using SyreVex;
 using OmsProtos;
 using SyvaDex;
 using static SyvaDex.NorenStores;
+using static SyvaDex.UFT_Stores.MasterPosTexts;
 using SyvaDex.Windows;
 using Constants = MilaBex.Constants;
 

@@ -647,7 +647,7 @@ namespace SyvaDex.UFT_Stores
             OrderBookItem orderBookItem = null;
             // Events that fail the ajcy segment check are dropped before any collection is locked
             // or touched.
-            if (!NorenStores.userData.ajcy(native.ExchSeg))
+            if (!NorenStores.userData.IsExchSegEnabled(native.ExchSeg))
             {
                 return;
             }

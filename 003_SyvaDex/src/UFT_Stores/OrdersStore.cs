@@ -41,6 +41,12 @@ namespace SyvaDex.UFT_Stores
         public static bool ShowToasts = true;
         /// <summary>The "alert created" toast is left out even when toasts are shown.</summary>
         public static bool MuteAlertCreation;
+        /// <summary>User settings read at load (keys aaxv, abbp, abbq); afth keeps the remarks of
+        /// the last sent order in the algo entry windows.</summary>
+        public static bool aftg, afth, afti;
+        /// <summary>Number of the latest order recovery request; each request takes the next one
+        /// and hands it to the order batch processor.</summary>
+        public static int aftj;
         public static bool IsTgetMsgTriggered;
         public static bool IsComplete, IsSnapshotStarted, IsFirstSnapshot;
 

@@ -21,6 +21,9 @@ internal sealed class TradesStore
 	public static Dictionary<string, List<FillBookItem>> OrderFills;
 
 	public static int TradeCount;
+	/// <summary>Number of the latest trade recovery request; each request takes the next one
+	/// and hands it to the trade batch processor.</summary>
+	public static int agkq;
 
 	public static bool NotifyNewTrades;
 
@@ -65,7 +68,7 @@ internal sealed class TradesStore
 
 	internal void OnTradeUpdate(SafBroadcastParams trade, bool isLive)
 	{
-		if (!NorenStores.userData.ajcy(trade.ExchSeg))
+		if (!NorenStores.userData.IsExchSegEnabled(trade.ExchSeg))
 		{
 			return;
 		}
@@ -152,7 +155,7 @@ internal sealed class TradesStore
 				// Branch heads see only fills of their broker id, region heads only their region,
 				// regular users only their own.
 				case UserPrev.BranchHead:
-					if (fillBroadcastParams.BrokerId == NorenStores.userData.ahjm())
+					if (fillBroadcastParams.BrokerId == NorenStores.userData.get_LoggedInBroker())
 					{
 						NorenStores.tradeStore.agks(fillBroadcastParams);
 					}

@@ -395,6 +395,8 @@ namespace DevExpress.Xpf.Grid
             DependencyProperty.Register(nameof(FixedLineWidth), typeof(double), typeof(TableView), new PropertyMetadata(2d));
         public static readonly DependencyProperty RowStyleProperty =
             DependencyProperty.Register(nameof(RowStyle), typeof(Style), typeof(TableView));
+        public static readonly DependencyProperty ShowColumnHeadersProperty =
+            DependencyProperty.Register(nameof(ShowColumnHeaders), typeof(bool), typeof(TableView), new PropertyMetadata(true));
 
         public bool AutoWidth { get => (bool)GetValue(AutoWidthProperty); set => SetValue(AutoWidthProperty, value); }
         public bool ShowAutoFilterRow { get => (bool)GetValue(ShowAutoFilterRowProperty); set => SetValue(ShowAutoFilterRowProperty, value); }
@@ -402,6 +404,7 @@ namespace DevExpress.Xpf.Grid
         public double IndicatorWidth { get => (double)GetValue(IndicatorWidthProperty); set => SetValue(IndicatorWidthProperty, value); }
         public double FixedLineWidth { get => (double)GetValue(FixedLineWidthProperty); set => SetValue(FixedLineWidthProperty, value); }
         public Style RowStyle { get => (Style)GetValue(RowStyleProperty); set => SetValue(RowStyleProperty, value); }
+        public bool ShowColumnHeaders { get => (bool)GetValue(ShowColumnHeadersProperty); set => SetValue(ShowColumnHeadersProperty, value); }
 
         /// <summary>What lies under the given element of the view.</summary>
         public TableViewHitInfo CalcHitInfo(DependencyObject d) => new TableViewHitInfo(this, d);
@@ -586,10 +589,18 @@ namespace DevExpress.Xpf.Grid
             IsStar = isStar;
         }
 
+        public GridColumnWidth(double value, GridColumnUnitType unitType) : this(value, unitType == GridColumnUnitType.Star) { }
+
         public double Value { get; }
         public bool IsStar { get; }
 
         public static implicit operator GridColumnWidth(double value) => new GridColumnWidth(value);
+    }
+
+    public enum GridColumnUnitType
+    {
+        Pixel,
+        Star
     }
 
     public class GridColumnWidthConverter : System.ComponentModel.TypeConverter
