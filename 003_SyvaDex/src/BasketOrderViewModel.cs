@@ -1492,7 +1492,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
         AccountId = NorenStores.entityStore.GetDefCliIdPref(Exchange, SelectedTransType);
         window.clientSearchBox.mjn(AccountId, true, Exchange);
         LoadCustFirms(Exchange, null, null);
-        UFT_Helper.ApplyDefaultOrderMode(window.gea, window.geb, window.ged);
+        UFT_Helper.ApplyDefaultOrderMode(window.rbEntry1, window.rbEntry2, window.cbeEntry1);
 
         SetCurrentScrip(CurrentScrip);
 

@@ -10,6 +10,29 @@ using SyvaDex.UFT_Stores;
 
 namespace SyvaDex
 {
+#if SECOND_COPY // BluMultiplierFactorWin is built once, from BluMultiplierFactorWin.xaml.cs
+    /// <summary>
+    /// Interaction logic for BluMultiplierFactorWin.xaml
+    /// </summary>
+    sealed public partial class BluMultiplierFactorWin : DXWindow
+    {
+        public BluMultiplierFactorWin()
+        {
+            InitializeComponent();
+
+            BluMultiplierFactorViewModel context = new BluMultiplierFactorViewModel();
+
+            this.DataContext = context;
+
+            context.SetView(this);
+
+            
+
+        }
+
+    }
+
+#endif
     /// <summary>
     /// Applies a typed multiplier to the quantity of checked rows in either a bulk-upload list or a
     /// basket list, whichever was attached last through SetBluUploadWindow or SetBasketOrderWindow.

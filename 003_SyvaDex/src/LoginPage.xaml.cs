@@ -401,7 +401,7 @@ namespace SyvaDex
             // Nothing opens when no registration info is present.
             if (string.IsNullOrWhiteSpace(NorenStores.loginWindowViewModel.sebiRegInfo)) return;
 
-            NorenStores.uft_GCommands.I1ilIlI11Iii.vpt(null);
+            NorenStores.uft_GCommands.I1ilIlI11Iii.FinalExecute(null);
             NorenStores.NorenWindows.webLinksWin.ahtk(NorenStores.loginWindowViewModel.sebiRegInfo);
         }
 

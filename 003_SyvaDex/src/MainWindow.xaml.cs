@@ -134,7 +134,7 @@ namespace SyvaDex
                         (NorenStores.NorenWindows.defaultPopup as Window)?.Hide();
                         if (UFT_Helper.ShowMessageBox(null, title, "One or more of your login details were unrecognized by Exchange and/or SEBI. Please try to login again with your unique 2FA", MsgBoxButtons.YesNo, IconType.Error) == 1)
                         {
-                            NorenStores.uft_GCommands.lIIilIliIl11.vpt("2FA Changed, please login again");
+                            NorenStores.uft_GCommands.lIIilIliIl11.FinalExecute("2FA Changed, please login again");
                         }
                     }
                 });

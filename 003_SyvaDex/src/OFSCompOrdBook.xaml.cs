@@ -38,12 +38,12 @@ namespace SyvaDex
 
             if (item != null && ViewModel.cmdUpdateLimits.vps())
             {
-                ViewModel.cmdUpdateLimits.vpt(item);
+                ViewModel.cmdUpdateLimits.FinalExecute(item);
 
                 return;
             }
 
-            ViewModel.cmdOrderHistory.vpt(null);
+            ViewModel.cmdOrderHistory.FinalExecute(null);
         }
 
         /// <summary>

@@ -500,7 +500,7 @@ namespace SyvaDex
                             }                           
                             // This runs after every accepted add or update, but not for positions
                             // that are rejected.
-                            NorenStores.uft_GCommands.llIliIi1il11.vpt(null);
+                            NorenStores.uft_GCommands.llIliIi1il11.FinalExecute(null);
                             return;
                         }
                     }
@@ -551,7 +551,7 @@ namespace SyvaDex
                             }                                
                         }         
 
-                        NorenStores.uft_GCommands.llIliIi1il11.vpt(null);
+                        NorenStores.uft_GCommands.llIliIi1il11.FinalExecute(null);
                     }
                 }
             }

@@ -40,7 +40,7 @@ namespace SyvaDex
             if (_crfrule == false)
             {
                 _crfrule = true;
-                if (UFT_StoreMain.FirstInstance.ahgq.Contains(ruletype) || ruletype == "UIControl")
+                if (NorenStores.userData.EnabledSegSet.Contains(ruletype) || ruletype == "UIControl")
                 {
                     boolwatchfocus = true;
                 }
@@ -73,7 +73,7 @@ namespace SyvaDex
             else
             {
                 _crfrule = true;
-                if (UFT_StoreMain.FirstInstance.ahgq.Contains(ruletype) || ruletype == "UIControl")
+                if (NorenStores.userData.EnabledSegSet.Contains(ruletype) || ruletype == "UIControl")
                 {
                     this._Execute(parameter);
                     boolwatchfocus = true;
@@ -103,7 +103,7 @@ namespace SyvaDex
             else
             {
                 _crfrule = true;
-                if (UFT_StoreMain.FirstInstance.ahgq.Contains(ruletype) || ruletype == "UIControl")
+                if (NorenStores.userData.EnabledSegSet.Contains(ruletype) || ruletype == "UIControl")
                 {
                     this._Execute(propertyType);
                     boolwatchfocus = true;

@@ -499,7 +499,7 @@ namespace SyvaDex
             if (SelectedHoldingsItems != null)
                 items.AddRange(SelectedHoldingsItems);
 
-            BasketOrderWindow.Initialize(SelectedHoldingsItems);
+            BasketOrderWindow.RemapHoldings(SelectedHoldingsItems);
         }
 
         /// <summary>

@@ -2496,7 +2496,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
         }
 
 
-        BasketOrderWindow.CreateBasket(posItems);
+        BasketOrderWindow.RemapPosition(posItems);
     }
 
     public void ClearBuySellQty()

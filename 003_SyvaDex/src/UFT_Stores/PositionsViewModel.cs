@@ -3357,7 +3357,7 @@ namespace SyvaDex.UFT_Stores
             {
                 selectedSCrips.AddRange(SelectedPositionItems);
             }
-            BasketOrderWindow.StartBasketOrder(selectedSCrips);
+            BasketOrderWindow.RemapPosition(selectedSCrips);
 
         }
 
