@@ -16,7 +16,7 @@ namespace SyvaDex
     /// SQLite store for account info and lookup lists. Each table gets a prepared INSERT OR IGNORE
     /// command, so inserting a value that is already stored does nothing.
     /// </summary>
-    public sealed class ClientsDb : SqlLiteDb
+    public sealed partial class ClientsDb : SqlLiteDb
     {
         public delegate void EntityHandler(NorenConstants.EntityType entityType);
 
@@ -253,10 +253,10 @@ namespace SyvaDex
         /// </summary>
         public List<object> Get_AccountInfoWith_NFC(bool logout)
         {
-            if (NorenStores.NorenStore.ShowAdmin && logout == false)
+            if (NorenStores.entityStore.ShowAdmin && logout == false)
             {
-                if (NorenStores.NorenStore.BroadcastClientAccount != null)
-                    return new List<object> { NorenStores.NorenStore.BroadcastClientAccount };
+                if (NorenStores.entityStore.BroadcastClientAccount != null)
+                    return new List<object> { NorenStores.entityStore.BroadcastClientAccount };
                 else
                     return null;
             }
@@ -265,10 +265,10 @@ namespace SyvaDex
 
         public List<object> Get_AccountsWith_NFC(string filter, int nfc, bool logout)
         {
-            if (NorenStores.NorenStore.ShowAdmin && logout == false)
+            if (NorenStores.entityStore.ShowAdmin && logout == false)
             {
-                if (NorenStores.NorenStore.BroadcastClientAccount != null)
-                    return new List<object> { NorenStores.NorenStore.BroadcastClientAccount };
+                if (NorenStores.entityStore.BroadcastClientAccount != null)
+                    return new List<object> { NorenStores.entityStore.BroadcastClientAccount };
                 else
                     return null;
             }
@@ -286,10 +286,10 @@ namespace SyvaDex
         }
         public List<object> Get_AccountsWith_NFC(string filter, int nfc, bool firstChar, bool logout)
         {
-            if (NorenStores.NorenStore.ShowAdmin && logout == false)
+            if (NorenStores.entityStore.ShowAdmin && logout == false)
             {
-                if (NorenStores.NorenStore.BroadcastClientAccount != null)
-                    return new List<object> { NorenStores.NorenStore.BroadcastClientAccount };
+                if (NorenStores.entityStore.BroadcastClientAccount != null)
+                    return new List<object> { NorenStores.entityStore.BroadcastClientAccount };
                 else
                     return null;
             }
@@ -429,8 +429,8 @@ namespace SyvaDex
             var value = reader.GetOrdinal(NorenDbConstants.InsName);
             while (reader.Read())
             {
-                var accountInfo = NorenStores.NorenStore
-                 .Get_AccountInfo(reader.GetString(value));
+                var accountInfo = NorenStores.entityStore
+                 .GetClientInfo(reader.GetString(value));
                 if (accountInfo != null)
                 {
                     accountInfos.Add(accountInfo);
@@ -441,31 +441,31 @@ namespace SyvaDex
 
         internal void Invoke_Account_Clicked()
         {
-            Fire_Actions("Invoke_AccountClicked()");
+            Fire_Actions(NorenConstants.EntityType.account);
         }
 
         internal void Invoke_Bargainer_Clicked()
         {
-            Fire_Actions("Invoke_Bargainer_Clicked()");
+            Fire_Actions(NorenConstants.EntityType.bargainerId);
         }
         internal void Invoke_Client_Clicked()
         {
-            Fire_Actions("Invoke_ClientClicked()");
+            Fire_Actions(NorenConstants.EntityType.client);
         }
 
         internal void Invoke_Client_Bampid_Clicked()
         {
-            Fire_Actions("Invoke_Client_Bampid_Clicked()");
+            Fire_Actions(NorenConstants.EntityType.clientBampid);
         }
 
         internal void Invoke_Instrument_Clicked()
         {
-            Fire_Actions("Invoke_Instrument_Clicked()");
+            Fire_Actions(NorenConstants.EntityType.instrument);
         }
 
         internal void Invoke_InstrumentGrp_Clicked()
         {
-            Fire_Actions("Invoke_InstrumentGrp_Clicked()");
+            Fire_Actions(NorenConstants.EntityType.instrumentGrp);
         }
         public void Add_Actions(EntityHandler action)
         {

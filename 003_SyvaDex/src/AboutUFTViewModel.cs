@@ -35,7 +35,7 @@ namespace SyvaDex
 			// Checked once at construction, and this call also sets html_path, which
 			// OpenAttributions relies on.
 			bHtmlFileExists = CheckHtmlFile();
-			showCalrorexLogo = !NorenStores.settingsStore.bWhiteLbln;
+			showCalrorexLogo = !NorenStores.Noren_ApiMain.bWhiteLbln;
         }
 
 		public RelayCommand CloseCommand
@@ -87,7 +87,7 @@ namespace SyvaDex
 		{
 			get
 			{
-				return NorenStores.GetIcon();
+				return NorenStores.GetAppIcon();
 			}
 		}
 

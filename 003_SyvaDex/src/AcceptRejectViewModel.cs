@@ -381,7 +381,7 @@ namespace SyvaDex
                 if (Equals(EnabledUser, value))
                     return;
 
-                SetProperty();
+                OnPropertyChanged();
             }
         }
 
@@ -452,9 +452,9 @@ namespace SyvaDex
 
             // Assigning is offered only when exactly one row is visible and IsAssignEnabled allows
             // it.
-            if (AcceptRejectWndView.Grid1.VisibleItems.Count == 1)
+            if (AcceptRejectWndView.gridControl.VisibleItems.Count == 1)
             {
-                IsApplicable = IsAssignEnabled((BasketAcceptItemData)AcceptRejectWndView.Grid1.VisibleItems[0], OrderInfo.Blu);
+                IsApplicable = IsAssignEnabled((BasketAcceptItemData)AcceptRejectWndView.gridControl.VisibleItems[0], OrderInfo.Blu);
             }
 
             ShowAssignOption = IsApplicable ? true : false;
@@ -466,21 +466,21 @@ namespace SyvaDex
             // window closes first. A grab row is passed on as it stands and the window stays open.
             if (!AcceptRejectBluParams.GrabInd)
             {
-                var recordToManage = NorenStores.BluBooks.GetBluBookItem(((BasketAcceptItemData)AcceptRejectWndView.Grid1.VisibleItems[0]).BasketOrdId);
+                var recordToManage = NorenStores.bluStore.BluDict.GetValueOrDefault(ulong.Parse(((BasketAcceptItemData)AcceptRejectWndView.gridControl.VisibleItems[0]).BasketOrdId));
                 if(recordToManage == null)
                     return;
 
                 AcceptRejectWndView.Close();
 
                 // The timer is stopped only if it is running, so it is never stopped twice.
-                if(NorenStores.BluBooks.AcceptTimer.IsEnabled)
-                    NorenStores.BluBooks.AcceptTimer.Stop();
+                if(NorenStores.bluStore.notificationtimer.IsEnabled)
+                    NorenStores.bluStore.notificationtimer.Stop();
 
-                UFT_Invoker.InvokeMethod("AcceptMgmt", new object[] { recordToManage, false, false, SelectedUser });
+                NorenStores.uft_GCommands.acig("AcceptMgmt", new object[] { recordToManage, false, false, SelectedUser });
                 return;
             }
 
-            UFT_Invoker.InvokeMethod("AcceptMgmt", new object[] { AcceptRejectBluParams, false, false, SelectedUser });
+            NorenStores.uft_GCommands.acig("AcceptMgmt", new object[] { AcceptRejectBluParams, false, false, SelectedUser });
         }
 
         /// <summary>
@@ -502,9 +502,9 @@ namespace SyvaDex
             ackToSend.ReqStatus = MilaBex.NorenConstants.BasketOrderConfirmationAccepted;
             ackToSend.BasketOwnerUserId = NorenStores.userData.LoggedInUser;
 
-            NorenBluApi.BluOrdBroker.SendAssignBasketResponse("Basket Assign: " + ackToSend.BasketOrderId.ToString(), ackToSend, basket.lMsg, NorenStores.BluBroker.sBasketAssignReg);
+            NorenBluApi.BluOrdBroker.SendAssignBasketResponse("Basket Assign: " + ackToSend.BasketOrderId.ToString(), ackToSend, basket.lMsg, NorenStores.bluApiMain.sBasketAssignReg);
 
-            NorenStores.BluBooks.MarkProcessed(basket);
+            NorenStores.bluStore.bluClear(basket);
 
             BasketsList.Remove(basket);
 
@@ -561,7 +561,7 @@ namespace SyvaDex
             ackToSend.BrokerId = NorenStores.userData.get_LoggedInBroker();
             ackToSend.Region = NorenStores.userData.Region;
             ackToSend.FamilyId = NorenStores.entityStore.GetClientInfo(alert.AcctId)?.AcFamily;
-            NorenBluApi.BluOrdBroker.SendAssignBasketResponse("Basket Assign: " + ackToSend.BasketOrderId.ToString(), ackToSend, (List<Msg>)lMsg, NorenStores.BluBroker.sBasketAssignReg);
+            NorenBluApi.BluOrdBroker.SendAssignBasketResponse("Basket Assign: " + ackToSend.BasketOrderId.ToString(), ackToSend, (List<Msg>)lMsg, NorenStores.bluApiMain.sBasketAssignReg);
         }
 
         public void SendAlertResponseForLineOrder(BasketOrderParams alert, object lMsg)
@@ -575,13 +575,13 @@ namespace SyvaDex
             // AlertInd is set only for algo orders whose basket is already in the alert store.
             if (alert.Algoexec != null)
             {
-                if (NorenStores.BluAlerts.AlertBaskets.ContainsKey(alert.BasketOrderId.ToString()))
+                if (NorenStores.bluAlertStore.SentBluAlgoOms.ContainsKey(alert.BasketOrderId.ToString()))
                 {
                     ackToSend.AlertInd = true;
                 }
             }
 
-            NorenBluApi.BluOrdBroker.SendAssignBasketResponse("Line Assign: " + ackToSend.BasketOrderId + "_" + ackToSend.LineOrderId, ackToSend, (List<Msg>)lMsg, NorenStores.BluBroker.sBasketLineAssignReg);
+            NorenBluApi.BluOrdBroker.SendAssignBasketResponse("Line Assign: " + ackToSend.BasketOrderId + "_" + ackToSend.LineOrderId, ackToSend, (List<Msg>)lMsg, NorenStores.bluApiMain.sBasketLineAssignReg);
         }
 
         public void SendAlertResponseForSubLineOrder(BasketOrderParams alert, object lMsg)
@@ -595,14 +595,14 @@ namespace SyvaDex
 
             if (alert.Algoexec != null)
             {
-                if (NorenStores.BluAlerts.AlertBaskets.ContainsKey(alert.BasketOrderId.ToString()))
+                if (NorenStores.bluAlertStore.SentBluAlgoOms.ContainsKey(alert.BasketOrderId.ToString()))
                 {
                     ackToSend.AlertInd = true;
                 }
             }
 
             NorenBluApi.BluOrdBroker.SendAssignBasketResponse("SubLine Assign: " + ackToSend.BasketOrderId + "_" + ackToSend.LineOrderId + "_" + ackToSend.SubLineOrderId, 
-                ackToSend, (List<Msg>)lMsg, NorenStores.BluBroker.sBasketSubLineAssignReg);
+                ackToSend, (List<Msg>)lMsg, NorenStores.bluApiMain.sBasketSubLineAssignReg);
         }
 
         public void SendCancelApproveResponse(BasketOrderParams alert, object lMsg)
@@ -612,7 +612,7 @@ namespace SyvaDex
             ackToSend.BasketOrderId = alert.BasketOrderId;
             ackToSend.ReqStatus = MilaBex.NorenConstants.BasketOrderConfirmationAccepted;
             ackToSend.BasketOwnerUserId = alert.BasketOwnerUserId;
-            NorenBluApi.BluOrdBroker.SendCancelBasketApproveResponse("Basket Cancel Assign: " + ackToSend.BasketOrderId, ackToSend, (List<Msg>)lMsg, NorenStores.BluBroker.sBasketCancelAssignReg);
+            NorenBluApi.BluOrdBroker.SendCancelBasketApproveResponse("Basket Cancel Assign: " + ackToSend.BasketOrderId, ackToSend, (List<Msg>)lMsg, NorenStores.bluApiMain.sBasketCancelAssignReg);
         }
 
         public void AcceptBasket()
@@ -622,9 +622,9 @@ namespace SyvaDex
             StringBuilder message = new StringBuilder();
             bool lt1 = false;
             string lt = string.Empty;
-            if (AcceptRejectWndView.Grid1.VisibleItems.Count > 0)
+            if (AcceptRejectWndView.gridControl.VisibleItems.Count > 0)
             {
-                foreach (BasketAcceptItemData basketLineOrder in AcceptRejectWndView.Grid1.VisibleItems)
+                foreach (BasketAcceptItemData basketLineOrder in AcceptRejectWndView.gridControl.VisibleItems)
                 {
                     if (basketLineOrder != null)
                     {
@@ -678,7 +678,7 @@ namespace SyvaDex
                 if (lt1)
                 {
                     message.Append("Are You Sure To Submit Order...?");
-                    MessageBoxResult messageBoxResult1 = ShowMessageBox(null, "Following are the Exchange Messsage", message.ToString(), MsgBoxButtons.YesNo, IconType.QUESTION, true, string.Empty);
+                    MessageBoxResult messageBoxResult1 = (MessageBoxResult)ShowMessageBox(null, "Following are the Exchange Messsage", message.ToString(), MsgBoxButtons.YesNo, IconType.QUESTION, true, string.Empty);
                     if (messageBoxResult1 != MessageBoxResult.OK)
                     {
                         return;
@@ -687,29 +687,29 @@ namespace SyvaDex
                 // This second pass sends responses only for rows that are checked, have an
                 // exchange and have resolved scrip data. Rows skipped in the first pass for
                 // lacking a subscription are left in the list.
-                foreach (BasketAcceptItemData basketLineOrder in AcceptRejectWndView.Grid1.VisibleItems)
+                foreach (BasketAcceptItemData basketLineOrder in AcceptRejectWndView.gridControl.VisibleItems)
                 {
                     if (basketLineOrder != null && !string.IsNullOrEmpty(basketLineOrder.Exchange) && basketLineOrder.ScripInfo != null && basketLineOrder.CheckState == true)
                     {
                         // Alerts are registered only when the alert box is ticked, the row is a
                         // non-cancel OrderSource6 row, and its account is an alert account.
-                        if (IsBluAlertCkd && basketLineOrder.BasketLogic == MilaBex.NorenConstants.OrderSource6 && basketLineOrder.sMode != MilaBex.NorenConstants.GetDescription(OrderInfo.CancelBlu) && NorenStores.BluAlerts.IsAlertAccount(basketLineOrder.AccountId))
+                        if (IsBluAlertCkd && basketLineOrder.BasketLogic == MilaBex.NorenConstants.OrderSource6 && basketLineOrder.sMode != MilaBex.NorenConstants.GetDescription(OrderInfo.CancelBlu) && NorenStores.bluAlertStore.UserLoginCheck(basketLineOrder.AccountId))
                         {
-                            NorenStores.BluAlerts.AddAlert(basketLineOrder);
-                            NorenStores.BluAlerts.ProcessAlert(basketLineOrder.BasketOrdId, false);
+                            NorenStores.bluAlertStore.BluOpenBasket(basketLineOrder);
+                            NorenStores.bluAlertStore.LogsDictionaryUpdate(basketLineOrder.BasketOrdId, false);
                         }
                         if (basketLineOrder.IsOnlyBasketOrder == true)
                         {
-                            NorenStores.BluBooks.RegisterBasketOrder(basketLineOrder.BasketOrdId);
+                            NorenStores.bluStore.RegisterBasketOrder(basketLineOrder.BasketOrdId);
                             // The basket is owned by the user chosen in the dropdown. If none is
                             // chosen, the logged-in user owns it.
                             if (!string.IsNullOrEmpty(SelectedUser))
                             {
-                                NorenStores.BluBooks.SetBasketUser(basketLineOrder.BasketOrdId, SelectedUser);
+                                NorenStores.bluStore.SetBasketUser(basketLineOrder.BasketOrdId, SelectedUser);
                             }
                             else
                             {
-                                NorenStores.BluBooks.SetBasketUser(basketLineOrder.BasketOrdId, NorenStores.userData.LoggedInUser);
+                                NorenStores.bluStore.SetBasketUser(basketLineOrder.BasketOrdId, NorenStores.userData.LoggedInUser);
                             }
                         }
                         if (basketLineOrder.oMode == OrderInfo.Blu)
@@ -735,9 +735,9 @@ namespace SyvaDex
                                 basketOrd.TrancheInd = true;
                             }
 
-                            NorenBluApi.BluOrdBroker.SendAssignBasketResponse("Basket Assign: " + basketOrd.BasketOrderId, basketOrd, basketLineOrder.lMsg, NorenStores.BluBroker.sBasketAssignReg);
+                            NorenBluApi.BluOrdBroker.SendAssignBasketResponse("Basket Assign: " + basketOrd.BasketOrderId, basketOrd, basketLineOrder.lMsg, NorenStores.bluApiMain.sBasketAssignReg);
 
-                            NorenStores.BluBooks.MarkProcessed(basketLineOrder);
+                            NorenStores.bluStore.bluClear(basketLineOrder);
      
                             lineTreeItems.Add(basketLineOrder);
 
@@ -750,9 +750,9 @@ namespace SyvaDex
                             lineOrd.BasketOrderId = ulong.Parse(basketLineOrder.BasketOrdId);
                             lineOrd.LineOrderId = ulong.Parse(basketLineOrder.LineOrdId);
                             lineOrd.ReqStatus = MilaBex.NorenConstants.BasketOrderConfirmationAccepted;
-                            NorenBluApi.BluOrdBroker.SendAssignBasketResponse("Line Assign: " + lineOrd.BasketOrderId + "_" + lineOrd.LineOrderId, lineOrd, basketLineOrder.lMsg, NorenStores.BluBroker.sBasketLineAssignReg);
+                            NorenBluApi.BluOrdBroker.SendAssignBasketResponse("Line Assign: " + lineOrd.BasketOrderId + "_" + lineOrd.LineOrderId, lineOrd, basketLineOrder.lMsg, NorenStores.bluApiMain.sBasketLineAssignReg);
 
-                            NorenStores.BluBooks.MarkProcessed(basketLineOrder);
+                            NorenStores.bluStore.bluClear(basketLineOrder);
 
                             lineTreeItems.Add(basketLineOrder);
 
@@ -766,9 +766,9 @@ namespace SyvaDex
                             subLineOrd.SubLineOrderId = ulong.Parse(basketLineOrder.SubLineOrdId);
                             subLineOrd.ReqStatus = MilaBex.NorenConstants.BasketOrderConfirmationAccepted;
                             NorenBluApi.BluOrdBroker.SendAssignBasketResponse("SubLine Assign: " + subLineOrd.BasketOrderId + "_" + subLineOrd.LineOrderId + "_" + subLineOrd.SubLineOrderId,
-                                subLineOrd, basketLineOrder.lMsg, NorenStores.BluBroker.sBasketSubLineAssignReg);
+                                subLineOrd, basketLineOrder.lMsg, NorenStores.bluApiMain.sBasketSubLineAssignReg);
 
-                            NorenStores.BluBooks.MarkProcessed(basketLineOrder);
+                            NorenStores.bluStore.bluClear(basketLineOrder);
 
                             lineTreeItems.Add(basketLineOrder);
 
@@ -783,7 +783,7 @@ namespace SyvaDex
                             cancelBasketOrd.BasketOrderId = ulong.Parse(basketLineOrder.BasketOrdId);
                             cancelBasketOrd.ReqStatus = MilaBex.NorenConstants.BasketOrderConfirmationAccepted;
                             cancelBasketOrd.BasketOwnerUserId = basketLineOrder.BasketOwnerId;
-                            NorenBluApi.BluOrdBroker.SendCancelBasketApproveResponse("Basket Cancel Assign: " + cancelBasketOrd.BasketOrderId, cancelBasketOrd, basketLineOrder.lMsg, NorenStores.BluBroker.sBasketCancelAssignReg);
+                            NorenBluApi.BluOrdBroker.SendCancelBasketApproveResponse("Basket Cancel Assign: " + cancelBasketOrd.BasketOrderId, cancelBasketOrd, basketLineOrder.lMsg, NorenStores.bluApiMain.sBasketCancelAssignReg);
                             lineTreeItems.Add(basketLineOrder);
 
                             AccRejBluBooksMgmt.Remove(basketLineOrder.BasketOrdId);
@@ -799,12 +799,12 @@ namespace SyvaDex
             }
             // The window closes and the accept timer stops only once the grid has no visible rows.
             // If a filter hides the remaining rows, the window also closes.
-            if (AcceptRejectWndView.Grid1.VisibleItems.Count == 0)
+            if (AcceptRejectWndView.gridControl.VisibleItems.Count == 0)
             {
                 AcceptRejectWndView.Close();
 
-                if (NorenStores.BluBooks.AcceptTimer.IsEnabled)
-                    NorenStores.BluBooks.AcceptTimer.Stop();
+                if (NorenStores.bluStore.notificationtimer.IsEnabled)
+                    NorenStores.bluStore.notificationtimer.Stop();
             }
 
         }
@@ -825,9 +825,9 @@ namespace SyvaDex
 
             ObservableCollection<BasketAcceptItemData> lineTreeItems = new ObservableCollection<BasketAcceptItemData>();
 
-            if (AcceptRejectWndView.Grid1.VisibleItems.Count > 0)
+            if (AcceptRejectWndView.gridControl.VisibleItems.Count > 0)
             {
-                foreach (BasketAcceptItemData basketLineOrder in AcceptRejectWndView.Grid1.VisibleItems)
+                foreach (BasketAcceptItemData basketLineOrder in AcceptRejectWndView.gridControl.VisibleItems)
                 {
                     if (basketLineOrder.CheckState == true)
                     {
@@ -840,7 +840,7 @@ namespace SyvaDex
                             basketOrd.BrokerId = NorenStores.userData.get_LoggedInBroker();
                             basketOrd.Region = NorenStores.userData.Region;
 
-                            NorenBluApi.BluOrdBroker.SendAssignBasketResponse("Basket Assign: " + basketOrd.BasketOrderId, basketOrd, basketLineOrder.lMsg, NorenStores.BluBroker.sBasketAssignReg);
+                            NorenBluApi.BluOrdBroker.SendAssignBasketResponse("Basket Assign: " + basketOrd.BasketOrderId, basketOrd, basketLineOrder.lMsg, NorenStores.bluApiMain.sBasketAssignReg);
 
                             lineTreeItems.Add(basketLineOrder);                          
 
@@ -855,7 +855,7 @@ namespace SyvaDex
                             lineOrd.ReqStatus = MilaBex.NorenConstants.BasketOrderConfirmationRejected;
                             lineOrd.RejReason = RejReason;
 
-                            NorenBluApi.BluOrdBroker.SendAssignBasketResponse("Line Assign: " + lineOrd.BasketOrderId + "_" + lineOrd.LineOrderId, lineOrd, basketLineOrder.lMsg, NorenStores.BluBroker.sBasketLineAssignReg);
+                            NorenBluApi.BluOrdBroker.SendAssignBasketResponse("Line Assign: " + lineOrd.BasketOrderId + "_" + lineOrd.LineOrderId, lineOrd, basketLineOrder.lMsg, NorenStores.bluApiMain.sBasketLineAssignReg);
 
                             lineTreeItems.Add(basketLineOrder);
 
@@ -872,7 +872,7 @@ namespace SyvaDex
                             subLineOrd.RejReason = RejReason;
 
                             NorenBluApi.BluOrdBroker.SendAssignBasketResponse("SubLine Assign: " + subLineOrd.BasketOrderId + "_" + subLineOrd.LineOrderId + "_" + subLineOrd.SubLineOrderId, 
-                                subLineOrd, basketLineOrder.lMsg, NorenStores.BluBroker.sBasketSubLineAssignReg);
+                                subLineOrd, basketLineOrder.lMsg, NorenStores.bluApiMain.sBasketSubLineAssignReg);
 
                             lineTreeItems.Add(basketLineOrder);
 
@@ -888,7 +888,7 @@ namespace SyvaDex
                             cancelBasketOrd.BasketOwnerUserId = basketLineOrder.BasketOwnerId;
                             cancelBasketOrd.RejReason = RejReason;
                             NorenBluApi.BluOrdBroker.SendCancelBasketApproveResponse("Basket Cancel Assign: " + cancelBasketOrd.BasketOrderId, cancelBasketOrd, 
-                                basketLineOrder.lMsg, NorenStores.BluBroker.sBasketCancelAssignReg);
+                                basketLineOrder.lMsg, NorenStores.bluApiMain.sBasketCancelAssignReg);
 
                             lineTreeItems.Add(basketLineOrder);                            
 
@@ -903,12 +903,12 @@ namespace SyvaDex
                 BasketsList.Remove(basketLineOrder);
             }
 
-            if (AcceptRejectWndView.Grid1.VisibleItems.Count == 0)
+            if (AcceptRejectWndView.gridControl.VisibleItems.Count == 0)
             {
                 AcceptRejectWndView.Close();
 
-                if(NorenStores.BluBooks.AcceptTimer.IsEnabled)
-                    NorenStores.BluBooks.AcceptTimer.Stop();
+                if(NorenStores.bluStore.notificationtimer.IsEnabled)
+                    NorenStores.bluStore.notificationtimer.Stop();
             }
 
             // The reason box is cleared after every reject, so each batch must be given its reason
@@ -980,18 +980,18 @@ namespace SyvaDex
         {
             // The accept mode is recorded and the timer is started before any notification is
             // raised.
-            NorenStores.BluBooks.SetAcceptMode(orderInfo);
+            NorenStores.bluStore.SetWhomeNeedToRefresh(orderInfo);
 
-            if (!NorenStores.BluBooks.AcceptTimer.IsEnabled)
+            if (!NorenStores.bluStore.notificationtimer.IsEnabled)
             {
-                NorenStores.BluBooks.AcceptTimer.Start();
+                NorenStores.bluStore.notificationtimer.Start();
             }
 
             switch (orderInfo)
             {
                 case OrderInfo.Blu:
                     {
-                        if (UFT_SettingStore.NotifySettings.TryGetValue("Accept - Reject Basket", out NotifyTabClass toastSettings1))
+                        if (UFT_SettingStore.Notifications.TryGetValue("Accept - Reject Basket", out NotifyTabClass toastSettings1))
                         {
                             if (toastSettings1.Toast && alert != null)
                             {
@@ -1012,7 +1012,7 @@ namespace SyvaDex
                     }
                 case OrderInfo.Line:
                     {
-                        if (UFT_SettingStore.NotifySettings.TryGetValue("Accept - Reject Line", out NotifyTabClass toastSettings2))
+                        if (UFT_SettingStore.Notifications.TryGetValue("Accept - Reject Line", out NotifyTabClass toastSettings2))
                         {
                             if (toastSettings2.Toast && alert != null)
                             {
@@ -1031,7 +1031,7 @@ namespace SyvaDex
                     }
                 case OrderInfo.CancelBlu:
                     {
-                        if (UFT_SettingStore.NotifySettings.TryGetValue("Accept - Reject Basket", out NotifyTabClass toastSettings4))
+                        if (UFT_SettingStore.Notifications.TryGetValue("Accept - Reject Basket", out NotifyTabClass toastSettings4))
                         {
                             if (toastSettings4.Toast && alert != null)
                             {
@@ -1056,20 +1056,20 @@ namespace SyvaDex
             switch (oMode)
             {
                 case OrderInfo.Blu:
-                    if (UFT_SettingStore.NotifySettings.ContainsKey("Accept - Reject Basket") && UFT_SettingStore.NotifySettings["Accept - Reject Basket"].Sound)
+                    if (UFT_SettingStore.Notifications.ContainsKey("Accept - Reject Basket") && UFT_SettingStore.Notifications["Accept - Reject Basket"].Sound)
                     {
                         UFT_Helper.PlaySound();
                     }
                     break;
 
                 case OrderInfo.Line:
-                    if (UFT_SettingStore.NotifySettings.ContainsKey("Accept - Reject Line") &&  UFT_SettingStore.NotifySettings["Accept - Reject Line"].Sound)
+                    if (UFT_SettingStore.Notifications.ContainsKey("Accept - Reject Line") &&  UFT_SettingStore.Notifications["Accept - Reject Line"].Sound)
                     {
                         UFT_Helper.PlaySound();
                     }
                     break;
                 case OrderInfo.SubLine:
-                    if (UFT_SettingStore.NotifySettings.ContainsKey("Accept - Reject SubLine") && UFT_SettingStore.NotifySettings["Accept - Reject SubLine"].Sound)
+                    if (UFT_SettingStore.Notifications.ContainsKey("Accept - Reject SubLine") && UFT_SettingStore.Notifications["Accept - Reject SubLine"].Sound)
                     {
                         UFT_Helper.PlaySound();
                     }
@@ -1162,7 +1162,7 @@ namespace SyvaDex
                 // through the paisa-to-rupee conversion.
                 if (alert.PriceType == MilaBex.NorenConstants.LimitPrice)
                 {
-                    basketLineOrder.PriceToFill = NorenStores.BluBooks.GetPriceForDisplay(alert.PriceToFill, scripData).ToString();
+                    basketLineOrder.PriceToFill = NorenStores.bluStore.GetBluPriceAmount(alert.PriceToFill, scripData).ToString();
                 }
                 else
                 {
@@ -1178,7 +1178,7 @@ namespace SyvaDex
                 basketLineOrder.lMsg = (List<Msg>)lMsg;
                 if (alert.ShouldSerializeSoftPrice())
                 {
-                    basketLineOrder.SoftLimitPrice = NorenStores.BluBooks.GetSoftLimitPrice(alert.SoftPrice, scripData);
+                    basketLineOrder.SoftLimitPrice = NorenStores.bluStore.GetBluPriceValue(alert.SoftPrice, scripData);
                 }
 
                 basketLineOrder.sMode = MilaBex.NorenConstants.GetDescription(orderInfo);
@@ -1198,7 +1198,7 @@ namespace SyvaDex
             basketLineOrder.UserId = alert.UserId;
             if (alert.ShouldSerializeSoftPrice())
             {
-                basketLineOrder.SoftLimitPrice = NorenStores.BluBooks.GetSoftLimitPrice(alert.SoftPrice, scripData);
+                basketLineOrder.SoftLimitPrice = NorenStores.bluStore.GetBluPriceValue(alert.SoftPrice, scripData);
             }
 
             basketLineOrder.TransType = GetUITransType(alert.TransType,alert.ExchSeg);
@@ -1230,7 +1230,7 @@ namespace SyvaDex
             }
             if (alert.PriceType == MilaBex.NorenConstants.LimitPrice)
             {
-                basketLineOrder.PriceToFill = NorenStores.BluBooks.GetPriceForDisplay(alert.PriceToFill, scripData).ToString();
+                basketLineOrder.PriceToFill = NorenStores.bluStore.GetBluPriceAmount(alert.PriceToFill, scripData).ToString();
             }
             else
             {
@@ -1300,7 +1300,7 @@ namespace SyvaDex
                 // The grid and collection updates are batched so that adding many rows refreshes
                 // the grid once. EndDataUpdate is in the finally block, so it runs even if adding
                 // fails.
-                AcceptRejectWndView.Grid1.BeginDataUpdate();
+                AcceptRejectWndView.gridControl.BeginDataUpdate();
 
                 try
                 {
@@ -1312,7 +1312,7 @@ namespace SyvaDex
                 }
                 finally
                 {
-                    AcceptRejectWndView.Grid1.EndDataUpdate();
+                    AcceptRejectWndView.gridControl.EndDataUpdate();
 
                     // The filters are cleared so that the newly added rows are visible, and the
                     // window mode follows the last row added.
@@ -1398,9 +1398,9 @@ namespace SyvaDex
                 BasketsList.Remove(record);
             }
 
-            if (BasketsList.Count == 0 && NorenStores.BluBooks.AcceptTimer.IsEnabled)
+            if (BasketsList.Count == 0 && NorenStores.bluStore.notificationtimer.IsEnabled)
             {
-                NorenStores.BluBooks.AcceptTimer.Stop();
+                NorenStores.bluStore.notificationtimer.Stop();
             }
         }
 
@@ -1426,13 +1426,13 @@ namespace SyvaDex
 
             if (BasketsList.Count == 0)
             {
-                if (NorenStores.BluBooks.AcceptTimer.IsEnabled)
+                if (NorenStores.bluStore.notificationtimer.IsEnabled)
                 {
-                    NorenStores.BluBooks.AcceptTimer.Stop();
+                    NorenStores.bluStore.notificationtimer.Stop();
                 }
 
                 // The window is closed only if the store's window instance is visible.
-                if (NorenStores.Windows.AcceptRejectWnd != null && NorenStores.Windows.AcceptRejectWnd.IsVisible)
+                if (NorenStores.NorenWindows.acceptRejectWindow != null && NorenStores.NorenWindows.acceptRejectWindow.IsVisible)
                 {
                     AcceptRejectWndView.Close();
                 }
@@ -1456,18 +1456,18 @@ namespace SyvaDex
 
         public void OrderTypeBlu(OrderInfo Mode)
         {
-            AcceptRejectWndView.Grid1.Columns[nameof(BasketAcceptItemData.BasketLogic)].AutoFilterCriteria = ClauseType.Equals;
-            AcceptRejectWndView.Grid1.Columns[nameof(BasketAcceptItemData.BasketLogic)].AutoFilterValue = MilaBex.NorenConstants.BasketLogic1;
+            AcceptRejectWndView.gridControl.Columns[nameof(BasketAcceptItemData.BasketLogic)].AutoFilterCriteria = ClauseType.Equals;
+            AcceptRejectWndView.gridControl.Columns[nameof(BasketAcceptItemData.BasketLogic)].AutoFilterValue = MilaBex.NorenConstants.BasketLogic1;
 
             switch (Mode)
             {
                 case OrderInfo.Blu:
-                    AcceptRejectWndView.Grid1.Columns[nameof(BasketAcceptItemData.sMode)].AutoFilterCriteria = ClauseType.Equals;
-                    AcceptRejectWndView.Grid1.Columns[nameof(BasketAcceptItemData.sMode)].AutoFilterValue = MilaBex.NorenConstants.GetDescription(OrderInfo.Blu);
+                    AcceptRejectWndView.gridControl.Columns[nameof(BasketAcceptItemData.sMode)].AutoFilterCriteria = ClauseType.Equals;
+                    AcceptRejectWndView.gridControl.Columns[nameof(BasketAcceptItemData.sMode)].AutoFilterValue = MilaBex.NorenConstants.GetDescription(OrderInfo.Blu);
                     break;
                 case OrderInfo.CancelBlu:
-                    AcceptRejectWndView.Grid1.Columns[nameof(BasketAcceptItemData.sMode)].AutoFilterCriteria = ClauseType.Equals;
-                    AcceptRejectWndView.Grid1.Columns[nameof(BasketAcceptItemData.sMode)].AutoFilterValue = MilaBex.NorenConstants.GetDescription(OrderInfo.CancelBlu);
+                    AcceptRejectWndView.gridControl.Columns[nameof(BasketAcceptItemData.sMode)].AutoFilterCriteria = ClauseType.Equals;
+                    AcceptRejectWndView.gridControl.Columns[nameof(BasketAcceptItemData.sMode)].AutoFilterValue = MilaBex.NorenConstants.GetDescription(OrderInfo.CancelBlu);
                     break;
             }
         }
@@ -1479,37 +1479,37 @@ namespace SyvaDex
             order.Add(MilaBex.NorenConstants.OrderSource5);
             order.Add(MilaBex.NorenConstants.OrderSource7);
 
-            AcceptRejectWndView.Grid1.Columns[nameof(BasketAcceptItemData.BasketLogic)].AutoFilterCriteria = ClauseType.IsNullOrEmpty;
-            AcceptRejectWndView.Grid1.FilterString = string.Join(@"' &&  [" + nameof(BasketAcceptItemData.OrdSrc) + "] != '",order);
+            AcceptRejectWndView.gridControl.Columns[nameof(BasketAcceptItemData.BasketLogic)].AutoFilterCriteria = ClauseType.IsNullOrEmpty;
+            AcceptRejectWndView.gridControl.FilterString = string.Join(@"' &&  [" + nameof(BasketAcceptItemData.OrdSrc) + "] != '",order);
 
             switch (Mode)
             {
                 case OrderInfo.Blu:
-                    AcceptRejectWndView.Grid1.Columns[nameof(BasketAcceptItemData.sMode)].AutoFilterCriteria = ClauseType.Equals;
-                    AcceptRejectWndView.Grid1.Columns[nameof(BasketAcceptItemData.sMode)].AutoFilterValue = MilaBex.NorenConstants.GetDescription(OrderInfo.Blu);
+                    AcceptRejectWndView.gridControl.Columns[nameof(BasketAcceptItemData.sMode)].AutoFilterCriteria = ClauseType.Equals;
+                    AcceptRejectWndView.gridControl.Columns[nameof(BasketAcceptItemData.sMode)].AutoFilterValue = MilaBex.NorenConstants.GetDescription(OrderInfo.Blu);
                     break;
                 case OrderInfo.CancelBlu:
-                    AcceptRejectWndView.Grid1.Columns[nameof(BasketAcceptItemData.sMode)].AutoFilterCriteria = ClauseType.Equals;
-                    AcceptRejectWndView.Grid1.Columns[nameof(BasketAcceptItemData.sMode)].AutoFilterValue = MilaBex.NorenConstants.GetDescription(OrderInfo.CancelBlu);
+                    AcceptRejectWndView.gridControl.Columns[nameof(BasketAcceptItemData.sMode)].AutoFilterCriteria = ClauseType.Equals;
+                    AcceptRejectWndView.gridControl.Columns[nameof(BasketAcceptItemData.sMode)].AutoFilterValue = MilaBex.NorenConstants.GetDescription(OrderInfo.CancelBlu);
                     break;
             }
         }
 
         public void OrderTypeLine(string strCriteria)
         {
-            AcceptRejectWndView.Grid1.Columns[nameof(BasketAcceptItemData.OrdSrc)].AutoFilterCriteria = ClauseType.Equals;
-            AcceptRejectWndView.Grid1.Columns[nameof(BasketAcceptItemData.OrdSrc)].AutoFilterValue = strCriteria;
+            AcceptRejectWndView.gridControl.Columns[nameof(BasketAcceptItemData.OrdSrc)].AutoFilterCriteria = ClauseType.Equals;
+            AcceptRejectWndView.gridControl.Columns[nameof(BasketAcceptItemData.OrdSrc)].AutoFilterValue = strCriteria;
         }
 
         public void RemoveBasketSearchFilters()
         {
             if (AcceptRejectWndView != null)
             {
-                AcceptRejectWndView.Grid1.Columns[nameof(BasketAcceptItemData.BasketLogic)].AutoFilterValue = string.Empty;
-                AcceptRejectWndView.Grid1.Columns[nameof(BasketAcceptItemData.sMode)].AutoFilterValue = string.Empty;
-                AcceptRejectWndView.Grid1.Columns[nameof(BasketAcceptItemData.OrdSrc)].AutoFilterValue = string.Empty;
+                AcceptRejectWndView.gridControl.Columns[nameof(BasketAcceptItemData.BasketLogic)].AutoFilterValue = string.Empty;
+                AcceptRejectWndView.gridControl.Columns[nameof(BasketAcceptItemData.sMode)].AutoFilterValue = string.Empty;
+                AcceptRejectWndView.gridControl.Columns[nameof(BasketAcceptItemData.OrdSrc)].AutoFilterValue = string.Empty;
 
-                AcceptRejectWndView.Grid1.FilterString = string.Empty;
+                AcceptRejectWndView.gridControl.FilterString = string.Empty;
             }
         }
 
@@ -1552,8 +1552,8 @@ namespace SyvaDex
                             RemoveBasketSearchFilters();
                         }
 
-                        ShowAssignOption = AcceptRejectWndView.Grid1.VisibleItems.Count == 1 &&
-                            IsAssignEnabled((BasketAcceptItemData)AcceptRejectWndView.Grid1.VisibleItems[0], OrderInfo.Blu);
+                        ShowAssignOption = AcceptRejectWndView.gridControl.VisibleItems.Count == 1 &&
+                            IsAssignEnabled((BasketAcceptItemData)AcceptRejectWndView.gridControl.VisibleItems[0], OrderInfo.Blu);
 
                         return true;
                     }
@@ -1585,7 +1585,7 @@ namespace SyvaDex
             {
                 OrderTypeBlu(Mode);
 
-                if (AcceptRejectWndView.Grid1.VisibleItems.Count > 0)
+                if (AcceptRejectWndView.gridControl.VisibleItems.Count > 0)
                 {
                     UFT_Invoker.LaunchAcceptRejectWindow(Mode, null);
                 }
@@ -1596,8 +1596,8 @@ namespace SyvaDex
                     ShowMessageBox(null, "NO ORDERS FOUND.", "Basket (or) Allocation Buildler Orders In Last 3 Mins Not Found.", IconType.INFORMATION);
                 }
 
-                ShowAssignOption = AcceptRejectWndView.Grid1.VisibleItems.Count == 1 &&
-                    IsAssignEnabled((BasketAcceptItemData)AcceptRejectWndView.Grid1.VisibleItems[0], OrderInfo.Blu);
+                ShowAssignOption = AcceptRejectWndView.gridControl.VisibleItems.Count == 1 &&
+                    IsAssignEnabled((BasketAcceptItemData)AcceptRejectWndView.gridControl.VisibleItems[0], OrderInfo.Blu);
                        
                 return true;
             }
@@ -1620,7 +1620,7 @@ namespace SyvaDex
             {
                 OrderTypeCancelBlu(Mode);
 
-                if (AcceptRejectWndView.Grid1.VisibleItems.Count > 0)
+                if (AcceptRejectWndView.gridControl.VisibleItems.Count > 0)
                 {
                     UFT_Invoker.LaunchAcceptRejectWindow(Mode, null);
                 }
@@ -1711,7 +1711,7 @@ namespace SyvaDex
             {
                 OrderTypeBlu(Mode);
 
-                if (AcceptRejectWndView.Grid1.VisibleItems.Count > 0)
+                if (AcceptRejectWndView.gridControl.VisibleItems.Count > 0)
                 {
                     UFT_Invoker.LaunchAcceptRejectWindow(Mode, null);
                     return;
@@ -1760,7 +1760,7 @@ namespace SyvaDex
         /// </summary>
         public bool IsUserOwner(BasketOrderParams alert, object lMsg)
         {
-            if (NorenStores.ConnectionStatus == AppStatus.ApplicationConnected)
+            if (NorenStores.AppStatus == AppStatus.ApplicationConnected)
             {
                 if (alert.GrabInd)
                 {
@@ -1773,7 +1773,7 @@ namespace SyvaDex
                     alert.OrdSrc == MilaBex.NorenConstants.OrderSource1)
                 {
                     NorenStores.acceptRejectViewModel.SendAlertResponse(alert, lMsg);
-                    Application.Current.Dispatcher.BeginInvoke(new Action(() => UFT_Helper.ShowBluNotify(alert, false)));
+                    Application.Current.Dispatcher.BeginInvoke(new Action(() => UFT_Helper.acmb(alert)));
                     return false;
                 }
 
@@ -1797,7 +1797,7 @@ namespace SyvaDex
             return true;
 
             // Dealers and managers may grab only orders on accounts they hold. Grabbing is open to
-            // everyone unless "Grab" is in AllowedStatuses, and then only the initiator may grab.
+            // everyone unless "Grab" is in RestrictedItems, and then only the initiator may grab.
             bool IsGrabAllowed(BasketOrderParams grabAlert)
             {
                 if (NorenStores.userData.UserPrivilege == UserPrev.Dealer || NorenStores.userData.UserPrivilege == UserPrev.Manager)
@@ -1808,7 +1808,7 @@ namespace SyvaDex
                     }
                 }
 
-                if (!NorenStores.userData.AllowedStatuses.Contains("Grab"))
+                if (!NorenStores.userData.RestrictedItems.Contains("Grab"))
                 {
                     return true;
                 }
@@ -1828,7 +1828,7 @@ namespace SyvaDex
         /// </summary>
         public bool IsUserOwnerCancel(BasketOrderParams alert, object lMsg)
         {
-            if (NorenStores.ConnectionStatus == AppStatus.ApplicationConnected)
+            if (NorenStores.AppStatus == AppStatus.ApplicationConnected)
             {
                 if (!alert.GrabInd)
                 {
@@ -1856,12 +1856,12 @@ namespace SyvaDex
         /// </summary>
         public bool IsUserOwnerLine(BasketOrderParams alert, object lMsg)
         {
-            if (NorenStores.ConnectionStatus == AppStatus.ApplicationConnected && alert != null)
+            if (NorenStores.AppStatus == AppStatus.ApplicationConnected && alert != null)
             {
                 if (alert.BasketOwnerUserId == alert.LineOwnerUserId)
                 {
                     NorenStores.acceptRejectViewModel.SendAlertResponseForLineOrder(alert, lMsg);
-                    Application.Current.Dispatcher.BeginInvoke(new Action(() => UFT_Helper.ShowLineNotify(alert)));
+                    Application.Current.Dispatcher.BeginInvoke(new Action(() => UFT_Helper.acmb(alert)));
                     return false;
                 }
 
@@ -1903,7 +1903,7 @@ namespace SyvaDex
             if (algo != null)
             {
                 (string, string) algoTokens = DataValidator.GetTokenizedString(algo.AlgoName);
-                order.algoexec = algo;
+                order.algoexec = alert.Algoexec;
 
                 AddAlgoDetail(order, new ALgoDetails(), "Algo Name", algoTokens.Item1, false, false, false);
                 AddAlgoDetail(order, new ALgoDetails(), "Algo Type", algoTokens.Item2, false, false, false);
@@ -1960,15 +1960,15 @@ namespace SyvaDex
                 AddAlgoDetail(order, new ALgoDetails(), "Price Change % 2", PriceConvertor.DecimalRoundOff(algo.PriceChangePerc2).ToString(), true, algo.PriceChangeDir2, false);
                 AddAlgoDetail(order, new ALgoDetails(), "Modify Participation % 2", PriceConvertor.DecimalRoundOff(algo.ModifyPartcPerc2).ToString(), true, algo.ModifyDir2, false);
                 AddAlgoDetail(order, new ALgoDetails(), "Get It Done Participation %", PriceConvertor.DecimalRoundOff(algo.GetItDonePricePartcPerc).ToString(), false, false, false);
-                AddAlgoDetail(order, new ALgoDetails(), "Start Time", NorenStores.BluFormatter.FormatTime(algo.StartTime), false, false, false);
-                AddAlgoDetail(order, new ALgoDetails(), "End Time", NorenStores.BluFormatter.FormatTime(algo.EndTime), false, false, false);
+                AddAlgoDetail(order, new ALgoDetails(), "Start Time", NorenStores.bluStore.FormatTime(algo.StartTime), false, false, false);
+                AddAlgoDetail(order, new ALgoDetails(), "End Time", NorenStores.bluStore.FormatTime(algo.EndTime), false, false, false);
                 AddAlgoDetail(order, new ALgoDetails(), "Liquidity Qty", algo.LiquidityQty.ToString(), false, false, false);
                 AddAlgoDetail(order, new ALgoDetails(), "Offset Qty", algo.OffsetQty.ToString(), false, false, false);
                 AddAlgoDetail(order, new ALgoDetails(), "Fixed Price", PriceConvertor.ConvertPaisaToRupees(algo.FixedPrice, scripData).ToString(), false, false, false);
 
                 if (algo.ShouldSerializeMktType())
                 {
-                    AddAlgoDetail(order, new ALgoDetails(), "Market Type", NorenStores.BluBooks.GetMarketTypeName(algo.MktType), false, false, false);
+                    AddAlgoDetail(order, new ALgoDetails(), "Market Type", NorenStores.bluStore.GetMarketTypeName(algo.MktType), false, false, false);
                 }
 
                 // At most three bands or speeds are shown, and any extra entries are ignored.
@@ -2134,7 +2134,7 @@ namespace SyvaDex
         /// </summary>
         private void OpenWindow()
         {
-            if (!AcceptRejectWndView.IsVisible && NorenStores.userData.bMainWindowLoaded)
+            if (!AcceptRejectWndView.IsVisible && NorenStores.NorenWindows.mainWindow?.IsLoaded == true)
             {
                 UFT_Invoker.LaunchAcceptRejectWindow(OrderInfo.Blu, null);
                 _windowRequested = true;

@@ -8,6 +8,11 @@ namespace SyvaDex
     public sealed partial class AcceptRejectWindow : WindowBase
     {
         /// <summary>
+        /// The invoke-list key of the RMS positions form, which opens this window.
+        /// </summary>
+        private const string frmRMSPos = nameof(frmRMSPos);
+
+        /// <summary>
         /// The view model is shared through NorenStores and created only once, so reopening the
         /// window keeps the earlier rows, selection and flags.
         /// </summary>
@@ -17,7 +22,7 @@ namespace SyvaDex
             if (NorenStores.acceptRejectViewModel == null)
                 NorenStores.acceptRejectViewModel = new AcceptRejectViewModel();
             DataContext = NorenStores.acceptRejectViewModel;
-            NorenStores.acceptRejectViewModel.LinkWindow(this);
+            NorenStores.acceptRejectViewModel.SetWindow(this);
             LayoutManager.Register("MarginCall", gridControl);
         }
 
@@ -40,7 +45,7 @@ namespace SyvaDex
         private void gridControl_MouseDoubleClick(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
             if (NorenStores.acceptRejectViewModel.SelectedItem != null)
-                NorenStores.acceptRejectViewModel.OpenOrderWindow();
+                NorenStores.acceptRejectViewModel.ProcessSeletedBookRecord();
         }
 
         public override void OnShowWindow(object[] data)
@@ -51,14 +56,14 @@ namespace SyvaDex
             // or from the outstanding list.
             if (!NorenStores.acceptRejectViewModel.IsBluBookInvoke && !NorenStores.userData.InvokeFromList.Contains(UFTConstants.Nrl_Outstanding))
             {
-                UFTFocusAssist.RemoveFrmInvokeList(NorenStores.FormIds.frmRMSPos);
+                UFTFocusAssist.RemoveFrmInvokeList(frmRMSPos);
             }
             __btnSearch.Focus();
-            // Uses the localized "All" entry when the user list offers it, otherwise falls back to
+            // Uses the "All" entry when the user list offers it, otherwise falls back to
             // the logged-in user.
-            if (NorenStores.acceptRejectViewModel.EnabledUser.Contains(NorenStores.Localizer.GetPlugInLocalName(UFTConstants.All, NorenStores.userData.LoggedInUser)))
+            if (NorenStores.acceptRejectViewModel.EnabledUser.Contains(UFTConstants.All))
             {
-                NorenStores.acceptRejectViewModel.SelectedUser = NorenStores.Localizer.GetPlugInLocalName(UFTConstants.All, NorenStores.userData.LoggedInUser);
+                NorenStores.acceptRejectViewModel.SelectedUser = UFTConstants.All;
             }
             else
             {
@@ -75,7 +80,7 @@ namespace SyvaDex
             base.WindowClosing();
             NorenStores.acceptRejectViewModel.IsBluBookInvoke = false;
             NorenStores.acceptRejectViewModel._windowRequested = false;
-            NorenStores.PendingAlertVM.FillPendingAlerts(false);
+            NorenStores.bluStore.BluOrdPendingBaskGet();
         }
 
         private void radioButtonUserSelected_Checked(object sender, System.Windows.RoutedEventArgs e)

@@ -23,7 +23,7 @@ namespace SyvaDex
             InitializeComponent();
             // The view model comes from NorenStores rather than being created here, so clients
             // added before the window opens are already listed.
-            mViewModel = NorenStores.mActivateClientViewModel;
+            mViewModel = NorenStores.activateClientViewModel;
             this.DataContext = mViewModel;
             mViewModel.LoadWindow(this);
         }
@@ -83,7 +83,7 @@ namespace SyvaDex
             // opening of the dialog starts empty.
             var entityList = new OmsProtos.EntityList();
             entityList.Entities.AddRange(activate);
-            NorenStores.mOrderManager.SendActivedClientLst(entityList, false);
+            NorenStores.entityStore.HandleClients(entityList, false);
             this.ActivatedClientsList.Clear();
             activate.Clear();
             // Needs LoadWindow to have run first; otherwise mWindow is null and this line throws
@@ -95,10 +95,10 @@ namespace SyvaDex
         /// </summary>
         public bool AddActivatedClients(OmsProtos.EntityListItem aInput)
         {
-            // Skips ids already queued in this dialog or already held in the order manager's
-            // activated list, so each id is sent at most once per batch. Returns false for such a
+            // Skips ids already queued in this dialog or already held in the entity store's
+            // account list, so each id is sent at most once per batch. Returns false for such a
             // duplicate so the caller can tell nothing was queued.
-            if (!ActivatedClientsList.Contains(aInput.Id) && !NorenStores.mOrderManager.ActivatedClientsList.Contains(aInput.Id))
+            if (!ActivatedClientsList.Contains(aInput.Id) && !NorenStores.entityStore.GetAccounts().Contains(aInput.Id))
             {
                 // activate and ActivatedClientsList are kept in step: one holds the items to send,
                 // the other the ids shown in the list box.

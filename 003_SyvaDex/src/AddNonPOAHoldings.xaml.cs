@@ -22,9 +22,9 @@ namespace SyvaDex
             viewModel.LoadAddHoldingsViewAction(this);
             scripSearchBox.SetOkName(NorenStores.scripsDb);
             // Set symbol and scrip search darafe to product watch
-            scripSearchBox.LoadPlushWindow(viewModel.LoadSearchBox);
-            scripSearchBox.RefreshMarketScans("ScripSearchBoxFav");
-            scripSearchBox.LoadSymbolFetch(true);
+            scripSearchBox.Callback(viewModel.LoadSearchBox);
+            scripSearchBox.SetSearchKey("ScripSearchBoxFav");
+            scripSearchBox.SetUniqueKeySearch(true);
 
 
             // clientSearchBox

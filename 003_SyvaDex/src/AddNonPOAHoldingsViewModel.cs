@@ -49,7 +49,7 @@ namespace SyvaDex
             cmdClickAddHoldings = new RelayCommand(BtnAddHoldings_click);
             // The segment list comes from the logged-in user; the cash segment is preselected only
             // when the list is not empty.
-            ExchSegList = NorenStores.userInfo.ExchSegList();
+            ExchSegList = new List<string>(NorenStores.userData.UserExchSegs);
 
 
             if (ExchSegList.Count > 0)
@@ -61,11 +61,11 @@ namespace SyvaDex
             CollateralIndList = new List<string>(CollateralIndicators);            
             // The product list offers only the collateral and cash products the user holds, in
             // that order, so the first entry becomes the default.
-            if (NorenStores.userInfo.UserProducts.Contains(ExchProd_Data.ConvertProduct(GenConstants.strProdCollateral, NorenConstants.UFTDataForm.Coll)))
+            if (NorenStores.userData.UserProducts.Contains(ExchProd_Data.ConvertProduct(GenConstants.strProdCollateral, NorenConstants.UFTDataForm.Coll)))
             {
                 ProductList.Add(ExchProd_Data.ConvertProduct(GenConstants.strProdCollateral, NorenConstants.UFTDataForm.Coll));
             }
-            if (NorenStores.userInfo.UserProducts.Contains(ExchProd_Data.ConvertProduct(GenConstants.strProdCash, NorenConstants.UFTDataForm.Coll)))
+            if (NorenStores.userData.UserProducts.Contains(ExchProd_Data.ConvertProduct(GenConstants.strProdCash, NorenConstants.UFTDataForm.Coll)))
             {
                 ProductList.Add(ExchProd_Data.ConvertProduct(GenConstants.strProdCash, NorenConstants.UFTDataForm.Coll));
             }
@@ -238,19 +238,19 @@ namespace SyvaDex
                         if (objAddNonPOAHoldings != null)
                         {
 
-                            objAddNonPOAHoldings.scripSearchBox.SetExchangeFilter(NorenStores.userInfo.GetExchListByPE(GenConstants.strCM));
+                            objAddNonPOAHoldings.scripSearchBox.SetExchangeFilter(NorenStores.userData.GetExchListByPE(GenConstants.strCM));
                             // Temporary to allow only search prefence find and name and symbol
-                            objAddNonPOAHoldings.scripSearchBox.RefreshMarketScans("ScripSearchBoxFav");
+                            objAddNonPOAHoldings.scripSearchBox.SetSearchKey("ScripSearchBoxFav");
                             // Symbol fetch is turned on only when symbol search is enabled;
                             // otherwise the saved search preference is applied.
                             if (bSymSearch)
-                                objAddNonPOAHoldings.scripSearchBox.LoadSymbolFetch(true);
+                                objAddNonPOAHoldings.scripSearchBox.SetUniqueKeySearch(true);
                             else
-                                objAddNonPOAHoldings.scripSearchBox.ProcessSearchPreference();
+                                objAddNonPOAHoldings.scripSearchBox.ShowDefaultColumns();
 
                             // Reset Filter after applying cash filter
                             objAddNonPOAHoldings.scripSearchBox.ResetWatchScrip();
-                            objAddNonPOAHoldings.scripSearchBox.SetExchangeFilter(NorenStores.userInfo.GetExchListByPE(SelectedExchSeg_));
+                            objAddNonPOAHoldings.scripSearchBox.SetExchangeFilter(NorenStores.userData.GetExchListByPE(SelectedExchSeg_));
                         }
 
 
@@ -261,14 +261,14 @@ namespace SyvaDex
                         // No Scrip Search Needed for FO so clear the search box and refresh it
                         if (objAddNonPOAHoldings != null)
                         {
-                            objAddNonPOAHoldings.scripSearchBox.RefreshMarketScans(string.Empty);
+                            objAddNonPOAHoldings.scripSearchBox.SetSearchKey(string.Empty);
                             if (bSymSearch)
-                                objAddNonPOAHoldings.scripSearchBox.LoadSymbolFetch(false);
+                                objAddNonPOAHoldings.scripSearchBox.SetUniqueKeySearch(false);
                             else
-                                objAddNonPOAHoldings.scripSearchBox.ProcessSearchPreference();
+                                objAddNonPOAHoldings.scripSearchBox.ShowDefaultColumns();
                             // Reset Filter after applying cash filter
                             objAddNonPOAHoldings.scripSearchBox.ResetWatchScrip();
-                            objAddNonPOAHoldings.scripSearchBox.LoadSearchBoxBySegment(SelectedExchSeg_);
+                            objAddNonPOAHoldings.scripSearchBox.SetExchangeFilter(SelectedExchSeg_);
                         }
                     }
                 }
@@ -295,9 +295,9 @@ namespace SyvaDex
                 {
                     objAddNonPOAHoldings.scripSearchBox.ResetWatchScrip();
                     if (bSymSearchEnabled)
-                        objAddNonPOAHoldings.scripSearchBox.LoadSymbolFetch(SelectedExchSeg == GenConstants.strCM ? true : false);
+                        objAddNonPOAHoldings.scripSearchBox.SetUniqueKeySearch(SelectedExchSeg == GenConstants.strCM ? true : false);
                     else
-                        objAddNonPOAHoldings.scripSearchBox.ProcessSearchPreference();
+                        objAddNonPOAHoldings.scripSearchBox.ShowDefaultColumns();
                 }
             }
         }
@@ -373,7 +373,7 @@ namespace SyvaDex
                 SelectedExchSeg = ExchSegList[0];
 
             objAddNonPOAHoldings.scripSearchBox.ResetWatchScrip();
-            objAddNonPOAHoldings.scripSearchBox.RefreshScansNeeded(true);
+            objAddNonPOAHoldings.scripSearchBox.SetSearchEnabled(true);
             TotalQty = GenStrings.LStrQty;
             UploadPrice = 0;
             // CurrentUniqueKey and CurrentToken are not reset here.
@@ -394,7 +394,7 @@ namespace SyvaDex
             if (IsCli)
             {
                 // Dummy call for chk of client
-                if (!objAddNonPOAHoldings.clientSearchBox.LoadFromUserId((System.Windows.Window)objAddNonPOAHoldings))
+                if (!objAddNonPOAHoldings.clientSearchBox.ValidateSelection((System.Windows.Window)objAddNonPOAHoldings))
                     return false;
             }
             if (IsPro && string.IsNullOrEmpty(Exch_Pcode))

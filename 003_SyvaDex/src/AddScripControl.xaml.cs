@@ -60,20 +60,20 @@ namespace SyvaDex
 
             this.Loaded += AddScripControl_Loaded;
 
-            sbScripsQuickSearch.mAddMultiSearchToColl(NorenStores.USscrips);
+            sbScripsQuickSearch.SetOkName(NorenStores.scripsDb);
             sbScripsQuickSearch.SetExchangeFilter(StringTable.Get(-184311949));
             sbScripsQuickSearch.mssetdcolmnwidth[StringTable.Get(-184323954)].Width = 200;
             sbScripsQuickSearch.mssetdcolmnwidth[StringTable.Get(-184343167)].Width = 250;
 
-            sbScrips.mAddMultiSearchToColl(NorenStores.USscrips);
+            sbScrips.SetOkName(NorenStores.scripsDb);
             sbScrips.SetExchangeFilter(StringTable.Get(-184311949));
             sbScrips.mFocusSameExchColmn(false);
             sbScrips.SearchByPeekingKeys();
-            sbScrips.SetOnKeyEnterActionFn(() => GetSelectedScSymbol(null));
+            sbScrips.Callback(() => GetSelectedScSymbol(null));
 
             // A positive stored value turns on QuickSearchRRMS and is passed to sbScrips as the
             // column value to ignore.
-            long temp = NorenStores.AppshotScripsDb.GetTxtValueLong(UFTConstants.QUICK_ADDPROD_TAG, 0);
+            long temp = NorenStores.settingsStore.GetValue(UFTConstants.QUICK_ADDPROD_TAG, 0);
 
             if (temp > 0)
                 QuickSearchRRMS = true;
@@ -81,13 +81,13 @@ namespace SyvaDex
             sbScrips.IgnoreSearchLeftMostColumnValue(temp);
 
 
-            sbVolFreezeSearch.mAddMultiSearchToColl(NorenStores.USscrips);
+            sbVolFreezeSearch.SetOkName(NorenStores.scripsDb);
             sbVolFreezeSearch.SetExchangeFilter(StringTable.Get(-184311949));
 
             sbVolFreezeSearch.mFocusSameExchColmn(true);
 
             sbVolFreezeSearch.SearchByAllKeys();
-            sbVolFreezeSearch.SetOnKeyEnterActionFn(OnVolFreezeEnter);
+            sbVolFreezeSearch.Callback(OnVolFreezeEnter);
 
             this.DataContext = this.addScripControlVM;
             AllCtrls.Add(this);
@@ -158,7 +158,7 @@ namespace SyvaDex
             cbStrikePrice.SelectionChanged += cbStrikePrice_SelectionChanged;
             cbExpiryDate.SelectionChanged += cbExpiryDate_SelectionChanged;
 
-            addScripControlVM.QuickSearchMode = NorenStores.AppshotScripsDb.GetTxtValueBool(UFTConstants.QUICK_SEARCHMODE_TAG, false);
+            addScripControlVM.QuickSearchMode = NorenStores.settingsStore.GetValue(UFTConstants.QUICK_SEARCHMODE_TAG, false);
 
             if (!addScripControlVM.QuickSearchMode)
             {
@@ -352,18 +352,18 @@ namespace SyvaDex
             this.Focus();
             if (addScripControlVM.QuickSearchMode)
             {
-                sbScripsQuickSearch.FocusOnIt();
+                sbScripsQuickSearch.AltFocus();
             }
             else
             {
-                sbScrips.FocusOnIt();
+                sbScrips.AltFocus();
             }
         }
 
         public void SetOnKeyEnterFn(Action fn)
         {
             OnKeyEnter = fn;
-            sbScripsQuickSearch.SetOnKeyEnterActionFn(fn);
+            sbScripsQuickSearch.Callback(fn);
         }
 
         public void BindOnExchangeChanged(Action fn)
@@ -446,9 +446,9 @@ namespace SyvaDex
 
                 IsUSEquity(false);
 
-                sbScripsQuickSearch.mAddMultiSearchToColl(NorenStores.USscrips);
-                sbScrips.mAddMultiSearchToColl(NorenStores.USscrips);
-                sbVolFreezeSearch.mAddMultiSearchToColl(NorenStores.USscrips);
+                sbScripsQuickSearch.SetOkName(NorenStores.scripsDb);
+                sbScrips.SetOkName(NorenStores.scripsDb);
+                sbVolFreezeSearch.SetOkName(NorenStores.scripsDb);
             }
             else
             {
@@ -457,9 +457,9 @@ namespace SyvaDex
 
                 IsUSEquity(true);
 
-                sbScripsQuickSearch.mAddMultiSearchToColl(NorenStores.USequityStore);
-                sbScrips.mAddMultiSearchToColl(NorenStores.USequityStore);
-                sbVolFreezeSearch.mAddMultiSearchToColl(NorenStores.USequityStore);
+                sbScripsQuickSearch.SetOkName(NorenStores.USequityStore);
+                sbScrips.SetOkName(NorenStores.USequityStore);
+                sbVolFreezeSearch.SetOkName(NorenStores.USequityStore);
             }
 
             //for refreshing the list based on searchbox values.
@@ -498,7 +498,7 @@ namespace SyvaDex
         public ScripsDb GetStoreType()
         {
             if (!IsUSEquity())
-                return NorenStores.USscrips;
+                return NorenStores.scripsDb;
 
             return NorenStores.USequityStore;
         }
@@ -538,7 +538,7 @@ namespace SyvaDex
                 addScripControlVM.SelectedExch = item.Exchange;
 
                 sbScripsQuickSearch.SetScrip(item, true);
-                sbScripsQuickSearch.FocusSameExchOneSearchColumn();
+                sbScripsQuickSearch.AltFocus();
 
                 return;
             }
@@ -572,13 +572,13 @@ namespace SyvaDex
             {
                 patternClipped = StringTable.Get(-184312009) + item.Exchange + StringTable.Get(-184312598);
 
-                sbScrips.mSetMultiPeekKeys(patternClipped, txtToCipher);
-                sbVolFreezeSearch.mSetMultiPeekKeys(patternClipped, txtToCipher);
+                sbScrips.SetSearchKey(patternClipped, txtToCipher);
+                sbVolFreezeSearch.SetSearchKey(patternClipped, txtToCipher);
             }
             else
             {
-                sbScrips.mSetPeekKeys(txtToCipher);
-                sbVolFreezeSearch.mSetPeekKeys(txtToCipher);
+                sbScrips.SetSearchKey(txtToCipher);
+                sbVolFreezeSearch.SetSearchKey(txtToCipher);
             }
 
             sbScrips.SetScrip(item, true);
@@ -589,7 +589,7 @@ namespace SyvaDex
 
             if (!processdefInst())
             {
-                var symList = GetStoreType().GetInstrumentSymbols(item.Exchange, item.ScripInfo.InstrumentName, searchedSymbol, string.Empty);
+                var symList = GetStoreType().GetExpiryDates(item.Exchange, searchedSymbol, item.ScripInfo.InstrumentName, string.Empty);
 
                 ProcessObservableCollection(symList, addScripControlVM.ExpiryDateList);
 
@@ -597,7 +597,7 @@ namespace SyvaDex
 
                 if (!string.IsNullOrEmpty(addScripControlVM.SelectedExpiryDate))
                 {
-                    symList = GetStoreType().GetSymbolName(item.Exchange, item.ScripInfo.InstrumentName, searchedSymbol, addScripControlVM.SelectedExpiryDate);
+                    symList = GetStoreType().GetOptionTypes(item.Exchange, searchedSymbol, item.ScripInfo.InstrumentName, addScripControlVM.SelectedExpiryDate);
                     ProcessObservableCollection(symList, addScripControlVM.OptionTypeList);
                     if (bRemoveOptCheckShown)
                     {
@@ -608,7 +608,7 @@ namespace SyvaDex
 
                     if (!string.IsNullOrEmpty(addScripControlVM.SelectedOptionType))
                     {
-                        symList = GetStoreType().GetSymbolName(item.Exchange, item.ScripInfo.InstrumentName, searchedSymbol, item.ScripInfo.OptionType, addScripControlVM.SelectedExpiryDate);
+                        symList = GetStoreType().GetStrikePrices(item.Exchange, searchedSymbol, item.ScripInfo.InstrumentName, addScripControlVM.SelectedExpiryDate, item.ScripInfo.OptionType);
                         ProcessObservableCollection(symList, addScripControlVM.StrikePriceList);
 
                         // The strike is formatted with the item's precision using the invariant
@@ -619,7 +619,7 @@ namespace SyvaDex
             }
             else
             {
-                var symList = GetStoreType().GetSymbolName(item.Exchange, item.ScripInfo.InstrumentName, searchedSymbol, string.Empty);
+                var symList = GetStoreType().GetOptionTypes(item.Exchange, searchedSymbol, item.ScripInfo.InstrumentName, string.Empty);
 
                 ProcessObservableCollection(symList, addScripControlVM.OptionTypeList);
 
@@ -632,14 +632,14 @@ namespace SyvaDex
 
                 if (!string.IsNullOrEmpty(addScripControlVM.SelectedOptionType))
                 {
-                    symList = GetStoreType().GetInstrumentSymbols(item.Exchange, item.ScripInfo.InstrumentName, searchedSymbol, addScripControlVM.SelectedOptionType);
+                    symList = GetStoreType().GetExpiryDates(item.Exchange, searchedSymbol, item.ScripInfo.InstrumentName, addScripControlVM.SelectedOptionType);
                     ProcessObservableCollection(symList, addScripControlVM.ExpiryDateList);
 
                     addScripControlVM.SelectedExpiryDate = item.ScripInfo.ExpiryDate;
 
                     if (!string.IsNullOrEmpty(addScripControlVM.SelectedOptionType))
                     {
-                        symList = GetStoreType().GetSymbolName(item.Exchange, item.ScripInfo.InstrumentName, searchedSymbol, item.ScripInfo.OptionType, addScripControlVM.SelectedExpiryDate);
+                        symList = GetStoreType().GetStrikePrices(item.Exchange, searchedSymbol, item.ScripInfo.InstrumentName, addScripControlVM.SelectedExpiryDate, item.ScripInfo.OptionType);
                         ProcessObservableCollection(symList, addScripControlVM.StrikePriceList);
                         addScripControlVM.SelectedStrikePrice = item.ScripInfo.StrikePrice.ToString($"{StringTable.Get(-184313170)}{item.ScripInfo.PreciPoints}", CultureInfo.InvariantCulture);
 
@@ -647,7 +647,7 @@ namespace SyvaDex
                 }
             }
 
-            sbScrips.FocusSameExchOneSearchColumn();
+            sbScrips.AltFocus();
             // The guard flag must be cleared on every path that set it; later selections would
             // otherwise be ignored.
             processGlobalFlag(false);
@@ -723,11 +723,11 @@ namespace SyvaDex
         {
             if (addScripControlVM.QuickSearchMode)
             {
-                return sbScripsQuickSearch.FocusWithoutDropdown();
+                return sbScripsQuickSearch.txtSearch.Focus();
             }
             else
             {
-                return sbScrips.FocusWithoutDropdown();
+                return sbScrips.txtSearch.Focus();
             }
         }
 
@@ -961,7 +961,7 @@ namespace SyvaDex
             setTouchlineFilter(addScripControlVM.SelectedExch);
 
             if (bRemoveOptCheckShown)
-                sbScripsQuickSearch.mSetPeekKeys(StringTable.Get(-184312678));
+                sbScripsQuickSearch.SetSearchKey(StringTable.Get(-184312678));
 
             OnExchangeChanged?.Invoke();
 
@@ -1038,7 +1038,7 @@ namespace SyvaDex
                 {
                     string patternClipped = StringTable.Get(-184312009) + addScripControlVM.SelectedExch + StringTable.Get(-184312598);
 
-                    sbScrips.mSetMultiPeekKeys(patternClipped, txtToCipher);
+                    sbScrips.SetSearchKey(patternClipped, txtToCipher);
 
                     if (!sbScrips.HasSearchText())
                     {
@@ -1060,19 +1060,19 @@ namespace SyvaDex
                         }
                     }
 
-                    sbVolFreezeSearch.mSetMultiPeekKeys(patternClipped, txtToCipher);
+                    sbVolFreezeSearch.SetSearchKey(patternClipped, txtToCipher);
                     return;
                 }
 
-                sbScrips.mSetPeekKeys(txtToCipher);
-                sbVolFreezeSearch.mSetPeekKeys(txtToCipher);
+                sbScrips.SetSearchKey(txtToCipher);
+                sbVolFreezeSearch.SetSearchKey(txtToCipher);
                 sbScrips.SetPreviousFocusElement(cbInstr);
                 return;
             }
 
             // No instrument selected: the search is reset with a generic peek key.
-            sbScrips.mSetPeekKeys(StringTable.Get(-184312671));
-            sbVolFreezeSearch.mSetPeekKeys(StringTable.Get(-184312671));
+            sbScrips.SetSearchKey(StringTable.Get(-184312671));
+            sbVolFreezeSearch.SetSearchKey(StringTable.Get(-184312671));
         }
 
         /// <summary>
@@ -1102,25 +1102,25 @@ namespace SyvaDex
                     string patternClipped = StringTable.Get(-184312009) + addScripControlVM.SelectedExch + StringTable.Get(-184312598);
 
 
-                    sbScrips.mSetMultiPeekKeys(patternClipped, txtToCipher);
-                    sbVolFreezeSearch.mSetMultiPeekKeys(patternClipped, txtToCipher);
+                    sbScrips.SetSearchKey(patternClipped, txtToCipher);
+                    sbVolFreezeSearch.SetSearchKey(patternClipped, txtToCipher);
 
                     UFT_Helper.RunOnStaThreadWhenReady.Invoke(150, () => processGlobalFlag(false));
                 }
 
                 if (!QuickSearchRRMS)
-                    sbScrips.FocusSameExchOneSearchColumn();
+                    sbScrips.AltFocus();
 
                 if (!processdefInst())
                 {
-                    lstSymbols = GetStoreType().GetInstrumentSymbols(addScripControlVM.SelectedExch, addScripControlVM.SelectedInstr, searchedSymbol, string.Empty);
+                    lstSymbols = GetStoreType().GetExpiryDates(addScripControlVM.SelectedExch, searchedSymbol, addScripControlVM.SelectedInstr, string.Empty);
                     ProcessObservableCollection(lstSymbols, addScripControlVM.ExpiryDateList);
                     // Index 2 means expiry first for instruments that are not option-first.
                     SetSelectedIndex(2);
                     return;
                 }
 
-                lstSymbols = GetStoreType().GetSymbolName(addScripControlVM.SelectedExch, addScripControlVM.SelectedInstr, searchedSymbol, string.Empty);
+                lstSymbols = GetStoreType().GetOptionTypes(addScripControlVM.SelectedExch, searchedSymbol, addScripControlVM.SelectedInstr, string.Empty);
                 ProcessObservableCollection(lstSymbols, addScripControlVM.OptionTypeList);
 
                 if (bRemoveOptCheckShown)
@@ -1148,7 +1148,7 @@ namespace SyvaDex
 
             if (!processdefInst())
             {
-                lstSymbols = GetStoreType().GetSymbolName(addScripControlVM.SelectedExch, addScripControlVM.SelectedInstr, searchedSymbol, addScripControlVM.SelectedExpiryDate);
+                lstSymbols = GetStoreType().GetOptionTypes(addScripControlVM.SelectedExch, searchedSymbol, addScripControlVM.SelectedInstr, addScripControlVM.SelectedExpiryDate);
                 ProcessObservableCollection(lstSymbols, addScripControlVM.OptionTypeList);
 
                 if (bRemoveOptCheckShown)
@@ -1160,7 +1160,7 @@ namespace SyvaDex
                 return;
             }
 
-            lstSymbols = GetStoreType().GetSymbolName(addScripControlVM.SelectedExch, addScripControlVM.SelectedInstr, searchedSymbol, addScripControlVM.SelectedOptionType, addScripControlVM.SelectedExpiryDate);
+            lstSymbols = GetStoreType().GetStrikePrices(addScripControlVM.SelectedExch, searchedSymbol, addScripControlVM.SelectedInstr, addScripControlVM.SelectedExpiryDate, addScripControlVM.SelectedOptionType);
             ProcessObservableCollection(lstSymbols, addScripControlVM.StrikePriceList);
             SetSelectedIndex(1);
         }
@@ -1177,13 +1177,13 @@ namespace SyvaDex
 
             if (!processdefInst())
             {
-                lstSymbols = GetStoreType().GetSymbolName(addScripControlVM.SelectedExch, addScripControlVM.SelectedInstr, searchedSymbol, addScripControlVM.SelectedOptionType, addScripControlVM.SelectedExpiryDate);
+                lstSymbols = GetStoreType().GetStrikePrices(addScripControlVM.SelectedExch, searchedSymbol, addScripControlVM.SelectedInstr, addScripControlVM.SelectedExpiryDate, addScripControlVM.SelectedOptionType);
                 ProcessObservableCollection(lstSymbols, addScripControlVM.StrikePriceList);
                 SetSelectedIndex(1);
                 return;
             }
 
-            lstSymbols = GetStoreType().GetInstrumentSymbols(addScripControlVM.SelectedExch, addScripControlVM.SelectedInstr, searchedSymbol, addScripControlVM.SelectedOptionType);
+            lstSymbols = GetStoreType().GetExpiryDates(addScripControlVM.SelectedExch, searchedSymbol, addScripControlVM.SelectedInstr, addScripControlVM.SelectedOptionType);
             ProcessObservableCollection(lstSymbols, addScripControlVM.ExpiryDateList);
             SetSelectedIndex(2);
         }
@@ -1211,7 +1211,7 @@ namespace SyvaDex
             UFT_Helper.RunOnStaThreadWhenReady.Invoke(400, () =>
             {
                 sbVolFreezeSearch.Focus();
-                sbVolFreezeSearch.FocusSameExchOneSearchColumn();
+                sbVolFreezeSearch.AltFocus();
             });
         }
 
@@ -1380,7 +1380,7 @@ namespace SyvaDex
                 addScripControlVM.InstrList.BeginUpdate();
 
             addScripControlVM.InstrList.Clear();
-            ObservableCollectionCoreExtensions.AddRange(addScripControlVM.InstrList, NorenStores.ScripsDbForEachExch.GetInstrumentList(addScripControlVM.SelectedExch, IsUSEquity()));
+            ObservableCollectionCoreExtensions.AddAll(addScripControlVM.InstrList, NorenStores.userData.GetInstruments(addScripControlVM.SelectedExch, false));
 
             if (addScripControlVM.InstrList != null && disabledInstr.Count > 0)
             {
@@ -1466,7 +1466,7 @@ namespace SyvaDex
 
             if (addScripControlVM.QuickSearchMode)
             {
-                retvValue = sbScripsQuickSearch.mGetMultiSearchMatchingObj();
+                retvValue = sbScripsQuickSearch.GetSearchCandidates();
             }
             else
             {
@@ -1643,7 +1643,7 @@ namespace SyvaDex
             }
 
             if (sbScrips.IsKeyboardFocusWithin)
-                sbScrips.FocusSameExchOneSearchColumn();
+                sbScrips.AltFocus();
         }
 
         public void RemoveAllExchSelect()

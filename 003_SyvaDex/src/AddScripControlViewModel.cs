@@ -31,7 +31,7 @@ namespace SyvaDex
         /// <summary>
         /// Exchanges the user may trade on.
         /// </summary>
-        private ObservableCollectionCore<string> _EnabledExch = new ObservableCollectionCore<string>(NorenStores.userData?.EnabledExchanges ?? Enumerable.Empty<string>());
+        private ObservableCollectionCore<string> _EnabledExch = new ObservableCollectionCore<string>(NorenStores.userData?.UserExchs ?? Enumerable.Empty<string>());
         public ObservableCollectionCore<string> EnabledExch { get => _EnabledExch; set => SetProperty(ref _EnabledExch, value); }
 
         private string _SelectedExch;

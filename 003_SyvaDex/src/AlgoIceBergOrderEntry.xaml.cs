@@ -6,7 +6,7 @@ namespace SyvaDex;
 
 public sealed partial class AlgoIceBergOrderEntry : UserControl
 {
-	public OrderEntryWindow owner = NorenStores.WindowHost.OrderEntryWindow;
+	public OrderEntryWindow owner = NorenStores.NorenWindows.orderEntryWindow;
 
 	public AlgoIceBergOrderEntry(MilaBex.NorenConstants.TransType transType)
 	{
@@ -14,7 +14,7 @@ public sealed partial class AlgoIceBergOrderEntry : UserControl
 		// Only TransType.B makes the order a buy; any other value makes it a sell.
 		ViewModel().IsBuy = transType == MilaBex.NorenConstants.TransType.B;
 		ViewModel().Symbol = "None";
-		ViewModel().AlgoIceBergWindow(this);
+		ViewModel().SetAlgoQuickOderEntry(this);
 		base.DataContext = ViewModel();
 		sliceQuantityEditBox.Focus();
 		scripSearchBox.SetEntryObject(NorenStores.ScripSearchEntry);
@@ -24,7 +24,7 @@ public sealed partial class AlgoIceBergOrderEntry : UserControl
 		scripSearchBox.GenerateScripForSegment();
 		scripSearchBox.SetExchangeFilter(new System.Collections.Generic.List<string> { "NSE" });
 		clientSearchBox.SetEntryObject(NorenStores.ClientSearchEntry);
-		clientSearchBox.RegisterValueChangedAction(new System.Action(ViewModel().OnClientSelected));
+		clientSearchBox.RegisterValueChangedAction(new System.Action(ViewModel().AccountChanged));
 	}
 
 	/// <summary>
@@ -33,7 +33,7 @@ public sealed partial class AlgoIceBergOrderEntry : UserControl
 	/// </summary>
 	public AlgoIceBergViewModel ViewModel()
 	{
-		return NorenStores.AlgoIceBergModel;
+		return NorenStores.algoIceBergViewModel;
 	}
 
 	private void Segment_Selection_Changed(object sender, SelectionChangedEventArgs e)

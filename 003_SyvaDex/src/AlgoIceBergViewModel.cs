@@ -27,11 +27,11 @@ namespace SyvaDex
             // ResetOrder runs before the view is attached, so only the view model state is set
             // here and the view-dependent steps are skipped.
             ResetOrder(UFTConstants.QuickOrderMode.New);
-            // The default account is taken from the vendor only when a vendor list is loaded and
+            // The default account is taken from the client store only when it is loaded and
             // has entries.
-            if (NorenStores.nvendorInfo != null && NorenStores.nvendorInfo.GetVendorList().Count > 0)
+            if (NorenStores.entityStore != null && NorenStores.entityStore.GetAccounts().Count > 0)
             {
-                AccountId = NorenStores.nvendorInfo.GetPCode();
+                AccountId = NorenStores.entityStore.GetSelectedClientId();
             }
             _OrderEntryAction = _OrderEntryAction1;
             ProdList = new List<string>();
@@ -40,7 +40,7 @@ namespace SyvaDex
             srcCustFirm = new ObservableCollection<string>();
             // The initial price types come from an empty exchange. The Exchange setter replaces
             // them once an exchange is set.
-            OrderTypes = new ObservableCollection<string>(AlgoQuickStore.GetOrderTypesWithStarted(NorenStores.AqTypeAlgoIceberg, NorenStores.userData.PriceTypeList(0, string.Empty, string.Empty)));
+            OrderTypes = new ObservableCollection<string>(AlgoQuickStore.GetOrderTypesWithStarted(NorenStores.AqTypeAlgoIceberg, NorenStores.userData.GetOrderTypes(0, string.Empty, string.Empty)));
             ExchPcodeList = new ObservableCollection<string>();
             cmdDefaultBtn = new RelayCommand(cmdDefaultBtn_);
             cmdAmtToQtyCalc = new RelayCommand(cmdAmtToQtyCalc_);
@@ -467,7 +467,7 @@ namespace SyvaDex
         {
             get
             {
-                return NorenStores.userData.GetExchangeList();
+                return NorenStores.userData.GetExchSegmentList(UFTConstants.OrderMode.Default);
             }
         }
         private string _auctionNumber;
@@ -565,9 +565,9 @@ namespace SyvaDex
                     }
 
 
-                    OrderTypes = new ObservableCollection<string>(AlgoQuickStore.GetOrderTypesWithStarted(NorenStores.AqTypeAlgoIceberg, NorenStores.userData.PriceTypeList(0, _Exchange, string.Empty)));
-                    OrderDur = NorenStores.userData.OrderDurList(0, _Exchange, string.Empty);
-                    TransTypes = NorenStores.userData.TransTypeList(IsBuy, _Exchange);
+                    OrderTypes = new ObservableCollection<string>(AlgoQuickStore.GetOrderTypesWithStarted(NorenStores.AqTypeAlgoIceberg, NorenStores.userData.GetOrderTypes(0, _Exchange, string.Empty)));
+                    OrderDur = NorenStores.userData.GetOrderDurations(0, _Exchange, string.Empty);
+                    TransTypes = NorenStores.userData.GetTransTypes(IsBuy, _Exchange);
 
                     // After a reload, each list selects its first entry when it has one. An empty
                     // list keeps the old selection, which may no longer be among the choices.
@@ -592,14 +592,14 @@ namespace SyvaDex
                     {
                         IsAlgoQuickOderEntry.clientSearchBox.ExchChanged(_Exchange);
                         IsAlgoQuickOderEntry.scripSearchBox.OnTransModeChanged();
-                        IsAlgoQuickOderEntry.priceEditBox.IsEquitySegment = _Exchange == NorenStores.NSECM ? true : false;
-                        IsAlgoQuickOderEntry.triggerPriceEditBox.IsEquitySegment = _Exchange == NorenStores.NSECM ? true : false;
+                        IsAlgoQuickOderEntry.priceEditBox.IsEquitySegment = _Exchange == UFTConstants.ExchangeSegment.NSE ? true : false;
+                        IsAlgoQuickOderEntry.triggerPriceEditBox.IsEquitySegment = _Exchange == UFTConstants.ExchangeSegment.NSE ? true : false;
                     }
                     // A null account tells cbm_Account_SelectionChanged to read the account from
                     // the combo box that ExchChanged just refreshed.
                     cbm_Account_SelectionChanged(_Exchange, null);
 
-                    ExchPcodeList = NorenStores.nvendorInfo.GetExchList(_Exchange);
+                    ExchPcodeList = NorenStores.entityStore.GetDealers(_Exchange);
                     if (ExchPcodeList.Count > 0)
                         Exch_Pcode = ExchPcodeList[0];
 
@@ -609,7 +609,7 @@ namespace SyvaDex
 
                     // The RMS tab stays visible only for NFO and MFO when it was already shown.
                     // For every other exchange it is collapsed.
-                    if (showNBShift == Visibility.Visible && (_Exchange == NorenStores.NFO || _Exchange == NorenStores.MFO))
+                    if (showNBShift == Visibility.Visible && (_Exchange == UFTConstants.ExchangeSegment.NFO || _Exchange == UFTConstants.ExchangeSegment.MFO))
                         tabRMS(_Exchange);
                     else
                         showNBShift = Visibility.Collapsed;
@@ -662,7 +662,7 @@ namespace SyvaDex
                 // The transaction type list depends on both side and exchange. Outside modify mode
                 // the first entry is selected; in modify mode the type loaded from the order is
                 // kept.
-                TransTypes = NorenStores.userData.TransTypeList(_IsBuy, _Exchange);
+                TransTypes = NorenStores.userData.GetTransTypes(_IsBuy, _Exchange);
                 if (TransTypes.Count > 0 && !IsModifyMode)
                     selectedTransType = TransTypes[0];
             }
@@ -883,12 +883,12 @@ namespace SyvaDex
                 // CurrentScrip is cleared first so the contract picked from the market watch
                 // always counts as a change, even if it is the same item.
                 CurrentScrip = null;
-                var scrip = IsAlgoQuickOderEntry.scripSearchBox.GetSelectedContractScrip();
+                var scrip = IsAlgoQuickOderEntry.scripSearchBox.GetSelectedItem();
                 if (scrip != null)
                 {
                     Symbol = scrip.Trading_Symbol;
                     QuickScripUpdate(scrip, true);
-                    if (SelectedOrderType == NorenStores.Spread)
+                    if (SelectedOrderType == UFTConstants.Spread)
                     {
                         expLeg1 = ScripsStore.GetExpiryDate(scrip.Exchange, scrip.ScripInfo.SpreadTradingSymbolLeg1);
                         expLeg2 = ScripsStore.GetExpiryDate(scrip.Exchange, scrip.ScripInfo.SpreadTradingSymbolLeg2);
@@ -914,7 +914,7 @@ namespace SyvaDex
             // Only the NSE cash segment uses the transaction type picked in the list. Every other
             // exchange maps IsBuy to the Buy_AMO or Sell_AMO constant. Placing and modifying turn
             // that back into Buy or Sell, so the two mappings must stay in step.
-            if (Exchange == NorenStores.NSECM)
+            if (Exchange == UFTConstants.ExchangeSegment.NSE)
             {
                 return selectedTransType;
             }
@@ -934,23 +934,23 @@ namespace SyvaDex
             NorenStores.MultiPriceUpdate.Dispstore.GetInstance().SetMWItem(scrip);
             if (CurrentScrip != null && CurrentScrip.ScripInfo != null)
             {
-                IsAlgoQuickOderEntry.quantityEditBox.ScripInfoChanged(CurrentScrip.ScripInfo);
-                IsAlgoQuickOderEntry.priceEditBox.PriceScripInfoChanged(CurrentScrip.ScripInfo);
-                IsAlgoQuickOderEntry.triggerPriceEditBox.PriceScripInfoChanged(CurrentScrip.ScripInfo);
+                IsAlgoQuickOderEntry.quantityEditBox.SetScripInfo(CurrentScrip.ScripInfo);
+                IsAlgoQuickOderEntry.priceEditBox.SetScripInfo(CurrentScrip.ScripInfo);
+                IsAlgoQuickOderEntry.triggerPriceEditBox.SetScripInfo(CurrentScrip.ScripInfo);
                 // The default market protection comes from the scrip and order type and falls back
                 // to the current value. Without scrip info it resets to "0.00".
                 mktProtPerc = DataValidator.GetMarketProtection(CurrentScrip, SelectedOrderType, mktProtPerc);
                 Token = scrip.Token;
                 if (enableTabRMS)
                 {
-                    showNBShift = enableRMSTabShow(CurrentScrip);
+                    showNBShift = ShowNearbyShift(CurrentScrip);
                 }
             }
             else
             {
-                IsAlgoQuickOderEntry.quantityEditBox.ScripInfoChanged(null);
-                IsAlgoQuickOderEntry.priceEditBox.PriceScripInfoChanged(null);
-                IsAlgoQuickOderEntry.triggerPriceEditBox.PriceScripInfoChanged(null);
+                IsAlgoQuickOderEntry.quantityEditBox.SetScripInfo(null);
+                IsAlgoQuickOderEntry.priceEditBox.SetScripInfo(null);
+                IsAlgoQuickOderEntry.triggerPriceEditBox.SetScripInfo(null);
                 Token = string.Empty;
                 mktProtPerc = "0.00";
             }
@@ -974,8 +974,8 @@ namespace SyvaDex
                     showAucNum = false;
                     if (IsAlgoQuickOderEntry != null)
                     {
-                        IsAlgoQuickOderEntry.scripSearchBox.SetNSEConfigSettings(Exchange, Token, true);
-                        IsAlgoQuickOderEntry.clientSearchBox.LoadPclist(AccountId, true, Exchange);
+                        IsAlgoQuickOderEntry.scripSearchBox.SetScrip(Exchange, Token, true);
+                        IsAlgoQuickOderEntry.clientSearchBox.SetAccount(AccountId, true, Exchange);
                         cbm_Account_SelectionChanged(Exchange, AccountId);
                     }
                     AllowModify = true;
@@ -990,10 +990,10 @@ namespace SyvaDex
                     if (IsAlgoQuickOderEntry != null)
                     {
                         if (showAucNum)
-                            IsAlgoQuickOderEntry.scripSearchBox.SetNSEConfigSettings(CurrentScrip, false);
+                            IsAlgoQuickOderEntry.scripSearchBox.SetScrip(CurrentScrip, false);
                         else
-                            IsAlgoQuickOderEntry.scripSearchBox.SetNSEConfigSettings(Exchange, Token, !showAucNum);
-                        IsAlgoQuickOderEntry.clientSearchBox.LoadPclist(AccountId, true, Exchange);
+                            IsAlgoQuickOderEntry.scripSearchBox.SetScrip(Exchange, Token, !showAucNum);
+                        IsAlgoQuickOderEntry.clientSearchBox.SetAccount(AccountId, true, Exchange);
                         cbm_Account_SelectionChanged(Exchange, AccountId);
                     }
                     AllowModify = true;
@@ -1009,8 +1009,8 @@ namespace SyvaDex
                     showAucNum = false;
                     if (IsAlgoQuickOderEntry != null)
                     {
-                        IsAlgoQuickOderEntry.clientSearchBox.LoadPclist(String.Empty, false, Exchange);
-                        IsAlgoQuickOderEntry.scripSearchBox.SetNSEConfigSettings(Exchange, Token, false);
+                        IsAlgoQuickOderEntry.clientSearchBox.SetAccount(String.Empty, false, Exchange);
+                        IsAlgoQuickOderEntry.scripSearchBox.SetScrip(Exchange, Token, false);
                         cbm_Account_SelectionChanged(Exchange, String.Empty);
                     }
                     // In modify mode the instrument and account fields are locked, and the account
@@ -1028,8 +1028,8 @@ namespace SyvaDex
                     showAucNum = false;
                     if (IsAlgoQuickOderEntry != null)
                     {
-                        IsAlgoQuickOderEntry.clientSearchBox.LoadPclist(String.Empty, false, Exchange);
-                        IsAlgoQuickOderEntry.scripSearchBox.SetNSEConfigSettings(Exchange, Token, false);
+                        IsAlgoQuickOderEntry.clientSearchBox.SetAccount(String.Empty, false, Exchange);
+                        IsAlgoQuickOderEntry.scripSearchBox.SetScrip(Exchange, Token, false);
                         cbm_Account_SelectionChanged(Exchange, String.Empty);
                     }
                     AllowModify = false;
@@ -1040,7 +1040,7 @@ namespace SyvaDex
             }
 
             // RMS tab visibility is recomputed after every mode change from the current scrip.
-            showNBShift = enableRMSTabShow(CurrentScrip);
+            showNBShift = ShowNearbyShift(CurrentScrip);
 
         }
         void cbm_Account_SelectionChanged(string exch, string acc, string PCode = null)
@@ -1051,16 +1051,16 @@ namespace SyvaDex
             // A null acc means the account is taken from the account combo box. An empty string is
             // passed on as a real account value.
             if (acc == null)
-                srcCustFirm = NorenStores.nvendorInfo.GetPCodesList(exch, IsAlgoQuickOderEntry.clientSearchBox.GetPCode());
+                srcCustFirm = NorenStores.entityStore.GetClientDealerList(exch, IsAlgoQuickOderEntry.clientSearchBox.__getSelectedViewId());
             else
-                srcCustFirm = NorenStores.nvendorInfo.GetPCodesList(exch, acc);
+                srcCustFirm = NorenStores.entityStore.GetClientDealerList(exch, acc);
 
             // With no PCode, app setting 2 picks auto-CO and setting 3 picks auto-BO, but only if
             // that product is enabled in the profile. Any other value takes the first entry of
             // srcCustFirm, so that list must not be empty here.
             if (PCode == null)
             {
-                int PCodeType = NorenStores.Appstore.AppSettingsVal(UFTConstants.ssORDpCode, 0);
+                int PCodeType = NorenStores.settingsStore.GetValue(UFTConstants.ssORDpCode, 0);
 
                 if (PCodeType == 2 && NorenStores.userData.UserProducts.Contains(UFTConstants.proCO))
                     selectedPcode = UFTConstants.SrCode_Auto_CO;
@@ -1124,7 +1124,7 @@ namespace SyvaDex
 
         internal void AccountChanged()
         {
-            string acc = IsAlgoQuickOderEntry.clientSearchBox.GetPCode();
+            string acc = IsAlgoQuickOderEntry.clientSearchBox.__getSelectedViewId();
             // The account combo is reloaded for the current exchange before the participant codes
             // are refreshed, so the new list matches the chosen account.
             IsAlgoQuickOderEntry.clientSearchBox.LoadPclist(acc, Exchange);
@@ -1147,7 +1147,7 @@ namespace SyvaDex
                 scripInfo = CurrentScrip.ScripInfo;
             try
             {
-                orderParam.QtyToFill = IsAlgoQuickOderEntry.quantityEditBox.ConvertedDoubleValue();
+                orderParam.QtyToFill = IsAlgoQuickOderEntry.quantityEditBox.GetQtyValue();
                 orderParam.PriceToFill = PriceConvertor.ConvertRupeesToPaisa(Price1, scripInfo);
                 orderParam.Product = ExchProd_Data.ConvertProduct(SelectedProduct, MilaBex.NorenConstants.UFTDataForm.Oms_Login);
                 orderParam.ExchSeg = Exchange;
@@ -1156,17 +1156,17 @@ namespace SyvaDex
                 orderParam.OrdDuration = SelectedOrderDur;
                 orderParam.OrdRemarks = IsAlgoQuickOderEntry.remarksEditBox.Text;
                 orderParam.UserId = NorenStores.userData.LoggedInUser;
-                orderParam.OrdSrc = NorenStores.OrderSource_Oms;
+                orderParam.OrdSrc = NorenConstants.UsrOrdSourceTypes.UFT_Trader;
 
-                if (Exchange == NorenStores.NSECM)
+                if (Exchange == UFTConstants.ExchangeSegment.NSE)
                     orderParam.TransType = UFT_Convertor.GetLibTransType(selectedTransType);
                 else
-                    orderParam.TransType = selectedTransType == UFTConstants.Buy_AMO ? UFTConstants.TransactionType.Buy : UFTConstants.TransactionType.Sell;
+                    orderParam.TransType = selectedTransType == UFTConstants.Buy_AMO ? UFT_Convertor.OES_BUY : UFT_Convertor.OES_SELL;
 
 
                 if (IsCli)
                 {
-                    orderParam.AcctId = IsAlgoQuickOderEntry.clientSearchBox.GetPCode();
+                    orderParam.AcctId = IsAlgoQuickOderEntry.clientSearchBox.__getSelectedViewId();
                     orderParam.CustFirm = PCodeCustFirmType.Client;
                     // Outgoing participant codes are the inverse of cbm_Account_SelectionChanged.
                     // An auto-BO selection is sent as SrCode_Normal, and an order book PCode of
@@ -1183,7 +1183,7 @@ namespace SyvaDex
                     {
                         // When the vendor has no participant code for this account and exchange,
                         // the field is reset rather than sent empty.
-                        orderParam.ParticId = NorenStores.nvendorInfo.GetPartCode(Exchange, orderParam.AcctId);
+                        orderParam.ParticId = NorenStores.entityStore.GetDealer(Exchange, orderParam.AcctId);
                         if (string.IsNullOrEmpty(orderParam.ParticId))
                         {
                             orderParam.ResetParticId();
@@ -1201,11 +1201,11 @@ namespace SyvaDex
                     orderParam.CustFirm = PCodeCustFirmType.Firm;
                 }
 
-                if (SelectedOrderType == NorenStores.SLAMKT)
+                if (SelectedOrderType == UFTConstants.OrderType.SL_MKT)
                 {
                     orderParam.TriggerPrice = PriceConvertor.ConvertRupeesToPaisa(IsAlgoQuickOderEntry.triggerPriceEditBox.Text, scripInfo);
                 }
-                else if (SelectedOrderType == NorenStores.SLOKT)
+                else if (SelectedOrderType == UFTConstants.OrderType.SL_LMT)
                 {
                     // For this stop type the limit price sent is zero and only the trigger price
                     // is converted. The price typed in the box is ignored.
@@ -1221,7 +1221,7 @@ namespace SyvaDex
                 double v = UFT_Convertor.GetDoubleValue(mktProtPerc);
                 if (v > 0)
                 {
-                    if (SelectedOrderType == NorenStores.SLOKT || SelectedOrderType == UFTConstants.OrderType.MKT)
+                    if (SelectedOrderType == UFTConstants.OrderType.SL_LMT || SelectedOrderType == UFTConstants.OrderType.MKT)
                     {
                         Price1 = DataValidator.ApplyMarketProtection(ref orderParam, CurrentScrip, v).ToString();
                     }
@@ -1301,11 +1301,11 @@ namespace SyvaDex
             }
             catch (FormatException ex)
             {
-                DebugLog.Write(ex.Message);
+                UFT_Helper.LogException(ex);
             }
             catch (OverflowException ex)
             {
-                DebugLog.Write(ex.Message);
+                UFT_Helper.LogException(ex);
             }
             // FormatException and OverflowException are caught above and logged only. Those paths
             // still reach here, reload the form from the profile and report true, just like a sent
@@ -1350,9 +1350,9 @@ namespace SyvaDex
 
             QuickScripUpdate(scrip, false);
 
-            if (scrip.ScripInfo.OptionType == NorenStores.Spread)
+            if (scrip.ScripInfo.OptionType == UFTConstants.Spread)
             {
-                SelectedOrderType = NorenStores.Spread;
+                SelectedOrderType = UFTConstants.Spread;
                 expLeg1 = ScripsStore.GetExpiryDate(scrip.Exchange, scrip.ScripInfo.SpreadTradingSymbolLeg1);
                 expLeg2 = ScripsStore.GetExpiryDate(scrip.Exchange, scrip.ScripInfo.SpreadTradingSymbolLeg2);
             }
@@ -1377,14 +1377,14 @@ namespace SyvaDex
 
             // Market and this stop type carry no limit price, so the price filled from the quote
             // is cleared again after the reset.
-            if (SelectedOrderType == UFTConstants.OrderType.MKT || SelectedOrderType == NorenStores.SLOKT)
+            if (SelectedOrderType == UFTConstants.OrderType.MKT || SelectedOrderType == UFTConstants.OrderType.SL_LMT)
                 Price = "0.00";
 
             // The account is looked up only after ResetOrder, because transType() depends on IsBuy
             // and the selected transaction type.
             AccountId = NorenStores.nvendorInfo.GetPCode(Exchange, transType());
 
-            IsAlgoQuickOderEntry.clientSearchBox.LoadPclist(AccountId, true, Exchange);
+            IsAlgoQuickOderEntry.clientSearchBox.SetAccount(AccountId, true, Exchange);
             cbm_Account_SelectionChanged(Exchange, AccountId);
             IsAlgoQuickOderEntry.quantityEditBox.Focus();
             return true;
@@ -1402,25 +1402,25 @@ namespace SyvaDex
                 if (NorenStores.Noren_ApiMain.bIs2FAEnabled)
                 {
                     AccountId = string.Empty;
-                    IsAlgoQuickOderEntry.clientSearchBox.LoadPclist();
+                    IsAlgoQuickOderEntry.clientSearchBox.ResetToDefault();
                 }
             }
             else
             {
                 bShowDefaultBtn = false;
-                string AcId = NorenStores.nvendorInfo.GetPCode();
+                string AcId = NorenStores.entityStore.GetSelectedClientId();
                 if (NorenStores.Noren_ApiMain.bIs2FAEnabled)
                 {
-                    if (string.IsNullOrEmpty(AcId) || !NorenStores.nvendorInfo.CheckVendorListForPcode)
+                    if (string.IsNullOrEmpty(AcId) || !NorenStores.entityStore.ClientIdExist(AcId))
                     {
-                        IsAlgoQuickOderEntry.clientSearchBox.LoadPclist();
+                        IsAlgoQuickOderEntry.clientSearchBox.ResetToDefault();
                     }
                     else
                     {
-                        IsAlgoQuickOderEntry.clientSearchBox.LoadPclist(AcId, true, Exchange);
+                        IsAlgoQuickOderEntry.clientSearchBox.SetAccount(AcId, true, Exchange);
                         cbm_Account_SelectionChanged(Exchange, AcId);
                     }
-                    IsAlgoQuickOderEntry.clientSearchBox.FocusOnCBox();
+                    IsAlgoQuickOderEntry.clientSearchBox.AltFocus();
                 }
 
                 // The focus and price clear run after a 150 ms delay on another thread, so they
@@ -1432,7 +1432,7 @@ namespace SyvaDex
                     UTF_EditBox focusMarkTB = IsAlgoQuickOderEntry.quantityEditBox;
                     // When the auto-focus setting is on (it defaults to true), focus goes to the
                     // price box rather than quantity.
-                    if (NorenStores.Appstore.GetVal(UFTConstants.OE_AutoFocus_OnQty, true))
+                    if (NorenStores.settingsStore.GetValue(UFTConstants.OE_AutoFocus_OnQty, true))
                         focusMarkTB = IsAlgoQuickOderEntry.priceEditBox;
                     System.Windows.Input.FocusManager.SetFocusedElement(IsAlgoQuickOderEntry.owner, focusMarkTB);
                     System.Windows.Input.Keyboard.Focus(focusMarkTB);
@@ -1465,16 +1465,16 @@ namespace SyvaDex
                 if (OrderDur.Count > 0)
                     SelectedOrderDur = OrderDur[0];
 
-                if (NorenStores.nvendorInfo != null)
+                if (NorenStores.entityStore != null)
                 {
-                    string AcId = NorenStores.nvendorInfo.GetPCode();
+                    string AcId = NorenStores.entityStore.GetSelectedClientId();
 
-                    // With two-factor login active and no vendor pcode match, the account is
+                    // With two-factor login active and an account that is no known client, it is
                     // cleared and the combo loads without a preselected account.
-                    if (NorenStores.Noren_ApiMain.bIs2FAEnabled && !NorenStores.nvendorInfo.CheckVendorListForPcode)
+                    if (NorenStores.Noren_ApiMain.bIs2FAEnabled && !NorenStores.entityStore.ClientIdExist(AcId))
                     {
                         AccountId = string.Empty;
-                        IsAlgoQuickOderEntry.clientSearchBox.LoadPclist();
+                        IsAlgoQuickOderEntry.clientSearchBox.ResetToDefault();
                     }
                     else
                     {
@@ -1537,7 +1537,7 @@ namespace SyvaDex
         {
             if (flag)
             {
-                IsAlgoQuickOderEntry.scripSearchBox.UpdateEnabledTypeList(NorenStores.Spread);
+                IsAlgoQuickOderEntry.scripSearchBox.UpdateEnabledTypeList(UFTConstants.Spread);
             }
             else
             {
@@ -1566,20 +1566,20 @@ namespace SyvaDex
             selectedTransType = orderBookItem.TransactionType;
             TralingPrice = orderBookItem.NoOfLegs;
 
-            if (Exchange == NorenStores.NSECM && SelectedOrderType == UFTConstants.AUCModeMarket)
+            if (Exchange == UFTConstants.ExchangeSegment.NSE && SelectedOrderType == UFTConstants.AUCModeMarket)
             {
                 // An NSE cash auction order cannot be changed into either stop type, so both are
                 // removed from the choices while it is being modified. The Exchange setter
                 // rebuilds OrderTypes, so this removal lasts only until the exchange changes
                 // again.
-                OrderTypes.Remove(NorenStores.SLAMKT);
-                OrderTypes.Remove(NorenStores.SLOKT);
+                OrderTypes.Remove(UFTConstants.OrderType.SL_MKT);
+                OrderTypes.Remove(UFTConstants.OrderType.SL_LMT);
             }
 
             // The spread type is offered only when the order already is a spread. For a spread,
             // the leg defaults need the market watch item and are skipped without it.
-            if (SelectedOrderType != NorenStores.Spread)
-                OrderTypes.Remove(NorenStores.Spread);
+            if (SelectedOrderType != UFTConstants.Spread)
+                OrderTypes.Remove(UFTConstants.Spread);
             else if (orderBookItem.mwItem != null)
             {
                 expLeg1 = ScripsStore.GetExpiryDate(orderBookItem.mwItem.Exchange, orderBookItem.mwItem.ScripInfo.SpreadTradingSymbolLeg1);
@@ -1607,7 +1607,7 @@ namespace SyvaDex
                 // ResetOrder loaded the account list with an empty account. It is reloaded here
                 // with the order's own account and PCode so the saved participant code is
                 // selected.
-                IsAlgoQuickOderEntry.clientSearchBox.LoadPclist(orderBookItem.Account, false, Exchange);
+                IsAlgoQuickOderEntry.clientSearchBox.SetAccount(orderBookItem.Account, false, Exchange);
                 cbm_Account_SelectionChanged(Exchange, orderBookItem.Account, orderBookItem.PCode);
             }
             else
@@ -1629,7 +1629,7 @@ namespace SyvaDex
         {
             // Valuation needs a valid market watch selection and a current scrip. Each check warns
             // the user in the order window and stops.
-            if (!IsAlgoQuickOderEntry.scripSearchBox.ValidateSelection(IsAlgoQuickOderEntry.owner, "Valuation not applicable for selected exchange"))
+            if (!IsAlgoQuickOderEntry.scripSearchBox.Validate(IsAlgoQuickOderEntry.owner, "Valuation not applicable for selected exchange"))
                 return;
 
             if (CurrentScrip == null)
@@ -1702,7 +1702,7 @@ namespace SyvaDex
 
             try
             {
-                orderParam.QtyToFill = IsAlgoQuickOderEntry.quantityEditBox.ConvertedDoubleValue();
+                orderParam.QtyToFill = IsAlgoQuickOderEntry.quantityEditBox.GetQtyValue();
                 orderParam.PriceToFill = PriceConvertor.ConvertRupeesToPaisa(Price1, scripInfo);
                 orderParam.Product = ExchProd_Data.ConvertProduct(SelectedProduct, MilaBex.NorenConstants.UFTDataForm.Oms_Login);
                 orderParam.ExchSeg = Exchange;
@@ -1711,15 +1711,15 @@ namespace SyvaDex
                 orderParam.OrdDuration = SelectedOrderDur;
                 orderParam.OrdRemarks = IsAlgoQuickOderEntry.remarksEditBox.Text;
                 orderParam.UserId = NorenStores.userData.LoggedInUser;
-                orderParam.OrdSrc = NorenStores.OrderSource_Oms;
-                if (Exchange == NorenStores.NSECM)
+                orderParam.OrdSrc = NorenConstants.UsrOrdSourceTypes.UFT_Trader;
+                if (Exchange == UFTConstants.ExchangeSegment.NSE)
                     orderParam.TransType = UFT_Convertor.GetLibTransType(selectedTransType);
                 else
-                    orderParam.TransType = selectedTransType == UFTConstants.Buy_AMO ? UFTConstants.TransactionType.Buy : UFTConstants.TransactionType.Sell;
+                    orderParam.TransType = selectedTransType == UFTConstants.Buy_AMO ? UFT_Convertor.OES_BUY : UFT_Convertor.OES_SELL;
 
                 if (IsCli)
                 {
-                    orderParam.AcctId = IsAlgoQuickOderEntry.clientSearchBox.GetPCode();
+                    orderParam.AcctId = IsAlgoQuickOderEntry.clientSearchBox.__getSelectedViewId();
                     orderParam.CustFirm = PCodeCustFirmType.Client;
                     if (selectedPcode == UFTConstants.SrCode_Auto_CO)
                     {
@@ -1731,7 +1731,7 @@ namespace SyvaDex
                     }
                     else
                     {
-                        orderParam.ParticId = NorenStores.nvendorInfo.GetPartCode(Exchange, orderParam.AcctId);
+                        orderParam.ParticId = NorenStores.entityStore.GetDealer(Exchange, orderParam.AcctId);
                         if (string.IsNullOrEmpty(orderParam.ParticId))
                         {
                             orderParam.ResetParticId();
@@ -1751,11 +1751,11 @@ namespace SyvaDex
 
 
 
-                if (SelectedOrderType == NorenStores.SLAMKT)
+                if (SelectedOrderType == UFTConstants.OrderType.SL_MKT)
                 {
                     orderParam.TriggerPrice = PriceConvertor.ConvertRupeesToPaisa(IsAlgoQuickOderEntry.triggerPriceEditBox.Text, scripInfo);
                 }
-                else if (SelectedOrderType == NorenStores.SLOKT)
+                else if (SelectedOrderType == UFTConstants.OrderType.SL_LMT)
                 {
                     orderParam.PriceToFill = 0;
                     orderParam.TriggerPrice = PriceConvertor.ConvertRupeesToPaisa(IsAlgoQuickOderEntry.triggerPriceEditBox.Text, scripInfo);
@@ -1764,7 +1764,7 @@ namespace SyvaDex
                 double v = UFT_Convertor.GetDoubleValue(mktProtPerc);
                 if (v > 0)
                 {
-                    if (SelectedOrderType == NorenStores.SLOKT || SelectedOrderType == UFTConstants.OrderType.MKT)
+                    if (SelectedOrderType == UFTConstants.OrderType.SL_LMT || SelectedOrderType == UFTConstants.OrderType.MKT)
                     {
                         Price1 = DataValidator.ApplyMarketProtection(ref orderParam, CurrentScrip, v).ToString();
                     }
@@ -1805,11 +1805,11 @@ namespace SyvaDex
             }
             catch (FormatException ex)
             {
-                DebugLog.Write(ex.Message);
+                UFT_Helper.LogException(ex);
             }
             catch (OverflowException ex)
             {
-                DebugLog.Write(ex.Message);
+                UFT_Helper.LogException(ex);
             }
 
             IsAlgoQuickOderEntry.owner.Close();

@@ -30,9 +30,9 @@ namespace SyvaDex
             }
             this.vM = NorenStores.algoOrderBookViewModel;
             this.DataContext = vM;
-            vM.Init(this);
+            vM.emx(this);
             sbClient.SetOkName(NorenStores.clientsDb);
-            sbClient.RegisterValueChangedAction(vM.LoadClientData);
+            sbClient.RegisterValueChangedAction(vM.emy);
         }
 
         public static string RoleKey => FldNames.ALGO + "OrderBook";
@@ -46,48 +46,48 @@ namespace SyvaDex
             }
             if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.NONE)
             {
-                ReqBroker.GetAllAlgoQuickOrders(new OnResponse(vM.OnAlgoOrderBook), vM.LastRequestSentTime);
+                ReqBroker.GetAllAlgoQuickOrders(new OnResponse(vM.emx), vM.LastRequestSentTime);
             }
             else
             {
                string client = sbClient.__getSelectedViewId();
                 if(!(string.IsNullOrEmpty(client)))
                 {
-                    ReqBroker.GetAllAlgoQuickOrdersUser(new OnResponse(vM.OnAlgoOrderBook), vM.LastRequestSentTime, client);
+                    ReqBroker.GetAllAlgoQuickOrdersUser(new OnResponse(vM.emx), vM.LastRequestSentTime, client);
                 }
             }
-            if (NorenStores.AppStatus == NorenConstants.AppStatus.SOD && vM.timer.IsEnabled == false)
+            if (NorenStores.AppStatus == NorenConstants.AppStatus.SOD && vM.ela.IsEnabled == false)
             {
-                vM.timer.Start();
+                vM.ela.Start();
             }
         }
 
         public override void OnDockWindowClose()
         {
             base.OnDockWindowClose();
-            if (vM.timer.IsEnabled)
+            if (vM.ela.IsEnabled)
             {
-                vM.timer.Stop();
+                vM.ela.Stop();
             }
         }
 
         public override void OnLayoutRestored()
         {
             base.OnLayoutRestored();
-            if (IsActive && vM.timer.IsEnabled == false)
-                vM.timer.Start();
+            if (IsActive && vM.ela.IsEnabled == false)
+                vM.ela.Start();
         }
 
         protected override void OnIsActiveChangedCore()
         {
-            if (vM.timer.IsEnabled == false)
-                vM.timer.Start();
+            if (vM.ela.IsEnabled == false)
+                vM.ela.Start();
             base.OnIsActiveChangedCore();
         }
 
         private void perfGrid_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
-            vM.OpenLowerChild();
+            vM.enb();
         }
 	}
 }

@@ -672,21 +672,21 @@ namespace SyvaDex
         {
             get
             {
-                return AlgoQuickStore.aicu();
+                return AlgoQuickStore.GetTslOrderBook();
             }
         }
         public NorenCollection<AlgoOrderBookItem> OptionStradList
         {
             get
             {
-                return AlgoQuickStore.aicv();
+                return AlgoQuickStore.GetOptionsAlgoOrderBook();
             }
         }
         public NorenCollection<AlgoOrderBookItem> TwapOrdersList
         {
             get
             {
-                return AlgoQuickStore.ewt();
+                return AlgoQuickStore.GetTwapOrderBook();
             }
         }
         public NorenCollection<AlgoOrderBookItem> TwapPBOrdersList
@@ -707,7 +707,7 @@ namespace SyvaDex
         {
             get
             {
-                return AlgoQuickStore.ewx();
+                return AlgoQuickStore.GetPovOrderBook();
             }
         }
         public NorenCollection<AlgoOrderBookItem> AveragingOrdersList
@@ -844,16 +844,16 @@ namespace SyvaDex
         {
             ems = j;
 
-            IceBergList.SetTargetGrid(ems.ehg);
-            TralingList.SetTargetGrid(ems.ehj);
-            OptionStradList.SetTargetGrid(ems.ehm);
-            TwapOrdersList.SetTargetGrid(ems.ehp);
-            TwapPBOrdersList.SetTargetGrid(ems.ehs);
-            LSOrdersList.SetTargetGrid(ems.ehv);
-            POVOrdersList.SetTargetGrid(ems.ehy);
-            AveragingOrdersList.SetTargetGrid(ems.eib);
-            ScalpingOrdersList.SetTargetGrid(ems.eie);
-            OptStrategyOrdersList.SetTargetGrid(ems.eih);
+            IceBergList.SetTargetGrid(ems.perfGrid);
+            TralingList.SetTargetGrid(ems.perfGrid1);
+            OptionStradList.SetTargetGrid(ems.ultraDataGrid1);
+            TwapOrdersList.SetTargetGrid(ems.ultraDataGrid2);
+            TwapPBOrdersList.SetTargetGrid(ems.ultraDataGrid3);
+            LSOrdersList.SetTargetGrid(ems.perfGrid2);
+            POVOrdersList.SetTargetGrid(ems.perfGrid3);
+            AveragingOrdersList.SetTargetGrid(ems.perfGrid4);
+            ScalpingOrdersList.SetTargetGrid(ems.perfGrid5);
+            OptStrategyOrdersList.SetTargetGrid(ems.perfGrid6);
         }
         #endregion
 
@@ -863,7 +863,7 @@ namespace SyvaDex
         /// </summary>
         internal void emx()
         {
-            NorenStores.algoQuickStore.aict();
+            NorenStores.algoQuickStore.ClearOrderBooks();
         }
         #endregion
         #region //Data req methods
@@ -873,7 +873,7 @@ namespace SyvaDex
         /// </summary>
         public void emy()
         {
-            var Client = ems.ehd.aihf();
+            var Client = ems.sbClient.__getSelectedViewId();
 
             // Super admins always fetch every user's orders and ignore the client picker; other
             // users poll only when a client is selected.
@@ -933,7 +933,7 @@ namespace SyvaDex
                 NorenStores.algoIceBergViewModel.efl(false);
                 NorenStores.algoIceBergViewModel.efl(SelectedItem, IsBuy);
                 NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.algoIceBergViewModel);
-                OE.ShowOrderEntry(NorenStores.NorenWindows.algoIceBergOrderEntry);
+                OE.LoadControl(NorenStores.NorenWindows.algoIceBergOrderEntry);
                 DataValidator.FocusPriceOrQty(NorenStores.NorenWindows.algoIceBergOrderEntry.priceEditBox, NorenStores.NorenWindows.algoIceBergOrderEntry.quantityEditBox, OE);
                 UFT_Invoker.acod(NorenStores.NorenWindows.orderEntryWindow as WindowBase);
             }
@@ -1046,7 +1046,7 @@ namespace SyvaDex
             }
 
             // Runs once after all requests are queued, not after their replies.
-            UFT_Helper.acmg();
+            UFT_Helper.PlaySound();
         }
 
         /// <summary>
@@ -1147,7 +1147,7 @@ namespace SyvaDex
                 #endregion
             }
 
-            UFT_Helper.acmg();
+            UFT_Helper.PlaySound();
         }
         /// <summary>
         /// Pauses the single SelectedItem. Already paused orders and orders in a final state
@@ -1286,7 +1286,7 @@ namespace SyvaDex
                     var AlgoItem = data as OmsProtos.AlgoQuicks;
                     if (AlgoItem != null)
                     {
-                        NorenStores.algoQuickStore.ewq(AlgoItem);
+                        NorenStores.algoQuickStore.UpdateOrderBook(AlgoItem);
                     }
                 }
             });

@@ -76,6 +76,57 @@ namespace SyvaDex
         /// </summary>
         public static Dictionary<ulong, AlgoOrderBookItem> dictAlgoOrderBookItem;
 
+        /// <summary>
+        /// The server's algo settings of the config reply (UserData.ReadAdditionalConfig), read by
+        /// ReadAlgoKeyValue, ReadAlgoTimeValue and ReadAlgoExchValue; each reply replaces the
+        /// previous values.
+        /// </summary>
+        public static Dictionary<string, string> AlgoKeyValues { get; } = new Dictionary<string, string>();
+        public static List<string> AlgoTimeValues { get; } = new List<string>();
+        public static List<string> AlgoExchValues { get; } = new List<string>();
+
+        /// <summary>
+        /// "key:value" entries separated by '|', as the other config items are; an entry without
+        /// ':' is kept with an empty value.
+        /// </summary>
+        public static void ReadAlgoKeyValue(string data)
+        {
+            AlgoKeyValues.Clear();
+            foreach (string entry in SplitConfigEntries(data))
+            {
+                int sep = entry.IndexOf(':');
+                if (sep < 0)
+                    AlgoKeyValues[entry] = string.Empty;
+                else
+                    AlgoKeyValues[entry.Substring(0, sep)] = entry.Substring(sep + 1);
+            }
+        }
+
+        /// <summary>
+        /// The algo times, entries separated by '|'.
+        /// </summary>
+        public static void ReadAlgoTimeValue(string data)
+        {
+            AlgoTimeValues.Clear();
+            AlgoTimeValues.AddRange(SplitConfigEntries(data));
+        }
+
+        /// <summary>
+        /// The exchanges of the algo settings, entries separated by '|'.
+        /// </summary>
+        public static void ReadAlgoExchValue(string data)
+        {
+            AlgoExchValues.Clear();
+            AlgoExchValues.AddRange(SplitConfigEntries(data));
+        }
+
+        private static IEnumerable<string> SplitConfigEntries(string data)
+        {
+            if (string.IsNullOrWhiteSpace(data))
+                return Enumerable.Empty<string>();
+            return data.Split('|').Select(entry => entry.Trim()).Where(entry => entry.Length > 0);
+        }
+
         private ulong _NextAlgoOrderId;
 
         /// <summary>

@@ -21,7 +21,7 @@ namespace SyvaDex
 
             _viewModel = NorenStores.assignScripGroupViewModel;
             this.DataContext = NorenStores.assignScripGroupViewModel;
-            NorenStores.assignScripGroupViewModel.SetWindow(this);
+            NorenStores.assignScripGroupViewModel.SetWindowRef(this);
         }
         /// <summary>
         /// Double-clicking a row in ScripGroupDg assigns a group to the client; the row clicked is
@@ -29,14 +29,14 @@ namespace SyvaDex
         /// </summary>
         private void GrpCheckDgUpdate(object sender, DevExpress.Xpf.Grid.RowDoubleClickEventArgs e)
         {
-            NorenStores.assignScripGroupViewModel.AssignScripGrpToClient();
+            NorenStores.assignScripGroupViewModel.OnBtnAssign();
         }
         /// <summary>
         /// Double-clicking a row in ClientScripGroupDg removes a group from the client.
         /// </summary>
         private void RmvGrpCheckDgUpdate(object sender, DevExpress.Xpf.Grid.RowDoubleClickEventArgs e)
         {
-            NorenStores.assignScripGroupViewModel.RemoveScripGrpToClient();
+            NorenStores.assignScripGroupViewModel.OnBtnDeassign();
         }
         public override void OnShowWindow(object[] args)
         {

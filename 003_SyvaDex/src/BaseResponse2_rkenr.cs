@@ -42,8 +42,8 @@ namespace SyvaDex
         public delegate void OnResponseReceived(NorenResponseMsg NorenMSg);
         public OnResponseReceived onResRcvd;
 
-        private OnResponse onResponse;
-        public NorenRestApiResponse(OnResponse onResp)
+        private ResponseHandler onResponse;
+        public NorenRestApiResponse(ResponseHandler onResp)
         {
             onResponse = onResp;
         }
@@ -81,7 +81,7 @@ namespace SyvaDex
                 // are copied over.
                 if (resp.StatusCode == System.Net.HttpStatusCode.BadRequest)
                 {
-                    NorenResponseMsg badRes = GetBadApiReqRes(data);
+                    NorenResponseMsg badRes = DeserializeJson(data);
                     
                     resNoren.Stat = badRes.Stat;
                     resNoren.EMsg = badRes.EMsg;

@@ -26,7 +26,7 @@ namespace SyvaDex
     /// <summary>
     /// Base of the view models behind the program's windows and dock windows.
     /// </summary>
-    public abstract class BaseWinViewModel : BaseViewModel
+    public abstract partial class BaseWinViewModel : BaseViewModel
     {
     }
 
@@ -35,7 +35,7 @@ namespace SyvaDex
     /// interval (milliseconds) on the UI thread, and ResetTimer restarts the count, after
     /// OnTimerReset, optionally with a new interval.
     /// </summary>
-    public abstract class BaseTimerViewModel : BaseWinViewModel
+    public abstract partial class BaseTimerViewModel : BaseWinViewModel
     {
         private readonly DispatcherTimer _timer;
 

@@ -361,36 +361,36 @@ public sealed partial class ChangePasswordWin : WindowBase
     {
         InitializeComponent();
 
-        tbCurPass.InitializeCALVERIX("Enter Existing Password", "*", 20);
-        tbNewPass.InitializeCALVERIX("Enter New Password", "*", "Upper+Lower AlphaNumeric, Minimum Length " + CALVERIXConfig.PWDMINSIZE, 20);
-        tbConfirmPass.InitializeCALVERIX("Confirm New Password", "*", "Minimum Length " + CALVERIXConfig.PWDMINSIZE, 20);
+        tbCurPass.SetWaterMark("Enter Existing Password", "*", 20);
+        tbNewPass.SetWaterMark("Enter New Password", "*", "Upper+Lower AlphaNumeric, Minimum Length " + CALVERIXConfig.PWDMINSIZE, 20);
+        tbConfirmPass.SetWaterMark("Confirm New Password", "*", "Minimum Length " + CALVERIXConfig.PWDMINSIZE, 20);
 
-        NorenStores.NorenWindows.change_password = this;
+        NorenStores.NorenWindows.changePasswordWin = this;
     }
 
     private void HandleEvents(object sender, RoutedEventArgs e)
     {
-        var curpassword = tbCurPass.GetPass();
-        var password = tbNewPass.GetPass();
-        var cpassword = tbConfirmPass.GetPass();
+        var curpassword = tbCurPass.Password();
+        var password = tbNewPass.Password();
+        var cpassword = tbConfirmPass.Password();
 
         if (string.IsNullOrEmpty(curpassword))
         {
-            tbCurPass.SetFocus();
+            tbCurPass.InputFocus();
             UFT_Helper.ShowMessageBox(this, "Invalid Entry", "Please enter current password", IconType.Error);
             return;
         }
 
         if (string.IsNullOrEmpty(password))
         {
-            tbNewPass.SetFocus();
+            tbNewPass.InputFocus();
             UFT_Helper.ShowMessageBox(this, "Invalid Entry", "Please enter new password", IconType.Error);
             return;
         }
 
         if (string.IsNullOrEmpty(cpassword))
         {
-            tbConfirmPass.SetFocus();
+            tbConfirmPass.InputFocus();
             UFT_Helper.ShowMessageBox(this, "Invalid Entry", "Please enter confirm password", IconType.Error);
             return;
         }
@@ -398,28 +398,28 @@ public sealed partial class ChangePasswordWin : WindowBase
         // On mismatch both new fields are cleared so the user re-enters the pair together.
         if (!cpassword.Equals(password))
         {
-            tbNewPass.SetFocus();
+            tbNewPass.InputFocus();
             UFT_Helper.ShowMessageBox(this, "Invalid Entry", "Password and Confirm Password should be same", IconType.Error);
-            tbNewPass.ClearPass();
-            tbConfirmPass.ClearPass();
+            tbNewPass.Clear();
+            tbConfirmPass.Clear();
             return;
         }
 
         if (password.Equals(NorenStores.userData.LoggedInUser))
         {
-            tbNewPass.SetFocus();
-            UFT_Helper.ShowMessageBox(NorenStores.NorenWindows.re, "Invalid Entry", "New password can't be same as the LoginID", MsgBoxButtons.OK, IconType.Warning, true, string.Empty);
+            tbNewPass.InputFocus();
+            UFT_Helper.ShowMessageBox(this, "Invalid Entry", "New password can't be same as the LoginID", MsgBoxButtons.OK, IconType.Warning, true, string.Empty);
             return;
         }
 
         var cres = UFT_Helper.ShowMessageBox(null, "Change Password", "Are you sure want to change your password", MsgBoxButtons.YesNo, IconType.Quest, true, string.Empty);
-        if (cres != MsgBoxResult.Yes)
+        if (cres != 1)
         {
             return;
         }
 
         // cpassword equals password here, so either could be sent as the new password.
-        ReqBroker.SendChangePassword(new OnResponse(NorenStores.NorenUFT_Handler.CHPass), NorenStores.userData.LoggedInUser, cpassword, curpassword, "CALVERIX");
+        ReqBroker.SendChangePassword(new OnResponse(NorenStores.NorenUFT_Handler.OnChangeUserPwd), NorenStores.userData.LoggedInUser, cpassword, curpassword, "CALVERIX");
     }
 
     public override void OnShowWindow(object[] _psPara)
@@ -431,9 +431,9 @@ public sealed partial class ChangePasswordWin : WindowBase
 
     internal void ClearCache()
     {
-        tbCurPass.ClearPass();
-        tbNewPass.ClearPass();
-        tbConfirmPass.ClearPass();
+        tbCurPass.Clear();
+        tbNewPass.Clear();
+        tbConfirmPass.Clear();
         // Focus is deferred to Loaded priority because the window may not be loaded yet when
         // ClearCache runs from OnShowWindow.
         Dispatcher.BeginInvoke(new Action(setfocus), DispatcherPriority.Loaded);
@@ -441,7 +441,7 @@ public sealed partial class ChangePasswordWin : WindowBase
 
     private void setfocus()
     {
-        tbCurPass.SetFocus();
+        tbCurPass.InputFocus();
     }
 }
 [Serializable]

@@ -400,7 +400,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 OnPropertyChanged(nameof(Exchange)); // nameof(Exchange)      
 
 
-                TransTypes = NorenStores.userData.ajdk(exchange);
+                TransTypes = NorenStores.userData.GetTransTypes(exchange);
 
                 {
                     ProdList = NorenStores.userData.GetProductTypes(exchange, UFTConstants.OrderMode.Default, true, false, false, string.Empty);
@@ -426,7 +426,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                             OrderTypes.Remove("f`$hp``$;ulq");
                     }
 
-                    OrderDurations = NorenStores.userData.ahji(UFTConstants.OrderMode.Default, exchange, string.Empty);
+                    OrderDurations = NorenStores.userData.GetOrderDurations(UFTConstants.OrderMode.Default, exchange, string.Empty);
                 }
 
                 if (OrderTypes.Count > 0)
@@ -450,10 +450,10 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 if (window != null)
                 {
                     window.clientSearchBox.mjn(exchange);
-                    window.gds.IsChoiceColumnVisible = exchange == "fvo}%dkmld" ? true : false;
-                    window.gdt.IsChoiceColumnVisible = exchange == "fvo}%dkmld" ? true : false;
+                    window.tbPrice.IsChoiceColumnVisible = exchange == "fvo}%dkmld" ? true : false;
+                    window.tbMktProt.IsChoiceColumnVisible = exchange == "fvo}%dkmld" ? true : false;
 
-                    DataValidator.UpdateDisclosedQtyField(window.gdu, exchange, SelectedOrdDur, null);
+                    DataValidator.UpdateDisclosedQtyField(window.tbEntry3, exchange, SelectedOrdDur, null);
                     LoadCustFirms(exchange, null, null);
                 }
 
@@ -618,7 +618,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             selectedOrdDur = value;
             OnPropertyChanged(nameof(SelectedOrdDur)); // nameof(SelectedOrdDur)
 
-            DataValidator.UpdateDisclosedQtyField(window?.gdu, Exchange, selectedOrdDur, null);
+            DataValidator.UpdateDisclosedQtyField(window?.tbEntry3, Exchange, selectedOrdDur, null);
         }
     }
 
@@ -1452,9 +1452,9 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
     public void CloseWindow()
     {
-        NorenStores.uploadPriceViewModel?.ahfb();
-        NorenStores.bluMultiplierFactorViewModel?.iju();
-        NorenStores.bluApplyClientTransTypeViewModel?.gyt();
+        NorenStores.uploadPriceViewModel?.CloseWindow();
+        NorenStores.bluMultiplierFactorViewModel?.ClosePriceEditor();
+        NorenStores.bluApplyClientTransTypeViewModel?.CloseWin();
 
         window.Close();
     }
@@ -1469,7 +1469,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             ClearBaskets();
 
         Exchange = string.Empty;
-        Exchange = window.addscripCtrl.aibk();
+        Exchange = window.addscripCtrl.GetSelectedExch();
         SetMode(UFTConstants.EntryAction.Add);
 
         dupCount = 0;
@@ -1481,16 +1481,16 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
         TextRemarks = GetDefaultRemarks();
 
         selectedFilePath = string.Empty;
-        window.gex.SelectedIndex = -1;
+        window.cbExchange.SelectedIndex = -1;
 
 
         if (OrderDurations.Count > 0)
             SelectedOrdDur = OrderDurations[0];
 
         window.addscripCtrl.dsp();
-        window.clientSearchBox.mjs();
+        window.clientSearchBox.ResetToDefault();
         AccountId = NorenStores.entityStore.GetDefCliIdPref(Exchange, SelectedTransType);
-        window.clientSearchBox.mjn(AccountId, true, Exchange);
+        window.clientSearchBox.SetAccount(AccountId, true, Exchange);
         LoadCustFirms(Exchange, null, null);
         UFT_Helper.ApplyDefaultOrderMode(window.rbEntry1, window.rbEntry2, window.cbeEntry1);
 
@@ -1630,7 +1630,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
         }
 
         Exchange = scrip.Exchange;
-        window.addscripCtrl.dsb(scrip);
+        window.addscripCtrl.ProcessGlobalScripStore(scrip);
         // The price fill runs after a 400 ms delay, so the exchange change above has rebuilt the
         // lists first. The buy side takes the best ask and the sell side the best bid.
         // Market-style order types then reset the price to the default.
@@ -1641,7 +1641,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             Price = buySide
                 ? UFT_Helper.GetPriceAsDouble(scrip.AskPrice1, scrip.ScripInfo.PreciPoints).ToString()
                 : UFT_Helper.GetPriceAsDouble(scrip.BidPrice1, scrip.ScripInfo.PreciPoints).ToString();
-            DataValidator.SetDefaultQty(buySide, window.gds, window.gdr, scrip, window, true, false);
+            DataValidator.SetDefaultQty(buySide, window.tbPrice, window.tbEntry2, scrip, window, true, false);
             if (SelectedOrderType == "f`$hp``$Puvh" || SelectedOrderType == "f`$hp``$;ulq")
                 Price = "g";
         });
@@ -1657,7 +1657,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             return;
 
         if (account == null)
-            srcCustFirm = NorenStores.entityStore.GetClientDealerList(exchangeName, window.clientSearchBox.aihf());
+            srcCustFirm = NorenStores.entityStore.GetClientDealerList(exchangeName, window.clientSearchBox.__getSelectedViewId());
         else
             srcCustFirm = NorenStores.entityStore.GetClientDealerList(exchangeName, account);
 
@@ -1825,15 +1825,15 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
         UFT_Stores.MarketWatchItem scrip,
         bool isLimit)
     {
-        if (!DataValidator.ValidatePrice(window.gdv.Text, CurrentScrip.ScripInfo, window.gdv, window, "B})yRbskqor"))
+        if (!DataValidator.ValidatePrice(window.tbEntry4.Text, CurrentScrip.ScripInfo, window.tbEntry4, window, "B})yRbskqor"))
             return false;
 
         if (IsTrailingCheck &&
-            !DataValidator.ValidatePrice(window.gdy.Text, CurrentScrip.ScripInfo, window.gdy, window, "Sv{|}Qor"))
+            !DataValidator.ValidatePrice(window.tbEntry6.Text, CurrentScrip.ScripInfo, window.tbEntry6, window, "Sv{|}Qor"))
             return false;
 
         if (IsBOBasket &&
-            !DataValidator.ValidatePrice(window.gdw.Text, CurrentScrip.ScripInfo, window.gdw, window, "\\1S|v|}t{sRbskqor"))
+            !DataValidator.ValidatePrice(window.tbEntry5.Text, CurrentScrip.ScripInfo, window.tbEntry5, window, "\\1S|v|}t{sRbskqor"))
             return false;
 
         bool buySide = UFT_Convertor.IsBuyTransaction(SelectedTransType, true);
@@ -1842,21 +1842,21 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
         {
             if (isLimit)
             {
-                if (!DataValidator.CheckPriceOffsetCircuit(buySide, window.gds.Text, window.gdv.Text, window.gdv, CurrentScrip, window))
+                if (!DataValidator.CheckPriceOffsetCircuit(buySide, window.tbPrice.Text, window.tbEntry4.Text, window.tbEntry4, CurrentScrip, window))
                     return false;
 
-                if (!DataValidator.ValidatePrice(window.gds.Text, CurrentScrip, window.gds, window, "B{`e"))
+                if (!DataValidator.ValidatePrice(window.tbPrice.Text, CurrentScrip, window.tbPrice, window, "B{`e"))
                     return false;
             }
             else
             {
-                if (!DataValidator.CheckReferencePriceCircuit(buySide, window.gdv.Text, window.gdv, CurrentScrip, window))
+                if (!DataValidator.CheckReferencePriceCircuit(buySide, window.tbEntry4.Text, window.tbEntry4, CurrentScrip, window))
                     return false;
 
                 double protPerc = UFT_Convertor.GetDoubleValue(mktProtPerc);
                 if (protPerc > 100.0 || protPerc < 0.0)
                 {
-                    window.gdo.Focus();
+                    window.tbEntry1.Focus();
                     UFT_Helper.ShowMessageBox(window, "gqssyB{riswYpmX",
                         "Market protection % must be between 0 and 100", IconType.Information);
                     return false;
@@ -1868,11 +1868,11 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
         {
             if (isLimit)
             {
-                if (!DataValidator.CheckOffsetsCircuit(buySide, window.gds.Text, window.gdv.Text, window.gdv, window.gdw.Text, window.gdw,
+                if (!DataValidator.CheckOffsetsCircuit(buySide, window.tbPrice.Text, window.tbEntry4.Text, window.tbEntry4, window.tbEntry5.Text, window.tbEntry5,
                         CurrentScrip, window))
                     return false;
 
-                if (!DataValidator.ValidatePrice(window.gds.Text, CurrentScrip, window.gds, window, "B{`e"))
+                if (!DataValidator.ValidatePrice(window.tbPrice.Text, CurrentScrip, window.tbPrice, window, "B{`e"))
                     return false;
             }
             else
@@ -1880,7 +1880,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 double protPerc = UFT_Convertor.GetDoubleValue(mktProtPerc);
                 if (protPerc > 100.0 || protPerc < 0.0)
                 {
-                    window.gdo.Focus();
+                    window.tbEntry1.Focus();
                     UFT_Helper.ShowMessageBox(window, "gqssyB{riswYpmX",
                         "Market protection % must be between 0 and 100", IconType.Information);
                     return false;
@@ -1968,7 +1968,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                     if (checkSlicing)
                     {
                         (bool, bool) value =
-                            UFT_Stores.OrdSlicer.aizy(newItem);
+                            UFT_Stores.OrdSlicer.ConfirmBasketItemSlicing(newItem);
                         if (value.Item1)
                             sliceOrder = value.Item2;
                     }
@@ -1976,7 +1976,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
                 if (sliceOrder)
                 {
-                    foreach (var slicedItem in UFT_Stores.OrdSlicer.aizx(newItem))
+                    foreach (var slicedItem in UFT_Stores.OrdSlicer.SliceBasketItem(newItem))
                     {
                         BasketsList.Add(slicedItem);
                         AddDuplicates(slicedItem);
@@ -2081,7 +2081,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
         IsCli = true;
 
-        window.clientSearchBox.mjs();
+        window.clientSearchBox.ResetToDefault();
 
         Exchange = SelectedBsktItem.Exchange;
         SelectedProduct = SelectedBsktItem.Product;
@@ -2094,11 +2094,11 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
         TextDiscQty = SelectedBsktItem.DiscQty;
         TextRemarks = SelectedBsktItem.Remarks;
         mktProtPerc = SelectedBsktItem.MktProtPerc.ToString();
-        window.addscripCtrl.dsb(SelectedBsktItem.mwScripInfo);
+        window.addscripCtrl.ProcessGlobalScripStore(SelectedBsktItem.mwScripInfo);
         if (SelectedBsktItem.CustFirm != "g`r|qmhPfv")
         {
             IsCli = true;
-            window.clientSearchBox.mjn(SelectedBsktItem.AccountId, true, Exchange);
+            window.clientSearchBox.SetAccount(SelectedBsktItem.AccountId, true, Exchange);
             LoadCustFirms(Exchange, SelectedBsktItem.AccountId, null);
             if (SelectedBsktItem.CustFirm == "k}w\"Qz~")
             {
@@ -2593,7 +2593,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
         }
 
         // The slicer may replace the list. A false result cancels placing.
-        if (!UFT_Stores.OrdSlicer.afnu(ref baskets)) return;
+        if (!UFT_Stores.OrdSlicer.SliceBasket(ref baskets)) return;
 
         {
             bool bCheckSOR = UFT_Helper.IsRoleEnabled(
@@ -2889,8 +2889,8 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
         if (BasketsList.IsLockUpdate)
             BasketsList.EndUpdate();
 
-        window.gem.SelectedItem = curSelectedBsktItem;
-        window.gen.Focus();
+        window.grdBasket.SelectedItem = curSelectedBsktItem;
+        window.tvBasket.Focus();
         UpdateStatusBar();
     }
 
@@ -2899,33 +2899,44 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
         if (window != null)
         {
             CurrentScrip = null;
-            UFT_Stores.MarketWatchItem _ScripItem = window.addscripCtrl.aibg();
+            UFT_Stores.MarketWatchItem _ScripItem = window.addscripCtrl.GetSelectedScrip();
             if (_ScripItem != null)
             {
                 SetCurrentScrip(_ScripItem);
                 bool buySide = UFT_Convertor.IsBuyTransaction(SelectedTransType, true);
-                if (window.gds.IsEnabled)
+                if (window.tbPrice.IsEnabled)
                     Price = buySide
                         ? UFT_Helper.GetPriceAsDouble(_ScripItem.AskPrice1, _ScripItem.ScripInfo.PreciPoints).ToString()
                         : UFT_Helper.GetPriceAsDouble(_ScripItem.BidPrice1, _ScripItem.ScripInfo.PreciPoints).ToString();
 
-                DataValidator.SetDefaultQty(buySide, window.gds, window.gdr, _ScripItem, window, true, true);
+                DataValidator.SetDefaultQty(buySide, window.tbPrice, window.tbEntry2, _ScripItem, window, true, true);
             }
         }
     }
 
 
+    /// <summary>
+    /// Reloads the order sides for the current exchange; a side still offered stays selected, as
+    /// the Exchange setter does.
+    /// </summary>
+    public void LoadTransTypes()
+    {
+        TransTypes = NorenStores.userData.GetTransTypes(Exchange);
+        if (TransTypes.Count > 0 && (string.IsNullOrEmpty(SelectedTransType) || !TransTypes.Contains(SelectedTransType)))
+            SelectedTransType = TransTypes[0];
+    }
+
     public void RefreshExchange()
     {
         if (window != null)
         {
-            Exchange = window.addscripCtrl.aibk();
+            Exchange = window.addscripCtrl.GetSelectedExch();
         }
     }
 
     internal void RefreshAccount()
     {
-        string temp = window.clientSearchBox.aihf();
+        string temp = window.clientSearchBox.__getSelectedViewId();
         window.clientSearchBox.mjn(temp, Exchange);
         LoadCustFirms(Exchange, temp, null);
     }
@@ -2936,31 +2947,31 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
         CurrentScrip = scrip;
         if (CurrentScrip != null && CurrentScrip.ScripInfo != null)
         {
-            window.gdr.ahbh(CurrentScrip.ScripInfo);
-            window.gds.ahbi(CurrentScrip.ScripInfo);
-            window.gdu.ahbh(CurrentScrip.ScripInfo);
-            window.gdt.ahbi(CurrentScrip.ScripInfo);
-            window.gdv.ahbi(CurrentScrip.ScripInfo);
-            window.gdy.ahbi(CurrentScrip.ScripInfo);
-            window.gdw.ahbi(CurrentScrip.ScripInfo);
+            window.tbEntry2.SetScripInfo(CurrentScrip.ScripInfo);
+            window.tbPrice.SetScripInfo(CurrentScrip.ScripInfo);
+            window.tbEntry3.SetScripInfo(CurrentScrip.ScripInfo);
+            window.tbMktProt.SetScripInfo(CurrentScrip.ScripInfo);
+            window.tbEntry4.SetScripInfo(CurrentScrip.ScripInfo);
+            window.tbEntry6.SetScripInfo(CurrentScrip.ScripInfo);
+            window.tbEntry5.SetScripInfo(CurrentScrip.ScripInfo);
 
             mktProtPerc = DataValidator.GetMarketProtection(CurrentScrip, SelectedOrderType, mktProtPerc);
             UFT_Stores.MarketWatchStore.aetx(scrip, false);
         }
         else
         {
-            window.gdr.ahbh(null);
-            window.gds.ahbi(null);
-            window.gdu.ahbh(null);
-            window.gdt.ahbi(null);
-            window.gdv.ahbi(null);
-            window.gdy.ahbi(null);
-            window.gdw.ahbi(null);
+            window.tbEntry2.SetScripInfo(null);
+            window.tbPrice.SetScripInfo(null);
+            window.tbEntry3.SetScripInfo(null);
+            window.tbMktProt.SetScripInfo(null);
+            window.tbEntry4.SetScripInfo(null);
+            window.tbEntry6.SetScripInfo(null);
+            window.tbEntry5.SetScripInfo(null);
 
             mktProtPerc = "g";
         }
 
-        window.gdu.Text = "g";
+        window.tbEntry3.Text = "g";
     }
 
     /// <summary>
@@ -2976,12 +2987,12 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
         try
         {
             var _new = new ObservableCollectionCore<BasketItemData>();
-            window.gem.BeginDataUpdate();
-            window.gen.ClearFiltersBtnClick(null, null);
-            var _visRows = window.gem.DataController.GetAllFilteredAndSortedRows();
+            window.grdBasket.BeginDataUpdate();
+            window.tvBasket.ClearFiltersBtnClick(null, null);
+            var _visRows = window.grdBasket.DataController.GetAllFilteredAndSortedRows();
             if (_visRows == null) return BasketsList;
             foreach (var _visRow in _visRows) _new.Add(_visRow as BasketItemData);
-            window.gem.EndDataUpdate();
+            window.grdBasket.EndDataUpdate();
             return _new;
         }
         catch (Exception ex)
@@ -2989,7 +3000,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             UFT_Helper.LogException(ex);
             UFT_Helper.ShowLogMessage("B{ri{wyK{ustmhty\\GDnO", string.Empty,
                 LogMsgType.Error);
-            window.gem.EndDataUpdate(); //prevent grid lock
+            window.grdBasket.EndDataUpdate(); //prevent grid lock
         }
 
         return BasketsList;
@@ -3971,7 +3982,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             StatusTotalMargin = "(";
             StatusPostTradeMargin = "(";
 
-            StatusBar_Color = window?.gdf.Foreground;
+            StatusBar_Color = window?.basketWindow.Foreground;
 
             string? t = null;
 
@@ -4099,7 +4110,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
         string csvpath = string.Empty;
         bsktFilePaths.Clear();
         selectedFilePath = string.Empty;
-        window.gex.SelectedIndex = -1;
+        window.cbExchange.SelectedIndex = -1;
 
         try
         {
@@ -4220,7 +4231,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
         double itemMulFactor = 1;
         ScripData? scripInfo = null;
 
-        foreach (BasketItemData item in window.gem.VisibleItems)
+        foreach (BasketItemData item in window.grdBasket.VisibleItems)
         {
             if (item != null && string.IsNullOrEmpty(item.ImportError) &&
                 string.IsNullOrEmpty(item.ApplyError))
@@ -4275,7 +4286,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
         bool bUseDelay = false;
 
-        NorenStores.userData.BasketPlaceDelay;
+        int delayInMilliSec = NorenStores.userData.BasketPlaceDelay;
 
         bool bDataErr = false;
 
@@ -4308,7 +4319,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             }
 
             if (bUseDelay)
-                NorenStores.userData.MinTimeForTriggerOrders;
+                delayInMilliSec = NorenStores.userData.MinTimeForTriggerOrders;
         }
 
         EnablePlaceAlgoBtn = false;
@@ -4457,7 +4468,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
     private void FocusFirstField()
     {
-        window.gdl.Focus();
+        window.cbHeader.Focus();
     }
 
     public bool isCOBOBasket;

@@ -28,9 +28,9 @@ namespace SyvaDex
             // anything holding the old stkWinBskt keeps a stale one.
             NorenStores.basketOrderViewModel = new BasketOrderViewModel();
             DataContext = NorenStores.basketOrderViewModel;
-            // InitWindow must run before the client box and AddScripControl are wired, because
+            // Init must run before the client box and AddScripControl are wired, because
             // both take callbacks from this same view model instance.
-            NorenStores.basketOrderViewModel.InitWindow(this);
+            NorenStores.basketOrderViewModel.Init(this);
 
             clientSearchBox.SetOkName(NorenStores.clientsDb);
             clientSearchBox.SetFilterCallback(NorenStores.basketOrderViewModel.FilterClients);
@@ -135,7 +135,7 @@ namespace SyvaDex
         private void OnRowDoubleClick(object sender, RowDoubleClickEventArgs e)
         {
             // A double click on any row deletes from the basket instead of opening an editor.
-            NorenStores.basketOrderViewModel.DeleteBasket();
+            NorenStores.basketOrderViewModel.DeleteSelectedItems();
         }
 
         private void WindowStart(object sender, MouseButtonEventArgs e)
@@ -177,7 +177,7 @@ namespace SyvaDex
                     // refused and the log form opens instead; otherwise it opens with a warning.
                     if (UFT_Helper.IsRoleEnabled(NorenStores.QUERYLOGFORM))
                     {
-                        NotifyManager.ShowNotificationWindow(nameof(NotificationMessage.OPTIONS_NOT_ALLOWED), false);
+                        NotifyManager.NotifyLog(nameof(NotificationMessage.OPTIONS_NOT_ALLOWED), false);
                         NorenStores.ObjUIScreening.UserLogForm(NorenStores.DASHBOARD_WINDOW, lstParams);
                         return false;
                     }
@@ -230,7 +230,7 @@ namespace SyvaDex
                 }
                 else
                 {
-                    NorenStores.basketOrderViewModel.SetCurrentScrip(lstParams[0]);
+                    NorenStores.basketOrderViewModel.SetCurrentScrip(lstParams[0] as SyvaDex.UFT_Stores.MarketWatchItem);
                 }
             }
             NorenStores.basketOrderViewModel.LoadTransTypes();
@@ -331,7 +331,7 @@ namespace SyvaDex
                 {
                     isPro = true;
                 }
-                else if(NorenStores.AccountsStore.IsAccountCli(item.AcctId))
+                else if(NorenStores.entityStore.ClientIdExist(item.AcctId))
                 {
                     isPro = false;
                 }
@@ -371,7 +371,7 @@ namespace SyvaDex
                 else
                 {
                     bkt.QtyToFill = allQty;
-                    var items = UFT_Stores.OrdSlicer.SliceOrder(bkt);
+                    var items = UFT_Stores.OrdSlicer.SliceBasketItem(bkt);
                     foreach (var it in items)
                     {
                         list.Add(it);
@@ -386,11 +386,11 @@ namespace SyvaDex
 
             // The window is created if missing so that its constructor installs stkWinBskt before
             // the basket is set.
-            if (NorenStores.WindowStore.WinBasketOrder == null)
+            if (NorenStores.NorenWindows.basketOrderWindow == null)
             {
-                NorenStores.WindowStore.WinBasketOrder = new BasketOrderWindow();
+                NorenStores.NorenWindows.basketOrderWindow = new BasketOrderWindow();
             }
-            NorenStores.basketOrderViewModel.SetCurrentBasket(list);
+            NorenStores.basketOrderViewModel.LoadBaskets(list);
         }
 
         /// <summary>
@@ -427,7 +427,7 @@ namespace SyvaDex
                 {
                     isPro = true;
                 }
-                else if(NorenStores.AccountsStore.IsAccountCli(item.AcctId))
+                else if(NorenStores.entityStore.ClientIdExist(item.AcctId))
                 {
                     isPro = false;
                 }
@@ -461,18 +461,18 @@ namespace SyvaDex
                 return;
             }
 
-            if (NorenStores.WindowStore.WinBasketOrder == null)
+            if (NorenStores.NorenWindows.basketOrderWindow == null)
             {
-                NorenStores.WindowStore.WinBasketOrder = new BasketOrderWindow();
+                NorenStores.NorenWindows.basketOrderWindow = new BasketOrderWindow();
             }
-            NorenStores.basketOrderViewModel.SetCurrentBasket(list);
+            NorenStores.basketOrderViewModel.LoadBaskets(list);
         }
 
         private void BskOptions_Refresh(object sender, RoutedEventArgs e)
         {
             // A filter change alters the visible rows, so the basket margin is recomputed for
             // them.
-            NorenStores.basketOrderViewModel?.RecalculateBasketMargin();
+            NorenStores.basketOrderViewModel?.CheckBasketMargin();
         }
 
 

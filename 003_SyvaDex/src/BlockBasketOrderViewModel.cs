@@ -400,17 +400,17 @@ namespace SyvaDex
                     mExchange = value;
                     OnPropertyChanged(nameof(Exchange));
 
-                    TransTypes = NorenStores.userData.GetTransaction(Exchange);
-                    ProdList = NorenStores.userData.GetProductForGivenScripType(Exchange, OMSDataForm.Portfolio, true, false, false, string.Empty);
+                    TransTypes = NorenStores.userData.GetTransTypes(Exchange);
+                    ProdList = NorenStores.userData.GetProductTypes(Exchange, UFTConstants.OrderMode.Default, true, false, false, string.Empty);
 
                     // Only the Market price type is offered in this window, and only if the
                     // exchange supports it.
                     OrderTypes.Clear();
-                    if (NorenStores.userData.GetPriceType(OMSDataForm.Portfolio, Exchange, string.Empty).Contains(Literal.PriceType.Market))
+                    if (NorenStores.userData.GetOrderTypes(UFTConstants.OrderMode.Basket, Exchange, string.Empty).Contains(Literal.PriceType.Market))
                         OrderTypes.Add(Literal.PriceType.Market);
 
                     OrderDurations = new ObservableCollection<string>(
-                         NorenStores.userData.GetDurations(OMSDataForm.Portfolio, Exchange, string.Empty));
+                         NorenStores.userData.GetOrderDurations(UFTConstants.OrderMode.Default, Exchange, string.Empty));
 
                     // GTD is never offered for block basket orders.
                     if (OrderDurations.Contains(Literal.Duration.Gtd))
@@ -1020,7 +1020,7 @@ namespace SyvaDex
 
         public ObservableCollection<string> cliGrpNames
         {
-            get => NorenStores.userData.getCliSetNames();
+            get => NorenStores.userData.get_ClientGroupNames();
         }
 
         public ObservableCollection<string> ExchPcodeList
@@ -1179,7 +1179,7 @@ namespace SyvaDex
             if (OrderDurations.Count > 0)
                 SelectedOrdDur = OrderDurations[0];
 
-            mBlockbasktWinRef!.uftmtfWatchList.ClearWatchListData();
+            mBlockbasktWinRef!.uftmtfWatchList.ResetWatchScrip();
             mBlockbasktWinRef!.clientSearchBox.setPro_String();
             mBlockbasktWinRef!.clientSearchBox.updateRecentAccountByTransType(Exchange, SelectedTransType!);
             loadCustFirmData(Exchange);
@@ -1276,7 +1276,7 @@ namespace SyvaDex
 
             Exchange = _scrip.Exchange;
 
-            mBlockbasktWinRef!.uftmtfWatchList.UpdateWatchListData(
+            mBlockbasktWinRef!.uftmtfWatchList.SetScrip(
                 _scrip.Exchange,
                 _scrip.Token,
                 true);
@@ -1310,7 +1310,7 @@ namespace SyvaDex
                 return;
             if (acctId == null)
             {
-                srcCustFirm = NorenStores.entityStore.GetClientDealerList(exch, mBlockbasktWinRef!.clientSearchBox!.GetAccountId());
+                srcCustFirm = NorenStores.entityStore.GetClientDealerList(exch, mBlockbasktWinRef!.clientSearchBox!.__getSelectedViewId());
             }
             else
             {
@@ -1357,7 +1357,7 @@ namespace SyvaDex
         {
             SelectedTransType = Literal.TransTypeBuy;
             Exchange = Exchanges.NSE;
-            mBlockbasktWinRef!.uftmtfWatchList.ClearWatchListData();
+            mBlockbasktWinRef!.uftmtfWatchList.ResetWatchScrip();
             UFT_Helper.RunOnStaThreadWhenReady.Invoke(150, () =>
             {
                 mBlockbasktWinRef!.cmchart_index.Focus();
@@ -1399,7 +1399,7 @@ namespace SyvaDex
             DataValidator.SetDefaultQty(isBuy, mBlockbasktWinRef.txtQty, mBlockbasktWinRef.txtPrice, mScrip, mBlockbasktWinRef, true, true);
             winTypeChanged(BasketWinType.Add);
             AccountId = NorenStores.entityStore.getAccountIDGivenExchAndTransType(Exchange!, gettTransType()!);
-            mBlockbasktWinRef!.clientSearchBox.updateRecentAccount(AccountId, true, Exchange!);
+            mBlockbasktWinRef!.clientSearchBox.SetAccount(AccountId, true, Exchange!);
             loadCustFirmData(Exchange!, AccountId);
             mBlockbasktWinRef!.txtPrice.Focus();
 
@@ -1482,7 +1482,7 @@ namespace SyvaDex
             Qty = item.Quantity;
             Price = item.Price.ToString();
             AccountId = NorenStores.entityStore.getAccountIDGivenExchAndTransType(Exchange, gettTransType());
-            mBlockbasktWinRef!.clientSearchBox.updateRecentAccount(AccountId, true, Exchange);
+            mBlockbasktWinRef!.clientSearchBox.SetAccount(AccountId, true, Exchange);
             loadCustFirmData(Exchange, AccountId);
             mBlockbasktWinRef!.txtPrice.Focus();
             return true;
@@ -1552,7 +1552,7 @@ namespace SyvaDex
                             this.mBlockbasktWinRef!,
                             UFT_Lang.LangStr("Title.MessageBox"),
                             $"Max Orders Per Basket : {NorenStores.userData.MaxRecordsInAnyGrid}",
-                            icon: MilaBex.NorenConstants.IconType.Warning);
+                            iconType: MilaBex.NorenConstants.IconType.Warning);
                     return;
                 }
 
@@ -1586,7 +1586,7 @@ namespace SyvaDex
                                 this.mBlockbasktWinRef!,
                                 UFT_Lang.LangStr("Title.MessageBox"),
                                 $"Max Orders Per Basket : {NorenStores.userData.MaxRecordsInAnyGrid}",
-                                icon: MilaBex.NorenConstants.IconType.Warning);
+                                iconType: MilaBex.NorenConstants.IconType.Warning);
                         break;
                     }
 
@@ -1618,7 +1618,7 @@ namespace SyvaDex
                     this.mBlockbasktWinRef!,
                     UFT_Lang.LangStr("Title.MessageBox"),
                     $"Max Orders Per Basket : {NorenStores.userData.MaxRecordsInAnyGrid}",
-                    icon: MilaBex.NorenConstants.IconType.Warning);
+                    iconType: MilaBex.NorenConstants.IconType.Warning);
                 return;
             }
 
@@ -1649,7 +1649,7 @@ namespace SyvaDex
                         this.mBlockbasktWinRef!,
                         UFT_Lang.LangStr("Title.MessageBox"),
                         $"Max Orders Per Basket : {NorenStores.userData.MaxRecordsInAnyGrid}",
-                        icon: MilaBex.NorenConstants.IconType.Warning);
+                        iconType: MilaBex.NorenConstants.IconType.Warning);
                     break;
                 }
 
@@ -1685,13 +1685,13 @@ namespace SyvaDex
             TextRemarks = SelectedBsktItem.Remarks;
             mktProtPerc = SelectedBsktItem.MktProtPerc.ToString();
 
-            mBlockbasktWinRef!.uftmtfWatchList.UpdateWatchListData(SelectedBsktItem.mwScripInfo?.Exchange!, SelectedBsktItem.mwScripInfo?.Token!, true);
+            mBlockbasktWinRef!.uftmtfWatchList.SetScrip(SelectedBsktItem.mwScripInfo?.Exchange!, SelectedBsktItem.mwScripInfo?.Token!, true);
             // Client rows restore account and participant code; PRO rows keep the account in the
             // exchange participant code field.
             if (SelectedBsktItem.CustFirm != Literal.PRO)
             {
                 IsCli = true;
-                mBlockbasktWinRef!.clientSearchBox.updateRecentAccount(SelectedBsktItem.AccountId, true, Exchange!);
+                mBlockbasktWinRef!.clientSearchBox.SetAccount(SelectedBsktItem.AccountId, true, Exchange!);
                 loadCustFirmData(Exchange!, SelectedBsktItem.AccountId);
 
                 if (SelectedBsktItem.CustFirm == Literal.CP)
@@ -1745,7 +1745,7 @@ namespace SyvaDex
             if (BasketsList.Count == 0)
             {
                 UFT_Helper.ShowMessageBox(mBlockbasktWinRef!, UFT_Lang.LangStr("Title.MessageBox"),
-                    UFT_Lang.LangStr("Basket.NoItems"), icon: NorenConstants.IconType.Information);
+                    UFT_Lang.LangStr("Basket.NoItems"), iconType: NorenConstants.IconType.Information);
                 return;
             }
 
@@ -1756,7 +1756,7 @@ namespace SyvaDex
                         this.mBlockbasktWinRef!,
                         UFT_Lang.LangStr("Title.MessageBox"),
                         $"Max Orders Per Basket : {NorenStores.userData.MaxRecordsInAnyGrid}",
-                        icon: MilaBex.NorenConstants.IconType.Warning);
+                        iconType: MilaBex.NorenConstants.IconType.Warning);
                 return;
             }
 
@@ -1911,7 +1911,7 @@ namespace SyvaDex
             // empty placement.
             if (QS == 0 && !hasError)
             {
-                UFT_Helper.ShowMessageBox(mBlockbasktWinRef!, UFT_Lang.LangStr("Title.MessageBox"), UFT_Lang.LangStr("Basket.Null.Message"), icon: NorenConstants.IconType.Information);
+                UFT_Helper.ShowMessageBox(mBlockbasktWinRef!, UFT_Lang.LangStr("Title.MessageBox"), UFT_Lang.LangStr("Basket.Null.Message"), iconType: NorenConstants.IconType.Information);
                 return;
             }
             // This starts the pacing timer only; the first queued order goes out on the first
@@ -2044,7 +2044,7 @@ namespace SyvaDex
             if (mBlockbasktWinRef != null)
             {
                 CurrentScrip = null;
-                var _scrip = mBlockbasktWinRef.uftmtfWatchList.GetSelectedScrip();
+                var _scrip = mBlockbasktWinRef.uftmtfWatchList.GetSelectedItem();
                 if (_scrip != null)
                 {
                     if (_scrip.Exchange != Exchanges.NSE && _scrip.Exchange != Exchanges.BSE)
@@ -2053,7 +2053,7 @@ namespace SyvaDex
                     {
                         _scrip = ScripsStore.GetDerivative(_scrip.Exchange, InstrumentNames.FUTURES, _scrip.ScripInfo.SymbolName, null, null, null, false);
                     }
-                    mBlockbasktWinRef.uftmtfWatchList.UpdateWatchListData(_scrip, true);
+                    mBlockbasktWinRef.uftmtfWatchList.SetScrip(_scrip, true);
                     UpdateMarketWatchUI(_scrip);
                     bool isBuy = UFT_Convertor.IsBuyTransaction(SelectedTransType, true);
                     if (mBlockbasktWinRef.txtQty.IsEnabled)
@@ -2067,7 +2067,7 @@ namespace SyvaDex
 
         internal void updateExchToPcode()
         {
-            var temp = mBlockbasktWinRef!.clientSearchBox.GetAccountId();
+            var temp = mBlockbasktWinRef!.clientSearchBox.__getSelectedViewId();
             mBlockbasktWinRef!.clientSearchBox.updateRecentAccount(temp, Exchange!);
             loadCustFirmData(Exchange!, temp);
         }
@@ -2082,23 +2082,23 @@ namespace SyvaDex
                 return;
             if (!ExchangePref.IsEqtInteropExch(mwitem.Exchange))
             {
-                mBlockbasktWinRef!.uftmtfWatchList.ClearWatchListData();
-                UFT_Helper.ShowMessageBox(mBlockbasktWinRef, UFT_Lang.LangStr("Title.MessageBox"), UFT_Lang.LangStr("Basket.Exch.NotAllowed"), icon: NorenConstants.IconType.Information);
+                mBlockbasktWinRef!.uftmtfWatchList.ResetWatchScrip();
+                UFT_Helper.ShowMessageBox(mBlockbasktWinRef, UFT_Lang.LangStr("Title.MessageBox"), UFT_Lang.LangStr("Basket.Exch.NotAllowed"), iconType: NorenConstants.IconType.Information);
                 return;
             }
 
             if (mwitem.Exchange == Exchanges.NSE && mwitem.ScripInfo.InstrumentName != InstrumentNames.FUTURES)
             {
                 mwitem = ScripsStore.GetDerivative(mwitem.Exchange, InstrumentNames.FUTURES, mwitem.ScripInfo.SymbolName, null, null, null, false);
-                mBlockbasktWinRef!.uftmtfWatchList.UpdateWatchListData(mwitem, true);
+                mBlockbasktWinRef!.uftmtfWatchList.SetScrip(mwitem, true);
             }
 
             CurrentScrip = mwitem;
 
             if (CurrentScrip != null && CurrentScrip.ScripInfo != null)
             {
-                mBlockbasktWinRef!.txtPrice.FormatChangedEvent(CurrentScrip.ScripInfo);
-                mBlockbasktWinRef!.txtQty.FormatChangedEvent(CurrentScrip.ScripInfo);
+                mBlockbasktWinRef!.txtPrice.SetScripInfo(CurrentScrip.ScripInfo);
+                mBlockbasktWinRef!.txtQty.SetScripInfo(CurrentScrip.ScripInfo);
                 // Market protection is recalculated for the new scrip and the current price type.
                 mktProtPerc = DataValidator.GetMarketProtection(CurrentScrip, SelectedOrderType!, mktProtPerc);
 
@@ -2107,8 +2107,8 @@ namespace SyvaDex
             }
 
             // With no scrip info, price and quantity formats are reset and protection is blanked.
-            mBlockbasktWinRef!.txtPrice.FormatChangedEvent(null!);
-            mBlockbasktWinRef!.txtQty.FormatChangedEvent(null!);
+            mBlockbasktWinRef!.txtPrice.SetScripInfo(null!);
+            mBlockbasktWinRef!.txtQty.SetScripInfo(null!);
             mktProtPerc = Literal.BlankTxt;
         }
 
@@ -2122,7 +2122,7 @@ namespace SyvaDex
             filename = string.Empty;
             if (BasketsList.Count == 0)
             {
-                UFT_Helper.ShowMessageBox(mBlockbasktWinRef!, UFT_Lang.LangStr("Title.MessageBox"), UFT_Lang.LangStr("Basket.Export.NoItems"), icon: NorenConstants.IconType.Information);
+                UFT_Helper.ShowMessageBox(mBlockbasktWinRef!, UFT_Lang.LangStr("Title.MessageBox"), UFT_Lang.LangStr("Basket.Export.NoItems"), iconType: NorenConstants.IconType.Information);
                 return;
             }
 
@@ -2222,7 +2222,7 @@ namespace SyvaDex
                 }
                 catch (Exception)
                 {
-                    UFT_Helper.ShowMessageBox(null, UFT_Lang.LangStr("Title.MessageBox"), UFT_Lang.LangStr("Basket.Export.Failed"), icon: NorenConstants.IconType.Information);
+                    UFT_Helper.ShowMessageBox(null, UFT_Lang.LangStr("Title.MessageBox"), UFT_Lang.LangStr("Basket.Export.Failed"), iconType: NorenConstants.IconType.Information);
                 }
             }
         }
@@ -2293,7 +2293,7 @@ namespace SyvaDex
                                 this.mBlockbasktWinRef!,
                                 UFT_Lang.LangStr("Title.MessageBox"),
                                 $"Max Orders Per Basket : {NorenStores.userData.MaxRecordsInAnyGrid}",
-                                icon: MilaBex.NorenConstants.IconType.Warning);
+                                iconType: MilaBex.NorenConstants.IconType.Warning);
                             break;
                         }
                         // A bad line is logged and skipped, so one bad line does not abort the
@@ -2311,7 +2311,7 @@ namespace SyvaDex
             }
             catch (Exception)
             {
-                UFT_Helper.ShowMessageBox(null, UFT_Lang.LangStr("Title.MessageBox"), UFT_Lang.LangStr("Basket.Import.Failed"), icon: NorenConstants.IconType.Information);
+                UFT_Helper.ShowMessageBox(null, UFT_Lang.LangStr("Title.MessageBox"), UFT_Lang.LangStr("Basket.Import.Failed"), iconType: NorenConstants.IconType.Information);
             }
 
             countAfter = BasketsList.Count;

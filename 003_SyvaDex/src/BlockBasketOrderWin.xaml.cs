@@ -29,10 +29,10 @@ namespace SyvaDex
             if (NorenStores.blockBasketOrderViewModel == null)
                 NorenStores.blockBasketOrderViewModel = new BlockBasketOrderViewModel();
                 
-            // DataContext is set before PageLoad so bindings resolve against the shared view model
+            // DataContext is set before initOrdWin so bindings resolve against the shared view model
             // the page load configures.
             DataContext = NorenStores.blockBasketOrderViewModel;
-            NorenStores.blockBasketOrderViewModel.PageLoad(this);
+            NorenStores.blockBasketOrderViewModel.initOrdWin(this);
             clientSearchBox.SetOkName(NorenStores.clientsDb);
             clientSearchBox.OnTextChanged(NorenStores.blockBasketOrderViewModel.ShowCustomerOrderDetails);
 
@@ -168,12 +168,12 @@ namespace SyvaDex
             if (values != null && values.Length > 0)
             {
                 if (values[0] == null)
-                    values[0] = UFT_Helper.GetDummyMarketWatchItem();
+                    values[0] = UFT_Stores.MarketWatchStore.GetBlankMarketWatchScrip();
 
                 if (values[0] is UFT_Stores.MarketWatchItem mwi)
                     if (!ExchangePref.IsEqtInteropExch(mwi?.Exchange))
                     {
-                        UFT_Helper.ShowMessageBox(null, "I-TEAM Basket", $"Sorry, Only Equity Exchange Supported, \n Current Exchange: {mwi?.Exchange}", icon: IconType.Error);
+                        UFT_Helper.ShowMessageBox(null, "I-TEAM Basket", $"Sorry, Only Equity Exchange Supported, \n Current Exchange: {mwi?.Exchange}", iconType: IconType.Error);
                         return false;
                     }
             }

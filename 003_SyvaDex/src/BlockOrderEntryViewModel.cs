@@ -6,7 +6,7 @@ namespace SyvaDex
     /// The block order form (BlockOrderEntry) inside the order entry window, filled from a BLU
     /// line dragged onto it or opened from the line book.
     /// </summary>
-    public sealed class BlockOrderEntryViewModel : OrderEntryWindowViewModel
+    public sealed partial class BlockOrderEntryViewModel : OrderEntryWindowViewModel
     {
         private BlockOrderEntry view;
 

@@ -439,7 +439,7 @@ namespace SyvaDex
                 return;
             }
 
-            foreach (LineBookItem line in reassignWindow.vwq.VisibleItems)
+            foreach (LineBookItem line in reassignWindow.grdBasketLines.VisibleItems)
             {
                 if (line != null && line.bChkState)
                 {
@@ -525,7 +525,7 @@ namespace SyvaDex
                 return;
             }
 
-            foreach (BluBookItem bsk in reassignWindow.vwo.VisibleItems)
+            foreach (BluBookItem bsk in reassignWindow.grdBasket.VisibleItems)
             {
                 if (bsk != null)
                 {
@@ -672,7 +672,7 @@ namespace SyvaDex
     /// its reply arrives, which starts the next one. When none are left, recovery is reported as
     /// finished.
     /// </summary>
-    internal sealed class ReconcileHelper
+    internal sealed partial class ReconcileHelper
     {
         #region Fields
         //status window key: main cammand
@@ -735,13 +735,13 @@ namespace SyvaDex
                 element.Value?.Invoke();
             }
 
-            reconcileWin.agye();
+            reconcileWin.OpenReconcileStatus();
             UpdateStatus();
         }
 
         /// <summary>
-        /// When both conditions hold, adhn runs only once, because LiveConnection guards the second
-        /// call.
+        /// When both conditions hold, BluGetGlobalPauseRequest1 runs only once, because
+        /// LiveConnection guards the second call.
         /// </summary>
         void LiveOrders()
         {
@@ -749,14 +749,14 @@ namespace SyvaDex
             if (UFT_Helper.IsRoleEnabled(x.cor(-184413480)))
             {
                 LiveConnection = true;
-                NorenStores.bluStore.adhp();
-                NorenStores.bluStore.adhn();
+                NorenStores.bluStore.BluOrdPendingBaskGet();
+                NorenStores.bluStore.BluGetGlobalPauseRequest1();
             }
             if (UFT_Helper.IsRoleEnabled(x.cor(-184458093)))
             {
-                NorenStores.bluStore.adhq();
+                NorenStores.bluStore.BluOrdPendingLineGet();
                 if (!LiveConnection)
-                    NorenStores.bluStore.adhn();
+                    NorenStores.bluStore.BluGetGlobalPauseRequest1();
             }
         }
 
@@ -813,7 +813,7 @@ namespace SyvaDex
                 UFT_Helper.ShowLogMessage(x.cor(-184545892), string.Empty);
                 isRetainOrderId = false;
 
-                reconcileWin.agya.agxy();
+                reconcileWin.StatusViewModel.Update_Reconcile_Status();
                 return;
             }
 
@@ -824,7 +824,7 @@ namespace SyvaDex
             
             recocnileTimeStamp = 0;
 
-            reconcileWin.agya.agxy(disp.Key);
+            reconcileWin.StatusViewModel.Update_Reconcile_Status(disp.Key);
             action?.Invoke();
         }
         #endregion

@@ -177,15 +177,15 @@ namespace SyvaDex
         }
 
         /// <summary>
-        /// CurrentBluItem must be set. The reply goes to the OnAggregatedFills callback, not back
+        /// CurrentBluItem must be set. The reply goes to the LineFills callback, not back
         /// to this method, and the grid reads its rows from the store.
         /// </summary>
         public void CallAggrFillsInfo()
         {
             OmsProtos.BasketOrderParams args = new();
             args.BasketOrderId = GetULongValue(CurrentBluItem.BasketOrdId);
-            DataValidator.Validate(args);
-            NorenBluApi.BluReqBroker.BluGetAggregatedFills(NorenStores.BluResponses.OnAggregatedFills, args);
+            DataValidator.SetTimeStamp(args);
+            NorenBluApi.BluReqBroker.BluGetAggregatedFills(NorenStores.NorenBlu_Handler.FHandle_Blu_LineFills_Request, args);
         }
 
         /// <summary>
@@ -240,9 +240,9 @@ namespace SyvaDex
             {
                 NorenStores.aggrFillsAccModifyViewModel = new AggrFillsAccModifyViewModel();
             }
-            NorenStores.aggrFillsAccModifyViewModel.PrepareOrders(fi, cAccId);
+            NorenStores.aggrFillsAccModifyViewModel.LoadFillsList(fi, cAccId);
             // The window gets only the focused row, not the whole selection.
-            WindowManager.ShowWindow(string.Intern(SDG.bzh), [SelectedItem]);
+            NorenStores.uft_GCommands.acig(string.Intern(SDG.bzh), [SelectedItem]);
         }
 
         /// <summary>
@@ -289,9 +289,9 @@ namespace SyvaDex
             {
                 NorenStores.aggrFillsAccModifyViewModel = new AggrFillsAccModifyViewModel();
             }
-            NorenStores.aggrFillsAccModifyViewModel.PrepareOrders(fi, cAccId);
+            NorenStores.aggrFillsAccModifyViewModel.LoadFillsList(fi, cAccId);
             // The trailing true is the only difference from the modify call to the same window.
-            WindowManager.ShowWindow(string.Intern(SDG.bzh), [SelectedItem, true]);
+            NorenStores.uft_GCommands.acig(string.Intern(SDG.bzh), [SelectedItem, true]);
         }
         private void cmdRefresh_ExecuteCommand()
         {

@@ -137,8 +137,8 @@ namespace SyvaDex
         public void InvokeBluAlert(BluAlertReportWin o)
         {
             objwin = o;
-            bShowMyAlerts = NorenStores.UFTRegistryKeyGet(UFTConstants.isShowMyAlert, false);
-            bAutoFilter = NorenStores.UFTRegistryKeyGet(UFTConstants.isAutoFilter, true);
+            bShowMyAlerts = NorenStores.settingsStore.GetValue(UFTConstants.isShowMyAlert, false);
+            bAutoFilter = NorenStores.settingsStore.GetValue(UFTConstants.isAutoFilter, true);
         }
 
         ObservableCollectionCore<BluAlItems> _BluAlertList;
@@ -201,13 +201,13 @@ namespace SyvaDex
         {
             if (SelectedItem == null)
                 return;
-            NorenStores.ShortcutDI.TweeControllerCommand(Resource.Show_ReplaceOI, new object[]
+            NorenStores.uft_GCommands.acig(Resource.Show_ReplaceOI, new object[]
                 { SelectedItem, true });
         }
 
         private void InvokeReplaceOI(object o)
         {
-            NorenStores.ShortcutDI.TweeControllerCommand(Resource.Show_ReplaceOI, new object[]
+            NorenStores.uft_GCommands.acig(Resource.Show_ReplaceOI, new object[]
                 { SelectedItem, false });
         }
 
@@ -220,7 +220,7 @@ namespace SyvaDex
         {
             if (BluAlertList.Count > 0)
                 BluAlertList.Clear();
-            BluAlertStore.AddInstance.ClearBluAlertList();
+            NorenStores.bluAlertStore.ClearBluAlertList();
             EnableRefreshButton = false;
             // If a refresh is still streaming (counts differ), no new request is sent and the
             // button stays disabled until that stream completes.
@@ -314,7 +314,7 @@ namespace SyvaDex
             else if(bluAlert.AlertName == Resource.INTERVAL)
             {
                 item.AlertValue1 = bluAlert.BreachOffset;
-                if(NorenStores.UFTRegistryKeyGet(UFTConstants.useradmin_iMaxInterval, Resource.Minutes) == Resource.Minutes)
+                if(NorenStores.settingsStore.GetValue(UFTConstants.useradmin_iMaxInterval, Resource.Minutes) == Resource.Minutes)
                 {
                     item.AlertValue1 = bluAlert.BreachOffset / 60;
                 }
@@ -337,7 +337,7 @@ namespace SyvaDex
                 //To avoid double entry in UI
                 if(!BluAlertList.Contains(item))            
                     BluAlertList.Add(item);
-                BluAlertStore.AddInstance.SetBluAlItem(item);
+                NorenStores.bluAlertStore.SetBluAlItem(item);
             }
         }
 
@@ -366,7 +366,7 @@ namespace SyvaDex
             {
                 message = Resource.SureToDeleteOI_Question;
             }
-            MessageBoxResult response = UFT_Helper.ShowMessageBox(App.Current.MainWindow, Resource.MsgBox_DeleteOI_Title, message,
+            MessageBoxResult response = (MessageBoxResult)UFT_Helper.ShowMessageBox(App.Current.MainWindow, Resource.MsgBox_DeleteOI_Title, message,
                  NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question);
 
             // Anything other than OK, including No or closing the box, cancels the delete.
@@ -380,7 +380,7 @@ namespace SyvaDex
                     BluReqBroker.SendDeleteOIReq(onDeleteOIResp, row.OiId);
                     // The row is removed from the store right after the request is sent, without
                     // waiting for the delete response.
-                    BluAlertStore.AddInstance.RemoveBluAlItem(row);
+                    NorenStores.bluAlertStore.RemoveBluAlItem(row);
                 }
             }
             RefreshAllAlert();

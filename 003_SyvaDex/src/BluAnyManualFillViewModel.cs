@@ -339,7 +339,7 @@ namespace SyvaDex
                 {
                     // A CP code applies to client accounts only. When no code is found for this
                     // exchange and account, the field is reset rather than sent empty.
-                    manualFillParams.CpCode = NorenStores.AccountInfo.GetCpCode(ExchangeNse, manualFillParams.AcctId);
+                    manualFillParams.CpCode = NorenStores.entityStore.GetDealer(ExchangeNse, manualFillParams.AcctId);
                     if (string.IsNullOrEmpty(manualFillParams.CpCode))
                         manualFillParams.ResetCpCode();
                 }
@@ -365,7 +365,7 @@ namespace SyvaDex
                     manualFillParams.FillAvgPrice = UFT_Convertor.DblToLongValue(UFT_Convertor.GetDoubleValue(Price) * Math.Pow(10, precision));
                     manualFillParams.FillAvgPricePrecision = precision;
                 }
-                BluOrdBroker.BluManualFillBasketLine(NorenStores.OmsBrokers.bluManualFillBasketLineResp, manualFillParams);
+                BluOrdBroker.BluManualFillBasketLine(NorenStores.NorenBlu_Handler.FHandle_Blu_CreateLine_Action_Accepted, manualFillParams);
                 // Log key names both basket and line, for example basket 12 and line 3 give
                 // "UTF_Basket_12-OrderLineNO-3".
                 NorenStores.DAL.Saveorderlogs("UTF_Basket_" + manualFillParams.BasketOrderId.ToString() + "-OrderLineNO-" + manualFillParams.LineOrderId.ToString(), false, false);
@@ -404,7 +404,7 @@ namespace SyvaDex
                 EnableCreateBasketBtn = false;
                 if (IsCli)
                 {
-                    manualFillParams.CpCode = NorenStores.AccountInfo.GetCpCode(ExchangeBse, manualFillParams.AcctId);
+                    manualFillParams.CpCode = NorenStores.entityStore.GetDealer(ExchangeBse, manualFillParams.AcctId);
                     if (string.IsNullOrEmpty(manualFillParams.CpCode))
                         manualFillParams.ResetCpCode();
                 }
@@ -420,7 +420,7 @@ namespace SyvaDex
                     manualFillParams.FillAvgPrice = UFT_Convertor.DblToLongValue(UFT_Convertor.GetDoubleValue(PriceBse) * Math.Pow(10, precision));
                     manualFillParams.FillAvgPricePrecision = precision;
                 }
-                BluOrdBroker.BluManualFillBasketLine(NorenStores.OmsBrokers.bluManualFillBasketLineResp, manualFillParams);
+                BluOrdBroker.BluManualFillBasketLine(NorenStores.NorenBlu_Handler.FHandle_Blu_CreateLine_Action_Accepted, manualFillParams);
 
                 NorenStores.DAL.Saveorderlogs("UTF_Basket_" + manualFillParams.BasketOrderId.ToString() + "-OrderLineNO-" + manualFillParams.LineOrderId.ToString(), false, false);
             }
@@ -465,7 +465,7 @@ namespace SyvaDex
                 bktOrderParams.OrgClOrdId = OrgClOrdId;
                 if (IsCli)
                 {
-                    bktOrderParams.CpCode = NorenStores.AccountInfo.GetCpCode(ExchangeNse, bktOrderParams.AcctId);
+                    bktOrderParams.CpCode = NorenStores.entityStore.GetDealer(ExchangeNse, bktOrderParams.AcctId);
                     if (string.IsNullOrEmpty(bktOrderParams.CpCode))
                         bktOrderParams.ResetCpCode();
                 }
@@ -486,7 +486,7 @@ namespace SyvaDex
                     bktOrderParams.FillAvgPricePrecision = precision;
                 }
 
-                BluOrdBroker.BluManualFillBasket(NorenStores.OmsBrokers.bluManualfillBasketResp, bktOrderParams);
+                BluOrdBroker.BluManualFillBasket(NorenStores.NorenBlu_Handler.FHandle_Blu_CreateModifyBlueLog_Action_Accepted, bktOrderParams);
                 // Basket-level log key is the basket id alone, for example "UTF_Basket_12".
                 NorenStores.DAL.Saveorderlogs("UTF_Basket_" + _blubookItem.BasketOrdId, true, false);
 
@@ -529,7 +529,7 @@ namespace SyvaDex
                 bktOrderParams.OrgClOrdId = OrgClOrdId;
                 if (IsCli)
                 {
-                    bktOrderParams.CpCode = NorenStores.AccountInfo.GetCpCode(ExchangeBse, bktOrderParams.AcctId);
+                    bktOrderParams.CpCode = NorenStores.entityStore.GetDealer(ExchangeBse, bktOrderParams.AcctId);
                     if (string.IsNullOrEmpty(bktOrderParams.CpCode))
                         bktOrderParams.ResetCpCode();
                 }
@@ -549,7 +549,7 @@ namespace SyvaDex
 
                 }
 
-                BluOrdBroker.BluManualFillBasket(NorenStores.OmsBrokers.bluManualfillBasketResp, bktOrderParams);
+                BluOrdBroker.BluManualFillBasket(NorenStores.NorenBlu_Handler.FHandle_Blu_CreateModifyBlueLog_Action_Accepted, bktOrderParams);
                 NorenStores.DAL.Saveorderlogs("UTF_Basket_" + _blubookItem.BasketOrdId, true, false);
 
             }
@@ -613,7 +613,7 @@ namespace SyvaDex
             }
             if (isPriceMandatory || SelectedOrderType == NorenConstants.ON_MktOrder)
             {
-                if (!DataValidator.ValidateTriggerPrice(OEWin.SourcePrice.Text, currentWatchItem, OEWin.SourcePrice, null, "Price"))
+                if (!DataValidator.ValidatePrice(OEWin.SourcePrice.Text, currentWatchItem, OEWin.SourcePrice, null, "Price"))
                     return false;
             }
             return true;
@@ -668,7 +668,7 @@ namespace SyvaDex
             }
             if (isPriceMandatory || SelectedOrderType == NorenConstants.ON_MktOrder)
             {
-                if (!DataValidator.ValidateTriggerPrice(OEWin.DestPrice.Text, _lineBookItem.ScripInfo, OEWin.DestPrice, null, "Price"))
+                if (!DataValidator.ValidatePrice(OEWin.DestPrice.Text, _lineBookItem.ScripInfo, OEWin.DestPrice, null, "Price"))
                     return false;
             }
             return true;
@@ -719,7 +719,7 @@ namespace SyvaDex
                 return false;
             if (string.IsNullOrEmpty(ExchangeNse))
             {
-                OEWin.cmd_Drop1.Focus();
+                OEWin.SourceExchange.Focus();
                 UFT_Helper.ShowMessageBox(OEWin, "Warning", "Please Select Exchange", NorenConstants.IconType.Information);
                 return false;
             }
@@ -741,12 +741,12 @@ namespace SyvaDex
                     UFT_Helper.ShowMessageBox(OEWin, "Warning", "Please Enter Price.", NorenConstants.IconType.Information);
                     return false;
                 }
-                if ((SelectedOrderType == NorenConstants.ON_MktOrder || isPriceMandatory) && !DataValidator.ValidateTriggerPrice(OEWin.SourcePrice.Text, CurrentScrip, OEWin.SourcePrice, null, "Price"))
+                if ((SelectedOrderType == NorenConstants.ON_MktOrder || isPriceMandatory) && !DataValidator.ValidatePrice(OEWin.SourcePrice.Text, CurrentScrip, OEWin.SourcePrice, null, "Price"))
                     return false;
             }
             // For a market order, a price of exactly the zero constant is accepted without a
             // tick-size check. Any other value must fit the tick size.
-            if (SelectedOrderType == NorenConstants.ON_MktOrder && OEWin.SourcePrice.Text != NorenConstants.ON_0 && !DataValidator.ValidatePrice(OEWin.SourcePrice.Text, CurrentScrip.ScripInfo, "Price", true))
+            if (SelectedOrderType == NorenConstants.ON_MktOrder && OEWin.SourcePrice.Text != NorenConstants.ON_0 && !DataValidator.CheckTickSize(OEWin.SourcePrice.Text, CurrentScrip.ScripInfo, "Price", true))
             {
                 var errMsg = "Price ( " + OEWin.SourcePrice.Text + " ) is not as per tick size. Tick Size: " + CurrentScrip.ScripInfo.TickSize.ToString();
                 OEWin.SourcePrice.Focus();
@@ -788,7 +788,7 @@ namespace SyvaDex
                 return false;
             if (string.IsNullOrEmpty(ExchangeBse))
             {
-                OEWin.cmd_Drop2.Focus();
+                OEWin.DestExchange.Focus();
                 UFT_Helper.ShowMessageBox(OEWin, "Warning", "Please Select Exchange", NorenConstants.IconType.Information);
                 return false;
             }
@@ -819,10 +819,10 @@ namespace SyvaDex
                     UFT_Helper.ShowMessageBox(OEWin, "Warning", "Please Enter Price.", NorenConstants.IconType.Information);
                     return false;
                 }
-                if ((SelectedOrderType == NorenConstants.ON_MktOrder || isPriceMandatory) && !DataValidator.ValidateTriggerPrice(OEWin.DestPrice.Text, currentWatchItem, OEWin.DestPrice, null, "Price"))
+                if ((SelectedOrderType == NorenConstants.ON_MktOrder || isPriceMandatory) && !DataValidator.ValidatePrice(OEWin.DestPrice.Text, currentWatchItem, OEWin.DestPrice, null, "Price"))
                     return false;
             }
-            if (SelectedOrderType == NorenConstants.ON_MktOrder && OEWin.DestPrice.Text != NorenConstants.ON_0 && !DataValidator.ValidatePrice(OEWin.DestPrice.Text, currentScrip, "Price", true))
+            if (SelectedOrderType == NorenConstants.ON_MktOrder && OEWin.DestPrice.Text != NorenConstants.ON_0 && !DataValidator.CheckTickSize(OEWin.DestPrice.Text, currentScrip, "Price", true))
             {
                 var errMsg = "Price ( " + OEWin.DestPrice.Text + " ) is not as per tick size. Tick Size: " + CurrentScrip.ScripInfo.TickSize.ToString();
                 OEWin.DestPrice.Focus();
@@ -908,6 +908,21 @@ namespace SyvaDex
 
 
         /// <summary>
+        /// The book row's scrip on both legs of the fill: the NSE leg takes the scrip's token on
+        /// NSE and the BSE leg its token on BSE (the same scrip found by its unique key), which
+        /// SetUiProperties then loads into the two search boxes.
+        /// </summary>
+        private void SetOeWinFromWatchItem(MarketWatchItem scrip)
+        {
+            CurrentScrip = scrip;
+            string uniqueKey = scrip?.ScripInfo?.UniqueKey;
+            MarketWatchItem nseScrip = scrip != null && scrip.Exchange == ExchangeNse ? scrip : ScripsStore.GetPeerOnExch(uniqueKey, ExchangeNse);
+            MarketWatchItem bseScrip = scrip != null && scrip.Exchange == ExchangeBse ? scrip : ScripsStore.GetPeerOnExch(uniqueKey, ExchangeBse);
+            Token = nseScrip?.Token ?? string.Empty;
+            uniquetoken = bseScrip?.Token ?? string.Empty;
+        }
+
+        /// <summary>
         /// Applies buy or sell colour and trade side, re-enables the fill button, and requests
         /// scrip info for both exchanges. Both book-item fields are read here, so the matching
         /// SetOeWinFrom method must have stored its item before calling this.
@@ -927,8 +942,8 @@ namespace SyvaDex
                     {
                         OEWin.ClientSearchBox.SetAccount(string.Empty, true, string.Empty);
                         OEWin.ScripSearch.CheckRMSFolderExists();
-                        OEWin.ScripSearch.CreateScripInfoRequest(ExchangeNse, Token);
-                        OEWin.DestScripSearch.CreateScripInfoRequest(ExchangeBse, uniquetoken);
+                        OEWin.ScripSearch.SetScrip(ExchangeNse, Token, false);
+                        OEWin.DestScripSearch.SetScrip(ExchangeBse, uniquetoken, false);
                     }
                     if (IsFromLineBook)
                     {
@@ -948,8 +963,8 @@ namespace SyvaDex
                     {
                         OEWin.ClientSearchBox.SetAccount(string.Empty, true, string.Empty);
                         OEWin.ScripSearch.CheckRMSFolderExists();
-                        OEWin.ScripSearch.CreateScripInfoRequest(ExchangeNse, Token);
-                        OEWin.DestScripSearch.CreateScripInfoRequest(ExchangeBse, uniquetoken);
+                        OEWin.ScripSearch.SetScrip(ExchangeNse, Token, false);
+                        OEWin.DestScripSearch.SetScrip(ExchangeBse, uniquetoken, false);
                     }
                     if (IsFromLineBook)
                     {
@@ -1078,11 +1093,11 @@ namespace SyvaDex
             IsNSE = false;
             IsBSE = false;
             // Takes the account from the account box. If that is empty, it falls back to the
-            // store's account number, but only when client accounts exist.
+            // first PRO account, but only when there is one.
             AccountId = OEWin.ClientSearchBox.__getSelectedViewId();
-            if (string.IsNullOrEmpty(AccountId) && NorenStores.AccountInfo != null && NorenStores.AccountInfo.GetClientAccounts().Count > 0)
+            if (string.IsNullOrEmpty(AccountId) && NorenStores.entityStore != null && NorenStores.entityStore.GetUnsubscribedClients().Count > 0)
             {
-                AccountId = NorenStores.AccountInfo.GetAccountNumber();
+                AccountId = NorenStores.entityStore.FillBlockedPROs();
             }
             // Ensures at least the logged-in user is selectable and selected.
             if (EnabledUser.Count == 0)
@@ -1091,11 +1106,11 @@ namespace SyvaDex
                 SelectedUser = NorenStores.userData.LoggedInUser;
             }
             // Each exchange starts ticked only when the login's scrip segments include it.
-            if (NorenStores.userData.UserScripSegs.Contains("NSE"))
+            if (NorenStores.userData.IsExchSegEnabled("NSE"))
             {
                 IsNSE = true;
             }
-            if (NorenStores.userData.UserScripSegs.Contains("BSE"))
+            if (NorenStores.userData.IsExchSegEnabled("BSE"))
             {
                 IsBSE = true;
             }
@@ -1457,7 +1472,7 @@ namespace SyvaDex
         /// Read from the login store on each access, and used by SetUiProperties to pick the trade
         /// side.
         /// </summary>
-        public List<string> TransTypes { get { return NorenStores.userData.GetTransTypesList(string.Empty); } }
+        public List<string> TransTypes { get { return NorenStores.userData.GetTransTypes(string.Empty); } }
         public long AvailableQty
         {
             get { return _availableQty; }
@@ -1513,7 +1528,7 @@ namespace SyvaDex
                     {
                         SelectedOrderType = OrderTypes[0];
                     }
-                    ExchPcodeList = NorenStores.AccountInfo.GetCpCodeList(_exchangeNse);
+                    ExchPcodeList = NorenStores.entityStore.GetDealers(_exchangeNse);
 
                 }
                 catch

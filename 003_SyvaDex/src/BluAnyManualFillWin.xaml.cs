@@ -27,7 +27,7 @@ namespace SyvaDex
             this.InitializeComponent();
             NorenStores.bluAnyManualFillViewModel = new BluAnyManualFillViewModel();
             this.DataContext = NorenStores.bluAnyManualFillViewModel;
-            NorenStores.bluAnyManualFillViewModel.Init(this);
+            NorenStores.bluAnyManualFillViewModel.InitializWin(this);
 
             this.ScripSearch.SetOkName(NorenStores.scripsDb);
             this.ScripSearch.SetMaxSearchCount();
@@ -60,7 +60,7 @@ namespace SyvaDex
 
             // Defaults are reset before any source item is applied, so a bulk or line order only
             // overwrites fields on top of a clean form.
-            NorenStores.bluAnyManualFillViewModel.SetDefaultValue();
+            NorenStores.bluAnyManualFillViewModel.ClearAllData();
 
             // For Block Trade Win & Line Book
             if (UserControlObjs == null || (UserControlObjs != null && UserControlObjs.Length == 0))
@@ -73,13 +73,13 @@ namespace SyvaDex
             var ctx = UserControlObjs[0];
             if (ctx is BluBookItem bluitem)
             {
-                NorenStores.bluAnyManualFillViewModel.bluInit(bluitem);
+                NorenStores.bluAnyManualFillViewModel.SetOeWinFromBluBookItem(bluitem);
                 return;
             }
 
             if (ctx is LineBookItem lineitem)
             {
-                NorenStores.bluAnyManualFillViewModel.lineInit(lineitem);
+                NorenStores.bluAnyManualFillViewModel.SetOeWinFromLinebookItem(lineitem);
                 return;
             }
 

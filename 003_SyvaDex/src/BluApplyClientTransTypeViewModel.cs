@@ -142,7 +142,7 @@ namespace SyvaDex
             // account group is applied before Close is called.
             NorenStores.bluUploadViewModel?.RefilterBlotter(); // for manual refresh
             mwBluApplyClientTransTypeWin.Close();
-            bluwin.BluGrid.Focus();
+            bluwin.dgBasket.Focus();
         }
 
         /// <summary>
@@ -351,7 +351,7 @@ namespace SyvaDex
             }
             NorenStores.userData?.RefreshBasketWin(); // for manual refresh
             mwBluApplyClientTransTypeWin.Close();
-            basketwin.BasketGrid.Focus();
+            basketwin.grdBasket.Focus();
         }
 
 
@@ -374,7 +374,7 @@ namespace SyvaDex
 
             // The saved choice is read with appliesto_3 as the key; the value picks one of the
             // three radio buttons. A missing value leaves the previous flags untouched.
-            var type = NorenStores.settingsStore.GetKeyValue(UFTConstants.SettingsSection, UFTConstants.appliesto_3);
+            var type = NorenStores.settingsStore.GetValue(UFTConstants.appliesto_3, string.Empty);
             if (!string.IsNullOrEmpty(type))
             {
                 if (type == UFTConstants.appliesto_1)

@@ -32,7 +32,7 @@ namespace SyvaDex
             }            
             this.DataContext = _viewModel;
             _viewModel.Init(this);            
-            NorenStores.ApplyClientTransTypeViewModel = _viewModel;
+            NorenStores.bluApplyClientTransTypeViewModel = _viewModel;
             ClientBox.SetOkName(NorenStores.clientsDb);
         }
         #endregion
@@ -84,7 +84,7 @@ namespace SyvaDex
 
             // Stored with appliesto_3 as the key and the chosen constant as the value, matching
             // the read in the view model's OnShowWindow.
-            NorenStores.settingsStore.SetKeyValue(UFTConstants.SettingsSection, order, UFTConstants.appliesto_3);
+            NorenStores.settingsStore.SetValue(UFTConstants.appliesto_3, order, string.Empty);
         }
     }
 }

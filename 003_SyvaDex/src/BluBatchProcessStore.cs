@@ -22,9 +22,9 @@ namespace SyvaDex
 
         public void StartProcessBasket()
         {
-            // NorenHandlerData.qui works as a run-once flag: only the caller that flips it from 0
+            // NorenHandlerData.BasketOrdersRunning works as a run-once flag: only the caller that flips it from 0
             // to 1 starts a drain loop; every other call returns at once.
-            if (Interlocked.Exchange(ref NorenHandlerData.qui, 1) != 0) return;
+            if (Interlocked.Exchange(ref NorenHandlerData.BasketOrdersRunning, 1) != 0) return;
 
             Task.Run(async () =>
             {
@@ -35,7 +35,7 @@ namespace SyvaDex
 
                     while (true)
                     {
-                        while (NorenHandlerData.quh.TryDequeue(out var item))
+                        while (NorenHandlerData.BasketOrders.TryDequeue(out var item))
                         {
                             var (param, response, type) = item;
 
@@ -43,14 +43,14 @@ namespace SyvaDex
                             // produce grid items and log actions.
                             bool shouldProcess = type switch
                             {
-                                OrderInfo.Line => NorenStores.acceptRejectViewModel.LineBasketProcess(param, response),
-                                OrderInfo.CancelBlu => NorenStores.acceptRejectViewModel.CancelBluBasketProcess(param, response),
-                                _ => NorenStores.acceptRejectViewModel.BluBasketProcess(param, response)
+                                OrderInfo.Line => NorenStores.acceptRejectViewModel.IsUserOwnerLine(param, response),
+                                OrderInfo.CancelBlu => NorenStores.acceptRejectViewModel.IsUserOwnerCancel(param, response),
+                                _ => NorenStores.acceptRejectViewModel.IsUserOwner(param, response)
                             };
 
                             if (!shouldProcess) continue;
 
-                            var basket = NorenStores.acceptRejectViewModel.BasketsResponse(param, response, type);
+                            var basket = NorenStores.acceptRejectViewModel.BasketAcceptItemDataUpdate(param, response, type);
                             if (basket != null) pendingItems.Add(basket);
 
                             OmsProtos.BasketOrderParams localParam = param;
@@ -61,7 +61,7 @@ namespace SyvaDex
                             pendingActions.Add(type == OrderInfo.Blu ? () => UFT_Helper.ShowBasketFill(localParam, false) :
                                    type == OrderInfo.Line ? () => UFT_Helper.ShowBasketFill(localParam) : (Action)null);
 
-                            pendingActions.Add(() => NorenStores.acceptRejectViewModel.BasketsLogs(localType, localParam));
+                            pendingActions.Add(() => NorenStores.acceptRejectViewModel.ButtonEnabledAndLogin(localType, localParam));
 
                             // Each list is swapped for a fresh one before the handoff, so the UI
                             // closure owns the old lists and the loop never adds to a list being
@@ -90,12 +90,12 @@ namespace SyvaDex
 
                         // Another StartProcessBasket call could have enqueued while we were
                         // processing — this recovers it by running another pass.
-                        Interlocked.Exchange(ref NorenHandlerData.qui, 0);
+                        Interlocked.Exchange(ref NorenHandlerData.BasketOrdersRunning, 0);
                         // The flag is cleared before the queue is checked again. An item enqueued
                         // after the inner drain either finds the flag clear and starts its own
                         // loop, or is picked up here when this loop wins the flag back.
-                        if (NorenHandlerData.quh.Count == 0 ||
-                            Interlocked.Exchange(ref NorenHandlerData.qui, 1) != 0)
+                        if (NorenHandlerData.BasketOrders.Count == 0 ||
+                            Interlocked.Exchange(ref NorenHandlerData.BasketOrdersRunning, 1) != 0)
                             break;
                     }
                 }
@@ -104,7 +104,7 @@ namespace SyvaDex
                     UFT_Helper.LogException(ex);
                     // Without this reset, one exception would leave the flag set and no later call
                     // could ever start draining again.
-                    Interlocked.Exchange(ref NorenHandlerData.qui, 0);   // ✅ clear the flag
+                    Interlocked.Exchange(ref NorenHandlerData.BasketOrdersRunning, 0);   // ✅ clear the flag
                 }
             });
         }
@@ -128,12 +128,12 @@ namespace SyvaDex
 
                     if (batchItems.Count > 0)
                     {
-                        NorenStores.acceptRejectViewModel.CheckBasketProcess();
-                        NorenStores.acceptRejectViewModel.BasketsResponse(batchItems, isFinal);
+                        NorenStores.acceptRejectViewModel.ShowAcceptRejectWindow();
+                        NorenStores.acceptRejectViewModel.AcceptRejectBasketOrder(batchItems, isFinal);
                     }
                     else if (isFinal && NorenStores.acceptRejectViewModel.BasketsList.Count > 0)
                     {
-                        NorenStores.acceptRejectViewModel.CheckBasketProcess();
+                        NorenStores.acceptRejectViewModel.ShowAcceptRejectWindow();
                     }
                 }
                 finally

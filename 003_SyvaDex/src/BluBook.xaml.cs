@@ -56,9 +56,9 @@ namespace SyvaDex
                 // lands in the grid.
                 uFT_DockLayoutManager1.DockController.Activate(viewModel.OpenBluBookPanel, true);
 
-                viewModel.OpenBluBookPanel?.uFT_TableView.Focus();
+                viewModel.OpenBluBookPanel?.bookView.Focus();
 
-                viewModel.OpenBluBookPanel?.dxw_grdBluBook.qld();
+                viewModel.OpenBluBookPanel?.bookGrid.qld();
             }
         }
 

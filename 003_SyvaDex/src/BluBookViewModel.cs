@@ -30,7 +30,7 @@ namespace SyvaDex
         public ObservableCollection<UFT_DocumentPanel> BluBookPanels
         {
             get => bluBookPanels;
-            set => base.PropertyValue(value, ref bluBookPanels, "BluBookPanels");
+            set => SetProperty(ref bluBookPanels, value, "BluBookPanels");
         }
 
         public OpenBluBook OpenBluBookPanel;
@@ -46,7 +46,7 @@ namespace SyvaDex
         public int IsGlobalPause
         {
             get => isGlobalPause;
-            set => base.PropertyValue(value, ref isGlobalPause, "IsGlobalPause");
+            set => SetProperty(ref isGlobalPause, value, "IsGlobalPause");
         }
 
         string globalPauseTooltip = "Click to reserve the Basket";
@@ -77,7 +77,7 @@ namespace SyvaDex
                 if (Equals(refreshTimerCommand, value)) return;
 
                 refreshTimerCommand = value;
-                ProtectedPropertyChanged("cmdRefreshTimer");
+                OnPropertyChanged("cmdRefreshTimer");
             }
         }
 
@@ -91,7 +91,7 @@ namespace SyvaDex
                 if (Equals(cancelBluCommand, value)) return;
 
                 cancelBluCommand = value;
-                ProtectedPropertyChanged(nameof(cmdCancelBlu));
+                OnPropertyChanged(nameof(cmdCancelBlu));
             }
         }
 
@@ -105,7 +105,7 @@ namespace SyvaDex
                 if (Equals(modifyBluCommand, value)) return;
 
                 modifyBluCommand = value;
-                ProtectedPropertyChanged("cmdModifyBlu");
+                OnPropertyChanged("cmdModifyBlu");
             }
         }
 
@@ -162,8 +162,8 @@ namespace SyvaDex
         /// </summary>
         public void RefreshBaskets()
         {
-            NorenBluApi.BluReqBroker.BluGetBasketOrderUpdateForUser(NorenStores.NorenBlu_Handler.rfx, null);
-            NorenBluApi.BluOrdBroker.BluGetPendingAssignBakset(NorenStores.NorenBlu_Handler.rfy, NorenStores.userData.LoggedInUser);
+            NorenBluApi.BluReqBroker.BluGetBasketOrderUpdateForUser(NorenStores.NorenBlu_Handler.FHandle_Blu_TriggerPopUpMsg_Broadcast, null);
+            NorenBluApi.BluOrdBroker.BluGetPendingAssignBakset(NorenStores.NorenBlu_Handler.FHandle_BlueParam_ClosureMsg_Action_Denied, NorenStores.userData.LoggedInUser);
 
             if (NorenStores.modifyAcceptRejectViewModel == null)
                 NorenStores.modifyAcceptRejectViewModel = new ModifyAcceptRejectViewModel();
@@ -184,7 +184,7 @@ namespace SyvaDex
 
             string message = string.Empty;
 
-            BluBookItem BasketItem = OpenBluBookPanel.dxw_grdBluBook.SelectedItem;
+            BluBookItem BasketItem = OpenBluBookPanel.bookGrid.SelectedItem as BluBookItem;
             if (BasketItem == null)
             {
                 return;
@@ -192,7 +192,7 @@ namespace SyvaDex
 
             bool isBuy = BasketItem.TransType == $"B";
 
-            if (!DataValidator.ValidateModifyBasketCancel(BasketItem, ref message, true))
+            if (!DataValidator.CanModifyBasket(BasketItem, ref message, true))
             {
                 return;
             }
@@ -216,7 +216,7 @@ namespace SyvaDex
             List<BluBookItem> cancelItems = new List<BluBookItem>();
 
             // Unlike ModifyBasket, this does not check OpenBluBookPanel for null first.
-            var selectedRows = OpenBluBookPanel.uFT_TableView.GetSelectedRows();
+            var selectedRows = OpenBluBookPanel.bookView.GetSelectedRows();
             string message = string.Empty;
             string confirmText = string.Empty;
 

@@ -3,7 +3,7 @@ namespace SyvaDex
     /// <summary>
     /// View model of the BLU colour customisation window (UserColorCustomize).
     /// </summary>
-    public sealed class BluColorCustViewModel : BaseWinViewModel
+    public sealed partial class BluColorCustViewModel : BaseWinViewModel
     {
     }
 }

@@ -38,8 +38,8 @@ namespace SyvaDex
             cbqty.Focus();
 
             SBoxScrip.SetOkName(NorenStores.scripsDb);
-            SBoxScrip.mle(NorenStores.bluCreateBasketViewModel.hha);
-            SBoxScrip.mle(new List<String> { UFTConstants.aggw });
+            SBoxScrip.InitExcList(NorenStores.bluCreateBasketViewModel.hha);
+            SBoxScrip.InitExcList(new List<String> { UFTConstants.aggw });
 
             SBoxCpCode.SetOkName(NorenStores.clientsDb);
             SBoxCpCode.RegisterValueChangedAction(OnClientSelected);
@@ -95,9 +95,9 @@ namespace SyvaDex
                 {
 
                     hbs.LastSelectedExch = selectedExch;
-                    SBoxScrip.mlk(UFTConstants.aggh);
-                    SBoxScrip.mlk(true);
-                    SBoxScrip.aihx();
+                    SBoxScrip.SetSearchKey(UFTConstants.aggh);
+                    SBoxScrip.EnableAny(true);
+                    SBoxScrip.ResetWatchScrip();
                     SBoxScrip.mld(NorenStores.userData.ajds("min_bbarir5aZZor5"));
                     if (hbs.LastSelectedExch == "NCDEX")
                     {
@@ -113,18 +113,18 @@ namespace SyvaDex
                     hbs.hgs(scripItem);
                     return;
                 }
-                SBoxScrip.mlk(UFTConstants.aggh);
-                SBoxScrip.mlk(true);
-                SBoxScrip.aihx();
+                SBoxScrip.SetSearchKey(UFTConstants.aggh);
+                SBoxScrip.EnableAny(true);
+                SBoxScrip.ResetWatchScrip();
                 SBoxScrip.mld(NorenStores.userData.ajds("min_bbarir5aZZor5"));
             }
             else if (selectedExch == "MCX" || selectedExch == "NCDEX")
             {
                 NorenStores.bluCreateBasketViewModel.IsAnyMode = false;
-                SBoxScrip.mlk(UFTConstants.aggi);
-                SBoxScrip.mlk(false);
-                SBoxScrip.aihx();
-                SBoxScrip.mlj(selectedExch);
+                SBoxScrip.SetSearchKey(UFTConstants.aggi);
+                SBoxScrip.EnableAny(false);
+                SBoxScrip.ResetWatchScrip();
+                SBoxScrip.SetExchangeFilter(selectedExch);
                 // When the previous exchange was one of the commodity exchanges or STIP2, the
                 // current contract is looked up by UniqueKey on the newly chosen exchange. The
                 // search box and view model then follow that contract rather than going blank.
@@ -143,10 +143,10 @@ namespace SyvaDex
             else
             {
                 NorenStores.bluCreateBasketViewModel.IsAnyMode = false;
-                SBoxScrip.mlk(UFTConstants.aggi);
-                SBoxScrip.mlk(false);
-                SBoxScrip.aihx();
-                SBoxScrip.mlj(selectedExch);
+                SBoxScrip.SetSearchKey(UFTConstants.aggi);
+                SBoxScrip.EnableAny(false);
+                SBoxScrip.ResetWatchScrip();
+                SBoxScrip.SetExchangeFilter(selectedExch);
             }
 
             // This must run after the branches above, because they read LastSelectedExch as the
@@ -291,8 +291,8 @@ namespace SyvaDex
             }
 
             // Choosing a valan switches the search box mode and reloads its list for that valan.
-            SBoxScrip.mlk(UFTConstants.aggh);
-            SBoxScrip.aihx();
+            SBoxScrip.SetSearchKey(UFTConstants.aggh);
+            SBoxScrip.ResetWatchScrip();
             valan = cbsValan.SelectedItem.ToString();
             SBoxScrip.mld(NorenStores.userData.ajds(valan));
         }

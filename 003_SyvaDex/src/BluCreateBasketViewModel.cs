@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using SyvaDex.UFT_Stores;
 
@@ -53,5 +54,140 @@ namespace SyvaDex
 
         private bool _CheckNOE;
         public bool CheckNOE { get => _CheckNOE; set => SetProperty(ref _CheckNOE, value); }
+
+        /// <summary>
+        /// The window this model fills; set by the window when it is created.
+        /// </summary>
+        private BluCreateBaksetWindow _window;
+
+        /// <summary>
+        /// Exchanges the window's scrip search leaves out; none unless a caller adds some.
+        /// </summary>
+        public List<string> hha { get; } = new List<string>();
+
+        private bool _IsBuy = true;
+        public bool IsBuy { get => _IsBuy; set => SetProperty(ref _IsBuy, value); }
+
+        private bool _IsOption;
+        public bool IsOption { get => _IsOption; set => SetProperty(ref _IsOption, value); }
+
+        /// <summary>
+        /// Set while the MARKET PROTECTION order type is chosen.
+        /// </summary>
+        private bool _IsMarketProtection;
+        public bool IsMarketProtection { get => _IsMarketProtection; set => SetProperty(ref _IsMarketProtection, value); }
+
+        /// <summary>
+        /// True when the form is filled again for a new basket from a scrip or book row, false when
+        /// a basket is taken over as it is (its own side kept).
+        /// </summary>
+        private bool _IsRevise = true;
+        public bool IsRevise { get => _IsRevise; set => SetProperty(ref _IsRevise, value); }
+
+        private string _AccountId = string.Empty;
+        public string AccountId { get => _AccountId; set => SetProperty(ref _AccountId, value); }
+
+        private string _Qty = string.Empty;
+        public string Qty { get => _Qty; set => SetProperty(ref _Qty, value); }
+
+        public void hgs(BluCreateBaksetWindow window)
+        {
+            _window = window;
+        }
+
+        /// <summary>
+        /// The account chosen in the window; a given sub id replaces the selected one, null keeps
+        /// it, and an empty exchange keeps the current one.
+        /// </summary>
+        public void hgs(string exchange, string clientCode, string targetSubId)
+        {
+            if (!string.IsNullOrEmpty(exchange))
+                Exchange = exchange;
+            AccountId = clientCode ?? string.Empty;
+            if (targetSubId != null)
+                SelectedTargetSubId = targetSubId;
+        }
+
+        /// <summary>
+        /// The scrip the basket is created for; its exchange becomes the form's exchange and the
+        /// quantity and price boxes take its lot and tick data.
+        /// </summary>
+        public void hgs(MarketWatchItem scrip)
+        {
+            CurrentScrip = scrip;
+            if (scrip != null)
+                Exchange = scrip.Exchange;
+            _window?.cbqty.SetScripInfo(scrip?.ScripInfo);
+            _window?.txt_OrdPrice.SetScripInfo(scrip?.ScripInfo);
+        }
+
+        public void hgs(bool marketProtection)
+        {
+            IsMarketProtection = marketProtection;
+        }
+
+        public void hgs(UFTConstants.xf instrumentType)
+        {
+            IsOption = instrumentType == UFTConstants.xf.Option;
+        }
+
+        public void hgs(MarketWatchItem scrip, bool isBuy, bool isOption)
+        {
+            hgs(scrip);
+            hgt(isBuy ? UFTConstants.xf.Buy : UFTConstants.xf.Sell);
+            IsOption = isOption;
+        }
+
+        /// <summary>
+        /// Prefills the form from a basket: its scrip, side, account, quantity still to fill and
+        /// price (the soft limit when it has one).
+        /// </summary>
+        public void hgs(BluBookItem basket, bool isBuy, bool isOption = false)
+        {
+            if (basket == null) return;
+            hgs(basket.ScripInfo, isBuy, isOption);
+            AccountId = basket.AccId;
+            Qty = basket.Qtytofill.ToString();
+            Price = string.IsNullOrEmpty(basket.SoftLimitPrice) ? basket.PriceTofill.ToString() : basket.SoftLimitPrice;
+        }
+
+        public void hgt(UFTConstants.xf side)
+        {
+            IsBuy = side != UFTConstants.xf.Sell;
+        }
+
+        /// <summary>
+        /// Clears the scrip (the search box and the form) when asked to.
+        /// </summary>
+        public void hgu(bool clearScrip)
+        {
+            if (!clearScrip) return;
+            _window?.SBoxScrip.ResetWatchScrip();
+            hgs((MarketWatchItem)null);
+        }
+
+        /// <summary>
+        /// Resets the form before it is filled again: no scrip, no quantity, price 0, buy side.
+        /// </summary>
+        public void hgv(bool isRevise)
+        {
+            IsRevise = isRevise;
+            hgs((MarketWatchItem)null);
+            Qty = string.Empty;
+            Price = "0";
+            IsBuy = true;
+            IsOption = false;
+            IsMarketProtection = false;
+            EnableCreateBasketBtn = true;
+        }
+
+        /// <summary>
+        /// A limit order starts at the scrip's last traded price.
+        /// </summary>
+        public void hgy()
+        {
+            if (CurrentScrip == null || CurrentScrip.LTP <= 0) return;
+            Price = CurrentScrip.LTP.ToString(MilaBex.PriceConvertor.GetPriceFormat(CurrentScrip.ScripInfo));
+        }
     }
 }

@@ -6,7 +6,7 @@ namespace SyvaDex
     /// View model of the create-IOI (indication of interest) window (BluCreateIOIWindow): the
     /// scrip, side and price of the IOI.
     /// </summary>
-    public sealed class BluCreateIOIViewModel : BaseWinViewModel
+    public sealed partial class BluCreateIOIViewModel : BaseWinViewModel
     {
         private MarketWatchItem _CurrentScrip;
         public MarketWatchItem CurrentScrip { get => _CurrentScrip; set => SetProperty(ref _CurrentScrip, value); }

@@ -29,13 +29,13 @@ namespace SyvaDex
 
             // Here DataContext is set before Init, which is the reverse of the IOI window's order.
             DataContext = NorenStores.bluCreateLineViewModel;
-            NorenStores.bluCreateLineViewModel.Init(this);
+            NorenStores.bluCreateLineViewModel.OnReLoginCallBack(this);
 
             TxtSymbol.Focus();
 
             // Search Symbol
             UcSearchSymbol.SetOkName(NorenStores.scripsDb);
-            UcSearchSymbol.ExecuteOnBestMatch(NorenStores.bluCreateLineViewModel.OnSymbolChangeByUser);
+            UcSearchSymbol.Callback(NorenStores.bluCreateLineViewModel.RefreshCurrentScrip);
             UcSearchSymbol.CreateNewRadioButtons();
 
             // Search Client
@@ -44,7 +44,7 @@ namespace SyvaDex
 
         private void GridView_MouseDoubleClick(object sender, DevExpress.Xpf.Grid.RowDoubleClickEventArgs e)
         {
-            NorenStores.bluCreateLineViewModel.InvokePositionSqOffConfirmationDialog();
+            NorenStores.bluCreateLineViewModel.OnMouseDoubleClickRun();
         }
 
         private void CmbxProduct_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -100,7 +100,7 @@ namespace SyvaDex
                     return;
                 }
             }
-            NorenStores.bluCreateLineViewModel.TogglePriceVisibility();
+            NorenStores.bluCreateLineViewModel.UpdateCurrentConditions();
         }
 
         public override void OnShowWindow(object[] parameters)
@@ -125,12 +125,12 @@ namespace SyvaDex
                     isWatchListAccept = parameters[3].ToString();
 
                 // The view model is reset before it is filled from the passed item.
-                NorenStores.bluCreateLineViewModel.Init(true);
+                NorenStores.bluCreateLineViewModel.AddItemsToBasket(true);
                 switch (selectedItem)
                 {
                     case BluBookItem _item:
                         if (_item != null)
-                            NorenStores.bluCreateLineViewModel.InitFromBookItem(_item, isWatchListAccept);
+                            NorenStores.bluCreateLineViewModel.OnReLoginCallBack(_item, isWatchListAccept);
                         break;
                     case LineBookItem _item:
                         if (_item != null)
@@ -141,19 +141,19 @@ namespace SyvaDex
                             {
 
                                 bool isMpake = _item.TransType == UFT_Strings.transTypeBuy ? true : false;
-                                NorenStores.bluCreateLineViewModel.InitFromLineItem(_item, isMpake, false);
+                                NorenStores.bluCreateLineViewModel.OnReLoginCallBack(_item, isMpake, false);
                             }
                             else if (isAddOrder)
                             {
 
                                 bool isMpake = _item.TransType == UFT_Strings.transTypeBuy ? true : false;
-                                NorenStores.bluCreateLineViewModel.InitFromLineItem(_item, isMpake, isAddOrder);
+                                NorenStores.bluCreateLineViewModel.OnReLoginCallBack(_item, isMpake, isAddOrder);
                             }
                         }
                         break;
                     case BasketAcceptItemData _item:
                         if (_item != null)
-                            NorenStores.bluCreateLineViewModel.InitFromBasketItem(_item, isWatchListAccept);
+                            NorenStores.bluCreateLineViewModel.OnReLoginCallBack(_item, isWatchListAccept);
                         break;
                 }
 

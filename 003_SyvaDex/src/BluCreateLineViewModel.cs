@@ -149,9 +149,9 @@ namespace SyvaDex
 
                     // If the logged-in user's own id is among the enabled users, it is chosen as
                     // line user on every exchange change.
-                    if (EnabledUser.Contains(NorenStores.UFT_Flags.GetOwnUserId(UFTConstants.OwnUserIdKey, NorenStores.userData.LoggedInUser)))
+                    if (EnabledUser.Contains(NorenStores.settingsStore.GetValue(UFTConstants.OwnUserIdKey, NorenStores.userData.LoggedInUser)))
                     {
-                        SelectedLineUser = NorenStores.UFT_Flags.GetOwnUserId(UFTConstants.OwnUserIdKey, NorenStores.userData.LoggedInUser);
+                        SelectedLineUser = NorenStores.settingsStore.GetValue(UFTConstants.OwnUserIdKey, NorenStores.userData.LoggedInUser);
                     }
 
                     OrderTypes.Clear();
@@ -181,11 +181,11 @@ namespace SyvaDex
                     // NFO has no pro client list of its own, so it uses the NSE list.
                     if (_Exchange == ExchangeSegment.NFO)
                     {
-                        ExchPcodeList = NorenStores.AccountStore.GetProfClientList(ExchangeSegment.NSE);
+                        ExchPcodeList = NorenStores.entityStore.GetDealers(ExchangeSegment.NSE);
                     }
                     else
                     {
-                        ExchPcodeList = NorenStores.AccountStore.GetProfClientList(_Exchange);
+                        ExchPcodeList = NorenStores.entityStore.GetDealers(_Exchange);
                     }
                     // The first pro code is preselected. With an empty list the previous
                     // Exch_Pcode stays.
@@ -427,7 +427,7 @@ namespace SyvaDex
         /// </summary>
         public ObservableCollection<string> EnabledUser
         {
-            get => NorenStores.userData.GetEnabledUser();
+            get => NorenStores.userData.get_UserList();
             set
             {
                 if (Equals(EnabledUser, value)) return;
@@ -436,7 +436,7 @@ namespace SyvaDex
         }
         public List<string> TransTypes
         {
-            get => NorenStores.userData.GetTransTypeForCmb(string.Empty);
+            get => NorenStores.userData.GetTransTypes(string.Empty);
         }
         string _PlaceCreateLineBtn = "Place Line";
         public string PlaceCreateLineBtn
@@ -846,7 +846,7 @@ namespace SyvaDex
             }
         }
 
-        public ObservableCollection<string> serviceTarget => NorenStores.settingsStore.serviceTarget;
+        public ObservableCollection<string> serviceTarget => NorenStores.bluStore.serviceTarget;
 
         string _selectedServie;
         public string selectedServie
@@ -872,11 +872,11 @@ namespace SyvaDex
 
             CheckMultiline = false;
 
-            if (NorenStores.AccountStore is not null)
+            if (NorenStores.entityStore is not null)
             {
-                if (NorenStores.AccountStore.GetConnections().Count > 0)
+                if (NorenStores.entityStore.GetUnsubscribedClients().Count > 0)
                 {
-                    AccountId = NorenStores.AccountStore.GetLogInConn();
+                    AccountId = NorenStores.entityStore.FillBlockedPROs();
                 }
             }
 
@@ -885,7 +885,7 @@ namespace SyvaDex
 
             EnabledExch = new List<string>();
             EnabledExch.Add(ExchangeSegment.NFO);
-            EnabledExch.AddRange(NorenStores.userData.MySelectedSegments);
+            EnabledExch.AddRange(NorenStores.userData.UserExchSegs);
 
             OrderTypesTemp = NorenStores.userData.GetOrderTypes(OrderMode.Regular, string.Empty, string.Empty);
             selectedServie = "Direct";
@@ -902,7 +902,7 @@ namespace SyvaDex
             {
                 CurrentScrip = null;
 
-                var ScripItem = OeForm.UcSearchSymbol.GetKeyInputAddress();
+                var ScripItem = OeForm.UcSearchSymbol.GetSelectedItem();
                 if (ScripItem is not null)
                 {
                     TradingSymbol = ScripItem.Trading_Symbol;
@@ -914,7 +914,7 @@ namespace SyvaDex
         public void OnReLoginCallBack(BluCreateLine Oe_Form)
         {
             OeForm = Oe_Form;
-            CurrentViewModel = NorenStores.Curr_BluCreateLineViewModel;
+            CurrentViewModel = NorenStores.bluCreateLineViewModel;
             cmdMinimizeOE = new RelayCommand(CmdMinimizeRun);
             cmdCloseOE = new RelayCommand(CmdCloseRun);
         }
@@ -1000,7 +1000,7 @@ namespace SyvaDex
             if (Item.CustFirm == CustFirmType.CLIENT)
             {
                 IsCli = true;
-                OeForm.UcSearchClient.SetInputAddress(Item.AccId, false, string.Empty);
+                OeForm.UcSearchClient.SetAccount(Item.AccId, false, string.Empty);
             }
             else
             {
@@ -1108,7 +1108,7 @@ namespace SyvaDex
             else
             {
                 IsCli = true;
-                OeForm.UcSearchClient.SetInputAddress(Item.AccountId, false, string.Empty);
+                OeForm.UcSearchClient.SetAccount(Item.AccountId, false, string.Empty);
             }
 
             if (!string.IsNullOrEmpty(Item.SoftLimitPrice))
@@ -1142,7 +1142,7 @@ namespace SyvaDex
             currntLineItem = Item;
 
             IsMktOrder = false;
-            CurrentBluBookItem = NorenStores.settingsStore.GetBluBookedItem(Item.BasketOrdId);
+            CurrentBluBookItem = NorenStores.bluStore.GetBluBkLines(Item.BasketOrdId);
 
             OnReLoginCallBack(Item.ScripInfo);
             Exchange = string.Empty;
@@ -1299,7 +1299,7 @@ namespace SyvaDex
             if (Item.CustFirm == CustFirmType.CLIENT)
             {
                 IsCli = true;
-                OeForm.UcSearchClient.SetInputAddress(Item.AccId, false, string.Empty);
+                OeForm.UcSearchClient.SetAccount(Item.AccId, false, string.Empty);
             }
             else
             {
@@ -1339,28 +1339,28 @@ namespace SyvaDex
                             {
                                 IsAnyMode = true;
                                 OeForm.UcSearchSymbol.EnableAny(true);
-                                OeForm.UcSearchSymbol.ClearScrips();
+                                OeForm.UcSearchSymbol.ResetWatchScrip();
                                 // This branch dereferences CurrentBluBookItem.Segment, so new NFO
                                 // lines need a parent basket item.
                                 OeForm.UcSearchSymbol.SetExchangeIfAny(NorenStores.userData.GetExgOfSegment(CurrentBluBookItem.Segment));
-                                OeForm.UcSearchSymbol.SetScripInfoIfAny(CurrentBluBookItem?.ScripInfo, false);
+                                OeForm.UcSearchSymbol.SetScrip(CurrentBluBookItem?.ScripInfo, false);
                             }
                             else
                             {
                                 IsAnyMode = false;
                                 OeForm.UcSearchSymbol.EnableAny(false);
-                                OeForm.UcSearchSymbol.SetInputAddress(Exchange, Token, false);
+                                OeForm.UcSearchSymbol.SetScrip(Exchange, Token, false);
                             }
-                            // If no account is set, the logged-in connection is used when at least
-                            // one connection exists.
-                            if (string.IsNullOrEmpty(AccountId) && NorenStores.AccountStore is not null)
+                            // If no account is set, the first PRO account is used when there is
+                            // one.
+                            if (string.IsNullOrEmpty(AccountId) && NorenStores.entityStore is not null)
                             {
-                                if (NorenStores.AccountStore.GetConnections().Count > 0)
+                                if (NorenStores.entityStore.GetUnsubscribedClients().Count > 0)
                                 {
-                                    AccountId = NorenStores.AccountStore.GetLogInConn();
+                                    AccountId = NorenStores.entityStore.FillBlockedPROs();
                                 }
                             }
-                            OeForm.UcSearchClient.SetInputAddress(AccountId, false, string.Empty);
+                            OeForm.UcSearchClient.SetAccount(AccountId, false, string.Empty);
                         }
                     }
                     break;
@@ -1379,24 +1379,24 @@ namespace SyvaDex
                             {
                                 IsAnyMode = true;
                                 OeForm.UcSearchSymbol.EnableAny(true);
-                                OeForm.UcSearchSymbol.ClearScrips();
+                                OeForm.UcSearchSymbol.ResetWatchScrip();
                                 OeForm.UcSearchSymbol.SetExchangeIfAny(NorenStores.userData.GetExgOfSegment(CurrentBluBookItem.Segment));
-                                OeForm.UcSearchSymbol.SetScripInfoIfAny(CurrentBluBookItem?.ScripInfo, false);
+                                OeForm.UcSearchSymbol.SetScrip(CurrentBluBookItem?.ScripInfo, false);
                             }
                             else
                             {
                                 IsAnyMode = false;
                                 OeForm.UcSearchSymbol.EnableAny(false);
-                                OeForm.UcSearchSymbol.SetInputAddress(Exchange, Token, false);
+                                OeForm.UcSearchSymbol.SetScrip(Exchange, Token, false);
                             }
-                            if (string.IsNullOrEmpty(AccountId) && NorenStores.AccountStore is not null)
+                            if (string.IsNullOrEmpty(AccountId) && NorenStores.entityStore is not null)
                             {
-                                if (NorenStores.AccountStore.GetConnections().Count > 0)
+                                if (NorenStores.entityStore.GetUnsubscribedClients().Count > 0)
                                 {
-                                    AccountId = NorenStores.AccountStore.GetLogInConn();
+                                    AccountId = NorenStores.entityStore.FillBlockedPROs();
                                 }
                             }
-                            OeForm.UcSearchClient.SetInputAddress(AccountId, false, string.Empty);
+                            OeForm.UcSearchClient.SetAccount(AccountId, false, string.Empty);
                         }
                     }
                     break;
@@ -1413,25 +1413,25 @@ namespace SyvaDex
                         {
                             // Modify mode clears the client box first. The caller sets the account
                             // after this handler returns.
-                            OeForm.UcSearchClient.SetInputAddress(string.Empty, false, string.Empty);
+                            OeForm.UcSearchClient.SetAccount(string.Empty, false, string.Empty);
                             if (Exchange == ExchangeSegment.NFO)
                             {
                                 IsAnyMode = true;
                                 OeForm.UcSearchSymbol.EnableAny(true);
-                                OeForm.UcSearchSymbol.ClearScrips();
+                                OeForm.UcSearchSymbol.ResetWatchScrip();
                                 // The modify branches need currntLineItem to be set, since Segment
                                 // and LineOrdId are read from it.
                                 OeForm.UcSearchSymbol.SetExchangeIfAny(NorenStores.userData.GetExgOfSegment(currntLineItem.Segment));
-                                OeForm.UcSearchSymbol.SetScripInfoIfAny(currntLineItem?.ScripInfo, false);
+                                OeForm.UcSearchSymbol.SetScrip(currntLineItem?.ScripInfo, false);
 
                             }
                             else
                             {
                                 IsAnyMode = false;
                                 OeForm.UcSearchSymbol.EnableAny(false);
-                                OeForm.UcSearchSymbol.ClearScrips();
-                                OeForm.UcSearchSymbol.SetExchange(Exchange);
-                                OeForm.UcSearchSymbol.SetScripInfoIfAny(currntLineItem.ScripInfo, false);
+                                OeForm.UcSearchSymbol.ResetWatchScrip();
+                                OeForm.UcSearchSymbol.SetExchangeFilter(Exchange);
+                                OeForm.UcSearchSymbol.SetScrip(currntLineItem.ScripInfo, false);
 
                             }
                         }
@@ -1459,23 +1459,23 @@ namespace SyvaDex
                         IsMultilineEnabled = false;
                         if (OeForm is not null)
                         {
-                            OeForm.UcSearchClient.SetInputAddress(string.Empty, false, string.Empty);
+                            OeForm.UcSearchClient.SetAccount(string.Empty, false, string.Empty);
                             if (Exchange == ExchangeSegment.NFO)
                             {
                                 IsAnyMode = true;
                                 OeForm.UcSearchSymbol.EnableAny(true);
-                                OeForm.UcSearchSymbol.ClearScrips();
+                                OeForm.UcSearchSymbol.ResetWatchScrip();
                                 OeForm.UcSearchSymbol.SetExchangeIfAny(NorenStores.userData.GetExgOfSegment(currntLineItem?.Segment));
-                                OeForm.UcSearchSymbol.SetScripInfoIfAny(currntLineItem?.ScripInfo, false);
+                                OeForm.UcSearchSymbol.SetScrip(currntLineItem?.ScripInfo, false);
 
                             }
                             else
                             {
                                 IsAnyMode = false;
                                 OeForm.UcSearchSymbol.EnableAny(false);
-                                OeForm.UcSearchSymbol.ClearScrips();
-                                OeForm.UcSearchSymbol.SetExchange(Exchange);
-                                OeForm.UcSearchSymbol.SetScripInfoIfAny(currntLineItem.ScripInfo, false);
+                                OeForm.UcSearchSymbol.ResetWatchScrip();
+                                OeForm.UcSearchSymbol.SetExchangeFilter(Exchange);
+                                OeForm.UcSearchSymbol.SetScrip(currntLineItem.ScripInfo, false);
 
                             }
                         }
@@ -1506,7 +1506,7 @@ namespace SyvaDex
             {
                 CurrentScrip = null;
 
-                var ScripItem = OeForm.UcSearchSymbol.GetKeyInputAddress();
+                var ScripItem = OeForm.UcSearchSymbol.GetSelectedItem();
                 if (ScripItem is not null)
                 {
                     OnReLoginCallBack(ScripItem);
@@ -1523,15 +1523,15 @@ namespace SyvaDex
             CurrentScrip = Item;
             if (CurrentScrip != null && CurrentScrip.ScripInfo != null)
             {
-                OeForm.MR_tQty.SetQtyInputAddress(CurrentScrip.ScripInfo);
-                OeForm.TxtPrice.SetInputAddress(CurrentScrip.ScripInfo);
-                OeForm.MR_tsoft.SetInputAddress(CurrentScrip.ScripInfo);
+                OeForm.MR_tQty.SetScripInfo(CurrentScrip.ScripInfo);
+                OeForm.TxtPrice.SetScripInfo(CurrentScrip.ScripInfo);
+                OeForm.MR_tsoft.SetScripInfo(CurrentScrip.ScripInfo);
                 Token = Item.Token;
             }
             else
             {
-                OeForm.TxtPrice.SetInputAddress((SyreVex.ScripData)null);
-                OeForm.MR_tsoft.SetInputAddress((SyreVex.ScripData)null);
+                OeForm.TxtPrice.SetScripInfo((SyreVex.ScripData)null);
+                OeForm.MR_tsoft.SetScripInfo((SyreVex.ScripData)null);
                 QtyLabel = "Qty : " + (UnAllocatedQty - long.Parse(Qty)).ToString();
                 Token = string.Empty;
             }
@@ -1554,6 +1554,71 @@ namespace SyvaDex
             {
                 PlaceBasketLines();
             }
+        }
+
+        /// <summary>
+        /// Sends the basket's new lines: with multiline checked every line collected in
+        /// BasketsLineList, otherwise the line on the form. Each request is built as in
+        /// ModifyBasketLine (quantity in exchange units, prices in paisa, an empty soft limit as
+        /// long.MinValue); the replies go to the line form's create handler, which gives the
+        /// button back and clears multiline on an error.
+        /// </summary>
+        private void PlaceBasketLines()
+        {
+            List<OmsProtos.BasketOrderParams> lines = new List<OmsProtos.BasketOrderParams>();
+            if (CheckMultiline)
+            {
+                foreach (MultiLU_ItemData item in BasketsLineList)
+                {
+                    if (item?.ScripInfo is not null)
+                        lines.Add(NewLineParams(item.ScripInfo, item.Exchange, item.TrdSym, item.Token, item.TransType, item.PriceType,
+                            item.QtyToFill, item.PriceToFill.ToString(), item.SoftPrice, item.AccountId, item.CustFirm, item.LineOwnerId));
+                }
+            }
+            else
+            {
+                SyreVex.ScripData scripData = OeForm.UcSearchSymbol.GetSelectedItem()?.ScripInfo;
+                if (scripData is not null)
+                {
+                    string accountId = IsCli ? OeForm.UcSearchClient.__getSelectedViewId() : Exch_Pcode;
+                    string symbol = Exchange == ExchangeSegment.NFO ? scripData.UniqueKey : TradingSymbol;
+                    lines.Add(NewLineParams(scripData, Exchange, symbol, Token, TransType, SelectedOrderType,
+                        UFT_Convertor.GetLongValue(Qty), Price, SoftLimitPrice, accountId, IsCli ? CustFirmType.CLIENT : CustFirmType.PRO, SelectedLineUser));
+                }
+            }
+            if (lines.Count == 0)
+                return;
+
+            EnableCreateLineBtn = false;
+            foreach (OmsProtos.BasketOrderParams line in lines)
+            {
+                NorenBluApi.BluOrdBroker.BluCreateLine(NorenStores.NorenBlu_Handler.FHandle_BlueLine_MakeMultiline_Action_Denied, line);
+            }
+            ReLoginCall();
+        }
+
+        private OmsProtos.BasketOrderParams NewLineParams(SyreVex.ScripData scripData, string exchange, string symbol, string token, string transType,
+            string priceType, long qty, string price, string softPrice, string accountId, string custFirm, string lineOwner)
+        {
+            OmsProtos.BasketOrderParams basketOrderParams = new OmsProtos.BasketOrderParams();
+            DataValidator.SetTimeStamp(basketOrderParams);
+            basketOrderParams.OrdSrc = "UAT";
+            basketOrderParams.TradingSymbol = symbol;
+            basketOrderParams.ExchSeg = exchange;
+            basketOrderParams.Token = token;
+            basketOrderParams.TransType = transType;
+            basketOrderParams.PriceType = priceType;
+            basketOrderParams.QtyToFill = UFT_Convertor.GetActualQty(qty, scripData);
+            basketOrderParams.PriceToFill = MilaBex.PriceConvertor.ConvertRupeesToPaisa(string.IsNullOrEmpty(price) ? "0" : price, scripData);
+            basketOrderParams.SoftPrice = string.IsNullOrEmpty(softPrice) ? long.MinValue : MilaBex.PriceConvertor.ConvertRupeesToPaisa(softPrice, scripData);
+            basketOrderParams.AcctId = accountId;
+            basketOrderParams.CustFirm = custFirm;
+            basketOrderParams.UserId = NorenStores.userData.LoggedInUser;
+            basketOrderParams.BasketOrderId = UFT_Convertor.GetULongValue(BasketOrdId);
+            basketOrderParams.LineOwnerUserId = lineOwner;
+            basketOrderParams.ExecutionMode = OrderLogic.LINE;
+            basketOrderParams.Segment = exchange == ExchangeSegment.NFO ? SyreVex.ExchangePref.GetSegment(ExchangeSegment.NFO) : scripData.Segment;
+            return basketOrderParams;
         }
 
         public void CmdAddToBasketRun()
@@ -1662,7 +1727,7 @@ namespace SyvaDex
             }
             else
             {
-                NorenStores.AccountStore.GetLogInConn();
+                NorenStores.entityStore.FillBlockedPROs();
                 UFT_Helper.RunOnStaThreadWhenReady(150, NorenFocus);
             }
         }
@@ -1706,9 +1771,9 @@ namespace SyvaDex
             }
             else
             {
-                if (EnabledUser.Contains(NorenStores.UFT_Flags.GetOwnUserId(UFTConstants.OwnUserIdKey, NorenStores.userData.LoggedInUser)))
+                if (EnabledUser.Contains(NorenStores.settingsStore.GetValue(UFTConstants.OwnUserIdKey, NorenStores.userData.LoggedInUser)))
                 {
-                    SelectedLineUser = NorenStores.UFT_Flags.GetOwnUserId(UFTConstants.OwnUserIdKey, NorenStores.userData.LoggedInUser);
+                    SelectedLineUser = NorenStores.settingsStore.GetValue(UFTConstants.OwnUserIdKey, NorenStores.userData.LoggedInUser);
                 }
                 else if (OeForm.MW_cbUser.SelectedItem == null)
                 {
@@ -1808,15 +1873,15 @@ namespace SyvaDex
 
                
 
-                OeForm.UcSearchSymbol.GetScripWithKeyList(ref AssetToken, ref TrdSym);
-                scripItem = OeForm.UcSearchSymbol.GetKeyInputAddress().ScripInfo;
+                AssetToken = OeForm.UcSearchSymbol.Token; TrdSym = OeForm.UcSearchSymbol.Symbol;
+                scripItem = OeForm.UcSearchSymbol.GetSelectedItem().ScripInfo;
 
                 if (_EditMode == ModifyObjType.EXISTITEM)
                 {
                     Item = ModifyItem;
                     if(ModifyItem == null)
                     {
-                        UFT_Helper.UFTShowMessage(OeForm, $"{"Modify Line"}", $"{("Please Selecte any item to modify, else click Refresh Button")}", MilaBex.NorenConstants.IconType.Warning);
+                        UFT_Helper.ShowMessageBox(OeForm, $"{"Modify Line"}", $"{("Please Selecte any item to modify, else click Refresh Button")}", MilaBex.NorenConstants.IconType.Warning);
                         return;
                     }
                 }
@@ -1826,7 +1891,7 @@ namespace SyvaDex
                 }
 
 
-                Item.LUType = SyreVex.ApiConstants.BluType.MutiLineLine;
+                Item.BluType = SyreVex.ApiConstants.BluType.MutiLineLine;
                 Item.Exchange = Exchange;
 
 
@@ -1844,7 +1909,7 @@ namespace SyvaDex
                 
                 if (IsCli)
                 {
-                    Item.AccountId = OeForm.UcSearchClient.GetInputAddress();
+                    Item.AccountId = OeForm.UcSearchClient.__getSelectedViewId();
                 }
                 else
                 {
@@ -1868,7 +1933,7 @@ namespace SyvaDex
                 // The percentage uses the basket's free quantity before this line is subtracted on
                 // the next step. Example: AllocatedQty 30 and UnAllocatedQty 120 give "25".
                 Item.Percentage = Math.Round((double)Item.AllocatedQty / (double)UnAllocatedQty * 100, 2).ToString();
-                Item.ScripInfo = OeForm.UcSearchSymbol.GetKeyInputAddress().ScripInfo;
+                Item.ScripInfo = OeForm.UcSearchSymbol.GetSelectedItem().ScripInfo;
                 // UnAllocatedQty is a running remainder. Each added line lowers it by the line's
                 // Qty, so the order of this step and the percentage above matters.
                 UnAllocatedQty = UnAllocatedQty - UFT_Convertor.GetLongValue(Qty);
@@ -1924,7 +1989,7 @@ namespace SyvaDex
         {
             OmsProtos.BasketOrderParams basketOrderParams;
             SyreVex.ScripData scripData = null;
-            scripData = OeForm.UcSearchSymbol.GetKeyInputAddress().ScripInfo;
+            scripData = OeForm.UcSearchSymbol.GetSelectedItem().ScripInfo;
             if (scripData is not null)
             {
                 basketOrderParams = new OmsProtos.BasketOrderParams();
@@ -1957,7 +2022,7 @@ namespace SyvaDex
                 }
                 if (IsCli)
                 {
-                    basketOrderParams.AcctId = OeForm.UcSearchClient.GetInputAddress();
+                    basketOrderParams.AcctId = OeForm.UcSearchClient.__getSelectedViewId();
                     basketOrderParams.CustFirm = CustFirmType.CLIENT;
                 }
                 else
@@ -2000,11 +2065,11 @@ namespace SyvaDex
                     basketOrderParams.FillAvgPrice = UFT_Convertor.DblToLongValue((UFT_Convertor.GetDoubleValue(Price) * (Math.Pow(10, Value))));
                     basketOrderParams.FillAvgPricePrecision = Value;
                 }
-                // NFO lines take the fixed NFO segment from the settings store. Others take the
+                // NFO lines take the NFO exchange's segment (ExchangePref). Others take the
                 // segment of the searched scrip.
                 if (Exchange == ExchangeSegment.NFO)
                 {
-                    basketOrderParams.Segment = NorenStores.settingsStore.exgSegmentNFO;
+                    basketOrderParams.Segment = SyreVex.ExchangePref.GetSegment(ExchangeSegment.NFO);
                 }
                 else
                 {
@@ -2013,7 +2078,7 @@ namespace SyvaDex
 
                 // The response is handled by the store's modify callback. This call does not wait
                 // for the result.
-                NorenBluApi.BluOrdBroker.BluModifyLine(NorenStores.RespHandler.CozyProcessRespCallbackModify, basketOrderParams);
+                NorenBluApi.BluOrdBroker.BluModifyLine(NorenStores.NorenBlu_Handler.FHandle_BlueLine_MakeMultiline_Action_Accepted, basketOrderParams);
                 NorenStores.settingsStore.OeUaTrace($"{"Msg_OMS_AddItem BasketLineModify:" + basketOrderParams.BasketOrderId.ToString()+ " LineOrdId :" + basketOrderParams.LineOrderId.ToString()}", false, false);
 
             }
@@ -2037,7 +2102,7 @@ namespace SyvaDex
                 // the basket total. Example: BluQty 100 and 120 typed are rejected.
                 if (currntLineItem?.BasketLogic != OrderLogic.CHAIN && BluQty != 0 && UFT_Convertor.GetLongValue(OeForm.MR_tQty.Text) > BluQty)
                 {
-                    UFT_Helper.UFTShowMessage(OeForm, $"{"Warning"}", $"{"QTY : You have exceed the limit to modify, check Basket allocate Qty : "}" + BluQty.ToString(), MilaBex.NorenConstants.IconType.Warning);
+                    UFT_Helper.ShowMessageBox(OeForm, $"{"Warning"}", $"{"QTY : You have exceed the limit to modify, check Basket allocate Qty : "}" + BluQty.ToString(), MilaBex.NorenConstants.IconType.Warning);
                     return false;
                 }
             }
@@ -2049,7 +2114,7 @@ namespace SyvaDex
                 return false;
             }
 
-            if (!OeForm.UcSearchSymbol.ValidateScrip(OeForm, "Warning"))
+            if (!OeForm.UcSearchSymbol.Validate(OeForm, "Warning"))
             {
                 return false;
             }
@@ -2072,7 +2137,7 @@ namespace SyvaDex
                 return false;
             }
 
-            if (IsCli && !OeForm.UcSearchClient.IsValid(OeForm))
+            if (IsCli && !OeForm.UcSearchClient.ValidateSelection(OeForm))
             {
                 return false;
             }
@@ -2086,7 +2151,7 @@ namespace SyvaDex
                 if (currntLineItem != null)
                 {
 
-                    if (!DataValidator.IsValidQty(Qty.ToString(), currntLineItem?.ScripInfo.ScripInfo, OeForm.MR_tQty, OeForm, $"{"Qty"}"))
+                    if (!DataValidator.ValidateQty(Qty.ToString(), currntLineItem?.ScripInfo.ScripInfo, OeForm.MR_tQty, OeForm, $"{"Qty"}"))
                     {
                         return false;
                     }
@@ -2122,7 +2187,7 @@ namespace SyvaDex
                 }
                 else
                 {
-                    if (!DataValidator.IsValidQty(Qty.ToString(), CurrentBluBookItem?.ScripInfo.ScripInfo, OeForm.MR_tQty, OeForm, $"{"Qty"}"))
+                    if (!DataValidator.ValidateQty(Qty.ToString(), CurrentBluBookItem?.ScripInfo.ScripInfo, OeForm.MR_tQty, OeForm, $"{"Qty"}"))
                     {
                         return false;
                     }
@@ -2246,7 +2311,7 @@ namespace SyvaDex
             }
             else if (currntLineItem != null)
             {
-                if (!DataValidator.IsValidQty(Qty.ToString(), currntLineItem.ScripInfo.ScripInfo, OeForm.MR_tQty, OeForm, $"{"Qty"}"))
+                if (!DataValidator.ValidateQty(Qty.ToString(), currntLineItem.ScripInfo.ScripInfo, OeForm.MR_tQty, OeForm, $"{"Qty"}"))
                 {
                     return false;
                 }
@@ -2361,7 +2426,7 @@ namespace SyvaDex
         {
             // The setting decides whether the price or the quantity box gets focus. The price box
             // is then emptied in both cases.
-            var _FocBox = NorenStores.UFT_Flags.Get_OrdEntryOnPrice(UFTConstants.FocusPriceFirstKey, true) ? OeForm.TxtPrice : OeForm.MR_tQty;
+            var _FocBox = NorenStores.settingsStore.GetValue(UFTConstants.FocusPriceFirstKey, true) ? OeForm.TxtPrice : OeForm.MR_tQty;
             FocusManager.SetFocusedElement(OeForm, _FocBox);
             Keyboard.Focus(_FocBox);
             OeForm.TxtPrice.Text = string.Empty;

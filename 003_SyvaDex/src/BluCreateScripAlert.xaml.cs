@@ -22,7 +22,7 @@ namespace SyvaDex
             _vm = NorenStores.bluScripAlertVM;
             this.DataContext = this._vm;
 
-            NorenStores.bluScripAlertVM.SetView(this);
+            NorenStores.bluScripAlertVM.ReceiveEditForm(this);
 
             LayoutManager.Register(et.StartBid.ToString(), dg_ViewedScrips);
         }
@@ -35,7 +35,7 @@ namespace SyvaDex
             bool isModify = false;
             // The view model is shared through NorenStores and outlives this window, so its
             // previous contents are cleared before every show.
-            _vm.ClearData();
+            _vm.ClearAllValuesOnBluScreen();
             if (param != null)
             {
                 // param[0] must be a BluAlItems; any other value leaves the window in its cleared
@@ -61,7 +61,7 @@ namespace SyvaDex
                             cb_Exchange.IsEnabled = false;
                             NorenStores.bluScripAlertVM.WinTitle = "Modify Alert";
                             btn_Save.Content = "Modify";
-                            NorenStores.bluScripAlertVM.SetData(alItem);
+                            NorenStores.bluScripAlertVM.PopulateBluAlert(alItem);
                         }
                         else
                         {

@@ -151,9 +151,9 @@ namespace SyvaDex
             this.cmdDelete = new RelayCommand(new Action(this.OnDelete));
             this.cmdModifySelectedItem = new RelayCommand(new Action(this.OnModifySelectedItem));
             this.CheckMultiline = false;
-            if (NorenStores.objConfig != null && NorenStores.objConfig.GetAllExchangePCodes().Count > 0)
+            if (NorenStores.entityStore != null && NorenStores.entityStore.GetUnsubscribedClients().Count > 0)
             {
-                this.AccountId = NorenStores.objConfig.GetDefaultExchangePCode();
+                this.AccountId = NorenStores.entityStore.FillBlockedPROs();
             }
             this.ScripChangedAction = new Action(this.OnScripChanged);
             this.EnabledExch = new List<string>();
@@ -431,11 +431,11 @@ namespace SyvaDex
                     // default selection.
                     if (this.exchange == Res.UFT_Any)
                     {
-                        this.ExchPcodeList = NorenStores.objConfig.GetExchangePCodes(Res.UFT_Pro);
+                        this.ExchPcodeList = NorenStores.entityStore.GetDealers(Res.UFT_Pro);
                     }
                     else
                     {
-                        this.ExchPcodeList = NorenStores.objConfig.GetExchangePCodes(this.exchange);
+                        this.ExchPcodeList = NorenStores.entityStore.GetDealers(this.exchange);
                     }
                     if (this.ExchPcodeList.Count > 0)
                     {
@@ -521,7 +521,7 @@ namespace SyvaDex
                     this.OnPropertyChanged(nameof(Qty));
                     // The label shows the remaining quantity as AvailableQty minus the typed qty.
                     // Example: 500 - 120 = 380.
-                    this.QtyLabel = NorenStores.objUFT.GetQtyTypeInGroup(this.CurrentScrip?.UnitText) + (this.AvailableQty - UFT_Convertor.GetLongValue(this.qty)).ToString();
+                    this.QtyLabel = NorenStores.settingsStore.scripUnitText(this.CurrentScrip?.UnitText) + (this.AvailableQty - UFT_Convertor.GetLongValue(this.qty)).ToString();
                 }
                 catch
                 {
@@ -650,7 +650,7 @@ namespace SyvaDex
         {
             get
             {
-                return NorenStores.userData.GetEnableUsers();
+                return NorenStores.userData.get_UserList();
             }
             set
             {
@@ -666,7 +666,7 @@ namespace SyvaDex
         {
             get
             {
-                return NorenStores.userData.GetTransType(string.Empty);
+                return NorenStores.userData.GetTransTypes(string.Empty);
             }
         }
 
@@ -1065,7 +1065,7 @@ namespace SyvaDex
         {
             get
             {
-                return NorenStores.objUFT.serviceTarget;
+                return NorenStores.bluStore.serviceTarget;
             }
         }
 
@@ -1259,7 +1259,7 @@ namespace SyvaDex
         public void Init(BluCreateSubLineWindow bcslw)
         {
             this.bcslw = bcslw;
-            this.CurrentViewModel = NorenStores.TradView;
+            this.CurrentViewModel = NorenStores.bluCreateSublineViewModel;
             this.cmdMinimizeOE = new RelayCommand(new Action(this.MinimizeOE));
             this.cmdCloseOE = new RelayCommand(new Action(this.CloseOE));
         }
@@ -1269,7 +1269,7 @@ namespace SyvaDex
             if (this.bcslw != null)
             {
                 this.CurrentScrip = null;
-                MarketWatchItem cm = this.bcslw.scrip_search.GetCurrentScripItem();
+                MarketWatchItem cm = this.bcslw.scrip_search.GetSelectedItem();
                 if (cm != null)
                 {
                     this.TradingSymbol = cm.Trading_Symbol;
@@ -1286,7 +1286,7 @@ namespace SyvaDex
             }
             this.CurrentLineItem = toSet;
             this.CurrentUnderLineItem = toSet;
-            this.QtyLabel = NorenStores.objUFT.GetQtyTypeInGroup(this.CurrentScrip?.UnitText) + toSet.UnAllocatedQty.ToString();
+            this.QtyLabel = NorenStores.settingsStore.scripUnitText(this.CurrentScrip?.UnitText) + toSet.UnAllocatedQty.ToString();
             this.UpdateLocalView(toSet.ScripInfo);
             // Exchange is cleared first so that the setter's change guard does not skip reloading
             // order types and p-codes when the exchange is the same.
@@ -1342,7 +1342,7 @@ namespace SyvaDex
             if (toSet.CustFirm == Res.XCP_c)
             {
                 this.IsCli = true;
-                this.bcslw.accSearch.SetClient(toSet.AccId, false, string.Empty);
+                this.bcslw.accSearch.SetAccount(toSet.AccId, false, string.Empty);
             }
             else
             {
@@ -1375,7 +1375,7 @@ namespace SyvaDex
                 }
                 this.selectedServie = (isUA ? Res.UFT_UA : Res.UFT_Native);
             }
-            this.QtyLabel = NorenStores.objUFT.GetQtyTypeInGroup(this.CurrentScrip?.UnitText) + (this.UnAllocatedQty - UFT_Convertor.GetLongValue(this.Qty.ToString())).ToString();
+            this.QtyLabel = NorenStores.settingsStore.scripUnitText(this.CurrentScrip?.UnitText) + (this.UnAllocatedQty - UFT_Convertor.GetLongValue(this.Qty.ToString())).ToString();
             this.BasketSubLineList.Clear();
             this.bcslw.txtOrderQty.Text = toSet.UnAllocatedQty.ToString();
             this.bcslw.txtOrderQty.Focus();
@@ -1399,25 +1399,25 @@ namespace SyvaDex
                         if (this.Exchange == Res.UFT_Any)
                         {
                             this.IsAnyMode = true;
-                            this.bcslw.scrip_search.IsAnyMode(true);
-                            this.bcslw.scrip_search.init();
+                            this.bcslw.scrip_search.EnableAny(true);
+                            this.bcslw.scrip_search.ResetWatchScrip();
                             // The "Any" exchange lets the user pick among the exchanges of the
                             // underline's segment. Other exchanges load scrips for the fixed
                             // exchange and token.
-                            this.bcslw.scrip_search.setExchangesTocomboBox(NorenStores.userData.GetExchange(this.CurrentUnderLineItem.Segment));
-                            this.bcslw.scrip_search.setScripDataForScripselection(this.CurrentUnderLineItem?.ScripInfo, false);
+                            this.bcslw.scrip_search.SetExchangeIfAny(NorenStores.userData.GetExgOfSegment(this.CurrentUnderLineItem.Segment));
+                            this.bcslw.scrip_search.SetScrip(this.CurrentUnderLineItem?.ScripInfo, false);
                         }
                         else
                         {
                             this.IsAnyMode = false;
-                            this.bcslw.scrip_search.IsAnyMode(false);
-                            this.bcslw.scrip_search.loadExchangeAndScriptToSortByExchange(this.Exchange, this.Token, false);
+                            this.bcslw.scrip_search.EnableAny(false);
+                            this.bcslw.scrip_search.SetScrip(this.Exchange, this.Token, false);
                         }
-                        if (string.IsNullOrEmpty(this.AccountId) && NorenStores.objConfig != null && NorenStores.objConfig.GetAllExchangePCodes().Count > 0)
+                        if (string.IsNullOrEmpty(this.AccountId) && NorenStores.entityStore != null && NorenStores.entityStore.GetUnsubscribedClients().Count > 0)
                         {
-                            this.AccountId = NorenStores.objConfig.GetDefaultExchangePCode();
+                            this.AccountId = NorenStores.entityStore.FillBlockedPROs();
                         }
-                        this.bcslw.accSearch.SetClient(this.AccountId, false, string.Empty);
+                        this.bcslw.accSearch.SetAccount(this.AccountId, false, string.Empty);
                         return;
                     }
                     break;
@@ -1435,22 +1435,22 @@ namespace SyvaDex
                         if (this.Exchange == Res.UFT_Any)
                         {
                             this.IsAnyMode = true;
-                            this.bcslw.scrip_search.IsAnyMode(true);
-                            this.bcslw.scrip_search.init();
-                            this.bcslw.scrip_search.setExchangesTocomboBox(NorenStores.userData.GetExchange(this.CurrentUnderLineItem.Segment));
-                            this.bcslw.scrip_search.setScripDataForScripselection(this.CurrentUnderLineItem.ScripInfo, false);
+                            this.bcslw.scrip_search.EnableAny(true);
+                            this.bcslw.scrip_search.ResetWatchScrip();
+                            this.bcslw.scrip_search.SetExchangeIfAny(NorenStores.userData.GetExgOfSegment(this.CurrentUnderLineItem.Segment));
+                            this.bcslw.scrip_search.SetScrip(this.CurrentUnderLineItem.ScripInfo, false);
                         }
                         else
                         {
                             this.IsAnyMode = false;
-                            this.bcslw.scrip_search.IsAnyMode(false);
-                            this.bcslw.scrip_search.loadExchangeAndScriptToSortByExchange(this.Exchange, this.Token, false);
+                            this.bcslw.scrip_search.EnableAny(false);
+                            this.bcslw.scrip_search.SetScrip(this.Exchange, this.Token, false);
                         }
-                        if (string.IsNullOrEmpty(this.AccountId) && NorenStores.objConfig != null && NorenStores.objConfig.GetAllExchangePCodes().Count > 0)
+                        if (string.IsNullOrEmpty(this.AccountId) && NorenStores.entityStore != null && NorenStores.entityStore.GetUnsubscribedClients().Count > 0)
                         {
-                            this.AccountId = NorenStores.objConfig.GetDefaultExchangePCode();
+                            this.AccountId = NorenStores.entityStore.FillBlockedPROs();
                         }
-                        this.bcslw.accSearch.SetClient(this.AccountId, false, string.Empty);
+                        this.bcslw.accSearch.SetAccount(this.AccountId, false, string.Empty);
                         return;
                     }
                     break;
@@ -1463,22 +1463,22 @@ namespace SyvaDex
                     this.IsMultilineEnabled = false;
                     if (this.bcslw != null)
                     {
-                        this.bcslw.accSearch.SetClient(string.Empty, false, string.Empty);
+                        this.bcslw.accSearch.SetAccount(string.Empty, false, string.Empty);
                         if (this.Exchange == Res.UFT_Any)
                         {
                             this.IsAnyMode = true;
-                            this.bcslw.scrip_search.IsAnyMode(true);
-                            this.bcslw.scrip_search.init();
-                            this.bcslw.scrip_search.setExchangesTocomboBox(NorenStores.userData.GetExchange(this.CurrentUnderLineItem.Segment));
-                            this.bcslw.scrip_search.setScripDataForScripselection(this.CurrentUnderLineItem.ScripInfo, false);
+                            this.bcslw.scrip_search.EnableAny(true);
+                            this.bcslw.scrip_search.ResetWatchScrip();
+                            this.bcslw.scrip_search.SetExchangeIfAny(NorenStores.userData.GetExgOfSegment(this.CurrentUnderLineItem.Segment));
+                            this.bcslw.scrip_search.SetScrip(this.CurrentUnderLineItem.ScripInfo, false);
                         }
                         else
                         {
                             this.IsAnyMode = false;
-                            this.bcslw.scrip_search.IsAnyMode(false);
-                            this.bcslw.scrip_search.init();
-                            this.bcslw.scrip_search.setExchangeComboBoxItemSource(this.Exchange);
-                            this.bcslw.scrip_search.setScripDataForScripselection(this.CurrentUnderLineItem.ScripInfo, false);
+                            this.bcslw.scrip_search.EnableAny(false);
+                            this.bcslw.scrip_search.ResetWatchScrip();
+                            this.bcslw.scrip_search.SetExchangeFilter(this.Exchange);
+                            this.bcslw.scrip_search.SetScrip(this.CurrentUnderLineItem.ScripInfo, false);
                         }
                     }
                     // Manual fill overrides modify mode, so CreateSubLine routes to
@@ -1507,22 +1507,22 @@ namespace SyvaDex
                     this.IsMultilineEnabled = false;
                     if (this.bcslw != null)
                     {
-                        this.bcslw.accSearch.SetClient(string.Empty, false, string.Empty);
+                        this.bcslw.accSearch.SetAccount(string.Empty, false, string.Empty);
                         if (this.Exchange == Res.UFT_Any)
                         {
                             this.IsAnyMode = true;
-                            this.bcslw.scrip_search.IsAnyMode(true);
-                            this.bcslw.scrip_search.init();
-                            this.bcslw.scrip_search.setExchangesTocomboBox(NorenStores.userData.GetExchange(this.CurrentUnderLineItem.Segment));
-                            this.bcslw.scrip_search.setScripDataForScripselection(this.CurrentUnderLineItem.ScripInfo, false);
+                            this.bcslw.scrip_search.EnableAny(true);
+                            this.bcslw.scrip_search.ResetWatchScrip();
+                            this.bcslw.scrip_search.SetExchangeIfAny(NorenStores.userData.GetExgOfSegment(this.CurrentUnderLineItem.Segment));
+                            this.bcslw.scrip_search.SetScrip(this.CurrentUnderLineItem.ScripInfo, false);
                         }
                         else
                         {
                             this.IsAnyMode = false;
-                            this.bcslw.scrip_search.IsAnyMode(false);
-                            this.bcslw.scrip_search.init();
-                            this.bcslw.scrip_search.setExchangeComboBoxItemSource(this.Exchange);
-                            this.bcslw.scrip_search.setScripDataForScripselection(this.CurrentUnderLineItem.ScripInfo, false);
+                            this.bcslw.scrip_search.EnableAny(false);
+                            this.bcslw.scrip_search.ResetWatchScrip();
+                            this.bcslw.scrip_search.SetExchangeFilter(this.Exchange);
+                            this.bcslw.scrip_search.SetScrip(this.CurrentUnderLineItem.ScripInfo, false);
                         }
                     }
                     if (this.IsManualFill)
@@ -1550,7 +1550,7 @@ namespace SyvaDex
             if (this.bcslw != null)
             {
                 this.CurrentScrip = null;
-                MarketWatchItem cm = this.bcslw.scrip_search.GetCurrentScripItem();
+                MarketWatchItem cm = this.bcslw.scrip_search.GetSelectedItem();
                 if (cm != null)
                 {
                     this.UpdateLocalView(cm);
@@ -1563,25 +1563,25 @@ namespace SyvaDex
             this.CurrentScrip = cm;
             if (this.CurrentScrip != null && this.CurrentScrip.ScripInfo != null)
             {
-                this.bcslw.txtOrderQty.UpdateQtyView(this.CurrentScrip.ScripInfo);
-                this.bcslw.txt_Price.UpdateView(this.CurrentScrip.ScripInfo);
-                this.bcslw.txtSoftPrice.UpdateView(this.CurrentScrip.ScripInfo);
+                this.bcslw.txtOrderQty.SetScripInfo(this.CurrentScrip.ScripInfo);
+                this.bcslw.txt_Price.SetScripInfo(this.CurrentScrip.ScripInfo);
+                this.bcslw.txtSoftPrice.SetScripInfo(this.CurrentScrip.ScripInfo);
                 this.Token = cm.Token;
                 return;
             }
-            this.bcslw.txtOrderQty.UpdateQtyView(null);
-            this.bcslw.txt_Price.UpdateView(null);
-            this.bcslw.txtSoftPrice.UpdateView(null);
+            this.bcslw.txtOrderQty.SetScripInfo(null);
+            this.bcslw.txt_Price.SetScripInfo(null);
+            this.bcslw.txtSoftPrice.SetScripInfo(null);
             this.Token = string.Empty;
         }
 
         public void ClearSubLine()
         {
             this.ResetorderEntryNew(false);
-            if (this.BasketSubLineList.Count > 0 && UFT_Helper.ShowMessageBox(this.bcslw, Res.BcslOrderEntry, Res.UFT_SubLnExstRemove, MsgBoxButtons.Yes_No, IconType.Question, true, string.Empty) == MessageBoxResult.OK)
+            if (this.BasketSubLineList.Count > 0 && UFT_Helper.ShowMessageBox(this.bcslw, Res.BcslOrderEntry, Res.UFT_SubLnExstRemove, MsgBoxButtons.Yes_No, IconType.Question, true, string.Empty) == 1)
             {
                 this.BasketSubLineList.Clear();
-                this.QtyLabel = NorenStores.objUFT.GetQtyTypeInGroup(this.CurrentScrip?.UnitText) + (this.AvailableQty - UFT_Convertor.GetLongValue(this.qty)).ToString();
+                this.QtyLabel = NorenStores.settingsStore.scripUnitText(this.CurrentScrip?.UnitText) + (this.AvailableQty - UFT_Convertor.GetLongValue(this.qty)).ToString();
             }
         }
 
@@ -1608,7 +1608,7 @@ namespace SyvaDex
         {
             BasketOrderParams boParams;
             ScripData scripData = null;
-            scripData = this.bcslw.scrip_search.GetCurrentScripItem().ScripInfo;
+            scripData = this.bcslw.scrip_search.GetSelectedItem().ScripInfo;
             if (scripData != null && this.IsValid())
             {
                 boParams = new BasketOrderParams();
@@ -1619,7 +1619,7 @@ namespace SyvaDex
                 {
                     boParams.PriceToFill = PriceConvertor.ConvertRupeesToPaisa(this.Price, scripData);
                 }
-                boParams.AcctId = this.bcslw.accSearch.GetClientCodeOriginal();
+                boParams.AcctId = this.bcslw.accSearch.__getSelectedViewId();
                 boParams.UserId = NorenStores.userData.LoggedInUser;
                 boParams.BasketOrderId = UFT_Convertor.GetULongValue(this.BasketOrdId);
                 boParams.ExecutionMode = Res.Exec_Normal;
@@ -1640,7 +1640,7 @@ namespace SyvaDex
             int decimalpoint;
             bool? serviceResult;
             long qty = 0L;
-            scripData = this.bcslw.scrip_search.GetCurrentScripItem().ScripInfo;
+            scripData = this.bcslw.scrip_search.GetSelectedItem().ScripInfo;
             if (scripData != null)
             {
                 serviceResult = this.checkService(ref qty, true, false);
@@ -1675,7 +1675,7 @@ namespace SyvaDex
                 }
                 if (this.IsCli)
                 {
-                    boParams.AcctId = this.bcslw.accSearch.GetClientCodeOriginal();
+                    boParams.AcctId = this.bcslw.accSearch.__getSelectedViewId();
                     boParams.CustFirm = Res.XCP_c;
                 }
                 else
@@ -1721,7 +1721,7 @@ namespace SyvaDex
                 {
                     boParams.Segment = scripData.Segment;
                 }
-                BluOrdBroker.BluModifySubLine(new OnResponse(NorenStores.objCommon.BluModifySubLineSuccessResponse), boParams);
+                BluOrdBroker.BluModifySubLine(new OnResponse(NorenStores.NorenBlu_Handler.FHandle_BlueLine_GEM_Action_Accepted), boParams);
                 NorenStores.objUFT.DoExecutionLogWrite(string.Concat(new string[]
                 {
                     "bl M SubLie ",
@@ -1742,7 +1742,7 @@ namespace SyvaDex
             bool modify;
             BasketOrderParams branchOffParams = null;
             long qty = 0L;
-            scripData = this.bcslw.scrip_search.GetCurrentScripItem().ScripInfo;
+            scripData = this.bcslw.scrip_search.GetSelectedItem().ScripInfo;
             if (scripData == null)
             {
                 return;
@@ -1835,7 +1835,7 @@ namespace SyvaDex
                     {
                         // The client participant code is looked up per exchange. An empty result
                         // resets the code so that no blank value is sent.
-                        boParams.CpCode = NorenStores.objConfig.GetPCode(luItem.Exchange, boParams.AcctId);
+                        boParams.CpCode = NorenStores.entityStore.GetDealer(luItem.Exchange, boParams.AcctId);
                         if (string.IsNullOrEmpty(boParams.CpCode))
                         {
                             boParams.ResetCpCode();
@@ -1852,7 +1852,7 @@ namespace SyvaDex
                         boParams.Segment = scripData.Segment;
                     }
                     this.EnableCreateSubLineBtn = false;
-                    BluOrdBroker.BluCreateSubLine(new OnResponse(NorenStores.objCommon.BluCreateSubLineSuccessResponse), boParams);
+                    BluOrdBroker.BluCreateSubLine(new OnResponse(NorenStores.NorenBlu_Handler.FHandle_Blu_Subline_Action_Rejected), boParams);
                 }
             }
             else
@@ -1886,9 +1886,9 @@ namespace SyvaDex
                 }
                 if (this.IsCli)
                 {
-                    boParams.AcctId = this.bcslw.accSearch.GetClientCodeOriginal();
+                    boParams.AcctId = this.bcslw.accSearch.__getSelectedViewId();
                     boParams.CustFirm = Res.XCP_c;
-                    boParams.CpCode = NorenStores.objConfig.GetPCode(this.Exchange, boParams.AcctId);
+                    boParams.CpCode = NorenStores.entityStore.GetDealer(this.Exchange, boParams.AcctId);
                     if (string.IsNullOrEmpty(boParams.CpCode))
                     {
                         boParams.ResetCpCode();
@@ -1930,7 +1930,7 @@ namespace SyvaDex
                     return;
                 }
                 this.EnableCreateSubLineBtn = false;
-                BluOrdBroker.BluCreateSubLine(new OnResponse(NorenStores.objCommon.BluCreateSubLineSuccessResponse), boParams);
+                BluOrdBroker.BluCreateSubLine(new OnResponse(NorenStores.NorenBlu_Handler.FHandle_Blu_Subline_Action_Rejected), boParams);
             }
             this.CloseWindow();
         }
@@ -1977,7 +1977,7 @@ namespace SyvaDex
             // user declines, the whole request is abandoned.
             if (this.branchOffItem.AlgoExeState != Res.UFT_RunningStatus)
             {
-                if (UFT_Helper.ShowMessageBox(null, Res.UFT_algo, Res.UFT_AlgoStopUA, MsgBoxButtons.Yes_No, IconType.Question, true, string.Empty) != MessageBoxResult.OK)
+                if (UFT_Helper.ShowMessageBox(null, Res.UFT_algo, Res.UFT_AlgoStopUA, MsgBoxButtons.Yes_No, IconType.Question, true, string.Empty) != 1)
                 {
                     return new bool?(false);
                 }
@@ -2032,7 +2032,7 @@ namespace SyvaDex
                 return;
             }
             this.CurrentUnderLineItem = toSet;
-            this.CurrentLineItem = NorenStores.objUFT.SearchOrderlistForLine(toSet.BasketOrdId, toSet.LineOrdId, string.Empty);
+            this.CurrentLineItem = NorenStores.bluStore.GetBluBkLine(toSet.BasketOrdId, toSet.LineOrdId, string.Empty);
             this.UpdateLocalView(toSet.ScripInfo);
             // The clear-then-set sequence here forces the Exchange setter to rerun for the same
             // exchange.
@@ -2122,7 +2122,7 @@ namespace SyvaDex
             if (toSet.CustFirm == Res.XCP_c)
             {
                 this.IsCli = true;
-                this.bcslw.accSearch.SetClient(toSet.AccId, false, string.Empty);
+                this.bcslw.accSearch.SetAccount(toSet.AccId, false, string.Empty);
             }
             else
             {
@@ -2145,7 +2145,7 @@ namespace SyvaDex
                     this.AvailableQty = toSet.Qtytofill + this.branchOffItem.UnPlacedQty;
                 }
             }
-            this.QtyLabel = NorenStores.objUFT.GetQtyTypeInGroup(this.CurrentScrip?.UnitText) + (this.AvailableQty - UFT_Convertor.GetLongValue(this.bcslw.txtOrderQty.Text)).ToString();
+            this.QtyLabel = NorenStores.settingsStore.scripUnitText(this.CurrentScrip?.UnitText) + (this.AvailableQty - UFT_Convertor.GetLongValue(this.bcslw.txtOrderQty.Text)).ToString();
             this.selectedServie = ((toSet.algoExeInfo == null) ? Res.UFT_Native : Res.UFT_UA);
             this.bcslw.txtOrderQty.Focus();
         }
@@ -2235,8 +2235,8 @@ namespace SyvaDex
                         return null;
                     }
                 }
-                this.bcslw.scrip_search.GetCurrentScripCode(ref scripToken, ref scripSegment);
-                scripData = this.bcslw.scrip_search.GetCurrentScripItem().ScripInfo;
+                scripToken = this.bcslw.scrip_search.Token; scripSegment = this.bcslw.scrip_search.GetSelectedItem()?.ScripInfo?.Segment;
+                scripData = this.bcslw.scrip_search.GetSelectedItem().ScripInfo;
                 if (this.action == UFTConstants.EntryAction.Modify)
                 {
                     itemData = this.ModifyItem;
@@ -2250,7 +2250,7 @@ namespace SyvaDex
                 {
                     itemData = new MultiLU_ItemData();
                 }
-                itemData.BluOrderType = ApiConstants.BluType.SubLine;
+                itemData.BluType = ApiConstants.BluType.SubLine;
                 itemData.Exchange = this.Exchange;
                 itemData.TrdSym = ((this.Exchange == Res.UFT_Any) ? scripData?.UniqueKey : this.TradingSymbol);
                 itemData.AccountId = this.AccountId;
@@ -2271,7 +2271,7 @@ namespace SyvaDex
                 itemData.AllocatedQty = itemData.AllocatedQty + UFT_Convertor.GetLongValue(this.Qty);
                 itemData.BasketOwnerId = this.CurrentLineItem.BktOwnUserId;
                 itemData.LineOwnerId = this.CurrentLineItem.LineOwnUserId;
-                itemData.ScripInfo = this.bcslw.scrip_search.GetCurrentScripItem().ScripInfo;
+                itemData.ScripInfo = this.bcslw.scrip_search.GetSelectedItem().ScripInfo;
                 itemData.SoftPrice = this.SoftLimitPrice;
                 // On modify the item is returned unqueued and UnAllocatedQty is left as is,
                 // because the caller sends it directly.
@@ -2310,7 +2310,7 @@ namespace SyvaDex
                 }
                 if (qtInPreLu > 0L && this.CurrentLineItem.UnAllocatedQty != qtInPreLu)
                 {
-                    string qtyTypeInGroup = NorenStores.objUFT.GetQtyTypeInGroup(this.CurrentScrip?.UnitText);
+                    string qtyTypeInGroup = NorenStores.settingsStore.scripUnitText(this.CurrentScrip?.UnitText);
                     // Example: unallocated 1000, queued 300, current qty 200 gives a label of 500.
                     remainingQty = this.CurrentLineItem.UnAllocatedQty - (qtInPreLu + UFT_Convertor.GetLongValue(this.Qty));
                     this.QtyLabel = qtyTypeInGroup + remainingQty.ToString();
@@ -2335,7 +2335,7 @@ namespace SyvaDex
                 UFT_Helper.ShowMessageBox(this.bcslw, Res.BcslQtySelectInfo, Res.UFT_SelectExcgMsg, IconType.Warning);
                 return false;
             }
-            if (!this.bcslw.scrip_search.IsValidOrderQuantity(this.bcslw, Res.UFT_CP_Quantity))
+            if (!this.bcslw.scrip_search.Validate(this.bcslw, Res.UFT_CP_Quantity))
             {
                 return false;
             }
@@ -2375,7 +2375,7 @@ namespace SyvaDex
                 UFT_Helper.ShowMessageBox(this.bcslw, Res.BcslQtySelectInfo, Res.BcslSlctOrderType, IconType.Warning);
                 return false;
             }
-            if (this.IsCli && !this.bcslw.accSearch.SetClient(this.bcslw))
+            if (this.IsCli && !this.bcslw.accSearch.ValidateSelection(this.bcslw))
             {
                 return false;
             }
@@ -2523,7 +2523,7 @@ namespace SyvaDex
                 // A delete asks for confirmation only for the item currently being modified. Other
                 // selected items are removed directly. The list is copied first because removal
                 // changes the bound selection.
-                if (this.action != UFTConstants.EntryAction.Modify || this.ModifyItem != luItemTodel || UFT_Helper.ShowMessageBox(this.bcslw, Res.BcslOrderEntry, Res.UFT_BcslCnfmSubLnDel, MsgBoxButtons.Yes_No, IconType.Question, true, string.Empty) == MessageBoxResult.OK)
+                if (this.action != UFTConstants.EntryAction.Modify || this.ModifyItem != luItemTodel || UFT_Helper.ShowMessageBox(this.bcslw, Res.BcslOrderEntry, Res.UFT_BcslCnfmSubLnDel, MsgBoxButtons.Yes_No, IconType.Question, true, string.Empty) == 1)
                 {
                     this.BasketSubLineList.Remove(luItemTodel);
                 }
@@ -2585,7 +2585,7 @@ namespace SyvaDex
                 this.bcslw.Close();
                 return;
             }
-            NorenStores.objConfig.GetDefaultExchangePCode();
+            NorenStores.entityStore.FillBlockedPROs();
             UFT_Helper.RunOnStaThreadWhenReady(150, new Action(this.FocusQtyText));
         }
 
@@ -2631,7 +2631,7 @@ namespace SyvaDex
 
         private void FocusQtyText()
         {
-            UTF_EditBox txtBoxToFocus = NorenStores.objSettings.IsBlitzOrderEntryenabled(UFTConstants.Auto_UnitChange, true) ? this.bcslw.txt_Price : this.bcslw.txtOrderQty;
+            UTF_EditBox txtBoxToFocus = NorenStores.settingsStore.GetValue(UFTConstants.Auto_UnitChange, true) ? this.bcslw.txt_Price : this.bcslw.txtOrderQty;
             FocusManager.SetFocusedElement(this.bcslw, txtBoxToFocus);
             Keyboard.Focus(txtBoxToFocus);
             this.bcslw.txt_Price.Text = string.Empty;

@@ -23,12 +23,12 @@ namespace SyvaDex
                 NorenStores.bluCreateSublineViewModel = new BluCreateSublineViewModel();
             }
             this.DataContext = NorenStores.bluCreateSublineViewModel;
-            NorenStores.bluCreateSublineViewModel.SetView(this);
+            NorenStores.bluCreateSublineViewModel.Init(this);
 
             txt_Price.Focus();
 
             scrip_search.SetOkName(NorenStores.scripsDb);
-            scrip_search.OnKeyUpAction = NorenStores.bluCreateSublineViewModel.saveOrder;
+            scrip_search.Callback(NorenStores.bluCreateSublineViewModel.UpdateLocalView);
             scrip_search.Init();
 
             accSearch.SetOkName(NorenStores.clientsDb);
@@ -36,7 +36,7 @@ namespace SyvaDex
 
         private void dg_clients_addresses_RowDoubleClick(object sender, DevExpress.Xpf.Grid.RowDoubleClickEventArgs e)
         {
-            NorenStores.bluCreateSublineViewModel.SortSummary();
+            NorenStores.bluCreateSublineViewModel.ModifyItemAction();
         }
 
         private void cb_Order_Type_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -49,7 +49,7 @@ namespace SyvaDex
             order_type = cb_Order_Type.SelectedItem.ToString();
             // Outside MCX, both fields start read-only; only the SL-M and SL-LMT cases below turn
             // text editing back on.
-            if (NorenStores.bluCreateSublineViewModel.Exchange != ex.MCX)
+            if (NorenStores.bluCreateSublineViewModel.Exchange != UFTConstants.ExchangeSegment.MCX)
             {
                 txt_Trigger_Price.IsTextEditable = false;
                 txt_Disclosed_Quantity.IsTextEditable = false;
@@ -113,23 +113,23 @@ namespace SyvaDex
             var _selectedLine = lineBook as LineBookItem;
             if (_selectedLine != null)
             {
-                NorenStores.bluCreateSublineViewModel.Clear(true);
+                NorenStores.bluCreateSublineViewModel.ResetorderEntryNew(true);
                 // Modify takes precedence over slicing when both flags are true; both paths pass
                 // the buy side taken from the line.
                 if (isModify == true)
                 {
                     bool isBuy = MilaBex.UFT_Convertor.IsBuyTransaction(_selectedLine.TransType, true);
-                    NorenStores.bluCreateSublineViewModel.SetData(_selectedLine, isBuy, false);
+                    NorenStores.bluCreateSublineViewModel.modifyLineItem(_selectedLine, isBuy, false);
                 }
                 else if (isSliced == true)
                 {
                     bool isBuy = MilaBex.UFT_Convertor.IsBuyTransaction(_selectedLine.TransType, true);
-                    NorenStores.bluCreateSublineViewModel.SetData(_selectedLine, isBuy, isSliced);
+                    NorenStores.bluCreateSublineViewModel.modifyLineItem(_selectedLine, isBuy, isSliced);
                 }
                 else
                 {
                     // A new line passes only the margin flag and no buy side.
-                    NorenStores.bluCreateSublineViewModel.SetData(_selectedLine, isrmslMargin);
+                    NorenStores.bluCreateSublineViewModel.setValue(_selectedLine, isrmslMargin);
                 }
             }
 

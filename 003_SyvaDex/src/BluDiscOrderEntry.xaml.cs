@@ -6,7 +6,7 @@ namespace SyvaDex
 {
     public sealed partial class BluDiscOrderEntry : UserControl
     {
-        public OrderEntryWindow _parentWindow = NorenStores.MainContext.OrderWindow;
+        public OrderEntryWindow _parentWindow = NorenStores.NorenWindows.orderEntryWindow;
 
         public BluDiscOrderEntry(MilaBex.NorenConstants.TransType transType)
         {

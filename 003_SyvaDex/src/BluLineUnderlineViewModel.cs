@@ -6,7 +6,7 @@ namespace SyvaDex
     /// View model of the BLU line underline window. In option-underline mode only option lines
     /// (call or put) can be underlined.
     /// </summary>
-    public sealed class BluLineUnderlineViewModel : BaseWinViewModel
+    public sealed partial class BluLineUnderlineViewModel : BaseWinViewModel
     {
         public bool CanUnderline(LineBookItem line)
         {

@@ -38,7 +38,7 @@ namespace SyvaDex
         {
             EnabledExch = new List<string>();
             EnabledExch.Add(NorenConstants.EnabledExchangesAll);
-            EnabledExch.AddRange(NorenStores.userData.ExchangeList);
+            EnabledExch.AddRange(NorenStores.userData.UserExchSegs);
 
             OrderDurations = new List<string>();
             OrderDurations.Add(NorenConstants.OrderDurationDAY);
@@ -215,7 +215,7 @@ namespace SyvaDex
                     OnPropertyChanged("Qty");
                     if (!IsFromLineBook)
                     {
-                        QtyLabel = NorenStores.bluStore.GetQuantityPostfix(CurrentScrip?.UnitText);
+                        QtyLabel = NorenStores.settingsStore.scripUnitText(CurrentScrip?.UnitText);
                     }
 
                     else
@@ -223,7 +223,7 @@ namespace SyvaDex
                         // On line fills, the label shows the remaining quantity: available minus
                         // entered. For example, 500 available with 200 entered shows the postfix
                         // followed by 300.
-                        QtyLabel = NorenStores.bluStore.GetQuantityPostfix(CurrentScrip?.UnitText) + (AvailableQty - MilaBex.UFT_Convertor.GetLongValue(_qty));
+                        QtyLabel = NorenStores.settingsStore.scripUnitText(CurrentScrip?.UnitText) + (AvailableQty - MilaBex.UFT_Convertor.GetLongValue(_qty));
                     }
                 }
                 catch { }
@@ -312,7 +312,7 @@ namespace SyvaDex
         {
             get
             {
-                return NorenStores.userData.GetBuySellTransTypes(string.Empty);
+                return NorenStores.userData.GetTransTypes(string.Empty);
             }
         }
 
@@ -395,7 +395,7 @@ namespace SyvaDex
                     // then resets the selected type, the duration, the user and the account code
                     // to their first or default values. Anything set before this is overwritten,
                     // which is why the row loaders set those fields after Exchange.
-                    OrderTypes = new ObservableCollection<string>(NorenStores.userData.GetPlaceOrderTypes(UFTConstants.OrderMode.Regular, _exchange, string.Empty));
+                    OrderTypes = new ObservableCollection<string>(NorenStores.userData.GetOrderTypes(UFTConstants.OrderMode.Regular, _exchange, string.Empty));
 
                     if (OrderTypes.Count > 0)
                     {
@@ -544,11 +544,11 @@ namespace SyvaDex
         {
             BasketOrderParams omsParams;
             ScripData scrip = null;
-            scrip = researchWin.ManualFillOrderEntryContainer.GetCurrentScrip()?.ScripInfo;
+            scrip = researchWin.scripSearchBox.GetSelectedItem()?.ScripInfo;
             if (scrip == null) return; 
             if (Validation())
             {
-                MarketWatchItem mwScripInfo = researchWin.ManualFillOrderEntryContainer.GetCurrentScrip();
+                MarketWatchItem mwScripInfo = researchWin.scripSearchBox.GetSelectedItem();
                 omsParams = new OmsProtos.BasketOrderParams();
                 // The no-worse-than-order price check only applies when the basket order carried a
                 // price. Market, stop-loss and MIT-market orders have no price to compare against.
@@ -590,7 +590,7 @@ namespace SyvaDex
                 // attached. If none is found, the field is reset rather than sent empty.
                 if (IsCli)
                 {
-                    omsParams.CpCode = NorenStores.entityStore.GetBlockedPRO(Exchange, omsParams.AcctId);
+                    omsParams.CpCode = NorenStores.entityStore.GetDealer(Exchange, omsParams.AcctId);
                     if (string.IsNullOrEmpty(omsParams.CpCode))
                         omsParams.ResetCpCode();
                 }
@@ -601,7 +601,7 @@ namespace SyvaDex
                 omsParams.ExchSeg = Exchange;
                 // The basket path takes its quantity from the editor control. The line path
                 // converts the Qty text through GetActualQty with the scrip.
-                omsParams.QtyToFill = researchWin.ManualFillEnterQtyEditor.GetQuantityValue();
+                omsParams.QtyToFill = researchWin.ManualFillEnterQtyEditor.GetQtyValue();
                 if (!string.IsNullOrEmpty(Price))
                 {
                     // PriceToFill comes from a conversion that uses the scrip. FillAvgPrice and
@@ -631,7 +631,7 @@ namespace SyvaDex
                 }
                 // The request is sent and the window closes or resets at once. The result arrives
                 // later through the response callback passed in here.
-                NorenBluApi.BluOrdBroker.BluManualFillBasket(NorenStores.NorenBlu_Handler.OnPlaceBasketOrderResponse, omsParams);
+                NorenBluApi.BluOrdBroker.BluManualFillBasket(NorenStores.NorenBlu_Handler.FHandle_Blu_CreateModifyBlueLog_Action_Accepted, omsParams);
                 NorenStores.bluStore.SetQtyPriceForNextOrder($"{NorenConstants.BasketOrderIDColon}{SelectedBluItem.BasketOrdId}", true);
                 CloseOrderEntryWin();
             }
@@ -659,10 +659,10 @@ namespace SyvaDex
            Exchange = string.Empty;
             SelectedBluItem = null;
             SelectedLineItem = null;
-            AccountId = researchWin.blubookcontrol.GetSelectedOrdAccId();
+            AccountId = researchWin.clientSearchBox.__getSelectedViewId();
             // If the book selection has no account, the first available blocked PRO is used, but
             // only when PROs have been fetched.
-            if (string.IsNullOrEmpty(AccountId) && NorenStores.entityStore != null && NorenStores.entityStore.FetchedPROs().Count > 0)
+            if (string.IsNullOrEmpty(AccountId) && NorenStores.entityStore != null && NorenStores.entityStore.GetUnsubscribedClients().Count > 0)
             {
                 AccountId = NorenStores.entityStore.FillBlockedPROs();
             }
@@ -725,7 +725,7 @@ namespace SyvaDex
             if (SelectedBluRow.CustFirm == MilaBex.NorenConstants.CustomerType.Customer.ToString())
             {
                 IsCli = true;
-                researchWin.blubookcontrol.GetSelectedOrdAccIdAmongCli(SelectedBluRow.AccId);
+                researchWin.clientSearchBox.SetAccount(SelectedBluRow.AccId, false, string.Empty);
             }
             else
             {
@@ -749,9 +749,9 @@ namespace SyvaDex
 
                         if (researchWin != null)
                         {
-                            researchWin.blubookcontrol.GetSelectedOrdAccIdAmongCli(string.Empty);
+                            researchWin.clientSearchBox.SetAccount(string.Empty, false, string.Empty);
                             researchWin.ManualFillOrderEntryContainer.DisableExchangeContainerWhenOptionsOrFutures(false);
-                            researchWin.ManualFillOrderEntryContainer.UpdateMarketWatchScripToOrderEntry(Exchange, Token, false);
+                            researchWin.scripSearchBox.SetScrip(Exchange, Token, false);
                         }
                         // The window title is built from whichever item is active. If the flag and
                         // the selected item don't match, a null dereference follows.
@@ -775,9 +775,9 @@ namespace SyvaDex
 
                         if (researchWin != null)
                         {
-                            researchWin.blubookcontrol.GetSelectedOrdAccIdAmongCli(string.Empty);
+                            researchWin.clientSearchBox.SetAccount(string.Empty, false, string.Empty);
                             researchWin.ManualFillOrderEntryContainer.DisableExchangeContainerWhenOptionsOrFutures(false);
-                            researchWin.ManualFillOrderEntryContainer.UpdateMarketWatchScripToOrderEntry(Exchange, Token, false);
+                            researchWin.scripSearchBox.SetScrip(Exchange, Token, false);
                         }
                         if (IsFromLineBook)
                         {
@@ -814,7 +814,7 @@ namespace SyvaDex
             // This repeats the same subtraction and stores it as both BluQty and the local qty.
             BluQty = qty = SelectedLineRow.Qtytofill - SelectedLineRow.AllocatedQty;
             AvailableQty = qty;
-            string str = NorenStores.bluStore.GetQuantityPostfix(CurrentScrip?.UnitText);
+            string str = NorenStores.settingsStore.scripUnitText(CurrentScrip?.UnitText);
             // The remaining label is computed from the editor's current text, not from Qty. The
             // editor may still hold its earlier value at this point.
             qty = AvailableQty - MilaBex.UFT_Convertor.GetLongValue(researchWin.ManualFillEnterQtyEditor.Text);
@@ -839,7 +839,7 @@ namespace SyvaDex
             if (SelectedLineRow.CustFirm == MilaBex.NorenConstants.CustomerType.Customer.ToString())
             {
                 IsCli = true;
-                researchWin.blubookcontrol.GetSelectedOrdAccIdAmongCli(SelectedLineRow.AccId);
+                researchWin.clientSearchBox.SetAccount(SelectedLineRow.AccId, false, string.Empty);
             }
             else
             {
@@ -856,8 +856,8 @@ namespace SyvaDex
             CurrentScrip = Scrip;
             if (CurrentScrip != null && CurrentScrip.ScripInfo != null)
             {
-                this.researchWin.ManualFillEnterQtyEditor.SetQuantityFromScrip(CurrentScrip.ScripInfo);
-                this.researchWin.txt_Price.SetPriceFromScrip(CurrentScrip.ScripInfo);
+                this.researchWin.ManualFillEnterQtyEditor.SetScripInfo(CurrentScrip.ScripInfo);
+                this.researchWin.txt_Price.SetScripInfo(CurrentScrip.ScripInfo);
                 Token = Scrip.Token;
                 // If both circuit limits are 0, they are treated as not loaded, and a refresh of
                 // the circuit and tick limits is requested.
@@ -868,8 +868,8 @@ namespace SyvaDex
             }
             else
             {
-                this.researchWin.ManualFillEnterQtyEditor.SetQuantityFromScrip(null);
-                this.researchWin.txt_Price.SetPriceFromScrip(null);
+                this.researchWin.ManualFillEnterQtyEditor.SetScripInfo(null);
+                this.researchWin.txt_Price.SetScripInfo(null);
                 researchWin.ManualFillEnterQtyEditor.Focus();
                 Token = string.Empty;
             }
@@ -879,7 +879,7 @@ namespace SyvaDex
         {
             BasketOrderParams omsParams;
             ScripData scrip = null;
-            MarketWatchItem mwItem = researchWin.ManualFillOrderEntryContainer.GetCurrentScrip();
+            MarketWatchItem mwItem = researchWin.scripSearchBox.GetSelectedItem();
             if (mwItem != null)
             {
                 scrip = mwItem.ScripInfo;
@@ -903,7 +903,7 @@ namespace SyvaDex
                     omsParams.ExchSeg = Exchange;
                     if(IsCli)
                     {
-                        omsParams.CpCode = NorenStores.entityStore.GetBlockedPRO(Exchange, omsParams.AcctId);
+                        omsParams.CpCode = NorenStores.entityStore.GetDealer(Exchange, omsParams.AcctId);
                         if (string.IsNullOrEmpty(omsParams.CpCode))
                             omsParams.ResetCpCode();
                     }
@@ -929,7 +929,7 @@ namespace SyvaDex
                     {
                         omsParams.Segment = scrip.Segment;
                     }
-                    NorenBluApi.BluOrdBroker.BluManualFillBasketLine(NorenStores.NorenBlu_Handler.OnPlaceBasketLineOrderResponse, omsParams);
+                    NorenBluApi.BluOrdBroker.BluManualFillBasketLine(NorenStores.NorenBlu_Handler.FHandle_Blu_CreateLine_Action_Accepted, omsParams);
                     NorenStores.bluStore.SetQtyPriceForNextOrder($"{NorenConstants.BasketOrderIDColon}{omsParams.BasketOrderId.ToString()}{NorenConstants.LineOrderIDColon}{omsParams.LineOrderId.ToString()}", false);
                     CloseOrderEntryWin();
                 }
@@ -943,7 +943,7 @@ namespace SyvaDex
             MarketWatchItem instrument = null;
             // These checks run in order and stop at the first failure. The IsPROBlocking and
             // IsItemSelected branches return false without showing a message here.
-            if (IsCli && !researchWin.blubookcontrol.IsPROBlocking(researchWin))
+            if (IsCli && !researchWin.clientSearchBox.ValidateSelection(researchWin))
             {
                 return false;
             }
@@ -952,7 +952,7 @@ namespace SyvaDex
                 UFT_Helper.ShowMessageBox(researchWin, NorenConstants.Error, NorenConstants.PROAccountIdCanNotBeEmpty, MilaBex.NorenConstants.IconType.Error);
                 return false;
             }
-            else if (!(researchWin.ManualFillOrderEntryContainer.IsItemSelected(researchWin, NorenConstants.SelectedItem)))
+            else if (!(researchWin.scripSearchBox.Validate(researchWin, NorenConstants.SelectedItem)))
             {
                 return false;
             }
@@ -972,7 +972,7 @@ namespace SyvaDex
                 UFT_Helper.ShowMessageBox(researchWin, $"{NorenConstants.Error}!", NorenConstants.OEWin_OrderTypeEmptyError, MilaBex.NorenConstants.IconType.Error);
                 return false;
             }
-            instrument = researchWin.ManualFillOrderEntryContainer.GetCurrentScrip();
+            instrument = researchWin.scripSearchBox.GetSelectedItem();
             scrip = instrument?.ScripInfo;
             // Every order type other than Market, Spread and Stoploss counts as limit-like for the
             // circuit check.
@@ -994,7 +994,7 @@ namespace SyvaDex
                     UFT_Helper.ShowMessageBox(researchWin, NorenConstants.Error, NorenConstants.OEWin_LimitPriceNullOrZeroError, MilaBex.NorenConstants.IconType.Error);
                     return false;
                 }
-                else if (SelectedOrderType == NorenConstants.Spread || isLimitPriceType && !DataValidator.ValidatePricewithCircuitTsLimits(researchWin.txt_Price.Text, CurrentScrip, researchWin.txt_Price, null, "Price"))
+                else if (SelectedOrderType == NorenConstants.Spread || isLimitPriceType && !DataValidator.ValidatePrice(researchWin.txt_Price.Text, CurrentScrip, researchWin.txt_Price, null, "Price"))
                 {
                     return false;
                 }
@@ -1062,7 +1062,7 @@ namespace SyvaDex
             // For line fills the circuit check runs for limit-like types and for Spread alike.
             if (isLimitPriceType || SelectedOrderType == NorenConstants.Spread)
             {
-                if (!DataValidator.ValidatePricewithCircuitTsLimits(researchWin.txt_Price.Text, SelectedLineItem.ScripInfo, researchWin.txt_Price, null, "Price"))
+                if (!DataValidator.ValidatePrice(researchWin.txt_Price.Text, SelectedLineItem.ScripInfo, researchWin.txt_Price, null, "Price"))
                 {
                     return false;
                 }
@@ -1076,7 +1076,7 @@ namespace SyvaDex
         {
             // The configuration flag decides whether focus returns to the price box or the
             // quantity box. The price text is cleared either way.
-            UTF_EditBox textBox = NorenStores.settingsStore.UpdateBluConfiguration(UFTConstants.ModifyFileFooter, true) ? researchWin.txt_Price : researchWin.ManualFillEnterQtyEditor;
+            UTF_EditBox textBox = NorenStores.settingsStore.GetValue(UFTConstants.ModifyFileFooter, true) ? researchWin.txt_Price : researchWin.ManualFillEnterQtyEditor;
             System.Windows.Input.FocusManager.SetFocusedElement(researchWin, textBox);
             System.Windows.Input.Keyboard.Focus(textBox);
             researchWin.txt_Price.Text = string.Empty;

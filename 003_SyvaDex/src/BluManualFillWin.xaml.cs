@@ -39,7 +39,7 @@ namespace SyvaDex
             }
             // The shared view model is pointed at this window on each construction, so it always
             // drives the most recently created window.
-            NorenStores.bluManualFillViewModel.SetWindow(this);
+            NorenStores.bluManualFillViewModel.UpdateOrderEntryWin(this);
             vm = NorenStores.bluManualFillViewModel;
             DataContext = vm;
             txtSearch.Focus();
@@ -71,7 +71,7 @@ namespace SyvaDex
             base.OnShowWindow(args);
             // The reset runs before the argument check, so the form is reset even when the window
             // is opened with no arguments.
-            NorenStores.bluManualFillViewModel.ifl();
+            NorenStores.bluManualFillViewModel.SetDefaultValues();
             if (args == null || (args != null && args.Length == 0))
             {
                 return;
@@ -82,11 +82,11 @@ namespace SyvaDex
             object arg0 = args[0];
             if (arg0 is UFT_Stores.BluBookItem bluBookItem)
             {
-                vm.ifi(bluBookItem);
+                vm.SetValuesFromSelectedBluRow(bluBookItem);
             }
             else if (arg0 is UFT_Stores.LineBookItem lineBookItem)
             {
-                vm.ifi(lineBookItem);
+                vm.SetValuesFromSelectedLineRow(lineBookItem);
             }
             
         }

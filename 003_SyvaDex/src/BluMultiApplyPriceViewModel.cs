@@ -579,7 +579,7 @@ namespace SyvaDex
             // circuit limits in the scrip's price format.
             if (priceFillValidation || bluBookItem.PriceType == NorenConstants.OmsPriceTypes.SL_LMT || bluBookItem.PriceTofill != 0)
             {
-                if (!DataValidator.mno(bluBookItem.PriceTofill.ToString(), bluBookItem.ScripInfo, null, null, UFTConstants.abho))
+                if (!DataValidator.ValidatePrice(bluBookItem.PriceTofill.ToString(), bluBookItem.ScripInfo, null, null, UFTConstants.abho))
                 {
                     string format = PriceConvertor.GetPriceFormat(bluBookItem.ScripInfo.ScripInfo);
                     string range = $"{UFTConstants.CurrencySymbol}{bluBookItem.ScripInfo.Lower_Circuit.ToString(format)} and {UFTConstants.CurrencySymbol}{bluBookItem.ScripInfo.Upper_Circuit.ToString(format)}";

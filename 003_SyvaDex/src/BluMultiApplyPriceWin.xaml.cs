@@ -20,7 +20,7 @@ namespace SyvaDex
             {
                 NorenStores.bluMultiApplyPriceViewModel = new BluMultiApplyPriceViewModel();
             }
-            NorenStores.bluMultiApplyPriceViewModel.CustomisePopup(this);
+            NorenStores.bluMultiApplyPriceViewModel.SetWindow(this);
             this.DataContext = NorenStores.bluMultiApplyPriceViewModel;
 
             LayoutManager.Register("BluMultiApplyPriceWin_Bid", Table_Bid);
@@ -31,7 +31,7 @@ namespace SyvaDex
 
         private void Combo_PriceType_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            NorenStores.bluMultiApplyPriceViewModel.OnPriceTypeChanged();
+            NorenStores.bluMultiApplyPriceViewModel.UpdatePriceLabel();
         }
 
         public override void OnShowWindow(object[] aParams)
@@ -44,24 +44,24 @@ namespace SyvaDex
 
             List<UFT_Stores.BluBookItem> aItems = aParams[0] as List<UFT_Stores.BluBookItem>;
 
-            NorenStores.bluMultiApplyPriceViewModel.AddRemoveBluSeries(true);
+            NorenStores.bluMultiApplyPriceViewModel.Initialize(true);
             foreach (UFT_Stores.BluBookItem aBookItem in aItems)
             {
-                NorenStores.bluMultiApplyPriceViewModel.AddRemoveBluSeries(aBookItem);
+                NorenStores.bluMultiApplyPriceViewModel.AddBluItem(aBookItem);
             }
 
 
-            NorenStores.bluMultiApplyPriceViewModel.AddRemoveBluSeries();
+            NorenStores.bluMultiApplyPriceViewModel.ChangeView();
         }
 
         public override void WindowClosing()
         {
             base.WindowClosing();
 
-            // Saved as the price type and percentage joined by '~', so whatever reads this key
-            // must split on that character.
-            string aWriteFormat = NorenStores.bluMultiApplyPriceViewModel.SelectedPriceType + "~" + NorenStores.bluMultiApplyPriceViewModel.Percentage.ToString();
-            NorenStores.AppData.Write(UFTConstants.MULTI_APPLY_PRICE_WIN_WRITE, aWriteFormat, string.Empty);
+            // Saved as the price type and percentage joined by '|', the form PersistBookFilteringData
+            // reads back.
+            string aWriteFormat = NorenStores.bluMultiApplyPriceViewModel.SelectedPriceType + "|" + NorenStores.bluMultiApplyPriceViewModel.Percentage.ToString();
+            NorenStores.settingsStore.SetValue(UFTConstants.abem, aWriteFormat, string.Empty);
         }
     }
 }

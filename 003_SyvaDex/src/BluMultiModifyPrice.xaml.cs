@@ -14,7 +14,7 @@ namespace SyvaDex
             // The view model is created only on the first window and then shared, so later windows
             // reuse the same instance and rebind it here.
             _ = NorenStores.bluMultiModifyPriceViewModel ??= new BluMultiModifyPriceViewModel();
-            NorenStores.bluMultiModifyPriceViewModel.Init(this);
+            NorenStores.bluMultiModifyPriceViewModel.SetWIndow(this);
             DataContext = NorenStores.bluMultiModifyPriceViewModel;
             LayoutManager.Register("R006", PositionGrid);
             LayoutManager.Register("R005", BluGrid);
@@ -28,17 +28,17 @@ namespace SyvaDex
 
             if (p[0] is List<BluBookItem> bluBookOrders)
             {
-                // ProdOrder records which book the orders came from. The instrument is taken from
-                // the first order, so an empty list throws here.
-                NorenStores.bluMultiModifyPriceViewModel.ProdOrder = true;
-                NorenStores.bluMultiModifyPriceViewModel.Init(bluBookOrders[0].ScripInfo);
-                foreach (BluBookItem b in bluBookOrders) NorenStores.bluMultiModifyPriceViewModel.Add(b);
+                // setIsModifyBluBook records which book the orders came from. The instrument is taken
+                // from the first order, so an empty list throws here.
+                NorenStores.bluMultiModifyPriceViewModel.setIsModifyBluBook(true);
+                NorenStores.bluMultiModifyPriceViewModel.setCurrwntScrip(bluBookOrders[0].ScripInfo);
+                foreach (BluBookItem b in bluBookOrders) NorenStores.bluMultiModifyPriceViewModel.modifyBluBookItemBluValidated(b);
             }
             else if (p[0] is List<LineBookItem?> lienBookOrders)
             {
-                NorenStores.bluMultiModifyPriceViewModel.ProdOrder = false;
-                NorenStores.bluMultiModifyPriceViewModel.Init(lienBookOrders[0]?.ScripInfo);
-                foreach (LineBookItem? b in lienBookOrders) if (b != null) NorenStores.bluMultiModifyPriceViewModel.Add(b);
+                NorenStores.bluMultiModifyPriceViewModel.setIsModifyBluBook(false);
+                NorenStores.bluMultiModifyPriceViewModel.setCurrwntScrip(lienBookOrders[0]?.ScripInfo);
+                foreach (LineBookItem? b in lienBookOrders) if (b != null) NorenStores.bluMultiModifyPriceViewModel.modifyLineBookItemBluValidated(b);
             }
 
             // Both logical and keyboard focus are set so typing replaces the selected buy price.

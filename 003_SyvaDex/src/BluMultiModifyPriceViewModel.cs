@@ -731,7 +731,7 @@ namespace SyvaDex
 
             // Looked up once before the branches. When the block is not found, the prices copied
             // onto the line (BluSoftPrice, BluPrice) are used instead.
-            BluBookItem bluitem = UpdateQueues.GetBluBookItem(item.BasketOrdId);
+            BluBookItem bluitem = NorenStores.bluStore.GetBluBkLines(item.BasketOrdId);
 
             if (string.IsNullOrEmpty(Price) && string.IsNullOrEmpty(SoftLimitPrice))
             {
@@ -862,7 +862,7 @@ namespace SyvaDex
                     // An empty sub-line id fetches the parent line of this sub-line. Its soft
                     // limit or price bounds the sub-line's new limit in the same buy and sell
                     // directions.
-                    LineBookItem lineitem = UpdateQueues.GetLineBookItem(item.BasketOrdId, item.LineOrdId, string.Empty);
+                    LineBookItem lineitem = NorenStores.bluStore.GetBluBkLine(item.BasketOrdId, item.LineOrdId, string.Empty);
 
                     if (lineitem != null)
                     {
@@ -1014,8 +1014,8 @@ namespace SyvaDex
             CurrentScrip = scip;
             if (CurrentScrip != null && CurrentScrip.ScripInfo != null)
             {
-                _window.txtPrice.setScripData(CurrentScrip.ScripInfo);
-                _window.softLimitPrice.setScripData(CurrentScrip.ScripInfo);
+                _window.txtPrice.SetScripInfo(CurrentScrip.ScripInfo);
+                _window.softLimitPrice.SetScripInfo(CurrentScrip.ScripInfo);
 
                 // Order matters. Any exchange other than NFO first turns option mode off, then
                 // "XX" turns it on. An NFO scrip with another option type leaves the current
@@ -1035,8 +1035,8 @@ namespace SyvaDex
             }
             else
             {
-                _window.txtPrice.setScripData(null);
-                _window.softLimitPrice.setScripData(null);
+                _window.txtPrice.SetScripInfo(null);
+                _window.softLimitPrice.SetScripInfo(null);
             }
         }
 

@@ -334,7 +334,7 @@ namespace SyvaDex
             view.Close();
             // Assumes the upload window was attached through SetBluUploadWindow; otherwise bluwin
             // is null here.
-            bluwin.bluItemsGrid.Focus();
+            bluwin.dgBasket.Focus();
         }
         /// <summary>
         /// Works the same way as UpdateBluMultiplierFactor but for basket rows: it checks
@@ -380,7 +380,7 @@ namespace SyvaDex
             view.Close();
             // Assumes the basket window was attached through SetBasketOrderWindow; otherwise
             // basketwin is null here.
-            basketwin.basketItemsGrid.Focus();
+            basketwin.grdBasket.Focus();
         }
         /// <summary>
         /// The scope flags are checked in a fixed order, all rows first, then selected rows, then
@@ -390,7 +390,7 @@ namespace SyvaDex
         {
             if (string.IsNullOrEmpty(MultiplierFactor))
             {
-                UFT_Helper.ShowMessageWindow(view, Resource.MultiLot_Up_addMultiplier, Resource.Empty_Multiplier_Factor, NorenConstants.MessageType.Error);
+                UFT_Helper.ShowMessageBox(view, Resource.MultiLot_Up_addMultiplier, Resource.Empty_Multiplier_Factor, NorenConstants.IconType.Error);
             }
             else if (IsAllCheck)
             {
@@ -413,7 +413,7 @@ namespace SyvaDex
                     // The account is taken only from the first selected row; any other selected
                     // rows do not affect which account is used.
                     var selectedBluItem = SelectedBluItems != null && SelectedBluItems.Count > 0 ? SelectedBluItems[0] : null;
-                    var BluItem = selectedBluItem != null ? (from item in BluItems where item.CheckState == true where item.AccountId == selectedBluItem.AccountId select item).ToObservableCollection() : null;
+                    var BluItem = selectedBluItem != null ? new ObservableCollection<MultiLU_ItemData>(from item in BluItems where item.CheckState == true where item.AccountId == selectedBluItem.AccountId select item) : null;
 
                     // The message appears only when nothing is selected. When the account has no
                     // checked rows, the collection is empty, so nothing changes but the window
@@ -423,20 +423,20 @@ namespace SyvaDex
                         UpdateBluMultiplierFactor(BluItem);
                     }
                     else
-                        UFT_Helper.ShowMessageWindow(view, Resource.MultiLot_Up_addMultiplier, Resource.Please_Select_Records, NorenConstants.MessageType.Error);
+                        UFT_Helper.ShowMessageBox(view, Resource.MultiLot_Up_addMultiplier, Resource.Please_Select_Records, NorenConstants.IconType.Error);
 
                 }
                 else
                 {
                     var selectedBasketItem = SelectedBasketItems != null && SelectedBasketItems.Count > 0 ? SelectedBasketItems[0] : null;
-                    var BasketItem = selectedBasketItem != null ? (from item in NormalBasketItems where item.CheckState == true where item.AccountId == selectedBasketItem.AccountId select item).ToObservableCollection() : null;
+                    var BasketItem = selectedBasketItem != null ? new ObservableCollection<BasketItemData>(from item in NormalBasketItems where item.CheckState == true where item.AccountId == selectedBasketItem.AccountId select item) : null;
 
                     if (BasketItem != null)
                     {
                         UpdateBasketMultiplierFactor(BasketItem);
                     }
                     else
-                        UFT_Helper.ShowMessageWindow(view, Resource.MultiLot_Up_addMultiplier, Resource.Please_Select_Records, NorenConstants.MessageType.Error);
+                        UFT_Helper.ShowMessageBox(view, Resource.MultiLot_Up_addMultiplier, Resource.Please_Select_Records, NorenConstants.IconType.Error);
                 }
             }
 

@@ -78,7 +78,7 @@ namespace SyvaDex
             {
                 tooltip = UFTConstants.uOptionVisible;
             }
-            NorenStores.NorenConfigSettingsObj.SetStringData(UFTConstants.BlueMultiFactorConv, tooltip, UFTConstants.uOptionVisible);
+            NorenStores.settingsStore.SetValue(UFTConstants.BlueMultiFactorConv, tooltip, UFTConstants.uOptionVisible);
         }
     }
 }

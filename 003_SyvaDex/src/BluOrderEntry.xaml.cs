@@ -12,7 +12,7 @@ namespace SyvaDex
         /// Bound once, when the field is initialised, to whatever entry window the store holds at
         /// that moment.
         /// </summary>
-        public OrderEntryWindow _parent = NorenStores.OrderEntryStore.EntryWindow;
+        public OrderEntryWindow _parent = NorenStores.NorenWindows.orderEntryWindow;
 
         public BluOrderEntry()
         {

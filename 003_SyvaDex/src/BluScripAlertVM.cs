@@ -973,7 +973,7 @@ namespace SyvaDex
             if (Items.LineOrdId == 0)
             {
                 var bluBookItem = new BluBookItem();
-                bluBookItem = NorenStores.BluBookStore.GetBluBookByID(Items.BasketOrdId.ToString());
+                bluBookItem = NorenStores.bluStore.GetBluBkLines(Items.BasketOrdId.ToString());
                 checkPrice = Items.AlertValue1;
                 // If the order is no longer in the book, nothing is added to the selection lists.
                 // The rest of the form is still filled from the alert.
@@ -989,7 +989,7 @@ namespace SyvaDex
                 // A SubLineOrdId of 0 is passed as an empty string, so the lookup treats the alert
                 // as having no sub-line. For example, ids 0 and 5 become "" and "5".
                 var subLineOrdId = Items.SubLineOrdId == 0 ? string.Empty : Items.SubLineOrdId.ToString();
-                lineBookItem = NorenStores.BluBookStore.GetLineBookItem(Items.BasketOrdId.ToString(), Items.LineOrdId.ToString(), subLineOrdId);
+                lineBookItem = NorenStores.bluStore.GetBluBkLine(Items.BasketOrdId.ToString(), Items.LineOrdId.ToString(), subLineOrdId);
                 checkPrice = Items.AlertValue1;
                 if (lineBookItem != null)
                 {
@@ -1059,6 +1059,28 @@ namespace SyvaDex
                     itemBytes.SubLineOrderId = UFT_Convertor.GetLongValue(lineBookItem.SubLineOrdId);
                 }
                 callBackUpFunction(itemBytes, null, lineBookItem, lineBookItem.TradSym);
+            }
+        }
+
+        /// <summary>
+        /// Takes the alert values from the form (the CMP box holds value 1 for quantity alerts)
+        /// and sends the alert: a new one is placed, an edited one is modified under its OiId.
+        /// The trading symbol goes with the request as its tag.
+        /// </summary>
+        private void callBackUpFunction(OmsProtos.BluAlert alert, BluBookItem? basketItem, LineBookItem? lineBookItem, string tradingSymbol)
+        {
+            alert.AlertValue1 = UFT_Convertor.GetDoubleValue(IsQtyField ? ScripAlert!.tbx_CurrentCMP.Text : ScripAlert!.tbxValue1.Text);
+            alert.AlertValue2 = UFT_Convertor.GetDoubleValue(ScripAlert!.tbxValue2.Text);
+            alert.AlertValue3 = UFT_Convertor.GetDoubleValue(ScripAlert!.tbxValue3.Text);
+            alert.AlertValue4 = UFT_Convertor.GetDoubleValue(ScripAlert!.tbxValue4.Text);
+            if (IsModify)
+            {
+                alert.OiId = Oi_id;
+                NorenBluApi.BluReqBroker.SendModifyBluAlert(tradingSymbol, alert, processOrderResponse);
+            }
+            else
+            {
+                NorenBluApi.BluReqBroker.BluSendAlertReq(tradingSymbol, alert, processPlaceOrderResp);
             }
         }
         /// <summary>
@@ -1330,11 +1352,11 @@ namespace SyvaDex
                     {
                         // A basket item has no primary protection price, so null is passed where a
                         // line item passes its own.
-                        return NorenStores.OrderBookStore.OperatorSwitch(bluBookItem.SoftLimitPrice, null, bluBookItem.PriceTofill, bluBookItem.TransType, bluBookItem.PriceType, true);
+                        return NorenStores.bluAlertStore.GetBluAlertValue(bluBookItem.SoftLimitPrice, null, bluBookItem.PriceTofill, bluBookItem.TransType, bluBookItem.PriceType, true);
                     }
                     else if (lineBookItem != null)
                     {
-                        return NorenStores.OrderBookStore.OperatorSwitch(lineBookItem.SoftLimitPrice, lineBookItem.PrimaryProtectionPrice, lineBookItem.PriceTofill, lineBookItem.TransType, lineBookItem.PriceType, true);
+                        return NorenStores.bluAlertStore.GetBluAlertValue(lineBookItem.SoftLimitPrice, lineBookItem.PrimaryProtectionPrice, lineBookItem.PriceTofill, lineBookItem.TransType, lineBookItem.PriceType, true);
                     }
                     break;
                 case "UpdationAlert":

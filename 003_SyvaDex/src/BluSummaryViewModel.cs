@@ -103,8 +103,8 @@ namespace SyvaDex
             CurrencyList = new ObservableCollection<string>() { CONST.SYMBOL_USD, CONST.SYMBOL_EURO };
             // The stored currency and rate are read here, and SummaryDisposeClean writes them
             // back. Setting SelectedCurrency also fixes whether the conversion fields are shown.
-            SelectedCurrency = NorenStores.user_prf.UpdSetPrf(UFTConstants.strPriceConvCurr, CONST.SYMBOL_USD);
-            PriceConvVal = NorenStores.user_prf.UpdSetPrf(UFTConstants.strPriceConvVal, "88.9200");
+            SelectedCurrency = NorenStores.settingsStore.GetValue(UFTConstants.strPriceConvCurr, CONST.SYMBOL_USD);
+            PriceConvVal = NorenStores.settingsStore.GetValue(UFTConstants.strPriceConvVal, "88.9200");
             #endregion 
         }
         #endregion 
@@ -966,8 +966,8 @@ namespace SyvaDex
         /// </summary>
         public void SummaryDisposeClean()
         {
-            NorenStores.user_prf.UpdSetPrf(UFTConstants.strPriceConvCurr, SelectedCurrency, CONST.SYMBOL_USD);
-            NorenStores.user_prf.UpdSetPrf(UFTConstants.strPriceConvVal, PriceConvVal, "88.9200");
+            NorenStores.settingsStore.SetValue(UFTConstants.strPriceConvCurr, SelectedCurrency, CONST.SYMBOL_USD);
+            NorenStores.settingsStore.SetValue(UFTConstants.strPriceConvVal, PriceConvVal, "88.9200");
         }
         /// <summary>
         /// Fills the panel from one BluBookItem. The values are taken as the item reports them,
@@ -1040,7 +1040,7 @@ namespace SyvaDex
 
 
             // The percentage here uses the line quantities, not lTradeQty and lTotalQty.
-            CompPerc = NorenStores.utl_cal.CalculateOrderPercCompleted(lLineTradeQty, lLineTotalQty, okdec);
+            CompPerc = NorenStores.bluStore.GetPercentageValue(lLineTradeQty, lLineTotalQty, okdec);
 
             // Example: a traded amount of 1000 over 40 filled gives 25.0000 under F4. A zero
             // quantity shows the marker instead of dividing by zero.
@@ -1159,7 +1159,7 @@ namespace SyvaDex
                 }
 
                 // The percentage uses the filled and total quantities gathered above.
-                CompPerc = NorenStores.utl_cal.CalculateOrderPercCompleted(lTradeQty, lTotalQty, okdec);
+                CompPerc = NorenStores.bluStore.GetPercentageValue(lTradeQty, lTotalQty, okdec);
 
                 // Mixed scrips show the marker for every price and traded amount. Totals by value
                 // are still formatted.
@@ -1359,7 +1359,7 @@ namespace SyvaDex
 
                 // Here the percentage is taken from the plain fill and total quantities. The
                 // LineOrdItems overload uses the line quantities instead.
-                CompPerc = NorenStores.utl_cal.CalculateOrderPercCompleted(this.lTradeQty, this.lTotalQty, okdec);
+                CompPerc = NorenStores.bluStore.GetPercentageValue(this.lTradeQty, this.lTotalQty, okdec);
 
                 // With mixed scrips an average price has no meaning, so the marker is shown. With
                 // a zero filled quantity the marker is shown too, instead of dividing by zero.
@@ -1506,8 +1506,8 @@ namespace SyvaDex
             {
                 NorenStores.bluColorCustViewModel = new BluColorCustViewModel();
             }
-            NorenStores.bluColorCustViewModel.AddEditColorInfo(CONST.SYMBOL_BUYORDERS,     DATABASE.UI_BUY_ORDER_COLOR,  DATABASE.UI_BUY_BACKGROUND_COLOR,  ColorCustomize.BuyOrder);
-            NorenStores.bluColorCustViewModel.AddEditColorInfo(CONST.SYMBOL_SELLORDERS,    DATABASE.UI_SELL_ORDER_COLOR, DATABASE.UI_SELL_BACKGROUND_COLOR, ColorCustomize.SellOrder);
+            NorenStores.bluColorCustViewModel.SetAtIndex(CONST.SYMBOL_BUYORDERS,     DATABASE.UI_BUY_ORDER_COLOR,  DATABASE.UI_BUY_BACKGROUND_COLOR,  ColorCustomize.BuyOrder);
+            NorenStores.bluColorCustViewModel.SetAtIndex(CONST.SYMBOL_SELLORDERS,    DATABASE.UI_SELL_ORDER_COLOR, DATABASE.UI_SELL_BACKGROUND_COLOR, ColorCustomize.SellOrder);
             NorenStores.utl_act.PerformUpdateActions(FUNCTION_TYPES.FUN_COLOR_CUSTOMIZATION1, null);
         }
 

@@ -16,7 +16,7 @@ namespace SyvaDex
                 NorenStores.bluSummaryViewModel = new BluSummaryViewModel();
             // The window is attached to the store before GenerateColumnList runs, so column
             // generation can reach this window's grid.
-            NorenStores.bluSummaryViewModel.SetBluSummaryWin(this);
+            NorenStores.bluSummaryViewModel.UpdOpenWinInst(this);
             NorenStores.bluSummaryViewModel.GenerateColumnList();
             DataContext = NorenStores.bluSummaryViewModel;
         }
@@ -42,7 +42,7 @@ namespace SyvaDex
         protected override void OnClosing(System.ComponentModel.CancelEventArgs e)
         {
             // Resources are released before base closing runs.
-            NorenStores.bluSummaryViewModel.DisposeResource();
+            NorenStores.bluSummaryViewModel.SummaryDisposeClean();
             base.OnClosing(e);
         }
     }

@@ -3,7 +3,7 @@ namespace SyvaDex
     /// <summary>
     /// View model of the BLU underlines window (BluUnderlinesWin).
     /// </summary>
-    public sealed class BluUnderlinesViewModel : BaseWinViewModel
+    public sealed partial class BluUnderlinesViewModel : BaseWinViewModel
     {
     }
 }

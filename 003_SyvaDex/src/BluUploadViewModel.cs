@@ -8,7 +8,7 @@ namespace SyvaDex
     /// View model of the BLU upload window (BluUploadWin): the scrip, exchange, side, price and
     /// target sub id of the baskets to upload, and the basket selected in its grid.
     /// </summary>
-    public sealed class BluUploadViewModel : BaseWinViewModel
+    public sealed partial class BluUploadViewModel : BaseWinViewModel
     {
         private MarketWatchItem _CurrentScrip;
         public MarketWatchItem CurrentScrip { get => _CurrentScrip; set => SetProperty(ref _CurrentScrip, value); }
@@ -48,5 +48,27 @@ namespace SyvaDex
 
         private bool _CheckNOE;
         public bool CheckNOE { get => _CheckNOE; set => SetProperty(ref _CheckNOE, value); }
+
+        /// <summary>
+        /// The window this shared model serves; each new window rebinds it.
+        /// </summary>
+        private BluUploadWin _window;
+
+        public void Configure(BluUploadWin window)
+        {
+            _window = window;
+        }
+
+        /// <summary>
+        /// The scrip search box's selection callback: the picked scrip becomes the current one,
+        /// and its exchange the form's exchange.
+        /// </summary>
+        public void OnScripSelected()
+        {
+            MarketWatchItem scrip = _window?.ScripSearchBox_EqtToMcx.GetSelectedItem();
+            CurrentScrip = scrip;
+            if (scrip != null)
+                Exchange = scrip.Exchange;
+        }
     }
 }

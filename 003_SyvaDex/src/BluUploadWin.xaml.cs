@@ -50,13 +50,13 @@ namespace SyvaDex
             this.ScripSearchBox_EqtToMcx.Callback(NorenStores.bluUploadViewModel.OnScripSelected);
 
             this.ClientSearchBox.SetOkName(NorenStores.clientsDb);
-            this.ClientSearchBox.TextBoxLostFocus(OnClientIdLeave);
+            this.ClientSearchBox.RegisterValueChangedAction(OnClientIdLeave);
             LayoutManager.Register("uft_blu_upload_orders", this.dgBasket);
            
         }
 
         /// <summary>
-        /// Used as the client search box's lost-focus callback; it refills the sub IDs only while
+        /// Used as the client search box's value-changed callback; it refills the sub IDs only while
         /// CheckNOE is set, and selecting the NOE or SLM order type clears that flag.
         /// </summary>
         private void OnClientIdLeave()
@@ -65,7 +65,7 @@ namespace SyvaDex
 
             if (ViewModel.CheckNOE)
             {
-                ViewModel.EnabledSubId = new ObservableCollection<string>(NorenStores.AccountStore.GetSubIds(clientId));
+                ViewModel.EnabledSubId = new ObservableCollection<string>(NorenStores.userData.ajea(clientId));
                 if (ViewModel.EnabledSubId.Count > 0)
                 {
                     ViewModel.SelectedTargetSubId = ViewModel.EnabledSubId[0];
@@ -103,7 +103,7 @@ namespace SyvaDex
 
             // The first sub ID becomes the default target; if the client has none, the selection
             // is left as it was and the editable box stays blank.
-            this.ViewModel.EnabledSubId = new ObservableCollection<string>(NorenStores.AccountStore.GetSubIds(clientId));
+            this.ViewModel.EnabledSubId = new ObservableCollection<string>(NorenStores.userData.ajea(clientId));
             if (this.ViewModel.EnabledSubId.Count > 0)
             {
                 this.ViewModel.SelectedTargetSubId = this.ViewModel.EnabledSubId[0];
@@ -169,8 +169,8 @@ namespace SyvaDex
                 if (this.ViewModel.LastSelectedExch == "MCX" || this.ViewModel.LastSelectedExch == "BSE")
                 {
                     this.ViewModel.LastSelectedExch = exchange;
-                    ScripSearchBox_EqtToMcx.AddEquityExchange("NSE");
-                    ScripSearchBox_EqtToMcx.AddEquityExchange(true);
+                    ScripSearchBox_EqtToMcx.SetExchangeFilter("NSE");
+                    ScripSearchBox_EqtToMcx.EnableAny(true);
                     ScripSearchBox_EqtToMcx.ResetWatchScrip();
                     ScripSearchBox_EqtToMcx.SelectScrip(NorenStores.AccountStore.GetDefaultScrip("MCX"));
                     // LastSelectedExch has already been set to "ANY" above, so this comparison is
@@ -185,13 +185,13 @@ namespace SyvaDex
                     }
                     // Returns early and skips the default-scrip selection below; LastSelectedExch
                     // was already updated before the branch.
-                    ScripSearchBox_EqtToMcx.SelectScrip(scripsInfo, true); return;
+                    ScripSearchBox_EqtToMcx.SetScrip(scripsInfo, true); return;
 
 
                 }
 
-                ScripSearchBox_EqtToMcx.AddEquityExchange("NSE");
-                ScripSearchBox_EqtToMcx.AddEquityExchange(true);
+                ScripSearchBox_EqtToMcx.SetExchangeFilter("NSE");
+                ScripSearchBox_EqtToMcx.EnableAny(true);
                 ScripSearchBox_EqtToMcx.ResetWatchScrip();
                 ScripSearchBox_EqtToMcx.SelectScrip(NorenStores.AccountStore.GetDefaultScrip("MCX"));
             }
@@ -199,8 +199,8 @@ namespace SyvaDex
             {
                 NorenStores.bluCreateSublineViewModel.IsAnyMode = false;
 
-                ScripSearchBox_EqtToMcx.AddEquityExchange("NFO");
-                ScripSearchBox_EqtToMcx.AddEquityExchange(false);
+                ScripSearchBox_EqtToMcx.SetExchangeFilter("NFO");
+                ScripSearchBox_EqtToMcx.EnableAny(false);
                 ScripSearchBox_EqtToMcx.ResetWatchScrip();
 
                 ScripSearchBox_EqtToMcx.SetExchangeFilter(exchange);
@@ -211,7 +211,7 @@ namespace SyvaDex
                 {
                     MarketWatchItem scripsInfo1 = null;
                     scripsInfo1 = ScripsStore.GetPeerOnExch(ViewModel?.CurrentScrip?.ScripInfo.UniqueKey, exchange);
-                    ScripSearchBox_EqtToMcx.SelectScrip(scripsInfo1, true);
+                    ScripSearchBox_EqtToMcx.SetScrip(scripsInfo1, true);
                     this.ViewModel.LastSelectedExch = exchange;
 
                 }
@@ -222,8 +222,8 @@ namespace SyvaDex
             else
             {
                 NorenStores.bluCreateSublineViewModel.IsAnyMode = false;
-                ScripSearchBox_EqtToMcx.AddEquityExchange("NFO");
-                ScripSearchBox_EqtToMcx.AddEquityExchange(false);
+                ScripSearchBox_EqtToMcx.SetExchangeFilter("NFO");
+                ScripSearchBox_EqtToMcx.EnableAny(false);
                 ScripSearchBox_EqtToMcx.ResetWatchScrip();
                 ScripSearchBox_EqtToMcx.SetExchangeFilter(exchange);
             }
@@ -312,7 +312,7 @@ namespace SyvaDex
             if (cboRequestExch.SelectedItem == null)
                 return;
             
-            ScripSearchBox_EqtToMcx.AddEquityExchange("NSE");
+            ScripSearchBox_EqtToMcx.SetExchangeFilter("NSE");
             ScripSearchBox_EqtToMcx.ResetWatchScrip();
 
             exchange = this.cboRequestExch.SelectedItem.ToString();

@@ -146,7 +146,7 @@ namespace SyvaDex
                 NorenStores.bluSummaryViewModel = new BluSummaryViewModel();
 
             NorenStores.nlog.Info("{0} Service call Order", SelectedItems);
-            NorenStores.bluSummaryViewModel.SetData(SelectedItems);
+            NorenStores.bluSummaryViewModel.HandleLineOrderItemSelection(SelectedItems);
         }
         public void SetBluLineItemsFilter(string lineitemfilterstr)
         {
@@ -170,7 +170,7 @@ namespace SyvaDex
             UFT_Stores.LineOrdItems obj;
             // Algo slices become rows with lineitem set; broker orders become rows with orderitem
             // set. The summary relies on exactly one of the two being set.
-            var algorder = NorenStores.qbi.GetBasketAlgoItem(CurrentLineItem.BasketOrdId, CurrentLineItem.LineOrdId);
+            var algorder = NorenStores.bluStore.GetParticularMergedPortFolioChildNodes(CurrentLineItem.BasketOrdId, CurrentLineItem.LineOrdId);
             var ordered = UFTClassParser.QLGetLineItem(CurLine.BasketOrdId, CurLine.LineOrdId);
             if (algorder != null)
             {
@@ -350,7 +350,7 @@ namespace SyvaDex
                     }
                 }
 
-                CompPerc = NorenStores.qbi.QGetOrderCompletion(lBluFillQty, lTotQty, round);
+                CompPerc = NorenStores.bluStore.GetPercentageValue(lBluFillQty, lTotQty, round);
                 // The average divides over all traded quantity, for example 4060 over 40 gives
                 // 101.5. With no trades it shows NA.
                 AvgPrice = lTradeQty != 0 ? (tqty / lTradeQty).ToString(Digfmt) : UFTConstants.cUIDefaultNA;

@@ -12,27 +12,27 @@ namespace SyvaDex
     /// </summary>
     public sealed partial class BracketOrderEntry : UserControl
     {
-        public WindowBase ParentWindow = Stores.BracketOrderEntryWindow;
+        public WindowBase ParentWindow = NorenStores.NorenWindows.orderEntryWindow;
 
         public BracketOrderEntry(NorenConstants.TransType transType)
         {
             InitializeComponent();
 
-            ViewModelStore.ViewModel.IsBuy = transType == NorenConstants.TransType.BUY;
-            ViewModelStore.ViewModel.Symbol = default_exchange;
+            NorenStores.bracketOrderEntryViewModel.IsBuy = transType == NorenConstants.TransType.BUY;
+            NorenStores.bracketOrderEntryViewModel.Symbol = default_exchange;
 
             // Registered before DataContext is set, so the view model can reach this control when
             // bindings first evaluate.
-            ViewModelStore.ViewModel.RegisterBracketOrderEntry(this);
+            NorenStores.bracketOrderEntryViewModel.LoadBOEControls(this);
 
             //Set Context
-            DataContext = ViewModelStore.ViewModel;
+            DataContext = NorenStores.bracketOrderEntryViewModel;
 
             UTF_Price.Focus();
 
             //CustomControl setup
             SBSymbol.SetOkName(NorenStores.scripsDb);
-            SBSymbol.SetInitData(ViewModelStore.ViewModel.QuoteExchanges);
+            SBSymbol.SetInitData(NorenStores.bracketOrderEntryViewModel.QuoteExchanges);
             SBSymbol.SelectDefaultExchange();
 
             SBSymbol.SetExchangeFilter(new List<string> { allowed_exchange });
@@ -40,7 +40,7 @@ namespace SyvaDex
             CBClient.SetOkName(NorenStores.clientsDb);
         }
 
-        public BracketOrderEntryViewModel GetContext() => ViewModelStore.ViewModel;
+        public BracketOrderEntryViewModel GetContext() => NorenStores.bracketOrderEntryViewModel;
 
 
         #region "ComboBox selection event"
@@ -64,7 +64,7 @@ namespace SyvaDex
                     UTF_LmtPrice.IsEnabled = true;
                     UTF_TriPrice.IsEnabled = false;
                     GetContext().SetReadyToSubmit(false);
-                    GetContext().mktProtPerc = DefaultReset;
+                    GetContext().mktProtPerc = DataValidator.DefaultMktProtPerc;
                     GetContext().SetMktProt(false);
                     break;
                 case ComFunction.strMKT:
@@ -80,7 +80,7 @@ namespace SyvaDex
                     UTF_LmtPrice.IsEnabled = true;
                     UTF_TriPrice.IsEnabled = true;
                     GetContext().SetReadyToSubmit(false);
-                    GetContext().mktProtPerc = DefaultReset;
+                    GetContext().mktProtPerc = DataValidator.DefaultMktProtPerc;
                     GetContext().SetMktProt(false);
                     break;
                 case ComFunction.strSL_MKT:
@@ -96,14 +96,14 @@ namespace SyvaDex
                 // selection unchanged.
                 default:
                     GetContext().SetReadyToSubmit(false);
-                    GetContext().mktProtPerc = DefaultReset;
+                    GetContext().mktProtPerc = DataValidator.DefaultMktProtPerc;
                     break;
             }
 
             // Prices are cleared after every branch so a value typed for one order type is never
             // carried into another.
-            GetContext().TriggerPrice = DefaultReset;
-            GetContext().Price = DefaultReset;
+            GetContext().TriggerPrice = DataValidator.DefaultMktProtPerc;
+            GetContext().Price = DataValidator.DefaultMktProtPerc;
         }
 
 

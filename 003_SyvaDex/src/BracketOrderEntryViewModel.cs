@@ -62,8 +62,8 @@ namespace SyvaDex
     public BracketOrderEntryViewModel()
     {
       this.ResetDefaultValue(UFTConstants.UT_BUY_SELL.BUY);
-      if (NorenStores.AccountsStore != null && NorenStores.AccountsStore.GetAccounts().Count > 0)
-        this.AccountId = NorenStores.AccountsStore.GetCurrAccount();
+      if (NorenStores.entityStore != null && NorenStores.entityStore.GetAccounts().Count > 0)
+        this.AccountId = NorenStores.entityStore.GetSelectedClientId();
       this.OnWindowLoadedAC = new Action(this.OnWindowLoaded);
       this.GetOrderTypes();
       this.OrderDur = new List<string>();
@@ -96,7 +96,7 @@ namespace SyvaDex
             this.OrderTypes.Add(UFTConstants.MPDG);
         if (this.OrderTypes.Count > 0 && !string.IsNullOrEmpty(this.Exchange))
         {
-            this.OrderTypes = NorenStores.userData.RetEnabledOrdTypes(this.Exchange, UFTConstants.OrderMode.Regular, this.OrderTypes, string.Empty);
+            this.OrderTypes = new(NorenStores.userData.GetOrderTypes(UFTConstants.OrderMode.Regular, this.Exchange, string.Empty));
             // Index 0 is read without a count check, so the exchange filter must return a
             // non-empty list whenever its input was non-empty.
             this.SelectedOrderType = this.OrderTypes[0];
@@ -123,6 +123,15 @@ namespace SyvaDex
     internal void LoadBOEControls(BracketOrderEntry control)
     {
       this.mBOEControls = control;
+    }
+
+    /// <summary>
+    /// Turns the market protection field on for market orders and off for the other types.
+    /// </summary>
+    internal void SetMktProt(bool enabled)
+    {
+      if (this.mBOEControls != null)
+        this.mBOEControls.UTF_MktProt.IsEnabled = enabled;
     }
 
     private void OnWindowLoaded()
@@ -233,8 +242,8 @@ namespace SyvaDex
           this.mExchange = value;
           this.RaisePropertyChanged(nameof (Exchange));
           this.GetOrderTypes();
-          this.OrderDur = NorenStores.userData.RetEnabledOrdDurations(UFTConstants.OrderMode.Default, this.mExchange, string.Empty);
-          this.TransTypes = NorenStores.userData.RetEnabledTranstype(this.IsBuy, this.mExchange);
+          this.OrderDur = NorenStores.userData.GetOrderDurations(UFTConstants.OrderMode.Default, this.mExchange, string.Empty);
+          this.TransTypes = NorenStores.userData.GetTransTypes(this.IsBuy, this.mExchange);
           if (this.TransTypes.Count > 0)
             this.selectedTransType = this.TransTypes[0];
           if (this.OrderDur.Count > 0)
@@ -268,7 +277,7 @@ namespace SyvaDex
           return;
         this.mIsBuy = value;
         this.RaisePropertyChanged(nameof (IsBuy));
-        this.TransTypes = NorenStores.userData.RetEnabledTranstype(this.mIsBuy, this.mExchange);
+        this.TransTypes = NorenStores.userData.GetTransTypes(this.mIsBuy, this.mExchange);
         if (this.TransTypes.Count <= 0)
           return;
         this.selectedTransType = this.TransTypes[0];
@@ -576,7 +585,7 @@ namespace SyvaDex
     {
       get
       {
-        return NorenStores.userData.RetEnabledExch();
+        return NorenStores.userData.GetExchSegmentList(UFTConstants.OrderMode.Bracket);
       }
     }
     private string mMktProtPerc = "0";
@@ -877,7 +886,7 @@ namespace SyvaDex
           this.OrderEntryTitle = "Modify Sell Order : " + this.OrderNumber;
           break;
       }
-      this.showNBShift = this.ShowNbVisibility(this.CurrentScrip);
+      this.showNBShift = this.ShowNearbyShift(this.CurrentScrip);
     }
 
     /// <summary>
@@ -899,16 +908,16 @@ namespace SyvaDex
       // including the lookups with an empty exchange.
       this.Exchange = string.Empty;
       this.Token = string.Empty;
-      this.mBOEControls?.SBSymbol.ClearValues();
+      this.mBOEControls?.SBSymbol.ResetWatchScrip();
       this.GetOrderTypes();
       if (this.OrderDur.Count > 0)
         this.SelectedOrderDur = this.OrderDur[0];
       try
       {
-        if (NorenStores.AccountsStore != null)
+        if (NorenStores.entityStore != null)
         {
-          string currAccount = NorenStores.AccountsStore.GetCurrAccount();
-          if (UFT_Helper.IsResetAccountOnOE() && !NorenStores.AccountsStore.IsAccountValid)
+          string currAccount = NorenStores.entityStore.GetSelectedClientId();
+          if (UFT_Helper.IsResetAccountOnOE() && !NorenStores.entityStore.ClientIdExist(currAccount))
           {
             this.AccountId = string.Empty;
             // This block runs inside the try, so a null control reference throws here and the
@@ -1122,26 +1131,26 @@ namespace SyvaDex
       NorenStores.RtdStore.DepthFeed.GetInstance().Subscribe(scrItem);
       if (this.CurrentScrip != null && this.CurrentScrip.ScripInfo != null)
       {
-        this.mBOEControls.qtyTxtBox.UpdScripInfoFUA(this.CurrentScrip.ScripInfo);
+        this.mBOEControls.qtyTxtBox.SetScripInfo(this.CurrentScrip.ScripInfo);
         this.mBOEControls.UTF_Price.SetScripInfo(this.CurrentScrip.ScripInfo);
         this.mBOEControls.UTF_TriPrice.SetScripInfo(this.CurrentScrip.ScripInfo);
         this.mBOEControls.UTF_StopLoss.SetScripInfo(this.CurrentScrip.ScripInfo);
-        this.mBOEControls.UTF_Target.UpdScripInfoFUA(this.CurrentScrip.ScripInfo);
-        this.mBOEControls.UTF_TrailingStop.UpdScripInfoFUA(this.CurrentScrip.ScripInfo);
+        this.mBOEControls.UTF_Target.SetScripInfo(this.CurrentScrip.ScripInfo);
+        this.mBOEControls.UTF_TrailingStop.SetScripInfo(this.CurrentScrip.ScripInfo);
         this.mktProtPerc = DataValidator.GetMarketProtection(this.CurrentScrip, this.SelectedOrderType, this.mktProtPerc);
         this.Token = scrItem.Token;
         if (!chkEnableVsbl)
           return;
-        this.showNBShift = this.ShowNbVisibility(this.CurrentScrip);
+        this.showNBShift = this.ShowNearbyShift(this.CurrentScrip);
       }
       else
       {
-        this.mBOEControls.qtyTxtBox.UpdScripInfoFUA((ScripData) null);
-        this.mBOEControls.UTF_Price.UpdScripInfoFUA((ScripData) null);
-        this.mBOEControls.UTF_TriPrice.UpdScripInfoFUA((ScripData) null);
-        this.mBOEControls.UTF_StopLoss.UpdScripInfoFUA((ScripData) null);
-        this.mBOEControls.UTF_Target.UpdScripInfoFUA((ScripData) null);
-        this.mBOEControls.UTF_TrailingStop.UpdScripInfoFUA((ScripData) null);
+        this.mBOEControls.qtyTxtBox.SetScripInfo((ScripData) null);
+        this.mBOEControls.UTF_Price.SetScripInfo((ScripData) null);
+        this.mBOEControls.UTF_TriPrice.SetScripInfo((ScripData) null);
+        this.mBOEControls.UTF_StopLoss.SetScripInfo((ScripData) null);
+        this.mBOEControls.UTF_Target.SetScripInfo((ScripData) null);
+        this.mBOEControls.UTF_TrailingStop.SetScripInfo((ScripData) null);
         this.Token = string.Empty;
         this.mktProtPerc = "0";
       }
@@ -1173,7 +1182,7 @@ namespace SyvaDex
             orderMargin.TotalFillQty = UFT_Convertor.GetActualQty(this.CurrentObItem.TotalFillQty, scripData);
             // The exchange expects total quantity on a modify. For example, typing 40 on an order
             // with 10 filled sends 50.
-            orderMargin.QtyToFill = this.mBOEControls.qtyTxtBox.UpdQty() + UFT_Convertor.GetActualQty(this.CurrentObItem.TotalFillQty, scripData);
+            orderMargin.QtyToFill = this.mBOEControls.qtyTxtBox.GetQtyValue() + UFT_Convertor.GetActualQty(this.CurrentObItem.TotalFillQty, scripData);
             orderMargin.RedOrgPrice = PriceConvertor.ConvertRupeesToPaisa(this.CurrentObItem.Price, scripData);
             orderMargin.NorenOrdNum = Convert.ToUInt64(this.CurrentObItem.OrderNum);
             orderMargin.RedOrgBlPrice = (int) PriceConvertor.ConvertRupeesToPaisa(this.CurrentObItem.StopPrice, scripData);
@@ -1182,7 +1191,7 @@ namespace SyvaDex
           }
         }
         else
-          orderMargin.QtyToFill = this.mBOEControls.qtyTxtBox.UpdQty();
+          orderMargin.QtyToFill = this.mBOEControls.qtyTxtBox.GetQtyValue();
         orderMargin.AcctId = this.mBOEControls.CBClient.__getSelectedViewId();
         orderMargin.ExchSeg = this.Exchange;
         orderMargin.Product = UFTConstants.BO_PRODUCT;
@@ -1219,17 +1228,17 @@ namespace SyvaDex
         string str = string.Format("Exchange - {0}, Order Type - {1}, Order Product - {2}, Account ID - {3}, Symbol - {4}, Qty - {5}, Price - {6}, Trigger Price - {7}",
                     this.Exchange, this.SelectedOrderType,
                     ExchProd_Data.ConvertProduct(UFTConstants.BO_PRODUCT, NorenConstants.UFTDataForm.Default), orderMargin.AcctId,
-                    this.Symbol, this.mBOEControls.qtyTxtBox.UpdQty(),
+                    this.Symbol, this.mBOEControls.qtyTxtBox.GetQtyValue(),
                     toFill, this.mBOEControls.UTF_StopLoss.Text);
-        this.mOEVM.StartCheckMargin(orderMargin, str);
+        this.mOEVM.CheckMargin(orderMargin, str);
       }
       catch (FormatException ae)
       {
-        UFT_Log.Error((object) ae.Message);
+        UFT_Helper.LogException(ae);
       }
       catch (OverflowException ae)
       {
-        UFT_Log.Error((object) ae.Message);
+        UFT_Helper.LogException(ae);
       }
     }
 
@@ -1413,7 +1422,7 @@ namespace SyvaDex
         scripData = this.CurrentScrip.ScripInfo;
       modifyOrderParams.NorenOrdNum = UFT_Convertor.GetULongValue(this.OrderNumber);
       modifyOrderParams.PriceToFill = PriceConvertor.ConvertRupeesToPaisa(this.mBOEControls.UTF_Price.Text, scripData);
-      modifyOrderParams.QtyToFill = this.mBOEControls.qtyTxtBox.UpdQty() + UFT_Convertor.GetActualQty(this.CurrentObItem.TotalFillQty, scripData);
+      modifyOrderParams.QtyToFill = this.mBOEControls.qtyTxtBox.GetQtyValue() + UFT_Convertor.GetActualQty(this.CurrentObItem.TotalFillQty, scripData);
       modifyOrderParams.OrdDuration = this.SelectedOrderDur;
       modifyOrderParams.PriceType = this.SelectedOrderType;
       modifyOrderParams.BlPrice = (int) PriceConvertor.ConvertRupeesToPaisa(this.mBOEControls.UTF_StopLoss.Text, scripData);
@@ -1448,7 +1457,7 @@ namespace SyvaDex
         NorenStores.RmsStore.IsConditionalClick(modifyOrderParams, scripData, this.CurrentObItem);
       else
       {
-        NorenStores.orderStore.SendReqToModifyOrder(modifyOrderParams, false, string.Empty);
+        NorenStores.norenBroker.SendReqToModifyOrder(modifyOrderParams, false, string.Empty);
         UFT_Helper.ShowOrderMessage(this.CurrentObItem.TransactionType, scripData.TradingSymbol, this.mBOEControls.qtyTxtBox.Text, this.mBOEControls.UTF_Price.Text);
       }
       ((Window) this.mBOEControls.ParentWindow).Close();
@@ -1472,7 +1481,7 @@ namespace SyvaDex
         placeOrderParams.TradingSymbol = this.Symbol;
         placeOrderParams.CustFirm = UFTConstants.CUST_FIRM;
         placeOrderParams.AcctId = this.mBOEControls.CBClient.__getSelectedViewId();
-        placeOrderParams.QtyToFill = this.mBOEControls.qtyTxtBox.UpdQty();
+        placeOrderParams.QtyToFill = this.mBOEControls.qtyTxtBox.GetQtyValue();
         placeOrderParams.PriceType = this.SelectedOrderType;
         placeOrderParams.OrdDuration = this.SelectedOrderDur;
         placeOrderParams.OrdRemarks = this.mBOEControls.remarkTxtBox.Text;
@@ -1514,17 +1523,17 @@ namespace SyvaDex
           NorenStores.RmsStore.IsConditionalClick(placeOrderParams, scripData);
         else
         {
-          NorenStores.orderStore.PlaceNewOrder(placeOrderParams, 0, string.Empty, scripData.InstrumentName);
+          NorenStores.norenBroker.PlaceNewOrder(placeOrderParams, 0, string.Empty, scripData.InstrumentName);
           UFT_Helper.ShowOrderMessage(placeOrderParams.TransType, scripData.TradingSymbol, this.mBOEControls.qtyTxtBox.Text, toFill, false);
         }
       }
       catch (FormatException fe)
       {
-        UFT_Log.Error((object) fe.Message);
+        UFT_Helper.LogException(fe);
       }
       catch (OverflowException oe)
       {
-        UFT_Log.Error((object) oe.Message);
+        UFT_Helper.LogException(oe);
       }
       // The remarks are kept so ResetFields can restore them for the next order.
       this.mOldRemarks = this.mBOEControls.remarkTxtBox.Text;
@@ -1553,10 +1562,10 @@ namespace SyvaDex
       else
       {
         this.bShowDefaultBtn = false;
-        string currAccount = NorenStores.AccountsStore.GetCurrAccount();
+        string currAccount = NorenStores.entityStore.GetSelectedClientId();
         if (UFT_Helper.IsResetAccountOnOE())
         {
-          if (string.IsNullOrEmpty(currAccount) || !NorenStores.AccountsStore.IsAccountValid)
+          if (string.IsNullOrEmpty(currAccount) || !NorenStores.entityStore.ClientIdExist(currAccount))
             this.mBOEControls.CBClient.ResetToDefault();
           else
             this.mBOEControls.CBClient.SetAccount(currAccount, true, this.Exchange);
@@ -1673,7 +1682,7 @@ namespace SyvaDex
             " , Symbol - ",
             this.CurrentScrip.Trading_Symbol,
             " , Qty - ",
-            this.mBOEControls.qtyTxtBox.UpdQty().ToString(),
+            this.mBOEControls.qtyTxtBox.GetQtyValue().ToString(),
             " , Price - ",
             toFill,
             "] ,_OA-[",

@@ -12,7 +12,7 @@ namespace SyvaDex
             if (NorenStores.brokerLevelViewModel == null)
                 NorenStores.brokerLevelViewModel = new BrokerLevelViewModel();
             viewModel = NorenStores.brokerLevelViewModel;
-            viewModel.SetWindow(this);
+            viewModel.Init(this);
             this.DataContext = NorenStores.brokerLevelViewModel;
         }
 
@@ -26,7 +26,7 @@ namespace SyvaDex
 
         public override void OnShowWindow(Object[] pParams)
         {
-            NorenStores.brokerLevelViewModel.RefreshData();
+            NorenStores.brokerLevelViewModel.Init();
             base.OnShowWindow(pParams);
 
         }

@@ -30,7 +30,7 @@ namespace SyvaDex
                 return;
             // Double-clicking a row opens the same history as the Order History menu item, and
             // does nothing if nothing is selected or qxs is unset.
-            NorenStores.orderBookViewModel?.afsr(this.viewModel.SelectedItem);
+            NorenStores.orderBookViewModel?.OrderHistoryCmd(this.viewModel.SelectedItem);
         }
     }
 }

@@ -50,7 +50,7 @@ namespace SyvaDex
         {
             get
             {
-                return CNTOrdersStore.kae();
+                return CNTOrdersStore.OtherOrderList;
             }
         }
 
@@ -156,7 +156,7 @@ namespace SyvaDex
 
             RedSqroff redSqroff = new RedSqroff()
             {
-                Product = (int)ExchProd_Data.ConvertProduct(SelectedItem.Product, NorenConstants.UFTDataForm.Data),
+                Product = ExchProd_Data.ConvertProduct(SelectedItem.Product, NorenConstants.UFTDataForm.Data),
                 NorenOrdNum = SelectedItem.SnoOrderType == UFTConstants.abfb || SelectedItem.SnoOrderType == UFTConstants.abfc ? ulong.Parse(SelectedItem.SnoNorenOrdNum) : ulong.Parse(SelectedItem.OrderNum)
             };
 
@@ -167,7 +167,7 @@ namespace SyvaDex
         public void OrderHistory()
         {
             if (SelectedItem == null) return;
-            NorenStores.orderBookViewModel?.afsr(SelectedItem);
+            NorenStores.orderBookViewModel?.OrderHistoryCmd(SelectedItem);
 
         }
 

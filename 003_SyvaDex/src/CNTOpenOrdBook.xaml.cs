@@ -22,7 +22,7 @@ namespace SyvaDex
             InitializeComponent();
 
             ViewModel = new CNTOpenOrdBookViewModel();
-            NorenStores.mlOpenOrdBookViewModel = ViewModel;
+            NorenStores.cntOpenOrdBookViewModel = ViewModel;
 
             DataContext = ViewModel;
             // DataContext is set before the view is handed over, so the view model finds its
@@ -47,7 +47,7 @@ namespace SyvaDex
         {
             if(ViewModel.SelectedItem == null) return;
 
-            NorenStores.OrderDetails?.ShowOrderDetails(ViewModel.SelectedItem);
+            NorenStores.orderBookViewModel?.OrderHistoryCmd(ViewModel.SelectedItem);
         }
 
     }

@@ -16,7 +16,7 @@ namespace SyvaDex
     {
         CNTOrderBookViewModel viewModel = null;
 
-        public static string RoleKey => $"{UFTConfig.TerminalPrefix}{WindowManager.OrderBookKey}";
+        public static string RoleKey => $"{UFTConfig.TerminalPrefix}{OrderBook.RoleKey}";
 
         #region Constructor
         public CNTOrderBook()
@@ -25,13 +25,13 @@ namespace SyvaDex
 
             // The view model comes from the shared store, so reopening the window reuses the same
             // state.
-            viewModel = NorenStores.orderBookViewModel;
+            viewModel = NorenStores.cntOrderBookViewModel;
             DataContext = this.viewModel;
 
-            viewModel.SetView(this);
+            viewModel.SetOrderBook(this);
            
             clientSearch.SetOkName(NorenStores.clientsDb);
-            clientSearch.RegisterValueChangedAction(new Action(viewModel.OnClientSelected));
+            clientSearch.RegisterValueChangedAction(new Action(viewModel.AddClient));
             dockManager.ShowFloatWindowsInTaskbar = UFTConfig.FloatWindowsInTaskbar;
         }
 
@@ -43,13 +43,13 @@ namespace SyvaDex
         /// </summary>
         private void OnClientToggleChecked(object sender, RoutedEventArgs e)
         {
-            if (viewModel.OpenOrdBook != null && viewModel.CompletedOrdBook != null)
-                SetColumnFilter(UFTLabels.Client, NorenStores.userData.LoggedInUser, true);
+            if (viewModel.openOrdBook != null && viewModel.compOrdBook != null)
+                SetColumnFilter(n.cor(-184322710), NorenStores.userData.LoggedInUser, true);
         }
         private void OnClientToggleUnchecked(object sender, RoutedEventArgs e)
         {
-            if (viewModel.OpenOrdBook != null && viewModel.CompletedOrdBook != null)
-                SetColumnFilter(UFTLabels.Client, string.Empty, false);
+            if (viewModel.openOrdBook != null && viewModel.compOrdBook != null)
+                SetColumnFilter(n.cor(-184322710), string.Empty, false);
         }
         #endregion
         /// <summary>
@@ -64,10 +64,10 @@ namespace SyvaDex
             if (string.IsNullOrEmpty(tsym))
                 tsym = string.Empty;
 
-            SetColumnFilter(UFTLabels.TSym, tsym, true);
+            SetColumnFilter(n.cor(-184323954), tsym, true);
 
             if (!string.IsNullOrEmpty(accId))
-                SetColumnFilter(UFTLabels.Account, accId, true);
+                SetColumnFilter(n.cor(-184352647), accId, true);
         }
         /// <summary>
         /// Basket and line filters are always set, so a null line id clears that column; the sub
@@ -76,7 +76,7 @@ namespace SyvaDex
         internal void FilterByLine(string tsym, string boId, string LoId, string subLoId)
         {
             // Only the open book is checked, yet the completed book is written too.
-            if (viewModel.OpenOrdBook == null)
+            if (viewModel.openOrdBook == null)
                 return;
 
             if (!viewModel.bAutoFilter)
@@ -85,23 +85,23 @@ namespace SyvaDex
             if (string.IsNullOrEmpty(tsym))
                 tsym = string.Empty;
 
-            SetColumnFilter(UFTLabels.TSym, tsym, true);
-            SetColumnFilter(UFTLabels.BasketOrdId, boId, true);
-            SetColumnFilter(UFTLabels.LineOrdId, LoId, true);
+            SetColumnFilter(n.cor(-184323954), tsym, true);
+            SetColumnFilter(n.cor(-184349363), boId, true);
+            SetColumnFilter(n.cor(-184335799), LoId, true);
 
             if (!string.IsNullOrEmpty(subLoId))
-                SetColumnFilter(UFTLabels.SubLineOrdId, subLoId, true);
+                SetColumnFilter(n.cor(-184324532), subLoId, true);
         }
         internal void ClearFilters()
         {
-            if (viewModel.OpenOrdBook == null)
+            if (viewModel.openOrdBook == null)
                 return;
 
-            SetColumnFilter(UFTLabels.TSym, string.Empty, false);
-            SetColumnFilter(UFTLabels.Account, string.Empty, false);
-            SetColumnFilter(UFTLabels.BasketOrdId, string.Empty, false);
-            SetColumnFilter(UFTLabels.LineOrdId, string.Empty, false);
-            SetColumnFilter(UFTLabels.SubLineOrdId, string.Empty, false);
+            SetColumnFilter(n.cor(-184323954), string.Empty, false);
+            SetColumnFilter(n.cor(-184352647), string.Empty, false);
+            SetColumnFilter(n.cor(-184349363), string.Empty, false);
+            SetColumnFilter(n.cor(-184335799), string.Empty, false);
+            SetColumnFilter(n.cor(-184324532), string.Empty, false);
         }
 
         /// <summary>
@@ -116,11 +116,11 @@ namespace SyvaDex
 
             // The same criteria and value go to both grids so the open and completed books stay in
             // step.
-            viewModel.OpenOrdBook.grdOpenOrders.Columns[colName].AutoFilterCriteria = filterType;
-            viewModel.OpenOrdBook.grdOpenOrders.Columns[colName].AutoFilterValue = colVal;
+            viewModel.openOrdBook.grdOpenOrders.Columns[colName].AutoFilterCriteria = filterType;
+            viewModel.openOrdBook.grdOpenOrders.Columns[colName].AutoFilterValue = colVal;
 
-            viewModel.CompletedOrdBook.grdCompletedOrders.Columns[colName].AutoFilterCriteria = filterType;
-            viewModel.CompletedOrdBook.grdCompletedOrders.Columns[colName].AutoFilterValue = colVal;
+            viewModel.compOrdBook.dgCompOrders.Columns[colName].AutoFilterCriteria = filterType;
+            viewModel.compOrdBook.dgCompOrders.Columns[colName].AutoFilterValue = colVal;
         }
         /// <summary>
         /// Each invoke refreshes the book and clears all filters before applying new ones, so
@@ -130,13 +130,13 @@ namespace SyvaDex
         {
             base.OnInvokeDockWindow(data);
 
-            viewModel.RefreshBook();
+            viewModel.RestorePanels();
 
             ClearFilters();
 
             // The account picked elsewhere is carried over to the client search box.
-            if (!string.IsNullOrEmpty(NorenStores.AccountSelector?.SelectedAccId))
-                clientSearch.SetAccount(NorenStores.AccountSelector.SelectedAccId, true, string.Empty);
+            if (!string.IsNullOrEmpty(NorenStores.entityStore?.selectedBrkAcId))
+                clientSearch.SetAccount(NorenStores.entityStore.selectedBrkAcId, true, string.Empty);
 
             // Without data the book opens unfiltered.
             if(data == null || (data != null && data.Length == 0)) return;
@@ -228,7 +228,7 @@ namespace SyvaDex
         /// </summary>
         public override void OnMainWinLoadedComplete()
         {
-            viewModel?.OnMainWinLoaded();
+            viewModel?.ApplyLiveDataShaping();
 
             base.OnMainWinLoadedComplete();
         }

@@ -97,10 +97,10 @@ namespace SyvaDex
         /// </summary>
         private void ClearFilters()
         {
-            this.openOrdBook?.jwz.ClearFiltersBtnClick(null, null);
-            this.compOrdBook?.jvu.ClearFiltersBtnClick(null, null);
+            this.openOrdBook?.tblOpenOrders.ClearFiltersBtnClick(null, null);
+            this.compOrdBook?.tvCompOrders.ClearFiltersBtnClick(null, null);
             this.bShowMyOrders = false;
-            this.orderBookView.jxu();
+            this.orderBookView.ClearFilters();
         }
 
         public Stream stream
@@ -557,11 +557,11 @@ namespace SyvaDex
         public void InitOrderBookPanels()
         {
             this.openOrdBook = new CNTOpenOrdBook();
-            this.openOrdBook.jwy.Columns[n.cor(-184322710)].AutoFilterValue = string.Empty;
-            this.orderBookView?.jxp.DockController.Dock(this.openOrdBook, this.orderBookView?.jxq, DockType.Fill);
+            this.openOrdBook.grdOpenOrders.Columns[n.cor(-184322710)].AutoFilterValue = string.Empty;
+            this.orderBookView?.dockManager.DockController.Dock(this.openOrdBook, this.orderBookView?.docGroup, DockType.Fill);
             this.compOrdBook = new CNTCompOrdBook();
-            this.compOrdBook.jvt.Columns[n.cor(-184322710)].AutoFilterValue = string.Empty;
-            this.orderBookView?.jxp.DockController.Dock(this.compOrdBook, this.orderBookView?.jxq, DockType.Bottom);
+            this.compOrdBook.dgCompOrders.Columns[n.cor(-184322710)].AutoFilterValue = string.Empty;
+            this.orderBookView?.dockManager.DockController.Dock(this.compOrdBook, this.orderBookView?.docGroup, DockType.Bottom);
             this.ApplyLiveDataShaping();
         }
 
@@ -573,8 +573,8 @@ namespace SyvaDex
         {
             if (this.openOrdBook != null && NorenStores.userData.UserPrivilege == UserPrev.Client)
             {
-                this.openOrdBook.jwy.AllowLiveDataShaping = true;
-                this.compOrdBook.jvt.AllowLiveDataShaping = true;
+                this.openOrdBook.grdOpenOrders.AllowLiveDataShaping = true;
+                this.compOrdBook.dgCompOrders.AllowLiveDataShaping = true;
             }
         }
 
@@ -585,14 +585,14 @@ namespace SyvaDex
         /// </summary>
         public void CancelAllOrders(object parameter)
         {
-            if (CNTOrdersStore.kad().Count == 0)
+            if (CNTOrdersStore.OpenOrderList.Count == 0)
             {
                 UFT_Helper.ShowMessageBox(null, n.cor(-184319985), n.cor(-184389255), IconType.Error);
                 return;
             }
             if (UFT_Helper.ShowMessageBox(App.MainWindow, n.cor(-184319943), n.cor(-184389350), MsgBoxButtons.YesNo, IconType.Question, true, string.Empty) == 1)
             {
-                NorenStores.CNTOrderStore.aigk();
+                NorenStores.CNTOrderStore.CancelAllOrders();
             }
         }
 
@@ -612,7 +612,7 @@ namespace SyvaDex
             {
                 return;
             }
-            NorenStores.orderHistoryViewModel?.uni();
+            NorenStores.orderHistoryViewModel?.ClearHistory();
             ReqBroker.SendGetOrdHistory(NorenStores.NorenUFT_Handler.rmh, text, null);
         }
 
@@ -622,7 +622,7 @@ namespace SyvaDex
         /// </summary>
         public void AddClient()
         {
-            this.SelectedAccId = this.orderBookView.jxo.aihf();
+            this.SelectedAccId = this.orderBookView.clientSearch.__getSelectedViewId();
             if (string.IsNullOrEmpty(this.SelectedAccId))
             {
                 UFT_Helper.ShowMessageBox(null, n.cor(-184317225), n.cor(-184387894), IconType.Error);
@@ -632,19 +632,19 @@ namespace SyvaDex
             // by CNTOrdersStore, register the new account, request order and trade recovery, then
             // subscribe. Live updates therefore only arrive for one account at a time.
             this.ClearStores();
-            if (!string.IsNullOrEmpty(CNTOrdersStore.aigl()))
+            if (!string.IsNullOrEmpty(CNTOrdersStore.GetClientId()))
             {
-                OrderBroker.RemoveCNTOrderSubscription(CNTOrdersStore.aigl());
+                OrderBroker.RemoveCNTOrderSubscription(CNTOrdersStore.GetClientId());
             }
             // This is always true here, because the empty case has already returned above.
             if (!string.IsNullOrEmpty(this.SelectedAccId))
             {
-                CNTOrdersStore.kae(this.SelectedAccId);
+                CNTOrdersStore.SetClientId(this.SelectedAccId);
                 ReqBroker.SendGetOrderRecovery(this.SelectedAccId, OnOrderRecovery);
                 ReqBroker.SendGetTradeRecovery(this.SelectedAccId, OnTradeRecovery);
-                if (NorenStores.cntTradeBookViewModel.kaf != null)
+                if (NorenStores.cntTradeBookViewModel.pCntradeBookWindow != null)
                 {
-                    NorenStores.cntTradeBookViewModel.kaf.kbx.mjn(this.SelectedAccId, true, string.Empty);
+                    NorenStores.cntTradeBookViewModel.pCntradeBookWindow.clientSearchBox.SetAccount(this.SelectedAccId, true, string.Empty);
                 }
                 OrderBroker.AddCNTOrderSubscription(this.SelectedAccId);
             }
@@ -667,7 +667,7 @@ namespace SyvaDex
             {
                 return;
             }
-            OrderBookItem order = this.openOrdBook.jwx.SelectedItem;
+            OrderBookItem order = this.openOrdBook.ViewModel.SelectedItem;
             if (order == null)
             {
                 UFT_Helper.ShowMessageBox(App.MainWindow, n.cor(-184319985), n.cor(-184306269), IconType.Error);
@@ -687,7 +687,7 @@ namespace SyvaDex
                     NorenStores.orderEntryViewModel.SetOrderType(UFTConstants.abfc);
                     NorenStores.orderEntryViewModel.FillOrderEntry(order, isBuy);
                     NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.orderEntryViewModel);
-                    NorenStores.NorenWindows.orderEntryWindow.ShowOrderEntry(NorenStores.NorenWindows.orderEntry);
+                    NorenStores.NorenWindows.orderEntryWindow.LoadControl(NorenStores.NorenWindows.orderEntry);
                 }
                 else if (order.UIStatus == NorenConstants.GetDescription(OrderStatus.Rejected) && order.SnoOrderType == UFTConstants.abfb)
                 {
@@ -695,7 +695,7 @@ namespace SyvaDex
                     NorenStores.orderEntryViewModel.SetOrderType(UFTConstants.abfb);
                     NorenStores.orderEntryViewModel.FillOrderEntry(order, isBuy);
                     NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.orderEntryViewModel);
-                    NorenStores.NorenWindows.orderEntryWindow.ShowOrderEntry(NorenStores.NorenWindows.orderEntry);
+                    NorenStores.NorenWindows.orderEntryWindow.LoadControl(NorenStores.NorenWindows.orderEntry);
                 }
                 else
                 {
@@ -709,17 +709,17 @@ namespace SyvaDex
                     }
                     else if (order.Product == ExchProd_Data.ConvertProduct(n.cor(-184294567), UFTDataForm.Default))
                     {
-                        NorenStores.coverOrderEntryViewModel.lqw();
-                        NorenStores.coverOrderEntryViewModel.lqu(order, isBuy);
+                        NorenStores.coverOrderEntryViewModel.ClearCOEData();
+                        NorenStores.coverOrderEntryViewModel.SetupOrder(order, isBuy);
                         NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.coverOrderEntryViewModel);
-                        NorenStores.NorenWindows.orderEntryWindow.ShowOrderEntry(NorenStores.NorenWindows.coverOrderEntry);
+                        NorenStores.NorenWindows.orderEntryWindow.LoadControl(NorenStores.NorenWindows.coverOrderEntry);
                     }
                     else
                     {
-                        NorenStores.bracketOrderEntryViewModel.jok();
-                        NorenStores.bracketOrderEntryViewModel.joi(order, isBuy);
+                        NorenStores.bracketOrderEntryViewModel.ResetFields();
+                        NorenStores.bracketOrderEntryViewModel.ResetDefaultValue(order, isBuy);
                         NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.bracketOrderEntryViewModel);
-                        NorenStores.NorenWindows.orderEntryWindow.ShowOrderEntry(NorenStores.NorenWindows.bracketOrderEntry);
+                        NorenStores.NorenWindows.orderEntryWindow.LoadControl(NorenStores.NorenWindows.bracketOrderEntry);
                     }
                 }
             }
@@ -728,7 +728,7 @@ namespace SyvaDex
                 NorenStores.orderEntryViewModel.ResetOrderEntry(false);
                 NorenStores.orderEntryViewModel.FillOrderEntry(order, isBuy);
                 NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.orderEntryViewModel);
-                NorenStores.NorenWindows.orderEntryWindow.ShowOrderEntry(NorenStores.NorenWindows.orderEntry);
+                NorenStores.NorenWindows.orderEntryWindow.LoadControl(NorenStores.NorenWindows.orderEntry);
             }
 
             // This runs for every path that reaches here. The forms themselves are chosen inside
@@ -753,7 +753,7 @@ namespace SyvaDex
                 return;
             }
             List<string> list = new List<string>();
-            IList<GridRowInfo> selectedRows = this.openOrdBook.jwz.GetSelectedRows();
+            IList<GridRowInfo> selectedRows = this.openOrdBook.tblOpenOrders.GetSelectedRows();
             if (selectedRows == null || selectedRows.Count == 0)
             {
                 UFT_Helper.ShowMessageBox(App.MainWindow, n.cor(-184319985), n.cor(-184304913), IconType.Error);
@@ -813,7 +813,7 @@ namespace SyvaDex
                 cancelOrderParams.SrcUserId = NorenStores.userData.LoggedInUser;
                 NorenStores.norenBroker.CancelOrder(cancelOrderParams, cancel_multi, string.Empty);
             }
-            UFT_Helper.acmg();
+            UFT_Helper.PlaySound();
         }
 
         public void ClearStatusBar()
@@ -851,7 +851,7 @@ namespace SyvaDex
                 long num2 = 0L;
                 double num3 = 0.0;
                 double num4 = 0.0;
-                foreach (OrderBookItem orderBookItem in this.openOrdBook.jwy.VisibleItems)
+                foreach (OrderBookItem orderBookItem in this.openOrdBook.grdOpenOrders.VisibleItems)
                 {
                     scrip = null;
                     if (orderBookItem != null)
@@ -911,11 +911,11 @@ namespace SyvaDex
         {
             if (this.openOrdBook != null && (this.openOrdBook.DockItemState == DockItemState.Hidden || this.openOrdBook.DockItemState == DockItemState.Undocked || this.openOrdBook.DockItemState == DockItemState.DockedAsTabbedDocument))
             {
-                this.orderBookView?.jxp.DockController.Dock(this.openOrdBook, this.orderBookView?.jxq, DockType.Fill);
+                this.orderBookView?.dockManager.DockController.Dock(this.openOrdBook, this.orderBookView?.docGroup, DockType.Fill);
             }
             if (this.compOrdBook != null && (this.compOrdBook.DockItemState == DockItemState.Hidden || this.compOrdBook.DockItemState == DockItemState.Undocked || this.compOrdBook.DockItemState == DockItemState.DockedAsTabbedDocument))
             {
-                this.orderBookView?.jxp.DockController.Dock(this.compOrdBook, this.orderBookView?.jxq, DockType.Bottom);
+                this.orderBookView?.dockManager.DockController.Dock(this.compOrdBook, this.orderBookView?.docGroup, DockType.Bottom);
             }
         }
 
@@ -924,8 +924,8 @@ namespace SyvaDex
         /// </summary>
         internal void UpdateSelectedAccId()
         {
-            this.orderBookView.jxo.aihf();
-            this.SelectedAccId = this.orderBookView.jxo.aihf();
+            this.orderBookView.clientSearch.__getSelectedViewId();
+            this.SelectedAccId = this.orderBookView.clientSearch.__getSelectedViewId();
         }
 
         /// <summary>
@@ -942,17 +942,17 @@ namespace SyvaDex
                 {
                     if (is_open)
                     {
-                        if (this.openOrdBook != null && this.openOrdBook.jwx.cmdExitOrder.CanExecute(null))
+                        if (this.openOrdBook != null && this.openOrdBook.ViewModel.cmdExitOrder.CanExecute(null))
                         {
-                            this.openOrdBook.jwx.cmdExitOrder.Execute(null);
+                            this.openOrdBook.ViewModel.cmdExitOrder.Execute(null);
                             return;
                         }
                     }
                     else
                     {
-                        if (this.compOrdBook != null && this.compOrdBook.jvs.cmdExitOrder.CanExecute(null))
+                        if (this.compOrdBook != null && this.compOrdBook.viewModel.cmdExitOrder.CanExecute(null))
                         {
-                            this.compOrdBook.jvs.cmdExitOrder.Execute(null);
+                            this.compOrdBook.viewModel.cmdExitOrder.Execute(null);
                             return;
                         }
                     }
@@ -974,16 +974,16 @@ namespace SyvaDex
             if (this.compOrdBook != null && this.compOrdBook.IsActive)
             {
                 isOpen = false;
-                return this.compOrdBook.jvs.SelectedItem;
+                return this.compOrdBook.viewModel.SelectedItem;
             }
             isOpen = true;
-            return this.openOrdBook?.jwx.SelectedItem;
+            return this.openOrdBook?.ViewModel.SelectedItem;
         }
 
         public void RefreshView()
         {
             this.OnTimerTick(null, null);
-            this.fra();
+            this.ResetTimer();
         }
 
         /// <summary>
@@ -1006,25 +1006,25 @@ namespace SyvaDex
         /// </summary>
         public void ClearStores()
         {
-            if (CNTOrdersStore.kae().Count > 0)
+            if (CNTOrdersStore.OtherOrderList.Count > 0)
             {
-                CNTOrdersStore.kae().Clear();
+                CNTOrdersStore.OtherOrderList.Clear();
             }
-            if (CNTOrdersStore.kad().Count > 0)
+            if (CNTOrdersStore.OpenOrderList.Count > 0)
             {
-                CNTOrdersStore.kad().Clear();
+                CNTOrdersStore.OpenOrderList.Clear();
             }
-            if (CNTOrdersStore.jzx.Count > 0)
+            if (CNTOrdersStore.dictOrders.Count > 0)
             {
-                CNTOrdersStore.jzx.Clear();
+                CNTOrdersStore.dictOrders.Clear();
             }
             if (CNTTradesStore.TradesList.Count > 0)
             {
                 CNTTradesStore.TradesList.Clear();
             }
-            if (CNTTradesStore.kbq.Count > 0)
+            if (CNTTradesStore.dictTrades.Count > 0)
             {
-                CNTTradesStore.kbq.Clear();
+                CNTTradesStore.dictTrades.Clear();
             }
         }
 
@@ -1047,16 +1047,16 @@ namespace SyvaDex
                     // The price type decides which overload of kad stores the order.
                     if (DataValidator.IsCloneID.Invoke(broadcast.PriceType))
                     {
-                        CNTOrdersStore.kad(broadcast);
+                        CNTOrdersStore.ViewOrder(broadcast);
                     }
                     else
                     {
-                        CNTOrdersStore.kad(broadcast, false);
+                        CNTOrdersStore.ViewOrder(broadcast, false);
                     }
                 }
                 else
                 {
-                    UFT_Helper.ShowLogMessage(n.cor(-184389379) + CNTOrdersStore.jzx.Count.ToString(), string.Empty, LogMsgType.Normal);
+                    UFT_Helper.ShowLogMessage(n.cor(-184389379) + CNTOrdersStore.dictOrders.Count.ToString(), string.Empty, LogMsgType.Normal);
                 }
             });
         }
@@ -1073,12 +1073,12 @@ namespace SyvaDex
                 {
                     if (broadcast != null)
                     {
-                        CNTTradesStore.kbs(broadcast);
+                        CNTTradesStore.RecordTrade(broadcast);
                     }
                 }
                 else
                 {
-                    UFT_Helper.ShowLogMessage(n.cor(-184389487) + CNTTradesStore.kbq.Count.ToString(), string.Empty, LogMsgType.Normal);
+                    UFT_Helper.ShowLogMessage(n.cor(-184389487) + CNTTradesStore.dictTrades.Count.ToString(), string.Empty, LogMsgType.Normal);
                 }
             });
         }

@@ -127,7 +127,7 @@ namespace SyvaDex
 
             // Broadcasts for exchange segments outside the current request are dropped before any
             // list is touched.
-            if (!NorenStores.SessStore.IsOnReqExchIn(item.ExchSeg))
+            if (!NorenStores.userData.IsExchSegEnabled(item.ExchSeg))
             {
                 return;
             }
@@ -152,7 +152,7 @@ namespace SyvaDex
 
                 // A true result moves the order from the open list to the closed one. Remove does
                 // nothing when the order is not in the open list, so the Add still runs.
-                if (UFTClassParser.SetSAFBookItem(ref curOrder, item))
+                if (UFTClassParser.Convert(ref curOrder, item))
                 {
                     OpenOrderList.Remove(curOrder);
 
@@ -164,7 +164,7 @@ namespace SyvaDex
             else
             {
                 oPreviousOrder = null;
-                curOrder = UFTClassParser.GetSAFBookItem(item);
+                curOrder = UFTClassParser.Convert(item);
                 {
                     // The first broadcast picks the starting list from the order state. After
                     // that, orders only ever move from open to closed in this method.
@@ -191,7 +191,7 @@ namespace SyvaDex
             List<string> curList = new List<string>();
             foreach (UFT_Stores.OrderBookItem item in OpenOrderList)
             {
-                if (DataValidator.CheckIfOpenOrder(item, ref sMsg, false, true))
+                if (DataValidator.CanCancelOrder(item, ref sMsg, false, true))
                 {
                     curList.Add(item.OrderNum);
                 }
@@ -210,11 +210,11 @@ namespace SyvaDex
                 OmsProtos.CancelOrderParams item = new CancelOrderParams();
                 item.NorenOrdNum = GeneralConvertor.GetULongValue(orderNumber);
                 item.OrdSrc = MilaBex.NorenConstants.OrderSources.Enum.NorenTrader;
-                item.SrcUserId = NorenStores.SessStore.LoggedInUser;
+                item.SrcUserId = NorenStores.userData.LoggedInUser;
 
-                NorenStores.BrokerStore.CancelOrder(item, WaitForReply, string.Empty);
+                NorenStores.norenBroker.CancelOrder(item, WaitForReply, string.Empty);
             }
-            UFT_Helper.ShowGlassMessageInDialogHost();
+            UFT_Helper.PlaySound();
         }
 
         /// <summary>
@@ -226,7 +226,7 @@ namespace SyvaDex
             var currentNorenOrderId = item.NorenOrdNum.ToString();
             UFT_Stores.OrderBookItem curOrder = null;
 
-            if (!NorenStores.SessStore.IsOnReqExchIn(item.ExchSeg))
+            if (!NorenStores.userData.IsExchSegEnabled(item.ExchSeg))
             {
                 return;
             }
@@ -242,11 +242,11 @@ namespace SyvaDex
                 if (dictOrdersSaf.ContainsKey(currentNorenOrderId))
                 {
                     curOrder = dictOrdersSaf[currentNorenOrderId];
-                    UFTClassParser.UpdateOrder(ref curOrder, item);
+                    UFTClassParser.Convert1(ref curOrder, item);
                 }
                 else
                 {
-                    curOrder = UFTClassParser.GetOrder(item, ref lTotalOrders);
+                    curOrder = UFTClassParser.Convert(item, ref lTotalOrders);
                     dictOrdersSaf.Add(item.NorenOrdNum.ToString(), curOrder);
                     // The index is the grid position at insertion. For example, if the grid
                     // already holds 3 rows, the parent gets index 3 and its legs take rows 4 and

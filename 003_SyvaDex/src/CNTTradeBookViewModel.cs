@@ -198,9 +198,9 @@ namespace SyvaDex
 
         private void ClearFilters()
         {
-            pCntradeBookWindow?.ucGridToolBar.ClearFiltersBtnClick(null, null);
+            pCntradeBookWindow?.tvTradeBook.ClearFiltersBtnClick(null, null);
             bShowMyTrades = false;
-            pCntradeBookWindow?.ClearFilter();
+            pCntradeBookWindow?.ProcessFiltering();
         }
 
         /// <summary>
@@ -208,8 +208,8 @@ namespace SyvaDex
         /// </summary>
         internal void RefClients()
         {
-            pCntradeBookWindow.ucSearchClients.GetSelectedClient();
-            SelectedAccId = pCntradeBookWindow.ucSearchClients.GetSelectedClient();
+            pCntradeBookWindow.clientSearchBox.__getSelectedViewId();
+            SelectedAccId = pCntradeBookWindow.clientSearchBox.__getSelectedViewId();
         }
         /// <summary>
         /// Switches the tracked client. Waiting trades are cleared and the old client's order
@@ -218,14 +218,14 @@ namespace SyvaDex
         /// </summary>
         public void BtnAddClient_Click()
         {
-            SelectedAccId = pCntradeBookWindow.ucSearchClients.GetSelectedClient();
+            SelectedAccId = pCntradeBookWindow.clientSearchBox.__getSelectedViewId();
             if (string.IsNullOrEmpty(SelectedAccId))
             {
                 UFT_Helper.ShowMessageBox(null, "No client is selected.", "Trade Book", IconType.Warning);
                 return;
             }
 
-            NorenStores.BrokerStore.ClearWaitingSegTrades();
+            NorenStores.cntOrderBookViewModel.ClearStores();
 
             // Unsubscribes the previous client only if one was set, so the first registration
             // skips this step.
@@ -240,12 +240,12 @@ namespace SyvaDex
                 CNTOrdersStore.SetClientId(SelectedAccId);
                 // Order and trade recovery both run for the new id. The store's client id is set
                 // first so later broadcasts are tied to it.
-                MilaBex.ReqBroker.SendGetOrderRecovery(SelectedAccId, NorenStores.BrokerStore.HandleOnResponseGetOrderBook);
-                MilaBex.ReqBroker.SendGetTradeRecovery(SelectedAccId, NorenStores.BrokerStore.HandleOnResponseGetTradeBook);
+                MilaBex.ReqBroker.SendGetOrderRecovery(SelectedAccId, NorenStores.cntOrderBookViewModel.OnOrderRecovery);
+                MilaBex.ReqBroker.SendGetTradeRecovery(SelectedAccId, NorenStores.cntOrderBookViewModel.OnTradeRecovery);
 
-                if (NorenStores.BrokerStore.SelectedUfttraderViewModel != null)
+                if (NorenStores.cntOrderBookViewModel.orderBookView != null)
                 {
-                    NorenStores.BrokerStore.SelectedUfttraderViewModel.pOMWindow.SetClientId(SelectedAccId, true, string.Empty);
+                    NorenStores.cntOrderBookViewModel.orderBookView.clientSearch.SetAccount(SelectedAccId, true, string.Empty);
                 }
 
                 MilaBex.OrderBroker.AddCNTOrderSubscription(SelectedAccId);
@@ -258,7 +258,7 @@ namespace SyvaDex
 
         public void BtnRefreshOrders_Click()
         {
-            NorenStores.BrokerStore.HandleOnResponseGetOrderBook(NorenStores.BrokerStore.SelectedAccId);
+            NorenStores.cntOrderBookViewModel.RefreshOrders();
 
         }
 
@@ -307,7 +307,7 @@ namespace SyvaDex
         public void RefillGrids()
         {
             OnTimerTick(null, null);
-            ForceRefresh();
+            ResetTimer();
         }
 
         public void ClearStatusBar()
@@ -350,7 +350,7 @@ namespace SyvaDex
                 double dSellAVGP = 0;
                 double dNetTradesSummary = 0;
 
-                foreach (UFT_Stores.FillBookItem item in pCntradeBookWindow.grdCNTradeSummary.VisibleItems)
+                foreach (UFT_Stores.FillBookItem item in pCntradeBookWindow.grdData.VisibleItems)
                 {
                     dPriceMultiplyer = 1;
                     dMultiplyer = 1;

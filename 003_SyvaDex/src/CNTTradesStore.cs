@@ -78,7 +78,7 @@ namespace SyvaDex
 
             UFT_Stores.FillBookItem curTrade = null;
 
-            if (!NorenStores.SessStore.IsOnReqExchIn(item.ExchSeg))
+            if (!NorenStores.userData.IsExchSegEnabled(item.ExchSeg))
             {
                 return;
             }

@@ -25,12 +25,12 @@ namespace SyvaDex
             }
             this.ucViewModel = NorenStores.cntTradeBookViewModel;
             this.DataContext = this.ucViewModel;
-            ucViewModel.SetParentWindow(this);
+            ucViewModel.SetTradeBookWindow(this);
             clientSearchBox.SetOkName(NorenStores.clientsDb);
 
             // The client picker routes its selection changes to the view model's command rather
             // than filtering here.
-            clientSearchBox.SetClientSelectChangedCommand(ucViewModel.ProcessTradeBookCommand);
+            clientSearchBox.RegisterValueChangedAction(ucViewModel.BtnAddClient_Click);
 
         }
 
@@ -108,11 +108,11 @@ namespace SyvaDex
             base.OnInvokeDockWindow(args);
 
             // Preselects the account chosen elsewhere, but only once the client list has loaded.
-            if (!string.IsNullOrEmpty(NorenStores.AccountFilterStore.SelectedAccId))
+            if (!string.IsNullOrEmpty(NorenStores.entityStore.selectedBrkAcId))
             {
-                if (NorenStores.cntTradeBookViewModel.MainClients != null)
+                if (clientSearchBox.IsDataLoaded())
                 {
-                    clientSearchBox.SetAccount(NorenStores.AccountFilterStore.SelectedAccId, true, string.Empty);
+                    clientSearchBox.SetAccount(NorenStores.entityStore.selectedBrkAcId, true, string.Empty);
                 }
             }
         }

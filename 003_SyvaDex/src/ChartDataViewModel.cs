@@ -75,9 +75,9 @@ public sealed partial class ChartDataViewModel : ViewModelBase
         // A stored index of -1 means no saved choice, so the first interval (one minute) is used.
         // Any other value indexes straight into the ten intervals, so it must be in the range 0 to
         // 9.
-        if (SolriLiatores.ChartPlotSettings.ViewModel.SelectedInterval != -1)
+        if (SolriLiatores.chartSettings.ViewModel.SelectedInterval != -1)
         {
-            SelectedInterval = _intervalsSource[SolriLiatores.ChartPlotSettings.ViewModel.SelectedInterval];
+            SelectedInterval = _intervalsSource[SolriLiatores.chartSettings.ViewModel.SelectedInterval];
         }
         else
         {
@@ -97,9 +97,9 @@ public sealed partial class ChartDataViewModel : ViewModelBase
 
         this.chartData.GetData(chartData);
 
-        RaisePropertyChanged(nameof(CurrentPrice));
+        OnPropertyChanged(nameof(CurrentPrice));
 
-        RaisePropertyChanged(nameof(PriceIndicatorColor));
+        OnPropertyChanged(nameof(PriceIndicatorColor));
     }
 
 
@@ -113,7 +113,7 @@ public sealed partial class ChartDataViewModel : ViewModelBase
             if (Equals(_title, value))
                 return;
             _title = value;
-            RaisePropertyChanged(nameof(Title));
+            OnPropertyChanged(nameof(Title));
         }
     }
 
@@ -128,7 +128,7 @@ public sealed partial class ChartDataViewModel : ViewModelBase
             if (Equals(_cmdSettings, value))
                 return;
             _cmdSettings = value;
-            RaisePropertyChanged(nameof(cmdSettings));
+            OnPropertyChanged(nameof(cmdSettings));
         }
     }
 
@@ -141,7 +141,7 @@ public sealed partial class ChartDataViewModel : ViewModelBase
             if (Equals(_chartDataSource, value))
                return;
             _chartDataSource = value;
-            RaisePropertyChanged(nameof(ChartDataSource));
+            OnPropertyChanged(nameof(ChartDataSource));
         }
     }
 
@@ -154,7 +154,7 @@ public sealed partial class ChartDataViewModel : ViewModelBase
             if (Equals(_minVisibleDate, value))
                 return;
             _minVisibleDate = value;
-            RaisePropertyChanged(nameof(MinVisibleDate));
+            OnPropertyChanged(nameof(MinVisibleDate));
         }
     }
 
@@ -167,7 +167,7 @@ public sealed partial class ChartDataViewModel : ViewModelBase
                 return;
             _selectedInterval = value;
             GetHistory();
-            RaisePropertyChanged(nameof(SelectedInterval));
+            OnPropertyChanged(nameof(SelectedInterval));
         }
     }
 
@@ -179,7 +179,7 @@ public sealed partial class ChartDataViewModel : ViewModelBase
             if (Equals(_intervalsSource, value))
                 return;
             _intervalsSource = value;
-            RaisePropertyChanged(nameof(IntervalsSource));
+            OnPropertyChanged(nameof(IntervalsSource));
         }
     }
 
@@ -191,7 +191,7 @@ public sealed partial class ChartDataViewModel : ViewModelBase
             if (string.Equals(_crosshairCurrentFinancialText, value, StringComparison.Ordinal))
                 return;
             _crosshairCurrentFinancialText = value;
-            RaisePropertyChanged(nameof(CrosshairCurrentFinancialText));
+            OnPropertyChanged(nameof(CrosshairCurrentFinancialText));
         }
     }
 
@@ -203,7 +203,7 @@ public sealed partial class ChartDataViewModel : ViewModelBase
             if (string.Equals(_crosshairCurrentVolumeText, value, StringComparison.Ordinal))
                 return;
             _crosshairCurrentVolumeText = value;
-            RaisePropertyChanged(nameof(CrosshairCurrentVolumeText));
+            OnPropertyChanged(nameof(CrosshairCurrentVolumeText));
         }
     }
 
@@ -215,7 +215,7 @@ public sealed partial class ChartDataViewModel : ViewModelBase
             if (string.Equals(_symbolName, value, StringComparison.Ordinal))
                 return;
             _symbolName = value;
-            RaisePropertyChanged(nameof(SymbolName));
+            OnPropertyChanged(nameof(SymbolName));
         }
     }
 
@@ -227,7 +227,7 @@ public sealed partial class ChartDataViewModel : ViewModelBase
             if (_currentPrice == value)
                 return;
             _currentPrice = value;
-            RaisePropertyChanged(nameof(CurrentPrice));
+            OnPropertyChanged(nameof(CurrentPrice));
         }
     }
 
@@ -239,7 +239,7 @@ public sealed partial class ChartDataViewModel : ViewModelBase
             if (Equals(_priceIndicatorColor, value))
                 return;
             _priceIndicatorColor = value;
-            RaisePropertyChanged(nameof(PriceIndicatorColor));
+            OnPropertyChanged(nameof(PriceIndicatorColor));
         }
     }
 
@@ -251,7 +251,7 @@ public sealed partial class ChartDataViewModel : ViewModelBase
             if (_isPartial == value)
                 return;
             _isPartial = value;
-            RaisePropertyChanged(nameof(IsPartial));
+            OnPropertyChanged(nameof(IsPartial));
         }
     }
 
@@ -359,14 +359,14 @@ public sealed partial class ChartDataViewModel : ViewModelBase
     }
     public void WindowActivate()
     {
-        if (!SolriLiatores.ChartPlotSettings.IsVisible)
-            SolriLiatores.ChartPlotSettings.Show();
+        if (!SolriLiatores.chartSettings.IsVisible)
+            SolriLiatores.chartSettings.Show();
 
-        if (SolriLiatores.ChartPlotSettings.WindowState == WindowState.Minimized)
-            SolriLiatores.ChartPlotSettings.WindowState = WindowState.Normal;
+        if (SolriLiatores.chartSettings.WindowState == WindowState.Minimized)
+            SolriLiatores.chartSettings.WindowState = WindowState.Normal;
 
-        SolriLiatores.ChartPlotSettings.Activate();
-        SolriLiatores.ChartPlotSettings.Focus();
+        SolriLiatores.chartSettings.Activate();
+        SolriLiatores.chartSettings.Focus();
     }
     /// <summary>
     /// Runs every 60 seconds. It asks for bars newer than the front bar of ChartDataSource, which
@@ -387,7 +387,7 @@ public sealed partial class ChartDataViewModel : ViewModelBase
             if (Equals(_chartData, value))
                 return;
             _chartData = value;
-            RaisePropertyChanged(nameof(chartData));
+            OnPropertyChanged(nameof(chartData));
         }
     }
 
@@ -450,7 +450,7 @@ public sealed partial class ChartDataViewModel : ViewModelBase
                     dt = dt.AddMinutes(1);
                     long epocTme = ((DateTimeOffset)dt).ToUnixTimeSeconds();
 
-                    ReqBroker.SendGetVwapTpHistory(symbol, GotResponse_OHLCUpdate, multiplier, SolriLiatores.ChartPlotSettings.ViewModel.DateSelected, true, true, epocTme.ToString());
+                    ReqBroker.SendGetVwapTpHistory(symbol, GotResponse_OHLCUpdate, multiplier, SolriLiatores.chartSettings.ViewModel.DateSelected, true, true, epocTme.ToString());
                 }
             }
             else
@@ -460,7 +460,7 @@ public sealed partial class ChartDataViewModel : ViewModelBase
                     ReqHandler.SendNewOneTickGetTodayTsRequest(_plotingsymbol, GotResponse_OneTickNew, true, false, string.Empty);
                     return;
                 }
-                ReqBroker.SendGetVwapTpHistory(symbol, GotResponse_OHLC, multiplier, SolriLiatores.ChartPlotSettings.ViewModel.DateSelected, true, false, string.Empty);
+                ReqBroker.SendGetVwapTpHistory(symbol, GotResponse_OHLC, multiplier, SolriLiatores.chartSettings.ViewModel.DateSelected, true, false, string.Empty);
             }
         }
         catch { }
@@ -789,7 +789,7 @@ public sealed partial class ChartDataViewModel : ViewModelBase
         ChartDataSource?.Clear();
         _ohlcSource?.Clear();
         _tempttimestamps?.Clear();
-        ReqBroker.SendGetVwapTpHistory(_plotingsymbol, GotResponse_OHLC, multiplier, SolriLiatores.ChartPlotSettings.ViewModel.DateSelected, true, false, string.Empty);
+        ReqBroker.SendGetVwapTpHistory(_plotingsymbol, GotResponse_OHLC, multiplier, SolriLiatores.chartSettings.ViewModel.DateSelected, true, false, string.Empty);
 
         // The history request runs asynchronously, so ChartDataSource is usually still empty at
         // this point and the visible range is set later, in UpdateSymbolAndCurrentPriceValue.

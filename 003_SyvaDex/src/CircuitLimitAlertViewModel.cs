@@ -136,7 +136,7 @@ namespace SyvaDex
         {
             get
             {
-                return NorenStores.LoginData.EnabledExchanges;
+                return NorenStores.userData.GetExchSegmentList();
             }
         }
         public ObservableCollection<PositionsItem> PositionsList
@@ -401,7 +401,7 @@ namespace SyvaDex
                 myAccounts = NorenStores.AccountData.GetAccountsForExchange(pItem.ExchSeg);
             }
 
-            if (NorenStores.AccountData.GetAllAccounts().Contains(pItem.AcctId) || myAccounts.Contains(pItem.AcctId))
+            if (NorenStores.entityStore.GetAccounts().Contains(pItem.AcctId) || myAccounts.Contains(pItem.AcctId))
             {
                 List<PositionsItem> myPosItemList;
 
@@ -412,7 +412,7 @@ namespace SyvaDex
                 {
                     if (pItem.NetQty != 0)
                     {
-                        ProdList = NorenStores.LoginData.GetProductList(pItem.ExchSeg, 0, false , false , false, string.Empty);
+                        ProdList = NorenStores.userData.GetProductTypes(pItem.ExchSeg, UFTConstants.OrderMode.Regular, false , false , false, string.Empty);
 
                         if (ProdList.Contains(pItem.Product))
                         {
@@ -478,7 +478,7 @@ namespace SyvaDex
                     // the parent's.
                     if (!String.IsNullOrEmpty(pItem.InteropExchSeg) && pItem.NetQty != 0 && pItem.ChilldItems.Count > 1)
                     {
-                        ProdList = NorenStores.LoginData.GetProductList(pItem.ChilldItems[0].ExchSeg, 0, false, false, false, string.Empty);
+                        ProdList = NorenStores.userData.GetProductTypes(pItem.ChilldItems[0].ExchSeg, UFTConstants.OrderMode.Regular, false, false, false, string.Empty);
 
                         if (ProdList.Contains(pItem.Product))
                         {
@@ -539,12 +539,12 @@ namespace SyvaDex
         {
             if (alertWin == null)
             {
-                NorenStores.WindowManager.CircuitLimitAlert.ShowWindow(null);
+                UFT_Invoker.InvokeWindow_CircuitAlertInterop();
                 return;
             }
             if (!alertWin.IsVisible)
             { 
-                NorenStores.WindowManager.CircuitLimitAlert.ShowWindow(null);
+                UFT_Invoker.InvokeWindow_CircuitAlertInterop();
                 return;
             }
 
@@ -1063,7 +1063,7 @@ namespace SyvaDex
                 cancelReqParam.OrdSrc = "uft";
 
                 //source user id
-                cancelReqParam.SrcUserId = NorenStores.LoginData.LoggedInUser;
+                cancelReqParam.SrcUserId = NorenStores.userData.LoggedInUser;
                 NorenStores.OmsDriver.CancelOrder(cancelReqParam, multiFlag, _newOrd.Exchange);
             }
 

@@ -21,8 +21,8 @@ namespace SyvaDex
                 NorenStores.closeLineBookViewModel = new CloseLineBookViewModel();
             this.ksy = NorenStores.closeLineBookViewModel;
             this.DataContext = (object)this.ksy;
-            this.ksy.kxa(this);
-            this.kul.SetOnClearFilterCallBack(new Action(this.OnClearFilter));
+            this.ksy.OnCmdScripAlert(this);
+            this.LinesView.SetOnClearFilterCallBack(new Action(this.OnClearFilter));
         }
 
         private void OnClearFilter() { }
@@ -33,10 +33,10 @@ namespace SyvaDex
             // unhandled.
             if (l.Key == System.Windows.Input.Key.Tab && l.KeyboardDevice.Modifiers == System.Windows.Input.ModifierKeys.Shift)
             {
-                NorenStores.lineBookViewModel.targetwin?.pce.DockController.Activate((BaseLayoutItem)NorenStores.lineBookViewModel.pco, true);
+                NorenStores.lineBookViewModel.targetwin?.DockLayoutManager.DockController.Activate((BaseLayoutItem)NorenStores.lineBookViewModel.CloseLineBook, true);
                 // Focus is deferred by 200 before the input is focused, so it runs after the
                 // activation above has taken effect.
-                UFT_Helper.RunOnStaThreadWhenReady.Invoke(200, (Action)(() => ((System.Windows.UIElement)NorenStores.lineBookViewModel.pco.tez).Focus()));
+                UFT_Helper.RunOnStaThreadWhenReady.Invoke(200, (Action)(() => ((System.Windows.UIElement)NorenStores.lineBookViewModel.CloseLineBook.LinesView).Focus()));
             }
         }
     }

@@ -41,7 +41,7 @@ namespace SyvaDex
 
             // Commands built with RCommand carry their own display text and take a parameter. The
             // RelayCommand ones bind parameterless handlers.
-            cmdScripAlert = new RCommand<object>(cmdText: IN(-184297340), execute: ScripAlert);
+            cmdScripAlert = new RCommand<object>(rulename: IN(-184297340), execute: ScripAlert);
 
             cmdBluSummary = new RelayCommand(OnBluSummary);
             cmdDoneForTheday = new RelayCommand(OnDoneForTheDay);
@@ -61,16 +61,16 @@ namespace SyvaDex
             cmdAggregatedBluFills = new RelayCommand(OnAggregatedBluFills);
             // The multi-modify command ignores SelectedItem for its row list and works on every
             // selected grid row.
-            cmdMultiModifyPriceBluFromLB = new RCommand<object>(cmdText: IN(-184406392), execute: MultiModifyPriceBlu);
-            cmdManualFillUpLoad = new RCommand<object>(cmdText: IN(-184381928), execute: ManualFillUpLoad);
-            cmdVWAPStatistics = new RCommand<object>(cmdText: IN(-184393624), execute: VwapStatistics);
+            cmdMultiModifyPriceBluFromLB = new RCommand<object>(rulename: IN(-184406392), execute: MultiModifyPriceBlu);
+            cmdManualFillUpLoad = new RCommand<object>(rulename: IN(-184381928), execute: ManualFillUpLoad);
+            cmdVWAPStatistics = new RCommand<object>(rulename: IN(-184393624), execute: VwapStatistics);
         }
 
         public ObservableCollectionCore<LineBookItem> LineList
         {
             // The getter always returns the shared store's collection, so this view model holds no
             // copy of the lines.
-            get { return NorenStores.CloseLineBookEventsViewModel.GetLines(); }
+            get { return NorenStores.bluStore.CancelledLineItems; }
         }
 
         LineBookItem selectedItem;
@@ -418,37 +418,37 @@ namespace SyvaDex
         /// </summary>
         public RelayCommand cmdUserCustomize
         {
-            get { return NorenStores.m_AggregatedViewModel?.cmdUserCustomize; }
+            get { return NorenStores.openLineBookViewModel?.cmdUserCustomize; }
         }
 
         public RCommand<object> cmdAcceptRejectFixBasketForSelf
         {
-            get { return NorenStores.m_AggregatedViewModel?.cmdAcceptRejectFixBasketForSelf; }
+            get { return NorenStores.openLineBookViewModel?.cmdAcceptRejectFixBasketForSelf; }
         }
 
         public RCommand<object> cmdModifyPendingFixWO
         {
-            get { return NorenStores.m_AggregatedViewModel?.cmdModifyPendingFixWO; }
+            get { return NorenStores.openLineBookViewModel?.cmdModifyPendingFixWO; }
         }
 
         public RCommand<object> cmdCancelPendingFixWO
         {
-            get { return NorenStores.m_AggregatedViewModel?.cmdCancelPendingFixWO; }
+            get { return NorenStores.openLineBookViewModel?.cmdCancelPendingFixWO; }
         }
 
         public RelayCommand cmdAcceptRejectFixAlgoBasketForSelf
         {
-            get { return NorenStores.m_AggregatedViewModel?.cmdAcceptRejectFixAlgoBasketForSelf; }
+            get { return NorenStores.openLineBookViewModel?.cmdAcceptRejectFixAlgoBasketForSelf; }
         }
 
         public RelayCommand cmdModifyPendingFixAlgo
         {
-            get { return NorenStores.m_AggregatedViewModel?.cmdModifyPendingFixAlgo; }
+            get { return NorenStores.openLineBookViewModel?.cmdModifyPendingFixAlgo; }
         }
 
         public RelayCommand cmdCancelPendingFixAlgo
         {
-            get { return NorenStores.m_AggregatedViewModel?.cmdCancelPendingFixAlgo; }
+            get { return NorenStores.openLineBookViewModel?.cmdCancelPendingFixAlgo; }
         }
 
         RelayCommand m_cmdViewOnlyUndOrd;
@@ -652,7 +652,7 @@ namespace SyvaDex
         {
             // The true flag separates this from CancelBlu's call, which passes false and goes
             // through CancelManualLine instead.
-            NorenStores.BluBookEventsViewModel.CancelBlus(m_win_line.LinesView.GetSelectedRows(), true);
+            NorenStores.bluActions.CancelBasketsFromLines(m_win_line.LinesView.GetSelectedRows(), true);
         }
 
         void OpenStgBook()
@@ -706,11 +706,11 @@ namespace SyvaDex
                 return;
             }
 
-            if (NorenStores.WindowStore.BluCreateBasket == null)
+            if (NorenStores.NorenWindows.bluCreateBasketWindow == null)
             {
                 // Creates the shared basket window on first use so later steps can rely on it
                 // being non-null.
-                NorenStores.WindowStore.BluCreateBasket = new BluCreateBaksetWindow();
+                NorenStores.NorenWindows.bluCreateBasketWindow = new BluCreateBaksetWindow();
             }
 
             foreach (GridRowInfo row in rows)
@@ -739,12 +739,12 @@ namespace SyvaDex
                     // cancelled as a sub-line and validated with the extra false flag.
                     if (string.IsNullOrEmpty(lineBookInfo.SubLineOrdId))
                     {
-                        if (DataValidator.ValidateLine(lineBookInfo, ref sWarning, false))
+                        if (DataValidator.CanEditLine(lineBookInfo, ref sWarning, false))
                         {
                             selectedLineOnlylst.Add(lineBookInfo);
                         }
                     }
-                    else if (DataValidator.ValidateLine(lineBookInfo, ref sWarning, false, false))
+                    else if (DataValidator.CanEditSubLine(lineBookInfo, ref sWarning, false, false))
                     {
                         selectedSubLinelst.Add(lineBookInfo);
                     }
@@ -798,7 +798,7 @@ namespace SyvaDex
             {
                 if (selectedSubLinelst != null && selectedSubLinelst.Count >= 1)
                 {
-                    NorenStores.BluBookEventsViewModel.CancelManualFillBlus(selectedSubLinelst);
+                    NorenStores.bluActions.CancelSubLinesLineByLine(selectedSubLinelst);
                 }
             });
 
@@ -809,7 +809,7 @@ namespace SyvaDex
             {
                 if (selectedLineOnlylst != null && selectedLineOnlylst.Count >= 1)
                 {
-                    NorenStores.BluBookEventsViewModel.CancelBlus(selectedLineOnlylst);
+                    NorenStores.bluActions.CancelLinesLineByLine(selectedLineOnlylst);
                 }
             });
 
@@ -834,9 +834,9 @@ namespace SyvaDex
                 return;
             }
 
-            if (NorenStores.WindowStore.CreateSubline == null)
+            if (NorenStores.NorenWindows.bluCreateSubLineWindow == null)
             {
-                NorenStores.WindowStore.CreateSubline = new BluCreateSubLineWindow();
+                NorenStores.NorenWindows.bluCreateSubLineWindow = new BluCreateSubLineWindow();
             }
 
            
@@ -853,7 +853,7 @@ namespace SyvaDex
                         // Validation comes before the ownership check, so a line of another user
                         // that fails validation keeps the validation warning instead of the owner
                         // warning.
-                        if (DataValidator.ValidateLine(lineBookInfo, ref sWarning, false, false))
+                        if (DataValidator.CanEditSubLine(lineBookInfo, ref sWarning, false, false))
                         {
                             if (lineBookInfo.LineOwnUserId == NorenStores.userData.LoggedInUser)
                             {
@@ -895,7 +895,7 @@ namespace SyvaDex
                 return;
             }
 
-            NorenStores.BluBookEventsViewModel.CancelManualFillBlus(selectedSubLinelst);
+            NorenStores.bluActions.CancelSubLinesLineByLine(selectedSubLinelst);
         }
 
         /// <summary>
@@ -907,9 +907,9 @@ namespace SyvaDex
             if (SelectedItem == null)
                 return;
 
-            if (NorenStores.WindowStore.BluCreateLine == null)
+            if (NorenStores.NorenWindows.bluCreateLine == null)
             {
-                NorenStores.WindowStore.BluCreateLine = new BluCreateLine();
+                NorenStores.NorenWindows.bluCreateLine = new BluCreateLine();
             }
 
             if (SelectedItem.LineOwnUserId != NorenStores.userData.LoggedInUser)
@@ -923,7 +923,7 @@ namespace SyvaDex
                 return;
             }
 
-            NorenStores.BluBookEventsViewModel.CancelBlus(new List<LineBookItem>() { SelectedItem });
+            NorenStores.bluActions.CancelLinesLineByLine(new List<LineBookItem>() { SelectedItem });
 
             // The result is reported right after the call returns, whatever the cancel did.
             UFT_Helper.ShowMessageBox(App.MainWindow, IN(-184416584), IN(-184380570) + SelectedItem.LineOrdId, IconType.Information);
@@ -957,10 +957,10 @@ namespace SyvaDex
 
             // The basket is looked up by BasketOrdId. If it is not found, the owner is logged and
             // also shown in an error dialog.
-            BluBookItem blu = NorenStores.CloseLineBookEventsViewModel.blu_findby_blubkorderid(SelectedItem.BasketOrdId);
+            BluBookItem blu = NorenStores.bluStore.GetBluBkLines(SelectedItem.BasketOrdId);
 
             if (blu != null)
-                NorenStores.BluBookEventsViewModel.AggregatedBluFills(blu);
+                NorenStores.bluActions.AnalyseAggregatedFills(blu);
             else
             {
                 string sMsg2 = IN(-184381197) + SelectedItem.BktOwnUserId;
@@ -995,7 +995,7 @@ namespace SyvaDex
 
                 if (lineBookInfo != null)
                 {
-                    blu = NorenStores.CloseLineBookEventsViewModel.blu_findby_blubkorderid(lineBookInfo.BasketOrdId);
+                    blu = NorenStores.bluStore.GetBluBkLines(lineBookInfo.BasketOrdId);
 
                     if (blu == null)
                     {

@@ -21,7 +21,7 @@ public sealed class CloseTriggerOBViewModel : BaseWinViewModel
     /// <summary>
     /// Null while the close alert store is absent; the grid then shows no rows.
     /// </summary>
-    public ObservableCollectionCore<ScripAlItems> ScripAlertList => NorenStores.CloseAlertStore?.CloseScripAlertList;
+    public ObservableCollectionCore<ScripAlItems> ScripAlertList => NorenStores.triggerOrderBookViewModel?.CloseScripAlertList;
 
     private ScripAlItems selectedItem;
     public ScripAlItems SelectedItem

@@ -20,10 +20,10 @@ public sealed partial class CloseTriggerOrderBook
         // movement.
         if (e.Key == Key.Tab && e.KeyboardDevice.Modifiers == ModifierKeys.None)
         {
-            NorenStores.CloseAlertStore.OwnerWindow?.DockManager.DockController.Activate(NorenStores.CloseAlertStore.EntryPanel, true);
+            NorenStores.triggerOrderBookViewModel.win?.dockLayoutManager.DockController.Activate(NorenStores.triggerOrderBookViewModel.OpenOrdBook, true);
             // Focus is deferred 200 ms so the entry panel is activated before its target takes
             // focus.
-            UFT_Helper.RunOnStaThreadWhenReady.Invoke(200, () => NorenStores.CloseAlertStore.EntryPanel.FocusTarget.Focus());
+            UFT_Helper.RunOnStaThreadWhenReady.Invoke(200, () => NorenStores.triggerOrderBookViewModel.OpenOrdBook.OrdView.Focus());
         }
     }
 }

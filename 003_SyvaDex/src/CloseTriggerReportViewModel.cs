@@ -12,7 +12,7 @@ public sealed class CloseTriggerReportViewModel : BaseWinViewModel
     /// <summary>
     /// Reads the shared trigger store on each access, so all reports show one list.
     /// </summary>
-    public ObservableCollectionCore<ScripAlItems> TriggerOrderList => NorenStores.CloseTriggerStore.CloseTriggerOrderList;
+    public ObservableCollectionCore<ScripAlItems> TriggerOrderList => NorenStores.triggerOrderReportViewModel.CloseTriggerOrderList;
 
     private ScripAlItems selectedItem;
 

@@ -12,32 +12,32 @@ public sealed partial class CompOrdBook : UFT_DocumentPanel {
 
 		// instantiate the viewmodel
 		this.viewModel = new();
-		// Publishes this view model in NorenStores.tabOrderBook before it becomes the DataContext.
-		NorenStores.tabOrderBook = this.viewModel;
+		// Publishes this view model in NorenStores.compOrdBookViewModel before it becomes the DataContext.
+		NorenStores.compOrdBookViewModel = this.viewModel;
 		this.DataContext = this.viewModel;
 
-		viewModel.setUI(this);
+		viewModel.setup(this);
 	}
 
 	// Row selection into update limit commands
 	private void orderListCtrl_RowDoubleClick(object sender, DevExpress.Xpf.Grid.RowDoubleClickEventArgs e) {
-		LvlInfoFormat? rowData = viewModel.getRowData(false);
+		LvlInfoFormat? rowData = viewModel.GetRMSLvl(false);
 		// With no selected row or a blocked limit update, the double-click opens the order history
 		// instead.
-		if (rowData == null || (!viewModel.cmdUpdateLimits.canExecute())) {
-			viewModel.cmdOrderHistory.execute(null);
+		if (rowData == null || (!viewModel.cmdUpdateLimits.CanExecute(null))) {
+			viewModel.cmdOrderHistory.Execute(null);
 			return;
 		}
 		// Update the limits
-		viewModel.cmdUpdateLimits.execute(rowData);
+		viewModel.cmdUpdateLimits.Execute(rowData);
 	}
 
 	private void DocumentPanel_KeyDown(object sender, System.Windows.Input.KeyEventArgs e) {
 		if (e.Key == System.Windows.Input.Key.Tab && e.KeyboardDevice.Modifiers == System.Windows.Input.ModifierKeys.Shift) {
-			NorenStores.mainWindow.wm?.tabsHostControl.DockController.Activate(NorenStores.mainWindow.tabsHostPanel, true);
+			NorenStores.orderBookViewModel.objOrderBook?.DockManager.DockController.Activate(NorenStores.orderBookViewModel.objOpenOrdBook, true);
 			// Focus is given after a 200 delay through the monitor, once the dock activation above
 			// has run.
-			UFT_Helper.RunOnStaThreadWhenReady.Invoke(200, () => NorenStores.mainWindow.tabsHostPanel.tc.Focus());
+			UFT_Helper.RunOnStaThreadWhenReady.Invoke(200, () => NorenStores.orderBookViewModel.objOpenOrdBook.OrderView.Focus());
 		}
 	}
 

@@ -44,25 +44,24 @@ public sealed class CompOrdBookViewModel : BaseWinViewModel
     }
     private void cmdBuyOrdrEntry_onClick(object h)
     {
-        // The transfer check runs first, so no buy or sell entry starts while an IBT transfer is
-        // in progress.
-        if (UFT_Helper.CheckIBTTransferInProgress("No Broker orders can be placed"))
+        // The role check runs first, so no buy or sell entry starts for a user without the right.
+        if (UFT_Helper.IsRoleEnabled(WpfFuncns.Decrypt("9sjJ8sXFuLqnpwAo1cj7uw==")))
             return;
         // With no row selected here, the selected row of the main order book grid is used. If the
         // store instance is null, null is passed on.
         if (SelectedItem == null)
-            NorenStores.OrderUpdates.SellOrBuy(NorenStores.Instance?.NotifyOrderBook.MvcOrderGrid.SelectedItem);
+            NorenStores.uft_GCommands.aciu(NorenStores.orderBookViewModel?.objOpenOrdBook.ViewModel.SelectedItem);
         else
-            NorenStores.OrderUpdates.SellOrBuy(SelectedItem);
+            NorenStores.uft_GCommands.aciu(SelectedItem);
     }
     private void cmdSellOrdrEntry_onClick(object h)
     {
-        if (UFT_Helper.CheckIBTTransferInProgress("No Broker orders can be placed"))
+        if (UFT_Helper.IsRoleEnabled(WpfFuncns.Decrypt("9sjJ8sXFuLqnpwAo1cj7uw==")))
             return;
         if (SelectedItem == null)
-            NorenStores.OrderUpdates.SellOrSell(NorenStores.Instance?.NotifyOrderBook.MvcOrderGrid.SelectedItem);
+            NorenStores.uft_GCommands.aciv(NorenStores.orderBookViewModel?.objOpenOrdBook.ViewModel.SelectedItem);
         else
-            NorenStores.OrderUpdates.SellOrSell(SelectedItem);
+            NorenStores.uft_GCommands.aciv(SelectedItem);
     }
 
     /// <summary>
@@ -73,7 +72,7 @@ public sealed class CompOrdBookViewModel : BaseWinViewModel
     /// <summary>
     /// Re-fetched from OrdersStore on every read.
     /// </summary>
-    public NorenCollection<OrderBookItem> OrdersList => OrdersStore.GetPendingOrders();
+    public NorenCollection<OrderBookItem> OrdersList => OrdersStore.TradeNorenCollection();
     public OrderBookItem? SelectedItem
     {
         get => _selectedItem;
@@ -205,14 +204,14 @@ public sealed class CompOrdBookViewModel : BaseWinViewModel
             RaisePropertyChanged();
             // The value is pushed into the shared store so other views read the same index. This
             // happens only when it changes.
-            NorenStores.Instance.iCompOrd = _iCompOrd;
+            NorenStores.orderBookViewModel.iCompOrd = _iCompOrd;
         }
     }
 
     private void RiskViolations_onClick(object h)
     {
         if (SelectedItem == null) return;
-        NorenStores.OrderUpdates.SendAlgoCmd("ORDER_VIOL", SelectedItem);
+        NorenStores.uft_GCommands.acig(WpfFuncns.Decrypt("N8h0jSl46nP/AIA6L3NoRg=="), SelectedItem);
     }
 
     public void cmdReGenerateOrder_onClick(object h)
@@ -280,7 +279,7 @@ public sealed class CompOrdBookViewModel : BaseWinViewModel
         if (!string.IsNullOrEmpty(rmsLvl.strProduct))
             paramInp.Product = ExchProd_Data.ConvertProduct(rmsLvl.strProduct, NorenConstants.UFTDataForm.OrderBook);
         // The reply is handled by EntityLimits.UpdateLimits.
-        ReqBroker.ReqGetEntityLimitsToSet(NorenStores.EntityLimits.UpdateLimits, paramInp, true, UFTConstants.SetLimits);
+        ReqBroker.ReqGetEntityLimitsToSet(NorenStores.NorenUFT_Handler.OnGetRedParam, paramInp, true, UFTConstants.SetLimits);
     }
     /// <summary>
     /// Returns null when nothing is selected, the text is blank, no known marker is present,
@@ -307,11 +306,11 @@ public sealed class CompOrdBookViewModel : BaseWinViewModel
         if (string.IsNullOrEmpty(rmsLvl.strEntityId)) return null;
         return rmsLvl;
     }
-    public void OnCmdOrderHistory(object h) { NorenStores.Instance?.RequestAccTrans(SelectedItem); }
+    public void OnCmdOrderHistory(object h) { NorenStores.orderBookViewModel?.OrderHistoryCmd(SelectedItem); }
     public void cmdOrderLinkBlu_onClick(object h)
     {
         ObservableCollection<OrderBookItem> userOrders = new ObservableCollection<OrderBookItem>();
-        IList<GridRowInfo>? selectedOrders = view.gridControl.GetSelectedRows();
+        IList<GridRowInfo>? selectedOrders = view.orderListCtrl.GetSelectedRows();
         if (selectedOrders == null || selectedOrders.Count == 0)
         {
             UFT_Helper.ShowMessageBox(App.Current.MainWindow, "Order Book", "Please select Inprogress BLU orders to be Linked", NorenConstants.IconType.Information);
@@ -329,11 +328,11 @@ public sealed class CompOrdBookViewModel : BaseWinViewModel
             if (iOrder != null) userOrders.Add(iOrder);
         }
 
-        NorenStores.orderLinkViewModel.ShowForm(userOrders);
+        NorenStores.orderLinkViewModel.LinkOrder(userOrders);
     }
     public void cmdOrderUnlinkBlu_onClick(object h)
     {
-        IList<GridRowInfo>? selectedOrders = view.gridControl.GetSelectedRows();
+        IList<GridRowInfo>? selectedOrders = view.orderListCtrl.GetSelectedRows();
         ObservableCollection<OrderBookItem> userOrders = new ObservableCollection<OrderBookItem>();
         string msg2echopback = "Following BLU Orders are not Unlinked as they are user's own orders: \n";
         if (selectedOrders == null || selectedOrders.Count == 0)
@@ -370,6 +369,6 @@ public sealed class CompOrdBookViewModel : BaseWinViewModel
             return;
         }
         // Receives only the filtered basket orders.
-        NorenStores.BluOrders.onOrdUnlinkReq(userOrders);
+        NorenStores.bluActions.UnlinkOrders(userOrders);
     }
 }

@@ -14,7 +14,7 @@ namespace SyvaDex
         /// Read from the shared store when the control is built, so it refers to whatever window is
         /// stored at that moment.
         /// </summary>
-        public SyreVex.WindowBase Owner = NorenStores.CoverOrdEntryWin;
+        public SyreVex.WindowBase Owner = NorenStores.NorenWindows.orderEntryWindow;
         /// <summary>
         /// Every instance shares the single view model in NorenStores, so a second entry form
         /// overwrites the same IsBuy, Symbol and owner control.
@@ -24,18 +24,18 @@ namespace SyvaDex
             InitializeComponent();
             this.model().IsBuy = sendType == MilaBex.NorenConstants.TransType.BUY;
             this.model().Symbol = "SBIN-EQ";
-            this.model().setCoverOrdEntry(this);
+            this.model().SetView(this);
             this.DataContext = this.model();
 
             txtQty.Focus();
             scmScrips.SetOkName(NorenStores.scripsDb);
-            scmScrips.OnQtyFound(this.model().ShowScripInfo);
+            scmScrips.Callback(this.model().UpdateSelectedScrip);
             scmScrips.SearchExchanges();
             // Only NFO is passed as the exchange list for repeat command tasks.
             scmScrips.SetExchangeFilter(new List<string>() {"NFO"});
             clmClients.SetOkName(NorenStores.clientsDb);
         }
-        public CoverOrderEntryViewModel model() { return NorenStores.CoverOrdEntrywmModel; }
+        public CoverOrderEntryViewModel model() { return NorenStores.coverOrderEntryViewModel; }
         /// <summary>
         /// Turns price fields on or off to match the order type: LIMIT uses only price, MARKET
         /// neither, SL_LIMIT both, SL_MARKET only trigger. Market protection is checked again only

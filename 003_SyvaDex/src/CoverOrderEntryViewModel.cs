@@ -85,11 +85,11 @@ namespace SyvaDex
             // The buy view is applied before the view is attached. coverOrderEntry is still null
             // here, so only colours, texts and flags are set.
             SetActView(UFT_OrderEntryAct.OE_Buy);
-            if ((NorenStores.CurrPanStore != null) && NorenStores.CurrPanStore.GetPanList().Count > 0)
+            if ((NorenStores.entityStore != null) && NorenStores.entityStore.GetAccounts().Count > 0)
             {
                 // The first account of the current PAN is the default only when the PAN list is
                 // not empty.
-                AccountId = NorenStores.CurrPanStore.GetFirstUserAcct();
+                AccountId = NorenStores.entityStore.GetSelectedClientId();
             }
             // The view invokes this callback when its scrip selection changes. That reloads the
             // scrip into this view model.
@@ -134,7 +134,7 @@ namespace SyvaDex
                 // The list is replaced by a new collection from GetOrderTypes, so bindings are
                 // notified through the OrderTypes setter rather than through the Clear and Add
                 // calls above.
-                OrderTypes = NorenStores.userData.GetOrderTypes(Exchange, UFT_API_ORD_SEG.CO, OrderTypes, string.Empty);
+                OrderTypes = new(NorenStores.userData.GetOrderTypes(UFTConstants.OrderMode.Regular, Exchange, string.Empty));
                 SelectedOrderType = OrderTypes[0];
             }
         }
@@ -149,9 +149,27 @@ namespace SyvaDex
         }
 
         /// <summary>
+        /// Shows the target field (the bracket leg) only when asked; a cover order has none.
+        /// </summary>
+        internal void SetBracketVisibility(bool visible)
+        {
+            if (coverOrderEntry != null)
+                coverOrderEntry.txtTarget.Visibility = visible ? Visibility.Visible : Visibility.Collapsed;
+        }
+
+        /// <summary>
+        /// Shows the market protection field, which only market orders use.
+        /// </summary>
+        internal void setMktPercVisibility(bool visible)
+        {
+            if (coverOrderEntry != null)
+                coverOrderEntry.txtMktProtPerc.Visibility = visible ? Visibility.Visible : Visibility.Collapsed;
+        }
+
+        /// <summary>
         /// Method to load the scrip selected in the search box.
         /// </summary>
-        private void UpdateSelectedScrip()
+        internal void UpdateSelectedScrip()
         {
             if (coverOrderEntry != null)
             {
@@ -257,8 +275,8 @@ namespace SyvaDex
 
                     // Durations and transaction types are rebuilt for every exchange change, and
                     // the first entry of each becomes the selection.
-                    OrderDur = NorenStores.userData.GetOrderDurations(UFT_API_ORD_SEG.NA, exchange, string.Empty);
-                    TransTypes = NorenStores.userData.GetTransactionType(IsBuy, exchange);
+                    OrderDur = NorenStores.userData.GetOrderDurations(UFTConstants.OrderMode.Default, exchange, string.Empty);
+                    TransTypes = NorenStores.userData.GetTransTypes(IsBuy, exchange);
 
                     if (OrderDur.Count > 0)
                     {
@@ -325,7 +343,7 @@ namespace SyvaDex
                 is_buy = value;
                 OnPropertyChanged(nameof(IsBuy));
                 //Set TransTypes When Buy sell toggles
-                TransTypes = NorenStores.userData.GetTransactionType(is_buy, exchange);
+                TransTypes = NorenStores.userData.GetTransTypes(is_buy, exchange);
                 if (TransTypes.Count > 0)
                 {
                     selectedTransType = TransTypes[0];
@@ -556,7 +574,7 @@ namespace SyvaDex
 
         public List<string> EnabledExch
         {
-            get => NorenStores.userData.GetEnabledExch();
+            get => NorenStores.userData.GetExchSegmentList(UFTConstants.OrderMode.Default);
         }
 
 
@@ -841,7 +859,7 @@ namespace SyvaDex
                     break;
             }
             // The NB shift visibility is recomputed on every view change from the current scrip.
-            showNBShift = ShowNBShift(CurrentScrip);
+            showNBShift = ShowNearbyShift(CurrentScrip);
         }
 
         /// <summary>
@@ -860,7 +878,7 @@ namespace SyvaDex
             // without an exchange filter.
             Exchange = string.Empty;
             Token = string.Empty;
-            coverOrderEntry?.lglScripSearchBox.ClearSearchData();
+            coverOrderEntry?.scmScrips.ResetWatchScrip();
             SetOrderTypes();
             if (OrderDur.Count > 0)
             {
@@ -868,9 +886,9 @@ namespace SyvaDex
             }
             try
             {
-                if (NorenStores.CurrPanStore != null)
+                if (NorenStores.entityStore != null)
                 {
-                    string account = NorenStores.CurrPanStore.GetFirstUserAcct();
+                    string account = NorenStores.entityStore.GetSelectedClientId();
                     // Validation users on a non-primary PAN start with no account and must select
                     // one. Everyone else gets the first account.
                     if (UFT_Helper.CheckIfValidationUser() && NorenStores.CurrPanStore.isPrimaryPAN == false)
@@ -1187,16 +1205,16 @@ namespace SyvaDex
                 Token = _mwi.Token;
                 if (showNb)
                 {
-                    showNBShift = ShowNBShift(CurrentScrip);
+                    showNBShift = ShowNearbyShift(CurrentScrip);
                 }
             }
             else
             {
                 coverOrderEntry.txtQty.SetScripInfo(null);
-                coverOrderEntry.txtPrice.SetItemDetails(null);
-                coverOrderEntry.txtTrigPrice.SetItemDetails(null);
-                coverOrderEntry.txtStopLoss.SetItemDetails(null);
-                coverOrderEntry.lglTrailingPrice.SetItemDetails(null);
+                coverOrderEntry.txtPrice.SetScripInfo(null);
+                coverOrderEntry.txtTrigPrice.SetScripInfo(null);
+                coverOrderEntry.txtStopLoss.SetScripInfo(null);
+                coverOrderEntry.lglTrailingPrice.SetScripInfo(null);
                 mktProtPerc = "0";
                 Token = string.Empty;
             }
@@ -1311,15 +1329,15 @@ namespace SyvaDex
                 }
 
                 string logMsg = string.Format("{0}|{1}|{2}|{3}|{4}|{5}|{6}|{7}", Exchange, SelectedOrderType, ExchProd_Data.ConvertProduct("CO", MilaBex.NorenConstants.UFTDataForm.Segment), orderMarginElement.AcctId, Symbol, coverOrderEntry.txtQty.GetQtyValue(), losAsString, coverOrderEntry.txtStopLoss.Text);
-                OEVM.OrderMarginDataFromScripUC(orderMarginElement, logMsg);
+                OEVM.CheckMargin(orderMarginElement, logMsg);
             }
             catch (FormatException e)
             {
-                NLogger.ErrorWithFilter(e.Message);
+                UFT_Helper.LogException(e);
             }
             catch (OverflowException e)
             {
-                NLogger.ErrorWithFilter(e.Message);
+                UFT_Helper.LogException(e);
             }
         }
 
@@ -1328,14 +1346,14 @@ namespace SyvaDex
         /// </summary>
         private void AmtToQtyCalc()
         {
-            if (!coverOrderEntry.scmScrips.isLoginSessionActive(coverOrderEntry.lglCOEWindow, Message_Res.SESS_Msg9))
+            if (!coverOrderEntry.scmScrips.isLoginSessionActive(coverOrderEntry.Owner, Message_Res.SESS_Msg9))
             {
                 return;
             }
             if (CurrentScrip == null)
             {
                 coverOrderEntry.scmScrips.ResetWatchScrip();
-                UFT_Helper.ShowMessageBox(coverOrderEntry.lglCOEWindow, "Validation", Message_Res.SESS_Msg9, MilaBex.NorenConstants.IconType.WARN);
+                UFT_Helper.ShowMessageBox(coverOrderEntry.Owner, "Validation", Message_Res.SESS_Msg9, MilaBex.NorenConstants.IconType.WARN);
                 return;
             }
             bool isBuy = MilaBex.UFT_Convertor.IsBuyTransaction(GetEnteredTransType(), true);
@@ -1350,11 +1368,11 @@ namespace SyvaDex
         {
             bool isEntryForPriceValidate = false;
 
-            if (!coverOrderEntry.clmClients.isLoginSessionActive(coverOrderEntry.lglCOEWindow))
+            if (!coverOrderEntry.clmClients.isLoginSessionActive(coverOrderEntry.Owner))
             {
                 return false;
             }
-            if (!coverOrderEntry.scmScrips.isLoginSessionActive(coverOrderEntry.lglCOEWindow, Message_Res.SESS_Msg9))
+            if (!coverOrderEntry.scmScrips.isLoginSessionActive(coverOrderEntry.Owner, Message_Res.SESS_Msg9))
             {
                 return false;
             }
@@ -1374,8 +1392,8 @@ namespace SyvaDex
 
             if (string.IsNullOrWhiteSpace(SelectedOrderType))
             {
-                coverOrderEntry.lglOrderType.Focus();
-                UFT_Helper.ShowMessageBox(coverOrderEntry.lglCOEWindow, "Validation", "Please Select Order Type", MilaBex.NorenConstants.IconType.WARN);
+                coverOrderEntry.cmbOrderType.Focus();
+                UFT_Helper.ShowMessageBox(coverOrderEntry.Owner, "Validation", "Please Select Order Type", MilaBex.NorenConstants.IconType.WARN);
                 return false;
             }
             // Market and StopMarket orders write "0" into the price box itself, so later
@@ -1386,16 +1404,16 @@ namespace SyvaDex
             }
             if (SelectedOrderType == Protos.OrderPriceType_Constants.AO && CurrentScrip != null && CurrentScrip.ScripInfo.OptionType != Protos.OrderPriceType_Constants.AO)
             {
-                UFT_Helper.ShowMessageBox(coverOrderEntry.lglCOEWindow, "Validation", Message_Res.VALID_Msg9, MilaBex.NorenConstants.IconType.WARN);
+                UFT_Helper.ShowMessageBox(coverOrderEntry.Owner, "Validation", Message_Res.VALID_Msg9, MilaBex.NorenConstants.IconType.WARN);
                 return false;
             }
 
-            if (CurrentScrip == null || !DataValidator.IsTradableInstrument(CurrentScrip.ScripInfo, coverOrderEntry.lglCOEWindow))
+            if (CurrentScrip == null || !DataValidator.IsTradableInstrument(CurrentScrip.ScripInfo, coverOrderEntry.Owner))
             {
                 return false;
             }
 
-            if (!DataValidator.ValidateQty(coverOrderEntry.txtQty.Text, CurrentScrip.ScripInfo, coverOrderEntry.txtQty, coverOrderEntry.lglCOEWindow, "Quantity"))
+            if (!DataValidator.ValidateQty(coverOrderEntry.txtQty.Text, CurrentScrip.ScripInfo, coverOrderEntry.txtQty, coverOrderEntry.Owner, "Quantity"))
             {
                 return false;
             }
@@ -1407,7 +1425,7 @@ namespace SyvaDex
                 isEntryForPriceValidate = true;
             }
 
-            if (isEntryForPriceValidate && !DataValidator.ValidatePrice(coverOrderEntry.txtPrice.Text, CurrentScrip.ScripInfo, coverOrderEntry.txtPrice, coverOrderEntry.lglCOEWindow, "Price"))
+            if (isEntryForPriceValidate && !DataValidator.ValidatePrice(coverOrderEntry.txtPrice.Text, CurrentScrip.ScripInfo, coverOrderEntry.txtPrice, coverOrderEntry.Owner, "Price"))
             {
                 return false;
             }
@@ -1417,17 +1435,17 @@ namespace SyvaDex
                 // Stop order types are rejected with the EOS duration.
                 if (SelectedOrderDur == UFT_OrderDuration_Constants.EOS)
                 {
-                    UFT_Helper.ShowMessageBox(coverOrderEntry.lglCOEWindow, "Order Validation", $"{Exchange} doesn't support {SelectedOrderType} with {SelectedOrderDur}", MilaBex.NorenConstants.IconType.WARN);
+                    UFT_Helper.ShowMessageBox(coverOrderEntry.Owner, "Order Validation", $"{Exchange} doesn't support {SelectedOrderType} with {SelectedOrderDur}", MilaBex.NorenConstants.IconType.WARN);
                     return false;
                 }
-                if (!DataValidator.ValidatePrice(coverOrderEntry.txtTrigPrice.Text, CurrentScrip.ScripInfo, coverOrderEntry.txtTrigPrice, coverOrderEntry.lglCOEWindow, "Trigger Price"))
+                if (!DataValidator.ValidatePrice(coverOrderEntry.txtTrigPrice.Text, CurrentScrip.ScripInfo, coverOrderEntry.txtTrigPrice, coverOrderEntry.Owner, "Trigger Price"))
                 {
                     return false;
                 }
 
                 // The trigger-versus-price direction check applies only to StopLimit, because
                 // StopMarket has no price to compare against.
-                if (SelectedOrderType == UFT_EntryOrderType.StopLimit.ToString() && !DataValidator.ValidateTriggerPrice(IsBuy, coverOrderEntry.txtTrigPrice.Text, coverOrderEntry.txtPrice.Text, CurrentScrip.ScripInfo, coverOrderEntry.txtTrigPrice, coverOrderEntry.lglCOEWindow))
+                if (SelectedOrderType == UFT_EntryOrderType.StopLimit.ToString() && !DataValidator.ValidateTriggerPrice(IsBuy, coverOrderEntry.txtTrigPrice.Text, coverOrderEntry.txtPrice.Text, CurrentScrip.ScripInfo, coverOrderEntry.txtTrigPrice, coverOrderEntry.Owner))
                 {
                     return false;
                 }
@@ -1435,12 +1453,12 @@ namespace SyvaDex
 
 
 
-            if (!DataValidator.ValidatePrice(coverOrderEntry.txtStopLoss.Text, CurrentScrip.ScripInfo, coverOrderEntry.txtStopLoss, coverOrderEntry.lglCOEWindow, "Stop Loss Price"))
+            if (!DataValidator.ValidatePrice(coverOrderEntry.txtStopLoss.Text, CurrentScrip.ScripInfo, coverOrderEntry.txtStopLoss, coverOrderEntry.Owner, "Stop Loss Price"))
             {
                 return false;
             }
 
-            if (IsTrailingCheck && !DataValidator.ValidatePrice(coverOrderEntry.lglTrailingPrice.Text, CurrentScrip.ScripInfo, coverOrderEntry.lglTrailingPrice, coverOrderEntry.lglCOEWindow, "Trailing Price"))
+            if (IsTrailingCheck && !DataValidator.ValidatePrice(coverOrderEntry.lglTrailingPrice.Text, CurrentScrip.ScripInfo, coverOrderEntry.lglTrailingPrice, coverOrderEntry.Owner, "Trailing Price"))
             {
                 return false;
             }
@@ -1450,19 +1468,19 @@ namespace SyvaDex
             // 100 inclusive.
             if (isEntryForPriceValidate)
             {
-                if (!DataValidator.CheckPriceOffsetCircuit(IsBuy, coverOrderEntry.txtPrice.Text, coverOrderEntry.txtStopLoss.Text, coverOrderEntry.txtStopLoss, CurrentScrip, coverOrderEntry.lglCOEWindow))
+                if (!DataValidator.CheckPriceOffsetCircuit(IsBuy, coverOrderEntry.txtPrice.Text, coverOrderEntry.txtStopLoss.Text, coverOrderEntry.txtStopLoss, CurrentScrip, coverOrderEntry.Owner))
                 {
                     return false;
                 }
 
-                if (!DataValidator.ValidatePrice(coverOrderEntry.txtPrice.Text, CurrentScrip, coverOrderEntry.txtPrice, coverOrderEntry.lglCOEWindow, "Price"))
+                if (!DataValidator.ValidatePrice(coverOrderEntry.txtPrice.Text, CurrentScrip, coverOrderEntry.txtPrice, coverOrderEntry.Owner, "Price"))
                 {
                     return false;
                 }
             }
             else
             {
-                if (!DataValidator.CheckReferencePriceCircuit(IsBuy, coverOrderEntry.txtStopLoss.Text, coverOrderEntry.txtStopLoss, CurrentScrip, coverOrderEntry.lglCOEWindow))
+                if (!DataValidator.CheckReferencePriceCircuit(IsBuy, coverOrderEntry.txtStopLoss.Text, coverOrderEntry.txtStopLoss, CurrentScrip, coverOrderEntry.Owner))
                 {
                     return false;
                 }
@@ -1471,7 +1489,7 @@ namespace SyvaDex
                 if (protPerc > 100 || protPerc < 0)
                 {
                     coverOrderEntry.txtMktProtPerc.Focus();
-                    UFT_Helper.ShowMessageBox(coverOrderEntry.lglCOEWindow, "Validation", "0% to 100% Market Protection Allowed", MilaBex.NorenConstants.IconType.WARN);
+                    UFT_Helper.ShowMessageBox(coverOrderEntry.Owner, "Validation", "0% to 100% Market Protection Allowed", MilaBex.NorenConstants.IconType.WARN);
                     return false;
                 }
 
@@ -1545,7 +1563,7 @@ namespace SyvaDex
             {
                 bShowDefaultBtn = true;
                 coverOrderEntry.txtPrice.Text = string.Empty;
-                coverOrderEntry.lglCOEWindow.Close();
+                coverOrderEntry.Owner.Close();
 
                 if (UFT_Helper.CheckIfValidationUser())
                 {
@@ -1556,7 +1574,7 @@ namespace SyvaDex
             else
             {
                 bShowDefaultBtn = false;
-                string account = NorenStores.CurrPanStore.GetFirstUserAcct();
+                string account = NorenStores.entityStore.GetSelectedClientId();
                 if (UFT_Helper.CheckIfValidationUser())
                 {
                     // A validation user keeps the first account only when it exists and the
@@ -1582,8 +1600,8 @@ namespace SyvaDex
                     bShowDefaultBtn = true;
                     // Focus goes to the price box when the advanced COE layout is on, and to the
                     // quantity box otherwise.
-                    UTF_EditBox control = NorenStores.CurrUISettingsStore.IsInstrumentAdvacned(UFT_ScripPaneInstrumentType.COE, true) ? coverOrderEntry.txtPrice : coverOrderEntry.lglQtyItemsControl;
-                    FocusManager.SetFocusedElement(coverOrderEntry.lglCOEWindow, control);
+                    UTF_EditBox control = NorenStores.CurrUISettingsStore.IsInstrumentAdvacned(UFT_ScripPaneInstrumentType.COE, true) ? coverOrderEntry.txtPrice : coverOrderEntry.txtQty;
+                    FocusManager.SetFocusedElement(coverOrderEntry.Owner, control);
                     Keyboard.Focus(control);
                     control.Clear();
                 }));
@@ -1676,7 +1694,7 @@ namespace SyvaDex
             // The order book entry keeps its original quantity, so the total to fill is the newly
             // entered open quantity plus what has already filled. For example, 40 entered with 60
             // already filled sends 100.
-            modifyOrderElement.QtyToFill = coverOrderEntry.txtQty.GetEnteredQty() + UFT_Convertor.GetActualQty(CurrentObItem.TotalFillQty, scripInfo);
+            modifyOrderElement.QtyToFill = coverOrderEntry.txtQty.GetQtyValue() + UFT_Convertor.GetActualQty(CurrentObItem.TotalFillQty, scripInfo);
             modifyOrderElement.PriceToFill = PriceConvertor.ConvertRupeesToPaisa(coverOrderEntry.txtPrice.Text, scripInfo);
 
             modifyOrderElement.OrdDuration = SelectedOrderDur;
@@ -1730,21 +1748,21 @@ namespace SyvaDex
             // Internal-concentrator validation users and validation users queue the request
             // instead of sending it. Only other users send directly and see the confirmation
             // growl.
-            if (UFT_Helper.CheckIfValidationUser("ConcentratorValidation") && selConcType == UFT_ConcentratorType.Internal.ToString())
+            if (UFT_Helper.IsRoleEnabled("ConcentratorValidation") && selConcType == UFT_ConcentratorType.Internal.ToString())
             {
                 NorenStores.CurrUIConsolidatedStore.SaveStore((object)modifyOrderElement, CurrentObItem);
             }
-            else if (UFT_Helper.CheckIfValidationUser("ValidationUser"))
+            else if (UFT_Helper.IsRoleEnabled("ValidationUser"))
             {
                 NorenStores.CurrUIConsolidatedStore.SaveStore(modifyOrderElement, scripInfo, CurrentObItem);
             }
             else
             {
-                NorenStores.CurrentReqController.SendReqToModifyOrder(modifyOrderElement, false, string.Empty);
+                NorenStores.norenBroker.SendReqToModifyOrder(modifyOrderElement, false, string.Empty);
                 UFT_Helper.ShowOrderMessage(CurrentObItem.TransactionType, scripInfo.TradingSymbol, coverOrderEntry.txtQty.Text, coverOrderEntry.txtPrice.Text);
             }
             // The window closes after the request is sent or queued.
-            coverOrderEntry.lglCOEWindow.Close(); //Closed only after send order
+            coverOrderEntry.Owner.Close(); //Closed only after send order
 
         }
 
@@ -1765,7 +1783,7 @@ namespace SyvaDex
             try
             {
                 newOrder.AcctId = coverOrderEntry.clmClients.__getSelectedViewId();
-                newOrder.QtyToFill = coverOrderEntry.txtQty.GetEnteredQty();
+                newOrder.QtyToFill = coverOrderEntry.txtQty.GetQtyValue();
                 newOrder.PriceToFill = PriceConvertor.ConvertRupeesToPaisa(losAsString, scripInfo);
                 newOrder.Product = "CO";
 
@@ -1846,28 +1864,28 @@ namespace SyvaDex
                     return false;
                 }
 
-                if (UFT_Helper.CheckIfValidationUser("ConcentratorValidation") && selConcType == UFT_ConcentratorType.Internal.ToString())
+                if (UFT_Helper.IsRoleEnabled("ConcentratorValidation") && selConcType == UFT_ConcentratorType.Internal.ToString())
                 {
                     NorenStores.CurrUIConsolidatedStore.SaveStore((object)newOrder, null);
 
                 }
-                else if (UFT_Helper.CheckIfValidationUser("ValidationUser"))
+                else if (UFT_Helper.IsRoleEnabled("ValidationUser"))
                 {
                     NorenStores.CurrUIConsolidatedStore.SaveStore(newOrder, scripInfo);
                 }
                 else
                 {
-                    NorenStores.CurrentReqController.PlaceNewOrder(newOrder, 0, string.Empty, scripInfo.InstrumentName);
+                    NorenStores.norenBroker.PlaceNewOrder(newOrder, 0, string.Empty, scripInfo.InstrumentName);
                     UFT_Helper.ShowOrderMessage(newOrder.TransType, scripInfo.TradingSymbol, coverOrderEntry.txtQty.Text, coverOrderEntry.txtPrice.Text, false);
                 }
             }
             catch (FormatException e)
             {
-                NLogger.ErrorWithFilter(e.Message);
+                UFT_Helper.LogException(e);
             }
             catch (OverflowException e)
             {
-                NLogger.ErrorWithFilter(e.Message);
+                UFT_Helper.LogException(e);
             }
 
             // The remark is kept so ClearCOEData can restore it when remarks are carried over.
@@ -1975,7 +1993,7 @@ namespace SyvaDex
                        "&PostId=" + AccountId +
                        "&Branch=" + NorenStores.userData.GetUserBrchID() +
                        "&Symbol=" + CurrentScrip.Trading_Symbol +
-                       "&Qty=" + coverOrderEntry.txtQty.GetEnteredQty() +
+                       "&Qty=" + coverOrderEntry.txtQty.GetQtyValue() +
                        "&Price=" + priceText +
                        "&Exchang=" + Exchange +
                        "&TransType=" + TransType +

@@ -82,7 +82,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
         SelectedMagType = EnabledMagType[0];
 
         EnabledExch = new List<string>();
-        EnabledExch.AddRange(NorenStores.userData.Uft_Exchange_Mapping);
+        EnabledExch.AddRange(NorenStores.userData.GetExchSegmentList());
 
         cmdAddConstituent = new RelayCommand(OnCommandAddConstituents);
         cmdClearBaskets = new RelayCommand(OnCommandClearBaskets);
@@ -289,7 +289,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
 
 
 
-                ProdList = NorenStores.userData.GetExchangeProducts(exchange, UFTConstants.OrderMode.Default, true, false, false, string.Empty);
+                ProdList = NorenStores.userData.GetProductTypes(exchange, UFTConstants.OrderMode.Regular, true, false, false, string.Empty);
                 if (ProdList.Count > 0)
                 {
                     SelectedProduct = ProdList[0];
@@ -612,7 +612,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
     public void RefreshConstituents()
     {
         ReqBroker.GetAllMagDefinition(OnAllMagDefinitionEx);
-        NorenStores.Mag_Store.FireMagDefChanged();
+        NorenStores.themeStore.getMagDefOnClick();
     }
     private void OnCommandAddConstituents()
     {
@@ -838,7 +838,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
                 // screen.
                 if (ChkStateMod == true)
                 {
-                    NorenStores.Mag_Store.XDT_EnableMagDefMag(SelectedThemeName);
+                    NorenStores.themeStore.updateMag(SelectedThemeName);
                     UFT_Helper.RunOnStaThreadWhenReady(100, RefreshConstAndWeightaegDetails);
                 }
                 return false;
@@ -883,7 +883,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
 
         if (ValidateAddReq())
         {
-            info = _win.ctrl_SearchSelect.GetSelectedScrip().ScripInfo;
+            info = _win.ScripNameTextBox.GetSelectedItem().ScripInfo;
             foreach (ConstituentItem cons in ConstituentList)
             {
                 TotalWeightage = TotalWeightage + cons.Weightage;
@@ -995,7 +995,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
         ConstituentsDef.Clear();
         _win.lbl_Msg.Text = DefMessages.DM_125_ENTER_UFT_SCRIP_IN_SEARCH;
 
-        _win.ctrl_SearchSelect.ShowSearchControl();
+        _win.ScripNameTextBox.ShowSearchControl();
 
     }
 
@@ -1025,7 +1025,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
             // The scrip is cleared first so that a failed search does not leave the previous
             // instrument selected.
             CurrentScrip = null;
-            UFT_Stores.MarketWatchItem scrip = _win.ctrl_SearchSelect.GetSelectedScrip();
+            UFT_Stores.MarketWatchItem scrip = _win.ScripNameTextBox.GetSelectedItem();
             if (scrip != null)
             {
                 SetSearchCotrtol(scrip);
@@ -1132,7 +1132,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
 
     public void OnSelectTheme(string thmname)
     {
-        UFT_Stores.ThemeItem magDef = NorenStores.Mag_Store.GetMagDefinitionf(thmname);
+        UFT_Stores.ThemeItem magDef = NorenStores.themeStore.themeSpecificPropGridData(thmname);
         if (magDef != null)
         {
             MagDescription = magDef.MagDescription;
@@ -1204,7 +1204,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
         // Setting the product afterwards keeps the item's own product and stops it being
         // overwritten.
         Exchange = SelectedItem.Exchange;
-        _win.ctrl_SearchSelect.SelectScripByToken(SelectedItem.Exchange, SelectedItem.Token, true);
+        _win.ScripNameTextBox.SetScrip(SelectedItem.Exchange, SelectedItem.Token, true);
         Weightage = SelectedItem.Weightage;
         SelectedProduct = SelectedItem.Product;
         // The message label switches to Modify because adding the same instrument again updates
@@ -1234,7 +1234,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
                 return;
             }
 
-            NorenStores.Mag_Store.OnMagDefinitionChanged(magDef);
+            NorenStores.themeStore.OnMagDefnResponse(magDef);
         });
     }
 

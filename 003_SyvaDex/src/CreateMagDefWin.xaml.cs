@@ -31,13 +31,13 @@ namespace SyvaDex
             InitializeComponent();
             if (NorenStores.createMagDefViewModel == null)
                 NorenStores.createMagDefViewModel = new CreateMagDefViewModel();
-            NorenStores.createMagDefViewModel.Init(this);
+            NorenStores.createMagDefViewModel.SetWindow(this);
             viewModel = NorenStores.createMagDefViewModel ;
 			this.DataContext = viewModel;
             // Scrips must be loaded before the selection callback, which sends picks to the shared
             // view model.
             ScripNameTextBox.SetOkName(NorenStores.scripsDb);
-            ScripNameTextBox.Callback(NorenStores.createMagDefViewModel.OnScripSelected);
+            ScripNameTextBox.Callback(NorenStores.createMagDefViewModel.OnSearchScripOfSeWIn);
         }
         
 		public static string RoleKey => "CreateMagDef";
@@ -51,28 +51,28 @@ namespace SyvaDex
         private void RadioButton_Checked(
             object sender, RoutedEventArgs e)
         {
-            NorenStores.createMagDefViewModel.ClearFields();
+            NorenStores.createMagDefViewModel.ResetDefaultValues();
             NorenStores.createMagDefViewModel.SetDirection(UFTConstants.Direction.BUY);
         }
 
         private void RadioButton_Checked_1(
             object sender, RoutedEventArgs e)
         {
-            NorenStores.createMagDefViewModel.ClearFields();
+            NorenStores.createMagDefViewModel.ResetDefaultValues();
             NorenStores.createMagDefViewModel.SetDirection(UFTConstants.Direction.SELL);
         }
         
         private void RadioButton_Checked_2(
             object sender, RoutedEventArgs e)
         {
-            NorenStores.createMagDefViewModel.ClearFields();
+            NorenStores.createMagDefViewModel.ResetDefaultValues();
             NorenStores.createMagDefViewModel.SetDirection(UFTConstants.Direction.PROOF);
         }
 
         private void RadioButton_Checked_3(
             object sender, RoutedEventArgs e)
         {
-            NorenStores.createMagDefViewModel.ClearFields();
+            NorenStores.createMagDefViewModel.ResetDefaultValues();
             NorenStores.createMagDefViewModel.SetDirection(UFTConstants.Direction.CLIENT);
         }
 
@@ -85,7 +85,7 @@ namespace SyvaDex
         {
             if (e.Key == System.Windows.Input.Key.Space)
             {
-                viewModel.ProcessSelectedItem();
+                viewModel.OnSelectConstituent();
             }
         }
         
@@ -115,7 +115,7 @@ namespace SyvaDex
         public override void OnShowWindow(object[] obj)
         {
             base.OnShowWindow(obj);
-            viewModel.ClearFields();
+            viewModel.ResetDefaultValues();
 
             // Request for Magnets
             GetAllMagDefinition(viewModel.OnMagDefinitionsReceived);
@@ -130,7 +130,7 @@ namespace SyvaDex
 
             account = EntAccount.SelectedItem.ToString();
             // Changing the account clears the fields before the new account is set.
-            NorenStores.createMagDefViewModel.ClearFields();
+            NorenStores.createMagDefViewModel.ResetDefaultValues();
             NorenStores.createMagDefViewModel.SetAccount(account);
         }
         private void grdcAlign_MouseDoubleClick(
@@ -138,7 +138,7 @@ namespace SyvaDex
         {
             // Double-click on empty grid space has no selected item and is ignored.
             if (viewModel.SelectedItem != null)
-                viewModel.EditSelectedItem();
+                viewModel.OnSelectConstituent();
         }
         #endregion
 		#endregion

@@ -16,7 +16,7 @@ namespace SyvaDex
         /// <summary>
         /// Taken from the window store once, when the control is created.
         /// </summary>
-        public OrderEntryWindow parent = NorenStores.WindowStore.ordviewWin!;
+        public OrderEntryWindow parent = NorenStores.NorenWindows.orderEntryWindow!;
         public CreateSLOrderEntry()
         {
             // Shares the stored view model; Init binds it to this control after it becomes the
@@ -44,7 +44,7 @@ namespace SyvaDex
             // Outside NSE both fields stay read-only whatever order type follows; nothing here
             // sets them editable again.
             if (NorenStores.createSLViewModel.Exchange
-                != DataValidator.NseExchange)
+                != UFTConstants.ExchangeSegment.NSE)
             {
                 MktProt.IsTextEditable = false;
                 TriggerPrice.IsTextEditable = false;

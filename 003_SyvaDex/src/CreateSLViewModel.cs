@@ -293,7 +293,7 @@ namespace SyvaDex
                 // attached.
                 if (oe_SLOE != null)
                 {
-                    DataValidator.ValidateOrderDuration(oe_SLOE.cmbValidity, exchange, SelectedOrderDur, null);
+                    DataValidator.ValidateOrderDuration(oe_SLOE.RetentionCombo, exchange, SelectedOrderDur, null);
                 }
             }
         }
@@ -444,26 +444,35 @@ namespace SyvaDex
         }
 
         /// <summary>
+        /// Binds the view model to its form when the form is built; the position is not known yet,
+        /// so the form's fields are filled later (GetCreateSLOE, InitiateViewModel).
+        /// </summary>
+        public void Init(CreateSLOrderEntry SLOE)
+        {
+            oe_SLOE = SLOE;
+        }
+
+        /// <summary>
         /// This attaches the view and resets the price fields to the placeholder. The text boxes
         /// are bound to the scrip's data so they follow its tick and lot rules.
         /// </summary>
         public void GetCreateSLOE(CreateSLOrderEntry SLOE)
         {
             oe_SLOE = SLOE;
-            oe_SLOE.ucSearchScript.SetExchanges(SelectedPositionItem.ExchSeg, SelectedPositionItem.Token, true);
+            oe_SLOE.ScripSearch.SetScrip(SelectedPositionItem.ExchSeg, SelectedPositionItem.Token, true);
             Price = UFTConstants.SLPriceStrConstant;
             TrailingPrice = UFTConstants.SLPriceStrConstant;
 
             bIsStopTrail = false;
 
-            oe_SLOE.txtSLPrice.Focus();
+            oe_SLOE.PriceBox.Focus();
             if (CurrentScrip != null)
             {
-                oe_SLOE.txtSLQty.SetBinding(CurrentScrip.ScripInfo);
-                oe_SLOE.txtSLPrice.SetBinding(CurrentScrip.ScripInfo);
-                oe_SLOE.txtSLTrigPrice.SetBinding(CurrentScrip.ScripInfo);
-                oe_SLOE.txtSLTrailPrice.SetBinding(CurrentScrip.ScripInfo);
-                oe_SLOE.txtSLBkPrft.SetBinding(CurrentScrip.ScripInfo);
+                oe_SLOE.Quantity.SetScripInfo(CurrentScrip.ScripInfo);
+                oe_SLOE.PriceBox.SetScripInfo(CurrentScrip.ScripInfo);
+                oe_SLOE.TriggerPrice.SetScripInfo(CurrentScrip.ScripInfo);
+                oe_SLOE.TrailingBox.SetScripInfo(CurrentScrip.ScripInfo);
+                oe_SLOE.TargetBox.SetScripInfo(CurrentScrip.ScripInfo);
             }
         }
 
@@ -488,12 +497,12 @@ namespace SyvaDex
 
             // Interop positions are looked up under the interop segment. When that scrip is not
             // loaded, setup stops after a message.
-            if (NorenStores.userData.IsInteropExchange(SelectedPositionItem.ExchSeg))
+            if (SyreVex.ExchangePref.IsEqtInteropExch(SelectedPositionItem.ExchSeg))
             {
                 var lc = ScripsStore.GetPeerOnExch(SelectedPositionItem.UniqueKey, SelectedPositionItem.InteropExchSeg);
                 if (lc != null)
                 {
-                    oe_SLOE.ucSearchScript.SetExchanges(lc.Exchange, lc.Token, false);
+                    oe_SLOE.ScripSearch.SetScrip(lc.Exchange, lc.Token, false);
                 }
                 else
                 {
@@ -503,19 +512,19 @@ namespace SyvaDex
             }
             else
             {
-                oe_SLOE.ucSearchScript.SetExchanges(SelectedPositionItem.ExchSeg, SelectedPositionItem.Token, false);
+                oe_SLOE.ScripSearch.SetScrip(SelectedPositionItem.ExchSeg, SelectedPositionItem.Token, false);
             }
 
             OrderEntryTitle = UFTConstants.SLTitle;
             NorenStores.mainWindowViewModel.Docking.GetOrderEntryVM().SetTitle(OrderEntryTitle);
 
-            oe_SLOE.ucAccountId.SetAccountId(SelectedPositionItem.AcctId, true, string.Empty);
+            oe_SLOE.ClientSearch.SetAccount(SelectedPositionItem.AcctId, true, string.Empty);
 
             // For a client account the code follows the product: the two special codes map
             // directly, and anything else comes from the store.
             if (IsCli)
             {
-                AcctId = oe_SLOE.ucAccountId.GetAccountId();
+                AcctId = oe_SLOE.ClientSearch.__getSelectedViewId();
                 if (selectedPcode == UFTConstants.PcodeValueD2C)
                 {
                     ParticId = UFTConstants.PcodeValueD2C;
@@ -526,7 +535,7 @@ namespace SyvaDex
                 }
                 else
                 {
-                    ParticId = NorenStores.PcodeStore.GetPcode(Exchange, AcctId);
+                    ParticId = NorenStores.entityStore.GetDealer(Exchange, AcctId);
                 }
             }
         }
@@ -573,7 +582,7 @@ namespace SyvaDex
 
             if (ordTypeList.Count > 0) { selectedOrdType = ordTypeList[0]; }
 
-            if (!string.IsNullOrEmpty(posItem.ExchSeg) && NorenStores.userData.IsInteropExchange(posItem.ExchSeg))
+            if (!string.IsNullOrEmpty(posItem.ExchSeg) && SyreVex.ExchangePref.IsEqtInteropExch(posItem.ExchSeg))
             {
                 Exchange = NorenStores.userData.GetInteropExchange(posItem.ExchSeg);
             }
@@ -631,7 +640,7 @@ namespace SyvaDex
 
             if (IsCli)
             {
-                Exch_Pcode = NorenStores.PcodeStore.GetPcode(Exchange, SelectedPositionItem.AcctId);
+                Exch_Pcode = NorenStores.entityStore.GetDealer(Exchange, SelectedPositionItem.AcctId);
             }
 
             /// If xaml part is initialized
@@ -643,11 +652,11 @@ namespace SyvaDex
             if (CurrentScrip != null)
             {
                 /// Initialize textbox to have bindind for MW props.
-                oe_SLOE?.txtSLQty.SetBinding(CurrentScrip.ScripInfo);
-                oe_SLOE?.txtSLPrice.SetBinding(CurrentScrip.ScripInfo);
-                oe_SLOE?.txtSLTrigPrice.SetBinding(CurrentScrip.ScripInfo);
-                oe_SLOE?.txtSLTrailPrice.SetBinding(CurrentScrip.ScripInfo);
-                oe_SLOE?.txtSLBkPrft.SetBinding(CurrentScrip.ScripInfo);
+                oe_SLOE?.Quantity.SetScripInfo(CurrentScrip.ScripInfo);
+                oe_SLOE?.PriceBox.SetScripInfo(CurrentScrip.ScripInfo);
+                oe_SLOE?.TriggerPrice.SetScripInfo(CurrentScrip.ScripInfo);
+                oe_SLOE?.TrailingBox.SetScripInfo(CurrentScrip.ScripInfo);
+                oe_SLOE?.TargetBox.SetScripInfo(CurrentScrip.ScripInfo);
             }
 
             // The quantity box shows the absolute net quantity, replacing the sliced quantity that
@@ -664,7 +673,7 @@ namespace SyvaDex
 
             Qty = quantt.ToString();
 
-            oe_SLOE.txtRemarks.Text = string.Empty;
+            oe_SLOE.RemarksBox.Text = string.Empty;
         }
 
         /// <summary>
@@ -751,7 +760,7 @@ namespace SyvaDex
 
                 if (IsCli)
                 {
-                    oms2.AcctId = oe_SLOE.ucAccountId.GetAccountId();
+                    oms2.AcctId = oe_SLOE.ClientSearch.__getSelectedViewId();
                     oms2.CustFirm = UFTConstants.CustFirmType.CLIENT;
 
                     if (selectedPcode == UFTConstants.PcodeValueD2C)
@@ -764,7 +773,7 @@ namespace SyvaDex
                     }
                     else
                     {
-                        oms2.ParticId = NorenStores.PcodeStore.GetPcode(Exchange, oms2.AcctId);
+                        oms2.ParticId = NorenStores.entityStore.GetDealer(Exchange, oms2.AcctId);
                         // An empty code from the store clears the field entirely instead of
                         // sending an empty value.
                         if (string.IsNullOrEmpty(oms2.ParticId))
@@ -784,7 +793,7 @@ namespace SyvaDex
                     oms2.CustFirm = UFTConstants.CustFirmType.PRO;
                 }
 
-                oms2.OrdRemarks = oe_SLOE.txtRemarks.Text;
+                oms2.OrdRemarks = oe_SLOE.RemarksBox.Text;
 
 
                 oms2.TransType = UFTConstants.CNT_SELL;
@@ -846,7 +855,7 @@ namespace SyvaDex
 
                         _algo._PlaceOrder = oms2;
 
-                        NorenStores.OmsClient.PlaceSLOrder(_algo, UFTConstants.varOMSServiceName, RecOms_SLPlaceCallBack);
+                        MilaBex.ReqBroker.PlaceAlgoOrder(_algo, RecOms_SLPlaceCallBack, thisPosition.mwItem.ScripInfo.InstrumentName, UFTConstants.varOMSServiceName);
                         // Square-off is disabled after each send so that the positions screen
                         // cannot fire a second exit while replies are pending.
                         if (NorenStores.positionsViewModel != null)
@@ -877,7 +886,7 @@ namespace SyvaDex
 
                             DataValidator.AdjustPriceType(ref oms2, thisPosition.mwItem);
                             _algo._PlaceOrder = oms2;
-                            NorenStores.OmsClient.PlaceSLOrder(_algo, UFTConstants.varOMSServiceName, RecOms_SLPlaceCallBack);
+                            MilaBex.ReqBroker.PlaceAlgoOrder(_algo, RecOms_SLPlaceCallBack, thisPosition.mwItem.ScripInfo.InstrumentName, UFTConstants.varOMSServiceName);
                             if (NorenStores.positionsViewModel != null)
                                 NorenStores.positionsViewModel.SLSquareOffEnabled = false;
                         }
@@ -891,7 +900,7 @@ namespace SyvaDex
 
                             DataValidator.AdjustPriceType(ref oms2, thisPosition.mwItem);
                             _algo._PlaceOrder = oms2;
-                            NorenStores.OmsClient.PlaceSLOrder(_algo, UFTConstants.varOMSServiceName, RecOms_SLPlaceCallBack);
+                            MilaBex.ReqBroker.PlaceAlgoOrder(_algo, RecOms_SLPlaceCallBack, thisPosition.mwItem.ScripInfo.InstrumentName, UFTConstants.varOMSServiceName);
                             if (NorenStores.positionsViewModel != null)
                                 NorenStores.positionsViewModel.SLSquareOffEnabled = false;
                         }
@@ -900,7 +909,7 @@ namespace SyvaDex
 
                 // The window closes right after sending, before any reply arrives. Results appear
                 // later through the callback.
-                oe_SLOE.ParentWindow.Close();
+                oe_SLOE.parent.Close();
             }
             else
             {
@@ -983,7 +992,7 @@ namespace SyvaDex
 
                 if (IsCli)
                 {
-                    oms2.AcctId = oe_SLOE.ucAccountId.GetAccountId();
+                    oms2.AcctId = oe_SLOE.ClientSearch.__getSelectedViewId();
                     oms2.CustFirm = UFTConstants.CustFirmType.CLIENT;
 
                     if (selectedPcode == UFTConstants.PcodeValueD2C)
@@ -996,7 +1005,7 @@ namespace SyvaDex
                     }
                     else
                     {
-                        oms2.ParticId = NorenStores.PcodeStore.GetPcode(Exchange, oms2.AcctId);
+                        oms2.ParticId = NorenStores.entityStore.GetDealer(Exchange, oms2.AcctId);
                         if (string.IsNullOrEmpty(oms2.ParticId))
                         {
                             oms2.ResetParticId();
@@ -1012,7 +1021,7 @@ namespace SyvaDex
                     oms2.CustFirm = UFTConstants.CustFirmType.PRO;
                 }
 
-                oms2.OrdRemarks = oe_SLOE.txtRemarks.Text;
+                oms2.OrdRemarks = oe_SLOE.RemarksBox.Text;
 
                 oms2.TransType = UFTConstants.CNT_BUY;
 
@@ -1060,7 +1069,7 @@ namespace SyvaDex
 
                         _algo._PlaceOrder = oms2;
 
-                        NorenStores.OmsClient.PlaceSLOrder(_algo, UFTConstants.varOMSServiceName, RecOms_SLPlaceCallBack);
+                        MilaBex.ReqBroker.PlaceAlgoOrder(_algo, RecOms_SLPlaceCallBack, thisPosition.mwItem.ScripInfo.InstrumentName, UFTConstants.varOMSServiceName);
                         if (NorenStores.positionsViewModel != null) NorenStores.positionsViewModel.SLSquareOffEnabled = false;
                     }
                     else
@@ -1080,7 +1089,7 @@ namespace SyvaDex
 
                             DataValidator.AdjustPriceType(ref oms2, thisPosition.mwItem);
                             _algo._PlaceOrder = oms2;
-                            NorenStores.OmsClient.PlaceSLOrder(_algo, UFTConstants.varOMSServiceName, RecOms_SLPlaceCallBack);
+                            MilaBex.ReqBroker.PlaceAlgoOrder(_algo, RecOms_SLPlaceCallBack, thisPosition.mwItem.ScripInfo.InstrumentName, UFTConstants.varOMSServiceName);
                             if (NorenStores.positionsViewModel != null)
                                 NorenStores.positionsViewModel.SLSquareOffEnabled = false;
                         }
@@ -1092,14 +1101,14 @@ namespace SyvaDex
 
                             DataValidator.AdjustPriceType(ref oms2, thisPosition.mwItem);
                             _algo._PlaceOrder = oms2;
-                            NorenStores.OmsClient.PlaceSLOrder(_algo, UFTConstants.varOMSServiceName, RecOms_SLPlaceCallBack);
+                            MilaBex.ReqBroker.PlaceAlgoOrder(_algo, RecOms_SLPlaceCallBack, thisPosition.mwItem.ScripInfo.InstrumentName, UFTConstants.varOMSServiceName);
                             if (NorenStores.positionsViewModel != null)
                                 NorenStores.positionsViewModel.SLSquareOffEnabled = false;
                         }
                     }
                 }
 
-                oe_SLOE.ParentWindow.Close();
+                oe_SLOE.parent.Close();
             }
             else
             {
@@ -1172,7 +1181,7 @@ namespace SyvaDex
                     }
                     else
                     {
-                        Exch_Pcode = NorenStores.PcodeStore.GetPcode(Exchange, SelectedPositionItem.AcctId);
+                        Exch_Pcode = NorenStores.entityStore.GetDealer(Exchange, SelectedPositionItem.AcctId);
                     }
                 }
             }
@@ -1381,7 +1390,7 @@ namespace SyvaDex
             ScripData thisInfo = null;
 
             // The price is read from the text box, not from Price, so unsaved edits are included.
-            string  tprice = oe_SLOE.txtSLPrice.Text;
+            string  tprice = oe_SLOE.PriceBox.Text;
 
             OmsProtos.OrderMargin thisMargin = new OmsProtos.OrderMargin();
 
@@ -1405,7 +1414,7 @@ namespace SyvaDex
                         thisMargin.RedOrgQty = UFT_Convertor.GetActualQty(CurrentObItem.Quantity, thisInfo);
                         thisMargin.TotalFillQty = UFT_Convertor.GetActualQty(CurrentObItem.TotalFillQty, thisInfo);
                         thisMargin.RedOrgPrice = PriceConvertor.ConvertRupeesToPaisa(CurrentObItem.Price, thisInfo);
-                        thisMargin.QtyToFill = oe_SLOE.txtSLQty.GetActualQty() + UFT_Convertor.GetActualQty(CurrentObItem.TotalFillQty, thisInfo);
+                        thisMargin.QtyToFill = oe_SLOE.Quantity.GetQtyValue() + UFT_Convertor.GetActualQty(CurrentObItem.TotalFillQty, thisInfo);
                         if (SelectedOrderType == UFTConstants.OrderType.SL_LMT || SelectedOrderType == UFTConstants.OrderType.SL_MKT)
                         {
                             thisMargin.RedOrgTriggerPrice = PriceConvertor.ConvertRupeesToPaisa(CurrentObItem.TriggerPrice, thisInfo);
@@ -1421,7 +1430,7 @@ namespace SyvaDex
                 }
                 else
                 {
-                    thisMargin.QtyToFill = oe_SLOE.txtSLQty.GetActualQty();
+                    thisMargin.QtyToFill = oe_SLOE.Quantity.GetQtyValue();
                 }
 
                 if (IsPro)
@@ -1433,7 +1442,7 @@ namespace SyvaDex
                 }
                 else
                 {
-                    thisMargin.AcctId = oe_SLOE.ucAccountId.GetAccountId();
+                    thisMargin.AcctId = oe_SLOE.ClientSearch.__getSelectedViewId();
                 }
 
                 thisMargin.ExchSeg = Exchange;
@@ -1456,13 +1465,13 @@ namespace SyvaDex
 
                 if (selectedOrdType == UFTConstants.OrderType.SL_LMT)
                 {
-                    thisMargin.TriggerPrice = PriceConvertor.ConvertRupeesToPaisa(oe_SLOE.txtSLTrigPrice.Text, thisInfo);
+                    thisMargin.TriggerPrice = PriceConvertor.ConvertRupeesToPaisa(oe_SLOE.TriggerPrice.Text, thisInfo);
                 }
                 else if (selectedOrdType == UFTConstants.OrderType.SL_MKT)
                 {
                     // A stop-market order carries no limit price, only the trigger.
                     thisMargin.PriceToFill = 0;
-                    thisMargin.TriggerPrice = PriceConvertor.ConvertRupeesToPaisa(oe_SLOE.txtSLTrigPrice.Text, thisInfo);
+                    thisMargin.TriggerPrice = PriceConvertor.ConvertRupeesToPaisa(oe_SLOE.TriggerPrice.Text, thisInfo);
                 }
 
                 // Interop fields are sent only when the scrip carries a nonblank interop key. The
@@ -1492,12 +1501,12 @@ namespace SyvaDex
                 // These parts are joined with VarConnector into the summary shown next to the
                 // margin result.
                 string strMsg = $"{Exchange}{UFTConstants.VarConnector}{SelectedOrderType}{UFTConstants.VarConnector}{SelectedProduct}{UFTConstants.VarConnector}{thisMargin.AcctId}{UFTConstants.VarConnector}" +
-                    $"{Symbol}{UFTConstants.VarConnector}{oe_SLOE.txtSLQty.GetActualQty().ToString()}{UFTConstants.VarConnector}{tprice}";
+                    $"{Symbol}{UFTConstants.VarConnector}{oe_SLOE.Quantity.GetQtyValue().ToString()}{UFTConstants.VarConnector}{tprice}";
 
                 DataValidator.AdjustPriceType(ref thisMargin, CurrentScrip);
 
 
-                OE_VM.ShowOrderMargin(thisMargin, strMsg);
+                OE_VM.CheckMargin(thisMargin, strMsg);
             }
             catch (FormatException FE)
             {
@@ -1569,7 +1578,7 @@ namespace SyvaDex
 
         private void cmdClose_Click()
         {
-            oe_SLOE.ParentWindow.Close();
+            oe_SLOE.parent.Close();
         }
     }
 }

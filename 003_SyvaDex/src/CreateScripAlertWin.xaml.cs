@@ -44,14 +44,14 @@ namespace SyvaDex
 
             // SetUI must run before the DataContext is assigned, so the shared view model points
             // at the window that is opening now.
-            NorenStores.scripAlertViewModel.SetUI(this);
+            NorenStores.scripAlertViewModel.SetParentView(this);
 
             vm = NorenStores.scripAlertViewModel;
             DataContext = vm;
             SelectScripBox.ItemsSource = NorenStores.SelectedClientsList;
             // Picking a scrip in the search box feeds straight into the view model's
             // GetAlertScrip.
-            SelectScripBox.Callback(NorenStores.scripAlertViewModel.GetAlertScrip);
+            SelectScripBox.Callback(NorenStores.scripAlertViewModel.SearchValue);
             SelectScripBox.SelText = "NSE";
             SelectClientBox.ItemsSource = NorenStores.AlertClientListFull;
 
@@ -204,7 +204,7 @@ namespace SyvaDex
                 {
                     UFT_Helper.ShowMessageBox(null, 
                         "You can't create an alert for this script as option details availablity is not there.", 
-                        "Create Alert", Enums.IconType.Info);
+                        "Create Alert", NorenConstants.IconType.Info);
 
                     return false;
                 }
@@ -220,7 +220,7 @@ namespace SyvaDex
                     {
                         UFT_Helper.ShowMessageBox(null, 
                             "You can't create an alert for this script as option details availablity is not there.", 
-                            "Create Alert", Enums.IconType.Info);
+                            "Create Alert", NorenConstants.IconType.Info);
 
                         return false;
                     }
@@ -236,7 +236,7 @@ namespace SyvaDex
 
             // The shared view model is cleared before each show, so nothing from an earlier alert
             // carries over.
-            vm.ClearAll();
+            vm.ClearFields();
             bool _toogle = false;
 
             #region "Verify params"
@@ -246,7 +246,7 @@ namespace SyvaDex
 
                 if (scripInfo != null)
                 {
-                    NorenStores.scripAlertViewModel.ChangeScrip(scripInfo);
+                    NorenStores.scripAlertViewModel.ShowFields(scripInfo);
                 }
 
                 
@@ -271,9 +271,9 @@ namespace SyvaDex
                             // When the second argument is true the alert is toggled. Otherwise the
                             // existing alert is loaded for editing.
                             if (_toogle)
-                                NorenStores.scripAlertViewModel.ToogleScrip(alScripItem);
+                                NorenStores.scripAlertViewModel.PrepareReplaceView(alScripItem);
                             else
-                                NorenStores.scripAlertViewModel.GetAlertScrip(alScripItem);
+                                NorenStores.scripAlertViewModel.PrepareModifyView(alScripItem);
                         }
                         
                         break;
@@ -282,7 +282,7 @@ namespace SyvaDex
 
                         if (mwScripItem != null)
                         {
-                            NorenStores.scripAlertViewModel.ChangeScrip(mwScripItem);
+                            NorenStores.scripAlertViewModel.ShowFields(mwScripItem);
                         }
                         break;
 
@@ -303,14 +303,14 @@ namespace SyvaDex
                                     var _fitem = ScripsStore.GetByTradingSymbol("NFO", bluItem.ScripInfo.Trading_Symbol);
 
                                     if (_fitem != null)
-                                        NorenStores.scripAlertViewModel.ChangeScrip(_fitem);
+                                        NorenStores.scripAlertViewModel.ShowFields(_fitem);
                                 }
                                 else
                                 {
                                     var _fitem = ScripsStore.GetByTradingSymbol(bluItem.ExchSeg, bluItem.ScripInfo.Trading_Symbol);
 
                                     if (_fitem != null)
-                                        NorenStores.scripAlertViewModel.ChangeScrip(_fitem);
+                                        NorenStores.scripAlertViewModel.ShowFields(_fitem);
                                 }
                             }
                         }
@@ -331,14 +331,14 @@ namespace SyvaDex
                                     var _fitem = ScripsStore.GetByTradingSymbol("NFO", lineItem.ScripInfo.Trading_Symbol);
 
                                     if (_fitem != null)
-                                        NorenStores.scripAlertViewModel.ChangeScrip(_fitem);
+                                        NorenStores.scripAlertViewModel.ShowFields(_fitem);
                                 }
                                 else
                                 {
                                     var _fitem = ScripsStore.GetByTradingSymbol(lineItem.ExchSeg, lineItem.ScripInfo.Trading_Symbol);
 
                                     if (_fitem != null)
-                                        NorenStores.scripAlertViewModel.ChangeScrip(_fitem);
+                                        NorenStores.scripAlertViewModel.ShowFields(_fitem);
                                 }
                             }
                         }
@@ -354,7 +354,7 @@ namespace SyvaDex
                                 var _fitem = ScripsStore.GetByToken(_bItem.mwScripInfo.Exchange, _bItem.mwScripInfo.Token);
 
                                 if (_fitem != null)
-                                    NorenStores.scripAlertViewModel.ChangeScrip(_fitem);
+                                    NorenStores.scripAlertViewModel.ShowFields(_fitem);
                             }          
                         }
                         break;

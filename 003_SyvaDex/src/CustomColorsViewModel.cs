@@ -267,7 +267,7 @@ namespace SyvaDex
                         // through SetforegroundStyle.
                         if (treeGrid.Tag?.ToString() == n.cor(-184289106))
                         {
-                            PositionsViewModel.aggg(new SolidColorBrush(colrGridForeground));
+                            PositionsViewModel.BackgroundColor = new SolidColorBrush(colrGridForeground);
                             treeGrid.ForegroundColor = new SolidColorBrush(colrGridForeground);
                             treeGrid.SetFocusedStyle(colrFocusedBackground);
                         }
@@ -295,12 +295,12 @@ namespace SyvaDex
                     // the same colour.
                     if (dataGrid.Tag?.ToString() == n.cor(-184370067))
                     {
-                        MarketWatchViewModel.aewt(new SolidColorBrush(colrGridForeground));
+                        MarketWatchViewModel.getMarketWatchRowColor = new SolidColorBrush(colrGridForeground);
                         dataGrid.ApplyColorsForMarketWatch(colrGridBackground, colrGridAreaBackground, colrGridForeground, colrFocusedBackground);
                     }
                     else if (dataGrid.Tag?.ToString() == n.cor(-184289106))
                     {
-                        PositionsViewModel.aggg(new SolidColorBrush(colrGridForeground));
+                        PositionsViewModel.BackgroundColor = new SolidColorBrush(colrGridForeground);
                         dataGrid.ForegroundColor = new SolidColorBrush(colrGridForeground);
                         dataGrid.SetFocusedStyle(colrFocusedBackground);
                         dataGrid.SetSelectedStyle(colrFocusedBackground);
@@ -339,7 +339,7 @@ namespace SyvaDex
                 // to have been loaded first.
                 if (treeGrid.Tag?.ToString() == n.cor(-184289106))
                 {
-                    PositionsViewModel.aggg(defaultForeground);
+                    PositionsViewModel.BackgroundColor = defaultForeground;
                     treeGrid.ForegroundColor = defaultForeground;
                     treeGrid?.ApplyDefaultStyle(false);
                 }
@@ -367,12 +367,12 @@ namespace SyvaDex
                 // Only the market watch grid calls ApplyDefaultStyle with true.
                 if (dataGrid.Tag?.ToString() == n.cor(-184370067))
                 {
-                    MarketWatchViewModel.aewt(defaultForeground);
+                    MarketWatchViewModel.getMarketWatchRowColor = defaultForeground;
                     dataGrid?.ApplyDefaultStyle(true);
                 }
                 else if (dataGrid.Tag?.ToString() == n.cor(-184289106))
                 {
-                    PositionsViewModel.aggg(defaultForeground);
+                    PositionsViewModel.BackgroundColor = defaultForeground;
                     dataGrid.ForegroundColor = defaultForeground;
                     dataGrid?.ApplyDefaultStyle(false);
                 }

@@ -12,18 +12,18 @@ namespace SyvaDex
         {
             InitializeComponent();
             // The view model is given the window before any grid is attached.
-            viewModel.mjc(this);
+            viewModel.SetWindow(this);
         }
 
         public void AttachGrid(object grid)
         {
             if (grid is SyreVex.UFT_DataGrid dataGrid)
             {
-                viewModel.mjc(dataGrid);
+                viewModel.SetGrid(dataGrid);
             }
             else if (grid is SyreVex.UFT_TreeGrid treeGrid)
             {
-                viewModel.mjc(treeGrid);
+                viewModel.SetGrid(treeGrid);
             }
         }
 
@@ -32,8 +32,8 @@ namespace SyvaDex
         /// </summary>
         public void Prepare(object grid)
         {
-            viewModel.mjc();
-            inputTextBox.Focus();
+            viewModel.ResetFields();
+            txtFieldName.Focus();
             AttachGrid(grid);
         }
     }

@@ -2092,7 +2092,7 @@ namespace SyvaDex
 
             if(  line == null ){ return isOpen; }
 
-            UFT_Stores.BluBookItem basket = NorenStores.Baskets.GetBasket(line.BasketOrdId);
+            UFT_Stores.BluBookItem basket = NorenStores.bluStore.GetBluBkLines(line.BasketOrdId);
             // An exited basket blocks access to its lines unless the line is a manual fill. That
             // case is shown as information, not as an error.
             if( basket != null && basket.BasketStatus == MilaBex.NorenConstants.GetDescription(OrderStatus.EXITED) && !line.IsManualFill )
@@ -2171,7 +2171,7 @@ namespace SyvaDex
 
             // This is the same exited-basket rule for sub-lines; ownership is taken from the line
             // owner.
-            UFT_Stores.BluBookItem basket = NorenStores.Baskets.GetBasket(line.BasketOrdId);
+            UFT_Stores.BluBookItem basket = NorenStores.bluStore.GetBluBkLines(line.BasketOrdId);
             if( basket != null && basket.BasketStatus == MilaBex.NorenConstants.GetDescription(OrderStatus.EXITED) && !line.IsManualFill )
             {
                 isBasketActive = false;
@@ -2897,13 +2897,13 @@ namespace SyvaDex
             if( item.IsBlankRow ) return;
 
             bool splitQty = false;
-            if( NorenStores.ExchLogin.IsNSE && NorenStores.ExchLogin.IsBSE )
+            if( NorenStores.userData.IsExchSegEnabled(MilaBex.NorenConstants.EXCH_STR_NSE) && NorenStores.userData.IsExchSegEnabled(MilaBex.NorenConstants.EXCH_STR_BSE) )
                 splitQty = true;
 
             UTF_EditBox priceBox;
             // When only the second exchange is logged in, the second price and quantity boxes are
             // the ones that get filled and focused.
-            if( !NorenStores.ExchLogin.IsNSE && NorenStores.ExchLogin.IsBSE )
+            if( !NorenStores.userData.IsExchSegEnabled(MilaBex.NorenConstants.EXCH_STR_NSE) && NorenStores.userData.IsExchSegEnabled(MilaBex.NorenConstants.EXCH_STR_BSE) )
             {
                 priceBox = secondPriceBox;
                 qtyBox = secondQtyBox;

@@ -125,7 +125,7 @@ namespace SyvaDex
         }
 
     }
-    public sealed class DayAllocHistoryViewModel : BaseWinViewModel
+    public sealed partial class DayAllocHistoryViewModel : BaseWinViewModel
     {
         private DayAllocHistoryWindow Parent;
         private ObservableCollection<DayAllocHistItem> _allocHistList;
@@ -199,7 +199,7 @@ namespace SyvaDex
                         }
                         else
                         {
-                            NorenStores.OmsStore.AddOmsLog("Receiving Allocation history Success..!!", null);
+                            NotifyManager.NotifyLog("Receiving Allocation history Success..!!", false);
                         }                      
                     }
 

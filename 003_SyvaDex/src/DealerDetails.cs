@@ -18,7 +18,7 @@ namespace SyvaDex
             NorenStores.dealerDetailsViewModel = new DealerDetailsViewModel();
             m_DealerDetailsViewModel = NorenStores.dealerDetailsViewModel;
             DataContext = m_DealerDetailsViewModel;
-            m_DealerDetailsViewModel.view(this);
+            m_DealerDetailsViewModel.WinLoadActions(this);
         }
         public override void OnShowWindow(object[] args)
         {
@@ -36,7 +36,7 @@ namespace SyvaDex
         }
         private void gridscriptconfig_ValidateRow(object sender, EventArgs e)
         {
-            m_DealerDetailsViewModel.RaiseAllPropertiesChanged();
+            m_DealerDetailsViewModel.OnPropertyChanged(string.Empty);
         }
         private void tbl_exch_seg_CellValueChanging(object sender, GridCellValidationEventArgs e)
         {

@@ -195,7 +195,7 @@ namespace SyvaDex
         {
             // Read from the store on every access, so repeated reads in one method can return
             // different collections.
-            get { return NorenStores.hierarchyStore.GetBrokerIds(); }
+            get { return NorenStores.entityStore.GetBrokers(); }
         }
         string _selectedBrokerId;
         public string SelectedBrokerId
@@ -218,7 +218,7 @@ namespace SyvaDex
                         dealerDetails.branchIdSearchLookUp.Text = string.Empty;
                         if (!string.IsNullOrEmpty(_selectedBrokerId) && !string.IsNullOrWhiteSpace(_selectedBrokerId))
                         {
-                            NorenStores.hierarchyStore.GetIdList(_selectedBrokerId);
+                            NorenStores.entityStore.GetRegions(_selectedBrokerId);
                         }
                     }
                 }
@@ -248,9 +248,17 @@ namespace SyvaDex
         {
             get
             {
-                ObservableCollection<string> collection = NorenStores.hierarchyStore.GetIdList(_selectedBrokerId);
+                ObservableCollection<string> collection = NorenStores.entityStore.GetRegions(_selectedBrokerId);
                 return collection;
             }
+        }
+        /// <summary>
+        /// The regions of a broker were stored again (EntityStore.StoreRegions): the branch list is
+        /// read anew.
+        /// </summary>
+        public void mvg()
+        {
+            OnPropertyChanged(nameof(BranchIdList));
         }
         string _selectedBranchId;
         public string SelectedBranchId
@@ -441,7 +449,7 @@ namespace SyvaDex
                 }
                 else
                 {
-                    return NorenStores.userData.GetBranchedExchs();
+                    return NorenStores.userData.GetAllExchs();
                 }
             }
         }
@@ -767,7 +775,7 @@ namespace SyvaDex
         {
             get
             {
-                return NorenStores.hierarchyStore.GetIdList();
+                return NorenStores.entityStore.GetAccounts();
             }
         }
         List<string> _selectedAccounts;
@@ -909,7 +917,7 @@ namespace SyvaDex
                 }
                 else
                 {
-                    return NorenStores.userData.GetBranchedProducts;
+                    return NorenStores.userData.UserProducts;
                 }
             }
         }
@@ -1119,6 +1127,34 @@ namespace SyvaDex
         {
             dealerDetails = window;
         }
+
+        /// <summary>
+        /// A double click on a row of the DWC client exchange-segment grid selects that segment,
+        /// or drops it when it was selected.
+        /// </summary>
+        public void UpdateDWCStatusSelections()
+        {
+            ToggleCurrentRowSelection(dealerDetails?.gridDWCclExchSeg);
+        }
+
+        /// <summary>
+        /// The same for the SPAN exchange-segment grid.
+        /// </summary>
+        public void UpdateSPANExchangeSelections()
+        {
+            ToggleCurrentRowSelection(dealerDetails?.gridSPANExchSeg);
+        }
+
+        private static void ToggleCurrentRowSelection(DevExpress.Xpf.Grid.GridControl grid)
+        {
+            object row = grid?.CurrentItem;
+            if (row == null || grid.SelectedItems == null)
+                return;
+            if (grid.SelectedItems.Contains(row))
+                grid.SelectedItems.Remove(row);
+            else
+                grid.SelectedItems.Add(row);
+        }
         public void InitializeCommands()
         {
             cmdClickRefresh = new RelayCommand((Action)CallBack_Refresh);
@@ -1225,15 +1261,15 @@ namespace SyvaDex
         }
         public void GetUserRoles()
         {
-            MilaBex.ReqBroker.SendRequestToGetRoleNames(NorenStores.responseHandler.OnRoleNamesResponse);
+            MilaBex.ReqBroker.SendRequestToGetRoleNames(NorenStores.NorenUFT_Handler.OnGetRoles);
         }
         /// <summary>
         /// Base clear function
         /// </summary>
         public void Clear()
         {
-            dealerDetails.userPassword.ClearPassword();
-            dealerDetails.dealerPass.ClearPassword();
+            dealerDetails.userPassword.Clear();
+            dealerDetails.dealerPass.Clear();
         }
         public void AddExchangeObject()
         {
@@ -1360,11 +1396,11 @@ namespace SyvaDex
             // also not sent.
             if (!IsResetPassword)
             {
-                if (!string.IsNullOrEmpty(dealerDetails.dealerPass.dealerPasswordBox.Password) && !string.IsNullOrWhiteSpace(dealerDetails.dealerPass.dealerPasswordBox.Password))
+                if (!string.IsNullOrEmpty(dealerDetails.dealerPass.Password()) && !string.IsNullOrWhiteSpace(dealerDetails.dealerPass.Password()))
                 {
                     // The password is encrypted with UserId as the second argument, so the same
                     // password yields different ciphertext for different users.
-                    user.LoginPassword = AesGcm256.AES_ENCRYPT(dealerDetails.dealerPass.dealerPasswordBox.Password, UserId);
+                    user.LoginPassword = AesGcm256.AES_ENCRYPT(dealerDetails.dealerPass.Password(), UserId);
                 }
             }
 
@@ -1391,7 +1427,7 @@ namespace SyvaDex
             // dropped silently.
             foreach (var item in dealerDetails.exchangeTokenGrid.SelectedItems)
             {
-                string exchtoken = ExchProd_Data.GetExchProdToken(item.ToString(), UFTDataForm.Products);
+                string exchtoken = ExchProd_Data.ConvertProduct(item.ToString(), UFTDataForm.Products);
                 if (!string.IsNullOrEmpty(exchtoken))
                 {
                     user.Products.Add(exchtoken);
@@ -1477,9 +1513,9 @@ namespace SyvaDex
             UFT_Helper.SetValueIfChanged<bool>(UserDetails.PasswordReset, IsResetPassword, (x) => { user.PasswordReset = x; });
             if (!IsResetPassword)
             {
-                if (!string.IsNullOrEmpty(dealerDetails.dealerPass.dealerPasswordBox.Password) && !string.IsNullOrWhiteSpace(dealerDetails.dealerPass.dealerPasswordBox.Password))
+                if (!string.IsNullOrEmpty(dealerDetails.dealerPass.Password()) && !string.IsNullOrWhiteSpace(dealerDetails.dealerPass.Password()))
                 {
-                    user.LoginPassword = AesGcm256.AES_ENCRYPT(dealerDetails.dealerPass.dealerPasswordBox.Password, this.UserId);
+                    user.LoginPassword = AesGcm256.AES_ENCRYPT(dealerDetails.dealerPass.Password(), this.UserId);
                 }
             }
             // An empty precision is put back to the form default before comparing, so the field
@@ -1512,7 +1548,7 @@ namespace SyvaDex
             List<string> tokensList = new List<string>();
             foreach (var item in dealerDetails.exchangeTokenGrid.SelectedItems)
             {
-                string exchToken = ExchProd_Data.GetExchProdToken(item.ToString(), UFTDataForm.Products);
+                string exchToken = ExchProd_Data.ConvertProduct(item.ToString(), UFTDataForm.Products);
                 if (!string.IsNullOrEmpty(exchToken))
                 {
                     tokensList.Add(exchToken);
@@ -1652,7 +1688,7 @@ namespace SyvaDex
             UFT_Helper.SetValueIfChanged<string>(UserDetails.UserMacAddr, macAddressUserD, (x) => { user.UserMacAddr = x; });
 
             /* Make modify functional call*/
-            MilaBex.ReqBroker.SendModifyUser(NorenStores.responseHandler.OnModifyUserResponse, user, n.cor(-184353924));
+            MilaBex.ReqBroker.SendModifyUser(NorenStores.NorenUFT_Handler.OnUserSaveResponse, user, n.cor(-184353924));
         }
         public void CallBack_Cancel()
         {
@@ -1853,7 +1889,7 @@ namespace SyvaDex
                 return (int)UFTStatus.Failed;
             }
             // On a mismatch both password boxes are cleared, so the user must retype both.
-            if (dealerDetails.userPassword.dealerPasswordBox.Password != dealerDetails.dealerPass.dealerPasswordBox.Password)
+            if (dealerDetails.userPassword.Password() != dealerDetails.dealerPass.Password())
             {
                 dealerDetails.userPassword.Focus();
                 UFT_Helper.ShowMessageBox(dealerDetails, n.cor(-184319985), n.cor(-184354408), IconType.Warn);
@@ -2140,7 +2176,7 @@ namespace SyvaDex
             foreach (var item in userDetails.Products)
             {
                 // Stored tokens are converted back to display names. Unknown tokens are skipped.
-                string exchToken = ExchProd_Data.GetExchProdToken(item, UFTDataForm.Tokens);
+                string exchToken = ExchProd_Data.ConvertProduct(item, UFTDataForm.Tokens);
                 if(!string.IsNullOrEmpty(exchToken) && !string.IsNullOrWhiteSpace(exchToken))
                 {
                     if(!dealerDetails.exchangeTokenGrid.SelectedItems.Contains(exchToken))

@@ -259,7 +259,7 @@ namespace SyvaDex
             //  Number of market watch items
             if (strCommand.Contains("\\count") && strCommand.Contains("(") && strCommand.Contains(")"))
             {
-                DisplayText("Market watch items: " + NorenLinkStore.GetMarketWatchItems().Count.ToString());
+                DisplayText("Market watch items: " + NorenLinkStore.GetLinkedScrips().Count.ToString());
                 return;
             }
 
@@ -537,7 +537,7 @@ namespace SyvaDex
         {
             // Null items are skipped. Symbols appear in reverse enumeration order because each one
             // is prepended.
-            foreach (MarketWatchItem _item in NorenLinkStore.GetMarketWatchItems().Values)
+            foreach (MarketWatchItem _item in NorenLinkStore.GetLinkedScrips().Values)
             {
                 if (_item != null)
                 {

@@ -67,7 +67,7 @@ namespace SyvaDex
                         var location = item.Key.Split('|');
                         if (location != null && location.Length == 2)
                         {
-                            ReqBroker.Send_GetScripsInfoRequest(((PasswordOTPLogout)NorenStores._AppStoreObject).OnRespGetScripsInfoUpdated, location[0], location[1], false, Constants.TERMINAL_MOD_MODULE_ID);
+                            ReqBroker.Send_GetScripsInfoRequest(NorenStores.NorenUFT_Handler.OnGetScripMaster, location[0], location[1], false, Constants.TERMINAL_MOD_MODULE_ID);
                         }
                     }
                 }
@@ -117,8 +117,8 @@ namespace SyvaDex
                 // Added before the requests are sent so replies arriving early can find the entry.
                 _DepthUpdateMap.Add(exchangetoken, wat);
 
-                ReqBroker.Send_GetScripsInfoRequestForDepth(((PasswordOTPLogout)NorenStores._AppStoreObject).OnRespGetScripsInfoUpdatedForDepthWindow, mar.Exchange, mar.Token, isNenu, (string)null);
-                TouchLineBroker.SubscribeFor_DEPTH_Update(mar.Exchange, mar.Token, isNenu);
+                ReqBroker.Send_GetScripsInfoRequestForDepth(NorenStores.NorenUFT_Handler.OnGetScripMasterUpdate, mar.Exchange, mar.Token, isNenu, (string)null);
+                FeedBroker.SubscribeFor_DEPTH_Update(mar.Exchange, mar.Token, isNenu);
             }
             catch (Exception) { }
 
@@ -159,7 +159,7 @@ namespace SyvaDex
                         // it.
                         if (_Depthwatchers[exchangetoken].Count == 0)
                         {
-                            TouchLineBroker.UnSubscribeFor_DEPTH_Update(exch, token, isnenu);
+                            FeedBroker.UnSubscribeFor_DEPTH_Update(exch, token, isnenu);
                             return true;
                         }
                     }

@@ -96,7 +96,7 @@ namespace SyvaDex
         {
             UFT_Timer.Start();
 
-            if (NorenStores.UFT_AppStatus != AppStatus.SPLASH_SCREEN)
+            if (NorenStores.AppStatus != AppStatus.SPLASH_SCREEN)
                 UFT_btnRefresh.Visibility = Visibility.Collapsed;
 
             UFT_GetOtherConnections();
@@ -279,7 +279,7 @@ namespace SyvaDex
 
             // Other connections are listed only once the app is past the splash, none and auto
             // states.
-            if (NorenStores.UFT_AppStatus == AppStatus.SPLASH_SCREEN || NorenStores.UFT_AppStatus == AppStatus.NONE || NorenStores.UFT_AppStatus == AppStatus.AUTO)
+            if (NorenStores.AppStatus == AppStatus.SPLASH_SCREEN || NorenStores.AppStatus == AppStatus.NONE || NorenStores.AppStatus == AppStatus.AUTO)
                 return;
 
             // The call fills both collections by ref and returns the endpoint of the current

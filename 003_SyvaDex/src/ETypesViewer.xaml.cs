@@ -47,7 +47,7 @@ public sealed partial class ETypesViewer : UserControl
         _dTimer.Tick += DTimer_Tick;
         // Registers for list-update notifications; OnEntityListUpdated ignores updates for any
         // type other than the current one.
-        qwt.knw(OnEntityListUpdated);
+        clientsDb.Add_Actions(OnEntityListUpdated);
         // When incremental search in the grid finds no match, the last typed key is moved into the
         // search box instead.
         uft_dgTableView.OnIncSearchFail = TableViewOnOnIncSearchFail;
@@ -135,7 +135,7 @@ public sealed partial class ETypesViewer : UserControl
         if (_viewModel!.EntityTypes.Count > 0) _viewModel.EntityTypes.Clear();
         _viewModel.EntityTypes.Add(TextHelper.m_Symbol);
         _viewModel.EntityTypes.Add(TextHelper.m_Empty);
-        if (qws.ajcn()) _viewModel.EntityTypes.Add(TextHelper.m_Exch);
+        if (userData.get_PropOrdFlag()) _viewModel.EntityTypes.Add(TextHelper.m_Exch);
     }
 
     /// <summary>
@@ -175,7 +175,7 @@ public sealed partial class ETypesViewer : UserControl
     {
         if (_viewModel!.EntityTypes.Count > 0) _viewModel.EntityTypes.Clear();
         _viewModel.EntityTypes.Add(TextHelper.m_Symbol);
-        if (qws.ajcn()) _viewModel.EntityTypes.Add(TextHelper.m_Exch);
+        if (userData.get_PropOrdFlag()) _viewModel.EntityTypes.Add(TextHelper.m_Exch);
     }
 
     #endregion
@@ -209,7 +209,7 @@ public sealed partial class ETypesViewer : UserControl
         }
 
         _dTimer.Stop();
-        _viewModel!.EnityList = qwt.knw(_viewModel.m_enEntityType, m_txtSearchBoxText.Text);
+        _viewModel!.EnityList = clientsDb.Get_Collection_Distinct(_viewModel.m_enEntityType, m_txtSearchBoxText.Text);
     }
 
     internal void ClearFilterText()
@@ -238,7 +238,7 @@ public sealed partial class ETypesViewer : UserControl
 
         // Deferred by 250 ms so the list has been refreshed from the new text before a row is
         // selected and focus moves.
-        aclv.Invoke(250, () =>
+        RunOnStaThreadWhenReady.Invoke(250, () =>
         {
             if (_viewModel!.EnityList != null && _viewModel.EnityList.Count > 0)
             {
@@ -275,7 +275,7 @@ public sealed partial class ETypesViewer : UserControl
 
         // Re-applies the current search text so that an update does not discard the user's filter,
         // then focuses the first match.
-        _viewModel.EnityList = qwt.knw(entityType, m_txtSearchBoxText.Text);
+        _viewModel.EnityList = clientsDb.Get_Collection_Distinct(entityType, m_txtSearchBoxText.Text);
         if (_viewModel.EnityList?.Count > 0)
         {
             SelectEntity(_viewModel.EnityList[0]);
@@ -317,7 +317,7 @@ public sealed partial class ETypesViewer : UserControl
         }
         catch (Exception ex)
         {
-            acmb(ex);
+            LogException(ex);
             _lastTypePressedString = string.Empty;
         }
     }
@@ -406,7 +406,7 @@ public sealed class ETypesViewerViewModel : BaseViewModel
     private void AddEntityLists()
     {
 
-        switch (qws.UserPrivilege)
+        switch (userData.UserPrivilege)
         {
             default:
                 return;
@@ -416,30 +416,30 @@ public sealed class ETypesViewerViewModel : BaseViewModel
                 EntityTypes.Add(TextHelper.m_Empty);
                 EntityTypes.Add(TextHelper.m_AssetClass);
                 EntityTypes.Add(TextHelper.m_Symbol);
-                if (qws.ajcn()) EntityTypes.Add(TextHelper.m_Exch);
+                if (userData.get_PropOrdFlag()) EntityTypes.Add(TextHelper.m_Exch);
                 break;
             case NorenConstants.UserPrev.SAdmin:
-                if (acmb(TextHelper.m_SAdminAccess)) EntityTypes.Add(TextHelper.m_Cust);
+                if (IsRoleEnabled(TextHelper.m_SAdminAccess)) EntityTypes.Add(TextHelper.m_Cust);
                 EntityTypes.Add(TextHelper.m_Prods);
                 EntityTypes.Add(TextHelper.m_Empty);
                 EntityTypes.Add(TextHelper.m_AssetClass);
                 EntityTypes.Add(TextHelper.m_Symbol);
-                if (qws.ajcn()) EntityTypes.Add(TextHelper.m_Exch);
+                if (userData.get_PropOrdFlag()) EntityTypes.Add(TextHelper.m_Exch);
                 break;
             case NorenConstants.UserPrev.DealerAdmin:
                 EntityTypes.Add(TextHelper.m_Empty);
                 EntityTypes.Add(TextHelper.m_AssetClass);
                 EntityTypes.Add(TextHelper.m_Symbol);
-                if (qws.ajcn()) EntityTypes.Add(TextHelper.m_Exch);
+                if (userData.get_PropOrdFlag()) EntityTypes.Add(TextHelper.m_Exch);
                 break;
             case NorenConstants.UserPrev.DealerTrader:
                 EntityTypes.Add(TextHelper.m_AssetClass);
                 EntityTypes.Add(TextHelper.m_Symbol);
-                if (qws.ajcn()) EntityTypes.Add(TextHelper.m_Exch);
+                if (userData.get_PropOrdFlag()) EntityTypes.Add(TextHelper.m_Exch);
                 break;
             case NorenConstants.UserPrev.Dealer:
                 EntityTypes.Add(TextHelper.m_Symbol);
-                if (qws.ajcn()) EntityTypes.Add(TextHelper.m_Exch);
+                if (userData.get_PropOrdFlag()) EntityTypes.Add(TextHelper.m_Exch);
                 break;
         }
     }
@@ -453,37 +453,37 @@ public sealed class ETypesViewerViewModel : BaseViewModel
         if (selectedEntityType == TextHelper.m_Symbol)
         {
             m_enEntityType = NorenConstants.EntityType.Symbols;
-            return qwx.nkc();
+            return entityStore.nkc();
         }
 
         if (selectedEntityType == TextHelper.m_Cust)
         {
             m_enEntityType = NorenConstants.EntityType.Clients;
-            return qwx.aiji();
+            return entityStore.GetAccounts();
         }
 
         if (selectedEntityType == TextHelper.m_AssetClass)
         {
             m_enEntityType = NorenConstants.EntityType.AST;
-            return qwx.nkd();
+            return entityStore.nkd();
         }
 
         if (selectedEntityType == TextHelper.m_Prods)
         {
             m_enEntityType = NorenConstants.EntityType.Products;
-            return qwx.nkc(qws.ahjm());
+            return entityStore.nkc(userData.get_LoggedInBroker());
         }
 
         if (selectedEntityType == TextHelper.m_Empty)
         {
             m_enEntityType = NorenConstants.EntityType.ALL;
-            return qwx.nke();
+            return entityStore.nke();
         }
 
         if (selectedEntityType == TextHelper.m_Exch)
         {
             m_enEntityType = NorenConstants.EntityType.Exchanges;
-            return qwx.aije();
+            return entityStore.GetUnsubscribedClients();
         }
 
         return new ObservableCollection<string>();
@@ -595,31 +595,31 @@ public sealed class ETypesViewerViewModel : BaseViewModel
             else if (_selectedEntityType == TextHelper.m_Cust)
             {
                 m_enEntityType = NorenConstants.EntityType.Clients;
-                qwx.aiji();
+                entityStore.GetAccounts();
                 // Only a super-admin with the extra access flag triggers this second call for
                 // clients.
-                if(qws.UserPrivilege == NorenConstants.UserPrev.SAdmin && acmb(TextHelper.m_SAdminAccess))
-                    qwt.knw(MilaBex.NorenConstants.EntityType.Clients);
+                if(userData.UserPrivilege == NorenConstants.UserPrev.SAdmin && IsRoleEnabled(TextHelper.m_SAdminAccess))
+                    clientsDb.Fire_Actions(MilaBex.NorenConstants.EntityType.Clients);
             }
             else if (_selectedEntityType == TextHelper.m_AssetClass)
             {
                 m_enEntityType = NorenConstants.EntityType.AST;
-                qwx.nkd();
+                entityStore.nkd();
             }
             else if (_selectedEntityType == TextHelper.m_Prods)
             {
                 m_enEntityType = NorenConstants.EntityType.Products;
-                qwx.nkc(qws.ahjm());
+                entityStore.nkc(userData.get_LoggedInBroker());
             }
             else if (_selectedEntityType == TextHelper.m_Empty)
             {
                 m_enEntityType = NorenConstants.EntityType.ALL;
-                qwx.nke();
+                entityStore.nke();
             }
             else if (_selectedEntityType == TextHelper.m_Exch)
             {
                 m_enEntityType = NorenConstants.EntityType.Exchanges;
-                qwx.aije();
+                entityStore.GetUnsubscribedClients();
             }
             
 
@@ -629,7 +629,7 @@ public sealed class ETypesViewerViewModel : BaseViewModel
             {
                 gridHeader = _selectedEntityType;
                 m_Parent?.ClearFilterText();
-                EnityList = qwt.knw(m_enEntityType, string.Empty);
+                EnityList = clientsDb.Get_Collection_Distinct(m_enEntityType, string.Empty);
             }
             
             // Invoked on every real change, even when the type is empty.

@@ -38,12 +38,12 @@ public sealed partial class EULAWin : UFT_Window
 			Topmost = true;
 			m_EulaRich.LoadDocument(strEULAPath, DevExpress.XtraRichEdit.DocumentFormat.OpenXml);
 			_strEulaSavePath = strEULAPath;
-			 Owner = rds.ryi;
+			 Owner = NorenStores.NorenWindows.loginWindow;
 			ShowDialog();
 		}
 		catch (Exception e)
 		{
-			ShowDebugMsg(e);
+			UFT_Helper.LogException(e);
 		}
 	}
 
@@ -121,7 +121,7 @@ public sealed partial class EULAWin : UFT_Window
 		}
 		catch (Exception ex)
 		{
-			ShowDebugMsg(ex);
+			UFT_Helper.LogException(ex);
 		}
 		
 	}

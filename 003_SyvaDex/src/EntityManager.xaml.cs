@@ -42,7 +42,7 @@ namespace SyvaDex
         /// </summary>
         private void OnTableViewRowDoubleClick(object sender, RowDoubleClickEventArgs e)
         {
-            if (!NorenStores.userAccess.AccessPrivileges.Contains(@"MODIFY"))
+            if (!NorenStores.userData.AccessTypes.Contains(@"MODIFY"))
                 return;
 
             _entMgrVM.CmdClickModify(null);

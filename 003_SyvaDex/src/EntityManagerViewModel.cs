@@ -56,7 +56,7 @@ namespace SyvaDex
         {
             Initialize();
             SelectedEntityItems = new ObservableCollection<EntityListItem>();
-            MilaBex.ReqBroker.SendRequestToGetRoleNames(NorenStores.distStyleResp.OnRoleNameResponse);
+            MilaBex.ReqBroker.SendRequestToGetRoleNames(NorenStores.NorenUFT_Handler.OnGetRoles);
         }
         #endregion//constructor
 
@@ -382,9 +382,9 @@ namespace SyvaDex
                 return;
 
             if (IsAccount)
-                NorenStores.reqBroker.SendGetAccountDetails(NorenStores.distStyleResp.OnGetAccountDetailsResponse, SelectedEntityItems[0].Id, ReqType.VIEW.ToString());
+                NorenStores.reqBroker.SendGetAccountDetails(NorenStores.NorenUFT_Handler.OnRqClientDetails, SelectedEntityItems[0].Id, ReqType.VIEW.ToString());
             else
-                MilaBex.ReqBroker.SendGetUserDetails(NorenStores.distStyleResp.OnGetUserDetailsResponse, SelectedEntityItems[0].Id, ReqType.VIEW.ToString());
+                MilaBex.ReqBroker.SendGetUserDetails(NorenStores.NorenUFT_Handler.OnRqLoginDetails, SelectedEntityItems[0].Id, ReqType.VIEW.ToString());
         }
 
         public void CmdClickModify(object obj)
@@ -393,9 +393,9 @@ namespace SyvaDex
                 return;
          
             if (IsAccount)
-                NorenStores.reqBroker.SendGetAccountDetails(NorenStores.distStyleResp.OnGetAccountDetailsResponse, SelectedEntityItems[0].Id, ReqType.MODIFY.ToString());
+                NorenStores.reqBroker.SendGetAccountDetails(NorenStores.NorenUFT_Handler.OnRqClientDetails, SelectedEntityItems[0].Id, ReqType.MODIFY.ToString());
             else
-                MilaBex.ReqBroker.SendGetUserDetails(NorenStores.distStyleResp.OnGetUserDetailsResponse, SelectedEntityItems[0].Id, ReqType.MODIFY.ToString());
+                MilaBex.ReqBroker.SendGetUserDetails(NorenStores.NorenUFT_Handler.OnRqLoginDetails, SelectedEntityItems[0].Id, ReqType.MODIFY.ToString());
         }
 
         /// <summary>
@@ -417,7 +417,7 @@ namespace SyvaDex
             }
             else
             {               
-                MilaBex.ReqBroker.SendGetUserDetails(NorenStores.distStyleResp.OnGetUserDetailsResponse, SelectedEntityItems[0].Id, ReqType.DELETE.ToString());
+                MilaBex.ReqBroker.SendGetUserDetails(NorenStores.NorenUFT_Handler.OnRqLoginDetails, SelectedEntityItems[0].Id, ReqType.DELETE.ToString());
             }
         }
         /// <summary>
@@ -458,7 +458,7 @@ namespace SyvaDex
                 inv.Userdetails = usr;
                 inv.Clientdetails.Add(cline);
 
-                MilaBex.ReqBroker.SendModifyInvestor(NorenStores.distStyleResp.OnModifyInvestorResponse, inv, ReqType.RESET_PASSWORD.ToString());
+                MilaBex.ReqBroker.SendModifyInvestor(NorenStores.NorenUFT_Handler.OnClientSaveResponse, inv, ReqType.RESET_PASSWORD.ToString());
             }
             else
             {
@@ -466,7 +466,7 @@ namespace SyvaDex
                 usr.UserId = SelectedEntityItems[0].Id;
                 usr.Status = @"PASSWORD_RESET";
                 usr.PasswordReset = true;
-                MilaBex.ReqBroker.SendModifyUser(NorenStores.distStyleResp.OnModifyUserResponse, usr, ReqType.RESET_PASSWORD.ToString());
+                MilaBex.ReqBroker.SendModifyUser(NorenStores.NorenUFT_Handler.OnUserSaveResponse, usr, ReqType.RESET_PASSWORD.ToString());
             }
 
         }
@@ -485,7 +485,7 @@ namespace SyvaDex
             usr.UserId = SelectedEntityItems[0].Id;
             usr.Status = @"PASSWORD_RESET";
             usr.LastAttemptCount = 0;
-            MilaBex.ReqBroker.SendModifyUser(NorenStores.distStyleResp.OnModifyUserResponse, usr, ReqType.UNBLOCK.ToString());
+            MilaBex.ReqBroker.SendModifyUser(NorenStores.NorenUFT_Handler.OnUserSaveResponse, usr, ReqType.UNBLOCK.ToString());
         }
 
         private void CmdClickSearch()
@@ -516,16 +516,16 @@ namespace SyvaDex
             if (IsAccount)
             {
                 if(IsEntityName)
-                    NorenStores.reqBroker.SendEntitySearchAccountName(NorenStores.distStyleResp.OnSearchAccountNameResponse, SearchFor);
+                    NorenStores.reqBroker.SendEntitySearchAccountName(NorenStores.NorenUFT_Handler.OnGetClientsList, SearchFor);
                 else
-                    NorenStores.reqBroker.SendEntitySearchAccountId(NorenStores.distStyleResp.OnSearchAccountIdResponse, SearchFor);
+                    NorenStores.reqBroker.SendEntitySearchAccountId(NorenStores.NorenUFT_Handler.OnGetClientsList, SearchFor);
             }
             else
             {
                 if(IsEntityName)
-                    NorenStores.reqBroker.SendEntitySearchUserName(NorenStores.distStyleResp.OnSearchUserNameResponse, SearchFor);
+                    NorenStores.reqBroker.SendEntitySearchUserName(NorenStores.NorenUFT_Handler.OnGetAdminUserList, SearchFor);
                 else
-                    NorenStores.reqBroker.SendEntitySearchUserId(NorenStores.distStyleResp.OnSearchUserIdResponse, SearchFor);
+                    NorenStores.reqBroker.SendEntitySearchUserId(NorenStores.NorenUFT_Handler.OnGetAdminUserList, SearchFor);
             }
         }
         /// <summary>

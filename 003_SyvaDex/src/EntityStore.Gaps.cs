@@ -7,6 +7,44 @@ internal sealed partial class EntityStore
     /// <summary>
     /// Writes a progress step of the client list handling to the log.
     /// </summary>
+    /// <summary>
+    /// Set when the user's role has the IVR (call and trade) right; LoginHelper then registers
+    /// the handlers of the server's call start and stop requests.
+    /// </summary>
+    public bool nka;
+
+    /// <summary>
+    /// Admin view of the client search: unless the search is for a logout, it offers only the
+    /// account a broadcast picked (BroadcastClientAccount), or nothing while none is picked.
+    /// </summary>
+    public bool ShowAdmin;
+
+    public AccountInfo BroadcastClientAccount;
+
+    /// <summary>
+    /// A call of the client started (true) or ended (false): its orders and trades, as the call
+    /// and trade (CNT) book shows them, are subscribed for the call's length.
+    /// </summary>
+    internal void SetClientSubscription(string clientId, bool subscribe)
+    {
+        if (subscribe)
+        {
+            OrderBroker.AddCNTOrderSubscription(clientId);
+            return;
+        }
+        OrderBroker.RemoveCNTOrderSubscription(clientId);
+    }
+
+    /// <summary>
+    /// The account an entry form preselects when none is chosen: the first PRO account
+    /// (HandleUnsubscribedClients keeps them), or empty while there is none.
+    /// </summary>
+    public string FillBlockedPROs()
+    {
+        var pros = GetUnsubscribedClients();
+        return pros != null && pros.Count > 0 ? pros[0] : string.Empty;
+    }
+
     public void LogStep(string step)
     {
         UFT_Helper.ShowLogMessage(step);
@@ -27,6 +65,23 @@ internal sealed partial class EntityStore
         accountInfo.AcId = accountId;
         accountInfo.AcIdAcName = accountId;
         dicClientInfoForClientProp.Add(accountId, accountInfo);
+    }
+
+    /// <summary>
+    /// Adds a user id that the server listed (the users this user acts for) to the session's user
+    /// list; a known id is skipped.
+    /// </summary>
+    public void AddUser(string userId)
+    {
+        if (string.IsNullOrWhiteSpace(userId))
+        {
+            return;
+        }
+        var users = NorenStores.userData.get_UserList();
+        if (!users.Contains(userId))
+        {
+            users.Add(userId);
+        }
     }
 
     /// <summary>

@@ -185,7 +185,7 @@ internal sealed partial class EntityStore
         // Collects family ids so each one is added to the active list only once per batch.
         HashSet<string> hashSet = new HashSet<string>();
         PerfMonitor.PerfStart(n.cor(-184478062));
-        NorenStores.clientsDb.zha(n.cor(-184478019));
+        NorenStores.clientsDb.ExecuteCommand(n.cor(-184478019));
         // Batches the collection updates. The begin/end pair is only opened here when no update is
         // already locked.
         if (!GetAccounts().IsLockUpdate)
@@ -213,7 +213,7 @@ internal sealed partial class EntityStore
                     hashSet.Add(entity.FamilyId);
                 }
                 dicClientInfoForClientProp.Add(entity.Id, accountInfo);
-                NorenStores.clientsDb.knw(accountInfo);
+                NorenStores.clientsDb.Add_Account_Info(accountInfo);
             }
         }
         if (GetAccounts().IsLockUpdate)
@@ -235,9 +235,9 @@ internal sealed partial class EntityStore
         {
             GetActiveAccounts().EndUpdate();
         }
-        NorenStores.clientsDb.zha(n.cor(-184478140));
-        NorenStores.clientsDb.knw(MilaBex.NorenConstants.EntityType.Client);
-        NorenStores.clientsDb.knw(MilaBex.NorenConstants.EntityType.FAMILY);
+        NorenStores.clientsDb.ExecuteCommand(n.cor(-184478140));
+        NorenStores.clientsDb.Fire_Actions(MilaBex.NorenConstants.EntityType.Client);
+        NorenStores.clientsDb.Fire_Actions(MilaBex.NorenConstants.EntityType.FAMILY);
         if (l)
         {
             // A single-client login makes that client the default. Otherwise a saved preference is
@@ -263,7 +263,7 @@ internal sealed partial class EntityStore
         {
             if (UFT_Helper.IsRoleEnabled(n.cor(-184478126)) || UFT_Helper.IsRoleEnabled(n.cor(-184478098)) || UFT_Helper.IsRoleEnabled(n.cor(-184478086)))
             {
-                OrderBroker.Refresh_OrdTrdSub_On_RefreshEntity(NorenStores.userData.ajdb());
+                OrderBroker.Refresh_OrdTrdSub_On_RefreshEntity(NorenStores.userData.LoggedInUser);
             }
         }
         PerfMonitor.PerfStop(n.cor(-184478062));
@@ -309,15 +309,15 @@ internal sealed partial class EntityStore
             NorenStores.clientsDb.knz(h.FamilyId);
         }
         dicClientInfoForClientProp.Add(h.AcctId, accountInfo);
-        NorenStores.clientsDb.knw(accountInfo);
-        NorenStores.clientsDb.knw(MilaBex.NorenConstants.EntityType.Client);
-        NorenStores.clientsDb.knw(MilaBex.NorenConstants.EntityType.FAMILY);
+        NorenStores.clientsDb.Add_Account_Info(accountInfo);
+        NorenStores.clientsDb.Fire_Actions(MilaBex.NorenConstants.EntityType.Client);
+        NorenStores.clientsDb.Fire_Actions(MilaBex.NorenConstants.EntityType.FAMILY);
         NorenStores.Noren_ApiMain.SetAssignedAcIds(GetAccounts());
         if (NorenStores.AppStatus != NorenConstants.AppStatus.logout)
         {
             if (UFT_Helper.IsRoleEnabled(n.cor(-184478126)) || UFT_Helper.IsRoleEnabled(n.cor(-184478098)) || UFT_Helper.IsRoleEnabled(n.cor(-184478086)))
             {
-                OrderBroker.Refresh_OrdTrdSub_On_RefreshEntity(NorenStores.userData.ajdb());
+                OrderBroker.Refresh_OrdTrdSub_On_RefreshEntity(NorenStores.userData.LoggedInUser);
             }
         }
     }
@@ -456,7 +456,7 @@ internal sealed partial class EntityStore
         }
         NorenStores.userData.UserPreference.Remove(h + n.cor(-184318481) + l);
         NorenStores.userData.UserPreference.Add(h + n.cor(-184318481) + l, o);
-        DefCliIdPref defCliIdPref = DefCliIdPref.FindDefCliIdPref(h + n.cor(-184318481) + l);
+        DefCliIdPref defCliIdPref = DefCliIdPref.GetWithKey(h + n.cor(-184318481) + l);
         if (defCliIdPref != null)
         {
             defCliIdPref.strValue = o;
@@ -520,7 +520,7 @@ internal sealed partial class EntityStore
         {
             NorenStores.clientsDb.knz();
             NorenStores.clientsDb.knw(l);
-            NorenStores.clientsDb.knw(MilaBex.NorenConstants.EntityType.Region);
+            NorenStores.clientsDb.Fire_Actions(MilaBex.NorenConstants.EntityType.Region);
         }
         if (NorenStores.dealerDetailsViewModel != null)
         {
@@ -627,7 +627,7 @@ internal sealed partial class EntityStore
                 }
             }
         }
-        NorenStores.clientsDb.knw(MilaBex.NorenConstants.EntityType.UnSubClient);
+        NorenStores.clientsDb.Fire_Actions(MilaBex.NorenConstants.EntityType.UnSubClient);
         NorenStores.Noren_ApiMain.SetPRO_AcIds(GetUnsubscribedClients());
     }
 

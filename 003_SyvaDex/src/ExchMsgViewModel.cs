@@ -51,6 +51,23 @@ public sealed class ExchMsgViewModel : BaseWinViewModel
         }
     }
 
+    /// <summary>
+    /// Reply of the historical exchange messages request: each message goes to the log the way a
+    /// live exchange message does (NorenUFTHandler.OnExchMsgReceived).
+    /// </summary>
+    public void qcx(ProtoBuf.IExtensible response, bool isEndOfResp, byte[] echoBack, byte[] payload)
+    {
+        if (isEndOfResp)
+        {
+            NorenUtils.CheckForErrCode(payload, string.Empty);
+            return;
+        }
+        if (response is ExchangeBcstMsg message)
+        {
+            NorenStores.NorenUFT_Handler.OnExchMsgReceived(message, null, default);
+        }
+    }
+
     public ExchMsgViewModel()
     {
         cmdGetExchMessages = new RelayCommand(cmdGetExchMessages_Executed);

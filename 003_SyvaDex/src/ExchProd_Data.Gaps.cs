@@ -4,6 +4,9 @@ namespace SyvaDex
 {
     public static partial class ExchProd_Data
     {
+        /// <summary>The "all" entry of the exchange and product choices (no filter).</summary>
+        public const string ALL = "ALL";
+
         /// <summary>
         /// Converts a product between its alias and its product code, both taken from the
         /// ProductInfo messages. The Product and Exchanges forms keep the direction that
@@ -29,5 +32,11 @@ namespace SyvaDex
             }
             return GetExchProdFromMapping(product, NorenConstants.UFTDataForm.Product);
         }
+
+        /// <summary>
+        /// Every product alias the ProductInfo messages brought (an admin may give a dealer any
+        /// of them).
+        /// </summary>
+        public static List<string> StrAllProducts => dProducts.Keys.ToList();
     }
 }

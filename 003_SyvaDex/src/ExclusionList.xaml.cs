@@ -40,7 +40,7 @@ namespace SyvaDex
         /// </summary>
         private void AddClientToExclusionList()
         {
-            List<object> selectedItem = Cmb_Client.GetSelectedItems();
+            List<object> selectedItem = Cmb_Client.GetSearchCandidates();
             if (selectedItem == null)
                 return;
             if (selectedItem.Count <= 1)

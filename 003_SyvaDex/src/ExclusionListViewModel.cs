@@ -40,7 +40,7 @@ namespace SyvaDex
 
         public List<string> EnabledExch
         {
-            get { return NorenStores.userData.UserExchs;}            
+            get { return new List<string>(NorenStores.userData.UserExchs);}            
         }
         public string SelectedExch
         {
@@ -165,7 +165,7 @@ namespace SyvaDex
         /// </summary>
         private void BtnEnter_Click()
         {
-            if (!wndExclusion.Cmb_Client.CmbIsValidated())
+            if (!wndExclusion.Cmb_Client.ValidateSelection(wndExclusion))
             {
                 return;
             }
@@ -270,7 +270,7 @@ namespace SyvaDex
             {
                 if (failed)
                 {
-                    UFT_Helper.ShowMessageBox(NorenStores.WindowManager.MainWindow, "Update Failed !", "Exclusion List update failed !", NorenConstants.IconType.Error);
+                    UFT_Helper.ShowMessageBox(NorenStores.NorenWindows.mainWindow, "Update Failed !", "Exclusion List update failed !", NorenConstants.IconType.Error);
                     UFT_Helper.ShowLogMessage("Exclusion List update failed !", "Exclusion List Updated !", NorenConstants.LogMsgType.Info);
                     NorenUtils.CheckForErrCode(r, "Exclusion List Updated !");
                 }

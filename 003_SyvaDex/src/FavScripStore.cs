@@ -112,13 +112,13 @@ namespace SyvaDex
 
             string favScrips = string.Empty;
 
-            lstFavScrips = NorenStores.FavScrips.favScripWins.Keys.ToList();
+            lstFavScrips = NorenStores.favScripStore.favScripWins.Keys.ToList();
             lstFavScrips ??= [];
 
             UFT_Helper.TrySerializeString(lstFavScrips, ref favScrips);
-            NorenStores.settingsStore.Value(UFTConstants.CachedFavoriteScrips, favScrips, string.Empty);
+            NorenStores.settingsStore.SetValue(UFTConstants.CachedFavoriteScrips, favScrips, string.Empty);
 
-            foreach (var fswin in NorenStores.FavScrips.favScripWins)
+            foreach (var fswin in NorenStores.favScripStore.favScripWins)
             {
                 string subKey = fswin.Value.vm.CurrentScrip.Exchange + FExMast.KeySeparator + fswin.Value.vm.CurrentScrip.Token;
                 
@@ -132,7 +132,7 @@ namespace SyvaDex
         /// </summary>
         public void LoadFavScrip()
         {
-            string favScripInfo = NorenStores.settingsStore.Value(UFTConstants.CachedFavoriteScrips, string.Empty);
+            string favScripInfo = NorenStores.settingsStore.GetValue(UFTConstants.CachedFavoriteScrips, string.Empty);
 
             if (string.IsNullOrEmpty(favScripInfo))
                 return;
@@ -145,7 +145,7 @@ namespace SyvaDex
 
             foreach (var fsName in lstOfScrips)
             {
-                var fsItem = ScripsStore.GetScripByKey(fsName);
+                var fsItem = ScripsStore.GetByTokenKeyOrDynamic(fsName.Replace("-", "|"));
 
                 if (fsItem == null)
                     return;

@@ -195,7 +195,7 @@ namespace SyvaDex
 
                 // Options 2 and 3 use fixed participant values. Any other value looks it up by
                 // exchange and account, and resets when that lookup is empty.
-                int fillingOption = NorenStores.settingsStore.Value(UFTConstants.DefaultCliAccForFilling, 0);
+                int fillingOption = NorenStores.settingsStore.GetValue(UFTConstants.DefaultCliAccForFilling, 0);
 
                 if (fillingOption == 2)
                     tempOrd.ParticId = UFTConstants.DefaultValue_NN;
@@ -213,8 +213,8 @@ namespace SyvaDex
                 // ApplyLimitOffset. Its return value becomes the price shown.
                 if(CurrentScrip.ScripInfo.OptionType != UFTConstants.NoOptionType)
                 {
-                    string lmtOffset = NorenStores.settingsStore.Value(UFTConstants.DefaultLimitOffsetValue, string.Empty);
-                    double dLmtOffset = GetDoubleValue.Invoke(lmtOffset);
+                    string lmtOffset = NorenStores.settingsStore.GetValue(UFTConstants.DefaultLimitOffsetValue, string.Empty);
+                    double dLmtOffset = GetDoubleValue(lmtOffset);
 
                     if (dLmtOffset > 0 && exchPreference.defOrderType == UFTConstants.OrderType.MKT)
                     {

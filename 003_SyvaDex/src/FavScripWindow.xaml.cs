@@ -43,8 +43,8 @@ namespace SyvaDex
             // FavScripSaveWindowLocation save under.
             RestoreWindowLocation(this, PluginConstants.SavedWindowLocations_WindowName + subKey);
 
-            vm.TrendBuyColor = MarketWatchViewModel.GetTrendBuyColor();
-            vm.TrendSellColor = MarketWatchViewModel.GetTrendSellColor();
+            vm.TrendBuyColor = MarketWatchViewModel.getTrendUpColor;
+            vm.TrendSellColor = MarketWatchViewModel.getTrendDownClr;
 
             Update(FavScrip);
             this.txtQty.SetScripInfo(FavScrip.ScripInfo);
@@ -97,7 +97,7 @@ namespace SyvaDex
             string subKey = vm.CurrentScrip.Exchange + FExMast.KeySeparator + vm.CurrentScrip.Token;
             SaveWindowPoints(PluginConstants.SavedWindowLocations_WindowName + subKey, Top, Left);
 
-            NorenStores.FavScrips.OnFavScripClose(vm.CurrentScrip);
+            NorenStores.favScripStore.OnFavScripClose(vm.CurrentScrip);
 
             if(vm.CurrentScrip != null)
                 UFT_Stores.MarketWatchStore.UpdateSubscription(vm.CurrentScrip, this.GetHashCode(), true, false);

@@ -116,7 +116,7 @@ namespace SyvaDex
                        if(exchAndToken != null && exchAndToken.Length == 2)
                        {
                           ReqBroker.Send_GetScripsInfoRequest(
-                                    NorenStores.ResponseHandler.HandleOnResponseMsg,
+                                    NorenStores.NorenUFT_Handler.OnGetScripMaster,
                                     exchAndToken[0],
                                     exchAndToken[1],
                                     false, Constants.MktWatch);
@@ -164,7 +164,7 @@ namespace SyvaDex
                             if (!dicFeedScrips.ContainsKey(undMWExchAndToken))
                             {
                                 dicFeedScrips.Add(undMWExchAndToken, undMwItem);
-                                ReqBroker.Send_GetScripsInfoRequest(NorenStores.ResponseHandler.HandleOnResponseMsg, i.UndExchSeg, i.UndToken, bForceSubscribe, Constants.MktWatch);
+                                ReqBroker.Send_GetScripsInfoRequest(NorenStores.NorenUFT_Handler.OnGetScripMaster, i.UndExchSeg, i.UndToken, bForceSubscribe, Constants.MktWatch);
                                 FeedBroker.SubscribeFor_MW_Update(i.UndExchSeg, i.UndToken, bForceSubscribe);
                             }
                         }
@@ -176,7 +176,7 @@ namespace SyvaDex
                     // The item goes into dicFeedScrips before the subscribe calls, so a quote that
                     // arrives right away finds it.
                     dicFeedScrips.Add(exchAndToken, feedWatchItem);
-                    ReqBroker.Send_GetScripsInfoRequest(NorenStores.ResponseHandler.HandleOnResponseMsg, i.Exchange, i.Token, bForceSubscribe, Constants.MktWatch);
+                    ReqBroker.Send_GetScripsInfoRequest(NorenStores.NorenUFT_Handler.OnGetScripMaster, i.Exchange, i.Token, bForceSubscribe, Constants.MktWatch);
                     FeedBroker.SubscribeFor_MW_Update(i.Exchange, i.Token, bForceSubscribe);
 
                     if (!string.IsNullOrEmpty(i.UndExchSeg) && !string.IsNullOrEmpty(i.UndToken))
@@ -190,7 +190,7 @@ namespace SyvaDex
                             if (!dicFeedScrips.ContainsKey(undMWExchAndToken))
                             {
                                 dicFeedScrips.Add(undMWExchAndToken, undMwItem);
-                                ReqBroker.Send_GetScripsInfoRequest(NorenStores.ResponseHandler.HandleOnResponseMsg, i.UndExchSeg, i.UndToken, bForceSubscribe, Constants.MktWatch);
+                                ReqBroker.Send_GetScripsInfoRequest(NorenStores.NorenUFT_Handler.OnGetScripMaster, i.UndExchSeg, i.UndToken, bForceSubscribe, Constants.MktWatch);
                                 FeedBroker.SubscribeFor_MW_Update(i.UndExchSeg, i.UndToken, bForceSubscribe);
                             }
                         }

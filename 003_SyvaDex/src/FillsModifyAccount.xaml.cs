@@ -30,7 +30,7 @@ namespace SyvaDex
             objWindowViewModel = NorenStores.fillsModifyAccountViewModel;
             DataContext = objWindowViewModel;
             objWindowViewModel.SetWindow(this);
-            clientSearchBox.SetAccount(NorenStores.DefaultAccount);
+            clientSearchBox.SetAccount(NorenStores.entityStore.GetSelectedClientId(), true, string.Empty);
             // Changing the target account in the search box refreshes the "To PCode" list through
             // the view model.
             clientSearchBox.RegisterValueChangedAction(objWindowViewModel.OnToAccountChanged);
@@ -103,7 +103,7 @@ namespace SyvaDex
                 return;
             }
 
-            var msg = clientSearchBox.IsValidToSendRequest(this);
+            var msg = clientSearchBox.ValidateSelection(this);
 
             if (!msg)
                 return;

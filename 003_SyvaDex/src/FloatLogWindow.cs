@@ -24,7 +24,7 @@ namespace SyvaDex
             Height = 180;
             // The window opens at 800 by 180 in the middle of the screen, and the user can still
             // resize it.
-            Icon = NorenStores.ReturnApplicationIcon();
+            Icon = NorenStores.GetAppIcon();
 
             TabPageLogGrid = new Grid();
             TabPageLogGrid.HorizontalAlignment = HorizontalAlignment.Stretch;

@@ -25,10 +25,10 @@ namespace SyvaDex
         {
             InitializeComponent();
             DataContext = NorenStores.loginWindowViewModel;
-            panBox.mmd("PASSWORD", "PASSWORD", 15);
+            panBox.SetWaterMark("PASSWORD", "PASSWORD", 15);
             panBox.AllowOnlyUpperAlphaNumeric();
-            dobBox.mmd("VERIFY PASSWORD", "VERIFY PASSWORD", 15);
-            dobBox.mmh();
+            dobBox.SetWaterMark("VERIFY PASSWORD", "VERIFY PASSWORD", 15);
+            dobBox.AllowOnlyNumber();
             UFT_Helper.DisplayDataLogo(logoImage);
         }
         public void ShowResetPassword ()
@@ -57,16 +57,16 @@ namespace SyvaDex
                 {
                     titleTextBlock.Text = "Set New Password";
                     submitButton.Content = "Submit";
-                    dobBox.mmg();
-                    panBox.mmg();
+                    dobBox.Show();
+                    panBox.Show();
                     break;
                 }
                 case RecoveryMode.UnblockUser:
                 {
                     titleTextBlock.Text = "Unblock User";
                     submitButton.Content = "Unblock";
-                    dobBox.mmg();
-                    panBox.mmg();
+                    dobBox.Show();
+                    panBox.Show();
                     break;
                 }
                 case RecoveryMode.GetOtp:
@@ -74,7 +74,7 @@ namespace SyvaDex
                     titleTextBlock.Text = "Get OTP";
                     submitButton.Content = "Get OTP";
                     dobGrid.Visibility = Visibility.Collapsed;
-                    panBox.mmg();
+                    panBox.Show();
                     break;
                 }
                 default: { break; }
@@ -138,7 +138,7 @@ namespace SyvaDex
             // falls through and shows nothing.
             if (mode == RecoveryMode.ResetPassword)
             {
-                if (!ReqBroker.SendResetPassword(new OnResponse(NorenStores.NorenUFT_Handler.rms), userId, pan, dateOfBirth))
+                if (!ReqBroker.SendResetPassword(new OnResponse(NorenStores.NorenUFT_Handler.OnResetUser), userId, pan, dateOfBirth))
                 {
                     UFT_Helper.ShowMessageBox(NorenStores.NorenWindows.loginWindow, "Success", "Password reset request sent successfully.",
                                     NorenConstants.MsgBoxButtons.OK, NorenConstants.IconType.Warning, true);

@@ -17,7 +17,7 @@ namespace SyvaDex
             {
                 NorenStores.greekAddPositionViewModel = new GreekAddPositionViewModel();
             }
-            NorenStores.greekAddPositionViewModel.nwb(this);
+            NorenStores.greekAddPositionViewModel.SetView(this);
             viewModel = NorenStores.greekAddPositionViewModel;
 
             scripSearchBox.SetOkName(NorenStores.scripsDb);
@@ -45,7 +45,7 @@ namespace SyvaDex
             // Only a PositionsItem in the first slot is forwarded. Any other type is ignored.
             if (obj is PositionsItem positionsItem && obj != null)
             {
-                NorenStores.greekAddPositionViewModel.nwb(positionsItem, txt);
+                NorenStores.greekAddPositionViewModel.LoadPosition(positionsItem, txt);
             }
         }
     }

@@ -198,16 +198,16 @@ namespace SyvaDex
         {
             // CurrentScrip is set only by LoadPosition for a CALL or PUT position, so validating
             // any other position throws here on a null CurrentScrip.
-            if (!DataValidator.ValidateQty(this.winView.txtQty.Text, CurrentScrip.ScripInfo, winView.txtQty, this.winView, "PRODUCT_TYPE"))
+            if (!DataValidator.ValidateQty(this.winView.firstEditBox.Text, CurrentScrip.ScripInfo, winView.firstEditBox, this.winView, "PRODUCT_TYPE"))
                 return false;
-            if (!DataValidator.ValidatePrice(this.winView.txtPrice.Text, CurrentScrip.ScripInfo, winView.txtPrice, this.winView, "Price"))
+            if (!DataValidator.ValidatePrice(this.winView.secondEditBox.Text, CurrentScrip.ScripInfo, winView.secondEditBox, this.winView, "Price"))
                 return false;
 
             //master position
-            var GreNtrlzr = GreekStore.GetNeutralizer(this.WinCaption);
+            var GreNtrlzr = GreekStore.GetViewModel(this.WinCaption);
 
             //lets see exist or not 
-            if (GreNtrlzr.IsNewStrike(CurrentPositinItem, MilaBex.UFT_Convertor.GetDoubleValue(this.SelectedStrike), SelectedOptionType))
+            if (GreNtrlzr.IsNewPosition(CurrentPositinItem, MilaBex.UFT_Convertor.GetDoubleValue(this.SelectedStrike), SelectedOptionType))
             {
                 //prepare  strikes
                 var ops = SyvaDex.UFT_Stores.ScripsStore.FindOptionScrip(CurrentPositinItem.ExchSeg, CurrentPositinItem.mwItem.ScripInfo.InstrumentName,
@@ -220,13 +220,13 @@ namespace SyvaDex
                 {
                     // Qty and Price are the bound properties, not the text just validated, so they
                     // hold the last values the bindings pushed.
-                    GreNtrlzr.AddPosition(ops, this.Qty, this.Price, CurrentPositinItem, this.SelectedOptionType);
+                    GreNtrlzr.AddManualPosition(ops, this.Qty, this.Price, CurrentPositinItem, this.SelectedOptionType);
                 }
             }
             else
             {
                 //only qty
-                GreNtrlzr.AddQuantity(CurrentPositinItem, this.Qty);
+                GreNtrlzr.AddManualQuantity(CurrentPositinItem, this.Qty);
             }
 
             // Closing happens only after the leg or extra quantity has been handed to the
@@ -253,10 +253,10 @@ namespace SyvaDex
                 {
                     this.CurrentScrip = posItem.mwItem;
 
-                    this.winView.scripDetails.SetScrip(posItem.mwItem, false);
+                    this.winView.scripSearchBox.SetScrip(posItem.mwItem, false);
 
-                    this.winView.txtQty.SetScripInfo(posItem.mwItem.ScripInfo);
-                    this.winView.txtQty.Focus();
+                    this.winView.firstEditBox.SetScripInfo(posItem.mwItem.ScripInfo);
+                    this.winView.firstEditBox.Focus();
 
                     TradingSymbol = posItem.mwItem.ScripInfo.SymbolName;
                     ExpiryDate = posItem.mwItem.ScripInfo.ExpiryDate;

@@ -80,7 +80,7 @@ namespace SyvaDex
             cmdShowAllPos = new RelayCommand(ExecShowAllPos);
             // Exchange codes come from the store. The first one is preselected so an IsPro request
             // has an account without user input.
-            ExchPcodeList = NorenStores.entityStore.aije();
+            ExchPcodeList = NorenStores.entityStore.GetUnsubscribedClients();
             if (ExchPcodeList.Count > 0)
             {
                 Exch_Pcode = ExchPcodeList[0];
@@ -513,7 +513,7 @@ namespace SyvaDex
         {
             greekWin = fuPositions;
             // Fills the window's account selector from the store.
-            greekWin!.nyv.mpu(NorenStores.clientsDb);
+            greekWin!.clientSearchBox.SetOkName(NorenStores.clientsDb);
         }
 
         /// <summary>
@@ -538,7 +538,7 @@ namespace SyvaDex
         {
             // Looks up the registered view model for this window's caption. The request counter
             // and response routing both go through it.
-            currentviewmodel = GreekStore.nzp(greekWin!.ActualCaption);
+            currentviewmodel = GreekStore.GetViewModel(greekWin!.WinCaption);
             // With IsVisiblePrev set, the account comes from the window's selector or, for IsPro,
             // from the chosen exchange code. Otherwise the first entry of the account list is
             // used, and an empty list leaves AccountId unchanged.
@@ -546,7 +546,7 @@ namespace SyvaDex
             {
                 if (IsCli)
                 {
-                    AccountId = greekWin!.nyv.aihf();
+                    AccountId = greekWin!.clientSearchBox.__getSelectedViewId();
                 }
                 else if (IsPro)
                 {
@@ -554,7 +554,7 @@ namespace SyvaDex
                 }
                 else
                 {
-                    AccountId = greekWin!.nyv.aihf();
+                    AccountId = greekWin!.clientSearchBox.__getSelectedViewId();
                 }
             }
             else
@@ -576,7 +576,7 @@ namespace SyvaDex
             // The button stays disabled until OnPositionsCompleted re-enables it, which prevents
             // overlapping loads.
             EnablePosButton = false;
-            ReqBroker.SendGetPositionsInt(OnResponse, AccountId, false, "GNUETRAL-" + greekWin!.ActualCaption, requestId, null, null);
+            ReqBroker.SendGetPositionsInt(OnResponse, AccountId, false, "GNUETRAL-" + greekWin!.WinCaption, requestId, null, null);
             // Clearing after the send is still ordered before any row lands. OnResponse runs
             // through Dispatcher.Invoke and cannot execute until this UI-thread call returns.
             ClearInfo();
@@ -611,11 +611,11 @@ namespace SyvaDex
             {
                 PositionsMap.Clear();
             }
-            if (greekWin!.nyy != null)
+            if (greekWin!.PosSum_GdId != null)
             {
                 // Removes the symbol filter so newly loaded rows are not hidden by a previous
                 // selection.
-                greekWin.nyy.Columns["SymbolName"].AutoFilterValue = string.Empty;
+                greekWin.PosSum_GdId.Columns["SymbolName"].AutoFilterValue = string.Empty;
             }
         }
         /// <summary>
@@ -743,7 +743,7 @@ namespace SyvaDex
                         // The exchange expiry is a Unix timestamp converted to the INDIAN_ZONE
                         // calendar day. Only the date part is kept, so the intraday time does not
                         // shorten tGap.
-                        selectedDate = TimeZoneInfo.ConvertTimeFromUtc((UFT_Convertor.GetULongValue(posItem.mwItem.ScripInfo.ExchExpiryDate!)).FromUnixTime(), UFT_Convertor.INDIAN_ZONE);
+                        selectedDate = TimeZoneInfo.ConvertTimeFromUtc(UFT_Convertor.FromUnixTime(UFT_Convertor.GetULongValue(posItem.mwItem.ScripInfo.ExchExpiryDate!)), UFT_Convertor.INDIAN_ZONE);
                         selectedDate = selectedDate.Date;
                     }
                     // Days to expiry counted from SettleDate, plus one extra day when the stored
@@ -791,9 +791,9 @@ namespace SyvaDex
                             IVol = posItem.IV;
                             posItem.dDelta = bsgreek.BsDeltaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'C');
                             posItem.dGamma = bsgreek.BsGammaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol);
-                            posItem.dVega = nxp(bsgreek.BsVegaForwardRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol));
-                            posItem.dTheta = nxq(bsgreek.BsThetaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'C'));
-                            posItem.dRho = nxp(bsgreek.BsRhoRateFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'C'));
+                            posItem.dVega = GreeksWatchHelper.GreeksRoundVega(bsgreek.BsVegaForwardRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol));
+                            posItem.dTheta = GreeksWatchHelper.GreeksRoundTheta(bsgreek.BsThetaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'C'));
+                            posItem.dRho = GreeksWatchHelper.GreeksRoundVega(bsgreek.BsRhoRateFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'C'));
                             posItem.dDelQtyUnltp = posItem.dDelta * posItem.NetQty;
                             // The price from the item is solved again for a second volatility
                             // figure, kept separately in Volatility.
@@ -812,9 +812,9 @@ namespace SyvaDex
                             IVol = posItem.IV;
                             posItem.dDelta = bsgreek.BsDeltaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'P');
                             posItem.dGamma = bsgreek.BsGammaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol);
-                            posItem.dVega = nxp(bsgreek.BsVegaForwardRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol));
-                            posItem.dTheta = nxq(bsgreek.BsThetaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'P'));
-                            posItem.dRho = nxp(bsgreek.BsRhoRateFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'P'));
+                            posItem.dVega = GreeksWatchHelper.GreeksRoundVega(bsgreek.BsVegaForwardRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol));
+                            posItem.dTheta = GreeksWatchHelper.GreeksRoundTheta(bsgreek.BsThetaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'P'));
+                            posItem.dRho = GreeksWatchHelper.GreeksRoundVega(bsgreek.BsRhoRateFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'P'));
                             posItem.dDelQtyUnltp = posItem.dDelta * posItem.NetQty;
                             opPrice = posItem.OptionPrice();
 
@@ -894,13 +894,13 @@ namespace SyvaDex
 
         public void SelectAccount(PositionsItem posItem)
         {
-            greekWin!.nyv.mjn(posItem.AcctId, true, string.Empty);
+            greekWin!.clientSearchBox.SetAccount(posItem.AcctId, true, string.Empty);
         }
         public void ShowAllPositions()
         {
-            if (greekWin!.nyy != null)
+            if (greekWin!.PosSum_GdId != null)
             {
-                greekWin.nyy.Columns["SymbolName"].AutoFilterValue = string.Empty;
+                greekWin.PosSum_GdId.Columns["SymbolName"].AutoFilterValue = string.Empty;
             }
         }
         /// <summary>
@@ -965,7 +965,7 @@ namespace SyvaDex
                 posItem.AcctId = UpdPositionsItem.AcctId!;
                 if (!string.IsNullOrEmpty(posItem.mwItem.ScripInfo!.ExchExpiryDate))
                 {
-                    selectedDate = TimeZoneInfo.ConvertTimeFromUtc((UFT_Convertor.GetULongValue(posItem.mwItem.ScripInfo.ExchExpiryDate)).FromUnixTime(), UFT_Convertor.INDIAN_ZONE);
+                    selectedDate = TimeZoneInfo.ConvertTimeFromUtc(UFT_Convertor.FromUnixTime(UFT_Convertor.GetULongValue(posItem.mwItem.ScripInfo.ExchExpiryDate)), UFT_Convertor.INDIAN_ZONE);
                     selectedDate = selectedDate.Date;
                 }
                 var daysDifference = (selectedDate - SettleDate).TotalDays + (NorenStores.settingsStore.GetValue(UFTConstants.abcc, false) ? 1 : 0);
@@ -1000,9 +1000,9 @@ namespace SyvaDex
                         IVol = posItem.IV;
                         posItem.dDelta = bsgreek.BsDeltaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'C');
                         posItem.dGamma = bsgreek.BsGammaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol);
-                        posItem.dVega = nxp(bsgreek.BsVegaForwardRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol));
-                        posItem.dTheta = nxq(bsgreek.BsThetaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'C'));
-                        posItem.dRho = nxp(bsgreek.BsRhoRateFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'C'));
+                        posItem.dVega = GreeksWatchHelper.GreeksRoundVega(bsgreek.BsVegaForwardRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol));
+                        posItem.dTheta = GreeksWatchHelper.GreeksRoundTheta(bsgreek.BsThetaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'C'));
+                        posItem.dRho = GreeksWatchHelper.GreeksRoundVega(bsgreek.BsRhoRateFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'C'));
                         posItem.dDelQtyUnltp = posItem.dDelta * posItem.AddNetQty;
                         opPrice = posItem.OptionPrice();
                         posItem.Volatility = bsgreek.BsVolaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, vLow, vHigh, opPrice, 'C');
@@ -1016,9 +1016,9 @@ namespace SyvaDex
                         IVol = posItem.IV;
                         posItem.dDelta = bsgreek.BsDeltaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'P');
                         posItem.dGamma = bsgreek.BsGammaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol);
-                        posItem.dVega = nxp(bsgreek.BsVegaForwardRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol));
-                        posItem.dTheta = nxq(bsgreek.BsThetaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'P'));
-                        posItem.dRho = nxp(bsgreek.BsRhoRateFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'P'));
+                        posItem.dVega = GreeksWatchHelper.GreeksRoundVega(bsgreek.BsVegaForwardRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol));
+                        posItem.dTheta = GreeksWatchHelper.GreeksRoundTheta(bsgreek.BsThetaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'P'));
+                        posItem.dRho = GreeksWatchHelper.GreeksRoundVega(bsgreek.BsRhoRateFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'P'));
                         posItem.dDelQtyUnltp = posItem.dDelta * posItem.AddNetQty;
                         opPrice = posItem.OptionPrice();
                         posItem.Volatility = bsgreek.BsVolaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, vLow, vHigh, opPrice, 'C');
@@ -1119,7 +1119,7 @@ namespace SyvaDex
                         var markiteKey = posItem.AcctId + "|" + posItem.mwItem.ScripInfo.SymbolName;
                         if (!string.IsNullOrEmpty(posItem.mwItem.ScripInfo.ExchExpiryDate))
                         {
-                            selectedDate = TimeZoneInfo.ConvertTimeFromUtc((UFT_Convertor.GetULongValue(posItem.mwItem.ScripInfo.ExchExpiryDate)).FromUnixTime(), UFT_Convertor.INDIAN_ZONE);
+                            selectedDate = TimeZoneInfo.ConvertTimeFromUtc(UFT_Convertor.FromUnixTime(UFT_Convertor.GetULongValue(posItem.mwItem.ScripInfo.ExchExpiryDate)), UFT_Convertor.INDIAN_ZONE);
                             selectedDate = selectedDate.Date;
                         }
                         var daysDifference = (selectedDate - SettleDate).TotalDays + (NorenStores.settingsStore.GetValue(UFTConstants.abcc, false) ? 1 : 0);
@@ -1144,9 +1144,9 @@ namespace SyvaDex
                                 IVol = posItem.IV;
                                 posItem.dDelta = bsgreek.BsDeltaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'C');
                                 posItem.dGamma = bsgreek.BsGammaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol);
-                                posItem.dVega = nxp(bsgreek.BsVegaForwardRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol));
-                                posItem.dTheta = nxq(bsgreek.BsThetaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'C'));
-                                posItem.dRho = nxp(bsgreek.BsRhoRateFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'C'));
+                                posItem.dVega = GreeksWatchHelper.GreeksRoundVega(bsgreek.BsVegaForwardRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol));
+                                posItem.dTheta = GreeksWatchHelper.GreeksRoundTheta(bsgreek.BsThetaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'C'));
+                                posItem.dRho = GreeksWatchHelper.GreeksRoundVega(bsgreek.BsRhoRateFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'C'));
                                 posItem.dDelQtyUnltp = posItem.dDelta * posItem.AddNetQty;
                                 opPrice = posItem.OptionPrice();
                                 posItem.Volatility = bsgreek.BsVolaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, vLow, vHigh, opPrice, 'C');
@@ -1160,9 +1160,9 @@ namespace SyvaDex
                                 IVol = posItem.IV;
                                 posItem.dDelta = bsgreek.BsDeltaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'P');
                                 posItem.dGamma = bsgreek.BsGammaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol);
-                                posItem.dVega = nxp(bsgreek.BsVegaForwardRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol));
-                                posItem.dTheta = nxq(bsgreek.BsThetaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'P'));
-                                posItem.dRho = nxp(bsgreek.BsRhoRateFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'P'));
+                                posItem.dVega = GreeksWatchHelper.GreeksRoundVega(bsgreek.BsVegaForwardRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol));
+                                posItem.dTheta = GreeksWatchHelper.GreeksRoundTheta(bsgreek.BsThetaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'P'));
+                                posItem.dRho = GreeksWatchHelper.GreeksRoundVega(bsgreek.BsRhoRateFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, IVol, 'P'));
                                 posItem.dDelQtyUnltp = posItem.dDelta * posItem.AddNetQty;
                                 opPrice = posItem.OptionPrice();
                                 posItem.Volatility = bsgreek.BsVolaFwdRate(posItem.mwItem.UndScrip.LTP, posItem.mwItem.ScripInfo.StrikePrice, tGap, Rate, dividendYield, vLow, vHigh, opPrice, 'C');
@@ -1286,7 +1286,7 @@ namespace SyvaDex
             }
             if (SelectedPositionItem.mwItem?.ScripInfo?.OptionType == "CE" || SelectedPositionItem.mwItem?.ScripInfo?.OptionType == "PE")
             {
-                NorenStores.uft_GCommands.acig("MKTVIEW_GNEUTRAL_ADD_POSITION", new object[] { SelectedPositionItem, greekWin!.ActualCaption });
+                NorenStores.uft_GCommands.acig("MKTVIEW_GNEUTRAL_ADD_POSITION", new object[] { SelectedPositionItem, greekWin!.WinCaption });
             }
             else
             {
@@ -1411,8 +1411,8 @@ namespace SyvaDex
             {
                 // The same filtered list is passed to both calls before the table window is
                 // opened.
-                NorenStores.greekSumPayOffViewModel.nzu(posList);
-                NorenStores.greekSumPayOffViewModel.nzv(posList);
+                NorenStores.greekSumPayOffViewModel.GetPayOffColumns(posList);
+                NorenStores.greekSumPayOffViewModel.CalculatePayOffGraph(posList);
                 NorenStores.uft_GCommands.acig("MKTVIEW_GNEUTRAL_PAYOFF_TABLE");
             }
         }
@@ -1422,7 +1422,7 @@ namespace SyvaDex
         /// </summary>
         public void ShowAllPos()
         {
-            greekWin!.nyy.Columns["SymbolName"].AutoFilterValue = string.Empty;
+            greekWin!.PosSum_GdId.Columns["SymbolName"].AutoFilterValue = string.Empty;
         }
         /// <summary>
         /// Position responses arrive off the UI thread, so all handling is marshalled onto the
@@ -1456,7 +1456,7 @@ namespace SyvaDex
 
                 // The response is routed to the view model registered for that caption, which need
                 // not be this instance.
-                var holder = GreekStore.nzp(accountId);
+                var holder = GreekStore.GetViewModel(accountId);
                 // A summary message marks the end of the stream and triggers the summary grid
                 // fill. Every other message is one position row.
                 if (isSummary)

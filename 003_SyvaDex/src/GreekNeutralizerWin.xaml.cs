@@ -68,7 +68,7 @@ namespace SyvaDex
             if (greekNeutralizerVM == null)
                 return;
             this.DataContext = greekNeutralizerVM;
-            greekNeutralizerVM.LoadGreekWindow(this);
+            greekNeutralizerVM.SetWindow(this);
         }
 
         #endregion Properties
@@ -80,10 +80,10 @@ namespace SyvaDex
         /// </summary>
         public override void OnInvokeDockWindow(object[] args)
         {
-            greekNeutralizerVM = GreekStore.GetViewModel(this.ActualCaption);
-            greekNeutralizerVM.LoadGreekWindow(this);
+            greekNeutralizerVM = GreekStore.GetViewModel(this.WinCaption);
+            greekNeutralizerVM.SetWindow(this);
             base.OnInvokeDockWindow(args);
-            if (NorenStores.userData.UserPrivilege == UserPrev.OWNER && NorenStores.s_brokerHostData.GetAccountIDs().Count > 0)
+            if (NorenStores.userData.UserPrivilege == UserPrev.OWNER && NorenStores.entityStore.GetAccounts().Count > 0)
             {
                 // Increments the request counter before sending, so each positions request carries
                 // a new number.
@@ -91,7 +91,7 @@ namespace SyvaDex
                 greekNeutralizerVM.IsVisiblePrev = false;
                 // Only owners with at least one account request positions, and only for the first
                 // account ID; the tag joins the margin prefix with the caption.
-                ReqBroker.SendGetPositionsInt(greekNeutralizerVM.PositionIntCallBack, NorenStores.s_brokerHostData.GetAccountIDs()[0], false, UFTConstants.ValPositionMargin + this.ActualCaption, requestnum, null, null);
+                ReqBroker.SendGetPositionsInt(greekNeutralizerVM.OnResponse, NorenStores.entityStore.GetAccounts()[0], false, UFTConstants.ValPositionMargin + this.WinCaption, requestnum, null, null);
             }
             greekNeutralizerVM.GridColumnInit();
             greekNeutralizerVM.IsCli = true;
@@ -107,8 +107,8 @@ namespace SyvaDex
             base.OnIsActiveChangedCore();
             if (this.IsActive)
             {
-                greekNeutralizerVM = GreekStore.GetViewModel(this.ActualCaption);
-                greekNeutralizerVM.LoadGreekWindow(this);
+                greekNeutralizerVM = GreekStore.GetViewModel(this.WinCaption);
+                greekNeutralizerVM.SetWindow(this);
                 greekNeutralizerVM.IsCli = true;
                 greekNeutralizerVM.EnablePosButton = true;
                 greekNeutralizerVM.GridColumnInit();
@@ -116,11 +116,11 @@ namespace SyvaDex
         }
         public override void OnDockWindowClose()
         {
-            if (greekNeutralizerVM.PositionUpdateTimer.IsEnabled == false)
-                greekNeutralizerVM.PositionUpdateTimer.Stop();
+            if (greekNeutralizerVM.RefreshTimer.IsEnabled == false)
+                greekNeutralizerVM.RefreshTimer.Stop();
             // Only non-default captions add to the MyGreeks count, so only those take away from it
             // here.
-            if (this.ActualCaption != UFTConstants.greeks)
+            if (this.WinCaption != UFTConstants.greeks)
                 NorenStores.s_AccountBarAutoCloseViewModel.MyGreeks--;
             greekNeutralizerVM.StopGridSummaryTimer();
             base.OnDockWindowClose();

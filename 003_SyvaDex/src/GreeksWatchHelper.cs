@@ -30,10 +30,10 @@ namespace SyvaDex
         /// </summary>
         static bool runLock = false;
 
-        static double volatality = UFT_Convertor.GetDoubleValue(NorenStores.UFTFeedInfo_Con.ControlValue(UFTConstants.IVOverTwoDaysPreDefLTPKey, $"{ExchangeConstants.NSE_Name}?{nameof(UFTConstants.OCreek)}"));
+        static double volatality = UFT_Convertor.GetDoubleValue(NorenStores.settingsStore.GetValue(UFTConstants.IVOverTwoDaysPreDefLTPKey, $"{ExchangeConstants.NSE_Name}?{nameof(UFTConstants.OCreek)}"));
         static double YearTimeToExpiration = 0.00000001;
         static double TimeIn252Days = 7;
-        static double riskFreeRate = UFT_Convertor.GetDoubleValue(NorenStores.UFTFeedInfo_Con.ControlValue(UFTConstants.RateofIntrestKey, $"{ExchangeConstants.NSE_Name}?{nameof(UFTConstants.OCreek)}"));
+        static double riskFreeRate = UFT_Convertor.GetDoubleValue(NorenStores.settingsStore.GetValue(UFTConstants.RateofIntrestKey, $"{ExchangeConstants.NSE_Name}?{nameof(UFTConstants.OCreek)}"));
         static DateTime settleDate = DateTime.Today;
         #endregion
 
@@ -119,10 +119,10 @@ namespace SyvaDex
             BlackScholesGreeks blackScholesGreeks = new BlackScholesGreeks();
             // The rate is re-read on every run, so a changed setting applies on the next tick.
             // This local hides the static RiskFreeRate property.
-            double RiskFreeRate = UFT_Convertor.GetDoubleValue(NorenStores.UFTFeedInfo_Con.ControlValue(UFTConstants.RateofIntrestKey, $"{ExchangeConstants.NSE_Name}?{nameof(UFTConstants.OCreek)}"));
+            double RiskFreeRate = UFT_Convertor.GetDoubleValue(NorenStores.settingsStore.GetValue(UFTConstants.RateofIntrestKey, $"{ExchangeConstants.NSE_Name}?{nameof(UFTConstants.OCreek)}"));
             // When the calendar-days-only setting is on, one extra day is counted. For expiry 5
             // days after settle: (5+1)/365 = 0.01644 years instead of 5/365 = 0.0137.
-            double schemaOffset = NorenStores.UFTFeedInfo_Con.GetBoolValue(UFTConstants.IsCalenderDaysOnly_IV, false) ? 1.0 : 0.0;
+            double schemaOffset = NorenStores.settingsStore.GetValue(UFTConstants.IsCalenderDaysOnly_IV, false) ? 1.0 : 0.0;
             double DividendYield = 0;
             foreach (var _symbol in gQuoteDicList)
             {
@@ -140,7 +140,7 @@ namespace SyvaDex
                 {
                     // The expiry is converted from UTC to Indian time before truncating to the
                     // date. This keeps the time of day from shifting the day count.
-                    expirydate = System.TimeZoneInfo.ConvertTimeFromUtc(UFT_Convertor.GetULongValue(_symbol.ScripInfo.ExchExpiryDate).FromUnixTime(), UFT_Convertor.INDIAN_ZONE);
+                    expirydate = System.TimeZoneInfo.ConvertTimeFromUtc(UFT_Convertor.FromUnixTime(UFT_Convertor.GetULongValue(_symbol.ScripInfo.ExchExpiryDate)), UFT_Convertor.INDIAN_ZONE);
                     expirydate = expirydate.Date;
                 }
                 // SettleDate is set to today when the type first loads and is not refreshed here.
@@ -212,7 +212,7 @@ namespace SyvaDex
         /// </summary>
         public static double? GetIvValueFromQuote(MarketWatchItem gQuoteDic)
         {
-            string futforIV = NorenStores.UFTFeedInfo_Con.ControlValue(UFTConstants.UseFutureAsUnderlyingKey, nameof(UFTConstants.CashfutureastheUnderlying_LTP));
+            string futforIV = NorenStores.settingsStore.GetValue(UFTConstants.UseFutureAsUnderlyingKey, nameof(UFTConstants.CashfutureastheUnderlying_LTP));
             if (futforIV == nameof(UFTConstants.CashfutureastheUnderlying_LTP))
             {
                 return gQuoteDic.Ltp_IvCash;
@@ -244,7 +244,7 @@ namespace SyvaDex
         public static bool IsUseFutureForUnderlying()
         {
             // If the setting is missing, it defaults to cash LTP, which is not a future mode.
-            string futforIV = NorenStores.UFTFeedInfo_Con.ControlValue(UFTConstants.UseFutureAsUnderlyingKey, nameof(UFTConstants.CashfutureastheUnderlying_LTP));
+            string futforIV = NorenStores.settingsStore.GetValue(UFTConstants.UseFutureAsUnderlyingKey, nameof(UFTConstants.CashfutureastheUnderlying_LTP));
             // Only the three future modes return true.
             if (futforIV == nameof(UFTConstants.FutureastheUnderlying_LTP) ||
                     futforIV == nameof(UFTConstants.FutureastheUnderlying_Ask) ||

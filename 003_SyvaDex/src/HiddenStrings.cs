@@ -66,6 +66,12 @@ namespace SyvaDex
         public static string E67(int id) => n.cor(id);
     }
 
+    /// <summary>Reached as <c>Securitykeydecoder.b(id, key)</c>: an opaque placeholder made from both arguments.</summary>
+    public static class Securitykeydecoder
+    {
+        public static string b(int id, char key) => "#Securitykeydecoder." + id + key;
+    }
+
     /// <summary>Reached as <c>WpfFuncns.Decrypt(text)</c>: an opaque placeholder made from the cipher text.</summary>
     public static class WpfFuncns
     {

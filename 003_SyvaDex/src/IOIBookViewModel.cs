@@ -52,7 +52,7 @@ namespace SyvaDex
 			// is shared, this runs once per store instance, not once per window.
 			if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.ADMIN)
 			{
-				BluGetIoiOrders(NorenStores.objBluOrdBroker.OnOrderReplyRecieved);
+				BluGetIoiOrders(NorenStores.NorenBlu_Handler.FHandle_Blu_IoiOrders_Request);
 			}
 		}
 
@@ -75,7 +75,7 @@ namespace SyvaDex
 		/// </summary>
 		public ObservableCollectionCore<BluBookItem> BluBookBasketList
 		{
-			get { return BluIOIStore.BluIOIBookBasketList; }
+			get { return BluIOIStore.getBluBook(); }
 		}
 
 		public BluBookItem SelectedItem
@@ -241,10 +241,10 @@ namespace SyvaDex
 			// Any TransType other than exactly "BUY", including lowercase text or null, is treated
 			// as sell.
 			bool buySell = SelectedItem.TransType == @"BUY" ? true : false;
-			NorenStores.objBluIOIStore.ReplyBasketOrder(SelectedItem, buySell);
+			NorenStores.bluIOIStore.ReplyBasketOrder(SelectedItem, buySell);
 			// The reply goes to the store first, then the exchange-info request is sent with the
 			// same item and side.
-			NorenStores.objCLevelCommands.MemBusAck(@"CL_OMS_GET_EXCH_INFO", new object[] { SelectedItem, buySell, true, false });
+			NorenStores.uft_GCommands.acig(@"CL_OMS_GET_EXCH_INFO", new object[] { SelectedItem, buySell, true, false });
 		}
 
 		public void CancelBasket()
@@ -258,7 +258,7 @@ namespace SyvaDex
 			// returns here.
 			if (UFT_Helper.ShowMessageBox(App.MainWindow, Common.MessageHeader, @"Are you sure you want to cancel the Order " + SelectedItem.BasketOrdId + @" ?",
 						NorenConstants.MsgBoxButtons.OK | NorenConstants.MsgBoxButtons.Cancel,
-						NorenConstants.IconType.Warning, retRes: true) != (short)NorenConstants.MsgBoxResult.OK)
+						NorenConstants.IconType.Warning, true) != (short)NorenConstants.MsgBoxResult.OK)
 				return;
 
 
@@ -282,7 +282,7 @@ namespace SyvaDex
 			SelectedItem.bTimerReq = true;
 			// ulong.Parse throws if BasketOrdId is not a plain number; the same id text is also
 			// sent as ASCII bytes with the request.
-			NorenBluApi.BluReqBroker.BluGetLineDetails(NorenStores.objBluOrdBroker.OnLineDetailsReceived, ulong.Parse(SelectedItem.BasketOrdId),
+			NorenBluApi.BluReqBroker.BluGetLineDetails(NorenStores.NorenBlu_Handler.FHandle_Blu_LineOwnerDetails, ulong.Parse(SelectedItem.BasketOrdId),
 		System.Text.Encoding.ASCII.GetBytes(SelectedItem.BasketOrdId.ToString()));
 		}
 
@@ -326,7 +326,7 @@ namespace SyvaDex
 			// When bTimerReqSent is true the whole pass is skipped, including the timer stop.
 			if (!bTimerReqSent)
 			{
-				NorenBluApi.BluReqBroker.BluGetBasketOrderUpdateForUser(NorenStores.objBluOrdBroker.OnBasketOrderReceived, null);
+				NorenBluApi.BluReqBroker.BluGetBasketOrderUpdateForUser(NorenStores.NorenBlu_Handler.FHandle_Blu_TriggerPopUpMsg_Broadcast, null);
 
 				if (SelectedItem != null)
 				{
@@ -337,7 +337,7 @@ namespace SyvaDex
 					// or one that already holds line data.
 					if ((SelectedItem.bTimerReq == true) || (SelectedItem.LineData.Count > 0))
 					{
-						NorenBluApi.BluReqBroker.BluGetLineDetails(NorenStores.objBluOrdBroker.OnLineDetailsReceived, newOrder.BasketOrderId,
+						NorenBluApi.BluReqBroker.BluGetLineDetails(NorenStores.NorenBlu_Handler.FHandle_Blu_LineOwnerDetails, newOrder.BasketOrderId,
 					System.Text.Encoding.ASCII.GetBytes(newOrder.BasketOrderId.ToString()));
 					}
 				}

@@ -38,7 +38,7 @@ namespace SyvaDex
         {
             Exchange = exchange;
             IndexToken = token;
-            ViewHash = NorenStores.indexWatchViewModel.viewhash.GetHashCode();
+            ViewHash = NorenStores.indexWatchViewModel.GetHashCode();
             mwItem = UFT_Stores.MarketWatchStore.SubscribeScrip(exchange, token, ViewHash, true, false, false);
             if (mwItem != null)
             {

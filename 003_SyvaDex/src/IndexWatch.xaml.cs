@@ -26,7 +26,7 @@ namespace SyvaDex
             if (NorenStores.indexWatchViewModel == null) NorenStores.indexWatchViewModel = new IndexWatchViewModel();
             indVM = NorenStores.indexWatchViewModel;
             this.DataContext = indVM;
-            indVM.SetParentWin(this);
+            indVM.OnAdminResp(this);
 
         }
 

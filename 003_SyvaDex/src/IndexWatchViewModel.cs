@@ -189,7 +189,7 @@ public sealed class IndexWatchViewModel : BaseWinViewModel
         // only once.
         ReqBroker.GetIndicesForExch(ExchangeSegments.NSE, (r, end, e, p) => { if (r is Indexdata d) OnIndexReceived(d); });
         ReqBroker.GetIndicesForExch(ExchangeSegments.BSE, (r, end, e, p) => { if (r is Indexdata d) OnIndexReceived(d); });
-        foreach (string s in NorenStores.userData.exchangeArr)
+        foreach (string s in NorenStores.userData.UserExchSegs)
         {
             if (s != ExchangeSegments.NSE && s != ExchangeSegments.BSE)
             {
@@ -235,8 +235,8 @@ public sealed class IndexWatchViewModel : BaseWinViewModel
         foreach (IndexItems idxItem in SelectedItems)
         {
             // Each item gets both a row and its data, so the row shows values straight away.
-            NorenStores.NorenWindows.spotRates.InsertSPRow(idxItem.IndexToken, idxItem.IndexName, idxItem.Exchange);
-            NorenStores.NorenWindows.spotRates.AddData(idxItem.IndexToken, idxItem.IndexName, idxItem.Exchange);
+            NorenStores.NorenWindows.spotRates.AddIndex(idxItem.IndexToken, idxItem.IndexName, idxItem.Exchange);
+            NorenStores.NorenWindows.spotRates.SaveIndex(idxItem.IndexToken, idxItem.IndexName, idxItem.Exchange);
         }
     }
     public void AddToIndexes()

@@ -157,7 +157,7 @@ namespace SyvaDex
                 return true;
             }
 
-            return NorenStores.sm.AllRoles.Contains(role) ? true : false;
+            return NorenStores.userData.EnabledSegSet.Contains(role) ? true : false;
         }
 
         public object ConvertBack(object value, System.Type targetType,
@@ -177,9 +177,9 @@ namespace SyvaDex
                 return true;
             }
 
-            // Any privilege other than INV disables the element before roles are checked. A null
+            // Any privilege other than CLIENT (investor) disables the element before roles are checked. A null
             // parameter is still enabled, because that check comes first.
-            if (NorenStores.sm.UserPrivilege != EvleriaConstants.UserPrev.INV)
+            if (NorenStores.userData.UserPrivilege != MilaBex.NorenConstants.UserPrev.CLIENT)
             {
                 return false;
             }
@@ -196,7 +196,7 @@ namespace SyvaDex
                 return true;
             }
 
-            return NorenStores.sm.AllRoles.Contains(role) ? true : false;
+            return NorenStores.userData.EnabledSegSet.Contains(role) ? true : false;
         }
 
         public object ConvertBack(object value, System.Type targetType,
@@ -367,7 +367,7 @@ namespace SyvaDex
             {
                 // feedInfo is requested asynchronously and may not have arrived yet. A calculation
                 // before it arrives sees a zero issue cap and zeroes both fields.
-                MarketWatchStore.AskForMarketWatchinfoAsync(mwItem, false);
+                MarketWatchStore.UpdateSubscription(mwItem, GetHashCode(), true, false, true);
             }
 
             ExchtrdSym = mwItem.Exchange + ":" + mwItem.Trading_Symbol;
@@ -432,6 +432,44 @@ namespace SyvaDex
                 double perc = textQty * 100.0 / issueCap;
                 var roundedPerc = decimal.ToDouble(Math.Round(Convert.ToDecimal(perc), 4));
                 textPerc = roundedPerc;
+                bakQty = textQty;
+            }
+            catch(Exception e)
+            {
+                UFT_Helper.LogException(e);
+            }
+        }
+
+        /// <summary>
+        /// Calculate(true) is Calculate(). With false the quantity is worked out from the
+        /// percentage instead: 0.5 of an issue cap of 10,000,000 gives 50,000 (fractions of a
+        /// share are dropped).
+        /// </summary>
+        public void Calculate(bool percFromQty)
+        {
+            if (percFromQty)
+            {
+                Calculate();
+                return;
+            }
+            try
+            {
+                long issueCap = 0;
+                if (CurMwItem != null && CurMwItem.feedInfo != null && CurMwItem.feedInfo.IssueCap != 0)
+                {
+                    issueCap = (long)CurMwItem.feedInfo.IssueCap;
+                }
+
+                if (issueCap == 0)
+                {
+                    textQty = 0;
+                    textPerc = 0;
+                    return;
+                }
+
+                textQty = (long)(textPerc * issueCap / 100.0);
+                // The percentage shown was the input, so a following Calculate() for this quantity
+                // is skipped instead of rounding the percentage again.
                 bakQty = textQty;
             }
             catch(Exception e)

@@ -19,7 +19,7 @@ namespace SyvaDex
     /// View model for the limits and positions window. Property setters raise change notifications
     /// only when the value actually changes.
     /// </summary>
-    public sealed class LimitsNPositionsVM : BaseWinViewModel
+    public sealed partial class LimitsNPositionsVM : BaseWinViewModel
     {
 
         public LimitsNPositionsWin ParentWindow;
@@ -426,7 +426,7 @@ namespace SyvaDex
             }
         }
 
-        public NorenCollection<RiskViewItems> ViewLimitsList => NorenStores.gpLimitsStores.oLimitsList;
+        public NorenCollection<RiskViewItems> ViewLimitsList => NorenStores.obavvaStore.oLimitsList;
         private ObservableCollectionCore<PositionsItem> _ownPositionsList;
         private ObservableCollectionCore<PositionsItem> OwnPositionsList
         {
@@ -456,11 +456,11 @@ namespace SyvaDex
                 {
                     return OwnPositionsList;
                 }
-                return NorenStores.gpLimitsStores.oPositionsList;
+                return NorenStores.obavvaStore.oPositionsList;
             }
         }
 
-        public ObservableCollection<string> lvlComboItems => NorenStores.gpLimitsStores.olvlComboItems;
+        public ObservableCollection<string> lvlComboItems => NorenStores.obavvaStore.olvlComboItems;
         private ObservableCollectionCore<PositionsItem> _dlrPositionsList;
         public ObservableCollectionCore<PositionsItem> DlrPositionsList
         {
@@ -984,7 +984,7 @@ namespace SyvaDex
             // The value is stored even when unchanged, so the timer tick reapplies the current
             // filter.
             limitsFilterValue = l;
-            object currentValue = ParentWindow.LimitsGrid.Columns[h].AutoFilterValue;
+            object currentValue = ParentWindow.dgLimits.Columns[h].AutoFilterValue;
             if (currentValue != null && currentValue.ToString().Equals(limitsFilterValue))
             {
                 return;
@@ -995,8 +995,8 @@ namespace SyvaDex
             {
                 clause = ClauseType.BeginsWith;
             }
-            ParentWindow.LimitsGrid.Columns[h].AutoFilterCriteria = clause;
-            ParentWindow.LimitsGrid.Columns[h].AutoFilterValue = limitsFilterValue;
+            ParentWindow.dgLimits.Columns[h].AutoFilterCriteria = clause;
+            ParentWindow.dgLimits.Columns[h].AutoFilterValue = limitsFilterValue;
         }
 
         private void OnPositonHandle_All(ProtoBuf.IExtensible? h, bool l, byte[]? o, byte[]? t)
@@ -1017,10 +1017,10 @@ namespace SyvaDex
                 // and nothing else is applied from this callback.
                 if (l)
                 {
-                    NorenStores.gpLimitsStores.ClearPositions(_strReqVector[0]);
+                    NorenStores.obavvaStore.Clear_Postions();
                     return;
                 }
-                NorenStores.gpLimitsStores.UpdatePosition(h as GetPositions);
+                NorenStores.obavvaStore.Update_Position(h as GetPositions);
             });
         }
     }

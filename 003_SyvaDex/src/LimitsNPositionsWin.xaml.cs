@@ -77,7 +77,7 @@ namespace SyvaDex
 
             // If login has already happened, setup runs now; otherwise it waits for
             // OnMainWinLoadedComplete.
-            if (NorenStores.gAppStatus == NorenConstants.AppStatus.Login)
+            if (NorenStores.AppStatus == NorenConstants.AppStatus.Login)
             {
                 OnMainWinLoadedCompletePart();
             }
@@ -108,9 +108,9 @@ namespace SyvaDex
         public void OnMainWinLoadedCompletePart()
         {
             if (pViewModel is null) return;
-            if (!NorenStores.gLimitsNPositionsViewModel.VMList.Contains(pViewModel))
+            if (!NorenStores.obavvaStore.VMList.Contains(pViewModel))
             {
-                NorenStores.gLimitsNPositionsViewModel.VMList.Add(pViewModel);
+                NorenStores.obavvaStore.VMList.Add(pViewModel);
             }
 
             pViewModel.mSetRMSMasterstimer.Start();
@@ -127,7 +127,7 @@ namespace SyvaDex
             }
             // A count of at most one means this is the only registered window, so the initial RMS
             // data load runs once for the first window only.
-            if (NorenStores.gLimitsNPositionsViewModel.VMList.Count <= 1)
+            if (NorenStores.obavvaStore.VMList.Count <= 1)
             {
                 //for 1st window only
                 pViewModel.mSetRMSdata(true);
@@ -164,12 +164,12 @@ namespace SyvaDex
             }
             pViewModel.PositionsSnapshotCancel();
             //if removing Winodws remove the statement in VMlist too. it this is the last one then stop the overall timer to save memory.
-            if (NorenStores.gLimitsNPositionsViewModel.VMList.Contains(pViewModel))
+            if (NorenStores.obavvaStore.VMList.Contains(pViewModel))
             {
-                NorenStores.gLimitsNPositionsViewModel.VMList.Remove(pViewModel);
+                NorenStores.obavvaStore.VMList.Remove(pViewModel);
             }
             //Timer Handling
-            if (NorenStores.gLimitsNPositionsViewModel.VMList.Count == 0)
+            if (NorenStores.obavvaStore.VMList.Count == 0)
             {
                 NorenStores.gLimitsNPositionsViewModel.StopManTimer();
                 NorenStores.gLimitsNPositionsViewModel.FootTimer.Stop();

@@ -86,8 +86,8 @@ namespace SyvaDex
             {
                 this.DockLayoutManager.DockController.Activate(this.pLineBookVM.OpenLineBook, true);
 
-                this.pLineBookVM.OpenLineBook?.lineBookView.Focus();
-                this.pLineBookVM.OpenLineBook?.lineBookGrid.SetFocusedCell();
+                this.pLineBookVM.OpenLineBook?.lineTableView.Focus();
+                this.pLineBookVM.OpenLineBook?.lineGrid.SetFocusedCell();
             }
         }
 

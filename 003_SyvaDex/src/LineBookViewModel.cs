@@ -154,7 +154,7 @@ namespace SyvaDex
         {
             if (this.OpenLineBook is null) return;
 
-            LineBookItem sItem = this.OpenLineBook.lineBookGrid.SelectedItem;
+            LineBookItem sItem = this.OpenLineBook.lineGrid.SelectedItem as LineBookItem;
 
             NorenStores.gLineBookHelper.OpenModifyLineBook(sItem, false);
         }
@@ -163,7 +163,7 @@ namespace SyvaDex
         {
             if (this.OpenLineBook is null) return;
 
-            LineBookItem sItem = this.OpenLineBook.lineBookGrid.SelectedItem;
+            LineBookItem sItem = this.OpenLineBook.lineGrid.SelectedItem as LineBookItem;
 
             NorenStores.gLineBookHelper.OpenModifyLineBook(sItem);
         }
@@ -172,8 +172,8 @@ namespace SyvaDex
         {
             if (this.OpenLineBook is null) return;
 
-            LineBookItem sItem = this.OpenLineBook.lineBookGrid.SelectedItem;
-            NorenStores.gLineBookHelper.ManualFillBasket(sItem);
+            LineBookItem sItem = this.OpenLineBook.lineGrid.SelectedItem as LineBookItem;
+            UFT_Invoker.InvokeWindow(new BluManualFillWin(), false, new object[] { sItem });
         }
 
         /// <summary>
@@ -228,12 +228,12 @@ namespace SyvaDex
         public void getLineBookOrders()
         {
             //Get User details
-            BluReqBroker.BluGetLineUserDetails(NorenStores.gBluCallbackHelper.BluGetLineUserDetailsCb, null, Encoding.ASCII.GetBytes("bluGetLineUserDetails"), NorenStores.userData.LoggedInUser);
+            BluReqBroker.BluGetLineUserDetails(NorenStores.NorenBlu_Handler.FHandle_Blu_LineOpenOrders_Request, null, Encoding.ASCII.GetBytes("bluGetLineUserDetails"), NorenStores.userData.LoggedInUser);
 
-            if (!NorenStores.gOrderWin.subLineOrdersWin.IsVisible)
+            if (!NorenStores.NorenWindows.bluCreateSubLineWindow.IsVisible)
             {
-                BluOrdBroker.BluGetPendingAssignBaksetLine(NorenStores.gBluCallbackHelper.BluGetAssignBaksetLine, NorenStores.userData.LoggedInUser);
-                BluOrdBroker.BluGetPendingAssignBaksetSubLine(NorenStores.gBluCallbackHelper.BluGetAssignBaksetSubLine, NorenStores.userData.LoggedInUser);
+                BluOrdBroker.BluGetPendingAssignBaksetLine(NorenStores.NorenBlu_Handler.FHandle_BlueParam_ClosureMsgRevert_Action_Denied, NorenStores.userData.LoggedInUser);
+                BluOrdBroker.BluGetPendingAssignBaksetSubLine(NorenStores.NorenBlu_Handler.FHandle_BlueParam_ClosureMsg_Action_Accepted, NorenStores.userData.LoggedInUser);
             }
         }
 
@@ -244,7 +244,7 @@ namespace SyvaDex
         {
             if (this.OpenLineBook is null) return;
 
-            LineBookItem? sItems = this.OpenLineBook.lineBookGrid.SelectedItem;
+            LineBookItem? sItems = this.OpenLineBook.lineGrid.SelectedItem as LineBookItem;
 
             if (sItems is null) return;
 
@@ -308,7 +308,7 @@ namespace SyvaDex
             // Works on every selected row, not only the focused one used by CancelManualFill.
             List<LineBookItem> pCancelSubLineInfo = new();
 
-            System.Collections.Generic.IList<GridRowInfo>? selectedItems = OpenLineBook!.lineBookView.GetSelectedRows();
+            System.Collections.Generic.IList<GridRowInfo>? selectedItems = OpenLineBook!.lineTableView.GetSelectedRows();
 
             LineBookItem? pSelectedRow;
             string ValMsg = String.Empty;
@@ -338,7 +338,7 @@ namespace SyvaDex
                 {
                     // ValMsg is overwritten by each validation, so it holds the message from the
                     // last row checked.
-                    bool PValBool = DataValidator.IsValidOrdersLineBook(pSelectedRow, ref ValMsg, false, false);
+                    bool PValBool = DataValidator.CanEditSubLine(pSelectedRow, ref ValMsg, false, false);
 
                     if (PValBool != false)
                     {
@@ -396,7 +396,7 @@ namespace SyvaDex
             }
 
             // All rows that passed validation are cancelled in one call.
-            NorenStores.gLineBookHelper.SubLineOrderCancel(pCancelSubLineInfo);
+            NorenStores.bluActions.CancelSubLinesLineByLine(pCancelSubLineInfo);
 
             return;
         }
@@ -406,7 +406,7 @@ namespace SyvaDex
         /// </summary>
         public void CancelSQOrderProcess()
         {
-            NorenStores.gLineBookHelper.CancelLineOrder(this.OpenLineBook!.lineBookGrid.SelectedItem);
+            NorenStores.gLineBookHelper.CancelLineOrder(this.OpenLineBook!.lineGrid.SelectedItem);
         }
 
         #endregion

@@ -11,7 +11,7 @@ namespace SyvaDex
     {
 		private long _Index;
 		private string _LogTime;
-		private string _BrokerName=NorenExtension.NorenExtension.UFT_Current_BrokerName;
+		private string _BrokerName=NorenStores.userData.get_LoggedInBroker();
 		private string _LogMsg;
 		private Brush _Foreground;
 		private ColorCustomize _colorCustomize;

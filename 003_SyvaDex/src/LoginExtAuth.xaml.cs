@@ -17,10 +17,10 @@ namespace SyvaDex
         public LoginExtAuth()
         {
             this.InitializeComponent();
-            DataContext = NorenStores.LoginViewModel;
+            DataContext = NorenStores.loginWindowViewModel;
             Closed += OnClosed;
             itemControlInit();
-            WaitIndicator.Content = "Please Wait while we fetch " + NorenStores.LoginViewModel.AppTitle + " login page";
+            WaitIndicator.Content = "Please Wait while we fetch " + NorenStores.loginWindowViewModel.AppTitle + " login page";
         }
 
         /// <summary>
@@ -63,16 +63,16 @@ namespace SyvaDex
                         ClearCrumbs();
 
                     NorenStores.AppWindows.WndMainLoginWindow.HideDevComponents();
-                    NorenStores.AppWindows.WndMainLoginWindow.CloseSplashScreen();
+                    NorenStores.NorenWindows.loginWindow.HideLoaderCtrl();
                     StackPanelWelcomeComponents.Visibility = Visibility.Collapsed;
                     WBrowse.Visibility = Visibility.Visible;
 
-                    NorenStores.LoginViewModel.IsRetry = true;
+                    NorenStores.loginWindowViewModel.IsRetry = true;
 
                     this.Activate();
                     this.Focus();
 
-                    Func<bool> brokers_online = () => NorenStores.ReqBroker.CheckIfBrokersAreOnline(false);
+                    Func<bool> brokers_online = () => MilaBex.ReqBroker.CheckIfBrokersAreOnline(false);
                     int wait_counter = 0;
                     bool broker_online = false;
                     while (wait_counter < 10)
@@ -94,11 +94,11 @@ namespace SyvaDex
                     // login response subscription is keyed to this client's EUI, and the same EUI
                     // is appended to the sign-in URI.
                     NorenStores.ResetLoginSession();
-                    NorenStores.LoginViewModel.MyClientEUI = CalculateClientEUI();
-                    uri += NorenStores.LoginViewModel.MyClientEUI;
+                    NorenStores.loginWindowViewModel.MyClientEUI = CalculateClientEUI();
+                    uri += NorenStores.loginWindowViewModel.MyClientEUI;
 
-                    string[] subscribeKeys = { AppConstants.ClientEUI, NorenStores.LoginViewModel.MyClientEUI };
-                    NorenStores.Noren_ApiMain.NorenApi_AddSubscription(AppConstants.LOGINREQ, NorenStores.Noren_ApiMain.GetRequestEndPoint(), subscribeKeys, new SyreVex.NorenApiSubscription<OmsProtos.LoginResponse>(NorenStores.ReqMigrate.Login_Callback));
+                    string[] subscribeKeys = { AppConstants.ClientEUI, NorenStores.loginWindowViewModel.MyClientEUI };
+                    NorenStores.Noren_ApiMain.NorenApi_AddSubscription(AppConstants.LOGINREQ, NorenStores.Noren_ApiMain.GetRequestEndPoint(), subscribeKeys, new SyreVex.NorenApiSubscription<OmsProtos.LoginResponse>(NorenStores.NorenUFT_Handler.OnLoginBroadcast));
 
                     WBrowse.CoreWebView2.Navigate(uri);
                 }
@@ -124,7 +124,7 @@ namespace SyvaDex
             // Closing the window cancels login only while the app is still in the Login state. A
             // window closed after login has completed changes nothing.
             if (NorenStores.AppStatus == MilaBex.NorenConstants.AppStatus.Login)
-                NorenStores.LoginViewModel.CancelLogin();
+                NorenStores.loginWindowViewModel.CancelLogin();
         }
 
         #endregion

@@ -125,7 +125,7 @@ namespace SyvaDex
         {
             SyreVex.OnResponse onConfig = NorenStores.NorenUFT_Handler.OnUpdateSettings;
             this.pendingRequests.Add(n.cor(-184457171), () => ReqBroker.SendReqToGetProductsInfo(NorenStores.NorenUFT_Handler.OnUsrGetAssignedProducts));
-            if (NorenStores.userData.ajcn())
+            if (NorenStores.userData.get_PropOrdFlag())
                 this.pendingRequests.Add(n.cor(-184457154), () => ReqBroker.GetProAccounts(NorenStores.NorenUFT_Handler.rnr));
 
             if (UFT_Helper.IsRoleEnabled(n.cor(-184379944)) || UFT_Helper.IsRoleEnabled(n.cor(-184456768)) || UFT_Helper.IsRoleEnabled(n.cor(-184456751)))
@@ -134,11 +134,11 @@ namespace SyvaDex
             if (NorenStores.userData.EnabledSegSet.Contains(n.cor(-184456768)))
                 pendingRequests.Add(n.cor(-184456824), () => ReqBroker.GetAllRules(NorenStores.NorenUFT_Handler.OnUpdateRuleMsgReceived));
             if (NorenStores.userData.EnabledSegSet.Contains(n.cor(-184368192)) && !NorenStores.userData.EnabledSegSet.Contains(n.cor(-184478164)) && NorenStores.userData.UserPrivilege != UserPrev.CLIENT && NorenStores.userData.UserPrivilege != UserPrev.DEALER)
-                pendingRequests.Add(n.cor(-184456804), () => ReqBroker.SendReqToGetActiveClients(NorenStores.NorenUFT_Handler.OnGetClientsIdList));
+                pendingRequests.Add(n.cor(-184456804), () => ReqBroker.SendReqToGetActiveClients(CompletesStep(n.cor(-184456804), NorenStores.NorenUFT_Handler.OnGetClientsIdList)));
             else if (NorenStores.userData.EnabledSegSet.Contains(n.cor(-184478164)))
-                pendingRequests.Add(n.cor(-184456793), () => ReqBroker.SendReqToGetClientsWithBrkRegInfo(NorenStores.NorenUFT_Handler.OnGetClientsIdList));
+                pendingRequests.Add(n.cor(-184456793), () => ReqBroker.SendReqToGetClientsWithBrkRegInfo(CompletesStep(n.cor(-184456793), NorenStores.NorenUFT_Handler.OnGetClientsIdList)));
             else
-                pendingRequests.Add(n.cor(-184456793), () => ReqBroker.SendReqToGetClients(NorenStores.NorenUFT_Handler.OnGetClientsIdList));
+                pendingRequests.Add(n.cor(-184456793), () => ReqBroker.SendReqToGetClients(CompletesStep(n.cor(-184456793), NorenStores.NorenUFT_Handler.OnGetClientsIdList)));
 
             if (NorenStores.userData.EnabledSegSet.Contains(n.cor(-184456887)))
             {
@@ -215,7 +215,7 @@ namespace SyvaDex
             if (UFT_Helper.IsRoleEnabled(n.cor(-184478126)) || UFT_Helper.IsRoleEnabled(n.cor(-184478098)) || UFT_Helper.IsRoleEnabled(n.cor(-184478086)))
             {
                 bool blockStoplossSubscription = UFT_Helper.IsRoleEnabled(n.cor(-184455534));
-                OrderBroker.AddOrderSubscription(NorenStores.userData.ajdb(), blockStoplossSubscription);
+                OrderBroker.AddOrderSubscription(NorenStores.userData.LoggedInUser, blockStoplossSubscription);
             }
 
 
@@ -233,7 +233,7 @@ namespace SyvaDex
 
             if (NorenStores.userData.EnabledSegSet.Contains(n.cor(-184455655)))
             {
-                NorenStores.Noren_ApiMain.NorenApi_AddSubscription(n.cor(-184455618), NorenStores.Noren_ApiMain.GetRequestEndPoint(), new string[] { n.cor(-184455645) }, new NorenApiSubscription<OmsProtos.GetPositions>(NorenStores.NorenUFT_Handler.rme));
+                NorenStores.Noren_ApiMain.NorenApi_AddSubscription(n.cor(-184455618), NorenStores.Noren_ApiMain.GetRequestEndPoint(), new string[] { n.cor(-184455645) }, new NorenApiSubscription<OmsProtos.GetPositions>(NorenStores.NorenUFT_Handler.OnNetPositionBroadcast));
             }
             if (UFT_Helper.IsRoleEnabled(n.cor(-184455208)))
             {
@@ -275,7 +275,7 @@ namespace SyvaDex
                 }
                 if (NorenStores.userData.EnabledSegSet.Contains(n.cor(-184297232)))
                 {
-                    NorenStores.NorenBlu_Handler.rfj();
+                    NorenStores.NorenBlu_Handler.FHandle_SubscribeMsg_AlgoOrders_Action_Accepted();
                 }
             }
 
@@ -323,7 +323,7 @@ namespace SyvaDex
                 // holdings are not requested in that case.
                 if (NorenStores.entityStore?.GetAccounts().Count > 0)
                 {
-                    ReqBroker.SendGetHoldingsforInvestor(NorenStores.redViewHoldingsViewModel.vth, NorenStores.entityStore?.GetAccounts()[0], n.cor(-184317514));
+                    ReqBroker.SendGetHoldingsforInvestor(NorenStores.redViewHoldingsViewModel.OnHoldings, NorenStores.entityStore?.GetAccounts()[0], n.cor(-184317514));
                 }
             }
 
@@ -354,10 +354,10 @@ namespace SyvaDex
             }
 
             ReqBroker.GetConfigData(resp, priv, n.cor(-184455689) + priv, string.Empty);
-            ReqBroker.GetPostLoginChkInfo(NorenStores.userData.ahjm, n.cor(-184455784), n.cor(-184455763), null);
+            ReqBroker.GetPostLoginChkInfo(NorenStores.userData.OnUserDataStoreResponse, n.cor(-184455784), n.cor(-184455763), null);
             if (UFT_Helper.IsRoleEnabled(n.cor(-184321549)))
             {
-                ReqBroker.Send_GetAuctionScrips(NorenStores.NorenUFT_Handler.rmp);
+                ReqBroker.Send_GetAuctionScrips(NorenStores.NorenUFT_Handler.OnGetScripUpdates);
                 FeedBroker.AddAuctionFeedSubscription();
             }
 
@@ -370,20 +370,20 @@ namespace SyvaDex
 
             if (UFT_Helper.IsRoleEnabled(n.cor(-184413480)))
             {
-                NorenBluApi.BluReqBroker.BluGetBasketOrderUpdateForUser(NorenStores.NorenBlu_Handler.rfx, null);
-                NorenStores.bluStore.aiwg();
+                NorenBluApi.BluReqBroker.BluGetBasketOrderUpdateForUser(NorenStores.NorenBlu_Handler.FHandle_Blu_TriggerPopUpMsg_Broadcast, null);
+                NorenStores.bluStore.UpdateUserBluBook();
             }
 
             if (UFT_Helper.IsRoleEnabled(n.cor(-184458093)))
             {
-                BluReqBroker.BluGetLineUserDetails(NorenStores.NorenBlu_Handler.rfq, null, System.Text.Encoding.ASCII.GetBytes(n.cor(-184457897)), NorenStores.userData.LoggedInUser);
-                NorenStores.bluStore.adhm();
+                BluReqBroker.BluGetLineUserDetails(NorenStores.NorenBlu_Handler.FHandle_Blu_LineOpenOrders_Request, null, System.Text.Encoding.ASCII.GetBytes(n.cor(-184457897)), NorenStores.userData.LoggedInUser);
+                NorenStores.bluStore.BluGetLineUserDetails1();
             }
 
             if (UFT_Helper.IsRoleEnabled(n.cor(-184455858)))
             {
                 if (NorenStores.thresholdAlertsViewModel != null)
-                    NorenStores.thresholdAlertsViewModel.aacx();
+                    NorenStores.thresholdAlertsViewModel.GetThresholdAlerts();
                 ReqBroker.AddThresholdAlertsSubscription(NorenStores.NorenUFT_Handler.rmh);
             }
         }
@@ -474,7 +474,7 @@ namespace SyvaDex
             // same value is passed with the request.
             ulong scripSnapshot = ScripsStore.GetExchUpdTime(exchange);
             LoginPrefPage.WaitDone = (scripSnapshot == 0);
-            ReqBroker.Send_GetScripsRequest(NorenStores.NorenUFT_Handler.rmq, exchange, scripSnapshot);
+            ReqBroker.Send_GetScripsRequest(NorenStores.NorenUFT_Handler.OnGetAllScripMaster, exchange, scripSnapshot);
         }
 
         /// <summary>

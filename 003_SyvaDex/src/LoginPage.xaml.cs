@@ -302,7 +302,7 @@ namespace SyvaDex
                 NorenStores.loginWindowViewModel.IsQuickLoginEnabled = !SyreVex.GeneralConvertor.GetBoolValue(liStr);
             }
 
-            PinBox.mmg();
+            PinBox.Show();
             NorenStores.loginWindowViewModel.pnh = true;
             RestoreUserId();
         }

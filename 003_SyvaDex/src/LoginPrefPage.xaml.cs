@@ -76,8 +76,8 @@ namespace SyvaDex
 
                     ScripsStore.BuildScripIndexes();
                     NorenStores.loginWindowViewModel.ppc();
-                    NorenStores.userData.ajdi();
-                    NorenStores.userData.ajdr();
+                    NorenStores.userData.BuildExchProducts();
+                    NorenStores.userData.LoadExchInstruments();
 
                     // The login window closes only after all contract data is loaded; on an
                     // exception the error is logged and the login window stays open.

@@ -124,7 +124,7 @@ namespace SyvaDex
 
                 NorenStores.oSecIDs.LoadSecIDs();
 
-                NorenStores.oUshUSerSetting.LoadData();
+                NorenStores.settingsStore.LoadSettings();
 
                 UFT_SettingStore.LoadSettings();
 
@@ -182,7 +182,7 @@ namespace SyvaDex
             NorenStores.NorenWindows.passWordResetPage = new PassWordResetPage();
             // The typed password is cleared before the reset page is shown, so it does not remain
             // in the login page's box.
-            NorenStores.NorenWindows.loginPage.loginCtrl.txtPassword.Clear();
+            NorenStores.NorenWindows.loginPage.PwdBox.Clear();
             NorenStores.NorenWindows.passWordResetPage.SetMessage(strMsg);
 
             frameMain.Navigate(NorenStores.NorenWindows.passWordResetPage);

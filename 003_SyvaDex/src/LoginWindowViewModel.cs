@@ -34,6 +34,17 @@ namespace SyvaDex
         public string versionNum = string.Empty;
         public string sebiRegInfo = string.Empty;
 
+        /// <summary>
+        /// Set once the external sign-in page is shown (LoginExtAuth.NavigateEnroll).
+        /// </summary>
+        public bool IsRetry;
+
+        /// <summary>
+        /// The id of this client instance that the external sign-in is keyed to: LoginExtAuth
+        /// subscribes the login reply under it and appends it to the sign-in address.
+        /// </summary>
+        public string MyClientEUI = string.Empty;
+
         private LoginPage _loginPage;
         private ObservableCollection<ExchListGridDataForm> _GridData = new ObservableCollection<ExchListGridDataForm>();
         private ExchListGridDataForm _SelectedExchItem;
@@ -154,6 +165,18 @@ namespace SyvaDex
             {
                 _loginPage.IsEnabled = false;
             }
+        }
+
+        /// <summary>
+        /// The external sign-in window was closed before the login completed: the login window,
+        /// which hid itself for it, comes back with the login page ready for another try.
+        /// </summary>
+        public void CancelLogin()
+        {
+            IsRetry = false;
+            ShowLoaderCtrl = Visibility.Hidden;
+            NorenStores.NorenWindows.loginWindow.Visibility = Visibility.Visible;
+            NorenStores.NorenWindows.loginPage.ResetLogin();
         }
     }
 }

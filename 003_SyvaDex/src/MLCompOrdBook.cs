@@ -25,7 +25,7 @@ namespace SyvaDex
             vm = NorenStores.mlCompOrdBookViewModel;
 
             DataContext = vm;
-            vm.SetCtrl(this);
+            vm.OnOrdEntryInvoked(this);
         }
         #endregion Constructor
 
@@ -49,8 +49,8 @@ namespace SyvaDex
             }
             // Old legs are cleared before the request, so that a response cannot be merged with
             // the previous order's history.
-            NorenStores.vmOrderHistLegs.ClearHistory();
-            ReqBroker.SendGetOrdHistory(NorenStores.vmOrderBook.HandleHistResponse, ordNumber, null);
+            NorenStores.orderHistoryViewModel.ClearHistory();
+            ReqBroker.SendGetOrdHistory(NorenStores.orderHistoryViewModel.OnOrderHistory, ordNumber, null);
         }
 
         #endregion

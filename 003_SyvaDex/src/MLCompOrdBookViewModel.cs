@@ -159,7 +159,7 @@ namespace SyvaDex
 				if (_iCompOrd == value) return;
 				_iCompOrd = value;
 				OnPropertyChanged(nameof(iCompOrd));
-				NorenStores.SettingStore.iCompOrd = _iCompOrd; // saving value in setting store
+				NorenStores.multiLegOrderBookViewModel.iCompOrd = _iCompOrd; // saving value in setting store
 			}
 		}
 
@@ -170,16 +170,16 @@ namespace SyvaDex
 		/// </summary>
 		void OnOrdEntryInvoke(object p)
 		{
-			if (UFT_Helper.IsUserDoNotHaveAccessForTrade()) return;
-			if (SelectedItem == null) NorenStores.OrdEntryMgr.ShowBuyOrderEntry(NorenStores.multiLegOrderBookViewModel?.vwOpenOrdBook.vwA.SelectedItem);
-			else NorenStores.OrdEntryMgr.ShowBuyOrderEntry(SelectedItem);
+			if (UFT_Helper.IsRoleEnabled(WpfFuncns.Decrypt("9sjJ8sXFuLqnpwAo1cj7uw=="))) return;
+			if (SelectedItem == null) NorenStores.uft_GCommands.aciu(NorenStores.multiLegOrderBookViewModel?.openOrdersPanel.vwA.SelectedItem);
+			else NorenStores.uft_GCommands.aciu(SelectedItem);
 		}
 
 		void OnSellOrdEntryInvoke(object p)
 		{
-			if (UFT_Helper.IsUserDoNotHaveAccessForTrade()) return;
-			if (SelectedItem == null) NorenStores.OrdEntryMgr.ShowSellOrderEntry(NorenStores.multiLegOrderBookViewModel?.vwOpenOrdBook.vwA.SelectedItem);
-			else NorenStores.OrdEntryMgr.ShowSellOrderEntry(SelectedItem);
+			if (UFT_Helper.IsRoleEnabled(WpfFuncns.Decrypt("9sjJ8sXFuLqnpwAo1cj7uw=="))) return;
+			if (SelectedItem == null) NorenStores.uft_GCommands.aciv(NorenStores.multiLegOrderBookViewModel?.openOrdersPanel.vwA.SelectedItem);
+			else NorenStores.uft_GCommands.aciv(SelectedItem);
 		}
 
 		void ExecuteExitOrderPlacementWindowCmd(object p)
@@ -198,7 +198,7 @@ namespace SyvaDex
 			if (SelectedItem == null) return;
 			if (SelectedItem.SnoOrderType == null && SelectedItem.TotalFillQty == 0)
 			{
-				UFT_Helper.ShowMessageBox(null, App.CAPTION_INFORMATION, "SNO-Order only creates for Market-Orders. So re-generate is not possible for non-executed non market orders. Please modify the order and send again", MessageBoxButton.OK, MessageBoxImage.Warning);
+				UFT_Helper.ShowMessageBox(null, BrineLor.CAPTION_Info, "SNO-Order only creates for Market-Orders. So re-generate is not possible for non-executed non market orders. Please modify the order and send again", MessageBoxButton.OK, MessageBoxImage.Warning);
 				return;
 			}
 			RedSqroff objReq = new();
@@ -222,7 +222,7 @@ namespace SyvaDex
 			if (!DataValidator.FormValidation(SelectedItem)) return;
 			if (SelectedItem.SnoOrderType == null && SelectedItem.TotalFillQty == 0)
 			{
-				UFT_Helper.ShowMessageBox(null, App.CAPTION_INFORMATION, "SNO square off allowed only for Market-Orders or Partially Executed orders. So sq-off is not possible for non-executed non market orders", MessageBoxButton.OK, MessageBoxImage.Warning);
+				UFT_Helper.ShowMessageBox(null, BrineLor.CAPTION_Info, "SNO square off allowed only for Market-Orders or Partially Executed orders. So sq-off is not possible for non-executed non market orders", MessageBoxButton.OK, MessageBoxImage.Warning);
 				return;
 			}
 			RedSqroff objReq = new();
@@ -263,7 +263,7 @@ namespace SyvaDex
 			if (!string.IsNullOrEmpty(objLvl.strSegment)) objReq.Segment = objLvl.strSegment;
 			else if (!string.IsNullOrEmpty(objLvl.strExchange)) objReq.ExchSeg = objLvl.strExchange;
 			if (!string.IsNullOrEmpty(objLvl.strProduct)) objReq.Product = ExchProd_Data.ConvertProduct(objLvl.strProduct);
-			ReqBroker.ReqGetEntityLimitsToSet(new OnResponse(NorenStores.RespHandler.OnEntityLimits), objReq, true, UFTConstants.CONST_STR_GET_ENTITY_LIMIT_FROM_ORD_BOOK);
+			ReqBroker.ReqGetEntityLimitsToSet(new OnResponse(NorenStores.NorenUFT_Handler.OnGetRedParam), objReq, true, UFTConstants.CONST_STR_GET_ENTITY_LIMIT_FROM_ORD_BOOK);
 		}
 
 		/// <summary>
@@ -276,13 +276,13 @@ namespace SyvaDex
 
 			if (string.IsNullOrWhiteSpace(SelectedItem.OrderText))
 			{
-				if (bShowMsg) UFT_Helper.ShowMessageBox(null, App.CAPTION_INFORMATION, "Order text is empty", MessageBoxButton.OK, MessageBoxImage.Information);
+				if (bShowMsg) UFT_Helper.ShowMessageBox(null, BrineLor.CAPTION_Info, "Order text is empty", MessageBoxButton.OK, MessageBoxImage.Information);
 				return null;
 			}
 
 			if (!SelectedItem.OrderText.Contains("OBL: CLID: ") && !SelectedItem.OrderText.Contains("OBL: PAN: ") && !SelectedItem.OrderText.Contains("OBL: PARENT: ") && !SelectedItem.OrderText.Contains("Blu_OBPara : "))
 			{
-				if (bShowMsg) UFT_Helper.ShowMessageBox(null, App.CAPTION_INFORMATION, "CLID or PAN or Parent not found", MessageBoxButton.OK, MessageBoxImage.Information);
+				if (bShowMsg) UFT_Helper.ShowMessageBox(null, BrineLor.CAPTION_Info, "CLID or PAN or Parent not found", MessageBoxButton.OK, MessageBoxImage.Information);
 				return null;
 			}
 
@@ -294,7 +294,7 @@ namespace SyvaDex
 
 		public void ExecuteOrderHistWindowCmd(object obj)
 		{
-			NorenStores.SettingStore?.ShowOrderHistory(SelectedItem);
+			NorenStores.orderBookViewModel?.OrderHistoryCmd(SelectedItem);
 		}
 
 		/// <summary>
@@ -307,7 +307,7 @@ namespace SyvaDex
 			ObservableCollection<OrderBookItem> objOBLst = [];
 			if (SelectedItems == null || SelectedItems.Count == 0)
 			{
-				UFT_Helper.ShowMessageBox(App.MainWindow, App.CAPTION_INFORMATION, "Please select orders in order book before this function", MessageBoxButton.OK, MessageBoxImage.Information);
+				UFT_Helper.ShowMessageBox(App.MainWindow, BrineLor.CAPTION_Info, "Please select orders in order book before this function", MessageBoxButton.OK, MessageBoxImage.Information);
 				return;
 			}
 
@@ -322,7 +322,7 @@ namespace SyvaDex
 			}
 
 			if (NorenStores.orderLinkViewModel == null) NorenStores.orderLinkViewModel = new OrderLinkViewModel();
-			NorenStores.orderLinkViewModel.LoadOrders(objOBLst);
+			NorenStores.orderLinkViewModel.LinkOrder(objOBLst);
 		}
 
 		/// <summary>
@@ -337,7 +337,7 @@ namespace SyvaDex
 			objOBLst = [];
 			if (SelectedItems == null || SelectedItems.Count == 0)
 			{
-				UFT_Helper.ShowMessageBox(App.MainWindow, App.CAPTION_INFORMATION, "Please select orders in order book before this function", MessageBoxButton.OK, MessageBoxImage.Information);
+				UFT_Helper.ShowMessageBox(App.MainWindow, BrineLor.CAPTION_Info, "Please select orders in order book before this function", MessageBoxButton.OK, MessageBoxImage.Information);
 				return;
 			}
 
@@ -365,27 +365,27 @@ namespace SyvaDex
 			{
 				if (SelectedItems?.Count == 1)
 				{
-					UFT_Helper.ShowMessageBox(App.MainWindow, App.CAPTION_INFORMATION, strOrdId, MessageBoxButton.OK, MessageBoxImage.Information);
+					UFT_Helper.ShowMessageBox(App.MainWindow, BrineLor.CAPTION_Info, strOrdId, MessageBoxButton.OK, MessageBoxImage.Information);
 				}
 				else
 				{
-					UFT_Helper.ShowMessageBox(App.MainWindow, App.CAPTION_INFORMATION, "Basket Orders not found.", MessageBoxButton.OK, MessageBoxImage.Information);
+					UFT_Helper.ShowMessageBox(App.MainWindow, BrineLor.CAPTION_Info, "Basket Orders not found.", MessageBoxButton.OK, MessageBoxImage.Information);
 				}
 				return;
 			}
 
-			NorenStores.BasketUnlinkVM.UnlinkOrders(objOBLst);
+			NorenStores.bluActions.UnlinkOrders(objOBLst);
 		}
 
 		private void ExpandTree()
 		{
-			if (_vwCompOrdBook != null && _vwCompOrdBook.OrderBookTreeGrid != null)
-				_vwCompOrdBook.OrderBookTreeGrid.ExpandAllNodes();
+			if (_vwCompOrdBook != null && _vwCompOrdBook.ordBookGrid != null)
+				_vwCompOrdBook.ordBookView.ExpandAllNodes();
 		}
 		private void CollapseTree()
 		{
-			if (_vwCompOrdBook != null && _vwCompOrdBook.OrderBookTreeGrid != null)
-				_vwCompOrdBook.OrderBookTreeGrid.CollapseAllNodes();
+			if (_vwCompOrdBook != null && _vwCompOrdBook.ordBookGrid != null)
+				_vwCompOrdBook.ordBookView.CollapseAllNodes();
 		}
 
 		/// <summary>
@@ -407,19 +407,19 @@ namespace SyvaDex
 
 			if (objOrdNumLst.Count == 0)
 			{
-				if (SelectedItems.Count == 1) UFT_Helper.ShowMessageBox(App.MainWindow, App.CAPTION_INFORMATION, strOMsg, MessageBoxButton.OK, MessageBoxImage.Information);
-				else UFT_Helper.ShowMessageBox(App.MainWindow, App.CAPTION_INFORMATION, "One or more selected orders cannot be Cancelled. Refer Log-Details and Cancelled Order-Book for more details", MessageBoxButton.OK, MessageBoxImage.Information);
+				if (SelectedItems.Count == 1) UFT_Helper.ShowMessageBox(App.MainWindow, BrineLor.CAPTION_Info, strOMsg, MessageBoxButton.OK, MessageBoxImage.Information);
+				else UFT_Helper.ShowMessageBox(App.MainWindow, BrineLor.CAPTION_Info, "One or more selected orders cannot be Cancelled. Refer Log-Details and Cancelled Order-Book for more details", MessageBoxButton.OK, MessageBoxImage.Information);
 				return;
 			}
 
 			// Confirmation is asked only when the app setting requires it; declining cancels
 			// nothing.
-			if (NorenStores.UFTUtils.ufnApp(UFTConstants.CONST_STR_APP_CFRM_BEFORE_CANCEL, true))
+			if (NorenStores.settingsStore.GetValue(UFTConstants.CONST_STR_APP_CFRM_BEFORE_CANCEL, true))
 			{
 				if (objOrdNumLst.Count == 1) msg = "You have selected " + objOrdNumLst[0] + " to be Cancelled. Do you want to continue?";
 				else msg = "You have selected " + objOrdNumLst.Count + " order(s) to be Cancelled. Do you want to continue?";
 				var dlgRes = UFT_Helper.ShowMessageBox(App.MainWindow, "Confirmation", msg, MessageBoxButton.YesNo, MessageBoxImage.Warning);
-				if (dlgRes != MessageBoxResult.Yes) return;
+				if (dlgRes != (int)NorenConstants.ResMessageBox.Yes) return;
 			}
 
 			// Tells the order manager this is part of a multi-order cancel.
@@ -433,7 +433,7 @@ namespace SyvaDex
 					OrdSrc = "USER",
 					SrcUserId = NorenStores.userData.LoggedInUser
 				};
-				NorenStores.OrderMgr.CancelOrder(req, bIsCanAll, string.Empty);
+				NorenStores.norenBroker.CancelOrder(req, bIsCanAll, string.Empty);
 			}
 			UFT_Helper.HideLoadingPanel();
 		}
@@ -446,14 +446,14 @@ namespace SyvaDex
 		public void ExecuteModifyOrderWindowCmd(object p)
 		{
 			if (SelectedItem == null) return;
-			if (!DataValidator.FormValidation(SelectedItem, true)) return;
+			if (!DataValidator.CanModifyOrder(SelectedItem, true)) return;
 			if (SelectedItem.PriceType != "LIMIT" && SelectedItem.OpType != "LIMIT")
 			{
 				UFT_Helper.ShowMessageBox(App.MainWindow, "Conditional Orders Cannot be modified", "Only Limit orders can be modified from Order Book. For Other Price Type, Please Cancel killed Order and re-enter order to modify", MessageBoxButton.OK, MessageBoxImage.Warning);
 				return;
 			}
 
-			OrderEntryWindow winModify = NorenStores.ModifyOrderStore.ModifyOrderWindow;
+			OrderEntryWindow winModify = NorenStores.NorenWindows.orderEntryWindow;
 
 			bool Islegtwo = false;
 
@@ -465,14 +465,14 @@ namespace SyvaDex
 			if (SpdOrdObj.Leg2Info == null) return;
 
 			Islegtwo = SpdOrdObj.Leg2Info.TransactionType == "BUY" ? true : false;
-			NorenStores.OrdEntryVM.ResetOrder(false);
-			NorenStores.OrdEntryVM.LoadSpreadOrder(SpdOrdObj, Islegtwo);
+			NorenStores.orderEntryViewModel.ResetOrderEntry(false);
+			NorenStores.orderEntryViewModel.FillOrderEntry(SpdOrdObj, Islegtwo);
 
-			NorenStores.OrdEntryView.SetViewModel(NorenStores.OrdEntryVM);
-			winModify.SetContent(NorenStores.ModifyOrderStore.ModifyOrderView);
+			NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.orderEntryViewModel);
+			winModify.LoadControl(NorenStores.NorenWindows.orderEntry);
 			// Validation is run against the modify view after its content is set, then the window
 			// is shown.
-			DataValidator.FormValidation(NorenStores.ModifyOrderStore.ModifyOrderView.FormPanel, NorenStores.ModifyOrderStore.ModifyOrderView.FormData, winModify);
+			DataValidator.FocusPriceOrQtyForModify(NorenStores.NorenWindows.orderEntry.txtPrice, NorenStores.NorenWindows.orderEntry.txtLeg1Qty, winModify);
 			UFT_Invoker.InvokeWindow(winModify, false, null);
 		}
 		/// <summary>
@@ -496,7 +496,7 @@ namespace SyvaDex
 			if (!DataValidator.ValidateAcceptReject(SelectedItem)) return;
 
 			var dlgRes = UFT_Helper.ShowMessageBox(App.MainWindow, "Confirmation", "Are you sure to reject the order : " + SelectedItem.OrderNum + " ?", MessageBoxButton.YesNo, MessageBoxImage.Warning);
-			if (dlgRes != MessageBoxResult.Yes) return;
+			if (dlgRes != (int)NorenConstants.ResMessageBox.Yes) return;
 
 			OrderBroker.SendReqToAcceptRejOrder(SelectedItem.OrderNum, false);
 			UFT_Helper.ShowMessageBox(App.MainWindow, "Order Rejected", "Order has been rejected. Order status : " + SelectedItem.OrderNum, MessageBoxButton.OK, MessageBoxImage.Information);

@@ -33,7 +33,7 @@ namespace SyvaDex
             if (NorenStores.mlOpenOrdBookViewModel == null) NorenStores.mlOpenOrdBookViewModel = new MLOpenOrdBookViewModel();
             vwA = NorenStores.mlOpenOrdBookViewModel;
             this.DataContext = vwA;
-            vwA.OnOrdEntryInvoked(this);
+            vwA.RegisterOrdBook(this);
         }
 
         /// <summary>
@@ -51,8 +51,8 @@ namespace SyvaDex
                 if (vwA.SelectedItem.ParentID == 0) return;
                 ordId = vwA.SelectedItem.ParentID.ToString();
             }
-            NorenStores.OrdHistoryVM.ClearHistory();
-            ReqBroker.SendGetOrdHistory(new OnResponse(NorenStores.RespHandler.OnOrderHistory), ordId, null);
+            NorenStores.orderHistoryViewModel.ClearHistory();
+            ReqBroker.SendGetOrdHistory(new OnResponse(NorenStores.orderHistoryViewModel.OnOrderHistory), ordId, null);
         }
     }
 }

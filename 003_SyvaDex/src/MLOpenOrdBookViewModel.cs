@@ -98,7 +98,7 @@ namespace SyvaDex
                 // This is null until the order book store exists. It exposes the store's
                 // collection directly, so changes to that collection show up without a property
                 // change.
-                return NorenStores.stoOrderBook?.MLOpenOrders;
+                return NorenStores.multiLegOrderBookViewModel?.MLOpenOrders;
             }
         }
 
@@ -130,7 +130,7 @@ namespace SyvaDex
                     if (_ActualSelectedItem.ParentID != 0 &&
                         _ActualSelectedItem.bHasChildren == false)
                     {
-                        UFT_Stores.OrderBookItem ordBook = stoOrderBook.LookUpOrder(_ActualSelectedItem.ParentID);
+                        UFT_Stores.OrderBookItem ordBook = NorenStores.multiLegOrderBookViewModel.GetOrder(_ActualSelectedItem.ParentID);
                         if (ordBook != null)
                         {
                             this.SelectedItem = ordBook;
@@ -181,27 +181,27 @@ namespace SyvaDex
             // Read-only users are stopped before any window opens. With no order selected, the
             // market watch selection is used instead, so the buy window can still open from this
             // screen.
-            if (UFT_Helper.IsReadOnlyEntity(eReadOnlyEntity.ORDER))
+            if (UFT_Helper.IsRoleEnabled(WpfFuncns.Decrypt("9sjJ8sXFuLqnpwAo1cj7uw==")))
                 return;
             if (SelectedItem == null)
             {
-                stoWindow.StartPlaceOneClickBuyOrder(MktWatchList.GetInstance().SelectedItem);
+                NorenStores.uft_GCommands.aciu(NorenStores.mktWatchViewModel?.SelectedItem);
                 return;
             }
-            stoWindow.StartPlaceOneClickBuyOrder(SelectedItem);
+            NorenStores.uft_GCommands.aciu(SelectedItem);
         }
 
         void OrderBookSellOrder_Click(object obj)
         {
             // Same rules as the buy path, opening the sell window instead.
-            if (UFT_Helper.IsReadOnlyEntity(eReadOnlyEntity.ORDER))
+            if (UFT_Helper.IsRoleEnabled(WpfFuncns.Decrypt("9sjJ8sXFuLqnpwAo1cj7uw==")))
                 return;
             if (SelectedItem == null)
             {
-                stoWindow.StartPlaceOneClickSellOrder(MktWatchList.GetInstance().SelectedItem);
+                NorenStores.uft_GCommands.aciv(NorenStores.mktWatchViewModel?.SelectedItem);
                 return;
             }
-            stoWindow.StartPlaceOneClickSellOrder(SelectedItem);
+            NorenStores.uft_GCommands.aciv(SelectedItem);
         }
 
         void UserId_Click(object obj)
@@ -216,12 +216,12 @@ namespace SyvaDex
         {
             // The null-conditional calls make expand and collapse no-ops when the control or grid
             // is absent.
-            ParentUserControl?.tRePriceGrid?.ExpandAllNodes();
+            ParentUserControl?.treeListView?.ExpandAllNodes();
         }
 
         void CollapseAllNodes()
         {
-            ParentUserControl?.tRePriceGrid?.CollapseAllNodes();
+            ParentUserControl?.treeListView?.CollapseAllNodes();
         }
 
         public void cmdReGenerateOrder_Click(object obj)
@@ -313,7 +313,7 @@ namespace SyvaDex
                 getParamInput.Product = ExchProd_Data.ConvertProduct(lvlInfo.strProduct, UFTDataForm.eNoren);
 
             MilaBex.ReqBroker.ReqGetEntityLimitsToSet(
-                stoLimits.NewGetLvlValuesHandler,
+                NorenStores.NorenUFT_Handler.OnGetRedParam,
                 getParamInput,
                 true,
                 UFTConstants.PRIMARY_USER_LIMITS);
@@ -387,7 +387,7 @@ namespace SyvaDex
                 }
                 else
                 {
-                    selectedOrder = stoOrderBook.LookUpOrder(item.ParentID);
+                    selectedOrder = NorenStores.multiLegOrderBookViewModel.GetOrder(item.ParentID);
                 }
                 if (selectedOrder != null)
                 {
@@ -427,7 +427,7 @@ namespace SyvaDex
                 }
                 else
                 {
-                    selectedOrder = stoOrderBook.LookUpOrder(item.ParentID);
+                    selectedOrder = NorenStores.multiLegOrderBookViewModel.GetOrder(item.ParentID);
                 }
                 if (selectedOrder != null)
                 {
@@ -464,7 +464,7 @@ namespace SyvaDex
                 return;
             }
 
-            stoBluOrders.UnLinkBLUOrder(lstBlus);
+            NorenStores.bluActions.UnlinkOrders(lstBlus);
         }
 
         public void cmdCancelOrder_Click(object obj)
@@ -506,7 +506,7 @@ namespace SyvaDex
             // The confirmation preference defaults to true, so the prompt appears unless the user
             // turned it off. One order is confirmed by its number; several are confirmed by their
             // count.
-            if (UFTPrefStore.bStringToBoolPref(UFTConstants.PREF_CANCEL_CONFIRM_ORD, true))
+            if (NorenStores.settingsStore.GetValue(UFTConstants.PREF_CANCEL_CONFIRM_ORD, true))
             {
                 if (lstStr.Count == 1)
                     strOrdernum = App.GetAppString(ResKey.MsgID_Cancel_Order_Confirmation) + lstStr[0] + App.GetAppString(ResKey.MSG_CLOSING_BRACKET);
@@ -517,7 +517,7 @@ namespace SyvaDex
                 if (UFT_Helper.ShowMessageBox(App.MainWindow,
                         App.GetAppString(ResKey.MsgID_Order_Book),
                         strOrdernum,
-                        MsgBoxButtons.OKCancel, IconType.Question) != MessageBoxResult.OK)
+                        MsgBoxButtons.OKCancel, IconType.Question) != (int)MessageBoxResult.OK)
                 {
                     return;
                 }
@@ -533,11 +533,11 @@ namespace SyvaDex
                 OmsProtos.CancelOrderParams coParams = new OmsProtos.CancelOrderParams();
                 coParams.NorenOrdNum = UFT_Convertor.GetULongValue(strNum);
                 coParams.OrdSrc = UFTConstants.ORDER_SOURCE;
-                coParams.SrcUserId = UFTLogin.LoggedInUser;
-                stoOrdBroker.CancelOrder(coParams, bResult, string.Empty);
+                coParams.SrcUserId = NorenStores.userData.LoggedInUser;
+                NorenStores.norenBroker.CancelOrder(coParams, bResult, string.Empty);
             }
 
-            UFT_Helper.ShowStatusBarMsg();
+            UFT_Helper.PlaySound();
 
         }
 
@@ -559,7 +559,7 @@ namespace SyvaDex
                     IconType.Information);
                 return;
             }
-            OrderEntryWindow ordEntryWindow = stoOEScreen.winOrdEntry;
+            OrderEntryWindow ordEntryWindow = NorenStores.NorenWindows.orderEntryWindow;
             bool bBuySell = false;
             UFT_Stores.OrderBookItem oItem = null;
 
@@ -592,13 +592,13 @@ namespace SyvaDex
             // The order of these steps matters. Data is loaded into the view model before it is
             // attached, and the user control is added to the window before validation reads its
             // limit price and quantity boxes. The window is shown last.
-            stoOrdEntryVMdl.SetActivation(false);
-            stoOrdEntryVMdl.SetDataForModifyOrder(oItem, bBuySell);
-            stoOEWindow.SetOrderEntryViewModel((OrderEntryWindowViewModel)stoOrdEntryVMdl);
-            ordEntryWindow.AddWindowContent(stoOEScreen.winOrdEntryUserControl);
+            NorenStores.orderEntryViewModel.ResetOrderEntry(false);
+            NorenStores.orderEntryViewModel.FillOrderEntry(oItem, bBuySell);
+            NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.orderEntryViewModel);
+            ordEntryWindow.LoadControl(NorenStores.NorenWindows.orderEntry);
 
-            DataValidator.FocusPriceOrQtyForModify(stoOEScreen.winOrdEntryUserControl.txtLimitPrice,
-                                                 stoOEScreen.winOrdEntryUserControl.txtQty,
+            DataValidator.FocusPriceOrQtyForModify(NorenStores.NorenWindows.orderEntry.txtPrice,
+                                                 NorenStores.NorenWindows.orderEntry.txtLeg1Qty,
                                                  ordEntryWindow);
             UFT_Invoker.InvokeWindow(ordEntryWindow, false, null);
 
@@ -634,7 +634,7 @@ namespace SyvaDex
                                          App.GetAppString(ResKey.MSG_REJECT_ORD_CONFIRM) + SelectedItem.OrderNum + ") ?",
                                          MsgBoxButtons.OKCancel,
                                          IconType.Question
-                                         ) != MessageBoxResult.OK)
+                                         ) != (int)MessageBoxResult.OK)
                 return;
 
             MilaBex.OrderBroker.SendReqToAcceptRejOrder(SelectedItem.OrderNum, false);
@@ -672,11 +672,11 @@ namespace SyvaDex
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             if ((int)value == 1)
-                return UFT_Stores.PositionsViewModel.GetFgColorPos();
+                return UFT_Stores.PositionsViewModel.RateColor;
             else if ((int)value == -1)
-                return UFT_Stores.PositionsViewModel.GetFgColorNeg();
+                return UFT_Stores.PositionsViewModel.RedColor;
             else
-                return UFT_Stores.PositionsViewModel.GetFgColorDefault();
+                return UFT_Stores.PositionsViewModel.ThemeBackground;
         }
 
         /// <summary>

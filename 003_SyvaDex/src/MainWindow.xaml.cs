@@ -249,7 +249,7 @@ namespace SyvaDex
             {
                 return;
             }
-            UFT_Invoker.acom();
+            UFT_Invoker.CreateUnlockUFT();
         }
 
         private void OnPreProcessInput(object sender, PreProcessInputEventArgs e)
@@ -311,15 +311,15 @@ namespace SyvaDex
             pwb();
             NorenStores.mainWindowViewModel.IsRibonMin = NorenStores.settingsStore.GetValue(UFTConstants.aayf, true);
             NorenStores.mainWindowViewModel.IsRibonSimplified = NorenStores.settingsStore.GetValue(UFTConstants.aayg, false);
-            NorenStores.orderBookViewModel?.afsr();
+            NorenStores.orderBookViewModel?.OrderBookRefresh();
             NorenStores.fillsBookViewModel?.aeda();
             NorenStores.cntOrderBookViewModel?.jzb();
-            NorenStores.ofsOrderBookViewModel?.sgt();
+            NorenStores.ofsOrderBookViewModel?.CreatePanels();
             NorenStores.multiLegOrderBookViewModel?.afia();
             NorenStores.triggerOrderBookViewModel?.aalb();
             NorenStores.triggerOrderReportViewModel?.aanq();
             NorenStores.bluBookViewModel?.hbb();
-            NorenStores.lineBookViewModel?.pcw();
+            NorenStores.lineBookViewModel?.CreateLineBookPanels();
             NorenStores.uftWorkSpace.agyz();
             NorenStores.settingsStore.SaveSettings();
             pvs.ShowFloatWindowsInTaskbar = UFTConfig.FloatWindowsInTaskbar;
@@ -327,14 +327,14 @@ namespace SyvaDex
             NorenStores.indxBarCtrl.agtr();
             NorenStores.favScripStore.LoadFavScrip();
             NorenStores.snapQInstStore.ykl();
-            MarketWatchStore.aeuc();
+            MarketWatchStore.OpenMarketWatchGroups();
             UFTFocusAssist.Initialize(NorenStores.mainWindowViewModel.DocumentList);
             pve.RestoreLayout(UFTConstants.USER_FOLDERPATH + UFTConstants.aawl + n.cor(-184451295));
 
             bool openOnStart = NorenStores.settingsStore.GetValue(UFTConstants.abes, false);
             if (openOnStart && NorenStores.userData.EnabledSegSet.Contains(n.cor(-184451274)))
             {
-                UFT_Invoker.acor();
+                UFT_Invoker.InvokeSpotRates();
             }
 
             // When the setting is missing, PositionsItem keeps its current value.
@@ -347,7 +347,7 @@ namespace SyvaDex
             bool hasBrokerFeature = NorenStores.userData.EnabledSegSet.Contains(n.cor(-184456887));
             if (hasBrokerFeature)
             {
-                NorenStores.acceptRejectViewModel?.czr();
+                NorenStores.acceptRejectViewModel?.RemoveBasketSearchFilters();
                 NorenStores.modifyAcceptRejectViewModel?.qgg();
                 NorenStores.bluStore.adhr();
             }
@@ -364,12 +364,12 @@ namespace SyvaDex
 
             if (NorenStores.userData.EnabledSegSet.Contains(n.cor(-184451880)))
             {
-                NorenStores.onlineUserViewModel?.ssi();
+                NorenStores.onlineUserViewModel?.SubscribeLoginLogOut();
             }
             // Notification sources are loaded only if none are present yet.
             if (NorenStores.notificationWinViewModel.notificationSrc.Count == 0)
             {
-                NorenStores.notificationWinViewModel.scp();
+                NorenStores.notificationWinViewModel.LoadNotificationDefault();
             }
             if (NorenStores.settingsStore.GetValue(UFTConstants.abak, false))
             {
@@ -377,7 +377,7 @@ namespace SyvaDex
             }
             // The loaded flag is set before the greeting and the symbol refresh run.
             NorenStores.mainWindowViewModel.bMainWindowLoaded = true;
-            NorenStores.norenLinkStore.qux();
+            NorenStores.norenLinkStore.EnsureServerRunning();
             MarketWatchStore.aixy();
             NotifyLoginAndLoadSymbols();
             PerfMonitor.PerfStop(n.cor(-184457205));

@@ -556,7 +556,7 @@ namespace SyvaDex
         }
 
         /// <summary>
-        /// Once the window is loaded, NorenHandlerData.quj is lowered to Background priority.
+        /// Once the window is loaded, NorenHandlerData.priority is lowered to Background priority.
         /// Clearing the flag afterwards does not restore the earlier priority.
         /// </summary>
         public bool bMainWindowLoaded
@@ -569,7 +569,7 @@ namespace SyvaDex
                 pxz = value;
                 OnPropertyChanged(nameof(bMainWindowLoaded));
                 if (bMainWindowLoaded)
-                    NorenHandlerData.quj = DispatcherPriority.Background;
+                    NorenHandlerData.priority = DispatcherPriority.Background;
             }
         }
         #endregion
@@ -712,7 +712,7 @@ namespace SyvaDex
                 // reconnect and the session refresh is scheduled with a 5000 delay. The -1 state
                 // at startup does not trigger it.
                 if (_networkState == 0)
-                    UFT_Helper.RunOnStaThreadWhenReady.Invoke(5000, () => NorenStores.userData.ajei());
+                    UFT_Helper.RunOnStaThreadWhenReady.Invoke(5000, () => NorenStores.userData.CheckSessionDetails());
                 // The broker counts as down if feed, order or request is down, or if touchline is
                 // down while an endpoint is configured. Touchline is ignored when no endpoint is
                 // set.
@@ -750,7 +750,7 @@ namespace SyvaDex
         private void LoadSelectedWorkSpace()
         {
             NorenStores.uftWorkSpace.agyy(NorenStores.mainWindowViewModel.SelectedWorkSpace);
-            SyvaDex.UFT_Stores.MarketWatchStore.aeuc();
+            SyvaDex.UFT_Stores.MarketWatchStore.OpenMarketWatchGroups();
         }
         /// <summary>
         /// Builds one ribbon launch button from a config entry. The Name has the form
@@ -916,7 +916,7 @@ namespace SyvaDex
                                 + NorenStores.userData.LoggedInUser, string.Empty, NorenConstants.LogMsgType.Info);
                             if (isReadOnly)
                             {
-                                UFT_Invoker.acoe(_lastLaunchedItem, CompleteUrl);
+                                UFT_Invoker.InvokeChart_WinDowsWeb(_lastLaunchedItem, CompleteUrl);
                             }
                             else
                                 ApiUtils.Safe_StartProcess(CompleteUrl);
@@ -937,7 +937,7 @@ namespace SyvaDex
                         var CompleteUrl = Url + "AS" + NorenUtils.GetBase64Encode(paramwithtoken);
                         UFT_Helper.ShowLogMessage("Used LaunchWeb As RowBranch " + Node, string.Empty, NorenConstants.LogMsgType.Info);
                         if (NorenStores.userData.ajdq())
-                            UFT_Invoker.acoe("HRURL", CompleteUrl);
+                            UFT_Invoker.InvokeChart_WinDowsWeb("HRURL", CompleteUrl);
                         else
                             ApiUtils.Safe_StartProcess(CompleteUrl);
                     }
@@ -965,7 +965,7 @@ namespace SyvaDex
             if (NorenStores.AppStatus == NorenConstants.AppStatus.Trading) { return; }
             if (NorenStores.NorenWindows.popupAlerts == null)
                 NorenStores.NorenWindows.popupAlerts = new PopupAlerts();
-            NorenStores.NorenWindows.popupAlerts.uxx(pcsg);
+            NorenStores.NorenWindows.popupAlerts.ShowCaptionAlert(pcsg);
         }
         #endregion
 

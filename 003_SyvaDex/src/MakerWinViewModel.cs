@@ -64,7 +64,7 @@ namespace SyvaDex
             //----------
             if (!_made._clientSearchBox.ValidateSelection(_made))
             {
-                _made.ShowMessageBox("Maker Checker", "Please select a client.", MilaBex.NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(_made, "Maker Checker", "Please select a client.", MilaBex.NorenConstants.IconType.Error);
                 return;
             }
 
@@ -73,7 +73,7 @@ namespace SyvaDex
             {
                 // Only empty or null is caught here; non-numeric text goes straight on to the
                 // paisa conversion.
-                _made.ShowMessageBox("Maker Checker", "Please enter cash value.", MilaBex.NorenConstants.IconType.Error);
+                UFT_Helper.ShowMessageBox(_made, "Maker Checker", "Please enter cash value.", MilaBex.NorenConstants.IconType.Error);
                 _made._TxtCash.Focus();
                 return;
             }

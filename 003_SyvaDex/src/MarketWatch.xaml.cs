@@ -52,14 +52,14 @@ namespace SyvaDex
                 _AddScripControl = new AddScripControl(false);
                 _mainMwGrid.Children.Add(_AddScripControl);
 
-                _AddScripControl.SetAddAction(OnAddScripRequested);
-                _AddScripControl.SetTargetGrid(_MrktWatchGridBx);
+                _AddScripControl.SetOnKeyEnterFn(OnAddScripRequested);
+                _AddScripControl.BindParentWindow(_MrktWatchGridBx);
 
                 // Setup order matters: the action and target grid are set before InitControls, and
                 // exchanges load after it.
                 _AddScripControl.InitControls();
                 _AddScripControl.SetCompactMode(false);
-                _AddScripControl.LoadExchanges();
+                _AddScripControl.SetFirstExchange();
                 _AddScripControl.SetAutoClear(true);
                 _AddScripControl.ShowAddButton(true);
             }
@@ -92,13 +92,13 @@ namespace SyvaDex
         //--------------------------------------------------------------------------------------------------------------------------------
         public void ReloadingWatchList(string vlTbl)
         {
-            _mvm = NorenStores.MarketWatchDataStore.GetWatchListViewModel(vlTbl);
+            _mvm = UFT_Stores.MarketWatchStore.GetWatchListViewModel(vlTbl);
             // An unknown table leaves the old DataContext and view model in place.
             if (_mvm == null)
                 return;
 
             DataContext = _mvm;
-            _mvm.InIt(this);
+            _mvm.LoadGrid(this);
         }
 
         //--------------------------------------------------------------------------------------------------------------------------------
@@ -113,7 +113,7 @@ namespace SyvaDex
         {
             List<object> listScrip;
             if (livAdW == null)
-                listScrip = _AddScripControl.GetSelectedScrips();
+                listScrip = _AddScripControl.GetSelectedScripsFromSearch();
             else
             {
                 listScrip = new List<object>();
@@ -132,9 +132,9 @@ namespace SyvaDex
 
                 // The control is reset inside the dispatched block, after the selection was
                 // already copied out.
-                _AddScripControl.Reset();
+                _AddScripControl.ResetCtrl();
 
-                NorenStores.MarketWatchDataStore.AddScrips(_tblName, listScrip);
+                UFT_Stores.MarketWatchStore.AddScrips(_tblName, listScrip);
 
                 // Only the prep table feeds new items to the view model straight away; other
                 // tables rely on the store's add.
@@ -145,7 +145,7 @@ namespace SyvaDex
 
                 // Assumes the first element is a MarketWatchItem; anything else passes null to
                 // BindLatest.
-                _mvm.BindLatest(listScrip[0] as UFT_Stores.MarketWatchItem);
+                _mvm.SetfocustoGridcontrol(listScrip[0] as UFT_Stores.MarketWatchItem);
             });
         }
 
@@ -172,13 +172,13 @@ namespace SyvaDex
         //--------------------------------------------------------------------------------------------------------------------------------
         private void MrktWtchGridBx_CopyingToClipboard(object sender, DevExpress.Xpf.Grid.CopyingToClipboardEventArgs e)
         {
-            _mvm.CopyAction();
+            _mvm.CopyScrips();
         }
 
         //--------------------------------------------------------------------------------------------------------------------------------
         private void MrktWtchGridBx_PastingFromClipboard(object sender, DevExpress.Xpf.Grid.PastingFromClipboardEventArgs e)
         {
-            _mvm.PasteAction();
+            _mvm.PasteScrips();
         }
 
         private void MrktWtchGridBx_CurrentItemChanged(object sender, DevExpress.Xpf.Grid.CurrentItemChangedEventArgs e)
@@ -230,11 +230,11 @@ namespace SyvaDex
 
             // Feed starts on dock and stops on close; the Greeks broadcast follows the same
             // pairing for the prep table only.
-            _mvm.StartDataFeed();
+            _mvm.ForceSubscribeAll();
 
             if (_tblName == UFTConstants.strPrepTableName)
             {
-                GreeksWatchHelper.StartGreeksBroad(_mvm, this);
+                GreeksWatchHelper.RegisterGridOption(_mvm, this);
             }
         }
 
@@ -246,7 +246,7 @@ namespace SyvaDex
 
             if (_tblName == UFTConstants.strPrepTableName)
             {
-                GreeksWatchHelper.StopGreeksBroad();
+                GreeksWatchHelper.StopPillars();
             }
         }
 

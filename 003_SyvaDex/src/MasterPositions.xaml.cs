@@ -25,16 +25,16 @@ namespace SyvaDex
         {
             InitializeComponent();
             ObjViewModelLocal = new MasterPosViewModel();
-            NorenStores.ViewModelMasterPosCore = ObjViewModelLocal;
+            NorenStores.masterPosViewModel = ObjViewModelLocal;
             DataContext = ObjViewModelLocal;
             
-            ObjViewModelLocal.SetOwnerWindow(this);
+            ObjViewModelLocal.InitializeParentWin(this);
 
             // After a close-all the list is fetched again so rows squared off elsewhere disappear
             // from this window.
             NorenStores.masterAllClosed.Subscribe(new Action(() =>
             {
-                ObjViewModelLocal.GetMasterPositions(false); 
+                ObjViewModelLocal.RefreshPosition(false); 
             }), "MasterPositionsWin.ConncetRMSEventMasterPosWindow");
 
             StatusBar.SetHostComponent(this);
@@ -42,7 +42,7 @@ namespace SyvaDex
 
         void dg_CopyingToClipboard(object sender, DevExpress.Xpf.Grid.CopyingToClipboardEventArgs e)
         {
-            ObjViewModelLocal.CopyPositionsDataToClipboard();
+            ObjViewModelLocal.copyScrips();
         }
         private void DataGrid_ContextMenuOpening(object sender, ContextMenuEventArgs e)
         {
@@ -52,7 +52,7 @@ namespace SyvaDex
             ObjViewModelLocal.sqrOffPosItem = null;
            
 
-            if (ObjViewModelLocal.cmdClickSquareOff.CanExecute())
+            if (ObjViewModelLocal.cmdClickSquareOff.CanExecute(null))
             {
                 // Square-off targets a row only when at most one row is selected; with several
                 // selected, sqrOffPosItem stays null.
@@ -97,11 +97,10 @@ namespace SyvaDex
             base.OnInvokeDockWindow(ActParams);
             // RMS events are connected before the first load so updates during the fetch are not
             // lost.
-            ObjViewModelLocal.ConncetRMSEventMasterPosWindow(true);
-            ObjViewModelLocal.GetMasterPositions(true);
-            // Live dealer net position updates arrive through GetMasterPositions, the same method
-            // used for the initial load.
-            MilaBex.OrderBroker.AddDlrNetPosSubscriptionForInvestor(new SyreVex.NorenApiSubscription<OmsProtos.GetPositions>(ObjViewModelLocal.GetMasterPositions), string.Empty, true);
+            ObjViewModelLocal.SetLtpSubscription(true);
+            ObjViewModelLocal.RefreshPosition(true);
+            // Live dealer net position updates arrive through StaticDataUpdate, one position each.
+            MilaBex.OrderBroker.AddDlrNetPosSubscriptionForInvestor(new SyreVex.NorenApiSubscription<OmsProtos.GetPositions>(ObjViewModelLocal.StaticDataUpdate), string.Empty, true);
             ObjViewModelLocal.QSNetPosTimer = NorenStores.ViewModelApp3MasterPanelCore.mkQuickScreenRefreshInterval(UFTConstants.settingMasterLblQSOppOneTag, false);
         }
 
@@ -111,7 +110,7 @@ namespace SyvaDex
             // The feed subscription is removed and RMS events disconnected so a closed window
             // stops receiving updates.
             MilaBex.OrderBroker.RemoveMasterPosSub();
-            ObjViewModelLocal.ConncetRMSEventMasterPosWindow(false);
+            ObjViewModelLocal.SetLtpSubscription(false);
         }
 
 
@@ -125,7 +124,7 @@ namespace SyvaDex
 
                 // When rows exist but none is selected, focus picks a row so commands have a
                 // target.
-                ObjViewModelLocal.RefreshFocusPosData();
+                ObjViewModelLocal.SelectFirstPosition();
             }
         }
 

@@ -92,7 +92,7 @@ namespace SyvaDex
             MessageTypeView.grdData.FilterString = MessageTypeView.CreateRMSFilterString(sRMS);
             // The newest entries stay on top after every filter change.
             MessageTypeView.grdData.Columns["LogTime"].SortOrder = DevExpress.Data.ColumnSortOrder.Descending;
-            NorenStores.Instance.SaveString(UFTConstants.sUFT_MESSAGE_TYPE_FILTER, MessageTypeView.grdData.FilterString);
+            UFT_SettingStore.SaveSetting(UFTConstants.sUFT_MESSAGE_TYPE_FILTER, MessageTypeView.grdData.FilterString, string.Empty);
         }
 
 
@@ -101,7 +101,7 @@ namespace SyvaDex
             MessageTypeView = window;
             // Read once, when the view is attached, so type 9 messages are dropped until a window
             // has called this.
-            this.bTurnOverExpoEnabled = NorenStores.Instance.PrivilegesList.Contains(UFTRoles.TURN_OVER_EXPOSURE) ? true : false;
+            this.bTurnOverExpoEnabled = NorenStores.userData.EnabledSegSet.Contains(UFTRoles.TURN_OVER_EXPOSURE) ? true : false;
         }
 
         /// <summary>
@@ -367,7 +367,7 @@ namespace SyvaDex
         /// </summary>
         public void GetExchangeMessages(object obj)
         {
-            NorenStores.Instance.SendWebRequest(WebAPIPostMsgs.GET_EXCH_MSGS);
+            MilaBex.ReqBroker.GetHistoricalExchMessages(CustomReceiver, null);
         }
 
         public void RemoveExchagenMessages()

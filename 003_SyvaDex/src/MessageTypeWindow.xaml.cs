@@ -23,8 +23,8 @@ namespace SyvaDex
         public MessageTypeWindow()
         {
             InitializeComponent();
-            m_vm = NorenStores.Instance.MessageTypeViewModel;
-            NorenStores.Instance.MessageTypeViewModel.InitializeView(this);
+            m_vm = NorenStores.messageTypeViewModel;
+            NorenStores.messageTypeViewModel.InitializeView(this);
             DataContext = m_vm;
             m_vm.GetAllUserMessage();
         }
@@ -39,7 +39,7 @@ namespace SyvaDex
         /// </summary>
         private void MessageViewLoadedHandler(object sender, RoutedEventArgs e)
         {
-            var filterString = NorenStores.Instance.ReadString(UFTConstants.sUFT_MESSAGE_TYPE_FILTER, string.Empty);
+            var filterString = UFT_SettingStore.GetSetting(UFTConstants.sUFT_MESSAGE_TYPE_FILTER, false)?.Value ?? string.Empty;
             grdData.FilterString = filterString;
             // rad8 is not reset here, so it stays in whatever state the XAML gave it unless the
             // filter contains "TT ".
@@ -145,8 +145,8 @@ namespace SyvaDex
         {
             switch ((UIMsgType)value)
             {
-                case UIMsgType.BUY_RECOMMENDATION: return UFT_Stores.MarketWatchViewModel.ORDER_BUY_BRUSH;
-                case UIMsgType.SELL_RECOMMENDATION: return UFT_Stores.MarketWatchViewModel.ORDER_SELL_BRUSH;
+                case UIMsgType.BUY_RECOMMENDATION: return UFTConstants.BuyColor;
+                case UIMsgType.SELL_RECOMMENDATION: return UFTConstants.SellColor;
                 case UIMsgType.MKT_MSGS: return MessageTypeViewModel.TYPE_BUY_SIGNAL;
                 case UIMsgType.INFO: return MessageTypeViewModel.TYPE_SELL_SIGNAL;
                 case UIMsgType.BUY_RECOMM_MSG: return MessageTypeViewModel.TYPE_TURN_OVER;

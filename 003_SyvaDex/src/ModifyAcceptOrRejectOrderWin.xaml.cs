@@ -16,6 +16,11 @@ namespace SyvaDex
     public sealed partial class ModifyAcceptRejectWin : WindowBase
     {
         /// <summary>
+        /// The invoke-list key of the script pad, which opens this window.
+        /// </summary>
+        private const string ScriptPadInvokeKey = nameof(ScriptPadInvokeKey);
+
+        /// <summary>
         /// The view model lives in NorenStores and is shared by every instance of this window, so
         /// selections, check states and basket ids outlive a single opening.
         /// </summary>
@@ -89,7 +94,7 @@ namespace SyvaDex
 
             if (!NorenStores.modifyAcceptRejectViewModel.IsBluBookInvoke)
             {
-                UFTFocusAssist.RemoveFrmInvokeList(NorenStores.ScriptPadStore.InvokeKey);
+                UFTFocusAssist.RemoveFrmInvokeList(ScriptPadInvokeKey);
             }
 
             if (bluBookDataGrid != null && bluBookDataGrid.VisibleItems.Count > 0)

@@ -8,7 +8,7 @@ namespace SyvaDex
     /// View model of the modify accept/reject window (ModifyAcceptOrRejectOrderWin): the basket
     /// chosen, its line selected, and the accept images for buy and sell.
     /// </summary>
-    public sealed class ModifyAcceptRejectViewModel : BaseWinViewModel
+    public sealed partial class ModifyAcceptRejectViewModel : BaseWinViewModel
     {
         /// <summary>
         /// Basket selected in the window's basket grid.
@@ -48,5 +48,55 @@ namespace SyvaDex
         /// </summary>
         private bool _IsBluBookInvoke;
         public bool IsBluBookInvoke { get => _IsBluBookInvoke; set => SetProperty(ref _IsBluBookInvoke, value); }
+
+        private ModifyAcceptRejectWin _window;
+
+        /// <summary>
+        /// Takes the window the view model works with; the window hands itself over once its
+        /// bindings are set.
+        /// </summary>
+        public void sendBasket_Csm(ModifyAcceptRejectWin window)
+        {
+            _window = window;
+        }
+
+        /// <summary>
+        /// Space on the line grid: the selected line is picked for rejecting its modification, or
+        /// dropped again.
+        /// </summary>
+        public void ChooseToRejectMod_LINEBOOK()
+        {
+            if (SelectedLineItem != null)
+            {
+                SelectedLineItem.LineModifyCheckState = !SelectedLineItem.LineModifyCheckState;
+            }
+        }
+
+        /// <summary>
+        /// Clears the basket, line and order ids of the previous request before the window shows
+        /// the next one.
+        /// </summary>
+        public void ResetView()
+        {
+            SelectedItem = null;
+            SelectedLineItem = null;
+            AcceptRejectBluParams = null;
+            CurrentBasketOrdsIds = new List<string>();
+        }
+
+        /// <summary>
+        /// Takes the basket of a modify request (BLU broadcast): the basket the accept or reject
+        /// applies to, selected in the window, and its order id.
+        /// </summary>
+        public void FillData(OmsProtos.BluBroadcastInfo info)
+        {
+            if (info == null) return;
+
+            string basketId = info.BasketOrderId.ToString();
+            AcceptRejectBluParams = NorenStores.bluStore?.GetBluBkLines(basketId);
+            SelectedItem = AcceptRejectBluParams;
+            if (!CurrentBasketOrdsIds.Contains(basketId))
+                CurrentBasketOrdsIds.Add(basketId);
+        }
     }
 }

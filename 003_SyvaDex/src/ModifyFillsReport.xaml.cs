@@ -58,10 +58,10 @@ namespace SyvaDex
         {
             base.OnInvokeDockWindow(paramList);
 
-            if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.PRO && NorenStores.UpInfo.getUpList().Count > 0)
+            if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.PRO && NorenStores.entityStore.GetAccounts().Count > 0)
             {
                 ModifyFillsReportVM.IsVisiblePrev = false;
-                ReqBroker.SendRequestToGetModifyFills(NorenStores.UpInfo.getUpList()[0], ModifyFillsReportVM.GetModifyFillsCallback);
+                ReqBroker.SendRequestToGetModifyFills(NorenStores.entityStore.GetAccounts()[0], ModifyFillsReportVM.GetModifyFillsCallback);
             }
             if (ModifyFillsReportVM.ModifiedFillsList.Count > 0)
                 ModifyFillsReportVM.ModifiedFillsList.Clear();
@@ -176,9 +176,9 @@ namespace SyvaDex
             {
                 Exch_Pcode = ExchPcodeList[0];
             }
-            if (NorenStores.UpInfo != null && NorenStores.UpInfo.getUpList().Count > 0)
+            if (NorenStores.entityStore != null && NorenStores.entityStore.GetAccounts().Count > 0)
             {
-                AccountId = NorenStores.UpInfo.getUpFirstItem();
+                AccountId = NorenStores.entityStore.GetAccounts()[0];
             }
 
             #region Default Flags
@@ -221,9 +221,9 @@ namespace SyvaDex
                 }
 
             }
-            else if (NorenStores.UpInfo.getUpList().Count > 0)
+            else if (NorenStores.entityStore.GetAccounts().Count > 0)
             {
-                AccountId = NorenStores.UpInfo.getUpList()[0];
+                AccountId = NorenStores.entityStore.GetAccounts()[0];
             }
 
 
@@ -272,7 +272,7 @@ namespace SyvaDex
 
             if (!UFTConfig.EnableEmpSurvId)
             {
-                modifiedFillsObj.AccountName = NorenStores.UpInfo.getUpName(_modifiedFillEntry.AcctId);
+                modifiedFillsObj.AccountName = NorenStores.entityStore.GetClientName(_modifiedFillEntry.AcctId);
             }
 
             modifiedFillsObj.PCode = _modifiedFillEntry.ParticId;

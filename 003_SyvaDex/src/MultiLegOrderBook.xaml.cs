@@ -26,8 +26,8 @@ namespace SyvaDex
         public MultiLegOrderBook()
         {
             InitializeComponent();
-            viewModel = NorenStores.MultiLegOrderBook_Store;
-            viewModel.AttachView(this);
+            viewModel = NorenStores.multiLegOrderBookViewModel;
+            viewModel.SetView(this);
             this.DataContext = viewModel;
         }
 
@@ -53,10 +53,9 @@ namespace SyvaDex
                 ordNo = viewModel.SelectedItem.ParentID.ToString();
             }
 
-            // The market watch store is locked before the history request is sent through the RMS
-            // message handler.
-            NorenStores.marketWatchStore.LockForNextRms();
-            ReqBroker.SendGetOrdHistory(NorenStores.NorenServices.HandleRmsMessage, ordNo, null);
+            // The history window's list is emptied before the history request is sent.
+            NorenStores.orderHistoryViewModel.ClearHistory();
+            ReqBroker.SendGetOrdHistory(NorenStores.orderHistoryViewModel.OnOrderHistory, ordNo, null);
         }
 
         #region Search Context
@@ -133,17 +132,17 @@ namespace SyvaDex
 
             // Both grids get the same criteria so open and completed orders stay filtered alike. A
             // grid that is not built yet is skipped, and its filter is not applied to it later.
-            if (viewModel?.OpenOrderGrid != null)
+            if (viewModel?.openOrdersPanel != null)
             {
                 // Columns[columnName] must resolve to an existing column. Dictionary keys passed
                 // through OnInvokeDockWindow reach this line unchecked.
-                viewModel.OpenOrderGrid.TradeGrid.Columns[columnName].AutoFilterCriteria = filterType;
-                viewModel.OpenOrderGrid.TradeGrid.Columns[columnName].AutoFilterValue = searchText;
+                viewModel.openOrdersPanel.OrderBookTreeGrid.Columns[columnName].AutoFilterCriteria = filterType;
+                viewModel.openOrdersPanel.OrderBookTreeGrid.Columns[columnName].AutoFilterValue = searchText;
             }
-            if (viewModel?.CompletedOrderGrid != null)
+            if (viewModel?.completedOrdersPanel != null)
             {
-                viewModel.CompletedOrderGrid.TradeGrid.Columns[columnName].AutoFilterCriteria = filterType;
-                viewModel.CompletedOrderGrid.TradeGrid.Columns[columnName].AutoFilterValue = searchText;
+                viewModel.completedOrdersPanel.ordBookGrid.Columns[columnName].AutoFilterCriteria = filterType;
+                viewModel.completedOrdersPanel.ordBookGrid.Columns[columnName].AutoFilterValue = searchText;
             }
         }
 
@@ -154,13 +153,13 @@ namespace SyvaDex
         {
             // The UserId filter needs both grids to be present. If either is missing, the user
             // filter is left unchanged.
-            if (viewModel.OpenOrderGrid != null && viewModel.CompletedOrderGrid != null)
+            if (viewModel.openOrdersPanel != null && viewModel.completedOrdersPanel != null)
                 SearchBluLineOrderId("UserId", NorenStores.userData.LoggedInUser, true);
         }
 
         private void Loaded_AlignAll(object sender, RoutedEventArgs e)
         {
-            if (viewModel.OpenOrderGrid != null && viewModel.CompletedOrderGrid != null)
+            if (viewModel.openOrdersPanel != null && viewModel.completedOrdersPanel != null)
                 SearchBluLineOrderId("UserId", String.Empty, false);
         }
 
@@ -227,25 +226,25 @@ namespace SyvaDex
         protected override void OnIsActiveChangedCore()
         {
             base.OnIsActiveChangedCore();
-            viewModel?.OnViewActivated();
+            viewModel?.RedockPanels();
         }
 
         public void OrderForm_Open()
         {
-            if (viewModel.OpenOrderGrid == null)
+            if (viewModel.openOrdersPanel == null)
                 return;
 
             // Selection is cleared in the completed grid before the open grid is activated, so
             // only one grid shows a selected row.
-            viewModel.CompletedOrderGrid?.View.ClearSelection();
-            DockLayout.DockController.Activate(viewModel.OpenOrderGrid, true);
-            viewModel.OpenOrderGrid?.GridView.Focus();
-            viewModel.OpenOrderGrid?.View.SelectFirstRow();
+            viewModel.completedOrdersPanel?.ordBookView.ClearSelection();
+            DockLayout.DockController.Activate(viewModel.openOrdersPanel, true);
+            viewModel.openOrdersPanel?.treeListView.Focus();
+            viewModel.openOrdersPanel?.treeListView.SelectFirstRow();
         }
 
         public override void OnMainWinLoadedComplete()
         {
-            viewModel?.StartTimer();
+            viewModel?.EnableLiveDataShaping();
 
             base.OnMainWinLoadedComplete();
         }
@@ -291,10 +290,10 @@ namespace SyvaDex
             selText = exch_1.SelectedItem.ToString();
 
             // reset all bocomes - bcz of null code
-            ScripSearchBox_1.AttachFormDataProvider();
-            ScripSearchBox_2.AttachFormDataProvider();
-            ScripSearchBox_3.AttachFormDataProvider();
-            ScripSearchBox_4.AttachFormDataProvider();
+            ScripSearchBox_1.ResetWatchScrip();
+            ScripSearchBox_2.ResetWatchScrip();
+            ScripSearchBox_3.ResetWatchScrip();
+            ScripSearchBox_4.ResetWatchScrip();
 
             ScripSearchBox_1.SetExchangeFilter(selText);
             ScripSearchBox_2.SetExchangeFilter(selText);
@@ -320,8 +319,8 @@ namespace SyvaDex
                         row_3.Visibility = Visibility.Visible;
                         row_4.Visibility = Visibility.Collapsed;
                         row_5.Visibility = Visibility.Collapsed;
-                        ScripSearchBox_3.AttachFormDataProvider();
-                        ScripSearchBox_4.AttachFormDataProvider();
+                        ScripSearchBox_3.ResetWatchScrip();
+                        ScripSearchBox_4.ResetWatchScrip();
                     }
                     break;
                 case "2 LEG":
@@ -330,7 +329,7 @@ namespace SyvaDex
                         row_3.Visibility = Visibility.Visible;
                         row_4.Visibility = Visibility.Visible;
                         row_5.Visibility = Visibility.Collapsed;
-                        ScripSearchBox_4.AttachFormDataProvider();
+                        ScripSearchBox_4.ResetWatchScrip();
                     }
                     break;
                 case "3 LEG":

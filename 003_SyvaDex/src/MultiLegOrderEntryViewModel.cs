@@ -20,5 +20,18 @@ namespace SyvaDex
         {
             view = null;
         }
+
+        /// <summary>
+        /// Clears the four legs' scrips, so the window opens empty for a new order.
+        /// </summary>
+        public void ResetView()
+        {
+            if (view == null) return;
+
+            view.ScripSearchBox_1.ResetWatchScrip();
+            view.ScripSearchBox_2.ResetWatchScrip();
+            view.ScripSearchBox_3.ResetWatchScrip();
+            view.ScripSearchBox_4.ResetWatchScrip();
+        }
     }
 }

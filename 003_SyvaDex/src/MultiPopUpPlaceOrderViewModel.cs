@@ -164,6 +164,14 @@ namespace SyvaDex
         {
             PopupMsgList.Clear();
         }
+
+        /// <summary>
+        /// Appends one message with the category's description text, as MultiPopUpViewModel.AddPopUpMsg.
+        /// </summary>
+        public void SetMessage(MultiPopUpCategory category, string message)
+        {
+            PopupMsgList.Add(new MultiPopUpItem { MsgCategory = NorenConstants.GetDescription(category), PopupMsg = message });
+        }
         /// <summary>
         /// Opens an order window only when both a current scrip and its market watch item exist; in
         /// every case the pop-up closes afterwards.
@@ -175,7 +183,7 @@ namespace SyvaDex
                 // The market watch lookup key is the exchange segment and trading symbol joined by
                 // ScripKeySeparator.
                 UFT_Stores.MarketWatchItem mwItem = ScripsStore.GetByExchTrdSymKey
-                    (CurrentScrip.ExchSeg + ScripKeySeparator + CurrentScrip.TradingSymbol);
+                    (CurrentScrip.ExchSeg + UFTConstants.KeySeparator + CurrentScrip.TradingSymbol);
 
 
                 // Without a transaction type the previous IsBUY value stays in force, which is
@@ -193,16 +201,16 @@ namespace SyvaDex
                     // recommended and stop prices; otherwise it gets the recommended price alone.
                     if (CurrentScrip.ShouldSerializeProfitPrice() && CurrentScrip.ShouldSerializeStopPrice())
                     {
-                        UFT_Invoker.InvokeBOOrderPage(mwItem, IsBUY, CurrentScrip.RecoPrice.GetDoubleValue(), 
-                            CurrentScrip.ProfitPrice.GetDoubleValue(), CurrentScrip.StopPrice.GetDoubleValue());
+                        UFT_Invoker.InvokeBOOrderPage(mwItem, IsBUY, MilaBex.UFT_Convertor.GetDoubleValue(CurrentScrip.RecoPrice), 
+                            MilaBex.UFT_Convertor.GetDoubleValue(CurrentScrip.ProfitPrice), MilaBex.UFT_Convertor.GetDoubleValue(CurrentScrip.StopPrice));
                     }
                     else if (CurrentScrip.ShouldSerializeStopPrice())
                     {
-                        UFT_Invoker.InvokeCOOrderPage(mwItem, IsBUY, CurrentScrip.RecoPrice.GetDoubleValue(), CurrentScrip.StopPrice.GetDoubleValue());
+                        UFT_Invoker.InvokeCOOrderPage(mwItem, IsBUY, MilaBex.UFT_Convertor.GetDoubleValue(CurrentScrip.RecoPrice), MilaBex.UFT_Convertor.GetDoubleValue(CurrentScrip.StopPrice));
                     }
                     else
                     {
-                        UFT_Invoker.InvokeOrderPage1(mwItem, IsBUY, false, CurrentScrip.RecoPrice.GetDoubleValue(), null);
+                        UFT_Invoker.InvokeOrderPage1(mwItem, IsBUY, false, MilaBex.UFT_Convertor.GetDoubleValue(CurrentScrip.RecoPrice), null);
                     }
                 }
 

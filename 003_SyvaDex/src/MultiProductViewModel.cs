@@ -238,8 +238,8 @@ namespace SyvaDex
                 pItem.AcctId = position.AcctId;
                 pItem.OldProduct = position.Product;
                 pItem.OrdSrc = UFTConstants.ORDER_SOURCE_WEB;
-                _prodlist = NorenStores.ScriptCodeStore.GetProductList(
-                    posObj.mwItem?.Exchange, UFTConstants.OrderMode.Default);
+                _prodlist = NorenStores.userData.GetProductTypes(
+                    posObj.mwItem?.Exchange, UFTConstants.OrderMode.Regular, false, false, false, string.Empty);
                 SelectedProduct = null;
                 foreach (string prod in _prodlist)
                 {

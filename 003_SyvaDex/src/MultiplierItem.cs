@@ -131,7 +131,7 @@ namespace SyvaDex
                 {
                     LimitMulti.Value.dTotValue = 0;
                 }
-                else if (LimitMulti.Value.dTotValue.GreaterThan(1000000000000000))
+                else if (LimitMulti.Value.dTotValue > 1000000000000000)
                 {
                     UFT_Helper.ShowMessageBox(null, "GETTER", LimitMulti.Value.strFieldName + " Upto 1 Lakh - Crore Value Allowed", IconType.Warning);
                     return false;

@@ -18,9 +18,9 @@ namespace SyvaDex
             _ViewModel = NorenStores.norenTargetSubIdViewModel;
             base.DataContext = _ViewModel;
 
-            cucSBGlobatClientSearchBox.SetViewModel(NorenStores._MultipleSBCViewModel);
+            cucSBGlobatClientSearchBox.SetOkName(NorenStores.clientsDb);
             cucSBGlobatClientSearchBox.RegisterValueChangedAction(new System.Action(OnClientSelected));
-            NorenStores.norenTargetSubIdViewModel.SetWindow(this);
+            NorenStores.norenTargetSubIdViewModel.SetViewCtrl(this);
         }
         public static string RoleKey
         {
@@ -40,12 +40,12 @@ namespace SyvaDex
 
         }
         /// <summary>
-        /// The current search box text is added as a sub-ID when the search action fires.
+        /// The chosen client's stored target sub-IDs are asked for when the search action fires.
         /// </summary>
         private void OnClientSelected()
         {
             string temp = cucSBGlobatClientSearchBox.__getSelectedViewId();
-            _ViewModel.AddSubId(temp);
+            _ViewModel.GetTargetSubId(temp);
         }
     }
 }

@@ -36,13 +36,13 @@ public sealed partial class NSLBReportWin : UFT_DockWindow
         base.DataContext = ViewModel = NorenStores.nslbReportWindowViewModel;
         ViewModel.Attach(this);
 
-        entityViewer.nfo();
+        entityViewer.OnlyCustSearch();
     }
 
     public override void OnInvokeDockWindow(object[]? p)
     {
         base.OnInvokeDockWindow(p);
-        entityViewer.nfm(string.Empty);
+        entityViewer.SetFilterFocus(string.Empty);
     }
 
     public override void OnDockWindowClose()

@@ -73,8 +73,8 @@ public sealed class NSLBReportWindowViewModel : BaseWinViewModel
     internal void Attach(NSLBReportWin reportWin)
     {
         this.reportWin = reportWin;
-        reportWin.entityViewer.nfm(new ETypesViewer.hx(OnEntitySelected));
-        reportWin.entityViewer.nfm(OnEntityChanged);
+        reportWin.entityViewer.SetSelectionCallback(new ETypesViewer.EntityDoubleClickedCallback(OnEntitySelected));
+        reportWin.entityViewer.SetEntityChangedCallBack(OnEntityChanged);
     }
 
     public long RequestNumber
@@ -91,7 +91,7 @@ public sealed class NSLBReportWindowViewModel : BaseWinViewModel
                 return;
             }
             requestNumber = value;
-            nsLBReportWindowViewModel.frd(j.me);
+            nsLBReportWindowViewModel.OnPropertyChanged(j.me);
         }
     }
 
@@ -109,7 +109,7 @@ public sealed class NSLBReportWindowViewModel : BaseWinViewModel
                 return;
             }
             disRefreshAll = value;
-            nsLBReportWindowViewModel.frd(nameof(bDisRefreshAll));
+            nsLBReportWindowViewModel.OnPropertyChanged(nameof(bDisRefreshAll));
         }
     }
 
@@ -127,7 +127,7 @@ public sealed class NSLBReportWindowViewModel : BaseWinViewModel
                 return;
             }
             btnAllCommand = value;
-            nsLBReportWindowViewModel.frd(j.q);
+            nsLBReportWindowViewModel.OnPropertyChanged(j.q);
         }
     }
 
@@ -145,7 +145,7 @@ public sealed class NSLBReportWindowViewModel : BaseWinViewModel
                 return;
             }
             investorViewDisabled = value;
-            nsLBReportWindowViewModel.frd(j.cez);
+            nsLBReportWindowViewModel.OnPropertyChanged(j.cez);
         }
     }
     public int minWidth
@@ -162,7 +162,7 @@ public sealed class NSLBReportWindowViewModel : BaseWinViewModel
                 return;
             }
             minWidthValue = value;
-            nsLBReportWindowViewModel.frd(j.cdz);
+            nsLBReportWindowViewModel.OnPropertyChanged(j.cdz);
         }
     }
 
@@ -180,7 +180,7 @@ public sealed class NSLBReportWindowViewModel : BaseWinViewModel
                 return;
             }
             sliderWidthValue = value;
-            nsLBReportWindowViewModel.frd(j.cef);
+            nsLBReportWindowViewModel.OnPropertyChanged(j.cef);
         }
     }
 
@@ -205,7 +205,7 @@ public sealed class NSLBReportWindowViewModel : BaseWinViewModel
                 return;
             }
             currentEntityType = value;
-            sLBReportWindowViewModel.frd(j.ah);
+            sLBReportWindowViewModel.OnPropertyChanged(j.ah);
         }
     }
 
@@ -223,7 +223,7 @@ public sealed class NSLBReportWindowViewModel : BaseWinViewModel
                 return;
             }
             selectedBlockItem = value;
-            nlbReportWindowViewModel.frd(j.bho);
+            nlbReportWindowViewModel.OnPropertyChanged(j.bho);
         }
     }
 
@@ -241,7 +241,7 @@ public sealed class NSLBReportWindowViewModel : BaseWinViewModel
                 return;
             }
             reportList = value;
-            nlbReportWindowViewModel.frd(j.cdw);
+            nlbReportWindowViewModel.OnPropertyChanged(j.cdw);
         }
     }
     public bool bRefreshAll
@@ -258,13 +258,13 @@ public sealed class NSLBReportWindowViewModel : BaseWinViewModel
                 return;
             }
             refreshAll = value;
-            nsLBReportWindowViewModel.frd(j.bfr);
+            nsLBReportWindowViewModel.OnPropertyChanged(j.bfr);
 
             // Needs Attach to have run for users who are not PCUser, since reportWin is
             // dereferenced here.
             if (NorenStores.userData.UserPrivilege != NorenConstants.UserPrev.PCUser)
             {
-                reportWin.entityViewer.nfm(!refreshAll);
+                reportWin.entityViewer.EnableEntityListing(!refreshAll);
             }
         }
     }
@@ -323,7 +323,7 @@ public sealed class NSLBReportWindowViewModel : BaseWinViewModel
         {
             string id = string.Empty;
             NorenConstants.EntityType type = NorenConstants.EntityType.BA;
-            reportWin.entityViewer.nfm(ref type, ref id);
+            reportWin.entityViewer.SelectedEntity(ref type, ref id);
             CurrentEntityType = type;
             OnEntitySelected(type, id);
         }
@@ -372,7 +372,7 @@ public sealed class NSLBReportWindowViewModel : BaseWinViewModel
     {
         string id = string.Empty;
         NorenConstants.EntityType type = NorenConstants.EntityType.BA;
-        reportWin.entityViewer.nfm(ref type, ref id);
+        reportWin.entityViewer.SelectedEntity(ref type, ref id);
         CurrentEntityType = type;
         switch (type)
         {

@@ -205,7 +205,7 @@ namespace SyvaDex
             {
                 if (string.Equals(description, value, StringComparison.Ordinal)) return;
                 description = value;
-                RaisePropertyChanged(UFT_Stores.PropertyChangeEvent.DESCRIPTION.ToString());
+                RaisePropertyChanged(nameof(Description));
             }
         }
         
@@ -219,7 +219,7 @@ namespace SyvaDex
             {
                 if (string.Equals(str_news, value, StringComparison.Ordinal)) return;
                 str_news = value;
-                RaisePropertyChanged(UFT_Stores.PropertyChangeEvent.STRNEWS.ToString());
+                RaisePropertyChanged(nameof(strNews));
             }
         }
 
@@ -234,7 +234,7 @@ namespace SyvaDex
             {
                 if (Equals(currentNews, value)) return;
                 currentNews = value;
-                RaisePropertyChanged(UFT_Stores.PropertyChangeEvent.CURRENTNEWSITEM.ToString());
+                RaisePropertyChanged(nameof(CurrentNews));
             }
         }
 
@@ -248,7 +248,7 @@ namespace SyvaDex
             {
                 if (Equals(_cmdBtnBuyScrip, value)) return;
                 _cmdBtnBuyScrip = value;
-                RaisePropertyChanged(UFT_Stores.PropertyChangeEvent.COMMANDBTNBUYSCRIP.ToString());
+                RaisePropertyChanged(nameof(cmdBtnBuyScrip));
             }
         }
 
@@ -262,7 +262,7 @@ namespace SyvaDex
             {
                 if (Equals(_cmdBtnSellScrip, value)) return;
                 _cmdBtnSellScrip = value;
-                RaisePropertyChanged(UFT_Stores.PropertyChangeEvent.COMMANDBTNSELLSCRIP.ToString());
+                RaisePropertyChanged(nameof(cmdBtnSellScrip));
             }
         }
 
@@ -276,7 +276,7 @@ namespace SyvaDex
             {
                 if (Equals(_cmdCloseWin, value)) return;
                 _cmdCloseWin = value;
-                RaisePropertyChanged(UFT_Stores.PropertyChangeEvent.COMMANDCLOSEWIN.ToString());
+                RaisePropertyChanged(nameof(cmdCloseWin));
             }
         }
 
@@ -300,7 +300,7 @@ namespace SyvaDex
             }
             // Trading from news requires NSE to be among the session's exchanges, even when the
             // related instrument is listed on another exchange.
-            if (!NorenStores.session_store.exchanges.Contains(NorenConstants.STR_NSE_FULLFORM))
+            if (!NorenStores.userData.IsExchSegEnabled(NorenConstants.STR_NSE_FULLFORM))
             {
                 UFT_Helper.ShowLogMessage("User have no activated exchange NSE");
                 UFT_Helper.ShowMessageBox(null, UFT_Helper.ERRORSTR_SCRIPNOTAVAILABLENOEXCHANGE, "User have no activated exchange NSE", IconType.WARNING);
@@ -330,7 +330,7 @@ namespace SyvaDex
             {
                 return;
             }
-            if (!NorenStores.session_store.exchanges.Contains(NorenConstants.STR_NSE_FULLFORM))
+            if (!NorenStores.userData.IsExchSegEnabled(NorenConstants.STR_NSE_FULLFORM))
             {
                 UFT_Helper.ShowLogMessage("User have no activated exchange NSE");
                 UFT_Helper.ShowMessageBox(null, UFT_Helper.ERRORSTR_SCRIPNOTAVAILABLENOEXCHANGE, "User have no activated exchange NSE", IconType.WARNING);
@@ -439,7 +439,7 @@ namespace SyvaDex
             {
                 if (Equals(_selectedListItem_, value)) return;
                 _selectedListItem_ = value;
-                RaisePropertyChanged(UFT_Stores.PropertyChangeEvent.SELECTEDNEWSITEM.ToString());
+                RaisePropertyChanged(nameof(SelectedListItem));
             }
         }
 
@@ -453,7 +453,7 @@ namespace SyvaDex
             {
                 if (Equals(_cmdGetNews, value)) return;
                 _cmdGetNews = value;
-                RaisePropertyChanged(UFT_Stores.PropertyChangeEvent.COMMANDGETNEWS.ToString());
+                RaisePropertyChanged(nameof(cmdGetNews));
             }
         }
 
@@ -488,9 +488,9 @@ namespace SyvaDex
         {
             // NewsWin must have been set through SetWindow before this runs; only the tab control
             // is checked for null.
-            if (NewsWin.news_tabCntrl != null)
+            if (NewsWin.tabControl != null)
             {
-                RequestForNewsCBT(NewsWin.news_tabCntrl.SelectedIndex);
+                RequestForNewsCBT(NewsWin.tabControl.SelectedIndex);
             }
         }
         private void ExecuteGetNews()

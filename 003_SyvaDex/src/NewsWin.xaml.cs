@@ -35,11 +35,11 @@ namespace SyvaDex
             this.DataContext = vm = NorenStores.newsViewModel;
 
             // 윈도우 핸들 전달
-            NorenStores.newsViewModel.WindowHandle(this);
+            NorenStores.newsViewModel.SetWindow(this);
 
             // Without the role only the Keyword tab stays visible; the News and RTD tabs are
             // hidden, not removed, so tab indices keep their positions.
-            if (NorenStores.client.RoleKeys.Contains(RoleKey) == false)
+            if (UFT_Helper.IsRoleEnabled(RoleKey) == false)
             {
                 newsTab.Visibility = System.Windows.Visibility.Hidden;
                 rtdTab.Visibility = System.Windows.Visibility.Hidden;
@@ -62,7 +62,7 @@ namespace SyvaDex
             {
                 // Re-sends the current tab index when the window is invoked again, since no
                 // selection change fires in that case.
-                vm.WindowFocused(tabControl.SelectedIndex);
+                vm.RequestForNewsCBT(tabControl.SelectedIndex);
             }
         }
         private void NewsTabClick(object sender, MouseButtonEventArgs e)
@@ -89,7 +89,7 @@ namespace SyvaDex
             {
                 return;
             }
-            vm.WindowFocused(e.NewSelectedIndex);
+            vm.RequestForNewsCBT(e.NewSelectedIndex);
         }
     }
 }

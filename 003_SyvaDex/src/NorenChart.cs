@@ -252,7 +252,7 @@ namespace SyvaDex
         public static int windowId = 1;
     }
 
-    public static class NorenHandlerData
+    public static partial class NorenHandlerData
     {
         public static int BasketOrdersFinished = 0;
         public static int BasketOrdersRunning = 0;
@@ -260,7 +260,7 @@ namespace SyvaDex
         public static int BroadcastOrdersRunning = 0;
         public static ConcurrentQueue<OmsProtos.BluBroadcastParams> BCastOrders = new ConcurrentQueue<OmsProtos.BluBroadcastParams>();
         public static ConcurrentQueue<OmsProtos.BluBroadcastParams> Orders = new ConcurrentQueue<OmsProtos.BluBroadcastParams>();
-        public static ConcurrentQueue<Tuple<OmsProtos.BasketOrderParams, object, BasketOrderHandler>> BasketOrders = new ConcurrentQueue<Tuple<OmsProtos.BasketOrderParams, object, BasketOrderHandler>>();
+        public static ConcurrentQueue<Tuple<OmsProtos.BasketOrderParams, object, OrderInfo>> BasketOrders = new ConcurrentQueue<Tuple<OmsProtos.BasketOrderParams, object, OrderInfo>>();
 
         public static int TotalWeights = 0;
         public static System.Windows.Threading.DispatcherPriority priority = System.Windows.Threading.DispatcherPriority.Render;

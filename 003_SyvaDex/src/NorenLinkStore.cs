@@ -137,10 +137,10 @@ public sealed class NorenLinkStore
                     // The server is created with a limit of one, so only one add-in client is
                     // served at a time.
                     LinkServer = new PipeServer(n.cor(-184450260), 1);
-                    LinkServer.__n30367d37dc56161ce0a08f3d(OnClientConnected);
-                    LinkServer.__n30367d37dc56161ce0a08f3d(OnClientDisconnected);
-                    LinkServer.__n30367d37dc56161ce0a08f3d(OnMessageReceived);
-                    LinkServer.__n2d750823431c2a5356bf9e7f();
+                    LinkServer.ClientConnected += OnClientConnected;
+                    LinkServer.ClientDisconnected += OnClientDisconnected;
+                    LinkServer.MessageReceived += OnMessageReceived;
+                    LinkServer.Start();
                     // The state flag and the log message are set on the UI thread after the server
                     // has started, so the value 1 is only seen once startup completed without
                     // throwing.
@@ -174,7 +174,7 @@ public sealed class NorenLinkStore
             // is touched and the subscriptions are reset.
             SetClientConnected(false);
             NorenStores.mainWindowViewModel.bIsNorenLinkServerDown = 0;
-            LinkServer.__n499ecf4d359b036b1a53a70c();
+            LinkServer.Stop();
             ResetSubscriptions();
             UFT_Helper.ShowLogMessage(n.cor(-184443213), string.Empty, MilaBex.NorenConstants.LogMsgType.Error);
         }
@@ -248,7 +248,7 @@ public sealed class NorenLinkStore
             // prices are still pushed below.
             if (!GetLinkedScrips().ContainsKey(text))
             {
-                SyvaDex.UFT_Stores.MarketWatchStore.SubscribeScrip(item.Exchange, item.Token, id, blnRemove: true, isBulk: false, IsFBW: false);
+                SyvaDex.UFT_Stores.MarketWatchStore.SubscribeScrip(item.Exchange, item.Token, id, bSubscribe: true, bForce: false, bSnapshot: false);
                 GetLinkedScrips().Add(text, item);
                 // The count starts at 2 after a reset and moves by one per distinct linked scrip,
                 // so with three scrips linked it reads 5.
@@ -267,7 +267,7 @@ public sealed class NorenLinkStore
             // the count unchanged.
             if (GetLinkedScrips().ContainsKey(key))
             {
-                SyvaDex.UFT_Stores.MarketWatchStore.UpdateSubscription(item.Exchange, item.Token, id, blnRemove: true, isBulk: false);
+                SyvaDex.UFT_Stores.MarketWatchStore.UnSubscribeScrip(item.Exchange, item.Token, id, bUnsubscribe: true, bForce: false);
                 GetLinkedScrips().Remove(key);
                 // Only lowered when a key was actually removed, which keeps the count at 2 plus
                 // the number of linked scrips.
@@ -296,7 +296,7 @@ public sealed class NorenLinkStore
                         {
                             XLLinkItem objparam = new XLLinkItem();
                             FillLinkItem(objparam, marketWatchItem);
-                            LinkServer.qqh(UFT_Convertor.ProtoSerialize(objparam));
+                            LinkServer.WriteAsync(UFT_Convertor.ProtoSerialize(objparam));
                         }
                     }
                 }
@@ -323,7 +323,7 @@ public sealed class NorenLinkStore
                 FillLinkItem(objparam, item);
                 objparam.IsInsert = true;
                 objparam.FilePath = GetExcelFilePath();
-                LinkServer.qqh(UFT_Convertor.ProtoSerialize(objparam));
+                LinkServer.WriteAsync(UFT_Convertor.ProtoSerialize(objparam));
             }
             catch (Exception ex)
             {
@@ -346,7 +346,7 @@ public sealed class NorenLinkStore
                     {
                         XLLinkItem objparam = new XLLinkItem();
                         FillLinkItem(objparam, item);
-                        LinkServer.qqh(UFT_Convertor.ProtoSerialize(objparam));
+                        LinkServer.WriteAsync(UFT_Convertor.ProtoSerialize(objparam));
                     }
                 }
             }

@@ -1,6 +1,7 @@
 using System.Diagnostics;
 using System.Windows.Media;
 using SyreVex;
+using SyvaDex.UFT_Windows;
 
 namespace SyvaDex
 {
@@ -15,6 +16,13 @@ namespace SyvaDex
         public static IReqApi RequestApi => reqBroker;
 
         public static ExchMsgViewModel exchMsgViewModel;
+
+        /// <summary>
+        /// The ids assigned to the logged-in user as the API notifier receives them.
+        /// </summary>
+        public static AssignedStore AssignedStore = new AssignedStore();
+
+        public static NotificationPopup NotificationPopup = new NotificationPopup();
 
         /// <summary>
         /// The rows last copied from a book or watch (a list of MarketWatchItem, HoldingsItem or

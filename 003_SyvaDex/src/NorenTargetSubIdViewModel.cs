@@ -153,7 +153,7 @@ namespace SyvaDex
                     MilaBex.NorenConstants.IconType.Warning);
                     return;
             }
-            if (!NOETargetSubIdUC._noeSelectAccCtrl.ValidateNOESelection(NOETargetSubIdUC))
+            if (!NOETargetSubIdUC.cucSBGlobatClientSearchBox.ValidateSelection(NOETargetSubIdUC))
             {
                 // Invalid user selection
                UFT_Helper.ShowMessageBox(NOETargetSubIdUC,
@@ -162,7 +162,7 @@ namespace SyvaDex
                     MilaBex.NorenConstants.IconType.Warning);
                 return;
             }
-            AccountId = NOETargetSubIdUC._noeSelectAccCtrl.GetSelAccId();
+            AccountId = NOETargetSubIdUC.cucSBGlobatClientSearchBox.__getSelectedViewId();
 
             string newTargetSubId = NOETargetSubIdUC._targetSubId.Text;
 

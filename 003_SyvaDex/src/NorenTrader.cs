@@ -474,7 +474,7 @@ namespace SyvaDex
         /// This is read from the store when the control is constructed, so a later change to
         /// NorenStores.TradeWindow is not seen.
         /// </summary>
-        public OrderEntryWindow OrderWindow = NorenStores.TradeWindow.OrderEntry;
+        public OrderEntryWindow OrderWindow = NorenStores.NorenWindows.orderEntryWindow;
 
         public BlockOrderEntry(NorenConstants.TransType transType)
         {
@@ -503,7 +503,7 @@ namespace SyvaDex
         /// </summary>
         public BlockOrderEntryViewModel GetViewModel()
         {
-            return NorenStores.BlockOrderEntryModel;
+            return NorenStores.blockOrderEntryViewModel;
         }
 
         //when price type is changed

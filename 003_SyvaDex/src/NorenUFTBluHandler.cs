@@ -46,20 +46,20 @@ namespace SyvaDex
                     string payload = Encoding.ASCII.GetString(arrPayload);
                     string[] parts = null;
                     string basketOrderId = basketAck.BasketOrderId.ToString();
-                    // When the payload holds no '|', parts stays null, so only aixg runs for the
-                    // basket and aiws is skipped.
+                    // When the payload holds no '|', parts stays null, so only UpdateFillCells runs for the
+                    // basket and StoreCreatedBluSublineForModify is skipped.
                     if (payload.Contains("|"))
                     {
                         parts = payload.Split('|');
                     }
                     if (payload.Contains(n.cor(-184411966)))
                     {
-                        NorenStores.bluStore.aixg(basketOrderId);
+                        NorenStores.bluStore.UpdateFillCells(basketOrderId);
                         if (parts != null)
                         {
-                            // The second pipe-separated field goes to aiws with the basket id; for
+                            // The second pipe-separated field goes to StoreCreatedBluSublineForModify with the basket id; for
                             // a payload "x|y" that is "y".
-                            NorenStores.bluStore.aiws(parts[1], basketOrderId);
+                            NorenStores.bluStore.StoreCreatedBluSublineForModify(parts[1], basketOrderId);
                         }
                     }
                 }
@@ -133,7 +133,7 @@ namespace SyvaDex
         /// Status broadcast for a whole basket. Logging may be suppressed, but the builder and the
         /// views are updated for every non-null broadcast.
         /// </summary>
-        public void FHandle_Blu_Basket_Status_Broadcast(IExtensible ieBroker, byte[] arr, object data)
+        public void OnAssignBasketRequest(IExtensible ieBroker, byte[] arr, object data)
         {
             var basketParams = ieBroker as OmsProtos.BasketOrderParams;
             bool showLog = true;
@@ -149,7 +149,7 @@ namespace SyvaDex
                 }
 
                 // A cancelled quantity, or a BasketStatus of 54 or 52, only logs. Only the other
-                // path hands the basket to qxc.acws, with true for a basket.
+                // path hands the basket to bluAlertStore.SendBlualertMkt, with true for a basket.
                 if (basketParams.CancelledQty > 0 || basketParams.BasketStatus == 54 || basketParams.BasketStatus == 52)
                 {
                     if (showLog) UFT_Helper.acmb(basketParams, n.cor(-184358783));
@@ -157,36 +157,36 @@ namespace SyvaDex
                 else
                 {
                     if (showLog) UFT_Helper.acmb(basketParams, n.cor(-184440117));
-                    NorenStores.bluAlertStore.acws(basketParams, true);
+                    NorenStores.bluAlertStore.SendBlualertMkt(basketParams, true);
                 }
 
                 // Both views are optional; the null-conditional calls skip whichever one is not
                 // set.
-                NorenStores.acceptRejectViewModel?.czk(basketParams, OrderInfo.Blu);
+                NorenStores.acceptRejectViewModel?.RemoveBasketOrder(basketParams, OrderInfo.Blu);
                 NorenStores.modifyAcceptRejectViewModel?.qfu(basketParams);
 
-                // For baskets owned by someone else, adhj always runs for admins and super-admins,
+                // For baskets owned by someone else, RemoveBlUFromTable always runs for admins and super-admins,
                 // or when ahgq lacks the entry. For everyone else it runs only on a grabbed
                 // basket.
                 if (basketParams.BasketOwnerUserId != NorenStores.userData.LoggedInUser)
                 {
                     if (!NorenStores.userData.EnabledSegSet.Contains(n.cor(-184406356)) || NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.Admin || NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.SuperAdmin)
                     {
-                        NorenStores.bluStore.adhj(basketParams.BasketOrderId);
+                        NorenStores.bluStore.RemoveBlUFromTable(basketParams.BasketOrderId);
                         return;
                     }
                     if (basketParams.GrabInd)
                     {
-                        NorenStores.bluStore.adhj(basketParams.BasketOrderId);
+                        NorenStores.bluStore.RemoveBlUFromTable(basketParams.BasketOrderId);
                     }
                 }
             });
         }
         /// <summary>
         /// Same flow as the basket broadcast, without the ownership and log-suppression checks.
-        /// Here acws gets false and the builder gets OrderInfo.Line.
+        /// Here SendBlualertMkt gets false and the builder gets OrderInfo.Line.
         /// </summary>
-        public void FHandle_Blu_Line_Status_Broadcast(IExtensible ieBroker, byte[] arr, object data)
+        public void OnAssignBasketLineRequest(IExtensible ieBroker, byte[] arr, object data)
         {
             var lineParams = ieBroker as OmsProtos.BasketOrderParams;
             Application.Current.Dispatcher.Invoke(() =>
@@ -200,16 +200,16 @@ namespace SyvaDex
                 else
                 {
                     UFT_Helper.acmb(lineParams, n.cor(-184440117));
-                    NorenStores.bluAlertStore.acws(lineParams, false);
+                    NorenStores.bluAlertStore.SendBlualertMkt(lineParams, false);
                 }
-                NorenStores.acceptRejectViewModel?.czk(lineParams, OrderInfo.Line);
+                NorenStores.acceptRejectViewModel?.RemoveBasketOrder(lineParams, OrderInfo.Line);
             });
         }
         /// <summary>
         /// Sub-line variant: the cancelled and active paths log through two different helpers, acmd
         /// and acmc.
         /// </summary>
-        public void FHandle_Blu_SubLine_Status_Broadcast(IExtensible ieBroker, byte[] arr, object data)
+        public void OnAssignBasketSubLineRequest(IExtensible ieBroker, byte[] arr, object data)
         {
             var subLineParams = ieBroker as OmsProtos.BasketOrderParams;
             Application.Current.Dispatcher.Invoke(() =>
@@ -223,9 +223,9 @@ namespace SyvaDex
                 else
                 {
                     UFT_Helper.acmb(subLineParams, n.cor(-184440117));
-                    NorenStores.bluAlertStore.acws(subLineParams, false);
+                    NorenStores.bluAlertStore.SendBlualertMkt(subLineParams, false);
                 }
-                NorenStores.acceptRejectViewModel?.czk(subLineParams, OrderInfo.SubLine);
+                NorenStores.acceptRejectViewModel?.RemoveBasketOrder(subLineParams, OrderInfo.SubLine);
             });
         }
         /// <summary>
@@ -298,8 +298,8 @@ namespace SyvaDex
                 if (NorenStores.lineBookViewModel == null) NorenStores.lineBookViewModel = new LineBookViewModel();
                 if (isError) return;
 
-                NorenStores.bluStore.adhj(broadcastParams, true);
-                NorenStores.bluStore.adhj(broadcastParams, string.Empty, true);
+                NorenStores.bluStore.Add_LineToTable(broadcastParams, true);
+                NorenStores.bluStore.Add_RootTradeToTable(broadcastParams, string.Empty, true);
             });
         }
         /// <summary>
@@ -416,7 +416,7 @@ namespace SyvaDex
                     else if (payload.Contains(n.cor(-184441286)))
                     {
                         string[] parts = payload.Split('|');
-                        NorenStores.bluStore.aiwm(parts[0], parts[2]);
+                        NorenStores.bluStore.AddOrderToLineMap(parts[0], parts[2]);
                     }
                     else if (payload.Contains(n.cor(-184440881)))
                     {
@@ -429,7 +429,7 @@ namespace SyvaDex
                         string[] parts = payload.Split('|');
                         UFT_Stores.BluBookItem basketItem = NorenStores.bluStore.GetBluBkLines(parts[0]);
                         UFT_Stores.LineBookItem lineItem = NorenStores.bluStore.GetBluBkLine(parts[0], parts[1]);
-                        // When aiwr finds no line item, the item returned by adhj with a null
+                        // When GetBluBkLine finds no line item, the item returned by GetBluBkLine with a null
                         // third argument is used instead.
                         if (lineItem == null)
                         {
@@ -454,7 +454,7 @@ namespace SyvaDex
 
                 // A non-error reply passes the decoded payload to the book; the payload is empty
                 // when none was sent.
-                NorenStores.bluStore.adhj(broadcastParams, payload, true);
+                NorenStores.bluStore.Add_RootTradeToTable(broadcastParams, payload, true);
             });
         }
         /// <summary>
@@ -491,10 +491,10 @@ namespace SyvaDex
                 if (UFT_Exit.closing) return;
                 if (isError) return;
 
-                NorenStores.bluStore.adhj(broadcastParams, true);
+                NorenStores.bluStore.Add_LineToTable(broadcastParams, true);
             });
         }
-        public void FHandle_Blu_ModifiedLog_Broadcast(IExtensible ieBroker, byte[] arr, object data)
+        public void OnApproveModifyBasketRequest(IExtensible ieBroker, byte[] arr, object data)
         {
             var broadcastInfo = ieBroker as OmsProtos.BluBroadcastInfo;
             // data must be a non-null List<Msg>, or the cast or the copy throws. The copy is taken
@@ -523,32 +523,32 @@ namespace SyvaDex
                 }
             });
         }
-        public void FHandle_Blu_CancelledBasket_Status_Broadcast(IExtensible ieBroker, byte[] arr, object data)
+        public void OnApproveCancelRequest(IExtensible ieBroker, byte[] arr, object data)
         {
             var basketParams = ieBroker as OmsProtos.BasketOrderParams;
 
             var messages = new List<Msg>((List<Msg>)data);
-            // No dispatcher step here. The basket and a copy of the messages go onto quh tagged
-            // CancelBlu, and qxp.gzo is called on the caller thread. The two handlers below do the
+            // No dispatcher step here. The basket and a copy of the messages go onto BasketOrders tagged
+            // CancelBlu, and bluBatchStore.StartProcessBasket is called on the caller thread. The two handlers below do the
             // same with OrderInfo.Blu and OrderInfo.Line.
-            NorenHandlerData.quh.Enqueue(new Tuple<BasketOrderParams, object, OrderInfo>(basketParams, messages, OrderInfo.CancelBlu));
-            NorenStores.bluBatchStore.gzo();
+            NorenHandlerData.BasketOrders.Enqueue(new Tuple<BasketOrderParams, object, OrderInfo>(basketParams, messages, OrderInfo.CancelBlu));
+            NorenStores.bluBatchStore.StartProcessBasket();
 
         }
-        public void FHandle_Blu_AcceptedBasket_Status_Broadcast(IExtensible ieBroker, byte[] arr, object data)
+        public void OnNotifyAssignBasketReq(IExtensible ieBroker, byte[] arr, object data)
         {
             var basketParams = ieBroker as OmsProtos.BasketOrderParams;
 
             var messages = new List<Msg>((List<Msg>)data);
-            NorenHandlerData.quh.Enqueue(new Tuple<BasketOrderParams, object, OrderInfo>(basketParams, messages, OrderInfo.Blu));
-            NorenStores.bluBatchStore.gzo();
+            NorenHandlerData.BasketOrders.Enqueue(new Tuple<BasketOrderParams, object, OrderInfo>(basketParams, messages, OrderInfo.Blu));
+            NorenStores.bluBatchStore.StartProcessBasket();
         }
-        public void FHandle_Blu_ModifiedLine_Broadcast(IExtensible ieBroker, byte[] arr, object data)
+        public void OnNotifyAssignBasketLineReq(IExtensible ieBroker, byte[] arr, object data)
         {
             var basketParams = ieBroker as OmsProtos.BasketOrderParams;
             var messages = new List<Msg>((List<Msg>)data);
-            NorenHandlerData.quh.Enqueue(new Tuple<BasketOrderParams, object, OrderInfo>(basketParams, messages, OrderInfo.Line));
-            NorenStores.bluBatchStore.gzo();
+            NorenHandlerData.BasketOrders.Enqueue(new Tuple<BasketOrderParams, object, OrderInfo>(basketParams, messages, OrderInfo.Line));
+            NorenStores.bluBatchStore.StartProcessBasket();
         }
         /// <summary>
         /// Grabbed basket broadcast, handled as a sub-line. In P2_UFT_PROD, a line owner equal to
@@ -556,7 +556,7 @@ namespace SyvaDex
         /// UFT_Invoker.acod first and then the common path. Any other status uses the common path
         /// directly.
         /// </summary>
-        public void FHandle_Blu_GrabbledBasket_Status_Broadcast(IExtensible ieBroker, byte[] arr, object data)
+        public void OnNotifyAssignBasketSubLineReq(IExtensible ieBroker, byte[] arr, object data)
         {
             var basketParams = ieBroker as OmsProtos.BasketOrderParams;
 
@@ -571,28 +571,28 @@ namespace SyvaDex
                 {
                     if (basketParams.LineOwnerUserId == basketParams.SubLineOwnerUserId)
                     {
-                        NorenStores.acceptRejectViewModel.czm(basketParams, messages);
+                        NorenStores.acceptRejectViewModel.SendAlertResponseForSubLineOrder(basketParams, messages);
                         UFT_Helper.acmb(basketParams);
                         return;
                     }
                     UFT_Invoker.acod(OrderInfo.SubLine, basketParams);
                 }
-                NorenStores.acceptRejectViewModel.czk(basketParams, messages, OrderInfo.SubLine);
+                NorenStores.acceptRejectViewModel.BasketAcceptItemDataUpdate(basketParams, messages, OrderInfo.SubLine);
                 UFT_Helper.acmb(basketParams);
             });
         }
-        public void FHandle_Blu_ModifiedBasket_Broadcast_Primary(IExtensible ieBroker, string[] arr)
+        public void OnBluUpdates(IExtensible ieBroker, string[] arr)
         {
             var broadcastParams = ieBroker as OmsProtos.BluBroadcastParams;
-            // Enqueue first, then schedule. Interlocked.Exchange turns qud from 0 to 1 for exactly
+            // Enqueue first, then schedule. Interlocked.Exchange turns BroadcastOrdersRunning from 0 to 1 for exactly
             // one caller, so at most one worker is scheduled at a time; later broadcasts only add
-            // to quf. Background priority lets input and rendering run before the drain.
-            NorenHandlerData.quf.Enqueue(broadcastParams);
+            // to BCastOrders. Background priority lets input and rendering run before the drain.
+            NorenHandlerData.BCastOrders.Enqueue(broadcastParams);
 
-            if (Interlocked.Exchange(ref NorenHandlerData.qud, 1) == 0)
+            if (Interlocked.Exchange(ref NorenHandlerData.BroadcastOrdersRunning, 1) == 0)
                 Application.Current.Dispatcher.BeginInvoke(new Func<Task>(BluBroadcastPriWorker_NorenApi1), DispatcherPriority.Background);
         }
-        public void FHandle_Blu_AlertBrodcast_Primary(IExtensible ieBroker, string[] arr)
+        public void OnAlertUpdates(IExtensible ieBroker, string[] arr)
         {
             var alert = ieBroker as OmsProtos.BluAlert;
 
@@ -603,9 +603,9 @@ namespace SyvaDex
                 // Nothing happens unless the notification settings hold this entry. Sound, toast
                 // and popup each follow their own flag; the log, store and rcl refresh run
                 // whenever the entry exists.
-                if (alert is not null && UFT_SettingStore.actr.ContainsKey(n.cor(-184452946)))
+                if (alert is not null && UFT_SettingStore.Notifications.ContainsKey(n.cor(-184452946)))
                 {
-                    NotifyTabClass notifySettings = UFT_SettingStore.actr[n.cor(-184452946)];
+                    NotifyTabClass notifySettings = UFT_SettingStore.Notifications[n.cor(-184452946)];
                     if (notifySettings.Sound)
                     {
                         UFT_Helper.PlaySound();
@@ -619,29 +619,29 @@ namespace SyvaDex
                         UFT_Helper.ShowPopUpMessage((Window)null, NorenConstants.MultiPopUpCategory.BluAlert, alert.AlertText, NorenConstants.IconType.Information);
                     }
                     UFT_Helper.ShowLogMessage(alert.AlertText, n.cor(-184318622), NorenConstants.LogMsgType.Alert);
-                    NorenStores.bluStore.adhj(alert);
-                    NorenStores.bluAlertReportVM?.gth();
+                    NorenStores.bluStore.RaiseBluAlert(alert);
+                    NorenStores.bluAlertReportVM?.RefreshAllAlert();
                 }
             }));
         }
-        public void FHandle_Blu_ModifiedLine_Broadcast_Primary(IExtensible ieBroker, string[] arr)
+        public void OnBluLineUpdates(IExtensible ieBroker, string[] arr)
         {
             var broadcastParams = ieBroker as OmsProtos.BluBroadcastParams;
-            // Same single-worker scheme as FHandle_Blu_ModifiedBasket_Broadcast_Primary, using qug
-            // and que.
-            NorenHandlerData.qug.Enqueue(broadcastParams);
+            // Same single-worker scheme as OnBluUpdates, using Orders
+            // and OrdersRunning.
+            NorenHandlerData.Orders.Enqueue(broadcastParams);
 
-            if (Interlocked.Exchange(ref NorenHandlerData.que, 1) == 0)
+            if (Interlocked.Exchange(ref NorenHandlerData.OrdersRunning, 1) == 0)
                 Application.Current.Dispatcher.BeginInvoke(new Func<Task>(PrimaryBluOpenWorker_NorenApi1), DispatcherPriority.Background);
         }
-        public void FHandle_Blu_RejectionLog_Broadcast(IExtensible ieBroker, string[] arr)
+        public void OnBluFixRejUpdate(IExtensible ieBroker, string[] arr)
         {
             var rejectionParams = ieBroker as FixRejectionParams;
             Application.Current.Dispatcher.Invoke(() =>
             {
                 if (rejectionParams != null)
                 {
-                    NorenStores.bluStore.adhj(rejectionParams, false);
+                    NorenStores.bluStore.OnBluFix(rejectionParams, false);
                 }
             });
         }
@@ -649,7 +649,7 @@ namespace SyvaDex
         /// Same flag mapping as FHandle_Blu_AlgoStatus_Broadcast, but without the exit and error
         /// checks and without creating NorenStores.lineBookViewModel.
         /// </summary>
-        public void FHandle_Blu_TriggerFx_Broadcast(IExtensible ieBroker, string[] arr)
+        public void OnBluGlobalPause(IExtensible ieBroker, string[] arr)
         {
             var algoStatus = ieBroker as AlgoExecutorStatus;
             Application.Current.Dispatcher.Invoke(() =>
@@ -694,9 +694,9 @@ namespace SyvaDex
                 {
                     if (payload == n.cor(-184441087))
                     {
-                        NorenStores.openLineBookViewModel?.tkz(broadcastParams);
+                        NorenStores.openLineBookViewModel?.ForceBluHoldUnhold(broadcastParams);
                     }
-                    else NorenStores.bluStore.adhj(broadcastParams, n.cor(-184315367));
+                    else NorenStores.bluStore.Add_TradeToTable(broadcastParams, n.cor(-184315367));
                 }
             });
         }
@@ -710,7 +710,7 @@ namespace SyvaDex
 
                 if (!isError)
                 {
-                    NorenStores.bluStore.adhj(broadcastParams, n.cor(-184315367));
+                    NorenStores.bluStore.Add_TradeToTable(broadcastParams, n.cor(-184315367));
                 }
             });
         }
@@ -823,7 +823,7 @@ namespace SyvaDex
             {
                 if (isError) return;
 
-                NorenStores.bluIOIStore.adfu(broadcastParams, n.cor(-184315813));
+                NorenStores.bluIOIStore.BluBookItemUpdate(broadcastParams, n.cor(-184315813));
             });
         }
         public void FHandle_Blu_ConfigData_Request(IExtensible ieBroker, bool isError, byte[] arrPayload, byte[] arr)
@@ -975,31 +975,31 @@ namespace SyvaDex
                 var fillsInfo = ieBroker as OmsProtos.BluAggrFillsInfo;
                 if (fillsInfo is not null)
                 {
-                    NorenStores.bluStore.adhj(fillsInfo);
+                    NorenStores.bluStore.UpdateAggrFills(fillsInfo);
                 }
             });
         }
-        public void FHandle_Blu_LinkOrdnum_Broadcast_Primary(IExtensible ieBroker, string[] arr)
+        public void OnBluLinkUpdate(IExtensible ieBroker, string[] arr)
         {
             var linkOrdnum = ieBroker as OmsProtos.BluLinkOrdnum;
             Application.Current.Dispatcher.Invoke(() =>
             {
                 if (linkOrdnum is not null)
                 {
-                    NorenStores.orderStore.aftn(linkOrdnum, false);
-                    NorenStores.tradeStore.agks(linkOrdnum, false);
+                    NorenStores.orderStore.Updatebookitem(linkOrdnum, false);
+                    NorenStores.tradeStore.UpdateBasketLink(linkOrdnum, false);
                 }
             });
         }
-        public void FHandle_Blu_LinkOrdnumRevert_Broadcast_Primary(IExtensible ieBroker, string[] arr)
+        public void OnBluUnlinkUpdate(IExtensible ieBroker, string[] arr)
         {
             var linkOrdnum = ieBroker as OmsProtos.BluLinkOrdnum;
             Application.Current.Dispatcher.Invoke(() =>
             {
                 if (linkOrdnum is not null)
                 {
-                    NorenStores.orderStore.aftn(linkOrdnum, true);
-                    NorenStores.tradeStore.agks(linkOrdnum, true);
+                    NorenStores.orderStore.Updatebookitem(linkOrdnum, true);
+                    NorenStores.tradeStore.UpdateBasketLink(linkOrdnum, true);
                 }
             });
         }
@@ -1059,7 +1059,7 @@ namespace SyvaDex
                     // These two status texts are passed on as empty.
                     if (statusText == n.cor(-184358700) || statusText == n.cor(-184441600)) statusText = string.Empty;
 
-                    NorenStores.bluStore.adhj(orderKey, statusText, msgFlag, algoStatus, subLineOrderId);
+                    NorenStores.bluStore.UpdatePendingBktParentAlgoDetails(orderKey, statusText, msgFlag, algoStatus, subLineOrderId);
 
                     // Invoked once per entry, so a message with three basket ids calls aatl three
                     // times with the same message.
@@ -1095,7 +1095,7 @@ namespace SyvaDex
                     if (algoExecutor.ShouldSerializeMsgFlag()) msgFlag = algoExecutor.MsgFlag;
                     if (algoExecutor.ShouldSerializeAlgoStatus()) statusText = algoExecutor.AlgoStatus;
 
-                    NorenStores.bluStore.adhj(orderKey, statusText, msgFlag, (AlgoExecutorStatus)null, string.Empty);
+                    NorenStores.bluStore.UpdatePendingBktParentAlgoDetails(orderKey, statusText, msgFlag, (AlgoExecutorStatus)null, string.Empty);
                 }
             });
         }
@@ -1147,14 +1147,14 @@ namespace SyvaDex
             });
         }
         /// <summary>
-        /// Called at the start of each worker; it sets qub back to 0.
+        /// Called at the start of each worker; it sets BroadcastOrdersFinished back to 0.
         /// </summary>
         public static void aine()
         {
-            NorenHandlerData.qub = 0;
+            NorenHandlerData.BroadcastOrdersFinished = 0;
         }
         /// <summary>
-        /// Drains quf on the UI thread. Items with IoiInd go to qxd and the rest to qxa. After
+        /// Drains BCastOrders on the UI thread. Items with IoiInd go to qxd and the rest to qxa. After
         /// every 100 items it awaits Task.Delay(1), so the dispatcher can handle other work between
         /// batches. The continuation resumes on the UI thread because the dispatcher's context is
         /// captured.
@@ -1165,14 +1165,14 @@ namespace SyvaDex
             {
                 aine();
                 int i = 0;
-                while (NorenHandlerData.quf.TryDequeue(out var data))
+                while (NorenHandlerData.BCastOrders.TryDequeue(out var data))
                 {
                     if (data.IoiInd)
                     {
-                        NorenStores.bluIOIStore.adfu(data, n.cor(-184315813));
+                        NorenStores.bluIOIStore.BluBookItemUpdate(data, n.cor(-184315813));
                     }
                     else
-                        NorenStores.bluStore.adhj(data, n.cor(-184315813));
+                        NorenStores.bluStore.Add_TradeToTable(data, n.cor(-184315813));
 
                     if (++i == 100)
                     {
@@ -1183,13 +1183,13 @@ namespace SyvaDex
             }
             finally
             {
-                // Clearing qud in finally lets the next enqueue schedule a new worker, even when a
+                // Clearing BroadcastOrdersRunning in finally lets the next enqueue schedule a new worker, even when a
                 // handler threw.
-                Interlocked.Exchange(ref NorenHandlerData.qud, 0);
+                Interlocked.Exchange(ref NorenHandlerData.BroadcastOrdersRunning, 0);
             }
         }
         /// <summary>
-        /// Drains qug the same way. For each item, adhj(data, false) runs only for lines owned by
+        /// Drains Orders the same way. For each item, Add_LineToTable(data, false) runs only for lines owned by
         /// the logged-in user, the book update always runs, and the view refresh is handed to aclv
         /// with 150.
         /// </summary>
@@ -1199,13 +1199,13 @@ namespace SyvaDex
             {
                 aine();
                 int i = 0;
-                while (NorenHandlerData.qug.TryDequeue(out var data))
+                while (NorenHandlerData.Orders.TryDequeue(out var data))
                 {
                     if (data.LineOwnerUserId == NorenStores.userData.LoggedInUser)
                     {
-                        NorenStores.bluStore.adhj(data, false);
+                        NorenStores.bluStore.Add_LineToTable(data, false);
                     }
-                    NorenStores.bluStore.adhj(data, string.Empty, false);
+                    NorenStores.bluStore.Add_RootTradeToTable(data, string.Empty, false);
                     UFT_Helper.RunOnStaThreadWhenReady(150, () =>
                     {
                         NorenStores.bluLineUnderlineViewModel?.ice();
@@ -1221,9 +1221,9 @@ namespace SyvaDex
             }
             finally
             {
-                // Clearing que in finally lets the next enqueue schedule a new worker, even when a
+                // Clearing OrdersRunning in finally lets the next enqueue schedule a new worker, even when a
                 // handler threw.
-                Interlocked.Exchange(ref NorenHandlerData.que, 0);
+                Interlocked.Exchange(ref NorenHandlerData.OrdersRunning, 0);
             }
         }
     }

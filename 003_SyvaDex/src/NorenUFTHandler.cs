@@ -22,7 +22,7 @@ namespace SyvaDex
     /// marker for a multi-part reply, so counting, step completion and refresh work happen in that
     /// branch. Each data packet arrives with isResFailed set to false.
     /// </summary>
-    public sealed class NorenUFTHandler : NorenApiNotify
+    public sealed partial class NorenUFTHandler : NorenApiNotify
     {
         /// <summary>
         /// Takes the initial order book, which arrives as a paged reply. It is public so that
@@ -57,16 +57,16 @@ namespace SyvaDex
         /// </summary>
         public void InitProBatch()
         {
-            safOrdBatchProcessor = new BatchProcessor<SafBroadcastParams>(NorenStores.orderStore.UpdateAnOrderList, NorenStores.orderStore.Updateorderresponse, FlushMode.Batch, FlushSize.Normal);
+            safOrdBatchProcessor = new BatchProcessor<SafBroadcastParams>(NorenStores.orderStore.UpdateAnOrderList, OnOrderRecoveryLoaded, FlushMode.Batch, FlushSize.Normal);
             safOrdBatchProcessorElse = new BatchProcessor<SafBroadcastParams>(NorenStores.orderStore.UpdateAnOrderList_RecentOrders, null, FlushMode.Batch, FlushSize.Normal);
-            safTrdBatchProcessor = new BatchProcessor<SafBroadcastParams>(NorenStores.tradeStore.LoadTrades, NorenStores.tradeStore.OnTradesLoaded, FlushMode.Batch, FlushSize.Normal);
+            safTrdBatchProcessor = new BatchProcessor<SafBroadcastParams>(NorenStores.tradeStore.LoadTrades, OnTradeRecoveryLoaded, FlushMode.Batch, FlushSize.Normal);
             safTrdBatchProcessorElse = new BatchProcessor<SafBroadcastParams>(NorenStores.tradeStore.OnTradeUpdates, null, FlushMode.Batch, FlushSize.Normal);
             safFillBatchProcessorElse = new BatchProcessor<FillBroadcastParams>(NorenStores.tradeStore.OnFillUpdates, null, FlushMode.Batch, FlushSize.Normal);
             // Each pair matches a grid-init or update delegate with an optional end-of-response
             // delegate. The end delegate is null for broadcast streams, which have no terminating
             // packet.
             tlFeedBatchProcessorElse = new BatchProcessor<Scripdetails>(ScripsStore.UpdateFeeds, null, FlushMode.OnTimer, FlushSize.Normal);
-            tlDepthBatchProcessorElse = new BatchProcessor<Scripdetails>(FeedScripWatcher.UpdateDepthBatchData, null, FlushMode.OnTimer, FlushSize.Normal);
+            tlDepthBatchProcessorElse = new BatchProcessor<Scripdetails>(FeedScripWatcher.UpdateFeedScrips, null, FlushMode.OnTimer, FlushSize.Normal);
         }
 
         /// <summary>
@@ -252,9 +252,9 @@ namespace SyvaDex
             {
                 if (isResFailed)
                 {
-                    if (NorenStores.RedProfileStore.GetProfiles() != null)
+                    if (NorenStores.redProfilesStore.Profiles() != null)
                     {
-                        UFT_Helper.ShowLogMessage("Limit Profile Received - " + NorenStores.RedProfileStore.GetProfiles().Count.ToString(), string.Empty, LogMsgType.FAST_LOG);
+                        UFT_Helper.ShowLogMessage("Limit Profile Received - " + NorenStores.redProfilesStore.Profiles().Count.ToString(), string.Empty, LogMsgType.FAST_LOG);
                     }
                     if (NorenStores.AppStatus == AppStatus.RECONNECTION_SUCCESS_INIT)
                     {
@@ -263,7 +263,7 @@ namespace SyvaDex
                     MilaBex.NorenUtils.CheckForErrCode(subRespon, "");
                     return;
                 }
-                NorenStores.RedProfileStore.SetProfiles(proto as RedProfileList);
+                NorenStores.redProfilesStore.SetProfiles(proto as RedProfileList);
             });
         }
 
@@ -296,7 +296,7 @@ namespace SyvaDex
             {
                 if (isResFailed)
                 {
-                    if (NorenStores.ClientList.HoldingsList != null)
+                    if (NorenStores.redHoldingsViewModel?.HoldingsList != null)
                     {
                         string ExchName = string.Empty;
                         if (reqID != null)
@@ -305,7 +305,7 @@ namespace SyvaDex
                         }
                         if (!string.IsNullOrEmpty(ExchName))
                         {
-                            UFT_Helper.ShowLogMessage("User id " + ExchName + " is " + NorenStores.ClientList.HoldingsList.Count.ToString(), string.Empty, LogMsgType.FAST_LOG);
+                            UFT_Helper.ShowLogMessage("User id " + ExchName + " is " + NorenStores.redHoldingsViewModel.HoldingsList.Count.ToString(), string.Empty, LogMsgType.FAST_LOG);
                         }
 
                         if (NorenStores.MarketWatchPage != null && NorenStores.MarketWatchPage.mktWatchPopUp != null)
@@ -324,7 +324,7 @@ namespace SyvaDex
                 }
                 else
                 {
-                    NorenStores.ClientList.HoldingsListResponse(holdingInfoParam);
+                    NorenStores.redHoldingsViewModel?.AddHolding(holdingInfoParam);
                 }
             });
         }
@@ -379,12 +379,12 @@ namespace SyvaDex
                     }
                     else if (NorenStores.AppStatus == AppStatus.RECONNECTION_SUCCESS_UPDATE)
                     {
-                        NorenStores.ReconnectHandler.CompleteStep("OFS Orders");
+                        NorenStores.reconHelper.RemoveSubStatus(n.cor(-184455517));
                     }
                     OFSOrdersStore.RefreshOfsOrders();
                     return;
                 }
-                NorenStores.ReconnectHandler.ResponseCount++;
+                NorenStores.reconHelper.ResponseCount++;
                 NorenStores.OFSOrderStore.UpdateBracketGridSrc(orderBroadcastData, false);
             });
         }
@@ -477,9 +477,9 @@ namespace SyvaDex
             {
                 if (isResFailed)
                 {
-                    if (NorenStores.userData.GetAssignedEntities() != null)
+                    if (NorenStores.userData.get_UserList() != null)
                     {
-                        UFT_Helper.ShowLogMessage("Assigned entities received - " + NorenStores.userData.GetAssignedEntities().Count.ToString(), string.Empty, LogMsgType.FAST_LOG);
+                        UFT_Helper.ShowLogMessage("Assigned entities received - " + NorenStores.userData.get_UserList().Count.ToString(), string.Empty, LogMsgType.FAST_LOG);
                     }
                     if (NorenStores.AppStatus == AppStatus.RECONNECTION_SUCCESS_INIT)
                     {
@@ -489,7 +489,7 @@ namespace SyvaDex
                 }
                 else
                 {
-                    NorenStores.userData.SetAssignedEntities(entityList);
+                    NorenStores.userData.ReadUserList(entityList);
                 }
             });
         }
@@ -552,7 +552,7 @@ namespace SyvaDex
 
                 ScripsStore.UpdateScrip(scripDetails);
 
-                NorenStores.ScripWatcher.AddOrUpdateScrip(scripDetails);
+                FeedScripWatcher.UpdateScrips(scripDetails);
             });
         }
 
@@ -575,7 +575,7 @@ namespace SyvaDex
                     return;
                 }
 
-                DepthScripWatcher.UpdateDepthScrips(scripDetails);
+                DepthScripWatcher.ProcessDepth(scripDetails);
             });
         }
 
@@ -621,8 +621,10 @@ namespace SyvaDex
                             ScripsStore.SetExchDwnldInfo(LoginWindowViewModel.DownloadingExchange.ExchName, LoginPrefPage.DownloadCount, true);
                         }
                     }
-                    NorenStores.AppInitializer.SaveSecFile();
+                    ScripsStore.SaveScripCache();
                     MilaBex.NorenUtils.CheckForErrCode(subRespon, "");
+                    // The next exchange's download starts only now, so the downloads run one after another.
+                    NorenStores.loginHelper.LoadNextExchangeScrips();
                     return;
                 }
                 ScripsStore.UpdateScrip(proto as Scripdetails);
@@ -693,7 +695,7 @@ namespace SyvaDex
                         {
                             UFT_Helper.ShowMessageBox(null, ResourceConstants.Alert, "Password reset successfully. Please login with the new password", IconType.INFORMATION);
                         });
-                        NorenStores.NorenWindows.ResetPwdVM.ClearSecurityQues();
+                        NorenStores.NorenWindows.forgotPasswordPage.ClearInputs();
                         NorenStores.NorenWindows.loginPage.ResetLogin();
                         NorenStores.NorenWindows.loginWindow.frameMain.Navigate(NorenStores.NorenWindows.loginPage);
                         return;
@@ -724,7 +726,7 @@ namespace SyvaDex
                         {
                             UFT_Helper.ShowMessageBox(null, ResourceConstants.Alert, "Password changed successfully. Please login again", IconType.INFORMATION);
                         });
-                        NorenStores.NorenWindows.ResetPwdVM.ClearSecurityQues();
+                        NorenStores.NorenWindows.passWordResetPage.ClearFields();
                         NorenStores.NorenWindows.loginPage.ResetLogin();
                         NorenStores.NorenWindows.loginWindow.frameMain.Navigate(NorenStores.NorenWindows.loginPage);
                         return;
@@ -781,7 +783,7 @@ namespace SyvaDex
                         UFT_Helper.ShowLogMessage("Password changed successfully for " + NorenStores.userData.LoggedInUser, string.Empty, LogMsgType.ENTIRE_MSG);
                         return;
                     }
-                    NorenStores.NorenWindows.changePwdPopup.ClearPasswords();
+                    NorenStores.NorenWindows.changePasswordWin?.ClearCache();
                     UFT_Helper.ShowMessageBox(App.MainWindow, ResourceConstants.Error, rqUserAuthKeyResponse.ReqStatus, IconType.ERROR);
                     return;
                 }
@@ -889,7 +891,7 @@ namespace SyvaDex
                 }
                 if (!isResFailed)
                 {
-                    NorenStores.RolesVM.LoadRoles(keyFields.Keys);
+                    NorenStores.roleManagerViewModel?.LoadRoleView(keyFields.Keys);
                     return;
                 }
                 MilaBex.NorenUtils.CheckForErrCode(subRespon, "");
@@ -918,14 +920,14 @@ namespace SyvaDex
                     {
                         return;
                     }
-                    // "LOGGEDIN_ROLE" is the reserved tag for the current user's own role. Any
-                    // other tag is taken as the name of the role being edited.
-                    if (roleName == "LOGGEDIN_ROLE")
+                    // The role-info tag of LoginHelper.PerformLogin is reserved for the current
+                    // user's own role. Any other tag is taken as the name of the role being edited.
+                    if (roleName == n.cor(-184457122))
                     {
                         NorenStores.userData.GetRolePrev(roleData);
                         return;
                     }
-                    NorenStores.RolesVM.SetRoleData(roleName, roleData);
+                    NorenStores.roleManagerViewModel?.UpdateRoleWindow(roleName, roleData);
                     UFT_Helper.ShowLogMessage("Role data received for " + roleName, string.Empty, LogMsgType.NONE);
                     return;
                 }
@@ -938,7 +940,7 @@ namespace SyvaDex
                 {
                     return;
                 }
-                if (reqString == "LOGGEDIN_ROLE")
+                if (reqString == n.cor(-184457122))
                 {
                     NorenStores.userData.GetRolePrev(roleData);
                 }
@@ -1689,7 +1691,7 @@ namespace SyvaDex
                         {
                             UFT_Helper.ShowMessageBox(null, ResourceConstants.Success, action + " completed successfully", IconType.INFORMATION);
                             UFT_Helper.ShowLogMessage(action + " completed successfully", string.Empty, LogMsgType.NONE);
-                            NorenStores.ClientList.RefreshHoldings();
+                            NorenStores.redHoldingsViewModel?.RequestHoldings(false);
                             return;
                         }
                         UFT_Helper.ShowMessageBox(null, ResourceConstants.Error, action + " failed: " + ackData.RejReason, IconType.ERROR);
@@ -1750,7 +1752,7 @@ namespace SyvaDex
                     {
                         ScripsStore.UpdateImpliedVol(scripDetails);
                     }
-                    NorenStores.ScripWatcher.AddOrUpdateScrip(scripDetails);
+                    FeedScripWatcher.UpdateScrips(scripDetails);
                 }
             }));
         }
@@ -1768,7 +1770,7 @@ namespace SyvaDex
             {
                 if (scripdetails != null)
                 {
-                    DepthScripWatcher.UpdateDepthScrips(scripdetails);
+                    DepthScripWatcher.ProcessDepth(scripdetails);
                 }
             }));
         }
@@ -1784,17 +1786,17 @@ namespace SyvaDex
             {
                 if (NorenStores.userData.LoggedInUser == isLoggedIn.UserId && isLoggedIn.Userdetails != null)
                 {
-                    if (isLoggedIn.AccessType != "WEB-NET" && !NorenStores.userData.AllowedLoginTypes().Contains(isLoggedIn.AccessType))
+                    if (isLoggedIn.AccessType != "WEB-NET" && !NorenStores.userData.AccessTypes.Contains(isLoggedIn.AccessType))
                     {
                         return;
                     }
                     UFT_Helper.ShowLogMessage($"User is {isLoggedIn.UserId} successfully logged in from somewhere else", string.Empty, LogMsgType.IMMEDIATE);
 
-                    if (AppNetWork.GET_MY_IP_ADDRESS() + "*" + Process.GetCurrentProcess().Id.ToString() != isLoggedIn.LoginProcId && NorenStores.userData.SessionId != isLoggedIn.Userdetails.UserSessId)
+                    if (AppNetWork.GET_MY_IP_ADDRESS() + "*" + Process.GetCurrentProcess().Id.ToString() != isLoggedIn.LoginProcId && NorenStores.userData.UserSessionID != isLoggedIn.Userdetails.UserSessId)
                     {
                         string msg = $"User {isLoggedIn.UserId} is logged in somewhere else";
                         // The shell is hidden at once, and exit follows the delayed alert.
-                        NorenStores.NorenWindows.UIShellWindow.Hide();
+                        NorenStores.NorenWindows.mainWindow.Hide();
                         UFT_Helper.RunOnStaThreadWhenReady(500, () =>
                         {
                             UFT_Helper.ShowMessageBox(null, ResourceConstants.Alert, msg, MsgBoxButtons.OK, IconType.WARNING, true, string.Empty);
@@ -1806,7 +1808,7 @@ namespace SyvaDex
                 }
                 else
                 {
-                    NorenStores.userData.SaveAppLoginStatus(isLoggedIn, true);
+                    NorenStores.userData.NewUserLogin(isLoggedIn, true);
                 }
             });
         }
@@ -1817,14 +1819,14 @@ namespace SyvaDex
             {
                 if (NorenStores.userData.LoggedInUser == isLoggedIn.UserId)
                 {
-                    if (isLoggedIn.AccessType != "WEB-NET" && !NorenStores.userData.AllowedLoginTypes().Contains(isLoggedIn.AccessType))
+                    if (isLoggedIn.AccessType != "WEB-NET" && !NorenStores.userData.AccessTypes.Contains(isLoggedIn.AccessType))
                     {
                         return;
                     }
 
                     UFT_Helper.ShowLogMessage($"User is {isLoggedIn.UserId} successfully logged out from somewhere else", string.Empty, LogMsgType.IMMEDIATE);
                     string msg = $"User {isLoggedIn.UserId} is logged out from somewhere else";
-                    NorenStores.NorenWindows.UIShellWindow.Hide();
+                    NorenStores.NorenWindows.mainWindow.Hide();
                     UFT_Helper.RunOnStaThreadWhenReady(500, () =>
                     {
                         UFT_Helper.ShowMessageBox(null, ResourceConstants.Alert, msg, MsgBoxButtons.OK, IconType.WARNING, true, string.Empty);
@@ -1834,7 +1836,7 @@ namespace SyvaDex
                 }
                 // Logout of another user only records that user's status. Logout of the current
                 // user elsewhere closes this client.
-                NorenStores.userData.SaveAppLoginStatus(isLoggedIn, false);
+                NorenStores.userData.NewUserLogin(isLoggedIn, false);
             });
         }
 
@@ -1847,12 +1849,12 @@ namespace SyvaDex
                 // goes only to order management.
                 if (NorenStores.userData.UserRoleName.Contains("DEALER"))
                 {
-                    NorenStores.OrderManagementVM?.BindDataToOrderManagement(positionsItem);
+                    NorenStores.positionAlertsViewModel?.AddPosition(positionsItem);
                     return;
                 }
                 if (NorenStores.userData.UserRoleName.Contains("DL_NET"))
                 {
-                    NorenStores.NetPositionVM?.UpdatePosSingleResponse(positionsItem);
+                    NorenStores.positionAlertsViewModel?.AddPosition(positionsItem);
                 }
             });
         }
@@ -1863,12 +1865,12 @@ namespace SyvaDex
             {
                 if (NorenStores.userData.UserRoleName.Contains("DEALER"))
                 {
-                    NorenStores.OrderManagementVM?.RemoveDataOrderManagement(popKeys.Keys);
+                    NorenStores.positionAlertsViewModel?.RemoveAccountPositions(popKeys.Keys);
                     return;
                 }
                 if (NorenStores.userData.UserRoleName.Contains("DL_NET"))
                 {
-                    NorenStores.NetPositionVM?.UpdateCB_CLosedPositions(popKeys.Keys);
+                    NorenStores.positionAlertsViewModel?.RemoveAccountPositions(popKeys.Keys);
                 }
             });
         }
@@ -1883,7 +1885,7 @@ namespace SyvaDex
                     PositionsItem positionsItem = new PositionsItem(getPositions, false, false, false, false, false);
                     if (NorenStores.userData.UserRoleName.Contains("ALERT"))
                     {
-                        NorenStores.PositionAlertVM?.AddOrUpdatePosition(positionsItem);
+                        NorenStores.positionAlertsViewModel?.AddPosition(positionsItem);
                     }
                 }
             });
@@ -1969,11 +1971,11 @@ namespace SyvaDex
                         UFT_Helper.ShowLogMessage("Net positions received for " + NorenStores.userData.LoggedInUser + " - " + NorenStores.dlrNetPosViewModel.PositionsList?.Count.ToString(), string.Empty, LogMsgType.FAST_LOG);
                         NorenStores.dlrNetPosViewModel.OnPositionsLoaded();
                     }
-                    NorenStores.ReconnectHandler.CompleteStep("Net Positions");
+                    NorenStores.reconHelper.RemoveSubStatus("Net Positions");
                 }
                 if (!isResFailed)
                 {
-                    NorenStores.ReconnectHandler.ResponseCount++;
+                    NorenStores.reconHelper.ResponseCount++;
                     if (reqString == NorenStores.dlrNetPosViewModel?.RequestNumer.ToString() && getPositions != null)
                     {
                         NorenStores.dlrNetPosViewModel.AddPositions(getPositions, false, false);
@@ -1999,11 +2001,11 @@ namespace SyvaDex
                         UFT_Helper.ShowLogMessage("Dealer positions received for " + NorenStores.userData.LoggedInUser + " - " + NorenStores.dlrNetPosViewModel.PositionsList?.Count.ToString(), string.Empty, LogMsgType.FAST_LOG);
                         NorenStores.dlrNetPosViewModel.OnPositionsLoaded();
                     }
-                    NorenStores.ReconnectHandler.CompleteStep("Dealer Positions");
+                    NorenStores.reconHelper.RemoveSubStatus("Dealer Positions");
                 }
                 if (!isResFailed)
                 {
-                    NorenStores.ReconnectHandler.ResponseCount++;
+                    NorenStores.reconHelper.ResponseCount++;
                     if (reqString == NorenStores.dlrNetPosViewModel?.RequestNumer.ToString() && getPositions != null)
                     {
                         NorenStores.dlrNetPosViewModel.AddOrUpdatePosition(getPositions, false, true);
@@ -2058,7 +2060,7 @@ namespace SyvaDex
         {
             Application.Current.Dispatcher.Invoke(() =>
             {
-                if (NorenStores.AccountActivationStore.IsNewActivation(entityItem))
+                if (NorenStores.activateClientViewModel.AddActivatedClients(entityItem))
                 {
                     NorenStores.NotificationPopup.ShowNotification("Account Activated", "Account activated for " + entityItem.Id);
                 }
@@ -2086,7 +2088,7 @@ namespace SyvaDex
             {
                 if (uiMsgData != null)
                 {
-                    string message = NorenStores.UiMsgFormatter.FormatMessage(uiMsgData, false);
+                    string message = NorenStores.messageTypeViewModel.ProcessUIMessageItem(uiMsgData, false);
                     if (uiMsgData.UiMsgType == 4)
                     {
                         NorenStores.NotificationPopup.ShowNotification("Message", message, "MSG_INFO");
@@ -2209,10 +2211,10 @@ namespace SyvaDex
                     // default flag. All others pass false.
                     if (DataValidator.MarketOrdersValidation(orderBroadcastData.PriceType))
                     {
-                        CNTOrdersStore.PopulateCNTOrders(orderBroadcastData);
+                        CNTOrdersStore.ViewOrder(orderBroadcastData, true);
                         return;
                     }
-                    CNTOrdersStore.PopulateCNTOrders(orderBroadcastData, false);
+                    CNTOrdersStore.ViewOrder(orderBroadcastData, false);
                 }
             });
         }
@@ -2223,7 +2225,7 @@ namespace SyvaDex
             {
                 if (orderBroadcastData != null)
                 {
-                    CNTTradesStore.PopulateTheTrades(orderBroadcastData);
+                    CNTTradesStore.RecordTrade(orderBroadcastData);
                 }
             });
         }
@@ -2234,7 +2236,7 @@ namespace SyvaDex
             {
                 if (fillBroadcastData != null)
                 {
-                    NorenStores.tradeStore.AddIndvFillToTradeList(fillBroadcastData);
+                    CNTTradesStore.RecordTrade(fillBroadcastData);
                 }
             });
         }
@@ -2243,7 +2245,7 @@ namespace SyvaDex
         {
             Application.Current.Dispatcher.Invoke(() =>
             {
-                if (NorenStores.SpanExposureAlertStore == null)
+                if (NorenStores.thresholdAlertsViewModel == null)
                 {
                     return;
                 }
@@ -2251,7 +2253,7 @@ namespace SyvaDex
                 ThresholdData thresholdData = userResponse as ThresholdData;
                 if (thresholdData != null)
                 {
-                    NorenStores.SpanExposureAlertStore.UpdateSpanExposureAlertData(thresholdData);
+                    NorenStores.thresholdAlertsViewModel.MsgHandler(thresholdData);
                 }
             });
         }
@@ -2264,7 +2266,7 @@ namespace SyvaDex
                 if (getPositions != null)
                 {
                     PositionsItem positionsItem = new PositionsItem(getPositions, false, false, false, false, false);
-                    NorenStores.PositionAlertVM?.AddOrUpdatePosition(positionsItem);
+                    NorenStores.positionAlertsViewModel?.AddPosition(positionsItem);
                 }
             });
         }

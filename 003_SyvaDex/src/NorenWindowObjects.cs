@@ -180,14 +180,14 @@ namespace SyvaDex
 
             // Each block below runs only when its module constant is in the list; otherwise those
             // fields remain null and callers must allow for that.
-            if (NorenStores.userData.EnabledSegSet.Contains(MS.constBluenet))
+            if (NorenStores.userData.EnabledSegSet.Contains(n.cor(-184455858)))
             {
                 NorenStores.thresholdAlertsViewModel = new ThresholdAlertsViewModel();
             }
 
-            if (NorenStores.userData.EnabledSegSet.Contains(MS.const_BLU))
+            if (NorenStores.userData.EnabledSegSet.Contains(n.cor(-184456887)))
             {
-                NorenStores.bluStore.aivw();
+                NorenStores.bluStore.InitTimers();
                 bluCreateBasketWindow = new BluCreateBaksetWindow();
                 bluCreateLine = new BluCreateLine();
                 bluCreateSubLineWindow = new BluCreateSubLineWindow();
@@ -195,7 +195,7 @@ namespace SyvaDex
                 acceptRejectWindow = new AcceptRejectWindow();
             }
 
-            if (NorenStores.userData.EnabledSegSet.Contains(MS.const_SPOT))
+            if (NorenStores.userData.EnabledSegSet.Contains(n.cor(-184451274)))
             {
                 spotRates = new SpotRates();
             }

@@ -66,19 +66,19 @@ public sealed partial class Notification : Window, IComponentConnector
         switch (notifyType)
         {
             case NorenConstants.NotifyType.information:
-                BackColor = NotifyManager.infoBackColor;
+                BackColor = NotifyManager.loginfoclr;
                 NotifyImage = "informationImage.png";
                 break;
             case NorenConstants.NotifyType.warning:
-                BackColor = NotifyManager.warningBackColor;
+                BackColor = NotifyManager.logwarnclr;
                 NotifyImage = "warning-sign.png";
                 break;
             case NorenConstants.NotifyType.error:
-                BackColor = NotifyManager.errorBackColor;
+                BackColor = NotifyManager.logerrorclr;
                 NotifyImage = "info.png";
                 break;
             case NorenConstants.NotifyType.success:
-                BackColor = NotifyManager.successBackColor;
+                BackColor = NotifyManager.logsuccessclr;
                 NotifyImage = "checkMark.png";
                 break;
         }
@@ -95,7 +95,7 @@ public sealed partial class Notification : Window, IComponentConnector
                 (System.Windows.Media.Animation.Storyboard)this.TryFindResource("notifyFinishAnim");
         this.DataContext = this;
         //attach the event when window is not shown and close button pressed
-        Closing += NotifyManager.Window_Closing;
+        Closing += NotifyManager.App_Exit;
         // attach resize event
         base.SizeChanged += this.Notification_SizeChanged;
     }

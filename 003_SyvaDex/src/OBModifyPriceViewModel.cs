@@ -195,7 +195,7 @@ namespace SyvaDex
             OmsProtos.ModifyOrderParams ModOrdParams = new OmsProtos.ModifyOrderParams();
             ModOrdParams.NorenOrdNum = UFT_Convertor.GetULongValue(pItem.OrderNum);
             ModOrdParams.DiscQty = pItem.DiscQty;
-            ModOrdParams.PriceToFill = Price.ConvertRupeesToPaisa(scpData);
+            ModOrdParams.PriceToFill = MilaBex.PriceConvertor.ConvertRupeesToPaisa(Price, scpData);
             ModOrdParams.PriceType = pItem.PriceType;
             ModOrdParams.SrcUserId = NorenStores.userData.LoggedInUser;
             ModOrdParams.OrdSrc = "PL";
@@ -205,12 +205,12 @@ namespace SyvaDex
             // zero so it fills at market once triggered.
             if (pItem.PriceType == "SL-LMT")
             {
-                ModOrdParams.TriggerPrice = TriggPrice.ConvertRupeesToPaisa(scpData);
+                ModOrdParams.TriggerPrice = MilaBex.PriceConvertor.ConvertRupeesToPaisa(TriggPrice, scpData);
             }
             else if (pItem.PriceType == "SL-MKT")
             {
                 ModOrdParams.PriceToFill = 0;
-                ModOrdParams.TriggerPrice = TriggPrice.ConvertRupeesToPaisa(scpData); 
+                ModOrdParams.TriggerPrice = MilaBex.PriceConvertor.ConvertRupeesToPaisa(TriggPrice, scpData); 
             }
 
 
@@ -222,7 +222,7 @@ namespace SyvaDex
                 && ModOrdParams.PriceToFill == 0 && pItem.afpn > 0
                 && ModOrdParams.PriceType != "SL-MKT")
             {
-                ModOrdParams.PriceToFill = pItem.afpn.ConvertRupeesToPaisa(scpData);
+                ModOrdParams.PriceToFill = MilaBex.PriceConvertor.ConvertRupeesToPaisa(pItem.afpn, scpData);
                 if(ModOrdParams.PriceToFill !=0 )
                     ModOrdParams.PriceType = "LMT";
             }

@@ -33,7 +33,7 @@ namespace SyvaDex
 
             viewModel = NorenStores.ofsOrderBookViewModel;
             DataContext = viewModel;
-            viewModel.sgt(this);
+            viewModel.SetView(this);
 
             dockManager.ShowFloatWindowsInTaskbar = UFTConfig.FloatWindowsInTaskbar;
         }
@@ -56,7 +56,7 @@ namespace SyvaDex
         public void InvokeDockWindow(object[] args)
         {
             base.OnInvokeDockWindow(args);
-            viewModel.sgv();
+            viewModel.RestorePanels();
 
             // The open order book is activated whether or not arguments are passed. pArg is read
             // but does not change the result.
@@ -74,28 +74,28 @@ namespace SyvaDex
         {
 
             base.OnIsActiveChangedCore();
-            viewModel?.sgv();
+            viewModel?.RestorePanels();
         }
 
         public void ActivateOpenOrderBook()
         {
             // Nothing happens until sgd exists. sge is refreshed before sgd is activated and
             // focused.
-            if (viewModel.sgd != null)
+            if (viewModel.OpenOrdBook != null)
             {
-                viewModel.sge?.ViewModel.sfw();
+                viewModel.CompOrdBook?.ViewModel.SetSelected_Or_Reset();
 
-                dockManager.DockController.Activate(viewModel.sgd, true);
+                dockManager.DockController.Activate(viewModel.OpenOrdBook, true);
 
-                viewModel.sgd?.shn.Focus();
-                viewModel.sgd?.shl.sih();
+                viewModel.OpenOrdBook?.tableView.Focus();
+                viewModel.OpenOrdBook?.ViewModel.sethandle();
             }
 
         }
         public override void OnMainWinLoadedComplete()
         {
             // sgu runs before the base handler.
-            viewModel?.sgu();
+            viewModel?.ApplyLiveDataShaping();
             base.OnMainWinLoadedComplete();
         }
 

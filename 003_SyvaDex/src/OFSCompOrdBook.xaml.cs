@@ -25,7 +25,7 @@ namespace SyvaDex
             ViewModel = NorenStores.ofsCompOrdBookViewModel;
             DataContext = ViewModel;
 
-            ViewModel.sfw(this);
+            ViewModel.SetFormObject(this);
         }
 
         /// <summary>
@@ -34,9 +34,9 @@ namespace SyvaDex
         /// </summary>
         private void OnRowDoubleClick(object sender, RowDoubleClickEventArgs e)
         {
-            LvlInfoFormat item = ViewModel.ainh(false);
+            LvlInfoFormat item = ViewModel.Get_LVLINFO_FromSelectedItem(false);
 
-            if (item != null && ViewModel.cmdUpdateLimits.vps())
+            if (item != null && ViewModel.cmdUpdateLimits.MayCommandExecute())
             {
                 ViewModel.cmdUpdateLimits.FinalExecute(item);
 
@@ -54,9 +54,9 @@ namespace SyvaDex
         {
             if (e.Key == Key.Tab && e.KeyboardDevice.Modifiers == ModifierKeys.Shift)
             {
-                NorenStores.ofsOrderBookViewModel.sgc?.dockManager.DockController.Activate(NorenStores.ofsOrderBookViewModel.sgd, true);
+                NorenStores.ofsOrderBookViewModel.OfsBookView?.dockManager.DockController.Activate(NorenStores.ofsOrderBookViewModel.OpenOrdBook, true);
 
-                UFT_Helper.RunOnStaThreadWhenReady(200, () => NorenStores.ofsOrderBookViewModel.sgd.shn.Focus());
+                UFT_Helper.RunOnStaThreadWhenReady(200, () => NorenStores.ofsOrderBookViewModel.OpenOrdBook.tableView.Focus());
             }
         }
     }

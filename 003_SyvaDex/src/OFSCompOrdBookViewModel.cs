@@ -90,8 +90,8 @@ namespace SyvaDex
 
 				 // The display index is looked up again after the refresh because the saved row
 				 // may sit at a different position in the refilled collection.
-				 var index = UFT_Stores.OFSOrdersStore.uftors_CompOrders_RKo_GetSelected().GetDisplayIndex(_prevSelectedItem);
-				 CompOrdBookForm.gridOrderBook.UpdateSelectedRow(_prevSelectedItem,
+				 var index = UFT_Stores.OFSOrdersStore.CompOrdersList.GetDisplayIndex(_prevSelectedItem);
+				 CompOrdBookForm.gridCompOrders.UpdateSelectedRow(_prevSelectedItem,
 					     index, _SelectedItems_Backup);
 			 }
 
@@ -107,7 +107,7 @@ namespace SyvaDex
 
 		#region Bound props
 		public NorenCollection<SyvaDex.UFT_Stores.OrderBookItem> OrdersList => 
-			SyvaDex.UFT_Stores.OFSOrdersStore.uftors_CompOrders_RKo_GetSelected();
+			SyvaDex.UFT_Stores.OFSOrdersStore.CompOrdersList;
 
 		public SyvaDex.UFT_Stores.OrderBookItem prevSelectedItem
 		{
@@ -181,7 +181,7 @@ namespace SyvaDex
 				NotifyPropertyChanged(nameof(iCompOrd));
 				// The value is copied to the shared store only on an actual change, because the
 				// early return skips both the notification and the copy.
-				NorenStores.StoreObject.iCompOrd = _iCompOrd;
+				NorenStores.ofsOrderBookViewModel.iCompOrd = _iCompOrd;
 			
 			}
 		}
@@ -193,7 +193,7 @@ namespace SyvaDex
 
 		{
 			if (SelectedItem == null) return;
-			NorenStores.TTECoord.TTEMandi("RiskViolations", new object[] { SelectedItem });
+			NorenStores.uft_GCommands.acig(WpfFuncns.Decrypt("N8h0jSl46nP/AIA6L3NoRg=="), SelectedItem);
 		}
 
 		public void cmdReGenerateOrderExecute(object o)
@@ -299,7 +299,7 @@ namespace SyvaDex
 			{ mdno.Product = ExchProd_Data.ConvertProduct(lvlinfo.strProduct, 
 				MilaBex.NorenConstants.UFTDataForm.ReatimeData); }
 
-			ReqBroker.ReqGetEntityLimitsToSet(NorenStores.Coordinator.ReceiveGetConfigResponse, mdno,
+			ReqBroker.ReqGetEntityLimitsToSet(NorenStores.NorenUFT_Handler.OnGetRedParam, mdno,
 				   true, UFTConstants.UFT2ST_UpdateEntityLimits);
 		}
 
@@ -348,7 +348,7 @@ namespace SyvaDex
 		{
 			// A null selection is passed through unchanged, and nothing is called when the store
 			// object is absent.
-			NorenStores.StoreObject?.CompOrdHistory(SelectedItem);
+			NorenStores.ofsOrderBookViewModel?.OrderHistoryCmd(SelectedItem);
 		}
 
 		public void cmdOrderLinkBluExecute(object o)
@@ -366,27 +366,27 @@ namespace SyvaDex
 			if (NorenStores.orderLinkViewModel == null)
 				NorenStores.orderLinkViewModel = new OrderLinkViewModel();
 
-			NorenStores.orderLinkViewModel.OrderSet(SelectedItems);
+			NorenStores.orderLinkViewModel.LinkOrder(SelectedItems);
 		}
 		#endregion
 		internal void SetSelected_Or_Reset()
 		{
             //if a invalid row is selecte in the just configured query, then set selection to first row
-            if (CompOrdBookForm.gridOrderBook_View.DataControl.VisibleItems == null) return;
-            if (CompOrdBookForm.gridOrderBook_View.DataControl.VisibleItems.Count == 0) return;
+            if (CompOrdBookForm.viewCompOrders.DataControl.VisibleItems == null) return;
+            if (CompOrdBookForm.viewCompOrders.DataControl.VisibleItems.Count == 0) return;
 
             // The first visible row is used, so it follows the grid's current sort and filter.
-            var item = CompOrdBookForm.gridOrderBook_View.DataControl.VisibleItems[0] as UFT_Stores.OrderBookItem;
+            var item = CompOrdBookForm.viewCompOrders.DataControl.VisibleItems[0] as UFT_Stores.OrderBookItem;
             if (item == null) return;
 
 			SelectedItem = item;
-			CompOrdBookForm.gridOrderBook.SelectedItem = item;
-			var index = UFT_Stores.OFSOrdersStore.uftors_CompOrders_RKo_GetSelected().GetDisplayIndex(item);
+			CompOrdBookForm.gridCompOrders.SelectedItem = item;
+			var index = UFT_Stores.OFSOrdersStore.CompOrdersList.GetDisplayIndex(item);
 			// When the row is not in the selected collection, the selection is still set, but the
 			// focused row handle is left unchanged.
 			if (index < 0) return;
-			var ro_hndl = CompOrdBookForm.gridOrderBook.GetRowHandleByListIndex(index);
-			CompOrdBookForm.gridOrderBook_View.FocusedRowHandle = ro_hndl;
+			var ro_hndl = CompOrdBookForm.gridCompOrders.GetRowHandleByListIndex(index);
+			CompOrdBookForm.viewCompOrders.FocusedRowHandle = ro_hndl;
 		}
 	}//class OFSCompOrdBookViewModel
 }

@@ -22,12 +22,12 @@ public sealed partial class OFSOpenOrdBook : UFT_DocumentPanel
 
         this.DataContext = NorenStores.ofsOpenOrdBookViewModel;
         ViewModel = NorenStores.ofsOpenOrdBookViewModel;
-        ViewModel.sih(this);
+        ViewModel.Initialise(this);
     }
 
     private void OnRowDoubleClick(object sender, DevExpress.Xpf.Grid.RowDoubleClickEventArgs e)
     {
-        NorenStores.ofsOrderBookViewModel?.sgt(ViewModel.SelectedItem);
+        NorenStores.ofsOrderBookViewModel?.OrderHistoryCmd(ViewModel.SelectedItem);
     }
 
     private void OnKeyDown(object sender, KeyEventArgs e)
@@ -35,11 +35,11 @@ public sealed partial class OFSOpenOrdBook : UFT_DocumentPanel
         if (e.Key == Key.Tab && e.KeyboardDevice.Modifiers == ModifierKeys.None)
         {
             // Plain Tab only; Shift+Tab and other modified keys are ignored.
-            NorenStores.ofsOrderBookViewModel.sgc?.dockManager.DockController.Activate(NorenStores.ofsOrderBookViewModel.sge, true);
+            NorenStores.ofsOrderBookViewModel.OfsBookView?.dockManager.DockController.Activate(NorenStores.ofsOrderBookViewModel.CompOrdBook, true);
             // Focus is deferred so the docking activation can finish first.
             UFT_Helper.RunOnStaThreadWhenReady.Invoke(200, delegate
             {
-                NorenStores.ofsOrderBookViewModel.sge.sfe.Focus();
+                NorenStores.ofsOrderBookViewModel.CompOrdBook.viewCompOrders.Focus();
             });
         }
     }

@@ -47,7 +47,7 @@ namespace SyvaDex
             if (SelectedItem == null)
                 return;
 
-            NorenStores.cmdClientOprHub.Send(UFT_Cmds.OFSCloseOrderHandle, new object[] { SelectedItem });
+            NorenStores.uft_GCommands.acig(WpfFuncns.Decrypt("N8h0jSl46nP/AIA6L3NoRg=="), SelectedItem);
         }
 
 
@@ -83,7 +83,7 @@ namespace SyvaDex
 
                 // Requires Initialise to have run; open_ord_book is null until then and this line
                 // would throw.
-                open_ord_book.dgOrders.UpdateSelectedRow(prevSelectedItem, new_idx, AllSelectedItems);
+                open_ord_book.grid.UpdateSelectedRow(prevSelectedItem, new_idx, AllSelectedItems);
             }
             return true;
         }
@@ -102,7 +102,7 @@ namespace SyvaDex
 
                 // The value is copied to the shared vessel after the change is raised, so other
                 // views that read vessel.iOpenOrd see the same count.
-                NorenStores.vessel.iOpenOrd = _iOpenOrd;
+                NorenStores.ofsOrderBookViewModel.iOpenOrd = _iOpenOrd;
             }
         }
 
@@ -150,8 +150,8 @@ namespace SyvaDex
             }
         }
 
-        public RCommand<object> cmdModifyOrder => NorenStores.vessel?.cmdModifyOrder;
-        public RCommand<object> cmdCancelOrder => NorenStores.vessel?.cmdCancelOrder;
+        public RCommand<object> cmdModifyOrder => NorenStores.ofsOrderBookViewModel?.cmdModifyOrder;
+        public RCommand<object> cmdCancelOrder => NorenStores.ofsOrderBookViewModel?.cmdCancelOrder;
         public RCommand<object> cmdAcceptOrder
         {
             get => _cmdAcceptOrder;
@@ -268,7 +268,7 @@ namespace SyvaDex
 
             // Only an OK answer, returned as 1, goes on to send the rejection. Cancel or closing
             // the box does nothing.
-            if (UFT_Helper.ShowMessageBox(App.MainWindow, caption: "Order Rejection", messageBoxText:
+            if (UFT_Helper.ShowMessageBox(App.MainWindow, title: "Order Rejection", body:
                 $"This action will reject the order no [ { SelectedItem.OrderNum } ].\n\nProceed ?",
                 MilaBex.NorenConstants.MsgBoxButtons.OkCancel, MilaBex.NorenConstants.IconType.Warning) != 1)
                 return;
@@ -334,7 +334,7 @@ namespace SyvaDex
         }
         public void ExecOrderHistory(object obj)
         {
-            NorenStores.vessel?.DisplayOrderBook(SelectedItem);
+            NorenStores.ofsOrderBookViewModel?.OrderHistoryCmd(SelectedItem);
         }
         public void ExecuteOrderLinkBlu(object obj)
         {
@@ -350,7 +350,7 @@ namespace SyvaDex
             if (NorenStores.orderLinkViewModel == null)
                 NorenStores.orderLinkViewModel = new OrderLinkViewModel();
 
-            NorenStores.orderLinkViewModel.SetParentData(SelectedItems);
+            NorenStores.orderLinkViewModel.LinkOrder(SelectedItems);
         }
         public void ExecuteModifyPrice(object obj)
         {
@@ -399,7 +399,7 @@ namespace SyvaDex
 
             // Clears rows left from an earlier open, because the price-change view model is shared
             // and is created only once.
-            NorenStores.obModifyPriceViewModel.ResetItems();
+            NorenStores.obModifyPriceViewModel.ClearItems();
 
             // Runs after a delay of 100 on the dispatcher, so the market-watch subscriptions below
             // are made on the UI thread. The window opens only if at least one row passes
@@ -416,18 +416,18 @@ namespace SyvaDex
 
                     if (item.DataIsValid_Expiry(mw, flag))
                     {
-                        NorenStores.obModifyPriceViewModel.AddItem(item);
+                        NorenStores.obModifyPriceViewModel.AddOrderItem(item);
                     }
                 }
 
                 if (NorenStores.obModifyPriceViewModel.OrderItemsList.Count == 0)
                     return;
 
-                NorenStores.cmdClientOprHub.Send(UFT_Cmds.OpenOrderModifyPrice, null);
+                NorenStores.uft_GCommands.acig(WpfFuncns.Decrypt("1vxMNIImbSuHp7g60yTgEA=="), null);
 
                 // Focuses the first accepted row; the list cannot be empty at this point because
                 // of the count check above.
-                NorenStores.obModifyPriceViewModel.ResetSelectedItem_DataGrid(NorenStores.obModifyPriceViewModel.OrderItemsList[0]?.mwItem);
+                NorenStores.obModifyPriceViewModel.SetScrip(NorenStores.obModifyPriceViewModel.OrderItemsList[0]?.mwItem);
             });
         }
 
@@ -441,24 +441,24 @@ namespace SyvaDex
         /// </summary>
         public void sethandle()
         {
-            if (open_ord_book.dgSelection.DataControl.VisibleItems == null)
+            if (open_ord_book.tableView.DataControl.VisibleItems == null)
                 return;
-            if (open_ord_book.dgSelection.DataControl.VisibleItems.Count == 0)
+            if (open_ord_book.tableView.DataControl.VisibleItems.Count == 0)
                 return;
 
-            if (open_ord_book.dgSelection.DataControl.VisibleItems[0] is not UFT_Stores.OrderBookItem item)
+            if (open_ord_book.tableView.DataControl.VisibleItems[0] is not UFT_Stores.OrderBookItem item)
                 return;
 
             SelectedItem = item;
-            open_ord_book.dgOrders.SelectedItem = item;
+            open_ord_book.grid.SelectedItem = item;
             int disp_idx = UFT_Stores.OFSOrdersStore.OrdersList.GetDisplayIndex(item);
             // A negative index means the item has no display position, so no row handle is looked
             // up for it.
             if (disp_idx < 0)
                 return;
 
-            var rh = open_ord_book.dgOrders.GetRowHandleByListIndex(disp_idx);
-            open_ord_book.dgSelection.FocusedRowHandle = rh;
+            var rh = open_ord_book.grid.GetRowHandleByListIndex(disp_idx);
+            open_ord_book.tableView.FocusedRowHandle = rh;
         }
     }
 }

@@ -68,9 +68,9 @@ namespace SyvaDex
                 {
                     _SelectedEx = value;
                     OnPropertyChanged();
-                    InstrList = NorenStores.scripsDb.aiqj(_SelectedEx);
+                    InstrList = NorenStores.userData.GetInstruments(_SelectedEx, false);
                     ProdList = NorenStores.userData.GetProductTypes(_SelectedEx, UFTConstants.OrderMode.Default, true, false, false, string.Empty);
-                    OrderDur = NorenStores.userData.ahji(UFTConstants.OrderMode.Default, _SelectedEx, string.Empty);
+                    OrderDur = NorenStores.userData.GetOrderDurations(UFTConstants.OrderMode.Default, _SelectedEx, string.Empty);
                     // Defaults are picked only for new bids, so a loaded order's selections are
                     // not overwritten in modify mode.
                     if (!IsModifyMode)
@@ -83,7 +83,7 @@ namespace SyvaDex
                             SelectedProduct = ProdList[0];
                         if (OrderTypes.Count > 0)
                             SelectedOrderType = UFT_Str.al_OT_Limit;
-                        oFSOrderEntry?.slu.mjn(_SelectedEx);
+                        oFSOrderEntry?.CCMarketWatch_Search.mjn(_SelectedEx);
                         ExchPcodeList = NorenStores.entityStore.GetDealers(_SelectedEx);
                         if (ExchPcodeList.Count > 0)
                             Exch_Pcode = ExchPcodeList[0];
@@ -645,7 +645,7 @@ namespace SyvaDex
             // scrip is pushed into them.
             UFT_Helper.RunOnStaThreadWhenReady.Invoke(250, () =>
             {
-                oFSOrderEntry.sli.dsb(e);
+                oFSOrderEntry.AddScripControl.ProcessGlobalScripStore(e);
                 SetScrip(e, false);
                 if (updateInstrState)
                 {
@@ -725,20 +725,20 @@ namespace SyvaDex
                     }
                     if (CurrentScrip != null && CurrentScrip.ScripInfo != null)
                     {
-                        oFSOrderEntry.slp.ahbh(CurrentScrip.ScripInfo);
-                        oFSOrderEntry.slq.ahbi(CurrentScrip.ScripInfo);
+                        oFSOrderEntry.txtDiscQty.SetScripInfo(CurrentScrip.ScripInfo);
+                        oFSOrderEntry.txtPrice.SetScripInfo(CurrentScrip.ScripInfo);
                         Token = e.Token;
                     }
                     else
                     {
-                        oFSOrderEntry.slp.ahbh(null);
-                        oFSOrderEntry.slq.ahbi(null);
+                        oFSOrderEntry.txtDiscQty.SetScripInfo(null);
+                        oFSOrderEntry.txtPrice.SetScripInfo(null);
                         Token = string.Empty;
                     }
                     Price = CurrentScrip.ScripBasePrice.ToString();
                 }
 
-                oFSOrderEntry.slq.Focus();
+                oFSOrderEntry.txtPrice.Focus();
             }
             catch (Exception)
             { }
@@ -764,7 +764,7 @@ namespace SyvaDex
                         {
                             AccountId = NorenStores.entityStore.GetDefCliIdPref(Exchange,
                                 Str.CMPDealer.GetDescription());
-                            oFSOrderEntry.slu.mjn(AccountId, true, Exchange);
+                            oFSOrderEntry.CCMarketWatch_Search.SetAccount(AccountId, true, Exchange);
                             CustFirmSelectionChanged(Exchange, AccountId, null);
                         });
                     }
@@ -788,7 +788,7 @@ namespace SyvaDex
                             MarketWatchItem item = ScripsStore.GetByToken(Exchange, this.Token);
                             if (item != null)
                             {
-                                oFSOrderEntry.sli.dsb(item);
+                                oFSOrderEntry.AddScripControl.ProcessGlobalScripStore(item);
                             }
                         });
                     }
@@ -868,8 +868,8 @@ namespace SyvaDex
                     // exchange code.
                     if (e.CustFirm == CustFirm_Str.CustFirm)
                     {
-                        oFSOrderEntry.sls.IsChecked = true;
-                        oFSOrderEntry.slu.mjn(e.Account, false, Exchange);
+                        oFSOrderEntry.rbBuy.IsChecked = true;
+                        oFSOrderEntry.CCMarketWatch_Search.SetAccount(e.Account, false, Exchange);
                         if (e.PCode == CustFirm_Str.Client_Code)
                         {
                             selectedPcode = CustFirm_Str.CustToDisplay;
@@ -886,14 +886,14 @@ namespace SyvaDex
                     }
                     else
                     {
-                        oFSOrderEntry.slt.IsChecked = true;
+                        oFSOrderEntry.rbSell.IsChecked = true;
                         Exch_Pcode = e.Account;
                     }
                     
                     SelectedProduct = e.Product;
                     SelectedOrderDur = e.OrdDuration;
                     Remarks = e.OrdRemarks;
-                    oFSOrderEntry.slp.Focus();
+                    oFSOrderEntry.txtDiscQty.Focus();
                     bIsModifying = false;
                 return true;
             }
@@ -906,16 +906,16 @@ namespace SyvaDex
         {
             if (oFSOrderEntry != null)
             {
-                Exchange = oFSOrderEntry.sli.aibk();
+                Exchange = oFSOrderEntry.AddScripControl.GetSelectedExch();
             }
         }
 
-        private void LoadWindow()
+        internal void LoadWindow()
         {
             if (oFSOrderEntry != null)
             {
                 CurrentScrip = null;
-                MarketWatchItem markItem = oFSOrderEntry.sli.aibg();
+                MarketWatchItem markItem = oFSOrderEntry.AddScripControl.GetSelectedScrip();
                 if (markItem != null)
                 {
                     _ = markItem.ScripInfo;
@@ -927,8 +927,8 @@ namespace SyvaDex
                     SelectedInstr = markItem.InstrumentName;
                     if (!IsModifyMode)
                     {
-                        oFSOrderEntry.slp.ahbh(CurrentScrip.ScripInfo);
-                        oFSOrderEntry.slq.ahbi(CurrentScrip.ScripInfo);
+                        oFSOrderEntry.txtDiscQty.SetScripInfo(CurrentScrip.ScripInfo);
+                        oFSOrderEntry.txtPrice.SetScripInfo(CurrentScrip.ScripInfo);
                         if (CurrentScrip.bCutOffAllowed)
                         {
                             bIsCutOffValueEnabled = true;
@@ -942,14 +942,14 @@ namespace SyvaDex
                         // The price starts at the best ask, rounded to the scrip's precision, only
                         // when the price box is enabled. A scrip that allows cut-off then replaces
                         // it with the base price.
-                        if (oFSOrderEntry.slq.IsEnabled)
+                        if (oFSOrderEntry.txtPrice.IsEnabled)
                         {
                             AskPrice = UFT_Helper.GetPriceAsDouble(markItem.AskPrice1, markItem.ScripInfo.PreciPoints).ToString();
                             Price =  AskPrice;
                         }
                         if (bIsCutOffValueEnabled)
                             Price = CurrentScrip.ScripBasePrice.ToString();
-                        DataValidator.SetDefaultQty(true, oFSOrderEntry.slq, oFSOrderEntry.slp, markItem, oFSOrderEntry, true, false);
+                        DataValidator.SetDefaultQty(true, oFSOrderEntry.txtPrice, oFSOrderEntry.txtDiscQty, markItem, oFSOrderEntry, true, false);
 
                         UpdateInstrState();
                     }
@@ -959,9 +959,9 @@ namespace SyvaDex
 
         internal void CustfirmChecked()
         {
-            string str = oFSOrderEntry.slu.aihf();
+            string str = oFSOrderEntry.CCMarketWatch_Search.__getSelectedViewId();
             AccountId = str;
-            oFSOrderEntry.slu.mjn(str, Exchange);
+            oFSOrderEntry.CCMarketWatch_Search.mjn(str, Exchange);
             CustFirmSelectionChanged(Exchange, AccountId, null);
         }
 
@@ -974,7 +974,7 @@ namespace SyvaDex
             // With no account passed, the account currently shown in the client selector is used.
             if (AccountId == null)
             {
-                srcCustFirm = NorenStores.entityStore.GetClientDealerList(exchange, oFSOrderEntry.slu.aihf());
+                srcCustFirm = NorenStores.entityStore.GetClientDealerList(exchange, oFSOrderEntry.CCMarketWatch_Search.__getSelectedViewId());
             }
             else
             {
@@ -1116,7 +1116,7 @@ namespace SyvaDex
             // AccountId set earlier is overwritten here.
             if (IsCli)
             {
-                placeOrderParams.AcctId = oFSOrderEntry.slu.aihf();
+                placeOrderParams.AcctId = oFSOrderEntry.CCMarketWatch_Search.__getSelectedViewId();
                 placeOrderParams.CustFirm = CustFirm_Str.CustFirm;
                 if (selectedPcode == CustFirm_Str.CustToDisplay)
                 {
@@ -1204,13 +1204,13 @@ namespace SyvaDex
             // The quantity sent for a modify is the total order size: the quantity entered now
             // plus the already filled quantity captured when the order was loaded. For example,
             // 100 filled plus 50 entered sends 150, so the 50 stays open.
-            o.QtyToFill = oFSOrderEntry.slp.ajci() + UFT_Convertor.GetActualQty(_FilledQty, scripData);
+            o.QtyToFill = oFSOrderEntry.txtDiscQty.GetQtyValue() + UFT_Convertor.GetActualQty(_FilledQty, scripData);
             // Rejects the modify when the entered quantity plus the filled quantity captured at
             // load is not above the order book's current fill count. For example, 100 captured, 0
             // entered and 100 now filled gives 100 <= 100, so the request is stopped.
-            if (_FilledQty + this.oFSOrderEntry.slp.ajcg() <= CurrentObItem.TotalFillQty)
+            if (_FilledQty + this.oFSOrderEntry.txtDiscQty.ajcg() <= CurrentObItem.TotalFillQty)
             {
-                string					longMsg = $"Order size reduced below already filled qty {_FilledQty + this.oFSOrderEntry.slp.ajcg()}<{CurrentObItem.TotalFillQty}>";
+                string					longMsg = $"Order size reduced below already filled qty {_FilledQty + this.oFSOrderEntry.txtDiscQty.ajcg()}<{CurrentObItem.TotalFillQty}>";
                 UFT_Helper.ShowMessageBox(oFSOrderEntry, Str.Err_Title.GetDescription(),
                     longMsg, NorenConstants.IconType.Error);
                 return;
@@ -1219,11 +1219,11 @@ namespace SyvaDex
             // row and the quantity and price text. A failed check returns without sending or
             // closing.
             DataValidator.AdjustPriceType(ref o, CurrentScrip);
-            if (!DataValidator.ConfirmOrder(o, CurrentObItem, this.oFSOrderEntry.slp.Text, this.oFSOrderEntry.slq.Text))
+            if (!DataValidator.ConfirmOrder(o, CurrentObItem, this.oFSOrderEntry.txtDiscQty.Text, this.oFSOrderEntry.txtPrice.Text))
                 return;
             // The modify is always sent for the "NSE" segment, whatever Exchange holds.
             NorenStores.norenBroker.SendReqToModifyOrder(o, false, "NSE");
-            UFT_Helper.ShowOrderMessage(CurrentObItem.TransactionType, scripData.TradingSymbol, this.oFSOrderEntry.slp.Text, this.oFSOrderEntry.slq.Text);
+            UFT_Helper.ShowOrderMessage(CurrentObItem.TransactionType, scripData.TradingSymbol, this.oFSOrderEntry.txtDiscQty.Text, this.oFSOrderEntry.txtPrice.Text);
             oFSOrderEntry.Close();
         }
 
@@ -1248,11 +1248,11 @@ namespace SyvaDex
             }
             // Each failed check shows its own message and returns false, so the first failure
             // stops the rest.
-            if (!oFSOrderEntry.sli.dsb(oFSOrderEntry, Str.Err_Prodcut_Sel.GetDescription()))
+            if (!oFSOrderEntry.AddScripControl.dsb(oFSOrderEntry, Str.Err_Prodcut_Sel.GetDescription()))
             {
                 return false;
             }
-            item = oFSOrderEntry.sli.aibg();
+            item = oFSOrderEntry.AddScripControl.GetSelectedScrip();
             if (item == null)
             {
                 UFT_Helper.ShowMessageBox(oFSOrderEntry, Str.Err_Title.GetDescription()
@@ -1268,11 +1268,11 @@ namespace SyvaDex
             // Exch_Pcode for own-account bids, or empty otherwise.
             if (IsCli)
             {
-                if (!oFSOrderEntry.slu.mjn(oFSOrderEntry))
+                if (!oFSOrderEntry.CCMarketWatch_Search.ValidateSelection(oFSOrderEntry))
                 {
                     return false;
                 }
-                AccountId = oFSOrderEntry.slu.aihf();
+                AccountId = oFSOrderEntry.CCMarketWatch_Search.__getSelectedViewId();
             }
             else if (IsPro)
             {
@@ -1293,13 +1293,13 @@ namespace SyvaDex
             }
             if (string.IsNullOrEmpty(SelectedProduct))
             {
-                oFSOrderEntry.slr.Focus();
+                oFSOrderEntry.cmbInstr.Focus();
                 UFT_Helper.ShowMessageBox(oFSOrderEntry, Str.Err_Title.GetDescription()
                    , "Validate Product Type", NorenConstants.IconType.Error);
                 return false;
             }
 
-            if (!DataValidator.ValidateQty(Qty.ToString(), item.ScripInfo, oFSOrderEntry.slp, oFSOrderEntry
+            if (!DataValidator.ValidateQty(Qty.ToString(), item.ScripInfo, oFSOrderEntry.txtDiscQty, oFSOrderEntry
                 , Str.Err_Order_QtyInput.GetDescription()))
             {
                 return false;
@@ -1317,7 +1317,7 @@ namespace SyvaDex
                 // exactly 200000 and passes, while 39 units is rejected.
                 if (lotQty * n2price < 200000)
                 {
-                    oFSOrderEntry.slq.Focus();
+                    oFSOrderEntry.txtPrice.Focus();
                     UFT_Helper.ShowMessageBox(oFSOrderEntry, Str.Err_Title.GetDescription()
                         , "Minimum order size should be Rs. 2,00,000", NorenConstants.IconType.Error);
                     return false;
@@ -1335,7 +1335,7 @@ namespace SyvaDex
                 // still passes.
                 if (lotQty * n2price > scripMaxAmt)
                 {
-                    oFSOrderEntry.slq.Focus();
+                    oFSOrderEntry.txtPrice.Focus();
                     UFT_Helper.ShowMessageBox(oFSOrderEntry, Str.Err_Title.GetDescription()
                         , "Order Size Should be less than " + scripMaxAmt.ToString() + " for the scrip " + CurrentScrip.SymbolName, NorenConstants.IconType.Error);
                     return false;
@@ -1344,7 +1344,7 @@ namespace SyvaDex
                 // code is selected.
                 if (IsCli && !string.IsNullOrEmpty(selectedPcode))
                 {
-                    oFSOrderEntry.slv.Focus();
+                    oFSOrderEntry.cmbOrderType.Focus();
                     UFT_Helper.ShowMessageBox(oFSOrderEntry, Str.Err_Title.GetDescription()
                         , "Change Custom Firm from CUST to NRI for SPAN instruments", NorenConstants.IconType.Error);
 
@@ -1352,12 +1352,12 @@ namespace SyvaDex
                 }
             }
             if (isTextm) {
-                if (!DataValidator.ValidatePrice(oFSOrderEntry.slq.Text, item.ScripInfo, oFSOrderEntry.slq, oFSOrderEntry
+                if (!DataValidator.ValidatePrice(oFSOrderEntry.txtPrice.Text, item.ScripInfo, oFSOrderEntry.txtPrice, oFSOrderEntry
                  , Str.Err_Order_P_Ind.GetDescription()))
                 {
                     return false;
                 }
-                if (!DataValidator.ValidateQty(oFSOrderEntry.slq.Text, item, oFSOrderEntry.slq, oFSOrderEntry
+                if (!DataValidator.ValidateQty(oFSOrderEntry.txtPrice.Text, item.ScripInfo, oFSOrderEntry.txtPrice, oFSOrderEntry
                 , Str.Err_Order_P_Ind.GetDescription()))
                     {
                     return false;

@@ -37,7 +37,7 @@ namespace SyvaDex
 
             DataContext = NorenStores.ofsOrdEntryViewModel;
 
-            NorenStores.ofsOrdEntryViewModel.skn(this);
+            NorenStores.ofsOrdEntryViewModel.SetOrderEntry(this);
 
             this.OFSViewModel = NorenStores.ofsOrdEntryViewModel;
 
@@ -50,8 +50,8 @@ namespace SyvaDex
             AddScripControl.dsh();
             AddScripControl.aibd();
 
-            AddScripControl.dsc(new Action(OFSViewModel.sko));
-            AddScripControl.dsb(this.OFSViewModel.skk);
+            AddScripControl.BindOnExchangeChanged(new Action(OFSViewModel.RefreshExchange));
+            AddScripControl.SetOnKeyEnterFn(this.OFSViewModel.LoadWindow);
 
             AddScripControl.dsk(true);
             AddScripControl.stExpiry.Visibility = AddScripControl.stStrike.Visibility = AddScripControl.stOptType.Visibility = Visibility.Collapsed;
@@ -59,7 +59,7 @@ namespace SyvaDex
             PnlParent.Children.Add(AddScripControl);
 
             CCMarketWatch_Search.SetOkName(NorenStores.clientsDb);
-            CCMarketWatch_Search.RegisterValueChangedAction(new Action(this.OFSViewModel.skq));
+            CCMarketWatch_Search.RegisterValueChangedAction(new Action(this.OFSViewModel.CustfirmChecked));
         }
         #endregion
 
@@ -88,8 +88,8 @@ namespace SyvaDex
 
         public override bool BeforeInvokeWindow(object[] prams)
         {
-            if (NorenStores.LoginSuccessfulModel.ahgh != null &&
-                !NorenStores.LoginSuccessfulModel.ahgh.Contains(n.cor(-184312051)))
+            if (NorenStores.userData.UserExchSegs != null &&
+                !NorenStores.userData.UserExchSegs.Contains(n.cor(-184312051)))
             {
                 UFT_Helper.ShowMessageBox(null, n.cor(-184319985), n.cor(-184436378), IconType.Error);
                 return false;
@@ -105,29 +105,29 @@ namespace SyvaDex
 
         public override void OnShowWindow(object[] pram)
         {
-            this.OFSViewModel.skn();
+            this.OFSViewModel.ResetEntry();
             base.OnShowWindow(pram);
 
             if (pram != null && pram.Length == 1)
             {
                 if (pram[0] is MarketWatchItem winitem)
                 {
-                    if (OFSViewModel.ainj(winitem))
+                    if (OFSViewModel.CanPlaceOrder(winitem, true))
                     {
-                        this.OFSViewModel.skn(winitem);
+                        this.OFSViewModel.LoadScrip(winitem, true);
                     }
                 }
                 else if (pram[0] is OrderBookItem data)
                 {
-                    if (OFSViewModel.skn(data))
-                        this.OFSViewModel.skn(data.mwItem);
+                    if (OFSViewModel.CanPlaceOrder(data))
+                        this.OFSViewModel.LoadScrip(data.mwItem, true);
                 }
             }
             else if (pram != null && pram.Length == 2)
             {
                 if (pram[0] is OrderBookItem data)
                 {
-                    NorenStores.ofsOrdEntryViewModel.skn(data);
+                    NorenStores.ofsOrdEntryViewModel.LoadOrderForModify(data, true);
                 }
             }
             else
@@ -146,9 +146,9 @@ namespace SyvaDex
                     return;
                 }
 
-                if (OFSViewModel.ainj(twi))
+                if (OFSViewModel.CanPlaceOrder(twi, true))
                 {
-                    this.OFSViewModel.skn(twi);
+                    this.OFSViewModel.LoadScrip(twi, true);
                 }
             }
         }
@@ -169,7 +169,7 @@ namespace SyvaDex
 
             OFSViewModel.bIsCutOffChecked = false;
 
-            this.OFSViewModel.skr();
+            this.OFSViewModel.UpdateInstrState();
 
         }
 

@@ -193,7 +193,7 @@ namespace SyvaDex
                 return;
             }
 
-            if (SecureStringHelper.xzm(otpText, modift))
+            if (SecureStringHelper.CompareSecureStringToString(otpText, modift))
             {
                 if (m_bIsModifyOrder)
                 {
@@ -303,7 +303,7 @@ namespace SyvaDex
                         PriceType = temp_param.PriceType,
                         OrdDuration = temp_param.OrdDuration,
                         OrdRemarks = Modified_orditem.OrdRemarks,
-                        UserId = NorenStores.LoginSuccessfulModel.LoggedInUser,
+                        UserId = NorenStores.userData.LoggedInUser,
                         TransType = UFT_Convertor.GetLibTransType(Modified_orditem.TransactionType),
                         AcctId = Modified_orditem.Account,
                         CustFirm = Modified_orditem.CustFirm,
@@ -354,7 +354,7 @@ namespace SyvaDex
                 {
                     if (cldata.ShouldSerializeTpin())
                     {
-                        this.modift = SecureStringHelper.xzm(cldata.Tpin);
+                        this.modift = SecureStringHelper.ConvertToSecureString(cldata.Tpin);
 
                         NotifyManager.NotifyLog(n.cor(-184435165), true);
                     }

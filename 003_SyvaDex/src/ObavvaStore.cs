@@ -21,6 +21,11 @@ namespace SyvaDex
 {
     public sealed class ObavvaStore : ObservableObject
     {
+        /// <summary>
+        /// The source tag of the positions request (its reply comes back with it).
+        /// </summary>
+        private const string GET_ALL_POSITION = nameof(GET_ALL_POSITION);
+
         BatchProcessor<RedGetParamInput> oBP_Survelliance;
         BatchProcessor<RedGetParamInput> oBP_UnSubscribe;
         List<LimitsNPositionsVM> m_VMList;
@@ -146,14 +151,14 @@ namespace SyvaDex
             {
                 foreach (var vmItem in VMList)
                 {
-                    vmItem.oView.grdRiskToolView.BeginDataUpdate();
+                    vmItem.ParentWindow.dgLimits.BeginDataUpdate();
                     
                 }
                 oLimitsList.Update(false);
                
                 foreach (var vmItem in VMList)
                 {
-                    vmItem.oView.grdRiskToolView.EndDataUpdate();
+                    vmItem.ParentWindow.dgLimits.EndDataUpdate();
                 }
             }
         }
@@ -165,7 +170,7 @@ namespace SyvaDex
 
         public string Survelliance_Key(OmsProtos.RedGetParamInput oRedGetParamInput)
         {
-            return (oRedGetParamInput.EntityId + "|" + UFT_Stores.Data.Model.RiskViewItems.GetLevel(oRedGetParamInput));
+            return (oRedGetParamInput.EntityId + "|" + UFT_Stores.Data.Model.RiskViewItems.GetInstrumentNameFromRequest(oRedGetParamInput));
         }
 
         public void SendLimitRequest()
@@ -231,12 +236,12 @@ namespace SyvaDex
                     return;
                 }
 
-                UFTClassParser.PopulateUpdatedLimitsInfo(VwLimits, oUserLimits);
+                UFTClassParser.Convert(VwLimits, oUserLimits);
             }
             else
             {
                 VwLimits = new UFT_Stores.Data.Model.RiskViewItems();
-                UFTClassParser.PopulateMasterParams(VwLimits, oUserLimits);
+                UFTClassParser.Convert1(VwLimits, oUserLimits);
                 if (!bMasterAdminMode && string.IsNullOrWhiteSpace(VwLimits.AccountName))
                     return;
                 if (VwLimits.EntityType != NorenConstants.RedEntityType.UC)
@@ -254,7 +259,7 @@ namespace SyvaDex
 
         public void Request_SendPositions()
         {
-            List<string> exchanges = ExchProd_Data.multValGet_PositionsExch(NorenStores.userData.UFT_ToolBar.Postion);
+            List<string> exchanges = ExchProd_Data.GetExchangeList(NorenStores.userData.Postion);
 
             if (exchanges != null)
             {
@@ -296,7 +301,7 @@ namespace SyvaDex
 
             RequestNumer = RequestNumer + 1;
             string requestId = RequestNumer.ToString();
-            m_PosExchSeg = NorenStores.userData.UFT_ToolBar.Postion;
+            m_PosExchSeg = NorenStores.userData.Postion;
             CurrentEntityType = NorenConstants.EntityType.Account;
 
             OmsProtos.GetAllPositions req = new OmsProtos.GetAllPositions();
@@ -313,7 +318,7 @@ namespace SyvaDex
                 }
             }
 
-            List<string> productsList = NorenStores.userData.AllowedProducts;
+            List<string> productsList = NorenStores.userData.UserProducts;
             if (productsList != null)
             {
                 foreach (string prod in productsList)
@@ -340,7 +345,7 @@ namespace SyvaDex
             req.NetQty = false;
 
             m_UpdateReceived = true;
-            MilaBex.ReqBroker.SendGetAllPositionsInt(Positions_Response, req, MessageType.GET_ALL_POSITION, requestId, null);
+            MilaBex.ReqBroker.SendGetAllPositionsInt(Positions_Response, req, GET_ALL_POSITION, requestId, null);
         }
 
         public void Clear_Postions()
@@ -394,7 +399,7 @@ namespace SyvaDex
                     {
                         if (child != null)
                         {
-                            if (!NorenStores.userData.IsGroup2ProdEnabled(child.ExchSeg))
+                            if (!NorenStores.userData.IsExchSegEnabled(child.ExchSeg))
                             {
                                 return;
                             }
@@ -402,7 +407,7 @@ namespace SyvaDex
                     }
                 }
             }
-            else if (!NorenStores.userData.IsGroup2ProdEnabled(oItem.ExchSeg))
+            else if (!NorenStores.userData.IsExchSegEnabled(oItem.ExchSeg))
             {
                 return;
             }
@@ -465,7 +470,7 @@ namespace SyvaDex
             {
                 if ((limitsNPositionsVM.SelectedItem != null) && (limitsNPositionsVM.SelectedItem.Entity == oItem.AcctId))
                 {
-                    limitsNPositionsVM.Update_Postion(oItem);
+                    limitsNPositionsVM.PositionResponse(oItem);
                 }
             }
         }
@@ -479,7 +484,7 @@ namespace SyvaDex
             {
                 if ((limitsNPositionsVM.SelectedItem != null) && (limitsNPositionsVM.SelectedItem.Entity == entity))
                 {
-                    limitsNPositionsVM.Clear_Postions();
+                    limitsNPositionsVM.PriResetPositionsGrid();
                     limitsNPositionsVM.Request_SendPositions();
                 }
             }

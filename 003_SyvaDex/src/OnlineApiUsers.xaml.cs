@@ -14,7 +14,7 @@ public sealed partial class OnlineApiUsers
         InitializeComponent();
         _viewModel = new OnlineAPIUserViewModel();
         DataContext = _viewModel;
-        _viewModel.Init(this);
+        _viewModel.SetScreen(this);
     }
     #region Functions
     public static string RoleKey => "OnlineAPIUsersKey";
@@ -29,8 +29,8 @@ public sealed partial class OnlineApiUsers
         base.OnInvokeDockWindow(param);
         // Fetches the API user list only when the application state is Started. Opened earlier,
         // the grid is left unfilled by this call.
-        if (NorenStores.userData == MilaBex.NorenConstants.AppStatus.Started)
-            _viewModel!.GetAPiUsers();
+        if (NorenStores.AppStatus == MilaBex.NorenConstants.AppStatus.Started)
+            _viewModel!.RefreshOnlineUsers();
     }
     #endregion
 }

@@ -421,10 +421,10 @@ public sealed class OnlineUserViewModel : BaseWinViewModel
                 // The grid switches to the fully built list in one assignment, and keeps showing
                 // the previous list until then.
                 OnlineUsersList = OnlineUserTempList;
-                NorenStores.userData.LoggedForTTUsers(OnlineTTUsers);
+                NorenStores.userData.GetLoginBrokersInfo(OnlineTTUsers);
 
                 // Logged only when the app state is None.
-                if (NorenStores.userData == MilaBex.NorenConstants.AppStatus.None) { NorenStores.logsViewModel.LogMessage("Successfully Get Online Users List"); }
+                if (NorenStores.AppStatus == MilaBex.NorenConstants.AppStatus.None) { UFT_Helper.ShowLogMessage("Successfully Get Online Users List"); }
 
                 UFT_Helper.ShowLogMessage("Number of Users Found: " + OnlineUsersList.Count, string.Empty, MilaBex.NorenConstants.LogMsgType.SysInfo);
                 EnableRefreshButton = true;
@@ -478,7 +478,7 @@ public sealed partial class OnlineUsers
     {
         base.OnInvokeDockWindow(param);
         // Refreshes on invoke only once the application has started.
-        if (NorenStores.userData == MilaBex.NorenConstants.AppStatus.Started)
+        if (NorenStores.AppStatus == MilaBex.NorenConstants.AppStatus.Started)
             _viewModel.RefreshOnlineUser();
     }
 

@@ -25,7 +25,7 @@ public sealed partial class OpenBluBook : global::SyreVex.UFT_DocumentPanel
 		}
 		BookViewModel = NorenStores.openBluBookViewModel;
 		base.DataContext = BookViewModel;
-		BookViewModel.szq(this);
+		BookViewModel.cmdModifyBlu_Executed(this);
 	}
 
 	private void OnRowDoubleClick(object sender, global::DevExpress.Xpf.Grid.RowDoubleClickEventArgs e)
@@ -36,15 +36,15 @@ public sealed partial class OpenBluBook : global::SyreVex.UFT_DocumentPanel
 			// same instance as long as qzx isn't replaced.
 			if (NorenStores.openBluBookViewModel.SelectedItem.BasketStatus == n.cor(-184433883) || NorenStores.openBluBookViewModel.SelectedItem.BasketStatus == n.cor(-184433865))
 			{
-				NorenStores.openBluBookViewModel.szq(OrderInfo.Blu);
+				NorenStores.openBluBookViewModel.cmdAcceptRejectBasket_Executed(OrderInfo.Blu);
 			}
 			else if (NorenStores.openBluBookViewModel.SelectedItem.BasketStatus == n.cor(-184434467))
 			{
-				NorenStores.openBluBookViewModel.szq(OrderInfo.CancelBlu);
+				NorenStores.openBluBookViewModel.cmdAcceptRejectBasket_Executed(OrderInfo.CancelBlu);
 			}
 			else
 			{
-				NorenStores.openBluBookViewModel.szr(false);
+				NorenStores.openBluBookViewModel.cmdLoadLineForBakset_Executed(false);
 			}
 		}
 	}
@@ -54,11 +54,11 @@ public sealed partial class OpenBluBook : global::SyreVex.UFT_DocumentPanel
 		// Tab is left unhandled, so it keeps routing after this.
 		if (e.Key == Key.Tab && e.KeyboardDevice.Modifiers == ModifierKeys.None)
 		{
-			// When hav is null, activation is skipped but focus is still requested.
-			NorenStores.bluBookViewModel.hav?.hao.DockController.Activate(NorenStores.bluBookViewModel.hat, true);
+			// When BluBookWindow is null, activation is skipped but focus is still requested.
+			NorenStores.bluBookViewModel.BluBookWindow?.uFT_DockLayoutManager1.DockController.Activate(NorenStores.bluBookViewModel.OpenBluBookPanel, true);
 			UFT_Helper.RunOnStaThreadWhenReady.Invoke(200, delegate
 			{
-				NorenStores.bluBookViewModel.hat.kpk.Focus();
+				NorenStores.bluBookViewModel.OpenBluBookPanel.bookView.Focus();
 			});
 		}
 	}

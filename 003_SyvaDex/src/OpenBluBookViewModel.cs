@@ -39,7 +39,7 @@ namespace SyvaDex
         /// <summary>
         /// Represents the list of Baskets in Blu to be shared to UI.
         /// </summary>
-        public ObservableCollectionCore<BluBookItem> BluBookBasketList => NorenStores.BluBookStore.GetBasketList();
+        public ObservableCollectionCore<BluBookItem> BluBookBasketList => NorenStores.bluStore.BasketItems;
         private bool _enableBaset = true;
         private bool _enableForFix = true;
         private bool _enableLines;
@@ -1523,7 +1523,7 @@ namespace SyvaDex
                     return;
                 }
 
-                // NFO lines use the four-argument overload of sendModifyLineWindow, and other
+                // NFO lines use the four-argument overload of InvokeOrderPage1_BLU, and other
                 // segments use the three-argument one. The second argument is true only for buy
                 // ("B") lines.
                 if (line.ExchSeg == MilaBex.NorenConstants.Exchange.NFO.ToString())
@@ -1541,11 +1541,11 @@ namespace SyvaDex
                 {
                     if (line.TransType == "B")
                     {
-                        UFT_Invoker.sendModifyLineWindow(line, true, false);
+                        UFT_Invoker.InvokeOrderPage1_BLU(line, true, false);
                     }
                     else
                     {
-                        UFT_Invoker.sendModifyLineWindow(line, false, false);
+                        UFT_Invoker.InvokeOrderPage1_BLU(line, false, false);
                     }
                 }
             }
@@ -1572,11 +1572,11 @@ namespace SyvaDex
                 {
                     if (SelectedLineItem.TransType == "B")
                     {
-                        UFT_Invoker.sendModifyLineWindow(SelectedLineItem, true, false);
+                        UFT_Invoker.InvokeOrderPage1_BLU(SelectedLineItem, true, false);
                     }
                     else
                     {
-                        UFT_Invoker.sendModifyLineWindow(SelectedLineItem, false, false);
+                        UFT_Invoker.InvokeOrderPage1_BLU(SelectedLineItem, false, false);
                     }
                 }
             }
@@ -1637,7 +1637,7 @@ namespace SyvaDex
                         // The BasketOrderAck is used only to parse the id to ulong. A non-numeric
                         // id throws and stops the remaining requests.
                         baskAck.BasketOrderId = ulong.Parse(item.BasketOrdId);
-                        BluReqBroker.BluGetLineDetails(NorenStores.BluResponses.OnLineDetails,
+                        BluReqBroker.BluGetLineDetails(NorenStores.NorenBlu_Handler.FHandle_Blu_LineOwnerDetails,
                             baskAck.BasketOrderId, Encoding.ASCII.GetBytes(baskAck.BasketOrderId.ToString()));
                     }
                 }
@@ -1686,7 +1686,7 @@ namespace SyvaDex
         private void cmdCustBsktGrp_Executed(object obj)
         {
             // The whole multi-selection is passed to the custom basket group window.
-            UFT_Invoker.InvokeWindow(BrineLor.CustomBasketGroup, new object[] { SelectedItems });
+            NorenStores.uft_GCommands.acig(BrineLor.CustomBasketGroup, new object[] { SelectedItems });
         }
 
         public void cmdManualFillUpLoad_Executed(object obj)
@@ -1705,7 +1705,7 @@ namespace SyvaDex
                 }
             }
 
-            NorenStores.bluActions.ShowWindow();
+            NorenStores.bluActions.UploadMcxOrders();
         }
 
         /// <summary>
@@ -1723,11 +1723,11 @@ namespace SyvaDex
             // one.
             if (SelectedItem.ExchSeg == MilaBex.NorenConstants.Exchange.NFO.ToString())
             {
-                UFT_Invoker.InvokeWindow(BrineLor.ExeNFOManlFIll, new object[] { SelectedItem });
+                NorenStores.uft_GCommands.acig(BrineLor.ExeNFOManlFIll, new object[] { SelectedItem });
             }
             else
             {
-                UFT_Invoker.InvokeWindow(BrineLor.MnMnlFil, new object[] { SelectedItem });
+                NorenStores.uft_GCommands.acig(BrineLor.MnMnlFil, new object[] { SelectedItem });
             }
         }
 
@@ -1741,7 +1741,7 @@ namespace SyvaDex
 
             // Opens the line window with false, true, a third mode alongside create and modify.
             // The data argument is unused.
-            UFT_Invoker.InvokeWindow(BrineLor.MODFLStr, new object[] { SelectedLineItem, false, true });
+            NorenStores.uft_GCommands.acig(BrineLor.MODFLStr, new object[] { SelectedLineItem, false, true });
         }
 
         /// <summary>
@@ -1762,11 +1762,11 @@ namespace SyvaDex
             // Determine the action to use based on the type of option:
             if (SelectedItem?.ScripInfo?.ScripInfo?.OptionType == NorenConstants.OptionType.PE.ToString())
             {
-                UFT_Invoker.InvokeWindow(BrineLor.NFOPEManualFillBook, new object[] { SelectedItem, isBuyTransType, true, false });
+                NorenStores.uft_GCommands.acig(BrineLor.NFOPEManualFillBook, new object[] { SelectedItem, isBuyTransType, true, false });
             }
             else
             {
-                UFT_Invoker.InvokeWindow(BrineLor.CreateManlFIllBook, new object[] { SelectedItem, isBuyTransType, true, false });
+                NorenStores.uft_GCommands.acig(BrineLor.CreateManlFIllBook, new object[] { SelectedItem, isBuyTransType, true, false });
             }
             // Refreshes the basket as soon as the window is requested, without waiting for the
             // window to finish.
@@ -1820,7 +1820,7 @@ namespace SyvaDex
             // over.
             BasketsToReassign = new List<BluBookItem>();
 
-            IList<GridRowInfo> selectedBaskets = obk.BasketsGridGrid.GetSelectedRows();
+            IList<GridRowInfo> selectedBaskets = obk.bookView.GetSelectedRows();
             string msg = string.Empty;
 
             if (selectedBaskets == null || selectedBaskets.Count == 0)
@@ -1831,9 +1831,9 @@ namespace SyvaDex
 
             // Creates the shared basket window on demand so it exists before any reassign flow
             // runs.
-            if (NorenStores.WindowStore.CreateBasketWindow == null)
+            if (NorenStores.NorenWindows.bluCreateBasketWindow == null)
             {
-                NorenStores.WindowStore.CreateBasketWindow = new BluCreateBaksetWindow();
+                NorenStores.NorenWindows.bluCreateBasketWindow = new BluCreateBaksetWindow();
             }
 
             foreach (GridRowInfo row in selectedBaskets)
@@ -1975,7 +1975,7 @@ namespace SyvaDex
         {
             BasketsToReassign = new List<BluBookItem>();
 
-            IList<GridRowInfo> selectedBaskets = obk.BasketsGridGrid.GetSelectedRows();
+            IList<GridRowInfo> selectedBaskets = obk.bookView.GetSelectedRows();
             string msg = string.Empty;
 
             if (selectedBaskets == null || selectedBaskets.Count == 0)
@@ -1984,9 +1984,9 @@ namespace SyvaDex
                 return;
             }
 
-            if (NorenStores.WindowStore.CreateBasketWindow == null)
+            if (NorenStores.NorenWindows.bluCreateBasketWindow == null)
             {
-                NorenStores.WindowStore.CreateBasketWindow = new BluCreateBaksetWindow();
+                NorenStores.NorenWindows.bluCreateBasketWindow = new BluCreateBaksetWindow();
             }
 
             foreach (GridRowInfo row in selectedBaskets)
@@ -2018,7 +2018,7 @@ namespace SyvaDex
             if (BasketsToReassign.Count > 0)
             {
                 // The two false arguments are passed to the reassign window as given.
-                UFT_Invoker.InvokeWindow(BrineLor.Reassignlinesheader, new object[] { false, false });
+                NorenStores.uft_GCommands.acig(BrineLor.Reassignlinesheader, new object[] { false, false });
             }
         }
 
@@ -2026,7 +2026,7 @@ namespace SyvaDex
         {
             // Reads the selection from the grid, not from SelectedItems, so every highlighted row
             // is included. Rows that are not baskets are ignored.
-            IList<GridRowInfo> selectedBaskets = obk.BasketsGridGrid.GetSelectedRows();
+            IList<GridRowInfo> selectedBaskets = obk.bookView.GetSelectedRows();
 
             if (selectedBaskets == null || selectedBaskets.Count == 0)
             {
@@ -2042,7 +2042,7 @@ namespace SyvaDex
             {
                 if (row.Row is BluBookItem basketItem)
                 {
-                    BluReqBroker.BluGetLineDetails(NorenStores.BluResponses.OnLineDetails,
+                    BluReqBroker.BluGetLineDetails(NorenStores.NorenBlu_Handler.FHandle_Blu_LineOwnerDetails,
                         ulong.Parse(basketItem.BasketOrdId),
                         Encoding.ASCII.GetBytes(basketItem.BasketOrdId + BrineLor.Reassign
                             + selectedBaskets.Count.ToString()));
@@ -2056,26 +2056,26 @@ namespace SyvaDex
         /// </summary>
         public void cmdCancelBasket_Executed()
         {
-            NorenStores.bluActions.ShowWindow(obk.BasketsGridGrid.GetSelectedRows());
+            NorenStores.bluActions.CancelBaskets(obk.bookView.GetSelectedRows());
         }
 
         public void cmdCovertDayToGTC_Executed()
         {
-            IList<GridRowInfo> selectedBaskets = obk.BasketsGridGrid.GetSelectedRows();
+            IList<GridRowInfo> selectedBaskets = obk.bookView.GetSelectedRows();
             // true converts DAY to GTC. The GTC-to-DAY command passes false.
-            NorenStores.bluActions.ConvertBaskets(selectedBaskets, true);
+            NorenStores.bluActions.ModifyBasketDuration(selectedBaskets, true);
         }
 
         public void cmdCovertGTCToDAY_Executed()
         {
-            IList<GridRowInfo> selectedBaskets = obk.BasketsGridGrid.GetSelectedRows();
-            NorenStores.bluActions.ConvertBaskets(selectedBaskets, false);
+            IList<GridRowInfo> selectedBaskets = obk.bookView.GetSelectedRows();
+            NorenStores.bluActions.ModifyBasketDuration(selectedBaskets, false);
         }
 
         public void cmdAggregatedBluFills_Executed()
         {
             // Aggregated fills are shown only for the single SelectedItem, which may be null.
-            NorenStores.bluActions.ShowWindow(SelectedItem);
+            NorenStores.bluActions.AnalyseAggregatedFills(SelectedItem);
         }
 
         public void cmdBluHistory_Executed()
@@ -2083,7 +2083,7 @@ namespace SyvaDex
             if (SelectedItem == null)
                 return;
 
-            UFT_Invoker.InvokeWindow(BrineLor.BluHistory, new object[] { SelectedItem });
+            NorenStores.uft_GCommands.acig(BrineLor.BluHistory, new object[] { SelectedItem });
         }
 
         public void cmdVWAPStatistics_Executed(object obj)
@@ -2092,7 +2092,7 @@ namespace SyvaDex
             if (SelectedItem == null)
                 return;
 
-            UFT_Invoker.InvokeWindow(BrineLor.VWAPStatistics, new object[] { SelectedItem });
+            NorenStores.uft_GCommands.acig(BrineLor.VWAPStatistics, new object[] { SelectedItem });
         }
 
         public void cmdLoadLineForBakset_Executed(bool newLine)
@@ -2123,13 +2123,13 @@ namespace SyvaDex
                 excpData = Encoding.ASCII.GetBytes(SelectedItem.BasketOrdId + BrineLor.modifyLine);
             }
 
-            BluReqBroker.BluGetLineDetails(NorenStores.BluResponses.OnLineDetails, ulong.Parse(SelectedItem.BasketOrdId), excpData);
+            BluReqBroker.BluGetLineDetails(NorenStores.NorenBlu_Handler.FHandle_Blu_LineOwnerDetails, ulong.Parse(SelectedItem.BasketOrdId), excpData);
         }
 
 
         public void cmdHoldUnholdShortcut_Executed()
         {
-            IList<GridRowInfo> selectedBaskets = obk.BasketsGridGrid.GetSelectedRows();
+            IList<GridRowInfo> selectedBaskets = obk.bookView.GetSelectedRows();
 
             if (selectedBaskets == null || selectedBaskets.Count == 0)
             {
@@ -2153,12 +2153,12 @@ namespace SyvaDex
 
             // Uses the same single-basket conversion as hold and unhold after a release
             // confirmation.
-            NorenStores.bluActions.ConvertBaskets(selectedBaskets);
+            NorenStores.bluActions.HoldUnholdBaskets(selectedBaskets);
         }
 
         public void cmdHold_Executed(bool convertToHold)
         {
-            IList<GridRowInfo> selectedBaskets = obk.BasketsGridGrid.GetSelectedRows();
+            IList<GridRowInfo> selectedBaskets = obk.bookView.GetSelectedRows();
 
             if (selectedBaskets == null || selectedBaskets.Count == 0)
             {
@@ -2173,7 +2173,7 @@ namespace SyvaDex
             }
 
             // The prompt text depends on the direction, but both directions end in the same
-            // ConvertBaskets call. The direction is not passed to it.
+            // HoldUnholdBaskets call. The direction is not passed to it.
             if (convertToHold)
             {
                 if (UFT_Helper.ShowMessageBox(App.MainWindow, BrineLor.ReleaseBskt, BrineLor.msgHold,
@@ -2186,7 +2186,7 @@ namespace SyvaDex
                 return;
             }
 
-            NorenStores.bluActions.ConvertBaskets(selectedBaskets);
+            NorenStores.bluActions.HoldUnholdBaskets(selectedBaskets);
         }
 
         /// <summary>
@@ -2196,7 +2196,7 @@ namespace SyvaDex
         {
             // Uses the timer variant of the update request. The manual refresh command calls a
             // different request.
-            BluReqBroker.BluGetBasketOrderUpdateForUserOnTimer(NorenStores.BluResponses.OnBasketUpdate, null);
+            BluReqBroker.BluGetBasketOrderUpdateForUserOnTimer(NorenStores.NorenBlu_Handler.FHandle_Blu_TriggerPopUpMsg_Broadcast, null);
 
             // Store the time of the last refresh
             LastRefreshTime = DateTime.Now.ToString("HH:mm:ss", CultureInfo.InvariantCulture);
@@ -2226,14 +2226,14 @@ namespace SyvaDex
 
                 // Opens the line window with the basket. The false, false flags mark creation
                 // rather than modification.
-                UFT_Invoker.InvokeWindow(BrineLor.MODFLStr, new object[] { SelectedItem, false, false });
+                NorenStores.uft_GCommands.acig(BrineLor.MODFLStr, new object[] { SelectedItem, false, false });
             }
         }
 
         public void cmdBluSummary_Executed()
         {
             // The summary uses SelectedItems, so it covers every selected basket.
-            NorenStores.bluActions.ShowWindow(SelectedItems);
+            NorenStores.bluActions.ShowSummary(SelectedItems);
         }
 
         public void cmdScripAlert_Executed(object obj)
@@ -2241,7 +2241,7 @@ namespace SyvaDex
             if (SelectedItem == null)
                 return;
 
-            UFT_Invoker.InvokeWindow(BrineLor.BluScripAlert__, new object[] { SelectedItem });
+            NorenStores.uft_GCommands.acig(BrineLor.BluScripAlert__, new object[] { SelectedItem });
         }
 
         public void cmdAcknowledge_Executed(object obj)
@@ -2295,15 +2295,15 @@ namespace SyvaDex
             }
             // The window is opened before alerts are reset and added, so it shows the freshly
             // added set.
-            UFT_Invoker.InvokeWindow(BrineLor.BluAlAct, null);
-            NorenStores.bluScripAlertVM.ResetAlerts();
+            NorenStores.uft_GCommands.acig(BrineLor.BluAlAct, null);
+            NorenStores.bluScripAlertVM.ClearAllValuesOnBluScreen();
             NorenStores.bluScripAlertVM.WinTitle = BrineLor.Blusafs;
             // Null entries were already filtered out while building the list.
             foreach (BluBookItem item in basket)
             {
                 if (item != null)
                 {
-                    NorenStores.bluScripAlertVM.AddAlert(item, null);
+                    NorenStores.bluScripAlertVM.ReceiveSelectedItems(item, null);
                 }
             }
         }
@@ -2341,14 +2341,14 @@ namespace SyvaDex
                 return;
 
             // The true, false flags open the same window in line-modify mode.
-            UFT_Invoker.InvokeWindow(BrineLor.MODFLStr, new object[] { SelectedLineItem, true, false });
+            NorenStores.uft_GCommands.acig(BrineLor.MODFLStr, new object[] { SelectedLineItem, true, false });
         }
 
         public void cmdAcceptReject_Executed(OrderInfo atype, bool isreject)
         {
             // The single basket is taken from SelectedItem and may be null. The window receives it
             // as is.
-            NorenStores.bluActions.ShowWindow(atype, SelectedItem, isreject);
+            NorenStores.bluActions.ShowAcceptReject(atype, SelectedItem, isreject);
         }
 
         public void cmdAcceptRejectFixBasketForSelf_Executed()
@@ -2359,7 +2359,7 @@ namespace SyvaDex
             {
                 NorenStores.acceptRejectViewModel = new AcceptRejectViewModel();
             }
-            NorenStores.acceptRejectViewModel.ShowBaskets(OrderInfo.Blu);
+            NorenStores.acceptRejectViewModel.AcceptRejectBookBlu(OrderInfo.Blu);
         }
 
         public void cmdModifyPendingFixWO_Executed()
@@ -2377,7 +2377,7 @@ namespace SyvaDex
             {
                 NorenStores.acceptRejectViewModel = new AcceptRejectViewModel();
             }
-            NorenStores.acceptRejectViewModel.ShowBaskets(OrderInfo.CancelBlu);
+            NorenStores.acceptRejectViewModel.AcceptRejectBookBlu(OrderInfo.CancelBlu);
         }
 
         public void cmdAcceptRejectFixAlgoBasketForSelf_Executed()
@@ -2387,7 +2387,7 @@ namespace SyvaDex
                 NorenStores.acceptRejectViewModel = new AcceptRejectViewModel();
             }
 
-            NorenStores.acceptRejectViewModel.ShowAlgoBaskets(OrderInfo.Blu);
+            NorenStores.acceptRejectViewModel.AcceptRejectBookCancelBlu(OrderInfo.Blu);
         }
 
         public void cmdModifyPendingFixAlgo_Executed()
@@ -2405,21 +2405,21 @@ namespace SyvaDex
             {
                 NorenStores.acceptRejectViewModel = new AcceptRejectViewModel();
             }
-            NorenStores.acceptRejectViewModel.ShowAlgoBaskets(OrderInfo.CancelBlu);
+            NorenStores.acceptRejectViewModel.AcceptRejectBookCancelBlu(OrderInfo.CancelBlu);
         }
 
         public void cmdRefreshTimer_Executed()
         {
             //Get BasketUpdated
-            BluReqBroker.BluGetBasketOrderUpdateForUser(NorenStores.BluResponses.OnBasketUpdate, null);
+            BluReqBroker.BluGetBasketOrderUpdateForUser(NorenStores.NorenBlu_Handler.FHandle_Blu_TriggerPopUpMsg_Broadcast, null);
 
             // Get assignbaskets
-            BluOrdBroker.BluGetPendingAssignBakset(NorenStores.BluResponses.OnPendingAssign, NorenStores.userData.LoggedInUser);
+            BluOrdBroker.BluGetPendingAssignBakset(NorenStores.NorenBlu_Handler.FHandle_BlueParam_ClosureMsg_Action_Denied, NorenStores.userData.LoggedInUser);
         }
 
         public void cmdDoneForTheday_Executed()
         {
-            IList<GridRowInfo> selectedBaskets = obk.BasketsGridGrid.GetSelectedRows();
+            IList<GridRowInfo> selectedBaskets = obk.bookView.GetSelectedRows();
             // Done-for-the-day uses the same action window with false, on every selected grid row.
             NorenStores.bluActions.ShowWindow(selectedBaskets, false);
         }
@@ -2454,7 +2454,7 @@ namespace SyvaDex
             }
 
             List<BluBookItem> baskets = new List<BluBookItem>();
-            IList<GridRowInfo> selectedBaskets = obk.BasketsGridGrid.GetSelectedRows();
+            IList<GridRowInfo> selectedBaskets = obk.bookView.GetSelectedRows();
 
             if (selectedBaskets == null || selectedBaskets.Count == 0)
             {
@@ -2484,7 +2484,7 @@ namespace SyvaDex
             }
 
             List<BluBookItem> baskets = new List<BluBookItem>();
-            IList<GridRowInfo> selectedBaskets = obk.BasketsGridGrid.GetSelectedRows();
+            IList<GridRowInfo> selectedBaskets = obk.bookView.GetSelectedRows();
 
             if (selectedBaskets == null || selectedBaskets.Count == 0)
             {
@@ -2529,7 +2529,7 @@ namespace SyvaDex
         public void cmdClearFilter_Executed()
         {
             // The grid may be absent. In that case clearing filters does nothing.
-            obk.BasketsGridGrid?.ClearFiltersBtnClick(null, null);
+            obk.bookView?.ClearFiltersBtnClick(null, null);
         }
 
         public void cmdMultiModifyPrice_Executed(object data)
@@ -2599,31 +2599,31 @@ namespace SyvaDex
                 return;
             }
 
-            UFT_Invoker.InvokeWindow(BrineLor.ExeMultiPriceModify, new object[] { basketsToModify });
+            NorenStores.uft_GCommands.acig(BrineLor.ExeMultiPriceModify, new object[] { basketsToModify });
         }
 
         public void FocusSelectedBasket()
         {
             // Focus is set only when the grid has visible rows. An empty grid or one not yet
             // loaded is left alone.
-            if (obk.BasketsGridGrid.DataControl.VisibleItems == null)
+            if (obk.bookView.DataControl.VisibleItems == null)
                 return;
 
-            if (obk.BasketsGridGrid.DataControl.VisibleItems.Count == 0)
+            if (obk.bookView.DataControl.VisibleItems.Count == 0)
                 return;
 
             // The grid's selected item is set from CurrentBasketItem, while focus follows
             // SelectedItem. The two can differ after a line is chosen.
-            obk.BasketsGrid.SelectedItem = CurrentBasketItem;
+            obk.bookGrid.SelectedItem = CurrentBasketItem;
 
             // The store index is mapped to a grid row handle, since sorting and filtering make the
             // two differ. A basket missing from the store gets no focus change.
-            int index = NorenStores.BluBookStore.GetBasketList().IndexOf(SelectedItem);
+            int index = NorenStores.bluStore.BasketItems.IndexOf(SelectedItem);
             if (index < 0)
                 return;
 
-            int rowHandle = obk.BasketsGrid.GetRowHandleByListIndex(index);
-            obk.BasketsGridGrid.FocusedRowHandle = rowHandle;
+            int rowHandle = obk.bookGrid.GetRowHandleByListIndex(index);
+            obk.bookView.FocusedRowHandle = rowHandle;
         }
 
 

@@ -26,7 +26,7 @@ namespace SyvaDex
             tco = NorenStores.openLineBookViewModel;
             this.DataContext = tco;
 
-            tco.tkz(this);
+            tco.SetView(this);
 
             // Clearing the grid's filters also resets the three filter flags.
             lineTableView.SetOnClearFilterCallBack(ClearDoneFilters);
@@ -43,10 +43,10 @@ namespace SyvaDex
 
         void LineRowDoubleClick(object sender, DevExpress.Xpf.Grid.RowDoubleClickEventArgs e)
         {
-            // The row opens only when ainq() returns false.
-            if (!tco.ainq())
+            // The row opens only when ShowAckButton() returns false.
+            if (!tco.ShowAckButton())
             {
-                tco.tmp();
+                tco.ConvertBluBookItem(tco.SelectedItem);
             }
         }
         void PanelPreviewKeyDown(object sender, KeyEventArgs telegram)
@@ -58,13 +58,13 @@ namespace SyvaDex
                 {
                     // Tab with no modifiers only: activates the order-entry panel in its dock
                     // host; the ?. skips the whole step when no target window is set.
-                    NorenStores.lineBookViewModel.targetwin?.pce.DockController.Activate(NorenStores.lineBookViewModel.pcp, true);
+                    NorenStores.lineBookViewModel.targetwin?.DockLayoutManager.DockController.Activate(NorenStores.lineBookViewModel.OpenLineBook, true);
                     // Focus is set 200 ms later through aclv rather than at once, so it lands
                     // after the dock activation has run.
                     UFT_Helper.RunOnStaThreadWhenReady.Invoke(200, () =>
                     {
 
-                        NorenStores.lineBookViewModel.pcp.kul.Focus();
+                        NorenStores.lineBookViewModel.OpenLineBook.lineTableView.Focus();
 
                     });
                 }

@@ -192,7 +192,7 @@ namespace SyvaDex
             // The UnsolModify permission is read only once, when the view model is built. A
             // permission change later in the session is not reflected until a new instance is
             // created.
-            if (NorenStores.userData.appvariable.Contains(UFT_Enums.TransType.UnsolModify))
+            if (NorenStores.userData.EnabledSegSet.Contains(UFT_Enums.TransType.UnsolModify))
             {
                 AllowUnsolModify = true;
             }
@@ -221,7 +221,7 @@ namespace SyvaDex
         /// </summary>
         public ObservableCollectionCore<LineBookItem> LineList
         {
-            get { return NorenStores.openLineBookViewModel.getLineBook(); }
+            get { return NorenStores.bluStore.LineItems; }
         }
 
         public List<LineBookItem> LinesToReassign
@@ -310,7 +310,7 @@ namespace SyvaDex
                     // Manual fill needs the ManualFill permission and a line without a sub-line
                     // id. It is refused for the three algo basket logics, and allowed only for a
                     // UI line marked new or for a manual basket.
-                    if (NorenStores.userData.appvariable.Contains(UFT_Enums.TransType.ManualFill) && string.IsNullOrEmpty(SelectedItem.SubLineOrdId)
+                    if (NorenStores.userData.EnabledSegSet.Contains(UFT_Enums.TransType.ManualFill) && string.IsNullOrEmpty(SelectedItem.SubLineOrdId)
                         && SelectedItem.BasketLogic != MilaBex.Constants.ALGOLINE_STR && SelectedItem.BasketLogic != MilaBex.Constants.ALGOSUBLINE_STR && SelectedItem.BasketLogic != MilaBex.Constants.ALGOBSKT_STR
                         && ((SelectedItem.BasketLogic == MilaBex.Constants.UI_STR && SelectedItem.NOE == MilaBex.Constants.NEW_STR) || SelectedItem.BasketLogic == MilaBex.Constants.MANUALBSKT_STR))
                     {
@@ -323,7 +323,7 @@ namespace SyvaDex
 
                     // Same rule as manual fill, without the sub-line check, so an upload can be
                     // enabled on a sub-line row while a manual fill is not.
-                    if (NorenStores.userData.appvariable.Contains(UFT_Enums.TransType.ManualFillUpload)
+                    if (NorenStores.userData.EnabledSegSet.Contains(UFT_Enums.TransType.ManualFillUpload)
                         && SelectedItem.BasketLogic != MilaBex.Constants.ALGOLINE_STR && SelectedItem.BasketLogic != MilaBex.Constants.ALGOSUBLINE_STR && SelectedItem.BasketLogic != MilaBex.Constants.ALGOBSKT_STR
                         && ((SelectedItem.BasketLogic == MilaBex.Constants.UI_STR && SelectedItem.NOE == MilaBex.Constants.NEW_STR) || SelectedItem.BasketLogic == MilaBex.Constants.MANUALBSKT_STR))
                     {
@@ -1294,12 +1294,12 @@ namespace SyvaDex
 
         private void ReassignLinesToAlgo(object parameter)
         {
-            NorenStores.PluginManager.SendPluginParam(Constants.BOOKREASSIGNALGOCOMMAND, SelectedItems);
+            NorenStores.uft_GCommands.acig(Constants.BOOKREASSIGNALGOCOMMAND, SelectedItems);
         }
 
         private void CustomizeBasketGroup(object parameter)
         {
-            NorenStores.PluginManager.SendPluginParam(Constants.BOOKCUSTBASKETGROUPCOMMAND, SelectedItems);
+            NorenStores.uft_GCommands.acig(BrineLor.CustomBasketGroup, new object[] { SelectedItems });
         }
 
         private void AddLinesToStg(object parameter)
@@ -1309,12 +1309,12 @@ namespace SyvaDex
 
         private void ResumeLines(object parameter)
         {
-            NorenStores.openLineBookViewModel.ResumeLines(SelectedItems);
+            NorenStores.LineBook.ResumeLines(SelectedItems);
         }
 
         private void PauseLines(object parameter)
         {
-            NorenStores.openLineBookViewModel.PauseLines(SelectedItems);
+            NorenStores.LineBook.PauseLines(SelectedItems);
         }
 
         /// <summary>
@@ -1332,7 +1332,7 @@ namespace SyvaDex
                 }
             }
             List<LineBookItem> lines = new List<LineBookItem>();
-            IList<GridRowInfo> selectedItems = LineBookView.tableView.GetSelectedRows();
+            IList<GridRowInfo> selectedItems = LineBookView.lineTableView.GetSelectedRows();
             if (selectedItems == null || selectedItems.Count == 0)
             {
                 UFT_Helper.ShowMessageBox(App.MainWindow, AppResources.HeaderMessage, AppResources.NoLinesForAlgoText, MilaBex.NorenConstants.IconType.Error);
@@ -1490,11 +1490,11 @@ namespace SyvaDex
             // Cash segment lines open a separate plugin command from the other segments.
             if (SelectedItem.ExchSeg == MilaBex.Constants.CASH_STR)
             {
-                NorenStores.PluginManager.SendPluginParam("BookManualFillCashSegCommand", SelectedItem);
+                NorenStores.uft_GCommands.acig("BookManualFillCashSegCommand", SelectedItem);
             }
             else
             {
-                NorenStores.PluginManager.SendPluginParam("BookManualFillCommand", SelectedItem);
+                NorenStores.uft_GCommands.acig("BookManualFillCommand", SelectedItem);
             }
         }
         /// <summary>
@@ -1510,7 +1510,7 @@ namespace SyvaDex
                     return;
                 }
             }
-            NorenStores.openLineBookViewModel.ManualFillUploadfile();
+            NorenStores.bluActions.UploadMcxOrders();
         }
         /// <summary>
         /// A row with a placed quantity above zero has live orders to cancel. A row without one is
@@ -1593,7 +1593,7 @@ namespace SyvaDex
             if (uIOrderNumList.Count != 0)
             {
                 // Any answer other than 1 aborts before any cancel is sent.
-                if (UFT_Helper.ShowMessageBox(App.MainWindow, AppResources.HeaderConfirmation, uiheader, MilaBex.NorenConstants.MsgBoxButtons.YesNo, MilaBex.NorenConstants.IconType.Question, blockUi: true) != 1)
+                if (UFT_Helper.ShowMessageBox(App.MainWindow, AppResources.HeaderConfirmation, uiheader, MilaBex.NorenConstants.MsgBoxButtons.YesNo, MilaBex.NorenConstants.IconType.Question) != 1)
                 {
                     return;
                 }
@@ -1626,7 +1626,7 @@ namespace SyvaDex
         public void RefreshTimer()
         {
             LastRefreshTime = DateTime.Now.ToString(MilaBex.Constants.TIME_FORMAT, System.Globalization.CultureInfo.InvariantCulture);
-            BluReqBroker.BluGetLineUserDetailsOnTimer(NorenStores.LineBookResponses.ProcessLineUserDetailsRslt, null, Encoding.ASCII.GetBytes(MilaBex.Constants.FREESLOT_TIMER_ID_STR), NorenStores.userData.LoggedInUser);
+            BluReqBroker.BluGetLineUserDetailsOnTimer(NorenStores.NorenBlu_Handler.FHandle_Blu_LineOpenOrders_Request, null, Encoding.ASCII.GetBytes(MilaBex.Constants.FREESLOT_TIMER_ID_STR), NorenStores.userData.LoggedInUser);
             bTimerReqSent = true;
         }
 
@@ -1658,7 +1658,7 @@ namespace SyvaDex
             {
                 return;
             }
-            NorenStores.PluginManager.SendPluginParam("BookLineReassignUserCommand", SelectedItem, false, true);
+            NorenStores.uft_GCommands.acig("BookLineReassignUserCommand", SelectedItem, false, true);
         }
 
         public void PlaceNewLineProcess()
@@ -1683,7 +1683,7 @@ namespace SyvaDex
         public void ReassignLinesToUser()
         {
             UnderLinesToReassign = new List<LineBookItem>();
-            IList<GridRowInfo> selectedItems = LineBookView.tableView.GetSelectedRows();
+            IList<GridRowInfo> selectedItems = LineBookView.lineTableView.GetSelectedRows();
             string uiheader = string.Empty;
 
             if (selectedItems == null || selectedItems.Count == 0)
@@ -1725,7 +1725,7 @@ namespace SyvaDex
             {
                 // The collected rows are not passed along here. The plugin reads them back through
                 // GetLinesTiReassign.
-                NorenStores.PluginManager.SendPluginParam(Constants.BOOKREASSIGNLINESCOMMAND, false, true);
+                NorenStores.uft_GCommands.acig(BrineLor.Reassignlinesheader, false, true);
             }
 
         }
@@ -1737,7 +1737,7 @@ namespace SyvaDex
         public void ReassignLineUnderlinesToUser()
         {
             UnderLinesToReassign = new List<LineBookItem>();
-            IList<GridRowInfo> selectedItems = LineBookView.tableView.GetSelectedRows();
+            IList<GridRowInfo> selectedItems = LineBookView.lineTableView.GetSelectedRows();
             string uiheader = string.Empty;
 
             if (selectedItems == null || selectedItems.Count == 0)
@@ -1782,7 +1782,7 @@ namespace SyvaDex
         public void ConvertAlgoToManual()
         {
             List<LineBookItem> lstToConvert = new List<LineBookItem>();
-            IList<GridRowInfo> selectedItems = LineBookView.tableView.GetSelectedRows();
+            IList<GridRowInfo> selectedItems = LineBookView.lineTableView.GetSelectedRows();
             LineBookItem modItem;
             string title;
             string logmessage = string.Empty;
@@ -1793,9 +1793,9 @@ namespace SyvaDex
                 return;
             }
             // The sub-line window is created once and reused through the shared dialog store.
-            if (NorenStores.dtsPluginDialog.pluginAssignBasketokFrm == null)
+            if (NorenStores.NorenWindows.bluCreateSubLineWindow == null)
             {
-                NorenStores.dtsPluginDialog.pluginAssignBasketokFrm = new BluCreateSubLineWindow();
+                NorenStores.NorenWindows.bluCreateSubLineWindow = new BluCreateSubLineWindow();
             }
 
             foreach (GridRowInfo item in selectedItems)
@@ -1833,7 +1833,7 @@ namespace SyvaDex
             }
 
             // Conversion happens only after an explicit yes, that is, a return value of 1.
-            if (UFT_Helper.ShowMessageBox(App.MainWindow, AppResources.HeaderConfirmation, title, MilaBex.NorenConstants.MsgBoxButtons.YesNo, MilaBex.NorenConstants.IconType.Question, blockUi: true) != 1)
+            if (UFT_Helper.ShowMessageBox(App.MainWindow, AppResources.HeaderConfirmation, title, MilaBex.NorenConstants.MsgBoxButtons.YesNo, MilaBex.NorenConstants.IconType.Question) != 1)
             {
                 return;
             }
@@ -1843,27 +1843,55 @@ namespace SyvaDex
 
         public void ModifyLine()
         {
-            NorenStores.openLineBookViewModel.ModifyLine(SelectedItem);
+            // As the blu book's modify-line command: a modifiable line opens the line window in
+            // modify mode (true, false).
+            string message = string.Empty;
+            if (SelectedItem == null || !DataValidator.CanModifyLine(SelectedItem, ref message, true, true))
+                return;
+            NorenStores.uft_GCommands.acig(BrineLor.MODFLStr, new object[] { SelectedItem, true, false });
         }
 
+        /// <summary>
+        /// As the blu book's place-line command: an allocatable line opens the order entry on the
+        /// line's side (NFO lines through the four-argument form).
+        /// </summary>
         public void PlaceLine(object parameter)
         {
-            NorenStores.openLineBookViewModel.PlaceLine(SelectedItem);
+            if (SelectedItem == null || !DataValidator.CanAllocateLine(SelectedItem, true, true, false, false, false))
+                return;
+            bool isBuy = SelectedItem.TransType == "B";
+            if (SelectedItem.ExchSeg == MilaBex.NorenConstants.Exchange.NFO.ToString())
+                UFT_Invoker.InvokeOrderPage1_BLU(SelectedItem, isBuy, false, false);
+            else
+                UFT_Invoker.InvokeOrderPage1_BLU(SelectedItem, isBuy, false);
         }
 
         public void PlaceLinePro(object parameter)
         {
-            NorenStores.openLineBookViewModel.PlaceLinePro(SelectedItems);
+            ShowPlaceLinePro(new object[] { SelectedItems.ToList() });
         }
 
         public void PlaceBlockLines(object parameter)
         {
-            NorenStores.openLineBookViewModel.PlaceBlockLines(SelectedItems);
+            ShowPlaceLinePro(new object[] { SelectedItems.ToList(), true });
+        }
+
+        /// <summary>
+        /// The multi-line placement window takes the lines as its first argument; a second one
+        /// puts it in block placement. It opens only when it accepts the lines.
+        /// </summary>
+        private static void ShowPlaceLinePro(object[] args)
+        {
+            PlacelineProWin placeWindow = new PlacelineProWin();
+            if (placeWindow.BeforeInvokeWindow(args))
+            {
+                UFT_Invoker.InvokeWindow(placeWindow, false, args);
+            }
         }
 
         public void PlaceBlockOrder(object parameter)
         {
-            NorenStores.openLineBookViewModel.PlaceBlockOrder(SelectedItem);
+            UFT_Invoker.InvokeBLOrderPage(SelectedItem, MilaBex.UFT_Convertor.IsBuyTransaction(SelectedItem?.TransType, true));
         }
 
         /// <summary>
@@ -1889,7 +1917,7 @@ namespace SyvaDex
             {
                 return;
             }
-            NorenStores.PluginManager.SendPluginParam("BookLineReassignUserCommand", SelectedItem, false, false);
+            NorenStores.uft_GCommands.acig("BookLineReassignUserCommand", SelectedItem, false, false);
         }
 
         public void PinBasket()
@@ -1920,10 +1948,10 @@ namespace SyvaDex
             }
             if (SelectedItem.SubLineStatus != null)
             {
-                NorenStores.acceptRejectViewModel.ShowAcceptReject(OrderInfo.SubLine, SelectedItem);
+                NorenStores.acceptRejectViewModel.AcceptRejectLine(OrderInfo.SubLine, SelectedItem);
                 return;
             }
-            NorenStores.acceptRejectViewModel.ShowAcceptReject(OrderInfo.Line, SelectedItem);
+            NorenStores.acceptRejectViewModel.AcceptRejectLine(OrderInfo.Line, SelectedItem);
         }
 
         public void AcceptRejectFixBasketForSelf(object parameter)
@@ -1932,7 +1960,7 @@ namespace SyvaDex
             {
                 NorenStores.acceptRejectViewModel = new AcceptRejectViewModel();
             }
-            NorenStores.acceptRejectViewModel.ShowAcceptRejectBasket(OrderInfo.Blu);
+            NorenStores.acceptRejectViewModel.AcceptRejectBookBlu(OrderInfo.Blu);
         }
 
         public void ModifyPendingFixWO(object parameter)
@@ -1950,7 +1978,7 @@ namespace SyvaDex
             {
                 NorenStores.acceptRejectViewModel = new AcceptRejectViewModel();
             }
-            NorenStores.acceptRejectViewModel.ShowCancelBasket(OrderInfo.CancelBlu);
+            NorenStores.acceptRejectViewModel.AcceptRejectBookCancelBlu(OrderInfo.CancelBlu);
         }
 
         public void AcceptRejectFixAlgoBasketForSelf()
@@ -1986,9 +2014,9 @@ namespace SyvaDex
         /// </summary>
         public void RefreshLineBook()
         {
-            BluReqBroker.BluGetLineUserDetails(NorenStores.LineBookResponses.ProcessLineUserDetailsRslt, null, Encoding.ASCII.GetBytes(MilaBex.Constants.FREESLOT_TIMER_ID_STR), NorenStores.userData.LoggedInUser);
-            BluOrdBroker.BluGetPendingAssignBaksetLine(NorenStores.LineBookResponses.ProcessPendingAssignLineRslt, NorenStores.userData.LoggedInUser);
-            BluOrdBroker.BluGetPendingAssignBaksetSubLine(NorenStores.LineBookResponses.ProcessPendingAssignSubLineRslt, NorenStores.userData.LoggedInUser);
+            BluReqBroker.BluGetLineUserDetails(NorenStores.NorenBlu_Handler.FHandle_Blu_LineOpenOrders_Request, null, Encoding.ASCII.GetBytes(MilaBex.Constants.FREESLOT_TIMER_ID_STR), NorenStores.userData.LoggedInUser);
+            BluOrdBroker.BluGetPendingAssignBaksetLine(NorenStores.NorenBlu_Handler.FHandle_BlueParam_ClosureMsgRevert_Action_Denied, NorenStores.userData.LoggedInUser);
+            BluOrdBroker.BluGetPendingAssignBaksetSubLine(NorenStores.NorenBlu_Handler.FHandle_BlueParam_ClosureMsg_Action_Accepted, NorenStores.userData.LoggedInUser);
         }
 
         public void ConvertBluBookItem(LineBookItem lineItem)
@@ -1997,15 +2025,15 @@ namespace SyvaDex
             {
                 return;
             }
-            if (NorenStores.dtsPluginDialog.pluginAssignBasketokFrm == null)
+            if (NorenStores.NorenWindows.bluCreateSubLineWindow == null)
             {
-                NorenStores.dtsPluginDialog.pluginAssignBasketokFrm = new BluCreateSubLineWindow();
+                NorenStores.NorenWindows.bluCreateSubLineWindow = new BluCreateSubLineWindow();
             }
             // Assign mode is used only when the line's transaction type is the basket-assign
             // string.
             bool assign = lineItem.TransType == MilaBex.Constants.BASKET_ASSIGN_STR ? true : false;
             NorenStores.SubLineCreator.LoadLineForSubLine(lineItem, assign, false);
-            UFT_Invoker.InvokeWindow(NorenStores.dtsPluginDialog.pluginAssignBasketokFrm, false, null);
+            UFT_Invoker.InvokeWindow(NorenStores.NorenWindows.bluCreateSubLineWindow, false, null);
         }
 
         /// <summary>
@@ -2112,8 +2140,8 @@ namespace SyvaDex
 
         public void DoneForTheday()
         {
-            IList<GridRowInfo> selectedItems = LineBookView.tableView.GetSelectedRows();
-            NorenStores.openLineBookViewModel.DoneForTheday(selectedItems, true);
+            IList<GridRowInfo> selectedItems = LineBookView.lineTableView.GetSelectedRows();
+            NorenStores.bluActions.MarkDoneForDay(selectedItems, true);
         }
 
         public void ModifyBlu()
@@ -2122,7 +2150,7 @@ namespace SyvaDex
         }
         public void CancelBlu()
         {
-            NorenStores.openLineBookViewModel.CancelBlu(LineBookView.tableView.GetSelectedRows(), true);
+            NorenStores.bluActions.CancelBasketsFromLines(LineBookView.lineTableView.GetSelectedRows(), true);
         }
         public void ToggleBluSwitch()
         {
@@ -2170,7 +2198,7 @@ namespace SyvaDex
 
         public void ReassignLinesToSelf()
         {
-            NorenStores.openLineBookViewModel.ReassignLinesToSelf(LineBookView.tableView.GetSelectedRows(), true);
+            NorenStores.openLineBookViewModel.ReassignLinesToSelf(LineBookView.lineTableView.GetSelectedRows(), true);
         }
 
         /// <summary>
@@ -2182,12 +2210,12 @@ namespace SyvaDex
             ClearAllLineUnderlineFilters();
             if (!IsLineFilterSet)
             {
-                LineBookView.entryGrid.Columns[Constants.LINE_FILTER_COLUMN].AutoFilterCriteria = ClauseType.Equals;
-                LineBookView.entryGrid.Columns[Constants.LINE_FILTER_COLUMN].AutoFilterValue = Constants.LINE_ONLY_FILTER_STR;
+                LineBookView.lineGrid.Columns[Constants.LINE_FILTER_COLUMN].AutoFilterCriteria = ClauseType.Equals;
+                LineBookView.lineGrid.Columns[Constants.LINE_FILTER_COLUMN].AutoFilterValue = Constants.LINE_ONLY_FILTER_STR;
                 IsLineFilterSet = true;
                 return;
             }
-            LineBookView.entryGrid.Columns[Constants.LINE_FILTER_COLUMN].AutoFilterValue = string.Empty;
+            LineBookView.lineGrid.Columns[Constants.LINE_FILTER_COLUMN].AutoFilterValue = string.Empty;
             IsLineFilterSet = false;
         }
 
@@ -2199,7 +2227,7 @@ namespace SyvaDex
         {
             if (IsLineFilterSet && !IsLineUnderlineFilterSet)
             {
-                LineBookView.entryGrid.Columns[Constants.LINE_FILTER_COLUMN].AutoFilterValue = string.Empty;
+                LineBookView.lineGrid.Columns[Constants.LINE_FILTER_COLUMN].AutoFilterValue = string.Empty;
                 IsLineFilterSet = false;
                 return;
             }
@@ -2207,14 +2235,14 @@ namespace SyvaDex
             {
                 // The grid columns are looked up by property name, so renaming UIBasketOrdId,
                 // LineOrdId or PriceType also changes which column is filtered.
-                LineBookView.entryGrid.Columns[nameof(SelectedItem.UIBasketOrdId)].AutoFilterValue = string.Empty;
-                LineBookView.entryGrid.Columns[nameof(SelectedItem.LineOrdId)].AutoFilterValue = string.Empty;
+                LineBookView.lineGrid.Columns[nameof(SelectedItem.UIBasketOrdId)].AutoFilterValue = string.Empty;
+                LineBookView.lineGrid.Columns[nameof(SelectedItem.LineOrdId)].AutoFilterValue = string.Empty;
                 IsLineUnderlineFilterSet = false;
                 return;
             }
             if (IsAlgLineUnderlinefilterSet)
             {
-                LineBookView.entryGrid.Columns[nameof(SelectedItem.PriceType)].AutoFilterValue = string.Empty;
+                LineBookView.lineGrid.Columns[nameof(SelectedItem.PriceType)].AutoFilterValue = string.Empty;
                 IsAlgLineUnderlinefilterSet = false;
             }
         }
@@ -2234,19 +2262,19 @@ namespace SyvaDex
 
             if (!IsLineUnderlineFilterSet)
             {
-                LineBookView.entryGrid.Columns[nameof(SelectedItem.UIBasketOrdId)].AutoFilterCriteria = ClauseType.Equals;
-                LineBookView.entryGrid.Columns[nameof(SelectedItem.UIBasketOrdId)].AutoFilterValue = SelectedItem.UIBasketOrdId;
+                LineBookView.lineGrid.Columns[nameof(SelectedItem.UIBasketOrdId)].AutoFilterCriteria = ClauseType.Equals;
+                LineBookView.lineGrid.Columns[nameof(SelectedItem.UIBasketOrdId)].AutoFilterValue = SelectedItem.UIBasketOrdId;
 
-                LineBookView.entryGrid.Columns[nameof(SelectedItem.LineOrdId)].AutoFilterCriteria = ClauseType.Equals;
-                LineBookView.entryGrid.Columns[nameof(SelectedItem.LineOrdId)].AutoFilterValue = SelectedItem.LineOrdId;
+                LineBookView.lineGrid.Columns[nameof(SelectedItem.LineOrdId)].AutoFilterCriteria = ClauseType.Equals;
+                LineBookView.lineGrid.Columns[nameof(SelectedItem.LineOrdId)].AutoFilterValue = SelectedItem.LineOrdId;
 
                 IsLineUnderlineFilterSet = true;
                 return;
             }
             else
             {
-                LineBookView.entryGrid.Columns[nameof(SelectedItem.UIBasketOrdId)].AutoFilterValue = string.Empty;
-                LineBookView.entryGrid.Columns[nameof(SelectedItem.LineOrdId)].AutoFilterValue = string.Empty;
+                LineBookView.lineGrid.Columns[nameof(SelectedItem.UIBasketOrdId)].AutoFilterValue = string.Empty;
+                LineBookView.lineGrid.Columns[nameof(SelectedItem.LineOrdId)].AutoFilterValue = string.Empty;
 
                 IsLineUnderlineFilterSet = false;
             }
@@ -2258,21 +2286,21 @@ namespace SyvaDex
             {
                 // This is a does-not-equal filter, so it hides rows priced as algo underlines
                 // rather than showing only those.
-                LineBookView.entryGrid.Columns[nameof(SelectedItem.PriceType)].AutoFilterCriteria = ClauseType.DoesNotEqual;
-                LineBookView.entryGrid.Columns[nameof(SelectedItem.PriceType)].AutoFilterValue = Constants.ALGO_UNDERLINE_STR;
+                LineBookView.lineGrid.Columns[nameof(SelectedItem.PriceType)].AutoFilterCriteria = ClauseType.DoesNotEqual;
+                LineBookView.lineGrid.Columns[nameof(SelectedItem.PriceType)].AutoFilterValue = Constants.ALGO_UNDERLINE_STR;
                 IsAlgLineUnderlinefilterSet = true;
                 return;
             }
             else
             {
-                LineBookView.entryGrid.Columns[nameof(SelectedItem.PriceType)].AutoFilterValue = string.Empty;
+                LineBookView.lineGrid.Columns[nameof(SelectedItem.PriceType)].AutoFilterValue = string.Empty;
                 IsAlgLineUnderlinefilterSet = false;
             }
         }
 
         public void ShowBluSummary()
         {
-            NorenStores.openLineBookViewModel.ShowBluSummary(SelectedItems);
+            NorenStores.bluActions.ShowSummary(SelectedItems);
         }
 
         public void SendMultiAlerts(object parameter)
@@ -2282,7 +2310,7 @@ namespace SyvaDex
                 return;
             }
 
-            NorenStores.PluginManager.SendPluginParam("BookMultiAlertsCommand", SelectedItem);
+            NorenStores.uft_GCommands.acig("BookMultiAlertsCommand", SelectedItem);
         }
 
         public void SendMultiAlertsFromLB(object parameter)
@@ -2295,12 +2323,12 @@ namespace SyvaDex
         /// </summary>
         public void ClearFilters()
         {
-            LineBookView.tableView?.ClearFiltersBtnClick(null, null);
+            LineBookView.lineTableView?.ClearFiltersBtnClick(null, null);
         }
 
         public void ShowUserCustomize()
         {
-            NorenStores.openLineBookViewModel.ShowUserCustomize();
+            NorenStores.BluBookStore.ShowUserCustomize();
         }
 
         public void MultiModifyCriteria(object parameter)
@@ -2315,7 +2343,7 @@ namespace SyvaDex
         public void MultiModifyPriceBluFromLB(object parameter)
         {
             ObservableCollection<BluBookItem> bluItems = new ObservableCollection<BluBookItem>();
-            IList<GridRowInfo> selectedItems = LineBookView.tableView.GetSelectedRows();
+            IList<GridRowInfo> selectedItems = LineBookView.lineTableView.GetSelectedRows();
             BluBookItem bluItem = null;
             if (selectedItems == null || selectedItems.Count == 0)
             {
@@ -2327,7 +2355,7 @@ namespace SyvaDex
                 LineBookItem lineItem = item.Row as LineBookItem;
                 if (lineItem != null)
                 {
-                    bluItem = NorenStores.openLineBookViewModel.GetBlu(lineItem.BasketOrdId);
+                    bluItem = NorenStores.bluStore.GetBluBkLines(lineItem.BasketOrdId);
                     if (bluItem == null)
                     {
                         UFT_Helper.ShowLogMessage(AppResources.MsgBasketNotInBlotter + lineItem.BasketOrdId + AppResources.BrokerMsgBoxWalkInOrdersOwnBy + lineItem.BktOwnUserId, string.Empty, MilaBex.NorenConstants.LogMsgType.Application);
@@ -2354,7 +2382,7 @@ namespace SyvaDex
             byte[] buf = Encoding.ASCII.GetBytes(SelectedItem.BasketOrdId + FeildLiterals.express.SEP_STR + SelectedItem.LineOrdId + AppResources.MsgLineBook);
             // BasketOrdId must parse as an unsigned number. ulong.Parse throws on an empty or
             // non-numeric id.
-            BluReqBroker.BluGetLineDetails(NorenStores.LineBookResponses.ProcessLineDetailsResponse, ulong.Parse(SelectedItem.BasketOrdId), buf);
+            BluReqBroker.BluGetLineDetails(NorenStores.NorenBlu_Handler.FHandle_Blu_LineOwnerDetails, ulong.Parse(SelectedItem.BasketOrdId), buf);
         }
 
         public void GetBasketFills()
@@ -2364,7 +2392,7 @@ namespace SyvaDex
                 return;
             }
 
-            NorenStores.PluginManager.SendPluginParam("BookGetBasketFillsCommand", SelectedItem);
+            NorenStores.uft_GCommands.acig("BookGetBasketFillsCommand", SelectedItem);
         }
 
         public void getBaksetStatistics()
@@ -2375,7 +2403,7 @@ namespace SyvaDex
                 return;
             }
 
-            NorenStores.PluginManager.SendPluginParam("BookGetBasketStatCommand", SelectedItem);
+            NorenStores.uft_GCommands.acig("BookGetBasketStatCommand", SelectedItem);
         }
 
         /// <summary>
@@ -2396,7 +2424,7 @@ namespace SyvaDex
             LineBookItem lineItem = SelectedItem;
             if (!SelectedItem.IsBranchOffLine)
             {
-                lineItem = NorenStores.openLineBookViewModel.getLine(SelectedItem.BasketOrdId, SelectedItem.LineOrdId, string.Empty);
+                lineItem = NorenStores.bluStore.GetBluBkLine(SelectedItem.BasketOrdId, SelectedItem.LineOrdId, string.Empty);
             }
             if (lineItem == null)
             {
@@ -2411,7 +2439,7 @@ namespace SyvaDex
             {
                 return;
             }
-            NorenStores.PluginManager.SendPluginParam("BookLineReassignUserCommand", lineItem, false, false, parameter);
+            NorenStores.uft_GCommands.acig("BookLineReassignUserCommand", lineItem, false, false, parameter);
         }
         private void BluBranchOffAlgo(object obj)
         {
@@ -2425,20 +2453,20 @@ namespace SyvaDex
         public void SelectAndScrollToCurrentLine()
         {
             // Nothing is selected or scrolled while the grid shows no rows.
-            if (LineBookView.tableView.DataControl.VisibleItems == null)
+            if (LineBookView.lineTableView.DataControl.VisibleItems == null)
                 return;
-            if (LineBookView.tableView.DataControl.VisibleItems.Count == 0)
+            if (LineBookView.lineTableView.DataControl.VisibleItems.Count == 0)
                 return;
 
-            LineBookView.entryGrid.SelectedItem = SelectedItem;
+            LineBookView.lineGrid.SelectedItem = SelectedItem;
 
             // The index is taken from the full store list and converted to a grid row handle, so
             // sorting and filtering in the grid do not misplace the focus.
-            int visibleListIndex = NorenStores.openLineBookViewModel.getLineBook().IndexOf(SelectedItem);
+            int visibleListIndex = NorenStores.bluStore.LineItems.IndexOf(SelectedItem);
             if (visibleListIndex < 0)
                 return;
-            int rowHandle = LineBookView.entryGrid.GetRowHandleByListIndex(visibleListIndex);
-            LineBookView.tableView.FocusedRowHandle = rowHandle;
+            int rowHandle = LineBookView.lineGrid.GetRowHandleByListIndex(visibleListIndex);
+            LineBookView.lineTableView.FocusedRowHandle = rowHandle;
         }
 
         /// <summary>
@@ -2447,7 +2475,7 @@ namespace SyvaDex
         /// </summary>
         public void UncheckWokingLinesOfLB()
         {
-            IList<GridRowInfo> selectedRows = LineBookView.tableView.GetSelectedRows();
+            IList<GridRowInfo> selectedRows = LineBookView.lineTableView.GetSelectedRows();
 
             if (selectedRows == null || selectedRows.Count == 0)
             {
@@ -2461,10 +2489,10 @@ namespace SyvaDex
                 return;
             }
 
-            if (UFT_Helper.ShowMessageBox(App.MainWindow, AppResources.HeaderConfirmation, AppResources.MsgUncheckChecboxWorkingLine, MilaBex.NorenConstants.MsgBoxButtons.YesNo, MilaBex.NorenConstants.IconType.Question, blockUi: true) != 1)
+            if (UFT_Helper.ShowMessageBox(App.MainWindow, AppResources.HeaderConfirmation, AppResources.MsgUncheckChecboxWorkingLine, MilaBex.NorenConstants.MsgBoxButtons.YesNo, MilaBex.NorenConstants.IconType.Question) != 1)
                 return;
 
-            NorenStores.openLineBookViewModel.HoldUnholdLines(selectedRows);
+            NorenStores.bluActions.HoldUnholdLines(selectedRows);
         }
 
         /// <summary>
@@ -2473,7 +2501,7 @@ namespace SyvaDex
         /// </summary>
         public void HoldUnhold(bool isHold)
         {
-            IList<GridRowInfo> selectedRows = LineBookView.tableView.GetSelectedRows();
+            IList<GridRowInfo> selectedRows = LineBookView.lineTableView.GetSelectedRows();
 
             if (selectedRows == null || selectedRows.Count == 0)
             {
@@ -2489,15 +2517,15 @@ namespace SyvaDex
 
             if (isHold)
             {
-                if (UFT_Helper.ShowMessageBox(App.MainWindow, AppResources.HeaderConfirmation, AppResources.MsgConfirmHoldLine, MilaBex.NorenConstants.MsgBoxButtons.YesNo, MilaBex.NorenConstants.IconType.Question, blockUi: true) != 1)
+                if (UFT_Helper.ShowMessageBox(App.MainWindow, AppResources.HeaderConfirmation, AppResources.MsgConfirmHoldLine, MilaBex.NorenConstants.MsgBoxButtons.YesNo, MilaBex.NorenConstants.IconType.Question) != 1)
                     return;
             }
-            else if (UFT_Helper.ShowMessageBox(App.MainWindow, AppResources.HeaderConfirmation, AppResources.MsgConfirmUnholdLine, MilaBex.NorenConstants.MsgBoxButtons.YesNo, MilaBex.NorenConstants.IconType.Question, blockUi: true) != 1)
+            else if (UFT_Helper.ShowMessageBox(App.MainWindow, AppResources.HeaderConfirmation, AppResources.MsgConfirmUnholdLine, MilaBex.NorenConstants.MsgBoxButtons.YesNo, MilaBex.NorenConstants.IconType.Question) != 1)
             {
                 return;
             }
 
-            NorenStores.openLineBookViewModel.HoldUnholdLines(selectedRows);
+            NorenStores.bluActions.HoldUnholdLines(selectedRows);
         }
 
         /// <summary>
@@ -2538,10 +2566,10 @@ namespace SyvaDex
             {
                 return;
             }
-            BluBookItem bluBookItem = NorenStores.openLineBookViewModel.GetBlu(SelectedItem.BasketOrdId);
+            BluBookItem bluBookItem = NorenStores.bluStore.GetBluBkLines(SelectedItem.BasketOrdId);
             if (bluBookItem != null)
             {
-                NorenStores.openLineBookViewModel.ShowBluSummary(bluBookItem);
+                NorenStores.bluActions.ShowSummary(new ObservableCollection<BluBookItem> { bluBookItem });
             }
             else
             {
@@ -2556,7 +2584,7 @@ namespace SyvaDex
         public void ReassignAlgoOrdersFromBlu()
         {
             List<BluBookItem> blutoModify = new List<BluBookItem>();
-            IList<GridRowInfo> selectedItems = LineBookView.tableView.GetSelectedRows();
+            IList<GridRowInfo> selectedItems = LineBookView.lineTableView.GetSelectedRows();
             BluBookItem walkInOrder;
             string message = string.Empty;
             walkInOrder = null;
@@ -2567,9 +2595,9 @@ namespace SyvaDex
                 return;
             }
 
-            if (NorenStores.dtsPluginDialog.pluginCreateBasketFrm == null)
+            if (NorenStores.NorenWindows.bluCreateBasketWindow == null)
             {
-                NorenStores.dtsPluginDialog.pluginCreateBasketFrm = new BluCreateBaksetWindow();
+                NorenStores.NorenWindows.bluCreateBasketWindow = new BluCreateBaksetWindow();
             }
 
             // Each basket is added once, and only after it passes validation. Baskets not in this
@@ -2583,7 +2611,7 @@ namespace SyvaDex
                     continue;
                 }
 
-                walkInOrder = NorenStores.openLineBookViewModel.GetBlu(modItem.BasketOrdId);
+                walkInOrder = NorenStores.bluStore.GetBluBkLines(modItem.BasketOrdId);
 
                 if (walkInOrder == null)
                 {
@@ -2613,7 +2641,7 @@ namespace SyvaDex
 
             if (blutoModify.Count > 0)
             {
-                NorenStores.PluginManager.SendPluginParam(Constants.BOOKREASSIGNLINESCOMMAND, false, false, blutoModify, true);
+                NorenStores.uft_GCommands.acig(BrineLor.Reassignlinesheader, false, false, blutoModify, true);
             }
         }
 
@@ -2624,7 +2652,7 @@ namespace SyvaDex
         public void SendMultiplaceOrders()
         {
             List<LineBookItem> lstToMultiplace = new List<LineBookItem>();
-            IList<GridRowInfo> selectedItems = LineBookView.tableView.GetSelectedRows();
+            IList<GridRowInfo> selectedItems = LineBookView.lineTableView.GetSelectedRows();
             string toAss = string.Empty;
             if (selectedItems == null || selectedItems.Count == 0)
             {
@@ -2665,7 +2693,7 @@ namespace SyvaDex
                 // One details request is sent per basket. The tag carries the basket and the batch
                 // size, so the response handler can tell when the whole multi-placement has
                 // loaded.
-                BluReqBroker.BluGetLineDetails(NorenStores.LineBookResponses.ProcessLineDetailsResponse, ulong.Parse(item.BasketOrdId), Encoding.ASCII.GetBytes(item.BasketOrdId + AppResources.MsgMultiplacementQueryLoad + lstToMultiplace.Count.ToString()));
+                BluReqBroker.BluGetLineDetails(NorenStores.NorenBlu_Handler.FHandle_Blu_LineOwnerDetails, ulong.Parse(item.BasketOrdId), Encoding.ASCII.GetBytes(item.BasketOrdId + AppResources.MsgMultiplacementQueryLoad + lstToMultiplace.Count.ToString()));
             }
         }
 
@@ -2676,7 +2704,7 @@ namespace SyvaDex
                 return;
             }
 
-            NorenStores.PluginManager.SendPluginParam(Constants.BOOKVWAPSTATISTICSCOMMAND, SelectedItem);
+            NorenStores.uft_GCommands.acig(BrineLor.VWAPStatistics, new object[] { SelectedItem });
         }
     }
 }

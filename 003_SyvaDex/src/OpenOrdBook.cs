@@ -32,13 +32,13 @@ namespace SyvaDex
             NorenStores.openOrdBookViewModel = ViewModel;
             
             DataContext = ViewModel;
-            ViewModel.tqa(this);
+            ViewModel.SetView(this);
         }
         private void OnRowDoubleClick(object sender, RowDoubleClickEventArgs e)
         {
             // A null handler means no order-entry target exists yet, and the double-click is
             // ignored.
-            NorenStores.orderBookViewModel?.afsr(ViewModel.SelectedItem);
+            NorenStores.orderBookViewModel?.OrderHistoryCmd(ViewModel.SelectedItem);
         }
 
 
@@ -49,8 +49,8 @@ namespace SyvaDex
                 // Only an unmodified Tab is taken over, so Shift+Tab and other chords keep normal
                 // focus travel. Focus is set after a delay, once activation has brought the panel
                 // forward.
-                NorenStores.orderBookViewModel.afrr?.ufd.DockController.Activate(NorenStores.orderBookViewModel.afrt, true);
-                UFT_Helper.RunOnStaThreadWhenReady.Invoke(200, () => NorenStores.orderBookViewModel.afrt.ljd.Focus());
+                NorenStores.orderBookViewModel.objOrderBook?.DockManager.DockController.Activate(NorenStores.orderBookViewModel.objCompOrdBook, true);
+                UFT_Helper.RunOnStaThreadWhenReady.Invoke(200, () => NorenStores.orderBookViewModel.objCompOrdBook.orderListView.Focus());
             }
         }
 

@@ -58,7 +58,7 @@ namespace SyvaDex
             {
                 // If that store view is null, the null-conditional passes null on to the entry
                 // call.
-                NorenStores.uft_GCommands.aciu(NorenStores.orderBookViewModel?.afrt.ljb.SelectedItem);
+                NorenStores.uft_GCommands.aciu(NorenStores.orderBookViewModel?.objCompOrdBook.viewModel.SelectedItem);
             }
             else
             {
@@ -78,7 +78,7 @@ namespace SyvaDex
 
             if (this.SelectedItem is null)
             {
-                NorenStores.uft_GCommands.aciv(NorenStores.orderBookViewModel?.afrt.ljb.SelectedItem);
+                NorenStores.uft_GCommands.aciv(NorenStores.orderBookViewModel?.objCompOrdBook.viewModel.SelectedItem);
             }
             else
             {
@@ -135,7 +135,7 @@ namespace SyvaDex
         {
             get
             {
-                return OrdersStore.aftn();
+                return OrdersStore.BookNorenCollection();
             }
         }
 
@@ -493,14 +493,14 @@ namespace SyvaDex
 
             // With a null view or grid, Count == 0 is false rather than true, so this guard does
             // not stop the method in that case.
-            if (this.orderBookView?.tpb?.VisibleItems?.Count == 0)
+            if (this.orderBookView?.OrderGrid?.VisibleItems?.Count == 0)
             {
                 UFT_Helper.ShowMessageBox(null, WpfFuncns.Decrypt("xpy51Q7+7/N5rHgC/zLD4w=="), WpfFuncns.Decrypt("edRr1a4DshCzLJX8N4Im/LbkM0KSvVrP+TnwtdZtqa8="), MilaBex.NorenConstants.IconType.Stop);
                 return;
             }
             // Requires an active filter, so that an unfiltered book can never be cancelled in bulk
             // from here.
-            if (string.IsNullOrEmpty(this.orderBookView?.tpb?.FilterString))
+            if (string.IsNullOrEmpty(this.orderBookView?.OrderGrid?.FilterString))
             {
                 UFT_Helper.ShowMessageBox(null, WpfFuncns.Decrypt("xpy51Q7+7/N5rHgC/zLD4w=="), WpfFuncns.Decrypt("2YBvg6gvyF969Kg4R8y9v1WYl4YIY7pVaHr2WYbl+Eg="), MilaBex.NorenConstants.IconType.Stop);
                 return;
@@ -512,7 +512,7 @@ namespace SyvaDex
 
             // mnm runs on each visible row and fills sMsgShow with a reason when a row fails; rows
             // that fail are skipped.
-            foreach (OrderBookItem item1 in orderBookView.tpb.VisibleItems)
+            foreach (OrderBookItem item1 in orderBookView.OrderGrid.VisibleItems)
             {
                 if (DataValidator.CanModifyOrder(item1, ref sMsgShow, false, true))
                 {
@@ -524,7 +524,7 @@ namespace SyvaDex
             {
                 // With exactly one visible row its own rejection reason is shown; with several, a
                 // generic message is shown.
-                if (this.orderBookView?.tpb?.VisibleItems?.Count == 1)
+                if (this.orderBookView?.OrderGrid?.VisibleItems?.Count == 1)
                 {
                     UFT_Helper.ShowMessageBox(App.MainWindow, WpfFuncns.Decrypt("xpy51Q7+7/N5rHgC/zLD4w=="), sMsgShow, MilaBex.NorenConstants.IconType.Stop);
                 }
@@ -555,12 +555,12 @@ namespace SyvaDex
             }
 
             // Runs once, after all the cancel requests have been sent.
-            UFT_Helper.acmg();
+            UFT_Helper.PlaySound();
         }
 
         public void ShowOrderHistory(object _parm)
         {
-            NorenStores.orderBookViewModel?.afsr(this.SelectedItem);
+            NorenStores.orderBookViewModel?.OrderHistoryCmd(this.SelectedItem);
         }
 
         /// <summary>
@@ -570,7 +570,7 @@ namespace SyvaDex
         public void OrderLinkBlu(object _parm)
         {
             ObservableCollection<OrderBookItem> lstBlu = new ObservableCollection<OrderBookItem>();
-            IList<GridRowInfo>? irows = this.orderBookView.tpc.GetSelectedRows();
+            IList<GridRowInfo>? irows = this.orderBookView.OrderView.GetSelectedRows();
 
             if (irows == null || irows.Count == 0)
             {
@@ -591,7 +591,7 @@ namespace SyvaDex
                 }
             }
 
-            NorenStores.orderLinkViewModel.uof(lstBlu);
+            NorenStores.orderLinkViewModel.LinkOrder(lstBlu);
         }
 
         /// <summary>
@@ -600,7 +600,7 @@ namespace SyvaDex
         /// </summary>
         public void OrderUnlinkBlu(object _parm)
         {
-            IList<GridRowInfo>? irows = this.orderBookView.tpc.GetSelectedRows();
+            IList<GridRowInfo>? irows = this.orderBookView.OrderView.GetSelectedRows();
             ObservableCollection<OrderBookItem> lstNoblu = new();
             string sMsg = WpfFuncns.Decrypt("VZPPb2eE0E5msjWCzpK44hmmPFwHQ7UDzLz1dvhZqsbww7AnrTvZ5A==");
 
@@ -642,7 +642,7 @@ namespace SyvaDex
                 return;
             }
 
-            NorenStores.bluActions.acvd(lstNoblu);
+            NorenStores.bluActions.UnlinkOrders(lstNoblu);
         }
 
         /// <summary>
@@ -719,7 +719,7 @@ namespace SyvaDex
             }
 
             // Called with no argument before the loop, and once per order inside it.
-            NorenStores.obModifyPriceViewModel.sej();
+            NorenStores.obModifyPriceViewModel.ClearItems();
 
             foreach (var item in ltModify)
             {
@@ -733,11 +733,11 @@ namespace SyvaDex
                     }
                 }
 
-                NorenStores.obModifyPriceViewModel.sej(item);
+                NorenStores.obModifyPriceViewModel.AddOrderItem(item);
             }
             // The dialog is opened only after all the orders have been added to its view model.
             NorenStores.uft_GCommands.acig(WpfFuncns.Decrypt("1vxMNIImbSuHp7g60yTgEA=="), null);
-            NorenStores.obModifyPriceViewModel.seh(ltModify[0]?.mwItem);
+            NorenStores.obModifyPriceViewModel.SetScrip(ltModify[0]?.mwItem);
         }
 
         /// <summary>
@@ -746,24 +746,24 @@ namespace SyvaDex
         /// </summary>
         public void SelectFirstVisibleOrder()
         {
-            if (this.orderBookView.tpc.DataControl.VisibleItems == null)
+            if (this.orderBookView.OrderView.DataControl.VisibleItems == null)
             {
                 return;
             }
 
-            if (this.orderBookView.tpc.DataControl.VisibleItems.Count == 0)
+            if (this.orderBookView.OrderView.DataControl.VisibleItems.Count == 0)
             {
                 return;
             }
 
-            var item = this.orderBookView.tpc.DataControl.VisibleItems[0] as OrderBookItem;
+            var item = this.orderBookView.OrderView.DataControl.VisibleItems[0] as OrderBookItem;
 
             if (item == null)
                 return;
 
             this.SelectedItem = item;
-            this.orderBookView.tpb.SelectedItem = item;
-            int source_index = OrdersStore.aftn().GetDisplayIndex(item);
+            this.orderBookView.OrderGrid.SelectedItem = item;
+            int source_index = OrdersStore.BookNorenCollection().GetDisplayIndex(item);
             if (source_index < 0)
             {
                 return;
@@ -771,8 +771,8 @@ namespace SyvaDex
 
             // The store's display index is converted to a grid row handle, because
             // FocusedRowHandle expects a handle rather than a list index.
-            int row_handle = this.orderBookView.tpb.GetRowHandleByListIndex(source_index);
-            this.orderBookView.tpc.FocusedRowHandle = row_handle;
+            int row_handle = this.orderBookView.OrderGrid.GetRowHandleByListIndex(source_index);
+            this.orderBookView.OrderView.FocusedRowHandle = row_handle;
         }
         void BasketExport()
         {
@@ -797,9 +797,9 @@ namespace SyvaDex
                 return;
             }
 
-            List<string> lsHeader = BasketOrderViewModel.gbf(false, false);
+            List<string> lsHeader = BasketOrderViewModel.GetHeaderItems(false, false);
 
-            // PortfolioCode is appended after the standard basket headers; each row fills slot fxi
+            // PortfolioCode is appended after the standard basket headers; each row fills slot INDEX_PCODE
             // with PCode.
             string colHeaders = string.Join(',', lsHeader) + ",PortfolioCode";
 
@@ -818,49 +818,49 @@ namespace SyvaDex
                     continue;
                 }
 
-                narr = new string[BasketOrderViewModel.fxk];
+                narr = new string[BasketOrderViewModel.COL_CNT_NORML];
 
-                narr[BasketOrderViewModel.fwq] = row.Exchange;
-                narr[BasketOrderViewModel.fwr] = row.Instr;
-                narr[BasketOrderViewModel.fws] = row.SymName;
-                narr[BasketOrderViewModel.fwt] = row.OpType;
-                narr[BasketOrderViewModel.fwu] = row.StrikePrice.ToString();
+                narr[BasketOrderViewModel.INDEX_EXCHANGE] = row.Exchange;
+                narr[BasketOrderViewModel.INDEX_INSTRUMENT] = row.Instr;
+                narr[BasketOrderViewModel.INDEX_SYMBOL] = row.SymName;
+                narr[BasketOrderViewModel.INDEX_OPTYPE] = row.OpType;
+                narr[BasketOrderViewModel.INDEX_STRIKE] = row.StrikePrice.ToString();
 
                 if (!string.IsNullOrEmpty(row.ExpDate))
                 {
                     // ExpDate is prefixed with a fixed literal; an empty date leaves the slot
                     // null, which AppendJoin writes as an empty field.
-                    narr[BasketOrderViewModel.fwv] = WpfFuncns.Decrypt("uyUe1FjD3InXp8zZqB0Yzg==") + row.ExpDate;
+                    narr[BasketOrderViewModel.INDEX_EXPIRY] = WpfFuncns.Decrypt("uyUe1FjD3InXp8zZqB0Yzg==") + row.ExpDate;
                 }
 
-                narr[BasketOrderViewModel.fww] = row.Account;
-                narr[BasketOrderViewModel.fwx] = row.TransactionType;
+                narr[BasketOrderViewModel.INDEX_ACCOUNT] = row.Account;
+                narr[BasketOrderViewModel.INDEX_TRANSTYPE] = row.TransactionType;
 
                 // Only the two CustFirm and PCode pairs tested here are mapped to replacement
                 // values; every other row keeps its CustFirm.
                 if (row.CustFirm == WpfFuncns.Decrypt("W/WEyDeXLM14z8KW8r7OKO9RC1HFgjIIzByxPz9H3s4=") && row.PCode == WpfFuncns.Decrypt("5wRw/ewMFbjvA/oau5fB+g=="))
                 {
-                    narr[BasketOrderViewModel.fwy] = WpfFuncns.Decrypt("DW7yiUFk8hgVKWFG+yLS4FDFnK9TXPq/7tA+PVGzNuU=");
+                    narr[BasketOrderViewModel.INDEX_CUSTFIRM] = WpfFuncns.Decrypt("DW7yiUFk8hgVKWFG+yLS4FDFnK9TXPq/7tA+PVGzNuU=");
                 }
                 else if (row.CustFirm == WpfFuncns.Decrypt("W/WEyDeXLM14z8KW8r7OKO9RC1HFgjIIzByxPz9H3s4=") && row.PCode == WpfFuncns.Decrypt("JttYGnXMFhlodVzQPtQwww=="))
                 {
-                    narr[BasketOrderViewModel.fwy] = WpfFuncns.Decrypt("iN/7Eevkt5WWnZj1/C96Zw==");
+                    narr[BasketOrderViewModel.INDEX_CUSTFIRM] = WpfFuncns.Decrypt("iN/7Eevkt5WWnZj1/C96Zw==");
                 }
                 else
                 {
-                    narr[BasketOrderViewModel.fwy] = row.CustFirm;
+                    narr[BasketOrderViewModel.INDEX_CUSTFIRM] = row.CustFirm;
                 }
 
-                narr[BasketOrderViewModel.fwz] = row.Product;
-                narr[BasketOrderViewModel.fxa] = row.PriceType;
-                narr[BasketOrderViewModel.fxb] = row.OrdDuration;
-                narr[BasketOrderViewModel.fxc] = row.Price.ToString();
-                narr[BasketOrderViewModel.fxd] = row.UnfilledSize.ToString();
-                narr[BasketOrderViewModel.fxe] = row.TriggerPrice.ToString();
-                narr[BasketOrderViewModel.fxf] = row.DiscQty.ToString();
-                narr[BasketOrderViewModel.fxg] = string.IsNullOrEmpty(row.OrdRemarks) ? string.Empty : row.OrdRemarks;
-                narr[BasketOrderViewModel.fxh] = row.MktProtPerc.ToString();
-                narr[BasketOrderViewModel.fxi] = row.PCode;
+                narr[BasketOrderViewModel.INDEX_PRODTYPE] = row.Product;
+                narr[BasketOrderViewModel.INDEX_ORDTYPE] = row.PriceType;
+                narr[BasketOrderViewModel.INDEX_ORDDUR] = row.OrdDuration;
+                narr[BasketOrderViewModel.INDEX_PRICE] = row.Price.ToString();
+                narr[BasketOrderViewModel.INDEX_QTY] = row.UnfilledSize.ToString();
+                narr[BasketOrderViewModel.INDEX_TRIGPRICE] = row.TriggerPrice.ToString();
+                narr[BasketOrderViewModel.INDEX_DISCLOSEQTY] = row.DiscQty.ToString();
+                narr[BasketOrderViewModel.INDEX_REMARKS] = string.IsNullOrEmpty(row.OrdRemarks) ? string.Empty : row.OrdRemarks;
+                narr[BasketOrderViewModel.INDEX_PRODPROT] = row.MktProtPerc.ToString();
+                narr[BasketOrderViewModel.INDEX_PCODE] = row.PCode;
 
                 sBscCsv.AppendJoin(WpfFuncns.Decrypt("fVt4TQEku89pMT5jEm5jiQ=="), narr);
 
@@ -926,9 +926,9 @@ namespace SyvaDex
 
                 // BeginDataUpdate must be balanced by EndDataUpdate; the early return on a null
                 // idx leaves the update open.
-                this.orderBookView.tpb.BeginDataUpdate();
+                this.orderBookView.OrderGrid.BeginDataUpdate();
 
-                var idx = this.orderBookView.tpb.DataController.GetAllFilteredAndSortedRows();
+                var idx = this.orderBookView.OrderGrid.DataController.GetAllFilteredAndSortedRows();
 
                 if (idx == null)
                     return this.ReportSource;
@@ -939,14 +939,14 @@ namespace SyvaDex
                     olist.Add(i as OrderBookItem);
                 }
 
-                this.orderBookView.tpb.EndDataUpdate();
+                this.orderBookView.OrderGrid.EndDataUpdate();
                 return olist;
             }
             catch (Exception ex)
             {
                 UFT_Helper.LogException(ex);
                 UFT_Helper.ShowLogMessage(WpfFuncns.Decrypt("PXt4DlRmmtkVrUtAAMClgA=="), string.Empty);
-                this.orderBookView.tpb.EndDataUpdate();
+                this.orderBookView.OrderGrid.EndDataUpdate();
 
             }
             return this.ReportSource;

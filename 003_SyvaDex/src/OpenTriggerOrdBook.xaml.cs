@@ -18,7 +18,7 @@ namespace SyvaDex
 
             vm = new OpenTriggerOBViewModel();
             DataContext = vm;
-            vm.SetMainWin(this);
+            vm.SetView(this);
         }
         /// <summary>
         /// Only plain Tab moves focus to the companion panel; Shift+Tab and other combinations are
@@ -28,10 +28,10 @@ namespace SyvaDex
         {
             if (e.Key == Key.Tab && e.KeyboardDevice.Modifiers == ModifierKeys.None)
             {
-                NorenStores.triggerOrderBookViewModel.tqi.DockController.Activate(NorenStores.triggerOrderBookViewModel.trg, true);
+                NorenStores.triggerOrderBookViewModel.win.dockLayoutManager.DockController.Activate(NorenStores.triggerOrderBookViewModel.CloseOrdBook, true);
                 // Focus is requested after Activate, through UFT_Helper.RunOnStaThreadWhenReady.Invoke rather than
                 // directly.
-                UFT_Helper.RunOnStaThreadWhenReady.Invoke(200, () => { NorenStores.triggerOrderBookViewModel.trg.DockedElement.Focus(); });
+                UFT_Helper.RunOnStaThreadWhenReady.Invoke(200, () => { NorenStores.triggerOrderBookViewModel.CloseOrdBook.tableView.Focus(); });
             }
         }
     }

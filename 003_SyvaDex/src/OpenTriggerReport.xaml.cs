@@ -27,8 +27,8 @@ namespace SyvaDex
         {
             if (e.Key == Key.Tab && e.KeyboardDevice.Modifiers == ModifierKeys.None)
             {
-                NorenStores.triggerOrderReportViewModel.trs.DockController.Activate(NorenStores.triggerOrderReportViewModel.try_, true);
-                UFT_Helper.RunOnStaThreadWhenReady.Invoke(200, () => { NorenStores.triggerOrderReportViewModel.try_.DockedElement.Focus(); });
+                NorenStores.triggerOrderReportViewModel._triggerOrdReportWin.dockLayoutManager.DockController.Activate(NorenStores.triggerOrderReportViewModel._closeTriggerReport, true);
+                UFT_Helper.RunOnStaThreadWhenReady.Invoke(200, () => { NorenStores.triggerOrderReportViewModel._closeTriggerReport.tableView.Focus(); });
             }
         }
 

@@ -689,7 +689,7 @@ namespace SyvaDex
                     // in place.
                     OrderTypes = new ObservableCollection<string>(NorenStores.userData.GetOrderTypes(UFTConstants.OrderMode.Single,
                         exchange, string.Empty));
-                    OrderDur = NorenStores.userData.ahji(UFTConstants.OrderMode.Single, exchange, string.Empty);
+                    OrderDur = NorenStores.userData.GetOrderDurations(UFTConstants.OrderMode.Single, exchange, string.Empty);
 
                     if (OrderTypes.Count > 0)
                     {
@@ -1024,11 +1024,11 @@ namespace SyvaDex
 
             ReqBroker.GetConfigData(NorenStores.NorenUFT_Handler.OnUpdateSettings, AppConstants.ew,
                 AppConstants.dt, NorenConstants.GetDescription(NorenStores.userData.UserPrivilege));
-            StraddleWin.scripSearchBox.mpu(NorenStores.scripsDb);
-            StraddleWin.scripSearchBox.mpu(false);
+            StraddleWin.scripSearchBox.SetOkName(NorenStores.scripsDb);
+            StraddleWin.scripSearchBox.NotifyShowSearchBtn(false);
             StraddleWin.scripSearchBox.mll();
-            StraddleWin.scripSearchBox.mle(OptionScrip_Selected);
-            StraddleWin.scripSearchBox.mlk(DataConstants.PLEA_SELECTACCOUNT);
+            StraddleWin.scripSearchBox.Callback(OptionScrip_Selected);
+            StraddleWin.scripSearchBox.SetSearchKey(DataConstants.PLEA_SELECTACCOUNT);
 
             StraddleWin.comboBox1.SelectionChanged += OptionExch_SelectionChanged;
             StraddleWin.comboBox2.SelectionChanged += OptionExpiry_SelectionChanged;
@@ -1054,24 +1054,24 @@ namespace SyvaDex
 
         private void OptionExch_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
-            StraddleWin.scripSearchBox.aihx();
+            StraddleWin.scripSearchBox.ResetWatchScrip();
 
             if (string.IsNullOrEmpty(Exchange))
             {
                 return;
             }
 
-            StraddleWin.scripSearchBox.mlk(n.cor(-184312009) + Exchange + DataConstants.NFO_TREEROOTSUFFIX);
+            StraddleWin.scripSearchBox.SetSearchKey(n.cor(-184312009) + Exchange + DataConstants.NFO_TREEROOTSUFFIX);
         }
 
         private void OptionExpiry_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
-            UFT_Stores.MarketWatchItem item = StraddleWin?.scripSearchBox.aihm();
+            UFT_Stores.MarketWatchItem item = StraddleWin?.scripSearchBox.GetSelectedItem();
 
             if (item != null)
             {
                 strikesSrc.Clear();
-                List<string> strikes = NorenStores.scripsDb.xyd(Exchange, item.ScripInfo.SymbolName, selectedExpiry);
+                List<string> strikes = NorenStores.scripsDb.GetStrikePrices(Exchange, item.ScripInfo.SymbolName, selectedExpiry);
                 if (strikes?.Count > 0)
                 {
                     foreach (string str in strikes)
@@ -1088,7 +1088,7 @@ namespace SyvaDex
 
         private void OptionScrip_Selected()
         {
-            UFT_Stores.MarketWatchItem item = StraddleWin?.scripSearchBox.aihm();
+            UFT_Stores.MarketWatchItem item = StraddleWin?.scripSearchBox.GetSelectedItem();
             string s = item?.ScripInfo.SymbolName;
             expDateSrc.Clear();
             strikesSrc.Clear();
@@ -1107,7 +1107,7 @@ namespace SyvaDex
 
                 selectedExpiry = expDateSrc[0];
 
-                List<string> strikes = NorenStores.scripsDb.xyd(Exchange, s, selectedExpiry);
+                List<string> strikes = NorenStores.scripsDb.GetStrikePrices(Exchange, s, selectedExpiry);
                 if (strikes?.Count > 0)
                 {
                     foreach (string str in strikes)
@@ -1126,7 +1126,7 @@ namespace SyvaDex
         {
             // Does nothing unless the scrip selector reports a valid state. A null StraddleWin
             // passes this check, because null == false is false.
-            if (StraddleWin?.scripSearchBox.mpv() == false)
+            if (StraddleWin?.scripSearchBox.MustClosePopup() == false)
             {
                 return;
             }
@@ -1142,7 +1142,7 @@ namespace SyvaDex
             UnsubscribeScrip();
             CallCurrentScrip = null;
 
-            UFT_Stores.MarketWatchItem item = StraddleWin.scripSearchBox.aihm();
+            UFT_Stores.MarketWatchItem item = StraddleWin.scripSearchBox.GetSelectedItem();
             if (item != null)
             {
                 // Builds the call leg from the underlying, the selected strike and the selected
@@ -1174,7 +1174,7 @@ namespace SyvaDex
                 // leg is found from that item's own strike and expiry.
                 CallCurrentScrip = null;
 
-                UFT_Stores.MarketWatchItem item = StraddleWin.scripSearchBox.aihm();
+                UFT_Stores.MarketWatchItem item = StraddleWin.scripSearchBox.GetSelectedItem();
                 if (item != null)
                 {
                     LoadScrip(item, false);
@@ -1192,7 +1192,7 @@ namespace SyvaDex
 
         internal void OnAccountChanged()
         {
-            string selectedAccountId = StraddleWin.clientSearchBox.aihf();
+            string selectedAccountId = StraddleWin.clientSearchBox.__getSelectedViewId();
             StraddleWin.clientSearchBox.mjn(selectedAccountId, Exchange);
             LoadCustFirm(Exchange, selectedAccountId, null);
         }
@@ -1208,7 +1208,7 @@ namespace SyvaDex
 
             if (CallCurrentScrip != null && CallCurrentScrip.ScripInfo != null)
             {
-                StraddleWin.editBox4.ahbh(CallCurrentScrip.ScripInfo);
+                StraddleWin.editBox4.SetScripInfo(CallCurrentScrip.ScripInfo);
 
                 mktProtPerc =
                     DataValidator.GetMarketProtection(CallCurrentScrip, SelectedOrderType, mktProtPerc);
@@ -1217,7 +1217,7 @@ namespace SyvaDex
             }
             else
             {
-                StraddleWin.editBox4.ahbh((ScripData)null);
+                StraddleWin.editBox4.SetScripInfo((ScripData)null);
                 Token = string.Empty;
                 mktProtPerc = AppConstants.wr;
             }
@@ -1246,7 +1246,7 @@ namespace SyvaDex
 
             try
             {
-                qop.QtyToFill = StraddleWin.editBox4.ajci();
+                qop.QtyToFill = StraddleWin.editBox4.GetQtyValue();
                 // Algo straddles are sent at price zero with a fixed price type and duration,
                 // whatever the user picked on screen.
                 qop.PriceToFill = 0;
@@ -1266,7 +1266,7 @@ namespace SyvaDex
 
                 if (IsCli)
                 {
-                    qop.AcctId = StraddleWin.clientSearchBox.aihf();
+                    qop.AcctId = StraddleWin.clientSearchBox.__getSelectedViewId();
                     qop.CustFirm = AppConstants.bj;
 
                     // For client orders, the participant id comes from the selected customer-firm
@@ -1332,7 +1332,7 @@ namespace SyvaDex
 
                 DataValidator.SetTimeStamp(aab);
 
-                (bool, bool, long) splitResult = OrdSlicer.afnu(ref qop, CallCurrentScrip);
+                (bool, bool, long) splitResult = OrdSlicer.CheckSlicing(ref qop, CallCurrentScrip);
                 if (!splitResult.Item1)
                 {
                     ReqBroker.PlaceAlgoOptionStraddle(aab, PlaceAlgoResponse, string.Empty,
@@ -1399,7 +1399,7 @@ namespace SyvaDex
 
             try
             {
-                qop.QtyToFill = StraddleWin.editBox4.ajci();
+                qop.QtyToFill = StraddleWin.editBox4.GetQtyValue();
                 qop.PriceToFill = 0;
                 qop.Product = ExchProd_Data.ConvertProduct(SelectedProduct, NorenConstants.UFTDataForm.Code);
                 qop.ExchSeg = Exchange;
@@ -1417,7 +1417,7 @@ namespace SyvaDex
 
                 if (IsCli)
                 {
-                    qop.AcctId = StraddleWin.clientSearchBox.aihf();
+                    qop.AcctId = StraddleWin.clientSearchBox.__getSelectedViewId();
                     qop.CustFirm = AppConstants.bj;
 
                     if (selectedPcode == AppConstants.bo)
@@ -1477,7 +1477,7 @@ namespace SyvaDex
 
                 DataValidator.SetTimeStamp(aab);
 
-                (bool, bool, long) splitResult = OrdSlicer.afnu(ref qop, CallCurrentScrip);
+                (bool, bool, long) splitResult = OrdSlicer.CheckSlicing(ref qop, CallCurrentScrip);
                 if (!splitResult.Item1)
                 {
                     ReqBroker.SendReqToModifyOptStraddleOrder(aab, ResponseOnModifyOptStraddle);
@@ -1539,7 +1539,7 @@ namespace SyvaDex
             if (UFT_Helper.aitx())
             {
                 AccountId = string.Empty;
-                StraddleWin.clientSearchBox.mjs();
+                StraddleWin.clientSearchBox.ResetToDefault();
             }
         }
 
@@ -1553,7 +1553,7 @@ namespace SyvaDex
             // A null account means the account currently shown in the selector is used.
             if (acc == null)
             {
-                srcCustFirm = NorenStores.entityStore.GetClientDealerList(exch, StraddleWin.clientSearchBox.aihf());
+                srcCustFirm = NorenStores.entityStore.GetClientDealerList(exch, StraddleWin.clientSearchBox.__getSelectedViewId());
             }
             else
             {
@@ -1654,7 +1654,7 @@ namespace SyvaDex
                 return false;
             }
 
-            if (IsCli && !StraddleWin.clientSearchBox.mjn(StraddleWin))
+            if (IsCli && !StraddleWin.clientSearchBox.ValidateSelection(StraddleWin))
             {
                 return false;
             }
@@ -1665,14 +1665,14 @@ namespace SyvaDex
                 return false;
             }
 
-            if (!StraddleWin.scripSearchBox.mld(StraddleWin, AppConstants.we))
+            if (!StraddleWin.scripSearchBox.Validate(StraddleWin, AppConstants.we))
             {
                 return false;
             }
 
             if (CallCurrentScrip == null)
             {
-                StraddleWin.scripSearchBox.aihx();
+                StraddleWin.scripSearchBox.ResetWatchScrip();
                 UFT_Helper.ShowMessageBox(StraddleWin, n.cor(-184319985), AppConstants.we, NorenConstants.IconType.Warning);
                 return false;
             }
@@ -1786,7 +1786,7 @@ namespace SyvaDex
                     if (UFT_Helper.aitx() && !NorenStores.entityStore.bAssignExchanges)
                     {
                         AccountId = string.Empty;
-                        StraddleWin.clientSearchBox.mjs();
+                        StraddleWin.clientSearchBox.ResetToDefault();
                     }
                     else
                     {
@@ -1796,7 +1796,7 @@ namespace SyvaDex
 
                 StraddleWin.editBox7.Text = string.Empty;
 
-                StraddleWin.clientSearchBox.mjn(AccountId, true, string.Empty);
+                StraddleWin.clientSearchBox.SetAccount(AccountId, true, string.Empty);
 
                 IsCheckMarginClicked = false;
                 bShowDefaultBtn = true;
@@ -1838,7 +1838,7 @@ namespace SyvaDex
             // durations and customer firms, even when the exchange is unchanged.
             Exchange = string.Empty;
             Exchange = item.Exchange;
-            StraddleWin.scripSearchBox.mld(item, true);
+            StraddleWin.scripSearchBox.SetScrip(item, true);
             string s = item?.ScripInfo.SymbolName;
             expDateSrc.Clear();
             strikesSrc.Clear();
@@ -1859,7 +1859,7 @@ namespace SyvaDex
 
                 selectedExpiry = item.ScripInfo.ExpiryDate;
 
-                List<string> strikes = NorenStores.scripsDb.xyd(Exchange, s, selectedExpiry);
+                List<string> strikes = NorenStores.scripsDb.GetStrikePrices(Exchange, s, selectedExpiry);
                 if (strikes?.Count > 0)
                 {
                     foreach (string str in strikes)
@@ -1924,7 +1924,7 @@ namespace SyvaDex
 
             expDateSrc.Clear();
             strikesSrc.Clear();
-            StraddleWin.scripSearchBox.aihx();
+            StraddleWin.scripSearchBox.ResetWatchScrip();
             if (opt == null)
             {
                 NotifyManager.NotifyError(AppConstants.wn, false);
@@ -1932,7 +1932,7 @@ namespace SyvaDex
             }
 
             Exchange = opt.Exchange;
-            StraddleWin.scripSearchBox.mld(opt, true);
+            StraddleWin.scripSearchBox.SetScrip(opt, true);
             List<object> exps = NorenStores.scripsDb.xye(Exchange, opt.ScripInfo.SymbolName);
             if (exps?.Count > 0)
             {
@@ -1959,7 +1959,7 @@ namespace SyvaDex
                     }
                 }
 
-                List<string> strikes = NorenStores.scripsDb.xyd(Exchange, opt.ScripInfo.SymbolName, selectedExpiry);
+                List<string> strikes = NorenStores.scripsDb.GetStrikePrices(Exchange, opt.ScripInfo.SymbolName, selectedExpiry);
                 if (strikes?.Count > 0)
                 {
                     foreach (string str in strikes)
@@ -2020,15 +2020,15 @@ namespace SyvaDex
             CallCurrentScrip = ScripsStore.GetByTradingSymbol(Exchange, ob.TradingSymbol);
             PutCurrentScrip = ScripsStore.GetByTradingSymbol(Exchange, ob.TradingSymbolLeg2);
 
-            StraddleWin.scripSearchBox.mld(CallCurrentScrip, false);
-            StraddleWin.clientSearchBox.mjn(ob.Account, false, string.Empty);
+            StraddleWin.scripSearchBox.SetScrip(CallCurrentScrip, false);
+            StraddleWin.clientSearchBox.SetAccount(ob.Account, false, string.Empty);
             // The customer firm on the stored order decides whether the client or pro option is
             // checked. For client orders the account and firm are reloaded for this exchange. For
             // pro orders the account field becomes the exchange pcode.
             if (ob.CustFirm == AppConstants.bj)
             {
                 StraddleWin.longRadio.IsChecked = true;
-                StraddleWin.clientSearchBox.mjn(ob.Account, false, Exchange);
+                StraddleWin.clientSearchBox.SetAccount(ob.Account, false, Exchange);
                 LoadCustFirm(Exchange, ob.Account, ob.PCode);
             }
             else
@@ -2055,7 +2055,7 @@ namespace SyvaDex
         {
             ObservableCollection<UFT_Stores.MarketWatchItem> qls =
                 new ObservableCollection<UFT_Stores.MarketWatchItem>();
-            if (!StraddleWin.scripSearchBox.mld(StraddleWin, AppConstants.we))
+            if (!StraddleWin.scripSearchBox.Validate(StraddleWin, AppConstants.we))
             {
                 return;
             }
@@ -2104,7 +2104,7 @@ namespace SyvaDex
                 return;
             }
 
-            if (!StraddleWin.scripSearchBox.mld(StraddleWin, AppConstants.we))
+            if (!StraddleWin.scripSearchBox.Validate(StraddleWin, AppConstants.we))
             {
                 return;
             }
@@ -2116,7 +2116,7 @@ namespace SyvaDex
                     OmsProtos.OrderMargin orderMargin = new OmsProtos.OrderMargin();
 
                     orderMargin.ExchSeg = CallCurrentScrip?.Exchange;
-                    orderMargin.AcctId = StraddleWin.clientSearchBox.aihf();
+                    orderMargin.AcctId = StraddleWin.clientSearchBox.__getSelectedViewId();
                     orderMargin.Product = ExchProd_Data.ConvertProduct(SelectedProduct, NorenConstants.UFTDataForm.Code);
                     // The entered quantity is converted to an actual quantity per leg using that
                     // leg's scrip info. The call is the main order and the put is added as a

@@ -55,12 +55,12 @@ namespace SyvaDex
             // NorenStores.optionStraddleViewModel sees the newest window's model.
             NorenStores.optionStraddleViewModel = new OptionStraddleViewModel();
             DataContext = NorenStores.optionStraddleViewModel;
-            NorenStores.optionStraddleViewModel.Attach(this);
+            NorenStores.optionStraddleViewModel.dispatchMemberProperties(this);
             viewModel = NorenStores.optionStraddleViewModel;
 
 
             clientSearchBox.SetOkName(NorenStores.clientsDb);
-            clientSearchBox.RegisterValueChangedAction(NorenStores.optionStraddleViewModel.clientSelectionChanged);
+            clientSearchBox.RegisterValueChangedAction(NorenStores.optionStraddleViewModel.OnAccountChanged);
         }
 
         #endregion
@@ -95,15 +95,15 @@ namespace SyvaDex
             {
                 viewModel.IsBasketMarginVisible = NorenStores.userData.IsBasketMarginVisible;
             }
-            // A single-line open passes false, so Reset runs in single-line mode before Edit fills
+            // A single-line open passes false, so Purchase resets in single-line mode before LoadOrderForModify fills
             // the order.
-            viewModel.Reset(!isSingleLine);
+            viewModel.Purchase(!isSingleLine);
             var mwItem = theItem as MarketWatchItem;
             if (mwItem != null)
             {
                 if (mwItem != null)
                 {
-                    NorenStores.optionStraddleViewModel.NewStraddle(mwItem);
+                    NorenStores.optionStraddleViewModel.SetScripFromMarketWatch(mwItem);
                 }
             }
             else
@@ -114,10 +114,10 @@ namespace SyvaDex
                     if (orderBookItem != null)
                     {
                         // An algo order is only loaded in single-line mode; otherwise the form is
-                        // left as Reset set it.
+                        // left as Purchase set it.
                         if (isSingleLine)
                         {
-                            NorenStores.optionStraddleViewModel.Edit(orderBookItem, isLongOrder);
+                            NorenStores.optionStraddleViewModel.LoadOrderForModify(orderBookItem, isLongOrder);
                         }
                     }
                 }

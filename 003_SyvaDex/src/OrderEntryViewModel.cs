@@ -7,7 +7,7 @@ namespace SyvaDex
     /// side, price, trigger price and quantity it is filled with from a market watch row, an
     /// order, a trade, a position, a holding or a BLU line, and the modes it is opened in.
     /// </summary>
-    public class OrderEntryViewModel : OrderEntryWindowViewModel
+    public partial class OrderEntryViewModel : OrderEntryWindowViewModel
     {
         private OrderEntry view;
 

@@ -38,7 +38,7 @@ public class OrderEntryWindowViewModel : BaseWinViewModel
 
     public System.Windows.Media.ImageSource appIcon
     {
-        get { return NorenStores.GetAppTitleIcon(); }
+        get { return NorenStores.GetAppIcon(); }
     }
 
     #region public properties
@@ -460,7 +460,7 @@ public class OrderEntryWindowViewModel : BaseWinViewModel
 
         var userConfig = NorenStores.userData;
         // Both exchanges must be present to drop the filter; one alone keeps it on.
-        if (userConfig.UserClientType.Contains(UFTConstants.ExchangeSegment.NFO) && userConfig.UserClientType.Contains(UFTConstants.ExchangeSegment.BFO))
+        if (userConfig.UserExchSegs.Contains(UFTConstants.ExchangeSegment.NFO) && userConfig.UserExchSegs.Contains(UFTConstants.ExchangeSegment.BFO))
             bDoFirmFilter = false;
 
         if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.ADMIN)
@@ -558,7 +558,7 @@ public class OrderEntryWindowViewModel : BaseWinViewModel
         UFT_Helper.ShowPopUpMessage(requestMsg, UFTConstants.TITLE_ORDER_MARGIN, NorenConstants.LogMsgType.NEW);
 
         ClearMarginStatus();
-        ReqBroker.SendGetOrderMargin(NorenStores.ResponseHandler.OnOrderMarginResponse, orderMargin, string.Empty);
+        ReqBroker.SendGetOrderMargin(OnOrderMarginResponse, orderMargin, string.Empty);
     }
 
     public void ClearMarginStatus()
@@ -567,6 +567,23 @@ public class OrderEntryWindowViewModel : BaseWinViewModel
         StatusTotalCash = string.Empty;
         StatusOrderMargin = string.Empty;
         StatusTxtTotalCash = UFTConstants.TXT_TOTAL_CASH;
+    }
+
+    /// <summary>
+    /// The reply to CheckMargin's request: the acknowledgement goes to OnMarginResponse on the UI
+    /// thread; a failed request shows the margin failure alert.
+    /// </summary>
+    private void OnOrderMarginResponse(ProtoBuf.IExtensible response, bool isError, byte[] header, byte[] body)
+    {
+        Application.Current.Dispatcher.Invoke(() =>
+        {
+            if (isError || response is not OmsProtos.OrderMarginAck marginAck)
+            {
+                UFT_Helper.ShowPopUpMessage(UFTConstants.MSG_MARGIN_FAILED, string.Empty, NorenConstants.LogMsgType.ALERT);
+                return;
+            }
+            OnMarginResponse(marginAck);
+        });
     }
 
     /// <summary>
@@ -628,7 +645,7 @@ public class OrderEntryWindowViewModel : BaseWinViewModel
         catch (Exception ex)
         {
             UFT_Helper.ShowPopUpMessage(UFTConstants.MSG_MARGIN_FAILED, string.Empty, NorenConstants.LogMsgType.ALERT);
-            ex.err();
+            UFT_Helper.LogException(ex);
         }
     }
 
@@ -659,12 +676,12 @@ public class OrderEntryWindowViewModel : BaseWinViewModel
         {
             return Visibility.Collapsed;
         }
-        if (NorenStores.WindowStore.OrderEntryWin != null)
+        if (NorenStores.NorenWindows.orderEntryWindow != null)
         {
             // Ticking the first button from code raises its Checked handler; the flag stops it
             // from switching the contract, and the delayed reset reopens it after 100 ms.
             bDoNotChangeExchg = true;
-            NorenStores.WindowStore.OrderEntryWin.rbMktOrders.IsChecked = true;
+            NorenStores.NorenWindows.orderEntryWindow.rbMktOrders.IsChecked = true;
 
             UFT_Helper.RunOnStaThreadWhenReady(100, () =>
             {

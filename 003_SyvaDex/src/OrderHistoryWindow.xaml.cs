@@ -15,21 +15,21 @@ namespace SyvaDex
     {
         /// <summary>
         /// Binds the grid to the shared order book store, so SelectedItem in the XAML binding reads
-        /// and writes NorenStores.OrdBook.SelectedItem.
+        /// and writes NorenStores.orderHistoryViewModel.SelectedItem.
         /// </summary>
         public OrderHistoryWindow()
         {
             InitializeComponent();
-            this.DataContext = NorenStores.OrdBook;
+            this.DataContext = NorenStores.orderHistoryViewModel;
         }
 
         private void DataGrid_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
             // A double-click on a header or empty area leaves no selection; only a real row is
             // copied into OrdInfo.
-            if (NorenStores.OrdBook.SelectedItem == null)
+            if (NorenStores.orderHistoryViewModel.SelectedItem == null)
                 return;
-            NorenStores.OrdBook.OrdInfo = NorenStores.OrdBook.SelectedItem;
+            NorenStores.orderHistoryViewModel.OrdInfo = NorenStores.orderHistoryViewModel.SelectedItem;
         }
     }
 }

@@ -21,7 +21,7 @@ namespace SyvaDex
             {
                 NorenStores.orderLinkViewModel = new OrderLinkViewModel();
             }
-            NorenStores.orderLinkViewModel.SetOrderLinkWindow(this);
+            NorenStores.orderLinkViewModel.SetOrderWin(this);
             DataContext = NorenStores.orderLinkViewModel;
         }
 
@@ -32,8 +32,8 @@ namespace SyvaDex
             if (cmbEntity.SelectedItem == null) return;
 
             string selectedEntity = cmbEntity.SelectedItem.ToString();
-            NorenStores.orderLinkViewModel.SetSelectedEntity(selectedEntity);
-            NorenStores.orderLinkViewModel.UpdateEntityHeader();
+            NorenStores.orderLinkViewModel.addLinkedBasket(selectedEntity);
+            NorenStores.orderLinkViewModel.show_error_ordersonly();
         }
         public override void OnShowWindow(object[] args)
         {

@@ -10,28 +10,28 @@ public sealed partial class PassWordResetPage
 
         // The new-password boxes get a second, longer hint string; the current-password box does
         // not.
-        txtPassword.SetPlaceHolder("Enter Current Password", UFTConfig.Version, 20);
-        txtNewPassword.SetPlaceHolder("Create New Password", UFTConfig.Version, "Create New " + UFTConfig.Version, 20);
-        txtNewPassword2.SetPlaceHolder("Re-Enter Password", UFTConfig.Version, "Re-Enter " + UFTConfig.Version, 20);
+        txtPassword.SetWaterMark("Enter Current Password", UFTConfig.Version, 20);
+        txtNewPassword.SetWaterMark("Create New Password", UFTConfig.Version, "Create New " + UFTConfig.Version, 20);
+        txtNewPassword2.SetWaterMark("Re-Enter Password", UFTConfig.Version, "Re-Enter " + UFTConfig.Version, 20);
 
-        UFT_Helper.setImageIcon(imglogo);
+        UFT_Helper.DisplayDataLogo(imglogo);
 
-        DataContext = NorenStores.UFTLogin;
+        DataContext = NorenStores.loginWindowViewModel;
     }
 
     private void btnSave_Click(object sender, RoutedEventArgs e)
     {
-        var passWord = txtPassword.IsPasswordEntered();
-        var newPassword = txtNewPassword.IsPasswordEntered();
-        var newPassword2 = txtNewPassword2.IsPasswordEntered();
+        var passWord = txtPassword.Password();
+        var newPassword = txtNewPassword.Password();
+        var newPassword2 = txtNewPassword2.Password();
 
         // The checks run in a fixed order. The first failure focuses the box concerned, shows an
         // error and stops, so only one message appears per click.
         if (string.IsNullOrEmpty(passWord))
         {
-            txtPassword.SetKeyboardFocus();
+            txtPassword.InputFocus();
             UFT_Helper.ShowMessageBox(
-                NorenStores.UFTPages.UFTWindow, "Password",
+                NorenStores.NorenWindows.loginWindow, "Password",
             $"Please enter your current password.",
                 MilaBex.NorenConstants.IconType.Error);
             return;
@@ -39,9 +39,9 @@ public sealed partial class PassWordResetPage
 
         if (string.IsNullOrEmpty(newPassword))
         {
-            txtNewPassword.SetKeyboardFocus();
+            txtNewPassword.InputFocus();
             UFT_Helper.ShowMessageBox(
-                NorenStores.UFTPages.UFTWindow, "Password",
+                NorenStores.NorenWindows.loginWindow, "Password",
             "Please enter new password",
                 MilaBex.NorenConstants.IconType.Error);
             return;
@@ -49,9 +49,9 @@ public sealed partial class PassWordResetPage
 
         if (string.IsNullOrEmpty(newPassword2))
         {
-            txtNewPassword2.SetKeyboardFocus();
+            txtNewPassword2.InputFocus();
             UFT_Helper.ShowMessageBox(
-                NorenStores.UFTPages.UFTWindow, "Password",
+                NorenStores.NorenWindows.loginWindow, "Password",
                 "Please re-enter new password",
                 MilaBex.NorenConstants.IconType.Error);
             return;
@@ -60,14 +60,14 @@ public sealed partial class PassWordResetPage
         // On a mismatch, both new-password boxes are cleared so the user types the pair again.
         if (!newPassword.Equals(newPassword2))
         {
-            txtNewPassword.SetKeyboardFocus();
+            txtNewPassword.InputFocus();
             UFT_Helper.ShowMessageBox(
-                NorenStores.UFTPages.UFTWindow, "Password",
+                NorenStores.NorenWindows.loginWindow, "Password",
                 "Password not matched, Please re-enter new password",
                 MilaBex.NorenConstants.IconType.Error);
 
-            txtNewPassword.KeyboardClear();
-            txtNewPassword2.KeyboardClear();
+            txtNewPassword.Clear();
+            txtNewPassword2.Clear();
             return;
         }
 
@@ -75,9 +75,9 @@ public sealed partial class PassWordResetPage
         // txtPassword.
         if (newPassword.Equals(oldPassWord))
         {
-            txtNewPassword.SetKeyboardFocus();
+            txtNewPassword.InputFocus();
             UFT_Helper.ShowMessageBox(
-                NorenStores.UFTPages.UFTWindow, "Password",
+                NorenStores.NorenWindows.loginWindow, "Password",
                 $"New password and old password are same, please select different password.",
                 MilaBex.NorenConstants.MsgBoxButtons.OK, MilaBex.NorenConstants.IconType.Warning, true, string.Empty);
             return;
@@ -86,8 +86,17 @@ public sealed partial class PassWordResetPage
         // This is reached only after every check passes, so newPassword2 equals newPassword here.
         // The reply goes to the shared password-response handler.
         MilaBex.ReqBroker.SendChangePassword(
-                NorenStores.onPswdRes.uftOnResponse,
+                NorenStores.NorenUFT_Handler.OnRqChangePwd,
                 oldPassWord, newPassword2, passWord, string.Empty);
+    }
+
+    /// <summary>
+    /// The reason the server asks for a new password (LoginWindow.OnForcedLogin), shown above the
+    /// password boxes.
+    /// </summary>
+    internal void SetMessage(string message)
+    {
+        txtMessage.Text = message ?? string.Empty;
     }
 
     internal void SetOldPassWord(string oldPwd)
@@ -101,24 +110,24 @@ public sealed partial class PassWordResetPage
     {
         // This also resets the stored old password, so reopening the page starts empty.
         ClearFields();
-        NorenStores.UFTPages.UFTLoginPage.ToMainPage();
-        NorenStores.UFTPages.UFTWindow.MainFrame.Navigate(NorenStores.UFTPages.UFTLoginPage);
+        NorenStores.NorenWindows.loginPage.ResetLogin();
+        NorenStores.NorenWindows.loginWindow.frameMain.Navigate(NorenStores.NorenWindows.loginPage);
     }
 
     internal void ClearFields()
     {
         this.oldPassWord = string.Empty;
 
-        txtPassword.KeyboardClear();
-        txtNewPassword.KeyboardClear();
-        txtNewPassword2.KeyboardClear();
+        txtPassword.Clear();
+        txtNewPassword.Clear();
+        txtNewPassword2.Clear();
     }
 
     private void topbar_MouseDown(object sender, MouseButtonEventArgs e)
     {
         // Right-button presses do not start a window drag.
         if (e.RightButton != MouseButtonState.Pressed)
-            NorenStores.UFTPages.UFTWindow.DragMove();
+            NorenStores.NorenWindows.loginWindow.DragMove();
     }
 
     private void Window_Loaded(object sender, RoutedEventArgs e)
@@ -130,6 +139,6 @@ public sealed partial class PassWordResetPage
 
     private void LoadWindow()
     {
-        txtPassword.SetKeyboardFocus();
+        txtPassword.InputFocus();
     }
 }

@@ -27,7 +27,7 @@ namespace SyvaDex
 			DataContext = MyVm;
 
 			// subscribe to layout changes
-			LayoutManager.Register(PostIDs.PlacelineOrd_WIN, PlacelineOrWinGridLV);
+			LayoutManager.Register(PostIDs.PlacelineOrd_WIN, PlacelineOrWinGrid);
 		}
 
 		public override void OnShowWindow(object[] parameters)
@@ -52,17 +52,17 @@ namespace SyvaDex
 
 			// Clears lines from the previous use before binding, so a refused invocation never
 			// shows stale orders.
-			MyVm.LineBookReset();
+			MyVm.ResetWindow();
 
 			// check init params
 			if (parameters != null && parameters.Length > 0)
 			{
 				List<LineBookItem> lines = parameters[0] as List<LineBookItem>;
-				// Any second parameter, whatever its value, turns on replace mode.
+				// Any second parameter, whatever its value, turns on block placement.
 				bool bReplaceMode = (parameters.Length > 1) ? true : false;
 
 				if(lines!= null)
-					MyVm.bindOrderLines(lines, bReplaceMode);
+					MyVm.LaunchWinBlockPlace(lines, bReplaceMode);
 			}
 
 			if (MyVm.srcLineToPlaceOrd == null || MyVm.srcLineToPlaceOrd.Count == 0)
@@ -82,7 +82,7 @@ namespace SyvaDex
 			}
 
 			// The feed starts only after lines are bound and at least one exists.
-			this.MyVm.uffFeed.Start();
+			this.MyVm.quoteTimer.Start();
 
 			return base.BeforeInvokeWindow(parameters);
 		}
@@ -110,7 +110,7 @@ namespace SyvaDex
 				txtMarketPrice.IsEnabled = false;
 				txtMarketPricePct.IsEnabled = false;
 				// Scrip and venue modes look up the percentage, passing the current value along.
-				MyVm.mktProtPerc = GetMktProtPerc(MyVm.CurrentScrip, UFT_Helper.UFStr(eUFStr.ProOrder_MktProt_Scrip), MyVm.mktProtPerc);
+				MyVm.mktProtPerc = GetMarketProtection(MyVm.CurrentScrip, UFT_Helper.UFStr(eUFStr.ProOrder_MktProt_Scrip), MyVm.mktProtPerc);
 			}
 			else if (selectedText == UFT_Helper.UFStr(eUFStr.ProOrder_MktProt_Custom))
 			{
@@ -122,7 +122,7 @@ namespace SyvaDex
 			{
 				txtMarketPrice.IsEnabled = false;
 				txtMarketPricePct.IsEnabled = true;
-				MyVm.mktProtPerc = GetMktProtPerc(MyVm.CurrentScrip, UFT_Helper.UFStr(eUFStr.ProOrder_MktProt_Venue), MyVm.mktProtPerc);
+				MyVm.mktProtPerc = GetMarketProtection(MyVm.CurrentScrip, UFT_Helper.UFStr(eUFStr.ProOrder_MktProt_Venue), MyVm.mktProtPerc);
 			}
 			else if (selectedText == UFT_Helper.UFStr(eUFStr.ProOrder_MktProt_NoneAsPerc))
 			{

@@ -94,8 +94,8 @@ namespace SyvaDex
             srcLineToPlaceOrd = new ObservableCollection<mulPlaceLineItem>();
             _lineItemsFromWin = new List<LineBookItem>();
 
-            bProDistribution = SettingsStore.GetBooleanValue(UFTConstants.PLCOrdPro, true);
-            mulPlaceLineItem.ctorInitializer(winRef);
+            bProDistribution = NorenStores.settingsStore.GetValue(UFTConstants.PLCOrdPro, true);
+            mulPlaceLineItem.SetMwRef(winRef);
 
             quoteTimer = new DispatcherTimer
             {
@@ -159,10 +159,10 @@ namespace SyvaDex
                     NotifyPropertyChanged(nameof(Exchange));
 
                     if (value == null) return;
-                    ProdList = VariableStore.GetInstrumentTypes(_exchange, UFTConstants.OrderMode.Regular, true, false, false, string.Empty);
-                    OrderTypes = new ObservableCollection<string>(VariableStore.GetOrderTypes(UFTConstants.OrderMode.Regular, _exchange, string.Empty));
-                    OrderDur = new ObservableCollection<string>(VariableStore.GetOrderDurations(UFTConstants.OrderMode.Regular, _exchange, string.Empty));
-                    OrderDurBse = new ObservableCollection<string>(VariableStore.GetOrderDurations(UFTConstants.OrderMode.Regular, "BSE", string.Empty));
+                    ProdList = NorenStores.userData.GetProductTypes(_exchange, UFTConstants.OrderMode.Regular, true, false, false, string.Empty);
+                    OrderTypes = new ObservableCollection<string>(NorenStores.userData.GetOrderTypes(UFTConstants.OrderMode.Regular, _exchange, string.Empty));
+                    OrderDur = new ObservableCollection<string>(NorenStores.userData.GetOrderDurations(UFTConstants.OrderMode.Regular, _exchange, string.Empty));
+                    OrderDurBse = new ObservableCollection<string>(NorenStores.userData.GetOrderDurations(UFTConstants.OrderMode.Regular, "BSE", string.Empty));
                     if (OrderTypes.Count > 0) SelectedOrderType = OrderTypes[0];
                     if (OrderDur.Count > 0) SelectedOrderDur = OrderDur[0];
                     if (OrderDurBse.Count > 0) SelectedBseOrderDur = OrderDurBse[0];
@@ -494,7 +494,7 @@ namespace SyvaDex
                 txtQtyPerc = "0";
                 bNrmlDistribution = _bProDistribution == true ? false : true;
                 if (srcLineToPlaceOrd == null || srcLineToPlaceOrd.Count == 0) return;
-                SettingsStore.SaveSettings(UFTConstants.PLCOrdPro, _bProDistribution, true);
+                NorenStores.settingsStore.SetValue(UFTConstants.PLCOrdPro, _bProDistribution, true);
             }
         }
         public bool bNrmlDistribution
@@ -795,7 +795,7 @@ namespace SyvaDex
                     // of the loaded rows. Example: Qtytofill 1000 at 25% gives 250 before lot
                     // rounding. A group whose parent is not found, or whose lot-rounded share is
                     // zero, is skipped, and its rows stay at zero.
-                    LineBookItem undRema = LBPadStore.GetOrderLineById(item.Value[0].lineItem.BasketOrdId, item.Value[0].lineItem.LineOrdId, string.Empty);
+                    LineBookItem undRema = NorenStores.bluStore.GetBluBkLine(item.Value[0].lineItem.BasketOrdId, item.Value[0].lineItem.LineOrdId, string.Empty);
                     if (undRema == null) continue;
                     long undPrcQ = (long)(undRema.Qtytofill * (percVal / 100));
                     GeneralConvertor.RoundOffToLotSize(ref undPrcQ, item.Value[0].lineItem.ScripInfo.ScripInfo);
@@ -1027,7 +1027,7 @@ namespace SyvaDex
                     item.NSEQty = nseNow.ToString();
                     item.BSEQty = $"{Qty - nseNow}";
                 }
-                item.SetSubQtyP();
+                item.CalcNsebseQty();
             }
         }
         /// <summary>
@@ -1058,7 +1058,7 @@ namespace SyvaDex
                 }
                 return;
             }
-            WindowStore.LaunchPage("SlicePreview", new object[] { lstSlicePreview });
+            NorenStores.uft_GCommands.acig("SlicePreview", new object[] { lstSlicePreview });
         }
         /// <summary>
         /// RefreshLineQty returns without recalculating while the load runs. The handed-in items
@@ -1116,7 +1116,7 @@ namespace SyvaDex
             bShowBseDur = anyExch || (isNseOrBse && !onlyBse && !onlyNse) ? true : false;
             Exchange = bShowBseDur ? "NSE" : CurrentScrip.Exchange;
             _windowRef._tglBtnAmoLftClk.Visibility = DataValidator.IsAmoAllowed(CurrentScrip) ? Visibility.Visible : Visibility.Collapsed;
-            OrderTypes = new ObservableCollection<string>(VariableStore.GetOrderTypes(UFTConstants.OrderMode.Regular, Exchange, string.Empty));
+            OrderTypes = new ObservableCollection<string>(NorenStores.userData.GetOrderTypes(UFTConstants.OrderMode.Regular, Exchange, string.Empty));
             // Stop-loss types are removed from this dialog's list. SPL is offered only for scrips
             // whose OptionType equals it, and then it is the only choice.
             OrderTypes.Remove(PlcConstants.OrdTypeSL);
@@ -1129,10 +1129,10 @@ namespace SyvaDex
                 OrderTypes.Add(PlcConstants.OrdTypeSPL);
                 SelectedOrderType = PlcConstants.OrdTypeSPL;
             }
-            _windowRef._plugScrip.UpdateScrip(CurrentScrip.ScripInfo);
+            _windowRef._plugScrip.SetScripInfo(CurrentScrip.ScripInfo);
             LoadLinesToPlace(true, lineKeys);
 
-            bool isPro = SettingsStore.GetBooleanValue(UFTConstants.PLCOrdPro, true);
+            bool isPro = NorenStores.settingsStore.GetValue(UFTConstants.PLCOrdPro, true);
             // Flipping the value first makes the setter run at least once, even when the stored
             // value already matches. Its side effects therefore always apply: both quantity fields
             // reset to "0", and, with rows now loaded, the choice is saved.
@@ -1171,15 +1171,15 @@ namespace SyvaDex
             foreach (string lineKey in lineKeys)
             {
                 // Keys are built as "BasketOrdId|LineOrdId", so the split always yields both ids.
-                // The inner scan adds every stored line whose key extends this one with "|", which
-                // are its sub-lines. The exact key is excluded because the parent was just added.
+                // The parent line is added first, then each of its sub-lines as the book keeps
+                // them under the line.
                 string[] ids = lineKey.Split('|', StringSplitOptions.None);
-                LineBookItem lineItem = LBPadStore.GetOrderLineById(ids[0], ids[1], string.Empty);
+                LineBookItem lineItem = NorenStores.bluStore.GetBluBkLine(ids[0], ids[1], string.Empty);
                 AddLineToPlaceOrder(lineItem, false);
-                foreach (KeyValuePair<string, LineBookItem> subLine in LBPadStore.DictLineItems)
+                if (lineItem?.SubLineData != null)
                 {
-                    if (!subLine.Key.Equals(lineKey) && subLine.Key.StartsWith(lineKey + "|"))
-                        AddLineToPlaceOrder(subLine.Value, false);
+                    foreach (LineBookItem subLine in lineItem.SubLineData)
+                        AddLineToPlaceOrder(subLine, false);
                 }
             }
         }
@@ -1258,7 +1258,7 @@ namespace SyvaDex
                         if (GeneralConvertor.GetULongValue(item.lineItem.SubLineOrdId) > 0)
                             po.SubLineOrderId = ulong.Parse(item.lineItem.SubLineOrdId);
 
-                        po.UserId = VariableStore.LoggedInUser;
+                        po.UserId = NorenStores.userData.LoggedInUser;
                         po.OrdSrc = PlcConstants.MOBILE_ORD_SRC;
                         if (mktWatch.Exchange == PlcConstants.EXCHANGE_FOR_TRANS_TYPE)
                             po.TransType = MilaBex.UFT_Convertor.GetLibTransType(item.lineItem.TransType);
@@ -1276,7 +1276,7 @@ namespace SyvaDex
                             else if (item.selectedPcode == PlcConstants.CUST_WIDE_CODE) po.ParticId = PlcConstants.CUST_WIDE_CODE_PRO;
                             else
                             {
-                                po.ParticId = RTDStore.GetDefaultParticId(mktWatch.Exchange, po.AcctId);
+                                po.ParticId = NorenStores.entityStore.GetDealer(mktWatch.Exchange, po.AcctId);
                                 if (string.IsNullOrEmpty(po.ParticId)) po.ResetParticId();
                             }
                         }
@@ -1393,7 +1393,7 @@ namespace SyvaDex
                         // converts to a nonzero value. With a zero price it stays MKT.
                         if (orderType == PlcConstants.OrdTypeMKT)
                         {
-                            double price = DataValidator.CalculatePriceWithProtectionPerc(bIsBuy, mktProtPerc, orderType, mktWatch, item.lineItem);
+                            double price = DataValidator.GetProtectedPrice(mktWatch, GeneralConvertor.GetDoubleValue(mktProtPerc), bIsBuy, false);
                             exec.PriceToFill = PriceConvertor.ConvertRupeesToPaisa(price, scrip);
                             if (exec.PriceToFill != 0)
                                 exec.PriceType = PlcConstants.OrdTypeLMT;
@@ -1411,7 +1411,7 @@ namespace SyvaDex
 
                         exec.QtyToFill = GeneralConvertor.GetActualQty(qty, scrip);
                         exec.MsgFlag = 1;
-                        exec.SrcUserId = VariableStore.LoggedInUser;
+                        exec.SrcUserId = NorenStores.userData.LoggedInUser;
                         DataValidator.CalculateScripValueWithScripFreeze(exec);
                         if (item.bIsAnyExch == true)
                         {
@@ -1438,7 +1438,7 @@ namespace SyvaDex
                                 exec.QtyToFill = GeneralConvertor.GetActualQty(nse, nseMWItem.ScripInfo);
                                 if (orderType == PlcConstants.OrdTypeMKT)
                                 {
-                                    double price = DataValidator.CalculatePriceWithProtectionPerc(bIsBuy, mktProtPerc, orderType, nseMWItem, item.lineItem);
+                                    double price = DataValidator.GetProtectedPrice(nseMWItem, GeneralConvertor.GetDoubleValue(mktProtPerc), bIsBuy, false);
                                     exec.PriceToFill = PriceConvertor.ConvertRupeesToPaisa(price, nseMWItem.ScripInfo);
                                     if (exec.PriceToFill != 0)
                                         exec.PriceType = PlcConstants.OrdTypeLMT;
@@ -1459,7 +1459,7 @@ namespace SyvaDex
                                 exec.QtyToFill = GeneralConvertor.GetActualQty(bse, bseMWItem.ScripInfo);
                                 if (orderType == PlcConstants.OrdTypeMKT)
                                 {
-                                    double price = DataValidator.CalculatePriceWithProtectionPerc(bIsBuy, mktProtPerc, orderType, bseMWItem, item.lineItem);
+                                    double price = DataValidator.GetProtectedPrice(bseMWItem, GeneralConvertor.GetDoubleValue(mktProtPerc), bIsBuy, false);
                                     exec.PriceToFill = PriceConvertor.ConvertRupeesToPaisa(price, bseMWItem.ScripInfo);
                                     if (exec.PriceToFill != 0)
                                         exec.PriceType = PlcConstants.OrdTypeLMT;
@@ -1577,7 +1577,7 @@ namespace SyvaDex
             OrderTypes.Clear();
             OrderTypes.Add(PlcConstants.OrdTypeLMT);
             SelectedOrderType = PlcConstants.OrdTypeLMT;
-            _windowRef._plugScrip.UpdateScrip(lineScrip.ScripInfo);
+            _windowRef._plugScrip.SetScripInfo(lineScrip.ScripInfo);
             OrderDur?.Remove("EOS");
             OrderDurBse?.Remove("EOS");
 
@@ -1630,7 +1630,7 @@ namespace SyvaDex
                         po.ExchSeg = item.undScripInfo.Exchange;
                         po.TradingSymbol = item.trdSymbol;
                         po.CustFirm = PlcConstants.CUST_CODE;
-                        po.UserId = VariableStore.LoggedInUser;
+                        po.UserId = NorenStores.userData.LoggedInUser;
                         po.OrdSrc = PlcConstants.MOBILE_ORD_SRC;
                         po.OrdRemarks = _windowRef.txtOrdRemarks.Text;
                         po.TransType = bIsBuy == true ? PlcConstants.TRANS_TYPE_BUY : PlcConstants.TRANS_TYPE_SELL;
@@ -1651,7 +1651,7 @@ namespace SyvaDex
                             else if (item.selectedPcode == PlcConstants.CUST_WIDE_CODE) po.ParticId = PlcConstants.CUST_WIDE_CODE_PRO;
                             else
                             {
-                                po.ParticId = RTDStore.GetDefaultParticId(item.undScripInfo.Exchange, po.AcctId);
+                                po.ParticId = NorenStores.entityStore.GetDealer(item.undScripInfo.Exchange, po.AcctId);
                                 if (string.IsNullOrEmpty(po.ParticId)) po.ResetParticId();
                             }
                         }
@@ -1979,16 +1979,16 @@ namespace SyvaDex
                     return false;
                 if (orderType == PlcConstants.OrdTypeSL || orderType == PlcConstants.OrdTypeSLMKT)
                 {
-                    if (!DataValidator.VerifyPriceWithinCircuit(item.trigPrice, mwItem, _windowRef._coedTrigPrc, _windowRef, "Trigger Price" + lineRef))
+                    if (!DataValidator.ValidatePrice(item.trigPrice, mwItem, _windowRef._coedTrigPrc, _windowRef, "Trigger Price" + lineRef))
                         return false;
                 }
                 // SPL has no limit price, but its price is still checked against the circuit.
                 // Types without a price need a market protection between 0 and 100 instead.
                 if (bNeedPrice || orderType == PlcConstants.OrdTypeSPL)
                 {
-                    if (!DataValidator.VerifyPriceWithinCircuit(item.ordPrice, mwItem, _windowRef._coedPrice, _windowRef, "Price" + lineRef))
+                    if (!DataValidator.ValidatePrice(item.ordPrice, mwItem, _windowRef._coedPrice, _windowRef, "Price" + lineRef))
                         return false;
-                    if (bBseQtyAvail && !DataValidator.VerifyPriceWithinCircuit(item.bsePrice, item.bseScripInfo, _windowRef._coedPrice, _windowRef, "BSE Price" + lineRef))
+                    if (bBseQtyAvail && !DataValidator.ValidatePrice(item.bsePrice, item.bseScripInfo, _windowRef._coedPrice, _windowRef, "BSE Price" + lineRef))
                         return false;
                 }
                 else
@@ -2068,7 +2068,7 @@ namespace SyvaDex
             {
                 lines.Add(item);
             }
-            WindowStore.LaunchPage("ApplyLinePrice", new object[] { _windowRef, lines });
+            NorenStores.uft_GCommands.acig("ApplyLinePrice", new object[] { _windowRef, lines });
         }
         /// <summary>
         /// Skipped while a bulk change holds _processingDistribution, so the bulk handler
@@ -2080,6 +2080,15 @@ namespace SyvaDex
             if (bInPerc) cmdQtyTextChangePriceHandler(txtQtyPerc, false);
             else cmdQtyTextChangePriceHandler(txtQtyAbs, true);
             cmdCalcTotalPricePrice();
+        }
+        /// <summary>
+        /// After the line scrips are replaced the quantity box takes the current scrip again and
+        /// the line quantities are recalculated.
+        /// </summary>
+        internal void ReloadScripData()
+        {
+            _windowRef._plugScrip.SetScripInfo(CurrentScrip?.ScripInfo);
+            RefreshLineQty();
         }
         internal void ShowLineErrors()
         {
@@ -2134,7 +2143,7 @@ namespace SyvaDex
             CurrentScrip = null;
             Exchange = null;
             undDSubLines.Clear();
-            _windowRef._plugScrip.UpdateScrip((SyreVex.ScripData)null);
+            _windowRef._plugScrip.SetScripInfo((SyreVex.ScripData)null);
             _windowRef.txtOrdRemarks.Text = string.Empty;
             if (OrderTypes?.Count > 0) SelectedOrderType = OrderTypes[0];
             quoteTimer.Stop();

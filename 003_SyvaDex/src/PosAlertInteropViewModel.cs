@@ -748,7 +748,7 @@ namespace SyvaDex
             // entry field and stops before any order or confirmation.
             if (mktProtValue > 100 || mktProtValue < 0)
             {
-                positionAlertWindow.vfd.Focus();
+                positionAlertWindow.txtMktProtPerc.Focus();
                 UFT_Helper.ShowMessageBox(positionAlertWindow, "Positions",
                     "Market protection should be between 0 to 100", IconType.Error);
                 return;
@@ -762,7 +762,7 @@ namespace SyvaDex
             if (IsSquareOffConfirm)
             {
                 // Display a confirmation dialog
-                positionAlertWindow.vfg.uym(positionAlertWindow.vfa, squareOffMsg,
+                positionAlertWindow.confirmationPopup.Show(positionAlertWindow.mainPanel, squareOffMsg,
                     new Action(aiop), new Action(this.vbs));
             }
             else
@@ -886,7 +886,7 @@ namespace SyvaDex
                 // through vbu.
                 if (marketProtValue > 100 || marketProtValue < 0)
                 {
-                    positionAlertWindow.vfd.Focus();
+                    positionAlertWindow.txtMktProtPerc.Focus();
                     UFT_Helper.ShowMessageBox(null, "Positions",
                         "Market protection should be between 0 to 100", IconType.Error);
                     return;

@@ -22,7 +22,7 @@ namespace SyvaDex
             }
             posPOG = NorenStores.posPayOffGraphViewModel;
             this.DataContext = posPOG;
-            posPOG.LoadController(this);
+            posPOG.BindPayOffGraph(this);
         }
     }
 }

@@ -26,7 +26,7 @@ namespace SyvaDex
             _viewModel
                 = NorenStores.posAlertInteropViewModel;
             DataContext = _viewModel;
-            _viewModel.bindWindow(this);
+            _viewModel.vbr(this);
             // Registers the grid layout under the key "PosInt" for saving and restoring. The key
             // must stay unique among windows.
             LayoutManager.Register("PosInt", gridControl);
@@ -101,7 +101,7 @@ namespace SyvaDex
             // over.
             _viewModel.IsInteropSelected = false;
             _viewModel.sqrOffPosItem = null;
-                if (_viewModel.cmdClickSquareOff.CanExecute() && _viewModel.SelectedPositionItems.Count<=1 && _viewModel.SelectedItem!=null)
+                if (_viewModel.cmdClickSquareOff.CanExecute(null) && _viewModel.SelectedPositionItems.Count<=1 && _viewModel.SelectedItem!=null)
                 {
                     _viewModel.sqrOffPosItem = _viewModel.SelectedItem;
                 _viewModel.IsInteropSelected = !string.IsNullOrWhiteSpace(_viewModel.SelectedItem.UniqueKey);

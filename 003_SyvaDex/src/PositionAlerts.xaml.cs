@@ -22,7 +22,7 @@ namespace SyvaDex
             _viewModel
                 = NorenStores.positionAlertsViewModel;
             DataContext = _viewModel;
-            _viewModel.bindWindow(this);
+            _viewModel.SetWindow(this);
             // Registers the grid layout under the key "PosAlert". It must differ from the key used
             // by the interop grid.
             LayoutManager.Register("PosAlert", gridControl);

@@ -90,7 +90,7 @@ namespace SyvaDex
             }
         }
 
-        public List<string> EnabledExch => NorenStores.settingsStore.EnabledExchanges;
+        public List<string> EnabledExch => NorenStores.userData.GetExchSegmentList();
 
         public List<string> ProdList
         {
@@ -175,7 +175,7 @@ namespace SyvaDex
             {
                 // The product list is rebuilt for each accepted position's exchange. ProdList
                 // therefore holds the list for the last exchange seen, not one shared list.
-                ProdList = NorenStores.settingsStore.GetProductList(pos.ExchSeg, ExchType.All, false, false, false, string.Empty);
+                ProdList = NorenStores.userData.GetProductTypes(pos.ExchSeg, UFTConstants.OrderMode.Regular, false, false, false, string.Empty);
                 if (ProdList.Contains(pos.Product))
                 {
                     var id = $"{pos.AcctId}~{pos.ExchSeg}~{pos.Product}~{pos.Token}";
@@ -259,14 +259,14 @@ namespace SyvaDex
                 {
                     running_qty = item.CfBuyQty + item.DayBuyQty - (item.CfSellQty + item.DaySellQty);
                     running_qty = UFT_Convertor.GetActualQty(running_qty, item.mwItem.ScripInfo);
-                    UFT_Helper.PlaceOrder(item, nameof(MilaBex.NorenConstants.TransType.S), running_qty,
+                    UFT_Helper.CreateAndPlacePooledOrders(item, nameof(MilaBex.NorenConstants.TransType.S), running_qty,
                         positionAlerts.Title, mktProtPerc, null, null);
                 }
                 else if (item.CfBuyQty + item.DayBuyQty < item.CfSellQty + item.DaySellQty)
                 {
                     running_qty = item.CfSellQty + item.DaySellQty - (item.CfBuyQty + item.DayBuyQty);
                     running_qty = UFT_Convertor.GetActualQty(running_qty, item.mwItem.ScripInfo);
-                    UFT_Helper.PlaceOrder(item, MilaBex.NorenConstants.TransType.B.ToString(), running_qty,
+                    UFT_Helper.CreateAndPlacePooledOrders(item, MilaBex.NorenConstants.TransType.B.ToString(), running_qty,
                         positionAlerts.Title, mktProtPerc, null, null);
                 }
                 else
@@ -289,7 +289,7 @@ namespace SyvaDex
         {
             if (SelectedPositionItems.Count == 0)
             {
-                UFT_Helper.ShowMessageBox(NorenStores.Windows.MainWindow, NotificationTitle.Information,
+                UFT_Helper.ShowMessageBox(App.MainWindow, NotificationTitle.Information,
                     "Select Position to Sqr.Off.", IconType.Information);
                 return;
             }

@@ -16,7 +16,7 @@ using Microsoft.Web.WebView2.Core;
 
 namespace SyvaDex;
 
-public sealed class PositionAnalyticsViewModel : BaseWinViewModel
+public sealed partial class PositionAnalyticsViewModel : BaseWinViewModel
 {
     #region Constructor
     public PositionAnalyticsViewModel()
@@ -40,7 +40,7 @@ public sealed class PositionAnalyticsViewModel : BaseWinViewModel
         cmdApplyCTM = new RelayCommand(OnApplyCTM);
         // Admin and SupportPlus users get all accounts' positions with incremental updates; other
         // users get only their own positions.
-        if (NSS.UserPrivilege == UserPrev.Admin || NSS.UserPrivilege == UserPrev.SupportPlus)
+        if (NorenStores.userData.UserPrivilege == UserPrev.Admin || NorenStores.userData.UserPrivilege == UserPrev.SupportPlus)
         {
             bMasterAdminMode = true;
         }
@@ -97,7 +97,7 @@ public sealed class PositionAnalyticsViewModel : BaseWinViewModel
     public long RequestNumer { get => _RequestNumer; set { if (_RequestNumer == value) return; _RequestNumer = value; OnPropertyChanged(nameof(RequestNumer)); } }
     long _ResponseCount;
     public long ResponseCount { get => _ResponseCount; set { if (_ResponseCount == value) return; _ResponseCount = value; OnPropertyChanged(nameof(ResponseCount)); } }
-    double _CTMPerc = NSS.GetCTMPerc();
+    double _CTMPerc = NorenStores.userData.GetCTMPerc();
     public double CTMPerc { get => _CTMPerc; set { if (_CTMPerc == value) return; _CTMPerc = value; OnPropertyChanged(nameof(CTMPerc)); } }
     bool _bExcludeCOBO = true;
     public bool bExcludeCOBO { get => _bExcludeCOBO; set { if (_bExcludeCOBO == value) return; _bExcludeCOBO = value; OnPropertyChanged(nameof(bExcludeCOBO)); } }
@@ -177,13 +177,13 @@ public sealed class PositionAnalyticsViewModel : BaseWinViewModel
     {
         if (objPositionAnalyticsWin.gridPosition != null)
         {
-            var pCol = ((GridColumn)objPositionAnalyticsWin.gridPosition.Columns[nameof(PositionsItem.Token)]);
+            var pCol = ((DevExpress.Xpf.Grid.GridColumn)objPositionAnalyticsWin.gridPosition.Columns[nameof(PositionsItem.Token)]);
             // Clearing these three column filters shows all positions again; the filtered rows are
             // otherwise kept.
             pCol.AutoFilterValue = string.Empty;
-            pCol = ((GridColumn)objPositionAnalyticsWin.gridPosition.Columns[nameof(PositionsItem.AcctId)]);
+            pCol = ((DevExpress.Xpf.Grid.GridColumn)objPositionAnalyticsWin.gridPosition.Columns[nameof(PositionsItem.AcctId)]);
             pCol.AutoFilterValue = string.Empty;
-            pCol = ((GridColumn)objPositionAnalyticsWin.gridPosition.Columns[nameof(PositionsItem.SymbolName)]);
+            pCol = ((DevExpress.Xpf.Grid.GridColumn)objPositionAnalyticsWin.gridPosition.Columns[nameof(PositionsItem.SymbolName)]);
             pCol.AutoFilterValue = string.Empty;
         }
     }
@@ -191,7 +191,7 @@ public sealed class PositionAnalyticsViewModel : BaseWinViewModel
     {
 
         // The percentage is saved on every request so the value in use is kept for later sessions.
-        NorenStores.settingsStore.AddOrUpdateProperty(UFTConstants.CTMPERCENTAGE, CTMPerc, 0);
+        NorenStores.settingsStore.SetValue(UFTConstants.CTMPERCENTAGE, CTMPerc, 0);
 
 
         // Incrementing first makes every reply still in flight for an older request stale, because
@@ -212,19 +212,19 @@ public sealed class PositionAnalyticsViewModel : BaseWinViewModel
             if (strExchSeg == nameof(ExchProd_Types.FUTURES))
             {
                 p1.ExchSeg = nameof(ExchProd_Types.FUTURES);
-                if (NSS.IsValidExchSeg(nameof(NorenConstants.ExchSeg.MCX)))
+                if (NorenStores.userData.IsExchSegEnabled(nameof(NorenConstants.ExchSeg.MCX)))
                     p1.AuxExchSegs.Add(nameof(NorenConstants.ExchSeg.MCX));
-                if (NSS.IsValidExchSeg(nameof(NorenConstants.ExchSeg.BFO)))
+                if (NorenStores.userData.IsExchSegEnabled(nameof(NorenConstants.ExchSeg.BFO)))
                     p1.AuxExchSegs.Add(nameof(NorenConstants.ExchSeg.BFO));
             }
 
             if (strProduct == nameof(NorenConstants.OrdParam_Product.All) + NORENAPI_TOKEN_DELIMITER)
             {
-                List<string>? pList = NSS.getExchProdList;
+                List<string>? pList = NorenStores.userData.getExchProdList;
                 if (strExchSeg == nameof(NorenConstants.ExchProd_Types.FUTURES) || strExchSeg == nameof(NorenConstants.ExchProd_Types.FUTURES)
                     || strExchSeg == nameof(NorenConstants.ExchSeg.BFO) || strExchSeg == nameof(NorenConstants.ExchSeg.MCX))
                 {
-                    pList = NSS.GetExchProdList(strExchSeg);
+                    pList = NorenStores.userData.GetExchProdList(strExchSeg);
                 }
                 if (pList is not null)
                     foreach (string type in pList)
@@ -263,16 +263,16 @@ public sealed class PositionAnalyticsViewModel : BaseWinViewModel
             // Non-admin requests carry no update stamp, so every request starts from an empty
             // grid.
             cleardata();
-            if (NSS.IsvalidUProduct(strExchSeg))
+            if (NorenStores.userData.IsvalidUProduct(strExchSeg))
             {
                 DisableBtn();
                 var pProducts = new List<string>();
                 pProducts.Add(strExchSeg);
                 if (strExchSeg == nameof(ExchProd_Types.FUTURES))
                 {
-                    if (NSS.IsValidExchSeg(nameof(NorenConstants.ExchSeg.MCX)))
+                    if (NorenStores.userData.IsExchSegEnabled(nameof(NorenConstants.ExchSeg.MCX)))
                         pProducts.Add(nameof(NorenConstants.ExchSeg.MCX));
-                    if (NSS.IsValidExchSeg(nameof(NorenConstants.ExchSeg.BFO)))
+                    if (NorenStores.userData.IsExchSegEnabled(nameof(NorenConstants.ExchSeg.BFO)))
                         pProducts.Add(nameof(NorenConstants.ExchSeg.BFO));
                 }
                 foreach (var item in pProducts)
@@ -314,7 +314,7 @@ public sealed class PositionAnalyticsViewModel : BaseWinViewModel
     }
     public void ApplyCTM()
     {
-        NorenStores.settingsStore.AddOrUpdateProperty(UFTConstants.CTMPERCENTAGE, CTMPerc, 0);
+        NorenStores.settingsStore.SetValue(UFTConstants.CTMPERCENTAGE, CTMPerc, 0);
 
 
 
@@ -394,23 +394,23 @@ public sealed class PositionAnalyticsViewModel : BaseWinViewModel
             if (pGetPositions.Product == NorenConstants.OrdParam_Product.M.ToString())
                 return;
         // Ex filter condition checking.
-        if (NSS.IsvalidUProduct(pGetPositions.ExchSeg))
+        if (NorenStores.userData.IsvalidUProduct(pGetPositions.ExchSeg))
         {
             // A segment inside the user product list must also be in the MCX/F&O list, and every
             // non-null child order must be on a valid segment, or the whole position is dropped.
-            if (!NSS.getExchProdList_MCX_F_O.Contains(pGetPositions.ExchSeg))
+            if (!NorenStores.userData.getExchProdList_MCX_F_O.Contains(pGetPositions.ExchSeg))
                 return;
             if (pGetPositions.ChildOrders is not null)
                 foreach (var item in pGetPositions.ChildOrders)
                 {
                     if (item is not null)
-                        if (!NSS.IsValidExchSeg(item.ExchSeg))
+                        if (!NorenStores.userData.IsExchSegEnabled(item.ExchSeg))
                             return;
                 }
         }
         else
         {
-            if (!NSS.IsValidExchSeg(pGetPositions.ExchSeg))
+            if (!NorenStores.userData.IsExchSegEnabled(pGetPositions.ExchSeg))
                 return;
         }
 

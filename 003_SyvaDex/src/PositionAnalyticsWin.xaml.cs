@@ -40,8 +40,8 @@ namespace SyvaDex
         public PositionAnalyticsWin()
         {
             this.InitializeComponent();
-            this.DataContext = NorenStores.positionsViewModel;
-            NorenStores.positionsViewModel.PositionAnalyticsWindow(this);
+            this.DataContext = NorenStores.positionAnalyticsViewModel;
+            NorenStores.positionAnalyticsViewModel.rceveYourPositonsCount(this);
         }
 
         #endregion Constructor
@@ -50,21 +50,21 @@ namespace SyvaDex
         {
             // Without a selected summary row there is nothing to filter by, and the filter lines
             // below would dereference null.
-            if (NorenStores.positionsViewModel?.SelectedSummaryItem == null)
+            if (NorenStores.positionAnalyticsViewModel?.SelectedSummaryItem == null)
                 return;
 
             ((ColumnBase)this.summaryDataGrid.Columns["SymbolName"]).AutoFilterCriteria = ClauseType.Equals;
-            ((ColumnBase)this.summaryDataGrid.Columns["SymbolName"]).AutoFilterValue = NorenStores.positionsViewModel?.SelectedSummaryItem.SymbolName;
+            ((ColumnBase)this.summaryDataGrid.Columns["SymbolName"]).AutoFilterValue = NorenStores.positionAnalyticsViewModel?.SelectedSummaryItem.SymbolName;
 
             ((ColumnBase)this.summaryDataGrid.Columns["Product"]).AutoFilterCriteria = ClauseType.Equals;
-            ((ColumnBase)this.summaryDataGrid.Columns["Product"]).AutoFilterValue = NorenStores.positionsViewModel?.SelectedSummaryItem.Product;
+            ((ColumnBase)this.summaryDataGrid.Columns["Product"]).AutoFilterValue = NorenStores.positionAnalyticsViewModel?.SelectedSummaryItem.Product;
 
             ((ColumnBase)this.summaryDataGrid.Columns["AcctId"]).AutoFilterCriteria = ClauseType.Equals;
-            ((ColumnBase)this.summaryDataGrid.Columns["AcctId"]).AutoFilterValue = NorenStores.positionsViewModel?.SelectedSummaryItem.AcctId;
+            ((ColumnBase)this.summaryDataGrid.Columns["AcctId"]).AutoFilterValue = NorenStores.positionAnalyticsViewModel?.SelectedSummaryItem.AcctId;
 
             // The three equality filters on SymbolName, Product and AcctId narrow the lower grid
             // to rows matching the chosen row before the symbol is handed on.
-            NorenStores.positionsViewModel.AssignSelectedSymbolToTB();
+            NorenStores.positionAnalyticsViewModel.AssignSelectedSymbolToTB();
             return;
         }
 
@@ -75,7 +75,7 @@ namespace SyvaDex
         public override void OnDockWindowClose()
         {
             base.OnDockWindowClose();
-            NorenStores.positionsViewModel.OnPositionAnalyticsClose();
+            NorenStores.positionAnalyticsViewModel.OnPositionAnalyticsClose();
             detailsDataGrid?.ClearFiltersBtnClick(null, null);
         }
 
@@ -133,7 +133,7 @@ namespace SyvaDex
             }
             // The total is recalculated after every edit, valid or reverted, through the helper
             // dispatcher with 250 as its first argument.
-            UFT_Helper.RunOnStaThreadWhenReady.Invoke(250, new Action(()=>NorenStores.positionsViewModel.CalculateTotalPositionPL()));
+            UFT_Helper.RunOnStaThreadWhenReady.Invoke(250, new Action(()=>NorenStores.positionAnalyticsViewModel.CalculateTotalPositionPL()));
 
         }
 

@@ -25,7 +25,7 @@ namespace SyvaDex
             NorenStores.positionConversionViewModel = new PositionConversionViewModel();
             this.pC_VM = NorenStores.positionConversionViewModel;
             this.DataContext = pC_VM;
-            this.pC_VM.PositionConversionWindow(this);
+            this.pC_VM.SetWindow(this);
         }
         #endregion
 

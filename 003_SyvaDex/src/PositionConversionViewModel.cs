@@ -414,13 +414,13 @@ namespace SyvaDex
 
             // The grid is set up for the scrip before the quantity is validated, because
             // GetPositionConv passes this grid to DataValidator.MarginLevel.
-            mPositionConversionView.PositionGrid.SetGridAndProdBuilder(data.mwItem?.ScripInfo);
+            mPositionConversionView.quantityEditBox.SetScripInfo(data.mwItem?.ScripInfo);
             if (isSBOUser)
                 CustFirm = C47.E67(6982);
             else
                 CustFirm = C47.E67(6989);
 
-            _prodlist = NorenStores.SharedData.LogInProductNames(data.mwItem?.Exchange, UFTConstants.OrderMode.Default, true, false, false, string.Empty);
+            _prodlist = NorenStores.userData.GetProductTypes(data.mwItem?.Exchange, UFTConstants.OrderMode.Default, true, false, false, string.Empty);
             ProdList.Clear();
             // The selection is cleared before the list is rebuilt, so the combo never points at a
             // product from an earlier position.
@@ -481,7 +481,7 @@ namespace SyvaDex
                     StrSelectedQty = StrQuantity;
                     return;
                 }
-                if (!DataValidator.ValidateQty(StrSelectedQty.ToString(), CurrentPositon.mwItem.ScripInfo, mPositionConversionView.PositionGrid, mPositionConversionView, C47.E67(16965)))
+                if (!DataValidator.ValidateQty(StrSelectedQty.ToString(), CurrentPositon.mwItem.ScripInfo, mPositionConversionView.quantityEditBox, mPositionConversionView, C47.E67(16965)))
                     return;
             }
             catch

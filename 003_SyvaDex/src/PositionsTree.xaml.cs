@@ -37,7 +37,7 @@ namespace SyvaDex
         {
             if (isAdmin)
             {
-                if (NorenStores.SharedData.UserPrivilege  == NorenConstants.UserPrev.SuperAdmin)
+                if (NorenStores.userData.UserPrivilege  == NorenConstants.UserPrev.SuperAdmin)
                     mViewModel.ProdConvShown = UFT_Helper.GetSettingValue(C47.E67(16967));
                 else
                     mViewModel.ProdConvShown = false;

@@ -35,18 +35,18 @@ namespace SyvaDex
         {
             InitializeComponent();
 
-            positionsViewModel = NorenStores.PositionsStore;
+            positionsViewModel = NorenStores.positionsViewModel;
             DataContext = positionsViewModel;
-            positionsViewModel.aggb(this);
+            positionsViewModel.AssignPositionsWindow(this);
 
             //Type Selector related
             typesViewer.nfn();
 
             // Set only while still null, so the first window opened fixes it from its selector's
             // Foreground and later windows leave it as it is.
-            if (PositionsViewModel.aggg() == null)
+            if (PositionsViewModel.ThemeBackground == null)
             {
-                PositionsViewModel.aggg(typesViewer.Foreground);
+                PositionsViewModel.ThemeBackground = typesViewer.Foreground;
             }
 
             statusBar.SetHostComponent(this);
@@ -65,8 +65,8 @@ namespace SyvaDex
                 SelType = ParamsArray[0] as string;
             }
             positionsViewModel.agco = NorenStores.PopupEntriesStore.yav(UFTConstants.BorL, false);
-            typesViewer.nfm(SelType);
-            NorenStores.PositionsStore?.ajbq();
+            typesViewer.SetFilterFocus(SelType);
+            NorenStores.positionsViewModel?.ajbq();
         }
 
         protected override void OnIsActiveChangedCore()
@@ -78,13 +78,13 @@ namespace SyvaDex
             if (!IsActive)
                 return;
 
-            if (NorenStores.PositionsStore == null)
+            if (NorenStores.positionsViewModel == null)
                 return;
 
-            if (NorenStores.PositionsStore.bRefreshAll)
+            if (NorenStores.positionsViewModel.bRefreshAll)
                 return;
 
-            NorenStores.PositionsStore.aggi();
+            NorenStores.positionsViewModel.aggi();
         }
 
         /// ------------------------------
@@ -107,7 +107,7 @@ namespace SyvaDex
         /// ------------------------------
         private void OnGridCopyingToClipboard(object sender, CopyingToClipboardEventArgs e)
         {
-            positionsViewModel.aggu();
+            positionsViewModel.CopyScrips();
         }
 
         /// ------------------------------
@@ -129,7 +129,7 @@ namespace SyvaDex
 
             // A target is set only for zero or one selected rows. With several rows selected,
             // sqrOffPosItem stays null.
-            if (positionsViewModel.cmdClickSquareOff.vps() && positionsViewModel.SelectedPositionItems.Count <= 1)
+            if (positionsViewModel.cmdClickSquareOff.MayCommandExecute() && positionsViewModel.SelectedPositionItems.Count <= 1)
             {
                 if (positionsViewModel.SelectedPositionItem != null)
                 {
@@ -165,7 +165,7 @@ namespace SyvaDex
                 {
                     if (positionsTableView.FocusedRowHandle == -2147483645)
                         return;
-                    positionsViewModel.ajbl();
+                    positionsViewModel.SelectFirstRow();
                 }
             }
         }
@@ -254,7 +254,7 @@ namespace SyvaDex
             // Exceptions from aggr go to acmb instead of escaping the FilterChanged handler.
             try
             {
-                positionsViewModel.aggr();
+                positionsViewModel.ApplyEntityFilter();
             }
             catch (Exception ex)
             {

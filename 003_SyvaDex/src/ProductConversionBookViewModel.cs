@@ -154,7 +154,7 @@ namespace SyvaDex
                 }
                 this._bRefreshAll = value;
                 this.OnPropertyChanged("bRefreshAll");
-                oProdConvVW?.UI_EntityTypes.SetTypeSelection(!this._bRefreshAll);
+                oProdConvVW?.UI_EntityTypes.EnableEntityListing(!this._bRefreshAll);
             }
         }
 
@@ -170,8 +170,8 @@ namespace SyvaDex
         public void SetCurrentRef(ProductConversionBook prodViewRef)
         {
             this.oProdConvVW = prodViewRef;
-            oProdConvVW.UI_EntityTypes.AcquireTypeValSelection(this.onComboChanged);
-            oProdConvVW.UI_EntityTypes.AcquireTypeSelection(this.onEntityTypesChanged);
+            oProdConvVW.UI_EntityTypes.SetSelectionCallback(this.onComboChanged);
+            oProdConvVW.UI_EntityTypes.SetEntityChangedCallBack(this.onEntityTypesChanged);
         }
         public void SearchByInvestorId()
         {
@@ -184,7 +184,7 @@ namespace SyvaDex
                 return;
             }
 
-            var currentSelectedInvst = oProdConvVW.UI_EntityTypes.GetEntityTypeValue();
+            var currentSelectedInvst = oProdConvVW.UI_EntityTypes.GetSelectedEntity();
             // With no investor selected the list is left as it was and no request is sent.
             if (string.IsNullOrEmpty(currentSelectedInvst))
             {
@@ -213,7 +213,7 @@ namespace SyvaDex
             ConversionReportList.Clear();
             string storeSecId = string.Empty;
             NorenConstants.EntityType selectedType = NorenConstants.EntityType.UserType;
-            oProdConvVW.UI_EntityTypes.GetTypeSelAndId(out selectedType, out storeSecId);
+            oProdConvVW.UI_EntityTypes.SelectedEntity(ref selectedType, ref storeSecId);
             if(selectedType == NorenConstants.EntityType.UserType)
             {
                 this.bRefreshAll = false;

@@ -9,7 +9,7 @@ namespace SyvaDex
     /// Command that runs its action only when ruletype is in ahgq or equals "UIControl". The check
     /// happens once per instance and the result is cached.
     /// </summary>
-    public sealed class RCommand<T> :  DelegateCommand<T>
+    public sealed partial class RCommand<T> :  DelegateCommand<T>
     {
         private readonly Action<T> _Execute;
 

@@ -16,6 +16,10 @@ namespace SyvaDex;
 public sealed class REDHoldingsViewModel : BaseTimerViewModel
 {
     #region Global Variables
+    /// <summary>
+    /// Field names of the grid columns the window filters on; the first is the account id.
+    /// </summary>
+    public static readonly List<string> Columns = new List<string> { nameof(HoldingsItem.AcctId) };
     public System.Action ScripChanged;
     private ICommand searchHoldingsCommand;
     private RCommand<object> addHoldingsCommand;
@@ -131,7 +135,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
             }
 
             this.searchHoldingsCommand = value;
-            redHoldingsViewModel.frd("Authorized5");
+            redHoldingsViewModel.OnPropertyChanged("Authorized5");
         }
     }
 
@@ -147,7 +151,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
             }
 
             this.addHoldingsCommand = value;
-            redHoldingsViewModel.frd("Authorized1");
+            redHoldingsViewModel.OnPropertyChanged("Authorized1");
         }
     }
 
@@ -163,7 +167,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
             }
 
             this.modifyHoldingsCommand = value;
-            redHoldingsViewModel.frd("Authorized6");
+            redHoldingsViewModel.OnPropertyChanged("Authorized6");
         }
     }
 
@@ -179,7 +183,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
             }
 
             this.addT1HoldingsCommand = value;
-            redHoldingsViewModel.frd("Authorized7");
+            redHoldingsViewModel.OnPropertyChanged("Authorized7");
         }
     }
 
@@ -195,7 +199,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
             }
 
             this.addNonPoaHoldingsCommand = value;
-            redHoldingsViewModel.frd("Authorized8");
+            redHoldingsViewModel.OnPropertyChanged("Authorized8");
         }
     }
 
@@ -211,7 +215,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
             }
 
             this.convToT0Command = value;
-            redHoldingsViewModel.frd("Authorized9");
+            redHoldingsViewModel.OnPropertyChanged("Authorized9");
         }
     }
 
@@ -227,7 +231,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
             }
 
             this.convToNrmlCommand = value;
-            redHoldingsViewModel.frd("Authorized10");
+            redHoldingsViewModel.OnPropertyChanged("Authorized10");
         }
     }
 
@@ -243,7 +247,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
             }
 
             this.modifyT1HoldingsCommand = value;
-            redHoldingsViewModel.frd("Authorized11");
+            redHoldingsViewModel.OnPropertyChanged("Authorized11");
         }
     }
 
@@ -259,7 +263,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
             }
 
             this.sellOnNseCommand = value;
-            redHoldingsViewModel.frd("Authorized12");
+            redHoldingsViewModel.OnPropertyChanged("Authorized12");
         }
     }
 
@@ -275,7 +279,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
             }
 
             this.sellOnBseCommand = value;
-            redHoldingsViewModel.frd("Authorized13");
+            redHoldingsViewModel.OnPropertyChanged("Authorized13");
         }
     }
 
@@ -291,7 +295,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
             }
 
             this.sellOnMseCommand = value;
-            redHoldingsViewModel.frd("Authorized14");
+            redHoldingsViewModel.OnPropertyChanged("Authorized14");
         }
     }
 
@@ -307,7 +311,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
             }
 
             this.createSellBasketCommand = value;
-            redHoldingsViewModel.frd("Authorized15");
+            redHoldingsViewModel.OnPropertyChanged("Authorized15");
         }
     }
 
@@ -323,7 +327,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
             }
 
             this.eDisCommand = value;
-            redHoldingsViewModel.frd("Authorized16");
+            redHoldingsViewModel.OnPropertyChanged("Authorized16");
         }
     }
 
@@ -339,7 +343,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
             }
 
             this.openMktWatchCommand = value;
-            redHoldingsViewModel.frd("Authorized17");
+            redHoldingsViewModel.OnPropertyChanged("Authorized17");
         }
     }
 
@@ -355,7 +359,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
             }
 
             this.copyScripsCommand = value;
-            redHoldingsViewModel.frd("Authorized18");
+            redHoldingsViewModel.OnPropertyChanged("Authorized18");
         }
     }
 
@@ -371,7 +375,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
             }
 
             this.toggleSwitchCommand = value;
-            redHoldingsViewModel.frd("Authorized19");
+            redHoldingsViewModel.OnPropertyChanged("Authorized19");
         }
     }
 
@@ -387,7 +391,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
             }
 
             this.holdingsList = value;
-            redHoldingsViewModel.frd("Authorized20");
+            redHoldingsViewModel.OnPropertyChanged("Authorized20");
         }
     }
 
@@ -403,7 +407,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
             }
 
             this.selectedHoldnItem = value;
-            redHoldingsViewModel.frd("Authorized21");
+            redHoldingsViewModel.OnPropertyChanged("Authorized21");
         }
     }
 
@@ -419,7 +423,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
             }
 
             this.productList = value;
-            redHoldingsViewModel.frd("Authorized22");
+            redHoldingsViewModel.OnPropertyChanged("Authorized22");
         }
     }
 
@@ -435,7 +439,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
             }
 
             this.selectedProduct = value;
-            redHoldingsViewModel.frd("Authorized23");
+            redHoldingsViewModel.OnPropertyChanged("Authorized23");
             // MTFChecked is derived here from the selected product. It becomes true only when the
             // selected text equals "MTF" exactly. MTFChecked is then sent with every account
             // holdings request and every add or modify action.
@@ -462,7 +466,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
             }
 
             this.currentToken = value;
-            redHoldingsViewModel.frd("Authorized24");
+            redHoldingsViewModel.OnPropertyChanged("Authorized24");
         }
     }
 
@@ -478,7 +482,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
             }
 
             this.currentUniqueKey = value;
-            redHoldingsViewModel.frd("Authorized25");
+            redHoldingsViewModel.OnPropertyChanged("Authorized25");
         }
     }
 
@@ -494,20 +498,20 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
             }
 
             this.symSearch = value;
-            redHoldingsViewModel.frd("Authorized4");
+            redHoldingsViewModel.OnPropertyChanged("Authorized4");
             // Flipping between symbol search and the other search mode resets the scrip control
             // first. NSE gets its own symbol-search setup.
             if(this.holdingsView != null)
             {
-                this.holdingsView.wbr.aihx();
+                this.holdingsView.scripSearchBox.ResetWatchScrip();
                 if(this.symSearch)
                 {
                     bool isNse = this.SelectedExchSeg == "NSE" ? true : false;
-                    this.holdingsView.wbr.mlk(isNse);
+                    this.holdingsView.scripSearchBox.SetUniqueKeySearch(isNse);
                 }
                 else
                 {
-                    this.holdingsView.wbr.mlm();
+                    this.holdingsView.scripSearchBox.ShowDefaultColumns();
                 }
             }
         }
@@ -525,7 +529,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
             }
 
             this.exchangeList = value;
-            redHoldingsViewModel.frd("Authorized26");
+            redHoldingsViewModel.OnPropertyChanged("Authorized26");
         }
     }
 
@@ -543,8 +547,8 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
         }
 
         this.selectedExchSeg = exchSeg;
-        redHoldingsViewModel.frd("Authorized4");
-        redHoldingsViewModel.frd("Authorized54");
+        redHoldingsViewModel.OnPropertyChanged("Authorized4");
+        redHoldingsViewModel.OnPropertyChanged("Authorized54");
     }
 
     public string? SelectedExchSeg
@@ -571,42 +575,42 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
                 {
                     if(this.holdingsView != null)
                     {
-                        this.holdingsView.wbr.mld(NorenStores.userData.ajds("NSE"));
-                        this.holdingsView.wbr.mlk("Y");
+                        this.holdingsView.scripSearchBox.SetExchangeFilter(NorenStores.userData.GetExchListByPE("NSE"));
+                        this.holdingsView.scripSearchBox.SetSearchKey("Y");
                         if(this.bSymSearch)
                         {
-                            this.holdingsView.wbr.mlk(true);
+                            this.holdingsView.scripSearchBox.SetUniqueKeySearch(true);
                         }
                         else
                         {
-                            this.holdingsView.wbr.mlm();
+                            this.holdingsView.scripSearchBox.ShowDefaultColumns();
                         }
 
-                        this.holdingsView.wbr.aihx();
-                        this.holdingsView.wbr.mld(NorenStores.userData.ajds(this.GetSelectedExchSeg()));
+                        this.holdingsView.scripSearchBox.ResetWatchScrip();
+                        this.holdingsView.scripSearchBox.SetExchangeFilter(NorenStores.userData.GetExchListByPE(this.GetSelectedExchSeg()));
                     }
                 }
                 else
                 {
                     if(this.holdingsView != null)
                     {
-                        this.holdingsView.wbr.mlk(string.Empty);
+                        this.holdingsView.scripSearchBox.SetSearchKey(string.Empty);
                         if(this.bSymSearch)
                         {
-                            this.holdingsView.wbr.mlk(false);
+                            this.holdingsView.scripSearchBox.SetUniqueKeySearch(false);
                         }
                         else
                         {
-                            this.holdingsView.wbr.mlm();
+                            this.holdingsView.scripSearchBox.ShowDefaultColumns();
                         }
 
-                        this.holdingsView.wbr.aihx();
-                        this.holdingsView.wbr.mlj(this.GetSelectedExchSeg());
+                        this.holdingsView.scripSearchBox.ResetWatchScrip();
+                        this.holdingsView.scripSearchBox.SetExchangeFilter(this.GetSelectedExchSeg());
                     }
                 }
             }
 
-            redHoldingsViewModel.frd("Authorized4");
+            redHoldingsViewModel.OnPropertyChanged("Authorized4");
         }
     }
 
@@ -622,7 +626,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
             }
 
             this.scripWiseChecked = value;
-            redHoldingsViewModel.frd("Authorized27");
+            redHoldingsViewModel.OnPropertyChanged("Authorized27");
             // Turning scrip-wise mode on always selects the first exchange. This needs exchList to
             // have at least one entry. Turning the mode off leaves the segment as it was.
             if(this.IsScripWiseChecked && this.exchList != null)
@@ -644,7 +648,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
             }
 
             this.selectedHoldingsItems = value;
-            redHoldingsViewModel.frd("Authorized28");
+            redHoldingsViewModel.OnPropertyChanged("Authorized28");
         }
     }
 
@@ -660,7 +664,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
             }
 
             this.mtfChecked = value;
-            redHoldingsViewModel.frd("Authorized29");
+            redHoldingsViewModel.OnPropertyChanged("Authorized29");
         }
     }
 
@@ -676,7 +680,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
             }
 
             this.mtfUi = value;
-            redHoldingsViewModel.frd("Authorized30");
+            redHoldingsViewModel.OnPropertyChanged("Authorized30");
         }
     }
 
@@ -692,7 +696,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
             }
 
             this.cncUi = value;
-            redHoldingsViewModel.frd("Authorized31");
+            redHoldingsViewModel.OnPropertyChanged("Authorized31");
         }
     }
 
@@ -708,7 +712,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
             }
 
             this.enableEdis = value;
-            redHoldingsViewModel.frd("Authorized32");
+            redHoldingsViewModel.OnPropertyChanged("Authorized32");
         }
     }
 
@@ -724,7 +728,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
             }
 
             this.enableHoldgBtn = value;
-            redHoldingsViewModel.frd("Authorized33");
+            redHoldingsViewModel.OnPropertyChanged("Authorized33");
         }
     }
 
@@ -742,7 +746,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
             }
 
             this.totalInvText = value;
-            redHoldingsViewModel.frd("Authorized34");
+            redHoldingsViewModel.OnPropertyChanged("Authorized34");
         }
     }
 
@@ -758,7 +762,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
             }
 
             this.curValText = value;
-            redHoldingsViewModel.frd("Authorized35");
+            redHoldingsViewModel.OnPropertyChanged("Authorized35");
         }
     }
 
@@ -774,7 +778,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
             }
 
             this.pnlText = value;
-            redHoldingsViewModel.frd("Authorized36");
+            redHoldingsViewModel.OnPropertyChanged("Authorized36");
         }
     }
 
@@ -790,7 +794,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
             }
 
             this.dayChangeText = value;
-            redHoldingsViewModel.frd("Authorized37");
+            redHoldingsViewModel.OnPropertyChanged("Authorized37");
         }
     }
 
@@ -806,7 +810,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
             }
 
             this.currentEntityType = value;
-            redHoldingsViewModel.frd("Authorized38");
+            redHoldingsViewModel.OnPropertyChanged("Authorized38");
         }
     }
 
@@ -827,7 +831,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
             try
             {
                 this.isCli = value;
-                redHoldingsViewModel.frd("Authorized39");
+                redHoldingsViewModel.OnPropertyChanged("Authorized39");
                 this.AccountId = string.Empty;
             }
             catch(Exception)
@@ -848,7 +852,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
             }
 
             this.isPro = value;
-            redHoldingsViewModel.frd("Authorized40");
+            redHoldingsViewModel.OnPropertyChanged("Authorized40");
         }
     }
 
@@ -864,7 +868,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
             }
 
             this.isProId = value;
-            redHoldingsViewModel.frd("Authorized41");
+            redHoldingsViewModel.OnPropertyChanged("Authorized41");
         }
     }
 
@@ -880,11 +884,11 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
             }
 
             this.accountId = value;
-            redHoldingsViewModel.frd("Authorized42");
+            redHoldingsViewModel.OnPropertyChanged("Authorized42");
         }
     }
 
-    public ObservableCollection<string> ExchPcodeList => NorenStores.entityStore.aije();
+    public ObservableCollection<string> ExchPcodeList => NorenStores.entityStore.GetUnsubscribedClients();
 
     public string Exch_Pcode
     {
@@ -898,7 +902,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
             }
 
             this.exchPcode = value;
-            redHoldingsViewModel.frd("Authorized43");
+            redHoldingsViewModel.OnPropertyChanged("Authorized43");
         }
     }
     #endregion
@@ -913,16 +917,16 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
         this.bEnableHoldgBtn = true;
         this.IsCli = true;
         this.AccountId = string.Empty;
-        this.holdingsView.wbv.mjs();
+        this.holdingsView.clientSearchBox.ShowClientList();
         this.Exch_Pcode = string.Empty;
         this.ClearHoldings();
         if(this.IsCli)
         {
-            this.holdingsView.wbv.aiip();
+            this.holdingsView.clientSearchBox.FocusSearchLater();
         }
         else
         {
-            this.holdingsView.wbw.Focus();
+            this.holdingsView.filterComboBox.Focus();
         }
     }
 
@@ -934,7 +938,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
     {
         if(this.holdingsView != null)
         {
-            global::SyvaDex.UFT_Stores.MarketWatchItem? scripItem = this.holdingsView.wbr.aihm();
+            global::SyvaDex.UFT_Stores.MarketWatchItem? scripItem = this.holdingsView.scripSearchBox.GetSelectedItem();
             if(scripItem != null && scripItem.ScripInfo != null)
             {
                 if(this.SelectedExchSeg == "NSE")
@@ -963,7 +967,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
         this.bEnableHoldgBtn = false;
         this.ClearHoldings();
         GetHoldingInfo? holdingRequest;
-        global::SyvaDex.UFT_Stores.MarketWatchItem? scripItem = this.holdingsView.wbr.aihm();
+        global::SyvaDex.UFT_Stores.MarketWatchItem? scripItem = this.holdingsView.scripSearchBox.GetSelectedItem();
         if(scripItem != null && scripItem.ScripInfo != null)
         {
             holdingRequest = new GetHoldingInfo();
@@ -1079,7 +1083,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
             return false;
         }
 
-        if(this.holdingsView.wbr.aihm() == null)
+        if(this.holdingsView.scripSearchBox.GetSelectedItem() == null)
         {
             if(showMessage)
             {
@@ -1091,7 +1095,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
 
         if(this.SelectedExchSeg == "NSE")
         {
-            if(!this.holdingsView.wbr.mld(null, "Symbol"))
+            if(!this.holdingsView.scripSearchBox.Validate(null, "Symbol"))
             {
                 return false;
             }
@@ -1100,7 +1104,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
             // control is reset so the user picks it again.
             if(string.IsNullOrEmpty(this.CurrentUniqueKey) || string.IsNullOrWhiteSpace(this.CurrentUniqueKey))
             {
-                this.holdingsView.wbr.aihx();
+                this.holdingsView.scripSearchBox.ResetWatchScrip();
                 if(showMessage)
                 {
                     UFT_Helper.ShowMessageBox(null, "syvadex", "Symbol", MilaBex.NorenConstants.IconType.MessageBoxInformation);
@@ -1115,7 +1119,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
             // are wanted. A silent call goes straight to the token check.
             if(showMessage)
             {
-                if(!this.holdingsView.wbr.mld(null, "Trading Symbol"))
+                if(!this.holdingsView.scripSearchBox.Validate(null, "Trading Symbol"))
                 {
                     return false;
                 }
@@ -1123,7 +1127,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
 
             if(string.IsNullOrEmpty(this.CurrentToken) || string.IsNullOrWhiteSpace(this.CurrentToken))
             {
-                this.holdingsView.wbr.aihx();
+                this.holdingsView.scripSearchBox.ResetWatchScrip();
                 if(showMessage)
                 {
                     UFT_Helper.ShowMessageBox(null, "syvadex", "Trading Symbol", MilaBex.NorenConstants.IconType.MessageBoxInformation);
@@ -1151,13 +1155,13 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
     {
         if(this.IsCli)
         {
-            this.holdingsView.wbv.aiip();
+            this.holdingsView.clientSearchBox.FocusSearchLater();
         }
         else
         {
             if(this.IsPro)
             {
-                this.holdingsView.wbw.Focus();
+                this.holdingsView.filterComboBox.Focus();
             }
         }
     }
@@ -1169,14 +1173,14 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
     }
 
     /// <summary>
-    /// ofk is called on every item before the list is emptied. Calling Clear first would drop the
+    /// unsubscribeData is called on every item before the list is emptied. Calling Clear first would drop the
     /// references to the items.
     /// </summary>
     public void ClearHoldings()
     {
         foreach(global::SyvaDex.HoldingsItem holdingsItem in this.HoldingsList)
         {
-            holdingsItem.ofk();
+            holdingsItem.unsubscribeData();
         }
 
         this.HoldingsList.Clear();
@@ -1211,7 +1215,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
         this.AccountId = string.Empty;
         if(this.IsCli)
         {
-            this.AccountId = this.holdingsView.wbv.aihf();
+            this.AccountId = this.holdingsView.clientSearchBox.__getSelectedViewId();
             this.IsProId = false;
         }
         else if(this.IsPro)
@@ -1241,7 +1245,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
 
             if(this.IsCli)
             {
-                this.holdingsView.wbv.aiip();
+                this.holdingsView.clientSearchBox.FocusSearchLater();
             }
 
             return false;
@@ -1271,7 +1275,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
             else
             {
                 this.IsProId = false;
-                this.AccountId = this.holdingsView.wbv.aihf();
+                this.AccountId = this.holdingsView.clientSearchBox.__getSelectedViewId();
             }
 
             NorenStores.redHoldingsViewModel.RequestHoldings(true);
@@ -1377,7 +1381,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
             }
 
             this.RequestScripwiseHoldings(true);
-            scripItem = this.holdingsView.wbr.aihm();
+            scripItem = this.holdingsView.scripSearchBox.GetSelectedItem();
         }
         else
         {
@@ -1403,7 +1407,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
             }
 
             this.RequestScripwiseHoldings(true);
-            scripItem = this.holdingsView.wbr.aihm();
+            scripItem = this.holdingsView.scripSearchBox.GetSelectedItem();
         }
         else
         {
@@ -1429,7 +1433,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
             }
 
             this.RequestScripwiseHoldings(true);
-            scripItem = this.holdingsView.wbr.aihm();
+            scripItem = this.holdingsView.scripSearchBox.GetSelectedItem();
         }
         else
         {
@@ -1488,7 +1492,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
             double currentValue = 0;
             double totalPnl = 0;
             double dayChange = 0;
-            foreach(HoldingsItem? visibleItem in this.holdingsView.wbx.VisibleItems)
+            foreach(HoldingsItem? visibleItem in this.holdingsView.reddatagrid.VisibleItems)
             {
                 if(visibleItem != null)
                 {
@@ -1557,17 +1561,17 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
 
     public void OnSellOnNse(object parameter)
     {
-        UFT_Invoker.acod(this.SelectedHoldnItem, false, "Authorized48");
+        UFT_Invoker.ConvertOrderToSellBSEorNSE(this.SelectedHoldnItem, false, "Authorized48");
     }
 
     public void OnSellOnBse(object parameter)
     {
-        UFT_Invoker.acod(this.SelectedHoldnItem, false, "Authorized49");
+        UFT_Invoker.ConvertOrderToSellBSEorNSE(this.SelectedHoldnItem, false, "Authorized49");
     }
 
     public void OnSellOnMse(object parameter)
     {
-        UFT_Invoker.acod(this.SelectedHoldnItem, false, "Authorized50");
+        UFT_Invoker.ConvertOrderToSellBSEorNSE(this.SelectedHoldnItem, false, "Authorized50");
     }
 
     /// <summary>
@@ -1596,9 +1600,9 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
         // A handshake is sent only when both the base value and an account id are present. The
         // request is the base value, then "|admin:", then the account. For example, base B and
         // account C1 give "B|admin:C1". When the flag is set, "|txtsymbol=" is appended.
-        if(!string.IsNullOrEmpty(NorenStores.userData.ahjq()) && !string.IsNullOrWhiteSpace(NorenStores.userData.ahjq()) && !string.IsNullOrEmpty(edisAccountId))
+        if(!string.IsNullOrEmpty(NorenStores.userData.UserSessionID) && !string.IsNullOrWhiteSpace(NorenStores.userData.UserSessionID) && !string.IsNullOrEmpty(edisAccountId))
         {
-            string handshakeRequest = NorenStores.userData.ahjq() + "|admin:" + edisAccountId;
+            string handshakeRequest = NorenStores.userData.UserSessionID + "|admin:" + edisAccountId;
             handshakeRequest += (NorenStores.userData.ajdq() ? ("|txtsymbol=") : string.Empty);
             MilaBex.ReqBroker.GetHandShakeToken(MainWindowViewModel.pyb, handshakeRequest, string.Empty);
         }
@@ -1632,7 +1636,7 @@ public sealed class REDHoldingsViewModel : BaseTimerViewModel
         }
         else
         {
-            BasketOrderWindow.gfa(this.SelectedHoldingsItems);
+            BasketOrderWindow.RemapHoldings(this.SelectedHoldingsItems);
         }
     }
 

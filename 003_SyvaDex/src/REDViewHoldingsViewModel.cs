@@ -231,12 +231,12 @@ namespace SyvaDex
         {
             foreach (HoldingsItem hldns in HoldingsList)
             {
-                hldns.clearPrices();
+                hldns.unsubscribeData();
             }
             HoldingsList.Clear();
         }
 
-        public ObservableCollection<string> Accounts { get => NorenStores.StoreUserAccount.activeAccounts(); }
+        public ObservableCollection<string> Accounts { get => NorenStores.entityStore.GetActiveAccounts(); }
 
         string _StatusBarTotalInv = default;
 
@@ -309,7 +309,7 @@ namespace SyvaDex
                 double CurVal = 0;
                 double PNL = 0;
                 double DayChg = 0;
-                foreach (HoldingsItem item in _IView.gridControl.VisibleItems)
+                foreach (HoldingsItem item in _IView.holdingsGrid.VisibleItems)
                 {
                     if (item != null)
                     {
@@ -342,10 +342,10 @@ namespace SyvaDex
             // The request number is sent as text and comes back as the second '|' field of the
             // reply buffer.
             actID = requestNumber.ToString();
-            if (NorenStores.StoreUserAccount?.activeAccounts().Count > 0)
+            if (NorenStores.entityStore?.GetActiveAccounts().Count > 0)
             {
                 clearOldHoldings();
-                MilaBex.ReqBroker.SendGetHoldingsforInvestor(OnHoldings, NorenStores.StoreUserAccount?.activeAccounts()[0], actID);
+                MilaBex.ReqBroker.SendGetHoldingsforInvestor(OnHoldings, NorenStores.entityStore?.GetActiveAccounts()[0], actID);
             }
         }
 
@@ -448,15 +448,15 @@ namespace SyvaDex
         /// </summary>
         public void RequestEDISHandshake()
         {
-            if (!String.IsNullOrEmpty(NorenStores.StoreLoginInfo.loginKey()))
+            if (!String.IsNullOrEmpty(NorenStores.userData.UserSessionID))
             {
-                if (!string.IsNullOrWhiteSpace(NorenStores.StoreLoginInfo.loginKey()))
+                if (!string.IsNullOrWhiteSpace(NorenStores.userData.UserSessionID))
                 {
-                    if (NorenStores.StoreUserAccount.activeAccounts()?.Count > 0)
+                    if (NorenStores.entityStore.GetActiveAccounts()?.Count > 0)
                     {
-                        string jKey = NorenStores.StoreLoginInfo.loginKey() + "|" +  NorenStores.StoreUserAccount.activeAccounts()[0];
-                        jKey += (NorenStores.StoreLoginInfo.isTOTPsetForMF() == true) ? "|True" : String.Empty;
-                        MilaBex.ReqBroker.GetHandShakeToken(MainWindowViewModel.OnGetHandShake, jKey, string.Empty);
+                        string jKey = NorenStores.userData.UserSessionID + "|" +  NorenStores.entityStore.GetActiveAccounts()[0];
+                        jKey += (NorenStores.userData.isTOTPsetForMF() == true) ? "|True" : String.Empty;
+                        MilaBex.ReqBroker.GetHandShakeToken(MainWindowViewModel.pyb, jKey, string.Empty);
                     }
                 }
             }
@@ -543,16 +543,16 @@ namespace SyvaDex
 
             // When no window is registered under that name, each scrip is created one by one.
             // Otherwise the scrips are added in bulk to the existing window's model.
-            if (!NorenStores.StoreMarketWatches.nseMWWindows.ContainsKey((tabNam ?? string.Empty).ToUpper()))
+            if (!NorenStores.HashdocWindow.ContainsKey((tabNam ?? string.Empty).ToUpper()))
             {
                 foreach (UFT_Stores.MarketWatchItem item in mwItems)
                 {
-                    UFT_Stores.MarketWatchStore.CreateNewMarketWatch(tabNam ?? string.Empty, item.Exchange, item.Token, true);
+                    UFT_Stores.MarketWatchStore.UpdateMarketWatchScrip(tabNam ?? string.Empty, item.Exchange, item.Token, true);
                 }
             }
             else
             {
-                var marketWatchWindow = (MarketWatch?)NorenStores.StoreMarketWatches.nseMWWindows[(tabNam ?? string.Empty).ToUpper()];
+                var marketWatchWindow = (MarketWatch?)NorenStores.HashdocWindow[(tabNam ?? string.Empty).ToUpper()];
                 if (marketWatchWindow == null)
                     return;
                 marketWatchWindow.AddScripWFeed(mwItems);
@@ -569,12 +569,12 @@ namespace SyvaDex
             List<UFT_Stores.MarketWatchItem> mwItems = new List<UFT_Stores.MarketWatchItem>();
 
             string tabNam = UFTConstants.TabHoldings;
-            if (!NorenStores.StoreMarketWatches.nseMWWindows.ContainsKey((tabNam ?? string.Empty).ToUpper()))
+            if (!NorenStores.HashdocWindow.ContainsKey((tabNam ?? string.Empty).ToUpper()))
             {
                 return;
             }
 
-            var marketWatchWindow = (MarketWatch?)NorenStores.StoreMarketWatches.nseMWWindows[(tabNam ?? string.Empty).ToUpper()];
+            var marketWatchWindow = (MarketWatch?)NorenStores.HashdocWindow[(tabNam ?? string.Empty).ToUpper()];
             if (marketWatchWindow == null || HoldingsList == null)
                 return;
 
@@ -607,7 +607,7 @@ namespace SyvaDex
             }
             if (NorenStores.watchGrpWinViewModel != null && HoldingsList != null)
             {
-                NorenStores.watchGrpWinViewModel.SetHoldings(HoldingsList);
+                NorenStores.watchGrpWinViewModel.ProcessHoldings(HoldingsList);
             }
         }
 
@@ -624,7 +624,7 @@ namespace SyvaDex
             {
                 colNew.Add(hldng);
             }
-            NorenStores.ClipboardScrips = colNew;
+            NorenStores.CopiedItems = colNew;
         }
 
         public void ConvToT0(object? paramObj)
@@ -643,7 +643,7 @@ namespace SyvaDex
         /// </summary>
         private void SendholdingforCDSLEDISRequest(bool isDirect = true)
         {
-            NorenStores.StoreBus.PostMessageWithData("SerlUpdt", new object[]{SelectedHoldnItem!, isDirect});
+            NorenStores.uft_GCommands.acig("SerlUpdt", new object[]{SelectedHoldnItem!, isDirect});
         }
         #endregion
     }

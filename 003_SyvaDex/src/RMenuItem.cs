@@ -51,7 +51,7 @@ namespace SyvaDex
 
                     RCommand<object>? command = Command as RCommand<object>;
                     if (command != null)
-                        Visibility = command.paz() ? Visibility.Visible : Visibility.Collapsed;
+                        Visibility = command.MayCommandExecute() ? Visibility.Visible : Visibility.Collapsed;
                     return;
                 }
 

@@ -23,7 +23,7 @@ namespace SyvaDex
             {
                 NorenStores.reassignBluViewModel = new ReassignBluViewModel();
             }
-            NorenStores.reassignBluViewModel.SetReassignWindow(this);
+            NorenStores.reassignBluViewModel.SetWindow(this);
             vwk = NorenStores.reassignBluViewModel;
 
             this.DataContext = vwk;
@@ -81,11 +81,11 @@ namespace SyvaDex
             // The underline flag wins over the line-book flag when both are true.
             if (isunderlinereassigned)
             {
-                System.Collections.Generic.List<UFT_Stores.LineBookItem> lstline = NorenStores.openLineBookViewModel.ainp();
+                System.Collections.Generic.List<UFT_Stores.LineBookItem> lstline = NorenStores.openLineBookViewModel.GetLinesTiReassign();
                 this.vwk.EnabledBasket = false;
                 this.vwk.EnabledBasketLine = true;
                 this.vwk.EnableUnderline = true;
-                this.vwk.ReassignlinebookList(lstline);
+                this.vwk.LoadItems(lstline);
                 this.vwk.WindowTitle = "RE-ASSIGN LINE BOOK OF UNDERLINE";
                 this.vwk.IsLineReassign = false;
                 this.vwk.IsUnderLineReassign = true;
@@ -106,7 +106,7 @@ namespace SyvaDex
                 this.vwk.EnabledBasket = false;
                 this.vwk.EnabledBasketLine = true;
                 this.vwk.EnableUnderline = false;
-                this.vwk.ReassignlinebookList(lnbkitms);
+                this.vwk.LoadItems(lnbkitms);
                 this.vwk.WindowTitle = "RE-ASSIGN LINE BOOK";
                 this.vwk.IsLineReassign = true;
                 this.vwk.IsUnderLineReassign = false;
@@ -127,13 +127,13 @@ namespace SyvaDex
                 }
                 else
                 {
-                    lstbasketwise = NorenStores.openBluBookViewModel.ainn();
+                    lstbasketwise = NorenStores.openBluBookViewModel.getBasketsToReassign();
                 }
                  
                 this.vwk.EnabledBasket = true;
                 this.vwk.EnabledBasketLine = false;
                 this.vwk.EnableUnderline = false;
-                this.vwk.ReassignBlubookList(lstbasketwise);
+                this.vwk.LoadItems(lstbasketwise);
                 this.vwk.IsLineReassign = false;
                 this.vwk.IsUnderLineReassign = false;
                 this.vwk.WindowTitle = "RE-ASSIGN BASKET BOOK";
@@ -142,7 +142,7 @@ namespace SyvaDex
 
 
             // Runs only after the list is loaded and the mode flags are set.
-            this.vwk.BulkReassignBook();
+            this.vwk.CheckAllLines();
 
            
         }

@@ -37,15 +37,15 @@ namespace SyvaDex
 
             //Init AddScriptControl
             AddScripControl = new AddScripControl(false);
-            AddScripControl.dsn(false);
-            AddScripControl.dsm(false);
-            AddScripControl.dsl(false);
-            AddScripControl.aibd();
-            AddScripControl.dsi();
-            AddScripControl.dsk();
+            AddScripControl.ShowcbExpDateCombo(false);
+            AddScripControl.ShowcbStrikeCombo(false);
+            AddScripControl.ShowcbOptionCombo(false);
+            AddScripControl.SetFirstExchange();
+            AddScripControl.showCurrencyTabControl(true);
+            AddScripControl.ShowcbSymCombo(true);
             spRight.Children.Add(AddScripControl);
-            AddScripControl.dsc(() => NorenStores.redBlockWindowViewModel.war());
-            AddScripControl.sbScrips.mle(() => NorenStores.redBlockWindowViewModel.was());
+            AddScripControl.SetOnKeyEnterFn(() => NorenStores.redBlockWindowViewModel.OnMarketWatchSelectionChanged());
+            AddScripControl.sbScrips.Callback(() => NorenStores.redBlockWindowViewModel.FillExpiryDate());
         }
 
         public static string RoleKey
@@ -56,7 +56,7 @@ namespace SyvaDex
         public override void OnInvokeDockWindow(object[] okm)
         {
             base.OnInvokeDockWindow(okm);
-            NorenStores.redBlockWindowViewModel.wat();
+            NorenStores.redBlockWindowViewModel.Clear();
 
             // In block mode, focus moves to the symbol box and the filter is left as it is.
             // Otherwise the filter is reset to empty.
@@ -66,7 +66,7 @@ namespace SyvaDex
                return;
             }
 
-            etvBlockFilter.nfm(string.Empty);
+            etvBlockFilter.SetFilterFocus(string.Empty);
         }
     }
 }

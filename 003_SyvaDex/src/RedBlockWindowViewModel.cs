@@ -49,11 +49,11 @@ namespace SyvaDex
             OrderTypes.Add("ALL");
             ProdList.Add("ALL");
 
-            OrderTypes.AddRange(NorenStores.ConstStore.GetOrderTypes(UFTConstants.OrderMode.Regular, string.Empty, string.Empty));
-            ProdList.AddRange(NorenStores.ConstStore.ProductTypes);
+            OrderTypes.AddRange(NorenStores.userData.GetOrderTypes(UFTConstants.OrderMode.Regular, string.Empty, string.Empty));
+            ProdList.AddRange(NorenStores.userData.EnabledProdTypes);
 
             CheckScripWise = false;
-            _redblockwindow._exchProdViewer.AddSelectionChangedHandler(OnMarketWatchSelectionChanged);
+            _redblockwindow.etvBlockFilter.SetEntityChangedCallBack(OnMarketWatchSelectionChanged);
         }
         #endregion
 
@@ -88,7 +88,7 @@ namespace SyvaDex
                 OnPropertyChanged("BchkAllExch");
                 // Ticking an "all" box disables the matching list in the scrip picker, since that
                 // field is then left out of the criteria.
-                _redblockwindow._marketwatchViewUserControl.MakeExchProdListItemEnable(!_bchkAllExch);
+                _redblockwindow.AddScripControl.showCurrencyTabControl(!_bchkAllExch);
 
                 // Each "all" setter enables the second expiry when this change leaves all six
                 // "all" boxes ticked; unticking one never disables it here.
@@ -107,7 +107,7 @@ namespace SyvaDex
                 if (_instrumentWise == value) return;
                 _instrumentWise = value;
                 OnPropertyChanged("InstrumentWise");
-                _redblockwindow._marketwatchViewUserControl.MakeInstrumentListItemEnable(!_instrumentWise);
+                _redblockwindow.AddScripControl.ShowcbInstrCombo(!_instrumentWise);
                 if (_instrumentWise && chkAllExch && chkAllSym && chkAllStrike && chkAllOp && chkAllExp)
                 {
                     expDate2Enabled = true;
@@ -123,7 +123,7 @@ namespace SyvaDex
                 if (_chkAllSym == value) return;
                 _chkAllSym = value;
                 OnPropertyChanged("ChkAllSym");
-                _redblockwindow._marketwatchViewUserControl.MakeSymbolListItemEnable(!_chkAllSym);
+                _redblockwindow.AddScripControl.ShowcbSymCombo(!_chkAllSym);
                 if (_chkAllSym && chkAllExch && chkAllInstr && chkAllStrike && chkAllOp && chkAllExp)
                 {
                     expDate2Enabled = true;
@@ -140,7 +140,7 @@ namespace SyvaDex
                 if (_chkAllOp == value) return;
                 _chkAllOp = value;
                 OnPropertyChanged("ChkAllOp");
-                _redblockwindow._marketwatchViewUserControl.MakeOptionListItemEnable(!_chkAllOp);
+                _redblockwindow.AddScripControl.ShowcbOptionCombo(!_chkAllOp);
                 if (_chkAllOp && chkAllExch && chkAllInstr && chkAllSym && chkAllStrike && chkAllExp)
                 {
                     expDate2Enabled = true;
@@ -156,7 +156,7 @@ namespace SyvaDex
                 if (_chkAllStrike == value) return;
                 _chkAllStrike = value;
                 OnPropertyChanged("chkAllStrike");
-                _redblockwindow._marketwatchViewUserControl.MakeStrikeListItemEnable(!_chkAllStrike);
+                _redblockwindow.AddScripControl.ShowcbStrikeCombo(!_chkAllStrike);
                 if (_chkAllStrike && chkAllExch && chkAllInstr && chkAllSym && chkAllOp && chkAllExp)
                 {
                     expDate2Enabled = true;
@@ -171,7 +171,7 @@ namespace SyvaDex
                 if (_chkAllExp == value) return;
                 _chkAllExp = value;
                 OnPropertyChanged("chkAllExp");
-                _redblockwindow._marketwatchViewUserControl.MakeExpListItemEnable(!_chkAllExp);
+                _redblockwindow.AddScripControl.ShowcbExpDateCombo(!_chkAllExp);
                 if (_chkAllExp && chkAllExch && chkAllInstr && chkAllSym && chkAllStrike && chkAllOp)
                 {
                     expDate2Enabled = true;
@@ -188,7 +188,7 @@ namespace SyvaDex
                 // Leaving scrip mode clears the scrip selection so an old scrip does not silently
                 // feed the next criteria.
                 if (_checkScripWise && !value)
-                    _redblockwindow._marketwatchViewUserControl.ClearAllSelection();
+                    _redblockwindow.AddScripControl.RemoveAllExchSelect();
 
                 _checkScripWise = value;
                 OnPropertyChanged("UseScrip");
@@ -224,7 +224,7 @@ namespace SyvaDex
         }
         private string _selectedProfile;
 
-        public ObservableCollection<string> ProfileNames => NorenStores.RMSText.GetProfileNames();
+        public ObservableCollection<string> ProfileNames => NorenStores.redProfilesStore.Profiles();
 
         public string SelectedBlockType
         {
@@ -689,9 +689,9 @@ namespace SyvaDex
         public void OnMarketWatchSelectionChanged()
         {
             // Nothing changes when the picker has no selection or the selection text is empty.
-            if (_redblockwindow._marketwatchViewUserControl.lbMarketWatch.SelectedItem == null)
+            if (string.IsNullOrEmpty(_redblockwindow.AddScripControl.GetSelectedExch()))
                 return;
-            Exchange = _redblockwindow._marketwatchViewUserControl.lbMarketWatch.SelectedItem.ToString();
+            Exchange = _redblockwindow.AddScripControl.GetSelectedExch();
             if (string.IsNullOrEmpty(Exchange))
                 return;
             if (!string.IsNullOrEmpty(SelectedOrderType) && SelectedOrderType.Equals("SPREAD"))
@@ -729,12 +729,12 @@ namespace SyvaDex
             ExpiryDateList.Clear();
             if (_redblockwindow != null)
             {
-                var item = _redblockwindow._marketwatchViewUserControl.ScripList.GetFirstSelectedItem();
+                var item = _redblockwindow.AddScripControl.GetSelectedScrip();
                 if (item != null)
                 {
-                    _redblockwindow._marketwatchViewUserControl.SetToPreview(item);
-                    List<string> expDateList = NorenStores.ExpData.GetExpDatesForExchOrInstType(
-                        item.Exchange, item.ScripInfo.InstrumentName, item.ScripInfo.SymbolName, item.ScripInfo.OptionType);
+                    _redblockwindow.AddScripControl.ProcessGlobalScripStore(item);
+                    List<string> expDateList = NorenStores.scripsDb.GetExpiryDates(
+                        item.Exchange, item.ScripInfo.SymbolName, item.ScripInfo.InstrumentName, item.ScripInfo.OptionType);
                     if (expDateList == null)
                         return;
                     foreach (var item1 in expDateList)
@@ -774,7 +774,7 @@ namespace SyvaDex
             }
 
             RemarksText = string.Empty;
-            _redblockwindow._marketwatchViewUserControl.ClearAllSelection();
+            _redblockwindow.AddScripControl.RemoveAllExchSelect();
 
             // The "all" boxes are cleared after the scrip selection so their setters re-enable the
             // picker lists on an empty selection.
@@ -849,7 +849,7 @@ namespace SyvaDex
 
             if (CheckScripWise)
             {
-                item = _redblockwindow._marketwatchViewUserControl.GetFirstSelectedItem();
+                item = _redblockwindow.AddScripControl.GetSelectedScrip();
                 if (item == null)
                     return false;
             }
@@ -1138,7 +1138,7 @@ namespace SyvaDex
 
         /// <summary>
         /// Called from the network side, so the work is moved onto the UI thread; good replies go
-        /// through the user preference filter together with the request id, errors only show a
+        /// through FetchBlockList's filter together with the request id, errors only show a
         /// notification.
         /// </summary>
         public void Recv_FetchBlockList(ProtoBuf.IExtensible collection, bool isError, byte[] reqId, byte[] reqData)
@@ -1148,7 +1148,7 @@ namespace SyvaDex
                 var item = collection as OmsProtos.BlockCriteria;
                 if (!isError)
                 {
-                    NorenStores.UserPref.FilterSearchResult(item, reqId);
+                    FetchBlockList(item, reqId);
                 }
                 else
                 {
@@ -1168,11 +1168,11 @@ namespace SyvaDex
                 var item = responseData as OmsProtos.BlockCriteria;
                 if (isResponseError == false)
                 {
-                    NorenStores.UserPref.NotifyUser_UnblockOrder_V2(item);
+                    FetchBlockList(item);
                 }
                 else
                 {
-                    NorenStores.UserPref.NotifyUser_UnblockOrder_V2();
+                    UFT_Helper.ShowLogMessage("Notification for Admin", "Error", LogMsgType.red);
                 }
             });
         }

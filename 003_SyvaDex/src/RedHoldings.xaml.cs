@@ -29,19 +29,19 @@ namespace SyvaDex
 
 
 
-            viewModel.vrp(this);
+            viewModel.SetView(this);
             this.FindResource("viewdata");
             clientSearchBox.SetOkName(NorenStores.clientsDb);
-            clientSearchBox.RegisterValueChangedAction(NorenStores.redHoldingsViewModel.vru);
+            clientSearchBox.RegisterValueChangedAction(NorenStores.redHoldingsViewModel.LoadClientHoldings);
             clientSearchBox.__tryPickSelectedItem();
             clientSearchBox.IncludeAllAccounts = true;
 
             viewModel.IsCli= true;
             // Symbol search box
             scripSearchBox.SetOkName(NorenStores.scripsDb);
-            scripSearchBox.mle(viewModel.vpv);
-            scripSearchBox.mlk("NSE,NFO,BSE");
-            scripSearchBox.mlk(true);
+            scripSearchBox.Callback(viewModel.ScripChanged);
+            scripSearchBox.SetSearchKey("NSE,NFO,BSE");
+            scripSearchBox.SetUniqueKeySearch(true);
         }
 
         protected override void OnIsActiveChangedCore()
@@ -52,35 +52,35 @@ namespace SyvaDex
                 // Activation can arrive with qyk unset, so this returns without refreshing.
                 if (NorenStores.redHoldingsViewModel == null) { return; }
 
-                // Refreshes by the mode currently selected: vrq when IsScripWiseChecked, otherwise
-                // vrr.
+                // Refreshes by the mode currently selected: scrip-wise when IsScripWiseChecked,
+                // otherwise by account.
                 if (NorenStores.redHoldingsViewModel.IsScripWiseChecked)
                 {
-                    NorenStores.redHoldingsViewModel.vrq(false);
+                    NorenStores.redHoldingsViewModel.RequestScripwiseHoldings(false);
                 }
                 else
                 {
-                    NorenStores.redHoldingsViewModel.vrr(false);
+                    NorenStores.redHoldingsViewModel.RequestHoldings(false);
                 }
             }
         }
 
         public void ShowEntity(MilaBex.NorenConstants.EntityType ty, string cid)
         {
-            NorenStores.redHoldingsViewModel.vrp(ty);
-            NorenStores.redHoldingsViewModel.vrr(true);
+            NorenStores.redHoldingsViewModel.SetEntityType(ty);
+            NorenStores.redHoldingsViewModel.RequestHoldings(true);
         }
 
         #region com/datagrid
         private void netOrderBook(object sender, RowDoubleClickEventArgs e)
         {
-            NorenStores.redHoldingsViewModel.vrs(null);
+            NorenStores.redHoldingsViewModel.OnModifyHoldings(null);
         }
 
         public override void OnInvokeDockWindow(object[] data)
         {
             base.OnInvokeDockWindow(data);
-            viewModel.vrr();
+            viewModel.RequestHoldings(false);
         }
 
         public override void OnDockWindowClose()
@@ -92,7 +92,7 @@ namespace SyvaDex
 
         private void OnCopyingToClipboard(object sender, CopyingToClipboardEventArgs e)
         {
-            viewModel.vsa();
+            viewModel.CopyScrips();
         }
 
         #endregion
@@ -137,7 +137,7 @@ namespace SyvaDex
 
         private void ComboBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            viewModel.vrv();
+            viewModel.LoadProHoldings();
         }
     }
 }

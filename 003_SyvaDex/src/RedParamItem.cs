@@ -101,5 +101,25 @@ namespace SyvaDex
             }
             return level;
         }
+
+        /// <summary>
+        /// The server joins the parts of an underlying's segment, product and symbol with '^';
+        /// the margin grid shows them with the readable " ^ " divider that GetLevel uses.
+        /// </summary>
+        public static void UpdateSeparators(RedUnderlyingScripMargin item)
+        {
+            if (item == null)
+                return;
+            item.ExchSeg = ReadableSeparators(item.ExchSeg);
+            item.Product = ReadableSeparators(item.Product);
+            item.Symbol = ReadableSeparators(item.Symbol);
+        }
+
+        private static string ReadableSeparators(string text)
+        {
+            if (string.IsNullOrEmpty(text) || !text.Contains('^'))
+                return text;
+            return string.Join(" ^ ", text.Split('^', StringSplitOptions.TrimEntries));
+        }
     }
 }

@@ -61,7 +61,7 @@ namespace SyvaDex
             srcLimitMulti = new ObservableCollection<MultiplierItem>();
             // Multiplier mode is decided once, at construction. It chooses which grid is shown and
             // where the exposure limits are read from on update.
-            showLimtMulti = UFT_Helper.IsMultiLimitSetter(UFTConstants.MULTILIMITSETTER) ? Visibility.Visible : Visibility.Collapsed;
+            showLimtMulti = UFT_Helper.IsRoleEnabled(UFTConstants.MULTILIMITSETTER) ? Visibility.Visible : Visibility.Collapsed;
             if (showLimtMulti == Visibility.Visible)
             {
                 Load_Limit();
@@ -83,13 +83,13 @@ namespace SyvaDex
         public void ArrangeData(RedParamItem risk, string text)
         {
             RedParam = risk;
-            CmbDataProfileNames = NorenStores.ProfileStore.GetProfileNames();
+            CmbDataProfileNames = NorenStores.redProfilesStore.Profiles();
             bShowFamInfo = false;
             // The family link is offered only for an account search that carries an id in
             // EntityInfo[1]. That id must name an account with a non-blank family.
             if (RedParam.EntityInfo != null && RedParam.EntityInfo.Length > 1 && RedParam.EntityInfo[0] == UFTConstants.SEARCHENTITY_ACCOUNTSEARCH)
             {
-                AccountInfo ac = NorenStores.AccountStore.GetAccountInfoDetail(RedParam.EntityInfo[1]);
+                AccountInfo ac = NorenStores.entityStore.GetClientInfo(RedParam.EntityInfo[1]);
                 if (ac != null && !string.IsNullOrWhiteSpace(ac.AcFamily))
                 {
                     Fam = ac.AcFamily;
@@ -115,7 +115,7 @@ namespace SyvaDex
             // Raised again because the same object may be re-assigned, and the setter skips equal
             // values.
             NotifyPropertyChanged("RedParam");
-            redSetLimitsWindow.dataGrid.SetPropColumnChooser(false, _setLimitsdata);
+            redSetLimitsWindow.propGrid.SetPropColumnChooser(false, _setLimitsdata);
         }
 
         private String _SelectedProfile;
@@ -162,7 +162,7 @@ namespace SyvaDex
 
         public void ClickColumnChooser()
         {
-            redSetLimitsWindow?.dataGrid.InvokeColumnChooser();
+            redSetLimitsWindow?.propGrid.InvokeColumnChooser();
         }
 
         public void ClickUpdateBtn()
@@ -188,7 +188,7 @@ namespace SyvaDex
             {
                 // In multiplier mode, invalid multiplier input aborts before anything is built or
                 // sent, and the window stays open.
-                bool bval = MultiplierItem.GetMultiSetValue();
+                bool bval = MultiplierItem.ValidateAll();
                 if (bval == false)
                     return;
             }
@@ -315,26 +315,26 @@ namespace SyvaDex
                 }
                 else
                 {
-                    limit.GrossExposureLimit = PriceConvertor.dConvertRupeesToPaisa(MultiplierItem.MultiDict[UFTConstants.SYVADEX_EXPOSURELIMIT].dTotValue, 100);
-                    limit.GrossExposureLimitMultiplier = MultiplierItem.MultiDict[UFTConstants.SYVADEX_EXPOSURELIMIT].dMulti;
-                    limit.GrossExposureEqtLimit = PriceConvertor.dConvertRupeesToPaisa(MultiplierItem.MultiDict[UFTConstants.SYVADEX_EXPOSURELIMIT_CM].dTotValue, 100);
-                    limit.GrossExposureEqtLimitMultiplier = MultiplierItem.MultiDict[UFTConstants.SYVADEX_EXPOSURELIMIT_CM].dMulti;
-                    limit.GrossExposureEqtSellLimit = PriceConvertor.dConvertRupeesToPaisa(MultiplierItem.MultiDict[UFTConstants.SYVADEX_EXPOSURELIMIT_CD].dTotValue, 100);
-                    limit.GrossExposureEqtSellLimitMultiplier = MultiplierItem.MultiDict[UFTConstants.SYVADEX_EXPOSURELIMIT_CD].dMulti;
-                    limit.ExposureFutBuyLimit = PriceConvertor.dConvertRupeesToPaisa(MultiplierItem.MultiDict[UFTConstants.SYVADEX_EXPOSURELIMIT_BUY_FUTURES].dTotValue, 100);
-                    limit.ExposureFutBuyLimitMultiplier = MultiplierItem.MultiDict[UFTConstants.SYVADEX_EXPOSURELIMIT_BUY_FUTURES].dMulti;
-                    limit.ExposureFutSellLimit = PriceConvertor.dConvertRupeesToPaisa(MultiplierItem.MultiDict[UFTConstants.SYVADEX_EXPOSURELIMIT_SELL_FUTURES].dTotValue, 100);
-                    limit.ExposureFutSellLimitMultiplier = MultiplierItem.MultiDict[UFTConstants.SYVADEX_EXPOSURELIMIT_SELL_FUTURES].dMulti;
-                    limit.ExposureOptBuyLimit = PriceConvertor.dConvertRupeesToPaisa(MultiplierItem.MultiDict[UFTConstants.SYVADEX_EXPOSURELIMIT_BUY_OPTIONS].dTotValue, 100);
-                    limit.ExposureOptBuyLimitMultiplier = MultiplierItem.MultiDict[UFTConstants.SYVADEX_EXPOSURELIMIT_BUY_OPTIONS].dMulti;
-                    limit.ExposureOptSellLimit = PriceConvertor.dConvertRupeesToPaisa(MultiplierItem.MultiDict[UFTConstants.SYVADEX_EXPOSURELIMIT_SELL_OPTIONS].dTotValue, 100);
-                    limit.ExposureOptSellLimitMultiplier = MultiplierItem.MultiDict[UFTConstants.SYVADEX_EXPOSURELIMIT_SELL_OPTIONS].dMulti;
-                    limit.MtmLossLimit = PriceConvertor.dConvertRupeesToPaisa(MultiplierItem.MultiDict[UFTConstants.SYVADEX_MTMLOSSLIMIT].dTotValue, 100);
-                    limit.MtmLossLimitMultiplier = MultiplierItem.MultiDict[UFTConstants.SYVADEX_MTMLOSSLIMIT].dMulti;
-                    limit.TurnoverLimit = PriceConvertor.dConvertRupeesToPaisa(MultiplierItem.MultiDict[UFTConstants.SYVADEX_TOLIMIT].dTotValue, 100);
-                    limit.TurnoverLimitMultiplier = MultiplierItem.MultiDict[UFTConstants.SYVADEX_TOLIMIT].dMulti;
-                    limit.PendingOrderLimit = PriceConvertor.dConvertRupeesToPaisa(MultiplierItem.MultiDict[UFTConstants.SYVADEX_PENDINGORDERLIMIT].dTotValue, 100);
-                    limit.PendingOrderLimitMultiplier = MultiplierItem.MultiDict[UFTConstants.SYVADEX_PENDINGORDERLIMIT].dMulti;
+                    limit.GrossExposureLimit = PriceConvertor.dConvertRupeesToPaisa(MultiplierItem._MultiplierDic[UFTConstants.SYVADEX_EXPOSURELIMIT].dTotValue, 100);
+                    limit.GrossExposureLimitMultiplier = MultiplierItem._MultiplierDic[UFTConstants.SYVADEX_EXPOSURELIMIT].dMulti;
+                    limit.GrossExposureEqtLimit = PriceConvertor.dConvertRupeesToPaisa(MultiplierItem._MultiplierDic[UFTConstants.SYVADEX_EXPOSURELIMIT_CM].dTotValue, 100);
+                    limit.GrossExposureEqtLimitMultiplier = MultiplierItem._MultiplierDic[UFTConstants.SYVADEX_EXPOSURELIMIT_CM].dMulti;
+                    limit.GrossExposureEqtSellLimit = PriceConvertor.dConvertRupeesToPaisa(MultiplierItem._MultiplierDic[UFTConstants.SYVADEX_EXPOSURELIMIT_CD].dTotValue, 100);
+                    limit.GrossExposureEqtSellLimitMultiplier = MultiplierItem._MultiplierDic[UFTConstants.SYVADEX_EXPOSURELIMIT_CD].dMulti;
+                    limit.ExposureFutBuyLimit = PriceConvertor.dConvertRupeesToPaisa(MultiplierItem._MultiplierDic[UFTConstants.SYVADEX_EXPOSURELIMIT_BUY_FUTURES].dTotValue, 100);
+                    limit.ExposureFutBuyLimitMultiplier = MultiplierItem._MultiplierDic[UFTConstants.SYVADEX_EXPOSURELIMIT_BUY_FUTURES].dMulti;
+                    limit.ExposureFutSellLimit = PriceConvertor.dConvertRupeesToPaisa(MultiplierItem._MultiplierDic[UFTConstants.SYVADEX_EXPOSURELIMIT_SELL_FUTURES].dTotValue, 100);
+                    limit.ExposureFutSellLimitMultiplier = MultiplierItem._MultiplierDic[UFTConstants.SYVADEX_EXPOSURELIMIT_SELL_FUTURES].dMulti;
+                    limit.ExposureOptBuyLimit = PriceConvertor.dConvertRupeesToPaisa(MultiplierItem._MultiplierDic[UFTConstants.SYVADEX_EXPOSURELIMIT_BUY_OPTIONS].dTotValue, 100);
+                    limit.ExposureOptBuyLimitMultiplier = MultiplierItem._MultiplierDic[UFTConstants.SYVADEX_EXPOSURELIMIT_BUY_OPTIONS].dMulti;
+                    limit.ExposureOptSellLimit = PriceConvertor.dConvertRupeesToPaisa(MultiplierItem._MultiplierDic[UFTConstants.SYVADEX_EXPOSURELIMIT_SELL_OPTIONS].dTotValue, 100);
+                    limit.ExposureOptSellLimitMultiplier = MultiplierItem._MultiplierDic[UFTConstants.SYVADEX_EXPOSURELIMIT_SELL_OPTIONS].dMulti;
+                    limit.MtmLossLimit = PriceConvertor.dConvertRupeesToPaisa(MultiplierItem._MultiplierDic[UFTConstants.SYVADEX_MTMLOSSLIMIT].dTotValue, 100);
+                    limit.MtmLossLimitMultiplier = MultiplierItem._MultiplierDic[UFTConstants.SYVADEX_MTMLOSSLIMIT].dMulti;
+                    limit.TurnoverLimit = PriceConvertor.dConvertRupeesToPaisa(MultiplierItem._MultiplierDic[UFTConstants.SYVADEX_TOLIMIT].dTotValue, 100);
+                    limit.TurnoverLimitMultiplier = MultiplierItem._MultiplierDic[UFTConstants.SYVADEX_TOLIMIT].dMulti;
+                    limit.PendingOrderLimit = PriceConvertor.dConvertRupeesToPaisa(MultiplierItem._MultiplierDic[UFTConstants.SYVADEX_PENDINGORDERLIMIT].dTotValue, 100);
+                    limit.PendingOrderLimitMultiplier = MultiplierItem._MultiplierDic[UFTConstants.SYVADEX_PENDINGORDERLIMIT].dMulti;
                 }
                 limit.MtfExposureLimit = PriceConvertor.dConvertRupeesToPaisa(limits.MtfExposureLimit, 100);
                 limit.PremiumBuyLimit = PriceConvertor.dConvertRupeesToPaisa(limits.PremiumBuyLimit, 100);
@@ -350,7 +350,7 @@ namespace SyvaDex
                 ReqBroker.UpdateLimits(limit);
                 // EntityInfo must hold at least two entries here. Element 1 is the entity id used
                 // in the message and the refresh.
-                NotifyManager.SetLimitsNotify(UFTConstants.LIMIT_UPDATED + RedParam.EntityInfo[1], true);
+                NotifyManager.NotifyLog(UFTConstants.LIMIT_UPDATED + RedParam.EntityInfo[1], true);
                 OmsProtos.RedGetParamInput redGetParamInput = new()
                 {
                     EntityId = limits.EntityId,
@@ -369,7 +369,7 @@ namespace SyvaDex
                     // update. It is skipped in validate mode.
                     UFT_Helper.RunOnStaThreadWhenReady.Invoke(500, () =>
                     {
-                        ReqBroker.ReqGetEntityLimits(NorenStores.LimitStore.OnLimitsOnGetLimitsUpdate, redGetParamInput, false, RedParam.EntityInfo[1]);
+                        ReqBroker.ReqGetEntityLimits(NorenStores.NorenUFT_Handler.OnGetRedParam, redGetParamInput, false, RedParam.EntityInfo[1]);
                     });
                 }
             }
@@ -390,7 +390,7 @@ namespace SyvaDex
                 return;
             if (RedParam.EntityInfo == null || RedParam.EntityInfo.Length < 2)
                 return;
-            AccountInfo ac = NorenStores.AccountStore.GetAccountInfoDetail(RedParam.EntityInfo[1]);
+            AccountInfo ac = NorenStores.entityStore.GetClientInfo(RedParam.EntityInfo[1]);
             if (ac == null || string.IsNullOrWhiteSpace(ac.AcFamily))
                 return;
             OmsProtos.RedGetParamInput redGetParamInput = new()
@@ -407,7 +407,7 @@ namespace SyvaDex
                 redGetParamInput.Product = RedParam.redParam.Limits.Product;
             // The request tags its reply with LIMITS_UPDATE, and the result goes to the limit
             // store's handler.
-            ReqBroker.ReqGetEntityLimitsToSet(NorenStores.LimitStore.OnRmsGetLimits, redGetParamInput, true, UFTConstants.LIMITS_UPDATE);
+            ReqBroker.ReqGetEntityLimitsToSet(NorenStores.NorenUFT_Handler.OnGetRedParam, redGetParamInput, true, UFTConstants.LIMITS_UPDATE);
         }
 
         internal void ClickCopyPreset(object sender)
@@ -444,22 +444,22 @@ namespace SyvaDex
         {
             // Multipliers are reset before the null check, so a missing parameter leaves defaults
             // rather than the previous entity's values.
-            MultiplierItem.DefaultMultiple();
+            MultiplierItem.ResetAll();
             if (redParamItem == null || redParamItem.redParam == null)
                 return;
             var limits = redParamItem.redParam.Limits;
             // Each row receives the stored limit and its multiplier. ClickUpdateBtn later sends
             // the row's total and multiplier back for the same field.
-            MultiplierItem.SetValue(MultiplierItem.MultiDict[UFTConstants.SYVADEX_EXPOSURELIMIT], limits.GrossExposureLimit, limits.GrossExposureLimitMultiplier);
-            MultiplierItem.SetValue(MultiplierItem.MultiDict[UFTConstants.SYVADEX_EXPOSURELIMIT_CM], limits.GrossExposureEqtLimit, limits.GrossExposureEqtLimitMultiplier);
-            MultiplierItem.SetValue(MultiplierItem.MultiDict[UFTConstants.SYVADEX_EXPOSURELIMIT_CD], limits.GrossExposureEqtSellLimit, limits.GrossExposureEqtSellLimitMultiplier);
-            MultiplierItem.SetValue(MultiplierItem.MultiDict[UFTConstants.SYVADEX_EXPOSURELIMIT_BUY_FUTURES], limits.ExposureFutBuyLimit, limits.ExposureFutBuyLimitMultiplier);
-            MultiplierItem.SetValue(MultiplierItem.MultiDict[UFTConstants.SYVADEX_EXPOSURELIMIT_SELL_FUTURES], limits.ExposureFutSellLimit, limits.ExposureFutSellLimitMultiplier);
-            MultiplierItem.SetValue(MultiplierItem.MultiDict[UFTConstants.SYVADEX_EXPOSURELIMIT_BUY_OPTIONS], limits.ExposureOptBuyLimit, limits.ExposureOptBuyLimitMultiplier);
-            MultiplierItem.SetValue(MultiplierItem.MultiDict[UFTConstants.SYVADEX_EXPOSURELIMIT_SELL_OPTIONS], limits.ExposureOptSellLimit, limits.ExposureOptSellLimitMultiplier);
-            MultiplierItem.SetValue(MultiplierItem.MultiDict[UFTConstants.SYVADEX_MTMLOSSLIMIT], limits.MtmLossLimit, limits.MtmLossLimitMultiplier);
-            MultiplierItem.SetValue(MultiplierItem.MultiDict[UFTConstants.SYVADEX_TOLIMIT], limits.TurnoverLimit, limits.TurnoverLimitMultiplier);
-            MultiplierItem.SetValue(MultiplierItem.MultiDict[UFTConstants.SYVADEX_PENDINGORDERLIMIT], limits.PendingOrderLimit, limits.PendingOrderLimitMultiplier);
+            MultiplierItem.SetValues(MultiplierItem._MultiplierDic[UFTConstants.SYVADEX_EXPOSURELIMIT], limits.GrossExposureLimit, limits.GrossExposureLimitMultiplier);
+            MultiplierItem.SetValues(MultiplierItem._MultiplierDic[UFTConstants.SYVADEX_EXPOSURELIMIT_CM], limits.GrossExposureEqtLimit, limits.GrossExposureEqtLimitMultiplier);
+            MultiplierItem.SetValues(MultiplierItem._MultiplierDic[UFTConstants.SYVADEX_EXPOSURELIMIT_CD], limits.GrossExposureEqtSellLimit, limits.GrossExposureEqtSellLimitMultiplier);
+            MultiplierItem.SetValues(MultiplierItem._MultiplierDic[UFTConstants.SYVADEX_EXPOSURELIMIT_BUY_FUTURES], limits.ExposureFutBuyLimit, limits.ExposureFutBuyLimitMultiplier);
+            MultiplierItem.SetValues(MultiplierItem._MultiplierDic[UFTConstants.SYVADEX_EXPOSURELIMIT_SELL_FUTURES], limits.ExposureFutSellLimit, limits.ExposureFutSellLimitMultiplier);
+            MultiplierItem.SetValues(MultiplierItem._MultiplierDic[UFTConstants.SYVADEX_EXPOSURELIMIT_BUY_OPTIONS], limits.ExposureOptBuyLimit, limits.ExposureOptBuyLimitMultiplier);
+            MultiplierItem.SetValues(MultiplierItem._MultiplierDic[UFTConstants.SYVADEX_EXPOSURELIMIT_SELL_OPTIONS], limits.ExposureOptSellLimit, limits.ExposureOptSellLimitMultiplier);
+            MultiplierItem.SetValues(MultiplierItem._MultiplierDic[UFTConstants.SYVADEX_MTMLOSSLIMIT], limits.MtmLossLimit, limits.MtmLossLimitMultiplier);
+            MultiplierItem.SetValues(MultiplierItem._MultiplierDic[UFTConstants.SYVADEX_TOLIMIT], limits.TurnoverLimit, limits.TurnoverLimitMultiplier);
+            MultiplierItem.SetValues(MultiplierItem._MultiplierDic[UFTConstants.SYVADEX_PENDINGORDERLIMIT], limits.PendingOrderLimit, limits.PendingOrderLimitMultiplier);
         }
     }
 }

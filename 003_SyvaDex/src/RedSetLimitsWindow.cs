@@ -19,9 +19,9 @@ namespace SyvaDex
         {
             InitializeComponent();
             viewModel = new RedSetLimitViewModel();
-            // The view model is handed this window before its limits data exists, so wgc must not
+            // The view model is handed this window before its limits data exists, so OnWinInit must not
             // rely on _setLimitsdata.
-            viewModel.wgc(this);
+            viewModel.OnWinInit(this);
             viewModel._setLimitsdata = new SetLimitsData();
             // The column chooser is wired to the same SetLimitsData object the view model holds,
             // so both must be assigned before DataContext is set.
@@ -46,9 +46,9 @@ namespace SyvaDex
             if (e.Key == Key.Return)
             {
                 // Focus moves to the submit button first so the cell being edited commits its
-                // value before wgf runs.
+                // value before ClickUpdateBtn runs.
                 submitButton.Focus();
-                viewModel.wgf();
+                viewModel.ClickUpdateBtn();
                 e.Handled = true;
             }
         }
@@ -57,8 +57,8 @@ namespace SyvaDex
         {
             if (e.IsValid)
             {
-                // Only a valid cell sets wfw; an invalid one clears it in the exception handler.
-                viewModel.wfw = true;
+                // Only a valid cell sets bAdmin; an invalid one clears it in the exception handler.
+                viewModel.bAdmin = true;
             }
         }
 
@@ -66,18 +66,18 @@ namespace SyvaDex
         {
             try
             {
-                viewModel.wfw = false;
+                viewModel.bAdmin = false;
                 // PropertyDescPresenter is non-public on the grid, so it is read by reflection; if
-                // the lookup finds nothing, wfx keeps its previous text.
+                // the lookup finds nothing, sFamName keeps its previous text.
                 var prop = sender.GetType().GetProperty("PropertyDescPresenter",
                     System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Static |
                     System.Reflection.BindingFlags.NonPublic);
                 if (prop != null)
                 {
                     var pdl = prop.GetValue(sender, null) as DevExpress.Xpf.PropertyGrid.PropertyDescriptionPresenterControl;
-                    // wfx gets the caption of the cell that failed, or null when the presenter or
+                    // sFamName gets the caption of the cell that failed, or null when the presenter or
                     // its content is missing.
-                    viewModel.wfx = pdl?.Content?.ToString();
+                    viewModel.sFamName = pdl?.Content?.ToString();
                 }
             }
             catch (Exception ex)

@@ -19,7 +19,7 @@ namespace SyvaDex
             InitializeComponent();
             viewModel = NorenStores.redViewHoldingsViewModel;
             DataContext = viewModel;
-            viewModel.vth(this);
+            viewModel.SetIView(this);
         }
 
         public static string RoleKey
@@ -38,7 +38,7 @@ namespace SyvaDex
             {
                 // The null check guards against the store having no view model; any exception here
                 // is dropped, including one from the base call.
-                viewModel?.vtj();
+                viewModel?.RefreshHoldings();
                 base.OnMainWinLoadedComplete();
             }
             catch { }
@@ -47,7 +47,7 @@ namespace SyvaDex
         private void OnHoldingsGridCopyingToClipboard(object sender, CopyingToClipboardEventArgs e)
         {
             // Runs before the grid copies rows to the clipboard.
-            viewModel.vtp();
+            viewModel.PrepareClipboard();
         }
     }
 }

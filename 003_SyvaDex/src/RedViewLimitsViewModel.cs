@@ -79,7 +79,7 @@ public sealed class RedViewLimitsViewModel : BaseWinViewModel
     /// Setting the success brush redraws the grid through the shared model instead of saving
     /// settings; a null value skips the redraw.
     /// </summary>
-    public static System.Windows.Media.Brush brush_Success { get => _brush_Success; set { _brush_Success = value; if (brush_Success != null) { NorenStores.redViewUImodel?.ReloadRedGrid(); } } }
+    public static System.Windows.Media.Brush brush_Success { get => _brush_Success; set { _brush_Success = value; if (brush_Success != null) { NorenStores.redViewLimitsViewModel?.ReloadRedGrid(); } } }
 
 
     static RedViewLimitsViewModel()
@@ -90,6 +90,24 @@ public sealed class RedViewLimitsViewModel : BaseWinViewModel
     }
 
     public long msgCounter = 0;
+
+    /// <summary>
+    /// Foregrounds of the limits grids (LimitsForegroundConverter): a value that rose (green), one
+    /// that fell (red) and any other (the text colour of the system).
+    /// </summary>
+    public static Brush brush_LimitUp = Brushes.Green;
+    public static Brush brush_LimitDown = Brushes.Red;
+
+    public static Brush GreenParse() => brush_LimitUp;
+
+    public static Brush RedParse() => brush_LimitDown;
+
+    public static Brush Parse() => SystemColors.ControlTextBrush;
+
+    /// <summary>
+    /// The settings key of the "refresh all positions" choice.
+    /// </summary>
+    private const string KEY_ViewMode = nameof(KEY_ViewMode);
     #endregion View/UI BEHAVIOUR Objects
 
     public RedViewLimitsViewModel()
@@ -103,16 +121,17 @@ public sealed class RedViewLimitsViewModel : BaseWinViewModel
         cmdResndAlloc = new RelayCommand(() => { SendResendAllocation(); });
         cmdBlockFunds = new RelayCommand(() => { ViewBlockReason(); });
         cmdDayAllocHist = new RelayCommand(() => { ViewDayAllocHistory(); });
-        bRefreshAllPos = NorenStores.NoApiStore.Get<bool>(AppSettings.KEY_ViewMode(), false);
+        bRefreshAllPos = NorenStores.settingsStore.GetValue(KEY_ViewMode, false);
         bDisRefreshAll = !UFT_Helper.IsSettingKeyForView(DatabaseHelper.KEY_ENTITY_LIMITS);
     }
 
     public void SetTUIReport(ETypesViewer vm)
     {
         this.TUI = vm;
-        // Handlers are added each time this is called, so calling it twice subscribes them twice.
-        TUI.OnEntitySelected += SendLimitsReq;
-        TUI.OnSearchClicked += SetTUIReport;
+        // The viewer's selection and entity-change callbacks are set on each call; a later call
+        // replaces them.
+        TUI.SetSelectionCallback(SendLimitsReq);
+        TUI.SetEntityChangedCallBack(SetTUIReport);
 
         // The tag is fixed when the viewer is attached. Changing isUpdate later does not update
         // it.
@@ -399,7 +418,7 @@ public sealed class RedViewLimitsViewModel : BaseWinViewModel
             RaisePropertyChanged(nameof(bRefreshAll));
             // TUI must be set through SetTUIReport before bRefreshAll changes, otherwise this line
             // throws.
-            TUI.EnableChange(!_bRefreshAll);
+            TUI.EnableEntityListing(!_bRefreshAll);
         }
     }
 
@@ -411,7 +430,7 @@ public sealed class RedViewLimitsViewModel : BaseWinViewModel
             if (bRefreshAll_pos == value) return;
             bRefreshAll_pos = value;
             RaisePropertyChanged(nameof(bRefreshAllPos));
-            NorenStores.NoApiStore.Save<bool>(AppSettings.KEY_ViewMode(), bRefreshAll_pos);
+            NorenStores.settingsStore.SetValue(KEY_ViewMode, bRefreshAll_pos, false);
         }
     }
 
@@ -428,12 +447,12 @@ public sealed class RedViewLimitsViewModel : BaseWinViewModel
             _enabledSegExchanges.Add(UFTCommonLabels.ALL);
             if (isExchSegment)
             {
-                foreach (var item in NorenStores.userData.ViewableSegs)
+                foreach (var item in NorenStores.userData.UserExchSegs)
                     _enabledSegExchanges.Add(item);
             }
             else
             {
-                foreach (var item in NorenStores.userData.UserExchanges)
+                foreach (var item in NorenStores.userData.UserExchs)
                     _enabledSegExchanges.Add(item);
             }
             comboindex = 0;
@@ -447,7 +466,7 @@ public sealed class RedViewLimitsViewModel : BaseWinViewModel
         {
             _enabledProducts.Clear();
             _enabledProducts.Add(UFTCommonLabels.ALL);
-            foreach (var item in NorenStores.userData.ViewableProducts)
+            foreach (var item in NorenStores.userData.UserProducts)
                 _enabledProducts.Add(item);
             return _enabledProducts;
         }
@@ -631,7 +650,7 @@ public sealed class RedViewLimitsViewModel : BaseWinViewModel
     {
         string entityId = string.Empty;
         NorenConstants.EntityType entityType = NorenConstants.EntityType.CLIENT;
-        TUI.GetTypes(out entityType, out entityId);
+        TUI.SelectedEntity(ref entityType, ref entityId);
         SendLimitsReq(entityType, entityId);
 
     }
@@ -650,7 +669,7 @@ public sealed class RedViewLimitsViewModel : BaseWinViewModel
         ClearUnderlyingSPANMargin();
 
         // A single-entity request needs an entity id. In refresh-all mode the entity is taken from
-        // TUI.GetClients instead.
+        // TUI.GetCurrentEntityList instead.
         if (!bRefreshAll && string.IsNullOrEmpty(_entity))
         {
             UFT_Helper.ShowMessageBox(null, UFTCommonLabels.SLECT_USER_ID, UFTCommonLabels.HEADER_WARN, NorenConstants.IconType.WARNING);
@@ -701,7 +720,7 @@ public sealed class RedViewLimitsViewModel : BaseWinViewModel
             else
             {
 
-                var clients = TUI.GetClients();
+                var clients = TUI.GetCurrentEntityList();
                 if (clients == null) return;
                 if (clients.Count == 0) return;
                 UFT_Helper.ShowLogMessage("SENDING REQS", string.Empty, MilaBex.NorenConstants.LogMsgType.ERROR);
@@ -717,12 +736,12 @@ public sealed class RedViewLimitsViewModel : BaseWinViewModel
                     // request then goes to active or non-active limits depending on the user's
                     // role and privilege.
                     _getParam.EntityId = UFTCommonLabels.cWsOms.Replace(UFTCommonLabels.cDest, string.Empty);
-                    if (NorenStores.userData.GroupRoles.Contains(NorenConstants.UserGroupRoles.RMS) && NorenStores.userData.UserPrivilege != NorenConstants.UserPrev.Client && NorenStores.userData.UserPrivilege != NorenConstants.UserPrev.CG)
+                    if (NorenStores.userData.EnabledSegSet.Contains(NorenConstants.UserGroupRoles.RMS) && NorenStores.userData.UserPrivilege != NorenConstants.UserPrev.Client && NorenStores.userData.UserPrivilege != NorenConstants.UserPrev.CG)
                     {
 
                         if (isUpdate)
                         {
-                            MilaBex.ReqBroker.ReqGetActiveUpdEntityLimits(NorenStores.RedTransacs.OnUpdated, _getParam, !bRefreshAll);
+                            MilaBex.ReqBroker.ReqGetActiveUpdEntityLimits(Handle_ParamResp, _getParam, !bRefreshAll);
                         }
                         else
                         {
@@ -733,7 +752,7 @@ public sealed class RedViewLimitsViewModel : BaseWinViewModel
                     {
                         if (isUpdate)
                         {
-                            MilaBex.ReqBroker.ReqGetNonActiveUpdEntityLimits(NorenStores.RedTransacs.OnUpdated, _getParam, !bRefreshAll);
+                            MilaBex.ReqBroker.ReqGetNonActiveUpdEntityLimits(Handle_ParamResp, _getParam, !bRefreshAll);
                         }
                         else
                         {
@@ -758,7 +777,7 @@ public sealed class RedViewLimitsViewModel : BaseWinViewModel
                         }
                         if (isUpdate)
                         {
-                            MilaBex.ReqBroker.ReqGetUpdEntityLimits(NorenStores.RedTransacs.OnUpdated, _getParam, !bRefreshAll);
+                            MilaBex.ReqBroker.ReqGetUpdEntityLimits(Handle_ParamResp, _getParam, !bRefreshAll);
                         }
                         else
                         {
@@ -879,7 +898,7 @@ public sealed class RedViewLimitsViewModel : BaseWinViewModel
             // request each. All of them share the same counter, so every reply is accepted.
             if (!isExchSegment && !string.IsNullOrEmpty(SelectedExchange) && SelectedExchange != UFTCommonLabels.ALL)
             {
-                var tmpexchseg = NorenStores.userData.GetTmpExchSegs(SelectedExchange);
+                var tmpexchseg = NorenStores.userData.GetGroupExchSegs(SelectedExchange);
                 foreach (var item in tmpexchseg)
                 {
                     // Fields are reset on each pass because the same input object is reused for
@@ -904,16 +923,16 @@ public sealed class RedViewLimitsViewModel : BaseWinViewModel
         else
         {
             msgCounter++;
-            // The branch that iterates ViewableSegs runs only when the exchange is ALL and a
+            // The branch that iterates UserExchSegs runs only when the exchange is ALL and a
             // specific product is chosen.
             if (!isExchSegment && !string.IsNullOrEmpty(SelectedExchange) && SelectedExchange != UFTCommonLabels.ALL)
             {
-                foreach (var item in NorenStores.userData.GetTmpExchSegs(SelectedExchange))
+                foreach (var item in NorenStores.userData.GetGroupExchSegs(SelectedExchange))
                     MilaBex.ReqBroker.SendGetUserPositionsInt(Handle_ClientPositions, item, pType, _posReqTag, msgCounter.ToString());
             }
             else if (SelectedExchange == UFTCommonLabels.ALL && pType != UFTCommonLabels.ALL)
             {
-                foreach (var item in NorenStores.userData.ViewableSegs)
+                foreach (var item in NorenStores.userData.UserExchSegs)
                     MilaBex.ReqBroker.SendGetUserPositionsInt(Handle_ClientPositions, item, pType, _posReqTag, msgCounter.ToString());
             }
             else
@@ -950,7 +969,7 @@ public sealed class RedViewLimitsViewModel : BaseWinViewModel
         {
             if (isUpdate)
             {
-                MilaBex.ReqBroker.ReqGetEntityLimits(NorenStores.RedTransacs.OnUpdated, _getParam, !bRefreshAll, _entity);
+                MilaBex.ReqBroker.ReqGetEntityLimits(Handle_ParamResp, _getParam, !bRefreshAll, _entity);
             }
             else
             {
@@ -983,7 +1002,7 @@ public sealed class RedViewLimitsViewModel : BaseWinViewModel
                  }
                  // This forwards to the shared redViewUImodel instance, which may be a different
                  // instance from this one.
-                 NorenStores.redViewUImodel.Handle_ParamResp(_responseValue, false, partyId);
+                 NorenStores.redViewLimitsViewModel.Handle_ParamResp(_responseValue, false, partyId);
              }
          });
     }
@@ -994,7 +1013,7 @@ public sealed class RedViewLimitsViewModel : BaseWinViewModel
     public void SendResendAllocation()
     {
 
-        MilaBex.ReqBroker.ResendAllocationUpdateLimits(TUI.GetCurrentEntities());
+        MilaBex.ReqBroker.ResendAllocationUpdateLimits(TUI.GetCurrentEntityList());
     }
 
     /// <summary>
@@ -1004,7 +1023,7 @@ public sealed class RedViewLimitsViewModel : BaseWinViewModel
     {
         string selentity = string.Empty;
         NorenConstants.EntityType senetype = NorenConstants.EntityType.CLIENT;
-        TUI.GetTypes(out senetype, out selentity);
+        TUI.SelectedEntity(ref senetype, ref selentity);
 
         if (senetype == NorenConstants.EntityType.CLIENT)
         {
@@ -1083,7 +1102,7 @@ public sealed class RedViewLimitsViewModel : BaseWinViewModel
                 return;
             }
             // Block-funds details are available to UF and RD users only, and need a selected row.
-            NorenStores.WindowStore.ShowView(nameof(View_BlockFunds), new object[] { SelectedItem.Entity });
+            NorenStores.uft_GCommands.acig("BlockFundsWin", new object[] { SelectedItem.Entity });
         }
         else
         {

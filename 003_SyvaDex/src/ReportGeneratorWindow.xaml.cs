@@ -128,11 +128,11 @@ namespace SyvaDex
                 };
                 // The start time comes from the chart's selected EOD date, converted to Unix
                 // seconds. If that date is empty, no start time is set.
-                if (!string.IsNullOrEmpty(SolriLiatores.ChartStore.Chart.DateSelectedEOD))
+                if (!string.IsNullOrEmpty(NorenStores.settingsStore.GetValue(UFTConstants.abfa, string.Empty)))
                 {
                     // If the stored date cannot be parsed, Convert throws and the catch returns
                     // false.
-                    dtAgo = ((DateTimeOffset)Convert.ToDateTime(SolriLiatores.ChartStore.Chart.DateSelectedEOD)).ToUnixTimeSeconds();
+                    dtAgo = ((DateTimeOffset)Convert.ToDateTime(NorenStores.settingsStore.GetValue(UFTConstants.abfa, string.Empty))).ToUnixTimeSeconds();
                     if (dtAgo != 0)
                         cData.from = dtAgo.ToString();
                     else
@@ -150,7 +150,7 @@ namespace SyvaDex
                 {
                     // The response is delivered later through streamCallbk, so true means the
                     // request was sent, not that data has arrived.
-                    SolriLiatores.ChartAppApi.ChartDataResponse(new NorenApiResponseList<ChartDataResponse, ChartDataItem>(streamCallbk), url, cData.ToJSON(), null);
+                    SolriLiatores.restClient.PostRequestAsync(new NorenApiResponseList<ChartDataResponse, ChartDataItem>(streamCallbk.Invoke), url, cData.ToJsonString(), null);
                     result = true;
                 }
                 else

@@ -518,7 +518,7 @@ namespace SyvaDex
 
             // Non-master users get a node only for rights they hold themselves. Master users get
             // every node.
-            if (!bMasterUser && !NorenStores.Instance.userAllowedRights_.Contains(item))
+            if (!bMasterUser && !NorenStores.userData.EnabledSegSet.Contains(item))
             {
                 return;
             }
@@ -544,17 +544,17 @@ namespace SyvaDex
             // this overload.
             riparent.bHasChildren = true;
 
-            if (riparent.ChildrenItems == null)
-                riparent.ChildrenItems = new List<RoleManagerItem>();
+            if (riparent.Children == null)
+                riparent.Children = new List<RoleManagerItem>();
 
 
             ri = new RoleManagerItem();
             // IDs start at 1 and rise by one per node, which leaves 0 as the ParentID of top-level
             // windows.
             ri.ID = ++globalrolemanageritemid_;
-            ri.Item = item;
+            ri.treeListFea = item;
             ri.ParentID = parentid;
-            ri.ScreenName = screenName;
+            ri.treeListFeaMenu = screenName;
             // PropName takes the type argument, which is empty for the announcement-board entries.
             ri.PropName = type;
             // "Table" and "Window" are the values the Type column filter matches in the view
@@ -564,7 +564,7 @@ namespace SyvaDex
             ri.Checked = false;
 
 
-            riparent.ChildrenItems.Add(ri);
+            riparent.Children.Add(ri);
 
             RoleManagerItems.Add(ri);
             // Keyed by item. If an item repeats, the first node is the one used by role loading
@@ -580,7 +580,7 @@ namespace SyvaDex
             // Window nodes built directly with isTable true follow the user's rights unless the
             // user is master. When skipped, the current counter is returned and no node is made.
             // Parents built on demand pass false, so they are never filtered here.
-            if (isTable && (!bMasterUser && !NorenStores.Instance.userAllowedRights_.Contains(screenName)))
+            if (isTable && (!bMasterUser && !NorenStores.userData.EnabledSegSet.Contains(screenName)))
                 return globalrolemanageritemid_;
             RoleManagerItem ri = new RoleManagerItem();
             if (dictScreenNameRoleManagerIitemMap_.TryGetValue(screenName, out var pRoleManagerIitem))
@@ -597,7 +597,7 @@ namespace SyvaDex
 
 
             ri.ID = ++globalrolemanageritemid_;
-            ri.Item = screenName;
+            ri.treeListFea = screenName;
             ri.ParentID = parentid;
             ri.PropName = rightCtrlName;
             ri.Type = "Window";
@@ -619,19 +619,19 @@ namespace SyvaDex
 
         void CMDExpandAllItems()
         {
-            this.rmwindow_.treeList1.ExpandAllNodes();
+            this.rmwindow_.RoleTreeListView.ExpandAllNodes();
         }
 
         void CMDCollapseAll()
         {
-            this.rmwindow_.treeList1.CollapseAllNodes();
+            this.rmwindow_.RoleTreeListView.CollapseAllNodes();
         }
 
         void CMDCheckAll()
         {
             // Sets both the tree's node checks and each item's Checked, because add and update
             // requests read Checked.
-            this.rmwindow_.treeList1.CheckAllNodes();
+            this.rmwindow_.RoleTreeListView.CheckAllNodes();
             foreach(var ll in RoleManagerItems)
             {
                 ll.Checked = true;
@@ -640,7 +640,7 @@ namespace SyvaDex
 
         void CMDUnCheckAll()
         {
-            this.rmwindow_.treeList1.UncheckAllNodes();
+            this.rmwindow_.RoleTreeListView.UncheckAllNodes();
             foreach (var ll in RoleManagerItems)
             {
                 ll.Checked = false;
@@ -666,13 +666,13 @@ namespace SyvaDex
         void CMDViewAllScreenNames()
         {
             CMDExpandAllItems();            
-            rmwindow_.treeList.Columns["Type"].AutoFilterValue = "Window";
+            rmwindow_.RoleTreeGrid.Columns["Type"].AutoFilterValue = "Window";
         }
 
         void CMDViewAllCapabilities()
         {
             CMDExpandAllItems();
-            rmwindow_.treeList.Columns["Type"].AutoFilterValue = "Table";
+            rmwindow_.RoleTreeGrid.Columns["Type"].AutoFilterValue = "Table";
         }
 
         internal void CheckTable(string area)
@@ -688,7 +688,7 @@ namespace SyvaDex
         void CMDViewAllActions()
         {
             // An empty filter value clears the Type filter.
-            rmwindow_.treeList.Columns["Type"].AutoFilterValue = String.Empty;
+            rmwindow_.RoleTreeGrid.Columns["Type"].AutoFilterValue = String.Empty;
         }
 
         public void UpdateRoleWindow(string area, RoleData roledata)
@@ -758,7 +758,7 @@ namespace SyvaDex
             {
                 if (lli.Checked.GetValueOrDefault())
                 {
-                    rdata.RoleItems.Add(new RoleItem() { Item = lli.Item });
+                    rdata.RoleItems.Add(new RoleItem() { Item = lli.treeListFea });
                 }
             }
             if (rdata.RoleItems?.Count == 0)
@@ -833,7 +833,7 @@ namespace SyvaDex
             {
                 if (lli.Checked.GetValueOrDefault())
                 {
-                    rdata.RoleItems.Add(new RoleItem() { Item = lli.Item });
+                    rdata.RoleItems.Add(new RoleItem() { Item = lli.treeListFea });
                 }
             }
             // Re-add the items this editor could not show. Without this, a user with fewer rights
@@ -852,6 +852,15 @@ namespace SyvaDex
         /// later pairs are not reported. A pair is tested only when both of its nodes exist in this
         /// user's tree.
         /// </summary>
+        // Item names of the rights that must not be granted together, in pairs.
+        const string Bck_InternalSearchText = "InternalSearchText";
+        const string Bck_SelectedTableEntry = "SelectedTableEntry";
+        const string Bck_SearchFilterKeyboard = "SearchFilterKeyboard";
+        const string Bck_PortfolioSummaryPL = "PortfolioSummaryPL";
+        const string Bck_CurrentDayTransaction = "CurrentDayTransaction";
+        const string Bck_ExclusiveRightA = "ExclusiveRightA";
+        const string Bck_ExclusiveRightB = "ExclusiveRightB";
+
         bool CheckForInValidCombinations()
         {
             if (tableNameRoleManagerIitemMap_.ContainsKey(Bck_InternalSearchText) && tableNameRoleManagerIitemMap_.ContainsKey(Bck_SelectedTableEntry))
@@ -913,7 +922,7 @@ namespace SyvaDex
             {
                 return;
             }
-            MilaBex.ReqBroker.SendRequestToGetRoleInfo(this.SelectedRoleName, this.SelectedRoleName, NorenStores.Instance.GetRoleInfo);
+            MilaBex.ReqBroker.SendRequestToGetRoleInfo(this.SelectedRoleName, this.SelectedRoleName, NorenStores.NorenUFT_Handler.OnGetRoleData);
         }
 
         void On_CmdRefreshRoles(object obj)
@@ -933,7 +942,7 @@ namespace SyvaDex
             // Replacing the collection raises a change for RoleNameList. The store gets its own
             // copy, so later edits to one do not reach the other.
             RoleNameList = new ObservableCollection<string>(list);
-            NorenStores.Instance.userRolesList_ = new ObservableCollection<string>(list);
+            NorenStores.userRolesList = new ObservableCollection<string>(list);
         }
 
         public void CMDRefreshRoles(object obj)
@@ -945,7 +954,7 @@ namespace SyvaDex
             viewRoleName = String.Empty; 
             winTitle = "Role Viewer";
             CMDUnCheckAll();
-            MilaBex.ReqBroker.SendRequestToGetRoleNames(NorenStores.Instance.GetRoleNames);
+            MilaBex.ReqBroker.SendRequestToGetRoleNames(NorenStores.NorenUFT_Handler.OnGetRoles);
 
             // Cleared so a later Update cannot carry unseen items from the role that was shown
             // before.
@@ -960,7 +969,7 @@ namespace SyvaDex
         {
             RoleNameList.Clear();
             textRoleName = String.Empty;
-            MilaBex.ReqBroker.SendRequestToGetRoleNames(NorenStores.Instance.GetRoleNames);
+            MilaBex.ReqBroker.SendRequestToGetRoleNames(NorenStores.NorenUFT_Handler.OnGetRoles);
         }
 
         

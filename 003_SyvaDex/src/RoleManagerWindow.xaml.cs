@@ -21,7 +21,7 @@ public sealed partial class RoleManagerWindow : WindowBase
 	{
 		InitializeComponent();
 		DataContext = NorenStores.roleManagerViewModel;
-		NorenStores.roleManagerViewModel.wqC(this);
+		NorenStores.roleManagerViewModel.RegisterWindow(this);
 	}
 
 	private void RoleWindow_Loaded(object sender, RoutedEventArgs e)
@@ -33,7 +33,7 @@ public sealed partial class RoleManagerWindow : WindowBase
 
 	private void RoleTableView_RowDoubleClick(object sender, RowDoubleClickEventArgs e)
 	{
-		NorenStores.roleManagerViewModel.wqL();
+		NorenStores.roleManagerViewModel.OnViewRoleDetailsNonAsyn();
 	}
 
 	private void RoleTreeListView_NodeCheckStateChanged(object sender, TreeListNodeEventArgs e)
@@ -50,12 +50,12 @@ public sealed partial class RoleManagerWindow : WindowBase
 					bool? @checked = val.Checked;
 					if (@checked.GetValueOrDefault())
 					{
-						// A host with a null or empty wpA is skipped.
-						if (string.IsNullOrEmpty(val.wpA))
+						// A host with a null or empty screen name is skipped.
+						if (string.IsNullOrEmpty(val.treeListFeaMenu))
 						{
 							return;
 						}
-						NorenStores.roleManagerViewModel.wqC(val.wpA);
+						NorenStores.roleManagerViewModel.CheckTable(val.treeListFeaMenu);
 					}
 				}
 			}
@@ -82,10 +82,10 @@ public sealed partial class RoleManagerWindow : WindowBase
 				nullable = !NorenStores.roleManagerViewModel.SelectedItem.Checked;
 			}
 			selectedItem.Checked = nullable;
-			// Only non-host rows push their new state, null included, to each child in wpB.
+			// Only non-host rows push their new state, null included, to each child in Children.
 			if (!(NorenStores.roleManagerViewModel.SelectedItem.Type == "Host"))
 			{
-				List<RoleManagerItem> wpB = NorenStores.roleManagerViewModel.SelectedItem.wpB;
+				List<RoleManagerItem> wpB = NorenStores.roleManagerViewModel.SelectedItem.Children;
 				if (wpB != null && wpB.Count != 0)
 				{
 					foreach (RoleManagerItem item in wpB)
@@ -119,7 +119,7 @@ public sealed partial class RoleManagerWindow : WindowBase
 		// Bracketing the reload with BeginDataUpdate and EndDataUpdate makes the grid refresh
 		// once. Nodes are expanded only after the update ends.
 		RoleTreeGrid.BeginDataUpdate();
-		NorenStores.roleManagerViewModel.wqC();
+		NorenStores.roleManagerViewModel.OnWindowLoaded();
 		RoleTreeGrid.EndDataUpdate();
 		RoleTreeListView.ExpandAllNodes();
 	}

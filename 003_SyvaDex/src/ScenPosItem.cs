@@ -800,11 +800,11 @@ namespace SyvaDex
                         // the scenario steps.
                         dDelta = objGreeks.BsDeltaFwdRate(StockPrice, StrikePrice, timeInYears, r, divident, sigma, optionType);
                         dGamma = objGreeks.BsGammaFwdRate(StockPrice, StrikePrice, timeInYears, r, divident, sigma);
-                        // The raw vega from Black-Scholes is passed through getgpVEGA before it is
+                        // The raw vega from Black-Scholes is passed through GreeksRoundVega before it is
                         // stored.
-                        dVega = getgpVEGA(objGreeks.BsVegaForwardRate(StockPrice, StrikePrice, timeInYears, r, divident, sigma));
-                        // The raw theta is passed through getgpTHETA before it is stored.
-                        dTheta = getgpTHETA(objGreeks.BsThetaFwdRate(StockPrice, StrikePrice, timeInYears, r, divident, sigma, optionType));
+                        dVega = GreeksWatchHelper.GreeksRoundVega(objGreeks.BsVegaForwardRate(StockPrice, StrikePrice, timeInYears, r, divident, sigma));
+                        // The raw theta is passed through GreeksRoundTheta before it is stored.
+                        dTheta = GreeksWatchHelper.GreeksRoundTheta(objGreeks.BsThetaFwdRate(StockPrice, StrikePrice, timeInYears, r, divident, sigma, optionType));
 
                         // ROV is the theoretical value of the whole position. Because nQty is
                         // signed, a net short quantity gives a negative value.

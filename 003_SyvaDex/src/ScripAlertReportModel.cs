@@ -578,7 +578,7 @@ namespace SyvaDex
             req.PricePrecision = mktItem.ScripInfo.PreciPoints;
             req.Multiplier = mktItem.ScripInfo.Multiplier;
 
-            req.SrcBrokerId = NorenStores.userData.getBrokerID();
+            req.SrcBrokerId = NorenStores.userData.get_LoggedInBroker();
             if (items.Count > 9)
             {
                 req.ClientId = items[9];
@@ -883,7 +883,7 @@ namespace SyvaDex
             var mktItem = ScripsStore.GetByTradingSymbol(SelectedItem.Exchange, SelectedItem.TradSym);
             if (mktItem != null)
             {
-                NorenStores.PluginInvoker.Invoke("SnapQuote", mktItem);
+                NorenStores.snapQInstStore.Handle_NewScripSelected(new object[] { mktItem });
             }
         }
 

@@ -58,7 +58,7 @@ namespace SyvaDex
 
             EnabledCondition.Add(Rascal9966.ohd0PIq8WSj77457());
 
-            EnabledExch.AddRange(NorenStores.userData.enabledexchs);
+            EnabledExch.AddRange(NorenStores.userData.GetExchSegmentList());
         }
 
         /// <summary>
@@ -306,7 +306,7 @@ namespace SyvaDex
         public void PrepareReplaceView(ScripAlItems oialert)
         {
             Exchange = oialert.Exchange;
-            CroScripAlert.CroScripBasket.LoadGridData(oialert.Exchange, oialert.Token, true);
+            CroScripAlert.SelectScripBox.SetScrip(oialert.Exchange, oialert.Token, true);
             // SelectAlert becomes an empty string when the alert name matches no known type.
             SelectAlert = GetIndexOfAlertName(oialert.AlertName);
 
@@ -347,18 +347,18 @@ namespace SyvaDex
                 // Admins get client mode set, but the search box is not filled or shown.
                 if (NorenStores.userData.UserPrivilege != NorenConstants.UserPrev.Admin)
                 {
-                    CroScripAlert.CroClientSearch.SetTextSearch(oialert.AccId, false, string.Empty);
+                    CroScripAlert.SelectClientBox.SetAccount(oialert.AccId, false, string.Empty);
                     IsClientSearchVisible = true;
                 }
             }
 
             OIID = oialert.OiId;
-            CroScripAlert.TxtRemarks.Text = oialert.Remarks;
+            CroScripAlert.txtRemarks.Text = oialert.Remarks;
             IsReplace = true;
             CroScripAlert.Title = Rascal10019.Rtw4q9fPeHL65905() + oialert.OiId;
-            CroScripAlert.BtnCreateBasket.Content = Rascal10007.q9aWTDO9Ngg4530();
+            CroScripAlert.btnCreate.Content = Rascal10007.q9aWTDO9Ngg4530();
             AllowModify = false;
-            CroScripAlert.TxtValue.Focus();
+            CroScripAlert.txtValue.Focus();
         }
 
         /// <summary>
@@ -370,7 +370,7 @@ namespace SyvaDex
             MarketWatchItem mw = null;
 
             Exchange = oialert.Exchange;
-            CroScripAlert.CroScripBasket.LoadGridData(oialert.Exchange, oialert.Token, true);
+            CroScripAlert.SelectScripBox.SetScrip(oialert.Exchange, oialert.Token, true);
             // The store key is the exchange and token joined by a separator; mw is null when the
             // scrip is not in the store.
             mw = ScripsStore.GetByTokenKey(oialert.Exchange + Rascal9966.DBvXYBpbaUj99044() + oialert.Token);
@@ -397,11 +397,11 @@ namespace SyvaDex
                 IsDay = true;
             }
 
-            CroScripAlert.TxtRemarks.Text = oialert.Remarks;
+            CroScripAlert.txtRemarks.Text = oialert.Remarks;
             IsReplace = false;
             CroScripAlert.Title = Rascal9963.qR6XseMNDjX63740();
-            CroScripAlert.BtnCreateBasket.Content = Rascal10017.ASjFqkmAtX627538();
-            CroScripAlert.TxtValue.Focus();
+            CroScripAlert.btnCreate.Content = Rascal10017.ASjFqkmAtX627538();
+            CroScripAlert.txtValue.Focus();
             AllowModify = true;
         }
 
@@ -410,12 +410,12 @@ namespace SyvaDex
             Exchange = mw.Exchange;
             ShowFields(mw);
 
-            CroScripAlert.CroScripBasket.LoadGridData(Exchange, Token, true);
+            CroScripAlert.SelectScripBox.SetScrip(Exchange, Token, true);
 
             // The value is prefilled only for the first alert type, and it must run after
             // ShowFields so the mask for the scrip is set before the value is written.
             if (SelectAlert == EnabledAlertList[0]) Value = mw.LTP.ToString();
-            CroScripAlert.TxtValue.Focus();
+            CroScripAlert.txtValue.Focus();
 
             IsReplace = false;
         }
@@ -434,10 +434,10 @@ namespace SyvaDex
             Value = Rascal9747.oS0S0owIfop13091();
 
             CroScripAlert.Title = Rascal9963.qR6XseMNDjX63740();
-            CroScripAlert.BtnCreateBasket.Content = Rascal10017.ASjFqkmAtX627538();
-            CroScripAlert.TxtRemarks.Text = string.Empty;
+            CroScripAlert.btnCreate.Content = Rascal10017.ASjFqkmAtX627538();
+            CroScripAlert.txtRemarks.Text = string.Empty;
 
-            CroScripAlert.CroScripBasket.ClearFields();
+            CroScripAlert.SelectScripBox.ResetWatchScrip();
             IsSMS = false;
             IsEmail = false;
             IsClient = false;
@@ -446,9 +446,9 @@ namespace SyvaDex
             // Client search is hidden only for an admin with at least one client in the store; it
             // is not shown again here.
             if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.Admin)
-                if (NorenStores.AllClientData.GetAllClients().Count > 0)
+                if (NorenStores.entityStore.GetAccounts().Count > 0)
                     IsClientSearchVisible = false;
-            CroScripAlert.CroClientSearch.ShowSearch(true);
+            CroScripAlert.SelectClientBox.ShowSearch(true);
         }
 
         /// <summary>
@@ -459,7 +459,7 @@ namespace SyvaDex
         {
             if (IsAllDataValid())
             {
-                var mw = CroScripAlert.CroScripBasket.SelectedSecurity();
+                var mw = CroScripAlert.SelectScripBox.GetSelectedItem();
 
                 OiCreation oc = new OiCreation();
                 oc.SrcUserId = NorenStores.userData.LoggedInUser;
@@ -480,14 +480,14 @@ namespace SyvaDex
                 // A floating point value is converted from rupees to paisa using the scrip's info,
                 // so 12.35 is sent as 1235 when the scrip uses two decimal places; any other value
                 // is sent as a whole number.
-                if (CroScripAlert.TxtValue.IsFloatingPoint)
+                if (CroScripAlert.txtValue.IsFloatNumeric)
                     oi.VariableValue = PriceConvertor.ConvertRupeesToPaisa(UFT_Convertor.GetDoubleValue(Value),
                         mw?.ScripInfo);
                 else
                     oi.VariableValue = UFT_Convertor.GetLongValue(Value);
 
                 oc.Oivariables.Add(oi);
-                oc.RemarksText = CroScripAlert.TxtRemarks.Text.ToString();
+                oc.RemarksText = CroScripAlert.txtRemarks.Text.ToString();
 
                 // mw is dereferenced here without a null check, while the lines above use ?.;
                 // IsAllDataValid has already dereferenced SelectedSecurity(), so a null scrip
@@ -495,7 +495,7 @@ namespace SyvaDex
                 oc.PricePrecision = mw.ScripInfo.PreciPoints;
                 oc.Multiplier = mw.ScripInfo.Multiplier;
 
-                oc.SrcBrokerId = NorenStores.userData.GetApiBrokerId();
+                oc.SrcBrokerId = NorenStores.userData.get_LoggedInBroker();
 
                 oc.Sms = IsSMS;
                 oc.Email = IsEmail;
@@ -503,10 +503,10 @@ namespace SyvaDex
                 // A client id is taken from the search box when it is shown; an admin with the
                 // search hidden sends the first client in the store instead.
                 if (IsClient && IsClientSearchVisible)
-                    oc.ClientId = CroScripAlert.CroClientSearch.GetUserID();
+                    oc.ClientId = CroScripAlert.SelectClientBox.__getSelectedViewId();
                 else if (IsClient && NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.Admin
-                         && NorenStores.AllClientData.GetAllClients().Count > 0)
-                    oc.ClientId = NorenStores.AllClientData.GetAllClients()[0];
+                         && NorenStores.entityStore.GetAccounts().Count > 0)
+                    oc.ClientId = NorenStores.entityStore.GetAccounts()[0];
 
                 if (IsReplace)
                 {
@@ -523,9 +523,9 @@ namespace SyvaDex
                 // The value is cleared and the value box takes focus and is selected, so the next
                 // alert can be typed at once; this runs before the server's reply arrives.
                 Value = Rascal9747.oS0S0owIfop13091();
-                FocusManager.SetFocusedElement(CroScripAlert, CroScripAlert.TxtValue);
-                Keyboard.Focus(CroScripAlert.TxtValue);
-                CroScripAlert.TxtValue.SelectAll();
+                FocusManager.SetFocusedElement(CroScripAlert, CroScripAlert.txtValue);
+                Keyboard.Focus(CroScripAlert.txtValue);
+                CroScripAlert.txtValue.SelectAll();
             }
         }
 
@@ -539,12 +539,12 @@ namespace SyvaDex
             ScripData sd = null;
             bool checkVal = false;
 
-            if (!CroScripAlert.CroScripBasket.FocusValidate(CroScripAlert, Rascal10013.WGiCLBgOMUk47161()))
+            if (!CroScripAlert.SelectScripBox.Validate(CroScripAlert, Rascal10013.WGiCLBgOMUk47161()))
                 return false;
 
             if (string.IsNullOrEmpty(Exchange))
             {
-                CroScripAlert.CmbExchange.Focus();
+                CroScripAlert.cbxExchangeMarket.Focus();
                 UFT_Helper.ShowMessageBox(CroScripAlert, Rascal9747.qUttEbiQ7xW29984(), Rascal10020.ygXphh9diNx35403(),
                     NorenConstants.IconType.Warning);
                 return false;
@@ -552,7 +552,7 @@ namespace SyvaDex
 
             if (string.IsNullOrEmpty(SelectedCondition))
             {
-                CroScripAlert.CmbExchange.Focus();
+                CroScripAlert.cbxExchangeMarket.Focus();
                 UFT_Helper.ShowMessageBox(CroScripAlert, Rascal9747.qUttEbiQ7xW29984(), Rascal9963.qaXyn32l4cf40574(),
                     NorenConstants.IconType.Warning);
                 return false;
@@ -560,7 +560,7 @@ namespace SyvaDex
 
             if (string.IsNullOrEmpty(SelectAlert))
             {
-                CroScripAlert.CmbExchange.Focus();
+                CroScripAlert.cbxExchangeMarket.Focus();
                 UFT_Helper.ShowMessageBox(CroScripAlert, Rascal9747.qUttEbiQ7xW29984(), Rascal10020.SD3WZe9ltd91774(),
                     NorenConstants.IconType.Warning);
                 return false;
@@ -568,7 +568,7 @@ namespace SyvaDex
 
             // SelectedSecurity() is dereferenced directly, so it must not return null once the
             // basket validation has passed.
-            sd = CroScripAlert.CroScripBasket.SelectedSecurity().ScripInfo;
+            sd = CroScripAlert.SelectScripBox.GetSelectedItem().ScripInfo;
 
             // A scrip with this option type is refused whatever alert type is chosen.
             if (sd?.OptionType == Rascal10003.LUM1CpfWLjl55750())
@@ -578,7 +578,7 @@ namespace SyvaDex
                 return false;
             }
 
-            if (IsClient && IsClientSearchVisible) if (!CroScripAlert.CroClientSearch.ValidateClient(CroScripAlert)) return false;
+            if (IsClient && IsClientSearchVisible) if (!CroScripAlert.SelectClientBox.ValidateSelection(CroScripAlert)) return false;
 
             // Alert types at index 5 and 6 carry no value to check, so they pass once the scrip,
             // condition and client checks have passed.
@@ -586,7 +586,7 @@ namespace SyvaDex
 
             if (SelectAlert == EnabledAlertList[2] && !DataValidator.IsValidPrice(Value, sd))
             {
-                CroScripAlert.TxtValue.Focus();
+                CroScripAlert.txtValue.Focus();
                 UFT_Helper.ShowMessageBox(null, Rascal9983.sqGsDLDDLMP80835(), Rascal9975.Eo1YqINJ8ZS78031(),
                     NorenConstants.IconType.Warning);
                 return false;
@@ -597,10 +597,10 @@ namespace SyvaDex
             if (SelectAlert != EnabledAlertList[2]) checkVal = true;
 
             // value validation
-            if (CroScripAlert.TxtValue.IsFloatingPoint)
+            if (CroScripAlert.txtValue.IsFloatNumeric)
             {
                 if (checkVal)
-                    if (!DataValidator.IsValidPrice(Value, sd, CroScripAlert.TxtValue, CroScripAlert,
+                    if (!DataValidator.IsValidPrice(Value, sd, CroScripAlert.txtValue, CroScripAlert,
                             Rascal9996.LZwOUv1hd3I69562()))
                         return false;
             }
@@ -608,13 +608,13 @@ namespace SyvaDex
             {
                 if (!DataValidator.IsValidValue(Value))
                 {
-                    CroScripAlert.TxtValue.Focus();
+                    CroScripAlert.txtValue.Focus();
                     UFT_Helper.ShowMessageBox(CroScripAlert, Rascal9983.sqGsDLDDLMP80835(),
                         Rascal9975.Eo1YqINJ8ZS78031(), NorenConstants.IconType.Warning);
                     return false;
                 }
             }
-            else if (!DataValidator.ValidatePrice(Value, sd, CroScripAlert.TxtValue, CroScripAlert,
+            else if (!DataValidator.ValidatePrice(Value, sd, CroScripAlert.txtValue, CroScripAlert,
                          Rascal9996.LZwOUv1hd3I69562()))
             {
                 return false;
@@ -709,7 +709,7 @@ namespace SyvaDex
             if (CroScripAlert != null)
             {
                 CurrentScrip = null;
-                var scrip = CroScripAlert.CroScripBasket.SelectedSecurity();
+                var scrip = CroScripAlert.SelectScripBox.GetSelectedItem();
                 if (scrip != null)
                 {
                     ShowFields(scrip);
@@ -753,14 +753,14 @@ namespace SyvaDex
             CurrentScrip = mw;
             if (CurrentScrip != null && CurrentScrip.ScripInfo != null)
             {
-                CroScripAlert.TxtValue.SetValueMask(CurrentScrip.ScripInfo);
+                CroScripAlert.txtValue.SetScripInfo(CurrentScrip.ScripInfo);
 
                 Token = mw.Token;
             }
             else
             {
-                CroScripAlert.TxtValue.SetValueMask(null);
-                CroScripAlert.TxtValue.Focus();
+                CroScripAlert.txtValue.SetScripInfo(null);
+                CroScripAlert.txtValue.Focus();
                 Token = string.Empty;
             }
         }

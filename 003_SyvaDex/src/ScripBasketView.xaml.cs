@@ -19,9 +19,9 @@ public sealed partial class ScripBasketWindow : SyreVex.WindowBase
         this.DataContext = NorenStores.scripBasketViewModel;
         // Runs after InitializeComponent so the named controls exist when the view model receives
         // the window.
-        NorenStores.scripBasketViewModel.InitializeWindow(this);
+        NorenStores.scripBasketViewModel.Set_Host(this);
         ScripsearchTextBox.SetSearchBoxMode(NorenStores.CurrentSearchScripsMode);
-        // The search box is limited to the segment the view model holds once InitializeWindow has
+        // The search box is limited to the segment the view model holds once Set_Host has
         // run.
         ScripsearchTextBox.SetSearchOnType(NorenStores.scripBasketViewModel.SelectedSegment);
         ScripsearchTextBox.SetInstance();

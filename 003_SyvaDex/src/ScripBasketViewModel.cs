@@ -96,7 +96,7 @@ public sealed class ScripBasketViewModel : BaseWinViewModel
         _host = host;
         // The host is stored before the search prefix is set, because property setters that run
         // later reach the window through _host.
-        host.txtBoxUserSearch.SetUftSearchString(NorenStores.NOREN_NSE_CM_PREFIX);
+        host.ScripsearchTextBox.SetUftSearchString(NorenStores.NOREN_NSE_CM_PREFIX);
     }
     #region UI Properties
 
@@ -140,7 +140,7 @@ public sealed class ScripBasketViewModel : BaseWinViewModel
 
             // Changing exchange reloads the product list. It also resets the instrument type, so
             // the search box never keeps a prefix from the previous exchange.
-            ProdList = NorenStores.VT_OBJ.Get_PRODUCT_LIST_For_Selected_EXCHANGE(_selectedExchange,
+            ProdList = NorenStores.userData.GetProductTypes(_selectedExchange,
                                                                                  UFTConstants.OrderMode.Default,
                                                                                  false, false, false, string.Empty);
 
@@ -153,7 +153,7 @@ public sealed class ScripBasketViewModel : BaseWinViewModel
                 _host.CmbSeachInstr.SelectedIndex = -1;
 
             List<string>? instrsTypes =
-                NorenStores.VT_OBJ.Get_INSTRUMENTS_LIST_For_Selected_EXCHANGE(_selectedExchange, showAllOption: false);
+                NorenStores.userData.GetInstruments(_selectedExchange, false);
 
             if (instrsTypes != null)
             {
@@ -170,7 +170,7 @@ public sealed class ScripBasketViewModel : BaseWinViewModel
         }
     }
 
-    public List<string>? ExchList => NorenStores.VT_OBJ.specExchList;
+    public List<string>? ExchList => NorenStores.userData.UserExchSegs;
 
     public string SelectedInstr
     {
@@ -186,13 +186,13 @@ public sealed class ScripBasketViewModel : BaseWinViewModel
             {
                 // The search box is scoped as "exchange:instrument:", which restricts the results
                 // to that segment and instrument type. This needs Set_Host to have run first.
-                _host!.txtBoxUserSearch.SetUftSearchString($"{SelectedExchange}:{_selectedInstr}:");
+                _host!.ScripsearchTextBox.SetUftSearchString($"{SelectedExchange}:{_selectedInstr}:");
             }
             else
             {
                 // With no instrument type selected, the search falls back to the default prefix
                 // that Set_Host also applies.
-                _host!.txtBoxUserSearch.SetUftSearchString(NorenStores.NOREN_NSE_CM_PREFIX);
+                _host!.ScripsearchTextBox.SetUftSearchString(NorenStores.NOREN_NSE_CM_PREFIX);
             }
 
         }
@@ -557,31 +557,31 @@ public sealed class ScripBasketViewModel : BaseWinViewModel
                 // out-of-range value rejects the whole pick. The search selection is cleared in
                 // that case, so the same items are not added later by mistake.
                 RunOnStaThreadWhenReady(150, showErrMargin);
-                _host!.txtBoxUserSearch.ClearSelctedItems();
+                _host!.ScripsearchTextBox.ResetWatchScrip();
                 return;
             }
 
             // The accepted range is 0 to 1000 inclusive. For example, "1000" passes and "1000.5"
             // is rejected.
-            var dd = Percentage.GetDoubleValue();
+            var dd = MilaBex.UFT_Convertor.GetDoubleValue(Percentage);
             if (dd > 1000)
             {
                 RunOnStaThreadWhenReady(150, marginCantbeGreater1000);
-                _host!.txtBoxUserSearch.ClearSelctedItems();
+                _host!.ScripsearchTextBox.ResetWatchScrip();
                 return;
             }
             if (dd < 0)
             {
                 RunOnStaThreadWhenReady(150, marginCantbeLess0);
-                _host!.txtBoxUserSearch.ClearSelctedItems();
+                _host!.ScripsearchTextBox.ResetWatchScrip();
                 return;
             }
         }
 
-        instrSelected = _host!.txtBoxUserSearch.Get_SelctdItems();
+        instrSelected = _host!.ScripsearchTextBox.GetSearchCandidates();
         if (instrSelected == null || instrSelected.Count <= 0)
         {
-            _host!.txtBoxUserSearch.ClearSelctedItems();
+            _host!.ScripsearchTextBox.ResetWatchScrip();
             return;
         }
 
@@ -589,14 +589,14 @@ public sealed class ScripBasketViewModel : BaseWinViewModel
         float assignMarginPerc = 0;
         if (_basketType == ScripBaskType.MarginBaskType)
         {
-            assignMarginPerc = (float)Percentage.GetDoubleValue();
+            assignMarginPerc = (float)MilaBex.UFT_Convertor.GetDoubleValue(Percentage);
         }
 
         foreach (MarketWatchItem oItem in instrSelected)
         {
             // A token already in the grid is skipped with a warning. The other selected items are
             // still added.
-            if (ScripsList.Where(scrip => scrip.Token == oItem.Token).Count() > 0)
+            if (ScripsList.Where(scrip => scrip.MarketToken == oItem.Token).Count() > 0)
             {
                 ShowMessageBox(_host!, "Alert", "Instrument Already Exist in Basket", IconType.Warning);
                 continue;
@@ -604,13 +604,13 @@ public sealed class ScripBasketViewModel : BaseWinViewModel
 
             ScripsList.Add(new ScripBasketGridData
             {
-                Token = oItem.Token,
+                MarketToken = oItem.Token,
                 TrdSym = oItem.Trading_Symbol,
                 Margin = assignMarginPerc
             });
         }
         // The picks are cleared after every pass, so the same selection cannot be added twice.
-        _host!.txtBoxUserSearch.ClearSelctedItems();
+        _host!.ScripsearchTextBox.ResetWatchScrip();
     }
 
     public void Do_ClearScripBasketInfo()
@@ -618,7 +618,7 @@ public sealed class ScripBasketViewModel : BaseWinViewModel
         ScripsList.Clear();
         ScripBasketNames.Clear();
         AssignedCats.Clear();
-        _host!.txtBoxUserSearch.ClearSelctedItems();
+        _host!.ScripsearchTextBox.ResetWatchScrip();
 
         BasketName = string.Empty;
         Percentage = "";
@@ -651,7 +651,7 @@ public sealed class ScripBasketViewModel : BaseWinViewModel
         };
 
         // The lists are cleared before the request goes out. The results arrive later through the
-        // VT_HIVE receivers, so stale rows must not stay visible while the request is pending.
+        // basket list reply (Rcv_BasketList_From_Relay), so stale rows must not stay visible while the request is pending.
         ScripBasketNames.Clear();
         ScripsList.Clear();
         AssignedCats.Clear();
@@ -659,13 +659,13 @@ public sealed class ScripBasketViewModel : BaseWinViewModel
         switch (_basketType)
         {
             case ScripBaskType.MarginBaskType:
-                ReqBroker.SendGetMarginBasketList(NorenStores.VT_HIVE.Rcv_BasketList_From_Relay, req_ScripBask, "Grid");
+                ReqBroker.SendGetMarginBasketList(Rcv_BasketList_From_Relay, req_ScripBask, "Grid");
                 break;
             case ScripBaskType.RestrictedBaskType:
-                ReqBroker.SendGetRestrictedBasketList(NorenStores.VT_HIVE.Rcv_ResBasketList_From_Relay, req_ScripBask, "Grid");
+                ReqBroker.SendGetRestrictedBasketList(Rcv_BasketList_From_Relay, req_ScripBask, "Grid");
                 break;
             case ScripBaskType.AllowedBaskType:
-                ReqBroker.SendGetAllowedBasketList(NorenStores.VT_HIVE.Rcv_AlwBasketList_From_Relay, req_ScripBask, "Grid");
+                ReqBroker.SendGetAllowedBasketList(Rcv_BasketList_From_Relay, req_ScripBask, "Grid");
                 break;
         }
     }
@@ -746,7 +746,7 @@ public sealed class ScripBasketViewModel : BaseWinViewModel
         // a single row.
         if (_basketType != ScripBaskType.MarginBaskType) return;
 
-        float fPerc = (float)Percentage.GetDoubleValue();
+        float fPerc = (float)MilaBex.UFT_Convertor.GetDoubleValue(Percentage);
         for (int i = 0; i < ScripsList.Count; ++i)
         {
             ScripBasketGridData? data = ScripsList[i];
@@ -913,33 +913,33 @@ public sealed class ScripBasketViewModel : BaseWinViewModel
         switch (_basketType)
         {
             case ScripBaskType.MarginBaskType:
-                ShowAddBasket = NorenStores.VT_OBJ.UserPermDetails.Contains(Btn_Ena.btnENA_Mrgn_NEW_BASKET) ?
+                ShowAddBasket = UFT_Helper.IsRoleEnabled(Btn_Ena.btnENA_Mrgn_NEW_BASKET) ?
                                 Visibility.Visible : Visibility.Collapsed;
-                ShowModBasket = NorenStores.VT_OBJ.UserPermDetails.Contains(Btn_Ena.btnENA_Mrgn_MOD_BASKET) ?
+                ShowModBasket = UFT_Helper.IsRoleEnabled(Btn_Ena.btnENA_Mrgn_MOD_BASKET) ?
                                 Visibility.Visible : Visibility.Collapsed;
-                ShowViewBasket = NorenStores.VT_OBJ.UserPermDetails.Contains(Btn_Ena.btnENA_Mrgn_VIEW_BASKET) ?
+                ShowViewBasket = UFT_Helper.IsRoleEnabled(Btn_Ena.btnENA_Mrgn_VIEW_BASKET) ?
                                 Visibility.Visible : Visibility.Collapsed;
-                ShowDeleteBasket = NorenStores.VT_OBJ.UserPermDetails.Contains(Btn_Ena.btnENA_Mrgn_DEL_BASKET) ?
+                ShowDeleteBasket = UFT_Helper.IsRoleEnabled(Btn_Ena.btnENA_Mrgn_DEL_BASKET) ?
                                 Visibility.Visible : Visibility.Collapsed;
                 break;
             case ScripBaskType.RestrictedBaskType:
-                ShowAddBasket = NorenStores.VT_OBJ.UserPermDetails.Contains(Btn_Ena.btnENA_ResTrd_NEW_BASKET) ?
+                ShowAddBasket = UFT_Helper.IsRoleEnabled(Btn_Ena.btnENA_ResTrd_NEW_BASKET) ?
                                 Visibility.Visible : Visibility.Collapsed;
-                ShowModBasket = NorenStores.VT_OBJ.UserPermDetails.Contains(Btn_Ena.btnENA_ResTrd_MOD_BASKET) ?
+                ShowModBasket = UFT_Helper.IsRoleEnabled(Btn_Ena.btnENA_ResTrd_MOD_BASKET) ?
                                 Visibility.Visible : Visibility.Collapsed;
-                ShowViewBasket = NorenStores.VT_OBJ.UserPermDetails.Contains(Btn_Ena.btnENA_ResTrd_VIEW_BASKET) ?
+                ShowViewBasket = UFT_Helper.IsRoleEnabled(Btn_Ena.btnENA_ResTrd_VIEW_BASKET) ?
                                 Visibility.Visible : Visibility.Collapsed;
-                ShowDeleteBasket = NorenStores.VT_OBJ.UserPermDetails.Contains(Btn_Ena.btnENA_ResTrd_DEL_BASKET) ?
+                ShowDeleteBasket = UFT_Helper.IsRoleEnabled(Btn_Ena.btnENA_ResTrd_DEL_BASKET) ?
                                 Visibility.Visible : Visibility.Collapsed;
                 break;
             case ScripBaskType.AllowedBaskType:
-                ShowAddBasket = NorenStores.VT_OBJ.UserPermDetails.Contains(Btn_Ena.btnENA_AlwTrd_NEW_BASKET) ?
+                ShowAddBasket = UFT_Helper.IsRoleEnabled(Btn_Ena.btnENA_AlwTrd_NEW_BASKET) ?
                                 Visibility.Visible : Visibility.Collapsed;
-                ShowModBasket = NorenStores.VT_OBJ.UserPermDetails.Contains(Btn_Ena.btnENA_AlwTrd_MOD_BASKET) ?
+                ShowModBasket = UFT_Helper.IsRoleEnabled(Btn_Ena.btnENA_AlwTrd_MOD_BASKET) ?
                                 Visibility.Visible : Visibility.Collapsed;
-                ShowViewBasket = NorenStores.VT_OBJ.UserPermDetails.Contains(Btn_Ena.btnENA_AlwTrd_VIEW_BASKET) ?
+                ShowViewBasket = UFT_Helper.IsRoleEnabled(Btn_Ena.btnENA_AlwTrd_VIEW_BASKET) ?
                                 Visibility.Visible : Visibility.Collapsed;
-                ShowDeleteBasket = NorenStores.VT_OBJ.UserPermDetails.Contains(Btn_Ena.btnENA_AlwTrd_DEL_BASKET) ?
+                ShowDeleteBasket = UFT_Helper.IsRoleEnabled(Btn_Ena.btnENA_AlwTrd_DEL_BASKET) ?
                                 Visibility.Visible : Visibility.Collapsed;
                 break;
         }
@@ -1067,7 +1067,7 @@ public sealed class ScripBasketViewModel : BaseWinViewModel
             for (int idx = 0; idx < ScripsList.Count; idx++)
             {
                 ScripBasketGridData Data = ScripsList[idx];
-                req_ScripBask.Tokens.Add(Data.Token);
+                req_ScripBask.Tokens.Add(Data.MarketToken);
 
                 if (_basketType == ScripBaskType.MarginBaskType)
                     req_ScripBask.MarginPercs[idx] = Data.Margin;
@@ -1097,8 +1097,8 @@ public sealed class ScripBasketViewModel : BaseWinViewModel
         {
             // An invalid search selection stops the submit before any other check runs. A valid
             // one is cleared, so leftover picks are not carried into the request.
-            if (!_host!.txtBoxUserSearch.IsValidSelection()) return false;
-            _host!.txtBoxUserSearch.ClearSelctedItems();
+            if (!_host!.ScripsearchTextBox.HasValidSelection()) return false;
+            _host!.ScripsearchTextBox.ResetWatchScrip();
 
             if (string.IsNullOrEmpty(this.SelectedExchange))
             {
@@ -1147,7 +1147,7 @@ public sealed class ScripBasketViewModel : BaseWinViewModel
 
                     // These are the same 0 to 1000 bounds that apply when scrips are added,
                     // checked here again at submit time.
-                    var dd = this.Percentage.GetDoubleValue();
+                    var dd = MilaBex.UFT_Convertor.GetDoubleValue(this.Percentage);
                     if (dd > 1000)
                     {
                         _host!.txtBoxMrgnPerc.Focus();
@@ -1165,7 +1165,7 @@ public sealed class ScripBasketViewModel : BaseWinViewModel
                 // Add and Edit need at least one instrument. Delete does not check the grid.
                 if (ScripsList.Count == 0)
                 {
-                    _host!.txtBoxUserSearch.Focus();
+                    _host!.ScripsearchTextBox.Focus();
                     ShowMessageBox(_host!, "Alert", "Please select valid Instruments from search ctrl", IconType.Warning);
                     return false;
                 }
@@ -1210,7 +1210,7 @@ public sealed class ScripBasketViewModel : BaseWinViewModel
             }
 
             var scrip = new ScripBasketGridData();
-            scrip.Token = oMarketWatchItem.Token;
+            scrip.MarketToken = oMarketWatchItem.Token;
             scrip.TrdSym = oMarketWatchItem.Trading_Symbol;
             // MarginPercs is matched to Tokens by index, so a margin is copied only while idx is
             // still inside the array. A token with no matching entry keeps the default Margin of
@@ -1256,6 +1256,26 @@ public sealed class ScripBasketViewModel : BaseWinViewModel
         ScripsList.Clear();
         AssignedCats.Clear();
         Percentage = "";
+    }
+
+    /// <summary>
+    /// Reply to the basket list requests (margin, restricted and allowed): the basket names, shown
+    /// through Rcv_CatNames_From_Relay on the UI thread.
+    /// </summary>
+    public void Rcv_BasketList_From_Relay(IExtensible sender, bool isError, byte[]? header, byte[]? body)
+    {
+        if (isError || sender is not KeyFields names) return;
+
+        Application.Current.Dispatcher.Invoke(() =>
+            NorenStores.scripBasketViewModel.Rcv_CatNames_From_Relay(names.Keys.ToList()));
+    }
+
+    /// <summary>
+    /// Notes a basket reply in the message log.
+    /// </summary>
+    private static void ddMsg(string message)
+    {
+        ShowLogMessage(message, string.Empty, LogMsgType.LogMsg);
     }
 
     public void Snd_MarginBasketForModify_From_Relay(IExtensible sender, bool isError, byte[]? header, byte[]? body)

@@ -92,7 +92,7 @@ public sealed partial class ScripGroupViewModel : BaseWinViewModel
 
         textGroupName = null;
 
-        objScripGroupWin._aScripCtrl.sbScrips.aihx();
+        objScripGroupWin._aScripCtrl.sbScrips.ResetWatchScrip();
         foreach (ScripGrpGridView item in AllScripGrpRules) item.bCheck = false;
 
         textGroupName = null;
@@ -185,7 +185,7 @@ public sealed partial class ScripGroupViewModel : BaseWinViewModel
 
                 // When a scrip is chosen, its fields come from the scrip. A dimension marked "all"
                 // is left unset, which the server reads as a wildcard.
-                var objMarketWatchItem = objScripGroupWin._aScripCtrl.aibg();
+                var objMarketWatchItem = objScripGroupWin._aScripCtrl.GetSelectedScrip();
                 if (objMarketWatchItem != null)
                 {
                     if (!(chkAllExch)) scripGrpPb.ExchSeg = objMarketWatchItem.Exchange;
@@ -219,9 +219,9 @@ public sealed partial class ScripGroupViewModel : BaseWinViewModel
                     //Bind Selected Market Pulse data to Pb
                     if (!(chkAllExch) && objScripGroupWin._aScripCtrl.cbExch.IsEnabled && objScripGroupWin._aScripCtrl.cbExch.SelectedItem != null) { scripGrpPb.ExchSeg = objScripGroupWin._aScripCtrl.cbExch.SelectedItem.ToString(); }
 
-                    if (!(chkAllSym) && objScripGroupWin._aScripCtrl.aibg() != null)
+                    if (!(chkAllSym) && objScripGroupWin._aScripCtrl.GetSelectedScrip() != null)
                     {
-                        MarketWatchItem objMwItem = objScripGroupWin._aScripCtrl.aibg();
+                        MarketWatchItem objMwItem = objScripGroupWin._aScripCtrl.GetSelectedScrip();
                         if (objMwItem == null)
                         {
                             UFT_Helper.ShowMessageBox(null, Static.AlertTitleText, Static.InvalidTrdSymText, IconType.Error);
@@ -238,9 +238,9 @@ public sealed partial class ScripGroupViewModel : BaseWinViewModel
 
                         if (!(chkAllOp) && objScripGroupWin._aScripCtrl.cbOptType.IsEnabled && objScripGroupWin._aScripCtrl.cbOptType.SelectedItem != null) { scripGrpPb.OptionType = objScripGroupWin._aScripCtrl.cbOptType.SelectedItem.ToString(); }
 
-                        if (!(chkAllSym) && objScripGroupWin._aScripCtrl.aibg() != null)
+                        if (!(chkAllSym) && objScripGroupWin._aScripCtrl.GetSelectedScrip() != null)
                         {
-                            MarketWatchItem objMwItem = objScripGroupWin._aScripCtrl.aibg();
+                            MarketWatchItem objMwItem = objScripGroupWin._aScripCtrl.GetSelectedScrip();
                             if (objMwItem == null)
                             {
                                 UFT_Helper.ShowMessageBox(null, Static.AlertTitleText, Static.InvalidTrdSymText, IconType.Error);
@@ -295,8 +295,8 @@ public sealed partial class ScripGroupViewModel : BaseWinViewModel
                 if (!SelectedProduct.Equals(Static.NotApplicableText)) { scripGrpPb.Product = ExchProd_Data.ConvertProduct(this.SelectedProduct, UFTDataForm.Server); }
 
                 scripGrpPb.RuleIds = rulesArr.ToArray();
-                scripGrpPb.SrcUserId = NorenStores.GetInstance().LoggedInUser;
-                scripGrpPb.SrcBrokerId = NorenStores.GetInstance().GetBrokerId();
+                scripGrpPb.SrcUserId = NorenStores.userData.LoggedInUser;
+                scripGrpPb.SrcBrokerId = NorenStores.userData.get_LoggedInBroker();
 
                 ReqBroker.SendCreateScripGrp(OnCreateScripGrp, scripGrpPb);
             }
@@ -350,8 +350,8 @@ public sealed partial class ScripGroupViewModel : BaseWinViewModel
             if (!SelectedProduct.Equals(Static.NotApplicableText)) { pb.Product = ExchProd_Data.ConvertProduct(this.SelectedProduct, UFTDataForm.Server); }
 
             pb.RuleIds = rulesArr.ToArray();
-            pb.SrcUserId = NorenStores.GetInstance().LoggedInUser;
-            pb.SrcBrokerId = NorenStores.GetInstance().GetBrokerId();
+            pb.SrcUserId = NorenStores.userData.LoggedInUser;
+            pb.SrcBrokerId = NorenStores.userData.get_LoggedInBroker();
 
             string msg = "Do you want to Modify '" + viewProfileName + "'";
             int gRespId = UFT_Helper.ShowMessageBox(null, Static.UpdateProfileText, msg, MsgBoxButtons.OKCancel, IconType.Warning, false);
@@ -386,7 +386,7 @@ public sealed partial class ScripGroupViewModel : BaseWinViewModel
             MarketWatchItem objMarketWatchItem = null;
             // A scrip is used only when the symbol is not "all" and the symbol picker holds a
             // value.
-            if (!chkAllSym && objScripGroupWin._aScripCtrl.sbScrips.aihm() != null) objMarketWatchItem = objScripGroupWin._aScripCtrl.aibg();
+            if (!chkAllSym && objScripGroupWin._aScripCtrl.sbScrips.GetSelectedItem() != null) objMarketWatchItem = objScripGroupWin._aScripCtrl.GetSelectedScrip();
             if (objMarketWatchItem != null)
             {
                 if (!(chkAllExch)) scripGrpPb.ExchSeg = objMarketWatchItem.Exchange;
@@ -414,9 +414,9 @@ public sealed partial class ScripGroupViewModel : BaseWinViewModel
                 //Bind Selected Group data to Pb
                 if (!(chkAllExch) && objScripGroupWin._aScripCtrl.cbExch.SelectedItem != null) scripGrpPb.ExchSeg = objScripGroupWin._aScripCtrl.cbExch.SelectedItem.ToString();
 
-                if (!(chkAllSym) && objScripGroupWin._aScripCtrl.sbScrips.aihm() != null)
+                if (!(chkAllSym) && objScripGroupWin._aScripCtrl.sbScrips.GetSelectedItem() != null)
                 {
-                    MarketWatchItem objMwItem = objScripGroupWin._aScripCtrl.aibg();
+                    MarketWatchItem objMwItem = objScripGroupWin._aScripCtrl.GetSelectedScrip();
                     if (objMwItem == null)
                     {
                         UFT_Helper.ShowMessageBox(null, Static.AlertTitleText, Static.InvalidTrdSymText, IconType.Error);
@@ -428,9 +428,9 @@ public sealed partial class ScripGroupViewModel : BaseWinViewModel
                 else
                 {
                     if (!(chkAllInstr) && objScripGroupWin._aScripCtrl.cbInstr.IsEnabled && objScripGroupWin._aScripCtrl.cbInstr.SelectedItem != null) scripGrpPb.InstrumentName = objScripGroupWin._aScripCtrl.cbInstr.SelectedItem.ToString();
-                    if (!(chkAllSym) && objScripGroupWin._aScripCtrl.sbScrips.aihm() != null)
+                    if (!(chkAllSym) && objScripGroupWin._aScripCtrl.sbScrips.GetSelectedItem() != null)
                     {
-                        MarketWatchItem objMwItem = objScripGroupWin._aScripCtrl.aibg();
+                        MarketWatchItem objMwItem = objScripGroupWin._aScripCtrl.GetSelectedScrip();
                         if (objMwItem != null)
                         {
                             scripGrpPb.SymbolName = objMwItem?.ScripInfo.SymbolName;
@@ -479,7 +479,7 @@ public sealed partial class ScripGroupViewModel : BaseWinViewModel
             UFT_Helper.ShowMessageBox(null, Static.AlertTitleText, Static.SelectInstrText, IconType.Error);
             return false;
         }
-        if (!chkAllSym && objScripGroupWin._aScripCtrl.sbScrips.aihm() == null)
+        if (!chkAllSym && objScripGroupWin._aScripCtrl.sbScrips.GetSelectedItem() == null)
         {
             UFT_Helper.ShowMessageBox(null, Static.AlertTitleText, Static.SelectSymbolText, IconType.Error);
             return false;
@@ -514,7 +514,7 @@ public sealed partial class ScripGroupViewModel : BaseWinViewModel
     {
         if (!(chkAllExch) && objScripGroupWin._aScripCtrl.cbExch.IsEnabled && objScripGroupWin._aScripCtrl.cbExch.SelectedItem == null) { return false; }
         if (!chkAllInstr && objScripGroupWin._aScripCtrl.cbInstr.IsEnabled && objScripGroupWin._aScripCtrl.cbInstr.SelectedItem == null) { return false; }
-        if (!chkAllSym && objScripGroupWin._aScripCtrl.sbScrips.aihm() == null) { return false; }
+        if (!chkAllSym && objScripGroupWin._aScripCtrl.sbScrips.GetSelectedItem() == null) { return false; }
         if (!chkAllOp && objScripGroupWin._aScripCtrl.cbOptType.IsEnabled && objScripGroupWin._aScripCtrl.cbOptType.SelectedItem == null) { return false; }
         if (!chkAllStrike && objScripGroupWin._aScripCtrl.cbStrikePrice.IsEnabled && objScripGroupWin._aScripCtrl.cbStrikePrice.SelectedItem == null) { return false; }
         if (!chkAllExp && objScripGroupWin._aScripCtrl.cbExpiryDate.IsEnabled && objScripGroupWin._aScripCtrl.cbExpiryDate.SelectedItem == null) { return false; }
@@ -552,7 +552,7 @@ public sealed partial class ScripGroupViewModel : BaseWinViewModel
         chkAllExch = false; chkAllExp = false; chkAllStrike = false; chkAllOp = false; chkAllSym = false; chkAllInstr = false;
         // Set to not applicable so that a loaded group sends no product unless the user picks one.
         SelectedProduct = Static.NotApplicableText;
-        objScripGroupWin._aScripCtrl.sbScrips.aihx();
+        objScripGroupWin._aScripCtrl.sbScrips.ResetWatchScrip();
 
     }
 

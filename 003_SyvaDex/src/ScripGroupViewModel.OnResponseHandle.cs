@@ -108,7 +108,7 @@ namespace SyvaDex
                         // Assigning pb.ScripGroupName just above runs before this call. A null pb
                         // therefore throws there and never gets to bind, even though a null check
                         // comes later.
-                        bindScripGrpData(pb);
+                        BindLimits(pb);
 
                         if (pb != null && !String.IsNullOrEmpty(pb.ScripGroupName))
                             UFT_Helper.ShowLogMessage(Static.RecievedProfileText + pb.ScripGroupName);

@@ -71,17 +71,17 @@ public sealed partial class ScripGroupViewModel : BaseWinViewModel
     /// An "all" check box disables its own selector, because a checked box means the dimension is
     /// left open. Each setter passes the inverse of its flag to the matching window method.
     /// </summary>
-    public bool chkAllExch { get { return allExch; } set { if (allExch == value) return; allExch = value; OnPropertyChanged(nameof(chkAllExch)); objScripGroupWin._aScripCtrl.dso(!allExch); } }
+    public bool chkAllExch { get { return allExch; } set { if (allExch == value) return; allExch = value; OnPropertyChanged(nameof(chkAllExch)); objScripGroupWin._aScripCtrl.showCurrencyTabControl(!allExch); } }
     public bool allInstr;
-    public bool chkAllInstr { get { return allInstr; } set { if (allInstr == value) return; allInstr = value; OnPropertyChanged(nameof(chkAllInstr)); objScripGroupWin._aScripCtrl.dsp(!allInstr); } }
+    public bool chkAllInstr { get { return allInstr; } set { if (allInstr == value) return; allInstr = value; OnPropertyChanged(nameof(chkAllInstr)); objScripGroupWin._aScripCtrl.ShowcbInstrCombo(!allInstr); } }
     public bool allSym;
-    public bool chkAllSym { get { return allSym; } set { if (allSym == value) return; allSym = value; OnPropertyChanged(nameof(chkAllSym)); objScripGroupWin._aScripCtrl.dsq(!allSym); } }
+    public bool chkAllSym { get { return allSym; } set { if (allSym == value) return; allSym = value; OnPropertyChanged(nameof(chkAllSym)); objScripGroupWin._aScripCtrl.ShowcbSymCombo(!allSym); } }
     public bool allOp;
-    public bool chkAllOp { get { return allOp; } set { if (allOp == value) return; allOp = value; OnPropertyChanged(nameof(chkAllOp)); objScripGroupWin._aScripCtrl.dsr(!allOp); } }
+    public bool chkAllOp { get { return allOp; } set { if (allOp == value) return; allOp = value; OnPropertyChanged(nameof(chkAllOp)); objScripGroupWin._aScripCtrl.ShowcbOptionCombo(!allOp); } }
     public bool allStrike;
-    public bool chkAllStrike { get { return allStrike; } set { if (allStrike == value) return; allStrike = value; OnPropertyChanged(nameof(chkAllStrike)); objScripGroupWin._aScripCtrl.dss(!allStrike); } }
+    public bool chkAllStrike { get { return allStrike; } set { if (allStrike == value) return; allStrike = value; OnPropertyChanged(nameof(chkAllStrike)); objScripGroupWin._aScripCtrl.ShowcbStrikeCombo(!allStrike); } }
     public bool allExp;
-    public bool chkAllExp { get { return allExp; } set { if (allExp == value) return; allExp = value; OnPropertyChanged(nameof(chkAllExp)); objScripGroupWin._aScripCtrl.dst(!allExp); } }
+    public bool chkAllExp { get { return allExp; } set { if (allExp == value) return; allExp = value; OnPropertyChanged(nameof(chkAllExp)); objScripGroupWin._aScripCtrl.ShowcbExpDateCombo(!allExp); } }
     private string selProduct;
     public string SelectedProduct { get { return selProduct; } set { if (string.Equals(selProduct, value, StringComparison.Ordinal)) return; selProduct = value; OnPropertyChanged(nameof(SelectedProduct)); } }
     private List<string> prodList;
@@ -96,7 +96,7 @@ public sealed partial class ScripGroupViewModel : BaseWinViewModel
     /// Reads the store each time the property is fetched. It has no field of its own and never
     /// raises a change.
     /// </summary>
-    public ObservableCollection<string> ProfileNames { get { return NorenStores.GetScripGrpNameList(); } }
+    public ObservableCollection<string> ProfileNames { get { return GroupNames; } }
     public ObservableCollection<string> rulesList { get { return rules; } set { if (Equals(rules, value)) return; rules = value; OnPropertyChanged(nameof(rulesList)); } }
     private ProfileNamesLst selectedProfile;
     public ProfileNamesLst selProfile { get { return selectedProfile; } set { if (Equals(selectedProfile, value)) return; selectedProfile = value; OnPropertyChanged(nameof(selProfile)); } }
@@ -117,7 +117,7 @@ public sealed partial class ScripGroupViewModel : BaseWinViewModel
     /// Returns the same store list as ProfileNames. These are not the rule rows in
     /// AllScripGrpRules.
     /// </summary>
-    public ObservableCollection<string> AllRules { get { return NorenStores.GetScripGrpNameList(); } }
+    public ObservableCollection<string> AllRules { get { return GroupNames; } }
     private ObservableCollection<ScripGrpList> scripGroup;
     public ObservableCollection<ScripGrpList> ScripGroup { get { return scripGroup; } set { if (Equals(scripGroup, value)) return; scripGroup = value; OnPropertyChanged(nameof(ScripGroup)); } }
     private RelayCommand refreshCmd;

@@ -54,7 +54,7 @@ namespace SyvaDex
 
             // SetParent is called after DataContext is assigned, so the view model points at the
             // most recently constructed window.
-            NorenStores.scripGroupViewModel.SetParent(this);
+            NorenStores.scripGroupViewModel.SetWindow(this);
         }
 
         public static string RoleKey
@@ -70,18 +70,18 @@ namespace SyvaDex
             // groups, then the selected profile, then that profile's instruments.
             if (NorenStores.scripGroupViewModel == null) return;
 
-            NorenStores.scripGroupViewModel.InitLoadScripGroup();
+            NorenStores.scripGroupViewModel.RefreshNames();
 
-            NorenStores.scripGroupViewModel.InitLoadSelProfile();
+            NorenStores.scripGroupViewModel.RefreshRules();
 
-            NorenStores.scripGroupViewModel.InitLoadSelProfScripGrid();
+            NorenStores.scripGroupViewModel.RefreshAssignedProfiles();
         }
 
         private void grdScripGroup_RowDoubleClick1(object sender, DevExpress.Xpf.Grid.RowDoubleClickEventArgs e)
         {
             if (NorenStores.scripGroupViewModel != null)
             {
-                NorenStores.scripGroupViewModel.UpdateEditProfile();
+                NorenStores.scripGroupViewModel.ShowGroup();
             }
         }
 

@@ -18,8 +18,8 @@ namespace SyvaDex
     {
       this.InitializeComponent();
       NorenStores.scripPropertiesViewModel = new ScripPropertiesViewModel();
-      NorenStores.scripPropertiesViewModel.set_ScripPropertiesWin(this);
-      NorenStores.scripPropertiesViewModel.resetData();
+      NorenStores.scripPropertiesViewModel.updtScripPropWndwHndl(this);
+      NorenStores.scripPropertiesViewModel.reset_vars();
       this.DataContext = (object) NorenStores.scripPropertiesViewModel;
     }
 

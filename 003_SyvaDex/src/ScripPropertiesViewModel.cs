@@ -377,8 +377,8 @@ namespace SyvaDex
 
 					// Rows from every statement type share one grid. This filter keeps only rows
 					// whose Accordion_Title column equals the selected combo text.
-					TabScripConsdata1.Grd_FinData.Columns["Accordion_Title"].AutoFilterCriteria = ClauseType.Equals;
-					TabScripConsdata1.Grd_FinData.Columns["Accordion_Title"].AutoFilterValue = this._selCmboItem;
+					TabScripConsdata1.dgScripCons.Columns["Accordion_Title"].AutoFilterCriteria = ClauseType.Equals;
+					TabScripConsdata1.dgScripCons.Columns["Accordion_Title"].AutoFilterValue = this._selCmboItem;
 				}
 			}
 		}
@@ -498,13 +498,13 @@ namespace SyvaDex
 
 			// "N2" uses the current culture, e.g. 1234.5 becomes "1,234.50" under en-US.
 			if (companyData.ShouldSerializeEvSales())
-				scripEvSales = companyData.EvSales.ToString("N2");
+				scripEvSales = MilaBex.UFT_Convertor.GetDoubleValue(companyData.EvSales).ToString("N2");
 
 			if (companyData.ShouldSerializeFv())
-				scripFaceVal = companyData.Fv.ToString("N2");
+				scripFaceVal = MilaBex.UFT_Convertor.GetDoubleValue(companyData.Fv).ToString("N2");
 
 			if (companyData.ShouldSerializeDivyield())
-				scripDivYeild = companyData.Divyield.ToString("N2");
+				scripDivYeild = MilaBex.UFT_Convertor.GetDoubleValue(companyData.Divyield).ToString("N2");
 
 			foreach (var item in companyData.MInfoes) {
 				memInfo.Add(new MemInfoData(item.Designation, item.Name));
@@ -890,7 +890,7 @@ namespace SyvaDex
 			selCmboItem = comboAccrdSrc[0];
 
 			//  Bring back the selection back to first item (else, press UP key as soon as this lost selection and data won't get fetched)...
-			TabScripConsdata1.Cmbo_Accrdn_src.SelectedIndex = 0;
+			TabScripConsdata1.cmbxScripCons.SelectedIndex = 0;
 		}
 
 		private void UpdateComboBox()

@@ -29,9 +29,9 @@ namespace SyvaDex
         {
             _finalString = new System.Text.StringBuilder();
 
-            if (InitialiseDb(path))
+            if (OpenConnection(path))
             {
-                LoadCommand(SqlLitedbCommands.SegmentCreate);
+                ExecuteNonQuery(SqlLitedbCommands.SegmentCreate);
                 PrepareScripInsertCommand(); //for single place insert
             }
 
@@ -64,7 +64,7 @@ namespace SyvaDex
 
             _sqlCmdscrip.Prepare();
 
-            LoadCommand(_sqlCmdscrip);
+            CreateConnection(_sqlCmdscrip);
         }
 
         public void InsertScrip(MarketWatchItem i)
@@ -260,7 +260,7 @@ namespace SyvaDex
                         isIntl= true;
                 }
 
-                double searchValue = GetDoubleValue.Invoke(searchparam[0]);
+                double searchValue = GetDoubleValue(searchparam[0]);
                 if(searchValue > 0)
                 {
                     isNumeric = true;
@@ -701,7 +701,7 @@ namespace SyvaDex
                                 format = "F" + item.ScripInfo.PreciPoints;
                         }
 
-                        double strike = GetDoubleValue.Invoke(rdr[ScripDBFields.StrikePrice].ToString());
+                        double strike = GetDoubleValue(rdr[ScripDBFields.StrikePrice].ToString());
                         strikes.Add(strike.ToString(format, CultureInfo.InvariantCulture));
                     }
                 }
@@ -800,7 +800,7 @@ namespace SyvaDex
                             format = ScripDBFields.DefaultStrikeFormat;
                     }
 
-                    double strike = GetDoubleValue.Invoke(rdr[ScripDBFields.StrikePrice].ToString());
+                    double strike = GetDoubleValue(rdr[ScripDBFields.StrikePrice].ToString());
                     strikes.Add(strike.ToString(format, CultureInfo.InvariantCulture));
                 }
             }
@@ -815,7 +815,7 @@ namespace SyvaDex
         {
             string tokenSeg = string.Empty;
 
-            if (GetDoubleValue.Invoke(symbol) > 0)
+            if (GetDoubleValue(symbol) > 0)
                 return exchange + "|" + symbol;
 
             _finalString.Clear();

@@ -137,7 +137,7 @@ namespace SyvaDex
 			{
 				Scripdetails update = Updates[i];
 				UpdateMarketFeed(update, false);
-				NorenStores.norenLinkStore.quu(update);
+				NorenStores.norenLinkStore.OnScripDetails(update);
 			}
 		}
 
@@ -168,7 +168,7 @@ namespace SyvaDex
 				Dictionary<string, MarketWatchItem> NewByExchTSym = new Dictionary<string, MarketWatchItem>();
 				Dictionary<string, List<MarketWatchItem>> NewByPeerKey = new Dictionary<string, List<MarketWatchItem>>();
 
-				NorenStores.scripsDb.zha(Localizer.cor(-184478019));
+				NorenStores.scripsDb.ExecuteCommand(Localizer.cor(-184478019));
 
 				foreach (KeyValuePair<string, ScripData> entry in ExchScrips)
 				{
@@ -221,11 +221,11 @@ namespace SyvaDex
 					}
 
 					exchCounts[entry.Value.Exchange]++;
-					NorenStores.scripsDb.xyd(item);
+					NorenStores.scripsDb.InsertScrip(item);
 				}
 
-				NorenStores.scripsDb.zha(Localizer.cor(-184478140));
-				NorenStores.scripsDb.xye();
+				NorenStores.scripsDb.ExecuteCommand(Localizer.cor(-184478140));
+				NorenStores.scripsDb.PrepareScripInsertCommand();
 
 				// Frozen dictionaries are read-only after this point; changes wait for the next
 				// rebuild.
@@ -382,7 +382,7 @@ namespace SyvaDex
 			if (John == null || Qty == 0)
 			{ return Qty; }
 
-			return John.adot == true ? Qty / John.ScripInfo.LotSize : Qty;
+			return John.isPriceUp == true ? Qty / John.ScripInfo.LotSize : Qty;
 		}
 
 		public static void SaveScripCache()
@@ -465,7 +465,7 @@ namespace SyvaDex
 
 					PerfMonitor.PerfStop(Localizer.cor(-184508417));
 
-					NorenStores.NorenWindows.loginPrefPage.plw();
+					NorenStores.NorenWindows.loginPrefPage.UpdateDownloadCounts();
 				}
 			}
 			catch (Exception ex)
@@ -650,9 +650,9 @@ namespace SyvaDex
 		{
 			if (FullyLoaded)
 			{
-				var key = NorenStores.orderScripsDb.xyd(Exchange, InsType, DispName, Grp, Expiry, OptionType);
+				var key = NorenStores.orderScripsDb.GetTokenSeg(Exchange, InsType, DispName, Grp, Expiry, OptionType);
 
-				FeedScripWatcher.nqn.TryGetValue(key, out var found);
+				FeedScripWatcher.dicMarketWatchItems.TryGetValue(key, out var found);
 				return found;
 			}
 
@@ -669,7 +669,7 @@ namespace SyvaDex
 			}
 			else
 			{
-				retrow = GetByTokenKey(NorenStores.scripsDb.xyd(Exchange, InsType, DispName, Grp, Expiry, OptionType));
+				retrow = GetByTokenKey(NorenStores.scripsDb.GetTokenSeg(Exchange, InsType, DispName, Grp, Expiry, OptionType));
 				DerivativeCache.Add(Key, retrow);
 				return retrow;
 			}
@@ -691,7 +691,7 @@ namespace SyvaDex
 					return Found;
 				}
 
-				var Found1 = NorenStores.scripsDb.xyd(Exch, Symbol);
+				var Found1 = NorenStores.scripsDb.ScanScripByExpiry(Exch, Symbol);
 				
 				if (Found1 == null || Found1.Count==0)
 				{
@@ -917,15 +917,15 @@ namespace SyvaDex
 		{
 			// Resolved once and cached; lot size 1 and the INDICES segment never show quantities
 			// in lots.
-			if (!John.adot.HasValue)
+			if (!John.isPriceUp.HasValue)
 			{
 				if (John.ScripInfo?.LotSize == 1 || John.Exchange == "INDICES")
 				{
-					John.adot = false;
+					John.isPriceUp = false;
 				}
 				else 
 				{
-					John.adot = ExchangePref.IsExchLoggedInLots(John.Exchange);
+					John.isPriceUp = ExchangePref.IsExchLoggedInLots(John.Exchange);
 				}
 			}
 
@@ -955,18 +955,18 @@ namespace SyvaDex
 
 				John.LTP = ltp;
 
-				var prValue = Updates.Marketfeed.Ltp - John.adou;
+				var prValue = Updates.Marketfeed.Ltp - John.lastTick;
 				John.NetChange = PriceConvertor.ConvertPaisaToRupees(prValue, John.ScripInfo);
 				// The previous NetChange_color is passed as the old value, so the result is the
 				// sign of the change against that stored number rather than against zero.
 				John.NetChange_color = CompareValues(John.NetChange, John.NetChange_color);
 
-				if (John.adou != 0)
+				if (John.lastTick != 0)
 				{
 					// Percent move from the stored previous close in raw paisa units: Ltp 10250
 					// against 10000 gives 2.5. Skipped when the base is zero, leaving the old
 					// PercChange in place.
-					double changedVal = (double)(Updates.Marketfeed.Ltp - John.adou) / John.adou * 100.0;
+					double changedVal = (double)(Updates.Marketfeed.Ltp - John.lastTick) / John.lastTick * 100.0;
 					John.PercChange = UFT_Convertor.GetInPreci(changedVal, 2);
 				}
 
@@ -1904,17 +1904,17 @@ namespace SyvaDex
 				John.Number = CompareValues(netChange, John.Number);
 				if (John.Number == 0)
 				{
-					John.RowBrush = MarketWatchViewModel.aewt();
+					John.RowBrush = MarketWatchViewModel.getMarketWatchRowColor;
 					John.Icon = null;
 				}
 				else if (John.Number == 1)
 				{
-					John.RowBrush = MarketWatchViewModel.aiyn();
+					John.RowBrush = MarketWatchViewModel.getTrendUpColor;
 					John.Icon = UFTConstants.UpArrowIcon;
 				}
 				else
 				{
-					John.RowBrush = MarketWatchViewModel.aewm();
+					John.RowBrush = MarketWatchViewModel.getTrendDownClr;
 					John.Icon = UFTConstants.DownArrowIcon;
 				}
 
@@ -1978,7 +1978,7 @@ namespace SyvaDex
 
 			if (Marketfeed.ShouldSerializeIssueCapital())
 			{
-				John.Text55 = Marketfeed.IssueCapital.ToString("###,###,##0");
+				John.Text55 = UFT_Convertor.GetLongValue(Marketfeed.IssueCapital).ToString("###,###,##0");
 			}
 
 			if (Marketfeed.ShouldSerializeHigh52wDate())

@@ -19,7 +19,7 @@ namespace SyvaDex
     /// through a separate store from ordinary values: they are written with actu and read with
     /// actt(key, true).
     /// </summary>
-    public sealed class SettingsStore
+    public sealed partial class SettingsStore
     {
         public bool IsCustomTheme;
         public Dictionary<string, string> ThemeNames = new Dictionary<string, string>();
@@ -563,12 +563,12 @@ namespace SyvaDex
                 }
 
                 string item = string.Empty;
-                double left = NorenStores.NorenWindows.spotRates.zat.Left;
-                double top = NorenStores.NorenWindows.spotRates.zat.Top;
+                double left = NorenStores.NorenWindows.spotRates.holderWindow.Left;
+                double top = NorenStores.NorenWindows.spotRates.holderWindow.Top;
                 // The position is stored as "Left|Top" using the current culture's number format,
                 // for example "120|45".
                 item = left.ToString() + n.cor(-184317131) + top.ToString();
-                NorenStores.settingsStore.SetValue(UFTConstants.abet,
+                NorenStores.settingsStore.SetValue(UFTConstants.SpotRatesWindowPos,
                                          item,
                                          string.Empty);
             }
@@ -597,7 +597,7 @@ namespace SyvaDex
             // The popup windows' grid layouts are kept in memory by WindowBase; write them with
             // the window places.
             PopupLayoutStore.SaveAllLayoutsToFile();
-            MarketWatchStore.aeud();
+            MarketWatchStore.SaveMarketWatchGroup();
         }
 
         public void LoadSettings()
@@ -658,14 +658,14 @@ namespace SyvaDex
             MarketWatchStore.aetr = NorenStores.settingsStore.GetValue(UFTConstants.abad,
                                                              true);
             SnapQuoteViewModel.airs();
-            RedViewLimitsViewModel.aipg();
+            RedViewLimitsViewModel.load_brush_settings();
             LoadColorSettings();
 
-            NorenStores.statusBarViewModel.IsShowOnlyOrderChecked = NorenStores.settingsStore.GetValue(UFTConstants.abcf,
+            NorenStores.statusBarViewModel.IsShowOnlyOrderChecked = NorenStores.settingsStore.GetValue(UFTConstants.ShowOnlyOrderInStatusBar,
                                                                               false);
             if (UFT_Helper.IsRoleEnabled(n.cor(-184456887)))
             {
-                NorenStores.bluAlertStore?.aiuy();
+                NorenStores.bluAlertStore?.GetUltraSettings();
             }
             PositionsItem.afvv = NorenStores.settingsStore.GetValue(n.cor(-184507958),
                                                           false);

@@ -53,7 +53,7 @@ namespace SyvaDex
 
                 this.cmdSaveSettingsInternal = value;
 
-                ahqw(n.cor(-184507910));
+                OnPropertyChanged(n.cor(-184507910));
             }
         }
 
@@ -69,7 +69,7 @@ namespace SyvaDex
 
                 this.dateSelectedText = value;
 
-                ahqw(n.cor(-184508032));
+                OnPropertyChanged(n.cor(-184508032));
             }
         }
 
@@ -85,7 +85,7 @@ namespace SyvaDex
 
                 this.dateSelectedEodText = value;
 
-                this.ahqw(n.cor(-184508011));
+                this.OnPropertyChanged(n.cor(-184508011));
             }
         }
 
@@ -101,7 +101,7 @@ namespace SyvaDex
 
                 this.selectedInterval = value;
 
-                ahqw(n.cor(-184387075));
+                OnPropertyChanged(n.cor(-184387075));
             }
         }
 
@@ -120,7 +120,7 @@ namespace SyvaDex
 
                 this.dateSelected = value;
 
-                ahqw(n.cor(-184507973));
+                OnPropertyChanged(n.cor(-184507973));
             }
         }
 
@@ -139,7 +139,7 @@ namespace SyvaDex
 
                 this.dateSelectedEOD = value;
 
-                ahqw(n.cor(-184508081));
+                OnPropertyChanged(n.cor(-184508081));
             }
         }
 
@@ -155,7 +155,7 @@ namespace SyvaDex
 
                 this.intervalsSource = value;
 
-                ahqw(n.cor(-184387198));
+                OnPropertyChanged(n.cor(-184387198));
             }
         }
 
@@ -171,7 +171,7 @@ namespace SyvaDex
 
                 this.selectedIntervalItem = value;
 
-                ahqw(n.cor(-184508076));
+                OnPropertyChanged(n.cor(-184508076));
             }
         }
 
@@ -187,7 +187,7 @@ namespace SyvaDex
 
                 this.targetWindow = value;
 
-                ahqw(n.cor(-184457913));
+                OnPropertyChanged(n.cor(-184457913));
             }
         }
 

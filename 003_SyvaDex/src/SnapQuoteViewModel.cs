@@ -17,7 +17,7 @@ using System.Runtime.CompilerServices;
 
 namespace SyvaDex
 {
-    public sealed class SnapQuoteViewModel : SQFieldChooserBase
+    public sealed partial class SnapQuoteViewModel : SQFieldChooserBase
     {
         #region variables
 
@@ -95,7 +95,7 @@ namespace SyvaDex
         public SnapQuoteViewModel()
         {
             //added 16-08-2020
-            FieldUniqId = new HashSet<string>();
+            HMap = new HashSet<string>();
 
             RecentScripsToken = new ObservableCollection<string>();
             DictRecentScrips = new Dictionary<int, MarketWatchItem>();
@@ -129,12 +129,12 @@ namespace SyvaDex
             Timer_3.Tick += Timer_3_Tick;
 
             UFTConstants_Colorpicker_1();
-            TrendBuyColor = MarketWatchViewModel.TrendBuyBrush;
-            TrendSellColor = MarketWatchViewModel.TrendSellBrush;
+            TrendBuyColor = MarketWatchViewModel.getTrendUpColor;
+            TrendSellColor = MarketWatchViewModel.getTrendDownClr;
         }
         #region code for window level functions
 
-        public ImageSource appIcon => NorenStores.GetWindowIconForExchange();
+        public ImageSource appIcon => NorenStores.GetAppIcon();
 
         public string sqTitle
         {
@@ -185,7 +185,7 @@ namespace SyvaDex
                 p_CompactMode = value;
                 // Before OnCloseWindow attaches a window, the value is only held in memory.
                 if (CurrentInstance != null)
-                    QSettingHandler.Save(DataLiteral.SNAPQUOTE_COMPACTMODE + CurrentInstance.strUniqId, p_CompactMode, false);
+                    NorenStores.settingsStore.SetValue(DataLiteral.SNAPQUOTE_COMPACTMODE + CurrentInstance.strUniqId, p_CompactMode, false);
                 OnPropertyChanged(nameof(CompactMode));
             }
         }
@@ -772,7 +772,7 @@ namespace SyvaDex
                         IndexPositionCurrIndex = obj.Key;
                         // Activation is local here, so the search box is synced by hand and the
                         // recent list keeps its order.
-                        CurrentInstance.ctlSearch.SetSelectedScrip(CurrentScrip);
+                        CurrentInstance.ctlSearch.ProcessGlobalScripStore(CurrentScrip);
                         break;
                     }
                 }
@@ -787,28 +787,28 @@ namespace SyvaDex
         /// </summary>
         public void OnCloseWindow(SnapQuoteWindow window)
         {
-            CheckboxListContent = new List<Grid>();
+            SF_ListBoxGrid_ = new List<Grid>();
             cmdMinimizeSq = new RelayCommand(() => window.WindowState = System.Windows.WindowState.Minimized);
             cmdCloseSq = new RelayCommand(() => window.Close());
 
             CurrentInstance = window;
             // Compact mode is stored per window id, while the search-box setting is shared by all
             // windows.
-            CompactMode = QSettingHandler.Read<bool>(DataLiteral.SNAPQUOTE_COMPACTMODE + window.strUniqId, false);
-            bShowScripsearch = QSettingHandler.Read<bool>(DataLiteral.SNAPQUOTE_COMPACTMODE_SCRIPSEARCH, false);
-            bIndSetlFrmUnd = QSettingHandler.Read<bool>(DataLiteral.SQ_INDSETL_FROM_UND, true);
+            CompactMode = NorenStores.settingsStore.GetValue(DataLiteral.SNAPQUOTE_COMPACTMODE + window.strUniqId, false);
+            bShowScripsearch = NorenStores.settingsStore.GetValue(DataLiteral.SNAPQUOTE_COMPACTMODE_SCRIPSEARCH, false);
+            bIndSetlFrmUnd = NorenStores.settingsStore.GetValue(DataLiteral.SQ_INDSETL_FROM_UND, true);
 
             SQBuyColor = BuyColor;
             SQSellColor = SellColor;
 
-            bQuoteInTradeMode = true;
-            _sq_layout_settings = DataLiteral.QTControl_SnapQuoteCnt_1_;
+            UpdatePart = true;
+            tableKeyColumn = DataLiteral.QTControl_SnapQuoteCnt_1_;
 
             foreach (Grid aGrid in CurrentInstance.spGridCnt.Children)
             {
-                CheckboxListContent.Add(aGrid);
+                SF_ListBoxGrid_.Add(aGrid);
             }
-            CheckboxListContent.Add(CurrentInstance.spIndexValues);
+            SF_ListBoxGrid_.Add(CurrentInstance.spIndexValues);
         }
 
         /// <summary>
@@ -823,19 +823,19 @@ namespace SyvaDex
             string _js_settings;
             HashSet<string> hs = new HashSet<string>();
 
-            _js_settings = QSettingHandler.Read(DataLiteral.QTControl_SnapQuoteCnt_1_, string.Empty);
+            _js_settings = NorenStores.settingsStore.GetValue(DataLiteral.QTControl_SnapQuoteCnt_1_, string.Empty);
 
             if (!string.IsNullOrEmpty(_js_settings))
             {
-                // FieldUniqId takes the deserialized set; if it ends up null, the visibilities are
+                // HMap takes the deserialized set; if it ends up null, the visibilities are
                 // left as they are.
                 UFT_Helper.TryDeserailizeString<HashSet<string>>(_js_settings, ref hs);
-                FieldUniqId = hs;
-                if (FieldUniqId != null)
+                HMap = hs;
+                if (HMap != null)
                 {
                     foreach (Grid aGrid in CurrentInstance.spGridCnt.Children)
                     {
-                        if (!FieldUniqId.Contains(aGrid.Tag as string))
+                        if (!HMap.Contains(aGrid.Tag as string))
                         {
                             aGrid.Visibility = Visibility.Collapsed;
                         }
@@ -844,7 +844,7 @@ namespace SyvaDex
                             aGrid.Visibility = Visibility.Visible;
                         }
                     }
-                    if (FieldUniqId.Contains(CurrentInstance.spIndexValues.Tag as string))
+                    if (HMap.Contains(CurrentInstance.spIndexValues.Tag as string))
                     {
                         CurrentInstance.spIndexValues.Visibility = Visibility.Visible;
                     }
@@ -862,9 +862,9 @@ namespace SyvaDex
                     if (aGrid.Visibility != Visibility.Collapsed)
                     {
                         // 14 caps the default selection so fields added later start hidden.
-                        if (FieldUniqId.Count < 14)//14 is the count before new fields are added in v1.2.6.0 release
+                        if (HMap.Count < 14)//14 is the count before new fields are added in v1.2.6.0 release
                         {
-                            FieldUniqId.Add(aGrid.Tag as string);
+                            HMap.Add(aGrid.Tag as string);
                         }
                         else
                         {
@@ -910,7 +910,7 @@ namespace SyvaDex
                     if (CurrentScrip.ScripInfo.Exchange != anItem.ScripInfo.Exchange ||
                         CurrentScrip.ScripInfo.Token != anItem.ScripInfo.Token)
                     {
-                        FeedScripWatcher.UnWatch(fwItem_current, CurrentInstance.GetHashCode(), true);
+                        FeedScripWatcher.Remove(fwItem_current, CurrentInstance.GetHashCode(), true);
                         MarketWatchStore.UpdateSubscription(CurrentScrip, CurrentInstance.GetHashCode(), false, false);
                     }
                 }
@@ -918,7 +918,7 @@ namespace SyvaDex
                 MarketWatchStore.UpdateSubscription(anItem, CurrentInstance.GetHashCode(), true, false, false);
                 // Subscriptions are keyed on the window's hash code, so OnClosing must unwatch
                 // with that same key.
-                fwItem_current = FeedScripWatcher.Watch(anItem, CurrentInstance.GetHashCode(), true);//Forcefully request
+                fwItem_current = FeedScripWatcher.Add(anItem, CurrentInstance.GetHashCode(), true);//Forcefully request
                 // fwItem_Primary is the underlying's feed item when there is one, otherwise the
                 // current item.
                 fwItem_Primary = (fwItem_current.LinkedItem == null) ? fwItem_current : fwItem_current.LinkedItem;
@@ -932,16 +932,16 @@ namespace SyvaDex
             if (IsStatusBarVisible)
             {
                 ClearPositionBlock();
-                Timer_1.RestartTimer();
+                Timer_1.StackUpdate();
                 IC_Timer(true);
             }
             // Timer_3 drives the periodic UpdateUI_bh repaint.
-            Timer_3.ForceFreeze();
+            Timer_3.FastStart();
             if (!isFromLocal)
             {
                 try
                 {
-                    CurrentInstance.ctlSearch.SetSelectedScrip(CurrentScrip);
+                    CurrentInstance.ctlSearch.ProcessGlobalScripStore(CurrentScrip);
                     OnMWRowClick(CurrentScrip);//updation of recent scrips
                 }
                 catch (Exception ex)
@@ -998,7 +998,7 @@ namespace SyvaDex
             // recent list is not touched.
             if (isReload)
             {
-                CurrentInstance.ctlSearch.SetSelectedScrip(CurrentScrip);
+                CurrentInstance.ctlSearch.ProcessGlobalScripStore(CurrentScrip);
             }
         }
 
@@ -1284,17 +1284,17 @@ namespace SyvaDex
                 if (cs.NetChange_color == 0)
                 {
                     IC_.colordNetChange_sym.Source = null;
-                    IC_.colordNetChange_txt.SetValue(TextElement.ForegroundProperty, MarketWatchViewModel.NetChangeColourNEUTRAL);
+                    IC_.colordNetChange_txt.SetValue(TextElement.ForegroundProperty, MarketWatchViewModel.getMarketWatchRowColor);
                 }
                 else if (cs.NetChange_color == 1)
                 {
                     IC_.colordNetChange_sym.Source = UFTConstants.UpArrowIcon;
-                    IC_.colordNetChange_txt.SetValue(TextElement.ForegroundProperty, MarketWatchViewModel.NetChangeColourPOSI);
+                    IC_.colordNetChange_txt.SetValue(TextElement.ForegroundProperty, MarketWatchViewModel.getPercentUpClr);
                 }
                 else
                 {
                     IC_.colordNetChange_sym.Source = UFTConstants.DownArrowIcon;
-                    IC_.colordNetChange_txt.SetValue(TextElement.ForegroundProperty, MarketWatchViewModel.NetChangeColourNEGA);
+                    IC_.colordNetChange_txt.SetValue(TextElement.ForegroundProperty, MarketWatchViewModel.getPercentDownClr);
 
                 }
 
@@ -1376,7 +1376,7 @@ namespace SyvaDex
         /// </summary>
         public static void UFTConstants_Colorpicker_1()
         {
-            SettingsItem _bdprs = QSettingHandler.ReadSetting(DataLiteral.K_COLOR, false);
+            SettingsItem _bdprs = UFT_SettingStore.GetSetting(DataLiteral.K_COLOR, false);
             if (_bdprs != null)
             {
                 try
@@ -1471,14 +1471,14 @@ namespace SyvaDex
             }
             if (bShowScripsearch)
             {
-                CurrentInstance.ctlSearch.FocusSearchBox();
+                CurrentInstance.ctlSearch.FocusScripSearch();
             }
             else
             {
                 CurrentInstance.cLtp_1.Focus();
             }
             // The search-box state is saved on every toggle, under a key shared by all windows.
-            QSettingHandler.Save(DataLiteral.SNAPQUOTE_COMPACTMODE_SCRIPSEARCH, bShowScripsearch, false);
+            NorenStores.settingsStore.SetValue(DataLiteral.SNAPQUOTE_COMPACTMODE_SCRIPSEARCH, bShowScripsearch, false);
         }
 
         public void OnClickSQSwitch()
@@ -1512,13 +1512,13 @@ namespace SyvaDex
             {
                 IndexPositionCurrIndex = 0;
                 OnActivate(DictRecentScrips[0], true, false);
-                CurrentInstance.ctlSearch.SetSelectedScrip(CurrentScrip);
+                CurrentInstance.ctlSearch.ProcessGlobalScripStore(CurrentScrip);
                 return;
             }
             if (nextIndex < DictRecentScrips.Count && DictRecentScrips.ContainsKey(nextIndex))
             {
                 OnActivate(DictRecentScrips[nextIndex], true, false);
-                CurrentInstance.ctlSearch.SetSelectedScrip(CurrentScrip);
+                CurrentInstance.ctlSearch.ProcessGlobalScripStore(CurrentScrip);
                 IndexPositionCurrIndex = nextIndex;
             }
         }
@@ -1535,13 +1535,13 @@ namespace SyvaDex
             {
                 IndexPositionCurrIndex = DictRecentScrips.Count - 1;
                 OnActivate(DictRecentScrips[DictRecentScrips.Count - 1], true, false);
-                CurrentInstance.ctlSearch.SetSelectedScrip(CurrentScrip);
+                CurrentInstance.ctlSearch.ProcessGlobalScripStore(CurrentScrip);
                 return;
             }
             if (prevIndex < DictRecentScrips.Count && DictRecentScrips.ContainsKey(prevIndex))
             {
                 OnActivate(DictRecentScrips[prevIndex], true, false);
-                CurrentInstance.ctlSearch.SetSelectedScrip(CurrentScrip);
+                CurrentInstance.ctlSearch.ProcessGlobalScripStore(CurrentScrip);
                 IndexPositionCurrIndex = prevIndex;
             }
         }
@@ -1568,11 +1568,11 @@ namespace SyvaDex
             }
             else
             {
-                reloadedItem = ScripsStore.GetMarketWatchItemFromKey(scripKey);
+                reloadedItem = ScripsStore.GetByTokenKeyOrDynamic(scripKey);
             }
             if (reloadedItem == null)
             {
-                CurrentInstance.ctlSearch.SearchEditor.Focus();
+                CurrentInstance.ctlSearch.FocusScripSearch();
                 return;
             }
             OnActivate(reloadedItem, false, false);
@@ -1704,7 +1704,7 @@ namespace SyvaDex
                 // Clearing the cached position here stops Timer_2_Tick from repainting the
                 // previous scrip's figures until the reply for this request arrives.
                 posItem_curr = null;
-                ReqBroker.SendGetDSPositions(NorenStores.OrderPosHandler.OnOrderPosGet, CurrentScrip.ScripInfo.Exchange,
+                ReqBroker.SendGetDSPositions(NorenStores.snapQInstStore.SyreVexHandler, CurrentScrip.ScripInfo.Exchange,
                     CurrentScrip.ScripInfo.Token, CurrentTerm_POS);
             }
         }
@@ -1750,7 +1750,7 @@ namespace SyvaDex
         {
             // Skips the repaint while a position request is still in flight, so the status bar
             // never shows a half-updated cache.
-            if (Timer_1.IsBusy())
+            if (Timer_1.IsWindowActive())
                 return;
             if (posItem_curr == null || CurrentScrip == null)
                 return;
@@ -1812,7 +1812,7 @@ namespace SyvaDex
         private static void SaveSQColors()
         {
             string colorValue = BuyColor.ToString() + DataLiteral.STRING_PIPE + SellColor.ToString();
-            QSettingHandler.SaveSetting(DataLiteral.K_SQ_COLOR, colorValue, string.Empty);
+            UFT_SettingStore.SaveSetting(DataLiteral.K_SQ_COLOR, colorValue, string.Empty);
         }
 
         /// <summary>
@@ -1820,7 +1820,7 @@ namespace SyvaDex
         /// </summary>
         public static void LoadSQColors()
         {
-            SettingsItem _sqclrs = QSettingHandler.ReadSetting(DataLiteral.K_SQ_COLOR, false);
+            SettingsItem _sqclrs = UFT_SettingStore.GetSetting(DataLiteral.K_SQ_COLOR, false);
             if (_sqclrs != null)
             {
                 try
@@ -1845,8 +1845,8 @@ namespace SyvaDex
         {
             bIsPinned = false;
             IC_Timer(false);
-            Timer_3.Close();
-            FeedScripWatcher.UnWatch(CurrentScrip.FeedWatch, CurrentInstance.GetHashCode(), true);
+            Timer_3.Stop();
+            FeedScripWatcher.Remove(CurrentScrip.FeedWatch, CurrentInstance.GetHashCode(), true);
             MarketWatchStore.UpdateSubscription(CurrentScrip, CurrentInstance.GetHashCode(), false, false);
         }
     }

@@ -28,22 +28,22 @@ namespace SyvaDex
             strUniqId = uniqueId;
             InitializeComponent();
             viewModel = new SnapQuoteViewModel();
-            viewModel.SetWindow(this);
+            viewModel.OnCloseWindow(this);
             this.DataContext = viewModel;
 
             //Add Scrip On Purpose
             ctlSearch = new AddScripControl(true);
             gdSearch.Children.Add(ctlSearch);
 
-            ctlSearch.Attach(() => { viewModel.OnScripAdded(); });
-            ctlSearch.Attach(viewModel.GetSelectedItem);
-            ctlSearch.Attach(this);
-            ctlSearch.Attach(txtSearch);
+            ctlSearch.SetOnKeyEnterFn(() => { viewModel.OnScripSelected(); });
+            ctlSearch.SetGetSelectedScripFn(viewModel.GetCurrentScrip);
+            ctlSearch.BindParentWindow(this);
+            ctlSearch.BindParentWindow(txtSearch);
 
             ctlSearch.Start();
             ctlSearch.SetHierarchy();
             ctlSearch.InitSearchList();
-            ctlSearch.ShowExchangeSelector(false);
+            ctlSearch.showCurrencyTabControl(false);
             ctlSearch.ShowSegmentSelector(false);
             ctlSearch.SetQuickAdd(true);
 
@@ -75,8 +75,8 @@ namespace SyvaDex
 
             if (argData is UFT_Stores.MarketWatchItem mwi)
             {
-                ctlSearch.ClearSearch();
-                viewModel.ShowScrip(mwi, false, false);
+                ctlSearch.ResetCtrl();
+                viewModel.OnActivate(mwi, false, false);
                 // OnScripLoaded runs at Loaded priority, after the bindings from ShowScrip have
                 // been laid out.
                 Application.Current.Dispatcher.InvokeAsync(new Action(() =>
@@ -111,7 +111,7 @@ namespace SyvaDex
         {
 
             // The view model is closed before the base closing logic runs.
-            viewModel.OnWindowClosing();
+            viewModel.OnClosing();
             base.WindowClosing();
         }
 

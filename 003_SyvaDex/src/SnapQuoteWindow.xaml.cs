@@ -51,7 +51,7 @@ namespace SyvaDex
                 sqFreeNameList.Add(UFTConstants.PREFIX_SNAP_QUOTE + i.ToString());
             }
 
-            ToPinAfterShow = NorenStores.settingsStore.GetSetting<bool>(UFTConstants.USTG_COMMON_SNAPQ_PIN, false);
+            ToPinAfterShow = NorenStores.settingsStore.GetValue(UFTConstants.USTG_COMMON_SNAPQ_PIN, false);
         }
 
         /// <summary>
@@ -97,7 +97,7 @@ namespace SyvaDex
                             scrip = pi.mwItem;
                     }
                     else
-                        scrip = ScripsStore.FindScrip(pi.ExchSeg, pi.TradingSymbol);
+                        scrip = ScripsStore.GetByTradingSymbol(pi.ExchSeg, pi.TradingSymbol);
                     break;
                 case BluBookItem bbi:
                     scrip = bbi.ScripInfo;
@@ -106,19 +106,19 @@ namespace SyvaDex
                     scrip = lbi.ScripInfo;
                     break;
                 case BluSubLineItem blSub:
-                    scrip = ScripsStore.FindScrip(blSub.ExchSeg, blSub.TradSym);
+                    scrip = ScripsStore.GetByTradingSymbol(blSub.ExchSeg, blSub.TradSym);
                     break;
                 case FillBookItem fi:
-                    scrip = ScripsStore.FindScrip(fi.Exchange, fi.TradingSymbol);
+                    scrip = ScripsStore.GetByTradingSymbol(fi.Exchange, fi.TradingSymbol);
                     break;
                 case HoldingsItem hi:
                     if (hi.NSEmwItem != null)
                     {
-                        scrip = ScripsStore.FindScrip(hi.NSEmwItem.Exchange, hi.NSEmwItem.Trading_Symbol);
+                        scrip = ScripsStore.GetByTradingSymbol(hi.NSEmwItem.Exchange, hi.NSEmwItem.Trading_Symbol);
                     }
                     else if (hi.BSEmwItem != null)
                     {
-                        scrip = ScripsStore.FindScrip(hi.BSEmwItem.Exchange, hi.BSEmwItem.Trading_Symbol);
+                        scrip = ScripsStore.GetByTradingSymbol(hi.BSEmwItem.Exchange, hi.BSEmwItem.Trading_Symbol);
                     }
                     break;
                 case OpChainItem opi:
@@ -127,7 +127,7 @@ namespace SyvaDex
                     scrip = opi.callScrip.ScripInfo.StrikePrice <= opi.callScrip.UndScrip.LTP ? opi.callScrip : opi.putScrip;
                     break;
                 case ConstituentItem ci:
-                    scrip = ScripsStore.FindScrip(ci.Exchange, ci.TrdSym);
+                    scrip = ScripsStore.GetByTradingSymbol(ci.Exchange, ci.TrdSym);
                     break;
                 default:
                     scrip = UFT_Helper.GetSelMwItem(false);
@@ -174,7 +174,7 @@ namespace SyvaDex
             {
                 // With pin-after-show enabled, an unpinned window gets pinned; an already pinned
                 // one is only re-registered with the focus list.
-                if (!anyAvailWindow.viewModel.bIsPinned) { anyAvailWindow.viewModel.PinUnpin(); }
+                if (!anyAvailWindow.viewModel.bIsPinned) { anyAvailWindow.viewModel.OnPinSqClicked(); }
                 else UFTFocusAssist.AddRemoveFromList(anyAvailWindow.viewModel.bIsPinned, anyAvailWindow, false);
             }
         }
@@ -183,7 +183,7 @@ namespace SyvaDex
         {
             foreach (var wnd in sqWinDict)
             {
-                wnd.Value.viewModel.Handle_PosInfo(pi, netrid, remove);
+                wnd.Value.viewModel.SetPositionBlock(pi, netrid, remove);
             }
         }
 
@@ -231,7 +231,7 @@ namespace SyvaDex
             // cleared.
             if (string.IsNullOrWhiteSpace(sSQWindowString)) { return; }
 
-            NorenStores.settingsStore.SetSetting<object>(UFTConstants.USTG_COMMON_SNAPQ_RESTORE, sSQWindowString, string.Empty);
+            NorenStores.settingsStore.SetValue(UFTConstants.USTG_COMMON_SNAPQ_RESTORE, sSQWindowString, string.Empty);
         }
 
         internal void RestoreSnapQuoteWindows()
@@ -264,7 +264,7 @@ namespace SyvaDex
                 // entries.
                 if (!sqFreeNameList.Contains(parts[0])) { continue; } // already opened
 
-                MarketWatchItem scrip = ScripsStore.FindScrip(parts[1]);
+                MarketWatchItem scrip = ScripsStore.GetByTokenKeyOrDynamic(parts[1].Replace(":", "|"));
                 if (scrip == null) { continue; }
 
                 newWindow = new SnapQuoteWindow(parts[0]);
@@ -322,7 +322,7 @@ namespace SyvaDex
             {
                 if (wnd.Value.IsVisible && wnd.Value.viewModel.CurrentScrip != null && wnd.Value.viewModel.CurrentScrip.Trading_Symbol == fillBookItem.ScripInfo.Trading_Symbol)
                 {
-                    wnd.Value.viewModel.PositionInd.Handle_GetPositions();
+                    wnd.Value.viewModel.Timer_1?.StackUpdate();
                 }
             }
         }

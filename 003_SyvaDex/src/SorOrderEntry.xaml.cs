@@ -11,7 +11,7 @@ namespace SyvaDex
     /// </summary>
     public sealed partial class SorOrderEntry : System.Windows.Controls.UserControl
     {
-        public OrderEntryWindow oew = NorenStores.mainWindow.soew;
+        public OrderEntryWindow oew = NorenStores.NorenWindows.orderEntryWindow;
         public SorOrderEntry()
         {
 

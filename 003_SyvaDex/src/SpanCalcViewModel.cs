@@ -694,7 +694,7 @@ namespace SyvaDex
             optionExchSrc = new ObservableCollection<string>();
             expDateSrc = new ObservableCollection<string>();
             optionInstrsrc = new ObservableCollection<string>();
-            ExchPcodeList = NorenStores.exchAcctInfo.getExchsSpecialAcct();
+            ExchPcodeList = NorenStores.entityStore.GetUnsubscribedClients();
 
             // When no special accounts exist, Exch_Pcode stays empty, which IsQtyValid and
             // DoGetPositions report as a missing account.
@@ -755,14 +755,14 @@ namespace SyvaDex
         {
             spc = span_Calculator;
             spangridList.Clear();
-            spc.stkCtrl.exchList.SelectionChanged += Mysdg_SelectionChanged;
+            spc.addScrip.cbExch.SelectionChanged += Mysdg_SelectionChanged;
         }
 
         public void OnSetMarketWatchItem()
         {
             if (spc != null)
             {
-                var mwi = spc.stkCtrl.GetMarketWatchItem();
+                var mwi = spc.addScrip.GetSelectedScrip();
                 if (mwi != null)
                 {
                     Onfrmt_MarketWatchItem(mwi);
@@ -798,7 +798,7 @@ namespace SyvaDex
         {
             if (spanData != null)
             {
-                spanData.Reset();
+                spanData.resetParams();
             }
 
             spangridList.Clear();
@@ -822,7 +822,7 @@ namespace SyvaDex
             OpenSellQty = 0;
             defaultAccount = false;
             IsCli = true;
-            spc.sp_acct.SetClientID();
+            spc.sbxClient.ResetToDefault();
             spc.grd_def_acc.IsEnabled = true;
         }
 
@@ -831,8 +831,8 @@ namespace SyvaDex
             // Products are reloaded for the chosen exchange with order-entry privilege, and the
             // first one is preselected.
             ProdList.Clear();
-            var prods = NorenStores.userData.getProductList(spc.stkCtrl.exchList.SelectedItem.ToString(),
-                UFTConstants.OrderMode.Order, false, false, false, string.Empty);
+            var prods = NorenStores.userData.GetProductTypes(spc.addScrip.cbExch.SelectedItem.ToString(),
+                UFTConstants.OrderMode.Regular, false, false, false, string.Empty);
             // This loop runs before the null check below, so a null product list throws here.
             foreach (var prod in prods)
             {
@@ -842,7 +842,7 @@ namespace SyvaDex
                 selectedPrd = prods[0];
             // Exchanges logged in lots take quantity in lots, so the label is changed to match
             // what GetActualQty will convert.
-            if (ExchangePref.IsExchLoggedInLots(spc.stkCtrl.exchList.SelectedItem.ToString()))
+            if (ExchangePref.IsExchLoggedInLots(spc.addScrip.cbExch.SelectedItem.ToString()))
                 spc.lblQty.Text = "Lots";
             else
                 spc.lblQty.Text = "Qty";
@@ -872,7 +872,7 @@ namespace SyvaDex
             {
                 if (IsCli)
                 {
-                    posSpanCalc.AcctId = spc.sp_acct.GetClientID();
+                    posSpanCalc.AcctId = spc.sbxClient.__getSelectedViewId();
                 }
                 else
                 {
@@ -942,7 +942,7 @@ namespace SyvaDex
             }
             else
             {
-                mwitem = spc.stkCtrl.GetMarketWatchItem();
+                mwitem = spc.addScrip.GetSelectedScrip();
             }
 
             if (mwitem == null)
@@ -1001,14 +1001,14 @@ namespace SyvaDex
                 if (!fromPos)
                 {
                     spgitemnew = new SpanGridItems();
-                    spgitemnew.Exchange = spc.stkCtrl.exchList.SelectedItem.ToString();
-                    spgitemnew.ExpiryDate = spc.stkCtrl.expiryList.SelectedItem.ToString();
-                    var instr = spc.stkCtrl.instrList.SelectedItem.ToString();
+                    spgitemnew.Exchange = spc.addScrip.cbExch.SelectedItem.ToString();
+                    spgitemnew.ExpiryDate = spc.addScrip.cbExpiryDate.SelectedItem.ToString();
+                    var instr = spc.addScrip.cbInstr.SelectedItem.ToString();
                     spgitemnew.Instrument = instr;
                     if (instr.StartsWith("OP"))
                     {
-                        spgitemnew.StrikePrice = spc.stkCtrl.strikeList.SelectedItem.ToString();
-                        spgitemnew.OptionType = spc.stkCtrl.optList.SelectedItem.ToString();
+                        spgitemnew.StrikePrice = spc.addScrip.cbStrikePrice.SelectedItem.ToString();
+                        spgitemnew.OptionType = spc.addScrip.cbOptType.SelectedItem.ToString();
                     }
                     // The symbol name is taken from the MarketWatchItem property, not from the
                     // local mwitem; the callers in AddFromFile set that property first.
@@ -1127,7 +1127,7 @@ namespace SyvaDex
                             continue;
                         }
                         // Check for valid account id
-                        if (fields[7] != string.Empty && !NorenStores.exchAcctInfo.ContainsSpecialAcct(fields[7]))
+                        if (fields[7] != string.Empty && !NorenStores.entityStore.GetUnsubscribedClients().Contains(fields[7]))
                         {
                             UFT_Helper.ShowLogMessage($"Invalid Line {l + 1}, Pro account Id, skipping.");
                             continue;
@@ -1202,17 +1202,17 @@ namespace SyvaDex
                 }
                 else
                 {
-                    if (spc.stkCtrl.scripCtrl.GetMarketWatchItem() == null)
+                    if (spc.addScrip.GetSelectedScrip() == null)
                     {
                         UFT_Helper.ShowMessageBox(null, "Message", "Update Qty", MilaBex.NorenConstants.IconType.WARNING);
                         return;
                     }
                     // The contract comes from the scrip control, and the stock control's item is
                     // then used in its place; both must be non-null for the add to go ahead.
-                    MarketWatchItem = spc.stkCtrl.scripCtrl.GetMarketWatchItem();
-                    if (spc.stkCtrl.scripCtrl.GetMarketWatchItem() != null)
+                    MarketWatchItem = spc.addScrip.GetSelectedScrip();
+                    if (spc.addScrip.GetSelectedScrip() != null)
                     {
-                        MarketWatchItem = spc.stkCtrl.GetMarketWatchItem();
+                        MarketWatchItem = spc.addScrip.GetSelectedScrip();
                     }
                     if (MarketWatchItem == null)
                     {
@@ -1224,16 +1224,16 @@ namespace SyvaDex
 
                     // Instruments starting with "OP" are options and need strike and option type
                     // in the key; everything else uses the "_X" suffix.
-                    if (spc.stkCtrl.instrList.SelectedItem.ToString().StartsWith("OP"))
+                    if (spc.addScrip.cbInstr.SelectedItem.ToString().StartsWith("OP"))
                     {
-                        var str = MarketWatchItem.ScripInfo.Exchange + "_" + MarketWatchItem.ScripInfo.SymbolName + "_" + spc.stkCtrl.expiryList.SelectedItem.ToString() + "_" + selectedPrd + "_" +
-                                 spc.stkCtrl.instrList.SelectedItem?.ToString() + "_" + spc.stkCtrl.strikeList.SelectedItem.ToString() + "_" + spc.stkCtrl.optList.SelectedItem?.ToString();
+                        var str = MarketWatchItem.ScripInfo.Exchange + "_" + MarketWatchItem.ScripInfo.SymbolName + "_" + spc.addScrip.cbExpiryDate.SelectedItem.ToString() + "_" + selectedPrd + "_" +
+                                 spc.addScrip.cbInstr.SelectedItem?.ToString() + "_" + spc.addScrip.cbStrikePrice.SelectedItem.ToString() + "_" + spc.addScrip.cbOptType.SelectedItem?.ToString();
                         AddToSpanGrid(str, false, null);
                     }
                     else
                     {
-                        var strnonOpt = MarketWatchItem.ScripInfo.Exchange + "_" + MarketWatchItem.ScripInfo.SymbolName + "_" + spc.stkCtrl.expiryList.SelectedItem.ToString() + "_" + selectedPrd + "_" +
-                                 spc.stkCtrl.instrList.SelectedItem?.ToString() + "_X";
+                        var strnonOpt = MarketWatchItem.ScripInfo.Exchange + "_" + MarketWatchItem.ScripInfo.SymbolName + "_" + spc.addScrip.cbExpiryDate.SelectedItem.ToString() + "_" + selectedPrd + "_" +
+                                 spc.addScrip.cbInstr.SelectedItem?.ToString() + "_X";
                         AddToSpanGrid(strnonOpt, false, null);
                     }
                 }
@@ -1288,10 +1288,10 @@ namespace SyvaDex
             {
                 if (IsCli)
                 {
-                    if (string.IsNullOrEmpty(spc.sp_acct.GetClientID().ToString()))
+                    if (string.IsNullOrEmpty(spc.sbxClient.__getSelectedViewId().ToString()))
                     {
                         UFT_Helper.ShowMessageBox(null, "Message", "Select Client Id", MilaBex.NorenConstants.IconType.WARNING);
-                        spc.sp_acct.SetFocus();
+                        spc.sbxClient.FocusSearchLater();
                         return false;
                     }
                 }
@@ -1323,7 +1323,7 @@ namespace SyvaDex
 
             if (IsCli)
             {
-                if (string.IsNullOrEmpty(spc.sp_acct.GetClientID().ToString()))
+                if (string.IsNullOrEmpty(spc.sbxClient.__getSelectedViewId().ToString()))
                 {
                     UFT_Helper.ShowMessageBox(null, "Message", "Select Client Id", MilaBex.NorenConstants.IconType.WARNING);
                     return;
@@ -1340,7 +1340,7 @@ namespace SyvaDex
             // IsCli picks the client id from the account selector; otherwise the pro code is used.
             // Both were checked just above, so the empty test that follows only catches a value
             // that changed in between.
-            var pcode = IsCli ? spc.sp_acct.GetClientID().ToString() : Exch_Pcode;
+            var pcode = IsCli ? spc.sbxClient.__getSelectedViewId().ToString() : Exch_Pcode;
 
             if (string.IsNullOrEmpty(pcode))
                 return;
@@ -1348,7 +1348,7 @@ namespace SyvaDex
             // cleared, with its totals, only after the user confirms.
             if (spangridList.Count >= 1)
             {
-                Account = IsCli ? spc.sp_acct.GetClientID() : Exch_Pcode;
+                Account = IsCli ? spc.sbxClient.__getSelectedViewId() : Exch_Pcode;
                 var str =
                     $"Applying this change will clear all the existing records of {Account}. Do you want to proceed?";
                 if (UFT_Helper.ShowMessageBox(null, "Alert",
@@ -1528,7 +1528,7 @@ namespace SyvaDex
         {
             // The margin request is sent only when a client id is selected in the account control,
             // even if the fetch itself ran for another code.
-            if (string.IsNullOrEmpty(spc.sp_acct.GetClientID()))
+            if (string.IsNullOrEmpty(spc.sbxClient.__getSelectedViewId()))
                 return;
             AddToSpanGrid(bShowPopup);
         }
@@ -1542,10 +1542,10 @@ namespace SyvaDex
                 spangridList.Clear();
                 spanGridDict.Clear();
                 if(spanData!=null)
-                    spanData.Reset();
+                    spanData.resetParams();
                 defaultAccount = false;
                 IsCli = true;
-                spc.sp_acct.SetClientID();
+                spc.sbxClient.ResetToDefault();
                 spc.grd_def_acc.IsEnabled = true;
             }
             StatusTotalMargin = string.Empty;
@@ -1570,7 +1570,7 @@ namespace SyvaDex
             // discarded; it does not change spanData or any shown value.
             SpanParamItem spanparam = new SpanParamItem();
             OmsProtos.SpanAndExposureMargin spanAndMargin = new OmsProtos.SpanAndExposureMargin();
-            spanparam.ParseFromPB(spanAndMargin);
+            spanparam.CopyFrom(spanAndMargin);
         }
 
         public void DoRemoveRow()
@@ -1621,7 +1621,7 @@ namespace SyvaDex
                 StatusTotalDeliveryAT = string.Empty;
                 StatusTotalSpecialAT = string.Empty;
                 if(spanData!=null)
-                    spanData.Reset();
+                    spanData.resetParams();
 
             }
         }
@@ -1699,7 +1699,7 @@ namespace SyvaDex
                     // The parsed SpanParamItem is a local that is not stored or read afterwards;
                     // the bound figures come from spanData and the Status strings set below.
                     var spandata = new SpanParamItem();
-                    spandata.ParseFromPB(spanAndMargin);
+                    spandata.CopyFrom(spanAndMargin);
 
                     spanData.Span = spanAndMargin.Span;
                     spanData.Exposure = spanAndMargin.Exposure;

@@ -32,7 +32,7 @@ public sealed partial class SpanCalculator : UFT_DockWindow
     {
         InitializeComponent();
         //a. Add controls
-        addScrip = new(useFilterBox: false);
+        addScrip = new(false);
         grdAddScript.Children.Add(addScrip);
         //b. Options
         addScrip.dsk();
@@ -64,10 +64,10 @@ public sealed partial class SpanCalculator : UFT_DockWindow
         sbxClient.RegisterValueChangedAction(OnSelectedClientChanged);
 
         // The view model is handed this window so it can work on the window's controls.
-        NorenStores.spanCalcViewModel.ywq(this);
+        NorenStores.spanCalcViewModel.SetSCParentElem(this);
 
         // This runs last because airx belongs to the view model, which must exist by now.
-        addScrip.dsb(NorenStores.spanCalcViewModel.airx);
+        addScrip.SetOnKeyEnterFn(NorenStores.spanCalcViewModel.OnSetMarketWatchItem);
     }
 
     public override bool BeforeInvokeDockWindow(object[]? oArgs)
@@ -161,7 +161,7 @@ public sealed partial class SpanCalculator : UFT_DockWindow
 
             // Old contract data is cleared and the client OI option unchecked so nothing from a
             // previous client carries over.
-            NorenStores.spanCalcViewModel?.spanData?.agjw();
+            NorenStores.spanCalcViewModel?.spanData?.resetParams();
             tbxClientOI.IsChecked = false;
 
             // A redirect with no account name is treated as a pro code and stored in Exch_Pcode;
@@ -222,7 +222,7 @@ public sealed class SpanGridItems : ObservableObject
     /// New rows default to the account currently held by the shared view model, so that view model
     /// must exist before any row is created.
     /// </summary>
-    string itemAccountId = NorenStores.spanCalcViewModel.bezo;
+    string itemAccountId = NorenStores.spanCalcViewModel.Account;
     bool itemCheckState;
     string itemExchange;
     string itemInstrument;

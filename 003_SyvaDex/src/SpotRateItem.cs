@@ -39,7 +39,7 @@ namespace SyvaDex
             Exchange = exchange;
             Token = code;
             HashCode = GetHashCode();
-            mwItem = SyvaDex.UFT_Stores.MarketWatchStore.Watch(exchange, code, HashCode, true);
+            mwItem = SyvaDex.UFT_Stores.MarketWatchStore.SubscribeScrip(exchange, code, HashCode, true, false, false);
             if (mwItem != null)
             {
                 mwItem.PropertyChanged += MwItem_PropertyChanged;

@@ -103,7 +103,7 @@ namespace SyvaDex
                 return holderWindow.IsVisible;
 
 
-            if (!NorenStores.DockManager.DockedWindows.ContainsKey(UFTConstants.SpotRatesWindowKey))
+            if (!NorenStores.HashdocWindow.ContainsKey(UFTConstants.SpotRatesWindowKey))
                 return false;
 
            
@@ -114,13 +114,13 @@ namespace SyvaDex
 
             // A closed dock window is removed from both the document group and the registry, so
             // later checks return false at the ContainsKey test.
-            if (isclosed && NorenStores.DockManager.DockedWindows.ContainsKey(UFTConstants.SpotRatesWindowKey))
+            if (isclosed && NorenStores.HashdocWindow.ContainsKey(UFTConstants.SpotRatesWindowKey))
             {
-                dockWindow = NorenStores.DockManager.DockedWindows[UFTConstants.SpotRatesWindowKey];
+                dockWindow = NorenStores.HashdocWindow[UFTConstants.SpotRatesWindowKey];
 
-                NorenStores.DocumentGroup.DocumentList.Remove(dockWindow);
+                NorenStores.mainWindowViewModel.DocumentList.Remove(dockWindow);
 
-                NorenStores.DockManager.DockedWindows.Remove(UFTConstants.SpotRatesWindowKey);
+                NorenStores.HashdocWindow.Remove(UFTConstants.SpotRatesWindowKey);
             }
 
 

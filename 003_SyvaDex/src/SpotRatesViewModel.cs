@@ -226,7 +226,7 @@ namespace SyvaDex
                         string[] keys = _dataKey.Split('|');
                         // Each saved entry needs at least three '|'-separated parts, or the
                         // indexing throws. A display name containing '|' shifts the parts.
-                        NorenStores.MainView.SpotRatesView.AddIndex(keys[0], keys[1], keys[2]);
+                        spr.AddIndex(keys[0], keys[1], keys[2]);
                     }
                 }
                 else
@@ -328,7 +328,7 @@ namespace SyvaDex
 
                 // Passes the item's stored HashCode, the same subscriber key the constructor used,
                 // so the call targets this row's subscription.
-                SyvaDex.UFT_Stores.MarketWatchStore.Watch(ictoks[1], ictoks[0], item.HashCode, true, false);
+                SyvaDex.UFT_Stores.MarketWatchStore.UnSubscribeScrip(ictoks[1], ictoks[0], item.HashCode, true, false);
 
                 // Detaching the handler stops feed updates from reaching the removed row.
                 if (item.mwItem != null)

@@ -225,7 +225,7 @@ namespace SyvaDex
 
                         if (IsModify)
                         {
-                            NorenStores.BrokerConnector.SendReqToModifyOrder(currentmodorderparam, false, CurrrentObItem.Exchange);
+                            NorenStores.norenBroker.SendReqToModifyOrder(currentmodorderparam, false, CurrrentObItem.Exchange);
                             UFT_Helper.ShowOrderMessage(CurrrentObItem.TransactionType, ScripInfo.TradingSymbol, currentmodorderparam.QtyToFill.ToString(), MilaBex.PriceConvertor.dConvertPaisaToRupees(currentmodorderparam.PriceToFill).ToString());
                         }
                         else
@@ -236,7 +236,7 @@ namespace SyvaDex
                             string _remarksText = "Modified by TPIN! :" + currentorderparam.OrdRemarks;
 
                             currentorderparam.OrdRemarks = _remarksText;
-                            NorenStores.BrokerConnector.PlaceNewOrder(currentorderparam, 0, string.Empty, ScripInfo.InstrumentName);
+                            NorenStores.norenBroker.PlaceNewOrder(currentorderparam, 0, string.Empty, ScripInfo.InstrumentName);
 
                             UFT_Helper.ShowOrderMessage(currentorderparam.TransType, ScripInfo.TradingSymbol, currentorderparam.QtyToFill.ToString(),
                                 MilaBex.PriceConvertor.dConvertPaisaToRupees(currentorderparam.PriceToFill).ToString(), false);

@@ -12,7 +12,7 @@ namespace SyvaDex
         public TabScripProp()
         {
             InitializeComponent();
-            DataContext = NorenStores.scripPropVModel;
+            DataContext = NorenStores.scripPropertiesViewModel;
         }
     }
 }

@@ -128,11 +128,11 @@ namespace SyvaDex
         public void GetThresholdAlerts()
         {
             ResetGrid();
-            // The number is raised after ResetGrid and before the request goes out. Replies still
-            // arriving for the old number are then ignored instead of being added to the freshly
-            // cleared list.
+            // The number is raised after ResetGrid, so numbered replies of an earlier load are
+            // ignored. The alerts are asked for by subscribing again: the server sends the user's
+            // threshold alerts to the cleared list.
             RequestNumber = RequestNumber + 1;
-            NorenStores.stReqBroker.GetThresholdAlerts(MsgHandler, RequestNumber.ToString());
+            MilaBex.ReqBroker.AddThresholdAlertsSubscription(MsgHandler);
         }
 
         public void MsgHandler(ThresholdData data)
@@ -192,7 +192,7 @@ namespace SyvaDex
 
             // The view model is a shared store instance, so the list and RequestNumber outlive
             // this window. Each new window rebinds it to itself through SetWin.
-            DataContext = thAlertsVM = NorenStores.stThresholdAlertsVM;
+            DataContext = thAlertsVM = NorenStores.thresholdAlertsViewModel;
             thAlertsVM.SetWin(this);
         }
 

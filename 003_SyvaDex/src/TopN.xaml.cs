@@ -23,7 +23,7 @@ namespace SyvaDex
             }
             _viewModel = NorenStores.topNViewModel;
             this.DataContext = _viewModel;
-            NorenStores.topNViewModel.aafk(this);
+            NorenStores.topNViewModel.SetTopNDetails(this);
         }
 
         public static string RoleKey => n.cor(-184529109);
@@ -39,7 +39,7 @@ namespace SyvaDex
             // current rows.
             if (_viewModel.TopNBasketList.Count > 0)
             {
-                _viewModel.aafl();
+                _viewModel.UnSubTopNItems();
                 _viewModel.TopNBasketList.Clear();
             }
 
@@ -50,7 +50,7 @@ namespace SyvaDex
 
             if (ftcmbExg.SelectedItem != null && ftcmbValue.SelectedItem != null)
             {
-                _viewModel.aisl();
+                _viewModel.SendTopNRequest();
             }
         }
 
@@ -63,7 +63,7 @@ namespace SyvaDex
         {
             if (_viewModel.TopNBasketList.Count > 0)
             {
-                _viewModel.aafl();
+                _viewModel.UnSubTopNItems();
                 _viewModel.TopNBasketList.Clear();
             }
 
@@ -72,7 +72,7 @@ namespace SyvaDex
 
             if (ftcmbExg.SelectedItem != null && ftcmbValue.SelectedItem != null)
             {
-                _viewModel.aisl();
+                _viewModel.SendTopNRequest();
             }
         }
 
@@ -89,7 +89,7 @@ namespace SyvaDex
             selSearchVal = ftcmbExg.SelectedItem.ToString();
             // selCat is always empty here, so only the exchange is passed on. The measure is
             // applied later, in OnValueSelectionChanged.
-            _viewModel.aafk(selSearchVal, selCat);
+            _viewModel.DisplayTopNInfo(selSearchVal, selCat);
         }
 
         private void OnValueSelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -109,7 +109,7 @@ namespace SyvaDex
             }
 
             selCat = ftcmbValue.SelectedItem.ToString();
-            _viewModel.aisl();
+            _viewModel.SendTopNRequest();
 
             // Each branch shows the column for the chosen measure. On the first selection after
             // opening, a saved layout is restored when one exists. Only the chosen column is
@@ -245,12 +245,12 @@ namespace SyvaDex
             // the toggle handlers.
             ftcmbExg.Text = string.Empty;
             ftcmbValue.Text = string.Empty;
-            _viewModel.aafl();
+            _viewModel.UnSubTopNItems();
             if (_viewModel.TopNBasketList.Count > 0)
             {
                 _viewModel.TopNBasketList.Clear();
             }
-            _viewModel.aafk();
+            _viewModel.GetTopNKeys();
         }
 
         public bool RestoreLayout()

@@ -199,7 +199,7 @@ namespace SyvaDex
         {
             get
             {
-                return NorenStores.userData._EnabledExch;
+                return NorenStores.userData.UserExchSegs;
             }
         }
 
@@ -318,7 +318,7 @@ namespace SyvaDex
         /// </summary>
         public void GetTopNKeys()
         {
-            foreach (var exch in NorenStores.userData._EnabledExch)
+            foreach (var exch in NorenStores.userData.UserExchSegs)
             {
                 MilaBex.ReqBroker.GetTopNKeysforEnabledExch(exch, ReceivedTopNKeys);
             }
@@ -352,14 +352,14 @@ namespace SyvaDex
                     {
                         TypesList.Add(resutlts[i]);
                     }
-                    topNDetails._CriteriaSegment = Desc;
+                    topNDetails.Items = Desc;
                 }
                 else
                 {
                     topNDetails = new TopNDetails();
-                    topNDetails._Exchange = exch;
-                    topNDetails._Type = resutlts[i];
-                    topNDetails._CriteriaSegment = Desc;
+                    topNDetails.Category = exch;
+                    topNDetails.Name = resutlts[i];
+                    topNDetails.Items = Desc;
                     _TopNExchDetails.Add(resutlts[i], topNDetails);
                     if (!TypesList.Contains(resutlts[i]))
                     {
@@ -427,10 +427,10 @@ namespace SyvaDex
                 currentTopNDetails = _TopNExchDetails[type];
             }
            
-            CriteriaList = new ObservableCollection<string>( currentTopNDetails._CriteriaSegment);
+            CriteriaList = new ObservableCollection<string>( currentTopNDetails.Items);
             // Switching type also switches the exchange, because each type belongs to the exchange
             // that first reported it.
-            Exchange = currentTopNDetails._Exchange;
+            Exchange = currentTopNDetails.Category;
             if (CriteriaList.Count > 0)
             {
                 if (!CriteriaList.Contains(prevCriteria))
@@ -515,8 +515,8 @@ namespace SyvaDex
                 return;
             // The whole grid is selected before copying, so every row is copied, not just the
             // user's selection.
-            _TopNWin.gridDataView.SelectAll();
-            _TopNWin.gridDataView.CopyToClipboard();
+            _TopNWin.tvTopN.SelectAll();
+            _TopNWin.tvTopN.CopyToClipboard();
         }
 
         /// <summary>

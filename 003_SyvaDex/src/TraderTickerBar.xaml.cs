@@ -31,7 +31,7 @@ namespace SyvaDex
             NorenStores.traderTickerBarViewModel.SetTickerBar(this);
             // This is set after SetTickerBar, because the property setter uses the bar to hide
             // fills from other users.
-            NorenStores.traderTickerBarViewModel.ShowOnlyMyTrades = NorenStores._ConfigSettings.GetSetting<bool>(UFTConstants.WM_USERSPEC_TICKERBARTRADES, false);
+            NorenStores.traderTickerBarViewModel.ShowOnlyMyTrades = NorenStores.settingsStore.GetValue(UFTConstants.WM_USERSPEC_TICKERBARTRADES, false);
         }
 
 

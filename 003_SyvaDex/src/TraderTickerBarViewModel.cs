@@ -40,8 +40,8 @@ namespace SyvaDex
         public TraderTickerBarViewModel()
         {
 
-            defFontFam = new FontFamily(NorenStores._ConfigSettings.GetSetting<string>(UFTConstants.WM_USERSPEC_FONTFAM, @"Tahoma"));
-            defFontSize = NorenStores._ConfigSettings.GetSetting<int>(UFTConstants.WM_USERSPEC_FONTSIZE, 14);
+            defFontFam = new FontFamily(NorenStores.settingsStore.GetValue(UFTConstants.WM_USERSPEC_FONTFAM, @"Tahoma"));
+            defFontSize = NorenStores.settingsStore.GetValue(UFTConstants.WM_USERSPEC_FONTSIZE, 14);
             // The configured font size is capped at 22 so the bar keeps its height. For example,
             // 30 becomes 22. There is no lower limit.
             if(defFontSize > 22)
@@ -183,7 +183,7 @@ namespace SyvaDex
                 OnPropertyChanged(@"ShowOnlyMyTrades");
                 // The choice is saved with the user's settings so it lasts across sessions. The
                 // next line removes fills from other users that are already shown.
-                NorenStores._ConfigSettings.SetSetting(UFTConstants.WM_USERSPEC_TICKERBARTRADES, ShowOnlyMyTrades, false);
+                NorenStores.settingsStore.SetValue(UFTConstants.WM_USERSPEC_TICKERBARTRADES, ShowOnlyMyTrades, false);
                 SetTickerBar(_ShowOnlyMyTrades);
             }
         }
@@ -204,7 +204,7 @@ namespace SyvaDex
         /// </summary>
         public void GotNewFillInfo(SyvaDex.UFT_Stores.FillBookItem fb)
         {
-            if (NorenStores.userData.UserPrivilege == MilaBex.NorenConstants.UserPrev.DealerPrev && NorenStores._UserGroupStore.GetAllUserGroups().Count > 0)
+            if (NorenStores.userData.UserPrivilege == MilaBex.NorenConstants.UserPrev.DealerPrev && NorenStores.userData.get_UserGroupList().Count > 0)
             {
                 IsVisiblePriv = false;
 
@@ -224,11 +224,11 @@ namespace SyvaDex
                 // TransTypeCode 1 is shown in red and every other code in green.
                 if (fb.TransTypeCode == 1)
                 {
-                    fb.ForeGround = UFT_Helper.GetBrushForColor(UFTColorsRes.GetRedColor());
+                    fb.ForeGround = SyvaDex.UFT_Stores.MarketWatchViewModel.getTrendDownClr;
                 }
                 else
                 {
-                    fb.ForeGround = UFT_Helper.GetBrushForColor(UFTColorsRes.GetGreenColor());
+                    fb.ForeGround = SyvaDex.UFT_Stores.MarketWatchViewModel.getTrendUpColor;
                 }
 
                 #region swap msgs

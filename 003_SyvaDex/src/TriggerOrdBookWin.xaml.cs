@@ -23,7 +23,7 @@ namespace SyvaDex
         public TriggerOrdBookWin()
         {
             InitializeComponent();
-            NorenStores.triggerOrderBookViewModel.SetView(this);
+            NorenStores.triggerOrderBookViewModel.SetWindow(this);
             triggerOrderBookViewModel = NorenStores.triggerOrderBookViewModel;
             clientSearchBox.SetOkName(NorenStores.clientsDb);
             DataContext = triggerOrderBookViewModel;
@@ -38,9 +38,9 @@ namespace SyvaDex
         {
             base.OnInvokeDockWindow(args);
 
-            triggerOrderBookViewModel.ClearCMD();
+            triggerOrderBookViewModel.ClearAlertBookList();
 
-            triggerOrderBookViewModel.Refresh();
+            triggerOrderBookViewModel.ShowOrdBookView();
 
             if (NorenStores.userData.UserPrivilege == MilaBex.NorenConstants.UserPrev.CLIENT)
             {
@@ -48,24 +48,24 @@ namespace SyvaDex
                 {
                     triggerOrderBookViewModel.IsVisiblePrev = false;
 
-                    MilaBex.ReqBroker.GetAllGTTOrderForClient($"{GttKeys.ClientPending}{NorenStores.entityStore.GetAccounts()[0]}", NorenStores.GttStore.OnGttPendingOrders,
+                    MilaBex.ReqBroker.GetAllGTTOrderForClient($"{GttKeys.ClientPending}{NorenStores.entityStore.GetAccounts()[0]}", NorenStores.triggerOrderBookViewModel.OnGttPendingOrders,
                         NorenStores.entityStore.GetAccounts()[0]);
 
-                    MilaBex.ReqBroker.GetAllGTTClosedOrderForClient($"{GttKeys.ClientClosed}{NorenStores.entityStore.GetAccounts()[0]}", NorenStores.GttStore.OnGttClosedOrders,
+                    MilaBex.ReqBroker.GetAllGTTClosedOrderForClient($"{GttKeys.ClientClosed}{NorenStores.entityStore.GetAccounts()[0]}", NorenStores.triggerOrderBookViewModel.OnGttClosedOrders,
                         NorenStores.entityStore.GetAccounts()[0]);
                 }
             }
 
 
             // The timer runs only while the window is open; OnDockWindowClose stops it.
-            triggerOrderBookViewModel.trigTimer.Start();
+            triggerOrderBookViewModel.timer.Start();
         }
 
         public override void OnDockWindowClose()
         {
             base.OnDockWindowClose();
 
-            triggerOrderBookViewModel.trigTimer.Stop();
+            triggerOrderBookViewModel.timer.Stop();
         }
     }
 }

@@ -20,7 +20,7 @@ namespace SyvaDex
         {
             InitializeComponent();
             if (NorenStores.triggerOrderReportViewModel == null) NorenStores.triggerOrderReportViewModel = new TriggerOrderReportViewModel();
-            NorenStores.triggerOrderReportViewModel.SetView(this);
+            NorenStores.triggerOrderReportViewModel.init(this);
             triggerOrderReportViewModel = NorenStores.triggerOrderReportViewModel;
             DataContext = triggerOrderReportViewModel;
         }
@@ -35,13 +35,13 @@ namespace SyvaDex
             // orders keyed by broker id. Pending and closed orders go to separate store handlers.
             if (NorenStores.userData.UserPrivilege == MilaBex.NorenConstants.UserPrev.DEALER)
             {
-                ReqBroker.GetAllGTTClosedOrderForDealer(GttKeys.DealerClosed + NorenStores.userData.LoggedInUser, NorenStores.GttStore.OnGttClosedOrders, "-");
-                ReqBroker.GetAllGTTPendingOrderForDealer(GttKeys.DealerPending + NorenStores.userData.LoggedInUser, NorenStores.GttStore.OnGttPendingOrders, "-");
+                ReqBroker.GetAllGTTClosedOrderForDealer(GttKeys.DealerClosed + NorenStores.userData.LoggedInUser, NorenStores.triggerOrderReportViewModel.OnGttClosedOrders, "-");
+                ReqBroker.GetAllGTTPendingOrderForDealer(GttKeys.DealerPending + NorenStores.userData.LoggedInUser, NorenStores.triggerOrderReportViewModel.OnGttPendingOrders, "-");
             }
             else
             {
-                ReqBroker.GetAllGTTOrderForBroker(GttKeys.BrokerPending + NorenStores.userData.get_LoggedInBroker(), NorenStores.GttStore.OnGttPendingOrders, "-");
-                ReqBroker.GetAllGTTClosedOrderForBroker(GttKeys.BrokerClosed + NorenStores.userData.get_LoggedInBroker(), NorenStores.GttStore.OnGttClosedOrders, "-");
+                ReqBroker.GetAllGTTOrderForBroker(GttKeys.BrokerPending + NorenStores.userData.get_LoggedInBroker(), NorenStores.triggerOrderReportViewModel.OnGttPendingOrders, "-");
+                ReqBroker.GetAllGTTClosedOrderForBroker(GttKeys.BrokerClosed + NorenStores.userData.get_LoggedInBroker(), NorenStores.triggerOrderReportViewModel.OnGttClosedOrders, "-");
             }
             // The refresh button is enabled only after the requests have been sent.
             triggerOrderReportViewModel.EnableRefreshButton = true;

@@ -54,9 +54,9 @@ namespace SyvaDex
             // The account starts as the logged-in user's client id only when the user has at least
             // one account; otherwise it stays null and GetGTTOrders refuses to load until one is
             // chosen.
-            if ((NorenStores.ai_stores != null) && (NorenStores.ai_stores.ai_user_acc().Count > 0))
+            if ((NorenStores.entityStore != null) && (NorenStores.entityStore.GetAccounts().Count > 0))
             {
-                this.AccountId = NorenStores.ai_stores.ai_user_clientid();
+                this.AccountId = NorenStores.entityStore.GetSelectedClientId();
             }
 
             // Ticks every 1000 ms on the UI thread. The timer is only created and wired here;
@@ -81,11 +81,11 @@ namespace SyvaDex
         {
             this.OpenOrdBook = new OpenTriggerOrdBook();
             // Clears any auto-filter on the third grid column so a new panel starts unfiltered.
-            this.OpenOrdBook.grd_orders.Columns[2].AutoFilterValue = string.Empty;
-            this.win?.DockManager.DockController.Dock(this.OpenOrdBook, this.win?.DocumentGroup, DockType.Fill);
+            this.OpenOrdBook.OrdGrid.Columns[2].AutoFilterValue = string.Empty;
+            this.win?.dockLayoutManager.DockController.Dock(this.OpenOrdBook, this.win?.documentGroup, DockType.Fill);
             this.CloseOrdBook = new CloseTriggerOrderBook();
-            this.CloseOrdBook.grd_orders.Columns[2].AutoFilterValue = string.Empty;
-            this.win?.DockManager.DockController.Dock(this.CloseOrdBook, this.win?.DocumentGroup, DockType.Top);
+            this.CloseOrdBook.grid.Columns[2].AutoFilterValue = string.Empty;
+            this.win?.dockLayoutManager.DockController.Dock(this.CloseOrdBook, this.win?.documentGroup, DockType.Top);
         }
 
         /// <summary>
@@ -99,7 +99,7 @@ namespace SyvaDex
                 this.OpenOrdBook.Visibility = Visibility.Visible;
                 if ((this.OpenOrdBook.DockItemState == DockItemState.Docked) || (this.OpenOrdBook.DockItemState == DockItemState.Floating) || (this.OpenOrdBook.DockItemState == DockItemState.AutoHidden))
                 {
-                    this.win?.DockManager.DockController.Dock(this.OpenOrdBook, this.win?.DocumentGroup, DockType.Fill);
+                    this.win?.dockLayoutManager.DockController.Dock(this.OpenOrdBook, this.win?.documentGroup, DockType.Fill);
                 }
             }
             if (this.CloseOrdBook != null)
@@ -107,7 +107,7 @@ namespace SyvaDex
                 this.CloseOrdBook.Visibility = Visibility.Visible;
                 if ((this.CloseOrdBook.DockItemState == DockItemState.Docked) || (this.CloseOrdBook.DockItemState == DockItemState.Floating) || (this.CloseOrdBook.DockItemState == DockItemState.AutoHidden))
                 {
-                    this.win?.DockManager.DockController.Dock(this.CloseOrdBook, this.win?.DocumentGroup, DockType.Top);
+                    this.win?.dockLayoutManager.DockController.Dock(this.CloseOrdBook, this.win?.documentGroup, DockType.Top);
                 }
             }
         }
@@ -118,7 +118,7 @@ namespace SyvaDex
         /// </summary>
         public void CancelOiOrders()
         {
-            var gridRows = this.OpenOrdBook.tbl_orders.GetSelectedRows();
+            var gridRows = this.OpenOrdBook.OrdView.GetSelectedRows();
             string message = string.Empty;
 
             if (gridRows is null || gridRows.Count == 0)
@@ -180,7 +180,7 @@ namespace SyvaDex
             {
                 this.CloseScripAlertList.Clear();
             }
-            ReqBroker.GetAllGTTOrderForClient("Account request: " + this.AccountId, NorenStores.gtt_stores.cd_data_update, this.AccountId);
+            ReqBroker.GetAllGTTOrderForClient("Account request: " + this.AccountId, this.OnGttPendingOrders, this.AccountId);
         }
 
         /// <summary>
@@ -196,7 +196,7 @@ namespace SyvaDex
             {
                 if (this.IsCli == true)
                 {
-                    this.AccountId = this.win.AccountSelector.ai_account_menu() ;
+                    this.AccountId = this.win.clientSearchBox.__getSelectedViewId() ;
                 }
                 else if (this.IsPro == true)
                 {
@@ -204,14 +204,14 @@ namespace SyvaDex
                 }
                 else
                 {
-                    this.AccountId = this.win.AccountSelector.ai_account_menu();
+                    this.AccountId = this.win.clientSearchBox.__getSelectedViewId();
                 }
             }
             else
             {
-                if (NorenStores.ai_stores.ai_user_acc().Count > 0)
+                if (NorenStores.entityStore.GetAccounts().Count > 0)
                 {
-                    this.AccountId = NorenStores.ai_stores.ai_user_acc()[0];
+                    this.AccountId = NorenStores.entityStore.GetAccounts()[0];
                 }
             }
 
@@ -234,8 +234,8 @@ namespace SyvaDex
             this.EnableRefreshButton = false;
             // Both requests go out together; the refresh button comes back after whichever
             // completion callback runs first.
-            ReqBroker.GetAllGTTOrderForClient("Account request: " + this.AccountId, NorenStores.gtt_stores.cd_data_update, this.AccountId);
-            ReqBroker.GetAllGTTClosedOrderForClient("Account request: " + this.AccountId, NorenStores.gtt_stores.cd_all_closed_al_update, this.AccountId);
+            ReqBroker.GetAllGTTOrderForClient("Account request: " + this.AccountId, this.OnGttPendingOrders, this.AccountId);
+            ReqBroker.GetAllGTTClosedOrderForClient("Account request: " + this.AccountId, this.OnGttClosedOrders, this.AccountId);
             return true;
         }
 
@@ -267,7 +267,7 @@ namespace SyvaDex
             {
                 return;
             }
-            var selectedRow = this.OpenOrdBook.ViewModel.SelectedItem;
+            var selectedRow = this.OpenOrdBook.vm.SelectedItem;
             if (selectedRow == null)
             {
                 UFT_Helper.ShowMessageBox(null, Properties.Resources.msg_caption_error, Properties.Resources.msg_replace_selection, NorenConstants.IconType.Information);
@@ -280,6 +280,29 @@ namespace SyvaDex
         public void SetWindow(TriggerOrdBookWin window)
         {
             this.win = window;
+        }
+
+        /// <summary>
+        /// Reply of the pending GTT order requests (ReqBroker.GetAllGTTOrderForClient ...): each
+        /// order goes to the open list on the UI thread.
+        /// </summary>
+        public void OnGttPendingOrders(IExtensible response, bool isEndOfResp, byte[] echoBack, byte[] payload)
+        {
+            if (response is OiCreation oi)
+            {
+                Application.Current?.Dispatcher.Invoke(() => AddOiCreation(oi));
+            }
+        }
+
+        /// <summary>
+        /// Reply of the closed GTT order requests: each order goes to the closed list.
+        /// </summary>
+        public void OnGttClosedOrders(IExtensible response, bool isEndOfResp, byte[] echoBack, byte[] payload)
+        {
+            if (response is OiCreation oi)
+            {
+                Application.Current?.Dispatcher.Invoke(() => AddClosedOiCreation(oi));
+            }
         }
 
         /// <summary>

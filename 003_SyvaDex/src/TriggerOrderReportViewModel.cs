@@ -165,11 +165,11 @@ namespace SyvaDex
         public void createLayout()
         {
             _openTriggerReport = new OpenTriggerReport();
-            _openTriggerReport.gridControl.Columns["Symbol"].AutoFilterValue = string.Empty;
-            this._triggerOrdReportWin?.dockLayoutManager1.DockController.Dock(_openTriggerReport, this._triggerOrdReportWin?.mytabbedGrp, DevExpress.Xpf.Layout.Core.DockType.Fill);
+            _openTriggerReport.RecGrid.Columns["Symbol"].AutoFilterValue = string.Empty;
+            this._triggerOrdReportWin?.dockLayoutManager.DockController.Dock(_openTriggerReport, this._triggerOrdReportWin?.documentGroup, DevExpress.Xpf.Layout.Core.DockType.Fill);
             _closeTriggerReport = new CloseTriggerReport();
-            _closeTriggerReport.gridControl.Columns["Symbol"].AutoFilterValue = string.Empty;
-            this._triggerOrdReportWin?.dockLayoutManager1.DockController.Dock(_closeTriggerReport, this._triggerOrdReportWin?.mytabbedGrp, DevExpress.Xpf.Layout.Core.DockType.Right);
+            _closeTriggerReport.grid.Columns["Symbol"].AutoFilterValue = string.Empty;
+            this._triggerOrdReportWin?.dockLayoutManager.DockController.Dock(_closeTriggerReport, this._triggerOrdReportWin?.documentGroup, DevExpress.Xpf.Layout.Core.DockType.Right);
         }
 
         /// <summary>
@@ -186,7 +186,7 @@ namespace SyvaDex
                     || _openTriggerReport.DockItemState == DevExpress.Xpf.Docking.DockItemState.Docked
                     || _openTriggerReport.DockItemState == DevExpress.Xpf.Docking.DockItemState.Floating)
                 {
-                    this._triggerOrdReportWin?.dockLayoutManager1.DockController.Dock(_openTriggerReport, this._triggerOrdReportWin?.mytabbedGrp, DevExpress.Xpf.Layout.Core.DockType.Fill);
+                    this._triggerOrdReportWin?.dockLayoutManager.DockController.Dock(_openTriggerReport, this._triggerOrdReportWin?.documentGroup, DevExpress.Xpf.Layout.Core.DockType.Fill);
                 }
             }
             if (_closeTriggerReport != null)
@@ -196,7 +196,7 @@ namespace SyvaDex
                     || _closeTriggerReport.DockItemState == DevExpress.Xpf.Docking.DockItemState.Docked
                     || _closeTriggerReport.DockItemState == DevExpress.Xpf.Docking.DockItemState.Floating)
                 {
-                    this._triggerOrdReportWin?.dockLayoutManager1.DockController.Dock(_closeTriggerReport, this._triggerOrdReportWin?.mytabbedGrp, DevExpress.Xpf.Layout.Core.DockType.Right);
+                    this._triggerOrdReportWin?.dockLayoutManager.DockController.Dock(_closeTriggerReport, this._triggerOrdReportWin?.documentGroup, DevExpress.Xpf.Layout.Core.DockType.Right);
                 }
             }
         }
@@ -330,15 +330,15 @@ namespace SyvaDex
             // A trader with OWN privilege queries by trader id. Any other privilege queries by
             // broker user id. In the broker case, the all-orders request reuses the pending-order
             // response handler.
-            if (UFT_StoreManager.Instance.UserPrivilege == NorenConstants.UserPrev.OWN)
+            if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.OWN)
             {
-                ReqBroker.GetAllGTTClosedOrderForDealer($"Trader ID {UFT_StoreManager.Instance.LoggedInUser}", MainWin.Instance.rcvdRespForGetAllClosedGTTOrderForDealer, "OK");
-                ReqBroker.GetAllGTTPendingOrderForDealer($"Trader ID {UFT_StoreManager.Instance.LoggedInUser}", MainWin.Instance.rcvdRespForGetAllGTTPendingOrderForDealer, "OK");
+                ReqBroker.GetAllGTTClosedOrderForDealer($"Trader ID {NorenStores.userData.LoggedInUser}", OnGttClosedOrders, "OK");
+                ReqBroker.GetAllGTTPendingOrderForDealer($"Trader ID {NorenStores.userData.LoggedInUser}", OnGttPendingOrders, "OK");
             }
             else
             {
-                ReqBroker.GetAllGTTOrderForBroker($"user {UFT_StoreManager.Instance.getCurrentLoginUserId()}", MainWin.Instance.rcvdRespForGetAllGTTPendingOrderForDealer, "OK");
-                ReqBroker.GetAllGTTClosedOrderForBroker($"user {UFT_StoreManager.Instance.getCurrentLoginUserId()}", MainWin.Instance.rcvdRespForGetAllClosedGTTOrderForDealer, "OK");
+                ReqBroker.GetAllGTTOrderForBroker($"user {NorenStores.userData.LoggedInUser}", OnGttPendingOrders, "OK");
+                ReqBroker.GetAllGTTClosedOrderForBroker($"user {NorenStores.userData.LoggedInUser}", OnGttClosedOrders, "OK");
             }
         }
 
@@ -360,14 +360,14 @@ namespace SyvaDex
             // With nothing ticked, the user is told so and no request is sent.
             if (delList.Count == 0)
             {
-                UFT_Helper.ShowMessageBox(MainWin.Instance, UFTConstants.MsgBoxTitleInformation, UFTConstants.NO_ALERT_SELECTED_TO_DELETE, NorenConstants.IconType.Information);
+                UFT_Helper.ShowMessageBox(App.MainWindow, UFTConstants.MsgBoxTitleInformation, UFTConstants.NO_ALERT_SELECTED_TO_DELETE, NorenConstants.IconType.Information);
                 return;
             }
             else if (delList.Count == 1)
                 msg = $"Do you want to delete Alert {delList[0].OiId} ?";
             else
                 msg = $"Do you want to delete all selected Alerts ?";
-            MessageBoxResult result = UFT_Helper.ShowMessageBox(MainWin.Instance, UFTConstants.MsgBoxTitleConfirmation, msg, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, true, string.Empty);
+            MessageBoxResult result = (MessageBoxResult)UFT_Helper.ShowMessageBox(App.MainWindow, UFTConstants.MsgBoxTitleConfirmation, msg, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, true, string.Empty);
             // Any result other than OK, including closing the dialog, cancels all the deletes.
             if (result != MessageBoxResult.OK)
                 return;
@@ -488,6 +488,29 @@ namespace SyvaDex
                     return UFTConstants.ALERT_TYPE_PROFIT + triggerValue;
             }
             return translatedAlert;
+        }
+
+        /// <summary>
+        /// Reply of the pending GTT order requests of the report window: each order is added to
+        /// the trigger list on the UI thread.
+        /// </summary>
+        public void OnGttPendingOrders(IExtensible response, bool isEndOfResp, byte[] echoBack, byte[] payload)
+        {
+            if (response is OmsProtos.OiCreation oi)
+            {
+                Application.Current?.Dispatcher.Invoke(() => fillAlertInAddToTriggerList(oi));
+            }
+        }
+
+        /// <summary>
+        /// Reply of the closed GTT order requests of the report window.
+        /// </summary>
+        public void OnGttClosedOrders(IExtensible response, bool isEndOfResp, byte[] echoBack, byte[] payload)
+        {
+            if (response is OmsProtos.OiCreation oi)
+            {
+                Application.Current?.Dispatcher.Invoke(() => fillClosedAlertInAddToTriggerList(oi));
+            }
         }
 
         /// <summary>
@@ -712,10 +735,10 @@ namespace SyvaDex
         /// </summary>
         public void rcvdAlertFrmStore()
         {
-            if (UFT_StoreManager.Instance.UserPrivilege == NorenConstants.UserPrev.OWN)
-                UFT_Helper.ShowLogMessage($"{UFTConstants.LOGGED_IN_TRADER} {UFT_StoreManager.Instance.LoggedInUser}\n\nTotal alerts {TriggerOrderList.Count}", UFTConstants.TRIGGER_ORDERS, NorenConstants.LogMsgType.INFO);
+            if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.OWN)
+                UFT_Helper.ShowLogMessage($"{UFTConstants.LOGGED_IN_TRADER} {NorenStores.userData.LoggedInUser}\n\nTotal alerts {TriggerOrderList.Count}", UFTConstants.TRIGGER_ORDERS, NorenConstants.LogMsgType.INFO);
             else
-                UFT_Helper.ShowLogMessage($"{UFTConstants.LOGGED_IN_USER} {UFT_StoreManager.Instance.getCurrentLoginUserId()}\n\nTotal alerts {TriggerOrderList.Count}", UFTConstants.TRIGGER_ORDERS, NorenConstants.LogMsgType.INFO);
+                UFT_Helper.ShowLogMessage($"{UFTConstants.LOGGED_IN_USER} {NorenStores.userData.LoggedInUser}\n\nTotal alerts {TriggerOrderList.Count}", UFTConstants.TRIGGER_ORDERS, NorenConstants.LogMsgType.INFO);
             this.EnableRefreshButton = true;
         }
 
@@ -725,10 +748,10 @@ namespace SyvaDex
         /// </summary>
         public void rcvdClosedAlertFrmStore()
         {
-            if (UFT_StoreManager.Instance.UserPrivilege == NorenConstants.UserPrev.OWN)
-                UFT_Helper.ShowLogMessage($"{UFTConstants.LOGGED_IN_TRADER} {UFT_StoreManager.Instance.LoggedInUser}\n\nTotal alerts {CloseTriggerOrderList.Count}", UFTConstants.TRIGGER_ORDERS, NorenConstants.LogMsgType.INFO);
+            if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.OWN)
+                UFT_Helper.ShowLogMessage($"{UFTConstants.LOGGED_IN_TRADER} {NorenStores.userData.LoggedInUser}\n\nTotal alerts {CloseTriggerOrderList.Count}", UFTConstants.TRIGGER_ORDERS, NorenConstants.LogMsgType.INFO);
             else
-                UFT_Helper.ShowLogMessage($"{UFTConstants.LOGGED_IN_TRADER} {UFT_StoreManager.Instance.getCurrentLoginUserId()}{MilaBex.NorenConstants.COLON}{CloseTriggerOrderList.Count}", UFTConstants.TRIGGER_ORDERS, NorenConstants.LogMsgType.INFO);
+                UFT_Helper.ShowLogMessage($"{UFTConstants.LOGGED_IN_TRADER} {NorenStores.userData.LoggedInUser}{MilaBex.NorenConstants.COLON}{CloseTriggerOrderList.Count}", UFTConstants.TRIGGER_ORDERS, NorenConstants.LogMsgType.INFO);
             this.EnableRefreshButton = true;
         }
 

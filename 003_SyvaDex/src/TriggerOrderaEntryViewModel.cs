@@ -31,7 +31,7 @@ namespace SyvaDex
         {
             ManageOCOOrder();
         }
-        private void OnScripSelected()
+        internal void OnScripSelected()
         {
             ResetFields();
         }
@@ -994,7 +994,7 @@ namespace SyvaDex
         {
             get
             {
-                return NorenStores.userData.UserExchs;
+                return NorenStores.userData.UserExchs.ToList();
             }
         }
         private bool _isBluMode;
@@ -1519,7 +1519,7 @@ namespace SyvaDex
                     if (UFT_Helper.IsAutoSquareOffEnabled() && !NorenStores.entityStore.IsChannelAvailable)
                     {
                         AccountId = string.Empty;
-                        triggerOrderWin.ClientSearch.ClearClientId();
+                        triggerOrderWin.ClientSearch.ResetToDefault();
                     }
                     else
                     {
@@ -1618,7 +1618,7 @@ namespace SyvaDex
             DateValidate(triggerOrderWin.ValidTillDatePicker, IsModifyMode);
             // The account is chosen for the exchange and side after EntryMode has set the side.
             AccountId = NorenStores.entityStore.GetClientIdForExchange(Exchange, GetSideValue());
-            triggerOrderWin.ClientSearch.SetClientId(AccountId, true, Exchange);
+            triggerOrderWin.ClientSearch.SetAccount(AccountId, true, Exchange);
             SetPcodeList(Exchange, AccountId, null);
             triggerOrderWin.UC_EditText_DiscQty.Text = "0";
             triggerOrderWin.QuantityBox.Focus();
@@ -1725,7 +1725,7 @@ namespace SyvaDex
             // exchange pcode.
             if (AlItm.CustFirm == ConstantsApp.def.Bgrf)
             {
-                triggerOrderWin.ClientSearch.SetClientId(AlItm.AccId, false, Exchange);
+                triggerOrderWin.ClientSearch.SetAccount(AlItm.AccId, false, Exchange);
                 triggerOrderWin.ClientRadioButton.IsChecked = true;
                 if (AlItm.PatricId == ConstantsApp.def.Brnh)
                 {
@@ -1766,7 +1766,7 @@ namespace SyvaDex
 
             if (accId == null)
             {
-                srcCustFirm = NorenStores.entityStore.GetClientDealerList(exch, triggerOrderWin.ClientSearch.ClientId());
+                srcCustFirm = NorenStores.entityStore.GetClientDealerList(exch, triggerOrderWin.ClientSearch.__getSelectedViewId());
             }
             else
             {
@@ -1881,7 +1881,7 @@ namespace SyvaDex
                         if (triggerOrderWin != null)
                         {
                             triggerOrderWin.ScripSearch.SetScrip(Exchange, Token, true);
-                            triggerOrderWin.ClientSearch.SetClientId(AccountId, true, Exchange);
+                            triggerOrderWin.ClientSearch.SetAccount(AccountId, true, Exchange);
                             SetPcodeList(Exchange, AccountId, null);
                         }
 
@@ -1912,7 +1912,7 @@ namespace SyvaDex
                             // A sell on an auction scrip calls SetScrip with false in the last
                             // argument.
                             triggerOrderWin.ScripSearch.SetScrip(Exchange, Token, !showAucNum);
-                            triggerOrderWin.ClientSearch.SetClientId(AccountId, true, Exchange);
+                            triggerOrderWin.ClientSearch.SetAccount(AccountId, true, Exchange);
                             SetPcodeList(Exchange, AccountId, null);
                         }
 
@@ -1946,7 +1946,7 @@ namespace SyvaDex
                             // In modify modes the client id is cleared and the scrip and account
                             // combos are set to their modify state, so the account cannot be
                             // changed here.
-                            triggerOrderWin.ClientSearch.SetClientId(string.Empty, false, Exchange);
+                            triggerOrderWin.ClientSearch.SetAccount(string.Empty, false, Exchange);
                             triggerOrderWin.ScripSearch.SetScrip(Exchange, Token, false);
                             SetPcodeList(Exchange, string.Empty, null);
                         }
@@ -1982,7 +1982,7 @@ namespace SyvaDex
                         RemarkEnabled = false;
                         if (triggerOrderWin != null)
                         {
-                            triggerOrderWin.ClientSearch.SetClientId(string.Empty, false, Exchange);
+                            triggerOrderWin.ClientSearch.SetAccount(string.Empty, false, Exchange);
                             triggerOrderWin.ScripSearch.SetScrip(Exchange, Token, false);
                             SetPcodeList(Exchange, string.Empty, null);
                         }
@@ -2125,7 +2125,7 @@ namespace SyvaDex
                 }
                 else
                 {
-                    Msg.AcctId = triggerOrderWin.ClientSearch.ClientId();
+                    Msg.AcctId = triggerOrderWin.ClientSearch.__getSelectedViewId();
                 }
                 Msg.ExchSeg = Exchange;
                 // Only Bgfm takes the trans type from the selector. Other exchanges derive it from
@@ -2160,15 +2160,15 @@ namespace SyvaDex
                 }
 
                 string msg = string.Format(ConstantsApp.def.Bgkw, Exchange, SelectedOrderType, SelectedProduct, Msg.AcctId, Symbol, triggerOrderWin.QuantityBox.GetQtyValue(), triggerOrderWin.PriceBox.Text);
-                _orderEntryViewModel.SendOrderMarginRequest(Msg, msg);
+                _orderEntryViewModel.CheckMargin(Msg, msg);
             }
             catch (FormatException ex)
             {
-                AppLogger.Write(ex.Message);
+                UFT_Helper.LogException(ex);
             }
             catch (OverflowException ex)
             {
-                AppLogger.Write(ex.Message);
+                UFT_Helper.LogException(ex);
             }
         }
         public TriggerOrderEntryWin triggerOrderWin;
@@ -2272,8 +2272,8 @@ namespace SyvaDex
                 Msg.PlaceOrderParams.AcctId = AccountId;
                 Msg.PlaceOrderParams.UserId = NorenStores.userData.LoggedInUser;
                 Msg.PlaceOrderParams.OrdSrc = ConstantsApp.def.cqc2;
-                Msg.PlaceOrderParams.QtyToFill = triggerOrderWin.QuantityBox.GetIntValue();
-                Msg.PlaceOrderParams.DiscQty = triggerOrderWin.UC_EditText_DiscQty.GetIntValue();
+                Msg.PlaceOrderParams.QtyToFill = triggerOrderWin.QuantityBox.GetQtyValue();
+                Msg.PlaceOrderParams.DiscQty = triggerOrderWin.UC_EditText_DiscQty.GetQtyValue();
                 if (SelectedOrderType == ConstantsApp.def.cqb || SelectedOrderType == ConstantsApp.def.clq2)
                 {
                     Msg.PlaceOrderParams.TriggerPrice = PriceConvertor.ConvertRupeesToPaisa(triggerOrderWin.TriggerPriceBox.Text, scripInfo);
@@ -2292,7 +2292,7 @@ namespace SyvaDex
                 }
                 else
                 {
-                    Msg.PlaceOrderParams.AcctId = triggerOrderWin.ClientSearch.ClientId();
+                    Msg.PlaceOrderParams.AcctId = triggerOrderWin.ClientSearch.__getSelectedViewId();
                     Msg.PlaceOrderParams.CustFirm = ConstantsApp.def.Bgrf;
                     // The Brnh and Brmx selections are sent as the fixed ids Brnh and Bgsb. This
                     // mirrors the reverse mapping in SetPcodeList and PopulateEntryWindow. Any
@@ -2329,8 +2329,8 @@ namespace SyvaDex
                 Msg.PlaceOrderParamsLeg2.AcctId = AccountId;
                 Msg.PlaceOrderParamsLeg2.UserId = NorenStores.userData.LoggedInUser;
                 Msg.PlaceOrderParamsLeg2.OrdSrc = ConstantsApp.def.cqc2;
-                Msg.PlaceOrderParamsLeg2.QtyToFill = triggerOrderWin.OcoQuantityBox.GetIntValue();
-                Msg.PlaceOrderParamsLeg2.DiscQty = triggerOrderWin.UC_EditText_OcoDiscQty.GetIntValue();
+                Msg.PlaceOrderParamsLeg2.QtyToFill = triggerOrderWin.OcoQuantityBox.GetQtyValue();
+                Msg.PlaceOrderParamsLeg2.DiscQty = triggerOrderWin.UC_EditText_OcoDiscQty.GetQtyValue();
                 if (OcoSelectedOrderType == ConstantsApp.def.cqb || OcoSelectedOrderType == ConstantsApp.def.clq2)
                 {
                     Msg.PlaceOrderParamsLeg2.TriggerPrice = PriceConvertor.ConvertRupeesToPaisa(triggerOrderWin.OcoTriggerPriceBox.Text, scripInfo);
@@ -2347,7 +2347,7 @@ namespace SyvaDex
                 }
                 else
                 {
-                    Msg.PlaceOrderParamsLeg2.AcctId = triggerOrderWin.ClientSearch.ClientId();
+                    Msg.PlaceOrderParamsLeg2.AcctId = triggerOrderWin.ClientSearch.__getSelectedViewId();
                     Msg.PlaceOrderParamsLeg2.CustFirm = ConstantsApp.def.Bgrf;
                     if (selectedPcode == ConstantsApp.def.Brnh)
                     {
@@ -2448,8 +2448,8 @@ namespace SyvaDex
                 Msg.PlaceOrderParams.AcctId = AccountId;
                 Msg.PlaceOrderParams.UserId = NorenStores.userData.LoggedInUser;
                 Msg.PlaceOrderParams.OrdSrc = ConstantsApp.def.cqc2;
-                Msg.PlaceOrderParams.QtyToFill = triggerOrderWin.QuantityBox.GetIntValue();
-                Msg.PlaceOrderParams.DiscQty = triggerOrderWin.UC_EditText_DiscQty.GetIntValue();
+                Msg.PlaceOrderParams.QtyToFill = triggerOrderWin.QuantityBox.GetQtyValue();
+                Msg.PlaceOrderParams.DiscQty = triggerOrderWin.UC_EditText_DiscQty.GetQtyValue();
                 if (SelectedOrderType == ConstantsApp.def.cqb || SelectedOrderType == ConstantsApp.def.clq2)
                 {
                     Msg.PlaceOrderParams.TriggerPrice = PriceConvertor.ConvertRupeesToPaisa(triggerOrderWin.TriggerPriceBox.Text, scripInfo);
@@ -2466,7 +2466,7 @@ namespace SyvaDex
                 }
                 else
                 {
-                    Msg.PlaceOrderParams.AcctId = triggerOrderWin.ClientSearch.ClientId();
+                    Msg.PlaceOrderParams.AcctId = triggerOrderWin.ClientSearch.__getSelectedViewId();
                     Msg.PlaceOrderParams.CustFirm = ConstantsApp.def.Bgrf;
                     if (selectedPcode == ConstantsApp.def.Brnh)
                     {
@@ -2519,7 +2519,7 @@ namespace SyvaDex
                 if (UFT_Helper.IsAutoSquareOffEnabled())
                 {
                     AccountId = string.Empty;
-                    triggerOrderWin.ClientSearch.ClearClientId();
+                    triggerOrderWin.ClientSearch.ResetToDefault();
                 }
             }
             else
@@ -2532,11 +2532,11 @@ namespace SyvaDex
                     // than set to one that cannot be used.
                     if (string.IsNullOrEmpty(clientId) || !NorenStores.entityStore.IsChannelAvailable)
                     {
-                        triggerOrderWin.ClientSearch.ClearClientId();
+                        triggerOrderWin.ClientSearch.ResetToDefault();
                     }
                     else
                     {
-                        triggerOrderWin.ClientSearch.SetClientId(clientId, true, Exchange);
+                        triggerOrderWin.ClientSearch.SetAccount(clientId, true, Exchange);
                         SetPcodeList(Exchange, clientId, null);
                     }
                     triggerOrderWin.ClientSearch.RefreshAccountNumber();
@@ -2555,7 +2555,7 @@ namespace SyvaDex
             bool isOCOMktOrderType = false;
             bool isMktOrderType = false;
 
-            if (DataValidator.IsValidQty(triggerOrderWin.OcoQuantityBox.Text, CurrentScrip.ScripInfo, triggerOrderWin.OcoQuantityBox, triggerOrderWin.OrderEntry, ConstantsApp.def.Brno) == false)
+            if (DataValidator.ValidateQty(triggerOrderWin.OcoQuantityBox.Text, CurrentScrip.ScripInfo, triggerOrderWin.OcoQuantityBox, triggerOrderWin.OrderEntry, ConstantsApp.def.Brno) == false)
                 return false;
 
             // isOCOMktOrderType is true for leg-two types that carry a limit price, so only those
@@ -2619,7 +2619,7 @@ namespace SyvaDex
             }
             else
             {
-                if (DataValidator.IsValidQty(OCOValue, CurrentScrip.ScripInfo, triggerOrderWin.UC_EditText_OcoValue, triggerOrderWin.OrderEntry, ConstantsApp.def.Brno) == false)
+                if (DataValidator.ValidateQty(OCOValue, CurrentScrip.ScripInfo, triggerOrderWin.UC_EditText_OcoValue, triggerOrderWin.OrderEntry, ConstantsApp.def.Brno) == false)
                     return false;
             }
 
@@ -2637,7 +2637,7 @@ namespace SyvaDex
             // the client-id and the Exch_Pcode checks.
             if (IsCli == true)
             {
-                if (triggerOrderWin.ClientSearch.ValidateClientId(triggerOrderWin.OrderEntry) == false)
+                if (triggerOrderWin.ClientSearch.ValidateSelection(triggerOrderWin.OrderEntry) == false)
                 {
                     return false;
                 }
@@ -2695,7 +2695,7 @@ namespace SyvaDex
                 }
             }
 
-            if (DataValidator.IsValidQty(triggerOrderWin.QuantityBox.Text, CurrentScrip.ScripInfo, triggerOrderWin.QuantityBox, triggerOrderWin.OrderEntry, ConstantsApp.def.Brno) == false)
+            if (DataValidator.ValidateQty(triggerOrderWin.QuantityBox.Text, CurrentScrip.ScripInfo, triggerOrderWin.QuantityBox, triggerOrderWin.OrderEntry, ConstantsApp.def.Brno) == false)
                 return false;
             // Despite its name, isMktOrderType is true for every order type that carries its own
             // limit price, meaning anything other than cqw, Brsg and clq2. Only those types get
@@ -2826,7 +2826,7 @@ namespace SyvaDex
             }
             else
             {
-                if (DataValidator.IsValidQty(Value, CurrentScrip.ScripInfo, triggerOrderWin.UC_EditText_Value, triggerOrderWin.OrderEntry, ConstantsApp.def.clg) == false)
+                if (DataValidator.ValidateQty(Value, CurrentScrip.ScripInfo, triggerOrderWin.UC_EditText_Value, triggerOrderWin.OrderEntry, ConstantsApp.def.clg) == false)
                     return false;
             }
 
@@ -3046,13 +3046,13 @@ namespace SyvaDex
             else// Clear the screip details
             {
                 triggerOrderWin.QuantityBox.SetScripInfo(null);
-                triggerOrderWin.PriceBox.SetPriceScripInfo(null);
-                triggerOrderWin.UC_EditText_DiscQty.SetQtyScripInfo(null);
-                triggerOrderWin.TriggerPriceBox.SetPriceScripInfo(null);
-                triggerOrderWin.OcoQuantityBox.SetQtyScripInfo(null);
-                triggerOrderWin.OcoPriceBox.SetPriceScripInfo(null);
-                triggerOrderWin.UC_EditText_OcoDiscQty.SetQtyScripInfo(null);
-                triggerOrderWin.OcoTriggerPriceBox.SetPriceScripInfo(null);
+                triggerOrderWin.PriceBox.SetScripInfo(null);
+                triggerOrderWin.UC_EditText_DiscQty.SetScripInfo(null);
+                triggerOrderWin.TriggerPriceBox.SetScripInfo(null);
+                triggerOrderWin.OcoQuantityBox.SetScripInfo(null);
+                triggerOrderWin.OcoPriceBox.SetScripInfo(null);
+                triggerOrderWin.UC_EditText_OcoDiscQty.SetScripInfo(null);
+                triggerOrderWin.OcoTriggerPriceBox.SetScripInfo(null);
                 Token = string.Empty;
             }
             triggerOrderWin.UC_EditText_DiscQty.Text = "0";
@@ -3060,7 +3060,7 @@ namespace SyvaDex
         }
         internal void Mm_LoadAlertWindow()
         {
-            string accId = triggerOrderWin.ClientSearch.ClientId();
+            string accId = triggerOrderWin.ClientSearch.__getSelectedViewId();
             triggerOrderWin.ClientSearch.SetClientId(accId, Exchange);
             SetPcodeList(Exchange, accId, null);
         }

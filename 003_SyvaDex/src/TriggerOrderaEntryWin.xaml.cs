@@ -36,13 +36,13 @@ namespace SyvaDex
             // Any TransType other than Buy leaves IsBuy false.
             ViewModel.IsBuy = (TransType.Buy == (tran));
             ViewModel.Symbol = "";
-            NorenStores.triggerOrderEntryViewModel.aarn(this);
+            NorenStores.triggerOrderEntryViewModel.AuthenticateTriggerOrderWindow(this);
 
             ScripSearch.SetOkName(NorenStores.scripsDb);
-            ScripSearch.mle(ViewModel.aarm);
+            ScripSearch.Callback(ViewModel.OnScripSelected);
 
             ClientSearch.SetOkName(NorenStores.clientsDb);
-            ClientSearch.RegisterValueChangedAction(this.ViewModel.aaru);
+            ClientSearch.RegisterValueChangedAction(this.ViewModel.Mm_LoadAlertWindow);
 
             // The request runs once per panel construction; nothing in this control waits for its
             // result.
@@ -58,7 +58,7 @@ namespace SyvaDex
         {
             if(this.ViewModel.EnabledAlertTypes.Count==0)
             {
-                this.ViewModel.EnabledAlertTypes.AddRange(TriggerOrderaEntryViewModel.aaof);
+                this.ViewModel.EnabledAlertTypes.AddRange(TriggerOrderaEntryViewModel.AlertTypes);
                 // Requires TriggerOrderaEntryViewModel.aaof to hold at least one entry, or the
                 // index throws.
                 this.ViewModel.SelectAlert = this.ViewModel.EnabledAlertTypes[0];
@@ -204,11 +204,11 @@ namespace SyvaDex
                 return;
             }
 
-            // aihx runs before the new exchange is passed to mlj.
-            this.ScripSearch.aihx();
+            // ResetWatchScrip runs before the new exchange is passed to SetExchangeFilter.
+            this.ScripSearch.ResetWatchScrip();
 
             text = this.ExchangeComboBox.SelectedItem.ToString();
-            this.ScripSearch.mlj(text);
+            this.ScripSearch.SetExchangeFilter(text);
         }
         private void ConditionTypeComboBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {

@@ -65,7 +65,7 @@ namespace SyvaDex
                     parameters.TryGetValue(n.cor(-184488020), out orderObject);
                     if (orderObject != null)
                     {
-                        NorenStores.orderBookViewModel.afst(orderObject);
+                        NorenStores.orderBookViewModel.ModifyOrderWindow(orderObject);
                     }
                 }
             }
@@ -73,7 +73,7 @@ namespace SyvaDex
             {
                 string text;
                 parameters.TryGetValue(n.cor(-184331681), out text);
-                NorenStores.orderBookViewModel.afsr(text);
+                NorenStores.orderBookViewModel.OrderHistoryCmd(text);
             }
             else if (target == n.cor(-184488037))
             {
@@ -91,7 +91,7 @@ namespace SyvaDex
                 parameters.TryGetValue(n.cor(-184352659), out SelectedEntityId);
                 if (!string.IsNullOrEmpty(SelectedEntityId))
                 {
-                    NorenStores.positionsViewModel.aggb((NorenConstants.EntityType)4, SelectedEntityId);
+                    NorenStores.positionsViewModel.GetPositions((NorenConstants.EntityType)4, SelectedEntityId);
                     NorenStores.uft_GCommands.acig(n.cor(-184477823), new object[] { SelectedEntityId });
                 }
             }
@@ -157,7 +157,7 @@ namespace SyvaDex
 
         public ObservableCollection<string> GetFamilyIds()
         {
-            FamilyIds = NorenStores.entityStore.nkd();
+            FamilyIds = NorenStores.entityStore.GetActiveAccounts();
             return FamilyIds;
         }
 
@@ -165,7 +165,7 @@ namespace SyvaDex
         {
             // Returns null rather than an empty collection when the store check fails, so callers
             // must handle null.
-            if (NorenStores.userData.ajcn())
+            if (NorenStores.userData.get_PropOrdFlag())
             {
                 return NorenStores.entityStore.GetDealers(exchange);
             }
@@ -429,7 +429,7 @@ namespace SyvaDex
 
         public void AddToDocumentGroup(UFT_DockWindow window, string groupName)
         {
-            UFT_Invoker.acod(window, groupName);
+            UFT_Invoker.InvokeDockWindow(window, groupName, null);
         }
 
         public string GetProdUiAliasName(string product)
@@ -542,14 +542,14 @@ namespace SyvaDex
             MarketWatchItem item = ScripsStore.GetByToken(exchange, token);
             if (item != null)
             {
-                FeedScripWatcher.aijt(item.FeedWatch, watchId, flag);
+                FeedScripWatcher.Remove(item.FeedWatch, watchId, flag);
             }
             return true;
         }
 
         public bool AddWatchFromPlugin_Feed(string exchange, string token, int watchId, bool flag = true, bool force = false)
         {
-            FeedScripWatcher.nqo(ScripsStore.GetByToken(exchange, token), watchId, flag);
+            FeedScripWatcher.Add(ScripsStore.GetByToken(exchange, token), watchId, flag);
             return true;
         }
 
@@ -590,7 +590,7 @@ namespace SyvaDex
             {
                 return;
             }
-            ReqBroker.Send_GetScripsInfoRequest(new OnResponse(NorenStores.NorenUFT_Handler.rmn), exchange, token, true);
+            ReqBroker.Send_GetScripsInfoRequest(new OnResponse(NorenStores.NorenUFT_Handler.OnGetScripUpdates), exchange, token, true);
         }
 
         public void algoPlugin_SubmitCallBack(AlgoExecutor executor, object state)
@@ -604,7 +604,7 @@ namespace SyvaDex
             {
                 return;
             }
-            NorenStores.acceptRejectViewModel.czk(orderId);
+            NorenStores.acceptRejectViewModel.AssignBook(orderId);
         }
 
         public void InvokeWindow(WindowBase window, bool isModal = false, object[] args = null)

@@ -57,7 +57,7 @@ namespace SyvaDex
             orderBookItem.SpreadTrdSymbol = safBroadcastParams.SpreadTradingSymbol;
             orderBookItem.Exchange = safBroadcastParams.ExchSeg;
             orderBookItem.Token = safBroadcastParams.Token;
-            orderBookItem.Product = ExchProd_Data.ProductUF2DE(safBroadcastParams.Product, RMS_Data.Full);
+            orderBookItem.Product = ExchProd_Data.ConvertProduct(safBroadcastParams.Product, MilaBex.NorenConstants.UFTDataForm.LongForm);
             orderBookItem.PriceType = safBroadcastParams.PriceType;
             orderBookItem.CustFirm = safBroadcastParams.CustFirm;
             orderBookItem.PCode = safBroadcastParams.ParticId;
@@ -66,7 +66,7 @@ namespace SyvaDex
             // In client-only mode the account name lookup is skipped, so AccountName stays unset.
             if (!UFTConfig.ClientOnly)
             {
-                orderBookItem.AccountName = AccountStores.GetAccountInfo(safBroadcastParams.AcctId);
+                orderBookItem.AccountName = NorenStores.entityStore.GetClientName(safBroadcastParams.AcctId);
             }
             orderBookItem.OrderStatus = MilaBex.NorenConstants.GetDescription((OrderStatus)safBroadcastParams.OrdStatus);
             orderBookItem.User = safBroadcastParams.UserId;
@@ -642,7 +642,7 @@ namespace SyvaDex
             orderBookItem.Token = safBroadcastParams.Token;
             orderBookItem.Exchange = safBroadcastParams.ExchSeg;
             orderBookItem.legCount = legCount;
-            orderBookItem.Product = ExchProd_Data.ProductUF2DE(safBroadcastParams.Product, RMS_Data.Full);
+            orderBookItem.Product = ExchProd_Data.ConvertProduct(safBroadcastParams.Product, MilaBex.NorenConstants.UFTDataForm.LongForm);
             orderBookItem.PriceType = safBroadcastParams.PriceType;
             orderBookItem.OrdDuration = safBroadcastParams.OrdDuration;
             orderBookItem.CustFirm = safBroadcastParams.CustFirm;
@@ -650,7 +650,7 @@ namespace SyvaDex
             orderBookItem.Account = safBroadcastParams.AcctId;
             if (!UFTConfig.ClientOnly)
             {
-                orderBookItem.AccountName = AccountStores.GetAccountInfo(safBroadcastParams.AcctId);
+                orderBookItem.AccountName = NorenStores.entityStore.GetClientName(safBroadcastParams.AcctId);
             }
             orderBookItem.OrderStatus = MilaBex.NorenConstants.GetDescription((OrderStatus)safBroadcastParams.OrdStatus);
             orderBookItem.User = safBroadcastParams.UserId;
@@ -1274,7 +1274,7 @@ namespace SyvaDex
             fillBookItem.OrderNumber = safBroadcastParams.NorenOrdNum.ToString();
             fillBookItem.Exchange = safBroadcastParams.ExchSeg;
             fillBookItem.PriceType = safBroadcastParams.PriceType;
-            fillBookItem.Product = ExchProd_Data.ProductUF2DE(safBroadcastParams.Product, RMS_Data.Full);
+            fillBookItem.Product = ExchProd_Data.ConvertProduct(safBroadcastParams.Product, MilaBex.NorenConstants.UFTDataForm.LongForm);
             if (safBroadcastParams.ShouldSerializeRejReason())
             {
                 fillBookItem.RejReason = safBroadcastParams.RejReason;
@@ -1283,7 +1283,7 @@ namespace SyvaDex
             fillBookItem.Account = safBroadcastParams.AcctId;
             if (!UFTConfig.ClientOnly)
             {
-                fillBookItem.AccountName = AccountStores.GetAccountInfo(safBroadcastParams.AcctId);
+                fillBookItem.AccountName = NorenStores.entityStore.GetClientName(safBroadcastParams.AcctId);
             }
             fillBookItem.CustFirm = safBroadcastParams.CustFirm;
             fillBookItem.PCode = safBroadcastParams.ParticId;
@@ -1637,7 +1637,7 @@ namespace SyvaDex
                 fillBookItem.Account = fillBroadcastParams.OrgAcctId;
                 if (!UFTConfig.ClientOnly)
                 {
-                    fillBookItem.AccountName = AccountStores.GetAccountInfo(fillBroadcastParams.OrgAcctId);
+                    fillBookItem.AccountName = NorenStores.entityStore.GetClientName(fillBroadcastParams.OrgAcctId);
                 }
 
             }
@@ -1646,7 +1646,7 @@ namespace SyvaDex
                 fillBookItem.Account = fillBroadcastParams.AcctId;
                 if (!UFTConfig.ClientOnly)
                 {
-                    fillBookItem.AccountName = AccountStores.GetAccountInfo(fillBroadcastParams.AcctId);
+                    fillBookItem.AccountName = NorenStores.entityStore.GetClientName(fillBroadcastParams.AcctId);
                 }
             }
             fillBookItem.PCode = fillBroadcastParams.ParticId;
@@ -1731,7 +1731,7 @@ namespace SyvaDex
             }
             
             RiskViewItems.Entity = RiskViewItems.EntityInfo[1];
-            var accInfo=AccountStores.Get_AccountInfo(RiskViewItems.EntityInfo[1]);
+            var accInfo=NorenStores.entityStore.GetClientInfo(RiskViewItems.EntityInfo[1]);
             if (accInfo!=null)
             {
                 RiskViewItems.AccountName = accInfo.AcName;

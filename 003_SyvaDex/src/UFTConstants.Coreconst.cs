@@ -76,6 +76,7 @@ namespace SyvaDex
             public const string NFO = nameof(NFO);
             public const string BFO = nameof(BFO);
             public const string MCX = nameof(MCX);
+            public const string MFO = nameof(MFO);
         }
 
         // Folders and file names of the program's own files.

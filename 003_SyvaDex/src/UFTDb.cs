@@ -31,7 +31,7 @@ namespace SyvaDex
         /// </summary>
         public List<object> RunScripSearchQuery(string search_text, string exchange,int scripType=-1)
         {
-            return NorenStores.scripsDb.RunQuery(search_text, exchange, scripType);
+            return NorenStores.scripsDb.GetScrips(search_text, exchange, true, string.Empty, true, scripType != -1);
         }
 
         /// <summary>
@@ -40,48 +40,48 @@ namespace SyvaDex
         /// </summary>
         public List<object> ExecuteCompanyNameSearchQuery(string search_text, string exchange, bool isexpand, string scriptype = "")
         {
-            return NorenStores.scripsDb.RunQueryEx(search_text, exchange, isexpand, scriptype, true);
+            return NorenStores.scripsDb.SearchScrips(search_text, exchange, isexpand, scriptype, true);
         }
         public List<object> ExecuteExpandSearch(string search_text)//Expand Search
         {
-            return NorenStores.scripsDb.RunQuery(search_text, true);
+            return NorenStores.scripsDb.GetScripsByTokenMatch(search_text, true);
         }
 
         public List<object> ExecuteSearchQuery(string search_text, string exchange, bool isexpand, string scriptype = "",
                     bool incloptional =  false)
         {
             // incloptional defaults to false when the plugin omits it.
-            return NorenStores.scripsDb.RunQuery(search_text, exchange, isexpand, scriptype, true,
+            return NorenStores.scripsDb.GetScrips(search_text, exchange, isexpand, scriptype, true,
                         incloptional);
         }
 
         public List<object> ExecuteSymbolExpandSearch(string search_text)
         {
-            return NorenStores.scripsDb.RunQueryEx(search_text, true);
+            return NorenStores.scripsDb.GetScripsByToken(search_text, true);
         }
 
         public List<object> ExecuteSymbolSearchQuery(string search_text, string exchange, bool capitalize, bool isexpand,
                     string scriptype = "", string symbolsearchtype= "GROUP")
         {
             // symbolsearchtype defaults to "GROUP".
-            return NorenStores.scripsDb.RunQuery(search_text, exchange, capitalize, isexpand, scriptype, true, symbolsearchtype);
+            return NorenStores.scripsDb.GetScrips(search_text, exchange, capitalize, isexpand, scriptype, true, symbolsearchtype);
         }
 
         public List<object> ExecuteUniqueKeySearchQuery(string search_text, string exchange, bool isexpand, string symbolindexname = "")
         {
-            return NorenStores.scripsDb.RunQuery(search_text, exchange, isexpand, symbolindexname, true);
+            return NorenStores.scripsDb.GetScripsStartWith(search_text, exchange, isexpand, symbolindexname, true);
 
         }
 
         public List<object> ExecuteIsinSearchQuery(string search_text, string exchange, bool isexpand, string scriptype = "")
         {
-            return NorenStores.scripsDb.RunIsinQuery(search_text, exchange, isexpand, scriptype, true);
+            return NorenStores.scripsDb.ScanScripByInstrument(search_text, exchange, isexpand, scriptype, true);
 
         }
 
         public object GetFirstItemFromExpandAction(string search_text)
         {
-            return NorenStores.scripsDb.GetFirstExpandItem(search_text,true);
+            return NorenStores.scripsDb.GetOneScripItemFromKey(search_text,true);
         }
 
         public List<string> GetInstrumnetsForExch(string exch)
@@ -91,49 +91,49 @@ namespace SyvaDex
 
         public ScripData FindNearSymbol(string searchTxt,ScripData selScripData, bool isbasket)
         {
-            return NorenStores.scripsDb.RunQuery(searchTxt, selScripData, isbasket);
+            return NorenStores.scripsDb.ScanScrip(searchTxt, selScripData, isbasket);
         }
 
         public ScripData GetScripInfo(string Exchange, string Token, string eora, string Exp,string strikePrice, string optionType)
         {
             // Returns null when the store finds no scrip, because of the ?. operator.
-            return ScripsStore.GetScrip(Exchange, Token,eora,  Exp,strikePrice,optionType,false)?.ScripInfo;
+            return ScripsStore.FindScrip(Exchange, null, Token)?.ScripInfo;
         }
 
         public List<object> GetOptionExchList()
         {
-            return NorenStores.scripsDb.GetOptionExchanges();
+            return NorenStores.scripsDb.GetExchItems();
         }
 
         public List<string> Get_ExpDates_List(string exch, string instname, string symbol,string isex)
         {
-            return NorenStores.scripsDb.RunQueryEx(exch, instname, symbol, isex);
+            return NorenStores.scripsDb.GetExpiryDates(exch, symbol, instname, isex);
         }
         
         public List<string> Get_Options_List(string exch, string instname, string symbol, string expiry)
         {
-            return NorenStores.scripsDb.RunQuery(exch, instname, symbol, expiry);
+            return NorenStores.scripsDb.GetOptionTypes(exch, symbol, instname, expiry);
         }
 
         public List<string> Get_Strikes_List(string exch, string instname, string symbol, string expiry,string opttype)
         {
-            return NorenStores.scripsDb.RunQuery(exch, instname, symbol, expiry, opttype);
+            return NorenStores.scripsDb.GetStrikePrices(exch, symbol, instname, expiry, opttype);
 
         }
 
         public List<object> GetAllClients(bool isExpanded = false)
         {
-            return NorenStores.ClientDb.Query(isExpanded);
+            return NorenStores.clientsDb.Get_AccountInfoWith_NFC(isExpanded);
         }
 
         public List<object> ExecuteClientSearchQuery(string search_text, int offset, bool isExpanded = false)
         {
-            return NorenStores.ClientDb.Query(search_text, offset, isExpanded);
+            return NorenStores.clientsDb.Get_AccountsWith_NFC(search_text, offset, isExpanded);
         }
 
         public List<object> RunEntitySearchQuery(string search_text,string entityType)
         {
-            return NorenStores.ClientDb.Query(search_text, entityType);
+            return new List<object>(NorenStores.clientsDb.Get_Collection_Distinct(Enum.Parse<NorenConstants.EntityType>(entityType, true), search_text));
         }
 
         /// <summary>
@@ -141,24 +141,24 @@ namespace SyvaDex
         /// </summary>
         public System.Collections.ObjectModel.ObservableCollection<string> GetEntitySearchQuery(SyreVex.ApiConstants.EntityType entityType, string search_text)
         {
-            return NorenStores.ClientDb.Query(entityType, search_text);
+            return NorenStores.clientsDb.Get_Collection_Distinct(Enum.Parse<NorenConstants.EntityType>(entityType.ToString()), search_text);
         }
         
         public List<object> ExecutExpandQuery(string searchStr, int offset, bool isexpanded = false, bool useprior = false)
         {
-            return NorenStores.ClientDb.Query(searchStr, offset, isexpanded, useprior);
+            return NorenStores.clientsDb.Get_AccountsWith_NFC(searchStr, offset, isexpanded, useprior);
         }
 
         
         public AccountInfo FindNearAccId(AccountInfo selAcc, bool isdescfirst, int offset)
         {
-            return NorenStores.ClientDb.Query(selAcc, isdescfirst, offset);
+            return NorenStores.clientsDb.Get_AccountNext_Previous(selAcc, isdescfirst, offset);
         }
         
         public void CacheClientDetailsInLocal(AccountInfo account)
         {
             // Uses the Query overload that takes an Account, with no return value used.
-            NorenStores.ClientDb.Query(account);
+            NorenStores.clientsDb.Add_Account_Info(account);
         }
     }
 }

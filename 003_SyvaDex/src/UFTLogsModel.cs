@@ -296,10 +296,10 @@ namespace SyvaDex
 
         void OnClearLog()
         {
-            var result = UFT_Helper.ShowMessageBox(msgBoxButton: NorenConstants.MsgBoxButtons.OKCancel,
-            caption: "Clear Logs",
-            message: "Are you sure you want to clear logs..?",
-            MessageImage: NorenConstants.IconType.Warning);
+            var result = UFT_Helper.ShowMessageBox(msgBoxButtons: NorenConstants.MsgBoxButtons.OKCancel,
+            title: "Clear Logs",
+            body: "Are you sure you want to clear logs..?",
+            iconType: NorenConstants.IconType.Warning);
             if (result == 1)
             {
                 Logslist.Clear();
@@ -411,7 +411,7 @@ namespace SyvaDex
         internal void OnClearFilter(string param)
         {
             Logger.uftDataGrid.FilterString = Logger.BuildFilterString(param);
-            NorenStores.settings.SaveProperty(UFTConstants.LogsFilter, Logger.uftDataGrid.FilterString, string.Empty);
+            NorenStores.settingsStore.SetValue(UFTConstants.LogsFilter, Logger.uftDataGrid.FilterString, string.Empty);
         }
 
 
@@ -466,7 +466,7 @@ namespace SyvaDex
                     // Flush pending grid items before the file logger starts.
                     DispatcherTimerTick(null, null);
                     string exportFile = UFTConstants.USER_FOLDERPATH + UFTConstants.LOG_PATH + BrineLor.LogFilePrefix + DateTime.Now.ToString("yyyyMMdd") + BrineLor.LogFileExtension;
-                    sessionLogger.StartFileLogger(exportFile);
+                    sessionLogger.SetFilePath(exportFile);
                 }
             }
             catch (Exception ex)
@@ -481,7 +481,7 @@ namespace SyvaDex
         /// </summary>
         public void EndFileLogger()
         {
-            sessionLogger?.EndFileLogger();
+            sessionLogger?.Dispose();
             LogMessage(BrineLor.LogoffMessage, BrineLor.DefaultSeverity, NorenConstants.LogMsgType.Information);
         }
         /// <summary>
@@ -573,7 +573,7 @@ namespace SyvaDex
                 Logslist.AddNext(itemAdded);
                 // The same item goes to the grid list and to the file writer. Writing happens even
                 // when file logging was not started.
-                sessionLogger.WriteLog(itemAdded);
+                sessionLogger.Enqueue(itemAdded);
 
             }
             catch

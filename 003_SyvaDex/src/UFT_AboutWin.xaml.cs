@@ -28,14 +28,14 @@ namespace SyvaDex
 
 		    // The plugin list is shown only when tooltips are present and at least one plugin is
 		    // loaded; otherwise both panels stay collapsed.
-		    if (nmlManager.objsToolTip != null && NorenStores.pluginManager is {} plmgr && 
-		        plmgr.srcPlugin.Count > 0)
+		    if (nmlManager.objsToolTip != null && NorenStores.pluginsLoader is {} plmgr && 
+		        plmgr.GetLiveLoadedPlugins().Count > 0)
 		    {
 			    // In trial mode the plugin list is visible; otherwise it is hidden, which keeps
 			    // its space in the layout.
-			    var visibBool = NorenStores.appState == AppStatus.TRIAL ? Visibility.Visible : Visibility.Hidden;
+			    var visibBool = NorenStores.AppStatus == AppStatus.TRIAL ? Visibility.Visible : Visibility.Hidden;
 			    brdPluginLog.Visibility = tbInfoSearch.Visibility = visibBool;
-			    vm.srcPlugin = plmgr.srcPlugin;
+			    vm.srcPlugin = plmgr.GetLiveLoadedPlugins();
 		    }
 		    base.OnShowWindow(argss);
 	    }

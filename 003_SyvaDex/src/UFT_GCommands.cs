@@ -680,7 +680,7 @@ namespace SyvaDex
             // OpenScripChart makes the same choice.
             if (NorenStores.settingsStore.GetValue(UFTConstants.abal, false))
             {
-                WebChartStore.ajey(wlItem);
+                WebChartStore.Launch_webChart_URL(wlItem);
             }
             else
             {
@@ -1234,7 +1234,7 @@ namespace SyvaDex
         {
             // The first flag selects between the two renew report views, false here and true in
             // acjk.
-            UFT_Invoker.acod(false, obj, true);
+            UFT_Invoker.InvokeWindow_Basket_Entry(false, obj, true);
         }
 
         public void acjk
@@ -1242,7 +1242,7 @@ namespace SyvaDex
                 Object obj
             )
         {
-            UFT_Invoker.acod(true, obj, true);
+            UFT_Invoker.InvokeWindow_Basket_Entry(true, obj, true);
         }
         #endregion
         #region TickData
@@ -1251,7 +1251,7 @@ namespace SyvaDex
                 Object obj
             )
         {
-            UFT_Invoker.acod(obj, true);
+            UFT_Invoker.InvokeWindow_COBasket_Entry(obj, true);
         }
         #endregion
         #region Os
@@ -1260,7 +1260,7 @@ namespace SyvaDex
                 Object obj
             )
         {
-            UFT_Invoker.acoe(obj, true);
+            UFT_Invoker.InvokeWindow_BOBasket_Entry(obj, true);
         }
         #endregion
 
@@ -1278,7 +1278,7 @@ namespace SyvaDex
                 Object obj
             )
         {
-            UFT_Invoker.acof(obj, true);
+            UFT_Invoker.InvokeWindow_BlockBasket(obj, true);
         }
 
         #endregion
@@ -1334,7 +1334,7 @@ namespace SyvaDex
                 Object obj
             )
         {
-            UFT_Invoker.acod(false);
+            UFT_Invoker.InvokeWindow_About(false);
         }
 
         public void acjv
@@ -1713,7 +1713,7 @@ namespace SyvaDex
                 Object obj
             )
         {
-            SyvaDex.UFT_Stores.eDisReportGen.agpy(obj);
+            SyvaDex.UFT_Stores.eDisReportGen.GenerateEdisReport(obj);
         }
 
         private void ShowEDisReport
@@ -1893,10 +1893,10 @@ namespace SyvaDex
         {
             // The two qxj calls run only when NorenLinkStore.quu() returns false, and aimu always
             // runs before aimv.
-            if (!NorenLinkStore.quu())
+            if (!NorenLinkStore.IsClientConnected())
             {
-                NorenStores.norenLinkStore.aimu();
-                NorenStores.norenLinkStore.aimv();
+                NorenStores.norenLinkStore.StartPipeServer();
+                NorenStores.norenLinkStore.ResetSubscriptions();
             }
 
         }
@@ -1949,7 +1949,7 @@ namespace SyvaDex
                 }
                 if (NorenStores.settingsStore.GetValue(UFTConstants.abal, false))
                 {
-                    WebChartStore.ajey(wlItem);
+                    WebChartStore.Launch_webChart_URL(wlItem);
                 }
                 else
                 {

@@ -38,6 +38,10 @@ public static partial class UFT_Helper
     /// </summary>
     private static bool IngnoreFreeze = false;
     /// <summary>
+    /// The screen-lock prompt while it is up (or last shown).
+    /// </summary>
+    private static UFT_Popup _scrLockPrompt;
+    /// <summary>
     /// One shared builder is used by all the order, fill and basket log methods. Each clears it
     /// first, so they must not run concurrently.
     /// </summary>
@@ -77,7 +81,7 @@ public static partial class UFT_Helper
         if (owner is null && App.MainWindow is not null) {
             owner = App.MainWindow;
         }
-        NorenStores.NotifyStore.MainWindow.ShowMessage(owner, title, body, iconType);
+        NorenStores.NorenWindows.defaultPopup.ShowMessage(owner, title, body, iconType);
     }
 
     /// <summary>
@@ -118,10 +122,10 @@ public static partial class UFT_Helper
             owner = App.MainWindow;
         }
         // One multi-popup window is created lazily and then reused for all later messages.
-        if (NorenStores.NotifyStore.PopUpMultiMessage is null) {
-            NorenStores.NotifyStore.PopUpMultiMessage = new UFT_MultiPopupWIn();
+        if (NorenStores.NorenWindows.multiPopupWin is null) {
+            NorenStores.NorenWindows.multiPopupWin = new UFT_MultiPopupWIn();
         }
-        NorenStores.NotifyStore.PopUpMultiMessage.ShowUFTMultiPopupWIn(owner, category, body, iconType);
+        NorenStores.NorenWindows.multiPopupWin.SetMsgText(owner, category, body, iconType);
     }
 
     /// <summary>
@@ -141,7 +145,7 @@ public static partial class UFT_Helper
             owner = App.MainWindow;
         }
         UFTMultiPopupPlaceOrderWin upopu = new();
-        upopu.ShowUFTMultiPopupWIn(owner, category, body, data, iconType);
+        upopu.Open(owner, category, body, data, iconType);
     }
 
     /// <summary>
@@ -151,7 +155,7 @@ public static partial class UFT_Helper
         if (string.IsNullOrEmpty(body)) {
             return;
         }
-        NorenStores.NotifyStore.MainWindow.ShowTrayNotification(null, title, body, iconType);
+        NotifyManager.NotifyLog(body, false);
     }
 
     /// <summary>
@@ -262,14 +266,14 @@ public static partial class UFT_Helper
     public static void HideAppWindows()
     {
         //Hide main window
-        NorenStores.NotifyStore.MainWindow?.Hide();
+        App.MainWindow?.Hide();
 
         //Close the screen lock prompt
         try {
-            if (NorenStores.NotifyStore.Scrl is not null && NorenStores.NotifyStore.Scrl.IsVisible) {
+            if (_scrLockPrompt is not null && _scrLockPrompt.IsVisible) {
                 // Marks the prompt as dismissed by the hide, so activation shows it again.
                 IngnoreFreeze = true;
-                NorenStores.NotifyStore.Scrl.Close();
+                _scrLockPrompt.Close();
             }
         }
         catch (Exception ex) {
@@ -313,19 +317,19 @@ public static partial class UFT_Helper
         try
         {
             //Close the screen lock window
-            NorenStores.NotifyStore.UnlockWin.UnlockVM.ValidateNow = true;
-            NorenStores.NotifyStore.UnlockWin.Close();
+            NorenStores.NorenWindows.unlockUFT.oViewModel.bUnlocked = true;
+            NorenStores.NorenWindows.unlockUFT.Close();
 
-            NorenStores.NotifyStore.UserWindow.WindowState = WindowState.Maximized;
-            NorenStores.NotifyStore.UserWindow.Activate();
-            NorenStores.NotifyStore.UserWindow.Focus();
+            App.MainWindow.WindowState = WindowState.Maximized;
+            App.MainWindow.Activate();
+            App.MainWindow.Focus();
 
             SyreVex.WindowBase.ShowHideWindows(false);
 
             UFT_DockWindow.ShowHideWindows(false);
             NorenStores.OnScreenStore.UpdateDisplayOnScreenFlag(false);
 
-            NorenStores.UpdateRunningStatus(AppStatus.Running);
+            NorenStores.SetAppStatus(AppStatus.Running);
 
             // Re-offers the screen-lock prompt that hiding or suspension pushed aside.
             if (IngnoreFreeze)
@@ -341,7 +345,7 @@ public static partial class UFT_Helper
 
     internal static bool MktwatchScripInfoExists(string scrip)
     {
-        return NorenStores.userData.lstLoginExchSeg.Contains(scrip);
+        return NorenStores.userData.IsExchSegEnabled(scrip);
     }
 
     internal static string GetPropNameForLevel(EntityType entityType)
@@ -385,7 +389,7 @@ public static partial class UFT_Helper
         redParamItem.redParam.Limits.EntityId = GetPropNameForLevel(entityType) + entity;
 
         if (entityType == EntityType.User) {
-            AccountInfo? accountInfo = NorenStores.AcctInfoStore.GetSelUserInfo(entity);
+            AccountInfo? accountInfo = NorenStores.entityStore.GetClientInfo(entity);
             if (accountInfo is not null) {
                 redParamItem.AcctName = accountInfo.AcName;
                 redParamItem.BrokerId = accountInfo.BrokerId;
@@ -550,9 +554,9 @@ public static partial class UFT_Helper
     {
         NotifyManager.NotifyLog("NormalLogOut", false);
         ShowMLogMessage("NormalLogOut", string.Empty, LogMsgType.NoLog);
-        NorenStores.UpdateRunningStatus(AppStatus.LoggedOut);
-        NorenStores.SignoutStore.DoNormalSignout = restore;
-        NorenStores.SignoutStore.DoSignout();
+        NorenStores.SetAppStatus(AppStatus.LoggedOut);
+        ExitType signoutType = restore ? ExitType.GOTOLOGIN : ExitType.EXIT;
+        UFT_Exit.ExitApplication(signoutType);
     }
 
     /// <summary>
@@ -578,8 +582,8 @@ public static partial class UFT_Helper
             }
 
             //Verify already running windows
-            if (NorenStores.NotifyStore.Scrl is not null) {
-                if (NorenStores.NotifyStore.Scrl.IsVisible) {
+            if (_scrLockPrompt is not null) {
+                if (_scrLockPrompt.IsVisible) {
                     return;
                 }
             }
@@ -590,18 +594,18 @@ public static partial class UFT_Helper
             }
 
             int retCode = -1;
-            NorenStores.NotifyStore.Scrl = new SyvaDex.Windows.UFT_Popup();
-            NorenStores.NotifyStore.Scrl.SetCheckOption("Do not prompt this again.", true);
-            NorenStores.NotifyStore.Scrl.ShowMessage(App.MainWindow, "Permission",
+            _scrLockPrompt = new SyvaDex.Windows.UFT_Popup();
+            _scrLockPrompt.SetCheckOption("Do not prompt this again.", true);
+            _scrLockPrompt.ShowMessage(App.MainWindow, "Permission",
                         "The application is unlocked, disconnected from internet for a period of 10 minutes. Do you still want to continue the connection ?",
                         ref retCode, MsgBoxButtons.YesNo, IconType.Q, true, string.Empty);
 
             // The "do not prompt" checkbox result is stored inverted through ShowMessage(), and
             // mirrored into open settings.
-            NorenStores.settingsStore.SetValue(UFTConstants.AppCfgConfirmOnScrLock, NorenStores.NotifyStore.Scrl.ShowMessage(), true);
+            NorenStores.settingsStore.SetValue(UFTConstants.AppCfgConfirmOnScrLock, _scrLockPrompt.ShowMessage(), true);
 
             if (NorenStores.NotifyStore.SettingsWin is not null)
-                NorenStores.NotifyStore.SettingsWin.SettingsVM.ConnPage.ScrlCfg.chkPromptRecon = NorenStores.NotifyStore.Scrl.ShowMessage();
+                NorenStores.NotifyStore.SettingsWin.SettingsVM.ConnPage.ScrlCfg.chkPromptRecon = _scrLockPrompt.ShowMessage();
 
             // A return code of 1 is Yes. It logs out with restore, which reconnects the session.
             if (retCode == 1) {
@@ -896,7 +900,7 @@ public static partial class UFT_Helper
             if (isOwn) {
                 source = "Self";
             }
-            if (UFT_SettingStore.NotifySettings.TryGetValue(item.UIStatus, out NotifyTabClass setting)) {
+            if (UFT_SettingStore.Notifications.TryGetValue(item.UIStatus, out NotifyTabClass setting)) {
                 if (setting.Toast && OrdersStore.ShowToasts) {
                     // Rejected and canceled use a warning toast. Every other status gets an info
                     // toast.
@@ -947,11 +951,11 @@ public static partial class UFT_Helper
                 return;
             }
             singleMode.IsChecked = true;
-            if (defaultMode == 2 && NorenStores.userData.lstLoginExchSeg.Contains("NSE_FO")) {
+            if (defaultMode == 2 && NorenStores.userData.IsExchSegEnabled("NSE_FO")) {
                 exchCombo.SelectedItem = "NFO";
                 return;
             }
-            if (defaultMode == 3 && NorenStores.userData.lstLoginExchSeg.Contains("BSE_FO")) {
+            if (defaultMode == 3 && NorenStores.userData.IsExchSegEnabled("BSE_FO")) {
                 exchCombo.SelectedItem = "BFO";
             }
         });
@@ -1094,12 +1098,12 @@ public static partial class UFT_Helper
     /// </summary>
     public static void ShowAlertTriggered(string transType, string symbol, string qty, string price, bool isSilent)
     {
-        if (!UFT_SettingStore.NotifySettings.ContainsKey("Alert"))
+        if (!UFT_SettingStore.Notifications.ContainsKey("Alert"))
             return;
 
-        NotifyTabClass setting = UFT_SettingStore.NotifySettings["Alert"];
+        NotifyTabClass setting = UFT_SettingStore.Notifications["Alert"];
         // The key is checked again here, but the check above has already ensured it exists.
-        if (UFT_SettingStore.NotifySettings.ContainsKey("Alert") && !isSilent) {
+        if (UFT_SettingStore.Notifications.ContainsKey("Alert") && !isSilent) {
             if (OrdersStore.ShowToasts && setting.Toast) {
                 // Only "B" maps to BUY. Any other code is shown as SELL.
                 transType = transType == "B" ? "BUY" : "SELL";
@@ -1113,8 +1117,8 @@ public static partial class UFT_Helper
 
     public static void ShowAlertExpired()
     {
-        if (OrdersStore.ShowToasts && UFT_SettingStore.NotifySettings.ContainsKey("Alert")) {
-            NotifyTabClass setting = UFT_SettingStore.NotifySettings["Alert"];
+        if (OrdersStore.ShowToasts && UFT_SettingStore.Notifications.ContainsKey("Alert")) {
+            NotifyTabClass setting = UFT_SettingStore.Notifications["Alert"];
             if (setting.Toast) {
                 NotifyManager.NotifyLog("Alert Expired", false);
             }
@@ -1145,7 +1149,7 @@ public static partial class UFT_Helper
         string status = item.UIStatus == MilaBex.NorenConstants.GetDescription(OrderStatus.Filled) ? item.UIStatus
             : item.OrderStatus == MilaBex.NorenConstants.GetDescription(TradeStatus.PartFill) ? item.OrderStatus : null;
 
-        if (status is null || !UFT_SettingStore.NotifySettings.TryGetValue(status, out NotifyTabClass setting))
+        if (status is null || !UFT_SettingStore.Notifications.TryGetValue(status, out NotifyTabClass setting))
             return;
 
         if (setting.Toast && OrdersStore.ShowToasts) {
@@ -1518,7 +1522,7 @@ public static partial class UFT_Helper
     {
         try
         {
-            string themeCol = UFTConfig.GetValue("OStatusBarrdr")?.ToString();
+            string themeCol = UFTConfig.GetConfigValue("OStatusBarrdr")?.ToString();
             // Config colors may lack '#'. An empty value or a parse failure falls back to the
             // primary color.
             if (!string.IsNullOrEmpty(themeCol) && !themeCol.StartsWith('#'))
@@ -1572,7 +1576,7 @@ public static partial class UFT_Helper
         catch (Exception ex)
         {
             ShowDebugMessage(ex);
-            tblock.Inlines.Add(new System.Windows.Documents.Run(UFTConfig.GetValue("DisclaimerNotAvailable")));
+            tblock.Inlines.Add(new System.Windows.Documents.Run(UFTConfig.GetConfigValue("DisclaimerNotAvailable")));
         }
     }
 
@@ -1604,7 +1608,7 @@ public static partial class UFT_Helper
         {
             // Errors are appended to any existing import error text, one line per failed price
             // check.
-            if (DataValidator.ValidatePriceMultiple(basitem.PriceToFill.ToString(), basitem.mwScripInfo, null, null, "Enter a valid Input Price") == false)
+            if (DataValidator.ValidatePrice(basitem.PriceToFill.ToString(), basitem.mwScripInfo, null, null, "Enter a valid Input Price") == false)
             {
                 string priceformat = PriceConvertor.GetPriceFormat(basitem.mwScripInfo.ScripInfo);
                 errorFor = "LCR: " + UFTConstants.CurrencySymbol + basitem.mwScripInfo.Lower_Circuit.ToString(priceformat) + "   UCR:" + UFTConstants.CurrencySymbol + basitem.mwScripInfo.Upper_Circuit.ToString(priceformat) + Environment.NewLine;
@@ -1612,7 +1616,7 @@ public static partial class UFT_Helper
         }
         if (basitem.PriceType == "SL-LMT" || basitem.PriceType == "SL-MKT")
         {
-            if (DataValidator.ValidatePriceMultiple(basitem.TriggerPrice.ToString(), basitem.mwScripInfo, null, null, "Enter a valid Trigger Price") == false)
+            if (DataValidator.ValidatePrice(basitem.TriggerPrice.ToString(), basitem.mwScripInfo, null, null, "Enter a valid Trigger Price") == false)
             {
                 string priceformat = PriceConvertor.GetPriceFormat(basitem.mwScripInfo.ScripInfo);
                 errorFor += "Trigger LCR: " + UFTConstants.CurrencySymbol + basitem.mwScripInfo.Lower_Circuit.ToString(priceformat) + "   UCR:" + UFTConstants.CurrencySymbol + basitem.mwScripInfo.Upper_Circuit.ToString(priceformat) + Environment.NewLine;
@@ -2076,28 +2080,28 @@ public static partial class UFT_Helper
         {
             // Prefers the selected flyout, then the first market watch in it, then the first
             // stored market watch name.
-            MarketWatch ltmkWch = NorenStores.NotifyStore.UserWindow.GrpflyoutMwList.SelectedItem as MarketWatch;
+            MarketWatch ltmkWch = NorenStores.NorenWindows.mainWindow.pvu.SelectedItem as MarketWatch;
             if (!(ltmkWch is null))
             {
                 string str = ltmkWch.Caption.ToString();
-                retVal = NorenStores.MktWatchStore.GetMktWatchViewModel(str);
+                retVal = ltmkWch._mvm;
                 return retVal;
             }            
-            if (!(NorenStores.NotifyStore.UserWindow.GrpflyoutMwList.Items is null))
+            if (!(NorenStores.NorenWindows.mainWindow.pvu.Items is null))
             {
-                foreach (DevExpress.Xpf.Docking.BaseLayoutItem mkWchItem in NorenStores.NotifyStore.UserWindow.GrpflyoutMwList.Items)
+                foreach (DevExpress.Xpf.Docking.BaseLayoutItem mkWchItem in NorenStores.NorenWindows.mainWindow.pvu.Items)
                 {
                     if (!(mkWchItem is MarketWatch))
                         continue;
 
                     string str = mkWchItem.Caption.ToString();
-                    retVal = NorenStores.MktWatchStore.GetMktWatchViewModel(str);
+                    retVal = ((MarketWatch)mkWchItem)._mvm;
                     return retVal;
                 }
             }
-            if(MarketWatchStore.MKTWCH_lst.Count > 0 && MarketWatchStore.GetMktWatchNames().Count > 0)
+            if(NorenStores.mktWatchViewModel != null)
             {
-                retVal = NorenStores.MktWatchStore.GetMktWatchViewModel(MarketWatchStore.GetMktWatchNames()[0]);
+                retVal = NorenStores.mktWatchViewModel;
                 return retVal;
             }
             retVal = null;
@@ -2177,7 +2181,7 @@ public static partial class UFT_Helper
         string tip = retVal.ToString().Replace('$', '\n');
         tip = tip.Replace('*', ' ');
 
-        NorenStores.BasketStore.ShowBasketToolTip(tip, true, false);
+        NotifyManager.NotifyLog(tip, false);
     }
 
     /// <summary>
@@ -2209,7 +2213,7 @@ public static partial class UFT_Helper
         tooltipMsg += Environment.NewLine;
         tooltipMsg = tooltipMsg.Replace('*', ' ');
 
-        NorenStores.BasketStore.ShowBasketToolTip(tooltipMsg, false, false);
+        NotifyManager.NotifyLog(tooltipMsg, false);
     }
 
     /// <summary>
@@ -2244,7 +2248,7 @@ public static partial class UFT_Helper
         tooltipMsg += Environment.NewLine;
         tooltipMsg = tooltipMsg.Replace('*', ' ');
 
-        NorenStores.BasketStore.ShowBasketToolTip(tooltipMsg, false, false);
+        NotifyManager.NotifyLog(tooltipMsg, false);
     }
 
     /// <summary>
@@ -2277,7 +2281,7 @@ public static partial class UFT_Helper
             string tooltipMsg1 = str.ToString().Replace('$', '\n');
             tooltipMsg1 = tooltipMsg1.Replace("*", ", ");
 
-            NorenStores.BasketStore.ShowBasketToolTip(tooltipMsg1, true, false);
+            NotifyManager.NotifyLog(tooltipMsg1, false);
             return;
         }
 
@@ -2304,7 +2308,7 @@ public static partial class UFT_Helper
 
         tooltipMsg = tooltipMsg.Replace("*", ", ");
 
-        NorenStores.BasketStore.ShowBasketToolTip(tooltipMsg, true, false);
+        NotifyManager.NotifyLog(tooltipMsg, false);
     }
 
     /// <summary>
@@ -2335,7 +2339,7 @@ public static partial class UFT_Helper
             tooltipMsg = str.ToString().Replace('$', '\n');
             tooltipMsg = tooltipMsg.Replace('*', ' ');
 
-            NorenStores.BasketStore.ShowBasketToolTip(tooltipMsg, false, false);
+            NotifyManager.NotifyLog(tooltipMsg, false);
             return;
         }
 
@@ -2363,7 +2367,7 @@ public static partial class UFT_Helper
         if ( isMdfied ) {
             tooltipMsg = str.ToString().Replace('$', '\n');
             tooltipMsg = tooltipMsg.Replace('*', ' ');
-            NorenStores.BasketStore.ShowBasketToolTip(tooltipMsg, false, false);
+            NotifyManager.NotifyLog(tooltipMsg, false);
             ShowMLogMessage(logMsg, "BasketParams", LogMsgType.Sent);
         }
     }
@@ -2396,7 +2400,7 @@ public static partial class UFT_Helper
             tooltipMsg = str.ToString().Replace('$', '\n');
             tooltipMsg = tooltipMsg.Replace('*', ' ');
 
-            NorenStores.BasketStore.ShowBasketToolTip(tooltipMsg, false, false);
+            NotifyManager.NotifyLog(tooltipMsg, false);
             return;
         }
 
@@ -2425,7 +2429,7 @@ public static partial class UFT_Helper
         tooltipMsg = tooltipMsg.Replace('*', ' ');
 
         if (isMdfied) {
-            NorenStores.BasketStore.ShowBasketToolTip(tooltipMsg, false, false);
+            NotifyManager.NotifyLog(tooltipMsg, false);
             ShowMLogMessage(logMsg, "BasketParams", LogMsgType.Sent);
         }
     }
@@ -2459,7 +2463,7 @@ public static partial class UFT_Helper
             tooltipMsg = str.ToString().Replace('$', '\n');
             tooltipMsg = tooltipMsg.Replace('*', ' ');
 
-            NorenStores.BasketStore.ShowBasketToolTip(tooltipMsg, false, false);
+            NotifyManager.NotifyLog(tooltipMsg, false);
         }
     }
 
@@ -2482,7 +2486,7 @@ public static partial class UFT_Helper
         // The pro flag passed in is overridden by the account's own pro status whenever an
         // exchange can be resolved.
         if (!string.IsNullOrEmpty(exchange))
-            isPro = NorenStores.AcctInfoStore.IsProTrading(exchange, pos.AcctId);
+            isPro = NorenStores.entityStore.GetUnsubscribedClients().Contains(pos.AcctId);
 
         // Builds the square-off bit mask: 16 = pro, 8 = cancel orders, 4 = all, 2 = lots, 1 =
         // partial. Bit 64 (unique key) and bit 32 (market protection) are added further down.
@@ -2614,7 +2618,7 @@ public static partial class UFT_Helper
             tmpPlcOrd.ExchSeg = scripInfo.Exchange;
         }
         bool isExchTrading = false;
-        isExchTrading = NorenStores.AcctInfoStore.IsProTrading(tmpPlcOrd.ExchSeg, obj.AcctId);
+        isExchTrading = NorenStores.entityStore.GetUnsubscribedClients().Contains(obj.AcctId);
         tmpPlcOrd.CustFirm = isExchTrading ? "P" : "C";
         tmpPlcOrd.AcctId = obj.AcctId;
         tmpPlcOrd.Product = ExchProd_Data.ConvertProduct(obj.Product, UFTDataForm.Short);
@@ -2677,7 +2681,7 @@ public static partial class UFT_Helper
             {
                 tmpPlcOrd.QtyToFill = MilaBex.UFT_Convertor.GetActualQty(displayOrderQty, obj.mwItem.ScripInfo);
 
-                NorenStores.ofsOrdEntryViewModel.PlaceNewOrder(tmpPlcOrd, 12, string.Empty, obj.mwItem.ScripInfo.InstrumentName);
+                NorenStores.norenBroker.PlaceNewOrder(tmpPlcOrd, 12, string.Empty, obj.mwItem.ScripInfo.InstrumentName);
             }
             else
             {
@@ -2694,14 +2698,14 @@ public static partial class UFT_Helper
                 {
                     tmpPlcOrd.QtyToFill = MilaBex.UFT_Convertor.GetActualQty(freezQty, obj.mwItem.ScripInfo);
 
-                    NorenStores.ofsOrdEntryViewModel.PlaceNewOrder(tmpPlcOrd, 12, string.Empty, obj.mwItem.ScripInfo.InstrumentName);
+                    NorenStores.norenBroker.PlaceNewOrder(tmpPlcOrd, 12, string.Empty, obj.mwItem.ScripInfo.InstrumentName);
                 }
 
                 if (remainder != 0)
                 {
                     tmpPlcOrd.QtyToFill = MilaBex.UFT_Convertor.GetActualQty(remainder, obj.mwItem.ScripInfo);
 
-                    NorenStores.ofsOrdEntryViewModel.PlaceNewOrder(tmpPlcOrd, 12, string.Empty, obj.mwItem.ScripInfo.InstrumentName);
+                    NorenStores.norenBroker.PlaceNewOrder(tmpPlcOrd, 12, string.Empty, obj.mwItem.ScripInfo.InstrumentName);
                 }
             }
         }

@@ -18,5 +18,19 @@ namespace SyvaDex
 
             InvokeOrderPage1(scrip, IsBid, false, 0, null);
         }
+
+        /// <summary>
+        /// Opens the accept/reject window on the kind of pending order given (basket, line,
+        /// sub-line, cancel); the window is created on first use and keeps its view model.
+        /// </summary>
+        public static void LaunchAcceptRejectWindow(OrderInfo mode, object[] param)
+        {
+            if (NorenStores.NorenWindows.acceptRejectWindow == null)
+            {
+                NorenStores.NorenWindows.acceptRejectWindow = new AcceptRejectWindow();
+            }
+            NorenStores.acceptRejectViewModel.oMode = mode;
+            InvokeWindow(NorenStores.NorenWindows.acceptRejectWindow, false, param);
+        }
     }
 }

@@ -39,14 +39,14 @@ namespace SyvaDex
 
             // light mode is not compatible with plugin
             if (NorenStores.CurrentLayoutMode == NorenConstants.AppStatus.LightMode &&
-                NorenStores.PluginStore.Plugins.ContainsKey(TypeName))
+                NorenStores.pluginsLoader.LoadedPlugins.ContainsKey(TypeName))
             {
-                UFT_Helper.ShowMessageBox(null, UI_Languages.WARNING, NorenStores.PluginStore.Plugins[TypeName], NorenConstants.IconType.WARNING);
+                UFT_Helper.ShowMessageBox(null, UI_Languages.WARNING, NorenStores.pluginsLoader.LoadedPlugins[TypeName].PluggerName, NorenConstants.IconType.WARNING);
                 return null;
             }
-            if (NorenStores.PluginStore.PluginList.ContainsKey(TypeName))
+            if (NorenStores.pluginsLoader.LoadedPlugins.ContainsKey(TypeName))
             {
-                IUFTPlugin plugin = NorenStores.PluginStore.PluginList[TypeName];
+                IUFTPlugin plugin = NorenStores.pluginsLoader.LoadedPlugins[TypeName];
                 // The arguments are set on the shared plugin instance before GetPlugger, so the
                 // plugger is built from this call's arguments.
                 plugin.args = args;
@@ -295,7 +295,7 @@ namespace SyvaDex
                 {
                     NorenStores.NorenWindows.ofsOrderEntry = new OFSOrderEntry();
                 }
-                NorenStores.OFSOrderEntryViewModel.ClearOFSView(UFTConstants.BidType.BID);
+                NorenStores.ofsOrdEntryViewModel.ResetEntry();
                 object[] oParam = new object[] { mws };
                 if (!NorenStores.NorenWindows.ofsOrderEntry.BeforeInvokeWindow(oParam))
                     return;
@@ -304,7 +304,7 @@ namespace SyvaDex
                 return;
             }
             // standard order entry window
-            NorenStores.NorenWindows.orderEntryWindow.ShowOrderEntry(NorenStores.mainAppModel.mainSingleInstOrWinObj);
+            NorenStores.NorenWindows.orderEntryWindow.LoadControl(NorenStores.NorenWindows.orderEntry);
             InvokeWindow(NorenStores.NorenWindows.orderEntryWindow, false, null);
 
             // Filling is queued on the dispatcher, so it runs after this method returns and after
@@ -330,14 +330,14 @@ namespace SyvaDex
                 if (!NorenStores.orderEntryViewModel.IsBluMode)
                 {
                     DataValidator.SetDefaultQty(IsBidOrder, 
-                        NorenStores.mainAppModel.mainSingleInstOrWinObj.barcodes, 
-                        NorenStores.mainAppModel.mainSingleInstOrWinObj.barfields, mws, 
+                        NorenStores.NorenWindows.orderEntry.txtPrice, 
+                        NorenStores.NorenWindows.orderEntry.txtLeg1Qty, mws, 
                         NorenStores.NorenWindows.orderEntryWindow, true, false);
                     // The quantity or amount is written after ValidateValues, so it is the value
                     // left in the box. Empty text and the ZERO text are ignored, and the validated
                     // default stays.
                     if (!string.IsNullOrEmpty(QtyorAmnt) && QtyorAmnt != UI_Languages.ZERO)
-                        NorenStores.mainAppModel.mainSingleInstOrWinObj.barfields.Text = QtyorAmnt;
+                        NorenStores.NorenWindows.orderEntry.txtLeg1Qty.Text = QtyorAmnt;
                 }
             }));
 
@@ -359,23 +359,23 @@ namespace SyvaDex
             if (mws?.ScripInfo?.InstrumentName == UI_Languages.INS_BKTIC)
                 return;
 
-            NorenStores.NorenWindows.orderEntryWindow.ShowOrderEntry(NorenStores.mainAppModel.mainQuickOrWinObj);
+            NorenStores.NorenWindows.orderEntryWindow.LoadControl(NorenStores.NorenWindows.orderEntry);
             InvokeWindow(NorenStores.NorenWindows.orderEntryWindow, false, null);
 
             App.Current.Dispatcher.BeginInvoke(new Action(() =>
             {
-                NorenStores.QuickOrderEntryViewModel.ResetOrderEntry(true);
+                NorenStores.orderEntryViewModel.ResetOrderEntry(true);
                 if (mws != null)
-                    NorenStores.QuickOrderEntryViewModel.FillOrderEntry(mws, IsBidOrder, Price);
+                    NorenStores.orderEntryViewModel.FillOrderEntry(mws, IsBidOrder, Price);
                 else
-                    NorenStores.QuickOrderEntryViewModel.FillOrderEntry(IsBidOrder ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
-                NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.QuickOrderEntryViewModel);
-                DataValidator.SetDefaultQty(IsBidOrder, NorenStores.mainAppModel.mainQuickOrWinObj.txtScrip, NorenStores.mainAppModel.mainQuickOrWinObj.txtQty, mws,
+                    NorenStores.orderEntryViewModel.FillOrderEntry(IsBidOrder ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
+                NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.orderEntryViewModel);
+                DataValidator.SetDefaultQty(IsBidOrder, NorenStores.NorenWindows.orderEntry.txtPrice, NorenStores.NorenWindows.orderEntry.txtLeg1Qty, mws,
                     NorenStores.NorenWindows.orderEntryWindow, true, false);
                 // Applied after validation, so a non-empty quantity other than ZERO replaces the
                 // validated value.
                 if (!string.IsNullOrEmpty(QtyorAmnt) && QtyorAmnt != UI_Languages.ZERO)
-                    NorenStores.mainAppModel.mainQuickOrWinObj.txtQty.Text = QtyorAmnt;
+                    NorenStores.NorenWindows.orderEntry.txtLeg1Qty.Text = QtyorAmnt;
             }));
         }
 
@@ -387,18 +387,18 @@ namespace SyvaDex
         {
             if (mws == null) return;
 
-            NorenStores.NorenWindows.orderEntryWindow.ShowOrderEntry(NorenStores.mainAppModel.mainBLOrWinObj);
+            NorenStores.NorenWindows.orderEntryWindow.LoadControl(NorenStores.NorenWindows.blockOrderEntry);
             InvokeWindow(NorenStores.NorenWindows.orderEntryWindow, false, null);
 
             App.Current.Dispatcher.BeginInvoke(new Action(() =>
             {
                 // Fill the Data
-                NorenStores.BLOrderEntryViewModel.SetFromBLMode(true);
-                NorenStores.BLOrderEntryViewModel.IsBLOrder = true;
-                NorenStores.BLOrderEntryViewModel.FillOrderEntry(mws);
-                NorenStores.BLOrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
-                NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.BLOrderEntryViewModel);
-                DataValidator.FocusPriceOrQty(NorenStores.mainAppModel.mainBLOrWinObj.txtScrip, NorenStores.mainAppModel.mainBLOrWinObj.txtQty, NorenStores.NorenWindows.orderEntryWindow);
+                NorenStores.blockOrderEntryViewModel.SetFromBLMode(true);
+                NorenStores.blockOrderEntryViewModel.IsBLOrder = true;
+                NorenStores.blockOrderEntryViewModel.FillOrderEntry(mws);
+                NorenStores.blockOrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
+                NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.blockOrderEntryViewModel);
+                DataValidator.FocusPriceOrQty(NorenStores.NorenWindows.blockOrderEntry.PriceBox, NorenStores.NorenWindows.blockOrderEntry.QuantityBox, NorenStores.NorenWindows.orderEntryWindow);
             }));
 
         }
@@ -406,22 +406,22 @@ namespace SyvaDex
         public static void InvokeBLOrderPage(LineBookItem LB, bool IsBid)
         {
             // BL mode is cleared even when LB is null, before the early return.
-            NorenStores.BLOrderEntryViewModel.SetFromBLMode(false);
+            NorenStores.blockOrderEntryViewModel.SetFromBLMode(false);
             if (LB == null) return;
 
             // This path fills, shows and focuses synchronously with no dispatcher step. The
             // quantity box gets keyboard focus with its text selected, so typing replaces it.
             if (ExchangePref.IsTradableInstrument(LB.ScripInfo?.ScripInfo?.InstrumentName))
             {
-                NorenStores.BLOrderEntryViewModel.FillOrderEntry(LB);
-                NorenStores.BLOrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
-                NorenStores.BLOrderEntryViewModel.FillDragedValues(LB);
-                NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.BLOrderEntryViewModel);
-                NorenStores.NorenWindows.orderEntryWindow.ShowOrderEntry(NorenStores.mainAppModel.mainBLOrWinObj);
+                NorenStores.blockOrderEntryViewModel.FillOrderEntry(LB);
+                NorenStores.blockOrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
+                NorenStores.blockOrderEntryViewModel.FillDragedValues(LB);
+                NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.blockOrderEntryViewModel);
+                NorenStores.NorenWindows.orderEntryWindow.LoadControl(NorenStores.NorenWindows.blockOrderEntry);
                 InvokeWindow(NorenStores.NorenWindows.orderEntryWindow, false, null);
-                System.Windows.Input.FocusManager.SetFocusedElement(NorenStores.mainAppModel.mainBLOrWinObj, NorenStores.mainAppModel.mainBLOrWinObj.txtQty);
-                Keyboard.Focus(NorenStores.mainAppModel.mainBLOrWinObj.txtQty);
-                NorenStores.mainAppModel.mainBLOrWinObj.txtQty.SelectAll();
+                System.Windows.Input.FocusManager.SetFocusedElement(NorenStores.NorenWindows.blockOrderEntry, NorenStores.NorenWindows.blockOrderEntry.QuantityBox);
+                Keyboard.Focus(NorenStores.NorenWindows.blockOrderEntry.QuantityBox);
+                NorenStores.NorenWindows.blockOrderEntry.QuantityBox.SelectAll();
             }
             else
             {
@@ -446,13 +446,13 @@ namespace SyvaDex
                 }
             }
 
-            NorenStores.NorenWindows.orderEntryWindow.ShowOrderEntry(NorenStores.mainAppModel.mainBLOrWinObj);
+            NorenStores.NorenWindows.orderEntryWindow.LoadControl(NorenStores.NorenWindows.blockOrderEntry);
             InvokeWindow(NorenStores.NorenWindows.orderEntryWindow, false, null);
 
             App.Current.Dispatcher.BeginInvoke(new Action(() =>
             {
-                NorenStores.BLOrderEntryViewModel.SetFromBLMode(true);
-                NorenStores.BLOrderEntryViewModel.IsBLOrder = true;
+                NorenStores.blockOrderEntryViewModel.SetFromBLMode(true);
+                NorenStores.blockOrderEntryViewModel.IsBLOrder = true;
                 if (mws != null)
                 {
                     // On the BL exchange, a non-BKTIC scrip is swapped for the BKTIC scrip with
@@ -460,19 +460,19 @@ namespace SyvaDex
                     // the fill gets null.
                     if (mws.Exchange == UI_Languages.EXCH_BL && mws.ScripInfo.InstrumentName != UI_Languages.INS_BKTIC)
                     {
-                        mws = ScripsStore.FindScrip(mws.Exchange, UI_Languages.INS_BKTIC, mws.ScripInfo.SymbolName, null, null, null, false);
+                        mws = NorenStores.scripsDb.FindScrip(mws.Exchange, mws.ScripInfo.SymbolName, null, UI_Languages.INS_BKTIC, null);
                     }
-                    NorenStores.BLOrderEntryViewModel.FillOrderEntry(mws, IsBid, Price);
+                    NorenStores.blockOrderEntryViewModel.FillOrderEntry(mws, IsBid, Price);
                 }
                 else
                 {
-                    NorenStores.BLOrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
+                    NorenStores.blockOrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
                 }
-                NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.BLOrderEntryViewModel);
-                DataValidator.SetDefaultQty(IsBid, NorenStores.mainAppModel.mainBLOrWinObj.txtScrip, NorenStores.mainAppModel.mainBLOrWinObj.txtQty, mws,
+                NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.blockOrderEntryViewModel);
+                DataValidator.SetDefaultQty(IsBid, NorenStores.NorenWindows.blockOrderEntry.PriceBox, NorenStores.NorenWindows.blockOrderEntry.QuantityBox, mws,
                     NorenStores.NorenWindows.orderEntryWindow, true, false);
                 if (!string.IsNullOrEmpty(QtyorAmnt) && QtyorAmnt != UI_Languages.ZERO)
-                    NorenStores.mainAppModel.mainBLOrWinObj.txtQty.Text = QtyorAmnt;
+                    NorenStores.NorenWindows.blockOrderEntry.QuantityBox.Text = QtyorAmnt;
             }));
         }
 
@@ -487,7 +487,7 @@ namespace SyvaDex
             {
                 NorenStores.NorenWindows.ofsOrderEntry = new OFSOrderEntry();
             }
-            NorenStores.OFSOrderEntryViewModel.ClearOFSView(UFTConstants.BidType.BID);
+            NorenStores.ofsOrdEntryViewModel.ResetEntry();
             InvokeWindow(NorenStores.NorenWindows.ofsOrderEntry, false, null);
         }
 
@@ -513,7 +513,7 @@ namespace SyvaDex
                 UFT_Helper.ShowMessageBox(null, UI_Languages.WARNING, UI_Languages.Err_Invalid_Instrument + mwItem.ScripInfo.InstrumentName + UI_Languages.Err_Invalid_Not_Tradable_Instrument, NorenConstants.IconType.WARNING);
                 return;
             }
-            NorenStores.NorenWindows.orderEntryWindow.ShowOrderEntry(NorenStores.mainAppModel.mainSingleInstOrWinObj);
+            NorenStores.NorenWindows.orderEntryWindow.LoadControl(NorenStores.NorenWindows.orderEntry);
             InvokeWindow(NorenStores.NorenWindows.orderEntryWindow, false, null);
 
             App.Current.Dispatcher.BeginInvoke(new Action(() =>
@@ -521,7 +521,7 @@ namespace SyvaDex
                 NorenStores.orderEntryViewModel.ResetOrderEntry(true);
                 NorenStores.orderEntryViewModel.FillOptionChainEntry(mwItem, IsBid);
                 NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.orderEntryViewModel);
-                DataValidator.SetDefaultQty(IsBid, NorenStores.mainAppModel.mainSingleInstOrWinObj.barcodes, NorenStores.mainAppModel.mainSingleInstOrWinObj.barfields, mwItem,
+                DataValidator.SetDefaultQty(IsBid, NorenStores.NorenWindows.orderEntry.txtPrice, NorenStores.NorenWindows.orderEntry.txtLeg1Qty, mwItem,
                     NorenStores.NorenWindows.orderEntryWindow, true, false);
             }));
         }
@@ -542,7 +542,7 @@ namespace SyvaDex
                 UFT_Helper.ShowMessageBox(null, UI_Languages.WARNING, UI_Languages.Err_Invalid_Instrument + mwItem.ScripInfo.InstrumentName + UI_Languages.Err_Invalid_Not_Tradable_Instrument, NorenConstants.IconType.WARNING);
                 return;
             }
-            NorenStores.NorenWindows.orderEntryWindow.ShowOrderEntry(NorenStores.mainAppModel.mainSingleInstOrWinObj);
+            NorenStores.NorenWindows.orderEntryWindow.LoadControl(NorenStores.NorenWindows.orderEntry);
             InvokeWindow(NorenStores.NorenWindows.orderEntryWindow, false, null);
 
             App.Current.Dispatcher.BeginInvoke(new Action(() =>
@@ -550,7 +550,7 @@ namespace SyvaDex
                 NorenStores.orderEntryViewModel.ResetOrderEntry(true);
                 NorenStores.orderEntryViewModel.FillOptionChainEntry(mwItem, IsBid);
                 NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.orderEntryViewModel);
-                DataValidator.SetDefaultQty(IsBid, NorenStores.mainAppModel.mainSingleInstOrWinObj.barcodes, NorenStores.mainAppModel.mainSingleInstOrWinObj.barfields, mwItem,
+                DataValidator.SetDefaultQty(IsBid, NorenStores.NorenWindows.orderEntry.txtPrice, NorenStores.NorenWindows.orderEntry.txtLeg1Qty, mwItem,
                     NorenStores.NorenWindows.orderEntryWindow, true, false);
             }));
         }
@@ -576,14 +576,14 @@ namespace SyvaDex
                 {
                     NorenStores.NorenWindows.ofsOrderEntry = new OFSOrderEntry();
                 }
-                NorenStores.OFSOrderEntryViewModel.ClearOFSView(UFTConstants.BidType.BID);
+                NorenStores.ofsOrdEntryViewModel.ResetEntry();
                 object[] oParam = new object[] { obItem };
                 if (!NorenStores.NorenWindows.ofsOrderEntry.BeforeInvokeWindow(oParam))
                     return;
                 InvokeWindow(NorenStores.NorenWindows.ofsOrderEntry, false, oParam);
                 return;
             }
-            NorenStores.NorenWindows.orderEntryWindow.ShowOrderEntry(NorenStores.mainAppModel.mainSingleInstOrWinObj);
+            NorenStores.NorenWindows.orderEntryWindow.LoadControl(NorenStores.NorenWindows.orderEntry);
             InvokeWindow(NorenStores.NorenWindows.orderEntryWindow, false, null);
 
             App.Current.Dispatcher.BeginInvoke(new Action(() =>
@@ -597,7 +597,7 @@ namespace SyvaDex
                 NorenStores.orderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
                 NorenStores.orderEntryViewModel.SetEditMode(false, false);
                 NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.orderEntryViewModel);
-                DataValidator.FocusPriceOrQty(NorenStores.mainAppModel.mainSingleInstOrWinObj.barcodes, NorenStores.mainAppModel.mainSingleInstOrWinObj.barfields, NorenStores.NorenWindows.orderEntryWindow);
+                DataValidator.FocusPriceOrQty(NorenStores.NorenWindows.orderEntry.txtPrice, NorenStores.NorenWindows.orderEntry.txtLeg1Qty, NorenStores.NorenWindows.orderEntryWindow);
             }));
         }
 
@@ -615,14 +615,14 @@ namespace SyvaDex
             if (!NorenStores.orderEntryViewModel.FillOrderEntry(hItem, IsBid, strQty))
                 return;
 
-            NorenStores.NorenWindows.orderEntryWindow.ShowOrderEntry(NorenStores.mainAppModel.mainSingleInstOrWinObj);
+            NorenStores.NorenWindows.orderEntryWindow.LoadControl(NorenStores.NorenWindows.orderEntry);
             InvokeWindow(NorenStores.NorenWindows.orderEntryWindow, false, null);
 
             App.Current.Dispatcher.BeginInvoke(new Action(() =>
             {
                 NorenStores.orderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
                 NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.orderEntryViewModel);
-                DataValidator.FocusPriceOrQty(NorenStores.mainAppModel.mainSingleInstOrWinObj.barcodes, NorenStores.mainAppModel.mainSingleInstOrWinObj.barfields, NorenStores.NorenWindows.orderEntryWindow);
+                DataValidator.FocusPriceOrQty(NorenStores.NorenWindows.orderEntry.txtPrice, NorenStores.NorenWindows.orderEntry.txtLeg1Qty, NorenStores.NorenWindows.orderEntryWindow);
             }));
         }
 
@@ -634,7 +634,7 @@ namespace SyvaDex
             if (fbItem == null) return;
             if (fbItem.ScripInfo == null) return;
 
-            NorenStores.NorenWindows.orderEntryWindow.ShowOrderEntry(NorenStores.mainAppModel.mainSingleInstOrWinObj);
+            NorenStores.NorenWindows.orderEntryWindow.LoadControl(NorenStores.NorenWindows.orderEntry);
             InvokeWindow(NorenStores.NorenWindows.orderEntryWindow, false, null);
 
             App.Current.Dispatcher.BeginInvoke(new Action(() =>
@@ -647,7 +647,7 @@ namespace SyvaDex
                 NorenStores.orderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
                 NorenStores.orderEntryViewModel.SetEditMode(false, false);
                 NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.orderEntryViewModel);
-                DataValidator.SetDefaultQty(IsBid, NorenStores.mainAppModel.mainSingleInstOrWinObj.barcodes, NorenStores.mainAppModel.mainSingleInstOrWinObj.barfields, fbItem.ScripInfo,
+                DataValidator.SetDefaultQty(IsBid, NorenStores.NorenWindows.orderEntry.txtPrice, NorenStores.NorenWindows.orderEntry.txtLeg1Qty, fbItem.ScripInfo,
                     NorenStores.NorenWindows.orderEntryWindow, false, false);
             }));
         }
@@ -660,7 +660,7 @@ namespace SyvaDex
             if (posItem == null) return;
             if (posItem.mwItem == null) return;
 
-            NorenStores.NorenWindows.orderEntryWindow.ShowOrderEntry(NorenStores.mainAppModel.mainSingleInstOrWinObj);
+            NorenStores.NorenWindows.orderEntryWindow.LoadControl(NorenStores.NorenWindows.orderEntry);
             InvokeWindow(NorenStores.NorenWindows.orderEntryWindow, false, null);
             // The scrip is resolved on the calling thread before the queued fill runs, so the fill
             // and the validation both use the same item.
@@ -674,7 +674,7 @@ namespace SyvaDex
                 NorenStores.orderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
                 NorenStores.orderEntryViewModel.SetEditMode(false, false);
                 NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.orderEntryViewModel);
-                DataValidator.SetDefaultQty(IsBid, NorenStores.mainAppModel.mainSingleInstOrWinObj.barcodes, NorenStores.mainAppModel.mainSingleInstOrWinObj.barfields, mwItem,
+                DataValidator.SetDefaultQty(IsBid, NorenStores.NorenWindows.orderEntry.txtPrice, NorenStores.NorenWindows.orderEntry.txtLeg1Qty, mwItem,
                     NorenStores.NorenWindows.orderEntryWindow, false, false);
             }));
         }
@@ -698,11 +698,11 @@ namespace SyvaDex
                 NorenStores.orderEntryViewModel.FillOrderEntry(LB);
                 NorenStores.orderEntryViewModel.FillDragedValues(LB);
                 NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.orderEntryViewModel);
-                NorenStores.NorenWindows.orderEntryWindow.ShowOrderEntry(NorenStores.mainAppModel.mainSingleInstOrWinObj);
+                NorenStores.NorenWindows.orderEntryWindow.LoadControl(NorenStores.NorenWindows.orderEntry);
                 InvokeWindow(NorenStores.NorenWindows.orderEntryWindow, false, null);
 
                 NorenStores.orderEntryViewModel.FinishViewModelLoading();
-                DataValidator.SetDefaultQty(IsBid, NorenStores.mainAppModel.mainSingleInstOrWinObj.barcodes, NorenStores.mainAppModel.mainSingleInstOrWinObj.barfields, LB, NorenStores.NorenWindows.orderEntryWindow);
+                DataValidator.SetDefaultQty(IsBid, NorenStores.NorenWindows.orderEntry.txtPrice, NorenStores.NorenWindows.orderEntry.txtLeg1Qty, LB, NorenStores.NorenWindows.orderEntryWindow);
             }
             else
             {
@@ -723,13 +723,13 @@ namespace SyvaDex
                 NorenStores.blockOrderEntryViewModel.FillDragedValues(IsBidOrder ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
                 NorenStores.blockOrderEntryViewModel.FillOrderEntry(LBItem);
                 NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.blockOrderEntryViewModel);
-                NorenStores.NorenWindows.orderEntryWindow.ShowOrderEntry(NorenStores.NorenWindows.blockOrderEntry);
+                NorenStores.NorenWindows.orderEntryWindow.LoadControl(NorenStores.NorenWindows.blockOrderEntry);
                 // The block page sets the entry header from its title after the page is swapped in
                 // and before the window is shown.
-                NorenStores.NorenWindows.orderEntryWindow.GetEntryHeader().SetHeader(NorenStores.blockOrderEntryViewModel.OrderEntryTitle);
+                NorenStores.orderEntryWindowViewModel.SetTitle(NorenStores.blockOrderEntryViewModel.OrderEntryTitle);
                 InvokeWindow(NorenStores.NorenWindows.orderEntryWindow, false, null);
                 NorenStores.blockOrderEntryViewModel.FinishViewModelLoading();
-                DataValidator.SetDefaultQty(IsBidOrder, NorenStores.NorenWindows.blockOrderEntry.txtScrip, NorenStores.NorenWindows.blockOrderEntry.txtQty, LBItem, NorenStores.NorenWindows.orderEntryWindow);
+                DataValidator.SetDefaultQty(IsBidOrder, NorenStores.NorenWindows.blockOrderEntry.PriceBox, NorenStores.NorenWindows.blockOrderEntry.QuantityBox, LBItem, NorenStores.NorenWindows.orderEntryWindow);
             }
             else
             {
@@ -754,7 +754,7 @@ namespace SyvaDex
                 NorenStores.bluOrderEntryViewModel.IsBLOrder = isBLOrder;
                 NorenStores.bluOrderEntryViewModel.FillOrderEntry(LBItem);
                 NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.bluOrderEntryViewModel);
-                NorenStores.NorenWindows.orderEntryWindow.ShowOrderEntry(NorenStores.NorenWindows.bluOrderEntry);
+                NorenStores.NorenWindows.orderEntryWindow.LoadControl(NorenStores.NorenWindows.bluOrderEntry);
                 InvokeWindow(NorenStores.NorenWindows.orderEntryWindow, false, null);
                 NorenStores.bluOrderEntryViewModel.FinishViewModelLoading();
                 BluOrderEntry boe = NorenStores.NorenWindows.bluOrderEntry;
@@ -780,13 +780,13 @@ namespace SyvaDex
             }
 
             NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.bluOrderEntryViewModel);
-            NorenStores.NorenWindows.orderEntryWindow.ShowOrderEntry(NorenStores.mainAppModel?.mainBLUOrWinObj);
+            NorenStores.NorenWindows.orderEntryWindow.LoadControl(NorenStores.NorenWindows.bluOrderEntry);
             InvokeWindow(NorenStores.NorenWindows.orderEntryWindow, false, null);
             NorenStores.bluOrderEntryViewModel.FillOrderEntry(mItem, IsBidAction);
             NorenStores.bluOrderEntryViewModel.FillOrderEntry(IsBidAction ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
-            System.Windows.Input.FocusManager.SetFocusedElement(NorenStores.mainAppModel?.mainBLUOrWinObj, NorenStores.mainAppModel?.mainBLUOrWinObj.txtPrice);
-            Keyboard.Focus(NorenStores.mainAppModel?.mainBLUOrWinObj.txtPrice);
-            NorenStores.mainAppModel?.mainBLUOrWinObj.txtPrice.SelectAll();
+            System.Windows.Input.FocusManager.SetFocusedElement(NorenStores.NorenWindows.bluOrderEntry, NorenStores.NorenWindows.bluOrderEntry.txtPrice);
+            Keyboard.Focus(NorenStores.NorenWindows.bluOrderEntry.txtPrice);
+            NorenStores.NorenWindows.bluOrderEntry.txtPrice.SelectAll();
 
         }
 
@@ -815,16 +815,16 @@ namespace SyvaDex
                     return;
                 }
             }
-            NorenStores.NorenWindows.orderEntryWindow.ShowOrderEntry(NorenStores.NorenWindows.triggerOrderEntryWin);
+            NorenStores.NorenWindows.orderEntryWindow.LoadControl(NorenStores.NorenWindows.triggerOrderEntryWin);
             InvokeWindow(NorenStores.NorenWindows.orderEntryWindow, false, null);
 
             App.Current.Dispatcher.BeginInvoke(new Action(() =>
             {
-                NorenStores.triggerOrderEntryViewModel.ResetOrderEntry();
+                NorenStores.triggerOrderEntryViewModel.ClearEntryItems(true);
                 if (mws == null)
-                    NorenStores.triggerOrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
+                    NorenStores.triggerOrderEntryViewModel.IsBuy = IsBid;
                 else
-                    NorenStores.triggerOrderEntryViewModel.FillOrderEntry(mws, IsBid);
+                    NorenStores.triggerOrderEntryViewModel.PopulateEntryWindow(mws, IsBid);
                 NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.triggerOrderEntryViewModel);
                 DataValidator.SetDefaultQty(IsBid, NorenStores.NorenWindows.triggerOrderEntryWin.PriceBox, NorenStores.NorenWindows.triggerOrderEntryWin.QuantityBox, mws,
                     NorenStores.NorenWindows.orderEntryWindow, true, false);
@@ -851,14 +851,14 @@ namespace SyvaDex
                     return;
                 }
             }
-            NorenStores.NorenWindows.orderEntryWindow.ShowOrderEntry(NorenStores.NorenWindows.triggerOrderEntryWin);
+            NorenStores.NorenWindows.orderEntryWindow.LoadControl(NorenStores.NorenWindows.triggerOrderEntryWin);
             InvokeWindow(NorenStores.NorenWindows.orderEntryWindow, false, null);
 
             App.Current.Dispatcher.BeginInvoke(new Action(() =>
             {
-                NorenStores.triggerOrderEntryViewModel.ResetOrderEntry();
-                NorenStores.triggerOrderEntryViewModel.FillOrderEntry(obItem);
-                NorenStores.triggerOrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
+                NorenStores.triggerOrderEntryViewModel.ClearEntryItems(true);
+                NorenStores.triggerOrderEntryViewModel.PopulateEntryWindow(obItem.mwItem, IsBid);
+                NorenStores.triggerOrderEntryViewModel.IsBuy = IsBid;
                 NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.triggerOrderEntryViewModel);
                 DataValidator.SetDefaultQty(IsBid, NorenStores.NorenWindows.triggerOrderEntryWin.PriceBox, NorenStores.NorenWindows.triggerOrderEntryWin.QuantityBox, obItem.mwItem,
                     NorenStores.NorenWindows.orderEntryWindow, true, false);
@@ -882,18 +882,18 @@ namespace SyvaDex
                 if (mws.ScripInfo?.OptionType == UI_Languages.OPT_TYPE_NA)
                     mws = null;
             }
-            NorenStores.NorenWindows.orderEntryWindow.ShowOrderEntry(NorenStores.NorenWindows.coverOrderEntry);
+            NorenStores.NorenWindows.orderEntryWindow.LoadControl(NorenStores.NorenWindows.coverOrderEntry);
             InvokeWindow(NorenStores.NorenWindows.orderEntryWindow, false, null);
 
             App.Current.Dispatcher.BeginInvoke(new Action(() =>
             {
-                NorenStores.coverOrderEntryViewModel.ResetOrderEntry();
+                NorenStores.coverOrderEntryViewModel.ClearCOEData();
                 if (mws != null)
-                    NorenStores.coverOrderEntryViewModel.FillOrderEntry(mws, IsBid, Price, TrigPrice);
+                    NorenStores.coverOrderEntryViewModel.SetupOrder(mws, IsBid, Price, TrigPrice);
                 else
-                    NorenStores.coverOrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
+                    NorenStores.coverOrderEntryViewModel.IsBuy = IsBid;
                 NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.coverOrderEntryViewModel);
-                DataValidator.SetDefaultQty(IsBid, NorenStores.NorenWindows.coverOrderEntry.txtScrip, NorenStores.NorenWindows.coverOrderEntry.txtQty, mws,
+                DataValidator.SetDefaultQty(IsBid, NorenStores.NorenWindows.coverOrderEntry.txtPrice, NorenStores.NorenWindows.coverOrderEntry.txtQty, mws,
                     NorenStores.NorenWindows.orderEntryWindow, true, false);
             }));
         }
@@ -908,19 +908,19 @@ namespace SyvaDex
                 UFT_Helper.ShowMessageBox(null, UI_Languages.WARNING, UI_Languages.Err_Invalid_Instrument + posItem.mwItem.ScripInfo.InstrumentName + UI_Languages.Err_Invalid_Not_Tradable_Instrument, NorenConstants.IconType.WARNING);
                 return;
             }
-            NorenStores.NorenWindows.orderEntryWindow.ShowOrderEntry(NorenStores.NorenWindows.coverOrderEntry);
+            NorenStores.NorenWindows.orderEntryWindow.LoadControl(NorenStores.NorenWindows.coverOrderEntry);
             InvokeWindow(NorenStores.NorenWindows.orderEntryWindow, false, null);
             MarketWatchItem mwItem = GetPositionScrip(posItem);
 
             App.Current.Dispatcher.BeginInvoke(new Action(() =>
             {
-                NorenStores.coverOrderEntryViewModel.ResetOrderEntry();
+                NorenStores.coverOrderEntryViewModel.ClearCOEData();
                 if (posItem != null)
-                    NorenStores.coverOrderEntryViewModel.FillOrderEntry(posItem, IsBid, Price, TrigPrice, mwItem);
+                    NorenStores.coverOrderEntryViewModel.SetupOrder(posItem, IsBid, Price, TrigPrice, mwItem);
                 else
-                    NorenStores.coverOrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
+                    NorenStores.coverOrderEntryViewModel.IsBuy = IsBid;
                 NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.coverOrderEntryViewModel);
-                DataValidator.SetDefaultQty(IsBid, NorenStores.NorenWindows.coverOrderEntry.txtScrip, NorenStores.NorenWindows.coverOrderEntry.txtQty, mwItem,
+                DataValidator.SetDefaultQty(IsBid, NorenStores.NorenWindows.coverOrderEntry.txtPrice, NorenStores.NorenWindows.coverOrderEntry.txtQty, mwItem,
                     NorenStores.NorenWindows.orderEntryWindow, false, false);
             }));
         }
@@ -938,16 +938,16 @@ namespace SyvaDex
                 if (obItem.mwItem.ScripInfo?.OptionType == UI_Languages.OPT_TYPE_NA)
                     return;
             }
-            NorenStores.NorenWindows.orderEntryWindow.ShowOrderEntry(NorenStores.NorenWindows.coverOrderEntry);
+            NorenStores.NorenWindows.orderEntryWindow.LoadControl(NorenStores.NorenWindows.coverOrderEntry);
             InvokeWindow(NorenStores.NorenWindows.orderEntryWindow, false, null);
 
             App.Current.Dispatcher.BeginInvoke(new Action(() =>
             {
-                NorenStores.coverOrderEntryViewModel.ResetOrderEntry();
-                NorenStores.coverOrderEntryViewModel.FillOrderEntry(obItem);
-                NorenStores.coverOrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
+                NorenStores.coverOrderEntryViewModel.ClearCOEData();
+                NorenStores.coverOrderEntryViewModel.SetupOrder(obItem);
+                NorenStores.coverOrderEntryViewModel.IsBuy = IsBid;
                 NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.coverOrderEntryViewModel);
-                DataValidator.FocusPriceOrQty(NorenStores.NorenWindows.coverOrderEntry.txtScrip, NorenStores.NorenWindows.coverOrderEntry.txtQty, NorenStores.NorenWindows.orderEntryWindow);
+                DataValidator.FocusPriceOrQty(NorenStores.NorenWindows.coverOrderEntry.txtPrice, NorenStores.NorenWindows.coverOrderEntry.txtQty, NorenStores.NorenWindows.orderEntryWindow);
             }));
         }
 
@@ -966,16 +966,16 @@ namespace SyvaDex
                 if (mws.ScripInfo?.OptionType == UI_Languages.OPT_TYPE_NA)
                     mws = null;
             }
-            NorenStores.NorenWindows.orderEntryWindow.ShowOrderEntry(NorenStores.NorenWindows.bracketOrderEntry);
+            NorenStores.NorenWindows.orderEntryWindow.LoadControl(NorenStores.NorenWindows.bracketOrderEntry);
             InvokeWindow(NorenStores.NorenWindows.orderEntryWindow, false, null);
 
             App.Current.Dispatcher.BeginInvoke(new Action(() =>
             {
-                NorenStores.bracketOrderEntryViewModel.ResetOrderEntry();
+                NorenStores.bracketOrderEntryViewModel.ResetFields();
                 if (mws != null)
-                    NorenStores.bracketOrderEntryViewModel.FillOrderEntry(mws, IsBid, Price, dTarget, dStopLoss);
+                    NorenStores.bracketOrderEntryViewModel.ResetDefaultValue(mws, IsBid, Price, dStopLoss, dTarget);
                 else
-                    NorenStores.bracketOrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
+                    NorenStores.bracketOrderEntryViewModel.ResetDefaultValue(IsBid ? UFTConstants.UT_BUY_SELL.BUY : UFTConstants.UT_BUY_SELL.SELL);
                 NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.bracketOrderEntryViewModel);
                 DataValidator.SetDefaultQty(IsBid, NorenStores.NorenWindows.bracketOrderEntry.UTF_Price, NorenStores.NorenWindows.bracketOrderEntry.qtyTxtBox, mws,
                     NorenStores.NorenWindows.orderEntryWindow, true, false);
@@ -992,17 +992,17 @@ namespace SyvaDex
                 UFT_Helper.ShowMessageBox(null, UI_Languages.WARNING, UI_Languages.Err_Invalid_Instrument + posItem.mwItem.ScripInfo.InstrumentName + UI_Languages.Err_Invalid_Not_Tradable_Instrument, NorenConstants.IconType.WARNING);
                 return;
             }
-            NorenStores.NorenWindows.orderEntryWindow.ShowOrderEntry(NorenStores.NorenWindows.bracketOrderEntry);
+            NorenStores.NorenWindows.orderEntryWindow.LoadControl(NorenStores.NorenWindows.bracketOrderEntry);
             InvokeWindow(NorenStores.NorenWindows.orderEntryWindow, false, null);
             MarketWatchItem mwItem = GetPositionScrip(posItem);
 
             App.Current.Dispatcher.BeginInvoke(new Action(() =>
             {
-                NorenStores.bracketOrderEntryViewModel.ResetOrderEntry();
+                NorenStores.bracketOrderEntryViewModel.ResetFields();
                 if (posItem != null)
-                    NorenStores.bracketOrderEntryViewModel.FillOrderEntry(posItem, IsBid, Price, dTarget, dStopLoss, mwItem);
+                    NorenStores.bracketOrderEntryViewModel.FillPosData(posItem, IsBid, Price, dStopLoss, dTarget, mwItem);
                 else
-                    NorenStores.bracketOrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
+                    NorenStores.bracketOrderEntryViewModel.ResetDefaultValue(IsBid ? UFTConstants.UT_BUY_SELL.BUY : UFTConstants.UT_BUY_SELL.SELL);
                 NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.bracketOrderEntryViewModel);
                 DataValidator.SetDefaultQty(IsBid, NorenStores.NorenWindows.bracketOrderEntry.UTF_Price, NorenStores.NorenWindows.bracketOrderEntry.qtyTxtBox, mwItem,
                     NorenStores.NorenWindows.orderEntryWindow, false, false);
@@ -1021,14 +1021,14 @@ namespace SyvaDex
                 if (obItem.mwItem.ScripInfo?.OptionType == UI_Languages.OPT_TYPE_NA)
                     return;
             }
-            NorenStores.NorenWindows.orderEntryWindow.ShowOrderEntry(NorenStores.NorenWindows.bracketOrderEntry);
+            NorenStores.NorenWindows.orderEntryWindow.LoadControl(NorenStores.NorenWindows.bracketOrderEntry);
             InvokeWindow(NorenStores.NorenWindows.orderEntryWindow, false, null);
 
             App.Current.Dispatcher.BeginInvoke(new Action(() =>
             {
-                NorenStores.bracketOrderEntryViewModel.ResetOrderEntry();
-                NorenStores.bracketOrderEntryViewModel.FillOrderEntry(obItem);
-                NorenStores.bracketOrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
+                NorenStores.bracketOrderEntryViewModel.ResetFields();
+                NorenStores.bracketOrderEntryViewModel.ResetDefaultValue(obItem);
+                NorenStores.bracketOrderEntryViewModel.ResetDefaultValue(IsBid ? UFTConstants.UT_BUY_SELL.BUY : UFTConstants.UT_BUY_SELL.SELL);
                 NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.bracketOrderEntryViewModel);
                 DataValidator.FocusPriceOrQty(NorenStores.NorenWindows.bracketOrderEntry.UTF_Price, NorenStores.NorenWindows.bracketOrderEntry.qtyTxtBox, NorenStores.NorenWindows.orderEntryWindow);
             }));
@@ -1054,20 +1054,20 @@ namespace SyvaDex
                     return;
                 }
             }
-            NorenStores.NorenWindows.orderEntryWindow.ShowOrderEntry(NorenStores.mainAppModel.mainAmoOrWinObj);
+            NorenStores.NorenWindows.orderEntryWindow.LoadControl(NorenStores.NorenWindows.orderEntry);
             InvokeWindow(NorenStores.NorenWindows.orderEntryWindow, false, null);
 
             App.Current.Dispatcher.BeginInvoke(new Action(() =>
             {
-                NorenStores.AmoOrderEntryViewModel.ResetOrderEntry(true);
+                NorenStores.orderEntryViewModel.ResetOrderEntry(true);
                 if (mws != null)
-                    NorenStores.AmoOrderEntryViewModel.FillOrderEntry(mws, IsBid, Price);
+                    NorenStores.orderEntryViewModel.FillOrderEntry(mws, IsBid, Price);
                 else
-                    NorenStores.AmoOrderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
+                    NorenStores.orderEntryViewModel.FillOrderEntry(IsBid ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
                 // IsAMO is set after the fill, so it is not overwritten by the fill.
-                NorenStores.AmoOrderEntryViewModel.IsAMO = IsAMO;
-                NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.AmoOrderEntryViewModel);
-                DataValidator.SetDefaultQty(IsBid, NorenStores.mainAppModel.mainAmoOrWinObj.txtScrip, NorenStores.mainAppModel.mainAmoOrWinObj.txtQty, mws,
+                NorenStores.orderEntryViewModel.IsAMO = IsAMO;
+                NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.orderEntryViewModel);
+                DataValidator.SetDefaultQty(IsBid, NorenStores.NorenWindows.orderEntry.txtPrice, NorenStores.NorenWindows.orderEntry.txtLeg1Qty, mws,
                     NorenStores.NorenWindows.orderEntryWindow, true, false);
             }));
         }
@@ -1085,21 +1085,21 @@ namespace SyvaDex
                     UI_Languages.Err_Invalid_Not_Tradable_Instrument, NorenConstants.IconType.WARNING);
                 return;
             }
-            NorenStores.NorenWindows.orderEntryWindow.ShowOrderEntry(NorenStores.mainAppModel.mainAmoOrWinObj);
+            NorenStores.NorenWindows.orderEntryWindow.LoadControl(NorenStores.NorenWindows.orderEntry);
             InvokeWindow(NorenStores.NorenWindows.orderEntryWindow, false, null);
 
             App.Current.Dispatcher.BeginInvoke(new Action(() =>
             {
-                NorenStores.AmoOrderEntryViewModel.ResetOrderEntry(false);
+                NorenStores.orderEntryViewModel.ResetOrderEntry(false);
                 // In the alert path IsAMO is set before the fill, after a reset that keeps
                 // existing state.
-                NorenStores.AmoOrderEntryViewModel.IsAMO = IsAMO;
+                NorenStores.orderEntryViewModel.IsAMO = IsAMO;
                 if (scrpAItem != null)
-                    NorenStores.AmoOrderEntryViewModel.FillOrderEntry(scrpAItem, IsBidAction, Price);
+                    NorenStores.orderEntryViewModel.FillOrderEntry(scrpAItem, IsBidAction, Price);
                 else
-                    NorenStores.AmoOrderEntryViewModel.FillOrderEntry(IsBidAction ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
-                NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.AmoOrderEntryViewModel);
-                DataValidator.SetDefaultQty(IsBidAction, NorenStores.mainAppModel.mainAmoOrWinObj.txtScrip, NorenStores.mainAppModel.mainAmoOrWinObj.txtQty, scrpAItem.mwitem2,
+                    NorenStores.orderEntryViewModel.FillOrderEntry(IsBidAction ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
+                NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.orderEntryViewModel);
+                DataValidator.SetDefaultQty(IsBidAction, NorenStores.NorenWindows.orderEntry.txtPrice, NorenStores.NorenWindows.orderEntry.txtLeg1Qty, scrpAItem.mwitem2,
                     NorenStores.NorenWindows.orderEntryWindow, true, false);
             }));
 
@@ -1131,9 +1131,9 @@ namespace SyvaDex
             {
                 // The data is cleared before loading, so fields from the previous scrip do not
                 // remain.
-                NorenStores.scripPropertiesViewModel.ClearData();
-                NorenStores.scripPropertiesViewModel.LoadScrip(mws);
-                NorenStores.scripPropertiesViewModel.FinishLoading();
+                NorenStores.scripPropertiesViewModel.createScripTabs();
+                NorenStores.scripPropertiesViewModel.updtScrip(mws);
+                NorenStores.scripPropertiesViewModel.UpdtTimerSyncCtrlH();
             }
             InvokeWindow(NorenStores.NorenWindows.scripProperties, false, null);
         }
@@ -1156,9 +1156,9 @@ namespace SyvaDex
 
             try
             {
-                UFT_DockLayoutManager dlv = NorenStores.NorenWindows.mainWindow.dlv;
+                UFT_DockLayoutManager dlv = NorenStores.NorenWindows.mainWindow.pvs;
 
-                if (!NorenStores.GlobalAppModel.HashdocWindow.ContainsKey(strCaption.ToUpper()))
+                if (!NorenStores.HashdocWindow.ContainsKey(strCaption.ToUpper()))
                 {
                     string strname = System.Text.RegularExpressions.Regex.Replace(strCaption, @"\s", string.Empty);
                     //new object create
@@ -1175,14 +1175,14 @@ namespace SyvaDex
                     // the whitespace-free caption, so each exchange and symbol pair keeps its own
                     // layout across sessions.
                     DevExpress.Xpf.Core.Serialization.DXSerializer.SetSerializationID(wins, UI_Languages.DockWinSrlID + strname.ToUpper());
-                    NorenStores.DocumentStore.DocumentList.Add(wins);
-                    NorenStores.GlobalAppModel.HashdocWindow.Add(strCaption.ToUpper(), wins);
+                    NorenStores.mainWindowViewModel.DocumentList.Add(wins);
+                    NorenStores.HashdocWindow.Add(strCaption.ToUpper(), wins);
                     // create docking window
                     DockOrFloatWindow(wins, dlv);
                 }
                 else
                 {
-                    wins = (WebCharts)(NorenStores.GlobalAppModel.HashdocWindow[strCaption.ToUpper()]);
+                    wins = (WebCharts)(NorenStores.HashdocWindow[strCaption.ToUpper()]);
 
                     // A panel created while the workspace was in one dock mode is re-placed when
                     // the mode has since changed. Otherwise it is restored in place.
@@ -1221,9 +1221,9 @@ namespace SyvaDex
 
             try
             {
-                UFT_DockLayoutManager dlv = NorenStores.NorenWindows.mainWindow.dlv;
+                UFT_DockLayoutManager dlv = NorenStores.NorenWindows.mainWindow.pvs;
 
-                if (!NorenStores.GlobalAppModel.HashdocWindow.ContainsKey(strCaption.ToUpper()))
+                if (!NorenStores.HashdocWindow.ContainsKey(strCaption.ToUpper()))
                 {
                     string strname = System.Text.RegularExpressions.Regex.Replace(strCaption, @"\s", string.Empty);
                     //new object create
@@ -1238,18 +1238,18 @@ namespace SyvaDex
                     // The panel and each of its three grids get IDs built from the exchange, so
                     // the saved layout of each grid is tied to that exchange's panel.
                     DevExpress.Xpf.Core.Serialization.DXSerializer.SetSerializationID(wins, UI_Languages.DockWinSrlID + strExchange.ToUpper());
-                    DevExpress.Xpf.Core.Serialization.DXSerializer.SetSerializationID(wins.dxgLimits, UI_Languages.LimitsSrlID + strExchange.ToUpper());
-                    DevExpress.Xpf.Core.Serialization.DXSerializer.SetSerializationID(wins.dxgPositions, UI_Languages.GridSrlID + strExchange.ToUpper());
-                    DevExpress.Xpf.Core.Serialization.DXSerializer.SetSerializationID(wins.dxgSummary, UI_Languages.SummarySrlID + strExchange.ToUpper());
-                    NorenStores.DocumentStore.DocumentList.Add(wins);
-                    NorenStores.GlobalAppModel.HashdocWindow.Add(strCaption.ToUpper(), wins);
+                    DevExpress.Xpf.Core.Serialization.DXSerializer.SetSerializationID(wins.dgLimits, UI_Languages.LimitsSrlID + strExchange.ToUpper());
+                    DevExpress.Xpf.Core.Serialization.DXSerializer.SetSerializationID(wins.dgRmsMasterDetails, UI_Languages.GridSrlID + strExchange.ToUpper());
+                    DevExpress.Xpf.Core.Serialization.DXSerializer.SetSerializationID(wins.ugTotal, UI_Languages.SummarySrlID + strExchange.ToUpper());
+                    NorenStores.mainWindowViewModel.DocumentList.Add(wins);
+                    NorenStores.HashdocWindow.Add(strCaption.ToUpper(), wins);
                     wins.bDockType = true;
                     //create docking window
                     DockOrFloatWindow(wins, dlv);
                 }
                 else
                 {
-                    wins = (LimitsNPositionsWin)(NorenStores.GlobalAppModel.HashdocWindow[strCaption.ToUpper()]);
+                    wins = (LimitsNPositionsWin)(NorenStores.HashdocWindow[strCaption.ToUpper()]);
 
                     if (wins.bDockType == UFT_WorkSpace.IsDockable)
                         dlv.DockController.Restore(wins);
@@ -1281,9 +1281,9 @@ namespace SyvaDex
 
             try
             {
-                UFT_DockLayoutManager dlv = NorenStores.NorenWindows.mainWindow.dlv;
+                UFT_DockLayoutManager dlv = NorenStores.NorenWindows.mainWindow.pvs;
 
-                if (!NorenStores.GlobalAppModel.HashdocWindow.ContainsKey(strCaption.ToUpper()))
+                if (!NorenStores.HashdocWindow.ContainsKey(strCaption.ToUpper()))
                 {
                     string strname = System.Text.RegularExpressions.Regex.Replace(strCaption, @"\s", string.Empty);
                     //new object create
@@ -1296,15 +1296,15 @@ namespace SyvaDex
                     wins.CaptionLocation = CaptionLocation.Top;
                     wins.ClosingBehavior = ClosingBehavior.HideToClosedPanelsCollection;
                     DevExpress.Xpf.Core.Serialization.DXSerializer.SetSerializationID(wins, UI_Languages.DockWinSrlID + strname.ToUpper());
-                    NorenStores.DocumentStore.DocumentList.Add(wins);
-                    NorenStores.GlobalAppModel.HashdocWindow.Add(strCaption.ToUpper(), wins);
+                    NorenStores.mainWindowViewModel.DocumentList.Add(wins);
+                    NorenStores.HashdocWindow.Add(strCaption.ToUpper(), wins);
                     wins.bDockType = true;
                     //create docking window
                     DockOrFloatWindow(wins, dlv);
                 }
                 else
                 {
-                    wins = (WebLnkInternalBrwser)(NorenStores.GlobalAppModel.HashdocWindow[strCaption.ToUpper()]);
+                    wins = (WebLnkInternalBrwser)(NorenStores.HashdocWindow[strCaption.ToUpper()]);
 
                     if (wins.bDockType == UFT_WorkSpace.IsDockable)
                         dlv.DockController.Restore(wins);
@@ -1332,9 +1332,9 @@ namespace SyvaDex
 
             try
             {
-                UFT_DockLayoutManager dlv = NorenStores.NorenWindows.mainWindow.dlv;
+                UFT_DockLayoutManager dlv = NorenStores.NorenWindows.mainWindow.pvs;
 
-                if (!NorenStores.GlobalAppModel.HashdocWindow.ContainsKey(strCaption.ToUpper()))
+                if (!NorenStores.HashdocWindow.ContainsKey(strCaption.ToUpper()))
                 {
                     string strname = System.Text.RegularExpressions.Regex.Replace(strCaption, @"\s", string.Empty);
                     //new object create
@@ -1349,19 +1349,19 @@ namespace SyvaDex
                     // Name. Customization is loaded after the grid view ID is set so that it picks
                     // up the saved layout for this caption.
                     DevExpress.Xpf.Core.Serialization.DXSerializer.SetSerializationID(wins, UI_Languages.DockWinSrlID + sCaption);
-                    DevExpress.Xpf.Core.Serialization.DXSerializer.SetSerializationID(wins.dxgGNTab, UI_Languages.GreekNeutraliserLstSrlID + sCaption);
-                    DevExpress.Xpf.Core.Serialization.DXSerializer.SetSerializationID(wins.gData, UI_Languages.GreekNeutralizerViewSrlID + sCaption);
-                    wins.gData?.LoadCustomization();
-                    wins.LoadData(sCaption);
-                    NorenStores.DocumentStore.DocumentList.Add(wins);
-                    NorenStores.GlobalAppModel.HashdocWindow.Add(strCaption.ToUpper(), wins);
+                    DevExpress.Xpf.Core.Serialization.DXSerializer.SetSerializationID(wins.PositionSummaryGrid, UI_Languages.GreekNeutraliserLstSrlID + sCaption);
+                    DevExpress.Xpf.Core.Serialization.DXSerializer.SetSerializationID(wins.PosSum_GdId, UI_Languages.GreekNeutralizerViewSrlID + sCaption);
+                    wins.PosSum_GdId?.LoadColorSettings();
+                    wins.AddViewModel(sCaption);
+                    NorenStores.mainWindowViewModel.DocumentList.Add(wins);
+                    NorenStores.HashdocWindow.Add(strCaption.ToUpper(), wins);
                     wins.bDockType = true;
                     //create docking window
                     DockOrFloatWindow(wins, dlv);
                 }
                 else
                 {
-                    wins = (GreekNeutralizerWin)(NorenStores.GlobalAppModel.HashdocWindow[strCaption.ToUpper()]);
+                    wins = (GreekNeutralizerWin)(NorenStores.HashdocWindow[strCaption.ToUpper()]);
 
                     if (wins.bDockType == UFT_WorkSpace.IsDockable)
                         dlv.DockController.Restore(wins);
@@ -1394,7 +1394,7 @@ namespace SyvaDex
                 NorenStores.NorenWindows.disclaimerWebpage = new DisclaimerWebpage();
             }
 
-            NorenStores.NorenWindows.disclaimerWebpage.SetWebLink(label);
+            NorenStores.NorenWindows.disclaimerWebpage.ConnectWebview2(label);
 
             // isUrl is passed as the preload flag, so with true the page shows regardless of
             // layout mode and skips OnShowWindow.
@@ -1414,9 +1414,9 @@ namespace SyvaDex
 
             try
             {
-                UFT_DockLayoutManager dlv = NorenStores.NorenWindows.mainWindow.dlv;
+                UFT_DockLayoutManager dlv = NorenStores.NorenWindows.mainWindow.pvs;
 
-                if (!NorenStores.GlobalAppModel.HashdocWindow.ContainsKey(strCaption.ToUpper()))
+                if (!NorenStores.HashdocWindow.ContainsKey(strCaption.ToUpper()))
                 {
                     // The layout name is prefixed with the user-defined tag for predefined and
                     // user lists alike. The serialization IDs below use strType, so those do
@@ -1436,16 +1436,16 @@ namespace SyvaDex
                     DevExpress.Xpf.Core.Serialization.DXSerializer.SetSerializationID(mwWin._MrktWatchTableView, UI_Languages.ViewSrlID + strType + strMwName);
                     mwWin._MrktWatchGridBx?.LoadColorSettings();
                     mwWin.ReloadingWatchList(strMwName);
-                    NorenStores.DocumentStore.DocumentList.Add(mwWin);
-                    NorenStores.GlobalAppModel.HashdocWindow.Add(strCaption.ToUpper(), mwWin);
+                    NorenStores.mainWindowViewModel.DocumentList.Add(mwWin);
+                    NorenStores.HashdocWindow.Add(strCaption.ToUpper(), mwWin);
                     // Market watch panels always dock into the document group, whatever the
                     // workspace dock mode. Unlike other panels they do not go through
                     // DockOrFloatWindow.
-                    dlv.DockController.Dock(mwWin, NorenStores.NorenWindows.mainWindow.mainDocGroup, DevExpress.Xpf.Layout.Core.DockType.Fill);
+                    dlv.DockController.Dock(mwWin, NorenStores.NorenWindows.mainWindow.pvu, DevExpress.Xpf.Layout.Core.DockType.Fill);
                 }
                 else
                 {
-                    mwWin = (MarketWatch)(NorenStores.GlobalAppModel.HashdocWindow[strCaption.ToUpper()]);
+                    mwWin = (MarketWatch)(NorenStores.HashdocWindow[strCaption.ToUpper()]);
                     dlv.DockController.Restore(mwWin);
                 }
 
@@ -1475,14 +1475,14 @@ namespace SyvaDex
                 {
                     return;
                 }
-                UFT_DockLayoutManager _dm = NorenStores.NorenWindows.mainWindow.dlv;
+                UFT_DockLayoutManager _dm = NorenStores.NorenWindows.mainWindow.pvs;
 
 
                 // Keys here are the caption exactly as passed. The chart and market watch invokers
                 // upper-case theirs, so the same caption in a different case is a different entry.
                 // A second call with an existing key reuses the stored panel, and the wb argument
                 // is replaced by it.
-                if (!NorenStores.GlobalAppModel.HashdocWindow.ContainsKey(strCaption))
+                if (!NorenStores.HashdocWindow.ContainsKey(strCaption))
                 {
                     //To set the docking name of the window
                     string strname = Regex.Replace(strCaption, @"\s", string.Empty);
@@ -1496,14 +1496,14 @@ namespace SyvaDex
                     // bDockType records the workspace mode the panel was placed under. On reopen a
                     // mismatch sends it back through DockOrFloatWindow instead of Restore.
                     wb.bDockType = UFT_WorkSpace.IsDockable;
-                    NorenStores.DocumentStore.DocumentList.Add(wb);
-                    NorenStores.GlobalAppModel.HashdocWindow.Add(strCaption, wb);
+                    NorenStores.mainWindowViewModel.DocumentList.Add(wb);
+                    NorenStores.HashdocWindow.Add(strCaption, wb);
                     DockOrFloatWindow(wb, _dm);
 
                 }
                 else
                 {
-                    wb = NorenStores.GlobalAppModel.HashdocWindow[strCaption];
+                    wb = NorenStores.HashdocWindow[strCaption];
 
                     // A panel placed under the current mode is restored where it was. One placed
                     // under the other mode is re-docked or re-floated to match the current mode
@@ -1546,7 +1546,7 @@ namespace SyvaDex
                 fg.FloatLocation = new Point(50, 50);
                 return;
             }
-            _dm.DockController.Dock(wb, NorenStores.NorenWindows.mainWindow.mainDocGroup, DevExpress.Xpf.Layout.Core.DockType.Fill);
+            _dm.DockController.Dock(wb, NorenStores.NorenWindows.mainWindow.pvu, DevExpress.Xpf.Layout.Core.DockType.Fill);
         }
 
         /// <summary>
@@ -1587,11 +1587,11 @@ namespace SyvaDex
             MarketWatch win = null;
             try
             {
-                UFT_DockLayoutManager _dm = NorenStores.NorenWindows.mainWindow.dlv;
+                UFT_DockLayoutManager _dm = NorenStores.NorenWindows.mainWindow.pvs;
 
-                if (!NorenStores.GlobalAppModel.HashdocWindow.ContainsKey(strCaption.ToUpper())) return false;
+                if (!NorenStores.HashdocWindow.ContainsKey(strCaption.ToUpper())) return false;
 
-                win = (MarketWatch)(NorenStores.GlobalAppModel.HashdocWindow[strCaption.ToUpper()]);
+                win = (MarketWatch)(NorenStores.HashdocWindow[strCaption.ToUpper()]);
                 if (win == null) return false;
                 // Returns false for a panel that has been closed, so the caller can open it again.
                 if (win.IsClosed == true) return false;
@@ -1620,10 +1620,10 @@ namespace SyvaDex
 
             // Each key is recorded and forwarded once. Repeated requests with the same key are
             // dropped here.
-            if (!NorenStores.GlobalAppModel.strWindowParams.Contains(strlogdesc))
+            if (!NorenStores.strWindowParams.Contains(strlogdesc))
             {
-                NorenStores.GlobalAppModel.strWindowParams.Add(strlogdesc);
-                NorenStores.VMUFT.AddMktWindowFromSocket(strlogdesc, oParam);
+                NorenStores.strWindowParams.Add(strlogdesc);
+                InvokeMarketWatch(strMwWinName, false);
             }
         }
 
@@ -1641,22 +1641,22 @@ namespace SyvaDex
                 bool bNewWin = false;
 
                 // The preference defaults to floating when unset.
-                bFloat = NorenStores.UserPrefs.GetBoolValue(UFTConstants.SPOT_RATES_FLOAT, true);
+                bFloat = NorenStores.settingsStore.GetValue(UFTConstants.SPOT_RATES_FLOAT, true);
                 if (NorenStores.NorenWindows.spotRates == null)
                 {
                     bNewWin = true;
                     NorenStores.NorenWindows.spotRates = new SpotRates();
                 }
-                holderWin = NorenStores.NorenWindows.spotRates.HolderWin;
-                dockWin = NorenStores.NorenWindows.spotRates.DockWin;
+                holderWin = NorenStores.NorenWindows.spotRates.holderWindow;
+                dockWin = NorenStores.NorenWindows.spotRates.dockWindow;
 
-                if (NorenStores.GlobalAppModel.HashdocWindow.ContainsKey(UI_Languages.SPOT_RATES))
-                    dockWin = NorenStores.GlobalAppModel.HashdocWindow[UI_Languages.SPOT_RATES];
+                if (NorenStores.HashdocWindow.ContainsKey(UI_Languages.SPOT_RATES))
+                    dockWin = NorenStores.HashdocWindow[UI_Languages.SPOT_RATES];
 
                 // display mode changed since last time
-                if (!bNewWin && NorenStores.NorenWindows.spotRates.bFloatMode != bFloat)
+                if (!bNewWin && NorenStores.NorenWindows.spotRates.bRestoreLoadState != bFloat)
                 {
-                    if (NorenStores.NorenWindows.spotRates.bFloatMode)
+                    if (NorenStores.NorenWindows.spotRates.bRestoreLoadState)
                     {
                         holderWin.Hide();
                         holderWin.mainPanel.Children.Clear();
@@ -1667,8 +1667,8 @@ namespace SyvaDex
                     }
                 }
 
-                NorenStores.spotRatesViewModel.RefreshRates();
-                NorenStores.NorenWindows.spotRates.bFloatMode = bFloat;
+                NorenStores.spotRatesViewModel.InitializeIndexes();
+                NorenStores.NorenWindows.spotRates.bRestoreLoadState = bFloat;
 
                 if (bFloat)
                 {
@@ -1684,12 +1684,12 @@ namespace SyvaDex
                 {
                     dockWin.Visibility = Visibility.Visible;
                     dockWin.Content = NorenStores.NorenWindows.spotRates;
-                    dlv = NorenStores.NorenWindows.mainWindow.dlv;
+                    dlv = NorenStores.NorenWindows.mainWindow.pvs;
 
-                    if (!NorenStores.GlobalAppModel.HashdocWindow.ContainsKey(UI_Languages.SPOT_RATES))
+                    if (!NorenStores.HashdocWindow.ContainsKey(UI_Languages.SPOT_RATES))
                     {
-                        NorenStores.DocumentStore.DocumentList.Add(NorenStores.NorenWindows.spotRates.DockWin);
-                        NorenStores.GlobalAppModel.HashdocWindow.Add(UI_Languages.SPOT_RATES, dockWin);
+                        NorenStores.mainWindowViewModel.DocumentList.Add(NorenStores.NorenWindows.spotRates.dockWindow);
+                        NorenStores.HashdocWindow.Add(UI_Languages.SPOT_RATES, dockWin);
                         dlv.BringToFront(dockWin);
                         // Win32 compatibility is enabled before the float-then-dock sequence that
                         // puts the panel at the top of the layout group.
@@ -1697,11 +1697,11 @@ namespace SyvaDex
                         dlv.DockController.Float(dockWin);
                         // The panel is floated and then docked at the top of the top layout group.
                         // This is done only on first placement; later calls restore it.
-                        dlv.DockController.Dock(dockWin, NorenStores.NorenWindows.mainWindow.topLayoutGroup, DevExpress.Xpf.Layout.Core.DockType.Top);
+                        dlv.DockController.Dock(dockWin, NorenStores.NorenWindows.mainWindow.pvt, DevExpress.Xpf.Layout.Core.DockType.Top);
                     }
                     else
                     {
-                        dockWin = NorenStores.GlobalAppModel.HashdocWindow[UI_Languages.SPOT_RATES];
+                        dockWin = NorenStores.HashdocWindow[UI_Languages.SPOT_RATES];
                         dlv.DockController.Restore(dockWin);
                     }
                     ((IActiveItemOwner)dlv.DockController).Activate(dockWin);
@@ -1719,15 +1719,15 @@ namespace SyvaDex
         /// </summary>
         private static void RemoveSpotRatesDock()
         {
-            if (!NorenStores.GlobalAppModel.HashdocWindow.ContainsKey(UI_Languages.SPOT_RATES)) return;
+            if (!NorenStores.HashdocWindow.ContainsKey(UI_Languages.SPOT_RATES)) return;
 
-            UFT_DockWindow dockWin = NorenStores.GlobalAppModel.HashdocWindow[UI_Languages.SPOT_RATES];
+            UFT_DockWindow dockWin = NorenStores.HashdocWindow[UI_Languages.SPOT_RATES];
             // Content is cleared before removal so the shared SpotRates control is free to be
             // added to the holder window.
             dockWin.Content = null;
-            NorenStores.NorenWindows.mainWindow.dlv.DockController.RemovePanel(dockWin);
-            NorenStores.DocumentStore.DocumentList.Remove(dockWin);
-            NorenStores.GlobalAppModel.HashdocWindow.Remove(UI_Languages.SPOT_RATES);
+            NorenStores.NorenWindows.mainWindow.pvs.DockController.RemovePanel(dockWin);
+            NorenStores.mainWindowViewModel.DocumentList.Remove(dockWin);
+            NorenStores.HashdocWindow.Remove(UI_Languages.SPOT_RATES);
             dockWin.Visibility = Visibility.Hidden;
         }
 
@@ -1740,10 +1740,9 @@ namespace SyvaDex
             // When the position's exchange segment is mapped, the scrip is looked up on the mapped
             // exchange by the position's unique key. Otherwise the position's own scrip is used.
             // This can return null if the lookup finds nothing.
-            if (NorenStores.UserStoresObj.IsExchSegMapped(posItem.ExchSeg) && NorenStores.UserStoresObj.ExchSegMap != null
-                && NorenStores.UserStoresObj.ExchSegMap.ContainsKey(posItem.ExchSeg))
+            if (NorenStores.userData.GetExchSegMapping(posItem.ExchSeg) != null)
             {
-                string strExch = NorenStores.UserStoresObj.GetMappedExchange(posItem.ExchSeg);
+                string strExch = NorenStores.userData.GetExchangeName(posItem.ExchSeg);
                 return ScripsStore.GetPeerOnExch(posItem.UniqueKey, strExch);
             }
             return posItem.mwItem;
@@ -1759,8 +1758,8 @@ namespace SyvaDex
             {
                 NorenStores.NorenWindows.payOffGraph = new PayOffGraph();
             }
-            NorenStores.NorenWindows.payOffGraph.InvokeWinData(posItem, isLinear, bShowVIX);
-            NorenStores.NorenWindows.payOffGraph.InvokeWinData(optType, vixData, metricsData);
+            NorenStores.NorenWindows.payOffGraph.AddScripToPayOffGraph(posItem, isLinear, bShowVIX);
+            NorenStores.NorenWindows.payOffGraph.LoadTitle(optType, vixData, metricsData);
             InvokeWindow(NorenStores.NorenWindows.payOffGraph, false, null);
             
         }
@@ -1775,11 +1774,11 @@ namespace SyvaDex
             }
             // The first position is used as the base item, so the collection must not be empty.
             // The steps run in order: strikes, option type, validation, strategy data.
-            NorenStores.PayOffViewModel.AddPosBaseItem(posItem[0]);
-            NorenStores.PayOffViewModel.FillStrikePrices(posItem);
-            NorenStores.PayOffViewModel.OptionType(optType, vixData, metricsData);
-            NorenStores.PayOffViewModel.ValidateOptionStrikes(posItem);
-            NorenStores.PayOffViewModel.UpdateStrategyData(posItem);
+            NorenStores.posPayOffGraphViewModel.BindPayOffGraph(posItem[0]);
+            NorenStores.posPayOffGraphViewModel.BindPayOffColumns(posItem);
+            NorenStores.posPayOffGraphViewModel.UpdateTitles(optType, vixData, metricsData);
+            NorenStores.posPayOffGraphViewModel.BindPayOffGraph(posItem);
+            NorenStores.posPayOffGraphViewModel.BindPayOffGraphList(posItem);
             InvokeWindow(NorenStores.NorenWindows.posPayOffGraph, false, null);
         }
 
@@ -1789,8 +1788,8 @@ namespace SyvaDex
             {
                 NorenStores.NorenWindows.optStraddlePayOff = new OptStraddlePayOff();
             }
-            NorenStores.OSSViewModels.AddPayOff(mItem, Days);
-            NorenStores.OSSViewModels.AddPayOff(UI_Languages.Min_Max_Strangle, UI_Languages.Min_Max_V_Strangle, UI_Languages.Min_Max_H_Strangle);
+            NorenStores.optionStraddlePayOffViewModel.RenderOptionPayOff(mItem, Days);
+            NorenStores.optionStraddlePayOffViewModel.UpdateTitleSeries(UI_Languages.Min_Max_Strangle, UI_Languages.Min_Max_V_Strangle, UI_Languages.Min_Max_H_Strangle);
 
             InvokeWindow(NorenStores.NorenWindows.optStraddlePayOff, false, null);
         }
@@ -1801,7 +1800,7 @@ namespace SyvaDex
             {
                 NorenStores.NorenWindows.autoSquareOff = new AutoSquareOff();
             }
-            NorenStores.AutoSqrOffViewModels.UpdatePercentage(iValue);
+            NorenStores.autoSquareOffViewModel.UpdatePercentage(iValue);
             InvokeWindow(NorenStores.NorenWindows.autoSquareOff, false, null);
         }
 
@@ -1812,8 +1811,8 @@ namespace SyvaDex
                 NorenStores.NorenWindows.createSLOrderEntry = new CreateSLOrderEntry();
             }
         
-            NorenStores.createSLViewModel.FillValues_CreateSL();
-            NorenStores.NorenWindows.orderEntryWindow.ShowOrderEntry(NorenStores.NorenWindows.createSLOrderEntry);
+            NorenStores.createSLViewModel.InitiateViewModel();
+            NorenStores.NorenWindows.orderEntryWindow.LoadControl(NorenStores.NorenWindows.createSLOrderEntry);
             InvokeWindow(NorenStores.NorenWindows.orderEntryWindow, false, null);
             NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.createSLViewModel);
         }
@@ -1839,7 +1838,7 @@ namespace SyvaDex
             {
                 NorenStores.NorenWindows.assignScripGroupWin = new AssignScripGroupWin();
             }
-            NorenStores.AssignScripGroupToClientModels.FillSGData(strClientId);
+            NorenStores.assignScripGroupViewModel.SetViewParams(strClientId);
             InvokeWindow(NorenStores.NorenWindows.assignScripGroupWin, false, null);
         }
 
@@ -1852,7 +1851,7 @@ namespace SyvaDex
             }
             // A zero result from filling means there is nothing to convert, and the window is not
             // shown. The same applies to the multi-position calculation below.
-            if (NorenStores.PosConversionViewModels.FillValues(posItem, isPositionAvilable) == 0)
+            if (NorenStores.positionConversionViewModel.SetTrnsData(posItem, isPositionAvilable) == 0)
                 return;
             InvokeWindow(NorenStores.NorenWindows.positionConversion, false, null);
         }
@@ -1868,7 +1867,7 @@ namespace SyvaDex
             {
                 NorenStores.NorenWindows.multiProductConversion = new MultiProductConversion();
             }
-            if (NorenStores.MultiProductConversionViewModel.CalculateStrategyData(posItem) == 0)
+            if (NorenStores.multiProductViewModel.LoadPositions(posItem) == 0)
                 return;
 
             InvokeWindow(NorenStores.NorenWindows.multiProductConversion, false, null);
@@ -1881,7 +1880,7 @@ namespace SyvaDex
             {
                 NorenStores.NorenWindows.reGenerateOrders = new ReGenerateOrders();
             }
-            NorenStores.RegenOrderViewModel.UpdateData();
+            NorenStores.reGenerateOrdersViewModel.ResetSelection();
             InvokeWindow(NorenStores.NorenWindows.reGenerateOrders, false, null);
         }
 
@@ -1921,7 +1920,7 @@ namespace SyvaDex
             InvokeWindow(NorenStores.NorenWindows.newsPopup, false, null);
             // The news item is loaded after the window is shown, and the multi-leg view is reset
             // after the window is shown.
-            NorenStores.newsViewModel.ShowNews(newsItem);
+            NorenStores.newsPopViewModel.HandleDisplay(newsItem);
         }
 
         public static void InvokeWindow_MultiLeg()
@@ -1931,7 +1930,7 @@ namespace SyvaDex
                 NorenStores.NorenWindows.multiLegOrderEntry = new MultiLegOrderEntry();
             }
             InvokeWindow(NorenStores.NorenWindows.multiLegOrderEntry, false, null);
-            NorenStores.MultiLegViewModel.ResetView();
+            NorenStores.multiLegOrderEntryViewModel.ResetView();
         }
 
         public static void InvokeWindow_ReportGenerator()
@@ -1940,7 +1939,7 @@ namespace SyvaDex
             {
                 NorenStores.NorenWindows.reportGeneratorWindow = new ReportGeneratorWindow();
             }
-            NorenStores.ReportGeneratorViewModel.LoadData();
+            NorenStores.reportGenViewModel.LoadData();
             InvokeWindow(NorenStores.NorenWindows.reportGeneratorWindow, false, null);
         }
         #endregion
@@ -1955,7 +1954,7 @@ namespace SyvaDex
         {
             try
             {
-                InvokeWindow(NorenStores.mainAppModel.mainAmoBasketTransactionsWin, false, null);
+                InvokeWindow(NorenStores.NorenWindows.basketOrderWindow, false, null);
             }
 			catch (Exception ex)
 			{
@@ -1967,7 +1966,7 @@ namespace SyvaDex
         {
             try
             {
-                InvokeWindow(NorenStores.mainAppModel.mainOpenTransactionsWin, false, null);
+                InvokeWindow(NorenStores.NorenWindows.basketOrderWindow, false, null);
             }
             catch (Exception ex)
             {
@@ -1996,7 +1995,7 @@ namespace SyvaDex
             NorenStores.basketOrderViewModel.IsAmoBasketWindow = IsAmoBasket;
 
             if (isdefault)
-                NorenStores.basketOrderViewModel.ClearOFSView(true);
+                NorenStores.basketOrderViewModel.ResetForm(true);
 
             // BeforeInvokeWindow can veto the open. The same single-item array then goes to
             // OnShowWindow.
@@ -2021,7 +2020,7 @@ namespace SyvaDex
             NorenStores.basketOrderViewModel.IsCOBasket = true;
 
             if (isdefault)
-                NorenStores.basketOrderViewModel.ClearOFSView(true);
+                NorenStores.basketOrderViewModel.ResetForm(true);
 
             if (!NorenStores.NorenWindows.basketOrderWindow.BeforeInvokeWindow(new object[] { obj }))
                 return;
@@ -2039,7 +2038,7 @@ namespace SyvaDex
             NorenStores.basketOrderViewModel.IsBOBasket = true;
 
             if (isdefault)
-                NorenStores.basketOrderViewModel.ClearOFSView(true);
+                NorenStores.basketOrderViewModel.ResetForm(true);
 
             if (!NorenStores.NorenWindows.basketOrderWindow.BeforeInvokeWindow(new object[] { obj }))
                 return;
@@ -2054,7 +2053,7 @@ namespace SyvaDex
             }
 
             if (isdefault)
-                NorenStores.VM_BlockBasketOrderWin.ClearOFSView(true);
+                NorenStores.blockBasketOrderViewModel.clearOrderEntryFields(true);
 
 
             InvokeWindow(NorenStores.NorenWindows.blockBasketOrderWin, false, new object[] { Obj });
@@ -2085,7 +2084,7 @@ namespace SyvaDex
             {
                 // An existing diagnostics window is refreshed. A newly created one is not
                 // refreshed here.
-                NorenStores.NorenWindows.diagnostics.Refresh();
+                NorenStores.NorenWindows.diagnostics.UFT_RefreshDiagnostics();
             }
             InvokeWindow(NorenStores.NorenWindows.diagnostics, bPreLoad, null);
         }
@@ -2114,7 +2113,7 @@ namespace SyvaDex
             }
             InvokeWindow(NorenStores.NorenWindows.orderHistoryWindow, false, null);
             // Columns are best-fitted after the window is shown, once the grid has been laid out.
-            NorenStores.NorenWindows.orderHistoryWindow.dgHistView.BestFitColumns();
+            NorenStores.NorenWindows.orderHistoryWindow.tvOrderHistory.BestFitColumns();
         }
 
 
@@ -2128,7 +2127,7 @@ namespace SyvaDex
             {
                 NorenStores.NorenWindows.positionsTree = new PositionsTree();
             }
-            NorenStores.NorenWindows.positionsTree.resetPositionView(posItem, isPositionAvilable, isOverall, bRefresh);
+            NorenStores.NorenWindows.positionsTree.ShowPositions(posItem, isPositionAvilable, isOverall, bRefresh);
             InvokeWindow(NorenStores.NorenWindows.positionsTree, false, null);
         }
 
@@ -2205,7 +2204,7 @@ namespace SyvaDex
             }
             // The edit check box is cleared on every open so limits start read-only.
             NorenStores.NorenWindows.redSetLimitsWindow.chkEdit.IsChecked = false;
-            NorenStores.NorenWindows.redSetLimitsWindow.vmRedLimits.FillLimits(redItem, strParam);
+            NorenStores.NorenWindows.redSetLimitsWindow.viewModel.ArrangeData(redItem, strParam);
             InvokeWindow(NorenStores.NorenWindows.redSetLimitsWindow, false, null);
         }
 
@@ -2214,25 +2213,25 @@ namespace SyvaDex
         /// </summary>
         public static void InvokeWindow_FloatLog()
         {
-            if (NorenWindowObjects.mainLogger == null)
+            if (NorenWindowObjects.logger == null)
             {
-                NorenWindowObjects.mainLogger = new UFT_Logger();
+                NorenWindowObjects.logger = new UFT_Logger();
             }
             if (NorenStores.NorenWindows.floatLogWindow == null)
             {
                 NorenStores.NorenWindows.floatLogWindow = new FloatLogWindow();
             }
             // The shared logger control is added only once, so it always has a single parent.
-            if (NorenStores.NorenWindows.floatLogWindow.logPanel.Children.Count == 0)
+            if (NorenStores.NorenWindows.floatLogWindow.TabPageLogGrid.Children.Count == 0)
             {
-                NorenStores.NorenWindows.floatLogWindow.logPanel.Children.Add(NorenWindowObjects.mainLogger);
+                NorenStores.NorenWindows.floatLogWindow.TabPageLogGrid.Children.Add(NorenWindowObjects.logger);
             }
             // The stored font size must parse as a double. Preload is used, so the log shows in
             // any layout mode.
-            NorenWindowObjects.mainLogger.txtLog.FontSize = double.Parse(NorenStores.UserPrefs.GetValue(UFTConstants.LOG_FONT_SIZE, UI_Languages.DEFAULT_LOG_FONT_SIZE));
-            NorenWindowObjects.mainLogger.txtLog.FontFamily = new FontFamily(NorenStores.UserPrefs.GetValue(UFTConstants.LOG_FONT_FAMILY, UI_Languages.DEFAULT_LOG_FONT_FAMILY));
+            NorenWindowObjects.logger.FontSize = double.Parse(NorenStores.settingsStore.GetValue(UFTConstants.LOG_FONT_SIZE, UI_Languages.DEFAULT_LOG_FONT_SIZE));
+            NorenWindowObjects.logger.FontFamily = new FontFamily(NorenStores.settingsStore.GetValue(UFTConstants.LOG_FONT_FAMILY, UI_Languages.DEFAULT_LOG_FONT_FAMILY));
             InvokeWindow(NorenStores.NorenWindows.floatLogWindow, true, null);
-            NorenWindowObjects.mainLogger.ScrollToEnd();
+            NorenWindowObjects.logger.ScrollToEnd();
         }
 
         public static void InvokeWindow_CustomColumn(object param)
@@ -2243,7 +2242,7 @@ namespace SyvaDex
             {
                 NorenStores.NorenWindows.customColumn = new CustomColumn();
             }
-            NorenStores.NorenWindows.customColumn.LoadColumns(param);
+            NorenStores.NorenWindows.customColumn.Prepare(param);
             InvokeWindow(NorenStores.NorenWindows.customColumn, false, null);
         }
 
@@ -2255,7 +2254,7 @@ namespace SyvaDex
             {
                 NorenStores.NorenWindows.customizeColors = new CustomizeColors();
             }
-            NorenStores.NorenWindows.customizeColors.vmColors.LoadColors(param);
+            NorenStores.NorenWindows.customizeColors._model.LoadGrid(param);
             InvokeWindow(NorenStores.NorenWindows.customizeColors, false, null);
         }
 
@@ -2275,7 +2274,7 @@ namespace SyvaDex
             {
                 NorenStores.NorenWindows.secureUrlLauncher = new SecureUrlLancher();
             }
-            NorenStores.NorenWindows.secureUrlLauncher.LaunchUrl(strUrl, strUserId, strSession, iType, strParam, bOpenExternal);
+            NorenStores.NorenWindows.secureUrlLauncher.SetValues(strUrl, strUserId, strSession, iType, strParam, !bOpenExternal);
             InvokeWindow(NorenStores.NorenWindows.secureUrlLauncher, false, null);
         }
 
@@ -2285,7 +2284,7 @@ namespace SyvaDex
             {
                 NorenStores.NorenWindows.roleManagerWindow = new RoleManagerWindow();
             }
-            NorenStores.roleManagerViewModel.LoadRoles();
+            NorenStores.roleManagerViewModel.OnWindowLoaded();
             InvokeWindow(NorenStores.NorenWindows.roleManagerWindow, false, null);
         }
 
@@ -2300,19 +2299,19 @@ namespace SyvaDex
                 NorenStores.NorenWindows.dealerDetails = new DealerDetails();
             }
           
-            NorenStores.UserDetailsViewModels.FillData(oParam);
+            NorenStores.dealerDetailsViewModel.UpdateUI(oParam);
             // added for delaer/user details display
             if (oParam != null)
             {
                 // When displaying, a user whose privilege number is below the current user's is
                 // refused and the window stays closed. FillData has already run at that point.
-                if (isToDisplay && oParam.UserPrivilege < (uint)NorenStores.UserStoresObj.UserPrivilege)
+                if (isToDisplay && oParam.UserPrivilege < (uint)NorenStores.userData.UserPrivilege)
                 {
                     UFT_Helper.ShowMessageBox(null, UI_Languages.WARNING, UI_Languages.ERROR_INSUFFICIENT_PRIVILEGE_EXTENDED, NorenConstants.IconType.WARNING);
                     return;
                 }
 
-                NorenStores.UserDetailsViewModels.ToggleUI(oParam, isToDisplay);
+                NorenStores.dealerDetailsViewModel.UpdateUI(oParam, !isToDisplay);
             }
             InvokeWindow(NorenStores.NorenWindows.dealerDetails, false, null);
         }
@@ -2328,10 +2327,10 @@ namespace SyvaDex
                 NorenStores.NorenWindows.accountDetails = new AccountDetails();
             }
             // Values are populated even for null input. Toggling is done only with data present.
-            NorenStores.AccountDetailViewModel.PopulateValues(oParam);
+            NorenStores.accountDetailsViewModel.PopulateValues(oParam);
             if (oParam != null)
             {
-                NorenStores.AccountDetailViewModel.ToggleUi(oParam, isToDisplay);
+                NorenStores.accountDetailsViewModel.ToggleUi(oParam, isToDisplay);
             }
             InvokeWindow(NorenStores.NorenWindows.accountDetails, false, null);
         }
@@ -2347,14 +2346,14 @@ namespace SyvaDex
                 NorenStores.NorenWindows.investorDetailsWindow = new InvestorDetailsWindow();
             }
 
-            NorenStores.VMInvestorView.FillData(oParam);
+            NorenStores.investorDetailsViewModel.FillData(oParam);
 
             if (oParam != null)
             {
                 OmsProtos.InvestorDetails investorDet = new OmsProtos.InvestorDetails();
                 investorDet.Userdetails = oParam;
-                NorenStores.VMInvestorView.FillAccounts(oParam.AcctIds, isToDisplay);
-                NorenStores.VMInvestorView.FillData(investorDet, isToDisplay);
+                NorenStores.investorDetailsViewModel.FillAccounts(oParam.AcctIds, isToDisplay);
+                NorenStores.investorDetailsViewModel.FillData(investorDet, isToDisplay);
             }
 
             InvokeWindow(NorenStores.NorenWindows.investorDetailsWindow, false, null);
@@ -2388,14 +2387,14 @@ namespace SyvaDex
                 {
                     NorenStores.NorenWindows.modifyAcceptRejectWin = new ModifyAcceptRejectWin();
                 }
-				NorenStores.BLUModifyAcceptRejectViewModel.ResetView();
+				NorenStores.modifyAcceptRejectViewModel.ResetView();
                 // Reset runs each time, but the window is only opened when hidden. The new
                 // broadcast is filled after that, and any exception is swallowed.
                 if (!NorenStores.NorenWindows.modifyAcceptRejectWin.IsVisible)
                 {
                     InvokeWindow(NorenStores.NorenWindows.modifyAcceptRejectWin, false, null);
                 }
-				NorenStores.BLUModifyAcceptRejectViewModel.FillData(BLUBcastInfo);
+				NorenStores.modifyAcceptRejectViewModel.FillData(BLUBcastInfo);
             }
             catch (Exception ex) { }
         }
@@ -2406,8 +2405,8 @@ namespace SyvaDex
             if (NorenStores.NorenWindows.createMagDefWin == null)
                 NorenStores.NorenWindows.createMagDefWin = new CreateMagDefWin();
 
-            NorenStores.createMagDefViewModel.FillMagData_New();
-            NorenStores.createMagDefViewModel.FillValuesOnCreateMag(mDetails);
+            NorenStores.createMagDefViewModel.ResetDefaultValues();
+            NorenStores.createMagDefViewModel.SetTHMActionType(UFTConstants.THM_Action.AddMag);
             InvokeWindow(NorenStores.NorenWindows.createMagDefWin, false, null);
         }
 
@@ -2417,8 +2416,8 @@ namespace SyvaDex
             if (NorenStores.NorenWindows.createMagDefWin == null)
                 NorenStores.NorenWindows.createMagDefWin = new CreateMagDefWin();
 
-            NorenStores.createMagDefViewModel.FillMagData_New();
-            NorenStores.createMagDefViewModel.FillValuesOnCreateMag(mDetails);
+            NorenStores.createMagDefViewModel.ResetDefaultValues();
+            NorenStores.createMagDefViewModel.SetTHMActionType(UFTConstants.THM_Action.ModMag);
             InvokeWindow(NorenStores.NorenWindows.createMagDefWin, false, null);
         }
 
@@ -2427,7 +2426,7 @@ namespace SyvaDex
             if (NorenStores.NorenWindows.createMagDefWin == null)
                 NorenStores.NorenWindows.createMagDefWin = new CreateMagDefWin();
 
-            NorenStores.createMagDefViewModel.FillMagData_New();
+            NorenStores.createMagDefViewModel.ResetDefaultValues();
             NorenStores.createMagDefViewModel.FillValuesOnCreateMag(mDetails);
             InvokeWindow(NorenStores.NorenWindows.createMagDefWin, false, null);
         }
@@ -2437,7 +2436,7 @@ namespace SyvaDex
             if (NorenStores.NorenWindows.createMagDefWin == null)
                 NorenStores.NorenWindows.createMagDefWin = new CreateMagDefWin();
 
-            NorenStores.createMagDefViewModel.FillMagData_New();
+            NorenStores.createMagDefViewModel.ResetDefaultValues();
             NorenStores.createMagDefViewModel.FillValuesOnCreateMag(mDetails);
             InvokeWindow(NorenStores.NorenWindows.createMagDefWin, false, null);
         }
@@ -2473,7 +2472,7 @@ namespace SyvaDex
             {
                 NorenStores.NorenWindows.tPinValidationWin = new TPinValidationwin();
             }
-            NorenStores.TPinValidationViewModel.FillData(orderParams, scripData);
+            NorenStores.tPinValidateViewModel._SetCurrObject(orderParams, scripData);
             InvokeWindow(NorenStores.NorenWindows.tPinValidationWin, false, null);
         }
 
@@ -2486,7 +2485,7 @@ namespace SyvaDex
             {
                 NorenStores.NorenWindows.tPinValidationWin = new TPinValidationwin();
             }
-            NorenStores.TPinValidationViewModel.FillData(orderParams, scripData, obItem);
+            NorenStores.tPinValidateViewModel._SetCurrObject(orderParams, scripData, obItem);
             InvokeWindow(NorenStores.NorenWindows.tPinValidationWin, false, null);
         }
 
@@ -2511,7 +2510,7 @@ namespace SyvaDex
             // Web links open as preload, so they show in any layout mode. The title is then set
             // after showing.
             InvokeWindow(NorenStores.NorenWindows.webLinksWin, true, new object[] { param });
-            NorenStores.NorenWindows.webLinksWin.InvokeHtmlTitle(null);
+            NorenStores.NorenWindows.webLinksWin.ShowWindowEvent(null);
         }
         #endregion
 

@@ -21,8 +21,8 @@ namespace SyvaDex
         public UFT_Logger()
         {
             InitializeComponent();
-            vm = NorenStores.Instance;
-            NorenStores.Instance.InitlogViewControl(this);
+            vm = NorenStores.logsViewModel;
+            NorenStores.logsViewModel.SetLogger(this);
             this.DataContext = vm;
         }
 
@@ -39,7 +39,7 @@ namespace SyvaDex
             _isContextMenuOpen = true;
             // Restores the grid filter saved by the combo handler and ClearLogsFilter, then
             // rebuilds the combo ticks from it.
-            string filter = NorenStores.CStore.GetLocalValue(UFTConstants.LogsFilter, string.Empty);
+            string filter = NorenStores.settingsStore.GetValue(UFTConstants.LogsFilter, string.Empty);
             uftDataGrid.FilterString = filter;
             vm.IsFilterSet = false;
             cmb_SelectLogs.UnselectAllItems();
@@ -88,6 +88,19 @@ namespace SyvaDex
         public void BestFitColumns()
         {
             tv_Logs.BestFitColumns();
+        }
+
+        /// <summary>
+        /// Brings the newest log row into view by focusing the grid's last visible row (the
+        /// floating log calls it once the log is shown).
+        /// </summary>
+        public void ScrollToEnd()
+        {
+            int lastRow = uftDataGrid.VisibleRowCount - 1;
+            if (lastRow >= 0)
+            {
+                tv_Logs.FocusedRowHandle = lastRow;
+            }
         }
 
         /// <summary>
@@ -142,7 +155,7 @@ namespace SyvaDex
             chk_MWSETick.IsChecked = false;
             uftDataGrid.FilterString = string.Empty;
             vm.IsFilterSet = false;
-            NorenStores.CStore.SetLocalValue(UFTConstants.LogsFilter, uftDataGrid.FilterString, string.Empty);
+            NorenStores.settingsStore.SetValue(UFTConstants.LogsFilter, uftDataGrid.FilterString, string.Empty);
         }
 
         private void cmb_SelectLogs_EditValueChanged(object sender, EditValueChangedEventArgs e)
@@ -172,7 +185,7 @@ namespace SyvaDex
                 vm.IsFilterSet = true;
 
             // Saved after every change so Loaded can restore it.
-            NorenStores.CStore.SetLocalValue(UFTConstants.LogsFilter, uftDataGrid.FilterString, string.Empty);
+            NorenStores.settingsStore.SetValue(UFTConstants.LogsFilter, uftDataGrid.FilterString, string.Empty);
         }
     }
 }

@@ -28,7 +28,7 @@ using SyvaDex.UFT_Stores;
 				// instruments are then pushed into the grid.
 				asc.ucMload += () => LoadSymbolsToGrid();
 				// The grid has to be handed over before InitControl and ApplyControlSettings run.
-				asc.DG = this.DG;
+				asc.BindParentWindow(this.DG);
 				asc.InitControl();
 				asc.columnSortOrder = false;
 				asc.bSaveSettings = true;
@@ -42,7 +42,7 @@ using SyvaDex.UFT_Stores;
 
 		public void LoadSymbolsToGrid()
 		{
-			List<object> data = asc.GetSearchBarData();
+			List<object> data = asc.GetSelectedScripsFromSearch();
 
 			// A null or empty search bar result leaves the grid untouched.
 			if (data == null || data.Count <= 0) return;
@@ -52,7 +52,7 @@ using SyvaDex.UFT_Stores;
 			{
 				DG.BeginDataUpdate();
 				asc.ExitReadOnlyState();
-				vm.AddScrips(data, true);
+				vm.SetMarketWatchItemsFromFindToAdd(data, true);
 				DG.EndDataUpdate();
 			});
 		}
@@ -62,9 +62,9 @@ using SyvaDex.UFT_Stores;
 			vm = MarketWatchStore.dictionary[watchName];
 			// With no view model the rest of the setup is skipped, so vm stays null.
 			if (vm == null) return;
-			NorenStores.marketWatchVM = vm;
+			NorenStores.auMarketWatchViewModel = vm;
 			DataContext = vm;
-			vm.InitUI(this);
+			vm.SetTargetWindow(this);
 		}
 		private void DG_RowDoubleClick(object sender, DevExpress.Xpf.Grid.RowDoubleClickEventArgs e)
 		{
@@ -87,7 +87,7 @@ using SyvaDex.UFT_Stores;
 			if (bFirstLoadDone == true)
 			{
 				bFirstLoadDone = false;
-				asc.LoadSymbols();
+				asc.SetFirstExchange();
 			}
 		}
 		public override void OnLayoutRestored()
@@ -98,7 +98,7 @@ using SyvaDex.UFT_Stores;
 			if (this.DockItemState == DockItemState.AutoHidden ||
 				this.DockItemState == DockItemState.Closed)
 			{
-				asc.LoadSymbols();
+				asc.SetFirstExchange();
 			}
 		}
 
@@ -121,20 +121,20 @@ using SyvaDex.UFT_Stores;
 		public override void OnInvokeDockWindow(Object[]? argss)
 		{
 			base.OnInvokeDockWindow(argss);
-			vm.OnInvokeDockWindow();
+			vm.ActivateMarketWatchStream();
 		}
 		public override void OnDockWindowClose()
 		{
 			base.OnDockWindowClose();
 			// Stops the view model's timer when the panel closes; OnInvokeDockWindow on the view
 			// model is called again when the panel is reopened.
-			vm.StopTimer();
+			vm.DeActivateMarketWatchStream();
 		}
 
 		public override void OnMainWinLoadedComplete()
 		{
 			base.OnMainWinLoadedComplete();
-			vm.OnInvokeDockWindow();
+			vm.ActivateMarketWatchStream();
 		}
 	}
 }

@@ -85,7 +85,7 @@ namespace SyvaDex
         {
             try
             {
-                object o = ParentFinder.FindParentWindow(obj as UFT_MaskedEdit);
+                object o = Window.GetWindow(obj as UFT_MaskedEdit);
                 if (o == null)
                     return;
 

@@ -25,7 +25,7 @@ namespace SyvaDex
                 if (msg.Length > 600) //just avoid a huge message in here.
                     return;
 
-                vm.SetMsgText(popUpCategory, msg);
+                vm.AddPopUpMsg(popUpCategory, msg);
                 this.Icon = NorenStores.GetAppIcon();
                 if (owner != null)
                 {

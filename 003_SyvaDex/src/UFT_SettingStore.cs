@@ -13,7 +13,7 @@ namespace SyvaDex
     /// for theme values, read at start-up. Every write goes straight to the store's file, so a
     /// setting survives a crash.
     /// </summary>
-    internal static class UFT_SettingStore
+    internal static partial class UFT_SettingStore
     {
         private static readonly object _lock = new object();
         private static Dictionary<string, SettingsItem> _userSettings = new Dictionary<string, SettingsItem>();

@@ -17,7 +17,7 @@ namespace SyvaDex
       this.InitializeComponent();
       OOUWViewModel = NorenStores.orderBookViewModel;
       DataContext = OOUWViewModel;
-      OOUWViewModel.afsr(this);      
+      OOUWViewModel.OrderBookView(this);      
       DockManager.ShowFloatWindowsInTaskbar = UFTConfig.FloatWindowsInTaskbar;
       this.Loaded += LoadedEventHandle;
     }
@@ -25,14 +25,14 @@ namespace SyvaDex
 
     private void OnOwnOrdersChecked(object sender, RoutedEventArgs e)
     {
-      if (OOUWViewModel.afrs != null && OOUWViewModel.afrt != null)
+      if (OOUWViewModel.objOpenOrdBook != null && OOUWViewModel.objCompOrdBook != null)
       {
         SetColumnFilter(n.cor(-184322710), NorenStores.userData.LoggedInUser, true);
       }
     }
     private void OnOwnOrdersUnchecked(object sender, RoutedEventArgs e)
     {
-      if (OOUWViewModel.afrs != null && OOUWViewModel.afrt != null)
+      if (OOUWViewModel.objOpenOrdBook != null && OOUWViewModel.objCompOrdBook != null)
       {
         SetColumnFilter(n.cor(-184322710), string.Empty, false);
       }
@@ -58,7 +58,7 @@ namespace SyvaDex
     internal void
       ApplyBasketFilter(string symbol, string basketOrdId, string lineOrdId, string subLineOrdId)
     {
-      if (OOUWViewModel.afrs == null) return;
+      if (OOUWViewModel.objOpenOrdBook == null) return;
       if (!OOUWViewModel.bAutoFilter) return;
       if (string.IsNullOrEmpty(symbol)) symbol = string.Empty;
       SetColumnFilter(n.cor(-184323954), symbol, true);
@@ -72,7 +72,7 @@ namespace SyvaDex
     /// </summary>
     internal void ApplyLineFilter(string symbol, LineBookItem line)
     {
-      if (OOUWViewModel.afrs == null) return;
+      if (OOUWViewModel.objOpenOrdBook == null) return;
       if (!OOUWViewModel.bAutoFilter) return;
       if (string.IsNullOrEmpty(symbol)) symbol = string.Empty;
 
@@ -92,7 +92,7 @@ namespace SyvaDex
     /// </summary>
     internal void ClearFilters()
     {
-      if (OOUWViewModel.afrs == null) return;
+      if (OOUWViewModel.objOpenOrdBook == null) return;
       SetColumnFilter(n.cor(-184323954), string.Empty, false);
       SetColumnFilter(n.cor(-184352647), NorenStores.entityStore.selectedBrkAcId, false);
       SetColumnFilter(n.cor(-184349363), string.Empty, false);
@@ -109,10 +109,10 @@ namespace SyvaDex
     {
       ClauseType t = exactMatch ? ClauseType.Equals : ClauseType.BeginsWith;
       if (string.IsNullOrEmpty(value)) t = ClauseType.BeginsWith;
-      OOUWViewModel.afrs.tpb.Columns[column].AutoFilterCriteria = t;
-      OOUWViewModel.afrs.tpb.Columns[column].AutoFilterValue = value;
-      OOUWViewModel.afrt.ljc.Columns[column].AutoFilterCriteria = t;
-      OOUWViewModel.afrt.ljc.Columns[column].AutoFilterValue = value;
+      OOUWViewModel.objOpenOrdBook.OrderGrid.Columns[column].AutoFilterCriteria = t;
+      OOUWViewModel.objOpenOrdBook.OrderGrid.Columns[column].AutoFilterValue = value;
+      OOUWViewModel.objCompOrdBook.orderListCtrl.Columns[column].AutoFilterCriteria = t;
+      OOUWViewModel.objCompOrdBook.orderListCtrl.Columns[column].AutoFilterValue = value;
     }
     private void LoadedEventHandle(object sender, RoutedEventArgs e) { PerfMonitor.PerfStop(n.cor(-184428477)); }
     /// <summary>
@@ -189,7 +189,7 @@ namespace SyvaDex
       // Existing filters are always cleared first, so each call starts from a clean grid and
       // filters from an earlier call are not kept.
       base.OnInvokeDockWindow(args);
-      OOUWViewModel.afsu();
+      OOUWViewModel.OrderBookLayoutRestore();
       ClearFilters();
       if (args == null || args.Length == 0)
       { FocusOpenOrders(); return; }
@@ -197,7 +197,7 @@ namespace SyvaDex
       if (arg is UFT_Stores.MarketWatchItem watchItem)
       {
         // An auction number of 0 means no auction, so no auction filter is set.
-        if (watchItem.AuctionNum != 0)
+        if (!string.IsNullOrEmpty(watchItem.AuctionNum) && watchItem.AuctionNum != "0")
           ApplySymbolFilter(watchItem.Trading_Symbol, string.Empty, watchItem.AuctionNum.ToString());
         else
           ApplySymbolFilter(watchItem.Trading_Symbol, string.Empty, string.Empty);
@@ -242,15 +242,15 @@ namespace SyvaDex
     protected override void OnIsActiveChangedCore()
     {
       base.OnIsActiveChangedCore();
-      OOUWViewModel?.afsu();
+      OOUWViewModel?.OrderBookLayoutRestore();
     }
     public void FocusOpenOrders()
     {
-      if (OOUWViewModel.afrs != null)
+      if (OOUWViewModel.objOpenOrdBook != null)
       {
-        DockManager.DockController.Activate(OOUWViewModel.afrs, true);
-        OOUWViewModel.afrs?.tpc.Focus();
-        OOUWViewModel.afrs?.tpa.tqa();
+        DockManager.DockController.Activate(OOUWViewModel.objOpenOrdBook, true);
+        OOUWViewModel.objOpenOrdBook?.OrderView.Focus();
+        OOUWViewModel.objOpenOrdBook?.ViewModel.SelectFirstVisibleOrder();
       }
     }
     private void OnShowHideToolBarClick(object sender, RoutedEventArgs e)
@@ -259,7 +259,7 @@ namespace SyvaDex
     }
     public override void OnMainWinLoadedComplete()
     {
-      OOUWViewModel?.afss();
+      OOUWViewModel?.OrderBookLayout();
       base.OnMainWinLoadedComplete();
     }
   }

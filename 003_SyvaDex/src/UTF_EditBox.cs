@@ -9,7 +9,7 @@ namespace SyvaDex
     /// numbers or decimal numbers, made read-only, or kept free of typing, and which knows the
     /// scrip it is filled for (lot size for quantities).
     /// </summary>
-    public class UTF_EditBox : SyreVex.UFT_TextBox
+    public partial class UTF_EditBox : SyreVex.UFT_TextBox
     {
         private bool isNumeric;
         private bool isFloatNumeric;

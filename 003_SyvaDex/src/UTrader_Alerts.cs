@@ -159,17 +159,17 @@ public sealed class PopupAlertsViewModel : BaseWinViewModel
     /// </summary>
     private void BringMainFormToFront()
     {
-        if (NorenStores.DateManager == AppStatus.UserLoggedOut)
+        if (NorenStores.AppStatus == AppStatus.UserLoggedOut)
             return;
-        if (NorenStores.Forms.UFTMainForm != null)
+        if (App.MainWindow != null)
         {
-            if (!NorenStores.Forms.UFTMainForm.IsVisible)
-                NorenStores.Forms.UFTMainForm.Show();
+            if (!App.MainWindow.IsVisible)
+                App.MainWindow.Show();
 
-            if (NorenStores.Forms.UFTMainForm.WindowState == WindowState.Minimized)
-                NorenStores.Forms.UFTMainForm.WindowState = WindowState.Normal;
-            NorenStores.Forms.UFTMainForm.Activate();
-            NorenStores.Forms.UFTMainForm.Focus();
+            if (App.MainWindow.WindowState == WindowState.Minimized)
+                App.MainWindow.WindowState = WindowState.Normal;
+            App.MainWindow.Activate();
+            App.MainWindow.Focus();
         }
         // This message is sent even when the main form is null, as long as the user is logged in.
         NorenStores.Notifications.SendMessage("UTrader_Activated", null);

@@ -23,7 +23,7 @@ public sealed partial class UnlockUFT : Window
 
         DataContext = oViewModel;
 
-        itPassword.Setup(string.Empty, string.Empty, 20);
+        itPassword.SetWaterMark(string.Empty, string.Empty, 20);
         UFT_Helper.SetTitle(UFTConfig.AppTitle, txtTitle);
     }
     #region Fonts blur
@@ -68,7 +68,7 @@ public sealed partial class UnlockUFT : Window
     }
     internal void ResetPassword()
     {
-        itPassword.ClearPassword();
-        itPassword.FocusPassword();
+        itPassword.Clear();
+        itPassword.InputFocus();
     }
 }

@@ -74,28 +74,28 @@ public sealed class UnlockUFTViewModel : BaseWinViewModel
     {
         get
         {
-            return NorenStores.BrandInfo.AppPrefix;
+            return NorenStores.loginWindowViewModel.AppPrefix;
         }
     }
     public String AppSufix
     {
         get
         {
-            return NorenStores.BrandInfo.AppSufix;
+            return NorenStores.loginWindowViewModel.AppSufix;
         }
     }
     public Boolean bShowAppName
     {
         get
         {
-            return NorenStores.BrandInfo.bShowAppName;
+            return NorenStores.loginWindowViewModel.bShowAppName;
         }
     }
     public Boolean bShowClrAppName
     {
         get
         {
-            return NorenStores.BrandInfo.bShowClrAppName;
+            return NorenStores.loginWindowViewModel.bShowClrAppName;
         }
     }
     public string UserId
@@ -139,7 +139,7 @@ public sealed class UnlockUFTViewModel : BaseWinViewModel
     void MinimizeApp()
     {
         oUnlockWin.WindowState = WindowState.Minimized;
-        ((Window)NorenStores.WindowManager.MainWindow).WindowState = WindowState.Minimized;
+        ((Window)NorenStores.NorenWindows.mainWindow).WindowState = WindowState.Minimized;
     }
 
     void Logout()
@@ -149,14 +149,14 @@ public sealed class UnlockUFTViewModel : BaseWinViewModel
 
     void Unlock()
     {
-        string sPassword = oUnlockWin.itPassword.GetPassword();
+        string sPassword = oUnlockWin.itPassword.Password();
         if (string.IsNullOrEmpty(sPassword))
         {
             UFT_Helper.ShowMessageBox(null, string.Empty, string.Empty, MilaBex.NorenConstants.IconType.Warning);
             return;
         }
         bEnable = false;
-        MilaBex.ReqBroker.SendValidatePassword(new SyreVex.OnResponse(NorenStores.SessionHandler.OnValidatePassword), NorenStores.userData.LoggedInUser, sPassword);
+        MilaBex.ReqBroker.SendValidatePassword(new SyreVex.OnResponse(NorenStores.NorenUFT_Handler.OnValidatePassword), NorenStores.userData.LoggedInUser, sPassword);
         bEnable = true;
     }
 

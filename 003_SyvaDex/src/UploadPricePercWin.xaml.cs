@@ -18,7 +18,7 @@ public sealed partial class UploadPricePercWin : WindowBase
         oUploadPriceVM = new UploadPriceViewModel();
         DataContext = oUploadPriceVM;
         NorenStores.uploadPriceViewModel = oUploadPriceVM;
-        oUploadPriceVM.Initialize(this);
+        oUploadPriceVM.SetWindow(this);
 
     }
 
@@ -26,7 +26,7 @@ public sealed partial class UploadPricePercWin : WindowBase
     {
         base.OnShowWindow(args);
 
-        oUploadPriceVM.Refresh();
+        oUploadPriceVM.LoadSettings();
 
         if (args == null || (args != null && args.Length == 0))
             return;
@@ -34,23 +34,23 @@ public sealed partial class UploadPricePercWin : WindowBase
         object winType = args[0];
         object items = args[1];
         if (winType is BluUploadWin)
-            oUploadPriceVM.Initialize(((ObservableCollection<MultiLU_ItemData>)items)?.ToList(), (BluUploadWin)winType);
+            oUploadPriceVM.SetBluItems(((ObservableCollection<MultiLU_ItemData>)items)?.ToList(), (BluUploadWin)winType);
         else if (winType is BasketOrderWindow)
-            oUploadPriceVM.Initialize(((ObservableCollection<BasketItemData>)items)?.ToList(), (BasketOrderWindow)winType);
+            oUploadPriceVM.SetBasketItems(((ObservableCollection<BasketItemData>)items)?.ToList(), (BasketOrderWindow)winType);
         else if (winType is PlacelineProWin)
-            oUploadPriceVM.Initialize((List<mulPlaceLineItem>)items, (PlacelineProWin)winType);
+            oUploadPriceVM.SetLineItems((List<mulPlaceLineItem>)items, (PlacelineProWin)winType);
     }
 
     public override void WindowClosing()
     {
         base.WindowClosing();
 
-        var sValue = oUploadPriceVM.SelectedPriceType + "#" + oUploadPriceVM.Percentage;
-        NorenStores.settingsStore.SetValue(UFTConstants.UploadPriceSettingsKey, sValue, string.Empty);
+        var sValue = oUploadPriceVM.SelectedPriceType + "|" + oUploadPriceVM.Percentage;
+        NorenStores.settingsStore.SetValue(UFTConstants.abem, sValue, string.Empty);
     }
 
     private void cmbPriceType_SelectionChanged(object sender, SelectionChangedEventArgs e)
     {
-        oUploadPriceVM.OnPriceTypeChanged();
+        oUploadPriceVM.UpdateLabels();
     }
 }

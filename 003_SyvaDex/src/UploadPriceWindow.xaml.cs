@@ -224,9 +224,9 @@ namespace SyvaDex
         void UpdateLineItemPrices(mulPlaceLineItem lst, bool bSelBuy)
         {
             if (lst == null || lst.lineItem.ScripInfo == null) return;
-            // For any-exchange items the primary price is computed from ahyp, otherwise from ahyr;
-            // the second pass below uses ahyq only for any-exchange items.
-            var md = lst.bIsAnyExch ? lst.ahyp : lst.ahyr;
+            // For any-exchange items the primary price is computed from its NSE scrip, otherwise from the line scrip;
+            // the second pass below uses the BSE scrip only for any-exchange items.
+            var md = lst.bIsAnyExch ? lst.nseScripInfo : lst.undScripInfo;
             var wtmPriceLimit = SyreVex.GeneralConvertor.GetDoubleValue(lst.lineItem.SoftLimitPrice);
             var slPriceLimit = lst.lineItem.PriceTofill;
             // A zero price from ahfb means no new price, so the whole block below is skipped and
@@ -291,7 +291,7 @@ namespace SyvaDex
                     }
 
                     //update price outside circuit error
-                    if (!DataValidator.mno(prc.ToString(), md, null, null, NYPx.px(UFTConstants.abew)))
+                    if (!DataValidator.ValidatePrice(prc.ToString(), md, null, null, NYPx.px(UFTConstants.abew)))
                     {
                         var format = MilaBex.PriceConvertor.GetPriceFormat(md.ScripInfo);
                         var circuitrange = UFTConstants.CurrencySymbol + md.Lower_Circuit.ToString(format) + NYPx.px(UFTConstants.abfe)
@@ -302,7 +302,7 @@ namespace SyvaDex
             }
 
             //update prices, BSE symbol
-            md = lst.bIsAnyExch ? lst.ahyq : null;
+            md = lst.bIsAnyExch ? lst.bseScripInfo : null;
             var prcBSE = ahfb(md, bSelBuy);
             // A nonzero price repeats the order-type conversion, so the type can change even when
             // the first pass produced no price.
@@ -349,7 +349,7 @@ namespace SyvaDex
                     }
 
                     //update price outside circuit error
-                    if (!DataValidator.mno(prcBSE.ToString(), md, null, null, NYPx.px(UFTConstants.abew)))
+                    if (!DataValidator.ValidatePrice(prcBSE.ToString(), md, null, null, NYPx.px(UFTConstants.abew)))
                     {
                         var format = MilaBex.PriceConvertor.GetPriceFormat(md.ScripInfo);
                         var circuitrange = UFTConstants.CurrencySymbol + md.Lower_Circuit.ToString(format) + NYPx.px(UFTConstants.abfe)

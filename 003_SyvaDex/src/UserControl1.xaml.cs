@@ -29,9 +29,9 @@ namespace SyvaDex
         public FillBook()
         {
             InitializeComponent();
-            UFTFillBookVM = NorenStores.fillBookViewModel;
+            UFTFillBookVM = NorenStores.fillsBookViewModel;
             DataContext = UFTFillBookVM;
-            UFTFillBookVM.OnNavigatedTo(this);
+            UFTFillBookVM.FillBookInitialization(this);
            
         }
         private void OnToggle(object? sender, System.EventArgs e)

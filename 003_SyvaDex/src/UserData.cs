@@ -23,7 +23,7 @@ namespace SyvaDex
     /// durations, saved defaults and risk settings read from server config. Most lists are filled
     /// once during login, so the methods that build them assume a single pass.
     /// </summary>
-    internal sealed class UserData
+    internal sealed partial class UserData
     {
         private string _SelectedGroup;
         public Dictionary<string, List<string>> UserPrevilagesList;
@@ -475,7 +475,7 @@ namespace SyvaDex
                 // UserExchs is filled before the currency segments are removed from UserExchSegs.
                 // IsExchSegEnabled therefore still reports them as enabled even though they are
                 // absent from order-entry lists.
-                HashSetExtensions.AddRange(UserExchs, UserExchSegs);
+                UserExchs.UnionWith(UserExchSegs);
                 foreach (var item in CurrencyExch)
                 {
                     if (UserExchSegs.Contains(item))
@@ -901,7 +901,7 @@ namespace SyvaDex
                 return;
             foreach (var exchSeg in UserExchSegs)
             {
-                List<string> instruments = NorenStores.ContractStore.GetInstruments(exchSeg);
+                List<string> instruments = ScripsStore.GetInstruments(exchSeg);
                 if (instruments != null && instruments.Count > 0)
                     ExchInstruments.Add(exchSeg, instruments);
             }
@@ -1304,7 +1304,7 @@ namespace SyvaDex
                 return new List<string>();
             }
 
-            List<string> spreadInstruments = NorenStores.SpreadContractStore.GetInstruments(exchSeg);
+            List<string> spreadInstruments = ScripsStore.GetInstruments(exchSeg, true);
             if (spreadInstruments == null)
                 return new List<string>();
             return spreadInstruments;
@@ -1559,7 +1559,7 @@ namespace SyvaDex
                     if (item != null)
                         itemList.Add(item.Item);
                 GetEnabledSegs(itemList);
-                NorenStores.Manager.AddWindowItem(StringPool.Text(-184457122));
+                NorenStores.loginHelper.ProgressDisplay(StringPool.Text(-184457122));
             }
             else
             {
@@ -1568,7 +1568,7 @@ namespace SyvaDex
 
             if (!status)
                 return;
-            NorenStores.Manager.StopProgram();
+            NorenStores.loginHelper.StopProgress();
             UFT_Helper.ShowMessageBox(null, StringPool.Text(-184319985),
                 StringPool.Text(-184045471) + UserRoleName + StringPool.Text(-184366030), MsgBoxButtons.OK,
                 IconType.Information, true, string.Empty);
@@ -1587,7 +1587,7 @@ namespace SyvaDex
             if (UserPrivilege == UserPrev.Guest)
             {
                 int previousCount = roleItems.Count;
-                roleItems.ExceptWith(RMConst.RestrictedRoleItems);
+                roleItems.ExceptWith(RMConst.Profile);
                 if (previousCount != roleItems.Count)
                     UFT_Helper.ShowLogMessage(StringPool.Text(-184045450), string.Empty, LogMsgType.Error);
             }
@@ -1826,7 +1826,7 @@ namespace SyvaDex
                 UFT_Helper.ShowLogMessage(StringPool.Text(-184046310), string.Empty, LogMsgType.Error);
                 // The window is hidden at once so no further orders can be entered. The message
                 // and exit follow after 500 ms on the delayed callback.
-                NorenStores.MainView.MainWindow.Hide();
+                NorenStores.NorenWindows.mainWindow.Hide();
                 UFT_Helper.RunOnStaThreadWhenReady(500, () =>
                 {
                     UFT_Helper.ShowMessageBox(null, StringPool.Text(-184046277), message + StringPool.Text(-184044863),

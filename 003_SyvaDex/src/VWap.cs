@@ -7,7 +7,7 @@ namespace SyvaDex
     /// </summary>
     public sealed class VWap
     {
-        private VWapControl ChartControl = SolriLiatores.VwapControl;
+        private VWapControl ChartControl = SolriLiatores.vwapControl;
 
         public VWap()
         {

@@ -28,11 +28,11 @@ namespace SyvaDex
         {
             InitializeComponent();
 
-            _Viewmodel = SolriLiatores.VwapViewmodel;
+            _Viewmodel = SolriLiatores.vwapViewModel;
             DataContext = _Viewmodel;
             // Registering this control with the view model must follow DataContext assignment so
             // bindings see the same model the view model updates.
-            _Viewmodel.UpdateDockControl(this);
+            _Viewmodel.InitSelf(this);
 
             cboScriptSearch.SetExchangeFilter(NorenConstants.ALLSEGMENTS);
 
@@ -58,7 +58,7 @@ namespace SyvaDex
             // Live updates are switched off before the view model retargets to the new symbol, so
             // ticks for the old symbol stop first.
             _Viewmodel?.LiveUpdateOff();
-            _Viewmodel?.UpdateDockControl(strSymbols);
+            _Viewmodel?.GetStatisticsClick(strSymbols);
             cboScriptSearch.OnRefreshView(NorenStores.ScripData);
         }
         public override void OnInvokeDockWindow(object[] args)
@@ -140,7 +140,7 @@ namespace SyvaDex
         }
         private void CallWebClient()
         {
-            _Viewmodel.UpdateDockControl(false);
+            _Viewmodel.GetStatisticsClick(false);
         }
 
 

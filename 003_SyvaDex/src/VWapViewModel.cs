@@ -84,11 +84,11 @@ namespace SyvaDex
         /// </summary>
         public void GetStatisticsClick(bool f)
         {
-            selScr = VW_Control?.UC_Chart.GetMktItem();
+            selScr = VW_Control?.cboScriptSearch.GetSelectedItem();
 
             // VW_Control is used here without a null check, so InitSelf must have run before this
             // is called with f true.
-            if (f && !VW_Control.UC_Chart.SaveData(null, "Statistics")) return;
+            if (f && !VW_Control.cboScriptSearch.Validate(null, "Statistics")) return;
 
             if (selScr == null)
             {
@@ -161,7 +161,7 @@ namespace SyvaDex
 
                 if (!string.IsNullOrEmpty(_selectedExch))
                 {
-                    VW_Control?.UC_Chart?.SetExchange(_selectedExch);
+                    VW_Control?.cboScriptSearch?.SetExchangeFilter(_selectedExch);
                     VW_Control?.UC_Chart.InitStack();
 
                     OneMinVWapList.Clear();
@@ -389,12 +389,12 @@ namespace SyvaDex
                     if (!lstTS.Contains(tIhd.NorenTimeStamp))
                     {
                         // A bar that arrives after the chart selection was cleared is dropped.
-                        if (VW_Control?.UC_Chart.GetMktItem() == null)
+                        if (VW_Control?.cboScriptSearch.GetSelectedItem() == null)
                         { return; }
 
                         else
                         {
-                            selScr = VW_Control?.UC_Chart.GetMktItem();
+                            selScr = VW_Control?.cboScriptSearch.GetSelectedItem();
                         }
 
                         VWapItem vwapEx = new VWapItem(tIhd, selScr.ScripInfo);
@@ -509,8 +509,8 @@ namespace SyvaDex
                 // Setting the exchange may clear the lists. When it differs from the current
                 // exchange, this runs after the request has already been sent.
                 SelectedExch = parts[0];
-                VW_Control.UC_Chart.SelectScrip(parts[0], parts[1], true);
-                VW_Control.VWapGrid.Focus();
+                VW_Control.cboScriptSearch.SetScrip(parts[0], parts[1], true);
+                VW_Control.trVWAPGridview.Focus();
             }
         }
 

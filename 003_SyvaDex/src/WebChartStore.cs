@@ -17,7 +17,7 @@ namespace SyvaDex
         /// </summary>
         private static bool _initFlag = false;
 
-        public static bool IsExternalBrowser = NorenStores.GlobalStore_STs.GetData(UFTConstants.Show_ChartExternal_As, false);
+        public static bool IsExternalBrowser = NorenStores.settingsStore.GetValue(UFTConstants.Show_ChartExternal_As, false);
         public static bool IsError_Toast = false;
 
         private static void InitConfigURLs()
@@ -58,11 +58,11 @@ namespace SyvaDex
             }
 
             // Chart_Switch chooses the option chart URL over the scrip URL.
-            string base_url = NorenStores.GlobalStore_STs.GetData(UFTConstants.Chart_Switch, false) ? _optionChartURL : _scripChartURL;
+            string base_url = NorenStores.settingsStore.GetValue(UFTConstants.Chart_Switch, false) ? _optionChartURL : _scripChartURL;
 
             // The session key is passed through SHA_ENCRYPT rather than sent as it is; the trading
             // symbol is URL encoded before the whole string is Base64 encoded.
-            string url = "&userId=" + NorenStores.WatchGrp_NST.LoggedInUser +
+            string url = "&userId=" + NorenStores.userData.LoggedInUser +
                          "&sessionId=" + CozyMQFramework.AesGcm256.SHA_ENCRYPT(NorenStores.WatchGrp_NST.SessionKey, 2) +
                          "&exc=" + mWItem.Exchange +
                          "&symbol=" + MilaBex.NorenUtils.GetUrlEncode(mWItem.Trading_Symbol) +
@@ -71,7 +71,7 @@ namespace SyvaDex
 
             // Pages opened outside the app get an externalChart flag; GetMQChartURL(string, item)
             // never adds it.
-            if (NorenStores.GlobalStore_STs.GetData(UFTConstants.Show_ChartExternal_As, false))
+            if (NorenStores.settingsStore.GetValue(UFTConstants.Show_ChartExternal_As, false))
             {
                 url = url + "&externalChart=" + bool.TrueString;
             }
@@ -89,7 +89,7 @@ namespace SyvaDex
                 return string.Empty;
             }
 
-            return NorenStores.GlobalStore_STs.GetData(UFTConstants.Chart_Switch, false) ? _optionChartURL : _scripChartURL;
+            return NorenStores.settingsStore.GetValue(UFTConstants.Chart_Switch, false) ? _optionChartURL : _scripChartURL;
         }
 
         /// <summary>
@@ -103,7 +103,7 @@ namespace SyvaDex
                 return string.Empty;
             }
 
-            string url = "&userId=" + NorenStores.WatchGrp_NST.LoggedInUser +
+            string url = "&userId=" + NorenStores.userData.LoggedInUser +
                          "&sessionId=" + CozyMQFramework.AesGcm256.SHA_ENCRYPT(NorenStores.WatchGrp_NST.SessionKey, 2) +
                          "&exc=" + mWItem.Exchange +
                          "&symbol=" + MilaBex.NorenUtils.GetUrlEncode(mWItem.Trading_Symbol) +

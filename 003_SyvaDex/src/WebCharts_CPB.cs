@@ -172,7 +172,7 @@ namespace SyvaDex
                 return;
             }
 
-            IsOptionChart = NorenStores.GlobalStore_STs.Show_OptionChart();
+            IsOptionChart = NorenStores.settingsStore.GetValue(UFTConstants.Chart_Switch, false);
 
             if (!(args[0] is MarketWatchItem mwItem))
             {
@@ -213,7 +213,7 @@ namespace SyvaDex
         {
             // With external charts on, nothing is cloned or subscribed, so MWItem stays as it was
             // and no updates are posted.
-            if (NorenStores.GlobalStore_STs.GetData(UFTConstants.Show_ChartExternal_As, false))
+            if (NorenStores.settingsStore.GetValue(UFTConstants.Show_ChartExternal_As, false))
             {
                 return;
             }
@@ -368,7 +368,7 @@ namespace SyvaDex
 
             // Saves the external chart preference and, if the basket store exists, mirrors it into
             // the user settings.
-            NorenStores.GlobalStore_STs.SetData(UFTConstants.Show_ChartExternal_As, true, false);
+            NorenStores.settingsStore.SetValue(UFTConstants.Show_ChartExternal_As, true, false);
             if (NorenStores.MainStores.ScripsBasketStores != null)
             {
                 NorenStores.MainStores.ScripsBasketStores.SBViewModelObj.UserSettingsPropertys.UserSettingsObj.chkExtBrw = true;

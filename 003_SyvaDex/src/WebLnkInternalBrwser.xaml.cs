@@ -54,8 +54,8 @@ namespace SyvaDex
                 wV_LnkBrowsr.Visibility = Visibility.Hidden;
                 stPnlError.Visibility = Visibility.Visible;
 
-                UFT_Helper.ShowMessageBox(wndNoren: null, tle: "Error", res: msg, icontype: NorenConstants.IconType.Error);
-                UFT_Helper.ShowLogMessage(msg1: msg);
+                UFT_Helper.ShowMessageBox(owner: null, title: "Error", body: msg, iconType: NorenConstants.IconType.Error);
+                UFT_Helper.ShowLogMessage(msg);
                 UFT_Helper.LogException(ex: ex);
             }
         }

@@ -215,7 +215,7 @@ namespace SyvaDex
                 if (CompactMode == value)
                     return;
                 p_CompactMode = value;
-                NorenStores.propertyWatcher.WritePropertyValue(UFTConstants.ConfigKey_20Dep_CompactMode, p_CompactMode, false);
+                NorenStores.settingsStore.SetValue(UFTConstants.ConfigKey_20Dep_CompactMode, p_CompactMode, false);
                 OnPropertyChanged(nameof(CompactMode));
             }
         }
@@ -268,7 +268,7 @@ namespace SyvaDex
             this.cmdCloseDepth = new RelayCommand(op_cmdCloseDepth);
             // Reading the saved mode sets CompactMode, and the setter writes the same value
             // straight back to the store.
-            CompactMode = NorenStores.propertyWatcher.ReadPropertyBool(UFTConstants.ConfigKey_20Dep_CompactMode, false);
+            CompactMode = NorenStores.settingsStore.GetValue(UFTConstants.ConfigKey_20Dep_CompactMode, false);
         }
 
         /// <summary>
@@ -312,11 +312,11 @@ namespace SyvaDex
                 {
                     // The window's hash code is the subscriber key, so the unsubscribe here has to
                     // use the same key that Subscribe used.
-                    DepthScripWatcher.UnSubscribeMessage(Currentdepth, wndCurrent.GetHashCode(), true);
+                    DepthScripWatcher.Remove_DepthEntry(Currentdepth, wndCurrent.GetHashCode(), true);
                 }
             }
 
-            UFT_Stores.DepthWatchItem current = DepthScripWatcher.Subscribe(SelScrip, wndCurrent.GetHashCode(), true);
+            UFT_Stores.DepthWatchItem current = DepthScripWatcher.Calc_DepthEntry(SelScrip, wndCurrent.GetHashCode(), true);
             // When Subscribe returns null, Currentdepth keeps its old value even though
             // CurrentScrip and the title have already moved to the new scrip.
             if (current == null)
@@ -448,7 +448,7 @@ namespace SyvaDex
             {
                 // This releases the subscription under the same window-hash key that
                 // Depth_ScripSubscribe used to take it.
-                DepthScripWatcher.UnSubscribeMessage(Currentdepth, wndCurrent.GetHashCode(), true);
+                DepthScripWatcher.Remove_DepthEntry(Currentdepth, wndCurrent.GetHashCode(), true);
                 CurrentScrip = null;
                 Currentdepth = null;
             }

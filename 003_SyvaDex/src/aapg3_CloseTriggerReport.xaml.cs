@@ -22,9 +22,9 @@ public sealed partial class CloseTriggerReport
         {
             // The panel is activated first; without a host window only the delayed focus below
             // runs.
-            NorenStores.CloseTriggerStore.HostWindow?.LayoutManager.DockController.Activate(NorenStores.CloseTriggerStore.TriggerPanel, true);
+            NorenStores.triggerOrderReportViewModel._triggerOrdReportWin?.dockLayoutManager.DockController.Activate(NorenStores.triggerOrderReportViewModel._openTriggerReport, true);
             // Delayed so the trigger panel is active before the input box takes focus.
-            UFT_Helper.RunOnStaThreadWhenReady.Invoke(200, () => NorenStores.CloseTriggerStore.TriggerPanel.InputBox.Focus());
+            UFT_Helper.RunOnStaThreadWhenReady.Invoke(200, () => NorenStores.triggerOrderReportViewModel._openTriggerReport.RecView.Focus());
         }
     }
 

@@ -49,7 +49,7 @@ namespace SyvaDex
         }
         private static void OnBindingPathChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            var column = d as GridColumn;
+            var column = d as DevExpress.Xpf.Grid.GridColumn;
             // Non-column targets and cleared values are ignored; a cleared path keeps the old
             // binding.
             if (column == null || e.NewValue == null) return;

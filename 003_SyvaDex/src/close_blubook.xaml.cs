@@ -19,8 +19,8 @@ namespace SyvaDex
 
             // The view model is created once and shared through NorenStores, so every instance of
             // this panel shows the same state.
-            NorenStores.CloseBluBookModel ??= new CloseBluBookViewModel();
-            cloBooDocumentModel = NorenStores.CloseBluBookModel;
+            NorenStores.closeBluBookViewModel ??= new CloseBluBookViewModel();
+            cloBooDocumentModel = NorenStores.closeBluBookViewModel;
             DataContext = cloBooDocumentModel;
             cloBooDocumentModel.Set_Events(this);
         }
@@ -32,7 +32,7 @@ namespace SyvaDex
             {
                 return;
             }
-            NorenStores.CloseBluBookModel.DoubleClick(false);
+            NorenStores.closeBluBookViewModel.DoubleClick(false);
         }
 
         private void ContextLayoutControl_PreviewKeyDown(object sender, KeyEventArgs e)

@@ -24,9 +24,9 @@ namespace SyvaDex
         private string _bsePrc = "";
         private LineBookItem b_lineItem;
         private string strTrdSym;
-        public MarketWatchItem bsScripsInfo_nse;
-        public MarketWatchItem bsScripsInfo_bse;
-        public MarketWatchItem minSellScripsInfo;
+        public MarketWatchItem nseScripInfo;
+        public MarketWatchItem bseScripInfo;
+        public MarketWatchItem undScripInfo;
         private string bluid;
         private string qtyPlc;
         private string _trigPrc;
@@ -34,10 +34,10 @@ namespace SyvaDex
         private string _selOrdTyp;
         private ObservableCollection<string> _srcCustFrm;
         private string _selPrCode = string.Empty;
-        public string bseOrdTyp;
+        public string BseSelectedDuration;
         private string strFmtNseBse;
-        public string qty_nse;
-        public string qty_bse;
+        public string NSEQty;
+        public string BSEQty;
         private bool _bIsAnyExch;
         private bool _bUnderTanTea;
         private bool _bPriceEnbld = true;
@@ -113,11 +113,11 @@ namespace SyvaDex
                 }
                 else
                 {
-                    srcCustFirm = ScripMasterStore.GetDbProCodes(exchForPro, lineItem.AccId);
+                    srcCustFirm = NorenStores.entityStore.GetDealers(exchForPro);
                     // Preference 2 picks PRO and 3 picks PRO_WC, but only when that code is in
                     // GLOBALS.pCodesDrv. Otherwise the first listed code is used, and an empty
                     // list makes the index throw.
-                    int iSelCode = HsUFTPlugin.GetUftPrefInt(UFTConstants.SELECTED_PRO_CODE, 0);
+                    int iSelCode = NorenStores.settingsStore.GetValue(UFTConstants.SELECTED_PRO_CODE, 0);
                     if (iSelCode == 2 && GLOBALS.pCodesDrv.Contains("PRO"))
                     {
                         selectedPcode = "PRO";
@@ -141,32 +141,32 @@ namespace SyvaDex
                 {
                     // For buy block the NSE side must be an OPTCUR instrument and is found by
                     // symbol. The BSE side uses the unique key of lineItem's own scrip.
-                    bsScripsInfo_nse = scripInfoNse.Exchange == "NSE" && scripInfoNse.InstrumentName == "OPTCUR" ? scripInfoNse :
+                    nseScripInfo = scripInfoNse.Exchange == "NSE" && scripInfoNse.InstrumentName == "OPTCUR" ? scripInfoNse :
                 ScripsStore.GetDerivative("NSE", "OPTCUR", scripInfoNse.ScripInfo.SymbolName, null, null, null, false);
-                    bsScripsInfo_bse = scripInfoNse.Exchange == "BSE" ? scripInfoNse :
+                    bseScripInfo = scripInfoNse.Exchange == "BSE" ? scripInfoNse :
                 ScripsStore.GetPeerOnExch(lineItem.ScripInfo.ScripInfo.UniqueKey, "BSE");
                 }
                 else
                 {
-                    bsScripsInfo_nse = scripInfoNse.Exchange == "NSE" ? scripInfoNse : ScripsStore.GetPeerOnExch(scripInfoNse.ScripInfo.UniqueKey, "NSE");
-                    bsScripsInfo_bse = scripInfoNse.Exchange == "BSE" ? scripInfoNse : ScripsStore.GetPeerOnExch(scripInfoNse.ScripInfo.UniqueKey, "BSE");
+                    nseScripInfo = scripInfoNse.Exchange == "NSE" ? scripInfoNse : ScripsStore.GetPeerOnExch(scripInfoNse.ScripInfo.UniqueKey, "NSE");
+                    bseScripInfo = scripInfoNse.Exchange == "BSE" ? scripInfoNse : ScripsStore.GetPeerOnExch(scripInfoNse.ScripInfo.UniqueKey, "BSE");
                 }
                 bool bRet = false;
                 string price_str = string.Empty;
                 string priceBse_str = string.Empty;
-                DataValidator.ValidateOrdPrice(lineItem, ref bRet, ref price_str, bsScripsInfo_nse, bIsBuy);
+                DataValidator.ValidateOrdPrice(lineItem, ref bRet, ref price_str, nseScripInfo, bIsBuy);
                 // Reset so the BSE call starts from the same state as the NSE call.
                 bRet = false;
-                DataValidator.ValidateOrdPrice(lineItem, ref bRet, ref priceBse_str, bsScripsInfo_bse, bIsBuy);
+                DataValidator.ValidateOrdPrice(lineItem, ref bRet, ref priceBse_str, bseScripInfo, bIsBuy);
                 // Defaults are filled only when L is offered. A zero or unparsable price leaves
                 // the field empty.
                 if (srcOrdTypes.Contains("L"))
                 {
-                    if (price_str.GetDoubleValue() != 0)
+                    if (GeneralConvertor.GetDoubleValue(price_str) != 0)
                     {
                         ordPrice = price_str;
                     }
-                    if (priceBse_str.GetDoubleValue() != 0)
+                    if (GeneralConvertor.GetDoubleValue(priceBse_str) != 0)
                     {
                         bsePrice = priceBse_str;
                     }
@@ -179,7 +179,7 @@ namespace SyvaDex
                 DataValidator.ValidateOrdPrice(lineItem, ref bRet, ref price_str, scripInfoNse, bIsBuy);
                 // With a non-zero default price, an SL-LMT line is switched to L. That re-enables
                 // price edit, and the price is set afterwards so it is not cleared.
-                if (price_str.GetDoubleValue() != 0)
+                if (GeneralConvertor.GetDoubleValue(price_str) != 0)
                 {
                     if (srcOrdTypes.Contains("L"))
                     {
@@ -192,7 +192,7 @@ namespace SyvaDex
             bUnderTanTea = lineItem.bIsUnderTan || lineItem.bIsUnderTea ? true : false;
             // qtyToPlc takes its exchange from this scrip when revalidating the disclosed
             // quantity.
-            minSellScripsInfo = scripInfoNse;
+            undScripInfo = scripInfoNse;
             trdSymbol = scripInfoNse.Trading_Symbol;
         }
         //
@@ -225,7 +225,7 @@ namespace SyvaDex
                     {
                         qtyToPlc = string.Empty;
                     }
-                    mWinRef?.UcPlplobu.RecalculateData();
+                    mWinRef?.MyVm.RefreshLineQty();
                 }
             }
         }
@@ -301,9 +301,9 @@ namespace SyvaDex
                     // Any quantity change drops the previous error for this line.
                     strErr = string.Empty;
                     // Buy block and pre-AMO lines never carry a disclosed quantity.
-                    if (!bIsBuyBlock && !mWinRef.UcPlplobu.IsPreAMO)
+                    if (!bIsBuyBlock && !mWinRef.MyVm.IsPreAMO)
                     {
-                        discQty = DataValidator.ReValidateDiscQty(qtyPlc, minSellScripsInfo.Exchange, discQty, mWinRef.UcPlplobu.SelectedOrderDur, lineItem.TransType);
+                        discQty = DataValidator.ReValidateDiscQty(qtyPlc, undScripInfo.Exchange, discQty, mWinRef.MyVm.SelectedOrderDur, lineItem.TransType);
                     }
                     else
                     {
@@ -519,20 +519,20 @@ namespace SyvaDex
         //
         public void CalcNsebseQty()
         {
-            // For example, qty_nse "30" and qty_bse "20" give "30/20".
-            nsebseQty = qty_nse + "/" + qty_bse;
-            if (!bIsBuyBlock && !mWinRef.UcPlplobu.IsPreAMO && false == bUnderTanTea)
+            // For example, NSEQty "30" and BSEQty "20" give "30/20".
+            nsebseQty = NSEQty + "/" + BSEQty;
+            if (!bIsBuyBlock && !mWinRef.MyVm.IsPreAMO && false == bUnderTanTea)
             {
-                // NSE is revalidated against the window's order duration, BSE against bseOrdTyp.
-                discQty = DataValidator.ReValidateDiscQty(qty_nse, "NSE", discQty, mWinRef.UcPlplobu.SelectedOrderDur, lineItem.TransType);
-                bseDiscQty = DataValidator.ReValidateDiscQty(qty_bse, "BSE", bseDiscQty, bseOrdTyp, lineItem.TransType);
+                // NSE is revalidated against the window's order duration, BSE against BseSelectedDuration.
+                discQty = DataValidator.ReValidateDiscQty(NSEQty, "NSE", discQty, mWinRef.MyVm.SelectedOrderDur, lineItem.TransType);
+                bseDiscQty = DataValidator.ReValidateDiscQty(BSEQty, "BSE", bseDiscQty, BseSelectedDuration, lineItem.TransType);
                 // Checked after revalidation, so an exchange with no quantity always ends up with
                 // an empty disclosed quantity.
-                if (qty_nse.GetLongValue() <= 0)
+                if (GeneralConvertor.GetLongValue(NSEQty) <= 0)
                 {
                     discQty = string.Empty;
                 }
-                if (qty_bse.GetLongValue() <= 0)
+                if (GeneralConvertor.GetLongValue(BSEQty) <= 0)
                 {
                     bseDiscQty = string.Empty;
                 }

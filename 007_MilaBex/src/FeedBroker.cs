@@ -60,6 +60,31 @@ namespace MilaBex
             return Api.NorenApi_RemoveSubscription(topic, endpoint, new[] { exchange, token }, true);
         }
 
+        /// <summary>
+        /// Subscribes the market depth (SUB_DEPTH) of a scrip on the endpoint the depth request
+        /// uses (touchline, else feed). bForceSubscribe sends the subscription again.
+        /// </summary>
+        public static bool SubscribeFor_DEPTH_Update(string exchange, string token, bool bForceSubscribe)
+        {
+            NorenApiMain api = Api;
+            if (api == null || string.IsNullOrEmpty(exchange) || string.IsNullOrEmpty(token))
+                return false;
+            string endpoint = string.IsNullOrEmpty(api._touchline_endpoint) ? api._feed_endpoint : api._touchline_endpoint;
+            if (bForceSubscribe)
+                api.NorenApi_RemoveSubscription(SUB_DEPTH, endpoint, new[] { exchange, token }, true);
+            return api.NorenApi_AddSubscription(SUB_DEPTH, endpoint, new[] { exchange, token }, null);
+        }
+
+        /// <summary>Ends the market depth subscription of a scrip.</summary>
+        public static bool UnSubscribeFor_DEPTH_Update(string exchange, string token, bool bForceSubscribe)
+        {
+            NorenApiMain api = Api;
+            if (api == null || string.IsNullOrEmpty(exchange) || string.IsNullOrEmpty(token))
+                return false;
+            string endpoint = string.IsNullOrEmpty(api._touchline_endpoint) ? api._feed_endpoint : api._touchline_endpoint;
+            return api.NorenApi_RemoveSubscription(SUB_DEPTH, endpoint, new[] { exchange, token }, true);
+        }
+
         /// <summary>The exchanges' broadcast messages (EXCH_MSG).</summary>
         public static bool AddExchMessageSubscription()
         {

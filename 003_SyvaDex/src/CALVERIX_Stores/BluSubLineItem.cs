@@ -14,7 +14,7 @@ namespace SyvaDex.UFT_Stores
     /// notification always means the stored value changed. The field is assigned before
     /// RaisePropertyChanged, so handlers that read the property already see the new value.
     /// </summary>
-    public sealed class BluSubLineItem:ObservableObject
+    public sealed partial class BluSubLineItem:ObservableObject
     {
 
         /// <summary>

@@ -19,7 +19,7 @@ namespace SyvaDex.UFT_Stores
     /// <summary>
     /// Logic and backend store for marketwatch
     /// </summary>
-    public sealed class MarketWatchViewModel : BaseWinViewModel
+    public sealed partial class MarketWatchViewModel : BaseWinViewModel
     {
         #region variables and properties
         public MarketWatch thisWin;              // Variable to agent MarketWatch Class
@@ -101,7 +101,7 @@ namespace SyvaDex.UFT_Stores
             // still null does the dock foreground become the default, and that setter also saves
             // the settings.
             if (getMarketWatchRowColor == null)
-                getMarketWatchRowColor = NorenStores.MainWindow.DockLayout.MainDock.Foreground;
+                getMarketWatchRowColor = App.MainWindow?.Foreground;
         }
         #endregion
 
@@ -150,9 +150,9 @@ namespace SyvaDex.UFT_Stores
             this.cmdPasteScrips = new RelayCommand(PasteScrips);                     // Paste Scrips Copied from Other Platform
 
             // Display show hide toolbar
-            this.bShowHideToolBar = NorenStores.WinSettings.GetWinSize(CALVERIXConstants.WSK_ShowHTMW, true);
+            this.bShowHideToolBar = NorenStores.settingsStore.GetValue(CALVERIXConstants.WSK_ShowHTMW, true);
             // Display TradeTicker Button
-            this.IsTradeTickerChecked = NorenStores.WinSettings.GetWinSize(CALVERIXConstants.WSK_ShowTradeTicker, false);
+            this.IsTradeTickerChecked = NorenStores.settingsStore.GetValue(CALVERIXConstants.WSK_ShowTradeTicker, false);
             // Market scanner market watch
             if (this.GroupName == CALVERIXConstants.MSMWDefaultGroupName)
             {
@@ -813,7 +813,7 @@ namespace SyvaDex.UFT_Stores
             {
                 List<GridColumn> gridColumns = this.thisWin._MrktWatchTableView.VisibleColumns.ToList();
                 List<string> headers = gridColumns.Select(h => h.ActualColumnChooserHeaderCaption.ToString()).ToList();
-                List<string> lstEx = headers.Select(h => NorenStores.NorenLink.GetExcelName(h)).ToList();
+                List<string> lstEx = headers.Select(h => NorenStores.norenLinkStore.GetColumnName(h)).ToList();
                 // Blank rows are dropped so separators produce no formula lines. The headers come
                 // from the grid's visible columns in on-screen order.
                 List<(string, string)> symbols = MrktWatchList.Where(h => !h.IsBlankRow).Select(h => (h.Trading_Symbol, h.Exchange)).ToList();
@@ -847,10 +847,10 @@ namespace SyvaDex.UFT_Stores
 
                 // The link is started only when it is not already connected and the server is not
                 // flagged as down (a flag value of 1).
-                if (!NorenLinkStore.IsNorenLinkConnected() && NorenStores.mainWindowViewModel.bIsNorenLinkServerDown != 1)
-                    NorenStores.NorenLink.LinktoExcel();
-                NorenStores.NorenLink.InvokeTaskSchd();
-                NorenStores.NorenLink.CopytoExcelWithoutHeaders(dataSend, true);
+                if (!NorenLinkStore.IsClientConnected() && NorenStores.mainWindowViewModel.bIsNorenLinkServerDown != 1)
+                    NorenStores.norenLinkStore.StartPipeServer();
+                NorenStores.norenLinkStore.CheckRegistration();
+                NorenStores.norenLinkStore.ExportToExcelAsync(dataSend, true);
             }
             catch (Exception es) { UFT_Helper.LogException(es); }
         }
@@ -988,14 +988,14 @@ namespace SyvaDex.UFT_Stores
         {
             try
             {
-                if (!NorenLinkStore.IsNorenLinkConnected() && NorenStores.mainWindowViewModel.bIsNorenLinkServerDown != 1)
-                    NorenStores.NorenLink.LinktoExcel();
-                await NorenStores.NorenLink.StartNorenLinkMVisorEXE();
-                NorenStores.NorenLink.InvokeTaskSchd();
+                if (!NorenLinkStore.IsClientConnected() && NorenStores.mainWindowViewModel.bIsNorenLinkServerDown != 1)
+                    NorenStores.norenLinkStore.StartPipeServer();
+                await NorenStores.norenLinkStore.CheckUserRegistrationAsync();
+                NorenStores.norenLinkStore.CheckRegistration();
 
                 List<GridColumn> gridColumns = this.thisWin._MrktWatchTableView.VisibleColumns.ToList();
                 List<string> headers = gridColumns.Select(h => h.ActualColumnChooserHeaderCaption.ToString()).ToList();
-                List<string> lstEx = headers.Select(h => NorenStores.NorenLink.GetExcelName(h)).ToList();
+                List<string> lstEx = headers.Select(h => NorenStores.norenLinkStore.GetColumnName(h)).ToList();
                 List<(string, string)> symbols = MrktWatchList.Where(h => !h.IsBlankRow).Select(h => (h.Trading_Symbol, h.Exchange)).ToList();
 
                 string dataSend = await Task.Run(() =>
@@ -1035,14 +1035,14 @@ namespace SyvaDex.UFT_Stores
         {
             try
             {
-                if (!NorenLinkStore.IsNorenLinkConnected() && NorenStores.mainWindowViewModel.bIsNorenLinkServerDown != 1)
-                    NorenStores.NorenLink.LinktoExcel();
-                await NorenStores.NorenLink.StartNorenLinkMVisorEXE();
-                NorenStores.NorenLink.InvokeTaskSchd();
+                if (!NorenLinkStore.IsClientConnected() && NorenStores.mainWindowViewModel.bIsNorenLinkServerDown != 1)
+                    NorenStores.norenLinkStore.StartPipeServer();
+                await NorenStores.norenLinkStore.CheckUserRegistrationAsync();
+                NorenStores.norenLinkStore.CheckRegistration();
 
                 List<GridColumn> gridColumns = this.thisWin._MrktWatchTableView.VisibleColumns.ToList();
                 List<string> headers = gridColumns.Select(h => h.ActualColumnChooserHeaderCaption.ToString()).ToList();
-                List<string> lstEx = headers.Select(h => NorenStores.NorenLink.GetExcelName(h)).ToList();
+                List<string> lstEx = headers.Select(h => NorenStores.norenLinkStore.GetColumnName(h)).ToList();
                 List<(string, string)> symbols = this.MrktWatchList.Where(h => !h.IsBlankRow).Select(h => (h.Trading_Symbol, h.Exchange)).ToList();
 
                 string dataSend = await Task.Run(() =>
@@ -1090,14 +1090,14 @@ namespace SyvaDex.UFT_Stores
             }
             try
             {
-                if (!NorenLinkStore.IsNorenLinkConnected() && NorenStores.mainWindowViewModel.bIsNorenLinkServerDown != 1)
-                    NorenStores.NorenLink.LinktoExcel();
-                await NorenStores.NorenLink.StartNorenLinkMVisorEXE();
-                NorenStores.NorenLink.InvokeTaskSchd();
+                if (!NorenLinkStore.IsClientConnected() && NorenStores.mainWindowViewModel.bIsNorenLinkServerDown != 1)
+                    NorenStores.norenLinkStore.StartPipeServer();
+                await NorenStores.norenLinkStore.CheckUserRegistrationAsync();
+                NorenStores.norenLinkStore.CheckRegistration();
 
                 List<GridColumn> gridColumns = this.thisWin._MrktWatchTableView.VisibleColumns.ToList();
                 List<string> headers = gridColumns.Select(h => h.ActualColumnChooserHeaderCaption.ToString()).ToList();
-                List<string> lstEx = headers.Select(h => NorenStores.NorenLink.GetExcelName(h)).ToList();
+                List<string> lstEx = headers.Select(h => NorenStores.norenLinkStore.GetColumnName(h)).ToList();
                 // Rows are taken in selection order, not grid order.
                 List<(string, string)> symbols = this.SelectedItems.Where(h => !h.IsBlankRow).Select(h => (h.Trading_Symbol, h.Exchange)).ToList();
 
@@ -1325,21 +1325,21 @@ namespace SyvaDex.UFT_Stores
         public void RegisterExcelAddin()
         {
             // The installer is taken from an Output folder next to the running assembly.
-            FileHelper.OpenURL(Directory.GetParent(Assembly.GetExecutingAssembly().Location).FullName + @"\Output\CALVERIX_ExcelAddin.exe", string.Empty);
+            FileHelper.OpenFileOrFolder(Directory.GetParent(Assembly.GetExecutingAssembly().Location).FullName + @"\Output\CALVERIX_ExcelAddin.exe", string.Empty);
         }
         /// <summary>
         /// Open Un-register from Screen Process
         /// </summary>
         public void UnRegisterExcelAddin()
         {
-            FileHelper.OpenURL(@"https://screen.noren.co.in/uftaddin", @"/s CALVERIXExcelAddin.dll");
+            FileHelper.OpenFileOrFolder(@"https://screen.noren.co.in/uftaddin", @"/s CALVERIXExcelAddin.dll");
         }
         /// <summary>
         /// Refresh the market watch
         /// </summary>
         private void RefreshScrips()
         {
-            MarketWatchStore.RefreshMarketWatch();
+            MarketWatchStore.UpdateLTP();
             NotifyManager.NotifyLog("Market Watch Refreshed", false);
         }
         private void SubScrips()
@@ -1482,7 +1482,7 @@ namespace SyvaDex.UFT_Stores
         private void EscFrmMw()
         {
             if (this.IsTreeMapMode)
-                this.thisWin.MWVirtualizingWrapPanel.Focus();
+                this.thisWin._MrktWatchCardView.Focus();
             else
                 this.thisWin._MrktWatchTableView.Focus();
         }
@@ -1538,7 +1538,7 @@ namespace SyvaDex.UFT_Stores
 
             // Subscribing before synchronization completes is skipped. A caller must call again
             // afterwards.
-            if (NorenStores.g_AppStatus != MilaBex.NorenConstants.AppStatus.SYNCHRONIZATION_COMPLETED)
+            if (NorenStores.AppStatus != MilaBex.NorenConstants.AppStatus.Ready)
                 return;
 
             if (this.MrktWatchList == null || this.MrktWatchList.Count == 0)
@@ -1562,7 +1562,7 @@ namespace SyvaDex.UFT_Stores
 
         internal void ForceSubscribe()
         {
-            if (NorenStores.g_AppStatus != MilaBex.NorenConstants.AppStatus.SYNCHRONIZATION_COMPLETED)
+            if (NorenStores.AppStatus != MilaBex.NorenConstants.AppStatus.Ready)
                 return;
 
             if (this.MrktWatchList == null || this.MrktWatchList.Count == 0)
@@ -1585,11 +1585,11 @@ namespace SyvaDex.UFT_Stores
         {
             if (this.IsTradeTickerChecked)
             {
-                NorenStores.mainWindowViewModel.OpenTradeTickerBar(true);
+                NorenStores.mainWindowViewModel.pyb(true);
             }
             else
             {
-                NorenStores.mainWindowViewModel.OpenTradeTickerBar(false);
+                NorenStores.mainWindowViewModel.pyb(false);
             }
 
         }
@@ -1605,19 +1605,19 @@ namespace SyvaDex.UFT_Stores
 
             // With the toolbar already shown but not focused, a search request only focuses the
             // box and does not toggle it.
-            if (isScripSearch && !this.thisWin.scripSearchBar.IsKeyboardFocusWithin && this.bShowHideToolBar)
+            if (isScripSearch && !(this.thisWin._AddScripControl?.IsKeyboardFocusWithin ?? false) && this.bShowHideToolBar)
             {
-                this.thisWin.scripSearchBar?.FocusSearchBox(false);
+                this.thisWin._AddScripControl?.FocusOnScripSearchBox();
                 return;
             }
             this.bShowHideToolBar = !this.bShowHideToolBar;
             if (this.bShowHideToolBar)
-                this.thisWin.scripSearchBar?.FocusSearchBox(!this.bShowHideToolBar);
+                this.thisWin._AddScripControl?.FocusOnScripSearchBox();
             if (!this.bShowHideToolBar)
                 this.thisWin._MrktWatchTableView.Focus();
             // The toolbar state is saved so the next window opens the same way, through the
             // WSK_ShowHTMW setting read in LoadGrid.
-            NorenStores.WinSettings.SetWinSize(CALVERIXConstants.WSK_ShowHTMW, this.bShowHideToolBar, true);
+            NorenStores.settingsStore.SetValue(CALVERIXConstants.WSK_ShowHTMW, this.bShowHideToolBar, true);
         }
         #endregion
 
@@ -1640,11 +1640,11 @@ namespace SyvaDex.UFT_Stores
                 + getTrendUpColor.ToString() + "|"
                 + getTrendDownClr.ToString();
 
-            UFT_SettingStore.SetSettings(CALVERIXConstants.MarketWatch_Settings, settingStore, string.Empty);
+            UFT_SettingStore.SaveSetting(CALVERIXConstants.MarketWatch_Settings, settingStore, string.Empty);
         }
         public static void LoadMWTreeMapSettings()
         {
-            SettingsItem item = UFT_SettingStore.GetSettings(CALVERIXConstants.MarketWatch_Settings, false);
+            SettingsItem item = UFT_SettingStore.GetSetting(CALVERIXConstants.MarketWatch_Settings, false);
             if (item != null)
             {
                 try

@@ -73,7 +73,7 @@ namespace SyvaDex.CalsaVo
 
         public void ShowToastMessage(string message, int ntype)
         {
-            NotifyManager.Display(message, ntype, false);
+            NotifyManager.NotifyLog(message, ntype, false);
         }
 
         public void AddLog(string message)

@@ -18,7 +18,7 @@ namespace SyvaDex.CustomControls
     /// Search box for client accounts that matches by code or name, supports autocomplete and
     /// stepping through accounts, and keeps the shared default account in step with the selection.
     /// </summary>
-    public sealed class ClientSearchBox : DbSearchBox
+    public sealed partial class ClientSearchBox : DbSearchBox
     {
         private DispatcherTimer checkTimer;
         private Action valueChangedAction;

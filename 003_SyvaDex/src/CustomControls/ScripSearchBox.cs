@@ -16,7 +16,7 @@ using MilaBex;
 
 namespace SyvaDex.CustomControls
 {
-    public sealed class ScripSearchBox : SyvaDex.DbSearchBox
+    public sealed partial class ScripSearchBox : SyvaDex.DbSearchBox
     {
         public ScripSearchBox()
             : base()

@@ -96,9 +96,9 @@ namespace SyvaDex.CustomControls
             // An empty tooltip falls back to the null text.
             vm.strToolTip = (string.IsNullOrEmpty(toolTip) ? nullText : toolTip);
             // For example, FieldText "PIN" gives "Show PIN" and "Hide PIN".
-            vm.strWaterMarkShowPassword = "Show " + FieldText;
-            vm.strWaterMarkHidePassword = "Hide " + FieldText;
-            vm.strEyeToolTip = vm.strWaterMarkShowPassword;
+            vm.eye_tt_show = "Show " + FieldText;
+            vm.eye_tt_hide = "Hide " + FieldText;
+            vm.strEyeToolTip = vm.eye_tt_show;
             // A cx of 0 keeps the current length limit.
             if (cx != 0)
             {

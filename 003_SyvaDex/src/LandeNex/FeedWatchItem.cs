@@ -120,7 +120,7 @@ namespace SyvaDex.UFT_Stores {
         /// Each row gets its brush from MarketWatchViewModel.aewt() when it is constructed; the
         /// call runs once per item, and later changes reach the row only if RowBrush is reassigned.
         /// </summary>
-        public Brush RowBrush = MarketWatchViewModel.aewt();
+        public Brush RowBrush = MarketWatchViewModel.getMarketWatchRowColor;
 
         public FeedWatchItem(SyreVex.ScripData scrip) {
             Scrip = scrip;

@@ -10,6 +10,15 @@ public sealed class ClientConnectedEventArgs : EventArgs
 {
     private string clientId;
 
+    public ClientConnectedEventArgs()
+    {
+    }
+
+    public ClientConnectedEventArgs(string clientId)
+    {
+        this.clientId = clientId;
+    }
+
     public string GetClientId()
     {
         return clientId;
@@ -24,6 +33,15 @@ public sealed class ClientConnectedEventArgs : EventArgs
 public sealed class ClientDisconnectedEventArgs : EventArgs
 {
     private string clientId;
+
+    public ClientDisconnectedEventArgs()
+    {
+    }
+
+    public ClientDisconnectedEventArgs(string clientId)
+    {
+        this.clientId = clientId;
+    }
 
     public string GetClientId()
     {

@@ -53,7 +53,7 @@ namespace SyvaDex.UFT_Stores
         {
             targetwin = h;
             cmdOpenScripSearch = new RelayCommand(OnOpenScripSearchDlg);
-            bShowHideToolBar = NorenStores.Instance.GetRegdata(UFTConstants.aHideShowNewToolbar,true);
+            bShowHideToolBar = NorenStores.settingsStore.GetValue(UFTConstants.aHideShowNewToolbar,true);
             cmdSaveWatchGrp = new RelayCommand(OnCmdSaveWatchGrp);
         } 
            
@@ -235,7 +235,7 @@ namespace SyvaDex.UFT_Stores
         /// This is read once from the main window when the type first loads, so that window must
         /// exist by then.
         /// </summary>
-        static Brush NotChangedForeBrushField = NorenStores.Instance.MainWin.Foreground;
+        static Brush NotChangedForeBrushField = App.MainWindow?.Foreground;
         static public Brush NotChangedForeBrush
         {
             get { return NotChangedForeBrushField; }
@@ -277,7 +277,7 @@ namespace SyvaDex.UFT_Stores
                 // The key is exchange, a separator and token, the same form used for subscribing.
                 // Looking the item up through FeedScripWatcher means the list gets that shared
                 // instance, so Contains finds it by reference and the duplicate check works.
-                var tmpMkwitem = FeedScripWatcher.GetItemFromString(mkwitem.Exchange + m.c(-387507267) + mkwitem.Token);
+                var tmpMkwitem = FeedScripWatcher.GetMarketWatchItem(mkwitem.Exchange + m.c(-387507267) + mkwitem.Token);
                 if (tmpMkwitem != null)
                 {
                     // Blank rows are separators and may appear more than once. A real instrument
@@ -312,11 +312,11 @@ namespace SyvaDex.UFT_Stores
             {
                 // Updates are batched so the grid does not redraw once for every Clear and Add
                 // while the list it is bound to is rewritten.
-                targetwin.mktWatch.BeginDataUpdate();
+                targetwin.DG.BeginDataUpdate();
                 // Filters are cleared first because GetAllFilteredAndSortedRows would otherwise
                 // return only the visible rows, and the Clear below would drop the hidden ones.
                 targetwin.ucMkWatchListFilters.ClearFiltersBtnClick(null,null);
-                var rows = targetwin.mktWatch.DataController.GetAllFilteredAndSortedRows();
+                var rows = targetwin.DG.DataController.GetAllFilteredAndSortedRows();
                 if (rows == null)
                     return MrktWatchList;
                 MrktWatchList.Clear();
@@ -324,17 +324,17 @@ namespace SyvaDex.UFT_Stores
                 {
                     MrktWatchList.Add(row as MarketWatchItem);
                 }
-                targetwin.mktWatch.EndDataUpdate();
+                targetwin.DG.EndDataUpdate();
                 // Sorting is removed only after the list itself holds the sorted order, so the
                 // grid keeps showing the same order without an active sort.
-                targetwin.mktWatch.ClearSorting();
+                targetwin.DG.ClearSorting();
             }
             catch (Exception ex) {
                 UFT_Helper.LogException(ex);
                 UFT_Helper.ShowLogMessage(m.c(-387624993), string.Empty, LogMsgType.Error);
                 // Batching is ended here too, so that a failure part-way does not leave the grid
                 // frozen.
-                targetwin.mktWatch.EndDataUpdate();
+                targetwin.DG.EndDataUpdate();
             } 
             return MrktWatchList;
         }
@@ -346,7 +346,7 @@ namespace SyvaDex.UFT_Stores
             // The selection is copied first because removing rows from the bound list changes
             // SelectedItems while the loop runs.
             var backup = new ObservableCollection<MarketWatchItem>(SelectedItems);
-            targetwin.mktWatch.BeginDataUpdate();
+            targetwin.DG.BeginDataUpdate();
             foreach (MarketWatchItem row in backup)
             {
                 MrktWatchList.Remove(row);
@@ -354,7 +354,7 @@ namespace SyvaDex.UFT_Stores
                 // in the store. Its flags differ from those used when adding.
                 MarketWatchStore.UpdateSubscription(row.auParentItem, GetHashCode(), false, false);
             }
-            targetwin.mktWatch.EndDataUpdate();
+            targetwin.DG.EndDataUpdate();
             // The single selection is moved back to the current item, since the selected row may
             // just have been removed.
             SelectedItem = this.CurSelectedItem;
@@ -403,7 +403,7 @@ namespace SyvaDex.UFT_Stores
                 
                 // The choice is stored under the same key read in SetTargetWindow, so the next
                 // window opens with the toolbar as it was left.
-                NorenStores.Instance.PutRegdata(UFTConstants.aHideShowNewToolbar, bShowHideToolBar, true);
+                NorenStores.settingsStore.SetValue(UFTConstants.aHideShowNewToolbar, bShowHideToolBar, true);
             }
         }
         private void OnCmdSaveWatchGrp()

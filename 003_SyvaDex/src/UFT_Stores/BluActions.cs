@@ -19,7 +19,7 @@ using SyvaDex;
 
 namespace SyvaDex.UFT_Stores
 {
-    public sealed class BluActions
+    public sealed partial class BluActions
     {
         private Dictionary<string, ObservableCollection<OrderBookItem>> blu_order_dict = new System.Collections.Generic.Dictionary<string, System.Collections.ObjectModel.ObservableCollection<OrderBookItem>>();
         public int blu_order_count = 0;
@@ -130,7 +130,7 @@ namespace SyvaDex.UFT_Stores
                         continue;
                     }
 
-                    order = NorenStores.BluBook.SearchBluBookItemInCache(lineitem.BasketOrdId);
+                    order = NorenStores.bluStore.GetBluBkLines(lineitem.BasketOrdId);
                 }
                 else
                 {
@@ -263,14 +263,14 @@ namespace SyvaDex.UFT_Stores
             // the view shows only this selection.
             NorenStores.EventBus.Execute("CloseAllWindows", null);
 
-            NorenStores.bluScripAlertVM.Reset();
+            NorenStores.bluScripAlertVM.ClearAllValuesOnBluScreen();
             NorenStores.bluScripAlertVM.WinTitle = Title;
 
             foreach (LineBookItem item in validOrders)
             {
                 if (item != null)
                 {
-                    NorenStores.bluScripAlertVM.AddLine(null, item);
+                    NorenStores.bluScripAlertVM.ReceiveSelectedItems(null, item);
                 }
             }
         }
@@ -355,7 +355,7 @@ namespace SyvaDex.UFT_Stores
             if (string.IsNullOrEmpty(lineordid))
             {
                 // Basket order upload
-                basketBookItem = NorenStores.BluBook.SearchBluBookItemInCache(basketordId);
+                basketBookItem = NorenStores.bluStore.GetBluBkLines(basketordId);
                 // An unknown basket id is only logged. Baskets are never created from the upload.
                 if (basketBookItem == null)
                 {
@@ -367,12 +367,12 @@ namespace SyvaDex.UFT_Stores
             }
 
             // Search for the line order id first
-            lineBookItem = NorenStores.BluBook.SearchLineBookItemInCache(basketordId, lineordid);
+            lineBookItem = NorenStores.bluStore.GetBluBkLine(basketordId, lineordid);
             // An unknown line, unlike an unknown basket, is created in the cache before the
             // uploaded fields are applied.
             if (lineBookItem == null) // add if line not available
             {
-                lineBookItem = NorenStores.BluBook.GetOrCreateLineBookItemInCache(basketordId, lineordid, String.Empty);
+                lineBookItem = NorenStores.bluStore.GetBluBkLine(basketordId, lineordid, String.Empty);
             }
             NorenStores.BluBook.UpdateLineBookItemUploadFields(lineBookItem, arrvalues);
         }
@@ -591,7 +591,7 @@ namespace SyvaDex.UFT_Stores
 
             if (basketItem.BasketLogic == "ACCEPT_ALL")
             {
-                if (!NorenStores.acceptRejectViewModel.TryShow(source, basketItem, isAccept))
+                if (!NorenStores.acceptRejectViewModel.AcceptRejectBook(source, basketItem, isAccept))
                 {
                     if (NorenStores.modifyAcceptRejectViewModel == null)
                     {
@@ -603,7 +603,7 @@ namespace SyvaDex.UFT_Stores
             }
             else if (basketItem.BasketLogic == UFTConstants.ACCEPT_PARTIAL_FILL || basketItem.BasketLogic == UFTConstants.MCX_PARTIAL_FILL)
             {
-                if (!NorenStores.acceptRejectViewModel.TryShow(source, basketItem, isAccept))
+                if (!NorenStores.acceptRejectViewModel.AcceptRejectBook(source, basketItem, isAccept))
                 {
                     if (NorenStores.modifyAcceptRejectViewModel == null)
                     {
@@ -613,7 +613,7 @@ namespace SyvaDex.UFT_Stores
                     return;
                 }
             }
-            else if (!NorenStores.acceptRejectViewModel.TryShow(source, basketItem, isAccept))
+            else if (!NorenStores.acceptRejectViewModel.AcceptRejectBook(source, basketItem, isAccept))
             {
                 if (NorenStores.modifyAcceptRejectViewModel == null)
                 {
@@ -644,9 +644,9 @@ namespace SyvaDex.UFT_Stores
 
             // The create-basket window is created up front if it does not exist, before any
             // request is sent.
-            if (NorenStores.BluWindows.CreateBasketWindow == null)
+            if (NorenStores.NorenWindows.bluCreateBasketWindow == null)
             {
-                NorenStores.BluWindows.CreateBasketWindow = new BluCreateBaksetWindow();
+                NorenStores.NorenWindows.bluCreateBasketWindow = new BluCreateBaksetWindow();
             }
 
             foreach (var rowHandle in selectedRowHandles)
@@ -727,9 +727,9 @@ namespace SyvaDex.UFT_Stores
                 return;
             }
 
-            if (NorenStores.BluWindows.CreateBasketWindow == null)
+            if (NorenStores.NorenWindows.bluCreateBasketWindow == null)
             {
-                NorenStores.BluWindows.CreateBasketWindow = new BluCreateBaksetWindow();
+                NorenStores.NorenWindows.bluCreateBasketWindow = new BluCreateBaksetWindow();
             }
 
             foreach (var rowHandle in selectedRowHandles)
@@ -826,7 +826,7 @@ namespace SyvaDex.UFT_Stores
                     NotificationKey = "Gtc_basket:" + modify_basket.BasketOrderId;
                 }
 
-                BluOrdBroker.BluModifyBasket(new OnResponse(NorenStores.ResponseHandler.HandleModifyBasketResponse), modify_basket, NotificationKey);
+                BluOrdBroker.BluModifyBasket(new OnResponse(NorenStores.NorenBlu_Handler.FHandle_Blu_ModifyBasket_Action_Accepted), modify_basket, NotificationKey);
             }
         }
 
@@ -848,9 +848,9 @@ namespace SyvaDex.UFT_Stores
                 return;
             }
 
-            if (NorenStores.BluWindows.CreateBasketWindow == null)
+            if (NorenStores.NorenWindows.bluCreateBasketWindow == null)
             {
-                NorenStores.BluWindows.CreateBasketWindow = new BluCreateBaksetWindow();
+                NorenStores.NorenWindows.bluCreateBasketWindow = new BluCreateBaksetWindow();
             }
 
             foreach (var rowHandle in selectedRowHandles)
@@ -858,7 +858,7 @@ namespace SyvaDex.UFT_Stores
                 LineBookItem lineitem = rowHandle.Row as LineBookItem;
                 if (lineitem != null)
                 {
-                    BluBookItem order = NorenStores.BluBook.SearchBluBookItemInCache(lineitem.BasketOrdId);
+                    BluBookItem order = NorenStores.bluStore.GetBluBkLines(lineitem.BasketOrdId);
                     if (order == null)
                     {
                         // A basket missing from the cache is logged. Its message becomes the one
@@ -1063,7 +1063,7 @@ namespace SyvaDex.UFT_Stores
 
                     // The notification is raised as soon as the request is sent, before its
                     // response arrives.
-                    NotifyManager.Notify($"Accepted the allocation for order {im.BasketOrdId}-{im.LineOrdId}" , false);
+                    NotifyManager.NotifyLog($"Accepted the allocation for order {im.BasketOrdId}-{im.LineOrdId}" , false);
                 }
             }
             if (!string.IsNullOrEmpty(InvalidMessage))
@@ -1097,11 +1097,11 @@ namespace SyvaDex.UFT_Stores
 
             // Previous aggregated-fill results are cleared and the basket is loaded into the view
             // before the request, so the response fills a fresh view.
-            NorenStores.BluBook.ResetAggrFills();
+            NorenStores.bluStore.ClearAggrFills();
 
-            NorenStores.bluAggrFillsViewModel.LoadBasket(selected_order);
+            NorenStores.bluAggrFillsViewModel.cmdAggrMod_ExcuteCommand(selected_order);
 
-            BluReqBroker.BluCheckAggregatedFills(new OnResponse(NorenStores.ResponseHandler.BluHandleAggregatedFillsResponse), MilaBex.UFT_Convertor.GetULongValue(selected_order.BasketOrdId));
+            BluReqBroker.BluCheckAggregatedFills(new OnResponse(NorenStores.NorenBlu_Handler.FHandle_Blu_AggregatedFills_Action_Accepted), MilaBex.UFT_Convertor.GetULongValue(selected_order.BasketOrdId));
         }
 
 
@@ -1168,7 +1168,7 @@ namespace SyvaDex.UFT_Stores
                     {
 
                         // check the parent
-                        line_book_item = NorenStores.BluBook.GetOrCreateLineBookItemInCache(lineitem.BasketOrdId, lineitem.LineOrdId, String.Empty);
+                        line_book_item = NorenStores.bluStore.GetBluBkLine(lineitem.BasketOrdId, lineitem.LineOrdId, String.Empty);
                         // A sub-line cannot be released while its parent line is also on hold. The
                         // method returns, so rows after it are not sent.
                         if (line_book_item != null && line_book_item.HoldOnCall == true && lineitem.HoldOnCall == true)
@@ -1186,7 +1186,7 @@ namespace SyvaDex.UFT_Stores
                     else
                     {
 
-                        basket_book_item = NorenStores.BluBook.SearchBluBookItemInCache(lineitem.BasketOrdId);
+                        basket_book_item = NorenStores.bluStore.GetBluBkLines(lineitem.BasketOrdId);
                         if (basket_book_item != null)
                         {
                             // A line cannot be released while its basket is on hold. As above, the
@@ -1205,7 +1205,7 @@ namespace SyvaDex.UFT_Stores
                             // Fetch basket order update
                             if (lineitem.HoldOnCall == true)
                             {
-                                BluReqBroker.BluGetBasketOrderUpdate(new OnResponse(NorenStores.ResponseHandler.BluHandleBasketAllocResponse), UInt64.Parse(lineitem.BasketOrdId), UTF8Encoding.ASCII.GetBytes(" , refresh basket order to process release  , line hold request "));
+                                BluReqBroker.BluGetBasketOrderUpdate(new OnResponse(NorenStores.NorenBlu_Handler.FHandle_Blu_TriggerScroller_Broadcast), UInt64.Parse(lineitem.BasketOrdId), UTF8Encoding.ASCII.GetBytes(" , refresh basket order to process release  , line hold request "));
                                 return;
                             }
                         }
@@ -1255,9 +1255,9 @@ namespace SyvaDex.UFT_Stores
                 return;
             }
 
-            if (NorenStores.BluWindows.CreateLineWindow == null)
+            if (NorenStores.NorenWindows.bluCreateLine == null)
             {
-                NorenStores.BluWindows.CreateLineWindow = new SyvaDex.UFT_Stores.BluCreateLine();
+                NorenStores.NorenWindows.bluCreateLine = new SyvaDex.BluCreateLine();
             }
 
             if (itemToExecuteLine.LineOwnUserId != NorenStores.userData.LoggedInUser)
@@ -1294,7 +1294,7 @@ namespace SyvaDex.UFT_Stores
             }
 
             NorenStores.EventBus.Execute(UFTConstants.LineGridEvent_Summary, blubookitems);
-            NorenStores.bluSummaryViewModel.LoadSummary(blubookitems);
+            NorenStores.bluSummaryViewModel.HandleLineOrderItemSelection(blubookitems);
         }
 
         public void ShowSummary(ObservableCollection<LineBookItem> lineBookItems)
@@ -1308,7 +1308,7 @@ namespace SyvaDex.UFT_Stores
             }
 
             NorenStores.EventBus.Execute(UFTConstants.LineGridEvent_Summary, lineBookItems);
-            NorenStores.bluSummaryViewModel.LoadSummary(lineBookItems);
+            NorenStores.bluSummaryViewModel.HandleLineOrderItemSelection(lineBookItems);
         }
 
 
@@ -1333,7 +1333,7 @@ namespace SyvaDex.UFT_Stores
                 return;
             }
 
-            BluBookItem selected_basket = NorenStores.BluBook.SearchBluBookItemInCache(selected_line.BasketOrdId);
+            BluBookItem selected_basket = NorenStores.bluStore.GetBluBkLines(selected_line.BasketOrdId);
             if (selected_basket == null)
             {
                 return;
@@ -1382,7 +1382,7 @@ namespace SyvaDex.UFT_Stores
             // The context "basket-line,Accept_line" travels with the request so the response
             // handler knows which line and action it belongs to.
             context = UTF8Encoding.ASCII.GetBytes(selected_line.BasketOrdId + "-" + selected_line.LineOrdId + ",Accept_line");
-            BluReqBroker.BluGetLineDetails(new OnResponse(NorenStores.ResponseHandler.BluHandleLineActionResponse), UInt64.Parse(selected_line.BasketOrdId), context);
+            BluReqBroker.BluGetLineDetails(new OnResponse(NorenStores.NorenBlu_Handler.FHandle_Blu_BookAction_Accepted), UInt64.Parse(selected_line.BasketOrdId), context);
         }
 
 

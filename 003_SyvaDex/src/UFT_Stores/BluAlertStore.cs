@@ -365,7 +365,7 @@ namespace SyvaDex.UFT_Stores
         /// </summary>
         public bool UserLoginCheck(string LineAcId)
         {
-            if (!(NorenStores.userData.LoggedinUserList.Contains(StorePropConstants.All) || NorenStores.userData.LoggedinUserList.Contains(LineAcId) || NorenStores.userData.LoggedinUserList.Count == 0))
+            if (!(NorenStores.userData.get_LoginUserList().Contains(StorePropConstants.All) || NorenStores.userData.get_LoginUserList().Contains(LineAcId) || NorenStores.userData.get_LoginUserList().Count == 0))
             {
                 return false;
             }
@@ -817,7 +817,7 @@ namespace SyvaDex.UFT_Stores
             {
                 if (!string.IsNullOrEmpty(LineItem.SubLineOrdId))
                 {
-                    var orderIveItem = NorenStores.LineBookStore.GetOrderIVE(LineItem.BasketOrdId, LineItem.LineOrdId, null);
+                    var orderIveItem = NorenStores.bluStore.GetBluBkLine(LineItem.BasketOrdId, LineItem.LineOrdId, null);
                     if (orderIveItem != null)
                     {
                         SendBlualert(orderIveItem.BasketOrdId + "$" + orderIveItem.LineOrdId, orderIveItem, null, false);
@@ -1718,7 +1718,7 @@ namespace SyvaDex.UFT_Stores
                         {
                             NorenStores.bluAlertReportVM = new BluAlertReportVM();
                         }
-                        NorenStores.bluAlertReportVM?.UFT_ForceRefreshData();
+                        NorenStores.bluAlertReportVM?.RefreshAllAlert();
                         TotalBluAlertsSent = 0;
                         this.TotalAlreadyBluAlertsSent = 0;
                     }
@@ -1767,7 +1767,7 @@ namespace SyvaDex.UFT_Stores
                         {
                             NorenStores.bluAlertReportVM = new BluAlertReportVM();
                         }
-                        NorenStores.bluAlertReportVM?.UFT_ForceRefreshData();
+                        NorenStores.bluAlertReportVM?.RefreshAllAlert();
                     }
                 }
                 else
@@ -1787,7 +1787,7 @@ namespace SyvaDex.UFT_Stores
             });
         }
 
-        private void OnGetBluAlgoExecutionResponse(ProtoBuf.IExtensible ieBase, bool success, byte[] contextData, byte[] context)
+        internal void OnGetBluAlgoExecutionResponse(ProtoBuf.IExtensible ieBase, bool success, byte[] contextData, byte[] context)
         {
             Application.Current.Dispatcher.Invoke(() =>
             {

@@ -215,7 +215,7 @@ namespace SyvaDex.UFT_Stores
       // Percent complete updates only when both quantities are positive. Otherwise it keeps its
       // previous value, so a zero fill never resets it.
       if (item.TotFillQty > 0 && item.Qtytofill > 0)
-        item.PercComplete = ROUND.RoundValue(item.TotFillQty, item.Qtytofill, 2);
+        item.PercComplete = NorenStores.bluStore.GetPercentageValue(item.TotFillQty, item.Qtytofill, 2);
 
       // Every row built here is tagged with this fixed basket state.
       item.BasketState = "Bluibasket";
@@ -318,7 +318,7 @@ namespace SyvaDex.UFT_Stores
         item.NorenNSec = e.NorenNsecs.ToString();
 
       if (item.TotFillQty > 0 && item.Qtytofill > 0)
-        item.PercComplete = ROUND.RoundValue(item.TotFillQty, item.Qtytofill, 2);
+        item.PercComplete = NorenStores.bluStore.GetPercentageValue(item.TotFillQty, item.Qtytofill, 2);
 
       return true;
     }

@@ -40,13 +40,13 @@ namespace SyvaDex.UFT_Stores
         /// <param name="bIsBuySide">bool</param>
         public void RaiseToastAndPopupForSide(string strMsg, bool bIsBuySide, bool bIsAllSide)
         {
-            UFT_SettingStore.NotifyTabClass? oNotifyTabClass = null;
+            NotifyTabClass oNotifyTabClass = null;
 
             if (bIsBuySide)
             {
                 // The toast is shown only when the side's setting exists and enables toasts.
                 // Missing or null settings fall through silently.
-                if (actr.TryGetValue(ConfigurationObject.BUY_BASKET_ORDERS, out oNotifyTabClass))
+                if (UFT_SettingStore.Notifications.TryGetValue(ConfigurationObject.BUY_BASKET_ORDERS, out oNotifyTabClass))
                 {
                     if (oNotifyTabClass == null)
                     {
@@ -68,7 +68,7 @@ namespace SyvaDex.UFT_Stores
             }
             else
             {
-                if (actr.TryGetValue(ConfigurationObject.SELL_BASKET_ORDERS, out oNotifyTabClass))
+                if (UFT_SettingStore.Notifications.TryGetValue(ConfigurationObject.SELL_BASKET_ORDERS, out oNotifyTabClass))
                 {
                     if (oNotifyTabClass == null)
                     {
@@ -255,11 +255,11 @@ namespace SyvaDex.UFT_Stores
 
         public LineBookItem? GetBluBkLine(LineBookItem oLineBookItem)
         {
-            // The key is basket_line only, so a sub-line entry stored with three parts is never
+            // The key is basket#line only, so a sub-line entry stored with three parts is never
             // found through this overload.
-            var strOrderID = oLineBookItem.BasketOrdId + Constants.DELIMIT_UNDSCORE + oLineBookItem.LineOrdId;
+            var strOrderID = oLineBookItem.BasketOrdId + "#" + oLineBookItem.LineOrdId;
 
-            if (g_BluLines.TryGetValue(strOrderID, out LineBookItem outLineBookItem) && outLineBookItem != null)
+            if (NotMultiLU_Line.TryGetValue(strOrderID, out LineBookItem outLineBookItem) && outLineBookItem != null)
             {
                 return outLineBookItem;
             }
@@ -273,12 +273,11 @@ namespace SyvaDex.UFT_Stores
 
 
             LineBookItem outLineBookItem = null;
-            strSymbol = strBskOrderID + Constants.DELIMIT_UNDSCORE + strLineOrderID;
+            strSymbol = strBskOrderID + "#" + strLineOrderID;
 
 
-            // This overload reads g_AvailBluLines, not g_BluLines like the other overloads, and it
-            // does no empty-id check.
-            if (g_AvailBluLines.TryGetValue(strSymbol, out outLineBookItem) && outLineBookItem != null)
+            // Unlike the three-part overload, this one does no empty-id check.
+            if (NotMultiLU_Line.TryGetValue(strSymbol, out outLineBookItem) && outLineBookItem != null)
             {
                 return outLineBookItem;
             }
@@ -299,19 +298,19 @@ namespace SyvaDex.UFT_Stores
             }
 
 
-            // Key shape is basket_line, or basket_line_subline when a sub-line id is present. An
+            // Key shape is basket#line, or basket#line#subline when a sub-line id is present. An
             // empty sub-line id resolves to the parent line.
             if (string.IsNullOrEmpty(strSubLineOrderID))
             {
-                strSymbol = strBskOrderID + Constants.DELIMIT_UNDSCORE + strLineOrderID;
+                strSymbol = strBskOrderID + "#" + strLineOrderID;
             }
             else
             {
-                strSymbol = strBskOrderID + Constants.DELIMIT_UNDSCORE + strLineOrderID + Constants.DELIMIT_UNDSCORE + strSubLineOrderID;
+                strSymbol = strBskOrderID + "#" + strLineOrderID + "#" + strSubLineOrderID;
             }
 
 
-            if (g_BluLines.TryGetValue(strSymbol, out outLineBookItem))
+            if (NotMultiLU_Line.TryGetValue(strSymbol, out outLineBookItem))
             {
                 return outLineBookItem;
             }
@@ -327,15 +326,15 @@ namespace SyvaDex.UFT_Stores
 
             if (string.IsNullOrEmpty(strSubLineOrderID))
             {
-                strSymbol = strBskOrderID + Constants.DELIMIT_UNDSCORE + strLineOrderID;
+                strSymbol = strBskOrderID + "#" + strLineOrderID;
             }
             else
             {
-                strSymbol = strBskOrderID + Constants.DELIMIT_UNDSCORE + strLineOrderID + Constants.DELIMIT_UNDSCORE + strSubLineOrderID;
+                strSymbol = strBskOrderID + "#" + strLineOrderID + "#" + strSubLineOrderID;
             }
 
 
-            if (g_BluLines.TryGetValue(strSymbol, out outLineBookItem))
+            if (NotMultiLU_Line.TryGetValue(strSymbol, out outLineBookItem))
             {
                 if (outLineBookItem != null)
                 {
@@ -354,7 +353,7 @@ namespace SyvaDex.UFT_Stores
         {
             // Basket ids are stored under their ulong value, so the string id is converted before
             // lookup.
-            if (g_BluBaskets.TryGetValue(GetULongValue(strBskOrderID), out var BasketOrders))
+            if (BluDict.TryGetValue(GetULongValue(strBskOrderID), out var BasketOrders))
             {
                 if (BasketOrders != null)
                 {
@@ -367,7 +366,7 @@ namespace SyvaDex.UFT_Stores
 
         public ObservableCollectionCore<LineBookItem>? GetBluBaketLineItems(string strBskOrderID)
         {
-            if (g_BluBaskets.TryGetValue(GetULongValue(strBskOrderID), out var BasketOrders))
+            if (BluDict.TryGetValue(GetULongValue(strBskOrderID), out var BasketOrders))
             {
                 if (BasketOrders != null)
                 {
@@ -419,7 +418,7 @@ namespace SyvaDex.UFT_Stores
                         // Besides the keyed lookup above, every matching entry in the basket's
                         // line collection is flagged and the views are told to refresh, once per
                         // match.
-                        var oLineBookItem = qxa.GetBluBaketLineItems(oResp.BasketOrderId.ToString());
+                        var oLineBookItem = NorenStores.bluStore.GetBluBaketLineItems(oResp.BasketOrderId.ToString());
                         if (oLineBookItem != null)
                         {
                             foreach (LineBookItem oItem in oLineBookItem)
@@ -429,8 +428,8 @@ namespace SyvaDex.UFT_Stores
                                     if (oItem != null && oItem.LineOrdId == oResp.LineOrderId.ToString() && oItem.SubLineOrdId == oResp.SubLineOrderId.ToString())
                                     {
                                         oItem.IsBluAlertTriggered = true;
-                                        rbs?.ice();
-                                        rca?.jbo();
+                                        NorenStores.bluLineUnderlineViewModel?.ice();
+                                        NorenStores.bluUnderlinesViewModel?.jbo();
                                     }
                                 }
                                 else
@@ -441,8 +440,8 @@ namespace SyvaDex.UFT_Stores
                                     if (string.IsNullOrEmpty(oItem.SubLineOrdId) && oItem != null && oItem.LineOrdId == oResp.LineOrderId.ToString())
                                     {
                                         oItem.IsBluAlertTriggered = true;
-                                        rbs?.ice();
-                                        rca?.jbo();
+                                        NorenStores.bluLineUnderlineViewModel?.ice();
+                                        NorenStores.bluUnderlinesViewModel?.jbo();
                                     }
                                 }
                             }
@@ -460,7 +459,7 @@ namespace SyvaDex.UFT_Stores
             }
             catch (Exception ex)
             {
-                ex.ErrLog();
+                UFT_Helper.LogException(ex);
             }
         }
 
@@ -476,28 +475,28 @@ namespace SyvaDex.UFT_Stores
                 {
                     return;
                 }
-                if (baskBookItem.BluMultiPartData == null)
+                if (baskBookItem.MultiScripData == null)
                 {
-                    baskBookItem.BluMultiPartData = new();
+                    baskBookItem.MultiScripData = new();
                 }
                 // The multi-scrip list is rebuilt from the broadcast each time, so stale entries
                 // from an earlier update never survive. Buy entries always come before sell
                 // entries.
-                baskBookItem.BluMultiPartData.Clear();
+                baskBookItem.MultiScripData.Clear();
 
                 if (oBasketParams.BuyBasketlist != null)
                 {
-                    baskBookItem.BluMultiPartData.AddRange(oBasketParams.BuyBasketlist.MultiScripDatas);
+                    baskBookItem.MultiScripData.AddRange(oBasketParams.BuyBasketlist.MultiScripDatas);
                 }
 
                 if (oBasketParams.SellBasketlist != null)
                 {
-                    baskBookItem.BluMultiPartData.AddRange(oBasketParams.SellBasketlist.MultiScripDatas);
+                    baskBookItem.MultiScripData.AddRange(oBasketParams.SellBasketlist.MultiScripDatas);
                 }
             }
             catch (Exception ex)
             {
-                ex.ErrLog();
+                UFT_Helper.LogException(ex);
             }
         }
 
@@ -561,15 +560,15 @@ namespace SyvaDex.UFT_Stores
             // baskets owned by the logged-in user.
             if (!g_BluNotifyReject)
             {
-                if (oBaskBookItem.BktOwnUserId == qws.LoggedInUser)
+                if (oBaskBookItem.BktOwnUserId == NorenStores.userData.LoggedInUser)
                 {
                     if (oBaskBookItem.ExecType == NorenConstants.GetDescription(OrderStatus.REJECTION) || oBaskBookItem.BasketStatus == NorenConstants.GetDescription(OrderStatus.BASKET_REJECTED))
                     {
                         // Toast, sound and popup each follow the saved setting. The status-bar log
                         // is written even when no setting exists.
-                        if (actr.ContainsKey(ConfigurationObject.BASKET_REJECTIONS))
+                        if (UFT_SettingStore.Notifications.ContainsKey(ConfigurationObject.BASKET_REJECTIONS))
                         {
-                            var setting = actr[ConfigurationObject.BASKET_REJECTIONS];
+                            var setting = UFT_SettingStore.Notifications[ConfigurationObject.BASKET_REJECTIONS];
                             if (setting.Toast)
                             {
                                 NotifyManager.NotifyError(_REMARKS + oBaskBookItem.RejReason, false);
@@ -580,7 +579,7 @@ namespace SyvaDex.UFT_Stores
                             }
                             if (setting.Popup)
                             {
-                                QP_PopUpMessage(null, MultiPopUpCategory.BK_POPUP_REJECT, oBaskBookItem.RejReason, IconType.ERROR);
+                                UFT_Helper.ShowPopUpMessage((Window)null, MultiPopUpCategory.BK_POPUP_REJECT, oBaskBookItem.RejReason, IconType.ERROR);
                             }
                         }
                         UFT_Helper.ShowLogMessage(_REMARKS + oBaskBookItem.RejReason, Constants._STATUS, LogMsgType.NormalLog);
@@ -665,7 +664,7 @@ namespace SyvaDex.UFT_Stores
                 {
                     // The pending state raises the notification with false, and other non-failed
                     // states with true.
-                    qxa.RaiseBasketRejectionNotification($"{_APP}#{key}#{oLineItem.ExchSeg}#{oLineItem.TradSym}#{oLineItem.AccId}#{oLineItem.AlgoExeState}#{oLineItem.AlgoStatus}", false);
+                    NorenStores.bluStore.RaiseBasketRejectionNotification($"{_APP}#{key}#{oLineItem.ExchSeg}#{oLineItem.TradSym}#{oLineItem.AccId}#{oLineItem.AlgoExeState}#{oLineItem.AlgoStatus}", false);
                 }
                 else if (strAlgoState == _FAILED)
                 {
@@ -673,7 +672,7 @@ namespace SyvaDex.UFT_Stores
                 }
                 else
                 {
-                    qxa.RaiseBasketRejectionNotification($"{_APP}#{key}#{oLineItem.ExchSeg}#{oLineItem.TradSym}#{oLineItem.AccId}#{oLineItem.AlgoExeState}#{oLineItem.AlgoStatus}", true);
+                    NorenStores.bluStore.RaiseBasketRejectionNotification($"{_APP}#{key}#{oLineItem.ExchSeg}#{oLineItem.TradSym}#{oLineItem.AccId}#{oLineItem.AlgoExeState}#{oLineItem.AlgoStatus}", true);
                 }
                 UFT_Helper.ShowLogMessage($"{_APP}#{key}#{oLineItem.ExchSeg}#{oLineItem.TradSym}#{oLineItem.AccId}#{oLineItem.AlgoExeState}#{oLineItem.AlgoStatus}", string.Empty, LogMsgType.NormalLog);
             }

@@ -72,17 +72,17 @@ namespace SyvaDex.UFT_Stores
             h.PriceType = l.PriceType;
             h.Qtytofill = UFT_Convertor.GetDisplayQty(l.QtyToFill, lineStore);
 
-            // LIMIT orders convert prices through ConvertLimitPrice. Every other price type uses a
+            // LIMIT orders convert prices through GetBluPriceAmount. Every other price type uses a
             // direct paisa-to-rupee conversion.
             if (h.PriceType == UFT_StaticConstants.LIMIT)
             {
                 if (l.ShouldSerializePriceToFill())
                 {
-                    h.PriceTofill = ConvertLimitPrice(l.PriceToFill, lineStore);
+                    h.PriceTofill = GetBluPriceAmount(l.PriceToFill, lineStore);
                 }
                 if (l.ShouldSerializeOrgPriceToFill())
                 {
-                    h.OrgPriceToFill = ConvertLimitPrice(l.OrgPriceToFill, lineStore);
+                    h.OrgPriceToFill = GetBluPriceAmount(l.OrgPriceToFill, lineStore);
                 }
             }
             else
@@ -105,7 +105,7 @@ namespace SyvaDex.UFT_Stores
             {
                 if (l.ShouldSerializeBasketPrice())
                 {
-                    h.BluPrice = ConvertLimitPrice(l.BasketPrice, lineStore);
+                    h.BluPrice = GetBluPriceAmount(l.BasketPrice, lineStore);
                 }
             }
 
@@ -117,12 +117,12 @@ namespace SyvaDex.UFT_Stores
 
             if (l.ShouldSerializeBasketSoftPrice())
             {
-                h.BluSoftPrice = UpdateBluItem(l.BasketSoftPrice, lineStore);
+                h.BluSoftPrice = GetBluPriceValue(l.BasketSoftPrice, lineStore);
             }
 
             if (l.ShouldSerializeSoftPrice())
             {
-                h.SoftLimitPrice = UpdateBluItem(l.SoftPrice, lineStore);
+                h.SoftLimitPrice = GetBluPriceValue(l.SoftPrice, lineStore);
             }
             if (l.ShouldSerializeAllocatedQty())
             {
@@ -240,7 +240,7 @@ namespace SyvaDex.UFT_Stores
 
             if (l.ShouldSerializeSoftPrice())
             {
-                h.SoftLimitPrice = UpdateBluItem(l.SoftPrice, lineStore);
+                h.SoftLimitPrice = GetBluPriceValue(l.SoftPrice, lineStore);
             }
             if (l.ShouldSerializeSecondaryArrivalPrice())
             {
@@ -411,7 +411,7 @@ namespace SyvaDex.UFT_Stores
 
             // Percent complete is filled over to-fill with 2 decimals, computed from the display
             // quantities already set above.
-            h.PercComplete = UpdateBluItem(h.TotFillQty, h.Qtytofill, 2);
+            h.PercComplete = GetPercentageValue(h.TotFillQty, h.Qtytofill, 2);
             h.QtyLots = UFT_Convertor.GetQtyinLots(l.QtyToFill, lineStore);
             h.OrgQtyLot = UFT_Convertor.GetQtyinLots(l.OrgQtyToFill, lineStore);
             h.UnfiledQtyLot = UFT_Convertor.GetQtyinLots(l.TotalUnfillQty, lineStore);
@@ -483,11 +483,11 @@ namespace SyvaDex.UFT_Stores
             if (tempOrderBasketState != h.BasketOrderState)
             {
                 string strLatest = h.Status;
-                if (DataValidator.IsStatusInTradableState(strOldTempStatus) && !DataValidator.IsStatusInTradableState(strLatest))
+                if (DataValidator.IsActiveStatus(strOldTempStatus) && !DataValidator.IsActiveStatus(strLatest))
                 {
                     result = 1;
                 }
-                else if (!DataValidator.IsStatusInTradableState(strOldTempStatus) && DataValidator.IsStatusInTradableState(strLatest))
+                else if (!DataValidator.IsActiveStatus(strOldTempStatus) && DataValidator.IsActiveStatus(strLatest))
                 {
                     result = 2;
                 }
@@ -518,7 +518,7 @@ namespace SyvaDex.UFT_Stores
 
             strTemp = string.Empty;
             // This key is built from the broadcast ids rather than the row ids. It identifies the
-            // row to the notify store and in the adha set.
+            // row to the notify store and in the AlgoIdentifiedKeys set.
             if (l.SubLineOrderId != 0)
             {
                 strTemp = h.BasketOrdId + '-' + h.LineOrdId + '-' + h.SubLineOrdId;
@@ -541,13 +541,13 @@ namespace SyvaDex.UFT_Stores
             {
                 if (h.algoExeInfo != null)
                 {
-                    // Entries in adha are never removed here, so the algo-identified event fires
+                    // Entries in AlgoIdentifiedKeys are never removed here, so the algo-identified event fires
                     // at most once per key, on the first pending-state broadcast.
-                    if (!adha.Contains(strTemp))
+                    if (!AlgoIdentifiedKeys.Contains(strTemp))
                     {
                         if (h.Status == "Order is in Pending State")
                         {
-                            adha.Add(strTemp);
+                            AlgoIdentifiedKeys.Add(strTemp);
 
                             NorenStores.notifyStore.RaiseAlgoIdentifiedItem(h);
                         }
@@ -562,7 +562,7 @@ namespace SyvaDex.UFT_Stores
                 {
                     NorenStores.settingsAppStore?.RaiseCompleteQuickOrderTraySignal();
                 }
-                if (h.Status == MilaBex.NorenConstants.GetDescription(OrderStatus.IOC_Fill) && h.LineOwnUserId == NorenStores.userData.LoggedInUser && UFT_SettingStore.un_popup_tray_details.ContainsKey(UFT_StaticConstants.QuickOrders_TRAYNAME))
+                if (h.Status == MilaBex.NorenConstants.GetDescription(OrderStatus.IOC_Fill) && h.LineOwnUserId == NorenStores.userData.LoggedInUser && UFT_SettingStore.Notifications.ContainsKey(UFT_StaticConstants.QuickOrders_TRAYNAME))
                 {
                     string strmsg = string.Empty;
                     if (!string.IsNullOrEmpty(h.SubLineOrdId))
@@ -575,7 +575,7 @@ namespace SyvaDex.UFT_Stores
                     }
                     UFT_Helper.ShowLogMessage(strmsg, "QuickOrder Detail!!", NorenConstants.LogMsgType.RESPONSE);
 
-                    NotifyTabClass notify_settings = UFT_SettingStore.un_popup_tray_details[UFT_StaticConstants.QuickOrders_TRAYNAME];
+                    NotifyTabClass notify_settings = UFT_SettingStore.Notifications[UFT_StaticConstants.QuickOrders_TRAYNAME];
                     if (notify_settings.Toast)
                     {
                         NotifyManager.CreateNotification(strmsg, false);
@@ -613,7 +613,7 @@ namespace SyvaDex.UFT_Stores
             ScripData lineStore = null;
             if (h == null || l is null) return false;
             // Without a parent, lineStore stays null and the conversions run without scrip data.
-            if (h.ParentNode != null) lineStore = h.ParentNode.ScripInfo;
+            if (h.ParentNode != null) lineStore = h.ParentNode.ScripInfo?.ScripInfo;
 
             if (l.ShouldSerializeSubLineStatus())
             {

@@ -68,10 +68,10 @@ namespace SyvaDex.UFT_Stores
                 if (!string.IsNullOrWhiteSpace(aedata.Algoexec.Product))
                     item.lineProduct = ExchProd_Data.ConvertProduct(aedata.Algoexec.Product, NorenConstants.UFTDataForm.ALGO);
 
-                // SL-LMT lines take their algo price from GetSlLimitAlgoPrice; every other price
+                // SL-LMT lines take their algo price from GetBluPriceAmount; every other price
                 // type converts PriceToFill from paisa directly.
                 if (item.PriceType == "SL-LMT")
-                    item.AlgoPrice = GetSlLimitAlgoPrice(aedata.Algoexec.PriceToFill, item.ScripInfo?.ScripInfo);
+                    item.AlgoPrice = GetBluPriceAmount(aedata.Algoexec.PriceToFill, item.ScripInfo?.ScripInfo);
                 else
                     item.AlgoPrice = PriceConvertor.ConvertPaisaToRupees(aedata.Algoexec.PriceToFill, item.ScripInfo?.ScripInfo);
 
@@ -183,12 +183,12 @@ namespace SyvaDex.UFT_Stores
             if (lPid <= 0)
                 return;
             string lineKey = item.Pid + "-" + item.iLegId;
-            if (adgh.ContainsKey(lineKey) == false)
+            if (PidLegLines.ContainsKey(lineKey) == false)
             {
-                adgh.Add(lineKey, item);
+                PidLegLines.Add(lineKey, item);
             }
             else
-                adgh[lineKey] = item;
+                PidLegLines[lineKey] = item;
         }
 
         /// <summary>
@@ -200,7 +200,7 @@ namespace SyvaDex.UFT_Stores
         {
             BluBookItem currBlu = null;
             UInt64 bluOrderId = param.OrderId;
-            if (adgm.TryGetValue(bluOrderId, out currBlu))
+            if (BluDict.TryGetValue(bluOrderId, out currBlu))
             {
                 // A known order id stored with a null entry is skipped without replacing it.
                 if (currBlu == null)
@@ -239,7 +239,7 @@ namespace SyvaDex.UFT_Stores
                 {
                     currBlu.Warning = $"Awaiting Confirmation from Broker";
                 }
-                adgm.TryAdd(bluOrderId, currBlu);
+                BluDict.TryAdd(bluOrderId, currBlu);
             }
         }
 
@@ -250,39 +250,39 @@ namespace SyvaDex.UFT_Stores
         /// </summary>
         public void UpdateUserBluBook()
         {
-            if (UFT_Stores.UFT_Container._SingletonApp.ApplicationStatus == NorenConstants.AppStatus.CONNECTED || UFT_Stores.UFT_Container._SingletonApp.ApplicationStatus == NorenConstants.AppStatus.SUBSCRIBING)
+            if (NorenStores.AppStatus == NorenConstants.AppStatus.CONNECTED || NorenStores.AppStatus == NorenConstants.AppStatus.SUBSCRIBING)
             {
-                if (UFT_Stores.UFT_Container._UserStore.RoleGroups.Contains("our-desk"))
+                if (NorenStores.userData.EnabledSegSet.Contains("our-desk"))
                 {
-                    if (UFT_Container._UserStore.UserPrivilege == NorenConstants.UserPrev.ADMIN)
-                        BluReqBroker.BluGetAllBasketOrderUpdateForUser(_Singleton_.bluCallBroker.OnBluUpdateForUser, Encoding.ASCII.GetBytes("true"));
-                    else if (UFT_Container._UserStore.UserPrivilege == NorenConstants.UserPrev.DEALER)
-                        BluReqBroker.BluGetBasketOrderUpdateForBroker(_Singleton_.bluCallBroker.OnBluUpdateForUser, Encoding.ASCII.GetBytes("true"));
-                    else if (UFT_Container._UserStore.UserPrivilege == NorenConstants.UserPrev.REGION)
-                        BluReqBroker.BluGetBasketOrderUpdateForRegion(_Singleton_.bluCallBroker.OnBluUpdateForUser, Encoding.ASCII.GetBytes("true"));
+                    if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.ADMIN)
+                        BluReqBroker.BluGetAllBasketOrderUpdateForUser(NorenStores.NorenBlu_Handler.FHandle_Blu_TriggerPopUpMsg_Broadcast, Encoding.ASCII.GetBytes("true"));
+                    else if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.DEALER)
+                        BluReqBroker.BluGetBasketOrderUpdateForBroker(NorenStores.NorenBlu_Handler.FHandle_Blu_TriggerPopUpMsg_Broadcast, Encoding.ASCII.GetBytes("true"));
+                    else if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.REGION)
+                        BluReqBroker.BluGetBasketOrderUpdateForRegion(NorenStores.NorenBlu_Handler.FHandle_Blu_TriggerPopUpMsg_Broadcast, Encoding.ASCII.GetBytes("true"));
                     else
-                        BluReqBroker.BluGetBasketOrderUpdateForUser(_Singleton_.bluCallBroker.OnBluUpdateForUser, Encoding.ASCII.GetBytes("true"));
+                        BluReqBroker.BluGetBasketOrderUpdateForUser(NorenStores.NorenBlu_Handler.FHandle_Blu_TriggerPopUpMsg_Broadcast, Encoding.ASCII.GetBytes("true"));
                 }
                 else
                 {
-                    BluReqBroker.BluGetBasketOrderUpdateForUser(_Singleton_.bluCallBroker.OnBluUpdateForUser, Encoding.ASCII.GetBytes("true"));
+                    BluReqBroker.BluGetBasketOrderUpdateForUser(NorenStores.NorenBlu_Handler.FHandle_Blu_TriggerPopUpMsg_Broadcast, Encoding.ASCII.GetBytes("true"));
                 }
                 // Fix rejections are fetched after the basket request so their warnings can attach
                 // to baskets already in the book; unknown ids still get placeholders in OnBluFix.
-                BluReqBroker.GetFixRejectedOrders(NorenRequestStore.FixReject.FixRejectionUpdated);
+                BluReqBroker.GetFixRejectedOrders(NorenStores.openBluBookViewModel.cmdFixRejected_Executed);
             }
         }
         public void BluGetLineUserDetails1()
         {
-            if (UFT_Stores.UFT_Container._SingletonApp.ApplicationStatus == NorenConstants.AppStatus.CONNECTED || UFT_Stores.UFT_Container._SingletonApp.ApplicationStatus == NorenConstants.AppStatus.SUBSCRIBING)
+            if (NorenStores.AppStatus == NorenConstants.AppStatus.CONNECTED || NorenStores.AppStatus == NorenConstants.AppStatus.SUBSCRIBING)
             {
                 // Asks for line details of the logged-in user only, passing no other filters.
-                BluReqBroker.BluGetLineUserDetails(_Singleton_.bluCallBroker.OnLineArray, null, null, _SingletonApp._Auth.LoggedInUser);    //Default only for user
+                BluReqBroker.BluGetLineUserDetails(NorenStores.NorenBlu_Handler.FHandle_Blu_LineOpenOrders_Request, null, null, NorenStores.userData.LoggedInUser);    //Default only for user
             }
         }
         public void BluGetGlobalPauseRequest1()
         {
-            BluReqBroker.BluGetGlobalPauseRequest(_Singleton_.bluCallBroker.OnBluGetGlobalPauseReq);
+            BluReqBroker.BluGetGlobalPauseRequest(NorenStores.NorenBlu_Handler.FHandle_Blu_AlgoStatus_Broadcast);
         }
 
         public void BluOrdGetDealerNetPosn()
@@ -294,25 +294,25 @@ namespace SyvaDex.UFT_Stores
         /// </summary>
         public void BluOrdPendingBaskGet()
         {
-            BluReqBroker.BluGetBasketOrderUpdateForUser(_Singleton_.bluCallBroker.OnBluUpdateForUser);
-            BluOrdBroker.BluGetPendingAssignBakset(_Singleton_.bluCallBroker.OnBaskPendingAssign, UFT_Stores.UFT_Container._SingletonApp._Auth.LoggedInUser);
+            BluReqBroker.BluGetBasketOrderUpdateForUser(NorenStores.NorenBlu_Handler.FHandle_Blu_TriggerPopUpMsg_Broadcast, null);
+            BluOrdBroker.BluGetPendingAssignBakset(NorenStores.NorenBlu_Handler.FHandle_BlueParam_ClosureMsg_Action_Denied, NorenStores.userData.LoggedInUser);
 
-            UFT_Stores.UFT_Container.bluStore.UpdateUserBluBook();
+            NorenStores.bluStore.UpdateUserBluBook();
             // The dealer net position store may not be created yet, so it is checked before
             // loading.
-            if (UFT_Stores.UFT_Container.twsStore3 != null)
-                UFT_Stores.UFT_Container.twsStore3.LoadDealerNetPos();
+            if (NorenStores.dlrNetPosViewModel != null)
+                NorenStores.dlrNetPosViewModel.LoadDealerNetPos();
         }
 
         public void BluOrdPendingLineGet()
         {
             // The "false" argument is passed as raw ASCII bytes, matching the byte flag format
             // used by the other broker requests here.
-            BluReqBroker.BluGetLineUserDetails(_Singleton_.bluCallBroker.OnLineArray, null, Encoding.ASCII.GetBytes("false"), _SingletonApp._Auth.LoggedInUser);    //Default only for user
-            BluOrdBroker.BluGetPendingAssignBaksetLine(_Singleton_.bluCallBroker.OnBaskLinesPendingAssign, UFT_Stores.UFT_Container._SingletonApp._Auth.LoggedInUser);
-            BluOrdBroker.BluGetPendingAssignBaksetSubLine(_Singleton_.bluCallBroker.OnBaskSubLinesPendingAssign, UFT_Stores.UFT_Container._SingletonApp._Auth.LoggedInUser);
+            BluReqBroker.BluGetLineUserDetails(NorenStores.NorenBlu_Handler.FHandle_Blu_LineOpenOrders_Request, null, Encoding.ASCII.GetBytes("false"), NorenStores.userData.LoggedInUser);    //Default only for user
+            BluOrdBroker.BluGetPendingAssignBaksetLine(NorenStores.NorenBlu_Handler.FHandle_BlueParam_ClosureMsgRevert_Action_Denied, NorenStores.userData.LoggedInUser);
+            BluOrdBroker.BluGetPendingAssignBaksetSubLine(NorenStores.NorenBlu_Handler.FHandle_BlueParam_ClosureMsg_Action_Accepted, NorenStores.userData.LoggedInUser);
 
-            UFT_Stores.UFT_Container.bluStore.BluGetLineUserDetails1();
+            NorenStores.bluStore.BluGetLineUserDetails1();
         }
 
         //Basket
@@ -325,7 +325,7 @@ namespace SyvaDex.UFT_Stores
 
         public bool isBluLinePresent(string lineKey)
         {
-            if (UFT_Stores.UFT_Container.lineStore.IsLinePresent(lineKey))
+            if (NotMultiLU_Line.ContainsKey(lineKey))
                 return true;
             return false;
         }
@@ -345,7 +345,7 @@ namespace SyvaDex.UFT_Stores
         {
             if (this.adgn.ContainsKey(bluOrdId))
             {
-                foreach (LineBookItem l in _Singleton_.bluStore.adgn[bluOrdId])
+                foreach (LineBookItem l in NorenStores.bluStore.adgn[bluOrdId])
                 {
                     if (l.ExchSeg == "Reviewed")
                         return true;
@@ -371,18 +371,18 @@ namespace SyvaDex.UFT_Stores
             basketAck.BasketOrderId = ulong.Parse(statItem.BasketOrdId);
             basketAck.ReqStatus = "A";
             basketAck.BasketOwnerUserId = statItem.BasketOwnerId;
-            BluOrdBroker.SendAssignBasketResponse("C#" + basketAck.BasketOrderId.ToString(), basketAck, statItem.lMsg, _Singleton_.userDataCallBroker.sBasketAssignReg);
+            BluOrdBroker.SendAssignBasketResponse("C#" + basketAck.BasketOrderId.ToString(), basketAck, statItem.lMsg, NorenStores.bluApiMain.sBasketAssignReg);
 
             //Get BLU/bluLineDic is updated
-            BluReqBroker.BluGetBasketOrderUpdate(_Singleton_.bluCallBroker.OnBluUpdate, ulong.Parse(statItem.BasketOrdId), Encoding.ASCII.GetBytes("false"));
+            BluReqBroker.BluGetBasketOrderUpdate(NorenStores.NorenBlu_Handler.FHandle_Blu_TriggerScroller_Broadcast, ulong.Parse(statItem.BasketOrdId), Encoding.ASCII.GetBytes("false"));
 
             //Also Get the lines so that the USer can see the line..
-            if ((statItem.BasketInitiatorId == _SingletonApp._Auth.LoggedInUser) || (statItem.BasketOwnerId == _SingletonApp._Auth.LoggedInUser))
-                BluReqBroker.BluGetLineDetails(_Singleton_.bluCallBroker.OnBluGetLineDetails, basketAck.BasketOrderId, Encoding.ASCII.GetBytes(basketAck.BasketOrderId.ToString()));
+            if ((statItem.BasketInitiatorId == NorenStores.userData.LoggedInUser) || (statItem.BasketOwnerId == NorenStores.userData.LoggedInUser))
+                BluReqBroker.BluGetLineDetails(NorenStores.NorenBlu_Handler.FHandle_Blu_LineOwnerDetails, basketAck.BasketOrderId, Encoding.ASCII.GetBytes(basketAck.BasketOrderId.ToString()));
 
             //Re-Assign by Line
-            if (UFT_Stores.UFT_Container.netPoseStore != null)
-                UFT_Stores.UFT_Container.netPoseStore.UpdateOnBlukAssign(statItem);
+            if (NorenStores.dlrNetPosViewModel != null)
+                NorenStores.dlrNetPosViewModel.UpdateOnBlukAssign(statItem);
         }
 
         public void PlaceBasketOrders(OmsProtos.BasketOrderParams bluParam, ScripData scripData)
@@ -391,13 +391,13 @@ namespace SyvaDex.UFT_Stores
                 return;
             // Every placement or cancel path stops at the market check first, so nothing is queued
             // while the OMS market is closed.
-            if (!UFT_Helper.IsMarketOpen("OMS"))
+            if (!ExchProd_Data.GetMarketStatusTradable("OMS"))
             {
                 UFT_Helper.ShowMessageBox(null, $"Currently market is closed.", "Closed", NorenConstants.IconType.TIMES);
                 return;
             }
 
-            AlgoBasketOrderInfo AlgoParam = _Singleton_.bluStore.GetAlgoOrderParams(bluParam, scripData);
+            AlgoBasketOrderInfo AlgoParam = NorenStores.bluStore.GetAlgoOrderParams(bluParam, scripData);
             if (AlgoParam == null)
             {
                 return;
@@ -406,7 +406,7 @@ namespace SyvaDex.UFT_Stores
             AlgoParam.bluType = ApiConstants.BluType.NEW_BLU_AND_LINE_BULK_ORDER;
 
             //Delay by few msec..
-            UFT_Helper.RunOnStaThreadWhenReady(250, () => _SingletonApp.uiThreadInvokerCallback(AlgoParam));
+            UFT_Helper.RunOnStaThreadWhenReady(250, () => openAlgoMsgWindowInRegion(AlgoParam));
         }
         public void PlaceBasketOrders(List<BasketItemData> items)
         {
@@ -419,7 +419,7 @@ namespace SyvaDex.UFT_Stores
             // while bulk requests show a summary when nothing was built.
             bool isSingle = ((items.Count == 1) ? true : false);
             OmsProtos.BasketOrderParams bluParam = null;
-            if (!UFT_Helper.IsMarketOpen("OMS"))
+            if (!ExchProd_Data.GetMarketStatusTradable("OMS"))
             {
                 UFT_Helper.ShowMessageBox(null, $"Currently market is closed.", "Closed", NorenConstants.IconType.TIMES);
                 return;
@@ -431,7 +431,7 @@ namespace SyvaDex.UFT_Stores
                 // between items.
                 get_Order_Params_By_ScripInfo(item, ref bluParam);
 
-                AlgoBasketOrderInfo AlgoParam = _Singleton_.bluStore.GetAlgoOrderParams(bluParam, item.mwScripInfo.ScripInfo);
+                AlgoBasketOrderInfo AlgoParam = NorenStores.bluStore.GetAlgoOrderParams(bluParam, item.mwScripInfo.ScripInfo);
                 if (AlgoParam == null)
                 {
                     // One item without algo parameters aborts the whole batch, and items built
@@ -451,7 +451,7 @@ namespace SyvaDex.UFT_Stores
                 return;
             }
             // -1 is passed as the mode for new basket orders.
-            PlaceBasketOrders(bList, -1);
+            openAlgoMsgWindowInRegion(bList, -1);
         }
 
         public void PlaceBasketOrders_mwst(List<ConstituentItem> items, string actId, string firm)
@@ -463,7 +463,7 @@ namespace SyvaDex.UFT_Stores
 
             bool isSingle = ((items.Count == 1) ? true : false);
             OmsProtos.BasketOrderParams bluParam = null;
-            if (!UFT_Helper.IsMarketOpen("OMS"))
+            if (!ExchProd_Data.GetMarketStatusTradable("OMS"))
             {
                 UFT_Helper.ShowMessageBox(null, $"Currently market is closed.", "Closed", NorenConstants.IconType.TIMES);
                 return;
@@ -473,7 +473,7 @@ namespace SyvaDex.UFT_Stores
             {
                 get_Order_Params_By_ScripInfo(item, ref bluParam, actId, firm);
 
-                AlgoBasketOrderInfo AlgoParam = _Singleton_.bluStore.GetAlgoOrderParams(bluParam, item.ScripInfo);
+                AlgoBasketOrderInfo AlgoParam = NorenStores.bluStore.GetAlgoOrderParams(bluParam, item.ScripInfo);
                 if (AlgoParam == null)
                 {
                     return;
@@ -488,7 +488,7 @@ namespace SyvaDex.UFT_Stores
                     UFT_Helper.ShowMessageBox(null, $"Currently market is closed.", "Closed", NorenConstants.IconType.TIMES);
                 return;
             }
-            PlaceBasketOrders(bList, -1);
+            openAlgoMsgWindowInRegion(bList, -1);
         }
 
         /// <summary>
@@ -513,22 +513,22 @@ namespace SyvaDex.UFT_Stores
             Params.PriceToFill = PriceConvertor.ConvertRupeesToPaisa(item.PriceToFill, item.mwScripInfo.ScripInfo);
             Params.QtyToFill = UFT_Convertor.GetActualQty(item.QtyToFill, item.mwScripInfo.ScripInfo);
 
-            Params.BasketInitiatorUserId = _SingletonApp._Auth.LoggedInUser;
+            Params.BasketInitiatorUserId = NorenStores.userData.LoggedInUser;
             Params.AcctId = item.AccountId;
             Params.CustFirm = item.CustFirm;
-            Params.UserId = _SingletonApp._Auth.LoggedInUser;
+            Params.UserId = NorenStores.userData.LoggedInUser;
 
             Params.OrdRemarks = item.Remarks;
             Params.OrdDuration = item.OrdDuration.ToString();
-            Params.BrokerId = _SingletonApp._Auth.GetMatchingBrokerId();
-            Params.Region = _SingletonApp._Auth.Region;
-            Params.BasketOwnerUserId = _SingletonApp._Auth.LoggedInUser;
-            Params.LineOwnerUserId = _SingletonApp._Auth.LoggedInUser; ;
+            Params.BrokerId = NorenStores.userData.get_LoggedInBroker();
+            Params.Region = NorenStores.userData.Region;
+            Params.BasketOwnerUserId = NorenStores.userData.LoggedInUser;
+            Params.LineOwnerUserId = NorenStores.userData.LoggedInUser; ;
             Params.BasketLogic = "Uft";
             Params.AutoLineInd = true;
 
             //Get Family Id
-            Params.FamilyId = UFT_Container._TeaApp.accountStore.GetAccount(Params.AcctId)?.AcFamily;
+            Params.FamilyId = NorenStores.entityStore.GetClientInfo(Params.AcctId)?.AcFamily;
         }
         /// <summary>
         /// Constituent variant: account and firm come from the caller for every item, remarks are
@@ -550,16 +550,16 @@ namespace SyvaDex.UFT_Stores
             Params.PriceToFill = PriceConvertor.ConvertRupeesToPaisa(item.Price, item.ScripInfo);
             Params.QtyToFill = UFT_Convertor.GetActualQty(item.Qty, item.ScripInfo);
 
-            Params.BasketInitiatorUserId = _SingletonApp._Auth.LoggedInUser;
+            Params.BasketInitiatorUserId = NorenStores.userData.LoggedInUser;
             Params.AcctId = actId;
             Params.CustFirm = firm;
-            Params.UserId = _SingletonApp._Auth.LoggedInUser;
+            Params.UserId = NorenStores.userData.LoggedInUser;
 
             Params.OrdRemarks = string.Empty;
-            Params.BrokerId = _SingletonApp._Auth.GetMatchingBrokerId();
-            Params.Region = _SingletonApp._Auth.Region;
-            Params.BasketOwnerUserId = _SingletonApp._Auth.LoggedInUser;
-            Params.LineOwnerUserId = _SingletonApp._Auth.LoggedInUser; ;
+            Params.BrokerId = NorenStores.userData.get_LoggedInBroker();
+            Params.Region = NorenStores.userData.Region;
+            Params.BasketOwnerUserId = NorenStores.userData.LoggedInUser;
+            Params.LineOwnerUserId = NorenStores.userData.LoggedInUser; ;
             Params.BasketLogic = "Uft";
             Params.AutoLineInd = true;
         }
@@ -573,7 +573,7 @@ namespace SyvaDex.UFT_Stores
                 return;
 
             bool isSingle = ((items.Count == 1) ? true : false);
-            if (!UFT_Helper.IsMarketOpen("OMS"))
+            if (!ExchProd_Data.GetMarketStatusTradable("OMS"))
             {
                 UFT_Helper.ShowMessageBox(null, $"Currently market is closed.", "Closed", NorenConstants.IconType.TIMES);
                 return;
@@ -615,7 +615,7 @@ namespace SyvaDex.UFT_Stores
                     UFT_Helper.ShowMessageBox(null, $"Currently market is closed.", "Closed", NorenConstants.IconType.TIMES);
                 return;
             }
-            PlaceBasketOrders(bList, -1);
+            openAlgoMsgWindowInRegion(bList, -1);
         }
         #endregion
 
@@ -628,7 +628,7 @@ namespace SyvaDex.UFT_Stores
                 return;
 
             bool isSingle = ((items.Count == 1) ? true : false);
-            if (!UFT_Helper.IsMarketOpen("OMS"))
+            if (!ExchProd_Data.GetMarketStatusTradable("OMS"))
             {
                 UFT_Helper.ShowMessageBox(null, $"Currently market is closed.", "Closed", NorenConstants.IconType.TIMES);
                 return;
@@ -692,7 +692,7 @@ namespace SyvaDex.UFT_Stores
                 return;
             }
             // The caller's mode is passed on; the LMT overload below passes no mode.
-            PlaceBasketOrders(bList, mode);
+            openAlgoMsgWindowInRegion(bList, mode);
         }
 
         //Cancel Line LMT
@@ -704,7 +704,7 @@ namespace SyvaDex.UFT_Stores
                 return;
 
             bool isSingle = ((items.Count == 1) ? true : false);
-            if (!UFT_Helper.IsMarketOpen("OMS"))
+            if (!ExchProd_Data.GetMarketStatusTradable("OMS"))
             {
                 UFT_Helper.ShowMessageBox(null, $"Currently market is closed.", "Closed", NorenConstants.IconType.TIMES);
                 return;
@@ -759,7 +759,7 @@ namespace SyvaDex.UFT_Stores
                     UFT_Helper.ShowMessageBox(null, $"Currently market is closed.", "Closed", NorenConstants.IconType.TIMES);
                 return;
             }
-            PlaceBasketOrders(bList);
+            openAlgoMsgWindowInRegion(bList);
         }
         #endregion
     }

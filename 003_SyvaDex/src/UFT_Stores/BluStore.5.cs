@@ -29,7 +29,7 @@ internal sealed partial class BluStore
         // items, rejections are only logged, and one summary message is shown if none survive.
         bool bResponse = itemsToUpdate.Count == 1;
 
-        if (!UFT_Helper.UFT_CheckWhiteLabel(ScreenId.ALLOCATION_SCREEN))
+        if (!UFT_Helper.IsRoleEnabled(ScreenId.ALLOCATION_SCREEN))
         {
             UFT_Helper.ShowMessageBox(null, StrMsgCaption.Error, StrMessages.UFT_BLU_AlgoNotAvail, MilaBex.NorenConstants.IconType.Error);
             return;
@@ -95,7 +95,7 @@ internal sealed partial class BluStore
 
         // Edit mode opens the window for editing the line. Any other mode opens it for trading.
         algoBasketOrderInfo.algoWinMode = ((windowMode == UFTConstants.WindowMode.Edit) ? AlgoEntryMode.EditLineUnder : AlgoEntryMode.TradeLineUnder);
-        algoBasketOrderInfo.bluType = ((itemData.ordPlacementMode == ApiConstants.BluType.Mixed) ? BluType.Mixed : BluType.LineOrder);
+        algoBasketOrderInfo.bluType = ((itemData.BluType == ApiConstants.BluType.Mixed) ? BluType.Mixed : BluType.LineOrder);
         algoBasketOrderInfo.args = itemData;
         openAlgoMsgWindowInRegion(algoBasketOrderInfo);
     }
@@ -114,7 +114,7 @@ internal sealed partial class BluStore
         }
 
         algoBasketOrderInfo.algoWinMode = AlgoEntryMode.EditLineUnder;
-        algoBasketOrderInfo.bluType = ((itemData.ordPlacementMode == ApiConstants.BluType.Mixed) ? BluType.Mixed : BluType.LineOrder);
+        algoBasketOrderInfo.bluType = ((itemData.BluType == ApiConstants.BluType.Mixed) ? BluType.Mixed : BluType.LineOrder);
         // The three values are packed into a list in this order. bluModifyNonBluSubline reads them
         // back by position.
         algoBasketOrderInfo.args = new List<object> { itemData, ParentOrderUpdate, ChildOrderUpdate };
@@ -143,10 +143,7 @@ internal sealed partial class BluStore
             // Order of steps: the sub-line modify goes out with the child params, then the basket
             // is modified by its combined basket_line_subline id. After a one-second block on this
             // thread, a new sub-line is created from the parent params and the window is closed.
-            BluOrdBroker.BluModifySubLine(delegate(int a, Dictionary<string, string> b)
-            {
-                NorenStores.BLU_processor.handleBluResponse(a, b);
-            }, basketOrderParams2);
+            BluOrdBroker.BluModifySubLine(NorenStores.NorenBlu_Handler.rfl, basketOrderParams2);
             NorenStores.bluStore.bluModifyBasketOrders("BasketOrdId=" + basketOrderParams2.BasketOrderId + "_" + basketOrderParams2.LineOrderId + "_" + basketOrderParams2.SubLineOrderId, false, false);
             Thread.Sleep(1000);
             basketOrderParams.Algoexec = executor;
@@ -157,11 +154,8 @@ internal sealed partial class BluStore
                 basketOrderParams.AlertInd = true;
             }
 
-            BluOrdBroker.BluCreateSubLine(delegate(int a, Dictionary<string, string> b)
-            {
-                NorenStores.BLU_processor.createNonBluListener(a, b);
-            }, basketOrderParams);
-            NorenStores.BLU_window.Close();
+            BluOrdBroker.BluCreateSubLine(NorenStores.NorenBlu_Handler.FHandle_Blu_Subline_Action_Rejected, basketOrderParams);
+            NorenStores.NorenWindows.bluCreateSubLineWindow?.Close();
         }
         else
         {
@@ -194,7 +188,7 @@ internal sealed partial class BluStore
         // The trailing underscore keeps Pid 12 from matching keys of Pid 123. Every cached line
         // whose key starts with this Pid gets its own request, carrying Pid and leg id.
         string text = lineOrderItem.Pid + "_";
-        foreach (KeyValuePair<string, LineBookItem> singlePIDOrder in adgh)
+        foreach (KeyValuePair<string, LineBookItem> singlePIDOrder in PidLegLines)
         {
             if (singlePIDOrder.Key.StartsWith(text))
             {
@@ -259,10 +253,7 @@ internal sealed partial class BluStore
         algoExecutorStatus.MsgFlag = msgFlag;
         algoExecutorStatus.AlgoStatus = str + " by " + NorenStores.userData.LoggedInUser;
         algoExecutorStatus.SrcUserId = NorenStores.userData.LoggedInUser;
-        OrderBroker.PauseResumeSuspAlgo(delegate(ResponseData responseData)
-        {
-            NorenStores.BLU_processor.across_OnPauseResumeSuspResp(responseData);
-        }, algoExecutorStatus, bIsAlgoLineIdPresent, str);
+        BluOrdBroker.BluPlaceAlgoDiscrOrder(algoExecutorStatus);
     }
 
     public void getCurAlgoExeInfoOrder(string basketOrdId, string lineOrdId, string subLineOrdId)
@@ -290,15 +281,12 @@ internal sealed partial class BluStore
         }
 
         algoExecutorStatus.SrcUserId = NorenStores.userData.LoggedInUser;
-        ReqBroker.GetAlgoExeInfo(delegate(ResponseData responseData)
-        {
-            NorenStores.BLU_processor.across_algoExeInfoResponse(responseData);
-        }, algoExecutorStatus, algoInfoTag);
+        BluReqBroker.SendGtBluAlgoExeRequest(algoExecutorStatus, NorenStores.bluAlertStore.OnGetBluAlgoExecutionResponse, algoInfoTag);
     }
 
     public void openAlgoMsgWindowInRegion(List<LineBookItem> itemsToUpdate)
     {
-        if (!UFT_Helper.UFT_CheckWhiteLabel(ScreenId.ORDERING_SCREEN))
+        if (!UFT_Helper.IsRoleEnabled(ScreenId.ORDERING_SCREEN))
         {
             UFT_Helper.ShowMessageBox(null, StrMsgCaption.Error, StrMessages.UFT_BLU_AlgoNotAvail, MilaBex.NorenConstants.IconType.Error);
             return;
@@ -655,7 +643,7 @@ internal sealed partial class BluStore
         // Empty or null tokens are not cached.
         if (!string.IsNullOrEmpty(token))
         {
-            adhf.Add(token);
+            ProOrderTokens.Add(token);
         }
     }
 
@@ -670,7 +658,7 @@ internal sealed partial class BluStore
     {
         // TryAdd keeps the first parent recorded for a sub-line id, so later calls for the same id
         // leave it unchanged.
-        adhg.TryAdd(subLineOrdId, parentOrdId);
+        CreatedSublineParents.TryAdd(subLineOrdId, parentOrdId);
     }
 
     public void updateLogHistoryInAlgoECCountdown(BluBookItem item, string custFrm)
@@ -730,10 +718,7 @@ internal sealed partial class BluStore
                 basketOrderParams.Segment = item.ScripInfo.ScripInfo.Segment;
             }
 
-            BluOrdBroker.BluCreateLine(delegate(int a, Dictionary<string, string> b)
-            {
-                NorenStores.BLU_processor.newLineAcrossProcessor(a, b);
-            }, basketOrderParams);
+            BluOrdBroker.BluCreateLine(NorenStores.NorenBlu_Handler.FHandle_BlueLine_MakeMultiline_Action_Denied, basketOrderParams);
         }
     }
 

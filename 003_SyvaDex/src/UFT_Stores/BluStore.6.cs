@@ -391,7 +391,7 @@ namespace SyvaDex.UFT_Stores
             basketOrderParams.NorenTimeStamp = (ulong)timeStamp;
             basketOrderParams.NorenNsecs = (ulong)remark;
 
-            BluOrdBroker.BluManualFillBasket(new OnResponse(NorenStores.BluOrders.ManualFillBasketResponse), basketOrderParams);
+            BluOrdBroker.BluManualFillBasket(new OnResponse(NorenStores.NorenBlu_Handler.FHandle_Blu_CreateModifyBlueLog_Action_Accepted), basketOrderParams);
 
             // Runs right after the send is issued. It does not wait for ManualFillBasketResponse.
             NorenStores.bluStore.SetQtyPriceForNextOrder("BsktOrdID: " + bluOrd.BasketOrdId, true, false);
@@ -443,7 +443,7 @@ namespace SyvaDex.UFT_Stores
             basketOrderParams.NorenTimeStamp = (ulong)timeStamp;
             basketOrderParams.NorenNsecs = (ulong)remark;
 
-            BluOrdBroker.BluManualFillBasketLine(new OnResponse(NorenStores.BluOrders.ManualFillLineResponse), basketOrderParams);
+            BluOrdBroker.BluManualFillBasketLine(new OnResponse(NorenStores.NorenBlu_Handler.FHandle_Blu_CreateLine_Action_Accepted), basketOrderParams);
 
             // The second argument differs from the basket version (false here, true there). This
             // sets how SetQtyPriceForNextOrder treats a line fill.
@@ -529,9 +529,9 @@ namespace SyvaDex.UFT_Stores
             // Passes only when the logged-in user owns the basket. If the owner differs, the item
             // is refused whether or not the user is the initiator. Only the message changes: it
             // names the initiator when that also differs, and the owner otherwise.
-            if (bookItem.BktOwnUserId != NorenStores.LoginedInfo.LoggedInUser)
+            if (bookItem.BktOwnUserId != NorenStores.userData.LoggedInUser)
             {
-                if (bookItem.BktInitiatorUserId != NorenStores.LoginedInfo.LoggedInUser)
+                if (bookItem.BktInitiatorUserId != NorenStores.userData.LoggedInUser)
                 {
                     UFT_Helper.ShowLogMessage("Logged in BktInitatorUser ID is not correct. ID is: " + bookItem.BktInitiatorUserId, "Order placing.", NorenConstants.LogMsgType.Error);
                     return false;
@@ -624,14 +624,14 @@ namespace SyvaDex.UFT_Stores
         public List<string>? GetLoggedInUserIDs()
         {
             // Returns a new list on each call, so changes to it do not reach the cache.
-            return NorenStores.LoginedInfo.GetCacheCollectionOfLoggedInIDs().ToList();
+            return NorenStores.userData.get_LoginUserList().ToList();
         }
 
         public bool InCollectionOfLoggedInUserIDs(string userID)
         {
             if (string.IsNullOrEmpty(userID)) { return false; }
 
-            return NorenStores.LoginedInfo.GetCacheCollectionOfLoggedInIDs().Contains(userID);
+            return NorenStores.userData.get_LoginUserList().Contains(userID);
         }
 
         public bool InCollectionOfLoggedInAcctIDsForUserID(string acctID, string withUserID)

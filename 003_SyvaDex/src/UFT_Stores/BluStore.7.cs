@@ -49,7 +49,7 @@ namespace SyvaDex.UFT_Stores
                 // goes through the checks below.
                 if (!lineItem.bAllowAlgoOperation && string.IsNullOrEmpty(lineItem.SubLineOrdId))
                 {
-                    ObservableCollection<LineBookItem> lineSubOrders = NorenStores.goms.FindLineSubOrders(lineItem.BasketOrdId, lineItem.LineOrdId);
+                    ObservableCollection<LineBookItem> lineSubOrders = NorenStores.bluStore.GetParticularMergedPortFolioChildNodes(lineItem.BasketOrdId, lineItem.LineOrdId);
                     if (lineSubOrders != null)
                     {
                         foreach (LineBookItem subOrder in lineSubOrders)
@@ -133,7 +133,7 @@ namespace SyvaDex.UFT_Stores
                 // so they can be linked.
                 if (!lineitem.bAllowAlgoOperation && string.IsNullOrEmpty(lineitem.SubLineOrdId))
                 {
-                    ObservableCollection<LineBookItem> lineSubOrders = NorenStores.goms.FindLineSubOrders(lineitem.BasketOrdId, lineitem.LineOrdId);
+                    ObservableCollection<LineBookItem> lineSubOrders = NorenStores.bluStore.GetParticularMergedPortFolioChildNodes(lineitem.BasketOrdId, lineitem.LineOrdId);
                     if (lineSubOrders != null)
                     {
                         foreach (LineBookItem subOrder in lineSubOrders)
@@ -216,7 +216,7 @@ namespace SyvaDex.UFT_Stores
                 UFT_Helper.ShowMessageBox(null, "Manage", "This Order is under TEA", NorenConstants.IconType.Warning);
                 return;
             }
-            NorenStores.oin.InvokeOn(NC.C_SEND_ALGORDER_POPUP, linebookItem, true);
+            NorenStores.uft_GCommands.acig(NC.C_SEND_ALGORDER_POPUP, new object[] { linebookItem, true });
         }
 
         /// <summary>

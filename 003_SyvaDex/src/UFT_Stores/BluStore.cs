@@ -210,7 +210,7 @@ namespace SyvaDex.UFT_Stores
             }
             // Any non-empty value for this setting turns the freeze flag off. Only an empty or
             // missing value keeps the default of true.
-            if (NorenStores.settingStore.GetSetting(UFTConstants.FREEZENEWORDER, "") != "")
+            if (NorenStores.settingsStore.GetValue(UFTConstants.FREEZENEWORDER, "") != "")
             {
                 NorenStores.bluStore.IsFreezeNewOrder = false;
             }
@@ -521,13 +521,13 @@ namespace SyvaDex.UFT_Stores
                     if (this.IsLineAccount)
                     {
 
-                        SendChangedLineToMap(item, TradeDetails, true, rootlineorder);
+                        UpdateBluItemC(item, TradeDetails, true, rootlineorder);
                     }
                     else
                     {
 
 
-                        SendChangedLineToMap(item, TradeDetails, true, rootlineorder);
+                        UpdateBluItemC(item, TradeDetails, true, rootlineorder);
                     }
 
                 }
@@ -541,14 +541,14 @@ namespace SyvaDex.UFT_Stores
                             line.SubLineData.Add(LineItem);
                         }
                     }
-                    SendChangedLineToMap(LineItem, TradeDetails, true, rootlineorder);
+                    UpdateBluItemC(LineItem, TradeDetails, true, rootlineorder);
 
                     return;
                 }
                 else
                 {
                     item = new LineBookItem();
-                    SendChangedLineToMap(item, TradeDetails);
+                    UpdateBluItemC(item, TradeDetails, false, false);
                     bitem.LineData.Add(item);
                     // Sub-lines are also stored in NotMultiLU_Line under their three-part key. Add
                     // cannot clash here because this branch runs only when the key is absent from
@@ -580,11 +580,11 @@ namespace SyvaDex.UFT_Stores
                     //deciding wheter order is type of portolio or line
                     if (this.IsLineAccount)
                     {
-                        SendChangedLineToMap(item, TradeDetails, true, rootlineorder);
+                        UpdateBluItemC(item, TradeDetails, true, rootlineorder);
                     }
                     else
                     {
-                        SendChangedLineToMap(item, TradeDetails, true, rootlineorder);
+                        UpdateBluItemC(item, TradeDetails, true, rootlineorder);
                     }
                 }
                 else if (MultiLU_Line.TryGetValue(uniqueId, out LineItem))
@@ -597,14 +597,14 @@ namespace SyvaDex.UFT_Stores
                             line.SubLineData.Add(LineItem);
                         }
                     }
-                    SendChangedLineToMap(LineItem, TradeDetails, true, rootlineorder);
+                    UpdateBluItemC(LineItem, TradeDetails, true, rootlineorder);
 
                     return;
                 }
                 else
                 {
                     item = new LineBookItem();
-                    SendChangedLineToMap(item, TradeDetails);
+                    UpdateBluItemC(item, TradeDetails, false, false);
                     // TryAdd and the TryAdd below tolerate a duplicate key on this path, where no
                     // basket is known.
                     NotMultiLU_Line.TryAdd(uniqueId, item);
@@ -692,7 +692,7 @@ namespace SyvaDex.UFT_Stores
             {
                 if (item == null) return;
 
-                var istablechange = SendChangedLineToMap(item, TradeDetails, false, IsOpenOrder);
+                var istablechange = UpdateBluItemC(item, TradeDetails, false, IsOpenOrder);
 
                 // parentLine is always null at this point, so the parent proxy is resolved on
                 // every update.
@@ -739,15 +739,15 @@ namespace SyvaDex.UFT_Stores
             else
             {
                 item = new LineBookItem();
-                SendChangedLineToMap(item, TradeDetails);
+                UpdateBluItemC(item, TradeDetails, false, false);
                 MultiLU_SubLineNodes.Add(uniqueId, item);
                 {
                     //close pending algo executor status of this line
-                    if (item.iLegId != 0)
+                    if (!string.IsNullOrEmpty(item.iLegId) && item.iLegId != "0")
                     {
                         if (MultiLU_Line_AlgoStatus.TryGetValue(item.Pid + "#" + item.iLegId.ToString(), out arrivedAlgoExeutor))
                         {
-                            NorenStores.nsKToken.SendAlgoConsoleReq(arrivedAlgoExeutor, null);
+                            NorenBluApi.BluReqBroker.SendGtBluAlgoExeRequest(arrivedAlgoExeutor, null);
                             MultiLU_Line_AlgoStatus.Remove(item.Pid + "#" + item.iLegId.ToString());
                         }
                     }
@@ -855,7 +855,7 @@ namespace SyvaDex.UFT_Stores
             {
                 if (_reassignlines.Count > 0)
                 {
-                    NorenStores.uftReqMap.SendUFT_ReqMap(UFTConstants.OpenReDriveRejectedOrder, new Object[] { true, false, _reassignlines });
+                    NorenStores.uft_GCommands.acig(UFTConstants.OpenReDriveRejectedOrder, new Object[] { true, false, _reassignlines });
                 }
                 else if (reassignableLines != null)
                 {
@@ -867,12 +867,12 @@ namespace SyvaDex.UFT_Stores
                     }
                     else
                     {
-                        UFT_Helper.ShowMessageBox(App.MainRequestThread, UFTConstants.REDRIVEHEADER, UFTConstants.NOREDRIVABLEORDERS, NorenConstants.IconType.Information);
+                        UFT_Helper.ShowMessageBox(App.MainWindow, UFTConstants.REDRIVEHEADER, UFTConstants.NOREDRIVABLEORDERS, NorenConstants.IconType.Information);
                     }
                 }
                 else
                 {
-                    UFT_Helper.ShowMessageBox(App.MainRequestThread, UFTConstants.REDRIVEHEADER, UFTConstants.ACCOUNTIDISNOTCURRENT, NorenConstants.IconType.Information);
+                    UFT_Helper.ShowMessageBox(App.MainWindow, UFTConstants.REDRIVEHEADER, UFTConstants.ACCOUNTIDISNOTCURRENT, NorenConstants.IconType.Information);
                 }
 
                 // The counter is reset only after the limit is reached, which starts a new round

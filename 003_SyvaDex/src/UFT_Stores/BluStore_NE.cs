@@ -19,9 +19,9 @@ namespace SyvaDex.UFT_Stores
             item = null;
             // An existing entry is refreshed in place and its child fill list is rebuilt. A new
             // entry goes into both the list and the dictionary so the two stay in step.
-            if (aiwa().ContainsKey(PK))
+            if (PositionsInSymbol.ContainsKey(PK))
             {
-                item = aiwa()[PK];
+                item = PositionsInSymbol[PK];
 
                 // A key stored with a null value is left as it is, and nothing is updated.
                 if (item != null)
@@ -108,9 +108,9 @@ namespace SyvaDex.UFT_Stores
                 }
 
                 // Update reference lists.
-                aivz().Add(item);
+                CollectionOfFwdFillItems.Add(item);
 
-                aiwa().Add(PK, item);
+                PositionsInSymbol.Add(PK, item);
             }
         }
 
@@ -121,8 +121,8 @@ namespace SyvaDex.UFT_Stores
         {
             // Both collections are cleared together so lookups never see entries missing from the
             // list.
-            aivz().Clear();
-            aiwa().Clear();
+            CollectionOfFwdFillItems.Clear();
+            PositionsInSymbol.Clear();
         }
 
         /// <summary>
@@ -130,9 +130,9 @@ namespace SyvaDex.UFT_Stores
         /// </summary>
         public void ClearBluItems()
         {
-            if (aivt().Count > 0)
+            if (BasketItems.Count > 0)
             {
-                aivt().Clear();
+                BasketItems.Clear();
             }
         }
 
@@ -158,7 +158,7 @@ namespace SyvaDex.UFT_Stores
                     // to "120".
                     string pID = item.Pid + ":";
 
-                    foreach (var match in adgh)
+                    foreach (var match in PidLegLines)
                     {
                         if (match.Key.StartsWith(pID))
                         {
@@ -347,7 +347,7 @@ namespace SyvaDex.UFT_Stores
                     lRemainQty = 0;
                     HasSubLines = GeneralConvertor.GetLongValue(lty.SubLineOrdId) > 0;
 
-                    var parentLine = NorenStores.bluStore.adhj(sAcctId, sBaskOrdID, string.Empty);
+                    var parentLine = NorenStores.bluStore.GetBluBkLine(sAcctId, sBaskOrdID, string.Empty);
                     // Line rows draw the spare quantity from the parent line, found with an empty
                     // line id. A missing parent, or a zero or negative value, counts as 0.
                     lRemainQty = parentLine != null && parentLine.UnAllocatedQty > 0 ? parentLine.UnAllocatedQty : 0;
@@ -390,7 +390,7 @@ namespace SyvaDex.UFT_Stores
             if (!string.IsNullOrWhiteSpace(strPendBlu))
             {
                 // The pending request is checked against the parent line, not the sub-line.
-                LineBookItem luy = NorenStores.bluStore.adhj(sAcctId, sBaskOrdID, string.Empty);
+                LineBookItem luy = NorenStores.bluStore.GetBluBkLine(sAcctId, sBaskOrdID, string.Empty);
                 if (luy != null)
                 {
                     return DataValidator.mnm(strPendBlu, luy);
@@ -410,7 +410,7 @@ namespace SyvaDex.UFT_Stores
             List<OrderBookItem> Ords = null;
             if (NorenStores.multiLegOrderBookViewModel != null)
             {
-                Ords = NorenStores.multiLegOrderBookViewModel.afhw(liB.BasketOrdId, liB.LineOrdId, liB.SubLineOrdId);
+                Ords = NorenStores.multiLegOrderBookViewModel.GetBasketOpenOrders(liB.BasketOrdId, liB.LineOrdId, liB.SubLineOrdId);
             }
 
             string strFinalPromptMsg;
@@ -420,7 +420,7 @@ namespace SyvaDex.UFT_Stores
                 {
                     return;
                 }
-                if (DataValidator.mnm(item, ref blockInfo, false, true))
+                if (DataValidator.CanCancelOrder(item, ref blockInfo, false, true))
                 {
                     listOrders.Add(item.OrderNum);
                 }
@@ -477,20 +477,20 @@ namespace SyvaDex.UFT_Stores
             }
 
             // Each row type gets the same value for both colours.
-            NorenStores.bluColorCustViewModel.hbo("Buying Fix Line", "#FFD4FFDD", "#FFD4FFDD", ColorCustomize.BuyBlu);
-            NorenStores.bluColorCustViewModel.hbo("Selling Fix Line", "#FFFFE8DE", "#FFFFE8DE", ColorCustomize.SellBlu);
-            NorenStores.bluColorCustViewModel.hbo("Buying Fix Line Child Row", "#FFF9FFFA", "#FFF9FFFA", ColorCustomize.FixBuy);
-            NorenStores.bluColorCustViewModel.hbo("Selling Fix Line Child Row", "#FFFFFDFB", "#FFFFFDFB", ColorCustomize.FixSell);
-            NorenStores.bluColorCustViewModel.hbo("Buying Line Child Row", "#FFFCFFFC", "#FFFCFFFC", ColorCustomize.LineBuy);
-            NorenStores.bluColorCustViewModel.hbo("Selling Line Child Row", "#FFFFFDFD", "#FFFFFDFD", ColorCustomize.LineSell);
-            NorenStores.bluColorCustViewModel.hbo("Buying Under-Line Child Row", "#FFF9FFF9", "#FFF9FFF9", ColorCustomize.UnderLineBuy);
-            NorenStores.bluColorCustViewModel.hbo("Selling Under-Line Child Row", "#FFFFFEFA", "#FFFFFEFA", ColorCustomize.UnderLineSell);
-            NorenStores.bluColorCustViewModel.hbo("Buying Fix Line Child Row - PendBlu", "#FFF9FFF9", "#FFF9FFF9", ColorCustomize.FixBuyPending);
-            NorenStores.bluColorCustViewModel.hbo("Selling Fix Line Child Row - PendBlu", "#FFFDFFEF", "#FFFDFFEF", ColorCustomize.FixSellPending);
-            NorenStores.bluColorCustViewModel.hbo("SuspendedLine", "#FFFFEFEF", "#FFFFEFEF", ColorCustomize.SuspendedLine);
-            NorenStores.bluColorCustViewModel.hbo("SuspendedUnderLine", "#FFFFFCE4", "#FFFFFCE4", ColorCustomize.SuspendedUnderline);
-            NorenStores.bluColorCustViewModel.hbo("BluAlert", "#FFE8FFE8", "#FFE8FFE8", ColorCustomize.BluAlert);
-            NorenStores.bluColorCustViewModel.hbo("BluHoldOnCall", "#FFFFF5E3", "#FFFFF5E3", ColorCustomize.BluHold);
+            NorenStores.bluColorCustViewModel.SetAtIndex("Buying Fix Line", "#FFD4FFDD", "#FFD4FFDD", ColorCustomize.BuyBlu);
+            NorenStores.bluColorCustViewModel.SetAtIndex("Selling Fix Line", "#FFFFE8DE", "#FFFFE8DE", ColorCustomize.SellBlu);
+            NorenStores.bluColorCustViewModel.SetAtIndex("Buying Fix Line Child Row", "#FFF9FFFA", "#FFF9FFFA", ColorCustomize.FixBuy);
+            NorenStores.bluColorCustViewModel.SetAtIndex("Selling Fix Line Child Row", "#FFFFFDFB", "#FFFFFDFB", ColorCustomize.FixSell);
+            NorenStores.bluColorCustViewModel.SetAtIndex("Buying Line Child Row", "#FFFCFFFC", "#FFFCFFFC", ColorCustomize.LineBuy);
+            NorenStores.bluColorCustViewModel.SetAtIndex("Selling Line Child Row", "#FFFFFDFD", "#FFFFFDFD", ColorCustomize.LineSell);
+            NorenStores.bluColorCustViewModel.SetAtIndex("Buying Under-Line Child Row", "#FFF9FFF9", "#FFF9FFF9", ColorCustomize.UnderLineBuy);
+            NorenStores.bluColorCustViewModel.SetAtIndex("Selling Under-Line Child Row", "#FFFFFEFA", "#FFFFFEFA", ColorCustomize.UnderLineSell);
+            NorenStores.bluColorCustViewModel.SetAtIndex("Buying Fix Line Child Row - PendBlu", "#FFF9FFF9", "#FFF9FFF9", ColorCustomize.FixBuyPending);
+            NorenStores.bluColorCustViewModel.SetAtIndex("Selling Fix Line Child Row - PendBlu", "#FFFDFFEF", "#FFFDFFEF", ColorCustomize.FixSellPending);
+            NorenStores.bluColorCustViewModel.SetAtIndex("SuspendedLine", "#FFFFEFEF", "#FFFFEFEF", ColorCustomize.SuspendedLine);
+            NorenStores.bluColorCustViewModel.SetAtIndex("SuspendedUnderLine", "#FFFFFCE4", "#FFFFFCE4", ColorCustomize.SuspendedUnderline);
+            NorenStores.bluColorCustViewModel.SetAtIndex("BluAlert", "#FFE8FFE8", "#FFE8FFE8", ColorCustomize.BluAlert);
+            NorenStores.bluColorCustViewModel.SetAtIndex("BluHoldOnCall", "#FFFFF5E3", "#FFFFF5E3", ColorCustomize.BluHold);
             // Raised after all colours are set, so listeners read the full set.
             NorenStores.uft_GCommands.acig("Color-FileHasChanged", null);
         }
@@ -831,7 +831,7 @@ namespace SyvaDex.UFT_Stores
                 return;
             }
             // Null entries are dropped first, so the handler receives only real rows.
-            adhj(selectedItems, null, operationType);
+            CancelLinesBulk(selectedItems, null, operationType);
         }
 
         public void ProcessSelectedLines(ObservableCollection<LineBookItem> lineBookItems)
@@ -855,7 +855,7 @@ namespace SyvaDex.UFT_Stores
                 return;
             }
             // Same filtering as the overload above, without an operation type.
-            adhj(selectedItems, null);
+            CancelLinesBulk(selectedItems, null);
         }
     }
 }

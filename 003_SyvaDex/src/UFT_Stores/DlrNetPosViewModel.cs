@@ -10,7 +10,7 @@ namespace SyvaDex.UFT_Stores
     /// segment, token, account and product; a position whose quantities are all zero leaves the
     /// list.
     /// </summary>
-    public sealed class DlrNetPosViewModel : BaseWinViewModel
+    public sealed partial class DlrNetPosViewModel : BaseWinViewModel
     {
         private readonly Dictionary<string, PositionsItem> itemsByKey = new Dictionary<string, PositionsItem>();
 

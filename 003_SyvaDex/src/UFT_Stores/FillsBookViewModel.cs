@@ -66,7 +66,7 @@ namespace SyvaDex.UFT_Stores
         private void ShowRiskViolations(object obj)
         {
             if (SelectedItem == null) return;
-            NorenStores.EventAggregator.PublishEvent("ShowRiskViolations", new object[] { SelectedItem });
+            NorenStores.uft_GCommands.acig(WpfFuncns.Decrypt("N8h0jSl46nP/AIA6L3NoRg=="), SelectedItem);
         }
         #region Properties
         /// <summary>
@@ -75,7 +75,7 @@ namespace SyvaDex.UFT_Stores
         /// </summary>
         private void ClearFilters()
         {
-            _ctrlFillsBook?.tableViewFills.ClearFiltersBtnClick(null, null);
+            _ctrlFillsBook?.FillBookTableView.ClearFiltersBtnClick(null, null);
             bShowMyTrades = false;
             _ctrlFillsBook?.ShowFilter();
         }
@@ -312,7 +312,7 @@ namespace SyvaDex.UFT_Stores
         /// </summary>
         public void CmdClickModifyFillAccount()
         {
-            _ctrlFillsBook.toggleSwitch.IsChecked = !_ctrlFillsBook.toggleSwitch.IsChecked;
+            _ctrlFillsBook.ShowMyTradesSwitch.IsChecked = !_ctrlFillsBook.ShowMyTradesSwitch.IsChecked;
         }
 
         /// <summary>
@@ -389,9 +389,9 @@ namespace SyvaDex.UFT_Stores
                 if (null == NorenStores.fillsModifyAccountViewModel)
                     NorenStores.fillsModifyAccountViewModel = new FillsModifyAccoutViewModel();
 
-                NorenStores.fillsModifyAccountViewModel.FillAccountInitialization(soselectedrows, selectedAccount);
+                NorenStores.fillsModifyAccountViewModel.LoadFills(soselectedrows, selectedAccount);
                 // The event carries the focused item, not the filtered row list; the rows reach
-                // the window through FillAccountInitialization.
+                // the window through LoadFills.
                 BaseWinViewModel.EventAggregator.PublishEvent("ModifyFillAccount", new object[] { SelectedItem });
             }
         }
@@ -440,7 +440,7 @@ namespace SyvaDex.UFT_Stores
             if (null == NorenStores.fillsModifyAccountViewModel)
                 NorenStores.fillsModifyAccountViewModel = new FillsModifyAccoutViewModel();
 
-            NorenStores.fillsModifyAccountViewModel.FillAccountInitialization(soselectedrows, selectedAccount);
+            NorenStores.fillsModifyAccountViewModel.LoadFills(soselectedrows, selectedAccount);
             // The extra true in the event payload is the only thing telling the shared window that
             // this is a bust and not an account change.
             BaseWinViewModel.EventAggregator.PublishEvent("ModifyFillAccount", new object[] { SelectedItem, true });
@@ -455,15 +455,15 @@ namespace SyvaDex.UFT_Stores
         public void FillBookInitialization(FillBook ctrl)
         {
             _ctrlFillsBook = ctrl;
-            bShowMyTrades = NorenStores.settingsStore.GetValuefromArray(UFTConstants.SHOW_USER, false);
-            bAutoFilter = NorenStores.settingsStore.GetValuefromArray(UFTConstants.SHOW_AUTOFILTERS, true);
+            bShowMyTrades = NorenStores.settingsStore.GetValue(UFTConstants.SHOW_USER, false);
+            bAutoFilter = NorenStores.settingsStore.GetValue(UFTConstants.SHOW_AUTOFILTERS, true);
             //set grid control in storage 
-            TradesStore.TradesList.SetTargetGrid(_ctrlFillsBook.cntTradesGrid);
+            TradesStore.TradesList.SetTargetGrid(_ctrlFillsBook.FillBookDataGrid);
 
         }
         internal void ClearStatusBar()
         {
-            NorenStores.StatusBar.ClearControls();
+            ResetStatusBar();
         }
 
         public void ResetStatusBar()
@@ -500,7 +500,7 @@ namespace SyvaDex.UFT_Stores
 
                 // Totals cover only the rows the grid currently shows, so any active filter or
                 // auto filter changes every figure below.
-                foreach (var it in _ctrlFillsBook.cntTradesGrid.VisibleItems)
+                foreach (var it in _ctrlFillsBook.FillBookDataGrid.VisibleItems)
                 {
                     // Reset for each row so a row without scrip data never reuses the previous
                     // row's scrip when converting.
@@ -542,7 +542,7 @@ namespace SyvaDex.UFT_Stores
                     }
                 }
                 {
-                    int prec = NorenStores.Instance.GetCompanyPrecision();
+                    int prec = NorenStores.userData.get_DisplayPrecision();
 
                     // The "#" format prints an empty string for zero, so a side with no trades
                     // shows a blank quantity rather than "0".
@@ -586,7 +586,7 @@ namespace SyvaDex.UFT_Stores
 
             {
                 OnTimerTick(null, null);
-                RefreshView();
+                ResetTimer();
             }
 
         }
@@ -596,15 +596,15 @@ namespace SyvaDex.UFT_Stores
         /// </summary>
         internal void SelectFirstRow()
         {
-            if (_ctrlFillsBook.tableViewFills.DataControl.VisibleItems == null)
+            if (_ctrlFillsBook.FillBookTableView.DataControl.VisibleItems == null)
                 return;
-            else if (_ctrlFillsBook.tableViewFills.DataControl.VisibleItems.Count == 0)
+            else if (_ctrlFillsBook.FillBookTableView.DataControl.VisibleItems.Count == 0)
                 return;
 
-            if (_ctrlFillsBook.tableViewFills.DataControl.VisibleItems[0] is not FillBookItem FirstRow) return;
+            if (_ctrlFillsBook.FillBookTableView.DataControl.VisibleItems[0] is not FillBookItem FirstRow) return;
 
             SelectedItem = FirstRow;
-            _ctrlFillsBook.cntTradesGrid.SelectedItem = FirstRow;
+            _ctrlFillsBook.FillBookDataGrid.SelectedItem = FirstRow;
 
             // The focused row is set only when the store can give a display index; a negative
             // index leaves the selection set but the focus unchanged.
@@ -614,8 +614,8 @@ namespace SyvaDex.UFT_Stores
 
             // The store index is mapped to a grid row handle because grid sorting and filtering
             // make the two differ.
-            int handle = _ctrlFillsBook.cntTradesGrid.GetRowHandleByListIndex(displayIndex);
-            _ctrlFillsBook.tableViewFills.FocusedRowHandle = handle;
+            int handle = _ctrlFillsBook.FillBookDataGrid.GetRowHandleByListIndex(displayIndex);
+            _ctrlFillsBook.FillBookTableView.FocusedRowHandle = handle;
         }
         #endregion Public Methods
 

@@ -13,7 +13,7 @@ namespace SyvaDex.UFT_Stores
     /// written by the stores (ScripsStore, FeedScripWatcher) from the touchline and depth feeds, in
     /// rupees as PriceConvertor gives them. Every setter stores and notifies only on a real change.
     /// </summary>
-    public sealed class MarketWatchItem : ObservableObject
+    public sealed partial class MarketWatchItem : ObservableObject
     {
         /// <summary>
         /// Divider of the implied volatilities and greeks the feed sends as integers (a setting,

@@ -11,7 +11,7 @@ namespace SyvaDex.UFT_Stores
     /// UpdateLTP subscribes every watched scrip again. It also holds the auction market watch
     /// view models by name and the scrips they have shown.
     /// </summary>
-    public sealed class MarketWatchStore
+    public sealed partial class MarketWatchStore
     {
         /// <summary>
         /// Auction market watch view models by watch name.
@@ -28,9 +28,9 @@ namespace SyvaDex.UFT_Stores
         /// </summary>
         public static bool aetr = true;
 
-        private static readonly Dictionary<string, Watch> watches = new Dictionary<string, Watch>();
+        private static readonly Dictionary<string, WatchEntry> watches = new Dictionary<string, WatchEntry>();
 
-        private sealed class Watch
+        private sealed class WatchEntry
         {
             public MarketWatchItem Item;
             public readonly HashSet<int> Owners = new HashSet<int>();
@@ -75,9 +75,9 @@ namespace SyvaDex.UFT_Stores
             if (item == null || item.IsBlankRow || string.IsNullOrEmpty(item.Token))
                 return item;
             string key = KeyOf(item);
-            if (!watches.TryGetValue(key, out Watch watch))
+            if (!watches.TryGetValue(key, out WatchEntry watch))
             {
-                watch = new Watch { Item = item };
+                watch = new WatchEntry { Item = item };
                 watches.Add(key, watch);
             }
             watch.Owners.Add(ownerHash);
@@ -131,7 +131,7 @@ namespace SyvaDex.UFT_Stores
 
         private static bool RemoveOwner(string key, int ownerHash, bool bUnsubscribe, bool bForce)
         {
-            if (string.IsNullOrEmpty(key) || !watches.TryGetValue(key, out Watch watch))
+            if (string.IsNullOrEmpty(key) || !watches.TryGetValue(key, out WatchEntry watch))
                 return false;
             bool removed = watch.Owners.Remove(ownerHash);
             if (watch.Owners.Count > 0)
@@ -148,7 +148,7 @@ namespace SyvaDex.UFT_Stores
         /// </summary>
         public static void UpdateLTP()
         {
-            foreach (Watch watch in watches.Values)
+            foreach (WatchEntry watch in watches.Values)
             {
                 if (watch.FeedSubscribed)
                     FeedBroker.SubscribeFor_MW_Update(watch.Item.Exchange, watch.Item.Token, true);

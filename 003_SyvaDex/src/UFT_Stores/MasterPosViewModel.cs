@@ -138,7 +138,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
 
         // Trader and Admin sessions set the static flag that keeps rows between refreshes and
         // tracks the update stamp.
-        if (LoginDetails.UserPrivilege == UserPrev.Trader || LoginDetails.UserPrivilege == UserPrev.Admin)
+        if (NorenStores.userData.UserPrivilege == UserPrev.Trader || NorenStores.userData.UserPrivilege == UserPrev.Admin)
         {
             g_isBlocked = true;
         }
@@ -162,7 +162,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
 
         // A client with one account or none hides the investor panel by setting its widths to
         // zero.
-        if(LoginDetails.UserPrivilege == UserPrev.Client)
+        if(NorenStores.userData.UserPrivilege == UserPrev.Client)
         {
             if (Accounts?.Count <= 1)
             {
@@ -251,7 +251,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
             }
         }
 
-        foreach (string prod in LoginDetails.EnabledProducts)
+        foreach (string prod in NorenStores.userData.EnabledProdTypes)
         {
             if (string.IsNullOrEmpty(aPos.Product))
                 aPos.Product = ExchProd_Data.ConvertProduct(prod, UFTDataForm.Short);
@@ -296,7 +296,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
             if (fgButton != null)
             {
                 SaveFgBg();
-                NorenStores.MasterPosView?.RefreshPositionList();
+                NorenStores.masterPosViewModel?.RefreshPositionList();
             }
         }
         get { return fgButton; }
@@ -477,7 +477,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
         {
             _enabledSegExchanges.Clear();
             _enabledSegExchanges.Add("ALL");
-            foreach (string exchseg in LoginDetails.EnabledSegExch)
+            foreach (string exchseg in NorenStores.userData.UserExchSegs)
             {
                 if (exchseg == cNSE || exchseg == cNSECO)
                 {
@@ -525,7 +525,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
         {
             _enabledProducts.Clear();
             _enabledProducts.Add("ALL");
-            foreach (string exchseg in LoginDetails.EnabledProducts)
+            foreach (string exchseg in NorenStores.userData.EnabledProdTypes)
             {
                 _enabledProducts.Add(exchseg);
             }
@@ -556,7 +556,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
         }
     }
 
-    public ObservableCollection<string> Accounts => AccBalance.GetAccountsListObservable();
+    public ObservableCollection<string> Accounts => NorenStores.entityStore.GetAccounts();
 
     public ObservableCollectionCore<PositionsItem> PositionsList
     {
@@ -1004,23 +1004,23 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
 
         // Group rows such as EQT are kept only when the group is enabled and every child leg's
         // segment is enabled. One disabled child drops the whole row.
-        if (LoginDetails.IsExchangeSegment(posRocket.ExchSeg))
+        if (NorenStores.userData.IsExchGroup(posRocket.ExchSeg))
         {
-            if (!LoginDetails.EnabledExchGroups.Contains(posRocket.ExchSeg))
+            if (!NorenStores.userData.ExchGroupAccess.ContainsKey(posRocket.ExchSeg))
                 return;
 
             if (posRocket.ChildOrders != null)
             {
                 foreach (ChildOrders child in posRocket.ChildOrders)
                 {
-                    if (child != null && !LoginDetails.IsEnabledSegExchange(child.ExchSeg))
+                    if (child != null && !NorenStores.userData.IsExchSegEnabled(child.ExchSeg))
                         return;
                 }
             }
         }
         else
         {
-            if (!LoginDetails.IsEnabledSegExchange(posRocket.ExchSeg))
+            if (!NorenStores.userData.IsExchSegEnabled(posRocket.ExchSeg))
                 return;
         }
 
@@ -1091,7 +1091,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
 
         // The row stays in the map even when its product is not visible, so later updates and
         // clears still find it by key.
-        if (LoginDetails.VisibleProducts.Contains(posRocket.Product))
+        if (NorenStores.userData.UserProducts.Contains(posRocket.Product))
         {
             PositionsList.Add(pos);
         }
@@ -1129,7 +1129,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
             PositionsItem firstPos = null;
             // The first row in the grid's filtered and sorted order is preferred. The raw list
             // order is used only when the grid returns no rows.
-            IList rows = positionWin.dgPositions.DataController.GetAllFilteredAndSortedRows();
+            IList rows = positionWin.PositionsDataGridCtrl.DataController.GetAllFilteredAndSortedRows();
             if (rows != null && rows.Count > 0)
             {
                 firstPos = rows[0] as PositionsItem;
@@ -1141,10 +1141,10 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
             if (firstPos == null)
                 return;
 
-            positionWin.dgPositions.CurrentItem = firstPos;
+            positionWin.PositionsDataGridCtrl.CurrentItem = firstPos;
             int listIndex = PositionsList.IndexOf(firstPos);
-            int rowHandle = positionWin.dgPositions.GetRowHandleByListIndex(listIndex);
-            positionWin.tvPositions.FocusedRowHandle = rowHandle;
+            int rowHandle = positionWin.PositionsDataGridCtrl.GetRowHandleByListIndex(listIndex);
+            positionWin.PositionsTableView.FocusedRowHandle = rowHandle;
             if (SelectedPositionItems != null)
             {
                 SelectedPositionItems.Clear();
@@ -1179,7 +1179,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
     {
         if (!IsSpeedMode)
         {
-            if (PositionsList.Count <= 10 || LoginDetails.UserPrivilege == UserPrev.Client)
+            if (PositionsList.Count <= 10 || NorenStores.userData.UserPrivilege == UserPrev.Client)
             {
                 ResetTimer(1000);
             }
@@ -1373,7 +1373,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
                 {
                     AuxPriceTxt = PriceTxt;
                 }
-                UFT_Helper.SendRMSSquareOff(IsAmo, IsDaywisePos, popup.GetValue(), !IsSqrPercQty, false,
+                UFT_Helper.SendRMSSquareOff(IsAmo, IsDaywisePos, popup.GetCheckOption(), !IsSqrPercQty, false,
                     IsSlice, posItem, lastPrice,
                     mktProtPerc, mwitem, AuxPriceTxt);
                 // The inputs are cleared after sending so the next square-off does not reuse the
@@ -1398,7 +1398,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
                     {
                         AuxPriceTxt = PriceTxt;
                     }
-                    UFT_Helper.SendRMSSquareOff(IsAmo, IsDaywisePos, popup.GetValue(), !IsSqrPercQty, false,
+                    UFT_Helper.SendRMSSquareOff(IsAmo, IsDaywisePos, popup.GetCheckOption(), !IsSqrPercQty, false,
                         IsSlice, posItem, lastPrice,
                         mktProtPerc, mwitem, AuxPriceTxt);
                     SqrQty = null;
@@ -1476,7 +1476,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
                 {
                     AuxPriceTxt = PriceTxt;
                 }
-                UFT_Helper.SendRMSSquareOff(IsAmo, IsDaywisePos, popup.GetValue(), !IsSqrPercQty, false,
+                UFT_Helper.SendRMSSquareOff(IsAmo, IsDaywisePos, popup.GetCheckOption(), !IsSqrPercQty, false,
                     IsSlice, posItem, lastPrice, mktProtPerc, mwitem, AuxPriceTxt);
                 SqrQty = null;
                 SqrPercQty = null;
@@ -1495,7 +1495,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
                     {
                         AuxPriceTxt = PriceTxt;
                     }
-                    UFT_Helper.SendRMSSquareOff(IsAmo, IsDaywisePos, popup.GetValue(), !IsSqrPercQty, false,
+                    UFT_Helper.SendRMSSquareOff(IsAmo, IsDaywisePos, popup.GetCheckOption(), !IsSqrPercQty, false,
                         IsSlice, posItem, lastPrice, mktProtPerc, mwitem, AuxPriceTxt);
                     SqrQty = null;
                     SqrPercQty = null;
@@ -1602,7 +1602,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
                 else
                 {
                     int msgReturn_mutli = -1;
-                    bool isShowPopup = ClientConfig.GetBoolValue(UFTConstants.SquareShowPopup, false);
+                    bool isShowPopup = NorenStores.settingsStore.GetValue(UFTConstants.SquareShowPopup, false);
                     UFT_Popup popup = new UFT_Popup();
                     popup.SetCheckOption(cNoMoreMsg, isShowPopup);
                     popup.ShowMessage(null, Constants.INFORMATION,
@@ -1617,7 +1617,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
                     {
                         // The popup's "don't show again" choice is stored and read back for each
                         // row below.
-                        ClientConfig.SetConfigValue(UFTConstants.SquareShowPopup, (object)popup.GetValue(), false);
+                        NorenStores.settingsStore.SetValue(UFTConstants.SquareShowPopup, (object)popup.GetCheckOption(), false);
                     }
                 }
             }
@@ -1648,7 +1648,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
                     mwitem = ScripsStore.GetMarketwatchScrip(pos.UniqueKey, strMarketType);
                 }
 
-                bool showpopup = ClientConfig.GetBoolValue(UFTConstants.SquareShowPopup, false);
+                bool showpopup = NorenStores.settingsStore.GetValue(UFTConstants.SquareShowPopup, false);
                 UFT_Popup popup = new UFT_Popup();
                 popup.SetCheckOption(cNoMoreMsg, showpopup);
                 popup.SetCheckedChanged(SquareOffVisible);
@@ -1686,7 +1686,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
                     UFT_Helper.ShowMessageBox(null, Constants.INFORMATION, Constants.ClosedPos, IconType.Information);
                     continue;
                 }
-                ClientConfig.SetConfigValue(UFTConstants.SquareShowPopup, (object)popup.GetValue(), false);
+                NorenStores.settingsStore.SetValue(UFTConstants.SquareShowPopup, (object)popup.GetCheckOption(), false);
             }
 
 
@@ -1739,7 +1739,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
             {
                 foreach (PositionsItem posItem in this.SelectedPositionItems)
                 {
-                    if (LoginDetails.IsExchangeSegment(posItem.ExchSeg))
+                    if (NorenStores.userData.IsExchGroup(posItem.ExchSeg))
                     {
                         PositionsItem newpos;
                         foreach (var child in posItem.ChilldItems)
@@ -1778,7 +1778,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
             if (posItems != null && posItems.Count > 0)
             {
                 var posItem = posItems[0];
-                if (LoginDetails.IsExchangeSegment(posItem.ExchSeg))
+                if (NorenStores.userData.IsExchGroup(posItem.ExchSeg))
                 {
                     UFT_Invoker.InvokeWindow_PositionsView(posItem, false, true, false);
                     return;
@@ -1866,9 +1866,9 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
     {
         CsvExporter csvExporter;
         ObservableCollection<PositionsItem> obCollPosItems = new ObservableCollection<PositionsItem>();
-        if (positionWin.dgPositions.VisibleItems == null)
+        if (positionWin.PositionsDataGridCtrl.VisibleItems == null)
             return;
-        foreach (PositionsItem item in positionWin.dgPositions.VisibleItems)
+        foreach (PositionsItem item in positionWin.PositionsDataGridCtrl.VisibleItems)
         {
             if (item == null)
                 continue;
@@ -1967,7 +1967,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
                             break;
 
                         case 14:
-                            string clientId = AccBalance.CliCode(posItem.ExchSeg, posItem.AcctId);
+                            string clientId = NorenStores.entityStore.GetDealer(posItem.ExchSeg, posItem.AcctId);
                             csvExporter.Append(clientId, cHeaderPayOut);
                             break;
 
@@ -2007,9 +2007,9 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
     {
         CsvExporter csvExporter;
         ObservableCollection<PositionsItem> obCollPosItems = new ObservableCollection<PositionsItem>();
-        if (positionWin.dgPositions.VisibleItems == null)
+        if (positionWin.PositionsDataGridCtrl.VisibleItems == null)
             return;
-        foreach (PositionsItem item in positionWin.dgPositions.VisibleItems)
+        foreach (PositionsItem item in positionWin.PositionsDataGridCtrl.VisibleItems)
         {
             if (item == null)
                 continue;
@@ -2111,8 +2111,8 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
 
                         case 10:
                             string vID = string.Empty;
-                            if(!string.IsNullOrWhiteSpace(AccBalance.CliCode(cNSECO, posItem.AcctId)))
-                                vID = AccBalance.CliCode(cNSECO, posItem.AcctId);
+                            if(!string.IsNullOrWhiteSpace(NorenStores.entityStore.GetDealer(cNSECO, posItem.AcctId)))
+                                vID = NorenStores.entityStore.GetDealer(cNSECO, posItem.AcctId);
                             csvExporter.Append(vID, cHeaderOpt);
                             break;
 
@@ -2138,9 +2138,9 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
     {
         CsvExporter csvExporter;
         ObservableCollection<PositionsItem> obCollPosItems = new ObservableCollection<PositionsItem>();
-        if (positionWin.dgPositions.VisibleItems == null)
+        if (positionWin.PositionsDataGridCtrl.VisibleItems == null)
             return;
-        foreach (PositionsItem item in positionWin.dgPositions.VisibleItems)
+        foreach (PositionsItem item in positionWin.PositionsDataGridCtrl.VisibleItems)
         {
             if (item == null)
                 continue;
@@ -2252,7 +2252,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
                             csvExporter.Append(string.Empty, cHeaderValue1);
                             break;
                         case 20:
-                            string clientId = AccBalance.CliCode(posItem.ExchSeg, posItem.AcctId);
+                            string clientId = NorenStores.entityStore.GetDealer(posItem.ExchSeg, posItem.AcctId);
                             if(clientId == null)
                             {
                                 csvExporter.Append(string.Empty, cHeaderPayOut);
@@ -2366,7 +2366,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
             double ValBuy = 0, ValSell = 0, ValTot = 0, MtoM = 0, PNL = 0;
             long TotQtyLots = 0, QtyBuyLots = 0, QtySellLots = 0;
             // Totals come from visible rows only, so grid filters change the status bar figures.
-            foreach (PositionsItem item in positionWin.dgPositions.VisibleItems)
+            foreach (PositionsItem item in positionWin.PositionsDataGridCtrl.VisibleItems)
             {
                 if (item != null)
                 {
@@ -2473,7 +2473,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
 
     private void ClearGridFilters()
     {
-        positionWin.tvPositions.ClearFiltersBtnClick(null, null);
+        positionWin.PositionsTableView.ClearFiltersBtnClick(null, null);
     }
 
     public void refreshView()
@@ -2536,7 +2536,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
         {
             _copiedPositions.Add(pos);
         }
-        NorenStores.CopiedPositions = _copiedPositions;
+        NorenStores.CopiedItems = _copiedPositions;
     }
 
     /// <summary>
@@ -2589,7 +2589,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
             // marks positions as loaded instead of applying a single row.
             if (IsLoginResponse)
             {
-                UFT_Helper.ShowLogMessage($"{LoginDetails.LoggedInUser} Client PositionsList : {PositionsList.Count}");
+                UFT_Helper.ShowLogMessage($"{NorenStores.userData.LoggedInUser} Client PositionsList : {PositionsList.Count}");
                 UpdatePosition(strAckIDs[0]);
                 DataStatus.SetLoaded(cPositions);
                 return;

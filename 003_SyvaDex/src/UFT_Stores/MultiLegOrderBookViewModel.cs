@@ -413,7 +413,7 @@ namespace SyvaDex.UFT_Stores
         private void RefreshStatusBar()
         {
             OnTimerTick(null, null);
-            fra();
+            ResetTimer();
         }
 
         /// <summary>
@@ -435,7 +435,7 @@ namespace SyvaDex.UFT_Stores
 
                 int iSageDesimal;
                 double netVal = 0;
-                foreach (OrderBookItem d in openOrdersPanel.psx.VisibleItems)
+                foreach (OrderBookItem d in openOrdersPanel.OrderBookTreeGrid.VisibleItems)
                 {
                     // t is reset for each row, so a row without Leg1Info scrip details never
                     // reuses the previous row's details.
@@ -518,17 +518,17 @@ namespace SyvaDex.UFT_Stores
         private void ExpandAll()
         {
             if (openOrdersPanel != null)
-                openOrdersPanel?.psy?.ExpandAllNodes();
+                openOrdersPanel?.treeListView?.ExpandAllNodes();
             if (completedOrdersPanel != null)
-                completedOrdersPanel?.prh?.ExpandAllNodes();
+                completedOrdersPanel?.ordBookView?.ExpandAllNodes();
         }
 
         private void CollapseAll()
         {
             if (openOrdersPanel != null)
-                openOrdersPanel?.psy?.CollapseAllNodes();
+                openOrdersPanel?.treeListView?.CollapseAllNodes();
             if (completedOrdersPanel != null)
-                completedOrdersPanel?.prh?.CollapseAllNodes();
+                completedOrdersPanel?.ordBookView?.CollapseAllNodes();
         }
 
         /// <summary>
@@ -538,17 +538,17 @@ namespace SyvaDex.UFT_Stores
         public void CreatePanels()
         {
             openOrdersPanel = new MLOpenOrdBook();
-            ((TreeListColumn)openOrdersPanel.psx.Columns["RejectReason"]).AutoFilterValue = string.Empty;
+            ((TreeListColumn)openOrdersPanel.OrderBookTreeGrid.Columns["RejectReason"]).AutoFilterValue = string.Empty;
             if (view != null)
             {
-                view.qjd.DockController.Dock(openOrdersPanel, view.qje, DockType.Fill);
+                view.DockLayout.DockController.Dock(openOrdersPanel, view.DocGroup, DockType.Fill);
             }
 
             completedOrdersPanel = new MLCompOrdBook();
-            ((TreeListColumn)completedOrdersPanel.prg.Columns["RejectReason"]).AutoFilterValue = string.Empty;
+            ((TreeListColumn)completedOrdersPanel.ordBookGrid.Columns["RejectReason"]).AutoFilterValue = string.Empty;
             if (view != null)
             {
-                view.qjd.DockController.Dock(completedOrdersPanel, view.qje, DockType.Top);
+                view.DockLayout.DockController.Dock(completedOrdersPanel, view.DocGroup, DockType.Top);
             }
 
             EnableLiveDataShaping();
@@ -562,8 +562,8 @@ namespace SyvaDex.UFT_Stores
         {
             if (openOrdersPanel != null && NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.Administrator)
             {
-                openOrdersPanel.psx.AllowLiveDataShaping = true;
-                completedOrdersPanel.prg.AllowLiveDataShaping = true;
+                openOrdersPanel.OrderBookTreeGrid.AllowLiveDataShaping = true;
+                completedOrdersPanel.ordBookGrid.AllowLiveDataShaping = true;
             }
         }
 
@@ -580,7 +580,7 @@ namespace SyvaDex.UFT_Stores
                 {
                     if (view != null)
                     {
-                        view.qjd.DockController.Dock(openOrdersPanel, view.qje, DockType.Fill);
+                        view.DockLayout.DockController.Dock(openOrdersPanel, view.DocGroup, DockType.Fill);
                     }
                 }
             }
@@ -597,7 +597,7 @@ namespace SyvaDex.UFT_Stores
                         return;
                     }
 
-                    view.qjd.DockController.Dock(completedOrdersPanel, view.qje, DockType.Top);
+                    view.DockLayout.DockController.Dock(completedOrdersPanel, view.DocGroup, DockType.Top);
                 }
             }
         }
@@ -617,7 +617,7 @@ namespace SyvaDex.UFT_Stores
                     return;
                 }
 
-                if (UFTClassParser.aato(ref orderBookItem, native))
+                if (UFTClassParser.Convert(ref orderBookItem, native))
                 {
                     MLOpenOrders.Remove(orderBookItem);
                     MLCompOrders.Add(orderBookItem);
@@ -625,7 +625,7 @@ namespace SyvaDex.UFT_Stores
             }
             else
             {
-                orderBookItem = UFTClassParser.aato(native);
+                orderBookItem = UFTClassParser.Convert(native);
                 if (orderBookItem.OrderState == UFTConstants.abfm)
                 {
                     MLOpenOrders.Add(orderBookItem);
@@ -682,7 +682,7 @@ namespace SyvaDex.UFT_Stores
                 {
                     // aatp takes the item by ref and may replace it, so null is checked after the
                     // call.
-                    if (UFTClassParser.aatp(ref orderBookItem, native) && orderBookItem != null)
+                    if (UFTClassParser.Convert1(ref orderBookItem, native) && orderBookItem != null)
                     {
                         if (MLOpenOrders.Contains(orderBookItem))
                         {
@@ -741,7 +741,7 @@ namespace SyvaDex.UFT_Stores
                     // collection as separate rows. Only state UFTConstants.abfm counts as open;
                     // any other state goes straight to completed.
                     isNew = true;
-                    orderBookItem = UFTClassParser.aato(native, ref orderIndex);
+                    orderBookItem = UFTClassParser.Convert(native, ref orderIndex);
                     ordersByNumber.Add(native.NorenOrdNum.ToString(), orderBookItem);
                     orderBookItem.index = OrderBookList.Count;
                     if (orderBookItem.OrderState == UFTConstants.abfm)
@@ -794,7 +794,7 @@ namespace SyvaDex.UFT_Stores
 
                     // Only first-seen orders are registered in OrdersStore.aftk. Later events
                     // update the existing object in place.
-                    OrdersStore.aftk.Add(native.NorenOrdNum, orderBookItem);
+                    OrdersStore.OrderItems.Add(native.NorenOrdNum, orderBookItem);
                 }
 
                 UFT_Helper.LogSpreadOrderUpdate(orderBookItem, isNew, ordType);
@@ -883,7 +883,7 @@ namespace SyvaDex.UFT_Stores
                 NorenStores.norenBroker.CancelOrder(cancelOrderParam, count, string.Empty);
             }
 
-            UFT_Helper.acmg();
+            UFT_Helper.PlaySound();
         }
 
         /// <summary>
@@ -936,8 +936,8 @@ namespace SyvaDex.UFT_Stores
             NorenStores.orderEntryViewModel.ResetOrderEntry(false);
             NorenStores.orderEntryViewModel.FillOrderEntry(orderBookItem, flag);
             NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.orderEntryViewModel);
-            winaowExt.ShowOrderEntry((UserControl)NorenStores.NorenWindows.orderEntry);
-            DataValidator.FocusPriceOrQty(NorenStores.NorenWindows.orderEntry.ugc, NorenStores.NorenWindows.orderEntry.ugb, winaowExt);
+            winaowExt.LoadControl((UserControl)NorenStores.NorenWindows.orderEntry);
+            DataValidator.FocusPriceOrQty(NorenStores.NorenWindows.orderEntry.txtPrice, NorenStores.NorenWindows.orderEntry.txtLeg1Qty, winaowExt);
             UFT_Invoker.InvokeWindow(winaowExt, false, null);
         }
 

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using OmsProtos;
@@ -14,9 +15,21 @@ namespace SyvaDex.UFT_Stores
         private static readonly Dictionary<ulong, OrderBookItem> ordersByNum = new Dictionary<ulong, OrderBookItem>();
 
         /// <summary>
-        /// All OFS orders, in order of arrival.
+        /// The open OFS orders, in order of arrival (the OFS open order book).
         /// </summary>
         public static NorenCollection<OrderBookItem> OrdersList { get; } = new NorenCollection<OrderBookItem>();
+
+        /// <summary>
+        /// The OFS orders no longer open (the OFS completed order book).
+        /// </summary>
+        public static NorenCollection<OrderBookItem> CompOrdersList { get; } = new NorenCollection<OrderBookItem>();
+
+        /// <summary>
+        /// Selection keepers of the open and completed books: called with true before the lists
+        /// are refreshed (the book notes its selection) and with false after (it puts it back).
+        /// </summary>
+        public static Func<bool, bool> getGridRowHandle;
+        public static Func<bool, bool> GetVisibleRow_Func;
 
         /// <summary>
         /// Adds an OFS order from an order update, or updates the row of the same order number.
@@ -27,14 +40,22 @@ namespace SyvaDex.UFT_Stores
                 return;
             if (ordersByNum.TryGetValue(order.NorenOrdNum, out OrderBookItem row))
             {
-                UFTClassParser.Convert(ref row, order);
+                // A true result means the order left the open state: it moves to the completed book.
+                if (UFTClassParser.Convert(ref row, order))
+                {
+                    OrdersList.RemoveSafely(row);
+                    CompOrdersList.AddNext(row);
+                }
                 return;
             }
             row = UFTClassParser.Convert(order);
             if (row == null)
                 return;
             ordersByNum.Add(order.NorenOrdNum, row);
-            OrdersList.Add(row);
+            if (row.OrderState == UFTConstants.UFT_ORDERSTATUSTYPE_OPEN)
+                OrdersList.Add(row);
+            else
+                CompOrdersList.Add(row);
         }
 
         /// <summary>
@@ -42,7 +63,12 @@ namespace SyvaDex.UFT_Stores
         /// </summary>
         public static void RefreshOfsOrders()
         {
+            getGridRowHandle?.Invoke(true);
+            GetVisibleRow_Func?.Invoke(true);
             OrdersList.Update(true);
+            CompOrdersList.Update(true);
+            getGridRowHandle?.Invoke(false);
+            GetVisibleRow_Func?.Invoke(false);
         }
 
         /// <summary>

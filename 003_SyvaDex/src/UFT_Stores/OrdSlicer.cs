@@ -56,7 +56,7 @@ namespace SyvaDex.UFT_Stores
       {
         SliceInfo sliceInfo = slices[index];
         // Sequence numbers are 1-based. Each remark carries the piece number and the total count.
-        sliceInfo.agju = $"{n.cor(-184504522)}{(object) (index + 1)}{n.cor(-184505147)}{sliceCount.ToString(n.cor(-184303009))}";
+        sliceInfo.RefNo = $"{n.cor(-184504522)}{(object) (index + 1)}{n.cor(-184505147)}{sliceCount.ToString(n.cor(-184303009))}";
       }
     }
 
@@ -151,8 +151,8 @@ namespace SyvaDex.UFT_Stores
         return false;
       foreach (SliceInfo sliceInfo in ordList)
       {
-        order.QtyToFill = sliceInfo.agjt;
-        order.OrdRemarks = string.Format(remarks + sliceInfo.agju, Array.Empty<object>());
+        order.QtyToFill = sliceInfo.QuantityLimit;
+        order.OrdRemarks = string.Format(remarks + sliceInfo.RefNo, Array.Empty<object>());
         NorenStores.norenBroker.PlaceNewOrder(order, 12, string.Empty, mwItem.ScripInfo.InstrumentName);
       }
       UFT_Helper.ShowLogMessage($"{n.cor(-184057191)}{qtyToFill}{n.cor(-184057169)}{(object) ordList.Count}{n.cor(-184057167)}");
@@ -198,8 +198,8 @@ namespace SyvaDex.UFT_Stores
         BasketItemData basketItemData = new BasketItemData(item);
         // Each piece is a copy of the source item, with quantity and lots recomputed from the
         // slice's actual quantity.
-        basketItemData.QtyToFill = UFT_Convertor.GetDisplayQty(sliceInfo.agjt, mwScripInfo.ScripInfo);
-        basketItemData.QtyLots = UFT_Convertor.GetQtyinLots(sliceInfo.agjt, mwScripInfo.ScripInfo);
+        basketItemData.QtyToFill = UFT_Convertor.GetDisplayQty(sliceInfo.QuantityLimit, mwScripInfo.ScripInfo);
+        basketItemData.QtyLots = UFT_Convertor.GetQtyinLots(sliceInfo.QuantityLimit, mwScripInfo.ScripInfo);
         basketItemDataList.Add(basketItemData);
       }
       UFT_Helper.ShowLogMessage($"{n.cor(-184057265)}{item.QtyToFill}{n.cor(-184057260)}{(ordList.Count).ToString()}");
@@ -436,7 +436,7 @@ namespace SyvaDex.UFT_Stores
                   {
                     SliceInfo sliceInfo = ordList[index];
                     OmsProtos.PlaceOrderParams slicedOrder = new OmsProtos.PlaceOrderParams();
-                    slicedOrder.QtyToFill = sliceInfo.agjt;
+                    slicedOrder.QtyToFill = sliceInfo.QuantityLimit;
                     if (!OrdSlicer.ValidateDiscQty(displayQty, order.DiscQty, mwItem))
                       return;
                     if (counterOrder != null)
@@ -663,6 +663,97 @@ namespace SyvaDex.UFT_Stores
         newOrder.ParticId = order.ParticId;
         orders.Add(newOrder);
       }
+    }
+
+    /// <summary>
+    /// Whether the quantity (actual units) is above the scrip's freeze quantity; a freeze quantity
+    /// of 0 means no limit and an order equal to it is allowed (as AlgoQuickStore.IsWithinFreezeQty).
+    /// </summary>
+    private static bool afnu(long qty, string priceType, double mktProtection, MarketWatchItem mwItem)
+    {
+      return mwItem != null && mwItem.FreezQty > 0L && qty > mwItem.FreezQty;
+    }
+
+    /// <summary>
+    /// The largest quantity (actual units, whole lots) one order may carry under the user's order
+    /// value limit: LimitRaisingValue when positive, else the exchange's entry in LimitRaising,
+    /// divided by the value of one unit. The unit price is the limit price, else the trigger price,
+    /// else the market price moved by the protection percent (DataValidator.GetProtectedPrice).
+    /// 0 means no limit applies (no limit set, or no price to value the order with); a limit
+    /// below one lot still allows one lot.
+    /// </summary>
+    private static long afnu(double price, double triggerPrice, string priceType, double mktProtection, bool isBuy, MarketWatchItem mwItem)
+    {
+      if (mwItem == null || mwItem.ScripInfo == null)
+        return 0L;
+      long limit = 0L;
+      if (NorenStores.userData.LimitRaisingValue > 0L)
+        limit = NorenStores.userData.LimitRaisingValue;
+      else if (NorenStores.userData.LimitRaising != null && NorenStores.userData.LimitRaising.ContainsKey(mwItem.Exchange))
+        limit = NorenStores.userData.LimitRaising[mwItem.Exchange];
+      if (limit <= 0L)
+        return 0L;
+      double unitPrice = price > 0d ? price : triggerPrice > 0d ? triggerPrice : DataValidator.GetProtectedPrice(mwItem, mktProtection, isBuy, false, 0L);
+      if (unitPrice <= 0d)
+        return 0L;
+      long multiplier = mwItem.ScripInfo.Multiplier > 0 ? mwItem.ScripInfo.Multiplier : 1L;
+      long lotSize = mwItem.ScripInfo.LotSize > 0 ? mwItem.ScripInfo.LotSize : 1L;
+      long qtyLimit = (long) (limit / (unitPrice * multiplier));
+      qtyLimit -= qtyLimit % lotSize;
+      return qtyLimit > 0L ? qtyLimit : lotSize;
+    }
+
+    /// <summary>
+    /// The value-limit quantity when it cuts the order (CheckSlicing's Item3), else 0. With
+    /// exceedsFreezeQty the pieces are already freeze-sized, so the limit counts only when it is
+    /// below the freeze piece.
+    /// </summary>
+    private static long afnu(bool exceedsFreezeQty, long qty, double price, double triggerPrice, string priceType, double mktProtection, bool isBuy, MarketWatchItem mwItem)
+    {
+      long qtyLimit = OrdSlicer.afnu(price, triggerPrice, priceType, mktProtection, isBuy, mwItem);
+      if (qtyLimit <= 0L)
+        return 0L;
+      long pieceQty = exceedsFreezeQty ? OrdSlicer.FreezePieceQty(mwItem) : qty;
+      return pieceQty > qtyLimit ? qtyLimit : 0L;
+    }
+
+    /// <summary>
+    /// Cuts the quantity (actual units) into pieces no larger than the freeze quantity (in whole
+    /// lots) and the value-limit quantity; the last piece takes what is left. Each piece's remark
+    /// carries its number and the piece count (SetSliceRemarks). For example 5000 with freeze 1800
+    /// and lot 50 gives 1800, 1800 and 1400. More pieces than the slice limit give none.
+    /// </summary>
+    private static void afnu(long qty, double price, double triggerPrice, string priceType, double mktProtection, bool isBuy, MarketWatchItem mwItem, out List<SliceInfo> slices)
+    {
+      slices = new List<SliceInfo>();
+      if (mwItem == null || mwItem.ScripInfo == null || qty <= 0L)
+        return;
+      long pieceQty = OrdSlicer.afnu(qty, priceType, mktProtection, mwItem) ? OrdSlicer.FreezePieceQty(mwItem) : qty;
+      long qtyLimit = OrdSlicer.afnu(price, triggerPrice, priceType, mktProtection, isBuy, mwItem);
+      if (qtyLimit > 0L && pieceQty > qtyLimit)
+        pieceQty = qtyLimit;
+      for (long remaining = qty; remaining > 0L; remaining -= pieceQty)
+        slices.Add(new SliceInfo(Math.Min(pieceQty, remaining)));
+      // A configured slice limit (LoadSliceLimit) caps the number of pieces: an order that needs
+      // more is not sliced at all (no pieces).
+      if (OrdSlicer.IsSliceLimitSet && slices.Count > OrdSlicer.SliceLimit)
+      {
+        UFT_Helper.ShowLogMessage($"Order of {qty} needs {slices.Count} slices, more than the slice limit {OrdSlicer.SliceLimit}");
+        slices.Clear();
+        return;
+      }
+      OrdSlicer.SetSliceRemarks(slices, slices.Count);
+    }
+
+    /// <summary>
+    /// The freeze quantity rounded down to whole lots (at least one lot), the size of a
+    /// freeze-sliced piece.
+    /// </summary>
+    private static long FreezePieceQty(MarketWatchItem mwItem)
+    {
+      long lotSize = mwItem.ScripInfo.LotSize > 0 ? mwItem.ScripInfo.LotSize : 1L;
+      long pieceQty = mwItem.FreezQty - mwItem.FreezQty % lotSize;
+      return pieceQty > 0L ? pieceQty : lotSize;
     }
 
     /// <summary>

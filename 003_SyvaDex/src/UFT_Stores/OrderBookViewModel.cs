@@ -302,8 +302,8 @@ namespace SyvaDex.UFT_Stores
         public void OrderBookView(OrderBook pcOrders)
         {
             objOrderBook = pcOrders;
-            bShowMyOrders = NorenStores.ConfStore.GetBool(UFTConstants.LbMyOrd, false);
-            bAutoFilter = NorenStores.ConfStore.GetBool(UFTConstants.WOB_AutoFilter, true);
+            bShowMyOrders = NorenStores.settingsStore.GetValue(UFTConstants.LbMyOrd, false);
+            bAutoFilter = NorenStores.settingsStore.GetValue(UFTConstants.WOB_AutoFilter, true);
         }
         /// <summary>
         /// Builds fresh open and completed panes with the status filter cleared. Open fills the
@@ -313,31 +313,32 @@ namespace SyvaDex.UFT_Stores
         public void OrderBookRefresh()
         {
             objOpenOrdBook = new OpenOrdBook();
-            objOpenOrdBook.gridOpenOrdBook.Columns[UFTConstants.ColStatus].AutoFilterValue = string.Empty;
+            objOpenOrdBook.OrderGrid.Columns[UFTConstants.ColStatus].AutoFilterValue = string.Empty;
             // Without an attached OrderBook the panes are created but not docked. The store
             // retargeting below still runs.
-            objOrderBook?.DockMgrOrderBook.DockController.Dock(objOpenOrdBook, objOrderBook.dockGrOpOrBk, DockType.Fill);
+            objOrderBook?.DockManager.DockController.Dock(objOpenOrdBook, objOrderBook.OrdersDocumentGroup, DockType.Fill);
             objCompOrdBook = new CompOrdBook();
-            objCompOrdBook.gridCompOrdBook.Columns[UFTConstants.ColStatus].AutoFilterValue = string.Empty;
-            objOrderBook?.DockMgrOrderBook.DockController.Dock(objCompOrdBook, objOrderBook.dockGrOpOrBk, DockType.Right);
+            objCompOrdBook.orderListCtrl.Columns[UFTConstants.ColStatus].AutoFilterValue = string.Empty;
+            objOrderBook?.DockManager.DockController.Dock(objCompOrdBook, objOrderBook.OrdersDocumentGroup, DockType.Right);
             OrderBookLayout();
-            OrdersStore.GetInstance().SetTargetGrid(objOpenOrdBook.gridOpenOrdBook);
-            OrdersStore.GetCompInstance().SetTargetGrid(objCompOrdBook.gridCompOrdBook);
-            NorenStores.AppManager.RestoreUserSavedData();
+            OrdersStore.BookNorenCollection().SetTargetGrid(objOpenOrdBook.OrderGrid);
+            OrdersStore.TradeNorenCollection().SetTargetGrid(objCompOrdBook.orderListCtrl);
+            objOpenOrdBook.OrderGrid.LoadColorSettings();
+            objCompOrdBook.orderListCtrl.LoadColorSettings();
         }
         public void OrderBookLayout()
         {
             // Live data shaping is turned on only for OfsAdmin users.
             if (objOpenOrdBook != null && NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.OfsAdmin)
             {
-                objOpenOrdBook.gridOpenOrdBook.AllowLiveDataShaping = true;
-                objCompOrdBook.gridCompOrdBook.AllowLiveDataShaping = true;
+                objOpenOrdBook.OrderGrid.AllowLiveDataShaping = true;
+                objCompOrdBook.orderListCtrl.AllowLiveDataShaping = true;
             }
         }
         public void CancelAllOrderCmd(object obj)
         {
             // With no orders in the store, an information box is shown and nothing is sent.
-            if (OrdersStore.GetInstance().Count == 0)
+            if (OrdersStore.BookNorenCollection().Count == 0)
             {
                 UFT_Helper.ShowMessageBox(null, BrineLor.CAPTION_Info, BrineLor.caps_ord, NorenConstants.IconType.Information);
                 return;
@@ -345,12 +346,12 @@ namespace SyvaDex.UFT_Stores
             string asMsg;
             // The message is prefix, count, caps_ord and " ?". For example, 3 orders yield prefix
             // + "3" + caps_ord + " ?".
-            asMsg = string.Format(BrineLor.PN_MSG_ALL_ORD_CAN + "{0}" + BrineLor.caps_ord + " ?", OrdersStore.GetInstance().Count);
+            asMsg = string.Format(BrineLor.PN_MSG_ALL_ORD_CAN + "{0}" + BrineLor.caps_ord + " ?", OrdersStore.BookNorenCollection().Count);
             // Cancel-all is sent only on an explicit Yes. Any other result does nothing.
             int iRes = UFT_Helper.ShowMessageBox(App.MainWindow, BrineLor.caps_con, asMsg, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question);
             if (iRes == (int)NorenConstants.ResMessageBox.Yes)
             {
-                NorenStores.AppManager.CancelAllOrders();
+                NorenStores.orderStore.RepaintOrderBook();
             }
         }
         public void OrderHistoryCmd(OrderBookItem sel)
@@ -359,10 +360,9 @@ namespace SyvaDex.UFT_Stores
             if (sel == null) return;
             strNoOrd = sel.OrderNum;
             if (string.IsNullOrEmpty(strNoOrd)) return;
-            // The token timer is started before each history request. A null TokenStore just skips
-            // this step.
-            NorenStores.TokenStore?.StartTokenTimer();
-            ReqBroker.SendGetOrdHistory(NorenStores.ResponseDispatcher.ProcessGetOrderHistory, strNoOrd, null);
+            // The history window's list is emptied before each history request.
+            NorenStores.orderHistoryViewModel?.ClearHistory();
+            ReqBroker.SendGetOrdHistory(NorenStores.orderHistoryViewModel.OnOrderHistory, strNoOrd, null);
         }
         /// <summary>
         /// This overload takes an order number directly. An empty or null number sends nothing.
@@ -370,8 +370,8 @@ namespace SyvaDex.UFT_Stores
         public void OrderHistoryCmd(string strNoOrd)
         {
             if (string.IsNullOrEmpty(strNoOrd)) return;
-            NorenStores.TokenStore?.StartTokenTimer();
-            ReqBroker.SendGetOrdHistory(NorenStores.ResponseDispatcher.ProcessGetOrderHistory, strNoOrd, null);
+            NorenStores.orderHistoryViewModel?.ClearHistory();
+            ReqBroker.SendGetOrdHistory(NorenStores.orderHistoryViewModel.OnOrderHistory, strNoOrd, null);
         }
         public void ModifyOrderWindow(object obj)
         {
@@ -380,7 +380,7 @@ namespace SyvaDex.UFT_Stores
             // a delay.
             bool bComOrd = obj != null && obj.ToString().Equals("CALLED_FROM_KEYBD") ? true : false;
             if (objOpenOrdBook == null) return;
-            OrderBookItem s = objOpenOrdBook.gridViewOpen.SelectedItem;
+            OrderBookItem s = objOpenOrdBook.ViewModel.SelectedItem;
             if (s == null)
             {
                 if (!bComOrd)
@@ -389,8 +389,8 @@ namespace SyvaDex.UFT_Stores
             }
             // Orders whose status does not allow modification stop here, before any entry view
             // model is touched.
-            if (!DataValidator.IsValidOrderStatus(s, true)) return;
-            OrderEntryWindow objOrWin = NorenStores.Views.OrderEntryWin;
+            if (!DataValidator.CanModifyOrder(s, true)) return;
+            OrderEntryWindow objOrWin = NorenStores.NorenWindows.orderEntryWindow;
             bool bIsBuy = s.TransTypeCode == (int)MilaBex.NorenConstants.TransType.Buy;
 
             // CNC and CNCA routing works as follows. An after-market AMO or a pending MMO goes to
@@ -400,23 +400,23 @@ namespace SyvaDex.UFT_Stores
             {
                 if (s.UIStatus == NorenConstants.GetDescription(NorenConstants.OrderStatus.AfterMarket) && s.SnoOrderType == UFTConstants.AMO)
                 {
-                    NorenStores.OrdEntryVM.SetVMProp(false);
+                    NorenStores.orderEntryViewModel.ResetOrderEntry(false);
                     // The order type is set on the view model before the row's details are loaded
                     // into it. SetVMProp runs first each time.
-                    NorenStores.OrdEntryVM.ModifyObOrdBckAfterMkt(UFTConstants.AMO);
-                    NorenStores.OrdEntryVM.ModifyObOrdBckAfterMkt(s, bIsBuy);
-                    NorenStores.OrdWindowVM.LoadOrderEntryWindow(NorenStores.OrdEntryVM);
-                    objOrWin.LoadOrderEntryControl(NorenStores.Views.RegularOrdView);
-                    DataValidator.FocusPriceOrQty(NorenStores.Views.RegularOrdView.txtScripDetail, NorenStores.Views.RegularOrdView.txtOrderEntryExgToken, objOrWin);
+                    NorenStores.orderEntryViewModel.SetOrderType(UFTConstants.AMO);
+                    NorenStores.orderEntryViewModel.FillOrderEntry(s, bIsBuy);
+                    NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.orderEntryViewModel);
+                    objOrWin.LoadControl(NorenStores.NorenWindows.orderEntry);
+                    DataValidator.FocusPriceOrQty(NorenStores.NorenWindows.orderEntry.txtPrice, NorenStores.NorenWindows.orderEntry.txtLeg1Qty, objOrWin);
                 }
                 else if (s.UIStatus == NorenConstants.GetDescription(NorenConstants.OrderStatus.Pending) && s.SnoOrderType == UFTConstants.MMO)
                 {
-                    NorenStores.OrdEntryVM.SetVMProp(false);
-                    NorenStores.OrdEntryVM.ModifyObOrdBckAfterMkt(UFTConstants.MMO);
-                    NorenStores.OrdEntryVM.ModifyObOrdBckAfterMkt(s, bIsBuy);
-                    NorenStores.OrdWindowVM.LoadOrderEntryWindow(NorenStores.OrdEntryVM);
-                    objOrWin.LoadOrderEntryControl(NorenStores.Views.RegularOrdView);
-                    DataValidator.FocusPriceOrQty(NorenStores.Views.RegularOrdView.txtScripDetail, NorenStores.Views.RegularOrdView.txtOrderEntryExgToken, objOrWin);
+                    NorenStores.orderEntryViewModel.ResetOrderEntry(false);
+                    NorenStores.orderEntryViewModel.SetOrderType(UFTConstants.MMO);
+                    NorenStores.orderEntryViewModel.FillOrderEntry(s, bIsBuy);
+                    NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.orderEntryViewModel);
+                    objOrWin.LoadControl(NorenStores.NorenWindows.orderEntry);
+                    DataValidator.FocusPriceOrQty(NorenStores.NorenWindows.orderEntry.txtPrice, NorenStores.NorenWindows.orderEntry.txtLeg1Qty, objOrWin);
                 }
                 else if (s.SnoOrderType == UFTConstants.AMO || s.SnoOrderType == UFTConstants.MMO)
                 {
@@ -427,36 +427,36 @@ namespace SyvaDex.UFT_Stores
                 }
                 else if (s.Product == ExchProd_Data.ConvertProduct(UFT_IndTerms.sCNC, NorenConstants.UFTDataForm.Default))
                 {
-                    NorenStores.CncOrdVM.SetVMProp();
-                    NorenStores.CncOrdVM.ModifyObOrdBckCNCEQ(s, bIsBuy);
-                    NorenStores.OrdWindowVM.LoadOrderEntryWindow(NorenStores.CncOrdVM);
-                    objOrWin.LoadOrderEntryControl(NorenStores.Views.CncOrdView);
-                    DataValidator.FocusPriceOrQty(NorenStores.Views.CncOrdView.CNCScripDetail, NorenStores.Views.CncOrdView.CNCOrdEntryMktPro, objOrWin);
+                    NorenStores.coverOrderEntryViewModel.ClearCOEData();
+                    NorenStores.coverOrderEntryViewModel.SetupOrder(s, bIsBuy);
+                    NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.coverOrderEntryViewModel);
+                    objOrWin.LoadControl(NorenStores.NorenWindows.coverOrderEntry);
+                    DataValidator.FocusPriceOrQty(NorenStores.NorenWindows.coverOrderEntry.txtPrice, NorenStores.NorenWindows.coverOrderEntry.txtQty, objOrWin);
                 }
                 else //cncA
                 {
-                    NorenStores.CncAuctionOrdVM.SetVMProp();
-                    NorenStores.CncAuctionOrdVM.ModifyObOrdBckCNCAuction(s, bIsBuy);
-                    NorenStores.OrdWindowVM.LoadOrderEntryWindow(NorenStores.CncAuctionOrdVM);
-                    objOrWin.LoadOrderEntryControl(NorenStores.Views.CncAuctionOrdView);
-                    DataValidator.FocusPriceOrQty(NorenStores.Views.CncAuctionOrdView.CNCAuctionScripDetail, NorenStores.Views.CncAuctionOrdView.CNCAuctionExcent, objOrWin);
+                    NorenStores.bracketOrderEntryViewModel.ResetFields();
+                    NorenStores.bracketOrderEntryViewModel.ResetDefaultValue(s, bIsBuy);
+                    NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.bracketOrderEntryViewModel);
+                    objOrWin.LoadControl(NorenStores.NorenWindows.bracketOrderEntry);
+                    DataValidator.FocusPriceOrQty(NorenStores.NorenWindows.bracketOrderEntry.UTF_Price, NorenStores.NorenWindows.bracketOrderEntry.qtyTxtBox, objOrWin);
                 }
             }
             else if (s.IsBlockDeal)
             {
-                NorenStores.BlockDealOrdVM.SetVMProp(false);
-                NorenStores.BlockDealOrdVM.ModifyObOrdBckBlkMkt(s, bIsBuy);
-                NorenStores.OrdWindowVM.LoadOrderEntryWindow(NorenStores.BlockDealOrdVM);
-                objOrWin.LoadOrderEntryControl(NorenStores.Views.BlockDealOrdView);
-                DataValidator.FocusPriceOrQty(NorenStores.Views.BlockDealOrdView.blkScripDetail, NorenStores.Views.BlockDealOrdView.BlkOrdEntExcentri, objOrWin);
+                NorenStores.blockOrderEntryViewModel.SetFromBLMode(true);
+                NorenStores.blockOrderEntryViewModel.FillOrderEntry(s); NorenStores.blockOrderEntryViewModel.FillOrderEntry(bIsBuy ? UFTConstants.BidType.BID : UFTConstants.BidType.ASK);
+                NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.blockOrderEntryViewModel);
+                objOrWin.LoadControl(NorenStores.NorenWindows.blockOrderEntry);
+                DataValidator.FocusPriceOrQty(NorenStores.NorenWindows.blockOrderEntry.PriceBox, NorenStores.NorenWindows.blockOrderEntry.QuantityBox, objOrWin);
             }
             else
             {
-                NorenStores.OrdEntryVM.SetVMProp(false);
-                NorenStores.OrdEntryVM.ModifyObOrdBckAfterMkt(s, bIsBuy);
-                NorenStores.OrdWindowVM.LoadOrderEntryWindow(NorenStores.OrdEntryVM);
-                objOrWin.LoadOrderEntryControl(NorenStores.Views.RegularOrdView);
-                DataValidator.FocusPriceOrQty(NorenStores.Views.RegularOrdView.txtScripDetail, NorenStores.Views.RegularOrdView.txtOrderEntryExgToken, objOrWin);
+                NorenStores.orderEntryViewModel.ResetOrderEntry(false);
+                NorenStores.orderEntryViewModel.FillOrderEntry(s, bIsBuy);
+                NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.orderEntryViewModel);
+                objOrWin.LoadControl(NorenStores.NorenWindows.orderEntry);
+                DataValidator.FocusPriceOrQty(NorenStores.NorenWindows.orderEntry.txtPrice, NorenStores.NorenWindows.orderEntry.txtLeg1Qty, objOrWin);
             }
             // On the keyboard path, showing the window waits 500 ms. The mouse path shows it at
             // once.
@@ -481,19 +481,19 @@ namespace SyvaDex.UFT_Stores
             {
                 if (s.UIStatus == NorenConstants.GetDescription(NorenConstants.OrderStatus.AfterMarket) && s.SnoOrderType == UFTConstants.AMO)
                 {
-                    NorenStores.OrdEntryVM.SetVMProp(true);
-                    NorenStores.OrdEntryVM.ModifyObOrdBckAfterMkt(UFTConstants.AMO);
-                    NorenStores.OrdEntryVM.ModifyObOrdBckAfterMkt(s, bIsBuy);
-                    NorenStores.OrdWindowVM.LoadOrderEntryWindow(NorenStores.OrdEntryVM);
-                    NorenStores.Views.OrderEntryWin.LoadOrderEntryControl(NorenStores.Views.RegularOrdView);
+                    NorenStores.orderEntryViewModel.ResetOrderEntry(false);
+                    NorenStores.orderEntryViewModel.SetOrderType(UFTConstants.AMO);
+                    NorenStores.orderEntryViewModel.FillOrderEntry(s, bIsBuy);
+                    NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.orderEntryViewModel);
+                    NorenStores.NorenWindows.orderEntryWindow.LoadControl(NorenStores.NorenWindows.orderEntry);
                 }
                 else if (s.UIStatus == NorenConstants.GetDescription(NorenConstants.OrderStatus.Pending) && s.SnoOrderType == UFTConstants.MMO)
                 {
-                    NorenStores.OrdEntryVM.SetVMProp(true);
-                    NorenStores.OrdEntryVM.ModifyObOrdBckAfterMkt(UFTConstants.MMO);
-                    NorenStores.OrdEntryVM.ModifyObOrdBckAfterMkt(s, bIsBuy);
-                    NorenStores.OrdWindowVM.LoadOrderEntryWindow(NorenStores.OrdEntryVM);
-                    NorenStores.Views.OrderEntryWin.LoadOrderEntryControl(NorenStores.Views.RegularOrdView);
+                    NorenStores.orderEntryViewModel.ResetOrderEntry(false);
+                    NorenStores.orderEntryViewModel.SetOrderType(UFTConstants.MMO);
+                    NorenStores.orderEntryViewModel.FillOrderEntry(s, bIsBuy);
+                    NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.orderEntryViewModel);
+                    NorenStores.NorenWindows.orderEntryWindow.LoadControl(NorenStores.NorenWindows.orderEntry);
                 }
                 else if (s.SnoOrderType == UFTConstants.AMO || s.SnoOrderType == UFTConstants.MMO)
                 {
@@ -503,27 +503,27 @@ namespace SyvaDex.UFT_Stores
                 }
                 else if (s.Product == ExchProd_Data.ConvertProduct(UFT_IndTerms.sCNC, NorenConstants.UFTDataForm.Default))
                 {
-                    NorenStores.CncOrdVM.SetVMProp();
-                    NorenStores.CncOrdVM.ModifyObOrdBckCNCEQ(s, bIsBuy);
-                    NorenStores.OrdWindowVM.LoadOrderEntryWindow(NorenStores.CncOrdVM);
-                    NorenStores.Views.OrderEntryWin.LoadOrderEntryControl(NorenStores.Views.CncOrdView);
+                    NorenStores.coverOrderEntryViewModel.ClearCOEData();
+                    NorenStores.coverOrderEntryViewModel.SetupOrder(s, bIsBuy);
+                    NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.coverOrderEntryViewModel);
+                    NorenStores.NorenWindows.orderEntryWindow.LoadControl(NorenStores.NorenWindows.coverOrderEntry);
                 }
                 else //CncA
                 {
-                    NorenStores.CncAuctionOrdVM.SetVMProp();
-                    NorenStores.CncAuctionOrdVM.ModifyObOrdBckCNCAuction(s, bIsBuy);
-                    NorenStores.OrdWindowVM.LoadOrderEntryWindow(NorenStores.CncAuctionOrdVM);
-                    NorenStores.Views.OrderEntryWin.LoadOrderEntryControl(NorenStores.Views.CncAuctionOrdView);
+                    NorenStores.bracketOrderEntryViewModel.ResetFields();
+                    NorenStores.bracketOrderEntryViewModel.ResetDefaultValue(s, bIsBuy);
+                    NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.bracketOrderEntryViewModel);
+                    NorenStores.NorenWindows.orderEntryWindow.LoadControl(NorenStores.NorenWindows.bracketOrderEntry);
                 }
             }
             else
             {
-                NorenStores.OrdEntryVM.SetVMProp(true);
-                NorenStores.OrdEntryVM.ModifyObOrdBckAfterMkt(s, bIsBuy);
-                NorenStores.OrdWindowVM.LoadOrderEntryWindow(NorenStores.OrdEntryVM);
-                NorenStores.Views.OrderEntryWin.LoadOrderEntryControl(NorenStores.Views.RegularOrdView);
+                NorenStores.orderEntryViewModel.ResetOrderEntry(false);
+                NorenStores.orderEntryViewModel.FillOrderEntry(s, bIsBuy);
+                NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.orderEntryViewModel);
+                NorenStores.NorenWindows.orderEntryWindow.LoadControl(NorenStores.NorenWindows.orderEntry);
             }
-            UFT_Invoker.ShowOrderWindowDeleg(NorenStores.Views.OrderEntryWin, false);
+            UFT_Invoker.InvokeWindow(NorenStores.NorenWindows.orderEntryWindow, false, null);
             
         }
         /// <summary>
@@ -538,7 +538,7 @@ namespace SyvaDex.UFT_Stores
             List<OrderBookItem> orders = new List<OrderBookItem>();
             string reton = string.Empty, order = string.Empty;
             OmsProtos.CancelOrderParams od;
-            IList<GridRowInfo> dataRows = objOpenOrdBook.tableViewOpen.GetSelectedRows();
+            IList<GridRowInfo> dataRows = objOpenOrdBook.OrderView.GetSelectedRows();
             if (dataRows == null || dataRows.Count == 0)
             {
                 UFT_Helper.ShowMessageBox(App.MainWindow, BrineLor.CAPTION_Info, BrineLor.intro_mnOrdSel, NorenConstants.IconType.Information);
@@ -550,7 +550,7 @@ namespace SyvaDex.UFT_Stores
                 // reton keeps the rejection reason from validation. It is shown only when exactly
                 // one row was selected, since with several rows it would describe only one of
                 // them.
-                if (oo != null && DataValidator.IsValidOrderStatus(oo, ref reton, false, true))
+                if (oo != null && DataValidator.CanCancelOrder(oo, ref reton, false, true))
                 {
                     orders.Add(oo);
                 }
@@ -566,7 +566,7 @@ namespace SyvaDex.UFT_Stores
                 return;
             }
             // Confirmation is on by default and is skipped only when the setting is turned off.
-            if (NorenStores.ConfStore.GetBool(UFTConstants.ShCanConf, true))
+            if (NorenStores.settingsStore.GetValue(UFTConstants.ShCanConf, true))
             {
                 if (orders.Count == 1)
                     order = BrineLor.CaptCanConOr + "' " + orders[0].OrderNum + " '?";
@@ -589,12 +589,12 @@ namespace SyvaDex.UFT_Stores
                 od.SrcUserId = NorenStores.userData.LoggedInUser;
                 NorenStores.norenBroker.CancelOrder(od, bMultiOrd, orders[i].Exchange);
             }
-            UFT_Helper.EnqueWindowCloseDeque();
+            UFT_Helper.PlaySound();
         }
         public void CancelFilteredOrdersCmd(object obj)
         {
             if (objOpenOrdBook == null) return;
-            objOpenOrdBook?.gridViewOpen?.tcCustomFilter(obj);
+            objOpenOrdBook?.ViewModel?.CancelFilteredOrds(obj);
         }
         /// <summary>
         /// Null, rather than "0", makes the status bar fields show empty.
@@ -633,7 +633,7 @@ namespace SyvaDex.UFT_Stores
                 long iBuyQty = 0, iSellQty = 0;
                 double dBuyVal = 0.00, dSellVal = 0.00;
                 double dPriceMul = 1, dMul = 1;
-                foreach (OrderBookItem s in objOpenOrdBook.gridOpenOrdBook.VisibleItems)
+                foreach (OrderBookItem s in objOpenOrdBook.OrderGrid.VisibleItems)
                 {
                     // scd is cleared for every row so that a row without scrip info is not priced
                     // with the previous row's scrip data.
@@ -666,7 +666,7 @@ namespace SyvaDex.UFT_Stores
                         }
                     }
                 }
-                int iEn = NorenStores.userData.GetDecimalNo();
+                int iEn = NorenStores.userData.get_DisplayPrecision();
                 StatusBarBuyQty = iBuyQty.ToString(UFTConstants.ThousandSeparator);
                 StatusBarBuyVal = UFT_Convertor.GetDecimalPreci_Str(dBuyVal, iEn);
                 StatusBarSellVal = UFT_Convertor.GetDecimalPreci_Str(dSellVal, iEn);
@@ -689,7 +689,7 @@ namespace SyvaDex.UFT_Stores
                 // placement and is only made visible.
                 if (objOpenOrdBook.DockItemState == DockItemState.Undefined || objOpenOrdBook.DockItemState == DockItemState.Docked || objOpenOrdBook.DockItemState == DockItemState.Floating)
                 {
-                    objOrderBook?.DockMgrOrderBook.DockController.Dock(objOpenOrdBook, objOrderBook.dockGrOpOrBk, DockType.Fill);
+                    objOrderBook?.DockManager.DockController.Dock(objOpenOrdBook, objOrderBook.OrdersDocumentGroup, DockType.Fill);
                 }
             }
             if (objCompOrdBook != null)
@@ -697,7 +697,7 @@ namespace SyvaDex.UFT_Stores
                 objCompOrdBook.Visibility = Visibility.Visible;
                 if (objCompOrdBook.DockItemState == DockItemState.Undefined || objCompOrdBook.DockItemState == DockItemState.Docked || objCompOrdBook.DockItemState == DockItemState.Floating)
                 {
-                    objOrderBook?.DockMgrOrderBook.DockController.Dock(objCompOrdBook, objOrderBook.dockGrOpOrBk, DockType.Right);
+                    objOrderBook?.DockManager.DockController.Dock(objCompOrdBook, objOrderBook.OrdersDocumentGroup, DockType.Right);
                 }
             }
         }
@@ -708,7 +708,7 @@ namespace SyvaDex.UFT_Stores
             OrderBookItem obj = LastFocusedGridInst(out bool IsOpenBook);
             if (obj != null)
             {
-                if (!DataValidator.IsValidOrderStatus(obj))
+                if (!DataValidator.CanModifyOrder(obj, true))
                 {
                     return;
                 }
@@ -720,9 +720,9 @@ namespace SyvaDex.UFT_Stores
                     {
                         if (objOpenOrdBook != null)
                         {
-                            if (objOpenOrdBook.gridViewOpen.cmdExitOrder.CanExecute(null))
+                            if (objOpenOrdBook.ViewModel.cmdExitOrder.CanExecute(null))
                             {
-                                objOpenOrdBook.gridViewOpen.cmdExitOrder.Execute(null);
+                                objOpenOrdBook.ViewModel.cmdExitOrder.Execute(null);
                             }
                         }
                     }
@@ -730,9 +730,9 @@ namespace SyvaDex.UFT_Stores
                     {
                         if (objCompOrdBook != null)
                         {
-                            if (objCompOrdBook.gridViewCompl.cmdExitOrder.CanExecute(null))
+                            if (objCompOrdBook.viewModel.cmdExitOrder.CanExecute(null))
                             {
-                                objCompOrdBook.gridViewCompl.cmdExitOrder.Execute(null);
+                                objCompOrdBook.viewModel.cmdExitOrder.Execute(null);
                             }
                         }
                     }
@@ -748,18 +748,18 @@ namespace SyvaDex.UFT_Stores
             if (objCompOrdBook != null && objCompOrdBook.IsActive)
             {
                 IsOpenBook = false;
-                return objCompOrdBook.gridViewCompl.SelectedItem;
+                return objCompOrdBook.viewModel.SelectedItem;
 
             }
             IsOpenBook = true;
-            return objOpenOrdBook?.gridViewOpen.SelectedItem;
+            return objOpenOrdBook?.ViewModel.SelectedItem;
         }
         public void OrderBookRefreshBtn()
         {
             // Recalculates the totals immediately, then restarts the timer so the next automatic
             // pass comes a full interval later.
             OnTimerTick(null, null);
-            RestartTimer();
+            ResetTimer();
         }
         public void LayoutModeSwitch()
         {
@@ -771,8 +771,8 @@ namespace SyvaDex.UFT_Stores
         /// </summary>
         private void ClearFilters()
         {
-            objOpenOrdBook?.tableViewOpen.ClearFiltersBtnClick(null, null);
-            objCompOrdBook?.tableViewCompl.ClearFiltersBtnClick(null, null);
+            objOpenOrdBook?.OrderView.ClearFiltersBtnClick(null, null);
+            objCompOrdBook?.orderListView.ClearFiltersBtnClick(null, null);
             bShowMyOrders = false;
             objOrderBook.WindowBtnVisibleKeyboardMode();
         }

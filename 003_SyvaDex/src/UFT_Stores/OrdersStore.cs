@@ -115,7 +115,7 @@ namespace SyvaDex.UFT_Stores
                 // ParseOrder updates the existing item in place. A true result moves the item from
                 // the open book to the trade list. The item keeps the same reference in
                 // OrderItems, so later updates still find it.
-                if (UFTClassParser.ParseOrder(ref orderBookItem, safBroadcastParams))
+                if (UFTClassParser.Convert(ref orderBookItem, safBroadcastParams))
                 {
                     BookNorenCollection().RemoveSafely(orderBookItem);
                     TradeNorenCollection().AddNext(orderBookItem);
@@ -124,7 +124,7 @@ namespace SyvaDex.UFT_Stores
             }
             else
             {
-                orderBookItem = UFTClassParser.ParseOrder(safBroadcastParams);
+                orderBookItem = UFTClassParser.Convert(safBroadcastParams);
                 // A new order goes to the open book only when it is open. Any other state goes
                 // straight to the trade list.
                 if (orderBookItem.OrderState == UFTConstants.OrderStateOpen)
@@ -163,9 +163,9 @@ namespace SyvaDex.UFT_Stores
                 // only when the user's privilege level matches: Admin and SuperAdmin see all,
                 // Broker matches BrokerId, Region matches Region, and User matches UserId. Updates
                 // on other accounts skip this filter.
-                if (safBroadcastParams.AcctId == CNTOrdersStore.GetCNTAccountId())
+                if (safBroadcastParams.AcctId == CNTOrdersStore.GetClientId())
                 {
-                    NorenStores.CNTOrderStore.OnGetCNTOrderUpdate(safBroadcastParams, null);
+                    CNTOrdersStore.ViewOrder(safBroadcastParams);
                     if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.Admin || NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.SuperAdmin)
                     {
                         UpdatesanitizeUsedOrders(safBroadcastParams);
@@ -236,7 +236,7 @@ namespace SyvaDex.UFT_Stores
                 cancelOrderParams.NorenOrdNum = UFT_Convertor.GetULongValue(item2);
                 cancelOrderParams.OrdSrc = string.Empty;
                 cancelOrderParams.SrcUserId = NorenStores.userData.LoggedInUser;
-                NorenStores.CancelOrderOperation.CancelOrder(cancelOrderParams, isMulipleOrders, string.Empty);
+                NorenStores.norenBroker.CancelOrder(cancelOrderParams, isMulipleOrders, string.Empty);
             }
             UFT_Helper.ShowLogMessage("You cancelled all orders from : " + NorenStores.userData.LoggedInUser, string.Empty, NorenConstants.LogMsgType.Info);
             UFT_Helper.PlaySound();
@@ -295,11 +295,11 @@ namespace SyvaDex.UFT_Stores
         public void Updateorderresponse(byte[] obj)
         {
             UFT_Helper.ShowLogMessage("Book OrderCount :" + OrderItems.Count, string.Empty, NorenConstants.LogMsgType.Debug);
-            if (NorenStores.LoadingStatus == NorenConstants.AppStatus.Loading)
+            if (NorenStores.AppStatus == NorenConstants.AppStatus.Loading)
             {
                 NorenStores.YYUI_OrderBook.ShowLoadingMessage("We are fetching your Orders.Please wait...");
             }
-            else if (NorenStores.LoadingStatus == NorenConstants.AppStatus.Ready)
+            else if (NorenStores.AppStatus == NorenConstants.AppStatus.Ready)
             {
                 NorenStores.MainWindowStore.ShowLoadingMessage("We are fetching your Orders.Please wait...");
             }
@@ -419,7 +419,7 @@ namespace SyvaDex.UFT_Stores
             {
                 OTPValidationwin window = new OTPValidationwin
                 {
-                    Owner = App.YYUIApp
+                    Owner = App.MainWindow
                 };
                 // With no order item, SetOTP is called with only the type. ShowDialog blocks until
                 // the window closes.

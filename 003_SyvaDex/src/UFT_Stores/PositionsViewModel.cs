@@ -721,7 +721,7 @@ namespace SyvaDex.UFT_Stores
             {
                 _EnabledProducts.Clear();
                 _EnabledProducts.Add(AllStr);
-                foreach (string itm in NorenStores.userData.EnabledProductList)
+                foreach (string itm in NorenStores.userData.EnabledProdTypes)
                 {
                     _EnabledProducts.Add(itm);
                 }
@@ -759,7 +759,7 @@ namespace SyvaDex.UFT_Stores
         {
             get
             {
-                return NorenStores.AccountStore.AccountIdList;
+                return NorenStores.entityStore.GetAccounts();
             }
         }
 
@@ -1084,7 +1084,7 @@ namespace SyvaDex.UFT_Stores
 
                 OnPropertyChanged(nameof(bRefreshAll));
 
-                _PosWindow?.GridControl_Init.IsAllItemsFetched(!_bRefreshAll);
+                _PosWindow?.typesViewer.EnableEntityListing(!_bRefreshAll);
 
                 if (IsTradeInv)
                 {
@@ -1400,7 +1400,7 @@ namespace SyvaDex.UFT_Stores
         {
             this._PosWindow = pwin;
             _PosWindow.GridControl_Init.OnScriptEvent(PosGridScriptErrors);
-            _PosWindow.GridControl_Init.OnFilterChanged(ApplyEntityFilter);
+            _PosWindow.typesViewer.SetEntityChangedCallBack(ApplyEntityFilter);
             UFT_Helper.LoadMWItemProperties();
         }
 
@@ -1434,9 +1434,9 @@ namespace SyvaDex.UFT_Stores
 
             // A composite segment passes only if its group is enabled and the segment of every
             // non-null child order is enabled too. One disabled child drops the whole record.
-            if (NorenStores.userData.CheckSegmentExchange(position.ExchSeg))
+            if (NorenStores.userData.IsExchGroup(position.ExchSeg))
             {
-                if (!NorenStores.userData.EnabledSegmentGroups.Contains(position.ExchSeg))
+                if (!NorenStores.userData.ExchGroupAccess.ContainsKey(position.ExchSeg))
                     return;
 
                 if (position.ChildOrders != null)
@@ -1542,7 +1542,7 @@ namespace SyvaDex.UFT_Stores
             try
             {
                 PositionsItem firstItem = null;
-                IList rows = _PosWindow.dgridPostns.DataController.GetAllFilteredAndSortedRows();
+                IList rows = _PosWindow.positionsGrid.DataController.GetAllFilteredAndSortedRows();
                 if (rows != null && rows.Count > 0)
                 {
                     firstItem = rows[0] as PositionsItem;
@@ -1555,12 +1555,12 @@ namespace SyvaDex.UFT_Stores
                 if (firstItem == null)
                     return;
 
-                _PosWindow.dgridPostns.CurrentItem = firstItem;
+                _PosWindow.positionsGrid.CurrentItem = firstItem;
                 int listIndex = PositionsList.IndexOf(firstItem);
                 // The row handle is found from the item's index in the list, not from its place in
                 // the sorted view.
-                int rowHandle = _PosWindow.dgridPostns.GetRowHandleByListIndex(listIndex);
-                _PosWindow.tblViewPostns.FocusedRowHandle = rowHandle;
+                int rowHandle = _PosWindow.positionsGrid.GetRowHandleByListIndex(listIndex);
+                _PosWindow.positionsTableView.FocusedRowHandle = rowHandle;
 
                 if (SelectedPositionItems != null)
                 {
@@ -1606,7 +1606,7 @@ namespace SyvaDex.UFT_Stores
                 OnTimerTick(null, null);
             }
 
-            strPosCount = PositionsList.Count.ToString(DecimalFormatString);
+            strPosCount = PositionsList.Count.ToString(UFTConstants.ThousandSeparator);
             bEnblGetPosBtn = true;
             SLSquareOffEnabled = true;
 
@@ -1630,10 +1630,10 @@ namespace SyvaDex.UFT_Stores
             {
                 if (PositionsList.Count <= 10 || NorenStores.userData.UserPrivilege == UserPrev.Viewer)
                 {
-                    ExtendViewInterval(1000ul);
+                    ResetTimer(1000ul);
                     return;
                 }
-                ExtendViewInterval(5000ul);
+                ResetTimer(5000ul);
             }
         }
 
@@ -1688,7 +1688,7 @@ namespace SyvaDex.UFT_Stores
 
             string accountId = string.Empty;
             EntityType entityType = EntityType.Client;
-            _PosWindow.GridControl_Init.PositionsFilterType(ref entityType, ref accountId);
+            _PosWindow.typesViewer.SelectedEntity(ref entityType, ref accountId);
             CurrentEntityType = entityType;
 
             if (entityType == EntityType.Dealer)
@@ -2265,7 +2265,7 @@ namespace SyvaDex.UFT_Stores
                 return;
             }
 
-            bool isGiveUpEntity = NorenStores.AccountStore.CheckForGiveUp(SelectedPositionItem.ExchSeg, SelectedPositionItem.AcctId);
+            bool isGiveUpEntity = NorenStores.entityStore.CheckForGiveUp(SelectedPositionItem.ExchSeg, SelectedPositionItem.AcctId);
 
             if (SelectedPositionItem.Product == ExchProd_Data.ConvertProduct(UFTConstants.ProductCodeA, UFTDataForm.Display) || SelectedPositionItem.Product == ExchProd_Data.ConvertProduct(UFTConstants.ProductCodeB, UFTDataForm.Display))
             {
@@ -2360,7 +2360,7 @@ namespace SyvaDex.UFT_Stores
             {
                 foreach (PositionsItem item in SelectedPositionItems)
                 {
-                    if (NorenStores.userData.CheckSegmentExchange(item.ExchSeg))
+                    if (NorenStores.userData.IsExchGroup(item.ExchSeg))
                     {
                         PositionsItem spsItm;
                         foreach (ChildOrders cpi in item.ChilldItems)
@@ -2406,7 +2406,7 @@ namespace SyvaDex.UFT_Stores
             {
                 PositionsItem stItm = psLts[0];
 
-                if (NorenStores.userData.CheckSegmentExchange(stItm.ExchSeg))
+                if (NorenStores.userData.IsExchGroup(stItm.ExchSeg))
                 {
                     UFT_Invoker.InvokeWindow_PositionsView(stItm, false, true, false);
                     return;
@@ -2451,7 +2451,7 @@ namespace SyvaDex.UFT_Stores
                     string cATalias = String.Empty;
                     EntityType cIEType = EntityType.Client;
 
-                    this._PosWindow.GridControl_Init.PositionsFilterType(ref cIEType, ref cATalias);
+                    this._PosWindow.typesViewer.SelectedEntity(ref cIEType, ref cATalias);
 
                     CurrentEntityType = cIEType;
 
@@ -2636,7 +2636,7 @@ namespace SyvaDex.UFT_Stores
                     }
                 }
             }
-            else if (NorenStores.userData.CheckSegmentExchange(SelectedExchange))
+            else if (NorenStores.userData.IsExchGroup(SelectedExchange))
             {
                 DisableGetPosButton();
                 List<string> exchSegs = new List<string>();
@@ -2702,7 +2702,7 @@ namespace SyvaDex.UFT_Stores
 
             string accountId = string.Empty;
             EntityType entityType = EntityType.Client;
-            _PosWindow.GridControl_Init.PositionsFilterType(ref entityType, ref accountId);
+            _PosWindow.typesViewer.SelectedEntity(ref entityType, ref accountId);
             CurrentEntityType = entityType;
 
             string logMsg = string.Format("{0} GetAllPositions: Exchange {1}, Product {2}, Entity {3}", posType, SelectedExchange, SelectedProduct, NorenConstants.GetDescription(entityType));
@@ -2763,14 +2763,14 @@ namespace SyvaDex.UFT_Stores
                     // products, a single exchange uses that exchange's products, and AllStr keeps
                     // the session's enabled product list. The first product found becomes Product
                     // and the rest go into AuxProducts.
-                    List<string> products = NorenStores.userData.EnabledProductList;
+                    List<string> products = NorenStores.userData.EnabledProdTypes;
                     if (SelectedExchange == SegGroup1 || SelectedExchange == SegGroup2 || SelectedExchange == SegGroup3 || SelectedExchange == SegGroup4)
                     {
                         products = NorenStores.userData.GetSegmentGroupProducts(SelectedExchange);
                     }
                     else if (SelectedExchange != AllStr)
                     {
-                        products = NorenStores.userData.GetExchangeProducts(SelectedExchange, UFTConstants.OrderMode.Default, false, false, false, string.Empty);
+                        products = NorenStores.userData.GetProductTypes(SelectedExchange, UFTConstants.OrderMode.Default, false, false, false, string.Empty);
                     }
 
                     if (products != null)
@@ -2845,7 +2845,7 @@ namespace SyvaDex.UFT_Stores
                     return;
                 }
 
-                if (NorenStores.userData.CheckSegmentExchange(SelectedExchange))
+                if (NorenStores.userData.IsExchGroup(SelectedExchange))
                 {
                     DisableGetPosButton();
                     List<string> exchSegs = new List<string>();
@@ -2954,10 +2954,10 @@ namespace SyvaDex.UFT_Stores
         private void ExportNeatFoFile()
         {
             ObservableCollection<PositionsItem> exportItems = new ObservableCollection<PositionsItem>();
-            if (_PosWindow.dgridPostns.VisibleItems == null)
+            if (_PosWindow.positionsGrid.VisibleItems == null)
                 return;
 
-            foreach (PositionsItem item in _PosWindow.dgridPostns.VisibleItems)
+            foreach (PositionsItem item in _PosWindow.positionsGrid.VisibleItems)
             {
                 if (item == null)
                     continue;
@@ -3003,7 +3003,7 @@ namespace SyvaDex.UFT_Stores
                 csv.Append(string.Empty, CsvFmt5);
                 csv.Append(AbsQty(item.NetQty), CsvFmt6);
                 csv.Append(string.Empty, CsvFmt7);
-                csv.Append(NorenStores.AccountStore.GetClientId(item.ExchSeg, item.AcctId), CsvFmt8);
+                csv.Append(NorenStores.entityStore.GetDealer(item.ExchSeg, item.AcctId), CsvFmt8);
                 // N for the Investor entity, Y for any other.
                 csv.Append(CurrentEntityType == EntityType.Investor ? CsvNo : CsvYes, CsvFmt2);
                 csv.Append(item.AcctId, CsvFmt3);
@@ -3038,10 +3038,10 @@ namespace SyvaDex.UFT_Stores
         private void ExportNeatCmFile()
         {
             ObservableCollection<PositionsItem> exportItems = new ObservableCollection<PositionsItem>();
-            if (_PosWindow.dgridPostns.VisibleItems == null)
+            if (_PosWindow.positionsGrid.VisibleItems == null)
                 return;
 
-            foreach (PositionsItem item in _PosWindow.dgridPostns.VisibleItems)
+            foreach (PositionsItem item in _PosWindow.positionsGrid.VisibleItems)
             {
                 if (item == null)
                     continue;
@@ -3103,9 +3103,9 @@ namespace SyvaDex.UFT_Stores
                 // The client id is always looked up for group-1 B, including for children of
                 // composite rows.
                 string clientId = string.Empty;
-                if (!string.IsNullOrWhiteSpace(NorenStores.AccountStore.GetClientId(SegGroup1B, item.AcctId)))
+                if (!string.IsNullOrWhiteSpace(NorenStores.entityStore.GetDealer(SegGroup1B, item.AcctId)))
                 {
-                    clientId = NorenStores.AccountStore.GetClientId(SegGroup1B, item.AcctId);
+                    clientId = NorenStores.entityStore.GetDealer(SegGroup1B, item.AcctId);
                 }
                 csv.Append(clientId, CsvFmt10);
                 csv.Append(string.Empty, CsvFmt10);
@@ -3122,10 +3122,10 @@ namespace SyvaDex.UFT_Stores
         private void ExportExchangeFile(string exchSeg)
         {
             ObservableCollection<PositionsItem> exportItems = new ObservableCollection<PositionsItem>();
-            if (_PosWindow.dgridPostns.VisibleItems == null)
+            if (_PosWindow.positionsGrid.VisibleItems == null)
                 return;
 
-            foreach (PositionsItem item in _PosWindow.dgridPostns.VisibleItems)
+            foreach (PositionsItem item in _PosWindow.positionsGrid.VisibleItems)
             {
                 if (item != null && item.ExchSeg == exchSeg)
                 {
@@ -3186,7 +3186,7 @@ namespace SyvaDex.UFT_Stores
                 csv.Append(AbsQty(item.NetQty), CsvFmt6);
                 csv.Append(string.Empty, CsvFmt7);
 
-                string clientId = NorenStores.AccountStore.GetClientId(item.ExchSeg, item.AcctId);
+                string clientId = NorenStores.entityStore.GetDealer(item.ExchSeg, item.AcctId);
                 csv.Append(clientId ?? string.Empty, CsvFmt8);
 
                 csv.Append(CurrentEntityType == EntityType.Investor ? CsvNo : CsvYes, CsvFmt2);
@@ -3251,7 +3251,7 @@ namespace SyvaDex.UFT_Stores
                 _CopiedItems.Add(item);
             }
 
-            NorenStores.CopiedPositions = _CopiedItems;
+            NorenStores.CopiedItems = _CopiedItems;
         }
 
         /// <summary>
@@ -3266,7 +3266,7 @@ namespace SyvaDex.UFT_Stores
                 if (!scripsRequested.Contains(item.TradingSymbol))
                 {
                     scripsRequested.Add(item.TradingSymbol);
-                    ReqBroker.Send_GetScripsInfoRequest(new OnResponse(NorenStores.ScripStore.OnScripInfoResponse), item.ExchSeg, item.Token, true, string.Empty);
+                    ReqBroker.Send_GetScripsInfoRequest(new OnResponse(NorenStores.NorenUFT_Handler.OnGetScripMaster), item.ExchSeg, item.Token, true, string.Empty);
                 }
             }
         }
@@ -3301,13 +3301,13 @@ namespace SyvaDex.UFT_Stores
 
         private void ClearFilterBtnClick()
         {
-            _PosWindow.tblViewPostns.ClearFiltersBtnClick(null, null);
+            _PosWindow.positionsTableView.ClearFiltersBtnClick(null, null);
         }
 
         public void RefreshView()
         {
             OnTimerTick(null, null);
-            ExtendViewInterval();
+            ResetTimer();
         }
 
         /// <summary>
@@ -3449,7 +3449,7 @@ namespace SyvaDex.UFT_Stores
                 long sellqtyLottSum = 0;
                 long netqtyLotSum = 0;
 
-                foreach (PositionsItem item1 in _PosWindow.dgridPostns.VisibleItems)
+                foreach (PositionsItem item1 in _PosWindow.positionsGrid.VisibleItems)
                 {
                     if (item1 != null)
                     {
@@ -3473,24 +3473,24 @@ namespace SyvaDex.UFT_Stores
                     }
                 }
 
-                int digitPrecision = NorenStores.userData.DigitPrecision;
+                int digitPrecision = NorenStores.userData.get_DisplayPrecision();
 
-                StatusBarBuyQty = brokrg_t.ToString(DecimalFormatString);
+                StatusBarBuyQty = brokrg_t.ToString(UFTConstants.ThousandSeparator);
                 StatusBarBuyVal = UFT_Convertor.GetDecimalPreci_Str(brokrg_d, digitPrecision);
                 StatusBarSellVal = UFT_Convertor.GetDecimalPreci_Str(brokrg_nd, digitPrecision);
-                StatusBarSellQty = brokrg_s.ToString(DecimalFormatString);
+                StatusBarSellQty = brokrg_s.ToString(UFTConstants.ThousandSeparator);
                 StatusBarMTM = UFT_Convertor.GetDecimalPreci_Str(brokrg_mm, digitPrecision);
                 StatusBarPNL = UFT_Convertor.GetDecimalPreci_Str(brokrg_pl, digitPrecision);
                 StatusBarNetVal = UFT_Convertor.GetDecimalPreci_Str(brokrg_nv, digitPrecision);
 
-                StatusBarNetQty = brokrg_n.ToString(DecimalFormatString);
+                StatusBarNetQty = brokrg_n.ToString(UFTConstants.ThousandSeparator);
 
                 if (bToggleSwitch)
                 {
                     // Appends the lot count in brackets, for example " (5 Lots)".
-                    StatusBarBuyQty = StatusBarBuyQty + $" ({buyqtyLottSum.ToString(DecimalFormatString)} {Plural(buyqtyLottSum)})";
-                    StatusBarSellQty = StatusBarSellQty + $" ({sellqtyLottSum.ToString(DecimalFormatString)} {Plural(sellqtyLottSum)})";
-                    StatusBarNetQty = StatusBarNetQty + $" ({netqtyLotSum.ToString(DecimalFormatString)} {Plural(netqtyLotSum)})";
+                    StatusBarBuyQty = StatusBarBuyQty + $" ({buyqtyLottSum.ToString(UFTConstants.ThousandSeparator)} {Plural(buyqtyLottSum)})";
+                    StatusBarSellQty = StatusBarSellQty + $" ({sellqtyLottSum.ToString(UFTConstants.ThousandSeparator)} {Plural(sellqtyLottSum)})";
+                    StatusBarNetQty = StatusBarNetQty + $" ({netqtyLotSum.ToString(UFTConstants.ThousandSeparator)} {Plural(netqtyLotSum)})";
                 }
 
             }

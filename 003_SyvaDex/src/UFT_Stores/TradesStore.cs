@@ -63,7 +63,7 @@ internal sealed class TradesStore
 
 	private void OnRefreshTimerTick(object? sender, EventArgs e)
 	{
-		TradesList.Update(status: false);
+		TradesList.Update(bForce: false);
 	}
 
 	internal void OnTradeUpdate(SafBroadcastParams trade, bool isLive)
@@ -83,13 +83,13 @@ internal sealed class TradesStore
 			{
 				return;
 			}
-			UFTClassParser.aato(value, trade, isLive);
+			UFTClassParser.Convert(value, trade, isLive);
 			UFT_Helper.LogFillUpdate(value, false);
 		}
 		else
 		{
 			value = new FillBookItem();
-			UFTClassParser.aato(value, trade, isLive);
+			UFTClassParser.Convert(value, trade, isLive);
 			TradesList.AddNext(value);
 			TradeMap.Add(text, value);
 			UFT_Helper.LogFillUpdate(value, true);
@@ -143,40 +143,40 @@ internal sealed class TradesStore
 			FillBroadcastParams fillBroadcastParams = fills[i];
 			// Fills for the account from CNTOrdersStore.aigl() are filtered by privilege; all
 			// other fills are always forwarded.
-			if (fillBroadcastParams.AcctId == CNTOrdersStore.aigl())
+			if (fillBroadcastParams.AcctId == CNTOrdersStore.GetClientId())
 			{
 				NorenStores.NorenUFT_Handler.OnGetCNTTradeUpdate(fillBroadcastParams, null);
 				switch (NorenStores.userData.UserPrivilege)
 				{
 				case UserPrev.Broker:
 				case UserPrev.SuperUser:
-					NorenStores.tradeStore.agks(fillBroadcastParams);
+					NorenStores.tradeStore.UpdateFill(fillBroadcastParams);
 					break;
 				// Branch heads see only fills of their broker id, region heads only their region,
 				// regular users only their own.
 				case UserPrev.BranchHead:
 					if (fillBroadcastParams.BrokerId == NorenStores.userData.get_LoggedInBroker())
 					{
-						NorenStores.tradeStore.agks(fillBroadcastParams);
+						NorenStores.tradeStore.UpdateFill(fillBroadcastParams);
 					}
 					break;
 				case UserPrev.RegionHead:
 					if (fillBroadcastParams.Region == NorenStores.userData.Region)
 					{
-						NorenStores.tradeStore.agks(fillBroadcastParams);
+						NorenStores.tradeStore.UpdateFill(fillBroadcastParams);
 					}
 					break;
 				case UserPrev.RegularUser:
 					if (fillBroadcastParams.UserId == NorenStores.userData.LoggedInUser)
 					{
-						NorenStores.tradeStore.agks(fillBroadcastParams);
+						NorenStores.tradeStore.UpdateFill(fillBroadcastParams);
 					}
 					break;
 				}
 			}
 			else
 			{
-				NorenStores.tradeStore.agks(fillBroadcastParams);
+				NorenStores.tradeStore.UpdateFill(fillBroadcastParams);
 			}
 		}
 	}
@@ -231,7 +231,7 @@ internal sealed class TradesStore
 		// Unknown fills are dropped here, not added.
 		if (TradeMap.TryGetValue(text, out var value) && value != null)
 		{
-			UFTClassParser.aato(value, fill);
+			UFTClassParser.Convert(value, fill);
 			UFT_Helper.LogFillUpdate(value, false);
 		}
 	}

@@ -636,16 +636,16 @@ namespace SyvaDex.UFT_Stores
                 // A limit of -1 or lower means any number of groups is allowed. The reserved
                 // group, and the admin group for admins, are left out of the count; with a limit
                 // of 5 and six names including the reserved one, a sixth group can still be added.
-                if (NorenStores.userData.MaxGrpNameCnt > -1)
+                if (MarketWatchStore.MaxUserMws > -1)
                 {
                     var Lst_GNames = new List<string>(MarketWatchStore.GetGroupNames());
 
                     Lst_GNames.Remove(UFTConstants.ReservedGrpName);
                     if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.Admin)
                         Lst_GNames.Remove(UFTConstants.AdminGrpName);
-                    if (Lst_GNames.Count >= NorenStores.userData.MaxGrpNameCnt)
+                    if (Lst_GNames.Count >= MarketWatchStore.MaxUserMws)
                     {
-                        UFT_Helper.ShowMessageBox(watchGrpWin, Lngstr.Failure, $"{Lngstr.Not_Allowed_to_Add_More_WatchList_Than} {NorenStores.userData.MaxGrpNameCnt}", IconType.Error);
+                        UFT_Helper.ShowMessageBox(watchGrpWin, Lngstr.Failure, $"{Lngstr.Not_Allowed_to_Add_More_WatchList_Than} {MarketWatchStore.MaxUserMws}", IconType.Error);
                         return;
                     }
                 }
@@ -677,12 +677,12 @@ namespace SyvaDex.UFT_Stores
                 {
                     MarketWatch? mw;
                     string existingGrpName = prevSelectedGroup ?? string.Empty;
-                    if (NorenStores.DockStore.GrdDict.ContainsKey(existingGrpName.ToUpper()))
+                    if (NorenStores.HashdocWindow.ContainsKey(existingGrpName.ToUpper()))
                     {
-                        mw = (MarketWatch)NorenStores.DockStore.GrdDict[existingGrpName.ToUpper()];
+                        mw = (MarketWatch)NorenStores.HashdocWindow[existingGrpName.ToUpper()];
                         if (mw != null)
                         {
-                            foreach (var mwItem in mw.MWData.GetMWItems())
+                            foreach (var mwItem in mw._mvm.MrktWatchList)
                             {
                                 // Blank spacer rows are kept as a fixed spec so the renamed group
                                 // keeps the same row order and gaps; other rows are keyed as
@@ -713,7 +713,7 @@ namespace SyvaDex.UFT_Stores
                 return false;
             }
             // Grid keys are uppercase, so names differing only in letter case count as duplicates.
-            if (NorenStores.DockStore.GrdDict.ContainsKey((strUserGrpName ?? string.Empty).ToUpper()))
+            if (NorenStores.HashdocWindow.ContainsKey((strUserGrpName ?? string.Empty).ToUpper()))
             {
                 UFT_Helper.ShowMessageBox(window, Lngstr.Failure, $"{Lngstr.Group} {Lngstr.Exists}", IconType.Error);
                 return false;
@@ -760,8 +760,8 @@ namespace SyvaDex.UFT_Stores
             // nothing is sent and EnteredGrpName keeps its value.
             string grpName = UFTConstants.AdminGrpName;
             List<MarketWatchItem> mwToSend = new List<MarketWatchItem>();
-            if (NorenStores.DockStore.GrdDict.ContainsKey((grpName ?? string.Empty).ToUpper()) == false) return;
-            MarketWatch? mw = (MarketWatch)NorenStores.DockStore.GrdDict[(grpName ?? string.Empty).ToUpper()];
+            if (NorenStores.HashdocWindow.ContainsKey((grpName ?? string.Empty).ToUpper()) == false) return;
+            MarketWatch? mw = (MarketWatch)NorenStores.HashdocWindow[(grpName ?? string.Empty).ToUpper()];
             if (mw == null || holdings == null || positions == null) return;
             foreach (PositionsItem pos in positions)
             {
@@ -811,7 +811,7 @@ namespace SyvaDex.UFT_Stores
                     mwToSend.Add(mwtem);
                 }
             }
-            mw.MWData.AddSecFromOrdWind(mwToSend);
+            mw.AddScripWFeed(mwToSend);
             EnteredGrpName = string.Empty;
         }
         public void ProcessPositions(ObservableCollection<PositionsItem> Posns)
@@ -1239,8 +1239,8 @@ namespace SyvaDex.UFT_Stores
             MarketWatch? mw = null;
 
             string strKey = (strGrp ?? string.Empty);
-            if (!NorenStores.DockStore.GrdDict.ContainsKey(strKey.ToUpper())) return;
-            mw = (MarketWatch)NorenStores.DockStore.GrdDict[strKey.ToUpper()];
+            if (!NorenStores.HashdocWindow.ContainsKey(strKey.ToUpper())) return;
+            mw = (MarketWatch)NorenStores.HashdocWindow[strKey.ToUpper()];
             if (mw == null) return;
             if (copy_paste)
             {
@@ -1273,8 +1273,8 @@ namespace SyvaDex.UFT_Stores
             // Predefined groups are stored in the grid dictionary under a prefix added to their
             // actual name, in uppercase.
             string strKey = UFTConstants.PreDefGrpPrefix + SelectedPreDefGrpName.actualName;
-            if (!NorenStores.DockStore.GrdDict.ContainsKey(strKey.ToUpper())) return;
-            mw = (MarketWatch)NorenStores.DockStore.GrdDict[strKey.ToUpper()];
+            if (!NorenStores.HashdocWindow.ContainsKey(strKey.ToUpper())) return;
+            mw = (MarketWatch)NorenStores.HashdocWindow[strKey.ToUpper()];
             if (mw == null) return;
             if (copy_paste)
             {
@@ -1303,7 +1303,7 @@ namespace SyvaDex.UFT_Stores
                 NotifyManager.NotifyWarning(UFTConstants.NoCopiedViewMsg, true);
                 return;
             }
-            foreach (var item in NorenStores.DockStore.GrdDict)
+            foreach (var item in NorenStores.HashdocWindow)
             {
                 if (item.Value is MarketWatch)
                 {

@@ -159,7 +159,7 @@ namespace SyvaDex.UFT_Windows
                 if (Application.Current.Windows.OfType<Notification>().Where(wn => wn.Name == mwName).FirstOrDefault() == null)
                 {
                     var mw = new Notification(message, logType);
-                    mw.SetPosition(i, mwName);
+                    mw.setPosition(i, mwName);
                     mw.Show();
                     Notifications.Enqueue(mw);
                     break;
@@ -197,7 +197,7 @@ namespace SyvaDex.UFT_Windows
         {
             if (Notifications.Count > 0)
             {
-                Notifications.Dequeue().NotifyWinEvents(null, null);
+                Notifications.Dequeue().close_Click(null, null);
             }
             else
             {

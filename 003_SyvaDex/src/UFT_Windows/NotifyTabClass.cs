@@ -34,7 +34,7 @@ namespace SyvaDex.UFT_Windows
             this.Toast = toast;
             this.Popup = popup;
             this.AlertType = alertType;
-            if (!UFT_SettingStore.actr.ContainsKey(notificationName)) { UFT_SettingStore.actr.Add(notificationName, this); }
+            if (!UFT_SettingStore.Notifications.ContainsKey(notificationName)) { UFT_SettingStore.Notifications.Add(notificationName, this); }
 
         }
         public string Notification { get { return _Notification; } set { if (string.Equals(_Notification, value, StringComparison.Ordinal)) { return; } _Notification = value; OnPropertyChanged(); } }

@@ -357,7 +357,7 @@ namespace SyvaDex.UFT_Windows
                 if (prms[0] is List<SlicePreviewItem> PlaceData)
                 {
                     // Rows are handed to the view model before the base show runs.
-                    this.vmodel.Add_StratToExpOrder(PlaceData);
+                    this.vmodel.importData(PlaceData);
                 }
             }
 

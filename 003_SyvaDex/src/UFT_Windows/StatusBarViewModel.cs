@@ -73,6 +73,11 @@ namespace SyvaDex.UFT_Windows
         /// <summary>
         /// These are plain fields, so bindings are not told when they change.
         /// </summary>
+        /// <summary>
+        /// Index of the log entry the bar shows (LogItem.Index); the bar copies a newer entry
+        /// only when the latest index differs.
+        /// </summary>
+        public long CurrentLogIndex = -1;
         public long lastPingMiliseconds = 0;
         public long lastPongMilliseconds = 0;
         public string badConnectionStatus;
@@ -151,7 +156,7 @@ namespace SyvaDex.UFT_Windows
         public void SaveUserSetting()
         {
             // Persists the current flag under the status bar key, whatever its value.
-            UserSettings.SaveSetting(UFTConstants.ShowOnlyOrderInStatusBar, this.IsShowOnlyOrderChecked, false);
+            NorenStores.settingsStore.SetValue(UFTConstants.ShowOnlyOrderInStatusBar, this.IsShowOnlyOrderChecked, false);
         }
     }
 

@@ -38,16 +38,16 @@ namespace SyvaDex.UFT_Windows
         private void Timer_OnTick(object sender, EventArgs e)
         {
             // The log view model may not exist yet; the bar keeps its current text until it does.
-            if (LogsViewModel.Instance == null)
+            if (LogsViewModel.selLogItem == null)
             {
                 return;
             }
-            if (status_bar_view_model.CurrentLogIndex != LogsViewModel.Instance.Index)
+            if (status_bar_view_model.CurrentLogIndex != LogsViewModel.selLogItem.Index)
             {
-                status_bar_view_model.CurrentLogIndex = LogsViewModel.Instance.Index;
-                status_bar_view_model.statusText = LogsViewModel.Instance.LogMsg;
-                status_bar_view_model.statusColor = LogsViewModel.Instance.Foreground;
-                status_bar_view_model.colorCustomize = LogsViewModel.Instance.colorCustomize;
+                status_bar_view_model.CurrentLogIndex = LogsViewModel.selLogItem.Index;
+                status_bar_view_model.statusText = LogsViewModel.selLogItem.LogMsg;
+                status_bar_view_model.statusColor = LogsViewModel.selLogItem.Foreground;
+                status_bar_view_model.colorCustomize = LogsViewModel.selLogItem.colorCustomize;
             }
         }
         

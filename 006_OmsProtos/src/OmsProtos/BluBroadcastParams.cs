@@ -890,6 +890,16 @@ namespace OmsProtos {
     public bool ShouldSerializeUserId() => _USER_ID != null;
     public void ResetUserId() => _USER_ID = null;
 
+    private bool? _IOI_IND;
+    [global::ProtoBuf.ProtoMember(87, IsRequired = false, Name=@"IOI_IND")]
+    public bool IoiInd
+    {
+      get => _IOI_IND ?? default;
+      set => _IOI_IND = value;
+    }
+    public bool ShouldSerializeIoiInd() => _IOI_IND != null;
+    public void ResetIoiInd() => _IOI_IND = null;
+
     private global::ProtoBuf.IExtension extensionObject;
     global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
       => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);

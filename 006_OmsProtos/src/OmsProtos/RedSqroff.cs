@@ -78,11 +78,12 @@ namespace OmsProtos {
     public bool ShouldSerializeNorenOrdNum() => _NOREN_ORD_NUM != null;
     public void ResetNorenOrdNum() => _NOREN_ORD_NUM = null;
 
-    private int? _PRODUCT;
+    private string _PRODUCT;
     [global::ProtoBuf.ProtoMember(8, IsRequired = false, Name=@"PRODUCT")]
-    public int Product
+    [global::System.ComponentModel.DefaultValue("")]
+    public string Product
     {
-      get => _PRODUCT ?? default;
+      get => _PRODUCT ?? string.Empty;
       set => _PRODUCT = value;
     }
     public bool ShouldSerializeProduct() => _PRODUCT != null;

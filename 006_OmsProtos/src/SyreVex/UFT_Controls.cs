@@ -181,6 +181,10 @@ namespace SyreVex
     {
     }
 
+    public class UFT_TgColumn : TreeListColumn
+    {
+    }
+
     public class UFT_Button : Button
     {
     }

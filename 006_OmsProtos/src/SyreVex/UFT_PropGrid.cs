@@ -118,6 +118,15 @@ namespace SyreVex
         }
 
         /// <summary>
+        /// Opens the host's window for choosing the shown properties, as the context menu entry
+        /// does.
+        /// </summary>
+        public void InvokeColumnChooser()
+        {
+            NorenControlsStore.UFT_Actions?.InvokePropertyColumnChooserWindow(this);
+        }
+
+        /// <summary>
         /// Reads the shown object's properties again (after the choice of shown properties or
         /// the object's values changed).
         /// </summary>

@@ -189,6 +189,24 @@ namespace DevExpress.Xpf.Docking
         public event DockItemCancelEventHandler DockItemStartDocking;
     }
 
+    /// <summary>Finds the dock manager of a dock item.</summary>
+    public static class LayoutItemsHelper
+    {
+        /// <summary>The nearest DockLayoutManager above the element (logical tree first, then visual tree); null when there is none.</summary>
+        public static DockLayoutManager GetDockLayoutManager(DependencyObject element)
+        {
+            DependencyObject current = element;
+            while (current != null)
+            {
+                if (current is DockLayoutManager manager)
+                    return manager;
+                current = LogicalTreeHelper.GetParent(current)
+                    ?? (current is System.Windows.Media.Visual ? System.Windows.Media.VisualTreeHelper.GetParent(current) : null);
+            }
+            return null;
+        }
+    }
+
     /// <summary>Activates an item among those it owns.</summary>
     public interface IActiveItemOwner
     {

@@ -468,6 +468,12 @@ namespace DevExpress.Xpf.Grid
     {
         public void ExpandAllNodes() { }
 
+        public void CollapseAllNodes() { }
+
+        public void CheckAllNodes() { }
+
+        public void UncheckAllNodes() { }
+
         public event TreeListNodeEventHandler NodeCheckStateChanged;
     }
 

@@ -90,7 +90,7 @@ namespace SyvaDex.UFT_Windows.Tools
             {
                 return;
             }
-            ReconStatus = $"{n.cor(-184048621)}{PreText}{n.cor(-184302345)}{NorenStores.reconHelper.vxr.ToString(n.cor(-184303009))}{n.cor(-184305098)}";
+            ReconStatus = $"{n.cor(-184048621)}{PreText}{n.cor(-184302345)}{NorenStores.reconHelper.recocnileTimeStamp.ToString(n.cor(-184303009))}{n.cor(-184305098)}";
         }
     }
     
@@ -108,13 +108,13 @@ namespace SyvaDex.UFT_Windows.Tools
         
         public void OpenReconcileStatus()
         {
-            double aa = NorenStores.NorenWindows.MainWindow.Left + NorenStores.NorenWindows.MainWindow.Width;
-            double ab = NorenStores.NorenWindows.MainWindow.Top + NorenStores.NorenWindows.MainWindow.Height;
+            double aa = NorenStores.NorenWindows.mainWindow.Left + NorenStores.NorenWindows.mainWindow.Width;
+            double ab = NorenStores.NorenWindows.mainWindow.Top + NorenStores.NorenWindows.mainWindow.Height;
             // Before the first show ActualWidth and ActualHeight are still zero, so the declared
             // Width and Height are used to pin the popup to the main window's bottom-right corner.
             base.Left = (hasBeenShown ? (aa - base.ActualWidth) : (aa - base.Width));
             base.Top = (hasBeenShown ? (ab - base.ActualHeight) : (ab - base.Height));
-            base.Owner = NorenStores.NorenWindows.MainWindow;
+            base.Owner = NorenStores.NorenWindows.mainWindow;
             UFT_Invoker.InvokeWindow(this, true, null);
             base.ShowInTaskbar = false;
             hasBeenShown = true;

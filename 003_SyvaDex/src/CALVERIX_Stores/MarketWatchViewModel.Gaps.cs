@@ -1,0 +1,73 @@
+namespace SyvaDex.UFT_Stores
+{
+    public sealed partial class MarketWatchViewModel
+    {
+        /// <summary>
+        /// Grid layout copied from one market watch ("copy view"), pasted onto other market watch
+        /// grids; null until something was copied.
+        /// </summary>
+        public static System.IO.MemoryStream CopiedLayout;
+
+        /// <summary>
+        /// Adds picked scrips (market watch items) at the end of this list that are not in it yet
+        /// and subscribes their feed again, so they show current quotes at once.
+        /// </summary>
+        public void AddScripWFeed(System.Collections.Generic.List<object> scrips)
+        {
+            if (scrips == null)
+                return;
+            foreach (object scrip in scrips)
+            {
+                if (scrip is MarketWatchItem item && this.AddScripMW(item, true, false, -1) && !item.IsBlankRow)
+                    MarketWatchStore.UpdateSubscription(item, GetHashCode(item), true, true, false);
+            }
+        }
+
+        /// <summary>
+        /// Ends this list's feed when its window closes: every scrip it subscribed is given up
+        /// (other windows that watch the same scrip keep it).
+        /// </summary>
+        public void StoplistnigFeedDataOnForm()
+        {
+            if (this.MrktWatchList == null)
+                return;
+            foreach (MarketWatchItem item in this.MrktWatchList)
+            {
+                if (!item.IsBlankRow)
+                    MarketWatchStore.UnSubscribeQuote(item.Exchange + "|" + item.Token, GetHashCode(item), false);
+            }
+        }
+
+        private bool _bShowHideToolBar = true;
+        private bool _DisableToolBar;
+
+        /// <summary>
+        /// Whether the scrip search toolbar of the window is shown (saved per user, see
+        /// ShowHideToolBar).
+        /// </summary>
+        public bool bShowHideToolBar
+        {
+            get { return _bShowHideToolBar; }
+            set
+            {
+                if (_bShowHideToolBar == value) return;
+                _bShowHideToolBar = value;
+                OnPropertyChanged(nameof(bShowHideToolBar));
+            }
+        }
+
+        /// <summary>
+        /// True for the special (read-only) tables, whose toolbar is kept disabled.
+        /// </summary>
+        public bool DisableToolBar
+        {
+            get { return _DisableToolBar; }
+            set
+            {
+                if (_DisableToolBar == value) return;
+                _DisableToolBar = value;
+                OnPropertyChanged(nameof(DisableToolBar));
+            }
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+
+namespace SyvaDex
+{
+    public sealed partial class RCommand<T>
+    {
+        /// <summary>A command bound to no rule name.</summary>
+        public RCommand(Action<T> method) : this(null, method)
+        {
+        }
+    }
+}

@@ -1,0 +1,52 @@
+using SyreVex;
+
+namespace SyvaDex
+{
+    public sealed partial class UFT_GCommands
+    {
+        /// <summary>
+        /// Opens the window registered under the keyword (acig&lt;T&gt; registers each window the first
+        /// time it is built), handing it the positional parameters. A keyword without a registered
+        /// window opens nothing.
+        /// </summary>
+        public void acig(string winKeyWord, params object[] args)
+        {
+            acih(winKeyWord, args);
+        }
+
+        /// <summary>
+        /// The dispatch step of acig and acix: a dock window is docked (or restored) under its
+        /// caption, any other window is shown through the invoker with the parameters.
+        /// </summary>
+        public void acih(string winKeyWord, object[] args)
+        {
+            if (string.IsNullOrEmpty(winKeyWord)) return;
+            if (!NorenStores.NorenWindows.windowObjects.TryGetValue(winKeyWord, out object window)) return;
+
+            if (window is UFT_DockWindow dockWindow)
+            {
+                UFT_Invoker.InvokeDockWindow(dockWindow, dockWindow.WinCaption?.ToString() ?? winKeyWord, args);
+            }
+            else if (window is WindowBase windowBase)
+            {
+                UFT_Invoker.InvokeWindow(windowBase, false, args);
+            }
+        }
+
+        /// <summary>
+        /// Opens the window of the keyword without parameters (the notification list's links).
+        /// </summary>
+        public void ShowWindow(string winKeyWord)
+        {
+            acig(winKeyWord, null);
+        }
+
+        /// <summary>
+        /// Opens the floating log window (the status bar's double click on the status text).
+        /// </summary>
+        public void OpenLogs(string source, object args)
+        {
+            UFT_Invoker.InvokeWindow_FloatLog();
+        }
+    }
+}

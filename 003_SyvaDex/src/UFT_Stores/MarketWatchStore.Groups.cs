@@ -1,0 +1,251 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+
+namespace SyvaDex.UFT_Stores
+{
+    /// <summary>
+    /// The market watch groups. Each group (table) has one view model whose list holds the
+    /// group's scrips; a scrip put into a group is subscribed for that view model. The user's
+    /// groups are kept in the settings store: the group names as one list, and per group its
+    /// scrips as "exchange|token" keys (a separator row as the blank-symbol marker).
+    /// SaveMarketWatchGroup writes them; GetWatchListViewModel reads a group back the first time
+    /// a window asks for it.
+    /// </summary>
+    public sealed partial class MarketWatchStore
+    {
+        private const string GroupListKey = "MarketWatchGroups";
+        private const string GroupKeyPrefix = "MarketWatchGroup_";
+
+        /// <summary>
+        /// Names of the special (read-only) tables. They get no add-scrip control and are not
+        /// saved.
+        /// </summary>
+        public static List<string> StringTbls = new List<string>();
+
+        /// <summary>
+        /// Most market watch groups the user may have (USER_MWS of the login reply); -1 when the
+        /// reply sets no limit.
+        /// </summary>
+        public static int MaxUserMws = -1;
+
+        private static readonly Dictionary<string, MarketWatchViewModel> groupViewModels = new Dictionary<string, MarketWatchViewModel>(StringComparer.OrdinalIgnoreCase);
+        private static ObservableCollection<string> groupNames;
+
+        /// <summary>
+        /// Takes the user's market watch limit from the login reply; text that is not a number
+        /// means no limit.
+        /// </summary>
+        public static void SetUserMws(string userMws)
+        {
+            MaxUserMws = int.TryParse(userMws?.Trim(), out int count) ? count : -1;
+        }
+
+        /// <summary>
+        /// The user's groups: the saved ones first, then any opened since.
+        /// </summary>
+        public static ObservableCollection<string> GetGroupNames()
+        {
+            if (groupNames == null)
+            {
+                groupNames = new ObservableCollection<string>();
+                List<string> saved = null;
+                UFT_Helper.TryDeserailizeString(NorenStores.settingsStore.GetValue(GroupListKey, string.Empty), ref saved);
+                foreach (string name in saved ?? new List<string>())
+                {
+                    if (!string.IsNullOrEmpty(name) && !groupNames.Contains(name))
+                        groupNames.Add(name);
+                }
+            }
+            return groupNames;
+        }
+
+        /// <summary>
+        /// Registers a market watch window's view model under its table name; a user table also
+        /// joins the group names.
+        /// </summary>
+        public static void AddMarketWatch(SyvaDex.MarketWatch win)
+        {
+            if (win == null || win._mvm == null)
+                return;
+            string name = string.IsNullOrEmpty(win._tblName) ? win._mvm.GroupName : win._tblName;
+            if (string.IsNullOrEmpty(name))
+                return;
+            groupViewModels[name] = win._mvm;
+            if (!win._SpecialTbl && !StringTbls.Contains(name) && !GetGroupNames().Contains(name))
+                GetGroupNames().Add(name);
+        }
+
+        /// <summary>
+        /// The view model of a group. The first call for a group creates it (the default group
+        /// uses the one made at start-up) and fills it with the group's saved scrips.
+        /// </summary>
+        public static MarketWatchViewModel GetWatchListViewModel(string groupName)
+        {
+            if (string.IsNullOrEmpty(groupName))
+                return null;
+            if (groupViewModels.TryGetValue(groupName, out MarketWatchViewModel vm))
+                return vm;
+            vm = NorenStores.mktWatchViewModel != null && string.Equals(NorenStores.mktWatchViewModel.GroupName, groupName, StringComparison.OrdinalIgnoreCase)
+                ? NorenStores.mktWatchViewModel
+                : new MarketWatchViewModel(groupName);
+            groupViewModels[groupName] = vm;
+
+            List<string> keys = null;
+            UFT_Helper.TryDeserailizeString(NorenStores.settingsStore.GetValue(GroupKeyPrefix + groupName, string.Empty), ref keys);
+            foreach (string key in keys ?? new List<string>())
+                AddToGroup(vm, FindScrip(key), true, false, false, -1);
+            return vm;
+        }
+
+        /// <summary>
+        /// Adds the scrips picked in a window (market watch items) to a group, each at the end.
+        /// </summary>
+        public static void AddScrips(string groupName, List<object> scrips)
+        {
+            MarketWatchViewModel vm = GetWatchListViewModel(groupName);
+            if (vm == null || scrips == null)
+                return;
+            foreach (object scrip in scrips)
+                AddToGroup(vm, scrip as MarketWatchItem, true, true, false, -1);
+        }
+
+        /// <summary>
+        /// Adds one scrip, given as "exchange|token" or the blank-symbol marker, to a group at the
+        /// row asked for (-1: at the focused row). bForce subscribes it again even when it is
+        /// already subscribed.
+        /// </summary>
+        public static bool UpdateMarketWatchScrip(string groupName, string scripKey, bool isAtBottom, bool showErrorMsg, bool bForce, int rowIndex)
+        {
+            return AddToGroup(GetWatchListViewModel(groupName), FindScrip(scripKey), isAtBottom, showErrorMsg, bForce, rowIndex);
+        }
+
+        /// <summary>
+        /// Adds one scrip, given by exchange and token, to a group at the focused row.
+        /// </summary>
+        public static bool UpdateMarketWatchScrip(string groupName, string exchange, string token, bool showErrorMsg)
+        {
+            return UpdateMarketWatchScrip(groupName, exchange + "|" + token, false, showErrorMsg, false, -1);
+        }
+
+        /// <summary>
+        /// Puts the deleted scrips kept in the recycle map back into a group (at the end) and
+        /// takes them out of the map.
+        /// </summary>
+        public static void RestoreScrip(string groupName)
+        {
+            MarketWatchViewModel vm = GetWatchListViewModel(groupName);
+            if (vm == null)
+                return;
+            foreach (MarketWatchItem item in MarketWatchViewModel.getMrktWatchRecycleMap.Values.ToList())
+            {
+                if (AddToGroup(vm, item, true, false, false, -1))
+                    vm.RemoveFromRecycle(item);
+            }
+        }
+
+        /// <summary>
+        /// Saves the group names and the scrips of every user group (special tables are not
+        /// saved).
+        /// </summary>
+        public static void SaveMarketWatchGroup()
+        {
+            foreach (KeyValuePair<string, MarketWatchViewModel> group in groupViewModels)
+            {
+                if (StringTbls.Contains(group.Key) || group.Value?.MrktWatchList == null)
+                    continue;
+                List<string> keys = group.Value.MrktWatchList
+                    .Select(item => item.IsBlankRow ? CALVERIXConstants.BlankSymbol : item.Exchange + "|" + item.Token)
+                    .ToList();
+                string strKeys = string.Empty;
+                UFT_Helper.TrySerializeString(keys, ref strKeys);
+                NorenStores.settingsStore.SetValue(GroupKeyPrefix + group.Key, strKeys, string.Empty);
+            }
+
+            string strNames = string.Empty;
+            UFT_Helper.TrySerializeString(GetGroupNames().ToList(), ref strNames);
+            NorenStores.settingsStore.SetValue(GroupListKey, strNames, string.Empty);
+        }
+
+        /// <summary>
+        /// Opens (or brings back) the market watch panel of the default group and of every saved
+        /// user group, so a restored dock layout finds them.
+        /// </summary>
+        public static void OpenMarketWatchGroups()
+        {
+            UFT_Invoker.InvokeMarketWatch(UFTConstants.abfd, false);
+            foreach (string name in GetGroupNames().ToList())
+            {
+                if (!string.Equals(name, UFTConstants.abfd, StringComparison.OrdinalIgnoreCase))
+                    UFT_Invoker.InvokeMarketWatch(name, false);
+            }
+        }
+
+        /// <summary>
+        /// Adds the scrip of an index watch row to the current market watch (at the end).
+        /// </summary>
+        public static bool AddItemToTheList(SyvaDex.IndexItems indexItem)
+        {
+            return AddToCurrentMarketWatch(indexItem?.mwItem);
+        }
+
+        /// <summary>
+        /// Adds the scrip of a spot rate row to the current market watch (at the end).
+        /// </summary>
+        public static bool Watch(SyvaDex.SpotRateItem spotRate)
+        {
+            return AddToCurrentMarketWatch(spotRate?.mwItem);
+        }
+
+        private static bool AddToCurrentMarketWatch(MarketWatchItem item)
+        {
+            return AddToGroup(UFT_Helper.GetCurMktWatchVM(), item, true, true, false, -1);
+        }
+
+        /// <summary>
+        /// UpdateSubscription for a scrip given as "exchange|token".
+        /// </summary>
+        public static MarketWatchItem UpdateSubscription(string exchToken, int ownerHash, bool bSubscribe, bool bForce, bool bSnapshot)
+        {
+            return UpdateSubscription(FindScrip(exchToken), ownerHash, bSubscribe, bForce, bSnapshot);
+        }
+
+        /// <summary>
+        /// Subscribes a scrip given as "exchange|token" for an owner (bForce: again, even when it
+        /// is subscribed already).
+        /// </summary>
+        public static MarketWatchItem UpdateScripSubscription(string exchToken, int ownerHash, bool bSubscribe, bool bForce)
+        {
+            return UpdateSubscription(FindScrip(exchToken), ownerHash, bSubscribe, bForce, false);
+        }
+
+        /// <summary>
+        /// The scrip of an "exchange|token" key (made known to the scrip store when it is not
+        /// loaded), or a separator row for the blank-symbol marker.
+        /// </summary>
+        private static MarketWatchItem FindScrip(string scripKey)
+        {
+            if (string.IsNullOrEmpty(scripKey))
+                return null;
+            if (scripKey == CALVERIXConstants.BlankSymbol)
+                return GetBlankMarketWatchScrip();
+            MarketWatchItem item = ScripsStore.GetByTokenKeyOrDynamic(scripKey);
+            if (item != null)
+                return item;
+            string[] parts = scripKey.Split('|');
+            return parts.Length == 2 ? ScripsStore.GetOrAddDynamic(parts[0], parts[1]) : null;
+        }
+
+        private static bool AddToGroup(MarketWatchViewModel vm, MarketWatchItem item, bool isAtBottom, bool showErrorMsg, bool bForce, int rowIndex)
+        {
+            if (vm == null || item == null)
+                return false;
+            if (!vm.AddScripMW(item, isAtBottom, showErrorMsg, rowIndex))
+                return false;
+            if (!item.IsBlankRow)
+                UpdateSubscription(item, vm.GetHashCode(item), true, bForce, false);
+            return true;
+        }
+    }
+}

@@ -1,0 +1,183 @@
+using System.Collections.Generic;
+
+namespace SyvaDex
+{
+    internal sealed partial class UserData
+    {
+        /// <summary>
+        /// The order sides an entry form offers for the exchange segment, as the screens show them
+        /// (BUY, SELL). Every segment trades both sides.
+        /// </summary>
+        public List<string> GetTransTypes(string exchSeg)
+        {
+            return GetTransTypes(true, exchSeg);
+        }
+
+        /// <summary>
+        /// The order sides for the segment with the form's own side first, so a buy form selects
+        /// BUY and a sell form SELL when it takes the first entry.
+        /// </summary>
+        public List<string> GetTransTypes(bool isBuy, string exchSeg)
+        {
+            string buy = SyreVex.GeneralConvertor.GetUITransType(MilaBex.UFT_Convertor.OES_BUY);
+            string sell = SyreVex.GeneralConvertor.GetUITransType(MilaBex.UFT_Convertor.OES_SELL);
+            return isBuy ? new List<string> { buy, sell } : new List<string> { sell, buy };
+        }
+
+        /// <summary>
+        /// The alert types the trigger order entry offers; the entry form fills the list with its
+        /// alert types the first time it loads, and every form shares it for the session.
+        /// </summary>
+        private readonly List<string> enabledAlertTypes = new List<string>();
+
+        public List<string> GetEnabledAlertTypes()
+        {
+            return enabledAlertTypes;
+        }
+
+        /// <summary>
+        /// The user's exchanges of a market segment, by ExchangePref's segment of each exchange
+        /// ("CM" gives NSE and BSE when both are enabled); empty for an unknown segment.
+        /// </summary>
+        public List<string> GetExgOfSegment(string segment)
+        {
+            var exchanges = new List<string>();
+            if (string.IsNullOrEmpty(segment) || UserExchs == null)
+                return exchanges;
+            foreach (string exchange in UserExchs)
+            {
+                if (string.Equals(SyreVex.ExchangePref.GetSegment(exchange), segment.Trim(), System.StringComparison.OrdinalIgnoreCase))
+                    exchanges.Add(exchange);
+            }
+            return exchanges;
+        }
+
+        /// <summary>
+        /// The target sub ids kept for the account (the NorenTargetSubId lists); empty when the
+        /// account has none or the lists are not loaded.
+        /// </summary>
+        public List<string> ajea(string accId)
+        {
+            var lists = NorenStores.norenTargetSubIdViewModel?.TargetSubIdDict;
+            if (lists == null || string.IsNullOrEmpty(accId) || !lists.TryGetValue(accId, out var subIds) || subIds == null)
+                return new List<string>();
+            return new List<string>(subIds);
+        }
+
+        /// <summary>
+        /// The keys of the lists (e.g. UFTConstants.Nrl_Outstanding) the window being opened was
+        /// invoked from; the accept/reject window keeps the invoking form in the invoke list then.
+        /// </summary>
+        public List<string> InvokeFromList = new List<string>();
+
+        /// <summary>
+        /// The exchanges of the user for a segment ("CM") or for the segment of an exchange
+        /// ("NSE"), as the scrip search boxes of the holdings windows filter on.
+        /// </summary>
+        public List<string> GetExchListByPE(string exchOrSegment)
+        {
+            string segment = SyreVex.ExchangePref.IsValidExhName(exchOrSegment) ? SyreVex.ExchangePref.GetSegment(exchOrSegment) : exchOrSegment;
+            return GetExgOfSegment(segment);
+        }
+
+        /// <summary>
+        /// The exchanges the holdings window offers: the user's cash exchanges (the segment of
+        /// NSE); its scrip-wise mode selects the first.
+        /// </summary>
+        public List<string> ajel()
+        {
+            return GetExchListByPE(MilaBex.Constants.NFO_CashExch);
+        }
+
+        /// <summary>
+        /// True when the user has an authenticator (TOTP) key (ahiv, from SendGetPrevQR); the
+        /// EDIS handshake then tells the server so.
+        /// </summary>
+        public bool isTOTPsetForMF()
+        {
+            return !string.IsNullOrEmpty(ahiv);
+        }
+
+        /// <summary>
+        /// Whether the EDIS handshake of the holdings window asks for the scrip symbol
+        /// ("|txtsymbol="); off unless set.
+        /// </summary>
+        public bool EdisSymbolInHandshake;
+
+        public bool ajdq()
+        {
+            return EdisSymbolInHandshake;
+        }
+
+        /// <summary>
+        /// The access types the dealer window offers (all the access types the admin may give),
+        /// rebuilt from the limited list each time a dealer is shown (RevertToPreviousAccessTypes).
+        /// A field, as the window passes it by ref.
+        /// </summary>
+        public System.Collections.ObjectModel.ObservableCollection<string> GetBranchedAccessTypes = new System.Collections.ObjectModel.ObservableCollection<string>();
+
+        /// <summary>
+        /// The access types of the logged-in user, the most a non-admin may give a dealer.
+        /// </summary>
+        public List<string> GetBranchedLimitedAccessTypes => AccessTypes ?? new List<string>();
+
+        /// <summary>
+        /// Restores the offered access types to the previous (limited) list before a dealer's own
+        /// types are selected again.
+        /// </summary>
+        public void RevertToPreviousAccessTypes(List<string> previous, ref System.Collections.ObjectModel.ObservableCollection<string> accessTypes)
+        {
+            accessTypes ??= new System.Collections.ObjectModel.ObservableCollection<string>();
+            accessTypes.Clear();
+            foreach (string accessType in previous ?? new List<string>())
+            {
+                if (!string.IsNullOrWhiteSpace(accessType) && !accessTypes.Contains(accessType))
+                    accessTypes.Add(accessType);
+            }
+        }
+
+        /// <summary>
+        /// The branch alert percentage (of the surveillance levels' base values); 100 keeps the
+        /// levels at their base values.
+        /// </summary>
+        public double BRN_AlertPercentage = 100.0;
+
+        public double GetBRN_AlertPercentage()
+        {
+            return BRN_AlertPercentage;
+        }
+
+        /// <summary>
+        /// The exchange segment the positions of the surveillance window are asked for
+        /// (ExchangePref.AllExchs: every exchange of the user).
+        /// </summary>
+        public string Postion = SyreVex.ExchangePref.AllExchs;
+
+        /// <summary>
+        /// The exchanges the positions are asked for (Postion narrowed to the user's exchanges).
+        /// </summary>
+        public List<string> PositionExchSegs => ExchProd_Data.GetExchangeList(Postion ?? SyreVex.ExchangePref.AllExchs);
+
+        /// <summary>
+        /// True for an exchange segment of the first derivatives group (NFO) that the user trades.
+        /// </summary>
+        public bool IsGroup1ProdEnabled(string exchSeg)
+        {
+            return exchSeg == MilaBex.Constants.NFO_DerExch_GRP1 && UserExchs != null && UserExchs.Contains(exchSeg);
+        }
+
+        /// <summary>
+        /// The user's order preferences by exchange (or exchange and product), such as the
+        /// disclosed quantity rules DataValidator.GetDefaultDisclosedQty applies; empty until
+        /// preferences are set, which leaves the given values in force.
+        /// </summary>
+        public Dictionary<string, ExchPrefValues> ExchPrefs = new Dictionary<string, ExchPrefValues>();
+
+        /// <summary>
+        /// The session's minimum order value (quantity times price) that
+        /// DataValidator.CheckMinOrderValue enforces; 0 sets no minimum. Not yet filled from the
+        /// config reply (its key is unknown).
+        /// </summary>
+        public long MinOrderValue;
+    }
+}
