@@ -62,8 +62,8 @@ namespace SyvaDex
 
             sbScripsQuickSearch.SetOkName(NorenStores.scripsDb);
             sbScripsQuickSearch.SetExchangeFilter(StringTable.Get(-184311949));
-            sbScripsQuickSearch.mssetdcolmnwidth[StringTable.Get(-184323954)].Width = 200;
-            sbScripsQuickSearch.mssetdcolmnwidth[StringTable.Get(-184343167)].Width = 250;
+            sbScripsQuickSearch.ColumnMap[StringTable.Get(-184323954)].Width = 200;
+            sbScripsQuickSearch.ColumnMap[StringTable.Get(-184343167)].Width = 250;
 
             sbScrips.SetOkName(NorenStores.scripsDb);
             sbScrips.SetExchangeFilter(StringTable.Get(-184311949));
@@ -396,6 +396,42 @@ namespace SyvaDex
             addScripControlVM.ShowHideButton = show ? Visibility.Collapsed : Visibility.Hidden;
         }
 
+        /// <summary>
+        /// The basket form: scrips are picked with the instrument, expiry and strike pickers, where
+        /// Enter adds the scrip (SetOnKeyEnterFn).
+        /// </summary>
+        public void SetAddToBaskVisible()
+        {
+            addScripControlVM.QuickSearchMode = false;
+        }
+
+        /// <summary>
+        /// No "Search Script" hint in the empty search boxes.
+        /// </summary>
+        public void SetSelectScripText_Invisible()
+        {
+            sbScrips.BookMarkCaption(string.Empty);
+            sbScripsQuickSearch.BookMarkCaption(string.Empty);
+        }
+
+        public void SetContextMenuVisible(bool visible)
+        {
+            ContextMenuService.SetIsEnabled(this, visible);
+        }
+
+        /// <summary>
+        /// Checks that a scrip is picked; otherwise the message is shown in the window and the
+        /// search gets the focus.
+        /// </summary>
+        public bool dsb(Window owner, string message)
+        {
+            if (GetSelectedScrip() != null)
+                return true;
+            FocusScripSearch();
+            UFT_Helper.ShowMessageBox(owner, "Script", message, MilaBex.NorenConstants.IconType.Error);
+            return false;
+        }
+
         public void ShowUSScripsOnFirstAttempt()
         {
             addScripControlVM.QuickSearchMode = false;
@@ -457,9 +493,9 @@ namespace SyvaDex
 
                 IsUSEquity(true);
 
-                sbScripsQuickSearch.SetOkName(NorenStores.USequityStore);
-                sbScrips.SetOkName(NorenStores.USequityStore);
-                sbVolFreezeSearch.SetOkName(NorenStores.USequityStore);
+                sbScripsQuickSearch.SetOkName(NorenStores.scripsDb);
+                sbScrips.SetOkName(NorenStores.scripsDb);
+                sbVolFreezeSearch.SetOkName(NorenStores.scripsDb);
             }
 
             //for refreshing the list based on searchbox values.
@@ -500,7 +536,7 @@ namespace SyvaDex
             if (!IsUSEquity())
                 return NorenStores.scripsDb;
 
-            return NorenStores.USequityStore;
+            return NorenStores.scripsDb;
         }
 
         /// <summary>
@@ -917,11 +953,11 @@ namespace SyvaDex
 
                 if (!bAuScripSelected && !scripFromFeed.bIsAuScrip)
                 {
-                    scripFromFeed = FeedScripWatcher.GetWatchScrpExch(scrp);
+                    scripFromFeed = ScripsStore.GetByTokenKey(scrp);
                 }
                 else if (scripFromFeed.bIsAuScrip)
                 {
-                    scripFromFeed = ScripsStore.GetUSWatchScrpExch(scrp);
+                    scripFromFeed = ScripsStore.GetByTokenKey(scrp);
                 }
             }
 

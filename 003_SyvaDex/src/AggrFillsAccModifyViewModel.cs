@@ -340,7 +340,7 @@ namespace SyvaDex
                             oBasketParams.BasketOrderId = MilaBex.UFT_Convertor.GetULongValue(sMsg);
                             DataValidator.SetTimeStamp(oBasketParams);
 
-                            BluReqBroker.BluGetAggregatedFills(NorenStores.NorenBlu_Handler.rgk, oBasketParams);
+                            BluReqBroker.BluGetAggregatedFills(NorenStores.NorenBlu_Handler.FHandle_Blu_LineFills_Request, oBasketParams);
                         }
                     }
                 });

@@ -17,13 +17,13 @@ public sealed partial class AlgoIceBergOrderEntry : UserControl
 		ViewModel().SetAlgoQuickOderEntry(this);
 		base.DataContext = ViewModel();
 		sliceQuantityEditBox.Focus();
-		scripSearchBox.SetEntryObject(NorenStores.ScripSearchEntry);
+		scripSearchBox.SetOkName(NorenStores.scripsDb);
 		scripSearchBox.SetExchangeFilter(ViewModel().scripsearchSegmentList);
 		// Scrips are generated from the view model's segment list before the search is narrowed to
 		// NSE, so these two calls must stay in this order.
-		scripSearchBox.GenerateScripForSegment();
+		scripSearchBox.SearchText(true);
 		scripSearchBox.SetExchangeFilter(new System.Collections.Generic.List<string> { "NSE" });
-		clientSearchBox.SetEntryObject(NorenStores.ClientSearchEntry);
+		clientSearchBox.SetOkName(NorenStores.clientsDb);
 		clientSearchBox.RegisterValueChangedAction(new System.Action(ViewModel().AccountChanged));
 	}
 
@@ -54,7 +54,7 @@ public sealed partial class AlgoIceBergOrderEntry : UserControl
 		}
 		// The header is refreshed after SelectSegment so that it shows the title for the new
 		// segment.
-		NorenStores.WindowHost.OrderEntryWindow.HeaderBar().EntryHeaderLabel(ViewModel().OrderEntryTitle);
+		NorenStores.orderEntryWindowViewModel.SetTitle(ViewModel().OrderEntryTitle);
 	}
 
 	private void PriceType_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -131,6 +131,6 @@ public sealed partial class AlgoIceBergOrderEntry : UserControl
 			return;
 		}
 		text = clientComboBox.SelectedItem.ToString();
-		scripSearchBox.GenerateScripForClient(text);
+		scripSearchBox.SetSearchKey(text);
 	}
 }

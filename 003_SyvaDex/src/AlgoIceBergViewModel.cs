@@ -590,8 +590,8 @@ namespace SyvaDex
                     // then, only the view model state changes here.
                     if (IsAlgoQuickOderEntry is not null)
                     {
-                        IsAlgoQuickOderEntry.clientSearchBox.ExchChanged(_Exchange);
-                        IsAlgoQuickOderEntry.scripSearchBox.OnTransModeChanged();
+                        IsAlgoQuickOderEntry.clientSearchBox.SetExchange(_Exchange);
+                        IsAlgoQuickOderEntry.scripSearchBox.ResetWatchScrip();
                         IsAlgoQuickOderEntry.priceEditBox.IsEquitySegment = _Exchange == UFTConstants.ExchangeSegment.NSE ? true : false;
                         IsAlgoQuickOderEntry.triggerPriceEditBox.IsEquitySegment = _Exchange == UFTConstants.ExchangeSegment.NSE ? true : false;
                     }
@@ -610,7 +610,7 @@ namespace SyvaDex
                     // The RMS tab stays visible only for NFO and MFO when it was already shown.
                     // For every other exchange it is collapsed.
                     if (showNBShift == Visibility.Visible && (_Exchange == UFTConstants.ExchangeSegment.NFO || _Exchange == UFTConstants.ExchangeSegment.MFO))
-                        tabRMS(_Exchange);
+                        TabRMS();
                     else
                         showNBShift = Visibility.Collapsed;
 
@@ -931,7 +931,7 @@ namespace SyvaDex
             // The shared display store is updated even when scrip is null. The control calls below
             // assume the view is attached.
             CurrentScrip = scrip;
-            NorenStores.MultiPriceUpdate.Dispstore.GetInstance().SetMWItem(scrip);
+            MarketWatchStore.UpdateOnDepthSubscription(scrip, false);
             if (CurrentScrip != null && CurrentScrip.ScripInfo != null)
             {
                 IsAlgoQuickOderEntry.quantityEditBox.SetScripInfo(CurrentScrip.ScripInfo);
@@ -1127,7 +1127,7 @@ namespace SyvaDex
             string acc = IsAlgoQuickOderEntry.clientSearchBox.__getSelectedViewId();
             // The account combo is reloaded for the current exchange before the participant codes
             // are refreshed, so the new list matches the chosen account.
-            IsAlgoQuickOderEntry.clientSearchBox.LoadPclist(acc, Exchange);
+            IsAlgoQuickOderEntry.clientSearchBox.SetClientId(acc, Exchange);
             cbm_Account_SelectionChanged(Exchange, acc);
         }
 
@@ -1242,7 +1242,7 @@ namespace SyvaDex
 
 
                 //Validate data
-                if (!DataValidator.ValidateToken(CurrentScrip, null))
+                if (!DataValidator.ValidateScrip(CurrentScrip, null))
                 {
                     return false;
                 }
@@ -1271,7 +1271,7 @@ namespace SyvaDex
                 algoquicks.SrcBrokerId = NorenStores.userData.get_LoggedInBroker();
                 DataValidator.SetTimeStamp(algoquicks);
 
-                (bool IsOrdSlice, bool isQtyRandomize, long noOfOrders) = OrdSlicer.SliceAndRandomize(ref algoquicks, CurrentScrip);
+                (bool IsOrdSlice, bool isQtyRandomize, long noOfOrders) = OrdSlicer.CheckSlicing(ref algoquicks, CurrentScrip);
                 // An order that needs no slicing goes straight to the broker. A sliced order is
                 // sent only if replication succeeds; otherwise the method returns false, so the
                 // caller re-enables the submit button.
@@ -1283,7 +1283,7 @@ namespace SyvaDex
                 }
                 else
                 {
-                    bool isOrdReplicateSuccess = OrdSlicer.IsOrderReplicated(ref algoquicks, CurrentScrip, isQtyRandomize, noOfOrders);
+                    bool isOrdReplicateSuccess = OrdSlicer.ConfirmAlgoSlicing(ref algoquicks, CurrentScrip, isQtyRandomize, noOfOrders);
                     if (isOrdReplicateSuccess)
                     {
                         ReqBroker.PlaceAlgoIceBergOrder(algoquicks, AqOrdersActionResponse, string.Empty, scripInfo.InstrumentName);
@@ -1295,9 +1295,9 @@ namespace SyvaDex
                 }
 
                 // For non-pro orders the account is remembered per exchange and transaction type.
-                // FormDefault reads it back with GetPCode(Exchange, transType()).
+                // FormDefault reads it back with GetDefCliIdPref(Exchange, transType()).
                 if (!IsPro)
-                    NorenStores.nvendorInfo.SetPCode(orderParam.ExchSeg, transType(), orderParam.AcctId);
+                    NorenStores.entityStore.StoreDefCliId(orderParam.ExchSeg, transType(), orderParam.AcctId);
             }
             catch (FormatException ex)
             {
@@ -1382,7 +1382,7 @@ namespace SyvaDex
 
             // The account is looked up only after ResetOrder, because transType() depends on IsBuy
             // and the selected transaction type.
-            AccountId = NorenStores.nvendorInfo.GetPCode(Exchange, transType());
+            AccountId = NorenStores.entityStore.GetDefCliIdPref(Exchange, transType());
 
             IsAlgoQuickOderEntry.clientSearchBox.SetAccount(AccountId, true, Exchange);
             cbm_Account_SelectionChanged(Exchange, AccountId);
@@ -1394,7 +1394,7 @@ namespace SyvaDex
         {
             // In a single-exchange market watch, a placed order closes the window. Otherwise the
             // form stays open for the next entry.
-            if (UFT_Helper.IsSingleExchangeMarketWatch())
+            if (UFT_Helper.IsCloseOnOrderPlace())
             {
                 bShowDefaultBtn = true;
                 IsAlgoQuickOderEntry.priceEditBox.Text = string.Empty;
@@ -1537,13 +1537,13 @@ namespace SyvaDex
         {
             if (flag)
             {
-                IsAlgoQuickOderEntry.scripSearchBox.UpdateEnabledTypeList(UFTConstants.Spread);
+                IsAlgoQuickOderEntry.scripSearchBox.SetSearchKey(UFTConstants.Spread);
             }
             else
             {
                 expLeg1 = string.Empty;
                 expLeg2 = string.Empty;
-                IsAlgoQuickOderEntry.scripSearchBox.UpdateEnabledTypeList(string.Empty);
+                IsAlgoQuickOderEntry.scripSearchBox.SetSearchKey(string.Empty);
             }
         }
         public bool SetModifySettings(AlgoOrderBookItem orderBookItem, bool isBuy)
@@ -1625,6 +1625,68 @@ namespace SyvaDex
 
         #endregion
 
+        private List<string> _scripsearchSegmentList;
+
+        /// <summary>
+        /// The exchange segments the scrip search offers: all enabled ones until a segment is
+        /// chosen (SelectSegment).
+        /// </summary>
+        public List<string> scripsearchSegmentList => _scripsearchSegmentList ?? EnabledExch;
+
+        /// <summary>
+        /// The segment chosen in the form: derivative keeps the F&amp;O segments, equity the others;
+        /// the scrip search is narrowed to them.
+        /// </summary>
+        public void SelectSegment(string instrumentType)
+        {
+            bool derivative = instrumentType == CALVERIXConstants.ABHInstrumentType.Derivative;
+            _scripsearchSegmentList = EnabledExch.Where(seg => seg != null && seg.EndsWith("FO") == derivative).ToList();
+            IsAlgoQuickOderEntry?.scripSearchBox.SetExchangeFilter(_scripsearchSegmentList);
+        }
+
+        private bool _IsTriggerPriceElementEnabled;
+
+        /// <summary>
+        /// The target price element of the form, on only for the Target price type.
+        /// </summary>
+        public bool IsTriggerPriceElementEnabled
+        {
+            get => _IsTriggerPriceElementEnabled;
+            set
+            {
+                if (_IsTriggerPriceElementEnabled == value)
+                    return;
+                _IsTriggerPriceElementEnabled = value;
+                RaisePropertyChanged();
+            }
+        }
+
+        public void TriggerPriceElementTxtBox(bool enabled)
+        {
+            IsTriggerPriceElementEnabled = enabled;
+        }
+
+        /// <summary>
+        /// The form is complete: a scrip, an account for a client order and a quantity above zero;
+        /// the first gap is reported in the order window.
+        /// </summary>
+        private bool IsValidForm()
+        {
+            if (IsAlgoQuickOderEntry == null)
+                return false;
+            if (!IsAlgoQuickOderEntry.scripSearchBox.Validate(IsAlgoQuickOderEntry.owner, "Select a scrip.") || CurrentScrip == null)
+                return false;
+            if (!IsPro && !IsAlgoQuickOderEntry.clientSearchBox.ValidateSelection(IsAlgoQuickOderEntry.owner))
+                return false;
+            if (IsAlgoQuickOderEntry.quantityEditBox.GetQtyValue() <= 0)
+            {
+                IsAlgoQuickOderEntry.quantityEditBox.Focus();
+                UFT_Helper.ShowMessageBox(IsAlgoQuickOderEntry.owner, "Quantity", "Enter a quantity.", NorenConstants.IconType.Warning);
+                return false;
+            }
+            return true;
+        }
+
         void TabRMS()
         {
             // Valuation needs a valid market watch selection and a current scrip. Each check warns
@@ -1634,7 +1696,7 @@ namespace SyvaDex
 
             if (CurrentScrip == null)
             {
-                IsAlgoQuickOderEntry.scripSearchBox.OnTransModeChanged();
+                IsAlgoQuickOderEntry.scripSearchBox.ResetWatchScrip();
                 UFT_Helper.ShowMessageBox(IsAlgoQuickOderEntry.owner, "Error", "Valuation not applicable for selected exchange", NorenConstants.IconType.Warning);
                 return;
             }

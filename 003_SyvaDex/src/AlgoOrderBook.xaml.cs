@@ -40,7 +40,7 @@ namespace SyvaDex
         public override void OnInvokeDockWindow(object[] parameters)
         {
             base.OnInvokeDockWindow(parameters);
-            if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.NONE && NorenStores.AppConfigManager.GetClientList().Count > 0)
+            if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.NONE && NorenStores.entityStore.GetAccounts().Count > 0)
             {
                 this.vM.IsVisiblePrev = false;
             }

@@ -665,7 +665,7 @@ namespace SyvaDex
         {
             get
             {
-                return AlgoQuickStore.aicr();
+                return AlgoQuickStore.GetOpenOrderBook();
             }
         }
         public NorenCollection<AlgoOrderBookItem> TralingList
@@ -693,14 +693,14 @@ namespace SyvaDex
         {
             get
             {
-                return AlgoQuickStore.ewu();
+                return AlgoQuickStore.GetVwapOrderBook();
             }
         }
         public NorenCollection<AlgoOrderBookItem> LSOrdersList
         {
             get
             {
-                return AlgoQuickStore.eww();
+                return AlgoQuickStore.GetCptOrderBook();
             }
         }
         public NorenCollection<AlgoOrderBookItem> POVOrdersList
@@ -714,21 +714,21 @@ namespace SyvaDex
         {
             get
             {
-                return AlgoQuickStore.ewv();
+                return AlgoQuickStore.GetMultiOrderBook();
             }
         }
         public NorenCollection<AlgoOrderBookItem> ScalpingOrdersList
         {
             get
             {
-                return AlgoQuickStore.ewy();
+                return AlgoQuickStore.GetMultiOrderOpenBook();
             }
         }
         public NorenCollection<AlgoOrderBookItem> OptStrategyOrdersList
         {
             get
             {
-                return AlgoQuickStore.ewz();
+                return AlgoQuickStore.GetIsOrderBook();
             }
         }
 
@@ -915,7 +915,7 @@ namespace SyvaDex
                 UFT_Helper.ShowMessageBox(App.MainWindow, UFT_Helper.anqy.afal, UFT_Helper.antv.akri, NorenConstants.IconType.Information);
                 return;
             }
-            if (!DataValidator.mnm(SelectedItem))
+            if (!DataValidator.CanModifyAlgoOrder(SelectedItem, true))
             {
                 return;
             }
@@ -930,12 +930,12 @@ namespace SyvaDex
                 OrderEntryWindow OE = NorenStores.NorenWindows.orderEntryWindow;
                 // The reset must come before the fill, or fields from the previously edited order
                 // could remain.
-                NorenStores.algoIceBergViewModel.efl(false);
-                NorenStores.algoIceBergViewModel.efl(SelectedItem, IsBuy);
+                NorenStores.algoIceBergViewModel.ResetOrderEntryForm(false);
+                NorenStores.algoIceBergViewModel.SetModifySettings(SelectedItem, IsBuy);
                 NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.algoIceBergViewModel);
                 OE.LoadControl(NorenStores.NorenWindows.algoIceBergOrderEntry);
                 DataValidator.FocusPriceOrQty(NorenStores.NorenWindows.algoIceBergOrderEntry.priceEditBox, NorenStores.NorenWindows.algoIceBergOrderEntry.quantityEditBox, OE);
-                UFT_Invoker.acod(NorenStores.NorenWindows.orderEntryWindow as WindowBase);
+                UFT_Invoker.InvokeWindow(NorenStores.NorenWindows.orderEntryWindow, false, null);
             }
             else if (Action == UFTConstants.abik || Action == UFTConstants.abjx)
             {
@@ -980,7 +980,7 @@ namespace SyvaDex
 
                 // messages accumulates by ref, so with one selection it holds that row's reason
                 // for rejection.
-                if (DataValidator.mnm(item, ref massges, false))
+                if (DataValidator.CanModifyAlgoOrder(item, ref massges, false, true))
                 {
                     AbItems.Add(item);
                 }
@@ -1061,7 +1061,7 @@ namespace SyvaDex
                 return;
             }
 
-            if (!DataValidator.mnm(SelectedItem))
+            if (!DataValidator.CanModifyAlgoOrder(SelectedItem, true))
             {
                 return;
             }
@@ -1098,7 +1098,7 @@ namespace SyvaDex
             {
                 if (item == null) continue;
 
-                if (DataValidator.mnm(item, ref messages, false))
+                if (DataValidator.CanModifyAlgoOrder(item, ref messages, false, true))
                 {
                     AbItems.Add(item);
                 }

@@ -120,6 +120,34 @@ namespace SyvaDex
             AlgoExchValues.AddRange(SplitConfigEntries(data));
         }
 
+        /// <summary>
+        /// The products an algo type may use: those of the list that the server's algo setting of
+        /// the type ("type:value,value") names, in the list's order; without a setting for the
+        /// type the list is used as it is.
+        /// </summary>
+        public static List<string> GetProdListWithStarted(string algoType, List<string> products)
+        {
+            return FilterByAlgoSetting(algoType, products);
+        }
+
+        /// <summary>
+        /// The order types an algo type may use, by the same setting as GetProdListWithStarted.
+        /// </summary>
+        public static List<string> GetOrderTypesWithStarted(string algoType, List<string> orderTypes)
+        {
+            return FilterByAlgoSetting(algoType, orderTypes);
+        }
+
+        private static List<string> FilterByAlgoSetting(string algoType, List<string> items)
+        {
+            if (items == null)
+                return new List<string>();
+            if (string.IsNullOrEmpty(algoType) || !AlgoKeyValues.TryGetValue(algoType, out string allowed) || string.IsNullOrWhiteSpace(allowed))
+                return new List<string>(items);
+            var names = new HashSet<string>(allowed.Split(',').Select(name => name.Trim()));
+            return items.Where(names.Contains).ToList();
+        }
+
         private static IEnumerable<string> SplitConfigEntries(string data)
         {
             if (string.IsNullOrWhiteSpace(data))
@@ -951,11 +979,11 @@ namespace SyvaDex
             // A blank product yields an empty list. A product the table does not know returns the
             // caller's own list object, not a filtered copy.
             if (string.IsNullOrWhiteSpace(product)) { return iTypes; }
-            if (!NorenStores.userData.ajct().ContainsKey(product)) { return instTypes; }
+            if (!NorenStores.userData.get_ValidSymsPre().ContainsKey(product)) { return instTypes; }
 
             foreach (string inst in instTypes)
             {
-                if (NorenStores.userData.ajct()[product].Contains(inst))
+                if (NorenStores.userData.get_ValidSymsPre()[product].Contains(inst))
                 {
                     iTypes.Add(inst);
                 }
@@ -971,11 +999,11 @@ namespace SyvaDex
             // Same rules as FilterInstrumentTypes, but it checks against the algo instrument
             // table.
             if (string.IsNullOrWhiteSpace(product)) { return iTypes; }
-            if (!NorenStores.userData.ajdh().ContainsKey(product)) { return instTypes; }
+            if (!NorenStores.userData.get_ValidSymsPre().ContainsKey(product)) { return instTypes; }
 
             foreach (string inst in instTypes)
             {
-                if (NorenStores.userData.ajdh()[product].Contains(inst))
+                if (NorenStores.userData.get_ValidSymsPre()[product].Contains(inst))
                 {
                     iTypes.Add(inst);
                 }

@@ -4,7 +4,7 @@ namespace SyvaDex
     /// View model of the assign-basket window (AssignBasket): the basket to assign and whether
     /// it is copied or referenced.
     /// </summary>
-    public sealed class AssignBasketViewModel : BaseWinViewModel
+    public sealed partial class AssignBasketViewModel : BaseWinViewModel
     {
         private AssignBasket view;
 

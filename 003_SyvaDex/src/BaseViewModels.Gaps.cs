@@ -4,6 +4,29 @@ namespace SyvaDex
 {
     public abstract partial class BaseWinViewModel
     {
+        /// <summary>
+        /// The market mode the general toggle command sets for the windows (saved under aazb).
+        /// </summary>
+        public static bool IsMarketMode { get; private set; }
+
+        public static void frs(bool marketMode)
+        {
+            IsMarketMode = marketMode;
+        }
+
+        /// <summary>
+        /// Pens in the market watch's profit (up) and loss (down) colours, shared by the views that
+        /// draw with them; UpdateTempPen sets them when the colours are loaded or changed.
+        /// </summary>
+        public static System.Windows.Media.Pen UpPen { get; private set; }
+        public static System.Windows.Media.Pen DownPen { get; private set; }
+
+        public static void UpdateTempPen(System.Windows.Media.Brush upBrush, System.Windows.Media.Brush downBrush)
+        {
+            UpPen = upBrush == null ? null : new System.Windows.Media.Pen(upBrush, 1);
+            DownPen = downBrush == null ? null : new System.Windows.Media.Pen(downBrush, 1);
+        }
+
         private bool _IsToolBarVisible = true;
         /// <summary>Whether the window's toolbar is shown; the toolbar button flips it.</summary>
         public bool IsToolBarVisible

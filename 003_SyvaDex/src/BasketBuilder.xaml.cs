@@ -37,6 +37,14 @@ public sealed partial class CSTrdItem
    public bool IsPopup;
    public string PopupKey;
    public string Tag;
+   // Markers of the field names of a custom trade file: a popup column ("<sep>popupKey]key"), a
+   // token key ("<tokKey>urlKey<popsep>key"), a tag (no action), a scrip field and a line field.
+   private const string sep = "!";
+   private const string tokKey = "@";
+   private const string popsep = "#";
+   private const string tagText = "~";
+   private const string scripKey = "$";
+   private const string lineKey = "%";
    public static List<string> TokenKeys;
    public CSTrdItem(string key, int pos, string stratid, string trdrate, string closerate, TradeValueConversion trdact, string additionalInfo)
    {
@@ -211,10 +219,10 @@ public sealed class Calculators
     }
     public static double BondYield(DateTime SetDate, DateTime MatDate, double cpnrate, double price, double facevalue)
     {
-        // Semi-annual coupons with actual/actual day count; cpnrate and the result are annual
-        // fractions and price and facevalue are per 100 of face.
-        return Excel.FinancialFunctions.Financial.Yield(SetDate, MatDate, cpnrate, price, facevalue,
-        Excel.FinancialFunctions.Frequency.SemiAnnual, Excel.FinancialFunctions.DayCountBasis.ActualActual);
+        // Semi-annual coupons over the whole half-years to maturity; cpnrate and the result are
+        // annual fractions and price and facevalue are per 100 of face.
+        int periods = Math.Max(1, (int)Math.Round(((MatDate.Year - SetDate.Year) * 12 + MatDate.Month - SetDate.Month) / 6.0));
+        return 2 * YldtoMat(cpnrate / 2, periods, facevalue, price);
     }
 }
 public sealed class CancelModDlgSrcItem : ObservableObject
@@ -761,6 +769,6 @@ public sealed class ChartDataResponse : NorenListResponseMsg<ChartDataItem>
     public ChartDataResponse() { }
     public List<ChartDataItem> GetItems()
     {
-        return qvw;
+        return ValueList;
     }
 }

@@ -352,7 +352,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
         cmdMaximizeBskt = new(OnMaximize);
         cmdMinimizeBskt = new(OnMinimize);
         cmdCloseBskt = new(OnClose);
-        UFT_Helper.acmi();
+        UFT_Helper.ChangeLangauge();
         string cfgPath = NorenStores.settingsStore.GetValue(UFTConstants.abag, string.Empty);
         if (!string.IsNullOrEmpty(cfgPath))
             LoadBasketFolder(cfgPath, true);
@@ -449,7 +449,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
                 if (window != null)
                 {
-                    window.clientSearchBox.mjn(exchange);
+                    window.clientSearchBox.SetExchange(exchange);
                     window.tbPrice.IsChoiceColumnVisible = exchange == "fvo}%dkmld" ? true : false;
                     window.tbMktProt.IsChoiceColumnVisible = exchange == "fvo}%dkmld" ? true : false;
 
@@ -587,7 +587,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             {
                 if (DefBtnText != "B{`e") // not in modify mode
                 {
-                    window?.clientSearchBox?.mjo(Exchange, selectedTransType);
+                    window?.clientSearchBox?.ApplyFilter(Exchange, selectedTransType);
                     RefreshAccount();
                 }
             }
@@ -1487,7 +1487,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
         if (OrderDurations.Count > 0)
             SelectedOrdDur = OrderDurations[0];
 
-        window.addscripCtrl.dsp();
+        window.addscripCtrl.ResetCtrl();
         window.clientSearchBox.ResetToDefault();
         AccountId = NorenStores.entityStore.GetDefCliIdPref(Exchange, SelectedTransType);
         window.clientSearchBox.SetAccount(AccountId, true, Exchange);
@@ -1697,7 +1697,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
     internal void SelectBuy()
     {
         SelectedTransType = "B";
-        window.addscripCtrl.dsq();
+        window.addscripCtrl.FocusScripSearch();
         UFT_Helper.RunOnStaThreadWhenReady.Invoke(150, FocusFirstField);
     }
 
@@ -1744,7 +1744,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
             if (!string.IsNullOrEmpty(Exchange))
             {
-                if (NorenStores.userData.ahiu.Contains(Exchange))
+                if (NorenStores.userData.isCOTAllowed.Contains(Exchange))
                 {
                     if (SelectedOrderType != "f`$hp``$Puvh")
                     {
@@ -1800,7 +1800,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 IsCOBOTrial = false;
                 IsCOTrialEnabled = false;
             }
-            else if (!string.IsNullOrEmpty(exchangeName) && NorenStores.userData.ahiu.Contains(exchangeName) &&
+            else if (!string.IsNullOrEmpty(exchangeName) && NorenStores.userData.isCOTAllowed.Contains(exchangeName) &&
                      orderType != "f`$hp``$Puvh")
             {
                 IsCOBOTrial = true;
@@ -2937,7 +2937,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
     internal void RefreshAccount()
     {
         string temp = window.clientSearchBox.__getSelectedViewId();
-        window.clientSearchBox.mjn(temp, Exchange);
+        window.clientSearchBox.SetClientId(temp, Exchange);
         LoadCustFirms(Exchange, temp, null);
     }
 
@@ -2956,7 +2956,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             window.tbEntry5.SetScripInfo(CurrentScrip.ScripInfo);
 
             mktProtPerc = DataValidator.GetMarketProtection(CurrentScrip, SelectedOrderType, mktProtPerc);
-            UFT_Stores.MarketWatchStore.aetx(scrip, false);
+            UFT_Stores.MarketWatchStore.UpdateOnDepthSubscription(scrip, false);
         }
         else
         {
@@ -3082,7 +3082,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             BasketsList.EndUpdate();
 
         if (BasketsList.Count > 0)
-            UFT_Invoker.acod(false, null, false);
+            UFT_Invoker.InvokeWindow_Basket_Entry(false, null, false);
     }
 
     private void ImportBaskets()
@@ -3254,7 +3254,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
                         try
                         {
-                            aidj(line, defaultRemarks);
+                            AddBasketItemFromLine(line, defaultRemarks);
                         }
                         catch (Exception)
                         {
@@ -4365,7 +4365,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
             }
         }
 
-        NorenStores.bluStore.adhj(baskets);
+        NorenStores.bluStore.PlaceBasketOrders(baskets);
     }
 
     public void OpenApplyPrice()
@@ -4443,7 +4443,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
         NorenStores.uft_GCommands.acig("XGFBNITghix~g", window, BasketsList, SelectedBsktItems, false);
     }
 
-    private void OnAddToBasket() => gbi();
+    private void OnAddToBasket() => AddScritToBasket();
     private void OnClearBaskets() => ClearAll();
     private void OnPlaceBasket() => PlaceBasket(null);
     private void OnPlacePAmoBasket() => PlaceBasket("PlaceAlgoOrder");
@@ -4615,5 +4615,168 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
 
         orderTimer = new();
         orderTimer.Tick += OnOrderTimerTick;
+    }
+    /// <summary>
+    /// The client box offers the accounts with a participant code on the basket's exchange.
+    /// </summary>
+    public bool FilterClients(AccountInfo account)
+    {
+        return account != null && (string.IsNullOrEmpty(Exchange) || account.PcodeInfo.Count == 0
+            || account.PcodeInfo.Any(p => p != null && p.ExchSeg == Exchange));
+    }
+
+    /// <summary>
+    /// Adds the order of the form to the basket: a copy per account of the selected client set
+    /// when one is active, else one item followed by its duplicates.
+    /// </summary>
+    public void AddScritToBasket()
+    {
+        if (CurrentScrip == null || CurrentScrip.ScripInfo == null)
+        {
+            UFT_Helper.ShowMessageBox(window, "Basket", "Select a scrip.", IconType.Warning);
+            return;
+        }
+        if (NorenStores.userData.MaxRecordsInAnyGrid > 0 && BasketsList.Count >= NorenStores.userData.MaxRecordsInAnyGrid)
+        {
+            UFT_Helper.ShowMessageBox(window, "Basket", $"Basket item limit reached: {NorenStores.userData.MaxRecordsInAnyGrid}", IconType.Warning);
+            return;
+        }
+        BasketItemData item = new()
+        {
+            mwScripInfo = CurrentScrip,
+            AccountId = AccountId,
+            TransType = SelectedTransType,
+            CustFirm = CustFirm,
+            Product = SelectedProduct,
+            PriceType = SelectedOrderType,
+            OrdDuration = SelectedOrdDur,
+            PriceToFill = ParseDouble(Price),
+            TriggerPrice = ParseDouble(TriggerPrice),
+            QtyToFill = Qty,
+            DiscQty = TextDiscQty,
+            Remarks = TextRemarks,
+            MktProtPerc = ParseDouble(mktProtPerc),
+            pCode = selectedPcode,
+            SLPrice = SLPrice,
+            TargetPrice = TargetPrice,
+            CheckState = true,
+        };
+        UFT_Helper.ValidateBasketItemData(item);
+        if (IsCliSet)
+        {
+            AddForClientSet(item, false, false);
+        }
+        else
+        {
+            BasketsList.Add(item);
+            AddDuplicates(item);
+        }
+        UpdateStatusBar();
+    }
+
+    private static double ParseDouble(string text)
+    {
+        return double.TryParse(text, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out double value) ? value : 0;
+    }
+
+    /// <summary>
+    /// A row of a CO/BO basket may be ticked only while it has no import error.
+    /// </summary>
+    public bool GetCheckState(BasketItemData item)
+    {
+        return item != null && string.IsNullOrEmpty(item.ImportError);
+    }
+
+    /// <summary>
+    /// Shows the basket as it is (no scrip passed): the form's scrip and the status bar are
+    /// brought up to date.
+    /// </summary>
+    public void ShowBasket()
+    {
+        RefreshCurrentScrip();
+        UpdateStatusBar();
+    }
+
+    /// <summary>
+    /// The window closes: its pending order timer stops and the depth of its scrip is released;
+    /// releaseEditors also closes the editors it opened.
+    /// </summary>
+    public void WindowClosing(bool releaseEditors)
+    {
+        orderTimer?.Stop();
+        UFT_Stores.MarketWatchStore.UpdateOnDepthSubscription(null, true);
+        if (releaseEditors)
+        {
+            NorenStores.uploadPriceViewModel?.CloseWindow();
+            NorenStores.bluMultiplierFactorViewModel?.ClosePriceEditor();
+            NorenStores.bluApplyClientTransTypeViewModel?.CloseWin();
+        }
+    }
+
+    /// <summary>
+    /// The scrip and order fields of an exported basket line (columns INDEX_EXCHANGE ..
+    /// INDEX_QTY, the expiry with the export's prefix); null when the scrip is not known.
+    /// </summary>
+    internal static BasketItemData ItemFromLine(List<string> cols, string expiryPrefix)
+    {
+        if (cols == null || cols.Count <= INDEX_QTY)
+            return null;
+        string expiry = cols[INDEX_EXPIRY] ?? string.Empty;
+        if (!string.IsNullOrEmpty(expiryPrefix) && expiry.StartsWith(expiryPrefix))
+            expiry = expiry.Substring(expiryPrefix.Length);
+        UFT_Stores.MarketWatchItem scrip = ScripsStore.GetDerivative(cols[INDEX_EXCHANGE], cols[INDEX_INSTRUMENT], cols[INDEX_SYMBOL],
+            cols[INDEX_STRIKE], expiry, cols[INDEX_OPTYPE], false);
+        if (scrip == null)
+            return null;
+        return new BasketItemData
+        {
+            mwScripInfo = scrip,
+            AccountId = cols[INDEX_ACCOUNT],
+            TransType = cols[INDEX_TRANSTYPE],
+            CustFirm = cols[INDEX_CUSTFIRM],
+            Product = cols[INDEX_PRODTYPE],
+            PriceType = cols[INDEX_ORDTYPE],
+            OrdDuration = cols[INDEX_ORDDUR],
+            PriceToFill = ParseDouble(cols[INDEX_PRICE]),
+            QtyToFill = UFT_Convertor.ConvertStringToLong(cols[INDEX_QTY]),
+            CheckState = true,
+        };
+    }
+
+    /// <summary>
+    /// Adds one line of a basket file: unknown scrips are logged and skipped, a line with bad
+    /// values is added with its import error.
+    /// </summary>
+    private void AddBasketItemFromLine(string line, string defaultRemarks)
+    {
+        List<string> cols = line.TrimEnd('\r').Split(',').ToList();
+        BasketItemData item = ItemFromLine(cols, "g@");
+        if (item == null)
+        {
+            UFT_Helper.ShowLogMessage("Basket file: scrip not found: " + line, string.Empty, LogMsgType.Error);
+            return;
+        }
+        if (cols.Count > INDEX_PCODE)
+        {
+            item.TriggerPrice = ParseDouble(cols[INDEX_TRIGPRICE]);
+            item.DiscQty = UFT_Convertor.ConvertStringToLong(cols[INDEX_DISCLOSEQTY]);
+            item.Remarks = cols[INDEX_REMARKS];
+            item.MktProtPerc = ParseDouble(cols[INDEX_PRODPROT]);
+            item.pCode = cols[INDEX_PCODE];
+        }
+        if (string.IsNullOrEmpty(item.Remarks))
+            item.Remarks = defaultRemarks;
+        if (IsCOBOBasket && cols.Count >= COL_CNT_COBO)
+        {
+            item.SLPrice = cols[INDEX_SLPRICE];
+            item.TargetPrice = cols[INDEX_TARGETPRICE];
+            item.TrailingSLPrice = cols[INDEX_TSLVALUE];
+            bool circuitMissing = false;
+            string errors = string.Empty;
+            ValidateImportLine(cols, item.mwScripInfo, item.PriceToFill > 0, ref circuitMissing, ref errors);
+            item.ImportError += errors;
+        }
+        UFT_Helper.ValidateBasketItemData(item);
+        BasketsList.Add(item);
     }
 }

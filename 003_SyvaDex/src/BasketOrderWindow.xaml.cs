@@ -35,15 +35,15 @@ namespace SyvaDex
             clientSearchBox.SetOkName(NorenStores.clientsDb);
             clientSearchBox.SetFilterCallback(NorenStores.basketOrderViewModel.FilterClients);
 
-            addscripCtrl = new AddScripControl(willSuspendRefresh: true);
-            addscripCtrl.SetCbsbVisible(false);
-            addscripCtrl.SetExchComboFuncBtnVisible(false);
+            addscripCtrl = new AddScripControl(normalMode: true);
+            addscripCtrl.ShowcbSymCombo(false);
+            addscripCtrl.showCurrencyTabControl(false);
             addscripCtrl.SetAddToBaskVisible();
             addscripCtrl.SetSelectScripText_Invisible();
             addscripCtrl.SetContextMenuVisible(true);
-            addscripCtrl.SetScripSelectToBSKRecycleBinCallback(NorenStores.basketOrderViewModel.AnalyzePosition);
-            addscripCtrl.SetScripAdd_To_BasketCallback(NorenStores.basketOrderViewModel.AddScritToBasket);
-            addscripCtrl.SetExchangeFilter(true);
+            addscripCtrl.BindOnExchangeChanged(NorenStores.basketOrderViewModel.RefreshExchange);
+            addscripCtrl.SetOnKeyEnterFn(NorenStores.basketOrderViewModel.AddScritToBasket);
+            addscripCtrl.AddTouchlineRestriction(false);
             pnlAddscripContainer.Children.Add(addscripCtrl);
 
             string FilePath = Path.Combine(UFTConstants.aavf, "Layout_BasketOrder.bin");
@@ -76,7 +76,7 @@ namespace SyvaDex
                 NorenStores.basketOrderViewModel.mktProtPerc = DataConstants.StrZero;
 
                 if (NorenStores.basketOrderViewModel.IsCOBOBasket)
-                    NorenStores.basketOrderViewModel.SetEditableCover(false);
+                    NorenStores.basketOrderViewModel.UpdateTrialState(false);
             }
             else if (sel_item == nameof(NorenConstants.PriceType.MKT))
             {
@@ -89,7 +89,7 @@ namespace SyvaDex
                     nameof(NorenConstants.PriceType.MKT), NorenStores.basketOrderViewModel.mktProtPerc);
                 // Only a plain market order lets a CO/BO basket edit its cover leg.
                 if (NorenStores.basketOrderViewModel.IsCOBOBasket)
-                    NorenStores.basketOrderViewModel.SetEditableCover(true);
+                    NorenStores.basketOrderViewModel.UpdateTrialState(true);
             }
             else if (sel_item == nameof(NorenConstants.PriceType.SL_LIMIT))
             {
@@ -97,7 +97,7 @@ namespace SyvaDex
                 tbMktProt.IsEnabled = true;
                 NorenStores.basketOrderViewModel.mktProtPerc = DataConstants.StrZero;
                 if (NorenStores.basketOrderViewModel.IsCOBOBasket)
-                    NorenStores.basketOrderViewModel.SetEditableCover(false);
+                    NorenStores.basketOrderViewModel.UpdateTrialState(false);
             }
             else if (sel_item == nameof(NorenConstants.PriceType.SLM))
             {
@@ -107,7 +107,7 @@ namespace SyvaDex
                     DataValidator.GetMarketProtection(NorenStores.basketOrderViewModel.CurrentScrip,
                     nameof(NorenConstants.PriceType.SLM), NorenStores.basketOrderViewModel.mktProtPerc);
                 if (NorenStores.basketOrderViewModel.IsCOBOBasket)
-                    NorenStores.basketOrderViewModel.SetEditableCover(false);
+                    NorenStores.basketOrderViewModel.UpdateTrialState(false);
             }
             else
             {
@@ -178,7 +178,7 @@ namespace SyvaDex
                     if (UFT_Helper.IsRoleEnabled(NorenStores.QUERYLOGFORM))
                     {
                         NotifyManager.NotifyLog(nameof(NotificationMessage.OPTIONS_NOT_ALLOWED), false);
-                        NorenStores.ObjUIScreening.UserLogForm(NorenStores.DASHBOARD_WINDOW, lstParams);
+                        UFT_Invoker.InvokeWindow_FloatLog();
                         return false;
                     }
                     else
@@ -207,12 +207,12 @@ namespace SyvaDex
                 if (firstParam is SyvaDex.UFT_Stores.PositionsItem posItem)
                 {
                     // BCD positions are looked up by unique key, with the exchange taken from
-                    // RmsPosToEx when the segment is mapped and NSE otherwise.
+                    // the user's default segments when the segment is mapped and NSE otherwise.
                     if (posItem.ExchSeg.Equals(nameof(NorenConstants.rmsexchanges.BCD)))
                     {
-                        if (NorenStores.NorenRMS.RmsPosToEx != null && NorenStores.NorenRMS.RmsPosToEx.ContainsKey(posItem.ExchSeg))
+                        if (NorenStores.userData.DefaultExchSegs != null && NorenStores.userData.DefaultExchSegs.ContainsKey(posItem.ExchSeg))
                         {
-                            string exch = NorenStores.NorenRMS.ExchangeFromUniqeKey(posItem.ExchSeg);
+                            string exch = NorenStores.userData.GetInteropExchange(posItem.ExchSeg);
                             ObjMWItem = ScripsStore.GetPeerOnExch(posItem.UniqueKey, exch);
                         }
                         else
@@ -240,7 +240,7 @@ namespace SyvaDex
 
             if (NorenStores.basketOrderViewModel != null)
             {
-                NorenStores.basketOrderViewModel.IsBasketMarginVisible = NorenStores.NorenRMS.IsBasketMarginVisible;
+                NorenStores.basketOrderViewModel.IsBasketMarginVisible = NorenStores.userData.IsBasketMarginVisible;
             }
 
             var dc = NorenStores.basketOrderViewModel;
@@ -276,9 +276,9 @@ namespace SyvaDex
         {
             // Selections in other windows are cleared before the base close; the view model closes
             // last.
-            NorenStores.WinMarketWatches?.ClearSelection();
-            NorenStores.WinPositionBook?.ClearSelection();
-            NorenStores.WinDepth?.ClearSelection();
+            NorenStores.mktWatchViewModel?.SelectedItems?.Clear();
+            NorenStores.positionsViewModel?.SelectedPositionItems?.Clear();
+            NorenStores.mktWatchViewModel?.SelectedItemsCard?.Clear();
             base.WindowClosing();
             NorenStores.basketOrderViewModel.WindowClosing(true);
         }
@@ -327,7 +327,7 @@ namespace SyvaDex
 
                 // An account is PRO if it is CO/BO on the scrip's exchange, else CLI if known; any
                 // other account is skipped and logged.
-                if (NorenStores.AccountsStore.IsAccountCOBO(item.mwItem.Exchange, item.AcctId))
+                if (NorenStores.entityStore.GetUnsubscribedClients().Contains(item.AcctId))
                 {
                     isPro = true;
                 }
@@ -423,7 +423,7 @@ namespace SyvaDex
 
                 bool isPro = false;
 
-                if (NorenStores.AccountsStore.IsAccountCOBO(bkt.mwScripInfo.Exchange, item.AcctId))
+                if (NorenStores.entityStore.GetUnsubscribedClients().Contains(item.AcctId))
                 {
                     isPro = true;
                 }

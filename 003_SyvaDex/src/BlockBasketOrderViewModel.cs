@@ -64,6 +64,8 @@ namespace SyvaDex
 
         string? mAcctId;
 
+        private const string CP = Literal.CP;
+
         private string mCustFirm = CP;
 
         private List<string>? mProdList;
@@ -441,7 +443,7 @@ namespace SyvaDex
                     // the window is attached.
                     if (mBlockbasktWinRef != null)
                     {
-                        mBlockbasktWinRef.clientSearchBox.updateRecentAccount(Exchange);
+                        mBlockbasktWinRef.clientSearchBox.SetExchange(Exchange);
                         loadCustFirmData(Exchange);
                         // MCX quantities are entered in lots.
                         mBlockbasktWinRef.txtQty.IsLoggedExch = Exchange == Exchanges.MCX ? true : false;
@@ -567,7 +569,7 @@ namespace SyvaDex
                 // editing keeps that item's account.
                 if (mSelectedTransType != null && Exchange != null && DefBtnText != Literal.Modify)
                 {
-                    mBlockbasktWinRef?.clientSearchBox?.updateRecentAccountByTransType(Exchange, mSelectedTransType);
+                    mBlockbasktWinRef?.clientSearchBox?.ApplyFilter(Exchange, mSelectedTransType);
 
                     updateExchToPcode();
                 }
@@ -900,7 +902,7 @@ namespace SyvaDex
                 OnPropertyChanged(nameof(cmdPrefOnPrice));
             }
         }
-        public ImageSource? appIcon => NorenStores.getImageSourceData();
+        public ImageSource? appIcon => NorenStores.GetAppIcon();
         public bool EnablePlaceBtn
         {
             get => mEnablePlaceBtn;
@@ -1180,8 +1182,8 @@ namespace SyvaDex
                 SelectedOrdDur = OrderDurations[0];
 
             mBlockbasktWinRef!.uftmtfWatchList.ResetWatchScrip();
-            mBlockbasktWinRef!.clientSearchBox.setPro_String();
-            mBlockbasktWinRef!.clientSearchBox.updateRecentAccountByTransType(Exchange, SelectedTransType!);
+            mBlockbasktWinRef!.clientSearchBox.ResetToDefault();
+            mBlockbasktWinRef!.clientSearchBox.ApplyFilter(Exchange, SelectedTransType!);
             loadCustFirmData(Exchange);
 
             UFT_Helper.SetWindowIcon(mBlockbasktWinRef.btnWatchList, mBlockbasktWinRef.imgWatchList, mBlockbasktWinRef.wmin_dock);
@@ -1398,7 +1400,7 @@ namespace SyvaDex
 
             DataValidator.SetDefaultQty(isBuy, mBlockbasktWinRef.txtQty, mBlockbasktWinRef.txtPrice, mScrip, mBlockbasktWinRef, true, true);
             winTypeChanged(BasketWinType.Add);
-            AccountId = NorenStores.entityStore.getAccountIDGivenExchAndTransType(Exchange!, gettTransType()!);
+            AccountId = NorenStores.entityStore.GetDefCliIdPref(Exchange!, gettTransType()!);
             mBlockbasktWinRef!.clientSearchBox.SetAccount(AccountId, true, Exchange!);
             loadCustFirmData(Exchange!, AccountId);
             mBlockbasktWinRef!.txtPrice.Focus();
@@ -1481,7 +1483,7 @@ namespace SyvaDex
             mBlockbasktWinRef!.uftmtfWatchList.UpdateWatchListData(item.TradingSymbol);
             Qty = item.Quantity;
             Price = item.Price.ToString();
-            AccountId = NorenStores.entityStore.getAccountIDGivenExchAndTransType(Exchange, gettTransType());
+            AccountId = NorenStores.entityStore.GetDefCliIdPref(Exchange, gettTransType());
             mBlockbasktWinRef!.clientSearchBox.SetAccount(AccountId, true, Exchange);
             loadCustFirmData(Exchange, AccountId);
             mBlockbasktWinRef!.txtPrice.Focus();
@@ -1673,7 +1675,7 @@ namespace SyvaDex
             UpdateMarketWatchUI(SelectedBsktItem?.mwScripInfo!);
             IsCli = true;
 
-            mBlockbasktWinRef!.clientSearchBox.setPro_String();
+            mBlockbasktWinRef!.clientSearchBox.ResetToDefault();
             Exchange = SelectedBsktItem.Exchange;
             SelectedProduct = SelectedBsktItem.Product;
             SelectedOrderType = SelectedBsktItem.PriceType;
@@ -1789,7 +1791,7 @@ namespace SyvaDex
             // error rows are ignored silently.
             foreach (var item in refBasketsList)
             {
-                UFT_Helper.PreConvert(item);
+                UFT_Helper.ValidateBasketItemData(item);
                 if (!string.IsNullOrEmpty(item.ImportError) && item.CheckState)
                     hasError = true;
             }
@@ -2068,7 +2070,7 @@ namespace SyvaDex
         internal void updateExchToPcode()
         {
             var temp = mBlockbasktWinRef!.clientSearchBox.__getSelectedViewId();
-            mBlockbasktWinRef!.clientSearchBox.updateRecentAccount(temp, Exchange!);
+            mBlockbasktWinRef!.clientSearchBox.SetClientId(temp, Exchange!);
             loadCustFirmData(Exchange!, temp);
         }
 
@@ -2530,9 +2532,117 @@ namespace SyvaDex
             UpdateScripFromWatchList();
         }
 
+        /// <summary>
+        /// The accounts ticked in the account list of the symbol box (shared with it).
+        /// </summary>
+        public ObservableCollection<object> CheckedAccounts { get; } = new ObservableCollection<object>();
+
+        /// <summary>
+        /// The order of the entry fields as a basket item.
+        /// </summary>
+        private BasketItemData GetFormItem()
+        {
+            if (CurrentScrip == null)
+                return null;
+            return new BasketItemData
+            {
+                mwScripInfo = CurrentScrip,
+                AccountId = AccountId,
+                CustFirm = CustFirm,
+                TransType = SelectedTransType,
+                Product = SelectedProduct,
+                PriceType = SelectedOrderType,
+                OrdDuration = SelectedOrdDur,
+                QtyToFill = Qty,
+                PriceToFill = MilaBex.UFT_Convertor.GetDoubleValue(Price),
+                TriggerPrice = MilaBex.UFT_Convertor.GetDoubleValue(TriggerPrice),
+                Remarks = TextRemarks,
+                MktProtPerc = MilaBex.UFT_Convertor.GetDoubleValue(mktProtPerc),
+                CheckState = true,
+            };
+        }
+
+        /// <summary>
+        /// Adds one line of a basket file (the export's columns, remarks last); unknown scrips are
+        /// logged and skipped.
+        /// </summary>
+        private void AddBasketItemFromLine(string line, string remarks)
+        {
+            List<string> cols = line.TrimEnd('\r').Split(Literal.Comma).ToList();
+            BasketItemData item = BasketOrderViewModel.ItemFromLine(cols, Literal.ExpiryPrefix);
+            if (item == null)
+            {
+                UFT_Helper.ShowLogMessage("Basket file: scrip not found: " + line, string.Empty, NorenConstants.LogMsgType.Error);
+                return;
+            }
+            item.Remarks = cols.Count > 14 && !string.IsNullOrEmpty(cols[14]) ? cols[14] : remarks;
+            UFT_Helper.ValidateBasketItemData(item);
+            BasketsList.Add(item);
+        }
+
+        /// <summary>
+        /// Each show starts from cleared entry fields (reset); the basket rows stay.
+        /// </summary>
+        public void InitBlockBasketView(bool reset)
+        {
+            if (reset)
+                clearOrderEntryFields(false);
+        }
+
+        /// <summary>
+        /// The window opened for a scrip, an order or a position: the entry takes it over.
+        /// </summary>
+        public void InitBlockBasketView(object value)
+        {
+            switch (value)
+            {
+                case MarketWatchItem scrip:
+                    UpdateMarketWatchUI(scrip);
+                    break;
+                case OrderBookItem order:
+                    UpdateWatchListData(order);
+                    break;
+                case PositionsItem position:
+                    UpdateWatchListData(position, position.NetQty < 0);
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Reloads the view from the stored basket file (accounts blended to the manager).
+        /// </summary>
+        public void PageLoad()
+        {
+            var file = NorenStores.settingsStore.GetValue(UFTConstants.LastBasketSelectedFile, string.Empty);
+            if (!string.IsNullOrEmpty(file))
+                updateFilePathsInfo(file, true);
+            updateStatusBar();
+        }
+
+        /// <summary>
+        /// A new account was picked: its participant codes are loaded.
+        /// </summary>
+        public void ShowCustomerOrderDetails()
+        {
+            if (mBlockbasktWinRef == null || string.IsNullOrEmpty(Exchange))
+                return;
+            loadCustFirmData(Exchange, mBlockbasktWinRef.clientSearchBox.__getSelectedViewId());
+        }
+
+        public void ToggleCheckStateForBasketItem()
+        {
+            if (SelectedBsktItem != null)
+                SelectedBsktItem.CheckState = !SelectedBsktItem.CheckState;
+        }
+
+        public void OpenPlacedOrders()
+        {
+            UFT_Invoker.InvokeWindow_OrderHistory();
+        }
+
         private void cmdAddToBasketMeth()
         {
-            addSingleOrder();
+            addSingleOrder(GetFormItem());
         }
 
         #endregion

@@ -34,20 +34,20 @@ namespace SyvaDex
             DataContext = NorenStores.blockBasketOrderViewModel;
             NorenStores.blockBasketOrderViewModel.initOrdWin(this);
             clientSearchBox.SetOkName(NorenStores.clientsDb);
-            clientSearchBox.OnTextChanged(NorenStores.blockBasketOrderViewModel.ShowCustomerOrderDetails);
+            clientSearchBox.RegisterValueChangedAction(NorenStores.blockBasketOrderViewModel.ShowCustomerOrderDetails);
 
-            cboSymbol.SetItemsSource(NorenStores.Cli_ActDetails);
+            cboSymbol.SetCandidates(NorenStores.clientsDb.Get_AccountInfoWith_NFC(false));
             // The symbol box and the view model share the CheckedAccounts collection, so ticking
             // in either shows in both.
             cboSymbol.SetCheckedItems(NorenStores.blockBasketOrderViewModel.CheckedAccounts);
-            cboSymbol.ShowCheckBoxes(true, false, false, false, true, false, false, false, false, true, true);
+            cboSymbol.SetColumnsVisibility(true, false, false, false, true, false, false, false, false, true, true);
 
             // Visible indexes are set after ShowCheckBoxes so the checkbox column stays first and
             // the filter column last.
-            cboSymbol.column_shouldFilter.VisibleIndex = 3;
-            cboSymbol.column_Edit.VisibleIndex = 2;
-            cboSymbol.column_limitOrdered.VisibleIndex = 1;
-            cboSymbol.column_CheckBoxeEdit.VisibleIndex = 0;
+            cboSymbol.ColumnMap["ISIN"].VisibleIndex = 3;
+            cboSymbol.ColumnMap["Unique Key"].VisibleIndex = 2;
+            cboSymbol.ColumnMap["InstrumentName"].VisibleIndex = 1;
+            cboSymbol.ColumnMap["Expiry"].VisibleIndex = 0;
 
             txtSearch.Text = "iTEAM";
 

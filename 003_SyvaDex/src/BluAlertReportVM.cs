@@ -337,7 +337,7 @@ namespace SyvaDex
                 //To avoid double entry in UI
                 if(!BluAlertList.Contains(item))            
                     BluAlertList.Add(item);
-                NorenStores.bluAlertStore.SetBluAlItem(item);
+                NorenStores.bluAlertStore.BluAlertListAdd(item);
             }
         }
 
@@ -380,7 +380,7 @@ namespace SyvaDex
                     BluReqBroker.SendDeleteOIReq(onDeleteOIResp, row.OiId);
                     // The row is removed from the store right after the request is sent, without
                     // waiting for the delete response.
-                    NorenStores.bluAlertStore.RemoveBluAlItem(row);
+                    NorenStores.bluAlertStore.BluAlertListRemove(row);
                 }
             }
             RefreshAllAlert();

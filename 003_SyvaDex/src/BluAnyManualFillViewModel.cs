@@ -368,7 +368,7 @@ namespace SyvaDex
                 BluOrdBroker.BluManualFillBasketLine(NorenStores.NorenBlu_Handler.FHandle_Blu_CreateLine_Action_Accepted, manualFillParams);
                 // Log key names both basket and line, for example basket 12 and line 3 give
                 // "UTF_Basket_12-OrderLineNO-3".
-                NorenStores.DAL.Saveorderlogs("UTF_Basket_" + manualFillParams.BasketOrderId.ToString() + "-OrderLineNO-" + manualFillParams.LineOrderId.ToString(), false, false);
+                NorenStores.bluStore.SetQtyPriceForNextOrder("UTF_Basket_" + manualFillParams.BasketOrderId.ToString() + "-OrderLineNO-" + manualFillParams.LineOrderId.ToString(), false, false);
             }
 
         }
@@ -422,7 +422,7 @@ namespace SyvaDex
                 }
                 BluOrdBroker.BluManualFillBasketLine(NorenStores.NorenBlu_Handler.FHandle_Blu_CreateLine_Action_Accepted, manualFillParams);
 
-                NorenStores.DAL.Saveorderlogs("UTF_Basket_" + manualFillParams.BasketOrderId.ToString() + "-OrderLineNO-" + manualFillParams.LineOrderId.ToString(), false, false);
+                NorenStores.bluStore.SetQtyPriceForNextOrder("UTF_Basket_" + manualFillParams.BasketOrderId.ToString() + "-OrderLineNO-" + manualFillParams.LineOrderId.ToString(), false, false);
             }
 
         }
@@ -488,7 +488,7 @@ namespace SyvaDex
 
                 BluOrdBroker.BluManualFillBasket(NorenStores.NorenBlu_Handler.FHandle_Blu_CreateModifyBlueLog_Action_Accepted, bktOrderParams);
                 // Basket-level log key is the basket id alone, for example "UTF_Basket_12".
-                NorenStores.DAL.Saveorderlogs("UTF_Basket_" + _blubookItem.BasketOrdId, true, false);
+                NorenStores.bluStore.SetQtyPriceForNextOrder("UTF_Basket_" + _blubookItem.BasketOrdId, true, false);
 
             }
 
@@ -550,7 +550,7 @@ namespace SyvaDex
                 }
 
                 BluOrdBroker.BluManualFillBasket(NorenStores.NorenBlu_Handler.FHandle_Blu_CreateModifyBlueLog_Action_Accepted, bktOrderParams);
-                NorenStores.DAL.Saveorderlogs("UTF_Basket_" + _blubookItem.BasketOrdId, true, false);
+                NorenStores.bluStore.SetQtyPriceForNextOrder("UTF_Basket_" + _blubookItem.BasketOrdId, true, false);
 
             }
 
@@ -772,7 +772,7 @@ namespace SyvaDex
                     return false;
                 }
             }
-            if (!DataValidator.ValidateScripForBasket(currentWatchItem, null))
+            if (!DataValidator.IsTradableInstrument(currentWatchItem?.ScripInfo, null))
                 return false;
             return true;
         }
@@ -846,7 +846,7 @@ namespace SyvaDex
                     return false;
                 }
             }
-            if (!DataValidator.ValidateScripForBasket(currentWatchItem, null))
+            if (!DataValidator.IsTradableInstrument(currentWatchItem?.ScripInfo, null))
                 return false;
             return true;
         }
@@ -941,7 +941,7 @@ namespace SyvaDex
                     if (OEWin != null)
                     {
                         OEWin.ClientSearchBox.SetAccount(string.Empty, true, string.Empty);
-                        OEWin.ScripSearch.CheckRMSFolderExists();
+                        OEWin.ScripSearch.ResetWatchScrip();
                         OEWin.ScripSearch.SetScrip(ExchangeNse, Token, false);
                         OEWin.DestScripSearch.SetScrip(ExchangeBse, uniquetoken, false);
                     }
@@ -962,7 +962,7 @@ namespace SyvaDex
                     if (OEWin != null)
                     {
                         OEWin.ClientSearchBox.SetAccount(string.Empty, true, string.Empty);
-                        OEWin.ScripSearch.CheckRMSFolderExists();
+                        OEWin.ScripSearch.ResetWatchScrip();
                         OEWin.ScripSearch.SetScrip(ExchangeNse, Token, false);
                         OEWin.DestScripSearch.SetScrip(ExchangeBse, uniquetoken, false);
                     }
@@ -1040,7 +1040,7 @@ namespace SyvaDex
         /// </summary>
         public void executeClose()
         {
-            if (UFT_Helper.IsManualFillCloseFromWatch())
+            if (UFT_Helper.IsCloseOnOrderPlace())
             {
                 OEWin.SourcePrice.Text = string.Empty;
                 OEWin.DestPrice.Text = string.Empty;
@@ -1048,7 +1048,7 @@ namespace SyvaDex
             }
             else
             {
-                NorenStores.AccountInfo.ResetManualFillList();
+                NorenStores.entityStore.FillBlockedPROs();
                 UFT_Helper.RunOnStaThreadWhenReady((150), () =>
                 {
                     executerefresh();

@@ -30,10 +30,10 @@ namespace SyvaDex
             NorenStores.bluAnyManualFillViewModel.InitializWin(this);
 
             this.ScripSearch.SetOkName(NorenStores.scripsDb);
-            this.ScripSearch.SetMaxSearchCount();
+            this.ScripSearch.SetBroadSearch(true);
 
             this.DestScripSearch.SetOkName(NorenStores.scripsDb);
-            this.DestScripSearch.SetMaxSearchCount();
+            this.DestScripSearch.SetBroadSearch(true);
 
             this.ClientSearchBox.SetOkName(NorenStores.clientsDb);
         }

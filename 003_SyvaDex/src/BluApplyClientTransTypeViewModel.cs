@@ -349,7 +349,7 @@ namespace SyvaDex
             {
                 UFT_Helper.ShowMessageBox(mwBluApplyClientTransTypeWin, UFTConstants.cap_warning, "Please verify the MTM related fields");
             }
-            NorenStores.userData?.RefreshBasketWin(); // for manual refresh
+            NorenStores.basketOrderViewModel?.UpdateStatusBar(); // for manual refresh
             mwBluApplyClientTransTypeWin.Close();
             basketwin.grdBasket.Focus();
         }
@@ -384,7 +384,7 @@ namespace SyvaDex
                 else if (type == UFTConstants.appliesto_3)
                     this.IsselectedSameAcct = true;
             }
-            mwBluApplyClientTransTypeWin.ClientBox.SetClientText();
+            mwBluApplyClientTransTypeWin.ClientBox.ResetToDefault();
             // The type resets to the empty entry on every show, so a type picked earlier must be
             // chosen again.
             SelectedTransType = TransTypes[0];

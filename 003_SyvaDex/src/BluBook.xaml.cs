@@ -58,7 +58,7 @@ namespace SyvaDex
 
                 viewModel.OpenBluBookPanel?.bookView.Focus();
 
-                viewModel.OpenBluBookPanel?.bookGrid.qld();
+                viewModel.OpenBluBookPanel?.bookGrid.Focus();
             }
         }
 
@@ -70,7 +70,7 @@ namespace SyvaDex
 
             FocusOpenBook();
 
-            NorenStores.bluStore.qtu();
+            NorenStores.bluStore.ltp_upd();
 
             NorenStores.bluStore.pqf();
         }

@@ -98,7 +98,7 @@ namespace SyvaDex
                     SBoxScrip.SetSearchKey(UFTConstants.aggh);
                     SBoxScrip.EnableAny(true);
                     SBoxScrip.ResetWatchScrip();
-                    SBoxScrip.mld(NorenStores.userData.ajds("min_bbarir5aZZor5"));
+                    SBoxScrip.SetExchangeFilter(NorenStores.userData.GetUserSetting("min_bbarir5aZZor5"));
                     if (hbs.LastSelectedExch == "NCDEX")
                     {
                         scripItem = ScripsStore.GetByTradingSymbol(hbs?.CurrentScrip?.Exchange, hbs?.CurrentScrip?.ScripInfo.TradingSymbol);
@@ -116,7 +116,7 @@ namespace SyvaDex
                 SBoxScrip.SetSearchKey(UFTConstants.aggh);
                 SBoxScrip.EnableAny(true);
                 SBoxScrip.ResetWatchScrip();
-                SBoxScrip.mld(NorenStores.userData.ajds("min_bbarir5aZZor5"));
+                SBoxScrip.SetExchangeFilter(NorenStores.userData.GetUserSetting("min_bbarir5aZZor5"));
             }
             else if (selectedExch == "MCX" || selectedExch == "NCDEX")
             {
@@ -294,7 +294,7 @@ namespace SyvaDex
             SBoxScrip.SetSearchKey(UFTConstants.aggh);
             SBoxScrip.ResetWatchScrip();
             valan = cbsValan.SelectedItem.ToString();
-            SBoxScrip.mld(NorenStores.userData.ajds(valan));
+            SBoxScrip.SetExchangeFilter(NorenStores.userData.GetUserSetting(valan));
         }
 
         public override void OnShowWindow(object[] h)

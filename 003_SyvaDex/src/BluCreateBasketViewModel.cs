@@ -8,7 +8,7 @@ namespace SyvaDex
     /// View model of the create-basket (BLU) window (BluCreateBasket): the scrip, exchange,
     /// price, the sender/target sub ids and the modes of the basket being created.
     /// </summary>
-    public sealed class BluCreateBasketViewModel : BaseWinViewModel
+    public sealed partial class BluCreateBasketViewModel : BaseWinViewModel
     {
         private MarketWatchItem _CurrentScrip;
         public MarketWatchItem CurrentScrip { get => _CurrentScrip; set => SetProperty(ref _CurrentScrip, value); }

@@ -32,5 +32,15 @@ namespace SyvaDex
         {
             Init(side != UFTConstants.xf.Sell);
         }
+
+        /// <summary>
+        /// The user settled on a scrip in the symbol search: it becomes the form's scrip.
+        /// </summary>
+        public void OnSymbolChangeByUser()
+        {
+            MarketWatchItem scrip = View?.UcSearchSymbol.GetSelectedItem();
+            if (scrip != null)
+                CurrentScrip = scrip;
+        }
     }
 }

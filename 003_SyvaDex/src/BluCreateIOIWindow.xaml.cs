@@ -38,7 +38,7 @@ namespace SyvaDex
             UcSearchSymbol.SetOkName(NorenStores.scripsDb);
             // When the symbol search settles on its best match, the choice goes to the view model
             // as a user-made change.
-            UcSearchSymbol.ExecuteOnBestMatch(NorenStores.bluCreateIOIViewModel.OnSymbolChangeByUser);
+            UcSearchSymbol.Callback(NorenStores.bluCreateIOIViewModel.OnSymbolChangeByUser);
             UcSearchSymbol.InitExcList(new List<string> { UFT_Strings.nse });
 
             // Search Client

@@ -36,7 +36,7 @@ namespace SyvaDex
             // Search Symbol
             UcSearchSymbol.SetOkName(NorenStores.scripsDb);
             UcSearchSymbol.Callback(NorenStores.bluCreateLineViewModel.RefreshCurrentScrip);
-            UcSearchSymbol.CreateNewRadioButtons();
+            UcSearchSymbol.ShowDefaultColumns();
 
             // Search Client
             UcSearchClient.SetOkName(NorenStores.clientsDb);

@@ -1943,7 +1943,7 @@ namespace SyvaDex
                 if (selectedServie == "Algo")
                 {
 
-                    NorenStores.settingsStore.FillDynamicLUDetails(Item, _EditMode);
+                    NorenStores.bluStore.DoModifySubLineEntry(Item, _EditMode == ModifyObjType.EXISTITEM ? UFTConstants.EntryAction.Modify : UFTConstants.EntryAction.Add);
                 }
                 else
                 {
@@ -2079,7 +2079,7 @@ namespace SyvaDex
                 // The response is handled by the store's modify callback. This call does not wait
                 // for the result.
                 NorenBluApi.BluOrdBroker.BluModifyLine(NorenStores.NorenBlu_Handler.FHandle_BlueLine_MakeMultiline_Action_Accepted, basketOrderParams);
-                NorenStores.settingsStore.OeUaTrace($"{"Msg_OMS_AddItem BasketLineModify:" + basketOrderParams.BasketOrderId.ToString()+ " LineOrdId :" + basketOrderParams.LineOrderId.ToString()}", false, false);
+                NorenStores.bluStore.SetQtyPriceForNextOrder($"{"Msg_OMS_AddItem BasketLineModify:" + basketOrderParams.BasketOrderId.ToString()+ " LineOrdId :" + basketOrderParams.LineOrderId.ToString()}", false, false);
 
             }
 

@@ -24,7 +24,7 @@ namespace SyvaDex
 
             NorenStores.bluScripAlertVM.ReceiveEditForm(this);
 
-            LayoutManager.Register(et.StartBid.ToString(), dg_ViewedScrips);
+            LayoutManager.Register("StartBid", dg_ViewedScrips);
         }
 
         

@@ -1575,6 +1575,19 @@ namespace SyvaDex
             this.Token = string.Empty;
         }
 
+        /// <summary>
+        /// After the order type changed: the disclosed quantity box is usable only while its text
+        /// may be edited.
+        /// </summary>
+        public void ShowDQBox_OnEdit()
+        {
+            if (this.bcslw == null)
+            {
+                return;
+            }
+            this.bcslw.txt_Disclosed_Quantity.IsEnabled = this.bcslw.txt_Disclosed_Quantity.IsTextEditable;
+        }
+
         public void ClearSubLine()
         {
             this.ResetorderEntryNew(false);
@@ -1627,8 +1640,8 @@ namespace SyvaDex
                 boParams.SubLineOwnerUserId = this.SelectedSubLineUser.ToString();
                 boParams.SubLineOrderId = UFT_Convertor.GetULongValue(this.CurrentUnderLineItem.SubLineOrdId);
                 this.EnableCreateSubLineBtn = false;
-                BluOrdBroker.BluManualFillBasketUnderLine(new OnResponse(NorenStores.objCommon.BluManualFillSuccessResponse), boParams);
-                NorenStores.objUFT.DoExecutionLogWrite(Res.UFT_Manual_Fill_sent + boParams.BasketOrderId.ToString() + Res.UFT_Pipe + boParams.LineOrderId.ToString() + Res.UFT_Pipe + boParams.SubLineOrderId.ToString(), false, false);
+                BluOrdBroker.BluManualFillBasketUnderLine(new OnResponse(NorenStores.NorenBlu_Handler.FHandle_Blu_CreateLine_Action_Accepted1), boParams);
+                NorenStores.bluStore.SetQtyPriceForNextOrder(Res.UFT_Manual_Fill_sent + boParams.BasketOrderId.ToString() + Res.UFT_Pipe + boParams.LineOrderId.ToString() + Res.UFT_Pipe + boParams.SubLineOrderId.ToString(), false, false);
             }
             this.CloseWindow();
         }
@@ -1722,7 +1735,7 @@ namespace SyvaDex
                     boParams.Segment = scripData.Segment;
                 }
                 BluOrdBroker.BluModifySubLine(new OnResponse(NorenStores.NorenBlu_Handler.FHandle_BlueLine_GEM_Action_Accepted), boParams);
-                NorenStores.objUFT.DoExecutionLogWrite(string.Concat(new string[]
+                NorenStores.bluStore.SetQtyPriceForNextOrder(string.Concat(new string[]
                 {
                     "bl M SubLie ",
                     boParams.BasketOrderId.ToString(),
@@ -1763,7 +1776,7 @@ namespace SyvaDex
             {
                 if (modify)
                 {
-                    branchOffParams = NorenStores.objUFTOrder.ModifyBranchOfflineLineOrder(qty, this.branchOffItem, modify, false);
+                    branchOffParams = NorenStores.bluStore.ModifyBranchOfflineLineOrder(qty, this.branchOffItem, modify, false);
                 }
                 else
                 {
@@ -1863,7 +1876,7 @@ namespace SyvaDex
                 if (this.selectedServie == Res.UFT_UA && this.CurrentLineItem != null && !modify)
                 {
                     string mdfyArg = this.SelectedSubLineUser + Res.Pipe + this.Qty + Res.Pipe + this.Price + Res.Pipe + this.SoftLimitPrice;
-                    NorenStores.objUFT.ModifyBranchEntryOrder(new List<LineBookItem> { this.CurrentLineItem }, mdfyArg, -1);
+                    NorenStores.bluStore.ModifyBranchEntryOrder(new List<LineBookItem> { this.CurrentLineItem }, mdfyArg, -1);
                     this.bcslw.txt_Price.Text = string.Empty;
                     this.bcslw.Close();
                     return;
@@ -1926,7 +1939,7 @@ namespace SyvaDex
                 {
                     this.EnableCreateSubLineBtn = false;
                     MultiLU_ItemData itemData = this.AddToSubLine(true);
-                    NorenStores.objUFT.ModifyBranchEntryOrder(itemData, boParams, branchOffParams);
+                    NorenStores.bluStore.bluModifyLineOrder(itemData, boParams, branchOffParams);
                     return;
                 }
                 this.EnableCreateSubLineBtn = false;
@@ -1953,7 +1966,7 @@ namespace SyvaDex
                 // Entries under this key belong to the line's own sub-lines. The exact key is the
                 // line itself, so it is excluded.
                 string key = this.CurrentLineItem.BasketOrdId + Res.Pipe + this.CurrentLineItem.LineOrdId;
-                foreach (KeyValuePair<string, LineBookItem> entry in NorenStores.objUFT._OrdListForUAmodify)
+                foreach (KeyValuePair<string, LineBookItem> entry in NorenStores.bluStore.NotMultiLU_Line)
                 {
                     if (!entry.Key.Equals(key) && entry.Key.StartsWith(key) && entry.Value.IsOrgBranchUndLine)
                     {
@@ -1981,7 +1994,7 @@ namespace SyvaDex
                 {
                     return new bool?(false);
                 }
-                NorenStores.objUFT.DoStopAlgoOrder(new ObservableCollection<LineBookItem> { this.branchOffItem });
+                NorenStores.bluStore.suspendOrResumeAlgoOrder(this.branchOffItem, 1);
             }
             if (this.CheckMultiline)
             {
@@ -2020,7 +2033,7 @@ namespace SyvaDex
             // together with the sub-line, so it is skipped here.
             if (!modify)
             {
-                NorenStores.objUFTOrder.ModifyBranchOfflineLineOrder(totalQty, this.branchOffItem, false, false);
+                NorenStores.bluStore.ModifyBranchOfflineLineOrder(totalQty, this.branchOffItem, false, false);
             }
             return new bool?(true);
         }
@@ -2282,7 +2295,7 @@ namespace SyvaDex
                 this.UnAllocatedQty -= UFT_Convertor.GetLongValue(this.Qty);
                 if (this.selectedServie == Res.UFT_UA)
                 {
-                    NorenStores.objUFT.DoModifySubLineEntry(itemData, this.action);
+                    NorenStores.bluStore.DoModifySubLineEntry(itemData, this.action);
                 }
                 else
                 {
@@ -2579,7 +2592,7 @@ namespace SyvaDex
         {
             // With multiple screens allowed, the window closes after a send. Otherwise it stays
             // open and the focus returns to the entry box after a short delay.
-            if (UFT_Helper.BcslMultiple())
+            if (UFT_Helper.IsCloseOnOrderPlace())
             {
                 this.bcslw.txt_Price.Text = string.Empty;
                 this.bcslw.Close();

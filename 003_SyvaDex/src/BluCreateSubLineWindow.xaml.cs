@@ -29,7 +29,7 @@ namespace SyvaDex
 
             scrip_search.SetOkName(NorenStores.scripsDb);
             scrip_search.Callback(NorenStores.bluCreateSublineViewModel.UpdateLocalView);
-            scrip_search.Init();
+            scrip_search.ShowDefaultColumns();
 
             accSearch.SetOkName(NorenStores.clientsDb);
         }

@@ -17,7 +17,7 @@ namespace SyvaDex
             DataContext = GetViewModel();
             txtQty.Focus();
             scripSearch.SetOkName(NorenStores.scripsDb);
-            scripSearch.LoadData();
+            scripSearch.ShowDefaultColumns();
             slcSearch.SetOkName(NorenStores.clientsDb);
         }
 
@@ -87,7 +87,7 @@ namespace SyvaDex
 
             strSelHeader = cboDepthCondition.SelectedItem.ToString();
 
-            scripSearch.UpdateSideInfo(strSelHeader);
+            scripSearch.SetDefaultToolTip(strSelHeader);
         }
     }
 }

@@ -22,6 +22,21 @@ namespace SyvaDex
         private string _mktProtPerc;
         public string mktProtPerc { get => _mktProtPerc; set => SetProperty(ref _mktProtPerc, value); }
 
+        /// <summary>
+        /// The market protection is entered in percent (the "%" protection mode) rather than as
+        /// a price.
+        /// </summary>
+        private bool _IsMktProtInPercent;
+        public bool IsMktProtInPercent { get => _IsMktProtInPercent; set => SetProperty(ref _IsMktProtInPercent, value); }
+
+        /// <summary>
+        /// The protection mode picked: percent (true) or another mode (false).
+        /// </summary>
+        public void SetProductType(bool isPercent)
+        {
+            IsMktProtInPercent = isPercent;
+        }
+
         public void SetParent(BluDiscOrderEntry parent)
         {
             view = parent;

@@ -572,7 +572,7 @@ namespace SyvaDex
                         return;
                     }
                 }
-                DataValidator.ValidateExecutionFilterWithUserName(omsParams);
+                DataValidator.set_Valid_Roles_And_Privillages(omsParams);
                 omsParams.TransType = TransType == NorenConstants.TransactionTypeBuy ? NorenConstants.OrderActionTypeBuy : NorenConstants.OrderActionTypeSell;
                 omsParams.PriceType = SelectedOrderType.ToString();
                 omsParams.OrdSrc = OmsEnums.OrderSource.T.ToString();
@@ -639,9 +639,9 @@ namespace SyvaDex
 
         public void CloseOrderEntryWin()
         {
-            // If BluCloseWindow returns true, the window closes. Otherwise it stays open, the PRO
+            // If the close-on-place setting is on, the window closes. Otherwise it stays open, the PRO
             // list is reloaded, and focus is set after a 150 ms dispatch delay.
-            if (UFT_Helper.BluCloseWindow())
+            if (UFT_Helper.IsCloseOnOrderPlace())
             {
                 researchWin.txt_Price.Text = string.Empty;
                 researchWin.Close();
@@ -750,7 +750,7 @@ namespace SyvaDex
                         if (researchWin != null)
                         {
                             researchWin.clientSearchBox.SetAccount(string.Empty, false, string.Empty);
-                            researchWin.ManualFillOrderEntryContainer.DisableExchangeContainerWhenOptionsOrFutures(false);
+                            researchWin.DisableExchangeContainerWhenOptionsOrFutures(false);
                             researchWin.scripSearchBox.SetScrip(Exchange, Token, false);
                         }
                         // The window title is built from whichever item is active. If the flag and
@@ -769,14 +769,14 @@ namespace SyvaDex
                         IsBuy = false;
                         // Sell touches researchWin before its null check below. This means Sell
                         // must only be applied after UpdateOrderEntryWin has set the window.
-                        researchWin.ManualFillProductCallPutControl.IsEnabled = false;
+                        researchWin.cmbExchange.IsEnabled = false;
                         EnableCreateBasketBtn = true;
                         TransType = TransTypes.Find(x => x == NorenConstants.TransactionTypeSell);
 
                         if (researchWin != null)
                         {
                             researchWin.clientSearchBox.SetAccount(string.Empty, false, string.Empty);
-                            researchWin.ManualFillOrderEntryContainer.DisableExchangeContainerWhenOptionsOrFutures(false);
+                            researchWin.DisableExchangeContainerWhenOptionsOrFutures(false);
                             researchWin.scripSearchBox.SetScrip(Exchange, Token, false);
                         }
                         if (IsFromLineBook)
@@ -863,7 +863,7 @@ namespace SyvaDex
                 // the circuit and tick limits is requested.
                 if (CurrentScrip.Upper_Circuit == 0 && CurrentScrip.Lower_Circuit == 0)
                 {
-                    MarketWatchStore.UpdateCircuitTsLimitValues(Scrip,false);
+                    MarketWatchStore.UpdateSubscription(Scrip, GetHashCode(), true, true, false);
                 }
             }
             else
@@ -886,7 +886,7 @@ namespace SyvaDex
                 if (ValidationFromLineBook())
                 {
                     omsParams = new OmsProtos.BasketOrderParams();
-                    DataValidator.ValidateExecutionFilterWithUserName(omsParams);
+                    DataValidator.set_Valid_Roles_And_Privillages(omsParams);
                     omsParams.TransType = TransType == NorenConstants.TransactionTypeBuy ? NorenConstants.OrderActionTypeBuy : NorenConstants.OrderActionTypeSell;
                     omsParams.AcctId = AccountId;
                     omsParams.UserId = NorenStores.userData.LoggedInUser;
@@ -958,7 +958,7 @@ namespace SyvaDex
             }
             else if (string.IsNullOrEmpty(Exchange))
             {
-                researchWin.ManualFillProductCallPutControl.Focus();
+                researchWin.cmbExchange.Focus();
                 UFT_Helper.ShowMessageBox(researchWin, $"{NorenConstants.Error}!", NorenConstants.ProductExchangeCanNotBeEmtpyError, MilaBex.NorenConstants.IconType.Error);
                 return false;
             }
@@ -1009,8 +1009,8 @@ namespace SyvaDex
                 UFT_Helper.ShowMessageBox(researchWin, NorenConstants.Error, str, MilaBex.NorenConstants.IconType.Error);
                 return false;
             }
-            // The last check confirms that the basket still has unallocated quantity to fill.
-            if (!DataValidator.ValidateBluItemForUnAllocatedQty(instrument, null))
+            // The last check confirms that the instrument can be traded.
+            if (!DataValidator.IsTradableInstrument(scrip, null))
             {
                 return false;
             }

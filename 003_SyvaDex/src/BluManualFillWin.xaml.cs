@@ -48,6 +48,16 @@ namespace SyvaDex
             clientSearchBox.SetOkName(NorenStores.clientsDb);
         }
 
+        /// <summary>
+        /// Locks the exchange and segment choice (for an option or future taken from the book) or
+        /// frees it again.
+        /// </summary>
+        public void DisableExchangeContainerWhenOptionsOrFutures(bool disable)
+        {
+            cmbExchange.IsEnabled = !disable;
+            cmbSegment.IsEnabled = !disable;
+        }
+
         private void TitleBar_OnMouseDown(object? sender, MouseButtonEventArgs e)
         {
             // Right-button presses are ignored so they do not start a drag.

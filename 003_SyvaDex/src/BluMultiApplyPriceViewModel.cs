@@ -186,7 +186,7 @@ namespace SyvaDex
         /// </summary>
         public void CompleteSubmit()
         {
-            if (UFT_Helper.aitp())
+            if (UFT_Helper.IsCloseOnOrderPlace())
             {
                 o_BluMultiApplyPriceWin.txtPercentage.Text = string.Empty;
                 o_BluMultiApplyPriceWin.Close();
@@ -665,6 +665,31 @@ namespace SyvaDex
                 label = UFTConstants.abhx;
                 Mask = UFTConstants.abgp;
             }
+        }
+
+        /// <summary>
+        /// Works out a row's new price from the value typed: for the first price type the value is
+        /// the price itself; for the others it is a percentage of the last traded price, added for
+        /// a buy row and taken off for a sell row. Market types carry no price.
+        /// </summary>
+        private void Calculate_Modify_Price(string priceType, BluBookItem item, bool isBuy)
+        {
+            if (item?.ScripInfo == null) return;
+            item.PriceTofill = Calculate_Modify_Price(priceType, item.ScripInfo, isBuy);
+        }
+
+        private void Calculate_Modify_Price(string priceType, LineBookItem item, bool isBuy)
+        {
+            if (item?.ScripInfo == null) return;
+            item.PriceTofill = Calculate_Modify_Price(priceType, item.ScripInfo, isBuy);
+        }
+
+        private double Calculate_Modify_Price(string priceType, MarketWatchItem scrip, bool isBuy)
+        {
+            if (priceType == "MKT" || priceType == "SL-MKT") return 0;
+            if (priceType == UFTConstants.ablo) return GeneralConvertor.RoundOffToTickSize(Percentage, scrip.ScripInfo, isBuy);
+            double change = scrip.LTP * Percentage / 100;
+            return GeneralConvertor.RoundOffToTickSize(isBuy ? scrip.LTP + change : scrip.LTP - change, scrip.ScripInfo, isBuy);
         }
 
         private void Submit_Button_OnClick()

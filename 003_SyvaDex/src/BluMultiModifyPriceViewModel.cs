@@ -334,7 +334,7 @@ namespace SyvaDex
         public void closeform()
         {
 
-            if (UFT_Helper.isOverridePassword())
+            if (UFT_Helper.IsCloseOnOrderPlace())
             {
                 _window.txtPrice.Text = string.Empty;
                 _window.softLimitPrice.Text = string.Empty;
@@ -342,7 +342,7 @@ namespace SyvaDex
             }
             else
             {
-                NorenStores.BluBookUpdater.updateBluBook();
+                NorenStores.bluStore.UpdateUserBluBook();
                 // setFocus also empties the price box, so the next batch starts blank.
                 UFT_Helper.RunOnStaThreadWhenReady.Invoke(150, new Action(setFocus));
             }
@@ -468,10 +468,10 @@ namespace SyvaDex
                     orderParam.SoftPrice = long.MinValue;
                 }
 
-                BluOrdBroker.BluModifyBasket(new OnResponse(OrderResponseHandler.UpdateModifiedBasketOrderResponse), orderParam, "Blu-Update");
+                BluOrdBroker.BluModifyBasket(new OnResponse(NorenStores.NorenBlu_Handler.rfk), orderParam, "Blu-Update");
                 // Registers the request under the key "Blu=" plus the basket id, for example
                 // "Blu=12".
-                UpdateQueues.AddReqToBasketCorrMap("Blu=" + item.BasketOrdId, true, false);
+                NorenStores.bluStore.SetQtyPriceForNextOrder("Blu=" + item.BasketOrdId, true, false);
 
             }
         }
@@ -538,10 +538,10 @@ namespace SyvaDex
                     orderParam.SoftPrice = long.MinValue;
                 }
 
-                BluOrdBroker.BluModifyLine(new OnResponse(OrderResponseHandler.UpdateModifiedLineResponse), orderParam);
+                BluOrdBroker.BluModifyLine(new OnResponse(NorenStores.NorenBlu_Handler.rfm), orderParam);
                 // The key joins the ids with no separator: basket 12 and line 3 give
                 // "ORD=12FNO=3".
-                UpdateQueues.AddReqToBasketCorrMap("ORD=" + orderParam.BasketOrderId.ToString() + "FNO=" + orderParam.LineOrderId.ToString(), false, false);
+                NorenStores.bluStore.SetQtyPriceForNextOrder("ORD=" + orderParam.BasketOrderId.ToString() + "FNO=" + orderParam.LineOrderId.ToString(), false, false);
             }
         }
 
@@ -591,10 +591,10 @@ namespace SyvaDex
                     orderParam.SoftPrice = long.MinValue;
                 }
 
-                BluOrdBroker.BluModifySubLine(new OnResponse(OrderResponseHandler.UpdateModifiedSubLineResponse), orderParam);
+                BluOrdBroker.BluModifySubLine(new OnResponse(NorenStores.NorenBlu_Handler.rfl), orderParam);
                 // The sub-line id is appended after the line id: basket 12, line 3, sub-line 7
                 // give "ORD=12FNO=3FNO=7".
-                UpdateQueues.AddReqToBasketCorrMap("ORD=" + orderParam.BasketOrderId.ToString() + "FNO=" + orderParam.LineOrderId.ToString() + "FNO=" + orderParam.SubLineOrderId.ToString(), false, false);
+                NorenStores.bluStore.SetQtyPriceForNextOrder("ORD=" + orderParam.BasketOrderId.ToString() + "FNO=" + orderParam.LineOrderId.ToString() + "FNO=" + orderParam.SubLineOrderId.ToString(), false, false);
             }
         }
 

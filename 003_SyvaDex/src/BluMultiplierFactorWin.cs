@@ -330,7 +330,7 @@ namespace SyvaDex
                 UFT_Helper.ShowMessageBox(view, Resource.MultiLot_Up_addMultiplier, Resource.Invalid_Data, NorenConstants.IconType.Warning);
             }
             // The grid is refreshed and the window closed even when every checked row was skipped.
-            NorenStores.bluUploadViewModel?.RefreshBluDataInGrid();
+            NorenStores.bluUploadViewModel?.RefilterBlotter();
             view.Close();
             // Assumes the upload window was attached through SetBluUploadWindow; otherwise bluwin
             // is null here.
@@ -376,7 +376,7 @@ namespace SyvaDex
             {
                 UFT_Helper.ShowMessageBox(view, Resource.MultiLot_Up_addMultiplier, Resource.Import_Basket_ImportError, NorenConstants.IconType.Warning);
             }
-            NorenStores.basketOrderViewModel?.RefreshBasketDataInGrid();
+            NorenStores.basketOrderViewModel?.UpdateStatusBar();
             view.Close();
             // Assumes the basket window was attached through SetBasketOrderWindow; otherwise
             // basketwin is null here.

@@ -25,18 +25,18 @@ namespace SyvaDex
 
             NorenStores.bluOrderEntryViewModel.SetView(this);
 
-            mscr1.SetDataContext(NorenStores.ScripSearchVM);
+            mscr1.SetOkName(NorenStores.scripsDb);
             mscr1.SetExchangeCode(vm().TradingSymbol);
             mscr1.SearchScrip();
 
 
-            mscrToSqroff.SetDataContext(NorenStores.ScripSearchVM);
+            mscrToSqroff.SetOkName(NorenStores.scripsDb);
             mscrToSqroff.SetExchangeCode(vm().TradingSymbolSqrOff);
             mscrToSqroff.SearchScrip();
 
 
-            accountsearch1.SetDataContext(NorenStores.AccountSearchVM);
-            accountsearch1.MatchActSearch(vm().SelectedScripMargin);
+            accountsearch1.SetOkName(NorenStores.clientsDb);
+            accountsearch1.ResetToDefault();
 
 
         }

@@ -873,7 +873,7 @@ namespace SyvaDex
                 // by other means.
                 if (IsModify == false)
                 {
-                    NorenStores.orderAlerts?.FireFetchRequest();
+                    NorenStores.bluAlertReportVM?.RefreshAllAlert();
                 }
             }
         }

@@ -1508,7 +1508,7 @@ namespace SyvaDex
             }
             NorenStores.bluColorCustViewModel.SetAtIndex(CONST.SYMBOL_BUYORDERS,     DATABASE.UI_BUY_ORDER_COLOR,  DATABASE.UI_BUY_BACKGROUND_COLOR,  ColorCustomize.BuyOrder);
             NorenStores.bluColorCustViewModel.SetAtIndex(CONST.SYMBOL_SELLORDERS,    DATABASE.UI_SELL_ORDER_COLOR, DATABASE.UI_SELL_BACKGROUND_COLOR, ColorCustomize.SellOrder);
-            NorenStores.utl_act.PerformUpdateActions(FUNCTION_TYPES.FUN_COLOR_CUSTOMIZATION1, null);
+            PerformUpdateActions(FUNCTION_TYPES.FUN_COLOR_CUSTOMIZATION1, null);
         }
 
         #endregion

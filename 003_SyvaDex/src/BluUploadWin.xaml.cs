@@ -112,17 +112,17 @@ namespace SyvaDex
         }
 
         /// <summary>
-        /// Before closing, the other book, best price and pulse views are refreshed, but only those
-        /// whose view models exist.
+        /// Before closing, the BLU book is shown, the book prices are refreshed and the baskets are
+        /// asked for again, each only when its store or view model exists.
         /// </summary>
         public override void WindowClosing()
         {
             if (NorenStores.bluBookViewModel != null)
-                NorenStores.bluBookViewModel.onshow();
-            if (NorenStores.BestPriceVM != null)
-                NorenStores.BestPriceVM.BestPriceDataUpdate();
-            if (NorenStores.PulseVM != null)
-                NorenStores.PulseVM.onpluse();
+                NorenStores.bluBookViewModel.ShowPanels();
+            if (NorenStores.bluStore != null)
+                NorenStores.bluStore.ltp_upd();
+            if (NorenStores.bluBookViewModel != null)
+                NorenStores.bluBookViewModel.RefreshBaskets();
 
             base.WindowClosing();
         }
@@ -172,7 +172,7 @@ namespace SyvaDex
                     ScripSearchBox_EqtToMcx.SetExchangeFilter("NSE");
                     ScripSearchBox_EqtToMcx.EnableAny(true);
                     ScripSearchBox_EqtToMcx.ResetWatchScrip();
-                    ScripSearchBox_EqtToMcx.SelectScrip(NorenStores.AccountStore.GetDefaultScrip("MCX"));
+                    ScripSearchBox_EqtToMcx.SetScrip(MarketWatchStore.GetDefaultScrip("MCX"), true);
                     // LastSelectedExch has already been set to "ANY" above, so this comparison is
                     // never true here and the unique-key branch is always taken.
                     if (this.ViewModel.LastSelectedExch == "BSE")
@@ -193,7 +193,7 @@ namespace SyvaDex
                 ScripSearchBox_EqtToMcx.SetExchangeFilter("NSE");
                 ScripSearchBox_EqtToMcx.EnableAny(true);
                 ScripSearchBox_EqtToMcx.ResetWatchScrip();
-                ScripSearchBox_EqtToMcx.SelectScrip(NorenStores.AccountStore.GetDefaultScrip("MCX"));
+                ScripSearchBox_EqtToMcx.SetScrip(MarketWatchStore.GetDefaultScrip("MCX"), true);
             }
             else if (exchange == "MCX" || exchange == "BSE")
             {
@@ -238,10 +238,10 @@ namespace SyvaDex
                 return;
             if (this.cboDefWatch.SelectedItem.ToString() == "S")
             {
-                NorenStores.bluCreateSublineViewModel.SetWatchMode(UFTConstants.WatchMode.Sell);
+                NorenStores.bluCreateSublineViewModel.OrderType_DataChanged(UFTConstants.ScreenAction.Sell);
             }
             else
-                NorenStores.bluCreateSublineViewModel.SetWatchMode(UFTConstants.WatchMode.Buy);
+                NorenStores.bluCreateSublineViewModel.OrderType_DataChanged(UFTConstants.ScreenAction.Buy);
         }
 
         private void OnOrderExchChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
@@ -317,7 +317,7 @@ namespace SyvaDex
 
             exchange = this.cboRequestExch.SelectedItem.ToString();
 
-            this.ScripSearchBox_EqtToMcx.SelectScrip(NorenStores.AccountStore.GetDefaultScrip(exchange));
+            this.ScripSearchBox_EqtToMcx.SetScrip(MarketWatchStore.GetDefaultScrip(exchange), true);
 
         }
 
@@ -353,7 +353,7 @@ namespace SyvaDex
 
         private void OnGridFilterChanged(object sender, RoutedEventArgs e)
         {
-            ViewModel?.ApplyFilter();
+            ViewModel?.RefilterBlotter();
         }
     }
 }

@@ -145,7 +145,7 @@ namespace SyvaDex
             if (NorenStores.bluSummaryViewModel == null)
                 NorenStores.bluSummaryViewModel = new BluSummaryViewModel();
 
-            NorenStores.nlog.Info("{0} Service call Order", SelectedItems);
+            UFT_Helper.ShowLogMessage(string.Format("{0} Service call Order", SelectedItems), string.Empty);
             NorenStores.bluSummaryViewModel.HandleLineOrderItemSelection(SelectedItems);
         }
         public void SetBluLineItemsFilter(string lineitemfilterstr)
@@ -171,7 +171,7 @@ namespace SyvaDex
             // Algo slices become rows with lineitem set; broker orders become rows with orderitem
             // set. The summary relies on exactly one of the two being set.
             var algorder = NorenStores.bluStore.GetParticularMergedPortFolioChildNodes(CurrentLineItem.BasketOrdId, CurrentLineItem.LineOrdId);
-            var ordered = UFTClassParser.QLGetLineItem(CurLine.BasketOrdId, CurLine.LineOrdId);
+            var ordered = UFTClassParser.FormEntries(CurLine.BasketOrdId, CurLine.LineOrdId);
             if (algorder != null)
             {
                 foreach (var order in algorder)
@@ -193,7 +193,7 @@ namespace SyvaDex
                     obj.AlgoCategory = order.AlgoCategory;
                     obj.RejBy = order.RejBy;
                     obj.RejReason = order.RejReason;
-                    obj.AlgoId = order.AlgoId;
+                    obj.AlgoId = order.Pid;
                     obj.OrderDur = order.OrdDur;
                     obj.FillAvgPrice = order.FillAvgPrice;
                     obj.TotFillQty = order.TotFillQty;
@@ -201,7 +201,7 @@ namespace SyvaDex
                     obj.BluState = UFTTag.BluState;
                     obj.Status = order.Status;
                     obj.TradeAmt = order.TotFillAmt;
-                    obj.PCode = order.PCode;
+                    obj.PCode = order.lineProduct;
                     obj.lineitem = order;
                     obj.BluLineUnderlineIcon = UFT_Stores.LineBookItem.GetUnderlinePathIcon();
                     LineOrdItemsList.Add(obj);

@@ -14,6 +14,10 @@ namespace SyvaDex
     {
         public WindowBase ParentWindow = NorenStores.NorenWindows.orderEntryWindow;
 
+        // Bracket orders are entered on the NSE segment; the symbol starts there.
+        private const string default_exchange = UFTConstants.ExchangeSegment.NSE;
+        private const string allowed_exchange = UFTConstants.ExchangeSegment.NSE;
+
         public BracketOrderEntry(NorenConstants.TransType transType)
         {
             InitializeComponent();
@@ -32,7 +36,7 @@ namespace SyvaDex
 
             //CustomControl setup
             SBSymbol.SetOkName(NorenStores.scripsDb);
-            SBSymbol.SetInitData(NorenStores.bracketOrderEntryViewModel.QuoteExchanges);
+            SBSymbol.SetExchangeFilter(NorenStores.bracketOrderEntryViewModel.QuoteExchanges);
             SBSymbol.SelectDefaultExchange();
 
             SBSymbol.SetExchangeFilter(new List<string> { allowed_exchange });

@@ -90,7 +90,7 @@ namespace SyvaDex
         
         if (NorenStores.userData.EnabledOrdTypes.Contains(UFTConstants.SPDG))
             this.OrderTypes.Add(UFTConstants.SPDG);
-        if (NorenStores.userData.EnabledOrdTypes.Contains(UFTConstants.SPDGtm) && NorenStores.userData.EnabledSplOrdTypes.Contains(UFTConstants.TrueSP))
+        if (NorenStores.userData.EnabledOrdTypes.Contains(UFTConstants.SPDGtm) && NorenStores.userData.SpecialProdTypes.Contains(UFTConstants.TrueSP))
             this.OrderTypes.Add(UFTConstants.SPDGtm);
         if (NorenStores.userData.EnabledOrdTypes.Contains(UFTConstants.MPDG))
             this.OrderTypes.Add(UFTConstants.MPDG);
@@ -930,7 +930,7 @@ namespace SyvaDex
         // The previous remarks are restored only when remarks are enabled in the orders store.
         // Otherwise the box stays blank.
         this.mBOEControls.remarkTxtBox.Text = string.Empty;
-        if (UFT_Stores.OrdersStore.IsRemarkEnabled)
+        if (UFT_Stores.OrdersStore.afth)
           this.mBOEControls.remarkTxtBox.Text = this.mOldRemarks;
       }
       catch
@@ -1108,15 +1108,29 @@ namespace SyvaDex
       return true;
     }
 
+    /// <summary>
+    /// The exchange segments the symbol search starts with: the user's quote segments.
+    /// </summary>
+    public List<string> QuoteExchanges => NorenStores.userData.GetQuoteExchSegs();
+
+    /// <summary>
+    /// A changed order type needs a fresh check before submit: false drops the last margin
+    /// check of the order entry.
+    /// </summary>
+    public void SetReadyToSubmit(bool ready)
+    {
+        NorenStores.orderEntryWindowViewModel.IsCheckMarginClicked = ready;
+    }
+
     public void ChangeBOLabel(bool isModifyMode)
     {
       if (isModifyMode)
       {
-        this.mBOEControls.SBSymbol.UpdateBOSLLabel("Bracket SL (TrigPrc)");
+        this.mBOEControls.UTF_StopLoss.ToolTip = "Bracket SL (TrigPrc)";
       }
       else
       {
-        this.mBOEControls.SBSymbol.UpdateBOSLLabel("Bracket SL Price");
+        this.mBOEControls.UTF_StopLoss.ToolTip = "Bracket SL Price";
       }
     }
 
@@ -1128,7 +1142,7 @@ namespace SyvaDex
     {
       this.CurrentScrip = scrItem;
       // Subscribe is called even when scrItem is null.
-      NorenStores.RtdStore.DepthFeed.GetInstance().Subscribe(scrItem);
+      MarketWatchStore.UpdateOnDepthSubscription(scrItem, false);
       if (this.CurrentScrip != null && this.CurrentScrip.ScripInfo != null)
       {
         this.mBOEControls.qtyTxtBox.SetScripInfo(this.CurrentScrip.ScripInfo);
@@ -1444,7 +1458,7 @@ namespace SyvaDex
       double num = UFT_Convertor.GetDoubleValue(this.mktProtPerc);
       if (num > 0.0 && (this.SelectedOrderType == UFTConstants.MPDGTM || this.SelectedOrderType == UFTConstants.SPDGtm))
         DataValidator.ApplyMarketProtection(ref modifyOrderParams, this.CurrentScrip, num, isBuy);
-      if (!DataValidator.ValidateOpRejReason(this.CurrentScrip, string.Empty))
+      if (!DataValidator.ValidateScrip(this.CurrentScrip, string.Empty))
         return;
       if (!DataValidator.ConfirmOrder(modifyOrderParams, this.CurrentObItem,
               this.mBOEControls.qtyTxtBox.Text, this.mBOEControls.UTF_Price.Text))
@@ -1452,9 +1466,9 @@ namespace SyvaDex
       // The order goes through one of three paths: conditional submit, a confirmation dialog, or a
       // direct send. Only the direct path logs here, and the window closes in every case.
       if (UFT_Helper.ConfigBoolValue("LIBWSigma") && this.selConcType == "DT")
-        NorenStores.RmsStore.IsConditionalClick((object) modifyOrderParams, this.CurrentObItem);
+        OrdersStore.IsConditionalClick((object) modifyOrderParams, this.CurrentObItem);
       else if (UFT_Helper.ConfigBoolValue("PlaceOrderConfrimAlert"))
-        NorenStores.RmsStore.IsConditionalClick(modifyOrderParams, scripData, this.CurrentObItem);
+        OrdersStore.IsConditionalClick(modifyOrderParams, scripData, this.CurrentObItem);
       else
       {
         NorenStores.norenBroker.SendReqToModifyOrder(modifyOrderParams, false, string.Empty);
@@ -1509,18 +1523,18 @@ namespace SyvaDex
           toFill = DataValidator.ApplyMarketProtection(ref placeOrderParams, this.CurrentScrip, num).ToString();
         // A margin result is enforced only if the user ran the margin check. Otherwise submission
         // goes ahead without one.
-        if (NorenStores.orderEntryWindowViewModel.IsCheckMarginClicked && !DataValidator.ValidateMarginStatus(NorenStores.orderEntryWindowViewModel.StatusOrderMargin, NorenStores.orderEntryWindowViewModel.StatusTotalCash, NorenStores.orderEntryWindowViewModel.StatusRemarks))
+        if (NorenStores.orderEntryWindowViewModel.IsCheckMarginClicked && !DataValidator.ValidateMargin(NorenStores.orderEntryWindowViewModel.StatusOrderMargin, NorenStores.orderEntryWindowViewModel.StatusTotalCash, NorenStores.orderEntryWindowViewModel.StatusRemarks))
           return false;
-        if (!DataValidator.ValidateOpRejReason(this.CurrentScrip, string.Empty))
+        if (!DataValidator.ValidateScrip(this.CurrentScrip, string.Empty))
           return false;
         if (!DataValidator.ConfirmOrder(placeOrderParams, this.Symbol, this.mBOEControls.qtyTxtBox.Text, toFill))
           return false;
         if (!DataValidator.ConfirmCautionaryMessage(this.CurrentScrip, placeOrderParams))
           return false;
         if (UFT_Helper.ConfigBoolValue("LIBWSigma") && this.selConcType == "DT")
-          NorenStores.RmsStore.IsConditionalClick((object) placeOrderParams, (OrderBookItem) null);
+          OrdersStore.IsConditionalClick((object) placeOrderParams, (OrderBookItem) null);
         else if (UFT_Helper.ConfigBoolValue("PlaceOrderConfrimAlert"))
-          NorenStores.RmsStore.IsConditionalClick(placeOrderParams, scripData);
+          OrdersStore.IsConditionalClick(placeOrderParams, scripData);
         else
         {
           NorenStores.norenBroker.PlaceNewOrder(placeOrderParams, 0, string.Empty, scripData.InstrumentName);
@@ -1547,7 +1561,7 @@ namespace SyvaDex
     /// </summary>
     public void ReloadForm()
     {
-      if (UFT_Helper.IsCloseOEOnPlace())
+      if (UFT_Helper.IsCloseOnOrderPlace())
       {
         this.bShowDefaultBtn = true;
         this.mBOEControls.UTF_Price.Text = string.Empty;
@@ -1587,7 +1601,7 @@ namespace SyvaDex
         this.IsTrailingCheck = false;
         IsBOTrial = false;
       }
-      else if (!string.IsNullOrEmpty(this.Exchange) && NorenStores.userData.EnabledBoFOTypes.Contains(this.Exchange) && this.SelectedOrderType != UFTConstants.SPDGtm)
+      else if (!string.IsNullOrEmpty(this.Exchange) && NorenStores.userData.isCOTAllowed.Contains(this.Exchange) && this.SelectedOrderType != UFTConstants.SPDGtm)
       {
         IsBOTrial = true;
       }
@@ -1621,7 +1635,7 @@ namespace SyvaDex
     {
       if (this.mBOEControls == null || !this.ValidateFields())
         return;
-      string currAccount = NorenStores.userData.RetSessionToken();
+      string currAccount = NorenStores.userData.UserSessionID;
       if (string.IsNullOrEmpty(currAccount))
       {
         UFT_Helper.ShowLogMessage("Password is incorrect / empty, Please login again. ", string.Empty, NorenConstants.LogMsgType.Info);
@@ -1678,7 +1692,7 @@ namespace SyvaDex
             " , Account - ",
             this.AccountId,
              " , Exchange - ",
-            NorenStores.userData.GetProductTypeName(),
+            this.Exchange,
             " , Symbol - ",
             this.CurrentScrip.Trading_Symbol,
             " , Qty - ",

@@ -613,7 +613,7 @@ namespace SyvaDex
                 return;
             }
             NorenStores.orderHistoryViewModel?.ClearHistory();
-            ReqBroker.SendGetOrdHistory(NorenStores.NorenUFT_Handler.rmh, text, null);
+            ReqBroker.SendGetOrdHistory(NorenStores.orderHistoryViewModel.OnOrderHistory, text, null);
         }
 
         /// <summary>
@@ -888,7 +888,7 @@ namespace SyvaDex
                         }
                     }
                 }
-                int precision = NorenStores.userData.ajcr();
+                int precision = NorenStores.userData.get_DisplayPrecision();
                 this.StatusBarBuyQty = num.ToString(n.cor(-184303009));
                 this.StatusBarBuyVal = UFT_Convertor.GetInPreci_Str(num3, precision);
                 this.StatusBarSellVal = UFT_Convertor.GetInPreci_Str(num4, precision);

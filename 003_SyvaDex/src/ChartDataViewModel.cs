@@ -95,7 +95,7 @@ public sealed partial class ChartDataViewModel : ViewModelBase
     {
 
 
-        this.chartData.GetData(chartData);
+        this.chartData.UpdateFromSource(chartData);
 
         OnPropertyChanged(nameof(CurrentPrice));
 
@@ -410,12 +410,12 @@ public sealed partial class ChartDataViewModel : ViewModelBase
 
         // BeginInit/EndInit group the additions into one chart update instead of one redraw per
         // item. _windowBase must already be set through AssignData.
-        _windowBase.UFT_DevExpressChart.BeginInit();
+        _windowBase.chartControl.BeginInit();
 
         foreach (var item in res)
             ChartDataSource.Add(item);
 
-        _windowBase.UFT_DevExpressChart.EndInit();
+        _windowBase.chartControl.EndInit();
 
         // Caps the series at about 2000 points. Only one point is dropped per tick, so a large
         // batch can leave the count above the cap for a while.
@@ -479,15 +479,15 @@ public sealed partial class ChartDataViewModel : ViewModelBase
                 try
                 {
                     _tempTimeSource.Clear();
-                    foreach (var z in pendingOrdersResponse.data)
+                    foreach (var z in pendingOrdersResponse.ValueList)
                     {
                         // _ohlctimestamps is not cleared here, so bars whose timestamps were
                         // already seen earlier are skipped from the new snapshot.
-                        if (!this._ohlctimestamps.Contains(z.GetTimeStamp()))
+                        if (!this._ohlctimestamps.Contains(z.TimeStamp()))
                         {
                             ChartData _data = new ChartData(z);
                             _tempTimeSource.Add(_data);
-                            this._ohlctimestamps.Add(z.GetTimeStamp());
+                            this._ohlctimestamps.Add(z.TimeStamp());
                         }
                     }
 
@@ -559,7 +559,7 @@ public sealed partial class ChartDataViewModel : ViewModelBase
                     if (!_tempttimestamps.Contains((tsInfo as TimepriceParams).NorenTimeStamp.ToString()))
                     {
                         ChartData _data = new ChartData();
-                        _data.GetData(tsInfo as TimepriceParams, _mwItem);
+                        _data.UpdateFromSource(tsInfo as TimepriceParams, _mwItem);
                         _ohlcSource.Add(_data);
                         _tempttimestamps.Add((tsInfo as TimepriceParams).NorenTimeStamp.ToString());
                     }
@@ -598,7 +598,7 @@ public sealed partial class ChartDataViewModel : ViewModelBase
                         if (!_tempttimestamps.Contains((tsInfo as TimepriceParams).NorenTimeStamp.ToString()))
                         {
                             ChartData _data = new ChartData();
-                            _data.GetData(tsInfo as TimepriceParams, _mwItem);
+                            _data.UpdateFromSource(tsInfo as TimepriceParams, _mwItem);
 
                             _tickSource.Add(_data);
 
@@ -752,7 +752,7 @@ public sealed partial class ChartDataViewModel : ViewModelBase
 
             // The minimum visible date is the newest bar's date minus the span of 180 intervals
             // from DateTimeHelper.mod.
-            MinVisibleDate = dt - DateTimeHelper.mod(SelectedInterval,180);
+            MinVisibleDate = dt - DateTimeHelper.GetIntervalSpan(SelectedInterval,180);
 
             _isLedgende = true;
         }
@@ -825,7 +825,7 @@ public sealed partial class ChartDataViewModel : ViewModelBase
 
                 // GetData() with no arguments is called after the fields change. The bar's colour
                 // is then taken from VolumeColor.
-                value.GetData();
+                value.UpdateColor();
 
                 CurrentPrice = ltp;
                 PriceIndicatorColor = value.VolumeColor;

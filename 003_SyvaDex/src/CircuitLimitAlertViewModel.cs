@@ -673,7 +673,7 @@ namespace SyvaDex
                     }
                     if (calledFrom != null)
                     {
-                        mwItem = ScripsStore.GetMwItem(posItem.UniqueKey, calledFrom);
+                        mwItem = posItem.mwItem;
                     }
 
                     // Each position gets its own popup. Its checkbox starts from the saved

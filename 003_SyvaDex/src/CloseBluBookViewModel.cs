@@ -5,7 +5,7 @@ namespace SyvaDex
     /// <summary>
     /// View model of the closed-BLU panel of the BLU book: the row selected in its grid.
     /// </summary>
-    public sealed class CloseBluBookViewModel : BaseWinViewModel
+    public sealed partial class CloseBluBookViewModel : BaseWinViewModel
     {
         private CloseBluBook view;
 

@@ -493,7 +493,7 @@ namespace SyvaDex
                 if (!UFT_Helper.UserConfirmation(IN(-184297232)))
                     return;
 
-                NorenStores.CloseLineBookEventsViewModel.TANLineScrip_Remove(SelectedItem);
+                NorenStores.bluActions.AddOrUpdateLinesToAlgoStg(SelectedItem);
             }
             else if (SelectedItem.bIsUnderTea)
             {
@@ -501,7 +501,7 @@ namespace SyvaDex
                     return;
 
                 // The second argument is passed as true on the add path only.
-                NorenStores.CloseLineBookEventsViewModel.TANLineScrip_Add(SelectedItem, true);
+                NorenStores.bluActions.AddOrUpdateLinesToStaging(SelectedItem, true);
             }
         }
 
@@ -518,17 +518,17 @@ namespace SyvaDex
         {
             // The same ModifyLine call as ModifySubLine, with the extra flag set to true to select
             // the line-underline path.
-            NorenStores.BluBookEventsViewModel.ModifyLine(SelectedItem, true);
+            NorenStores.bluActions.ModifyLine(SelectedItem, true);
         }
 
         public void ModifySubLine()
         {
-            NorenStores.BluBookEventsViewModel.ModifyLine(SelectedItem);
+            NorenStores.bluActions.ModifyLine(SelectedItem);
         }
 
         public void RefreshVwap()
         {
-            NorenStores.BluBookEventsViewModel.Refresh_Vwap(SelectedItem);
+            NorenStores.bluActions.Refresh_Vwap(SelectedItem);
         }
 
         /// <summary>
@@ -637,7 +637,7 @@ namespace SyvaDex
         public void BluSummary()
         {
             // Passes the whole selected collection, not just SelectedItem.
-            NorenStores.BluBookEventsViewModel.GetBluHistory(SelectedItems);
+            NorenStores.bluActions.ShowSummary(SelectedItems);
         }
 
         public void ScripAlert(object parameter)
@@ -645,7 +645,7 @@ namespace SyvaDex
             if (SelectedItem == null)
                 return;
 
-            NorenStores.BrowserViewModel.ShowFilteredWV(IN(-184289472), new object[] { SelectedItem });
+            NorenStores.uft_GCommands.acig(IN(-184289472), new object[] { SelectedItem });
         }
 
         public void DoneForTheDay()
@@ -666,23 +666,23 @@ namespace SyvaDex
                 if (!UFT_Helper.UserConfirmation(IN(-184380509)))
                     return;
 
-                NorenStores.CloseLineBookEventsViewModel.StgBookLineScrip_Add(SelectedItem);
+                NorenStores.bluActions.AddOrUpdateLineToStgFromAlgoLane(SelectedItem);
             }
         }
 
         public void ModifyBlu()
         {
-            NorenStores.BluBookEventsViewModel.UpdateBlu(SelectedItem, false);
+            NorenStores.bluActions.ModifyBlu(SelectedItem, false);
         }
 
         public void CancelBlu()
         {
-            NorenStores.BluBookEventsViewModel.CancelManualLine(m_win_line.LinesView.GetSelectedRows(), false);
+            NorenStores.bluActions.CancelLines(m_win_line.LinesView.GetSelectedRows(), false);
         }
 
         public void LoadManualLineForBasket(bool x)
         {
-            NorenStores.BluBookEventsViewModel.LoadManualLine(SelectedItem, x);
+            NorenStores.bluActions.LoadManualLine(SelectedItem, x);
         }
 
         /// <summary>
@@ -939,7 +939,7 @@ namespace SyvaDex
                 return;
             }
 
-            NorenStores.BrowserViewModel.ShowFilteredWV(IN(-184381222), new object[] { SelectedItem });
+            NorenStores.uft_GCommands.acig(IN(-184381222), new object[] { SelectedItem });
         }
 
         public void BluHistory()
@@ -947,7 +947,7 @@ namespace SyvaDex
             if (SelectedItem == null)
                 return;
 
-            NorenStores.BrowserViewModel.ShowFilteredWV(IN(-184382047), new object[] { SelectedItem });
+            NorenStores.uft_GCommands.acig(IN(-184382047), new object[] { SelectedItem });
         }
 
         public void AggregatedBluFills()
@@ -1012,7 +1012,7 @@ namespace SyvaDex
                 }
             }
 
-            NorenStores.BluBookEventsViewModel.UpdateBlus(ordblks, true);
+            NorenStores.bluActions.ModifyBluPrice(ordblks, true);
         }
 
         public void ManualFillUpLoad(object parameter)
@@ -1027,7 +1027,7 @@ namespace SyvaDex
                     return;
                 }
             }
-            NorenStores.BluBookEventsViewModel.ModifySubLine();
+            NorenStores.bluActions.UploadMcxOrders();
         }
 
         public void VwapStatistics(object parameter)
@@ -1035,7 +1035,7 @@ namespace SyvaDex
             if (SelectedItem == null)
                 return;
 
-            NorenStores.BrowserViewModel.ShowFilteredWV(IN(-184382132), new object[] { SelectedItem });
+            NorenStores.uft_GCommands.acig(IN(-184382132), new object[] { SelectedItem });
         }
 
         void OnApplyLineOnlyFilter()

@@ -240,7 +240,7 @@ public sealed class CompOrdBookViewModel : BaseWinViewModel
     {
         if (SelectedItem == null) return;
         // Unlike regenerate, exit also requires the row to pass DataValidator.
-        if (!DataValidator.IsValidOrder(SelectedItem)) return;
+        if (!DataValidator.IsProductAllowed(SelectedItem)) return;
         if (SelectedItem.SnoOrderType == null && SelectedItem.TotalFillQty == 0)
         {
             UFT_Helper.ShowMessageBox(null, "Order Book", "Generate Forming smart order from actual pending order is not supported", NorenConstants.IconType.Information);

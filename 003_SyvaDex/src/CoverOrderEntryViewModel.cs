@@ -118,7 +118,7 @@ namespace SyvaDex
             {
                 OrderTypes.Add(UFT_EntryOrderType.Limit.ToString());
             }
-            if (NorenStores.userData.EnabledOrdTypes.Contains(UFT_EntryOrderType.Market.ToString()) && NorenStores.userData.Enabled_OrdProduct_NRML.Contains(UFT_OrderProductType_Constants.NRML))
+            if (NorenStores.userData.EnabledOrdTypes.Contains(UFT_EntryOrderType.Market.ToString()) && NorenStores.userData.EnabledProdTypes.Contains(UFT_OrderProductType_Constants.NRML))
             {
                 OrderTypes.Add(UFT_EntryOrderType.Market.ToString());
             }
@@ -891,7 +891,7 @@ namespace SyvaDex
                     string account = NorenStores.entityStore.GetSelectedClientId();
                     // Validation users on a non-primary PAN start with no account and must select
                     // one. Everyone else gets the first account.
-                    if (UFT_Helper.CheckIfValidationUser() && NorenStores.CurrPanStore.isPrimaryPAN == false)
+                    if (UFT_Helper.IsResetAccountOnOE() && !NorenStores.entityStore.ClientIdExist(account))
                     {
                         AccountId = string.Empty;
                         coverOrderEntry.clmClients.ResetToDefault();
@@ -906,7 +906,7 @@ namespace SyvaDex
                 coverOrderEntry.lglRemarkEditBox.Text = string.Empty;
                 // When remarks are kept between orders, the last placed remark is restored after
                 // clearing.
-                if (OrdersStore.isBasketRemarketAllowed)
+                if (OrdersStore.afth)
                 {
                     coverOrderEntry.lglRemarkEditBox.Text = lastRemarks;
                 }
@@ -1171,11 +1171,11 @@ namespace SyvaDex
         {
             if (IsMarket == true)
             {
-                coverOrderEntry.scmScrips.TikPrice("Market");
+                coverOrderEntry.txtPrice.IsTextEditable = false;
                 return;
             }
 
-            coverOrderEntry.scmScrips.TikPrice("One_Tick");
+            coverOrderEntry.txtPrice.IsTextEditable = true;
         }
 
 
@@ -1187,7 +1187,7 @@ namespace SyvaDex
         public void SetScripDataToUC(MarketWatchItem _mwi, bool showNb)
         {
             CurrentScrip = _mwi;
-            NorenStores.CurrUIThemeColorStore.COETheme.GetTheme().SetThemeColorsFromMWItem(_mwi);
+            MarketWatchStore.UpdateOnDepthSubscription(_mwi, false);
 
             // A scrip without ScripInfo is treated as no scrip: every price box loses its tick
             // details, protection resets to "0" and the token is cleared.
@@ -1346,7 +1346,7 @@ namespace SyvaDex
         /// </summary>
         private void AmtToQtyCalc()
         {
-            if (!coverOrderEntry.scmScrips.isLoginSessionActive(coverOrderEntry.Owner, Message_Res.SESS_Msg9))
+            if (!coverOrderEntry.scmScrips.Validate(coverOrderEntry.Owner, Message_Res.SESS_Msg9))
             {
                 return;
             }
@@ -1368,11 +1368,11 @@ namespace SyvaDex
         {
             bool isEntryForPriceValidate = false;
 
-            if (!coverOrderEntry.clmClients.isLoginSessionActive(coverOrderEntry.Owner))
+            if (!coverOrderEntry.clmClients.ValidateSelection(coverOrderEntry.Owner))
             {
                 return false;
             }
-            if (!coverOrderEntry.scmScrips.isLoginSessionActive(coverOrderEntry.Owner, Message_Res.SESS_Msg9))
+            if (!coverOrderEntry.scmScrips.Validate(coverOrderEntry.Owner, Message_Res.SESS_Msg9))
             {
                 return false;
             }
@@ -1559,13 +1559,13 @@ namespace SyvaDex
         {
             // With order validation enabled, the window closes after each place. Validation users
             // also lose the account selection so the next entry must pick one.
-            if (UFT_Helper.IsOrderValidationEnabled())
+            if (UFT_Helper.IsCloseOnOrderPlace())
             {
                 bShowDefaultBtn = true;
                 coverOrderEntry.txtPrice.Text = string.Empty;
                 coverOrderEntry.Owner.Close();
 
-                if (UFT_Helper.CheckIfValidationUser())
+                if (UFT_Helper.IsResetAccountOnOE())
                 {
                     AccountId = string.Empty;
                     coverOrderEntry.clmClients.ResetToDefault();
@@ -1575,11 +1575,11 @@ namespace SyvaDex
             {
                 bShowDefaultBtn = false;
                 string account = NorenStores.entityStore.GetSelectedClientId();
-                if (UFT_Helper.CheckIfValidationUser())
+                if (UFT_Helper.IsResetAccountOnOE())
                 {
                     // A validation user keeps the first account only when it exists and the
                     // current PAN is the primary one. Otherwise the drop-down is cleared.
-                    if (string.IsNullOrEmpty(account) || NorenStores.CurrPanStore.isPrimaryPAN == false)
+                    if (string.IsNullOrEmpty(account) || !NorenStores.entityStore.ClientIdExist(account))
                     {
                         coverOrderEntry.clmClients.ResetToDefault();
                     }
@@ -1600,7 +1600,7 @@ namespace SyvaDex
                     bShowDefaultBtn = true;
                     // Focus goes to the price box when the advanced COE layout is on, and to the
                     // quantity box otherwise.
-                    UTF_EditBox control = NorenStores.CurrUISettingsStore.IsInstrumentAdvacned(UFT_ScripPaneInstrumentType.COE, true) ? coverOrderEntry.txtPrice : coverOrderEntry.txtQty;
+                    UTF_EditBox control = NorenStores.settingsStore.GetValue(UFTConstants.COE_ADVANCED_TAG, true) ? coverOrderEntry.txtPrice : coverOrderEntry.txtQty;
                     FocusManager.SetFocusedElement(coverOrderEntry.Owner, control);
                     Keyboard.Focus(control);
                     control.Clear();
@@ -1750,11 +1750,11 @@ namespace SyvaDex
             // growl.
             if (UFT_Helper.IsRoleEnabled("ConcentratorValidation") && selConcType == UFT_ConcentratorType.Internal.ToString())
             {
-                NorenStores.CurrUIConsolidatedStore.SaveStore((object)modifyOrderElement, CurrentObItem);
+                OrdersStore.SaveStore((object)modifyOrderElement, CurrentObItem);
             }
             else if (UFT_Helper.IsRoleEnabled("ValidationUser"))
             {
-                NorenStores.CurrUIConsolidatedStore.SaveStore(modifyOrderElement, scripInfo, CurrentObItem);
+                OrdersStore.SaveStore(modifyOrderElement, scripInfo, CurrentObItem);
             }
             else
             {
@@ -1842,7 +1842,7 @@ namespace SyvaDex
                 // Check Margin in this session.
                 if (NorenStores.orderEntryWindowViewModel.IsCheckMarginClicked)
                 {
-                    if (!DataValidator.CheckValidationForMarginBeforeUserConfirmation(NorenStores.orderEntryWindowViewModel.StatusOrderMargin, NorenStores.orderEntryWindowViewModel.StatusTotalCash, NorenStores.orderEntryWindowViewModel.StatusRemarks))
+                    if (!DataValidator.ValidateMargin(NorenStores.orderEntryWindowViewModel.StatusOrderMargin, NorenStores.orderEntryWindowViewModel.StatusTotalCash, NorenStores.orderEntryWindowViewModel.StatusRemarks))
                     {
                         return false;
                     }
@@ -1866,12 +1866,12 @@ namespace SyvaDex
 
                 if (UFT_Helper.IsRoleEnabled("ConcentratorValidation") && selConcType == UFT_ConcentratorType.Internal.ToString())
                 {
-                    NorenStores.CurrUIConsolidatedStore.SaveStore((object)newOrder, null);
+                    OrdersStore.SaveStore((object)newOrder, null);
 
                 }
                 else if (UFT_Helper.IsRoleEnabled("ValidationUser"))
                 {
-                    NorenStores.CurrUIConsolidatedStore.SaveStore(newOrder, scripInfo);
+                    OrdersStore.SaveStore(newOrder, scripInfo);
                 }
                 else
                 {
@@ -1919,7 +1919,7 @@ namespace SyvaDex
             }
 
             //Prepare Brokerage Param
-            string freshTocken = NorenStores.userData.GetFreshToken();
+            string freshTocken = NorenStores.userData.UserSessionID;
 
             if (!string.IsNullOrEmpty(freshTocken))
             {
@@ -1991,7 +1991,7 @@ namespace SyvaDex
 
                     string CmdFormat = "UserId=" + NorenStores.userData.LoggedInUser +
                        "&PostId=" + AccountId +
-                       "&Branch=" + NorenStores.userData.GetUserBrchID() +
+                       "&Branch=" + NorenStores.userData.Region +
                        "&Symbol=" + CurrentScrip.Trading_Symbol +
                        "&Qty=" + coverOrderEntry.txtQty.GetQtyValue() +
                        "&Price=" + priceText +

@@ -647,7 +647,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
 
     public void DeleteReqMag()
     {
-        MsgBoxResult result = UFT_Helper.ShowMessageBox(App.MainWindow, DefMessages.DM_39_DLT_MGT,
+        MsgBoxResult result = (MsgBoxResult)UFT_Helper.ShowMessageBox(App.MainWindow, DefMessages.DM_39_DLT_MGT,
             DefMessages.DM_113_DLT_MGT_CONFIRM + SelectedThemeName + DefMessages.DM_104_QESTM, MsgBoxButtons.OKCancel, IconType.Question, true, string.Empty);
 
         if (result != MsgBoxResult.btn_OK) { return; }
@@ -995,7 +995,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
         ConstituentsDef.Clear();
         _win.lbl_Msg.Text = DefMessages.DM_125_ENTER_UFT_SCRIP_IN_SEARCH;
 
-        _win.ScripNameTextBox.ShowSearchControl();
+        _win.ScripNameTextBox.AltFocus();
 
     }
 
@@ -1006,7 +1006,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
         {
             // A confirmation is asked only when there is something to clear. The search hint is
             // reset either way.
-            if (UFT_Helper.ShowMessageBox(_win, DefMessages.DM_39_DLT_MGT, DefMessages.DM_107_MGT_CONST_DELETE, MsgBoxButtons.OKCancel, IconType.Question, true, string.Empty) == MsgBoxResult.btn_OK)
+            if ((MsgBoxResult)UFT_Helper.ShowMessageBox(_win, DefMessages.DM_39_DLT_MGT, DefMessages.DM_107_MGT_CONST_DELETE, MsgBoxButtons.OKCancel, IconType.Question, true, string.Empty) == MsgBoxResult.btn_OK)
             {
                 ConstituentList.Clear();
                 if (ConstituentsDef.Count > 0)

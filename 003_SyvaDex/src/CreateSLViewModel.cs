@@ -516,7 +516,7 @@ namespace SyvaDex
             }
 
             OrderEntryTitle = UFTConstants.SLTitle;
-            NorenStores.mainWindowViewModel.Docking.GetOrderEntryVM().SetTitle(OrderEntryTitle);
+            NorenStores.orderEntryWindowViewModel.SetTitle(OrderEntryTitle);
 
             oe_SLOE.ClientSearch.SetAccount(SelectedPositionItem.AcctId, true, string.Empty);
 
@@ -586,7 +586,7 @@ namespace SyvaDex
             {
                 Exchange = NorenStores.userData.GetInteropExchange(posItem.ExchSeg);
             }
-            NorenStores.mainWindowViewModel.Docking.GetMarketWatchVM().SelectScrip(SelectedPositionItem.mwItem);
+            NorenStores.mktWatchViewModel.SetfocustoGridcontrol(SelectedPositionItem.mwItem);
 
             if (SelectedPositionItem.NetQty > 0)
             {
@@ -740,7 +740,7 @@ namespace SyvaDex
 
                 // This validation runs on the algo fields before the order parameters are filled
                 // in.
-                DataValidator.ValidateAlgoOrder(_algo);
+                DataValidator.SetTimeStamp(_algo);
 
                 if (_marketWatch == null)
                 {
@@ -974,7 +974,7 @@ namespace SyvaDex
                     AcctId = thisPosition.AcctId
                 };
 
-                DataValidator.ValidateAlgoOrder(_algo);
+                DataValidator.SetTimeStamp(_algo);
 
                 if (_marketWatch == null)
                 {
@@ -1376,6 +1376,43 @@ namespace SyvaDex
             if (isBuy == (int)UFTConstants.VarOrderSideType.OsBuy)
                 return UFTConstants.CNT_SELL;
             return UFTConstants.CNT_BUY;
+        }
+
+        /// <summary>
+        /// The side radio buttons of the form: the form takes the colour and side of the checked
+        /// one.
+        /// </summary>
+        public void GenerateMagnet()
+        {
+            if (oe_SLOE == null)
+                return;
+            SetColorForOE(oe_SLOE.SellRadio.IsChecked == true ? UFTConstants.OrderSide.Sell : UFTConstants.OrderSide.Buy);
+        }
+
+        /// <summary>
+        /// Checks the form before an order (placing) or a margin request: a position with its
+        /// scrip and a quantity above zero; an order of a stop-loss type also needs its trigger
+        /// price. The first gap is reported.
+        /// </summary>
+        private bool InitializeDataForSLOrder(bool placing)
+        {
+            if (oe_SLOE == null || SelectedPositionItem == null)
+                return false;
+            if (!DataValidator.ValidateScrip(SelectedPositionItem.mwItem, UFTConstants.ERR_SelectScrip))
+                return false;
+            if (oe_SLOE.Quantity.GetQtyValue() <= 0)
+            {
+                oe_SLOE.Quantity.Focus();
+                UFT_Helper.ShowMessageBox(null, UFTConstants.Titleslorder, "Enter a quantity.", NorenConstants.IconType.Error);
+                return false;
+            }
+            if (placing && (SelectedOrderType == UFTConstants.OrderType.SL_LMT || SelectedOrderType == UFTConstants.OrderType.SL_MKT) && TriggerPrice <= 0)
+            {
+                oe_SLOE.TriggerPrice.Focus();
+                UFT_Helper.ShowMessageBox(null, UFTConstants.Titleslorder, "Enter a trigger price.", NorenConstants.IconType.Error);
+                return false;
+            }
+            return true;
         }
 
         public void CalculateOrderMargin()

@@ -48,12 +48,12 @@ namespace SyvaDex
 
             vm = NorenStores.scripAlertViewModel;
             DataContext = vm;
-            SelectScripBox.ItemsSource = NorenStores.SelectedClientsList;
+            SelectScripBox.SetOkName(NorenStores.scripsDb);
             // Picking a scrip in the search box feeds straight into the view model's
             // GetAlertScrip.
             SelectScripBox.Callback(NorenStores.scripAlertViewModel.SearchValue);
-            SelectScripBox.SelText = "NSE";
-            SelectClientBox.ItemsSource = NorenStores.AlertClientListFull;
+            SelectScripBox.SetExchangeFilter("NSE");
+            SelectClientBox.SetOkName(NorenStores.clientsDb);
 
 
         }
@@ -298,7 +298,7 @@ namespace SyvaDex
                                 {
                                     if (bluItem.ScripInfo == null)
                                     {
-                                        bluItem.ScripInfo = ScripsStore.GetScripItemByToken(bluItem.TradSym, string.Empty);
+                                        bluItem.ScripInfo = ScripsStore.GetByTradingSymbol(bluItem.ExchSeg, bluItem.TradSym);
                                     }
                                     var _fitem = ScripsStore.GetByTradingSymbol("NFO", bluItem.ScripInfo.Trading_Symbol);
 
@@ -326,7 +326,7 @@ namespace SyvaDex
                                 {
                                     if (lineItem.ScripInfo == null)
                                     {
-                                        lineItem.ScripInfo = ScripsStore.GetScripItemByToken(lineItem.TradSym, string.Empty);
+                                        lineItem.ScripInfo = ScripsStore.GetByTradingSymbol(lineItem.ExchSeg, lineItem.TradSym);
                                     }
                                     var _fitem = ScripsStore.GetByTradingSymbol("NFO", lineItem.ScripInfo.Trading_Symbol);
 

@@ -42,5 +42,13 @@ namespace SyvaDex
         {
             return IsEnabled;
         }
+
+        /// <summary>
+        /// Opens or closes the result list; it opens only when there are results to show.
+        /// </summary>
+        public void SetPopupOpen(bool open)
+        {
+            popup.IsOpen = open && dbSearchVM.PopupResults.Count > 0;
+        }
     }
 }

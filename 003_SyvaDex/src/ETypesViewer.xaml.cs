@@ -453,7 +453,7 @@ public sealed class ETypesViewerViewModel : BaseViewModel
         if (selectedEntityType == TextHelper.m_Symbol)
         {
             m_enEntityType = NorenConstants.EntityType.Symbols;
-            return entityStore.nkc();
+            return entityStore.GetSymbolEntities();
         }
 
         if (selectedEntityType == TextHelper.m_Cust)
@@ -465,19 +465,19 @@ public sealed class ETypesViewerViewModel : BaseViewModel
         if (selectedEntityType == TextHelper.m_AssetClass)
         {
             m_enEntityType = NorenConstants.EntityType.AST;
-            return entityStore.nkd();
+            return entityStore.GetAssetClasses();
         }
 
         if (selectedEntityType == TextHelper.m_Prods)
         {
             m_enEntityType = NorenConstants.EntityType.Products;
-            return entityStore.nkc(userData.get_LoggedInBroker());
+            return entityStore.GetProductEntities(userData.get_LoggedInBroker());
         }
 
         if (selectedEntityType == TextHelper.m_Empty)
         {
             m_enEntityType = NorenConstants.EntityType.ALL;
-            return entityStore.nke();
+            return entityStore.GetAllEntities();
         }
 
         if (selectedEntityType == TextHelper.m_Exch)
@@ -604,17 +604,17 @@ public sealed class ETypesViewerViewModel : BaseViewModel
             else if (_selectedEntityType == TextHelper.m_AssetClass)
             {
                 m_enEntityType = NorenConstants.EntityType.AST;
-                entityStore.nkd();
+                entityStore.GetAssetClasses();
             }
             else if (_selectedEntityType == TextHelper.m_Prods)
             {
                 m_enEntityType = NorenConstants.EntityType.Products;
-                entityStore.nkc(userData.get_LoggedInBroker());
+                entityStore.GetProductEntities(userData.get_LoggedInBroker());
             }
             else if (_selectedEntityType == TextHelper.m_Empty)
             {
                 m_enEntityType = NorenConstants.EntityType.ALL;
-                entityStore.nke();
+                entityStore.GetAllEntities();
             }
             else if (_selectedEntityType == TextHelper.m_Exch)
             {

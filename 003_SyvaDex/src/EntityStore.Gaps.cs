@@ -96,4 +96,50 @@ internal sealed partial class EntityStore
         }
         NorenStores.clientsDb?.Fire_Actions(entityType);
     }
+
+    /// <summary>
+    /// The accounts logged in under a user: this terminal's client accounts for the logged-in
+    /// user; null for any other user (their accounts are not kept here).
+    /// </summary>
+    public System.Collections.Generic.ICollection<string> CheckAndGetCacheCollectionOfLoggedInAcctsByUserID(string userId)
+    {
+        if (string.IsNullOrEmpty(userId) || userId != NorenStores.userData.LoggedInUser) return null;
+        return GetAccounts();
+    }
+
+    /// <summary>
+    /// True when the account trades the segment through a custodial participant (a give-up
+    /// entity): its exchange details name a participant id for that segment.
+    /// </summary>
+    public bool CheckForGiveUp(string exchSeg, string acctId)
+    {
+        return !string.IsNullOrEmpty(GetDealer(exchSeg, GetClientInfo(acctId)));
+    }
+
+    /// <summary>
+    /// The entity lists of the entity-type viewer that this store has no server list for: the
+    /// symbols of the scrips the user watches, the asset classes (market segments) of the user's
+    /// exchanges, the user's products, and the empty list of the "all" type.
+    /// </summary>
+    public System.Collections.ObjectModel.ObservableCollection<string> GetSymbolEntities()
+    {
+        return new System.Collections.ObjectModel.ObservableCollection<string>(SyvaDex.UFT_Stores.MarketWatchStore.ListOfAllItemAdded
+            .Select(item => item?.ScripInfo?.SymbolName).Where(symbol => !string.IsNullOrEmpty(symbol)).Distinct());
+    }
+
+    public System.Collections.ObjectModel.ObservableCollection<string> GetAssetClasses()
+    {
+        return new System.Collections.ObjectModel.ObservableCollection<string>((NorenStores.userData.UserExchSegs ?? new System.Collections.Generic.List<string>())
+            .Select(SyreVex.ExchangePref.GetSegment).Where(segment => !string.IsNullOrEmpty(segment)).Distinct());
+    }
+
+    public System.Collections.ObjectModel.ObservableCollection<string> GetProductEntities(string broker)
+    {
+        return new System.Collections.ObjectModel.ObservableCollection<string>(NorenStores.userData.EnabledProdTypes ?? new System.Collections.Generic.List<string>());
+    }
+
+    public System.Collections.ObjectModel.ObservableCollection<string> GetAllEntities()
+    {
+        return new System.Collections.ObjectModel.ObservableCollection<string>();
+    }
 }

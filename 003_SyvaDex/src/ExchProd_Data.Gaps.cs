@@ -8,6 +8,46 @@ namespace SyvaDex
         public const string ALL = "ALL";
 
         /// <summary>
+        /// Segment groups the positions screen shows as one choice: each table holds the group's
+        /// composite name (the market segment SyreVex.ExchangePref gives its exchanges) and its
+        /// member exchanges. The composite name sits at index 3 in group 1, 2 in group 2, 0 in
+        /// group 3 and 1 in group 4, as PositionsViewModel reads them.
+        /// </summary>
+        public static readonly string[] SegmentGroup1 = { MilaBex.Constants.BSX_Cash, MilaBex.Constants.NFO_CashExch, "BSTAR", "CM" };
+        public static readonly string[] SegmentGroup2 = { MilaBex.Constants.BSX_FNO, MilaBex.Constants.NFO_DerExch_GRP1, "FO" };
+        public static readonly string[] SegmentGroup3 = { "CD", MilaBex.Constants.CDS_DerExch, "BCD" };
+        public static readonly string[] SegmentGroup4 = { "NCX", "COM", MilaBex.Constants.MCX_DerExch };
+
+        private static readonly (string[] Table, int NameIndex)[] SegmentGroups =
+        {
+            (SegmentGroup1, 3), (SegmentGroup2, 2), (SegmentGroup3, 0), (SegmentGroup4, 1),
+        };
+
+        /// <summary>
+        /// The member exchanges of a segment group given by its composite name; null for a name
+        /// that is no group.
+        /// </summary>
+        public static List<string> GetSegmentGroupMembers(string group)
+        {
+            foreach (var (table, nameIndex) in SegmentGroups)
+            {
+                if (table[nameIndex] == group)
+                {
+                    return table.Where((_, i) => i != nameIndex).ToList();
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Product groups offered to a trader's all-accounts positions view (index 0: the group's
+        /// name): group 1 the regular products of an exchange, group 2 its special products
+        /// (UserData.GetExchangeProducts).
+        /// </summary>
+        public static readonly string[] ProductGroup1 = { "REGULAR" };
+        public static readonly string[] ProductGroup2 = { "SPECIAL" };
+
+        /// <summary>
         /// Converts a product between its alias and its product code, both taken from the
         /// ProductInfo messages. The Product and Exchanges forms keep the direction that
         /// GetExchProdFromMapping gives them; for every other form the mapping is one-to-one,

@@ -190,7 +190,7 @@ namespace SyvaDex
                 }
 
                 tempOrd.TransType = isBuy ? TrdType.BUY : TrdType.SELL;
-                tempOrd.AcctId = NorenStores.AccountStore.GetAccountId(scripDetails.Exchange, isBuy ? TrdType.BUY : TrdType.SELL);
+                tempOrd.AcctId = NorenStores.entityStore.GetDefCliIdPref(scripDetails.Exchange, isBuy ? TrdType.BUY : TrdType.SELL);
                 tempOrd.CustFirm = UFTConstants.ExFirm;
 
                 // Options 2 and 3 use fixed participant values. Any other value looks it up by
@@ -203,7 +203,7 @@ namespace SyvaDex
                     tempOrd.ParticId = UFTConstants.DefaultValue_P;
                 else
                 {
-                    tempOrd.ParticId = NorenStores.AccountStore.GetParticId(scripDetails.Exchange, tempOrd.AcctId);
+                    tempOrd.ParticId = NorenStores.entityStore.GetDealer(scripDetails.Exchange, tempOrd.AcctId);
 
                     if (string.IsNullOrEmpty(tempOrd.ParticId))
                         tempOrd.ResetParticId();
@@ -238,11 +238,11 @@ namespace SyvaDex
 
                 // Item1 false means the order is placed whole. Otherwise the slices are placed by
                 // the second call, and a failure there is logged and ends without a confirmation.
-                var isSliced = OrdSlicer.SliceOrder(ref tempOrd, CurrentScrip);
+                var isSliced = OrdSlicer.CheckSlicing(ref tempOrd, CurrentScrip);
 
                 if (!isSliced.Item1)
-                    NorenStores.orderStore.PlaceNewOrder(tempOrd, 0, string.Empty, scripDetails.InstrumentName);
-                else if (!OrdSlicer.SliceOrder(ref tempOrd, CurrentScrip, isSliced.Item2, isSliced.Item3, false))
+                    NorenStores.norenBroker.PlaceNewOrder(tempOrd, 0, string.Empty, scripDetails.InstrumentName);
+                else if (!OrdSlicer.PlaceSlicedOrder(ref tempOrd, CurrentScrip, isSliced.Item2, isSliced.Item3, false))
                 {
                     MilaBex.ReqBroker.SendCausMsgLogUpdate(tempOrd, true);
                     return;

@@ -255,7 +255,7 @@ namespace SyvaDex
                 var toaccid = fillsModifyWindow.clientSearchBox.__getSelectedViewId();
                 // A single pcode is looked up for the current exchange and the new target account,
                 // and it is preselected.
-                ToAccPcode.Add(NorenStores.PTW_Map_AccountIdPiers.GetPierSymbol(CurrExch, toaccid));
+                ToAccPcode.Add(NorenStores.entityStore.GetDealer(CurrExch, toaccid));
                 if (ToAccPcode.Count > 0)
                     selectedToPcode = ToAccPcode[0];
                 else
@@ -316,7 +316,7 @@ namespace SyvaDex
             {
                 var fillExch = viewmodelfills[0].Exchange;
 
-                frmAccPcode.Add(NorenStores.PTW_Map_AccountIdPiers.GetPierSymbol(fillExch, CurrentAcctId));
+                frmAccPcode.Add(NorenStores.entityStore.GetDealer(fillExch, CurrentAcctId));
 
                 if (frmAccPcode.Count > 0)
                     selectedFrmPcode = frmAccPcode[0];

@@ -21,7 +21,7 @@ namespace SyvaDex
             viewModel = NorenStores.greekAddPositionViewModel;
 
             scripSearchBox.SetOkName(NorenStores.scripsDb);
-            scripSearchBox.mll();
+            scripSearchBox.SetSymbolNameSearch();
 
             DataContext = viewModel;
         }        

@@ -210,9 +210,9 @@ namespace SyvaDex
             if (GreNtrlzr.IsNewPosition(CurrentPositinItem, MilaBex.UFT_Convertor.GetDoubleValue(this.SelectedStrike), SelectedOptionType))
             {
                 //prepare  strikes
-                var ops = SyvaDex.UFT_Stores.ScripsStore.FindOptionScrip(CurrentPositinItem.ExchSeg, CurrentPositinItem.mwItem.ScripInfo.InstrumentName,
-                    CurrentPositinItem.mwItem.ScripInfo.SymbolName, this.SelectedOptionType, this.SelectedStrike,
-                    CurrentPositinItem.mwItem.ScripInfo.ExpiryDate, false);
+                var ops = ScripsStore.xyt(CurrentPositinItem.ExchSeg,
+                    CurrentPositinItem.mwItem.ScripInfo.SymbolName, CurrentPositinItem.mwItem.ScripInfo.ExpiryDate, this.SelectedStrike,
+                    this.SelectedOptionType);
 
                 // A null result means no scrip matched symbol, type, strike and expiry, so no leg
                 // is added.
@@ -265,7 +265,7 @@ namespace SyvaDex
                     // strikes from an earlier expiry.
                     strikesSrc.Clear();
 
-                    var ops = NorenStores.Scrips.GetStrikes(posItem.ExchSeg, posItem.mwItem.ScripInfo.SymbolName, posItem.mwItem.ScripInfo.ExpiryDate);
+                    var ops = NorenStores.scripsDb.GetStrikePrices(posItem.ExchSeg, posItem.mwItem.ScripInfo.SymbolName, posItem.mwItem.ScripInfo.ExpiryDate);
                     // With no strikes the list stays empty and SelectedStrike keeps its old value,
                     // which may be null.
                     if (ops?.Count > 0)

@@ -933,6 +933,40 @@ namespace SyvaDex
             }
         }
         /// <summary>
+        /// Recomputes the greeks of every position and the summary rows now (the same pass as the
+        /// timer's, without touching the timer); after price or greeks changes.
+        /// </summary>
+        public void UpdateGreeksSummaryGridCollection()
+        {
+            if (PositionsList == null || PositionsList.Count == 0 || PosSummaryList == null)
+                return;
+            g_SummaryMaptemp = new Dictionary<string, GreekSummaryItems>();
+            foreach (var posItem in PositionsList)
+            {
+                posItem.AddNetQty = posItem.NetQty + posItem.ManualQty;
+                calculateGreeks2(posItem);
+            }
+            UpdateSummaryFromTemp();
+        }
+
+        /// <summary>
+        /// The window (re)activated: the summary grid shows all underlyings again.
+        /// </summary>
+        public void GridColumnInit()
+        {
+            if (greekWin != null)
+                ShowAllPos();
+        }
+
+        /// <summary>
+        /// Stops the one-second greeks refresh (the window closes).
+        /// </summary>
+        public void StopGridSummaryTimer()
+        {
+            RefreshTimer?.Stop();
+        }
+
+        /// <summary>
         /// Hypothetical lots accumulate onto any earlier ones and are recalculated immediately
         /// instead of waiting for the next tick.
         /// </summary>

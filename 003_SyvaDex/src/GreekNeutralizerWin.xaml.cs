@@ -121,7 +121,7 @@ namespace SyvaDex
             // Only non-default captions add to the MyGreeks count, so only those take away from it
             // here.
             if (this.WinCaption != UFTConstants.greeks)
-                NorenStores.s_AccountBarAutoCloseViewModel.MyGreeks--;
+                GreekStore.MyGreeks--;
             greekNeutralizerVM.StopGridSummaryTimer();
             base.OnDockWindowClose();
         }

@@ -86,8 +86,8 @@ namespace SyvaDex
             {
                 // The prices come as strings from the scrip store for this segment, symbol and
                 // expiry; each one becomes a row.
-                List<string> undScrips = NorenStores.s_scripsStore.GetUndExchScripList(positionsItem.ExchSeg, positionsItem.mwItem.ScripInfo.SymbolName, positionsItem.mwItem.ScripInfo.ExpiryDate);
-                greekPayOffWin.payOffGraphSearchBox.GetGreekPositionUltBox(positionsItem.mwItem, false);
+                List<string> undScrips = NorenStores.scripsDb.GetStrikePrices(positionsItem.ExchSeg, positionsItem.mwItem.ScripInfo.SymbolName, positionsItem.mwItem.ScripInfo.ExpiryDate);
+                greekPayOffWin.payOffGraphSearchBox.SetScrip(positionsItem.mwItem, false);
                 StrikePrice = positionsItem.mwItem.ScripInfo.StrikePrice;
                 foreach (string undltp in undScrips)
                 {

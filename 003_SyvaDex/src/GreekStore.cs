@@ -20,7 +20,14 @@ namespace SyvaDex
 
             // Add the new instance to the dictionary
             storeDict.Add(uftstanding, viewModel);
+            if (uftstanding != UFTConstants.greeks)
+                MyGreeks++;
         }
+
+        /// <summary>
+        /// How many extra (not the default caption) greeks neutralizer windows are open.
+        /// </summary>
+        public static int MyGreeks;
 
         // Dictionary to store instances of GreekNeutralizerViewModel
         public static Dictionary<string, GreekNeutralizerViewModel> storeDict = new Dictionary<string, GreekNeutralizerViewModel>();
@@ -60,7 +67,7 @@ namespace SyvaDex
         {
             foreach (GreekNeutralizerViewModel vm in storeDict.Values)
             {
-                vm?.UpdateDeepGridPayOff();
+                vm?.UpdateGreeksSummaryGridCollection();
             }
         }
     }

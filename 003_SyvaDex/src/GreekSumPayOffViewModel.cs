@@ -88,7 +88,7 @@ namespace SyvaDex
         /// </summary>
         public List<string> CreateUnderlyingLtpList(double start, PositionsItem posItem)
         {
-            List<string> undScrips = NorenStores.s_scripsStore.GetUndExchScripList(posItem.ExchSeg, posItem.mwItem.ScripInfo.SymbolName, posItem.mwItem.ScripInfo.ExpiryDate);
+            List<string> undScrips = NorenStores.scripsDb.GetStrikePrices(posItem.ExchSeg, posItem.mwItem.ScripInfo.SymbolName, posItem.mwItem.ScripInfo.ExpiryDate);
             return undScrips;
         }
         public void CalculatePayOffGraph(ObservableCollection<PositionsItem> positionsItems)

@@ -169,15 +169,15 @@ namespace SyvaDex
             }
             TimeSpan ts = islvalidDate - SettleDate;
             // When the global flag is set, one day is added to the time to expiry.
-            int onDay = (NorenStores.s_globalStore.GetGlobalBoolVar(UFTConstants.lstglb_TransactionOnTue, false) == true) ?1:0;
+            int onDay = (NorenStores.settingsStore.GetValue(UFTConstants.lstglb_TransactionOnTue, false) == true) ?1:0;
             // T is in years on a 365-day basis. For example, 7 days plus 1 gives 8 / 365, about
             // 0.0219.
             double T = (ts.TotalDays+ onDay) / 365.00;
-            double r = GetDoubleValue(NorenStores.s_globalStore.GetGlobalVar(UFTConstants.lstglb_RFRRate, "0"));
+            double r = GetDoubleValue(NorenStores.settingsStore.GetValue(UFTConstants.lstglb_RFRRate, "0"));
             double b = 0;
             // This volatility value is used only to price the option into opPrice; the IV column
             // does not use it.
-            double volatility = GetDoubleValue(NorenStores.s_globalStore.GetGlobalVar(UFTConstants.lstglb_UndLTP, "0"));
+            double volatility = GetDoubleValue(NorenStores.settingsStore.GetValue(UFTConstants.lstglb_UndLTP, "0"));
             double volLow = VolatalityLow;
             double volHigh = VolatalityHigh;
             BlackScholesGreeks bsGreeks = new BlackScholesGreeks();
@@ -187,11 +187,11 @@ namespace SyvaDex
             }
             if (positionsItem.mwItem != null && positionsItem.mwItem.ScripInfo != null && positionsItem.mwItem.UndScrip != null)
             {
-                List<string> undScrips = NorenStores.s_scripsStore.GetUndExchScripList(positionsItem.ExchSeg, positionsItem.mwItem.ScripInfo.SymbolName, positionsItem.mwItem.ScripInfo.ExpiryDate);
+                List<string> undScrips = NorenStores.scripsDb.GetStrikePrices(positionsItem.ExchSeg, positionsItem.mwItem.ScripInfo.SymbolName, positionsItem.mwItem.ScripInfo.ExpiryDate);
                 List<double> strikeList = new List<double>();
                 CurrentUndLtp = positionsItem.mwItem.UndScrip.LTP;
                 StrikePrice = positionsItem.mwItem.ScripInfo.StrikePrice;
-                volatilitySmileWin.searchBoxx.GetGreekPositionUltBox(positionsItem.mwItem, false);
+                volatilitySmileWin.searchBoxx.SetScrip(positionsItem.mwItem, false);
                 // Ten target strikes run from 80% to 125% of the underlying price in 5% steps. For
                 // example, at a price of 20000 they run from 16000 up to 25000.
                 strikeList.Add(Math.Round(0.80 * CurrentUndLtp));

@@ -12,6 +12,14 @@ namespace SyvaDex
         }
 
         /// <summary>
+        /// A market watch row's greeks were recalculated: all bindings of the row are refreshed.
+        /// </summary>
+        public static void MarketWatchGreeks_QuoteUpdate(SyvaDex.UFT_Stores.MarketWatchItem item)
+        {
+            item?.OnPropertyChanged(string.Empty);
+        }
+
+        /// <summary>
         /// Theta as shown: the Black-Scholes figure is per year, the screens show it per calendar
         /// day.
         /// </summary>

@@ -151,7 +151,7 @@ namespace SyvaDex
 
                 if (usefuture)
                 {
-                    MarketWatchItem nfoUndr = MarketWatchSearch.SearchMarketWatchItem(_symbol.Exchange, _symbol.ScripInfo.SymbolName, _symbol.ExpiryDate);
+                    MarketWatchItem nfoUndr = ScripsStore.GetFuture(_symbol.Exchange, _symbol.ScripInfo.SymbolName, _symbol.ExpiryDate);
                     if (nfoUndr is not null)
                     {
                         GreeksUnderlying = nfoUndr.LTP;
@@ -201,7 +201,7 @@ namespace SyvaDex
                             _symbol.Rho = GreeksRoundVega(blackScholesGreeks.BsRhoRateFwdRate(GreeksUnderlying, _symbol.ScripInfo.StrikePrice, timeToExpirationInYears, RiskFreeRate, DividendYield, ivVal, 'P'));
                         }
                     }
-                    NorenStores.UFTEventAggregator_Con.MarketWatchGreeks_QuoteUpdate(_symbol);
+                    MarketWatchGreeks_QuoteUpdate(_symbol);
                 });
             }
         }

@@ -1,6 +1,7 @@
 // Stand-in for the program's hidden strings (the obfuscator's string table behind n.cor, x.cor, i.cor,
 // StringPool.Get/Text, StringTable.Get, Localizer.cor, ObfuscatedStrings.Get, m.c, App.ria and IN).
-// Also reached as IN(id), C47.E67(id) and WpfFuncns.Decrypt(cipher text).
+// Also reached as IN(id), C47.E67(id), WpfFuncns.Decrypt(cipher text) and the string fields
+// I1i1lii1IlIi.string_N.
 // It decodes nothing and holds no text: each id gives an opaque placeholder made from the id, so that
 // distinct ids stay distinct. The real strings are unknown.
 
@@ -70,6 +71,15 @@ namespace SyvaDex
     public static class Securitykeydecoder
     {
         public static string b(int id, char key) => "#Securitykeydecoder." + id + key;
+    }
+
+    /// <summary>Reached as <c>I1i1lii1IlIi.string_N</c> (a string table kept as fields): an opaque placeholder made from the field.</summary>
+    public static class I1i1lii1IlIi
+    {
+        public static string string_15 => Field(15);
+        public static string string_20 => Field(20);
+
+        private static string Field(int index) => "#I1i1lii1IlIi.string_" + index.ToString(System.Globalization.CultureInfo.InvariantCulture);
     }
 
     /// <summary>Reached as <c>WpfFuncns.Decrypt(text)</c>: an opaque placeholder made from the cipher text.</summary>

@@ -270,7 +270,7 @@ namespace SyvaDex
 			objOrdData.UserId = SelectedItem.UserId;
 			objOrdData.OrgClOrdId = SelectedItem.ClOrdId;
 
-			NorenBluApi.BluOrdBroker.BluCancelIOIBasket(NorenStores.objBluOrdBroker.OnCancelIOIBasketReceived, objOrdData);
+			NorenBluApi.BluOrdBroker.BluCancelIOIBasket(NorenStores.NorenBlu_Handler.rfo, objOrdData);
 		}
 
 		public void RefreshLineDetails()
@@ -313,7 +313,7 @@ namespace SyvaDex
 			// NorenStores.
 			if (NorenStores.acceptRejectViewModel == null)
 				NorenStores.acceptRejectViewModel = new AcceptRejectViewModel();
-			NorenStores.acceptRejectViewModel.ShowPopUp(BluExchOrTrader.Blu, SelectedItem, false);
+			NorenStores.acceptRejectViewModel.AcceptRejectBook(OrderInfo.Blu, SelectedItem, false);
 		}
 
 		/// <summary>

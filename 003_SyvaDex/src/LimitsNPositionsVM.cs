@@ -630,22 +630,22 @@ namespace SyvaDex
             // account are ignored.
             if (isAdmin && SelectedItem != null && SelectedItem.Entity != h.AcctId) return;
             PositionsItem popupdatedRow;
-            if (NorenStores.userData.IsDerivative(h.ExchSeg))
+            if (NorenStores.userData.IsGroup1ProdEnabled(h.ExchSeg))
             {
-                // A derivative position is dropped if its segment is not in DerExchanges, or if
+                // A derivative position is dropped if its segment is not in PositionExchSegs, or if
                 // any child order's segment is inactive.
-                if (!NorenStores.userData.DerExchanges.Contains(h.ExchSeg)) return;// exchange blocked by head              
+                if (!NorenStores.userData.PositionExchSegs.Contains(h.ExchSeg)) return;// exchange blocked by head              
                 if (h.ChildOrders is not null)
                 {
                     foreach (ChildOrders? childerOruct in h.ChildOrders)
                     {                        
-                        if (childerOruct is not null && !NorenStores.userData.IsExchangeActive(childerOruct.ExchSeg)) return; // Child exchange blocked by head
+                        if (childerOruct is not null && !NorenStores.userData.IsExchSegEnabled(childerOruct.ExchSeg)) return; // Child exchange blocked by head
                     }
                 }
             }
             else
             {
-                if (!NorenStores.userData.IsExchangeActive(h.ExchSeg)) return;
+                if (!NorenStores.userData.IsExchSegEnabled(h.ExchSeg)) return;
             }
             popupdatedRow = new PositionsItem(h, IsDealer, positionOption, false, false, false);
             DlrPositionsList.Add(popupdatedRow);
@@ -736,7 +736,7 @@ namespace SyvaDex
                 UFT_Helper.ShowMessageBox(null, "Select Level", "Invalid", NorenConstants.IconType.Error);
                 return;
             }
-            UFT_Invoker.SetUserLimitLevel(Selectedlvl);
+            PriResetLimitsGrid("Level", Selectedlvl);
             ParentWindow.LevelText.Text = string.Empty;
 
         }
@@ -776,8 +776,8 @@ namespace SyvaDex
             // first, clears only limits, and treats any answer other than 1 as cancel.
             if (h == true)
             {
-                NorenStores.gpLimitsStores.ClearLevels();
-                NorenStores.gpLimitsStores.ClearLimits();
+                NorenStores.obavvaStore.ClearLevels();
+                NorenStores.obavvaStore.ClearLimits();
             }
             else
             {
@@ -785,10 +785,10 @@ namespace SyvaDex
                 {
                     return;
                 }
-                NorenStores.gpLimitsStores.ClearLimits();
+                NorenStores.obavvaStore.ClearLimits();
             }
             if (IsDealer)
-                NorenStores.gpLimitsStores.LoadAllLimits();
+                NorenStores.obavvaStore.RequestRiskLimits();
             if (isAdmin && SelectedItem != null)
             {
                 posReqId++;
@@ -832,7 +832,7 @@ namespace SyvaDex
                 {
                     foreach (RedUnderlyingScripMargin? item in _messageData.Underlyings)
                     {
-                        RedParamItem.FN_DoubleToHumanReadable(item);
+                        RedParamItem.UpdateSeparators(item);
                         UnderlyingMarginList.Add(item);
                         // The request tag is recorded only once at least one row has been added,
                         // so an empty reply leaves the marker blank.
@@ -911,7 +911,7 @@ namespace SyvaDex
                     optMtm += item.OptMToM;
                 }
             }
-            int precision = NorenStores.userData.GetPricePrecision();
+            int precision = NorenStores.userData.get_DisplayPrecision();
             StatusBarMTM = UFT_Convertor.GetDecimalPreci_Str(mtm, precision);
             StatusBarFutMTM = UFT_Convertor.GetDecimalPreci_Str(futMtm, precision);
             StatusBarOptMTM = UFT_Convertor.GetDecimalPreci_Str(optMtm, precision);
@@ -942,7 +942,7 @@ namespace SyvaDex
                 exchGroup = parts[0];
                 segment = parts[1];
             }
-            else if (NorenStores.userData.Segments.Contains(positionsFilterText))
+            else if (NorenStores.userData.EnabledProdTypes.Contains(positionsFilterText))
             {
                 segment = positionsFilterText;
             }

@@ -72,7 +72,7 @@ namespace SyvaDex
 
                 // Passes true here and false from DragCompleted with the same three rows, so both
                 // lists must keep the rows in the same order.
-                NorenStores.gHelper.AddGridSplitLayout(UFTConstants.LIMITS_N_POSITIONS_SPLIT, new() { crdStackPanelRow1, crdStackPanelRow2, crdStackPanelRow3 }, true);
+                NorenStores.settingsStore.SetValue(UFTConstants.LIMITS_N_POSITIONS_SPLIT, new List<RowDefinition> { crdStackPanelRow1, crdStackPanelRow2, crdStackPanelRow3 }, true);
             }
 
             // If login has already happened, setup runs now; otherwise it waits for
@@ -113,24 +113,24 @@ namespace SyvaDex
                 NorenStores.obavvaStore.VMList.Add(pViewModel);
             }
 
-            pViewModel.mSetRMSMasterstimer.Start();
-            if (pViewModel.pIsFoot)
+            pViewModel.RefreshTimer.Start();
+            if (pViewModel.IsDealer)
             {
-                if (!NorenStores.gLimitsNPositionsViewModel.FootTimer.IsEnabled)
+                if (!NorenStores.obavvaStore.m_TimerSurvelliance.IsEnabled)
                 {
-                    NorenStores.gLimitsNPositionsViewModel.FootTimer.Start();
+                    NorenStores.obavvaStore.m_TimerSurvelliance.Start();
                 }
             }
-            if (!NorenStores.gLimitsNPositionsViewModel.ManTimer.IsEnabled)
+            if (!NorenStores.obavvaStore.UserRiskUpdates.IsEnabled)
             {
-                NorenStores.gLimitsNPositionsViewModel.ManTimer.Start();
+                NorenStores.obavvaStore.UserRiskUpdates.Start();
             }
             // A count of at most one means this is the only registered window, so the initial RMS
             // data load runs once for the first window only.
             if (NorenStores.obavvaStore.VMList.Count <= 1)
             {
                 //for 1st window only
-                pViewModel.mSetRMSdata(true);
+                pViewModel.RefreshAllLimits(true);
             }
 
             // The default caption sends "true" and an empty heading. Any other caption has its
@@ -157,8 +157,8 @@ namespace SyvaDex
             base.OnDockWindowClose();
 
             if (pViewModel is null) return;
-            pViewModel.mSetRMSMasterstimer.Stop();
-            if (!pViewModel.pIsFoot)
+            pViewModel.RefreshTimer.Stop();
+            if (!pViewModel.IsDealer)
             {
                 pViewModel.RMSMasterConnectCancel();
             }
@@ -171,9 +171,9 @@ namespace SyvaDex
             //Timer Handling
             if (NorenStores.obavvaStore.VMList.Count == 0)
             {
-                NorenStores.gLimitsNPositionsViewModel.StopManTimer();
-                NorenStores.gLimitsNPositionsViewModel.FootTimer.Stop();
-                NorenStores.gLimitsNPositionsViewModel.MonTimerStop();
+                NorenStores.obavvaStore.UserRiskUpdates.Stop();
+                NorenStores.obavvaStore.m_TimerSurvelliance.Stop();
+                NorenStores.obavvaStore.StopAllSubscription();
             }
         }
 
@@ -181,8 +181,8 @@ namespace SyvaDex
         {
             if (pViewModel.SelectedPosItem is null) { return; }
             // The order window opens only for positions whose exchange segment passes
-            // IsMatchingBackground; other rows ignore the double click.
-            if (NorenStores.userData.IsMatchingBackground(pViewModel.SelectedPosItem.ExchSeg))
+            // IsExchSegEnabled; other rows ignore the double click.
+            if (NorenStores.userData.IsExchSegEnabled(pViewModel.SelectedPosItem.ExchSeg))
             {
                 UFT_Invoker.InvokeWindow_PositionsView(pViewModel.SelectedPosItem, false, false, false);
             }
@@ -191,7 +191,7 @@ namespace SyvaDex
         private void DragCompleted(object sender, System.Windows.Controls.Primitives.DragCompletedEventArgs e)
         {
             // Saves the new split sizes after every splitter drag.
-            NorenStores.gHelper.AddGridSplitLayout(UFTConstants.LIMITS_N_POSITIONS_SPLIT, new() { crdStackPanelRow1, crdStackPanelRow2, crdStackPanelRow3 }, false);
+            NorenStores.settingsStore.SetValue(UFTConstants.LIMITS_N_POSITIONS_SPLIT, new List<RowDefinition> { crdStackPanelRow1, crdStackPanelRow2, crdStackPanelRow3 }, false);
         }
 
         private void LimitsNPositionsWin_LastChildFill(object sender, EventArgs e)

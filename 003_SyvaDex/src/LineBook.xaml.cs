@@ -75,8 +75,8 @@ namespace SyvaDex
 
             this.ActivateLineWindow();
 
-            NorenStores.gLTPViewModel.SubscribeLTPUpdates();
-            NorenStores.gLTPViewModel.SubscribeRMSUpdates();
+            MarketWatchStore.UpdateLTP();
+            NorenStores.bluStore.ltp_upd();
         }
 
         public void ActivateLineWindow()

@@ -148,7 +148,7 @@ namespace SyvaDex
 
         /// <summary>
         /// Same as UnderlineLineBook, except that it passes false as the second argument;
-        /// UnderlineLineBook relies on the helper's default value.
+        /// UnderlineLineBook passes true.
         /// </summary>
         public void ModifyLineBook()
         {
@@ -156,7 +156,7 @@ namespace SyvaDex
 
             LineBookItem sItem = this.OpenLineBook.lineGrid.SelectedItem as LineBookItem;
 
-            NorenStores.gLineBookHelper.OpenModifyLineBook(sItem, false);
+            NorenStores.bluActions.ModifyLine(sItem, false);
         }
 
         public void UnderlineLineBook()
@@ -165,7 +165,7 @@ namespace SyvaDex
 
             LineBookItem sItem = this.OpenLineBook.lineGrid.SelectedItem as LineBookItem;
 
-            NorenStores.gLineBookHelper.OpenModifyLineBook(sItem);
+            NorenStores.bluActions.ModifyLine(sItem, true);
         }
 
         public void PlaceManualFillBasket()
@@ -322,9 +322,9 @@ namespace SyvaDex
                 return;
             }
 
-            if (NorenStores.gSubLineOrderCancelWin.gCancelSubLineWin is null)
+            if (NorenStores.NorenWindows.bluCreateSubLineWindow is null)
             {
-                NorenStores.gSubLineOrderCancelWin.gCancelSubLineWin = new();
+                NorenStores.NorenWindows.bluCreateSubLineWindow = new();
             }
 
             //Get selected rows
@@ -406,7 +406,7 @@ namespace SyvaDex
         /// </summary>
         public void CancelSQOrderProcess()
         {
-            NorenStores.gLineBookHelper.CancelLineOrder(this.OpenLineBook!.lineGrid.SelectedItem);
+            NorenStores.bluActions.RejectLine(this.OpenLineBook!.lineGrid.SelectedItem as LineBookItem);
         }
 
         #endregion

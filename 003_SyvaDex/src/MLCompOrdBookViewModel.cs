@@ -219,7 +219,7 @@ namespace SyvaDex
 		public void OnSnoSqOff(object obj)
 		{
 			if (SelectedItem == null) return;
-			if (!DataValidator.FormValidation(SelectedItem)) return;
+			if (!DataValidator.IsProductAllowed(SelectedItem)) return;
 			if (SelectedItem.SnoOrderType == null && SelectedItem.TotalFillQty == 0)
 			{
 				UFT_Helper.ShowMessageBox(null, BrineLor.CAPTION_Info, "SNO square off allowed only for Market-Orders or Partially Executed orders. So sq-off is not possible for non-executed non market orders", MessageBoxButton.OK, MessageBoxImage.Warning);
@@ -402,7 +402,7 @@ namespace SyvaDex
 
 			foreach (var ordObj in SelectedItems)
 			{
-				if (ordObj != null && (!string.IsNullOrEmpty(ordObj.OrderNum)) && DataValidator.FormValidation(ordObj, ref strOMsg, false, true)) objOrdNumLst.Add(ordObj.OrderNum);
+				if (ordObj != null && (!string.IsNullOrEmpty(ordObj.OrderNum)) && DataValidator.CanCancelOrder(ordObj, ref strOMsg, false, true)) objOrdNumLst.Add(ordObj.OrderNum);
 			}
 
 			if (objOrdNumLst.Count == 0)
@@ -435,7 +435,7 @@ namespace SyvaDex
 				};
 				NorenStores.norenBroker.CancelOrder(req, bIsCanAll, string.Empty);
 			}
-			UFT_Helper.HideLoadingPanel();
+			UFT_Helper.PlaySound();
 		}
 
 		/// <summary>
@@ -482,7 +482,7 @@ namespace SyvaDex
 		public void ExecuteAcceptOrder(object p)
 		{
 			if (SelectedItem == null) return;
-			if (!DataValidator.ValidateAcceptReject(SelectedItem)) return;
+			if (!DataValidator.CanReleaseOrder(SelectedItem)) return;
 			OrderBroker.SendReqToAcceptRejOrder(SelectedItem.OrderNum, true);
 			UFT_Helper.ShowMessageBox(App.MainWindow, "Order Accepted", "Order has been accepted. Order status : " + SelectedItem.OrderNum, MessageBoxButton.OK, MessageBoxImage.Information);
 		}
@@ -493,7 +493,7 @@ namespace SyvaDex
 		public void ExecuteRejectOrder(object p)
 		{
 			if (SelectedItem == null) return;
-			if (!DataValidator.ValidateAcceptReject(SelectedItem)) return;
+			if (!DataValidator.CanReleaseOrder(SelectedItem)) return;
 
 			var dlgRes = UFT_Helper.ShowMessageBox(App.MainWindow, "Confirmation", "Are you sure to reject the order : " + SelectedItem.OrderNum + " ?", MessageBoxButton.YesNo, MessageBoxImage.Warning);
 			if (dlgRes != (int)NorenConstants.ResMessageBox.Yes) return;

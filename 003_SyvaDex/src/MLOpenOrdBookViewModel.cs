@@ -260,7 +260,7 @@ namespace SyvaDex
             // This is the same square-off rule as regeneration, but the user is validated against
             // the order first. The request goes through the SNO close path instead of
             // regeneration.
-            if (DataValidator.ValidateUserForOrder(SelectedItem) == false)
+            if (DataValidator.IsProductAllowed(SelectedItem) == false)
                 return;
 
             if (SelectedItem.SnoOrderType == null && SelectedItem.TotalFillQty == 0)
@@ -608,7 +608,7 @@ namespace SyvaDex
         {
             if (SelectedItem == null)
                 return;
-            if (DataValidator.ValidateUserForAcceptRejectOrder(SelectedItem) == false)
+            if (DataValidator.CanReleaseOrder(SelectedItem) == false)
                 return;
 
             MilaBex.OrderBroker.SendReqToAcceptRejOrder(SelectedItem.OrderNum, true);
@@ -624,7 +624,7 @@ namespace SyvaDex
         {
             if (SelectedItem == null)
                 return;
-            if (DataValidator.ValidateUserForAcceptRejectOrder(SelectedItem) == false)
+            if (DataValidator.CanReleaseOrder(SelectedItem) == false)
                 return;
 
             // The confirmation text is built from a resource string, then the order number, then a

@@ -318,7 +318,7 @@ namespace SyvaDex
             NorenStores.multiLegOrderBookViewModel?.afia();
             NorenStores.triggerOrderBookViewModel?.aalb();
             NorenStores.triggerOrderReportViewModel?.aanq();
-            NorenStores.bluBookViewModel?.hbb();
+            NorenStores.bluBookViewModel?.CreatePanels();
             NorenStores.lineBookViewModel?.CreateLineBookPanels();
             NorenStores.uftWorkSpace.agyz();
             NorenStores.settingsStore.SaveSettings();

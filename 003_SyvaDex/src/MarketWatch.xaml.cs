@@ -158,7 +158,7 @@ namespace SyvaDex
             // below does the same with its own selection.
             if (_mvm.SelectedItem == null) return;
 
-            NorenStores.SubProvider.BcstShow(UFTConstants.strRepName, new Object[] { _mvm.SelectedItem });
+            NorenStores.uft_GCommands.acig(UFTConstants.strRepName, new Object[] { _mvm.SelectedItem });
         }
 
         //--------------------------------------------------------------------------------------------------------------------------------
@@ -166,7 +166,7 @@ namespace SyvaDex
         {
             if (_mvm.SelectedItemCard == null) return;
 
-            NorenStores.SubProvider.BcstShow(UFTConstants.strRepName, new Object[] { _mvm.SelectedItemCard });
+            NorenStores.uft_GCommands.acig(UFTConstants.strRepName, new Object[] { _mvm.SelectedItemCard });
         }
 
         //--------------------------------------------------------------------------------------------------------------------------------

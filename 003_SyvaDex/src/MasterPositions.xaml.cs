@@ -136,7 +136,7 @@ namespace SyvaDex
 
             // Order entry opens only for positions whose exchange segment is available, and only
             // after price approval passes.
-            if(NorenStores.ObjViewModelExchange.ExchHasSegment(ObjViewModelLocal.SelectedPositionItem.ExchSeg))
+            if(NorenStores.userData.IsExchSegEnabled(ObjViewModelLocal.SelectedPositionItem.ExchSeg))
             {
                 if (!PositionsViewModel.EPriceApprovalBeforeOrder(true))
                     return;

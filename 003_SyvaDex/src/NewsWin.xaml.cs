@@ -84,7 +84,7 @@ namespace SyvaDex
 
         private void tabControl_SelectionChanged(object sender, DevExpress.Xpf.Core.TabControlSelectionChangedEventArgs e)
         {
-            NorenStores.TelegramWin.SaveTelegramAsImage();
+            SaveTelegramAsImage();
             if (vm == null)
             {
                 return;

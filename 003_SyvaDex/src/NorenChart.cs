@@ -48,13 +48,13 @@ namespace SyvaDex
                         foreach (var resp in JsonSerializer.Deserialize<List<string>>(dataStr))
                         {
                             var msg = JsonSerializer.Deserialize<U>(resp);
-                            ret.Data.Add(msg);
+                            ret.ValueList.Add(msg);
                         }
                     }
                     else
                     {
                         var err = JsonSerializer.Deserialize<NorenResponseMsg>(dataStr);
-                        ret.Err = err;
+                        ret.CopyStd(err);
                         // The reply object is cast through object to the ChartDataItem list type;
                         // this only succeeds when T is, or derives from,
                         // NorenListResponseMsg<ChartDataItem>, and any other T throws
@@ -86,16 +86,16 @@ namespace SyvaDex
                     Console.WriteLine("Exception:" + ex.ToString());
                     return ;
                 }
-                ret.ErrMsg = err.ErrMsg;
-                ret.ErrText = err.ErrText;
+                ret.Stat = err.Stat;
+                ret.EMsg = err.EMsg;
                 DataResolver((NorenListResponseMsg<ChartDataItem>)(object)ret, false);
             }
             else
             {
                 // Other failure statuses have no JSON error body, so the status name and the raw
                 // text are passed on instead.
-                ret.ErrMsg = response.StatusCode.ToString();
-                ret.ErrText = dataStr;
+                ret.Stat = response.StatusCode.ToString();
+                ret.EMsg = dataStr;
                 DataResolver((NorenListResponseMsg<ChartDataItem>)(object)ret, false);
             }
 
@@ -112,7 +112,7 @@ namespace SyvaDex
         public object Add(string wsName)
         {
             SolriLiatores.chartSettings = chartSettings;
-            chartSettings.titleChart.Init();
+            chartSettings.ViewModel.LoadSettings();
 
             return  AddMultiChart(wsName);
         }
@@ -166,11 +166,11 @@ namespace SyvaDex
             InitializeComponent();
             chartDataViewModel = new ChartDataViewModel();
             this.DataContext = chartDataViewModel;
-            chartDataViewModel.UpdateWebSocketInfoAmGraph(this);
+            chartDataViewModel.AssignData(this);
         }
         public void WebSocketName(string wsName)
         {
-            chartDataViewModel.UpdateWebSocketInfoAmGraph(wsName);
+            chartDataViewModel.Refresh(wsName);
         }
 
         
@@ -179,7 +179,7 @@ namespace SyvaDex
         {
             ChartHitInfo hitInfo;
             ChartControl chart = sender as ChartControl;
-            string symbol = chartDataViewModel.wsName;
+            string symbol = chartDataViewModel._plotingsymbol;
 
             hitInfo = chart.CalcHitInfo(e.GetPosition(chart));
             // Only points tagged with ChartData carry a price that can be ordered at; the Tag must
@@ -217,12 +217,12 @@ namespace SyvaDex
         {
             if (chartDataViewModel != null)
             {
-                chartDataViewModel.UpdateWebSocketInfoAmGraph((CancelEventArgs)null);
+                chartDataViewModel.ViewModel_Closing((CancelEventArgs)null);
 
-                chartDataViewModel.DeinitMqxxChart();
+                chartDataViewModel.Timer1_Tick();
             }
             // This runs outside the null check above, so a null view model throws here.
-            chartDataViewModel.amGraphTimer.Stop();
+            chartDataViewModel.timer1.Stop();
 
             // Keeps windowCount in step with open windows so the next caption number follows on.
             SolriLiatores.windowCount--;
@@ -232,7 +232,7 @@ namespace SyvaDex
 
         private void chartControl_Loaded(object sender, RoutedEventArgs e)
         {
-            chartDataViewModel?.UpdateWebSocketInfoAmGraph(chartControl);
+            chartDataViewModel?.AssignChart(chartControl);
         }
     }
 

@@ -6,10 +6,6 @@ namespace SyvaDex
     internal static partial class NorenStores
     {
         /// <summary>
-        /// The role names of the last role-names reply, as the role manager loaded them; the dealer
-        /// window offers them as the roles to assign.
-        /// </summary>
-        /// <summary>
         /// The dock windows the invoker opened, by caption (market watches by upper-cased name),
         /// so a second open of the same caption activates the window already there.
         /// </summary>
@@ -35,6 +31,10 @@ namespace SyvaDex
         /// </summary>
         public static AccountLockState AccountLock = new AccountLockState();
 
+        /// <summary>
+        /// The role names of the last role-names reply, as the role manager loaded them; the dealer
+        /// window offers them as the roles to assign.
+        /// </summary>
         public static ObservableCollection<string> userRolesList = new ObservableCollection<string>();
 
         public static ObservableCollection<string> GetBranchedRoleIds()
@@ -47,5 +47,22 @@ namespace SyvaDex
         public const string AqTypeAlgoIceberg = nameof(AqTypeAlgoIceberg);
         public const string AqModifyIceberg = nameof(AqModifyIceberg);
         public const string AlgoIcebergLog = nameof(AlgoIcebergLog);
+        /// <summary>
+        /// Role that sends option scrips of the basket window to the log form instead of the
+        /// basket.
+        /// </summary>
+        public const string QUERYLOGFORM = nameof(QUERYLOGFORM);
+
+        /// <summary>
+        /// Search key prefix of the NSE cash market scrips ("exchange:instrument:" form, instrument
+        /// left open).
+        /// </summary>
+        public const string NOREN_NSE_CM_PREFIX = "NSE:";
+
+        /// <summary>
+        /// The user's scrip search mode (ScripSearchBox.SetSearchBoxMode: 0 trading symbol,
+        /// 1 symbol name, 2 unique key, 3 company name, 4 ISIN), stored preference.
+        /// </summary>
+        public static int CurrentSearchScripsMode => settingsStore.GetValue(UFTConstants.SEARCH_SCRIPS_MODE_TAG, 0);
     }
 }

@@ -24,6 +24,8 @@ namespace SyvaDex
 
         public static NotificationPopup NotificationPopup = new NotificationPopup();
 
+        public static RedParamStore RedParamStore = new RedParamStore();
+
         /// <summary>
         /// The rows last copied from a book or watch (a list of MarketWatchItem, HoldingsItem or
         /// PositionsItem), for a paste into a market watch.

@@ -516,7 +516,7 @@ namespace SyvaDex
                     }
                     UFT_Helper.RunOnStaThreadWhenReady(150, () =>
                     {
-                        UFT_Invoker.acod(broadcastInfo);
+                        UFT_Invoker.InvokeWindow_ModifyAcceptReject(broadcastInfo);
                         NorenStores.modifyAcceptRejectViewModel.qgl();
                         NorenStores.modifyAcceptRejectViewModel.qgi();
                     });
@@ -553,7 +553,7 @@ namespace SyvaDex
         /// <summary>
         /// Grabbed basket broadcast, handled as a sub-line. In P2_UFT_PROD, a line owner equal to
         /// the sub-line owner takes the czm path and returns. A different owner goes through
-        /// UFT_Invoker.acod first and then the common path. Any other status uses the common path
+        /// UFT_Invoker.LaunchAcceptRejectWindow first and then the common path. Any other status uses the common path
         /// directly.
         /// </summary>
         public void OnNotifyAssignBasketSubLineReq(IExtensible ieBroker, byte[] arr, object data)
@@ -565,8 +565,8 @@ namespace SyvaDex
             {
                 if (NorenStores.NorenWindows.acceptRejectWindow is null) NorenStores.NorenWindows.acceptRejectWindow = new AcceptRejectWindow();
 
-                // czs runs before any branch.
-                NorenStores.acceptRejectViewModel.czs();
+                // The search filters are cleared before any branch.
+                NorenStores.acceptRejectViewModel.RemoveBasketSearchFilters();
                 if (NorenStores.AppStatus == NorenConstants.AppStatus.P2_UFT_PROD)
                 {
                     if (basketParams.LineOwnerUserId == basketParams.SubLineOwnerUserId)
@@ -575,7 +575,7 @@ namespace SyvaDex
                         UFT_Helper.acmb(basketParams);
                         return;
                     }
-                    UFT_Invoker.acod(OrderInfo.SubLine, basketParams);
+                    UFT_Invoker.LaunchAcceptRejectWindow(OrderInfo.SubLine, new object[] { basketParams });
                 }
                 NorenStores.acceptRejectViewModel.BasketAcceptItemDataUpdate(basketParams, messages, OrderInfo.SubLine);
                 UFT_Helper.acmb(basketParams);
@@ -832,7 +832,7 @@ namespace SyvaDex
             Application.Current.Dispatcher.Invoke(() =>
             {
                 // An error shows a message only in P1_UFT_PROD status. Success passes the config
-                // to qws.ahji.
+                // to userData.ReadAdditionalConfig.
                 if (isError)
                 {
                     if (NorenStores.AppStatus == NorenConstants.AppStatus.P1_UFT_PROD)
@@ -842,7 +842,7 @@ namespace SyvaDex
                 }
                 else
                 {
-                    NorenStores.userData.ahji(configData);
+                    NorenStores.userData.ReadAdditionalConfig(configData);
                 }
             });
         }
@@ -1061,11 +1061,11 @@ namespace SyvaDex
 
                     NorenStores.bluStore.UpdatePendingBktParentAlgoDetails(orderKey, statusText, msgFlag, algoStatus, subLineOrderId);
 
-                    // Invoked once per entry, so a message with three basket ids calls aatl three
+                    // Invoked once per entry, so a message with three basket ids calls StgBluStatusCallback three
                     // times with the same message.
                     if (algoStatus.Pid > 0)
                     {
-                        NorenStores.uftActions.aatl?.Invoke(algoStatus);
+                        NorenStores.uftActions.StgBluStatusCallback?.Invoke(algoStatus);
                     }
                 }
             });
@@ -1143,6 +1143,61 @@ namespace SyvaDex
                 if (!isError)
                 {
                     _ = (ieBroker as OmsProtos.BasketOrderAck).ReqStatus;
+                }
+            });
+        }
+        /// <summary>
+        /// Reply to a basket modification (modify or apply price): the modify reply's own
+        /// handling, and a rejected status is also logged and stored with its reason.
+        /// </summary>
+        public void rfk(IExtensible ieBroker, bool isError, byte[] arrPayload, byte[] arr)
+        {
+            FHandle_Blu_ModifyBasket_Action_Accepted(ieBroker, isError, arrPayload, arr);
+            OnBluActionRejected(ieBroker, isError, true);
+        }
+        /// <summary>
+        /// Reply to a sub-line modification, reassignment or cancel: on error the sub-line form's
+        /// button comes back; a rejected status is logged and stored with its reason.
+        /// </summary>
+        public void rfl(IExtensible ieBroker, bool isError, byte[] arrPayload, byte[] arr)
+        {
+            FHandle_BlueLine_GEM_Action_Accepted(ieBroker, isError, arrPayload, arr);
+        }
+        /// <summary>
+        /// Reply to a line modification: on error the line form's button comes back; a rejected
+        /// status is logged and stored with its reason.
+        /// </summary>
+        public void rfm(IExtensible ieBroker, bool isError, byte[] arrPayload, byte[] arr)
+        {
+            FHandle_BlueLine_MakeMultiline_Action_Accepted(ieBroker, isError, arrPayload, arr);
+        }
+        /// <summary>
+        /// Reply to a basket or line reassignment (assigned user changed): a rejected status is
+        /// logged and stored with its reason.
+        /// </summary>
+        public void rfn(IExtensible ieBroker, bool isError, byte[] arrPayload, byte[] arr)
+        {
+            OnBluActionRejected(ieBroker, isError, true);
+        }
+        /// <summary>
+        /// Reply to a basket cancel (basket or IOI basket): a rejected status is logged and stored
+        /// with its reason.
+        /// </summary>
+        public void rfo(IExtensible ieBroker, bool isError, byte[] arrPayload, byte[] arr)
+        {
+            OnBluActionRejected(ieBroker, isError, true);
+        }
+        private void OnBluActionRejected(IExtensible ieBroker, bool isError, bool isBasket)
+        {
+            var basketAck = ieBroker as OmsProtos.BasketOrderAck;
+            if (isError || basketAck is null) return;
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (basketAck.ReqStatus == n.cor(-184317295))
+                {
+                    string errorMessage = basketAck.BasketOrderId + " " + basketAck.RejReason;
+                    UFT_Helper.ShowLogMessage(errorMessage, n.cor(-184440962), NorenConstants.LogMsgType.Error);
+                    NorenStores.bluStore.SetQtyPriceForNextOrder(errorMessage, isBasket, true);
                 }
             });
         }

@@ -237,7 +237,7 @@ namespace SyvaDex
                     {
                         NorenStores.RedParamStore.UpdateRedParam(limits);
                     }
-                    UFT_Invoker.ShowLimitsInProfile(item, reqString);
+                    UFT_Invoker.InvokeWindow_RedSetLimits(item, reqString);
                 }
             });
         }
@@ -1154,10 +1154,10 @@ namespace SyvaDex
                 {
                     if (MilaBex.NorenUtils.IsSuccesCode(subRespon))
                     {
-                        if (NorenStores.LoginHistoryVM != null)
+                        if (NorenStores.entityManagerViewModel != null)
                         {
                             string userId = Encoding.ASCII.GetString(reqID);
-                            NorenStores.LoginHistoryVM.RemoveEntity(userId);
+                            NorenStores.entityManagerViewModel.DeleteAccount(userId);
                             UFT_Helper.ShowMessageBox(null, ResourceConstants.Alert, "User deleted successfully - " + userId, IconType.WARNING);
                             UFT_Helper.ShowLogMessage("User deleted successfully - " + userId, string.Empty, LogMsgType.NONE);
                             return;
@@ -1207,10 +1207,10 @@ namespace SyvaDex
                 {
                     if (MilaBex.NorenUtils.IsSuccesCode(subRespon))
                     {
-                        if (NorenStores.LoginHistoryVM != null)
+                        if (NorenStores.entityManagerViewModel != null)
                         {
                             string userId = Encoding.ASCII.GetString(reqID);
-                            NorenStores.LoginHistoryVM.RemoveEntity(userId);
+                            NorenStores.entityManagerViewModel.DeleteAccount(userId);
                             UFT_Helper.ShowMessageBox(null, ResourceConstants.Alert, "Investor deleted successfully - " + userId, IconType.WARNING);
                             UFT_Helper.ShowLogMessage("Investor deleted successfully - " + userId, string.Empty, LogMsgType.NONE);
                             return;
@@ -1249,7 +1249,7 @@ namespace SyvaDex
                             return;
                         }
                     }
-                    else if (NorenStores.LoginHistoryVM != null && userResponse1 != null)
+                    else if (NorenStores.entityManagerViewModel != null && userResponse1 != null)
                     {
                         if (ResponStr == DataConstants.USER_DELETE)
                         {
@@ -1324,7 +1324,7 @@ namespace SyvaDex
             {
                 if (!isResFailed)
                 {
-                    if (NorenStores.LoginHistoryVM != null)
+                    if (NorenStores.entityManagerViewModel != null)
                     {
                         string ResponStr = Encoding.ASCII.GetString(reqID);
                         if (ResponStr == ResourceConstants.ClientAdd)
@@ -1469,17 +1469,17 @@ namespace SyvaDex
         {
             if (!isResFailed)
             {
-                if (NorenStores.LoginHistoryVM != null)
+                if (NorenStores.entityManagerViewModel != null)
                 {
-                    NorenStores.LoginHistoryVM.AddLoginUserToSource(entityList);
+                    NorenStores.entityManagerViewModel.SearchResult(entityList);
                 }
                 return;
             }
             if (MilaBex.NorenUtils.IsSuccesCode(subRespon))
             {
-                if (NorenStores.LoginHistoryVM.EntityItemsList != null)
+                if (NorenStores.entityManagerViewModel.EntityItemsList != null)
                 {
-                    UFT_Helper.ShowLogMessage("Total User/Client In List - " + NorenStores.LoginHistoryVM.EntityItemsList.Count.ToString(), string.Empty, LogMsgType.NONE);
+                    UFT_Helper.ShowLogMessage("Total User/Client In List - " + NorenStores.entityManagerViewModel.EntityItemsList.Count.ToString(), string.Empty, LogMsgType.NONE);
                 }
                 return;
             }

@@ -157,7 +157,7 @@ namespace SyvaDex
             pendingOrders = new System.Collections.Generic.List<OrderBookItem>();
             queueTimer = new DispatcherTimer();
             queueTimer.Tick += OnQueueTimerTick;
-            UFT_Helper.acmi();
+            UFT_Helper.ChangeLangauge();
         }
 
         #endregion
@@ -354,6 +354,17 @@ namespace SyvaDex
                 View.txtPrice.SetScripInfo(null);
                 View.txtTriggPrice.SetScripInfo(null);
             }
+        }
+
+        /// <summary>
+        /// Modifies every order of the list with the shared price and trigger price: sent at once,
+        /// or queued and sent one per interval when a placing delay is set.
+        /// </summary>
+        private void seh()
+        {
+            foreach (OrderBookItem item in OrderItemsList.ToList())
+                QueueOrderModify(item);
+            StartQueueTimer();
         }
 
         private void OnSubmit()

@@ -83,7 +83,7 @@ namespace SyvaDex
                             SelectedProduct = ProdList[0];
                         if (OrderTypes.Count > 0)
                             SelectedOrderType = UFT_Str.al_OT_Limit;
-                        oFSOrderEntry?.CCMarketWatch_Search.mjn(_SelectedEx);
+                        oFSOrderEntry?.CCMarketWatch_Search.SetExchange(_SelectedEx);
                         ExchPcodeList = NorenStores.entityStore.GetDealers(_SelectedEx);
                         if (ExchPcodeList.Count > 0)
                             Exch_Pcode = ExchPcodeList[0];
@@ -919,7 +919,7 @@ namespace SyvaDex
                 if (markItem != null)
                 {
                     _ = markItem.ScripInfo;
-                    MarketWatchStore.aetx(markItem, false);
+                    MarketWatchStore.UpdateOnDepthSubscription(markItem, false);
                     // The item is fetched again from the store after aetx, so CurrentScrip is the
                     // stored instance.
                     markItem = ScripsStore.GetByToken(markItem.Exchange, markItem.Token);
@@ -961,7 +961,7 @@ namespace SyvaDex
         {
             string str = oFSOrderEntry.CCMarketWatch_Search.__getSelectedViewId();
             AccountId = str;
-            oFSOrderEntry.CCMarketWatch_Search.mjn(str, Exchange);
+            oFSOrderEntry.CCMarketWatch_Search.SetClientId(str, Exchange);
             CustFirmSelectionChanged(Exchange, AccountId, null);
         }
 
@@ -1208,9 +1208,9 @@ namespace SyvaDex
             // Rejects the modify when the entered quantity plus the filled quantity captured at
             // load is not above the order book's current fill count. For example, 100 captured, 0
             // entered and 100 now filled gives 100 <= 100, so the request is stopped.
-            if (_FilledQty + this.oFSOrderEntry.txtDiscQty.ajcg() <= CurrentObItem.TotalFillQty)
+            if (_FilledQty + this.oFSOrderEntry.txtDiscQty.GetQtyValue() <= CurrentObItem.TotalFillQty)
             {
-                string					longMsg = $"Order size reduced below already filled qty {_FilledQty + this.oFSOrderEntry.txtDiscQty.ajcg()}<{CurrentObItem.TotalFillQty}>";
+                string					longMsg = $"Order size reduced below already filled qty {_FilledQty + this.oFSOrderEntry.txtDiscQty.GetQtyValue()}<{CurrentObItem.TotalFillQty}>";
                 UFT_Helper.ShowMessageBox(oFSOrderEntry, Str.Err_Title.GetDescription(),
                     longMsg, NorenConstants.IconType.Error);
                 return;

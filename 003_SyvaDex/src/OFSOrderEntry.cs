@@ -44,16 +44,16 @@ namespace SyvaDex
             this.AddScripControl = new AddScripControl(false);
 
             AddScripControl.cbExch.ItemsSource = this.OFSViewModel.OFSSegments;
-            AddScripControl.dsi(true);
-            AddScripControl.dsn(false);
-            AddScripControl.dsl(false);
-            AddScripControl.dsh();
-            AddScripControl.aibd();
+            AddScripControl.showCurrencyTabControl(true);
+            AddScripControl.ShowcbExpDateCombo(false);
+            AddScripControl.ShowcbOptionCombo(false);
+            AddScripControl.ShowUSScripsOnFirstAttempt();
+            AddScripControl.SetFirstExchange();
 
             AddScripControl.BindOnExchangeChanged(new Action(OFSViewModel.RefreshExchange));
             AddScripControl.SetOnKeyEnterFn(this.OFSViewModel.LoadWindow);
 
-            AddScripControl.dsk(true);
+            AddScripControl.ShowcbSymCombo(true);
             AddScripControl.stExpiry.Visibility = AddScripControl.stStrike.Visibility = AddScripControl.stOptType.Visibility = Visibility.Collapsed;
 
             PnlParent.Children.Add(AddScripControl);

@@ -19,7 +19,7 @@ using Constants = MilaBex.Constants;
 
 namespace SyvaDex
 {
-    public sealed class ObavvaStore : ObservableObject
+    public sealed partial class ObavvaStore : ObservableObject
     {
         /// <summary>
         /// The source tag of the positions request (its reply comes back with it).

@@ -1770,7 +1770,7 @@ namespace SyvaDex
             }
             // Refreshes the basket as soon as the window is requested, without waiting for the
             // window to finish.
-            NorenStores.BluBookStore.RefreshBasket(SelectedItem.BasketOrdId);
+            NorenStores.bluStore.UpdateFillCells(SelectedItem.BasketOrdId);
         }
 
         /// <summary>
@@ -1950,12 +1950,12 @@ namespace SyvaDex
                     newBaskOrder.PriceToFill = MilaBex.PriceConvertor.ConvertRupeesToPaisa(item.PriceTofill, data);
                 }
 
-                BluOrdBroker.BluModifyBasketAssignedUser(NorenStores.BluResponses.OnBasketAssignedUser, newBaskOrder);
+                BluOrdBroker.BluModifyBasketAssignedUser(NorenStores.NorenBlu_Handler.rfn, newBaskOrder);
 
                 // Once the reassign request is sent, the basket is updated locally under the
                 // FillRemove-prefixed key. This happens without waiting for the
                 // OnBasketAssignedUser response.
-                NorenStores.BluBookStore.UpdateBasket(BrineLor.FillRemove + item.BasketOrdId, true, false);
+                NorenStores.bluStore.UpdateBasket(BrineLor.FillRemove + item.BasketOrdId, true, false);
             }
 
             // Only a missing ScripInfo sets msg in this loop, and each such basket overwrites it.
@@ -2421,7 +2421,7 @@ namespace SyvaDex
         {
             IList<GridRowInfo> selectedBaskets = obk.bookView.GetSelectedRows();
             // Done-for-the-day uses the same action window with false, on every selected grid row.
-            NorenStores.bluActions.ShowWindow(selectedBaskets, false);
+            NorenStores.bluActions.MarkDoneForDay(selectedBaskets, false);
         }
 
         public void cmdBluBookSend_Executed(OmsProtos.BasketOrderAck basketOrderAck)
@@ -2472,7 +2472,7 @@ namespace SyvaDex
             }
 
             // Algo line creation is handed to the store with the collected baskets.
-            NorenStores.BluBookStore.CreateAlgoLines(baskets, null);
+            NorenStores.bluStore.bluModifyBasketOrders(baskets, null);
         }
 
         private void cmdToStg_Executed(object obj)
@@ -2501,7 +2501,7 @@ namespace SyvaDex
             }
 
             // Staging works like algo line creation, but moves the baskets instead.
-            NorenStores.BluBookStore.MoveToStaging(baskets, null);
+            NorenStores.bluStore.MoveToStaging(baskets, null);
         }
 
         /// <summary>
@@ -2511,9 +2511,9 @@ namespace SyvaDex
         {
             // Stops the timer only when it exists and is running. Calling this when stopped does
             // nothing.
-            if (NorenStores.BluBookStore.AcceptRejectTimer != null && NorenStores.BluBookStore.AcceptRejectTimer.IsEnabled)
+            if (NorenStores.bluStore.notificationtimer != null && NorenStores.bluStore.notificationtimer.IsEnabled)
             {
-                NorenStores.BluBookStore.AcceptRejectTimer.Stop();
+                NorenStores.bluStore.notificationtimer.Stop();
             }
         }
 
@@ -2523,7 +2523,7 @@ namespace SyvaDex
 
         public void cmdUserCustomize_Executed()
         {
-            NorenStores.BluBookStore.ShowUserCustomize();
+            UFT_Invoker.InvokeWindow_CustomizeColors(obk?.bookGrid);
         }
 
         public void cmdClearFilter_Executed()
@@ -2641,10 +2641,23 @@ namespace SyvaDex
                 // available. A successful response changes nothing.
                 if (!isSuccess && res != null)
                 {
-                    NorenStores.BluBookStore.RemoveRejectedBasket(res, true);
+                    NorenStores.bluStore.RemoveRejectedBasket(res, true);
                 }
             });
         }
 
+        /// <summary>
+        /// Selects the basket in the open basket book and brings it into view; a basket not in the
+        /// book leaves the selection as it is.
+        /// </summary>
+        public void FocusBasket(string basketOrdId)
+        {
+            BluBookItem basket = NorenStores.bluStore?.GetBluBkLines(basketOrdId);
+            if (obk == null || basket == null)
+                return;
+            obk.bookGrid.SelectedItem = basket;
+            obk.bookGrid.CurrentItem = basket;
+            obk.bookView.Focus();
+        }
     }
 }

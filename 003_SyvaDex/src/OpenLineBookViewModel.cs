@@ -1279,7 +1279,7 @@ namespace SyvaDex
         /// </summary>
         private void AddLineToStaging()
         {
-            NorenStores.openLineBookViewModel.AddOrUpdateLinesToStaging(SelectedItem);
+            NorenStores.bluActions.AddOrUpdateLinesToStaging(SelectedItem);
         }
         /// <summary>
         /// A null parameter becomes -1, which is passed as the algo index. A non-null parameter is
@@ -1289,7 +1289,7 @@ namespace SyvaDex
         {
             if (SelectedItems == null) return;
             int iAlgoInd = parameter != null ? GeneralConvertor.GetIntValue(parameter.ToString()) : -1;
-            NorenStores.openLineBookViewModel.AddOrUpdateLinesToStaging(SelectedItems, iAlgoInd);
+            NorenStores.bluActions.AddOrUpdateLinesToStaging(SelectedItems, iAlgoInd);
         }
 
         private void ReassignLinesToAlgo(object parameter)
@@ -1304,17 +1304,17 @@ namespace SyvaDex
 
         private void AddLinesToStg(object parameter)
         {
-            NorenStores.openLineBookViewModel.AddOrUpdateLinesToStg(SelectedItems);
+            NorenStores.bluActions.AddOrUpdateLinesToStg(SelectedItems);
         }
 
         private void ResumeLines(object parameter)
         {
-            NorenStores.LineBook.ResumeLines(SelectedItems);
+            NorenStores.bluStore.ResumeLines(SelectedItems);
         }
 
         private void PauseLines(object parameter)
         {
-            NorenStores.LineBook.PauseLines(SelectedItems);
+            NorenStores.bluStore.PauseLines(SelectedItems);
         }
 
         /// <summary>
@@ -1327,7 +1327,7 @@ namespace SyvaDex
             {
                 if (SelectedItem.bIsUnderTea == true)
                 {
-                    NorenStores.openLineBookViewModel.AddOrUpdateLinesToStaging(SelectedItem, false);
+                    NorenStores.bluActions.AddOrUpdateLinesToStaging(SelectedItem, false);
                     return;
                 }
             }
@@ -1357,7 +1357,7 @@ namespace SyvaDex
                 return;
             }
 
-            NorenStores.openLineBookViewModel.AddOrUpdateLinesToStaging(lines);
+            NorenStores.bluActions.AddOrUpdateLinesToStaging(lines);
         }
         /// <summary>
         /// Which permission applies depends on the row state. A row that is under neither state
@@ -1373,12 +1373,12 @@ namespace SyvaDex
             if (SelectedItem.bIsUnderTan == true)
             {
                 if (!UFT_Helper.TranAllowed(UFT_Enums.TransType.AssignStg)) return;
-                NorenStores.openLineBookViewModel.AddOrUpdateLinesToAlgoStg(SelectedItem);
+                NorenStores.bluActions.AddOrUpdateLinesToAlgoStg(SelectedItem);
             }
             else if (SelectedItem.bIsUnderTea == true)
             {
                 if (!UFT_Helper.TranAllowed(UFT_Enums.TransType.EditAlgoParams)) return;
-                NorenStores.openLineBookViewModel.AddOrUpdateLinesToStaging(SelectedItem, true);
+                NorenStores.bluActions.AddOrUpdateLinesToStaging(SelectedItem, true);
             }
         }
 
@@ -1391,7 +1391,7 @@ namespace SyvaDex
             if (SelectedItem.bIsUnderTea == true)
             {
                 if (!UFT_Helper.TranAllowed(UFT_Enums.TransType.EditAlgoParams)) return;
-                NorenStores.openLineBookViewModel.AddOrUpdateLineToStgFromAlgoLane(SelectedItem);
+                NorenStores.bluActions.AddOrUpdateLineToStgFromAlgoLane(SelectedItem);
             }
         }
 
@@ -1559,11 +1559,11 @@ namespace SyvaDex
             // cancelling child orders.
             if (SelectedItem.PriceType == MilaBex.Constants.suPVWAP || SelectedItem.PriceType == MilaBex.Constants.suPTWAP)
             {
-                NorenStores.openLineBookViewModel.ShowSubLineAlgoParamForm(SelectedItem);
+                NorenStores.bluStore.ManageAlgoOrder(SelectedItem);
                 return;
             }
 
-            foreach (OrderBookItem item in OrdersStore.GetOrdersforParent(SelectedItem.BasketOrdId, SelectedItem.LineOrdId, SelectedItem.SubLineOrdId))
+            foreach (OrderBookItem item in OrdersStore.UFTHelper(SelectedItem.BasketOrdId, SelectedItem.LineOrdId, SelectedItem.SubLineOrdId))
             {
                 if (item == null)
                 {
@@ -1636,11 +1636,11 @@ namespace SyvaDex
         /// </summary>
         public void RejectLine(bool isLock)
         {
-            NorenStores.openLineBookViewModel.RejectLine(SelectedItem, isLock);
+            NorenStores.bluActions.RejectLine(SelectedItem, isLock);
         }
         public void RejectLine()
         {
-            NorenStores.openLineBookViewModel.RejectLine(SelectedItem);
+            NorenStores.bluActions.RejectLine(SelectedItem);
         }
 
         /// <summary>
@@ -1775,7 +1775,7 @@ namespace SyvaDex
             }
             if (UnderLinesToReassign.Count > 0)
             {
-                NorenStores.openLineBookViewModel.AddOrUpdateLinesToAlgoLane(UnderLinesToReassign);
+                NorenStores.bluActions.AddOrUpdateLinesToAlgoLane(UnderLinesToReassign);
             }
         }
 
@@ -1838,7 +1838,7 @@ namespace SyvaDex
                 return;
             }
 
-            NorenStores.openLineBookViewModel.ConvertAlgoLineToManual(lstToConvert);
+            NorenStores.bluStore.AssignSubLineOwner(lstToConvert);
         }
 
         public void ModifyLine()
@@ -1887,6 +1887,20 @@ namespace SyvaDex
             {
                 UFT_Invoker.InvokeWindow(placeWindow, false, args);
             }
+        }
+
+        /// <summary>
+        /// The multi-line placement window on one line, in block placement unless isBlock is
+        /// false.
+        /// </summary>
+        public void AddLinePro(LineBookItem line, bool isBlock = true)
+        {
+            if (line == null)
+            {
+                return;
+            }
+            List<LineBookItem> lines = new List<LineBookItem> { line };
+            ShowPlaceLinePro(isBlock ? new object[] { lines, true } : new object[] { lines });
         }
 
         public void PlaceBlockOrder(object parameter)
@@ -1969,7 +1983,7 @@ namespace SyvaDex
             {
                 NorenStores.modifyAcceptRejectViewModel = new ModifyAcceptRejectViewModel();
             }
-            NorenStores.modifyAcceptRejectViewModel.ShowModifyBasket();
+            NorenStores.modifyAcceptRejectViewModel.ShowWorkingOrders();
         }
 
         public void CancelPendingFixWO(object parameter)
@@ -1987,7 +2001,7 @@ namespace SyvaDex
             {
                 NorenStores.acceptRejectViewModel = new AcceptRejectViewModel();
             }
-            NorenStores.acceptRejectViewModel.ShowAcceptRejectAlgoBasket(OrderInfo.Blu);
+            NorenStores.acceptRejectViewModel.AcceptRejectBookBlu(OrderInfo.Blu);
         }
 
         public void ModifyPendingFixAlgo()
@@ -1996,7 +2010,7 @@ namespace SyvaDex
             {
                 NorenStores.modifyAcceptRejectViewModel = new ModifyAcceptRejectViewModel();
             }
-            NorenStores.modifyAcceptRejectViewModel.ShowModifyAlgoBasket();
+            NorenStores.modifyAcceptRejectViewModel.ShowAlgoOrders();
         }
 
         public void CancelPendingFixAlgo()
@@ -2005,7 +2019,7 @@ namespace SyvaDex
             {
                 NorenStores.acceptRejectViewModel = new AcceptRejectViewModel();
             }
-            NorenStores.acceptRejectViewModel.ShowAcceptRejectAlgoBasket(OrderInfo.CancelBlu);
+            NorenStores.acceptRejectViewModel.AcceptRejectBookCancelBlu(OrderInfo.CancelBlu);
         }
 
         /// <summary>
@@ -2032,7 +2046,7 @@ namespace SyvaDex
             // Assign mode is used only when the line's transaction type is the basket-assign
             // string.
             bool assign = lineItem.TransType == MilaBex.Constants.BASKET_ASSIGN_STR ? true : false;
-            NorenStores.SubLineCreator.LoadLineForSubLine(lineItem, assign, false);
+            NorenStores.bluCreateSublineViewModel.setValue(lineItem, assign);
             UFT_Invoker.InvokeWindow(NorenStores.NorenWindows.bluCreateSubLineWindow, false, null);
         }
 
@@ -2135,7 +2149,7 @@ namespace SyvaDex
 
         public void ConvertOtherElmToPenFix()
         {
-            NorenStores.openLineBookViewModel.ConvertAlgoLine_PendingAssignStatus(SelectedItem);
+            NorenStores.bluActions.ConvertAlgoLine_PendingAssignStatus(SelectedItem);
         }
 
         public void DoneForTheday()
@@ -2146,7 +2160,7 @@ namespace SyvaDex
 
         public void ModifyBlu()
         {
-            NorenStores.openLineBookViewModel.ModifyBlu(SelectedItem, true);
+            NorenStores.bluActions.ModifyBlu(SelectedItem, true);
         }
         public void CancelBlu()
         {
@@ -2198,7 +2212,7 @@ namespace SyvaDex
 
         public void ReassignLinesToSelf()
         {
-            NorenStores.openLineBookViewModel.ReassignLinesToSelf(LineBookView.lineTableView.GetSelectedRows(), true);
+            NorenStores.bluActions.ReassignLinesToSelf(LineBookView.lineTableView.GetSelectedRows(), true);
         }
 
         /// <summary>
@@ -2315,7 +2329,7 @@ namespace SyvaDex
 
         public void SendMultiAlertsFromLB(object parameter)
         {
-            NorenStores.openLineBookViewModel.SendMultiAlertsFromLineBookSelected(SelectedItems, Constants.BLU_ALERT_STR, false);
+            NorenStores.bluActions.SendMultiAlertsFromLineBookSelected(SelectedItems, Constants.BLU_ALERT_STR, false);
         }
         /// <summary>
         /// Reuses the view's clear-filter button handler. The filter flags here are left as they
@@ -2328,12 +2342,12 @@ namespace SyvaDex
 
         public void ShowUserCustomize()
         {
-            NorenStores.BluBookStore.ShowUserCustomize();
+            UFT_Invoker.InvokeWindow_CustomizeColors(LineBookView?.lineGrid);
         }
 
         public void MultiModifyCriteria(object parameter)
         {
-            NorenStores.openLineBookViewModel.ModifyLineInBasketOrder(SelectedItems, false);
+            NorenStores.bluActions.ModifyLineInBasketOrder(SelectedItems, false);
         }
 
         /// <summary>
@@ -2366,7 +2380,7 @@ namespace SyvaDex
                     }
                 }
             }
-            NorenStores.openLineBookViewModel.ModifyBluPrice(bluItems, true);
+            NorenStores.bluActions.ModifyBluPrice(bluItems, true);
         }
 
         public void BrokerViewBasket()

@@ -274,7 +274,7 @@ namespace SyvaDex
         /// </summary>
         public List<string> GeneratePriceRange(double lastPrice, UFT_Stores.MarketWatchItem optionItem)
         {
-            return NorenStores.ScripStore.Get_TokenSearch(optionItem.Exchange, optionItem.ScripInfo.SymbolName, optionItem.ScripInfo.ExpiryDate);
+            return NorenStores.scripsDb.GetStrikePrices(optionItem.Exchange, optionItem.ScripInfo.SymbolName, optionItem.ScripInfo.ExpiryDate);
         }
 
     }

@@ -675,12 +675,12 @@ namespace SyvaDex
                     // direction changes before this setter runs again.
                     if (IsLongStraddle)
                     {
-                        ProdList = AlgoQuickStore.ewr(AppConstants.f, NorenStores.userData.GetProductTypes(exchange,
+                        ProdList = AlgoQuickStore.FilterAlgoInstrumentTypes(AppConstants.f, NorenStores.userData.GetProductTypes(exchange,
                             UFTConstants.OrderMode.Single, true, false, false, string.Empty));
                     }
                     else
                     {
-                        ProdList = AlgoQuickStore.ewr(AppConstants.k, NorenStores.userData.GetProductTypes(exchange,
+                        ProdList = AlgoQuickStore.FilterAlgoInstrumentTypes(AppConstants.k, NorenStores.userData.GetProductTypes(exchange,
                             UFTConstants.OrderMode.Single, true, false, false, string.Empty));
                     }
 
@@ -708,7 +708,7 @@ namespace SyvaDex
 
                     if (StraddleWin != null)
                     {
-                        StraddleWin.clientSearchBox.mjn(exchange);
+                        StraddleWin.clientSearchBox.SetExchange(exchange);
                     }
 
                     LoadCustFirm(exchange, null, null);
@@ -1026,7 +1026,7 @@ namespace SyvaDex
                 AppConstants.dt, NorenConstants.GetDescription(NorenStores.userData.UserPrivilege));
             StraddleWin.scripSearchBox.SetOkName(NorenStores.scripsDb);
             StraddleWin.scripSearchBox.NotifyShowSearchBtn(false);
-            StraddleWin.scripSearchBox.mll();
+            StraddleWin.scripSearchBox.SetSymbolNameSearch();
             StraddleWin.scripSearchBox.Callback(OptionScrip_Selected);
             StraddleWin.scripSearchBox.SetSearchKey(DataConstants.PLEA_SELECTACCOUNT);
 
@@ -1034,7 +1034,7 @@ namespace SyvaDex
             StraddleWin.comboBox2.SelectionChanged += OptionExpiry_SelectionChanged;
             StraddleWin.comboBox3.SelectionChanged += OptionStrikes_SelectionChanged;
 
-            List<object> exchange = NorenStores.scripsDb.aiqe();
+            List<object> exchange = ScripsStore.GetOptionExchanges();
 
             if (exchange?.Count > 0)
             {
@@ -1097,7 +1097,7 @@ namespace SyvaDex
                 return;
             }
 
-            List<object> exps = NorenStores.scripsDb.xye(Exchange, s);
+            List<object> exps = ScripsStore.GetExpiries(Exchange, s);
             if (exps?.Count > 0)
             {
                 foreach (object obj in exps)
@@ -1193,7 +1193,7 @@ namespace SyvaDex
         internal void OnAccountChanged()
         {
             string selectedAccountId = StraddleWin.clientSearchBox.__getSelectedViewId();
-            StraddleWin.clientSearchBox.mjn(selectedAccountId, Exchange);
+            StraddleWin.clientSearchBox.SetClientId(selectedAccountId, Exchange);
             LoadCustFirm(Exchange, selectedAccountId, null);
         }
 
@@ -1313,7 +1313,7 @@ namespace SyvaDex
                     return false;
                 }
 
-                if (!NorenStores.algoQuickStore.ewq(qop, CallCurrentScrip.ScripInfo.SymbolName))
+                if (!NorenStores.algoQuickStore.ConfirmAlgoOrder(qop, CallCurrentScrip.ScripInfo.SymbolName))
                 {
                     return false;
                 }
@@ -1343,7 +1343,7 @@ namespace SyvaDex
                 }
                 else
                 {
-                    if (OrdSlicer.afnu(ref aab, CallCurrentScrip, splitResult.Item2, splitResult.Item3))
+                    if (OrdSlicer.ConfirmAlgoSlicing(ref aab, CallCurrentScrip, splitResult.Item2, splitResult.Item3))
                     {
                         ReqBroker.PlaceAlgoOptionStraddle(aab, PlaceAlgoResponse, string.Empty,
                             qkw.InstrumentName);
@@ -1359,16 +1359,16 @@ namespace SyvaDex
                 // Only client orders record the last trade side and account for the exchange.
                 if (!IsPro)
                 {
-                    NorenStores.entityStore.nkc(qop.ExchSeg, GetTransSide(), qop.AcctId);
+                    NorenStores.entityStore.StoreDefCliId(qop.ExchSeg, GetTransSide(), qop.AcctId);
                 }
             }
             catch (FormatException fec)
             {
-                ab.coz(fec.Message);
+                NotifyManager.NotifyError(fec.Message, false);
             }
             catch (OverflowException oec)
             {
-                ab.coz(oec.Message);
+                NotifyManager.NotifyError(oec.Message, false);
             }
 
             // Runs after the order is sent and also after a caught exception, so the window closes
@@ -1456,7 +1456,7 @@ namespace SyvaDex
                     return false;
                 }
 
-                if (!NorenStores.algoQuickStore.ewq(qop, CallCurrentScrip.ScripInfo.SymbolName))
+                if (!NorenStores.algoQuickStore.ConfirmAlgoOrder(qop, CallCurrentScrip.ScripInfo.SymbolName))
                 {
                     return false;
                 }
@@ -1487,7 +1487,7 @@ namespace SyvaDex
                 }
                 else
                 {
-                    if (OrdSlicer.afnu(ref aab, CallCurrentScrip, splitResult.Item2, splitResult.Item3))
+                    if (OrdSlicer.ConfirmAlgoSlicing(ref aab, CallCurrentScrip, splitResult.Item2, splitResult.Item3))
                     {
                         ReqBroker.SendReqToModifyOptStraddleOrder(aab, ResponseOnModifyOptStraddle);
                         UFT_Helper.ShowOrderMessage(qop.TransType, qkw.TradingSymbol, StraddleWin.editBox4.Text, AppConstants.wr,
@@ -1501,16 +1501,16 @@ namespace SyvaDex
 
                 if (!IsPro)
                 {
-                    NorenStores.entityStore.nkc(qop.ExchSeg, GetTransSide(), qop.AcctId);
+                    NorenStores.entityStore.StoreDefCliId(qop.ExchSeg, GetTransSide(), qop.AcctId);
                 }
             }
             catch (FormatException fec)
             {
-                ab.coz(fec.Message);
+                NotifyManager.NotifyError(fec.Message, false);
             }
             catch (OverflowException oec)
             {
-                ab.coz(oec.Message);
+                NotifyManager.NotifyError(oec.Message, false);
             }
 
             OnOrderSent();
@@ -1536,7 +1536,7 @@ namespace SyvaDex
 
             // When this helper condition holds, the account is cleared after each order, so the
             // next order needs a fresh account choice.
-            if (UFT_Helper.aitx())
+            if (UFT_Helper.IsResetAccountOnOE())
             {
                 AccountId = string.Empty;
                 StraddleWin.clientSearchBox.ResetToDefault();
@@ -1640,7 +1640,7 @@ namespace SyvaDex
             bool isBuy = IsLongStraddle;
             string prodKey = IsLongStraddle ? AppConstants.f : AppConstants.k;
 
-            if (!NorenStores.algoQuickStore.ewq(prodKey, Exchange))
+            if (!NorenStores.algoQuickStore.IsExchProductAllowed(prodKey, Exchange))
             {
                 UFT_Helper.ShowMessageBox(StraddleWin, n.cor(-184319985),
                     prodKey + n.cor(-184309727) + Exchange + n.cor(-184309297), NorenConstants.IconType.Warning);
@@ -1783,7 +1783,7 @@ namespace SyvaDex
                 {
                     string defaultAccId = NorenStores.entityStore.GetSelectedClientId();
 
-                    if (UFT_Helper.aitx() && !NorenStores.entityStore.bAssignExchanges)
+                    if (UFT_Helper.IsResetAccountOnOE() && !NorenStores.entityStore.bAssignExchanges)
                     {
                         AccountId = string.Empty;
                         StraddleWin.clientSearchBox.ResetToDefault();
@@ -1848,7 +1848,7 @@ namespace SyvaDex
                 return;
             }
 
-            List<object> exps = NorenStores.scripsDb.xye(Exchange, s);
+            List<object> exps = ScripsStore.GetExpiries(Exchange, s);
 
             if (exps?.Count > 0)
             {
@@ -1918,7 +1918,7 @@ namespace SyvaDex
             }
             else
             {
-                opt = NorenStores.scripsDb.xyd(item.ScripInfo);
+                opt = ScripsStore.GetOptionOf(item.ScripInfo);
                 isFromOpt = false;
             }
 
@@ -1933,7 +1933,7 @@ namespace SyvaDex
 
             Exchange = opt.Exchange;
             StraddleWin.scripSearchBox.SetScrip(opt, true);
-            List<object> exps = NorenStores.scripsDb.xye(Exchange, opt.ScripInfo.SymbolName);
+            List<object> exps = ScripsStore.GetExpiries(Exchange, opt.ScripInfo.SymbolName);
             if (exps?.Count > 0)
             {
                 foreach (object obj in exps)

@@ -34,6 +34,22 @@ namespace SyvaDex
             LoadFromFile();
         }
 
+        /// <summary>
+        /// Scrips the market watch handed to the strategy screen (its "open strategy" command).
+        /// </summary>
+        public List<ScripData> StrategyScrips { get; } = new List<ScripData>();
+
+        public void AddScrip2Strategy(List<ScripData> scrips)
+        {
+            if (scrips == null)
+                return;
+            foreach (ScripData scrip in scrips)
+            {
+                if (scrip != null && !StrategyScrips.Contains(scrip))
+                    StrategyScrips.Add(scrip);
+            }
+        }
+
         void LoadFromFile()
         {
             try
@@ -95,7 +111,7 @@ namespace SyvaDex
                     stgoptline.TransTypeSrc = [BuyOrSell.Buy, BuyOrSell.Sell];
                     stgoptline.selTransType = astgOrder.transType;
 
-                    var mwExpiries = NorenStores.ScripFilterStore.GetScripExpiries(mwItem.Exchange, mwItem.SymbolName);
+                    var mwExpiries = ScripsStore.GetExpiries(mwItem.Exchange, mwItem.SymbolName);
                     if (mwExpiries?.Count > 0)
                     {
                         stgoptline.ExpDateSrc = new ObservableCollection<string>(mwExpiries.Select(o => o.ToString()));
@@ -117,14 +133,14 @@ namespace SyvaDex
                             stgoptline.selExpDate = stgoptline.ExpDateSrc[GetNearFarExpiryIndex(mwExpiries, mwItem.ExpiryDate)];
                         }
 
-                        var ltpOfstrikes = NorenStores.ScripFilterStore.GetScripsStrikePrices(mwItem.Exchange, mwItem.SymbolName, stgoptline.selExpDate);
+                        var ltpOfstrikes = NorenStores.scripsDb.GetStrikePrices(mwItem.Exchange, mwItem.SymbolName, stgoptline.selExpDate);
                         if (ltpOfstrikes?.Count > 0)
                         {
                             stgoptline.StrikePriceSrc = new ObservableCollection<string>(ltpOfstrikes);
                             // This runs in leg order and changes m_curIndex, so each leg's strike
                             // depends on the legs before it.
                             stgoptline.selStrike = GetStrikeFromLtp(ltpOfstrikes, mwItem.UndScrip.LTP, astgOrder.strikeDir, astgOrder.PercStrike);
-                            var mwOptypes = NorenStores.ScripFilterStore.GetScripOPTTypes(mwItem.Exchange, mwItem.InstrumentName, mwItem.SymbolName, stgoptline.selExpDate);
+                            var mwOptypes = NorenStores.scripsDb.GetOptionTypes(mwItem.Exchange, mwItem.SymbolName, mwItem.InstrumentName, stgoptline.selExpDate);
                             if (mwOptypes?.Count > 0)
                             {
                                 stgoptline.OptionTypeSrc = new ObservableCollection<string>(mwOptypes);

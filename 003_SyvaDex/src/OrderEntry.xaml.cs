@@ -31,11 +31,11 @@ namespace SyvaDex
             this.DataContext = this.viewModel;
             txtLeg1Qty.Focus();
             dbSymbol.SetOkName(NorenStores.scripsDb);
-            dbSymbol.Response += this.viewModel.ujk;
-            dbSymbol.Load();
+            dbSymbol.Callback(this.viewModel.ujk);
+            dbSymbol.SearchText(true);
 
             dbClient.SetOkName(NorenStores.clientsDb);
-            dbClient.Response += this.viewModel.ujm;
+            dbClient.RegisterValueChangedAction(this.viewModel.ujm);
         }
         public OrderEntryViewModel viewModel
         {
@@ -137,7 +137,7 @@ namespace SyvaDex
             if (cbType.SelectedItem == null)
                 return;
             type = cbType.SelectedItem.ToString();
-            dbSymbol.FilterSymbol(type);
+            dbSymbol.SetSearchKey(type);
         }
         private void rbBuy_Checked(object sender, RoutedEventArgs e)
         {

@@ -17,5 +17,56 @@ namespace SyvaDex
         {
             FillOrderEntry(alert?.mwitem2, isBid, price);
         }
+        private bool _IsDealOrSLVisible;
+
+        /// <summary>
+        /// The deal / stop-loss controls of the form show for the stop-loss product only.
+        /// </summary>
+        public bool IsDealOrSLVisible { get => _IsDealOrSLVisible; set => SetProperty(ref _IsDealOrSLVisible, value); }
+
+        public void EnableDealorSLVisibility(bool visible)
+        {
+            IsDealOrSLVisible = visible;
+        }
+
+        /// <summary>
+        /// Deals the order again after a change of side or product: isBuy picks the buy side
+        /// (false keeps the side), the price of the side is taken from the scrip's best price
+        /// unless a price is typed; isModify keeps the typed price as it is.
+        /// </summary>
+        public void DealOrder(bool isModify, bool isBuy)
+        {
+            if (isBuy)
+                IsBuy = true;
+            if (isModify || CurrentScrip == null || !string.IsNullOrEmpty(Price))
+                return;
+            double best = IsBuy ? CurrentScrip.AskPrice1 : CurrentScrip.BidPrice1;
+            if (best > 0)
+                Price = best.ToString(System.Globalization.CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// The quantity of the order being modified (0 for a new order).
+        /// </summary>
+        public long uiv => CurrentObItem?.Quantity ?? 0;
+
+        /// <summary>
+        /// A scrip was picked in the symbol box: it fills the form.
+        /// </summary>
+        public void ujk()
+        {
+            MarketWatchItem scrip = view?.dbSymbol.GetSelectedItem();
+            if (scrip != null)
+                FillOrderEntry(scrip, false);
+        }
+
+        /// <summary>
+        /// An account was picked in the client box: the order is a client order.
+        /// </summary>
+        public void ujm()
+        {
+            if (!string.IsNullOrEmpty(view?.dbClient.__getSelectedViewId()))
+                IsCli = true;
+        }
     }
 }

@@ -104,6 +104,14 @@ namespace SyvaDex
             }
         }
 
+        /// <summary>
+        /// No basket line chosen (the window starts so each time it is shown).
+        /// </summary>
+        public void ResetSelectedEntity()
+        {
+            SelectedBlu = null;
+        }
+
         private string _SelectedBlu;
         public string SelectedBlu
         {
@@ -167,7 +175,7 @@ namespace SyvaDex
             // Re-reads the line from the basket store so the unallocated quantity reflects any
             // fills since the line was picked. LineInfo must be set before this call, since the
             // first two arguments dereference it without a null check.
-            LineInfo = NorenStores.BasketWindow.GetLineBookItem(LineInfo.BasketOrdId, LineInfo.LineOrdId, LineInfo?.SubLineOrdId);
+            LineInfo = NorenStores.bluStore.GetBluBkLine(LineInfo.BasketOrdId, LineInfo.LineOrdId, LineInfo?.SubLineOrdId);
             // Local running balance: each linked order is subtracted below, so later orders in the
             // same batch are checked against what is left, not against the stored figure.
             unAlloc = LineInfo.UnAllocatedQty;
@@ -376,7 +384,7 @@ namespace SyvaDex
                 {
                     firstScriptInfo = item.TradingSymbol + "|" + item.Account + "|" + item.TransactionType;
 
-                    if (NorenStores.BasketWindow.HasBasketLine(firstScriptInfo))
+                    if (NorenStores.bluStore.HasBasketLine(firstScriptInfo))
                     {
                         strArr = firstScriptInfo;
                         break;
@@ -403,8 +411,8 @@ namespace SyvaDex
                     if (item.mwItem.ScripInfo.Segment == "NEG")
                     {
                         String tempttradingsym = item.mwItem.ScripInfo.UniqueKey + "|" + item.Account + "|" + item.TransactionType;
-                        if (NorenStores.BasketWindow.HasBasketLineInfo(firstScriptInfo) &&
-                            NorenStores.BasketWindow.HasBasketLineInfo(tempttradingsym))
+                        if (NorenStores.bluStore.HasBasketLineInfo(firstScriptInfo) &&
+                            NorenStores.bluStore.HasBasketLineInfo(tempttradingsym))
                             firstScriptInfo = strArr;
                     }
                     // Orders already carrying a basket ID are never offered again.
@@ -438,9 +446,9 @@ namespace SyvaDex
                 addOrder(item);
             }
 
-            if (NorenStores.BasketWindow.HasBasket(strArr))
+            if (NorenStores.bluStore.HasBasket(strArr))
             {
-                NorenStores.OrdBookWin.InvokeMethod("show_link_win", null);
+                UFT_Invoker.InvokeWindow(new OrderLinkWindow(), false, null);
             }
             else
                 UFT_Helper.ShowMessageBox(null, "Info", "There is no Basket Order to link this order", IconType.Info);
@@ -456,10 +464,10 @@ namespace SyvaDex
             string strArr = string.Empty;
             ObservableCollection<UFT_Stores.LineBookItem> l2 = new ObservableCollection<UFT_Stores.LineBookItem>();
 
-            if (NorenStores.BasketWindow.Basket_Map.ContainsKey(sSymbol))
+            if (NorenStores.bluStore.Basket_Map.ContainsKey(sSymbol))
             {
                 // Shares the store's collection directly; it is only read here, never changed.
-                l2 = NorenStores.BasketWindow.Basket_Map[sSymbol];
+                l2 = NorenStores.bluStore.Basket_Map[sSymbol];
                 RaisePropertyChanged();
             }
             else if (l2.Count > 0)

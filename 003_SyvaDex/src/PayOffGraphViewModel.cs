@@ -32,7 +32,7 @@ public sealed class PayOffGraphViewModel : BaseWinViewModel
     /// </summary>
     public List<string> GetPNLRange(double ltp, PositionsItem position)
     {
-        var startEndPrice = NorenStores.ScripsData.GetPNLRange(position.ExchSeg, position.mwItem.ScripInfo.SymbolName, position.mwItem.ScripInfo.ExpiryDate);
+        var startEndPrice = NorenStores.scripsDb.GetStrikePrices(position.ExchSeg, position.mwItem.ScripInfo.SymbolName, position.mwItem.ScripInfo.ExpiryDate);
         return startEndPrice;
     }
     public void setdata(ObservableCollection<PositionsItem> positionsItems, bool isStockSelect)
@@ -159,14 +159,14 @@ public sealed class PayOffGraphViewModel : BaseWinViewModel
                 maturityDate = Convert.ToDateTime(positionitem.mwItem.ScripInfo.ExpiryDate);
             }
             TimeSpan days_to_maturity = (maturityDate - SettleDate);
-            var plus_one = (NorenStores.userData.IsExpDayIncldAtsSettleDate(UFTConstants.ExpiryCode, false)) ? 1 : 0;
+            var plus_one = (NorenStores.settingsStore.GetValue(UFTConstants.ExpiryCode, false)) ? 1 : 0;
 
             // Example: expiry 10 days after SettleDate, with the expiry day included, gives 11 /
             // 365 ≈ 0.0301 years.
             var years_to_maturity = (days_to_maturity.TotalDays + plus_one) / 365;
             // The risk-free rate comes from the user's global settings, with "7.25" passed as the
             // default.
-            var interest_rate = MilaBex.UFT_Convertor.GetDoubleValue(NorenStores.userData.GetGlobal_Value(UFTConstants.glRFRatperc, "7.25"));
+            var interest_rate = MilaBex.UFT_Convertor.GetDoubleValue(NorenStores.settingsStore.GetValue(UFTConstants.glRFRatperc, "7.25"));
             double dividend_yeild = 0;
             var volatalitylow = VolatalityLow;
             var volatalityhigh = VolatalityHigh;
@@ -176,7 +176,7 @@ public sealed class PayOffGraphViewModel : BaseWinViewModel
 
             if (positionitem.mwItem != null && positionitem.mwItem.ScripInfo != null && positionitem.mwItem.UndScrip != null)
             {
-                var rangeend = NorenStores.ScripsData.GetPNLRange(positionitem.ExchSeg, positionitem.mwItem.ScripInfo.SymbolName, positionitem.mwItem.ScripInfo.ExpiryDate);
+                var rangeend = NorenStores.scripsDb.GetStrikePrices(positionitem.ExchSeg, positionitem.mwItem.ScripInfo.SymbolName, positionitem.mwItem.ScripInfo.ExpiryDate);
                 var label = positionitem.TradingSymbol;
                 double ltp = positionitem.mwItem.UndScrip.LTP;
                 // Strikes run from 80% to 125% of the underlying price in 5% steps. For example, a

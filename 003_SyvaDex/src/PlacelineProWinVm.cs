@@ -579,6 +579,22 @@ namespace SyvaDex
                 }
             }
         }
+        /// <summary>
+        /// Some of the lines opened already have orders placed under them (their unallocated
+        /// quantity is below the line quantity), so the window would change placed orders.
+        /// </summary>
+        public bool IsModifyMode
+        {
+            get
+            {
+                if (srcLineToPlaceOrd == null) return false;
+                foreach (mulPlaceLineItem item in srcLineToPlaceOrd)
+                {
+                    if (item?.lineItem != null && item.lineItem.UnAllocatedQty < item.lineItem.Qtytofill) return true;
+                }
+                return false;
+            }
+        }
         public bool IsAMO
         {
             get { return _chkAMOOrder; }
@@ -1189,7 +1205,7 @@ namespace SyvaDex
         /// </summary>
         private bool PriceChangeInternalMethod(string qtyToChange, string priceToChange, string exchange, mulPlaceLineItem item)
         {
-            string message = DataValidator.VerifyOrderPriceWithDecimalCheck(qtyToChange, priceToChange, false, false, null, null);
+            string message = DataValidator.CheckMinOrderValue(qtyToChange, priceToChange, false, false, null, null);
             if (!string.IsNullOrEmpty(message))
             {
                 item.strErr = exchange + " : " + message;
@@ -1412,7 +1428,7 @@ namespace SyvaDex
                         exec.QtyToFill = GeneralConvertor.GetActualQty(qty, scrip);
                         exec.MsgFlag = 1;
                         exec.SrcUserId = NorenStores.userData.LoggedInUser;
-                        DataValidator.CalculateScripValueWithScripFreeze(exec);
+                        DataValidator.SetTimeStamp(exec);
                         if (item.bIsAnyExch == true)
                         {
                             long nse = GeneralConvertor.GetLongValue(item.NSEQty);
@@ -1506,12 +1522,12 @@ namespace SyvaDex
             if (curScrip == null) return;
             if (!bIsBlockPlace)
             {
-                (bool isOversilced, bool isNse, long sliceCount) = OrdSlicer.ApplyMarketProtAndOSCheck(ref po, curScrip);
+                (bool isOversilced, bool isNse, long sliceCount) = OrdSlicer.CheckSlicing(ref po, curScrip);
                 if (isOversilced)
                 {
                     if (isPreview)
                     {
-                        List<SliceInfo> lstSlices = OrdSlicer.SlicePlaceOrder(curScrip, ref po);
+                        List<SliceInfo> lstSlices = OrdSlicer.GetSlices(curScrip, ref po);
                         // A null slice list means nothing is previewed for this leg.
                         if (lstSlices == null) return;
                         string strRem = po.OrdRemarks;
@@ -1521,17 +1537,17 @@ namespace SyvaDex
                         }
                         foreach (var item2 in lstSlices)
                         {
-                            po.QtyToFill = item2.qtySlice;
-                            string temp = string.Format(strRem + item2.ordRmrkSlice, Array.Empty<object>());
+                            po.QtyToFill = item2.QuantityLimit;
+                            string temp = string.Format(strRem + item2.RefNo, Array.Empty<object>());
                             lstData.Add(new SlicePreviewItem(item, curScrip, po, null, temp));
                         }
                     }
-                    else OrdSlicer.ApplyMarketProtAndOSCheck(ref po, curScrip, isNse, sliceCount, true);
+                    else OrdSlicer.PlaceSlicedOrder(ref po, curScrip, isNse, sliceCount, true);
                     return;
                 }
             }
             if (isPreview) lstData.Add(new SlicePreviewItem(item, curScrip, po, null, po.OrdRemarks));
-            else OrderClient.PlaceNewOrder(po, 12, string.Empty, curScrip.ScripInfo.InstrumentName);
+            else NorenStores.norenBroker.PlaceNewOrder(po, 12, string.Empty, curScrip.ScripInfo.InstrumentName);
         }
         /// <summary>
         /// Block load. Only LMT is offered, EOS is removed from both duration lists, and disclosed

@@ -244,7 +244,7 @@ namespace SyvaDex
                 // Subscribes on each call, so calling this twice on the same view would run the
                 // handler twice per selection change.
                 m_view.cb_Exch.SelectionChanged += Cb_Exch_SelectionChanged;
-                List<object>? tempoptexch = NorenStores.scripsDb.getlistoffavexchanges();
+                List<object>? tempoptexch = ScripsStore.GetOptionExchanges();
                     if (tempoptexch?.Count>0)
                     {
                         foreach (object exch in tempoptexch)
@@ -267,7 +267,7 @@ namespace SyvaDex
                 string? symname = temp_mwitem?.ScripInfo.SymbolName;
                         currentmwitem = temp_mwitem;
                         expDateSrc.Clear();
-                        tempexpdates = NorenStores.scripsDb.getlistofexpiries(selectedExch, symname);
+                        tempexpdates = ScripsStore.GetExpiries(selectedExch, symname);
                         if (tempexpdates?.Count > 0)
                         {
                             foreach (object exp in tempexpdates)
@@ -290,7 +290,7 @@ namespace SyvaDex
                 {
                     selectedExch = itempos.ExchSeg;
                     m_view.pn_posPayoffGraph.mwobject.set_marketwatchitem(itempos.ExchSeg,itempos.Token,true);
-                    List<object>? tempexpdates = NorenStores.scripsDb.getlistofexpiries(selectedExch, itempos.mwItem.ScripInfo.SymbolName);
+                    List<object>? tempexpdates = ScripsStore.GetExpiries(selectedExch, itempos.mwItem.ScripInfo.SymbolName);
                     if (tempexpdates?.Count > 0)
                     {
                         foreach (object exp in tempexpdates)
@@ -322,7 +322,7 @@ namespace SyvaDex
             /// </summary>
             public List<string> getSingleLegPayoffValues(double ltp, UFT_Stores.PositionsItem itempos)
             {
-                return NorenStores.scripsDb.getspottovalues(itempos.ExchSeg,itempos.mwItem.ScripInfo.SymbolName, itempos.mwItem.ScripInfo.ExpiryDate);
+                return NorenStores.scripsDb.GetStrikePrices(itempos.ExchSeg,itempos.mwItem.ScripInfo.SymbolName, itempos.mwItem.ScripInfo.ExpiryDate);
             }
 
             /// <summary>

@@ -58,7 +58,7 @@ namespace SyvaDex
             if (NorenStores.posAlertInteropViewModel?.SelectedItem == null)
                 return;
 
-            if (NorenStores.userData.checkIfDerivativeInSameExchange(NorenStores.posAlertInteropViewModel?.SelectedItem.ExchSeg))
+            if (NorenStores.userData.IsExchClassificationDer(NorenStores.posAlertInteropViewModel?.SelectedItem.ExchSeg))
                 UFT_Invoker.InvokeWindow_PositionsView(NorenStores.posAlertInteropViewModel.SelectedItem, false, false, false);
         }
 

@@ -41,7 +41,7 @@ namespace SyvaDex
             if (NorenStores.redLimitsViewModel?.SelectedPositionItem == null)
                 return;
 
-            if (NorenStores.userData.checkIfDerivativeInSameExchange(NorenStores.redLimitsViewModel?.SelectedPositionItem.ExchSeg))
+            if (NorenStores.userData.IsExchClassificationDer(NorenStores.redLimitsViewModel?.SelectedPositionItem.ExchSeg))
                 UFT_Invoker.InvokeWindow_PositionsView(NorenStores.redLimitsViewModel.SelectedPositionItem, false, false, false);
         }
 

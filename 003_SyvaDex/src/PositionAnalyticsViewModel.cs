@@ -97,7 +97,7 @@ public sealed partial class PositionAnalyticsViewModel : BaseWinViewModel
     public long RequestNumer { get => _RequestNumer; set { if (_RequestNumer == value) return; _RequestNumer = value; OnPropertyChanged(nameof(RequestNumer)); } }
     long _ResponseCount;
     public long ResponseCount { get => _ResponseCount; set { if (_ResponseCount == value) return; _ResponseCount = value; OnPropertyChanged(nameof(ResponseCount)); } }
-    double _CTMPerc = NorenStores.userData.GetCTMPerc();
+    double _CTMPerc = NorenStores.settingsStore.GetValue(UFTConstants.CTMPERCENTAGE, 0.0);
     public double CTMPerc { get => _CTMPerc; set { if (_CTMPerc == value) return; _CTMPerc = value; OnPropertyChanged(nameof(CTMPerc)); } }
     bool _bExcludeCOBO = true;
     public bool bExcludeCOBO { get => _bExcludeCOBO; set { if (_bExcludeCOBO == value) return; _bExcludeCOBO = value; OnPropertyChanged(nameof(bExcludeCOBO)); } }
@@ -224,7 +224,7 @@ public sealed partial class PositionAnalyticsViewModel : BaseWinViewModel
                 if (strExchSeg == nameof(NorenConstants.ExchProd_Types.FUTURES) || strExchSeg == nameof(NorenConstants.ExchProd_Types.FUTURES)
                     || strExchSeg == nameof(NorenConstants.ExchSeg.BFO) || strExchSeg == nameof(NorenConstants.ExchSeg.MCX))
                 {
-                    pList = NorenStores.userData.GetExchProdList(strExchSeg);
+                    pList = NorenStores.userData.GetProductTypes(strExchSeg, false);
                 }
                 if (pList is not null)
                     foreach (string type in pList)

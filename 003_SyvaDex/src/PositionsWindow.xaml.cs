@@ -26,6 +26,20 @@ namespace SyvaDex
 
         public static string RoleKey => Securitykeydecoder.b(852, '-');
 
+        /// <summary>
+        /// The grid's set-up hook (this window): the view model registers on it the handler that
+        /// takes the replies to the grid's positions requests.
+        /// </summary>
+        public PositionsWindow GridControl_Init => this;
+
+        /// <summary>The handler of the grid's positions replies (PositionsViewModel.PosGridScriptErrors).</summary>
+        public OnResponse GridReplyHandler { get; private set; }
+
+        public void OnScriptEvent(OnResponse handler)
+        {
+            GridReplyHandler = handler;
+        }
+
         /// ------------------------------
         /// <summary>
         /// <para> Constructor </para>
@@ -40,7 +54,7 @@ namespace SyvaDex
             positionsViewModel.AssignPositionsWindow(this);
 
             //Type Selector related
-            typesViewer.nfn();
+            typesViewer.OnlyEmptyCustomer();
 
             // Set only while still null, so the first window opened fixes it from its selector's
             // Foreground and later windows leave it as it is.
@@ -64,16 +78,16 @@ namespace SyvaDex
             {
                 SelType = ParamsArray[0] as string;
             }
-            positionsViewModel.agco = NorenStores.PopupEntriesStore.yav(UFTConstants.BorL, false);
+            positionsViewModel.IsSqrPercQty = NorenStores.settingsStore.GetValue(UFTConstants.BorL, false);
             typesViewer.SetFilterFocus(SelType);
-            NorenStores.positionsViewModel?.ajbq();
+            NorenStores.positionsViewModel?.RefreshView();
         }
 
         protected override void OnIsActiveChangedCore()
         {
             base.OnIsActiveChangedCore();
 
-            // Runs aggi only when the window becomes active, and skips it while bRefreshAll is
+            // Runs RefreshAllItems only when the window becomes active, and skips it while bRefreshAll is
             // set.
             if (!IsActive)
                 return;
@@ -84,7 +98,7 @@ namespace SyvaDex
             if (NorenStores.positionsViewModel.bRefreshAll)
                 return;
 
-            NorenStores.positionsViewModel.aggi();
+            NorenStores.positionsViewModel.RefreshAllItems();
         }
 
         /// ------------------------------
@@ -95,7 +109,7 @@ namespace SyvaDex
         public override void OnDockWindowClose()
         {
             base.OnDockWindowClose();
-            positionsViewModel.ajbo();
+            positionsViewModel.ClearSummary();
         }
 
         #region Grid event handlers
@@ -145,13 +159,13 @@ namespace SyvaDex
             if (positionsViewModel.SelectedPositionItem == null)
                 return;
 
-            // The order screen opens only for segments that ajdt accepts, and then only if
-            // ajbr(true) returns true.
-            if (NorenStores.ExchangesStore.ajdt(positionsViewModel.SelectedPositionItem.ExchSeg))
+            // The order screen opens only for enabled segments, and then only if
+            // ValidateBasketRequest(true) returns true.
+            if (NorenStores.userData.IsExchSegEnabled(positionsViewModel.SelectedPositionItem.ExchSeg))
             {
-                if (!PositionsViewModel.ajbr(true))
+                if (!PositionsViewModel.ValidateBasketRequest(true))
                     return;
-                UFT_Invoker.acod(positionsViewModel.SelectedPositionItem, false, true, false);
+                UFT_Invoker.InvokeWindow_PositionsView(positionsViewModel.SelectedPositionItem, false, true, false);
             }
         }
 

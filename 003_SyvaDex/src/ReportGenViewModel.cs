@@ -4,7 +4,7 @@ namespace SyvaDex
     /// View model of the report generator window (ReportGeneratorWindow), hooked to the window
     /// once it is its DataContext.
     /// </summary>
-    public sealed class ReportGenViewModel : BaseWinViewModel
+    public sealed partial class ReportGenViewModel : BaseWinViewModel
     {
         private ReportGeneratorWindow view;
 

@@ -190,7 +190,7 @@ namespace SyvaDex
                 return;
             }
 
-            NorenStores.PluginInvoker.Invoke(nameof(NorenStores.FsSnapQuote.getSTSnapQuote), SelectedItem, true);
+            NorenStores.snapQInstStore.Handle_NewScripSelected(new object[] { SelectedItem, true });
         }
 
 
@@ -420,7 +420,7 @@ namespace SyvaDex
             // A client id, when given, must be a user known to the user store.
             if (items.Count > 9 && !string.IsNullOrEmpty(items[9]))
             {
-                if (NorenStores.userData.WsUserInfo(items[9]) == null)
+                if (!NorenStores.userData.get_UserList().Contains(items[9]))
                 {
                     UFT_Helper.ShowLogMessage("Invalid User Id ! " + items[9]);
                     return false;
@@ -870,7 +870,7 @@ namespace SyvaDex
 
         public void InvokeAlertUseradd(object obj)
         {
-            NorenStores.PluginInvoker.Invoke(nameof(NorenStores.FsSnapQuote.getSTSnapQuote), SelectedItem, false);
+            NorenStores.snapQInstStore.Handle_NewScripSelected(new object[] { SelectedItem, false });
         }
 
         public void SnapQuote(object obj)

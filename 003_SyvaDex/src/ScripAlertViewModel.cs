@@ -448,7 +448,7 @@ namespace SyvaDex
             if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.Admin)
                 if (NorenStores.entityStore.GetAccounts().Count > 0)
                     IsClientSearchVisible = false;
-            CroScripAlert.SelectClientBox.ShowSearch(true);
+            CroScripAlert.SelectClientBox.NotifyShowSearchBtn(false);
         }
 
         /// <summary>
@@ -600,7 +600,7 @@ namespace SyvaDex
             if (CroScripAlert.txtValue.IsFloatNumeric)
             {
                 if (checkVal)
-                    if (!DataValidator.IsValidPrice(Value, sd, CroScripAlert.txtValue, CroScripAlert,
+                    if (!DataValidator.ValidatePrice(Value, sd, CroScripAlert.txtValue, CroScripAlert,
                             Rascal9996.LZwOUv1hd3I69562()))
                         return false;
             }

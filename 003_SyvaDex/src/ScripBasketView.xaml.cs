@@ -23,28 +23,28 @@ public sealed partial class ScripBasketWindow : SyreVex.WindowBase
         ScripsearchTextBox.SetSearchBoxMode(NorenStores.CurrentSearchScripsMode);
         // The search box is limited to the segment the view model holds once Set_Host has
         // run.
-        ScripsearchTextBox.SetSearchOnType(NorenStores.scripBasketViewModel.SelectedSegment);
-        ScripsearchTextBox.SetInstance();
-        ScripsearchTextBox.SetAllowShowCommonItems(false);
-        ScripsearchTextBox.SetShowCommonItemsAlways(false);
+        ScripsearchTextBox.SetExchangeFilter(NorenStores.scripBasketViewModel.SelectedExchange);
+        ScripsearchTextBox.SetOkName(NorenStores.scripsDb);
+        ScripsearchTextBox.SetBroadSearch(false);
+        ScripsearchTextBox.SetBroadSearch(false);
     }
     private void Radio_Buy(object sender, RoutedEventArgs e)
     {
         // Each radio button applies its option to the current ScripInfoList when it becomes
         // checked.
-        NorenStores.scripBasketViewModel.SetBasketOption(NorenStores.scripBasketViewModel.ScripInfoList, UFTConstants.BasketOption.Buy);
+        NorenStores.scripBasketViewModel.SetBasketOption(NorenStores.scripBasketViewModel.ScripsList, UFTConstants.BasketOption.Buy);
     }
     private void Radio_Sell(object sender, RoutedEventArgs e)
     {
-        NorenStores.scripBasketViewModel.SetBasketOption(NorenStores.scripBasketViewModel.ScripInfoList, UFTConstants.BasketOption.Sell);
+        NorenStores.scripBasketViewModel.SetBasketOption(NorenStores.scripBasketViewModel.ScripsList, UFTConstants.BasketOption.Sell);
     }
     private void Radio_MIS(object sender, RoutedEventArgs e)
     {
-        NorenStores.scripBasketViewModel.SetBasketOption(NorenStores.scripBasketViewModel.ScripInfoList, UFTConstants.BasketOption.MIS);
+        NorenStores.scripBasketViewModel.SetBasketOption(NorenStores.scripBasketViewModel.ScripsList, UFTConstants.BasketOption.MIS);
     }
     private void Radio_TrailingOffsett(object sender, RoutedEventArgs e)
     {
-        NorenStores.scripBasketViewModel.SetBasketOption(NorenStores.scripBasketViewModel.ScripInfoList, UFTConstants.BasketOption.TrailingOffset);
+        NorenStores.scripBasketViewModel.SetBasketOption(NorenStores.scripBasketViewModel.ScripsList, UFTConstants.BasketOption.TrailingOffset);
     }
     private void RecentIndex_SelectionChanged(object sender, SelectionChangedEventArgs e)
     {

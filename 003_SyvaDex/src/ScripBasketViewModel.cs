@@ -96,8 +96,82 @@ public sealed class ScripBasketViewModel : BaseWinViewModel
         _host = host;
         // The host is stored before the search prefix is set, because property setters that run
         // later reach the window through _host.
-        host.ScripsearchTextBox.SetUftSearchString(NorenStores.NOREN_NSE_CM_PREFIX);
+        host.ScripsearchTextBox.SetSearchKey(NorenStores.NOREN_NSE_CM_PREFIX);
     }
+    private bool _isBuyBasket = true;
+    private UFTConstants.BasketOption _productOption = UFTConstants.BasketOption.MIS;
+    private string _selectedOrderType;
+
+    /// <summary>
+    /// The side of the basket's orders (Buy / Sell option).
+    /// </summary>
+    public bool IsBuyBasket
+    {
+        get => _isBuyBasket;
+        set { if (_isBuyBasket == value) return; _isBuyBasket = value; OnPropertyChanged(nameof(IsBuyBasket)); }
+    }
+
+    /// <summary>
+    /// The product option of the basket's orders (MIS or trailing offset).
+    /// </summary>
+    public UFTConstants.BasketOption ProductOption
+    {
+        get => _productOption;
+        set { if (_productOption == value) return; _productOption = value; OnPropertyChanged(nameof(ProductOption)); }
+    }
+
+    /// <summary>
+    /// The order type chosen for the basket's orders.
+    /// </summary>
+    public string SelectedOrderType
+    {
+        get => _selectedOrderType;
+        set { if (_selectedOrderType == value) return; _selectedOrderType = value; OnPropertyChanged(nameof(SelectedOrderType)); }
+    }
+
+    /// <summary>
+    /// Applies an option of the window's radio buttons to the basket of the listed scrips: Buy and
+    /// Sell set the side, MIS and trailing offset the product option. An empty basket keeps the
+    /// options as they are.
+    /// </summary>
+    public void SetBasketOption(ObservableCollection<ScripBasketGridData> scrips, UFTConstants.BasketOption option)
+    {
+        if (scrips == null || scrips.Count == 0)
+            return;
+        switch (option)
+        {
+            case UFTConstants.BasketOption.Buy: IsBuyBasket = true; break;
+            case UFTConstants.BasketOption.Sell: IsBuyBasket = false; break;
+            default: ProductOption = option; break;
+        }
+    }
+
+    /// <summary>
+    /// A recent index was picked: the scrip search looks in it.
+    /// </summary>
+    public void OnChangingIndex()
+    {
+        string index = _host?.RecentIndexComboBox.SelectedItem?.ToString();
+        if (!string.IsNullOrEmpty(index))
+            _host.ScripsearchTextBox.SetSearchKey(index);
+    }
+
+    /// <summary>
+    /// A scrip of the combined list was picked: it is shown in the scrip search, ready to be
+    /// added.
+    /// </summary>
+    public void OnChangedCombinedScripCombobox()
+    {
+        string scrip = _host?.CombinedScripComboBox.SelectedItem?.ToString();
+        if (!string.IsNullOrEmpty(scrip))
+            _host.ScripsearchTextBox.UpdateWatchListData(scrip);
+    }
+
+    public void OnChangedOrderType()
+    {
+        SelectedOrderType = _host?.OrderTypeComboBox.SelectedItem?.ToString();
+    }
+
     #region UI Properties
 
     public string WinTittle
@@ -186,13 +260,13 @@ public sealed class ScripBasketViewModel : BaseWinViewModel
             {
                 // The search box is scoped as "exchange:instrument:", which restricts the results
                 // to that segment and instrument type. This needs Set_Host to have run first.
-                _host!.ScripsearchTextBox.SetUftSearchString($"{SelectedExchange}:{_selectedInstr}:");
+                _host!.ScripsearchTextBox.SetSearchKey($"{SelectedExchange}:{_selectedInstr}:");
             }
             else
             {
                 // With no instrument type selected, the search falls back to the default prefix
                 // that Set_Host also applies.
-                _host!.ScripsearchTextBox.SetUftSearchString(NorenStores.NOREN_NSE_CM_PREFIX);
+                _host!.ScripsearchTextBox.SetSearchKey(NorenStores.NOREN_NSE_CM_PREFIX);
             }
 
         }

@@ -31,11 +31,11 @@ namespace SyvaDex
             _aScripCtrl.SetDeleteScripGroupEnabled(false);
             _aScripCtrl.SetEditScripGroupEnabled(true);
 
-            _aScripCtrl.lblFeedExch.Visibility = Visibility.Collapsed;
+            _aScripCtrl.cbScripType.Visibility = Visibility.Collapsed;
 
             _aScripCtrl.CreateFOsGroup();
 
-            _aScripCtrl.BtnTesting(false, 0);
+            _aScripCtrl.EnableQuickSearchModeWith(false, 0);
 
             _aScripCtrl.SetViewBtnEnabled(false);
 

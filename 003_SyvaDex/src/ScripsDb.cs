@@ -16,7 +16,7 @@ namespace SyvaDex
     /// <summary>
     /// Scrips db related methods
     /// </summary>
-    public sealed class ScripsDb : SqlLiteDb
+    public sealed partial class ScripsDb : SqlLiteDb
     {
         SQLiteCommand _sqlCmdscrip;
         System.Text.StringBuilder _finalString;

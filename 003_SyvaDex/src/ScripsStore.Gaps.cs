@@ -121,5 +121,131 @@ namespace SyvaDex
 			}
 			return null;
 		}
+
+		/// <summary>
+		/// The expiry dates of the exchange's contracts on the symbol, nearest first as the store
+		/// lists them (no duplicates, no empty expiry).
+		/// </summary>
+		internal static System.Collections.Generic.List<object> GetExpiries(string exchange, string symbol)
+		{
+			var result = new System.Collections.Generic.List<object>();
+			foreach (MarketWatchItem item in GetBySymbol(exchange, symbol) ?? new System.Collections.Generic.List<MarketWatchItem>())
+			{
+				string expiry = item?.ScripInfo?.ExpiryDate;
+				if (!string.IsNullOrEmpty(expiry) && !result.Contains(expiry))
+					result.Add(expiry);
+			}
+			return result;
+		}
+
+		/// <summary>
+		/// The exchanges that have option contracts among the loaded scrips.
+		/// </summary>
+		internal static System.Collections.Generic.List<object> GetOptionExchanges()
+		{
+			var result = new System.Collections.Generic.List<object>();
+			if (ScripsByToken == null)
+				return result;
+			foreach (MarketWatchItem item in ScripsByToken.Values)
+			{
+				SyreVex.ScripData scrip = item.ScripInfo;
+				if (scrip != null && !string.IsNullOrEmpty(scrip.OptionType) && !result.Contains(scrip.Exchange))
+					result.Add(scrip.Exchange);
+			}
+			return result;
+		}
+
+		/// <summary>
+		/// An option contract on the scrip's symbol (of the nearest expiry), for a
+		/// scrip that is not an option itself. Null when the symbol has no options.
+		/// </summary>
+		internal static MarketWatchItem GetOptionOf(SyreVex.ScripData scrip)
+		{
+			if (scrip == null || ScripsByToken == null)
+				return null;
+			MarketWatchItem found = null;
+			foreach (MarketWatchItem item in ScripsByToken.Values)
+			{
+				SyreVex.ScripData info = item.ScripInfo;
+				if (info == null || info.SymbolName != scrip.SymbolName || string.IsNullOrEmpty(info.OptionType))
+					continue;
+				if (found == null || (DateTime.TryParse(info.ExpiryDate, out DateTime expiry) && DateTime.TryParse(found.ScripInfo.ExpiryDate, out DateTime foundExpiry) && expiry < foundExpiry))
+					found = item;
+			}
+			return found;
+		}
+
+		/// <summary>
+		/// The future of the symbol with the expiry on the exchange (the contract without a
+		/// strike); null when none is loaded.
+		/// </summary>
+		internal static MarketWatchItem GetFuture(string exchange, string symbol, string expiry)
+		{
+			return (GetBySymbol(exchange, symbol) ?? new System.Collections.Generic.List<MarketWatchItem>())
+				.FirstOrDefault(item => item?.ScripInfo != null && item.ScripInfo.ExpiryDate == expiry && item.ScripInfo.StrikePrice == 0);
+		}
+
+		/// <summary>
+		/// The scrip of a token specifier "exchange:token" (or "exchange|token"); made known to the
+		/// store when it is not loaded.
+		/// </summary>
+		internal static MarketWatchItem GetMatchingScrip(string tokenSpecifier)
+		{
+			if (string.IsNullOrEmpty(tokenSpecifier))
+				return null;
+			string[] parts = tokenSpecifier.Split(':', '|');
+			if (parts.Length != 2)
+				return null;
+			return GetByTokenKeyOrDynamic(parts[0] + "|" + parts[1]) ?? GetOrAddDynamic(parts[0], parts[1]);
+		}
+
+		/// <summary>
+		/// The scrips for a watch group taken from an index's token list: all of them for an index
+		/// instruction, else only those of the symbol.
+		/// </summary>
+		internal static System.Collections.Generic.List<MarketWatchItem> GetMWS(string symName, System.Collections.Generic.List<MarketWatchItem> tokenScrips, bool isIndex, bool indexType)
+		{
+			if (tokenScrips == null)
+				return new System.Collections.Generic.List<MarketWatchItem>();
+			if (isIndex || indexType)
+				return tokenScrips.ToList();
+			return tokenScrips.Where(item => item?.ScripInfo?.SymbolName == symName).ToList();
+		}
+
+		/// <summary>
+		/// The scrips of the symbol on the exchange that match the given instrument, symbol,
+		/// option type, strike and expiry; a null filter matches any.
+		/// </summary>
+		internal static System.Collections.Generic.List<MarketWatchItem> GetMWS(string symName, string exchange, string symbol, string instrument, string optionType, string strike, string expiry, bool isIndex)
+		{
+			var result = new System.Collections.Generic.List<MarketWatchItem>();
+			double strikeValue = UFT_Convertor.GetDoubleValue(strike);
+			foreach (MarketWatchItem item in GetBySymbol(exchange, symbol ?? symName) ?? new System.Collections.Generic.List<MarketWatchItem>())
+			{
+				SyreVex.ScripData info = item?.ScripInfo;
+				if (info == null)
+					continue;
+				if ((instrument != null && info.InstrumentName != instrument) ||
+					(optionType != null && info.OptionType != optionType) ||
+					(strike != null && info.StrikePrice != strikeValue) ||
+					(expiry != null && info.ExpiryDate != expiry))
+					continue;
+				result.Add(item);
+			}
+			return result;
+		}
+
+		/// <summary>
+		/// The underlying scrip of a position's scrip (by its token key), which a square-off of the
+		/// given option type is placed against; null when the scrip or its underlying is unknown.
+		/// </summary>
+		internal static MarketWatchItem GetUndScrip(string key, string optnType)
+		{
+			if (string.IsNullOrEmpty(optnType))
+			{
+				return null;
+			}
+			return GetByTokenKeyOrDynamic(key)?.UndScrip;
+		}
 	}
 }

@@ -115,7 +115,7 @@ namespace SyvaDex
             cmdPinSq = new RelayCommand(() => OnPinSqClicked());
             // Status-bar timers exist only with the Recent_Positions permission; elsewhere Timer_1
             // and Timer_2 stay null, so every use must check IsStatusBarVisible or null first.
-            if (NorenStores.AllConfigHandler.FlowPermissions.Contains("Recent_Positions"))
+            if (UFT_Helper.IsRoleEnabled("Recent_Positions"))
             {
                 IsStatusBarVisible = true;
                 // Timer_1 sends position requests, while Timer_2 repaints the cached result every
@@ -1768,7 +1768,7 @@ namespace SyvaDex
 
         private void OnOpenSQSettings()
         {
-            NorenStores.CommandHub.Execute(DataLiteral.CMD_SQ_SETTINGS, this);
+            NorenStores.uft_GCommands.acig(DataLiteral.CMD_SQ_SETTINGS, this);
         }
 
         private void OnCompactModeClicked()
@@ -1778,12 +1778,12 @@ namespace SyvaDex
 
         public void ExecuteInvokeInvoke(object parameter)
         {
-            NorenStores.CommandHub.Execute(DataLiteral.CMD_INVOKE_20DEPTH, CurrentScrip);
+            NorenStores.uft_GCommands.acig(DataLiteral.CMD_INVOKE_20DEPTH, CurrentScrip);
         }
 
         public void ExecuteInvokeScripAlert(object parameter)
         {
-            NorenStores.CommandHub.Execute(DataLiteral.CMD_SCRIP_ALERT, CurrentScrip);
+            NorenStores.uft_GCommands.acig(DataLiteral.CMD_SCRIP_ALERT, CurrentScrip);
         }
 
         /// <summary>
@@ -1803,7 +1803,7 @@ namespace SyvaDex
             // Opening another SnapQuote from here is allowed only while this window is pinned.
             if (!bIsPinned)
                 return;
-            NorenStores.CommandHub.Execute(DataLiteral.CMD_OPEN_SNAPQUOTE, CurrentScrip);
+            NorenStores.snapQInstStore.Handle_NewScripSelected(new object[] { CurrentScrip });
         }
 
         /// <summary>

@@ -44,7 +44,7 @@ namespace SyvaDex
             ctlSearch.SetHierarchy();
             ctlSearch.InitSearchList();
             ctlSearch.showCurrencyTabControl(false);
-            ctlSearch.ShowSegmentSelector(false);
+            ctlSearch.SetShowScripType(false);
             ctlSearch.SetQuickAdd(true);
 
             sts.UniqueStsBarId = uniqueId + "_StsBar";

@@ -85,12 +85,12 @@ namespace SyvaDex
                 case PositionsItem pi:
                     // For hedge segments that have a synthetic exchange, the quote shows the
                     // synthetic underlying's scrip instead of the position's own one.
-                    if (NorenStores.userData.isScripHedge(pi.ExchSeg))
+                    if (NorenStores.userData.InteropExchs.Contains(pi.ExchSeg))
                     {
                         //check and use syn Underlying Scrip instead
-                        if (NorenStores.userData.HedgeScripsDict != null && NorenStores.userData.HedgeScripsDict.ContainsKey(pi.ExchSeg))
+                        if (NorenStores.userData.DefaultExchSegs != null && NorenStores.userData.DefaultExchSegs.ContainsKey(pi.ExchSeg))
                         {
-                            string synUnd = NorenStores.userData.GetSyntheticExch(pi.ExchSeg);
+                            string synUnd = NorenStores.userData.GetInteropExchange(pi.ExchSeg);
                             scrip = ScripsStore.GetPeerOnExch(pi.UniqueKey, synUnd);
                         }
                         else

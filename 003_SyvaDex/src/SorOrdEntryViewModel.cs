@@ -3,7 +3,7 @@ namespace SyvaDex
     /// <summary>
     /// The smart order routing form (SorOrderEntry) inside the order entry window.
     /// </summary>
-    public sealed class SorOrdEntryViewModel : OrderEntryWindowViewModel
+    public sealed partial class SorOrdEntryViewModel : OrderEntryWindowViewModel
     {
         private SorOrderEntry view;
 

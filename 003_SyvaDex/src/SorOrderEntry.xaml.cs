@@ -24,9 +24,9 @@ namespace SyvaDex
 
             base.DataContext = GetSorOrdEntryViewModel();
             this.ScripSearchBox.SetOkName(NorenStores.scripsDb);
-            ScripSearchBox.SetKeyUpEvent(this.GetSorOrdEntryViewModel().ScripSearchBox_KeyUpEvent);
-            ScripSearchBox.SetActive("NSE");
-            ScripSearchBox.AcceptNonSearchValue(true);
+            ScripSearchBox.KeyUp += this.GetSorOrdEntryViewModel().ScripSearchBox_KeyUpEvent;
+            ScripSearchBox.SetExchangeFilter("NSE");
+            ScripSearchBox.SetBroadSearch(true);
 
             ClientSearchBox.SetOkName(NorenStores.clientsDb);
 
@@ -99,12 +99,11 @@ namespace SyvaDex
             }
             // The watermark filter is cleared before the scrip exchange changes, so a search typed
             // under the old exchange does not carry over.
-            ScripSearchBox.ClearWatermarkFilterValue();
+            ScripSearchBox.ResetWatchScrip();
             exchange = cbExchange.SelectedItem.ToString();
-            // The search box and the view model get different exchange values, both looked up from
-            // the same selected text.
-            ScripSearchBox.SetExchangeFilter(NorenStores.wew.GetScripExchange(exchange));
-            GetSorOrdEntryViewModel().Exchange = NorenStores.wew.GetExchangeText(exchange);
+            // The search box and the view model both take the selected exchange text.
+            ScripSearchBox.SetExchangeFilter(exchange);
+            GetSorOrdEntryViewModel().Exchange = exchange;
 
         }
 

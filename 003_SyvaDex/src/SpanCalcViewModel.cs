@@ -782,7 +782,7 @@ namespace SyvaDex
             if (MarketWatchItem.ScripInfo != null)
             {
                 spc.quantity.SetScripInfo(MarketWatchItem.ScripInfo);
-                MarketWatchStore.GetScripRMSInfo(mw, false);
+                MilaBex.ReqBroker.Send_GetScripsInfoRequest(NorenStores.NorenUFT_Handler.OnGetScripMaster, mw.Exchange, mw.Token, false);
             }
             else
             {
@@ -1119,7 +1119,7 @@ namespace SyvaDex
                         }
 
                         // Get the scrip information
-                        mw = ScripsStore.FindMarketWatchItem(fields[0], fields[1], fields[2], fields[5], fields[6], fields[4]);
+                        mw = ScripsStore.xyt(fields[0], fields[2], fields[4], fields[6], fields[5]);
                         if (mw == null)
                         {
                             var str_span = string.Format("{0}-{1}-{2}-{3}-{4}-{5}", fields[0], fields[1], fields[2], fields[5], fields[6], fields[4]);
@@ -1133,7 +1133,7 @@ namespace SyvaDex
                             continue;
                         }
                         // Check the user Id assigned privileges
-                        if (!NorenStores.userData.getExchsPrivQry(fields[3], mw.Exchange, UFTConstants.OrderMode.Order))
+                        if (!NorenStores.userData.IsProductEnabled(fields[3], mw.Exchange, UFTConstants.OrderMode.Order))
                         {
                             UFT_Helper.ShowLogMessage($"Invalid Line {l + 1}, skipping.");
                             continue;
@@ -1524,6 +1524,17 @@ namespace SyvaDex
             posCount = 0;
             ReqBroker.SendGetPositionsInt(onrecv_positionCalcAsync, symbol, true, "SGETP2", poscalcReqNo, null,null);
         }
+        /// <summary>
+        /// The window was invoked for an account: it becomes the current account; with applyLastFilter
+        /// its positions are fetched again as with the last request.
+        /// </summary>
+        public void LoadAccount(string accountId, bool applyLastFilter)
+        {
+            Account = accountId;
+            if (applyLastFilter)
+                DoGetPositions();
+        }
+
         public void DoContinueGetFromPos()
         {
             // The margin request is sent only when a client id is selected in the account control,
@@ -1643,7 +1654,7 @@ namespace SyvaDex
                 spc.grd_def_acc.Focusable = true;
                 spc.grd_def_acc.IsHitTestVisible = true;
                 spc.grd_def_acc.IsEnabled = true;
-                spc.sp_acct.SetClientID(spc.sp_acct.GetClientName(), string.Empty);
+                spc.sbxClient.SetClientId(spc.sbxClient.__getSelectedViewId(), string.Empty);
             }
         }
 

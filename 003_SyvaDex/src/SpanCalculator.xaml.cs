@@ -35,18 +35,18 @@ public sealed partial class SpanCalculator : UFT_DockWindow
         addScrip = new(false);
         grdAddScript.Children.Add(addScrip);
         //b. Options
-        addScrip.dsk();
-        addScrip.dsl(false);
-        addScrip.dsh(false);
-        addScrip.dsn(enableMkt: true);
-        addScrip.aibi();
+        addScrip.HideBorder();
+        addScrip.ShowcbOptionCombo(false);
+        addScrip.SetModeSwitcher(false);
+        addScrip.showCurrencyTabControl(option: true);
+        addScrip.ShowUSScripsOnFirstAttempt();
 
         //c. Set options
-        addScrip.dsb(new List<string> { UploadMode_1.NET, UploadMode_1.OP });
+        addScrip.SetDisabledInstr(new List<string> { UploadMode_1.NET, UploadMode_1.OP });
         addScrip.sbVolFreezeSearch.Visibility = Visibility.Collapsed;
-        addScrip.dsb(false, 0L);
-        addScrip.dsm(false);
-        addScrip.aibd();
+        addScrip.EnableQuickSearchModeWith(false, 0L);
+        addScrip.ShowcbStrikeCombo(false);
+        addScrip.SetFirstExchange();
 
         //   1.2.b Set ViewModel
         if (NorenStores.spanCalcViewModel == null)
@@ -111,7 +111,7 @@ public sealed partial class SpanCalculator : UFT_DockWindow
             // as null.
             var sUID = NorenStores.entityStore?.GetAccounts()[0];
 
-            spanVM.ywr();
+            spanVM.OnSetMarketWatchItem();
             // The last filter is reapplied only when the window was invoked with arguments.
             var bApplyLastFilter = true;
             if (oArgs == null)
@@ -120,7 +120,7 @@ public sealed partial class SpanCalculator : UFT_DockWindow
             }
 
             sbxClient.SetAccount(sUID!, true, string.Empty);
-            NorenStores.spanCalcViewModel!.ywq(accountId: sUID!, bApplyLastFilter);
+            NorenStores.spanCalcViewModel!.LoadAccount(accountId: sUID!, bApplyLastFilter);
             return;
         }
 
@@ -128,7 +128,7 @@ public sealed partial class SpanCalculator : UFT_DockWindow
         if (oArgs == null)//no args, use last selected
         {
             base.OnInvokeDockWindow(oArgs);
-            spanVM.ywr();
+            spanVM.OnSetMarketWatchItem();
             
             return;
         }
@@ -177,7 +177,7 @@ public sealed partial class SpanCalculator : UFT_DockWindow
                 sbxClient.SetAccount(oMsg.Entity, true, string.Empty);
                 NorenStores.spanCalcViewModel.Account = oMsg.Entity;
             }
-            NorenStores.spanCalcViewModel.ywq(oMsg.Entity, true);
+            NorenStores.spanCalcViewModel.LoadAccount(oMsg.Entity, true);
         }
     }
 
@@ -478,7 +478,7 @@ public sealed class SpanReportsViewModel : BaseWinViewModel
 
         var res = UFT_Helper.ShowMessageBox(null, "Confirm Action", "Get report for Exchange :" + selExch + "?",
                 NorenConstants.MsgBoxButtons.OKCancel,
-                NorenConstants.IconType.Info, hideCopyBtn: true);
+                NorenConstants.IconType.Info, true);
 
         // Anything except OK, which the dialog returns as 1, cancels the request.
         if (res != 1)

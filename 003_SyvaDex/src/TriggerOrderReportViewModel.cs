@@ -306,7 +306,17 @@ namespace SyvaDex
             // OiId is the correlation key that rcvdMarginForAlert later looks up in
             // TriggerOrderReportMap.
             string key1 = item.OiId;
-            ReqBroker.SendGetOrderMargin(MainWin.Instance.rcvdMarginOrderResp, om, key1);
+            ReqBroker.SendGetOrderMargin((reply, isEnd, echo, payload) => { if (reply is OmsProtos.OrderMarginAck ack) rcvdMarginForAlert(ack, key1); }, om, key1);
+        }
+
+        /// <summary>
+        /// Empties both grids before the window asks for the orders again (the map is kept, as in
+        /// refreshAll).
+        /// </summary>
+        public void ClearCMD()
+        {
+            TriggerOrderList.Clear();
+            CloseTriggerOrderList.Clear();
         }
 
         /// <summary>

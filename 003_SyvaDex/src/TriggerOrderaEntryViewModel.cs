@@ -198,6 +198,28 @@ namespace SyvaDex
             }
         }
         private string _selectedCondition;
+        private bool _isMarketProtectionEnabled;
+
+        /// <summary>
+        /// Market protection applies to the chosen order type (the market order types only).
+        /// </summary>
+        public bool IsMarketProtectionEnabled
+        {
+            get => _isMarketProtectionEnabled;
+            set
+            {
+                if (_isMarketProtectionEnabled == value)
+                    return;
+                _isMarketProtectionEnabled = value;
+                OnPropertyChanged(nameof(IsMarketProtectionEnabled));
+            }
+        }
+
+        public void aaro(bool isMarketProtectionEnabled)
+        {
+            IsMarketProtectionEnabled = isMarketProtectionEnabled;
+        }
+
         public string SelectedCondition
         {
             get
@@ -706,7 +728,7 @@ namespace SyvaDex
                         OrderEntryTitle = ConstantsApp.def.Brjw;
                     }
                 }
-                NorenStores.MainWindow.DockLayout.GetOrderEntryPanel().SetCaption(OrderEntryTitle);
+                NorenStores.orderEntryWindowViewModel.SetTitle(OrderEntryTitle);
             }
         }
         private bool _isSingleOrder;
@@ -1516,7 +1538,7 @@ namespace SyvaDex
                 if (NorenStores.entityStore != null)
                 {
                     string accid = NorenStores.entityStore.GetSelectedClientId();
-                    if (UFT_Helper.IsAutoSquareOffEnabled() && !NorenStores.entityStore.IsChannelAvailable)
+                    if (UFT_Helper.IsResetAccountOnOE() && !NorenStores.entityStore.ClientIdExist(accid))
                     {
                         AccountId = string.Empty;
                         triggerOrderWin.ClientSearch.ResetToDefault();
@@ -1528,7 +1550,7 @@ namespace SyvaDex
                 }
 
                 triggerOrderWin.RemarksEdit.Text = string.Empty;
-                if (OrdersStore.RetainRemarks)
+                if (OrdersStore.afth)
                 {
                     triggerOrderWin.RemarksEdit.Text = _lastRemarks;
                 }
@@ -1617,7 +1639,7 @@ namespace SyvaDex
             }
             DateValidate(triggerOrderWin.ValidTillDatePicker, IsModifyMode);
             // The account is chosen for the exchange and side after EntryMode has set the side.
-            AccountId = NorenStores.entityStore.GetClientIdForExchange(Exchange, GetSideValue());
+            AccountId = NorenStores.entityStore.GetDefCliIdPref(Exchange, GetSideValue());
             triggerOrderWin.ClientSearch.SetAccount(AccountId, true, Exchange);
             SetPcodeList(Exchange, AccountId, null);
             triggerOrderWin.UC_EditText_DiscQty.Text = "0";
@@ -1776,11 +1798,11 @@ namespace SyvaDex
             if (parcID == null)
             {
                 int SI1lr = NorenStores.settingsStore.GetValue(UFTConstants.DefaultPcodeKey, 0);
-                if (SI1lr == 2 && NorenStores.userData.ParticipantTypes.Contains(ConstantsApp.def.cmk2))
+                if (SI1lr == 2 && srcCustFirm.Contains(ConstantsApp.def.cmk2))
                 {
                     selectedPcode = ConstantsApp.def.Brnh;
                 }
-                else if (SI1lr == 3 && NorenStores.userData.ParticipantTypes.Contains(ConstantsApp.def.clm3))
+                else if (SI1lr == 3 && srcCustFirm.Contains(ConstantsApp.def.clm3))
                 {
                     selectedPcode = ConstantsApp.def.Brmx;
                 }
@@ -2054,13 +2076,13 @@ namespace SyvaDex
             if (isEquity)
             {
                 IsAMO = false;
-                triggerOrderWin.ScripSearch.SelectChannel(ConstantsApp.def.cgm);
+                triggerOrderWin.ScripSearch.SetExchangeFilter(ConstantsApp.def.cgm);
             }
             else
             {
                 expLeg1 = String.Empty;
                 expLeg2 = String.Empty;
-                triggerOrderWin.ScripSearch.SelectChannel(ConstantsApp.def.cqj2);
+                triggerOrderWin.ScripSearch.SetExchangeFilter(ConstantsApp.def.cqj2);
             }
         }
         /// <summary>
@@ -2510,13 +2532,13 @@ namespace SyvaDex
         /// </summary>
         public void DefaultStateOrderWindow()
         {
-            if (UFT_Helper.isMarketWatchEntry())
+            if (UFT_Helper.IsCloseOnOrderPlace())
             {
                 bShowDefaultBtn = true;
                 triggerOrderWin.PriceBox.Text = String.Empty;
                 triggerOrderWin.OrderEntry.Close();
 
-                if (UFT_Helper.IsAutoSquareOffEnabled())
+                if (UFT_Helper.IsResetAccountOnOE())
                 {
                     AccountId = string.Empty;
                     triggerOrderWin.ClientSearch.ResetToDefault();
@@ -2526,11 +2548,11 @@ namespace SyvaDex
             {
                 bShowDefaultBtn = false;
                 string clientId = NorenStores.entityStore.GetSelectedClientId();
-                if (UFT_Helper.IsAutoSquareOffEnabled())
+                if (UFT_Helper.IsResetAccountOnOE())
                 {
                     // Without a default client or a live channel, the account is cleared rather
                     // than set to one that cannot be used.
-                    if (string.IsNullOrEmpty(clientId) || !NorenStores.entityStore.IsChannelAvailable)
+                    if (string.IsNullOrEmpty(clientId) || !NorenStores.entityStore.ClientIdExist(clientId))
                     {
                         triggerOrderWin.ClientSearch.ResetToDefault();
                     }
@@ -2539,7 +2561,7 @@ namespace SyvaDex
                         triggerOrderWin.ClientSearch.SetAccount(clientId, true, Exchange);
                         SetPcodeList(Exchange, clientId, null);
                     }
-                    triggerOrderWin.ClientSearch.RefreshAccountNumber();
+                    triggerOrderWin.ClientSearch.FetchAccountDetails();
                 }
                 UFT_Helper.RunOnStaThreadWhenReady.Invoke(1000, new Action(ResetOrderWindow));
             }
@@ -2589,13 +2611,13 @@ namespace SyvaDex
                 return false;
             if (OcoSelectedOrderType == ConstantsApp.def.cqb || OcoSelectedOrderType == ConstantsApp.def.clq2)
             {
-                if (DataValidator.IsValidReplyPriceFromRange(triggerOrderWin.OcoTriggerPriceBox.Text, CurrentScrip, triggerOrderWin.OcoTriggerPriceBox, triggerOrderWin.OrderEntry, ConstantsApp.def.cwh) == false)
+                if (DataValidator.ValidatePrice(triggerOrderWin.OcoTriggerPriceBox.Text, CurrentScrip, triggerOrderWin.OcoTriggerPriceBox, triggerOrderWin.OrderEntry, ConstantsApp.def.cwh) == false)
                     return false;
             }
             if (isOCOMktOrderType == true ||
                 (OcoSelectedOrderType == ConstantsApp.def.Brsg))
             {
-                if (DataValidator.IsValidReplyPriceFromRange(triggerOrderWin.OcoPriceBox.Text, CurrentScrip, triggerOrderWin.OcoPriceBox, triggerOrderWin.OrderEntry, ConstantsApp.def.cpt) == false)
+                if (DataValidator.ValidatePrice(triggerOrderWin.OcoPriceBox.Text, CurrentScrip, triggerOrderWin.OcoPriceBox, triggerOrderWin.OrderEntry, ConstantsApp.def.cpt) == false)
                     return false;
             }
             ////OCO-Value Validation
@@ -2732,13 +2754,13 @@ namespace SyvaDex
 
             if (SelectedOrderType == ConstantsApp.def.cqb || SelectedOrderType == ConstantsApp.def.clq2)
             {
-                if (DataValidator.IsValidReplyPriceFromRange(triggerOrderWin.TriggerPriceBox.Text, CurrentScrip, triggerOrderWin.TriggerPriceBox, triggerOrderWin.OrderEntry, ConstantsApp.def.cwh) == false)
+                if (DataValidator.ValidatePrice(triggerOrderWin.TriggerPriceBox.Text, CurrentScrip, triggerOrderWin.TriggerPriceBox, triggerOrderWin.OrderEntry, ConstantsApp.def.cwh) == false)
                     return false;
             }
 
             if (isMktOrderType == true || (SelectedOrderType == ConstantsApp.def.Brsg))
             {
-                if (DataValidator.IsValidReplyPriceFromRange(triggerOrderWin.PriceBox.Text, CurrentScrip, triggerOrderWin.PriceBox, triggerOrderWin.OrderEntry, ConstantsApp.def.cpt) == false)
+                if (DataValidator.ValidatePrice(triggerOrderWin.PriceBox.Text, CurrentScrip, triggerOrderWin.PriceBox, triggerOrderWin.OrderEntry, ConstantsApp.def.cpt) == false)
                     return false;
             }
             return true;
@@ -2960,7 +2982,7 @@ namespace SyvaDex
             Value = "0";
             OCOValue = "0";
             triggerOrderWin.RemarksEdit.Text = string.Empty;
-            if (OrdersStore.RetainRemarks)
+            if (OrdersStore.afth)
             {
                 triggerOrderWin.RemarksEdit.Text = _lastRemarks;
             }
@@ -3026,7 +3048,7 @@ namespace SyvaDex
         public void AssignScrip(MarketWatchItem scrip)
         {
             CurrentScrip = scrip;
-            NorenStores.MainWindow.DockLayout.GetScripInfoPanel().SetCurrentScrip(scrip);
+            NorenStores.scripPropertiesViewModel?.updtScrip(scrip);
             if (CurrentScrip != null && CurrentScrip.ScripInfo != null)
             {
                 triggerOrderWin.QuantityBox.SetScripInfo(CurrentScrip.ScripInfo);
@@ -3080,7 +3102,7 @@ namespace SyvaDex
                     NorenUtils.CheckForErrCode(TcpMsg, "Trigger Place Order");
                     if (IsReplace)
                     {
-                        NorenStores.TriggerOrderBook?.RefreshWindow();
+                        NorenStores.triggerOrderBookViewModel?.RequestAllAlertBook();
                     }
                 }
                 else

@@ -228,9 +228,9 @@ namespace SyvaDex
 
             if (text == QuCons.aafw)
             {
-                // OptCond must hold at least one entry here and at least four for the defa branch,
+                // EnabledCondition must hold at least one entry here and at least four for the defa branch,
                 // or the index throws.
-                ViewModel.SelectedCondition = OptCond[0];
+                ViewModel.SelectedCondition = ViewModel.EnabledCondition[0];
                 ConditionOperatorComboBox.IsEnabled = false;
                 // In every branch these two flags are set to opposite values.
                 this.ConditionValueBox.IsFloatNumeric = false;
@@ -254,7 +254,7 @@ namespace SyvaDex
                 // For these two condition types the value is cleared and the operator fixed, so
                 // neither control carries a user value.
                 ViewModel.Value = string.Empty;
-                ViewModel.SelectedCondition = OptCond[0];
+                ViewModel.SelectedCondition = ViewModel.EnabledCondition[0];
                 ConditionOperatorComboBox.IsEnabled = false;
                 this.ConditionValueBox.IsEnabled = false;
                 this.ConditionValueBox.IsFloatNumeric = true;
@@ -264,7 +264,7 @@ namespace SyvaDex
             if (text == QuCons.defa)
             {
                 ViewModel.Value = string.Empty;
-                ViewModel.SelectedCondition = OptCond[3];
+                ViewModel.SelectedCondition = ViewModel.EnabledCondition[3];
                 ConditionOperatorComboBox.IsEnabled = false;
                 this.ConditionValueBox.IsEnabled = false;
                 this.ConditionValueBox.IsFloatNumeric = true;

@@ -2158,5 +2158,17 @@ namespace SyvaDex
                 }
             }
         }
+
+        /// <summary>
+        /// The number of legs an order of the price type has: a spread (SPD) two, the three- and
+        /// four-leg price types three and four, any other order one.
+        /// </summary>
+        private static int GetLegCount(string priceType)
+        {
+            if (priceType == Price_Type.SPD) return 2;
+            if (priceType == UFTConstants.ThreeLeg) return 3;
+            if (priceType == UFTConstants.FourLeg) return 4;
+            return 1;
+        }
     }
 }

@@ -280,6 +280,7 @@ namespace SyvaDex
         public const string ProdValueMARGIN = nameof(ProdValueMARGIN);
         public const string QUICK_ADDPROD_TAG = nameof(QUICK_ADDPROD_TAG);
         public const string QUICK_SEARCHMODE_TAG = nameof(QUICK_SEARCHMODE_TAG);
+        public const string CLOSE_ON_ORDER_PLACE_TAG = nameof(CLOSE_ON_ORDER_PLACE_TAG);
         public const string RateofIntrestKey = nameof(RateofIntrestKey);
         public const string REDRIVEHEADER = nameof(REDRIVEHEADER);
         public const string RememberMe = nameof(RememberMe);

@@ -458,7 +458,7 @@ namespace SyvaDex
                 Object obj
             )
         {
-            UFT_Invoker.acoi();
+            UFT_Invoker.InvokeWindow_OrderHistory();
         }
         
         public void acii
@@ -466,12 +466,12 @@ namespace SyvaDex
                 Object obj
             )
         {
-            UFT_Invoker.acoj();
+            UFT_Invoker.InvokeWindow_PositionAlerts();
         }
 
         public void acij(Object obj)
         {
-            UFT_Invoker.acok();
+            UFT_Invoker.InvokeWindow_PositionAlertInterop();
         }
 
         public void acik
@@ -479,7 +479,7 @@ namespace SyvaDex
                 Object obj
             )
         {
-            UFT_Invoker.acol();
+            UFT_Invoker.InvokeWindow_CircuitAlertInterop();
 
         }
 
@@ -490,7 +490,7 @@ namespace SyvaDex
                 Object obj
             )
         {
-            UFT_Invoker.acog();
+            UFT_Invoker.InvokeWindowExclusionList();
 
         }
 
@@ -499,7 +499,7 @@ namespace SyvaDex
                 Object obj
             )
         {
-            UFT_Invoker.acoh();
+            UFT_Invoker.InvokeWindow_Setting();
         }
 
         /// <summary>
@@ -1029,7 +1029,7 @@ namespace SyvaDex
 
             // The skn call runs before the exchange and permission checks, so it happens even when
             // the order is refused.
-            NorenStores.ofsOrdEntryViewModel.skn(UFTConstants.xf.BM);
+            NorenStores.ofsOrdEntryViewModel.PopulateForm(UFTConstants.EnumPopDataForm.Normal);
 
             if (obj is MarketWatchItem wlItem)
             {
@@ -1270,7 +1270,7 @@ namespace SyvaDex
                 Object obj
             )
         {
-            UFT_Invoker.acof();
+            UFT_Invoker.InvokeWindow_AmoAndBasketTransactions();
         }
 
         public void acjo
@@ -1342,7 +1342,7 @@ namespace SyvaDex
                 Object obj
             )
         {
-            UFT_Invoker.acod(obj);
+            UFT_Invoker.InvokeWebLinksWin(obj);
         }
 
         public void acjw
@@ -1350,7 +1350,7 @@ namespace SyvaDex
                 Object obj
             )
         {
-            UFT_Invoker.acoe(obj);
+            UFT_Exit.ExitApplication(NorenConstants.ExitType.GOTOLOGIN, obj?.ToString());
 
         }
 
@@ -1467,7 +1467,7 @@ namespace SyvaDex
                 Object obj
             )
         {
-            UFT_Invoker.acor();
+            UFT_Invoker.InvokeSpotRates();
         }
 
         private void OpenChartManager
@@ -1475,7 +1475,7 @@ namespace SyvaDex
                 Object obj
             )
         {
-            UFT_Invoker.acom();
+            UFT_Invoker.CreateUnlockUFT();
         }
 
         private void OpenChartTemplates
@@ -1700,7 +1700,7 @@ namespace SyvaDex
         {
             acif = !acif;
             BaseWinViewModel.frs(!acif);
-            NorenStores.snapQInstStore.ykk(!acif);
+            NorenStores.snapQInstStore.SetIndFromUnd(!acif);
             // The third argument true is passed with the new value to yau.
             NorenStores.settingsStore.SetValue(UFTConstants.aazb, !acif, true);
         }
@@ -1721,7 +1721,7 @@ namespace SyvaDex
                 Object obj
             )
         {
-            SyvaDex.UFT_Stores.eDisReportGen.agqc();
+            SyvaDex.UFT_Stores.eDisReportGen.GenerateEdisFileReport();
         }
         #endregion
 
@@ -1791,15 +1791,15 @@ namespace SyvaDex
             // selection. Only the first non-null one is processed.
             if (NorenStores.openBluBookViewModel.SelectedItem != null)
             {
-                NorenStores.openBluBookViewModel.szq(NorenStores.openBluBookViewModel.SelectedItem);
+                NorenStores.openBluBookViewModel.cmdModifyBlu_Executed(NorenStores.openBluBookViewModel.SelectedItem);
             }
             else if (NorenStores.openBluBookViewModel.SelectedLineItem != null)
             {
-                NorenStores.openBluBookViewModel.szq(NorenStores.openBluBookViewModel.SelectedLineItem);
+                NorenStores.openBluBookViewModel.cmdModifyBlu_Executed(NorenStores.openBluBookViewModel.SelectedLineItem);
             }
             else if (NorenStores.openLineBookViewModel.SelectedItem != null)
             {
-                NorenStores.openLineBookViewModel.tld();
+                NorenStores.openLineBookViewModel.ModifyLine();
             }
         }
 
@@ -1808,7 +1808,7 @@ namespace SyvaDex
             Object obj
             )
         {
-            NorenStores.openBluBookViewModel.szv(null);
+            NorenStores.openBluBookViewModel.SelectedItem = null;
         }
 
         private void ProcessSelectedRow
@@ -1819,7 +1819,7 @@ namespace SyvaDex
         {
             if (NorenStores.openBluBookViewModel.SelectedItem != null)
             {
-                NorenStores.openBluBookViewModel.taa();
+                NorenStores.openBluBookViewModel.cmdLoadLineForBakset_Executed();
             }
         }
         #endregion
@@ -1990,7 +1990,7 @@ namespace SyvaDex
                 Object obj
             )
         {
-            UFT_Invoker.acod(UFTConstants.wOptionChain1, false);
+            UFT_Invoker.OpenWebLnk(UFTConstants.wOptionChain1, false);
         }
 
         /// <summary>

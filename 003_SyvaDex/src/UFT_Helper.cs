@@ -169,7 +169,7 @@ public static partial class UFT_Helper
     /// Clear the notification list
     /// </summary>
     public static void ClearNotifications() {
-        NorenStores.NotifyStore.MainWindow.ClearNotificationItems();
+        NorenStores.notificationWinViewModel?.notificationSrc?.Clear();
     }
     /// <summary>
     /// Show Notify Window
@@ -281,7 +281,7 @@ public static partial class UFT_Helper
         }
         SyreVex.WindowBase.ShowHideWindows(true);
         UFT_DockWindow.ShowHideWindows(true);
-        NorenStores.OnScreenStore.UpdateDisplayOnScreenFlag(true);
+        UpdateDisplayOnScreenFlag(true);
 
         if(Application.Current?.Windows is not null)
         {
@@ -327,7 +327,7 @@ public static partial class UFT_Helper
             SyreVex.WindowBase.ShowHideWindows(false);
 
             UFT_DockWindow.ShowHideWindows(false);
-            NorenStores.OnScreenStore.UpdateDisplayOnScreenFlag(false);
+            UpdateDisplayOnScreenFlag(false);
 
             NorenStores.SetAppStatus(AppStatus.Running);
 
@@ -604,8 +604,8 @@ public static partial class UFT_Helper
             // mirrored into open settings.
             NorenStores.settingsStore.SetValue(UFTConstants.AppCfgConfirmOnScrLock, _scrLockPrompt.ShowMessage(), true);
 
-            if (NorenStores.NotifyStore.SettingsWin is not null)
-                NorenStores.NotifyStore.SettingsWin.SettingsVM.ConnPage.ScrlCfg.chkPromptRecon = _scrLockPrompt.ShowMessage();
+            if (NorenStores.NorenWindows.uiSettings is not null)
+                NorenStores.NorenWindows.uiSettings.chkPromptRecon = _scrLockPrompt.ShowMessage();
 
             // A return code of 1 is Yes. It logs out with restore, which reconnects the session.
             if (retCode == 1) {
@@ -719,19 +719,19 @@ public static partial class UFT_Helper
 
         _configRequested = true;
 
-        MilaBex.ReqBroker.GetConfigData(new OnResponse(NorenStores.OthlvlParamsStore.OnConfigDataResponse),
+        MilaBex.ReqBroker.GetConfigData(new OnResponse(NorenStores.NorenUFT_Handler.OnUpdateSettings),
             "Rq_GlblLimit", "GLOBAL", MilaBex.NorenConstants.GetDescription(NorenStores.userData.UserPrivilege));
 
-        MilaBex.ReqBroker.GetConfigData(new OnResponse(NorenStores.OthlvlParamsStore.OnConfigDataResponse),
+        MilaBex.ReqBroker.GetConfigData(new OnResponse(NorenStores.NorenUFT_Handler.OnUpdateSettings),
                     "Rq_ExhCLimit", "optionSpecialParams", MilaBex.NorenConstants.GetDescription(NorenStores.userData.UserPrivilege));
 
-        MilaBex.ReqBroker.GetConfigData(new OnResponse(NorenStores.OthlvlParamsStore.OnConfigDataResponse),
+        MilaBex.ReqBroker.GetConfigData(new OnResponse(NorenStores.NorenUFT_Handler.OnUpdateSettings),
                             "Rq_OthLimit", "redlevels", MilaBex.NorenConstants.GetDescription(NorenStores.userData.UserPrivilege));
 
-        MilaBex.ReqBroker.GetConfigData(new OnResponse(NorenStores.OthlvlParamsStore.OnConfigDataResponse),
+        MilaBex.ReqBroker.GetConfigData(new OnResponse(NorenStores.NorenUFT_Handler.OnUpdateSettings),
                             "Rq_SqrUpTime", "autoSquareOffTime", MilaBex.NorenConstants.GetDescription(NorenStores.userData.UserPrivilege));
 
-        MilaBex.ReqBroker.GetConfigData(new OnResponse(NorenStores.OthlvlParamsStore.OnConfigDataResponse),
+        MilaBex.ReqBroker.GetConfigData(new OnResponse(NorenStores.NorenUFT_Handler.OnUpdateSettings),
                             "Rq_MarketTimings", "MarketTimings", MilaBex.NorenConstants.GetDescription(NorenStores.userData.UserPrivilege));
     }
 
@@ -828,9 +828,9 @@ public static partial class UFT_Helper
     /// </summary>
     public static T GetSharedData<T>(string name)
     {
-        if (NorenStores.NotifyStore.SharedData.ContainsKey(name)) {
+        if (SharedData.ContainsKey(name)) {
             // Convert.ChangeType needs an IConvertible value. A missing name yields default.
-            return (T)Convert.ChangeType(NorenStores.NotifyStore.SharedData[name], typeof(T));
+            return (T)Convert.ChangeType(SharedData[name], typeof(T));
         }
         return default;
     }
@@ -1355,7 +1355,7 @@ public static partial class UFT_Helper
             {
                 dir.Delete(true);
             }
-            SettingsBkupWiz.BackupSettings(backupPath, true);
+            UFT_SettingStore.BackupSettings(backupPath, true);
         }
         catch (Exception ex)
         {
@@ -2271,7 +2271,7 @@ public static partial class UFT_Helper
         str.Append("*" + input.AcctId);
 
         // The scrip comes from the stored basket item, not from a symbol lookup.
-        MarketWatchItem scrip = NorenStores.BasketStore.GetBasketItem(input.BasketOrderId.ToString())?.ScripInfo;
+        MarketWatchItem scrip = NorenStores.bluStore.GetBluBkLines(input.BasketOrderId.ToString())?.ScripInfo;
 
         // A full cancel, where the cancelled quantity equals the quantity to fill, is reported
         // alone. It returns without a quantity or price diff.
@@ -2591,7 +2591,7 @@ public static partial class UFT_Helper
         if (!string.IsNullOrEmpty(flags))
             logMsg = logMsg + " Flags : " + flags.Remove(flags.Length - 1, 1);
 
-        NorenStores.ofsOrdEntryViewModel.PlaceRMSSqrOffOrder(sqrOff, "RMS SquareOff : " + logMsg);
+        PlaceRMSSqrOffOrder(sqrOff, "RMS SquareOff : " + logMsg);
     }
 
     /// <summary>

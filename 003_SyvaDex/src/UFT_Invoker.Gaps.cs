@@ -32,5 +32,126 @@ namespace SyvaDex
             NorenStores.acceptRejectViewModel.oMode = mode;
             InvokeWindow(NorenStores.NorenWindows.acceptRejectWindow, false, param);
         }
+        /// <summary>
+        /// The option straddle's payoff: the net payoff of the legs for the quantity (negative for
+        /// sold legs) is drawn in the straddle payoff view model, which is created on first use.
+        /// </summary>
+        public static void acod(System.Collections.ObjectModel.ObservableCollection<MarketWatchItem> legs, long netQty, string product)
+        {
+            if (NorenStores.optionStraddlePayOffViewModel == null)
+            {
+                NorenStores.optionStraddlePayOffViewModel = new OptionStraddlePayOffViewModel();
+            }
+            NorenStores.optionStraddlePayOffViewModel.UpdateTitleSeries(product, string.Empty, string.Empty);
+            NorenStores.optionStraddlePayOffViewModel.RenderOptionPayOff(legs, netQty);
+        }
+
+        /// <summary>
+        /// The "CHARTS" command: the chart of the scrip selected in the current market watch.
+        /// </summary>
+        public static void acod()
+        {
+            InvokeChart(UFT_Helper.GetSelMwItem(true));
+        }
+
+        /// <summary>
+        /// The numbered chart commands ("CHARTS - 1" .. "- 3") on the selected scrip: 1 the dock
+        /// chart, 2 the candle chart (NorenChart), 3 the VWAP chart. Nothing opens without a
+        /// selected scrip.
+        /// </summary>
+        public static void acod(int chartKind)
+        {
+            MarketWatchItem item = UFT_Helper.GetSelMwItem(true);
+            if (item == null) return;
+
+            switch (chartKind)
+            {
+                case 1:
+                    InvokeChart(item);
+                    break;
+                case 2:
+                    InvokePlugin(UI_Languages.UI_CHARTS, item.Exchange + "|" + item.Trading_Symbol);
+                    break;
+                case 3:
+                    InvokePlugin(UI_Languages.UI_VWAP, item.Exchange + "|" + item.Token);
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// "CHARTS - 4": the selected scrip's chart in the web chart page.
+        /// </summary>
+        public static void acoe()
+        {
+            MarketWatchItem item = UFT_Helper.GetSelMwItem(true);
+            if (item == null) return;
+            WebChartStore.Launch_webChart_URL(item);
+        }
+
+        /// <summary>
+        /// The chart window commands: the chart window itself opens the candle chart of the
+        /// selected scrip; the chart settings and the side panel open the chart settings window
+        /// (its settings are not split into the xd pages).
+        /// </summary>
+        public static void acod(UFTConstants.xc target, UFTConstants.xd panel)
+        {
+            if (target == UFTConstants.xc.ChartsWindow)
+            {
+                acod(2);
+                return;
+            }
+            acod(panel);
+        }
+
+        /// <summary>
+        /// The default chart's panels (general, indicators): the chart settings window, created
+        /// on first use and kept in SolriLiatores.chartSettings as NorenChart does.
+        /// </summary>
+        public static void acod(UFTConstants.xd panel)
+        {
+            if (SolriLiatores.chartSettings == null)
+            {
+                SolriLiatores.chartSettings = new ChartSettingsWin();
+            }
+            SolriLiatores.chartSettings.ViewModel.LoadSettings();
+            InvokeWindow(SolriLiatores.chartSettings, false, new object[] { panel });
+        }
+
+        public static void acoe(UFTConstants.xd panel)
+        {
+            acod(panel);
+        }
+
+        /// <summary>
+        /// The numbered watch list commands: the n-th of the user's market watch groups (in the
+        /// order MarketWatchStore lists them). A number past the last group opens nothing.
+        /// </summary>
+        public static void acod(UFTConstants.xe watchList)
+        {
+            var names = MarketWatchStore.GetGroupNames();
+            int index = (int)watchList;
+            if (index < names.Count)
+            {
+                InvokeMarketWatch(names[index], false);
+            }
+        }
+
+        /// <summary>
+        /// "CHART TEMPLATES": the saved chart settings (interval and dates) in the chart settings
+        /// window.
+        /// </summary>
+        public static void acop()
+        {
+            acod(UFTConstants.xd.GeneralParameters);
+        }
+        /// <summary>
+        /// Shows the multi-message popup once its messages are in (UFT_Helper.ShowPopUpMessage
+        /// only fills it).
+        /// </summary>
+        public static void RelaxCloseSequence()
+        {
+            if (NorenStores.NorenWindows.multiPopupWin != null)
+                InvokeWindow(NorenStores.NorenWindows.multiPopupWin, false, null);
+        }
     }
 }

@@ -1120,7 +1120,7 @@ namespace SyvaDex
             // window.
             if (mws.Exchange == UI_Languages.INS_OFS)
             {
-                NorenStores.VMUFT.AddMktWindowFromSocket(UI_Languages.OFS_SCRIP_INFO, new object[] { mws });
+                NorenStores.uft_GCommands.acig(UI_Languages.OFS_SCRIP_INFO, new object[] { mws });
                 return;
             }
             if (NorenStores.NorenWindows.scripProperties == null)
@@ -2140,7 +2140,7 @@ namespace SyvaDex
             {
                 NorenStores.NorenWindows.scripBasketWindow = new ScripBasketWindow();
             }
-            NorenStores.scripBasketViewModel.ResetOrderEntry(scripAddFormType, scripSelFormType);
+            NorenStores.scripBasketViewModel.Do_ClearScripBasketInfo();
             InvokeWindow(NorenStores.NorenWindows.scripBasketWindow, false, null);
         }
 

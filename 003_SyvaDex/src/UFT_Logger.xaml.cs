@@ -91,6 +91,14 @@ namespace SyvaDex
         }
 
         /// <summary>
+        /// Writes a line to the session log, the log this control shows.
+        /// </summary>
+        public void LogN(string message)
+        {
+            UFT_Helper.ShowLogMessage(message);
+        }
+
+        /// <summary>
         /// Brings the newest log row into view by focusing the grid's last visible row (the
         /// floating log calls it once the log is shown).
         /// </summary>

@@ -6,5 +6,29 @@ namespace SyvaDex
         /// Set with the scrip data by the Blu modify-price form: the box holds an option's price.
         /// </summary>
         public bool isOption { get; set; }
+
+        /// <summary>
+        /// Checks the price typed in the box: empty is accepted; with a scrip (the one given, else
+        /// the box's own) it must be a valid price of that scrip, otherwise a number.
+        /// </summary>
+        public bool PriceValueCheck(SyreVex.ScripData scrip)
+        {
+            string text = (Text ?? string.Empty).Trim();
+            if (text.Length == 0) return true;
+            SyreVex.ScripData data = scrip ?? scripInfo;
+            return data != null ? DataValidator.IsValidPrice(text, data) : DataValidator.IsValidNumber(text);
+        }
+        /// <summary>
+        /// Set by the algo and basket forms: the box is on an equity segment (NSE cash) or on the
+        /// logged commodity exchange (MCX).
+        /// </summary>
+        public bool IsEquitySegment { get; set; }
+        public bool IsLoggedExch { get; set; }
+
+        /// <summary>
+        /// The value of a trigger box is a price of the symbol when the box was given the scrip
+        /// (SetScripInfo); other trigger values are plain numbers.
+        /// </summary>
+        public bool IsSymbolTrigger => scripInfo != null;
     }
 }

@@ -395,6 +395,61 @@ namespace SyvaDex
             if (theList == null || theList.Count == 0) percWin.Close();
         }
 
+        /// <summary>
+        /// The new price of a scrip from the percentage typed: Buy takes it off the base price,
+        /// the other types add it. BuyPrice and SellPrice start from the best bid and ask, the
+        /// others from the last traded price. Rounded to the tick; 0 (no new price) without a
+        /// scrip, a base price or a valid percentage.
+        /// </summary>
+        double ahfb(MarketWatchItem md, bool isBuy)
+        {
+            if (md?.ScripInfo == null) return 0;
+            double perc = GeneralConvertor.GetDoubleValue(Percentage);
+            if (perc < 0 || (perc > 100 && SelectedPriceType == NYPx.px("Buy"))) return 0;
+            double basePrice = SelectedPriceType == NYPx.px("BuyPrice") ? md.BidPrice1
+                : SelectedPriceType == NYPx.px("SellPrice") ? md.AskPrice1 : md.LTP;
+            if (basePrice <= 0) return 0;
+            double change = basePrice * perc / 100;
+            double price = SelectedPriceType == NYPx.px("Buy") ? basePrice - change : basePrice + change;
+            return GeneralConvertor.RoundOffToTickSize(price, md.ScripInfo, isBuy);
+        }
+
+        /// <summary>
+        /// Applies the price type and percentage to the rows handed over (placement lines, bulk
+        /// upload rows or checked basket rows, each on its own side), keeps them as the window's
+        /// setting and closes the window.
+        /// </summary>
+        void ahff()
+        {
+            NorenStores.settingsStore.SetValue(UFTConstants.abem, SelectedPriceType + "|" + Percentage, string.Empty);
+            if (isLineItemUpload)
+            {
+                foreach (mulPlaceLineItem lst in lineItems ?? new List<mulPlaceLineItem>())
+                {
+                    UpdateLineItemPrices(lst, UFT_Convertor.IsBuyTransaction(lst?.lineItem?.TransType, true));
+                }
+            }
+            else if (IsBluUpload)
+            {
+                foreach (MultiLU_ItemData item in BluItems ?? new List<MultiLU_ItemData>())
+                {
+                    if (item == null || !item.CheckState || item.ScripInfo == null) continue;
+                    double price = ahfb(ScripsStore.GetByToken(item.ScripInfo.Exchange, item.ScripInfo.Token), UFT_Convertor.IsBuyTransaction(item.TransType, true));
+                    if (price != 0) item.PriceToFill = price;
+                }
+            }
+            else
+            {
+                foreach (BasketItemData item in BasketItems ?? new List<BasketItemData>())
+                {
+                    if (item == null || !item.CheckState) continue;
+                    double price = ahfb(item.mwScripInfo, UFT_Convertor.IsBuyTransaction(item.TransType, true));
+                    if (price != 0) item.PriceToFill = price;
+                }
+            }
+            CloseWindow();
+        }
+
         void OnUpdatePrice()
         {
             ahff();

@@ -157,7 +157,7 @@ namespace SyvaDex
             var pA = args[0];
             if (pA is MarketWatchItem i)
             {
-                if (i.AuctionNum != 0)
+                if (MilaBex.UFT_Convertor.GetLongValue(i.AuctionNum) != 0)
                 {
                     // Auctions are filtered by auction number in the account-and-group column.
                     FillBookInvoke(i.Trading_Symbol, string.Empty, i.AuctionNum.ToString(), string.Empty);

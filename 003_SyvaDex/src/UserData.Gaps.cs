@@ -5,6 +5,46 @@ namespace SyvaDex
     internal sealed partial class UserData
     {
         /// <summary>
+        /// Exchanges and segments of prospect (not yet listed) markets the login reply grants on
+        /// top of the known ones; account ids naming them are valid.
+        /// </summary>
+        public List<string> lstProspectExch = new List<string>();
+        public List<string> lstProspectSegm = new List<string>();
+
+        /// <summary>
+        /// The option greeks model per "exchange_greek" key, the CDS contract multiplier per long
+        /// name and the extra login information by name, as the configuration delivers them.
+        /// </summary>
+        public Dictionary<string, string> NCADictGreeks = new Dictionary<string, string>();
+        public Dictionary<string, double> dictCDSExchangeLookup = new Dictionary<string, double>();
+        public Dictionary<string, string> dictLoginAdditionalInfo = new Dictionary<string, string>();
+
+        /// <summary>
+        /// The "all accounts" order mode is offered to users who trade for more than one account.
+        /// </summary>
+        public bool IsAllAccountsAllowed()
+        {
+            return NorenStores.entityStore?.GetAccounts()?.Count > 1;
+        }
+
+        /// <summary>
+        /// Whether the settings are backed up (the user's setting; off unless turned on).
+        /// </summary>
+        public static bool IsBackupEnabled => NorenStores.settingsStore.GetValue(nameof(IsBackupEnabled), false);
+
+        /// <summary>
+        /// The script-login settings of the user's settings (the "SCRIPT LOGIN" commands launch the
+        /// external script with them): token key and URL token of the first launcher (ajef/ahjt),
+        /// token key, URL, secondary pattern and URL token of the second (ahjo/ahjp/ahjr/ahjs).
+        /// Empty when the setting was not received.
+        /// </summary>
+        public string ajef() => GetUserSetting(nameof(ajef));
+        public string ahjt() => GetUserSetting(nameof(ahjt));
+        public string ahjo() => GetUserSetting(nameof(ahjo));
+        public string ahjp() => GetUserSetting(nameof(ahjp));
+        public string ahjr() => GetUserSetting(nameof(ahjr));
+        public string ahjs() => GetUserSetting(nameof(ahjs));
+        /// <summary>
         /// The order sides an entry form offers for the exchange segment, as the screens show them
         /// (BUY, SELL). Every segment trades both sides.
         /// </summary>
@@ -179,5 +219,118 @@ namespace SyvaDex
         /// config reply (its key is unknown).
         /// </summary>
         public long MinOrderValue;
+        /// <summary>
+        /// The exchange segments on which cover and bracket orders are allowed: those whose
+        /// products include the CO or BO product.
+        /// </summary>
+        public List<string> isCOTAllowed => UserExchSegs == null ? new List<string>()
+            : UserExchSegs.Where(seg => GetProductTypes(seg, false).Any(p => p == UFTConstants.proCO || p == UFTConstants.proBO)).ToList();
+
+        /// <summary>
+        /// The exchange segment an order of an interop position goes to: the default segment
+        /// configured for it, else the segment itself.
+        /// </summary>
+        public string GetInteropExchange(string exchSeg)
+        {
+            if (!string.IsNullOrEmpty(exchSeg) && DefaultExchSegs != null && DefaultExchSegs.TryGetValue(exchSeg, out string seg) && !string.IsNullOrEmpty(seg))
+                return seg;
+            return exchSeg;
+        }
+
+        /// <summary>
+        /// Most lots one straddle leg order may have; 0 or less: no limit. Not filled from the
+        /// config reply (its key is not known in this build).
+        /// </summary>
+        public long ahjg;
+
+        /// <summary>
+        /// The watch-group window reads its index-pairs instruction file only with this setting on.
+        /// </summary>
+        public bool IsTreeExpr => NorenStores.settingsStore.GetValue(nameof(IsTreeExpr), false);
+
+        /// <summary>
+        /// True for a derivative segment (futures and options, currency, commodity).
+        /// </summary>
+        public bool IsExchClassificationDer(string exchSeg)
+        {
+            string segment = SyreVex.ExchangePref.GetSegment(exchSeg);
+            return segment == "FO" || segment == "CD" || segment == "COM";
+        }
+
+        /// <summary>
+        /// True for a combined (interop) segment whose positions are made of child orders on the
+        /// real segments.
+        /// </summary>
+        public bool IsExchClassificationAbs(string exchSeg)
+        {
+            return !string.IsNullOrEmpty(exchSeg) && InteropExchs != null && InteropExchs.Contains(exchSeg);
+        }
+
+        /// <summary>
+        /// All product types the user has.
+        /// </summary>
+        public List<string> getExchProdList => EnabledProdTypes == null ? null : new List<string>(EnabledProdTypes);
+
+        /// <summary>
+        /// The user's futures-and-options and commodity segments.
+        /// </summary>
+        public List<string> getExchProdList_MCX_F_O => UserExchSegs == null ? new List<string>()
+            : UserExchSegs.Where(seg => SyreVex.ExchangePref.GetSegment(seg) == "FO" || SyreVex.ExchangePref.GetSegment(seg) == "COM").ToList();
+
+        /// <summary>
+        /// True for one of the user's own segments, or the futures pseudo segment of the positions
+        /// request.
+        /// </summary>
+        public bool IsvalidUProduct(string exchSeg)
+        {
+            return exchSeg == nameof(MilaBex.NorenConstants.ExchProd_Types.FUTURES) || (UserExchSegs != null && UserExchSegs.Contains(exchSeg));
+        }
+
+        /// <summary>
+        /// The products of a product group on an exchange, a segment group or every exchange
+        /// (ExchProd_Data.ALL): the first group holds the regular (non-special) products, the
+        /// second the special ones, each product once.
+        /// </summary>
+        public List<string> GetExchangeProducts(string exchange, bool isFirstGroup)
+        {
+            IEnumerable<string> segs = exchange == ExchProd_Data.ALL ? (UserExchSegs ?? new List<string>())
+                : (ExchProd_Data.GetSegmentGroupMembers(exchange) ?? new List<string> { exchange });
+            var products = new List<string>();
+            foreach (string seg in segs)
+            {
+                foreach (string prod in GetProductTypes(seg, !isFirstGroup))
+                {
+                    if (!products.Contains(prod)) products.Add(prod);
+                }
+            }
+            return products;
+        }
+
+        /// <summary>
+        /// The user's exchanges of an exchange group (a segment group's composite name); empty for
+        /// any other text.
+        /// </summary>
+        public List<string> GetExchanges(string group)
+        {
+            var members = ExchProd_Data.GetSegmentGroupMembers(group);
+            return members == null ? new List<string>() : members.Where(IsExchSegEnabled).ToList();
+        }
+
+        /// <summary>
+        /// The products of the enabled member exchanges of a segment group, each product once.
+        /// </summary>
+        public List<string> GetSegmentGroupProducts(string group)
+        {
+            var products = new List<string>();
+            foreach (string seg in ExchProd_Data.GetSegmentGroupMembers(group) ?? new List<string>())
+            {
+                if (!IsExchSegEnabled(seg)) continue;
+                foreach (string prod in GetProductTypes(seg, UFTConstants.OrderMode.Regular, false, false, false, string.Empty))
+                {
+                    if (!products.Contains(prod)) products.Add(prod);
+                }
+            }
+            return products;
+        }
     }
 }

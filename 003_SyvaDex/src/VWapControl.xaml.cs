@@ -36,8 +36,8 @@ namespace SyvaDex
 
             cboScriptSearch.SetExchangeFilter(NorenConstants.ALLSEGMENTS);
 
-            ((BaseColumn)cboScriptSearch.Columns["Token"]).Width = 200;
-            ((BaseColumn)cboScriptSearch.Columns["DisplayName"]).Width = 250;
+            cboScriptSearch.SetColumnWidth("Token", 200);
+            cboScriptSearch.SetColumnWidth("DisplayName", 250);
 
             // Picking a different instrument in the search box triggers a fresh data request.
             cboScriptSearch.Callback(() =>
@@ -59,7 +59,7 @@ namespace SyvaDex
             // ticks for the old symbol stop first.
             _Viewmodel?.LiveUpdateOff();
             _Viewmodel?.GetStatisticsClick(strSymbols);
-            cboScriptSearch.OnRefreshView(NorenStores.ScripData);
+            cboScriptSearch.SetOkName(NorenStores.scripsDb);
         }
         public override void OnInvokeDockWindow(object[] args)
         {

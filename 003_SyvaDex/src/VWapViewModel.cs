@@ -338,7 +338,7 @@ namespace SyvaDex
 
             List<string> lst = new List<string>();
 
-            lst.AddRange(NorenStores.UFTStore.EnabledExch);
+            lst.AddRange(NorenStores.userData.GetExchSegmentList());
 
             foreach (var item in lst)
             {

@@ -42,7 +42,7 @@ namespace SyvaDex
             // call _stores directly.
             DataContext = _stores = NorenStores.watchGrpWinViewModel;
 
-            _stores.ShowViewEvent(this);
+            _stores.SetWin(this);
 
             //
             // Populating Grp colors from config.
@@ -51,7 +51,7 @@ namespace SyvaDex
             {
                 // Group colours are fetched only while none are cached; the response goes to
                 // rsp_CreateGroup.
-                ReqBroker.GetConfigData(new OnResponse(NorenStores.WatchGroup_CPB.rsp_CreateGroup),
+                ReqBroker.GetConfigData(new OnResponse(MarketWatchStore.OnGroupColorsResponse),
                                                                         NorenConstants.API_NAMES.SaveGroupDetails,
                                                                         NorenConstants.REQTYPE.User,
                                                                         string.Empty);
@@ -68,7 +68,7 @@ namespace SyvaDex
             addScrip_Ctrl.SetTradingSymTextBoxControl();
             addScrip_Ctrl.SetExpirydatePicker();
 
-            addScrip_Ctrl.sEdit_ExpiryDate.Width = 65;
+            addScrip_Ctrl.cbExpiryDate.Width = 65;
             addScrip_Ctrl.cmbBox_TsymCombo.MinWidth = 75;
             addScrip_Ctrl.tBox_TsymText.MinWidth = 150;
             addScrip_Ctrl.sEdit_Qty.MinWidth = 70;
@@ -96,7 +96,7 @@ namespace SyvaDex
         {
             base.OnShowWindow(args);
 
-            _stores?.OnShowWindow_VM();
+            _stores?.OnLoading();
 
             txtBox_WatchGrpName.Focus();
 
@@ -113,16 +113,16 @@ namespace SyvaDex
             }
             else if (args.Length == 2)
             {
-                _stores.ShowViewEvent(args[0], args[1]);
+                _stores.GetMultiSelectedMwatchItemsFromMwatch(args[0], args[1]);
             }
 
             if (_UPD_LIST_ON_FIRST_SHOWWIN)
             {
                 // Group list adding runs only when the config flag is on and the view model
                 // reports a valid up/down list.
-                if (NorenStores.WatchGrp_NST.Init_MWUpDownLst_At_MWAdding && _stores.IsValid_UpDownList())
+                if (NorenStores.userData.IsTreeExpr && _stores.IfIndexPairsFileExists())
                 {
-                    _stores.IsAdd_Group_List();
+                    _stores.OnConfigHidden();
                 }
 
                 _UPD_LIST_ON_FIRST_SHOWWIN = false;
@@ -134,11 +134,11 @@ namespace SyvaDex
         //
         private void tv_WatchGrpNames_RowDoubleClick(object sender, RowDoubleClickEventArgs e)
         {
-            _stores.SelectedGrp_Clone_CMD();
+            _stores.DefBtnClk();
         }
         private void tv_WatchGroup_RowDoubleClick(object sender, RowDoubleClickEventArgs e)
         {
-            _stores.Clone_To_MW_CMD();
+            _stores.ActivatePreDefGrpFunc();
         }
         #endregion
         #endregion

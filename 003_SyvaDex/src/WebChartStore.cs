@@ -63,11 +63,11 @@ namespace SyvaDex
             // The session key is passed through SHA_ENCRYPT rather than sent as it is; the trading
             // symbol is URL encoded before the whole string is Base64 encoded.
             string url = "&userId=" + NorenStores.userData.LoggedInUser +
-                         "&sessionId=" + CozyMQFramework.AesGcm256.SHA_ENCRYPT(NorenStores.WatchGrp_NST.SessionKey, 2) +
+                         "&sessionId=" + CozyMQFramework.AesGcm256.SHA_ENCRYPT(NorenStores.userData.UserSessionID, 2) +
                          "&exc=" + mWItem.Exchange +
                          "&symbol=" + MilaBex.NorenUtils.GetUrlEncode(mWItem.Trading_Symbol) +
                          "&symbol=" + mWItem.Token +
-                         "&accessType=" + NorenStores.GlobalStore_STs.Ref_DEVICE_TYPE_KV();
+                         "&accessType=" + UFTConstants.Ref_DEVICE_TYPE_KV;
 
             // Pages opened outside the app get an externalChart flag; GetMQChartURL(string, item)
             // never adds it.
@@ -104,11 +104,11 @@ namespace SyvaDex
             }
 
             string url = "&userId=" + NorenStores.userData.LoggedInUser +
-                         "&sessionId=" + CozyMQFramework.AesGcm256.SHA_ENCRYPT(NorenStores.WatchGrp_NST.SessionKey, 2) +
+                         "&sessionId=" + CozyMQFramework.AesGcm256.SHA_ENCRYPT(NorenStores.userData.UserSessionID, 2) +
                          "&exc=" + mWItem.Exchange +
                          "&symbol=" + MilaBex.NorenUtils.GetUrlEncode(mWItem.Trading_Symbol) +
                          "&symbol=" + mWItem.Token +
-                         "&accessType=" + NorenStores.GlobalStore_STs.Ref_DEVICE_TYPE_KV();
+                         "&accessType=" + UFTConstants.Ref_DEVICE_TYPE_KV;
 
             return chartURL + "?q=" + MilaBex.NorenUtils.GetBase64Encode(url);
         }

@@ -369,9 +369,9 @@ namespace SyvaDex
             // Saves the external chart preference and, if the basket store exists, mirrors it into
             // the user settings.
             NorenStores.settingsStore.SetValue(UFTConstants.Show_ChartExternal_As, true, false);
-            if (NorenStores.MainStores.ScripsBasketStores != null)
+            if (NorenStores.NorenWindows.uiSettings != null)
             {
-                NorenStores.MainStores.ScripsBasketStores.SBViewModelObj.UserSettingsPropertys.UserSettingsObj.chkExtBrw = true;
+                NorenStores.NorenWindows.uiSettings.chkExtBrw = true;
             }
         }
 

@@ -37,13 +37,13 @@ namespace SyvaDex
 
         private void ContextLayoutControl_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            // Shift+Tab sends focus back to the entry panel's box.
+            // Shift+Tab sends focus back to the open basket panel's grid.
             if (e.Key == Key.Tab && e.KeyboardDevice.Modifiers == ModifierKeys.Shift)
             {
-                NorenStores.MainView.DockHost?.DockManager.DockController.Activate(NorenStores.MainView.EntryPanel, true);
+                NorenStores.bluBookViewModel.BluBookWindow?.uFT_DockLayoutManager1.DockController.Activate(NorenStores.bluBookViewModel.OpenBluBookPanel, true);
                 // Focus is set through the dispatcher after the panel is activated, so activation
                 // finishes before the box takes focus.
-                UFT_Helper.RunOnStaThreadWhenReady.Invoke(200, () => { NorenStores.MainView.EntryPanel.EntryBox.Focus(); });
+                UFT_Helper.RunOnStaThreadWhenReady.Invoke(200, () => { NorenStores.bluBookViewModel.OpenBluBookPanel.bookView.Focus(); });
             }
         }
     }

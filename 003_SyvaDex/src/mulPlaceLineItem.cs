@@ -105,7 +105,7 @@ namespace SyvaDex
                 // TAN/TEA accounts get exactly one code, the direct pro code.
                 if (lineItem.bIsUnderTan || lineItem.bIsUnderTea)
                 {
-                    srcCustFirm = new ObservableCollection<string>() { ScripMasterStore.GetDbDirectProCode(exchForPro, lineItem.AccId) };
+                    srcCustFirm = new ObservableCollection<string>() { NorenStores.entityStore.GetDealer(exchForPro, lineItem.AccId) };
                     if (srcCustFirm.Count > 0)
                     {
                         selectedPcode = srcCustFirm[0];

@@ -255,7 +255,7 @@ namespace MilaBex
 
         public enum MsgBoxResult
         {
-            None, OK, Yes, No, Cancel, btn_OK
+            None, OK, Yes, No, Cancel, btn_OK = OK
         }
 
         public enum EntityType

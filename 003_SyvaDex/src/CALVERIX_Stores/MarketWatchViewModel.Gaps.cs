@@ -8,6 +8,17 @@ namespace SyvaDex.UFT_Stores
         /// </summary>
         public static System.IO.MemoryStream CopiedLayout;
 
+        private static readonly System.Collections.Generic.List<MarketWatchItem> ExcelLinkedItems = new System.Collections.Generic.List<MarketWatchItem>();
+
+        /// <summary>
+        /// The market watch rows linked to the exported workbook; NorenLinkStore clears them when
+        /// the add-in goes away or the workbook file is gone.
+        /// </summary>
+        public static System.Collections.Generic.List<MarketWatchItem> aewj()
+        {
+            return ExcelLinkedItems;
+        }
+
         /// <summary>
         /// Adds picked scrips (market watch items) at the end of this list that are not in it yet
         /// and subscribes their feed again, so they show current quotes at once.

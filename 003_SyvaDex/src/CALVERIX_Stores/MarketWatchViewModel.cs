@@ -172,7 +172,7 @@ namespace SyvaDex.UFT_Stores
 
             // The subscribe option is hidden when there are no user sessions. SubScrips checks the
             // same count again at run time.
-            this.showSubOption = NorenStores.userData.GetUserSessionCount() == 0 ? Visibility.Collapsed : Visibility.Visible;
+            this.showSubOption = NorenStores.userData.get_MaxContractSub() == 0 ? Visibility.Collapsed : Visibility.Visible;
 
             // This registers the window with the store, which relies on the commands and flags set
             // above.
@@ -723,7 +723,7 @@ namespace SyvaDex.UFT_Stores
                     UFT_Helper.ShowMessageBox(null, "Market Watch", "This scrip is already available in this group", MilaBex.NorenConstants.IconType.WARNING);
                 return false;
             }
-            string keyValue = newItem.UndScrip;
+            string keyValue = newItem.ScripInfo?.UndToken;
             // The grid list holds blank rows but the card list never does. Every path below keeps
             // that rule, so indexes into the two lists do not line up.
             if (isAtBottom)
@@ -1344,13 +1344,13 @@ namespace SyvaDex.UFT_Stores
         }
         private void SubScrips()
         {
-            if (NorenStores.userData.GetUserSessionCount() == 0) return;
+            if (NorenStores.userData.get_MaxContractSub() == 0) return;
 
             // This allows new subscriptions only while the store's counter is below the session
             // count. A session count of 0 returns silently above.
-            if (NorenStores.userData.GetUserSessionCount() <= MarketWatchStore.iCounter)
+            if (NorenStores.userData.get_MaxContractSub() <= MarketWatchStore.iCounter)
             {
-                NotifyManager.NotifyDevX("Max Subscribtion Reached", false);
+                NotifyManager.NotifyWarning("Max Subscribtion Reached", false);
                 return;
             }
             if (this.IsTreeMapMode)  // Treemap Mode is Active
@@ -1380,13 +1380,31 @@ namespace SyvaDex.UFT_Stores
             }
         }
         /// <summary>
+        /// The BSE scrip master sent again (RefMyScrips): each reply updates the scrip store; at the
+        /// end the indexes are rebuilt and the cache saved.
+        /// </summary>
+        private void OnBseScripsReloaded(ProtoBuf.IExtensible proto, bool isEndOfResp, byte[] reqID, byte[] payload)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                if (isEndOfResp)
+                {
+                    ScripsStore.BuildScripIndexes();
+                    ScripsStore.SaveScripCache();
+                    return;
+                }
+                ScripsStore.UpdateScrip(proto as OmsProtos.Scripdetails);
+            });
+        }
+
+        /// <summary>
         /// Reload the BSE scrips for admin users
         /// </summary>
         private void RefMyScrips()
         {
-            if (NorenStores.BseScripLoader != null && NorenStores.userData.UserPrivilege == MilaBex.NorenConstants.UserPrev.USRP009)
+            if (NorenStores.userData.UserPrivilege == MilaBex.NorenConstants.UserPrev.USRP009)
             {
-                NorenStores.BseScripLoader.GetBSEScrips();
+                MilaBex.ReqBroker.Send_GetScripsRequest(OnBseScripsReloaded, StringConstants.BSE, ScripsStore.GetExchUpdTime(StringConstants.BSE));
             }
             NotifyManager.NotifyLog("Market Watch Scrips Reloaded", false);
         }
@@ -1500,7 +1518,7 @@ namespace SyvaDex.UFT_Stores
         /// <param name="param"></param>
         public void OpenAlertPage(object param)
         {
-            NorenStores.Navigator.NavigateControl(WinViewNames.AlertView, new object[] { this.SelectedItem });
+            NorenStores.uft_GCommands.acig(WinViewNames.AlertView, new object[] { this.SelectedItem });
         }
         
         public void CutScrips()
@@ -1700,7 +1718,7 @@ namespace SyvaDex.UFT_Stores
             {
                 // The pattern match only checks the parameter type. The scan view is given
                 // SelectedItem, not the matched item.
-                NorenStores.Navigator.NavigateControl("MarketwatchScanView", new object[] { this.SelectedItem });
+                NorenStores.uft_GCommands.acig("MarketwatchScanView", new object[] { this.SelectedItem });
             }
         }
         /// <summary>
@@ -1748,7 +1766,7 @@ namespace SyvaDex.UFT_Stores
         /// <param name="param"></param>
         private void OpenOptionBuilder(object param)
         {
-            NorenStores.Navigator.NavigateControl("Optionbuilder", new object[] { param });
+            NorenStores.uft_GCommands.acig("Optionbuilder", new object[] { param });
         }
 
         /// <summary>
@@ -1759,7 +1777,7 @@ namespace SyvaDex.UFT_Stores
         {
             if (param is MarketWatchItem itm)
             {
-                NorenStores.MainWinVM.AddNewsSectionWithSymbol(itm.Exchange, itm.Trading_Symbol);
+                NorenStores.newsStore.RequestForNewsSubscription(itm.Exchange);
             }
         }
         /// <summary>
@@ -1778,7 +1796,7 @@ namespace SyvaDex.UFT_Stores
                 if (!scrip.IsBlankRow)
                     scrips.Add(scrip.ScripInfo);
             }
-            NorenStores.StrategyStore.AddScrip2Strategy(scrips);
+            NorenStores.optionStrategyStore.AddScrip2Strategy(scrips);
         }
 
         #endregion

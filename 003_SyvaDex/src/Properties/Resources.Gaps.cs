@@ -100,5 +100,11 @@ namespace SyvaDex.Properties {
         internal static string ttB2MF {
             get => ResourceManager.GetString("ttB2MF", resourceCulture);
         }
+
+        // The notification sound (a wav); UFT_Helper.PlaySound uses it when no Sounds\Notify.wav
+        // lies next to the executable.
+        internal static System.IO.UnmanagedMemoryStream Notify {
+            get => ResourceManager.GetStream("Notify", resourceCulture);
+        }
     }
 }

@@ -315,7 +315,7 @@ namespace SyvaDex.UFT_Stores
                 targetwin.DG.BeginDataUpdate();
                 // Filters are cleared first because GetAllFilteredAndSortedRows would otherwise
                 // return only the visible rows, and the Clear below would drop the hidden ones.
-                targetwin.ucMkWatchListFilters.ClearFiltersBtnClick(null,null);
+                targetwin.tv.ClearFiltersBtnClick(null,null);
                 var rows = targetwin.DG.DataController.GetAllFilteredAndSortedRows();
                 if (rows == null)
                     return MrktWatchList;
@@ -385,21 +385,21 @@ namespace SyvaDex.UFT_Stores
                 return;
             // Asking for the symbol input while the toolbar is shown and the find box lacks focus
             // only focuses the box. Any other case toggles the toolbar.
-            if (selectSymbolInput && !targetwin.FindField.IsKeyboardFocusWithin && bShowHideToolBar)
+            if (selectSymbolInput && !targetwin.asc.IsKeyboardFocusWithin && bShowHideToolBar)
             {
-                targetwin.FindField?.SetFocus(false);
+                targetwin.asc?.FocusOnScripSearchBox();
             }
             else
             {
                 bShowHideToolBar = !bShowHideToolBar;
 
-                // When the toolbar has just been shown, SetFocus receives false, the same value
-                // the branch above uses to focus the box.
-                if (bShowHideToolBar)  targetwin.FindField?.SetFocus(!bShowHideToolBar);
+                // When the toolbar has just been shown, the search box is focused the same way as
+                // in the branch above.
+                if (bShowHideToolBar)  targetwin.asc?.FocusOnScripSearchBox();
 
                 // When the toolbar is hidden, focus goes to the filters control so keyboard input
                 // is not left on a hidden field.
-                if (bShowHideToolBar == false) targetwin.ucMkWatchListFilters.Focus();
+                if (bShowHideToolBar == false) targetwin.tv.Focus();
                 
                 // The choice is stored under the same key read in SetTargetWindow, so the next
                 // window opens with the toolbar as it was left.

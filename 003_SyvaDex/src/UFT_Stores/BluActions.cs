@@ -70,7 +70,7 @@ namespace SyvaDex.UFT_Stores
                 return;
             }
 
-            NorenStores.BluBook.PrepareSubLineCancel(accept_partialfill_orders);
+            NorenStores.bluStore.PrepareSubLineCancel(accept_partialfill_orders);
 
 
             OmsProtos.BasketOrderParams cancel_subline;
@@ -91,7 +91,7 @@ namespace SyvaDex.UFT_Stores
                 DataValidator.SetTimeStamp(cancel_subline);
 
                 var islastitem = (i == accept_partialfill_orders.Count - 1);
-                BluOrdBroker.BluCancelSubLine(cancel_subline, new OnResponse(NorenStores.ResponseHandler.HandleSubLineAcceptCancelResponse), islastitem);
+                BluOrdBroker.BluCancelSubLine(cancel_subline, new OnResponse(NorenStores.NorenBlu_Handler.rfl), islastitem);
             }
 
         }
@@ -261,7 +261,7 @@ namespace SyvaDex.UFT_Stores
 
             // Other windows are closed and the alert view is reset before the lines are added, so
             // the view shows only this selection.
-            NorenStores.EventBus.Execute("CloseAllWindows", null);
+            NorenStores.uft_GCommands.acig("CloseAllWindows", null);
 
             NorenStores.bluScripAlertVM.ClearAllValuesOnBluScreen();
             NorenStores.bluScripAlertVM.WinTitle = Title;
@@ -362,7 +362,7 @@ namespace SyvaDex.UFT_Stores
                     UFT_Helper.ShowLogMessage("Invalid basket order id :" + basketordId, String.Empty, NorenConstants.LogMsgType.Alert);
                     return;
                 }
-                NorenStores.BluBook.UpdateBluBookItemUploadFields(basketBookItem, arrvalues);
+                NorenStores.bluStore.UpdateBluBookItemUploadFields(basketBookItem, arrvalues);
                 return;
             }
 
@@ -374,7 +374,7 @@ namespace SyvaDex.UFT_Stores
             {
                 lineBookItem = NorenStores.bluStore.GetBluBkLine(basketordId, lineordid, String.Empty);
             }
-            NorenStores.BluBook.UpdateLineBookItemUploadFields(lineBookItem, arrvalues);
+            NorenStores.bluStore.UpdateLineBookItemUploadFields(lineBookItem, arrvalues);
         }
 
 
@@ -486,7 +486,7 @@ namespace SyvaDex.UFT_Stores
                 return;
             }
 
-            NorenStores.EventBus.Execute("LineEvent_ApplyMultiAccept", validOrders);
+            NorenStores.uft_GCommands.acig("LineEvent_ApplyMultiAccept", validOrders);
         }
 
 
@@ -569,7 +569,7 @@ namespace SyvaDex.UFT_Stores
                 return;
             }
 
-            NorenStores.EventBus.Execute("LineEvent_ApplyMultiAccept", validOrders);
+            NorenStores.uft_GCommands.acig("LineEvent_ApplyMultiAccept", validOrders);
         }
 
 
@@ -696,7 +696,7 @@ namespace SyvaDex.UFT_Stores
                     cancel_basket.CancelledBy = NorenStores.userData.LoggedInUser;
 
                 DataValidator.SetTimeStamp(cancel_basket);
-                BluOrdBroker.BluCancelBasket(new OnResponse(NorenStores.ResponseHandler.HandleCancelBasketResponse), cancel_basket);
+                BluOrdBroker.BluCancelBasket(new OnResponse(NorenStores.NorenBlu_Handler.rfo), cancel_basket);
             }
         }
 
@@ -909,7 +909,7 @@ namespace SyvaDex.UFT_Stores
                     cancel_basket.CancelledBy = NorenStores.userData.LoggedInUser;
 
                 DataValidator.SetTimeStamp(cancel_basket);
-                BluOrdBroker.BluCancelBasket(new OnResponse(NorenStores.ResponseHandler.HandleCancelBasketResponse), cancel_basket);
+                BluOrdBroker.BluCancelBasket(new OnResponse(NorenStores.NorenBlu_Handler.rfo), cancel_basket);
             }
         }
 
@@ -1059,7 +1059,7 @@ namespace SyvaDex.UFT_Stores
                     cancel_line.NorenTimeStamp = (ulong)NorenTimeStamp;
                     cancel_line.NorenNsecs = (ulong)NorenNsecs;
 
-                    BluOrdBroker.BluModifyBasketLineAssignedUser(new OnResponse(NorenStores.ResponseHandler.HandleReassignLineResponse), cancel_line);
+                    BluOrdBroker.BluModifyBasketLineAssignedUser(new OnResponse(NorenStores.NorenBlu_Handler.rfn), cancel_line);
 
                     // The notification is raised as soon as the request is sent, before its
                     // response arrives.
@@ -1293,7 +1293,7 @@ namespace SyvaDex.UFT_Stores
                 NorenStores.bluSummaryViewModel = new BluSummaryViewModel();
             }
 
-            NorenStores.EventBus.Execute(UFTConstants.LineGridEvent_Summary, blubookitems);
+            NorenStores.uft_GCommands.acig(UFTConstants.LineGridEvent_Summary, blubookitems);
             NorenStores.bluSummaryViewModel.HandleLineOrderItemSelection(blubookitems);
         }
 
@@ -1307,7 +1307,7 @@ namespace SyvaDex.UFT_Stores
                 NorenStores.bluSummaryViewModel = new BluSummaryViewModel();
             }
 
-            NorenStores.EventBus.Execute(UFTConstants.LineGridEvent_Summary, lineBookItems);
+            NorenStores.uft_GCommands.acig(UFTConstants.LineGridEvent_Summary, lineBookItems);
             NorenStores.bluSummaryViewModel.HandleLineOrderItemSelection(lineBookItems);
         }
 
@@ -1347,19 +1347,19 @@ namespace SyvaDex.UFT_Stores
 
             if (selected_basket?.ScripInfo?.ScripInfo?.OptionType == UFTConstants.CE)
             {
-                NorenStores.EventBus.Execute(UFTConstants.BluViewDirectEvent, selected_basket, isBuy, true, false);
+                NorenStores.uft_GCommands.acig(UFTConstants.BluViewDirectEvent, selected_basket, isBuy, true, false);
             }
 
             else
             {
-                NorenStores.EventBus.Execute(UFTConstants.BluViewDirectEvent_Put, selected_basket, isBuy, true, false);
+                NorenStores.uft_GCommands.acig(UFTConstants.BluViewDirectEvent_Put, selected_basket, isBuy, true, false);
 
             }
 
             // The basket is focused in the book only when this was an explicit view-basket call.
             if (isViewBasketCall)
             {
-                NorenStores.BluBook.FocusBasket(selected_basket.BasketOrdId);
+                NorenStores.openBluBookViewModel?.FocusBasket(selected_basket.BasketOrdId);
             }
 
         }
@@ -1426,7 +1426,7 @@ namespace SyvaDex.UFT_Stores
 
             if (DataValidator.IsLineAcceptValid(selected_line, ref retmessage, true, true))
             {
-                NorenStores.EventBus.Execute(UFTConstants.LineEvent_ApplyAccept, selected_line, true, false);
+                NorenStores.uft_GCommands.acig(UFTConstants.LineEvent_ApplyAccept, selected_line, true, false);
             }
 
 
@@ -1450,7 +1450,7 @@ namespace SyvaDex.UFT_Stores
             if (!DataValidator.CheckLineAccess(selected_line, ref retmessage, true))
                 return;
 
-            NorenStores.EventBus.Execute(UFTConstants.LineEvent_ApplyPartialFill, selected_line, true, false);
+            NorenStores.uft_GCommands.acig(UFTConstants.LineEvent_ApplyPartialFill, selected_line, true, false);
         }
 
         public void AcceptManualFill(LineBookItem selected_line)
@@ -1464,7 +1464,7 @@ namespace SyvaDex.UFT_Stores
                 return;
             }
 
-            NorenStores.EventBus.Execute(UFTConstants.LineEvent_ApplyAccept, selected_line, true, false);
+            NorenStores.uft_GCommands.acig(UFTConstants.LineEvent_ApplyAccept, selected_line, true, false);
         }
 
 
@@ -1647,7 +1647,7 @@ namespace SyvaDex.UFT_Stores
                 // check runs.
                 foreach (OrderBookItem orderBookItem in NotPresentInBLU.ToList())
                 {
-                    NorenStores.BluBook.BluCheckIfaggridPossible(orderBookItem);
+                    NorenStores.bluStore.BluCheckIfaggridPossible(orderBookItem);
                 }
             }
         }

@@ -322,6 +322,22 @@ namespace SyvaDex.UFT_Stores
 
       return true;
     }
+    /// <summary>
+    /// Sides of the IOI baskets the user replied to (true for buy), by basket id; a later reply
+    /// to the same basket replaces the earlier one.
+    /// </summary>
+    private readonly Dictionary<string, bool> m_dictReplies = new Dictionary<string, bool>();
+
+    /// <summary>
+    /// The user replies to an IOI basket on the given side: the reply is kept and logged before
+    /// the order window opens.
+    /// </summary>
+    public void ReplyBasketOrder(BluBookItem item, bool isBuy)
+    {
+      if (item == null || string.IsNullOrEmpty(item.BasketOrdId)) return;
+      m_dictReplies[item.BasketOrdId] = isBuy;
+      UFT_Helper.ShowLogMessage("IOI reply " + item.BasketOrdId + " " + (isBuy ? "BUY" : "SELL") + " " + item.TradSym, string.Empty);
+    }
     private MarketWatchItem GetWatchItemInfo(string seg, string tradingSymbol)
     {
       return ScripsStore.GetByTradingSymbol(seg, tradingSymbol);

@@ -606,24 +606,24 @@ namespace SyvaDex.UFT_Stores
             var pid = oResp?.Pid ?? 0;
 
             // When the line is not loaded yet and the response has a parent id, the response is
-            // parked under pid_legid for later. Only the first response per key is kept.
-            if (!g_BluLines.ContainsKey(key))
+            // parked under pid#legid for later. Only the first response per key is kept.
+            if (!NotMultiLU_Line.ContainsKey(key.Replace('|', '#')))
             {
                 if (pid > 0)
                 {
-                    string key2 = oResp.Pid.ToString() + Constants.DELIMIT_UNDSCORE
+                    string key2 = oResp.Pid.ToString() + "#"
                         + oResp.Legid.ToString();
 
-                    if (!_pendingAlgoParentBeforeBkt.ContainsKey(key2))
+                    if (!MultiLU_Line_AlgoStatus.ContainsKey(key2))
                     {
-                        _pendingAlgoParentBeforeBkt.Add(key2, oResp);
+                        MultiLU_Line_AlgoStatus.Add(key2, oResp);
                     }
                 }
                 else
                 {
                     // With no parent id, only a failed state is forwarded; other states for
                     // unknown lines are dropped.
-                    strAlgoState = GetAlgoState(status);
+                    strAlgoState = DataValidator.GetStatusText(status);
                     if (strAlgoState == _FAILED)
                     {
                         pendingAlgoExecutorParentDetails(strAlgoState, algoStatus, key, txnId);
@@ -633,7 +633,7 @@ namespace SyvaDex.UFT_Stores
                 return;
             }
 
-            var oLineItem = g_BluLines[key];
+            var oLineItem = NotMultiLU_Line[key.Replace('|', '#')];
             if (oLineItem == null)
             {
                 return;
@@ -647,7 +647,7 @@ namespace SyvaDex.UFT_Stores
             // but no notification is raised.
             if (status != -1)
             {
-                strAlgoState = GetAlgoState(status);
+                strAlgoState = DataValidator.GetStatusText(status);
                 oLineItem.AlgoExeState = strAlgoState;
 
                 if (pid > 0)
@@ -856,7 +856,7 @@ namespace SyvaDex.UFT_Stores
             // kept from an earlier update.
             blssub.BasketState = _IN_PROGRESS;
             blssub.BLUState = _IN_PROGRESS;
-            blssub.BasketOrderState = GetOrderState(blssub.SubLineStatus);
+            blssub.BasketOrderState = DataValidator.GetJSBasOrdState(blssub.SubLineStatus);
 
             if (oResp.ShouldSerializeMnlflsInd())
             {

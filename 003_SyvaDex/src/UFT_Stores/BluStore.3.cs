@@ -534,7 +534,7 @@ namespace SyvaDex.UFT_Stores
 
             if (bSocketAPI && h.AlertInd && h.algoExeInfo != null)
             {
-                NorenStores.notifyStore.RaiseAlertIdentifiedItem(strTemp, h);
+                this.RaiseAlertIdentifiedItem(strTemp, h);
             }
 
             if (l.BcastInd == OmsProtos.BroadcastIndicator.Orderbook && !bSignalR && !bSocketAPI)
@@ -549,18 +549,18 @@ namespace SyvaDex.UFT_Stores
                         {
                             AlgoIdentifiedKeys.Add(strTemp);
 
-                            NorenStores.notifyStore.RaiseAlgoIdentifiedItem(h);
+                            this.RaiseAlgoIdentifiedItem(h);
                         }
                     }
                 }
-                NorenStores.notifyStore.RaiseBlotNotifyItem(strTemp, h);
+                this.RaiseBlotNotifyItem(strTemp, h);
 
                 // Any IOC fill signals the quick-order tray. The toast, sound and popup fire only
                 // for lines owned by the logged-in user and only when the tray has notify
                 // settings.
                 if (h.Status == MilaBex.NorenConstants.GetDescription(OrderStatus.IOC_Fill))
                 {
-                    NorenStores.settingsAppStore?.RaiseCompleteQuickOrderTraySignal();
+                    this.RaiseCompleteQuickOrderTraySignal();
                 }
                 if (h.Status == MilaBex.NorenConstants.GetDescription(OrderStatus.IOC_Fill) && h.LineOwnUserId == NorenStores.userData.LoggedInUser && UFT_SettingStore.Notifications.ContainsKey(UFT_StaticConstants.QuickOrders_TRAYNAME))
                 {
@@ -578,7 +578,7 @@ namespace SyvaDex.UFT_Stores
                     NotifyTabClass notify_settings = UFT_SettingStore.Notifications[UFT_StaticConstants.QuickOrders_TRAYNAME];
                     if (notify_settings.Toast)
                     {
-                        NotifyManager.CreateNotification(strmsg, false);
+                        NotifyManager.NotifyLog(strmsg, false);
                     }
                     if (notify_settings.Sound)
                     {
@@ -594,11 +594,11 @@ namespace SyvaDex.UFT_Stores
             {
                 if (h.algoExeInfo != null)
                 {
-                    NorenStores.notifyStore.RaiseAlgoLulModIdentifiedItem(h, strTemp);
+                    this.RaiseAlgoLulModIdentifiedItem(h, strTemp);
                 }
                 else
                 {
-                    NorenStores.notifyStore.RaiseNormalLulModIdentifiedItem(h, strTemp);
+                    this.RaiseNormalLulModIdentifiedItem(h, strTemp);
                 }
             }
 
@@ -756,7 +756,7 @@ namespace SyvaDex.UFT_Stores
             if (l.Algoexec != null)
             {
                 h.algoExeInfo = l.Algoexec;
-                (string algo, string currAlgoProv) = DataValidator.GetJSAlgoName(l.Algoexec.AlgoName);
+                (string algo, string currAlgoProv) = DataValidator.GetTokenizedString(l.Algoexec.AlgoName);
                 h.AlgoCategory = currAlgoProv;
                 h.AlgoName = algo;
                 h.ExeVenue = l.Algoexec.ExecVenue;
@@ -805,7 +805,7 @@ namespace SyvaDex.UFT_Stores
                 }
                 else if (l.Extalgoexec.ShouldSerializeMsgFlag())
                 {
-                    h.AlgoStatus = DataValidator.GetTeaMsgFlagAlgoStatus(l.Extalgoexec.MsgFlag);
+                    h.AlgoStatus = DataValidator.GetStatusText(l.Extalgoexec.MsgFlag);
                 }
             }
         }

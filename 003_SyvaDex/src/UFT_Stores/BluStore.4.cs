@@ -46,7 +46,7 @@ namespace SyvaDex.UFT_Stores
             {
                 item.algoExeInfo = aedata.Algoexec;
 
-                (string algoname, string algocategory) = DataValidator.get_Algo_Category_Name(aedata.Algoexec.AlgoName);
+                (string algoname, string algocategory) = DataValidator.GetTokenizedString(aedata.Algoexec.AlgoName);
                 item.AlgoCategory = algocategory;
                 item.AlgoName = algoname;
 
@@ -80,7 +80,7 @@ namespace SyvaDex.UFT_Stores
                 if (aedata.Algoexec.ShouldSerializeAlgoStatus())
                     item.AlgoStatus = aedata.Algoexec.AlgoStatus;
 
-                item.AlgoExeState = DataValidator.get_Algo_Message(aedata.Algoexec.MsgFlag);
+                item.AlgoExeState = DataValidator.GetStatusText(aedata.Algoexec.MsgFlag);
 
                 if (aedata.Algoexec.ShouldSerializeStartTime())
                 {
@@ -154,7 +154,7 @@ namespace SyvaDex.UFT_Stores
                 item.Pid = aedata.Extalgoexec.Pid.ToString();
                 item.iLegId = aedata.Extalgoexec.Legid;
 
-                item.AlgoExeState = DataValidator.get_Algo_Message(aedata.Extalgoexec.MsgFlag);
+                item.AlgoExeState = DataValidator.GetStatusText(aedata.Extalgoexec.MsgFlag);
 
                 if (!string.IsNullOrWhiteSpace(aedata.Extalgoexec.Product))
                     item.lineProduct = ExchProd_Data.ConvertProduct(aedata.Extalgoexec.Product, NorenConstants.UFTDataForm.ALGO);
@@ -164,7 +164,7 @@ namespace SyvaDex.UFT_Stores
                 if (aedata.Extalgoexec.ShouldSerializeAlgoStatus())
                     item.AlgoStatus = aedata.Extalgoexec.AlgoStatus;
                 else if (aedata.Extalgoexec.ShouldSerializeMsgFlag())
-                    item.AlgoStatus = DataValidator.get_Algo_Message(aedata.Extalgoexec.MsgFlag);
+                    item.AlgoStatus = DataValidator.GetStatusText(aedata.Extalgoexec.MsgFlag);
 
                 // Only external algo lines are queued; UpdatePendingQueue drops lines whose Pid is
                 // not a positive number.

@@ -165,7 +165,7 @@ internal sealed partial class BluStore
             }
 
             itemData.algoExe = executor;
-            (string strAlgoName, string _) = DataValidator.GetAlgoName(executor.AlgoName);
+            (string strAlgoName, string _) = DataValidator.GetTokenizedString(executor.AlgoName);
             itemData.strAlgoName = strAlgoName;
         }
     }
@@ -532,7 +532,7 @@ internal sealed partial class BluStore
         // keep their defaults.
         if (itemData.algoExe != null)
         {
-            (_, string algoType) = DataValidator.GetAlgoName(itemData.algoExe.AlgoName);
+            (_, string algoType) = DataValidator.GetTokenizedString(itemData.algoExe.AlgoName);
             algoBasketOrderInfo.AlgoVariant = algoType;
             algoBasketOrderInfo.AlgoExeInfo = itemData.algoExe;
         }

@@ -638,7 +638,7 @@ namespace SyvaDex.UFT_Stores
         {
             if (string.IsNullOrEmpty(withUserID) || string.IsNullOrEmpty(acctID)) { return false; }
 
-            var acctIDs = NorenStores.LoginedInfo.CheckAndGetCacheCollectionOfLoggedInAcctsByUserID(withUserID);
+            var acctIDs = NorenStores.entityStore.CheckAndGetCacheCollectionOfLoggedInAcctsByUserID(withUserID);
 
             // A null account collection for the user counts as not logged in.
             return acctIDs?.Contains(acctID) == true;

@@ -176,7 +176,7 @@ namespace SyvaDex.UFT_Stores
             {
                 // Linking goes through goms directly, whereas UnLinkOrder calls this store's own
                 // SetLineOrderLink. The second argument is 1 here and 0 there.
-                NorenStores.goms.SetLineOrderLink(item, 1);
+                NorenStores.bluStore.SetLineOrderLink(item, 1);
             }
         }
 
@@ -188,17 +188,17 @@ namespace SyvaDex.UFT_Stores
         public string[] GetAlgoFormFields(string line, string SubLine)
         {
 
-            if (NorenStores.algoStore.algoPluginControl.ContainsKey(NorenConstants.NC_FORMCONTROLS))
-                return NorenStores.algoStore.algoPluginControl[NorenConstants.NC_FORMCONTROLS].Split('|');
+            if (algoPluginControl.ContainsKey(NorenConstants.NC_FORMCONTROLS))
+                return algoPluginControl[NorenConstants.NC_FORMCONTROLS].Split('|');
 
-            if (NorenStores.algoStore.algoPluginControl.ContainsKey(NorenConstants.NC_FORMCONTROLS + SubLine))
-                return NorenStores.algoStore.algoPluginControl[NorenConstants.NC_FORMCONTROLS + SubLine].Split('|');
+            if (algoPluginControl.ContainsKey(NorenConstants.NC_FORMCONTROLS + SubLine))
+                return algoPluginControl[NorenConstants.NC_FORMCONTROLS + SubLine].Split('|');
 
-            if (NorenStores.algoStore.algoPluginControl.ContainsKey(line + NorenConstants.NC_SIMPLESEP))
-                return NorenStores.algoStore.algoPluginControl[line + NorenConstants.NC_SIMPLESEP].Split('|');
+            if (algoPluginControl.ContainsKey(line + NorenConstants.NC_SIMPLESEP))
+                return algoPluginControl[line + NorenConstants.NC_SIMPLESEP].Split('|');
 
-            if (NorenStores.algoStore.algoPluginControl.ContainsKey(line + NorenConstants.NC_SIMPLESEP + SubLine))
-                return NorenStores.algoStore.algoPluginControl[line + NorenConstants.NC_SIMPLESEP + SubLine].Split('|');
+            if (algoPluginControl.ContainsKey(line + NorenConstants.NC_SIMPLESEP + SubLine))
+                return algoPluginControl[line + NorenConstants.NC_SIMPLESEP + SubLine].Split('|');
 
             return null;
         }
@@ -290,7 +290,7 @@ namespace SyvaDex.UFT_Stores
                     return;
                 if (ack != null)
                 {
-                    if (ack.ReqStatus == ReqStatusCode.REQ_FAILED)
+                    if (ack.ReqStatus == n.cor(-184317295))
                     {
                         // A zero id means that level is absent. The log lists the ids down to the
                         // deepest non-zero one, checking the sub-line id first and then the line

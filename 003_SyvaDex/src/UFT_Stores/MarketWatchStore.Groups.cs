@@ -247,5 +247,209 @@ namespace SyvaDex.UFT_Stores
                 UpdateSubscription(item, vm.GetHashCode(item), true, bForce, false);
             return true;
         }
+
+        /// <summary>
+        /// The token list an index publishes (the watch-group window's index mode): its scrips as
+        /// "exchange:token" specifiers.
+        /// </summary>
+        public sealed class IndexTokens
+        {
+            public List<string> tokenSpecifiers { get; set; } = new List<string>();
+        }
+
+        /// <summary>
+        /// Token lists by the index's publish name.
+        /// </summary>
+        public static Dictionary<string, IndexTokens> TokenDict = new Dictionary<string, IndexTokens>(StringComparer.OrdinalIgnoreCase);
+
+        /// <summary>
+        /// Scrips held for a roll-over into the default market watch.
+        /// </summary>
+        public static List<MarketWatchItem> RollOverList = new List<MarketWatchItem>();
+
+        /// <summary>
+        /// The group colours of the config reply (one entry per '|'-separated value); empty until
+        /// the reply came.
+        /// </summary>
+        public static List<string> MWS_Colors = new List<string>();
+
+        /// <summary>
+        /// How many scrips have their touchline subscribed now.
+        /// </summary>
+        public static int iCounter => watches.Values.Count(w => w.FeedSubscribed);
+
+        /// <summary>
+        /// Config reply with the group colours: fills MWS_Colors.
+        /// </summary>
+        public static void OnGroupColorsResponse(ProtoBuf.IExtensible response, bool isResFailed, byte[] reqID, byte[] payload)
+        {
+            if (isResFailed || response is not OmsProtos.ConfigData confData || string.IsNullOrEmpty(confData.Data))
+                return;
+            MWS_Colors.Clear();
+            MWS_Colors.AddRange(confData.Data.Split('|', StringSplitOptions.RemoveEmptyEntries));
+        }
+
+        /// <summary>
+        /// The predefined groups: the special (read-only) tables, each under its own name.
+        /// </summary>
+        public static ObservableCollection<PreDefGrpItem> GetPreDefGroups()
+        {
+            return new ObservableCollection<PreDefGrpItem>(StringTbls.Select(name => new PreDefGrpItem { actualName = name, publishName = name }));
+        }
+
+        /// <summary>
+        /// Opens (or brings forward) the market watch of a predefined group.
+        /// </summary>
+        public static void ActivatePreDefGroup(PreDefGrpItem group)
+        {
+            if (group == null || string.IsNullOrEmpty(group.actualName))
+                return;
+            if (!UFT_Invoker.ActivateWindow(group.actualName))
+                UFT_Invoker.InvokeMarketWatch(group.actualName, true);
+        }
+
+        /// <summary>
+        /// Deletes user groups: their names, view models and saved scrips; an open market watch
+        /// panel of the group is closed.
+        /// </summary>
+        public static void RemoveGroup(List<string> names)
+        {
+            foreach (string name in names ?? new List<string>())
+                RemoveGroup(name);
+        }
+
+        public static void RemoveGroup(string name)
+        {
+            if (string.IsNullOrEmpty(name))
+                return;
+            GetGroupNames().Remove(name);
+            groupViewModels.Remove(name);
+            NorenStores.settingsStore.SetValue(GroupKeyPrefix + name, string.Empty, string.Empty);
+            if (NorenStores.HashdocWindow.TryGetValue(name.ToUpper(), out SyreVex.UFT_DockWindow panel) && panel != null)
+            {
+                NorenStores.NorenWindows.mainWindow.pvs.DockController.RemovePanel(panel);
+                NorenStores.HashdocWindow.Remove(name.ToUpper());
+            }
+            SaveMarketWatchGroup();
+        }
+
+        /// <summary>
+        /// Adds a scrip given as "exchange:token" (or the blank-row spec) to a group.
+        /// </summary>
+        public static bool AddUnsubMWSNToUFTGroup(string groupName, string scripSpec, bool isAtBottom, bool showErrorMsg, bool bForce)
+        {
+            if (string.IsNullOrEmpty(scripSpec))
+                return false;
+            string key = scripSpec == UFTConstants.BlankRowSpec ? CALVERIXConstants.BlankSymbol : scripSpec.Replace(':', '|');
+            if (!GetGroupNames().Contains(groupName))
+                GetGroupNames().Add(groupName);
+            return UpdateMarketWatchScrip(groupName, key, isAtBottom, showErrorMsg, bForce, -1);
+        }
+
+        /// <summary>
+        /// A user group was made or renamed: the groups are saved so it is there at the next login.
+        /// </summary>
+        public static void SetUMWActivated()
+        {
+            SaveMarketWatchGroup();
+        }
+
+        /// <summary>
+        /// Saves every group (names and scrips).
+        /// </summary>
+        public static void SaveAllItemsToJason()
+        {
+            SaveMarketWatchGroup();
+        }
+
+        /// <summary>
+        /// Exports the user groups to a file: group name -> its "exchange|token" keys, as JSON.
+        /// </summary>
+        public static bool SaveMWToPath(string path)
+        {
+            try
+            {
+                Dictionary<string, List<string>> groups = new Dictionary<string, List<string>>();
+                foreach (string name in GetGroupNames())
+                {
+                    MarketWatchViewModel vm = GetWatchListViewModel(name);
+                    groups[name] = vm?.MrktWatchList == null ? new List<string>() : vm.MrktWatchList
+                        .Select(item => item.IsBlankRow ? CALVERIXConstants.BlankSymbol : item.Exchange + "|" + item.Token).ToList();
+                }
+                System.IO.File.WriteAllText(path, System.Text.Json.JsonSerializer.Serialize(groups));
+                return true;
+            }
+            catch (Exception ex)
+            {
+                UFT_Helper.LogException(ex);
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Imports groups exported by SaveMWToPath; the scrips are added to groups of the same name.
+        /// </summary>
+        public static bool LoadMWFromPath(string path)
+        {
+            try
+            {
+                var groups = System.Text.Json.JsonSerializer.Deserialize<Dictionary<string, List<string>>>(System.IO.File.ReadAllText(path));
+                if (groups == null)
+                    return false;
+                foreach (KeyValuePair<string, List<string>> group in groups)
+                {
+                    if (!GetGroupNames().Contains(group.Key))
+                        GetGroupNames().Add(group.Key);
+                    foreach (string key in group.Value ?? new List<string>())
+                        UpdateMarketWatchScrip(group.Key, key, true, false, false, -1);
+                }
+                SaveMarketWatchGroup();
+                return true;
+            }
+            catch (Exception ex)
+            {
+                UFT_Helper.LogException(ex);
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Imports a file of the old format: one scrip per line as "exchange:token" (or
+        /// "exchange|token"), into a group named after the file.
+        /// </summary>
+        public static bool LoadMWFromPathOld(string path)
+        {
+            try
+            {
+                string groupName = System.IO.Path.GetFileNameWithoutExtension(path);
+                bool added = false;
+                foreach (string line in System.IO.File.ReadAllLines(path))
+                {
+                    if (!string.IsNullOrWhiteSpace(line))
+                        added |= AddUnsubMWSNToUFTGroup(groupName, line.Trim(), true, false, false);
+                }
+                if (added)
+                    SaveMarketWatchGroup();
+                return added;
+            }
+            catch (Exception ex)
+            {
+                UFT_Helper.LogException(ex);
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Deletes the selected scrips from the group's market watch; false when nothing is
+        /// selected there.
+        /// </summary>
+        public static bool DeletSelectedScripfromWatchList(string groupName, bool bSelectNext)
+        {
+            MarketWatchViewModel vm = GetWatchListViewModel(groupName);
+            if (vm?.SelectedItem == null)
+                return false;
+            vm.DeleteScrip();
+            return true;
+        }
     }
 }

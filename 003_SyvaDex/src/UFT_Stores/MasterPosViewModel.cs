@@ -273,7 +273,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
         // Updates are accepted from here until clearFilter resets the flag.
         AllowToUpdatePos = true;
         ReqBroker.SendGetAllPositionsInt(
-            UpdatePosition, aPos,
+            UpdateBroadCastData, aPos,
                 Constants.CompleteHashKey, reqNumber, string.Empty);
     }
 
@@ -1817,10 +1817,10 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
         // Each call opens a new viewer under an increasing numbered key, so the earlier viewer
         // stays open.
         UFT_Invoker.InvokeGreekNeural(cGreekNeutralizer + pIndex.ToString());
-        GreekNeutralizerViewModel model = GreekStore.GetGreekViewerWin(cGreekNeutralizer + pIndex.ToString());
+        GreekNeutralizerViewModel model = GreekStore.GetViewModel(cGreekNeutralizer + pIndex.ToString());
         if (model != null)
         {
-            model.UpdatePositionData(SelectedPositionItem);
+            model.AddPosition(SelectedPositionItem);
             pIndex++;
         }
     }
@@ -2387,7 +2387,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
                     }
                 }
             }
-            int prics = LoginDetails.UserPriceConversion();
+            int prics = NorenStores.userData.get_DisplayPrecision();
             StatusBarBuyQty = QtyBuy.ToString("#,##0");
             StatusBarBuyVal = UFT_Convertor.GetInPreci_Str(ValBuy, prics);
             StatusBarSellVal = UFT_Convertor.GetInPreci_Str(ValSell, prics);

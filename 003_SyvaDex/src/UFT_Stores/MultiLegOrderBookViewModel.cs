@@ -472,7 +472,7 @@ namespace SyvaDex.UFT_Stores
                 }
 
                 {
-                    iSageDesimal = NorenStores.userData.ajcr();
+                    iSageDesimal = NorenStores.userData.get_DisplayPrecision();
                     // Format "0" prints the whole number with a leading minus when negative.
                     StatusBarBuyQty = buyQty.ToString("0");
                     StatusBarBuyVal = UFT_Convertor.GetDecimalPreci_Str(v, iSageDesimal);

@@ -12,7 +12,7 @@ using System.Windows.Threading;
 
 namespace SyvaDex.UFT_Stores
 {
-    internal sealed class OrdersStore
+    internal sealed partial class OrdersStore
     {
         private DispatcherTimer _refreshTimer;
 
@@ -44,10 +44,56 @@ namespace SyvaDex.UFT_Stores
         /// <summary>User settings read at load (keys aaxv, abbp, abbq); afth keeps the remarks of
         /// the last sent order in the algo entry windows.</summary>
         public static bool aftg, afth, afti;
+        /// <summary>The order book shows the price-T column (set at login from the user's role and
+        /// enabled order types).</summary>
+        public static bool AddPriceTField;
+        /// <summary>A limit order priced 0 is sent as a market order; off by default, so orders go as
+        /// entered.</summary>
+        public static bool ZeroPriceAsMarket;
         /// <summary>Number of the latest order recovery request; each request takes the next one
         /// and hands it to the order batch processor.</summary>
         public static int aftj;
         public static bool IsTgetMsgTriggered;
+        /// <summary>Orders received through the recent-orders batches (algo ones included).</summary>
+        public int RecentOrderCount;
+        /// <summary>
+        /// Orders of an algo price type (DataValidator.IsAlgoPriceType), kept apart from the order
+        /// book: one row per order number, newest first after a snapshot.
+        /// </summary>
+        public static ObservableCollection<OrderBookItem> AlgoOrderBookList { get; } = new ObservableCollection<OrderBookItem>();
+        private static readonly Dictionary<ulong, OrderBookItem> algoOrderItems = new Dictionary<ulong, OrderBookItem>();
+        /// <summary>Filled quantity of the partly filled orders (report type 49), by order number.</summary>
+        public Dictionary<ulong, long> PartFilledQty { get; } = new Dictionary<ulong, long>();
+
+        /// <summary>
+        /// Adds an algo order to AlgoOrderBookList or updates its row in place.
+        /// </summary>
+        public void UpdateAlgoOrder(SafBroadcastParams safBroadcastParams)
+        {
+            if (!algoOrderItems.TryGetValue(safBroadcastParams.NorenOrdNum, out var orderBookItem))
+            {
+                orderBookItem = UFTClassParser.Convert(safBroadcastParams);
+                algoOrderItems.Add(safBroadcastParams.NorenOrdNum, orderBookItem);
+                AlgoOrderBookList.Add(orderBookItem);
+                return;
+            }
+            UFTClassParser.Convert(ref orderBookItem, safBroadcastParams);
+        }
+
+        /// <summary>
+        /// Records the filled quantity of a partly filled order; a completed fill drops it.
+        /// </summary>
+        public void NRenewDynamicValues(SafBroadcastParams safBroadcastParams, bool isPartFill)
+        {
+            if (isPartFill)
+            {
+                PartFilledQty[safBroadcastParams.NorenOrdNum] = safBroadcastParams.FillQty;
+            }
+            else
+            {
+                PartFilledQty.Remove(safBroadcastParams.NorenOrdNum);
+            }
+        }
         public static bool IsComplete, IsSnapshotStarted, IsFirstSnapshot;
 
         public static int TgetMsgCount;
@@ -144,7 +190,7 @@ namespace SyvaDex.UFT_Stores
             // through so the notification manager can tell replayed orders from live ones.
             if (orderBookItem.User == NorenStores.userData.LoggedInUser)
             {
-                NorenStores.NotificationManager?.AddOrderNotification(orderBookItem, IsSnapshot);
+                NorenStores.NotificationPopup.AddOrderNotification(orderBookItem, IsSnapshot);
             }
         }
 
@@ -198,13 +244,13 @@ namespace SyvaDex.UFT_Stores
         {
             if (safBroadcastParams.ReportType == 49)
             {
-                NorenStores.YYOrderPieSlice.NRenewDynamicValues(safBroadcastParams, true);
+                NRenewDynamicValues(safBroadcastParams, true);
             }
             // Algo price types go only to the algo order book and never reach OrderItems or the
             // two lists here.
             if (DataValidator.IsAlgoPriceType.Invoke(safBroadcastParams.PriceType))
             {
-                NorenStores.YYAlgoOrderBookStore.UpdateAlgoOrder(safBroadcastParams);
+                UpdateAlgoOrder(safBroadcastParams);
                 return;
             }
             UpdateOrder(safBroadcastParams, IsSnapshot: true);
@@ -277,13 +323,13 @@ namespace SyvaDex.UFT_Stores
                 return;
             }
             // The recent count grows by i even for entries that are routed to the algo book.
-            NorenStores.MainWindowStore.RecentOrderCount += i;
+            RecentOrderCount += i;
             for (int j = 0; j < i; j++)
             {
                 SafBroadcastParams value = orderBookItems[j];
                 if (DataValidator.IsAlgoPriceType.Invoke(value.PriceType))
                 {
-                    NorenStores.YYAlgoOrderBookStore.UpdateAlgoOrder(value);
+                    UpdateAlgoOrder(value);
                 }
                 else
                 {
@@ -297,11 +343,11 @@ namespace SyvaDex.UFT_Stores
             UFT_Helper.ShowLogMessage("Book OrderCount :" + OrderItems.Count, string.Empty, NorenConstants.LogMsgType.Debug);
             if (NorenStores.AppStatus == NorenConstants.AppStatus.Loading)
             {
-                NorenStores.YYUI_OrderBook.ShowLoadingMessage("We are fetching your Orders.Please wait...");
+                UFT_Helper.ShowLogMessage("We are fetching your Orders.Please wait...", string.Empty, NorenConstants.LogMsgType.Info);
             }
             else if (NorenStores.AppStatus == NorenConstants.AppStatus.Ready)
             {
-                NorenStores.MainWindowStore.ShowLoadingMessage("We are fetching your Orders.Please wait...");
+                UFT_Helper.ShowLogMessage("We are fetching your Orders.Please wait...", string.Empty, NorenConstants.LogMsgType.Info);
             }
             startComplete();
         }
@@ -354,7 +400,7 @@ namespace SyvaDex.UFT_Stores
             // inside the worker lambda's caller. The algo book is sorted newest first by
             // NorenTimeStamp, while the order and trade lists are sorted by OrderNum as text, so
             // "10" sorts before "9".
-            ObservableCollection<OrderBookItem> orderBookList = NorenStores.YYAlgoOrderBookStore?.OrderBookList;
+            ObservableCollection<OrderBookItem> orderBookList = AlgoOrderBookList;
             if (orderBookList != null)
             {
                 staticVariable1 = orderBookList.OrderByDescending(x => x.NorenTimeStamp).ToList();
@@ -421,15 +467,15 @@ namespace SyvaDex.UFT_Stores
                 {
                     Owner = App.MainWindow
                 };
-                // With no order item, SetOTP is called with only the type. ShowDialog blocks until
+                // With no order item, LoadOrderParams gets only the type. ShowDialog blocks until
                 // the window closes.
                 if (orderBookItem != null)
                 {
-                    window.SetOTP(type, orderBookItem);
+                    window.LoadOrderParams(new object[] { type, orderBookItem });
                 }
                 else
                 {
-                    window.SetOTP(type);
+                    window.LoadOrderParams(new object[] { type });
                 }
                 window.ShowDialog();
             }

@@ -200,6 +200,10 @@ namespace SyvaDex.UFT_Stores
         private const string ReqSource = "Positions";
         private const string LogCategory = "Positions";
 
+        // Message texts another build keeps elsewhere (opaque placeholders, as in UFTConstants).
+        private const string Square_Off_Already_Message = nameof(Square_Off_Already_Message);
+        private const string Msg_SelectOneContract_Str = nameof(Msg_SelectOneContract_Str);
+
         private const string CsvSeparator = ",";
         private const string CsvNo = "N";
         private const string CsvYes = "Y";
@@ -1389,7 +1393,7 @@ namespace SyvaDex.UFT_Stores
             }
 
             if (lstItems.Count > 0)
-                UFT_Invoker.ExportContract(lstItems, true, "PayOff", false, "Positions", "PayOffLineGraph");
+                UFT_Invoker.InvokeWindow_PayOffPosGraph(lstItems, true, "PayOff", false, "Positions", "PayOffLineGraph");
         }
 
         /// <summary>
@@ -2770,7 +2774,7 @@ namespace SyvaDex.UFT_Stores
                     }
                     else if (SelectedExchange != AllStr)
                     {
-                        products = NorenStores.userData.GetProductTypes(SelectedExchange, UFTConstants.OrderMode.Default, false, false, false, string.Empty);
+                        products = NorenStores.userData.GetProductTypes(SelectedExchange, UFTConstants.OrderMode.Regular, false, false, false, string.Empty);
                     }
 
                     if (products != null)
@@ -2886,7 +2890,7 @@ namespace SyvaDex.UFT_Stores
                 return;
 
             UFT_Invoker.InvokeGreekNeural("GreekNeutralizer" + glblBasketCountTracker.ToString());
-            GreekNeutralizerViewModel greekViewModel = GreekStore.GetGreekNeutralizer("GreekNeutralizer" + glblBasketCountTracker.ToString());
+            GreekNeutralizerViewModel greekViewModel = GreekStore.GetViewModel("GreekNeutralizer" + glblBasketCountTracker.ToString());
             if (greekViewModel != null)
             {
                 greekViewModel.AddPosition(SelectedPositionItem);

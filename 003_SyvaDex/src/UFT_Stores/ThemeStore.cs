@@ -253,9 +253,9 @@ namespace SyvaDex.UFT_Stores {
                     if (NorenStores.createMagDefViewModel == null) {
                         NorenStores.createMagDefViewModel = new CreateMagDefViewModel();
                     }
-                    if (!NorenStores.createMagDefViewModel.ConstituentsGrid.ContainsKey(Id))
+                    if (!NorenStores.createMagDefViewModel.ConstituentsDef.ContainsKey(Id))
                     {
-                        NorenStores.createMagDefViewModel.ConstituentsGrid.Add(Id, constItem); }
+                        NorenStores.createMagDefViewModel.ConstituentsDef.Add(Id, constItem); }
                 }
 
                 GetStore().Add(oMagDefn.MagName, tItem);
@@ -350,10 +350,10 @@ namespace SyvaDex.UFT_Stores {
                 // grid does not exist, and existing grid entries keep their old object rather than
                 // the rebuilt one.
                 string Id = oMagDefn.MagName + '|' + constItem.Exchange + '|' + constItem.Token;
-                if ((NorenStores.createMagDefViewModel != null) && (NorenStores.createMagDefViewModel.ConstituentsGrid != null)
-                    && !NorenStores.createMagDefViewModel.ConstituentsGrid.ContainsKey(Id))
+                if ((NorenStores.createMagDefViewModel != null) && (NorenStores.createMagDefViewModel.ConstituentsDef != null)
+                    && !NorenStores.createMagDefViewModel.ConstituentsDef.ContainsKey(Id))
                 {
-                    NorenStores.createMagDefViewModel.ConstituentsGrid.Add(Id, constItem);
+                    NorenStores.createMagDefViewModel.ConstituentsDef.Add(Id, constItem);
                 }
             }
         }

@@ -27,6 +27,9 @@ internal sealed class TradesStore
 
 	public static bool NotifyNewTrades;
 
+	/// <summary>The trade book shows the price-T column (set at login from the user's role).</summary>
+	public static bool AddPriceTField;
+
 	public TradesStore()
 	{
 		TradeMap = new Dictionary<string, FillBookItem>();
@@ -113,7 +116,7 @@ internal sealed class TradesStore
 		}
 		// The counter grows by the requested count before processing, so it counts fills even if
 		// the list holds fewer and indexing throws.
-		NorenStores.reconHelper.vxr += count;
+		NorenStores.reconHelper.ResponseCount += count;
 		for (int i = 0; i < count; i++)
 		{
 			OnTradeUpdate(trades[i], isLive: false);
@@ -195,7 +198,7 @@ internal sealed class TradesStore
 		}
 		if (NorenStores.AppStatus == AppStatus.Active)
 		{
-			NorenStores.reconHelper.vxw("BrokerCTS");
+			NorenStores.reconHelper.RemoveSubStatus("BrokerCTS");
 		}
 	}
 

@@ -389,7 +389,7 @@ namespace SyvaDex.UFT_Stores
             // This getter needs the window to be attached first.
             get
             {
-                this.watchGrpWin._UserControl_AddAR.SetInstrEnabled(!_chkAllInstr);
+                this.watchGrpWin.addScrip_Ctrl.ShowcbInstrCombo(!_chkAllInstr);
                 return _chkAllInstr;
             }
             set
@@ -403,7 +403,7 @@ namespace SyvaDex.UFT_Stores
         {
             get
             {
-                this.watchGrpWin._UserControl_AddAR.SetSymEnabled(!_chkAllSym);
+                this.watchGrpWin.addScrip_Ctrl.ShowcbSymCombo(!_chkAllSym);
                 return _chkAllSym;
             }
             set
@@ -417,7 +417,7 @@ namespace SyvaDex.UFT_Stores
         {
             get
             {
-                this.watchGrpWin._UserControl_AddAR.SetOptionEnabled(!_chkAllOp);
+                this.watchGrpWin.addScrip_Ctrl.ShowcbOptionCombo(!_chkAllOp);
                 return _chkAllOp;
             }
             set
@@ -431,7 +431,7 @@ namespace SyvaDex.UFT_Stores
         {
             get
             {
-                this.watchGrpWin._UserControl_AddAR.SetStrikeEnabled(!_chkAllStrike);
+                this.watchGrpWin.addScrip_Ctrl.ShowcbStrikeCombo(!_chkAllStrike);
                 return _chkAllStrike;
             }
             set
@@ -445,7 +445,7 @@ namespace SyvaDex.UFT_Stores
         {
             get
             {
-                this.watchGrpWin._UserControl_AddAR.SetExpiryEnabled(!_chkAllExp);
+                this.watchGrpWin.addScrip_Ctrl.ShowcbExpDateCombo(!_chkAllExp);
                 return _chkAllExp;
             }
             set
@@ -496,7 +496,7 @@ namespace SyvaDex.UFT_Stores
             // warning is shown instead.
             if (MarketWatchStore.RollOverList.Count > 0)
             {
-                NorenStores.Workspace.ExecuteCommand(Lngstr.Default_MarketWatch, null);
+                UFT_Invoker.InvokeMarketWatch(UFTConstants.abfd, false);
                 return;
             }
             UFT_Helper.ShowMessageBox(null!, Lngstr.Cannot_Delete, Lngstr.Atleast_one_tab_needed, IconType.Warning);
@@ -621,7 +621,7 @@ namespace SyvaDex.UFT_Stores
                 return;
             }
 
-            NorenStores.Workspace.GroupManager.RemoveGroup(DelSelectedGrpName);
+            MarketWatchStore.RemoveGroup(DelSelectedGrpName);
             ActivateBtnFunc();
         }
         private void ValidateUserGrpNameButton()
@@ -657,7 +657,7 @@ namespace SyvaDex.UFT_Stores
                 {
                     foreach (MarketWatchItem mwItem in multiSelMwatchItemList)
                     {
-                        MarketWatchStore.AddUnsubMWSNToUFTGroup(strUserGrpName ?? string.Empty, mwItem.Exchange, mwItem.Token, true);
+                        MarketWatchStore.UpdateMarketWatchScrip(strUserGrpName ?? string.Empty, mwItem.Exchange, mwItem.Token, true);
                     }
                 }
                 ActivateBtnFunc();
@@ -697,7 +697,7 @@ namespace SyvaDex.UFT_Stores
                     // removed; while the old grid is still open its rows can be read and its
                     // layout can be copied.
                     CopyPasteView(false, strUserGrpName);
-                    NorenStores.Workspace.GroupManager.RemoveGroup(new List<string>() { prevSelectedGroup });
+                    MarketWatchStore.RemoveGroup(new List<string>() { prevSelectedGroup });
                     // Leaving rename mode here also clears prevSelectedGroup and the entered name,
                     // so the next button click creates a group again.
                     ResetBtns(false);
@@ -823,9 +823,9 @@ namespace SyvaDex.UFT_Stores
                     // Interop positions are expanded into one entry per child order on a known
                     // exchange segment, and only when the segment is listed in InterOps; the
                     // parent itself is never added.
-                    if (NorenStores.userData.IsInteropSeg(pos.ExchSeg))
+                    if (SyreVex.ExchangePref.IsEqtInteropExch(pos.ExchSeg))
                     {
-                        if (NorenStores.userData.InterOps.Contains(pos.ExchSeg) && pos.ChilldItems != null)
+                        if (NorenStores.userData.InteropExchs.Contains(pos.ExchSeg) && pos.ChilldItems != null)
                         {
                             foreach (OmsProtos.ChildOrders child in pos.ChilldItems)
                             {
@@ -894,9 +894,9 @@ namespace SyvaDex.UFT_Stores
             // This handles a single streamed position record with the same interop and segment
             // rules as ProcessPositions, then re-merges straight away so the grid updates per
             // record.
-            if (NorenStores.userData.IsInteropSeg(pos.ExchSeg))
+            if (SyreVex.ExchangePref.IsEqtInteropExch(pos.ExchSeg))
             {
-                if (NorenStores.userData.InterOps.Contains(pos.ExchSeg) == false)
+                if (NorenStores.userData.InteropExchs.Contains(pos.ExchSeg) == false)
                 {
                     return;
                 }
@@ -1037,9 +1037,9 @@ namespace SyvaDex.UFT_Stores
 
             // Fetch Holdings
 
-            if (NorenStores.userData?.GetClientList().Count > 0)
+            if (NorenStores.entityStore?.GetAccounts().Count > 0)
             {
-                MilaBex.ReqBroker.SendGetHoldingsforInvestor(handleFetchORLGHoldings, NorenStores.userData?.GetClientList()[0], request_id);
+                MilaBex.ReqBroker.SendGetHoldingsforInvestor(handleFetchORLGHoldings, NorenStores.entityStore?.GetAccounts()[0], request_id);
             }
 
             MilaBex.ReqBroker.SendGetUserPositionsInt(handleORLGPositionsResponse, OmsExtension.Constants.tdType_Trd, OmsExtension.Constants.tdType_Trd, OmsExtension.Constants.tdType_Rmw, request_id);
@@ -1336,7 +1336,7 @@ namespace SyvaDex.UFT_Stores
             ResetBtns(true);
             prevSelectedGroup = SelectedGrpName;
             EnteredGrpName = SelectedGrpName;
-            watchGrpWin.TextBox_set.Focus();
+            watchGrpWin.txtBox_WatchGrpName.Focus();
         }
 
         public void OnConfigHidden()
@@ -1429,15 +1429,15 @@ namespace SyvaDex.UFT_Stores
             try
             {
                 #region VALIDATIONS
-                MarketWatchItem? mwItem = watchGrpWin._UserControl_AddAR.dgview_.GetSelectedMwatchItemIfExists();
+                MarketWatchItem? mwItem = watchGrpWin.addScrip_Ctrl.GetSelectedScrip();
                 String? exchInput = mwItem?.Exchange;
                 // A ticked "all" box sends null for that filter, so the scrip search does not
                 // narrow on that field.
                 String? instrInput = chkAllInstr ? null : mwItem?.InstrumentName;
                 String? symInput = chkAllSym ? null : mwItem?.SymbolName;
-                String? optionInput = chkAllOp ? null : watchGrpWin._UserControl_AddAR.cbx_Option?.SelectedItem?.ToString();
-                String? strikeInput = chkAllStrike ? null : watchGrpWin._UserControl_AddAR.cbx_Strike?.SelectedItem?.ToString();
-                String? expiryInput = chkAllExp ? null : watchGrpWin._UserControl_AddAR.cbx_Expiry?.SelectedItem?.ToString();
+                String? optionInput = chkAllOp ? null : watchGrpWin.addScrip_Ctrl.cbOptType?.SelectedItem?.ToString();
+                String? strikeInput = chkAllStrike ? null : watchGrpWin.addScrip_Ctrl.cbStrikePrice?.SelectedItem?.ToString();
+                String? expiryInput = chkAllExp ? null : watchGrpWin.addScrip_Ctrl.cbExpiryDate?.SelectedItem?.ToString();
                 String? symName = null;
                 bool isIndex = false;
                 if (SelectedInstruction != null)
@@ -1506,16 +1506,16 @@ namespace SyvaDex.UFT_Stores
                     // Index type is set when the selected instruction's text contains "Index", in
                     // any letter case.
                     bool indexType = SelectedInstruction.IndexOf("Index", StringComparison.OrdinalIgnoreCase) >= 0;
-                    mwToSend = NorenStores.ScripFinder.GetMWS(symName, mwItemTokens, isIndex, indexType);
+                    mwToSend = ScripsStore.GetMWS(symName, mwItemTokens, isIndex, indexType);
                 }
                 else
                 {
-                    mwToSend = NorenStores.ScripFinder.GetMWS(symName, exchInput, symInput, instrInput, optionInput, strikeInput, expiryInput, isIndex);
+                    mwToSend = ScripsStore.GetMWS(symName, exchInput, symInput, instrInput, optionInput, strikeInput, expiryInput, isIndex);
                 }
                 #endregion
                 if (mwToSend == null || mwToSend.Count == 0)
                 {
-                    watchGrpWin._UserControl_AddAR.ScripInput.Focus();
+                    watchGrpWin.addScrip_Ctrl.FocusScripSearch();
                     UFT_Helper.ShowMessageBox(watchGrpWin, Lngstr.Failure, Lngstr.Invalid_scrip, IconType.Error);
                     return;
                 }
@@ -1525,11 +1525,11 @@ namespace SyvaDex.UFT_Stores
                 {
                     // The data is put on the grid only when the chosen group has a store entry;
                     // otherwise the confirmation does nothing.
-                    if (MarketWatchStore.MWStoreDict.ContainsKey(SelAddnlGrpName))
+                    if (NorenStores.HashdocWindow.ContainsKey(SelAddnlGrpName.ToUpper()))
                     {
-                        var mw = MarketWatchStore.MWStoreDict[SelAddnlGrpName].UFT_MWGdW;
-                        if (mw != null) mw.SetData(mwToSend);
-                        watchGrpWin._UserControl_AddAR.AddButton.Focus();
+                        var mw = (MarketWatch)NorenStores.HashdocWindow[SelAddnlGrpName.ToUpper()];
+                        if (mw != null) mw.AddScripWFeed(mwToSend);
+                        watchGrpWin.addScrip_Ctrl.FocusScripSearch();
                     }
                 }              
             }

@@ -987,7 +987,7 @@ namespace SyvaDex.UFT_Stores
             }
             try
             {
-                exporter.aixn(dialog.FileName);
+                exporter.Export(dialog.FileName);
                 // A return of 1 is taken as the user answering yes to opening the saved file.
                 if (UFT_Helper.ShowMessageBox(null, n.cor(-184319943), n.cor(-184481358), MsgBoxButtons.YesNo, IconType.Question, true, string.Empty) == 1)
                 {
@@ -1021,7 +1021,7 @@ namespace SyvaDex.UFT_Stores
             }
             try
             {
-                exporter.aixn(dialog.FileName);
+                exporter.Export(dialog.FileName);
                 if (UFT_Helper.ShowMessageBox(null, n.cor(-184319943), n.cor(-184481358), MsgBoxButtons.YesNo, IconType.Question, true, string.Empty) == 1)
                 {
                     ApiUtils.Safe_StartProcess(dialog.FileName);

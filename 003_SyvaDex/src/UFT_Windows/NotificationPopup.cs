@@ -8,7 +8,7 @@ namespace SyvaDex.UFT_Windows
     /// is logged as a notification and shown as a pop-up; a UI message with its category goes to
     /// the notification window's category and the pop-up of that category.
     /// </summary>
-    internal sealed class NotificationPopup
+    internal sealed partial class NotificationPopup
     {
         public void ShowNotification(string title, string message)
         {

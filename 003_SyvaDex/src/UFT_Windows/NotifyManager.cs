@@ -10,7 +10,7 @@ namespace SyvaDex.UFT_Windows
     /// Shows up to icount stacked toast windows. Each one is named "mw" followed by its slot
     /// number, and a timer closes the oldest toast on every tick.
     /// </summary>
-    public sealed class NotifyManager
+    public sealed partial class NotifyManager
     {
 
         #region " Misc vars and notification def"

@@ -59,6 +59,35 @@ namespace SyreVex
         /// </summary>
         public bool IsDefaultApplied { get; set; } = true;
 
+        /// <summary>
+        /// Puts a selection back after the rows were refilled: the item becomes the selected row,
+        /// focused at its display index, and the rows of the earlier multi-selection are selected
+        /// again.
+        /// </summary>
+        public void UpdateSelectedRow(object item, int displayIndex, System.Collections.IEnumerable selectedItems)
+        {
+            SelectedItem = item;
+            if (displayIndex >= 0 && View != null)
+                View.FocusedRowHandle = GetRowHandleByListIndex(displayIndex);
+            if (selectedItems != null && SelectedItems != null)
+            {
+                SelectedItems.Clear();
+                foreach (object row in selectedItems)
+                    SelectedItems.Add(row);
+            }
+        }
+
+        /// <summary>
+        /// Puts the keyboard focus into the grid on its focused row; the first row is focused
+        /// when none is.
+        /// </summary>
+        public void SetFocusedCell()
+        {
+            if (View != null && View.FocusedRowHandle < 0 && VisibleRowCount > 0)
+                View.FocusedRowHandle = 0;
+            Focus();
+        }
+
         Control IGridColors.Control => this;
         Control IGridColors.ViewControl => View;
 

@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using System.Linq;
+
+namespace SyvaDex
+{
+    public sealed partial class ScripsDb
+    {
+        /// <summary>
+        /// The exchange segments the scrip master holds: it is downloaded for the user's exchange
+        /// segments, each once, in the order the server gave them.
+        /// </summary>
+        public List<string> GetListOfUniqueExch()
+        {
+            return NorenStores.userData.UserExchSegs?.Distinct().ToList() ?? new List<string>();
+        }
+    }
+}

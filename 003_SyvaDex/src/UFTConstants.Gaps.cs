@@ -1,0 +1,19 @@
+namespace SyvaDex
+{
+    public static partial class UFTConstants
+    {
+        /// <summary>
+        /// The device type the web chart page is told the user comes from (its accessType).
+        /// </summary>
+        public const string Ref_DEVICE_TYPE_KV = nameof(Ref_DEVICE_TYPE_KV);
+
+        /// <summary>
+        /// Settings keys of the order entry forms (settings store, off by default).
+        /// </summary>
+        public const string RESET_ACCOUNT_ON_OE_TAG = nameof(RESET_ACCOUNT_ON_OE_TAG);
+        public const string MW_KEYBOARD_TAG = nameof(MW_KEYBOARD_TAG);
+        public const string SHOW_GTC_TAG = nameof(SHOW_GTC_TAG);
+        public const string SEARCH_SCRIPS_MODE_TAG = nameof(SEARCH_SCRIPS_MODE_TAG);
+        public const string COE_ADVANCED_TAG = nameof(COE_ADVANCED_TAG);
+    }
+}

@@ -1,0 +1,58 @@
+using MilaBex;
+
+namespace SyvaDex.UFT_Stores
+{
+    public sealed partial class MarketWatchStore
+    {
+        /// <summary>
+        /// Drops a user market watch group (its window was removed): its view model, its name in
+        /// the group list and its saved scrips.
+        /// </summary>
+        public static void aetx(string groupName)
+        {
+            if (string.IsNullOrEmpty(groupName))
+                return;
+            groupViewModels.Remove(groupName);
+            GetGroupNames().Remove(groupName);
+            NorenStores.settingsStore.SetValue(GroupKeyPrefix + groupName, string.Empty, string.Empty);
+            SaveMarketWatchGroup();
+        }
+
+        private static MarketWatchItem depthScrip;
+
+        /// <summary>
+        /// The depth of the scrip an order entry form shows: the form's scrip is watched with
+        /// its touchline and depth, the scrip it showed before is released. bUnsubscribe only
+        /// releases the current one (form closed).
+        /// </summary>
+        public static void UpdateOnDepthSubscription(MarketWatchItem item, bool bUnsubscribe)
+        {
+            int owner = typeof(MarketWatchStore).GetHashCode();
+            if (depthScrip != null && (bUnsubscribe || !ReferenceEquals(depthScrip, item)))
+            {
+                FeedBroker.UnSubscribeFor_DEPTH_Update(depthScrip.Exchange, depthScrip.Token, false);
+                UpdateSubscription(depthScrip, owner, true, false);
+                depthScrip = null;
+            }
+            if (bUnsubscribe || item == null || item.IsBlankRow || string.IsNullOrEmpty(item.Token) || ReferenceEquals(depthScrip, item))
+                return;
+            depthScrip = UpdateSubscription(item, owner, true, false, false);
+            FeedBroker.SubscribeFor_DEPTH_Update(item.Exchange, item.Token, false);
+        }
+    
+
+        /// <summary>
+        /// The scrip a search box of the exchange starts from: the first watched scrip of that
+        /// exchange. Null when none is watched.
+        /// </summary>
+        public static MarketWatchItem GetDefaultScrip(string exchange)
+        {
+            foreach (MarketWatchItem item in ListOfAllItemAdded)
+            {
+                if (item != null && !item.IsBlankRow && item.Exchange == exchange)
+                    return item;
+            }
+            return null;
+        }
+    }
+}

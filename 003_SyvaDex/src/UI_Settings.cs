@@ -1,0 +1,75 @@
+using System.ComponentModel;
+using System.Windows;
+using System.Windows.Controls;
+using SyreVex;
+
+namespace SyvaDex
+{
+    /// <summary>
+    /// The settings window: the settings as the tabs of one tab control (the connection tab).
+    /// Closing only hides it, so the tabs keep their state for the next opening.
+    /// </summary>
+    public sealed partial class UI_Settings : WindowBase
+    {
+        private readonly CheckBox promptReconnect;
+        private readonly CheckBox externalChart;
+
+        public UI_Settings()
+        {
+            Title = "Settings";
+            Width = 720;
+            Height = 560;
+            WindowStartupLocation = WindowStartupLocation.CenterScreen;
+
+            // The connection tab holds the screen-lock prompt option; it writes the setting the
+            // screen-lock check reads.
+            promptReconnect = new CheckBox
+            {
+                Content = "Prompt before reconnecting after the screen lock",
+                IsChecked = NorenStores.settingsStore.GetValue(UFTConstants.AppCfgConfirmOnScrLock, true),
+                Margin = new Thickness(10)
+            };
+            promptReconnect.Click += (s, e) => NorenStores.settingsStore.SetValue(UFTConstants.AppCfgConfirmOnScrLock, promptReconnect.IsChecked == true, true);
+
+            // The charts tab: web charts open in the external browser instead of a dock window.
+            externalChart = new CheckBox
+            {
+                Content = "Open charts in the external browser",
+                IsChecked = NorenStores.settingsStore.GetValue(UFTConstants.Show_ChartExternal_As, false),
+                Margin = new Thickness(10)
+            };
+            externalChart.Click += (s, e) => NorenStores.settingsStore.SetValue(UFTConstants.Show_ChartExternal_As, externalChart.IsChecked == true, false);
+
+            TabControl tabs = new TabControl();
+            tabs.Items.Add(new TabItem { Header = "Connection", Content = promptReconnect });
+            tabs.Items.Add(new TabItem { Header = "Charts", Content = externalChart });
+            Content = tabs;
+
+            Closing += UI_Settings_Closing;
+        }
+
+        /// <summary>
+        /// The screen-lock prompt option as the connection tab shows it.
+        /// </summary>
+        public bool chkPromptRecon
+        {
+            get => promptReconnect.IsChecked == true;
+            set => promptReconnect.IsChecked = value;
+        }
+
+        /// <summary>
+        /// The external-browser chart option as the charts tab shows it.
+        /// </summary>
+        public bool chkExtBrw
+        {
+            get => externalChart.IsChecked == true;
+            set => externalChart.IsChecked = value;
+        }
+
+        private void UI_Settings_Closing(object sender, CancelEventArgs e)
+        {
+            e.Cancel = true;
+            Visibility = Visibility.Hidden;
+        }
+    }
+}
