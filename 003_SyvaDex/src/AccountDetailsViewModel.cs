@@ -3,7 +3,7 @@ namespace SyvaDex
     /// <summary>
     /// View model of the account details window (AccountDetails), which links itself on creation.
     /// </summary>
-    public sealed class AccountDetailsViewModel : BaseWinViewModel
+    public sealed partial class AccountDetailsViewModel : BaseWinViewModel
     {
         private AccountDetails view;
 

@@ -9,7 +9,6 @@ using System.Windows.Media;
 using System.Windows.Threading;
 using DevExpress.Xpf.Core;
 using MilaBex;
-using NorenExtension;
 using SyreVex;
 using OmsProtos;
 using static MilaBex.NorenConstants;

@@ -43,5 +43,36 @@ namespace SyvaDex
         {
             IsBuy = bidType == UFTConstants.BidType.BID;
         }
+        private System.Collections.ObjectModel.ObservableCollection<MarketWatchItem> _scripPairs;
+
+        /// <summary>
+        /// The scrips the form has been filled with, in that order, which its symbol search offers
+        /// again.
+        /// </summary>
+        public System.Collections.ObjectModel.ObservableCollection<MarketWatchItem> ScripPairs
+        {
+            get
+            {
+                if (_scripPairs == null)
+                {
+                    _scripPairs = new System.Collections.ObjectModel.ObservableCollection<MarketWatchItem>();
+                    PropertyChanged += (sender, e) =>
+                    {
+                        if (e.PropertyName == nameof(CurrentScrip) && CurrentScrip != null && !_scripPairs.Contains(CurrentScrip))
+                            _scripPairs.Add(CurrentScrip);
+                    };
+                }
+                return _scripPairs;
+            }
+        }
+
+        /// <summary>
+        /// An account was picked in the client box: the order is a client order, not PRO.
+        /// </summary>
+        public void OnClientSelected()
+        {
+            if (!string.IsNullOrEmpty(view?.ClientSearch.__getSelectedViewId()))
+                IsPro = false;
+        }
     }
 }

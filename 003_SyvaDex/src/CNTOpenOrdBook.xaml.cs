@@ -1,4 +1,3 @@
-using NorenExtension;
 using OmsProtos;
 using SyreVex;
 using System;

@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using SyreVex;
-using NorenExtension;
 using DevExpress.Xpf.Grid;
 using DevExpress.Data.Filtering.Helpers;
 using MilaBex;

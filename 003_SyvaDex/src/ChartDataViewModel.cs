@@ -457,10 +457,10 @@ public sealed partial class ChartDataViewModel : ViewModelBase
             {
                 if (SelectedInterval.Caption == ConstantString.OneTick)
                 {
-                    ReqHandler.SendNewOneTickGetTodayTsRequest(_plotingsymbol, GotResponse_OneTickNew, true, false, string.Empty);
+                    ReqBroker.SendGetVwapTpHistory(_plotingsymbol, GotResponse_OneTickNew, 0, SolriLiatores.chartSettings.ViewModel.DateSelected, true, false, string.Empty);
                     return;
                 }
-                ReqBroker.SendGetVwapTpHistory(symbol, GotResponse_OHLC, multiplier, SolriLiatores.chartSettings.ViewModel.DateSelected, true, false, string.Empty);
+                ReqBroker.SendGetVwapTpHistory(symbol, GotResponse_OneTickNew, multiplier, SolriLiatores.chartSettings.ViewModel.DateSelected, true, false, string.Empty);
             }
         }
         catch { }
@@ -777,7 +777,7 @@ public sealed partial class ChartDataViewModel : ViewModelBase
         {
             ChartDataSource?.Clear();
             _ohlctimestamps?.Clear();
-            ReqHandler.SendNewOneTickGetTodayTsRequest(_plotingsymbol, GotResponse_OneTickNew, true, false, string.Empty);
+            ReqBroker.SendGetVwapTpHistory(_plotingsymbol, GotResponse_OneTickNew, 0, SolriLiatores.chartSettings.ViewModel.DateSelected, true, false, string.Empty);
 
             return;
         }
@@ -789,7 +789,7 @@ public sealed partial class ChartDataViewModel : ViewModelBase
         ChartDataSource?.Clear();
         _ohlcSource?.Clear();
         _tempttimestamps?.Clear();
-        ReqBroker.SendGetVwapTpHistory(_plotingsymbol, GotResponse_OHLC, multiplier, SolriLiatores.chartSettings.ViewModel.DateSelected, true, false, string.Empty);
+        ReqBroker.SendGetVwapTpHistory(_plotingsymbol, GotResponse_OneTickNew, multiplier, SolriLiatores.chartSettings.ViewModel.DateSelected, true, false, string.Empty);
 
         // The history request runs asynchronously, so ChartDataSource is usually still empty at
         // this point and the visible range is set later, in UpdateSymbolAndCurrentPriceValue.

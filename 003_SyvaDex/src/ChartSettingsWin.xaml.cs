@@ -15,7 +15,7 @@ public sealed partial class ChartSettingsWin : WindowBase
     public ChartSettingsWin()
     {
         this.InitializeComponent();
-        ViewModel.ChartPlotSettings(this);
+        ViewModel.SetTargetWindow(this);
     }
 
     private void Window_Closing(object sender, CancelEventArgs e)

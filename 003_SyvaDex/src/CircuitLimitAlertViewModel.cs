@@ -360,7 +360,7 @@ namespace SyvaDex
         {
             if(OrderList.Count > 0) OrderList.Clear();
             
-            foreach (OrderBookItem item in OrdersStore.OrderBook())
+            foreach (OrderBookItem item in OrdersStore.BookNorenCollection())
             {
                 if (item.TradingSymbol == this.SelectedSymbol)
                 {
@@ -394,11 +394,11 @@ namespace SyvaDex
             // In that case ChilldItems must hold at least one element.
             if (pItem.ExchSeg == "Unknown")
             {
-                myAccounts = NorenStores.AccountData.GetAccountsForExchange(pItem.ChilldItems[0].ExchSeg);
+                myAccounts = NorenStores.entityStore.GetAccountsForExchange(pItem.ChilldItems[0].ExchSeg);
             }
             else
             {
-                myAccounts = NorenStores.AccountData.GetAccountsForExchange(pItem.ExchSeg);
+                myAccounts = NorenStores.entityStore.GetAccountsForExchange(pItem.ExchSeg);
             }
 
             if (NorenStores.entityStore.GetAccounts().Contains(pItem.AcctId) || myAccounts.Contains(pItem.AcctId))
@@ -992,7 +992,7 @@ namespace SyvaDex
                 if (newOrderItem != null)
                 {
                     //validattion of order 's current state
-                    if (DataValidator.ValidateOrderState(newOrderItem, ref messagePending, false, true))
+                    if (DataValidator.CanCancelOrder(newOrderItem, ref messagePending, false, true))
                     {
                         myOrderItems.Add(newOrderItem);
                     }
@@ -1064,11 +1064,11 @@ namespace SyvaDex
 
                 //source user id
                 cancelReqParam.SrcUserId = NorenStores.userData.LoggedInUser;
-                NorenStores.OmsDriver.CancelOrder(cancelReqParam, multiFlag, _newOrd.Exchange);
+                NorenStores.norenBroker.CancelOrder(cancelReqParam, multiFlag, _newOrd.Exchange);
             }
 
             // Views are refreshed once after every cancel has been sent, not once per order.
-            UFT_Helper.RefreshViews();
+            NorenStores.orderStore.RepaintOrderBook();
         }
         #endregion "Commands"
     }

@@ -953,6 +953,49 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
     #endregion
 
     #region External Methods
+    /// <summary>
+    /// The definition type picked with the window's radio buttons; buy and sell also set the
+    /// direction (bullish, bearish).
+    /// </summary>
+    public UFTConstants.Direction MagDefType { get; private set; }
+
+    /// <summary>
+    /// The account picked in the window for the definition.
+    /// </summary>
+    public string Account { get; private set; } = string.Empty;
+
+    public void SetDirection(UFTConstants.Direction direction)
+    {
+        MagDefType = direction;
+        if (direction == UFTConstants.Direction.BUY && EnabledMagDirection.Count > 0)
+            SelectedMagDirection = EnabledMagDirection[0];
+        else if (direction == UFTConstants.Direction.SELL && EnabledMagDirection.Count > 1)
+            SelectedMagDirection = EnabledMagDirection[1];
+    }
+
+    public void SetAccount(string account)
+    {
+        Account = account ?? string.Empty;
+    }
+
+    /// <summary>
+    /// A constituent can be added when a scrip is picked in the search and its weightage is above 0.
+    /// </summary>
+    private bool ValidateAddReq()
+    {
+        if (_win?.ScripNameTextBox.GetSelectedItem()?.ScripInfo == null)
+        {
+            UFT_Helper.ShowMessageBox(_win, DefMessages.DM_23_MGT_DEF_MSGBOX, DefMessages.DM_125_ENTER_UFT_SCRIP_IN_SEARCH, IconType.Information);
+            return false;
+        }
+        if (Weightage <= 0)
+        {
+            UFT_Helper.ShowMessageBox(_win, DefMessages.DM_119_WritHereInTotalWeightageBlock, DefMessages.DM_124_Weightage_Should_Not_Exceed + ActualWeightagePrec.ToString(), IconType.Warning);
+            return false;
+        }
+        return true;
+    }
+
     public void SetWindow(CreateMagDefWin CreateMagDefWin)
     {
         _win = CreateMagDefWin;
@@ -1215,7 +1258,7 @@ public sealed partial class CreateMagDefViewModel : BaseWinViewModel
     #endregion External Methods
 
     #region RestApi Responses
-    private void OnAllMagDefinitionEx(IExtensible ResponseObject, bool bResult, byte[] message, byte[] usertag)
+    public void OnAllMagDefinitionEx(IExtensible ResponseObject, bool bResult, byte[] message, byte[] usertag)
     {
         // Broker callbacks can arrive off the UI thread. Store updates and bound collections must
         // be touched on the dispatcher, and Invoke blocks the caller until that work is done.

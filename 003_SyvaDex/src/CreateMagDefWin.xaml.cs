@@ -118,7 +118,7 @@ namespace SyvaDex
             viewModel.ResetDefaultValues();
 
             // Request for Magnets
-            GetAllMagDefinition(viewModel.OnMagDefinitionsReceived);
+            GetAllMagDefinition(viewModel.OnAllMagDefinitionEx);
         }
 
         private void EntAccount_selection_Changed(

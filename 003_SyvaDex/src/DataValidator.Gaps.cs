@@ -5,6 +5,56 @@ namespace SyvaDex
     public static partial class DataValidator
     {
         /// <summary>
+        /// Whether the price type is a market one (market, stop-loss market): such orders have
+        /// no price of their own.
+        /// </summary>
+        public static bool MarketOrdersValidation(string priceType)
+        {
+            return priceType == "MKT" || priceType == MilaBex.NorenConstants.OmsPriceTypes.SL_MKT;
+        }
+
+        /// <summary>
+        /// Whether an order's original source is an algo: the algo basket logics (algo, FIX algo
+        /// and its child orders).
+        /// </summary>
+        public static bool IsAlgo(string orgOrdSrc)
+        {
+            return orgOrdSrc == AllEnums.BasketLogic.Algo || orgOrdSrc == AllEnums.BasketLogic.FIXAlgo || orgOrdSrc == AllEnums.BasketLogic.FIXAlgoChild;
+        }
+
+        /// <summary>
+        /// A line takes a new order while it is active and has quantity left to place; lineId is
+        /// the line as the message names it.
+        /// </summary>
+        public static bool ValidateLineOrder(string lineId, bool isBuy, object source, UFT_Stores.LineBookItem line, System.Windows.Window owner)
+        {
+            if (line == null)
+                return false;
+            if (IsActiveStatus(line.Status) && line.UnPlacedQty > 0)
+                return true;
+            UFT_Helper.ShowMessageBox(owner, "Line", "Line " + lineId + " has no quantity left to place.", MilaBex.NorenConstants.IconType.Error);
+            return false;
+        }
+
+        /// <summary>
+        /// As above, with the order's price: a buy may not be priced above the line price and a
+        /// sell not below it (a price of 0 is not checked).
+        /// </summary>
+        public static bool ValidateLineOrder(string lineId, bool isBuy, object source, string price, string priceType,
+                                UFT_Stores.MarketWatchItem item, UFT_Stores.LineBookItem line, System.Windows.Window owner)
+        {
+            if (!ValidateLineOrder(lineId, isBuy, source, line, owner))
+                return false;
+            double orderPrice = MilaBex.UFT_Convertor.GetDoubleValue(price);
+            if (orderPrice > 0 && (isBuy ? orderPrice > line.PriceTofill : orderPrice < line.PriceTofill))
+            {
+                UFT_Helper.ShowMessageBox(owner, "Line", "Price " + price + " is beyond the line price " + line.PriceTofill + " of line " + lineId + ".", MilaBex.NorenConstants.IconType.Error);
+                return false;
+            }
+            return true;
+        }
+
+        /// <summary>
         /// The market protection percent of an order without protection (limit and stop-limit
         /// orders), also the blank value of the order form's price fields.
         /// </summary>
@@ -437,8 +487,7 @@ namespace SyvaDex
                 reason = "Order margin " + orderMargin + " exceeds available cash " + totalCash + ".";
             if (reason == null)
                 return true;
-            return System.Windows.MessageBox.Show(reason + Environment.NewLine + "Place the order anyway?", "Margin",
-                System.Windows.MessageBoxButton.YesNo, System.Windows.MessageBoxImage.Warning) == System.Windows.MessageBoxResult.Yes;
+            return UFT_Helper.UserConfirmation(reason + Environment.NewLine + "Place the order anyway?");
         }
 
         /// <summary>

@@ -3409,7 +3409,7 @@ namespace SyvaDex
             // separator, within lineKey.
             string key = request.TradingSymbol + StringPool.Get(-184317131) + request.AcctId + StringPool.Get(-184317131)
                         + GetUITransType(request.TransType, request.ExchSeg);
-            UFT_Stores.LineBookItem line = NorenStores.Baskets.FindLine(key, lineKey);
+            UFT_Stores.LineBookItem line = NorenStores.bluStore.FindLine(key, lineKey);
             // An order with no matching line is placed unlinked.
             if( line == null ) return true;
 

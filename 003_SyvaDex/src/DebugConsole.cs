@@ -315,7 +315,7 @@ namespace SyvaDex
             if (strCommand.Contains("\\list_stop"))
             {
                 // A missing depth store makes this a silent no-op.
-                NorenStores.dataStore.depthStore?.StopMarketDepthSubscriptionLog();
+                DepthScripWatcher.StopMarketDepthSubscriptionLog();
                 return;
             }
 
@@ -376,7 +376,7 @@ namespace SyvaDex
 
                 // The depth store receives the names and the count only after every name has been
                 // validated.
-                NorenStores.dataStore.depthStore?.SetMarketDepthSubscriptionLog(_listDebug, nInteration);
+                DepthScripWatcher.SetMarketDepthSubscriptionLog(_listDebug, nInteration);
 
                 return;
             }

@@ -12,7 +12,7 @@ namespace SyvaDex
     /// Keeps one depth entry and one subscriber list per exchange-and-token key; both maps are
     /// static and not locked, so callers share them across all windows.
     /// </summary>
-    public static class DepthScripWatcher
+    public static partial class DepthScripWatcher
     {
         // Map of Depth watchers for each Token
         public static Dictionary<string, List<int>> _Depthwatchers = new Dictionary<string, List<int>>();

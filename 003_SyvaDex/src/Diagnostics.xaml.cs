@@ -4,7 +4,6 @@ using DevExpress.Xpf.Grid;
 using FontAwesome.Sharp;
 using Microsoft.Win32;
 using MilaBex;
-using NorenExtension;
 using SyreVex;
 using NorenRTD;
 using System;

@@ -5,6 +5,15 @@ namespace SyvaDex;
 internal sealed partial class EntityStore
 {
     /// <summary>
+    /// The client search prefix of the user's preferences (the presets' search prefix, aban):
+    /// a plug-in's client search starts from it.
+    /// </summary>
+    public string aijg()
+    {
+        return NorenStores.settingsStore.GetValue(UFTConstants.aban, string.Empty);
+    }
+
+    /// <summary>
     /// Writes a progress step of the client list handling to the log.
     /// </summary>
     /// <summary>
@@ -141,5 +150,32 @@ internal sealed partial class EntityStore
     public System.Collections.ObjectModel.ObservableCollection<string> GetAllEntities()
     {
         return new System.Collections.ObjectModel.ObservableCollection<string>();
+    }
+
+    /// <summary>
+    /// The client accounts that trade on the exchange segment (an entry of their account details
+    /// is for that segment).
+    /// </summary>
+    public System.Collections.ObjectModel.ObservableCollection<string> GetAccountsForExchange(string exchSeg)
+    {
+        return new System.Collections.ObjectModel.ObservableCollection<string>(GetAccounts()
+            .Where(acctId => GetClientInfo(acctId)?.PcodeInfo?.Any(pcode => pcode != null && pcode.ExchSeg == exchSeg) == true));
+    }
+
+    /// <summary>
+    /// Every participant code (pcode) the exchanges offer, each once, in the order first met.
+    /// </summary>
+    public System.Collections.ObjectModel.ObservableCollection<string> cd_exch_unique_pcode()
+    {
+        var pcodes = new System.Collections.ObjectModel.ObservableCollection<string>();
+        foreach (System.Collections.ObjectModel.ObservableCollection<string> dealers in dicDealer.Values)
+        {
+            foreach (string pcode in dealers)
+            {
+                if (!string.IsNullOrEmpty(pcode) && !pcodes.Contains(pcode))
+                    pcodes.Add(pcode);
+            }
+        }
+        return pcodes;
     }
 }

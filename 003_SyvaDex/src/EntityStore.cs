@@ -667,7 +667,7 @@ internal sealed partial class EntityStore
     /// </summary>
     internal ObservableCollection<string> GetClientDealerList(string exch, string clientId)
     {
-        ObservableCollection<string> observableCollection = new ObservableCollection<string>(NorenStores.userData.ajed());
+        ObservableCollection<string> observableCollection = new ObservableCollection<string>(NorenStores.userData.get_UserList());
         string dealer = GetDealer(exch, clientId);
         if (!string.IsNullOrWhiteSpace(dealer))
         {

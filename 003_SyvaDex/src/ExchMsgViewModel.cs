@@ -68,6 +68,14 @@ public sealed class ExchMsgViewModel : BaseWinViewModel
         }
     }
 
+    /// <summary>
+    /// Clears the exchange messages already in the log, before the historical ones are asked for.
+    /// </summary>
+    public void qdb()
+    {
+        NorenWindowObjects.logger?.ClearLogs(ResourceConstants.ExchangeMessageColumn);
+    }
+
     public ExchMsgViewModel()
     {
         cmdGetExchMessages = new RelayCommand(cmdGetExchMessages_Executed);

@@ -8,6 +8,17 @@ namespace SyvaDex
         public const string ALL = "ALL";
 
         /// <summary>
+        /// A special product (UserData keeps them apart per segment): one the server's product
+        /// information flags (MsgFlag 1), by its code or its long name.
+        /// </summary>
+        public static bool IsSpecialProduct(string prod)
+        {
+            if (string.IsNullOrEmpty(prod))
+                return false;
+            return exchFullMsgFlag.Contains(prod) || exchFullMsgFlag.Contains(ConvertProduct(prod, NorenConstants.UFTDataForm.Long));
+        }
+
+        /// <summary>
         /// Segment groups the positions screen shows as one choice: each table holds the group's
         /// composite name (the market segment SyreVex.ExchangePref gives its exchanges) and its
         /// member exchanges. The composite name sits at index 3 in group 1, 2 in group 2, 0 in

@@ -218,7 +218,7 @@ namespace SyvaDex
 
                     if (dLmtOffset > 0 && exchPreference.defOrderType == UFTConstants.OrderType.MKT)
                     {
-                        sprice = DataValidator.ApplyLimitOffset(ref tempOrd, CurrentScrip, dLmtOffset).ToString();
+                        sprice = DataValidator.ApplyMarketProtection(ref tempOrd, CurrentScrip, dLmtOffset).ToString();
                     }
                 } 
                 else

@@ -3,7 +3,7 @@ namespace SyvaDex
     /// <summary>
     /// View model of the investor details window (adding or editing an investor account).
     /// </summary>
-    public sealed class InvestorDetailsViewModel : BaseWinViewModel
+    public sealed partial class InvestorDetailsViewModel : BaseWinViewModel
     {
         private InvestorDetailsWindow view;
         private AccountLayout layout;

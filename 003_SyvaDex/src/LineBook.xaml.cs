@@ -4,7 +4,6 @@ using DevExpress.Xpf.Docking;
 using DevExpress.Xpf.Grid;
 using MilaBex;
 using NorenBluApi;
-using NorenExtension;
 using SyreVex;
 using System;
 using System.ComponentModel;

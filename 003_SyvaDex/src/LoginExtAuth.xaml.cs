@@ -59,10 +59,10 @@ namespace SyvaDex
                 {
                     // Without a RememberMe key, cookies and cache are cleared so an earlier
                     // browser session is not reused.
-                    if (NorenStores.RememberMe.yIsKeyExists(UFTConstants.RememberMe, true) == false)
+                    if (NorenStores.settingsStore.GetValue(UFTConstants.RememberMe, false) == false)
                         ClearCrumbs();
 
-                    NorenStores.AppWindows.WndMainLoginWindow.HideDevComponents();
+                    NorenStores.NorenWindows.loginWindow.HideDevComponents();
                     NorenStores.NorenWindows.loginWindow.HideLoaderCtrl();
                     StackPanelWelcomeComponents.Visibility = Visibility.Collapsed;
                     WBrowse.Visibility = Visibility.Visible;

@@ -2,7 +2,6 @@ using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Docking;
 using FontAwesome.Sharp;
 using MilaBex;
-using NorenExtension;
 using SyreVex;
 using System;
 using System.Linq;

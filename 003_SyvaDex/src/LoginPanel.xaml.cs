@@ -22,7 +22,7 @@ namespace SyvaDex
         /// This initializer reads BrokerList.Count before the constructor's null check runs, so a
         /// null broker list throws here and the CancelLogin branch is never reached.
         /// </summary>
-        public int iTotalBrokers = NorenStores.AppDetails.BrokerList.Count;
+        public int iTotalBrokers = UFTConfig.BrokerList.Count;
         public bool bManual = true;
         public bool bLoadBrokers = true;
         /// <summary>
@@ -33,17 +33,17 @@ namespace SyvaDex
         /// </summary>
         public LoginChkList()
         {
-            if (NorenStores.AppDetails.BrokerList == null)
+            if (UFTConfig.BrokerList == null)
                 CancelLogin();
-            else if (NorenStores.AppDetails.BrokerList.Count == 0)
+            else if (UFTConfig.BrokerList.Count == 0)
             {
                 CancelLogin();
             }
             else
             {
-                DataContext = NorenStores.LoginViewModel;
-                LwViewModel = NorenStores.LoginViewModel;
-                if (NorenStores.AppDetails.BrokerList.Count == 1)
+                DataContext = NorenStores.loginWindowViewModel;
+                LwViewModel = NorenStores.loginWindowViewModel;
+                if (UFTConfig.BrokerList.Count == 1)
                 {
                     LwViewModel.bLoadDisclaimer = true;
                     InitializeComponent();
@@ -51,14 +51,14 @@ namespace SyvaDex
                 }
                 else
                 {
-                    iTotalBrokers = NorenStores.AppDetails.BrokerList.Count();
+                    iTotalBrokers = UFTConfig.BrokerList.Count();
                     iSucceededLogin = 0;
                     // Brokers are queried here only when no broker value contains DIS. When any
                     // does, the query is left to LoadServerResources(true), which sends it with
                     // the counters reset.
-                    if (NorenStores.AppDetails.BrokerList.Any(isloginb => isloginb.Value.Contains(AppConstants.DIS)) == false)
+                    if (UFTConfig.BrokerList.Any(isloginb => isloginb.Value.Contains(AppConstants.DIS)) == false)
                     {
-                        foreach (var broker in NorenStores.AppDetails.BrokerList)
+                        foreach (var broker in UFTConfig.BrokerList)
                         {
                             if (broker.Key != null)
                                 MilaBex.ReqBroker.GetPostLoginChkInfo(this.LoginCheckRequestReceived, broker.Key, AppConstants.LOGIN_CHECK_REQ, broker.Value);
@@ -72,11 +72,11 @@ namespace SyvaDex
                             return;
                         }
                     }
-                    iTotalBrokers = NorenStores.AppDetails.BrokerList.Count();
+                    iTotalBrokers = UFTConfig.BrokerList.Count();
                     // InitializeComponent runs here only when a DIS broker exists. Otherwise the
                     // control stays uninitialized until a check response arrives and
                     // ReloadLoginControl builds it.
-                    if (NorenStores.AppDetails.BrokerList.Any(isLoad => isLoad.Value.Contains(AppConstants.DIS)) == true)
+                    if (UFTConfig.BrokerList.Any(isLoad => isLoad.Value.Contains(AppConstants.DIS)) == true)
                     {
                         LwViewModel.bLoadDisclaimer = true;
                         InitializeComponent();
@@ -84,7 +84,7 @@ namespace SyvaDex
                     }
                 }
 
-                foreach (var broker in NorenStores.AppDetails.BrokerList)
+                foreach (var broker in UFTConfig.BrokerList)
                 {
                     DisclaimerData disData = new DisclaimerData();
                     disData.Title = broker.Key;
@@ -108,24 +108,24 @@ namespace SyvaDex
         }
         public void LoadServerResources()
         {
-            if (NorenStores.AppDetails.BrokerList != null)
-                if (NorenStores.AppDetails.BrokerList.Count == 1)
+            if (UFTConfig.BrokerList != null)
+                if (UFTConfig.BrokerList.Count == 1)
                 {
-                    var broker = NorenStores.AppDetails.BrokerList.First();
+                    var broker = UFTConfig.BrokerList.First();
                     MilaBex.ReqBroker.GetPostLoginChkInfo(this.LoadDisclaimer, broker.Key, AppConstants.LOGIN_CHECK_REQ, broker.Value);
                 }
         }
         /// <param name="bLoadOnLoginLoad"></param>
         public void LoadServerResources(bool bLoadOnLoginLoad)
         {
-            if (NorenStores.AppDetails.BrokerList == null)
+            if (UFTConfig.BrokerList == null)
                 return;
-            if (NorenStores.AppDetails.BrokerList.Count == 0)
+            if (UFTConfig.BrokerList.Count == 0)
                 return;
-            iTotalBrokers = NorenStores.AppDetails.BrokerList.Count;
+            iTotalBrokers = UFTConfig.BrokerList.Count;
             iSucceededLogin = 0;
             iSOSucceededLogin = 0;
-            foreach (var broker in NorenStores.AppDetails.BrokerList)
+            foreach (var broker in UFTConfig.BrokerList)
             {
                 // Every broker sets the same value here, so bManual ends up equal to
                 // bLoadOnLoginLoad whenever the list is non-empty.
@@ -151,7 +151,7 @@ namespace SyvaDex
         }
         public void CancelLogin()
         {
-            NorenStores.AppWindows.WndMainLoginWindow.CloseSplashScreen(true);
+            NorenStores.NorenWindows.loginWindow.CloseSplashScreen(true);
         }
         /// <summary>
         /// Callbacks may arrive off the UI thread, so all counter and UrlName changes are
@@ -181,7 +181,7 @@ namespace SyvaDex
                         {
                             if (!this.IsInitialized)
                                 this.ReloadLoginControl();
-                            else if (iSucceededLogin == NorenStores.AppDetails.BrokerList.Count && iTotalBrokers != 0 && bManual == false)
+                            else if (iSucceededLogin == UFTConfig.BrokerList.Count && iTotalBrokers != 0 && bManual == false)
                             {
                                 if (iSOSucceededLogin != 0)
                                     UFT_Helper.ShowMessageBox(null, AppConstants.GTITLE, AppConstants.LOAD_DCMR, MilaBex.NorenConstants.IconType.Stop);
@@ -259,7 +259,7 @@ namespace SyvaDex
                         if (bLoadBrokers)
                         {
                             string strHandShake = string.Empty;
-                            var broker = NorenStores.AppDetails.BrokerList.First();
+                            var broker = UFTConfig.BrokerList.First();
                             strVal = broker.Value.Split('|');
                             if (strVal != null)
                             {
@@ -270,7 +270,7 @@ namespace SyvaDex
                                 strHandShake = strVal[0] + AppConstants.SEPARATOR + broker.Key + AppConstants.HANDSHAKE_TAG;
                                 strHandShake += strVal.Count() > 1 ? AppConstants.SEPARATOR + strVal[1] : string.Empty;
                             }
-                            MilaBex.ReqBroker.GetHandShakeToken(NorenStores.LoginViewModel.HandShakeTokenReceived, strHandShake, string.Empty);
+                            MilaBex.ReqBroker.GetHandShakeToken(NorenStores.loginWindowViewModel.HandShakeTokenReceived, strHandShake, string.Empty);
                         }
                     }
                     else
@@ -301,7 +301,7 @@ namespace SyvaDex
             if (!this.IsInitialized)
             {
                 this.InitializeComponent();
-                NorenStores.AppWindows.WndMainLoginWindow.HideSplashScreen();
+                NorenStores.NorenWindows.loginWindow.HideSplashScreen();
             }
         }
 
@@ -313,7 +313,7 @@ namespace SyvaDex
         private void Window_MouseDown(object sender, MouseButtonEventArgs e)
         {
             if (e.RightButton != MouseButtonState.Pressed)
-                NorenStores.AppWindows.WndMainLoginWindow.DragMove();
+                NorenStores.NorenWindows.loginWindow.DragMove();
         }
 
         private void PART_CloseButton_MouseUp(object sender, MouseButtonEventArgs e)
@@ -325,9 +325,9 @@ namespace SyvaDex
         private void UserControl_ManualPassReset_MouseDown(object sender, MouseButtonEventArgs e)
         {
 
-            NorenStores.AppWindows.PassResetPage.DisclaimerVisibilityChange();
+            NorenStores.NorenWindows.passWordResetPage.DisclaimerVisibilityChange();
 
-            NorenStores.AppWindows.WndMainLoginWindow.LoginWindowFrame.Navigate(NorenStores.AppWindows.PassResetPage);
+            NorenStores.NorenWindows.loginWindow.frameMain.Navigate(NorenStores.NorenWindows.passWordResetPage);
         }
 
         private void HyperlinkEdit_RequestNavigation(object sender, HyperlinkEditRequestNavigationEventArgs e)

@@ -8,7 +8,7 @@ namespace SyvaDex
     /// Data context of the login window and its pages: the title parts, the loader, the login
     /// options and the exchange rows of the preference page.
     /// </summary>
-    public sealed class LoginWindowViewModel : BaseViewModel
+    public sealed partial class LoginWindowViewModel : BaseViewModel
     {
         /// <summary>
         /// The exchange whose scrips are being downloaded; LoginHelper sets it per exchange and the

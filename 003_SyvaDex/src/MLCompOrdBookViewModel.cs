@@ -185,7 +185,7 @@ namespace SyvaDex
 		void ExecuteExitOrderPlacementWindowCmd(object p)
 		{
 			if (SelectedItem == null) return;
-			NorenStores.OrdEntryMgr.InvokeMethod("UNREADABLE", new object[] { SelectedItem });
+			OrderBroker.SendSnoCloseOrders(new RedSqroff { Product = ExchProd_Data.ConvertProduct(SelectedItem.Product), NorenOrdNum = ulong.Parse(SelectedItem.SnoOrderType == UFTConstants.CONST_STR_FOR_SNO || SelectedItem.SnoOrderType == UFTConstants.CONST_STR_FOR_SNO_RM ? SelectedItem.SnoNorenOrdNum : SelectedItem.OrderNum) });
 		}
 
 		/// <summary>

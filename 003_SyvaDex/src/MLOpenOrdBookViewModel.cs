@@ -208,7 +208,7 @@ namespace SyvaDex
         {
             if (SelectedItem == null)
                 return;
-            stoView.SendShowCallParticipantWindow(nameof(ViewSeed.OrdBook), SelectedItem);
+            ReqBroker.SendGetUserDetails(NorenStores.NorenUFT_Handler.OnRqLoginDetails, SelectedItem.User, ReqType.VIEW.ToString());
             return;
         }
 

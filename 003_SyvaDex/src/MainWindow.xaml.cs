@@ -312,12 +312,12 @@ namespace SyvaDex
             NorenStores.mainWindowViewModel.IsRibonMin = NorenStores.settingsStore.GetValue(UFTConstants.aayf, true);
             NorenStores.mainWindowViewModel.IsRibonSimplified = NorenStores.settingsStore.GetValue(UFTConstants.aayg, false);
             NorenStores.orderBookViewModel?.OrderBookRefresh();
-            NorenStores.fillsBookViewModel?.aeda();
-            NorenStores.cntOrderBookViewModel?.jzb();
+            NorenStores.fillsBookViewModel?.Private_AggregatedControls();
+            NorenStores.cntOrderBookViewModel?.InitOrderBookPanels();
             NorenStores.ofsOrderBookViewModel?.CreatePanels();
-            NorenStores.multiLegOrderBookViewModel?.afia();
-            NorenStores.triggerOrderBookViewModel?.aalb();
-            NorenStores.triggerOrderReportViewModel?.aanq();
+            NorenStores.multiLegOrderBookViewModel?.CreatePanels();
+            NorenStores.triggerOrderBookViewModel?.ToggleOrdBookView();
+            NorenStores.triggerOrderReportViewModel?.createLayout();
             NorenStores.bluBookViewModel?.CreatePanels();
             NorenStores.lineBookViewModel?.CreateLineBookPanels();
             NorenStores.uftWorkSpace.agyz();
@@ -377,6 +377,9 @@ namespace SyvaDex
             }
             // The loaded flag is set before the greeting and the symbol refresh run.
             NorenStores.mainWindowViewModel.bMainWindowLoaded = true;
+            // The start-up chain ends here: the books, layout and subscriptions are up, so the
+            // stores that wait for a ready app (feed subscriptions, trade and order updates) go on.
+            NorenStores.SetAppStatus(AppStatus.Ready);
             NorenStores.norenLinkStore.EnsureServerRunning();
             MarketWatchStore.aixy();
             NotifyLoginAndLoadSymbols();

@@ -285,7 +285,7 @@ namespace SyvaDex
                 List<UFT_Stores.MarketWatchItem> curMrWlIT = new List<UFT_Stores.MarketWatchItem>();
                 // RemSpec's result is taken as the data rows; cnt is how many rows it left out,
                 // and it caps how many blanks get placed.
-                curMrWlIT.AddRange(NorenStores.ScripDataStore.RemSpec(_mvm.MrktWatchList.ToList()));
+                curMrWlIT.AddRange(_mvm.MrktWatchList.Where(x => !x.IsBlankRow));
 
                 List<UFT_Stores.MarketWatchItem> blankList = _mvm.MrktWatchList.Where(x => x.IsBlankRow).ToList();
                 int cnt = _mvm.MrktWatchList.Count - curMrWlIT.Count;

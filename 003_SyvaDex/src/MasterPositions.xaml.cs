@@ -32,7 +32,7 @@ namespace SyvaDex
 
             // After a close-all the list is fetched again so rows squared off elsewhere disappear
             // from this window.
-            NorenStores.masterAllClosed.Subscribe(new Action(() =>
+            ObjViewModelLocal.SubscribeAllClosed(new Action(() =>
             {
                 ObjViewModelLocal.RefreshPosition(false); 
             }), "MasterPositionsWin.ConncetRMSEventMasterPosWindow");
@@ -82,9 +82,9 @@ namespace SyvaDex
         public override bool BeforeInvokeDockWindow(object[] ActParams)
         {
              // Users without the master key get a message and the window does not open.
-             if (!NorenStores.ObjNoriLogon.IsAuthorised(NorenExtension.LevelClass.Constants.MasterKey))
+             if (!UFT_Helper.IsRoleEnabled(RoleKey))
              {
-                UFT_Helper.ShowMessageBox(null, NorenStores.ObjSndMsgToUsr.strMasterKeyMsg, LocalizeConstants.lblInformation, MilaBex.NorenConstants.IconType.Information);
+                UFT_Helper.ShowMessageBox(null, MasterPosTexts.strMasterKeyMsg, LocalizeConstants.lblInformation, MilaBex.NorenConstants.IconType.Information);
                  return false;
              }
 
@@ -101,7 +101,7 @@ namespace SyvaDex
             ObjViewModelLocal.RefreshPosition(true);
             // Live dealer net position updates arrive through StaticDataUpdate, one position each.
             MilaBex.OrderBroker.AddDlrNetPosSubscriptionForInvestor(new SyreVex.NorenApiSubscription<OmsProtos.GetPositions>(ObjViewModelLocal.StaticDataUpdate), string.Empty, true);
-            ObjViewModelLocal.QSNetPosTimer = NorenStores.ViewModelApp3MasterPanelCore.mkQuickScreenRefreshInterval(UFTConstants.settingMasterLblQSOppOneTag, false);
+            ObjViewModelLocal.QSNetPosTimer = NorenStores.settingsStore.GetValue(UFTConstants.settingMasterLblQSOppOneTag, 0);
         }
 
         public override void OnDockWindowClose()
@@ -138,7 +138,7 @@ namespace SyvaDex
             // after price approval passes.
             if(NorenStores.userData.IsExchSegEnabled(ObjViewModelLocal.SelectedPositionItem.ExchSeg))
             {
-                if (!PositionsViewModel.EPriceApprovalBeforeOrder(true))
+                if (!PositionsViewModel.ValidateBasketRequest(true))
                     return;
 
 
@@ -163,7 +163,7 @@ namespace SyvaDex
 
                 // The key is marked handled only when a square-off message is actually published.
                 e.Handled = true;
-                NorenStores.EventAggregator.PublishMessage(UFTTopics.SquareOffPosTopics, new object[] { selectItem });
+                ObjViewModelLocal.ContextSquareOff(null);
             }
         }
 

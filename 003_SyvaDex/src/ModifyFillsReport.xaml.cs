@@ -171,7 +171,7 @@ namespace SyvaDex
 
             cmdGetModifyFills = new RelayCommand(getModifyFills);
 
-            ExchPcodeList = NorenStores.UpInfo.getUpFirstpairOnlyCSV();
+            ExchPcodeList = NorenStores.entityStore.cd_exch_unique_pcode();
             if (ExchPcodeList.Count > 0)
             {
                 Exch_Pcode = ExchPcodeList[0];

@@ -4,7 +4,7 @@ namespace SyvaDex
     /// View model of the multi-leg order entry window; each window creates its own and releases
     /// it when it closes.
     /// </summary>
-    public sealed class MultiLegOrderEntryViewModel : BaseWinViewModel
+    public sealed partial class MultiLegOrderEntryViewModel : BaseWinViewModel
     {
         private MultiLegOrderEntry view;
 

@@ -121,7 +121,7 @@ namespace SyvaDex
                 pItem = new UFT_Stores.ProductConvItem(position.mwItem);
                 UFT_Stores.PositionsItem posObj = position;
 
-                if (NorenStores.ScriptCodeStore.IsForexSegment(position.ExchSeg))
+                if (SyreVex.ExchangePref.GetSegment(position.ExchSeg) == "CD")
                 {
                     UFT_Helper.ShowMessageBox(null, "UFT Trader", "You cannot convert FOREX scrips.", IconType.Warning);
                     return 0;
@@ -232,8 +232,8 @@ namespace SyvaDex
                     pItem.ExchSeg = position.ExchSeg;
                     // Quantities are passed through GetActualQty only when a market watch item
                     // exists to supply the scrip info.
-                    pItem.FillQty = pItem.FillQty.GetActualQty(position.mwItem.ScripInfo);
-                    pItem.FillQty2 = pItem.FillQty2.GetActualQty(position.mwItem.ScripInfo);
+                    pItem.FillQty = MilaBex.UFT_Convertor.GetActualQty(pItem.FillQty, position.mwItem.ScripInfo);
+                    pItem.FillQty2 = MilaBex.UFT_Convertor.GetActualQty(pItem.FillQty2, position.mwItem.ScripInfo);
                 }
                 pItem.AcctId = position.AcctId;
                 pItem.OldProduct = position.Product;
@@ -282,7 +282,7 @@ namespace SyvaDex
                 OraProductConversion orderClass, orderClass3;
 
                 string errorMessage;
-                if (!DataValidator.ValidateAccountId(pos.AcctId, out errorMessage))
+                if (!DataValidator.CheckAccountRestriction(pos.AcctId, out errorMessage, true))
                 {
                     UFT_Helper.ShowLogMessage(
                         errorMessage, string.Empty, LogMsgType.Error);
@@ -299,7 +299,7 @@ namespace SyvaDex
                 orderClass = new OmsProtos.OraProductConversion();
                 orderMsg = "UserId : " + pos.AcctId + " ExchSeg : " + pos.ExchSeg +
                 " Symbol : " + pos.TradingSymbol + " Product : " + pos.OldProduct + " ConvertTo : "
-                + SelectedProduct + " Qty :" + pos.FillQty.GetDisplayQty(pos.mwItem?.ScripInfo) + " MsgFlag : " + pos.MsgFlag;
+                + SelectedProduct + " Qty :" + MilaBex.UFT_Convertor.GetDisplayQty(pos.FillQty, pos.mwItem?.ScripInfo) + " MsgFlag : " + pos.MsgFlag;
 
 
 
@@ -322,7 +322,7 @@ namespace SyvaDex
                     orderClass3 = new OmsProtos.OraProductConversion();
                     orderMsg = "UserId : " + pos.AcctId + " ExchSeg : " + pos.ExchSeg +
                     " Symbol : " + pos.TradingSymbol + " Product : " + pos.OldProduct + " ConvertTo : "
-                    + SelectedProduct + " Qty :" + pos.FillQty2.GetDisplayQty(pos.mwItem?.ScripInfo) + " MsgFlag : " + pos.MsgFlag2;
+                    + SelectedProduct + " Qty :" + MilaBex.UFT_Convertor.GetDisplayQty(pos.FillQty2, pos.mwItem?.ScripInfo) + " MsgFlag : " + pos.MsgFlag2;
 
                     orderClass.FillQty = pos.FillQty;
                     orderClass3.FillQty = pos.FillQty2;
@@ -372,9 +372,9 @@ namespace SyvaDex
                         if (_win.IsActive)
                             _win.Close();
 
-                        NorenStores._DaltetoViewModel.IsPositionConvEnabled = false;
-                        if (NorenStores.TradeUIViewRefs != null)
-                            NorenStores.TradeUIViewRefs.IsPositionConvEnabled = false;
+                        NorenStores.positionsViewModel.IsPositionConvEnabled = false;
+                        if (NorenStores.positionsTreeViewModel != null)
+                            NorenStores.positionsTreeViewModel.IsPositionConvEnabled = false;
                     }
                     else if (ack.ReqStatus == "PositionConv_Reject")
                     {

@@ -398,7 +398,7 @@ namespace SyvaDex
         public NeutralTheme() { }
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            return UFT_Stores.MarketWatchViewModel.GetNeutralBrush();
+            return UFT_Stores.MarketWatchViewModel.getMarketWatchRowColor;
         }
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {

@@ -6,7 +6,6 @@ using DevExpress.Xpf.LayoutControl;
 using DevExpress.Xpf.Ribbon;
 using DevExpress.Xpf.Ribbon.Customization;
 using FontAwesome.Sharp;
-using NorenExtension;
 using SyreVex;
 using System;
 using System.Linq;
@@ -90,6 +89,33 @@ namespace SyvaDex
                 return;
             }
             vm.RequestForNewsCBT(e.NewSelectedIndex);
+        }
+
+        /// <summary>
+        /// Keeps a picture of the news tab being left (the news board as shown) in the user's
+        /// folder, replaced at every tab change.
+        /// </summary>
+        private void SaveTelegramAsImage()
+        {
+            try
+            {
+                if (tabControl == null || tabControl.ActualWidth < 1 || tabControl.ActualHeight < 1)
+                {
+                    return;
+                }
+                var bitmap = new System.Windows.Media.Imaging.RenderTargetBitmap((int)tabControl.ActualWidth, (int)tabControl.ActualHeight, 96, 96, System.Windows.Media.PixelFormats.Pbgra32);
+                bitmap.Render(tabControl);
+                var encoder = new System.Windows.Media.Imaging.PngBitmapEncoder();
+                encoder.Frames.Add(System.Windows.Media.Imaging.BitmapFrame.Create(bitmap));
+                using (var file = System.IO.File.Create(System.IO.Path.Combine(UFTConstants.USER_FOLDERPATH, "NewsBoard.png")))
+                {
+                    encoder.Save(file);
+                }
+            }
+            catch (Exception ex)
+            {
+                UFT_Helper.LogException(ex);
+            }
         }
     }
 }

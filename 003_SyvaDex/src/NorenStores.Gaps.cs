@@ -6,6 +6,11 @@ namespace SyvaDex
     internal static partial class NorenStores
     {
         /// <summary>
+        /// The rows selected in the positions tree (the tree's own list, refilled on each selection).
+        /// </summary>
+        public static ObservableCollection<SyvaDex.UFT_Stores.PositionsItem> PositionTreeData;
+
+        /// <summary>
         /// The dock windows the invoker opened, by caption (market watches by upper-cased name),
         /// so a second open of the same caption activates the window already there.
         /// </summary>

@@ -27,6 +27,12 @@ namespace SyvaDex
         public static RedParamStore RedParamStore = new RedParamStore();
 
         /// <summary>
+        /// The release date shown after the version in the login log line: the date the program
+        /// file was written (ddMMMyyyy).
+        /// </summary>
+        public static string APP_REL_DATE => System.IO.File.GetLastWriteTime(Environment.ProcessPath ?? typeof(NorenStores).Assembly.Location).ToString("ddMMMyyyy");
+
+        /// <summary>
         /// The rows last copied from a book or watch (a list of MarketWatchItem, HoldingsItem or
         /// PositionsItem), for a paste into a market watch.
         /// </summary>
@@ -43,6 +49,23 @@ namespace SyvaDex
         public static void SetAppStatus(MilaBex.NorenConstants.AppStatus status)
         {
             AppStatus = status;
+        }
+
+        /// <summary>
+        /// Before an external sign-in starts again (LoginExtAuth): the login reply subscription of
+        /// the previous sign-in's client id is dropped and that id is forgotten.
+        /// </summary>
+        public static void ResetLoginSession()
+        {
+            string previousEui = loginWindowViewModel?.MyClientEUI;
+            if (!string.IsNullOrEmpty(previousEui) && Noren_ApiMain != null)
+            {
+                Noren_ApiMain.NorenApi_RemoveSubscription(AppConstants.LOGINREQ, Noren_ApiMain.GetRequestEndPoint(), new[] { AppConstants.ClientEUI, previousEui }, true);
+            }
+            if (loginWindowViewModel != null)
+            {
+                loginWindowViewModel.MyClientEUI = string.Empty;
+            }
         }
 
         public static void SetLogId(string id)

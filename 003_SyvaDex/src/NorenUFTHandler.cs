@@ -96,7 +96,7 @@ namespace SyvaDex
                         {
                             UFT_Helper.ShowLogMessage(string.Format("User id " + loginRsp.UserId + " is logged in"), string.Empty, LogMsgType.ENTIRE_MSG);
                         }
-                        UFT_Helper.ShowLogMessage($"SyvaDexAdmin {NorenStores.loginWindowViewModel.versionNum}_{UFT_Stores.GeneralStore.APP_REL_DATE}", string.Empty, LogMsgType.NONE);
+                        UFT_Helper.ShowLogMessage($"SyvaDexAdmin {NorenStores.loginWindowViewModel.versionNum}_{NorenStores.APP_REL_DATE}", string.Empty, LogMsgType.NONE);
 
                         // ShouldSerializeMsg is the protobuf-net presence check, so an unset Msg
                         // is told apart from one set to empty.
@@ -217,9 +217,9 @@ namespace SyvaDex
                 // failures end silently.
                 if (isResFailed)
                 {
-                    if (reqString == UFTConstants.LIMITS_RESET && NorenStores.NorenWindows.LimitsPage != null)
+                    if (reqString == UFTConstants.LIMITS_RESET && NorenStores.NorenWindows.redSetLimitsWindow != null)
                     {
-                        NorenStores.NorenWindows.LimitsPage.LimitsVM.ResetLimits();
+                        NorenStores.NorenWindows.redSetLimitsWindow.viewModel.ResetLimits();
                         return;
                     }
                 }
@@ -235,7 +235,7 @@ namespace SyvaDex
                     UFT_Helper.ShowLogMessage("Limits received for " + limits.EntityId, string.Empty, LogMsgType.FAST_LOG);
                     if (reqString != UFTConstants.LIMITS_VIEW && reqString != UFTConstants.LIMITS_RESET)
                     {
-                        NorenStores.RedParamStore.UpdateRedParam(limits);
+                        NorenStores.RedParamStore.UpdateRedParam(item.redParam, false, reqString);
                     }
                     UFT_Invoker.InvokeWindow_RedSetLimits(item, reqString);
                 }
@@ -1518,7 +1518,7 @@ namespace SyvaDex
                     {
                         if (reqString == PreferenceConstants.DEFAULT_SYMBOLS)
                         {
-                            MarketWatchStore.LoadDefaultMarketWatch(confData);
+                            NorenStores.userData.KeepUserSetting(confData);
                         }
                         else if (reqString == PreferenceConstants.ORDER_GRID_SETTINGS)
                         {
@@ -1530,11 +1530,11 @@ namespace SyvaDex
                         }
                         else if (reqString == UFTConstants.FEEDSETTINGS)
                         {
-                            NorenStores.MarketWatchSettings?.LoadSettings(confData);
+                            NorenStores.userData.KeepUserSetting(confData);
                         }
                         else if (reqString == PreferenceConstants.BS_COLOR)
                         {
-                            NorenStores.MarketWatchSettings?.LoadSettings(confData);
+                            NorenStores.userData.KeepUserSetting(confData);
                         }
                         else if (reqString == PreferenceConstants.PLACEORDSETTINGS)
                         {
@@ -1542,7 +1542,7 @@ namespace SyvaDex
                         }
                         else if (reqString == PreferenceConstants.NewScriptsSettings)
                         {
-                            OrdSlicer.LoadNewScriptsSettings(confData);
+                            NorenStores.userData.KeepUserSetting(confData);
                         }
                         else if (reqString == PreferenceConstants.GENERALSETTINGS)
                         {
@@ -1618,7 +1618,7 @@ namespace SyvaDex
                         }
                         else if (reqString == NorenConstants.GetDescription(NorenStores.userData.UserPrivilege))
                         {
-                            NorenStores.userData.LoadDefaultSettings(confData);
+                            NorenStores.userData.ConfigValues(confData);
                         }
                     }
                 }

@@ -14,7 +14,7 @@ namespace SyvaDex
     /// Holds one instance per window or page for the session, plus a string-keyed map for windows
     /// tracked by name.
     /// </summary>
-    public sealed class NorenWindowObjects
+    public sealed partial class NorenWindowObjects
     {
         public MainWindow mainWindow;
         public LoginWindow loginWindow;

@@ -236,7 +236,7 @@ namespace SyvaDex
 			if (SelectedItem == null) return;
 			// Validation runs before the fill check, so an invalid order returns silently without
 			// the message shown below.
-			if (!DataValidator.ValidateOFSOrder(SelectedItem)) return;
+			if (!DataValidator.IsProductAllowed(SelectedItem)) return;
 
 			if (SelectedItem.SnoOrderType == null && SelectedItem.TotalFillQty == 0)
 			{

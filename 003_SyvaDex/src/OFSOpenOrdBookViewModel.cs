@@ -412,7 +412,7 @@ namespace SyvaDex
 
                     // Each order's scrip is subscribed before validation, so the price-change rows
                     // can show live quotes.
-                    UFT_Stores.MarketWatchStore.Subscribe(mw, false);
+                    UFT_Stores.MarketWatchStore.UpdateSubscription(mw, GetHashCode(), true, false, false);
 
                     if (item.DataIsValid_Expiry(mw, flag))
                     {

@@ -7,7 +7,6 @@ using System.Linq;
 using OmsProtos;
 using MilaBex;
 using SyreVex;
-using NorenExtension;
 using SyvaDex.UFT_Stores;
 using static MilaBex.NorenConstants;
 

@@ -391,7 +391,7 @@ public sealed class OnlineUserViewModel : BaseWinViewModel
         }
 
         // The logout is sent only when this returns true.
-        if (UFT_Helper.ShowMessageBox(SelectedItem))
+        if (UFT_Helper.ShowQuestion(SelectedItem))
         {
             // The request carries the operator's own id as "CLIENTCODE-" followed by LoggedInUser.
             ReqBroker.SendLogoutfromOnlineUser(new CModel.LoginAuth()

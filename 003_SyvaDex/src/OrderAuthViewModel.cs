@@ -3,7 +3,7 @@ namespace SyvaDex
     /// <summary>
     /// View model of the order authorisation console (UFT_WinBuiltInConsole).
     /// </summary>
-    public sealed class OrderAuthViewModel : BaseWinViewModel
+    public sealed partial class OrderAuthViewModel : BaseWinViewModel
     {
     }
 }

@@ -1,7 +1,6 @@
 using DevExpress.Xpf.Editors;
 using MilaBex;
 using NorenBluApi;
-using NorenExtension;
 using SyreVex;
 using System.Windows;
 using System.Windows.Controls;

@@ -114,6 +114,14 @@ public sealed partial class PassWordResetPage
         NorenStores.NorenWindows.loginWindow.frameMain.Navigate(NorenStores.NorenWindows.loginPage);
     }
 
+    /// <summary>
+    /// The page is opened from the broker check list (manual password reset): it starts empty.
+    /// </summary>
+    internal void DisclaimerVisibilityChange()
+    {
+        ClearFields();
+    }
+
     internal void ClearFields()
     {
         this.oldPassWord = string.Empty;

@@ -204,8 +204,8 @@ namespace SyvaDex
             public void BindPositionsToPayOffGraph()
             {
                 ObservableCollection<UFT_Stores.PositionsItem> positionsfiltered = new ObservableCollection<UFT_Stores.PositionsItem>();
-                m_view?.pn_posPayoffGraph.mwobject.get_marketwatchitem();
-                UFT_Stores.MarketWatchItem? undscrip = m_view?.pn_posPayoffGraph.mwobject.get_marketwatchitem()?.UndScrip;
+                m_view?.scripSearch.GetSelectedItem();
+                UFT_Stores.MarketWatchItem? undscrip = m_view?.scripSearch.GetSelectedItem()?.UndScrip;
                 foreach (UFT_Stores.PositionsItem itempos in NorenStores.positionsViewModel.PositionsList)
                 {
                     if (itempos.NetQty!=0 && itempos.mwItem.ScripInfo.ExpiryDate == selectedExpiry)
@@ -236,14 +236,14 @@ namespace SyvaDex
             public void BindPayOffGraph(PosPayOffGraph Payoffgraph)
             {
                 m_view = Payoffgraph;
-                m_view.pn_posPayoffGraph.mwobject.set_onlyoptions(NorenStores.scripsDb);
-                m_view.pn_posPayoffGraph.mwobject.set_addonlyintheoptionchain(false);
-                m_view.pn_posPayoffGraph.mwobject.set_forpositionscreen();
-                m_view.pn_posPayoffGraph.mwobject.set_event_forsubscribing(prppn_posPayoffGraph_mwobj_event_SubscribeTouchline);
-                m_view.pn_posPayoffGraph.mwobject.search("");
+                m_view.scripSearch.SetOkName(NorenStores.scripsDb);
+                m_view.scripSearch.SetUniqueKeySearch(false);
+                m_view.scripSearch.SetSymbolNameSearch();
+                m_view.scripSearch.Callback(prppn_posPayoffGraph_mwobj_event_SubscribeTouchline);
+                m_view.scripSearch.SetSearchKey("");
                 // Subscribes on each call, so calling this twice on the same view would run the
                 // handler twice per selection change.
-                m_view.cb_Exch.SelectionChanged += Cb_Exch_SelectionChanged;
+                m_view.cmbLeft.SelectionChanged += Cb_Exch_SelectionChanged;
                 List<object>? tempoptexch = ScripsStore.GetOptionExchanges();
                     if (tempoptexch?.Count>0)
                     {
@@ -261,8 +261,8 @@ namespace SyvaDex
             /// </summary>
             private void BindPayOffExpColumn()
             {
-                UFT_Stores.MarketWatchItem? temp_mwitem = m_view?.pn_posPayoffGraph.mwobject.get_marketwatchitem();
-                UFT_Stores.MarketWatchItem? undScrip = m_view?.pn_posPayoffGraph.mwobject.get_marketwatchitem()?.UndScrip;
+                UFT_Stores.MarketWatchItem? temp_mwitem = m_view?.scripSearch.GetSelectedItem();
+                UFT_Stores.MarketWatchItem? undScrip = m_view?.scripSearch.GetSelectedItem()?.UndScrip;
                 List<object> tempexpdates;
                 string? symname = temp_mwitem?.ScripInfo.SymbolName;
                         currentmwitem = temp_mwitem;
@@ -289,7 +289,7 @@ namespace SyvaDex
                 if (itempos !=null)
                 {
                     selectedExch = itempos.ExchSeg;
-                    m_view.pn_posPayoffGraph.mwobject.set_marketwatchitem(itempos.ExchSeg,itempos.Token,true);
+                    m_view.scripSearch.SetScrip(itempos.ExchSeg,itempos.Token,true);
                     List<object>? tempexpdates = ScripsStore.GetExpiries(selectedExch, itempos.mwItem.ScripInfo.SymbolName);
                     if (tempexpdates?.Count > 0)
                     {
@@ -310,10 +310,10 @@ namespace SyvaDex
         /// </summary>
         private void Cb_Exch_SelectionChanged(object sender, SelectionChangedEventArgs e)
             {
-                m_view.pn_posPayoffGraph.mwobject.do_forexpiry();
+                m_view.scripSearch.SetSymbolNameSearchWithExpiry();
                 if (string.IsNullOrEmpty(selectedExch))
                     return;
-                m_view.pn_posPayoffGraph.mwobject.search("Search_mwobj_"+ selectedExch +"_ALL");
+                m_view.scripSearch.SetSearchKey("Search_mwobj_"+ selectedExch +"_ALL");
             }
 
             /// <summary>

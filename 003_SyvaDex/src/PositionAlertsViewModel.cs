@@ -194,7 +194,7 @@ namespace SyvaDex
                         posItem?.UpdatePosition(pos, false, false);
 
                     // The main positions grid is refreshed after every accepted add or update.
-                    NorenStores.MainView.PositionsGrid.RefreshData(null);
+                    NorenStores.positionsViewModel?.RefreshView();
                 }
             }
         }
@@ -281,7 +281,7 @@ namespace SyvaDex
             RemovePositions(id_list);
             // The window hides when it becomes empty, but only if the IsRemoveZeroQtyOnSqrOff
             // setting is off.
-            if (!UFT_Helper.GetSettingValue(nameof(SettingBaseViewModel.IsRemoveZeroQtyOnSqrOff)))
+            if (!UFT_Helper.GetSettingValue("IsRemoveZeroQtyOnSqrOff"))
                 HideIfEmpty();
         }
 

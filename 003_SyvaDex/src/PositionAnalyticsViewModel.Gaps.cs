@@ -7,4 +7,13 @@ public sealed partial class PositionAnalyticsViewModel
     /// number"); the reply handler checks the request number.
     /// </summary>
     private const string strPositionsMasterRequestSender = nameof(PositionAnalyticsViewModel);
+
+    /// <summary>
+    /// The symbol of the chosen summary row goes into the window's symbol box.
+    /// </summary>
+    public void AssignSelectedSymbolToTB()
+    {
+        if (objPositionAnalyticsWin != null && SelectedSummaryItem != null)
+            objPositionAnalyticsWin.symbolEditBox.Text = SelectedSummaryItem.SymbolName;
+    }
 }

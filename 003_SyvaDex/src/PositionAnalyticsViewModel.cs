@@ -363,7 +363,7 @@ public sealed partial class PositionAnalyticsViewModel : BaseWinViewModel
     {
         foreach (var item in HoldingsList)
         {
-            item.DisposeData();
+            item.unsubscribeData();
         }
         HoldingsList.Clear();
     }

@@ -75,7 +75,7 @@ namespace SyvaDex
         public override void OnDockWindowClose()
         {
             base.OnDockWindowClose();
-            NorenStores.positionAnalyticsViewModel.OnPositionAnalyticsClose();
+            NorenStores.positionAnalyticsViewModel.cleardata();
             detailsDataGrid?.ClearFiltersBtnClick(null, null);
         }
 
@@ -133,7 +133,7 @@ namespace SyvaDex
             }
             // The total is recalculated after every edit, valid or reverted, through the helper
             // dispatcher with 250 as its first argument.
-            UFT_Helper.RunOnStaThreadWhenReady.Invoke(250, new Action(()=>NorenStores.positionAnalyticsViewModel.CalculateTotalPositionPL()));
+            UFT_Helper.RunOnStaThreadWhenReady.Invoke(250, new Action(()=>NorenStores.positionAnalyticsViewModel.ApplyCTM()));
 
         }
 

@@ -451,6 +451,19 @@ namespace SyvaDex
             return 1;
         }
 
+        /// <summary>
+        /// Select all: the whole position quantity is converted; clearing it empties the quantity.
+        /// </summary>
+        public void SelectAllRB_Checked()
+        {
+            StrSelectedQty = StrQuantity;
+        }
+
+        public void SelectAllRB_UnChecked()
+        {
+            StrSelectedQty = string.Empty;
+        }
+
         public void GetPositionConv()
         {
             OraProductConversion posConv;
@@ -512,9 +525,9 @@ namespace SyvaDex
 
             // This flag is set right after sending, whether or not the server later accepts the
             // request.
-            PositionsViewModel.AfterPosOrder = true;
-            if (NorenStores.Windows.PosConvProdWindow?.IsVisible ?? false)
-                NorenStores.Windows.PosConvProdWindow.Close();
+            PositionsViewModel.IsConversionSent = true;
+            if (NorenStores.NorenWindows.positionConversion?.IsVisible ?? false)
+                NorenStores.NorenWindows.positionConversion.Close();
         }
 
 

@@ -183,7 +183,7 @@ namespace SyvaDex
 
                 // SBO users for this segment are blocked here with an information message, before
                 // any other check.
-                if (NorenStores.SharedData.IsSBOUser(posItem.ExchSeg))
+                if (NorenStores.userData.IsSBOUser(posItem.ExchSeg))
                 {
                     UFT_Helper.ShowMessageBox(null, C47.E67(6706), C47.E67(16790), NorenConstants.IconType.Information);
                     return;

@@ -15,7 +15,7 @@ namespace SyvaDex
             this._myModel = NorenStores.productConversionBookViewModel;
             this.DataContext = _myModel;
             this._myModel.SetCurrentRef(this);
-            this.UI_EntityTypes.SelectOfflineItem();
+            this.UI_EntityTypes.SelectFirstEntity();
         }
         public static string RoleKey
         {

@@ -62,7 +62,7 @@ namespace SyvaDex
                     // products checked below that the exchange enables for OMS, in that order.
                     ProdList.Clear();
 
-                    List<string> prdList = NorenStores.userData.ahji(_cmbExch, UFTConstants.OrderMode.Order)!;
+                    List<string> prdList = NorenStores.userData.GetProductTypes(_cmbExch, UFTConstants.OrderMode.Regular, false, false, false, string.Empty);
                     if (prdList.Contains(ExchProd_Data.ConvertProduct(Constants.sRG, UFTDataForm.LongForm)))
                         ProdList.Add(ExchProd_Data.ConvertProduct(Constants.sRG, UFTDataForm.LongForm));
 

@@ -12,7 +12,7 @@ namespace SyvaDex
     /// View model for the set-limits dialog. It loads an entity's limits, copies and loads presets,
     /// fetches family limits and sends the edited limits.
     /// </summary>
-    public sealed class RedSetLimitViewModel : BaseWinViewModel
+    public sealed partial class RedSetLimitViewModel : BaseWinViewModel
     {
         RedSetLimitsWindow redSetLimitsWindow;
         /// <summary>

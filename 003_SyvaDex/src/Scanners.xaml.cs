@@ -51,7 +51,7 @@ namespace SyvaDex
         {
             base.OnInvokeDockWindow(obj);
 
-            NorenStores.LriManager.GetScannerGroups();
+            NorenStores.userData.GetScannerGroupList();
 
             if (obj == null || (obj != null && obj.Length == 0))
                 return;

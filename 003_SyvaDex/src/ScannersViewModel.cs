@@ -315,7 +315,7 @@ namespace SyvaDex
         /// </summary>
         private void Timer_ScannersTick(object? sender, EventArgs e)
         {
-            if (EvleriaUtils.GetReqBrokerStatus() == false)
+            if (MilaBex.NorenUtils.GetReqBrokerStatus() == false)
                 return;
             if (GroupList.Count == 0)
                 SetScannerGroup(Exchange);
@@ -545,7 +545,7 @@ namespace SyvaDex
             // selection fetches pass false so they do not re-request groups every cycle.
             if (showDialog == true && GroupList.Count == 0)
             {
-                NorenStores.LriManager.GetScannerGroups();
+                NorenStores.userData.GetScannerGroupList();
 
             }
 
@@ -606,9 +606,9 @@ namespace SyvaDex
                 return;
 
             GroupList.Clear();
-            if(NorenStores.LriManager.ScanerGroup.ContainsKey(exch))
+            if(NorenStores.userData.UserPrevilagesList.ContainsKey(exch))
             {
-                foreach (var item in NorenStores.LriManager.ScanerGroup[exch])
+                foreach (var item in NorenStores.userData.UserPrevilagesList[exch])
                 {
                     GroupList.Add(item);
                 }

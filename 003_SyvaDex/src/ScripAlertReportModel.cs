@@ -406,13 +406,13 @@ namespace SyvaDex
             }
             else if (items[2] != "OITRENDALERT")
             {
-                if (!DataValidator.ValidateValueForMktItem(items[5]))
+                if (!DataValidator.IsValidNumber(items[5]))
                 {
                     UFT_Helper.ShowLogMessage("Not a Valid Trigger Value");
                     return false;
                 }
             }
-            else if (!DataValidator.ValidateLongValueForMktItem(items[5], mktItem.ScripInfo, "Value", true))
+            else if (!DataValidator.CheckLotSize(items[5], mktItem.ScripInfo, "Value", true))
             {
                 return false;
             }

@@ -606,7 +606,7 @@ namespace SyvaDex
             }
             else if (SelectAlert != EnabledAlertList[7])
             {
-                if (!DataValidator.IsValidValue(Value))
+                if (!DataValidator.IsValidNumber(Value))
                 {
                     CroScripAlert.txtValue.Focus();
                     UFT_Helper.ShowMessageBox(CroScripAlert, Rascal9983.sqGsDLDDLMP80835(),
@@ -827,7 +827,7 @@ namespace SyvaDex
                     if (!string.IsNullOrEmpty(oialstatus.OiId))
                         msg = msg + Rascal9747.VzHm3WZQVkZ61196() + oialstatus.OiId;
 
-                    UFT_Helper.ShowCustomMsgBox(msg, Rascal10005.VMA2RLdAmfu20652(),
+                    UFT_Helper.ShowPopUpMessage(msg, Rascal10005.VMA2RLdAmfu20652(),
                         NorenConstants.LogMsgType.Alert);
                 }
             });

@@ -1,5 +1,4 @@
 using MilaBex;
-using NorenExtension;
 using SyreVex;
 using OmsProtos;
 using System;
@@ -21,7 +20,7 @@ public sealed partial class ScripGroupViewModel : BaseWinViewModel
     /// </summary>
     private void ShowAll(bool? bApplied)
     {
-        objScripGroupWin.xqj.Columns[nameof(bCheck)].AutoFilterValue = bApplied;
+        objScripGroupWin.grdScripGroup.Columns[nameof(bCheck)].AutoFilterValue = bApplied;
     }
 
     /// <summary>

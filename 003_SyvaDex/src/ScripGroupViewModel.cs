@@ -1,5 +1,4 @@
 using MilaBex;
-using NorenExtension;
 using SyreVex;
 using OmsProtos;
 using ProtoBuf;
@@ -52,7 +51,7 @@ namespace SyvaDex
             // reset SelectedProduct to ProdList[0], and CreateProfile treats this text as "send no
             // product".
             ProdList.Add(Static.NotApplicableText);
-            ProdList.AddRange(NorenStores.GetProdList());                                                         
+            ProdList.AddRange(NorenStores.userData.EnabledProdTypes);                                                         
         }
 
         /// <summary>

@@ -38,7 +38,7 @@ namespace SyvaDex
       if (this.ScripsPivotVm.MwItem != null && old != this.ScripsPivotVm.MwItem)
         MarketWatchStore.UpdateSubscription(this.ScripsPivotVm.MwItem, this.GetHashCode(), true, false);
       this.ScripsPivotVm.MwItem = old;
-      NorenStores.mobj_vendor.GetPivotData(marketWatchItem.Exchange, marketWatchItem.Trading_Symbol, isCashSegment, new OnResponse(this.ScripsPivotVm.HandlePivotResponse));
+      MilaBex.ReqBroker.GetPivotData(marketWatchItem.Exchange, marketWatchItem.Trading_Symbol, isCashSegment, new OnResponse(this.ScripsPivotVm.HandlePivotResponse));
     }
   }
 }

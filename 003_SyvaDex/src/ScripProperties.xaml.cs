@@ -27,7 +27,7 @@ namespace SyvaDex
     {
       base.OnShowWindow(args);
       ((Selector) this.property_host).SelectedIndex = 0;
-      this.Dispatcher.BeginInvoke((Action) (() => NorenStores.scripPropertiesViewModel.updateSelectedWindow()));
+      this.Dispatcher.BeginInvoke((Action) (() => NorenStores.scripPropertiesViewModel.updtScripPropWndwHndl(this)));
     }
   }
 }

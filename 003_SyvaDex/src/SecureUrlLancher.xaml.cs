@@ -15,7 +15,7 @@ public sealed partial class SecureUrlLancher : WindowBase
         vm.Initialize(this);
         this.DataContext = vm;
 
-        clientSearch.AdaptorConfigure(NorenStores.ClientAdaptor);
+        clientSearch.SetOkName(NorenStores.clientsDb);
     }
 
     public void SetValues(string mainLink, string openLink, string pwd, int secMode, string title, bool internalBrowser)

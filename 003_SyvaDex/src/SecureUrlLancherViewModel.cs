@@ -127,7 +127,7 @@ public sealed class SecureUrlLancherViewModel : BaseViewModel
         if (string.IsNullOrEmpty(Title))
             Title = string.Empty;
 
-        string logMsg = NorenStores.Languages.Get(130) + Title + " - " + userId;
+        string logMsg = StringTable.Get(130) + Title + " - " + userId;
         string uLink = string.Empty;
 
         UFT_Helper.ShowLogMessage(logMsg, string.Empty, NorenConstants.LogMsgType.Alert);
@@ -135,10 +135,10 @@ public sealed class SecureUrlLancherViewModel : BaseViewModel
         //Xfin
         if (SecureUrlMode == 0)
         {
-            if (NorenStores.ClientOptions.BridgeApps.Contains(Title))
+            if (NorenStores.userData.BridgeApps.Contains(Title))
             {
                 //Xinbridge
-                string token_req = "@" + userId + "@" + userId + "@%dt%@" + NorenStores.ClientOptions.GetAuthToken() + "@" + OpenLink;
+                string token_req = "@" + userId + "@" + userId + "@%dt%@" + NorenStores.userData.get_LoggedInBroker() + "@" + OpenLink;
 
                 MilaBex.ReqBroker.GetHandShakeToken(ProcessMessageResponse_OTP, token_req, userId);
 
@@ -147,15 +147,15 @@ public sealed class SecureUrlLancherViewModel : BaseViewModel
             else
             {
                 //Xintegrate
-                string encReqData = "@" + NorenStores.ClientOptions.LoggedInUser + "@" + userId + "@" + pwd + "@" + NorenStores.ClientOptions.GetAuthToken() + "@" + OpenLink;
+                string encReqData = "@" + NorenStores.userData.LoggedInUser + "@" + userId + "@" + pwd + "@" + NorenStores.userData.get_LoggedInBroker() + "@" + OpenLink;
                 uLink = MainLink + "request=" + NorenUtils.GetBase64Encode(encReqData);
             }
         }
         else if (SecureUrlMode == 1)
         {
             //Blu-One Click
-            string apiKey = NorenStores.ClientOptions.GetApiKey();
-            string spdId = NorenStores.ClientOptions.GetSpId();
+            string apiKey = NorenStores.userData.GetApiKey();
+            string spdId = NorenStores.userData.GetSpId();
             if (string.IsNullOrEmpty(apiKey) || string.IsNullOrEmpty(spdId))
             {
                 UFT_Helper.ShowLogMessage("Authentication keys are required, contact Administrator.", "Launch link", NorenConstants.LogMsgType.Error);
@@ -169,11 +169,11 @@ public sealed class SecureUrlLancherViewModel : BaseViewModel
         else if (SecureUrlMode == 2)
         {
             //Other Apps
-            string nseClientId = NorenStores.ClientOptions.GetNseClientCode();
-            string bseClientId = NorenStores.ClientOptions.GetBseClientCode();
-            string mcxClientId = NorenStores.ClientOptions.GetMcxClientCode();
+            string nseClientId = NorenStores.userData.GetNseClientCode();
+            string bseClientId = NorenStores.userData.GetBseClientCode();
+            string mcxClientId = NorenStores.userData.GetMcxClientCode();
             string _appUserKey = UFT_Helper.GetBase64EnDeCodette(userId);
-            uLink = NorenStores.ClientOptions.GetLaunchApi();
+            uLink = NorenStores.userData.GetLaunchApi();
 
             if (string.IsNullOrEmpty(nseClientId) || string.IsNullOrEmpty(bseClientId) || string.IsNullOrEmpty(mcxClientId)
                 || string.IsNullOrEmpty(uLink))
@@ -212,7 +212,7 @@ public sealed class SecureUrlLancherViewModel : BaseViewModel
                     if (string.IsNullOrEmpty(userToken))
                         return;
 
-                    SecureUrlLancherViewModel vm = NorenStores.DesktopDisplaySettings.pwdLauncherWnd.vm;
+                    SecureUrlLancherViewModel vm = NorenStores.NorenWindows.secureUrlLauncher.vm;
                     userToken = userToken.Replace("%dt%", deSerializedObject.UserSessOtp);
 
                     string openLink = vm.MainLink + "request=" + NorenUtils.GetBase64Encode(userToken);

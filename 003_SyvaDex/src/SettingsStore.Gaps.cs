@@ -29,5 +29,19 @@ namespace SyvaDex
             string lotType = SyreVex.ExchangePref.GetExchLoginType(unit, string.Empty);
             return lotType != "QTY" && lotType != string.Empty ? "Qty (" + lotType + ") : " : "Qty : ";
         }
+
+        /// <summary>
+        /// The implied volatility (percent) the scenario analysis uses; 0 (the default) means the
+        /// highest implied volatility of the legs.
+        /// </summary>
+        public double ScenarioIV => GetValue(nameof(ScenarioIV), 0.0);
+
+        /// <summary>
+        /// Whether prices are shown with the scrip's own decimals (the default) or with
+        /// DefaultDecimalPoint places.
+        /// </summary>
+        public bool ShowDefaultDecimal => GetValue(nameof(ShowDefaultDecimal), true);
+
+        public int DefaultDecimalPoint => GetValue(nameof(DefaultDecimalPoint), 2);
     }
 }

@@ -4,6 +4,28 @@ namespace SyvaDex
 {
     public sealed partial class SnapQuoteViewModel
     {
+        /// <summary>
+        /// The position reply for the quotes came; without any position for the scrip the status
+        /// bar's position values are cleared.
+        /// </summary>
+        public void Handle_PosNetInfo(bool receivedAny)
+        {
+            if (receivedAny)
+                return;
+            posItem_curr = null;
+            StatusBarNetQty = StatusBarBAtp = StatusBarSAtp = string.Empty;
+            StatusBarNetVal = StatusBarBookedPNL = StatusBarUnrealizedMToM = string.Empty;
+        }
+
+        /// <summary>
+        /// Switches the window's depth trading mode (its mode toggle) off (true) or on (false).
+        /// </summary>
+        public void DDOMSwitch(bool turnOff)
+        {
+            if (CurrentInstance?.tglMode != null)
+                CurrentInstance.tglMode.IsChecked = !turnOff;
+        }
+
         private Brush _TrendBuyColor;
         private Brush _TrendSellColor;
 

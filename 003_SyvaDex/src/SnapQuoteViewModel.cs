@@ -1635,7 +1635,7 @@ namespace SyvaDex
 
             // Either the scrip's own precision or the terminal-wide decimal setting is used,
             // depending on the showDefaultDecimal flag.
-            int decimalPointUse = NorenStores.AllConfigHandler.showDefaultDecimal ? DecimalPoint : NorenStores.AllConfigHandler.DecimalPoint;
+            int decimalPointUse = NorenStores.settingsStore.ShowDefaultDecimal ? DecimalPoint : NorenStores.settingsStore.DefaultDecimalPoint;
             var formatString = GetFormatString(decimalPointUse);
 
             StatusBarNetQty = NetQty.ToString();

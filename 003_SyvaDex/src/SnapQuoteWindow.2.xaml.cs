@@ -56,11 +56,11 @@ namespace SyvaDex
             base.OnShowWindow(_OptionalArgument);
 
             viewModel.showSearch = Visibility.Visible;
-            if (!viewModel.isSP)
+            if (!viewModel.bIsPinned)
             {
                 // The recap load is queued on the dispatcher so the window finishes showing first;
                 // its task is discarded.
-                this.Dispatcher.BeginInvoke(new Action(() => { _ = viewModel.LoadRecap(false); }));
+                this.Dispatcher.BeginInvoke(new Action(() => { viewModel.RefreshLayout(false); }));
             }
             object argData;
             // With no argument, falls back to the scrip selected elsewhere and stops if there is
@@ -81,7 +81,7 @@ namespace SyvaDex
                 // been laid out.
                 Application.Current.Dispatcher.InvokeAsync(new Action(() =>
                 {
-                    viewModel.OnScripLoaded();
+                    viewModel.UpdateUI_bh();
 
                 }), System.Windows.Threading.DispatcherPriority.Loaded);
 

@@ -1140,7 +1140,7 @@ namespace SyvaDex
                         }
 
                         // Check quantity validations
-                        if (!DataValidator.QtyValid(fields[10], mw.ScripInfo, "Qty"))
+                        if (!DataValidator.CheckLotSize(fields[10], mw.ScripInfo, "Qty", true))
                         {
                             UFT_Helper.ShowLogMessage($"Invalid NetQty - {fields[10]} , Lotsize - {mw.ScripInfo.LotSize}, Line {l + 1}, skipping.");
                             continue;

@@ -349,13 +349,29 @@ namespace SyvaDex
             NorenStores.settingsStore.SaveSpotRateList(IndList);
         }
 
+        /// <summary>
+        /// The spot indexes picked for the main window's title bar, as "token|exchange" by display
+        /// name; kept in the settings store.
+        /// </summary>
+        public Dictionary<string, string> TitleIndexes { get; } = new Dictionary<string, string>();
+
+        public void AddSpotIndex(string token, string display, string exchange)
+        {
+            if (string.IsNullOrEmpty(display) || TitleIndexes.ContainsKey(display))
+                return;
+            TitleIndexes.Add(display, token + UFTConstants.KeySeparator + exchange);
+            string strIndexes = string.Empty;
+            UFT_Helper.TrySerializeString(TitleIndexes, ref strIndexes);
+            NorenStores.settingsStore.SetValue(nameof(TitleIndexes), strIndexes, string.Empty);
+        }
+
         void AddSelectedToTitle()
         {
             if (SelectedItem == null) return;
 
 
 
-            NorenStores.TitleBar.AddSpotIndex(SelectedItem.Token, SelectedItem.IndexName, SelectedItem.Exchange);
+            AddSpotIndex(SelectedItem.Token, SelectedItem.IndexName, SelectedItem.Exchange);
 
 
         }

@@ -2501,6 +2501,8 @@ namespace SyvaDex.UFT_Stores
     internal static class MasterPosTexts
     {
         public const string cZero = "#MasterPosTexts.cZero";
+        public const string msgNeatbolt = "#MasterPosTexts.msgNeatbolt";
+        public const string strMasterKeyMsg = "#MasterPosTexts.strMasterKeyMsg";
         public const string cConfSell = "#MasterPosTexts.cConfSell";
         public const string cDaywisePos = "#MasterPosTexts.cDaywisePos";
         public const string cNoMoreMsg = "#MasterPosTexts.cNoMoreMsg";

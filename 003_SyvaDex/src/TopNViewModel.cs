@@ -532,7 +532,7 @@ namespace SyvaDex
             {
                 SelectedList.Add(item.mwItem);
             }
-            NorenStores.DefaultMWLocation = SelectedList;
+            NorenStores.CopiedItems = SelectedList;
         }
 
         /// <summary>

@@ -45,7 +45,7 @@ namespace SyvaDex
 
             // The first exchange product code is the default used when IsPro picks the account in
             // GetGTTOrders.
-            this.ExchPcodeList = NorenStores.ai_stores.cd_exch_unique_pcode();
+            this.ExchPcodeList = NorenStores.entityStore.cd_exch_unique_pcode();
             if (this.ExchPcodeList.Count > 0)
             {
                 this.Exch_Pcode = this.ExchPcodeList[0];
@@ -274,7 +274,7 @@ namespace SyvaDex
                 return;
             }
             bool ret = selectedRow.TransType == FormObjects.buy ? true : false;
-            UFT_Invoker.OpenTicket(selectedRow, ret, false, 0);
+            UFT_Invoker.InvokeAmoOrderPage(selectedRow, ret, false, 0);
         }
 
         public void SetWindow(TriggerOrdBookWin window)

@@ -81,7 +81,7 @@ namespace SyvaDex
                 parameters.TryGetValue(n.cor(-184476483), out data);
                 if (data != null)
                 {
-                    NorenStores.fillsBookViewModel.aecz(data);
+                    NorenStores.fillsBookViewModel.CmdClickModifyFillAccount(data);
                 }
             }
             else if (target == n.cor(-184289106))
@@ -595,7 +595,7 @@ namespace SyvaDex
 
         public void algoPlugin_SubmitCallBack(AlgoExecutor executor, object state)
         {
-            NorenStores.bluStore.adhj(executor, state);
+            NorenStores.bluStore.bluModifyNonBluSubline(executor, state);
         }
 
         public void algoPlugin_Accept_FIXWO(string orderId)
@@ -748,8 +748,8 @@ namespace SyvaDex
 
         public void ShowAlgoNotifications(string message, int level)
         {
-            // Levels above 1 turn on the second flag of the notification call; 0 and 1 do not.
-            NorenStores.bluStore.adhj(message, level > 1);
+            // Levels above 1 are shown as errors; 0 and 1 as plain notices.
+            NorenStores.bluStore.Order_Status_Notification(message, level <= 1);
         }
 
         public string MaskPANData(string pan)
@@ -759,7 +759,7 @@ namespace SyvaDex
 
         public bool IsAlertsDefSettingsEnabled()
         {
-            return NorenStores.bluAlertStore.acxa();
+            return NorenStores.bluAlertStore.BluAlertChconditionCheck();
         }
 
         public string decodeErrMsg(byte[] data)

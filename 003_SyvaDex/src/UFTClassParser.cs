@@ -1599,7 +1599,7 @@ namespace SyvaDex
 
             }
             // Must stay last so that the MIS processing sees every converted field.
-            UFT_OrderStore.ProcessTradeFillsForMIS(fillBookItem);
+            TradesStore.ProcessTradeFillsForMIS(fillBookItem);
         }
 
         /// <summary>
@@ -1739,7 +1739,7 @@ namespace SyvaDex
                 RiskViewItems.RegionId= accInfo.RegionId;
                 RiskViewItems.Family = accInfo.AcFamily;
             }
-            else if (!UFT_RmsStore.bMasterAdminMode)
+            else if (!NorenStores.obavvaStore.bMasterAdminMode)
             {
                 return;
             }

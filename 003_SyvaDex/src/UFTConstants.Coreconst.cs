@@ -316,6 +316,10 @@ namespace SyvaDex
         public const string SnoOrderTypes_ris = nameof(SnoOrderTypes_ris);
         public const string SnoTypeCancel = nameof(SnoTypeCancel);
         public const string SnoTypeModify = nameof(SnoTypeModify);
+        // Message keys of the OFS completed book (texts another build keeps elsewhere).
+        public const string SnoModNoOrderToEdit = nameof(SnoModNoOrderToEdit);
+        public const string SnoOTextEmpty = nameof(SnoOTextEmpty);
+        public const string SnoNotLvlOtext = nameof(SnoNotLvlOtext);
         public const string SOrdChild = nameof(SOrdChild);
         public const string SOrdRef = nameof(SOrdRef);
         public const string SPDG = nameof(SPDG);

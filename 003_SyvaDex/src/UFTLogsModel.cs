@@ -307,6 +307,21 @@ namespace SyvaDex
         }
 
         /// <summary>
+        /// Drops the entries of one module (the column they were logged under, kept in BrokerName),
+        /// so a fresh load of that module's messages does not show the old ones twice.
+        /// </summary>
+        public void ClearLogs(string module)
+        {
+            for (int i = Logslist.Count - 1; i >= 0; i--)
+            {
+                if (Logslist[i]?.BrokerName == module)
+                {
+                    Logslist.RemoveAt(i);
+                }
+            }
+        }
+
+        /// <summary>
         /// Toggles the grid's search panel. If no search control exists yet, the panel is shown so
         /// that one gets created.
         /// </summary>

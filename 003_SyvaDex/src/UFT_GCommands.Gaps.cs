@@ -6,8 +6,8 @@ namespace SyvaDex
     {
         /// <summary>
         /// Opens the window registered under the keyword (acig&lt;T&gt; registers each window the first
-        /// time it is built), handing it the positional parameters. A keyword without a registered
-        /// window opens nothing.
+        /// time it is built, for the keywords of NorenWindowObjects.windowTypes), handing it the
+        /// positional parameters. A keyword without a window opens nothing.
         /// </summary>
         public void acig(string winKeyWord, params object[] args)
         {
@@ -21,7 +21,13 @@ namespace SyvaDex
         public void acih(string winKeyWord, object[] args)
         {
             if (string.IsNullOrEmpty(winKeyWord)) return;
-            if (!NorenStores.NorenWindows.windowObjects.TryGetValue(winKeyWord, out object window)) return;
+            if (!NorenStores.NorenWindows.windowObjects.TryGetValue(winKeyWord, out object window))
+            {
+                // A keyword with a known window type builds (and registers) its window on first use.
+                if (!NorenStores.NorenWindows.windowTypes.TryGetValue(winKeyWord, out System.Type windowType)) return;
+                window = acig<object>(null, winKeyWord, windowType);
+                if (window == null) return;
+            }
 
             if (window is UFT_DockWindow dockWindow)
             {

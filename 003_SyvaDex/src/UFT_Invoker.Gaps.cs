@@ -70,7 +70,7 @@ namespace SyvaDex
                     InvokeChart(item);
                     break;
                 case 2:
-                    InvokePlugin(UI_Languages.UI_CHARTS, item.Exchange + "|" + item.Trading_Symbol);
+                    InvokePlugin(UI_Languages.UI_CHARTS, item.Exchange + "|" + item.Token + "|" + item.Trading_Symbol);
                     break;
                 case 3:
                     InvokePlugin(UI_Languages.UI_VWAP, item.Exchange + "|" + item.Token);

@@ -1,6 +1,5 @@
 using DevExpress.Xpf.Docking;
 using MilaBex;
-using NorenExtension;
 using SyreVex;
 using System;
 using System.Collections.Generic;

@@ -75,7 +75,7 @@ using SyvaDex.UFT_Stores;
 
 		private void popupSetButton_Click(object sender, RoutedEventArgs e)
 		{
-			vm.SaveWatchSettings(false);
+			MarketWatchStore.SaveAllItemsToJason();
 		}
 		/// <summary>
 		/// Starts true so only the first Loaded event loads symbols; later Loaded events, such as

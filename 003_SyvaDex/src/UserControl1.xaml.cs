@@ -109,7 +109,7 @@ namespace SyvaDex
         internal void FillBookInvoke()
         {
             ShowType(UFTConstants.TradingSymbolProperty, string.Empty, false);
-            ShowType(UFTConstants.AccountProperty, NorenStores.AppStore.ClientId, false);
+            ShowType(UFTConstants.AccountProperty, NorenStores.entityStore.GetSelectedClientId(), false);
             ShowType(UFTConstants.BasketOrderIdProperty, string.Empty, false);
             ShowType(UFTConstants.LineOrderIdProperty, string.Empty, false);
             ShowType(UFTConstants.SubLineOrderIdProperty, string.Empty, false);
@@ -150,7 +150,7 @@ namespace SyvaDex
             if (args == null || (args != null && args.Length == 0))
             {
                 FillBookTableView.Focus();
-                UFTFillBookVM.FillFillBook();
+                UFTFillBookVM.Private_AggregatedControls();
                 return;
             }
 
@@ -178,7 +178,7 @@ namespace SyvaDex
                     // filters by its own symbol and account.
                     if (ob.ParentID != 0 && ob.bHasChildren == false)
                     {
-                        var parent = NorenStores.orderBookViewModel.GetParentItem(ob.ParentID);
+                        var parent = OrdersStore.BookNorenCollection()?.FirstOrDefault(order => order.ID == ob.ParentID);
                         if (parent != null)
                         {
                             ShowFillForOrderBookItem(parent);
@@ -291,7 +291,7 @@ namespace SyvaDex
             // Filters are set before the data is loaded, so the first fill already shows the
             // filtered view.
             FillBookTableView.Focus();
-            UFTFillBookVM.FillFillBook();
+            UFTFillBookVM.Private_AggregatedControls();
         }
 
         public void ShowFillForOrderBookItem(OrderBookItem parOBI)

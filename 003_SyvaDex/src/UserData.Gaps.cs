@@ -44,6 +44,20 @@ namespace SyvaDex
         public string ahjp() => GetUserSetting(nameof(ahjp));
         public string ahjr() => GetUserSetting(nameof(ahjr));
         public string ahjs() => GetUserSetting(nameof(ahjs));
+
+        /// <summary>
+        /// The keys of the secure link launcher (SecureUrlLancher), from the user's settings: the
+        /// app titles opened through the bridge (comma separated), the one-click API key and
+        /// service-provider address, the client codes on NSE, BSE and MCX and the launch address of
+        /// the other apps. Empty when the setting was not received.
+        /// </summary>
+        public List<string> BridgeApps => GetUserSetting(nameof(BridgeApps)).Split(',', System.StringSplitOptions.RemoveEmptyEntries | System.StringSplitOptions.TrimEntries).ToList();
+        public string GetApiKey() => GetUserSetting("ApiKey");
+        public string GetSpId() => GetUserSetting("SpId");
+        public string GetNseClientCode() => GetUserSetting("NseClientCode");
+        public string GetBseClientCode() => GetUserSetting("BseClientCode");
+        public string GetMcxClientCode() => GetUserSetting("McxClientCode");
+        public string GetLaunchApi() => GetUserSetting("LaunchApi");
         /// <summary>
         /// The order sides an entry form offers for the exchange segment, as the screens show them
         /// (BUY, SELL). Every segment trades both sides.
@@ -305,6 +319,35 @@ namespace SyvaDex
             }
             return products;
         }
+
+        /// <summary>
+        /// Broker collateral is left out of a holding's salable quantity (a user setting; off by
+        /// default, so the collateral counts). Not yet filled from the config reply (its key is
+        /// unknown).
+        /// </summary>
+        public bool ExcludeBrokerCollateral;
+
+        public bool ajdy()
+        {
+            return ExcludeBrokerCollateral;
+        }
+
+        /// <summary>
+        /// True for an SBU user on one of its enabled segments (such users convert no positions
+        /// from the positions tree).
+        /// </summary>
+        public bool IsSBOUser(string exchSeg)
+        {
+            return UserPrivilege == MilaBex.NorenConstants.UserPrev.SBU && IsExchSegEnabled(exchSeg);
+        }
+
+        /// <summary>
+        /// The order book's optional buttons and menu entries the configuration enables
+        /// (UFTConstants.BTN_* names); empty until set, which leaves them hidden. Not yet filled from
+        /// the config reply (its key is unknown).
+        /// </summary>
+        public List<string> ObBtnConfig = new List<string>();
+        public List<string> ObMenuConfig = new List<string>();
 
         /// <summary>
         /// The user's exchanges of an exchange group (a segment group's composite name); empty for

@@ -92,7 +92,7 @@ namespace SyvaDex
 
             if (selScr == null)
             {
-                VW_Control.UC_Chart.InitStack();
+                InitStack();
                 UFT_Helper.ShowMessageBox(null, "At least one watch scrip need to be selected!", "Statistics", NorenConstants.IconType.Warning);
                 return;
             }
@@ -130,13 +130,32 @@ namespace SyvaDex
                     var tsNrnTime = ((DateTimeOffset)ts).ToUnixTimeSeconds();
 
                     MilaBex.ReqBroker.SendGetVwapTpHistory(Symbol, HisResponseChart, BackupInterval,
-                    SolriLiatores.ChartStore.UserChartSettings.DateSelected, false, true, tsNrnTime.ToString());
+                    SolriLiatores.chartSettings?.ViewModel.DateSelected, false, true, tsNrnTime.ToString());
                 }
             }
             catch
             {
 
             }
+        }
+
+        /// <summary>
+        /// Empties the stacked bars (the shown rows, the one-minute bars and their times) before
+        /// another scrip or exchange is loaded.
+        /// </summary>
+        public void InitStack()
+        {
+            VWapList?.Clear();
+            _OneMinVWapList.Clear();
+            lstTS.Clear();
+        }
+
+        /// <summary>
+        /// Stops the minute poll that keeps the loaded scrip's bars live.
+        /// </summary>
+        public void LiveUpdateOff()
+        {
+            _timer?.Stop();
         }
 
         ~VWapViewModel()
@@ -162,7 +181,7 @@ namespace SyvaDex
                 if (!string.IsNullOrEmpty(_selectedExch))
                 {
                     VW_Control?.cboScriptSearch?.SetExchangeFilter(_selectedExch);
-                    VW_Control?.UC_Chart.InitStack();
+                    InitStack();
 
                     OneMinVWapList.Clear();
                     lstTS.Clear();
@@ -498,7 +517,7 @@ namespace SyvaDex
             BackupInterval = interval;
 
             MilaBex.ReqBroker.SendGetVwapTpHistory(symbol, HisChartData, interval,
-            SolriLiatores.ChartStore?.UserChartSettings?.DateSelected, false, false, today.ToString());
+            SolriLiatores.chartSettings?.ViewModel?.DateSelected, false, false, today.ToString());
 
             _timer.Start();
 

@@ -460,7 +460,7 @@ namespace SyvaDex
         {
             // The current scrip is passed even when it is null, for example after ClearDepthData
             // has run.
-            NorenStores.diWinSurface.Win_SendMsgToCompWindows(UFT_StoreKeys.ChartWindow, new object[] { this.CurrentScrip });
+            UFT_Invoker.InvokeChart(this.CurrentScrip);
         }
          
 

@@ -64,6 +64,7 @@ namespace MilaBex
         public const string VwapTpHistory = "smGtTpHsty";
         public const string ScannerGroups = "smGtScnGrps";
         public const string ScannerDetails = "smGtScnDtls";
+        public const string PivotData = "smGtPvtDt";
         public const string MagDefinitions = "crGtMagDefs";
         public const string MagDefinition = "crGtMagDef";
         public const string MagDefinitionUpdate = "crUpdMagDef";
@@ -639,6 +640,15 @@ namespace MilaBex
         public static bool SendGetScannerDetailsRequest(object exchange, IExtensible fields, OnResponse callback, object tag)
         {
             return Request<ContentAnalysisItem>("Scanner " + tag, ReqKeys.ScannerDetails, fields ?? KeysOf(exchange), callback, Text(tag));
+        }
+
+        /// <summary>
+        /// The pivot levels (supports, pivot point, resistances) of a scrip; the reply is a
+        /// ContentAnalysisDataPoints.
+        /// </summary>
+        public static bool GetPivotData(object exchange, object symbol, bool isCashSegment, OnResponse callback)
+        {
+            return Request<ContentAnalysisDataPoints>("Pivot data " + symbol, ReqKeys.PivotData, KeysOf(exchange, symbol, isCashSegment), callback, Text(symbol));
         }
 
         /// <summary>The details of a scrip for the depth window, whose depth ("D") is subscribed too.</summary>

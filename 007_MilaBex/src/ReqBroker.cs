@@ -405,7 +405,7 @@ namespace MilaBex
                 Group = checkType ?? string.Empty,
                 Name = key ?? string.Empty,
             };
-            return Request<ConfigData>("Post-login check " + checkType, NOREN_REQ_POST_LOGIN_CHECK, config, callback, brokerId);
+            return Request<UserDataStore>("Post-login check " + checkType, NOREN_REQ_POST_LOGIN_CHECK, config, callback, brokerId);
         }
 
         /// <summary>Asks the server which brokers are online; the reply reaches the request handlers of the key.</summary>

@@ -11,7 +11,7 @@ namespace SyvaDex.UFT_Stores
     /// caller assigns them. For example, a tick that moves LTP, LTQ, Volume and the quantity at
     /// five bid levels raises eight events. A tick that repeats the previous values raises none.
     /// </summary>
-    public sealed class DepthWatchItem : ObservableObject
+    public sealed partial class DepthWatchItem : ObservableObject
     {
         private ScripData scripInfo;
 

@@ -1131,6 +1131,40 @@ namespace SyvaDex.UFT_Stores
         /// <summary>
         /// Deletes the selected scrips from the market watch
         /// </summary>
+        /// <summary>
+        /// The tab's delete button: after the user confirms (bForce skips the question) the group
+        /// and its panel are removed. Custom symbol groups and the default group stay.
+        /// </summary>
+        public void OnClickingHoldButton(bool bForce)
+        {
+            if (thisWin == null || thisWin._SpecialTbl || this.GroupName == CALVERIXConstants.MWDefaultGroupName)
+            {
+                UFT_Helper.ShowMessageBox(null, "Market Watch", "This market watch cannot be deleted", MilaBex.NorenConstants.IconType.WARNING);
+                return;
+            }
+            if (!bForce && UFT_Helper.ShowMessageBox(null, "Market Watch", "Delete market watch " + this.GroupName + "?",
+                    MilaBex.NorenConstants.MsgBoxButtons.YesNo, MilaBex.NorenConstants.IconType.Question, true) != 1)
+                return;
+            MarketWatchStore.RemoveGroup(this.GroupName);
+        }
+
+        /// <summary>
+        /// The tab's rename button: the watch group window opens with this group in rename mode.
+        /// </summary>
+        public void RenameMarketWatchTable()
+        {
+            if (thisWin == null || thisWin._SpecialTbl)
+            {
+                UFT_Helper.ShowMessageBox(null, "Market Watch", "This is a custom symbol group and not allowed for modification", MilaBex.NorenConstants.IconType.WARNING);
+                return;
+            }
+            if (NorenStores.watchGrpWinViewModel == null)
+                NorenStores.watchGrpWinViewModel = new WatchGrpWinViewModel();
+            UFT_Invoker.InvokeWindow(new WatchGrpWin(), false, null);
+            NorenStores.watchGrpWinViewModel.SelectedGrpName = this.GroupName;
+            NorenStores.watchGrpWinViewModel.RenameGrpFunc();
+        }
+
         public void DeleteScrip()
         {
             if (thisWin._SpecialTbl)

@@ -9,7 +9,7 @@ using System.Collections.Concurrent;
 
 namespace SyvaDex.UFT_Stores
 {
-    public static class ScripAlertUtil
+    public static partial class ScripAlertUtil
     {
         private static void RedditAlerts(ProtoBuf.IExtensible item, bool isRejectionReport, byte[] IfAnyRejectionReason, byte[] InArray)
         {

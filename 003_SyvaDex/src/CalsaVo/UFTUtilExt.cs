@@ -6,7 +6,6 @@ using DevExpress.Xpf.PropertyGrid;
 using FontAwesome.Sharp;
 using NewsApi;
 using MilaBex;
-using NorenExtension;
 using SyreVex;
 using NorenRTD;
 using System.IO.Compression;

@@ -6,6 +6,16 @@ namespace SyvaDex.CustomControls
     public sealed partial class ClientSearchBox
     {
         /// <summary>
+        /// Empties the box (no account chosen, search enabled) and puts the cursor in it.
+        /// </summary>
+        public void ClearAndFocussed()
+        {
+            searchText = null;
+            SearchText(true);
+            FocusSearchLater();
+        }
+
+        /// <summary>
         /// Offers only the accounts registered with the participant code (pcode) given, as the
         /// holdings windows do for a client's own holdings; showList also opens the list. Nothing
         /// changes while the box has no clients db (SetOkName) or the code is blank.

@@ -6,6 +6,47 @@ namespace SyvaDex.CustomControls
 {
     public sealed partial class ScripSearchBox
     {
+        private System.Collections.ObjectModel.ObservableCollection<SyvaDex.UFT_Stores.MarketWatchItem> scripPairSource;
+
+        /// <summary>
+        /// The scrips the form was filled with before (its scrip pairs); Select offers them in the
+        /// drop-down while nothing is typed.
+        /// </summary>
+        public void SetScripPairSource(System.Collections.ObjectModel.ObservableCollection<SyvaDex.UFT_Stores.MarketWatchItem> pairs)
+        {
+            scripPairSource = pairs;
+        }
+
+        /// <summary>
+        /// Puts the focus in the box with its text selected; with scrip pairs set and nothing
+        /// typed, the drop-down offers them.
+        /// </summary>
+        public void Select()
+        {
+            FocusSearchText(true);
+            if (scripPairSource != null && scripPairSource.Count > 0 && !HasSearchText())
+                SetCandidates(scripPairSource.Cast<object>().ToList());
+        }
+
+        /// <summary>
+        /// The block order type the box picks a scrip for (BLOCK, ...), as the block order form
+        /// selected it.
+        /// </summary>
+        public string BlockType { get; private set; } = string.Empty;
+
+        public void SetBlockType(string blockType)
+        {
+            BlockType = blockType ?? string.Empty;
+        }
+
+        /// <summary>
+        /// The label of the box, shown as the hint of the empty box (e.g. "SCRIP&lt;BLOCK&gt;").
+        /// </summary>
+        public void SetLabel(string label)
+        {
+            dbSearchVM.hintText = label;
+        }
+
         /// <summary>
         /// On while the box serves a Blu line on exchange ANY (EnableAny).
         /// </summary>

@@ -5,7 +5,6 @@ using DevExpress.Xpf.Core;
 using DevExpress.Xpf.Docking;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.LayoutControl;
-using NorenExtension;
 using SyreVex;
 using System.Net.Http;
 using System.Runtime.CompilerServices;

@@ -3,7 +3,6 @@
 using DevExpress.Utils.Serializing.Helpers;
 using DevExpress.Xpf.Core;
 using MilaBex;
-using NorenExtension;
 using SyreVex;
 using NorenRTD;
 using OmsProtos;

@@ -3,7 +3,6 @@ using FontAwesome.Sharp;
 using NewsApi;
 using MilaBex;
 using NorenBluApi;
-using NorenExtension;
 using SyreVex;
 using NorenRTD;
 using System;

@@ -2,7 +2,6 @@ using DevExpress.Xpf.LayoutControl;
 using DevExpress.Xpf.PropertyGrid;
 using MilaBex;
 using NorenBluApi;
-using NorenExtension;
 using SyreVex;
 using OmsProtos;
 using ProtoBuf;

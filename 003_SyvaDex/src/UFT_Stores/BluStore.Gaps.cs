@@ -7,6 +7,20 @@ namespace SyvaDex.UFT_Stores
     internal sealed partial class BluStore
     {
         /// <summary>
+        /// The line an order is linked to: the line under lineKey ("basket#line", as the line map
+        /// keys lines) when the order's key (symbol, account and side joined) names its symbol and
+        /// account; null when there is no such line.
+        /// </summary>
+        public LineBookItem FindLine(string key, string lineKey)
+        {
+            if (string.IsNullOrEmpty(lineKey) || NotMultiLU_Line == null || !NotMultiLU_Line.TryGetValue(lineKey, out LineBookItem line) || line == null)
+                return null;
+            if (!string.IsNullOrEmpty(key) && (!key.StartsWith(line.TradSym ?? string.Empty) || !key.Contains(line.AccId ?? string.Empty)))
+                return null;
+            return line;
+        }
+
+        /// <summary>
         /// Lines of algo (PID) orders by "Pid-legId", so every leg of a PID can be found by its
         /// "Pid" prefix; the latest line of a key replaces the earlier one.
         /// </summary>

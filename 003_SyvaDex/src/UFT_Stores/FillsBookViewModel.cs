@@ -321,7 +321,7 @@ namespace SyvaDex.UFT_Stores
         /// <param name="obj"></param>
         public void CmdClickModifyFillAccount(object obj)
         {
-            if (!NorenStores.Instance.UserPermissions.Contains(Resource.resMgr.GetStringEX("abc_msg_109"))) return;//"FillsModifyAccount"
+            if (!UFT_Helper.IsRoleEnabled(Resource.resMgr.GetStringEX("abc_msg_109"))) return;//"FillsModifyAccount"
 
             ObservableCollection<FillBookItem> soselectedrows = new ObservableCollection<FillBookItem>();
             string errormsg = string.Empty;
@@ -338,11 +338,11 @@ namespace SyvaDex.UFT_Stores
                         UFT_Helper.ShowMessageBox(null, Resource.resMgr.GetString("User_msg12"), Resource.resMgr.GetString("User_msg13"), MilaBex.NorenConstants.IconType.Warning);//"Pls select atleast one record to modify account.");
                         return;
                     }
-                    if (!DataValidator.ValidateFillBookItemForAccountChange(CNTSelectedItem))
+                    if (!DataValidator.CanModifyFill(CNTSelectedItem, ref errormsg))
                     {
                         return;
                     }
-                    BaseWinViewModel.EventAggregator.PublishEvent("ModifyFillAccount", new object[] { CNTSelectedItem });
+                    UFT_Invoker.InvokeWindow(new FillsModifyAccount(), false, new object[] { CNTSelectedItem });
                 }
             }
             else
@@ -392,7 +392,7 @@ namespace SyvaDex.UFT_Stores
                 NorenStores.fillsModifyAccountViewModel.LoadFills(soselectedrows, selectedAccount);
                 // The event carries the focused item, not the filtered row list; the rows reach
                 // the window through LoadFills.
-                BaseWinViewModel.EventAggregator.PublishEvent("ModifyFillAccount", new object[] { SelectedItem });
+                UFT_Invoker.InvokeWindow(new FillsModifyAccount(), false, new object[] { SelectedItem });
             }
         }
         /// <summary>
@@ -401,7 +401,7 @@ namespace SyvaDex.UFT_Stores
         /// </summary>
         public void CMDTradeBust(object obj)
         {
-            if (!NorenStores.Instance.UserPermissions.Contains(Resource.resMgr.GetStringEX("abc_msg_111"))) return; //"TradeBust"
+            if (!UFT_Helper.IsRoleEnabled(Resource.resMgr.GetStringEX("abc_msg_111"))) return; //"TradeBust"
 
             ObservableCollection<FillBookItem> soselectedrows = new ObservableCollection<FillBookItem>();
             string errormsg = string.Empty;
@@ -443,7 +443,7 @@ namespace SyvaDex.UFT_Stores
             NorenStores.fillsModifyAccountViewModel.LoadFills(soselectedrows, selectedAccount);
             // The extra true in the event payload is the only thing telling the shared window that
             // this is a bust and not an account change.
-            BaseWinViewModel.EventAggregator.PublishEvent("ModifyFillAccount", new object[] { SelectedItem, true });
+            UFT_Invoker.InvokeWindow(new FillsModifyAccount(), false, new object[] { SelectedItem, true });
         }
 
         #endregion GUI Actions

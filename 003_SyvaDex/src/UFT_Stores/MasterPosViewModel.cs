@@ -12,7 +12,6 @@ using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Grid.Themes;
 using MilaBex;
 using static MilaBex.NorenConstants;
-using NorenExtension;
 using SyreVex;
 using OmsProtos;
 using SyvaDex;
@@ -976,14 +975,49 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
         }
         if (options.Count > 0)
         {
-            UFT_Invoker.yCloseSpreadWindows(options, true, cSTOCKS, false, cSTKOpts, cBSKOpts);
+            UFT_Invoker.InvokeWindow_PayOffPosGraph(options, true, cSTOCKS, false, cSTKOpts, cBSKOpts);
         }
+    }
+
+    /// <summary>
+    /// Actions run after a close-all of the master positions, one per name (a name registers once).
+    /// </summary>
+    private readonly Dictionary<string, Action> allClosedActions = new Dictionary<string, Action>();
+
+    public void SubscribeAllClosed(Action action, string name)
+    {
+        allClosedActions[name] = action;
+    }
+
+    /// <summary>
+    /// The window's refresh interval in milliseconds (a user setting); 0 keeps the current one.
+    /// </summary>
+    private int qsNetPosTimer;
+    public int QSNetPosTimer
+    {
+        get => qsNetPosTimer;
+        set
+        {
+            qsNetPosTimer = value;
+            if (value > 0)
+                ResetTimer((ulong)value);
+        }
+    }
+
+    /// <summary>
+    /// The data sets of this window loaded since login (cPositions: the first positions reply).
+    /// </summary>
+    private static class DataStatus
+    {
+        private static readonly HashSet<string> loaded = new HashSet<string>();
+        public static bool PosUpdated => loaded.Contains(cPositions);
+        public static void SetLoaded(string name) => loaded.Add(name);
     }
 
     public void InitializeParentWin(MasterPositionsWin win)
     {
         positionWin = win;
-        UFT_Helper.VoidPositionEvent();
+        MilaBex.OrderBroker.RemoveMasterPosSub();
     }
 
     public void UpdateColumnConfig(GetPositions posRocket)
@@ -1645,7 +1679,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
                 }
                 if (strMarketType != null)
                 {
-                    mwitem = ScripsStore.GetMarketwatchScrip(pos.UniqueKey, strMarketType);
+                    mwitem = ScripsStore.GetUndScrip(pos.UniqueKey, strMarketType);
                 }
 
                 bool showpopup = NorenStores.settingsStore.GetValue(UFTConstants.SquareShowPopup, false);
@@ -2316,7 +2350,7 @@ public sealed class MasterPosViewModel : BaseTimerViewModel
             try
             {
                 csvExporter.Export(saveFileDialog.FileName);
-                if (UFT_Helper.TriggerMsg(null, Constants.INFORMATION, LorbeTra.Windows.MsgFormats.msgNeatbolt, MsgBoxButtons.OKCancel) == 1)
+                if (UFT_Helper.ShowMessageBox(null, Constants.INFORMATION, msgNeatbolt, MsgBoxButtons.OKCancel, IconType.Question) == 1)
                 {
                     SyreVex.ApiUtils.Safe_StartProcess(saveFileDialog.FileName);
                 }

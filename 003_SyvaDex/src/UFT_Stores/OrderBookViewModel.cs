@@ -767,14 +767,14 @@ namespace SyvaDex.UFT_Stores
         }
         /// <summary>
         /// Clears the filters of both grids and also turns off My Orders, then refreshes the
-        /// keyboard-mode button visibility.
+        /// window's own column filters.
         /// </summary>
         private void ClearFilters()
         {
             objOpenOrdBook?.OrderView.ClearFiltersBtnClick(null, null);
             objCompOrdBook?.orderListView.ClearFiltersBtnClick(null, null);
             bShowMyOrders = false;
-            objOrderBook.WindowBtnVisibleKeyboardMode();
+            objOrderBook.ClearFilters();
         }
     }
 }

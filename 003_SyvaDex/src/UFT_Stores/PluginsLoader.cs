@@ -9,7 +9,6 @@ using System.Windows;
 using System.Windows.Input;
 using DevExpress.Xpf.Bars;
 using MilaBex;
-using NorenExtension;
 using SyreVex;
 using SyvaDex.CalsaVo;
 

@@ -3,7 +3,6 @@ using DevExpress.Xpf.Docking;
 using DevExpress.Xpf.Grid;
 using DevExpress.Xpf.Grid.Themes;
 using MilaBex;
-using NorenExtension;
 using SyreVex;
 using OmsProtos;
 using System;
@@ -25,7 +24,7 @@ namespace SyvaDex.UFT_Stores
     /// square-off, conversion, basket and export actions. Most actions use _PosWindow, so
     /// AssignPositionsWindow must run before any request, export or selection action.
     /// </summary>
-    public sealed class PositionsViewModel : BaseTimerViewModel
+    public sealed partial class PositionsViewModel : BaseTimerViewModel
     {
         private bool _InvestorViewDisabled = true;
         private int _minWidth = 30;

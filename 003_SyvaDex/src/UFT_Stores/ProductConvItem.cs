@@ -5,7 +5,7 @@ namespace SyvaDex.UFT_Stores
     /// and the quantities to convert with their message flags (day and carry-forward legs; a second
     /// leg is sent when MsgFlag2 is set).
     /// </summary>
-    public sealed class ProductConvItem : SyreVex.ObservableObject
+    public sealed partial class ProductConvItem : SyreVex.ObservableObject
     {
         public ProductConvItem(MarketWatchItem scrip)
         {

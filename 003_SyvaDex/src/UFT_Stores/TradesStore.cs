@@ -10,7 +10,7 @@ using static MilaBex.NorenConstants;
 
 namespace SyvaDex.UFT_Stores;
 
-internal sealed class TradesStore
+internal sealed partial class TradesStore
 {
 	private DispatcherTimer refreshTimer;
 
@@ -100,7 +100,7 @@ internal sealed class TradesStore
 			// known fills never do.
 			if (isLive && NotifyNewTrades)
 			{
-				NorenStores.traderTickerBarViewModel?.aags(value);
+				NorenStores.traderTickerBarViewModel?.GotNewFillInfo(value);
 			}
 		}
 		// Runs for new and existing fills alike; AddOrderFill ignores a repeat fill id within the

@@ -1320,7 +1320,7 @@ namespace SyvaDex.UFT_Stores
         /// Rename remembers the old name and puts it in the text box for editing; the admin group
         /// cannot be renamed while the user is an admin.
         /// </summary>
-        void RenameGrpFunc()
+        public void RenameGrpFunc()
         {
             if (string.IsNullOrWhiteSpace(SelectedGrpName))
             {

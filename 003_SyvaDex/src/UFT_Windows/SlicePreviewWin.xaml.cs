@@ -1,5 +1,4 @@
 using NorenBluApi;
-using NorenExtension;
 using SyreVex;
 using NorenRTD;
 using OmsProtos;

@@ -179,6 +179,28 @@ namespace SyreVex
 
     public class UFT_TgListView : TreeListView
     {
+        /// <summary>
+        /// Leaves no row of the tree selected.
+        /// </summary>
+        public void ClearSelection()
+        {
+            if (DataControl == null)
+                return;
+            DataControl.SelectedItems?.Clear();
+            DataControl.SelectedItem = null;
+        }
+
+        /// <summary>
+        /// Selects and focuses the first visible row, if there is one.
+        /// </summary>
+        public void SelectFirstRow()
+        {
+            if (DataControl == null || DataControl.VisibleRowCount == 0)
+                return;
+            DataControl.SelectedItem = DataControl.VisibleItems[0];
+            DataControl.CurrentItem = DataControl.VisibleItems[0];
+            FocusedRowHandle = DataControl.GetRowHandleByVisibleIndex(0);
+        }
     }
 
     public class UFT_TgColumn : TreeListColumn

@@ -95,6 +95,17 @@ namespace DevExpress.Xpf.Docking
         public bool IsFloating => DockItemState == DockItemState.Floating;
         public bool IsClosed => DockItemState == DockItemState.Closed;
 
+        public static readonly DependencyProperty ClosedProperty =
+            DependencyProperty.Register(nameof(Closed), typeof(bool), typeof(BaseLayoutItem),
+                new PropertyMetadata(false, (d, e) =>
+                {
+                    if ((bool)e.NewValue)
+                        ((BaseLayoutItem)d).DockItemState = DockItemState.Closed;
+                }));
+
+        /// <summary>Whether the item is closed; setting it to true closes the item.</summary>
+        public bool Closed { get => (bool)GetValue(ClosedProperty); set => SetValue(ClosedProperty, value); }
+
         /// <summary>Called when IsActive changes.</summary>
         protected virtual void OnIsActiveChangedCore() { }
 

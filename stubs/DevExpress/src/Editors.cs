@@ -179,6 +179,8 @@ namespace DevExpress.Xpf.Editors
         public void UnselectAllItems() => SelectedItems.Clear();
 
         public void ShowPopup() => IsDropDownOpen = true;
+
+        public void ClosePopup() => IsDropDownOpen = false;
     }
 
     public abstract class BaseEditStyleSettings : DependencyObject

@@ -339,6 +339,26 @@ namespace DevExpress.Xpf.Grid
 
         public IList<GridRowInfo> GetSelectedRows() => DataControl?.GetSelectedRows() ?? new List<GridRowInfo>();
 
+        /// <summary>Copies the selected rows to the clipboard: one line per row, the values of the grid's
+        /// columns separated by tabs.</summary>
+        public void CopyToClipboard()
+        {
+            var lines = new List<string>();
+            foreach (GridRowInfo info in GetSelectedRows())
+            {
+                if (info.Row == null) continue;
+                var cells = new List<string>();
+                foreach (GridColumn column in Grid?.Columns ?? (IEnumerable)new List<GridColumn>())
+                {
+                    object value = string.IsNullOrEmpty(column.FieldName) ? null : info.Row.GetType().GetProperty(column.FieldName)?.GetValue(info.Row);
+                    cells.Add(value?.ToString() ?? string.Empty);
+                }
+                lines.Add(string.Join("\t", cells));
+            }
+            if (lines.Count > 0)
+                Clipboard.SetText(string.Join(System.Environment.NewLine, lines));
+        }
+
         /// <summary>Opens the expression editor of an unbound column (the stand-in has no editor to show).</summary>
         public void ShowUnboundExpressionEditor(ColumnBase column) { }
 

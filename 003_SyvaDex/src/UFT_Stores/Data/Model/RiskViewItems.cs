@@ -14,7 +14,7 @@ namespace SyvaDex.UFT_Stores.Data.Model;
 /// feed therefore cause no repaint. The change keys come from ViewIndex, not from the property
 /// names, so renaming a property does not change what listeners receive.
 /// </summary>
-public sealed class RiskViewItems : ObservableObject
+public sealed partial class RiskViewItems : ObservableObject
 {
     #region Private/Public Variables Region
 

@@ -1,0 +1,14 @@
+namespace SyvaDex
+{
+    public sealed partial class InvestorDetailsViewModel
+    {
+        /// <summary>
+        /// The regions of a broker were stored again (EntityStore.StoreRegions, as DealerDetailsViewModel.mvg):
+        /// the window's bindings are read anew.
+        /// </summary>
+        public void ovg()
+        {
+            OnPropertyChanged(string.Empty);
+        }
+    }
+}

@@ -1,0 +1,47 @@
+using System;
+using System.Collections.Generic;
+
+namespace SyvaDex
+{
+    public sealed partial class NorenWindowObjects
+    {
+        private Dictionary<string, Type> _windowTypes;
+
+        /// <summary>
+        /// The windows opened by keyword (UFT_GCommands.acig(keyword, params)): the window type of
+        /// each keyword whose callers show which window it opens. The window is built the first
+        /// time its keyword is opened and then kept in windowObjects under the keyword.
+        /// </summary>
+        public Dictionary<string, Type> windowTypes
+        {
+            get
+            {
+                if (_windowTypes == null)
+                {
+                    _windowTypes = new Dictionary<string, Type>();
+                    // A keyword whose text is not available (no resource) is left out.
+                    foreach (var (keyword, type) in new (string, Type)[]
+                    {
+                        // The scanner command ("SCAN").
+                        (UFTConstants.wG9, typeof(ScannersWin)),
+                        // The Blu book's manual fill of a basket (outside NFO).
+                        (BrineLor.MnMnlFil, typeof(BluManualFillWin)),
+                        // The Blu and line books' reassignment of lines.
+                        (BrineLor.Reassignlinesheader, typeof(ReassignBLUWin)),
+                        // The Blu book's scrip alert of a basket.
+                        (BrineLor.BluScripAlert__, typeof(BluCreateScripAlert)),
+                        // The Blu book's price modify of several baskets.
+                        (BrineLor.ExeMultiPriceModify, typeof(BluMultiModifyPrice)),
+                        // The snap quote's scrip alert.
+                        (DataLiteral.CMD_SCRIP_ALERT, typeof(CreateScripAlertWin)),
+                    })
+                    {
+                        if (!string.IsNullOrEmpty(keyword))
+                            _windowTypes[keyword] = type;
+                    }
+                }
+                return _windowTypes;
+            }
+        }
+    }
+}
