@@ -9,7 +9,7 @@ namespace SyvaDex
     /// <summary>
     /// Writes a one-off report on loaded and on-disk DevExpress assemblies, DPI and contrast mode.
     /// </summary>
-    public static class DevExpressDiagnostics
+    public static partial class DevExpressDiagnostics
     {
         private static bool _initialized;
 

@@ -83,7 +83,7 @@ namespace SyvaDex
             UFT_ReqSockMeter = null;
             UFT_TouchLineSockMeter = null;
 
-            NorenStores.UFT_NorenRTD.DiagnosticsInfo = null;
+            NorenStores.norenLinkStore.DiagnosticsInfo = null;
 
             base.Close();
         }

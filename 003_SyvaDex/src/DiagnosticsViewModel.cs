@@ -7,7 +7,7 @@ namespace SyvaDex
     /// View model of the diagnostics window (Diagnostics): the state of the request, order, feed
     /// and touchline connections and of the other broker connections.
     /// </summary>
-    public sealed class DiagnosticsViewModel : BaseWinViewModel
+    public sealed partial class DiagnosticsViewModel : BaseWinViewModel
     {
         private readonly Diagnostics view;
 

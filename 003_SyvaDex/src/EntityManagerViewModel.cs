@@ -26,7 +26,7 @@ namespace SyvaDex
     /// and users, and IsEntityName switches search between name and ID. Server replies come back on
     /// worker threads and are marshalled to the UI dispatcher.
     /// </summary>
-    internal sealed class EntityManagerViewModel : BaseWinViewModel
+    internal sealed partial class EntityManagerViewModel : BaseWinViewModel
     {
         #region Private Variables
         private EntityManager _winObj;

@@ -8,6 +8,13 @@ namespace SyvaDex
     public sealed partial class LoginPage : SyreVex.UFT_Page
     {
         /// <summary>
+        /// The end of the message shown when the session's user or entity is inactive
+        /// (NorenUFTHandler.OnLoginResponse). Its text is not in the code: an opaque placeholder
+        /// made from its key, as in StringTables.cs.
+        /// </summary>
+        public string LoginOrUpdate => "#LoginPage.LoginOrUpdate";
+
+        /// <summary>
         /// Kept only so the context menu stays referenced; the menu handler reads
         /// MenuText.ContextMenu directly.
         /// </summary>

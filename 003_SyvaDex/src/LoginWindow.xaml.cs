@@ -122,7 +122,7 @@ namespace SyvaDex
                 //set the current user session log file name
                 NorenStores.SetLogId(oUshUserData.Userdetails?.UserId);
 
-                NorenStores.oSecIDs.LoadSecIDs();
+                NorenStores.userData.LoadSecIDs();
 
                 NorenStores.settingsStore.LoadSettings();
 
@@ -216,7 +216,7 @@ namespace SyvaDex
             NorenStores.NorenWindows.forgotPasswordPage = new ForgotPasswordPage();
             NorenStores.NorenWindows.forgotPasswordPage.userIdTextBox.Text = strUser;
 
-            NorenStores.NorenWindows.forgotPasswordPage.ShowSecondLoginMode();
+            NorenStores.NorenWindows.forgotPasswordPage.ShowGetOtp();
 
             frameMain.Navigate(NorenStores.NorenWindows.forgotPasswordPage);
         }
@@ -226,7 +226,7 @@ namespace SyvaDex
             NorenStores.NorenWindows.forgotPasswordPage = new ForgotPasswordPage();
             NorenStores.NorenWindows.forgotPasswordPage.userIdTextBox.Text = strUser;
 
-            NorenStores.NorenWindows.forgotPasswordPage.ShowQrMode();
+            NorenStores.NorenWindows.forgotPasswordPage.ShowGetOtp();
 
             frameMain.Navigate(NorenStores.NorenWindows.forgotPasswordPage);
         }

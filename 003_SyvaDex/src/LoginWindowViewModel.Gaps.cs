@@ -21,6 +21,15 @@ namespace SyvaDex
         }
 
         /// <summary>
+        /// The password change started from the login page ended (NorenUFTHandler.OnRqUserAuthKey):
+        /// the reset page is emptied before the login page is shown again.
+        /// </summary>
+        public void OnLoginChangePwdClickEvents()
+        {
+            NorenStores.NorenWindows.passWordResetPage?.ClearFields();
+        }
+
+        /// <summary>
         /// Opens the disclaimer page of the broker row the user clicked.
         /// </summary>
         public void ShowLink()

@@ -176,7 +176,7 @@ namespace SyvaDex
             object selectedItem = pvo.SelectedItem;
             if (selectedItem != null)
             {
-                TabGeneralVModel.zsq(selectedItem.ToString(), true);
+                NorenStores.uftWorkSpace.agyy(selectedItem.ToString());
             }
         }
 
@@ -326,7 +326,7 @@ namespace SyvaDex
             pvs.OwnsFloatWindows = true;
             NorenStores.indxBarCtrl.agtr();
             NorenStores.favScripStore.LoadFavScrip();
-            NorenStores.snapQInstStore.ykl();
+            NorenStores.snapQInstStore.RestoreSnapQuoteWindows();
             MarketWatchStore.OpenMarketWatchGroups();
             UFTFocusAssist.Initialize(NorenStores.mainWindowViewModel.DocumentList);
             pve.RestoreLayout(UFTConstants.USER_FOLDERPATH + UFTConstants.aawl + n.cor(-184451295));
@@ -348,8 +348,8 @@ namespace SyvaDex
             if (hasBrokerFeature)
             {
                 NorenStores.acceptRejectViewModel?.RemoveBasketSearchFilters();
-                NorenStores.modifyAcceptRejectViewModel?.qgg();
-                NorenStores.bluStore.adhr();
+                NorenStores.modifyAcceptRejectViewModel?.ResetView();
+                NorenStores.bluStore.LoadDefaultBluColors();
             }
             UserPrev privilege = NorenStores.userData.UserPrivilege;
             // Admin, SubAdmin and Dealer are the privileges counted here. Login and logout

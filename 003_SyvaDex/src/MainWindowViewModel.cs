@@ -691,11 +691,11 @@ namespace SyvaDex
             {
                 if (item is WebCharts entry)
                 {
-                    var showTheme = NorenStores.settingsStore.airb();
+                    var showTheme = NorenStores.settingsStore.GetSelectedThemeKey();
                     if (showTheme != entry.ahso)
                     {
                         entry.ahso = showTheme;
-                        entry.ahsy();
+                        entry.UpdateMW_ChartURL();
                     }
                 }
             }

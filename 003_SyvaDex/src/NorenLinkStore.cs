@@ -16,7 +16,7 @@ using DocumentFormat.OpenXml.Spreadsheet;
 
 namespace SyvaDex;
 
-public sealed class NorenLinkStore
+public sealed partial class NorenLinkStore
 {
     [DllImport("ole32", EntryPoint = "CLSIDFromProgIDEx")]
         private static extern int CLSIDFromProgIDEx([MarshalAs(UnmanagedType.LPWStr)] string progId, out Guid clsid);

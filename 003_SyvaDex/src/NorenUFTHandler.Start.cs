@@ -17,6 +17,12 @@ namespace SyvaDex
     public sealed partial class NorenUFTHandler
     {
         /// <summary>
+        /// The success status of a user-registration reply (OnRqSetPwd), matched on the upper-cased
+        /// status: the OK status every UserAuthKeyResponse success carries.
+        /// </summary>
+        private static readonly string REQ_USER_AUTH_RESP_SUCCESS = STATUS_OK.ToUpperInvariant();
+
+        /// <summary>
         /// PRO accounts (ReqBroker.GetProAccounts, a start-up request): the accounts go to the
         /// entity store's PRO list; the closing call completes the start-up step.
         /// </summary>

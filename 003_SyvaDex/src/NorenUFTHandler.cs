@@ -308,16 +308,16 @@ namespace SyvaDex
                             UFT_Helper.ShowLogMessage("User id " + ExchName + " is " + NorenStores.redHoldingsViewModel.HoldingsList.Count.ToString(), string.Empty, LogMsgType.FAST_LOG);
                         }
 
-                        if (NorenStores.MarketWatchPage != null && NorenStores.MarketWatchPage.mktWatchPopUp != null)
+                        if (NorenStores.redHoldingsViewModel != null && NorenStores.redHoldingsViewModel.mktWatchPopUp != null)
                         {
-                            NorenStores.MarketWatchPage.mktWatchPopUp.GetHoldings();
-                            NorenStores.MarketWatchPage.mktWatchPopUp = null;
+                            NorenStores.redHoldingsViewModel.mktWatchPopUp.GetHoldings();
+                            NorenStores.redHoldingsViewModel.mktWatchPopUp = null;
                             return;
                         }
-                        if (NorenStores.GTNewScriptsPage != null && NorenStores.GTNewScriptsPage.gtnewPopUp != null)
+                        if (NorenStores.redHoldingsViewModel != null && NorenStores.redHoldingsViewModel.gtnewPopUp != null)
                         {
-                            NorenStores.GTNewScriptsPage.gtnewPopUp.GetHoldings();
-                            NorenStores.GTNewScriptsPage.gtnewPopUp = null;
+                            NorenStores.redHoldingsViewModel.gtnewPopUp.GetHoldings();
+                            NorenStores.redHoldingsViewModel.gtnewPopUp = null;
                             return;
                         }
                     }
@@ -340,10 +340,10 @@ namespace SyvaDex
                 if (isResFailed)
                 {
                     UFT_Helper.ShowLogMessage("Bracket and cover orders completed", string.Empty, LogMsgType.FAST_LOG);
-                    NorenStores.WindowManager.GetBracketPanel().BindSource(null);
+                    NorenStores.orderBookViewModel?.OrderBookRefreshBtn();
                     return;
                 }
-                NorenStores.BracketStore.InitBracketGridSrc(bracketBookResponse);
+                NorenStores.orderStore.UpdateOrder(bracketBookResponse, true);
             });
         }
 
@@ -661,8 +661,8 @@ namespace SyvaDex
                             NorenStores.NorenWindows.loginWindow.frameMain.Navigate(NorenStores.NorenWindows.loginPage);
                             return;
                         }
-                        NorenStores.NorenWindows.passwordVerifyWindow.ResetCloseOnCmd();
-                        NorenStores.NorenWindows.passwordVerifyWindow.Close();
+                        NorenStores.NorenWindows.changePasswordWin.ResetCloseOnCmd();
+                        NorenStores.NorenWindows.changePasswordWin.Close();
                         return;
                     }
                     UFT_Helper.ShowMessageBox(null, ResourceConstants.Error, rqUserAuthKeyResponse.ReqStatus, MsgBoxButtons.OK, IconType.EXCLAMATION, true, string.Empty);
@@ -756,8 +756,8 @@ namespace SyvaDex
                             UFT_Helper.ShowMessageBox(null, ResourceConstants.Alert, UserInterfaceConstants.LogIn, IconType.INFORMATION);
                         });
 
-                        NorenStores.NorenWindows.loginPage.RegisterPageVM.ClearAllPage();
-                        NorenStores.NorenWindows.loginPage.RegisterPageVM.NavigateToLoginPage();
+                        NorenStores.NorenWindows.loginPage.ResetLogin();
+                        NorenStores.NorenWindows.loginWindow.frameMain.Navigate(NorenStores.NorenWindows.loginPage);
                         return;
                     }
                     UFT_Helper.ShowMessageBox(null, ResourceConstants.Error, rqUserAuthKeyResponse.ReqStatus, MsgBoxButtons.OK, IconType.EXCLAMATION, true, string.Empty);
@@ -822,12 +822,12 @@ namespace SyvaDex
                 string reqTransaction = Encoding.ASCII.GetString(reqID);
                 if (reqTransaction == "USER")
                 {
-                    NorenStores.UserGroupsVM.UpdateGroupKeys(keyFields.Keys);
+                    NorenStores.userData.UpdateUserGroupKeys(keyFields.Keys);
                     return;
                 }
                 if (reqTransaction == "CLIENT")
                 {
-                    NorenStores.ClientGroupsVM.UpdateGroupKeys(keyFields.Keys);
+                    NorenStores.userData.UpdateClientGroupKeys(keyFields.Keys);
                 }
             });
         }
@@ -846,12 +846,12 @@ namespace SyvaDex
                 string reqTransaction = Encoding.ASCII.GetString(reqID);
                 if (reqTransaction == "USER")
                 {
-                    NorenStores.UserGroupsVM.UpdateGroupKeys(keyFields.Keys);
+                    NorenStores.userData.UpdateUserGroupKeys(keyFields.Keys);
                     return;
                 }
                 if (reqTransaction == "CLIENT")
                 {
-                    NorenStores.ClientGroupsVM.UpdateGroupKeys(keyFields.Keys);
+                    NorenStores.userData.UpdateClientGroupKeys(keyFields.Keys);
                 }
             });
         }
@@ -870,12 +870,12 @@ namespace SyvaDex
                 string reqTransaction = Encoding.ASCII.GetString(reqID);
                 if (reqTransaction == "USER")
                 {
-                    NorenStores.UserGroupsVM.UpdateGroupKeys(keyFields.Keys);
+                    NorenStores.userData.UpdateUserGroupKeys(keyFields.Keys);
                     return;
                 }
                 if (reqTransaction == "CLIENT")
                 {
-                    NorenStores.ClientGroupsVM.UpdateGroupKeys(keyFields.Keys);
+                    NorenStores.userData.UpdateClientGroupKeys(keyFields.Keys);
                 }
             });
         }
@@ -977,19 +977,19 @@ namespace SyvaDex
                             }
                         }
                         NorenStores.entityStore.RefreshEntities(EntityType.USER);
-                        if (NorenStores.UserSettingsVM != null)
+                        if (NorenStores.entityManagerViewModel != null)
                         {
-                            NorenStores.UserSettingsVM.RefreshUsers();
+                            NorenStores.entityManagerViewModel.RefreshUsers();
                         }
-                        if (NorenStores.DealerSettingsVM != null)
+                        if (NorenStores.entityManagerViewModel != null)
                         {
-                            NorenStores.DealerSettingsVM.RefreshUsers();
+                            NorenStores.entityManagerViewModel.RefreshUsers();
                         }
                         // The return inside the ClientSettingsVM check has no effect, since
                         // nothing follows it.
-                        if (NorenStores.ClientSettingsVM != null)
+                        if (NorenStores.entityManagerViewModel != null)
                         {
-                            NorenStores.ClientSettingsVM.RefreshClients();
+                            NorenStores.entityManagerViewModel.RefreshClients();
                             return;
                         }
                     }
@@ -1132,9 +1132,9 @@ namespace SyvaDex
                             UFT_Helper.ShowLogMessage("User reset successfully", string.Empty, LogMsgType.NONE);
                             return;
                         }
-                        if (NorenStores.UserSettingsVM != null)
+                        if (NorenStores.entityManagerViewModel != null)
                         {
-                            NorenStores.UserSettingsVM.RefreshUserDetails();
+                            NorenStores.entityManagerViewModel.RefreshUserDetails();
                             return;
                         }
                     }
@@ -1185,9 +1185,9 @@ namespace SyvaDex
                             UFT_Helper.ShowLogMessage("User added successfully", string.Empty, LogMsgType.NONE);
                             return;
                         }
-                        if (NorenStores.ClientSettingsVM != null)
+                        if (NorenStores.entityManagerViewModel != null)
                         {
-                            NorenStores.ClientSettingsVM.RefreshClientDetails();
+                            NorenStores.entityManagerViewModel.RefreshClientDetails();
                             return;
                         }
                     }
@@ -1243,7 +1243,7 @@ namespace SyvaDex
 
                     if (ResponStr == DataConstants.USER_ADD)
                     {
-                        if (NorenStores.UserManagementVM != null && userResponse1 != null)
+                        if (NorenStores.entityManagerViewModel != null && userResponse1 != null)
                         {
                             UFT_Invoker.AddUserToSource(userResponse1, false);
                             return;
@@ -1329,17 +1329,17 @@ namespace SyvaDex
                         string ResponStr = Encoding.ASCII.GetString(reqID);
                         if (ResponStr == ResourceConstants.ClientAdd)
                         {
-                            if (NorenStores.ClientSettingsVM != null)
+                            if (NorenStores.entityManagerViewModel != null)
                             {
-                                NorenStores.ClientSettingsVM.AddLoginUserToSource(clientDetailsPacket);
+                                NorenStores.entityManagerViewModel.AddLoginUserToSource(clientDetailsPacket);
                                 return;
                             }
                         }
                         else if (ResponStr == ResourceConstants.ClientEdit || ResponStr == ResourceConstants.ClientModify)
                         {
-                            if (NorenStores.ClientSettingsVM != null)
+                            if (NorenStores.entityManagerViewModel != null)
                             {
-                                NorenStores.ClientSettingsVM.RefreshClientsList(clientDetailsPacket);
+                                NorenStores.entityManagerViewModel.RefreshClientsList(clientDetailsPacket);
                                 return;
                             }
                         }
@@ -1358,23 +1358,23 @@ namespace SyvaDex
                 else
                 {
                     string ResponStr = Encoding.ASCII.GetString(reqID);
-                    if (ResponStr == ResourceConstants.ClientEdit && NorenStores.ClientSettingsVM != null)
+                    if (ResponStr == ResourceConstants.ClientEdit && NorenStores.entityManagerViewModel != null)
                     {
                         // On end of stream, responses for a bulk client edit or modify are
                         // counted. OnClientsUpdated fires once, when the count reaches
                         // RequestCount: edit passes true and modify passes false.
-                        NorenStores.ClientSettingsVM.ResponseCount++;
-                        if (NorenStores.ClientSettingsVM.RequestCount == NorenStores.ClientSettingsVM.ResponseCount)
+                        NorenStores.entityManagerViewModel.ResponseCount++;
+                        if (NorenStores.entityManagerViewModel.RequestCount == NorenStores.entityManagerViewModel.ResponseCount)
                         {
-                            NorenStores.ClientSettingsVM.OnClientsUpdated(true);
+                            NorenStores.entityManagerViewModel.OnClientsUpdated(true);
                         }
                     }
-                    if (ResponStr == ResourceConstants.ClientModify && NorenStores.ClientSettingsVM != null)
+                    if (ResponStr == ResourceConstants.ClientModify && NorenStores.entityManagerViewModel != null)
                     {
-                        NorenStores.ClientSettingsVM.ResponseCount++;
-                        if (NorenStores.ClientSettingsVM.RequestCount == NorenStores.ClientSettingsVM.ResponseCount)
+                        NorenStores.entityManagerViewModel.ResponseCount++;
+                        if (NorenStores.entityManagerViewModel.RequestCount == NorenStores.entityManagerViewModel.ResponseCount)
                         {
-                            NorenStores.ClientSettingsVM.OnClientsUpdated(false);
+                            NorenStores.entityManagerViewModel.OnClientsUpdated(false);
                         }
                     }
                     if (MilaBex.NorenUtils.IsSuccesCode(subRespon))
@@ -1407,12 +1407,12 @@ namespace SyvaDex
                 {
                     if (!string.IsNullOrEmpty(reqString))
                     {
-                        NorenStores.OiCreationVM?.UpdateMargin(marginAck, reqString);
+                        NorenStores.triggerOrderReportViewModel?.rcvdMarginForAlert(marginAck, reqString);
                         return;
                     }
-                    if (NorenStores.OrderMarginVM != null)
+                    if (NorenStores.orderEntryWindowViewModel != null)
                     {
-                        NorenStores.OrderMarginVM.UpdateMargin(marginAck);
+                        NorenStores.orderEntryWindowViewModel.OnMarginResponse(marginAck);
                         return;
                     }
                 }
@@ -2133,10 +2133,10 @@ namespace SyvaDex
                 {
                     if (reqString == "OI_CREATION")
                     {
-                        NorenStores.OiCreationVM.OnOiPlaceFailed();
+                        NorenStores.triggerOrderBookViewModel.OnOiPlaceFailed();
                         return;
                     }
-                    NorenStores.OiBasketVM.OnPlaceFailed(reqString);
+                    NorenStores.triggerOrderBookViewModel.OnPlaceFailed(reqString);
                     return;
                 }
                 if (oiCreation != null)
@@ -2145,13 +2145,13 @@ namespace SyvaDex
                     {
                         if (oiCreation.PlaceOrderParams != null)
                         {
-                            NorenStores.OiCreationVM.OnOiPlaced(oiCreation);
+                            NorenStores.triggerOrderBookViewModel.OnOiPlaced(oiCreation);
                             return;
                         }
                     }
                     else if (oiCreation.PlaceOrderParams != null)
                     {
-                        NorenStores.OiBasketVM.OnPlaced(oiCreation);
+                        NorenStores.triggerOrderBookViewModel.OnPlaced(oiCreation);
                     }
                 }
             });
@@ -2171,10 +2171,10 @@ namespace SyvaDex
                 {
                     if (reqString == "OI_CREATION")
                     {
-                        NorenStores.OiCreationVM.OnOiModifyFailed();
+                        NorenStores.triggerOrderBookViewModel.OnOiModifyFailed();
                         return;
                     }
-                    NorenStores.OiBasketVM.OnModifyFailed(reqString);
+                    NorenStores.triggerOrderBookViewModel.OnModifyFailed(reqString);
                     return;
                 }
                 if (oiCreation != null)
@@ -2183,13 +2183,13 @@ namespace SyvaDex
                     {
                         if (oiCreation.PlaceOrderParams != null)
                         {
-                            NorenStores.OiCreationVM.OnOiModified(oiCreation);
+                            NorenStores.triggerOrderBookViewModel.OnOiModified(oiCreation);
                             return;
                         }
                     }
                     else if (oiCreation.PlaceOrderParams != null)
                     {
-                        NorenStores.OiBasketVM.OnModified(oiCreation);
+                        NorenStores.triggerOrderBookViewModel.OnModified(oiCreation);
                     }
                 }
             });

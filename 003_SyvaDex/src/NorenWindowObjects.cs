@@ -24,6 +24,12 @@ namespace SyvaDex
         public DisclaimerWebpage disclaimerWebpage;
         public LoginPrefPage loginPrefPage;
         public PassWordResetPage passWordResetPage;
+
+        /// <summary>
+        /// The default-symbols page while it is open (null otherwise); the default symbols are not
+        /// asked for again while it shows them (NorenUFTHandler.OnUpdateSettings).
+        /// </summary>
+        public SyreVex.UFT_Page DefaultPopupPage;
         public ForgotPasswordPage forgotPasswordPage;
         public OrderEntryWindow orderEntryWindow;
         public OrderEntry orderEntry;

@@ -136,8 +136,8 @@ namespace SyvaDex
 
         private void RequestOtp()
         {
-            iTimeSec = NorenStores.LoginSuccessfulModel.ahfz;
-            iTryCount = NorenStores.LoginSuccessfulModel.ahfy;
+            iTimeSec = NorenStores.userData.ahfz;
+            iTryCount = NorenStores.userData.ahfy;
             otpText = string.Empty;
 
             winRef.txtOTP.Focus();

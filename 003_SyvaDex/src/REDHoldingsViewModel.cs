@@ -13,7 +13,7 @@ namespace SyvaDex;
 /// (scrip-wise mode). It keeps the status-bar totals in step with the grid's visible rows on each
 /// timer tick and opens the add, modify, sell, basket, eDIS, market-watch and conversion actions.
 /// </summary>
-public sealed class REDHoldingsViewModel : BaseTimerViewModel
+public sealed partial class REDHoldingsViewModel : BaseTimerViewModel
 {
     #region Global Variables
     /// <summary>

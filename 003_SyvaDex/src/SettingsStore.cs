@@ -592,7 +592,7 @@ namespace SyvaDex
                                      value,
                                      string.Empty);
             FavScripStore.FavScripSaveWindowLocation();
-            NorenStores.snapQInstStore.ykk();
+            NorenStores.snapQInstStore.SaveSnapQuoteWindows();
             WindowBase.SaveOpenWindowLocData();
             // The popup windows' grid layouts are kept in memory by WindowBase; write them with
             // the window places.
@@ -657,7 +657,7 @@ namespace SyvaDex
                                           true) ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed);
             MarketWatchStore.aetr = NorenStores.settingsStore.GetValue(UFTConstants.abad,
                                                              true);
-            SnapQuoteViewModel.airs();
+            SnapQuoteViewModel.LoadSQColors();
             RedViewLimitsViewModel.load_brush_settings();
             LoadColorSettings();
 

@@ -223,7 +223,7 @@ namespace SyvaDex
             LookUpEditBase lookUpEditBase;
             // targetwin must have been set through SetTargetWindow before saving, or this line
             // throws.
-            lookUpEditBase = targetwin.kir;
+            lookUpEditBase = targetwin.cmbInterval;
             SelectedInterval = lookUpEditBase.SelectedIndex;
             this.StoreSettings();
         }

@@ -22,7 +22,7 @@ namespace SyvaDex
     /// them for one account, mirrors live prices onto open rows and sends modify and cancel
     /// requests.
     /// </summary>
-    public sealed class TriggerOrderBookViewModel : BaseWinViewModel
+    public sealed partial class TriggerOrderBookViewModel : BaseWinViewModel
     {
         public TriggerOrdBookWin? win;
         public DispatcherTimer timer;

@@ -24,11 +24,11 @@ namespace SyvaDex
 
 	    public override void OnShowWindow(Object[]? argss)
 	    {
-		    var nmlManager = NorenStores.nmlManager;
+		    var nmlManager = NorenStores.pluginsLoader;
 
 		    // The plugin list is shown only when tooltips are present and at least one plugin is
 		    // loaded; otherwise both panels stay collapsed.
-		    if (nmlManager.objsToolTip != null && NorenStores.pluginsLoader is {} plmgr && 
+		    if (nmlManager?.LoadedPlugins != null && NorenStores.pluginsLoader is {} plmgr && 
 		        plmgr.GetLiveLoadedPlugins().Count > 0)
 		    {
 			    // In trial mode the plugin list is visible; otherwise it is hidden, which keeps

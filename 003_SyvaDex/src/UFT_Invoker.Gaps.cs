@@ -5,6 +5,19 @@ namespace SyvaDex
     public static partial class UFT_Invoker
     {
         /// <summary>
+        /// A user was added (NorenUFTHandler.OnRqLoginDetails, USER_ADD): the entity manager's
+        /// search is run again so the list holds the new user; with isToDisplay its details open.
+        /// </summary>
+        public static void AddUserToSource(OmsProtos.UserDetails user, bool isToDisplay)
+        {
+            NorenStores.entityManagerViewModel?.RefreshSearch();
+            if (isToDisplay)
+            {
+                InvokeWindow_UserDetails(user, true);
+            }
+        }
+
+        /// <summary>
         /// Sell (or buy) a holding on the exchange the user picked from the holdings menu
         /// ("Sell on NSE" / "Sell on BSE"): the order window opens on that exchange's scrip of the
         /// holding. Nothing opens when the holding is not listed there.

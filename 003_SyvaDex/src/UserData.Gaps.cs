@@ -58,6 +58,13 @@ namespace SyvaDex
         public string GetBseClientCode() => GetUserSetting("BseClientCode");
         public string GetMcxClientCode() => GetUserSetting("McxClientCode");
         public string GetLaunchApi() => GetUserSetting("LaunchApi");
+
+        /// <summary>
+        /// The order OTP (OTPValidateViewModel): seconds an OTP stays valid (ahfz) and wrong tries
+        /// allowed (ahfy), from the user's settings; 60 seconds and 3 tries when not received.
+        /// </summary>
+        public int ahfz => int.TryParse(GetUserSetting(nameof(ahfz)), out int secs) && secs > 0 ? secs : 60;
+        public int ahfy => int.TryParse(GetUserSetting(nameof(ahfy)), out int tries) && tries > 0 ? tries : 3;
         /// <summary>
         /// The order sides an entry form offers for the exchange segment, as the screens show them
         /// (BUY, SELL). Every segment trades both sides.

@@ -80,6 +80,53 @@ namespace SyvaDex
         /// </summary>
         public List<string> ApiAdminAllowedActions => GetUserSetting(nameof(ApiAdminAllowedActions)).Split(',', System.StringSplitOptions.RemoveEmptyEntries | System.StringSplitOptions.TrimEntries).ToList();
 
+        /// <summary>
+        /// A group was added to, removed from or updated (NorenUFTHandler.OnAddToGroup and its
+        /// neighbours): the reply carries the group keys as they now stand, which replace the
+        /// user groups or the client group names.
+        /// </summary>
+        public void UpdateUserGroupKeys(List<string> keys)
+        {
+            if (keys == null)
+                return;
+            set_UserGroupList(new List<string>(keys));
+        }
+
+        public void UpdateClientGroupKeys(List<string> keys)
+        {
+            if (keys == null)
+                return;
+            get_ClientGroupNames().Clear();
+            foreach (string key in keys)
+                get_ClientGroupNames().Add(key);
+        }
+
+        /// <summary>
+        /// Logins of other users seen in this session (NewUserLogin), oldest first.
+        /// </summary>
+        public List<OmsProtos.LoginResponse> LoginHistory { get; } = new List<OmsProtos.LoginResponse>();
+
+        public void AddHistory(OmsProtos.LoginResponse response)
+        {
+            if (response != null)
+                LoginHistory.Add(response);
+        }
+
+        /// <summary>
+        /// Right after login, once the session's log id is set (LoginWindow.OnlineDataLoaded): the
+        /// user's stored settings (the ids and keys GetUserSetting reads) are read from the settings
+        /// store of this user.
+        /// </summary>
+        public void LoadSecIDs()
+        {
+            string value = NorenStores.settingsStore.GetValue(UFTConstants.UserSettingsKey, string.Empty);
+            if (string.IsNullOrEmpty(value))
+                return;
+            UFT_Helper.TryDeserailizeString(value, ref _UserSettings);
+            if (_UserSettings == null)
+                _UserSettings = new Dictionary<string, string>();
+        }
+
         internal void KeepUserSetting(OmsProtos.ConfigData item)
         {
             if (item == null)

@@ -777,7 +777,7 @@ namespace SyvaDex
                 if (authKey == null)
                     return;
                 UserAuthKey = authKey.LoginPassword;
-                NorenStores.AuthKeyView?.SetLoginPassword(authKey.LoginPassword);
+                NorenStores.NorenWindows.changePasswordWin?.SetLoginPassword(authKey.LoginPassword);
                 NotifyManager.NotifyLog(StringPool.Text(-184046168), true);
             });
         }
@@ -810,7 +810,7 @@ namespace SyvaDex
                 if (authKey == null)
                     return;
                 UserAuthKey = authKey.LoginPassword;
-                NorenStores.AuthKeyView?.SetLoginPassword(authKey.LoginPassword);
+                NorenStores.NorenWindows.changePasswordWin?.SetLoginPassword(authKey.LoginPassword);
                 UFT_Helper.ShowLogMessage(StringPool.Text(-184046160), string.Empty, LogMsgType.Error);
             });
         }
@@ -1525,7 +1525,7 @@ namespace SyvaDex
 
                 // History is recorded for every accepted login, even when the user is already in
                 // the list.
-                NorenStores.PasswordValidation.AddHistory(response);
+                NorenStores.userData.AddHistory(response);
                 if (!get_LoginUserList().Contains(response.UserId))
                 {
                     get_LoginUserList().Add(response.UserId);
@@ -1613,7 +1613,7 @@ namespace SyvaDex
                 AccountGroupMembers.Add(item.Name, get_CurrentGroupMembers());
                 AccountInfo account = NorenStores.entityStore.GetClientInfo(item.Name);
                 if (account != null)
-                    NorenStores.AccountsView.AddAccount(account);
+                    NorenStores.entityStore.AddClient(account.AcId);
             }
         }
 

@@ -9,6 +9,11 @@ namespace SyvaDex
 {
     public sealed partial class WebLinksWin : WindowBase
     {
+        /// <summary>
+        /// The link list's XML source (a resource of the list's grid, so no field is generated for it).
+        /// </summary>
+        private System.Windows.Data.XmlDataProvider xmldp_WebLinks => (System.Windows.Data.XmlDataProvider)gd_WebLinkControl.Resources["xmldp_WebLinks"];
+
         #region Constructor
 
         public WebLinksWin()
@@ -54,6 +59,15 @@ namespace SyvaDex
                 gd_WebLinkControl.Visibility = Visibility.Hidden;
                 txt_link.Text = args[0]?.ToString();
             }
+        }
+
+        /// <summary>
+        /// The login page's registration info (LoginPage, after opening this window): it is put in
+        /// the add-link box, as for any link handed to the window.
+        /// </summary>
+        public void ahtk(string regInfo)
+        {
+            ShowWindowEvent(new object[] { regInfo });
         }
         #endregion
     }

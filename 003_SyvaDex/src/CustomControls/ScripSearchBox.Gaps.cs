@@ -6,6 +6,36 @@ namespace SyvaDex.CustomControls
 {
     public sealed partial class ScripSearchBox
     {
+        private System.Windows.Controls.SelectionChangedEventHandler selectionChanged;
+
+        /// <summary>
+        /// Raised when a scrip is picked in the box (the selected item of its search list changes to
+        /// a scrip), for the forms that wire it in XAML (BluOrderEntry).
+        /// </summary>
+        public event System.Windows.Controls.SelectionChangedEventHandler SelectionChanged
+        {
+            add
+            {
+                if (selectionChanged == null)
+                    dbSearchVM.PropertyChanged += OnSearchSelectionChanged;
+                selectionChanged += value;
+            }
+            remove
+            {
+                selectionChanged -= value;
+                if (selectionChanged == null)
+                    dbSearchVM.PropertyChanged -= OnSearchSelectionChanged;
+            }
+        }
+
+        private void OnSearchSelectionChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName != nameof(DbSearchBoxViewModel.SelectedItem) || dbSearchVM.SelectedItem == null)
+                return;
+            selectionChanged?.Invoke(this, new System.Windows.Controls.SelectionChangedEventArgs(
+                System.Windows.Controls.Primitives.Selector.SelectionChangedEvent, Array.Empty<object>(), new[] { dbSearchVM.SelectedItem }));
+        }
+
         private System.Collections.ObjectModel.ObservableCollection<SyvaDex.UFT_Stores.MarketWatchItem> scripPairSource;
 
         /// <summary>

@@ -273,7 +273,7 @@ namespace SyvaDex.UFT_Stores {
             ProductClass pc;
             ObservableCollection<ProductClass> productList = new ObservableCollection<ProductClass>();
 
-            List<string> productName = NorenStores.mproviderStore.GetProductName(exchStr, UFTConstants.UFTDataForm.STRATEGYORDER, true);
+            List<string> productName = NorenStores.userData.GetProductTypes(exchStr, UFTConstants.OrderMode.Regular, false, false, false, string.Empty);
 
             foreach (string pn in productName)
             {

@@ -287,7 +287,7 @@ namespace SyvaDex.UFT_Windows
                 this.OrdPrice = GeneralConvertor.ConvertPaisaToRupees(algoStatus.PriceToFill, scripData).ToString();
                 this.QtyToPlace = GeneralConvertor.GetDisplayQty(algoStatus.QtyToFill, scripData).ToString();
 
-                this.strPcode = PriceList.GetDefaultProductType(this.strExch, mulPlaceLinePrms.lineItem.AccId);
+                this.strPcode = NorenStores.userData.GetProductTypes(this.strExch, UFTConstants.OrderMode.Regular, false, false, false, mulPlaceLinePrms.lineItem.AccId).FirstOrDefault();
                 this.strRemarks = String.Empty;
             }
             else
