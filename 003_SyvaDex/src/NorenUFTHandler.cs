@@ -1619,6 +1619,7 @@ namespace SyvaDex
                         else if (reqString == NorenConstants.GetDescription(NorenStores.userData.UserPrivilege))
                         {
                             NorenStores.userData.ConfigValues(confData);
+                            NorenStores.userData.ReadAdditionalConfig(confData);
                         }
                     }
                 }
