@@ -61,10 +61,6 @@ namespace SyvaDex
         public const string DefaultMktProtPerc = "0";
 
         /// <summary>
-        /// True for the price types of algo orders (the VWAP/TWAP slices and the algo lines under
-        /// a Blu line), which the order store keeps apart from the order book.
-        /// </summary>
-        /// <summary>
         /// True for the status of a basket line (or sub-line) that orders can still be linked to:
         /// one still working (open or pending).
         /// </summary>
@@ -74,6 +70,10 @@ namespace SyvaDex
                 || status == MilaBex.NorenConstants.GetDescription(MilaBex.NorenConstants.OrderStatus.PENDING);
         }
 
+        /// <summary>
+        /// True for the price types of algo orders (the VWAP/TWAP slices and the algo lines under
+        /// a Blu line), which the order store keeps apart from the order book.
+        /// </summary>
         public static readonly System.Func<string, bool> IsAlgoPriceType = priceType =>
             priceType == MilaBex.Constants.suPVWAP || priceType == MilaBex.Constants.suPTWAP || priceType == MilaBex.Constants.ALGO_UNDERLINE_STR;
 

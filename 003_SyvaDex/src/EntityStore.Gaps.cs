@@ -14,9 +14,6 @@ internal sealed partial class EntityStore
     }
 
     /// <summary>
-    /// Writes a progress step of the client list handling to the log.
-    /// </summary>
-    /// <summary>
     /// Set when the user's role has the IVR (call and trade) right; LoginHelper then registers
     /// the handlers of the server's call start and stop requests.
     /// </summary>

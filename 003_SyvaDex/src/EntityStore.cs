@@ -352,7 +352,7 @@ internal sealed partial class EntityStore
 
     internal string GetDefaultClientNodeName()
     {
-        if (UFT_Helper.aitx())
+        if (UFT_Helper.IsResetAccountOnOE())
         {
             return NorenStores.settingsStore.GetValue(UFTConstants.aban, string.Empty);
         }
@@ -406,7 +406,7 @@ internal sealed partial class EntityStore
     /// </summary>
     internal string GetDefCliIdPref(string h, string l)
     {
-        if (UFT_Helper.aitx())
+        if (UFT_Helper.IsResetAccountOnOE())
         {
             return string.Empty;
         }

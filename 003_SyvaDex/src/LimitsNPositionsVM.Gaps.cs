@@ -5,11 +5,6 @@ namespace SyvaDex
     public sealed partial class LimitsNPositionsVM
     {
         /// <summary>
-        /// Asks again for the positions of the selected entity (after its positions grid was
-        /// cleared), numbered as every positions request so replies to earlier ones are dropped.
-        /// Nothing is sent without a selected entity.
-        /// </summary>
-        /// <summary>
         /// Logs the caption the window shows under the given tag ("true" for the default caption,
         /// else the trader the window is captioned for).
         /// </summary>
@@ -45,6 +40,11 @@ namespace SyvaDex
             posReqId++;
         }
 
+        /// <summary>
+        /// Asks again for the positions of the selected entity (after its positions grid was
+        /// cleared), numbered as every positions request so replies to earlier ones are dropped.
+        /// Nothing is sent without a selected entity.
+        /// </summary>
         public void Request_SendPositions()
         {
             if (string.IsNullOrEmpty(SelectedItem?.Entity))

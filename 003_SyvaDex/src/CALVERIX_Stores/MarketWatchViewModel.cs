@@ -1129,9 +1129,6 @@ namespace SyvaDex.UFT_Stores
             catch (Exception) { }
         }
         /// <summary>
-        /// Deletes the selected scrips from the market watch
-        /// </summary>
-        /// <summary>
         /// The tab's delete button: after the user confirms (bForce skips the question) the group
         /// and its panel are removed. Custom symbol groups and the default group stay.
         /// </summary>
@@ -1165,6 +1162,9 @@ namespace SyvaDex.UFT_Stores
             NorenStores.watchGrpWinViewModel.RenameGrpFunc();
         }
 
+        /// <summary>
+        /// Deletes the selected scrips from the market watch
+        /// </summary>
         public void DeleteScrip()
         {
             if (thisWin._SpecialTbl)

@@ -71,13 +71,14 @@ namespace SyvaDex.UFT_Windows
             }
         }
         /// <summary>
-        /// These are plain fields, so bindings are not told when they change.
-        /// </summary>
-        /// <summary>
         /// Index of the log entry the bar shows (LogItem.Index); the bar copies a newer entry
         /// only when the latest index differs.
         /// </summary>
         public long CurrentLogIndex = -1;
+
+        /// <summary>
+        /// These are plain fields, so bindings are not told when they change.
+        /// </summary>
         public long lastPingMiliseconds = 0;
         public long lastPongMilliseconds = 0;
         public string badConnectionStatus;
