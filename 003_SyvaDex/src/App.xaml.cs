@@ -89,6 +89,9 @@ public sealed partial class App : Application
                 return;
             }
             UFT_SettingStore.actv();
+            // The login window reads and writes the user store (last user, quick login, EULA)
+            // before OnlineDataLoaded reads it again after login.
+            UFT_SettingStore.LoadSettings();
             NorenStores.settingsStore.LoadCustomThemes();
             NorenStores.settingsStore.ApplySavedTheme();
         }

@@ -69,7 +69,7 @@ namespace SyvaDex
 
                 try
                 {
-                    UFT_Invoker.RelaxCloseSequence();
+                    UFT_Invoker.acoo();
                     SyvaDex.UFT_Stores.MarketWatchStore.aetz();
                     NorenStores.newsStore.afiu(); // --- Add Eq. exchList
                     NorenStores.settingsStore.SaveExchangeSettings(_selectedExchanges);

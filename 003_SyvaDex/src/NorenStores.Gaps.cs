@@ -22,9 +22,10 @@ namespace SyvaDex
         public static List<string> strWindowParams = new List<string>();
 
         /// <summary>
-        /// How windows open: docked (DefaultMode), light, regular or queued pop-undock mode.
+        /// How windows open: regular (the normal mode, windows show), light (no plug-ins), queued
+        /// pop-undock mode (while the unlock window is up) or DefaultMode (no window shows).
         /// </summary>
-        public static MilaBex.NorenConstants.AppStatus CurrentLayoutMode = MilaBex.NorenConstants.AppStatus.DefaultMode;
+        public static MilaBex.NorenConstants.AppStatus CurrentLayoutMode = MilaBex.NorenConstants.AppStatus.RegularMode;
 
         public static void UpdateUICommuncatedStatus(MilaBex.NorenConstants.AppStatus mode)
         {

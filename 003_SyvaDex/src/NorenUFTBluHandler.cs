@@ -715,8 +715,9 @@ namespace SyvaDex
             });
         }
         /// <summary>
-        /// The closure handlers act only on error and only in P1_UFT_PROD status, each passing its
-        /// own text to qwo.phk. This also holds for the Accepted variant.
+        /// The closure handlers act only on error (the closing call) and only in the start-up status
+        /// RECONNECTION_SUCCESS_INIT, each completing its own start-up step (LoginHelper.ProgressDisplay).
+        /// This also holds for the Accepted variant.
         /// </summary>
         public void FHandle_BlueParam_ClosureMsg_Action_Denied(IExtensible ieBroker, bool isError, byte[] arrPayload, byte[] arr)
         {
@@ -724,7 +725,7 @@ namespace SyvaDex
             {
                 if (isError == true)
                 {
-                    if (NorenStores.AppStatus == NorenConstants.AppStatus.P1_UFT_PROD)
+                    if (NorenStores.AppStatus == NorenConstants.AppStatus.RECONNECTION_SUCCESS_INIT)
                     {
                         NorenStores.loginHelper.ProgressDisplay(n.cor(-184456851));
                     }
@@ -737,7 +738,7 @@ namespace SyvaDex
             {
                 if (isError == true)
                 {
-                    if (NorenStores.AppStatus == NorenConstants.AppStatus.P1_UFT_PROD)
+                    if (NorenStores.AppStatus == NorenConstants.AppStatus.RECONNECTION_SUCCESS_INIT)
                     {
                         NorenStores.loginHelper.ProgressDisplay(n.cor(-184456841));
                     }
@@ -750,7 +751,7 @@ namespace SyvaDex
             {
                 if (isError == true)
                 {
-                    if (NorenStores.AppStatus == NorenConstants.AppStatus.P1_UFT_PROD)
+                    if (NorenStores.AppStatus == NorenConstants.AppStatus.RECONNECTION_SUCCESS_INIT)
                     {
                         NorenStores.loginHelper.ProgressDisplay(n.cor(-184456929));
                     }

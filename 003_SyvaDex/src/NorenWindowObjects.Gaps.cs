@@ -34,6 +34,9 @@ namespace SyvaDex
                         (BrineLor.ExeMultiPriceModify, typeof(BluMultiModifyPrice)),
                         // The snap quote's scrip alert.
                         (DataLiteral.CMD_SCRIP_ALERT, typeof(CreateScripAlertWin)),
+                        // The plug-ins' navigation to the position book (UFTActions.RequestNavigate):
+                        // the account id goes to PositionsWindow.OnInvokeDockWindow's entity selector.
+                        (n.cor(-184477823), typeof(PositionsWindow)),
                     })
                     {
                         if (!string.IsNullOrEmpty(keyword))

@@ -229,7 +229,7 @@ namespace SyvaDex
         /// </summary>
         public void TARuleSetViewMsgHandle(ProtoBuf.IExtensible GenericMessageBody, bool IsLoggingMsg, byte[] TraceIdentifier, byte[] BinaryMsg)
         {
-            OmsProtos.RedProductConversion currentMessage = GenericMessageBody as OmsProtos.RedProductConversion;
+            OmsProtos.OraProductConversion currentMessage = GenericMessageBody as OmsProtos.OraProductConversion;
             Application.Current.Dispatcher.Invoke(() =>
             {
                 // Logging replies only write their trace id as ASCII and never add a row.
@@ -247,7 +247,7 @@ namespace SyvaDex
                     }
                     return;
                 }
-                // Replies that are not RedProductConversion messages are ignored.
+                // Replies that are not OraProductConversion messages are ignored.
                 if (currentMessage != null)
                 {
                     var resultedCollection = new ProductConvItem(currentMessage);

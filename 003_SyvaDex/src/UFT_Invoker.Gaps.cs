@@ -158,6 +158,16 @@ namespace SyvaDex
             acod(UFTConstants.xd.GeneralParameters);
         }
         /// <summary>
+        /// The login is through and the main window comes up (LoginPrefPage, after the scrip
+        /// download): windows open from now on. Until then the layout mode keeps its start value
+        /// (DefaultMode), in which InvokeWindow shows no window.
+        /// </summary>
+        public static void acoo()
+        {
+            NorenStores.UpdateUICommuncatedStatus(MilaBex.NorenConstants.AppStatus.RegularMode);
+        }
+
+        /// <summary>
         /// Shows the multi-message popup once its messages are in (UFT_Helper.ShowPopUpMessage
         /// only fills it).
         /// </summary>

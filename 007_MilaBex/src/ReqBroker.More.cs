@@ -503,7 +503,7 @@ namespace MilaBex
 
         public static bool SendGetProductConversionHistory(object entity, OnResponse callback)
         {
-            return Request<RedProductConversion>("Product conversions " + entity, ReqKeys.ProductConversionHistory, KeysOf(entity), callback, Text(entity));
+            return Request<OraProductConversion>("Product conversions " + entity, ReqKeys.ProductConversionHistory, KeysOf(entity), callback, Text(entity));
         }
 
         public static bool GetPayOffGraph(OnResponse callback, IExtensible request)

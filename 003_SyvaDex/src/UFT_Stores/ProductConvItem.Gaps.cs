@@ -6,7 +6,7 @@ namespace SyvaDex.UFT_Stores
         /// A row of the product conversion report: one conversion the server recorded (account,
         /// scrip, the product converted from, source, quantity and message flag).
         /// </summary>
-        public ProductConvItem(OmsProtos.RedProductConversion conversion)
+        public ProductConvItem(OmsProtos.OraProductConversion conversion)
             : this(ScripsStore.GetByTradingSymbol(conversion.ExchSeg, conversion.TradingSymbol))
         {
             AcctId = conversion.AcctId;
