@@ -272,12 +272,12 @@ public sealed class PluginsLoader
                         // UFT_RibbonPage. The outer catch then skips the plugin, after it has
                         // already been added to LoadedPlugins.
                         UFT_RibbonPage ribbonPage = (UFT_RibbonPage)mainWindow.pve.Items[i];
-                        if (ribbonPage.Caption.ToString() == item.Value.MenuName)
+                        if (ribbonPage.Caption?.ToString() == item.Value.MenuName)
                         {
                             for (int j = 0; j < ribbonPage.Groups.Count; j++)
                             {
                                 UFT_RibbonPageGroup ribbonGroup = (UFT_RibbonPageGroup)ribbonPage.Groups[j];
-                                if (ribbonGroup.Caption.ToString() == item.Value.GroupName)
+                                if (ribbonGroup.Caption?.ToString() == item.Value.GroupName)
                                 {
                                     ribbonGroup.Items.Add(innerbarcmp);
                                     placed = true;
@@ -533,12 +533,12 @@ public sealed class PluginsLoader
                     for (int i = 0; i < mainWindow.pve.Items.Count; i++)
                     {
                         UFT_RibbonPage ribbonPage = (UFT_RibbonPage)mainWindow.pve.Items[i];
-                        if (ribbonPage.Caption.ToString() == component.RibbonTabName)
+                        if (ribbonPage.Caption?.ToString() == component.RibbonTabName)
                         {
                             for (int j = 0; j < ribbonPage.Groups.Count; j++)
                             {
                                 UFT_RibbonPageGroup ribbonGroup = (UFT_RibbonPageGroup)ribbonPage.Groups[j];
-                                if (ribbonGroup.Caption.ToString() == component.RibbonGrpName)
+                                if (ribbonGroup.Caption?.ToString() == component.RibbonGrpName)
                                 {
                                     ribbonGroup.Items.Add(barButtonItem);
                                     placed = true;

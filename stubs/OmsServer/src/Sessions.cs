@@ -51,7 +51,7 @@ namespace OmsServer
             _handlers[KeyRedProfiles] = req => WithUser(req, user => Answer(req, Array.Empty<RedProfileList>()));
             _handlers[KeyRedRules] = req => WithUser(req, user => Answer(req, Array.Empty<RedRuleList>()));
             _handlers[KeyConfigData] = ConfigData;
-            _handlers[KeyPostLoginCheck] = ConfigData;
+            _handlers[KeyPostLoginCheck] = PostLoginCheck;
             _handlers[KeyOnlineUsers] = req => WithUser(req, user => Answer(req, OnlineUsers(user)));
             _handlers[KeyScrips] = Scrips;
             _handlers[KeyScripInfo] = ScripInfo;
@@ -205,12 +205,26 @@ namespace OmsServer
         {
             WithUser(req, user =>
             {
-                var ask = Read<ConfigData>(req);
-                var entries = Catalog.Config.Where(c => c.Group == ask.Group).ToList();
-                if (entries.Any(c => c.Name == ask.Name))
-                    entries = entries.Where(c => c.Name == ask.Name).ToList();
-                Answer(req, entries.Select(c => new ConfigData { BrokerId = user.BrokerId, Group = c.Group, Name = c.Name, Data = c.Data }));
+                Answer(req, ConfigEntries(Read<ConfigData>(req)).Select(c => new ConfigData { BrokerId = user.BrokerId, Group = c.Group, Name = c.Name, Data = c.Data }));
             });
+        }
+
+        /// <summary>The post-login check asks as ConfigData does; the client reads each entry as a UserDataStore.</summary>
+        void PostLoginCheck(CozyServerRequest req)
+        {
+            WithUser(req, user =>
+            {
+                Answer(req, ConfigEntries(Read<ConfigData>(req)).Select(c => new UserDataStore { Name = c.Name, Data = c.Data }));
+            });
+        }
+
+        /// <summary>The config entries of the asked group: only the asked name where the group has it.</summary>
+        List<ConfigEntry> ConfigEntries(ConfigData ask)
+        {
+            var entries = Catalog.Config.Where(c => c.Group == ask.Group).ToList();
+            if (entries.Any(c => c.Name == ask.Name))
+                entries = entries.Where(c => c.Name == ask.Name).ToList();
+            return entries;
         }
 
         /// <summary>The users of the asker's broker logged in now, one LoginResponse each.</summary>
