@@ -505,9 +505,9 @@ namespace SyvaDex
                 if (NorenStores.NorenWindows.modifyAcceptRejectWin is null) NorenStores.NorenWindows.modifyAcceptRejectWin = new ModifyAcceptRejectWin();
 
                 NorenStores.modifyAcceptRejectViewModel.qfv(broadcastInfo, messages);
-                // Only in P2_UFT_PROD status. When UFT_Helper.aitr() holds, qfu runs at once;
+                // Only once the app is Ready. When UFT_Helper.aitr() holds, qfu runs at once;
                 // otherwise the work is handed to UFT_Helper.RunOnStaThreadWhenReady with 150.
-                if (NorenStores.AppStatus == NorenConstants.AppStatus.P2_UFT_PROD)
+                if (NorenStores.AppStatus == NorenConstants.AppStatus.Ready)
                 {
                     if (UFT_Helper.aitr())
                     {
@@ -551,7 +551,7 @@ namespace SyvaDex
             NorenStores.bluBatchStore.StartProcessBasket();
         }
         /// <summary>
-        /// Grabbed basket broadcast, handled as a sub-line. In P2_UFT_PROD, a line owner equal to
+        /// Grabbed basket broadcast, handled as a sub-line. Once the app is Ready, a line owner equal to
         /// the sub-line owner takes the czm path and returns. A different owner goes through
         /// UFT_Invoker.LaunchAcceptRejectWindow first and then the common path. Any other status uses the common path
         /// directly.
@@ -567,7 +567,7 @@ namespace SyvaDex
 
                 // The search filters are cleared before any branch.
                 NorenStores.acceptRejectViewModel.RemoveBasketSearchFilters();
-                if (NorenStores.AppStatus == NorenConstants.AppStatus.P2_UFT_PROD)
+                if (NorenStores.AppStatus == NorenConstants.AppStatus.Ready)
                 {
                     if (basketParams.LineOwnerUserId == basketParams.SubLineOwnerUserId)
                     {
@@ -832,11 +832,11 @@ namespace SyvaDex
             var configData = ieBroker as OmsProtos.ConfigData;
             Application.Current.Dispatcher.Invoke(() =>
             {
-                // An error shows a message only in P1_UFT_PROD status. Success passes the config
+                // An error shows a message only in the start-up status (RECONNECTION_SUCCESS_INIT). Success passes the config
                 // to userData.ReadAdditionalConfig.
                 if (isError)
                 {
-                    if (NorenStores.AppStatus == NorenConstants.AppStatus.P1_UFT_PROD)
+                    if (NorenStores.AppStatus == NorenConstants.AppStatus.RECONNECTION_SUCCESS_INIT)
                     {
                         NorenStores.loginHelper.ProgressDisplay(n.cor(-184441717));
                     }

@@ -159,8 +159,8 @@ namespace SyvaDex
         }
         /// <summary>
         /// The login is through and the main window comes up (LoginPrefPage, after the scrip
-        /// download): windows open from now on. Until then the layout mode keeps its start value
-        /// (DefaultMode), in which InvokeWindow shows no window.
+        /// download): the app works in the regular window mode from now on, in which InvokeWindow
+        /// shows the windows (the only other mode set in this build is the unlock window's queue).
         /// </summary>
         public static void acoo()
         {

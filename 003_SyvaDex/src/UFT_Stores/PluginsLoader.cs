@@ -262,7 +262,8 @@ public sealed class PluginsLoader
                 }
                 // Pages are matched by caption and groups by caption within that page. The button
                 // goes into the first matching group. If the page exists but the group does not, a
-                // group is created. If neither exists, a new page is made with one group.
+                // group is created. If neither exists, a new page is made with one group. A page or
+                // group without a caption (MainWindow.xaml's own pages) matches no name.
                 if (!item.Value.HideInRibbon)
                 {
                     bool placed = false;
