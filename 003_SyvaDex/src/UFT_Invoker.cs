@@ -68,7 +68,9 @@ namespace SyvaDex
                     }
                     else if (Control is UFT_DockWindow)
                     {
-                        InvokeDockWindow(Control as UFT_DockWindow, (Control as UFT_DockWindow).WinCaption.ToString(), null);
+                        // A plug-in panel without its own caption is docked under the plug-in name, as a
+                        // UserControl plugger is above.
+                        InvokeDockWindow(Control as UFT_DockWindow, (Control as UFT_DockWindow).WinCaption ?? plugin.PluggerName, null);
                     }
                     else
                     {
