@@ -22,10 +22,9 @@ namespace SyvaDex
         public static List<string> strWindowParams = new List<string>();
 
         /// <summary>
-        /// How windows open: regular (the normal mode, windows show), light (no plug-ins), queued
-        /// pop-undock mode (while the unlock window is up) or DefaultMode (no window shows).
+        /// How windows open: docked (DefaultMode), light, regular or queued pop-undock mode.
         /// </summary>
-        public static MilaBex.NorenConstants.AppStatus CurrentLayoutMode = MilaBex.NorenConstants.AppStatus.RegularMode;
+        public static MilaBex.NorenConstants.AppStatus CurrentLayoutMode = MilaBex.NorenConstants.AppStatus.DefaultMode;
 
         public static void UpdateUICommuncatedStatus(MilaBex.NorenConstants.AppStatus mode)
         {

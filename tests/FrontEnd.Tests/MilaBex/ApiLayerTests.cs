@@ -70,6 +70,33 @@ namespace FrontEnd.Tests.MilaBex
             Assert.False(NorenUtils.IsSuccesCode(end.Payload));
         }
 
+        /// <summary>
+        /// 003's LoginHelper sends its start-up requests strictly one after another, the next only
+        /// once the previous reply has closed: a request that never closes stalls the login.
+        /// </summary>
+        [Fact]
+        public void StartupRequests_EachClose_InLoginHelpersOrder()
+        {
+            Login("ADMIN1", "Admin@123");
+            var steps = new (string Name, Func<global::SyreVex.OnResponse, bool> Send)[]
+            {
+                ("role info", cb => ReqBroker.SendRequestToGetRoleInfo("ADMIN", "role", cb)),
+                ("products", ReqBroker.SendReqToGetProductsInfo),
+                ("PRO accounts", ReqBroker.GetProAccounts),
+                ("clients", ReqBroker.SendReqToGetClients),
+                ("config", cb => ReqBroker.GetConfigData(cb, "name", "group", string.Empty)),
+                ("online users", ReqBroker.GetOnlineUsers),
+                ("order recovery", cb => ReqBroker.Send_Order_RecoveryReq(cb, 1, null, 0)),
+                ("trade recovery", cb => ReqBroker.Send_Trade_RecoveryReq(cb, 1, null, 0)),
+            };
+            foreach (var step in steps)
+            {
+                using var closed = new ManualResetEventSlim();
+                Assert.True(step.Send((reply, isEnd, echo, payload) => { if (isEnd) closed.Set(); }), step.Name);
+                Assert.True(closed.Wait(Timeout), step.Name + " never closed");
+            }
+        }
+
         [Fact]
         public void ScripsRequest_GivesOneFramePerScrip_ThenEndMarker()
         {
