@@ -259,10 +259,10 @@ namespace SyvaDex
         }
 
         /// <summary>
-        /// BasketLogic of a market-making basket (another build's key; its text is not in the
-        /// code, so the key's opaque placeholder stands for it, as in the string tables).
+        /// BasketLogic of a market-making basket (another build's code; its text is not in the
+        /// code, so its name stands for it, as UFTConstants does).
         /// </summary>
-        private const string MarketMakingLogic = "#DataValidator.MarketMakingLogic";
+        private const string MarketMakingLogic = nameof(MarketMakingLogic);
 
         /// <summary>
         /// A market-making basket is placed on its full quantity, not on what is left to allocate.

@@ -1306,19 +1306,21 @@ namespace SyvaDex
     }
 
     // Named by BluAnyManualFillViewModel.cs.
+    // A manual fill goes with the line's priority as its execution mode, as BluManualFillViewModel sends it;
+    // "N" the normal source, as BluMultiModifyPriceViewModel sends it.
     internal static class OmsConstants
     {
         public const string ON_BUY = MilaBex.NorenConstants.ON_BUY;
         public const string ON_SELL = MilaBex.NorenConstants.ON_SELL;
-        public const string ONB_EXEC_MANUAL_FILL = "#OmsConstants.ONB_EXEC_MANUAL_FILL";
-        public const string ON_NORMAL = "#OmsConstants.ON_NORMAL";
+        public const string ONB_EXEC_MANUAL_FILL = MilaBex.NorenConstants.BluLinePriority;
+        public const string ON_NORMAL = "N";
     }
 
     // Named by PlacelineProWin.xaml.cs.
     internal static class eUFStr
     {
         public const string ProOrder_MktProt_None = "#eUFStr.ProOrder_MktProt_None";
-        public const string STR_PlaceholderVal = "#eUFStr.STR_PlaceholderVal";
+        public const string STR_PlaceholderVal = global::SyvaDex.UFTConstants.NULL_VALUE;
         public const string ProOrder_MktProt_Scrip = "#eUFStr.ProOrder_MktProt_Scrip";
         public const string ProOrder_MktProt_Custom = "#eUFStr.ProOrder_MktProt_Custom";
         public const string ProOrder_MktProt_Venue = "#eUFStr.ProOrder_MktProt_Venue";
@@ -1326,19 +1328,20 @@ namespace SyvaDex
     }
 
     // Named by AddNonPOAHoldingsViewModel.cs, AddNonPOAHoldings.xaml.cs.
+    // The products and cash segment of the twin REDHoldingsViewModel (CNC, MTF; "NSE").
     internal static class GenConstants
     {
-        public const string strProdCash = "#GenConstants.strProdCash";
-        public const string strProdCollateral = "#GenConstants.strProdCollateral";
-        public const string strCM = "#GenConstants.strCM";
+        public const string strProdCash = "CNC";
+        public const string strProdCollateral = "MTF";
+        public const string strCM = MilaBex.Constants.NFO_CashExch;
     }
 
     // Named by BluMultiApplyPriceViewModel.cs.
     internal static class OrderTypes
     {
-        public const string UFT_SLM = "#OrderTypes.UFT_SLM";
-        public const string UFT_STOP_LMT = "#OrderTypes.UFT_STOP_LMT";
-        public const string UFT_MKT = "#OrderTypes.UFT_MKT";
+        public const string UFT_SLM = MilaBex.NorenConstants.OmsPriceTypes.SL_MKT;
+        public const string UFT_STOP_LMT = MilaBex.NorenConstants.OmsPriceTypes.SL_LMT;
+        public const string UFT_MKT = global::SyvaDex.UFTConstants.OrderType.MKT;
     }
 
     // Named by ChartDataViewModel.cs.
@@ -1407,7 +1410,7 @@ namespace SyvaDex
     internal static class NorConstants
     {
         public const string MKT = global::SyvaDex.UFTConstants.OrderType.MKT;
-        public const string LMT = "#NorConstants.LMT";
+        public const string LMT = MilaBex.NorenConstants.PriceTypeLimit;
     }
 
     // Named by BluAggrFillsViewModel.cs.
@@ -1457,8 +1460,8 @@ namespace SyvaDex
     // Named by BluScripAlertVM.cs.
     internal static class TranslateExchange
     {
-        public const string NSE = "#TranslateExchange.NSE";
-        public const string NFO_STR = "#TranslateExchange.NFO_STR";
+        public const string NSE = global::SyvaDex.UFTConstants.ExchangeSegment.NSE;
+        public const string NFO_STR = global::SyvaDex.UFTConstants.ExchangeSegment.NFO;
     }
 
     // Named by BluScripAlertVM.cs.
@@ -1475,18 +1478,19 @@ namespace SyvaDex
         internal static class express
         {
             public const string LOB_STR = "#FeildLiterals.express.LOB_STR";
-            public const string SEP_STR = "#FeildLiterals.express.SEP_STR";
+            public const string SEP_STR = MilaBex.Constants.DELIMITER_Vertical;
         }
     }
 
     // Named by OrderEntry.xaml.cs.
+    // Product codes of the product list (the server's MIS/NRML, the bracket order's BO); NRI and MISSL by their names.
     internal static class Literals
     {
-        public const string NRIProductCode = "#Literals.NRIProductCode";
-        public const string MISSLProductCode = "#Literals.MISSLProductCode";
-        public const string BOProductCode = "#Literals.BOProductCode";
-        public const string MISProductCode = "#Literals.MISProductCode";
-        public const string NRMProductCode = "#Literals.NRMProductCode";
+        public const string NRIProductCode = "NRI";
+        public const string MISSLProductCode = "MISSL";
+        public const string BOProductCode = MilaBex.NorenConstants.SnoBracketName;
+        public const string MISProductCode = "MIS";
+        public const string NRMProductCode = "NRML";
     }
 
     // Named by RoleManagerImageSelector.cs.
@@ -1516,35 +1520,35 @@ namespace SyvaDex
     // Named by SorOrderEntry.xaml.cs.
     internal static class OrderEntryConstants
     {
-        public const string OET_Limit = "#OrderEntryConstants.OET_Limit";
-        public const string OET_Market = "#OrderEntryConstants.OET_Market";
-        public const string OET_StopLossLimit = "#OrderEntryConstants.OET_StopLossLimit";
-        public const string OET_StopLossMarket = "#OrderEntryConstants.OET_StopLossMarket";
-        public const string OET_FreezeQty = "#OrderEntryConstants.OET_FreezeQty";
-        public const string TriggerPriceNoneText = "#OrderEntryConstants.TriggerPriceNoneText";
+        public const string OET_Limit = MilaBex.NorenConstants.PriceTypeLimit;
+        public const string OET_Market = MilaBex.NorenConstants.PriceTypeMarket;
+        public const string OET_StopLossLimit = MilaBex.NorenConstants.OmsPriceTypes.SL_LMT;
+        public const string OET_StopLossMarket = MilaBex.NorenConstants.OmsPriceTypes.SL_MKT;
+        public const string OET_FreezeQty = nameof(OET_FreezeQty);
+        public const string TriggerPriceNoneText = global::SyvaDex.UFTConstants.NULL_VALUE;
     }
 
     // Named by BlockBasketOrderViewModel.cs.
     internal static class InstrumentNames
     {
-        public const string FUTURES = "#InstrumentNames.FUTURES";
+        public const string FUTURES = "FUTSTK";
     }
 
     // Named by BracketOrderEntry.xaml.cs.
     internal static class ComFunction
     {
-        public const string strLMT = "#ComFunction.strLMT";
-        public const string strMKT = "#ComFunction.strMKT";
-        public const string strSL_LMT = "#ComFunction.strSL_LMT";
-        public const string strSL_MKT = "#ComFunction.strSL_MKT";
+        public const string strLMT = MilaBex.NorenConstants.PriceTypeLimit;
+        public const string strMKT = MilaBex.NorenConstants.PriceTypeMarket;
+        public const string strSL_LMT = MilaBex.NorenConstants.OmsPriceTypes.SL_LMT;
+        public const string strSL_MKT = MilaBex.NorenConstants.OmsPriceTypes.SL_MKT;
     }
 
     // Named by CNTTradeBookViewModel.cs.
     internal static class PluginParameterKeys
     {
-        public const string Pid_OrderForm_Script = "#PluginParameterKeys.Pid_OrderForm_Script";
-        public const string Pid_OrderForm_Price = "#PluginParameterKeys.Pid_OrderForm_Price";
-        public const string Pid_OrderForm_IsBuy = "#PluginParameterKeys.Pid_OrderForm_IsBuy";
+        public const string Pid_OrderForm_Script = nameof(Pid_OrderForm_Script);
+        public const string Pid_OrderForm_Price = nameof(Pid_OrderForm_Price);
+        public const string Pid_OrderForm_IsBuy = nameof(Pid_OrderForm_IsBuy);
     }
 
     // Named by ScripAlertViewModel.cs: the obfuscated build's hidden-string getters (one per string); each gives an opaque placeholder made from its name, like the hidden-string stand-in.
@@ -1570,24 +1574,25 @@ namespace SyvaDex
         public const string NFO = global::SyvaDex.UFTConstants.ExchangeSegment.NFO;
         public const string BFO = global::SyvaDex.UFTConstants.ExchangeSegment.BFO;
         public const string NSE = global::SyvaDex.UFTConstants.ExchangeSegment.NSE;
-        public const string BSE = "#ExchAbbr.BSE";
+        public const string BSE = MilaBex.NorenConstants.ON_BSE;
     }
 
     // Named by TriggerOrdReportWin.xaml.cs, TriggerOrdBookWin.xaml.cs.
+    // Echo tags of the GTT requests (their replies read none): the names.
     internal static class GttKeys
     {
-        public const string ClientPending = "#GttKeys.ClientPending";
-        public const string ClientClosed = "#GttKeys.ClientClosed";
-        public const string DealerClosed = "#GttKeys.DealerClosed";
-        public const string DealerPending = "#GttKeys.DealerPending";
-        public const string BrokerPending = "#GttKeys.BrokerPending";
-        public const string BrokerClosed = "#GttKeys.BrokerClosed";
+        public const string ClientPending = nameof(ClientPending);
+        public const string ClientClosed = nameof(ClientClosed);
+        public const string DealerClosed = nameof(DealerClosed);
+        public const string DealerPending = nameof(DealerPending);
+        public const string BrokerPending = nameof(BrokerPending);
+        public const string BrokerClosed = nameof(BrokerClosed);
     }
 
     // Named by AddNonPOAHoldingsViewModel.cs.
     internal static class GenStrings
     {
-        public const string LStrQty = "#GenStrings.LStrQty";
+        public const string LStrQty = global::SyvaDex.UFTConstants.NULL_VALUE;
         public const string Scrip = "#GenStrings.Scrip";
         public const string LStrDPAccID = "#GenStrings.LStrDPAccID";
     }
@@ -1595,16 +1600,16 @@ namespace SyvaDex
     // Named by AlgoIceBergViewModel.cs.
     internal static class PCodeCustFirmType
     {
-        public const string Client = "#PCodeCustFirmType.Client";
-        public const string Firm = "#PCodeCustFirmType.Firm";
+        public const string Client = global::SyvaDex.UFTConstants.CustFirmType.CLIENT;
+        public const string Firm = global::SyvaDex.UFTConstants.CustFirmType.PRO;
     }
 
     // Named by HoldingsItem.cs.
     internal static class Cus_NormalStrConst
     {
-        public const string BSE_Exchange = "#Cus_NormalStrConst.BSE_Exchange";
-        public const string MSEI_Exchange = "#Cus_NormalStrConst.MSEI_Exchange";
-        public const string SLBMEXCHGSEGS = "#Cus_NormalStrConst.SLBMEXCHGSEGS";
+        public const string BSE_Exchange = MilaBex.NorenConstants.ON_BSE;
+        public const string MSEI_Exchange = "MSEI";
+        public const string SLBMEXCHGSEGS = "SLBM";
     }
 
     // Named by BasketOrderWindow.xaml.cs.
@@ -1635,15 +1640,15 @@ namespace SyvaDex
     // Named by FavScripViewModel.cs.
     internal static class TrdType
     {
-        public const string BUY = "#TrdType.BUY";
-        public const string SELL = "#TrdType.SELL";
+        public const string BUY = MilaBex.NorenConstants.OMS_MSG_TRANSACTION_TYPE_BUY;
+        public const string SELL = MilaBex.NorenConstants.OMS_MSG_TRANSACTION_TYPE_SELL;
     }
 
     // Named by IndexWatchViewModel.cs.
     internal static class ExchangeSegments
     {
         public const string NSE = global::SyvaDex.UFTConstants.ExchangeSegment.NSE;
-        public const string BSE = "#ExchangeSegments.BSE";
+        public const string BSE = MilaBex.NorenConstants.ON_BSE;
     }
 
     // Named by ScripAlertViewModel.cs: the obfuscated build's hidden-string getters (one per string); each gives an opaque placeholder made from its name, like the hidden-string stand-in.
@@ -1686,13 +1691,13 @@ namespace SyvaDex
     // Named by CoverOrderEntryViewModel.cs.
     internal static class UFT_OptionType
     {
-        public const string AO = "#UFT_OptionType.AO";
+        public const string AO = nameof(AO);
     }
 
     // Named by CoverOrderEntryViewModel.cs.
     internal static class UFT_SegmentType
     {
-        public const string CDS = "#UFT_SegmentType.CDS";
+        public const string CDS = MilaBex.Constants.CDS_DerExch;
     }
 
     // Named by FavScripWindow.xaml.cs, FavScripStore.cs.
@@ -1704,20 +1709,20 @@ namespace SyvaDex
     // Named by GreeksWatchHelper.cs.
     internal static class ExchangeConstants
     {
-        public const string NSE_Name = "#ExchangeConstants.NSE_Name";
+        public const string NSE_Name = global::SyvaDex.UFTConstants.ExchangeSegment.NSE;
     }
 
     // Named by MasterPositions.xaml.cs.
     internal static class LocalizeConstants
     {
-        public const string lblNetPosCol = "#LocalizeConstants.lblNetPosCol";
+        public const string lblNetPosCol = nameof(global::SyvaDex.UFT_Stores.PositionsItem.NetQty);
         public const string lblInformation = "#LocalizeConstants.lblInformation";
     }
 
     // Named by NorenUFTHandler.cs.
     internal static class UserInterfaceConstants
     {
-        public const string Edit = "#UserInterfaceConstants.Edit";
+        public const string Edit = nameof(MilaBex.NorenConstants.ReqType.MODIFY);
         public const string LogIn = "#UserInterfaceConstants.LogIn";
     }
 
@@ -1770,7 +1775,7 @@ namespace SyvaDex
     // Named by BluCreateIOIWindow.xaml.cs, BluCreateLine.xaml.cs.
     internal static class UFT_DataFormatter
     {
-        public const string IOINullString = "#UFT_DataFormatter.IOINullString";
+        public const string IOINullString = global::SyvaDex.UFTConstants.NULL_VALUE;
     }
 
     // Named by BluManualFillViewModel.cs.
@@ -1778,20 +1783,20 @@ namespace SyvaDex
     {
         internal static class OrderSource
         {
-            public const string T = "#OmsEnums.OrderSource.T";
+            public const string T = nameof(T);
         }
     }
 
     // Named by CoverOrderEntryViewModel.cs.
     internal static class UFT_BolSource
     {
-        public const string DealerApp = "#UFT_BolSource.DealerApp";
+        public const string DealerApp = MilaBex.NorenConstants.UsrOrdSourceTypes.UFT_Trader;
     }
 
     // Named by CoverOrderEntryViewModel.cs.
     internal static class UFT_ConcentratorType
     {
-        public const string Internal = "#UFT_ConcentratorType.Internal";
+        public const string Internal = nameof(Internal);
     }
 
     // Named by LoginExtAuth.xaml.cs.
@@ -1810,8 +1815,8 @@ namespace SyvaDex
     // Named by MessageTypeViewModel.cs, MessageTypeWindow.xaml.cs.
     internal static class UFTRoles
     {
-        public const string TURN_OVER_EXPOSURE = "#UFTRoles.TURN_OVER_EXPOSURE";
-        public const string MSG_LOGS = "#UFTRoles.MSG_LOGS";
+        public const string TURN_OVER_EXPOSURE = nameof(TURN_OVER_EXPOSURE);
+        public const string MSG_LOGS = nameof(MSG_LOGS);
     }
 
     // Named by OFSOpenOrdBookViewModel.cs.
@@ -1824,8 +1829,8 @@ namespace SyvaDex
     // Named by OptionStrategyStore.cs.
     internal static class BuyOrSell
     {
-        public const string Buy = "#BuyOrSell.Buy";
-        public const string Sell = "#BuyOrSell.Sell";
+        public const string Buy = MilaBex.NorenConstants.ON_BUY;
+        public const string Sell = MilaBex.NorenConstants.ON_SELL;
     }
 
     // Named by PositionAlertsViewModel.cs.
@@ -1837,7 +1842,7 @@ namespace SyvaDex
     // Named by RedViewLimitsViewModel.cs.
     internal static class DatabaseHelper
     {
-        public const string KEY_ENTITY_LIMITS = "#DatabaseHelper.KEY_ENTITY_LIMITS";
+        public const string KEY_ENTITY_LIMITS = nameof(KEY_ENTITY_LIMITS);
     }
 
     // Named by ScripAlertViewModel.cs: the obfuscated build's hidden-string getters (one per string); each gives an opaque placeholder made from its name, like the hidden-string stand-in.
@@ -1861,8 +1866,8 @@ namespace SyvaDex
     // Named by SpanCalculator.xaml.cs.
     internal static class UploadMode_1
     {
-        public const string NET = "#UploadMode_1.NET";
-        public const string OP = "#UploadMode_1.OP";
+        public const string NET = nameof(NET);
+        public const string OP = nameof(OP);
     }
 
     // Named by TPinValidateViewModel.cs.
@@ -1875,8 +1880,8 @@ namespace SyvaDex
     // Named by TriggerOrdBookWin.xaml.cs, TriggerOrdReportWin.xaml.cs.
     internal static class RoleKeys
     {
-        public const string TriggerOrderBook = "#RoleKeys.TriggerOrderBook";
-        public const string TriggerOrderReport = "#RoleKeys.TriggerOrderReport";
+        public const string TriggerOrderBook = nameof(TriggerOrderBook);
+        public const string TriggerOrderReport = nameof(TriggerOrderReport);
     }
 
     // Named by UFTClassParser.cs.
@@ -1884,14 +1889,14 @@ namespace SyvaDex
     {
         internal static class EXCHANGE
         {
-            public const string NSEOP = "#APP_Global.EXCHANGE.NSEOP";
+            public const string NSEOP = nameof(NSEOP);
         }
     }
 
     // Named by UFTClassParser.cs.
     internal static class Price_Type
     {
-        public const string SPD = "#Price_Type.SPD";
+        public const string SPD = MilaBex.NorenConstants.Spread;
     }
 
     // Named by UFT_Exit.cs.
@@ -1904,13 +1909,13 @@ namespace SyvaDex
     // Named by mulPlaceLineItem.cs.
     internal static class GLOBALS
     {
-        public const string pCodesDrv = "#GLOBALS.pCodesDrv";
+        public const string pCodesDrv = "PRO,PRO_WC";
     }
 
     // Named by AlgoOrderBook.xaml.cs.
     internal static class FldNames
     {
-        public const string ALGO = "#FldNames.ALGO";
+        public const string ALGO = nameof(ALGO);
     }
 
     // Named by BasketOrderWindow.xaml.cs.
@@ -1922,37 +1927,37 @@ namespace SyvaDex
     // Named by BlockBasketOrderViewModel.cs.
     internal static class OrdResources
     {
-        public const string BSK = "#OrdResources.BSK";
+        public const string BSK = MilaBex.NorenConstants.PRODTYPE_BASK;
     }
 
     // Named by BluCreateSubLineWindow.xaml.cs.
     internal static class BluButtonConstants
     {
-        public const string PARKMISS = "#BluButtonConstants.PARKMISS";
+        public const string PARKMISS = nameof(PARKMISS);
     }
 
     // Named by BluSummaryViewModel.cs.
     internal static class FUNCTION_TYPES
     {
-        public const string FUN_COLOR_CUSTOMIZATION1 = "#FUNCTION_TYPES.FUN_COLOR_CUSTOMIZATION1";
+        public const string FUN_COLOR_CUSTOMIZATION1 = nameof(FUN_COLOR_CUSTOMIZATION1);
     }
 
     // Named by CoverOrderEntryViewModel.cs.
     internal static class UFT_APPModuleType
     {
-        public const string OptionChain = "#UFT_APPModuleType.OptionChain";
+        public const string OptionChain = nameof(OptionChain);
     }
 
     // Named by CoverOrderEntryViewModel.cs.
     internal static class UFT_OrderProductType_Constants
     {
-        public const string NRML = "#UFT_OrderProductType_Constants.NRML";
+        public const string NRML = "NRML";
     }
 
     // Named by CoverOrderEntryViewModel.cs.
     internal static class UFT_OrderDuration_Constants
     {
-        public const string EOS = "#UFT_OrderDuration_Constants.EOS";
+        public const string EOS = "EOS";
     }
 
     // Named by CoverOrderEntryViewModel.cs.
@@ -1964,7 +1969,7 @@ namespace SyvaDex
     // Named by CoverOrderEntryViewModel.cs.
     internal static class UFT_API_Bol
     {
-        public const string CM_CUSTOMERFIRM = "#UFT_API_Bol.CM_CUSTOMERFIRM";
+        public const string CM_CUSTOMERFIRM = global::SyvaDex.UFTConstants.CustFirmType.CLIENT;
     }
 
     // Named by IOIBookViewModel.cs.
@@ -2006,19 +2011,19 @@ namespace SyvaDex
     // Named by OFSOrdEntryViewModel.cs.
     internal static class TransType_Str
     {
-        public const string Buy = "#TransType_Str.Buy";
+        public const string Buy = MilaBex.NorenConstants.OMS_MSG_TRANSACTION_TYPE_BUY;
     }
 
     // Named by OptionStrategyStore.cs.
     internal static class ScripDepthExpiryType
     {
-        public const string Near = "#ScripDepthExpiryType.Near";
+        public const string Near = nameof(Near);
     }
 
     // Named by PlacelineProWin.xaml.cs.
     internal static class PostIDs
     {
-        public const string PlacelineOrd_WIN = "#PostIDs.PlacelineOrd_WIN";
+        public const string PlacelineOrd_WIN = nameof(PlacelineOrd_WIN);
     }
 
     // Named by PositionAlertsViewModel.cs.
@@ -2030,7 +2035,7 @@ namespace SyvaDex
     // Named by PositionsWindow.xaml.cs.
     internal static class UFT_MenuKeys
     {
-        public const string SquareOffFullMenuKey = "#UFT_MenuKeys.SquareOffFullMenuKey";
+        public const string SquareOffFullMenuKey = nameof(SquareOffFullMenuKey);
     }
 
     // Named by ReportGeneratorWindow.xaml.cs.
@@ -2064,27 +2069,29 @@ namespace SyvaDex
     }
 
     // Named by TPinValidateViewModel.cs.
+    // The client-details status of a valid TPIN: the server's good status.
     internal static class UFTKeys
     {
-        public const string TPinValidStatus = "#UFTKeys.TPinValidStatus";
+        public const string TPinValidStatus = MilaBex.NorenConstants.STATUS_OK;
     }
 
     // Named by TriggerOrderReportViewModel.cs.
     internal static class ExchangeCodes
     {
-        public const string EXCH_CD_COM = "#ExchangeCodes.EXCH_CD_COM";
+        public const string EXCH_CD_COM = global::SyvaDex.UFTConstants.ExchangeSegment.MCX;
     }
 
     // Named by UpdateManager.cs.
     internal static class UFTSettings
     {
-        public const string UFT_Version = "#UFTSettings.UFT_Version";
+        // The running program's version as the update list numbers it (the base number before any "_patch").
+        public static readonly string UFT_Version = typeof(UFTSettings).Assembly.GetName().Version?.Major.ToString() ?? "0";
     }
 
     // Named by UserControl1.xaml.cs.
     internal static class RoleName
     {
-        public const string FBook = "#RoleName.FBook";
+        public const string FBook = nameof(FBook);
     }
 
     // Named by _20DepthViewModel.cs.
@@ -2177,18 +2184,20 @@ namespace SyvaDex.UFT_Stores
     }
 
     // Named by UFT_Stores/BluAlertStore.cs.
+    // The order-cancelled alert is named by the line status it follows (CANCELED); the other alert names,
+    // keys and files are their names; messages stay placeholders.
     internal static class StorePropConstants
     {
-        public const string StrOrdStatus = "#StorePropConstants.StrOrdStatus";
-        public const string BluAlertFolder = "#StorePropConstants.BluAlertFolder";
-        public const string SentBluAlgoOmsFile = "#StorePropConstants.SentBluAlgoOmsFile";
-        public const string BluAlgoOmsDateFormat = "#StorePropConstants.BluAlgoOmsDateFormat";
-        public const string StrSl = "#StorePropConstants.StrSl";
-        public const string StrSlm = "#StorePropConstants.StrSlm";
-        public const string StrAlgoOrdComp = "#StorePropConstants.StrAlgoOrdComp";
-        public const string Status = "#StorePropConstants.Status";
-        public const string NcrAa = "#StorePropConstants.NcrAa";
-        public const string AlgoQfp = "#StorePropConstants.AlgoQfp";
+        public const string StrOrdStatus = "CANCELED";
+        public const string BluAlertFolder = "BluAlerts";
+        public const string SentBluAlgoOmsFile = "SentBluAlgoOms.json";
+        public const string BluAlgoOmsDateFormat = "yyMMdd";
+        public const string StrSl = nameof(StrSl);
+        public const string StrSlm = nameof(StrSlm);
+        public const string StrAlgoOrdComp = nameof(StrAlgoOrdComp);
+        public const string Status = nameof(Status);
+        public const string NcrAa = nameof(NcrAa);
+        public const string AlgoQfp = nameof(AlgoQfp);
         public const string wrongInput = "#StorePropConstants.wrongInput";
         public const string QtyinputErr = "#StorePropConstants.QtyinputErr";
         public const string StatusErr1 = "#StorePropConstants.StatusErr1";
@@ -2199,36 +2208,38 @@ namespace SyvaDex.UFT_Stores
         public const string contactAdmin1 = "#StorePropConstants.contactAdmin1";
         public const string blualertfailed = "#StorePropConstants.blualertfailed";
         public const string desAlgoExVal = "#StorePropConstants.desAlgoExVal";
-        public const string All = "#StorePropConstants.All";
+        public const string All = global::SyvaDex.ExchProd_Data.ALL;
     }
 
     // Named by UFT_Stores/BluAlertStore.cs.
     internal static class BasketTypes
     {
-        public const string FAMA = "#BasketTypes.FAMA";
-        public const string BASK = "#BasketTypes.BASK";
-        public const string NEST = "#BasketTypes.NEST";
-        public const string OCORPI = "#BasketTypes.OCORPI";
-        public const string OCO = "#BasketTypes.OCO";
-        public const string OCOA = "#BasketTypes.OCOA";
+        public const string FAMA = nameof(FAMA);
+        public const string BASK = nameof(BASK);
+        public const string NEST = nameof(NEST);
+        public const string OCORPI = nameof(OCORPI);
+        public const string OCO = nameof(OCO);
+        public const string OCOA = nameof(OCOA);
     }
 
     // Named by UFT_Stores/BluStore_NE.cs.
+    // Cash lines are NSE (either case) or the equity segment (EQ) with an execution venue; the book's sides
+    // read BUY/SELL.
     internal static class BluHandler
     {
-        public const string UpdateAlgoQty = "#BluHandler.UpdateAlgoQty";
-        public const string uft_ast = "#BluHandler.uft_ast";
-        public const string Equities = "#BluHandler.Equities";
-        public const string Buy = "#BluHandler.Buy";
-        public const string Nse = "#BluHandler.Nse";
-        public const string nse = "#BluHandler.nse";
+        public const string UpdateAlgoQty = nameof(UpdateAlgoQty);
+        public const string uft_ast = nameof(uft_ast);
+        public const string Equities = MilaBex.NorenConstants.Equity;
+        public const string Buy = MilaBex.NorenConstants.ON_BUY;
+        public const string Nse = MilaBex.NorenConstants.ON_NSE;
+        public const string nse = nameof(nse);
     }
 
     // Named by UFT_Stores/BluAlertStore.cs.
     internal static class ExchangeTypes
     {
         public const string NSE = global::SyvaDex.UFTConstants.ExchangeSegment.NSE;
-        public const string BSE = "#ExchangeTypes.BSE";
+        public const string BSE = MilaBex.NorenConstants.ON_BSE;
     }
 
     // Named by UFT_Stores/BluStore.5.cs.
@@ -2253,74 +2264,76 @@ namespace SyvaDex.UFT_Stores
     // Named by UFT_Stores/BluStore.cs.
     internal static class NotificationStoreKeys
     {
-        public const string BasketUpdate = "#NotificationStoreKeys.BasketUpdate";
-        public const string LineUpdate = "#NotificationStoreKeys.LineUpdate";
-        public const string SubLineReDriveUpdate = "#NotificationStoreKeys.SubLineReDriveUpdate";
-        public const string ReDriveUpdate = "#NotificationStoreKeys.ReDriveUpdate";
-        public const string OrderStatusUpdate = "#NotificationStoreKeys.OrderStatusUpdate";
-        public const string DedicatedSuccessOrderUpdate = "#NotificationStoreKeys.DedicatedSuccessOrderUpdate";
-        public const string DedicatedFailedOrderUpdate = "#NotificationStoreKeys.DedicatedFailedOrderUpdate";
+        public const string BasketUpdate = nameof(BasketUpdate);
+        public const string LineUpdate = nameof(LineUpdate);
+        public const string SubLineReDriveUpdate = nameof(SubLineReDriveUpdate);
+        public const string ReDriveUpdate = nameof(ReDriveUpdate);
+        public const string OrderStatusUpdate = nameof(OrderStatusUpdate);
+        public const string DedicatedSuccessOrderUpdate = nameof(DedicatedSuccessOrderUpdate);
+        public const string DedicatedFailedOrderUpdate = nameof(DedicatedFailedOrderUpdate);
     }
 
     // Named by UFT_Stores/OrderBookViewModel.cs.
     internal static class UFT_IndTerms
     {
-        public const string sCNCA = "#UFT_IndTerms.sCNCA";
-        public const string sCNC = "#UFT_IndTerms.sCNC";
+        public const string sCNCA = "CNCA";
+        public const string sCNC = "CNC";
     }
 
     // Named by UFT_Stores/ThemeStore.cs.
+    // Directions as CreateMagDefViewModel lists and sends them (Bullish 0, Bearish 1); the MAG types are shown only.
     internal static class StratType_Data
     {
         public const string strLONG_ENTRY_ONLY = "#StratType_Data.strLONG_ENTRY_ONLY";
         public const string strSYNTHETIC = "#StratType_Data.strSYNTHETIC";
-        public const string strBUY = "#StratType_Data.strBUY";
-        public const string strSELL = "#StratType_Data.strSELL";
+        public const string strBUY = "Bullish";
+        public const string strSELL = "Bearish";
     }
 
     // Named by UFT_Stores/BluAlertStore.cs.
     internal static class PriceTypes
     {
-        public const string SLM = "#PriceTypes.SLM";
+        public const string SLM = MilaBex.NorenConstants.OmsPriceTypes.SL_MKT;
         public const string MKT = global::SyvaDex.UFTConstants.OrderType.MKT;
     }
 
     // Named by UFT_Stores/BluStore.7.cs.
     internal static class AlgoExeStatus
     {
-        public const string ALGO_UNLINKED = "#AlgoExeStatus.ALGO_UNLINKED";
-        public const string ALGO_LINKED = "#AlgoExeStatus.ALGO_LINKED";
+        public const string ALGO_UNLINKED = nameof(ALGO_UNLINKED);
+        public const string ALGO_LINKED = nameof(ALGO_LINKED);
     }
 
     // Named by UFT_Stores/BluStore.2.cs.
     internal static class ConfigurationObject
     {
-        public const string BUY_BASKET_ORDERS = "#ConfigurationObject.BUY_BASKET_ORDERS";
-        public const string BASKET_REJECTIONS = "#ConfigurationObject.BASKET_REJECTIONS";
+        public const string BUY_BASKET_ORDERS = nameof(BUY_BASKET_ORDERS);
+        public const string BASKET_REJECTIONS = nameof(BASKET_REJECTIONS);
         public const string NFO = global::SyvaDex.UFTConstants.ExchangeSegment.NFO;
-        public const string SELL_BASKET_ORDERS = "#ConfigurationObject.SELL_BASKET_ORDERS";
+        public const string SELL_BASKET_ORDERS = nameof(SELL_BASKET_ORDERS);
     }
 
     // Named by UFT_Stores/BluStore.3.cs.
     internal static class UFT_StaticConstants
     {
-        public const string QuickOrders_TRAYNAME = "#UFT_StaticConstants.QuickOrders_TRAYNAME";
-        public const string LIMIT = "#UFT_StaticConstants.LIMIT";
+        public const string QuickOrders_TRAYNAME = nameof(QuickOrders_TRAYNAME);
+        public const string LIMIT = MilaBex.NorenConstants.PriceTypeLimit;
     }
 
     // Named by UFT_Stores/BluStore.cs.
     internal static class OrderCategoryTypes
     {
-        public const string OpenOrder = "#OrderCategoryTypes.OpenOrder";
+        public const string OpenOrder = nameof(OpenOrder);
     }
 
     // Named by UFT_Stores/WatchGrpWinViewModel.cs.
+    // Sent as the position request's entity, product and echo source (ReqBroker.SendGetUserPositionsInt).
     internal static class OmsExtension
     {
         internal static class Constants
         {
-            public const string tdType_Trd = "#OmsExtension.Constants.tdType_Trd";
-            public const string tdType_Rmw = "#OmsExtension.Constants.tdType_Rmw";
+            public const string tdType_Trd = nameof(tdType_Trd);
+            public const string tdType_Rmw = nameof(tdType_Rmw);
         }
     }
 
@@ -2336,57 +2349,58 @@ namespace SyvaDex.UFT_Stores
     // Named by UFT_Stores/BluStore.5.cs.
     internal static class ScreenId
     {
-        public const string ORDERING_SCREEN = "#ScreenId.ORDERING_SCREEN";
-        public const string ALLOCATION_SCREEN = "#ScreenId.ALLOCATION_SCREEN";
+        public const string ORDERING_SCREEN = nameof(ORDERING_SCREEN);
+        public const string ALLOCATION_SCREEN = nameof(ALLOCATION_SCREEN);
     }
 
     // Named by UFT_Stores/MasterPosViewModel.cs.
     internal static class FormatStrings
     {
-        public const string DefaultDateFormat = "#FormatStrings.DefaultDateFormat";
-        public const string PriceFormat = "#FormatStrings.PriceFormat";
+        public const string DefaultDateFormat = "dd-MMM-yyyy";
+        public const string PriceFormat = global::SyvaDex.UFTConstants.DecimalFmt;
     }
 
     // Named by UFT_Stores/PositionsViewModel.cs.
     internal static class ModuleID_Operations
     {
-        public const string DaywisePositions = "#ModuleID_Operations.DaywisePositions";
-        public const string DealerRefreshAll = "#ModuleID_Operations.DealerRefreshAll";
+        public const string DaywisePositions = nameof(DaywisePositions);
+        public const string DealerRefreshAll = nameof(DealerRefreshAll);
     }
 
     // Named by CALVERIX_Stores/MarketWatchViewModel.cs.
     internal static class WinViewNames
     {
-        public const string AlertView = "#WinViewNames.AlertView";
+        public const string AlertView = global::SyvaDex.DataLiteral.CMD_SCRIP_ALERT;
     }
 
     // Named by UFT_Stores/BluAlertStore.cs.
     internal static class TransTypes
     {
-        public const string Sell = "#TransTypes.Sell";
+        public const string Sell = MilaBex.NorenConstants.ON_SELL;
     }
 
     // Named by UFT_Stores/BluAlertStore.cs.
     internal static class MarketDepthConstants
     {
-        public const string quant_1 = "#MarketDepthConstants.quant_1";
+        public const string quant_1 = "1";
     }
 
     // Named by UFT_Stores/BluStore.7.cs.
     internal static class NC
     {
-        public const string C_SEND_ALGORDER_POPUP = "#NC.C_SEND_ALGORDER_POPUP";
+        public const string C_SEND_ALGORDER_POPUP = nameof(C_SEND_ALGORDER_POPUP);
     }
 
 }
 namespace SyvaDex
 {
     // Named by OFSOrdEntryViewModel.cs, always as Str.X.GetDescription() (MilaBex.NorenConstants.GetDescription
-    // reads the [Description]).
+    // reads the [Description], else the name). CMPDealer joins the default-account preference key and
+    // Custom_Firm_PlCode is a role item, so they keep their names; the others are titles and messages.
     internal enum Str
     {
-        [System.ComponentModel.Description("#Str.CMPDealer")] CMPDealer,
-        [System.ComponentModel.Description("#Str.Custom_Firm_PlCode")] Custom_Firm_PlCode,
+        CMPDealer,
+        Custom_Firm_PlCode,
         [System.ComponentModel.Description("#Str.Err_NoExch")] Err_NoExch,
         [System.ComponentModel.Description("#Str.Err_Order_Block")] Err_Order_Block,
         [System.ComponentModel.Description("#Str.Err_Order_ModNotAllowed")] Err_Order_ModNotAllowed,
@@ -2403,10 +2417,11 @@ namespace SyvaDex
         [System.ComponentModel.Description("#Str.Place_Oe")] Place_Oe,
     }
 
-    // Named by UploadPriceWindow.xaml.cs: the price-type label for a key.
+    // Named by UploadPriceWindow.xaml.cs for its price-type labels and the property names it raises:
+    // the key itself (a raised name must be the property's).
     internal static class NYPx
     {
-        public static string px(string key) => "#" + key;
+        public static string px(string key) => key;
     }
 
     // Named by BlockBasketOrderViewModel.cs and RCommand.cs: the UI text for a language key.
@@ -2417,10 +2432,11 @@ namespace SyvaDex
         public static string LangStr(string key) => "#" + key;
     }
 
-    // Named by UFT_Exit.cs: the resource text for a key.
+    // Named by UFT_Exit.cs: the resource text for a key. KEYVAL_TRUE is compared with a config value, so it is
+    // the config's yes (as AUTO_BYPASS_LOGIN_WIN is read).
     internal static class NorenResx
     {
-        public static string GetString(string key) => "#" + key;
+        public static string GetString(string key) => key == "KEYVAL_TRUE" ? MilaBex.NorenConstants.YES : "#" + key;
     }
 }
 
@@ -2475,12 +2491,13 @@ namespace SyvaDex
 {
     // Named by BluAggrFillsViewModel.cs and BluAggrFillsWindow.xaml.cs, always as GetDescription(ACT.X) (an
     // enum's [Description] or, without one, its name). TrdBustInd keys the fills grid's column of the rows'
-    // TrdBustInd property, so it keeps its name; the others are labels/values whose texts are not in the code.
+    // TrdBustInd property, SPAN is compared with the fills' TrdBustInd and the other two are the commands'
+    // role items, so each keeps its name.
     internal enum ACT
     {
-        [System.ComponentModel.Description("#ACT.Aggregate_Fill_Modify")] Aggregate_Fill_Modify,
-        [System.ComponentModel.Description("#ACT.Aggregate_Fill_Bust")] Aggregate_Fill_Bust,
-        [System.ComponentModel.Description("#ACT.SPAN")] SPAN,
+        Aggregate_Fill_Modify,
+        Aggregate_Fill_Bust,
+        SPAN,
         TrdBustInd,
     }
 
@@ -2495,26 +2512,27 @@ namespace SyvaDex
 namespace SyvaDex.UFT_Stores
 {
     // The private constants UFT_Stores/MasterPosViewModel.cs names unqualified (reached there with
-    // `using static SyvaDex.UFT_Stores.MasterPosTexts;`). Their texts are not in the code: opaque placeholders
-    // made from the key. The cHeader* ones are the wrapper formats of CsvExporter.Append(value, format), so
-    // their placeholders keep the "{0}" that carries the value.
+    // `using static SyvaDex.UFT_Stores.MasterPosTexts;`). Exchanges, segment groups, products, option types
+    // and keys get their working values; the cHeader* ones are the wrapper formats of
+    // CsvExporter.Append(value, format), its plain "{0}". The texts (messages, labels, the NEAT export's
+    // headers and field texts) are not in the code: opaque placeholders made from the key.
     internal static class MasterPosTexts
     {
-        public const string cZero = "#MasterPosTexts.cZero";
+        public const string cZero = MilaBex.NorenConstants.ON_0;
         public const string msgNeatbolt = "#MasterPosTexts.msgNeatbolt";
         public const string strMasterKeyMsg = "#MasterPosTexts.strMasterKeyMsg";
         public const string cConfSell = "#MasterPosTexts.cConfSell";
-        public const string cDaywisePos = "#MasterPosTexts.cDaywisePos";
+        public const string cDaywisePos = nameof(cDaywisePos);
         public const string cNoMoreMsg = "#MasterPosTexts.cNoMoreMsg";
-        public const string cBO = "#MasterPosTexts.cBO";
-        public const string cInt = "#MasterPosTexts.cInt";
-        public const string cGreekNeutralizer = "#MasterPosTexts.cGreekNeutralizer";
-        public const string cNSE = "#MasterPosTexts.cNSE";
-        public const string cNFO = "#MasterPosTexts.cNFO";
-        public const string cMCX = "#MasterPosTexts.cMCX";
-        public const string cNSECO = "#MasterPosTexts.cNSECO";
-        public const string cEQT = "#MasterPosTexts.cEQT";
-        public const string cBlank = "#MasterPosTexts.cBlank";
+        public const string cBO = MilaBex.NorenConstants.SnoBracketName;
+        public const string cInt = "MIS";
+        public const string cGreekNeutralizer = global::SyvaDex.UFTConstants.GreekNeutralizer;
+        public const string cNSE = MilaBex.NorenConstants.ON_NSE;
+        public const string cNFO = global::SyvaDex.UFTConstants.ExchangeSegment.NFO;
+        public const string cMCX = global::SyvaDex.UFTConstants.ExchangeSegment.MCX;
+        public const string cNSECO = "NSECO";
+        public const string cEQT = "EQT";
+        public const string cBlank = global::SyvaDex.UFTConstants.NULL_VALUE;
         public const string cCliType = "#MasterPosTexts.cCliType";
         public const string cEQT_Conv = "#MasterPosTexts.cEQT_Conv";
         public const string cNeatOptHeader1 = "#MasterPosTexts.cNeatOptHeader1";
@@ -2533,39 +2551,39 @@ namespace SyvaDex.UFT_Stores
         public const string cFNOType = "#MasterPosTexts.cFNOType";
         public const string cFNOMkt = "#MasterPosTexts.cFNOMkt";
         public const string cNeatOptField9 = "#MasterPosTexts.cNeatOptField9";
-        public const string cExch_NSEFO_LO = "#MasterPosTexts.cExch_NSEFO_LO";
-        public const string cFNO = "#MasterPosTexts.cFNO";
+        public const string cExch_NSEFO_LO = "NSEFO_LO";
+        public const string cFNO = "FNO";
         public const string cNeatField2 = "#MasterPosTexts.cNeatField2";
         public const string cNeatField3 = "#MasterPosTexts.cNeatField3";
-        public const string cFN = "#MasterPosTexts.cFN";
-        public const string cCOMM = "#MasterPosTexts.cCOMM";
-        public const string cCDSE = "#MasterPosTexts.cCDSE";
-        public const string cCDS = "#MasterPosTexts.cCDS";
-        public const string cPositions = "#MasterPosTexts.cPositions";
-        public const string cNFOLO = "#MasterPosTexts.cNFOLO";
-        public const string cMCXLO = "#MasterPosTexts.cMCXLO";
-        public const string cCDSLO = "#MasterPosTexts.cCDSLO";
+        public const string cFN = "FUT";
+        public const string cCOMM = "COMM";
+        public const string cCDSE = "CDSE";
+        public const string cCDS = MilaBex.Constants.CDS_DerExch;
+        public const string cPositions = nameof(cPositions);
+        public const string cNFOLO = "NFOLO";
+        public const string cMCXLO = "MCXLO";
+        public const string cCDSLO = "CDSLO";
         public const string cSquareOffPercQty = "#MasterPosTexts.cSquareOffPercQty";
-        public const string cTypCE = "#MasterPosTexts.cTypCE";
-        public const string cTypPE = "#MasterPosTexts.cTypPE";
+        public const string cTypCE = global::SyvaDex.UFTConstants.CE;
+        public const string cTypPE = global::SyvaDex.UFTConstants.PE;
         public const string cSTOCKS = "#MasterPosTexts.cSTOCKS";
         public const string cSTKOpts = "#MasterPosTexts.cSTKOpts";
         public const string cBSKOpts = "#MasterPosTexts.cBSKOpts";
 
-        public const string cHeaderAction = "#MasterPosTexts.cHeaderAction:{0}";
-        public const string cHeaderPos = "#MasterPosTexts.cHeaderPos:{0}";
-        public const string cHeaderNum = "#MasterPosTexts.cHeaderNum:{0}";
-        public const string cHeaderExpiry = "#MasterPosTexts.cHeaderExpiry:{0}";
-        public const string cHeaderString = "#MasterPosTexts.cHeaderString:{0}";
-        public const string cHeaderValue = "#MasterPosTexts.cHeaderValue:{0}";
-        public const string cHeaderValue1 = "#MasterPosTexts.cHeaderValue1:{0}";
-        public const string cHeaderPayOut = "#MasterPosTexts.cHeaderPayOut:{0}";
-        public const string cHeaderPos1 = "#MasterPosTexts.cHeaderPos1:{0}";
-        public const string cHeaderOpt = "#MasterPosTexts.cHeaderOpt:{0}";
-        public const string cHeaderSeries = "#MasterPosTexts.cHeaderSeries:{0}";
-        public const string cHeaderInstrument = "#MasterPosTexts.cHeaderInstrument:{0}";
-        public const string cHeaderStrike = "#MasterPosTexts.cHeaderStrike:{0}";
-        public const string cHeaderRemark = "#MasterPosTexts.cHeaderRemark:{0}";
-        public const string cHeaderSerial = "#MasterPosTexts.cHeaderSerial:{0}";
+        public const string cHeaderAction = "{0}";
+        public const string cHeaderPos = "{0}";
+        public const string cHeaderNum = "{0}";
+        public const string cHeaderExpiry = "{0}";
+        public const string cHeaderString = "{0}";
+        public const string cHeaderValue = "{0}";
+        public const string cHeaderValue1 = "{0}";
+        public const string cHeaderPayOut = "{0}";
+        public const string cHeaderPos1 = "{0}";
+        public const string cHeaderOpt = "{0}";
+        public const string cHeaderSeries = "{0}";
+        public const string cHeaderInstrument = "{0}";
+        public const string cHeaderStrike = "{0}";
+        public const string cHeaderRemark = "{0}";
+        public const string cHeaderSerial = "{0}";
     }
 }

@@ -235,13 +235,14 @@ namespace SyvaDex.UFT_Stores
             return adhn(senderCompId) && lists[senderCompId] != null && lists[senderCompId].Contains(targetSubId);
         }
 
-        // Texts of another build's algo states and message prefixes; they are not in the code, so
-        // each stands as its key's opaque placeholder, as in the string tables.
+        // Another build's algo states (compared with the executor's AlgoStatus and set as the line
+        // states, which the books compare with upper-case words such as "ACTIVE") and message
+        // prefixes (shown only: their texts are not in the code, so they stay opaque placeholders).
         private const string _APP = "#BluStore._APP";
-        private const string _FAILED = "#BluStore._FAILED";
-        private const string _PENDING = "#BluStore._PENDING";
-        private const string _IN_PROGRESS = "#BluStore._IN_PROGRESS";
-        private const string _MANUALLY_FILLED = "#BluStore._MANUALLY_FILLED";
+        private const string _FAILED = "FAILED";
+        private const string _PENDING = "PENDING";
+        private const string _IN_PROGRESS = "IN_PROGRESS";
+        private const string _MANUALLY_FILLED = "MANUALLY_FILLED";
         private const string _REMARKS = "#BluStore._REMARKS";
 
         /// <summary>
