@@ -522,17 +522,18 @@ namespace MilaBex
             return Request<GetPositions>("Dealer net positions", NOREN_REQ_GET_DLR_NET_POSITIONS, Keys(), callback, reqNo);
         }
 
-        /// <summary>The holdings of an account (MTF: margin-funded ones); reqNo comes back as the echo.</summary>
+        /// <summary>The holdings of an account (MTF: margin-funded ones); the account comes back as the echo.</summary>
         public static bool SendGetHoldings(OnResponse callback, string accountId, bool bMTF, bool bRefresh)
         {
             GetHoldingInfo info = new GetHoldingInfo { AcctId = accountId ?? string.Empty, SrcUserId = UserId, Product = bMTF ? "MTF" : string.Empty };
             return Request<HoldingInfoParam>("Holdings of " + accountId, NOREN_REQ_GET_HOLDINGS, info, callback, accountId);
         }
 
+        /// <summary>The holdings of an investor's account; "account|reqNo" comes back as the echo, as the readers split it.</summary>
         public static bool SendGetHoldingsforInvestor(OnResponse callback, string accountId, string reqNo)
         {
             GetHoldingInfo info = new GetHoldingInfo { AcctId = accountId ?? string.Empty, SrcUserId = UserId };
-            return Request<HoldingInfoParam>("Holdings of investor " + accountId, NOREN_REQ_GET_HOLDINGS, info, callback, reqNo);
+            return Request<HoldingInfoParam>("Holdings of investor " + accountId, NOREN_REQ_GET_HOLDINGS, info, callback, accountId + "|" + reqNo);
         }
 
         /// <summary>The margin an order would need.</summary>

@@ -1,7 +1,8 @@
 // Stand-in for the trading servers (stubs/OmsServer): basket orders (BLU). Create, modify and
 // cancel of a basket and create of a line answer a BasketOrderAck and push the basket or line
 // (BluBroadcastParams) to the subscribers that may see it; the basket and line queries answer
-// from what was created in this run. A request on a basket that was not created is rejected.
+// from what was created in this run, and so do the pending downloads of the start-up (the open
+// baskets, lines and sub-lines assigned to a user). A request on a basket that was not created is rejected.
 // Request names and topics as NorenBluApi.NorenBluConstants and the brokers name them. Own code.
 using CozyMQ.LoadBalancing.Request;
 using OmsProtos;
@@ -17,6 +18,9 @@ namespace OmsServer
         public const string KeyBluGetBasket = "bGtBskt";
         public const string KeyBluGetAllBaskets = "bGtAllBskt";
         public const string KeyBluGetLines = "bGtLineDtls";
+        public const string KeyBluPendingBaskets = "bGtPndBskt";
+        public const string KeyBluPendingLines = "bGtPndLine";
+        public const string KeyBluPendingSubLines = "bGtPndSubLine";
 
         /// <summary>[topic, "user", ...]: by its length the key names every basket, a broker, a broker's region or a user.</summary>
         public const string TopicBlu = "Blu_Notification";
@@ -27,6 +31,8 @@ namespace OmsServer
         /// <summary>[topic, "line", "broker", basket id]: the lines of one basket.</summary>
         public const string TopicBluIdLine = "Blu_IdLine";
 
+        /// <summary>ReqStatus of a BasketOrderAck as the terminal's BLU handlers read it.</summary>
+        public const string StatusBluOk = "SUCCESS";
         public const string StatusBluRejected = "REJECTED";
 
         readonly Dictionary<ulong, BluBasket> _baskets = new Dictionary<ulong, BluBasket>();
@@ -56,6 +62,9 @@ namespace OmsServer
             _handlers[KeyBluGetBasket] = GetBaskets;
             _handlers[KeyBluGetAllBaskets] = GetBaskets;
             _handlers[KeyBluGetLines] = GetLines;
+            _handlers[KeyBluPendingBaskets] = req => Pending(req, b => b.BasketOwnerUserId, false);
+            _handlers[KeyBluPendingLines] = req => Pending(req, l => l.LineOwnerUserId, true);
+            _handlers[KeyBluPendingSubLines] = req => Pending(req, l => l.SubLineOwnerUserId, true);
         }
 
         void CreateBasket(CozyServerRequest req)
@@ -85,7 +94,7 @@ namespace OmsServer
                 _baskets[p.BasketOrderId] = basket;
             }
             Write("basket " + p.BasketOrderId + " " + p.TransType + " " + p.QtyToFill + " " + p.TradingSymbol + " for " + p.BasketOwnerUserId);
-            BluAck(req, p, StatusOk, null);
+            BluAck(req, p, StatusBluOk, null);
             PushBlu(basket, null);
         }
 
@@ -107,7 +116,7 @@ namespace OmsServer
                         b.OrdDuration = p.OrdDuration;
                     b.NorenTimeStamp = OrderStore.Now();
                 }
-                BluAck(req, p, StatusOk, null);
+                BluAck(req, p, StatusBluOk, null);
                 PushBlu(basket, null);
             });
         }
@@ -119,7 +128,7 @@ namespace OmsServer
             {
                 lock (_baskets)
                     basket.Status = (int)OrdState.CANCELED;
-                BluAck(req, p, StatusOk, null);
+                BluAck(req, p, StatusBluOk, null);
                 PushBlu(basket, null);
             });
         }
@@ -138,7 +147,7 @@ namespace OmsServer
                     basket.Lines.Add(p);
                 }
                 Write("line " + p.BasketOrderId + "_" + p.LineOrderId + " " + p.QtyToFill + " for " + p.LineOwnerUserId);
-                BluAck(req, p, StatusOk, null);
+                BluAck(req, p, StatusBluOk, null);
                 PushBlu(basket, p);
             });
         }
@@ -160,6 +169,7 @@ namespace OmsServer
             action(basket);
         }
 
+        /// <summary>The BasketOrderAck (SUCCESS, or REJECTED with the reason), then the trailer: 0 "Ok", or 1 with the reason.</summary>
         static void BluAck(CozyServerRequest req, BasketOrderParams p, string status, string reason)
         {
             var ack = new BasketOrderAck { BasketOrderId = p.BasketOrderId, ReqStatus = status };
@@ -170,7 +180,7 @@ namespace OmsServer
             if (reason != null)
                 ack.RejReason = reason;
             req.Respond(Bytes(ack));
-            req.End();
+            req.End(reason == null ? Trailer(CodeOk, StatusOk) : Trailer(CodeError, reason));
         }
 
         /// <summary>
@@ -204,6 +214,35 @@ namespace OmsServer
                         : new List<BluBroadcastParams>();
                 Answer(req, found);
             });
+        }
+
+        /// <summary>
+        /// BasketOrderParams naming an owner (the one ownerOf reads; for baskets a BasketOrderId
+        /// names one basket): the open baskets, or with lines their lines, whose owner that is, as
+        /// they stand. The order endpoint carries no login: the owner named (else the connection's
+        /// user) must be logged in.
+        /// </summary>
+        void Pending(CozyServerRequest req, Func<BasketOrderParams, string> ownerOf, bool lines)
+        {
+            var p = Read<BasketOrderParams>(req);
+            string owner = ownerOf(p);
+            var user = LoggedInUser(owner) ?? SessionUser(req);
+            if (user == null)
+            {
+                Refuse(req, "user " + owner + " is not logged in");
+                return;
+            }
+            if (string.IsNullOrEmpty(owner))
+                owner = user.UserId;
+            List<BasketOrderParams> found;
+            lock (_baskets)
+            {
+                var open = _baskets.Values.Where(b => b.Status == (int)OrdState.OPEN);
+                found = (lines ? open.SelectMany(b => b.Lines) : open.Select(b => b.Params))
+                    .Where(o => !lines && p.BasketOrderId != 0 ? o.BasketOrderId == p.BasketOrderId : ownerOf(o) == owner)
+                    .Select(o => ProtoBuf.Serializer.DeepClone(o)).ToList();
+            }
+            Answer(req, found);
         }
 
         BluBroadcastParams BluBroadcast(BluBasket basket, BasketOrderParams line)

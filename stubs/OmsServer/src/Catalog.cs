@@ -1,6 +1,7 @@
 // Stand-in for the trading servers (stubs/OmsServer): the master data it serves, read from the
-// small plain files in data/ (users, roles, products, scrips, config). Own code.
+// small plain files in data/ (users, roles, products, scrips, config, holdings, news). Own code.
 using System.Globalization;
+using OmsProtos;
 
 namespace OmsServer
 {
@@ -18,6 +19,8 @@ namespace OmsServer
         public List<string> Products = new List<string>();
         public List<string> Accounts = new List<string>();
         public bool Enabled;
+        /// <summary>Secret (base32) of the authenticator key the user was given before; empty: none.</summary>
+        public string AuthKey = string.Empty;
     }
 
     /// <summary>One scrip of scrips.txt; prices in paise.</summary>
@@ -31,6 +34,8 @@ namespace OmsServer
         public long LotSize;
         public long TickSize;
         public long LastPrice;
+        /// <summary>The price of the file: the close the day's quotes start from.</summary>
+        public long ClosePrice;
         public string Expiry;
         public long Strike;
         public string OptionType;
@@ -41,6 +46,23 @@ namespace OmsServer
         public string Product;
         public string Alias;
         public List<string> Exchanges = new List<string>();
+    }
+
+    /// <summary>One holding of holdings.txt: what an account held at the start of the day; price in paise.</summary>
+    public class HoldingEntry
+    {
+        public string Account;
+        public string Product;
+        public string Isin;
+        /// <summary>The scrips the holding trades as, one per exchange.</summary>
+        public List<(string Exchange, string Token)> Scrips = new List<(string, string)>();
+        public long Quantity;
+        public long Price;
+
+        public bool Holds(ScripEntry scrip)
+        {
+            return Scrips.Contains((scrip.Exchange, scrip.Token));
+        }
     }
 
     public class ConfigEntry
@@ -61,6 +83,9 @@ namespace OmsServer
         public List<ProductEntry> Products = new List<ProductEntry>();
         public List<ScripEntry> Scrips = new List<ScripEntry>();
         public List<ConfigEntry> Config = new List<ConfigEntry>();
+        public List<HoldingEntry> Holdings = new List<HoldingEntry>();
+        /// <summary>news.txt, oldest first.</summary>
+        public List<News> News = new List<News>();
 
         public static Catalog Load(string dataDir)
         {
@@ -80,6 +105,7 @@ namespace OmsServer
                     Products = List(f[8]),
                     Accounts = List(f[9]),
                     Enabled = f[10].Equals("Y", StringComparison.OrdinalIgnoreCase),
+                    AuthKey = f.Length > 11 ? f[11] : string.Empty,
                 };
                 catalog.Users[user.UserId] = user;
             }
@@ -99,6 +125,7 @@ namespace OmsServer
                     LotSize = long.Parse(f[5], CultureInfo.InvariantCulture),
                     TickSize = Paise(f[6]),
                     LastPrice = Paise(f[7]),
+                    ClosePrice = Paise(f[7]),
                     Expiry = f[8],
                     Strike = string.IsNullOrEmpty(f[9]) ? 0 : Paise(f[9]),
                     OptionType = f[10],
@@ -106,6 +133,38 @@ namespace OmsServer
             }
             foreach (var f in Lines(dataDir, "config.txt", 3))
                 catalog.Config.Add(new ConfigEntry { Group = f[0], Name = f[1], Data = f[2] });
+            foreach (var f in Lines(dataDir, "holdings.txt", 6))
+            {
+                catalog.Holdings.Add(new HoldingEntry
+                {
+                    Account = f[0],
+                    Product = f[1],
+                    Isin = f[2],
+                    Scrips = List(f[3]).Select(s => s.Split(':')).Where(s => s.Length == 2).Select(s => (s[0], s[1])).ToList(),
+                    Quantity = long.Parse(f[4], CultureInfo.InvariantCulture),
+                    Price = Paise(f[5]),
+                });
+            }
+            foreach (var f in Lines(dataDir, "news.txt", 9))
+            {
+                var news = new News
+                {
+                    NewsId = long.Parse(f[0], CultureInfo.InvariantCulture),
+                    NewsDate = f[1],
+                    ExchSeg = f[2],
+                    Token = f[3],
+                    Category = f[4],
+                    Impact = f[5],
+                    Sentiment = f[6],
+                    Headline = f[7],
+                    NewsText = f[8],
+                };
+                var scrip = catalog.FindScrip(f[2], f[3]);
+                if (scrip != null)
+                    news.CompName = scrip.Symbol;
+                catalog.News.Add(news);
+            }
+            catalog.News = catalog.News.OrderBy(n => n.NewsId).ToList();
             return catalog;
         }
 

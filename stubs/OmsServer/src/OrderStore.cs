@@ -106,7 +106,7 @@ namespace OmsServer
                 return _fills.Where(f => Sees(user, f.Order)).ToList();
         }
 
-        /// <summary>Net position per (account, exchange, symbol, product) from the fills.</summary>
+        /// <summary>Net position per (account, exchange, symbol, product) from the fills; amounts in paise.</summary>
         public List<GetPositions> Positions(UserEntry user, string acctId)
         {
             lock (_lock)
@@ -128,6 +128,8 @@ namespace OmsServer
                             Product = first.Product,
                             DayBuyQty = buys.Sum(f => f.Quantity),
                             DaySellQty = sells.Sum(f => f.Quantity),
+                            DayBuyAmt = buys.Sum(f => f.Quantity * f.Price),
+                            DaySellAmt = sells.Sum(f => f.Quantity * f.Price),
                             Ltp = first.Scrip.LastPrice,
                             UpdateTime = g.Max(f => f.Time),
                         };

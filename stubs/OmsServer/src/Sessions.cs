@@ -1,7 +1,7 @@
 // Stand-in for the trading servers (stubs/OmsServer): login and logout (told to the LOGN_MSG and
 // LOGT_MSG subscribers), and the start-up requests of the terminal (role info, products, clients,
-// config data, online users, risk profiles and rules, scrips per exchange), answered from the data
-// files. Own code.
+// config data, online users, risk profiles and rules, scrips per exchange, the earlier authenticator
+// key), answered from the data files. Own code.
 using CozyMQ.LoadBalancing.Request;
 using CozyMQFramework;
 using OmsProtos;
@@ -27,6 +27,7 @@ namespace OmsServer
         public const string KeyScrips = "smGtScrps";
         public const string KeyScripInfo = "smGtInf";
         public const string KeyAuctionScrips = "smGtInf:AU";
+        public const string KeyPrevQR = "crGtPrvQr";
 
         public const string TopicLogin = "LOGN_MSG";
         public const string TopicLogout = "LOGT_MSG";
@@ -56,6 +57,7 @@ namespace OmsServer
             _handlers[KeyScrips] = Scrips;
             _handlers[KeyScripInfo] = ScripInfo;
             _handlers[KeyAuctionScrips] = req => WithUser(req, user => Answer(req, Array.Empty<Scripdetails>()));
+            _handlers[KeyPrevQR] = PrevQR;
         }
 
         /// <summary>
@@ -269,6 +271,27 @@ namespace OmsServer
                     return;
                 }
                 Answer(req, new[] { Quote(scrip, true) });
+            });
+        }
+
+        /// <summary>
+        /// KeyFields (user): the QR value (an otpauth URI) of the authenticator key the user was
+        /// given before (users.txt AuthKey) as Keys[0]; a user without one gets the empty list. A
+        /// user asks for its own.
+        /// </summary>
+        void PrevQR(CozyServerRequest req)
+        {
+            WithUser(req, user =>
+            {
+                string asked = Read<KeyFields>(req).Keys.FirstOrDefault();
+                if (!string.IsNullOrEmpty(asked) && !asked.Equals(user.UserId, StringComparison.OrdinalIgnoreCase))
+                {
+                    Refuse(req, "user " + asked + " is not " + user.UserId);
+                    return;
+                }
+                var keys = new KeyFields { SrcUserId = user.UserId };
+                keys.Keys.Add("otpauth://totp/" + user.BrokerId + ":" + user.UserId + "?secret=" + user.AuthKey + "&issuer=" + user.BrokerId);
+                Answer(req, string.IsNullOrEmpty(user.AuthKey) ? Array.Empty<KeyFields>() : new[] { keys });
             });
         }
     }

@@ -49,6 +49,8 @@ namespace OmsServer
             AddOrderHandlers();
             AddBluHandlers();
             AddUiMsgHandlers();
+            AddHoldingHandlers();
+            AddNewsHandlers();
         }
 
         public void Start(int port)

@@ -186,6 +186,85 @@ namespace FrontEnd.Tests.MilaBex
             Assert.Equal(245050, quote.Details.Marketfeed.Ltp);
         }
 
+        /// <summary>
+        /// The investor holdings request as LoginHelper sends it: the holdings file's rows of the
+        /// account, with what it sold today, and what it bought today as a next-day row; the echo
+        /// is "account|reqNo", as the holdings readers split it.
+        /// </summary>
+        [Fact]
+        public void HoldingsRequest_GivesFileHoldings_WithTodaysSellsAndBuys()
+        {
+            Login("CLI1", "Client@123");
+            Assert.True(OrderBroker.AddOrderSubscription("CLI1", false));
+            Filled(Order("MKT", 0, "S", "RELIANCE-EQ", 3));
+            Filled(Order("MKT", 0, "B", "TCS-EQ", 2));
+
+            var (rows, end) = Collect<HoldingInfoParam>(cb => ReqBroker.SendGetHoldingsforInvestor(cb, "CLI1", "7"));
+
+            Assert.Equal("CLI1|7", Encoding.ASCII.GetString(end.EchoBack));
+            Assert.True(NorenUtils.IsSuccesCode(end.Payload));
+            Assert.Equal(3, rows.Count);
+            var reliance = rows.Single(r => r.Holdingdata?.Isin == "INE002A01018");
+            Assert.Equal(new[] { "2885", "500325" }, reliance.Holdingdata.Tokens);
+            Assert.Equal(10d, reliance.Holdingdata.HoldingQty);
+            Assert.Equal(3d, reliance.UsedQtyTrade);
+            Assert.Equal(3 * 245050d, reliance.SellAmtTrade);
+            var tcs = rows.Single(r => r.Holdingdata == null);
+            Assert.Equal("11536", tcs.Btstholdingdata.Tokens.Single());
+            Assert.Equal(2d, tcs.Btstholdingdata.HoldingQty);
+        }
+
+        /// <summary>The news window's request as NewsStore sends it: the exchange's news of the news file, oldest first.</summary>
+        [Fact]
+        public void NewsRequest_GivesTheExchangesNews_ToOnNewsResponseInst()
+        {
+            Login("CLI1", "Client@123");
+            var newsApi = new global::NewsApi.NewsApiMain(api);
+
+            var (rows, end) = Collect<News>(cb =>
+            {
+                newsApi.OnNewsResponseInst = cb;
+                return api.NorenApi_SendRequest(global::NewsApi.NewsApiMain.NOREN_GET_NEWS, api._req_endpoint,
+                    global::NewsApi.NewsApiMain.NOREN_GET_NEWS, UFT_Convertor.ProtoSerialize(new News { ExchSeg = "NSE" }));
+            });
+
+            Assert.Equal(new[] { 1L, 3L }, rows.Select(n => n.NewsId));
+            Assert.Equal("RELIANCE", rows[0].CompName);
+            Assert.True(NorenUtils.IsSuccesCode(end.Payload));
+        }
+
+        /// <summary>Places the order and waits for its fill.</summary>
+        void Filled(PlaceOrderParams order)
+        {
+            Assert.True(new OrderBroker().PlaceNewOrder(order, 0, "F", "EQ"));
+            while (notify.Next<object>("fill") is not FillBroadcastParams) { }
+        }
+
+        /// <summary>Sends with an OnResponse that collects the replies; gives them and the end marker.</summary>
+        static (List<T> Rows, End End) Collect<T>(Func<global::SyreVex.OnResponse, bool> send)
+        {
+            var rows = new List<T>();
+            var end = new TaskCompletionSource<End>(TaskCreationOptions.RunContinuationsAsynchronously);
+            Assert.True(send((reply, isEnd, echo, payload) =>
+            {
+                if (isEnd)
+                    end.TrySetResult(new End { EchoBack = echo, Payload = payload });
+                else
+                    rows.Add((T)(object)reply);
+            }));
+            Assert.True(end.Task.Wait(Timeout), "no end");
+            return (rows, end.Task.Result);
+        }
+
+        static PlaceOrderParams Order(string priceType, long price, string transType, string symbol, long qty)
+        {
+            var order = Order(priceType, price);
+            order.TransType = transType;
+            order.TradingSymbol = symbol;
+            order.QtyToFill = qty;
+            return order;
+        }
+
         static PlaceOrderParams Order(string priceType, long price)
         {
             return new PlaceOrderParams

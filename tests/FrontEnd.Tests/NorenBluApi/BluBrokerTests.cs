@@ -113,7 +113,7 @@ namespace FrontEnd.Tests.NorenBluApi
             var basket = Reply<BasketOrderAck>();
             Assert.True(BluOrdBroker.BluCreateBasket(basket.Callback, Basket(), null));
             var ack = Await(basket.Reply);
-            Assert.Equal(TradingServer.StatusOk, ack.ReqStatus);
+            Assert.Equal(TradingServer.StatusBluOk, ack.ReqStatus);
             Assert.NotEqual(0UL, ack.BasketOrderId);
             return ack.BasketOrderId;
         }
@@ -131,7 +131,7 @@ namespace FrontEnd.Tests.NorenBluApi
             var line = Reply<BasketOrderAck>();
             Assert.True(BluOrdBroker.BluCreateLine(line.Callback, linePrm));
             var lineAck = Await(line.Reply);
-            Assert.Equal(TradingServer.StatusOk, lineAck.ReqStatus);
+            Assert.Equal(TradingServer.StatusBluOk, lineAck.ReqStatus);
             Assert.Equal(id, lineAck.BasketOrderId);
             Assert.NotEqual(0UL, lineAck.LineOrderId);
             var lineCast = NextBroadcast(b => b.BasketOrderId == id && b.LineOrderId == lineAck.LineOrderId);
@@ -153,11 +153,48 @@ namespace FrontEnd.Tests.NorenBluApi
         [Fact]
         public void ModifyUnknownBasket_GetsServerError()
         {
-            var modify = Reply<BasketOrderAck>();
-            Assert.True(BluOrdBroker.BluModifyBasket(modify.Callback, Basket(987654321)));
-            var ack = Await(modify.Reply);
-            Assert.Equal(TradingServer.StatusBluRejected, ack.ReqStatus);
-            Assert.Contains("basket 987654321 not found", ack.RejReason);
+            var (acks, trailer) = Collect<BasketOrderAck>(cb => BluOrdBroker.BluModifyBasket(cb, Basket(987654321)));
+            Assert.Equal(TradingServer.StatusBluRejected, acks.Single().ReqStatus);
+            Assert.Contains("basket 987654321 not found", acks[0].RejReason);
+            Assert.Contains("basket 987654321 not found", NorenUtils.GetErrorMsg(trailer));
+        }
+
+        /// <summary>
+        /// LoginHelper's pending downloads (baskets, lines, sub-lines of the logged-in user): each
+        /// gives the open ones assigned to the user, then closes with its status.
+        /// </summary>
+        [Fact]
+        public void PendingDownloads_GiveTheUsersOpenBasketsLinesAndSubLines()
+        {
+            ulong open = CreateBasket();
+            ulong cancelled = CreateBasket();
+            Collect<BasketOrderAck>(cb => BluOrdBroker.BluCancelBasket(cb, Basket(cancelled)));
+            var line = Basket(open);
+            line.SubLineOwnerUserId = User;
+            Collect<BasketOrderAck>(cb => BluOrdBroker.BluCreateLine(cb, line));
+
+            var (baskets, end) = Collect<BasketOrderParams>(cb => BluOrdBroker.BluGetPendingAssignBakset(cb, User));
+            Assert.Equal(new[] { open }, baskets.Select(b => b.BasketOrderId));
+            Assert.True(NorenUtils.IsSuccesCode(end));
+            var (lines, _) = Collect<BasketOrderParams>(cb => BluOrdBroker.BluGetPendingAssignBaksetLine(cb, User));
+            Assert.Equal(open, lines.Single().BasketOrderId);
+            var (subLines, _) = Collect<BasketOrderParams>(cb => BluOrdBroker.BluGetPendingAssignBaksetSubLine(cb, User));
+            Assert.Equal(open, subLines.Single().BasketOrderId);
+        }
+
+        /// <summary>Sends with an OnResponse that collects the replies; gives them and the end's status trailer.</summary>
+        static (List<T> Rows, byte[] Trailer) Collect<T>(Func<OnResponse, bool> send) where T : class, IExtensible
+        {
+            var rows = new List<T>();
+            var end = new TaskCompletionSource<byte[]>(TaskCreationOptions.RunContinuationsAsynchronously);
+            Assert.True(send((response, isEnd, echo, payload) =>
+            {
+                if (isEnd)
+                    end.TrySetResult(payload);
+                else
+                    rows.Add((T)response);
+            }));
+            return (rows, Await(end.Task));
         }
     }
 }
