@@ -42,8 +42,9 @@ namespace OmsServer
                 Func<string, bool> asked = acct => string.IsNullOrEmpty(ask.AcctId) ? user.Accounts.Contains(acct) : acct == ask.AcctId;
                 var sells = Orders.Orders(user).Where(o => o.TransType == "S" && o.Product == product && asked(o.AcctId)).ToList();
                 var fills = Orders.Fills(user).Where(f => f.Order.Product == product && asked(f.Order.AcctId)).ToList();
+                var held = Catalog.Holdings.Where(h => asked(h.Account) && (h.Product == ProductMtf) == mtf).ToList();
                 var rows = new List<HoldingInfoParam>();
-                foreach (var h in Catalog.Holdings.Where(h => asked(h.Account) && (h.Product == ProductMtf) == mtf))
+                foreach (var h in held)
                 {
                     var row = new HoldingInfoParam { Holdingdata = Holding(h.Account, h.Product, h.Isin, h.Scrips, h.Quantity) };
                     row.Holdingdata.UploadPrice = h.Price;
@@ -64,7 +65,7 @@ namespace OmsServer
                     rows.Add(row);
                 }
                 // Bought today where the account held nothing before: a next-day row of its own.
-                foreach (var g in fills.Where(f => f.Order.TransType == "B" && !Catalog.Holdings.Any(h => h.Account == f.Order.AcctId && h.Holds(f.Order.Scrip)))
+                foreach (var g in fills.Where(f => f.Order.TransType == "B" && !held.Any(h => h.Account == f.Order.AcctId && h.Holds(f.Order.Scrip)))
                     .GroupBy(f => (f.Order.AcctId, f.Order.Scrip)))
                 {
                     var scrips = new List<(string Exchange, string Token)> { (g.Key.Scrip.Exchange, g.Key.Scrip.Token) };
