@@ -110,9 +110,8 @@ namespace FrontEnd.Tests.NorenBluApi
 
         ulong CreateBasket()
         {
-            var basket = Reply<BasketOrderAck>();
-            Assert.True(BluOrdBroker.BluCreateBasket(basket.Callback, Basket(), null));
-            var ack = Await(basket.Reply);
+            // Waits for the end too: the next request's callback replaces this one under the same name.
+            var ack = Collect<BasketOrderAck>(cb => BluOrdBroker.BluCreateBasket(cb, Basket(), null)).Rows.Single();
             Assert.Equal(TradingServer.StatusBluOk, ack.ReqStatus);
             Assert.NotEqual(0UL, ack.BasketOrderId);
             return ack.BasketOrderId;
