@@ -1376,18 +1376,18 @@ namespace SyvaDex
     // Named by ScripBasketViewModel.cs.
     internal static class Btn_Ena
     {
-        public const string btnENA_Mrgn_NEW_BASKET = "#Btn_Ena.btnENA_Mrgn_NEW_BASKET";
-        public const string btnENA_Mrgn_MOD_BASKET = "#Btn_Ena.btnENA_Mrgn_MOD_BASKET";
-        public const string btnENA_Mrgn_VIEW_BASKET = "#Btn_Ena.btnENA_Mrgn_VIEW_BASKET";
-        public const string btnENA_Mrgn_DEL_BASKET = "#Btn_Ena.btnENA_Mrgn_DEL_BASKET";
-        public const string btnENA_ResTrd_NEW_BASKET = "#Btn_Ena.btnENA_ResTrd_NEW_BASKET";
-        public const string btnENA_ResTrd_MOD_BASKET = "#Btn_Ena.btnENA_ResTrd_MOD_BASKET";
-        public const string btnENA_ResTrd_VIEW_BASKET = "#Btn_Ena.btnENA_ResTrd_VIEW_BASKET";
-        public const string btnENA_ResTrd_DEL_BASKET = "#Btn_Ena.btnENA_ResTrd_DEL_BASKET";
-        public const string btnENA_AlwTrd_NEW_BASKET = "#Btn_Ena.btnENA_AlwTrd_NEW_BASKET";
-        public const string btnENA_AlwTrd_MOD_BASKET = "#Btn_Ena.btnENA_AlwTrd_MOD_BASKET";
-        public const string btnENA_AlwTrd_VIEW_BASKET = "#Btn_Ena.btnENA_AlwTrd_VIEW_BASKET";
-        public const string btnENA_AlwTrd_DEL_BASKET = "#Btn_Ena.btnENA_AlwTrd_DEL_BASKET";
+        public const string btnENA_Mrgn_NEW_BASKET = nameof(btnENA_Mrgn_NEW_BASKET);
+        public const string btnENA_Mrgn_MOD_BASKET = nameof(btnENA_Mrgn_MOD_BASKET);
+        public const string btnENA_Mrgn_VIEW_BASKET = nameof(btnENA_Mrgn_VIEW_BASKET);
+        public const string btnENA_Mrgn_DEL_BASKET = nameof(btnENA_Mrgn_DEL_BASKET);
+        public const string btnENA_ResTrd_NEW_BASKET = nameof(btnENA_ResTrd_NEW_BASKET);
+        public const string btnENA_ResTrd_MOD_BASKET = nameof(btnENA_ResTrd_MOD_BASKET);
+        public const string btnENA_ResTrd_VIEW_BASKET = nameof(btnENA_ResTrd_VIEW_BASKET);
+        public const string btnENA_ResTrd_DEL_BASKET = nameof(btnENA_ResTrd_DEL_BASKET);
+        public const string btnENA_AlwTrd_NEW_BASKET = nameof(btnENA_AlwTrd_NEW_BASKET);
+        public const string btnENA_AlwTrd_MOD_BASKET = nameof(btnENA_AlwTrd_MOD_BASKET);
+        public const string btnENA_AlwTrd_VIEW_BASKET = nameof(btnENA_AlwTrd_VIEW_BASKET);
+        public const string btnENA_AlwTrd_DEL_BASKET = nameof(btnENA_AlwTrd_DEL_BASKET);
     }
 
     // Named by BasketBuilder.xaml.cs.
