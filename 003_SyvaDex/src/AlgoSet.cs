@@ -31,7 +31,7 @@ namespace SyvaDex
 
                 // sqk is the change-notify call inherited from ObservableObject, and it is passed
                 // the property name.
-                sqk(nameof(CheckState));
+                OnPropertyChanged(nameof(CheckState));
             }
         }
 
@@ -49,7 +49,7 @@ namespace SyvaDex
                 }
 
                 _AlgoName = value;
-                sqk(nameof(AlgoName));
+                OnPropertyChanged(nameof(AlgoName));
             }
         }        
     }

@@ -19,7 +19,7 @@ namespace SyvaDex
             {
                 // Only the Blu and CancelBlu statuses hide the actions. Every other status string
                 // shows them.
-                if ((string)value == GetDescription(BluOrderStatus.Blu) || (string)value == GetDescription(BluOrderStatus.CancelBlu))
+                if ((string)value == OrderInfo.Blu.GetDescription() || (string)value == OrderInfo.CancelBlu.GetDescription())
                 {
                     return Visibility.Collapsed;
                 }

@@ -5,11 +5,8 @@ using CozyMQ;
 using DevExpress.Xpf.Grid;
 using MilaBex;
 using NorenBluApi;
-using NorenStores;
-using NorenStores.Navigator;
 using OmsProtos;
 using ProtoBuf;
-using UFT_WPFWindows;
 using SyvaDex.UFT_Stores;
 
 namespace SyvaDex

@@ -1,9 +1,6 @@
 using DevExpress.Mvvm;
-using NorenBusiness.Shared.Modals.Accounts;
-using NorenBusiness.Shared.Modals.CPReports;
 using System.Windows;
 using System.Windows.Media;
-using SyvaDex.UFT_Modal;
 using Color = System.Windows.Media.Color;
 
 namespace SyvaDex.UFT_Stores

@@ -15,7 +15,7 @@ namespace SyvaDex.UFT_Stores
     /// executor updates; the sub-lines of a line are kept in SubLineData. Every setter stores and
     /// notifies only on a real change.
     /// </summary>
-    public sealed class LineBookItem : ObservableObject
+    public sealed partial class LineBookItem : ObservableObject
     {
         // identity
         private string _BasketOrdId;
