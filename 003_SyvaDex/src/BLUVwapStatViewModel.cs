@@ -759,14 +759,14 @@ namespace SyvaDex
             BLuVWAPMap.Clear();
             if (CurrentBluItem != null && IsBluBookInvoke)
             {
-                CurrentBluItem = NorenStores.bluStore.aiwi(CurrentBluItem.BasketOrdId);
+                CurrentBluItem = NorenStores.bluStore.GetBluBkLines(CurrentBluItem.BasketOrdId);
                 UpdateExecQuantities();
             }
             else if (CurrentLineItem != null)
             {
                 // If the store returns null, CurrentLineItem becomes null and RequestVwapSummary
                 // sends no windows for it.
-                CurrentLineItem = NorenStores.bluStore.adhj(CurrentLineItem.BasketOrdId, CurrentLineItem.LineOrdId, CurrentLineItem.SubLineOrdId);
+                CurrentLineItem = NorenStores.bluStore.GetBluBkLine(CurrentLineItem.BasketOrdId, CurrentLineItem.LineOrdId, CurrentLineItem.SubLineOrdId);
                 UpdateExecQuantities();
             }
             RequestVwapSummary();
@@ -1146,7 +1146,7 @@ namespace SyvaDex
                 if (isFinal)
                 {
                     EnableVWAPButton = true;
-                    UFT_Helper.ShowLogMessage($"VWAP {WindowTitle}", string.Empty, MilaBex.NorenConstants.LogMsgType.ajh);
+                    UFT_Helper.ShowLogMessage($"VWAP {WindowTitle}", string.Empty, MilaBex.NorenConstants.LogMsgType.Info);
                     // PublishSummaries appends without clearing, so callers clear BluVWAPList and
                     // BLuVWAPMap before every request. Otherwise rows would be duplicated.
                     PublishSummaries();

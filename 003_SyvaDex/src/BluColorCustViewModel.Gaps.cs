@@ -45,6 +45,24 @@ namespace SyvaDex
             row.BackColor = ToBrush(backColor);
         }
 
+        /// <summary>The customisation window (BluUserCustomize) this model fills, the latest one opened.</summary>
+        public System.Windows.Window TargetWin { get; private set; }
+
+        public void SetTargetWin(System.Windows.Window window)
+        {
+            TargetWin = window;
+        }
+
+        /// <summary>
+        /// The row colours as the BLU store sets them (LoadDefaultBluColors, at main-window load);
+        /// when none were set yet, the store sets them now.
+        /// </summary>
+        public void LoadBluColorList()
+        {
+            if (ColorRows.Count == 0)
+                NorenStores.bluStore?.LoadDefaultBluColors();
+        }
+
         private static Brush ToBrush(string color)
         {
             if (string.IsNullOrEmpty(color)) return null;

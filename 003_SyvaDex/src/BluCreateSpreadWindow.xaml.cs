@@ -33,11 +33,11 @@ namespace SyvaDex
             DataContext = SpreadViewModel;
 
             txtSpreadQty.Focus();
-            scripSearchBox.mpu(NorenStores.scripsDb);
-            scripSearchBox.mle(NorenStores.bluSpreadViewModel.ivd);
+            scripSearchBox.SetOkName(NorenStores.scripsDb);
+            scripSearchBox.Callback(NorenStores.bluSpreadViewModel.ivd);
 
-            clientSearch.mpu(NorenStores.clientsDb);
-            clientSearch.mjo(OnClientSelected);
+            clientSearch.SetOkName(NorenStores.clientsDb);
+            clientSearch.RegisterValueChangedAction(OnClientSelected);
         }
         public static string RoleKey
         {
@@ -49,7 +49,7 @@ namespace SyvaDex
 
         void OnClientSelected()
         {
-            string ins = clientSearch.aihf();
+            string ins = clientSearch.__getSelectedViewId();
             SpreadViewModel.ivd(SpreadViewModel.Exchange, ins, null);
         }
 
@@ -68,10 +68,10 @@ namespace SyvaDex
 
             ExchSeg = cmbExch.SelectedItem.ToString();
             // The search box is reset and restricted before the new exchange segment is applied.
-            scripSearchBox.mlk("OPTIDX");
-            scripSearchBox.mlk(false);
-            scripSearchBox.aihx();
-            scripSearchBox.mlj(ExchSeg);
+            scripSearchBox.SetSearchKey("OPTIDX");
+            scripSearchBox.EnableAny(false);
+            scripSearchBox.ResetWatchScrip();
+            scripSearchBox.SetExchangeFilter(ExchSeg);
 
         }
 
@@ -231,7 +231,7 @@ namespace SyvaDex
                             // Line book items carry only a basket order id, so the basket is
                             // looked up first; when no basket is found, ive is called with the
                             // side from the second argument.
-                            objBasketItem = NorenStores.bluStore.aiwi(LineItem.BasketOrdId);
+                            objBasketItem = NorenStores.bluStore.GetBluBkLines(LineItem.BasketOrdId);
                             if (objBasketItem != null && objBasketItem.ScripInfo.ScripInfo.OptionType == "XX")
                                 NorenStores.bluSpreadViewModel.aifs(objBasketItem, Buy);
                             else
@@ -245,7 +245,7 @@ namespace SyvaDex
                         {
                             // Live position rows resolve their basket the same way, but ivg is not
                             // called on this path.
-                            objBasketItem = NorenStores.bluStore.aiwi(subbluItem.BasketOrdId);
+                            objBasketItem = NorenStores.bluStore.GetBluBkLines(subbluItem.BasketOrdId);
                             if (objBasketItem != null && objBasketItem.ScripInfo.ScripInfo.OptionType == "XX")
                                 NorenStores.bluSpreadViewModel.aifs(objBasketItem, Buy);
                             else
@@ -268,7 +268,7 @@ namespace SyvaDex
 
             // Validation is attached after the view model is filled, and this runs again on every
             // show.
-            DataValidator.mnn(txtPrice, txtSpreadQty, this);
+            DataValidator.FocusPriceOrQtyForModify(txtPrice, txtSpreadQty, this);
         }
 
         #endregion

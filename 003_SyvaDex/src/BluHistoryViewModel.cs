@@ -1,17 +1,13 @@
 using System;
 using System.Collections.ObjectModel;
-using UFT_AppCore;
 
 using MilaBex;
-using NorenStores;
 using NorenBluApi;
 using OmsProtos;
-using UFT_WPFWindows;
 using System.Windows;
 using ProtoBuf;
 using CozyMQ;
 using NorenRTD;
-using NorenStores.Navigator;
 
 using SyvaDex.UFT_Stores;
 
@@ -238,7 +234,7 @@ namespace SyvaDex
         public void HistoryData_OnResponse(BluBroadcastParams bp)
         {
             LineBookItem lineBook = new LineBookItem();
-            lineBook.LoadFromServerBluData(bp);
+            NorenStores.bluStore.UpdateBluItemC(lineBook, bp, true, false);
 
             if (lineBook.BasketStatus == NorenConstants.GetDescription(NorenConstants.OrderStatus.Cancelled) || lineBook.BasketStatus == NorenConstants.GetDescription(NorenConstants.OrderStatus.Rejected))
             {

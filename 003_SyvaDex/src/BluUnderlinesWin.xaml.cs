@@ -4,15 +4,13 @@ using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Editors.Filtering;
 using DevExpress.Xpf.Grid;
 using SyreVex;
-using NorenTrader.Views;
 using System.Net.WebSockets;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Media3D;
 using System.Windows.Media.TextFormatting;
 using System.Windows.Resources;
-using static NorenTrader.NorenStores;
-using static SyvaDex.UFT_Stores;
+using static SyvaDex.NorenStores;
 
 ///////////////////////////////////////////////////////////////////////////////////
 /// INTERACTION LOGIC FOR BLU UNDERLINES WINDOW 
@@ -28,11 +26,11 @@ namespace SyvaDex
             InitializeComponent();
             // The view model is held in a shared store and created only once, so every window
             // instance binds to the same lines and search state.
-            if(BluUnderlinesLines == null)
+            if(bluUnderlinesViewModel == null)
             {
-                BluUnderlinesLines = new BluUnderlinesViewModel();
+                bluUnderlinesViewModel = new BluUnderlinesViewModel();
             }
-            dataContext = BluUnderlinesLines;
+            dataContext = bluUnderlinesViewModel;
             //Set instance for this window
             this.DataContext = dataContext;
 
@@ -52,12 +50,12 @@ namespace SyvaDex
             object args_first = args[0];
             // Clearing runs before the type check, so any non-empty args wipes the previous search
             // even when the first item is a plain string and no new search follows.
-            NorenStores.BluUnderlinesLines.BluUnderlines_ClearSearch();
+            NorenStores.bluUnderlinesViewModel.BluUnderlines_ClearSearch();
             var lineBookItem = args_first as UFT_Stores.LineBookItem;
           
                 if (lineBookItem != null)
                 {                   
-                    NorenStores.BluUnderlinesLines.BluUnderlines_SearchBapuShell(lineBookItem);
+                    NorenStores.bluUnderlinesViewModel.BluUnderlines_SearchBapuShell(lineBookItem);
                 }
         }
 

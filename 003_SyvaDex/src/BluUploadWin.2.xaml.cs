@@ -35,7 +35,7 @@ namespace SyvaDex
             if (this.viewModel == null)
                 this.viewModel = new BLUVwapStatViewModel();
             this.DataContext = (object)this.viewModel;
-            this.viewModel.Bind(this);
+            this.viewModel.SetWindow(this);
             LayoutManager.Register("uft_blu_vwap_stats", uftDataGrid1);
         }
         private void Header_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
@@ -94,7 +94,7 @@ namespace SyvaDex
             if (args == null || (args != null && args.Length == 0))
                 return;
 
-           viewModel.Reset();
+           viewModel.ResetState();
 
             object item = args[0];
 
@@ -104,14 +104,14 @@ namespace SyvaDex
             {
                 if (bookItem != null)
                 {
-                    this.viewModel.Bind(bookItem);
+                    this.viewModel.LoadBluItem(bookItem);
                 }
             }
             else if (item is SyvaDex.UFT_Stores.LineBookItem lineBookItem)
             {
                 if (lineBookItem != null)
                 {
-                    this.viewModel.Bind(lineBookItem);
+                    this.viewModel.LoadLineItem(lineBookItem);
                 }
             }
 

@@ -16,18 +16,18 @@ namespace SyvaDex
             InitializeComponent();
             // The view model lives in a shared static store, so it is created only once and every
             // later window reuses it.
-            if (NorenStores._viewblucolorCust == null)
+            if (NorenStores.bluColorCustViewModel == null)
             {
-                NorenStores._viewblucolorCust = new BluColorCustViewModel();
+                NorenStores.bluColorCustViewModel = new BluColorCustViewModel();
             }
-            DataContext = NorenStores._viewblucolorCust;
+            DataContext = NorenStores.bluColorCustViewModel;
             // Point the shared view model at this instance, since it outlives earlier windows.
-            NorenStores._viewblucolorCust.SetTargetWin(this);
+            NorenStores.bluColorCustViewModel.SetTargetWin(this);
         }
         public override void OnShowWindow(object[] arrParams)
         {
             // Reload before the base shows the window, so saved colours are fresh on each opening.
-            NorenStores._viewblucolorCust.LoadBluColorList();
+            NorenStores.bluColorCustViewModel.LoadBluColorList();
             base.OnShowWindow(arrParams);
         }
     }

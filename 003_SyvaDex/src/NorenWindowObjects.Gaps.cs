@@ -32,6 +32,12 @@ namespace SyvaDex
                         (BrineLor.BluScripAlert__, typeof(BluCreateScripAlert)),
                         // The Blu book's price modify of several baskets.
                         (BrineLor.ExeMultiPriceModify, typeof(BluMultiModifyPrice)),
+                        // The BLU and line books' VWAP statistics of the selected basket or line.
+                        (BrineLor.VWAPStatistics, typeof(BluVWAPStats)),
+                        // The BLU book's history of the selected basket.
+                        (BrineLor.BluHistory, typeof(BluHistoryWin)),
+                        // The BLU book's modify of a spread ("SP") basket.
+                        ("modbsktspmis", typeof(BluCreateSpreadWindow)),
                         // The snap quote's scrip alert.
                         (DataLiteral.CMD_SCRIP_ALERT, typeof(CreateScripAlertWin)),
                         // The plug-ins' navigation to the position book (UFTActions.RequestNavigate):

@@ -554,7 +554,7 @@ namespace SyvaDex
     }
 
     // Named by OptionStraddleViewModel.cs, LoginPanel.xaml.cs, LoginExtAuth.xaml.cs.
-    internal static class AppConstants
+    internal static partial class AppConstants
     {
         public const string ClientEUI = "#AppConstants.ClientEUI";
         public const string LOGINREQ = "#AppConstants.LOGINREQ";
@@ -2070,7 +2070,7 @@ namespace SyvaDex
 
     // Named by TPinValidateViewModel.cs.
     // The client-details status of a valid TPIN: the server's good status.
-    internal static class UFTKeys
+    internal static partial class UFTKeys
     {
         public const string TPinValidStatus = MilaBex.NorenConstants.STATUS_OK;
     }

@@ -33,7 +33,7 @@ namespace SyvaDex
             var tview = (sender as UFT_DataGrid).View as UFT_DgTableView;
             TableViewHitInfo _hitInfo;
             _hitInfo = tview.CalcHitInfo(e.OriginalSource as DependencyObject);
-            if (_hitInfo.HitTest == NorenConstants.TableViewHTE.Cell)
+            if (_hitInfo.HitTest == TableViewHitTest.RowCell)
             {
                 if (_hitInfo.Column.ActualVisibleIndex == 1)
                 {

@@ -13,9 +13,9 @@ namespace SyvaDex
         public TabBluNotifySettingsViewModel()
         {
         
-            if (UFT_SettingStore.BluNotifySettingsMap?.Count > 0)
+            if (UFT_SettingStore.Notifications?.Count > 0)
             {
-                foreach (KeyValuePair<string, NotifyTabClass> kvPair in UFT_SettingStore.BluNotifySettingsMap)
+                foreach (KeyValuePair<string, NotifyTabClass> kvPair in UFT_SettingStore.Notifications)
                 {
                     if (kvPair.Value.AlertType == UFTKeys.BluAlertType)
                     {
@@ -40,7 +40,7 @@ namespace SyvaDex
         #region Data Members
         public Window _targetWin
         {
-            get { return NorenStores.NorenVM._targetWin; }
+            get { return NorenStores.NorenWindows.uiSettings; }
         }
         #endregion
 
@@ -80,47 +80,47 @@ namespace SyvaDex
         /// </summary>
         public void AddData()
         {
-            if (!UFT_SettingStore.BluNotifySettingsMap.ContainsKey(UFTKeys.TradeConfirmation))
+            if (!UFT_SettingStore.Notifications.ContainsKey(UFTKeys.TradeConfirmation))
             {
                 BluNotifyLists.Add(new NotifyTabClass(UFTKeys.TradeConfirmation, false, false, UFTKeys.BluAlertType, false));
             }
 
-            if (!UFT_SettingStore.BluNotifySettingsMap.ContainsKey(UFTKeys.TradeErrors))
+            if (!UFT_SettingStore.Notifications.ContainsKey(UFTKeys.TradeErrors))
             {
                 BluNotifyLists.Add(new NotifyTabClass(UFTKeys.TradeErrors, false, false, UFTKeys.BluAlertType, false));
             }
 
-            if (!UFT_SettingStore.BluNotifySettingsMap.ContainsKey(UFTKeys.StopLossTargetConfirmations))
+            if (!UFT_SettingStore.Notifications.ContainsKey(UFTKeys.StopLossTargetConfirmations))
             {
                 BluNotifyLists.Add(new NotifyTabClass(UFTKeys.StopLossTargetConfirmations, false, false, UFTKeys.BluAlertType, false));
             }
 
-            if (!UFT_SettingStore.BluNotifySettingsMap.ContainsKey(UFTKeys.StopLossTargetErrors))
+            if (!UFT_SettingStore.Notifications.ContainsKey(UFTKeys.StopLossTargetErrors))
             {
                 BluNotifyLists.Add(new NotifyTabClass(UFTKeys.StopLossTargetErrors, false, false, UFTKeys.BluAlertType, false));
             }
-            if (!UFT_SettingStore.BluNotifySettingsMap.ContainsKey(UFTKeys.TopGainersLoosers))
+            if (!UFT_SettingStore.Notifications.ContainsKey(UFTKeys.TopGainersLoosers))
             {
                 BluNotifyLists.Add(new NotifyTabClass(UFTKeys.TopGainersLoosers, false, false, UFTKeys.BluAlertType, false));
             }
-            if (!UFT_SettingStore.BluNotifySettingsMap.ContainsKey(UFTKeys.Webhook))
+            if (!UFT_SettingStore.Notifications.ContainsKey(UFTKeys.Webhook))
             {
                 BluNotifyLists.Add(new NotifyTabClass(UFTKeys.Webhook, false, false, UFTKeys.BluAlertType, false));
             }
 
-            if (!UFT_SettingStore.BluNotifySettingsMap.ContainsKey(UFTKeys.QuoteHistory))
+            if (!UFT_SettingStore.Notifications.ContainsKey(UFTKeys.QuoteHistory))
             {
                 BluNotifyLists.Add(new NotifyTabClass(UFTKeys.QuoteHistory, false, false, UFTKeys.BluAlertType, false));
             }
-            if (!UFT_SettingStore.BluNotifySettingsMap.ContainsKey(UFTKeys.Velocityx))
+            if (!UFT_SettingStore.Notifications.ContainsKey(UFTKeys.Velocityx))
             {
                 BluNotifyLists.Add(new NotifyTabClass(UFTKeys.Velocityx, false, false, UFTKeys.BluAlertType, false));
             }
-            if (!UFT_SettingStore.BluNotifySettingsMap.ContainsKey(UFTKeys.TriggerPending))
+            if (!UFT_SettingStore.Notifications.ContainsKey(UFTKeys.TriggerPending))
             {
                 BluNotifyLists.Add(new NotifyTabClass(UFTKeys.TriggerPending, false, false, UFTKeys.BluAlertType, false));
             }
-            if (!UFT_SettingStore.BluNotifySettingsMap.ContainsKey(UFTKeys.TradeCancellation))
+            if (!UFT_SettingStore.Notifications.ContainsKey(UFTKeys.TradeCancellation))
             {
                 BluNotifyLists.Add(new NotifyTabClass(UFTKeys.TradeCancellation, false, false, UFTKeys.BluAlertType, false));
             }
@@ -133,7 +133,7 @@ namespace SyvaDex
         public void SaveData()
         {
 
-            NorenStores.settingsStore.SaveBluANotifySettings(UFTConstants.BluNotifySettings, BluNotifyLists);
+            NorenStores.settingsStore.SaveNotificationsWithPopup(UFTConstants.aazo, BluNotifyLists);
         }
         #endregion
   

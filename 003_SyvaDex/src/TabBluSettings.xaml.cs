@@ -1,6 +1,5 @@
 using NorenBluApi;
 using SyreVex;
-using NorenRestApiWpf.Win32;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -18,7 +17,7 @@ namespace SyvaDex
             // bindings already resolve while Init fills the lists.
             this.ViewModel = new TabBluSettingsViewModel(this);
             this.DataContext = this.ViewModel;
-            this.ViewModel.Init(this);
+            this.ViewModel.zne(this);
         }
 
         void Grid_Loaded(object sender, RoutedEventArgs e)

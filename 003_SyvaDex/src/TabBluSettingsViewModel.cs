@@ -8,10 +8,7 @@ using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
-using SyvaDex.winDash;
-using SyvaDex.winDash.Util;
 using DevExpress.Xpf.Editors;
-using NorenTrader;
 using MilaBex;
 using static MilaBex.UFT_Convertor;
 using static MilaBex.NorenConstants;
@@ -218,7 +215,7 @@ namespace SyvaDex
                     this.IsClientSearchEnbl = false;
                     this.IsCliSet = false;
                     this.IsCliPreci = true;
-                    owner.zkt.mjn(string.Empty, true, string.Empty);
+                    owner.clientSearchBox.SetAccount(string.Empty, true, string.Empty);
                 }
                 else
                     this.IsClientSearchEnbl = true;
@@ -378,7 +375,7 @@ namespace SyvaDex
         {
             get
             {
-                return NorenStores.userData.ajdw();
+                return NorenStores.userData.get_ClientGroupNames();
             }
         }
         public string selectedCliSet
@@ -904,7 +901,7 @@ namespace SyvaDex
                 // notifies but does not reload order types.
                 if (value == null)
                     return;
-                EnabledOrdTypes = NorenStores.userData.ahjj(UFTConstants.OrderMode.Blu, zmy, string.Empty);
+                EnabledOrdTypes = NorenStores.userData.GetOrderTypes(UFTConstants.OrderMode.Blu, zmy, string.Empty);
 
                 if (EnabledOrdTypes?.Count > 0)
                 {
@@ -914,7 +911,7 @@ namespace SyvaDex
                     // This explicit update is needed because the ordtypeSelected setter returns
                     // early when the first type equals the previous one. Without it the preference
                     // for the new exchange would not be written.
-                    UpdateExchPref(UFTConstants.wy.OrderType);// update default to UFTPrefernec->ExchPref->defaultOrdtype
+                    UpdateExchPref(UFTConstants.PrefType.OrderType);// update default to UFTPrefernec->ExchPref->defaultOrdtype
 
                 }
             }
@@ -969,7 +966,7 @@ namespace SyvaDex
                 OnPropertyChanged(n.cor(-184496509));
                 // A null order type is never written into the exchange preferences.
                 if(value is not null)
-                    UpdateExchPref(UFTConstants.wy.OrderType);// update default to UFTPrefernec->ExchPref->defaultOrdtype
+                    UpdateExchPref(UFTConstants.PrefType.OrderType);// update default to UFTPrefernec->ExchPref->defaultOrdtype
             }
         }
         public ObservableCollection<string> EnabledUser
@@ -1008,7 +1005,7 @@ namespace SyvaDex
                 foreach (string id in SelectedAccounts.ToList())
                 {
                     AlertAccList.Remove(id);
-                    NorenStores.userData?.ahho.Remove(id);
+                    NorenStores.userData?.SavedSelections.Remove(id);
                 }
 
         }
@@ -1024,7 +1021,7 @@ namespace SyvaDex
                 if (string.IsNullOrWhiteSpace(selectedCliSet))
                 {
                     UFT_Helper.ShowMessageBox(_targetWin, n.cor(-184319985), n.cor(-184496471), IconType.Error);
-                    owner.zkv.Focus();
+                    owner.cmbLayout3.Focus();
                     return;
                 }
                 // The indexer throws if the set name is missing from the dictionary. The null
@@ -1048,7 +1045,7 @@ namespace SyvaDex
                     if (SelectedProId == null)
                     {
                         UFT_Helper.ShowMessageBox(_targetWin, n.cor(-184319985), n.cor(-184496458), IconType.Error);
-                        owner.zku.Focus();
+                        owner.cmbLayout2.Focus();
                         return;
                     }
                     zne(SelectedProId);
@@ -1057,13 +1054,13 @@ namespace SyvaDex
                 {
                     // mjn reports whether the client field holds a valid client. Its result gates
                     // the add.
-                    if (!owner.zkt.mjn(_targetWin))
+                    if (!owner.clientSearchBox.ValidateSelection(_targetWin))
                     {
                         UFT_Helper.ShowMessageBox(_targetWin, n.cor(-184319985), n.cor(-184496557), IconType.Error);
-                        owner.zkt.Focus();
+                        owner.clientSearchBox.Focus();
                         return;
                     }
-                    zne(owner.zkt.aihf());
+                    zne(owner.clientSearchBox.__getSelectedViewId());
                 }
 
             }
@@ -1085,8 +1082,8 @@ namespace SyvaDex
         // this is used to clear client field in BLU Settings
         private void ClearClientField()
         {
-            owner.zkt.aiiq();
-            owner.zkt.aiip();
+            owner.clientSearchBox.aiiq();
+            owner.clientSearchBox.aiip();
         }
         public void znh()
         {
@@ -1103,7 +1100,7 @@ namespace SyvaDex
                 if (ProIDList.Count > 0) SelectedProId = ProIDList[0];
             }
         }
-        private void UpdateExchPref(UFTConstants.wy toUpdateMe)
+        private void UpdateExchPref(UFTConstants.PrefType toUpdateMe)
         {
             ExchPrefValues targetValues = null;
 
@@ -1119,7 +1116,7 @@ namespace SyvaDex
                 NorenStores.userData.AlgoExchPreference.Add(zmy, targetValues);
             }
 
-            if (toUpdateMe == UFTConstants.wy.OrderType)
+            if (toUpdateMe == UFTConstants.PrefType.OrderType)
                 targetValues.defOrderType = ordtypeSelected;
         }
 
@@ -1133,65 +1130,65 @@ namespace SyvaDex
             if (this.bDefaultvolcheck && this.Defaultvol == 0)
             {
                 UFT_Helper.ShowMessageBox(_targetWin, n.cor(-184496610), n.cor(-184496606), IconType.Error);
-                znd.zjv.Focus();
+                znd.txtOption1.Focus();
                 return;
             }
-            if (this.bDefaultlimitcheck && !ValidateRange(this.limitxperc, n.cor(-184398929), znd.zjx, true, 0, 100))
+            if (this.bDefaultlimitcheck && !ValidateRange(this.limitxperc, n.cor(-184398929), znd.txtOption2, true, 0, 100))
                 return;
             if (this.bDefaultAPcheck)
             {
-                if (!ValidateRange(this.apx1, n.cor(-184399030), znd.zjz, false, 0, 100))
+                if (!ValidateRange(this.apx1, n.cor(-184399030), znd.txtOption3a, false, 0, 100))
                     return;
-                if (!ValidateRange(this.apx2, n.cor(-184496161), znd.zka, false, 0, 100))
+                if (!ValidateRange(this.apx2, n.cor(-184496161), znd.txtOption3b, false, 0, 100))
                     return;
-                if (!ValidateRange(this.apx3, n.cor(-184496151), znd.zkb, false, 0, 100))
+                if (!ValidateRange(this.apx3, n.cor(-184496151), znd.txtOption3c, false, 0, 100))
                     return;
                 // Band values must be strictly ascending. For example, 1, 2, 3 passes, but 2, 2, 3
                 // fails at this step and 1, 3, 2 fails at the next.
                 if (GetDoubleValue(apx1) >= GetDoubleValue(apx2))
                 {
                     UFT_Helper.ShowMessageBox(_targetWin, n.cor(-184496610), n.cor(-184496157), IconType.Error);
-                    znd.zjz.Focus();
+                    znd.txtOption3a.Focus();
                     return;
                 }
                 if (GetDoubleValue(apx2) >= GetDoubleValue(apx3))
                 {
                     UFT_Helper.ShowMessageBox(_targetWin, n.cor(-184496610), n.cor(-184496251), IconType.Error);
-                    znd.zka.Focus();
+                    znd.txtOption3b.Focus();
                     return;
                 }
             }
             if (this.bDefaultCIcheck)
             {
-                if (!ValidateRange(this.cix1, n.cor(-184399030), znd.zkd, false, 0, 100))
+                if (!ValidateRange(this.cix1, n.cor(-184399030), znd.txtOption4a, false, 0, 100))
                     return;
-                if (!ValidateRange(this.cix2, n.cor(-184496161), znd.zke, false, 0, 100))
+                if (!ValidateRange(this.cix2, n.cor(-184496161), znd.txtOption4b, false, 0, 100))
                     return;
-                if (!ValidateRange(this.cix3, n.cor(-184496151), znd.zkf, false, 0, 100))
+                if (!ValidateRange(this.cix3, n.cor(-184496151), znd.txtOption4c, false, 0, 100))
                     return;
                 // The same strict ascending rule applies to the second band set.
                 if (GetDoubleValue(cix1) >= GetDoubleValue(cix2))
                 {
                     UFT_Helper.ShowMessageBox(_targetWin, n.cor(-184496610), n.cor(-184496157), IconType.Error);
-                    znd.zkd.Focus();
+                    znd.txtOption4a.Focus();
                     return;
                 }
                 if (GetDoubleValue(cix2) >= GetDoubleValue(cix3))
                 {
                     UFT_Helper.ShowMessageBox(_targetWin, n.cor(-184496610), n.cor(-184496251), IconType.Error);
-                    znd.zke.Focus();
+                    znd.txtOption4b.Focus();
                     return;
                 }
             }
             // The lower bound is 0.0001, inclusive, so a value of 0 is rejected while 0.0001
             // passes.
-            if (this.bDefIPchecked && !ValidateRange(this.icx, n.cor(-184398929), znd.zkh, true, 0.0001, 100))
+            if (this.bDefIPchecked && !ValidateRange(this.icx, n.cor(-184398929), znd.txtOption5, true, 0.0001, 100))
                 return;
             if (this.bDefETO)
                 if (!Regex.IsMatch(this.ETOVal, n.cor(-184496217)))
                 {
                     UFT_Helper.ShowMessageBox(_targetWin, n.cor(-184496610), n.cor(-184496309), IconType.Error);
-                    znd.zkj.Focus();
+                    znd.txtOption6.Focus();
                     return;
                 }
         }
@@ -1279,7 +1276,7 @@ namespace SyvaDex
             NorenStores.settingsStore.SetValue(UFTConstants.abdo, SelectedUser, NorenStores.userData.LoggedInUser);// persist user selected
 
             // qxc may be absent, in which case this refresh step is skipped.
-            NorenStores.bluAlertStore?.aiuy();
+            NorenStores.bluAlertStore?.GetUltraSettings();
 
             // The alert-account set is serialised to a single string before being stored.
             string bucket = string.Empty;
@@ -1310,7 +1307,7 @@ namespace SyvaDex
             // The extra exchange entry sits at index 0, ahead of the real exchanges.
             this.PreciEnExch.Insert(0, n.cor(-184318552));
             this.IsCliPreci = true;
-            owner.zkt.mpu(NorenStores.clientsDb);
+            owner.clientSearchBox.SetOkName(NorenStores.clientsDb);
 
             this.bFocusPrice = NorenStores.settingsStore.GetValue(UFTConstants.abct, true);
             this.chkOrdClose = NorenStores.settingsStore.GetValue(UFTConstants.abcs, true);

@@ -347,6 +347,9 @@ namespace MilaBex
             return (ulong)Math.Max(0, GetUnixTime(DateTime.SpecifyKind(today + span, DateTimeKind.Unspecified)));
         }
 
+        /// <summary>Unix seconds of today's market open, 09:15 Indian time (the start of the day's VWAP windows).</summary>
+        public static ulong GetToday915IST() => GetUnixTimeFrmTime("09:15:00");
+
         public static long ConvertStringToLongDateTime(string dateTime) => GetUnixTime(dateTime);
 
         /// <summary>The date/time a text holds (the formats the servers and screens use); MinValue when none.</summary>

@@ -16,6 +16,24 @@ namespace SyvaDex.CustomControls
         }
 
         /// <summary>
+        /// Empties the box: no account chosen, search enabled (the BLU settings tab's "clear client").
+        /// </summary>
+        public void aiiq()
+        {
+            searchText = null;
+            SearchText(true);
+        }
+
+        /// <summary>
+        /// Brings the box's tool tip in line with the account now chosen (none after aiiq); called
+        /// after the box was set or cleared in code.
+        /// </summary>
+        public void aiip()
+        {
+            ShowToolTip(__getSelectedViewModelItem(), string.Empty);
+        }
+
+        /// <summary>
         /// Offers only the accounts registered with the participant code (pcode) given, as the
         /// holdings windows do for a client's own holdings; showList also opens the list. Nothing
         /// changes while the box has no clients db (SetOkName) or the code is blank.

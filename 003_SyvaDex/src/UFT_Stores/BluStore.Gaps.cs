@@ -251,6 +251,12 @@ namespace SyvaDex.UFT_Stores
         public bool g_BluNotifyReject;
 
         /// <summary>
+        /// Set while the BLU log choice of the settings tab is its first (default) one; the tab
+        /// sets it when the settings are saved.
+        /// </summary>
+        public bool adhb = true;
+
+        /// <summary>
         /// Form-control lists of the algo plug-ins ("a|b|c") by key: NC_FORMCONTROLS, optionally
         /// followed by the sub-line, or the line followed by NC_SIMPLESEP.
         /// </summary>

@@ -19,5 +19,9 @@ namespace SyvaDex.UFT_Stores
         /// <summary>The allocated quantity before the modify.</summary>
         private long _OrgAllocatedQty;
         public long OrgAllocatedQty { get => _OrgAllocatedQty; set => SetProperty(ref _OrgAllocatedQty, value); }
+
+        /// <summary>Who cancelled the basket of a history row (BluHistoryViewModel).</summary>
+        private string _CancelledBy;
+        public string CancelledBy { get => _CancelledBy; set => SetProperty(ref _CancelledBy, value); }
     }
 }

@@ -1,0 +1,52 @@
+namespace SyvaDex
+{
+    // Named by the BLU algo executor converters (BluAlgoExec*Converter.cs): the basket logics that an
+    // algo executes and the price type of an averaging line, compared with the line's BasketLogic and
+    // PriceType. The code holds no text for them: each is its own name, as MilaBex names its basket
+    // logics (NorenConstants.BasketLogic1 ...).
+    internal static partial class Resource
+    {
+        public const string bluAlgorithm = nameof(bluAlgorithm);
+        public const string httpiVWap = nameof(httpiVWap);
+        public const string HTTPiBoost = nameof(HTTPiBoost);
+        public const string AverageList = nameof(AverageList);
+    }
+}
+
+namespace SyvaDex
+{
+    // Named by TabBluNotifySettingsViewModel.cs: the BLU notifications of the notify-settings tab. Each is the
+    // key of its row in UFT_SettingStore.Notifications and is stored by SaveNotificationsWithPopup, so it gets
+    // a working value (its own name). The rows' alert type is the one SettingsStore.LoadNotificationsWithPopup
+    // gives the rows it reads back under UFTConstants.aazo (the same hidden string, not decoded).
+    internal static partial class UFTKeys
+    {
+        public static readonly string BluAlertType = n.cor(-184318622);
+        public const string TradeConfirmation = nameof(TradeConfirmation);
+        public const string TradeErrors = nameof(TradeErrors);
+        public const string StopLossTargetConfirmations = nameof(StopLossTargetConfirmations);
+        public const string StopLossTargetErrors = nameof(StopLossTargetErrors);
+        public const string TopGainersLoosers = nameof(TopGainersLoosers);
+        public const string Webhook = nameof(Webhook);
+        public const string QuoteHistory = nameof(QuoteHistory);
+        public const string Velocityx = nameof(Velocityx);
+        public const string TriggerPending = nameof(TriggerPending);
+        public const string TradeCancellation = nameof(TradeCancellation);
+    }
+}
+
+namespace SyvaDex
+{
+    // Named by BluCreateSpreadWindow.xaml.cs: a basket's custom-basket id (strCspBsktId) that marks a four-leg
+    // futures spread, and the keyword of the four-leg strategy window such a basket is modified in. Neither
+    // is in the code and no window of this build answers the keyword: each is its own name.
+    internal static partial class AppConstants
+    {
+        public const string FOUR_LEG_FUT_CSP = nameof(FOUR_LEG_FUT_CSP);
+    }
+
+    internal static class WindowRoleKeyConstants
+    {
+        public const string FOUR_LEG_CREATE_STRATEGY_WINDOW = nameof(FOUR_LEG_CREATE_STRATEGY_WINDOW);
+    }
+}
