@@ -45,6 +45,8 @@ namespace OmsServer
             public UserEntry User;
             public int Status;
             public readonly List<BasketOrderParams> Lines = new List<BasketOrderParams>();
+            /// <summary>Every state of the basket and its lines pushed, oldest first (the history queries read it).</summary>
+            public readonly List<BluBroadcastParams> History = new List<BluBroadcastParams>();
 
             public bool Involves(string userId)
             {
@@ -65,6 +67,7 @@ namespace OmsServer
             _handlers[KeyBluPendingBaskets] = req => Pending(req, b => b.BasketOwnerUserId, false);
             _handlers[KeyBluPendingLines] = req => Pending(req, l => l.LineOwnerUserId, true);
             _handlers[KeyBluPendingSubLines] = req => Pending(req, l => l.SubLineOwnerUserId, true);
+            AddBluStatsHandlers();
         }
 
         void CreateBasket(CozyServerRequest req)
@@ -290,7 +293,10 @@ namespace OmsServer
             var server = _server;
             if (server == null)
                 return;
-            byte[] payload = Bytes(BluBroadcast(basket, line));
+            var bcast = BluBroadcast(basket, line);
+            lock (_baskets)
+                basket.History.Add(bcast);
+            byte[] payload = Bytes(bcast);
             var targets = new List<(CozyMQFramework.CozyServerClient Client, string[] Key)>();
             lock (_baskets)
             {

@@ -137,6 +137,13 @@ namespace OmsServer
             }
         }
 
+        /// <summary>Every fill of the instrument (any user), oldest first: the traded volume of this run.</summary>
+        public List<FillEntry> FillsOf(string exchange, string token)
+        {
+            lock (_lock)
+                return _fills.Where(f => f.Order.Scrip.Exchange == exchange && f.Order.Scrip.Token == token).ToList();
+        }
+
         static bool Sees(UserEntry user, OrderEntry order)
         {
             return order.UserId == user.UserId || user.Accounts.Contains(order.AcctId);
