@@ -70,9 +70,13 @@ namespace SyvaDex
         public void DefineCommands()
         {
             this.actAccCommand = new SQLiteCommand("INSERT or IGNORE INTO AccountInfo (AcId, FnCId, AcName, FnCName, AcIdAcName, FnCIdFnCName) VALUES (@AccountId,@FirmCode,@AccountName,@FirmName,@AccountIdAccountName,@FirmCodeFirmName)", sqlite_conn);
-            this.actAccCommand.Parameters.Add(new SQLiteParameter());
-            this.actAccCommand.Parameters.Add(new SQLiteParameter());
-            this.actAccCommand.Parameters.Add(new SQLiteParameter());
+            this.actAccCommand.Parameters.Add(new SQLiteParameter("@AccountId"));
+            this.actAccCommand.Parameters.Add(new SQLiteParameter("@AccountName"));
+            this.actAccCommand.Parameters.Add(new SQLiteParameter("@AccountIdAccountName"));
+            // The firm columns stay empty: every parameter of the INSERT must be supplied.
+            this.actAccCommand.Parameters.Add(new SQLiteParameter("@FirmCode"));
+            this.actAccCommand.Parameters.Add(new SQLiteParameter("@FirmName"));
+            this.actAccCommand.Parameters.Add(new SQLiteParameter("@FirmCodeFirmName"));
             this.actAccCommand.Prepare();
             this.exchnaCommand = new SQLiteCommand("INSERT or IGNORE INTO Exch (EName) VALUES (@EName)", sqlite_conn);
             this.exchnaCommand.Parameters.Add(new SQLiteParameter());
@@ -570,7 +574,7 @@ namespace SyvaDex
             List<string> obj;
             try
             {
-                var command = NorenDbConstants.Select_Distinnct_From + col + "\" from AccountInfo\"";
+                var command = NorenDbConstants.Select_Distinnct_From + col + ", 1, 1) AS " + NorenDbConstants.Column_0 + " FROM AccountInfo";
                 reader = ExecuteReader(command);
                 if (reader == null || !reader.HasRows)
                 {

@@ -364,7 +364,7 @@ namespace SyvaDex
             if (string.IsNullOrEmpty(token))
                 return null;
 
-            string str = SqlLitedbCommands.ScripSearchWhere + EscapeSql(token);
+            string str = SqlLitedbCommands.ScripSearchWhere + SqlLitedbCommands.SymbolNameIs + EscapeSql(token);
             str += SqlLitedbCommands.TokenSearchOrderBy;
 
             items = GetScripResult(ExecuteReader(str), ScripDBFields.AsMarketWatchItem, true, false);
@@ -414,7 +414,7 @@ namespace SyvaDex
             if (string.IsNullOrEmpty(token))
                 return null;
 
-            string str = SqlLitedbCommands.ScripSearchWhere + EscapeSql(token);
+            string str = SqlLitedbCommands.ScripSearchWhere + SqlLitedbCommands.SymbolNameIs + EscapeSql(token);
             str += SqlLitedbCommands.TokenSearchOrderBy;
 
             items = GetScripResult(ExecuteReader(str), ScripDBFields.AsMarketWatchItem, true, true);
@@ -594,7 +594,7 @@ namespace SyvaDex
             if (string.IsNullOrEmpty(token))
                 return new List<object>();
 
-            string str = SqlLitedbCommands.ScripSearchWhere + EscapeSql(token) + SqlLitedbCommands.TokenMatchOrderBy;
+            string str = SqlLitedbCommands.ScripSearchWhere + SqlLitedbCommands.TokenSearch + EscapeSql(token) + SqlLitedbCommands.TokenMatchOrderBy;
             return GetScripResult(ExecuteReader(str), ScripDBFields.AsMarketWatchItem, true, scripinfo);
         }
 
@@ -603,7 +603,7 @@ namespace SyvaDex
             if (string.IsNullOrEmpty(token))
                 return new List<object>();
 
-            string str = SqlLitedbCommands.ScripSearchWhere + EscapeSql(token) + SqlLitedbCommands.TokenSearchOrderBy;
+            string str = SqlLitedbCommands.ScripSearchWhere + SqlLitedbCommands.SymbolNameIs + EscapeSql(token) + SqlLitedbCommands.TokenSearchOrderBy;
             return GetScripResult(ExecuteReader(str), ScripDBFields.AsMarketWatchItem, true, scripinfo);
         }
 
@@ -612,7 +612,7 @@ namespace SyvaDex
             if (string.IsNullOrEmpty(scripKey))
                 return new List<object>();
 
-            string str = SqlLitedbCommands.ScripSearchWhere + EscapeSql(scripKey) + SqlLitedbCommands.KeySearchOrderBy;
+            string str = SqlLitedbCommands.ScripSearchWhere + SqlLitedbCommands.TokenSegEquals + EscapeSql(scripKey) + SqlLitedbCommands.KeySearchOrderBy;
             return GetScripResult(ExecuteReader(str), ScripDBFields.AsMarketWatchItem, true, false);
         }
 

@@ -281,103 +281,121 @@ namespace SyvaDex
     // Named by ScripsDb.cs.
     internal static class SqlLitedbCommands
     {
-        public const string Delimiter = "#SqlLitedbCommands.Delimiter";
-        public const string AndSymbolName = "#SqlLitedbCommands.AndSymbolName";
-        public const string MktIndicatorFilter = "#SqlLitedbCommands.MktIndicatorFilter";
-        public const string ComparableLimit = "#SqlLitedbCommands.ComparableLimit";
-        public const string ScripSelect = "#SqlLitedbCommands.ScripSelect";
-        public const string ExchangeEquals = "#SqlLitedbCommands.ExchangeEquals";
-        public const string MatchClose = "#SqlLitedbCommands.MatchClose";
-        public const string ScripSelectByExchange = "#SqlLitedbCommands.ScripSelectByExchange";
-        public const string SymbolNameEquals = "#SqlLitedbCommands.SymbolNameEquals";
-        public const string ComparableFutures = "#SqlLitedbCommands.ComparableFutures";
-        public const string UnionMatchStart = "#SqlLitedbCommands.UnionMatchStart";
-        public const string UnionAll = "#SqlLitedbCommands.UnionAll";
-        public const string ComparableOptions = "#SqlLitedbCommands.ComparableOptions";
-        public const string ComparableEnd = "#SqlLitedbCommands.ComparableEnd";
-        public const string ScripsearchOnSymbolName_InstrumentName = "#SqlLitedbCommands.ScripsearchOnSymbolName_InstrumentName";
-        public const string ScripsWatchCreate1 = "#SqlLitedbCommands.ScripsWatchCreate1";
-        public const string ScripsWatchInsert = "#SqlLitedbCommands.ScripsWatchInsert";
-        public const string ScripsWatchDeleteAll = "#SqlLitedbCommands.ScripsWatchDeleteAll";
-        public const string AndSeries = "#SqlLitedbCommands.AndSeries";
-        public const string AndInstrument = "#SqlLitedbCommands.AndInstrument";
-        public const string AndOptionType = "#SqlLitedbCommands.AndOptionType";
-        public const string ScripFilterEnd = "#SqlLitedbCommands.ScripFilterEnd";
-        public const string SelectColumnPrefix = "#SqlLitedbCommands.SelectColumnPrefix";
-        public const string FromScripsWhereExchange = "#SqlLitedbCommands.FromScripsWhereExchange";
-        public const string AndTradingSymbol = "#SqlLitedbCommands.AndTradingSymbol";
-        public const string AndClause = "#SqlLitedbCommands.AndClause";
-        public const string FromScripsWhere = "#SqlLitedbCommands.FromScripsWhere";
-        public const string OrClause = "#SqlLitedbCommands.OrClause";
-        public const string TokenSegEquals = "#SqlLitedbCommands.TokenSegEquals";
-        public const string SymbolGroupStart = "#SqlLitedbCommands.SymbolGroupStart";
-        public const string ExchangeGroupStart = "#SqlLitedbCommands.ExchangeGroupStart";
-        public const string SymbolNameIs = "#SqlLitedbCommands.SymbolNameIs";
-        public const string GroupCloseAnd = "#SqlLitedbCommands.GroupCloseAnd";
-        public const string ScripByTokenSegStart = "#SqlLitedbCommands.ScripByTokenSegStart";
-        public const string ScripLimitOneEnd = "#SqlLitedbCommands.ScripLimitOneEnd";
-        public const string ScripByUndTokenSegStart = "#SqlLitedbCommands.ScripByUndTokenSegStart";
-        public const string ScripDeleteAll = "#SqlLitedbCommands.ScripDeleteAll";
-        public const string ScripSearchWhere = "#SqlLitedbCommands.ScripSearchWhere";
-        public const string LikeClose = "#SqlLitedbCommands.LikeClose";
-        public const string StrikeSearchIntl = "#SqlLitedbCommands.StrikeSearchIntl";
-        public const string StrikeSearch = "#SqlLitedbCommands.StrikeSearch";
-        public const string TokenSearch = "#SqlLitedbCommands.TokenSearch";
-        public const string OrSymbolNameLike = "#SqlLitedbCommands.OrSymbolNameLike";
-        public const string GroupClose = "#SqlLitedbCommands.GroupClose";
-        public const string OrInstrumentLike = "#SqlLitedbCommands.OrInstrumentLike";
-        public const string ExpPrefixClose = "#SqlLitedbCommands.ExpPrefixClose";
-        public const string OrderWhereFrom = "#SqlLitedbCommands.OrderWhereFrom";
-        public const string OrderWhereTo = "#SqlLitedbCommands.OrderWhereTo";
-        public const string ExchangeFilterFrom = "#SqlLitedbCommands.ExchangeFilterFrom";
-        public const string ExchangeFilterTo = "#SqlLitedbCommands.ExchangeFilterTo";
-        public const string UnionSearchEnd = "#SqlLitedbCommands.UnionSearchEnd";
-        public const string UnionSearchStart = "#SqlLitedbCommands.UnionSearchStart";
-        public const string UnionSearchMiddle = "#SqlLitedbCommands.UnionSearchMiddle";
-        public const string ScripSearchAll_OrderBy = "#SqlLitedbCommands.ScripSearchAll_OrderBy";
-        public const string ScripSearchAllWhere = "#SqlLitedbCommands.ScripSearchAllWhere";
-        public const string SymbolSearch = "#SqlLitedbCommands.SymbolSearch";
-        public const string OrTokenLike = "#SqlLitedbCommands.OrTokenLike";
-        public const string SegmentCreate = "#SqlLitedbCommands.SegmentCreate";
-        public const string SymbolSearchOrderBy = "#SqlLitedbCommands.SymbolSearchOrderBy";
-        public const string TokenSearchOrderBy = "#SqlLitedbCommands.TokenSearchOrderBy";
-        public const string ScripInsert = "#SqlLitedbCommands.ScripInsert";
-        public const string InstrumentSearch = "#SqlLitedbCommands.InstrumentSearch";
-        public const string InstrumentSearchOrderBy = "#SqlLitedbCommands.InstrumentSearchOrderBy";
-        public const string ScripSearchNotBlank = "#SqlLitedbCommands.ScripSearchNotBlank";
-        public const string TargetLikeMiddle = "#SqlLitedbCommands.TargetLikeMiddle";
-        public const string OrKeyLike = "#SqlLitedbCommands.OrKeyLike";
-        public const string TargetLikeStart = "#SqlLitedbCommands.TargetLikeStart";
-        public const string ScripSearchTokenOrderBy = "#SqlLitedbCommands.ScripSearchTokenOrderBy";
-        public const string ScripSearchTargetOrderBy = "#SqlLitedbCommands.ScripSearchTargetOrderBy";
-        public const string TradingSymbolLikeStart = "#SqlLitedbCommands.TradingSymbolLikeStart";
-        public const string TradingSymbolOrderBy = "#SqlLitedbCommands.TradingSymbolOrderBy";
-        public const string ExpirySearchEnd = "#SqlLitedbCommands.ExpirySearchEnd";
-        public const string ExpirySearchStart = "#SqlLitedbCommands.ExpirySearchStart";
-        public const string ExpirySearchSymbol = "#SqlLitedbCommands.ExpirySearchSymbol";
-        public const string TokenMatchOrderBy = "#SqlLitedbCommands.TokenMatchOrderBy";
-        public const string KeySearchOrderBy = "#SqlLitedbCommands.KeySearchOrderBy";
-        public const string ExpiriesSelect = "#SqlLitedbCommands.ExpiriesSelect";
-        public const string OptionTypeParamFilter = "#SqlLitedbCommands.OptionTypeParamFilter";
-        public const string ExpiriesEnd = "#SqlLitedbCommands.ExpiriesEnd";
-        public const string StrikesSelect = "#SqlLitedbCommands.StrikesSelect";
-        public const string OptionTypesSelect = "#SqlLitedbCommands.OptionTypesSelect";
-        public const string ExpiryParamFilter = "#SqlLitedbCommands.ExpiryParamFilter";
-        public const string SymbolsSelect = "#SqlLitedbCommands.SymbolsSelect";
-        public const string SymbolsEnd = "#SqlLitedbCommands.SymbolsEnd";
-        public const string StrikeListSelect = "#SqlLitedbCommands.StrikeListSelect";
-        public const string ExpiryEquals = "#SqlLitedbCommands.ExpiryEquals";
-        public const string StrikeListOrderBy = "#SqlLitedbCommands.StrikeListOrderBy";
-        public const string GetIndexItems = "#SqlLitedbCommands.GetIndexItems";
-        public const string GetExchsItems = "#SqlLitedbCommands.GetExchsItems";
-        public const string RankedSymbol = "#SqlLitedbCommands.RankedSymbol";
-        public const string ScripsearchSymbolRanked = "#SqlLitedbCommands.ScripsearchSymbolRanked";
-        public const string ExpiryFilter = "#SqlLitedbCommands.ExpiryFilter";
-        public const string InstrumentFilter = "#SqlLitedbCommands.InstrumentFilter";
-        public const string MatchEnd = "#SqlLitedbCommands.MatchEnd";
-        public const string ScripByExchangeSymbol = "#SqlLitedbCommands.ScripByExchangeSymbol";
-        public const string ScripByTokenSeg = "#SqlLitedbCommands.ScripByTokenSeg";
-        public const string MarketScripLimit = "#SqlLitedbCommands.MarketScripLimit";
+        // The scrip db (ScripsDb): one table Scrips, a row per scrip as InsertScrip binds it, keyed by
+        // TokenSeg ("NSE|2885", the key of ScripsStore). A segment filter is a condition on
+        // ExchangeSearch (the exchange with '&' after it, as ScripSearchBox.SetExchangeFilter writes
+        // it); fragments that end in ' take a quoted value, closed by Delimiter or the next fragment.
+        public const string Delimiter = "'";
+        public const string AndSymbolName = " AND SymbolName = '";
+        public const string MktIndicatorFilter = " AND MktInd = 0";
+        public const string ComparableLimit = " ORDER BY Rank LIMIT 1";
+        public const string ScripSelect = "SELECT TokenSeg FROM Scrips";
+        public const string ExchangeEquals = " WHERE Exchange = '";
+        public const string MatchClose = "' AND Instrument NOT LIKE 'FUT%' AND Instrument NOT LIKE 'OPT%' UNION ALL ";
+        public const string ScripSelectByExchange = "SELECT TokenSeg FROM Scrips WHERE Exchange = '";
+        public const string SymbolNameEquals = "' AND SymbolName = '";
+        public const string ComparableFutures = "' AND Instrument LIKE 'FUT%' ORDER BY Rank LIMIT 3";
+        public const string UnionMatchStart = "SELECT * FROM (SELECT TokenSeg FROM Scrips WHERE Exchange = '";
+        public const string UnionAll = ") UNION ALL ";
+        public const string ComparableOptions = "' AND Instrument LIKE 'OPT%' ORDER BY Rank";
+        public const string ComparableEnd = " LIMIT 100)";
+        public const string ScripsearchOnSymbolName_InstrumentName = "SELECT s.TokenSeg FROM Scrips s JOIN (SELECT DISTINCT w.SymbolName, w.Instrument FROM Scrips w JOIN ScripsWatch x ON x.TokenSeg = w.TokenSeg) m ON s.SymbolName = m.SymbolName AND s.Instrument = m.Instrument WHERE s.TokenSeg NOT IN (SELECT TokenSeg FROM ScripsWatch) ORDER BY s.Rank";
+        public const string ScripsWatchCreate1 = "CREATE TABLE IF NOT EXISTS ScripsWatch (TokenSeg TEXT PRIMARY KEY)";
+        public const string ScripsWatchInsert = "INSERT OR IGNORE INTO ScripsWatch (TokenSeg) VALUES (" + ScripDBFields.Token + ")";
+        public const string ScripsWatchDeleteAll = "DELETE FROM ScripsWatch";
+        // The series of a cash scrip (EQ, BE; A, B on BSE) is its instrument.
+        public const string AndSeries = " AND Instrument = '";
+        public const string AndInstrument = " AND Instrument = '";
+        public const string AndOptionType = " AND OptionType = '";
+        public const string ScripFilterEnd = " ORDER BY Rank";
+        public const string SelectColumnPrefix = "SELECT ";
+        public const string FromScripsWhereExchange = " FROM Scrips WHERE Exchange = '";
+        public const string AndTradingSymbol = " AND TradingSymbol = '";
+        public const string AndClause = " AND ";
+        public const string FromScripsWhere = " FROM Scrips WHERE ";
+        public const string OrClause = " OR ";
+        public const string TokenSegEquals = "TokenSeg = '";
+        public const string SymbolGroupStart = "' AND (";
+        public const string ExchangeGroupStart = "Exchange = '";
+        public const string SymbolNameIs = "SymbolName = '";
+        public const string GroupCloseAnd = ") AND ";
+        public const string ScripByTokenSegStart = "SELECT TokenSeg FROM Scrips WHERE TokenSeg = '";
+        public const string ScripLimitOneEnd = "' ORDER BY Rank LIMIT 1";
+        public const string ScripByUndTokenSegStart = "SELECT TokenSeg FROM Scrips WHERE UndTokenSeg = '";
+        public const string ScripDeleteAll = "DELETE FROM Scrips";
+        // Followed by a condition: a segment filter or a search fragment.
+        public const string ScripSearchWhere = "SELECT TokenSeg FROM Scrips WHERE ";
+        public const string LikeClose = "%')";
+        // In the NSE, BSE and CDE segments a number may be a token as well as a strike.
+        public const string StrikeSearchIntl = "(TokenSeg || '|' || StrikePrice LIKE '%|";
+        public const string StrikeSearch = "(StrikePrice LIKE '";
+        public const string TokenSearch = "(TokenSeg LIKE '%|";
+        public const string OrSymbolNameLike = "%' OR SymbolName LIKE '";
+        public const string GroupClose = "%')";
+        // Each further word narrows the search (joined after a closed group, an OR would escape the
+        // segment filter before it).
+        public const string OrInstrumentLike = " AND (Instrument LIKE '%";
+        public const string ExpPrefixClose = "";
+        // GetScrips' two passes: the first orders by token length, the second matches the trading
+        // symbol where the first matches the symbol name.
+        public const string OrderWhereFrom = "SELECT TokenSeg FROM";
+        public const string OrderWhereTo = "SELECT TokenSeg, length(TokenSeg) AS TokenLen, Rank FROM";
+        public const string ExchangeFilterFrom = " OR SymbolName LIKE '";
+        public const string ExchangeFilterTo = " OR TradingSymbol LIKE '";
+        public const string UnionSearchEnd = ") GROUP BY TokenSeg ORDER BY min(TokenLen), min(Rank)";
+        public const string UnionSearchStart = "SELECT TokenSeg FROM (";
+        public const string UnionSearchMiddle = " UNION ALL ";
+        public const string ScripSearchAll_OrderBy = " ORDER BY Rank";
+        public const string ScripSearchAllWhere = "SELECT TokenSeg FROM Scrips WHERE ";
+        public const string SymbolSearch = "(SymbolName LIKE '";
+        public const string OrTokenLike = "%' OR TokenSeg LIKE '%|";
+        // ExchangeSearch is worked out from Exchange; StrikePrice holds the strike as InsertScrip
+        // formats it, ExpDate the expiry as yyyy-MM-dd (so it sorts), LogicalSym
+        // "option type|instrument|strike|expiry".
+        public const string SegmentCreate = "CREATE TABLE IF NOT EXISTS Scrips (TokenSeg TEXT PRIMARY KEY, Exchange TEXT, SymbolName TEXT, UniqueKey TEXT, TradingSymbol TEXT, CompanyName TEXT, Isin TEXT, MktInd INTEGER, OptionType TEXT, Instrument TEXT, StrikePrice TEXT, ExpiryDate TEXT, Rank INTEGER, UndTokenSeg TEXT, ExpDate TEXT, LogicalSym TEXT, ExchangeSearch TEXT GENERATED ALWAYS AS (Exchange || '&'))";
+        public const string SymbolSearchOrderBy = " ORDER BY Rank, SymbolName";
+        public const string TokenSearchOrderBy = "' COLLATE NOCASE ORDER BY Rank, TokenSeg";
+        // Rebuilding the indexes inserts every scrip again: a row of the same TokenSeg is replaced.
+        public const string ScripInsert = "INSERT OR REPLACE INTO Scrips (TokenSeg, Exchange, SymbolName, UniqueKey, TradingSymbol, CompanyName, Isin, MktInd, OptionType, Instrument, StrikePrice, ExpiryDate, Rank, UndTokenSeg, ExpDate, LogicalSym) VALUES (?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?, ?)";
+        public const string InstrumentSearch = "(Instrument LIKE '";
+        public const string InstrumentSearchOrderBy = " ORDER BY Rank";
+        public const string ScripSearchNotBlank = "SELECT TokenSeg FROM Scrips WHERE TokenSeg <> '' AND ";
+        // GetScrips passes the token as "NSE&|2885" within a segment (the segment filter's value, '|', the token).
+        public const string TargetLikeMiddle = "%' OR replace(TokenSeg, '|', '&|') LIKE '%";
+        public const string OrKeyLike = "%' OR LogicalSym LIKE '%";
+        public const string TargetLikeStart = "(TradingSymbol LIKE '";
+        public const string ScripSearchTokenOrderBy = " ORDER BY length(TokenSeg), Rank";
+        public const string ScripSearchTargetOrderBy = " ORDER BY Rank, TradingSymbol";
+        public const string TradingSymbolLikeStart = "(TradingSymbol LIKE '";
+        public const string TradingSymbolOrderBy = " ORDER BY TradingSymbol";
+        public const string ExpirySearchEnd = "' ORDER BY ExpDate, CAST(StrikePrice AS REAL)";
+        public const string ExpirySearchStart = "SELECT TokenSeg FROM Scrips WHERE Exchange = '";
+        public const string ExpirySearchSymbol = "' AND SymbolName = '";
+        public const string TokenMatchOrderBy = "%') ORDER BY length(TokenSeg), Rank";
+        public const string KeySearchOrderBy = "' ORDER BY Rank";
+        public const string ExpiriesSelect = "SELECT DISTINCT ExpiryDate FROM Scrips WHERE Exchange = " + ScripDBFields.ParamExchange + " AND SymbolName = " + ScripDBFields.ParamSymbol + " AND Instrument = " + ScripDBFields.ParamInstrument;
+        public const string OptionTypeParamFilter = " AND OptionType = " + ScripDBFields.ParamOptionType;
+        public const string ExpiriesEnd = " AND ExpiryDate <> '' ORDER BY ExpDate";
+        public const string StrikesSelect = "SELECT StrikePrice, TokenSeg FROM Scrips WHERE Exchange = " + ScripDBFields.ParamExchange + " AND SymbolName = " + ScripDBFields.ParamSymbol + " AND Instrument = " + ScripDBFields.ParamInstrument + " AND ExpiryDate = " + ScripDBFields.ParamExpiry + " AND OptionType = " + ScripDBFields.ParamOptionType + " ORDER BY CAST(StrikePrice AS REAL)";
+        public const string OptionTypesSelect = "SELECT DISTINCT OptionType FROM Scrips WHERE Exchange = " + ScripDBFields.ParamExchange + " AND SymbolName = " + ScripDBFields.ParamSymbol + " AND Instrument = " + ScripDBFields.ParamInstrument;
+        public const string ExpiryParamFilter = " AND ExpiryDate = " + ScripDBFields.ParamExpiry;
+        public const string SymbolsSelect = "SELECT DISTINCT SymbolName FROM Scrips WHERE Exchange = '";
+        public const string SymbolsEnd = "' ORDER BY SymbolName";
+        // One row a strike (the call and the put share it), futures left out.
+        public const string StrikeListSelect = "SELECT StrikePrice, min(TokenSeg) AS TokenSeg FROM Scrips";
+        public const string ExpiryEquals = "' AND ExpiryDate = '";
+        public const string StrikeListOrderBy = " AND CAST(StrikePrice AS REAL) > 0 GROUP BY StrikePrice ORDER BY CAST(StrikePrice AS REAL)";
+        public const string GetIndexItems = "SELECT TokenSeg AS " + ScripDBFields.IndexTokenSeg + " FROM Scrips WHERE Instrument = 'INDEX' ORDER BY SymbolName";
+        // The exchanges that list options.
+        public const string GetExchsItems = "SELECT DISTINCT Exchange AS " + ScripDBFields.IndexTokenSeg + " FROM Scrips WHERE Instrument LIKE 'OPT%' ORDER BY Exchange";
+        public const string RankedSymbol = " AND SymbolName = '";
+        public const string ScripsearchSymbolRanked = "SELECT TokenSeg AS " + ScripDBFields.RankedTokenSeg + " FROM Scrips WHERE ";
+        public const string ExpiryFilter = "' AND ExpiryDate = '";
+        public const string InstrumentFilter = "' AND Instrument = '";
+        public const string MatchEnd = " ORDER BY Rank)";
+        public const string ScripByExchangeSymbol = "SELECT TokenSeg FROM Scrips WHERE Exchange = '{0}' AND SymbolName = '{1}' AND Instrument NOT LIKE 'OPT%' ORDER BY Rank LIMIT 1";
+        public const string ScripByTokenSeg = "SELECT TokenSeg FROM Scrips WHERE TokenSeg = '{0}'";
+        public const string MarketScripLimit = " ORDER BY Rank LIMIT 1";
     }
 
     // Named by UFT_Invoker.cs.
@@ -871,22 +889,25 @@ namespace SyvaDex
     // Named by ScripsDb.cs.
     internal static class ScripDBFields
     {
-        public const string AsMarketWatchItem = "#ScripDBFields.AsMarketWatchItem";
-        public const string Token = "#ScripDBFields.Token";
-        public const string UndTokenSeg = "#ScripDBFields.UndTokenSeg";
-        public const string NoFilter = "#ScripDBFields.NoFilter";
-        public const string ParamExchange = "#ScripDBFields.ParamExchange";
-        public const string ParamSymbol = "#ScripDBFields.ParamSymbol";
-        public const string ParamInstrument = "#ScripDBFields.ParamInstrument";
-        public const string ParamOptionType = "#ScripDBFields.ParamOptionType";
-        public const string ParamExpiry = "#ScripDBFields.ParamExpiry";
-        public const string DefaultStrikeFormat = "#ScripDBFields.DefaultStrikeFormat";
-        public const string StrikePrice = "#ScripDBFields.StrikePrice";
-        public const string SymbolName = "#ScripDBFields.SymbolName";
-        public const string ExpiryDateFormat = "#ScripDBFields.ExpiryDateFormat";
-        public const string IndexTokenSeg = "#ScripDBFields.IndexTokenSeg";
-        public const string RankedTokenSeg = "#ScripDBFields.RankedTokenSeg";
-        public const string InstrumentPrefix = "#ScripDBFields.InstrumentPrefix";
+        // Columns, aliases and parameter names of the scrip db (see SqlLitedbCommands).
+        public const string AsMarketWatchItem = "TokenSeg";
+        public const string Token = "@Token";
+        public const string UndTokenSeg = "UndTokenSeg";
+        // The condition that keeps every scrip.
+        public const string NoFilter = "1 = 1";
+        public const string ParamExchange = "@Exchange";
+        public const string ParamSymbol = "@Symbol";
+        public const string ParamInstrument = "@Instrument";
+        public const string ParamOptionType = "@OptionType";
+        public const string ParamExpiry = "@Expiry";
+        public const string DefaultStrikeFormat = "F2";
+        public const string StrikePrice = "StrikePrice";
+        public const string SymbolName = "SymbolName";
+        public const string ExpiryDateFormat = "yyyy-MM-dd";
+        public const string IndexTokenSeg = "IndexTokenSeg";
+        public const string RankedTokenSeg = "RankedTokenSeg";
+        // An option's market scrip is found by its exchange and symbol, any other by its token.
+        public const string InstrumentPrefix = "OPT";
     }
 
     // Named by TriggerOrderBookViewModel.cs.
@@ -1142,23 +1163,28 @@ namespace SyvaDex
     // Named by 1._Clients.cs.
     internal static class NorenDbConstants
     {
-        public const string Account = "#NorenDbConstants.Account";
-        public const string Exch = "#NorenDbConstants.Exch";
-        public const string Ins = "#NorenDbConstants.Ins";
-        public const string ClientBampid = "#NorenDbConstants.ClientBampid";
-        public const string InsName = "#NorenDbConstants.InsName";
-        public const string ExID = "#NorenDbConstants.ExID";
-        public const string AccInfo_All = "#NorenDbConstants.AccInfo_All";
-        public const string AccountInfo_Table = "#NorenDbConstants.AccountInfo_Table";
-        public const string Exch_Table = "#NorenDbConstants.Exch_Table";
-        public const string Instruments_Table = "#NorenDbConstants.Instruments_Table";
-        public const string ExCol = "#NorenDbConstants.ExCol";
-        public const string InsName_Table = "#NorenDbConstants.InsName_Table";
-        public const string ExColName_Table = "#NorenDbConstants.ExColName_Table";
-        public const string AcIdAcName = "#NorenDbConstants.AcIdAcName";
-        public const string Exc_Table = "#NorenDbConstants.Exc_Table";
-        public const string Select_Distinnct_From = "#NorenDbConstants.Select_Distinnct_From";
-        public const string Column_0 = "#NorenDbConstants.Column_0";
+        // The clients db (ClientsDb): the accounts and the lookup tables its INSERTs fill. The account
+        // searches name their column through InsName (mode 0: the id), ExCol (mode 1: the name) and
+        // AcIdAcName.
+        public const string Account = "Account";
+        public const string Exch = "EName";
+        public const string Ins = "Ins";
+        public const string ClientBampid = "ClientBampid";
+        public const string InsName = "AcId";
+        public const string ExID = "ExID";
+        public const string AccInfo_All = "SELECT * FROM AccountInfo ORDER BY AcId";
+        // Also the view Account (the entity list of accounts reads it).
+        public const string AccountInfo_Table = "CREATE TABLE IF NOT EXISTS AccountInfo (AcId TEXT PRIMARY KEY, FnCId TEXT, AcName TEXT, FnCName TEXT, AcIdAcName TEXT, FnCIdFnCName TEXT); CREATE VIEW IF NOT EXISTS Account AS SELECT AcId AS Account FROM AccountInfo";
+        public const string Exch_Table = "CREATE TABLE IF NOT EXISTS Exch (EName TEXT PRIMARY KEY)";
+        public const string Instruments_Table = "CREATE TABLE IF NOT EXISTS Instruments (Ins TEXT PRIMARY KEY)";
+        public const string ExCol = "AcName";
+        public const string InsName_Table = "CREATE TABLE IF NOT EXISTS InsName (InsName TEXT PRIMARY KEY)";
+        public const string ExColName_Table = "CREATE TABLE IF NOT EXISTS ExColName (ExCol TEXT PRIMARY KEY)";
+        public const string AcIdAcName = "AcIdAcName";
+        public const string Exc_Table = "CREATE TABLE IF NOT EXISTS Exc (ExID TEXT PRIMARY KEY)";
+        // The first letters of a column (Get_List_Distinct).
+        public const string Select_Distinnct_From = "SELECT DISTINCT substr(";
+        public const string Column_0 = "Column_0";
     }
 
     // Named by BluCreateLine.xaml.cs, BluCreateIOIWindow.xaml.cs.
@@ -1626,10 +1652,12 @@ namespace SyvaDex
     // Named by BluSummaryViewModel.cs.
     internal static class DATABASE
     {
-        public const string UI_BUY_BACKGROUND_COLOR = "#DATABASE.UI_BUY_BACKGROUND_COLOR";
-        public const string UI_BUY_ORDER_COLOR = "#DATABASE.UI_BUY_ORDER_COLOR";
-        public const string UI_SELL_BACKGROUND_COLOR = "#DATABASE.UI_SELL_BACKGROUND_COLOR";
-        public const string UI_SELL_ORDER_COLOR = "#DATABASE.UI_SELL_ORDER_COLOR";
+        // Text and back colours of the Blu summary's buy and sell order rows (the buy and sell
+        // backgrounds of AcceptRejectViewModel).
+        public const string UI_BUY_BACKGROUND_COLOR = "#0A75A7";
+        public const string UI_BUY_ORDER_COLOR = "White";
+        public const string UI_SELL_BACKGROUND_COLOR = "#A82507";
+        public const string UI_SELL_ORDER_COLOR = "White";
     }
 
     // Named by FavScripViewModel.cs.

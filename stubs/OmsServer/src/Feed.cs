@@ -91,6 +91,8 @@ namespace OmsServer
                 MinLotSize = scrip.LotSize,
                 TickSize = scrip.TickSize,
                 ExpiryDate = scrip.Expiry ?? string.Empty,
+                Leg1ExpDate = scrip.Expiry ?? string.Empty,
+                StrikePrice = scrip.Strike,
                 OptionType = scrip.OptionType ?? string.Empty,
                 PricePrecision = 2,
                 Multiplier = 1,

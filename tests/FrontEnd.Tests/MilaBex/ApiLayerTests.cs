@@ -164,7 +164,7 @@ namespace FrontEnd.Tests.MilaBex
             Login("CLI1", "Client@123");
             var order = Order("LMT", 2415000);
             order.ExchSeg = "NFO";
-            order.TradingSymbol = "NIFTY25DECFUT";
+            order.TradingSymbol = "NIFTY30DECFUT";
             order.QtyToFill = 75;
 
             Assert.True(new OrderBroker().PlaceNewOrder(order, 0, "T3", "FUTIDX"));

@@ -1,0 +1,99 @@
+using System.Collections.Frozen;
+using System.Reflection;
+using MilaBex;
+using OmsProtos;
+using OmsServer;
+using SyreVex;
+using SyvaDex;
+using SyvaDex.UFT_Stores;
+
+namespace FrontEnd.Tests.SyvaDex
+{
+    /// <summary>
+    /// The scrip db as the program fills it at start-up: LoginHelper asks the server (here the
+    /// stand-in) for each exchange's scrips, ScripsStore keeps a ScripData per record, and
+    /// BuildScripIndexes indexes a MarketWatchItem of each by "exchange|token" and inserts it into
+    /// ScripsDb, whose searches read the rows back through that index. The store's own steps run on
+    /// the WPF dispatcher and NorenStores' type initializer creates windows, so the test takes those
+    /// steps itself; ScripsDb and its SQL run as in the program.
+    /// </summary>
+    [Collection("MilaBex API layer")]
+    public class ScripsDbTests : IDisposable
+    {
+        readonly TradingServer server = new TradingServer { TickIntervalMs = 0 };
+        readonly LoginNotify notify = new LoginNotify();
+        readonly NorenApiMain api;
+        readonly ScripsDb db = new ScripsDb(string.Empty);
+
+        public ScripsDbTests()
+        {
+            server.Start(0);
+            string port = server.Port.ToString();
+            NorenUtils._set_GetConfigData(key => key == NorenConstants.CONFIG_SERVER_PORT ? port : null);
+            api = new NorenApiMain("Test", notify, string.Empty, false);
+            Assert.True(api.CreateConnection());
+            Assert.True(ReqBroker.SendLogin("ADMIN1", "Admin@123", string.Empty));
+            Assert.True(notify.LoggedIn.Wait(TimeSpan.FromSeconds(10)));
+
+            var byToken = new Dictionary<string, MarketWatchItem>();
+            foreach (Scripdetails scrip in new[] { "NSE", "BSE", "NFO" }.SelectMany(Download))
+            {
+                var item = new MarketWatchItem(new ScripData(scrip.Scripupdate, scrip.ExchSeg, scrip.Token));
+                byToken.Add(scrip.ExchSeg + "|" + scrip.Token, item);
+                db.InsertScrip(item);
+            }
+            typeof(ScripsDb).Assembly.GetType("SyvaDex.ScripsStore")
+                .GetField("ScripsByToken", BindingFlags.NonPublic | BindingFlags.Static)
+                .SetValue(null, byToken.ToFrozenDictionary());
+        }
+
+        public void Dispose()
+        {
+            db.CloseConnection();
+            api.CloseConnection();
+            server.Stop();
+            NorenUtils._set_GetConfigData(null);
+        }
+
+        sealed class LoginNotify : NorenApiNotify
+        {
+            public readonly ManualResetEventSlim LoggedIn = new ManualResetEventSlim();
+
+            public override void OnLoginResponse(LoginResponse response, bool isEndOfResponse, byte[] echoBack = null, byte[] payload = null)
+            {
+                if (isEndOfResponse) LoggedIn.Set();
+            }
+        }
+
+        static List<Scripdetails> Download(string exchange)
+        {
+            var scrips = new List<Scripdetails>();
+            using var done = new ManualResetEventSlim();
+            Assert.True(ReqBroker.Send_GetScripsRequest((reply, isEnd, echo, payload) =>
+            {
+                if (isEnd) done.Set();
+                else scrips.Add((Scripdetails)reply);
+            }, exchange, 0));
+            Assert.True(done.Wait(TimeSpan.FromSeconds(10)), exchange + " scrips never closed");
+            return scrips;
+        }
+
+        static string[] Keys(List<object> items) => items.Cast<MarketWatchItem>().Select(i => i.Exchange + "|" + i.Token).ToArray();
+
+        [Fact]
+        public void Scrips_AreFound_BySymbol_ByTokenInSegment_AndByStrike()
+        {
+            // Symbol: the shorter token first; a number in every segment is a strike.
+            Assert.Equal(new[] { "NSE|2885", "BSE|500325" }, Keys(db.GetScrips("RELIANCE", ExchangePref.AllExchs, true, string.Empty, false, false)));
+            Assert.Equal(new[] { "NSE|2885" }, Keys(db.GetScrips("2885", "[ExchangeSearch] = 'NSE&'", true, true, string.Empty, false, "Token")));
+            Assert.Equal(new[] { "NFO|35002" }, Keys(db.GetScrips("24000", ExchangePref.AllExchs, true, string.Empty, false, false)));
+            Assert.Equal(new[] { "24000.00" }, db.GetStrikePrices("NFO", "NIFTY", "26-DEC-2030"));
+        }
+
+        [Fact]
+        public void UnknownText_FindsNothing()
+        {
+            Assert.Empty(db.GetScrips("NOSUCH", ExchangePref.AllExchs, true, string.Empty, false, false));
+        }
+    }
+}
