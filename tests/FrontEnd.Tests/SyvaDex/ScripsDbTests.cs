@@ -14,8 +14,9 @@ namespace FrontEnd.Tests.SyvaDex
     /// stand-in) for each exchange's scrips, ScripsStore keeps a ScripData per record, and
     /// BuildScripIndexes indexes a MarketWatchItem of each by "exchange|token" and inserts it into
     /// ScripsDb, whose searches read the rows back through that index. The store's own steps run on
-    /// the WPF dispatcher and NorenStores' type initializer creates windows, so the test takes those
-    /// steps itself; ScripsDb and its SQL run as in the program.
+    /// the WPF dispatcher and touch WPF types (LoginPrefPage's counters, UFT_Helper, NorenStores'
+    /// type initializer), so the test takes those steps itself; ScripsDb and its SQL run as in the
+    /// program.
     /// </summary>
     [Collection("MilaBex API layer")]
     public class ScripsDbTests : IDisposable
