@@ -1,7 +1,9 @@
 namespace SyvaDex {
     /// <summary>
     ///   Resource strings the screens look up by name (the generator's convention: resource
-    ///   key = property name) that the strongly-typed class above does not declare.
+    ///   key = property name) that the strongly-typed class above does not declare. The members
+    ///   that only name a window to open (UFT_GCommands.acig keywords) are keys, not texts: each
+    ///   holds its own name.
     /// </summary>
     public sealed partial class BrineLor {
         
@@ -14,15 +16,15 @@ namespace SyvaDex {
         }
         
         public static string BluAlAct {
-            get => ResourceManager.GetString("BluAlAct", resourceCulture);
+            get => nameof(BluAlAct);
         }
         
         public static string BluHistory {
-            get => ResourceManager.GetString("BluHistory", resourceCulture);
+            get => nameof(BluHistory);
         }
         
         public static string BluScripAlert__ {
-            get => ResourceManager.GetString("BluScripAlert__", resourceCulture);
+            get => nameof(BluScripAlert__);
         }
         
         public static string Blusafs {
@@ -186,7 +188,7 @@ namespace SyvaDex {
         }
         
         public static string CreateManlFIllBook {
-            get => ResourceManager.GetString("CreateManlFIllBook", resourceCulture);
+            get => nameof(CreateManlFIllBook);
         }
         
         public static string CreateNewLine {
@@ -194,7 +196,7 @@ namespace SyvaDex {
         }
         
         public static string CustomBasketGroup {
-            get => ResourceManager.GetString("CustomBasketGroup", resourceCulture);
+            get => nameof(CustomBasketGroup);
         }
         
         public static string DefaultSeverity {
@@ -210,11 +212,11 @@ namespace SyvaDex {
         }
         
         public static string ExeMultiPriceModify {
-            get => ResourceManager.GetString("ExeMultiPriceModify", resourceCulture);
+            get => nameof(ExeMultiPriceModify);
         }
         
         public static string ExeNFOManlFIll {
-            get => ResourceManager.GetString("ExeNFOManlFIll", resourceCulture);
+            get => nameof(ExeNFOManlFIll);
         }
         
         public static string FillRemove {
@@ -250,11 +252,11 @@ namespace SyvaDex {
         }
         
         public static string MODFLStr {
-            get => ResourceManager.GetString("MODFLStr", resourceCulture);
+            get => nameof(MODFLStr);
         }
         
         public static string MnMnlFil {
-            get => ResourceManager.GetString("MnMnlFil", resourceCulture);
+            get => nameof(MnMnlFil);
         }
         
         public static string MnuSelectBskt {
@@ -294,7 +296,7 @@ namespace SyvaDex {
         }
         
         public static string NFOPEManualFillBook {
-            get => ResourceManager.GetString("NFOPEManualFillBook", resourceCulture);
+            get => nameof(NFOPEManualFillBook);
         }
         
         public static string NoSel {
@@ -318,7 +320,7 @@ namespace SyvaDex {
         }
         
         public static string Reassignlinesheader {
-            get => ResourceManager.GetString("Reassignlinesheader", resourceCulture);
+            get => nameof(Reassignlinesheader);
         }
         
         public static string ReleaseBskt {
@@ -354,7 +356,7 @@ namespace SyvaDex {
         }
         
         public static string VWAPStatistics {
-            get => ResourceManager.GetString("VWAPStatistics", resourceCulture);
+            get => nameof(VWAPStatistics);
         }
         
         public static string Warning {

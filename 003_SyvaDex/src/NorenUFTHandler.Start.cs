@@ -214,7 +214,7 @@ namespace SyvaDex
 
         /// <summary>
         /// Reply to the unlock window's password check (ReqBroker.SendValidatePassword): an
-        /// accepted password unlocks and closes the window; otherwise the reason is shown and the
+        /// accepted password unlocks the application; otherwise the reason is shown and the
         /// password box is cleared for another try.
         /// </summary>
         public void OnValidatePassword(IExtensible userResponse, bool isResFailed, byte[] reqID = null, byte[] subRespon = null)
@@ -233,8 +233,10 @@ namespace SyvaDex
                 }
                 if (response.ReqStatus.Contains(STATUS_OK))
                 {
-                    unlockWindow.oViewModel.bUnlocked = true;
-                    unlockWindow.Close();
+                    // The lock's undo: the unlock window closes, the hidden windows come back and
+                    // windows open in the regular mode again (CreateUnlockUFT queued them).
+                    UFT_Helper.ActivateApplication();
+                    UFT_Invoker.acoo();
                     return;
                 }
                 UFT_Helper.ShowMessageBox(unlockWindow, ResourceConstants.Error, response.ReqStatus, IconType.ERROR);

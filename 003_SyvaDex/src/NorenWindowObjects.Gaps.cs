@@ -19,7 +19,7 @@ namespace SyvaDex
                 if (_windowTypes == null)
                 {
                     _windowTypes = new Dictionary<string, Type>();
-                    // A keyword whose text is not available (no resource) is left out.
+                    // A keyword whose text is not available is left out.
                     foreach (var (keyword, type) in new (string, Type)[]
                     {
                         // The scanner command ("SCAN").
@@ -37,6 +37,53 @@ namespace SyvaDex
                         // The plug-ins' navigation to the position book (UFTActions.RequestNavigate):
                         // the account id goes to PositionsWindow.OnInvokeDockWindow's entity selector.
                         (n.cor(-184477823), typeof(PositionsWindow)),
+                        // The place-line window's slice preview (the preview rows).
+                        ("SlicePreview", typeof(SlicePreviewWin)),
+                        // The place-line window's price by percentage (the window and its lines).
+                        ("ApplyLinePrice", typeof(UploadPricePercWin)),
+                        // The greek neutralizer's add position, payoff graph, volatility smile and
+                        // payoff table.
+                        ("MKTVIEW_GNEUTRAL_ADD_POSITION", typeof(GreekAddPosition)),
+                        ("MKTVIEW_GNEUTRAL_PAYOFF_GRAPH", typeof(GreekPayOffWin)),
+                        ("MKTVIEW_GNEUTRAL_VOLTILITY_GRAPH", typeof(GreekVolatilitySmileWin)),
+                        ("MKTVIEW_GNEUTRAL_PAYOFF_TABLE", typeof(GreekSumPayOffWin)),
+                        // The Blu alert report's replace and modify of an alert (the alert item and
+                        // the modify flag), and the Blu book's alert of the selected baskets.
+                        (Resource.Show_ReplaceOI, typeof(BluCreateScripAlert)),
+                        (BrineLor.BluAlAct, typeof(BluCreateScripAlert)),
+                        // The aggregated fills' account modify and trade bust.
+                        (SDG.bzh, typeof(AggrFillsAccountModify)),
+                        // The market watch's alert of the selected scrip, and the alert command.
+                        (WinViewNames.AlertView, typeof(CreateScripAlertWin)),
+                        (UFTConstants.wOrderAlert, typeof(CreateScripAlertWin)),
+                        // The market watch's threshold alerts of the selected scrip.
+                        ("MarketwatchScanView", typeof(ThresholdAlertsWin)),
+                        // The snap quote's 20-depth of its scrip.
+                        (DataLiteral.CMD_INVOKE_20DEPTH, typeof(_20DepthWindow)),
+                        // The holdings' add of non-POA holdings (account, product flag, scrip, own
+                        // account, segment, symbol search).
+                        ("Authorized47", typeof(AddNonPOAHoldings)),
+                        // The Blu and line books' line window: create (basket, false, false), modify
+                        // (line, true, false) and add order (line, false, true).
+                        (BrineLor.MODFLStr, typeof(BluCreateLine)),
+                        // The Blu book's modify of a basket (basket, side, keep its side).
+                        ("modbsktmis", typeof(BluCreateBaksetWindow)),
+                        // The IOI book's modify of a basket (basket, side, added from the book).
+                        ("CL_OMS_GET_EXCH_INFO", typeof(BluCreateIOIWindow)),
+                        // The pending rejected lines to drive again (line-book flag, no underline,
+                        // the lines).
+                        (UFTConstants.OpenReDriveRejectedOrder, typeof(ReassignBLUWin)),
+                        // The summary of the selected baskets or lines (its view model is loaded
+                        // right after).
+                        (UFTConstants.LineGridEvent_Summary, typeof(BluSummaryWin)),
+                        // The line book's manual fill of a line (cash segment lines: the NSE/BSE
+                        // window), and the Blu book's manual fill of an NFO basket.
+                        ("BookManualFillCommand", typeof(BluManualFillWin)),
+                        ("BookManualFillCashSegCommand", typeof(BluAnyManualFillWin)),
+                        (BrineLor.ExeNFOManlFIll, typeof(BluManualFillWin)),
+                        // The line book's new line, sub-line and branch-off sub-line (line, modify,
+                        // sliced, algo or manual).
+                        ("BookLineReassignUserCommand", typeof(BluCreateSubLineWindow)),
                     })
                     {
                         if (!string.IsNullOrEmpty(keyword))

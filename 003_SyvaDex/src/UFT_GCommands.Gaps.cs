@@ -1,3 +1,4 @@
+using System.Linq;
 using SyreVex;
 
 namespace SyvaDex
@@ -23,18 +24,26 @@ namespace SyvaDex
             if (string.IsNullOrEmpty(winKeyWord)) return;
             if (!NorenStores.NorenWindows.windowObjects.TryGetValue(winKeyWord, out object window))
             {
-                // A keyword with a known window type builds (and registers) its window on first use.
+                // A keyword with a known window type builds (and registers) its window on first use;
+                // one window of a type serves all its keywords: the one the shell already holds (a
+                // NorenWindowObjects field, or another keyword's) is used before a new one is built.
                 if (!NorenStores.NorenWindows.windowTypes.TryGetValue(winKeyWord, out System.Type windowType)) return;
-                window = acig<object>(null, winKeyWord, windowType);
+                window = NorenStores.NorenWindows.windowObjects.Values.FirstOrDefault(w => w?.GetType() == windowType)
+                    ?? typeof(NorenWindowObjects).GetFields().FirstOrDefault(f => f.FieldType == windowType)?.GetValue(NorenStores.NorenWindows);
+                window = acig<object>(window, winKeyWord, windowType);
                 if (window == null) return;
             }
 
+            // A window's BeforeInvoke*Window runs first; false (it sent the call elsewhere, or
+            // refused it) keeps it closed.
             if (window is UFT_DockWindow dockWindow)
             {
+                if (!dockWindow.BeforeInvokeDockWindow(args)) return;
                 UFT_Invoker.InvokeDockWindow(dockWindow, dockWindow.WinCaption?.ToString() ?? winKeyWord, args);
             }
             else if (window is WindowBase windowBase)
             {
+                if (!windowBase.BeforeInvokeWindow(args)) return;
                 UFT_Invoker.InvokeWindow(windowBase, false, args);
             }
         }

@@ -181,8 +181,9 @@ namespace SyvaDex
         {
             if (winobj == null) return;
             // The owner is assigned only once and only for real opens. A preloaded window keeps no
-            // owner, so it can stay up independently of the main window.
-            if (winobj.Owner == null && !bPreLoad)
+            // owner, so it can stay up independently of the main window; nor does a window opened
+            // before the main window was first shown (start-up), since WPF refuses that owner.
+            if (winobj.Owner == null && !bPreLoad && NorenStores.NorenWindows.mainWindow?.IsLoaded == true)
             {
                 winobj.Owner = NorenStores.NorenWindows.mainWindow;
             }
@@ -233,7 +234,7 @@ namespace SyvaDex
             {
                 if (winobj == null) return;
 
-                if (winobj.Owner == null && !bPreLoad)
+                if (winobj.Owner == null && !bPreLoad && NorenStores.NorenWindows.mainWindow?.IsLoaded == true)
                 {
                     winobj.Owner = NorenStores.NorenWindows.mainWindow;
                 }

@@ -3,6 +3,8 @@
 using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Markup;
 using System.Windows.Media;
@@ -66,6 +68,41 @@ namespace DevExpress.Xpf.Bars
 
 
         public event ItemClickEventHandler ItemClick;
+
+        /// <summary>A click on the item: ItemClick with the item, then its Command (when it can run).</summary>
+        public void PerformClick()
+        {
+            ItemClick?.Invoke(this, new ItemClickEventArgs(this));
+            if (Command?.CanExecute(null) == true)
+                Command.Execute(null);
+        }
+
+        internal static readonly IValueConverter VisibleConverter = new BooleanToVisibilityConverter();
+
+        /// <summary>How a bar item is drawn: a button with its content and tooltip, hidden while the item is; a click performs the item's click.</summary>
+        internal static readonly DataTemplate ButtonTemplate = CreateButtonTemplate();
+
+        private static DataTemplate CreateButtonTemplate()
+        {
+            var button = new FrameworkElementFactory(typeof(Button));
+            button.SetBinding(ContentControl.ContentProperty, new Binding(nameof(Content)));
+            button.SetBinding(FrameworkElement.ToolTipProperty, new Binding(nameof(ToolTip)));
+            button.SetBinding(UIElement.VisibilityProperty, new Binding(nameof(IsVisible)) { Converter = VisibleConverter });
+            button.AddHandler(ButtonBase.ClickEvent, new RoutedEventHandler((sender, e) => ((sender as FrameworkElement)?.DataContext as BarItem)?.PerformClick()));
+            return new DataTemplate { VisualTree = button };
+        }
+
+        /// <summary>A row of the bound list's items, each drawn through the template.</summary>
+        internal static FrameworkElementFactory Row(BindingBase items, DataTemplate itemTemplate)
+        {
+            var panel = new FrameworkElementFactory(typeof(StackPanel));
+            panel.SetValue(StackPanel.OrientationProperty, Orientation.Horizontal);
+            var row = new FrameworkElementFactory(typeof(ItemsControl));
+            row.SetBinding(ItemsControl.ItemsSourceProperty, items);
+            row.SetValue(ItemsControl.ItemsPanelProperty, new ItemsPanelTemplate(panel));
+            row.SetValue(ItemsControl.ItemTemplateProperty, itemTemplate);
+            return row;
+        }
     }
 
     public class BarButtonItem : BarItem

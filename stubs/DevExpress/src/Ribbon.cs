@@ -3,20 +3,44 @@
 using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Data;
 using System.Windows.Markup;
 using DevExpress.Xpf.Bars;
 
 namespace DevExpress.Xpf.Ribbon
 {
-    /// <summary>A ribbon: its pages (Items), the items beside the page headers and the quick-access toolbar.</summary>
+    /// <summary>
+    /// A ribbon: its pages (Items), the items beside the page headers and the quick-access toolbar. It draws
+    /// one row per visible page: the caption, then the items of its groups as buttons (BarItem.PerformClick).
+    /// </summary>
     [ContentProperty(nameof(Items))]
     public class RibbonControl : Control
     {
+        private static readonly ControlTemplate PagesTemplate = CreateTemplate();
+
         public RibbonControl()
         {
             Items = new ObservableCollection<RibbonPage>();
             PageHeaderItems = new ObservableCollection<BarItem>();
             ToolbarItemLinks = new BarItemLinkCollection();
+            Template = PagesTemplate;
+        }
+
+        private static ControlTemplate CreateTemplate()
+        {
+            var groups = BarItem.Row(new Binding(nameof(RibbonPage.Groups)),
+                new DataTemplate { VisualTree = BarItem.Row(new Binding(nameof(RibbonPageGroup.Items)), BarItem.ButtonTemplate) });
+            var caption = new FrameworkElementFactory(typeof(TextBlock));
+            caption.SetBinding(TextBlock.TextProperty, new Binding(nameof(RibbonPage.Caption)));
+            var page = new FrameworkElementFactory(typeof(StackPanel));
+            page.SetValue(StackPanel.OrientationProperty, Orientation.Horizontal);
+            page.SetBinding(VisibilityProperty, new Binding(nameof(RibbonPage.IsVisible)) { Converter = BarItem.VisibleConverter });
+            page.AppendChild(caption);
+            page.AppendChild(groups);
+            var pages = new FrameworkElementFactory(typeof(ItemsControl));
+            pages.SetBinding(ItemsControl.ItemsSourceProperty, new Binding(nameof(Items)) { RelativeSource = RelativeSource.TemplatedParent });
+            pages.SetValue(ItemsControl.ItemTemplateProperty, new DataTemplate { VisualTree = page });
+            return new ControlTemplate(typeof(RibbonControl)) { VisualTree = pages };
         }
 
         public ObservableCollection<RibbonPage> Items { get; }
