@@ -48,44 +48,44 @@ namespace SyvaDex
             public const string ck4 = "RemarksText";
             public const string er3 = "Token";
             public const string cpi = "SASymbol";
-            public const string Brsg = "#ConstantsApp.def.Brsg";
-            public const string cqw = "#ConstantsApp.def.cqw";
-            public const string clq2 = "#ConstantsApp.def.clq2";
-            public const string cmr = "#ConstantsApp.def.cmr";
-            public const string cqg2 = "#ConstantsApp.def.cqg2";
-            public const string ccq = "#ConstantsApp.def.ccq";
-            public const string ccr = "#ConstantsApp.def.ccr";
+            public const string Brsg = MilaBex.NorenConstants.Spread;
+            public const string cqw = MilaBex.NorenConstants.PriceTypeMarket;
+            public const string clq2 = MilaBex.NorenConstants.OmsPriceTypes.SL_MKT;
+            public const string cmr = "GTT";
+            public const string cqg2 = nameof(cqg2);
+            public const string ccq = nameof(ccq);
+            public const string ccr = nameof(ccr);
             public const string Brjv = "#ConstantsApp.def.Brjv";
             public const string cwg2 = "#ConstantsApp.def.cwg2";
-            public const string Bgrf = "#ConstantsApp.def.Bgrf";
-            public const string Brnh = "#ConstantsApp.def.Brnh";
-            public const string Bgsb = "#ConstantsApp.def.Bgsb";
-            public const string Brmx = "#ConstantsApp.def.Brmx";
-            public const string cmk2 = "#ConstantsApp.def.cmk2";
-            public const string clm3 = "#ConstantsApp.def.clm3";
+            public const string Bgrf = "C";
+            public const string Brnh = nameof(Brnh);
+            public const string Bgsb = nameof(Bgsb);
+            public const string Brmx = nameof(Brmx);
+            public const string cmk2 = Brnh;
+            public const string clm3 = Brmx;
             public const string clh = "SelectAlert";
-            public const string cps3 = "#ConstantsApp.def.cps3";
-            public const string row = "#ConstantsApp.def.row";
-            public const string cps = "#ConstantsApp.def.cps";
-            public const string cps2 = "#ConstantsApp.def.cps2";
-            public const string cpz2 = "#ConstantsApp.def.cpz2";
-            public const string cpx = "#ConstantsApp.def.cpx";
-            public const string cct = "#ConstantsApp.def.cct";
-            public const string Bglb = "#ConstantsApp.def.Bglb";
-            public const string Brrr = "#ConstantsApp.def.Brrr";
-            public const string Brrt = "#ConstantsApp.def.Brrt";
-            public const string Bgla = "#ConstantsApp.def.Bgla";
-            public const string Brrq = "#ConstantsApp.def.Brrq";
-            public const string Brrs = "#ConstantsApp.def.Brrs";
-            public const string Bglc = "#ConstantsApp.def.Bglc";
-            public const string cpw2 = "#ConstantsApp.def.cpw2";
-            public const string cck = "#ConstantsApp.def.cck";
-            public const string Bgkx = "#ConstantsApp.def.Bgkx";
-            public const string cpw = "#ConstantsApp.def.cpw";
-            public const string Bgky = "#ConstantsApp.def.Bgky";
-            public const string ccn = "#ConstantsApp.def.ccn";
-            public const string Bglg = "#ConstantsApp.def.Bglg";
-            public const string Brly = "#ConstantsApp.def.Brly";
+            public const string cps3 = nameof(cps3);
+            public const string row = nameof(row);
+            public const string cps = nameof(cps);
+            public const string cps2 = nameof(cps2);
+            public const string cpz2 = nameof(cpz2);
+            public const string cpx = nameof(cpx);
+            public const string cct = nameof(cct);
+            public const string Bglb = nameof(Bglb);
+            public const string Brrr = nameof(Brrr);
+            public const string Brrt = nameof(Brrt);
+            public const string Bgla = nameof(Bgla);
+            public const string Brrq = nameof(Brrq);
+            public const string Brrs = nameof(Brrs);
+            public const string Bglc = nameof(Bglc);
+            public const string cpw2 = nameof(cpw2);
+            public const string cck = nameof(cck);
+            public const string Bgkx = nameof(Bgkx);
+            public const string cpw = nameof(cpw);
+            public const string Bgky = nameof(Bgky);
+            public const string ccn = nameof(ccn);
+            public const string Bglg = nameof(Bglg);
+            public const string Brly = nameof(Brly);
             public const string Brqr = "#ConstantsApp.def.Brqr";
             public const string Brqk = "#ConstantsApp.def.Brqk";
             public const string Brms = "#ConstantsApp.def.Brms";
@@ -97,27 +97,27 @@ namespace SyvaDex
             public const string cqn = "EnabledCondition";
             public const string Brqn = "#ConstantsApp.def.Brqn";
             public const string Brof = "#ConstantsApp.def.Brof";
-            public const string cgm = "#ConstantsApp.def.cgm";
-            public const string cqj2 = "#ConstantsApp.def.cqj2";
-            public const string cqb = "#ConstantsApp.def.cqb";
-            public const string Bgkn = "#ConstantsApp.def.Bgkn";
-            public const string Brdr = "#ConstantsApp.def.Brdr";
+            public const string cgm = MilaBex.NorenConstants.ON_NSE;
+            public const string cqj2 = MilaBex.Constants.NFO_DerExch_GRP1;
+            public const string cqb = MilaBex.NorenConstants.OmsPriceTypes.SL_LMT;
+            public const string Bgkn = MilaBex.NorenConstants.OrderActionTypeBuy;
+            public const string Brdr = global::SyvaDex.UFTConstants.proCO;
             public const string cqm = "SelectedCondition";
-            public const string Bgfm = "#ConstantsApp.def.Bgfm";
-            public const string Bgkb = "#ConstantsApp.def.Bgkb";
+            public const string Bgfm = nameof(Bgfm);
+            public const string Bgkb = MilaBex.NorenConstants.OrderActionTypeSell;
             public const string Bgkw = "#ConstantsApp.def.Bgkw";
-            public const string clrj = "#ConstantsApp.def.clrj";
-            public const string crp = "#ConstantsApp.def.crp";
-            public const string ccf2 = "#ConstantsApp.def.ccf2";
-            public const string cqc2 = "#ConstantsApp.def.cqc2";
+            public const string clrj = MilaBex.NorenConstants.OrderDurationDAY;
+            public const string crp = nameof(crp);
+            public const string ccf2 = nameof(ccf2);
+            public const string cqc2 = MilaBex.NorenConstants.UsrOrdSourceTypes.UFT_Trader;
             public const string cpk = "OCOSelectedCondition";
-            public const string Bgwu = "#ConstantsApp.def.Bgwu";
-            public const string Brnk = "#ConstantsApp.def.Brnk";
-            public const string Brnl = "#ConstantsApp.def.Brnl";
+            public const string Bgwu = "P";
+            public const string Brnk = nameof(Brnk);
+            public const string Brnl = nameof(Brnl);
             public const string cql = "OcoSelectedAlert";
             public const string Brno = "#ConstantsApp.def.Brno";
             public const string cpt = "Price";
-            public const string Brrj2 = "#ConstantsApp.def.Brrj2";
+            public const string Brrj2 = MilaBex.NorenConstants.OrderDurationIOC;
             public const string Bgrt = "#ConstantsApp.def.Bgrt";
             public const string cwg = "#ConstantsApp.def.cwg";
             public const string cwh = "#ConstantsApp.def.cwh";
@@ -135,10 +135,10 @@ namespace SyvaDex
             public const string Bgsx = "#ConstantsApp.def.Bgsx";
             public const string Bgol = "#ConstantsApp.def.Bgol";
             public const string Bgoi = "#ConstantsApp.def.Bgoi";
-            public const string cph = "#ConstantsApp.def.cph";
+            public const string cph = nameof(cph);
             public const string cqm2 = "IsDay";
-            public const string Bgtb = "#ConstantsApp.def.Bgtb";
-            public const string Bgth = "#ConstantsApp.def.Bgth";
+            public const string Bgtb = MilaBex.NorenConstants.ON_SELL;
+            public const string Bgth = MilaBex.NorenConstants.ON_BUY;
             public const string cqn2 = "IsGTT";
             public const string cqk2 = "IsReplace";
             public const string cql2 = "OIID";
@@ -149,8 +149,8 @@ namespace SyvaDex
             public const string ccr2 = "CurrentCNTItem";
             public const string cor2 = "AccountId";
             public const string ghh = "Exchange";
-            public const string Bgfw = "#ConstantsApp.def.Bgfw";
-            public const string Brrj = "#ConstantsApp.def.Brrj";
+            public const string Bgfw = MilaBex.NorenConstants.ON_BSE;
+            public const string Brrj = "EOS";
             public const string ghm = "IsBuy";
             public const string clm = "TriggerPrice";
             public const string cnu = "Qty";
@@ -188,17 +188,17 @@ namespace SyvaDex
     {
         public const string UFT_CreateSubLineAdd = "#Res.UFT_CreateSubLineAdd";
         public const string PT_Market = MilaBex.NorenConstants.PriceTypeMarket;
-        public const string UFT_Buy = "#Res.UFT_Buy";
-        public const string PT_BestLmt = "#Res.PT_BestLmt";
-        public const string PT_BestMkt = "#Res.PT_BestMkt";
+        public const string UFT_Buy = MilaBex.NorenConstants.ON_BUY;
+        public const string PT_BestLmt = nameof(PT_BestLmt);
+        public const string PT_BestMkt = nameof(PT_BestMkt);
         public const string PT_Limit = MilaBex.NorenConstants.LimitPrice;
-        public const string PT_SL = "#Res.PT_SL";
-        public const string XCP_c = "#Res.XCP_c";
+        public const string PT_SL = MilaBex.NorenConstants.OmsPriceTypes.SL_LMT;
+        public const string XCP_c = "C";
         public const string UFT_UABook = "#Res.UFT_UABook";
-        public const string UFT_UA = "#Res.UFT_UA";
-        public const string UFT_Native = "#Res.UFT_Native";
+        public const string UFT_UA = nameof(UFT_UA);
+        public const string UFT_Native = nameof(UFT_Native);
         public const string UFT_BUY_Btn = "#Res.UFT_BUY_Btn";
-        public const string UFT_Any = "#Res.UFT_Any";
+        public const string UFT_Any = "ANY";
         public const string UFT_Modify = "#Res.UFT_Modify";
         public const string UFT_ManualFill = "#Res.UFT_ManualFill";
         public const string UFT_LineOrderID_Manual = "#Res.UFT_LineOrderID_Manual";
@@ -207,28 +207,28 @@ namespace SyvaDex
         public const string UFT_LineOrderID_Modify = "#Res.UFT_LineOrderID_Modify";
         public const string UFT_SubLnExstRemove = "#Res.UFT_SubLnExstRemove";
         public const string BcslOrderEntry = "#Res.BcslOrderEntry";
-        public const string OrdSrc_EiasyFriend = "#Res.OrdSrc_EiasyFriend";
-        public const string Exec_Normal = "#Res.Exec_Normal";
-        public const string UFT_Pipe = "#Res.UFT_Pipe";
-        public const string UFT_Manual_Fill_sent = "#Res.UFT_Manual_Fill_sent";
-        public const string DefaultZero = "#Res.DefaultZero";
-        public const string XCP_p = "#Res.XCP_p";
-        public const string UFT_CPDecimal = "#Res.UFT_CPDecimal";
-        public const string UFT_SEGI = "#Res.UFT_SEGI";
+        public const string OrdSrc_EiasyFriend = nameof(OrdSrc_EiasyFriend);
+        public const string Exec_Normal = nameof(Exec_Normal);
+        public const string UFT_Pipe = "|";
+        public const string UFT_Manual_Fill_sent = nameof(UFT_Manual_Fill_sent);
+        public const string DefaultZero = "0";
+        public const string XCP_p = "P";
+        public const string UFT_CPDecimal = MilaBex.NorenConstants.DecimalSeparator;
+        public const string UFT_SEGI = nameof(UFT_SEGI);
         public const string UFT_Exceptions = "#Res.UFT_Exceptions";
         public const string UFT_AddAlrtMsg = "#Res.UFT_AddAlrtMsg";
-        public const string UFT_TransTypeS = "#Res.UFT_TransTypeS";
-        public const string UFT_TransTypeB = "#Res.UFT_TransTypeB";
-        public const string UFT_IND = "#Res.UFT_IND";
+        public const string UFT_TransTypeS = MilaBex.NorenConstants.OrderActionTypeSell;
+        public const string UFT_TransTypeB = MilaBex.NorenConstants.OrderActionTypeBuy;
+        public const string UFT_IND = nameof(UFT_IND);
         public const string BcslOrederQty = "#Res.BcslOrederQty";
         public const string UFT_LabelPrice = "#Res.UFT_LabelPrice";
-        public const string Pipe = "#Res.Pipe";
+        public const string Pipe = "|";
         public const string BcslNoOrdPlcBrnOffUA = "#Res.BcslNoOrdPlcBrnOffUA";
-        public const string UFT_RunningStatus = "#Res.UFT_RunningStatus";
+        public const string UFT_RunningStatus = nameof(UFT_RunningStatus);
         public const string UFT_algo = "#Res.UFT_algo";
         public const string UFT_AlgoStopUA = "#Res.UFT_AlgoStopUA";
         public const string BcslOrdLessThanBal = "#Res.BcslOrdLessThanBal";
-        public const string DefaultOne = "#Res.DefaultOne";
+        public const string DefaultOne = "1";
         public const string BcslSubLineTitle = "#Res.BcslSubLineTitle";
         public const string BcslMoreThanUnPlaced = "#Res.BcslMoreThanUnPlaced";
         public const string BcslMoreThanUnAlloc = "#Res.BcslMoreThanUnAlloc";
@@ -246,7 +246,7 @@ namespace SyvaDex
         public const string BcslSlctOrderType = "#Res.BcslSlctOrderType";
         public const string BcslExchPCode = "#Res.BcslExchPCode";
         public const string BcslPriceCheckSL2High = "#Res.BcslPriceCheckSL2High";
-        public const string UFT_Sell = "#Res.UFT_Sell";
+        public const string UFT_Sell = MilaBex.NorenConstants.ON_SELL;
         public const string BcslPriceCheckSL2Low = "#Res.BcslPriceCheckSL2Low";
         public const string BcslSLHigh_cln = "#Res.BcslSLHigh_cln";
         public const string BcslSlLw = "#Res.BcslSlLw";
@@ -256,8 +256,8 @@ namespace SyvaDex
         public const string BcslPrc_LSLM1 = "#Res.BcslPrc_LSLM1";
         public const string UFT_BcslCnfmSubLnDel = "#Res.UFT_BcslCnfmSubLnDel";
         public const string UFT_Del = "#Res.UFT_Del";
-        public const string PT_BestPrice = "#Res.PT_BestPrice";
-        public const string UFT_Pro = "#Res.UFT_Pro";
+        public const string PT_BestPrice = nameof(PT_BestPrice);
+        public const string UFT_Pro = nameof(UFT_Pro);
         public const string UFT_QtyLabel = "#Res.UFT_QtyLabel";
         public const string UFT_CreateSubLineBtn = "#Res.UFT_CreateSubLineBtn";
         public const string strEditAccthdr = "#Res.strEditAccthdr";
@@ -383,45 +383,45 @@ namespace SyvaDex
     // Named by UFT_Invoker.cs.
     internal static class UI_Languages
     {
-        public const string OPT_TYPE_NA = "#UI_Languages.OPT_TYPE_NA";
+        public const string OPT_TYPE_NA = "NA";
         public const string Err_Invalid_Not_Tradable_Instrument = "#UI_Languages.Err_Invalid_Not_Tradable_Instrument";
         public const string WARNING = "#UI_Languages.WARNING";
         public const string Err_Invalid_Instrument = "#UI_Languages.Err_Invalid_Instrument";
         public const string Err_Option_Not_Allowed = "#UI_Languages.Err_Option_Not_Allowed";
-        public const string UI_VWAP = "#UI_Languages.UI_VWAP";
+        public const string UI_VWAP = "VWAP";
         public const string Err_Select_Scrip = "#UI_Languages.Err_Select_Scrip";
-        public const string INS_OFS = "#UI_Languages.INS_OFS";
-        public const string OFS_SCRIP_INFO = "#UI_Languages.OFS_SCRIP_INFO";
+        public const string INS_OFS = "OFS";
+        public const string OFS_SCRIP_INFO = nameof(OFS_SCRIP_INFO);
         public const string UI_Charts = "#UI_Languages.UI_Charts";
         public const string ARROW_SMBOL = "#UI_Languages.ARROW_SMBOL";
-        public const string DockWinSrlID = "#UI_Languages.DockWinSrlID";
+        public const string DockWinSrlID = nameof(DockWinSrlID);
         public const string Err_Invalid_Target_Name = "#UI_Languages.Err_Invalid_Target_Name";
-        public const string INDICES = "#UI_Languages.INDICES";
+        public const string INDICES = "INDICES";
         public const string POS_MTOM = "#UI_Languages.POS_MTOM";
-        public const string LimitsSrlID = "#UI_Languages.LimitsSrlID";
-        public const string GridSrlID = "#UI_Languages.GridSrlID";
-        public const string SummarySrlID = "#UI_Languages.SummarySrlID";
+        public const string LimitsSrlID = nameof(LimitsSrlID);
+        public const string GridSrlID = nameof(GridSrlID);
+        public const string SummarySrlID = nameof(SummarySrlID);
         public const string WEB_SITE = "#UI_Languages.WEB_SITE";
-        public const string GreekNeutraliserLstSrlID = "#UI_Languages.GreekNeutraliserLstSrlID";
-        public const string GreekNeutralizerViewSrlID = "#UI_Languages.GreekNeutralizerViewSrlID";
-        public const string MW_PREDEFINED = "#UI_Languages.MW_PREDEFINED";
-        public const string MW_USERDEFINED = "#UI_Languages.MW_USERDEFINED";
-        public const string MWDockSrlID = "#UI_Languages.MWDockSrlID";
-        public const string ViewSrlID = "#UI_Languages.ViewSrlID";
+        public const string GreekNeutraliserLstSrlID = nameof(GreekNeutraliserLstSrlID);
+        public const string GreekNeutralizerViewSrlID = nameof(GreekNeutralizerViewSrlID);
+        public const string MW_PREDEFINED = nameof(MW_PREDEFINED);
+        public const string MW_USERDEFINED = nameof(MW_USERDEFINED);
+        public const string MWDockSrlID = nameof(MWDockSrlID);
+        public const string ViewSrlID = nameof(ViewSrlID);
         public const string Comma = "#UI_Languages.Comma";
-        public const string SPOT_RATES = "#UI_Languages.SPOT_RATES";
+        public const string SPOT_RATES = nameof(SPOT_RATES);
         public const string Min_Max_H_Strangle = "#UI_Languages.Min_Max_H_Strangle";
         public const string Min_Max_Strangle = "#UI_Languages.Min_Max_Strangle";
         public const string Min_Max_V_Strangle = "#UI_Languages.Min_Max_V_Strangle";
-        public const string DEFAULT_LOG_FONT_SIZE = "#UI_Languages.DEFAULT_LOG_FONT_SIZE";
-        public const string DEFAULT_LOG_FONT_FAMILY = "#UI_Languages.DEFAULT_LOG_FONT_FAMILY";
+        public const string DEFAULT_LOG_FONT_SIZE = "12";
+        public const string DEFAULT_LOG_FONT_FAMILY = "Segoe UI";
         public const string ERROR_INSUFFICIENT_PRIVILEGE_EXTENDED = "#UI_Languages.ERROR_INSUFFICIENT_PRIVILEGE_EXTENDED";
-        public const string INS_BKTIC = "#UI_Languages.INS_BKTIC";
-        public const string ZERO = "#UI_Languages.ZERO";
+        public const string INS_BKTIC = "BKTIC";
+        public const string ZERO = "0";
         public const string ERROR = "#UI_Languages.ERROR";
         public const string Err_Exch_Not_Supported = "#UI_Languages.Err_Exch_Not_Supported";
-        public const string EXCH_BL = "#UI_Languages.EXCH_BL";
-        public const string UI_CHARTS = "#UI_Languages.UI_CHARTS";
+        public const string EXCH_BL = "BL";
+        public const string UI_CHARTS = "NorenChart 价格图表";
         public const string Err_Invalid_UniqueKey = "#UI_Languages.Err_Invalid_UniqueKey";
         public const string Err_Option_Not_Supported = "#UI_Languages.Err_Option_Not_Supported";
     }
@@ -556,42 +556,42 @@ namespace SyvaDex
     // Named by OptionStraddleViewModel.cs, LoginPanel.xaml.cs, LoginExtAuth.xaml.cs.
     internal static class AppConstants
     {
-        public const string ClientEUI = "#AppConstants.ClientEUI";
-        public const string LOGINREQ = "#AppConstants.LOGINREQ";
-        public const string LOGIN_CHECK_REQ = "#AppConstants.LOGIN_CHECK_REQ";
-        public const string NODIS = "#AppConstants.NODIS";
-        public const string DIS = "#AppConstants.DIS";
+        public const string ClientEUI = nameof(ClientEUI);
+        public const string LOGINREQ = nameof(LOGINREQ);
+        public const string LOGIN_CHECK_REQ = nameof(LOGIN_CHECK_REQ);
+        public const string NODIS = nameof(NODIS);
+        public const string DIS = nameof(DIS);
         public const string GTITLE = "#AppConstants.GTITLE";
         public const string LOAD_DCMR = "#AppConstants.LOAD_DCMR";
         public const string NO_LOAD_DCMR = "#AppConstants.NO_LOAD_DCMR";
-        public const string SEPARATOR = "#AppConstants.SEPARATOR";
-        public const string HANDSHAKE_TAG = "#AppConstants.HANDSHAKE_TAG";
-        public const string ew = "#AppConstants.ew";
-        public const string dt = "#AppConstants.dt";
-        public const string jq = "#AppConstants.jq";
-        public const string ka = "#AppConstants.ka";
-        public const string wr = "#AppConstants.wr";
-        public const string jv = "#AppConstants.jv";
-        public const string cs = "#AppConstants.cs";
-        public const string wl = "#AppConstants.wl";
-        public const string e = "#AppConstants.e";
-        public const string g = "#AppConstants.g";
-        public const string bj = "#AppConstants.bj";
-        public const string bo = "#AppConstants.bo";
-        public const string jr = "#AppConstants.jr";
-        public const string kx = "#AppConstants.kx";
-        public const string br = "#AppConstants.br";
-        public const string ws = "#AppConstants.ws";
-        public const string k_ = "#AppConstants.k_";
-        public const string bn = "#AppConstants.bn";
-        public const string f = "#AppConstants.f";
-        public const string k = "#AppConstants.k";
+        public const string SEPARATOR = "|";
+        public const string HANDSHAKE_TAG = nameof(HANDSHAKE_TAG);
+        public const string ew = nameof(ew);
+        public const string dt = nameof(dt);
+        public const string jq = global::SyvaDex.UFTConstants.CE;
+        public const string ka = global::SyvaDex.UFTConstants.PE;
+        public const string wr = "0";
+        public const string jv = MilaBex.NorenConstants.PriceTypeMarket;
+        public const string cs = MilaBex.NorenConstants.OrderDurationDAY;
+        public const string wl = MilaBex.NorenConstants.UsrOrdSourceTypes.UFT_Trader;
+        public const string e = MilaBex.NorenConstants.OrderActionTypeBuy;
+        public const string g = MilaBex.NorenConstants.OrderActionTypeSell;
+        public const string bj = "C";
+        public const string bo = nameof(bo);
+        public const string jr = nameof(jr);
+        public const string kx = nameof(kx);
+        public const string br = "P";
+        public const string ws = MilaBex.NorenConstants.ON_BUY;
+        public const string k_ = MilaBex.NorenConstants.ON_SELL;
+        public const string bn = nameof(bn);
+        public const string f = nameof(f);
+        public const string k = nameof(k);
         public const string we = "#AppConstants.we";
         public const string x = "#AppConstants.x";
         public const string z = "#AppConstants.z";
-        public const string f8 = "#AppConstants.f8";
-        public const string v4 = "#AppConstants.v4";
-        public const string wb = "#AppConstants.wb";
+        public const string f8 = MilaBex.Constants.BSX_Cash;
+        public const string v4 = MilaBex.Constants.BSX_FNO;
+        public const string wb = MilaBex.Constants.NFO_DerExch_GRP1;
         public const string wn = "#AppConstants.wn";
         public const string jz = "#AppConstants.jz";
         public const string aha = "#AppConstants.aha";
@@ -617,11 +617,11 @@ namespace SyvaDex
         public const string InputGroupNameText = "#Static.InputGroupNameText";
         public const string ProfileAlreadyExistsText = "#Static.ProfileAlreadyExistsText";
         public const string InvalidTrdSymText = "#Static.InvalidTrdSymText";
-        public const string AllText = "#Static.AllText";
-        public const string NotApplicableText = "#Static.NotApplicableText";
+        public const string AllText = global::SyvaDex.ExchProd_Data.ALL;
+        public const string NotApplicableText = "NA";
         public const string UpdateProfileText = "#Static.UpdateProfileText";
         public const string EmptyProfileText = "#Static.EmptyProfileText";
-        public const string EmptyZeroText = "#Static.EmptyZeroText";
+        public const string EmptyZeroText = "0";
         public const string SelectExchText = "#Static.SelectExchText";
         public const string SelectInstrText = "#Static.SelectInstrText";
         public const string SelectSymbolText = "#Static.SelectSymbolText";
@@ -685,7 +685,7 @@ namespace SyvaDex
         public const string MsgBasketNotInBlotter = "#AppResources.MsgBasketNotInBlotter";
         public const string MsgErrorHeader = "#AppResources.MsgErrorHeader";
         public const string MsgInvalidOrderforVieworder = "#AppResources.MsgInvalidOrderforVieworder";
-        public const string MsgLineBook = "#AppResources.MsgLineBook";
+        public const string MsgLineBook = nameof(MsgLineBook);
         public const string msgNoChecboxSelectSingleOne = "#AppResources.msgNoChecboxSelectSingleOne";
         public const string MsgSelectSinglechecboxWorkingLine = "#AppResources.MsgSelectSinglechecboxWorkingLine";
         public const string MsgUncheckChecboxWorkingLine = "#AppResources.MsgUncheckChecboxWorkingLine";
@@ -700,7 +700,7 @@ namespace SyvaDex
         public const string MsgNoLinesSelected = "#AppResources.MsgNoLinesSelected";
         public const string MsgAssignedtouser = "#AppResources.MsgAssignedtouser";
         public const string MsgBasketNoFound = "#AppResources.MsgBasketNoFound";
-        public const string MsgMultiplacementQueryLoad = "#AppResources.MsgMultiplacementQueryLoad";
+        public const string MsgMultiplacementQueryLoad = nameof(MsgMultiplacementQueryLoad);
         public const string HeaderModifyManualFill = "#AppResources.HeaderModifyManualFill";
         public const string HeaderCancelManualFill = "#AppResources.HeaderCancelManualFill";
         public const string HeaderCancelUnderLine = "#AppResources.HeaderCancelUnderLine";
@@ -709,17 +709,17 @@ namespace SyvaDex
     // Named by BluSummaryViewModel.cs.
     internal static class CONST
     {
-        public const string BUY = "#CONST.BUY";
-        public const string SELL = "#CONST.SELL";
-        public const string SYMBOL_USD = "#CONST.SYMBOL_USD";
-        public const string SYMBOL_EURO = "#CONST.SYMBOL_EURO";
-        public const string Exch_NSE = "#CONST.Exch_NSE";
-        public const string F4 = "#CONST.F4";
-        public const string F2 = "#CONST.F2";
-        public const string SYMBOL_NOVALUE = "#CONST.SYMBOL_NOVALUE";
-        public const string SYMBOL_NOEXCH = "#CONST.SYMBOL_NOEXCH";
-        public const string SYMBOL_BUYORDERS = "#CONST.SYMBOL_BUYORDERS";
-        public const string SYMBOL_SELLORDERS = "#CONST.SYMBOL_SELLORDERS";
+        public const string BUY = MilaBex.NorenConstants.ON_BUY;
+        public const string SELL = MilaBex.NorenConstants.ON_SELL;
+        public const string SYMBOL_USD = "$";
+        public const string SYMBOL_EURO = "€";
+        public const string Exch_NSE = MilaBex.NorenConstants.ON_NSE;
+        public const string F4 = "F4";
+        public const string F2 = "F2";
+        public const string SYMBOL_NOVALUE = "-";
+        public const string SYMBOL_NOEXCH = "-";
+        public const string SYMBOL_BUYORDERS = nameof(SYMBOL_BUYORDERS);
+        public const string SYMBOL_SELLORDERS = nameof(SYMBOL_SELLORDERS);
         public const string MSG_SCRIPT_NOT_FOUND = "#CONST.MSG_SCRIPT_NOT_FOUND";
         public const string MSG_MULTISCRIP_SELECTED_ERROR = "#CONST.MSG_MULTISCRIP_SELECTED_ERROR";
         public const string PRODUCT_NAME = "#CONST.PRODUCT_NAME";
@@ -728,44 +728,44 @@ namespace SyvaDex
     // Named by PlacelineProWinVm.cs.
     internal static class PlcConstants
     {
-        public const string ANY_EXCHANGE = "#PlcConstants.ANY_EXCHANGE";
-        public const string BSK_LOGIC_INDEPENDENT = "#PlcConstants.BSK_LOGIC_INDEPENDENT";
-        public const string OrdTypeSL = "#PlcConstants.OrdTypeSL";
-        public const string OrdTypeSLMKT = "#PlcConstants.OrdTypeSLMKT";
-        public const string OrdTypeSPL = "#PlcConstants.OrdTypeSPL";
-        public const string MRKT_PROT_DFLT = "#PlcConstants.MRKT_PROT_DFLT";
-        public const string CUST_CODE = "#PlcConstants.CUST_CODE";
-        public const string MOBILE_ORD_SRC = "#PlcConstants.MOBILE_ORD_SRC";
-        public const string EXCHANGE_FOR_TRANS_TYPE = "#PlcConstants.EXCHANGE_FOR_TRANS_TYPE";
-        public const string TRANS_TYPE_BUY = "#PlcConstants.TRANS_TYPE_BUY";
-        public const string TRANS_TYPE_SELL = "#PlcConstants.TRANS_TYPE_SELL";
-        public const string CUST_OWN_CODE = "#PlcConstants.CUST_OWN_CODE";
-        public const string CUST_WIDE_CODE_PRO = "#PlcConstants.CUST_WIDE_CODE_PRO";
-        public const string CUST_WIDE_CODE = "#PlcConstants.CUST_WIDE_CODE";
-        public const string CUST_DT_CODE = "#PlcConstants.CUST_DT_CODE";
-        public const string OrdTypeMKT = "#PlcConstants.OrdTypeMKT";
-        public const string OrdTypeLMT = "#PlcConstants.OrdTypeLMT";
-        public const string PRICE_EDIT_EXCHANGE = "#PlcConstants.PRICE_EDIT_EXCHANGE";
+        public const string ANY_EXCHANGE = "ANY";
+        public const string BSK_LOGIC_INDEPENDENT = nameof(BSK_LOGIC_INDEPENDENT);
+        public const string OrdTypeSL = MilaBex.NorenConstants.OmsPriceTypes.SL_LMT;
+        public const string OrdTypeSLMKT = MilaBex.NorenConstants.OmsPriceTypes.SL_MKT;
+        public const string OrdTypeSPL = MilaBex.NorenConstants.Spread;
+        public const string MRKT_PROT_DFLT = "50";
+        public const string CUST_CODE = "C";
+        public const string MOBILE_ORD_SRC = nameof(MOBILE_ORD_SRC);
+        public const string EXCHANGE_FOR_TRANS_TYPE = nameof(EXCHANGE_FOR_TRANS_TYPE);
+        public const string TRANS_TYPE_BUY = MilaBex.NorenConstants.OrderActionTypeBuy;
+        public const string TRANS_TYPE_SELL = MilaBex.NorenConstants.OrderActionTypeSell;
+        public const string CUST_OWN_CODE = nameof(CUST_OWN_CODE);
+        public const string CUST_WIDE_CODE_PRO = nameof(CUST_WIDE_CODE_PRO);
+        public const string CUST_WIDE_CODE = nameof(CUST_WIDE_CODE);
+        public const string CUST_DT_CODE = "P";
+        public const string OrdTypeMKT = MilaBex.NorenConstants.PriceTypeMarket;
+        public const string OrdTypeLMT = MilaBex.NorenConstants.PriceTypeLimit;
+        public const string PRICE_EDIT_EXCHANGE = nameof(PRICE_EDIT_EXCHANGE);
         public const string BLK_ORD_LOT_VALIDATE_MSG = "#PlcConstants.BLK_ORD_LOT_VALIDATE_MSG";
-        public const string SEG_DISC_NOT_ALLOWED = "#PlcConstants.SEG_DISC_NOT_ALLOWED";
+        public const string SEG_DISC_NOT_ALLOWED = nameof(SEG_DISC_NOT_ALLOWED);
         public const string Proced_TO_PLACE_ORDER = "#PlcConstants.Proced_TO_PLACE_ORDER";
     }
 
     // Named by BluAlertReportVM.cs, UFT_Stores/FillsBookViewModel.cs, BluAlertReportWin.xaml.cs.
     internal static partial class Resource
     {
-        public const string Show_BluAlert = "#Resource.Show_BluAlert";
-        public const string Show_ReplaceOI = "#Resource.Show_ReplaceOI";
-        public const string BluAlert_ReqToken = "#Resource.BluAlert_ReqToken";
+        public const string Show_BluAlert = nameof(Show_BluAlert);
+        public const string Show_ReplaceOI = nameof(Show_ReplaceOI);
+        public const string BluAlert_ReqToken = nameof(BluAlert_ReqToken);
         public const string SubscribeRequestOut = "#Resource.SubscribeRequestOut";
         public const string BluAlert = "#Resource.BluAlert";
-        public const string NSE_INDICES = "#Resource.NSE_INDICES";
-        public const string NSE = "#Resource.NSE";
-        public const string BSE_INDICES = "#Resource.BSE_INDICES";
-        public const string HIGH_LOW = "#Resource.HIGH_LOW";
-        public const string OPEN_HIGH_LOW = "#Resource.OPEN_HIGH_LOW";
-        public const string INTERVAL = "#Resource.INTERVAL";
-        public const string Minutes = "#Resource.Minutes";
+        public const string NSE_INDICES = nameof(NSE_INDICES);
+        public const string NSE = MilaBex.NorenConstants.ON_NSE;
+        public const string BSE_INDICES = nameof(BSE_INDICES);
+        public const string HIGH_LOW = nameof(HIGH_LOW);
+        public const string OPEN_HIGH_LOW = nameof(OPEN_HIGH_LOW);
+        public const string INTERVAL = nameof(INTERVAL);
+        public const string Minutes = nameof(Minutes);
         public const string SelectOneBaskAleastMsge = "#Resource.SelectOneBaskAleastMsge";
         public const string Error_Txt = "#Resource.Error_Txt";
         public const string Sure_Delete = "#Resource.Sure_Delete";
@@ -773,58 +773,58 @@ namespace SyvaDex
         public const string SureToDeleteOI_Question = "#Resource.SureToDeleteOI_Question";
         public const string MsgBox_DeleteOI_Title = "#Resource.MsgBox_DeleteOI_Title";
         public const string ReplacedOIId = "#Resource.ReplacedOIId";
-        public const string BasketOrdId_Txt = "#Resource.BasketOrdId_Txt";
-        public const string LineOrdId_Txt = "#Resource.LineOrdId_Txt";
-        public const string SubLineOrdId_Txt = "#Resource.SubLineOrdId_Txt";
-        public const string BluAlert_InWin = "#Resource.BluAlert_InWin";
-        public const string ClearAllFilter_EmptyString = "#Resource.ClearAllFilter_EmptyString";
-        public const string RoleKey_Txt = "#Resource.RoleKey_Txt";
+        public const string BasketOrdId_Txt = "BasketOrdId";
+        public const string LineOrdId_Txt = "LineOrdId";
+        public const string SubLineOrdId_Txt = "SubLineOrdId";
+        public const string BluAlert_InWin = nameof(BluAlert_InWin);
+        public const string ClearAllFilter_EmptyString = "";
+        public const string RoleKey_Txt = nameof(BluAlertReportWin);
         public const string MultiLot_Up_addMultiplier = "#Resource.MultiLot_Up_addMultiplier";
         public const string Invalid_Data = "#Resource.Invalid_Data";
         public const string Import_Basket_ImportError = "#Resource.Import_Basket_ImportError";
         public const string Empty_Multiplier_Factor = "#Resource.Empty_Multiplier_Factor";
         public const string Please_Select_Records = "#Resource.Please_Select_Records";
-        public const string MannualValue_Editable = "#Resource.MannualValue_Editable";
-        public const string MannualValue = "#Resource.MannualValue";
-        public const string MarketValue = "#Resource.MarketValue";
-        public const string MannualValue_Market = "#Resource.MannualValue_Market";
-        public const string Account = "#Resource.Account";
+        public const string MannualValue_Editable = nameof(MannualValue_Editable);
+        public const string MannualValue = nameof(MannualValue);
+        public const string MarketValue = nameof(MarketValue);
+        public const string MannualValue_Market = nameof(MannualValue_Market);
+        public const string Account = nameof(Account);
     }
 
     // Named by BlockBasketOrderViewModel.cs.
     internal static class Literal
     {
-        public const string BlankTxt = "#Literal.BlankTxt";
-        public const string PriceType1 = "#Literal.PriceType1";
-        public const string PriceType2 = "#Literal.PriceType2";
-        public const string PriceType3 = "#Literal.PriceType3";
-        public const string Modify = "#Literal.Modify";
-        public const string FUT = "#Literal.FUT";
-        public const string CP = "#Literal.CP";
-        public const string PI = "#Literal.PI";
-        public const string PM = "#Literal.PM";
-        public const string TransTypeBuy = "#Literal.TransTypeBuy";
-        public const string PRO = "#Literal.PRO";
-        public const string Comma = "#Literal.Comma";
-        public const string NewLine = "#Literal.NewLine";
-        public const string ExpiryPrefix = "#Literal.ExpiryPrefix";
-        public const string TransTypeOptBuy = "#Literal.TransTypeOptBuy";
-        public const string TransTypeSpreadBuy = "#Literal.TransTypeSpreadBuy";
-        public const string TransTypeSell = "#Literal.TransTypeSell";
+        public const string BlankTxt = "";
+        public const string PriceType1 = MilaBex.NorenConstants.OmsPriceTypes.SL_LMT;
+        public const string PriceType2 = MilaBex.NorenConstants.OmsPriceTypes.SL_MKT;
+        public const string PriceType3 = MilaBex.NorenConstants.PriceTypeMarket;
+        public const string Modify = nameof(Modify);
+        public const string FUT = MilaBex.NorenConstants.Spread;
+        public const string CP = nameof(CP);
+        public const string PI = nameof(PI);
+        public const string PM = nameof(PM);
+        public const string TransTypeBuy = MilaBex.NorenConstants.ON_BUY;
+        public const string PRO = nameof(PRO);
+        public const string Comma = ",";
+        public const string NewLine = "\r\n";
+        public const string ExpiryPrefix = "'";
+        public const string TransTypeOptBuy = nameof(TransTypeOptBuy);
+        public const string TransTypeSpreadBuy = nameof(TransTypeSpreadBuy);
+        public const string TransTypeSell = MilaBex.NorenConstants.ON_SELL;
         internal static class Duration
         {
-            public const string Gtd = "#Literal.Duration.Gtd";
+            public const string Gtd = "GTD";
         }
         internal static class PriceType
         {
-            public const string Market = "#Literal.PriceType.Market";
+            public const string Market = MilaBex.NorenConstants.PriceTypeMarket;
         }
     }
 
     // Named by SnapQuoteViewModel.cs.
     internal static class DataLiteral
     {
-        public const string STRING_DASH = "#DataLiteral.STRING_DASH";
+        public const string STRING_DASH = "-";
         public const string STRING_OPEN = "#DataLiteral.STRING_OPEN";
         public const string STRING_CLOSE = "#DataLiteral.STRING_CLOSE";
         public const string SPACE_CONCAT_HYPHEN_CONCAT_SPACE = "#DataLiteral.SPACE_CONCAT_HYPHEN_CONCAT_SPACE";
@@ -832,35 +832,35 @@ namespace SyvaDex
         public const string ZERO_TEXT_1 = "#DataLiteral.ZERO_TEXT_1";
         public const string SQ_HEADER_CLOSE = "#DataLiteral.SQ_HEADER_CLOSE";
         public const string SQ_HEADER_OPEN = "#DataLiteral.SQ_HEADER_OPEN";
-        public const string K_COLOR = "#DataLiteral.K_COLOR";
+        public const string K_COLOR = nameof(K_COLOR);
         public const string COLON = MilaBex.NorenConstants.COLON;
-        public const string SNAPQUOTE_COMPACTMODE_SCRIPSEARCH = "#DataLiteral.SNAPQUOTE_COMPACTMODE_SCRIPSEARCH";
-        public const string STRING_PIPE = "#DataLiteral.STRING_PIPE";
-        public const string FMT_DECIMAL_PREFIX = "#DataLiteral.FMT_DECIMAL_PREFIX";
-        public const string FMT_DECIMAL_SUFFIX = "#DataLiteral.FMT_DECIMAL_SUFFIX";
-        public const string CMD_SQ_SETTINGS = "#DataLiteral.CMD_SQ_SETTINGS";
-        public const string CMD_INVOKE_20DEPTH = "#DataLiteral.CMD_INVOKE_20DEPTH";
-        public const string CMD_SCRIP_ALERT = "#DataLiteral.CMD_SCRIP_ALERT";
-        public const string CMD_OPEN_SNAPQUOTE = "#DataLiteral.CMD_OPEN_SNAPQUOTE";
-        public const string K_SQ_COLOR = "#DataLiteral.K_SQ_COLOR";
-        public const string SNAPQUOTE_COMPACTMODE = "#DataLiteral.SNAPQUOTE_COMPACTMODE";
-        public const string BLANK_STRING = "#DataLiteral.BLANK_STRING";
-        public const string SQ_INDSETL_FROM_UND = "#DataLiteral.SQ_INDSETL_FROM_UND";
-        public const string QTControl_SnapQuoteCnt_1_ = "#DataLiteral.QTControl_SnapQuoteCnt_1_";
-        public const string STRING_NSE = "#DataLiteral.STRING_NSE";
-        public const string STRING_BSE = "#DataLiteral.STRING_BSE";
+        public const string SNAPQUOTE_COMPACTMODE_SCRIPSEARCH = nameof(SNAPQUOTE_COMPACTMODE_SCRIPSEARCH);
+        public const string STRING_PIPE = "|";
+        public const string FMT_DECIMAL_PREFIX = MilaBex.NorenConstants._NumericPoints;
+        public const string FMT_DECIMAL_SUFFIX = MilaBex.NorenConstants._FixedPoint;
+        public const string CMD_SQ_SETTINGS = nameof(CMD_SQ_SETTINGS);
+        public const string CMD_INVOKE_20DEPTH = nameof(CMD_INVOKE_20DEPTH);
+        public const string CMD_SCRIP_ALERT = nameof(CMD_SCRIP_ALERT);
+        public const string CMD_OPEN_SNAPQUOTE = nameof(CMD_OPEN_SNAPQUOTE);
+        public const string K_SQ_COLOR = nameof(K_SQ_COLOR);
+        public const string SNAPQUOTE_COMPACTMODE = nameof(SNAPQUOTE_COMPACTMODE);
+        public const string BLANK_STRING = "";
+        public const string SQ_INDSETL_FROM_UND = nameof(SQ_INDSETL_FROM_UND);
+        public const string QTControl_SnapQuoteCnt_1_ = nameof(QTControl_SnapQuoteCnt_1_);
+        public const string STRING_NSE = MilaBex.NorenConstants.ON_NSE;
+        public const string STRING_BSE = MilaBex.NorenConstants.ON_BSE;
     }
 
     // Named by ETypesViewer.xaml.cs, EULAWin.xaml.cs.
     internal static class TextHelper
     {
-        public const string m_Symbol = "#TextHelper.m_Symbol";
-        public const string m_Empty = "#TextHelper.m_Empty";
-        public const string m_Exch = "#TextHelper.m_Exch";
-        public const string m_AssetClass = "#TextHelper.m_AssetClass";
-        public const string m_Cust = "#TextHelper.m_Cust";
-        public const string m_Prods = "#TextHelper.m_Prods";
-        public const string m_SAdminAccess = "#TextHelper.m_SAdminAccess";
+        public const string m_Symbol = nameof(m_Symbol);
+        public const string m_Empty = "";
+        public const string m_Exch = nameof(m_Exch);
+        public const string m_AssetClass = nameof(m_AssetClass);
+        public const string m_Cust = nameof(m_Cust);
+        public const string m_Prods = nameof(m_Prods);
+        public const string m_SAdminAccess = nameof(m_SAdminAccess);
         public const string TermsofUseAccepted = "#TextHelper.TermsofUseAccepted";
         public const string ChkTermsToCont = "#TextHelper.ChkTermsToCont";
         public const string BtnAgreeTxt = "#TextHelper.BtnAgreeTxt";
@@ -892,41 +892,41 @@ namespace SyvaDex
     // Named by TriggerOrderBookViewModel.cs.
     internal static class FormObjects
     {
-        public const string buy = "#FormObjects.buy";
-        public const string sell = "#FormObjects.sell";
-        public const string BIHHAN_BELL = "#FormObjects.BIHHAN_BELL";
-        public const string targetPrice = "#FormObjects.targetPrice";
-        public const string targeT = "#FormObjects.targeT";
-        public const string coCoNut_mkt = "#FormObjects.coCoNut_mkt";
-        public const string coCoNuTPrice = "#FormObjects.coCoNuTPrice";
-        public const string VWAP_TRGS = "#FormObjects.VWAP_TRGS";
-        public const string UPARROW = "#FormObjects.UPARROW";
-        public const string ltp = "#FormObjects.ltp";
-        public const string alert = "#FormObjects.alert";
-        public const string ltpPercentChng = "#FormObjects.ltpPercentChng";
-        public const string level = "#FormObjects.level";
-        public const string level_price = "#FormObjects.level_price";
-        public const string Gtt_Market_Target_Mtm = "#FormObjects.Gtt_Market_Target_Mtm";
-        public const string Gtt_Market_StopLoss_Mtm = "#FormObjects.Gtt_Market_StopLoss_Mtm";
+        public const string buy = MilaBex.NorenConstants.ON_BUY;
+        public const string sell = MilaBex.NorenConstants.ON_SELL;
+        public const string BIHHAN_BELL = nameof(BIHHAN_BELL);
+        public const string targetPrice = nameof(targetPrice);
+        public const string targeT = nameof(targeT);
+        public const string coCoNut_mkt = nameof(coCoNut_mkt);
+        public const string coCoNuTPrice = nameof(coCoNuTPrice);
+        public const string VWAP_TRGS = nameof(VWAP_TRGS);
+        public const string UPARROW = nameof(UPARROW);
+        public const string ltp = nameof(ltp);
+        public const string alert = nameof(alert);
+        public const string ltpPercentChng = nameof(ltpPercentChng);
+        public const string level = nameof(level);
+        public const string level_price = nameof(level_price);
+        public const string Gtt_Market_Target_Mtm = nameof(Gtt_Market_Target_Mtm);
+        public const string Gtt_Market_StopLoss_Mtm = nameof(Gtt_Market_StopLoss_Mtm);
     }
 
     // Named by TriggerOrderReportViewModel.cs.
     internal static class AlertType
     {
-        public const string QTY_CHG = "#AlertType.QTY_CHG";
-        public const string PNL_EXIT = "#AlertType.PNL_EXIT";
-        public const string PROF_TRALS = "#AlertType.PROF_TRALS";
-        public const string LOSS_TRAIL = "#AlertType.LOSS_TRAIL";
-        public const string LIMT_PRX_TRALS = "#AlertType.LIMT_PRX_TRALS";
-        public const string LIMT_PRX_CHG = "#AlertType.LIMT_PRX_CHG";
-        public const string MKT_PROT_PERC_CHG = "#AlertType.MKT_PROT_PERC_CHG";
-        public const string RPF = "#AlertType.RPF";
-        public const string PRC_ABOV = "#AlertType.PRC_ABOV";
-        public const string PRC_BELOW = "#AlertType.PRC_BELOW";
-        public const string PRC_PER_ABOV = "#AlertType.PRC_PER_ABOV";
-        public const string PRC_PER_BELOW = "#AlertType.PRC_PER_BELOW";
-        public const string MKT_PROT_PER_ABOV = "#AlertType.MKT_PROT_PER_ABOV";
-        public const string MKT_PROT_PER_BELOW = "#AlertType.MKT_PROT_PER_BELOW";
+        public const string QTY_CHG = nameof(QTY_CHG);
+        public const string PNL_EXIT = nameof(PNL_EXIT);
+        public const string PROF_TRALS = nameof(PROF_TRALS);
+        public const string LOSS_TRAIL = nameof(LOSS_TRAIL);
+        public const string LIMT_PRX_TRALS = nameof(LIMT_PRX_TRALS);
+        public const string LIMT_PRX_CHG = nameof(LIMT_PRX_CHG);
+        public const string MKT_PROT_PERC_CHG = nameof(MKT_PROT_PERC_CHG);
+        public const string RPF = nameof(RPF);
+        public const string PRC_ABOV = nameof(PRC_ABOV);
+        public const string PRC_BELOW = nameof(PRC_BELOW);
+        public const string PRC_PER_ABOV = nameof(PRC_PER_ABOV);
+        public const string PRC_PER_BELOW = nameof(PRC_PER_BELOW);
+        public const string MKT_PROT_PER_ABOV = nameof(MKT_PROT_PER_ABOV);
+        public const string MKT_PROT_PER_BELOW = nameof(MKT_PROT_PER_BELOW);
     }
 
     // Named by CreateMagDefViewModel.cs.
@@ -978,30 +978,30 @@ namespace SyvaDex
     // Named by MLOpenOrdBookViewModel.cs.
     internal static class ResKey
     {
-        public const string Sqroff_Not_Allowed = "#ResKey.Sqroff_Not_Allowed";
-        public const string MsgID_Order_Book = "#ResKey.MsgID_Order_Book";
-        public const string Limit_Change_Rejected = "#ResKey.Limit_Change_Rejected";
-        public const string Invalid_Hirarchy_Order_Info = "#ResKey.Invalid_Hirarchy_Order_Info";
-        public const string MSG_link_orders = "#ResKey.MSG_link_orders";
-        public const string MSG_unlink_orders = "#ResKey.MSG_unlink_orders";
-        public const string MSG0019 = "#ResKey.MSG0019";
-        public const string MSG_CLOSING_BRACKET = "#ResKey.MSG_CLOSING_BRACKET";
-        public const string MsgID_Cancel_Order_Confirmation = "#ResKey.MsgID_Cancel_Order_Confirmation";
-        public const string MSG_Cancel_Order_Confirn = "#ResKey.MSG_Cancel_Order_Confirn";
-        public const string Invalid_Orders_To_Modify = "#ResKey.Invalid_Orders_To_Modify";
-        public const string MSG_ONLYLIMIT = "#ResKey.MSG_ONLYLIMIT";
-        public const string MsgID_Accepted_Order = "#ResKey.MsgID_Accepted_Order";
-        public const string MSG_REJECT_ORD_CONFIRM = "#ResKey.MSG_REJECT_ORD_CONFIRM";
-        public const string MSG_REJECTED_ORDER = "#ResKey.MSG_REJECTED_ORDER";
+        public const string Sqroff_Not_Allowed = nameof(Sqroff_Not_Allowed);
+        public const string MsgID_Order_Book = nameof(MsgID_Order_Book);
+        public const string Limit_Change_Rejected = nameof(Limit_Change_Rejected);
+        public const string Invalid_Hirarchy_Order_Info = nameof(Invalid_Hirarchy_Order_Info);
+        public const string MSG_link_orders = nameof(MSG_link_orders);
+        public const string MSG_unlink_orders = nameof(MSG_unlink_orders);
+        public const string MSG0019 = nameof(MSG0019);
+        public const string MSG_CLOSING_BRACKET = nameof(MSG_CLOSING_BRACKET);
+        public const string MsgID_Cancel_Order_Confirmation = nameof(MsgID_Cancel_Order_Confirmation);
+        public const string MSG_Cancel_Order_Confirn = nameof(MSG_Cancel_Order_Confirn);
+        public const string Invalid_Orders_To_Modify = nameof(Invalid_Orders_To_Modify);
+        public const string MSG_ONLYLIMIT = nameof(MSG_ONLYLIMIT);
+        public const string MsgID_Accepted_Order = nameof(MsgID_Accepted_Order);
+        public const string MSG_REJECT_ORD_CONFIRM = nameof(MSG_REJECT_ORD_CONFIRM);
+        public const string MSG_REJECTED_ORDER = nameof(MSG_REJECTED_ORDER);
     }
 
     // Named by CoverOrderEntryViewModel.cs.
     internal static class UFT_EntryOrderType
     {
-        public const string Market = "#UFT_EntryOrderType.Market";
-        public const string StopMarket = "#UFT_EntryOrderType.StopMarket";
-        public const string Limit = "#UFT_EntryOrderType.Limit";
-        public const string StopLimit = "#UFT_EntryOrderType.StopLimit";
+        public const string Market = MilaBex.NorenConstants.OrderType.MARKET;
+        public const string StopMarket = MilaBex.NorenConstants.OrderType.SL_MARKET;
+        public const string Limit = MilaBex.NorenConstants.OrderType.LIMIT;
+        public const string StopLimit = MilaBex.NorenConstants.OrderType.SL_LIMIT;
     }
 
     // Named by OpenLineBookViewModel.cs.
@@ -1009,21 +1009,21 @@ namespace SyvaDex
     {
         internal static class TransType
         {
-            public const string PlaceLine = "#UFT_Enums.TransType.PlaceLine";
-            public const string PlaceLinePro = "#UFT_Enums.TransType.PlaceLinePro";
-            public const string PlaceBlockLine = "#UFT_Enums.TransType.PlaceBlockLine";
-            public const string AssignStg = "#UFT_Enums.TransType.AssignStg";
-            public const string CustBasketGroup = "#UFT_Enums.TransType.CustBasketGroup";
-            public const string ManualFillUpload = "#UFT_Enums.TransType.ManualFillUpload";
-            public const string Acknowledge = "#UFT_Enums.TransType.Acknowledge";
-            public const string EditAlgoParams = "#UFT_Enums.TransType.EditAlgoParams";
-            public const string ManualFill = "#UFT_Enums.TransType.ManualFill";
-            public const string FixBasket = "#UFT_Enums.TransType.FixBasket";
-            public const string PlaceBlockOrder = "#UFT_Enums.TransType.PlaceBlockOrder";
-            public const string ScripAlert = "#UFT_Enums.TransType.ScripAlert";
-            public const string ModifyPrice = "#UFT_Enums.TransType.ModifyPrice";
-            public const string UnsolModify = "#UFT_Enums.TransType.UnsolModify";
-            public const string VwapStatistics = "#UFT_Enums.TransType.VwapStatistics";
+            public const string PlaceLine = nameof(PlaceLine);
+            public const string PlaceLinePro = nameof(PlaceLinePro);
+            public const string PlaceBlockLine = nameof(PlaceBlockLine);
+            public const string AssignStg = nameof(AssignStg);
+            public const string CustBasketGroup = nameof(CustBasketGroup);
+            public const string ManualFillUpload = nameof(ManualFillUpload);
+            public const string Acknowledge = nameof(Acknowledge);
+            public const string EditAlgoParams = nameof(EditAlgoParams);
+            public const string ManualFill = nameof(ManualFill);
+            public const string FixBasket = nameof(FixBasket);
+            public const string PlaceBlockOrder = nameof(PlaceBlockOrder);
+            public const string ScripAlert = nameof(ScripAlert);
+            public const string ModifyPrice = nameof(ModifyPrice);
+            public const string UnsolModify = nameof(UnsolModify);
+            public const string VwapStatistics = nameof(VwapStatistics);
         }
     }
 
@@ -1033,35 +1033,35 @@ namespace SyvaDex
         public const string SELECT_RECORD = "#UFTCommonLabels.SELECT_RECORD";
         public const string cjtr = "#UFTCommonLabels.cjtr";
         public const string cjtt = "#UFTCommonLabels.cjtt";
-        public const string ALL = "#UFTCommonLabels.ALL";
+        public const string ALL = global::SyreVex.ExchangePref.AllExchs;
         public const string cpqr = "#UFTCommonLabels.cpqr";
         public const string SLECT_USER_ID = "#UFTCommonLabels.SLECT_USER_ID";
         public const string HEADER_WARN = "#UFTCommonLabels.HEADER_WARN";
-        public const string cWsOms = "#UFTCommonLabels.cWsOms";
-        public const string cDest = "#UFTCommonLabels.cDest";
+        public const string cWsOms = nameof(cWsOms);
+        public const string cDest = nameof(cDest);
         public const string POSTIONS = "#UFTCommonLabels.POSTIONS";
     }
 
     // Named by CALVERIX_Stores/MarketWatchViewModel.cs, CALVERIX_Stores/BluSubLineItem.cs, AlgoIceBergOrderEntry.xaml.cs.
     internal static class CALVERIXConstants
     {
-        public const string MultiLotSettings = "#CALVERIXConstants.MultiLotSettings";
-        public const string sliceInProgress = "#CALVERIXConstants.sliceInProgress";
-        public const string BASKET_STATE_CHILD_CREATEINPROGRESS = "#CALVERIXConstants.BASKET_STATE_CHILD_CREATEINPROGRESS";
-        public const string MWDefaultGroupName = "#CALVERIXConstants.MWDefaultGroupName";
-        public const string OPT_CE = "#CALVERIXConstants.OPT_CE";
-        public const string OPT_PE = "#CALVERIXConstants.OPT_PE";
-        public const string WSK_ShowHTMW = "#CALVERIXConstants.WSK_ShowHTMW";
-        public const string WSK_ShowTradeTicker = "#CALVERIXConstants.WSK_ShowTradeTicker";
-        public const string MSMWDefaultGroupName = "#CALVERIXConstants.MSMWDefaultGroupName";
-        public const string MarketWatch_Settings = "#CALVERIXConstants.MarketWatch_Settings";
-        public const string PnlUpForeground = "#CALVERIXConstants.PnlUpForeground";
-        public const string PnlDnForeground = "#CALVERIXConstants.PnlDnForeground";
-        public const string BlankSymbol = "#CALVERIXConstants.BlankSymbol";
+        public const string MultiLotSettings = nameof(MultiLotSettings);
+        public const string sliceInProgress = nameof(sliceInProgress);
+        public const string BASKET_STATE_CHILD_CREATEINPROGRESS = nameof(BASKET_STATE_CHILD_CREATEINPROGRESS);
+        public const string MWDefaultGroupName = nameof(MWDefaultGroupName);
+        public const string OPT_CE = global::SyvaDex.UFTConstants.CE;
+        public const string OPT_PE = global::SyvaDex.UFTConstants.PE;
+        public const string WSK_ShowHTMW = nameof(WSK_ShowHTMW);
+        public const string WSK_ShowTradeTicker = nameof(WSK_ShowTradeTicker);
+        public const string MSMWDefaultGroupName = nameof(MSMWDefaultGroupName);
+        public const string MarketWatch_Settings = nameof(MarketWatch_Settings);
+        public const string PnlUpForeground = nameof(PnlUpForeground);
+        public const string PnlDnForeground = nameof(PnlDnForeground);
+        public const string BlankSymbol = nameof(BlankSymbol);
         internal static class ABHInstrumentType
         {
-            public const string Derivative = "#CALVERIXConstants.ABHInstrumentType.Derivative";
-            public const string Equity = "#CALVERIXConstants.ABHInstrumentType.Equity";
+            public const string Derivative = nameof(Derivative);
+            public const string Equity = nameof(Equity);
         }
     }
 
@@ -1070,7 +1070,7 @@ namespace SyvaDex
     {
         public const string bzj = "cmdRefresh";
         public const string bzi = "CurrentBluItem";
-        public const string bzh = "#SDG.bzh";
+        public const string bzh = nameof(bzh);
         public const string aqp = "cmdToggleSwitch";
         public const string byh = "SelectedItems";
         public const string byu = "SelectedItem";
@@ -1096,19 +1096,19 @@ namespace SyvaDex
     // Named by BasketOrderWindow.xaml.cs, OptionStraddleViewModel.cs, NorenUFTHandler.cs.
     internal static class DataConstants
     {
-        public const string StrZero = "#DataConstants.StrZero";
-        public const string B = "#DataConstants.B";
-        public const string S = "#DataConstants.S";
-        public const string Nse = "#DataConstants.Nse";
-        public const string Pro = "#DataConstants.Pro";
-        public const string Cli = "#DataConstants.Cli";
-        public const string PriceType_MKT = "#DataConstants.PriceType_MKT";
-        public const string Day = "#DataConstants.Day";
-        public const string USER_ADD = "#DataConstants.USER_ADD";
-        public const string USER_DELETE = "#DataConstants.USER_DELETE";
-        public const string PLEA_SELECTACCOUNT = "#DataConstants.PLEA_SELECTACCOUNT";
-        public const string NFO_TREEROOTSUFFIX = "#DataConstants.NFO_TREEROOTSUFFIX";
-        public const string DELEXCH = "#DataConstants.DELEXCH";
+        public const string StrZero = "0";
+        public const string B = MilaBex.NorenConstants.ON_BUY;
+        public const string S = MilaBex.NorenConstants.ON_SELL;
+        public const string Nse = MilaBex.NorenConstants.ON_NSE;
+        public const string Pro = "P";
+        public const string Cli = "C";
+        public const string PriceType_MKT = MilaBex.NorenConstants.PriceTypeMarket;
+        public const string Day = MilaBex.NorenConstants.OrderDurationDAY;
+        public const string USER_ADD = nameof(USER_ADD);
+        public const string USER_DELETE = nameof(USER_DELETE);
+        public const string PLEA_SELECTACCOUNT = nameof(PLEA_SELECTACCOUNT);
+        public const string NFO_TREEROOTSUFFIX = nameof(NFO_TREEROOTSUFFIX);
+        public const string DELEXCH = ",";
     }
 
     // Named by BrokerInfo.cs.
@@ -1164,37 +1164,37 @@ namespace SyvaDex
     // Named by BluCreateLine.xaml.cs, BluCreateIOIWindow.xaml.cs.
     internal static class UFT_Strings
     {
-        public const string ptypeLMT = "#UFT_Strings.ptypeLMT";
-        public const string ptypeMKT = "#UFT_Strings.ptypeMKT";
-        public const string ptypeSL_LMT = "#UFT_Strings.ptypeSL_LMT";
-        public const string ptypeSL_MKT = "#UFT_Strings.ptypeSL_MKT";
-        public const string transTypeBuy = "#UFT_Strings.transTypeBuy";
-        public const string nse = "#UFT_Strings.nse";
-        public const string xFEED_TYPE_BUY_FLAG = "#UFT_Strings.xFEED_TYPE_BUY_FLAG";
-        public const string nse_bse = "#UFT_Strings.nse_bse";
-        public const string nse_fut = "#UFT_Strings.nse_fut";
-        public const string prodBO = "#UFT_Strings.prodBO";
-        public const string prodSWING = "#UFT_Strings.prodSWING";
+        public const string ptypeLMT = MilaBex.NorenConstants.PriceTypeLimit;
+        public const string ptypeMKT = MilaBex.NorenConstants.PriceTypeMarket;
+        public const string ptypeSL_LMT = MilaBex.NorenConstants.OmsPriceTypes.SL_LMT;
+        public const string ptypeSL_MKT = MilaBex.NorenConstants.OmsPriceTypes.SL_MKT;
+        public const string transTypeBuy = MilaBex.NorenConstants.ON_BUY;
+        public const string nse = MilaBex.NorenConstants.ON_NSE;
+        public const string xFEED_TYPE_BUY_FLAG = MilaBex.NorenConstants.OrderActionTypeBuy;
+        public const string nse_bse = nameof(nse_bse);
+        public const string nse_fut = MilaBex.Constants.NFO_DerExch_GRP1;
+        public const string prodBO = global::SyvaDex.UFTConstants.proBO;
+        public const string prodSWING = nameof(prodSWING);
     }
 
     // Named by BlockBasketOrderViewModel.cs.
     internal static class Exchanges
     {
         public const string NSE = global::SyvaDex.UFTConstants.ExchangeSegment.NSE;
-        public const string BSE = "#Exchanges.BSE";
-        public const string UFT = "#Exchanges.UFT";
+        public const string BSE = MilaBex.NorenConstants.ON_BSE;
+        public const string UFT = nameof(UFT);
         public const string MCX = global::SyvaDex.UFTConstants.ExchangeSegment.MCX;
     }
 
     // Named by OFSOrdEntryViewModel.cs.
     internal static class UFT_Str
     {
-        public const string normal_order_cutoff = "#UFT_Str.normal_order_cutoff";
-        public const string al_OT_Normal = "#UFT_Str.al_OT_Normal";
-        public const string al_OT_SLMkt = "#UFT_Str.al_OT_SLMkt";
-        public const string al_OT_Limit = "#UFT_Str.al_OT_Limit";
-        public const string normal_oder_nifty_future = "#UFT_Str.normal_oder_nifty_future";
-        public const string margin_normal = "#UFT_Str.margin_normal";
+        public const string normal_order_cutoff = nameof(normal_order_cutoff);
+        public const string al_OT_Normal = "";
+        public const string al_OT_SLMkt = MilaBex.NorenConstants.OmsPriceTypes.SL_MKT;
+        public const string al_OT_Limit = MilaBex.NorenConstants.PriceTypeLimit;
+        public const string normal_oder_nifty_future = "FUTIDX";
+        public const string margin_normal = "";
     }
 
     // Named by OpenBluBookViewModel.cs.
@@ -1202,40 +1202,40 @@ namespace SyvaDex
     {
         internal static class BasketLogic
         {
-            public const string FIXAlgoChild = "#AllEnums.BasketLogic.FIXAlgoChild";
-            public const string FIXAlgo = "#AllEnums.BasketLogic.FIXAlgo";
-            public const string FIXWorkingOrder = "#AllEnums.BasketLogic.FIXWorkingOrder";
-            public const string Algo = "#AllEnums.BasketLogic.Algo";
-            public const string NONFIXPendingWorkingOrder = "#AllEnums.BasketLogic.NONFIXPendingWorkingOrder";
+            public const string FIXAlgoChild = nameof(FIXAlgoChild);
+            public const string FIXAlgo = nameof(FIXAlgo);
+            public const string FIXWorkingOrder = nameof(FIXWorkingOrder);
+            public const string Algo = nameof(Algo);
+            public const string NONFIXPendingWorkingOrder = nameof(NONFIXPendingWorkingOrder);
         }
         internal static class NOEString
         {
-            public const string Confirmed = "#AllEnums.NOEString.Confirmed";
-            public const string Pending = "#AllEnums.NOEString.Pending";
+            public const string Confirmed = nameof(Confirmed);
+            public const string Pending = nameof(Pending);
         }
         internal static class OrderSource
         {
-            public const string Fix = "#AllEnums.OrderSource.Fix";
+            public const string Fix = nameof(Fix);
         }
     }
 
     // Named by BluScripAlertVM.cs.
     internal static class BhavCopyKey
     {
-        public const string DeliveryPartialMarketArrowStr = "#BhavCopyKey.DeliveryPartialMarketArrowStr";
-        public const string DeliveryArrowStr = "#BhavCopyKey.DeliveryArrowStr";
-        public const string Exch_NSE = "#BhavCopyKey.Exch_NSE";
+        public const string DeliveryPartialMarketArrowStr = nameof(DeliveryPartialMarketArrowStr);
+        public const string DeliveryArrowStr = nameof(DeliveryArrowStr);
+        public const string Exch_NSE = MilaBex.NorenConstants.ON_NSE;
     }
 
     // Named by OFSOrdEntryViewModel.cs.
     internal static class CustFirm_Str
     {
-        public const string Client_Code = "#CustFirm_Str.Client_Code";
-        public const string CustToDisplay = "#CustFirm_Str.CustToDisplay";
-        public const string Pro_Code = "#CustFirm_Str.Pro_Code";
-        public const string ProprietaryToDisplay = "#CustFirm_Str.ProprietaryToDisplay";
-        public const string CustFirm = "#CustFirm_Str.CustFirm";
-        public const string ExchangeFirm = "#CustFirm_Str.ExchangeFirm";
+        public const string Client_Code = nameof(Client_Code);
+        public const string CustToDisplay = nameof(CustToDisplay);
+        public const string Pro_Code = nameof(Pro_Code);
+        public const string ProprietaryToDisplay = nameof(ProprietaryToDisplay);
+        public const string CustFirm = "C";
+        public const string ExchangeFirm = "P";
     }
 
     // Named by CoverOrderEntryViewModel.cs.
@@ -1243,52 +1243,52 @@ namespace SyvaDex
     {
         internal static class UFT_EntryOrderType
         {
-            public const string StopLimit = "#Protos.UFT_EntryOrderType.StopLimit";
-            public const string Market = "#Protos.UFT_EntryOrderType.Market";
-            public const string StopMarket = "#Protos.UFT_EntryOrderType.StopMarket";
+            public const string StopLimit = MilaBex.NorenConstants.OrderType.SL_LIMIT;
+            public const string Market = MilaBex.NorenConstants.OrderType.MARKET;
+            public const string StopMarket = MilaBex.NorenConstants.OrderType.SL_MARKET;
         }
         internal static class OrderTransactionType_Constants
         {
-            public const string S = "#Protos.OrderTransactionType_Constants.S";
-            public const string B = "#Protos.OrderTransactionType_Constants.B";
+            public const string S = MilaBex.NorenConstants.OrderActionTypeSell;
+            public const string B = MilaBex.NorenConstants.OrderActionTypeBuy;
         }
         internal static class OrderPriceType_Constants
         {
-            public const string AO = "#Protos.OrderPriceType_Constants.AO";
+            public const string AO = nameof(AO);
         }
     }
 
     // Named by TriggerOrderaEntryWin.xaml.cs.
     internal static class QuCons
     {
-        public const string aafg = "#QuCons.aafg";
-        public const string aafa = "#QuCons.aafa";
-        public const string get = "#QuCons.get";
-        public const string gey = "#QuCons.gey";
-        public const string geu = "#QuCons.geu";
-        public const string aafw = "#QuCons.aafw";
-        public const string aafq = "#QuCons.aafq";
-        public const string defg = "#QuCons.defg";
-        public const string defe = "#QuCons.defe";
-        public const string defa = "#QuCons.defa";
-        public const string deft = "#QuCons.deft";
+        public const string aafg = MilaBex.NorenConstants.OmsPriceTypes.SL_LMT;
+        public const string aafa = MilaBex.NorenConstants.OmsPriceTypes.SL_MKT;
+        public const string get = nameof(get);
+        public const string gey = MilaBex.NorenConstants.PriceTypeLimit;
+        public const string geu = MilaBex.NorenConstants.PriceTypeMarket;
+        public const string aafw = nameof(aafw);
+        public const string aafq = nameof(aafq);
+        public const string defg = nameof(defg);
+        public const string defe = nameof(defe);
+        public const string defa = nameof(defa);
+        public const string deft = nameof(deft);
     }
 
     // Named by BluViewOnlyUnderlineWin.xaml.cs, BluViewOnlyUndOrdViewModel.cs.
     internal static class UFTTag
     {
-        public const string BluState = "#UFTTag.BluState";
-        public const string BluAlgo = "#UFTTag.BluAlgo";
-        public const string BluAlgoInstruction = "#UFTTag.BluAlgoInstruction";
-        public const string BluBuy = "#UFTTag.BluBuy";
-        public const string BluExch = "#UFTTag.BluExch";
-        public const string Symbol = "#UFTTag.Symbol";
-        public const string Symcond = "#UFTTag.Symcond";
-        public const string BluStateFilter = "#UFTTag.BluStateFilter";
-        public const string BluAlgoFilter = "#UFTTag.BluAlgoFilter";
-        public const string BluAlgoInstructionFilter = "#UFTTag.BluAlgoInstructionFilter";
-        public const string ubi = "#UFTTag.ubi";
-        public const string lblPendingstatus = "#UFTTag.lblPendingstatus";
+        public const string BluState = nameof(BluState);
+        public const string BluAlgo = nameof(BluAlgo);
+        public const string BluAlgoInstruction = nameof(BluAlgoInstruction);
+        public const string BluBuy = MilaBex.NorenConstants.ON_BUY;
+        public const string BluExch = MilaBex.NorenConstants.ON_NSE;
+        public const string Symbol = "[TrdSymbol] = '";
+        public const string Symcond = "'";
+        public const string BluStateFilter = "[BluState] = '" + BluState + "'";
+        public const string BluAlgoFilter = "[BluState] = '" + BluAlgo + "'";
+        public const string BluAlgoInstructionFilter = "[BluState] = '" + BluAlgoInstruction + "'";
+        public const string ubi = nameof(ubi);
+        public const string lblPendingstatus = nameof(lblPendingstatus);
     }
 
     // Named by ScripAlertViewModel.cs: the obfuscated build's hidden-string getters (one per string); each gives an opaque placeholder made from its name, like the hidden-string stand-in.
