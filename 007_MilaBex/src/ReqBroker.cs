@@ -478,37 +478,37 @@ namespace MilaBex
 
         /// <summary>
         /// The positions of an account (bRefresh: recomputed now), filtered by exchange and
-        /// product when given; source and reqNo come back as the echo "source|reqNo".
+        /// product when given; the echo is "account|source|reqNo", as the readers split it.
         /// </summary>
         public static bool SendGetPositionsInt(OnResponse callback, string accountId, bool bRefresh, string source, string reqNo, string exchange = null, string product = null)
         {
             return Request<GetPositions>("Positions of " + accountId, NOREN_REQ_GETPOSITIONS_CLIENT_INT,
-                Keys(accountId, bRefresh.ToString(), exchange, product), callback, source + "|" + reqNo);
+                Keys(accountId, bRefresh.ToString(), exchange, product), callback, accountId + "|" + source + "|" + reqNo);
         }
 
-        /// <summary>The positions of the users under an entity (exchange or account), for a product.</summary>
+        /// <summary>The positions of the users under an entity (exchange or account), for a product; echo "entity|source|reqNo".</summary>
         public static bool SendGetUserPositionsInt(OnResponse callback, string entity, string product, string source, string reqNo)
         {
             return Request<GetPositions>("User positions of " + entity, NOREN_REQ_GETPOSITIONS_USER_INT,
-                Keys(entity, product), callback, source + "|" + reqNo);
+                Keys(entity, product), callback, entity + "|" + source + "|" + reqNo);
         }
 
-        /// <summary>Every position under the entity given.</summary>
+        /// <summary>Every position under the entity given; echo "message|source|reqNo".</summary>
         public static bool SendGetAllPositionsInt(OnResponse callback, string entity, string source, string reqNo, string message = "")
         {
-            return Request<GetPositions>("All positions " + message, NOREN_REQ_GETALLPOSITIONS_INT, Keys(entity), callback, source + "|" + reqNo);
+            return Request<GetPositions>("All positions " + message, NOREN_REQ_GETALLPOSITIONS_INT, Keys(entity), callback, message + "|" + source + "|" + reqNo);
         }
 
-        /// <summary>Every position of this user that the filter given matches (exchange, product, changed since UpdateTime).</summary>
+        /// <summary>Every position of this user that the filter given matches (exchange, product, changed since UpdateTime); echo "message|source|reqNo".</summary>
         public static bool SendGetAllPositionsInt(OnResponse callback, GetAllPositions filter, string source, string reqNo, string message = "")
         {
-            return Request<GetPositions>("All positions " + message, NOREN_REQ_GETALLPOSITIONS_INT, filter, callback, source + "|" + reqNo);
+            return Request<GetPositions>("All positions " + message, NOREN_REQ_GETALLPOSITIONS_INT, filter, callback, message + "|" + source + "|" + reqNo);
         }
 
         public static bool SendGetPositionsForDealerInt(OnResponse callback, string accountId, bool bRefresh, string source, string reqNo)
         {
             return Request<GetPositions>("Dealer positions of " + accountId, NOREN_REQ_GETPOSITIONS_USER_INT,
-                Keys(accountId, bRefresh.ToString()), callback, source + "|" + reqNo);
+                Keys(accountId, bRefresh.ToString()), callback, accountId + "|" + source + "|" + reqNo);
         }
 
         /// <summary>The day-session positions of a scrip (slpmGtPosDS); term names the session.</summary>

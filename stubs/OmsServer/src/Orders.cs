@@ -233,18 +233,20 @@ namespace OmsServer
             WithUser(req, user =>
             {
                 var keys = Read<KeyFields>(req).Keys;
+                // The first key is an account, the user, or (the user-position requests) an exchange filter.
                 string entity = keys.FirstOrDefault();
                 string acct = null;
                 if (!string.IsNullOrEmpty(entity) && !entity.Equals(user.UserId, StringComparison.OrdinalIgnoreCase))
                 {
-                    if (!user.Accounts.Contains(entity))
+                    if (user.Accounts.Contains(entity))
+                        acct = entity;
+                    else if (Catalog.Users.Values.Any(u => u.UserId.Equals(entity, StringComparison.OrdinalIgnoreCase) || u.Accounts.Contains(entity)))
                     {
                         Refuse(req, "account " + entity + " is not assigned to " + user.UserId);
                         return;
                     }
-                    acct = entity;
                 }
-                var filters = keys.Skip(1).Where(k => !string.IsNullOrEmpty(k)).ToList();
+                var filters = keys.Where(k => !string.IsNullOrEmpty(k)).ToList();
                 Answer(req, Orders.Positions(user, acct).Where(p =>
                     !filters.Any(f => Catalog.Products.Any(x => x.Product == f)) || filters.Contains(p.Product)).Where(p =>
                     !filters.Any(f => Catalog.Scrips.Any(x => x.Exchange == f)) || filters.Contains(p.ExchSeg)));

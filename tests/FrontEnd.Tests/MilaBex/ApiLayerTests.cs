@@ -214,6 +214,25 @@ namespace FrontEnd.Tests.MilaBex
             Assert.Equal(2d, tcs.Btstholdingdata.HoldingQty);
         }
 
+        /// <summary>
+        /// The position book's request as PositionsViewModel sends it (an exchange and a product, not an
+        /// account): the user's positions on that exchange, echo "entity|source|reqNo" as the readers split it.
+        /// </summary>
+        [Fact]
+        public void UserPositionsRequest_FiltersByExchange_AndEchoesTheRequestNumberThird()
+        {
+            Login("CLI1", "Client@123");
+            Assert.True(OrderBroker.AddOrderSubscription("CLI1", false));
+            Filled(Order("MKT", 0, "B", "TCS-EQ", 2));
+
+            var (rows, end) = Collect<GetPositions>(cb => ReqBroker.SendGetUserPositionsInt(cb, "NSE", "ALL", "PosBook", "4"));
+            var (none, _) = Collect<GetPositions>(cb => ReqBroker.SendGetUserPositionsInt(cb, "BSE", "ALL", "PosBook", "5"));
+
+            Assert.Equal("4", Encoding.ASCII.GetString(end.EchoBack).Split('|')[2]);
+            Assert.Equal("TCS-EQ", rows.Single().TradingSymbol);
+            Assert.Empty(none);
+        }
+
         /// <summary>The news window's request as NewsStore sends it: the exchange's news of the news file, oldest first.</summary>
         [Fact]
         public void NewsRequest_GivesTheExchangesNews_ToOnNewsResponseInst()
