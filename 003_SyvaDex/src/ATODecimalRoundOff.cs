@@ -45,8 +45,8 @@ namespace SyvaDex
                     return "0";
                 }
 
-                string sFormat = absDecimal >= UFTConstants.PriceDecimalFormat.Length ?
-                    $".{absDecimal}" : UFTConstants.PriceDecimalFormat[absDecimal];
+                string sFormat = absDecimal >= UFTConstants.DecimalFormats.Length ?
+                    $".{absDecimal}" : UFTConstants.DecimalFormats[absDecimal];
 
                 returntVal = strikePrice.ToString(sFormat, System.Globalization.CultureInfo.InvariantCulture);
             }

@@ -14,14 +14,14 @@ namespace SyvaDex
             if (reverse != null)
             {
                 if ((bool)ptsell == false)
-                    return UFTConstants.confgrn;
+                    return UFTConstants.Brush_Green;
                 else
-                    return UFTConstants.confred;
+                    return UFTConstants.Brush_Red;
             }
             if ((bool)ptsell == false)
-                return UFTConstants.confred;
+                return UFTConstants.Brush_Red;
             else
-                return UFTConstants.confgrn;
+                return UFTConstants.Brush_Green;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)

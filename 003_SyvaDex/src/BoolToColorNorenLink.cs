@@ -17,8 +17,8 @@ namespace SyvaDex
                 // The value must be a boxed int; any other type throws on the unboxing cast.
                 if ((int)norstate == 0) return UFTConstants.confgrey;
                 if ((int)norstate == 1) return UFTConstants.confyello;
-                if ((int)norstate == 2) return UFTConstants.confgrn;
-                if ((int)norstate == -1) return UFTConstants.confred;
+                if ((int)norstate == 2) return UFTConstants.Brush_Green;
+                if ((int)norstate == -1) return UFTConstants.Brush_Red;
                 return UFTConstants.confgrey;
             }
             else

@@ -14,14 +14,14 @@ namespace SyvaDex
             if (reverse != null)
             {
                 if ((bool)value == false)
-                    return UFTConstants.confgrn;
+                    return UFTConstants.Brush_Green;
                 else
                     return UFTConstants.confgrey;
             }
             if ((bool)value == false)
                 return UFTConstants.confgrey;
             else
-                return UFTConstants.confgrn;
+                return UFTConstants.Brush_Green;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)

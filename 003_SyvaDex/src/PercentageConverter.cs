@@ -1,3 +1,7 @@
+using System.Globalization;
+using System.Windows.Data;
+using System.Windows.Markup;
+
 namespace SyvaDex;
 
 public sealed class PercentageConverter : MarkupExtension, IValueConverter

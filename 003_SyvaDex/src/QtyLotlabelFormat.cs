@@ -28,7 +28,7 @@ namespace SyvaDex
                     return parameter;
 
                 string val = values[0].ToString();
-                var st = values[1] as NorenStores.MarketWatchItem;
+                var st = values[1] as UFT_Stores.MarketWatchItem;
                 if (st is null)
                     return parameter;
 

@@ -63,7 +63,7 @@ namespace SyvaDex
 
             if (value is RCommand<object> isEnabledCmd)
             {
-                return isEnabledCmd.CanExecuteMethod() ? true : false;
+                return isEnabledCmd.MayCommandExecute() ? true : false;
             }
             else
             {
@@ -72,7 +72,7 @@ namespace SyvaDex
                     string menuPath = parameter as string;
                     if (string.IsNullOrEmpty(menuPath))
                         return false;
-                    return NorenStores.UFT_UserRoleManager.UFT_Menus.Contains(menuPath) ? true : false;
+                    return NorenStores.userData.EnabledSegSet.Contains(menuPath) ? true : false;
                 }
             }
             return false;
@@ -98,7 +98,7 @@ namespace SyvaDex
 
             if (value is RCommand<object> isEnabledCmd)
             {
-                return isEnabledCmd.CanExecuteMethod() ? Visibility.Visible : Visibility.Collapsed;
+                return isEnabledCmd.MayCommandExecute() ? Visibility.Visible : Visibility.Collapsed;
             }
             else
             {
@@ -107,7 +107,7 @@ namespace SyvaDex
                     string menuPath = parameter as string;
                     if (string.IsNullOrEmpty(menuPath))
                         return false;
-                    return NorenStores.UFT_UserRoleManager.UFT_Menus.Contains(menuPath) ? Visibility.Visible : Visibility.Collapsed;
+                    return NorenStores.userData.EnabledSegSet.Contains(menuPath) ? Visibility.Visible : Visibility.Collapsed;
                 }
             }
             return Visibility.Collapsed;

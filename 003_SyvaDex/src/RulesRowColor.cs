@@ -15,9 +15,9 @@ public sealed class RulesRowColor : IValueConverter
     /// <summary>
     /// These brushes are static, so every row and every converter instance shares them.
     /// </summary>
-    private static readonly Brush marketAlertBrush = UFT_Helper.aiTn("#de12a2");
+    private static readonly Brush marketAlertBrush = UFT_Helper.GetBrushFromID("#de12a2");
 
-    private static readonly Brush marketTargetBrush = UFT_Helper.aiTn("#800000");
+    private static readonly Brush marketTargetBrush = UFT_Helper.GetBrushFromID("#800000");
 
     private static readonly Brush marketOtherBrush = Brushes.DarkBlue;
 

@@ -18,7 +18,7 @@ namespace SyvaDex
             {
                 try
                 {
-                    ForeColor = UFT_Helper.ConvertStringToBrush(_value.ToString());
+                    ForeColor = UFT_Helper.GetBrushFromID(_value.ToString());
                 }
                 catch (Exception)
                 {

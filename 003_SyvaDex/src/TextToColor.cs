@@ -20,20 +20,20 @@ namespace SyvaDex
                     // Exact matches only: "BUY", "Buy" and "BuyDelivery" count as buy. Any other
                     // text, such as "buy", counts as sell.
                     if (str == "BUY" || str == "Buy" || str == "BuyDelivery")
-                        return UFTConstants.defBuyForeGround;
+                        return UFTConstants.BuyColor;
                     else
-                        return UFTConstants.defSellForeGround;
+                        return UFTConstants.SellColor;
                 }
                 else
                 {
                     if (str == "BUY" || str == "Buy" || str == "BuyDelivery")
-                        return UFTConstants.defSellForeGround;
+                        return UFTConstants.SellColor;
                     else
-                        return UFTConstants.defBuyForeGround;
+                        return UFTConstants.BuyColor;
                 }
             }
             // A null value always gets the buy colour, whatever the parameter.
-            return UFTConstants.defBuyForeGround;
+            return UFTConstants.BuyColor;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

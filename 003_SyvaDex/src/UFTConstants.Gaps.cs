@@ -15,5 +15,21 @@ namespace SyvaDex
         public const string SHOW_GTC_TAG = nameof(SHOW_GTC_TAG);
         public const string SEARCH_SCRIPS_MODE_TAG = nameof(SEARCH_SCRIPS_MODE_TAG);
         public const string COE_ADVANCED_TAG = nameof(COE_ADVANCED_TAG);
+
+        /// <summary>
+        /// Link and status-bar colours beside Brush_Green and Brush_Red: idle grey, connecting yellow.
+        /// </summary>
+        public static readonly System.Windows.Media.Brush confgrey = System.Windows.Media.Brushes.Gray;
+        public static readonly System.Windows.Media.Brush confyello = System.Windows.Media.Brushes.Yellow;
+
+        /// <summary>
+        /// The modes of the TWAP order entry (SetWindowMode): TWAP, TWAP with price band, and LS.
+        /// </summary>
+        public enum I1i1lii1IlIi
+        {
+            TWAP,
+            TWAPPB,
+            LS,
+        }
     }
 }

@@ -3,9 +3,7 @@ using System;
 using System.Globalization;
 using System.Windows;
 using System.Windows.Data;
-using SyvaDex.AddIns;
 using SyvaDex.UFT_Stores;
-using uftUtilities;
 
 namespace SyvaDex
 {
@@ -25,7 +23,7 @@ namespace SyvaDex
             string key = t.GetProperty("PropKey")?.GetValue(null) as string;
             if (string.IsNullOrEmpty(key))
                 return Visibility.Visible;
-            return NorenStores.UFTStore.CurrUFTUI.Contains(key) ? Visibility.Visible : Visibility.Collapsed;
+            return NorenStores.userData.EnabledSegSet.Contains(key) ? Visibility.Visible : Visibility.Collapsed;
         }
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
