@@ -20,11 +20,11 @@ namespace SyvaDex
         {
             if (value)
             {
-                await FrameworkElementAnimations.nuc(element, AnimateDirection.Left, animate, animate ? 0f : 0.3f, freeze: false, 0);
+                await FrameworkElementAnimations.Animate(element, AnimationSlideInDirection.Left, animate, animate ? 0f : 0.3f, false, 0);
             }
             else
             {
-                await FrameworkElementAnimations.nuc(element, AnimateDirection.Left, animate ? 0f : 0.3f, freeze: false, 0);
+                await FrameworkElementAnimations.Animate(element, AnimationSlideInDirection.Left, animate ? 0f : 0.3f, false, 0);
             }
         }
     }
@@ -38,12 +38,12 @@ namespace SyvaDex
         {
             if (value)
             {
-                // Differs from AnimateSlideInFromRightProperty only in passing freeze: true.
-                await FrameworkElementAnimations.nuc(element, AnimateDirection.Right, animate, animate ? 0f : 0.3f, freeze: true, 0);
+                // Differs from AnimateSlideInFromRightProperty only in passing true.
+                await FrameworkElementAnimations.Animate(element, AnimationSlideInDirection.Right, animate, animate ? 0f : 0.3f, true, 0);
             }
             else
             {
-                await FrameworkElementAnimations.nuc(element, AnimateDirection.Right, animate ? 0f : 0.3f, freeze: true, 0);
+                await FrameworkElementAnimations.Animate(element, AnimationSlideInDirection.Right, animate ? 0f : 0.3f, true, 0);
             }
         }
     }
@@ -57,11 +57,11 @@ namespace SyvaDex
         {
             if (value)
             {
-                await FrameworkElementAnimations.nuc(element, AnimateDirection.Right, animate, animate ? 0f : 0.3f, freeze: false, 0);
+                await FrameworkElementAnimations.Animate(element, AnimationSlideInDirection.Right, animate, animate ? 0f : 0.3f, false, 0);
             }
             else
             {
-                await FrameworkElementAnimations.nuc(element, AnimateDirection.Right, animate ? 0f : 0.3f, freeze: false, 0);
+                await FrameworkElementAnimations.Animate(element, AnimationSlideInDirection.Right, animate ? 0f : 0.3f, false, 0);
             }
         }
     }
@@ -78,11 +78,11 @@ namespace SyvaDex
                 // Made visible before the slide starts so the animation runs on a shown element.
                 // Of these classes, only the Top variant sets Visibility itself.
                 element.Visibility = Visibility.Visible;
-                await FrameworkElementAnimations.nuc(element, AnimateDirection.Top, animate, animate ? 0f : 0.3f, freeze: false, 0);
+                await FrameworkElementAnimations.Animate(element, AnimationSlideInDirection.Top, animate, animate ? 0f : 0.3f, false, 0);
             }
             else
             {
-                await FrameworkElementAnimations.nuc(element, AnimateDirection.Top, animate ? 0f : 0.3f, freeze: false, 0);
+                await FrameworkElementAnimations.Animate(element, AnimationSlideInDirection.Top, animate ? 0f : 0.3f, false, 0);
                 // Collapsed only after the slide-out is awaited. Collapsing first would hide the
                 // element before it moves.
                 element.Visibility = Visibility.Collapsed;

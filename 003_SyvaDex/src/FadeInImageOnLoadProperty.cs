@@ -24,6 +24,6 @@ namespace SyvaDex
         /// Runs on every binding target update, not only on the first load.
         /// </summary>
         private async void OnTargetUpdated(object sender, DataTransferEventArgs e) 
-            => await FrameworkElementAnimations.RunOnShowAnimation(sender as Image, false, 0.3f);
+            => await FrameworkElementAnimations.Animate(sender as Image, false, 0.3f);
     }
 }

@@ -13,34 +13,34 @@ namespace SyvaDex
         /// ActualHeight for the vertical cases. An unknown value adds only the shared storyboard
         /// part.
         /// </summary>
-        public static async Task Animate(this FrameworkElement element, bc animation, bool visibile_after_animation, float duration, bool keep_forever = false, int width = 0)
+        public static async Task Animate(this FrameworkElement element, AnimationSlideInDirection animation, bool visibile_after_animation, float duration, bool keep_forever = false, int width = 0)
         {
             var sb = new Storyboard();
             switch (animation)
             {
-                case bc.nsb:
+                case AnimationSlideInDirection.Left:
                 {
-                    StoryboardHelpers.zhu(sb, duration, width == 0 ? element.ActualWidth : width, 0.9f, keep_forever);
+                    StoryboardHelpers.AddHorizontalSlideRightInAnimation(sb, duration, width == 0 ? element.ActualWidth : width, 0.9f, keep_forever);
                     break;
                 }
-                case bc.nsc:
+                case AnimationSlideInDirection.Right:
                 {
-                    StoryboardHelpers.zhw(sb, duration, width == 0 ? element.ActualWidth : width, 0.9f, keep_forever);
+                    StoryboardHelpers.AddHorizontalSlideLeftInAnimation(sb, duration, width == 0 ? element.ActualWidth : width, 0.9f, keep_forever);
                     break;
                 }
-                case bc.nsd:
+                case AnimationSlideInDirection.Top:
                 {
-                    StoryboardHelpers.zhy(sb, duration, width == 0 ? element.ActualHeight : width, 0.9f, keep_forever);
+                    StoryboardHelpers.AddVerticalSlideTopInAnimation(sb, duration, width == 0 ? element.ActualHeight : width, 0.9f, keep_forever);
                     break;
                 }
-                case bc.nse:
+                case AnimationSlideInDirection.Bottom:
                 {
-                    StoryboardHelpers.zia(sb, duration, width == 0 ? element.ActualHeight : width, 0.9f, keep_forever);
+                    StoryboardHelpers.AddVerticalSlideBottomInAnimation(sb, duration, width == 0 ? element.ActualHeight : width, 0.9f, keep_forever);
                     break;
                 }
                 default: { break; }
             }
-            StoryboardHelpers.zhu(sb, duration, false);
+            StoryboardHelpers.AddOpacityAnimation(sb, duration, false);
             sb.Begin(element);
             // The element is made visible before the wait whenever it is asked to stay visible or
             // the duration is non-zero. A zero-duration call with the flag false leaves visibility
@@ -57,34 +57,34 @@ namespace SyvaDex
         /// is set and Collapsed otherwise. It stays Visible during the animation only if the
         /// duration is non-zero.
         /// </summary>
-        public static async Task Animate(this FrameworkElement element, bc animation, float duration, bool visibile_after_animation, int width = 0)
+        public static async Task Animate(this FrameworkElement element, AnimationSlideInDirection animation, float duration, bool visibile_after_animation, int width = 0)
         {
             var sb = new Storyboard();
             switch (animation)
             {
-                case bc.nsb:
+                case AnimationSlideInDirection.Left:
                 {
-                    StoryboardHelpers.zhx(sb, (float)(width == 0 ? element.ActualWidth : width), 0.9, 0, duration);
+                    StoryboardHelpers.AddHorizontalSlideRightOutAnimation(sb, duration, width == 0 ? element.ActualWidth : width, 0.9f);
                     break;
                 }
-                case bc.nsc:
+                case AnimationSlideInDirection.Right:
                 {
-                    StoryboardHelpers.zhz(sb, (float)(width == 0 ? element.ActualWidth : width), 0.9, 0, duration);
+                    StoryboardHelpers.AddHorizontalSlideLeftOutAnimation(sb, duration, width == 0 ? element.ActualWidth : width, 0.9f);
                     break;
                 }
-                case bc.nsd:
+                case AnimationSlideInDirection.Top:
                 {
-                    StoryboardHelpers.zib(sb, (float)(width == 0 ? element.ActualHeight : width), 0.9, 0, duration);
+                    StoryboardHelpers.AddVerticalSlideTopOutAnimation(sb, duration, width == 0 ? element.ActualHeight : width, 0.9f);
                     break;
                 }
-                case bc.nse:
+                case AnimationSlideInDirection.Bottom:
                 {
-                    StoryboardHelpers.zic(sb, (float)(width == 0 ? element.ActualHeight : width), 0.9, 0, duration);
+                    StoryboardHelpers.AddVerticalSlideBottomOutAnimation(sb, duration, width == 0 ? element.ActualHeight : width, 0.9f);
                     break;
                 }
                 default: { break; }
             }
-            StoryboardHelpers.zhv(sb, duration, false);
+            StoryboardHelpers.AddOpacityAnimation(sb, duration);
             sb.Begin(element);
             if (duration != 0f)
             {
@@ -105,7 +105,7 @@ namespace SyvaDex
         public static async Task Animate(this FrameworkElement element, bool _in, float duration)
         {
             var sb = new Storyboard();
-            StoryboardHelpers.zhu(sb, duration, false);
+            StoryboardHelpers.AddOpacityAnimation(sb, duration, false);
             sb.Begin(element);
             if (!(duration == 0f) || _in)
             {
@@ -119,7 +119,7 @@ namespace SyvaDex
         public static async Task Animate(this FrameworkElement element, float duration)
         {
             var sb = new Storyboard();
-            StoryboardHelpers.zhu(sb, duration);
+            StoryboardHelpers.AddOpacityAnimation(sb, duration);
             sb.Begin(element);
             if (duration != 0f)
             {

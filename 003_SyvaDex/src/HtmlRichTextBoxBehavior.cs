@@ -17,7 +17,7 @@ namespace SyvaDex
     {
         static HtmlRichTextBoxBehavior()
         {
-            TextProperty = DependencyProperty.RegisterAttached(nameof(Text), typeof(string), typeof(HtmlRichTextBoxBehavior), new UIPropertyMetadata(default(string), (_, uiPropertyArgs) =>
+            TextProperty = DependencyProperty.RegisterAttached("Text", typeof(string), typeof(HtmlRichTextBoxBehavior), new UIPropertyMetadata(default(string), (_, uiPropertyArgs) =>
             {
                 try
                 {

@@ -1,3 +1,7 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media.Animation;
+
 namespace SyvaDex;
 
 public static class PageAnimations
@@ -9,8 +13,8 @@ public static class PageAnimations
     public static async Task showPageWithSlideFromRight(this Page page, float seconds)
     {
         Storyboard sb_show = new Storyboard();
-        sb_show.AnimationMove_goLeft(seconds, page.WindowWidth,0.9f);
-        sb_show.AnimationOpacity_Appear(seconds);
+        sb_show.AddHorizontalSlideLeftInAnimation(seconds, page.WindowWidth,0.9f);
+        sb_show.AddOpacityAnimation(seconds, true);
 
         sb_show.Begin(page);
 
@@ -21,8 +25,8 @@ public static class PageAnimations
     public static async Task hidePageWithSlideToRight(this Page page, float seconds)
     {
         Storyboard sb_hide = new Storyboard();
-        sb_hide.AnimationMove_goRight(seconds, page.WindowWidth, 0.9f);
-        sb_hide.AnimationOpacity_Appear(seconds, false);
+        sb_hide.AddHorizontalSlideLeftOutAnimation(seconds, page.WindowWidth, 0.9f);
+        sb_hide.AddOpacityAnimation(seconds);
 
         sb_hide.Begin(page);
 

@@ -199,7 +199,7 @@ namespace SyvaDex
 
             foreach (var item in ls)
             {
-                if (NorenConstants.GetDescription(NorenStores.UFTStore.UserPrivilege) == item)
+                if (NorenConstants.GetDescription(NorenStores.userData.UserPrivilege) == item)
                 {
                     return Visibility.Visible;
                 }
@@ -224,7 +224,7 @@ namespace SyvaDex
             RCommand<object> cmd = value as RCommand<object>;
             if (cmd != null)
             {
-                return cmd.CanExecuteCheck() ? Visibility.Visible : Visibility.Collapsed;
+                return cmd.MayCommandExecute() ? Visibility.Visible : Visibility.Collapsed;
             }
 
             if (parameter != null)
@@ -233,7 +233,7 @@ namespace SyvaDex
                 if (string.IsNullOrEmpty(key))
                     return Visibility.Collapsed;
 
-                return NorenStores.UFTStore.CurrUFTUI.Contains(key) ? Visibility.Visible : Visibility.Collapsed;
+                return NorenStores.userData.EnabledSegSet.Contains(key) ? Visibility.Visible : Visibility.Collapsed;
 
             }
             else

@@ -54,5 +54,14 @@ namespace SyvaDex.UFT_Stores
             }
             return null;
         }
+
+        /// <summary>
+        /// Watches a scrip for the store itself (CSBParser's spread scrip): its touchline is
+        /// subscribed, bForce sends the subscription again.
+        /// </summary>
+        public static void AddMwItemToQueue(MarketWatchItem item, bool bForce)
+        {
+            UpdateSubscription(item, typeof(MarketWatchStore).GetHashCode(), true, bForce, false);
+        }
     }
 }
