@@ -115,7 +115,7 @@ namespace SyvaDex
                     if (i - definitionStart > 2)
                     {
                         AddStyleDefinition(styleBuilder.ToString(selectorStart, definitionStart - selectorStart),
-                                styleBuilder.ToString(definitionStart + 1, i - definitionStart - 2));
+                                styleBuilder.ToString(definitionStart + 1, i - definitionStart - 1));
                     }
                     // A body with no closing '}' ends the loop here, because i has reached the
                     // end.

@@ -73,7 +73,7 @@ namespace SyvaDex
                 }
                 if (node is XmlText text && text.Value.Trim().Length == 0 && paragraph == null)
                     continue;
-                if (!(node is XmlText) && !(node is XmlElement))
+                if (!(node is XmlText) && !(node is XmlElement hidden && !HiddenElements.Contains(hidden.LocalName)))
                     continue;
                 if (paragraph == null)
                     paragraph = (XmlElement)xamlParent.AppendChild(xamlParent.OwnerDocument.CreateElement("Paragraph", XamlNamespace));
