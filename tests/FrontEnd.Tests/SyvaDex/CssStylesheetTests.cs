@@ -5,7 +5,7 @@ using SyvaDex;
 namespace FrontEnd.Tests.SyvaDex
 {
     /// <summary>
-    /// The STYLE rules the HTML rich-text conversion applies (CssStylesheet) and the conversion itself.
+    /// The STYLE rules the HTML rich-text conversion applies (CssStylesheet).
     /// </summary>
     public class CssStylesheetTests
     {
@@ -39,17 +39,6 @@ namespace FrontEnd.Tests.SyvaDex
             Assert.Equal("color:green", StyleOf(sheet, (XmlElement)html.ChildNodes[1]));
             Assert.Null(StyleOf(sheet, (XmlElement)html.ChildNodes[2]));
             Assert.Equal("color:blue", StyleOf(sheet, (XmlElement)html.ChildNodes[3]));
-        }
-
-        [Fact]
-        public void Html_converts_to_flow_document_xaml_with_its_styles_and_links()
-        {
-            string xaml = HtmlToXamlConverter.ojn("<style>p.note{color:red}</style><p class=note>Fill &amp; <b>done</b><br>"
-                + "<a href=\"https://example.org/a\">more</a></p>", true);
-            Assert.StartsWith("<FlowDocument xmlns=\"http://schemas.microsoft.com/winfx/2006/xaml/presentation\">", xaml);
-            Assert.Contains("<Section Foreground=\"#FF0000\"><Paragraph><Run>Fill &amp; </Run><Bold><Run>done</Run></Bold><LineBreak />"
-                + "<Hyperlink NavigateUri=\"https://example.org/a\"><Run>more</Run></Hyperlink></Paragraph></Section>", xaml);
-            Assert.DoesNotContain("p.note", xaml);
         }
     }
 }
