@@ -43,8 +43,7 @@ namespace FrontEnd.Tests.SyvaDex
                 byToken.Add(scrip.ExchSeg + "|" + scrip.Token, item);
                 db.InsertScrip(item);
             }
-            typeof(ScripsDb).Assembly.GetType("SyvaDex.ScripsStore")
-                .GetField("ScripsByToken", BindingFlags.NonPublic | BindingFlags.Static)
+            typeof(ScripsStore).GetField("ScripsByToken", BindingFlags.NonPublic | BindingFlags.Static)
                 .SetValue(null, byToken.ToFrozenDictionary());
         }
 
