@@ -164,7 +164,7 @@ namespace FrontEnd.Tests.MilaBex
             Login("CLI1", "Client@123");
             var order = Order("LMT", 2415000);
             order.ExchSeg = "NFO";
-            order.TradingSymbol = "NIFTY25DECFUT";
+            order.TradingSymbol = "NIFTY30DECFUT";
             order.QtyToFill = 75;
 
             Assert.True(new OrderBroker().PlaceNewOrder(order, 0, "T3", "FUTIDX"));
@@ -212,6 +212,25 @@ namespace FrontEnd.Tests.MilaBex
             var tcs = rows.Single(r => r.Holdingdata == null);
             Assert.Equal("11536", tcs.Btstholdingdata.Tokens.Single());
             Assert.Equal(2d, tcs.Btstholdingdata.HoldingQty);
+        }
+
+        /// <summary>
+        /// The position book's request as PositionsViewModel sends it (an exchange and a product, not an
+        /// account): the user's positions on that exchange, echo "entity|source|reqNo" as the readers split it.
+        /// </summary>
+        [Fact]
+        public void UserPositionsRequest_FiltersByExchange_AndEchoesTheRequestNumberThird()
+        {
+            Login("CLI1", "Client@123");
+            Assert.True(OrderBroker.AddOrderSubscription("CLI1", false));
+            Filled(Order("MKT", 0, "B", "TCS-EQ", 2));
+
+            var (rows, end) = Collect<GetPositions>(cb => ReqBroker.SendGetUserPositionsInt(cb, "NSE", "ALL", "PosBook", "4"));
+            var (none, _) = Collect<GetPositions>(cb => ReqBroker.SendGetUserPositionsInt(cb, "BSE", "ALL", "PosBook", "5"));
+
+            Assert.Equal("4", Encoding.ASCII.GetString(end.EchoBack).Split('|')[2]);
+            Assert.Equal("TCS-EQ", rows.Single().TradingSymbol);
+            Assert.Empty(none);
         }
 
         /// <summary>The news window's request as NewsStore sends it: the exchange's news of the news file, oldest first.</summary>
