@@ -9,7 +9,6 @@ using OmsProtos;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using UFTConstants;
 
 
 namespace SyvaDex;

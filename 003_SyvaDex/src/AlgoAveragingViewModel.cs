@@ -1,5 +1,4 @@
 using MilaBex;
-using NorenApi.Controls;
 using SyreVex;
 using System;
 using System.Collections.Generic;
@@ -12,10 +11,8 @@ using SyvaDex.UFT_Stores;
 using static MilaBex.NorenConstants;
 using static MilaBex.PriceConvertor;
 using static MilaBex.UFT_Convertor;
-using static MilaBex.UFT_Utils;
-using static MilaBex.UFT_XmlUtils;
 using static SyreVex.GeneralConvertor;
-using static UFTConstants;
+using static SyvaDex.UFTConstants;
 using static SyvaDex.ExchProd_Data;
 using OmsProtos;
 

@@ -2,7 +2,6 @@ using OmsProtos;
 using ProtoBuf;
 using DocumentFormat.OpenXml.Wordprocessing;
 using SyreVex;
-using SyreVex.NorenRTD;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -208,7 +207,7 @@ namespace SyvaDex
                 }
             }
             var data=string.Join("|", bracketAssignOrder);
-            NorenStores.OmsClient.SendAlgoData(user, data);
+            MilaBex.ReqBroker.SendAlgoData(user, data);
             NotifyManager.NotifyLog("Algo Orders Send to " + user, 1, false);
         }
 
@@ -254,7 +253,7 @@ namespace SyvaDex
             string? user = _win.ediViewer.GetUser();
 
             AlgoNameList.ForEach(x => x.CheckState = false);
-            NorenStores.OmsClient.GetAlgoData(user, AlgoTypeResponse);
+            MilaBex.ReqBroker.GetAlgoData(user, AlgoTypeResponse);
         }
         private void ChkAll()
         {
@@ -268,7 +267,7 @@ namespace SyvaDex
         private void Refresh()
         {
             AlgoNameList.Clear();
-            NorenStores.OmsClient.GetAllAlgoNames(UsersResponse);
+            MilaBex.ReqBroker.GetAllAlgoNames(UsersResponse);
         }
         /// <summary>
         /// Flips each selected row on its own, so a mixed selection stays mixed rather than being

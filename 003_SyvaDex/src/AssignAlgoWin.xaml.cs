@@ -45,7 +45,7 @@ namespace SyvaDex
         {
             if (!blotterLoadedLocally)
             {
-                NorenStores.OmsClient.GetAllAlgoNames(_vm.UsersResponse);
+                MilaBex.ReqBroker.GetAllAlgoNames(_vm.UsersResponse);
                 blotterLoadedLocally = true;
             }
         }

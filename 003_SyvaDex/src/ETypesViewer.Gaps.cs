@@ -18,6 +18,23 @@ public sealed partial class ETypesViewer
         RegisterAccessKeys(this);
     }
 
+    /// <summary>
+    /// The viewer lists the users logged in under this login (the algo assignment window's users)
+    /// and selects the first.
+    /// </summary>
+    public void SetOrderTypeAndLoadUsers()
+    {
+        _viewModel!.m_enEntityType = MilaBex.NorenConstants.EntityType.User;
+        _viewModel.EnityList = new System.Collections.ObjectModel.ObservableCollection<string>(NorenStores.userData.get_LoginUserList());
+        SelectFirstEntity();
+    }
+
+    /// <summary>The user selected in the viewer, or null while it lists no users or none is selected.</summary>
+    public string? GetUser()
+    {
+        return _viewModel!.m_enEntityType == MilaBex.NorenConstants.EntityType.User ? _viewModel.SelectedEntity : null;
+    }
+
     private static void RegisterAccessKeys(DependencyObject parent)
     {
         int count = VisualTreeHelper.GetChildrenCount(parent);

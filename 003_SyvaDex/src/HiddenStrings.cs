@@ -39,6 +39,12 @@ namespace SyvaDex
         public static string Get(int id) => n.cor(id);
     }
 
+    /// <summary>Reached as <c>Scr.sg(id)</c> (the algo assignment window's role key).</summary>
+    public static class Scr
+    {
+        public static string sg(int id) => n.cor(id);
+    }
+
     public static class Localizer
     {
         public static string cor(int id) => n.cor(id);

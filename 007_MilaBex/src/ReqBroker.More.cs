@@ -34,6 +34,9 @@ namespace MilaBex
         public const string AlgoOrders = "aqGtOrds";
         public const string AlgoOrdersUser = "aqGtOrdsUsr";
         public const string AlgoPositions = "aqGtPos";
+        public const string AlgoNames = "aqGtAlgoNms";
+        public const string AlgoOfUser = "aqGtUsrAlgos";
+        public const string AlgoAssign = "aqSetUsrAlgos";
         public const string GttOrders = "oiGtGttOrds";
         public const string GttClosedOrders = "oiGtGttClsdOrds";
         public const string ScripAlertPlace = "oiPlcAlrt";
@@ -267,6 +270,24 @@ namespace MilaBex
         public static bool SendGetAlgoPositions(OnResponse callback, IExtensible request, object reqNo)
         {
             return Request<GetPositions>("Algo positions", ReqKeys.AlgoPositions, request, callback, Text(reqNo));
+        }
+
+        /// <summary>The algo names the server offers (KeyFields; a name may carry a dotted suffix).</summary>
+        public static bool GetAllAlgoNames(OnResponse callback)
+        {
+            return Request<KeyFields>("Algo names", ReqKeys.AlgoNames, KeysOf(), callback);
+        }
+
+        /// <summary>The algos assigned to a user (UserDataStore: the user and the names joined by '|').</summary>
+        public static bool GetAlgoData(string user, OnResponse callback)
+        {
+            return Request<UserDataStore>("Algos of " + user, ReqKeys.AlgoOfUser, new UserDataStore { Name = user }, callback, user);
+        }
+
+        /// <summary>Assigns the algos (names joined by '|') to a user, replacing the ones assigned before.</summary>
+        public static bool SendAlgoData(string user, string data)
+        {
+            return Request<UserDataStore>("Assign algos to " + user, ReqKeys.AlgoAssign, new UserDataStore { Name = user, Data = data }, null, user);
         }
 
         #endregion

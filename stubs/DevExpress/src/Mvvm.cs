@@ -56,3 +56,17 @@ namespace DevExpress.Mvvm.DataAnnotations
         public bool Hidden { get; set; } = true;
     }
 }
+
+namespace DevExpress.Mvvm.Native
+{
+    /// <summary>The sequence helpers the program calls.</summary>
+    public static class LinqExtensions
+    {
+        /// <summary>Runs the action on each item, in order.</summary>
+        public static void ForEach<T>(this System.Collections.Generic.IEnumerable<T> source, System.Action<T> action)
+        {
+            foreach (T item in source)
+                action(item);
+        }
+    }
+}

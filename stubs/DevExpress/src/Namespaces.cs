@@ -4,7 +4,6 @@ namespace DevExpress.Charts.Native { internal static class NamespaceMarker { } }
 namespace DevExpress.Data.ExpressionEditor { internal static class NamespaceMarker { } }
 namespace DevExpress.Data.Utils { internal static class NamespaceMarker { } }
 namespace DevExpress.Export { internal static class NamespaceMarker { } }
-namespace DevExpress.Mvvm.Native { internal static class NamespaceMarker { } }
 namespace DevExpress.Mvvm.POCO { internal static class NamespaceMarker { } }
 namespace DevExpress.Mvvm.UI.Native { internal static class NamespaceMarker { } }
 namespace DevExpress.Utils.Command { internal static class NamespaceMarker { } }

@@ -51,6 +51,7 @@ namespace OmsServer
             AddUiMsgHandlers();
             AddHoldingHandlers();
             AddNewsHandlers();
+            AddAlgoHandlers();
         }
 
         public void Start(int port)
