@@ -225,7 +225,7 @@ public sealed class Calculators
         return 2 * YldtoMat(cpnrate / 2, periods, facevalue, price);
     }
 }
-public sealed class CancelModDlgSrcItem : ObservableObject
+public sealed partial class CancelModDlgSrcItem : ObservableObject
 {
     #region Properties
 

@@ -22,7 +22,7 @@ namespace SyvaDex
         {
             // Resets the view model before the args are read. If args is null or empty, this is
             // the only initialisation.
-            vmAlgoWin.Init();
+            vmAlgoWin.ShowDialog();
             base.OnShowWindow(args);
             if (args != null)
             {
@@ -51,7 +51,7 @@ namespace SyvaDex
                                 if (lbItem.BasketLogic == "IF-ELSE" || lbItem.BasketLogic == "IF-OR-ELSE" || lbItem.BasketLogic == "IF-AND-ELSE")
                                 {
                                     // Message
-                                    UFT_Helper.ShowMessageBox(App.MessageQueueProcessor, "Delegate to Algo", "Cannot Execute Custom Strategies in Algo", MilaBex.NorenConstants.IconType.Information);
+                                    UFT_Helper.ShowMessageBox(App.MainWindow, "Delegate to Algo", "Cannot Execute Custom Strategies in Algo", MilaBex.NorenConstants.IconType.Information);
                                     // Close so that new win open
                                     this.Close();
                                     return;
@@ -84,7 +84,7 @@ namespace SyvaDex
                                         && lbItem.ExchSeg != MilaBex.NorenConstants.NSEFO)
                                     {
                                         // Message
-                                        UFT_Helper.ShowMessageBox(App.MessageQueueProcessor, "Delegate to Algo", "Cannot Combine Equity Spot and Options in Algo", MilaBex.NorenConstants.IconType.Information);
+                                        UFT_Helper.ShowMessageBox(App.MainWindow, "Delegate to Algo", "Cannot Combine Equity Spot and Options in Algo", MilaBex.NorenConstants.IconType.Information);
                                         // Close so that new win open
                                         this.Close();
                                         return;
@@ -93,7 +93,7 @@ namespace SyvaDex
                                 else if (txtexchseg != lbItem.ExchSeg || txttsym != lbItem.ScripInfo.Trading_Symbol)
                                 {
                                     // Message
-                                    UFT_Helper.ShowMessageBox(App.MessageQueueProcessor, "Delegate to Algo", "All orders must be of same symbol", MilaBex.NorenConstants.IconType.Information);
+                                    UFT_Helper.ShowMessageBox(App.MainWindow, "Delegate to Algo", "All orders must be of same symbol", MilaBex.NorenConstants.IconType.Information);
                                     // Close so that new win open
                                     this.Close();
                                     return;
@@ -105,7 +105,7 @@ namespace SyvaDex
                     }
 
                     // Reached only when every usable item passed. The list keeps the input order.
-                    vmAlgoWin.Init(arrLBItemsNew);
+                    vmAlgoWin.SetInitialLotQty(arrLBItemsNew);
                 }
 
             }

@@ -187,7 +187,7 @@ namespace SyvaDex
             {
                 // Lot size comes from the first line only, so the quantity box assumes all chosen
                 // lines share that scrip's lot.
-                _currentView.txtqty.SetLotQty(_lst[0].ScripInfo.ScripInfo);
+                _currentView.txtqty.SetScripInfo(_lst[0].ScripInfo.ScripInfo);
                 this._lstByLineItem.Clear();
                 this._lstByLineItem.AddRange(_lst);
             }
@@ -233,7 +233,7 @@ namespace SyvaDex
             {
                 // Empty or non-numeric text is expected to come back below 1 and is rejected here
                 // before the lot-size check.
-                long lngQtyToRedu = GeneralConvertor.GetLongValue.Invoke(txtQtyToRedu);
+                long lngQtyToRedu = GeneralConvertor.GetLongValue(txtQtyToRedu);
                 if (lngQtyToRedu < 1)
                 {
                     _currentView.txtqty.Focus();
@@ -261,7 +261,7 @@ namespace SyvaDex
         {
             // -1 here and 1 in PlaceToAlgo select different CancelLineOrders behaviour; the list
             // is copied so the store does not hold this dialog's own list.
-            NorenStores.SubStore_Orders.CancelLineOrders(new ObservableCollection<LineBookItem>(_lstUnderLineItems), -1);
+            NorenStores.bluStore.CancelLinesBulk(new List<LineBookItem>(_lstUnderLineItems), null, -1);
             _currentView.Close();
         }
 
@@ -281,7 +281,7 @@ namespace SyvaDex
                 // but are skipped here.
                 if (item.lineItem.bIsUnderTan)
                 {
-                    NorenStores.SubStore_Orders.CancelLineOrders(item.lineItem, 1);
+                    NorenStores.bluStore.CancelLinesBulk(new List<LineBookItem> { item.lineItem }, null, 1);
                 }
             }
         }
@@ -318,7 +318,7 @@ namespace SyvaDex
                 isTrigger = true;
                 foreach (var item in _lstItems)
                 {
-                    if (item != null && GeneralConvertor.GetLongValue.Invoke(item.SubLineOrdId) > 0)
+                    if (item != null && GeneralConvertor.GetLongValue(item.SubLineOrdId) > 0)
                     {
                         isTrigger = false;
                         break;
@@ -335,7 +335,7 @@ namespace SyvaDex
                         // Children are found by key prefix "basket + separator + line"; the exact
                         // key is the parent itself and is skipped.
                         string compkey = item.BasketOrdId + NorenConstants.stgs + item.LineOrdId;
-                        foreach (var bookItem in NorenStores.SubStore_Orders.OrderBook)
+                        foreach (var bookItem in NorenStores.bluStore.NotMultiLU_Line)
                         {
                             if (bookItem.Key.Equals(compkey) || !bookItem.Key.StartsWith(compkey))
                                 continue;
@@ -343,7 +343,7 @@ namespace SyvaDex
                             var tmpitem = bookItem.Value;
 
                             if (tmpitem.SubLineStatus == NorenConstants.GetDescription(NorenConstants.OrderStatus.INVALID) ||
-                                 !DataValidator.IsValidToModifyOrder(tmpitem, ref msg, false, false)) continue;
+                                 !DataValidator.CanModifyLine(tmpitem, ref msg, false, false)) continue;
 
                             if (tmpitem.bIsUnderTan && !tmpitem.IsBranchOffInd)
                             {
@@ -364,9 +364,9 @@ namespace SyvaDex
                 {
                     // Child rows with no SubLineOrdId, an INVALID status or failing the modify
                     // check are dropped without a message.
-                    if (item == null || GeneralConvertor.GetLongValue.Invoke(item.SubLineOrdId) < 1 ||
+                    if (item == null || GeneralConvertor.GetLongValue(item.SubLineOrdId) < 1 ||
                          item.SubLineStatus == NorenConstants.GetDescription(NorenConstants.OrderStatus.INVALID) ||
-                        !DataValidator.IsValidToModifyOrder(item, ref msg, false, false)
+                        !DataValidator.CanModifyLine(item, ref msg, false, false)
                         ) continue;
 
                     // Tea and branch-off children are only logged and never cancelled, so they
@@ -385,7 +385,7 @@ namespace SyvaDex
                     }
                     else
                     {
-                        validItem = NorenStores.SubStore_Orders.GetLineItem(item.BasketOrdId, item.LineOrdId);
+                        validItem = NorenStores.bluStore.GetBluBkLine(item.BasketOrdId, item.LineOrdId);
 
                         // Several children of one parent share one parent entry; Contains keeps
                         // the queue free of repeats.
@@ -424,7 +424,7 @@ namespace SyvaDex
 
             // Grid rows must be filled first, since PlaceToAlgo reads them.
             PlaceToAlgo();
-            NorenStores.SubStore_OrderRequests.CancelLineOrders(ValidLineItem);
+            NorenStores.bluStore.CancelLinesBulk(ValidLineItem, null);
         }
 
         /// <summary>
@@ -457,7 +457,7 @@ namespace SyvaDex
                 isTrigger = true;
                 foreach (var item in _lstItems)
                 {
-                    if (item != null && GeneralConvertor.GetLongValue.Invoke(item.SubLineOrdId) > 0)
+                    if (item != null && GeneralConvertor.GetLongValue(item.SubLineOrdId) > 0)
                     {
                         isTrigger = false;
                         break;
@@ -471,7 +471,7 @@ namespace SyvaDex
                     if (item != null)
                     {
                         string compkey = item.BasketOrdId + NorenConstants.stgs + item.LineOrdId;
-                        foreach (var bookItem in NorenStores.SubStore_Orders.OrderBook)
+                        foreach (var bookItem in NorenStores.bluStore.NotMultiLU_Line)
                         {
                             if (bookItem.Key.Equals(compkey) || !bookItem.Key.StartsWith(compkey))
                                 continue;
@@ -479,7 +479,7 @@ namespace SyvaDex
                             var tmpitem = bookItem.Value;
 
                             if (tmpitem.SubLineStatus == NorenConstants.GetDescription(NorenConstants.OrderStatus.INVALID) ||
-                                 !DataValidator.IsValidToReduceOrder(tmpitem, ref msg, false)) continue;
+                                 !DataValidator.CanModifySubLine(tmpitem, ref msg, false)) continue;
 
                             if (tmpitem.bIsUnderTan && !tmpitem.IsBranchOffInd)
                             {
@@ -497,9 +497,9 @@ namespace SyvaDex
             {
                 foreach (LineBookItem item in _lstItems)
                 {
-                    if (item == null || GeneralConvertor.GetLongValue.Invoke(item.SubLineOrdId) < 1 ||
+                    if (item == null || GeneralConvertor.GetLongValue(item.SubLineOrdId) < 1 ||
                             item.SubLineStatus == NorenConstants.GetDescription(NorenConstants.OrderStatus.INVALID) ||
-                            !DataValidator.IsValidToReduceOrder(item, ref msg, false)) continue;
+                            !DataValidator.CanModifySubLine(item, ref msg, false)) continue;
 
                     if (item.bIsUnderTea)
                     {
@@ -515,7 +515,7 @@ namespace SyvaDex
                     }
                     else
                     {
-                        validItem = NorenStores.SubStore_Orders.GetLineItem(item.BasketOrdId, item.LineOrdId);
+                        validItem = NorenStores.bluStore.GetBluBkLine(item.BasketOrdId, item.LineOrdId);
                         if (validItem != null && !this._lstUnderLineItems.Contains(validItem))
                         {
                             this._lstUnderLineItems.Add(validItem);
@@ -578,7 +578,7 @@ namespace SyvaDex
                 {
                     // Each child's new target is Qtytofill minus its share, e.g. 500 - 100 sends
                     // 400; rows with a zero share are left untouched.
-                    NorenStores.SubStore_OrderRequests.ReduceLineOrderQty(obj.lineItem.Qtytofill - obj.UnrecdAllocQty, obj.lineItem, false, true);
+                    NorenStores.bluStore.ModifyBranchOfflineLineOrder(obj.lineItem.Qtytofill - obj.UnrecdAllocQty, obj.lineItem, false, true);
                 }
             }
         }

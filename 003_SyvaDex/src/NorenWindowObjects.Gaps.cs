@@ -38,6 +38,8 @@ namespace SyvaDex
                         (BrineLor.BluHistory, typeof(BluHistoryWin)),
                         // The BLU book's modify of a spread ("SP") basket.
                         ("modbsktspmis", typeof(BluCreateSpreadWindow)),
+                        // The line book's delegation of the selected lines to an algo.
+                        (MilaBex.Constants.BOOKREASSIGNALGOCOMMAND, typeof(DelegateToAlgoWin)),
                         // The snap quote's scrip alert.
                         (DataLiteral.CMD_SCRIP_ALERT, typeof(CreateScripAlertWin)),
                         // The plug-ins' navigation to the position book (UFTActions.RequestNavigate):

@@ -50,3 +50,21 @@ namespace SyvaDex
         public const string FOUR_LEG_CREATE_STRATEGY_WINDOW = nameof(FOUR_LEG_CREATE_STRATEGY_WINDOW);
     }
 }
+
+namespace SyvaDex
+{
+    // Named by DelegateToAlgoWinVm.cs: captions and messages of the delegate-to-algo dialog (shown only).
+    internal static class ResourceMessages
+    {
+        public const string ErrMsgInfo = "#ResourceMessages.ErrMsgInfo";
+        public const string ErrMsgOrdIdCap = "#ResourceMessages.ErrMsgOrdIdCap";
+        public const string ErrMsgTitleCap = "#ResourceMessages.ErrMsgTitleCap";
+        public const string info_OrderAlreadyQtyReduced = "#ResourceMessages.info_OrderAlreadyQtyReduced";
+        public const string lbl_QtyReduceMsg = "#ResourceMessages.lbl_QtyReduceMsg";
+        public const string str_CancelConfrmMsg = "#ResourceMessages.str_CancelConfrmMsg";
+        public const string str_Confirmtion = "#ResourceMessages.str_Confirmtion";
+        public const string str_MsgInvalidQty = "#ResourceMessages.str_MsgInvalidQty";
+        public const string str_QtyExceed = "#ResourceMessages.str_QtyExceed";
+        public const string str_ReduceLineQty = "#ResourceMessages.str_ReduceLineQty";
+    }
+}

@@ -128,6 +128,12 @@ namespace MilaBex
         public const string EXCH_STR_NSE = "NSE";
         public const string EXCH_STR_BSE = "BSE";
         public static readonly string[] StrAllExchanges = { "NSE", "BSE", "NFO", "BFO", "CDS", "BCD", "MCX" };
+        // NSE's derivative segments as the line books' exchange segments name them (futures and options,
+        // currency, commodity), and the separator of the BLU store's basket#line#sub-line keys.
+        public const string NSEFO = "NFO";
+        public const string NSECD = "CDS";
+        public const string NSECO = "NCO";
+        public const string stgs = "#";
         public static readonly string[] StrAllOrderTypes = { "LMT", "MKT", "SL-LMT", "SL-MKT" };
         public static readonly string[] StrUserPrivilege = { "Admin", "Region", "Branch", "Dealer", "Client" };
 

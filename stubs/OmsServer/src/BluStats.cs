@@ -1,7 +1,7 @@
 // Stand-in for the trading servers (stubs/OmsServer): the BLU books' statistics. The VWAP summary of a
 // basket or line answers, per asked time window, the volume and volume-weighted price of the fills of this
 // run on each instrument (and over all of them when several are asked); the history of a basket, line or
-// sub-line answers every state of it that was pushed. Request names as NorenBluApi names them. Own code.
+// sub-line answers every state of it that was pushed; a sub-line modify is refused (no sub-lines here). Request names as NorenBluApi names them. Own code.
 using CozyMQ.LoadBalancing.Request;
 using OmsProtos;
 
@@ -12,12 +12,14 @@ namespace OmsServer
         public const string KeyBluVwapSummary = "bGtVwapSmry";
         public const string KeyBluHistory = "whiGtBluHsty";
         public const string KeyBluSubLineHistory = "whiGtSubLineBluHsty";
+        public const string KeyBluModifySubLine = "swMdfySubLine";
 
         void AddBluStatsHandlers()
         {
             _handlers[KeyBluVwapSummary] = VwapSummary;
             _handlers[KeyBluHistory] = req => BluHistory(req, false);
             _handlers[KeyBluSubLineHistory] = req => BluHistory(req, true);
+            _handlers[KeyBluModifySubLine] = ModifySubLine;
         }
 
         /// <summary>
@@ -62,6 +64,24 @@ namespace OmsServer
         {
             long volume = fills.Sum(f => f.Quantity);
             return (volume, volume == 0 ? 0 : (double)fills.Sum(f => f.Quantity * f.Price) / volume);
+        }
+
+        /// <summary>
+        /// A sub-line modify (the delegate-to-algo dialog's quantity reduction): the basket and its line
+        /// must exist; lines are not split into sub-lines here, so the sub-line named is not found.
+        /// </summary>
+        void ModifySubLine(CozyServerRequest req)
+        {
+            var p = Read<BasketOrderParams>(req);
+            WithBasket(req, p, "modified", basket =>
+            {
+                bool hasLine;
+                lock (_baskets)
+                    hasLine = basket.Lines.Any(l => l.LineOrderId == p.LineOrderId);
+                BluAck(req, p, StatusBluRejected, hasLine
+                    ? "sub-line " + p.SubLineOrderId + " of line " + p.BasketOrderId + "_" + p.LineOrderId + " not found"
+                    : "line " + p.BasketOrderId + "_" + p.LineOrderId + " not found");
+            });
         }
 
         /// <summary>
