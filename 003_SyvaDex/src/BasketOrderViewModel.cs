@@ -4724,7 +4724,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
         if (!string.IsNullOrEmpty(expiryPrefix) && expiry.StartsWith(expiryPrefix))
             expiry = expiry.Substring(expiryPrefix.Length);
         UFT_Stores.MarketWatchItem scrip = ScripsStore.GetDerivative(cols[INDEX_EXCHANGE], cols[INDEX_INSTRUMENT], cols[INDEX_SYMBOL],
-            cols[INDEX_STRIKE], expiry, cols[INDEX_OPTYPE], false);
+            cols[INDEX_OPTYPE], cols[INDEX_STRIKE], expiry, false);
         if (scrip == null)
             return null;
         return new BasketItemData

@@ -175,7 +175,7 @@ namespace SyvaDex
         }
 
         //doubles single quotes so that search text cannot break out of sql literals
-        private static string EscapeSql(string value)
+        internal static string EscapeSql(string value)
         {
             return value?.Replace("'", "''");
         }
@@ -811,7 +811,7 @@ namespace SyvaDex
             return strikes;
         }
 
-        public string GetTokenSeg(string exchange, string series, string symbol, string instrument, string optionType, string tradingSymbol)
+        public string GetTokenSeg(string exchange, string series, string symbol, string instrument, string optionType, string tradingSymbol, string strike = null, string expiry = null)
         {
             string tokenSeg = string.Empty;
 
@@ -843,7 +843,17 @@ namespace SyvaDex
                 _finalString.Append($"{SqlLitedbCommands.AndTradingSymbol}{EscapeSql(tradingSymbol)}{SqlLitedbCommands.Delimiter}");
             }
 
-            SQLiteDataReader rdr = ExecuteReader(_finalString.ToString());
+            // A strike is compared as a number: callers pass "24000" as well as "24000.00".
+            if (!string.IsNullOrEmpty(strike))
+                _finalString.Append(SqlLitedbCommands.StrikeParamFilter);
+
+            if (!string.IsNullOrEmpty(expiry))
+                _finalString.Append(SqlLitedbCommands.ExpiryParamFilter);
+
+            using SQLiteCommand cmd = new SQLiteCommand(_finalString.ToString(), sqlite_conn);
+            cmd.Parameters.AddWithValue(ScripDBFields.ParamStrike, GetDoubleValue(strike));
+            cmd.Parameters.AddWithValue(ScripDBFields.ParamExpiry, expiry);
+            using SQLiteDataReader rdr = cmd.ExecuteReader();
 
             if (rdr == null) 
                 return tokenSeg;

@@ -646,11 +646,11 @@ namespace SyvaDex
 		}
 
 		internal static MarketWatchItem GetDerivative(string Exchange, string InsType, string DispName,
-			string Grp, string Expiry, string OptionType, bool FullyLoaded)
+			string OptionType, string Strike, string Expiry, bool FullyLoaded)
 		{
 			if (FullyLoaded)
 			{
-				var key = NorenStores.orderScripsDb.GetTokenSeg(Exchange, InsType, DispName, Grp, Expiry, OptionType);
+				var key = NorenStores.orderScripsDb.GetTokenSeg(Exchange, null, DispName, InsType, OptionType, null, Strike, Expiry);
 
 				FeedScripWatcher.dicMarketWatchItems.TryGetValue(key, out var found);
 				return found;
@@ -659,7 +659,7 @@ namespace SyvaDex
 			MarketWatchItem retrow = null;
 
 			var Key = Exchange + "|" + InsType + "|" + DispName + "|"
-				+ Grp + "|" + Expiry + "|" + OptionType;
+				+ OptionType + "|" + Strike + "|" + Expiry;
 
 			// A miss is cached as null too, so a derivative that is not found is not looked up
 			// again, even after a rebuild.
@@ -669,7 +669,7 @@ namespace SyvaDex
 			}
 			else
 			{
-				retrow = GetByTokenKey(NorenStores.scripsDb.GetTokenSeg(Exchange, InsType, DispName, Grp, Expiry, OptionType));
+				retrow = GetByTokenKey(NorenStores.scripsDb.GetTokenSeg(Exchange, null, DispName, InsType, OptionType, null, Strike, Expiry));
 				DerivativeCache.Add(Key, retrow);
 				return retrow;
 			}

@@ -379,6 +379,7 @@ namespace SyvaDex
         public const string StrikesSelect = "SELECT StrikePrice, TokenSeg FROM Scrips WHERE Exchange = " + ScripDBFields.ParamExchange + " AND SymbolName = " + ScripDBFields.ParamSymbol + " AND Instrument = " + ScripDBFields.ParamInstrument + " AND ExpiryDate = " + ScripDBFields.ParamExpiry + " AND OptionType = " + ScripDBFields.ParamOptionType + " ORDER BY CAST(StrikePrice AS REAL)";
         public const string OptionTypesSelect = "SELECT DISTINCT OptionType FROM Scrips WHERE Exchange = " + ScripDBFields.ParamExchange + " AND SymbolName = " + ScripDBFields.ParamSymbol + " AND Instrument = " + ScripDBFields.ParamInstrument;
         public const string ExpiryParamFilter = " AND ExpiryDate = " + ScripDBFields.ParamExpiry;
+        public const string StrikeParamFilter = " AND CAST(StrikePrice AS REAL) = " + ScripDBFields.ParamStrike;
         public const string SymbolsSelect = "SELECT DISTINCT SymbolName FROM Scrips WHERE Exchange = '";
         public const string SymbolsEnd = "' ORDER BY SymbolName";
         // One row a strike (the call and the put share it), futures left out.
@@ -900,6 +901,7 @@ namespace SyvaDex
         public const string ParamInstrument = "@Instrument";
         public const string ParamOptionType = "@OptionType";
         public const string ParamExpiry = "@Expiry";
+        public const string ParamStrike = "@Strike";
         public const string DefaultStrikeFormat = "F2";
         public const string StrikePrice = "StrikePrice";
         public const string SymbolName = "SymbolName";

@@ -25,13 +25,24 @@ namespace SyvaDex
         {
 
         }
+
+        /// <summary>
+        /// The scrip db reads a segment as a condition: a plug-in's exchange ("NSE") becomes the one
+        /// ScripSearchBox.SetExchangeFilter builds; "ALL" and empty stay as given.
+        /// </summary>
+        private static string SegmentFilter(string exchange)
+        {
+            if (string.IsNullOrEmpty(exchange) || exchange == ExchangePref.AllExchs)
+                return exchange;
+            return "[ExchangeSearch] = '" + ScripsDb.EscapeSql(exchange) + "&'";
+        }
         
         /// <summary>
         /// scripType -1 is passed through as the store's default.
         /// </summary>
         public List<object> RunScripSearchQuery(string search_text, string exchange,int scripType=-1)
         {
-            return NorenStores.scripsDb.GetScrips(search_text, exchange, true, string.Empty, true, scripType != -1);
+            return NorenStores.scripsDb.GetScrips(search_text, SegmentFilter(exchange), true, string.Empty, true, scripType != -1);
         }
 
         /// <summary>
@@ -40,7 +51,7 @@ namespace SyvaDex
         /// </summary>
         public List<object> ExecuteCompanyNameSearchQuery(string search_text, string exchange, bool isexpand, string scriptype = "")
         {
-            return NorenStores.scripsDb.SearchScrips(search_text, exchange, isexpand, scriptype, true);
+            return NorenStores.scripsDb.SearchScrips(search_text, SegmentFilter(exchange), isexpand, scriptype, true);
         }
         public List<object> ExecuteExpandSearch(string search_text)//Expand Search
         {
@@ -51,7 +62,7 @@ namespace SyvaDex
                     bool incloptional =  false)
         {
             // incloptional defaults to false when the plugin omits it.
-            return NorenStores.scripsDb.GetScrips(search_text, exchange, isexpand, scriptype, true,
+            return NorenStores.scripsDb.GetScrips(search_text, SegmentFilter(exchange), isexpand, scriptype, true,
                         incloptional);
         }
 
@@ -64,18 +75,18 @@ namespace SyvaDex
                     string scriptype = "", string symbolsearchtype= "GROUP")
         {
             // symbolsearchtype defaults to "GROUP".
-            return NorenStores.scripsDb.GetScrips(search_text, exchange, capitalize, isexpand, scriptype, true, symbolsearchtype);
+            return NorenStores.scripsDb.GetScrips(search_text, SegmentFilter(exchange), capitalize, isexpand, scriptype, true, symbolsearchtype);
         }
 
         public List<object> ExecuteUniqueKeySearchQuery(string search_text, string exchange, bool isexpand, string symbolindexname = "")
         {
-            return NorenStores.scripsDb.GetScripsStartWith(search_text, exchange, isexpand, symbolindexname, true);
+            return NorenStores.scripsDb.GetScripsStartWith(search_text, SegmentFilter(exchange), isexpand, symbolindexname, true);
 
         }
 
         public List<object> ExecuteIsinSearchQuery(string search_text, string exchange, bool isexpand, string scriptype = "")
         {
-            return NorenStores.scripsDb.ScanScripByInstrument(search_text, exchange, isexpand, scriptype, true);
+            return NorenStores.scripsDb.ScanScripByInstrument(search_text, SegmentFilter(exchange), isexpand, scriptype, true);
 
         }
 

@@ -86,8 +86,28 @@ namespace FrontEnd.Tests.SyvaDex
             // Symbol: the shorter token first; a number in every segment is a strike.
             Assert.Equal(new[] { "NSE|2885", "BSE|500325" }, Keys(db.GetScrips("RELIANCE", ExchangePref.AllExchs, true, string.Empty, false, false)));
             Assert.Equal(new[] { "NSE|2885" }, Keys(db.GetScrips("2885", "[ExchangeSearch] = 'NSE&'", true, true, string.Empty, false, "Token")));
+            // Symbol within a segment, the filter UFTDb makes of a plug-in's "NSE" (UFTDb reaches
+            // NorenStores, which needs WPF).
+            Assert.Equal(new[] { "NSE|2885" }, Keys(db.GetScrips("RELIANCE", "[ExchangeSearch] = 'NSE&'", true, string.Empty, false, false)));
             Assert.Equal(new[] { "NFO|35002" }, Keys(db.GetScrips("24000", ExchangePref.AllExchs, true, string.Empty, false, false)));
             Assert.Equal(new[] { "24000.00" }, db.GetStrikePrices("NFO", "NIFTY", "26-DEC-2030"));
+        }
+
+        [Fact]
+        public void Derivative_IsFound_ByItsParts()
+        {
+            // A put beside the stand-in's call, at the same strike and expiry.
+            Scripupdate put = Download("NFO").Single(s => s.Token == "35002").Scripupdate;
+            put.OptionType = "PE";
+            db.InsertScrip(new MarketWatchItem(new ScripData(put, "NFO", "35003")));
+
+            // As ScripsStore.GetDerivative asks (it reaches NorenStores, which needs WPF): exchange,
+            // symbol, instrument, option type, the strike (as double.ToString() or the strike list
+            // gives it) and the expiry.
+            Assert.Equal("NFO|35002", db.GetTokenSeg("NFO", null, "NIFTY", "OPTIDX", "CE", null, "24000", "26-DEC-2030"));
+            Assert.Equal("NFO|35003", db.GetTokenSeg("NFO", null, "NIFTY", "OPTIDX", "PE", null, "24000.00", "26-DEC-2030"));
+            Assert.Equal(string.Empty, db.GetTokenSeg("NFO", null, "NIFTY", "OPTIDX", "CE", null, "24100", "26-DEC-2030"));
+            Assert.Equal(string.Empty, db.GetTokenSeg("NFO", null, "NIFTY", "OPTIDX", "CE", null, "24000", "25-DEC-2031"));
         }
 
         [Fact]
