@@ -34,10 +34,10 @@ namespace SyvaDex.UFT_Stores
 
         #region Basket Properties
         /// <summary>
-        /// Each row builds its own BitmapImage from the InfoRelax assembly resources when it is
+        /// Each row builds its own BitmapImage from the program's resources when it is
         /// constructed. The image is not frozen, so WPF ties it to the thread that created the row.
         /// </summary>
-        private ImageSource BasketIcon = new BitmapImage(new Uri("pack://application:,,,/InfoRelax;component/Resources/ic_basket.png", UriKind.Absolute));
+        private ImageSource BasketIcon = new BitmapImage(new Uri("pack://application:,,,/SyvaDex;component/Resources/ic_basket.png", UriKind.Absolute));
         public ImageSource BluBasketIcon
         {
             get { return BasketIcon; }

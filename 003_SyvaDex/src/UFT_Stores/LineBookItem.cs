@@ -409,7 +409,7 @@ namespace SyvaDex.UFT_Stores
         {
             try
             {
-                var image = new BitmapImage(new Uri("pack://application:,,,/InfoRelax;component/Resources/" + file, UriKind.Absolute));
+                var image = new BitmapImage(new Uri("pack://application:,,,/SyvaDex;component/Resources/" + file, UriKind.Absolute));
                 image.Freeze();
                 return image;
             }
