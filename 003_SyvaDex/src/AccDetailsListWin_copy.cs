@@ -1,6 +1,5 @@
 using DevExpress.Xpf.Grid;
 using SyreVex;
-using NorenTrader;
 using System.Windows.Input;
 
 namespace SyvaDex;

@@ -1,12 +1,9 @@
 using DevExpress.Xpf.Core;
-using EvleriaApi;
 using SyreVex;
 using OmsProtos;
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using static EvleriaApi.EvleriaDataTypes;
-using static SyreVex.EvleriaStores;
 using static SyvaDex.UFT_Stores.BulkOrderBookViewModel;
 
 namespace SyvaDex

@@ -1,6 +1,5 @@
 using MilaBex;
 using SyreVex;
-using NorenStoresInterface;
 using OmsProtos;
 using System;
 using System.Collections.Generic;

@@ -5,13 +5,10 @@ using SyvaDex.UFT_Stores;
 using DevExpress.Xpf.LayoutControl;
 using DevExpress.Utils.DragDrop;
 using DevExpress.Xpf.Core;
-using static SyvaDex.UFT_UserControls.ucCoverShortChecker_NSEEquity;
 using static System.Windows.Forms.DataFormats;
 using System.Windows.Interop;
 using System.Windows.Controls;
-using SyvaDex.UFT_UserControls;
 using System.Windows.Controls.Primitives;
-using SyvaDex.OfflineOrder;
 
 namespace SyvaDex
 {

@@ -18,9 +18,9 @@ public sealed partial class CheckerWin : WindowBase
         this.InitializeComponent();
         // All checker windows share one view model kept in NorenStores, so the rows and selection
         // survive the window being reopened.
-        if (NorenStores.CheckerWinViewModel == null)
-            NorenStores.CheckerWinViewModel = new CheckerWinViewModel();
-        ViewModel = NorenStores.CheckerWinViewModel;
+        if (NorenStores.checkerWinViewModel == null)
+            NorenStores.checkerWinViewModel = new CheckerWinViewModel();
+        ViewModel = NorenStores.checkerWinViewModel;
         this.DataContext = ViewModel;
         ViewModel.USCW_logger(this);
     }

@@ -12,7 +12,7 @@ using Constants = MilaBex.Constants;
 
 namespace SyvaDex
 {
-    public static class FeedScripWatcher
+    public static partial class FeedScripWatcher
     {
         /// <summary>
         /// Reference table for live subscriptions, keyed "exchange@token" with the ids of windows

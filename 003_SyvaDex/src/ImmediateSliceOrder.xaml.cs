@@ -1,9 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using SyvaDex.Logging;
-using SyvaDex.Roles;
-using SyvaDex.UFT_Controls.AddScrip.ViewModel;
 using DevExpress.Mvvm;
 using DevExpress.Xpf.Core;
 using MilaBex;

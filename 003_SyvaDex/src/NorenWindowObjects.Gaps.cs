@@ -37,6 +37,12 @@ namespace SyvaDex
                         // The plug-ins' navigation to the position book (UFTActions.RequestNavigate):
                         // the account id goes to PositionsWindow.OnInvokeDockWindow's entity selector.
                         (n.cor(-184477823), typeof(PositionsWindow)),
+                        // The algo order book's double click on an order with legs (AlgoOrderBookViewModel.enb):
+                        // the order's legs.
+                        (UFTConstants.aaog, typeof(OptStgMultiOrderBook)),
+                        // Windows opened by their own role key (the GENERAL command's keyword).
+                        (IOIBook.RoleKey, typeof(IOIBook)),
+                        (OtrReportWin.RoleKey, typeof(OtrReportWin)),
                     })
                     {
                         if (!string.IsNullOrEmpty(keyword))

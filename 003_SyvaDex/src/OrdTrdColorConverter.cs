@@ -18,8 +18,8 @@ namespace SyvaDex
     {
       // The value is unboxed straight to int, so a null or non-int binding value throws here; only
       // 1 gets the second brush.
-      if ((int)value != 1) { return SyvaDex.UFT_Stores.MarketWatchViewModel.aewq(); }
-      else { return SyvaDex.UFT_Stores.MarketWatchViewModel.aewo(); }
+      if ((int)value != 1) { return SyvaDex.UFT_Stores.MarketWatchViewModel.getTrendDownClr; }
+      else { return SyvaDex.UFT_Stores.MarketWatchViewModel.getTrendUpColor; }
     }
 
     public object

@@ -10,6 +10,21 @@ namespace SyvaDex
         /// </summary>
         public ObservableCollection<OrderBookItem> AuthOrders { get; } = new ObservableCollection<OrderBookItem>();
 
+        private OrderAuthWindow _win;
+
+        /// <summary>
+        /// The console's timer: the window stops it when it closes, since it outlives the window
+        /// (nothing in this build starts it).
+        /// </summary>
+        public readonly System.Windows.Threading.DispatcherTimer ueq = new System.Windows.Threading.DispatcherTimer();
+
+        /// <summary>Shows the listed orders in the console window it is given.</summary>
+        public void ues(OrderAuthWindow win)
+        {
+            _win = win;
+            win.AuthGrid.ItemsSource = AuthOrders;
+        }
+
         /// <summary>
         /// Lists an update of one of the user's own orders; remove takes it off the list.
         /// </summary>

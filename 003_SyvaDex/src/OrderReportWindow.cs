@@ -8,7 +8,7 @@ using System.Windows;
 using MilaBex;
 using SyreVex;
 using OmsProtos;
-using static SyvaDex.UFT_Stores.UFT_Constants;
+using static SyvaDex.UFTConstants;
 using SyvaDex.UFT_Stores;
 using static MilaBex.NorenConstants;
 using DevExpress.Xpf.Ribbon;
@@ -226,7 +226,7 @@ namespace SyvaDex
 
         private void ClearOtrReportList()
         {
-			if (UFT_Helper.ShowGenericMBoxWinOwner(_otrReportWin, "By clicking OK report will be cleared", "Are you sure you want to clear?", MsgBoxButtons.OKCancel, IconType.Question, true, string.Empty) != 1) 
+			if (UFT_Helper.ShowMessageBox(_otrReportWin, "By clicking OK report will be cleared", "Are you sure you want to clear?", MsgBoxButtons.OKCancel, IconType.Question, true, string.Empty) != 1) 
 				return;
 
 			GetOtrReportData();
@@ -257,13 +257,13 @@ namespace SyvaDex
             // the same queue and result sets.
             if (_queryDict.Count != 0)
             {
-                UFT_Helper.ShowGenericMBoxWinOwner(_otrReportWin, "Wait for the query to complete", "Query In Progress", IconType.Info);
+                UFT_Helper.ShowMessageBox(_otrReportWin, "Wait for the query to complete", "Query In Progress", IconType.Info);
                 return;
             }
 			ClearOrReportLists();
 
             System.Action nextAct;
-            foreach (string exchange in NorenStores.AccessLimitsStore.ExchangeList)
+            foreach (string exchange in NorenStores.userData.UserExchSegs)
             {
                 var device = new { exc = exchange, id = ++_queueCountId };
 
@@ -347,7 +347,7 @@ namespace SyvaDex
 
             OtrReportList.Update(false);
 
-            UFT_Helper.ProcessLogMessage(nameof(ProcessOrQueryListTwo), string.Empty, LogMsgType.INFO);
+            UFT_Helper.ShowLogMessage(nameof(ProcessOrQueryListTwo), string.Empty, LogMsgType.INFO);
         }
 
         private void DequeueActionFromDictionary(int keyToBeRemoved)
@@ -373,7 +373,7 @@ namespace SyvaDex
 
             if (_queryDict.Count != 0)
             {
-                UFT_Helper.ShowGenericMBoxWinOwner(_otrReportWin, "Wait for the query to complete", "Query In Progress", IconType.Info);
+                UFT_Helper.ShowMessageBox(_otrReportWin, "Wait for the query to complete", "Query In Progress", IconType.Info);
                 return;
             }
 
@@ -483,7 +483,7 @@ namespace SyvaDex
 
             OtrDrilDwnList.Update(false);
 
-            UFT_Helper.ProcessLogMessage(nameof(ProcOrDdQryListTwo), string.Empty, LogMsgType.INFO);
+            UFT_Helper.ShowLogMessage(nameof(ProcOrDdQryListTwo), string.Empty, LogMsgType.INFO);
         }
 
 
@@ -522,7 +522,7 @@ namespace SyvaDex
 				}
 				catch (Exception ex)
                 {
-                    UFT_Helper.ProcessExceptionLogMessage(ex);
+                    UFT_Helper.LogException(ex);
                 }
             });
 
@@ -545,7 +545,7 @@ namespace SyvaDex
 				}
 				catch (Exception ex)
                 {
-                    UFT_Helper.ProcessExceptionLogMessage(ex);
+                    UFT_Helper.LogException(ex);
                 }
             });
         }
@@ -567,7 +567,7 @@ namespace SyvaDex
 				}
 				catch (Exception ex)
                 {
-                    UFT_Helper.ProcessExceptionLogMessage(ex);
+                    UFT_Helper.LogException(ex);
                 }
             });
 
@@ -590,7 +590,7 @@ namespace SyvaDex
 				}
 				catch (Exception ex)
                 {
-                    UFT_Helper.ProcessExceptionLogMessage(ex);
+                    UFT_Helper.LogException(ex);
                 }
             });
         }

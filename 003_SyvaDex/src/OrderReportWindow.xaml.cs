@@ -1,12 +1,11 @@
 using System.Windows;
 using System.Windows.Controls;
 using SyvaDex.UFT_Stores;
-using static SyvaDex.UFT_Stores.UFT_Constants;
+using static SyvaDex.UFTConstants;
 using DevExpress.Xpf.Grid;
 using SyreVex;
 using MilaBex;
 using static MilaBex.NorenConstants;
-using NorenExtension;
 
 namespace SyvaDex
 {

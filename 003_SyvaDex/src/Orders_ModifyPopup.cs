@@ -3,7 +3,6 @@ using DevExpress.Xpf.Grid;
 using FontAwesome.Sharp;
 using MilaBex;
 using NorenBluApi;
-using NorenExtension;
 using SyreVex;
 using NorenRTD;
 using System;

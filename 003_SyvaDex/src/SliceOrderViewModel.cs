@@ -3,7 +3,6 @@ using DevExpress.Xpf.Core;
 using Microsoft.Win32;
 using MilaBex;
 using SyreVex;
-using OmsBlu;
 using OmsProtos;
 using System.Collections;
 using System.Collections.ObjectModel;

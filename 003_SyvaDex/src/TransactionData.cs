@@ -8,7 +8,7 @@ namespace SyvaDex
     /// Holds one side of a trade row; a buy fills AskPrice and a sell fills BidPrice, so the other
     /// price stays at zero.
     /// </summary>
-    public sealed class TransactionData : ObservableObject
+    public sealed partial class TransactionData : ObservableObject
     {
         public bool IsBuy;
 

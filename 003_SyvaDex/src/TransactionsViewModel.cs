@@ -58,11 +58,11 @@ namespace SyvaDex
 
             // Order entry requires "IF" in the logged-in user's products. Without it the order
             // window never opens and the alert is logged and shown.
-            if (NorenStores.LoggedInUserDetails.products.Contains("IF"))
+            if (NorenStores.userData.UserProducts.Contains("IF"))
             {
                 // The price comes from the selected ladder row at the time of the click; both buy
                 // and sell go through this method.
-                UFT_Invoker.OpenOrderWindowForScrip(CurrentScrip, isBuyOrder, false, price: selectedLadderItem.Price);
+                UFT_Invoker.InvokeOrderPage1(CurrentScrip, isBuyOrder, false, selectedLadderItem.Price, null);
             }
             else
             {

@@ -32,11 +32,11 @@ namespace SyvaDex
 
 			// The view model lives in NorenStores and is reused, so reopening the screen keeps
 			// pins, selection and the toggle state instead of starting empty.
-			if (NorenStores.objIOIBookViewModel == null)
+			if (NorenStores.ioiBookViewModel == null)
 			{
-				NorenStores.objIOIBookViewModel = new IOIBookViewModel();
+				NorenStores.ioiBookViewModel = new IOIBookViewModel();
 			}
-			_ioiBookViewModel = NorenStores.objIOIBookViewModel;
+			_ioiBookViewModel = NorenStores.ioiBookViewModel;
 			DataContext = _ioiBookViewModel;
 		}
 
@@ -57,9 +57,9 @@ namespace SyvaDex
 		{
 			if (grid_basket != null)
 			{
-				// Filtering the BoolItem column shows only checked rows; the column is looked up
-				// by property name, so renaming BluBookItem.BoolItem breaks this.
-				grid_basket.Columns[nameof(BluBookItem.BoolItem)].AutoFilterValue = @"isChecked=True";
+				// Filtering the CheckState column shows only checked rows; the column is looked up
+				// by property name, so renaming BluBookItem.CheckState breaks this.
+				grid_basket.Columns[nameof(BluBookItem.CheckState)].AutoFilterValue = @"isChecked=True";
 			}
 		}
 
@@ -68,7 +68,7 @@ namespace SyvaDex
 			if (grid_basket != null)
 			{
 				// An empty filter value clears the filter and shows every row again.
-				grid_basket.Columns[nameof(BluBookItem.BoolItem)].AutoFilterValue = string.Empty;
+				grid_basket.Columns[nameof(BluBookItem.CheckState)].AutoFilterValue = string.Empty;
 			}
 		}
 

@@ -1,6 +1,5 @@
 using DevExpress.Xpf.Grid;
 using MilaBex;
-using NorenExtension;
 using SyreVex;
 using OmsProtos;
 using System;

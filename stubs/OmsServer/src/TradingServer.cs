@@ -49,6 +49,7 @@ namespace OmsServer
             AddOrderHandlers();
             AddBluHandlers();
             AddUiMsgHandlers();
+            AddOrderBookHandlers();
         }
 
         public void Start(int port)

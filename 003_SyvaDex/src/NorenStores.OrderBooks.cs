@@ -1,0 +1,11 @@
+namespace SyvaDex
+{
+    internal static partial class NorenStores
+    {
+        /// <summary>
+        /// The request layer as the order-to-trade report names it (its queries go through the
+        /// request broker like the others).
+        /// </summary>
+        public static MilaBex.ReqBroker RedParamsWrapper => reqBroker;
+    }
+}

@@ -1,0 +1,104 @@
+// Stand-in for the trading servers (stubs/OmsServer): the requests of the terminal's order report,
+// account details list and maker-checker screens, answered from the users and the orders of this
+// run. Own code.
+using CozyMQ.LoadBalancing.Request;
+using OmsProtos;
+
+namespace OmsServer
+{
+    public partial class TradingServer
+    {
+        public const string KeyOtrReport = "slGtOtrRep";
+        public const string KeyAccountDetails = "crGtCliDtls";
+        public const string KeyApproveLimits = "slAprvLmts";
+
+        /// <summary>[REQ_LMT, user]: the limit requests a checker is sent (ReqBroker.AddRequestLimitSub).</summary>
+        public const string TopicRequestLimit = "REQ_LMT";
+
+        void AddOrderBookHandlers()
+        {
+            _handlers[KeyOtrReport] = OtrReport;
+            _handlers[KeyAccountDetails] = AccountDetails;
+            _handlers[KeyApproveLimits] = ApproveLimits;
+        }
+
+        /// <summary>
+        /// KeyFields (exchange, symbol, strategy, algo id), over the orders the user sees: with the
+        /// exchange alone the symbols ordered on it; with the symbol the users who ordered it; with
+        /// a strategy (a user) the order numbers of that user's orders in it (its algo ids); with an
+        /// algo id, that one. One OtrParam, then the end marker.
+        /// </summary>
+        void OtrReport(CozyServerRequest req)
+        {
+            WithUser(req, user =>
+            {
+                var keys = Read<KeyFields>(req).Keys;
+                string Key(int i) => i < keys.Count ? keys[i] : string.Empty;
+                var orders = Orders.Orders(user).Where(o => o.Scrip.Exchange == Key(0)).ToList();
+                var reply = new OtrParam();
+                if (Key(1).Length == 0)
+                    reply.SymbolNames.AddRange(orders.Select(o => o.Scrip.TradingSymbol).Distinct());
+                else if (Key(2).Length == 0)
+                    reply.UserIds.AddRange(orders.Where(o => o.Scrip.TradingSymbol == Key(1)).Select(o => o.UserId).Distinct());
+                else if (Key(3).Length == 0)
+                    reply.AlgoIds.AddRange(orders.Where(o => o.Scrip.TradingSymbol == Key(1) && o.UserId == Key(2)).Select(o => o.OrderNumber.ToString()));
+                else
+                    reply.AlgoIds.AddRange(orders.Where(o => o.Scrip.TradingSymbol == Key(1) && o.UserId == Key(2) && o.OrderNumber.ToString() == Key(3)).Select(o => o.OrderNumber.ToString()));
+                Answer(req, new[] { reply });
+            });
+        }
+
+        /// <summary>KeyFields (account): the details of one of the user's accounts; any other is refused.</summary>
+        void AccountDetails(CozyServerRequest req)
+        {
+            WithUser(req, user =>
+            {
+                string acct = Read<KeyFields>(req).Keys.FirstOrDefault() ?? string.Empty;
+                if (!user.Accounts.Contains(acct, StringComparer.OrdinalIgnoreCase))
+                {
+                    Refuse(req, "account " + acct + " is not one of " + user.UserId + "'s");
+                    return;
+                }
+                Catalog.Users.TryGetValue(acct, out var owner);
+                Answer(req, new[]
+                {
+                    new ClientDetails
+                    {
+                        AcctId = acct,
+                        AcctName = owner?.UserName ?? acct,
+                        BrokerId = user.BrokerId,
+                        Region = owner?.Region ?? user.Region,
+                        Status = owner == null || owner.Enabled ? "ACTIVE" : "INACTIVE",
+                    }
+                });
+            });
+        }
+
+        /// <summary>
+        /// Limits sent for approval (the maker): pushed to the REQ_LMT subscribers of the maker's
+        /// broker other than the maker (the checkers), each under its own key; the answer is the
+        /// end marker.
+        /// </summary>
+        void ApproveLimits(CozyServerRequest req)
+        {
+            WithUser(req, user =>
+            {
+                var limits = Read<Limits>(req);
+                limits.SrcUserId = user.UserId;
+                byte[] payload = Bytes(limits);
+                int sent = 0;
+                foreach (var client in _server?.Clients ?? Array.Empty<CozyMQFramework.CozyServerClient>())
+                {
+                    var checker = client.Tag as UserEntry;
+                    if (checker == null || checker == user || checker.BrokerId != user.BrokerId)
+                        continue;
+                    var key = client.SubscriptionKeys.FirstOrDefault(k => k.Length >= 2 && k[0] == TopicRequestLimit);
+                    if (key != null && client.Publish(key, payload))
+                        sent++;
+                }
+                Write("limits of " + limits.EntityId + " from " + user.UserId + " sent to " + sent + " checkers");
+                req.End(Trailer(CodeOk, StatusOk));
+            });
+        }
+    }
+}
