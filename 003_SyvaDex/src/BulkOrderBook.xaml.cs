@@ -31,7 +31,7 @@ namespace SyvaDex
 
         private void OrderFilter_Checked(object sender, RoutedEventArgs e)
         {
-            SetFilterColumnData("User", User.LoggedInUser, true);
+            SetFilterColumnData("User", NorenStores.userData.LoggedInUser, true);
         }
 
         /// <summary>
@@ -123,7 +123,7 @@ namespace SyvaDex
                 if (item.ScripInfo.OptionType == "DS" && UFT_Helper.IsRoleEnabled("CR_MLOB"))
                 {
                     // Open MOLOB
-                    CmdStore.OpenWindow("SyvaDex.MultiLegOrderBook", arrParams);
+                    NorenStores.uft_GCommands.acig(MultiLegOrderBook.RoleKey, arrParams);
                     return false;
                 }
             }
@@ -239,13 +239,13 @@ namespace SyvaDex
             // A risk-rejected order opens the limit update only when the user has that command's
             // role. Any other row opens the order history.
             var info = viewmodel.IsRedRejectedOrder(false);
-            if (info == null || !viewmodel.cmdUpdateLimits.IsRoleEnabaled())
+            if (info == null || !viewmodel.cmdUpdateLimits.MayCommandExecute())
             {
-                viewmodel.cmdOrderHistory.Invoke(null);
+                viewmodel.cmdOrderHistory.FinalExecute(null);
                 return;
             }
 
-            viewmodel.cmdUpdateLimits.Invoke(info);
+            viewmodel.cmdUpdateLimits.FinalExecute(info);
         }
 
         private void ClickShowHideToolBar(object sender, RoutedEventArgs e)

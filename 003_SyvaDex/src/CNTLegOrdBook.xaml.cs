@@ -16,7 +16,7 @@ namespace SyvaDex
         {
             this.InitializeComponent();
             this.viewModel = new CNTLegOrdBookViewModel();
-            this.viewModel.SetLegOrdBook(this);
+            this.viewModel.SetView(this);
             ((FrameworkElement)this).DataContext = this.viewModel;
         }
 
@@ -36,9 +36,9 @@ namespace SyvaDex
             ordernum = this.viewModel.SelectedItem.OrderNum;
             if (string.IsNullOrEmpty(ordernum)) return;
 
-            // Called before requesting history, and the response is routed to NorenStores.NorenUFT_Handler.rmh.
-            NorenStores.orderHistoryViewModel.uni();
-            ReqBroker.SendGetOrdHistory(new OnResponse(NorenStores.NorenUFT_Handler.rmh), ordernum, null);
+            // The history window's list is emptied before the history request is sent.
+            NorenStores.orderHistoryViewModel.ClearHistory();
+            ReqBroker.SendGetOrdHistory(new OnResponse(NorenStores.orderHistoryViewModel.OnOrderHistory), ordernum, null);
         }
 
         /// <summary>

@@ -40,7 +40,7 @@ namespace SyvaDex
         #endregion
 
         #region "Properties"
-        public ObservableCollection<OrderBookItem> OrderBookList => CNTOrdersStore.GetOrderBookList();
+        public ObservableCollection<OrderBookItem> OrderBookList => CNTOrdersStore.grdOrders;
         public ObservableCollection<OrderBookItem> SelectedItems
         {
             get => selectedItems;
@@ -127,14 +127,14 @@ namespace SyvaDex
             var tbl = this.legOrdBook;
             if(tbl == null) return;
 
-            tbl.treeListView.ExpandAllNodes();
+            tbl.tlvLegOrders.ExpandAllNodes();
         }
         private void CollapseAll()
         {
             var tbl = this.legOrdBook;
             if (tbl == null) return;
 
-            tbl.treeListView.CollapseAllNodes();
+            tbl.tlvLegOrders.CollapseAllNodes();
         }
 
         /// <summary>
@@ -159,7 +159,7 @@ namespace SyvaDex
                 // request is keyed on.
                 if (string.IsNullOrEmpty(selItem.OrderNum)) continue;
 
-                if (DataValidator.ValidateOrder(selItem, ref sTextMsg, false, true))
+                if (DataValidator.CanCancelOrder(selItem, ref sTextMsg, false, true))
                     lstOrdNum.Add(selItem.OrderNum);
             }
 
@@ -202,10 +202,10 @@ namespace SyvaDex
                 cnl.OrdSrc = UFTLabels.SyvaDex;
                 cnl.SrcUserId = NorenStores.userData.LoggedInUser;
 
-                NorenStores.OrderService.CancelOrder(cnl, trim);
+                NorenStores.norenBroker.CancelOrder(cnl, trim, string.Empty);
             }
 
-            if (OrdersStore.ShowOrderNotifications == true)
+            if (OrdersStore.ShowToasts == true)
                 NotifyManager.NotifyLog("Order Cancel request sent..", false);
 
             UFT_Helper.RestoreFocus();
@@ -219,23 +219,24 @@ namespace SyvaDex
         {
             if (SelectedItem == null)
                 return;
-            if (!DataValidator.ValidateOrder(SelectedItem, true)) 
+            if (!DataValidator.CanModifyOrder(SelectedItem, true)) 
                 return;
 
-            if (SelectedItem.PriceType != PriceType.LMT)
+            if (SelectedItem.PriceType != NorenConstants.PriceTypeLimit)
             {
                 UFT_Helper.ShowMessageBox(App.MainWindow, UFTLabels.SyvaDex, UFT_Display.msg_251005, NorenConstants.IconType.Warning);
                 return;
             }
 
-            var win = NorenStores.OrderEntry.EntryWindow;
+            var win = NorenStores.NorenWindows.orderEntryWindow;
 
             // Any transaction type other than the BUY label is treated as a sell.
             bool buy = SelectedItem.TransactionType == UFT_Display.BUY ? true : false;
             // Order entry is loaded before the window content is set and shown, so it opens
             // already filled in.
-            NorenStores.OrderEntryVM.LoadModifyOrder(SelectedItem, buy);
-            win.SetContent(NorenStores.OrderEntry.EntryView);
+            NorenStores.orderEntryViewModel.FillOrderEntry(SelectedItem, buy);
+            NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.orderEntryViewModel);
+            win.LoadControl(NorenStores.NorenWindows.orderEntry);
 
             UFT_Invoker.InvokeWindow(win, false, null);
         }

@@ -25,17 +25,17 @@ namespace SyvaDex
             InitializeComponent();
             // The view model lives in NorenStores and outlives this window, so every later window
             // reuses the same instance and its state.
-            if (NorenStores.CreateMagBasketVM == null)
+            if (NorenStores.createMagBasketViewModel == null)
             {
-                NorenStores.CreateMagBasketVM = new CreateMagBasketViewModel();
+                NorenStores.createMagBasketViewModel = new CreateMagBasketViewModel();
             }
             // Each new window attaches itself to the shared view model; WindowClosing detaches it
             // again.
-            NorenStores.CreateMagBasketVM.AttachWindow(this);
+            NorenStores.createMagBasketViewModel.AttachWindow(this);
 
-            _viewModel = NorenStores.CreateMagBasketVM;
+            _viewModel = NorenStores.createMagBasketViewModel;
            
-            clientSearchBox.SetClientSource(NorenStores.ClientList);
+            clientSearchBox.SetOkName(NorenStores.clientsDb);
             this.DataContext = _viewModel;
         }
         public static string RoleKey => "Select.Create.mag.Basket";
@@ -65,7 +65,7 @@ namespace SyvaDex
             if (NwGroupCombo.SelectedItem == null)
                 return;
             GroupName = NwGroupCombo.SelectedItem?.ToString();
-            NorenStores.CreateMagBasketVM.SelectGroup(GroupName);
+            NorenStores.createMagBasketViewModel.SelectGroup(GroupName);
         }
 
         private void tableView_CellValueChanged(object arg1, CellValueChangedEventArgs arg2)
@@ -100,7 +100,7 @@ namespace SyvaDex
         public override void WindowClosing()
         {
             base.WindowClosing();
-            NorenStores.CreateMagBasketVM.DetachWindow();
+            NorenStores.createMagBasketViewModel.DetachWindow();
         }
 
         /// <summary>
@@ -108,7 +108,7 @@ namespace SyvaDex
         /// </summary>
         private void GridView_KeyDown(object sender, RoutedEventArgs e)
         {
-            NorenStores.CreateMagBasketVM?._sendCursorPosition();
+            NorenStores.createMagBasketViewModel?._sendCursorPosition();
         }
     }
 }

@@ -26,7 +26,7 @@ namespace SyvaDex
             // The calls below run in this order, so for a show/hide pair the last call with an
             // explicit flag decides what is visible (cash hidden, currency shown).
             AScrip = new AddScripControl(false);
-            AScrip.ShowBuySell(false);
+            AScrip.SetOrderPlacementControl(false);
             AScrip.ShowCash();
             AScrip.ShowCash(false);
             AScrip.ShowBfo(true);
@@ -34,22 +34,22 @@ namespace SyvaDex
             AScrip.ShowCurrency();
             AScrip.ShowCurrency(true);
             AScrip.ShowBD(false);
-            cbE.SetItemsSource(NorenStores.ClientList);
-            cbC.SetItemsSource(NorenStores.ClientList);
+            cbE.SetOkName(NorenStores.clientsDb);
+            cbC.SetOkName(NorenStores.clientsDb);
             gr.Children.Add(AScrip);
 
             #region VM items
 
             // The view model lives in NorenStores and is created only once, so it is shared by
             // every instance of this window and keeps its state across them.
-            if (NorenStores.ImmediateSliceOrdVM == null) NorenStores.ImmediateSliceOrdVM = new ImmediateSliceOrdViewModel();
-            this.DataContext = NorenStores.ImmediateSliceOrdVM;
+            if (NorenStores.immediateSliceOrdViewModel == null) NorenStores.immediateSliceOrdViewModel = new ImmediateSliceOrdViewModel();
+            this.DataContext = NorenStores.immediateSliceOrdViewModel;
             #endregion
-            NorenStores.ImmediateSliceOrdVM.SetParentWin(this);
-            AScrip.SetScripSelectedAction(NorenStores.ImmediateSliceOrdVM.OnScripSelected);
-            cbE.SetClientSelectedAction(NorenStores.ImmediateSliceOrdVM.OnClientESelected);
-            cbC.SetClientSelectedAction(NorenStores.ImmediateSliceOrdVM.OnClientCSelected);
-            AScrip.SetScripChangedAction(NorenStores.ImmediateSliceOrdVM.OnScripChanged);
+            NorenStores.immediateSliceOrdViewModel.SetParentWin(this);
+            AScrip.SetOnKeyEnterFn(NorenStores.immediateSliceOrdViewModel.OnScripSelected);
+            cbE.RegisterValueChangedAction(NorenStores.immediateSliceOrdViewModel.OnClientESelected);
+            cbC.RegisterValueChangedAction(NorenStores.immediateSliceOrdViewModel.OnClientCSelected);
+            AScrip.BindOnExchangeChanged(NorenStores.immediateSliceOrdViewModel.OnScripChanged);
         }
 
         /// <summary>
@@ -58,13 +58,13 @@ namespace SyvaDex
         /// </summary>
         public override void OnShowWindow(object[] parameter)
         {
-            if (NorenStores.ImmediateSliceOrdVM != null)
+            if (NorenStores.immediateSliceOrdViewModel != null)
             {
-                NorenStores.ImmediateSliceOrdVM.ResetOrder();
-                NorenStores.ImmediateSliceOrdVM.LoadClients();
-                NorenStores.ImmediateSliceOrdVM.LoadDefaults();
+                NorenStores.immediateSliceOrdViewModel.ResetOrder();
+                NorenStores.immediateSliceOrdViewModel.LoadClients();
+                NorenStores.immediateSliceOrdViewModel.LoadDefaults();
             }
-            if (parameter != null && parameter.Length > 0) NorenStores.ImmediateSliceOrdVM.SetParameter(parameter[0]);
+            if (parameter != null && parameter.Length > 0) NorenStores.immediateSliceOrdViewModel.SetParameter(parameter[0]);
 
             base.OnShowWindow(parameter);
         }
@@ -99,30 +99,30 @@ namespace SyvaDex
                 case WindowText.New_OPEN:
 
                     txtMktProt.IsEnabled = true;
-                    NorenStores.ImmediateSliceOrdVM.mktProtPerc = "";
+                    NorenStores.immediateSliceOrdViewModel.mktProtPerc = "";
                     break;
 
                 case WindowText.New_MP_No_Protect:
 
                     txtMktProt.IsEnabled = false;
-                    NorenStores.ImmediateSliceOrdVM.mktProtPerc = "";
+                    NorenStores.immediateSliceOrdViewModel.mktProtPerc = "";
                     break;
 
                 case WindowText.New_MP_Protect:
 
                     txtMktProt.IsEnabled = true;
                     txtMktProt.IsFromUpDwnBtns = true;
-                    NorenStores.ImmediateSliceOrdVM.mktProtPerc = "";
+                    NorenStores.immediateSliceOrdViewModel.mktProtPerc = "";
                     break;
 
                 default:
 
                     txtMktProt.IsEnabled = true;
-                    NorenStores.ImmediateSliceOrdVM.mktProtPerc = "";
+                    NorenStores.immediateSliceOrdViewModel.mktProtPerc = "";
                     break;
             }
             // Any policy change clears both the protection percentage and the price.
-            NorenStores.ImmediateSliceOrdVM.Price = "";
+            NorenStores.immediateSliceOrdViewModel.Price = "";
         }
 
         private void btnDelay_Click(object sender, RoutedEventArgs e)

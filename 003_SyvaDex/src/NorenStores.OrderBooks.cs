@@ -7,5 +7,8 @@ namespace SyvaDex
         /// request broker like the others).
         /// </summary>
         public static MilaBex.ReqBroker RedParamsWrapper => reqBroker;
+
+        /// <summary>The bulk order book's view model (BulkOrderBook sets it when it is built).</summary>
+        public static UFT_Stores.BulkOrderBookViewModel _viewmodelBlkOrderBook;
     }
 }

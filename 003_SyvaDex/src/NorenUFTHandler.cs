@@ -2202,6 +2202,8 @@ namespace SyvaDex
             {
                 if (orderBroadcastData != null)
                 {
+                    // The leg order book's flat list (the order, then its legs).
+                    CNTOrdersStore.ViewOrder(orderBroadcastData);
                     // Report type 49 is also recorded as a trade. The order is then added to the
                     // CNT orders as well.
                     if (orderBroadcastData.ReportType == 49)

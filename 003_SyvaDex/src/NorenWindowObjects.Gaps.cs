@@ -43,6 +43,12 @@ namespace SyvaDex
                         // Windows opened by their own role key (the GENERAL command's keyword).
                         (IOIBook.RoleKey, typeof(IOIBook)),
                         (OtrReportWin.RoleKey, typeof(OtrReportWin)),
+                        (CNTLegOrdBook.RoleKey, typeof(CNTLegOrdBook)),
+                        (BulkOrderBook.RoleKey, typeof(BulkOrderBook)),
+                        (ImmediateSliceOrder.RoleKey, typeof(ImmediateSliceOrder)),
+                        (CreateMagBasketWin.RoleKey, typeof(CreateMagBasketWin)),
+                        // The bulk order book hands a "DS" scrip to the multi-leg order book.
+                        (MultiLegOrderBook.RoleKey, typeof(MultiLegOrderBook)),
                     })
                     {
                         if (!string.IsNullOrEmpty(keyword))

@@ -3,6 +3,17 @@ namespace SyvaDex
     public partial class OrderEntryViewModel
     {
         /// <summary>
+        /// The leg of a cover or bracket order the form modifies (its stop-loss or profit order
+        /// type, UFTConstants.STR_SNO_*), set before the order is loaded; null for a plain order.
+        /// </summary>
+        public string CoboModifyLeg { get; private set; }
+
+        public void AllowModifyFieldsForCOBO(string legOrderType)
+        {
+            CoboModifyLeg = legOrderType;
+        }
+
+        /// <summary>
         /// The form places an after-market order (PlaceOrderParams.Amo); the AMO invokers set it
         /// each time they open the form.
         /// </summary>

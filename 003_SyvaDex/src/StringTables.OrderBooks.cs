@@ -31,4 +31,24 @@ namespace SyvaDex
         public const string TK_ALGO_ID = nameof(TK_ALGO_ID);
         public const string TK_ORDER_ALGO_ID = nameof(TK_ORDER_ALGO_ID);
     }
+
+    // Named by CNTLegOrdBookViewModel.cs: its messages (not in the code) and the screen text of a buy.
+    internal static class UFT_Display
+    {
+        public const string BUY = "BUY";
+        public const string msg_251001 = "#UFT_Display.msg_251001";
+        public const string msg_251002 = "#UFT_Display.msg_251002";
+        public const string msg_251003 = "#UFT_Display.msg_251003";
+        public const string msg_251004 = "#UFT_Display.msg_251004";
+        public const string msg_251005 = "#UFT_Display.msg_251005";
+    }
+
+    // Named by ImmediateSliceOrder.xaml.cs: the market policies of its list (compared with the
+    // list's items, which ImmediateSliceOrdViewModel.LoadDefaults fills from these).
+    internal static class WindowText
+    {
+        public const string New_OPEN = "Open";
+        public const string New_MP_No_Protect = "MP - No Protection";
+        public const string New_MP_Protect = "MP - Protection";
+    }
 }

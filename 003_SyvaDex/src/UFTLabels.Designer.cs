@@ -9,7 +9,7 @@ namespace SyvaDex {
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "17.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
-    public sealed class UFTLabels {
+    public sealed partial class UFTLabels {
         
         private static global::System.Resources.ResourceManager resourceMan;
         

@@ -30,5 +30,11 @@ namespace SyvaDex
         /// (SetScripInfo); other trigger values are plain numbers.
         /// </summary>
         public bool IsSymbolTrigger => scripInfo != null;
+
+        /// <summary>
+        /// Set by the immediate slice order for the market-protection box while the protected
+        /// market policy is chosen (its up/down stepping).
+        /// </summary>
+        public bool IsFromUpDwnBtns { get; set; }
     }
 }

@@ -13,7 +13,7 @@ using System.Linq;
 namespace SyvaDex.UFT_Stores
 {
     /// <summary>
-    /// View model for the bulk order book. Its row source is OrdersStore.OpenOrders, while the
+    /// View model for the bulk order book. Its row source is OrdersStore.BookNorenCollection(), while the
     /// status-bar totals are computed only from the rows the grid currently shows, so filters
     /// change the totals.
     /// </summary>
@@ -428,7 +428,7 @@ namespace SyvaDex.UFT_Stores
         {
             get
             {
-                return OrdersStore.OpenOrders;
+                return OrdersStore.BookNorenCollection();
             }
         }
         public void SetTargetWin(BulkOrderBook win)
@@ -436,8 +436,8 @@ namespace SyvaDex.UFT_Stores
             targetWin = win;
             // The saved preferences are read when the window is attached, not when the view model
             // is constructed.
-            bShowMyOrders = NorenStores.settingsStore.GetSettings(UFTConstants.PREF_SHOWMYORD, false);
-            bAutoFilter = NorenStores.settingsStore.GetSettings(UFTConstants.PREF_OBAUTO_FILTER, true);
+            bShowMyOrders = NorenStores.settingsStore.GetValue(UFTConstants.PREF_SHOWMYORD, false);
+            bAutoFilter = NorenStores.settingsStore.GetValue(UFTConstants.PREF_OBAUTO_FILTER, true);
         }
         /// <summary>
         /// Both calls are null-conditional, so with no window attached only the "my orders" flag is
@@ -457,14 +457,14 @@ namespace SyvaDex.UFT_Stores
         /// </summary>
         public void CancellAllOrders(object obj)
         {
-            if (OrdersStore.OpenOrders.Count == 0)
+            if (OrdersStore.BookNorenCollection().Count == 0)
             {
                 UFT_Helper.ShowMessageBox(null, "Error", "No Working Orders to Cancel.", NorenConstants.IconType.Error);
                 return;
             }
-            string sMsg1 = string.Format(string.Format("Do you want to Cancel All Working Orders?\n (Count : {0})", OrdersStore.OpenOrders.Count));
-            if (UFT_Helper.ShowMessageBoxDailog(App.MainWindow, "Confirmation", sMsg1, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question) == 1)
-                NorenStores.OrdStore.CancellAllOrders();
+            string sMsg1 = string.Format(string.Format("Do you want to Cancel All Working Orders?\n (Count : {0})", OrdersStore.BookNorenCollection().Count));
+            if (UFT_Helper.ShowMessageBox(App.MainWindow, "Confirmation", sMsg1, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question) == 1)
+                NorenStores.orderStore.RepaintOrderBook();
         }
 
         /// <summary>
@@ -482,8 +482,8 @@ namespace SyvaDex.UFT_Stores
             if (string.IsNullOrEmpty(sOrdNo))
                 return;
 
-            NorenStores._viewOrderHistory?.ClearPrevOrderHistory();
-            MilaBex.ReqBroker.SendGetOrdHistory(sOrdNo);
+            NorenStores.orderHistoryViewModel?.ClearHistory();
+            MilaBex.ReqBroker.SendGetOrdHistory(NorenStores.orderHistoryViewModel.OnOrderHistory, sOrdNo, null);
         }
 
         /// <summary>
@@ -498,36 +498,36 @@ namespace SyvaDex.UFT_Stores
                 return;
             }
 
-            if (!DataValidator.IsModifyOrderAllowed(SelectedItem))
+            if (!DataValidator.CanModifyOrder(SelectedItem, true))
                 return;
 
-            OrderEntryWindow orderEntryWin = NorenStores._winObjects.winOrderEntryWindow;
+            OrderEntryWindow orderEntryWin = NorenStores.NorenWindows.orderEntryWindow;
 
             // A TransTypeCode of 1 sets the flag passed to LoadModifyOrder.
             bool chkCH = SelectedItem.TransTypeCode == 1 ? true : false;
 
-            if (SelectedItem.Product == ExchProd_Data.GetProdAliasName("H") ||
-                SelectedItem.Product == ExchProd_Data.GetProdAliasName("B"))
+            if (SelectedItem.Product == ExchProd_Data.ConvertProduct("H") ||
+                SelectedItem.Product == ExchProd_Data.ConvertProduct("B"))
             {
                 // For "H" and "B" products, a leg can be modified in the plain entry form in two
                 // cases only: a stop-loss leg that is PENDING, or a profit leg that is OPEN.
                 if (SelectedItem.UIStatus == NorenConstants.GetDescription(NorenConstants.OrderStatus.PENDING) && SelectedItem.SnoOrderType == UFTConstants.STR_SNO_STOPLOSS_ORDERTYPE)
                 {
-                    NorenStores._viewOrderEntry.ResetOrderEntry(false);
-                    NorenStores._viewOrderEntry.AllowModifyFieldsForCOBO(UFTConstants.STR_SNO_STOPLOSS_ORDERTYPE);
-                    NorenStores._viewOrderEntry.LoadModifyOrder(SelectedItem, chkCH);
-                    NorenStores._viewOrderEntryWindow.SetCurrentViewModel(NorenStores._viewOrderEntry);
-                    orderEntryWin.SetUserControl(NorenStores._winObjects.winOrderEntry);
-                    DataValidator.ApplyQtyPriceFocus(NorenStores._winObjects.winOrderEntry.PriceTxt, NorenStores._winObjects.winOrderEntry.QtyTxt, orderEntryWin);
+                    NorenStores.orderEntryViewModel.ResetOrderEntry(false);
+                    NorenStores.orderEntryViewModel.AllowModifyFieldsForCOBO(UFTConstants.STR_SNO_STOPLOSS_ORDERTYPE);
+                    NorenStores.orderEntryViewModel.FillOrderEntry(SelectedItem, chkCH);
+                    NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.orderEntryViewModel);
+                    orderEntryWin.LoadControl(NorenStores.NorenWindows.orderEntry);
+                    DataValidator.FocusPriceOrQty(NorenStores.NorenWindows.orderEntry.txtPrice, NorenStores.NorenWindows.orderEntry.txtLeg1Qty, orderEntryWin);
                 }
                 else if (SelectedItem.UIStatus == NorenConstants.GetDescription(NorenConstants.OrderStatus.OPEN) && SelectedItem.SnoOrderType == UFTConstants.STR_SNO_PROFIT_ORDERTYPE)
                 {
-                    NorenStores._viewOrderEntry.ResetOrderEntry(false);
-                    NorenStores._viewOrderEntry.AllowModifyFieldsForCOBO(UFTConstants.STR_SNO_PROFIT_ORDERTYPE);
-                    NorenStores._viewOrderEntry.LoadModifyOrder(SelectedItem, chkCH);
-                    NorenStores._viewOrderEntryWindow.SetCurrentViewModel(NorenStores._viewOrderEntry);
-                    orderEntryWin.SetUserControl(NorenStores._winObjects.winOrderEntry);
-                    DataValidator.ApplyQtyPriceFocus(NorenStores._winObjects.winOrderEntry.PriceTxt, NorenStores._winObjects.winOrderEntry.QtyTxt, orderEntryWin);
+                    NorenStores.orderEntryViewModel.ResetOrderEntry(false);
+                    NorenStores.orderEntryViewModel.AllowModifyFieldsForCOBO(UFTConstants.STR_SNO_PROFIT_ORDERTYPE);
+                    NorenStores.orderEntryViewModel.FillOrderEntry(SelectedItem, chkCH);
+                    NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.orderEntryViewModel);
+                    orderEntryWin.LoadControl(NorenStores.NorenWindows.orderEntry);
+                    DataValidator.FocusPriceOrQty(NorenStores.NorenWindows.orderEntry.txtPrice, NorenStores.NorenWindows.orderEntry.txtLeg1Qty, orderEntryWin);
                 }
                 else
                 {
@@ -542,36 +542,36 @@ namespace SyvaDex.UFT_Stores
                         return;
                     }
 
-                    if (SelectedItem.Product == ExchProd_Data.GetProdAliasName("H"))
+                    if (SelectedItem.Product == ExchProd_Data.ConvertProduct("H"))
                     {
-                        NorenStores._viewCoverOrderEntry.ResetOrderEntry();
-                        NorenStores._viewCoverOrderEntry.LoadModifyOrder(SelectedItem, chkCH);
-                        NorenStores._viewOrderEntryWindow.SetCurrentViewModel(NorenStores._viewCoverOrderEntry);
-                        orderEntryWin.SetUserControl(NorenStores._winObjects.winCoverOrderEntry);
-                        DataValidator.ApplyQtyPriceFocus(NorenStores._winObjects.winCoverOrderEntry.PriceTxt, NorenStores._winObjects.winCoverOrderEntry.QtyTxt, orderEntryWin);
+                        NorenStores.coverOrderEntryViewModel.ClearCOEData();
+                        NorenStores.coverOrderEntryViewModel.SetupOrder(SelectedItem, chkCH);
+                        NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.coverOrderEntryViewModel);
+                        orderEntryWin.LoadControl(NorenStores.NorenWindows.coverOrderEntry);
+                        DataValidator.FocusPriceOrQty(NorenStores.NorenWindows.coverOrderEntry.txtPrice, NorenStores.NorenWindows.coverOrderEntry.txtQty, orderEntryWin);
                     }
                     else
                     {
-                        NorenStores._viewBracketOrderEntry.ResetOrderEntry();
-                        NorenStores._viewBracketOrderEntry.LoadModifyOrder(SelectedItem, chkCH);
-                        NorenStores._viewOrderEntryWindow.SetCurrentViewModel(NorenStores._viewBracketOrderEntry);
-                        orderEntryWin.SetUserControl(NorenStores._winObjects.winBracketOrderEntry);
-                        DataValidator.ApplyQtyPriceFocus(NorenStores._winObjects.winBracketOrderEntry.PriceTxt, NorenStores._winObjects.winBracketOrderEntry.QtyTxt, orderEntryWin);
+                        NorenStores.bracketOrderEntryViewModel.ResetFields();
+                        NorenStores.bracketOrderEntryViewModel.ResetDefaultValue(SelectedItem, chkCH);
+                        NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.bracketOrderEntryViewModel);
+                        orderEntryWin.LoadControl(NorenStores.NorenWindows.bracketOrderEntry);
+                        DataValidator.FocusPriceOrQty(NorenStores.NorenWindows.bracketOrderEntry.UTF_Price, NorenStores.NorenWindows.bracketOrderEntry.qtyTxtBox, orderEntryWin);
                     }
                 }
             }
             else
             {
-                NorenStores._viewOrderEntry.ResetOrderEntry(false);
-                NorenStores._viewOrderEntry.LoadModifyOrder(SelectedItem, chkCH);
-                NorenStores._viewOrderEntryWindow.SetCurrentViewModel(NorenStores._viewOrderEntry);
-                orderEntryWin.SetUserControl(NorenStores._winObjects.winOrderEntry);
-                DataValidator.ApplyQtyPriceFocus(NorenStores._winObjects.winOrderEntry.PriceTxt, NorenStores._winObjects.winOrderEntry.QtyTxt, orderEntryWin);
+                NorenStores.orderEntryViewModel.ResetOrderEntry(false);
+                NorenStores.orderEntryViewModel.FillOrderEntry(SelectedItem, chkCH);
+                NorenStores.orderEntryWindowViewModel.SetCurrentViewModel(NorenStores.orderEntryViewModel);
+                orderEntryWin.LoadControl(NorenStores.NorenWindows.orderEntry);
+                DataValidator.FocusPriceOrQty(NorenStores.NorenWindows.orderEntry.txtPrice, NorenStores.NorenWindows.orderEntry.txtLeg1Qty, orderEntryWin);
             }
 
             // Every successful path ends here, so the entry window is always shown after a view is
             // loaded.
-            UFT_Invoker.InvokeWindow(NorenStores._winObjects.winOrderEntryWindow);
+            UFT_Invoker.InvokeWindow(NorenStores.NorenWindows.orderEntryWindow, false, null);
         }
 
         /// <summary>
@@ -598,7 +598,7 @@ namespace SyvaDex.UFT_Stores
 
                 // sMsg2 holds the rejection text from the validator. It is shown only when exactly
                 // one row was selected.
-                if (DataValidator.IsCancelOrderAllowed(oItem, ref sMsg2, false, true))
+                if (DataValidator.CanCancelOrder(oItem, ref sMsg2, false, true))
                 {
                     lstOrdToCance.Add(oItem.OrderNum);
                 }
@@ -615,7 +615,7 @@ namespace SyvaDex.UFT_Stores
 
             // The confirmation can be switched off by a preference. When it is on, any answer
             // other than Yes aborts the whole batch.
-            if (NorenStores.settingsStore.GetSettings(UFTConstants.PREF_CANCLORD_CONFRM, true))
+            if (NorenStores.settingsStore.GetValue(UFTConstants.PREF_CANCLORD_CONFRM, true))
             {
                 if (lstOrdToCance.Count == 1)
                 {
@@ -626,7 +626,7 @@ namespace SyvaDex.UFT_Stores
                     sMsg = string.Format(string.Format("Do you want to cancel Selected Orders?\n (Count : {0})", lstOrdToCance.Count));
                 }
 
-                if (UFT_Helper.ShowMessageBoxDailog(App.MainWindow, "Confirmation", sMsg, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question) != 1)
+                if (UFT_Helper.ShowMessageBox(App.MainWindow, "Confirmation", sMsg, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question) != 1)
                     return;
             }
 
@@ -656,7 +656,7 @@ namespace SyvaDex.UFT_Stores
                 return;
             }
 
-            if (!DataValidator.IsAuthOrder(SelectedItem)) // returns true if order sent for authorization
+            if (!DataValidator.CanReleaseOrder(SelectedItem)) // returns true if order sent for authorization
                 return;
 
             MilaBex.OrderBroker.SendReqToAcceptRejOrder(SelectedItem.OrderNum, true);
@@ -673,10 +673,10 @@ namespace SyvaDex.UFT_Stores
                 return;
             }
 
-            if (!DataValidator.IsAuthOrder(SelectedItem)) // returns true if order sent for authorization
+            if (!DataValidator.CanReleaseOrder(SelectedItem)) // returns true if order sent for authorization
                 return;
 
-            if (UFT_Helper.ShowMessageBoxDailog(App.MainWindow, "Confirmation", "Do you want to Reject Order : " + SelectedItem.OrderNum + " ?", NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question) != 1)
+            if (UFT_Helper.ShowMessageBox(App.MainWindow, "Confirmation", "Do you want to Reject Order : " + SelectedItem.OrderNum + " ?", NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question) != 1)
             {
                 return; // Cancelled;
             }
@@ -698,7 +698,7 @@ namespace SyvaDex.UFT_Stores
             }
 
             RedSqroff oRedClosePos = new RedSqroff();
-            oRedClosePos.Product = ExchProd_Data.GetProdAliasName(SelectedItem.Product, NorenConstants.UFTDataForm.REDIS);
+            oRedClosePos.Product = ExchProd_Data.ConvertProduct(SelectedItem.Product, NorenConstants.UFTDataForm.REDIS);
             if (SelectedItem.SnoOrderType == UFTConstants.STR_SNO_PROFIT_ORDERTYPE ||
                 SelectedItem.SnoOrderType == UFTConstants.STR_SNO_STOPLOSS_ORDERTYPE)
             {
@@ -707,7 +707,7 @@ namespace SyvaDex.UFT_Stores
             else
                 oRedClosePos.NorenOrdNum = ulong.Parse(SelectedItem.OrderNum);
 
-            UFT_Helper.AddToLog("Sending Request for ReGenerate Orders:- NorenOrderNum:" + oRedClosePos.NorenOrdNum.ToString(), "", NorenConstants.LogMsgType.DEBUG);
+            UFT_Helper.ShowLogMessage("Sending Request for ReGenerate Orders:- NorenOrderNum:" + oRedClosePos.NorenOrdNum.ToString(), "", NorenConstants.LogMsgType.DEBUG);
             MilaBex.OrderBroker.SendReGenerateOrders(oRedClosePos);
         }
         /// <summary>
@@ -722,11 +722,11 @@ namespace SyvaDex.UFT_Stores
                 return;
             }
 
-            if (!DataValidator.Allow_SNO_Exit(SelectedItem))
+            if (!DataValidator.IsProductAllowed(SelectedItem))
                 return;
 
             RedSqroff oRedClosePos = new RedSqroff();
-            oRedClosePos.Product = ExchProd_Data.GetProdAliasName(SelectedItem.Product, NorenConstants.UFTDataForm.REDIS);
+            oRedClosePos.Product = ExchProd_Data.ConvertProduct(SelectedItem.Product, NorenConstants.UFTDataForm.REDIS);
             if (SelectedItem.SnoOrderType == UFTConstants.STR_SNO_PROFIT_ORDERTYPE ||
                 SelectedItem.SnoOrderType == UFTConstants.STR_SNO_STOPLOSS_ORDERTYPE)
             {
@@ -735,7 +735,7 @@ namespace SyvaDex.UFT_Stores
             else
                 oRedClosePos.NorenOrdNum = ulong.Parse(SelectedItem.OrderNum);
 
-            UFT_Helper.AddToLog("Sending Request for Sno Close Orders:- NorenOrderNum:" + oRedClosePos.NorenOrdNum.ToString(), "", NorenConstants.LogMsgType.DEBUG);
+            UFT_Helper.ShowLogMessage("Sending Request for Sno Close Orders:- NorenOrderNum:" + oRedClosePos.NorenOrdNum.ToString(), "", NorenConstants.LogMsgType.DEBUG);
 
             MilaBex.OrderBroker.SendSnoCloseOrders(oRedClosePos);
         }
@@ -781,20 +781,20 @@ namespace SyvaDex.UFT_Stores
             }
 
             // The link view model is created lazily and reused. It is reset before each fill.
-            if (NorenStores._viewOrderLinkModel == null)
-                NorenStores._viewOrderLinkModel = new OrderLinkViewModel();
+            if (NorenStores.orderLinkViewModel == null)
+                NorenStores.orderLinkViewModel = new OrderLinkViewModel();
 
-            NorenStores._viewOrderLinkModel.ResetUI();
+            NorenStores.orderLinkViewModel.ClearOrderBook();
 
             foreach (var item in selectedOrdersWithSameScrip)
             {
-                NorenStores._viewOrderLinkModel.AddOrderItemsToList(item);
+                NorenStores.orderLinkViewModel.addOrder(item);
             }
 
             // The window opens only when the store accepts the key.
-            if (NorenStores.bluStore.SetBluOrderLinkList(sKey))
+            if (NorenStores.bluStore.HasBasket(sKey))
             {
-                NorenStores. CmdStore.OpenWindow("SyvaDex.OrderLinkWindow");
+                UFT_Invoker.InvokeWindow(new OrderLinkWindow(), false, null);
             }
             else
             {
@@ -822,7 +822,7 @@ namespace SyvaDex.UFT_Stores
                 return;
 
             RedGetParamInput oRed = new RedGetParamInput();
-            oRed.EntityId = UFT_Helper.GetEntitypPreFix(oLvlInfo.entityType) + oLvlInfo.strEntityId;
+            oRed.EntityId = UFT_Helper.GetPropNameForLevel(oLvlInfo.entityType) + oLvlInfo.strEntityId;
             // A segment takes precedence over an exchange; only one of them is sent.
             if (!string.IsNullOrEmpty(oLvlInfo.strSegment))
             {
@@ -835,9 +835,9 @@ namespace SyvaDex.UFT_Stores
 
             if (!string.IsNullOrEmpty(oLvlInfo.strProduct))
             {
-                oRed.Product = ExchProd_Data.GetProdAliasName(oLvlInfo.strProduct, NorenConstants.UFTDataForm.REDIS);
+                oRed.Product = ExchProd_Data.ConvertProduct(oLvlInfo.strProduct, NorenConstants.UFTDataForm.REDIS);
             }
-            MilaBex.ReqBroker.ReqGetEntityLimitsToSet(NorenStores.norenUFTHandler.OnGetLimitsToSet, oRed, true, UFTConstants.STR_FROM_OB);
+            MilaBex.ReqBroker.ReqGetEntityLimitsToSet(NorenStores.NorenUFT_Handler.OnGetRedParam, oRed, true, UFTConstants.STR_FROM_OB);
         }
 
         /// <summary>
@@ -859,7 +859,7 @@ namespace SyvaDex.UFT_Stores
 
             SelectedItem = oItem;
             this.targetWin.uiOrderBookBulk.SelectedItem = oItem;
-            int iIndex = OrdersStore.OpenOrders.GetDisplayIndex(oItem);
+            int iIndex = OrdersStore.BookNorenCollection().GetDisplayIndex(oItem);
 
             if (iIndex < 0)
                 return;
@@ -894,7 +894,7 @@ namespace SyvaDex.UFT_Stores
                 return null;
             }
 
-            LvlInfoFormat oLvlInfo = UFT_Helper.ParseLvlInfoFromRejection(SelectedItem.OrderText);
+            LvlInfoFormat oLvlInfo = UFT_Helper.GetEntityInfoFromObject(SelectedItem.OrderText);
             if (oLvlInfo == null)
                 return null;
 
@@ -932,7 +932,7 @@ namespace SyvaDex.UFT_Stores
         public void ClickRefreshHandler()
         {
             OnTimerTick(null, null);
-            StartSpeedModeTimer();
+            ResetTimer();
         }
 
         /// <summary>

@@ -11,6 +11,18 @@ namespace OmsServer
         public const string KeyOtrReport = "slGtOtrRep";
         public const string KeyAccountDetails = "crGtCliDtls";
         public const string KeyApproveLimits = "slAprvLmts";
+        public const string KeyMagDefinitions = "crGtMagDefs";
+        public const string KeyMagDefinition = "crGtMagDef";
+        public const string KeyMagDefinitionUpdate = "crUpdMagDef";
+        public const string KeyMagDefinitionDelete = "crDlMagDef";
+
+        /// <summary>[CNT_ORD, account] / [CNT_TRD, account]: an account's orders and fills as the CNT books show them.</summary>
+        public const string TopicCntOrder = "CNT_ORD";
+        public const string TopicCntTrade = "CNT_TRD";
+
+        /// <summary>The weighted-basket (MAG) definitions sent this run, by name.</summary>
+        readonly System.Collections.Concurrent.ConcurrentDictionary<string, MagDefinition> _magDefinitions =
+            new System.Collections.Concurrent.ConcurrentDictionary<string, MagDefinition>(StringComparer.OrdinalIgnoreCase);
 
         /// <summary>[REQ_LMT, user]: the limit requests a checker is sent (ReqBroker.AddRequestLimitSub).</summary>
         public const string TopicRequestLimit = "REQ_LMT";
@@ -20,6 +32,11 @@ namespace OmsServer
             _handlers[KeyOtrReport] = OtrReport;
             _handlers[KeyAccountDetails] = AccountDetails;
             _handlers[KeyApproveLimits] = ApproveLimits;
+            _handlers[KeyMagDefinitions] = req => WithUser(req, user => Answer(req, _magDefinitions.Values.OrderBy(d => d.MagName)
+                .Select(d => new MagDefinition { MagName = d.MagName, MagDesc = d.MagDesc, MagType = d.MagType, MagUserId = d.MagUserId })));
+            _handlers[KeyMagDefinition] = MagDefinitionOf;
+            _handlers[KeyMagDefinitionUpdate] = UpdateMagDefinition;
+            _handlers[KeyMagDefinitionDelete] = DeleteMagDefinition;
         }
 
         /// <summary>
@@ -99,6 +116,63 @@ namespace OmsServer
                 Write("limits of " + limits.EntityId + " from " + user.UserId + " sent to " + sent + " checkers");
                 req.End(Trailer(CodeOk, StatusOk));
             });
+        }
+    
+        /// <summary>MagDefinition (name): the definition of that name in full; an unknown one is refused.</summary>
+        void MagDefinitionOf(CozyServerRequest req)
+        {
+            WithUser(req, user =>
+            {
+                string name = Read<MagDefinition>(req).MagName ?? string.Empty;
+                if (!_magDefinitions.TryGetValue(name, out var definition))
+                {
+                    Refuse(req, "no MAG definition " + name);
+                    return;
+                }
+                Answer(req, new[] { definition });
+            });
+        }
+
+        /// <summary>A MAG definition to add or replace under its name (kept as sent, with its author); answered with itself.</summary>
+        void UpdateMagDefinition(CozyServerRequest req)
+        {
+            WithUser(req, user =>
+            {
+                var definition = Read<MagDefinition>(req);
+                if (string.IsNullOrEmpty(definition.MagName))
+                {
+                    Refuse(req, "a MAG definition needs a name");
+                    return;
+                }
+                definition.MagUserId = user.UserId;
+                _magDefinitions[definition.MagName] = definition;
+                Answer(req, new[] { definition });
+            });
+        }
+
+        void DeleteMagDefinition(CozyServerRequest req)
+        {
+            WithUser(req, user =>
+            {
+                string name = Read<MagDefinition>(req).MagName ?? string.Empty;
+                if (!_magDefinitions.TryRemove(name, out var definition))
+                {
+                    Refuse(req, "no MAG definition " + name);
+                    return;
+                }
+                Answer(req, new[] { definition });
+            });
+        }
+
+        /// <summary>An order's update (or a fill) also goes to the CNT subscribers of its account.</summary>
+        void PushCnt(string topic, OrderEntry order, byte[] payload)
+        {
+            foreach (var client in _server?.Clients ?? Array.Empty<CozyMQFramework.CozyServerClient>())
+            {
+                var key = new[] { topic, order.AcctId };
+                if (client.IsSubscribed(key))
+                    client.Publish(key, payload);
+            }
         }
     }
 }

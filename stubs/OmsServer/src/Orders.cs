@@ -274,11 +274,13 @@ namespace OmsServer
             lock (order)
                 order.History.Add(update);
             Push(TopicOrderUpdate, order, Bytes(update));
+            PushCnt(TopicCntOrder, order, Bytes(update));
         }
 
         void PushFill(FillEntry fill)
         {
             Push(TopicFill, fill.Order, Bytes(Fill(fill)));
+            PushCnt(TopicCntTrade, fill.Order, Bytes(Fill(fill)));
         }
 
         void Push(string topic, OrderEntry order, byte[] payload)

@@ -1,0 +1,22 @@
+using System.Windows;
+
+namespace SyvaDex;
+
+public static partial class UFT_Helper
+{
+    /// <summary>Gives the focus back to the main window after a book's action (its cancel, ...).</summary>
+    public static void RestoreFocus()
+    {
+        App.MainWindow?.Activate();
+    }
+
+    /// <summary>
+    /// After a book's cancel requests went out: the "cancel request sent" notice, when order
+    /// notifications are shown (as the leg order book tells it).
+    /// </summary>
+    public static void CancelToastMsg()
+    {
+        if (SyvaDex.UFT_Stores.OrdersStore.ShowToasts)
+            NotifyManager.NotifyLog("Order Cancel request sent..", false);
+    }
+}
