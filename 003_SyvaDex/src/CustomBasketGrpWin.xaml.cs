@@ -41,7 +41,7 @@ namespace SyvaDex
                         Close();
                         return;
                     }
-                    vm.BindLineItems(lbk_list.ToList());
+                    vm.pLoadLinesToCsb(lbk_list.ToList());
                     return;
                 }
 
@@ -52,13 +52,13 @@ namespace SyvaDex
                         Close();
                         return;
                     }
-                    vm.BindBlubookItems(bbk_list.ToList());
+                    vm.pLoadBasketsToCsb(bbk_list.ToList());
                     return;
                 }
 
                 if (value[0] is BluBookItem bitem)
                 {
-                    vm.BindBlubookItems(bitem);
+                    vm.pLoadCsbForUpdate(bitem);
                 }
             }
         }

@@ -10,7 +10,7 @@ using static MilaBex.NorenConstants;
 
 namespace SyvaDex
 {
-    public sealed class CustomBasketGrpWinVm : BaseWinViewModel
+    public sealed partial class CustomBasketGrpWinVm : BaseWinViewModel
     {
         private enum EnumCsbPreupdateIndex
         {
@@ -79,22 +79,22 @@ namespace SyvaDex
 
                     //set individual qty
                     bIsDataLoadingIn = true;
-                    wnd.ucBuyPrice.ahbh(mSelectedCsbCreateItem.trgetWatchItem.ScripInfo);
-                    wnd.ucSellPrice.ahbi(mSelectedCsbCreateItem.trgetWatchItem.ScripInfo);
+                    wnd.ucBuyPrice.SetQtyScrip(mSelectedCsbCreateItem.trgetWatchItem.ScripInfo);
+                    wnd.ucSellPrice.SetPriceScrip(mSelectedCsbCreateItem.trgetWatchItem.ScripInfo);
                     bIsDataLoadingIn = false;
 
                     // When kch is set, all fields are reloaded from the item while loading is
                     // flagged, so nothing is written back. The assigned user is reset to the
                     // logged-in user.
-                    if(mSelectedCsbCreateItem.kch)
+                    if(mSelectedCsbCreateItem.isBasket)
                     {
                         bIsDataLoadingIn = true;
                         selectedPriceType = mSelectedCsbCreateItem.CsbPriceType;
                         csbQtyIn = mSelectedCsbCreateItem.CsbQty.ToString();
                         csbPriceIn = mSelectedCsbCreateItem.CsbPrice;
                         csbAssignLineUser = NorenStores.userData.LoggedInUser;
-                        csbBPS = mSelectedCsbCreateItem.kda;
-                        csbRemarks = mSelectedCsbCreateItem.kcz;
+                        csbBPS = mSelectedCsbCreateItem.strCsbBps;
+                        csbRemarks = mSelectedCsbCreateItem.strCsbRemarks;
                         bIsDataLoadingIn = false;
                     }
                     else
@@ -109,8 +109,8 @@ namespace SyvaDex
                             selectedPriceType = mSelectedCsbCreateItem.CsbPriceType;
                             csbPriceIn = mSelectedCsbCreateItem.CsbPrice.ToString();
                             csbAssignLineUser = mSelectedCsbCreateItem.csbLineOwnId;
-                            csbRemarks = mSelectedCsbCreateItem.kcz;
-                            csbBPS = mSelectedCsbCreateItem.kda;
+                            csbRemarks = mSelectedCsbCreateItem.strCsbRemarks;
+                            csbBPS = mSelectedCsbCreateItem.strCsbBps;
                         }
                     }
                 }
@@ -264,7 +264,7 @@ namespace SyvaDex
                         }
                         else if(bChkBps)
                         {
-                            item.aigm(csbBPS);
+                            item.SetCsbBps(csbBPS);
                         }
                         else
                         {
@@ -272,7 +272,7 @@ namespace SyvaDex
                             item.CsbPrice = csbPriceIn;
                         }
                         item.csbLineOwnId = csbAssignLineUser;
-                        item.kcz = csbRemarks;
+                        item.strCsbRemarks = csbRemarks;
                     }
                 }
             }
@@ -389,7 +389,7 @@ namespace SyvaDex
         }
 
         //a valid user list
-        public ObservableCollection<string> srcAssignUserList => NorenStores.userData?.ajdd();
+        public ObservableCollection<string> srcAssignUserList => NorenStores.userData?.get_UserList();
 
         private string mLblCsbWinTitle = DValues.sCsbWinTitleCreateDefaultIn;
         public string winTitle
@@ -468,7 +468,7 @@ namespace SyvaDex
                 case EnumCsbPreupdateIndex.Qty:
                     // The quantity is only redistributed when kdm accepts the entered text for the
                     // selected item.
-                    if(selectedCsbCreateItem.kdm(csbQtyIn))
+                    if(selectedCsbCreateItem.SetCsbQty(csbQtyIn))
                     {
                         pSetCsbQty(selectedCsbCreateItem, csbQtyIn);
                     }
@@ -522,12 +522,12 @@ namespace SyvaDex
                     {
                         foreach(var item in srcGrpItems)
                         {
-                            item.kcz = csbRemarks;
+                            item.strCsbRemarks = csbRemarks;
                         }
                     }
                     else
                     {
-                        selectedCsbCreateItem.kcz = csbRemarks;
+                        selectedCsbCreateItem.strCsbRemarks = csbRemarks;
                     }
                     break;
                 case EnumCsbPreupdateIndex.Bps:
@@ -537,13 +537,13 @@ namespace SyvaDex
                         {
                             if(item.CsbPriceType != EnumSetPrice.Mp)
                             {
-                                item.aigm(csbBPS);
+                                item.SetCsbBps(csbBPS);
                             }
                         }
                     }
                     else
                     {
-                        selectedCsbCreateItem.aigm(csbBPS);
+                        selectedCsbCreateItem.SetCsbBps(csbBPS);
                     }
                     break;
             }
@@ -554,29 +554,29 @@ namespace SyvaDex
         {
             try
             {
-                long qty = SyreVex.GeneralConvertor.GetLongValue.Invoke(sQty);
+                long qty = SyreVex.GeneralConvertor.GetLongValue(sQty);
                 // A zero, negative or unparsable quantity leaves the lines untouched. When kch is
                 // set, a quantity below kci is also ignored.
                 if(csb == null || qty <= 0) return;
-                if(csb.kch && qty < csb.kci) return;
+                if(csb.isBasket && qty < csb.CsbMinQty) return;
 
-                List<CSBLineItem> buyLines = csb.kdf;
-                List<CSBLineItem> sellLines = csb.kdg;
+                List<CSBLineItem> buyLines = csb.BuyLinesList;
+                List<CSBLineItem> sellLines = csb.SellLinesList;
 
                 // The scrip validator runs before any line is touched, so an invalid entry leaves
                 // the current allocation as it was.
-                if(!DataValidator.mnn(sQty, csb.trgetWatchItem.ScripInfo, "Basket qty", false)) return;
+                if(!DataValidator.CheckLotSize(sQty, csb.trgetWatchItem.ScripInfo, "Basket qty", false)) return;
 
-                long lotQty = SyreVex.GeneralConvertor.GetDisplayQty.Invoke((long)csb.trgetWatchItem.ScripInfo.LotSize, csb.trgetWatchItem.ScripInfo);
+                long lotQty = SyreVex.GeneralConvertor.GetDisplayQty((long)csb.trgetWatchItem.ScripInfo.LotSize, csb.trgetWatchItem.ScripInfo);
 
                 long buyAvail = 0, sellAvail = 0;
                 foreach(var line in buyLines)
                 {
-                    buyAvail += line.kea(csb.kch);
+                    buyAvail += line.GetPlaceQty(csb.isBasket);
                 }
                 foreach(var line in sellLines)
                 {
-                    sellAvail += line.kea(csb.kch);
+                    sellAvail += line.GetPlaceQty(csb.isBasket);
                 }
 
                 // The basket can never exceed the smaller leg. For example, a request of 500 with
@@ -591,7 +591,7 @@ namespace SyvaDex
                 // starts at zero.
                 foreach(var line in csb.srcCsbList)
                 {
-                    if(csb.kch)
+                    if(csb.isBasket)
                     {
                         line.lQtyToPlace = line.lineItem.TotFillQty;
                     }
@@ -604,11 +604,11 @@ namespace SyvaDex
                 //first pass - one lot per line
                 for(int i = 0; i < buyLines.Count && buyBal > 0; i++)
                 {
-                    if(csb.kch && buyLines[i].lineItem.TotFillQty != 0)
+                    if(csb.isBasket && buyLines[i].lineItem.TotFillQty != 0)
                     {
                         buyBal -= buyLines[i].lineItem.TotFillQty;
                     }
-                    else if(buyLines[i].kea(csb.kch) >= lotQty && buyBal >= lotQty)
+                    else if(buyLines[i].GetPlaceQty(csb.isBasket) >= lotQty && buyBal >= lotQty)
                     {
                         buyLines[i].lQtyToPlace = lotQty;
                         buyBal -= lotQty;
@@ -616,11 +616,11 @@ namespace SyvaDex
                 }
                 for(int i = 0; i < sellLines.Count && sellBal > 0; i++)
                 {
-                    if(csb.kch && sellLines[i].lineItem.TotFillQty != 0)
+                    if(csb.isBasket && sellLines[i].lineItem.TotFillQty != 0)
                     {
                         sellBal -= sellLines[i].lineItem.TotFillQty;
                     }
-                    else if(sellLines[i].kea(csb.kch) >= lotQty && sellBal >= lotQty)
+                    else if(sellLines[i].GetPlaceQty(csb.isBasket) >= lotQty && sellBal >= lotQty)
                     {
                         sellLines[i].lQtyToPlace = lotQty;
                         sellBal -= lotQty;
@@ -628,8 +628,8 @@ namespace SyvaDex
                 }
 
                 //second pass - the balance
-                pAllocBalQty(buyLines, ref buyBal, lotQty, csb.kch);
-                pAllocBalQty(sellLines, ref sellBal, lotQty, csb.kch);
+                pAllocBalQty(buyLines, ref buyBal, lotQty, csb.isBasket);
+                pAllocBalQty(sellLines, ref sellBal, lotQty, csb.isBasket);
             }
             catch(Exception ex)
             {
@@ -647,7 +647,7 @@ namespace SyvaDex
         {
             for(int i = 0; i < lines.Count && bal > 0; i++)
             {
-                long avail = lines[i].kea(bIsUpdate);
+                long avail = lines[i].GetPlaceQty(bIsUpdate);
                 long placed = lines[i].lQtyToPlace;
                 if(avail - placed >= lotQty)
                 {
@@ -681,14 +681,14 @@ namespace SyvaDex
                 // The trailing "-" keeps basket 12 from matching keys of basket 123. The bare
                 // prefix itself is excluded.
                 prefix = bkt.BasketOrdId + "-";
-                foreach(var kvp in NorenStores.bluStore.adgk)
+                foreach(var kvp in NorenStores.bluStore.LineBookMapByDash)
                 {
                     if(!kvp.Key.Equals(prefix) && kvp.Key.StartsWith(prefix))
                     {
                         line = kvp.Value;
                         // A sub line id of zero or less marks a base line. Only base lines with an
                         // empty, new, suspended or pending-new status are collected.
-                        if(SyreVex.GeneralConvertor.GetLongValue.Invoke(line.SubLineOrdId) <= 0)
+                        if(SyreVex.GeneralConvertor.GetLongValue(line.SubLineOrdId) <= 0)
                         {
                             if(string.IsNullOrWhiteSpace(line.LineStatus)
                                 || line.LineStatus == NorenConstants.GetDescription(NorenConstants.OrderStatus.New)
@@ -776,13 +776,13 @@ namespace SyvaDex
 
                     // Both the line and its sub line must exist in the store. If either is
                     // missing, the whole edit is aborted rather than loading a partial basket.
-                    if(!NorenStores.bluStore.adgk.ContainsKey(subLineKey) || !NorenStores.bluStore.adgk.ContainsKey(lineKey))
+                    if(!NorenStores.bluStore.LineBookMapByDash.ContainsKey(subLineKey) || !NorenStores.bluStore.LineBookMapByDash.ContainsKey(lineKey))
                     {
                         perrsolveDelayed(DValues.INF019);
                         return;
                     }
-                    lineOrd = NorenStores.bluStore.adgk[lineKey];
-                    subLineOrd = NorenStores.bluStore.adgk[subLineKey];
+                    lineOrd = NorenStores.bluStore.LineBookMapByDash[lineKey];
+                    subLineOrd = NorenStores.bluStore.LineBookMapByDash[subLineKey];
 
                     // The same line or sub line appearing twice is reported and skipped, so no
                     // quantity is counted twice.
@@ -807,8 +807,8 @@ namespace SyvaDex
 
                 // The new basket is numbered after the existing entries, so ids are 1-based.
                 var csb = new CSBCreateItem(aa.ScripInfo, aa.Qtytofill, true, aa.TransType, true, lines, srcGrpItems.Count + 1);
-                csb.kdm(aa, buyQty, sellQty);
-                csb.kdm();
+                csb.SetFromBluBook(aa, buyQty, sellQty);
+                csb.Event_BlumosTick();
 
                 if(!string.IsNullOrEmpty(aa.OrdRemarks))
                 {
@@ -822,20 +822,20 @@ namespace SyvaDex
                         int bpsvalend = aa.OrdRemarks.IndexOf(']', bpsvalstrt);
                         if(bpsvalend > bpsvalstrt)
                         {
-                            csb.kda = aa.OrdRemarks.Substring(bpsvalstrt, bpsvalend - bpsvalstrt);
+                            csb.strCsbBps = aa.OrdRemarks.Substring(bpsvalstrt, bpsvalend - bpsvalstrt);
                             bChkBps = true;
-                            csb.ActBps = csb.kda;
+                            csb.ActBps = csb.strCsbBps;
                         }
 
                         // When the bps marker is present, the user remarks are the text before the
                         // first '|'. With no '|', the remarks become empty.
                         int remrkstrtndx = aa.OrdRemarks.IndexOf('|');
-                        csb.kcz = remrkstrtndx >= 0 ? aa.OrdRemarks.Substring(0, remrkstrtndx).Trim() : string.Empty;
+                        csb.strCsbRemarks = remrkstrtndx >= 0 ? aa.OrdRemarks.Substring(0, remrkstrtndx).Trim() : string.Empty;
                     }
                     else
                     {
                         // With no bps marker, the whole remark text is kept as the user remarks.
-                        csb.kcz = aa.OrdRemarks;
+                        csb.strCsbRemarks = aa.OrdRemarks;
                     }
                 }
 
@@ -862,7 +862,7 @@ namespace SyvaDex
                 string subLnDesn = "Basket id = " + lnOrd.BasketOrdId + "-" + lnOrd.LineOrdId;
 
                 //check if sub line
-                if(SyreVex.GeneralConvertor.GetLongValue.Invoke(lnOrd.SubLineOrdId) > 0)
+                if(SyreVex.GeneralConvertor.GetLongValue(lnOrd.SubLineOrdId) > 0)
                 {
                     perrsolve($"Basket id = {lnOrd.BasketOrdId}-{lnOrd.LineOrdId}-{lnOrd.SubLineOrdId} - open position cannot be added");
                     continue;
@@ -998,13 +998,13 @@ namespace SyvaDex
                     List<CSBLineItem> csbl = new List<CSBLineItem>();
                     // bqty is the basket quantity still to be spread over lines whose side differs
                     // from kee. Lines on the kee side keep their full unallocated quantity.
-                    long bqty = intra.kef; //finalize number of lines to be considered
+                    long bqty = intra.TotalAvailableQty; //finalize number of lines to be considered
 
-                    foreach(var l in intra.keb)
+                    foreach(var l in intra.OrderItems)
                     {
                         long lotSz = l.UnAllocatedQty;
 
-                        if(l.TransType != intra.kee)
+                        if(l.TransType != intra.ClientId)
                         {
                             if(bqty <= 0)
                             {
@@ -1023,7 +1023,7 @@ namespace SyvaDex
 
                         csbl.Add(new CSBLineItem(l, lotSz));
                     }
-                    var csb = new CSBCreateItem(intra.kec, intra.kef, true, intra.ked, false, csbl, srcGrpItems.Count + 1);
+                    var csb = new CSBCreateItem(intra.MwItem, intra.TotalAvailableQty, true, intra.TradeType, false, csbl, srcGrpItems.Count + 1);
                     srcGrpItems.Add(csb);
                 }
             }
@@ -1097,7 +1097,7 @@ namespace SyvaDex
                         var buydt = MilaBex.UFT_Convertor.ConvertStringToDateTime(buyGroup.Key.ExpiryDate);
                         var selldt = MilaBex.UFT_Convertor.ConvertStringToDateTime(sellGroup.Key.ExpiryDate);
 
-                        if(buydt.HasValue && selldt.HasValue)
+                        if(buydt != DateTime.MinValue && selldt != DateTime.MinValue)
                         {
                             string key, trgtTransType;
                             // The spread key always puts the nearer expiry token first. The side
@@ -1220,12 +1220,12 @@ namespace SyvaDex
             //check if each csb item is valid for creation
             foreach(var item in srcGrpItems)
             {
-                if(!DataValidator.mnm(item.CsbQty, item.trgetWatchItem.ScripInfo, wnd.ucBuyPrice, wnd, "(item = " + item.strCSB_Id + ")"))
+                if(!DataValidator.ValidateQty(item.CsbQty, item.trgetWatchItem.ScripInfo, wnd.ucBuyPrice, wnd, "(item = " + item.strCSB_Id + ")"))
                 {
                     return;
                 }
 
-                var qtyInThsCsb = SyreVex.GeneralConvertor.GetLongValue.Invoke(item.CsbQty);
+                var qtyInThsCsb = SyreVex.GeneralConvertor.GetLongValue(item.CsbQty);
 
                 if(qtyInThsCsb > item.CsbMaxQty)
                 {
@@ -1239,13 +1239,13 @@ namespace SyvaDex
                 {
                     item.CsbPrice = DValues.sDefaultInRt;
                 }
-                else if(SyreVex.GeneralConvertor.GetDoubleValue.Invoke(item.CsbPrice) != 0)
+                else if(SyreVex.GeneralConvertor.GetDoubleValue(item.CsbPrice) != 0)
                 {
-                    if(!DataValidator.mnn(item.CsbPrice, item.trgetWatchItem.ScripInfo, wnd.ucSellPrice, wnd, "(Price in of row= " + item.strCSB_Id + ")"))
+                    if(!DataValidator.ValidatePrice(item.CsbPrice, item.trgetWatchItem.ScripInfo, wnd.ucSellPrice, wnd, "(Price in of row= " + item.strCSB_Id + ")"))
                     {
                         return;
                     }
-                    if(!DataValidator.mnn(item.CsbPrice, item.trgetWatchItem, wnd.ucSellPrice, wnd, "(Price in of row= " + item.strCSB_Id + ")"))
+                    if(!DataValidator.ValidatePrice(item.CsbPrice, item.trgetWatchItem, wnd.ucSellPrice, wnd, "(Price in of row= " + item.strCSB_Id + ")"))
                     {
                         return;
                     }
@@ -1253,12 +1253,12 @@ namespace SyvaDex
 
                 // An edited basket cannot go below kci. Every line must get some quantity, and at
                 // least its filled quantity.
-                if(item.kch) //update of existing csb
+                if(item.isBasket) //update of existing csb
                 {
-                    if(qtyInThsCsb < item.kci)
+                    if(qtyInThsCsb < item.CsbMinQty)
                     {
                         wnd.ucBuyPrice.Focus();
-                        UFT_Helper.ShowMessageBox(wnd, DValues.sMsgBoxTitleErr, $"Quantity cannot be less than {item.kci}", IconType.Error);
+                        UFT_Helper.ShowMessageBox(wnd, DValues.sMsgBoxTitleErr, $"Quantity cannot be less than {item.CsbMinQty}", IconType.Error);
                         return;
                     }
 
@@ -1311,7 +1311,7 @@ namespace SyvaDex
             {
                 // Each entry is given its final position in the list order before the window
                 // closes.
-                srcGrpItems[i].kdm(i);
+                srcGrpItems[i].SetupRowData(i);
             }
 
             wnd.Close();
@@ -1376,7 +1376,7 @@ namespace SyvaDex
                 {
                     item.CsbPrice = DValues.sDefaultInRt;
                     item.CsbPriceType = EnumSetPrice.Lp;
-                    item.aigm(csbBPS);
+                    item.SetCsbBps(csbBPS);
                     item.csbLineOwnId = csbAssignLineUser;
                 }
                 wnd.txtPrcInBps.Focus();
@@ -1432,7 +1432,7 @@ namespace SyvaDex
             bIsDataLoadingIn = true;
             selectedPriceType = mSelectedCsbCreateItem.CsbPriceType;
             csbPriceIn = mSelectedCsbCreateItem.CsbPrice;
-            csbBPS = mSelectedCsbCreateItem.kda;
+            csbBPS = mSelectedCsbCreateItem.strCsbBps;
             bIsDataLoadingIn = false;
         }
 

@@ -49,6 +49,8 @@ namespace SyvaDex
                         (CreateMagBasketWin.RoleKey, typeof(CreateMagBasketWin)),
                         // The bulk order book hands a "DS" scrip to the multi-leg order book.
                         (MultiLegOrderBook.RoleKey, typeof(MultiLegOrderBook)),
+                        // The Blu and line books' "custom basket group" of the selected baskets or lines.
+                        (BrineLor.CustomBasketGroup, typeof(CustomBasketGrpWin)),
                     })
                     {
                         if (!string.IsNullOrEmpty(keyword))

@@ -20,6 +20,7 @@ using static MilaBex.NorenConstants;
 using static SyreVex.GeneralConvertor;
 using OmsProtos;
 using static SyvaDex.UFTConstants;
+using NCONST = MilaBex.NorenConstants;
 
 namespace SyvaDex
 {
@@ -138,8 +139,8 @@ namespace SyvaDex
             if (!bloadbystore)
             {
                 csbLineOwnId = NorenStores.userData.LoggedInUser;
-                string strssr = NorenStores.ConfigStore.GetValue(UFTConstants.SSR_USER, NorenStores.userData.LoggedInUser);
-                if (NorenStores.userData.GetSsrUsers() != null && NorenStores.userData.GetSsrUsers().Contains(strssr))
+                string strssr = NorenStores.settingsStore.GetValue(UFTConstants.SSR_USER, NorenStores.userData.LoggedInUser);
+                if (NorenStores.userData.get_UserList() != null && NorenStores.userData.get_UserList().Contains(strssr))
                 {
                     csbLineOwnId = strssr;
                 }
@@ -284,7 +285,7 @@ namespace SyvaDex
                 // Sub-line keys extend "basket_line", so "B1_2_1" matches the prefix "B1_2". The
                 // line's own key is skipped by the Equals check.
                 var fixOrdId = item.lineItem.BasketOrdId + "_" + item.lineItem.LineOrdId;
-                foreach (var opRef in NorenStores.LineBookStore.LineBookMap)
+                foreach (var opRef in NorenStores.bluStore.LineBookMapByUnderscore)
                 {
                     if (opRef.Key.Equals(fixOrdId))
                         continue;
@@ -296,12 +297,12 @@ namespace SyvaDex
 
                     // A sub-line is accepted only if its status is empty or is RE, TR or AB.
                     if (!string.IsNullOrWhiteSpace(obj.SubLineStatus) &&
-                        obj.SubLineStatus != GetDescription(OrderStatus.RE) &&
-                        obj.SubLineStatus != GetDescription(OrderStatus.TR) &&
-                        obj.SubLineStatus != GetDescription(OrderStatus.AB) )
+                        obj.SubLineStatus != NorenConstants.GetDescription(OrderStatus.RE) &&
+                        obj.SubLineStatus != NorenConstants.GetDescription(OrderStatus.TR) &&
+                        obj.SubLineStatus != NorenConstants.GetDescription(OrderStatus.AB) )
                         continue;
 
-                    if (obj.bAlgo)
+                    if (obj.IsAlgo)
                         continue;
 
                     if (!string.IsNullOrWhiteSpace(obj.AlgoName))
@@ -312,7 +313,7 @@ namespace SyvaDex
                     if (obj.UnAllocatedQty != item.lQtyToPlace)
                         continue;
 
-                    if (obj.FixRemarks != g_srTag)
+                    if (obj.OrdRemarks != g_srTag)
                         continue;
 
                     // If several tagged sub-lines match, the one with the highest sub-line id
@@ -354,7 +355,7 @@ namespace SyvaDex
 
                     var fixOrdId = item.lineItem.BasketOrdId + "_" + item.lineItem.LineOrdId;
 
-                    foreach (var opRef in NorenStores.LineBookStore.LineBookMap)
+                    foreach (var opRef in NorenStores.bluStore.LineBookMapByUnderscore)
                     {
                         if (opRef.Key.Equals(fixOrdId))
                             continue;
@@ -364,7 +365,7 @@ namespace SyvaDex
 
                         var obj = opRef.Value;
 
-                        if (obj.FixRemarks != g_srTag)
+                        if (obj.OrdRemarks != g_srTag)
                             continue;
                         
                         duplicateLines.Add(obj);
@@ -373,7 +374,7 @@ namespace SyvaDex
                     if (duplicateLines.Count > 0)
                     {
                         UFT_Helper.ShowLogMessage("ReqMap update event timed out. deleting duplicate orders", string.Empty, LogMsgType.Info);
-                        NorenStores.orderStore.DeleteLineOrders(duplicateLines);
+                        NorenStores.bluActions.CancelSubLinesLineByLine(duplicateLines);
                     }
                 }
             }
@@ -410,7 +411,7 @@ namespace SyvaDex
                 if (item.bConvertable) continue;
                 
                 string sLID = item.lineItem.BasketOrdId + "_" + item.lineItem.LineOrdId + "_" + item.lineItem.SubLineOrdId;
-                if (NorenStores.LineBookStore.LineBookMap.ContainsKey(sLID) && NorenStores.LineBookStore.LineBookMap[sLID].Qtytofill == item.lQtyToPlace)
+                if (NorenStores.bluStore.LineBookMapByUnderscore.ContainsKey(sLID) && NorenStores.bluStore.LineBookMapByUnderscore[sLID].Qtytofill == item.lQtyToPlace)
                 {
                     nLineProcessed++;
                     item.bConvertable = true;
@@ -504,12 +505,12 @@ namespace SyvaDex
                 csbBlubook.RejReason = "Timeout! Failed to link line orders for CSB order";
 
                 string sb2 = string.Format("bluBookModReq_exec_failed_" + csbBlubook.BasketOrderId);
-                BluOrdBroker.SendModifyBasketApproveResponse(sb2, csbBlubook, (List<CozyMQSpace.Core.Utils.Msg>)csllist,NorenStores.BluSettings.sBasketModifyAssignReg);
+                BluOrdBroker.SendModifyBasketApproveResponse(sb2, csbBlubook, (List<CozyMQSpace.Core.Utils.Msg>)csllist,NorenStores.bluApiMain.sBasketModifyAssignReg);
                 return;
             }
 
             string sb = string.Format("bluBookModReq_exec_ok_" + csbBlubook.BasketOrderId);
-            BluOrdBroker.SendModifyBasketApproveResponse(sb, csbBlubook, (List<CozyMQSpace.Core.Utils.Msg>)csllist, NorenStores.BluSettings.sBasketModifyAssignReg);
+            BluOrdBroker.SendModifyBasketApproveResponse(sb, csbBlubook, (List<CozyMQSpace.Core.Utils.Msg>)csllist, NorenStores.bluApiMain.sBasketModifyAssignReg);
         }
     }
     public sealed class CSBLineItem : ObservableObject

@@ -51,4 +51,65 @@ namespace SyvaDex
         public const string New_MP_No_Protect = "MP - No Protection";
         public const string New_MP_Protect = "MP - Protection";
     }
+
+    // Named by CustomBasketGrpWinVm.cs (the custom basket group window): its captions and messages
+    // (not in the code) and the default it puts in a price or bps box (a value it sends).
+    internal static class DValues
+    {
+        public const string sDefaultInRt = "0";
+        public const string sMsgBoxTitleErr = "#DValues.sMsgBoxTitleErr";
+        public const string sMsgBoxTitleQuery = "#DValues.sMsgBoxTitleQuery";
+        public const string sCsbWinTitleCreateDefaultIn = "#DValues.sCsbWinTitleCreateDefaultIn";
+        public const string sCsbBtnContentCreate = "#DValues.sCsbBtnContentCreate";
+        public const string sCsbBtnContentOfEdit = "#DValues.sCsbBtnContentOfEdit";
+        public const string sCsbBtnTtCreateDefaultIn = "#DValues.sCsbBtnTtCreateDefaultIn";
+        public const string INF002 = "#DValues.INF002";
+        public const string INF003 = "#DValues.INF003";
+        public const string INF014 = "#DValues.INF014";
+        public const string INF019 = "#DValues.INF019";
+        public const string QTY003 = "#DValues.QTY003";
+        public const string QTY004 = "#DValues.QTY004";
+    }
+
+    // Named by CustomBasketGrpWinVm.cs: the price types of a custom basket (limit, market), as
+    // sent in its orders.
+    internal static class EnumSetPrice
+    {
+        public const string Lp = "LMT";
+        public const string Mp = "MKT";
+    }
+
+    // Named by CustomBasketGrpWinVm.cs: the sides as the line book shows them.
+    internal static class TrnType
+    {
+        public const string BUY = "BUY";
+        public const string SEL = "SELL";
+    }
+
+    // Named by CustomBasketGrpWinVm.cs: the basket logic of a stand-alone line and of a line added
+    // to a custom basket (compared with the lines' basket logic, which the basket screens send).
+    internal static class OMSConstants
+    {
+        public const string s_NoBsktLogic = "NONE";
+        public const string s_CustBsktLogic = "CSB";
+    }
+
+    // Named by CustomBasketGrpWinVm.cs: the start of a futures instrument name (only futures may
+    // form a custom basket).
+    internal static class EnumParseInstru
+    {
+        public const string SFX = "FUT";
+    }
+
+    // Named by CustomBasketGrpWinVm.cs: the role that allows market price baskets.
+    internal static class ConstantsBnbTags
+    {
+        public const string ALLOW_PRICE_OP = nameof(ALLOW_PRICE_OP);
+    }
+
+    // Named by Orders_ModifyPopup.cs: the mode mark a custom basket entry shows.
+    internal static class Symbol
+    {
+        public const string _ARROW = "#Symbol._ARROW";
+    }
 }

@@ -19,4 +19,10 @@ public static partial class UFT_Helper
         if (SyvaDex.UFT_Stores.OrdersStore.ShowToasts)
             NotifyManager.NotifyLog("Order Cancel request sent..", false);
     }
+
+    /// <summary>Shows a message in the main window's status bar (the window and source are not used).</summary>
+    public static void UpdateStatus(Window owner, string source, string message, MilaBex.NorenConstants.IconType iconType)
+    {
+        NorenStores.statusBarViewModel.statusText = message;
+    }
 }

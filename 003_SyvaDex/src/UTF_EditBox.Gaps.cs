@@ -36,5 +36,19 @@ namespace SyvaDex
         /// market policy is chosen (its up/down stepping).
         /// </summary>
         public bool IsFromUpDwnBtns { get; set; }
+
+        /// <summary>The box holds a quantity of the scrip (null: of no scrip): whole numbers, checked against it.</summary>
+        public void SetQtyScrip(SyreVex.ScripData scrip)
+        {
+            SetScripInfo(scrip);
+            IsNumeric = true;
+        }
+
+        /// <summary>The box holds a price of the scrip (null: of no scrip): decimals, checked against it.</summary>
+        public void SetPriceScrip(SyreVex.ScripData scrip)
+        {
+            SetScripInfo(scrip);
+            IsFloatNumeric = true;
+        }
     }
 }

@@ -15,7 +15,7 @@ namespace SyvaDex.UFT_Stores
     /// Queens entry, so only real changes are announced. The exceptions are the ScripInfo
     /// pass-throughs, the flags driven by the executor setters, and the few plain public fields.
     /// </summary>
-    public sealed class BluBookItem : ObservableObject
+    public sealed partial class BluBookItem : ObservableObject
     {
         private ColorCustomize _bluRowColor;
         public ColorCustomize BluRowColor

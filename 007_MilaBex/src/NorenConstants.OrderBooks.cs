@@ -1,0 +1,18 @@
+namespace MilaBex
+{
+    public static partial class NorenConstants
+    {
+        // Named (as NCONST) by the custom basket group's entries (003 Orders_ModifyPopup.cs).
+        /// <summary>The price of a new market-price request.</summary>
+        public const string NEW_REQ_MKT_PRICE = "0";
+        /// <summary>How a custom basket entry was formed: from a spread of two contracts, or by side.</summary>
+        public const string NEW_REQ_CSB_SPREAD = nameof(NEW_REQ_CSB_SPREAD);
+        public const string NEW_REQ_CSB_TRANSMODE = nameof(NEW_REQ_CSB_TRANSMODE);
+
+        /// <summary>Item texts: a buy as the line book shows it.</summary>
+        public static class It
+        {
+            public const string _B = "BUY";
+        }
+    }
+}
