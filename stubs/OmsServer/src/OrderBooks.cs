@@ -11,6 +11,7 @@ namespace OmsServer
         public const string KeyOtrReport = "slGtOtrRep";
         public const string KeyAccountDetails = "crGtCliDtls";
         public const string KeyApproveLimits = "slAprvLmts";
+        public const string KeyBluCreateSubLine = "swCrtSubLine";
         public const string KeyMagDefinitions = "crGtMagDefs";
         public const string KeyMagDefinition = "crGtMagDef";
         public const string KeyMagDefinitionUpdate = "crUpdMagDef";
@@ -35,6 +36,7 @@ namespace OmsServer
             _handlers[KeyMagDefinitions] = req => WithUser(req, user => Answer(req, _magDefinitions.Values.OrderBy(d => d.MagName)
                 .Select(d => new MagDefinition { MagName = d.MagName, MagDesc = d.MagDesc, MagType = d.MagType, MagUserId = d.MagUserId })));
             _handlers[KeyMagDefinition] = MagDefinitionOf;
+            _handlers[KeyBluCreateSubLine] = CreateSubLine;
             _handlers[KeyMagDefinitionUpdate] = UpdateMagDefinition;
             _handlers[KeyMagDefinitionDelete] = DeleteMagDefinition;
         }
@@ -173,6 +175,35 @@ namespace OmsServer
                 if (client.IsSubscribed(key))
                     client.Publish(key, payload);
             }
+        }
+    
+        /// <summary>
+        /// A sub-line under a line of a basket (the custom basket group places them): numbered
+        /// after the line's other sub-lines, kept with the basket's lines and told to the Blu
+        /// subscribers; a line the basket does not have is rejected.
+        /// </summary>
+        void CreateSubLine(CozyServerRequest req)
+        {
+            var p = Read<BasketOrderParams>(req);
+            WithBasket(req, p, "given a sub-line", basket =>
+            {
+                lock (_baskets)
+                {
+                    if (!basket.Lines.Any(l => l.LineOrderId == p.LineOrderId && l.SubLineOrderId == 0))
+                    {
+                        BluAck(req, p, StatusBluRejected, "basket " + p.BasketOrderId + " has no line " + p.LineOrderId);
+                        return;
+                    }
+                    p.SubLineOrderId = (ulong)basket.Lines.Count(l => l.LineOrderId == p.LineOrderId && l.SubLineOrderId != 0) + 1;
+                    if (string.IsNullOrEmpty(p.SubLineOwnerUserId))
+                        p.SubLineOwnerUserId = p.UserId;
+                    p.NorenTimeStamp = OrderStore.Now();
+                    basket.Lines.Add(p);
+                }
+                Write("sub-line " + p.BasketOrderId + "_" + p.LineOrderId + "_" + p.SubLineOrderId + " " + p.QtyToFill);
+                BluAck(req, p, StatusOk, null);
+                PushBlu(basket, p);
+            });
         }
     }
 }
