@@ -51,6 +51,8 @@ namespace SyvaDex
                         (MultiLegOrderBook.RoleKey, typeof(MultiLegOrderBook)),
                         // The Blu and line books' "custom basket group" of the selected baskets or lines.
                         (BrineLor.CustomBasketGroup, typeof(CustomBasketGrpWin)),
+                        // The line placement's slice preview (PlacelineProWinVm).
+                        ("SlicePreview", typeof(SlicePreviewWin)),
                     })
                     {
                         if (!string.IsNullOrEmpty(keyword))

@@ -33,9 +33,6 @@ namespace SyvaDex
         /// </summary>
         public enum xf { Buy, Sell, Modify_Buy, Modify_Sell, BM, Future, Option, et0, et2, et3, et4, ky, kz }
 
-        /// <summary>Mode of the TWAP order entry (AlgoTwapViewModel.SetWindowMode): plain TWAP, TWAP within a price band, or LS.</summary>
-        public enum I1i1lii1IlIi { TWAP, TWAPPB, LS }
-
         public enum GrpFormSource { }
 
         public enum ScripAddFormType { }
