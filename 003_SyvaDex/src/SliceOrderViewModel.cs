@@ -3,6 +3,7 @@ using DevExpress.Xpf.Core;
 using Microsoft.Win32;
 using MilaBex;
 using SyreVex;
+using OmsBlu;
 using OmsProtos;
 using System.Collections;
 using System.Collections.ObjectModel;

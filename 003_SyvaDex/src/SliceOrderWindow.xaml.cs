@@ -12,7 +12,10 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
+using SyvaDex.Controls;
 using SyvaDex.CustomControls;
+using SyvaDex.DRV_UI;
+using SyvaDex.DV_ViewModels;
 using SyvaDex.UFT_Stores;
 using SyvaDex.UTF_Helper;
 

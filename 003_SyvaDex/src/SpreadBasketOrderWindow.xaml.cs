@@ -8,6 +8,7 @@ using SyvaDex.CustomControls;
 using SyvaDex.UFT_Stores;
 using SyvaDex.UTF_Helper;
 using static SyvaDex.UFT_Helper;
+using static SyvaDex.UFT_Stores.SpreadBasketOrderModelData;
 
 namespace SyvaDex
 {
