@@ -279,6 +279,8 @@ namespace OmsServer
                     bcast.LineOrderId = line.LineOrderId;
                     bcast.LineOwnerUserId = line.LineOwnerUserId;
                     bcast.LineStatus = (int)OrdState.OPEN;
+                    if (line.SubLineOrderId != 0)
+                        bcast.SubLineOrderId = line.SubLineOrderId;
                 }
                 return bcast;
             }
