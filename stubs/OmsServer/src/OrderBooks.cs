@@ -12,6 +12,10 @@ namespace OmsServer
         public const string KeyAccountDetails = "crGtCliDtls";
         public const string KeyApproveLimits = "slAprvLmts";
         public const string KeyBluCreateSubLine = "swCrtSubLine";
+        public const string KeyIoiOrders = "bGtIoiOrds";
+        public const string KeyIoiCreate = "swCrtIoiBskt";
+        public const string KeyIoiModify = "swMdfyIoiBskt";
+        public const string KeyIoiCancel = "swCnclIoiBskt";
         public const string KeyMagDefinitions = "crGtMagDefs";
         public const string KeyMagDefinition = "crGtMagDef";
         public const string KeyMagDefinitionUpdate = "crUpdMagDef";
@@ -37,6 +41,11 @@ namespace OmsServer
                 .Select(d => new MagDefinition { MagName = d.MagName, MagDesc = d.MagDesc, MagType = d.MagType, MagUserId = d.MagUserId })));
             _handlers[KeyMagDefinition] = MagDefinitionOf;
             _handlers[KeyBluCreateSubLine] = CreateSubLine;
+            // IOI baskets are baskets marked IoiInd: created, modified and cancelled as the others are.
+            _handlers[KeyIoiCreate] = CreateBasket;
+            _handlers[KeyIoiModify] = ModifyBasket;
+            _handlers[KeyIoiCancel] = CancelBasket;
+            _handlers[KeyIoiOrders] = IoiOrders;
             _handlers[KeyMagDefinitionUpdate] = UpdateMagDefinition;
             _handlers[KeyMagDefinitionDelete] = DeleteMagDefinition;
         }
@@ -203,6 +212,19 @@ namespace OmsServer
                 Write("sub-line " + p.BasketOrderId + "_" + p.LineOrderId + "_" + p.SubLineOrderId + " " + p.QtyToFill);
                 BluAck(req, p, StatusOk, null);
                 PushBlu(basket, p);
+            });
+        }
+    
+        /// <summary>The IOI baskets (IoiInd) the user is involved in; an admin (privilege 1) gets all of them.</summary>
+        void IoiOrders(CozyServerRequest req)
+        {
+            WithUser(req, user =>
+            {
+                List<BluBroadcastParams> found;
+                lock (_baskets)
+                    found = _baskets.Values.Where(b => b.Params.IoiInd && (user.Privilege == 1 || b.Involves(user.UserId)))
+                        .Select(b => BluBroadcast(b, null)).ToList();
+                Answer(req, found);
             });
         }
     }
