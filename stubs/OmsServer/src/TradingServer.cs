@@ -51,6 +51,7 @@ namespace OmsServer
             AddUiMsgHandlers();
             AddHoldingHandlers();
             AddNewsHandlers();
+            AddOrderBookHandlers();
         }
 
         public void Start(int port)
