@@ -1,7 +1,7 @@
 // Stand-in for the trading servers (stubs/OmsServer): the BLU books' statistics. The VWAP summary of a
 // basket or line answers, per asked time window, the volume and volume-weighted price of the fills of this
 // run on each instrument (and over all of them when several are asked); the history of a basket, line or
-// sub-line answers every state of it that was pushed; a sub-line modify is refused (no sub-lines here). Request names as NorenBluApi names them. Own code.
+// sub-line answers every state of it that was pushed; a sub-line modify sets its quantity and price. Request names as NorenBluApi names them. Own code.
 using CozyMQ.LoadBalancing.Request;
 using OmsProtos;
 
@@ -67,20 +67,37 @@ namespace OmsServer
         }
 
         /// <summary>
-        /// A sub-line modify (the delegate-to-algo dialog's quantity reduction): the basket and its line
-        /// must exist; lines are not split into sub-lines here, so the sub-line named is not found.
+        /// A sub-line modify (the delegate-to-algo dialog's quantity reduction): the sub-line of the
+        /// basket's line takes the quantity (and price, price type) sent and is told to the Blu
+        /// subscribers; a sub-line the basket does not have is rejected.
         /// </summary>
         void ModifySubLine(CozyServerRequest req)
         {
             var p = Read<BasketOrderParams>(req);
             WithBasket(req, p, "modified", basket =>
             {
-                bool hasLine;
+                BasketOrderParams sub;
                 lock (_baskets)
-                    hasLine = basket.Lines.Any(l => l.LineOrderId == p.LineOrderId);
-                BluAck(req, p, StatusBluRejected, hasLine
-                    ? "sub-line " + p.SubLineOrderId + " of line " + p.BasketOrderId + "_" + p.LineOrderId + " not found"
-                    : "line " + p.BasketOrderId + "_" + p.LineOrderId + " not found");
+                {
+                    sub = basket.Lines.FirstOrDefault(l => l.LineOrderId == p.LineOrderId && l.SubLineOrderId == p.SubLineOrderId && p.SubLineOrderId != 0);
+                    if (sub != null)
+                    {
+                        if (p.QtyToFill > 0)
+                            sub.QtyToFill = p.QtyToFill;
+                        if (p.ShouldSerializePriceToFill())
+                            sub.PriceToFill = p.PriceToFill;
+                        if (!string.IsNullOrEmpty(p.PriceType))
+                            sub.PriceType = p.PriceType;
+                        sub.NorenTimeStamp = OrderStore.Now();
+                    }
+                }
+                if (sub == null)
+                {
+                    BluAck(req, p, StatusBluRejected, "sub-line " + p.BasketOrderId + "_" + p.LineOrderId + "_" + p.SubLineOrderId + " not found");
+                    return;
+                }
+                BluAck(req, p, StatusBluOk, null);
+                PushBlu(basket, sub);
             });
         }
 

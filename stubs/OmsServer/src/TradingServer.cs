@@ -52,6 +52,7 @@ namespace OmsServer
             AddHoldingHandlers();
             AddNewsHandlers();
             AddAlgoHandlers();
+            AddOrderBookHandlers();
         }
 
         public void Start(int port)
