@@ -9,6 +9,7 @@ using OmsProtos;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using UFTConstants;
 
 
 namespace SyvaDex;

@@ -1,4 +1,5 @@
 using MilaBex;
+using NorenApi.Controls;
 using SyreVex;
 using System;
 using System.Collections.Generic;
@@ -11,8 +12,10 @@ using SyvaDex.UFT_Stores;
 using static MilaBex.NorenConstants;
 using static MilaBex.PriceConvertor;
 using static MilaBex.UFT_Convertor;
+using static MilaBex.UFT_Utils;
+using static MilaBex.UFT_XmlUtils;
 using static SyreVex.GeneralConvertor;
-using static SyvaDex.UFTConstants;
+using static UFTConstants;
 using static SyvaDex.ExchProd_Data;
 using OmsProtos;
 

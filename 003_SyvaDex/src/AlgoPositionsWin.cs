@@ -4,10 +4,13 @@ using System.Windows.Controls;
 using DevExpress.Xpf.Grid;
 using SyreVex;
 using MilaBex;
+using SyreVex.NorenDataModels;
 using System.Windows.Threading;
 using FontAwesome.Sharp;
 using DevExpress.Xpf.Core;
+using SyreVex.SolriLia;
 using System.Diagnostics.Eventing.Reader;
+using NorenApi.NorenResponse;
 using DevExpress.Data;
 using System.Security.Cryptography;
 using Microsoft.Win32;
@@ -20,6 +23,7 @@ using System.Windows.Interop;
 
 using DevExpress.Mvvm;
 using DevExpress.Xpf.Core.ConditionalFormatting;
+using SyreVex.History;
 
 namespace SyvaDex
 {

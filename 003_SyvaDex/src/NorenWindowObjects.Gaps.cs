@@ -106,6 +106,8 @@ namespace SyvaDex
                         (BulkOrderBook.RoleKey, typeof(BulkOrderBook)),
                         (ImmediateSliceOrder.RoleKey, typeof(ImmediateSliceOrder)),
                         (CreateMagBasketWin.RoleKey, typeof(CreateMagBasketWin)),
+                        (BluCreateSpreadWindow.RoleKey, typeof(BluCreateSpreadWindow)),
+                        (BluVWAPStats.RoleKey, typeof(BluVWAPStats)),
                         // The bulk order book hands a "DS" scrip to the multi-leg order book.
                         (MultiLegOrderBook.RoleKey, typeof(MultiLegOrderBook)),
                         // The Blu and line books' "custom basket group" of the selected baskets or lines.
