@@ -27,7 +27,7 @@ namespace SyvaDex
         string _strKey;
         Brush _brshBluBackGround;
         Brush _brshBluTxtColor;
-        RowColor_ _RowColor;
+        ColorCustomize _RowColor;
         string _TextResouce;
         string _BackResource;
 
@@ -39,7 +39,7 @@ namespace SyvaDex
 
         #endregion
 
-        public DefColorItem(string strKey, string TextResouce, string BackResource, RowColor_ RowColor)
+        public DefColorItem(string strKey, string TextResouce, string BackResource, ColorCustomize RowColor)
         {
             // Initialize Properties
             this.strKey = strKey;
@@ -120,7 +120,7 @@ namespace SyvaDex
             }
 
         }
-        public RowColor_ RowColor
+        public ColorCustomize RowColor
         {
             get { return _RowColor; }
             set

@@ -31,17 +31,17 @@ namespace SyvaDex
             AutoHideExpandState = DevExpress.Xpf.Docking.Base.AutoHideExpandState.Hidden;
 
             // One logger instance is created lazily and shared by every DockLogWindow.
-            if (NorenWindowObjects.rzh == null)
-                NorenWindowObjects.rzh = new UFT_Logger();
+            if (NorenWindowObjects.logger == null)
+                NorenWindowObjects.logger = new UFT_Logger();
 
             // Logger content and font settings are applied only outside that app status; the
             // logger is still created either way.
             if (NorenStores.AppStatus != NorenConstants.AppStatus.aztl)
             {
-                Content = NorenWindowObjects.rzh;
+                Content = NorenWindowObjects.logger;
                 // double.Parse throws on a stored value it cannot read, aborting construction.
-                NorenWindowObjects.rzh.acsg.FontSize = double.Parse(NorenStores.settingsStore.GetValue(UFTConstants.aayb, n.cor(-184369246)));
-                NorenWindowObjects.rzh.acsg.FontFamily = new System.Windows.Media.FontFamily(NorenStores.settingsStore.GetValue(UFTConstants.aayc, n.cor(-184369219)));
+                NorenWindowObjects.logger.FontSize = double.Parse(NorenStores.settingsStore.GetValue(UFTConstants.aayb, n.cor(-184369246)));
+                NorenWindowObjects.logger.FontFamily = new System.Windows.Media.FontFamily(NorenStores.settingsStore.GetValue(UFTConstants.aayc, n.cor(-184369219)));
             }
             // Gives the panel a fixed serialization ID so saved layouts can find this panel again.
             DevExpress.Xpf.Core.Serialization.DXSerializer.SetSerializationID(this, n.cor(-184480215));

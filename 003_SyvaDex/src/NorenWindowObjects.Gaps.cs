@@ -37,6 +37,10 @@ namespace SyvaDex
                         // The plug-ins' navigation to the position book (UFTActions.RequestNavigate):
                         // the account id goes to PositionsWindow.OnInvokeDockWindow's entity selector.
                         (n.cor(-184477823), typeof(PositionsWindow)),
+                        // The notification list's own row (NotificationWinViewModel.NotificationsClick).
+                        (SyvaDex.UFT_Windows.MS.constNotifications, typeof(SyvaDex.UFT_Windows.NotificationWin)),
+                        // The status bar's OpenLogs names the docked log window's InstanceName.
+                        (n.cor(-184480144), typeof(DockLogWindow)),
                     })
                     {
                         if (!string.IsNullOrEmpty(keyword))

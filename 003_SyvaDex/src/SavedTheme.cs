@@ -10,7 +10,7 @@ public sealed class SavedTheme :IValueConverter
 {
     public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
     {
-        return NorenStores.settingsStore.GetSavedTheme();
+        return NorenStores.settingsStore.GetSelectedThemeKey();
     }
     public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
     {

@@ -48,10 +48,16 @@ namespace SyvaDex
         }
 
         /// <summary>
-        /// Opens the floating log window (the status bar's double click on the status text).
+        /// Opens the log window the source names (the status bar's double click names the docked
+        /// log window); any other source opens the floating log window.
         /// </summary>
         public void OpenLogs(string source, object args)
         {
+            if (!string.IsNullOrEmpty(source) && NorenStores.NorenWindows.windowTypes.ContainsKey(source))
+            {
+                acig(source, args as object[]);
+                return;
+            }
             UFT_Invoker.InvokeWindow_FloatLog();
         }
     }

@@ -1,6 +1,5 @@
 using SyreVex;
 using System.Windows;
-using static SyreVex.PluginCodeFactory;
 using SyvaDex.UFT_Stores;
 
 

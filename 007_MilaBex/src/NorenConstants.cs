@@ -274,7 +274,9 @@ namespace MilaBex
             SPLASH_SCREEN, RegularMode, logout, CONNECTED, SUBSCRIBING, SYNCHRONIZATION_COMPLETED, Trading,
             TRIAL, Running, closing, SOD, LoginProgress, NONE, AUTO, StartUp, LoggedIn, Initializing,
             CONNECTED_ONLINE, Finished, UserLoggedOut, RECONNECTION_SUCCESS_UPDATE, DefaultMode, Loading,
-            Active, Authenticated, Connecting, ATTEMPT_LOGIN, LOGIN_FAILED, APP_READY
+            Active, Authenticated, Connecting, ATTEMPT_LOGIN, LOGIN_FAILED, APP_READY,
+            // Named by 003's DockLogWindow: another build's status that nothing here sets.
+            aztl
         }
 
         /// <summary>

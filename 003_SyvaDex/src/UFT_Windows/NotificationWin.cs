@@ -21,11 +21,11 @@ namespace SyvaDex.UFT_Windows
             this.InitializeComponent();
             // Reuses the shared view model so the counts raised before this window opened remain
             // visible.
-            if (NorenStores.rbi == null)
+            if (NorenStores.notificationWinViewModel == null)
             {
-                NorenStores.rbi = new NotificationWinViewModel();
+                NorenStores.notificationWinViewModel = new NotificationWinViewModel();
             }
-            this.DataContext = NorenStores.rbi;
+            this.DataContext = NorenStores.notificationWinViewModel;
         }
 
         private void UcLoaded(object sender, RoutedEventArgs e)
@@ -34,9 +34,9 @@ namespace SyvaDex.UFT_Windows
           // only when the list is still empty; this keeps a reloaded window from adding rows
           // twice.
           this.Dispatcher.BeginInvoke(() => {
-               if (NorenStores.rbi.notificationSrc.Count == 0)
+               if (NorenStores.notificationWinViewModel.notificationSrc.Count == 0)
                {
-                                                   NorenStores.rbi.LoadNotificationDefault();
+                                                   NorenStores.notificationWinViewModel.LoadNotificationDefault();
                }
           });
         }
