@@ -26,7 +26,7 @@ namespace SyvaDex
     /// state, workspace and docking commands, ribbon launch buttons and pop-up alerts. Every
     /// settable property raises frd only when the value actually changes.
     /// </summary>
-    public sealed class MainWindowViewModel : BaseWinViewModel
+    public sealed partial class MainWindowViewModel : BaseWinViewModel
     {
         #region PrivateVariables
         public MainWindow pwi;

@@ -2,6 +2,19 @@ namespace SyvaDex
 {
     public partial class OrderEntryViewModel
     {
+        private static System.Windows.Media.Brush buyColor = UFTConstants.BuyColor;
+        private static System.Windows.Media.Brush sellColor = UFTConstants.SellColor;
+
+        /// <summary>
+        /// The order entry's buy and sell colours (the colour tab's picks); a null colour is kept
+        /// as it was.
+        /// </summary>
+        public static void frs(System.Windows.Media.Brush buy, System.Windows.Media.Brush sell = null)
+        {
+            if (buy != null) buyColor = buy;
+            if (sell != null) sellColor = sell;
+        }
+
         /// <summary>
         /// The form places an after-market order (PlaceOrderParams.Amo); the AMO invokers set it
         /// each time they open the form.

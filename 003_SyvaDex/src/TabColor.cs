@@ -8,7 +8,6 @@ using USTI = SyvaDex.IndexWatchViewModel;
 using USM = SyvaDex.UFT_Stores.MarketWatchViewModel;
 using USN = SyvaDex.UFT_Stores.MarketWatchStore;
 using USS = SyvaDex.SnapQuoteViewModel;
-using UTOB = SyvaDex.UFT_Stores.OptionBasketViewModel;
 using UVM = SyvaDex.UFT_Stores.PositionsViewModel;
 using UVI = SyvaDex.UFT_Stores.PositionsItem;
 using UXR = SyvaDex.RedViewLimitsViewModel;
@@ -87,7 +86,7 @@ namespace SyvaDex
             {
                 if (Equals(_cmdWatchBuyColor, value)) return;
                 _cmdWatchBuyColor = value;
-                OPC(nameof(cmdWatchBuyColor));
+                OnPropertyChanged(nameof(cmdWatchBuyColor));
             }
         }
 
@@ -99,7 +98,7 @@ namespace SyvaDex
             {
                 if (Equals(_cmdWatchSellColor, value)) return;
                 _cmdWatchSellColor = value;
-                OPC(nameof(cmdWatchSellColor));
+                OnPropertyChanged(nameof(cmdWatchSellColor));
             }
         }
 
@@ -111,7 +110,7 @@ namespace SyvaDex
             {
                 if (Equals(_cmdBuyColor, value)) return;
                 _cmdBuyColor = value;
-                OPC(nameof(cmdBuyColor));
+                OnPropertyChanged(nameof(cmdBuyColor));
             }
         }
 
@@ -123,7 +122,7 @@ namespace SyvaDex
             {
                 if (Equals(_cmdSellColor, value)) return;
                 _cmdSellColor = value;
-                OPC(nameof(cmdSellColor));
+                OnPropertyChanged(nameof(cmdSellColor));
             }
         }
 
@@ -135,7 +134,7 @@ namespace SyvaDex
             {
                 if (Equals(_cmdProfitColor, value)) return;
                 _cmdProfitColor = value;
-                OPC(nameof(cmdProfitColor));
+                OnPropertyChanged(nameof(cmdProfitColor));
             }
         }
 
@@ -147,7 +146,7 @@ namespace SyvaDex
             {
                 if (Equals(_cmdLossColor, value)) return;
                 _cmdLossColor = value;
-                OPC(nameof(cmdLossColor));
+                OnPropertyChanged(nameof(cmdLossColor));
             }
         }
 
@@ -159,7 +158,7 @@ namespace SyvaDex
             {
                 if (Equals(_cmd52wkHColor, value)) return;
                 _cmd52wkHColor = value;
-                OPC(nameof(cmd52wkHColor));
+                OnPropertyChanged(nameof(cmd52wkHColor));
             }
         }
 
@@ -171,7 +170,7 @@ namespace SyvaDex
             {
                 if (Equals(_cmd52wkLColor, value)) return;
                 _cmd52wkLColor = value;
-                OPC(nameof(cmd52wkLColor));
+                OnPropertyChanged(nameof(cmd52wkLColor));
             }
         }
 
@@ -183,7 +182,7 @@ namespace SyvaDex
             {
                 if (Equals(_cmdIndxClr, value)) return;
                 _cmdIndxClr = value;
-                OPC(nameof(cmdIndxClr));
+                OnPropertyChanged(nameof(cmdIndxClr));
             }
         }
 
@@ -195,7 +194,7 @@ namespace SyvaDex
             {
                 if (Equals(_cmdSqClr, value)) return;
                 _cmdSqClr = value;
-                OPC(nameof(cmdSqClr));
+                OnPropertyChanged(nameof(cmdSqClr));
             }
         }
 
@@ -207,7 +206,7 @@ namespace SyvaDex
             {
                 if (Equals(_cmdPostvLimitsClr, value)) return;
                 _cmdPostvLimitsClr = value;
-                OPC(nameof(cmdPostvLimitsClr));
+                OnPropertyChanged(nameof(cmdPostvLimitsClr));
             }
         }
 
@@ -219,7 +218,7 @@ namespace SyvaDex
             {
                 if (Equals(_cmdNegatvLimitsClr, value)) return;
                 _cmdNegatvLimitsClr = value;
-                OPC(nameof(cmdNegatvLimitsClr));
+                OnPropertyChanged(nameof(cmdNegatvLimitsClr));
             }
         }
 
@@ -235,7 +234,7 @@ namespace SyvaDex
             {
                 if (_Is52WkBased == value) return;
                 _Is52WkBased = value;
-                OPC(nameof(Is52WkBased));
+                OnPropertyChanged(nameof(Is52WkBased));
             }
         }
 
@@ -247,7 +246,7 @@ namespace SyvaDex
             {
                 if (_IsDayBased == value) return;
                 _IsDayBased = value;
-                OPC(nameof(IsDayBased));
+                OnPropertyChanged(nameof(IsDayBased));
             }
         }
 
@@ -264,7 +263,7 @@ namespace SyvaDex
             {
                 if (Equals(_BuyWatchColorSquare, value)) return;
                 _BuyWatchColorSquare = value;
-                OPC(nameof(BuyWatchColorSquare));
+                OnPropertyChanged(nameof(BuyWatchColorSquare));
             }
         }
 
@@ -276,7 +275,7 @@ namespace SyvaDex
             {
                 if (Equals(_SellWatchColorSquare, value)) return;
                 _SellWatchColorSquare = value;
-                OPC(nameof(SellWatchColorSquare));
+                OnPropertyChanged(nameof(SellWatchColorSquare));
             }
         }
 
@@ -288,7 +287,7 @@ namespace SyvaDex
             {
                 if (Equals(_BuyColorSquare, value)) return;
                 _BuyColorSquare = value;
-                OPC(nameof(BuyColorSquare));
+                OnPropertyChanged(nameof(BuyColorSquare));
             }
         }
 
@@ -300,7 +299,7 @@ namespace SyvaDex
             {
                 if (Equals(_SellColorSquare, value)) return;
                 _SellColorSquare = value;
-                OPC(nameof(SellColorSquare));
+                OnPropertyChanged(nameof(SellColorSquare));
             }
         }
 
@@ -316,7 +315,7 @@ namespace SyvaDex
             {
                 if (Equals(_wkh52Square, value)) return;
                 _wkh52Square = value;
-                OPC(nameof(wkh52Square));
+                OnPropertyChanged(nameof(wkh52Square));
             }
         }
         private System.Windows.Media.Brush _wkl52Square = (System.Windows.Media.Brush)Application.Current.Resources["Ec_9"];
@@ -327,11 +326,11 @@ namespace SyvaDex
             {
                 if (Equals(_wkl52Square, value)) return;
                 _wkl52Square = value;
-                OPC(nameof(wkl52Square));
+                OnPropertyChanged(nameof(wkl52Square));
             }
         }
 
-        private System.Windows.Media.Brush _ProfitColorSquare = UVM.aggc();
+        private System.Windows.Media.Brush _ProfitColorSquare = UVM.RateColor;
         public System.Windows.Media.Brush ProfitColorSquare
         {
             get => _ProfitColorSquare;
@@ -339,11 +338,11 @@ namespace SyvaDex
             {
                 if (Equals(_ProfitColorSquare, value)) return;
                 _ProfitColorSquare = value;
-                OPC(nameof(ProfitColorSquare));
+                OnPropertyChanged(nameof(ProfitColorSquare));
             }
         }
 
-        private System.Windows.Media.Brush _LossColorSquare = UVM.agge();
+        private System.Windows.Media.Brush _LossColorSquare = UVM.RedColor;
         public System.Windows.Media.Brush LossColorSquare
         {
             get => _LossColorSquare;
@@ -351,11 +350,11 @@ namespace SyvaDex
             {
                 if (Equals(_LossColorSquare, value)) return;
                 _LossColorSquare = value;
-                OPC(nameof(LossColorSquare));
+                OnPropertyChanged(nameof(LossColorSquare));
             }
         }
 
-        private System.Windows.Media.Brush _IndxUpColorSquare = USTI.osj();
+        private System.Windows.Media.Brush _IndxUpColorSquare = USTI.GetUpColor();
         public System.Windows.Media.Brush IndxUpColorSquare
         {
             get => _IndxUpColorSquare;
@@ -363,11 +362,11 @@ namespace SyvaDex
             {
                 if (Equals(_IndxUpColorSquare, value)) return;
                 _IndxUpColorSquare = value;
-                OPC(nameof(IndxUpColorSquare));
+                OnPropertyChanged(nameof(IndxUpColorSquare));
             }
         }
 
-        private System.Windows.Media.Brush _IndxDownColorSquare = USTI.osl();
+        private System.Windows.Media.Brush _IndxDownColorSquare = USTI.GetDownColor();
         public System.Windows.Media.Brush IndxDownColorSquare
         {
             get => _IndxDownColorSquare;
@@ -375,11 +374,11 @@ namespace SyvaDex
             {
                 if (Equals(_IndxDownColorSquare, value)) return;
                 _IndxDownColorSquare = value;
-                OPC(nameof(IndxDownColorSquare));
+                OnPropertyChanged(nameof(IndxDownColorSquare));
             }
         }
 
-        private System.Windows.Media.Brush _SQUpColorSquare = USS.airp();
+        private System.Windows.Media.Brush _SQUpColorSquare = USS.BuyColor;
         public System.Windows.Media.Brush SQUpColorSquare
         {
             get => _SQUpColorSquare;
@@ -387,11 +386,11 @@ namespace SyvaDex
             {
                 if (Equals(_SQUpColorSquare, value)) return;
                 _SQUpColorSquare = value;
-                OPC(nameof(SQUpColorSquare));
+                OnPropertyChanged(nameof(SQUpColorSquare));
             }
         }
 
-        private System.Windows.Media.Brush _SQDownColorSquare = USS.airt();
+        private System.Windows.Media.Brush _SQDownColorSquare = USS.SellColor;
         public System.Windows.Media.Brush SQDownColorSquare
         {
             get => _SQDownColorSquare;
@@ -399,11 +398,11 @@ namespace SyvaDex
             {
                 if (Equals(_SQDownColorSquare, value)) return;
                 _SQDownColorSquare = value;
-                OPC(nameof(SQDownColorSquare));
+                OnPropertyChanged(nameof(SQDownColorSquare));
             }
         }
 
-        private System.Windows.Media.Brush _LimitsPostvBrush = UXR.wkq();
+        private System.Windows.Media.Brush _LimitsPostvBrush = UXR.GreenParse();
         /// <summary>
         /// Raises change notice for both property names, so bindings to either one refresh when the
         /// backing brush changes.
@@ -415,8 +414,8 @@ namespace SyvaDex
             {
                 if (Equals(_LimitsPostvBrush, value)) return;
                 _LimitsPostvBrush = value;
-                OPC(nameof(_LimitsPostvSquare));
-                OPC(nameof(LimitsPostvSquare));
+                OnPropertyChanged(nameof(_LimitsPostvSquare));
+                OnPropertyChanged(nameof(LimitsPostvSquare));
             }
         }
 
@@ -433,11 +432,11 @@ namespace SyvaDex
                     _LimitsPostvSquare = Brushes.Green;
                 else
                     _LimitsPostvSquare = value;
-                OPC(nameof(_LimitsPostvSquare));
+                OnPropertyChanged(nameof(_LimitsPostvSquare));
             }
         }
 
-        private System.Windows.Media.Brush _LimitsNegatvBrush = UXR.wks();
+        private System.Windows.Media.Brush _LimitsNegatvBrush = UXR.RedParse();
         public System.Windows.Media.Brush _LimitsNegatvSquare
         {
             get => _LimitsNegatvBrush;
@@ -445,8 +444,8 @@ namespace SyvaDex
             {
                 if (Equals(_LimitsNegatvBrush, value)) return;
                 _LimitsNegatvBrush = value;
-                OPC(nameof(_LimitsNegatvSquare));
-                OPC(nameof(LimitsNegatvSquare));
+                OnPropertyChanged(nameof(_LimitsNegatvSquare));
+                OnPropertyChanged(nameof(LimitsNegatvSquare));
             }
         }
 
@@ -463,7 +462,7 @@ namespace SyvaDex
                     _LimitsNegatvSquare = Brushes.Red;
                 else
                     _LimitsNegatvSquare = value;
-                OPC(nameof(_LimitsNegatvSquare));
+                OnPropertyChanged(nameof(_LimitsNegatvSquare));
             }
         }
 
@@ -476,12 +475,12 @@ namespace SyvaDex
         {
             ColorPicker cp = new ColorPicker();
             cp.Owner = _targetWin;
-            cp.kzp.Color = GetBrushColor(USM.aiyn());
+            cp.colorEdit.Color = GetBrushColor(USM.aiyn());
             cp.ShowDialog();
 
-            if (cp.kzo)
+            if (cp.IsAccepted)
             {
-                USM.aewk(UFTH.acma(cp.kzp.Color));     //MW
+                USM.aewk(UFTH.GetDrawingBrushFromClr(cp.colorEdit.Color));     //MW
                 BuyWatchColorSquare = USM.aiyn();
             }
         }
@@ -490,12 +489,12 @@ namespace SyvaDex
         {
             ColorPicker cp = new ColorPicker();
             cp.Owner = _targetWin;
-            cp.kzp.Color = GetBrushColor(USM.aewm());
+            cp.colorEdit.Color = GetBrushColor(USM.aewm());
             cp.ShowDialog();
 
-            if (cp.kzo)
+            if (cp.IsAccepted)
             {
-                USM.aewm(UFTH.acma(cp.kzp.Color));     //MW
+                USM.aewm(UFTH.GetDrawingBrushFromClr(cp.colorEdit.Color));     //MW
                 SellWatchColorSquare = USM.aewm();
             }
         }
@@ -504,12 +503,12 @@ namespace SyvaDex
         {
             ColorPicker cp = new ColorPicker();
             cp.Owner = _targetWin;
-            cp.kzp.Color = GetBrushColor(USM.aewo());
+            cp.colorEdit.Color = GetBrushColor(USM.aewo());
             cp.ShowDialog();
 
-            if (cp.kzo)
+            if (cp.IsAccepted)
             {
-                USM.aewo(UFTH.acma(cp.kzp.Color));     //MW
+                USM.aewo(UFTH.GetDrawingBrushFromClr(cp.colorEdit.Color));     //MW
                 BuyColorSquare = USM.aewo();
                 // Order entry gets only the buy colour here. The sell argument is left out, while
                 // the sell handler passes null for buy.
@@ -524,12 +523,12 @@ namespace SyvaDex
         {
             ColorPicker cp = new ColorPicker();
             cp.Owner = _targetWin;
-            cp.kzp.Color = GetBrushColor(USM.aewq());
+            cp.colorEdit.Color = GetBrushColor(USM.aewq());
             cp.ShowDialog();
 
-            if (cp.kzo)
+            if (cp.IsAccepted)
             {
-                USM.aewq(UFTH.acma(cp.kzp.Color));     //MW
+                USM.aewq(UFTH.GetDrawingBrushFromClr(cp.colorEdit.Color));     //MW
                 SellColorSquare = USM.aewq();
                 OrderEntryViewModel.frs(null, USM.aewq());         //OE
                 Application.Current.Resources["Ec_19"] = USM.aewq();
@@ -542,12 +541,12 @@ namespace SyvaDex
             cp.Owner = _targetWin;
             // The 52-week high colour lives only in this property, the resource and the setting
             // store, so all three are written on a pick.
-            cp.kzp.Color = GetBrushColor(wkh52Square);              //MW
+            cp.colorEdit.Color = GetBrushColor(wkh52Square);              //MW
             cp.ShowDialog();
 
-            if (cp.kzo)
+            if (cp.IsAccepted)
             {
-                wkh52Square = UFTH.acma(cp.kzp.Color);          //MW
+                wkh52Square = UFTH.GetDrawingBrushFromClr(cp.colorEdit.Color);          //MW
                 Application.Current.Resources["Ec_a"] = wkh52Square;
                 // Saved as the brush's text form, for example "#FFFF0000" for opaque red, so
                 // loading it needs a parser that reads that format.
@@ -559,12 +558,12 @@ namespace SyvaDex
         {
             ColorPicker cp = new ColorPicker();
             cp.Owner = _targetWin;
-            cp.kzp.Color = GetBrushColor(wkl52Square);              //MW
+            cp.colorEdit.Color = GetBrushColor(wkl52Square);              //MW
             cp.ShowDialog();
 
-            if (cp.kzo)
+            if (cp.IsAccepted)
             {
-                wkl52Square = UFTH.acma(cp.kzp.Color);           //MW
+                wkl52Square = UFTH.GetDrawingBrushFromClr(cp.colorEdit.Color);           //MW
                 Application.Current.Resources["Ec_9"] = wkl52Square;
                 UFT_SettingStore.SaveSetting(UFTConstants.abac, wkl52Square.ToString(), string.Empty);
             }
@@ -574,38 +573,38 @@ namespace SyvaDex
         {
             ColorPicker cp = new ColorPicker();
             cp.Owner = _targetWin;
-            cp.kzp.Color = GetBrushColor(UVM.aggc());
+            cp.colorEdit.Color = GetBrushColor(UVM.RateColor);
             cp.ShowDialog();
 
-            if (cp.kzo)
+            if (cp.IsAccepted)
             {
-                UVM.aggc(UFTH.acma(cp.kzp.Color));
-                ProfitColorSquare = UVM.aggc();
+                UVM.RateColor = UFTH.GetDrawingBrushFromClr(cp.colorEdit.Color);
+                ProfitColorSquare = UVM.RateColor;
             }
 
             // These refreshes run even when the dialog was cancelled, so open windows redraw
             // either way.
-            NorenStores.positionsViewModel?.aggo();
-            NorenStores.dlrNetPosViewModel?.advs();
-            GreekStore.nzp();
+            NorenStores.positionsViewModel?.RefreshPositionsList();
+            NorenStores.dlrNetPosViewModel?.RefreshPositionsList();
+            GreekStore.NotifyGreeksVM();
         }
 
         private void sbCmdLossColor()
         {
             ColorPicker cp = new ColorPicker();
             cp.Owner = _targetWin;
-            cp.kzp.Color = GetBrushColor(UVM.agge());
+            cp.colorEdit.Color = GetBrushColor(UVM.RedColor);
             cp.ShowDialog();
 
-            if (cp.kzo)
+            if (cp.IsAccepted)
             {
-                UVM.agge(UFTH.acma(cp.kzp.Color));
-                LossColorSquare = UVM.agge();
+                UVM.RedColor = UFTH.GetDrawingBrushFromClr(cp.colorEdit.Color);
+                LossColorSquare = UVM.RedColor;
             }
 
-            NorenStores.positionsViewModel?.aggo();
-            NorenStores.dlrNetPosViewModel?.advs();
-            GreekStore.nzp();
+            NorenStores.positionsViewModel?.RefreshPositionsList();
+            NorenStores.dlrNetPosViewModel?.RefreshPositionsList();
+            GreekStore.NotifyGreeksVM();
         }
 
         private void sbCmdIndxClr(object obj)
@@ -614,25 +613,25 @@ namespace SyvaDex
             cp.Owner = _targetWin;
             // Seeds the picker with the down colour for a null parameter and the up colour
             // otherwise, matching the branch below.
-            cp.kzp.Color = GetBrushColor(obj == null ? USTI.osl() : USTI.osj());
+            cp.colorEdit.Color = GetBrushColor(obj == null ? USTI.GetDownColor() : USTI.GetUpColor());
 
             cp.ShowDialog();
 
-            if (cp.kzo)
+            if (cp.IsAccepted)
             {
                 if (obj == null)
                 {
-                    USTI.osl(UFTH.acma(cp.kzp.Color));
-                    IndxDownColorSquare = USTI.osl();
+                    USTI.SetDownColor(UFTH.GetDrawingBrushFromClr(cp.colorEdit.Color));
+                    IndxDownColorSquare = USTI.GetDownColor();
                 }
                 else
                 {
-                    USTI.osj(UFTH.acma(cp.kzp.Color));
-                    IndxUpColorSquare = USTI.osj();
+                    USTI.SetUpColor(UFTH.GetDrawingBrushFromClr(cp.colorEdit.Color));
+                    IndxUpColorSquare = USTI.GetUpColor();
                 }
 
                 // Runs only when a colour was picked, and only if that store exists.
-                NorenStores.spotRatesViewModel?.zbs();
+                NorenStores.spotRatesViewModel?.RefreshIndexNames();
             }
         }
 
@@ -640,27 +639,27 @@ namespace SyvaDex
         {
             ColorPicker cp = new ColorPicker();
             cp.Owner = _targetWin;
-            cp.kzp.Color = GetBrushColor(obj == null ? USS.airt() : USS.airp());
+            cp.colorEdit.Color = GetBrushColor(obj == null ? USS.SellColor : USS.BuyColor);
 
             cp.ShowDialog();
 
-            if (cp.kzo)
+            if (cp.IsAccepted)
             {
                 if (obj == null)
                 {
-                    USS.yne(UFTH.acma(cp.kzp.Color));
-                    SQDownColorSquare = USS.airt();
+                    USS.SellColor = UFTH.GetDrawingBrushFromClr(cp.colorEdit.Color);
+                    SQDownColorSquare = USS.SellColor;
 
                     // Only the changed brush is passed. The other argument is null, so the
                     // unchanged colour is left alone.
-                    NorenStores.snapQInstStore.ykk(null, USS.airt());
+                    NorenStores.snapQInstStore.Handle_AppearanceChanged_BuySellColor(null, USS.SellColor);
                 }
                 else
                 {
-                    USS.ync(UFTH.acma(cp.kzp.Color));
-                    SQUpColorSquare = USS.airp();
+                    USS.BuyColor = UFTH.GetDrawingBrushFromClr(cp.colorEdit.Color);
+                    SQUpColorSquare = USS.BuyColor;
 
-                    NorenStores.snapQInstStore.ykk(USS.airp(), null);
+                    NorenStores.snapQInstStore.Handle_AppearanceChanged_BuySellColor(USS.BuyColor, null);
                 }
             }
         }
@@ -684,14 +683,14 @@ namespace SyvaDex
             ColorPicker cp = new ColorPicker();
             cp.Owner = _targetWin;
             // Seeds the picker from the store, not from the preview square.
-            cp.kzp.Color = GetBrushColor(UXR.wkq());
+            cp.colorEdit.Color = GetBrushColor(UXR.GreenParse());
 
             cp.ShowDialog();
 
-            if (cp.kzo)
+            if (cp.IsAccepted)
             {
-                UXR.wkq(UFTH.acma(cp.kzp.Color));
-                LimitsPostvSquare = UXR.wkq();
+                UXR.brush_LimitUp = UFTH.GetDrawingBrushFromClr(cp.colorEdit.Color);
+                LimitsPostvSquare = UXR.GreenParse();
             }
         }
 
@@ -699,14 +698,14 @@ namespace SyvaDex
         {
             ColorPicker cp = new ColorPicker();
             cp.Owner = _targetWin;
-            cp.kzp.Color = GetBrushColor(UXR.wks());
+            cp.colorEdit.Color = GetBrushColor(UXR.RedParse());
 
             cp.ShowDialog();
 
-            if (cp.kzo)
+            if (cp.IsAccepted)
             {
-                UXR.wks(UFTH.acma(cp.kzp.Color));
-                LimitsNegatvSquare = UXR.wks();
+                UXR.brush_LimitDown = UFTH.GetDrawingBrushFromClr(cp.colorEdit.Color);
+                LimitsNegatvSquare = UXR.RedParse();
             }
         }
 
@@ -731,8 +730,8 @@ namespace SyvaDex
             else if (TBCL.rbMPO.IsChecked == true)
                 UVI.agbg(2);
 
-            NorenStores.positionsViewModel?.aggp();
-            NorenStores.dlrNetPosViewModel?.advt();
+            NorenStores.positionsViewModel?.RefreshAllItems();
+            NorenStores.dlrNetPosViewModel?.RefreshAllItems();
             // Persisted as text, "0", "1" or "2".
             UFT_SettingStore.SaveSetting(UFTConstants.abaa, UVI.agbg().ToString(), string.Empty);
 
@@ -742,12 +741,12 @@ namespace SyvaDex
             USN.aetr = Is52WkBased;
 
             // Pushes the previewed limit colours into their store only on save.
-            UXR.wkq(LimitsPostvSquare);
-            UXR.wks(LimitsNegatvSquare);
+            UXR.brush_LimitUp = LimitsPostvSquare;
+            UXR.brush_LimitDown = LimitsNegatvSquare;
 
-            NorenStores.redLimitsViewModel?.wkx();
+            NorenStores.redLimitsViewModel?.ReloadRedGrid();
             // Runs last, after all stores hold the new values.
-            GreekStore.nzq();
+            GreekStore.NotifyGreeksVM();
         }
 
         /// <summary>

@@ -135,9 +135,9 @@ public sealed class TabNotifyVModel : BaseWinViewModel
 		_owner = owner;
 		// Rows come from the stored alert settings; when the store is null or empty, the default
 		// rows are used instead.
-		if (UFT_SettingStore.actr?.Count > 0)
+		if (UFT_SettingStore.Notifications?.Count > 0)
 		{
-			foreach (var item in UFT_SettingStore.actr)
+			foreach (var item in UFT_SettingStore.Notifications)
 			{
 				// Stored entries whose type is the exchange-messages row are skipped here.
 				if (item.Value.AlertType != ExchangeMessages)
@@ -164,8 +164,8 @@ public sealed class TabNotifyVModel : BaseWinViewModel
 	/// </summary>
 	public void AddDefaultAlerts()
 	{
-		if (UFT_SettingStore.actr == null)
-			UFT_SettingStore.actr = [];
+		if (UFT_SettingStore.Notifications == null)
+			UFT_SettingStore.Notifications = [];
 
 		NotifyLists.Add(new NotifyTabClass(ExchangeMessages, false, false, string.Empty, false));
 
@@ -183,7 +183,7 @@ public sealed class TabNotifyVModel : BaseWinViewModel
 	/// </summary>
 	public void SaveSettings()
 	{
-		NorenStores.settingsStore.GetValue(UFTConstants.aazn, NotifyLists);
+		NorenStores.settingsStore.SaveNotifications(UFTConstants.aazn, NotifyLists);
 		NorenStores.settingsStore.SetValue(UFTConstants.aazq, chkShowPopup, true);
 		// Pop-up and all-order choices are also pushed to live objects, so they take effect
 		// without a reload.

@@ -31,8 +31,8 @@ namespace SyvaDex
         private RelayCommand cmdUWspace;
         private RelayCommand cmdRDWspace;
 
-        public Window _targetWin { get => NorenStores.uft_WinStore.targetWin; }
-        public ObservableCollection<string> WorkspaceNames { get => NorenStores.uft_WorkSpace.WorkspaceNames; }
+        public Window _targetWin { get => NorenStores.NorenWindows.mainWindow; }
+        public ObservableCollection<string> WorkspaceNames { get => NorenStores.uftWorkSpace.WorkspaceNames; }
 
         public string SelectedWorkSpace
         {
@@ -83,7 +83,7 @@ namespace SyvaDex
                 NotifyPropertyChanged(nameof(bAutoSave));
                 // Persisted on every change, including the assignment made by RestoreLastWorkpace,
                 // which writes back the value just read.
-                NorenStores.uft_XMLStore.SaveData(UFTConstants.strLastWorkspaceSaved, autoSave, false);
+                NorenStores.settingsStore.SetValue(UFTConstants.strLastWorkspaceSaved, autoSave, false);
             }
         }
 
@@ -98,7 +98,7 @@ namespace SyvaDex
                 NotifyPropertyChanged(nameof(bSaveClosed));
                 // The third argument is true here but false for Auto Save. Keep it as it is when
                 // touching either setter.
-                NorenStores.uft_XMLStore.SaveData(UFTConstants.strLastSaveOnClosed, saveClosed, true);
+                NorenStores.settingsStore.SetValue(UFTConstants.strLastSaveOnClosed, saveClosed, true);
             }
         }
 
@@ -142,22 +142,22 @@ namespace SyvaDex
         {
             if (string.IsNullOrEmpty(WorkspaceName))
             {
-                UFT_Helper.ShowMessageBox(_targetWin, NorenConstants.WindowName, "Please enter workspacename!", IconType.Information);
+                UFT_Helper.ShowMessageBox(_targetWin, NorenConstants.UFT_APP_DISPLAYNAME, "Please enter workspacename!", IconType.Information);
                 return;
             }
 
-            if (NorenStores.uft_WorkSpace.IsWorkspaceExisits(WorkspaceName))
+            if (NorenStores.uftWorkSpace.IsWorkspaceExisits(WorkspaceName))
             {
-                UFT_Helper.ShowMessageBox(_targetWin, NorenConstants.WindowName,
+                UFT_Helper.ShowMessageBox(_targetWin, NorenConstants.UFT_APP_DISPLAYNAME,
                     "Workspacename already exists!\r\nPlease choose a different name.", IconType.Information);
                 return;
             }
 
-            NorenStores.uft_WorkSpace.SaveWorkspace(WorkspaceName, false);
+            NorenStores.uftWorkSpace.SaveWorkspace(WorkspaceName, false);
             // Marks the new workspace as the active one in the main window store.
-            NorenStores.mwStore.SelectedWorkSpace = WorkspaceName;
+            NorenStores.mainWindowViewModel.SelectedWorkSpace = WorkspaceName;
 
-            NotifyManager.SendMessage("Workspace saved - " + WorkspaceName, false);
+            NotifyManager.NotifyLog("Workspace saved - " + WorkspaceName, false);
             UFT_Helper.ShowLogMessage("Workspace saved - " + WorkspaceName, string.Empty, NorenConstants.LogMsgType.FYI);
             WorkspaceName = string.Empty;
         }
@@ -179,16 +179,16 @@ namespace SyvaDex
 
             if (string.IsNullOrEmpty(wspace))
             {
-                UFT_Helper.ShowMessageBox(_targetWin, NorenConstants.WindowName, "Please select any workspaces!", IconType.Information);
+                UFT_Helper.ShowMessageBox(_targetWin, NorenConstants.UFT_APP_DISPLAYNAME, "Please select any workspaces!", IconType.Information);
                 return;
             }
 
             // With Auto Save on, the outgoing workspace is stored before it is replaced. Running
             // this after LoadWorkspace would overwrite the newly loaded workspace instead.
             if (bAutoSave)
-                NorenStores.uft_WorkSpace.UpdateWorkspace(NorenStores.uft_WorkSpace.CurrentWorkSpace, false);
-            NorenStores.uft_WorkSpace.LoadWorkspace(wspace, false);
-            NorenStores.mwStore.SelectedWorkSpace = wspace;
+                NorenStores.uftWorkSpace.UpdateWorkspace(NorenStores.uftWorkSpace.CurrentWorkSpace, false);
+            NorenStores.uftWorkSpace.agyy(wspace);
+            NorenStores.mainWindowViewModel.SelectedWorkSpace = wspace;
 
             // Only a visible window is activated, so a hidden main window is not brought forward.
             if (_targetWin.IsVisible)
@@ -210,18 +210,18 @@ namespace SyvaDex
         {
             if (string.IsNullOrEmpty(SelectedWorkSpace))
             {
-                UFT_Helper.ShowMessageBox(_targetWin, NorenConstants.WindowName, "Please select any workspaces!", IconType.Information);
+                UFT_Helper.ShowMessageBox(_targetWin, NorenConstants.UFT_APP_DISPLAYNAME, "Please select any workspaces!", IconType.Information);
                 return;
             }
 
             // Proceeds only when the dialog returns 1. Any other result, including closing the
             // dialog, leaves the workspace in place.
-            if (UFT_Helper.ShowMessageBox(_targetWin, NorenConstants.WindowName,
+            if (UFT_Helper.ShowMessageBox(_targetWin, NorenConstants.UFT_APP_DISPLAYNAME,
                 "Delete Selected workspace - " + SelectedWorkSpace + " ?",
                 NorenConstants.MsgBoxButtons.YESNO, NorenConstants.IconType.Question, true, string.Empty) != 1)
                 return;
 
-            NorenStores.uft_WorkSpace.DeleteWorkspace(SelectedWorkSpace);
+            NorenStores.uftWorkSpace.DeleteWorkspace(SelectedWorkSpace);
         }
 
         private void execUpdateWorkspace()
@@ -233,7 +233,7 @@ namespace SyvaDex
         {
             if (string.IsNullOrEmpty(SelectedWorkSpace))
             {
-                UFT_Helper.ShowMessageBox(_targetWin, NorenConstants.WindowName, "Please select any workspaces!", IconType.Information);
+                UFT_Helper.ShowMessageBox(_targetWin, NorenConstants.UFT_APP_DISPLAYNAME, "Please select any workspaces!", IconType.Information);
                 return;
             }
 
@@ -241,10 +241,10 @@ namespace SyvaDex
 
             // A result other than 1 cancels. The true flag passed to UpdateWorkspace differs from
             // the auto-save call in LoadWorkspaceName, which passes false.
-            if (UFT_Helper.ShowMessageBox(_targetWin, NorenConstants.WindowName, strMsg,
+            if (UFT_Helper.ShowMessageBox(_targetWin, NorenConstants.UFT_APP_DISPLAYNAME, strMsg,
                 NorenConstants.MsgBoxButtons.YESNO, NorenConstants.IconType.Question, true, string.Empty) != 1)
                 return;
-            NorenStores.uft_WorkSpace.UpdateWorkspace(SelectedWorkSpace, true);
+            NorenStores.uftWorkSpace.UpdateWorkspace(SelectedWorkSpace, true);
         }
 
         private void execRestoreDefWspace()
@@ -255,10 +255,10 @@ namespace SyvaDex
         private void RestoreDefWspace()
         {
             // Default workspaces are read from a Workspace folder under the install path.
-            var wspacepath = UFTConstants.strinspath + "\\Workspace\\";
+            var wspacepath = UFTConstants.APP_BASEPATH + "\\Workspace\\";
             if (!Directory.Exists(wspacepath))
             {
-                UFT_Helper.ShowMessageBox(null, NorenConstants.WindowName, "Workspace not available to restore!", IconType.Information);
+                UFT_Helper.ShowMessageBox(null, NorenConstants.UFT_APP_DISPLAYNAME, "Workspace not available to restore!", IconType.Information);
                 return;
             }
 
@@ -267,14 +267,14 @@ namespace SyvaDex
             // or one file is treated as nothing to restore.
             if (files == null || files.Length < 2)
             {
-                UFT_Helper.ShowMessageBox(null, NorenConstants.WindowName, "Workspace not available to restore!", IconType.Information);
+                UFT_Helper.ShowMessageBox(null, NorenConstants.UFT_APP_DISPLAYNAME, "Workspace not available to restore!", IconType.Information);
                 return;
             }
 
             var strMsg = "Replace all workspaces to it's defaults?";
-            if (UFT_Helper.ShowMessageBox(_targetWin, NorenConstants.WindowName, strMsg, NorenConstants.MsgBoxButtons.YESNO, NorenConstants.IconType.Question, true, string.Empty) != 1)
+            if (UFT_Helper.ShowMessageBox(_targetWin, NorenConstants.UFT_APP_DISPLAYNAME, strMsg, NorenConstants.MsgBoxButtons.YESNO, NorenConstants.IconType.Question, true, string.Empty) != 1)
                 return;
-            NorenStores.uft_WorkSpace.ReplaceWorkspace(wspacepath);
+            NorenStores.uftWorkSpace.ReplaceWorkspace(wspacepath);
         }
 
         /// <summary>
@@ -284,13 +284,13 @@ namespace SyvaDex
         public void SaveLastWorkpace()
         {
             WorkspaceName = string.Empty;
-            SelectedWorkSpace = NorenStores.uft_WorkSpace.CurrentWorkSpace;
+            SelectedWorkSpace = NorenStores.uftWorkSpace.CurrentWorkSpace;
 
-            NorenStores.uft_XMLStore.SaveData(UFTConstants.strSaveDefaultFloat, chkDisableFloat, false);
-            NorenStores.uft_XMLStore.SaveData(UFTConstants.strEnableNewFloat, bDefaultFloat, false);
+            NorenStores.settingsStore.SetValue(UFTConstants.strSaveDefaultFloat, chkDisableFloat, false);
+            NorenStores.settingsStore.SetValue(UFTConstants.strEnableNewFloat, bDefaultFloat, false);
 
-            UFT_WorkSpace.bEnableDefaultFloat = bDefaultFloat;
-            NorenStores.mwStore.dockSettings.SaveNewDocuments = chkDisableFloat;
+            UFT_WorkSpace.IsDockable = bDefaultFloat;
+            NorenStores.mainWindowViewModel.dockSettings.SaveNewDocuments = chkDisableFloat;
             UFT_DataGrid.SetColumnDragMode(!chkDisableFloat);
             UFT_TreeGrid.SetColumnDragMode(!chkDisableFloat);
         }
@@ -301,11 +301,11 @@ namespace SyvaDex
         /// </summary>
         public void RestoreLastWorkpace()
         {
-            SelectedWorkSpace = NorenStores.uft_WorkSpace.CurrentWorkSpace;
-            bAutoSave = NorenStores.uft_XMLStore.GetData(UFTConstants.strLastWorkspaceSaved, false);
-            bSaveClosed = NorenStores.uft_XMLStore.GetData(UFTConstants.strLastSaveOnClosed, true);
-            bDefaultFloat = NorenStores.uft_XMLStore.GetData(UFTConstants.strEnableNewFloat, false);
-            chkDisableFloat = NorenStores.uft_XMLStore.GetData(UFTConstants.strSaveDefaultFloat, false);
+            SelectedWorkSpace = NorenStores.uftWorkSpace.CurrentWorkSpace;
+            bAutoSave = NorenStores.settingsStore.GetValue(UFTConstants.strLastWorkspaceSaved, false);
+            bSaveClosed = NorenStores.settingsStore.GetValue(UFTConstants.strLastSaveOnClosed, true);
+            bDefaultFloat = NorenStores.settingsStore.GetValue(UFTConstants.strEnableNewFloat, false);
+            chkDisableFloat = NorenStores.settingsStore.GetValue(UFTConstants.strSaveDefaultFloat, false);
         }
     }
 }

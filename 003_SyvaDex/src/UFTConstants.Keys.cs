@@ -106,6 +106,11 @@ namespace SyvaDex
         public const string IssueCapPer = nameof(IssueCapPer);
         public const string KEY_COLOR = nameof(KEY_COLOR);
         public const string LOG_FONT_FAMILY = nameof(LOG_FONT_FAMILY);
+        // Settings of the workspace tab (TabWorskspaceVModel): auto save, save on close, disable float, default float.
+        public const string strLastWorkspaceSaved = nameof(strLastWorkspaceSaved);
+        public const string strLastSaveOnClosed = nameof(strLastSaveOnClosed);
+        public const string strSaveDefaultFloat = nameof(strSaveDefaultFloat);
+        public const string strEnableNewFloat = nameof(strEnableNewFloat);
         public const string LOG_FONT_SIZE = nameof(LOG_FONT_SIZE);
         public const string LastBasketSelectedFile = nameof(LastBasketSelectedFile);
         public const string LastBasketSelectedFolder = nameof(LastBasketSelectedFolder);

@@ -46,19 +46,92 @@ namespace SyvaDex
         /// </summary>
         public void agza()
         {
-            WorkspaceNames.Clear();
             try
             {
-                if (Directory.Exists(Folder))
-                {
-                    foreach (string file in Directory.GetFiles(Folder, "*" + LayoutExt).OrderBy(f => f))
-                    {
-                        string name = Path.GetFileNameWithoutExtension(file);
-                        if (name != LastLayout)
-                            WorkspaceNames.Add(name);
-                    }
-                }
+                ReadNames();
                 Restore(LastLayout);
+            }
+            catch (Exception ex)
+            {
+                UFT_Helper.LogException(ex);
+            }
+        }
+
+        private void ReadNames()
+        {
+            WorkspaceNames.Clear();
+            if (Directory.Exists(Folder))
+            {
+                foreach (string file in Directory.GetFiles(Folder, "*" + LayoutExt).OrderBy(f => f))
+                {
+                    string name = Path.GetFileNameWithoutExtension(file);
+                    if (name != LastLayout)
+                        WorkspaceNames.Add(name);
+                }
+            }
+        }
+
+        public bool IsWorkspaceExisits(string name)
+        {
+            return WorkspaceNames.Contains(name);
+        }
+
+        /// <summary>
+        /// Saves the layout in use as a new workspace, which becomes the current one. The flag
+        /// (false from the settings' workspace tab) changes nothing here.
+        /// </summary>
+        public void SaveWorkspace(string name, bool flag)
+        {
+            if (string.IsNullOrEmpty(name) || !Save(name))
+                return;
+            if (!WorkspaceNames.Contains(name))
+                WorkspaceNames.Add(name);
+            CurrentWorkSpace = name;
+        }
+
+        /// <summary>
+        /// Saves the layout in use over an existing workspace (true from the update button, false
+        /// for the auto save before another workspace loads; the flag changes nothing here).
+        /// </summary>
+        public void UpdateWorkspace(string name, bool flag)
+        {
+            if (IsWorkspaceExisits(name))
+                Save(name);
+        }
+
+        /// <summary>
+        /// Removes a workspace and its layout file.
+        /// </summary>
+        public void DeleteWorkspace(string name)
+        {
+            if (!IsWorkspaceExisits(name))
+                return;
+            try
+            {
+                File.Delete(LayoutPath(name));
+            }
+            catch (Exception ex)
+            {
+                UFT_Helper.LogException(ex);
+                return;
+            }
+            WorkspaceNames.Remove(name);
+            if (CurrentWorkSpace == name)
+                CurrentWorkSpace = string.Empty;
+        }
+
+        /// <summary>
+        /// Replaces the workspaces by the default ones of the folder: its layout files are copied
+        /// over those of the workspace folder and the names are read again.
+        /// </summary>
+        public void ReplaceWorkspace(string folder)
+        {
+            try
+            {
+                Directory.CreateDirectory(Folder);
+                foreach (string file in Directory.GetFiles(folder, "*" + LayoutExt))
+                    File.Copy(file, Path.Combine(Folder, Path.GetFileName(file)), true);
+                ReadNames();
             }
             catch (Exception ex)
             {

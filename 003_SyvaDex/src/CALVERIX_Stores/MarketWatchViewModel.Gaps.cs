@@ -2,6 +2,24 @@ namespace SyvaDex.UFT_Stores
 {
     public sealed partial class MarketWatchViewModel
     {
+        private static System.Windows.Media.Brush watchBuyColor = UFTConstants.BuyColor;
+        private static System.Windows.Media.Brush watchSellColor = UFTConstants.SellColor;
+        private static System.Windows.Media.Brush buyColor = UFTConstants.BuyColor;
+        private static System.Windows.Media.Brush sellColor = UFTConstants.SellColor;
+
+        /// <summary>
+        /// The watch's buy and sell colours and the market watch's buy and sell colours (the
+        /// colour tab picks them): each getter returns what its setter kept.
+        /// </summary>
+        public static System.Windows.Media.Brush aiyn() => watchBuyColor;
+        public static void aewk(System.Windows.Media.Brush brush) => watchBuyColor = brush;
+        public static System.Windows.Media.Brush aewm() => watchSellColor;
+        public static void aewm(System.Windows.Media.Brush brush) => watchSellColor = brush;
+        public static System.Windows.Media.Brush aewo() => buyColor;
+        public static void aewo(System.Windows.Media.Brush brush) => buyColor = brush;
+        public static System.Windows.Media.Brush aewq() => sellColor;
+        public static void aewq(System.Windows.Media.Brush brush) => sellColor = brush;
+
         /// <summary>
         /// Grid layout copied from one market watch ("copy view"), pasted onto other market watch
         /// grids; null until something was copied.

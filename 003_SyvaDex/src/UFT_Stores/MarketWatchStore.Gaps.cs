@@ -5,6 +5,18 @@ namespace SyvaDex.UFT_Stores
     public sealed partial class MarketWatchStore
     {
         /// <summary>
+        /// After a workspace load rebuilt the docked windows: each open market watch grid takes
+        /// back its saved customisation.
+        /// </summary>
+        public static void RestoreGridColumns()
+        {
+            foreach (MarketWatchViewModel vm in groupViewModels.Values)
+            {
+                vm?.thisWin?._MrktWatchGridBx?.LoadColorSettings();
+            }
+        }
+
+        /// <summary>
         /// Drops a user market watch group (its window was removed): its view model, its name in
         /// the group list and its saved scrips.
         /// </summary>
