@@ -2,6 +2,22 @@ using MilaBex;
 
 namespace SyvaDex
 {
+    public sealed partial class ExchPrefValues
+    {
+        /// <summary>
+        /// Takes the order defaults (product, order type, duration, disclosed quantity) of
+        /// another entry, such as the exchange-wide one for a level's entry.
+        /// </summary>
+        public void CopyFrom(ExchPrefValues other)
+        {
+            if (other == null) return;
+            defProduct = other.defProduct;
+            defOrderType = other.defOrderType;
+            defOrdDuration = other.defOrdDuration;
+            defDiscQty = other.defDiscQty;
+        }
+    }
+
     public static partial class ExchProd_Data
     {
         /// <summary>The "all" entry of the exchange and product choices (no filter).</summary>

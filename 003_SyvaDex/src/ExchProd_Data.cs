@@ -11,7 +11,7 @@ namespace SyvaDex
     /// Per-exchange order defaults. Each setter raises PropertyChanged only when the value differs
     /// by ordinal comparison, so assigning the same value again sends no notification.
     /// </summary>
-    sealed public class ExchPrefValues : ObservableObject
+    sealed public partial class ExchPrefValues : ObservableObject
     {
         string exchange;
         string defaultProd;

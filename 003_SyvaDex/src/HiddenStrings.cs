@@ -82,6 +82,12 @@ namespace SyvaDex
         private static string Field(int index) => "#I1i1lii1IlIi.string_" + index.ToString(System.Globalization.CultureInfo.InvariantCulture);
     }
 
+    /// <summary>Reached as <c>dotNetCoreUFT.LC_DX("id")</c> (the id as text): the placeholder n.cor gives that id.</summary>
+    public static class dotNetCoreUFT
+    {
+        public static string LC_DX(string id) => "#" + id;
+    }
+
     /// <summary>Reached as <c>WpfFuncns.Decrypt(text)</c>: an opaque placeholder made from the cipher text.</summary>
     public static class WpfFuncns
     {

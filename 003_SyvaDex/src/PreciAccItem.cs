@@ -12,7 +12,7 @@ namespace SyvaDex
     /// Rounding	 Num to round of eg.0.05
     /// IsCli	     True if clicent code is expected for the given instrument type \ default is broker user defined value
     /// </remarks>
-    public sealed class PreciAccItem : ObservableObject
+    public sealed partial class PreciAccItem : ObservableObject
     {
         /// <summary>
         /// <para> Delete class method </para>

@@ -10,7 +10,6 @@ using System.Collections.Concurrent;
 using FontAwesome.Sharp;
 
 using System.Timers;
-using NorenExtension;
 using QRCoder;
 using System.Windows.Controls;
 using System.Windows.Documents;
@@ -18,7 +17,6 @@ using System.Xml.Linq;
 using System.Security.Cryptography;
 using MilaBex;
 using System.Net.Http;
-using System.Management;
 using System.Text.Json;
 using System.Resources;
 using System.Drawing.Imaging;
@@ -35,7 +33,6 @@ using static MilaBex.NorenConstants;
 using System.Security.Principal;
 using System.Collections.Immutable;
 using System.Runtime.CompilerServices;
-using static SyvaDex.UFT_Stores;
 
 namespace SyvaDex
 {
@@ -109,18 +106,18 @@ namespace SyvaDex
             // the quantity-rule list.
             this.src_Exchange = new List<string>();
             this.src_Exchange.Add(string.Empty);
-            this.src_Exchange.AddRange(NorenStores.ExchPrefStore.EnabledExchanges);
+            this.src_Exchange.AddRange(NorenStores.userData.UserExchSegs);
 
             this.src_ExcgQtyPref = new List<string>();
             this.src_ExcgQtyPref.Add(string.Empty);
-            this.src_ExcgQtyPref.AddRange(NorenStores.ExchPrefStore.EnabledExchanges);
+            this.src_ExcgQtyPref.AddRange(NorenStores.userData.UserExchSegs);
 
             // Set before any rule is loaded so the first real selection sees a change.
             this.src_SelExcgForPref = string.Empty;
         }
         #endregion // Constructor
                 
-        public Window _targetWin { get => NorenStores.WindowStore.MainWindow; }
+        public Window _targetWin { get => NorenStores.NorenWindows.mainWindow; }
 
 
         #region Bindings
@@ -195,7 +192,7 @@ namespace SyvaDex
 
                 // An exchange with no stored presets shows "0" in all three fields rather than
                 // keeping the previous exchange's values.
-                if (!NorenStores.ExchPrefStore.ExchPresets.ContainsKey(value))
+                if (!NorenStores.userData.ExchPresets.ContainsKey(value))
                 {
                     this.pstQty = "0";
                     this.pstPrice = "0";
@@ -203,7 +200,7 @@ namespace SyvaDex
                 }
                 else
                 {
-                    ExchPresetValues values = NorenStores.ExchPrefStore.ExchPresets[value];
+                    ExchPresetValues values = NorenStores.userData.ExchPresets[value];
                     this.pstQty = values.presetQty.ToString();
                     this.pstPrice = values.presetPrice.ToString();
                     this.pstValue = values.presetValue.ToString();
@@ -211,7 +208,7 @@ namespace SyvaDex
             }
         }
 
-        public List<string> EnabledExch { get => NorenStores.ExchPrefStore.EnabledExchanges; }
+        public List<string> EnabledExch { get => NorenStores.userData.UserExchSegs; }
         
         public List<string> EnabledProd
         {
@@ -279,11 +276,11 @@ namespace SyvaDex
                     {
                         string transType;
                         transType = exchSelected + UFTConstants.TransSuffixLvlI;
-                        if (NorenStores.ExchPrefStore.ExchPrefs.ContainsKey(transType))
-                            NorenStores.ExchPrefStore.ExchPrefs[transType].CopyFrom(NorenStores.ExchPrefStore.ExchPrefs[exchSelected]);
+                        if (NorenStores.userData.ExchPrefs.ContainsKey(transType))
+                            NorenStores.userData.ExchPrefs[transType].CopyFrom(NorenStores.userData.ExchPrefs[exchSelected]);
                         transType = exchSelected + UFTConstants.TransSuffixLvlII;
-                        if (NorenStores.ExchPrefStore.ExchPrefs.ContainsKey(transType))
-                            NorenStores.ExchPrefStore.ExchPrefs[transType].CopyFrom(NorenStores.ExchPrefStore.ExchPrefs[exchSelected]);
+                        if (NorenStores.userData.ExchPrefs.ContainsKey(transType))
+                            NorenStores.userData.ExchPrefs[transType].CopyFrom(NorenStores.userData.ExchPrefs[exchSelected]);
                     }
                     this.selectedTransType = TransType_LvlI;
                 }
@@ -314,9 +311,9 @@ namespace SyvaDex
                 string transType = string.IsNullOrEmpty(_selTransType) || _selTransType == TransType_AllLvl  ? exchSelected : (exchSelected + TransType_Delim + _selTransType);
                 // The product, order-type and duration lists depend on the level. Each is reset to
                 // its first item, which is recorded as the default for the new key.
-                EnabledProd = NorenStores.ExchPrefStore.GetEnabledList(exchSelected, InstrumentType.Equity, true, false, false, _selTransType);
-                EnabledOrdTypes = NorenStores.ExchPrefStore.GetEnabledOrdTypes(InstrumentType.NFO, exchSelected, _selTransType);
-                EnabledDuration = NorenStores.ExchPrefStore.GetEnabledList(InstrumentType.Equity, exchSelected, _selTransType);
+                EnabledProd = NorenStores.userData.GetProductTypes(exchSelected, OrderMode.Regular, true, false, false, _selTransType);
+                EnabledOrdTypes = NorenStores.userData.GetOrderTypes(OrderMode.Regular, exchSelected, _selTransType);
+                EnabledDuration = NorenStores.userData.GetOrderDurations(OrderMode.Regular, exchSelected, _selTransType);
                 if (EnabledProd?.Count > 0)
                 {
                     this.prodSelected = EnabledProd[0];
@@ -335,9 +332,9 @@ namespace SyvaDex
                 // Cleared first so the value loaded below always differs from the current one and
                 // raises the change. The null itself does not reach SetOrderVal.
                 this.defDiscQ = null;
-                if (NorenStores.ExchPrefStore.ExchPrefs.ContainsKey(transType))
+                if (NorenStores.userData.ExchPrefs.ContainsKey(transType))
                 {
-                    var vals = NorenStores.ExchPrefStore.ExchPrefs[transType];
+                    var vals = NorenStores.userData.ExchPrefs[transType];
                     if (vals != null && !string.IsNullOrWhiteSpace(vals.defDiscQty))
                     {
                         this.defDiscQ = vals.defDiscQty;
@@ -366,12 +363,12 @@ namespace SyvaDex
                 // early. This lets bChkTransLvl and selectedTransType be moved to match the stored
                 // entry without writing anything back into ExchPrefs.
                 this._ChkExcg = true;
-                if (NorenStores.ExchPrefStore.ExchPrefs.ContainsKey(src_ExchSelected) && NorenStores.ExchPrefStore.ExchPrefs[src_ExchSelected] != null)
+                if (NorenStores.userData.ExchPrefs.ContainsKey(src_ExchSelected) && NorenStores.userData.ExchPrefs[src_ExchSelected] != null)
                 {
                     // An entry stored under the bare exchange key decides the mode through
                     // bIsAllLvl. With no bare entry, a per-level entry for either suffix still
                     // switches to per-level mode.
-                    if (NorenStores.ExchPrefStore.ExchPrefs[src_ExchSelected].bIsAllLvl == true)
+                    if (NorenStores.userData.ExchPrefs[src_ExchSelected].bIsAllLvl == true)
                     {
                         this.bChkTransLvl = false;
                         this.selectedTransType = TransType_AllLvl;
@@ -382,8 +379,8 @@ namespace SyvaDex
                         this.selectedTransType = TransType_LvlI;
                     }
                 }
-                else if (NorenStores.ExchPrefStore.ExchPrefs.ContainsKey(src_ExchSelected + UFTConstants.TransSuffixLvlI)
-                    || NorenStores.ExchPrefStore.ExchPrefs.ContainsKey(src_ExchSelected + UFTConstants.TransSuffixLvlII))
+                else if (NorenStores.userData.ExchPrefs.ContainsKey(src_ExchSelected + UFTConstants.TransSuffixLvlI)
+                    || NorenStores.userData.ExchPrefs.ContainsKey(src_ExchSelected + UFTConstants.TransSuffixLvlII))
                 {
                     this.bChkTransLvl = true;
                     this.selectedTransType = TransType_LvlI;
@@ -401,9 +398,9 @@ namespace SyvaDex
                 // Key rule: an empty or all-levels type uses the exchange itself, otherwise
                 // exchange + TransType_Delim + level. The lookups below use this key.
                 string transType = string.IsNullOrEmpty(_selTransType) || _selTransType == TransType_AllLvl ? exchSelected :  (exchSelected + TransType_Delim + _selTransType);
-                EnabledProd = NorenStores.ExchPrefStore.GetEnabledList(exchSelected, InstrumentType.Equity, true, false, false, _selTransType);
-                EnabledOrdTypes = NorenStores.ExchPrefStore.GetEnabledOrdTypes(InstrumentType.NFO, exchSelected, _selTransType);
-                EnabledDuration = NorenStores.ExchPrefStore.GetEnabledList(InstrumentType.Equity, exchSelected, _selTransType);
+                EnabledProd = NorenStores.userData.GetProductTypes(exchSelected, OrderMode.Regular, true, false, false, _selTransType);
+                EnabledOrdTypes = NorenStores.userData.GetOrderTypes(OrderMode.Regular, exchSelected, _selTransType);
+                EnabledDuration = NorenStores.userData.GetOrderDurations(OrderMode.Regular, exchSelected, _selTransType);
                 if (EnabledProd?.Count > 0)
                 { 
                     // These selections reach SetOrderVal, which returns early because the flag is
@@ -425,9 +422,9 @@ namespace SyvaDex
 
                 // If no entry exists for the key, defDiscQ keeps whatever the previous exchange or
                 // level left in it.
-                if (NorenStores.ExchPrefStore.ExchPrefs.ContainsKey(transType))
+                if (NorenStores.userData.ExchPrefs.ContainsKey(transType))
                 {
-                    var vals = NorenStores.ExchPrefStore.ExchPrefs[transType];
+                    var vals = NorenStores.userData.ExchPrefs[transType];
                     if (vals != null && !string.IsNullOrWhiteSpace(vals.defDiscQty))
                     {
                         this.defDiscQ = vals.defDiscQty;
@@ -752,21 +749,21 @@ namespace SyvaDex
         /// </summary>
         private void ApplyPrefSettings()
         {
-            NorenStores.ExchPrefStore.SegmentExchanges.Clear();
-            foreach (SegExchData xExc in SegExchData.SegmentList)
+            NorenStores.userData.DefaultExchSegs.Clear();
+            foreach (SegExchData xExc in SegExchData.segDataStore)
             {
-                if (!NorenStores.ExchPrefStore.SegmentExchanges.ContainsKey(xExc.Segment))
+                if (!NorenStores.userData.DefaultExchSegs.ContainsKey(xExc.Segment))
                 {
-                    NorenStores.ExchPrefStore.SegmentExchanges.Add(xExc.Segment, xExc.SelectedExch);
+                    NorenStores.userData.DefaultExchSegs.Add(xExc.Segment, xExc.SelectedExch);
                 }
             }
             string someStr = string.Empty;
-            UFT_Helper.Serialize<Dictionary<string, string>>(NorenStores.ExchPrefStore.SegmentExchanges, ref someStr);
-            NorenStores.UserPrefs.Value(UFTConstants.PrefSegExchMap, someStr, string.Empty);
+            UFT_Helper.TrySerializeString<Dictionary<string, string>>(NorenStores.userData.DefaultExchSegs, ref someStr);
+            NorenStores.settingsStore.SetValue(UFTConstants.DefaultExchSegKey, someStr, string.Empty);
 
             someStr = string.Empty;
-            UFT_Helper.Serialize<Dictionary<string, ExchPrefValues>>(NorenStores.ExchPrefStore.ExchPrefs, ref someStr);
-            NorenStores.UserPrefs.Value(UFTConstants.PrefExchPrefValues, someStr, string.Empty);
+            UFT_Helper.TrySerializeString<Dictionary<string, ExchPrefValues>>(NorenStores.userData.ExchPrefs, ref someStr);
+            NorenStores.settingsStore.SetValue(UFTConstants.ExchPreferenceKey, someStr, string.Empty);
 
         }
         /// <summary>
@@ -778,22 +775,22 @@ namespace SyvaDex
             if (_ChkExcg) return;
             ExchPrefValues val = null;
             string transType = string.IsNullOrEmpty(selectedTransType) || selectedTransType == TransType_AllLvl? exchSelected : exchSelected + TransType_Delim + selectedTransType;
-            if (NorenStores.ExchPrefStore.ExchPrefs.ContainsKey(transType))
+            if (NorenStores.userData.ExchPrefs.ContainsKey(transType))
             {
-                val = NorenStores.ExchPrefStore.ExchPrefs[transType];
+                val = NorenStores.userData.ExchPrefs[transType];
             }
             else
             {
                 val = new ExchPrefValues();
                 val.Exchange = exchSelected;
-                NorenStores.ExchPrefStore.ExchPrefs.Add(transType, val);
+                NorenStores.userData.ExchPrefs.Add(transType, val);
             }
             // Choosing a specific level marks the exchange-wide entry as not all-levels. Choosing
             // all levels marks it as all-levels. The exchSelected setter reads this flag to
             // restore the mode.
             if (transType != exchSelected)
             {
-                NorenStores.ExchPrefStore.ExchPrefs[exchSelected].bIsAllLvl = false;
+                NorenStores.userData.ExchPrefs[exchSelected].bIsAllLvl = false;
             }
             else
             {
@@ -838,24 +835,24 @@ namespace SyvaDex
         public void ApplyPref()
         {
             _DoNotUpdate = true;
-            this.chkOrdConfirm = NorenStores.UserPrefs.BoolValue(PrefOrdConfirm, false);
-            this.chkCanclConfirm = NorenStores.UserPrefs.BoolValue(PrefCanclConfirm, true);
-            this.chkOrdToast = NorenStores.UserPrefs.BoolValue(PrefOrdToast, true);
-            this.chkDisblModToast = NorenStores.UserPrefs.BoolValue(PrefDisblModToast, false);
-            this.bFocusPrice = NorenStores.UserPrefs.BoolValue(PrefFocusPrice, true);
-            this.chkOrdClose = NorenStores.UserPrefs.BoolValue(PrefOrdClose, true);
-            this.chkOrdClrAcId = NorenStores.UserPrefs.BoolValue(PrefOrdClrAcId, false);
-            this.chkRetainRemarks = NorenStores.UserPrefs.BoolValue(PrefRetainRemarks, false);
-            this.chkConsentOtp = NorenStores.UserPrefs.BoolValue(PrefConsentOtp, false);
+            this.chkOrdConfirm = NorenStores.settingsStore.GetValue(PrefOrdConfirm, false);
+            this.chkCanclConfirm = NorenStores.settingsStore.GetValue(PrefCanclConfirm, true);
+            this.chkOrdToast = NorenStores.settingsStore.GetValue(PrefOrdToast, true);
+            this.chkDisblModToast = NorenStores.settingsStore.GetValue(PrefDisblModToast, false);
+            this.bFocusPrice = NorenStores.settingsStore.GetValue(PrefFocusPrice, true);
+            this.chkOrdClose = NorenStores.settingsStore.GetValue(PrefOrdClose, true);
+            this.chkOrdClrAcId = NorenStores.settingsStore.GetValue(PrefOrdClrAcId, false);
+            this.chkRetainRemarks = NorenStores.settingsStore.GetValue(PrefRetainRemarks, false);
+            this.chkConsentOtp = NorenStores.settingsStore.GetValue(PrefConsentOtp, false);
 
-            this.chkOrdSkipDiscQty = NorenStores.UserPrefs.BoolValue(PrefOrdSkipDiscQty, true);
-            this.chkOrdSkipFreezeQty = NorenStores.UserPrefs.BoolValue(PrefOrdSkipFreezeQty, false);
-            this.chkClk1PlcFavScrip = NorenStores.UserPrefs.BoolValue(PrefClk1PlcFavScrip, false);
-            this.chkApplyAllWindows = NorenStores.UserPrefs.BoolValue(PrefApplyAllWindows, false);
-            this.bChkExchLvlQtyPref = NorenStores.UserPrefs.BoolValue(PrefExchLvlQtyPref, false);
-            this.chkShowHoldn = NorenStores.UserPrefs.BoolValue(PrefShowHoldn, true);
-            this.mppMkt = NorenStores.UserPrefs.Value(UFTConstants.PrefMppMkt, string.Empty);
-            this.mppSlMkt = NorenStores.UserPrefs.Value(UFTConstants.PrefMppSlMkt, string.Empty);
+            this.chkOrdSkipDiscQty = NorenStores.settingsStore.GetValue(PrefOrdSkipDiscQty, true);
+            this.chkOrdSkipFreezeQty = NorenStores.settingsStore.GetValue(PrefOrdSkipFreezeQty, false);
+            this.chkClk1PlcFavScrip = NorenStores.settingsStore.GetValue(PrefClk1PlcFavScrip, false);
+            this.chkApplyAllWindows = NorenStores.settingsStore.GetValue(PrefApplyAllWindows, false);
+            this.bChkExchLvlQtyPref = NorenStores.settingsStore.GetValue(PrefExchLvlQtyPref, false);
+            this.chkShowHoldn = NorenStores.settingsStore.GetValue(PrefShowHoldn, true);
+            this.mppMkt = NorenStores.settingsStore.GetValue(UFTConstants.PrefMppMkt, string.Empty);
+            this.mppSlMkt = NorenStores.settingsStore.GetValue(UFTConstants.PrefMppSlMkt, string.Empty);
 
 
             // In exchange-level mode the bChkExchLvlQtyPref setter already loaded the first
@@ -903,14 +900,14 @@ namespace SyvaDex
                         someStr = string.Empty;
                     }
                 }
-                NorenStores.UserPrefs.Value(prefKey, someStr, UFTConstants.QtyPrefMarketLot);
+                NorenStores.settingsStore.SetValue(prefKey, someStr, UFTConstants.QtyPrefMarketLot);
                 return;
             }
 
             // The box is cleared first so a market-lot or market-watch rule does not leave a
             // previous exchange's number behind.
             _tborder.txbQty.Text = string.Empty;
-            string val = NorenStores.UserPrefs.Value(prefKey, UFTConstants.QtyPrefMarketLot);
+            string val = NorenStores.settingsStore.GetValue(prefKey, UFTConstants.QtyPrefMarketLot);
             if (val == UFTConstants.QtyPrefMarketLot)
                 bPickMrktLot = true;
             else if (val == UFTConstants.QtyPrefMarketWatch)
@@ -938,26 +935,26 @@ namespace SyvaDex
                 return;
 
             ExchPresetValues val;
-            if (!NorenStores.ExchPrefStore.ExchPresets.ContainsKey(exch))
+            if (!NorenStores.userData.ExchPresets.ContainsKey(exch))
             {
                 val = new ExchPresetValues();
-                NorenStores.ExchPrefStore.ExchPresets.Add(exch, val);
+                NorenStores.userData.ExchPresets.Add(exch, val);
             }
             else
             {
-                val = NorenStores.ExchPrefStore.ExchPresets[exch];
+                val = NorenStores.userData.ExchPresets[exch];
             }
 
             val.presetExchange = exch;
             val.presetQty = SyreVex.GeneralConvertor.ConvertStringToLong(pstQty);
-            val.presetPrice = SyreVex.GeneralConvertor.GetDoubleValue.Invoke(pstPrice);
+            val.presetPrice = SyreVex.GeneralConvertor.GetDoubleValue(pstPrice);
             val.presetValue = SyreVex.GeneralConvertor.ConvertStringToLong(pstValue);
 
             if (save)
             {
                 string someStr = string.Empty;
-                UFT_Helper.Serialize<Dictionary<string, ExchPresetValues>>(NorenStores.ExchPrefStore.ExchPresets, ref someStr);
-                NorenStores.UserPrefs.Value(UFTConstants.PrefExchPresets, someStr, string.Empty);
+                UFT_Helper.TrySerializeString<Dictionary<string, ExchPresetValues>>(NorenStores.userData.ExchPresets, ref someStr);
+                NorenStores.settingsStore.SetValue(UFTConstants.ExchPresetKey, someStr, string.Empty);
             }
         }
 
@@ -974,27 +971,27 @@ namespace SyvaDex
             ApplyPrefSettings();
             SetPresetValue(SelectedExch, true);
 
-            NorenStores.UserPrefs.Value(PrefOrdConfirm, chkOrdConfirm, false);
-            NorenStores.UserPrefs.Value(PrefCanclConfirm, chkCanclConfirm, true);
-            NorenStores.UserPrefs.Value(PrefOrdToast, chkOrdToast, true);
+            NorenStores.settingsStore.SetValue(PrefOrdConfirm, chkOrdConfirm, false);
+            NorenStores.settingsStore.SetValue(PrefCanclConfirm, chkCanclConfirm, true);
+            NorenStores.settingsStore.SetValue(PrefOrdToast, chkOrdToast, true);
             // Also pushed into OrdersStore so the running order flow uses the new choice without
             // reloading preferences.
             OrdersStore.__msg_OrderPlaced = chkOrdToast;
-            NorenStores.UserPrefs.Value(PrefDisblModToast, chkDisblModToast, false);
+            NorenStores.settingsStore.SetValue(PrefDisblModToast, chkDisblModToast, false);
             OrdersStore.__msg_OrderUpdated = chkDisblModToast;
-            NorenStores.UserPrefs.Value(PrefFocusPrice, bFocusPrice, true);
-            NorenStores.UserPrefs.Value(PrefOrdClose, chkOrdClose, true);
-            NorenStores.UserPrefs.Value(PrefOrdClrAcId, chkOrdClrAcId, false);
-            NorenStores.UserPrefs.Value(PrefRetainRemarks, chkRetainRemarks, false);
+            NorenStores.settingsStore.SetValue(PrefFocusPrice, bFocusPrice, true);
+            NorenStores.settingsStore.SetValue(PrefOrdClose, chkOrdClose, true);
+            NorenStores.settingsStore.SetValue(PrefOrdClrAcId, chkOrdClrAcId, false);
+            NorenStores.settingsStore.SetValue(PrefRetainRemarks, chkRetainRemarks, false);
             OrdersStore.__msg_RetainRmksAlert = chkRetainRemarks;
-            NorenStores.UserPrefs.Value(PrefConsentOtp, chkConsentOtp, false);
+            NorenStores.settingsStore.SetValue(PrefConsentOtp, chkConsentOtp, false);
             OrdersStore.__msg_ConsentofOTP = chkConsentOtp;
-            NorenStores.UserPrefs.Value(PrefOrdSkipDiscQty, chkOrdSkipDiscQty, true);
-            NorenStores.UserPrefs.Value(PrefOrdSkipFreezeQty, chkOrdSkipFreezeQty, false);
-            NorenStores.UserPrefs.Value(PrefClk1PlcFavScrip, chkClk1PlcFavScrip, false);
-            NorenStores.UserPrefs.Value(PrefApplyAllWindows, chkApplyAllWindows, false);
-            NorenStores.UserPrefs.Value(PrefExchLvlQtyPref, bChkExchLvlQtyPref, false);
-            NorenStores.UserPrefs.Value(PrefShowHoldn, chkShowHoldn, true);
+            NorenStores.settingsStore.SetValue(PrefOrdSkipDiscQty, chkOrdSkipDiscQty, true);
+            NorenStores.settingsStore.SetValue(PrefOrdSkipFreezeQty, chkOrdSkipFreezeQty, false);
+            NorenStores.settingsStore.SetValue(PrefClk1PlcFavScrip, chkClk1PlcFavScrip, false);
+            NorenStores.settingsStore.SetValue(PrefApplyAllWindows, chkApplyAllWindows, false);
+            NorenStores.settingsStore.SetValue(PrefExchLvlQtyPref, bChkExchLvlQtyPref, false);
+            NorenStores.settingsStore.SetValue(PrefShowHoldn, chkShowHoldn, true);
 
             // Published as an application resource so views bound to it can show or hide holdings
             // at once.
@@ -1011,14 +1008,14 @@ namespace SyvaDex
             }
             else
             {
-                NorenStores.UserPrefs.Value(PrefMppMkt, this.mppMkt, string.Empty);
-                NorenStores.UserPrefs.Value(PrefMppSlMkt, this.mppSlMkt, string.Empty);
+                NorenStores.settingsStore.SetValue(PrefMppMkt, this.mppMkt, string.Empty);
+                NorenStores.settingsStore.SetValue(PrefMppSlMkt, this.mppSlMkt, string.Empty);
             }
             // Each stored disclosed quantity is checked as a percentage between the exchange
             // minimum and 100. For example, with a minimum of 10, the value 5 is rejected, 50
             // passes and 120 is rejected. Zero, empty and no-disclosed-quantity segments are
             // skipped.
-            foreach (KeyValuePair<string, ExchPrefValues> vals in NorenStores.ExchPrefStore.ExchPrefs)
+            foreach (KeyValuePair<string, ExchPrefValues> vals in NorenStores.userData.ExchPrefs)
             {
                 if (vals.Value == null)
                     continue;

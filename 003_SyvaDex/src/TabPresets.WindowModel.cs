@@ -2,11 +2,8 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows;
 using System;
-using SyvaDex.Common;
 using SyvaDex.CustomControls;
-using SyvaDex.Systems;
 using MilaBex;
-using NorenExtension;
 using static SyvaDex.UFT_Helper;
 
 namespace SyvaDex
@@ -94,7 +91,7 @@ namespace SyvaDex
 
         public ObservableCollection<DefCliIdPref> defAcPref
         {
-            get => NorenStores.entityStore.aijf();
+            get => NorenStores.entityStore.GetDefCliIdPrefs();
         }
 
         public bool IsCliSet
@@ -121,13 +118,13 @@ namespace SyvaDex
 
         public ObservableCollection<string> cliGrpNames
         {
-            get => NorenStores.userData.ajdw();
+            get => NorenStores.userData.get_ClientGroupNames();
         }
 
         // Customer Firm Name
         public ObservableCollection<string> srcCustFirm
         {
-            get => NorenStores.userData.ajed();
+            get => NorenStores.entityStore.GetDealers();
         }
 
         // CP Code
@@ -309,7 +306,7 @@ namespace SyvaDex
 
                 // Changing the exchange reloads the trade-type list for it and puts the
                 // all-accounts marker at index 0, so the list always has at least one choice.
-                var rr = NorenStores.userData.ajdk(_acDefForExch);
+                var rr = NorenStores.userData.GetTransTypes(_acDefForExch);
                 this.acDefTransType.Clear();
                 foreach (var item in rr)
                 {
@@ -336,7 +333,7 @@ namespace SyvaDex
                     cmd_ProIdListUpdate();
                 }
                 catch (Exception ex)
-                { acmb(ex); }
+                { UFT_Helper.LogException(ex); }
             }
         }
 
@@ -473,7 +470,7 @@ namespace SyvaDex
                     IsClientSearchEnbl = false;
                     IsCliSet = false;
                     IsCliPreci = true;
-                    Dock_parent.preciCliSearchBox.mjn(string.Empty, true, string.Empty);
+                    Dock_parent.preciCliSearchBox.SetAccount(string.Empty, true, string.Empty);
                 }
                 else
                     IsClientSearchEnbl = true;
@@ -554,7 +551,7 @@ namespace SyvaDex
             {
                 SegExchData aa = new SegExchData(keyValuePair.Key, keyValuePair.Value);
                 defExchData.Add(aa);
-                aa.SelectedExch = NorenStores.userData.ajdj(keyValuePair.Key);
+                aa.SelectedExch = NorenStores.userData.GetDefaultExchSeg(keyValuePair.Key);
             }
         }
 
@@ -569,14 +566,14 @@ namespace SyvaDex
         /// </summary>
         private void cmd_CliSearchFocus()
         {
-            Dock_parent.cliSearchBox.aiiq();
-            Dock_parent.cliSearchBox.aiip();
+            Dock_parent.cliSearchBox.AltFocus();
+            Dock_parent.cliSearchBox.FocusSearchLater();
         }
 
         private void cmd_PreciCliSearchFocus()
         {
-            Dock_parent.preciCliSearchBox.aiiq();
-            Dock_parent.preciCliSearchBox.aiip();
+            Dock_parent.preciCliSearchBox.AltFocus();
+            Dock_parent.preciCliSearchBox.FocusSearchLater();
         }
 
         public void cmd_ProIdListUpdate()
@@ -645,14 +642,14 @@ namespace SyvaDex
                     else
                     {
                         // Client
-                        if (!Dock_parent.preciCliSearchBox.mjn(_targetWin))
+                        if (!Dock_parent.preciCliSearchBox.ValidateSelection(_targetWin))
                         {
                             ShowMessageBox(_targetWin, dotNetCoreUFT.LC_DX("-184319985"), dotNetCoreUFT.LC_DX("-184496557"), MilaBex.NorenConstants.IconType.Error);
                             Dock_parent.preciCliSearchBox.Focus();
                             return;
                         }
 
-                        AddPreciToList(Dock_parent.preciCliSearchBox.aihf());
+                        AddPreciToList(Dock_parent.preciCliSearchBox.__getSelectedViewId());
                     }
                 }
                 else
@@ -730,7 +727,7 @@ namespace SyvaDex
             }
 
             // A failed client lookup aborts the save with no message here.
-            if (!Dock_parent.cliSearchBox.mjn(_targetWin))
+            if (!Dock_parent.cliSearchBox.ValidateSelection(_targetWin))
             {
                 return;
             }
@@ -741,16 +738,16 @@ namespace SyvaDex
             // Remove before Add keeps one default per exchange and trade type; Add alone would
             // throw on an existing key.
             NorenStores.userData.UserPreference.Remove(tmpKey);
-            NorenStores.userData.UserPreference.Add(tmpKey, Dock_parent.cliSearchBox.aihf());
+            NorenStores.userData.UserPreference.Add(tmpKey, Dock_parent.cliSearchBox.__getSelectedViewId());
 
             // Update UI Control
-            DefCliIdPref exstRcrd = DefCliIdPref.myv(tmpKey);
+            DefCliIdPref exstRcrd = DefCliIdPref.GetWithKey(tmpKey);
             if (exstRcrd != null)
             {
                 // Remove the exist values & Add the New One
                 defAcPref.Remove(exstRcrd);
             }
-            defAcPref.Add(new DefCliIdPref(tmpKey, Dock_parent.cliSearchBox.aihf()));
+            defAcPref.Add(new DefCliIdPref(tmpKey, Dock_parent.cliSearchBox.__getSelectedViewId()));
         }
 
         private void cmd_Init()
@@ -767,8 +764,8 @@ namespace SyvaDex
             PreciEnExch.Insert(1, dotNetCoreUFT.LC_DX("-184318552"));
             // Both item types call back into this view model for deletion, so these hooks must be
             // set before the rows below are created and shown.
-            DefCliIdPref.myq = deletePref;
-            PreciAccItem.vmn = deletePref;
+            DefCliIdPref.DeletePreference = deletePref;
+            PreciAccItem.DeleteHandler = deletePref;
 
 
             // The grid is rebuilt from the store on each load, so entries added but not saved are
@@ -812,7 +809,7 @@ namespace SyvaDex
         {
             NorenStores.userData.DefaultExchSegs.Clear();
 
-            foreach (var item in SegExchData.yah)
+            foreach (var item in SegExchData.segDataStore)
             {
                 // Only the first entry per segment is kept if two rows share a segment.
                 if (!NorenStores.userData.DefaultExchSegs.ContainsKey(item.Segment))
@@ -848,8 +845,8 @@ namespace SyvaDex
 
         public void cmd_loadPref_Win_Start()
         {
-            Dock_parent.cliSearchBox.mpu(NorenStores.clientsDb);
-            Dock_parent.preciCliSearchBox.mpu(NorenStores.clientsDb);
+            Dock_parent.cliSearchBox.SetOkName(NorenStores.clientsDb);
+            Dock_parent.preciCliSearchBox.SetOkName(NorenStores.clientsDb);
 
             chkAdvnPref = NorenStores.settingsStore.GetValue(UFTConstants.abam, false);
             clientAutoSelInt = NorenStores.settingsStore.GetValue(UFTConstants.aayu, 0);
@@ -922,7 +919,7 @@ namespace SyvaDex
                 segmentSelectedIndex = 1;
 
             NorenStores.settingsStore.SetValue(UFTConstants.aazk, segmentSelectedIndex, 2);
-            ClientSearchBox.mjn(clientAutoSelInt, segmentSelectedIndex);
+            ClientSearchBox.ApplySearchSettings(clientAutoSelInt, segmentSelectedIndex);
             NpClientSearchBox.UpdateSearchMode(clientAutoSelInt, segmentSelectedIndex);
         }
 
@@ -967,7 +964,7 @@ namespace SyvaDex
                 {
                     IsCliPreci = true;
                     IsProPreci = false;
-                    Dock_parent.preciCliSearchBox.mjn(SelectedPreceItem.ID, true, string.Empty);
+                    Dock_parent.preciCliSearchBox.SetAccount(SelectedPreceItem.ID, true, string.Empty);
                 }
                 else
                 {

@@ -23,7 +23,7 @@ namespace SyvaDex
         private void EntriesListBox_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
             // Double-clicking anywhere in the list, including empty space, reaches the view model.
-            ViewModel.zzb();
+            ViewModel.cmd_RowDbClick();
         }
     }
 }

@@ -106,6 +106,39 @@ namespace SyvaDex
         public const string IssueCapPer = nameof(IssueCapPer);
         public const string KEY_COLOR = nameof(KEY_COLOR);
         public const string LOG_FONT_FAMILY = nameof(LOG_FONT_FAMILY);
+        // Settings of the order tab (TabOrderVModel): the order form's choices, the quantity pickup rule (one per
+        // exchange: PrefQtyPref + QtyPrefDelim + exchange) and the market protection percentages.
+        public const string PrefOrdConfirm = nameof(PrefOrdConfirm);
+        public const string PrefCanclConfirm = nameof(PrefCanclConfirm);
+        public const string PrefOrdToast = nameof(PrefOrdToast);
+        public const string PrefDisblModToast = nameof(PrefDisblModToast);
+        public const string PrefFocusPrice = nameof(PrefFocusPrice);
+        public const string PrefOrdClose = nameof(PrefOrdClose);
+        public const string PrefOrdClrAcId = nameof(PrefOrdClrAcId);
+        public const string PrefRetainRemarks = nameof(PrefRetainRemarks);
+        public const string PrefConsentOtp = nameof(PrefConsentOtp);
+        public const string PrefOrdSkipDiscQty = nameof(PrefOrdSkipDiscQty);
+        public const string PrefOrdSkipFreezeQty = nameof(PrefOrdSkipFreezeQty);
+        public const string PrefClk1PlcFavScrip = nameof(PrefClk1PlcFavScrip);
+        public const string PrefApplyAllWindows = nameof(PrefApplyAllWindows);
+        public const string PrefExchLvlQtyPref = nameof(PrefExchLvlQtyPref);
+        public const string PrefShowHoldn = nameof(PrefShowHoldn);
+        public const string PrefMppMkt = nameof(PrefMppMkt);
+        public const string PrefMppSlMkt = nameof(PrefMppSlMkt);
+        public const string PrefQtyPref = nameof(PrefQtyPref);
+        public const string QtyPrefDelim = "|";
+        public const string QtyPrefMarketLot = "MarketLot";
+        public const string QtyPrefMarketWatch = "MarketWatch";
+        // An exchange's per-level order defaults are kept under exchange + TransType_Delim + level (BC, NORMAL).
+        public const string TransType_Delim = "|";
+        public const string TransSuffixLvlI = TransType_Delim + "BC";
+        public const string TransSuffixLvlII = TransType_Delim + "NORMAL";
+        // The segment whose orders take no disclosed quantity (ExchangePref: minimum percentage 0).
+        public const string SegNoDiscQty = "MF";
+        public const string MsgTitleWarning = nameof(MsgTitleWarning);
+        public const string MsgMppRange = nameof(MsgMppRange);
+        public const string MsgMinDiscQty = nameof(MsgMinDiscQty);
+        public const string MsgMaxDiscQty = nameof(MsgMaxDiscQty);
         // Settings of the workspace tab (TabWorskspaceVModel): auto save, save on close, disable float, default float.
         public const string strLastWorkspaceSaved = nameof(strLastWorkspaceSaved);
         public const string strLastSaveOnClosed = nameof(strLastSaveOnClosed);

@@ -228,11 +228,11 @@ namespace SyvaDex
         }
 
         /// <summary>
-        /// The user's order preferences by exchange (or exchange and product), such as the
-        /// disclosed quantity rules DataValidator.GetDefaultDisclosedQty applies; empty until
-        /// preferences are set, which leaves the given values in force.
+        /// The user's order preferences by exchange (or exchange and level), such as the
+        /// disclosed quantity rules DataValidator.GetDefaultDisclosedQty applies: the preferences
+        /// loaded from the settings (ExchPreferenceKey) that the order tab edits and saves.
         /// </summary>
-        public Dictionary<string, ExchPrefValues> ExchPrefs = new Dictionary<string, ExchPrefValues>();
+        public Dictionary<string, ExchPrefValues> ExchPrefs => ExchPreference;
 
         /// <summary>
         /// The session's minimum order value (quantity times price) that

@@ -8,6 +8,15 @@ namespace SyvaDex.UFT_Stores
     internal sealed partial class OrdersStore
     {
         /// <summary>
+        /// The order tab's choices the running order flow follows: toast on an order placed, no
+        /// toast on a modification, the retain-remarks alert and the OTP consent.
+        /// </summary>
+        public static bool __msg_OrderPlaced = true;
+        public static bool __msg_OrderUpdated;
+        public static bool __msg_RetainRmksAlert;
+        public static bool __msg_ConsentofOTP;
+
+        /// <summary>
         /// New orders of the entry forms start with GTC validity instead of DAY (stored
         /// preference, off by default).
         /// </summary>

@@ -208,7 +208,7 @@ namespace SyvaDex.CustomControls
         /// <summary>
         /// Above 0, a search with a single match takes it at once.
         /// </summary>
-        private static int autoSelect;
+        private static long autoSelect;
 
         private string selectedId = string.Empty;
 
@@ -221,7 +221,7 @@ namespace SyvaDex.CustomControls
         /// <summary>
         /// Applies the user's client search preferences to every client box.
         /// </summary>
-        public static void UpdateSearchMode(int autoSelectMode, int mode)
+        public static void UpdateSearchMode(long autoSelectMode, int mode)
         {
             autoSelect = autoSelectMode;
             searchMode = mode;
