@@ -6,13 +6,21 @@ using SyreVex;
 namespace SyvaDex
 {
     /// <summary>
-    /// The settings window: the settings as the tabs of one tab control (the connection tab).
-    /// Closing only hides it, so the tabs keep their state for the next opening.
+    /// The settings window: the settings as the tabs of one tab control (connection, charts and
+    /// the settings tabs: general, colours, notifications, order, presets, workspace). Each tab
+    /// reads its settings when the window is shown and saves them when it is closed; closing only
+    /// hides it, so the tabs keep their state for the next opening.
     /// </summary>
     public sealed partial class UI_Settings : WindowBase
     {
         private readonly CheckBox promptReconnect;
         private readonly CheckBox externalChart;
+        public readonly TabGeneral tabGeneral;
+        public readonly TabColor tabColor;
+        public readonly TabNotify tabNotify;
+        public readonly TabOrder tabOrder;
+        public readonly TabPresets tabPresets;
+        public readonly TabWorskspace tabWorkspace;
 
         public UI_Settings()
         {
@@ -43,6 +51,17 @@ namespace SyvaDex
             TabControl tabs = new TabControl();
             tabs.Items.Add(new TabItem { Header = "Connection", Content = promptReconnect });
             tabs.Items.Add(new TabItem { Header = "Charts", Content = externalChart });
+            // The saved alert rows (sound, toast) go into the settings store's map, which the
+            // notifications tab lists.
+            NorenStores.settingsStore.LoadNotifications(UFTConstants.aazn);
+            tabs.Items.Add(tabGeneral = new TabGeneral { Header = "General" });
+            tabs.Items.Add(tabColor = new TabColor { Header = "Colours" });
+            tabs.Items.Add(tabNotify = new TabNotify { Header = "Notifications" });
+            tabs.Items.Add(tabOrder = new TabOrder { Header = "Order" });
+            tabs.Items.Add(tabPresets = new TabPresets { Header = "Presets" });
+            tabs.Items.Add(tabWorkspace = new TabWorskspace { Header = "Workspace" });
+            // The presets tab builds its segment and account lists once.
+            tabPresets.ViewModel.cmd_loadPref_Win_Start();
             Content = tabs;
 
             Closing += UI_Settings_Closing;
@@ -66,10 +85,24 @@ namespace SyvaDex
             set => externalChart.IsChecked = value;
         }
 
+        public override void OnShowWindow(object[] args)
+        {
+            tabColor.TCVM.sbLoadSettings();
+            tabNotify.ViewModel.LoadSettings();
+            tabOrder.ViewModel.ApplyPref();
+            tabWorkspace.vmSettings.RestoreLastWorkpace();
+            base.OnShowWindow(args);
+        }
+
         private void UI_Settings_Closing(object sender, CancelEventArgs e)
         {
             e.Cancel = true;
             Visibility = Visibility.Hidden;
+            tabColor.TCVM.sbSaveSettings();
+            tabNotify.ViewModel.SaveSettings();
+            tabPresets.ViewModel.cmd_save_preference();
+            tabWorkspace.vmSettings.SaveLastWorkpace();
+            tabOrder.ViewModel.SavePref();
         }
     }
 }
