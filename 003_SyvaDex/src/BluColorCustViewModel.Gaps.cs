@@ -45,6 +45,14 @@ namespace SyvaDex
             row.BackColor = ToBrush(backColor);
         }
 
+        /// <summary>The customisation window (UserColorCustomize) this model fills, the latest one opened.</summary>
+        public System.Windows.Window TargetWin { get; private set; }
+
+        public void SetTargetWin(System.Windows.Window window)
+        {
+            TargetWin = window;
+        }
+
         private static Brush ToBrush(string color)
         {
             if (string.IsNullOrEmpty(color)) return null;

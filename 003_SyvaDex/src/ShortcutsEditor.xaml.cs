@@ -5,8 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Microsoft.Win32;
 using MilaBex;
-using EvleriaBluApi;
-using EvleriaExtension;
 using SyreVex;
 
 namespace SyvaDex

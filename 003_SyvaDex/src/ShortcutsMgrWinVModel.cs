@@ -75,73 +75,73 @@ namespace SyvaDex
         {
             string aFile = "";
 
-            if (aStr.Contains(nameof(SyvaDex.CashTraderMain)))
+            if (aStr.Contains("CashTraderMain"))
             {
-                aStr = aStr.Replace(nameof(SyvaDex.CashTraderMain), string.Empty);
+                aStr = aStr.Replace("CashTraderMain", string.Empty);
             }
-            else if (aStr.Contains(nameof(SyvaDex.FnOMainWin)))
+            else if (aStr.Contains("FnOMainWin"))
             {
-                aStr = aStr.Replace(nameof(SyvaDex.FnOMainWin), string.Empty);
+                aStr = aStr.Replace("FnOMainWin", string.Empty);
                 aFile = NoenConstantsField.UFTShortcutsFiles.HomePageShortcuts;
             }
-            else if (aStr.Contains(nameof(SyvaDex.SquareOffWindow)))
+            else if (aStr.Contains("SquareOffWindow"))
             {
-                aStr = aStr.Replace(nameof(SyvaDex.SquareOffWindow), string.Empty);
+                aStr = aStr.Replace("SquareOffWindow", string.Empty);
                 aFile = NoenConstantsField.UFTShortcutsFiles.ExitOrdersMgmtWin;
             }
-            else if (aStr.Contains(nameof(SyvaDex.FnOSPTWin)))
+            else if (aStr.Contains("FnOSPTWin"))
             {
-                aStr = aStr.Replace(nameof(SyvaDex.FnOSPTWin), string.Empty);
+                aStr = aStr.Replace("FnOSPTWin", string.Empty);
                 aFile = NoenConstantsField.UFTShortcutsFiles.SkewPayoffTraderWin;
             }
-            else if (aStr.Contains(nameof(SyvaDex.FnOSpreadTrader)))
+            else if (aStr.Contains("FnOSpreadTrader"))
             {
-                aStr = aStr.Replace(nameof(SyvaDex.FnOSpreadTrader), string.Empty);
+                aStr = aStr.Replace("FnOSpreadTrader", string.Empty);
                 aFile = NoenConstantsField.UFTShortcutsFiles.SpreadTraderWin;
             }
-            else if (aStr.Contains(nameof(SyvaDex.OptionDashboard)))
+            else if (aStr.Contains("OptionDashboard"))
             {
-                aStr = aStr.Replace(nameof(SyvaDex.OptionDashboard), string.Empty);
+                aStr = aStr.Replace("OptionDashboard", string.Empty);
                 aFile = NoenConstantsField.UFTShortcutsFiles.DashBoardWin;
             }
-            else if (aStr.Contains(nameof(SyvaDex.IndividualOptionGreeksWindow)))
+            else if (aStr.Contains("IndividualOptionGreeksWindow"))
             {
-                aStr = aStr.Replace(nameof(SyvaDex.IndividualOptionGreeksWindow), string.Empty);
+                aStr = aStr.Replace("IndividualOptionGreeksWindow", string.Empty);
                 aFile = NoenConstantsField.UFTShortcutsFiles.OptionGreekdWin;
             }
-            else if (aStr.Contains(nameof(SyvaDex.NetPosition)))
+            else if (aStr.Contains("NetPosition"))
             {
-                aStr = aStr.Replace(nameof(SyvaDex.NetPosition), string.Empty);
+                aStr = aStr.Replace("NetPosition", string.Empty);
                 aFile = NoenConstantsField.UFTShortcutsFiles.NetPositionWin;
             }
-            else if (aStr.Contains(nameof(SyvaDex.AdminReport)))
+            else if (aStr.Contains("AdminReport"))
             {
-                aStr = aStr.Replace(nameof(SyvaDex.AdminReport), string.Empty);
+                aStr = aStr.Replace("AdminReport", string.Empty);
                 aFile = NoenConstantsField.UFTShortcutsFiles.AdminReportWin;
             }
-            else if (aStr.Contains(nameof(SyvaDex.OrdrBktPosCalcValHlper)))
+            else if (aStr.Contains("OrdrBktPosCalcValHlper"))
             {
-                aStr = aStr.Replace(nameof(SyvaDex.OrdrBktPosCalcValHlper), string.Empty);
+                aStr = aStr.Replace("OrdrBktPosCalcValHlper", string.Empty);
                 aFile = NoenConstantsField.UFTShortcutsFiles.PosCalcHelpWin;
             }
-            else if (aStr.Contains(nameof(SyvaDex.BasketNetPosition)))
+            else if (aStr.Contains("BasketNetPosition"))
             {
-                aStr = aStr.Replace(nameof(SyvaDex.BasketNetPosition), string.Empty);
+                aStr = aStr.Replace("BasketNetPosition", string.Empty);
                 aFile = NoenConstantsField.UFTShortcutsFiles.CompoundTradingWin;
             }
-            else if (aStr.Contains(nameof(SyvaDex.UFTAlerts)))
+            else if (aStr.Contains("UFTAlerts"))
             {
-                aStr = aStr.Replace(nameof(SyvaDex.UFTAlerts), string.Empty);
+                aStr = aStr.Replace("UFTAlerts", string.Empty);
                 aFile = NoenConstantsField.UFTShortcutsFiles.UFT_Alert;
             }
-            else if (aStr.Contains(nameof(SyvaDex.UFTAlgoPositions)))
+            else if (aStr.Contains("UFTAlgoPositions"))
             {
-                aStr = aStr.Replace(nameof(SyvaDex.UFTAlgoPositions), string.Empty);
+                aStr = aStr.Replace("UFTAlgoPositions", string.Empty);
                 aFile = NoenConstantsField.UFTShortcutsFiles.AlgoPositions;
             }
-            else if (aStr.Contains(nameof(SyvaDex.PositionsMgrWin)))
+            else if (aStr.Contains("PositionsMgrWin"))
             {
-                aStr = aStr.Replace(nameof(SyvaDex.PositionsMgrWin), string.Empty);
+                aStr = aStr.Replace("PositionsMgrWin", string.Empty);
                 aFile = NoenConstantsField.UFTShortcutsFiles.PositionMgrWin;
             }
 
@@ -166,7 +166,7 @@ namespace SyvaDex
 
                     if (!string.IsNullOrEmpty(shortkey))
                     {
-                        srcShortcuts.Add(new ShortcutItem(shortkey, entry.Value.ToString(), aGrpName));
+                        srcShortcuts.Add(new ShortcutItem(entry.Value.ToString(), shortkey, aGrpName));
                     }
                 }
             }

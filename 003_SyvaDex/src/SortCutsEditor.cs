@@ -10,7 +10,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using DevExpress.Mvvm;
 using MilaBex;
-using EvleriaBluApi;
 using SyreVex;
 using Newtonsoft.Json;
 
@@ -106,7 +105,7 @@ namespace SyvaDex
                         {
                             Name = node.Name,
                             uniqId = node.Comment,
-                            DefShortcut = node.GetValue(null)?.ToString()
+                            DefShortcut = node.GetValue((System.ComponentModel.Design.ITypeResolutionService)null)?.ToString()
                         };
 
                         shrt.Add(item);
@@ -119,7 +118,7 @@ namespace SyvaDex
 
         private void SaveButton_Click(object sender, RoutedEventArgs e)
         {
-            string aXmlPath = Path.Combine(UFTConstants.XmlPath, "ShortcutsPath");
+            string aXmlPath = Path.Combine(UFTConstants.USER_FOLDERPATH, "ShortcutsPath");
 
             if (!Directory.Exists(aXmlPath))
             {
@@ -135,7 +134,7 @@ namespace SyvaDex
                 if (!ValidKey(item.KeyGesture.ToString()))
                 {
                     FocusInvalidRow(item);
-                    UFT_Helper.ShowBox(this, "Invalid Shortcut", $"Invalid Shortcut found - {item.KeyGesture}", NorenConstants.IconType.Exclamation);
+                    UFT_Helper.ShowMessageBox(this, "Invalid Shortcut", $"Invalid Shortcut found - {item.KeyGesture}", NorenConstants.IconType.Exclamation);
                     return;
                 }
 
@@ -149,7 +148,7 @@ namespace SyvaDex
 
             File.WriteAllText(Path.Combine(aXmlPath, ((object)GrpCmbBx.SelectedItem).ToString() + ".txt"), json);
 
-            UFT_Helper.ShowBox(this, "Shortcuts Update", "Shortut updated successfully", NorenConstants.IconType.Information);
+            UFT_Helper.ShowMessageBox(this, "Shortcuts Update", "Shortut updated successfully", NorenConstants.IconType.Information);
         }
 
         public void FocusInvalidRow(ShortcutItems shortcutItem)
@@ -238,7 +237,7 @@ namespace SyvaDex
 
                 if (shrtCollection.Any(x => AreHotKeysEqual(x.KeyGesture, shortcutItem.KeyGesture) && x.uniqId != shortcutItem.uniqId))
                 {
-                    UFT_Helper.ShowBox(this, "Shortcut Error", "Different color wise duplicate key's detected!", NorenConstants.IconType.Exclamation);
+                    UFT_Helper.ShowMessageBox(this, "Shortcut Error", "Different color wise duplicate key's detected!", NorenConstants.IconType.Exclamation);
                     FocusInvalidRow(shortcutItem);
                     return false;
                 }
@@ -263,11 +262,11 @@ namespace SyvaDex
                     {
                         if (!string.IsNullOrEmpty(item.KeyGesture))
                         {
-                            UFT_Helper.ShowBox(this, "Shortcut Error", $"{shortcutItem.KeyGesture} already used for \"{shortcutItem.Name}\" by \"{item.Name}", NorenConstants.IconType.Warning);
+                            UFT_Helper.ShowMessageBox(this, "Shortcut Error", $"{shortcutItem.KeyGesture} already used for \"{shortcutItem.Name}\" by \"{item.Name}", NorenConstants.IconType.Warning);
                             return true;
                         }
 
-                        UFT_Helper.ShowBox(this, "Shortcut Info", $"\"{item.Name}\" - adding new Shortcut!", NorenConstants.IconType.Exclamation);
+                        UFT_Helper.ShowMessageBox(this, "Shortcut Info", $"\"{item.Name}\" - adding new Shortcut!", NorenConstants.IconType.Exclamation);
                         FocusInvalidRow(item);
                         return false;
                     }

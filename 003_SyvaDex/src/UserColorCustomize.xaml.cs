@@ -18,7 +18,7 @@ namespace SyvaDex
             if (NorenStores.bluColorCustViewModel == null)
                 NorenStores.bluColorCustViewModel = new BluColorCustViewModel();
             DataContext = NorenStores.bluColorCustViewModel;
-            NorenStores.bluColorCustViewModel.hbo(this);
+            NorenStores.bluColorCustViewModel.SetTargetWin(this);
         }
 
 
