@@ -88,6 +88,20 @@ namespace SyvaDex
                         // "Notifications" link waits for NotificationWin, which is not built yet).
                         (UFT_Windows.MS.constOrderBook, typeof(OrderBook)),
                         (UFT_Windows.MS.constOrderHistory, typeof(OrderHistoryWindow)),
+                        // The algo order book's double click on an order with legs (AlgoOrderBookViewModel.enb):
+                        // the order's legs.
+                        (UFTConstants.aaog, typeof(OptStgMultiOrderBook)),
+                        // Windows opened by their own role key (the GENERAL command's keyword).
+                        (IOIBook.RoleKey, typeof(IOIBook)),
+                        (OtrReportWin.RoleKey, typeof(OtrReportWin)),
+                        (CNTLegOrdBook.RoleKey, typeof(CNTLegOrdBook)),
+                        (BulkOrderBook.RoleKey, typeof(BulkOrderBook)),
+                        (ImmediateSliceOrder.RoleKey, typeof(ImmediateSliceOrder)),
+                        (CreateMagBasketWin.RoleKey, typeof(CreateMagBasketWin)),
+                        // The bulk order book hands a "DS" scrip to the multi-leg order book.
+                        (MultiLegOrderBook.RoleKey, typeof(MultiLegOrderBook)),
+                        // The Blu and line books' "custom basket group" of the selected baskets or lines.
+                        (BrineLor.CustomBasketGroup, typeof(CustomBasketGrpWin)),
                         // The notification list's own row (NotificationWinViewModel.NotificationsClick).
                         (SyvaDex.UFT_Windows.MS.constNotifications, typeof(SyvaDex.UFT_Windows.NotificationWin)),
                         // The status bar's OpenLogs names the docked log window's InstanceName.
