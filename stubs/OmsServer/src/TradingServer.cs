@@ -52,6 +52,7 @@ namespace OmsServer
             AddHoldingHandlers();
             AddNewsHandlers();
             AddOrderBookHandlers();
+            AddEntityHandlers();
         }
 
         public void Start(int port)
