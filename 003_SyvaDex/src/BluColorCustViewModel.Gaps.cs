@@ -45,7 +45,7 @@ namespace SyvaDex
             row.BackColor = ToBrush(backColor);
         }
 
-        /// <summary>The customisation window (BluUserCustomize) this model fills, the latest one opened.</summary>
+        /// <summary>The customisation window (UserColorCustomize, BluUserCustomize) this model fills, the latest one opened.</summary>
         public System.Windows.Window TargetWin { get; private set; }
 
         public void SetTargetWin(System.Windows.Window window)

@@ -53,6 +53,7 @@ namespace OmsServer
             AddNewsHandlers();
             AddAlgoHandlers();
             AddOrderBookHandlers();
+            AddEntityHandlers();
         }
 
         public void Start(int port)
