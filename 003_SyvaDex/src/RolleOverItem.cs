@@ -42,7 +42,7 @@ public sealed class RolleOverItem : ObservableObject
             if (_checkState != value)
             {
                 _checkState = value;
-                sqK("CheckState");
+                OnPropertyChanged("CheckState");
             }
         }
     }
@@ -58,7 +58,7 @@ public sealed class RolleOverItem : ObservableObject
             if (_errorRow != value)
             {
                 _errorRow = value;
-                sqK("bErrowRow");
+                OnPropertyChanged("bErrowRow");
             }
         }
     }
@@ -75,7 +75,7 @@ public sealed class RolleOverItem : ObservableObject
             if (!string.Equals(_exch, value, System.StringComparison.Ordinal))
             {
                 _exch = value;
-                sqK("Exch");
+                OnPropertyChanged("Exch");
             }
         }
     }
@@ -90,7 +90,7 @@ public sealed class RolleOverItem : ObservableObject
             if (!string.Equals(_symbol, value, System.StringComparison.Ordinal))
             {
                 _symbol = value;
-                sqK("Symbol");
+                OnPropertyChanged("Symbol");
             }
         }
     }
@@ -105,7 +105,7 @@ public sealed class RolleOverItem : ObservableObject
             if (!string.Equals(_prevTrdSym, value, System.StringComparison.Ordinal))
             {
                 _prevTrdSym = value;
-                sqK("PrevTrdSym");
+                OnPropertyChanged("PrevTrdSym");
             }
         }
     }
@@ -120,7 +120,7 @@ public sealed class RolleOverItem : ObservableObject
             if (!string.Equals(_oldNewExpDate, value, System.StringComparison.Ordinal))
             {
                 _oldNewExpDate = value;
-                sqK("OldNewExpDate");
+                OnPropertyChanged("OldNewExpDate");
             }
         }
     }
@@ -136,7 +136,7 @@ public sealed class RolleOverItem : ObservableObject
             if (!string.Equals(_newTrdSym, value, System.StringComparison.Ordinal))
             {
                 _newTrdSym = value;
-                sqK("NewTrdSym");
+                OnPropertyChanged("NewTrdSym");
             }
         }
     }
@@ -152,7 +152,7 @@ public sealed class RolleOverItem : ObservableObject
             if (!string.Equals(_watchGrpsNames, value, System.StringComparison.Ordinal))
             {
                 _watchGrpsNames = value;
-                sqK("watchGrpsNames");
+                OnPropertyChanged("watchGrpsNames");
             }
         }
     }

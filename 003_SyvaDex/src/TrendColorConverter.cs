@@ -26,17 +26,17 @@ namespace SyvaDex
             // The bound value must be a boxed int; any other type makes the cast throw.
             if ((int)value == 1)
             {
-                return UFT_Stores.MarketWatchViewModel.GetPositiveBrush();
+                return UFT_Stores.MarketWatchViewModel.getTrendUpColor;
             }
 
             // 1 is positive and 0 is neutral; every other value, not just -1, is coloured
             // negative.
             if ((int)value == 0)
             {
-                return UFT_Stores.MarketWatchViewModel.GetNeutralBrush();
+                return UFT_Stores.MarketWatchViewModel.getMarketWatchRowColor;
             }
 
-            return UFT_Stores.MarketWatchViewModel.GetNegativeBrush();
+            return UFT_Stores.MarketWatchViewModel.getTrendDownClr;
         }
 
         /// <summary>

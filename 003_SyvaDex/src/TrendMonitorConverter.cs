@@ -25,17 +25,17 @@ namespace SyvaDex
             // The bound value must be a boxed int, or the cast throws.
             if ((int)value == 1)
             {
-                return UFT_Stores.MarketWatchViewModel.GetPositiveBrush();
+                return UFT_Stores.MarketWatchViewModel.getTrendUpColor;
             }
 
             // Only -1 is coloured negative; 0 and any other value fall through to the positive
             // brush, unlike TrendColorConverter.
             if ((int)value == -1)
             {
-                return UFT_Stores.MarketWatchViewModel.GetNegativeBrush();
+                return UFT_Stores.MarketWatchViewModel.getTrendDownClr;
             }
 
-            return UFT_Stores.MarketWatchViewModel.GetPositiveBrush();
+            return UFT_Stores.MarketWatchViewModel.getTrendUpColor;
         }
 
         /// <summary>

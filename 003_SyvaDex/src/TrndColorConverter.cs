@@ -16,20 +16,20 @@ namespace SyvaDex
             // Neutral brush unless trend colouring is on and set to apply to backgrounds.
             if (!MarketWatchViewModel.IsTrndColorCheck || !MarketWatchViewModel.IsBackgroundColor)
             {
-                return MarketWatchViewModel.aewr();
+                return MarketWatchViewModel.getMarketWatchBackgroundColor;
             }
             // Unboxes directly, so the bound value must be a boxed int; any other type throws
             // InvalidCastException.
             if ((int)value == 1)
             {
-                return MarketWatchViewModel.aiyn();
+                return MarketWatchViewModel.getTrendUpColor;
             }
             if ((int)value == -1)
             {
-                return MarketWatchViewModel.aewm();
+                return MarketWatchViewModel.getTrendDownClr;
             }
             // Any value other than 1 or -1, including 0, gets the neutral brush.
-            return MarketWatchViewModel.aewr();
+            return MarketWatchViewModel.getMarketWatchBackgroundColor;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

@@ -17,19 +17,19 @@ namespace SyvaDex
             // of the two converters shows trend colours at a time.
             if (!MarketWatchViewModel.IsTrndColorCheck || MarketWatchViewModel.IsBackgroundColor)
             {
-                return MarketWatchViewModel.aewt();
+                return MarketWatchViewModel.getMarketWatchRowColor;
             }
             // The bound value must be a boxed int or the cast throws.
             if ((int)value == 1)
             {
-                return MarketWatchViewModel.aiyn();
+                return MarketWatchViewModel.getTrendUpColor;
             }
             if ((int)value == -1)
             {
-                return MarketWatchViewModel.aewm();
+                return MarketWatchViewModel.getTrendDownClr;
             }
             // Values other than 1 and -1 keep the default text brush.
-            return MarketWatchViewModel.aewt();
+            return MarketWatchViewModel.getMarketWatchRowColor;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

@@ -16,18 +16,18 @@ namespace SyvaDex
             // market-watch colours backgrounds.
             if (!MarketWatchViewModel.IsTrndColorCheck)
             {
-                return MarketWatchViewModel.aewt();
+                return MarketWatchViewModel.getMarketWatchRowColor;
             }
             // The bound value must be a boxed int or the cast throws.
             if ((int)value == 1)
             {
-                return MarketWatchViewModel.aiyn();
+                return MarketWatchViewModel.getTrendUpColor;
             }
             if ((int)value == -1)
             {
-                return MarketWatchViewModel.aewm();
+                return MarketWatchViewModel.getTrendDownClr;
             }
-            return MarketWatchViewModel.aewt();
+            return MarketWatchViewModel.getMarketWatchRowColor;
         }
 
         /// <summary>

@@ -359,6 +359,15 @@ namespace MilaBex
         public const string _ExchSeg = "ExchSeg";
         public const string _NorenNsecs = "NorenNsecs";
         public const string _Timestamp = "Timestamp";
+        public const string _DayStartToDayEnd = "DayStartToDayEnd";
+        public const string _OrderEntryToDayEnd = "OrderEntryToDayEnd";
+        public const string _ExecStartToDayEnd = "ExecStartToDayEnd";
+        public const string _DayStartToExecEnd = "DayStartToExecEnd";
+        public const string _OrderEntryToExecEnd = "OrderEntryToExecEnd";
+        public const string _ExecStartToExecEnd = "ExecStartToExecEnd";
+        public const string _VWAPPrice = "VWAPPrice";
+        public const string _Requestid = "RequestId";
+        public const string _scripinfo = "scripinfo";
         /// <summary>_NumericPoints + decimals + _FixedPoint: a format with that many decimals ("{0:F2}").</summary>
         public const string _NumericPoints = "{0:F";
         public const string _FixedPoint = "}";

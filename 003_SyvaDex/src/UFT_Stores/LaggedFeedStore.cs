@@ -37,13 +37,13 @@ namespace SyvaDex.UFT_Stores
 
                 if (kScripData.InstrumentName.Contains("OPT") && !string.IsNullOrEmpty(kScripData.UndExchSeg) && !string.IsNullOrEmpty(kScripData.UndToken))
                 {
-                    var undWatchItem = ScripsStore.GetMarketWatchItem(kScripData.UndExchSeg, kScripData.UndToken);
+                    var undWatchItem = ScripsStore.GetByToken(kScripData.UndExchSeg, kScripData.UndToken);
                     if (undWatchItem == null)
                     {
                         // No watch item exists for the underlying, so the option's own item is
                         // fetched and its exchange and token are overwritten with the
                         // underlying's. The item is used only for its ScripInfo below.
-                        undWatchItem = ScripsStore.GetMarketWatchItem(kScripData);
+                        undWatchItem = ScripsStore.GetUnderlying(kScripData);
                         undWatchItem.ScripInfo.Exchange = kScripData.UndExchSeg;
                         undWatchItem.ScripInfo.Token = kScripData.UndToken;
                     }

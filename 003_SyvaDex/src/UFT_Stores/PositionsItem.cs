@@ -14,7 +14,7 @@ namespace SyvaDex.UFT_Stores
     /// quantities, values and average prices in rupees, MToM/PNL recomputed on every LTP change.
     /// Every setter stores and notifies only on a real change.
     /// </summary>
-    public sealed class PositionsItem : ObservableObject, IDisposable
+    public sealed partial class PositionsItem : ObservableObject, IDisposable
     {
         /// <summary>A setting (false when it is absent) kept for the position screens.</summary>
         public static bool afvv { get; set; }
