@@ -163,7 +163,7 @@ public sealed partial class CSTrdItem
    public CSTrdActionKey ActionKey = CSTrdActionKey.None;
    public TradeValueConversion TrdAction;
 }
-public sealed class Calculators
+public sealed partial class Calculators
 {
     
     /// <summary>

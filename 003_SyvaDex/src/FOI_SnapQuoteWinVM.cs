@@ -91,12 +91,12 @@ namespace SyvaDex
             if (mwin.wmWindow == null)
                 return;
 
-            if (mwin.wmWindow.lSQAllFields == null)
+            if (mwin.wmWindow.SF_ListBoxGrid_ == null)
                 return;
 
             // Each entry is cast to Grid, so a non-Grid entry throws here. Tag is passed through,
             // or null when it is not a string.
-            foreach (Grid field in mwin.wmWindow.lSQAllFields)
+            foreach (Grid field in mwin.wmWindow.SF_ListBoxGrid_)
             {
                 sqFieldsOfInterest.Add(new SqFoiItem(field, field.Tag as string, mwin.wmWindow));
             }

@@ -43,12 +43,12 @@ namespace SyvaDex
         public override void WindowClosing()
         {
             string SnapQuoteFoiList = string.Empty;
-            UFT_Helper.TrySerializeString(wmWindow.lSQFieldsToDisplay, ref SnapQuoteFoiList);
+            UFT_Helper.TrySerializeString(wmWindow.HMap, ref SnapQuoteFoiList);
 
-            _ = NorenStores.settingsStore.Value(wmWindow.SQFoiConfigKey, SnapQuoteFoiList, string.Empty);
+            NorenStores.settingsStore.SetValue(wmWindow.tableKeyColumn, SnapQuoteFoiList, string.Empty);
 
-            if (wmWindow.bwmRefresh)
-                NorenStores.QuoteBar.QuoteBarFoiRefreshCmd();
+            if (wmWindow.UpdatePart)
+                (wmWindow as SnapQuoteViewModel)?.RefreshLayout(true);
 
             base.WindowClosing();
         }

@@ -9,7 +9,7 @@ namespace SyvaDex
         /// The list is the shared store's collection, so every status window and the store see the
         /// same rows.
         /// </summary>
-        public ObservableCollection<ExchStatusInfo> MrktStatusList { get { return ExchProd_Data.MrktStatusList; } }
+        public ObservableCollection<ExchStatusInfo> MrktStatusList { get { return ExchProd_Data.GetexchStatusInfo(); } }
         //--------------------------------------------------------------------------------------------------------------------------------
         public MarketStatusWinViewModel()
         {
@@ -39,7 +39,7 @@ namespace SyvaDex
         public void GetSegmentStatus()
         {
             // Clearing first means a failed or slow reply leaves an empty grid, not old data.
-            ExchProd_Data.Clear();
+            ExchProd_Data.ReseterMarketStatusTradable();
 
             MilaBex.ReqBroker.SendReq_GetMarketStatus(GetSegmentStatus);
         }
@@ -55,7 +55,7 @@ namespace SyvaDex
                 // Only the one-off reply is added; streamed updates are dropped here, so a stream
                 // push cannot add duplicate rows.
                 if (stream == false)
-                    ExchProd_Data.AddData(pack as OmsProtos.MarketStatusMsg);
+                    ExchProd_Data.ResetMarketStatusTradable(pack as OmsProtos.MarketStatusMsg);
             });
         }
 

@@ -37,6 +37,14 @@ namespace SyvaDex
                         // The plug-ins' navigation to the position book (UFTActions.RequestNavigate):
                         // the account id goes to PositionsWindow.OnInvokeDockWindow's entity selector.
                         (n.cor(-184477823), typeof(PositionsWindow)),
+                        // Market status (its RoleKey).
+                        (MarketStatusWin.RoleKey, typeof(MarketStatusWin)),
+                        // The high/low scanners (its RoleKey, also its first docking parameter).
+                        (ScannersHLWin.RoleKey, typeof(ScannersHLWin)),
+                        // The snap quotes' field chooser: the snap quote hands over its view model.
+                        (DataLiteral.CMD_SQ_SETTINGS, typeof(FOI_SnapQuoteWin)),
+                        // The scrip info of an OFS scrip (UFT_Invoker.InvokeWindow_ScripProperties).
+                        (UI_Languages.OFS_SCRIP_INFO, typeof(OFSScripPropWindow)),
                     })
                     {
                         if (!string.IsNullOrEmpty(keyword))

@@ -4,7 +4,6 @@ using System;
 
 using MilaBex;
 using SyreVex;
-using NorenExtension;
 using SyvaDex.UFT_Stores;
 
 using static MilaBex.NorenConstants;

@@ -3,7 +3,6 @@
 using System.Windows;
 
 using SyreVex;
-using NorenExtension;
 using MilaBex;
 using SyvaDex.UFT_Stores;
 

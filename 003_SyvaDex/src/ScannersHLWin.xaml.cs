@@ -1,4 +1,5 @@
 using System.Windows.Controls;
+using MilaBex;
 
 namespace SyvaDex;
 
@@ -12,7 +13,7 @@ public sealed partial class ScannersHLWin : SyreVex.UFT_DockWindow {
 		_viewModel = new ScannersViewModel();
 		this.DataContext = _viewModel;//데이터 바인딩 대상
 
-		_viewModel.wvv(this);
+		_viewModel.AssigningWinObj(this);
 	}
 
 	#region INIT
@@ -28,7 +29,7 @@ public sealed partial class ScannersHLWin : SyreVex.UFT_DockWindow {
 		// Ignores the null selection raised while the combo's items are reset.
 		if(cboListType.SelectedItem == null) return;
 		sSelectedEntity = cboListType.SelectedItem.ToString();
-		_viewModel.wvw(sSelectedEntity);
+		_viewModel.SetScannerGroup(sSelectedEntity);
 	}
 
 
@@ -56,7 +57,7 @@ public sealed partial class ScannersHLWin : SyreVex.UFT_DockWindow {
 		base.OnInvokeDockWindow(actualDockingParams);
 
 		// Runs for every invocation, including ones with no parameters.
-		NorenStores.userData.ajcu();
+		NorenStores.userData.GetScannerGroupList();
 
 		if(actualDockingParams == null || (actualDockingParams != null && actualDockingParams.Length == 0)) {
 			return;
@@ -65,9 +66,9 @@ public sealed partial class ScannersHLWin : SyreVex.UFT_DockWindow {
 		// The first parameter is cast straight to string; a non-string value throws here.
 		string sRoleSeq = (string) actualDockingParams[0];
 
-		_viewModel.wvw();
-		_viewModel.wvv(sRoleSeq);
-		_viewModel.wvx();
+		_viewModel.Clear();
+		_viewModel.SetProperties(sRoleSeq);
+		_viewModel.AssignHeader();
 
 
 		ModeInfo = sRoleSeq;
@@ -75,7 +76,7 @@ public sealed partial class ScannersHLWin : SyreVex.UFT_DockWindow {
 		// Results load only when the application is Ready; otherwise the later activation handler
 		// triggers the load.
 		if(NorenStores.AppStatus == NorenConstants.AppStatus.Ready) {
-			_viewModel.wvv();
+			_viewModel.StartScannerTimer();
 		}
 	}
 
@@ -85,7 +86,7 @@ public sealed partial class ScannersHLWin : SyreVex.UFT_DockWindow {
 		// Only an active window re-queries, so hidden panes do not issue requests on selection
 		// changes.
 		if(this.IsActive) {
-			_viewModel.wvv(false);
+			_viewModel.GetData(false);
 		}
 
 	}
@@ -94,16 +95,16 @@ public sealed partial class ScannersHLWin : SyreVex.UFT_DockWindow {
 		if(cboInquireSize.SelectedItem == null) return;
 
 		// Runs even when inactive so the inquire size stays current for the next query.
-		_viewModel.wvx();
+		_viewModel.AssignHeader();
 
 		if(this.IsActive) {
-			_viewModel.wvv(false);
+			_viewModel.GetData(false);
 		}
 	}
 
 	public override void OnDockWindowClose() {
 		// Stopping the timer on close keeps it from firing for a closed window.
-		if(_viewModel.wvp.IsEnabled) _viewModel.wvp.Stop();
+		if(_viewModel.timer_Scanners.IsEnabled) _viewModel.timer_Scanners.Stop();
 
 		base.OnDockWindowClose();
 	}
@@ -111,13 +112,13 @@ public sealed partial class ScannersHLWin : SyreVex.UFT_DockWindow {
 	public override void OnLayoutRestored() {
 		base.OnLayoutRestored();
 		if(this.IsActive) {
-			_viewModel.wvv();
+			_viewModel.StartScannerTimer();
 		}
 	}
 
 	protected override void OnIsActiveChangedCore() {
 		base.OnIsActiveChangedCore();
-		_viewModel.wvv();
+		_viewModel.StartScannerTimer();
 	}
 
 	#endregion

@@ -26,12 +26,12 @@ namespace SyvaDex
 				var cp = double.Parse(txt_cp.Text);
 				var rv = double.Parse(txt_redemp.Text);
 				var price = double.Parse(txt_price.Text);
-				var ytm = Calculators.YieldToMaturity(cp, freq, rv, price);
+				var ytm = Calculators.YldtoMat(cp, freq, rv, price);
 				txt_ytm.Text = ytm.ToString();
 			}
 			catch
 			{
-				UFT_Helper.ShowMessageBox(this, MilaBex.NorenGlobal.ApplicationName, "Check Input Values", MilaBex.NorenConstants.IconType.Error);
+				UFT_Helper.ShowMessageBox(this, MilaBex.NorenConstants.UFT_APP_DISPLAYNAME, "Check Input Values", MilaBex.NorenConstants.IconType.Error);
 			}
 		}
 
@@ -52,7 +52,7 @@ namespace SyvaDex
 			}
 			catch
 			{
-				UFT_Helper.ShowMessageBox(this, MilaBex.NorenGlobal.ApplicationName, "Check Input Values", MilaBex.NorenConstants.IconType.Error);
+				UFT_Helper.ShowMessageBox(this, MilaBex.NorenConstants.UFT_APP_DISPLAYNAME, "Check Input Values", MilaBex.NorenConstants.IconType.Error);
 			}
 		}
 	}
