@@ -65,7 +65,7 @@ namespace SyvaDex
             }
         }
 
-        public ObservableCollection<string> GrpNamesList => MarketWatchStore.GrpNamesList;
+        public ObservableCollection<string> GrpNamesList => MarketWatchStore.GetGroupNames();
 
         private string enteredGrpName;
         public string EnteredGrpName
@@ -186,7 +186,7 @@ namespace SyvaDex
 
             // Preselects the default group only when that list exists, otherwise leaves nothing
             // selected.
-            if (MarketWatchStore.GrpNamesList.Contains(selGroupName))
+            if (MarketWatchStore.GetGroupNames().Contains(selGroupName))
             {
                 selGrpName = selGroupName;
             }
@@ -214,16 +214,16 @@ namespace SyvaDex
             if (bNewGrp)
             {
                 var grpname = EnteredGrpName;
-                if (!WatchGrpWinViewModel.IsValidMarketWatchGrpName(grpname, Win)) return;
+                if (!WatchGrpWinViewModel.IfDuplicateExistsInGrpNames(grpname, Win)) return;
 
                 //Create and save the scrip list
-                UFT_Invoker.InvokeSaveScripMarketWatchList(grpname);
-                NotifyManager.FormBalloonText(MessageCaptions.DER_CHAIN_SAVE_SCRIP_LST + grpname);
+                UFT_Invoker.InvokeMarketWatch(grpname, false);
+                NotifyManager.NotifyLog(MessageCaptions.DER_CHAIN_SAVE_SCRIP_LST + grpname, false);
 
                 // Add all the records to New Scrip List Id
                 foreach (var mrkt in lstmrkt)
                 {
-                    MarketWatchStore.AddRemSymbShortcut(grpname ?? string.Empty, mrkt.Exchange + Constants.EXCHANGE_DELIMITER + mrkt.Token, true, false, true);
+                    MarketWatchStore.AddUnsubMWSNToUFTGroup(grpname ?? string.Empty, mrkt.Exchange + MilaBex.Constants.EXCHANGE_DELIMITER + mrkt.Token, true, false, true);
                 }
             }
             else
@@ -237,15 +237,15 @@ namespace SyvaDex
 
                 // Asks for confirmation before changing an existing list; any answer but Yes
                 // cancels.
-                if (UFT_Helper.ShowMessageBox(null, UFTMessages.SAVE_SCRIP_LST_CONFIRM_MSG, MessageCaptions.CONFIRM) != (int)NorenConstants.MessageBoxOptions.Yes)
+                if (!UFT_Helper.UserConfirmation(UFTMessages.SAVE_SCRIP_LST_CONFIRM_MSG))
                 { return; }
 
-                var wl = AppStore._AppStoreObject.MainWindow.GetWatchListVM(selGrpName);
+                var wl = MarketWatchStore.GetWatchListViewModel(selGrpName);
 
                 if (wl is null) return;
 
                 // Save before changing
-                UFT_Invoker.InvokeSaveScripMarketWatchList(selGrpName);
+                UFT_Invoker.InvokeMarketWatch(selGrpName, false);
 
                 var lstmrkttoAdd = new List<MarketWatchItem>();
                 lstmrkttoAdd.AddRange(lstmrkt);

@@ -4,7 +4,6 @@ using System.Windows;
 using DevExpress.Xpf.Core;
 using MilaBex;
 using SyreVex;
-using NorenStores;
 using SyvaDex.UFT_Stores;
 
 namespace SyvaDex
@@ -54,7 +53,7 @@ namespace SyvaDex
             // selected the layout is not restored either.
             if (obj == null || ((obj != null) && obj.Length == 0))
             {
-                selectedsc = UFT_Helper.return_selected_mrkt(false) as MarketWatchItem;
+                selectedsc = UFT_Helper.GetSelMwItem(false) as MarketWatchItem;
                 if (selectedsc == null) return;
             }
             else
@@ -70,7 +69,7 @@ namespace SyvaDex
             if (_layoutAutoStoreFlag)
             {
                 _layoutAutoStoreFlag = false;
-                var directory = UFTConstants.LayOut_Dir;
+                var directory = UFTConstants.aavf;
                 if (string.IsNullOrEmpty(directory)) return;
                 var xmlfilename = Path.Combine(directory, "Der_ChainLayout.xml");
                 // With no saved layout file the grid keeps its XAML defaults.
@@ -86,7 +85,7 @@ namespace SyvaDex
         public override void WindowClosing()
         {
             vm.LoadList();
-            var directory = UFTConstants.LayOut_Dir;
+            var directory = UFTConstants.aavf;
             if (string.IsNullOrEmpty(directory)) return;
             var xmlfilename = Path.Combine(directory, "Der_ChainLayout.xml");
             dgMultipleChainWindow.SaveLayoutToXml(xmlfilename);
@@ -110,14 +109,14 @@ namespace SyvaDex
                 lstScripInfo.Add(item as MarketWatchItem);
             }
             // Selected rows go to the app-wide clipboard store so other windows can paste them.
-            AppStore.ScriptInfoToClipboard = lstScripInfo;
+            NorenStores.CopiedItems = lstScripInfo;
         }
         private void tableViewTradeBook_RowDoubleClick(object sender, DevExpress.Xpf.Grid.RowDoubleClickEventArgs e)
         {
             if (vm.SelectedItem != null)
             {
                 // Opens the trading window for the row under the grid cursor.
-                MW_Helper.OnChngMrktDisplay_Req(NetworkMessageEnum.TRADING_WINDOW_NAME, new object[] { vm.SelectedItem });
+                UFT_Invoker.InvokeOrderPage1(vm.SelectedItem, true, false, 0, null);
             }
         }
 

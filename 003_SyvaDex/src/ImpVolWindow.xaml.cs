@@ -2,7 +2,6 @@ using SyreVex;
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using SyvaDex.Roles;
 using SyvaDex.UFT_Stores;
 
 namespace SyvaDex

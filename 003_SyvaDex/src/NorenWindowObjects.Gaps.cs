@@ -45,6 +45,14 @@ namespace SyvaDex
                         (DataLiteral.CMD_SQ_SETTINGS, typeof(FOI_SnapQuoteWin)),
                         // The scrip info of an OFS scrip (UFT_Invoker.InvokeWindow_ScripProperties).
                         (UI_Languages.OFS_SCRIP_INFO, typeof(OFSScripPropWindow)),
+                        // The trend monitor (its RoleKey).
+                        (TrendMonitor.RoleKey, typeof(TrendMonitor)),
+                        // The desktop option chain (UFT_GCommands.OpenOptionChain; wOptionChain1 is the web one).
+                        (UFTConstants.wOptionChain, typeof(OptionChainWin)),
+                        // The option chain's payoff of the selected row's leg.
+                        ("OptionStraddlePayOffWin", typeof(OptStraddlePayOff)),
+                        // The derivatives chain (its RoleKey).
+                        (DerChainWin.RoleKey, typeof(DerChainWin)),
                     })
                     {
                         if (!string.IsNullOrEmpty(keyword))

@@ -1,7 +1,6 @@
 namespace SyvaDex;
 
 using MilaBex;
-using NorenBusiness;
 using SyreVex;
 using System;
 using System.Collections.Generic;

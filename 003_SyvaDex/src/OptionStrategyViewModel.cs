@@ -2,7 +2,6 @@ using DevExpress.Mvvm;
 using Microsoft.Win32;
 using MilaBex;
 using NorenBluApi;
-using NorenExtension;
 using SyreVex;
 using NorenRTD;
 using OmsProtos;
@@ -18,8 +17,8 @@ using static MilaBex.NorenConstants;
 using static SyvaDex.ExchProd_Data;
 using static SyvaDex.UFT_Helper;
 using static SyvaDex.UFT_Invoker;
-using static SyvaDex.UFT_Stores.OptionStrategyStore;
-using static SyvaDex.UFT_Stores.ScripsStore;
+using static SyvaDex.OptionStrategyStore;
+using static SyvaDex.ScripsStore;
 using PayoffPositionData = OmsProtos.PayoffPositionData;
 using PlaceOrderParams = OmsProtos.PlaceOrderParams;
 

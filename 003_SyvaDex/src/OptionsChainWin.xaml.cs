@@ -24,7 +24,7 @@ namespace SyvaDex
         {
             InitializeComponent();
             _viewModel = new UFT_Stores.OptionChainViewModel();
-            _viewModel.SubscribeToScripSearch(this);
+            _viewModel.DepthRefreshChanged(this);
             this.DataContext = _viewModel;
         }
 
@@ -42,7 +42,7 @@ namespace SyvaDex
             base.OnInvokeDockWindow(values);
             if (values == null || (values != null && values.Length == 0))
             {
-                object val = UFT_Helper.LastSeletedScrip(false);
+                object val = UFT_Helper.GetSelMwItem(false);
                 if (val == null)
                     return;
 
@@ -54,12 +54,12 @@ namespace SyvaDex
             if (item == null)
                 return;
 
-            _viewModel.FromMarketWatch(item);
+            _viewModel.BuildLVT(item);
         }
 
         /// <summary>
         /// Buys the call of the selected chain row. The buy/sell handlers differ only in the two
-        /// flags passed to PlaceOpChainOrder: first is true for sell, second is true for call.
+        /// flags passed to InvokeOrderPage1: first is true for buy, second is true for call.
         /// </summary>
         private void UpdateBuyCookie(object sender, MouseButtonEventArgs e)
         {
@@ -71,11 +71,11 @@ namespace SyvaDex
 
             // Orders are placed only when the logged-in user's allowed plugins include the agile
             // order pad; otherwise the access failure is logged and shown as a warning.
-            if (NorenStores.LoggedinUser.AllowPlug.Contains(UFTConstants.AgileOrderPadID))
-                UFT_Invoker.PlaceOpChainOrder(_viewModel.SelectedOpChain, false, true);
+            if (NorenStores.userData.EnabledSegSet.Contains(UFTConstants.AgileOrderPadID))
+                UFT_Invoker.InvokeOrderPage1(_viewModel.SelectedOpChain, true, true);
             else
             {
-                UFT_Helper.DebugMessage(UFTConstants.AccessFailureMessage, string.Empty, default(MilaBex.NorenConstants.LogMsgType));
+                UFT_Helper.ShowLogMessage(UFTConstants.AccessFailureMessage, string.Empty, default(MilaBex.NorenConstants.LogMsgType));
                 UFT_Helper.ShowMessageBox(null, UFTConstants.AccessFailureMessage, UFTConstants.AccessFailureMessage, MilaBex.NorenConstants.IconType.Warning);
             }
         }
@@ -88,11 +88,11 @@ namespace SyvaDex
             if (_viewModel.SelectedOpChain == null)
                 return;
 
-            if (NorenStores.LoggedinUser.AllowPlug.Contains(UFTConstants.AgileOrderPadID))
-                UFT_Invoker.PlaceOpChainOrder(_viewModel.SelectedOpChain, true, true);
+            if (NorenStores.userData.EnabledSegSet.Contains(UFTConstants.AgileOrderPadID))
+                UFT_Invoker.InvokeOrderPage1(_viewModel.SelectedOpChain, false, true);
             else
             {
-                UFT_Helper.DebugMessage(UFTConstants.AccessFailureMessage, string.Empty, default(MilaBex.NorenConstants.LogMsgType));
+                UFT_Helper.ShowLogMessage(UFTConstants.AccessFailureMessage, string.Empty, default(MilaBex.NorenConstants.LogMsgType));
                 UFT_Helper.ShowMessageBox(null, UFTConstants.AccessFailureMessage, UFTConstants.AccessFailureMessage, MilaBex.NorenConstants.IconType.Warning);
             }
         }
@@ -110,7 +110,7 @@ namespace SyvaDex
                 return;
 
             UFT_Stores.MarketWatchItem marketWatchItem = (_viewModel.SelectedOpChain.callScrip.ScripInfo.StrikePrice <= _viewModel.SelectedOpChain.callScrip.UndScrip.LTP) ? _viewModel.SelectedOpChain.callScrip : _viewModel.SelectedOpChain.putScrip;
-            NorenStores.Inst.PublishMessage("OptionStraddlePayOffWin", new object[] { marketWatchItem });
+            NorenStores.uft_GCommands.acig("OptionStraddlePayOffWin", new object[] { marketWatchItem });
         }
 
         private void BuyPut(object sender, MouseButtonEventArgs e)
@@ -121,11 +121,11 @@ namespace SyvaDex
             if (_viewModel.SelectedOpChain == null)
                 return;
 
-            if (NorenStores.LoggedinUser.AllowPlug.Contains(UFTConstants.AgileOrderPadID))
-                UFT_Invoker.PlaceOpChainOrder(_viewModel.SelectedOpChain, false, false);
+            if (NorenStores.userData.EnabledSegSet.Contains(UFTConstants.AgileOrderPadID))
+                UFT_Invoker.InvokeOrderPage1(_viewModel.SelectedOpChain, true, false);
             else
             {
-                UFT_Helper.DebugMessage(UFTConstants.AccessFailureMessage, string.Empty, default(MilaBex.NorenConstants.LogMsgType));
+                UFT_Helper.ShowLogMessage(UFTConstants.AccessFailureMessage, string.Empty, default(MilaBex.NorenConstants.LogMsgType));
                 UFT_Helper.ShowMessageBox(null, UFTConstants.AccessFailureMessage, UFTConstants.AccessFailureMessage, MilaBex.NorenConstants.IconType.Warning);
             }
         }
@@ -138,11 +138,11 @@ namespace SyvaDex
             if (_viewModel.SelectedOpChain == null)
                 return;
 
-            if (NorenStores.LoggedinUser.AllowPlug.Contains(UFTConstants.AgileOrderPadID))
-                UFT_Invoker.PlaceOpChainOrder(_viewModel.SelectedOpChain, true, false);
+            if (NorenStores.userData.EnabledSegSet.Contains(UFTConstants.AgileOrderPadID))
+                UFT_Invoker.InvokeOrderPage1(_viewModel.SelectedOpChain, false, false);
             else
             {
-                UFT_Helper.DebugMessage(UFTConstants.AccessFailureMessage, string.Empty, default(MilaBex.NorenConstants.LogMsgType));
+                UFT_Helper.ShowLogMessage(UFTConstants.AccessFailureMessage, string.Empty, default(MilaBex.NorenConstants.LogMsgType));
                 UFT_Helper.ShowMessageBox(null, UFTConstants.AccessFailureMessage, UFTConstants.AccessFailureMessage, MilaBex.NorenConstants.IconType.Warning);
             }
         }
@@ -175,7 +175,7 @@ namespace SyvaDex
         public override void OnDockWindowClose()
         {
             base.OnDockWindowClose();
-            _viewModel.UnSubscribeFromScrip();
+            _viewModel.ClearSubscriptions();
         }
 
         private void cmdShowHideToolBar_Click(object sender, RoutedEventArgs e)
@@ -188,7 +188,7 @@ namespace SyvaDex
         /// </summary>
         private void UFT_DataGrid_CopyingToClipboard(object sender, CopyingToClipboardEventArgs e)
         {
-            _viewModel.ExportToExcel();
+            _viewModel.linktoExcelcommand();
         }
     }
 }

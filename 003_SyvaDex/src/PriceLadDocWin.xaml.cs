@@ -23,7 +23,7 @@ namespace SyvaDex
             InitializeComponent();
 
             LadderViewModel = new PriceLadderViewModel();
-            LadderViewModel.voa(this);
+            LadderViewModel.SetUftWinRef(this);
 
             DataContext = LadderViewModel;
         }
@@ -55,7 +55,7 @@ namespace SyvaDex
 
             // The item is passed before base runs, so the view model already holds it even if base
             // returns false.
-            LadderViewModel.voa(item);
+            LadderViewModel.SetCurrentSymbol(item);
 
             return base.BeforeInvokeDockWindow(ParamsArray);
         }
@@ -68,9 +68,9 @@ namespace SyvaDex
         public override void OnDockWindowClose()
         {
             base.OnDockWindowClose();
-            // The parameterless voa runs after the base close, completing the voa(this) and
-            // voa(item) calls made earlier.
-            LadderViewModel.voa();
+            // Release runs after the base close, completing the SetUftWinRef and
+            // SetCurrentSymbol calls made earlier.
+            LadderViewModel.Release();
         }
     }
 }

@@ -241,14 +241,14 @@ namespace SyvaDex
                 {
                     // Subscriptions are keyed by the window's hash code, so the release here and
                     // in Release must use the same window that subscribed.
-                    FeedScripWatcher.aijt(this.CurrentFeedData, this.uft_Win.GetHashCode(), true);
-                    DepthScripWatcher.nax(this.DepthScrip, this.uft_Win.GetHashCode(), true);
+                    FeedScripWatcher.Remove(this.CurrentFeedData, this.uft_Win.GetHashCode(), true);
+                    DepthScripWatcher.Remove_DepthEntry(this.DepthScrip, this.uft_Win.GetHashCode(), true);
                 }
             }
             this.CurrentScrip = currentScrip;
 
-            this.CurrentFeedData = FeedScripWatcher.nqo(currentScrip, this.uft_Win.GetHashCode(), true);
-            this.DepthScrip = DepthScripWatcher.nax(currentScrip, this.uft_Win.GetHashCode(), true);
+            this.CurrentFeedData = FeedScripWatcher.Add(currentScrip, this.uft_Win.GetHashCode(), true);
+            this.DepthScrip = DepthScripWatcher.Calc_DepthEntry(currentScrip, this.uft_Win.GetHashCode(), true);
 
             // Without depth data the rows are not built and the timer is not started, so the
             // ladder stays as it was until another symbol is set.
@@ -505,12 +505,12 @@ namespace SyvaDex
             
             if(this.CurrentFeedData != null)
             {
-                FeedScripWatcher.aijt(this.CurrentFeedData, this.uft_Win.GetHashCode(), true);
+                FeedScripWatcher.Remove(this.CurrentFeedData, this.uft_Win.GetHashCode(), true);
                 this.CurrentFeedData = null;
             }
             if(this.DepthScrip != null)
             {
-                DepthScripWatcher.nax(this.DepthScrip, this.uft_Win.GetHashCode(), true);
+                DepthScripWatcher.Remove_DepthEntry(this.DepthScrip, this.uft_Win.GetHashCode(), true);
                 this.DepthScrip = null;
             }
 

@@ -22,5 +22,20 @@ namespace SyvaDex
         {
             return NorenStores.userData.UserExchSegs?.Distinct().ToList() ?? new List<string>();
         }
+
+        /// <summary>
+        /// The option contracts of the symbol with the expiry on the exchange whose option type is
+        /// one of those given (the option chain's legs), by strike and then in the order of the
+        /// types given; null when the symbol is not loaded.
+        /// </summary>
+        public List<object> xyd(string exchange, string symbol, string expiry, string[] optionTypes)
+        {
+            List<SyvaDex.UFT_Stores.MarketWatchItem> scrips = ScripsStore.GetBySymbol(exchange, symbol);
+            if (scrips == null)
+                return null;
+            return scrips.Where(item => item?.ScripInfo != null && item.ScripInfo.ExpiryDate == expiry && optionTypes.Contains(item.ScripInfo.OptionType))
+                .OrderBy(item => item.ScripInfo.StrikePrice).ThenBy(item => System.Array.IndexOf(optionTypes, item.ScripInfo.OptionType))
+                .Cast<object>().ToList();
+        }
     }
 }

@@ -23,7 +23,7 @@ namespace SyvaDex
             // then given a back reference to this window.
             this.TrendMonitorVM = new TrendMonitorVM();
             base.DataContext = TrendMonitorVM;
-            TrendMonitorVM.SetTrendMonitor(this);
+            TrendMonitorVM.SetView(this);
         }
 
         /// <summary>
@@ -40,16 +40,17 @@ namespace SyvaDex
             base.OnInvokeDockWindow(values);
             // Sort items are cleared before the data is reloaded, so the retained view starts
             // empty on each invoke.
-            if (TrendMonitorVM.MonitorSortItems != null)
+            if (TrendMonitorVM.sComboItems != null)
             {
-                TrendMonitorVM.MonitorSortItems.Clear();
+                TrendMonitorVM.sComboItems.Clear();
+                TrendMonitorVM.CondList.Clear();
             }
-            TrendMonitorVM.SerializeTrendData();
+            TrendMonitorVM.Refresh();
             // The refresh timer only starts while connected; otherwise the grid stays with
             // whatever SerializeTrendData loaded.
             if (NorenStores.AppStatus == NorenConstants.AppStatus.Connected)
             {
-                TrendMonitorVM.NotAlertedTimer.Start();
+                TrendMonitorVM.RefreshTimer.Start();
             }
         }
 
@@ -60,7 +61,7 @@ namespace SyvaDex
         {
             base.OnDockWindowClose();
             // Stops refreshing after close so a hidden window does not keep reloading.
-            this.TrendMonitorVM.NotAlertedTimer.Stop();
+            this.TrendMonitorVM.RefreshTimer.Stop();
         }
 
         /// <summary>
@@ -81,7 +82,7 @@ namespace SyvaDex
         /// </summary>
         private void RetainCheckBox_Checked(object sender, RoutedEventArgs e)
         {
-            this.TrendMonitorVM.SortTrendMonitorInstr();
+            this.TrendMonitorVM.LoadTrendRefresh();
         }
 
         /// <summary>
@@ -92,10 +93,10 @@ namespace SyvaDex
             this.TrendMonitorVM.TrendMDataList.Clear();
             // Saves the chosen exchange as a preference, with "All Exchanges" as the default
             // value.
-            NorenStores.StorageService.SetPreferencesValue(UFTConstants.TrendMonitorInstrPrefType, this.TrendMonitorVM.SelectedExch, "All Exchanges");
+            NorenStores.settingsStore.SetValue(UFTConstants.TrendMonitorExch, this.TrendMonitorVM.SelectedExch, "All Exchanges");
             if (NorenStores.AppStatus == NorenConstants.AppStatus.Connected)
             {
-                this.TrendMonitorVM.SerializeTrendData();
+                this.TrendMonitorVM.Refresh();
             }
         }
 
@@ -107,7 +108,7 @@ namespace SyvaDex
             base.OnIsActiveChangedCore();
             // Starts the timer on every activation change, deactivation included, and without the
             // connection check used elsewhere.
-            this.TrendMonitorVM.NotAlertedTimer.Start();
+            this.TrendMonitorVM.RefreshTimer.Start();
         }
 
         /// <summary>
@@ -116,7 +117,7 @@ namespace SyvaDex
         private void TMHighLow_Checked(object sender, RoutedEventArgs e)
         {
             this.TrendMonitorVM.TrendMDataList.Clear();
-            this.TrendMonitorVM.SerializeTrendData();
+            this.TrendMonitorVM.Refresh();
         }
 
         private void ToggleHighLowCheckbox_Checked(object sender, RoutedEventArgs e)
@@ -134,13 +135,13 @@ namespace SyvaDex
             {
                 RetainCombo.Visibility = System.Windows.Visibility.Visible;
                 this.TrendMonitorVM.RetainComboVis = System.Windows.Visibility.Collapsed;
-                this.TrendMonitorVM.SortTrendMonitorInstr();
+                this.TrendMonitorVM.LoadTrendRefresh();
             }
-            // Clearing the list and resetting the index to 0 makes the reload start from the first
-            // alert row in the new mode.
+            // Clearing the list and the pending-request count makes the reload start at once in
+            // the new mode (replies of the old round are dropped by their round number).
             this.TrendMonitorVM.TrendMDataList.Clear();
-            this.TrendMonitorVM.AlertDataListIndex = 0;
-            this.TrendMonitorVM.SerializeTrendData();
+            this.TrendMonitorVM.PairCount = 0;
+            this.TrendMonitorVM.Refresh();
         }
     }
 }

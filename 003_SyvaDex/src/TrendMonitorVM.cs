@@ -13,7 +13,6 @@ using NorenStores = SyvaDex.NorenStores;
 using OmsProtos;
 
 using SyvaDex.UFT_Stores;
-using UFT_Common;
 using static MilaBex.NorenConstants;
 using static System.Math;
 
@@ -292,7 +291,7 @@ namespace SyvaDex
             tempTrendMDataList = new List<cAnalysisItem>();
 
             // Restores the last chosen exchange and falls back to the primary exchange.
-            SelectedExch = NorenStores.UserPref.GetString(UFTConstants.TrendMonitorExch, TrendConstants.PrimaryExch);
+            SelectedExch = NorenStores.settingsStore.GetValue(UFTConstants.TrendMonitorExch, TrendConstants.PrimaryExch);
 
             // Scans repeat every 4 seconds once the timer is started.
             RefreshTimer.Interval = TimeSpan.FromMilliseconds(4000);
@@ -312,7 +311,7 @@ namespace SyvaDex
         {
             foreach (var exch in new string[] { TrendConstants.PrimaryExch, TrendConstants.SecondaryExch, TrendConstants.ThirdExch })
             {
-                if (NorenStores.userData.Exchanges.Contains(exch))
+                if (NorenStores.userData.UserExchs.Contains(exch))
                 {
                     sComboExchItems.Add(exch);
                 }
@@ -361,7 +360,7 @@ namespace SyvaDex
 
                     var TrendMData = new cAnalysisItem
                     {
-                        mwItem = ScripsStore.GetMwFromToken(arr[0], cAnlsItem.Token)
+                        mwItem = ScripsStore.GetByToken(arr[0], cAnlsItem.Token)
                     };
 
                     if (TrendMData.mwItem == null) return;
@@ -371,17 +370,17 @@ namespace SyvaDex
 
                     TrendMData.Symbol = cAnlsItem.TradingSymbol;
                     TrendMData.Exch = arr[0];
-                    TrendMData.LTP = cAnlsItem.Ltp.ConvertPaisaToRupees(TrendMData.mwItem.ScripInfo);
-                    TrendMData.Close = cAnlsItem.PrevClose.ConvertPaisaToRupees(TrendMData.mwItem.ScripInfo);
+                    TrendMData.LTP = PriceConvertor.ConvertPaisaToRupees(cAnlsItem.Ltp, TrendMData.mwItem.ScripInfo);
+                    TrendMData.Close = PriceConvertor.ConvertPaisaToRupees(cAnlsItem.PrevClose, TrendMData.mwItem.ScripInfo);
                     TrendMData.Volume = cAnlsItem.Volume;
-                    TrendMData.ATP = cAnlsItem.Atp.ConvertPaisaToRupees(TrendMData.mwItem.ScripInfo);
+                    TrendMData.ATP = PriceConvertor.ConvertPaisaToRupees(cAnlsItem.Atp, TrendMData.mwItem.ScripInfo);
 
                     // Times arrive as Unix time and are converted per exchange. Prices arrive in
                     // paisa and are converted to rupees with the scrip's info.
                     TrendMData.LTT = UFT_Convertor.GetTimeFromUnixTime((ulong)cAnlsItem.Ltt, TrendMData.mwItem.ScripInfo.Exchange);
                     TrendMData.LTPPerc = Math.Round(cAnlsItem.LtpChangePerc, 2);
-                    TrendMData.High = cAnlsItem.DayHighPrice.ConvertPaisaToRupees(TrendMData.mwItem.ScripInfo);
-                    TrendMData.Low = cAnlsItem.DayLowPrice.ConvertPaisaToRupees(TrendMData.mwItem.ScripInfo);
+                    TrendMData.High = PriceConvertor.ConvertPaisaToRupees(cAnlsItem.DayHighPrice, TrendMData.mwItem.ScripInfo);
+                    TrendMData.Low = PriceConvertor.ConvertPaisaToRupees(cAnlsItem.DayLowPrice, TrendMData.mwItem.ScripInfo);
                     TrendMData.Token = cAnlsItem.Token;
 
                     TrendMData.Breachtime = UFT_Convertor.GetTimeFromUnixTime((ulong)cAnlsItem.Breachtime, TrendMData.mwItem.ScripInfo.Exchange);
@@ -460,7 +459,7 @@ namespace SyvaDex
             {
                 filterText = string.Empty;
                 filterTemp = string.Empty;
-                View.grd1.FilterString = filterTemp;
+                View.TMInstrView.FilterString = filterTemp;
                 List<string> conds = new List<string>();
                 //get the selected trend condition from comboBox
                 foreach (var item in sComboItems)
@@ -472,7 +471,7 @@ namespace SyvaDex
                     }
                 }
                 filterTemp = string.Join(" or ", conds);
-                View.grd1.FilterString = filterTemp;
+                View.TMInstrView.FilterString = filterTemp;
             }
         }
 
@@ -519,7 +518,7 @@ namespace SyvaDex
                         // zero while other requests are still being issued.
                         PairCount++;
 
-                        NorenStores.Broker.GetTrendMonitorHighLow(OnMsg, exch, cScanPattern[item.Name], $"{thisAnalysisCount}|{Count}|{item.Name}");
+                        ReqBroker.GetTrendMonitorHighLow(OnMsg, exch, cScanPattern[item.Name], $"{thisAnalysisCount}|{Count}|{item.Name}");
                     }
                     continue;
                 }
@@ -527,7 +526,7 @@ namespace SyvaDex
                 {
                     PairCount++;
 
-                    NorenStores.Broker.GetTrendMonitor(OnMsg, exch, thisAnalysisCount.ToString());
+                    ReqBroker.GetTrendMonitor(OnMsg, exch, thisAnalysisCount.ToString());
                 }
             }
         }
@@ -551,7 +550,7 @@ namespace SyvaDex
                 {
                     if (string.Equals(_symbol, value, StringComparison.Ordinal)) return;
                     _symbol = value;
-                    onPropertyChanged(PropId.Symbol);
+                    OnPropertyChanged(nameof(Symbol));
                 }
             }
 
@@ -563,7 +562,7 @@ namespace SyvaDex
                 {
                     if (_LTP == value) return;
                     _LTP = value;
-                    onPropertyChanged(PropId.LTP);
+                    OnPropertyChanged(nameof(LTP));
                 }
             }
 
@@ -575,7 +574,7 @@ namespace SyvaDex
                 {
                     if (_Close == value) return;
                     _Close = value;
-                    onPropertyChanged(PropId.Close);
+                    OnPropertyChanged(nameof(Close));
                 }
             }
 
@@ -587,7 +586,7 @@ namespace SyvaDex
                 {
                     if (_Volume == value) return;
                     _Volume = value;
-                    onPropertyChanged(PropId.Volume);
+                    OnPropertyChanged(nameof(Volume));
                 }
             }
 
@@ -599,7 +598,7 @@ namespace SyvaDex
                 {
                     if (_ATP == value) return;
                     _ATP = value;
-                    onPropertyChanged(PropId.ATP);
+                    OnPropertyChanged(nameof(ATP));
                 }
             }
 
@@ -611,7 +610,7 @@ namespace SyvaDex
                 {
                     if (string.Equals(_LTT, value, StringComparison.Ordinal)) return;
                     _LTT = value;
-                    onPropertyChanged(PropId.LTT);
+                    OnPropertyChanged(nameof(LTT));
                 }
             }
 
@@ -623,7 +622,7 @@ namespace SyvaDex
                 {
                     if (_LTPPerc == value) return;
                     _LTPPerc = value;
-                    onPropertyChanged(PropId.LTPPerc);
+                    OnPropertyChanged(nameof(LTPPerc));
                 }
             }
 
@@ -635,7 +634,7 @@ namespace SyvaDex
                 {
                     if (_High == value) return;
                     _High = value;
-                    onPropertyChanged(PropId.High);
+                    OnPropertyChanged(nameof(High));
                 }
             }
 
@@ -648,7 +647,7 @@ namespace SyvaDex
                 {
                     if (_Low == value) return;
                     _Low = value;
-                    onPropertyChanged(PropId.Low);
+                    OnPropertyChanged(nameof(Low));
                 }
             }
 
@@ -660,7 +659,7 @@ namespace SyvaDex
                 {
                     if (string.Equals(_Token, value, StringComparison.Ordinal)) return;
                     _Token = value;
-                    onPropertyChanged(PropId.Token);
+                    OnPropertyChanged(nameof(Token));
                 }
             }
 
@@ -674,7 +673,7 @@ namespace SyvaDex
                 {
                     if (string.Equals(_Condition, value, StringComparison.Ordinal)) return;
                     _Condition = value;
-                    onPropertyChanged(PropId.Condition);
+                    OnPropertyChanged(nameof(Condition));
                 }
             }
 
@@ -688,7 +687,7 @@ namespace SyvaDex
                 {
                     if (string.Equals(_Breachtime, value, StringComparison.Ordinal)) return;
                     _Breachtime = value;
-                    onPropertyChanged(PropId.Breachtime);
+                    OnPropertyChanged(nameof(Breachtime));
                 }
             }
 
@@ -701,9 +700,9 @@ namespace SyvaDex
                 {
                     if (Equals(_mwItem, value)) return;
                     _mwItem = value;
-                    onPropertyChanged(PropId.mwItem);
+                    OnPropertyChanged(nameof(mwItem));
                     // PreciPoints comes from mwItem, so it is re-notified whenever mwItem changes.
-                    onPropertyChanged(PropId.PreciPoints);
+                    OnPropertyChanged(nameof(PreciPoints));
                 }
             }
 
@@ -715,7 +714,7 @@ namespace SyvaDex
                 {
                     if (string.Equals(_Exch, value, StringComparison.Ordinal)) return;
                     _Exch = value;
-                    onPropertyChanged(PropId.Exch);
+                    OnPropertyChanged(nameof(Exch));
                 }
             }
 
@@ -728,7 +727,7 @@ namespace SyvaDex
                 {
                     if (_TrendCode == value) return;
                     _TrendCode = value;
-                    onPropertyChanged(PropId.TrendCode);
+                    OnPropertyChanged(nameof(TrendCode));
                 }
             }
 

@@ -80,5 +80,19 @@ namespace SyvaDex.UFT_Stores
                 OnPropertyChanged(nameof(DisableToolBar));
             }
         }
+
+        /// <summary>
+        /// Adds the scrips to this watch (at the bottom, or at the focused row) and subscribes each
+        /// one added; the groups are saved.
+        /// </summary>
+        internal void ImportSymbol(System.Collections.Generic.List<MarketWatchItem> items, bool isAtBottom)
+        {
+            foreach (MarketWatchItem item in items ?? new System.Collections.Generic.List<MarketWatchItem>())
+            {
+                if (item != null && AddScripMW(item, isAtBottom, false, -1))
+                    MarketWatchStore.UpdateSubscription(item, GetHashCode(item), true, false, false);
+            }
+            MarketWatchStore.SaveMarketWatchGroup();
+        }
     }
 }

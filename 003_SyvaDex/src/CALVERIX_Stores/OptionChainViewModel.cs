@@ -1,6 +1,5 @@
 using DevExpress.Xpf.Core;
 using MilaBex;
-using NorenExtension;
 using SyreVex;
 using System;
 using System.Collections.Generic;
@@ -83,18 +82,18 @@ namespace SyvaDex.UFT_Stores
         {
 
             optionChainWin = opchart;
-            optionChainWin.instrSources.mpu(NorenStores.scripsDb);
-            optionChainWin.instrSources.mpu(false);
-            optionChainWin.instrSources.mll();
-            optionChainWin.instrSources.mle(() =>
+            optionChainWin.instrSources.SetOkName(NorenStores.scripsDb);
+            optionChainWin.instrSources.SetBroadSearch(false);
+            optionChainWin.instrSources.SetSymbolNameSearch();
+            optionChainWin.instrSources.Callback(() =>
             {
                 UnderlyingDateChanged();
 
             });
-            optionChainWin.instrSources.mlk("");
+            optionChainWin.instrSources.SetExchangeFilter("");
             optionChainWin.underlyingSource.SelectionChanged += UndSource_SelectionChanged;
 
-            var li_opt_type = NorenStores.scripsDb.aiqe();
+            var li_opt_type = ScripsStore.GetOptionExchanges();
             if (li_opt_type?.Count > 0)
             {
                 foreach (var x in li_opt_type)
@@ -111,12 +110,12 @@ namespace SyvaDex.UFT_Stores
         private void UndSource_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
 
-            this.optionChainWin.instrSources.aihx();
+            this.optionChainWin.instrSources.ResetWatchScrip();
             if (string.IsNullOrEmpty(this.selectedExch))
             {
                 return;
             }
-            this.optionChainWin.instrSources.mlk($"{this.selectedExch}|");
+            this.optionChainWin.instrSources.SetExchangeFilter($"{this.selectedExch}|");
         }
 
 
@@ -130,7 +129,7 @@ namespace SyvaDex.UFT_Stores
                 if (Equals(_opchmdt, value))
                     return;
                 _opchmdt = value;
-                OnPropertyRaised("opchainSrc");
+                OnPropertyChanged("opchainSrc");
             }
         }
         private ObservableCollection<string> _optionExchSrc;
@@ -142,7 +141,7 @@ namespace SyvaDex.UFT_Stores
                 if (Equals(_optionExchSrc, value))
                     return;
                 _optionExchSrc = value;
-                OnPropertyRaised("optionExchSrc");
+                OnPropertyChanged("optionExchSrc");
             }
         }
         private List<string> _depthSrc;
@@ -154,7 +153,7 @@ namespace SyvaDex.UFT_Stores
                 if (Equals(_depthSrc, value))
                     return;
                 _depthSrc = value;
-                OnPropertyRaised("depthSrc");
+                OnPropertyChanged("depthSrc");
             }
         }
         private string _selectedExch;
@@ -166,7 +165,7 @@ namespace SyvaDex.UFT_Stores
                 if (string.Equals(_selectedExch, value, StringComparison.Ordinal))
                     return;
                 _selectedExch = value;
-                OnPropertyRaised("selectedExch");
+                OnPropertyChanged("selectedExch");
             }
         }
         public int iDepth;
@@ -179,7 +178,7 @@ namespace SyvaDex.UFT_Stores
                 if (string.Equals(_selectedDepth, value, StringComparison.Ordinal))
                     return;
                 _selectedDepth = value;
-                OnPropertyRaised("selectedDepth");
+                OnPropertyChanged("selectedDepth");
                 if (_selectedDepth != null)
                 {
                     // Text that does not parse sets iDepth to 0; the chain is reloaded in either
@@ -202,7 +201,7 @@ namespace SyvaDex.UFT_Stores
                 if (Equals(_selectedopchann, value))
                     return;
                 _selectedopchann = value;
-                OnPropertyRaised("SelectedOpChain");
+                OnPropertyChanged("SelectedOpChain");
             }
         }
 
@@ -215,7 +214,7 @@ namespace SyvaDex.UFT_Stores
                 if (Equals(_selectedOpItems, value))
                     return;
                 _selectedOpItems = value;
-                OnPropertyRaised("SelectedOpItems");
+                OnPropertyChanged("SelectedOpItems");
             }
         }
 
@@ -228,7 +227,7 @@ namespace SyvaDex.UFT_Stores
                 if (Equals(_expDateSrc, value))
                     return;
                 _expDateSrc = value;
-                OnPropertyRaised("expDateSrc");
+                OnPropertyChanged("expDateSrc");
             }
         }
 
@@ -241,7 +240,7 @@ namespace SyvaDex.UFT_Stores
                 if (string.Equals(_selectedExpiry, value, StringComparison.Ordinal))
                     return;
                 _selectedExpiry = value;
-                OnPropertyRaised("selectedExpiry");
+                OnPropertyChanged("selectedExpiry");
                 if (!string.IsNullOrEmpty(_selectedExpiry))
                 {
                     young();
@@ -257,7 +256,7 @@ namespace SyvaDex.UFT_Stores
                 if (string.Equals(_opViewInfo, value, StringComparison.Ordinal))
                     return;
                 _opViewInfo = value;
-                OnPropertyRaised("opViewInfo");
+                OnPropertyChanged("opViewInfo");
             }
         }
         private MarketWatchItem _undScrip;
@@ -269,7 +268,7 @@ namespace SyvaDex.UFT_Stores
                 if (Equals(_undScrip, value))
                     return;
                 _undScrip = value;
-                OnPropertyRaised("undScrip");
+                OnPropertyChanged("undScrip");
             }
         }
         private MarketWatchItem _refFutureScrip;
@@ -281,7 +280,7 @@ namespace SyvaDex.UFT_Stores
                 if (Equals(_refFutureScrip, value))
                     return;
                 _refFutureScrip = value;
-                OnPropertyRaised("refFutureScrip");
+                OnPropertyChanged("refFutureScrip");
             }
         }
         private RelayCommand _cmdLoadOptions;
@@ -293,7 +292,7 @@ namespace SyvaDex.UFT_Stores
                 if (Equals(_cmdLoadOptions, value))
                     return;
                 _cmdLoadOptions = value;
-                OnPropertyRaised("cmdLoadOptions");
+                OnPropertyChanged("cmdLoadOptions");
             }
         }
         private RCommand<Object> _cmdOutOfMoneyBuyOE;
@@ -305,7 +304,7 @@ namespace SyvaDex.UFT_Stores
                 if (Equals(_cmdOutOfMoneyBuyOE, value))
                     return;
                 _cmdOutOfMoneyBuyOE = value;
-                OnPropertyRaised("cmdOutOfMoneyBuyOE");
+                OnPropertyChanged("cmdOutOfMoneyBuyOE");
             }
         }
         private RCommand<Object> _cmdOutOfMoneySellOE;
@@ -317,7 +316,7 @@ namespace SyvaDex.UFT_Stores
                 if (Equals(_cmdOutOfMoneySellOE, value))
                     return;
                 _cmdOutOfMoneySellOE = value;
-                OnPropertyRaised("cmdOutOfMoneySellOE");
+                OnPropertyChanged("cmdOutOfMoneySellOE");
             }
         }
         private RelayCommand _cmdlinktoExcel;
@@ -329,7 +328,7 @@ namespace SyvaDex.UFT_Stores
                 if (Equals(_cmdlinktoExcel, value))
                     return;
                 _cmdlinktoExcel = value;
-                OnPropertyRaised("cmdlinktoExcel");
+                OnPropertyChanged("cmdlinktoExcel");
             }
         }
         private RelayCommand _cmdCopytoclipboard;
@@ -341,7 +340,7 @@ namespace SyvaDex.UFT_Stores
                 if (Equals(_cmdCopytoclipboard, value))
                     return;
                 _cmdCopytoclipboard = value;
-                OnPropertyRaised("cmdCopytoclipboard");
+                OnPropertyChanged("cmdCopytoclipboard");
             }
         }
         private RelayCommand _cmdRTDCopytoclipboard;
@@ -353,7 +352,7 @@ namespace SyvaDex.UFT_Stores
                 if (Equals(_cmdRTDCopytoclipboard, value))
                     return;
                 _cmdRTDCopytoclipboard = value;
-                OnPropertyRaised("cmdRTDCopytoclipboard");
+                OnPropertyChanged("cmdRTDCopytoclipboard");
             }
         }
         private RelayCommand _cmdCopyScripstoClip;
@@ -365,7 +364,7 @@ namespace SyvaDex.UFT_Stores
                 if (Equals(_cmdCopyScripstoClip, value))
                     return;
                 _cmdCopyScripstoClip = value;
-                OnPropertyRaised("cmdCopyScripstoClip");
+                OnPropertyChanged("cmdCopyScripstoClip");
             }
         }
         private RelayCommand _cmdOutOfMoneySnapQuote;
@@ -377,7 +376,7 @@ namespace SyvaDex.UFT_Stores
                 if (Equals(_cmdOutOfMoneySnapQuote, value))
                     return;
                 _cmdOutOfMoneySnapQuote = value;
-                OnPropertyRaised("cmdOutOfMoneySnapQuote");
+                OnPropertyChanged("cmdOutOfMoneySnapQuote");
             }
         }
         private RelayCommand _cmdAddAsMarketWatch;
@@ -389,7 +388,7 @@ namespace SyvaDex.UFT_Stores
                 if (Equals(_cmdAddAsMarketWatch, value))
                     return;
                 _cmdAddAsMarketWatch = value;
-                OnPropertyRaised("cmdAddAsMarketWatch");
+                OnPropertyChanged("cmdAddAsMarketWatch");
             }
         }
         private RelayCommand _cmdCopyScrips;
@@ -401,7 +400,7 @@ namespace SyvaDex.UFT_Stores
                 if (Equals(_cmdCopyScrips, value))
                     return;
                 _cmdCopyScrips = value;
-                OnPropertyRaised("cmdCopyScrips");
+                OnPropertyChanged("cmdCopyScrips");
             }
         }
         private RelayCommand _cmdCustStratAll;
@@ -413,7 +412,7 @@ namespace SyvaDex.UFT_Stores
                 if (Equals(_cmdCustStratAll, value))
                     return;
                 _cmdCustStratAll = value;
-                OnPropertyRaised("cmdCustStratAll");
+                OnPropertyChanged("cmdCustStratAll");
             }
         }
         private RelayCommand _cmdCustStratCall;
@@ -425,7 +424,7 @@ namespace SyvaDex.UFT_Stores
                 if (Equals(_cmdCustStratCall, value))
                     return;
                 _cmdCustStratCall = value;
-                OnPropertyRaised("cmdCustStratCall");
+                OnPropertyChanged("cmdCustStratCall");
             }
         }
         private RelayCommand _cmdCustStratPut;
@@ -437,7 +436,7 @@ namespace SyvaDex.UFT_Stores
                 if (Equals(_cmdCustStratPut, value))
                     return;
                 _cmdCustStratPut = value;
-                OnPropertyRaised("cmdCustStratPut");
+                OnPropertyChanged("cmdCustStratPut");
             }
         }
         private int _iRow = 2;
@@ -454,7 +453,7 @@ namespace SyvaDex.UFT_Stores
                     return;
                 }
                 this._iRow = value;
-                OnPropertyRaised("iRow");
+                OnPropertyChanged("iRow");
             }
         }
 
@@ -474,21 +473,21 @@ namespace SyvaDex.UFT_Stores
                     return;
                 }
                 this._OpToolTip = value;
-                this.OnPropertyRaised("OpToolTip");
+                this.OnPropertyChanged("OpToolTip");
             }
         }
         #endregion
         #region private methods bindings
         private void UnderlyingDateChanged()
         {
-            var scrip = this.optionChainWin?.instrSources.aihm();
+            var scrip = this.optionChainWin?.instrSources.GetSelectedItem();
             var undscrip = scrip?.ScripInfo.SymbolName;
             this.expDateSrc.Clear();
             if (string.IsNullOrEmpty(undscrip))
             {
                 return;
             }
-            var li_opt_type = NorenStores.scripsDb.xye(this.selectedExch, undscrip);
+            var li_opt_type = ScripsStore.GetExpiries(this.selectedExch, undscrip);
             if (li_opt_type?.Count > 0)
             {
                 foreach (var x in li_opt_type)
@@ -528,8 +527,8 @@ namespace SyvaDex.UFT_Stores
                 return;
             }
 
-            this.optionChainWin.instrSources.aihx();
-            this.optionChainWin.instrSources.mlk($"{this.selectedExch}|");
+            this.optionChainWin.instrSources.ResetWatchScrip();
+            this.optionChainWin.instrSources.SetExchangeFilter($"{this.selectedExch}|");
 
 
 
@@ -541,14 +540,14 @@ namespace SyvaDex.UFT_Stores
             }
             else
             {
-                undscrip = NorenStores.scripsDb.xyd(scrip.ScripInfo);
+                undscrip = ScripsStore.GetOptionOf(scrip.ScripInfo);
             }
             if (undscrip == null)
             {
                 return;
             }
 
-            this.optionChainWin.instrSources.mld(undscrip, true);
+            this.optionChainWin.instrSources.SetScrip(undscrip, true);
             this.UnderlyingDateChanged();
             // The scrip's own expiry replaces the default first expiry only when that date is in
             // the list just loaded by UnderlyingDateChanged.
@@ -570,7 +569,7 @@ namespace SyvaDex.UFT_Stores
             MarketWatchItem und = this.opchainSrc[0].callScrip.UndScrip;
             if (und != null)
             {
-                MarketWatchStore.aetx(und, this.optionChainWin.GetHashCode(), false, false, false);
+                MarketWatchStore.UpdateSubscription(und, this.optionChainWin.GetHashCode(), true, false, false);
             }
             else
             {
@@ -581,12 +580,12 @@ namespace SyvaDex.UFT_Stores
 
         private void SetRefFutureScrip(string exch, string undName, string expiry)
         {
-            MarketWatchItem scrp = NorenStores.scripsDb.aiqo(exch, undName, expiry);
+            MarketWatchItem scrp = ScripsStore.GetFuture(exch, undName, expiry);
             // When no future exists for this underlying and expiry, the placeholder is used, which
             // keeps refFutureScrip non-null for bindings and for the equality check in
             // ClearSubscriptions.
             this.refFutureScrip = scrp == null ? this.spotScrip : scrp;
-            MarketWatchStore.aetx(this.refFutureScrip, this.optionChainWin.GetHashCode(), false, false, false);
+            MarketWatchStore.UpdateSubscription(this.refFutureScrip, this.optionChainWin.GetHashCode(), true, false, false);
         }
         #endregion
         #region snap quote form
@@ -598,7 +597,7 @@ namespace SyvaDex.UFT_Stores
                 return;
             }
 
-            UFT_Invoker.acod(SelectedOpChain, true, false);
+            UFT_Invoker.InvokeOrderPage1_OptChain(SelectedOpChain, true, false);
         }
         public void OutOfMoneySellOEEventHandler(object parameter)
         {
@@ -607,7 +606,7 @@ namespace SyvaDex.UFT_Stores
                 return;
             }
 
-            UFT_Invoker.acod(SelectedOpChain, false, false);
+            UFT_Invoker.InvokeOrderPage1_OptChain(SelectedOpChain, false, false);
 
 
         }
@@ -644,7 +643,7 @@ namespace SyvaDex.UFT_Stores
                 string head = string.Empty;
                 foreach (var b in optionChainWin.tvn.VisibleColumns)
                 {
-                    head += NorenStores.norenLinkStore.quv(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
+                    head += NorenStores.norenLinkStore.GetMappedColumnName(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
                 }
 
                 head += Environment.NewLine;
@@ -660,17 +659,17 @@ namespace SyvaDex.UFT_Stores
                         // different cell counts.
                         if (!dm.callScrip.IsBlankRow && b.ActualColumnChooserHeaderCaption.ToString().EndsWith("W0"))
                         {
-                            head += "\"" + dm.callScrip.Trading_Symbol + "-" + dm.callScrip.Exchange + "\"" + "\t" + NorenStores.norenLinkStore.quv(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
+                            head += "\"" + dm.callScrip.Trading_Symbol + "-" + dm.callScrip.Exchange + "\"" + "\t" + NorenStores.norenLinkStore.GetMappedColumnName(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
 
                         }
                         if (b.ActualColumnChooserHeaderCaption.ToString() == "Strike")
                         {
-                            head += "\"" + dm.callScrip.Trading_Symbol + "-" + dm.callScrip.Exchange + "\"" + "\t" + NorenStores.norenLinkStore.quv(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
+                            head += "\"" + dm.callScrip.Trading_Symbol + "-" + dm.callScrip.Exchange + "\"" + "\t" + NorenStores.norenLinkStore.GetMappedColumnName(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
 
                         }
                         if (!dm.putScrip.IsBlankRow && b.ActualColumnChooserHeaderCaption.ToString().EndsWith("W1"))
                         {
-                            head += "\"" + dm.putScrip.Trading_Symbol + "-" + dm.putScrip.Exchange + "\"" + "\t" + NorenStores.norenLinkStore.quv(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
+                            head += "\"" + dm.putScrip.Trading_Symbol + "-" + dm.putScrip.Exchange + "\"" + "\t" + NorenStores.norenLinkStore.GetMappedColumnName(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
 
                         }
 
@@ -679,12 +678,12 @@ namespace SyvaDex.UFT_Stores
                 }
                 // When quu() is false and the server is not flagged down (value 1), aimu() is
                 // called before aimv() and aimq().
-                if (!NorenLinkStore.quu() && NorenStores.mainWindowViewModel.bIsNorenLinkServerDown != 1)
+                if (!NorenLinkStore.IsClientConnected() && NorenStores.mainWindowViewModel.bIsNorenLinkServerDown != 1)
                 {
-                    NorenStores.norenLinkStore.aimu();
+                    NorenStores.norenLinkStore.StartPipeServer();
                 }
-                NorenStores.norenLinkStore.aimv();
-                NorenStores.norenLinkStore.aimq(head, true);
+                NorenStores.norenLinkStore.CheckRegistration();
+                _ = NorenStores.norenLinkStore.ExportToExcelAsync(head, true);
 
             }
             catch (Exception ex)
@@ -696,17 +695,17 @@ namespace SyvaDex.UFT_Stores
         {
             try
             {
-                if (!NorenLinkStore.quu() && NorenStores.mainWindowViewModel.bIsNorenLinkServerDown != 1)
+                if (!NorenLinkStore.IsClientConnected() && NorenStores.mainWindowViewModel.bIsNorenLinkServerDown != 1)
                 {
-                    NorenStores.norenLinkStore.aimu();
+                    NorenStores.norenLinkStore.StartPipeServer();
                 }
-                NorenStores.norenLinkStore.aimv();
+                NorenStores.norenLinkStore.CheckRegistration();
 
                 string head = string.Empty;
 
                 foreach (var b in optionChainWin.tvn.VisibleColumns)
                 {
-                    head += NorenStores.norenLinkStore.quv(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
+                    head += NorenStores.norenLinkStore.GetMappedColumnName(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
                 }
 
                 head += Environment.NewLine;
@@ -722,17 +721,17 @@ namespace SyvaDex.UFT_Stores
                             // Each cell is an Excel RTD formula text built from the symbol,
                             // exchange and column field, and the cells are tab-separated so a
                             // paste fills one row per strike.
-                            head += "=RTD(\"norenrtd.nrtdserver\",,\"" + dm.callScrip.Trading_Symbol + "-" + dm.callScrip.Exchange + "\"" + "\t" + NorenStores.norenLinkStore.quv(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
+                            head += "=RTD(\"norenrtd.nrtdserver\",,\"" + dm.callScrip.Trading_Symbol + "-" + dm.callScrip.Exchange + "\"" + "\t" + NorenStores.norenLinkStore.GetMappedColumnName(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
 
                         }
                         if (b.ActualColumnChooserHeaderCaption.ToString() == "Strike")
                         {
-                            head += "=RTD(\"norenrtd.nrtdserver\",,\"" + dm.callScrip.Trading_Symbol + "-" + dm.callScrip.Exchange + "\"" + "\t" + NorenStores.norenLinkStore.quv(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
+                            head += "=RTD(\"norenrtd.nrtdserver\",,\"" + dm.callScrip.Trading_Symbol + "-" + dm.callScrip.Exchange + "\"" + "\t" + NorenStores.norenLinkStore.GetMappedColumnName(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
 
                         }
                         if (!dm.putScrip.IsBlankRow && b.ActualColumnChooserHeaderCaption.ToString().EndsWith("W1"))
                         {
-                            head += "=RTD(\"norenrtd.nrtdserver\",,\"" + dm.putScrip.Trading_Symbol + "-" + dm.putScrip.Exchange + "\"" + "\t" + NorenStores.norenLinkStore.quv(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
+                            head += "=RTD(\"norenrtd.nrtdserver\",,\"" + dm.putScrip.Trading_Symbol + "-" + dm.putScrip.Exchange + "\"" + "\t" + NorenStores.norenLinkStore.GetMappedColumnName(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
 
                         }
 
@@ -761,16 +760,16 @@ namespace SyvaDex.UFT_Stores
                     UFT_Helper.ShowMessageBox(null, "Error", "No selections", MilaBex.NorenConstants.IconType.Error);
                     return;
                 }
-                if (!NorenLinkStore.quu() && NorenStores.mainWindowViewModel.bIsNorenLinkServerDown != 1)
+                if (!NorenLinkStore.IsClientConnected() && NorenStores.mainWindowViewModel.bIsNorenLinkServerDown != 1)
                 {
-                    NorenStores.norenLinkStore.aimu();
+                    NorenStores.norenLinkStore.StartPipeServer();
                 }
-                NorenStores.norenLinkStore.aimv();
+                NorenStores.norenLinkStore.CheckRegistration();
                 string head = string.Empty;
 
                 foreach (var b in optionChainWin.tvn.VisibleColumns)
                 {
-                    head += NorenStores.norenLinkStore.quv(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
+                    head += NorenStores.norenLinkStore.GetMappedColumnName(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
                 }
 
                 head += Environment.NewLine;
@@ -783,17 +782,17 @@ namespace SyvaDex.UFT_Stores
 
                         if (!dm.callScrip.IsBlankRow && b.ActualColumnChooserHeaderCaption.ToString().EndsWith("W0"))
                         {
-                            head += "=RTD(\"norenrtd.nrtdserver\",,\"" + dm.callScrip.Trading_Symbol + "-" + dm.callScrip.Exchange + "\"" + "\t" + NorenStores.norenLinkStore.quv(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
+                            head += "=RTD(\"norenrtd.nrtdserver\",,\"" + dm.callScrip.Trading_Symbol + "-" + dm.callScrip.Exchange + "\"" + "\t" + NorenStores.norenLinkStore.GetMappedColumnName(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
 
                         }
                         if (b.ActualColumnChooserHeaderCaption.ToString() == "Strike")
                         {
-                            head += "=RTD(\"norenrtd.nrtdserver\",,\"" + dm.callScrip.Trading_Symbol + "-" + dm.callScrip.Exchange + "\"" + "\t" + NorenStores.norenLinkStore.quv(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
+                            head += "=RTD(\"norenrtd.nrtdserver\",,\"" + dm.callScrip.Trading_Symbol + "-" + dm.callScrip.Exchange + "\"" + "\t" + NorenStores.norenLinkStore.GetMappedColumnName(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
 
                         }
                         if (!dm.putScrip.IsBlankRow && b.ActualColumnChooserHeaderCaption.ToString().EndsWith("W1"))
                         {
-                            head += "=RTD(\"norenrtd.nrtdserver\",,\"" + dm.putScrip.Trading_Symbol + "-" + dm.putScrip.Exchange + "\"" + "\t" + NorenStores.norenLinkStore.quv(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
+                            head += "=RTD(\"norenrtd.nrtdserver\",,\"" + dm.putScrip.Trading_Symbol + "-" + dm.putScrip.Exchange + "\"" + "\t" + NorenStores.norenLinkStore.GetMappedColumnName(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
 
                         }
 
@@ -816,16 +815,16 @@ namespace SyvaDex.UFT_Stores
         {
             try
             {
-                if (!NorenLinkStore.quu() && NorenStores.mainWindowViewModel.bIsNorenLinkServerDown != 1)
+                if (!NorenLinkStore.IsClientConnected() && NorenStores.mainWindowViewModel.bIsNorenLinkServerDown != 1)
                 {
-                    NorenStores.norenLinkStore.aimu();
+                    NorenStores.norenLinkStore.StartPipeServer();
                 }
                 string head = string.Empty;
-                NorenStores.norenLinkStore.aimv();
+                NorenStores.norenLinkStore.CheckRegistration();
 
                 foreach (var b in optionChainWin.tvn.VisibleColumns)
                 {
-                    head += NorenStores.norenLinkStore.quv(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
+                    head += NorenStores.norenLinkStore.GetMappedColumnName(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
                 }
 
                 head += Environment.NewLine;
@@ -838,17 +837,17 @@ namespace SyvaDex.UFT_Stores
 
                         if (!dm.callScrip.IsBlankRow && b.ActualColumnChooserHeaderCaption.ToString().EndsWith("W0"))
                         {
-                            head += "\"" + dm.callScrip.Trading_Symbol + "-" + dm.callScrip.Exchange + "\"" + "\t" + NorenStores.norenLinkStore.quv(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
+                            head += "\"" + dm.callScrip.Trading_Symbol + "-" + dm.callScrip.Exchange + "\"" + "\t" + NorenStores.norenLinkStore.GetMappedColumnName(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
 
                         }
                         if (b.ActualColumnChooserHeaderCaption.ToString() == "Strike")
                         {
-                            head += "\"" + dm.callScrip.Trading_Symbol + "-" + dm.callScrip.Exchange + "\"" + "\t" + NorenStores.norenLinkStore.quv(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
+                            head += "\"" + dm.callScrip.Trading_Symbol + "-" + dm.callScrip.Exchange + "\"" + "\t" + NorenStores.norenLinkStore.GetMappedColumnName(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
 
                         }
                         if (!dm.putScrip.IsBlankRow && b.ActualColumnChooserHeaderCaption.ToString().EndsWith("W1"))
                         {
-                            head += "\"" + dm.putScrip.Trading_Symbol + "-" + dm.putScrip.Exchange + "\"" + "\t" + NorenStores.norenLinkStore.quv(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
+                            head += "\"" + dm.putScrip.Trading_Symbol + "-" + dm.putScrip.Exchange + "\"" + "\t" + NorenStores.norenLinkStore.GetMappedColumnName(b.ActualColumnChooserHeaderCaption.ToString()) + "\t";
 
                         }
 
@@ -869,7 +868,7 @@ namespace SyvaDex.UFT_Stores
 
         public void AddAsMarketWatchCommand()
         {
-            var undname = this.optionChainWin?.instrSources.aihm()?.ScripInfo.SymbolName;
+            var undname = this.optionChainWin?.instrSources.GetSelectedItem()?.ScripInfo.SymbolName;
             if (string.IsNullOrEmpty(undname))
             {
                 UFT_Helper.ShowMessageBox(null, "Error", "Please select underlying.", MilaBex.NorenConstants.IconType.Error);
@@ -884,7 +883,7 @@ namespace SyvaDex.UFT_Stores
                 UFT_Helper.ShowMessageBox(null, "Error", "Already exists as Market Watch", MilaBex.NorenConstants.IconType.Error);
                 return;
             }
-            UFT_Invoker.acod(_mwName, false);
+            UFT_Invoker.InvokeMarketWatch(_mwName, false);
             NotifyManager.NotifyLog(" Saved as MarketWatch:" + _mwName, false);
 
             void SwapContracts(ObservableCollection<OpChainItem> data)
@@ -893,8 +892,8 @@ namespace SyvaDex.UFT_Stores
                 {
                     foreach (OpChainItem ch in data)
                     {
-                        MarketWatchStore.aetx(_mwName, ch.callScrip.Exchange, ch.callScrip.Token, true);
-                        MarketWatchStore.aetx(_mwName, ch.putScrip.Exchange, ch.putScrip.Token, true);
+                        MarketWatchStore.UpdateMarketWatchScrip(_mwName, ch.callScrip.Exchange, ch.callScrip.Token, true);
+                        MarketWatchStore.UpdateMarketWatchScrip(_mwName, ch.putScrip.Exchange, ch.putScrip.Token, true);
 
 
 
@@ -902,8 +901,8 @@ namespace SyvaDex.UFT_Stores
                     // The underlying and the reference future are added after all option legs.
                     // With null-conditional access, a missing scrip passes null exchange and
                     // token.
-                    MarketWatchStore.aetx(_mwName, undScrip?.Exchange, undScrip?.Token, true);
-                    MarketWatchStore.aetx(_mwName, refFutureScrip?.Exchange, refFutureScrip?.Token, true);
+                    MarketWatchStore.UpdateMarketWatchScrip(_mwName, undScrip?.Exchange, undScrip?.Token, true);
+                    MarketWatchStore.UpdateMarketWatchScrip(_mwName, refFutureScrip?.Exchange, refFutureScrip?.Token, true);
                 }
             }
 
@@ -939,8 +938,8 @@ namespace SyvaDex.UFT_Stores
             {
                 if (optionItem != null)
                 {
-                    MarketWatchStore.aetx(optionItem.callScrip.Exchange, optionItem.callScrip.Token, this.optionChainWin.GetHashCode(), false, false);
-                    MarketWatchStore.aetx(optionItem.putScrip.Exchange, optionItem.putScrip.Token, this.optionChainWin.GetHashCode(), false, false);
+                    MarketWatchStore.UnSubscribeScrip(optionItem.callScrip.Exchange, optionItem.callScrip.Token, this.optionChainWin.GetHashCode(), true, false);
+                    MarketWatchStore.UnSubscribeScrip(optionItem.putScrip.Exchange, optionItem.putScrip.Token, this.optionChainWin.GetHashCode(), true, false);
                 }
 
             }
@@ -950,10 +949,10 @@ namespace SyvaDex.UFT_Stores
             // never unsubscribed.
             if (this.spotScrip != this.refFutureScrip)
             {
-                MarketWatchStore.aetx(this.refFutureScrip, this.optionChainWin.GetHashCode(), false, false);
+                MarketWatchStore.UpdateSubscription(this.refFutureScrip, this.optionChainWin.GetHashCode(), true, false);
             }
 
-            MarketWatchStore.aetx(this.undScrip, this.optionChainWin.GetHashCode(), false, false);
+            MarketWatchStore.UpdateSubscription(this.undScrip, this.optionChainWin.GetHashCode(), true, false);
             opchainSrc.Clear();
             Expiry2Chain.Clear();
             opViewInfo = null;
@@ -982,7 +981,7 @@ namespace SyvaDex.UFT_Stores
             if (fetchingOpchain) { return; }
             // This compares to false rather than using a plain negation, so a null window (null ==
             // false is false) falls through to the expiry check instead of returning.
-            if (this.optionChainWin?.instrSources.mpv() == false)
+            if (this.optionChainWin?.instrSources.GetErrorStatus() == false)
             {
                 return;
             }
@@ -1012,11 +1011,11 @@ namespace SyvaDex.UFT_Stores
             string oc = string.Empty;
 
             // Stops when mld reports that no underlying is chosen, showing the given prompt.
-            if (this.optionChainWin?.instrSources.mld(null, "Pls Select Underlying, then Get Chain") == false)
+            if (this.optionChainWin?.instrSources.Validate(null, "Pls Select Underlying, then Get Chain") == false)
             {
                 return;
             }
-            undScripName = this.optionChainWin?.instrSources.aihm()?.ScripInfo.SymbolName;
+            undScripName = this.optionChainWin?.instrSources.GetSelectedItem()?.ScripInfo.SymbolName;
             if (string.IsNullOrEmpty(undScripName))
             {
                 UFT_Helper.ShowMessageBox(null, "Error", "Pls Select Underlying, then Get Chain", MilaBex.NorenConstants.IconType.Error);
@@ -1074,8 +1073,8 @@ namespace SyvaDex.UFT_Stores
                 }
                 foreach (var ocItem in items)
                 {
-                    MarketWatchStore.SubscribeScrip(ocItem.callScrip?.Exchange, ocItem.callScrip?.Token, this.optionChainWin.GetHashCode(), false, false, false);
-                    MarketWatchStore.SubscribeScrip(ocItem.putScrip?.Exchange, ocItem.putScrip?.Token, this.optionChainWin.GetHashCode(), false, false, false);
+                    MarketWatchStore.SubscribeScrip(ocItem.callScrip?.Exchange, ocItem.callScrip?.Token, this.optionChainWin.GetHashCode(), true, false, false);
+                    MarketWatchStore.SubscribeScrip(ocItem.putScrip?.Exchange, ocItem.putScrip?.Token, this.optionChainWin.GetHashCode(), true, false, false);
                     opchainSrc.Add(ocItem);
                     // Only the first row for each strike is kept in the lookup, so a repeated
                     // strike price does not throw on Add.

@@ -54,5 +54,43 @@ namespace SyvaDex.UFT_Stores
             }
             return null;
         }
+
+        /// <summary>
+        /// The derivatives chain of a scrip: the loaded contracts with an expiry on its symbol, on
+        /// each of the user's exchange segments, by expiry, instrument, strike and option type.
+        /// </summary>
+        public static List<MarketWatchItem> FetchDChain(MarketWatchItem item)
+        {
+            var chain = new List<MarketWatchItem>();
+            string symbol = item?.ScripInfo?.SymbolName;
+            if (string.IsNullOrEmpty(symbol))
+                return chain;
+            foreach (string exchange in (NorenStores.userData.UserExchSegs ?? new List<string>()).Distinct())
+            {
+                chain.AddRange((ScripsStore.GetBySymbol(exchange, symbol) ?? new List<MarketWatchItem>())
+                    .Where(s => s?.ScripInfo != null && !string.IsNullOrEmpty(s.ScripInfo.ExpiryDate)));
+            }
+            return chain.OrderBy(s => DateTime.TryParse(s.ScripInfo.ExpiryDate, out DateTime expiry) ? expiry : DateTime.MaxValue)
+                .ThenBy(s => s.ScripInfo.InstrumentName).ThenBy(s => s.ScripInfo.StrikePrice).ThenBy(s => s.ScripInfo.OptionType).ToList();
+        }
+
+        /// <summary>
+        /// A window's interest in a scrip (ID: the window): isAdd registers it and subscribes the
+        /// touchline, with SEND_TL_DEPTH the depth too (isNenu as the depth watcher takes it);
+        /// otherwise the window's interest is released.
+        /// </summary>
+        public static void ProcessandLive_Subscribe_Unsubscribe_MarketWatch(MarketWatchItem item, int ID, bool isAdd, bool isNenu, bool SEND_TL_DEPTH = false)
+        {
+            if (item == null)
+                return;
+            if (!isAdd)
+            {
+                UpdateSubscription(item, ID, true, false);
+                return;
+            }
+            UpdateSubscription(item, ID, true, false, false);
+            if (SEND_TL_DEPTH)
+                DepthScripWatcher.Calc_DepthEntry(item, ID, isNenu);
+        }
     }
 }

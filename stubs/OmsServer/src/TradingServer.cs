@@ -51,6 +51,7 @@ namespace OmsServer
             AddUiMsgHandlers();
             AddHoldingHandlers();
             AddNewsHandlers();
+            AddMarketHandlers();
         }
 
         public void Start(int port)
