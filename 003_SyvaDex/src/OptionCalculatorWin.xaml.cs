@@ -30,7 +30,7 @@ public sealed partial class OptionCalculatorViewModel : BaseWinViewModel {
     }
 
     private void cmd_RefreshSpot() {
-        MarketWatchItem item = this.thisWin?.scsScrip.searchedItem;
+        MarketWatchItem item = this.thisWin?.scsScrip.GetSelectedItem();
         if (item == null) { return; }
 
         var undItem = item.UndScrip;
@@ -39,24 +39,24 @@ public sealed partial class OptionCalculatorViewModel : BaseWinViewModel {
         this.SpotPrice = undItem.LTP;
         // Also starts live quote updates for the underlying so later refreshes have a current last
         // traded price.
-        MarketWatchStore.StartQuoteUpdateForItem(undItem, true);
+        MarketWatchStore.UpdateSubscription(undItem, this.GetHashCode(), true, false, false);
     }
 
     public void FindScrip(OptionCalculatorWin scripWin) {
         this.thisWin = scripWin;
         // Option-chain scrips are preloaded before the event handlers are attached, and the first
         // exchange is selected last.
-        scripWin.scsScrip.preloadOpChainItems(NorenStores.repoScrips);
-        scripWin.scsScrip.instType = false;
+        scripWin.scsScrip.SetOkName(NorenStores.scripsDb);
+        scripWin.scsScrip.SetBroadSearch(false);
         scripWin.scsScrip.onlyOptExch();
-        scripWin.scsScrip.afterItemSelect = this.cmbExch_SelectionChanged;
-        scripWin.scsScrip.selectedInstType = ScripsStore.Inst_TYPE_OPTIDX;
+        scripWin.scsScrip.Callback(this.cmbExch_SelectionChanged);
+        scripWin.scsScrip.SetSearchKey(ScripsStore.Inst_TYPE_OPTIDX);
 
         scripWin.cmbExch.SelectionChanged += this.cmbExch_SelectionChanged;
         scripWin.cmbExpDate.SelectionChanged += this.cmbExpDate_SelectionChanged;
         scripWin.cmbOpStrike.SelectionChanged += this.cmbStrike_SelectionChanged;
 
-        List<object> exchnges = NorenStores.repoScrips.GetOptionEnabledExchanges();
+        List<object> exchnges = ScripsStore.GetOptionExchanges();
         if (exchnges?.Count > 0) {
             foreach (object ex in exchnges) {
                 this.optionExchSrc.Add(ex.ToString());
@@ -74,20 +74,20 @@ public sealed partial class OptionCalculatorViewModel : BaseWinViewModel {
     private void cmbExch_SelectionChanged(object sender, SelectionChangedEventArgs e) {
         // Changing exchange clears the search text so a scrip from the previous exchange is not
         // kept.
-        this.thisWin.scsScrip.searchTxt.Text = string.Empty;
+        this.thisWin.scsScrip.txtSearch.Text = string.Empty;
         if (string.IsNullOrEmpty(this.selectedExch)) { return; }
 
         // The search box's instrument type follows the selected exchange.
-        this.thisWin.scsScrip.selectedInstType = "" + this.selectedExch + "";
+        this.thisWin.scsScrip.SetSearchKey("" + this.selectedExch + "");
     }
 
     private void cmbExpDate_SelectionChanged(object sender, SelectionChangedEventArgs e) {
-        var scrip = this.thisWin?.scsScrip.searchedItem;
+        var scrip = this.thisWin?.scsScrip.GetSelectedItem();
         if (scrip != null) {
             this.strikesSrc.Clear();
             // Strikes depend on exchange, symbol and expiry, so the list is rebuilt whenever the
             // expiry changes.
-            List<string> strikes = NorenStores.repoScrips.GetStrikes(this.selectedExch, scrip.ScripInfo.SymbolName, this.selectedExpiry);
+            List<string> strikes = ScripsStore.GetStrikes(this.selectedExch, scrip.ScripInfo.SymbolName, this.selectedExpiry);
             if (strikes?.Count > 0) {
                 foreach (string k in strikes) {
                     this.strikesSrc.Add(k);
@@ -104,7 +104,7 @@ public sealed partial class OptionCalculatorViewModel : BaseWinViewModel {
     /// first of each by default, then loads the contract.
     /// </summary>
     private void cmbExch_SelectionChanged() {
-        var item1 = this.thisWin?.scsScrip.searchedItem;
+        var item1 = this.thisWin?.scsScrip.GetSelectedItem();
         var undSymbol = item1?.ScripInfo.SymbolName;
         // Both lists are cleared before the empty-symbol check, so clearing the search leaves
         // empty combos.
@@ -112,14 +112,14 @@ public sealed partial class OptionCalculatorViewModel : BaseWinViewModel {
         this.strikesSrc.Clear();
         if (string.IsNullOrEmpty(undSymbol)) { return; }
 
-        List<object>? dates = NorenStores.repoScrips.GetExpiryDates(this.selectedExch, undSymbol);
+        List<object>? dates = ScripsStore.GetExpiries(this.selectedExch, undSymbol);
         if (dates?.Count > 0) {
             foreach (object dt in dates) {
                 this.expDateSrc.Add(dt.ToString());
             }
             this.selectedExpiry = this.expDateSrc[0];
 
-            List < string > strikes = NorenStores.repoScrips.GetStrikes(this.selectedExch, undSymbol, this.selectedExpiry);
+            List < string > strikes = ScripsStore.GetStrikes(this.selectedExch, undSymbol, this.selectedExpiry);
             if (strikes?.Count > 0) {
                 foreach (string k in strikes) {
                     this.strikesSrc.Add(k);
@@ -137,13 +137,13 @@ public sealed partial class OptionCalculatorViewModel : BaseWinViewModel {
         if (this.updating) { return; }
 
         // Nothing is loaded until the search box has finished preloading its option-chain scrips.
-        if (this.thisWin?.scsScrip.invPreloadedScrips == false) { return; }
+        if (this.thisWin?.scsScrip.IsDataLoaded() == false) { return; }
         // Without an expiry there is no time to expiry, so nothing is loaded.
         if(string.IsNullOrEmpty(this.selectedExpiry)) { return; }
 
         this.updating = true;
 
-        MarketWatchItem scripItem = this.thisWin.scsScrip.searchedItem;
+        MarketWatchItem scripItem = this.thisWin.scsScrip.GetSelectedItem();
 
         // Clears previous prices and greeks first, so values from an earlier contract are never
         // shown next to a new one.
@@ -165,16 +165,16 @@ public sealed partial class OptionCalculatorViewModel : BaseWinViewModel {
 
         // The call side at the chosen strike and expiry is always looked up; the put values come
         // from the same model inputs.
-        this.scripItem = ScripsStore.SearchScrip(
-            scripItem.Exchange, scripItem.InstrumentName, scripItem.SymbolName,
-            ScripsStore.OptionType_CE, this.SelectedStrike, this.selectedExpiry, false);
+        this.scripItem = ScripsStore.xyt(
+            scripItem.Exchange, scripItem.SymbolName,
+            this.selectedExpiry, this.SelectedStrike, ScripsStore.OptionType_CE);
 
         this.RefreshScripQuote();
 
         // The updating flag blocks re-entry while combo boxes are refilled; it is cleared 500 ms
         // later on the UI thread so the selection-changed events raised by this pass are ignored
         // rather than starting another load.
-        UFT_Helper.MainUiDo(500, () => {
+        UFT_Helper.RunOnStaThreadWhenReady.Invoke(500, () => {
             this.updating = false;
         });
     }
@@ -214,18 +214,18 @@ public sealed partial class OptionCalculatorViewModel : BaseWinViewModel {
         double vol = this.bShowVolInPerc ? this.Volatality * 0.01 : this.Volatality;
 
         var bs = new BlackScholesGreeks();
-        BSCallPrice = bs.OptionPrice(spot, strike, years, riskFree, dividend, vol, 'C');
-        BSCallDelta = bs.Delta(spot, strike, years, riskFree, dividend, vol, 'C');
-        BSCallGamma = bs.Gamma(spot, strike, years, riskFree, dividend, vol);
-        BSCallVega = this.ScaleGreek(bs.Vega(spot, strike, years, riskFree, dividend, vol));
-        BSCallRho = this.ScaleGreek(bs.Rho(spot, strike, years, riskFree, dividend, vol, 'C'));
-        BSCallTheta = this.ScaleTheta(bs.Theta(spot, strike, years, riskFree, dividend, vol, 'C'));
-        BSPutPrice = bs.OptionPrice(spot, strike, years, riskFree, dividend, vol, 'P');
-        BSPutDelta = bs.Delta(spot, strike, years, riskFree, dividend, vol, 'P');
-        BSPutGamma = bs.Gamma(spot, strike, years, riskFree, dividend, vol);
-        BSPutVega = this.ScaleGreek(bs.Vega(spot, strike, years, riskFree, dividend, vol));
-        BSPutRho = this.ScaleGreek(bs.Rho(spot, strike, years, riskFree, dividend, vol, 'P'));
-        BSPutTheta = this.ScaleTheta(bs.Theta(spot, strike, years, riskFree, dividend, vol, 'P'));
+        BSCallPrice = bs.BSValForwardRate(spot, strike, years, riskFree, dividend, vol, 'C');
+        BSCallDelta = bs.BsDeltaFwdRate(spot, strike, years, riskFree, dividend, vol, 'C');
+        BSCallGamma = bs.BsGammaFwdRate(spot, strike, years, riskFree, dividend, vol);
+        BSCallVega = this.ScaleGreek(bs.BsVegaForwardRate(spot, strike, years, riskFree, dividend, vol));
+        BSCallRho = this.ScaleGreek(bs.BsRhoRateFwdRate(spot, strike, years, riskFree, dividend, vol, 'C'));
+        BSCallTheta = this.ScaleTheta(bs.BsThetaFwdRate(spot, strike, years, riskFree, dividend, vol, 'C'));
+        BSPutPrice = bs.BSValForwardRate(spot, strike, years, riskFree, dividend, vol, 'P');
+        BSPutDelta = bs.BsDeltaFwdRate(spot, strike, years, riskFree, dividend, vol, 'P');
+        BSPutGamma = bs.BsGammaFwdRate(spot, strike, years, riskFree, dividend, vol);
+        BSPutVega = this.ScaleGreek(bs.BsVegaForwardRate(spot, strike, years, riskFree, dividend, vol));
+        BSPutRho = this.ScaleGreek(bs.BsRhoRateFwdRate(spot, strike, years, riskFree, dividend, vol, 'P'));
+        BSPutTheta = this.ScaleTheta(bs.BsThetaFwdRate(spot, strike, years, riskFree, dividend, vol, 'P'));
     }
 
     private void GetVolatility(bool silent) {
@@ -255,8 +255,8 @@ public sealed partial class OptionCalculatorViewModel : BaseWinViewModel {
         var bs = new BlackScholesGreeks();
         // Both call and put IV are solved from the same opPrice, so only the one matching the
         // loaded contract's option type reflects its real market price.
-        this.callIV = bs.ImpliedVolatility(spot, strike, years, riskFree, dividend, low, high, this.opPrice, 'C');
-        this.putsIV = bs.ImpliedVolatility(spot, strike, years, riskFree, dividend, low, high, this.opPrice, 'P');
+        this.callIV = bs.BsVolaFwdRate(spot, strike, years, riskFree, dividend, low, high, this.opPrice, 'C');
+        this.putsIV = bs.BsVolaFwdRate(spot, strike, years, riskFree, dividend, low, high, this.opPrice, 'P');
         // IVs are scaled to percent only after solving, because the solver works in fractions.
         // Example: 0.2345 is shown as 23.45.
         if (this.bShowVolInPerc) {
@@ -273,7 +273,7 @@ public sealed partial class OptionCalculatorViewModel : BaseWinViewModel {
 
         //// Special Case, If Option Calculator is opened by excute the particularregion command before setting scrip.
         if (pars == null || (pars != null && pars.Length == 0)) {
-            scripItem = UFT_Helper.GetDefScrip(false);
+            scripItem = UFT_Helper.GetSelMwItem(false);
         } else
         
         if (pars?[0] is MarketWatchItem mwi) {
@@ -302,18 +302,18 @@ public sealed partial class OptionCalculatorViewModel : BaseWinViewModel {
             || scripItem.ScripInfo.OptionType == ScripsStore.OptionType_PE) {
             middle_Item = scripItem;
         } else {
-            middle_Item = NorenStores.repoScrips.GetOptionScripWithDefDate(scripItem.ScripInfo);
+            middle_Item = ScripsStore.GetOptionOf(scripItem.ScripInfo);
         }
         this.scripItem = middle_Item;
 
         this.expDateSrc.Clear();
         this.strikesSrc.Clear();
-        this.thisWin.scsScrip.searchTxt.Text = string.Empty;
+        this.thisWin.scsScrip.txtSearch.Text = string.Empty;
 
         //-------------------------------------------------
         // If null just return..
         if (middle_Item == null) {
-            NotifyManager.Enqueue("Sorry, scrip not found.", false);
+            NotifyManager.NotifyLog("Sorry, scrip not found.", false);
             return;
         }
 
@@ -321,10 +321,10 @@ public sealed partial class OptionCalculatorViewModel : BaseWinViewModel {
         // Build required data on combo bos..
         this.updating = true;
         this.selectedExch = middle_Item.Exchange;
-        this.thisWin.scsScrip.MarketWatchInjectScrip(middle_Item, true);
+        this.thisWin.scsScrip.SetScrip(middle_Item, true);
 
         // Load scrip's expiry. and strikes
-        var dates = NorenStores.repoScrips.GetExpiryDates(this.selectedExch, middle_Item.ScripInfo.SymbolName);
+        var dates = ScripsStore.GetExpiries(this.selectedExch, middle_Item.ScripInfo.SymbolName);
         if (dates?.Count > 0) {
             foreach (object ed in dates) {
                 this.expDateSrc.Add(ed.ToString());
@@ -334,7 +334,7 @@ public sealed partial class OptionCalculatorViewModel : BaseWinViewModel {
             // opened from the chain keeps its own expiry.
             this.selectedExpiry = middle_Item.ScripInfo.Leg1ExpDate;
 
-            var strikes = NorenStores.repoScrips.GetStrikes(this.selectedExch, middle_Item.ScripInfo.SymbolName, this.selectedExpiry);
+            var strikes = ScripsStore.GetStrikes(this.selectedExch, middle_Item.ScripInfo.SymbolName, this.selectedExpiry);
             if (strikes?.Count > 0) {
                 foreach (string s in strikes) {
                     this.strikesSrc.Add(s);

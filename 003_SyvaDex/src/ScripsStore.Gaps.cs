@@ -247,5 +247,22 @@ namespace SyvaDex
 			}
 			return GetByTokenKeyOrDynamic(key)?.UndScrip;
 		}
+		/// <summary>The option types and the index-option instrument as the scrip master names them.</summary>
+		internal const string OptionType_CE = "CE";
+		internal const string OptionType_PE = "PE";
+		internal const string Inst_TYPE_OPTIDX = "OPTIDX";
+
+		/// <summary>
+		/// The strikes of the exchange's options on the symbol with the expiry, lowest first, each
+		/// in the scrip's price format without a ".00" (as the option calculator shows them).
+		/// </summary>
+		internal static System.Collections.Generic.List<string> GetStrikes(string exchange, string symbol, string expiry)
+		{
+			return (GetBySymbol(exchange, symbol) ?? new System.Collections.Generic.List<MarketWatchItem>())
+				.Where(item => item?.ScripInfo != null && item.ScripInfo.ExpiryDate == expiry && !string.IsNullOrEmpty(item.ScripInfo.OptionType))
+				.Select(item => item.ScripInfo).OrderBy(scrip => scrip.StrikePrice)
+				.Select(scrip => scrip.StrikePrice.ToString(PriceConvertor.GetPriceFormat(scrip.PreciPoints)).Replace(".00", string.Empty))
+				.Distinct().ToList();
+		}
 	}
 }

@@ -15,5 +15,18 @@ namespace SyvaDex
         public const string SHOW_GTC_TAG = nameof(SHOW_GTC_TAG);
         public const string SEARCH_SCRIPS_MODE_TAG = nameof(SEARCH_SCRIPS_MODE_TAG);
         public const string COE_ADVANCED_TAG = nameof(COE_ADVANCED_TAG);
+        /// <summary>The option exchanges the option calculator picks between.</summary>
+        public const string EXCH_NFO = MilaBex.Constants.NFO_DerExch_GRP1;
+        public const string EXCH_BFO = MilaBex.Constants.BSX_FNO;
+        public const string EXCH_MCX = MilaBex.Constants.MCX_DerExch;
+
+        /// <summary>Setting keys of the option calculator (each its own name, as the settings above).</summary>
+        public static class AppSettings
+        {
+            public const string DefRiskFreeRate = nameof(DefRiskFreeRate);
+            public const string IncludeExpiryDay = nameof(IncludeExpiryDay);
+            public const string DefIvPercentage = nameof(DefIvPercentage);
+            public const string DefPerIvPercent = nameof(DefPerIvPercent);
+        }
     }
 }

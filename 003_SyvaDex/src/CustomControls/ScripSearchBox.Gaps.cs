@@ -402,5 +402,12 @@ namespace SyvaDex.CustomControls
                     ExcList = string.Empty;
             }
         }
+        /// <summary>
+        /// Limits the search to the exchanges that have option contracts among the loaded scrips.
+        /// </summary>
+        public void onlyOptExch()
+        {
+            SetExchangeFilter(ScripsStore.GetOptionExchanges().Select(exchange => exchange.ToString()).ToList());
+        }
     }
 }
