@@ -39,6 +39,9 @@ namespace OmsServer
         public string Expiry;
         public long Strike;
         public string OptionType;
+        /// <summary>A derivative's underlying: the scrip of its symbol without an expiry (NSE first); null when none.</summary>
+        public string UndExchange;
+        public string UndToken;
     }
 
     public class ProductEntry
@@ -130,6 +133,13 @@ namespace OmsServer
                     Strike = string.IsNullOrEmpty(f[9]) ? 0 : Paise(f[9]),
                     OptionType = f[10],
                 });
+            }
+            foreach (var derivative in catalog.Scrips.Where(s => !string.IsNullOrEmpty(s.Expiry)))
+            {
+                var und = catalog.Scrips.Where(s => string.IsNullOrEmpty(s.Expiry) && s.Symbol == derivative.Symbol)
+                    .OrderBy(s => s.Exchange == "NSE" ? 0 : 1).FirstOrDefault();
+                derivative.UndExchange = und?.Exchange;
+                derivative.UndToken = und?.Token;
             }
             foreach (var f in Lines(dataDir, "config.txt", 3))
                 catalog.Config.Add(new ConfigEntry { Group = f[0], Name = f[1], Data = f[2] });

@@ -83,7 +83,7 @@ namespace OmsServer
 
         internal static Scripupdate ScripUpdate(ScripEntry scrip, ulong updateTime)
         {
-            return new Scripupdate
+            var update = new Scripupdate
             {
                 TradingSymbol = scrip.TradingSymbol,
                 SymbolName = scrip.Symbol,
@@ -95,7 +95,14 @@ namespace OmsServer
                 PricePrecision = 2,
                 Multiplier = 1,
                 UpdateTime = updateTime,
+                StrikePrice = scrip.Strike,
             };
+            if (scrip.UndToken != null)
+            {
+                update.UndExchSeg = scrip.UndExchange;
+                update.UndToken = scrip.UndToken;
+            }
+            return update;
         }
 
         /// <summary>Last price of the scrip now (paise).</summary>

@@ -1,5 +1,7 @@
 // Stand-in for the trading servers (stubs/OmsServer): the market screens' requests (market status,
-// trend scans), answered from the scrip file and the prices of this run. Own code.
+// trend scans) and the implied volatilities of the scrip-info reply, answered from the scrip file and
+// the prices of this run. Own code.
+using System.Globalization;
 using CozyMQ.LoadBalancing.Request;
 using OmsProtos;
 
@@ -103,6 +105,79 @@ namespace OmsServer
                 Ltt = now,
                 Breachtime = now,
             };
+        }
+        /// <summary>The annual rate the implied volatilities are solved at.</summary>
+        public const double RiskFreeRate = 0;
+
+        /// <summary>
+        /// The implied volatilities of an option (CE/PE) now: of its last, bid and ask prices (the
+        /// quote's, a tick either side), against its underlying's price (cash) and against the
+        /// future of its symbol and expiry (fut), Black-Scholes at RiskFreeRate, time to the
+        /// expiry day's close. Null for anything else, an expired option, or one with neither.
+        /// </summary>
+        internal Impvol ImpliedVolatility(ScripEntry option)
+        {
+            if ((option.OptionType != "CE" && option.OptionType != "PE")
+                || !DateTime.TryParse(option.Expiry, CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime expiry))
+                return null;
+            double years = (expiry.Date + SessionEnd - DateTime.Now).TotalDays / 365.0;
+            var cash = Catalog.FindScrip(option.UndExchange ?? string.Empty, option.UndToken ?? string.Empty);
+            var future = Catalog.Scrips.FirstOrDefault(s => s.Exchange == option.Exchange && s.Symbol == option.Symbol
+                && s.Expiry == option.Expiry && string.IsNullOrEmpty(s.OptionType));
+            if (years <= 0 || (cash == null && future == null))
+                return null;
+            bool call = option.OptionType == "CE";
+            double strike = option.Strike / 100.0, ltp = LastPrice(option) / 100.0, tick = option.TickSize / 100.0;
+            var iv = new Impvol();
+            if (cash != null)
+            {
+                double spot = LastPrice(cash) / 100.0;
+                iv.LtpIvCash = ImpliedVolatility(spot, strike, years, ltp, call);
+                iv.BidIvCash = ImpliedVolatility(spot, strike, years, ltp - tick, call);
+                iv.AskIvCash = ImpliedVolatility(spot, strike, years, ltp + tick, call);
+            }
+            if (future != null)
+            {
+                double spot = LastPrice(future) / 100.0;
+                iv.LtpIvFut = ImpliedVolatility(spot, strike, years, ltp, call);
+                iv.BidIvFut = ImpliedVolatility(spot, strike, years, ltp - tick, call);
+                iv.AskIvFut = ImpliedVolatility(spot, strike, years, ltp + tick, call);
+            }
+            return iv;
+        }
+
+        /// <summary>The volatility (a fraction) at which Black-Scholes gives the price; 0 when none between 0.0001 and 5 does.</summary>
+        public static double ImpliedVolatility(double spot, double strike, double years, double price, bool call)
+        {
+            double low = 0.0001, high = 5;
+            if (price <= 0 || price < OptionValue(spot, strike, years, low, call) || price > OptionValue(spot, strike, years, high, call))
+                return 0;
+            for (int i = 0; i < 100; i++)
+            {
+                double mid = (low + high) / 2;
+                if (OptionValue(spot, strike, years, mid, call) < price)
+                    low = mid;
+                else
+                    high = mid;
+            }
+            return (low + high) / 2;
+        }
+
+        static double OptionValue(double spot, double strike, double years, double vol, bool call)
+        {
+            double d1 = (Math.Log(spot / strike) + (RiskFreeRate + vol * vol / 2) * years) / (vol * Math.Sqrt(years));
+            double d2 = d1 - vol * Math.Sqrt(years);
+            double discount = Math.Exp(-RiskFreeRate * years);
+            return call ? spot * Normal(d1) - strike * discount * Normal(d2) : strike * discount * Normal(-d2) - spot * Normal(-d1);
+        }
+
+        /// <summary>The standard normal distribution function (Abramowitz and Stegun 26.2.17).</summary>
+        static double Normal(double x)
+        {
+            double t = 1 / (1 + 0.2316419 * Math.Abs(x));
+            double tail = Math.Exp(-x * x / 2) / Math.Sqrt(2 * Math.PI)
+                * t * (0.319381530 + t * (-0.356563782 + t * (1.781477937 + t * (-1.821255978 + t * 1.330274429))));
+            return x >= 0 ? 1 - tail : tail;
         }
     }
 }

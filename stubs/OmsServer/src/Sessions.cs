@@ -270,7 +270,9 @@ namespace OmsServer
                     Refuse(req, "scrip " + ask.ExchSeg + "|" + ask.Token + " not found");
                     return;
                 }
-                Answer(req, new[] { Quote(scrip, true) });
+                var quote = Quote(scrip, true);
+                quote.Impvol = ImpliedVolatility(scrip);
+                Answer(req, new[] { quote });
             });
         }
 

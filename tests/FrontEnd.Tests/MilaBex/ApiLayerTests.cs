@@ -116,7 +116,7 @@ namespace FrontEnd.Tests.MilaBex
                 tokens.Add(((Scripdetails)item).Token);
             }
 
-            Assert.Equal(new[] { "2885", "11536", "1594" }, tokens);
+            Assert.Equal(new[] { "2885", "11536", "1594", "26000" }, tokens);
             Assert.Equal("NSE", Encoding.ASCII.GetString(end.EchoBack));
             Assert.True(NorenUtils.IsSuccesCode(end.Payload));
         }
