@@ -30,5 +30,25 @@ namespace SyvaDex
         /// (SetScripInfo); other trigger values are plain numbers.
         /// </summary>
         public bool IsSymbolTrigger => scripInfo != null;
+
+        /// <summary>
+        /// Set by the immediate slice order for the market-protection box while the protected
+        /// market policy is chosen (its up/down stepping).
+        /// </summary>
+        public bool IsFromUpDwnBtns { get; set; }
+
+        /// <summary>The box holds a quantity of the scrip (null: of no scrip): whole numbers, checked against it.</summary>
+        public void SetQtyScrip(SyreVex.ScripData scrip)
+        {
+            SetScripInfo(scrip);
+            IsNumeric = true;
+        }
+
+        /// <summary>The box holds a price of the scrip (null: of no scrip): decimals, checked against it.</summary>
+        public void SetPriceScrip(SyreVex.ScripData scrip)
+        {
+            SetScripInfo(scrip);
+            IsFloatNumeric = true;
+        }
     }
 }

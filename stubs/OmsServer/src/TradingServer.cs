@@ -52,6 +52,7 @@ namespace OmsServer
             AddHoldingHandlers();
             AddNewsHandlers();
             AddMarketHandlers();
+            AddOrderBookHandlers();
         }
 
         public void Start(int port)
