@@ -11,7 +11,10 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Media;
 using System.Windows.Threading;
+using SyvaDex.DevExpressCustom;
 using SyvaDex.UFT_Stores;
+using SyvaDex.UtilityClasses;
+using SyvaDex.UtilityClasses.Controls;
 
 namespace SyvaDex
 {

@@ -6,6 +6,7 @@ using System;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Threading;
+using SyvaDex.CALVERIX_Stores;
 
 namespace SyvaDex
 {

@@ -2,6 +2,7 @@ using DevExpress.Mvvm;
 using Microsoft.Win32;
 using MilaBex;
 using NorenBluApi;
+using NorenExtension;
 using SyreVex;
 using NorenRTD;
 using OmsProtos;
@@ -17,8 +18,8 @@ using static MilaBex.NorenConstants;
 using static SyvaDex.ExchProd_Data;
 using static SyvaDex.UFT_Helper;
 using static SyvaDex.UFT_Invoker;
-using static SyvaDex.OptionStrategyStore;
-using static SyvaDex.ScripsStore;
+using static SyvaDex.UFT_Stores.OptionStrategyStore;
+using static SyvaDex.UFT_Stores.ScripsStore;
 using PayoffPositionData = OmsProtos.PayoffPositionData;
 using PlaceOrderParams = OmsProtos.PlaceOrderParams;
 

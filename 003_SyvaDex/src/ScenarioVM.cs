@@ -11,13 +11,21 @@ using DevExpress.Xpf.Grid;
 using MilaBex;
 using SyreVex;
 using static SyreVex.GeneralConvertor;
+using static SyreVex.UFT_Helper;
 using static SyvaDex.UFT_Helper;
 using static MilaBex.NorenConstants;
+using static MilaBex.DealerRoutings;
 using static MilaBex.ReqBroker;
+using static MilaBex.DownLoadData;
+using static MilaBex.DBWork;
+using static MilaBex.SntMessage;
+using static MilaBex.ClientSubs;
+using static MilaBex.CacheControl;
+using NorenExtension.PowGrid;
 using DevExpress.Xpf.Ribbon;
 using OmsProtos;
 using SyvaDex.UFT_Stores;
-using SyvaDex.UFT_Stores.Data.Model;
+using SyvaDex.CALVERIX_Stores.Data.Model;
 
 namespace SyvaDex
 {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
+using NorenRestApiWrapper;
 using MilaBex;
 using SyvaDex.UFT_Stores;
 using SyreVex;
