@@ -118,6 +118,13 @@ namespace SyvaDex
                         (MultiLegOrderBook.RoleKey, typeof(MultiLegOrderBook)),
                         // The Blu and line books' "custom basket group" of the selected baskets or lines.
                         (BrineLor.CustomBasketGroup, typeof(CustomBasketGrpWin)),
+                        // The notification list's own row (NotificationWinViewModel.NotificationsClick).
+                        (SyvaDex.UFT_Windows.MS.constNotifications, typeof(SyvaDex.UFT_Windows.NotificationWin)),
+                        // The status bar's OpenLogs names the docked log window's InstanceName.
+                        (n.cor(-184480144), typeof(DockLogWindow)),
+                        // The Blu store's default row colours, once set (LoadDefaultBluColors): the
+                        // colour customisation window that shows them.
+                        ("Color-FileHasChanged", typeof(UserColorCustomize)),
                     })
                     {
                         if (!string.IsNullOrEmpty(keyword))

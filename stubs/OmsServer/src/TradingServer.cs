@@ -53,6 +53,7 @@ namespace OmsServer
             AddNewsHandlers();
             AddMarketHandlers();
             AddOrderBookHandlers();
+            AddEntityHandlers();
         }
 
         public void Start(int port)
