@@ -45,6 +45,22 @@ namespace SyvaDex
                         // The plug-ins' navigation to the position book (UFTActions.RequestNavigate):
                         // the account id goes to PositionsWindow.OnInvokeDockWindow's entity selector.
                         (n.cor(-184477823), typeof(PositionsWindow)),
+                        // Market status (its RoleKey).
+                        (MarketStatusWin.RoleKey, typeof(MarketStatusWin)),
+                        // The high/low scanners (its RoleKey, also its first docking parameter).
+                        (ScannersHLWin.RoleKey, typeof(ScannersHLWin)),
+                        // The snap quotes' field chooser: the snap quote hands over its view model.
+                        (DataLiteral.CMD_SQ_SETTINGS, typeof(FOI_SnapQuoteWin)),
+                        // The scrip info of an OFS scrip (UFT_Invoker.InvokeWindow_ScripProperties).
+                        (UI_Languages.OFS_SCRIP_INFO, typeof(OFSScripPropWindow)),
+                        // The trend monitor (its RoleKey).
+                        (TrendMonitor.RoleKey, typeof(TrendMonitor)),
+                        // The desktop option chain (UFT_GCommands.OpenOptionChain; wOptionChain1 is the web one).
+                        (UFTConstants.wOptionChain, typeof(OptionChainWin)),
+                        // The option chain's payoff of the selected row's leg.
+                        ("OptionStraddlePayOffWin", typeof(OptStraddlePayOff)),
+                        // The derivatives chain (its RoleKey).
+                        (DerChainWin.RoleKey, typeof(DerChainWin)),
                         // The place-line window's slice preview (the preview rows).
                         ("SlicePreview", typeof(SlicePreviewWin)),
                         // The place-line window's price by percentage (the window and its lines).
