@@ -11,6 +11,17 @@ namespace SyvaDex
         public static ObservableCollection<SyvaDex.UFT_Stores.PositionsItem> PositionTreeData;
 
         /// <summary>
+        /// A fresh request handle (the source part of a request's echo "entity|source|reqNo"): letters
+        /// and digits, between minLength and maxLength of them.
+        /// </summary>
+        public static string getAllocHandle(int minLength, int maxLength)
+        {
+            const string chars = "ABCDEFGHIJKLMNOPQRSTUVWXYZ0123456789";
+            int length = System.Random.Shared.Next(minLength, maxLength + 1);
+            return string.Create(length, chars, (span, c) => { for (int i = 0; i < span.Length; i++) span[i] = c[System.Random.Shared.Next(c.Length)]; });
+        }
+
+        /// <summary>
         /// The dock windows the invoker opened, by caption (market watches by upper-cased name),
         /// so a second open of the same caption activates the window already there.
         /// </summary>

@@ -11,21 +11,13 @@ using DevExpress.Xpf.Grid;
 using MilaBex;
 using SyreVex;
 using static SyreVex.GeneralConvertor;
-using static SyreVex.UFT_Helper;
 using static SyvaDex.UFT_Helper;
 using static MilaBex.NorenConstants;
-using static MilaBex.DealerRoutings;
 using static MilaBex.ReqBroker;
-using static MilaBex.DownLoadData;
-using static MilaBex.DBWork;
-using static MilaBex.SntMessage;
-using static MilaBex.ClientSubs;
-using static MilaBex.CacheControl;
-using NorenExtension.PowGrid;
 using DevExpress.Xpf.Ribbon;
 using OmsProtos;
 using SyvaDex.UFT_Stores;
-using SyvaDex.CALVERIX_Stores.Data.Model;
+using SyvaDex.UFT_Stores.Data.Model;
 
 namespace SyvaDex
 {
@@ -192,7 +184,7 @@ namespace SyvaDex
 		/// <summary>
 		/// Scenario : selecting risk view type (used for bool item source)
 		/// </summary>
-		public NorenCollection<RiskViewItems> ViewLimitsList => NorenStores.Limits.oLimitsList;
+		public NorenCollection<RiskViewItems> ViewLimitsList => NorenStores.obavvaStore.oLimitsList;
 
 		/// <summary>
 		/// Scenario : (used for item source bindings)
@@ -362,7 +354,7 @@ namespace SyvaDex
 			// total is reset to zero before each 1.5-second tick.
 			foreach (ScenPosItem item in scenWin.viewPositionsList.VisibleItems)
 			{
-				item.CalculateProfitLoss(item.Position);
+				item.OnPriceChanged(item.Position);
 				SelectedLimit.MtoM += item.MtoM;
 				SelectedLimit.MtoM_DWN2 += item.MtoM_DWN2;
 				SelectedLimit.MtoM_DWN4 += item.MtoM_DWN4;
@@ -385,17 +377,17 @@ namespace SyvaDex
 		{
 			if (v == true)
 			{
-				if (NorenStores.Limits.VMList.Count == 0)
+				if (NorenStores.obavvaStore.VMList.Count == 0)
 				{
-					NorenStores.Limits.GetUserlimits();
-					NorenStores.Limits.SubscribeUserlimits();
+					NorenStores.obavvaStore.RequestRiskLimits();
+					NorenStores.obavvaStore.SendLimitRequest();
 				}
 			}
 			else
 			{
 				if (isDealer)
 				{
-					NorenStores.Limits.PosLodEventtrig = true;
+					NorenStores.obavvaStore.m_ScenUpdateReceived = true;
 					GetAllthePosDlrs();
 				}
 				else
@@ -421,7 +413,7 @@ namespace SyvaDex
 		/// </summary>
 		public void GetAllthePosDlrs()
 		{
-			List<String> exchangeSegmentList = ExchProd_Data.dataGetExch.Invoke(ExchangeSegmentis.ALL);
+			List<String> exchangeSegmentList = ExchProd_Data.GetExchangeList.Invoke(ExchangeSegmentis.ALL);
 
 			if (exchangeSegmentList is not null)
 			{
@@ -488,18 +480,18 @@ namespace SyvaDex
 				}
 			}
 
-			List<string> dlrProdList = NorenStores.userData.DealerExpProduct;
+			List<string> dlrProdList = NorenStores.userData.UserProducts;
 			if (dlrProdList is not null)
 			{
 				foreach (var prod in dlrProdList)
 				{
 					if (string.IsNullOrEmpty(getAllPositions.Product))
 					{
-						getAllPositions.Product = ExchProd_Data.dataGetExchProd.Invoke(prod, NorenConstants.CALVERIXDataForm.productName);
+						getAllPositions.Product = ExchProd_Data.ConvertProduct(prod, NorenConstants.UFTDataForm.Underlying);
 					}
 					else
 					{
-						getAllPositions.AuxProducts.Add(ExchProd_Data.dataGetExchProd.Invoke(prod, NorenConstants.CALVERIXDataForm.productName));
+						getAllPositions.AuxProducts.Add(ExchProd_Data.ConvertProduct(prod, NorenConstants.UFTDataForm.Underlying));
 					}
 				}
 			}
@@ -562,7 +554,7 @@ namespace SyvaDex
 			// DispPosDlrCache sets the flag again.
 			if (firstDlrLoad)
 			{
-				NorenStores.Limits.btLadComCv();
+				NorenStores.obavvaStore.UpdateScenarioMtoM();
 				firstDlrLoad = false;
 			}
 			bEnblGetPosBtn = true;
@@ -580,9 +572,9 @@ namespace SyvaDex
 			if (SingleItem == null)
 				return;
 
-			if (NorenStores.userData.IsMultiLegExchSeg(SingleItem.ExchSeg))
+			if (NorenStores.userData.IsGroup1ProdEnabled(SingleItem.ExchSeg))
 			{
-				if (!NorenStores.userData.ExchSegments.Contains(SingleItem.ExchSeg))
+				if (!NorenStores.userData.PositionExchSegs.Contains(SingleItem.ExchSeg))
 					return;
 
 				if (SingleItem.ChildOrders != null)
@@ -592,7 +584,7 @@ namespace SyvaDex
 						if (childOrder != null)
 						{
 
-							if (!NorenStores.userData.ChkExchsegIncld(childOrder.ExchSeg))
+							if (!NorenStores.userData.IsExchSegEnabled(childOrder.ExchSeg))
 							{
 								return;
 							}
@@ -602,7 +594,7 @@ namespace SyvaDex
 			}
 			else
 			{
-				if (!NorenStores.userData.ChkExchsegIncld(SingleItem.ExchSeg))
+				if (!NorenStores.userData.IsExchSegEnabled(SingleItem.ExchSeg))
 				{
 					return;
 				}
@@ -639,12 +631,12 @@ namespace SyvaDex
 
 				if (DlrPositions.TryGetValue(s, out var v))
 				{
-					UFT_Helper.showMessages($"Position deleted from the dealer dict for token {SingleItem.TradingSymbol}", UFT_Helper.LogTypes.report, LogMsgType.info);
+					UFT_Helper.ShowLogMessage($"Position deleted from the dealer dict for token {SingleItem.TradingSymbol}", string.Empty, LogMsgType.info);
 					PositionsList.Remove(v);
 
 					v.Position.Dispose();
 
-					if (NorenStores.Limits.DlrUsrClntPosDict.TryGetValue(v.Position.AcctId, out var PosUList))
+					if (NorenStores.obavvaStore.m_ScenPosDCT.TryGetValue(v.Position.AcctId, out var PosUList))
 						PosUList.Remove(v);
 					// The new item takes the key before the expiry filter below. Scen_IniLayout
 					// can then show it later if Expdate is moved forward.
@@ -668,17 +660,17 @@ namespace SyvaDex
 						return;
 				}
 
-				if (!NorenStores.Limits.DlrUsrClntPosDict.TryGetValue(PositionData.Position.AcctId, out var lst))
+				if (!NorenStores.obavvaStore.m_ScenPosDCT.TryGetValue(PositionData.Position.AcctId, out var lst))
 				{
 					lst = new();
-					NorenStores.Limits.DlrUsrClntPosDict.Add(PositionData.Position.AcctId, lst);
+					NorenStores.obavvaStore.m_ScenPosDCT.Add(PositionData.Position.AcctId, lst);
 				}
 				lst.Add(PositionData);
 				PositionsList.Add(PositionData);
 			}
 			catch (Exception ex)
 			{
-				UFT_Helper.LogExceptions(ex);
+				UFT_Helper.LogException(ex);
 			}
 		}
 
@@ -701,10 +693,10 @@ namespace SyvaDex
 				ScenPosItem ScenData = DlrPositions[posId];
 				PositionsList.Remove(ScenData);
 				
-				if (NorenStores.Limits.DlrUsrClntPosDict.TryGetValue(ScenData.Position.AcctId, out var PositonList))
+				if (NorenStores.obavvaStore.m_ScenPosDCT.TryGetValue(ScenData.Position.AcctId, out var PositonList))
 					PositonList.Remove(ScenData);
 
-				UFT_Helper.showMessages($"Position deleted from the dealer dict for token {SingleItem.TradingSymbol}", UFT_Helper.LogTypes.report, LogMsgType.info);
+				UFT_Helper.ShowLogMessage($"Position deleted from the dealer dict for token {SingleItem.TradingSymbol}", string.Empty, LogMsgType.info);
 
 				// The item is unlinked from the grid and the per-account list before Dispose, so
 				// no view holds a disposed position.
@@ -730,7 +722,7 @@ namespace SyvaDex
 						PositionsList.Remove(item);
 					}
 					DlrPositions.Clear();
-					NorenStores.Limits.DlrUsrClntPosDict.Clear();
+					NorenStores.obavvaStore.m_ScenPosDCT.Clear();
 					lastExchSegs = string.Empty;
 					lastUpdateTime = 0;
 					firstPosLoad = false;
@@ -747,7 +739,7 @@ namespace SyvaDex
 			}
 			catch (Exception ex)
 			{
-				UFT_Helper.LogExceptions(ex);
+				UFT_Helper.LogException(ex);
 			}
 		}
 		/// <summary>
@@ -756,14 +748,14 @@ namespace SyvaDex
 		/// </summary>
 		public void Scen_IniLayout()
 		{
-			NorenStores.Limits.Usrmtmvolatilityxpr = custVolatility;
+			NorenStores.obavvaStore.m_ScenValue = custVolatility;
 
 			if (isDealer) 
 			{
 				if (DlrPositions == null) return;
 
 				PositionsList.Clear();
-				NorenStores.Limits.DlrUsrClntPosDict.Clear();
+				NorenStores.obavvaStore.m_ScenPosDCT.Clear();
 
 				foreach (ScenPosItem item in DlrPositions.Values)
 				{
@@ -778,12 +770,12 @@ namespace SyvaDex
 
 					// The profit and loss is recalculated first so the new volatility value takes
 					// effect before the row is shown.
-					item.CalculateProfitLoss(item.Position);
+					item.OnPriceChanged(item.Position);
 
-					if (!NorenStores.Limits.DlrUsrClntPosDict.TryGetValue(item.Position.AcctId, out var lst))
+					if (!NorenStores.obavvaStore.m_ScenPosDCT.TryGetValue(item.Position.AcctId, out var lst))
 					{
 						lst = new();
-						NorenStores.Limits.DlrUsrClntPosDict.Add(item.Position.AcctId, lst);
+						NorenStores.obavvaStore.m_ScenPosDCT.Add(item.Position.AcctId, lst);
 					}
 					lst.Add(item);
 					PositionsList.Add(item);
@@ -791,8 +783,8 @@ namespace SyvaDex
 			}
 			else if (SelectedLimit!=null) { reqId++; SendGetPositionsInt(Riskviewresponse, SelectedLimit.Entity, false, NorenStores.getAllocHandle(8, 8), reqId.ToString(), null, null); }
 
-			NorenStores.Limits.PosLodEventtrig = true;
-			NorenStores.Limits.btLadComCv();
+			NorenStores.obavvaStore.m_ScenUpdateReceived = true;
+			NorenStores.obavvaStore.UpdateScenarioMtoM();
 		}
 
 		/// <summary>
@@ -845,9 +837,9 @@ namespace SyvaDex
 
 			#region chek exchange segment exists
 
-			if (NorenStores.userData.IsMultiLegExchSeg(SingleItem.ExchSeg))
+			if (NorenStores.userData.IsGroup1ProdEnabled(SingleItem.ExchSeg))
 			{
-				if (!NorenStores.userData.ExchSegments.Contains(SingleItem.ExchSeg))
+				if (!NorenStores.userData.PositionExchSegs.Contains(SingleItem.ExchSeg))
 					return;
 
 				if (SingleItem.ChildOrders != null)
@@ -857,7 +849,7 @@ namespace SyvaDex
 						if (childOrder != null)
 						{
 
-							if (!NorenStores.userData.ChkExchsegIncld(childOrder.ExchSeg))
+							if (!NorenStores.userData.IsExchSegEnabled(childOrder.ExchSeg))
 							{
 								return;
 							}
@@ -867,7 +859,7 @@ namespace SyvaDex
 			}
 			else
 			{
-				if (!NorenStores.userData.ChkExchsegIncld(SingleItem.ExchSeg))
+				if (!NorenStores.userData.IsExchSegEnabled(SingleItem.ExchSeg))
 				{
 					return;
 				}
@@ -892,7 +884,7 @@ namespace SyvaDex
 			}
 			catch (Exception ex)
 			{
-				UFT_Helper.LogExceptions(ex);
+				UFT_Helper.LogException(ex);
 			}
 
 			ScenPosItem PositionData = new(PositionsItem);

@@ -23,7 +23,7 @@ public sealed partial class ScenarioWin : UFT_DockWindow
         DataContext = ViewModel;
         // Passes this window to the view model only after DataContext is assigned, so the view
         // model sees the bound window.
-        ViewModel.xaj(this);
+        ViewModel.SelctdEntity(this);
     }
     //--------------------------------------------------------------------------------------------
 
@@ -52,7 +52,7 @@ public sealed partial class ScenarioWin : UFT_DockWindow
                 {
                     // Called with false before the passed limit is selected, and the method
                     // returns early, leaving the fallback to the last limit unused.
-                    ViewModel.xaj(false);
+                    ViewModel.bExecutePostionsSubscribtion(false);
                     ViewModel.SelectedLimit = selectedLimit;
                     return;
                 }
@@ -86,14 +86,14 @@ public sealed partial class ScenarioWin : UFT_DockWindow
 
     void StartScenario()
     {
-        NorenStores.obavvaStore.sok = true;
-        // wzg starts only while wzv is false, while wzh always starts.
-        if (!ViewModel.wzv)
+        NorenStores.obavvaStore.m_ScenEnabled = true;
+        // dlrTimer starts only while bDlrSubscribed is false, while pnlTimer always starts.
+        if (!ViewModel.bDlrSubscribed)
         {
-            ViewModel.wzg.Start();
+            ViewModel.dlrTimer.Start();
         }
-        ViewModel.wzh.Start();
-        ViewModel.xaj(true);
+        ViewModel.pnlTimer.Start();
+        ViewModel.bExecutePostionsSubscribtion(true);
     }
     //-------------------------------------------------------------------------------------------
 
@@ -106,12 +106,12 @@ public sealed partial class ScenarioWin : UFT_DockWindow
         }
         // Both timers stop before the view model is released and the store flag is cleared, so no
         // tick runs against released state.
-        ViewModel.wzg.Stop();
-        ViewModel.wzh.Stop();
-        ViewModel.xak();
-        NorenStores.obavvaStore.sok = false;
+        ViewModel.dlrTimer.Stop();
+        ViewModel.pnlTimer.Stop();
+        ViewModel.DispPosDlrCache();
+        NorenStores.obavvaStore.m_ScenEnabled = false;
 
-        NorenStores.obavvaStore.sou();
+        NorenStores.obavvaStore.StopAllSubscription();
     }
     //-------------------------------------------------------------------------------------------
     private void LimitsGrid_Initialized(
@@ -133,10 +133,10 @@ public sealed partial class ScenarioWin : UFT_DockWindow
             return;
         }
 
-        if (NorenStores.userData.ajdt(
+        if (NorenStores.userData.IsExchSegEnabled(
             ViewModel.SelectedPosItem.Position.ExchSeg))
         {
-            UFT_Invoker.acod(
+            UFT_Invoker.InvokeWindow_PositionsView(
                 ViewModel.SelectedPosItem.Position,
                 false,
                 false,

@@ -31,10 +31,10 @@ namespace SyvaDex
         }
 
         /// <summary>
-        /// The implied volatility (percent) the scenario analysis uses; 0 (the default) means the
-        /// highest implied volatility of the legs.
+        /// The implied volatility the scenario analysis uses: the one the scenario window applied last
+        /// (ObavvaStore.m_ScenValue); 0 (the default) means the highest implied volatility of the legs.
         /// </summary>
-        public double ScenarioIV => GetValue(nameof(ScenarioIV), 0.0);
+        public double ScenarioIV => NorenStores.obavvaStore?.m_ScenValue ?? 0.0;
 
         /// <summary>
         /// Whether prices are shown with the scrip's own decimals (the default) or with
