@@ -283,13 +283,13 @@ namespace SyvaDex
                 // the scrip is an option (CE or PE).
                 if (CurrentWinMode != UFTConstants.I1i1lii1IlIi.LS && value != null && CurrentScrip != null)
                 {
-                    if (CurrentScrip.ScripInfo.OptionType == EXCHANGE.CE || CurrentScrip.ScripInfo.OptionType == EXCHANGE.PE)
+                    if (CurrentScrip.ScripInfo.OptionType == UFTConstants.CE || CurrentScrip.ScripInfo.OptionType == UFTConstants.PE)
                     {
-                        MppInfoText = AlgoQuickStore.ewq(true, selectedTransType);
+                        MppInfoText = AlgoQuickStore.GetTradeDescription(true, selectedTransType);
                     }
                     else
                     {
-                        MppInfoText = AlgoQuickStore.ewq(false, selectedTransType);
+                        MppInfoText = AlgoQuickStore.GetTradeDescription(false, selectedTransType);
                     }
                 }
             }
@@ -348,7 +348,7 @@ namespace SyvaDex
             }
         }
 
-        public List<string> EnabledExch { get => NorenStores.userData.ajem(); }
+        public List<string> EnabledExch { get => NorenStores.userData.UserExchSegs; }
 
         public string auctionNumber
         {
@@ -433,16 +433,16 @@ namespace SyvaDex
                     // order with true, so the two modes can offer different products.
                     if (IsModifyMode)
                     {
-                        ProdList = AlgoQuickStore.ewr(WinName, NorenStores.userData.ahji(_exchg, UFTConstants.OrderMode.Order, false));
+                        ProdList = AlgoQuickStore.GetProdListWithStarted(WinName, NorenStores.userData.GetProductTypes(_exchg, UFTConstants.OrderMode.Regular, false, false, false, string.Empty));
                     }
                     else
                     {
-                        ProdList = AlgoQuickStore.ewr(WinName, NorenStores.userData.ahji(_exchg, UFTConstants.OrderMode.Order, true));
+                        ProdList = AlgoQuickStore.GetProdListWithStarted(WinName, NorenStores.userData.GetProductTypes(_exchg, UFTConstants.OrderMode.Regular, true, false, false, string.Empty));
                     }
 
                     // The transaction types depend on both the side and the exchange, so they are
                     // reloaded whenever either one changes.
-                    TransTypes = NorenStores.userData.ahji(IsBuy, _exchg);
+                    TransTypes = NorenStores.userData.GetTransTypes(IsBuy, _exchg);
 
                     if (ProdList.Count > 0)
                     {
@@ -456,18 +456,18 @@ namespace SyvaDex
 
                     if (TwapOrderEntryWin != null)
                     {
-                        TwapOrderEntryWin.aasz.mjn(_exchg);
+                        TwapOrderEntryWin.clientSearchBox.SetExchange(_exchg);
 
-                        TwapOrderEntryWin.aasl.aihx();
+                        TwapOrderEntryWin.scripSearchBox.ResetWatchScrip();
 
                         // These four price fields are enabled only for NSE.
-                        TwapOrderEntryWin.aast.IsChoiceColumnVisible = (_exchg == EXCHANGE.NSE) ? true : false;
+                        TwapOrderEntryWin.valueBox6.IsChoiceColumnVisible = (_exchg == UFTConstants.ExchangeSegment.NSE) ? true : false;
 
-                        TwapOrderEntryWin.aasv.IsChoiceColumnVisible = (_exchg == EXCHANGE.NSE) ? true : false;
+                        TwapOrderEntryWin.valueBox8.IsChoiceColumnVisible = (_exchg == UFTConstants.ExchangeSegment.NSE) ? true : false;
 
-                        TwapOrderEntryWin.aasu.IsChoiceColumnVisible = (_exchg == EXCHANGE.NSE) ? true : false;
+                        TwapOrderEntryWin.valueBox7.IsChoiceColumnVisible = (_exchg == UFTConstants.ExchangeSegment.NSE) ? true : false;
 
-                        TwapOrderEntryWin.aass.IsChoiceColumnVisible = (_exchg == EXCHANGE.NSE) ? true : false;
+                        TwapOrderEntryWin.valueBox5.IsChoiceColumnVisible = (_exchg == UFTConstants.ExchangeSegment.NSE) ? true : false;
                     }
 
                     // Passing null as the account makes UpdateCustFIrm_PCode take the account
@@ -504,7 +504,7 @@ namespace SyvaDex
 
                 OnPropertyChanged(nameof(IsBuy));
 
-                TransTypes = NorenStores.userData.ahji(_isBuy, _exchg);
+                TransTypes = NorenStores.userData.GetTransTypes(_isBuy, _exchg);
                 // In modify mode the order's own transaction type is kept when the side changes.
                 if (TransTypes.Count > 0 && !IsModifyMode)
                 {
@@ -742,7 +742,7 @@ namespace SyvaDex
                 // The scrip is cleared first so that UpdateScrip's assignment always raises a
                 // change, even when the same item is found again.
                 CurrentScrip = null;
-                MarketWatchItem mw_item = TwapOrderEntryWin.aasl.aihm();
+                MarketWatchItem mw_item = TwapOrderEntryWin.scripSearchBox.GetSelectedItem();
                 if (mw_item != null)
                 {
                     Symbol = mw_item.Trading_Symbol;
@@ -750,10 +750,10 @@ namespace SyvaDex
                     // Prices are set back to their default after a new scrip is picked, so values
                     // meant for the old scrip are not carried over.
                     MilaBex.UFT_Convertor.IsBuyTransaction(GetTransactionType(), true);
-                    SLPrice = UFTConstants.aaui;
-                    HighPrice = UFTConstants.aaui;
-                    LowPrice = UFTConstants.aaui;
-                    CutOffPrice = UFTConstants.aaui;
+                    SLPrice = AppConstants.wr;
+                    HighPrice = AppConstants.wr;
+                    LowPrice = AppConstants.wr;
+                    CutOffPrice = AppConstants.wr;
                 }
             }
         }
@@ -762,13 +762,13 @@ namespace SyvaDex
         {
             // On MCX the transaction type is the one chosen from the list; on other exchanges it
             // follows the buy/sell switch.
-            if (Exchange == EXCHANGE.MCX)
+            if (Exchange == UFTConstants.ExchangeSegment.MCX)
             {
                 return selectedTransType;
             }
             else
             {
-                return IsBuy ? TransType.BUY : TransType.SELL;
+                return IsBuy ? ON_BUY : ON_SELL;
             }
         }
 
@@ -778,33 +778,33 @@ namespace SyvaDex
             // blanked through this method.
             CurrentScrip = mi;
 
-            TwapOrderEntryWin.aate().xst(mi);
+            TwapOrderEntryWin.GetPeakViewer().ShowScrip(mi);
 
             if (CurrentScrip != null && CurrentScrip.ScripInfo != null)
             {
-                TwapOrderEntryWin.aasq.ahbh(CurrentScrip.ScripInfo);
+                TwapOrderEntryWin.valueBox3.SetQtyScrip(CurrentScrip.ScripInfo);
 
-                TwapOrderEntryWin.aasr.ahbh(CurrentScrip.ScripInfo);
+                TwapOrderEntryWin.valueBox4.SetQtyScrip(CurrentScrip.ScripInfo);
 
-                TwapOrderEntryWin.aast.ahbi(CurrentScrip.ScripInfo);
+                TwapOrderEntryWin.valueBox6.SetPriceScrip(CurrentScrip.ScripInfo);
 
-                TwapOrderEntryWin.aasv.ahbi(CurrentScrip.ScripInfo);
+                TwapOrderEntryWin.valueBox8.SetPriceScrip(CurrentScrip.ScripInfo);
 
-                TwapOrderEntryWin.aasu.ahbi(CurrentScrip.ScripInfo);
+                TwapOrderEntryWin.valueBox7.SetPriceScrip(CurrentScrip.ScripInfo);
 
-                TwapOrderEntryWin.aass.ahbi(CurrentScrip.ScripInfo);
+                TwapOrderEntryWin.valueBox5.SetPriceScrip(CurrentScrip.ScripInfo);
 
                 Token = mi.Token;
             }
             else
             {
-                TwapOrderEntryWin.aasq.ahbh(null);
-                TwapOrderEntryWin.aasr.ahbh(null);
+                TwapOrderEntryWin.valueBox3.SetQtyScrip(null);
+                TwapOrderEntryWin.valueBox4.SetQtyScrip(null);
 
-                TwapOrderEntryWin.aast.ahbi(null);
-                TwapOrderEntryWin.aasv.ahbi(null);
-                TwapOrderEntryWin.aasu.ahbi(null);
-                TwapOrderEntryWin.aass.ahbi(null);
+                TwapOrderEntryWin.valueBox6.SetPriceScrip(null);
+                TwapOrderEntryWin.valueBox8.SetPriceScrip(null);
+                TwapOrderEntryWin.valueBox7.SetPriceScrip(null);
+                TwapOrderEntryWin.valueBox5.SetPriceScrip(null);
 
                 Token = string.Empty;
             }
@@ -813,17 +813,17 @@ namespace SyvaDex
             {
                 // The null-conditional checks let a null scrip fall through to the non-option info
                 // text.
-                if (CurrentScrip?.ScripInfo.OptionType == EXCHANGE.CE || CurrentScrip?.ScripInfo.OptionType == EXCHANGE.PE)
+                if (CurrentScrip?.ScripInfo.OptionType == UFTConstants.CE || CurrentScrip?.ScripInfo.OptionType == UFTConstants.PE)
                 {
-                    MppInfoText = AlgoQuickStore.ewq(true, selectedTransType);
+                    MppInfoText = AlgoQuickStore.GetTradeDescription(true, selectedTransType);
                 }
                 else
                 {
-                    MppInfoText = AlgoQuickStore.ewq(false, selectedTransType);
+                    MppInfoText = AlgoQuickStore.GetTradeDescription(false, selectedTransType);
                 }
             }
 
-            _ = DataValidator.mnm(true, TwapOrderEntryWin.aasq, TwapOrderEntryWin.aasq, mi, TwapOrderEntryWin, true, false);
+            DataValidator.SetDefaultQty(true, TwapOrderEntryWin.valueBox3, TwapOrderEntryWin.valueBox3, mi, TwapOrderEntryWin, true, false);
 
         }
 
@@ -838,7 +838,7 @@ namespace SyvaDex
             switch (trans)
             {
                 case UFTConstants.xf.Buy:
-                    ProdList = AlgoQuickStore.ewr(WinName, NorenStores.userData.ahji(Exchange, UFTConstants.OrderMode.Order, true));
+                    ProdList = AlgoQuickStore.GetProdListWithStarted(WinName, NorenStores.userData.GetProductTypes(Exchange, UFTConstants.OrderMode.Regular, true, false, false, string.Empty));
                     OE_Color = UFTConstants.BuyColor;
                     PlaceBtnText = UFTConstants.i1i1lii1Ilil;
                     IsModifyMode = false;
@@ -847,8 +847,8 @@ namespace SyvaDex
 
                     if (TwapOrderEntryWin != null)
                     {
-                        TwapOrderEntryWin.aasl.mld(Exchange, Token, true);
-                        TwapOrderEntryWin.aasz.mjn(AccountId, true, Exchange);
+                        TwapOrderEntryWin.scripSearchBox.SetScrip(Exchange, Token, true);
+                        TwapOrderEntryWin.clientSearchBox.SetAccount(AccountId, true, Exchange);
                         UpdateCustFIrm_PCode(Exchange, AccountId, null);
                     }
 
@@ -858,7 +858,7 @@ namespace SyvaDex
                     break;
 
                 case UFTConstants.xf.Sell:
-                    ProdList = AlgoQuickStore.ewr(WinName, NorenStores.userData.ahji(Exchange, UFTConstants.OrderMode.Order, true));
+                    ProdList = AlgoQuickStore.GetProdListWithStarted(WinName, NorenStores.userData.GetProductTypes(Exchange, UFTConstants.OrderMode.Regular, true, false, false, string.Empty));
                     OE_Color = UFTConstants.SellColor;
                     PlaceBtnText = UFTConstants.iii1ii1lIii;
                     IsModifyMode = false;
@@ -869,15 +869,15 @@ namespace SyvaDex
                         // exchange and token.
                         if (showAucNum == true)
                         {
-                            TwapOrderEntryWin.aasl.mld(CurrentScrip, false);
+                            TwapOrderEntryWin.scripSearchBox.SetScrip(CurrentScrip, false);
                         }
                         else
                         {
-                            TwapOrderEntryWin.aasl.mld(Exchange, Token, !showAucNum);
+                            TwapOrderEntryWin.scripSearchBox.SetScrip(Exchange, Token, !showAucNum);
                         }
 
 
-                        TwapOrderEntryWin.aasz.mjn(AccountId, true, Exchange);
+                        TwapOrderEntryWin.clientSearchBox.SetAccount(AccountId, true, Exchange);
                         UpdateCustFIrm_PCode(Exchange, AccountId, null);
                     }
 
@@ -888,7 +888,7 @@ namespace SyvaDex
                 // Modify modes fix the side, lock the account and fields through AllowModify, and
                 // add the algo order id to the window title.
                 case UFTConstants.xf.Modify_Buy:
-                    ProdList = AlgoQuickStore.ewr(WinName, NorenStores.userData.ahji(Exchange, UFTConstants.OrderMode.Order, false));
+                    ProdList = AlgoQuickStore.GetProdListWithStarted(WinName, NorenStores.userData.GetProductTypes(Exchange, UFTConstants.OrderMode.Regular, false, false, false, string.Empty));
                     OE_Color = UFTConstants.BuyColor;
                     PlaceBtnText = UFTConstants.l1II1I1l1I1;
                     IsModifyMode = true;
@@ -901,9 +901,9 @@ namespace SyvaDex
                     {
                         // In modify mode the account control is loaded with an empty account and
                         // flagged false.
-                        TwapOrderEntryWin.aasz.mjn(string.Empty, false, Exchange);
+                        TwapOrderEntryWin.clientSearchBox.SetAccount(string.Empty, false, Exchange);
 
-                        TwapOrderEntryWin.aasl.mld(Exchange, Token, false);
+                        TwapOrderEntryWin.scripSearchBox.SetScrip(Exchange, Token, false);
 
                         UpdateCustFIrm_PCode(Exchange, String.Empty, null);
                     }
@@ -913,7 +913,7 @@ namespace SyvaDex
 
                     break;
                 case UFTConstants.xf.Modify_Sell:
-                    ProdList = AlgoQuickStore.ewr(WinName, NorenStores.userData.ahji(Exchange, UFTConstants.OrderMode.Order, false));
+                    ProdList = AlgoQuickStore.GetProdListWithStarted(WinName, NorenStores.userData.GetProductTypes(Exchange, UFTConstants.OrderMode.Regular, false, false, false, string.Empty));
                     OE_Color = UFTConstants.SellColor;
                     PlaceBtnText = UFTConstants.l1II1I1l1I1;
 
@@ -924,9 +924,9 @@ namespace SyvaDex
 
                     if (TwapOrderEntryWin != null)
                     {
-                        TwapOrderEntryWin.aasz.mjn(string.Empty, false, Exchange);
+                        TwapOrderEntryWin.clientSearchBox.SetAccount(string.Empty, false, Exchange);
 
-                        TwapOrderEntryWin.aasl.mld(Exchange, Token, false);
+                        TwapOrderEntryWin.scripSearchBox.SetScrip(Exchange, Token, false);
 
                         UpdateCustFIrm_PCode(Exchange, String.Empty, null);
                     }
@@ -954,7 +954,7 @@ namespace SyvaDex
             // is passed through as given.
             if (accountid == null)
             {
-                srcCustFirm = NorenStores.entityStore.GetClientDealerList(exchg, TwapOrderEntryWin.aasz.aihf());
+                srcCustFirm = NorenStores.entityStore.GetClientDealerList(exchg, TwapOrderEntryWin.clientSearchBox.__getSelectedViewId());
             }
             else
             {
@@ -968,15 +968,15 @@ namespace SyvaDex
                 // list is used.
                 int recCustType = NorenStores.settingsStore.GetValue(UFTConstants.aazj, 0);
 
-                if (recCustType == 2 && NorenStores.userData.EnabledSegSet.Contains(UFTConstants.aaul))
+                if (recCustType == 2 && NorenStores.userData.EnabledSegSet.Contains(AppConstants.bo))
                 {
-                    selectedPcode = UFTConstants.aaul;
+                    selectedPcode = AppConstants.bo;
                 }
-                else if (recCustType == 3 && NorenStores.userData.EnabledSegSet.Contains(UFTConstants.aaum))
+                else if (recCustType == 3 && NorenStores.userData.EnabledSegSet.Contains(AppConstants.kx))
                 {
                     // A check against one constant selects a different constant as the shown
                     // pcode; PlaceNewOrder maps it back when building the order.
-                    selectedPcode = UFTConstants.aaun;
+                    selectedPcode = AppConstants.jr;
                 }
                 else
                 {
@@ -988,13 +988,13 @@ namespace SyvaDex
             {
                 // A pcode from an order book row is mapped to the shown value in the same way as
                 // the default path above.
-                if (pCode == UFTConstants.aaul)
+                if (pCode == AppConstants.bo)
                 {
-                    selectedPcode = UFTConstants.aaul;
+                    selectedPcode = AppConstants.bo;
                 }
-                else if (pCode == UFTConstants.aaum)
+                else if (pCode == AppConstants.kx)
                 {
-                    selectedPcode = UFTConstants.aaun;
+                    selectedPcode = AppConstants.jr;
                 }
                 else
                 {
@@ -1061,9 +1061,9 @@ namespace SyvaDex
         /// </summary>
         internal void RefreshAccount()
         {
-            string acctId = TwapOrderEntryWin.aasz.aihf();
+            string acctId = TwapOrderEntryWin.clientSearchBox.__getSelectedViewId();
 
-            TwapOrderEntryWin.aasz.mjn(acctId, Exchange);
+            TwapOrderEntryWin.clientSearchBox.SetClientId(acctId, Exchange);
 
             UpdateCustFIrm_PCode(Exchange, acctId, null);
         }
@@ -1074,7 +1074,7 @@ namespace SyvaDex
         private bool PlaceNewOrder()
         {
             ScripData si = null;
-            var NStop = ((TextEditBase)TwapOrderEntryWin.aast).Text;
+            var NStop = ((TextEditBase)TwapOrderEntryWin.valueBox6).Text;
 
             OmsProtos.AlgoQuicks AlgoOrd = new OmsProtos.AlgoQuicks();
 
@@ -1092,48 +1092,48 @@ namespace SyvaDex
 
                 // Algo orders go out as market orders with no fill price; the algo parameters set
                 // below decide how they are worked.
-                plcOrd.PriceType = PriceType.Market;
+                plcOrd.PriceType = PriceTypeMarket;
 
                 plcOrd.Product = ExchProd_Data.ConvertProduct(SelectedProduct, UFTDataForm.Lib);
 
-                plcOrd.OrdDuration = OrderDuration.DAY;
+                plcOrd.OrdDuration = OrderDurationDAY;
 
                 // On MCX the chosen transaction type is mapped through the library's own codes;
                 // elsewhere it is reduced to plain buy or sell.
-                if (Exchange == EXCHANGE.MCX)
+                if (Exchange == UFTConstants.ExchangeSegment.MCX)
                 {
                     plcOrd.TransType = UFT_Convertor.GetLibTransType(selectedTransType);
                 }
                 else
                 {
-                    plcOrd.TransType = (selectedTransType == TransType.BUY) ? TransType.BUY : TransType.SELL;
+                    plcOrd.TransType = (selectedTransType == ON_BUY) ? OrderActionTypeBuy : OrderActionTypeSell;
                 }
 
                 plcOrd.UserId = NorenStores.userData.LoggedInUser;
 
-                plcOrd.OrdSrc = OrderSource.ORIGIN;
+                plcOrd.OrdSrc = UsrOrdSourceTypes.UFT_Trader;
 
-                plcOrd.QtyToFill = TwapOrderEntryWin.aasq.ajci();
+                plcOrd.QtyToFill = TwapOrderEntryWin.valueBox3.GetQtyValue();
 
                 plcOrd.PriceToFill = 0;
 
-                plcOrd.OrdRemarks = ((TextEditBase)TwapOrderEntryWin.aasp).Text;
+                plcOrd.OrdRemarks = ((TextEditBase)TwapOrderEntryWin.valueBox2).Text;
 
                 // A client order uses the selected account and a participant id chosen from the
                 // pcode; a firm (pro) order uses the exchange pcode as the account.
                 if (IsCli) // CLIENT
                 {
-                    plcOrd.AcctId = TwapOrderEntryWin.aasz.aihf();
+                    plcOrd.AcctId = TwapOrderEntryWin.clientSearchBox.__getSelectedViewId();
 
-                    plcOrd.CustFirm = CustFirm.CUST;
+                    plcOrd.CustFirm = AppConstants.bj;
 
-                    if (selectedPcode == UFTConstants.aaul)
+                    if (selectedPcode == AppConstants.bo)
                     {
-                        plcOrd.ParticId = UFTConstants.aaul;
+                        plcOrd.ParticId = AppConstants.bo;
                     }
-                    else if (selectedPcode == UFTConstants.aaun)
+                    else if (selectedPcode == AppConstants.jr)
                     {
-                        plcOrd.ParticId = UFTConstants.aaum;
+                        plcOrd.ParticId = AppConstants.kx;
                     }
                     else
                     {
@@ -1155,30 +1155,30 @@ namespace SyvaDex
                         plcOrd.AcctId = Exch_Pcode;
                     }
 
-                    plcOrd.CustFirm = CustFirm.FIRM;
+                    plcOrd.CustFirm = AppConstants.br;
                 }
 
                 // Auction scrips are sent with auction price type and the auction number of the
                 // current scrip.
                 if (showAucNum == true)
                 {
-                    plcOrd.PriceType = PriceType.AUCTION;
+                    plcOrd.PriceType = UFTConstants.AUCModeMarket;
                     plcOrd.AuNum = CurrentScrip.AuctionNum;
                 }
 
                 // Each of these checks returns false before the request is sent, which leaves the
                 // place button to be shown again by the caller.
-                if (!DataValidator.mnm(CurrentScrip, null))
+                if (!DataValidator.ConfirmCautionaryMessage(CurrentScrip, null))
                 {
                     return false;
                 }
 
-                if (NorenStores.orderEntryWindowViewModel.IsCheckMarginClicked && !DataValidator.mnm(NorenStores.orderEntryWindowViewModel.StatusOrderMargin, NorenStores.orderEntryWindowViewModel.StatusTotalCash, NorenStores.orderEntryWindowViewModel.StatusRemarks))
+                if (NorenStores.orderEntryWindowViewModel.IsCheckMarginClicked && !DataValidator.ValidateMargin(NorenStores.orderEntryWindowViewModel.StatusOrderMargin, NorenStores.orderEntryWindowViewModel.StatusTotalCash, NorenStores.orderEntryWindowViewModel.StatusRemarks))
                 {
                     return false;
                 }
 
-                if (!NorenStores.algoQuickStore.ewq(plcOrd, Symbol))
+                if (!NorenStores.algoQuickStore.ConfirmAlgoOrder(plcOrd, Symbol))
                 {
                     return false;
                 }
@@ -1187,7 +1187,7 @@ namespace SyvaDex
 
                 AlgoOrd.Token = si.Token;
 
-                _ = DataValidator.mnm(AlgoOrd);
+                DataValidator.SetTimeStamp(AlgoOrd);
 
                 // Mode value 0 is the first member of the window-mode enum; only that mode carries
                 // a stop-loss price.
@@ -1195,7 +1195,7 @@ namespace SyvaDex
                 {
                     // Prices typed in rupees are sent in paisa, converted against the scrip's
                     // data.
-                    AlgoOrd.StoplossPrice = PriceConvertor.ConvertRupeesToPaisa(((TextEditBase)TwapOrderEntryWin.aast).Text, si);
+                    AlgoOrd.StoplossPrice = PriceConvertor.ConvertRupeesToPaisa(((TextEditBase)TwapOrderEntryWin.valueBox6).Text, si);
                 }
 
                 // Time-sliced modes send slice quantity and interval; the limit-slice mode instead
@@ -1205,16 +1205,16 @@ namespace SyvaDex
                     // The interval is typed in minutes and sent in seconds; for example an
                     // interval of 5 becomes 300.
                     AlgoOrd.IbLegsTrailingPrice = GeneralConvertor.ConvertStringToLong(TimeInterval) * 60; //Duration in Seconds
-                    AlgoOrd.BpPrice = TwapOrderEntryWin.aasr.ajci();
+                    AlgoOrd.BpPrice = TwapOrderEntryWin.valueBox4.GetQtyValue();
                 }
                 else
                 {
-                    AlgoOrd.BpPrice = PriceConvertor.ConvertRupeesToPaisa(((TextEditBase)TwapOrderEntryWin.aass).Text, si);
+                    AlgoOrd.BpPrice = PriceConvertor.ConvertRupeesToPaisa(((TextEditBase)TwapOrderEntryWin.valueBox5).Text, si);
                 }
 
                 AlgoOrd.SrcUserId = NorenStores.userData.LoggedInUser;
 
-                AlgoOrd.SrcBrokerId = NorenStores.userData.ahjm();
+                AlgoOrd.SrcBrokerId = NorenStores.userData.get_LoggedInBroker();
 
 
                 // Start and end are sent as Unix seconds cast to int, so they fit only while the
@@ -1228,28 +1228,28 @@ namespace SyvaDex
                 // unset.
                 if (CurrentWinMode == UFTConstants.I1i1lii1IlIi.TWAPPB)
                 {
-                    AlgoOrd.LowPrice = PriceConvertor.ConvertRupeesToPaisa(((TextEditBase)TwapOrderEntryWin.aasu).Text, si);
+                    AlgoOrd.LowPrice = PriceConvertor.ConvertRupeesToPaisa(((TextEditBase)TwapOrderEntryWin.valueBox7).Text, si);
 
-                    AlgoOrd.HighPrice = PriceConvertor.ConvertRupeesToPaisa(((TextEditBase)TwapOrderEntryWin.aasv).Text, si);
+                    AlgoOrd.HighPrice = PriceConvertor.ConvertRupeesToPaisa(((TextEditBase)TwapOrderEntryWin.valueBox8).Text, si);
                 }
 
                 MilaBex.ReqBroker.PlaceAlgoOrder(AlgoOrd, OnAlgoOrderResponse, si.InstrumentName, AlgoType);
 
-                OrderRemarks = ((TextEditBase)TwapOrderEntryWin.aasp).Text;
+                OrderRemarks = ((TextEditBase)TwapOrderEntryWin.valueBox2).Text;
 
                 // Only client orders record the last account used for this exchange and side.
                 if (!IsPro)
                 {
-                    NorenStores.entityStore.nkc(plcOrd.ExchSeg, GetTransactionType(), plcOrd.AcctId);
+                    NorenStores.entityStore.StoreDefCliId(plcOrd.ExchSeg, GetTransactionType(), plcOrd.AcctId);
                 }
             }
             catch (System.FormatException ex)
             {
-                ab.coz(ex.Message);
+                NotifyManager.NotifyError(ex.Message, false);
             }
             catch (System.OverflowException ex)
             {
-                ab.coz(ex.Message);
+                NotifyManager.NotifyError(ex.Message, false);
             }
 
             // Format and overflow errors from the price or quantity conversions are reported and
@@ -1308,13 +1308,13 @@ namespace SyvaDex
 
                 Exchange = string.Empty;
 
-                TwapOrderEntryWin.aasj.SelectedIndex = -1;
+                TwapOrderEntryWin.cmbExchange.SelectedIndex = -1;
 
                 UpdateScrip(null, scroll: false);
 
-                TwapOrderEntryWin.aasl.aihx();
+                TwapOrderEntryWin.scripSearchBox.ResetWatchScrip();
 
-                _ = TwapOrderEntryWin.aasj.Focus();
+                _ = TwapOrderEntryWin.cmbExchange.Focus();
 
                 return false;
             }
@@ -1335,7 +1335,7 @@ namespace SyvaDex
 
             if (string.IsNullOrEmpty(SLPrice))
             {
-                SLPrice = UFTConstants.aaui;
+                SLPrice = AppConstants.wr;
             }
 
             if (isBuy)
@@ -1351,11 +1351,11 @@ namespace SyvaDex
             // the transaction type, and UpdateViewMode may change both.
             AccountId = NorenStores.entityStore.GetDefCliIdPref(Exchange, GetTransactionType());
 
-            TwapOrderEntryWin.aasz.mjn(AccountId, true, Exchange);
+            TwapOrderEntryWin.clientSearchBox.SetAccount(AccountId, true, Exchange);
 
             UpdateCustFIrm_PCode(Exchange, AccountId, null);
 
-            _ = TwapOrderEntryWin.aasq.Focus();
+            _ = TwapOrderEntryWin.valueBox3.Focus();
 
             return true;
         }
@@ -1368,19 +1368,19 @@ namespace SyvaDex
             // In one setting a successful order closes the window; otherwise the window stays
             // open, the account may be set back to the default, and focus returns to the quantity
             // field after a short delay.
-            if (UFT_Helper.aite())
+            if (UFT_Helper.IsCloseOnOrderPlace())
             {
                 bShowDefaultBtn = true;
 
-                ((TextEditBase)TwapOrderEntryWin.aasq).Text = string.Empty;
+                ((TextEditBase)TwapOrderEntryWin.valueBox3).Text = string.Empty;
 
                 TwapOrderEntryWin.Close();
 
-                if (UFT_Helper.aitx())
+                if (UFT_Helper.IsResetAccountOnOE())
                 {
                     AccountId = string.Empty;
 
-                    TwapOrderEntryWin.aasz.mjs();
+                    TwapOrderEntryWin.clientSearchBox.ResetToDefault();
                 }
             }
             else
@@ -1389,20 +1389,20 @@ namespace SyvaDex
 
                 string defaultAccount = NorenStores.entityStore.GetSelectedClientId();
 
-                if (UFT_Helper.aitx())
+                if (UFT_Helper.IsResetAccountOnOE())
                 {
                     if (string.IsNullOrEmpty(defaultAccount) || !NorenStores.entityStore.bAssignExchanges)
                     {
-                        TwapOrderEntryWin.aasz.mjs();
+                        TwapOrderEntryWin.clientSearchBox.ResetToDefault();
                     }
                     else
                     {
-                        TwapOrderEntryWin.aasz.mjn(defaultAccount, true, Exchange);
+                        TwapOrderEntryWin.clientSearchBox.SetAccount(defaultAccount, true, Exchange);
 
                         UpdateCustFIrm_PCode(Exchange, defaultAccount, null);
                     }
 
-                    TwapOrderEntryWin.aasz.aiip();
+                    TwapOrderEntryWin.clientSearchBox.aiip();
 
                 }
 
@@ -1418,7 +1418,7 @@ namespace SyvaDex
         private void Modify_Order_Click()
         {
             ScripData si = null;
-            var PRICE = ((TextEditBase)TwapOrderEntryWin.aast).Text;
+            var PRICE = ((TextEditBase)TwapOrderEntryWin.valueBox6).Text;
             OmsProtos.AlgoQuicks AlgoOrd = new OmsProtos.AlgoQuicks();
             OmsProtos.PlaceOrderParams plcOrd = new OmsProtos.PlaceOrderParams();
 
@@ -1433,44 +1433,44 @@ namespace SyvaDex
 
                 plcOrd.ExchSeg = Exchange;
 
-                plcOrd.PriceType = PriceType.Market;
+                plcOrd.PriceType = PriceTypeMarket;
 
                 plcOrd.Product = ExchProd_Data.ConvertProduct(SelectedProduct, UFTDataForm.Lib);
 
-                plcOrd.OrdDuration = OrderDuration.DAY;
+                plcOrd.OrdDuration = OrderDurationDAY;
 
-                if (Exchange == EXCHANGE.MCX)
+                if (Exchange == UFTConstants.ExchangeSegment.MCX)
                 {
                     plcOrd.TransType = UFT_Convertor.GetLibTransType(selectedTransType);
                 }
                 else
                 {
-                    plcOrd.TransType = (selectedTransType == TransType.BUY) ? TransType.BUY : TransType.SELL;
+                    plcOrd.TransType = (selectedTransType == ON_BUY) ? OrderActionTypeBuy : OrderActionTypeSell;
                 }
 
                 plcOrd.UserId = NorenStores.userData.LoggedInUser;
 
-                plcOrd.OrdSrc = OrderSource.ORIGIN;
+                plcOrd.OrdSrc = UsrOrdSourceTypes.UFT_Trader;
 
-                plcOrd.QtyToFill = TwapOrderEntryWin.aasq.ajci();
+                plcOrd.QtyToFill = TwapOrderEntryWin.valueBox3.GetQtyValue();
 
                 plcOrd.PriceToFill = 0;
 
-                plcOrd.OrdRemarks = ((TextEditBase)TwapOrderEntryWin.aasp).Text;
+                plcOrd.OrdRemarks = ((TextEditBase)TwapOrderEntryWin.valueBox2).Text;
 
                 if (IsCli) // CLIENT
                 {
-                    plcOrd.AcctId = TwapOrderEntryWin.aasz.aihf();
+                    plcOrd.AcctId = TwapOrderEntryWin.clientSearchBox.__getSelectedViewId();
 
-                    plcOrd.CustFirm = CustFirm.CUST;
+                    plcOrd.CustFirm = AppConstants.bj;
 
-                    if (selectedPcode == UFTConstants.aaul)
+                    if (selectedPcode == AppConstants.bo)
                     {
-                        plcOrd.ParticId = UFTConstants.aaul;
+                        plcOrd.ParticId = AppConstants.bo;
                     }
-                    else if (selectedPcode == UFTConstants.aaun)
+                    else if (selectedPcode == AppConstants.jr)
                     {
-                        plcOrd.ParticId = UFTConstants.aaum;
+                        plcOrd.ParticId = AppConstants.kx;
                     }
                     else
                     {
@@ -1489,10 +1489,10 @@ namespace SyvaDex
                         plcOrd.AcctId = Exch_Pcode;
                     }
 
-                    plcOrd.CustFirm = CustFirm.FIRM;
+                    plcOrd.CustFirm = AppConstants.br;
                 }
 
-                if (!NorenStores.algoQuickStore.ewq(plcOrd, Symbol))
+                if (!NorenStores.algoQuickStore.ConfirmAlgoOrder(plcOrd, Symbol))
                 {
                     return;
                 }
@@ -1501,25 +1501,25 @@ namespace SyvaDex
 
                 AlgoOrd.Token = si.Token;
 
-                _ = DataValidator.mnm(AlgoOrd);
+                DataValidator.SetTimeStamp(AlgoOrd);
 
                 if ((int)(CurrentWinMode) == 0)
                 {
-                    AlgoOrd.StoplossPrice = PriceConvertor.ConvertRupeesToPaisa(((TextEditBase)TwapOrderEntryWin.aast).Text, si);
+                    AlgoOrd.StoplossPrice = PriceConvertor.ConvertRupeesToPaisa(((TextEditBase)TwapOrderEntryWin.valueBox6).Text, si);
                 }
 
                 if (CurrentWinMode != UFTConstants.I1i1lii1IlIi.LS)
                 {
                     AlgoOrd.IbLegsTrailingPrice = GeneralConvertor.ConvertStringToLong(TimeInterval) * 60; //Duration in Seconds
-                    AlgoOrd.BpPrice = TwapOrderEntryWin.aasr.ajci();
+                    AlgoOrd.BpPrice = TwapOrderEntryWin.valueBox4.GetQtyValue();
                 }
                 else
                 {
-                    AlgoOrd.BpPrice = PriceConvertor.ConvertRupeesToPaisa(((TextEditBase)TwapOrderEntryWin.aass).Text, si);
+                    AlgoOrd.BpPrice = PriceConvertor.ConvertRupeesToPaisa(((TextEditBase)TwapOrderEntryWin.valueBox5).Text, si);
                 }
                 AlgoOrd.SrcUserId = NorenStores.userData.LoggedInUser;
 
-                AlgoOrd.SrcBrokerId = NorenStores.userData.ahjm();
+                AlgoOrd.SrcBrokerId = NorenStores.userData.get_LoggedInBroker();
 
                 AlgoOrd.StartTime = ((int)GeneralConvertor.GetUnixTime(StartTime));
 
@@ -1527,9 +1527,9 @@ namespace SyvaDex
 
                 if (CurrentWinMode == UFTConstants.I1i1lii1IlIi.TWAPPB)
                 {
-                    AlgoOrd.LowPrice = PriceConvertor.ConvertRupeesToPaisa(((TextEditBase)TwapOrderEntryWin.aasu).Text, si);
+                    AlgoOrd.LowPrice = PriceConvertor.ConvertRupeesToPaisa(((TextEditBase)TwapOrderEntryWin.valueBox7).Text, si);
 
-                    AlgoOrd.HighPrice = PriceConvertor.ConvertRupeesToPaisa(((TextEditBase)TwapOrderEntryWin.aasv).Text, si);
+                    AlgoOrd.HighPrice = PriceConvertor.ConvertRupeesToPaisa(((TextEditBase)TwapOrderEntryWin.valueBox8).Text, si);
                 }
 
                 // A modify must name the algo order being changed and its account, taken from the
@@ -1539,16 +1539,16 @@ namespace SyvaDex
 
                 MilaBex.ReqBroker.ModifyAlgoOrder(AlgoOrd, OnAlgoOrderResponse, AlgoType);
 
-                _ = UFT_Helper.ShowOrderMessage(CurrentObItem.TransactionType, si.TradingSymbol, ((TextEditBase)TwapOrderEntryWin.aasq).Text, UFTConstants.aaui);
+                _ = UFT_Helper.ShowOrderMessage(CurrentObItem.TransactionType, si.TradingSymbol, ((TextEditBase)TwapOrderEntryWin.valueBox3).Text, AppConstants.wr);
 
             }
             catch (System.FormatException ex)
             {
-                ab.coz(ex.Message);
+                NotifyManager.NotifyError(ex.Message, false);
             }
             catch (System.OverflowException ex)
             {
-                ab.coz(ex.Message);
+                NotifyManager.NotifyError(ex.Message, false);
             }
 
             TwapOrderEntryWin.Close();
@@ -1562,30 +1562,30 @@ namespace SyvaDex
             // ------------- CONTROL 1: SCRIP DATA VALIDATIONS -----------------------
             if (String.IsNullOrWhiteSpace(Exchange))
             {
-                _ = TwapOrderEntryWin.aasj.Focus();
+                _ = TwapOrderEntryWin.cmbExchange.Focus();
 
-                _ = UFT_Helper.ShowMessageBox(TwapOrderEntryWin, UFTConstants.aaup, UFTConstants.Z111II1i1Ili, MsgIcon.Stop);
+                _ = UFT_Helper.ShowMessageBox(TwapOrderEntryWin, EvleriaStrings.UFT_VALIDATION_ERR, UFTConstants.Z111II1i1Ili, IconType.Stop);
 
                 return false;
             }
-            if (!NorenStores.algoQuickStore.ewq(WinName, Exchange))
+            if (!NorenStores.algoQuickStore.IsExchProductAllowed(WinName, Exchange))
             {
-                _ = UFT_Helper.ShowMessageBox(TwapOrderEntryWin, UFTConstants.aaup, WinName + UFTConstants.I1iI1iliil1 + Exchange + UFTConstants.liil1lillI1, MsgIcon.Stop);
+                _ = UFT_Helper.ShowMessageBox(TwapOrderEntryWin, EvleriaStrings.UFT_VALIDATION_ERR, WinName + UFTConstants.I1iI1iliil1 + Exchange + UFTConstants.liil1lillI1, IconType.Stop);
 
                 return false;
             }
 
             if (CurrentScrip == null)
             {
-                TwapOrderEntryWin.aasl.aihx();
+                TwapOrderEntryWin.scripSearchBox.ResetWatchScrip();
 
-                _ = UFT_Helper.ShowMessageBox(TwapOrderEntryWin, UFTConstants.aaup, UFTConstants.i1IlIlill1Il, MsgIcon.Stop);
+                _ = UFT_Helper.ShowMessageBox(TwapOrderEntryWin, EvleriaStrings.UFT_VALIDATION_ERR, UFTConstants.i1IlIlill1Il, IconType.Stop);
 
                 return false;
             }
-            if (CurrentScrip.ScripInfo.OptionType == EXCHANGE.PESpread)
+            if (CurrentScrip.ScripInfo.OptionType == NorenConstants.Spread)
             {
-                _ = UFT_Helper.ShowMessageBox(TwapOrderEntryWin, UFTConstants.aaup, WinName + UFTConstants.II1IIlIi1l1, MsgIcon.Stop);
+                _ = UFT_Helper.ShowMessageBox(TwapOrderEntryWin, EvleriaStrings.UFT_VALIDATION_ERR, WinName + UFTConstants.II1IIlIi1l1, IconType.Stop);
 
                 return false;
             }
@@ -1593,9 +1593,9 @@ namespace SyvaDex
             // The end time must still lie in the future, compared in whole Unix seconds.
             if (GeneralConvertor.GetUnixTime(EndTime) <= GeneralConvertor.GetUnixTime(DateTime.Now))
             {
-                _ = TwapOrderEntryWin.aasn.Focus();
+                _ = TwapOrderEntryWin.endTimeEdit.Focus();
 
-                _ = UFT_Helper.ShowMessageBox(TwapOrderEntryWin, UFTConstants.aaup, UFTConstants.i1IlillI1, MsgIcon.Stop);
+                _ = UFT_Helper.ShowMessageBox(TwapOrderEntryWin, EvleriaStrings.UFT_VALIDATION_ERR, UFTConstants.i1IlillI1, IconType.Stop);
 
                 return false;
             }
@@ -1604,47 +1604,47 @@ namespace SyvaDex
             // rejected.
             if (EndTime < StartTime)
             {
-                _ = UFT_Helper.ShowMessageBox(TwapOrderEntryWin, UFTConstants.aaup, UFTConstants.ill1li1I1I1, MsgIcon.Stop);
+                _ = UFT_Helper.ShowMessageBox(TwapOrderEntryWin, EvleriaStrings.UFT_VALIDATION_ERR, UFTConstants.ill1li1I1I1, IconType.Stop);
 
                 return false;
             }
 
             if (CurrentWinMode == UFTConstants.I1i1lii1IlIi.TWAPPB)
             {
-                if (String.IsNullOrWhiteSpace(((TextEditBase)TwapOrderEntryWin.aasu).Text))
+                if (String.IsNullOrWhiteSpace(((TextEditBase)TwapOrderEntryWin.valueBox7).Text))
                 {
-                    _ = TwapOrderEntryWin.aasu.Focus();
+                    _ = TwapOrderEntryWin.valueBox7.Focus();
 
-                    _ = UFT_Helper.ShowMessageBox(TwapOrderEntryWin, UFTConstants.aaup, UFTConstants.IlIllIli1Ii, MsgIcon.Stop);
+                    _ = UFT_Helper.ShowMessageBox(TwapOrderEntryWin, EvleriaStrings.UFT_VALIDATION_ERR, UFTConstants.IlIllIli1Ii, IconType.Stop);
 
                     return false;
                 }
 
-                if (String.IsNullOrWhiteSpace(((TextEditBase)TwapOrderEntryWin.aasv).Text))
+                if (String.IsNullOrWhiteSpace(((TextEditBase)TwapOrderEntryWin.valueBox8).Text))
                 {
-                    _ = TwapOrderEntryWin.aasv.Focus();
+                    _ = TwapOrderEntryWin.valueBox8.Focus();
 
-                    _ = UFT_Helper.ShowMessageBox(TwapOrderEntryWin, UFTConstants.aaup, UFTConstants.lili1l1l1l1l, MsgIcon.Stop);
+                    _ = UFT_Helper.ShowMessageBox(TwapOrderEntryWin, EvleriaStrings.UFT_VALIDATION_ERR, UFTConstants.lili1l1l1l1l, IconType.Stop);
 
                     return false;
                 }
             }
 
-            if (CurrentWinMode == UFTConstants.I1i1lii1IlIi.LS && String.IsNullOrWhiteSpace(((TextEditBase)TwapOrderEntryWin.aass).Text))
+            if (CurrentWinMode == UFTConstants.I1i1lii1IlIi.LS && String.IsNullOrWhiteSpace(((TextEditBase)TwapOrderEntryWin.valueBox5).Text))
             {
-                _ = TwapOrderEntryWin.aass.Focus();
+                _ = TwapOrderEntryWin.valueBox5.Focus();
 
-                _ = UFT_Helper.ShowMessageBox(TwapOrderEntryWin, UFTConstants.aaup, UFTConstants.iii1I1l1Iii, MsgIcon.Stop);
+                _ = UFT_Helper.ShowMessageBox(TwapOrderEntryWin, EvleriaStrings.UFT_VALIDATION_ERR, UFTConstants.iii1I1l1Iii, IconType.Stop);
 
                 return false;
             }
 
             // A selected transaction type other than BUY is rejected on NFO.
-            bool LargeTickSize = selectedTransType == TransType.BUY ? true : false;
+            bool LargeTickSize = selectedTransType == ON_BUY ? true : false;
 
-            if (Exchange == EXCHANGE.NFO && !LargeTickSize)
+            if (Exchange == UFTConstants.ExchangeSegment.NFO && !LargeTickSize)
             {
-                _ = UFT_Helper.ShowMessageBox(TwapOrderEntryWin, UFTConstants.aaup, UFTConstants.II1IiilI111, MsgIcon.Stop);
+                _ = UFT_Helper.ShowMessageBox(TwapOrderEntryWin, EvleriaStrings.UFT_VALIDATION_ERR, UFTConstants.II1IiilI111, IconType.Stop);
 
                 return false;
             }
@@ -1652,7 +1652,7 @@ namespace SyvaDex
 
             if (IsCli)
             {
-                if (!TwapOrderEntryWin.aasz.mjn(TwapOrderEntryWin))
+                if (!TwapOrderEntryWin.clientSearchBox.ValidateSelection(TwapOrderEntryWin))
                 {
                     return false;
                 }
@@ -1661,24 +1661,24 @@ namespace SyvaDex
             {
                 if (String.IsNullOrEmpty(Exch_Pcode))
                 {
-                    _ = UFT_Helper.ShowMessageBox(TwapOrderEntryWin, UFTConstants.aaup, UFTConstants.ill1lIliil1, MsgIcon.Stop);
+                    _ = UFT_Helper.ShowMessageBox(TwapOrderEntryWin, EvleriaStrings.UFT_VALIDATION_ERR, UFTConstants.ill1lIliil1, IconType.Stop);
 
                     return false;
                 }
             }
             //----------- CONTROL 3: AUCTION SCRIP CONTROL ----------------
 
-            if (!TwapOrderEntryWin.aasl.mld(TwapOrderEntryWin, UFTConstants.i1IlIlill1Il))
+            if (!TwapOrderEntryWin.scripSearchBox.Validate(TwapOrderEntryWin, UFTConstants.i1IlIlill1Il))
             {
                 return false;
             }
             // ------------ CONTROL 4: PRODUCT VALIDATION -------------------
 
-            if (TwapOrderEntryWin.aasj.SelectedItem == null)
+            if (TwapOrderEntryWin.cmbExchange.SelectedItem == null)
             {
-                _ = TwapOrderEntryWin.aasj.Focus();
+                _ = TwapOrderEntryWin.cmbExchange.Focus();
 
-                _ = UFT_Helper.ShowMessageBox(TwapOrderEntryWin, UFTConstants.aaup, UFTConstants.i1111l11l1l, MsgIcon.Stop);
+                _ = UFT_Helper.ShowMessageBox(TwapOrderEntryWin, EvleriaStrings.UFT_VALIDATION_ERR, UFTConstants.i1111l11l1l, IconType.Stop);
 
                 return false;
             }
@@ -1687,52 +1687,52 @@ namespace SyvaDex
             // still allowed.
             if (!IsModifyMode && CurrentScrip.ScripInfo.InstrumentName == "IOC")
             {
-                UFT_Helper.ShowMessageBox(TwapOrderEntryWin, UFTConstants.aaup, UFTConstants.l1I1l11ll1, MsgIcon.Stop);
+                UFT_Helper.ShowMessageBox(TwapOrderEntryWin, EvleriaStrings.UFT_VALIDATION_ERR, UFTConstants.l1I1l11ll1, IconType.Stop);
 
                 return false;
             }
 
-            if (!DataValidator.mnm(CurrentScrip.ScripInfo, TwapOrderEntryWin))
+            if (!DataValidator.IsTradableInstrument(CurrentScrip.ScripInfo, TwapOrderEntryWin))
             {
                 return false;
             }
 
             if (string.IsNullOrEmpty(SelectedProduct))
             {
-                _ = TwapOrderEntryWin.aasw.Focus();
+                _ = TwapOrderEntryWin.cmbOption.Focus();
 
-                _ = UFT_Helper.ShowMessageBox(TwapOrderEntryWin, UFTConstants.aaup, UFTConstants.I1iI11Iil11, MsgIcon.Stop);
+                _ = UFT_Helper.ShowMessageBox(TwapOrderEntryWin, EvleriaStrings.UFT_VALIDATION_ERR, UFTConstants.I1iI11Iil11, IconType.Stop);
 
                 return false;
             }
 
             //--------- CONTROL 5: QTY,PRICE, SL and Trailing Price --------------
-            if (!DataValidator.mnm(((TextEditBase)TwapOrderEntryWin.aasq).Text, CurrentScrip.ScripInfo, TwapOrderEntryWin.aasq, TwapOrderEntryWin, UFTConstants.ii1iilI111I))
+            if (!DataValidator.ValidateQty(((TextEditBase)TwapOrderEntryWin.valueBox3).Text, CurrentScrip.ScripInfo, TwapOrderEntryWin.valueBox3, TwapOrderEntryWin, UFTConstants.ii1iilI111I))
             {
                 return false;
             }
 
             if (CurrentWinMode != UFTConstants.I1i1lii1IlIi.LS)
             {
-                if (!DataValidator.mnm(((TextEditBase)TwapOrderEntryWin.aaso).Text))
+                if (!DataValidator.IsValidQty(((TextEditBase)TwapOrderEntryWin.valueBox1).Text))
                 {
-                    _ = TwapOrderEntryWin.aaso.Focus();
+                    _ = TwapOrderEntryWin.valueBox1.Focus();
 
-                    _ = UFT_Helper.ShowMessageBox(TwapOrderEntryWin, UFTConstants.aaup, UFTConstants.II11ii1ili1, MsgIcon.Stop);
+                    _ = UFT_Helper.ShowMessageBox(TwapOrderEntryWin, EvleriaStrings.UFT_VALIDATION_ERR, UFTConstants.II11ii1ili1, IconType.Stop);
 
                     return false;
                 }
 
-                if (!DataValidator.mnm(((TextEditBase)TwapOrderEntryWin.aasr).Text, CurrentScrip.ScripInfo, TwapOrderEntryWin.aasr, TwapOrderEntryWin, UFTConstants.II1IlII1III))
+                if (!DataValidator.ValidateQty(((TextEditBase)TwapOrderEntryWin.valueBox4).Text, CurrentScrip.ScripInfo, TwapOrderEntryWin.valueBox4, TwapOrderEntryWin, UFTConstants.II1IlII1III))
                 {
                     return false;
                 }
 
                 if (MilaBex.UFT_Convertor.ConvertStringToLong(SliceQty) > MilaBex.UFT_Convertor.ConvertStringToLong(Qty))
                 {
-                    _ = TwapOrderEntryWin.aasr.Focus();
+                    _ = TwapOrderEntryWin.valueBox4.Focus();
 
-                    _ = UFT_Helper.ShowMessageBox(TwapOrderEntryWin, UFTConstants.aaup, "Slice quantity cannot be greater than total quantity.", MsgIcon.Stop);
+                    _ = UFT_Helper.ShowMessageBox(TwapOrderEntryWin, EvleriaStrings.UFT_VALIDATION_ERR, "Slice quantity cannot be greater than total quantity.", IconType.Stop);
 
                     return false;
                 }
@@ -1750,19 +1750,19 @@ namespace SyvaDex
 
             // Prices pass two checks each: first against the scrip data, then against the full
             // market watch item.
-            if (SL_IsNeeded && !DataValidator.mnn(((TextEditBase)TwapOrderEntryWin.aast).Text, CurrentScrip.ScripInfo, TwapOrderEntryWin.aast, TwapOrderEntryWin, UFTConstants.I1l1III1liIl))
+            if (SL_IsNeeded && !DataValidator.ValidatePrice(((TextEditBase)TwapOrderEntryWin.valueBox6).Text, CurrentScrip.ScripInfo, TwapOrderEntryWin.valueBox6, TwapOrderEntryWin, UFTConstants.I1l1III1liIl))
             {
                 return false;
             }
 
             if (CurrentWinMode == UFTConstants.I1i1lii1IlIi.TWAPPB)
             {
-                if (!DataValidator.mnn(((TextEditBase)TwapOrderEntryWin.aasu).Text, CurrentScrip.ScripInfo, TwapOrderEntryWin.aasu, TwapOrderEntryWin, UFTConstants.llI11ll11l1))
+                if (!DataValidator.ValidatePrice(((TextEditBase)TwapOrderEntryWin.valueBox7).Text, CurrentScrip.ScripInfo, TwapOrderEntryWin.valueBox7, TwapOrderEntryWin, UFTConstants.llI11ll11l1))
                 {
                     return false;
                 }
 
-                if (!DataValidator.mnn(((TextEditBase)TwapOrderEntryWin.aasv).Text, CurrentScrip.ScripInfo, TwapOrderEntryWin.aasv, TwapOrderEntryWin, UFTConstants.i1Illll1Il1))
+                if (!DataValidator.ValidatePrice(((TextEditBase)TwapOrderEntryWin.valueBox8).Text, CurrentScrip.ScripInfo, TwapOrderEntryWin.valueBox8, TwapOrderEntryWin, UFTConstants.i1Illll1Il1))
                 {
                     return false;
                 }
@@ -1771,45 +1771,45 @@ namespace SyvaDex
                 // rejected.
                 if (MilaBex.UFT_Convertor.GetDoubleValue(HighPrice) <= MilaBex.UFT_Convertor.GetDoubleValue(LowPrice))
                 {
-                    _ = TwapOrderEntryWin.aasv.Focus();
+                    _ = TwapOrderEntryWin.valueBox8.Focus();
 
-                    _ = UFT_Helper.ShowMessageBox(TwapOrderEntryWin, UFTConstants.aaup, UFTConstants.illi1l1l1l1, MsgIcon.Stop);
+                    _ = UFT_Helper.ShowMessageBox(TwapOrderEntryWin, EvleriaStrings.UFT_VALIDATION_ERR, UFTConstants.illi1l1l1l1, IconType.Stop);
 
                     return false;
                 }
 
             }
-            else if (CurrentWinMode == UFTConstants.I1i1lii1IlIi.LS && !DataValidator.mnn(((TextEditBase)TwapOrderEntryWin.aass).Text, CurrentScrip.ScripInfo, TwapOrderEntryWin.aass, TwapOrderEntryWin, UFTConstants.IlIIIIlli1))
+            else if (CurrentWinMode == UFTConstants.I1i1lii1IlIi.LS && !DataValidator.ValidatePrice(((TextEditBase)TwapOrderEntryWin.valueBox5).Text, CurrentScrip.ScripInfo, TwapOrderEntryWin.valueBox5, TwapOrderEntryWin, UFTConstants.IlIIIIlli1))
             {
                 return false;
             }
 
-            if (SL_IsNeeded && !DataValidator.mnn(((TextEditBase)TwapOrderEntryWin.aast).Text, CurrentScrip, TwapOrderEntryWin.aast, TwapOrderEntryWin, UFTConstants.I1l1III1liIl))
+            if (SL_IsNeeded && !DataValidator.ValidatePrice(((TextEditBase)TwapOrderEntryWin.valueBox6).Text, CurrentScrip, TwapOrderEntryWin.valueBox6, TwapOrderEntryWin, UFTConstants.I1l1III1liIl))
             {
                 return false;
             }
 
             if (CurrentWinMode == UFTConstants.I1i1lii1IlIi.TWAPPB)
             {
-                if (!DataValidator.mnn(((TextEditBase)TwapOrderEntryWin.aasu).Text, CurrentScrip, TwapOrderEntryWin.aasu, TwapOrderEntryWin, UFTConstants.llI11ll11l1))
+                if (!DataValidator.ValidatePrice(((TextEditBase)TwapOrderEntryWin.valueBox7).Text, CurrentScrip, TwapOrderEntryWin.valueBox7, TwapOrderEntryWin, UFTConstants.llI11ll11l1))
                 {
                     return false;
                 }
 
-                if (!DataValidator.mnn(((TextEditBase)TwapOrderEntryWin.aasv).Text, CurrentScrip, TwapOrderEntryWin.aasv, TwapOrderEntryWin, UFTConstants.i1Illll1Il1))
+                if (!DataValidator.ValidatePrice(((TextEditBase)TwapOrderEntryWin.valueBox8).Text, CurrentScrip, TwapOrderEntryWin.valueBox8, TwapOrderEntryWin, UFTConstants.i1Illll1Il1))
                 {
                     return false;
                 }
             }
-            else if (CurrentWinMode == UFTConstants.I1i1lii1IlIi.LS && !DataValidator.mnn(((TextEditBase)TwapOrderEntryWin.aass).Text, CurrentScrip, TwapOrderEntryWin.aass, TwapOrderEntryWin, UFTConstants.IlIIIIlli1))
+            else if (CurrentWinMode == UFTConstants.I1i1lii1IlIi.LS && !DataValidator.ValidatePrice(((TextEditBase)TwapOrderEntryWin.valueBox5).Text, CurrentScrip, TwapOrderEntryWin.valueBox5, TwapOrderEntryWin, UFTConstants.IlIIIIlli1))
             {
                 return false;
             }
             //------------------ Order Violation Freeze Quantity Check ----------------------------
 
-            if (CurrentWinMode != UFTConstants.I1i1lii1IlIi.LS && !NorenStores.algoQuickStore.ewq(TwapOrderEntryWin.aasr.ajci(), CurrentScrip))
+            if (CurrentWinMode != UFTConstants.I1i1lii1IlIi.LS && !NorenStores.algoQuickStore.IsWithinFreezeQty(TwapOrderEntryWin.valueBox4.GetQtyValue(), CurrentScrip))
             {
-                _ = TwapOrderEntryWin.aasr.Focus();
+                _ = TwapOrderEntryWin.valueBox4.Focus();
 
                 return false;
             }
@@ -1831,8 +1831,8 @@ namespace SyvaDex
 
             expLeg2 = string.Empty;
 
-            SLPrice = UFTConstants.aaui;
-            SliceQty = UFTConstants.aaui;
+            SLPrice = AppConstants.wr;
+            SliceQty = AppConstants.wr;
 
             // The algo type is stored before SetWindowMode, because the window name, times and
             // product list all follow from the mode it sets.
@@ -1851,11 +1851,11 @@ namespace SyvaDex
                 {
                     string defaultAccount = NorenStores.entityStore.GetSelectedClientId();
 
-                    if (UFT_Helper.aitx() && !NorenStores.entityStore.bAssignExchanges)
+                    if (UFT_Helper.IsResetAccountOnOE() && !NorenStores.entityStore.bAssignExchanges)
                     {
                         AccountId = string.Empty;
 
-                        TwapOrderEntryWin.aasz.mjs();
+                        TwapOrderEntryWin.clientSearchBox.ResetToDefault();
                     }
                     else
                     {
@@ -1863,13 +1863,13 @@ namespace SyvaDex
                     }
                 }
 
-                ((TextEditBase)TwapOrderEntryWin.aasp).Text = string.Empty;
+                ((TextEditBase)TwapOrderEntryWin.valueBox2).Text = string.Empty;
 
                 // When this store flag is set, the remarks from the last order are kept for the
                 // next one.
                 if (SyvaDex.UFT_Stores.OrdersStore.afth)
                 {
-                    ((TextEditBase)TwapOrderEntryWin.aasp).Text = OrderRemarks;
+                    ((TextEditBase)TwapOrderEntryWin.valueBox2).Text = OrderRemarks;
                 }
 
                 AqId = string.Empty;
@@ -1884,23 +1884,23 @@ namespace SyvaDex
 
                 auctionNumber = null;
 
-                StartTime = NorenStores.algoQuickStore.ewq(WinName, true);
+                StartTime = NorenStores.algoQuickStore.GetProductTime(WinName, true);
 
-                EndTime = NorenStores.algoQuickStore.ewq(WinName, false);
+                EndTime = NorenStores.algoQuickStore.GetProductTime(WinName, false);
 
                 TimeInterval = UFTConstants.I1III1I1II1;
 
-                LowPrice = UFTConstants.aaui;
+                LowPrice = AppConstants.wr;
 
-                HighPrice = UFTConstants.aaui;
+                HighPrice = AppConstants.wr;
 
-                CutOffPrice = UFTConstants.aaui;
+                CutOffPrice = AppConstants.wr;
 
                 // A reload keeps the client/pro choice as set in the controls; a fresh load sets
                 // it back to client with no pcode.
                 if (reloadMode == true)
                 {
-                    UFT_Helper.ApplyDefaultOrderMode(TwapOrderEntryWin.aasx, TwapOrderEntryWin.aasy, TwapOrderEntryWin.aata);
+                    UFT_Helper.ApplyDefaultOrderMode(TwapOrderEntryWin.radioOption1, TwapOrderEntryWin.radioOption2, TwapOrderEntryWin.cmbEditOption);
                 }
                 else
                 {
@@ -1918,13 +1918,13 @@ namespace SyvaDex
         {
             if (scModeStatus == true)
             {
-                TwapOrderEntryWin.aasl.mlk("");
+                TwapOrderEntryWin.scripSearchBox.SetSearchKey("");
             }
             else
             {
                 expLeg1 = string.Empty;
                 expLeg2 = string.Empty;
-                TwapOrderEntryWin.aasl.mlk(string.Empty);
+                TwapOrderEntryWin.scripSearchBox.SetSearchKey(string.Empty);
             }
         }
 
@@ -1960,9 +1960,9 @@ namespace SyvaDex
 
             if (item.mwItem != null)
             {
-                expLeg1 = ScripsStore.aiqx(item.mwItem.Exchange, item.mwItem.ScripInfo.SpreadTradingSymbolLeg1);
+                expLeg1 = ScripsStore.GetExpiryDate(item.mwItem.Exchange, item.mwItem.ScripInfo.SpreadTradingSymbolLeg1);
 
-                expLeg2 = ScripsStore.aiqx(item.mwItem.Exchange, item.mwItem.ScripInfo.SpreadTradingSymbolLeg2);
+                expLeg2 = ScripsStore.GetExpiryDate(item.mwItem.Exchange, item.mwItem.ScripInfo.SpreadTradingSymbolLeg2);
             }
 
             Qty = item.Quantity.ToString();
@@ -1996,17 +1996,17 @@ namespace SyvaDex
 
             // A client order restores the account and its pcode; a firm order puts the account
             // into the exchange pcode field instead.
-            if (item.CustFirm == CustFirm.CUST)
+            if (item.CustFirm == AppConstants.bj)
             {
-                TwapOrderEntryWin.aasx.IsChecked = true;
+                TwapOrderEntryWin.radioOption1.IsChecked = true;
 
-                TwapOrderEntryWin.aasz.mjn(item.Account, false, Exchange);
+                TwapOrderEntryWin.clientSearchBox.SetAccount(item.Account, false, Exchange);
 
                 UpdateCustFIrm_PCode(Exchange, item.Account, item.PCode);
             }
             else
             {
-                TwapOrderEntryWin.aasy.IsChecked = true;
+                TwapOrderEntryWin.radioOption2.IsChecked = true;
 
                 Exch_Pcode = item.Account;
             }
@@ -2015,9 +2015,9 @@ namespace SyvaDex
             // SelectedProduct to the first entry of ProdList.
             SelectedProduct = item.Product;
 
-            ((TextEditBase)TwapOrderEntryWin.aasp).Text = item.OrdRemarks;
+            ((TextEditBase)TwapOrderEntryWin.valueBox2).Text = item.OrdRemarks;
 
-            _ = TwapOrderEntryWin.aasq.Focus();
+            _ = TwapOrderEntryWin.valueBox3.Focus();
 
             return true;
         }
@@ -2048,7 +2048,7 @@ namespace SyvaDex
                     {
                         UFT_Helper.ShowLogMessage(UFTConstants.iIi1iiiIilil + objResponse.AqId.ToString() + UFTConstants.i1i11iIlill1 + objResponse.RejReason, UFTConstants.II1I11, LogMsgType.Alert);
 
-                        UFT_Helper.ShowMessageBox(TwapOrderEntryWin, UFTConstants.aaup, UFTConstants.ii1i11llI11I + objResponse.RejReason, MsgIcon.Stop);
+                        UFT_Helper.ShowMessageBox(TwapOrderEntryWin, EvleriaStrings.UFT_VALIDATION_ERR, UFTConstants.ii1i11llI11I + objResponse.RejReason, IconType.Stop);
                     }
                 }
             }));
@@ -2061,7 +2061,7 @@ namespace SyvaDex
 
         private void ShowHideDepth_Click()
         {
-            TwapOrderEntryWin.aate().xst();
+            TwapOrderEntryWin.GetPeakViewer().ShowHideDepth();
         }
 
         private void Minimize_Click()
@@ -2083,11 +2083,11 @@ namespace SyvaDex
 
             // Focus is set both as logical focus within the window and as keyboard focus, so
             // typing goes straight into the quantity field.
-            System.Windows.Input.FocusManager.SetFocusedElement(TwapOrderEntryWin, TwapOrderEntryWin.aasq);
+            System.Windows.Input.FocusManager.SetFocusedElement(TwapOrderEntryWin, TwapOrderEntryWin.valueBox3);
 
-            System.Windows.Input.Keyboard.Focus(TwapOrderEntryWin.aasq);
+            System.Windows.Input.Keyboard.Focus(TwapOrderEntryWin.valueBox3);
 
-            ((TextEditBase)TwapOrderEntryWin.aasq).Text = string.Empty;
+            ((TextEditBase)TwapOrderEntryWin.valueBox3).Text = string.Empty;
         }
     }
 }

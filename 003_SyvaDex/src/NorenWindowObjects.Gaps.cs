@@ -115,6 +115,9 @@ namespace SyvaDex
                         // The algo order book's double click on an order with legs (AlgoOrderBookViewModel.enb):
                         // the order's legs.
                         (UFTConstants.aaog, typeof(OptStgMultiOrderBook)),
+                        // The algo order book's modify of a TWAP, TWAPPB or LS order (AlgoOrderBookViewModel.emx:
+                        // the order, its algo type and side), the only actions that reach this keyword.
+                        ("OpenOptionStraddleOrder", typeof(TwapOrderEntry)),
                         // Windows opened by their own role key (the GENERAL command's keyword).
                         (IOIBook.RoleKey, typeof(IOIBook)),
                         (OtrReportWin.RoleKey, typeof(OtrReportWin)),

@@ -68,6 +68,20 @@ namespace SyvaDex
             depth.Visibility = depth.Visibility == Visibility.Visible ? Visibility.Collapsed : Visibility.Visible;
         }
 
+        /// <summary>
+        /// Shows the scrip of the order form in the viewer (written on each tick of its timer);
+        /// null stops the timer and leaves the viewer as it was.
+        /// </summary>
+        public void ShowScrip(UFT_Stores.MarketWatchItem item)
+        {
+            viewModel.selMarWatch = item;
+            viewModel.bOHLCview = item != null;
+            if (item != null)
+                viewModel.disptimer.Start();
+            else
+                viewModel.disptimer.Stop();
+        }
+
         private static TextBox Field(Panel panel, string caption)
         {
             StackPanel pair = new StackPanel { Orientation = Orientation.Horizontal, Margin = new Thickness(2) };

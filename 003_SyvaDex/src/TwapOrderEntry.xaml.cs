@@ -29,19 +29,19 @@ namespace SyvaDex
             // replaces the field but not the panel child.
             SetPeakViewer(new ScripPeakViewer(this));
             peakViewerPanel.Children.Add(GetPeakViewer());
-            ViewModel.ezh(this);
+            ViewModel.SetWindow(this);
             ViewModel.IsBuy = true;
             ViewModel.Symbol = n.cor(-184309886);
             // The initial focus is on the third value box.
             valueBox3.Focus();
-            scripSearchBox.mpu(NorenStores.scripsDb);
-            // The scrip box is given its source and list first, then the second mle call runs
-            // after mlo.
-            scripSearchBox.mle(ViewModel.exe);
-            scripSearchBox.mlo();
-            scripSearchBox.mle(new List<string> { n.cor(-184312051) });
-            clientSearchBox.mpu(NorenStores.clientsDb);
-            clientSearchBox.mjo(ViewModel.ezj);
+            scripSearchBox.SetOkName(NorenStores.scripsDb);
+            // The scrip box is given its source and its selection callback first; the excluded
+            // exchange is added after the search is enabled.
+            scripSearchBox.Callback(ViewModel.TimerAction);
+            scripSearchBox.SearchText(true);
+            scripSearchBox.InitExcList(new List<string> { n.cor(-184312051) });
+            clientSearchBox.SetOkName(NorenStores.clientsDb);
+            clientSearchBox.RegisterValueChangedAction(ViewModel.RefreshAccount);
         }
 
         public static string RoleKey
@@ -88,25 +88,25 @@ namespace SyvaDex
                         side = args[1].ToString();
                         if (side == n.cor(-184525426))
                         {
-                            ViewModel.ezh(n.cor(-184305494), true);
+                            ViewModel.ResetOrderEntry(n.cor(-184305494), true);
                         }
                         else if (side == n.cor(-184525493))
                         {
-                            ViewModel.ezh(n.cor(-184305497), true);
+                            ViewModel.ResetOrderEntry(n.cor(-184305497), true);
                         }
                         else if (side == n.cor(-184525558))
                         {
-                            ViewModel.ezh(n.cor(-184305486), true);
+                            ViewModel.ResetOrderEntry(n.cor(-184305486), true);
                         }
                     }
                     // Always true here because item was checked above, so the reset below is never
                     // reached on this path.
                     if (item != null)
                     {
-                        ViewModel.ezh(item, true, 0d);
+                        ViewModel.LoadScrip(item, true);
                         return;
                     }
-                    ViewModel.ezh(default(UFTConstants.xf));
+                    ViewModel.UpdateViewMode(default(UFTConstants.xf));
                     return;
                 }
                 string emptySide;
@@ -120,8 +120,8 @@ namespace SyvaDex
                         string orderSide = args[1].ToString();
                         // Unboxed directly, so args[2] must be a bool or this throws.
                         bool flag = (bool)args[2];
-                        ViewModel.ezh(orderSide, false);
-                        ViewModel.ezh(orderItem, flag);
+                        ViewModel.ResetOrderEntry(orderSide, false);
+                        ViewModel.LoadModifyOrder(orderItem, flag);
                         valueBox6.Focus();
                         return;
                     }
@@ -134,19 +134,19 @@ namespace SyvaDex
                         emptySide = args[1].ToString();
                         if (emptySide == n.cor(-184525426))
                         {
-                            ViewModel.ezh(n.cor(-184305494), true);
+                            ViewModel.ResetOrderEntry(n.cor(-184305494), true);
                         }
                         else if (emptySide == n.cor(-184525493))
                         {
-                            ViewModel.ezh(n.cor(-184305497), true);
+                            ViewModel.ResetOrderEntry(n.cor(-184305497), true);
                         }
                         else if (emptySide == n.cor(-184525558))
                         {
-                            ViewModel.ezh(n.cor(-184305486), true);
+                            ViewModel.ResetOrderEntry(n.cor(-184305486), true);
                         }
                     }
-                    ViewModel.ezh((MarketWatchItem)null, true, 0d);
-                    ViewModel.ezh(default(UFTConstants.xf));
+                    ViewModel.LoadScrip(null, true);
+                    ViewModel.UpdateViewMode(default(UFTConstants.xf));
                 }
             }
             return;
@@ -162,10 +162,10 @@ namespace SyvaDex
             // default mode.
             if (cmbMode.SelectedItem.ToString() == n.cor(-184309906))
             {
-                ViewModel.ezi((UFTConstants.xf)1);
+                ViewModel.SetBuySellMode((UFTConstants.xf)1);
                 return;
             }
-            ViewModel.ezi(default(UFTConstants.xf));
+            ViewModel.SetBuySellMode(default(UFTConstants.xf));
         }
 
         private void OnExchangeSelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
@@ -176,7 +176,7 @@ namespace SyvaDex
                 return;
             }
             exchange = cmbExchange.SelectedItem.ToString();
-            scripSearchBox.mlj(exchange);
+            scripSearchBox.SetExchangeFilter(exchange);
         }
 
         /// <summary>

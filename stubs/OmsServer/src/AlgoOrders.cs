@@ -1,0 +1,132 @@
+// Stand-in for the trading servers (stubs/OmsServer): algo (AlgoQuicks) orders as the order entries send them.
+// Place and modify answer an AlgoQuicksAck; the algo order book's polls answer the algo orders changed since
+// the time they name. The orders are kept for this run as they were last sent; nothing is worked here. Request
+// names as MilaBex's ReqKeys names them. Own code.
+using CozyMQ.LoadBalancing.Request;
+using OmsProtos;
+
+namespace OmsServer
+{
+    public partial class TradingServer
+    {
+        public const string KeyAlgoPlace = "aqPlcOrd";
+        public const string KeyAlgoModify = "aqMdfyOrd";
+        public const string KeyAlgoOrders = "aqGtOrds";
+        public const string KeyAlgoOrdersUser = "aqGtOrdsUsr";
+
+        /// <summary>OrdStatus of a working algo order (NorenConstants.AQUOrderStatus.OPEN).</summary>
+        const int AlgoStatusOpen = 7;
+
+        readonly Dictionary<ulong, (AlgoQuicks Order, string UserId)> _algoOrders = new Dictionary<ulong, (AlgoQuicks, string)>();
+        ulong _nextAlgoId = 1;
+
+        void AddAlgoOrderHandlers()
+        {
+            _handlers[KeyAlgoPlace] = req => WithUser(req, user => PlaceAlgoOrder(req, user));
+            _handlers[KeyAlgoModify] = req => WithUser(req, user => ModifyAlgoOrder(req, user));
+            // KeyFields (since, Unix seconds): every algo order changed since then; with an account
+            // after it, that account's.
+            _handlers[KeyAlgoOrders] = req => WithUser(req, user => Answer(req, AlgoOrdersSince(Read<KeyFields>(req), null)));
+            _handlers[KeyAlgoOrdersUser] = req => WithUser(req, user =>
+            {
+                var keys = Read<KeyFields>(req);
+                Answer(req, AlgoOrdersSince(keys, keys.Keys.ElementAtOrDefault(1) ?? string.Empty));
+            });
+        }
+
+        /// <summary>
+        /// The order is checked as a plain order of its place parameters (account, exchange, product, scrip,
+        /// side, lot size), and a time-sliced one (an interval sent) also for its slice quantity and its times.
+        /// It is kept under a new id, named by its AlgoName or else by the algo type the request carries.
+        /// </summary>
+        void PlaceAlgoOrder(CozyServerRequest req, UserEntry user)
+        {
+            var algo = Read<AlgoQuicks>(req);
+            string error = CheckAlgoOrder(user, algo);
+            if (error != null)
+            {
+                AlgoAck(req, 0, error);
+                return;
+            }
+            ulong id;
+            lock (_algoOrders)
+            {
+                id = _nextAlgoId++;
+                algo.AqId = id;
+                if (string.IsNullOrEmpty(algo.AlgoName))
+                    algo.AlgoName = req.EchoBack == null ? string.Empty : System.Text.Encoding.ASCII.GetString(req.EchoBack);
+                algo.OrdStatus = AlgoStatusOpen;
+                algo.PendingQty = algo._PlaceOrder.QtyToFill;
+                algo.NorenTimeStamp = OrderStore.Now();
+                _algoOrders[id] = (algo, user.UserId);
+            }
+            Write("algo order " + id + " " + algo.AlgoName + " " + algo._PlaceOrder.TransType + " " + algo._PlaceOrder.QtyToFill + " "
+                + algo._PlaceOrder.TradingSymbol + " for " + algo._PlaceOrder.AcctId);
+            AlgoAck(req, id, null);
+        }
+
+        /// <summary>The order of the id sent, of this user, still working, takes what was sent in its place.</summary>
+        void ModifyAlgoOrder(CozyServerRequest req, UserEntry user)
+        {
+            var algo = Read<AlgoQuicks>(req);
+            (AlgoQuicks Order, string UserId) kept;
+            bool known;
+            lock (_algoOrders)
+                known = _algoOrders.TryGetValue(algo.AqId, out kept);
+            string error = !known || (kept.UserId != user.UserId && !user.Accounts.Contains(kept.Order._PlaceOrder.AcctId)) ? "algo order " + algo.AqId + " not found"
+                : kept.Order.OrdStatus != AlgoStatusOpen ? "algo order " + algo.AqId + " is no longer working"
+                : CheckAlgoOrder(user, algo);
+            if (error != null)
+            {
+                AlgoAck(req, algo.AqId, error);
+                return;
+            }
+            lock (_algoOrders)
+            {
+                algo.AlgoName = kept.Order.AlgoName;
+                algo.OrdStatus = AlgoStatusOpen;
+                algo.PendingQty = algo._PlaceOrder.QtyToFill;
+                algo.NorenTimeStamp = OrderStore.Now();
+                _algoOrders[algo.AqId] = (algo, kept.UserId);
+            }
+            Write("algo order " + algo.AqId + " modified: " + algo._PlaceOrder.QtyToFill + " " + algo._PlaceOrder.TradingSymbol);
+            AlgoAck(req, algo.AqId, null);
+        }
+
+        string CheckAlgoOrder(UserEntry user, AlgoQuicks algo)
+        {
+            var p = algo._PlaceOrder;
+            if (p == null)
+                return "no order parameters";
+            string error = CheckOrder(user, p, out ScripEntry scrip);
+            if (error != null || algo.IbLegsTrailingPrice <= 0)
+                return error;
+            if (algo.BpPrice <= 0 || algo.BpPrice > p.QtyToFill || algo.BpPrice % scrip.LotSize != 0)
+                return "slice quantity " + algo.BpPrice + " is not a multiple of the lot size " + scrip.LotSize + " up to the quantity " + p.QtyToFill;
+            if (algo.EndTime < algo.StartTime || algo.EndTime <= (long)OrderStore.Now())
+                return "the end time must lie after the start time and in the future";
+            return null;
+        }
+
+        IEnumerable<AlgoQuicks> AlgoOrdersSince(KeyFields keys, string account)
+        {
+            ulong.TryParse(keys.Keys.FirstOrDefault(), out ulong since);
+            lock (_algoOrders)
+                return _algoOrders.Values.Select(o => o.Order)
+                    .Where(o => o.NorenTimeStamp >= since && (account == null || o._PlaceOrder.AcctId == account))
+                    .OrderBy(o => o.AqId).ToList();
+        }
+
+        /// <summary>The AlgoQuicksAck, then the trailer: 0 "Ok", or 1 with the reason the order was refused.</summary>
+        void AlgoAck(CozyServerRequest req, ulong id, string error)
+        {
+            if (error != null)
+                Write("algo order refused: " + error);
+            var ack = new AlgoQuicksAck { AqId = id, ReqStatus = error == null };
+            if (error != null)
+                ack.RejReason = error;
+            req.Respond(Bytes(ack));
+            req.End(error == null ? Trailer(CodeOk, StatusOk) : Trailer(CodeError, error));
+        }
+    }
+}
