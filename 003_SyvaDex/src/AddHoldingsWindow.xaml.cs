@@ -1,5 +1,4 @@
 using MilaBex;
-using NorenApi.Application.Helpers;
 using SyreVex;
 using System.Windows;
 using MarketWatchItem = SyvaDex.UFT_Stores.MarketWatchItem;
@@ -15,26 +14,26 @@ namespace SyvaDex
        
         /// <summary>
         /// Creates a fresh view model and publishes it through NorenStores before binding, so other
-        /// code reading NorenStores.objAddHoldingsViewModel reaches the instance this window uses.
+        /// code reading NorenStores.addHoldingsViewModel reaches the instance this window uses.
         /// </summary>
         public AddHoldingsWindow()
         {
             InitializeComponent();
-            NorenStores.objAddHoldingsViewModel = new AddHoldingsViewModel();
-            viewModel = NorenStores.objAddHoldingsViewModel;
+            NorenStores.addHoldingsViewModel = new AddHoldingsViewModel();
+            viewModel = NorenStores.addHoldingsViewModel;
             DataContext = viewModel;
             // The view model needs the window reference before the search boxes are loaded,
             // because it drives the scrip search box directly.
             viewModel.LoadAddHoldingsViewAction(this);
            
-            scripSearchBox.LoadDataProvider(NorenStores.wcfi);
+            scripSearchBox.SetOkName(NorenStores.scripsDb);
             // Set symbol and scrip search darafe to product watch
-            scripSearchBox.LoadPlushWindow(viewModel.LoadSearchBox);
-            scripSearchBox.RefreshMarketScans("ScripSearchBoxFav");
-            scripSearchBox.LoadSymbolFetch(true);
+            scripSearchBox.Callback(viewModel.LoadSearchBox);
+            scripSearchBox.SetSearchKey("ScripSearchBoxFav");
+            scripSearchBox.SetUniqueKeySearch(true);
 
             // clientSearchBox
-            clientSearchBox.LoadDataProvider(NorenStores.clientProvider);
+            clientSearchBox.SetOkName(NorenStores.clientsDb);
         }
 
         public override void OnShowWindow(object[] args)

@@ -8,22 +8,21 @@ namespace SyvaDex {
     using DevExpress.Xpf.PropertyGrid;
     using System.Windows.Data;
     using System;
-    using III.OHLCStore;
 
     public sealed partial class AddT1HoldingsWindow : WindowBase {
         private AddT1HoldingsViewModel viewModel;
         public AddT1HoldingsWindow() {
             this.InitializeComponent();
 
-            NorenStores.AddT1HoldingsModel = new AddT1HoldingsViewModel();
-            this.viewModel = NorenStores.AddT1HoldingsModel;
+            NorenStores.addT1HoldingsViewModel = new AddT1HoldingsViewModel();
+            this.viewModel = NorenStores.addT1HoldingsViewModel;
             this.DataContext = this.viewModel;
             this.viewModel.Load(this);
-            this.scripSearchBox.SetSource(NorenStores.ScripStore);
-            this.scripSearchBox.SetHandler(this.viewModel.ScripSelected);
-            this.scripSearchBox.Configure("ALL");
-            this.scripSearchBox.Configure(true);
-            this.clientSearchBox.SetSource(NorenStores.entityStore);
+            this.scripSearchBox.SetOkName(NorenStores.scripsDb);
+            this.scripSearchBox.Callback(this.viewModel.ScripSelected);
+            this.scripSearchBox.SetSearchKey("ALL");
+            this.scripSearchBox.SetUniqueKeySearch(true);
+            this.clientSearchBox.SetOkName(NorenStores.clientsDb);
         }
         /// <summary>
         /// Argument layout: [0] account code or client id, [1] true selects CNC else MIS, [2] a
@@ -60,7 +59,7 @@ namespace SyvaDex {
                 else {
                     this.viewModel.IsPro = false;
                     this.viewModel.IsCli = true;
-                    this.clientSearchBox.SelectClient(l.ToString(), true, string.Empty);
+                    this.clientSearchBox.SetAccount(l.ToString(), true, string.Empty);
                 }
             }
             var o = h[2];

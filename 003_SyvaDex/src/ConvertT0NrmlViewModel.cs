@@ -348,7 +348,7 @@ namespace SyvaDex
             }
 
             // Returns false with no message, unlike the two checks above.
-            if (hldgItem.Holding == null)
+            if (hldgItem.HoldingData == null)
             {
                 return false;
             }
@@ -378,48 +378,48 @@ namespace SyvaDex
 
             // Holding and collateral are offered together when both are nonzero, and holding alone
             // when only it is. A collateral quantity with zero holding gets no option of its own.
-            if (hldgItem.Holding.HoldingQty != 0 && hldgItem.Holding.CollateralQty != 0)
+            if (hldgItem.HoldingData.HoldingQty != 0 && hldgItem.HoldingData.CollateralQty != 0)
             {
                 resDt = false;
                 isHoldngNColltrl = true;
                 // "#.########" prints up to eight decimals and drops trailing zeros: 12.50 gives
                 // "12.5", 100 gives "100", 0.5 gives ".5".
-                lblHoldNColltr = "Holding Qty: " + hldgItem.Holding.HoldingQty.ToString("#.########") +
-                    " :: Collateral Qty: " + hldgItem.Holding.CollateralQty.ToString("#.########") + " ";
+                lblHoldNColltr = "Holding Qty: " + hldgItem.HoldingData.HoldingQty.ToString("#.########") +
+                    " :: Collateral Qty: " + hldgItem.HoldingData.CollateralQty.ToString("#.########") + " ";
             }
-            else if (hldgItem.Holding.HoldingQty != 0)
+            else if (hldgItem.HoldingData.HoldingQty != 0)
             {
                 resDt = false;
                 isHoldngQty = true;
-                lblHoldnQty = "Holding Qty: " + hldgItem.Holding.HoldingQty.ToString("#.########") + " ";
+                lblHoldnQty = "Holding Qty: " + hldgItem.HoldingData.HoldingQty.ToString("#.########") + " ";
             }
 
-            if (hldgItem.Holding.BrokerCollateralQty != 0)
+            if (hldgItem.HoldingData.BrokerCollateralQty != 0)
             {
                 resDt = false;
                 isBrkColltrlQty = true;
-                lblBrkColltr = "Broker Collateral Qty: " + hldgItem.Holding.BrokerCollateralQty.ToString("#.########") + " ";
+                lblBrkColltr = "Broker Collateral Qty: " + hldgItem.HoldingData.BrokerCollateralQty.ToString("#.########") + " ";
             }
 
-            if (hldgItem.Holding.DpHoldingQty != 0)
+            if (hldgItem.HoldingData.DpHoldingQty != 0)
             {
                 resDt = false;
                 isDPHoldngQty = true;
-                lblDPHoldQty = "DP Holding Qty: " + hldgItem.Holding.DpHoldingQty.ToString("#.########") + " ";
+                lblDPHoldQty = "DP Holding Qty: " + hldgItem.HoldingData.DpHoldingQty.ToString("#.########") + " ";
             }
 
-            if (hldgItem.Holding.BenfHoldingQty != 0)
+            if (hldgItem.HoldingData.BenfHoldingQty != 0)
             {
                 resDt = false;
                 isBenHoldngQty = true;
-                lblBenHoldQty = "Beneficiary Holding: " + hldgItem.Holding.BenfHoldingQty.ToString("#.########") + " ";
+                lblBenHoldQty = "Beneficiary Holding: " + hldgItem.HoldingData.BenfHoldingQty.ToString("#.########") + " ";
             }
 
-            if (hldgItem.Holding.UnplgdHoldingQty != 0)
+            if (hldgItem.HoldingData.UnplgdHoldingQty != 0)
             {
                 resDt = false;
                 isUnpldgQty = true;
-                lblUnpldgQty = "Unpledged Qty: " + hldgItem.Holding.UnplgdHoldingQty.ToString("#.########") + " ";
+                lblUnpldgQty = "Unpledged Qty: " + hldgItem.HoldingData.UnplgdHoldingQty.ToString("#.########") + " ";
             }
 
 
@@ -442,21 +442,21 @@ namespace SyvaDex
 
         public void Convert()
         {
-            if (this.HoldingsItemSelected.Holding == null)
+            if (this.HoldingsItemSelected.HoldingData == null)
             {
                 return;
             }
 
             OmsProtos.Holdings hldings = new OmsProtos.Holdings();
-            hldings.AcctId = this.HoldingsItemSelected.Holding.AcctId;
-            hldings.Product = this.HoldingsItemSelected.Holding.Product;
-            hldings.CollateralMode = this.HoldingsItemSelected.Holding.CollateralMode;
-            hldings.HairCut = this.HoldingsItemSelected.Holding.HairCut;
-            hldings.ClosePrice = this.HoldingsItemSelected.Holding.ClosePrice;
-            hldings.IsCollateral = this.HoldingsItemSelected.Holding.IsCollateral;
-            hldings.BrokerHairCut = this.HoldingsItemSelected.Holding.BrokerHairCut;
-            hldings.UploadPrice = this.HoldingsItemSelected.Holding.UploadPrice;
-            hldings.CollateralCap = this.HoldingsItemSelected.Holding.CollateralCap;
+            hldings.AcctId = this.HoldingsItemSelected.HoldingData.AcctId;
+            hldings.Product = this.HoldingsItemSelected.HoldingData.Product;
+            hldings.CollateralMode = this.HoldingsItemSelected.HoldingData.CollateralMode;
+            hldings.HairCut = this.HoldingsItemSelected.HoldingData.HairCut;
+            hldings.ClosePrice = this.HoldingsItemSelected.HoldingData.ClosePrice;
+            hldings.IsCollateral = this.HoldingsItemSelected.HoldingData.IsCollateral;
+            hldings.BrokerHairCut = this.HoldingsItemSelected.HoldingData.BrokerHairCut;
+            hldings.UploadPrice = this.HoldingsItemSelected.HoldingData.UploadPrice;
+            hldings.CollateralCap = this.HoldingsItemSelected.HoldingData.CollateralCap;
             hldings.Isin = this.HoldingsItemSelected.ISIN;
 
             // Only the first checked kind in this order is sent, and the other kinds stay at their
@@ -464,54 +464,54 @@ namespace SyvaDex
             // fields above and no quantity.
             if (chkHoldngNColltrl)
             {
-                hldings.HoldingQty = this.HoldingsItemSelected.Holding.HoldingQty;
-                hldings.CollateralQty = this.HoldingsItemSelected.Holding.CollateralQty;
+                hldings.HoldingQty = this.HoldingsItemSelected.HoldingData.HoldingQty;
+                hldings.CollateralQty = this.HoldingsItemSelected.HoldingData.CollateralQty;
             }
             else if (chkHoldngQty)
             {
-                hldings.HoldingQty = this.HoldingsItemSelected.Holding.HoldingQty;
+                hldings.HoldingQty = this.HoldingsItemSelected.HoldingData.HoldingQty;
             }
             else if (chkBrkColltrlQty)
             {
-                hldings.BrokerCollateralQty = this.HoldingsItemSelected.Holding.BrokerCollateralQty;
+                hldings.BrokerCollateralQty = this.HoldingsItemSelected.HoldingData.BrokerCollateralQty;
             }
             else if (chkDPHoldngQty)
             {
-                hldings.DpHoldingQty = this.HoldingsItemSelected.Holding.DpHoldingQty;
+                hldings.DpHoldingQty = this.HoldingsItemSelected.HoldingData.DpHoldingQty;
             }
             else if (chkBenHoldngQty)
             {
-                hldings.BenfHoldingQty = this.HoldingsItemSelected.Holding.BenfHoldingQty;
+                hldings.BenfHoldingQty = this.HoldingsItemSelected.HoldingData.BenfHoldingQty;
             }
             else if (chkUnpldgQty)
             {
-                hldings.UnplgdHoldingQty = this.HoldingsItemSelected.Holding.UnplgdHoldingQty;
+                hldings.UnplgdHoldingQty = this.HoldingsItemSelected.HoldingData.UnplgdHoldingQty;
             }
 
             // These four broker collateral splits are copied whenever they are nonzero, whichever
             // kind was picked.
-            if (this.HoldingsItemSelected.Holding.FxBrokerCollateralQty != 0)
+            if (this.HoldingsItemSelected.HoldingData.FxBrokerCollateralQty != 0)
             {
-                hldings.FxBrokerCollateralQty = this.HoldingsItemSelected.Holding.FxBrokerCollateralQty;
+                hldings.FxBrokerCollateralQty = this.HoldingsItemSelected.HoldingData.FxBrokerCollateralQty;
             }
 
-            if (this.HoldingsItemSelected.Holding.EqtBrokerCollateralQty != 0)
+            if (this.HoldingsItemSelected.HoldingData.EqtBrokerCollateralQty != 0)
             {
-                hldings.EqtBrokerCollateralQty = this.HoldingsItemSelected.Holding.EqtBrokerCollateralQty;
+                hldings.EqtBrokerCollateralQty = this.HoldingsItemSelected.HoldingData.EqtBrokerCollateralQty;
             }
 
-            if (this.HoldingsItemSelected.Holding.DerBrokerCollateralQty != 0)
+            if (this.HoldingsItemSelected.HoldingData.DerBrokerCollateralQty != 0)
             {
-                hldings.DerBrokerCollateralQty = this.HoldingsItemSelected.Holding.DerBrokerCollateralQty;
+                hldings.DerBrokerCollateralQty = this.HoldingsItemSelected.HoldingData.DerBrokerCollateralQty;
             }
 
-            if (this.HoldingsItemSelected.Holding.ComBrokerCollateralQty != 0)
+            if (this.HoldingsItemSelected.HoldingData.ComBrokerCollateralQty != 0)
             {
-                hldings.ComBrokerCollateralQty = this.HoldingsItemSelected.Holding.ComBrokerCollateralQty;
+                hldings.ComBrokerCollateralQty = this.HoldingsItemSelected.HoldingData.ComBrokerCollateralQty;
             }
 
-            this.HoldingsItemSelected.Holding.SrcUserId = NorenStores.AppStore.LoggedInUser;
-            this.HoldingsItemSelected.Holding.SrcBrokerId = NorenStores.AppStore.GetTradeBrokerId();
+            hldings.SrcUserId = NorenStores.userData.LoggedInUser;
+            hldings.SrcBrokerId = NorenStores.userData.get_LoggedInBroker();
 
             // The request is sent and the dialog is closed without waiting; the reply goes to the
             // OmsResponse handler.

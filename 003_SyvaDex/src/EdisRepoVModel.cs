@@ -8,7 +8,7 @@ namespace SyvaDex;
 /// <summary>
 ///     View model for UI window
 /// </summary>
-public sealed class EdisRepoVModel : BaseWinViewModel
+public sealed partial class EdisRepoVModel : BaseWinViewModel
 {
 	private EdisRepoWin _edisRepoWin;
 	public bool para1;

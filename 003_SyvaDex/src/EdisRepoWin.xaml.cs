@@ -9,13 +9,6 @@ using System.Windows.Documents;
 using MilaBex;
 using SyreVex;
 using OmsProtos;
-using ReqType = NorenApi.NorenConstants.ReqType;
-using ExtractionType = NorenApi.NorenConstants.ExtractionType;
-using MsgBoxButtons = NorenApi.NorenConstants.MsgBoxButtons;
-using IconType = NorenApi.NorenConstants.IconType;
-using MsgBoxResult = NorenApi.NorenConstants.MsgBoxResult;
-using MessageBox = NorenApi.MessageBox;
-using LogMsgType = NorenApi.NorenConstants.LogMsgType;
 using DevExpress.Xpf.Charts;
 using NorenBluApi; 
 
@@ -56,7 +49,7 @@ namespace SyvaDex
         public override void OnShowWindow(object[] args)
         {
             // Runs before the flags are set, so any refresh it triggers sees the previous mode.
-            _entRepoList.SearchFor();
+            _entRepoList.SetCheckBoxes();
             Title = @"EDIS Report";
             if (args != null && args.Length > 0)
             {

@@ -37,6 +37,12 @@ namespace SyvaDex
                         // The plug-ins' navigation to the position book (UFTActions.RequestNavigate):
                         // the account id goes to PositionsWindow.OnInvokeDockWindow's entity selector.
                         (n.cor(-184477823), typeof(PositionsWindow)),
+                        // The holdings book's add and modify of a holding and of a T1 holding
+                        // (REDHoldingsViewModel.OnAddHoldings / OnAddT1Holdings / OnModify...).
+                        ("Authorized45", typeof(AddHoldingsWindow)),
+                        ("Authorized46", typeof(AddT1HoldingsWindow)),
+                        // The holdings book's conversion of a holding to T0 or normal (OpenConvertWindow).
+                        ("Authorized53", typeof(ConvertT0NrmlWindow)),
                     })
                     {
                         if (!string.IsNullOrEmpty(keyword))

@@ -866,6 +866,14 @@ namespace SyvaDex
         public const string BtnAgreeTxt = "#TextHelper.BtnAgreeTxt";
         public const string ChkTermsToExit = "#TextHelper.ChkTermsToExit";
         public const string BtnExitTxt = "#TextHelper.BtnExitTxt";
+        // Named by EdisRepoVModel.cs: the exchanges of the eDIS report (settings keys) and the segments each reports.
+        public const string StrNse = "NSE";
+        public const string StrBse = "BSE";
+        public const string StrNseFut = "NSE FUT";
+        public const string NseCmAndNseEq = "NSE CM,NSE EQ";
+        public const string NseCdFut = "NSE CD,NSE FUT";
+        public const string BseBseEq = "BSE,BSE EQ";
+        public const string EnterMemberId = "#TextHelper.EnterMemberId";
     }
 
     // Named by ScripsDb.cs.
@@ -2067,6 +2075,8 @@ namespace SyvaDex
     internal static class UFTKeys
     {
         public const string TPinValidStatus = "#UFTKeys.TPinValidStatus";
+        // A role item (T0NrmlBoolToCollapseConverter): the T0/normal conversion of MIS holdings.
+        public const string IsMisProductTOverwriteById = nameof(IsMisProductTOverwriteById);
     }
 
     // Named by TriggerOrderReportViewModel.cs.

@@ -66,8 +66,8 @@ namespace SyvaDex
             {
                 // The store is cleared before the single account is added, so earlier holdings do
                 // not remain in the list.
-                NorenStores.hdStore.ResetHoldingStore();
-                NorenStores.hdStore.AddHoldingStore(strAcctId, strSegment, strScripToken, strExchsegment, strExchtoken);
+                NorenStores.redHoldingsViewModel.ResetHoldingStore();
+                NorenStores.redHoldingsViewModel.AddHoldingStore(strAcctId, strSegment, strScripToken, strExchsegment, strExchtoken);
             }
         }
 

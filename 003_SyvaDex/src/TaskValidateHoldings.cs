@@ -27,7 +27,7 @@ namespace SyvaDex
         public override void Handle(object Data)
         {
             taskReason = Data as string;
-            if (dataAddItem is not null && NorenStores.hdStore is not null)
+            if (dataAddItem is not null && NorenStores.redHoldingsViewModel is not null)
             {
                 // A missing holdings block for the chosen kind returns without TaskComplete, so
                 // later steps never run.
@@ -72,9 +72,9 @@ namespace SyvaDex
                 }
                 // The request's product code is converted to display form, because
                 // HoldingsItem.Product is compared in that form.
-                var addedScripProduct = ExchProd_Data.convProdType(strProdType, UFTDataForm.Display);
+                var addedScripProduct = ExchProd_Data.ConvertProduct(strProdType, UFTDataForm.Display);
 
-                foreach (HoldingsItem hdItem in NorenStores.hdStore.HoldingsList)
+                foreach (HoldingsItem hdItem in NorenStores.redHoldingsViewModel.HoldingsList)
                 {
                     if (addedScripProduct == hdItem.Product && strAcctId == hdItem.AcctId)
                     {

@@ -29,12 +29,15 @@ namespace SyvaDex
                 if (window == null) return;
             }
 
+            // A window's BeforeInvoke step decides first whether it opens (WindowBase, UFT_DockWindow).
             if (window is UFT_DockWindow dockWindow)
             {
+                if (!dockWindow.BeforeInvokeDockWindow(args)) return;
                 UFT_Invoker.InvokeDockWindow(dockWindow, dockWindow.WinCaption?.ToString() ?? winKeyWord, args);
             }
             else if (window is WindowBase windowBase)
             {
+                if (!windowBase.BeforeInvokeWindow(args)) return;
                 UFT_Invoker.InvokeWindow(windowBase, false, args);
             }
         }

@@ -91,6 +91,7 @@ namespace MilaBex
         public const string BrokerLvlFundsGet = "slGtBrkLvlFnds";
         public const string BrokerLvlFundsSet = "slStBrkLvlFnds";
         public const string AddNonPoAHoldings = "crAdNonPoaHldngs";
+        public const string AddHoldings = "crAdHldngs";
         public const string ScripwiseHoldings = "crGtScpHldngs";
         public const string ConvertHolding = "crCnvHldng";
         public const string BulkPayout = "crBlkPyOut";
@@ -464,6 +465,12 @@ namespace MilaBex
         public static bool SendAddNonPoAHoldings(IExtensible holdings)
         {
             return Request("Add non-POA holdings", ReqKeys.AddNonPoAHoldings, holdings);
+        }
+
+        /// <summary>Adds a holding (AddHoldings: a holding or a T1 holding) to an account; the reply is the status alone.</summary>
+        public static bool SendAddHoldings(IExtensible holdings, OnResponse callback)
+        {
+            return Request<Ack>("Add holdings", ReqKeys.AddHoldings, holdings, callback);
         }
 
         public static bool SendConvertHolding(IExtensible holdings, bool bCTBConversion, OnResponse callback)

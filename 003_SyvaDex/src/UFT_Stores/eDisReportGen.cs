@@ -195,7 +195,7 @@ namespace SyvaDex.UFT_Stores
         }
     }
     
-    internal static class eDisReportGen
+    internal static partial class eDisReportGen
     {
         private static int requestId = 0;
         private static bool cdslUpload = false;

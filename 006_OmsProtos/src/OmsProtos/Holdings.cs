@@ -258,6 +258,26 @@ namespace OmsProtos {
     public bool ShouldSerializeNpoaDispQty() => _NPOA_DISP_QTY != null;
     public void ResetNpoaDispQty() => _NPOA_DISP_QTY = null;
 
+    private string _SRC_USER_ID;
+    [global::ProtoBuf.ProtoMember(27, IsRequired = false, Name=@"SRC_USER_ID")]
+    public string SrcUserId
+    {
+      get => _SRC_USER_ID ?? string.Empty;
+      set => _SRC_USER_ID = value;
+    }
+    public bool ShouldSerializeSrcUserId() => _SRC_USER_ID != null;
+    public void ResetSrcUserId() => _SRC_USER_ID = null;
+
+    private string _SRC_BROKER_ID;
+    [global::ProtoBuf.ProtoMember(28, IsRequired = false, Name=@"SRC_BROKER_ID")]
+    public string SrcBrokerId
+    {
+      get => _SRC_BROKER_ID ?? string.Empty;
+      set => _SRC_BROKER_ID = value;
+    }
+    public bool ShouldSerializeSrcBrokerId() => _SRC_BROKER_ID != null;
+    public void ResetSrcBrokerId() => _SRC_BROKER_ID = null;
+
     private global::ProtoBuf.IExtension extensionObject;
     global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
       => global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing);

@@ -49,6 +49,7 @@ namespace OmsServer
             AddOrderHandlers();
             AddBluHandlers();
             AddUiMsgHandlers();
+            AddHoldingsHandlers();
         }
 
         public void Start(int port)
