@@ -9,7 +9,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
-using SyvaDex.Dialogs;
 using static MilaBex.NorenConstants;
 
 namespace SyvaDex
@@ -27,7 +26,7 @@ namespace SyvaDex
         public DealerNetPositionsWindow()
         {
             InitializeComponent();
-            vm = NorenStores.DealerNetPositionsVM;
+            vm = NorenStores.dlrNetPosViewModel;
             DataContext = vm;
             vm.AttachView(this);
 
@@ -63,7 +62,7 @@ namespace SyvaDex
                 vm.IsDealerPriv = NorenStores.userData.UserPrivilege == UserPrev.DEALER_DESK;
                 ucToggleSwitchPendingLmtOrders.Focusable = vm.IsPendingLmtOrdersVisible;
             }
-            vm.IsUserHasSqrOffPrivilege = NorenStores.settingsStore.SettingValue(UFTConstants.MENU_ENABLE_SQROFF, false);
+            vm.IsUserHasSqrOffPrivilege = NorenStores.settingsStore.GetValue(UFTConstants.MENU_ENABLE_SQROFF, false);
             UpdateTreeFilter();
             // Focus is deferred 200 ms through the timer rather than set directly here.
             UFT_Helper.THREAD_TIMER.Invoke(200, () => UFT_DataGrid.Focus());
@@ -147,8 +146,8 @@ namespace SyvaDex
         {
             if (vm.SelectedPositionItem == null) return;
 
-            if (NorenStores.userData.IsMktDataExchange(vm.SelectedPositionItem.ExchSeg))
-                UFT_Invoker.CreateOrderTicket(vm.SelectedPositionItem, true, false, true);
+            if (NorenStores.userData.IsExchSegEnabled(vm.SelectedPositionItem.ExchSeg))
+                UFT_Invoker.InvokeOrderPage1(vm.SelectedPositionItem, true, string.Empty);
         }
 
 
@@ -207,7 +206,7 @@ namespace SyvaDex
 
                 if (item == null) return;
                 e.Handled = true;
-                NorenStores.Router.ShowChart(SpecialCharts.SYMBOLHISTORY, item);
+                UFT_Invoker.InvokeChart(item.mwItem);
             }
         }
 

@@ -90,7 +90,7 @@ namespace SyvaDex
                 // ProdList holds at most the options product. When the new exchange does not carry
                 // it, the list is emptied and the product combo is deselected, so SquareOffCmd
                 // rejects the request.
-                if (NorenStores.userData.GetProducts(sSelectedExchange, UFTConstants.ProductFilter.Default).Contains(sOptionsProduct))
+                if (NorenStores.userData.GetProductTypes(sSelectedExchange, false).Contains(sOptionsProduct))
                 {
                     if (!ProdList.Contains(sOptionsProduct))
                     {
@@ -207,9 +207,9 @@ namespace SyvaDex
             // NavDate carries the day count offset by 10000, e.g. 3 days gives 10003.
             redSqroff.NavDate = 10000 + day;
 
-            // The result comes back through ExpirySquareOffCallBack. This method shows no
+            // The result comes back through UFT_Helper.PlaceRMSSqrOffOrder's reply log. This method shows no
             // confirmation itself.
-            MilaBex.OrderBroker.SendExpirySquareOff(NorenStores.ResponseStore.ExpirySquareOffCallBack, redSqroff);
+            UFT_Helper.PlaceRMSSqrOffOrder(redSqroff, "Expiry square-off " + SelectedExchange);
         }
     }
 }

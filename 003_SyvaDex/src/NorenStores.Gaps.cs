@@ -6,12 +6,6 @@ namespace SyvaDex
     internal static partial class NorenStores
     {
         /// <summary>
-        /// The handler that OMS requests answered by their status alone hand their reply to
-        /// (OmsResponse): the program's reply handler.
-        /// </summary>
-        public static NorenUFTHandler PluginBroker => NorenUFT_Handler;
-
-        /// <summary>
         /// The rows selected in the positions tree (the tree's own list, refilled on each selection).
         /// </summary>
         public static ObservableCollection<SyvaDex.UFT_Stores.PositionsItem> PositionTreeData;

@@ -43,6 +43,11 @@ namespace SyvaDex
                         ("Authorized46", typeof(AddT1HoldingsWindow)),
                         // The holdings book's conversion of a holding to T0 or normal (OpenConvertWindow).
                         ("Authorized53", typeof(ConvertT0NrmlWindow)),
+                        // Windows opened by their role key.
+                        (DealerNetPositionsWindow.RoleKey, typeof(DealerNetPositionsWindow)),
+                        (SLBMPosWindow.RoleKey, typeof(SLBMPosWindow)),
+                        // The expiry square-off: the role key of its other copy (ExpirySquareOff.xaml.cs).
+                        (nameof(ExpirySquareOff), typeof(ExpirySquareOff)),
                     })
                     {
                         if (!string.IsNullOrEmpty(keyword))

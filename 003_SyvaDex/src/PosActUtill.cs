@@ -171,7 +171,7 @@ namespace SyvaDex
                     int confirmRes = -1;
                     bool ignoreOpenOrders = NorenStores.settingsStore.GetValue(UFTConstants.ExitIgnoreOpenOrdersKey, false);
                     UFT_Popup confirmPopup = new UFT_Popup();
-                    confirmPopup.SetCheckBoxOption(NorenConstants.IgnoreOpenOrdersText, ignoreOpenOrders);
+                    confirmPopup.SetCheckOption(NorenConstants.IgnoreOpenOrdersText, ignoreOpenOrders);
                     string msg = string.Concat(NorenConstants.ExitCountPrefix, numExits.ToString(), NorenConstants.ExitCountSuffix);
                     confirmPopup.ShowMessage(null, NorenConstants.ResInfo.ConfirmOrdersMsg, msg, ref confirmRes,
                         MsgBoxButtons.YesNo, IconType.Question, true, string.Empty);
@@ -179,7 +179,7 @@ namespace SyvaDex
                     // saved only after Yes.
                     if (confirmRes != 1)
                         return;
-                    NorenStores.settingsStore.SetValue(UFTConstants.ExitIgnoreOpenOrdersKey, confirmPopup.GetCheckBoxState(), false);
+                    NorenStores.settingsStore.SetValue(UFTConstants.ExitIgnoreOpenOrdersKey, confirmPopup.GetCheckOption(), false);
                 }
 
                 foreach (var posItm in posList)
@@ -201,14 +201,14 @@ namespace SyvaDex
                     // keeps its previous value, which is null unless an earlier iteration set it.
                     if (wlKey != null)
                     {
-                        m_mwItem = ScripsStore.GetWLItemByKey(posItm.UniqueKey, wlKey);
+                        m_mwItem = ScripsStore.GetPeerOnExch(posItm.UniqueKey, wlKey);
                     }
                     // Each position gets a fresh popup, seeded with the last saved
                     // ignore-open-orders choice and wired to rerun the exit if the box is toggled.
                     bool ignoreOpen = NorenStores.settingsStore.GetValue(UFTConstants.ExitIgnoreOpenOrdersKey, false);
                     UFT_Popup exitPopup = new UFT_Popup();
-                    exitPopup.SetCheckBoxOption(NorenConstants.IgnoreOpenOrdersText, ignoreOpen);
-                    exitPopup.SetCheckChangedCallback(OnIgnoreOpenOrdersChanged);
+                    exitPopup.SetCheckOption(NorenConstants.IgnoreOpenOrdersText, ignoreOpen);
+                    exitPopup.SetCheckedChanged(OnIgnoreOpenOrdersChanged);
                     // The preset or custom value chosen here is passed on as orderQty. GetExitQty
                     // gets both raw values separately.
                     if (usePresetQty)
@@ -245,7 +245,7 @@ namespace SyvaDex
                     }
                     // The checkbox state is saved after each position so the next popup starts
                     // from the user's latest choice.
-                    NorenStores.settingsStore.SetValue(UFTConstants.ExitIgnoreOpenOrdersKey, exitPopup.GetCheckBoxState(), false);
+                    NorenStores.settingsStore.SetValue(UFTConstants.ExitIgnoreOpenOrdersKey, exitPopup.GetCheckOption(), false);
                 }
             });
         }
@@ -348,7 +348,7 @@ namespace SyvaDex
                         acct = _SelectedAccount;
                     // The current popup checkbox state is read again here, so a toggle during the
                     // prompt is the value used for the order.
-                    UFT_Helper.MsClose(copyToAccts, _OrderOption, popup.GetCheckBoxState(), !_UsePercentage, false, calledFromLongPress,
+                    UFT_Helper.SendRMSSquareOff(copyToAccts, _OrderOption, popup.GetCheckOption(), !_UsePercentage, false, calledFromLongPress,
                         posItm, orderQty, _CustPercentage, mwItem, acct);
                     m_AsyncUpdateAction?.Invoke();
                     return;
@@ -365,7 +365,7 @@ namespace SyvaDex
                     string acct = null;
                     if (!string.IsNullOrEmpty(_SelectedAccount) || !_SelectedAccount.Equals(NorenConstants.NullStr))
                         acct = _SelectedAccount;
-                    UFT_Helper.MsClose(copyToAccts, _OrderOption, popup.GetCheckBoxState(), !_UsePercentage, false, calledFromLongPress,
+                    UFT_Helper.SendRMSSquareOff(copyToAccts, _OrderOption, popup.GetCheckOption(), !_UsePercentage, false, calledFromLongPress,
                         posItm, orderQty, _CustPercentage, mwItem, acct);
                     m_AsyncUpdateAction?.Invoke();
                 }
@@ -423,7 +423,7 @@ namespace SyvaDex
                     string acct = null;
                     if (!string.IsNullOrEmpty(_SelectedAccount) || !_SelectedAccount.Equals(NorenConstants.NullStr))
                         acct = _SelectedAccount;
-                    UFT_Helper.MsClose(copyToAccts, _OrderOption, popup.GetCheckBoxState(), !_UsePercentage, false, calledFromLongPress,
+                    UFT_Helper.SendRMSSquareOff(copyToAccts, _OrderOption, popup.GetCheckOption(), !_UsePercentage, false, calledFromLongPress,
                         posItm, orderQty, _CustPercentage, mwItem, acct);
                     m_AsyncUpdateAction?.Invoke();
                     return;
@@ -440,7 +440,7 @@ namespace SyvaDex
                         string acct = null;
                         if (!string.IsNullOrEmpty(_SelectedAccount) || !_SelectedAccount.Equals(NorenConstants.NullStr))
                             acct = _SelectedAccount;
-                        UFT_Helper.MsClose(copyToAccts, _OrderOption, popup.GetCheckBoxState(), !_UsePercentage, false, calledFromLongPress,
+                        UFT_Helper.SendRMSSquareOff(copyToAccts, _OrderOption, popup.GetCheckOption(), !_UsePercentage, false, calledFromLongPress,
                             posItm, orderQty, _CustPercentage, mwItem, acct);
                         m_AsyncUpdateAction?.Invoke();
                     }
@@ -605,7 +605,7 @@ namespace SyvaDex
                 orderWleItem = null;
                 if (m_strPosKey != null)
                 {
-                    orderWleItem = ScripsStore.GetWLItemByKey(posItm.UniqueKey, m_strPosKey);
+                    orderWleItem = ScripsStore.GetPeerOnExch(posItm.UniqueKey, m_strPosKey);
                 }
                 // Without a watchlist match the position's own market item is used for the order.
                 if (orderWleItem == null)
@@ -698,7 +698,7 @@ namespace SyvaDex
                             UFT_Helper.MsClose(posItm, NorenConstants.NetBuy, exitQty, calledFrom, custPct, orderWleItem, acctInfo);
                             // The order view refresh is delayed by 1000 ms so it runs after the
                             // order has been submitted.
-                            UFT_Helper.SafeInvoke(1000, () => { UpdateTradeBook(); });
+                            UFT_Helper.THREAD_TIMER.Invoke(1000, () => { UpdateTradeBook(); });
                         }
                     }
                     else if (qtyCheckReqd)
@@ -776,7 +776,7 @@ namespace SyvaDex
                         {
                             hasPlacedAnyOrder = true;
                             UFT_Helper.MsClose(posItm, NorenConstants.NetSell, exitQty, calledFrom, custPct, orderWleItem, acctInfo);
-                            UFT_Helper.SafeInvoke(1000, UpdateTradeBook);
+                            UFT_Helper.THREAD_TIMER.Invoke(1000, UpdateTradeBook);
                         }
                     }
                     else if (qtyCheckReqd)

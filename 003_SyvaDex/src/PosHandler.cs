@@ -138,18 +138,18 @@ internal sealed class PosHandler
                 {//5-11-2019 show notification that order will executed to all limit positions
                     bool c1 = NorenStores.settingsStore.GetValue(UFTConstants.aazv, false);
                     UFT_Popup uFT_Popup = new UFT_Popup();
-                    uFT_Popup.ahus(UFTConstants.bbtn, c1);
+                    uFT_Popup.SetCheckOption(UFTConstants.bbtn, c1);
                     {
                         string cc = UFTConstants.qkbj + posCount.ToString() + UFTConstants.fcfo;
 
-                        uFT_Popup.ahus(null, UFTConstants.cnqf, cc, ref res, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Query);
+                        uFT_Popup.ShowMessage(null, UFTConstants.cnqf, cc, ref res, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Query);
                         // Anything other than 1 (Yes) cancels the whole batch and no position is
                         // touched.
                         if (res != 1)
                         { return; }
                         // Saves the popup's state under the same key it was read from, so the next
                         // popup opens with the same setting.
-                        NorenStores.settingsStore.GetValue(UFTConstants.aazv, uFT_Popup.ahus());                        
+                        NorenStores.settingsStore.SetValue(UFTConstants.aazv, uFT_Popup.GetCheckOption(), false);                        
                     }
                 }
             }
@@ -183,8 +183,8 @@ internal sealed class PosHandler
 
                 bool c1 = NorenStores.settingsStore.GetValue(UFTConstants.aazv, false);
                 UFT_Popup uFT_Popup = new UFT_Popup();
-                uFT_Popup.ahus(UFTConstants.bbtn, c1);
-                uFT_Popup.ahus(OrderQtyFromLmt_Options);
+                uFT_Popup.SetCheckOption(UFTConstants.bbtn, c1);
+                uFT_Popup.SetCheckedChanged(OrderQtyFromLmt_Options);
                 
                 // With pw the order quantity starts from the limit s, otherwise from the trade lot
                 // v.
@@ -238,7 +238,7 @@ internal sealed class PosHandler
                 }
                 // Skipped for flat positions by the continue above, so only handled scrips save
                 // the popup state.
-                NorenStores.settingsStore.GetValue(UFTConstants.aazv, uFT_Popup.ahus()); /*#stateManager#*/
+                NorenStores.settingsStore.SetValue(UFTConstants.aazv, uFT_Popup.GetCheckOption(), false); /*#stateManager#*/
             }
 
         });//InvokeAsync(() =>
@@ -325,7 +325,7 @@ internal sealed class PosHandler
                     infoString = UFTConstants.qvmd + tSymbol + UFTConstants.tnnw + qty.ToString() + UFTConstants.snkq + eType + UFTConstants.wyol;
                 }
                 
-                propPopUp.ahus(null, UFTConstants.cnqf, infoString, ref res, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Query);
+                propPopUp.ShowMessage(null, UFTConstants.cnqf, infoString, ref res, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Query);
             }
 
             // In batch mode there is no per-scrip question, so res stays -1 and the order goes
@@ -339,7 +339,7 @@ internal sealed class PosHandler
                 {
                     prop = eType;
                 }
-                UFT_Helper.ExecuteForLimitTypePos(uptoMax, ao, propPopUp.ahus(),
+                UFT_Helper.SendRMSSquareOff(uptoMax, ao, propPopUp.GetCheckOption(),
                     !pw, false, showError, item,
                    pQty, propValue, mwItem, prop);
             }
@@ -350,7 +350,7 @@ internal sealed class PosHandler
             // the executor.
             if (isOperationFrom_LmtPer)
             {
-                propPopUp.ahus(null, UFTConstants.cygk, UFTConstants.yfif, ref res,
+                propPopUp.ShowMessage(null, UFTConstants.cygk, UFTConstants.yfif, ref res,
                         NorenConstants.MsgBoxButtons.OK, NorenConstants.IconType.Error);
                 if (res == 1)
                 {
@@ -359,7 +359,7 @@ internal sealed class PosHandler
                     {
                         prop = eType;
                     }
-                    UFT_Helper.ExecuteForLimitTypePos(uptoMax, ao, propPopUp.ahus(),
+                    UFT_Helper.SendRMSSquareOff(uptoMax, ao, propPopUp.GetCheckOption(),
                             !pw, false, showError, item,
                            pQty, propValue, mwItem, prop);
                 }
@@ -425,7 +425,7 @@ internal sealed class PosHandler
                     infoString = UFTConstants.tqdu + tSymbol + UFTConstants.tnnw + qty.ToString() + UFTConstants.snkq + eType + UFTConstants.wyol;
                 }
 
-                propPopUp.ahus(null, UFTConstants.cnqf, infoString, ref res, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Query);
+                propPopUp.ShowMessage(null, UFTConstants.cnqf, infoString, ref res, NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Query);
             }
 
             if (isOperationFrom_LmtPer == false || res == 1)//*A
@@ -435,7 +435,7 @@ internal sealed class PosHandler
                 {
                     prop = eType;
                 }
-                UFT_Helper.ExecuteForLimitTypePos(uptoMax, ao, propPopUp.ahus(),
+                UFT_Helper.SendRMSSquareOff(uptoMax, ao, propPopUp.GetCheckOption(),
                     !pw, false, showError, item,
                     pQty, propValue, mwItem, prop);
             }
@@ -444,7 +444,7 @@ internal sealed class PosHandler
         {
             if (isOperationFrom_LmtPer)
             {
-                propPopUp.ahus(null, UFTConstants.cygk, UFTConstants.msnu, ref res,
+                propPopUp.ShowMessage(null, UFTConstants.cygk, UFTConstants.msnu, ref res,
                         NorenConstants.MsgBoxButtons.OK, NorenConstants.IconType.Error);
                 if (res == 1)
                 {
@@ -453,7 +453,7 @@ internal sealed class PosHandler
                     {
                         prop = eType;
                     }
-                    UFT_Helper.ExecuteForLimitTypePos(uptoMax, ao, propPopUp.ahus(),
+                    UFT_Helper.SendRMSSquareOff(uptoMax, ao, propPopUp.GetCheckOption(),
                         !pw, false, showError, item,
                         pQty, propValue, mwItem, prop);
                 }

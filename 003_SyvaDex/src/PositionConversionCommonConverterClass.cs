@@ -3,7 +3,6 @@ using System.Windows.Data;
 using SyvaDex.UFT_Stores;
 using SyreVex;
 using DevExpress.Xpf.Grid;
-using LorbeTra;
 using DevExpress.Xpf.Editors;
 using System.Windows;
 

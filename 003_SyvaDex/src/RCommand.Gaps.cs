@@ -8,5 +8,8 @@ namespace SyvaDex
         public RCommand(Action<T> method) : this(null, method)
         {
         }
+
+        /// <summary>Whether the user's rules allow the command (the dealer net positions' square-off menu).</summary>
+        public bool CanExecute() => MayCommandExecute();
     }
 }

@@ -28,7 +28,7 @@ namespace SyvaDex
             // Scrips are matched on both exchange segment and trading symbol.
             if (mwItem == null)
             {
-                mwItem = ScripsStore.FindUFTScrip(bm.ExchSeg, bm.TradingSymbol);
+                mwItem = ScripsStore.GetByTradingSymbol(bm.ExchSeg, bm.TradingSymbol);
             }
             // This early exit keeps the later ScripInfo reads from dereferencing a null item. Any
             // field that depends on the scrip has to be set after this check.
@@ -46,7 +46,7 @@ namespace SyvaDex
             ExchSeg = bm.ExchSeg;
             // The raw product string from the server is replaced by the value that ExchProd_Data
             // maps for grid display. It is not stored as received.
-            Product = ExchProd_Data.get_enum_from_strvalue(bm.Product, NorenConstants.UFTDataForm.Grid);
+            Product = ExchProd_Data.ConvertProduct(bm.Product, NorenConstants.UFTDataForm.Grid);
             Token = bm.Token;
 
             // Quantities are copied unchanged. They are not scaled by lot size or by the scrip's
@@ -103,7 +103,7 @@ namespace SyvaDex
                 if (string.Equals(_AcctId, value, StringComparison.Ordinal))
                     return;
                 _AcctId = value;
-                OnPropertyRaised(nameof(AcctId));
+                OnPropertyChanged(nameof(AcctId));
             }
         }
 
@@ -118,7 +118,7 @@ namespace SyvaDex
                 if (string.Equals(_ExchSeg, value, StringComparison.Ordinal))
                     return;
                 _ExchSeg = value;
-                OnPropertyRaised(nameof(ExchSeg));
+                OnPropertyChanged(nameof(ExchSeg));
             }
         }
 
@@ -132,7 +132,7 @@ namespace SyvaDex
                 if (string.Equals(_Product, value, StringComparison.Ordinal))
                     return;
                 _Product = value;
-                OnPropertyRaised(nameof(Product));
+                OnPropertyChanged(nameof(Product));
             }
         }
 
@@ -146,7 +146,7 @@ namespace SyvaDex
                 if (string.Equals(_Token, value, StringComparison.Ordinal))
                     return;
                 _Token = value;
-                OnPropertyRaised(nameof(Token));
+                OnPropertyChanged(nameof(Token));
             }
         }
 
@@ -160,7 +160,7 @@ namespace SyvaDex
                 if (_OpenLendQty == value)
                     return;
                 _OpenLendQty = value;
-                OnPropertyRaised(nameof(OpenLendQty));
+                OnPropertyChanged(nameof(OpenLendQty));
             }
         }
 
@@ -174,7 +174,7 @@ namespace SyvaDex
                 if (_OpenBorrowQty == value)
                     return;
                 _OpenBorrowQty = value;
-                OnPropertyRaised(nameof(OpenBorrowQty));
+                OnPropertyChanged(nameof(OpenBorrowQty));
             }
         }
 
@@ -188,7 +188,7 @@ namespace SyvaDex
                 if (_OpenRepayQty == value)
                     return;
                 _OpenRepayQty = value;
-                OnPropertyRaised(nameof(OpenRepayQty));
+                OnPropertyChanged(nameof(OpenRepayQty));
             }
         }
 
@@ -202,7 +202,7 @@ namespace SyvaDex
                 if (_OpenRecallQty == value)
                     return;
                 _OpenRecallQty = value;
-                OnPropertyRaised(nameof(OpenRecallQty));
+                OnPropertyChanged(nameof(OpenRecallQty));
             }
         }
 
@@ -216,7 +216,7 @@ namespace SyvaDex
                 if (_DayLendQty == value)
                     return;
                 _DayLendQty = value;
-                OnPropertyRaised(nameof(DayLendQty));
+                OnPropertyChanged(nameof(DayLendQty));
             }
         }
 
@@ -230,7 +230,7 @@ namespace SyvaDex
                 if (_DayBorrowQty == value)
                     return;
                 _DayBorrowQty = value;
-                OnPropertyRaised(nameof(DayBorrowQty));
+                OnPropertyChanged(nameof(DayBorrowQty));
             }
         }
 
@@ -244,7 +244,7 @@ namespace SyvaDex
                 if (_DayRepayQty == value)
                     return;
                 _DayRepayQty = value;
-                OnPropertyRaised(nameof(DayRepayQty));
+                OnPropertyChanged(nameof(DayRepayQty));
             }
         }
 
@@ -258,7 +258,7 @@ namespace SyvaDex
                 if (_DayRecallQty == value)
                     return;
                 _DayRecallQty = value;
-                OnPropertyRaised(nameof(DayRecallQty));
+                OnPropertyChanged(nameof(DayRecallQty));
             }
         }
 
@@ -272,7 +272,7 @@ namespace SyvaDex
                 if (_CfLendQty == value)
                     return;
                 _CfLendQty = value;
-                OnPropertyRaised(nameof(CfLendQty));
+                OnPropertyChanged(nameof(CfLendQty));
             }
         }
 
@@ -286,7 +286,7 @@ namespace SyvaDex
                 if (_CfBorrowQty == value)
                     return;
                 _CfBorrowQty = value;
-                OnPropertyRaised(nameof(CfBorrowQty));
+                OnPropertyChanged(nameof(CfBorrowQty));
             }
         }
 
@@ -302,7 +302,7 @@ namespace SyvaDex
                 if (_OpenLendAmt == value)
                     return;
                 _OpenLendAmt = value;
-                OnPropertyRaised(nameof(OpenLendAmt));
+                OnPropertyChanged(nameof(OpenLendAmt));
             }
         }
 
@@ -316,7 +316,7 @@ namespace SyvaDex
                 if (_OpenBorrowAmt == value)
                     return;
                 _OpenBorrowAmt = value;
-                OnPropertyRaised(nameof(OpenBorrowAmt));
+                OnPropertyChanged(nameof(OpenBorrowAmt));
             }
         }
 
@@ -330,7 +330,7 @@ namespace SyvaDex
                 if (_OpenRepayAmt == value)
                     return;
                 _OpenRepayAmt = value;
-                OnPropertyRaised(nameof(OpenRepayAmt));
+                OnPropertyChanged(nameof(OpenRepayAmt));
             }
         }
 
@@ -344,7 +344,7 @@ namespace SyvaDex
                 if (_OpenRecallAmt == value)
                     return;
                 _OpenRecallAmt = value;
-                OnPropertyRaised(nameof(OpenRecallAmt));
+                OnPropertyChanged(nameof(OpenRecallAmt));
             }
         }
 
@@ -358,7 +358,7 @@ namespace SyvaDex
                 if (_DayLendAmt == value)
                     return;
                 _DayLendAmt = value;
-                OnPropertyRaised(nameof(DayLendAmt));
+                OnPropertyChanged(nameof(DayLendAmt));
             }
         }
 
@@ -372,7 +372,7 @@ namespace SyvaDex
                 if (_DayBorrowAmt == value)
                     return;
                 _DayBorrowAmt = value;
-                OnPropertyRaised(nameof(DayBorrowAmt));
+                OnPropertyChanged(nameof(DayBorrowAmt));
             }
         }
 
@@ -386,7 +386,7 @@ namespace SyvaDex
                 if (_DayRepayAmt == value)
                     return;
                 _DayRepayAmt = value;
-                OnPropertyRaised(nameof(DayRepayAmt));
+                OnPropertyChanged(nameof(DayRepayAmt));
             }
         }
 
@@ -400,7 +400,7 @@ namespace SyvaDex
                 if (_DayRecallAmt == value)
                     return;
                 _DayRecallAmt = value;
-                OnPropertyRaised(nameof(DayRecallAmt));
+                OnPropertyChanged(nameof(DayRecallAmt));
             }
         }
 
@@ -414,7 +414,7 @@ namespace SyvaDex
                 if (_CfLendAmt == value)
                     return;
                 _CfLendAmt = value;
-                OnPropertyRaised(nameof(CfLendAmt));
+                OnPropertyChanged(nameof(CfLendAmt));
             }
         }
 
@@ -428,7 +428,7 @@ namespace SyvaDex
                 if (_CfBorrowAmt == value)
                     return;
                 _CfBorrowAmt = value;
-                OnPropertyRaised(nameof(CfBorrowAmt));
+                OnPropertyChanged(nameof(CfBorrowAmt));
             }
         }
 
@@ -442,7 +442,7 @@ namespace SyvaDex
                 if (string.Equals(_UserId, value, StringComparison.Ordinal))
                     return;
                 _UserId = value;
-                OnPropertyRaised(nameof(UserId));
+                OnPropertyChanged(nameof(UserId));
             }
         }
 
@@ -456,7 +456,7 @@ namespace SyvaDex
                 if (string.Equals(_TradingSymbol, value, StringComparison.Ordinal))
                     return;
                 _TradingSymbol = value;
-                OnPropertyRaised(nameof(TradingSymbol));
+                OnPropertyChanged(nameof(TradingSymbol));
             }
         }
 
@@ -470,7 +470,7 @@ namespace SyvaDex
                 if (string.Equals(_BrokerId, value, StringComparison.Ordinal))
                     return;
                 _BrokerId = value;
-                OnPropertyRaised(nameof(BrokerId));
+                OnPropertyChanged(nameof(BrokerId));
             }
         }
 
@@ -484,7 +484,7 @@ namespace SyvaDex
                 if (string.Equals(_InstrumentName, value, StringComparison.Ordinal))
                     return;
                 _InstrumentName = value;
-                OnPropertyRaised(nameof(InstrumentName));
+                OnPropertyChanged(nameof(InstrumentName));
             }
         }
 
@@ -498,7 +498,7 @@ namespace SyvaDex
                 if (string.Equals(_RegionId, value, StringComparison.Ordinal))
                     return;
                 _RegionId = value;
-                OnPropertyRaised(nameof(RegionId));
+                OnPropertyChanged(nameof(RegionId));
             }
         }
 
@@ -514,7 +514,7 @@ namespace SyvaDex
                 if (Object.Equals(_mwItem, value))
                     return;
                 _mwItem = value;
-                OnPropertyRaised(nameof(mwItem));
+                OnPropertyChanged(nameof(mwItem));
             }
         }
 
@@ -528,7 +528,7 @@ namespace SyvaDex
                 if (_PreciPoints == value)
                     return;
                 _PreciPoints = value;
-                OnPropertyRaised(nameof(PreciPoints));
+                OnPropertyChanged(nameof(PreciPoints));
             }
         }
     }

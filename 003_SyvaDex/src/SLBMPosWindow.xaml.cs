@@ -3,7 +3,6 @@ using DevExpress.Xpf.Grid;
 using NewsApi;
 using MilaBex;
 using NorenBluApi;
-using NorenExtension;
 using SyreVex;
 using System;
 using System.Collections.Concurrent;
@@ -33,8 +32,8 @@ namespace SyvaDex
             // fire.
             viewModel = new SLBMPosWindowViewModel();
             this.DataContext = viewModel;
-            viewModel.mDockWindow = this;
-            ETypesViewer.Init_ComboList();
+            viewModel.wtp(this);
+            ETypesViewer.OnlyCustSearch();
         }
 
         public override void OnInvokeDockWindow(object[] ParaList)
@@ -42,7 +41,7 @@ namespace SyvaDex
             base.OnInvokeDockWindow(ParaList);
             // Each time the window is invoked, the type selection is reset to the empty value, so
             // a choice from an earlier opening does not carry over.
-            ETypesViewer.Set_SelectedItem_AsValue(string.Empty);
+            ETypesViewer.SetFilterFocus(string.Empty);
         }
 
         /// <summary>
@@ -51,7 +50,7 @@ namespace SyvaDex
         /// </summary>
         public override bool BeforeInvokeDockWindow(object[] ParaList)
         {
-            if (NorenStores.Instance.MyRoles.Contains(SLBMPosWindow.RoleKey) == false)
+            if (UFT_Helper.IsRoleEnabled(SLBMPosWindow.RoleKey) == false)
             {
                 UFT_Helper.ShowMessageBox(null, UFT_StrCons.ADD_ROLE_ID_FIRST, StatusMessages.MSG_ADD_ROLE_TO_SUBSCRIBE_OHLCV(SLBMPosWindow.RoleKey), NorenConstants.IconType.Warning);
                 return false;

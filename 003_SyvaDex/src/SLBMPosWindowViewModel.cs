@@ -1,5 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
+using MilaBex;
 using ProtoBuf;
 
 namespace SyvaDex;
@@ -24,8 +25,8 @@ public sealed class SLBMPosWindowViewModel : BaseWinViewModel {
 	/// </summary>
 	internal void wtp(SLBMPosWindow cbos) {
 		_window = cbos;
-		_window.wtd.nfm(new ETypesViewer.hx(wtp));
-		_window.wtd.nfm(new Action(wtp));
+		_window.ETypesViewer.SetSelectionCallback(new ETypesViewer.EntityDoubleClickedCallback(wtp));
+		_window.ETypesViewer.SetEntityChangedCallBack(new Action(wtp));
 		return;
 	}
 
@@ -104,7 +105,7 @@ public sealed class SLBMPosWindowViewModel : BaseWinViewModel {
 		// selection.
 		MilaBex.NorenConstants.EntityType et = NorenConstants.EntityType.OFS;
 
-		_window.wtd.nfm(ref et, ref sSelectedEntityText);
+		_window.ETypesViewer.SelectedEntity(ref et, ref sSelectedEntityText);
 
 		CurrentEntityType = et;
 	}
@@ -167,7 +168,7 @@ public sealed class SLBMPosWindowViewModel : BaseWinViewModel {
 
 		MilaBex.NorenConstants.EntityType et = NorenConstants.EntityType.OFS;
 
-		_window.wtd.nfm(ref et, ref sSelectedEntityText);
+		_window.ETypesViewer.SelectedEntity(ref et, ref sSelectedEntityText);
 
 		CurrentEntityType = et;
 

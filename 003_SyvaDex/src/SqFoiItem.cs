@@ -33,7 +33,7 @@ namespace SyvaDex
                 // Skips when unchanged, so no duplicate notification and no needless list edits.
                 if (IsFieldVisible == value) return;
 
-                var currPrefferdFlds = owner.PrefferdFields;
+                var currPrefferdFlds = owner.HMap;
 
                 if (value)
                 {

@@ -2041,6 +2041,36 @@ namespace SyvaDex
         public const string SquareOffFullMenuKey = "#UFT_MenuKeys.SquareOffFullMenuKey";
     }
 
+    // Named by ExpirySquareOffVModel.cs: the user setting (config data) listing the exchanges left out of the expiry square-off.
+    internal static class StatusCodes
+    {
+        public const string ExpirySquareOffConfigKey = nameof(ExpirySquareOffConfigKey);
+    }
+
+    // Named by SLBMPosWindow.xaml.cs: the role item its window is gated on (compared with the user's roles).
+    internal static class KeyStore
+    {
+        public static string Get_OrdersPnl_RoleName() => "ORDERS_PNL";
+    }
+
+    // Named by SLBMPosWindow.xaml.cs.
+    internal static class UFT_StrCons
+    {
+        public const string ADD_ROLE_ID_FIRST = "#UFT_StrCons.ADD_ROLE_ID_FIRST";
+    }
+
+    // Named by SLBMPosWindow.xaml.cs: the text names the role to add.
+    internal static class StatusMessages
+    {
+        public static string MSG_ADD_ROLE_TO_SUBSCRIBE_OHLCV(string role) => "#StatusMessages.MSG_ADD_ROLE_TO_SUBSCRIBE_OHLCV " + role;
+    }
+
+    // Named by DealerNetPositionsWindow.xaml.cs: its role key (a role item, as the server's role master names them).
+    internal static class UFT_Theme
+    {
+        public const string DEALER_NET_POSITIONS = nameof(DEALER_NET_POSITIONS);
+    }
+
     // Named by ReportGeneratorWindow.xaml.cs.
     internal static class NorenVariables
     {

@@ -131,6 +131,7 @@ namespace MilaBex
         public const string NslbTradesRegion = "slbmGtTrds:R";
         public const string NslbTradesAll = "slbmGtTrds";
         public const string EdisReport = "crGtEdisRpt";
+        public const string SlbmPositions = "slbmGtPos";
         public const string EdisReportNsdl = "crGtEdisRpt:N";
         public const string EdisReportMF = "crGtEdisRpt:MF";
         public const string PrevQR = "crGtPrvQr";
@@ -870,6 +871,12 @@ namespace MilaBex
         public bool NSLBTradeAll(OnResponse callback, object reqNo)
         {
             return Request<CfSlbmTradeUpdate>("NSLB trades", ReqKeys.NslbTradesAll, KeysOf(), callback, Text(reqNo));
+        }
+
+        /// <summary>The securities lending and borrowing positions of an entity; reqNo comes back as the echo.</summary>
+        public bool GetSLBMPositions(OnResponse callback, object entity, object reqNo)
+        {
+            return Request<GetSlbmPositions>("SLBM positions of " + entity, ReqKeys.SlbmPositions, KeysOf(entity), callback, Text(reqNo));
         }
 
         /// <summary>The eDIS (CDSL) report rows; reqNo comes back as the echo of every row and of the end.</summary>

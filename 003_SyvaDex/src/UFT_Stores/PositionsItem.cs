@@ -14,7 +14,7 @@ namespace SyvaDex.UFT_Stores
     /// quantities, values and average prices in rupees, MToM/PNL recomputed on every LTP change.
     /// Every setter stores and notifies only on a real change.
     /// </summary>
-    public sealed class PositionsItem : ObservableObject, IDisposable
+    public sealed partial class PositionsItem : ObservableObject, IDisposable
     {
         /// <summary>A setting (false when it is absent) kept for the position screens.</summary>
         public static bool afvv { get; set; }
@@ -136,6 +136,10 @@ namespace SyvaDex.UFT_Stores
             NetQty = NetBuyQty - NetSellQty;
             buyAmt = dayBuyAmt + cfBuyAmt;
             sellAmt = daySellAmt + cfSellAmt;
+            dayBuyPaise = dayBuyAmt;
+            daySellPaise = daySellAmt;
+            cfBuyPaise = cfBuyAmt;
+            cfSellPaise = cfSellAmt;
         }
 
         private long buyAmt;
@@ -413,6 +417,10 @@ namespace SyvaDex.UFT_Stores
             NetQty = other.NetQty;
             buyAmt = other.buyAmt;
             sellAmt = other.sellAmt;
+            dayBuyPaise = other.dayBuyPaise;
+            daySellPaise = other.daySellPaise;
+            cfBuyPaise = other.cfBuyPaise;
+            cfSellPaise = other.cfSellPaise;
             ltpFromRecord = other.ltpFromRecord;
             undLtpFromRecord = other.undLtpFromRecord;
             LTP = other.LTP;

@@ -50,6 +50,7 @@ namespace OmsServer
             AddBluHandlers();
             AddUiMsgHandlers();
             AddHoldingsHandlers();
+            AddPositionRiskHandlers();
         }
 
         public void Start(int port)

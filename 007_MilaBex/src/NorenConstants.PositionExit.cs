@@ -1,0 +1,55 @@
+namespace MilaBex
+{
+    /// <summary>
+    /// Constants the position exit helper (SyvaDex PosActUtill, and PosHandler under other names)
+    /// names on NorenConstants: the account markers it compares, the sides and products of an
+    /// exit, and the texts of its prompts (shown only: placeholders of their name, as the other
+    /// texts the code does not hold).
+    /// </summary>
+    public static partial class NorenConstants
+    {
+        // The account selector's "no account" entry and its combined net-positions view (compared).
+        public const string NullStr = nameof(NullStr);
+        public const string NetPositions = nameof(NetPositions);
+
+        // An exit buys back a short (B) or sells a long (S); cover-order positions are not exited here.
+        public const string NetBuy = "B";
+        public const string NetSell = "S";
+        public const string NetCover = "CO";
+        // The product whose expiring positions the expiry square-off closes (SyvaDex ExpirySquareOffVModel).
+        public const string OptionsExchCD = "NRML";
+
+        // The same two products under the names the exit by limit (SyvaDex PosHandler) gives them.
+        public const string axdu = NetCover;
+        public const string awqk = NetSell;
+
+        public const string SelectSingleAccountMsg = "#NorenConstants.SelectSingleAccountMsg";
+        public const string NoPositionsToExitMsg = "#NorenConstants.NoPositionsToExitMsg";
+        public const string NoPositionsFoundMsg = "#NorenConstants.NoPositionsFoundMsg";
+        public const string InvalidPercentageMsg = "#NorenConstants.InvalidPercentageMsg";
+        public const string NoQtyToExitMsg = "#NorenConstants.NoQtyToExitMsg";
+        public const string NoBuyQtyToExitMsg = "#NorenConstants.NoBuyQtyToExitMsg";
+        public const string NoSellQtyToExitMsg = "#NorenConstants.NoSellQtyToExitMsg";
+        public const string CustQtyZeroMsg = "#NorenConstants.CustQtyZeroMsg";
+        public const string PctQtyZeroMsg = "#NorenConstants.PctQtyZeroMsg";
+        public const string IgnoreOpenOrdersText = "#NorenConstants.IgnoreOpenOrdersText";
+        public const string ExitCountPrefix = "#NorenConstants.ExitCountPrefix";
+        public const string ExitCountSuffix = "#NorenConstants.ExitCountSuffix";
+        public const string ProductExitNotAllowedFmt = "#NorenConstants.ProductExitNotAllowedFmt {0}";
+        public const string ExitBuyMsg = "#NorenConstants.ExitBuyMsg";
+        public const string ExitSellMsg = "#NorenConstants.ExitSellMsg";
+        public const string AccountSuffix = "#NorenConstants.AccountSuffix";
+        public const string BuyAccountSuffix = "#NorenConstants.BuyAccountSuffix";
+        public const string SellAccountSuffix = "#NorenConstants.SellAccountSuffix";
+
+        /// <summary>Captions and pieces of the exit prompts.</summary>
+        public static class ResInfo
+        {
+            public const string WarningText = "#NorenConstants.ResInfo.WarningText";
+            public const string InfoText = "#NorenConstants.ResInfo.InfoText";
+            public const string ConfirmOrdersMsg = "#NorenConstants.ResInfo.ConfirmOrdersMsg";
+            public const string QtyIs = "#NorenConstants.ResInfo.QtyIs";
+            public const string CloseBracket = "#NorenConstants.ResInfo.CloseBracket";
+        }
+    }
+}
