@@ -14,7 +14,7 @@ namespace SyvaDex
             viewModel = new BlockFundsWinVM();
             DataContext = viewModel;
             viewModel.PageLoad(this);
-            eTypesSelector.InitEntityTable();
+            eTypesSelector.OnlyCustSearch();
             eTypesSelector.PreviewKeyDown += ETypesSelector_PreviewKeyDown;
             this.eTypesSelector.MouseDoubleClick += ETypesSelector_MouseDoubleClick;
         }
@@ -43,7 +43,7 @@ namespace SyvaDex
 
             // The passed account is set before the refresh, though RefreshAvailableCash then reads
             // the account from the selector.
-            eTypesSelector.CanDisableCurrentEntity(values[0].ToString());
+            eTypesSelector.SelectEntity(values[0].ToString());
             viewModel.SelectedAcc = values[0].ToString();
             viewModel.RefreshAvailableCash();
         }

@@ -46,7 +46,7 @@ namespace SyvaDex
                     return;
                 _accid = value;
 
-                RaisePropertyChange(nameof(SelectedAcc));
+                RaisePropertyChanged(nameof(SelectedAcc));
             }
         }
         public double dAvailCash
@@ -58,7 +58,7 @@ namespace SyvaDex
                     return;
 
                 _dAvailCash = value;
-                RaisePropertyChange(nameof(dAvailCash));
+                RaisePropertyChanged(nameof(dAvailCash));
             }
         }
 
@@ -70,7 +70,7 @@ namespace SyvaDex
                 if (string.Equals(_sAvailCash, value))
                     return;
                 _sAvailCash = value;
-                RaisePropertyChange(nameof(sAvailCash));
+                RaisePropertyChanged(nameof(sAvailCash));
             }
         }
 
@@ -82,7 +82,7 @@ namespace SyvaDex
                 if (String.Equals(_sCashTxt, value))
                     return;
                 _sCashTxt = value;
-                RaisePropertyChange(nameof(sCashTxt));
+                RaisePropertyChanged(nameof(sCashTxt));
             }
         }
         public RelayCommand cmdBlock
@@ -93,7 +93,7 @@ namespace SyvaDex
                 if (Object.Equals(_Block, value))
                     return;
                 _Block = value;
-                RaisePropertyChange(nameof(cmdBlock));
+                RaisePropertyChanged(nameof(cmdBlock));
             }
         }
         public RelayCommand cmdUnblock
@@ -104,11 +104,11 @@ namespace SyvaDex
                 if (Object.Equals(_Unblcok, value))
                     return;
                 _Unblcok = value;
-                RaisePropertyChange(nameof(cmdUnblock));
+                RaisePropertyChanged(nameof(cmdUnblock));
             }
         }
 
-        public ObservableCollection<string> EnabledAccounts => NorenStores.ObTradeFundLimits.GetEnabledAccountIDs();        
+        public ObservableCollection<string> EnabledAccounts => NorenStores.entityStore.GetActiveAccounts();        
 
         internal void PageLoad(BlockFundsWin win)
         {
@@ -125,7 +125,7 @@ namespace SyvaDex
             {
                 if (dCashToBlock > dAvailCash)
                 {
-                    UFT_Helper.ShowMessageBox(win, "Block Cash", "Cannot Block. Required Cash Value exceeds Available Cash.", icon: IconType.Error);
+                    UFT_Helper.ShowMessageBox(win, "Block Cash", "Cannot Block. Required Cash Value exceeds Available Cash.", IconType.Error);
                     win.edBlocking.Focus();
                     return;
                 }
@@ -134,7 +134,7 @@ namespace SyvaDex
             // hard upper limit.
             if (dCashToBlock <= 0 || dCashToBlock > 999999999999.9999)
             {
-                UFT_Helper.ShowMessageBox(win, "Block Cash", "Cash Value supported range: 0 to 99999999999.", icon: IconType.Error);
+                UFT_Helper.ShowMessageBox(win, "Block Cash", "Cash Value supported range: 0 to 99999999999.", IconType.Error);
                 win.edBlocking.Focus();
                 return;
             }
@@ -189,13 +189,13 @@ namespace SyvaDex
 
                         if (returnData.ReqStatus == "Successful")
                         {
-                            UFT_Helper.ShowMessageBox(win, "", $"{sMsg} Success!!", icon: IconType.Info);
+                            UFT_Helper.ShowMessageBox(win, "", $"{sMsg} Success!!", IconType.Info);
                             RefreshAvailableCash();
                         }
                         else
                         {
-                            UFT_Helper.ShowMessageBox(win, "Request Failed", $"{sMsg} Failed", icon: IconType.Error);
-                            UFT_Helper.WriteLogMessage(returnData.RejReason, "Response", LogMsgType.Critical);
+                            UFT_Helper.ShowMessageBox(win, "Request Failed", $"{sMsg} Failed", IconType.Error);
+                            UFT_Helper.ShowLogMessage(returnData.RejReason, "Response", LogMsgType.Critical);
                         }
                     }
                 }
@@ -213,7 +213,7 @@ namespace SyvaDex
             EntityType iET = EntityType.BankAcct;
             // The selector decides the entity; an empty id means nothing is selected and no
             // request is made.
-            win.eTypesSelector.GetEntity(ref iET, ref id);
+            win.eTypesSelector.SelectedEntity(ref iET, ref id);
 
             if (string.IsNullOrEmpty(id))
             {

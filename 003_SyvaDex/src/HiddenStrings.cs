@@ -1,6 +1,6 @@
 // Stand-in for the program's hidden strings (the obfuscator's string table behind n.cor, x.cor, i.cor,
 // StringPool.Get/Text, StringTable.Get, Localizer.cor, ObfuscatedStrings.Get, m.c, App.ria and IN).
-// Also reached as IN(id), C47.E67(id), WpfFuncns.Decrypt(cipher text) and the string fields
+// Also reached as IN(id), C47.E67(id), WpfFuncns.Decrypt(cipher text), CommonUtil.Dec(encoded text) and the string fields
 // I1i1lii1IlIi.string_N.
 // It decodes nothing and holds no text: each id gives an opaque placeholder made from the id, so that
 // distinct ids stay distinct. The real strings are unknown.
@@ -86,5 +86,16 @@ namespace SyvaDex
     public static class WpfFuncns
     {
         public static string Decrypt(string cipherText) => "#" + cipherText;
+    }
+
+    /// <summary>
+    /// Reached as <c>CommonUtil.EncLogin(CommonUtil.Dec(text))</c> (RedProfilesWin's role key): Dec gives
+    /// an opaque placeholder made from the encoded text; EncLogin passes it on as it is.
+    /// </summary>
+    public static class CommonUtil
+    {
+        public static string Dec(string encoded) => "#" + encoded;
+
+        public static string EncLogin(string text) => text;
     }
 }

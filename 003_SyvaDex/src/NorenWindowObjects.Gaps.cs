@@ -46,6 +46,10 @@ namespace SyvaDex
                         // Windows opened by their role key.
                         (DealerNetPositionsWindow.RoleKey, typeof(DealerNetPositionsWindow)),
                         (SLBMPosWindow.RoleKey, typeof(SLBMPosWindow)),
+                        (RedViewLimitWindow.RoleKey, typeof(RedViewLimitWindow)),
+                        (RedUpdateLimitsWindow.RoleKey, typeof(RedUpdateLimitsWindow)),
+                        // Also the view limits' block reason (RedViewLimitsViewModel.ViewBlockReason: "BlockFundsWin").
+                        (BlockFundsWin.RoleKey, typeof(BlockFundsWin)),
                         // The expiry square-off: the role key of its other copy (ExpirySquareOff.xaml.cs).
                         (nameof(ExpirySquareOff), typeof(ExpirySquareOff)),
                     })

@@ -5,7 +5,7 @@ using SyreVex;
 using MilaBex;
 using SyvaDex.UFT_Stores;
 using OmsProtos;
-using static SyvaDex.UFT_Stores.UFT_Constants;
+using static SyvaDex.UFTConstants;
 using static MilaBex.NorenConstants;
 
 

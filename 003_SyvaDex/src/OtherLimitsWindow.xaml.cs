@@ -2,7 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using SyreVex;
 using SyvaDex.UFT_Stores;
-using static SyvaDex.UFT_Stores.UFT_Constants;
+using static SyvaDex.UFTConstants;
 
 namespace SyvaDex
 {

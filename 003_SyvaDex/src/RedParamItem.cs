@@ -8,7 +8,7 @@ namespace SyvaDex
     /// (segment or exchange, optionally with a product), with the entity's account details. A
     /// row built for a request before the reply comes holds default values (isDefaultValue).
     /// </summary>
-    public sealed class RedParamItem : SyreVex.ObservableObject
+    public sealed partial class RedParamItem : SyreVex.ObservableObject
     {
         /// <summary>
         /// The limits of the row (never null).

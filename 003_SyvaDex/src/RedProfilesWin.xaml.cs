@@ -16,8 +16,8 @@ namespace SyvaDex
             InitializeComponent();
             // The profiles store is the binding source, so SelectedRule on the rules grid resolves
             // against it.
-            DataContext = NorenStores.NS_Profiles;
-            NorenStores.NS_Profiles.SetMainWindow( this );   
+            DataContext = NorenStores.redProfilesViewModel;
+            NorenStores.redProfilesViewModel.SetMainWindow( this );   
         }
       
 
@@ -34,7 +34,7 @@ namespace SyvaDex
             }
             catch (Exception ex)
             {
-                UFT_Helper.WriteException( ex);
+                UFT_Helper.LogException( ex);
             }
         }
 
@@ -51,15 +51,15 @@ namespace SyvaDex
         {
             base.OnInvokeDockWindow(args);
             // The profile page trigger runs only while the application is still starting up.
-            if (NorenStores.AppStatus_E == NorenConstants.AppStatus.StartUp)
+            if (NorenStores.AppStatus == NorenConstants.AppStatus.StartUp)
             {
-                NorenStores.NS_Profiles.OnPageTrigger_PLM();
+                NorenStores.redProfilesViewModel.OnPageTrigger_PLM();
             }               
         }
  
         private void PL_GridCtl_OnRowDoubleClick(object sender, RowDoubleClickEventArgs e)
         {            
-            NorenStores.NS_Profiles.CommandM_ActivateControls();        
+            NorenStores.redProfilesViewModel.CommandM_ActivateControls();        
         }
 
         private void PL_GridCtl_OnRowClick(object sender, MouseButtonEventArgs e)
@@ -69,22 +69,22 @@ namespace SyvaDex
             {              
                 // Only a click on a cell in the first visible column toggles a rule; clicks
                 // elsewhere just select the row.
-                if (hitInfo.Column.ActualVisibleIndex == 0 && NorenStores.NS_Profiles.SelectedRule != null)
+                if (hitInfo.Column.ActualVisibleIndex == 0 && NorenStores.redProfilesViewModel.SelectedRule != null)
                 {
                     // The flag is flipped before the toggling command runs, so the command sees
                     // the new state.
-                    NorenStores.NS_Profiles.SelectedRule.bCheck = !NorenStores.NS_Profiles.SelectedRule.bCheck;
-                    NorenStores.NS_Profiles.CommandM_InitiateToggling_AC();                   
+                    NorenStores.redProfilesViewModel.SelectedRule.bCheck = !NorenStores.redProfilesViewModel.SelectedRule.bCheck;
+                    NorenStores.redProfilesViewModel.CommandM_InitiateToggling_AC();                   
                 }
             }
         }
 
         private void RulesTable_OnRowDoubleClick(object sender, RowDoubleClickEventArgs e)
         {
-            if (NorenStores.NS_Profiles.SelectedRule != null)
+            if (NorenStores.redProfilesViewModel.SelectedRule != null)
             {
-                NorenStores.NS_Profiles.SelectedRule.bCheck = !NorenStores.NS_Profiles.SelectedRule.bCheck;
-                NorenStores.NS_Profiles.CommandM_InitiateToggling_AC();
+                NorenStores.redProfilesViewModel.SelectedRule.bCheck = !NorenStores.redProfilesViewModel.SelectedRule.bCheck;
+                NorenStores.redProfilesViewModel.CommandM_InitiateToggling_AC();
             }
         }
 
@@ -93,8 +93,8 @@ namespace SyvaDex
             // Only edits that pass validation mark the parameters as changed.
             if (e.IsValid)
             {
-                if(NorenStores.NS_Profiles is not null)
-                    NorenStores.NS_Profiles.OnParamValueChange = true;
+                if(NorenStores.redProfilesViewModel is not null)
+                    NorenStores.redProfilesViewModel.OnParamValueChange = true;
             }            
         }
 
@@ -102,7 +102,7 @@ namespace SyvaDex
         {
             // A rejected entry clears the change flag, so an invalid value is never reported as a
             // parameter change.
-            NorenStores.NS_Profiles.OnParamValueChange = false;
+            NorenStores.redProfilesViewModel.OnParamValueChange = false;
         }
     }
 }

@@ -29,10 +29,10 @@ namespace SyvaDex
             NorenStores.redViewLimitsViewModel.isUpdate = true;
             ModeInfo = true.ToString();
             DataContext = NorenStores.redViewLimitsViewModel;
-            NorenStores.redViewLimitsViewModel.wkp(entityViewer);
+            NorenStores.redViewLimitsViewModel.SetTUIReport(entityViewer);
             // Only the two privileges checked here keep the update menu item; every other
             // privilege has it hidden.
-            if (NorenStores.userData.UserPrivilege != NorenConstants.UserPrev._da && NorenStores.userData.UserPrivilege != NorenConstants.UserPrev._fd)
+            if (NorenStores.userData.UserPrivilege != NorenConstants.UserPrev.UF && NorenStores.userData.UserPrivilege != NorenConstants.UserPrev.RD)
             {
                 updateMenuItem.Visibility = System.Windows.Visibility.Collapsed;
             }
@@ -46,7 +46,7 @@ namespace SyvaDex
         public override void OnInvokeDockWindow(object[] args)
         {
             base.OnInvokeDockWindow(args);
-            entityViewer.nfm(string.Empty);
+            entityViewer.SetFilterFocus(string.Empty);
             if (!layoutRestored)
             {
                 layoutRestored = true;
@@ -66,11 +66,11 @@ namespace SyvaDex
                 if (NorenStores.redViewLimitsViewModel.bRefreshAll) return;
                 string text = string.Empty;
                 NorenConstants.EntityType type = NorenConstants.EntityType.ComapnyRedLimits;
-                entityViewer.nfm(ref type, ref text);
+                entityViewer.SelectedEntity(ref type, ref text);
                 // When no entity is selected, nfv is called before the reload.
                 if (string.IsNullOrEmpty(text))
-                    entityViewer.nfv();
-                NorenStores.redViewLimitsViewModel.aipi();
+                    entityViewer.SelectFirstEntity();
+                NorenStores.redViewLimitsViewModel.Resend_AddReq();
             }
         }
 
@@ -81,7 +81,7 @@ namespace SyvaDex
             if (NorenStores.redViewLimitsViewModel.SelectedItem == null) return;
             try
             {
-                UFT_Invoker.acod(NorenStores.redViewLimitsViewModel.SelectedItem, string.Empty);
+                UFT_Invoker.InvokeWindow_RedSetLimits(NorenStores.redViewLimitsViewModel.SelectedItem, string.Empty);
                 // Profiles are requested before the entity limits, and both answers go to handlers
                 // on qwf.
                 MilaBex.ReqBroker.SendGetREDProfiles(new OnResponse(NorenStores.NorenUFT_Handler.OnUpdateMsgReceived), -1);
@@ -97,7 +97,7 @@ namespace SyvaDex
                     redGetParamInput.ExchSeg = limits.ExchSeg;
                 if (limits.ShouldSerializeProduct())
                     redGetParamInput.Product = limits.Product;
-                MilaBex.ReqBroker.ReqGetEntityLimitsToSet(new OnResponse(NorenStores.NorenUFT_Handler.rme), redGetParamInput, true, null);
+                MilaBex.ReqBroker.ReqGetEntityLimitsToSet(new OnResponse(NorenStores.NorenUFT_Handler.OnGetRedParam), redGetParamInput, true, null);
             }
             catch { }
         }
@@ -107,18 +107,18 @@ namespace SyvaDex
             base.OnDockWindowClose();
             // The shared view model is cleaned up on close because it stays in the store after the
             // window has gone.
-            NorenStores.redViewLimitsViewModel.aipf();
-            NorenStores.redViewLimitsViewModel.aipd();
-            NorenStores.redViewLimitsViewModel.aiph();
+            NorenStores.redViewLimitsViewModel.ClearLimits();
+            NorenStores.redViewLimitsViewModel.ClearPositions();
+            NorenStores.redViewLimitsViewModel.ClearUnderlyingSPANMargin();
         }
 
         private void OnPositionsGridRowDoubleClick(object sender, RowDoubleClickEventArgs e)
         {
             if (NorenStores.redViewLimitsViewModel.SelectedPositionItem == null) return;
             // The position is opened only if ajdt accepts its exchange segment.
-            if (NorenStores.userData.ajdt(NorenStores.redViewLimitsViewModel.SelectedPositionItem.ExchSeg))
+            if (NorenStores.userData.IsExchClassificationDer(NorenStores.redViewLimitsViewModel.SelectedPositionItem.ExchSeg))
             {
-                UFT_Invoker.acod(NorenStores.redViewLimitsViewModel.SelectedPositionItem, false, false, false);
+                UFT_Invoker.InvokeWindow_PositionsView(NorenStores.redViewLimitsViewModel.SelectedPositionItem, false, false, false);
             }
         }
 

@@ -28,11 +28,11 @@ namespace SyvaDex
             NorenStores.redLimitsViewModel.isUpdate = false;
             ModeInfo = false.ToString();
             DataContext = NorenStores.redLimitsViewModel;
-            NorenStores.redLimitsViewModel.wkp(entityViewer);
+            NorenStores.redLimitsViewModel.SetTUIReport(entityViewer);
             // For this privilege, nfq is called on the entity picker.
-            if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev._ea)
+            if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.CLIENT)
             {
-                entityViewer.nfq();
+                entityViewer.OnlyCustSearch();
             }
         }
 
@@ -47,7 +47,7 @@ namespace SyvaDex
             // window opens.
             if (args != null && args.Length > 1)
             {
-                if (!NorenStores.entityStore.aijm(args[1].ToString()))
+                if (!NorenStores.entityStore.ClientIdExist(args[1].ToString()))
                 {
                     UFT_Helper.ShowMessageBox(null, "Insuffient Privilege..", "View-Limit", NorenConstants.IconType.Error);
                     return false;
@@ -70,12 +70,12 @@ namespace SyvaDex
                 string id = args[1].ToString();
                 // The requested entity is selected and its data loaded right away; with no id the
                 // picker starts with no entity.
-                entityViewer.nfn(id);
-                NorenStores.redLimitsViewModel.aipi();
+                entityViewer.SelectEntity(id);
+                NorenStores.redLimitsViewModel.Resend_AddReq();
             }
             else
             {
-                entityViewer.nfm(string.Empty);
+                entityViewer.SetFilterFocus(string.Empty);
             }
             if (!layoutRestored)
             {
@@ -97,10 +97,10 @@ namespace SyvaDex
                 if (NorenStores.redLimitsViewModel.bRefreshAll) return;
                 string text = string.Empty;
                 NorenConstants.EntityType type = NorenConstants.EntityType.ComapnyRedLimits;
-                entityViewer.nfm(ref type, ref text);
+                entityViewer.SelectedEntity(ref type, ref text);
                 if (string.IsNullOrEmpty(text))
-                    entityViewer.nfv();
-                NorenStores.redLimitsViewModel.aipi();
+                    entityViewer.SelectFirstEntity();
+                NorenStores.redLimitsViewModel.Resend_AddReq();
             }
         }
 
@@ -108,17 +108,17 @@ namespace SyvaDex
         {
             base.OnDockWindowClose();
             // Same teardown as the update window, applied to this window's own shared view model.
-            NorenStores.redLimitsViewModel.aipf();
-            NorenStores.redLimitsViewModel.aipd();
-            NorenStores.redLimitsViewModel.aiph();
+            NorenStores.redLimitsViewModel.ClearLimits();
+            NorenStores.redLimitsViewModel.ClearPositions();
+            NorenStores.redLimitsViewModel.ClearUnderlyingSPANMargin();
         }
 
         private void OnPositionsGridRowDoubleClick(object sender, RowDoubleClickEventArgs e)
         {
             if (NorenStores.redLimitsViewModel.SelectedPositionItem == null) return;
-            if (NorenStores.userData.ajdt(NorenStores.redLimitsViewModel.SelectedPositionItem.ExchSeg))
+            if (NorenStores.userData.IsExchClassificationDer(NorenStores.redLimitsViewModel.SelectedPositionItem.ExchSeg))
             {
-                UFT_Invoker.acod(NorenStores.redLimitsViewModel.SelectedPositionItem, false, false, false);
+                UFT_Invoker.InvokeWindow_PositionsView(NorenStores.redLimitsViewModel.SelectedPositionItem, false, false, false);
             }
         }
 

@@ -35,7 +35,7 @@ public sealed partial class SingleViewLimitWin : UFT_DockWindow, System.Windows.
 	{
 		if (args == null || (args != null && args.Length == 0))
 		{
-			if (NorenStores.userData.UserPrivilege != NorenConstants.UserPrev.qub)
+			if (NorenStores.userData.UserPrivilege != NorenConstants.UserPrev.CLIENT)
 			{
 				UFT_Helper.ShowMessageBox(null, n.cor(-184319985), n.cor(-184505639), IconType.Information);
 				return false;

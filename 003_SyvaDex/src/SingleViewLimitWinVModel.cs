@@ -12,7 +12,7 @@ using System.Windows;
 using System.Windows.Documents;
 using System.Windows.Media;
 using static MilaBex.NorenConstants;
-using static SyvaDex.UFT_Stores;
+using SyvaDex.UFT_Stores;
 
 namespace SyvaDex;
 
@@ -100,7 +100,7 @@ public sealed partial class SingleViewLimitWinVModel : BaseWinViewModel
 			if (!string.Equals(currentEntityId, value, StringComparison.Ordinal))
 			{
 				currentEntityId = value;
-				singleViewLimitWinVModel.frd(n.cor(-184505823));
+				singleViewLimitWinVModel.OnPropertyChanged(n.cor(-184505823));
 			}
 		}
 	}
@@ -117,7 +117,7 @@ public sealed partial class SingleViewLimitWinVModel : BaseWinViewModel
 			if (!string.Equals(availMarginText, value, StringComparison.Ordinal))
 			{
 				availMarginText = value;
-				singleViewLimitWinVModel.frd(n.cor(-184505794));
+				singleViewLimitWinVModel.OnPropertyChanged(n.cor(-184505794));
 			}
 		}
 	}
@@ -134,7 +134,7 @@ public sealed partial class SingleViewLimitWinVModel : BaseWinViewModel
 			if (!string.Equals(totalLabelText, value, StringComparison.Ordinal))
 			{
 				totalLabelText = value;
-				singleViewLimitWinVModel.frd(n.cor(-184505408));
+				singleViewLimitWinVModel.OnPropertyChanged(n.cor(-184505408));
 			}
 		}
 	}
@@ -151,7 +151,7 @@ public sealed partial class SingleViewLimitWinVModel : BaseWinViewModel
 			if (refreshEnabled != value)
 			{
 				refreshEnabled = value;
-				singleViewLimitWinVModel.frd(n.cor(-184505391));
+				singleViewLimitWinVModel.OnPropertyChanged(n.cor(-184505391));
 			}
 		}
 	}
@@ -170,7 +170,7 @@ public sealed partial class SingleViewLimitWinVModel : BaseWinViewModel
 				return;
 			}
 			selectedLevel = value;
-			singleViewLimitWinVModel.frd(n.cor(-184505372));
+			singleViewLimitWinVModel.OnPropertyChanged(n.cor(-184505372));
 			// Null or unknown levels change only the selection text and show nothing. This is how
 			// Reset's empty level leaves the view blank.
 			if (selectedLevel != null && paramsByLevel.ContainsKey(selectedLevel))
@@ -192,7 +192,7 @@ public sealed partial class SingleViewLimitWinVModel : BaseWinViewModel
 			if (!object.Equals(levels, value))
 			{
 				levels = value;
-				singleViewLimitWinVModel.frd(n.cor(-184505354));
+				singleViewLimitWinVModel.OnPropertyChanged(n.cor(-184505354));
 			}
 		}
 	}
@@ -209,7 +209,7 @@ public sealed partial class SingleViewLimitWinVModel : BaseWinViewModel
 			if (!object.Equals(chartData, value))
 			{
 				chartData = value;
-				singleViewLimitWinVModel.frd(n.cor(-184505466));
+				singleViewLimitWinVModel.OnPropertyChanged(n.cor(-184505466));
 			}
 		}
 	}
@@ -226,7 +226,7 @@ public sealed partial class SingleViewLimitWinVModel : BaseWinViewModel
 			if (!object.Equals(marginData, value))
 			{
 				marginData = value;
-				singleViewLimitWinVModel.frd(n.cor(-184505453));
+				singleViewLimitWinVModel.OnPropertyChanged(n.cor(-184505453));
 			}
 		}
 	}
@@ -243,7 +243,7 @@ public sealed partial class SingleViewLimitWinVModel : BaseWinViewModel
 			if (totalCredit != value)
 			{
 				totalCredit = value;
-				singleViewLimitWinVModel.frd(n.cor(-184505435));
+				singleViewLimitWinVModel.OnPropertyChanged(n.cor(-184505435));
 			}
 		}
 	}
@@ -260,7 +260,7 @@ public sealed partial class SingleViewLimitWinVModel : BaseWinViewModel
 			if (utilization != value)
 			{
 				utilization = value;
-				singleViewLimitWinVModel.frd(n.cor(-184505419));
+				singleViewLimitWinVModel.OnPropertyChanged(n.cor(-184505419));
 			}
 		}
 	}
@@ -277,7 +277,7 @@ public sealed partial class SingleViewLimitWinVModel : BaseWinViewModel
 			if (mtomMargin != value)
 			{
 				mtomMargin = value;
-				singleViewLimitWinVModel.frd(n.cor(-184505510));
+				singleViewLimitWinVModel.OnPropertyChanged(n.cor(-184505510));
 			}
 		}
 	}
@@ -294,7 +294,7 @@ public sealed partial class SingleViewLimitWinVModel : BaseWinViewModel
 			if (nextDayCredit != value)
 			{
 				nextDayCredit = value;
-				singleViewLimitWinVModel.frd(n.cor(-184505503));
+				singleViewLimitWinVModel.OnPropertyChanged(n.cor(-184505503));
 			}
 		}
 	}
@@ -311,7 +311,7 @@ public sealed partial class SingleViewLimitWinVModel : BaseWinViewModel
 			if (!object.Equals(totalCredCommand, value))
 			{
 				totalCredCommand = value;
-				singleViewLimitWinVModel.frd(n.cor(-184505482));
+				singleViewLimitWinVModel.OnPropertyChanged(n.cor(-184505482));
 			}
 		}
 	}
@@ -328,7 +328,7 @@ public sealed partial class SingleViewLimitWinVModel : BaseWinViewModel
 			if (!object.Equals(totalUtilizationCommand, value))
 			{
 				totalUtilizationCommand = value;
-				singleViewLimitWinVModel.frd(n.cor(-184505573));
+				singleViewLimitWinVModel.OnPropertyChanged(n.cor(-184505573));
 			}
 		}
 	}
@@ -345,7 +345,7 @@ public sealed partial class SingleViewLimitWinVModel : BaseWinViewModel
 			if (!object.Equals(mtomMarginPercCommand, value))
 			{
 				mtomMarginPercCommand = value;
-				singleViewLimitWinVModel.frd(n.cor(-184505563));
+				singleViewLimitWinVModel.OnPropertyChanged(n.cor(-184505563));
 			}
 		}
 	}
@@ -362,7 +362,7 @@ public sealed partial class SingleViewLimitWinVModel : BaseWinViewModel
 			if (!object.Equals(nextDayTotalCredCommand, value))
 			{
 				nextDayTotalCredCommand = value;
-				singleViewLimitWinVModel.frd(n.cor(-184506163));
+				singleViewLimitWinVModel.OnPropertyChanged(n.cor(-184506163));
 			}
 		}
 	}
@@ -379,7 +379,7 @@ public sealed partial class SingleViewLimitWinVModel : BaseWinViewModel
 			if (!object.Equals(refreshWinCommand, value))
 			{
 				refreshWinCommand = value;
-				singleViewLimitWinVModel.frd(n.cor(-184506153));
+				singleViewLimitWinVModel.OnPropertyChanged(n.cor(-184506153));
 			}
 		}
 	}
@@ -396,7 +396,7 @@ public sealed partial class SingleViewLimitWinVModel : BaseWinViewModel
 			if (!object.Equals(addFundsCommand, value))
 			{
 				addFundsCommand = value;
-				singleViewLimitWinVModel.frd(n.cor(-184506117));
+				singleViewLimitWinVModel.OnPropertyChanged(n.cor(-184506117));
 			}
 		}
 	}
@@ -413,7 +413,7 @@ public sealed partial class SingleViewLimitWinVModel : BaseWinViewModel
 			if (!object.Equals(totalCredBrush, value))
 			{
 				totalCredBrush = value;
-				singleViewLimitWinVModel.frd(n.cor(-184506227));
+				singleViewLimitWinVModel.OnPropertyChanged(n.cor(-184506227));
 			}
 		}
 	}
@@ -430,7 +430,7 @@ public sealed partial class SingleViewLimitWinVModel : BaseWinViewModel
 			if (!object.Equals(totalUtilizationBrush, value))
 			{
 				totalUtilizationBrush = value;
-				singleViewLimitWinVModel.frd(n.cor(-184506223));
+				singleViewLimitWinVModel.OnPropertyChanged(n.cor(-184506223));
 			}
 		}
 	}
@@ -447,7 +447,7 @@ public sealed partial class SingleViewLimitWinVModel : BaseWinViewModel
 			if (!object.Equals(mtomMarginPercBrush, value))
 			{
 				mtomMarginPercBrush = value;
-				singleViewLimitWinVModel.frd(n.cor(-184506182));
+				singleViewLimitWinVModel.OnPropertyChanged(n.cor(-184506182));
 			}
 		}
 	}
@@ -464,7 +464,7 @@ public sealed partial class SingleViewLimitWinVModel : BaseWinViewModel
 			if (!object.Equals(nextDayTotalCredBrush, value))
 			{
 				nextDayTotalCredBrush = value;
-				singleViewLimitWinVModel.frd(n.cor(-184506299));
+				singleViewLimitWinVModel.OnPropertyChanged(n.cor(-184506299));
 			}
 		}
 	}
@@ -512,7 +512,7 @@ public sealed partial class SingleViewLimitWinVModel : BaseWinViewModel
 		// guard it, and the id is built from the client-id prefix and the first entry of the list.
 		if (string.IsNullOrEmpty(id))
 		{
-			if (NorenStores.userData.UserPrivilege != NorenConstants.UserPrev.qub)
+			if (NorenStores.userData.UserPrivilege != NorenConstants.UserPrev.CLIENT)
 			{
 				return false;
 			}
@@ -634,7 +634,7 @@ public sealed partial class SingleViewLimitWinVModel : BaseWinViewModel
 	{
 		if (!NorenStores.mainWindowViewModel.pyb(n.cor(-184331823)))
 		{
-			UFT_Invoker.acod(null, null, null, 1, n.cor(-184504827), false);
+			UFT_Invoker.InvokeWindow_SecureUrlLauncher(null, null, null, 1, n.cor(-184504827), false);
 		}
 	}
 
@@ -692,13 +692,13 @@ public sealed partial class SingleViewLimitWinVModel : BaseWinViewModel
 		// must therefore be set before the request is sent.
 		if (redParam != null && !(requestedEntityId != redParam.Limits.EntityId))
 		{
-			string text = RedParamItem.aipa(redParam);
+			string text = RedParamItem.GetLevel(redParam);
 			if (string.IsNullOrWhiteSpace(text))
 			{
 				text = n.cor(-184504792);
 			}
 			RedParamItem redParamItem = new RedParamItem();
-			redParamItem.wcx(redParam);
+			redParamItem.Update_Param(redParam);
 			// A repeated level key keeps the first item received and ignores later ones, though a
 			// repeat can still trigger auto-selection if nothing is selected yet.
 			if (!paramsByLevel.ContainsKey(text))

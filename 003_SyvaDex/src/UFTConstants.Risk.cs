@@ -5,6 +5,9 @@ namespace SyvaDex
         /// <summary>Settings key: the dealer may square off from the dealer net positions window (off by default).</summary>
         public const string MENU_ENABLE_SQROFF = nameof(MENU_ENABLE_SQROFF);
 
+        /// <summary>The echo of the single view limit window's all-level limits request (its replies are matched on it).</summary>
+        public const string abfk = nameof(abfk);
+
         // The position exit by limit (PosHandler) names the exit helper's constants (PosActUtill's
         // NorenConstants) under these names, in the same places of the same steps.
         public const string azcq = MilaBex.NorenConstants.NullStr;

@@ -132,6 +132,7 @@ namespace MilaBex
         public const string NslbTradesAll = "slbmGtTrds";
         public const string EdisReport = "crGtEdisRpt";
         public const string SlbmPositions = "slbmGtPos";
+        public const string RedProfile = "crGtProf";
         public const string EdisReportNsdl = "crGtEdisRpt:N";
         public const string EdisReportMF = "crGtEdisRpt:MF";
         public const string PrevQR = "crGtPrvQr";
@@ -391,7 +392,9 @@ namespace MilaBex
 
         public static bool ReqGetAvailablecash(OnResponse callback, object bank, object reqNo, bool bRefresh)
         {
-            return Request<Limits>("Available cash " + bank, ReqKeys.AvailableCash, KeysOf(bank, bRefresh), callback, Text(reqNo));
+            // The screens send the bank account as a Limits message (its EntityId); a plain value goes as a key.
+            IExtensible request = bank as IExtensible ?? KeysOf(bank, bRefresh);
+            return Request<Limits>("Available cash", ReqKeys.AvailableCash, request, callback, Text(reqNo));
         }
 
         public static bool ReqGetEntityLimits(OnResponse callback, IExtensible param, bool bRefresh, object entity)
@@ -871,6 +874,12 @@ namespace MilaBex
         public bool NSLBTradeAll(OnResponse callback, object reqNo)
         {
             return Request<CfSlbmTradeUpdate>("NSLB trades", ReqKeys.NslbTradesAll, KeysOf(), callback, Text(reqNo));
+        }
+
+        /// <summary>The parameters of the risk profile named (a Profile); the name comes back as the echo.</summary>
+        public static bool SendGetREDProfile(OnResponse callback, string profileName)
+        {
+            return Request<Profile>("Risk profile " + profileName, ReqKeys.RedProfile, KeysOf(profileName), callback, profileName);
         }
 
         /// <summary>The securities lending and borrowing positions of an entity; reqNo comes back as the echo.</summary>

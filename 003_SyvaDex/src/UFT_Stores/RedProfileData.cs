@@ -5,6 +5,7 @@ using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using MilaBex;
 using DevExpress.Mvvm;
+using SyvaDex.Properties;
 
 namespace SyvaDex.UFT_Stores
 {

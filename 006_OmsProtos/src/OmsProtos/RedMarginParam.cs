@@ -1,7 +1,7 @@
 // Contract written from its callers (field numbers are ours, in declaration order).
 namespace OmsProtos {
   [global::ProtoBuf.ProtoContract(Name=@"red_margin_param")]
-  public class RedMarginParam : global::ProtoBuf.IExtensible
+  public partial class RedMarginParam : global::ProtoBuf.IExtensible
   {
     public RedMarginParam() {}
     

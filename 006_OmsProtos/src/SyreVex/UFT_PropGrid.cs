@@ -51,7 +51,7 @@ namespace SyreVex
         /// Takes the model's properties and the user's stored choice for key (a property the
         /// store does not know is shown).
         /// </summary>
-        protected void SetProperties(PropertyDescriptorCollection properties, string key)
+        protected void SetProperties(PropertyDescriptorCollection properties, string key = null)
         {
             allProperties = properties;
             PropGridKey = key;
