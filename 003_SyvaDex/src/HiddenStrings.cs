@@ -1,6 +1,6 @@
 // Stand-in for the program's hidden strings (the obfuscator's string table behind n.cor, x.cor, i.cor,
 // StringPool.Get/Text, StringTable.Get, Localizer.cor, ObfuscatedStrings.Get, m.c, App.ria and IN).
-// Also reached as IN(id), C47.E67(id), WpfFuncns.Decrypt(cipher text), CommonUtil.Dec(encoded text) and the string fields
+// Also reached as IN(id), C47.E67(id), WpfFuncns.Decrypt(cipher text), CommonUtil.Dec(encoded text), BCB1wB.Get(id) and the string fields
 // I1i1lii1IlIi.string_N.
 // It decodes nothing and holds no text: each id gives an opaque placeholder made from the id, so that
 // distinct ids stay distinct. The real strings are unknown.
@@ -97,5 +97,14 @@ namespace SyvaDex
         public static string Dec(string encoded) => "#" + encoded;
 
         public static string EncLogin(string text) => text;
+    }
+}
+
+namespace SyvaDex.UFT_Stores
+{
+    /// <summary>Reached as <c>UFT_Stores.BCB1wB.Get(id)</c> (RMSVoilationWin's role key): an opaque placeholder per id.</summary>
+    public static class BCB1wB
+    {
+        public static string Get(int id) => "#BCB1wB." + id.ToString(System.Globalization.CultureInfo.InvariantCulture);
     }
 }

@@ -11,6 +11,31 @@ namespace SyvaDex
         /// </summary>
         public static NorenUFTHandler PluginBroker => NorenUFT_Handler;
 
+        /// <summary>
+        /// The position limits the position-limit monitor compares its rows with (PLMItem: hard
+        /// limits and the text of their level; PosLmtMonitorVM: soft limits), read under the same
+        /// names from the user's settings (the server's config data); a limit not set there is no
+        /// limit.
+        /// </summary>
+        public static readonly PositionLimits RiskLimits = new PositionLimits();
+        public static PositionLimits RiskSettings => RiskLimits;
+
+        public sealed class PositionLimits
+        {
+            private static double Limit(string name) =>
+                double.TryParse(userData?.GetUserSetting(name), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out double value) ? value : double.MaxValue;
+
+            public double GrossLongLimit => Limit(nameof(GrossLongLimit));
+            public double GrossShortLimit => Limit(nameof(GrossShortLimit));
+            public double NetLimit => Limit(nameof(NetLimit));
+            public double SoftLimitGrossLong => Limit(nameof(SoftLimitGrossLong));
+            public double SoftLimitGrossShort => Limit(nameof(SoftLimitGrossShort));
+            public double SoftLimitNetOpenPosition => Limit(nameof(SoftLimitNetOpenPosition));
+
+            /// <summary>The level the limits are set at (the user's privilege), shown in the breach texts.</summary>
+            public string GetLimitLevel() => userData == null ? string.Empty : MilaBex.NorenConstants.GetDescription(userData.UserPrivilege);
+        }
+
         /// <summary>The program's named events (NorenStores.Events.Subscribe(handler, name)).</summary>
         public static readonly EventHub Events = new EventHub();
 

@@ -50,6 +50,7 @@ namespace SyvaDex
                         (RedUpdateLimitsWindow.RoleKey, typeof(RedUpdateLimitsWindow)),
                         // Also the view limits' block reason (RedViewLimitsViewModel.ViewBlockReason: "BlockFundsWin").
                         (BlockFundsWin.RoleKey, typeof(BlockFundsWin)),
+                        (PosLimitMonitor.RoleKey, typeof(PosLimitMonitor)),
                         // The expiry square-off: the role key of its other copy (ExpirySquareOff.xaml.cs).
                         (nameof(ExpirySquareOff), typeof(ExpirySquareOff)),
                     })

@@ -21,7 +21,7 @@ namespace SyvaDex
             // it sees a fully bound window.
             posLmtMonVM = new PosLmtMonitorVM();
             this.DataContext = posLmtMonVM;
-            posLmtMonVM.LoadController(this);
+            posLmtMonVM.substituteRootWindow(this);
         }
 
         public static string RoleKey                                                    //#RoleKey#

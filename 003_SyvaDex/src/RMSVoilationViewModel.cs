@@ -41,7 +41,7 @@ namespace SyvaDex
         {
             // Only a result of 1 from the dialog goes on; any other answer leaves the list as it
             // is.
-            int val = UFT_Helper.ccdm(whost, string.Empty, "Are you sure, do you want to clear violations ?"
+            int val = UFT_Helper.ShowMessageBox(whost, string.Empty, "Are you sure, do you want to clear violations ?"
               , MsgBoxButtons.Yes_No, IconType.Question, true);
             if (val != 1)
                 return;
@@ -70,7 +70,7 @@ namespace SyvaDex
 
             // Each request gets a fresh id, sent as the user key; responses carrying an older id
             // are dropped in the callback, so only the latest load fills the list.
-            NorenStores._y.GetRiskViolation(orderNum, OnRiskViolationResponse, ++dataid);
+            NorenStores.reqBroker.GetRiskViolation(orderNum, OnRiskViolationResponse, ++dataid);
         }
 
         private void OnRiskViolationResponse(IExtensible pkt, bool hasmoredata, byte[]? userkey, byte[]? accountid)
@@ -102,7 +102,7 @@ namespace SyvaDex
                             return;
 
                         RedParamItem item = new RedParamItem();
-                        RedMarginParam? param = ProtoDeSerializer<RedMarginParam>(byteField.Keys[2], true);
+                        RedMarginParam? param = UFT_Convertor.ProtoDeSerializer<RedMarginParam>(byteField.Keys[2], true);
                         if (param == null)
                             return;
 
@@ -121,7 +121,7 @@ namespace SyvaDex
                 }
                 catch (Exception ex)
                 {
-                    UFT_Helper.bacy(ex);
+                    UFT_Helper.LogException(ex);
                 }
 
             });

@@ -75,8 +75,8 @@ namespace SyvaDex
             if (viewModel.selectedItem == null)
                 return;
 
-            NorenStores.anas?.wr();
-            ReqBroker.SendGetOrdHistory(NorenStores.anar.paa, viewModel.selectedItem.strOrdNum);
+            NorenStores.orderHistoryViewModel?.ClearHistory();
+            ReqBroker.SendGetOrdHistory(NorenStores.orderHistoryViewModel.OnOrderHistory, viewModel.selectedItem.strOrdNum);
         }
     }
 }

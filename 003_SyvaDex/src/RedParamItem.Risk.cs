@@ -2,6 +2,18 @@ namespace SyvaDex
 {
     public sealed partial class RedParamItem
     {
+        /// <summary>The order a risk violation row (RMSVoilationViewModel) belongs to, and the id of the violation.</summary>
+        public string strOrdNum { get; set; }
+        public string strKidid { get; set; }
+
+        /// <summary>Takes the margins of a risk violation (RMSVoilationViewModel), keeping the limits the row has.</summary>
+        public void _a(OmsProtos.RedMarginParam margins)
+        {
+            if (margins == null)
+                return;
+            Update_Param(new OmsProtos.RedParam { Limits = redParam?.Limits, Margins = margins });
+        }
+
         // The custom-product margins of the entity (its RedParam's margins), as the other-limits grid
         // (OtherLimitsData) shows them; 0 while the item holds no RedParam.
         public double RealizedEqCustom => redParam?.Margins?.RealizedEqCustom ?? 0;

@@ -2047,6 +2047,27 @@ namespace SyvaDex
         public const string ExpirySquareOffConfigKey = nameof(ExpirySquareOffConfigKey);
     }
 
+    // Named by PreciAccItem.cs: the names of the properties whose change each key announces.
+    internal static class PERECIACC_Keys
+    {
+        public const string Exch = "strExch";
+        public const string ID = "ID";
+        public const string Precision = "Preci";
+        public const string Round = "Rounding";
+        public const string IsClientCode = "IsCli";
+        public const string Delete = "cmdPDelete";
+    }
+
+    // Named by PosLmtMonitorVM.cs: the segments the super user's monitor asks for (compared with the
+    // segment group's members), its log source and the account column of its detail grid.
+    internal static class UFT_StaticValues
+    {
+        public const string NFO = MilaBex.Constants.NFO_DerExch_GRP1;
+        public const string CD_CUR = MilaBex.Constants.CDS_DerExch;
+        public const string POSLIMITMONITORVM = "PosLmtMonitorVM";
+        public const string COLUMN_SUMMATION_ACCOUNT_ID = "Position.AcctId";
+    }
+
     // Named by SLBMPosWindow.xaml.cs: the role item its window is gated on (compared with the user's roles).
     internal static class KeyStore
     {

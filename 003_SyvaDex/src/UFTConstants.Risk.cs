@@ -8,6 +8,9 @@ namespace SyvaDex
         /// <summary>The echo of the single view limit window's all-level limits request (its replies are matched on it).</summary>
         public const string abfk = nameof(abfk);
 
+        /// <summary>The role key of the position-limit monitor (PosLimitMonitor.RoleKey).</summary>
+        public const string xkxe = nameof(PosLimitMonitor);
+
         // The position exit by limit (PosHandler) names the exit helper's constants (PosActUtill's
         // NorenConstants) under these names, in the same places of the same steps.
         public const string azcq = MilaBex.NorenConstants.NullStr;

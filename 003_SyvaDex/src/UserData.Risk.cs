@@ -11,6 +11,12 @@ namespace SyvaDex
             return GetUserSetting(key).Split(',', System.StringSplitOptions.RemoveEmptyEntries | System.StringSplitOptions.TrimEntries).ToList();
         }
 
+        /// <summary>A custom segment: one the exchange-segment mapping names (a segment of the terminal mapped on an exchange's).</summary>
+        public bool IsCustomExchSeg(string exchSeg)
+        {
+            return !string.IsNullOrEmpty(exchSeg) && GetExchSegMapping(exchSeg) != null;
+        }
+
         /// <summary>Default of GetMaxExpiryDays when the config data sets none.</summary>
         public const int DefaultMaxExpiryDays = 7;
 

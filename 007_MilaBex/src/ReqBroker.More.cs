@@ -133,6 +133,7 @@ namespace MilaBex
         public const string EdisReport = "crGtEdisRpt";
         public const string SlbmPositions = "slbmGtPos";
         public const string RedProfile = "crGtProf";
+        public const string RiskViolations = "crGtRskVltn";
         public const string EdisReportNsdl = "crGtEdisRpt:N";
         public const string EdisReportMF = "crGtEdisRpt:MF";
         public const string PrevQR = "crGtPrvQr";
@@ -874,6 +875,16 @@ namespace MilaBex
         public bool NSLBTradeAll(OnResponse callback, object reqNo)
         {
             return Request<CfSlbmTradeUpdate>("NSLB trades", ReqKeys.NslbTradesAll, KeysOf(), callback, Text(reqNo));
+        }
+
+        /// <summary>
+        /// The risk violations of an order (all orders for an empty number): ByteFields of the
+        /// order number, the violation id and the margins (RedMarginParam, serialized); reqId
+        /// comes back as the echo.
+        /// </summary>
+        public bool GetRiskViolation(object orderNum, OnResponse callback, object reqId)
+        {
+            return Request<ByteFields>("Risk violations " + orderNum, ReqKeys.RiskViolations, KeysOf(orderNum), callback, Text(reqId));
         }
 
         /// <summary>The parameters of the risk profile named (a Profile); the name comes back as the echo.</summary>

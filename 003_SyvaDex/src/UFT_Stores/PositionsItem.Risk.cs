@@ -21,5 +21,8 @@ namespace SyvaDex.UFT_Stores
         public double DaySellAvgPrice => AvgPrice(daySellPaise, DaySellQty);
         public double CFBuyAvgPrice => AvgPrice(cfBuyPaise, CfBuyQty);
         public double CFSellAvgPrice => AvgPrice(cfSellPaise, CfSellQty);
+
+        /// <summary>The previous close of the position's scrip (the position-limit monitor values positions at it).</summary>
+        public double Prev_Close => mwItem?.Previous_Close ?? 0;
     }
 }

@@ -51,6 +51,7 @@ namespace OmsServer
             AddUiMsgHandlers();
             AddHoldingsHandlers();
             AddPositionRiskHandlers();
+            AddLimitsHandlers();
         }
 
         public void Start(int port)

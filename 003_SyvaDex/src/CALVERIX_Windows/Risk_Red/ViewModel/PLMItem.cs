@@ -1,12 +1,12 @@
 using System;
 using SyvaDex.UFT_Stores;
-namespace SyvaDex.CALVERIX_Windows.Risk_Red.ViewModel
+namespace SyvaDex.UFT_Windows.Risk_Red.ViewModel
 {
     /// <summary>
     /// View model for one risk-monitor row. Every property setter raises a change notification only
     /// when the value actually differs.
     /// </summary>
-    public sealed class PLMItem : ObservableObject
+    public sealed partial class PLMItem : ObservableObject
 	{
 		private double delta;
 
@@ -63,7 +63,7 @@ namespace SyvaDex.CALVERIX_Windows.Risk_Red.ViewModel
 				if (delta != value)
 				{
 					delta = value;
-					Changed(nameof(Delta));
+					OnPropertyChanged(nameof(Delta));
 				}
 			}
 		}
@@ -79,7 +79,7 @@ namespace SyvaDex.CALVERIX_Windows.Risk_Red.ViewModel
 				if (futEqQty != value)
 				{
 					futEqQty = value;
-					Changed(nameof(FutEqQty));
+					OnPropertyChanged(nameof(FutEqQty));
 				}
 			}
 		}
@@ -95,7 +95,7 @@ namespace SyvaDex.CALVERIX_Windows.Risk_Red.ViewModel
 				if (this.value != value)
 				{
 					this.value = value;
-					Changed(nameof(Value));
+					OnPropertyChanged(nameof(Value));
 				}
 			}
 		}
@@ -111,7 +111,7 @@ namespace SyvaDex.CALVERIX_Windows.Risk_Red.ViewModel
 				if (valueInCr != value)
 				{
 					valueInCr = value;
-					Changed(nameof(ValueinCR));
+					OnPropertyChanged(nameof(ValueinCR));
 				}
 			}
 		}
@@ -127,7 +127,7 @@ namespace SyvaDex.CALVERIX_Windows.Risk_Red.ViewModel
 				if (!string.Equals(undIndex, value, StringComparison.Ordinal))
 				{
 					undIndex = value;
-					Changed(nameof(UndIndex));
+					OnPropertyChanged(nameof(UndIndex));
 				}
 			}
 		}
@@ -143,7 +143,7 @@ namespace SyvaDex.CALVERIX_Windows.Risk_Red.ViewModel
 				if (prevClose != value)
 				{
 					prevClose = value;
-					Changed(nameof(Prev_Close));
+					OnPropertyChanged(nameof(Prev_Close));
 				}
 			}
 		}
@@ -159,7 +159,7 @@ namespace SyvaDex.CALVERIX_Windows.Risk_Red.ViewModel
 				if (!string.Equals(breachNet, value, StringComparison.Ordinal))
 				{
 					breachNet = value;
-					Changed(nameof(BreachNet));
+					OnPropertyChanged(nameof(BreachNet));
 				}
 			}
 		}
@@ -175,7 +175,7 @@ namespace SyvaDex.CALVERIX_Windows.Risk_Red.ViewModel
 				if (!string.Equals(breachGrossLong, value, StringComparison.Ordinal))
 				{
 					breachGrossLong = value;
-					Changed(nameof(BreachGrossLong));
+					OnPropertyChanged(nameof(BreachGrossLong));
 				}
 			}
 		}
@@ -191,7 +191,7 @@ namespace SyvaDex.CALVERIX_Windows.Risk_Red.ViewModel
 				if (!string.Equals(breachGrossShort, value, StringComparison.Ordinal))
 				{
 					breachGrossShort = value;
-					Changed(nameof(BreachGrossShort));
+					OnPropertyChanged(nameof(BreachGrossShort));
 				}
 			}
 		}
@@ -207,7 +207,7 @@ namespace SyvaDex.CALVERIX_Windows.Risk_Red.ViewModel
 				if (!object.Equals(position, value))
 				{
 					position = value;
-					Changed(nameof(Position));
+					OnPropertyChanged(nameof(Position));
 				}
 			}
 		}
@@ -223,10 +223,10 @@ namespace SyvaDex.CALVERIX_Windows.Risk_Red.ViewModel
 				if (grossLong != value)
 				{
 					grossLong = value;
-					Changed(nameof(GrossLong));
+					OnPropertyChanged(nameof(GrossLong));
 					// This raises a second change notification for a dependent property, so
 					// bindings to it refresh along with GrossLong.
-					Changed(ObfuscatedStrings.Get(-184337714));
+					OnPropertyChanged(ObfuscatedStrings.Get(-184337714));
 					// The breach test is strictly greater than, so a value exactly at the limit
 					// counts as within it.
 					if (GrossLong > NorenStores.RiskLimits.GrossLongLimit)
@@ -255,8 +255,8 @@ namespace SyvaDex.CALVERIX_Windows.Risk_Red.ViewModel
 				if (grossShort != value)
 				{
 					grossShort = value;
-					Changed(nameof(GrossShort));
-					Changed(ObfuscatedStrings.Get(-184337696));
+					OnPropertyChanged(nameof(GrossShort));
+					OnPropertyChanged(ObfuscatedStrings.Get(-184337696));
 					if (GrossShort > NorenStores.RiskLimits.GrossShortLimit)
 					{
 						BreachGrossShort = $"{ObfuscatedStrings.Get(-184048102)}{NorenStores.RiskSettings.GetLimitLevel()}{ObfuscatedStrings.Get(-184298470)}";
@@ -281,8 +281,8 @@ namespace SyvaDex.CALVERIX_Windows.Risk_Red.ViewModel
 				if (net != value)
 				{
 					net = value;
-					Changed(nameof(Net));
-					Changed(ObfuscatedStrings.Get(-184333408));
+					OnPropertyChanged(nameof(Net));
+					OnPropertyChanged(ObfuscatedStrings.Get(-184333408));
 					if (Net > NorenStores.RiskLimits.NetLimit)
 					{
 						BreachNet = $"{ObfuscatedStrings.Get(-184048102)}{NorenStores.RiskSettings.GetLimitLevel()}{ObfuscatedStrings.Get(-184298470)}";
@@ -305,7 +305,7 @@ namespace SyvaDex.CALVERIX_Windows.Risk_Red.ViewModel
 			{
 				if (Position.OptionType != ObfuscatedStrings.Get(-184473617))
 				{
-					MarketWatchItem marketWatchItem = ScripsStore.GetMarketWatchItem(Position.ExchSeg, Position.Token);
+					MarketWatchItem marketWatchItem = ScripsStore.GetByToken(Position.ExchSeg, Position.Token);
 					Delta = marketWatchItem.Delta;
 				}
 				else

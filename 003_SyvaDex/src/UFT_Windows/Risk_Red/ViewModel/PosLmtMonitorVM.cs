@@ -10,7 +10,6 @@ using System.Linq;
 using System.Text;
 using System.Windows;
 using System.Windows.Threading;
-using SyvaDex.UFT_Strategy;
 using SyvaDex.UFT_Stores;
 
 namespace SyvaDex.UFT_Windows.Risk_Red.ViewModel
@@ -178,8 +177,8 @@ namespace SyvaDex.UFT_Windows.Risk_Red.ViewModel
             cmdClickGetPositions = new RelayCommand(ButtonGetPositions_Click);
             _superUserExchSeg = new List<string>();
 
-            if (NorenStores.GetSelectedUserDetails.UserPrivilege == NorenConstants.UserPrev.SuperUser ||
-                NorenStores.GetSelectedUserDetails.UserPrivilege == NorenConstants.UserPrev.Admin)
+            if (NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.SuperUser ||
+                NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.Admin)
             {
                 _isSuperUserType = true;
             }
@@ -245,8 +244,8 @@ namespace SyvaDex.UFT_Windows.Risk_Red.ViewModel
                 extra = Encoding.ASCII.GetString(extraVals);
             }
 
-            MarketWatchStore.UpdateScripDetails(scripDetails, extra);
-            NorenStores.GetScripStore.AddScripDetails(scripDetails);
+            ScripsStore.UpdateMarketFeed(scripDetails, true);
+            ScripsStore.UpdateScrip(scripDetails);
         }
 
         public void ButtonGetPositions_Ticked()
@@ -259,7 +258,7 @@ namespace SyvaDex.UFT_Windows.Risk_Red.ViewModel
             {
                 // NFO and CD_CUR are only requested when the exchange list contains them. CD_CUR
                 // is tested twice, so it can be added twice.
-                List<string>? exchSegsList = ExchProd_Data.GetExchSegsList("CurrencyDerivativesCommodityDerivatives");
+                List<string>? exchSegsList = ExchProd_Data.GetSegmentGroupMembers("CurrencyDerivativesCommodityDerivatives");
 
                 _superUserExchSeg.Clear();
 
@@ -299,18 +298,18 @@ namespace SyvaDex.UFT_Windows.Risk_Red.ViewModel
                     }
                 }
 
-                List<string>? products = NorenStores.GetSelectedUserDetails.LoginProducts;
+                List<string>? products = NorenStores.userData.UserProducts;
                 if (products != null)
                 {
                     foreach (string prod in products)
                     {
                         if (string.IsNullOrEmpty(omsRequestToGetAllPositions.Product))
                         {
-                            omsRequestToGetAllPositions.Product = ExchProd_Data.GetProdString(prod, NorenConstants.UFTDataForm.BaseName);
+                            omsRequestToGetAllPositions.Product = ExchProd_Data.ConvertProduct(prod, NorenConstants.UFTDataForm.BaseName);
                         }
                         else
                         {
-                            omsRequestToGetAllPositions.AuxProducts.Add(ExchProd_Data.GetProdString(prod, NorenConstants.UFTDataForm.BaseName));
+                            omsRequestToGetAllPositions.AuxProducts.Add(ExchProd_Data.ConvertProduct(prod, NorenConstants.UFTDataForm.BaseName));
                         }
                     }
                 }
@@ -342,7 +341,7 @@ namespace SyvaDex.UFT_Windows.Risk_Red.ViewModel
                 _prevDetail = SelectedDetail;
                 _prevAccount = SelectedSummary;
 
-                UFT_Helper.WriteLogFile($"Clear positions for {NorenConstants.GetDescription(CurrentEntityType)}", UFT_StaticValues.POSLIMITMONITORVM, NorenConstants.LogMsgType.Info);
+                UFT_Helper.ShowLogMessage($"Clear positions for {NorenConstants.GetDescription(CurrentEntityType)}", UFT_StaticValues.POSLIMITMONITORVM, NorenConstants.LogMsgType.Info);
                 ReqBroker.SendGetUserPositionsInt(GotUserPosResponse, UFT_StaticValues.POSLIMITMONITORVM, UFT_StaticValues.POSLIMITMONITORVM, "Super User Window", ticks);
             }
         }
@@ -475,7 +474,7 @@ namespace SyvaDex.UFT_Windows.Risk_Red.ViewModel
                         // A flag is only ever cleared here, never set back to true, and only when
                         // the value changes and rises above its soft limit. Once cleared it stays
                         // cleared until the row is rebuilt.
-                        if (existingDetail.GrossLong > NorenStores.getRedBounds.SoftLimitGrossLong && existingDetail.IsGrossLongInLimit)
+                        if (existingDetail.GrossLong > NorenStores.RiskLimits.SoftLimitGrossLong && existingDetail.IsGrossLongInLimit)
                         {
                             existingDetail.IsGrossLongInLimit = false;
                         }
@@ -484,7 +483,7 @@ namespace SyvaDex.UFT_Windows.Risk_Red.ViewModel
                     if (existingDetail.GrossShort != negativeValues)
                     {
                         existingDetail.GrossShort = negativeValues;
-                        if (existingDetail.GrossShort > NorenStores.getRedBounds.SoftLimitGrossShort && existingDetail.IsGrossShortInLimit)
+                        if (existingDetail.GrossShort > NorenStores.RiskLimits.SoftLimitGrossShort && existingDetail.IsGrossShortInLimit)
                         {
                             existingDetail.IsGrossShortInLimit = false;
                         }
@@ -493,7 +492,7 @@ namespace SyvaDex.UFT_Windows.Risk_Red.ViewModel
                     if (existingDetail.Net != num)
                     {
                         existingDetail.Net = num;
-                        if (existingDetail.Net > NorenStores.getRedBounds.SoftLimitNetOpenPosition && existingDetail.IsNetInLimit)
+                        if (existingDetail.Net > NorenStores.RiskLimits.SoftLimitNetOpenPosition && existingDetail.IsNetInLimit)
                         {
                             existingDetail.IsNetInLimit = false;
                         }
@@ -578,9 +577,9 @@ namespace SyvaDex.UFT_Windows.Risk_Red.ViewModel
 
             // Custom segments are dropped unless the login lists them and every child leg passes
             // the restriction check. Other segments are only checked for themselves.
-            if (NorenStores.GetSelectedUserDetails.IsCustomExchSeg(item.ExchSeg))
+            if (NorenStores.userData.IsCustomExchSeg(item.ExchSeg))
             {
-                if (!NorenStores.GetSelectedUserDetails.LoginExchjson.Contains(item.ExchSeg))
+                if (!NorenStores.userData.UserExchSegs.Contains(item.ExchSeg))
                 {
                     return;
                 }
@@ -591,7 +590,7 @@ namespace SyvaDex.UFT_Windows.Risk_Red.ViewModel
                     {
                         if (childOrder != null)
                         {
-                            if (!NorenStores.GetSelectedUserDetails.UserSettingExchsegsBuyRestriction(childOrder.ExchSeg))
+                            if (!NorenStores.userData.IsExchSegEnabled(childOrder.ExchSeg))
                             {
                                 return;
                             }
@@ -599,7 +598,7 @@ namespace SyvaDex.UFT_Windows.Risk_Red.ViewModel
                     }
                 }
             }
-            else if (!NorenStores.GetSelectedUserDetails.UserSettingExchsegsBuyRestriction(item.ExchSeg))
+            else if (!NorenStores.userData.IsExchSegEnabled(item.ExchSeg))
             {
                 return;
             }
@@ -645,7 +644,7 @@ namespace SyvaDex.UFT_Windows.Risk_Red.ViewModel
                         DetailList.Remove(prevItem);
                         // The replaced row is removed from the grid list before its position data
                         // is released.
-                        prevItem.Position.FreeUpMemory_WhichAREnumDerivedFrom2Strings();
+                        prevItem.Position.Clean_UP();
                         _detailDict[key] = t;
                     }
                     else
@@ -692,7 +691,7 @@ namespace SyvaDex.UFT_Windows.Risk_Red.ViewModel
             if (_detailDict.TryGetValue(key, out PLMItem prevItem))
             {
                 DetailList.Remove(prevItem);
-                prevItem.Position.FreeUpMemory_WhichAREnumDerivedFrom2Strings();
+                prevItem.Position.Clean_UP();
                 _detailDict.Remove(key);
             }
         }
@@ -708,7 +707,7 @@ namespace SyvaDex.UFT_Windows.Risk_Red.ViewModel
             {
                 foreach (var item in DetailList)
                 {
-                    item.Position.FreeUpMemory_WhichAREnumDerivedFrom2Strings();
+                    item.Position.Clean_UP();
                 }
 
                 DetailList.Clear();
@@ -726,13 +725,13 @@ namespace SyvaDex.UFT_Windows.Risk_Red.ViewModel
             }
             catch (Exception e)
             {
-                UFT_Helper.WriteLogFile(e);
+                UFT_Helper.LogException(e);
             }
         }
 
         public void ChangeFilter(string filterValue)
         {
-            GridColumn gc = _posLimitMonitor.PosLimitMonitorDetailGrid.Columns[UFT_StaticValues.COLUMN_SUMMATION_ACCOUNT_ID];
+            DevExpress.Xpf.Grid.GridColumn gc = _posLimitMonitor.PosLimitMonitorDetailGrid.Columns[UFT_StaticValues.COLUMN_SUMMATION_ACCOUNT_ID];
             if (gc == null)
             {
                 return;

@@ -1,10 +1,11 @@
 namespace MilaBex
 {
     /// <summary>
-    /// Constants the position exit helper (SyvaDex PosActUtill, and PosHandler under other names)
-    /// names on NorenConstants: the account markers it compares, the sides and products of an
-    /// exit, and the texts of its prompts (shown only: placeholders of their name, as the other
-    /// texts the code does not hold).
+    /// Constants the terminal's risk screens name on NorenConstants: for the position exit helper
+    /// (SyvaDex PosActUtill, and PosHandler under other names) the account markers it compares,
+    /// the sides and products of an exit and the texts of its prompts (shown only: placeholders of
+    /// their name, as the other texts the code does not hold); the expiry square-off's product;
+    /// the position-limit monitor's instruments.
     /// </summary>
     public static partial class NorenConstants
     {
@@ -41,6 +42,9 @@ namespace MilaBex
         public const string AccountSuffix = "#NorenConstants.AccountSuffix";
         public const string BuyAccountSuffix = "#NorenConstants.BuyAccountSuffix";
         public const string SellAccountSuffix = "#NorenConstants.SellAccountSuffix";
+
+        /// <summary>The derivative instruments the position-limit monitor keeps (compared by name with a position's instrument).</summary>
+        public enum InstrumentName { FUTURES, OPTIONS }
 
         /// <summary>Captions and pieces of the exit prompts.</summary>
         public static class ResInfo
