@@ -34,14 +34,14 @@ namespace SyvaDex
 		public override void OnInvokeDockWindow(object[] objects)
 		{
 			base.OnInvokeDockWindow(objects);
-			eTypesViewer.setSearchSymbol(string.Empty);
+			eTypesViewer.SetFilterFocus(string.Empty);
 			viewModel.IsDeltaInc = false;
 			// The saved row heights are applied only on the first invoke; later invokes keep
 			// whatever the user dragged the splitter to.
 			if(!_areLayoutsInitialized)
 			{
 				_areLayoutsInitialized = true;
-				NorenStores.layoutStore.ApplyComboLayoutsOnLoad(UFTConstants.BanDeltaReportLayouts, new List<RowDefinition> { RowDefinition1, RowDefinition5 }, true);
+				NorenStores.settingsStore.SetValue(UFTConstants.BanDeltaReportLayouts, new List<RowDefinition> { RowDefinition1, RowDefinition5 }, true);
 			}
 		}
 
@@ -58,7 +58,7 @@ namespace SyvaDex
 		/// </summary>
 		private void Splitter_OnDragCompleted(object sender, System.Windows.Controls.Primitives.DragCompletedEventArgs e)
 		{
-			NorenStores.layoutStore.ApplyComboLayoutsOnLoad(UFTConstants.BanDeltaReportLayouts, new List<RowDefinition> { RowDefinition1, RowDefinition5 }, false);
+			NorenStores.settingsStore.SetValue(UFTConstants.BanDeltaReportLayouts, new List<RowDefinition> { RowDefinition1, RowDefinition5 }, false);
 		}
 
 		/// <summary>

@@ -54,14 +54,14 @@ namespace SyvaDex
 			SelectedBlockItems = new ObservableCollection<UFT_Stores.PositionsItem>();
 			cmdBtnAll = new RelayCommand(QryAllDelta);
 			cmdClickSquareOff = new RCommand<object>(UFTConstants.CMD_SQUARE_OFF, SquareOffExposure);
-			bDisRefreshAll = !UFT_Helper.IsAllowedOverAccount(UFTConstants.BAN_DELTA_REPORT);
+			bDisRefreshAll = !UFT_Helper.IsSettingKeyForView(UFTConstants.BAN_DELTA_REPORT);
 			g_SummaryMap = new Dictionary<string, BanSymCombItem>();
 		}
 		internal void setBanDeltaReportComp(BanDeltaReport banDeltaReport)
 		{
 			banDeltaRptComp = banDeltaReport;
-			banDeltaRptComp.eTypesViewer.setEntityDefaultAction(new ETypesViewer.EntityActionHandler(QueryNow));
-			banDeltaRptComp.eTypesViewer.setRefreshAction(new System.Action(RefreshSearch));
+			banDeltaRptComp.eTypesViewer.SetSelectionCallback(new ETypesViewer.EntityDoubleClickedCallback(QueryNow));
+			banDeltaRptComp.eTypesViewer.SetEntityChangedCallBack(new System.Action(RefreshSearch));
 		}
 
 		public long RequestNumber
@@ -254,7 +254,7 @@ namespace SyvaDex
 				OnPropertyChanged(nameof(bRefreshAll));
 				// While refresh-all is on, the entity search entry is disabled, so a search string
 				// cannot be mixed with an all-positions query.
-				banDeltaRptComp.eTypesViewer.setEnableEntry(!_bEnableRefreshAll);
+				banDeltaRptComp.eTypesViewer.EnableEntityListing(!_bEnableRefreshAll);
 			}
 		}
 
@@ -292,16 +292,16 @@ namespace SyvaDex
 		{
 			ClauseType optrClause = setFilter ? ClauseType.Equals : ClauseType.IsNotNullOrEmpty;
 
-			(banDeltaRptComp.dgridReportRows.Columns[columnName] as GridColumn).AutoFilterCriteria = optrClause;
-			(banDeltaRptComp.dgridReportRows.Columns[columnName] as GridColumn).AutoFilterValue = strToFind;
+			(banDeltaRptComp.dgridReportRows.Columns[columnName] as DevExpress.Xpf.Grid.GridColumn).AutoFilterCriteria = optrClause;
+			(banDeltaRptComp.dgridReportRows.Columns[columnName] as DevExpress.Xpf.Grid.GridColumn).AutoFilterValue = strToFind;
 		}
 
 		private void UFT_SetGridFilterForColumn(string columnName, string strToFind, bool setFilter)
 		{
 			ClauseType optrClause = setFilter ? ClauseType.Equals : ClauseType.IsNotNullOrEmpty;
 
-			(banDeltaRptComp.dgridReportRows2.Columns[columnName] as GridColumn).AutoFilterCriteria = optrClause;
-			(banDeltaRptComp.dgridReportRows2.Columns[columnName] as GridColumn).AutoFilterValue = strToFind;
+			(banDeltaRptComp.dgridReportRows2.Columns[columnName] as DevExpress.Xpf.Grid.GridColumn).AutoFilterCriteria = optrClause;
+			(banDeltaRptComp.dgridReportRows2.Columns[columnName] as DevExpress.Xpf.Grid.GridColumn).AutoFilterValue = strToFind;
 		}
 
 		/// <summary>
@@ -325,35 +325,35 @@ namespace SyvaDex
 			if(etype == NorenConstants.EntityType.family)
 			{
 				bRefreshAll = false;
-				NorenStores.ReqBroker.GetBanSymDealerRpt(new OnResponse(UFT_OnResponseHandler), searchStr, (RequestNumber).ToString());
+				ReqBroker.GetBanSymDealerRpt(new OnResponse(UFT_OnResponseHandler), searchStr, (RequestNumber).ToString());
 				return;
 			}
 
 			if(etype == NorenConstants.EntityType.client || etype == NorenConstants.EntityType.offalgo)
 			{
 				bRefreshAll = false;
-				NorenStores.ReqBroker.GetBanSymAccRpt(new OnResponse(UFT_OnResponseHandler), searchStr, (RequestNumber).ToString());
+				ReqBroker.GetBanSymAccRpt(new OnResponse(UFT_OnResponseHandler), searchStr, (RequestNumber).ToString());
 				return;
 			}
 
 			if(etype == NorenConstants.EntityType.branch)
 			{
 				bRefreshAll = false;
-				NorenStores.ReqBroker.GetBanSymBrkRpt(new OnResponse(UFT_OnResponseHandler), searchStr, (RequestNumber).ToString());
+				ReqBroker.GetBanSymBrkRpt(new OnResponse(UFT_OnResponseHandler), searchStr, (RequestNumber).ToString());
 				return;
 			}
 
 			if(etype == NorenConstants.EntityType.@group)
 			{
 				bRefreshAll = false;
-				NorenStores.ReqBroker.GetBanSymRegionRpt(new OnResponse(UFT_OnResponseHandler), searchStr, (RequestNumber).ToString());
+				ReqBroker.GetBanSymRegionRpt(new OnResponse(UFT_OnResponseHandler), searchStr, (RequestNumber).ToString());
 				return;
 			}
 
 			if(etype == NorenConstants.EntityType.region)
 			{
 				bRefreshAll = false;
-				NorenStores.ReqBroker.GetBanSymFamilyRpt(new OnResponse(UFT_OnResponseHandler), searchStr, (RequestNumber).ToString());
+				ReqBroker.GetBanSymFamilyRpt(new OnResponse(UFT_OnResponseHandler), searchStr, (RequestNumber).ToString());
 				return;
 			}
 		}
@@ -392,7 +392,7 @@ namespace SyvaDex
 			string searchStr = string.Empty;
 			NorenConstants.EntityType entType = NorenConstants.EntityType.client;
 
-			banDeltaRptComp.eTypesViewer.getSearchCriteria(ref entType, ref searchStr);
+			banDeltaRptComp.eTypesViewer.SelectedEntity(ref entType, ref searchStr);
 			CurrentEntityType = entType;
 			bRefreshAll = false;
 		}
@@ -402,7 +402,7 @@ namespace SyvaDex
 			string searchStr = string.Empty;
 			NorenConstants.EntityType entType = NorenConstants.EntityType.client;
 
-			banDeltaRptComp.eTypesViewer.getSearchCriteria(ref entType, ref searchStr);
+			banDeltaRptComp.eTypesViewer.SelectedEntity(ref entType, ref searchStr);
 			DeltaReportList.Clear();
 			g_SummaryMap.Clear();
 			BanDeltaSummaryList.Clear();
@@ -412,13 +412,13 @@ namespace SyvaDex
 			if(bRefreshAll)
 			{
 				RequestNumber++;
-				if(NorenStores.userSession.UserPrivilege == NorenConstants.UserPrev.admin_super || NorenStores.userSession.UserPrivilege == NorenConstants.UserPrev.admin)
+				if(NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.admin_super || NorenStores.userData.UserPrivilege == NorenConstants.UserPrev.admin)
 				{
-					NorenStores.ReqBroker.GetAllBanDeltaRpt(new OnResponse(UFT_OnResponseHandler), (RequestNumber).ToString());
+					ReqBroker.GetAllBanDeltaRpt(new OnResponse(UFT_OnResponseHandler), (RequestNumber).ToString());
 					return;
 				}
 
-				NorenStores.ReqBroker.GetPrevBanSymDeltaRpt(new OnResponse(UFT_OnResponseHandler), (RequestNumber).ToString());
+				ReqBroker.GetPrevBanSymDeltaRpt(new OnResponse(UFT_OnResponseHandler), (RequestNumber).ToString());
 				return;
 			}
 			CurrentEntityType = entType;
@@ -474,7 +474,7 @@ namespace SyvaDex
 		/// </summary>
 		private void SquareOffExposure(object parameter)
 		{
-			posHandler.handlePositionEvents(parameter, SelectedBlockItems, CurrentEntityType, string.Empty, null, null, UFTConstants.BAN_DELTA_REPORT, false, false);
+			posHandler.OrderQtyFromLmt(parameter, SelectedBlockItems, CurrentEntityType, string.Empty, null, null, UFTConstants.BAN_DELTA_REPORT, false, false);
 		}
 	}
 }

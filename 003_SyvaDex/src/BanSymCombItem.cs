@@ -40,7 +40,7 @@ namespace SyvaDex
 			// finds nothing, _scripDataObj stays null.
 			if(mwItem == null)
 			{
-				mwItem = ScripsStore.UFT_FindMarketWatchItem(positionsItem.ExchSeg, positionsItem.TradingSymbol);
+				mwItem = ScripsStore.GetByTradingSymbol(positionsItem.ExchSeg, positionsItem.TradingSymbol);
 			}
 			if(mwItem != null)
 			{

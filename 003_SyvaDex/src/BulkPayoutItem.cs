@@ -27,7 +27,7 @@ namespace SyvaDex
                 if (string.Equals(this.acctId, value, StringComparison.Ordinal))
                     return;
                 this.acctId = value;
-                this.Notify(nameof(AcctId));
+                this.NotifyPropertyChanged(nameof(AcctId));
             }
         }
 
@@ -41,7 +41,7 @@ namespace SyvaDex
                 if (this.amt == value)
                     return;
                 this.amt = value;
-                this.Notify(nameof(Amt));
+                this.NotifyPropertyChanged(nameof(Amt));
             }
         }
     }

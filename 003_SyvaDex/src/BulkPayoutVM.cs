@@ -256,7 +256,7 @@ namespace SyvaDex
                 {
                     if (!string.IsNullOrWhiteSpace(reqTranData.AdminRemarks))
                     {
-                        UFT_Helper.ShowCustomMsgBox(this.payoutWin, "Bulk Payout", $"{reqTranData.AdminRemarks} : {reqTranData.AcctId}", Const.OK);
+                        UFT_Helper.ShowMessageBox(this.payoutWin, "Bulk Payout", $"{reqTranData.AdminRemarks} : {reqTranData.AcctId}", NorenConstants.MsgBoxButtons.OK, NorenConstants.IconType.Information);
                     }
                 }
             });
@@ -309,7 +309,7 @@ namespace SyvaDex
                 
                 // I/O and parse failures that escape LoadCsvFile are only logged, so the list can
                 // be left partly filled.
-                UFT_Helper.SendErrMsgToLog(ex);
+                UFT_Helper.LogException(ex);
             }
         }
 

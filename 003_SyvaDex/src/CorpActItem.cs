@@ -25,7 +25,7 @@ namespace SyvaDex
                 if (!string.Equals(_Symbol, value, StringComparison.Ordinal))
                 {
                     _Symbol = value;
-                    this.OnPropertyChanged5(UftPropertyNames.SymbolProp);
+                    this.OnPropertyChanged(UftPropertyNames.SymbolProp);
                 }
             }
         }
@@ -39,7 +39,7 @@ namespace SyvaDex
                 if (!string.Equals(_Type, value, StringComparison.Ordinal))
                 {
                     _Type = value;
-                    this.OnPropertyChanged5(UftPropertyNames.TypeProp);
+                    this.OnPropertyChanged(UftPropertyNames.TypeProp);
                 }
             }
         }
@@ -57,7 +57,7 @@ namespace SyvaDex
                 if (!Equals(_RecordDate, value))
                 {
                     _RecordDate = value;
-                    this.OnPropertyChanged5(UftPropertyNames.RecordDateProp);
+                    this.OnPropertyChanged(UftPropertyNames.RecordDateProp);
                 }
             }
         }
@@ -73,7 +73,7 @@ namespace SyvaDex
                 if (!Equals(_ExDate, value))
                 {
                     _ExDate = value;
-                    this.OnPropertyChanged5(UftPropertyNames.ExDateProp);
+                    this.OnPropertyChanged(UftPropertyNames.ExDateProp);
                 }
             }
         }
@@ -87,7 +87,7 @@ namespace SyvaDex
                 if (!string.Equals(_DateRatio, value, StringComparison.Ordinal))
                 {
                     _DateRatio = value;
-                    this.OnPropertyChanged5(UftPropertyNames.DateRatioProp);
+                    this.OnPropertyChanged(UftPropertyNames.DateRatioProp);
                 }
             }
         }
@@ -102,7 +102,7 @@ namespace SyvaDex
                 if (!string.Equals(_Remarks, value, StringComparison.Ordinal))
                 {
                     _Remarks = value;
-                    this.OnPropertyChanged5(UftPropertyNames.RemarksProp);
+                    this.OnPropertyChanged(UftPropertyNames.RemarksProp);
                 }
             }
         }
@@ -118,7 +118,7 @@ namespace SyvaDex
                 if (_Dividend != value)
                 {
                     _Dividend = value;
-                    this.OnPropertyChanged5(UftPropertyNames.DividendProp);
+                    this.OnPropertyChanged(UftPropertyNames.DividendProp);
                 }
             }
         }

@@ -9,7 +9,6 @@ using MilaBex;
 using SyreVex;
 using DevExpress.Xpf.Grid;
 using DevExpress.Data.Filtering.Helpers;
-using SyreVex.Util;
 using ProtoBuf;
 using SyvaDex.UFT_Stores;
 
@@ -191,7 +190,7 @@ namespace SyvaDex
         {
             if (mwItem == null)
             {
-                if (UFT_Helper.showMsgBoxBtnCancel(mWin, "REFRESH CORPORATE ACTIONS", "Getting upcoming corporate action can take about a minute, are you sure you want to refresh?", 
+                if (UFT_Helper.ShowMessageBox(mWin, "REFRESH CORPORATE ACTIONS", "Getting upcoming corporate action can take about a minute, are you sure you want to refresh?", 
                     NorenConstants.MsgBoxButtons.OKCancel, NorenConstants.IconType.Question) == 1)
                 {
                     // Resets all three period check boxes and clears the grid filters first, so
@@ -313,12 +312,12 @@ namespace SyvaDex
                         string strErr = System.Text.Encoding.ASCII.GetString(errorText);
                         if (errorText != null && (errorText[0] == 49))
                         {
-                            UFT_Helper.showLogMsg("Error in getting corporate action data", "", NorenConstants.LogMsgType.Error);
+                            UFT_Helper.ShowLogMessage("Error in getting corporate action data", "", NorenConstants.LogMsgType.Error);
                             return;
                         }
                         else if (errorText != null && errorText[0] != 48)
                         {
-                            UFT_Helper.showLogMsg(strErr + "- stopping refresh", "", NorenConstants.LogMsgType.Error);
+                            UFT_Helper.ShowLogMessage(strErr + "- stopping refresh", "", NorenConstants.LogMsgType.Error);
                             return;
                         }
                         GetCAData(_ListCorpActData, true);
@@ -356,12 +355,12 @@ namespace SyvaDex
                         string strErr = Encoding.ASCII.GetString(errorText);
                         if (errorText != null && errorText[0] == 49)
                         {
-                            UFT_Helper.showLogMsg("Error in getting corporate action data", "", NorenConstants.LogMsgType.Error);
+                            UFT_Helper.ShowLogMessage("Error in getting corporate action data", "", NorenConstants.LogMsgType.Error);
                             return;
                         }
                         else if (errorText != null && errorText[0] != 48)
                         {
-                            UFT_Helper.showLogMsg(strErr + "- stopping refresh", "", NorenConstants.LogMsgType.Error);
+                            UFT_Helper.ShowLogMessage(strErr + "- stopping refresh", "", NorenConstants.LogMsgType.Error);
                         }
 
                         string exSymData =  Encoding.ASCII.GetString(exSym);

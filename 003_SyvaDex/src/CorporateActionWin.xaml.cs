@@ -13,7 +13,6 @@ using System.Windows.Threading;
 using MilaBex;
 using DevExpress.Xpf.Core;
 using SyreVex;
-using SyreVex.Util;
 using Application = System.Windows.Application;
 using CheckBox = System.Windows.Controls.CheckBox;
 using MessageBox = System.Windows.MessageBox;

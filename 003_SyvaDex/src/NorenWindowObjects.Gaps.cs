@@ -51,6 +51,10 @@ namespace SyvaDex
                         // Also the view limits' block reason (RedViewLimitsViewModel.ViewBlockReason: "BlockFundsWin").
                         (BlockFundsWin.RoleKey, typeof(BlockFundsWin)),
                         (PosLimitMonitor.RoleKey, typeof(PosLimitMonitor)),
+                        (BanDeltaReport.RoleKey, typeof(BanDeltaReport)),
+                        (PhysicalOPReport.RoleKey, typeof(PhysicalOPReport)),
+                        (BulkPayoutWin.RoleKey, typeof(BulkPayoutWin)),
+                        (CorporateActionWin.RoleKey, typeof(CorporateActionWin)),
                         // The expiry square-off: the role key of its other copy (ExpirySquareOff.xaml.cs).
                         (nameof(ExpirySquareOff), typeof(ExpirySquareOff)),
                     })

@@ -27,15 +27,15 @@ namespace SyvaDex
 			this.InitializeComponent();
 			// The view model lives in NorenStores and outlives the window, so reopening reuses its
 			// state instead of building a new one.
-			if (NorenStores.viewModelPhysicalOPDelReport == null)
+			if (NorenStores.obligationReportVM == null)
 			{
-				NorenStores.viewModelPhysicalOPDelReport = new ObligationReportVM();
+				NorenStores.obligationReportVM = new ObligationReportVM();
 			}
 
-			DataContext = NorenStores.viewModelPhysicalOPDelReport;
+			DataContext = NorenStores.obligationReportVM;
 			// Passes the window itself, unlike the bool overloads used when the window is invoked
 			// or the date changes.
-			NorenStores.viewModelPhysicalOPDelReport.LoadReport(this);
+			NorenStores.obligationReportVM.LoadReport(this);
 		}
 
 		public override bool BeforeInvokeDockWindow(object[] obj)
@@ -43,7 +43,7 @@ namespace SyvaDex
 			// Facilitators are blocked only while connected; when offline the window opens for
 			// them as well.
 			if (
-				NorenStores.UserCredentials.UserPrivilege == UserPrev.FACILITATOR
+				NorenStores.userData.UserPrivilege == UserPrev.FACILITATOR
 				&& NorenStores.AppStatus == AppStatus.Connected
 				)
 			{
@@ -61,9 +61,9 @@ namespace SyvaDex
 			// loaded state with nothing refreshing.
 			if (NorenStores.AppStatus == AppStatus.Connected)
 			{
-				NorenStores.viewModelPhysicalOPDelReport._timerReport.Start();
-				NorenStores.viewModelPhysicalOPDelReport.LoadReport(true);
-				NorenStores.viewModelPhysicalOPDelReport.SubscribeFeed();
+				NorenStores.obligationReportVM._timerReport.Start();
+				NorenStores.obligationReportVM.LoadReport(true);
+				NorenStores.obligationReportVM.SubscribeFeed();
 			}
 		}
 
@@ -77,10 +77,10 @@ namespace SyvaDex
 				&& (DockItemState == DevExpress.Xpf.Docking.DockItemState.AutoHidden ||
 				DockItemState == DevExpress.Xpf.Docking.DockItemState.Closed))
 			{
-				if (NorenStores.viewModelPhysicalOPDelReport == null)
+				if (NorenStores.obligationReportVM == null)
 					return;
-				NorenStores.viewModelPhysicalOPDelReport._timerReport.Start();
-				NorenStores.viewModelPhysicalOPDelReport.LoadReport(true);
+				NorenStores.obligationReportVM._timerReport.Start();
+				NorenStores.obligationReportVM.LoadReport(true);
 			}
 		}
 
@@ -89,8 +89,8 @@ namespace SyvaDex
 			base.OnDockWindowClose();
 			// Stops the timer and drops the feed so a closed report keeps no live updates running
 			// on the shared view model.
-			NorenStores.viewModelPhysicalOPDelReport._timerReport.Stop();
-			NorenStores.viewModelPhysicalOPDelReport.UnsubscribeFeed();
+			NorenStores.obligationReportVM._timerReport.Stop();
+			NorenStores.obligationReportVM.UnsubscribeFeed();
 		}
 
 		private void dtpFromDate_EditValueChanged(object sender, EditValueChangedEventArgs e)
@@ -99,7 +99,7 @@ namespace SyvaDex
 			// open.
 			if (NorenStores.AppStatus == AppStatus.Connected)
 			{
-				NorenStores.viewModelPhysicalOPDelReport.LoadReport(false);
+				NorenStores.obligationReportVM.LoadReport(false);
 			}
 		}
 	}

@@ -2047,6 +2047,18 @@ namespace SyvaDex
         public const string ExpirySquareOffConfigKey = nameof(ExpirySquareOffConfigKey);
     }
 
+    // Named by CorpActItem.cs: the names of the properties whose change each key announces.
+    internal static class UftPropertyNames
+    {
+        public const string SymbolProp = "Symbol";
+        public const string TypeProp = "Type";
+        public const string RecordDateProp = "RecordDate";
+        public const string ExDateProp = "ExDate";
+        public const string DateRatioProp = "DateRatio";
+        public const string RemarksProp = "Remarks";
+        public const string DividendProp = "Dividend";
+    }
+
     // Named by PreciAccItem.cs: the names of the properties whose change each key announces.
     internal static class PERECIACC_Keys
     {

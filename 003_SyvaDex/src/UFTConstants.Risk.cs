@@ -11,6 +11,14 @@ namespace SyvaDex
         /// <summary>The role key of the position-limit monitor (PosLimitMonitor.RoleKey).</summary>
         public const string xkxe = nameof(PosLimitMonitor);
 
+        /// <summary>The ban/delta report: the rule of its square-off command (the positions' square-off rule), its view key and its layout key.</summary>
+        public const string CMD_SQUARE_OFF = "ClickSquareOff";
+        public const string BAN_DELTA_REPORT = nameof(BAN_DELTA_REPORT);
+        public const string BanDeltaReportLayouts = nameof(BanDeltaReportLayouts);
+
+        /// <summary>The summary grid's delta-increase column (BanSymCombItem.DeltaInc).</summary>
+        public const string COL_DINCA = "DeltaInc";
+
         // The position exit by limit (PosHandler) names the exit helper's constants (PosActUtill's
         // NorenConstants) under these names, in the same places of the same steps.
         public const string azcq = MilaBex.NorenConstants.NullStr;

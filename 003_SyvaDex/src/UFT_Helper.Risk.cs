@@ -32,5 +32,11 @@ public static partial class UFT_Helper
     {
         CreateAndPlacePooledOrders(pos, transType, qty, calledFrom, string.Empty, scrip, string.Empty);
     }
-}
 
+    /// <summary>The exchanges the corporate actions window asks by their own scrip (currency and commodity), as the scrips carry them.</summary>
+    public static class Exchange
+    {
+        public const string FX = MilaBex.Constants.CDS_DerExch;
+        public const string MCX = MilaBex.Constants.MCX_DerExch;
+    }
+}

@@ -264,7 +264,7 @@ namespace MilaBex
             Branch, AST, Products, ALL, Exchanges, UserType, Segment, Exchange, Product, Broker, instrument,
             ComapnyRedLimits, USER, GeneralUser, BankAcct, Account, ClientId, family, offalgo, branch, region,
             Admin, account, bargainerId, clientBampid, instrumentGrp, Uid, Bid, Rid, Fid, Cid, UPL, dealer,
-            FAMILY, BROKER, REGION, PositionUpdate, UnSubClient
+            FAMILY, BROKER, REGION, PositionUpdate, UnSubClient, group
         }
 
         public enum AppStatus
