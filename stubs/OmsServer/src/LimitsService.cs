@@ -146,10 +146,10 @@ namespace OmsServer
             return Orders.Positions(user, acct).Sum(p => Math.Abs(p.DayBuyQty - p.DaySellQty) * p.Ltp);
         }
 
-        /// <summary>Cash less the blocked funds and the margin used (paise).</summary>
+        /// <summary>Cash less the blocked funds, the pay-outs (ReportsService.cs) and the margin used (paise).</summary>
         public long AvailablePaise(UserEntry user, string acct)
         {
-            return CashPaise(acct) - Blocked(acct) - MarginUsedPaise(user, acct);
+            return CashPaise(acct) - Blocked(acct) - PaidOut(acct) - MarginUsedPaise(user, acct);
         }
     }
 }

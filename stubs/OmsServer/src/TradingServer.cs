@@ -52,6 +52,7 @@ namespace OmsServer
             AddHoldingsHandlers();
             AddPositionRiskHandlers();
             AddLimitsHandlers();
+            AddReportsHandlers();
         }
 
         public void Start(int port)
