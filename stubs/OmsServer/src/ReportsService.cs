@@ -131,10 +131,10 @@ namespace OmsServer
         List<EdisReportMsg> EdisRows(UserEntry user)
         {
             List<HoldingEntry> held;
-            lock (_holdings)
-                held = _holdings.ToList();
+            lock (Catalog.Holdings)
+                held = Catalog.Holdings.ToList();
             return Orders.Fills(user).Where(f => f.Order.TransType == "S").Select(f => (fill: f, holding: held.FirstOrDefault(h =>
-                    h.AcctId == f.Order.AcctId && h.ExchSeg == f.Order.Scrip.Exchange && h.Token == f.Order.Scrip.Token)))
+                    h.Account == f.Order.AcctId && h.Holds(f.Order.Scrip))))
                 .Where(x => x.holding != null)
                 .Select(x => new EdisReportMsg
                 {

@@ -49,7 +49,10 @@ namespace OmsServer
             AddOrderHandlers();
             AddBluHandlers();
             AddUiMsgHandlers();
-            AddHoldingsHandlers();
+            AddHoldingHandlers();
+            AddNewsHandlers();
+            AddOrderBookHandlers();
+            AddHoldingDeskHandlers();
             AddPositionRiskHandlers();
             AddLimitsHandlers();
             AddReportsHandlers();
