@@ -2,6 +2,19 @@ namespace SyvaDex
 {
     public partial class OrderEntryViewModel
     {
+        private static System.Windows.Media.Brush buyColor = UFTConstants.BuyColor;
+        private static System.Windows.Media.Brush sellColor = UFTConstants.SellColor;
+
+        /// <summary>
+        /// The order entry's buy and sell colours (the colour tab's picks); a null colour is kept
+        /// as it was.
+        /// </summary>
+        public static void frs(System.Windows.Media.Brush buy, System.Windows.Media.Brush sell = null)
+        {
+            if (buy != null) buyColor = buy;
+            if (sell != null) sellColor = sell;
+        }
+
         /// <summary>
         /// The leg of a cover or bracket order the form modifies (its stop-loss or profit order
         /// type, UFTConstants.STR_SNO_*), set before the order is loaded; null for a plain order.

@@ -12,7 +12,7 @@ namespace SyvaDex
     /// Rounding	 Num to round of eg.0.05
     /// IsCli	     True if clicent code is expected for the given instrument type \ default is broker user defined value
     /// </remarks>
-    public sealed class PreciAccItem : ObservableObject
+    public sealed partial class PreciAccItem : ObservableObject
     {
         /// <summary>
         /// <para> Delete class method </para>
@@ -30,7 +30,7 @@ namespace SyvaDex
                 if (!string.Equals(exch, value, StringComparison.Ordinal))
                 {
                     exch = value;
-                    OnPropertyChanged(PERECIACC_Keys.Exch);
+                    sqk(PERECIACC_Keys.Exch);
                 }
             }
         }
@@ -44,7 +44,7 @@ namespace SyvaDex
                 {
                     id = value;
                     //Raise property changed
-                    OnPropertyChanged(PERECIACC_Keys.ID);
+                    sqk(PERECIACC_Keys.ID);
                 }
             }
         }
@@ -63,7 +63,7 @@ namespace SyvaDex
                 if (!string.Equals(preci, value, StringComparison.Ordinal))
                 {
                     preci = value;
-                    OnPropertyChanged(PERECIACC_Keys.Precision);
+                    sqk(PERECIACC_Keys.Precision);
                 }
             }
         }
@@ -80,7 +80,7 @@ namespace SyvaDex
                 if (!string.Equals(rounding, value, StringComparison.Ordinal))
                 {
                     rounding = value;
-                    OnPropertyChanged(PERECIACC_Keys.Round);
+                    sqk(PERECIACC_Keys.Round);
                 }
             }
         }
@@ -97,7 +97,7 @@ namespace SyvaDex
                 if (isCli != value)
                 {
                     isCli = value;
-                    OnPropertyChanged(PERECIACC_Keys.IsClientCode);
+                    sqk(PERECIACC_Keys.IsClientCode);
                 }
             }
         }
@@ -115,7 +115,7 @@ namespace SyvaDex
                 if (!object.Equals(deleteCommand, value))
                 {
                     deleteCommand = value;
-                    OnPropertyChanged(PERECIACC_Keys.Delete);
+                    sqk(PERECIACC_Keys.Delete);
                 }
             }
         }

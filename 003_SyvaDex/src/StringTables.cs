@@ -2094,17 +2094,6 @@ namespace SyvaDex
         public const string DividendProp = "Dividend";
     }
 
-    // Named by PreciAccItem.cs: the names of the properties whose change each key announces.
-    internal static class PERECIACC_Keys
-    {
-        public const string Exch = "strExch";
-        public const string ID = "ID";
-        public const string Precision = "Preci";
-        public const string Round = "Rounding";
-        public const string IsClientCode = "IsCli";
-        public const string Delete = "cmdPDelete";
-    }
-
     // Named by PosLmtMonitorVM.cs: the segments the super user's monitor asks for (compared with the
     // segment group's members), its log source and the account column of its detail grid.
     internal static class UFT_StaticValues

@@ -1,4 +1,5 @@
 using System.Collections.ObjectModel;
+using DevExpress.Xpf.Core;
 using System.Collections.Specialized;
 using System.Linq;
 using MilaBex;
@@ -116,6 +117,28 @@ namespace SyvaDex.UFT_Stores
                 item.UnsubscribeItem();
             PositionsList.Clear();
             LoadDealerNetPos();
+        }
+
+        /// <summary>
+        /// Sets the list to null and back so the bindings re-read every row (new colours), as
+        /// PositionsViewModel does.
+        /// </summary>
+        public void RefreshPositionsList()
+        {
+            ObservableCollectionCore<PositionsItem> positions = PositionsList;
+            PositionsList = null;
+            PositionsList = positions;
+        }
+
+        /// <summary>
+        /// Recomputes every row (a new quantity mode), as PositionsViewModel does.
+        /// </summary>
+        public void RefreshAllItems()
+        {
+            foreach (PositionsItem item in PositionsList)
+            {
+                item.RefreshItem();
+            }
         }
 
         /// <summary>
