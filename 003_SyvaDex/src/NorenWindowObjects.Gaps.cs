@@ -32,6 +32,14 @@ namespace SyvaDex
                         (BrineLor.BluScripAlert__, typeof(BluCreateScripAlert)),
                         // The Blu book's price modify of several baskets.
                         (BrineLor.ExeMultiPriceModify, typeof(BluMultiModifyPrice)),
+                        // The BLU and line books' VWAP statistics of the selected basket or line.
+                        (BrineLor.VWAPStatistics, typeof(BluVWAPStats)),
+                        // The BLU book's history of the selected basket.
+                        (BrineLor.BluHistory, typeof(BluHistoryWin)),
+                        // The BLU book's modify of a spread ("SP") basket.
+                        ("modbsktspmis", typeof(BluCreateSpreadWindow)),
+                        // The line book's delegation of the selected lines to an algo.
+                        (MilaBex.Constants.BOOKREASSIGNALGOCOMMAND, typeof(DelegateToAlgoWin)),
                         // The snap quote's scrip alert.
                         (DataLiteral.CMD_SCRIP_ALERT, typeof(CreateScripAlertWin)),
                         // The plug-ins' navigation to the position book (UFTActions.RequestNavigate):
@@ -98,6 +106,8 @@ namespace SyvaDex
                         (BulkOrderBook.RoleKey, typeof(BulkOrderBook)),
                         (ImmediateSliceOrder.RoleKey, typeof(ImmediateSliceOrder)),
                         (CreateMagBasketWin.RoleKey, typeof(CreateMagBasketWin)),
+                        (BluCreateSpreadWindow.RoleKey, typeof(BluCreateSpreadWindow)),
+                        (BluVWAPStats.RoleKey, typeof(BluVWAPStats)),
                         // The bulk order book hands a "DS" scrip to the multi-leg order book.
                         (MultiLegOrderBook.RoleKey, typeof(MultiLegOrderBook)),
                         // The Blu and line books' "custom basket group" of the selected baskets or lines.

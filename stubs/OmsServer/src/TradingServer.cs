@@ -51,6 +51,7 @@ namespace OmsServer
             AddUiMsgHandlers();
             AddHoldingHandlers();
             AddNewsHandlers();
+            AddAlgoHandlers();
             AddOrderBookHandlers();
             AddEntityHandlers();
             AddHoldingDeskHandlers();
