@@ -83,7 +83,7 @@ namespace OmsServer
 
         internal static Scripupdate ScripUpdate(ScripEntry scrip, ulong updateTime)
         {
-            return new Scripupdate
+            var update = new Scripupdate
             {
                 TradingSymbol = scrip.TradingSymbol,
                 SymbolName = scrip.Symbol,
@@ -98,6 +98,12 @@ namespace OmsServer
                 Multiplier = 1,
                 UpdateTime = updateTime,
             };
+            if (scrip.UndToken != null)
+            {
+                update.UndExchSeg = scrip.UndExchange;
+                update.UndToken = scrip.UndToken;
+            }
+            return update;
         }
 
         /// <summary>Last price of the scrip now (paise).</summary>
