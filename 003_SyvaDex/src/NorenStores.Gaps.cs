@@ -32,6 +32,25 @@ namespace SyvaDex
         }
 
         /// <summary>
+        /// The full path of a folder as typed (environment variables expanded, separators the
+        /// system's own), ending with a separator so names can be appended; empty when the text is
+        /// empty or no valid path.
+        /// </summary>
+        public static string GetNativePath(string path)
+        {
+            if (string.IsNullOrWhiteSpace(path)) return string.Empty;
+            try
+            {
+                string full = System.IO.Path.GetFullPath(System.Environment.ExpandEnvironmentVariables(path.Trim()));
+                return System.IO.Path.EndsInDirectorySeparator(full) ? full : full + System.IO.Path.DirectorySeparatorChar;
+            }
+            catch (System.Exception ex) when (ex is System.ArgumentException || ex is System.NotSupportedException || ex is System.IO.PathTooLongException)
+            {
+                return string.Empty;
+            }
+        }
+
+        /// <summary>
         /// The account lock the order checks obey (unlocked at start).
         /// </summary>
         public static AccountLockState AccountLock = new AccountLockState();

@@ -399,6 +399,7 @@ namespace SyvaDex
 
 				PerfMonitor.PerfStart(Localizer.cor(-184508480));
 
+				Directory.CreateDirectory(UFTConstants.aavh);
 				var filePath = Path.Combine(UFTConstants.aavh, UFTConstants.aawc);
 
 				JsonSerializerOptions options = new(); options.WriteIndented = false;

@@ -1081,6 +1081,20 @@ namespace SyvaDex
         public const string PnlUpForeground = nameof(PnlUpForeground);
         public const string PnlDnForeground = nameof(PnlDnForeground);
         public const string BlankSymbol = nameof(BlankSymbol);
+        // The folders of the base (data) folder that the clear-cache window clears or keeps, as
+        // this build lays them out: the user settings folder ("User", UFTConstants.aavg) sits
+        // directly in the data folder, the downloaded scrips have their own folder
+        // (UFTConstants.aavh). This build keeps its databases in memory (ScripsDb, ClientsDb open
+        // no file) and has no web folder or scrip preference file: those are named as the
+        // constants say, and no folder or file of this build carries the names.
+        public const string EXE_FOLDER = "";
+        public const string SCRIP_FOLDER = "Scrips";
+        public const string WEB_FOLDER = "Web";
+        public const string DATABASE_FOLDER = "Database";
+        public const string SCRIP_DATABASE_FOLDER = "ScripDatabase";
+        public const string SCRIP_PREF_FILE = "pref.json";
+        // The program's folder under the user's application data (UFTConstants.USER_FOLDERPATH).
+        public static readonly string LOCAL_FOLDER = UFTConstants.APP_NAME;
         internal static class ABHInstrumentType
         {
             public const string Derivative = nameof(Derivative);

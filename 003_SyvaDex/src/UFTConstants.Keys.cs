@@ -6,15 +6,17 @@ namespace SyvaDex
     {
         // The program's own folders and files: everything per user lives in USER_FOLDERPATH (AppData\<app>\),
         // the configuration and plug-ins beside the executable.
-        public static readonly string FOLDER_PATH_SEPERATER = Path.DirectorySeparatorChar.ToString();
+        // A property: USER_FOLDERPATH (in another part of the class, initialised first) reads it.
+        public static string FOLDER_PATH_SEPERATER => Path.DirectorySeparatorChar.ToString();
         public static string USERINFO_FILE_PATH = Path.Combine(APP_BASEPATH, CONST_FILE_NAME_CONFIG);
         public static string ConfigFolderPath = APP_BASEPATH;
         public static string PluginsBasePath = APP_BASEPATH;
         public const string PluginWhiteListFileName = "PluginWhiteList.dat";
-        /// <summary>User settings folder (GetUserSettingsPath), workspace folder (GetWorkSpacePath) and scrip download folder.</summary>
-        public static string aavg = USER_FOLDERPATH;
+        /// <summary>User settings folder (GetUserSettingsPath), workspace folder (GetWorkSpacePath) and scrip download folder;
+        /// the first and last are folders of their own in USER_FOLDERPATH, which the clear-cache window clears by name.</summary>
+        public static string aavg = USER_FOLDERPATH + "User" + FOLDER_PATH_SEPERATER;
         public static string aavf = USER_FOLDERPATH;
-        public static string aavh = USER_FOLDERPATH;
+        public static string aavh = USER_FOLDERPATH + CALVERIXConstants.SCRIP_FOLDER + FOLDER_PATH_SEPERATER;
         /// <summary>File names in those folders: user settings, downloaded scrip list, layout prefix, web view data, Excel link file prefix.</summary>
         public const string aawe = "UserSettings.json";
         public const string aawc = "Scrips.dat";

@@ -33,5 +33,11 @@ namespace SyvaDex
         /// built with a name registers itself here; the first row of a name is kept.
         /// </summary>
         public static Dictionary<string, NotifyTabClass> Notifications = new Dictionary<string, NotifyTabClass>();
+
+        /// <summary>
+        /// The base folder the clear-cache window clears: the program's data folder, until the
+        /// user picks another one there (for the rest of the session).
+        /// </summary>
+        public static string BaseFolderPath { get; set; } = UFTConstants.USER_FOLDERPATH;
     }
 }

@@ -23,17 +23,17 @@ namespace SyvaDex.CALVERIX_Windows
         {
             // A user who is not logged in gets the window closed with nothing cleared and no
             // message.
-            if (NorenStores.AuthenticationState != NorenConstants.AppStatus.Authenticated)
+            if (string.IsNullOrEmpty(NorenStores.userData.LoggedInUser) || NorenStores.AppStatus == NorenConstants.AppStatus.LoggedOut)
             {
                 base.Close();
                 return;
             }
 
-            var baseFolder = NorenStores.AppWindow.SettingsPanel.baseFolder;
+            string baseFolder = UFT_SettingStore.BaseFolderPath;
 
             // This checks only the raw text. The resolved path is checked again after
             // confirmation.
-            if (string.IsNullOrWhiteSpace(baseFolder.Text))
+            if (string.IsNullOrWhiteSpace(baseFolder))
             {
                 UFT_Helper.ShowMessageBox(this, "Must", "Base Folder is empty", NorenConstants.IconType.Error);
                 return;
@@ -49,20 +49,20 @@ namespace SyvaDex.CALVERIX_Windows
 
             // Only an explicit Yes continues. No, or closing the prompt, leaves the window open
             // with nothing deleted.
-            if (UFT_Helper.ShowMessageBox(this, "Careful!!", "Please ensure you select the correct base folder, as this action can't be undone.\n\nAre you sure you want to perform this action?", NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, true, string.Empty) != NorenConstants.MsgBoxResult.Yes)
+            if (UFT_Helper.ShowMessageBox(this, "Careful!!", "Please ensure you select the correct base folder, as this action can't be undone.\n\nAre you sure you want to perform this action?", NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, true, string.Empty) != 1)
             {
                 return;
             }
 
             try
             {
-                string sBaseFolder = NorenStores.GetNativePath(baseFolder.Text);
+                string sBaseFolder = NorenStores.GetNativePath(baseFolder);
                 // An empty resolved path returns silently with the window still open.
                 if (string.IsNullOrEmpty(sBaseFolder)) { return; }
 
                 if (!Directory.Exists(sBaseFolder))
                 {
-                    UFT_Helper.ShowMessageBox(this, "Must", "Folder doesn't exists\n" + baseFolder.Text, NorenConstants.IconType.Error);
+                    UFT_Helper.ShowMessageBox(this, "Must", "Folder doesn't exists\n" + baseFolder, NorenConstants.IconType.Error);
                     return;
                 }
 
@@ -224,8 +224,8 @@ namespace SyvaDex.CALVERIX_Windows
                 }
 
                 // The same success text is shown whichever boxes were ticked.
-                NotifyManager.NotifyLog("Scrip Cache Cleared successfully!", showWarningBox: true);
-                if (UFT_Helper.ShowMessageBox(this, "Success", "Scrip Cache Cleared successfully!\n\nDo you want to select different folder?", NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, false, string.Empty) != NorenConstants.MsgBoxResult.Yes)
+                NotifyManager.NotifyLog("Scrip Cache Cleared successfully!", popUp: true);
+                if (UFT_Helper.ShowMessageBox(this, "Success", "Scrip Cache Cleared successfully!\n\nDo you want to select different folder?", NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question, false, string.Empty) != 1)
                 {
                     this.Close();
                     return;
@@ -257,7 +257,7 @@ namespace SyvaDex.CALVERIX_Windows
             }
             catch (Exception ex)
             {
-                UFT_Helper.ShowAlert(ex);
+                UFT_Helper.LogException(ex);
                 UFT_Helper.ShowLogMessage("ClearCacheWin<btnClear_Click>", string.Empty, NorenConstants.LogMsgType.Error);
             }
             this.Close();
