@@ -163,7 +163,7 @@ public sealed partial class CSTrdItem
    public CSTrdActionKey ActionKey = CSTrdActionKey.None;
    public TradeValueConversion TrdAction;
 }
-public sealed class Calculators
+public sealed partial class Calculators
 {
     
     /// <summary>
@@ -225,7 +225,7 @@ public sealed class Calculators
         return 2 * YldtoMat(cpnrate / 2, periods, facevalue, price);
     }
 }
-public sealed class CancelModDlgSrcItem : ObservableObject
+public sealed partial class CancelModDlgSrcItem : ObservableObject
 {
     #region Properties
 

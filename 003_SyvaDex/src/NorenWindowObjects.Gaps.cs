@@ -32,11 +32,35 @@ namespace SyvaDex
                         (BrineLor.BluScripAlert__, typeof(BluCreateScripAlert)),
                         // The Blu book's price modify of several baskets.
                         (BrineLor.ExeMultiPriceModify, typeof(BluMultiModifyPrice)),
+                        // The BLU and line books' VWAP statistics of the selected basket or line.
+                        (BrineLor.VWAPStatistics, typeof(BluVWAPStats)),
+                        // The BLU book's history of the selected basket.
+                        (BrineLor.BluHistory, typeof(BluHistoryWin)),
+                        // The BLU book's modify of a spread ("SP") basket.
+                        ("modbsktspmis", typeof(BluCreateSpreadWindow)),
+                        // The line book's delegation of the selected lines to an algo.
+                        (MilaBex.Constants.BOOKREASSIGNALGOCOMMAND, typeof(DelegateToAlgoWin)),
                         // The snap quote's scrip alert.
                         (DataLiteral.CMD_SCRIP_ALERT, typeof(CreateScripAlertWin)),
                         // The plug-ins' navigation to the position book (UFTActions.RequestNavigate):
                         // the account id goes to PositionsWindow.OnInvokeDockWindow's entity selector.
                         (n.cor(-184477823), typeof(PositionsWindow)),
+                        // Market status (its RoleKey).
+                        (MarketStatusWin.RoleKey, typeof(MarketStatusWin)),
+                        // The high/low scanners (its RoleKey, also its first docking parameter).
+                        (ScannersHLWin.RoleKey, typeof(ScannersHLWin)),
+                        // The snap quotes' field chooser: the snap quote hands over its view model.
+                        (DataLiteral.CMD_SQ_SETTINGS, typeof(FOI_SnapQuoteWin)),
+                        // The scrip info of an OFS scrip (UFT_Invoker.InvokeWindow_ScripProperties).
+                        (UI_Languages.OFS_SCRIP_INFO, typeof(OFSScripPropWindow)),
+                        // The trend monitor (its RoleKey).
+                        (TrendMonitor.RoleKey, typeof(TrendMonitor)),
+                        // The desktop option chain (UFT_GCommands.OpenOptionChain; wOptionChain1 is the web one).
+                        (UFTConstants.wOptionChain, typeof(OptionChainWin)),
+                        // The option chain's payoff of the selected row's leg.
+                        ("OptionStraddlePayOffWin", typeof(OptStraddlePayOff)),
+                        // The derivatives chain (its RoleKey).
+                        (DerChainWin.RoleKey, typeof(DerChainWin)),
                         // The place-line window's slice preview (the preview rows).
                         ("SlicePreview", typeof(SlicePreviewWin)),
                         // The place-line window's price by percentage (the window and its lines).
@@ -98,6 +122,8 @@ namespace SyvaDex
                         (BulkOrderBook.RoleKey, typeof(BulkOrderBook)),
                         (ImmediateSliceOrder.RoleKey, typeof(ImmediateSliceOrder)),
                         (CreateMagBasketWin.RoleKey, typeof(CreateMagBasketWin)),
+                        (BluCreateSpreadWindow.RoleKey, typeof(BluCreateSpreadWindow)),
+                        (BluVWAPStats.RoleKey, typeof(BluVWAPStats)),
                         // The bulk order book hands a "DS" scrip to the multi-leg order book.
                         (MultiLegOrderBook.RoleKey, typeof(MultiLegOrderBook)),
                         // The Blu and line books' "custom basket group" of the selected baskets or lines.

@@ -51,6 +51,8 @@ namespace OmsServer
             AddUiMsgHandlers();
             AddHoldingHandlers();
             AddNewsHandlers();
+            AddAlgoHandlers();
+            AddMarketHandlers();
             AddOrderBookHandlers();
             AddEntityHandlers();
         }
