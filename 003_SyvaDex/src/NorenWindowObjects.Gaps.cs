@@ -138,6 +138,26 @@ namespace SyvaDex
                         // The Blu store's default row colours, once set (LoadDefaultBluColors): the
                         // colour customisation window that shows them.
                         ("Color-FileHasChanged", typeof(UserColorCustomize)),
+                        // The holdings book's add and modify of a holding and of a T1 holding
+                        // (REDHoldingsViewModel.OnAddHoldings / OnAddT1Holdings / OnModify...).
+                        ("Authorized45", typeof(AddHoldingsWindow)),
+                        ("Authorized46", typeof(AddT1HoldingsWindow)),
+                        // The holdings book's conversion of a holding to T0 or normal (OpenConvertWindow).
+                        ("Authorized53", typeof(ConvertT0NrmlWindow)),
+                        // Windows opened by their role key.
+                        (DealerNetPositionsWindow.RoleKey, typeof(DealerNetPositionsWindow)),
+                        (SLBMPosWindow.RoleKey, typeof(SLBMPosWindow)),
+                        (RedViewLimitWindow.RoleKey, typeof(RedViewLimitWindow)),
+                        (RedUpdateLimitsWindow.RoleKey, typeof(RedUpdateLimitsWindow)),
+                        // Also the view limits' block reason (RedViewLimitsViewModel.ViewBlockReason: "BlockFundsWin").
+                        (BlockFundsWin.RoleKey, typeof(BlockFundsWin)),
+                        (PosLimitMonitor.RoleKey, typeof(PosLimitMonitor)),
+                        (BanDeltaReport.RoleKey, typeof(BanDeltaReport)),
+                        (PhysicalOPReport.RoleKey, typeof(PhysicalOPReport)),
+                        (BulkPayoutWin.RoleKey, typeof(BulkPayoutWin)),
+                        (CorporateActionWin.RoleKey, typeof(CorporateActionWin)),
+                        // The expiry square-off: the role key of its other copy (ExpirySquareOff.xaml.cs).
+                        (nameof(ExpirySquareOff), typeof(ExpirySquareOff)),
                     })
                     {
                         if (!string.IsNullOrEmpty(keyword))

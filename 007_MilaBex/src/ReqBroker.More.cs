@@ -94,6 +94,7 @@ namespace MilaBex
         public const string BrokerLvlFundsGet = "slGtBrkLvlFnds";
         public const string BrokerLvlFundsSet = "slStBrkLvlFnds";
         public const string AddNonPoAHoldings = "crAdNonPoaHldngs";
+        public const string AddHoldings = "crAdHldngs";
         public const string ScripwiseHoldings = "crGtScpHldngs";
         public const string ConvertHolding = "crCnvHldng";
         public const string BulkPayout = "crBlkPyOut";
@@ -133,6 +134,9 @@ namespace MilaBex
         public const string NslbTradesRegion = "slbmGtTrds:R";
         public const string NslbTradesAll = "slbmGtTrds";
         public const string EdisReport = "crGtEdisRpt";
+        public const string SlbmPositions = "slbmGtPos";
+        public const string RedProfile = "crGtProf";
+        public const string RiskViolations = "crGtRskVltn";
         public const string EdisReportNsdl = "crGtEdisRpt:N";
         public const string EdisReportMF = "crGtEdisRpt:MF";
         public const string PrevQR = "crGtPrvQr";
@@ -410,7 +414,9 @@ namespace MilaBex
 
         public static bool ReqGetAvailablecash(OnResponse callback, object bank, object reqNo, bool bRefresh)
         {
-            return Request<Limits>("Available cash " + bank, ReqKeys.AvailableCash, KeysOf(bank, bRefresh), callback, Text(reqNo));
+            // The screens send the bank account as a Limits message (its EntityId); a plain value goes as a key.
+            IExtensible request = bank as IExtensible ?? KeysOf(bank, bRefresh);
+            return Request<Limits>("Available cash", ReqKeys.AvailableCash, request, callback, Text(reqNo));
         }
 
         public static bool ReqGetEntityLimits(OnResponse callback, IExtensible param, bool bRefresh, object entity)
@@ -485,6 +491,12 @@ namespace MilaBex
         public static bool SendAddNonPoAHoldings(IExtensible holdings)
         {
             return Request("Add non-POA holdings", ReqKeys.AddNonPoAHoldings, holdings);
+        }
+
+        /// <summary>Adds a holding (AddHoldings: a holding or a T1 holding) to an account; the reply is the status alone.</summary>
+        public static bool SendAddHoldings(IExtensible holdings, OnResponse callback)
+        {
+            return Request<Ack>("Add holdings", ReqKeys.AddHoldings, holdings, callback);
         }
 
         public static bool SendConvertHolding(IExtensible holdings, bool bCTBConversion, OnResponse callback)
@@ -884,6 +896,28 @@ namespace MilaBex
         public bool NSLBTradeAll(OnResponse callback, object reqNo)
         {
             return Request<CfSlbmTradeUpdate>("NSLB trades", ReqKeys.NslbTradesAll, KeysOf(), callback, Text(reqNo));
+        }
+
+        /// <summary>
+        /// The risk violations of an order (all orders for an empty number): ByteFields of the
+        /// order number, the violation id and the margins (RedMarginParam, serialized); reqId
+        /// comes back as the echo.
+        /// </summary>
+        public bool GetRiskViolation(object orderNum, OnResponse callback, object reqId)
+        {
+            return Request<ByteFields>("Risk violations " + orderNum, ReqKeys.RiskViolations, KeysOf(orderNum), callback, Text(reqId));
+        }
+
+        /// <summary>The parameters of the risk profile named (a Profile); the name comes back as the echo.</summary>
+        public static bool SendGetREDProfile(OnResponse callback, string profileName)
+        {
+            return Request<Profile>("Risk profile " + profileName, ReqKeys.RedProfile, KeysOf(profileName), callback, profileName);
+        }
+
+        /// <summary>The securities lending and borrowing positions of an entity; reqNo comes back as the echo.</summary>
+        public bool GetSLBMPositions(OnResponse callback, object entity, object reqNo)
+        {
+            return Request<GetSlbmPositions>("SLBM positions of " + entity, ReqKeys.SlbmPositions, KeysOf(entity), callback, Text(reqNo));
         }
 
         /// <summary>The eDIS (CDSL) report rows; reqNo comes back as the echo of every row and of the end.</summary>

@@ -61,6 +61,8 @@ namespace OmsServer
         public List<(string Exchange, string Token)> Scrips = new List<(string, string)>();
         public long Quantity;
         public long Price;
+        /// <summary>T1 (next-day) quantity added to the holding (crAdHldngs, HoldingsService.cs).</summary>
+        public long T1Quantity;
 
         public bool Holds(ScripEntry scrip)
         {

@@ -56,6 +56,10 @@ namespace OmsServer
             AddMarketHandlers();
             AddOrderBookHandlers();
             AddEntityHandlers();
+            AddHoldingDeskHandlers();
+            AddPositionRiskHandlers();
+            AddLimitsHandlers();
+            AddReportsHandlers();
         }
 
         public void Start(int port)
