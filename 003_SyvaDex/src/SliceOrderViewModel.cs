@@ -3,7 +3,6 @@ using DevExpress.Xpf.Core;
 using Microsoft.Win32;
 using MilaBex;
 using SyreVex;
-using OmsBlu;
 using OmsProtos;
 using System.Collections;
 using System.Collections.ObjectModel;
@@ -47,7 +46,7 @@ namespace SyvaDex
             cmdExportBasket = new RelayCommand(ExportBsket);
             ExchPcodeList = new ObservableCollection<string>();
             SelectedBsktItems = new ObservableCollection<BasketItemData>();
-            OrderTypes = new ObservableCollection<string>(NorenStores.NorenProtoAllInstances.GetPriceTypeList(OrderSource._USER_, string.Empty, string.Empty));
+            OrderTypes = new ObservableCollection<string>(NorenStores.userData.GetOrderTypes(UFTConstants.OrderMode.Regular, string.Empty, string.Empty));
             orderTimer = new DispatcherTimer();
             orderTimer.Tick += OrderTimer_Tick;
         }
@@ -165,7 +164,7 @@ namespace SyvaDex
             }
         }
 
-        public ImageSource appIcon => NorenStores.NorenImageSource();
+        public ImageSource appIcon => NorenStores.GetAppIcon();
 
         // GET/SET EXCHANGE COMBOBOX
 
@@ -187,18 +186,18 @@ namespace SyvaDex
                 {
                     exchange = value;
                     RaisePropertyChanged(nameof(Exchange));
-                    TransTypes = NorenStores.NorenProtoAllInstances.GetBuySellList(exchange);
-                    ProdList = NorenStores.NorenProtoAllInstances.GetProductList(exchange, OrderSource._USER_, true, false, false, String.Empty);
-                    OrderTypes = new ObservableCollection<string>(NorenStores.NorenProtoAllInstances.GetPriceTypeList(OrderSource._USER_, exchange, string.Empty));
+                    TransTypes = NorenStores.userData.GetTransTypes(exchange);
+                    ProdList = NorenStores.userData.GetProductTypes(exchange, UFTConstants.OrderMode.Regular, true, false, false, String.Empty);
+                    OrderTypes = new ObservableCollection<string>(NorenStores.userData.GetOrderTypes(UFTConstants.OrderMode.Regular, exchange, string.Empty));
                     // While the named chart window is open, market and stop-loss-market price
                     // types are removed from the choices.
                     if (UFT_Helper.IsBasketWindowOpen(UFTWindowName.ChartViewer))
                     {
-                        OrderTypes.Remove(PriceType._MKT);
-                        OrderTypes.Remove(PriceType._SL_MKT);
+                        OrderTypes.Remove(UFTConstants.OrderType.MKT);
+                        OrderTypes.Remove(UFTConstants.OrderType.SL_MKT);
 
                     }
-                    OrderDurations = NorenStores.NorenProtoAllInstances.GetOrderDurationList(OrderSource._USER_, exchange, string.Empty);
+                    OrderDurations = NorenStores.userData.GetOrderDurations(UFTConstants.OrderMode.Regular, exchange, string.Empty);
                     if (OrderTypes.Count > 0) SelectedOrderType = OrderTypes[0];
                     if (ProdList.Count > 0) SelectedProduct = ProdList[0];
                     if (OrderDurations.Count > 0) SelectedOrdDur = OrderDurations[0];
@@ -211,13 +210,13 @@ namespace SyvaDex
                             SelectedTransType = TransTypes[0];
                         }
                     }
-                    SliceOrderWindow?.mktPriceUserControl.FilterData(exchange);
+                    SliceOrderWindow?.clientSearch.SetExchange(exchange);
                     LoadSrcCustFirmCombo(exchange, null, null);
-                    ExchPcodeList = NorenStores.NorenExchPcodeStore.GetExchPcodeList(exchange);
+                    ExchPcodeList = NorenStores.entityStore.GetDealers(exchange);
 
                     // The first exchange pcode becomes the default whenever the list is not empty.
                     if (ExchPcodeList.Count > 0) Exch_Pcode = ExchPcodeList[0];
-                    DataValidator.ValidateQtyRestrictions(SliceOrderWindow?.txtQty, exchange, SelectedOrdDur, null);
+                    DataValidator.UpdateDisclosedQtyField(SliceOrderWindow?.txtQty, exchange, SelectedOrdDur, null);
                 }
                 catch { }
             }
@@ -351,7 +350,7 @@ namespace SyvaDex
                 // Validate the given premium with the selected transtype..
                 if (selectedTransType != null && exchange != null)
                 {
-                    SliceOrderWindow?.mktPriceUserControl?.ChangeTransType(exchange, selectedTransType);
+                    SliceOrderWindow?.clientSearch?.ApplyFilter(exchange, selectedTransType);
                     SrcCustFirm_SelectionChanged();
                 }
             }
@@ -385,7 +384,7 @@ namespace SyvaDex
                 RaisePropertyChanged(nameof(SelectedOrdDur));
 
                 // Here We Calling Method For Reset Quantity 
-                DataValidator.ValidateQtyRestrictions(SliceOrderWindow?.txtQty, exchange, selectedOrdDur, null);
+                DataValidator.UpdateDisclosedQtyField(SliceOrderWindow?.txtQty, exchange, selectedOrdDur, null);
             }
         }
 
@@ -437,7 +436,7 @@ namespace SyvaDex
 
                 // The disclosed quantity is revalidated against the new quantity before the new
                 // quantity is stored.
-                TextDiscQty = DataValidator.ValidateQty(value, Exchange, TextDiscQty, SelectedOrdDur, string.Empty);
+                TextDiscQty = DataValidator.GetDefaultDisclosedQty(value, Exchange, TextDiscQty, SelectedOrdDur, string.Empty);
 
                 qty = value;
                 RaisePropertyChanged(nameof(Qty));
@@ -598,7 +597,7 @@ namespace SyvaDex
                 {
                     if (BasketsList.Count > 0)
                     {
-                        if(UFT_Helper.ReadMessageFromPopUp(SliceOrderWindow, "Confirm", "Do you want to clear the existing basket?", NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question) == (int)NorenConstants.DialogResults.Yes)
+                        if(UFT_Helper.ShowMessageBox(SliceOrderWindow, "Confirm", "Do you want to clear the existing basket?", NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question) == (int)NorenConstants.DialogResults.Yes)
                             cmdAction_ClearBaskets();
                     }
                     if (!BasketsList.IsLockUpdate)
@@ -981,7 +980,7 @@ namespace SyvaDex
             // the setter to run the whole reload even when the exchange has not changed, because
             // an equal value returns early.
             Exchange = string.Empty;
-            Exchange = SliceOrderWindow.nudSearchBox.GetExchangeSeleted();
+            Exchange = SliceOrderWindow.scripSearch.GetSelectedExch();
             EnablePlaceBtn = true;
             Qty = 1;
             TextDiscQty = 1;
@@ -994,9 +993,9 @@ namespace SyvaDex
             TextRemarks = CreateOrdRemarksAuto();
 
             if (OrderDurations.Count > 0) SelectedOrdDur = OrderDurations[0];
-            SliceOrderWindow.nudSearchBox.AddMarketWatchClearAllItems();
-            SliceOrderWindow.mktPriceUserControl.ResetUserControl();
-            SliceOrderWindow.mktPriceUserControl.ChangeTransType(Exchange, SelectedTransType);
+            SliceOrderWindow.scripSearch.ResetCtrl();
+            SliceOrderWindow.clientSearch.ResetToDefault();
+            SliceOrderWindow.clientSearch.ApplyFilter(Exchange, SelectedTransType);
             LoadSrcCustFirmCombo(Exchange, null, null);
 
             //BreezeTime
@@ -1004,7 +1003,7 @@ namespace SyvaDex
 
 
             UpdateCurrentScrip(CurrentScrip);
-            ((UIElement)SliceOrderWindow.nudSearchBox).Focus();
+            ((UIElement)SliceOrderWindow.scripSearch).Focus();
 
         }
 
@@ -1016,7 +1015,7 @@ namespace SyvaDex
         {
             foreach (BasketItemData x in BasketsList)
             {
-                MarketWatchStore.ShowMwDepth(x.mwScripInfo, SliceOrderWindow.GetHashCode(), false, false);
+                MarketWatchStore.UpdateSubscription(x.mwScripInfo, SliceOrderWindow.GetHashCode(), false, false);
             }
             BasketsList.Clear();
             txtFilePath = string.Empty;
@@ -1029,7 +1028,7 @@ namespace SyvaDex
             MarketWatchItem miw = null;
             if (scripInfo == null)
             {
-                miw = UFT_Helper.GetMarketWatchSelectedScrip(false);
+                miw = UFT_Helper.GetSelMwItem(false);
             }
             else
             {
@@ -1041,7 +1040,7 @@ namespace SyvaDex
                 
 
             Exchange = miw.Exchange;
-            SliceOrderWindow.nudSearchBox.AddAppsMWScripsInSearchBox(miw);
+            SliceOrderWindow.scripSearch.ProcessGlobalScripStore(miw);
             if (OrderTypes != null)
             {
                 if (miw.ScripInfo.OptionType == UFTConstants.OPTION_TYPE_XX && OrderTypes.Contains(UFTConstants.PRICETYPE_MARKET))
@@ -1060,9 +1059,9 @@ namespace SyvaDex
             {
                 UpdateCurrentScrip(miw);
                 bool isBuyTrans = UFT_Convertor.IsBuyTransaction(SelectedTransType, true);
-                Price = isBuyTrans ? UFT_Helper.LocalisedRoundedResults(miw.AskPrice1, miw.ScripInfo.PreciPoints).ToString() : UFT_Helper.LocalisedRoundedResults(miw.BidPrice1, miw.ScripInfo.PreciPoints).ToString();
-                DataValidator.ValidatePriceRange(isBuyTrans, SliceOrderWindow.txtPrice, SliceOrderWindow.txtDiscQty, miw, SliceOrderWindow, true, false);
-                if (SelectedOrderType == PriceType._MKT || SelectedOrderType == PriceType._SL_MKT)
+                Price = isBuyTrans ? UFT_Helper.GetPriceAsDouble(miw.AskPrice1, miw.ScripInfo.PreciPoints).ToString() : UFT_Helper.GetPriceAsDouble(miw.BidPrice1, miw.ScripInfo.PreciPoints).ToString();
+                DataValidator.SetDefaultQty(isBuyTrans, SliceOrderWindow.txtPrice, SliceOrderWindow.txtDiscQty, miw, SliceOrderWindow, true, false);
+                if (SelectedOrderType == UFTConstants.OrderType.MKT || SelectedOrderType == UFTConstants.OrderType.SL_MKT)
                 {
                     Price = UFTConstants.DEFAUT_PREMIUM;
                 }
@@ -1078,16 +1077,16 @@ namespace SyvaDex
         {
 
             if (SliceOrderWindow == null) return;
-            if (tCustFrm == null) srcCustFirm = NorenStores.NorenExchPcodeStore.GetExchCustFirmList(tExch, SliceOrderWindow.mktPriceUserControl.GetSelectedScripTransactionType());
-            else srcCustFirm = NorenStores.NorenExchPcodeStore.GetExchCustFirmList(tExch, tCustFrm);
+            if (tCustFrm == null) srcCustFirm = NorenStores.entityStore.GetClientDealerList(tExch, SliceOrderWindow.clientSearch.__getSelectedViewId());
+            else srcCustFirm = NorenStores.entityStore.GetClientDealerList(tExch, tCustFrm);
             if (tExchPcode == null)
             {
-                int defPcodeIndex = NorenStores.NorenAppSettings.GetIntAppSetting(UFTConstants.APPSETTING_DEFTPCODE, 0);
-                if (defPcodeIndex == 2 && NorenStores.NorenProtoAllInstances.custFirmComboList.Contains(ParticType._PRO_))
+                int defPcodeIndex = NorenStores.settingsStore.GetValue(UFTConstants.APPSETTING_DEFTPCODE, 0);
+                if (defPcodeIndex == 2 && NorenStores.userData.EnabledSegSet.Contains(ParticType._PRO_))
                 {
                     selectedPcode = ParticType._PRO_;
                 }
-                else if (defPcodeIndex == 3 && NorenStores.NorenProtoAllInstances.custFirmComboList.Contains(ParticType._BRK_))
+                else if (defPcodeIndex == 3 && NorenStores.userData.EnabledSegSet.Contains(ParticType._BRK_))
                 {
                     selectedPcode = ParticType._BROKER_;
                 }
@@ -1106,8 +1105,8 @@ namespace SyvaDex
 
         internal void SrcCustFirm_SelectionChanged()
         {
-            string tCustFrm = SliceOrderWindow.mktPriceUserControl.GetSelectedScripTransactionType();
-            SliceOrderWindow.mktPriceUserControl.FilterData(tCustFrm, Exchange);
+            string tCustFrm = SliceOrderWindow.clientSearch.__getSelectedViewId();
+            SliceOrderWindow.clientSearch.SetClientId(tCustFrm, Exchange);
             LoadSrcCustFirmCombo(Exchange, tCustFrm, null);
         }
 
@@ -1181,7 +1180,7 @@ namespace SyvaDex
             }
             else
             {
-                UFT_Helper.ReadMessageFromPopUp(SliceOrderWindow, UFTConstants.INFORMATION, "Kindly check Qty", NorenConstants.IconType.Info);
+                UFT_Helper.ShowMessageBox(SliceOrderWindow, UFTConstants.INFORMATION, "Kindly check Qty", NorenConstants.IconType.Info);
                 return;
             }
 
@@ -1233,7 +1232,7 @@ namespace SyvaDex
                     tMlt1.ImportError = bsktData.ImportError;
                     if (leftQuantity > freezeQty)
                     {
-                        foreach (var newtoken in OrdSlicer.PreSlice(tMlt1))
+                        foreach (var newtoken in OrdSlicer.SliceBasketItem(tMlt1))
                         {
                             BasketsList.Add(newtoken);
                         }
@@ -1303,7 +1302,7 @@ namespace SyvaDex
             {
                 if (lotCheckResultDivisibleOrNot % bsktData.mwScripInfo.ScripInfo.LotSize != 0)
                 {
-                    UFT_Helper.ConvertIntegerToString($"Remaining Quantity is {lotCheckResultDivisibleOrNot} which is not a multiple of LotSize", "", NorenConstants.LogMsgType.Log);
+                    UFT_Helper.ShowLogMessage($"Remaining Quantity is {lotCheckResultDivisibleOrNot} which is not a multiple of LotSize", "", NorenConstants.LogMsgType.Log);
                 }
                 else
                 {
@@ -1371,7 +1370,7 @@ namespace SyvaDex
 
             if (BasketsList.Count > 0)
                 {
-                    if (UFT_Helper.ReadMessageFromPopUp(SliceOrderWindow, "Confirm", "Do you want to clear the existing basket?", NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question) == (int)NorenConstants.DialogResults.Yes)
+                    if (UFT_Helper.ShowMessageBox(SliceOrderWindow, "Confirm", "Do you want to clear the existing basket?", NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question) == (int)NorenConstants.DialogResults.Yes)
                     cmdAction_ClearBaskets();
                 }
         }
@@ -1391,19 +1390,19 @@ namespace SyvaDex
             int placedCount = 0;
             bool hasErrorItems;
             ObservableCollectionCore<BasketItemData> visibleBaskets;
-            int ordDelay = NorenStores.NorenProtoAllInstances.BasketOrderDelay();
+            int ordDelay = NorenStores.userData.BasketPlaceDelay;
             hasErrorItems = false;
 
             if (BasketsList.Count == 0)
             {
-                UFT_Helper.ReadMessageFromPopUp(SliceOrderWindow, UFTConstants.INFORMATION, "No orders in basket", NorenConstants.IconType.Info);
+                UFT_Helper.ShowMessageBox(SliceOrderWindow, UFTConstants.INFORMATION, "No orders in basket", NorenConstants.IconType.Info);
                 return;
             }
 
             // A BasketLimit of zero or less means no limit. Above the limit, nothing is placed.
-            if (NorenStores.NorenProtoAllInstances.BasketLimit() > 0 && BasketsList.Count > NorenStores.NorenProtoAllInstances.BasketLimit())
+            if (NorenStores.userData.MaxRecordsInAnyGrid > 0 && BasketsList.Count > NorenStores.userData.MaxRecordsInAnyGrid)
             {
-                UFT_Helper.ReadMessageFromPopUp(SliceOrderWindow, UFTConstants.INFORMATION, $"Maximum basket limit is {NorenStores.NorenProtoAllInstances.BasketLimit()}", NorenConstants.IconType.Warning);
+                UFT_Helper.ShowMessageBox(SliceOrderWindow, UFTConstants.INFORMATION, $"Maximum basket limit is {NorenStores.userData.MaxRecordsInAnyGrid}", NorenConstants.IconType.Warning);
                 return;
             }
 
@@ -1422,7 +1421,7 @@ namespace SyvaDex
 
             // Checked rows with import errors are never sent. The prompt only asks whether to go
             // on without them.
-            if (hasErrorItems && UFT_Helper.ReadMessageFromPopUp(null, "Confirm", "Orders with errors will be skipped. Do you want to continue?", NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question) != (int)NorenConstants.DialogResults.Yes)
+            if (hasErrorItems && UFT_Helper.ShowMessageBox(null, "Confirm", "Orders with errors will be skipped. Do you want to continue?", NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question) != (int)NorenConstants.DialogResults.Yes)
                 return;
 
             foreach (BasketItemData bsktItem in visibleBaskets)
@@ -1445,7 +1444,7 @@ namespace SyvaDex
                 }
                 else
                 {
-                    ordParams.TransType = bsktItem.TransType == SelTransCategory.Buy ? TransType._BUY_ : TransType._SELL_;
+                    ordParams.TransType = bsktItem.TransType == NorenConstants.ON_BUY ? UFT_Convertor.OES_BUY : UFT_Convertor.OES_SELL;
                 }
 
                 // A firm order keeps its account only when one is given. Every other cust/firm
@@ -1463,7 +1462,7 @@ namespace SyvaDex
                     ordParams.CustFirm = UFTConstants.CUSTFIRM_CLI;
                     if (bsktItem.CustFirm == UFTConstants.CUSTFIRM_CLI)
                     {
-                        ordParams.ParticId = NorenStores.NorenExchPcodeStore.GetParticId(bsktItem.mwScripInfo.Exchange, bsktItem.AccountId);
+                        ordParams.ParticId = NorenStores.entityStore.GetDealer(bsktItem.mwScripInfo.Exchange, bsktItem.AccountId);
                         if (string.IsNullOrEmpty(ordParams.ParticId))
                             ordParams.ResetParticId();
                     }
@@ -1478,7 +1477,7 @@ namespace SyvaDex
                 }
 
                 // A trigger price is sent only for stop-loss price types.
-                if (bsktItem.PriceType == PriceType._SL_LMT || bsktItem.PriceType == PriceType._SL_MKT)
+                if (bsktItem.PriceType == UFTConstants.OrderType.SL_LMT || bsktItem.PriceType == UFTConstants.OrderType.SL_MKT)
                 {
                     ordParams.TriggerPrice = PriceConvertor.ConvertRupeesToPaisa(bsktItem.TriggerPrice, bsktItem.mwScripInfo.ScripInfo);
                 }
@@ -1486,20 +1485,20 @@ namespace SyvaDex
                 ordParams.OrdDuration = bsktItem.OrdDuration;
                 ordParams.OrdRemarks = bsktItem.Remarks;
                 ordParams.OrdSrc = UFTConstants.ORDSRC_USER;
-                ordParams.UserId = NorenStores.NorenProtoAllInstances.LoggedInUser;
+                ordParams.UserId = NorenStores.userData.LoggedInUser;
                 // Market protection applies only to market and stop-loss-market orders that have a
                 // positive percentage.
                 if (bsktItem.MktProtPerc > 0)
                 {
-                    if (bsktItem.PriceType == PriceType._SL_MKT || bsktItem.PriceType == PriceType._MKT)
-                        DataValidator.SetMktProtection(ref ordParams, bsktItem.mwScripInfo, bsktItem.MktProtPerc);
+                    if (bsktItem.PriceType == UFTConstants.OrderType.SL_MKT || bsktItem.PriceType == UFTConstants.OrderType.MKT)
+                        DataValidator.ApplyMarketProtection(ref ordParams, bsktItem.mwScripInfo, bsktItem.MktProtPerc);
                 }
-                DataValidator.ValidateOrderParams(ref ordParams, bsktItem.mwScripInfo);
+                DataValidator.AdjustPriceType(ref ordParams, bsktItem.mwScripInfo);
 
-                if (NorenStores.NorenProtoAllInstances.BasketOrderDelay() > 0)
+                if (NorenStores.userData.BasketPlaceDelay > 0)
                     bsktPlaceOrdBuffer.Add(ordParams);
                 else
-                    NorenStores.NorenOrderStore.PlaceNewOrder(ordParams, 12, UFTConstants.SLICE_ORDER_TAG, bsktItem.mwScripInfo.ScripInfo.InstrumentName);
+                    NorenStores.norenBroker.PlaceNewOrder(ordParams, 12, UFTConstants.SLICE_ORDER_TAG, bsktItem.mwScripInfo.ScripInfo.InstrumentName);
                 placedCount++;
             }
 
@@ -1507,7 +1506,7 @@ namespace SyvaDex
             // no error rows. A basket made up only of error rows ends silently.
             if (placedCount == 0 && !hasErrorItems)
             {
-                UFT_Helper.ReadMessageFromPopUp(SliceOrderWindow, UFTConstants.INFORMATION, "No orders selected to place", NorenConstants.IconType.Info);
+                UFT_Helper.ShowMessageBox(SliceOrderWindow, UFTConstants.INFORMATION, "No orders selected to place", NorenConstants.IconType.Info);
                 return;
             }
 
@@ -1515,7 +1514,7 @@ namespace SyvaDex
                 StartOrderTimer(ordDelay);
 
             NotifyManager.NotifyLog("Basket orders placed", false);
-            UFT_Helper.ConvertIntegerToString("Basket orders placed", "", NorenConstants.LogMsgType.Log);
+            UFT_Helper.ShowLogMessage("Basket orders placed", "", NorenConstants.LogMsgType.Log);
         }
 
         // PLACE THE NEXT BUFFERED ORDER ON EACH TIMER TICK
@@ -1533,7 +1532,7 @@ namespace SyvaDex
             if (ordParams == null)
                 return;
 
-            NorenStores.NorenOrderStore.PlaceNewOrder(ordParams, 12, UFTConstants.SLICE_ORDER_TAG, string.Empty);
+            NorenStores.norenBroker.PlaceNewOrder(ordParams, 12, UFTConstants.SLICE_ORDER_TAG, string.Empty);
         }
 
         /// <summary>
@@ -1588,7 +1587,7 @@ namespace SyvaDex
                 return;
 
             CurrentScrip = null;
-            MarketWatchItem miw = SliceOrderWindow.nudSearchBox.GetSelectedScrip();
+            MarketWatchItem miw = SliceOrderWindow.scripSearch.GetSelectedScrip();
             if (miw == null)
                 return;
 
@@ -1596,7 +1595,7 @@ namespace SyvaDex
             if (SliceOrderWindow.txtPrice.IsEnabled)
             {
                 bool isBuyTrans = UFT_Convertor.IsBuyTransaction(SelectedTransType, true);
-                Price = isBuyTrans ? UFT_Helper.LocalisedRoundedResults(miw.AskPrice1, miw.ScripInfo.PreciPoints).ToString() : UFT_Helper.LocalisedRoundedResults(miw.BidPrice1, miw.ScripInfo.PreciPoints).ToString();
+                Price = isBuyTrans ? UFT_Helper.GetPriceAsDouble(miw.AskPrice1, miw.ScripInfo.PreciPoints).ToString() : UFT_Helper.GetPriceAsDouble(miw.BidPrice1, miw.ScripInfo.PreciPoints).ToString();
             }
             if (miw.ScripInfo.OptionType == UFTConstants.OPTION_TYPE_XX)
             {
@@ -1610,7 +1609,7 @@ namespace SyvaDex
         public void LoadExchCombo()
         {
             if (SliceOrderWindow != null)
-                Exchange = SliceOrderWindow.nudSearchBox.GetExchangeSeleted();
+                Exchange = SliceOrderWindow.scripSearch.GetSelectedExch();
         }
 
         // SET THE CURRENT SCRIP INTO THE ORDER FIELDS
@@ -1624,9 +1623,9 @@ namespace SyvaDex
                 SliceOrderWindow.txtPrice.SetPriceScrip(CurrentScrip.ScripInfo);
                 SliceOrderWindow.txtQty.SetQtyScrip(CurrentScrip.ScripInfo);
                 SliceOrderWindow.BtnSliceQty.SetQtyScrip(CurrentScrip.ScripInfo);
-                SliceOrderWindow.txtTriggerPrice.SetPriceScrip(CurrentScrip.ScripInfo);
-                mktProtPerc = DataValidator.GetMktProtPerc(CurrentScrip, SelectedOrderType, mktProtPerc);
-                MarketWatchStore.ShowMwDepth(miw, false);
+                SliceOrderWindow.txtTrigPrice.SetPriceScrip(CurrentScrip.ScripInfo);
+                mktProtPerc = DataValidator.GetMarketProtection(CurrentScrip, SelectedOrderType, mktProtPerc);
+                MarketWatchStore.UpdateOnDepthSubscription(miw, false);
             }
             else
             {
@@ -1634,7 +1633,7 @@ namespace SyvaDex
                 SliceOrderWindow.txtPrice.SetPriceScrip(null);
                 SliceOrderWindow.txtQty.SetQtyScrip(null);
                 SliceOrderWindow.BtnSliceQty.SetQtyScrip(null);
-                SliceOrderWindow.txtTriggerPrice.SetPriceScrip(null);
+                SliceOrderWindow.txtTrigPrice.SetPriceScrip(null);
                 mktProtPerc = UFTConstants.DEFAUT_PREMIUM;
             }
             SliceOrderWindow.txtQty.Text = UFTConstants.DEFAUT_PREMIUM;
@@ -1665,8 +1664,8 @@ namespace SyvaDex
             }
             catch (Exception ex)
             {
-                UFT_Helper.ConvertExceptionToString(ex);
-                UFT_Helper.ConvertIntegerToString("Error while reading basket rows", "", NorenConstants.LogMsgType.Log);
+                UFT_Helper.LogException(ex);
+                UFT_Helper.ShowLogMessage("Error while reading basket rows", "", NorenConstants.LogMsgType.Log);
                 SliceOrderWindow.MultiScripGrid.EndDataUpdate();
             }
             return BasketsList;
@@ -1700,7 +1699,7 @@ namespace SyvaDex
                 {
                     if (!File.Exists(tPath))
                     {
-                        UFT_Helper.ConvertIntegerToString("Basket file " + tPath + " not found", "", NorenConstants.LogMsgType.Log);
+                        UFT_Helper.ShowLogMessage("Basket file " + tPath + " not found", "", NorenConstants.LogMsgType.Log);
                         return;
                     }
 
@@ -1716,7 +1715,7 @@ namespace SyvaDex
                 if (!Directory.Exists(fileDirPath))
                     return;
 
-                NorenStores.NorenAppSettings.SetStringAppSetting(UFTConstants.APPSETTING_DEFBSKTPATH, fileDirPath, string.Empty);
+                NorenStores.settingsStore.SetValue(UFTConstants.APPSETTING_DEFBSKTPATH, fileDirPath, string.Empty);
 
                 string[] files = Directory.GetFiles(fileDirPath)
                .Where(file => file.EndsWith(".csv", StringComparison.OrdinalIgnoreCase) || file.EndsWith(".ubf", StringComparison.OrdinalIgnoreCase))
@@ -1724,7 +1723,7 @@ namespace SyvaDex
 
                 if (files == null || files.Length == 0)
                 {
-                    UFT_Helper.ConvertIntegerToString($"No files found In the selected Directory", "", NorenConstants.LogMsgType.Log);
+                    UFT_Helper.ShowLogMessage($"No files found In the selected Directory", "", NorenConstants.LogMsgType.Log);
                     return;
                 }
 
@@ -1747,7 +1746,7 @@ namespace SyvaDex
             }
             catch (Exception ex)
             {
-                UFT_Helper.ConvertExceptionToString(ex);
+                UFT_Helper.LogException(ex);
             }
 
         }
@@ -1778,7 +1777,7 @@ namespace SyvaDex
             }
             catch (Exception ex)
             {
-                UFT_Helper.ConvertExceptionToString(ex);
+                UFT_Helper.LogException(ex);
                 return false;
             }
 
@@ -1794,14 +1793,14 @@ namespace SyvaDex
                 if (UFT_Convertor.GetLongValue(sliceNo) <= 0)
                 {
                     ((UIElement)SliceOrderWindow.BtnSliceNo).Focus();
-                    UFT_Helper.ReadMessageFromPopUp(SliceOrderWindow, UFTConstants.INFORMATION, "Enter Valid Slice Details...", NorenConstants.IconType.Info);
+                    UFT_Helper.ShowMessageBox(SliceOrderWindow, UFTConstants.INFORMATION, "Enter Valid Slice Details...", NorenConstants.IconType.Info);
                     return;
                 }
             }
             else if (UFT_Convertor.GetLongValue(sliceQty) <= 0)
             {
                 ((UIElement)SliceOrderWindow.BtnSliceQty).Focus();
-                UFT_Helper.ReadMessageFromPopUp(SliceOrderWindow, UFTConstants.INFORMATION, "Enter Valid Slice Details...", NorenConstants.IconType.Info);
+                UFT_Helper.ShowMessageBox(SliceOrderWindow, UFTConstants.INFORMATION, "Enter Valid Slice Details...", NorenConstants.IconType.Info);
                 return;
             }
 
@@ -1859,9 +1858,9 @@ namespace SyvaDex
 
                     // The limit is checked before each line is loaded, so the grid never grows
                     // past BasketLimit through an import. A limit of zero or less means no limit.
-                    if (NorenStores.NorenProtoAllInstances.BasketLimit() > 0 && BasketsList.Count >= NorenStores.NorenProtoAllInstances.BasketLimit())
+                    if (NorenStores.userData.MaxRecordsInAnyGrid > 0 && BasketsList.Count >= NorenStores.userData.MaxRecordsInAnyGrid)
                     {
-                        UFT_Helper.ReadMessageFromPopUp(SliceOrderWindow, UFTConstants.INFORMATION, $"Loaded orders exceeded maximum available basket order qty as per the limit {NorenStores.NorenProtoAllInstances.BasketLimit()}", NorenConstants.IconType.Warning);
+                        UFT_Helper.ShowMessageBox(SliceOrderWindow, UFTConstants.INFORMATION, $"Loaded orders exceeded maximum available basket order qty as per the limit {NorenStores.userData.MaxRecordsInAnyGrid}", NorenConstants.IconType.Warning);
                         break;
                     }
 
@@ -1873,13 +1872,13 @@ namespace SyvaDex
                     }
                     catch (Exception)
                     {
-                        UFT_Helper.ConvertIntegerToString($"Error While Processing 1 of the Orders on Basket Loading", "", NorenConstants.LogMsgType.Log);
+                        UFT_Helper.ShowLogMessage($"Error While Processing 1 of the Orders on Basket Loading", "", NorenConstants.LogMsgType.Log);
                     }
                 }
             }
             catch (Exception)
             {
-                UFT_Helper.ReadMessageFromPopUp(null, UFTConstants.INFORMATION, $"Error While Importing Basket", NorenConstants.IconType.Info);
+                UFT_Helper.ShowMessageBox(null, UFTConstants.INFORMATION, $"Error While Importing Basket", NorenConstants.IconType.Info);
             }
             tBasketItemCount = BasketsList.Count;
             foreach (BasketItemData bsktItem in BasketsList)
@@ -1897,7 +1896,7 @@ namespace SyvaDex
 
             // The summary pops up only when at least one row was added.
             if(tBasketItemCount > tmpBsktCount)
-                UFT_Helper.ReadMessageFromPopUp(SliceOrderWindow, "Information", fnlMsgBskt.ToString());
+                UFT_Helper.ShowMessageBox(SliceOrderWindow, "Information", fnlMsgBskt.ToString());
         }
 
         /// <summary>
@@ -1935,7 +1934,7 @@ namespace SyvaDex
             string tBsktDirPath = string.Empty;
             if (BasketsList.Count == 0)
             {
-                UFT_Helper.ReadMessageFromPopUp(SliceOrderWindow, UFTConstants.INFORMATION, "Basket is Empty", NorenConstants.IconType.Info);
+                UFT_Helper.ShowMessageBox(SliceOrderWindow, UFTConstants.INFORMATION, "Basket is Empty", NorenConstants.IconType.Info);
                 return;
             }
             var saveFileDialog = new SaveFileDialog
@@ -1950,7 +1949,7 @@ namespace SyvaDex
                 WriteBasketDataToFile(saveFileDialog.FileName);
                 // After the first export, when no basket files are listed yet, the whole folder of
                 // the new file is loaded. Later exports only add the path if it is missing.
-                if (bsktFilePaths.Count == 0 && UFT_Helper.ChkIsValidBasketFile(saveFileDialog.FileName, ref tBsktDirPath))
+                if (bsktFilePaths.Count == 0 && UFT_Helper.ValidateBackupPath(saveFileDialog.FileName, ref tBsktDirPath))
                 {
                     OpenMltpleBsktFile(tBsktDirPath, true);
                     return;
@@ -2005,11 +2004,11 @@ namespace SyvaDex
                 try
                 {
                     File.WriteAllText(tFileName, formate);
-                    UFT_Helper.ReadMessageFromPopUp(SliceOrderWindow, "Information", "Basket Export Success.\nCount = " + itemCount.ToString());
+                    UFT_Helper.ShowMessageBox(SliceOrderWindow, "Information", "Basket Export Success.\nCount = " + itemCount.ToString());
                 }
                 catch (Exception)
                 {
-                    UFT_Helper.ReadMessageFromPopUp(null, UFTConstants.INFORMATION, $"Error while exporting basket", NorenConstants.IconType.Info);
+                    UFT_Helper.ShowMessageBox(null, UFTConstants.INFORMATION, $"Error while exporting basket", NorenConstants.IconType.Info);
                 }
             }
         }

@@ -12,10 +12,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
-using SyvaDex.Controls;
 using SyvaDex.CustomControls;
-using SyvaDex.DRV_UI;
-using SyvaDex.DV_ViewModels;
 using SyvaDex.UFT_Stores;
 using SyvaDex.UTF_Helper;
 
@@ -45,17 +42,18 @@ namespace SyvaDex
             // The same view model is both the DataContext and the target of the search callbacks,
             // so bindings and selection handlers share one state.
             this.DataContext = viewModel = new SliceOrderViewModel();
-            viewModel.init(this);
+            viewModel.ViewModel(this);
 
-            clientSearch.SetChoices(NorenStores.Clients);
-            clientSearch.CallBackToParent(viewModel.clientSelectionChanged);
+            clientSearch.SetOkName(NorenStores.clientsDb);
+            clientSearch.RegisterValueChangedAction(viewModel.SrcCustFirm_SelectionChanged);
 
             scripSearch = new AddScripControl(true);
             scripSearch.ShowWindowName(false);
-            scripSearch.ShowSearchLabel(false);
-            scripSearch.LoadDefaultExSelection();
-            scripSearch.OutsideMW(true);
-            scripSearch.ActionBackToParent(viewModel.Action_Selection);
+            scripSearch.SetSelectScripText_Invisible();
+            scripSearch.SetFirstExchange();
+            scripSearch.AddTouchlineRestriction(false);
+            scripSearch.SetOnKeyEnterFn(viewModel.RefreshSelectedScrip);
+            scripSearch.BindOnExchangeChanged(viewModel.LoadExchCombo);
             scripSearch.DepthClicked(viewModel.Action_DepthClicked);
             scripSearch.IsSubscribe(true);
 
@@ -76,13 +74,13 @@ namespace SyvaDex
             // numeric only; the DPR branch below turns numeric on again for its price field.
             if (viewModel.Exchange != UTFTrans.UT(UFTConstants.EXCH_BAG))
             {
-                txtPrice.isNumeric = false;
-                txtTrigPrice.isNumeric = false;
+                txtPrice.IsNumeric = false;
+                txtTrigPrice.IsNumeric = false;
             }
             else
             {
-                txtPrice.isNumeric = true;
-                txtTrigPrice.isNumeric = true;
+                txtPrice.IsNumeric = true;
+                txtTrigPrice.IsNumeric = true;
             }
 
             if (str == UTFTrans.UT("MKT"))
@@ -97,7 +95,7 @@ namespace SyvaDex
                 txtTrigPrice.IsEnabled = false;
                 // LMT and SL-MKT take their protection percentage from DataValidator for the
                 // current scrip; the other price types reset it to the default.
-                viewModel.mktProtPerc = DataValidator.dvqLongMktProtDef(viewModel.CurrentScrip, UTFTrans.UT("LMT"), viewModel.mktProtPerc);
+                viewModel.mktProtPerc = DataValidator.GetMarketProtection(viewModel.CurrentScrip, UTFTrans.UT("LMT"), viewModel.mktProtPerc);
             }
             else if (str == UTFTrans.UT("SL-LMT"))
             {
@@ -109,14 +107,14 @@ namespace SyvaDex
             {
                 txtPrice.IsEnabled = false;
                 txtTrigPrice.IsEnabled = true;
-                viewModel.mktProtPerc = DataValidator.dvqLongMktProtDef(viewModel.CurrentScrip, UTFTrans.UT("SL-MKT"), viewModel.mktProtPerc);
+                viewModel.mktProtPerc = DataValidator.GetMarketProtection(viewModel.CurrentScrip, UTFTrans.UT("SL-MKT"), viewModel.mktProtPerc);
             }
             else if (str == UTFTrans.UT("DPR"))
             {
                 txtPrice.IsEnabled = true;
                 txtTrigPrice.IsEnabled = false;
                 viewModel.mktProtPerc = UFTConstants.MKT_PROT_PERC_DEF;
-                txtPrice.isNumeric = true;
+                txtPrice.IsNumeric = true;
             }
             else
             {
@@ -162,7 +160,7 @@ namespace SyvaDex
 
             // Re-initialises on every show; the optional first parameter is then passed on as the
             // item to load, or null when none is given.
-            viewModel.init(true);
+            viewModel.ClearSliceOrderWin(true);
 
             object item = null;
             if (param != null && param.Length > 0)
@@ -170,7 +168,7 @@ namespace SyvaDex
                 item = param[0];
             }
 
-            viewModel.init(item);
+            viewModel.ModifyMarketWatchSelectedScrip(item);
         }
     }
 }

@@ -112,4 +112,69 @@ namespace SyvaDex
     {
         public const string _ARROW = "#Symbol._ARROW";
     }
+    // Named by SliceOrderWindow.xaml.cs: the screen text of a key. The screen shows order types and
+    // keys as they are and an order side as the books do (BUY, SELL), so F1/F2 find the side lists'
+    // entries.
+    internal static class UTFTrans
+    {
+        public static string UT(string key) => MilaBex.UFT_Convertor.GetUITransType(key);
+    }
+
+    // Named by SliceOrderViewModel.cs: the participant codes of a pro and a broker order (sent as
+    // ParticId) and the pcode list's entry for the broker code.
+    internal static class ParticType
+    {
+        public const string _PRO_ = "PRO";
+        public const string _BRK_ = "BRK";
+        public const string _BROKER_ = "BROKER";
+    }
+
+    // Named by SliceOrderViewModel.cs: the window whose being open takes the market types out of
+    // the slice order types (the chart's key).
+    internal static class UFTWindowName
+    {
+        public const string ChartViewer = MilaBex.NorenConstants.ChartKey;
+    }
+
+    // Named by SliceOrderViewModel.cs: the field separator of its basket files (split on ',' when read).
+    internal static class GeneralDelimiter
+    {
+        public const string FieldDelim = ",";
+    }
+
+    // Named by SliceOrderViewModel.cs: the header of its basket files, the names of the fields each
+    // column holds (the reader skips the line that starts with "Exchange").
+    internal static class ExchPrdctPropsNames
+    {
+        public const string Exch = nameof(UFT_Stores.MarketWatchItem.Exchange);
+        public const string Product = nameof(BasketItemData.Product);
+    }
+
+    internal static class ScripPropsNames
+    {
+        public const string InstrmentNm = nameof(SyreVex.ScripData.InstrumentName);
+        public const string SymbolName = nameof(SyreVex.ScripData.SymbolName);
+        public const string OptionType = nameof(SyreVex.ScripData.OptionType);
+        public const string StrkPrc = nameof(SyreVex.ScripData.StrikePrice);
+        public const string Expiry = nameof(SyreVex.ScripData.ExpiryDate);
+    }
+
+    internal static class OrdPropsNames
+    {
+        public const string PriceType = nameof(BasketItemData.PriceType);
+        public const string OrderDuration = nameof(BasketItemData.OrdDuration);
+    }
+
+    internal static class BasketItemPropsNames
+    {
+        public const string AcntID = nameof(BasketItemData.AccountId);
+        public const string TransType = nameof(BasketItemData.TransType);
+        public const string CustFirm = nameof(BasketItemData.CustFirm);
+        public const string PriceToFill = nameof(BasketItemData.PriceToFill);
+        public const string QtyToFill = nameof(BasketItemData.QtyToFill);
+        public const string TriggerPrice = nameof(BasketItemData.TriggerPrice);
+        public const string DiscQty = nameof(BasketItemData.DiscQty);
+        public const string Remarks = nameof(BasketItemData.Remarks);
+        public const string MktProtPerc = nameof(BasketItemData.MktProtPerc);
+    }
 }

@@ -14,5 +14,16 @@ namespace MilaBex
         {
             public const string _B = "BUY";
         }
+
+        /// <summary>
+        /// What a message box returns (as the popup gives it: 1 for yes or OK, 2 for no, 0 when
+        /// cancelled or closed); named by the slice order window (003 SliceOrderViewModel.cs).
+        /// </summary>
+        public enum DialogResults
+        {
+            Cancel = 0,
+            Yes = 1,
+            No = 2
+        }
     }
 }
