@@ -18,16 +18,5 @@ namespace SyvaDex
 
         /// <summary>The picker's main grid (its search and option rows).</summary>
         public FrameworkElement ScripGrid => grdMain;
-
-        // The slice order window's settings of the picker, kept like the ones above: whether it
-        // shows its window name, whether the picked scrip's feed is subscribed, and the action of
-        // a depth request (this picker has no depth button of its own).
-        public bool WindowNameShown { get; private set; } = true;
-        public bool SubscribeScrip { get; private set; }
-        public System.Action OnDepthClicked { get; private set; }
-
-        public void ShowWindowName(bool show) => WindowNameShown = show;
-        public void IsSubscribe(bool subscribe) => SubscribeScrip = subscribe;
-        public void DepthClicked(System.Action fn) => OnDepthClicked = fn;
     }
 }

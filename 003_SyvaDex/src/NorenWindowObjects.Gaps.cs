@@ -99,6 +99,7 @@ namespace SyvaDex
                         (ImmediateSliceOrder.RoleKey, typeof(ImmediateSliceOrder)),
                         (CreateMagBasketWin.RoleKey, typeof(CreateMagBasketWin)),
                         (SliceOrderWindow.RoleKey, typeof(SliceOrderWindow)),
+                        (SpreadBasketOrderWindow.RoleKey, typeof(SpreadBasketOrderWindow)),
                         // The bulk order book hands a "DS" scrip to the multi-leg order book.
                         (MultiLegOrderBook.RoleKey, typeof(MultiLegOrderBook)),
                         // The Blu and line books' "custom basket group" of the selected baskets or lines.

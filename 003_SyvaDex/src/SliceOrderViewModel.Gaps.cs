@@ -83,11 +83,5 @@ namespace SyvaDex
             UFT_Helper.ValidateBasketItemData(item);
             AddBskt(ischeckedinQty, item);
         }
-
-        /// <summary>The picker's depth request: the depth of the form's scrip is watched.</summary>
-        public void Action_DepthClicked()
-        {
-            MarketWatchStore.UpdateOnDepthSubscription(CurrentScrip, false);
-        }
     }
 }

@@ -76,7 +76,7 @@ namespace SyvaDex
             cmdMaximizeBskt = new RelayCommand(cmdAction_MaxBskt);
             cmdMinimizeBskt = new RelayCommand(cmdAction_MinBskt);
             cmdCloseBskt = new RelayCommand(cmdAction_CloseBskt);
-            UFT_Helper.LoadExchangeNameList();
+            UFT_Helper.ChangeLangauge();
         }
 
         // GET/SET MARKET WATCH SCRIP INFORMATION FOR TRADE WINDOW.
@@ -999,7 +999,7 @@ namespace SyvaDex
             LoadSrcCustFirmCombo(Exchange, null, null);
 
             //BreezeTime
-            UFT_Helper.SetBreezeTime(SliceOrderWindow.breezeTimerTxtBlk,SliceOrderWindow.breezeTimerHeadTxt,SliceOrderWindow.bzTimerIcn);
+            UFT_Helper.ApplyDefaultOrderMode(SliceOrderWindow.breezeTimerTxtBlk,SliceOrderWindow.breezeTimerHeadTxt,SliceOrderWindow.bzTimerIcn);
 
 
             UpdateCurrentScrip(CurrentScrip);

@@ -48,14 +48,13 @@ namespace SyvaDex
             clientSearch.RegisterValueChangedAction(viewModel.SrcCustFirm_SelectionChanged);
 
             scripSearch = new AddScripControl(true);
-            scripSearch.ShowWindowName(false);
-            scripSearch.SetSelectScripText_Invisible();
-            scripSearch.SetFirstExchange();
-            scripSearch.AddTouchlineRestriction(false);
-            scripSearch.SetOnKeyEnterFn(viewModel.RefreshSelectedScrip);
+            scripSearch.ShowcbSymCombo(false);
+            scripSearch.showCurrencyTabControl(false);
+            scripSearch.SetAddToBaskVisible();
+            scripSearch.SetContextMenuVisible(true);
             scripSearch.BindOnExchangeChanged(viewModel.LoadExchCombo);
-            scripSearch.DepthClicked(viewModel.Action_DepthClicked);
-            scripSearch.IsSubscribe(true);
+            scripSearch.SetOnKeyEnterFn(viewModel.RefreshSelectedScrip);
+            scripSearch.AddTouchlineRestriction(false);
 
             // The scrip search control is built in code and placed in the empty scripSearchPanel
             // declared in the XAML.

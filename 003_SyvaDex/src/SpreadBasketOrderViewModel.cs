@@ -25,7 +25,7 @@ namespace SyvaDex
     /// commands that import, export and place them. AddWindow must be called before most members
     /// are used, because they dereference view.
     /// </summary>
-    public  sealed class SpreadBasketOrderViewModel : BaseWinViewModel
+    public  sealed partial class SpreadBasketOrderViewModel : BaseWinViewModel
     {
         public enum BasketType
         {
@@ -165,7 +165,7 @@ namespace SyvaDex
                         return;
 
                     if (BasketsList.Count > 0)
-                        if (UFT_Helper.MsgBox(view, "Alert", "Do you want to clear existing baskets and import orders from selected file.", MsgBoxButtons.YesNo, IconType.QM, true, string.Empty) == 1)
+                        if (UFT_Helper.ShowMessageBox(view, "Alert", "Do you want to clear existing baskets and import orders from selected file.", MsgBoxButtons.YesNo, IconType.QM, true, string.Empty) == 1)
                             ClearBasketslist();
 
                     // Grid notifications are batched around the import. The lock is only taken if
@@ -192,16 +192,16 @@ namespace SyvaDex
             cmdCloseBskt = new RelayCommand(CloseWindow);
 
 
-            UFT_Helper.LoadFilters();
+            UFT_Helper.ChangeLangauge();
             // Reopens the last basket folder saved by LoadBasketFiles.
-            var lastBsktFile = NorenStores.settingsStore.Load(UFTConstants.LastBsktFile, string.Empty);
+            var lastBsktFile = NorenStores.settingsStore.GetValue(UFTConstants.LastBsktFile, string.Empty);
             if (!IsNullOrEmpty(lastBsktFile))
             {
                 LoadBasketFiles(lastBsktFile, true);
             }
 
             // AMO placing is only offered when the "-AMO" feature flag is present.
-            IsAmoEnbled = UFT_Helper.FeatureFlagExists("-AMO");
+            IsAmoEnbled = UFT_Helper.IsRoleEnabled("-AMO");
         }
 
         public MarketWatchItem CurrentScrip
@@ -236,7 +236,7 @@ namespace SyvaDex
 
 
 
-        public System.Windows.Media.ImageSource appIcon => NorenStores.AppImage();
+        public System.Windows.Media.ImageSource appIcon => NorenStores.GetAppIcon();
 
         
     /// <summary>
@@ -264,9 +264,9 @@ namespace SyvaDex
 
                 TransTypes = NorenStores.userData.GetTransTypes(_Exchange);
 
-                ProdList = NorenStores.userData.GetProducts(_Exchange, UFTConstants.ListType.NOM, true, false, false, string.Empty);
+                ProdList = NorenStores.userData.GetProductTypes(_Exchange, UFTConstants.OrderMode.Regular, true, false, false, string.Empty);
                 
-                OrderDurations = NorenStores.userData.GetOrderDurations(UFTConstants.ListType.NOM, _Exchange, string.Empty);
+                OrderDurations = NorenStores.userData.GetOrderDurations(UFTConstants.OrderMode.Regular, _Exchange, string.Empty);
                 if (ProdList.Count > 0)
                 {
                     SelectedProduct = ProdList[0];
@@ -282,26 +282,26 @@ namespace SyvaDex
                         SelectedTransType = TransTypes[0];
                 }
 
-                view?.ucPCStore1.SetAppSegment(_Exchange);
+                view?.ClientSearch.SetExchange(_Exchange);
 
                 FillCliPcodeList(_Exchange, null, null);
 
 
-                ExchPcodeList = NorenStores.PcodeStore.GetExchPcodes(_Exchange);
+                ExchPcodeList = NorenStores.entityStore.GetDealers(_Exchange);
                 if (ExchPcodeList.Count > 0)
                     Exch_Pcode = ExchPcodeList[0];
 
 
                 // Dereferences view without a null check, unlike the lines above. Before AddWindow
                 // this throws and is swallowed by the catch.
-                view.SpreadDataGrid1.Reset();
+                view.ScripSearch.ResetWatchScrip();
 
                 SpreadExpiry.Clear();
                 expLeg1 = expLeg2 = string.Empty;
 
-                view.SpreadDataGrid1.set(_Exchange);
+                view.ScripSearch.SetExchangeFilter(_Exchange);
 
-                DataValidator.ProcessControls(view?.MinPriceValidator, _Exchange, SelectedOrdDur);
+                DataValidator.UpdateDisclosedQtyField(view?.MinPriceValidator, _Exchange, SelectedOrdDur, null);
             }
             catch (Exception ex) { }
         }
@@ -411,7 +411,7 @@ namespace SyvaDex
                     Exchange is not null &&
                     DefBtnText != "Modify Order")
                 {
-                    view?.ucPCStore1?.FillPriceDeviation(Exchange, _SelectedTransType);
+                    view?.ClientSearch?.ApplyFilter(Exchange, _SelectedTransType);
                     ModifyPcode();
                 }
             }
@@ -426,7 +426,7 @@ namespace SyvaDex
                 if (!SetProperty(ref _SelectedOrdDur, value, RaisePropertyChanged))
                     return;
 
-                DataValidator.ProcessControls(view?.MinPriceValidator, Exchange, _SelectedOrdDur);
+                DataValidator.UpdateDisclosedQtyField(view?.MinPriceValidator, Exchange, _SelectedOrdDur, null);
             }
         }
         public string Price
@@ -696,7 +696,7 @@ namespace SyvaDex
             set => SetProperty(ref _selectedCliSet, value, RaisePropertyChanged);
         }
 
-        public ObservableCollection<string> cliGrpNames => NorenStores.userData.GetClientGroupNames();
+        public ObservableCollection<string> cliGrpNames => NorenStores.userData.get_ClientGroupNames();
 
         public ObservableCollection<string> ExchPcodeList
         {
@@ -776,22 +776,22 @@ namespace SyvaDex
 
             if (accountId is null)
             {
-                srcCustFirm = NorenStores.PcodeStore.GetCustFirmList(exchange, view.ucPCStore1.GetAccountId());
+                srcCustFirm = NorenStores.entityStore.GetClientDealerList(exchange, view.ClientSearch.__getSelectedViewId());
             }
             else
             {
-                srcCustFirm = NorenStores.PcodeStore.GetCustFirmList(exchange, accountId);
+                srcCustFirm = NorenStores.entityStore.GetClientDealerList(exchange, accountId);
             }
 
             if (selPcode is null)
             {
-                int clipedef = NorenStores.settingsStore.Load(UFTConstants.CliPcodeDefault, 0);
+                int clipedef = NorenStores.settingsStore.GetValue(UFTConstants.CliPcodeDefault, 0);
 
                 if (clipedef == 2 &&
-                    NorenStores.userData.PcodeList.Contains("PRO"))
+                    NorenStores.userData.EnabledSegSet.Contains("PRO"))
                     selectedPcode = "PRO";
                 else if (clipedef == 3 &&
-                    NorenStores.userData.PcodeList.Contains("DMA"))
+                    NorenStores.userData.EnabledSegSet.Contains("DMA"))
                     selectedPcode = "DMA";
                 else
                     selectedPcode = srcCustFirm[0];
@@ -834,13 +834,13 @@ namespace SyvaDex
             if (OrderDurations.Count > 0)
                 SelectedOrdDur = OrderDurations[0];            
             SpreadExpiry.Clear();
-            view.SpreadDataGrid1.Reset();
-            view.ucPCStore1.Reset();
-            view.ucPCStore1.FillPriceDeviation(Exchange, SelectedTransType);
+            view.ScripSearch.ResetWatchScrip();
+            view.ClientSearch.ResetToDefault();
+            view.ClientSearch.ApplyFilter(Exchange, SelectedTransType);
             FillCliPcodeList(Exchange, null, null);
-            ProcessControls(view.CliRadio, view.ProRadio, view.CliSetRadio);
+            ApplyDefaultOrderMode(view.CliRadio, view.ProRadio, view.CliSetRadio);
             control(CurrentScrip);
-            view.SpreadDataGrid1.SetSpreadScrip();
+            view.ScripSearch.Focus();
         }
         /// <summary>
         /// Releases each row's scrip subscription before clearing the rows. The key must match the
@@ -850,7 +850,7 @@ namespace SyvaDex
         {
             foreach (var item in BasketsList)
             {
-                MarketWatchStore.ScripUnsubscribe(item.mwScripInfo, view.GetHashCode(), false, false);
+                MarketWatchStore.UpdateSubscription(item.mwScripInfo, view.GetHashCode(), false, false);
             }
 
             BasketsList.Clear();
@@ -900,7 +900,7 @@ namespace SyvaDex
         {
             MarketWatchItem selectedScrip = null;
             if (item is null)
-                selectedScrip = UFT_Helper.GetActiveScrip(false);
+                selectedScrip = UFT_Helper.GetSelMwItem(false);
             else
                 selectedScrip = item as MarketWatchItem;
             
@@ -919,7 +919,7 @@ namespace SyvaDex
             bool isBuyTrans = IsBuyTransaction(SelectedTransType, true);
             Price = isBuyTrans ? selectedScrip.AskPrice1.ToString() : selectedScrip.BidPrice1.ToString();
 
-            DataValidator.ProcessControls(isBuyTrans, view.maxPriceValidator, view.cPriceValidator, selectedScrip, view, true, false);
+            DataValidator.SetDefaultQty(isBuyTrans, view.maxPriceValidator, view.cPriceValidator, selectedScrip, view, true, false);
         }
 
         /// <summary>
@@ -937,29 +937,29 @@ namespace SyvaDex
             {
                 // The item limit is not applied in modify mode, because editing does not add a
                 // row. A limit of 0 or less means unlimited.
-                if (NorenStores.userData.GetMaxBasketItems() > 0 && BasketsList.Count >= NorenStores.userData.GetMaxBasketItems() && _BasketType != BasketType.modify)
+                if (NorenStores.userData.MaxRecordsInAnyGrid > 0 && BasketsList.Count >= NorenStores.userData.MaxRecordsInAnyGrid && _BasketType != BasketType.modify)
                 {
-                    UFT_Helper.MsgBox(view, "Alert", $"Max. number of items allowed for baskets is {NorenStores.userData.GetMaxBasketItems()}", IconType.EX);
+                    UFT_Helper.ShowMessageBox(view, "Alert", $"Max. number of items allowed for baskets is {NorenStores.userData.MaxRecordsInAnyGrid}", IconType.EX);
                     return;
                 }
 
                 if (IsNullOrEmpty(Exchange))
                 {
-                    UFT_Helper.MsgBox(view, "Error", "Please select an Exchange.", IconType.ER);
+                    UFT_Helper.ShowMessageBox(view, "Error", "Please select an Exchange.", IconType.ER);
                     return;
                 }
 
-                if (!view.SpreadDataGrid1.IsValidScrip(view, "Spread"))
+                if (!view.ScripSearch.Validate(view, "Spread"))
                     return;
 
                 selectedScrip = GetSelectedExpiry();
                 if (selectedScrip is null)
                 {
-                    UFT_Helper.MsgBox(view, "Error", "Please select a valid spread expiry.", IconType.ER);
+                    UFT_Helper.ShowMessageBox(view, "Error", "Please select a valid spread expiry.", IconType.ER);
                     return;
                 }
 
-                if (!DataValidator.ProcessControls(selectedScrip.ScripInfo, view))
+                if (!DataValidator.IsTradableInstrument(selectedScrip.ScripInfo, view))
                     return;
 
                 // In client-set mode AccountId and CustFirm are left untouched. AddClientSetItems
@@ -968,19 +968,19 @@ namespace SyvaDex
                 {
                     if (IsNullOrWhiteSpace(selectedCliSet))
                     {
-                        UFT_Helper.MsgBox(view, "Alert", "Please select a client set.", IconType.ER);
+                        UFT_Helper.ShowMessageBox(view, "Alert", "Please select a client set.", IconType.ER);
                         return;
                     }
 
-                    if (!NorenStores.userData.ClientSets.ContainsKey(selectedCliSet))
+                    if (!NorenStores.userData.ClientGroups.ContainsKey(selectedCliSet))
                     {
-                        UFT_Helper.MsgBox(view, "Alert", "Selected client set not found.", IconType.ER);
+                        UFT_Helper.ShowMessageBox(view, "Alert", "Selected client set not found.", IconType.ER);
                         return;
                     }
 
-                    if (NorenStores.userData.ClientSets[selectedCliSet].Count == 0)
+                    if (NorenStores.userData.ClientGroups[selectedCliSet].Count == 0)
                     {
-                        UFT_Helper.MsgBox(view, "Alert", "No clients in client set " + selectedCliSet + ".", IconType.ER);
+                        UFT_Helper.ShowMessageBox(view, "Alert", "No clients in client set " + selectedCliSet + ".", IconType.ER);
                         return;
                     }
                 }
@@ -988,16 +988,16 @@ namespace SyvaDex
                 {
                     if (IsCli)
                     {
-                        if (!view.ucPCStore1.ValidateAccount(view))
+                        if (!view.ClientSearch.ValidateSelection(view))
                             return;
 
-                        AccountId = view.ucPCStore1.GetAccountId();
+                        AccountId = view.ClientSearch.__getSelectedViewId();
                     }
                     else if (IsPro)
                     {
                         if (IsNullOrEmpty(Exch_Pcode))
                         {
-                            UFT_Helper.MsgBox(view, "Alert", "Please select a Pcode.", IconType.ER);
+                            UFT_Helper.ShowMessageBox(view, "Alert", "Please select a Pcode.", IconType.ER);
                             return;
                         }
 
@@ -1027,38 +1027,38 @@ namespace SyvaDex
                     }
                 }
 
-                if (!DataValidator.ProcessControls(view.ucPCStore1.GetAccountId(), out string accountError, true))
+                if (!DataValidator.CheckAccountRestriction(view.ClientSearch.__getSelectedViewId(), out string accountError, true))
                     return;
 
                 if (IsNullOrEmpty(SelectedProduct))
                 {
                     view.ProductCombo.Focus();
-                    UFT_Helper.MsgBox(view, "Error", "Please select a Product.", IconType.ER);
+                    UFT_Helper.ShowMessageBox(view, "Error", "Please select a Product.", IconType.ER);
                     return;
                 }
 
                 if (IsNullOrEmpty(SelectedOrdDur))
                 {
                     view.DurationCombo.Focus();
-                    UFT_Helper.MsgBox(view, "Error", "Please select an Order Duration.", IconType.ER);
+                    UFT_Helper.ShowMessageBox(view, "Error", "Please select an Order Duration.", IconType.ER);
                     return;
                 }
 
-                if (!DataValidator.ProcessControls(Qty.ToString(), selectedScrip.ScripInfo, view.cPriceValidator, view, "Quantity"))
+                if (!DataValidator.ValidateQty(Qty.ToString(), selectedScrip.ScripInfo, view.cPriceValidator, view, "Quantity"))
                     return;
 
                 // Price checks only run for a non-zero price. A zero price is stored as 0 and
                 // passed through unchanged.
                 if (!IsNullOrWhiteSpace(Price) && GetDoubleValue(Price) != 0)
                 {
-                    if (!DataValidator.ValidateControls(Price, selectedScrip.ScripInfo, view.maxPriceValidator, view, "Price"))
+                    if (!DataValidator.ValidatePrice(Price, selectedScrip.ScripInfo, view.maxPriceValidator, view, "Price"))
                         return;
 
-                    if (!DataValidator.ValidateControls(view.maxPriceValidator.Text, CurrentScrip, view.maxPriceValidator, view, "Price"))
+                    if (!DataValidator.ValidatePrice(view.maxPriceValidator.Text, CurrentScrip, view.maxPriceValidator, view, "Price"))
                         return;
                 }
 
-                if (!DataValidator.ProcessControls(CurrentScrip.ScripInfo, TextDiscQty.ToString(), Qty.ToString(), view.MinPriceValidator, view))
+                if (!DataValidator.ValidateDisclosedQty(CurrentScrip.ScripInfo, TextDiscQty.ToString(), Qty.ToString(), view.MinPriceValidator, view))
                     return;
 
                 if (_BasketType == BasketType.modify)
@@ -1066,7 +1066,7 @@ namespace SyvaDex
                     basketItem = ModifyItem;
                     if (ModifyItem is null)
                     {
-                        UFT_Helper.MsgBox(view, "Modify", "No basket item selected for modification.", IconType.ER);
+                        UFT_Helper.ShowMessageBox(view, "Modify", "No basket item selected for modification.", IconType.ER);
                         return;
                     }
 
@@ -1083,7 +1083,7 @@ namespace SyvaDex
                 basketItem.Product = view.ProductCombo.SelectedItem.ToString();
                 basketItem.CustFirm = CustFirm;
                 basketItem.AccountId = AccountId;
-                basketItem.TransType = view.TransTypeCombo.SelectedItem.ToString();
+                basketItem.TransType = view.TransType.SelectedItem.ToString();
                 // "XX" is stored as the price type of every spread row. The importer requires the
                 // same value in that column.
                 basketItem.PriceType = "XX";
@@ -1095,11 +1095,11 @@ namespace SyvaDex
                 basketItem.OrdDuration = view.DurationCombo.SelectedItem.ToString();
                 basketItem.Remarks = TextRemarks;
                 basketItem.MktProtPerc = 0;
-                basketItem.Group = UFT_Helper.GetScripGroup(selectedScrip.Exchange, basketItem.Product);
+                basketItem.Group = UFT_Helper.GetBasketGroupName(selectedScrip.Exchange, basketItem.Product);
                 basketItem.mwScripInfo = selectedScrip;
                 // The subscription key is the window's hash code. ClearBasketslist unsubscribes
                 // with the same key. Row deletion does not unsubscribe.
-                MarketWatchStore.ScripSubscribe(selectedScrip, view.GetHashCode(), false, false, false);
+                MarketWatchStore.UpdateSubscription(selectedScrip, view.GetHashCode(), false, false, false);
 
                 // In modify mode the item was changed in place, so only the form is reset. No row
                 // is added.
@@ -1112,10 +1112,10 @@ namespace SyvaDex
                     // CheckSlicing returns a pair. Item2 means the order should be sliced. Item1
                     // is passed inverted to AddClientSetItems, which re-checks slicing on the
                     // first client only when Item1 is false.
-                    var sliceInfo = OrdSlicer.CheckSlicing(basketItem);
+                    var sliceInfo = OrdSlicer.ConfirmBasketItemSlicing(basketItem);
                     if (sliceInfo.Item2)
                     {
-                        foreach (BasketItemData slicedItem in OrdSlicer.SliceOrder(basketItem))
+                        foreach (BasketItemData slicedItem in OrdSlicer.SliceBasketItem(basketItem))
                         {
                             if (!IsCliSet)
                             {
@@ -1167,13 +1167,13 @@ namespace SyvaDex
                 if (!IsCliSet)
                     return;
 
-                if (NorenStores.userData.GetMaxBasketItems() > 0 && BasketsList.Count >= NorenStores.userData.GetMaxBasketItems())
+                if (NorenStores.userData.MaxRecordsInAnyGrid > 0 && BasketsList.Count >= NorenStores.userData.MaxRecordsInAnyGrid)
                 {
-                    UFT_Helper.MsgBox(view, "Alert", $"Max. number of items allowed for baskets is {NorenStores.userData.GetMaxBasketItems()}", IconType.EX);
+                    UFT_Helper.ShowMessageBox(view, "Alert", $"Max. number of items allowed for baskets is {NorenStores.userData.MaxRecordsInAnyGrid}", IconType.EX);
                     return;
                 }
 
-                foreach (string client in NorenStores.userData.ClientSets[selectedCliSet])
+                foreach (string client in NorenStores.userData.ClientGroups[selectedCliSet])
                 {
                     clientItem = new BasketItemData();
                     clientItem.Product = item.Product;
@@ -1199,9 +1199,9 @@ namespace SyvaDex
                     // The item limit is checked again inside the loop because each client, slice
                     // and duplicate adds rows. Hitting the limit stops the remaining clients, but
                     // rows already added stay in the list.
-                    if (NorenStores.userData.GetMaxBasketItems() > 0 && BasketsList.Count >= NorenStores.userData.GetMaxBasketItems())
+                    if (NorenStores.userData.MaxRecordsInAnyGrid > 0 && BasketsList.Count >= NorenStores.userData.MaxRecordsInAnyGrid)
                     {
-                        UFT_Helper.MsgBox(view, "Alert", $"Max. number of items allowed for baskets is {NorenStores.userData.GetMaxBasketItems()}", IconType.EX);
+                        UFT_Helper.ShowMessageBox(view, "Alert", $"Max. number of items allowed for baskets is {NorenStores.userData.MaxRecordsInAnyGrid}", IconType.EX);
                         break;
                     }
 
@@ -1213,7 +1213,7 @@ namespace SyvaDex
                         firstItem = false;
                         if (checkSlicing)
                         {
-                            var sliceInfo = OrdSlicer.CheckSlicing(clientItem);
+                            var sliceInfo = OrdSlicer.ConfirmBasketItemSlicing(clientItem);
                             if (sliceInfo.Item1)
                                 sliceOrder = sliceInfo.Item2;
                         }
@@ -1221,7 +1221,7 @@ namespace SyvaDex
 
                     if (sliceOrder)
                     {
-                        foreach (BasketItemData slicedItem in OrdSlicer.SliceOrder(clientItem))
+                        foreach (BasketItemData slicedItem in OrdSlicer.SliceBasketItem(clientItem))
                         {
                             BasketsList.Add(slicedItem);
                             AddDuplicates(slicedItem);
@@ -1235,7 +1235,7 @@ namespace SyvaDex
             }
             catch (Exception)
             {
-                RcvMsg("Exception occured while adding client set orders.");
+                ShowLogMessage("Exception occured while adding client set orders.");
             }
         }
 
@@ -1249,9 +1249,9 @@ namespace SyvaDex
             if (dupCount == 0)
                 return;
 
-            if (NorenStores.userData.GetMaxBasketItems() > 0 && BasketsList.Count >= NorenStores.userData.GetMaxBasketItems())
+            if (NorenStores.userData.MaxRecordsInAnyGrid > 0 && BasketsList.Count >= NorenStores.userData.MaxRecordsInAnyGrid)
             {
-                UFT_Helper.MsgBox(view, "Alert", $"Max. number of items allowed for baskets is {NorenStores.userData.GetMaxBasketItems()}", IconType.EX);
+                UFT_Helper.ShowMessageBox(view, "Alert", $"Max. number of items allowed for baskets is {NorenStores.userData.MaxRecordsInAnyGrid}", IconType.EX);
                 return;
             }
 
@@ -1277,9 +1277,9 @@ namespace SyvaDex
                 dupItem.Group = item.Group;
                 dupItem.mwScripInfo = item.mwScripInfo;
 
-                if (NorenStores.userData.GetMaxBasketItems() > 0 && BasketsList.Count >= NorenStores.userData.GetMaxBasketItems())
+                if (NorenStores.userData.MaxRecordsInAnyGrid > 0 && BasketsList.Count >= NorenStores.userData.MaxRecordsInAnyGrid)
                 {
-                    UFT_Helper.MsgBox(view, "Alert", $"Max. number of items allowed for baskets is {NorenStores.userData.GetMaxBasketItems()}", IconType.EX);
+                    UFT_Helper.ShowMessageBox(view, "Alert", $"Max. number of items allowed for baskets is {NorenStores.userData.MaxRecordsInAnyGrid}", IconType.EX);
                     break;
                 }
 
@@ -1303,7 +1303,7 @@ namespace SyvaDex
             SetBasketType(BasketType.modify);
             control(SelectedBsktItem?.mwScripInfo);
             IsCli = true;
-            view.ucPCStore1.Reset();
+            view.ClientSearch.ResetToDefault();
             Exchange = SelectedBsktItem.Exchange;
             SelectedProduct = SelectedBsktItem.Product;
             SelectedTransType = SelectedBsktItem.TransType;
@@ -1319,7 +1319,7 @@ namespace SyvaDex
             if (SelectedBsktItem.CustFirm != "FI")
             {
                 IsCli = true;
-                view.ucPCStore1.LoadAccounts(SelectedBsktItem.AccountId, true, Exchange);
+                view.ClientSearch.SetAccount(SelectedBsktItem.AccountId, true, Exchange);
                 FillCliPcodeList(Exchange, SelectedBsktItem.AccountId, null);
 
                 if (SelectedBsktItem.CustFirm == "PRO")
@@ -1347,7 +1347,7 @@ namespace SyvaDex
 
             AddInit(false);
 
-            if (BasketsList.Count > 0 && UFT_Helper.MsgBox(view, "Alert", "Do you want to clear all orders from basket?", MsgBoxButtons.YesNo, IconType.QM, true, string.Empty) == 1)
+            if (BasketsList.Count > 0 && UFT_Helper.ShowMessageBox(view, "Alert", "Do you want to clear all orders from basket?", MsgBoxButtons.YesNo, IconType.QM, true, string.Empty) == 1)
                 ClearBasketslist();
         }
 
@@ -1365,16 +1365,16 @@ namespace SyvaDex
 
             if (BasketsList.Count == 0)
             {
-                UFT_Helper.MsgBox(view, "Alert", "No Orders in Basket", IconType.ER);
+                UFT_Helper.ShowMessageBox(view, "Alert", "No Orders in Basket", IconType.ER);
                 return;
             }
 
             ObservableCollectionCore<BasketItemData> lstBasketItem;
             // Uses '>' rather than the '>=' used when adding, because a basket exactly at the
             // limit may still be placed.
-            if (NorenStores.userData.GetMaxBasketItems() > 0 && BasketsList.Count > NorenStores.userData.GetMaxBasketItems())
+            if (NorenStores.userData.MaxRecordsInAnyGrid > 0 && BasketsList.Count > NorenStores.userData.MaxRecordsInAnyGrid)
             {
-                UFT_Helper.MsgBox(view, "Alert", $"Max. number of items allowed for baskets is {NorenStores.userData.GetMaxBasketItems()}", IconType.EX);
+                UFT_Helper.ShowMessageBox(view, "Alert", $"Max. number of items allowed for baskets is {NorenStores.userData.MaxRecordsInAnyGrid}", IconType.EX);
                 return;
             }
 
@@ -1390,19 +1390,19 @@ namespace SyvaDex
             {
                 // ValidateBasketItem may set ImportError on rows that were clean when added. Such
                 // rows are then counted as errors and skipped below.
-                UFT_Helper.ValidateBasketItem(item1);
+                UFT_Helper.ValidateBasketItemData(item1);
                 if (!IsNullOrEmpty(item1.ImportError) && item1.CheckState == true)
                 {
                     importError = true;
                 }
             }
 
-            if (importError == true && UFT_Helper.MsgBox(null, "Alert", "Orders with import errors will be skipped. Do you want to continue?", MsgBoxButtons.YesNo, IconType.QM, true, string.Empty) != 1)
+            if (importError == true && UFT_Helper.ShowMessageBox(null, "Alert", "Orders with import errors will be skipped. Do you want to continue?", MsgBoxButtons.YesNo, IconType.QM, true, string.Empty) != 1)
                 return;
 
             // ConfirmSlicing takes the list by ref and may replace it. The loop below must read
             // lstBasketItem only after this call.
-            if (!OrdSlicer.ConfirmSlicing(ref lstBasketItem))
+            if (!OrdSlicer.SliceBasket(ref lstBasketItem))
                 return;
 
             foreach (BasketItemData item1 in lstBasketItem)
@@ -1444,7 +1444,7 @@ namespace SyvaDex
 
                         if (item1.CustFirm == "CLI")
                         {
-                            orderParams.ParticId = NorenStores.PcodeStore.GetParticipantId(item1.mwScripInfo.Exchange, item1.AccountId);
+                            orderParams.ParticId = NorenStores.entityStore.GetDealer(item1.mwScripInfo.Exchange, item1.AccountId);
                             if (IsNullOrEmpty(orderParams.ParticId))
                                 orderParams.ResetParticId();
                         }
@@ -1481,12 +1481,12 @@ namespace SyvaDex
             // and the sent notice below is still shown.
             if (placedCount == 0 && !importError)
             {
-                UFT_Helper.MsgBox(view, "Alert", "No orders selected to place.", IconType.ER);
+                UFT_Helper.ShowMessageBox(view, "Alert", "No orders selected to place.", IconType.ER);
                 return;
             }
 
-            NotifyManager.Notify("Spread basket orders sent.", false);
-            RcvMsg("Spread basket orders placed.");
+            NotifyManager.NotifyLog("Spread basket orders sent.", false);
+            ShowLogMessage("Spread basket orders placed.");
         }
 
         /// <summary>
@@ -1522,7 +1522,7 @@ namespace SyvaDex
             catch (Exception ex)
             {
                 UFT_Helper.LogException(ex);
-                RcvMsg("Exception occured while reading basket orders.");
+                ShowLogMessage("Exception occured while reading basket orders.");
                 view.NorenMwGrid1.EndDataUpdate();
             }
 
@@ -1550,7 +1550,7 @@ namespace SyvaDex
 
             foreach (var item in lst)
             {
-                if (_BasketType != BasketType.modify || item != ModifyItem || UFT_Helper.MsgBox(view, "Alert", "Do you want to delete Order from DataGrid", MsgBoxButtons.YesNo, IconType.QM, true, string.Empty) == 1)
+                if (_BasketType != BasketType.modify || item != ModifyItem || UFT_Helper.ShowMessageBox(view, "Alert", "Do you want to delete Order from DataGrid", MsgBoxButtons.YesNo, IconType.QM, true, string.Empty) == 1)
                     BasketsList.Remove(item);
             }
 
@@ -1575,7 +1575,7 @@ namespace SyvaDex
             CurrentScrip = null;
             SpreadExpiry.Clear();
 
-            MarketWatchItem OptionScrip=view.SpreadDataGrid1.GetOption();
+            MarketWatchItem OptionScrip=view.ScripSearch.GetSelectedItem();
 
             if (OptionScrip is null)
                 return;
@@ -1588,7 +1588,7 @@ namespace SyvaDex
             expLeg1 = ScripsStore.GetTradingsymbol(OptionScrip.Exchange, OptionScrip.ScripInfo.SpreadTradingSymbolLeg1);
             expLeg2 = ScripsStore.GetTradingsymbol(OptionScrip.Exchange, OptionScrip.ScripInfo.SpreadTradingSymbolLeg2);
 
-            var expiryLst = NorenStores.ScripMaster.GetExpiryList(Exchange, OptionScrip.ScripInfo.InstrumentName, OptionScrip.ScripInfo.SymbolName,"XX");
+            var expiryLst = NorenStores.scripsDb.GetExpiryDates(Exchange, OptionScrip.ScripInfo.SymbolName, OptionScrip.ScripInfo.InstrumentName,"XX");
 
             if (expiryLst is null)
                 return;
@@ -1610,7 +1610,7 @@ namespace SyvaDex
         /// </summary>
         public MarketWatchItem GetSelectedExpiry()
         {
-            MarketWatchItem selectedScrip = view.SpreadDataGrid1.GetOption();
+            MarketWatchItem selectedScrip = view.ScripSearch.GetSelectedItem();
           
             if (selectedScrip != null)
             {
@@ -1620,11 +1620,11 @@ namespace SyvaDex
                 if (IsNullOrEmpty(selectedExpiry))
                     return null;
 
-                string tradingSymbol = NorenStores.ScripMaster.GetTradingSymbol(Exchange, selectedScrip.ScripInfo.InstrumentName, selectedScrip.ScripInfo.SymbolName, "XX", string.Empty, selectedExpiry);
+                string tradingSymbol = NorenStores.scripsDb.GetTokenSeg(Exchange, null, selectedScrip.ScripInfo.SymbolName, selectedScrip.ScripInfo.InstrumentName, "XX", null, string.Empty, selectedExpiry);
                 if (IsNullOrEmpty(tradingSymbol))
                     return null;
 
-                selectedScrip = ScripsStore.GetMarketWatchScripData(tradingSymbol);
+                selectedScrip = ScripsStore.GetByTokenKey(tradingSymbol);
                 if (selectedScrip is null ||
                     selectedScrip.ScripInfo.OptionType != "XX")
                     return null;
@@ -1644,7 +1644,7 @@ namespace SyvaDex
             if (selectedScrip is null)
                 return;
 
-            view.SpreadDataGrid1.Reset();
+            view.ScripSearch.ResetWatchScrip();
             SpreadExpiry.Clear();
 
             if (selectedScrip.ScripInfo.OptionType != "XX")
@@ -1653,9 +1653,9 @@ namespace SyvaDex
             expLeg1 = ScripsStore.GetTradingsymbol(selectedScrip.Exchange, selectedScrip.ScripInfo.SpreadTradingSymbolLeg1);
             expLeg2 = ScripsStore.GetTradingsymbol(selectedScrip.Exchange, selectedScrip.ScripInfo.SpreadTradingSymbolLeg2);
 
-            view.SpreadDataGrid1.AddUIScripInfo(selectedScrip, true);
+            view.ScripSearch.SetScrip(selectedScrip, true);
 
-            var expiryLst = NorenStores.ScripMaster.GetExpiryList(Exchange, selectedScrip.ScripInfo.InstrumentName, selectedScrip.ScripInfo.SymbolName,"XX");
+            var expiryLst = NorenStores.scripsDb.GetExpiryDates(Exchange, selectedScrip.ScripInfo.SymbolName, selectedScrip.ScripInfo.InstrumentName,"XX");
 
             if (expiryLst is null)
                 return;
@@ -1674,8 +1674,8 @@ namespace SyvaDex
         /// </summary>
         internal void ModifyPcode()
         {
-            string accId = view.ucPCStore1.GetAccountId();
-            view.ucPCStore1.LoadAccounts(accId, Exchange);
+            string accId = view.ClientSearch.__getSelectedViewId();
+            view.ClientSearch.SetClientId(accId, Exchange);
             FillCliPcodeList(Exchange, accId, null);
         }
 
@@ -1694,14 +1694,14 @@ namespace SyvaDex
                 && CurrentScrip.ScripInfo is not null)
             {
                 view.cPriceValidator.SetScripInfo(CurrentScrip.ScripInfo);
-                view.maxPriceValidator.SetScripData(CurrentScrip.ScripInfo);
+                view.maxPriceValidator.SetScripInfo(CurrentScrip.ScripInfo);
                 view.MinPriceValidator.SetScripInfo(CurrentScrip.ScripInfo);
-                MarketWatchStore.ScripSubscribe(selectedScrip, false);
+                MarketWatchStore.UpdateOnDepthSubscription(selectedScrip, false);
             }
             else
             {
                 view.cPriceValidator.SetScripInfo(null);
-                view.maxPriceValidator.SetScripData(null);
+                view.maxPriceValidator.SetScripInfo(null);
                 view.MinPriceValidator.SetScripInfo(null);
             }
             view.MinPriceValidator.Text = "0";
@@ -1718,7 +1718,7 @@ namespace SyvaDex
 
             if (BasketsList.Count == 0)
             {
-                UFT_Helper.MsgBox(view, "Alert", "No Orders in Basket to export", IconType.ER);
+                UFT_Helper.ShowMessageBox(view, "Alert", "No Orders in Basket to export", IconType.ER);
                 return;
             }
 
@@ -1733,7 +1733,7 @@ namespace SyvaDex
             {
                 ExportBasketList(sfd.FileName);
 
-                if (bsktFilePaths.Count == 0 && UFT_Helper.TryGetDirectory(sfd.FileName, ref dirPath))
+                if (bsktFilePaths.Count == 0 && UFT_Helper.ValidateBackupPath(sfd.FileName, ref dirPath))
                 {
                     LoadBasketFiles(dirPath, true);
                     return;
@@ -1821,11 +1821,11 @@ namespace SyvaDex
                 try
                 {
                     File.WriteAllText(filePath, fileData);
-                    UFT_Helper.MsgBox(view, "Export", "No.of Orders Exported : " + exportCount.ToString());
+                    UFT_Helper.ShowMessageBox(view, "Export", "No.of Orders Exported : " + exportCount.ToString());
                 }
                 catch (Exception)
                 {
-                    UFT_Helper.MsgBox(null, "Alert", "Unable to write the basket file.", IconType.ER);
+                    UFT_Helper.ShowMessageBox(null, "Alert", "Unable to write the basket file.", IconType.ER);
                 }
             }
         }
@@ -1874,9 +1874,9 @@ namespace SyvaDex
 
                     // Import stops at the session's basket limit. A limit of 0 or less means no
                     // limit. Rows after the limit are not read.
-                    if (NorenStores.userData.GetMaxBasketItems() > 0 && BasketsList.Count >= NorenStores.userData.GetMaxBasketItems())
+                    if (NorenStores.userData.MaxRecordsInAnyGrid > 0 && BasketsList.Count >= NorenStores.userData.MaxRecordsInAnyGrid)
                     {
-                        UFT_Helper.MsgBox(view, "Alert", $"Max. number of items allowed for baskets is {NorenStores.userData.GetMaxBasketItems()}", IconType.EX);
+                        UFT_Helper.ShowMessageBox(view, "Alert", $"Max. number of items allowed for baskets is {NorenStores.userData.MaxRecordsInAnyGrid}", IconType.EX);
                         break;
                     }
 
@@ -1887,13 +1887,13 @@ namespace SyvaDex
                     }
                     catch(Exception ex)
                     {
-                        RcvMsg("Exception occured while import of basket orders.");
+                        ShowLogMessage("Exception occured while import of basket orders.");
                     }
                 }
             }
             catch (Exception ex)
             {
-                UFT_Helper.MsgBox(null, "Alert", "Either file is bsky or not present", IconType.ER);
+                UFT_Helper.ShowMessageBox(null, "Alert", "Either file is bsky or not present", IconType.ER);
             }
 
             newOrderCount = BasketsList.Count;
@@ -1913,7 +1913,7 @@ namespace SyvaDex
             // The summary is only shown when at least one row was added.
             if (newOrderCount > orderCountBasket1)
             {
-                UFT_Helper.MsgBox(view, "Import Summary", msg.ToString());
+                UFT_Helper.ShowMessageBox(view, "Import Summary", msg.ToString());
             }
         }
 
@@ -1941,7 +1941,7 @@ namespace SyvaDex
 
             if (items.Count < 18)
             {
-                RcvMsg("Exit import Invalid basket row");
+                ShowLogMessage("Exit import Invalid basket row");
                 return;
             }
 
@@ -1966,12 +1966,12 @@ namespace SyvaDex
 
                 items[5] = expiryText;
             }
-            mwItem = ScripsStore.GetMarketWatchScripData(items[0], items[1], items[2], items[3], items[4], items[5]);
+            mwItem = ScripsStore.GetDerivative(items[0], items[1], items[2], items[3], items[4], items[5], false);
 
             if (mwItem is null)
             {
                 string msg = $"{items[0]}-{items[1]}__{items[2]}__{items[3]}-{items[4]}-{items[5]}";
-                RcvMsg("Exit import " + msg + " not found in master file");
+                ShowLogMessage("Exit import " + msg + " not found in master file");
                 error = error + "Exit import " + msg + " not found in master file\n";
             }
 
@@ -1979,39 +1979,39 @@ namespace SyvaDex
             {
                 if (ExchangePref.IsTradableInstrument(mwItem.ScripInfo.InstrumentName) == false)
                 {
-                    RcvMsg("Exit import " + mwItem.ScripInfo.InstrumentName + " Unknown Instrument name");
+                    ShowLogMessage("Exit import " + mwItem.ScripInfo.InstrumentName + " Unknown Instrument name");
                     error = error + "Exit import " + mwItem.ScripInfo.InstrumentName + " Unknown Instrument name" + "\n";
                 }
                if(mwItem.ScripInfo.OptionType != "XX")
                 {
-                    RcvMsg("Exit import Unknown OptionType. It should be XX");
+                    ShowLogMessage("Exit import Unknown OptionType. It should be XX");
                     error += "Exit import Unknown OptionType. It should be XX" + "\n";
                 }
 
                 if (items[8] != "CLI" && items[8] != "FI" && items[8] != "PRO" && items[8] != "DMA")
                 {
-                    RcvMsg("Exit import Unknown CustFirm");
+                    ShowLogMessage("Exit import Unknown CustFirm");
                     error += "Exit import Unknown CustFirm" + "\n";
                 }
 
                 if (items[8] == "CLI" || items[8] == "PRO")
                 {
-                    if (NorenStores.PcodeStore.IsValidClient(items[6]) == false)
+                    if (NorenStores.entityStore.ClientIdExist(items[6]) == false)
                     {
-                        RcvMsg("Exit import Unknown Client Pcode");
+                        ShowLogMessage("Exit import Unknown Client Pcode");
                         error += "Exit import Unknown Client Pcode" + "\n";
                     }
                 }
 
-                if (items[8] == "FI" && NorenStores.PcodeStore.IsValidPropPcode(mwItem.Exchange, items[6]) == false)
+                if (items[8] == "FI" && NorenStores.entityStore.IsDealerExistForClient(mwItem.Exchange, items[6]) == false)
                 {
-                    RcvMsg("Exit import Unknown Proprietary Pcode");
+                    ShowLogMessage("Exit import Unknown Proprietary Pcode");
                     error += "Exit import Unknown Proprietary Pcode" + "\n";
                 }
 
-                if (!DataValidator.ProcessControls(items[6], out var errorMessage, false))
+                if (!DataValidator.CheckAccountRestriction(items[6], out var errorMessage, false))
                 {
-                    RcvMsg(errorMessage);
+                    ShowLogMessage(errorMessage);
                     error = error + errorMessage + "\n";
                 }
 
@@ -2023,7 +2023,7 @@ namespace SyvaDex
                     if (items[7] != "B" && items[7] != "BUY" &&
                         items[7] != "S" && items[7] != "BYL")
                     {
-                        RcvMsg("Exit import Unknown Transaction Type");
+                        ShowLogMessage("Exit import Unknown Transaction Type");
                         error += "Exit import Unknown Transaction Type" + "\n";
                     }
                 }
@@ -2031,14 +2031,14 @@ namespace SyvaDex
                 {
                     if (items[7] != "BUY" && items[7] != "SELL")
                     {
-                        RcvMsg("Exit import Unknown Transaction Type");
+                        ShowLogMessage("Exit import Unknown Transaction Type");
                         error += "Exit import Unknown Transaction Type" + "\n";
                     }
                 }
 
-                if (!NorenStores.userData.IsValidPriceType(items[10]))
+                if (!NorenStores.userData.IsOrdTypeEnabled(items[10]))
                 {
-                    RcvMsg("Exit import Unknown PriceType");
+                    ShowLogMessage("Exit import Unknown PriceType");
                     error += "Exit import Unknown PriceType" + "\n";
                 }
 
@@ -2046,31 +2046,31 @@ namespace SyvaDex
                 // that AddToBasketAction writes into PriceType.
                 if (items[10] != "XX")
                 {
-                    RcvMsg("Exit import Unknown Option Type");
+                    ShowLogMessage("Exit import Unknown Option Type");
                     error += "Exit import Unknown Option Type" + "\n";
                 }
 
-                if (NorenStores.userData.IsValidProduct(items[9], mwItem.Exchange, UFTConstants.ListType.NOM) == false)
+                if (NorenStores.userData.IsProductEnabled(items[9], mwItem.Exchange, UFTConstants.OrderMode.Regular) == false)
                 {
-                    RcvMsg("Exit import Unknown Product Name");
+                    ShowLogMessage("Exit import Unknown Product Name");
                     error += "Exit import Unknown Product" + "\n";
                 }
 
-                if (NorenStores.userData.IsValidOrderDuration(mwItem.Exchange, items[11]) == false)
+                if (NorenStores.userData.IsDurationEnabled(mwItem.Exchange, items[11]) == false)
                 {
-                    RcvMsg("Exit import Unknown Order Duration");
+                    ShowLogMessage("Exit import Unknown Order Duration");
                     error += "Exit import Unknown Order Duration" + "\n";
                 }
 
-                if (!DataValidator.ProcessControls(items[13]))
+                if (!DataValidator.IsValidQty(items[13]))
                 {
-                    RcvMsg("Exit import Unknown Order Quantity");
+                    ShowLogMessage("Exit import Unknown Order Quantity");
                     error += "Exit import Unknown Order Quantity" + "\n";
                 }
 
-                if (!DataValidator.ValidateControls(items[13], mwItem.ScripInfo, "Qty", false))
+                if (!DataValidator.CheckLotSize(items[13], mwItem.ScripInfo, "Qty", false))
                 {
-                    RcvMsg("Exit import Wrong LotSize Qty " + items[13] + " LotSize: " + mwItem.ScripInfo.LotSize.ToString());
+                    ShowLogMessage("Exit import Wrong LotSize Qty " + items[13] + " LotSize: " + mwItem.ScripInfo.LotSize.ToString());
                     error += "Exit import Wrong LotSize Qty " + items[13] + " LotSize: " + mwItem.ScripInfo.LotSize.ToString() + "\n";
                 }
 
@@ -2078,14 +2078,14 @@ namespace SyvaDex
                 // entry path, where zero is accepted without tick validation.
                 if (!IsNullOrWhiteSpace(items[12]) && GetDoubleValue(items[12]) != 0)
                 {
-                    if (!DataValidator.ProcessControls(items[12], mwItem.ScripInfo))
+                    if (!DataValidator.IsValidPrice(items[12], mwItem.ScripInfo))
                     {
-                        RcvMsg("Exit import Unknown Price");
+                        ShowLogMessage("Exit import Unknown Price");
                         error += "Exit import Unknown Price" + "\n";
                     }
-                    if (!DataValidator.ProcessControls(items[12], mwItem.ScripInfo, "Price", false))
+                    if (!DataValidator.CheckTickSize(items[12], mwItem.ScripInfo, "Price", false))
                     {
-                        RcvMsg("Exit import Wrong TickSize Price, TickSize: " + mwItem.ScripInfo.TickSize.ToString());
+                        ShowLogMessage("Exit import Wrong TickSize Price, TickSize: " + mwItem.ScripInfo.TickSize.ToString());
                         error += "Exit import Wrong TickSize Price, TickSize: " + mwItem.ScripInfo.TickSize.ToString() + "\n";
                     }
                 }
@@ -2099,13 +2099,13 @@ namespace SyvaDex
 
                 if (items[11] == "MKT" && !IsNullOrEmpty(items[15]) && items[15] != "0")
                 {
-                    RcvMsg("Exit import Disclosed qty should be blank for OrderDuration: " + items[11]);
+                    ShowLogMessage("Exit import Disclosed qty should be blank for OrderDuration: " + items[11]);
                     error = error + "Exit import Disclosed qty should be blank for OrderDuration: " + items[11] + "\n";
                 }
 
-                if (!IsNullOrEmpty(items[13]) && !DataValidator.ProcessControls(mwItem.ScripInfo, items[15], items[13], ref errMsg))
+                if (!IsNullOrEmpty(items[13]) && !DataValidator.ValidateDisclosedQty(mwItem.ScripInfo, items[15], items[13], ref errMsg))
                 {
-                    RcvMsg("Exit import " + errMsg);
+                    ShowLogMessage("Exit import " + errMsg);
                     error = error + "Exit import " + errMsg + "\n";
                 }
             }
@@ -2128,8 +2128,8 @@ namespace SyvaDex
             // Remarks are passed through ConvertToValidRemarks with a limit of 100. An empty
             // result falls back to the one timestamp taken for the whole import, so all rows
             // without remarks in one file share the same value.
-            basketItem.Remarks = QuickRegExParser.ConvertToValidRemarks(items[16], 100);
-            basketItem.Group = UFT_Helper.GetScripGroup(mwItem?.Exchange, basketItem.Product);
+            basketItem.Remarks = QuickRegExParser.GetSanitisedString(items[16], 100);
+            basketItem.Group = UFT_Helper.GetBasketGroupName(mwItem?.Exchange, basketItem.Product);
             basketItem.ImportError = error;
             basketItem.bConsiderprice = true;
 
@@ -2146,7 +2146,7 @@ namespace SyvaDex
             BasketsList.Add(basketItem);
             // Each imported row holds a subscription keyed on the window's hash code.
             // ClearBasketslist releases subscriptions with the same key.
-            MarketWatchStore.ScripSubscribe(mwItem, view.GetHashCode(), false, false, false);
+            MarketWatchStore.UpdateSubscription(mwItem, view.GetHashCode(), false, false, false);
         }
 
         public void SelectAllBasket(bool isSelected)
@@ -2186,7 +2186,7 @@ namespace SyvaDex
                 {
                     if (!File.Exists(path))
                     {
-                        RcvMsg("File " + path + " doesn't exists");
+                        ShowLogMessage("File " + path + " doesn't exists");
                         return;
                     }
 
@@ -2212,7 +2212,7 @@ namespace SyvaDex
 
                 if (_filePaths is null || _filePaths.Length == 0)
                 {
-                    RcvMsg("No valid csv files found.");
+                    ShowLogMessage("No valid csv files found.");
                     return;
                 }
 
@@ -2285,12 +2285,12 @@ namespace SyvaDex
 
             if (BasketsList.Count == 0)
             {
-                UFT_Helper.MsgBox(view, "Alert", "No Orders in Basket", IconType.ER);
+                UFT_Helper.ShowMessageBox(view, "Alert", "No Orders in Basket", IconType.ER);
                 return;
             }
-            if (NorenStores.userData.GetMaxBasketItems() > 0 && BasketsList.Count > NorenStores.userData.GetMaxBasketItems())
+            if (NorenStores.userData.MaxRecordsInAnyGrid > 0 && BasketsList.Count > NorenStores.userData.MaxRecordsInAnyGrid)
             {
-                UFT_Helper.MsgBox(view, "Alert", $"Max. number of items allowed for baskets is {NorenStores.userData.GetMaxBasketItems()}", IconType.EX);
+                UFT_Helper.ShowMessageBox(view, "Alert", $"Max. number of items allowed for baskets is {NorenStores.userData.MaxRecordsInAnyGrid}", IconType.EX);
                 return;
             }
             EnablePlaceAlgoBtn = false;
@@ -2306,7 +2306,7 @@ namespace SyvaDex
                     importError = true;
                 }
             }
-            if (importError == true && UFT_Helper.MsgBox(null, "Alert", "Orders with import errors will be skipped. Do you want to continue?", MsgBoxButtons.YesNo, IconType.QM, true, string.Empty) != 1)
+            if (importError == true && UFT_Helper.ShowMessageBox(null, "Alert", "Orders with import errors will be skipped. Do you want to continue?", MsgBoxButtons.YesNo, IconType.QM, true, string.Empty) != 1)
             {
                 return;
             }
@@ -2317,7 +2317,7 @@ namespace SyvaDex
                 {
                    if (item1.OrdDuration == "EOS" || item1.OrdDuration == "MKT")
                     {
-                        RcvMsg("Invalid multileg order duration for " + item1.mwScripInfo.Exchange + ":" + item1.mwScripInfo.Trading_Symbol);
+                        ShowLogMessage("Invalid multileg order duration for " + item1.mwScripInfo.Exchange + ":" + item1.mwScripInfo.Trading_Symbol);
                     }
                     else
                     {
@@ -2326,7 +2326,7 @@ namespace SyvaDex
                 }
             }
           
-            NorenStores.AlgoStore.PlaceAlgoBasket(lst);
+            NorenStores.bluStore.PlaceBasketOrders(lst);
 
         }
 

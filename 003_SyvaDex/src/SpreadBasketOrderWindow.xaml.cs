@@ -8,16 +8,16 @@ using SyvaDex.CustomControls;
 using SyvaDex.UFT_Stores;
 using SyvaDex.UTF_Helper;
 using static SyvaDex.UFT_Helper;
-using static SyvaDex.UFT_Stores.SpreadBasketOrderModelData;
 
 namespace SyvaDex
 {
     public sealed partial class SpreadBasketOrderWindow : WindowBase
     {
         /// <summary>
-        /// Empty role key, exposed as the window type's static RoleKey.
+        /// The window's role key (its keyword in NorenWindowObjects.windowTypes): its type's name,
+        /// as ImmediateSliceOrder's.
         /// </summary>
-        public static string RoleKey => "";
+        public static string RoleKey => nameof(SpreadBasketOrderWindow);
         readonly SpreadBasketOrderViewModel vmdl;
         public SpreadBasketOrderWindow()
 		{
@@ -27,17 +27,17 @@ namespace SyvaDex
             // The view model must exist before the search callbacks below are wired, because they
             // bind to its methods.
             DataContext = vmdl = new SpreadBasketOrderViewModel();
-            vmdl.PopupWindow = this;
+            vmdl.AddWindow(this);
 
-			ClientSearch.ClientSrc = NorenStores.ClientList;
-			ClientSearch.ClientSearchedCallback = vmdl.GetClientMargin;
+			ClientSearch.SetOkName(NorenStores.clientsDb);
+			ClientSearch.RegisterValueChangedAction(vmdl.ModifyPcode);
 
-            ScripSearch.ScripSrc = NorenStores.ScripList;
-			ScripSearch.ScripSearchedCallback = vmdl.OnScripSelected;
+            ScripSearch.SetOkName(NorenStores.scripsDb);
+			ScripSearch.Callback(vmdl.SpreadScripChanged);
             // The scrip search box opens as soon as the window is built, so typing can start at
             // once.
-            ScripSearch.OpenScripSearchBox();
-			ScripSearch.SetScripSearchText();
+            ScripSearch.FocusSearchLater();
+			ScripSearch.SearchByPeekingKeys();
         }
 
         private void _transTypeKeyDown(object sender, KeyEventArgs e)
@@ -57,7 +57,7 @@ namespace SyvaDex
 
         private void BasketDatagrid_RowDoubleClicked(object sender, DevExpress.Xpf.Grid.RowDoubleClickEventArgs e)
         {
-            vmdl.ModifySpread();
+            vmdl.EditBasketItem();
         }
 
         /// <summary>
@@ -81,13 +81,13 @@ namespace SyvaDex
 		{
             base.OnShowWindow(args);
 
-            // OnPopupShow(true) always runs first; the optional first argument is then passed as a
+            // AddInit(true) always runs first; the optional first argument is then passed as a
             // second call.
-            vmdl.OnPopupShow(true);
+            vmdl.AddInit(true);
 
 			if (args != null && args.Length != 0)
 			{
-				vmdl.OnPopupShow(args[0]);
+				vmdl.ModifyBasketItem(args[0]);
 			}
 
 			// Clears the buy/sell choice on every show, so no side is carried over from the last

@@ -45,7 +45,14 @@ namespace SyvaDex
         public const string SLICE_ORDER_TAG = nameof(SLICE_ORDER_TAG);
         /// <summary>The automatic remarks of a basket row: the time the form was reset (sent as OrdRemarks).</summary>
         public const string ORD_REMARKS_FORMAT = "ddMMyyyyHHmmss";
-        /// <summary>The caption of the order form's clock (UFT_Helper.SetBreezeTime).</summary>
-        public const string BreezeTimeCaption = nameof(BreezeTimeCaption);
+
+        // The spread basket window's names (SpreadBasketOrderViewModel).
+        /// <summary>The list kinds of UserData.GetExchangeList: the segments that trade spreads.</summary>
+        public enum ListType { SPX }
+        /// <summary>Settings keys: the default pcode choice (the basket window's key) and the window's last basket folder.</summary>
+        public const string CliPcodeDefault = aazj;
+        public const string LastBsktFile = nameof(LastBsktFile);
+        /// <summary>The echo tag of the window's order requests.</summary>
+        public const string SpreadBasketSrc = nameof(SpreadBasketSrc);
     }
 }

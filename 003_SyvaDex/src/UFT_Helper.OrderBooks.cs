@@ -25,6 +25,7 @@ public static partial class UFT_Helper
     {
         NorenStores.statusBarViewModel.statusText = message;
     }
+
     /// <summary>
     /// True when the window opened under the keyword (UFT_GCommands.acig) is open and shown (the
     /// slice order window asks it of the chart).
@@ -34,37 +35,5 @@ public static partial class UFT_Helper
         return !string.IsNullOrEmpty(winKeyWord)
             && NorenStores.NorenWindows.windowObjects.TryGetValue(winKeyWord, out object window)
             && window is Window shown && shown.IsVisible;
-    }
-
-    /// <summary>The exchange names of the user's segments (LoadExchangeNameList).</summary>
-    public static System.Collections.Generic.List<string> ExchangeNameList { get; } = new System.Collections.Generic.List<string>();
-
-    /// <summary>
-    /// Loads the exchange name of each of the user's segments (the order windows load it when
-    /// they are set up); a segment not mapped to an exchange is left out.
-    /// </summary>
-    public static void LoadExchangeNameList()
-    {
-        ExchangeNameList.Clear();
-        foreach (string exchSeg in NorenStores.userData.UserExchSegs ?? new System.Collections.Generic.List<string>())
-        {
-            string name = NorenStores.userData.GetExchangeName(exchSeg);
-            if (!string.IsNullOrEmpty(name) && !ExchangeNameList.Contains(name))
-                ExchangeNameList.Add(name);
-        }
-    }
-
-    /// <summary>
-    /// The order form's clock, set when the form is reset: the time of the reset under its
-    /// caption, with the clock mark shown.
-    /// </summary>
-    public static void SetBreezeTime(System.Windows.Controls.TextBlock timeText, System.Windows.Controls.TextBlock headText, UIElement icon)
-    {
-        if (headText != null)
-            headText.Text = UFTConstants.BreezeTimeCaption;
-        if (timeText != null)
-            timeText.Text = System.DateTime.Now.ToString("HH:mm:ss");
-        if (icon != null)
-            icon.Visibility = Visibility.Visible;
     }
 }
