@@ -39,6 +39,9 @@ namespace OmsServer
         public string Expiry;
         public long Strike;
         public string OptionType;
+        /// <summary>A spread's two legs (their trading symbols); empty for any other scrip.</summary>
+        public string Leg1 = string.Empty;
+        public string Leg2 = string.Empty;
     }
 
     public class ProductEntry
@@ -129,6 +132,8 @@ namespace OmsServer
                     Expiry = f[8],
                     Strike = string.IsNullOrEmpty(f[9]) ? 0 : Paise(f[9]),
                     OptionType = f[10],
+                    Leg1 = f.Length > 12 ? f[11] : string.Empty,
+                    Leg2 = f.Length > 12 ? f[12] : string.Empty,
                 });
             }
             foreach (var f in Lines(dataDir, "config.txt", 3))

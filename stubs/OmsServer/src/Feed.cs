@@ -94,6 +94,8 @@ namespace OmsServer
                 Leg1ExpDate = scrip.Expiry ?? string.Empty,
                 StrikePrice = scrip.Strike,
                 OptionType = scrip.OptionType ?? string.Empty,
+                SpreadTradingSymbolLeg1 = scrip.Leg1 ?? string.Empty,
+                SpreadTradingSymbolLeg2 = scrip.Leg2 ?? string.Empty,
                 PricePrecision = 2,
                 Multiplier = 1,
                 UpdateTime = updateTime,
