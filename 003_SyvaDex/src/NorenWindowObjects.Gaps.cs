@@ -32,11 +32,35 @@ namespace SyvaDex
                         (BrineLor.BluScripAlert__, typeof(BluCreateScripAlert)),
                         // The Blu book's price modify of several baskets.
                         (BrineLor.ExeMultiPriceModify, typeof(BluMultiModifyPrice)),
+                        // The BLU and line books' VWAP statistics of the selected basket or line.
+                        (BrineLor.VWAPStatistics, typeof(BluVWAPStats)),
+                        // The BLU book's history of the selected basket.
+                        (BrineLor.BluHistory, typeof(BluHistoryWin)),
+                        // The BLU book's modify of a spread ("SP") basket.
+                        ("modbsktspmis", typeof(BluCreateSpreadWindow)),
+                        // The line book's delegation of the selected lines to an algo.
+                        (MilaBex.Constants.BOOKREASSIGNALGOCOMMAND, typeof(DelegateToAlgoWin)),
                         // The snap quote's scrip alert.
                         (DataLiteral.CMD_SCRIP_ALERT, typeof(CreateScripAlertWin)),
                         // The plug-ins' navigation to the position book (UFTActions.RequestNavigate):
                         // the account id goes to PositionsWindow.OnInvokeDockWindow's entity selector.
                         (n.cor(-184477823), typeof(PositionsWindow)),
+                        // Market status (its RoleKey).
+                        (MarketStatusWin.RoleKey, typeof(MarketStatusWin)),
+                        // The high/low scanners (its RoleKey, also its first docking parameter).
+                        (ScannersHLWin.RoleKey, typeof(ScannersHLWin)),
+                        // The snap quotes' field chooser: the snap quote hands over its view model.
+                        (DataLiteral.CMD_SQ_SETTINGS, typeof(FOI_SnapQuoteWin)),
+                        // The scrip info of an OFS scrip (UFT_Invoker.InvokeWindow_ScripProperties).
+                        (UI_Languages.OFS_SCRIP_INFO, typeof(OFSScripPropWindow)),
+                        // The trend monitor (its RoleKey).
+                        (TrendMonitor.RoleKey, typeof(TrendMonitor)),
+                        // The desktop option chain (UFT_GCommands.OpenOptionChain; wOptionChain1 is the web one).
+                        (UFTConstants.wOptionChain, typeof(OptionChainWin)),
+                        // The option chain's payoff of the selected row's leg.
+                        ("OptionStraddlePayOffWin", typeof(OptStraddlePayOff)),
+                        // The derivatives chain (its RoleKey).
+                        (DerChainWin.RoleKey, typeof(DerChainWin)),
                         // The place-line window's slice preview (the preview rows).
                         ("SlicePreview", typeof(SlicePreviewWin)),
                         // The place-line window's price by percentage (the window and its lines).
@@ -100,10 +124,39 @@ namespace SyvaDex
                         (CreateMagBasketWin.RoleKey, typeof(CreateMagBasketWin)),
                         (SliceOrderWindow.RoleKey, typeof(SliceOrderWindow)),
                         (SpreadBasketOrderWindow.RoleKey, typeof(SpreadBasketOrderWindow)),
+                        (BluCreateSpreadWindow.RoleKey, typeof(BluCreateSpreadWindow)),
+                        (BluVWAPStats.RoleKey, typeof(BluVWAPStats)),
                         // The bulk order book hands a "DS" scrip to the multi-leg order book.
                         (MultiLegOrderBook.RoleKey, typeof(MultiLegOrderBook)),
                         // The Blu and line books' "custom basket group" of the selected baskets or lines.
                         (BrineLor.CustomBasketGroup, typeof(CustomBasketGrpWin)),
+                        // The notification list's own row (NotificationWinViewModel.NotificationsClick).
+                        (SyvaDex.UFT_Windows.MS.constNotifications, typeof(SyvaDex.UFT_Windows.NotificationWin)),
+                        // The status bar's OpenLogs names the docked log window's InstanceName.
+                        (n.cor(-184480144), typeof(DockLogWindow)),
+                        // The Blu store's default row colours, once set (LoadDefaultBluColors): the
+                        // colour customisation window that shows them.
+                        ("Color-FileHasChanged", typeof(UserColorCustomize)),
+                        // The holdings book's add and modify of a holding and of a T1 holding
+                        // (REDHoldingsViewModel.OnAddHoldings / OnAddT1Holdings / OnModify...).
+                        ("Authorized45", typeof(AddHoldingsWindow)),
+                        ("Authorized46", typeof(AddT1HoldingsWindow)),
+                        // The holdings book's conversion of a holding to T0 or normal (OpenConvertWindow).
+                        ("Authorized53", typeof(ConvertT0NrmlWindow)),
+                        // Windows opened by their role key.
+                        (DealerNetPositionsWindow.RoleKey, typeof(DealerNetPositionsWindow)),
+                        (SLBMPosWindow.RoleKey, typeof(SLBMPosWindow)),
+                        (RedViewLimitWindow.RoleKey, typeof(RedViewLimitWindow)),
+                        (RedUpdateLimitsWindow.RoleKey, typeof(RedUpdateLimitsWindow)),
+                        // Also the view limits' block reason (RedViewLimitsViewModel.ViewBlockReason: "BlockFundsWin").
+                        (BlockFundsWin.RoleKey, typeof(BlockFundsWin)),
+                        (PosLimitMonitor.RoleKey, typeof(PosLimitMonitor)),
+                        (BanDeltaReport.RoleKey, typeof(BanDeltaReport)),
+                        (PhysicalOPReport.RoleKey, typeof(PhysicalOPReport)),
+                        (BulkPayoutWin.RoleKey, typeof(BulkPayoutWin)),
+                        (CorporateActionWin.RoleKey, typeof(CorporateActionWin)),
+                        // The expiry square-off: the role key of its other copy (ExpirySquareOff.xaml.cs).
+                        (nameof(ExpirySquareOff), typeof(ExpirySquareOff)),
                     })
                     {
                         if (!string.IsNullOrEmpty(keyword))

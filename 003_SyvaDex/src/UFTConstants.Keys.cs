@@ -6,15 +6,17 @@ namespace SyvaDex
     {
         // The program's own folders and files: everything per user lives in USER_FOLDERPATH (AppData\<app>\),
         // the configuration and plug-ins beside the executable.
-        public static readonly string FOLDER_PATH_SEPERATER = Path.DirectorySeparatorChar.ToString();
+        // A property: USER_FOLDERPATH (in another part of the class, initialised first) reads it.
+        public static string FOLDER_PATH_SEPERATER => Path.DirectorySeparatorChar.ToString();
         public static string USERINFO_FILE_PATH = Path.Combine(APP_BASEPATH, CONST_FILE_NAME_CONFIG);
         public static string ConfigFolderPath = APP_BASEPATH;
         public static string PluginsBasePath = APP_BASEPATH;
         public const string PluginWhiteListFileName = "PluginWhiteList.dat";
-        /// <summary>User settings folder (GetUserSettingsPath), workspace folder (GetWorkSpacePath) and scrip download folder.</summary>
-        public static string aavg = USER_FOLDERPATH;
+        /// <summary>User settings folder (GetUserSettingsPath), workspace folder (GetWorkSpacePath) and scrip download folder;
+        /// the first and last are folders of their own in USER_FOLDERPATH, which the clear-cache window clears by name.</summary>
+        public static string aavg = USER_FOLDERPATH + "User" + FOLDER_PATH_SEPERATER;
         public static string aavf = USER_FOLDERPATH;
-        public static string aavh = USER_FOLDERPATH;
+        public static string aavh = USER_FOLDERPATH + CALVERIXConstants.SCRIP_FOLDER + FOLDER_PATH_SEPERATER;
         /// <summary>File names in those folders: user settings, downloaded scrip list, layout prefix, web view data, Excel link file prefix.</summary>
         public const string aawe = "UserSettings.json";
         public const string aawc = "Scrips.dat";
@@ -106,6 +108,44 @@ namespace SyvaDex
         public const string IssueCapPer = nameof(IssueCapPer);
         public const string KEY_COLOR = nameof(KEY_COLOR);
         public const string LOG_FONT_FAMILY = nameof(LOG_FONT_FAMILY);
+        // Settings of the order tab (TabOrderVModel): the order form's choices, the quantity pickup rule (one per
+        // exchange: PrefQtyPref + QtyPrefDelim + exchange) and the market protection percentages.
+        public const string PrefOrdConfirm = nameof(PrefOrdConfirm);
+        public const string PrefCanclConfirm = nameof(PrefCanclConfirm);
+        public const string PrefOrdToast = nameof(PrefOrdToast);
+        public const string PrefDisblModToast = nameof(PrefDisblModToast);
+        public const string PrefFocusPrice = nameof(PrefFocusPrice);
+        public const string PrefOrdClose = nameof(PrefOrdClose);
+        public const string PrefOrdClrAcId = nameof(PrefOrdClrAcId);
+        public const string PrefRetainRemarks = nameof(PrefRetainRemarks);
+        public const string PrefConsentOtp = nameof(PrefConsentOtp);
+        public const string PrefOrdSkipDiscQty = nameof(PrefOrdSkipDiscQty);
+        public const string PrefOrdSkipFreezeQty = nameof(PrefOrdSkipFreezeQty);
+        public const string PrefClk1PlcFavScrip = nameof(PrefClk1PlcFavScrip);
+        public const string PrefApplyAllWindows = nameof(PrefApplyAllWindows);
+        public const string PrefExchLvlQtyPref = nameof(PrefExchLvlQtyPref);
+        public const string PrefShowHoldn = nameof(PrefShowHoldn);
+        public const string PrefMppMkt = nameof(PrefMppMkt);
+        public const string PrefMppSlMkt = nameof(PrefMppSlMkt);
+        public const string PrefQtyPref = nameof(PrefQtyPref);
+        public const string QtyPrefDelim = "|";
+        public const string QtyPrefMarketLot = "MarketLot";
+        public const string QtyPrefMarketWatch = "MarketWatch";
+        // An exchange's per-level order defaults are kept under exchange + TransType_Delim + level (BC, NORMAL).
+        public const string TransType_Delim = "|";
+        public const string TransSuffixLvlI = TransType_Delim + "BC";
+        public const string TransSuffixLvlII = TransType_Delim + "NORMAL";
+        // The segment whose orders take no disclosed quantity (ExchangePref: minimum percentage 0).
+        public const string SegNoDiscQty = "MF";
+        public const string MsgTitleWarning = nameof(MsgTitleWarning);
+        public const string MsgMppRange = nameof(MsgMppRange);
+        public const string MsgMinDiscQty = nameof(MsgMinDiscQty);
+        public const string MsgMaxDiscQty = nameof(MsgMaxDiscQty);
+        // Settings of the workspace tab (TabWorskspaceVModel): auto save, save on close, disable float, default float.
+        public const string strLastWorkspaceSaved = nameof(strLastWorkspaceSaved);
+        public const string strLastSaveOnClosed = nameof(strLastSaveOnClosed);
+        public const string strSaveDefaultFloat = nameof(strSaveDefaultFloat);
+        public const string strEnableNewFloat = nameof(strEnableNewFloat);
         public const string LOG_FONT_SIZE = nameof(LOG_FONT_SIZE);
         public const string LastBasketSelectedFile = nameof(LastBasketSelectedFile);
         public const string LastBasketSelectedFolder = nameof(LastBasketSelectedFolder);

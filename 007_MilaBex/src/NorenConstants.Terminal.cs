@@ -128,6 +128,12 @@ namespace MilaBex
         public const string EXCH_STR_NSE = "NSE";
         public const string EXCH_STR_BSE = "BSE";
         public static readonly string[] StrAllExchanges = { "NSE", "BSE", "NFO", "BFO", "CDS", "BCD", "MCX" };
+        // NSE's derivative segments as the line books' exchange segments name them (futures and options,
+        // currency, commodity), and the separator of the BLU store's basket#line#sub-line keys.
+        public const string NSEFO = "NFO";
+        public const string NSECD = "CDS";
+        public const string NSECO = "NCO";
+        public const string stgs = "#";
         public static readonly string[] StrAllOrderTypes = { "LMT", "MKT", "SL-LMT", "SL-MKT" };
         public static readonly string[] StrUserPrivilege = { "Admin", "Region", "Branch", "Dealer", "Client" };
 
@@ -358,6 +364,16 @@ namespace MilaBex
         public const string _Token = "Token";
         public const string _ExchSeg = "ExchSeg";
         public const string _NorenNsecs = "NorenNsecs";
+        // The BLU VWAP summary rows (SyvaDex.VWAPSummarItem): the properties they raise.
+        public const string _DayStartToDayEnd = "DayStartToDayEnd";
+        public const string _OrderEntryToDayEnd = "OrderEntryToDayEnd";
+        public const string _ExecStartToDayEnd = "ExecStartToDayEnd";
+        public const string _DayStartToExecEnd = "DayStartToExecEnd";
+        public const string _OrderEntryToExecEnd = "OrderEntryToExecEnd";
+        public const string _ExecStartToExecEnd = "ExecStartToExecEnd";
+        public const string _VWAPPrice = "VWAPPrice";
+        public const string _Requestid = "RequestId";
+        public const string _scripinfo = "scripinfo";
         public const string _Timestamp = "Timestamp";
         /// <summary>_NumericPoints + decimals + _FixedPoint: a format with that many decimals ("{0:F2}").</summary>
         public const string _NumericPoints = "{0:F";

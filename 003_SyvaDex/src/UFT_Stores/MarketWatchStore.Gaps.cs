@@ -5,6 +5,18 @@ namespace SyvaDex.UFT_Stores
     public sealed partial class MarketWatchStore
     {
         /// <summary>
+        /// After a workspace load rebuilt the docked windows: each open market watch grid takes
+        /// back its saved customisation.
+        /// </summary>
+        public static void RestoreGridColumns()
+        {
+            foreach (MarketWatchViewModel vm in groupViewModels.Values)
+            {
+                vm?.thisWin?._MrktWatchGridBx?.LoadColorSettings();
+            }
+        }
+
+        /// <summary>
         /// Drops a user market watch group (its window was removed): its view model, its name in
         /// the group list and its saved scrips.
         /// </summary>
@@ -53,6 +65,44 @@ namespace SyvaDex.UFT_Stores
                     return item;
             }
             return null;
+        }
+
+        /// <summary>
+        /// The derivatives chain of a scrip: the loaded contracts with an expiry on its symbol, on
+        /// each of the user's exchange segments, by expiry, instrument, strike and option type.
+        /// </summary>
+        public static List<MarketWatchItem> FetchDChain(MarketWatchItem item)
+        {
+            var chain = new List<MarketWatchItem>();
+            string symbol = item?.ScripInfo?.SymbolName;
+            if (string.IsNullOrEmpty(symbol))
+                return chain;
+            foreach (string exchange in (NorenStores.userData.UserExchSegs ?? new List<string>()).Distinct())
+            {
+                chain.AddRange((ScripsStore.GetBySymbol(exchange, symbol) ?? new List<MarketWatchItem>())
+                    .Where(s => s?.ScripInfo != null && !string.IsNullOrEmpty(s.ScripInfo.ExpiryDate)));
+            }
+            return chain.OrderBy(s => DateTime.TryParse(s.ScripInfo.ExpiryDate, out DateTime expiry) ? expiry : DateTime.MaxValue)
+                .ThenBy(s => s.ScripInfo.InstrumentName).ThenBy(s => s.ScripInfo.StrikePrice).ThenBy(s => s.ScripInfo.OptionType).ToList();
+        }
+
+        /// <summary>
+        /// A window's interest in a scrip (ID: the window): isAdd registers it and subscribes the
+        /// touchline, with SEND_TL_DEPTH the depth too (isNenu as the depth watcher takes it);
+        /// otherwise the window's interest is released.
+        /// </summary>
+        public static void ProcessandLive_Subscribe_Unsubscribe_MarketWatch(MarketWatchItem item, int ID, bool isAdd, bool isNenu, bool SEND_TL_DEPTH = false)
+        {
+            if (item == null)
+                return;
+            if (!isAdd)
+            {
+                UpdateSubscription(item, ID, true, false);
+                return;
+            }
+            UpdateSubscription(item, ID, true, false, false);
+            if (SEND_TL_DEPTH)
+                DepthScripWatcher.Calc_DepthEntry(item, ID, isNenu);
         }
 
         /// <summary>

@@ -42,6 +42,9 @@ namespace OmsServer
         /// <summary>A spread's two legs (their trading symbols); empty for any other scrip.</summary>
         public string Leg1 = string.Empty;
         public string Leg2 = string.Empty;
+        /// <summary>A derivative's underlying: the scrip of its symbol without an expiry (NSE first); null when none.</summary>
+        public string UndExchange;
+        public string UndToken;
     }
 
     public class ProductEntry
@@ -61,6 +64,8 @@ namespace OmsServer
         public List<(string Exchange, string Token)> Scrips = new List<(string, string)>();
         public long Quantity;
         public long Price;
+        /// <summary>T1 (next-day) quantity added to the holding (crAdHldngs, HoldingsService.cs).</summary>
+        public long T1Quantity;
 
         public bool Holds(ScripEntry scrip)
         {
@@ -135,6 +140,13 @@ namespace OmsServer
                     Leg1 = f.Length > 12 ? f[11] : string.Empty,
                     Leg2 = f.Length > 12 ? f[12] : string.Empty,
                 });
+            }
+            foreach (var derivative in catalog.Scrips.Where(s => !string.IsNullOrEmpty(s.Expiry)))
+            {
+                var und = catalog.Scrips.Where(s => string.IsNullOrEmpty(s.Expiry) && s.Symbol == derivative.Symbol)
+                    .OrderBy(s => s.Exchange == "NSE" ? 0 : 1).FirstOrDefault();
+                derivative.UndExchange = und?.Exchange;
+                derivative.UndToken = und?.Token;
             }
             foreach (var f in Lines(dataDir, "config.txt", 3))
                 catalog.Config.Add(new ConfigEntry { Group = f[0], Name = f[1], Data = f[2] });

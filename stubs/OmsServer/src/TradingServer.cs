@@ -51,7 +51,14 @@ namespace OmsServer
             AddUiMsgHandlers();
             AddHoldingHandlers();
             AddNewsHandlers();
+            AddAlgoHandlers();
+            AddMarketHandlers();
             AddOrderBookHandlers();
+            AddEntityHandlers();
+            AddHoldingDeskHandlers();
+            AddPositionRiskHandlers();
+            AddLimitsHandlers();
+            AddReportsHandlers();
         }
 
         public void Start(int port)
