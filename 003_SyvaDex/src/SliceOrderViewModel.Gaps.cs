@@ -1,7 +1,6 @@
 using System.Linq;
 using System.Windows;
 using MilaBex;
-using SyvaDex.UFT_Stores;
 
 namespace SyvaDex
 {
