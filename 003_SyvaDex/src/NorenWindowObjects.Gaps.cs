@@ -123,7 +123,6 @@ namespace SyvaDex
                         (ImmediateSliceOrder.RoleKey, typeof(ImmediateSliceOrder)),
                         (CreateMagBasketWin.RoleKey, typeof(CreateMagBasketWin)),
                         (SliceOrderWindow.RoleKey, typeof(SliceOrderWindow)),
-                        (SpreadBasketOrderWindow.RoleKey, typeof(SpreadBasketOrderWindow)),
                         (BluCreateSpreadWindow.RoleKey, typeof(BluCreateSpreadWindow)),
                         (BluVWAPStats.RoleKey, typeof(BluVWAPStats)),
                         // The bulk order book hands a "DS" scrip to the multi-leg order book.

@@ -14,10 +14,9 @@ namespace SyvaDex
     public sealed partial class SpreadBasketOrderWindow : WindowBase
     {
         /// <summary>
-        /// The window's role key (its keyword in NorenWindowObjects.windowTypes): its type's name,
-        /// as ImmediateSliceOrder's.
+        /// Empty role key, exposed as the window type's static RoleKey.
         /// </summary>
-        public static string RoleKey => nameof(SpreadBasketOrderWindow);
+        public static string RoleKey => "";
         readonly SpreadBasketOrderViewModel vmdl;
         public SpreadBasketOrderWindow()
 		{
