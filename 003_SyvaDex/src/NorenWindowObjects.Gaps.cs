@@ -125,6 +125,7 @@ namespace SyvaDex
                         (BulkOrderBook.RoleKey, typeof(BulkOrderBook)),
                         (ImmediateSliceOrder.RoleKey, typeof(ImmediateSliceOrder)),
                         (CreateMagBasketWin.RoleKey, typeof(CreateMagBasketWin)),
+                        (SliceOrderWindow.RoleKey, typeof(SliceOrderWindow)),
                         (BluCreateSpreadWindow.RoleKey, typeof(BluCreateSpreadWindow)),
                         (BluVWAPStats.RoleKey, typeof(BluVWAPStats)),
                         // The bulk order book hands a "DS" scrip to the multi-leg order book.
