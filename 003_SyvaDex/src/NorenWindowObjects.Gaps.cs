@@ -115,6 +115,9 @@ namespace SyvaDex
                         // The algo order book's double click on an order with legs (AlgoOrderBookViewModel.enb):
                         // the order's legs.
                         (UFTConstants.aaog, typeof(OptStgMultiOrderBook)),
+                        // The algo order book's modify of a TWAP, TWAPPB or LS order (AlgoOrderBookViewModel.emx:
+                        // the order, its algo type and side), the only actions that reach this keyword.
+                        ("OpenOptionStraddleOrder", typeof(TwapOrderEntry)),
                         // Windows opened by their own role key (the GENERAL command's keyword).
                         (IOIBook.RoleKey, typeof(IOIBook)),
                         (OtrReportWin.RoleKey, typeof(OtrReportWin)),
@@ -122,6 +125,7 @@ namespace SyvaDex
                         (BulkOrderBook.RoleKey, typeof(BulkOrderBook)),
                         (ImmediateSliceOrder.RoleKey, typeof(ImmediateSliceOrder)),
                         (CreateMagBasketWin.RoleKey, typeof(CreateMagBasketWin)),
+                        (SliceOrderWindow.RoleKey, typeof(SliceOrderWindow)),
                         (BluCreateSpreadWindow.RoleKey, typeof(BluCreateSpreadWindow)),
                         (BluVWAPStats.RoleKey, typeof(BluVWAPStats)),
                         // The bulk order book hands a "DS" scrip to the multi-leg order book.
@@ -135,6 +139,26 @@ namespace SyvaDex
                         // The Blu store's default row colours, once set (LoadDefaultBluColors): the
                         // colour customisation window that shows them.
                         ("Color-FileHasChanged", typeof(UserColorCustomize)),
+                        // The holdings book's add and modify of a holding and of a T1 holding
+                        // (REDHoldingsViewModel.OnAddHoldings / OnAddT1Holdings / OnModify...).
+                        ("Authorized45", typeof(AddHoldingsWindow)),
+                        ("Authorized46", typeof(AddT1HoldingsWindow)),
+                        // The holdings book's conversion of a holding to T0 or normal (OpenConvertWindow).
+                        ("Authorized53", typeof(ConvertT0NrmlWindow)),
+                        // Windows opened by their role key.
+                        (DealerNetPositionsWindow.RoleKey, typeof(DealerNetPositionsWindow)),
+                        (SLBMPosWindow.RoleKey, typeof(SLBMPosWindow)),
+                        (RedViewLimitWindow.RoleKey, typeof(RedViewLimitWindow)),
+                        (RedUpdateLimitsWindow.RoleKey, typeof(RedUpdateLimitsWindow)),
+                        // Also the view limits' block reason (RedViewLimitsViewModel.ViewBlockReason: "BlockFundsWin").
+                        (BlockFundsWin.RoleKey, typeof(BlockFundsWin)),
+                        (PosLimitMonitor.RoleKey, typeof(PosLimitMonitor)),
+                        (BanDeltaReport.RoleKey, typeof(BanDeltaReport)),
+                        (PhysicalOPReport.RoleKey, typeof(PhysicalOPReport)),
+                        (BulkPayoutWin.RoleKey, typeof(BulkPayoutWin)),
+                        (CorporateActionWin.RoleKey, typeof(CorporateActionWin)),
+                        // The expiry square-off: the role key of its other copy (ExpirySquareOff.xaml.cs).
+                        (nameof(ExpirySquareOff), typeof(ExpirySquareOff)),
                     })
                     {
                         if (!string.IsNullOrEmpty(keyword))

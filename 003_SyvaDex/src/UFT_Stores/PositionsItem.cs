@@ -136,6 +136,10 @@ namespace SyvaDex.UFT_Stores
             NetQty = NetBuyQty - NetSellQty;
             buyAmt = dayBuyAmt + cfBuyAmt;
             sellAmt = daySellAmt + cfSellAmt;
+            dayBuyPaise = dayBuyAmt;
+            daySellPaise = daySellAmt;
+            cfBuyPaise = cfBuyAmt;
+            cfSellPaise = cfSellAmt;
         }
 
         private long buyAmt;
@@ -413,6 +417,10 @@ namespace SyvaDex.UFT_Stores
             NetQty = other.NetQty;
             buyAmt = other.buyAmt;
             sellAmt = other.sellAmt;
+            dayBuyPaise = other.dayBuyPaise;
+            daySellPaise = other.daySellPaise;
+            cfBuyPaise = other.cfBuyPaise;
+            cfSellPaise = other.cfSellPaise;
             ltpFromRecord = other.ltpFromRecord;
             undLtpFromRecord = other.undLtpFromRecord;
             LTP = other.LTP;

@@ -59,7 +59,7 @@ namespace OmsServer
                         row.UsedQtyTrade = filled.Where(f => f.Order.TransType == "S").Sum(f => f.Quantity);
                         row.SellAmtTrade = filled.Where(f => f.Order.TransType == "S").Sum(f => (double)f.Quantity * f.Price);
                     }
-                    long bought = filled.Where(f => f.Order.TransType == "B").Sum(f => f.Quantity);
+                    long bought = filled.Where(f => f.Order.TransType == "B").Sum(f => f.Quantity) + h.T1Quantity;
                     if (bought > 0)
                         row.Btstholdingdata = Holding(h.Account, h.Product, h.Isin, h.Scrips, bought);
                     rows.Add(row);

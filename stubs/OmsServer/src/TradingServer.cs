@@ -52,9 +52,14 @@ namespace OmsServer
             AddHoldingHandlers();
             AddNewsHandlers();
             AddAlgoHandlers();
+            AddAlgoOrderHandlers();
             AddMarketHandlers();
             AddOrderBookHandlers();
             AddEntityHandlers();
+            AddHoldingDeskHandlers();
+            AddPositionRiskHandlers();
+            AddLimitsHandlers();
+            AddReportsHandlers();
         }
 
         public void Start(int port)
