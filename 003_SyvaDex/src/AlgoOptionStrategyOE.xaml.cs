@@ -28,19 +28,19 @@ namespace SyvaDex
             }
            
             this.DataContext = vME;
-            vME.AfterSetupUI(this);
+            vME.SetWindow(this);
             
-			vME.Symbol = FldNames.BUY_CALL;
+			vME.Symbol = UFTConstants.BUY_CALL;
 		   
-			  smark.SetCategory(NorenStores.ScripStore);
+			  smark.SetOkName(NorenStores.scripsDb);
 			
 			smark.SkipIndices(false);
 			
-		  smark.IsOption();
-		  smark.SelectInstrument(vME.cbInst);
-		  smark.SetDefaultText("Enter Symbol Name");
+		  smark.onlyOptExch();
+		  smark.Callback(vME.cmdInitialized);
+		  smark.SetLabel("Enter Symbol Name");
 			   cmbExchange.SelectionChanged += CbGeneral_SelectionChanged;
-			var exchlist = NorenStores.ScripStore.GetEnabledExchangelist();
+			var exchlist = ScripsStore.GetOptionExchanges();
 			if(exchlist?.Count > 0)
 			{
 				foreach (var item in exchlist)
@@ -50,8 +50,8 @@ namespace SyvaDex
 				this.vME.Exchange = vME.EnabledExch[0];
 			}
 			
-			  ucsbClient.SetCategory(NorenStores.entityStore);
-			 ucsbClient.CLientValueSelected(vME.Setclient);
+			  ucsbClient.SetOkName(NorenStores.clientsDb);
+			 ucsbClient.RegisterValueChangedAction(vME.RefreshAccount);
 		}
 
 		public static string RoleKey => FldNames.ALGO + "OptionStrategy";
@@ -74,30 +74,30 @@ namespace SyvaDex
 			{
 				if (pars[0] == null)
 				{
-					pars[0] = UFT_Helper.GetCallerInstance(false);
+					pars[0] = UFT_Helper.GetSelMwItem(false);
 				}
 				if (pars[0] is MarketWatchItem mktwatch)
 				{
-					vME.Init();
-					vME.SetInstrumentDetails(mktwatch);
+					vME.ResetForm();
+					vME.SetScrip(mktwatch);
 				}
 				else if (pars[0] is AlgoOrderBookItem ob)
 				{
-					vME.Init();
-					vME.SetPositionDetails(ob);
+					vME.ResetForm();
+					vME.LoadForModify(ob);
 				}
 				else if (pars[0] is ObservableCollection<OpChainItem> opChain)
 				{
 					var instrType = (string)pars[1];
-					vME.SetOpChainDetails(opChain, instrType);
+					vME.LoadFromOptionChain(opChain, instrType == "Call" ? OrderCustFirm.Client : instrType == "Put" ? OrderCustFirm.Proprietary : instrType);
 				}
 			}
 		}
 		private void CbGeneral_SelectionChanged(object sender, SelectionChangedEventArgs e)
 		{
-			smark.ClearSelectedInstrument();
+			smark.ResetWatchScrip();
 			if (string.IsNullOrEmpty(vME.Exchange)) return;
-			smark.SetDefaultText("Enter Symbol Name in " + vME.Exchange +"");
+			smark.SetLabel("Enter Symbol Name in " + vME.Exchange +"");
 		}
 		private void ControlPan_MouseDown(object sender, MouseButtonEventArgs e)
 		{

@@ -11,6 +11,11 @@ namespace SyvaDex
         public static ObservableCollection<SyvaDex.UFT_Stores.PositionsItem> PositionTreeData;
 
         /// <summary>
+        /// The application's configuration as the option strategy entry reads it (AppConfigManager).
+        /// </summary>
+        public static AppConfigManager AppConfigManager { get; } = new AppConfigManager();
+
+        /// <summary>
         /// A fresh request handle (the source part of a request's echo "entity|source|reqNo"): letters
         /// and digits, between minLength and maxLength of them.
         /// </summary>
@@ -99,5 +104,15 @@ namespace SyvaDex
         /// 1 symbol name, 2 unique key, 3 company name, 4 ISIN), stored preference.
         /// </summary>
         public static int CurrentSearchScripsMode => settingsStore.GetValue(UFTConstants.SEARCH_SCRIPS_MODE_TAG, 0);
+    }
+
+    /// <summary>
+    /// IsOtherUser: the logged-in user trades for others (any user but a client): such a user may
+    /// open the option strategy entry on any scrip or algo order, a client only on the option chain's
+    /// selection.
+    /// </summary>
+    internal sealed class AppConfigManager
+    {
+        public bool IsOtherUser => NorenStores.userData != null && NorenStores.userData.UserPrivilege != MilaBex.NorenConstants.UserPrev.CLIENT;
     }
 }

@@ -118,6 +118,11 @@ namespace SyvaDex
                         // The algo order book's modify of a TWAP, TWAPPB or LS order (AlgoOrderBookViewModel.emx:
                         // the order, its algo type and side), the only actions that reach this keyword.
                         ("OpenOptionStraddleOrder", typeof(TwapOrderEntry)),
+                        // The option chain's custom strategy of its selected rows (OptionChainViewModel: the rows
+                        // and "All", "Call" or "Put") and the market watch's option builder (its scrip, or the
+                        // selected one): the option strategy entry.
+                        ("OpChainSelection", typeof(AlgoOptionStrategyOE)),
+                        ("Optionbuilder", typeof(AlgoOptionStrategyOE)),
                         // Windows opened by their own role key (the GENERAL command's keyword).
                         (IOIBook.RoleKey, typeof(IOIBook)),
                         (OtrReportWin.RoleKey, typeof(OtrReportWin)),

@@ -2,7 +2,6 @@ using DevExpress.Mvvm;
 using Microsoft.Win32;
 using MilaBex;
 using NorenBluApi;
-using NorenExtension;
 using SyreVex;
 using NorenRTD;
 using OmsProtos;
@@ -18,8 +17,8 @@ using static MilaBex.NorenConstants;
 using static SyvaDex.ExchProd_Data;
 using static SyvaDex.UFT_Helper;
 using static SyvaDex.UFT_Invoker;
-using static SyvaDex.UFT_Stores.OptionStrategyStore;
-using static SyvaDex.UFT_Stores.ScripsStore;
+using static SyvaDex.OptionStrategyStore;
+using static SyvaDex.ScripsStore;
 using PayoffPositionData = OmsProtos.PayoffPositionData;
 using PlaceOrderParams = OmsProtos.PlaceOrderParams;
 
@@ -27,7 +26,7 @@ namespace SyvaDex
 {
     public sealed class OptionStrategyViewModel : BaseWinViewModel
     {
-        private string _regKey = Regkey_OptionStrategyOE;
+        private string _regKey = AlgoOptionStrategyOE.RoleKey;
 
         AlgoOptionStrategyOE _win;
         public Action cmdInitialized;
@@ -102,7 +101,7 @@ namespace SyvaDex
             cmdAddButton = new RelayCommand(CmdAddButtonMethod);
             StgOrdersList = new ObservableCollection<StgOrderItem>();
             _userSelOpt = new Dictionary<string, StgOrderItem>();
-            CategorySrc = new ObservableCollection<string>(NorenStores.optionStrategyStore.uar.Keys);
+            CategorySrc = new ObservableCollection<string>(NorenStores.optionStrategyStore.stgDict.Keys);
             StrategySrc = new ObservableCollection<string>();
             if (CategorySrc.Count > 0)
             {
@@ -127,7 +126,7 @@ namespace SyvaDex
                 }
 
                 _regKey = value;
-                FireChangeEvent(nameof(OrderEntryTitle));
+                OnPropertyChanged(nameof(OrderEntryTitle));
             }
         }
 
@@ -141,7 +140,7 @@ namespace SyvaDex
                     return;
                 }
                 _cmdMinimizeOE = value;
-                FireChangeEvent(nameof(cmdMinimizeOE));
+                OnPropertyChanged(nameof(cmdMinimizeOE));
             }
         }
 
@@ -155,7 +154,7 @@ namespace SyvaDex
                     return;
                 }
                 _cmdCloseOE = value;
-                FireChangeEvent(nameof(cmdCloseOE));
+                OnPropertyChanged(nameof(cmdCloseOE));
             }
         }
 
@@ -169,7 +168,7 @@ namespace SyvaDex
                     return;
                 }
                 _cmdDefaultBtn = value;
-                FireChangeEvent(nameof(cmdDefaultBtn));
+                OnPropertyChanged(nameof(cmdDefaultBtn));
             }
         }
 
@@ -183,7 +182,7 @@ namespace SyvaDex
                     return;
                 }
                 _cmdClickPayOff = value;
-                FireChangeEvent(nameof(cmdClickPayOff));
+                OnPropertyChanged(nameof(cmdClickPayOff));
             }
         }
 
@@ -197,7 +196,7 @@ namespace SyvaDex
                     return;
                 }
                 _cmdAddButton = value;
-                FireChangeEvent(nameof(cmdAddButton));
+                OnPropertyChanged(nameof(cmdAddButton));
             }
         }
 
@@ -211,7 +210,7 @@ namespace SyvaDex
                     return;
                 }
                 _cmdDeleteRow = value;
-                FireChangeEvent(nameof(cmdDeleteRow));
+                OnPropertyChanged(nameof(cmdDeleteRow));
             }
         }
 
@@ -230,7 +229,7 @@ namespace SyvaDex
                 }
 
                 _bShowDefaultBtn = value;
-                FireChangeEvent(nameof(bShowDefaultBtn));
+                OnPropertyChanged(nameof(bShowDefaultBtn));
             }
         }
 
@@ -244,7 +243,7 @@ namespace SyvaDex
                     return;
                 }
                 _orderBtnText = value;
-                FireChangeEvent(nameof(OrderBtnText));
+                OnPropertyChanged(nameof(OrderBtnText));
             }
         }
         
@@ -258,7 +257,7 @@ namespace SyvaDex
                     return;
                 }
                 _prodList = value;
-                FireChangeEvent(nameof(ProdList));
+                OnPropertyChanged(nameof(ProdList));
             }
         }
 
@@ -272,7 +271,7 @@ namespace SyvaDex
                     return;
                 }
                 _selProduct = value;
-                FireChangeEvent(nameof(SelectedProduct));
+                OnPropertyChanged(nameof(SelectedProduct));
             }
         }
 
@@ -287,7 +286,7 @@ namespace SyvaDex
                     return;
                 }
                 _srcCustFirm = value;
-                FireChangeEvent(nameof(srcCustFirm));
+                OnPropertyChanged(nameof(srcCustFirm));
             }
         }
 
@@ -302,7 +301,7 @@ namespace SyvaDex
                     return;
                 }
                 _selectedPcode = value;
-                FireChangeEvent(nameof(selectedPcode));
+                OnPropertyChanged(nameof(selectedPcode));
             }
         }
 
@@ -317,7 +316,7 @@ namespace SyvaDex
                 }
 
                 _exchPcodeList = value;
-                FireChangeEvent(nameof(ExchPcodeList));
+                OnPropertyChanged(nameof(ExchPcodeList));
             }
         }
 
@@ -332,7 +331,7 @@ namespace SyvaDex
                 }
 
                 _selectedExchPcode = value;
-                FireChangeEvent(nameof(Exch_Pcode));
+                OnPropertyChanged(nameof(Exch_Pcode));
             }
         }
 
@@ -346,7 +345,7 @@ namespace SyvaDex
                     return;
                 }
                 _enabledExch = value;
-                FireChangeEvent(nameof(EnabledExch));
+                OnPropertyChanged(nameof(EnabledExch));
             }
         }
 
@@ -361,7 +360,7 @@ namespace SyvaDex
                 }
 
                 _sToken = value;
-                FireChangeEvent(nameof(sToken));
+                OnPropertyChanged(nameof(sToken));
             }
         }
 
@@ -376,7 +375,7 @@ namespace SyvaDex
                 }
 
                 _symbol = value;
-                FireChangeEvent(nameof(Symbol));
+                OnPropertyChanged(nameof(Symbol));
             }
         }
 
@@ -390,7 +389,7 @@ namespace SyvaDex
                     return;
                 }
                 _accountId = value;
-                FireChangeEvent(nameof(AccountId));
+                OnPropertyChanged(nameof(AccountId));
             }
         }
 
@@ -405,7 +404,7 @@ namespace SyvaDex
                 }
 
                 _spotPrice = value;
-                FireChangeEvent(nameof(SpotPriceTxt));
+                OnPropertyChanged(nameof(SpotPriceTxt));
             }
         }
 
@@ -419,7 +418,7 @@ namespace SyvaDex
                     return;
                 }
                 _currentScrip = value;
-                FireChangeEvent(nameof(CurrentScrip));
+                OnPropertyChanged(nameof(CurrentScrip));
             }
         }
 
@@ -433,7 +432,7 @@ namespace SyvaDex
                     return;
                 }
                 _currentObItem = value;
-                FireChangeEvent(nameof(CurrentObItem));
+                OnPropertyChanged(nameof(CurrentObItem));
             }
         }
 
@@ -448,7 +447,7 @@ namespace SyvaDex
                 }
 
                 _bModifyMode = value;
-                FireChangeEvent(nameof(IsModifyMode));
+                OnPropertyChanged(nameof(IsModifyMode));
             }
         }
 
@@ -462,7 +461,7 @@ namespace SyvaDex
                     return;
                 }
                 _bAllowModify = value;
-                FireChangeEvent(nameof(AllowModify));
+                OnPropertyChanged(nameof(AllowModify));
             }
         }
 
@@ -476,7 +475,7 @@ namespace SyvaDex
                     return;
                 }
                 _bIsCli = value;
-                FireChangeEvent(nameof(IsCli));
+                OnPropertyChanged(nameof(IsCli));
             }
         }
 
@@ -491,7 +490,7 @@ namespace SyvaDex
                 }
 
                 _bIsPro = value;
-                FireChangeEvent(nameof(IsPro));
+                OnPropertyChanged(nameof(IsPro));
             }
         }
 
@@ -518,14 +517,14 @@ namespace SyvaDex
                 try
                 {
                     _exchange = value;
-                    FireChangeEvent(nameof(Exchange));
+                    OnPropertyChanged(nameof(Exchange));
                     if (IsModifyMode)
                     {
-                        ProdList = AlgoQuickStore.ewr(OPT_STRADDLE_DFO, NorenStores.userData.ahji(_exchange, IndexType.None, false, false, false, ""));
+                        ProdList = AlgoQuickStore.GetProdListWithStarted(UFTConstants.OPT_STRADDLE_DFO, NorenStores.userData.GetProductTypes(_exchange, UFTConstants.OrderMode.Regular, false, false, false, ""));
                     }
                     else
                     {
-                        ProdList = AlgoQuickStore.ewr(OPT_STRADDLE_DFO, NorenStores.userData.ahji(_exchange, IndexType.None, true, false, false, ""));
+                        ProdList = AlgoQuickStore.GetProdListWithStarted(UFTConstants.OPT_STRADDLE_DFO, NorenStores.userData.GetProductTypes(_exchange, UFTConstants.OrderMode.Regular, true, false, false, ""));
                     }
                     if (ProdList.Count > 0)
                     {
@@ -533,8 +532,8 @@ namespace SyvaDex
                     }
                     if (!ReferenceEquals(_win, null))
                     {
-                        _win.egu.mjn(_exchange);
-                        _win.egk.aihx();
+                        _win.ucsbClient.SetExchange(_exchange);
+                        _win.smark.ResetWatchScrip();
                     }
                     // Passing null for the account makes LoadCustFirm read it from the account
                     // control.
@@ -562,7 +561,7 @@ namespace SyvaDex
                     return;
                 }
                 _orderItemsObCollection = value;
-                FireChangeEvent(nameof(StgOrdersList));
+                OnPropertyChanged(nameof(StgOrdersList));
             }
         }
 
@@ -576,7 +575,7 @@ namespace SyvaDex
                     return;
                 }
                 _selectedItem = value;
-                FireChangeEvent(nameof(SelectedStgOrder));
+                OnPropertyChanged(nameof(SelectedStgOrder));
             }
         }
 
@@ -590,7 +589,7 @@ namespace SyvaDex
                     return;
                 }
                 _srcCategory = value;
-                FireChangeEvent(nameof(CategorySrc));
+                OnPropertyChanged(nameof(CategorySrc));
             }
         }
 
@@ -604,7 +603,7 @@ namespace SyvaDex
                     return;
                 }
                 _srcStrategy = value;
-                FireChangeEvent(nameof(StrategySrc));
+                OnPropertyChanged(nameof(StrategySrc));
             }
         }
 
@@ -623,10 +622,10 @@ namespace SyvaDex
                 // the category exists in the store; otherwise the previous list stays.
                 SelectedStg = null;
                 _selectedCategory = value;
-                FireChangeEvent(nameof(selCategory));
-                if (!(selCategory == null) && NorenStores.optionStrategyStore.uar.ContainsKey(selCategory))
+                OnPropertyChanged(nameof(selCategory));
+                if (!(selCategory == null) && NorenStores.optionStrategyStore.stgDict.ContainsKey(selCategory))
                 {
-                    StrategySrc = new ObservableCollection<string>(NorenStores.optionStrategyStore.uar[selCategory].Keys);
+                    StrategySrc = new ObservableCollection<string>(NorenStores.optionStrategyStore.stgDict[selCategory].Keys);
                 }   
             }
         }
@@ -646,7 +645,7 @@ namespace SyvaDex
                     return;
                 }
                 _selectedStg = value;
-                FireChangeEvent(nameof(SelectedStg));
+                OnPropertyChanged(nameof(SelectedStg));
 
                 if (StgOrdersList.Count > 0)
                 {
@@ -671,7 +670,7 @@ namespace SyvaDex
                         SpotPriceTxt = "Spot: " + CurrentScrip.UndScrip?.LTP.ToString("f" + CurrentScrip.ScripInfo.PreciPoints);
                     }
                     
-                    BaseOptionStrategy optStrategyObj = NorenStores.optionStrategyStore.uat(CurrentScrip,
+                    List<StgOrderItem> optStrategyObj = NorenStores.optionStrategyStore.BuildOrderItemList(CurrentScrip,
                         selCategory, _selectedStg, bIsLot);
                     // Each new leg is subscribed to OnStgOrderItemPropertyChanged so that later
                     // expiry, strike or type edits re-resolve its contract.
@@ -701,7 +700,7 @@ namespace SyvaDex
                 }
 
                 _pnl_Color = value;
-                FireChangeEvent(nameof(OE_Color));
+                OnPropertyChanged(nameof(OE_Color));
             }
         }
 
@@ -717,7 +716,7 @@ namespace SyvaDex
                     return;
                 }
                 _startTime = value;
-                FireChangeEvent(nameof(StartTime));
+                OnPropertyChanged(nameof(StartTime));
             }
         }
 
@@ -731,7 +730,7 @@ namespace SyvaDex
                     return;
                 }
                 _endTime = value;
-                FireChangeEvent(nameof(EndTime));
+                OnPropertyChanged(nameof(EndTime));
             }
         }
 
@@ -745,7 +744,7 @@ namespace SyvaDex
                     return;
                 }
                 _triggerStopOption = value;
-                FireChangeEvent(nameof(IsTriggStop));
+                OnPropertyChanged(nameof(IsTriggStop));
             
             } 
         }
@@ -761,7 +760,7 @@ namespace SyvaDex
             }
 
             _mktProtPercOption = value;
-            FireChangeEvent(nameof(mktProtPerc));
+            OnPropertyChanged(nameof(mktProtPerc));
         }
     }
 
@@ -776,7 +775,7 @@ namespace SyvaDex
                 }
 
                 _bookLossOption = value;
-                FireChangeEvent(nameof(BookLoss));
+                OnPropertyChanged(nameof(BookLoss));
             }
         }
 
@@ -791,7 +790,7 @@ namespace SyvaDex
                 }
 
                 _bookProfitOption = value;
-                FireChangeEvent(nameof(BookProfit));
+                OnPropertyChanged(nameof(BookProfit));
             }
         }
 
@@ -843,7 +842,7 @@ namespace SyvaDex
                     {
                         item.StrikePriceSrc.Clear();
 
-                        List<string> strikePrice = NorenStores.scripsDb.xyd(Exchange,
+                        List<string> strikePrice = NorenStores.scripsDb.GetStrikePrices(Exchange,
                             CurrentScrip.ScripInfo.SymbolName, item.selExpDate);
                         
                         // If the new expiry has no strikes, the strike list stays empty and
@@ -884,7 +883,7 @@ namespace SyvaDex
             if (!ReferenceEquals(_win, null))
             {
                 CurrentScrip = null;
-                MarketWatchItem scriptBasedOnOEToken = _win.egk.aihm();
+                MarketWatchItem scriptBasedOnOEToken = _win.smark.GetSelectedItem();
                 if (scriptBasedOnOEToken != null)
                 {
                     MarketWatchItem tempScrip = null;
@@ -910,7 +909,7 @@ namespace SyvaDex
                     CurrentScrip = tempScrip;
                     SpotPriceTxt = "Spot: " + tempScrip.UndScrip?.LTP.ToString("f" + tempScrip.ScripInfo.PreciPoints);
                     AccountId = NorenStores.entityStore.GetDefCliIdPref(Exchange, IndexType.None);
-                    _win.egu.mjn(AccountId, true, Exchange);
+                    _win.ucsbClient.SetAccount(AccountId, true, Exchange);
                     LoadCustFirm(Exchange, AccountId);
                     // bIsLot is read after ResetForm, so lot mode applies to legs built from this
                     // scrip onward.
@@ -948,8 +947,8 @@ namespace SyvaDex
             {
                 return;
             }
-            _win.egk.aihx();
-            _win.egk.mlk("Creating an order/strategy from selected contract/symbol is not allowed in " + Exchange + " exchange.");
+            _win.smark.ResetWatchScrip();
+            _win.smark.SetLabel("Creating an order/strategy from selected contract/symbol is not allowed in " + Exchange + " exchange.");
             // Options are used as given. Any other instrument is mapped to an option on its
             // symbol: the leg's own expiry if set, otherwise the first listed expiry, with the
             // strike nearest the scrip's LTP.
@@ -961,14 +960,14 @@ namespace SyvaDex
             {
                 string expiryDate = string.Empty;
                 string strikePrice = string.Empty;
-                tempScrip = NorenStores.scripsDb.xyd(obScrip.ScripInfo);
+                tempScrip = ScripsStore.GetOptionOf(obScrip.ScripInfo);
                 if (tempScrip == null)
                 {
                     NotifyManager.NotifyError("Invalid Scrip.Please Check in Option Chain or Scrip info", false);
                     return;
                 }
 
-                List<object> expiryDateList = NorenStores.scripsDb.xye(Exchange, tempScrip.ScripInfo.SymbolName);
+                List<object> expiryDateList = ScripsStore.GetExpiries(Exchange, tempScrip.ScripInfo.SymbolName);
                 if (expiryDateList?.Count > 0)
                 {
                     if (!string.IsNullOrWhiteSpace(obScrip.ScripInfo.Leg1ExpDate))
@@ -980,7 +979,7 @@ namespace SyvaDex
                         expiryDate = expiryDateList[0].ToString();
                     }
                     
-                    List<string> optionLevels = NorenStores.scripsDb.xyd(Exchange, tempScrip.ScripInfo.SymbolName, expiryDate);
+                    List<string> optionLevels = NorenStores.scripsDb.GetStrikePrices(Exchange, tempScrip.ScripInfo.SymbolName, expiryDate);
                     if (optionLevels?.Count > 0)
                     {
                         strikePrice = GetNearestStrike(optionLevels, obScrip.LTP);
@@ -1006,7 +1005,7 @@ namespace SyvaDex
             }
             // The resolved option is pushed into the symbol control first, because
             // LoadScripFromSymbolCtrl reads it back from there.
-            _win.egk.mld(tempScrip, true);
+            _win.smark.SetScrip(tempScrip, true);
             LoadScripFromSymbolCtrl();
         }
 
@@ -1033,8 +1032,8 @@ namespace SyvaDex
 
         internal void RefreshAccount()
         {
-            string currAccid = _win.egu.aihf();
-            _win.egu.mjn(currAccid, Exchange);
+            string currAccid = _win.ucsbClient.__getSelectedViewId();
+            _win.ucsbClient.SetClientId(currAccid, Exchange);
             LoadCustFirm(Exchange, currAccid);
         }
 
@@ -1053,7 +1052,7 @@ namespace SyvaDex
 
             if (accid == null)
             {
-                srcCustFirm = NorenStores.entityStore.GetClientDealerList(exchange,_win.egu.aihf());
+                srcCustFirm = NorenStores.entityStore.GetClientDealerList(exchange,_win.ucsbClient.__getSelectedViewId());
             }
             else
             {
@@ -1062,7 +1061,7 @@ namespace SyvaDex
 
             if (particId == null)
             {
-                int defaultVal = NorenStores.settingsStore.GetValue(UserSettings.CliPcodeOrder, 0);
+                int defaultVal = NorenStores.settingsStore.GetValue(UFTConstants.CliPcodeDefault, 0);
                 if (defaultVal == 2 && NorenStores.userData.EnabledSegSet.Contains(CliPcode.ALL))
                 {
                     selectedPcode = CliPcode.ALL;
@@ -1152,28 +1151,28 @@ namespace SyvaDex
                 // primary.
                 poData.TradingSymbol = StgOrdersList[0].mwItem.Trading_Symbol;
                 poData.ExchSeg = Exchange;
-                poData.PriceType = OrderStrip.Market;
+                poData.PriceType = PriceTypeMarket;
                 poData.Product = ExchProd_Data.ConvertProduct(SelectedProduct, UFTDataForm.Exchange);
-                poData.OrdDuration = DurationType.Day_p;
+                poData.OrdDuration = OrderDurationDAY;
                 if (Exchange == SyreVex.ExchIds.CDS_FuOp)
                 {
                     poData.TransType = MilaBex.UFT_Convertor.GetLibTransType(StgOrdersList[0].selTransType);
                 }
                 else
                 {
-                    poData.TransType = StgOrdersList[0].selTransType == AlgoMode.BUY
-                        ? OrderTransType.Buy
-                        : OrderTransType.Sell;
+                    poData.TransType = StgOrdersList[0].selTransType == BuyOrSell.Buy
+                        ? OrderActionTypeBuy
+                        : OrderActionTypeSell;
                 }
 
                 poData.UserId = NorenStores.userData.LoggedInUser;
-                poData.OrdSrc = OrderSrc.WEB;
-                poData.QtyToFill = OptionStrategyStore.uat(StgOrdersList[0].Qty,scripdata);
+                poData.OrdSrc = UsrOrdSourceTypes.UFT_Trader;
+                poData.QtyToFill = OptionStrategyStore.GetRoundedQty(StgOrdersList[0].Qty,scripdata);
                 poData.PriceToFill = 0;
                 poData.OrdRemarks = _win.egn.Text;
                 if (IsCli)
                 {
-                    poData.AcctId = _win.egu.aihf();
+                    poData.AcctId = _win.ucsbClient.__getSelectedViewId();
                     poData.CustFirm = OrderCustFirm.Client;
                     // The UI shows NRI where the order carries PRO. LoadCustFirm maps PRO back to
                     // NRI when loading an order, so the two mappings must stay mirrored.
@@ -1205,19 +1204,19 @@ namespace SyvaDex
 
                 // The margin check runs only after the user has pressed the check margin button.
                 // Its stored status is validated and, on failure, the order is not sent.
-                if (!DataValidator.mnm(CurrentScrip, null))
+                if (!DataValidator.ConfirmCautionaryMessage(CurrentScrip, (PlaceOrderParams)null))
                 {
                     return false;
                 }
 
                 if (NorenStores.orderEntryWindowViewModel.IsCheckMarginClicked)
                 {
-                    if (!DataValidator.mnm(NorenStores.orderEntryWindowViewModel.StatusOrderMargin, NorenStores.orderEntryWindowViewModel.StatusTotalCash, NorenStores.orderEntryWindowViewModel.StatusRemarks))
+                    if (!DataValidator.ValidateMargin(NorenStores.orderEntryWindowViewModel.StatusOrderMargin, NorenStores.orderEntryWindowViewModel.StatusTotalCash, NorenStores.orderEntryWindowViewModel.StatusRemarks))
                     {
                         return false;
                     }
                 }
-                if (!NorenStores.algoQuickStore.ewq(poData, Symbol))
+                if (!NorenStores.algoQuickStore.ConfirmAlgoOrder(poData, Symbol))
                 {
                     return false;
                 }
@@ -1225,10 +1224,10 @@ namespace SyvaDex
 
                 aq.Token = StgOrdersList[0].mwItem.Token;
                 // The return value of this check is not used, so the order is sent either way.
-                DataValidator.mnm(aq);
+                DataValidator.SetTimeStamp(aq);
 
                 aq.SrcUserId = NorenStores.userData.LoggedInUser;
-                aq.SrcBrokerId = NorenStores.userData.ahjm();
+                aq.SrcBrokerId = NorenStores.userData.get_LoggedInBroker();
                 // Start and end times are sent as Unix seconds narrowed to int.
                 aq.StartTime = (int)GeneralConvertor.GetUnixTime(StartTime);
                 aq.EndTime = (int)GeneralConvertor.GetUnixTime(EndTime);
@@ -1248,8 +1247,8 @@ namespace SyvaDex
                         AlgoQuicksMulti aqm = new AlgoQuicksMulti();
                         aqm.Token = StgOrdersList[index].mwItem.Token;
                         aqm.TradingSymbol = StgOrdersList[index].mwItem.Trading_Symbol;
-                        aqm.TransType = StgOrdersList[index].selTransType == AlgoMode.BUY ? OrderTransType.Buy : OrderTransType.Sell;
-                        aqm.QtyToFill = OptionStrategyStore.uat(StgOrdersList[index].Qty, scripdata);
+                        aqm.TransType = StgOrdersList[index].selTransType == BuyOrSell.Buy ? OrderActionTypeBuy : OrderActionTypeSell;
+                        aqm.QtyToFill = OptionStrategyStore.GetRoundedQty(StgOrdersList[index].Qty, scripdata);
                         aq.MultiOrders.Add(aqm);
                     }
                 }
@@ -1261,16 +1260,16 @@ namespace SyvaDex
                 // This runs only for client orders. Pro orders skip this account update.
                 if (!IsPro)
                 {
-                    NorenStores.entityStore.nkc(poData.ExchSeg, AlgoMode.BUY, poData.AcctId);
+                    NorenStores.entityStore.StoreDefCliId(poData.ExchSeg, BuyOrSell.Buy, poData.AcctId);
                 }
             }
             catch (FormatException form)
             {
-                ab.coz(form.Message);
+                NotifyManager.NotifyError(form.Message, false);
             }
             catch (OverflowException over)
             {
-                ab.coz(over.Message);
+                NotifyManager.NotifyError(over.Message, false);
             }
             AfterOrderPlaced();
             return true;
@@ -1294,28 +1293,28 @@ namespace SyvaDex
             {
                 poData.TradingSymbol = StgOrdersList[0].mwItem.Trading_Symbol;
                 poData.ExchSeg = Exchange;
-                poData.PriceType = OrderStrip.Market;
+                poData.PriceType = PriceTypeMarket;
                 poData.Product = ExchProd_Data.ConvertProduct(SelectedProduct, UFTDataForm.Exchange);
-                poData.OrdDuration = DurationType.Day_p;
+                poData.OrdDuration = OrderDurationDAY;
                 if (Exchange == ExchIds.CDS_FuOp)
                 {
                     poData.TransType = MilaBex.UFT_Convertor.GetLibTransType(StgOrdersList[0].selTransType);
                 }
                 else
                 {
-                    poData.TransType = StgOrdersList[0].selTransType == AlgoMode.BUY
-                        ? OrderTransType.Buy
-                        : OrderTransType.Sell;
+                    poData.TransType = StgOrdersList[0].selTransType == BuyOrSell.Buy
+                        ? OrderActionTypeBuy
+                        : OrderActionTypeSell;
                 }
 
                 poData.UserId = NorenStores.userData.LoggedInUser;
-                poData.OrdSrc = OrderSrc.WEB;
-                poData.QtyToFill = OptionStrategyStore.uat(StgOrdersList[0].Qty, scripdata);
+                poData.OrdSrc = UsrOrdSourceTypes.UFT_Trader;
+                poData.QtyToFill = OptionStrategyStore.GetRoundedQty(StgOrdersList[0].Qty, scripdata);
                 poData.PriceToFill = 0;
                 poData.OrdRemarks = _win.egn.Text;
                 if (IsCli)
                 {
-                    poData.AcctId = _win.egu.aihf();
+                    poData.AcctId = _win.ucsbClient.__getSelectedViewId();
                     poData.CustFirm = OrderCustFirm.Client;
                     if (selectedPcode == CliPcode.ALL)
                     {
@@ -1343,16 +1342,16 @@ namespace SyvaDex
                     poData.CustFirm = OrderCustFirm.Proprietary;
                 }
 
-                if (!NorenStores.algoQuickStore.ewq(poData, Symbol))
+                if (!NorenStores.algoQuickStore.ConfirmAlgoOrder(poData, Symbol))
                 {
                     return;
                 }
                 aq._PlaceOrder = poData;
                 aq.Token = StgOrdersList[0].mwItem.Token;
-                DataValidator.mnm(aq);
+                DataValidator.SetTimeStamp(aq);
 
                 aq.SrcUserId = NorenStores.userData.LoggedInUser;
-                aq.SrcBrokerId = NorenStores.userData.ahjm();
+                aq.SrcBrokerId = NorenStores.userData.get_LoggedInBroker();
                 aq.StartTime = (int)GeneralConvertor.GetUnixTime(StartTime);
                 aq.EndTime = (int)GeneralConvertor.GetUnixTime(EndTime);
                 aq.StopTrailTrigger = IsTriggStop;
@@ -1367,8 +1366,8 @@ namespace SyvaDex
                         AlgoQuicksMulti aqm = new AlgoQuicksMulti();
                         aqm.Token = StgOrdersList[index].mwItem.Token;
                         aqm.TradingSymbol = StgOrdersList[index].mwItem.Trading_Symbol;
-                        aqm.TransType = StgOrdersList[index].selTransType == AlgoMode.BUY ? OrderTransType.Buy : OrderTransType.Sell;
-                        aqm.QtyToFill = OptionStrategyStore.uat(StgOrdersList[index].Qty, scripdata);
+                        aqm.TransType = StgOrdersList[index].selTransType == BuyOrSell.Buy ? OrderActionTypeBuy : OrderActionTypeSell;
+                        aqm.QtyToFill = OptionStrategyStore.GetRoundedQty(StgOrdersList[index].Qty, scripdata);
                         aq.MultiOrders.Add(aqm);
                     }
                 }
@@ -1380,11 +1379,11 @@ namespace SyvaDex
             }
             catch (FormatException form)
             {
-                ab.coz(form.Message);
+                NotifyManager.NotifyError(form.Message, false);
             }
             catch (OverflowException over)
             {
-                ab.coz(over.Message);
+                NotifyManager.NotifyError(over.Message, false);
             }
             // The window closes whether or not the request was sent; the broker's answer arrives
             // later through OnAlgoOrderResponse.
@@ -1399,33 +1398,33 @@ namespace SyvaDex
         public void AfterOrderPlaced()
         {
             
-            if (UFT_Helper.aite())
+            if (UFT_Helper.IsCloseOnOrderPlace())
             {
                 bShowDefaultBtn = true;
                 _win.Close();
-                if (UFT_Helper.aitx())
+                if (UFT_Helper.IsResetAccountOnOE())
                 {
                     AccountId = string.Empty;
-                    _win.egu.mjs();
+                    _win.ucsbClient.ResetToDefault();
                 }
             }
             else
             {
                 bShowDefaultBtn = false;
                 string code = NorenStores.entityStore.GetSelectedClientId();
-                if (UFT_Helper.aitx())
+                if (UFT_Helper.IsResetAccountOnOE())
                 {
                     if (string.IsNullOrEmpty(code) || !NorenStores.entityStore.bAssignExchanges)
                     {
-                        _win.egu.mjs();
+                        _win.ucsbClient.ResetToDefault();
                     }
                     else
                     {
-                        _win.egu.mjn(code, true, Exchange);
+                        _win.ucsbClient.SetAccount(code, true, Exchange);
                         LoadCustFirm(Exchange, code);
                     }
 
-                    _win.egu.aiip();
+                    _win.ucsbClient.aiip();
                 }
 
                 // The 150 ms delay keeps the button hidden briefly after placing, so a quick
@@ -1450,7 +1449,7 @@ namespace SyvaDex
             // Option chain loads and modifications supply legs without choosing a strategy.
             if (!_bIsPayoffChainClicked && !IsModifyMode && string.IsNullOrWhiteSpace(SelectedStg))
             {
-                _win.egi.Focus();
+                _win.cmbStrategyType.Focus();
                 UFT_Helper.ShowMessageBox(_win, OrderEntryMsg.InvldInput, OrderEntryMsg.CnfrmOrderStrategy, IconType.Error);
                 return false;
             }
@@ -1461,7 +1460,7 @@ namespace SyvaDex
                 return false;
             }
 
-            if (!NorenStores.algoQuickStore.ewq(OPT_STRADDLE_DFO, Exchange))
+            if (!NorenStores.algoQuickStore.IsExchProductAllowed(UFTConstants.OPT_STRADDLE_DFO, Exchange))
             {
                 UFT_Helper.ShowMessageBox(_win, OrderEntryMsg.InvldInput, "Function is Disabled for this User in " + Exchange + " Exchange", IconType.Error);
                 return false;
@@ -1488,7 +1487,7 @@ namespace SyvaDex
                 return false;
             }
 
-            if (IsCli && !_win.egu.mjn(_win))
+            if (IsCli && !_win.ucsbClient.ValidateSelection(_win))
             {
                 return false;
             }
@@ -1497,21 +1496,21 @@ namespace SyvaDex
                 UFT_Helper.ShowMessageBox(_win, OrderEntryMsg.InvldInput, OrderEntryMsg.InvldExchPcode, IconType.Error);
                 return false;
             }
-            if (!_win.egk.mld(_win, OrderEntryMsg.InvldSym))
+            if (!_win.smark.Validate(_win, OrderEntryMsg.InvldSym))
             {
                 return false;
             }
 
-            if (_win.egj.SelectedItem == null)
+            if (_win.cmbProduct.SelectedItem == null)
             {
-                _win.egj.Focus();
+                _win.cmbProduct.Focus();
                 UFT_Helper.ShowMessageBox(_win, OrderEntryMsg.InvldInput, OrderEntryMsg.ProdSel, IconType.Error);
                 return false;
             }
 
             if (CurrentScrip == null)
             {
-                _win.egk.aihx();
+                _win.smark.ResetWatchScrip();
                 UFT_Helper.ShowMessageBox(_win, OrderEntryMsg.InvldInput, OrderEntryMsg.InvldSym, IconType.Error);
                 return false;
             }
@@ -1523,33 +1522,33 @@ namespace SyvaDex
                 return false;
             }
 
-            if (!DataValidator.mnm(CurrentScrip.ScripInfo, _win))
+            if (!DataValidator.IsTradableInstrument(CurrentScrip.ScripInfo, _win))
             {
                 return false;
             }
 
             if (string.IsNullOrEmpty(SelectedProduct))
             {
-                _win.egr.Focus();
+                _win.cmbProduct.Focus();
                 UFT_Helper.ShowMessageBox(_win, OrderEntryMsg.InvldInput, OrderEntryMsg.PdtNtSel, IconType.Error);
                 return false;
             }
 
             foreach (StgOrderItem item in StgOrdersList)
             {
-                if (!DataValidator.mnm(item.Qty, item.mwItem.ScripInfo, _win.egx, _win, OrderEntryMsg.InvldQty))
+                if (!DataValidator.ValidateQty(item.Qty, item.mwItem.ScripInfo, _win.egx, _win, OrderEntryMsg.InvldQty))
                 {
                     return false;
                 }
             }
 
-            if (!DataValidator.mnn(_win.egp.Text, CurrentScrip.ScripInfo, _win.egp, _win, "Book Profit"))
+            if (!DataValidator.ValidatePrice(_win.egp.Text, CurrentScrip.ScripInfo, _win.egp, _win, "Book Profit"))
             {
                 _win.egp.Focus();
                 return false;
             }
 
-            if (!DataValidator.mnn(_win.egq.Text, CurrentScrip.ScripInfo, _win.egq, _win, "Stop Loss"))
+            if (!DataValidator.ValidatePrice(_win.egq.Text, CurrentScrip.ScripInfo, _win.egq, _win, "Stop Loss"))
             {
                 _win.egq.Focus();
                 return false;
@@ -1583,16 +1582,16 @@ namespace SyvaDex
 
             // The freeze check applies only when the limit is positive. Each leg's quantity is
             // converted to lots and compared to the limit, so a leg of exactly the limit passes.
-            if (NorenStores.userData.ahje > 0)
+            if (NorenStores.userData.ahjg > 0)
             {
                 foreach (StgOrderItem item in StgOrdersList)
                 {
                     long temp = MilaBex.UFT_Convertor.GetQtyinLots(
                         MilaBex.UFT_Convertor.GetLongValue(item.Qty), item.mwItem.ScripInfo);
 
-                    if (temp > NorenStores.userData.ahje)
+                    if (temp > NorenStores.userData.ahjg)
                     {
-                        UFT_Helper.ShowMessageBox(_win, OrderEntryMsg.InvldInput, "Trying to place an order for " + temp.ToString() + " lots, while freeze quantity for the symbol is " + NorenStores.userData.ahje.ToString(), IconType.Error);
+                        UFT_Helper.ShowMessageBox(_win, OrderEntryMsg.InvldInput, "Trying to place an order for " + temp.ToString() + " lots, while freeze quantity for the symbol is " + NorenStores.userData.ahjg.ToString(), IconType.Error);
                         return false;
                     }
                 }
@@ -1636,7 +1635,7 @@ namespace SyvaDex
                 return;
             }
 
-            BaseOptionStrategy optStrategyObj = NorenStores.optionStrategyStore.uat(CurrentScrip, selCategory,
+            List<StgOrderItem> optStrategyObj = NorenStores.optionStrategyStore.BuildOrderItemList(CurrentScrip, selCategory,
                 _selectedStg, bIsLot);
 
             foreach (StgOrderItem strategyItem in optStrategyObj)
@@ -1667,7 +1666,7 @@ namespace SyvaDex
             StgOrderItem strategyItem = new StgOrderItem();
             strategyItem.TransTypeSrc = new ObservableCollection<string>();
             strategyItem.TransTypeSrc.Add(
-                transType.StartsWith(OrderTransType.Buy) ? AlgoMode.BUY : AlgoMode.SELL);
+                transType.StartsWith(OrderActionTypeBuy) ? BuyOrSell.Buy : BuyOrSell.Sell);
             strategyItem.selTransType = strategyItem.TransTypeSrc[0];
             
             strategyItem.ExpDateSrc = new ObservableCollection<string>();
@@ -1709,7 +1708,7 @@ namespace SyvaDex
             Exchange = string.Empty;
             Exchange = strAlgoOrder.Exchange;
             Symbol = strAlgoOrder.TradingSymbol;
-            _win.egk.mld(Exchange, strAlgoOrder.Token, false);
+            _win.smark.SetScrip(Exchange, strAlgoOrder.Token, false);
             MarketWatchItem mwItem = ScripsStore.GetByToken(Exchange, strAlgoOrder.Token);
 
             // The first leg comes from the order's own token and quantity, and the remaining legs
@@ -1742,7 +1741,7 @@ namespace SyvaDex
             if (strAlgoOrder.CustFirm == OrderCustFirm.Client)
             {
                 _win.egs.IsChecked = true;
-                _win.egu.mjn(strAlgoOrder.Account, false, Exchange);
+                _win.ucsbClient.SetAccount(strAlgoOrder.Account, false, Exchange);
                 LoadCustFirm(Exchange, strAlgoOrder.Account, strAlgoOrder.PCode);
             }
             else
@@ -1778,10 +1777,10 @@ namespace SyvaDex
                 if (NorenStores.entityStore != null)
                 {
                     string code = NorenStores.entityStore.GetSelectedClientId();
-                    if (UFT_Helper.aitx() && !NorenStores.entityStore.bAssignExchanges)
+                    if (UFT_Helper.IsResetAccountOnOE() && !NorenStores.entityStore.bAssignExchanges)
                     {
                         AccountId = string.Empty;
-                        _win.egu.mjs();
+                        _win.ucsbClient.ResetToDefault();
                     }
                     else
                     {
@@ -1811,9 +1810,9 @@ namespace SyvaDex
                 bShowDefaultBtn = true;
                 OrderBtnText = "BUY";
                 SpotPriceTxt = string.Empty;
-                StartTime = NorenStores.algoQuickStore.ewq(OPT_STRADDLE_DFO, true);
-                EndTime = NorenStores.algoQuickStore.ewq(OPT_STRADDLE_DFO, false);
-                UFT_Helper.ApplyDefaultOrderMode(_win.egs, _win.egt, _win.egv);
+                StartTime = NorenStores.algoQuickStore.GetProductTime(UFTConstants.OPT_STRADDLE_DFO, true);
+                EndTime = NorenStores.algoQuickStore.GetProductTime(UFTConstants.OPT_STRADDLE_DFO, false);
+                UFT_Helper.ApplyDefaultOrderMode(_win.egs, _win.egt, _win.cmbExchange);
             }
             catch { }
         }
@@ -1891,18 +1890,18 @@ namespace SyvaDex
         {
 
             StgOrderItem strategyItem = new StgOrderItem();
-            strategyItem.TransTypeSrc = new ObservableCollection<string> { AlgoMode.BUY, AlgoMode.SELL };
+            strategyItem.TransTypeSrc = new ObservableCollection<string> { BuyOrSell.Buy, BuyOrSell.Sell };
             // Calls default to BUY and all other option types to SELL.
             strategyItem.selTransType = obScrip.OptionType == "CE"
                 ? strategyItem.TransTypeSrc[0]
                 : strategyItem.TransTypeSrc[1];
             
-            List<object> expDateList = NorenStores.scripsDb.xye(obScrip.Exchange, obScrip.SymbolName);
+            List<object> expDateList = ScripsStore.GetExpiries(obScrip.Exchange, obScrip.SymbolName);
             if (expDateList?.Count > 0)
             {
                 strategyItem.ExpDateSrc = new ObservableCollection<string>(expDateList.Select(x => x.ToString()));
                 strategyItem.selExpDate = obScrip.ExpiryDate;
-                List<string> strikeList = NorenStores.scripsDb.xyd(obScrip.Exchange, obScrip.SymbolName,
+                List<string> strikeList = NorenStores.scripsDb.GetStrikePrices(obScrip.Exchange, obScrip.SymbolName,
                     strategyItem.selExpDate);
                 if (strikeList?.Count > 0)
                 {
@@ -1911,8 +1910,8 @@ namespace SyvaDex
                     // example, "24500.00" becomes "24500".
                     strategyItem.selStrike = MilaBex.UFT_Convertor.GetInPreci_Str(
                         obScrip.ScripInfo.StrikePrice, obScrip.ScripInfo.PreciPoints).Replace(@".00", string.Empty);
-                    List<string> optTypeList = NorenStores.scripsDb.xyd(obScrip.Exchange,
-                        obScrip.InstrumentName, obScrip.SymbolName, strategyItem.selExpDate);
+                    List<string> optTypeList = NorenStores.scripsDb.GetOptionTypes(obScrip.Exchange,
+                        obScrip.SymbolName, obScrip.InstrumentName, strategyItem.selExpDate);
                     // The contract, quantity and option type are filled in only when expiry,
                     // strike and type lists all exist. Otherwise the leg is still added, but
                     // without a contract.
@@ -1996,9 +1995,9 @@ namespace SyvaDex
                         NorenStores.NorenWindows.optStraddlePayOff = new OptStraddlePayOff();
                     }
 
-                    NorenStores.optionStraddlePayOffViewModel.tvy(response.iNumOfPoints, response.dUndPXs, response.dPayoffYs, response.iBEPsize, response.dBEPs);
-                    NorenStores.optionStraddlePayOffViewModel.tvy("Profit/Loss:", "Underlying Price", "Estimated P&L");
-                    UFT_Invoker.acod(NorenStores.NorenWindows.optStraddlePayOff, false);
+                    NorenStores.optionStraddlePayOffViewModel.RenderChart22(response.iNumOfPoints, response.dUndPXs, response.dPayoffYs, response.iBEPsize, response.dBEPs);
+                    NorenStores.optionStraddlePayOffViewModel.UpdateTitleSeries("Profit/Loss:", "Underlying Price", "Estimated P&L");
+                    UFT_Invoker.InvokeWindow(NorenStores.NorenWindows.optStraddlePayOff, false, null);
                 }
             });
         }

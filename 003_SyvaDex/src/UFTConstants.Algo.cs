@@ -7,5 +7,16 @@ namespace SyvaDex
     {
         /// <summary>The visibility a converter falls back to when its input cannot be read (WPF's default).</summary>
         public static readonly Visibility DefaultVisibility = Visibility.Visible;
+
+        /// <summary>
+        /// The algo type of the option strategy entry: its key in the server's algo settings (the
+        /// products it may use, the exchanges it is enabled on, its start and end times).
+        /// </summary>
+        public const string OPT_STRADDLE_DFO = nameof(OPT_STRADDLE_DFO);
+
+        /// <summary>The colour of the option strategy entry's panel (Material blue grey).</summary>
+        public static readonly System.Windows.Media.Brush UFT_blueGrey = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromRgb(0x60, 0x7D, 0x8B));
+
+        public const string MSG_CAPTION = "#UFTConstants.MSG_CAPTION";
     }
 }

@@ -409,5 +409,16 @@ namespace SyvaDex.CustomControls
         {
             SetExchangeFilter(ScripsStore.GetOptionExchanges().Select(exchange => exchange.ToString()).ToList());
         }
+
+        /// <summary>
+        /// Whether index scrips are left out of the search. The search offers every scrip of the
+        /// master, indices included (false, as the option strategy entry asks); no caller asks for true.
+        /// </summary>
+        public bool IndicesSkipped { get; private set; }
+
+        public void SkipIndices(bool skip)
+        {
+            IndicesSkipped = skip;
+        }
     }
 }
