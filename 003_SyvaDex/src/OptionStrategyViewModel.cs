@@ -1839,8 +1839,9 @@ namespace SyvaDex
                 ppd.acInstrumentName = item.mwItem.InstrumentName;
                 ppd.acType = item.selOptType;
                 // Quantity text that GetIntValue cannot turn into a number goes through with
-                // whatever that converter returns; the request is still sent.
-                ppd.iNetQuantity = MilaBex.UFT_Convertor.GetIntValue(item.Qty);
+                // whatever that converter returns; the request is still sent. A sold leg's net
+                // quantity is negative.
+                ppd.iNetQuantity = MilaBex.UFT_Convertor.GetIntValue(item.Qty) * (item.selTransType == BuyOrSell.Buy ? 1 : -1);
                 ppd.dAvgPrice = 0;
                 ppd.dStkPrc = MilaBex.UFT_Convertor.GetDoubleValue(item.selStrike);
                 ppd.dUndPrc = item.mwItem.UndScrip.LTP;

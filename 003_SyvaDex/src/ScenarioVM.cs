@@ -69,7 +69,7 @@ namespace SyvaDex
 			Expdate = DateTime.Today;
 			cmdBtnAll = new RelayCommand(btnAll_Click);
 			cmdBtnApply = new RelayCommand(btnApply_Click);
-			if (NorenStores.userData.UserPrivilege == UserPrev.dealer || NorenStores.userData.UserPrivilege == UserPrev.owner)
+			if (NorenStores.userData.UserPrivilege == UserPrev.Dealer || NorenStores.userData.UserPrivilege == UserPrev.OWNER)
 			{
 				isDealer = true;
 			}

@@ -2048,6 +2048,16 @@ namespace SyvaDex
             RiskViewItems.EntityInfo = UFT_Convertor.FormEntityTypeName(redGetParamInput.EntityId);
             RiskViewItems.EntityType = RiskViewItems.EntityInfo[0];
             RiskViewItems.Entity = RiskViewItems.EntityInfo[1];
+            // The account's name comes from the accounts the user holds, as in the partial converter;
+            // the row of an account the user does not hold keeps none.
+            var accInfo = NorenStores.entityStore.GetClientInfo(RiskViewItems.Entity);
+            if (accInfo != null)
+            {
+                RiskViewItems.AccountName = accInfo.AcName;
+                RiskViewItems.BrokerId = accInfo.BrokerId;
+                RiskViewItems.RegionId = accInfo.RegionId;
+                RiskViewItems.Family = accInfo.AcFamily;
+            }
             string remarks = RiskViewItems.ConvertLimitType(redGetParamInput);
             if (!string.IsNullOrEmpty(remarks))
             {

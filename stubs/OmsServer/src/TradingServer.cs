@@ -60,6 +60,7 @@ namespace OmsServer
             AddPositionRiskHandlers();
             AddLimitsHandlers();
             AddReportsHandlers();
+            AddAnalyticsHandlers();
         }
 
         public void Start(int port)
