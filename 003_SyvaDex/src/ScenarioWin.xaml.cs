@@ -31,7 +31,7 @@ public sealed partial class ScenarioWin : UFT_DockWindow
         object[] h)
     {
         base.OnInvokeDockWindow(h);
-        if (NorenStores.AppStatus == MilaBex.NorenConstants.AppStatus.LoggedIn)
+        if (NorenStores.AppStatus == MilaBex.NorenConstants.AppStatus.Ready)
         {
             if (ViewModel != null)
             {
