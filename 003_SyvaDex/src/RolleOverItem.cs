@@ -8,7 +8,7 @@ namespace SyvaDex;
 /// This is one row of a rollover. It holds the previous trading symbol and the replacement
 /// instrument, or it is an error row when no instrument was found.
 /// </summary>
-public sealed class RolleOverItem : ObservableObject
+public sealed partial class RolleOverItem : ObservableObject
 {
     private bool _errorRow;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using NorenRestApiWrapper;
 using MilaBex;
 using SyvaDex.UFT_Stores;
 using SyreVex;
@@ -18,7 +17,7 @@ namespace SyvaDex
     {
         private ScripRolloverWinVmodel _vmodel;
 
-        public ScripRolloverWin() : base(AppConstants.ClsName + "." + WindowEnum.ScripRollOvrWin.ToString())
+        public ScripRolloverWin()
         {
             InitializeComponent();
             base.DataContext = _vmodel = new ScripRolloverWinVmodel(this);
@@ -147,7 +146,7 @@ namespace SyvaDex
                     prevTrdSym = prevTrdSym.Replace("PE ", "CE ");
                 else
                     bSpreadOrExchNotFound = true;
-                return ScripsStore.BasketSpreadsStoreGetContractItem(exch, prevTrdSym);
+                return ScripsStore.GetByTradingSymbol(exch, prevTrdSym);
             }
             else if(exch == AppConstants.EventsFeedType)
             {
@@ -157,7 +156,7 @@ namespace SyvaDex
             string contKey = exch + "|" + prevTrdSym;
             if (!MarketWatchStore.PrevToNewScrip_Dict.ContainsKey(contKey)) return null;
             var mws = MarketWatchStore.PrevToNewScrip_Dict[contKey];
-            var mw = NorenStores.ScripsStore.GetContractItem(exch, mws.SymbolName, mws.InstrumentName, mws.OptionType, mws.StrikePrice.ToString());
+            var mw = ScripsStore.GetContractItem(exch, mws.SymbolName, mws.InstrumentName, mws.OptionType, mws.StrikePrice.ToString());
             if (mw != null)
             {
                 // Shown to the user as old and new expiry, for example "<prev expiry> -> <new
@@ -174,7 +173,7 @@ namespace SyvaDex
         /// </summary>
         private void DoContinue()
         {
-            if (UFT_Helper.ShowMsgBox(_sobjWndw, AppConstants.AppTitle, "You might loose data on your order book" + AppConstants.NewLine +
+            if (UFT_Helper.ShowMessageBox(_sobjWndw, AppConstants.AppTitle, "You might loose data on your order book" + AppConstants.NewLine +
                 "Continue?", NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question) != 1) return;
 
             bShowConfirm = false;
@@ -201,7 +200,7 @@ namespace SyvaDex
             {
                 // An entry is skipped if it is unchecked or has no successor. Skipped keys are
                 // built as "exch|prevsym" so they match watch list contents.
-                if (!item.CheckState || item.NewScripItem == null) lstSkipScrips.Add(item.Exch + "|" + item.PrevTrdSym);
+                if (!item.CheckState || item.wrm == null) lstSkipScrips.Add(item.Exch + "|" + item.PrevTrdSym);
             }
 
             // This holds when at least one item is both checked and has a successor. If none
@@ -209,7 +208,7 @@ namespace SyvaDex
             if (lstSkipScrips.Count != srcScripsToRollOver.Count)
             {
                 bChkBoxChkd = true;
-                if (UFT_Helper.ShowMsgBox(_sobjWndw, AppConstants.AppTitle, "There are Un-confirmed Scip rollovers" + AppConstants.NewLine +
+                if (UFT_Helper.ShowMessageBox(_sobjWndw, AppConstants.AppTitle, "There are Un-confirmed Scip rollovers" + AppConstants.NewLine +
                     "Do you want to apply all?", NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question) != 1) return;
             }
 
@@ -220,7 +219,7 @@ namespace SyvaDex
             {
                 if (string.IsNullOrEmpty(strWatch)) continue;
                 Dictionary<string, List<string>> dictWatch = null;
-                UFT_Helper.TryDeserialize<Dictionary<string, List<string>>>(strWatch, ref dictWatch);
+                UFT_Helper.TryDeserailizeString<Dictionary<string, List<string>>>(strWatch, ref dictWatch);
                 if (dictWatch == null || dictWatch.Count == 0) continue;
                 // Only the first pair of each saved entry is read. TryAdd keeps the first list
                 // seen when a watch name repeats.
@@ -236,7 +235,7 @@ namespace SyvaDex
 
             foreach (RolleOverItem item in srcScripsToRollOver)
             {
-                if(item.CheckState && item.NewScripItem != null)
+                if(item.CheckState && item.wrm != null)
                 {
                     var oldSubScrip = item.Exch + "|" + item.PrevTrdSym;
                     if (!MarketWatchStore.SubScriptPrevTrdSymDict.ContainsKey(oldSubScrip)) continue;
@@ -300,7 +299,7 @@ namespace SyvaDex
                     if(!bChkBoxChkd)
                     {
                         bChkBoxChkd = true;
-                        if (UFT_Helper.ShowMsgBox(_sobjWndw, AppConstants.AppTitle, "You might loose data on your order book" + AppConstants.NewLine +
+                        if (UFT_Helper.ShowMessageBox(_sobjWndw, AppConstants.AppTitle, "You might loose data on your order book" + AppConstants.NewLine +
                             "Continue?", NorenConstants.MsgBoxButtons.YesNo, NorenConstants.IconType.Question) != 1) return;
                     }
                     srcRemoveThese.Add(roItem);

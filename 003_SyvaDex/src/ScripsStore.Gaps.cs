@@ -264,5 +264,29 @@ namespace SyvaDex
 				.Select(scrip => scrip.StrikePrice.ToString(PriceConvertor.GetPriceFormat(scrip.PreciPoints)).Replace(".00", string.Empty))
 				.Distinct().ToList();
 		}
+
+		/// <summary>
+		/// The next series of a contract (the scrip rollover): of the loaded contracts on the exchange
+		/// with the same symbol, instrument, option type and strike, the one whose expiry is nearest
+		/// and not yet past. Null when none is loaded.
+		/// </summary>
+		internal static MarketWatchItem GetContractItem(string Exch, string Symbol, string Instrument, string OptionType, string Strike)
+		{
+			double.TryParse(Strike, out double strike);
+			MarketWatchItem next = null;
+			System.DateTime nextExpiry = System.DateTime.MaxValue;
+			foreach (MarketWatchItem item in ScripsByToken?.Values ?? System.Collections.Immutable.ImmutableArray<MarketWatchItem>.Empty)
+			{
+				var scrip = item.ScripInfo;
+				if (scrip == null || scrip.Exchange != Exch || scrip.SymbolName != Symbol || scrip.InstrumentName != Instrument
+					|| (scrip.OptionType ?? string.Empty) != (OptionType ?? string.Empty) || scrip.StrikePrice != strike)
+					continue;
+				if (!System.DateTime.TryParse(scrip.ExpiryDate, out System.DateTime expiry) || expiry.Date < System.DateTime.Today || expiry >= nextExpiry)
+					continue;
+				next = item;
+				nextExpiry = expiry;
+			}
+			return next;
+		}
 	}
 }

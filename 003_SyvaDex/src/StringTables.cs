@@ -628,6 +628,17 @@ namespace SyvaDex
         public const string nb = "#AppConstants.nb";
     }
 
+    // Named by ScripRolloverWin.xaml.cs: the message boxes' caption and line break, and the feed types
+    // (exchanges) whose scrips roll over in their own way: a spread swaps its CE/PE leg tag, an event is
+    // not rolled. No exchange of this build has either name.
+    internal static partial class AppConstants
+    {
+        public static string AppTitle => UFTConfig.AppTitle;
+        public const string NewLine = Literal.NewLine;
+        public const string SpreadFeedType = MilaBex.NorenConstants.Spread;
+        public const string EventsFeedType = "EVENTS";
+    }
+
     // Named by ScripGroupViewModel.Methods.cs, ScripGroupViewModel.OnResponseHandle.cs, ScripGroupViewModel.Properties.cs.
     internal static class Static
     {

@@ -96,7 +96,7 @@ namespace SyvaDex.UFT_Stores
             List<string> keys = null;
             UFT_Helper.TryDeserailizeString(NorenStores.settingsStore.GetValue(GroupKeyPrefix + groupName, string.Empty), ref keys);
             foreach (string key in keys ?? new List<string>())
-                AddToGroup(vm, FindScrip(key), true, false, false, -1);
+                AddToGroup(vm, FindSavedScrip(groupName, key), true, false, false, -1);
             return vm;
         }
 
@@ -148,7 +148,7 @@ namespace SyvaDex.UFT_Stores
 
         /// <summary>
         /// Saves the group names and the scrips of every user group (special tables are not
-        /// saved).
+        /// saved), then the contracts the saved groups hold (SaveContracts).
         /// </summary>
         public static void SaveMarketWatchGroup()
         {
@@ -167,6 +167,7 @@ namespace SyvaDex.UFT_Stores
             string strNames = string.Empty;
             UFT_Helper.TrySerializeString(GetGroupNames().ToList(), ref strNames);
             NorenStores.settingsStore.SetValue(GroupListKey, strNames, string.Empty);
+            SaveContracts();
         }
 
         /// <summary>
