@@ -11,10 +11,7 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Media;
 using System.Windows.Threading;
-using SyvaDex.DevExpressCustom;
 using SyvaDex.UFT_Stores;
-using SyvaDex.UtilityClasses;
-using SyvaDex.UtilityClasses.Controls;
 
 namespace SyvaDex
 {
@@ -23,7 +20,7 @@ namespace SyvaDex
     /// by side. ItemInitialised must run before any other member that touches the window, because
     /// they all dereference _combSnapQuoteWindow.
     /// </summary>
-    public sealed class CombSnapQuoteViewModel : SQFieldChooserBase
+    public sealed partial class CombSnapQuoteViewModel : SQFieldChooserBase
     {
         public CombSnapQuoteWindow _combSnapQuoteWindow;
 
@@ -71,7 +68,7 @@ namespace SyvaDex
         /// </summary>
         public CombSnapQuoteViewModel()
         {
-            selectedFields = new HashSet<string>();
+            HMap = new HashSet<string>();
             // Passing null makes ToggleSearch flip the current state instead of parsing an
             // explicit value.
             cmdToggleSearch = new RelayCommand(() => ToggleSearch(null));
@@ -83,8 +80,8 @@ namespace SyvaDex
             // this instance reads colours.
             LoadColor();
 
-            TrendBuyColor = MarketWatchViewModel.GetTrendBuyColor();
-            TrendSellColor = MarketWatchViewModel.GetTrendSellColor();
+            TrendBuyColor = MarketWatchViewModel.getTrendUpColor;
+            TrendSellColor = MarketWatchViewModel.getTrendDownClr;
 
             feedTimer = new FSDispatchTimer(1000, 200, 5000);
             // Each tick repaints the whole window from the two feeds.
@@ -304,14 +301,14 @@ namespace SyvaDex
         #region " Functions "
 
         /// <summary>
-        /// Binds the view model to its window. Order in fieldList is every child of gridOHLC in
+        /// Binds the view model to its window. Order in SF_ListBoxGrid_ is every child of gridOHLC in
         /// visual-tree order, then gridExtendedHrs last. The field chooser base relies on this list
-        /// together with fieldSettingKey.
+        /// together with tableKeyColumn.
         /// </summary>
         public void ItemInitialised(CombSnapQuoteWindow sq)
         {
             _combSnapQuoteWindow = sq;
-            fieldList = new List<Grid>();
+            SF_ListBoxGrid_ = new List<Grid>();
 
             // These lambdas capture the window, so they are created only after it is stored.
             cmdMinimizeSq = new RelayCommand(() => _combSnapQuoteWindow.WindowState = WindowState.Minimized);
@@ -320,18 +317,18 @@ namespace SyvaDex
             // Restores whether the scrip search box was left open. It defaults to hidden.
             bShowScripsearch = NorenStores.settingsStore.GetValue(UFTConstants.SQShowScripSearch, false);
 
-            SQBuyColor = SnapQuoteViewModel.GetBuyColor();
-            SQSellColor = SnapQuoteViewModel.GetSellColor();
+            SQBuyColor = SnapQuoteViewModel.BuyColor;
+            SQSellColor = SnapQuoteViewModel.SellColor;
 
-            fieldSettingKey = UFTConstants.SQFieldList;
+            tableKeyColumn = UFTConstants.SQFieldList;
 
             // The cast assumes every child of gridOHLC is a Grid. Any other element type throws
             // InvalidCastException here.
             foreach (Grid ctrl in _combSnapQuoteWindow.gridOHLC.Children)
             {
-                fieldList.Add(ctrl);
+                SF_ListBoxGrid_.Add(ctrl);
             }
-            fieldList.Add(_combSnapQuoteWindow.gridExtendedHrs);
+            SF_ListBoxGrid_.Add(_combSnapQuoteWindow.gridExtendedHrs);
         }
 
         /// <summary>
@@ -351,17 +348,17 @@ namespace SyvaDex
             data = NorenStores.settingsStore.GetValue(UFTConstants.SQFieldList, string.Empty);
             if (!string.IsNullOrEmpty(data))
             {
-                // The deserialised set replaces selectedFields entirely. It can come back null,
+                // The deserialised set replaces HMap entirely. It can come back null,
                 // which the following check handles by leaving all visibility untouched.
-                UFT_Helper.YAMLdeserialize<HashSet<string>>(data, ref lstControlNames);
-                selectedFields = lstControlNames;
-                if (selectedFields != null)
+                UFT_Helper.TryDeserailizeString<HashSet<string>>(data, ref lstControlNames);
+                HMap = lstControlNames;
+                if (HMap != null)
                 {
                     foreach (Grid ctrl in _combSnapQuoteWindow.gridOHLC.Children)
                     {
                         // A grid whose Tag is not a string gives null here and is collapsed,
                         // unless the set holds null.
-                        if (!selectedFields.Contains(ctrl.Tag as string))
+                        if (!HMap.Contains(ctrl.Tag as string))
                         {
                             ctrl.Visibility = Visibility.Collapsed;
                         }
@@ -372,7 +369,7 @@ namespace SyvaDex
                     }
                     // The extended-hours grid lives outside gridOHLC, so it is matched separately
                     // against the same saved list.
-                    if (selectedFields.Contains(_combSnapQuoteWindow.gridExtendedHrs.Tag as string))
+                    if (HMap.Contains(_combSnapQuoteWindow.gridExtendedHrs.Tag as string))
                     {
                         _combSnapQuoteWindow.gridExtendedHrs.Visibility = Visibility.Visible;
                     }
@@ -392,8 +389,8 @@ namespace SyvaDex
                 {
                     if (ctrl.Visibility != Visibility.Collapsed)
                     {
-                        if (selectedFields.Count < 14)
-                            selectedFields.Add(ctrl.Tag as string);
+                        if (HMap.Count < 14)
+                            HMap.Add(ctrl.Tag as string);
                         else
                             ctrl.Visibility = Visibility.Collapsed;
                     }
@@ -416,7 +413,7 @@ namespace SyvaDex
                 return false;
             // Only BSE and NSE scrips can be paired. Any other exchange is refused before the
             // current watches are touched.
-            if (scrip.Exchange != NorenStores.ExchangeBSE && scrip.Exchange != NorenStores.ExchangeNSE)
+            if (scrip.Exchange != DataLiteral.STRING_BSE && scrip.Exchange != DataLiteral.STRING_NSE)
                 return false;
             //remove old 
             if (CurrentScrip != null && CurrentScrip.ScripInfo.UniqueKey != scrip.ScripInfo.UniqueKey)
@@ -424,11 +421,11 @@ namespace SyvaDex
                 // Old watches are released only when the key really changes. Re-selecting the same
                 // instrument keeps the existing registrations. All registrations are keyed by the
                 // window's hash code, and OnWindowClosing uses the same key to release them.
-                FeedScripWatcher.RemoveWatch(_feedBSEItemValues, _combSnapQuoteWindow.GetHashCode(), true);
-                FeedScripWatcher.RemoveWatch(_feedNSEItemValues, _combSnapQuoteWindow.GetHashCode(), true);
-                MarketWatchStore.UnsubscribeScrip(CurrentScrip, _combSnapQuoteWindow.GetHashCode(), false, false);
+                FeedScripWatcher.Remove(_feedBSEItemValues, _combSnapQuoteWindow.GetHashCode(), true);
+                FeedScripWatcher.Remove(_feedNSEItemValues, _combSnapQuoteWindow.GetHashCode(), true);
+                MarketWatchStore.UpdateSubscription(CurrentScrip, _combSnapQuoteWindow.GetHashCode(), false, false);
             }
-            var scrips = ScripsStore.GetScripsByKey(scrip.ScripInfo.UniqueKey);
+            var scrips = ScripsStore.GetPeers(scrip.ScripInfo.UniqueKey);
             // A null result means the key is unknown. At this point the old watches may already
             // have been released while CurrentScrip still names the old item.
             if (scrips == null)
@@ -438,11 +435,11 @@ namespace SyvaDex
             // If several entries share an exchange, the last one wins.
             foreach (var item in scrips)
             {
-                if (item.Exchange == NorenStores.ExchangeBSE)
+                if (item.Exchange == DataLiteral.STRING_BSE)
                 {
                     tempBSEitem = item;
                 }
-                else if (item.Exchange == NorenStores.ExchangeNSE)
+                else if (item.Exchange == DataLiteral.STRING_NSE)
                 {
                     tempNSEitem = item;
                 }
@@ -450,17 +447,17 @@ namespace SyvaDex
             // Both legs are required. A scrip listed on only one exchange cannot be shown here.
             if (tempBSEitem == null || tempNSEitem == null)
                 return false;
-            _feedBSEItemValues = FeedScripWatcher.AddWatch(tempBSEitem, _combSnapQuoteWindow.GetHashCode(), true);
-            _feedNSEItemValues = FeedScripWatcher.AddWatch(tempNSEitem, _combSnapQuoteWindow.GetHashCode(), true);
+            _feedBSEItemValues = FeedScripWatcher.Add(tempBSEitem, _combSnapQuoteWindow.GetHashCode(), true);
+            _feedNSEItemValues = FeedScripWatcher.Add(tempNSEitem, _combSnapQuoteWindow.GetHashCode(), true);
             if (_feedBSEItemValues == null || _feedNSEItemValues == null)
                 return false;
             // The session parameter chooses which leg becomes CurrentScrip. Only an exact match
             // with the NSE exchange name picks NSE. Any other value, or no parameter at all, picks
             // BSE.
-            if (NorenStores.userData.AppParams.ContainsKey(UFTConstants.SQDefaultExchange))
+            if (NorenStores.userData.ConfigStringValues.ContainsKey(UFTConstants.SQDefaultExchange))
             {
-                string exchange = NorenStores.userData.AppParams[UFTConstants.SQDefaultExchange];
-                CurrentScrip = exchange == NorenStores.ExchangeNSE ? tempNSEitem : tempBSEitem;
+                string exchange = NorenStores.userData.ConfigStringValues[UFTConstants.SQDefaultExchange];
+                CurrentScrip = exchange == DataLiteral.STRING_NSE ? tempNSEitem : tempBSEitem;
             }
             else
             {
@@ -469,9 +466,9 @@ namespace SyvaDex
 
             // CurrentScrip is the item used by search, subscription, depth and alerts, while both
             // feeds keep updating the panels.
-            _combSnapQuoteWindow.scripsearch.SelectScrip(CurrentScrip, true);
+            _combSnapQuoteWindow.scripNameSearch.SetScrip(CurrentScrip, true);
             feedTimer.Start();
-            MarketWatchStore.SubscribeScrip(CurrentScrip, _combSnapQuoteWindow.GetHashCode(), false, false, false);
+            MarketWatchStore.UpdateSubscription(CurrentScrip, _combSnapQuoteWindow.GetHashCode(), false, false, false);
             // Paints immediately instead of waiting for the first tick.
             UpdateFeed();
             return true;
@@ -493,11 +490,11 @@ namespace SyvaDex
                     // assigned by then are kept and the rest keep their previous values, because
                     // the catch swallows the error.
                     var col = item.Value.Split('|');
-                    BuyDark = UFT_Helper.ToBrush(col[0]);
-                    BuyAlternate = UFT_Helper.ToBrush(col[1]);
-                    SellDark = UFT_Helper.ToBrush(col[2]);
-                    SellAlternate = UFT_Helper.ToBrush(col[3]);
-                    TextForeground = UFT_Helper.ToBrush(col[4]);
+                    BuyDark = UFT_Helper.GetBrushFromID(col[0]);
+                    BuyAlternate = UFT_Helper.GetBrushFromID(col[1]);
+                    SellDark = UFT_Helper.GetBrushFromID(col[2]);
+                    SellAlternate = UFT_Helper.GetBrushFromID(col[3]);
+                    TextForeground = UFT_Helper.GetBrushFromID(col[4]);
                 }
                 catch (Exception)
                 {
@@ -532,7 +529,7 @@ namespace SyvaDex
             // so keyboard input does not stay in a hidden box.
             if (bShowScripsearch)
             {
-                _combSnapQuoteWindow.scripsearch.FocusSearchBox();
+                _combSnapQuoteWindow.scripNameSearch.FocusSearchText(true);
             }
             else
             {
@@ -548,7 +545,7 @@ namespace SyvaDex
         /// </summary>
         public void ItemKeyUp()
         {
-            MarketWatchItem selScrip = _combSnapQuoteWindow.scripsearch.GetSelectedScrip();
+            MarketWatchItem selScrip = _combSnapQuoteWindow.scripNameSearch.GetSelectedItem();
             if (selScrip == null)
                 return;
             SetScrip(selScrip);
@@ -561,18 +558,18 @@ namespace SyvaDex
 
         private void OnSettingsClicked()
         {
-            // Passes this view model so the chooser can change selectedFields and the grids
+            // Passes this view model so the chooser can change HMap and the grids
             // directly.
-            NorenStores.PluginHost.Invoke(UFTConstants.SQFieldChooserPlugin, new object[] { this });
+            NorenStores.uft_GCommands.acig(DataLiteral.CMD_SQ_SETTINGS, new object[] { this });
         }
         public void OnInvoke20Depth(object obj)
         {
             // Passes CurrentScrip, which is null until a SetScrip call succeeds.
-            NorenStores.PluginHost.Invoke(UFTConstants.MarketDepthPlugin, new object[] { CurrentScrip });
+            NorenStores.uft_GCommands.acig(DataLiteral.CMD_INVOKE_20DEPTH, new object[] { CurrentScrip });
         }
         public void OnInvokeScripAlert(object obj)
         {
-            NorenStores.PluginHost.Invoke(UFTConstants.ScripAlertPlugin, new object[] { CurrentScrip });
+            NorenStores.uft_GCommands.acig(DataLiteral.CMD_SCRIP_ALERT, new object[] { CurrentScrip });
         }
 
         /// <summary>
@@ -585,164 +582,164 @@ namespace SyvaDex
             CombSnapQuoteWindow w = _combSnapQuoteWindow;
             if (_feedBSEItemValues != null)
             {
-                if (w.lblSym.Text != _feedBSEItemValues.MarketWatchItemLive.TradingSymbol)
-                    w.lblSym.Text = _feedBSEItemValues.MarketWatchItemLive.TradingSymbol;
-                if (w.text.Text != _feedBSEItemValues.Charges)
-                    w.text.Text = _feedBSEItemValues.Charges;
-                if (w.text1.Text != _feedBSEItemValues.Charges2)
-                    w.text1.Text = _feedBSEItemValues.Charges2;
-                if (w.text2.Text != _feedBSEItemValues.Charges3)
-                    w.text2.Text = _feedBSEItemValues.Charges3;
-                if (w.text3.Text != _feedBSEItemValues.Charges4)
-                    w.text3.Text = _feedBSEItemValues.Charges4;
-                if (w.text4.Text != _feedBSEItemValues.Charges5)
-                    w.text4.Text = _feedBSEItemValues.Charges5;
+                if (w.lblSym.Text != _feedBSEItemValues.Scrip.TradingSymbol)
+                    w.lblSym.Text = _feedBSEItemValues.Scrip.TradingSymbol;
+                if (w.text.Text != _feedBSEItemValues.Text01)
+                    w.text.Text = _feedBSEItemValues.Text01;
+                if (w.text1.Text != _feedBSEItemValues.Text02)
+                    w.text1.Text = _feedBSEItemValues.Text02;
+                if (w.text2.Text != _feedBSEItemValues.Text03)
+                    w.text2.Text = _feedBSEItemValues.Text03;
+                if (w.text3.Text != _feedBSEItemValues.Text04)
+                    w.text3.Text = _feedBSEItemValues.Text04;
+                if (w.text4.Text != _feedBSEItemValues.Text05)
+                    w.text4.Text = _feedBSEItemValues.Text05;
                 if (w.text5.Text != _feedBSEItemValues.DayRange)
                     w.text5.Text = _feedBSEItemValues.DayRange;
-                if (w.text6.Text != _feedBSEItemValues.Charges6)
-                    w.text6.Text = _feedBSEItemValues.Charges6;
-                if (w.text7.Text != _feedBSEItemValues.Charges7)
-                    w.text7.Text = _feedBSEItemValues.Charges7;
-                if (w.text8.Text != _feedBSEItemValues.Charges8)
-                    w.text8.Text = _feedBSEItemValues.Charges8;
-                if (w.text9.Text != _feedBSEItemValues.Charges9)
-                    w.text9.Text = _feedBSEItemValues.Charges9;
-                if (w.text10.Text != _feedBSEItemValues.Charges10)
-                    w.text10.Text = _feedBSEItemValues.Charges10;
-                if (w.text11.Text != _feedBSEItemValues.Charges11)
-                    w.text11.Text = _feedBSEItemValues.Charges11;
-                if (w.text13.Text != _feedBSEItemValues.DayLow)
-                    w.text13.Text = _feedBSEItemValues.DayLow;
-                if (w.text14.Text != _feedBSEItemValues.DayHigh)
-                    w.text14.Text = _feedBSEItemValues.DayHigh;
-                if (w.text15.Text != _feedBSEItemValues.Charges12)
-                    w.text15.Text = _feedBSEItemValues.Charges12;
-                if (w.text16.Text != _feedBSEItemValues.Charges13)
-                    w.text16.Text = _feedBSEItemValues.Charges13;
-                if (w.text17.Text != _feedBSEItemValues.Charges14)
-                    w.text17.Text = _feedBSEItemValues.Charges14;
-                if (w.TxtC15.Text != _feedBSEItemValues.Charges15)
-                    w.TxtC15.Text = _feedBSEItemValues.Charges15;
-                if (w.text19.Text != _feedBSEItemValues.Charges16)
-                    w.text19.Text = _feedBSEItemValues.Charges16;
-                if (w.text22.Text != _feedBSEItemValues.DayVwap)
-                    w.text22.Text = _feedBSEItemValues.DayVwap;
-                if (w.text23.Text != _feedBSEItemValues.Charges17)
-                    w.text23.Text = _feedBSEItemValues.Charges17;
-                if (w.text24.Text != _feedBSEItemValues.Charges18)
-                    w.text24.Text = _feedBSEItemValues.Charges18;
-                if (w.text26.Text != _feedBSEItemValues.Charges20)
-                    w.text26.Text = _feedBSEItemValues.Charges20;
-                if (w.text29.Text != _feedBSEItemValues.Charges23)
-                    w.text29.Text = _feedBSEItemValues.Charges23;
-                if (w.text37.Text != _feedBSEItemValues.Charges29)
-                    w.text37.Text = _feedBSEItemValues.Charges29;
-                if (w.text36.Text != _feedBSEItemValues.Charges28)
-                    w.text36.Text = _feedBSEItemValues.Charges28;
-                if (w.text38.Text != _feedBSEItemValues.Charges30)
-                    w.text38.Text = _feedBSEItemValues.Charges30;
-                if (w.txtC5Small.Text != _feedBSEItemValues.Charges24)
-                    w.txtC5Small.Text = _feedBSEItemValues.Charges24;
-                if (w.txtC34.Text != _feedBSEItemValues.Charges27)
-                    w.txtC34.Text = _feedBSEItemValues.Charges27;
-                if (w.text12.Text != _feedBSEItemValues.Charges31)
-                    w.text12.Text = _feedBSEItemValues.Charges31;
-                if (w.text18.Text != _feedBSEItemValues.Charges32)
-                    w.text18.Text = _feedBSEItemValues.Charges32;
-                if (w.text20.Text != _feedBSEItemValues.Charges33)
-                    w.text20.Text = _feedBSEItemValues.Charges33;
+                if (w.text6.Text != _feedBSEItemValues.Text06)
+                    w.text6.Text = _feedBSEItemValues.Text06;
+                if (w.text7.Text != _feedBSEItemValues.Text07)
+                    w.text7.Text = _feedBSEItemValues.Text07;
+                if (w.text8.Text != _feedBSEItemValues.Text08)
+                    w.text8.Text = _feedBSEItemValues.Text08;
+                if (w.text9.Text != _feedBSEItemValues.Text09)
+                    w.text9.Text = _feedBSEItemValues.Text09;
+                if (w.text10.Text != _feedBSEItemValues.Text10)
+                    w.text10.Text = _feedBSEItemValues.Text10;
+                if (w.text11.Text != _feedBSEItemValues.Text11)
+                    w.text11.Text = _feedBSEItemValues.Text11;
+                if (w.text13.Text != _feedBSEItemValues.Text37)
+                    w.text13.Text = _feedBSEItemValues.Text37;
+                if (w.text14.Text != _feedBSEItemValues.Text36)
+                    w.text14.Text = _feedBSEItemValues.Text36;
+                if (w.text15.Text != _feedBSEItemValues.Text12)
+                    w.text15.Text = _feedBSEItemValues.Text12;
+                if (w.text16.Text != _feedBSEItemValues.Text13)
+                    w.text16.Text = _feedBSEItemValues.Text13;
+                if (w.text17.Text != _feedBSEItemValues.Text14)
+                    w.text17.Text = _feedBSEItemValues.Text14;
+                if (w.TxtC15.Text != _feedBSEItemValues.Text15)
+                    w.TxtC15.Text = _feedBSEItemValues.Text15;
+                if (w.text19.Text != _feedBSEItemValues.Text16)
+                    w.text19.Text = _feedBSEItemValues.Text16;
+                if (w.text22.Text != _feedBSEItemValues.Text41)
+                    w.text22.Text = _feedBSEItemValues.Text41;
+                if (w.text23.Text != _feedBSEItemValues.Text17)
+                    w.text23.Text = _feedBSEItemValues.Text17;
+                if (w.text24.Text != _feedBSEItemValues.Text18)
+                    w.text24.Text = _feedBSEItemValues.Text18;
+                if (w.text26.Text != _feedBSEItemValues.Text19)
+                    w.text26.Text = _feedBSEItemValues.Text19;
+                if (w.text29.Text != _feedBSEItemValues.Text21)
+                    w.text29.Text = _feedBSEItemValues.Text21;
+                if (w.text37.Text != _feedBSEItemValues.Text47)
+                    w.text37.Text = _feedBSEItemValues.Text47;
+                if (w.text36.Text != _feedBSEItemValues.Text48)
+                    w.text36.Text = _feedBSEItemValues.Text48;
+                if (w.text38.Text != _feedBSEItemValues.Text26)
+                    w.text38.Text = _feedBSEItemValues.Text26;
+                if (w.txtC5Small.Text != _feedBSEItemValues.Text22)
+                    w.txtC5Small.Text = _feedBSEItemValues.Text22;
+                if (w.txtC34.Text != _feedBSEItemValues.Text25)
+                    w.txtC34.Text = _feedBSEItemValues.Text25;
+                if (w.text12.Text != _feedBSEItemValues.Text27)
+                    w.text12.Text = _feedBSEItemValues.Text27;
+                if (w.text18.Text != _feedBSEItemValues.Text28)
+                    w.text18.Text = _feedBSEItemValues.Text28;
+                if (w.text20.Text != _feedBSEItemValues.Text29)
+                    w.text20.Text = _feedBSEItemValues.Text29;
                 // The gate is ccControl, and text21 is written with it. If text21 is ever set
-                // elsewhere it is only corrected on the next change of this value. Charges34 is
+                // elsewhere it is only corrected on the next change of this value. Text44 is
                 // also copied to text35 further down.
-                if (w.ccControl.Text != _feedBSEItemValues.Charges34)
+                if (w.ccControl.Text != _feedBSEItemValues.Text44)
                 {
-                    w.text21.Text = _feedBSEItemValues.Charges34;
-                    w.ccControl.Text = _feedBSEItemValues.Charges34;
+                    w.text21.Text = _feedBSEItemValues.Text44;
+                    w.ccControl.Text = _feedBSEItemValues.Text44;
                 }
-                if (w.text25.Text != _feedBSEItemValues.Charges35)
-                    w.text25.Text = _feedBSEItemValues.Charges35;
-                if (w.text28.Text != _feedBSEItemValues.Charges36)
-                    w.text28.Text = _feedBSEItemValues.Charges36;
-                if (w.text30.Text != _feedBSEItemValues.Charges37)
-                    w.text30.Text = _feedBSEItemValues.Charges37;
-                if (w.text31.Text != _feedBSEItemValues.Charges38)
-                    w.text31.Text = _feedBSEItemValues.Charges38;
-                if (w.text32.Text != _feedBSEItemValues.Charges39)
-                    w.text32.Text = _feedBSEItemValues.Charges39;
-                if (w.text33.Text != _feedBSEItemValues.Charges40)
-                    w.text33.Text = _feedBSEItemValues.Charges40;
-                if (w.text34.Text != _feedBSEItemValues.Charges41)
-                    w.text34.Text = _feedBSEItemValues.Charges41;
-                if (w.text35.Text != _feedBSEItemValues.Charges34)
-                    w.text35.Text = _feedBSEItemValues.Charges34;
-                if (w.text39.Text != _feedBSEItemValues.Charges42)
-                    w.text39.Text = _feedBSEItemValues.Charges42;
+                if (w.text25.Text != _feedBSEItemValues.Text30)
+                    w.text25.Text = _feedBSEItemValues.Text30;
+                if (w.text28.Text != _feedBSEItemValues.Text31)
+                    w.text28.Text = _feedBSEItemValues.Text31;
+                if (w.text30.Text != _feedBSEItemValues.Text32)
+                    w.text30.Text = _feedBSEItemValues.Text32;
+                if (w.text31.Text != _feedBSEItemValues.Text34)
+                    w.text31.Text = _feedBSEItemValues.Text34;
+                if (w.text32.Text != _feedBSEItemValues.Text35)
+                    w.text32.Text = _feedBSEItemValues.Text35;
+                if (w.text33.Text != _feedBSEItemValues.Text38)
+                    w.text33.Text = _feedBSEItemValues.Text38;
+                if (w.text34.Text != _feedBSEItemValues.Text39)
+                    w.text34.Text = _feedBSEItemValues.Text39;
+                if (w.text35.Text != _feedBSEItemValues.Text44)
+                    w.text35.Text = _feedBSEItemValues.Text44;
+                if (w.text39.Text != _feedBSEItemValues.Text40)
+                    w.text39.Text = _feedBSEItemValues.Text40;
                 if (_feedBSEItemValues.ExtendedHrAfterMktVisibility != w.gridExtendedHrAfterMktBSE.Visibility)
                     w.gridExtendedHrAfterMktBSE.Visibility = _feedBSEItemValues.ExtendedHrAfterMktVisibility;
                 if (_feedBSEItemValues.ExtendedHrBeforeMktVisibility != w.gridExtendedHrBeforeMktBSE.Visibility)
                     w.gridExtendedHrBeforeMktBSE.Visibility = _feedBSEItemValues.ExtendedHrBeforeMktVisibility;
-                if (w.textB.Text != _feedBSEItemValues.Charges22)
-                    w.textB.Text = _feedBSEItemValues.Charges22;
-                if (w.textE.Text != _feedBSEItemValues.Charges25)
-                    w.textE.Text = _feedBSEItemValues.Charges25;
-                if (w.textG.Text != _feedBSEItemValues.Charges26)
-                    w.textG.Text = _feedBSEItemValues.Charges26;
+                if (w.textB.Text != _feedBSEItemValues.Text20)
+                    w.textB.Text = _feedBSEItemValues.Text20;
+                if (w.textE.Text != _feedBSEItemValues.Text23)
+                    w.textE.Text = _feedBSEItemValues.Text23;
+                if (w.textG.Text != _feedBSEItemValues.Text24)
+                    w.textG.Text = _feedBSEItemValues.Text24;
                 // The image and foreground change only when this text changes. An up or down
                 // change with the same text does not recolour.
-                if (w.txtItemName.Text != _feedBSEItemValues.Charges21)
+                if (w.txtItemName.Text != _feedBSEItemValues.Text33)
                 {
-                    w.txtLTP.Text = _feedBSEItemValues.Charges21;
-                    w.txtItemName.Text = _feedBSEItemValues.Charges21;
-                    w.imgOI_Rel.Source = _feedBSEItemValues.ChangeImage;
-                    w.wrpnlItemName.SetValue(TextElement.ForegroundProperty, _feedBSEItemValues.ChangeForeground);
+                    w.txtLTP.Text = _feedBSEItemValues.Text33;
+                    w.txtItemName.Text = _feedBSEItemValues.Text33;
+                    w.imgOI_Rel.Source = _feedBSEItemValues.Icon;
+                    w.wrpnlItemName.SetValue(TextElement.ForegroundProperty, _feedBSEItemValues.RowBrush);
                 }
                 // The value is also shown in brackets with a percent sign. For example, "1.25"
                 // becomes "(1.25%)".
-                if (w.lblItemPrc.Text != _feedBSEItemValues.Charges19)
+                if (w.lblItemPrc.Text != _feedBSEItemValues.Text45)
                 {
-                    w.lblC20Big.Text = $"({_feedBSEItemValues.Charges19}%)";
-                    w.lblItemPrc.Text = _feedBSEItemValues.Charges19;
+                    w.lblC20Big.Text = $"({_feedBSEItemValues.Text45}%)";
+                    w.lblItemPrc.Text = _feedBSEItemValues.Text45;
                 }
-                if (w.text27.Text != _feedBSEItemValues.Charges43)
-                    w.text27.Text = _feedBSEItemValues.Charges43;
-                if (w.lblOIChange.Text != _feedBSEItemValues.Charges44)
-                    w.lblOIChange.Text = _feedBSEItemValues.Charges44;
-                if (w.lblOIChangePerc.Text != _feedBSEItemValues.Charges45)
-                    w.lblOIChangePerc.Text = _feedBSEItemValues.Charges45;
-                if (w.lblOIChangePercSmall.Text != _feedBSEItemValues.Charges46)
-                    w.lblOIChangePercSmall.Text = _feedBSEItemValues.Charges46;
-                if (w.lblVolChange.Text != _feedBSEItemValues.Charges47)
-                    w.lblVolChange.Text = _feedBSEItemValues.Charges47;
-                if (w.lblVolChangePerc.Text != _feedBSEItemValues.Charges48)
-                    w.lblVolChangePerc.Text = _feedBSEItemValues.Charges48;
-                if (w.lblC15.Text != _feedBSEItemValues.Charges49)
-                    w.lblC15.Text = _feedBSEItemValues.Charges49;
-                if (w.lblLow.Text != _feedBSEItemValues.Charges50)
-                    w.lblLow.Text = _feedBSEItemValues.Charges50;
-                if (w.lblHigh.Text != _feedBSEItemValues.Charges51)
-                    w.lblHigh.Text = _feedBSEItemValues.Charges51;
-                if (w.lbl20Big.Text != _feedBSEItemValues.Charges52)
-                    w.lbl20Big.Text = _feedBSEItemValues.Charges52;
-                if (w.text40.Text != _feedBSEItemValues.Charges53)
-                    w.text40.Text = _feedBSEItemValues.Charges53;
-                if (w.text41.Text != _feedBSEItemValues.Charges54)
-                    w.text41.Text = _feedBSEItemValues.Charges54;
-                if (w.text42.Text != _feedBSEItemValues.Charges55)
-                    w.text42.Text = _feedBSEItemValues.Charges55;
-                if (w.text43.Text != _feedBSEItemValues.Charges56)
-                    w.text43.Text = _feedBSEItemValues.Charges56;
-                if (w.text44.Text != _feedBSEItemValues.Charges57)
-                    w.text44.Text = _feedBSEItemValues.Charges57;
-                if (w.text45.Text != _feedBSEItemValues.Charges58)
-                    w.text45.Text = _feedBSEItemValues.Charges58;
-                if (w.text46.Text != _feedBSEItemValues.Charges59)
-                    w.text46.Text = _feedBSEItemValues.Charges59;
-                if (w.text47.Text != _feedBSEItemValues.Charges60)
-                    w.text47.Text = _feedBSEItemValues.Charges60;
-                if (w.text48.Text != _feedBSEItemValues.Charges61)
-                    w.text48.Text = _feedBSEItemValues.Charges61;
-                if (w.text49.Text != _feedBSEItemValues.Charges62)
-                    w.text49.Text = _feedBSEItemValues.Charges62;
+                if (w.text27.Text != _feedBSEItemValues.Text49)
+                    w.text27.Text = _feedBSEItemValues.Text49;
+                if (w.lblOIChange.Text != _feedBSEItemValues.Text46)
+                    w.lblOIChange.Text = _feedBSEItemValues.Text46;
+                if (w.lblOIChangePerc.Text != _feedBSEItemValues.Text53)
+                    w.lblOIChangePerc.Text = _feedBSEItemValues.Text53;
+                if (w.lblOIChangePercSmall.Text != _feedBSEItemValues.Text54)
+                    w.lblOIChangePercSmall.Text = _feedBSEItemValues.Text54;
+                if (w.lblVolChange.Text != _feedBSEItemValues.Text42)
+                    w.lblVolChange.Text = _feedBSEItemValues.Text42;
+                if (w.lblVolChangePerc.Text != _feedBSEItemValues.Text43)
+                    w.lblVolChangePerc.Text = _feedBSEItemValues.Text43;
+                if (w.lblC15.Text != _feedBSEItemValues.Text50)
+                    w.lblC15.Text = _feedBSEItemValues.Text50;
+                if (w.lblLow.Text != _feedBSEItemValues.Text52)
+                    w.lblLow.Text = _feedBSEItemValues.Text52;
+                if (w.lblHigh.Text != _feedBSEItemValues.Text51)
+                    w.lblHigh.Text = _feedBSEItemValues.Text51;
+                if (w.lbl20Big.Text != _feedBSEItemValues.Text55)
+                    w.lbl20Big.Text = _feedBSEItemValues.Text55;
+                if (w.text40.Text != _feedBSEItemValues.Text56)
+                    w.text40.Text = _feedBSEItemValues.Text56;
+                if (w.text41.Text != _feedBSEItemValues.Text57)
+                    w.text41.Text = _feedBSEItemValues.Text57;
+                if (w.text42.Text != _feedBSEItemValues.Text58)
+                    w.text42.Text = _feedBSEItemValues.Text58;
+                if (w.text43.Text != _feedBSEItemValues.Text59)
+                    w.text43.Text = _feedBSEItemValues.Text59;
+                if (w.text44.Text != _feedBSEItemValues.Text60)
+                    w.text44.Text = _feedBSEItemValues.Text60;
+                if (w.text45.Text != _feedBSEItemValues.Text61)
+                    w.text45.Text = _feedBSEItemValues.Text61;
+                if (w.text46.Text != _feedBSEItemValues.Text62)
+                    w.text46.Text = _feedBSEItemValues.Text62;
+                if (w.text47.Text != _feedBSEItemValues.Text63)
+                    w.text47.Text = _feedBSEItemValues.Text63;
+                if (w.text48.Text != _feedBSEItemValues.Text64)
+                    w.text48.Text = _feedBSEItemValues.Text64;
+                if (w.text49.Text != _feedBSEItemValues.Text65)
+                    w.text49.Text = _feedBSEItemValues.Text65;
 
                 // The instrument row is rewritten on every tick, not only on change. It is shown
                 // only when a suffix exists and reads "prefix-suffix".
@@ -760,159 +757,159 @@ namespace SyvaDex
 
             if (_feedNSEItemValues != null)
             {
-                if (w.lblSymBig.Text != _feedNSEItemValues.MarketWatchItemLive.TradingSymbol)
-                    w.lblSymBig.Text = _feedNSEItemValues.MarketWatchItemLive.TradingSymbol;
-                if (w.NSEtxtC7Big.Text != _feedNSEItemValues.Charges)
-                    w.NSEtxtC7Big.Text = _feedNSEItemValues.Charges;
-                if (w.NSEtxtC1Small.Text != _feedNSEItemValues.Charges2)
-                    w.NSEtxtC1Small.Text = _feedNSEItemValues.Charges2;
-                if (w.NSEtxtC2Small.Text != _feedNSEItemValues.Charges3)
-                    w.NSEtxtC2Small.Text = _feedNSEItemValues.Charges3;
-                if (w.NSEtxtC3Small.Text != _feedNSEItemValues.Charges4)
-                    w.NSEtxtC3Small.Text = _feedNSEItemValues.Charges4;
-                if (w.NSEtxtC4Small.Text != _feedNSEItemValues.Charges5)
-                    w.NSEtxtC4Small.Text = _feedNSEItemValues.Charges5;
+                if (w.lblSymBig.Text != _feedNSEItemValues.Scrip.TradingSymbol)
+                    w.lblSymBig.Text = _feedNSEItemValues.Scrip.TradingSymbol;
+                if (w.NSEtxtC7Big.Text != _feedNSEItemValues.Text01)
+                    w.NSEtxtC7Big.Text = _feedNSEItemValues.Text01;
+                if (w.NSEtxtC1Small.Text != _feedNSEItemValues.Text02)
+                    w.NSEtxtC1Small.Text = _feedNSEItemValues.Text02;
+                if (w.NSEtxtC2Small.Text != _feedNSEItemValues.Text03)
+                    w.NSEtxtC2Small.Text = _feedNSEItemValues.Text03;
+                if (w.NSEtxtC3Small.Text != _feedNSEItemValues.Text04)
+                    w.NSEtxtC3Small.Text = _feedNSEItemValues.Text04;
+                if (w.NSEtxtC4Small.Text != _feedNSEItemValues.Text05)
+                    w.NSEtxtC4Small.Text = _feedNSEItemValues.Text05;
                 if (w.NSEtxtC5Small.Text != _feedNSEItemValues.DayRange)
                     w.NSEtxtC5Small.Text = _feedNSEItemValues.DayRange;
-                if (w.NSEtxtc6Small.Text != _feedNSEItemValues.Charges6)
-                    w.NSEtxtc6Small.Text = _feedNSEItemValues.Charges6;
-                if (w.NSEtxtC7Small.Text != _feedNSEItemValues.Charges7)
-                    w.NSEtxtC7Small.Text = _feedNSEItemValues.Charges7;
-                if (w.NSEtxtC8Small.Text != _feedNSEItemValues.Charges8)
-                    w.NSEtxtC8Small.Text = _feedNSEItemValues.Charges8;
-                if (w.NSEtxtC9Small.Text != _feedNSEItemValues.Charges9)
-                    w.NSEtxtC9Small.Text = _feedNSEItemValues.Charges9;
-                if (w.NSEtxtC10Small.Text != _feedNSEItemValues.Charges10)
-                    w.NSEtxtC10Small.Text = _feedNSEItemValues.Charges10;
-                if (w.NSEtxtC11Small.Text != _feedNSEItemValues.Charges11)
-                    w.NSEtxtC11Small.Text = _feedNSEItemValues.Charges11;
-                if (w.txtC5Small1.Text != _feedNSEItemValues.DayLow)
-                    w.txtC5Small1.Text = _feedNSEItemValues.DayLow;
-                if (w.txtC6Small.Text != _feedNSEItemValues.DayHigh)
-                    w.txtC6Small.Text = _feedNSEItemValues.DayHigh;
-                if (w.txtC20Small.Text != _feedNSEItemValues.Charges12)
-                    w.txtC20Small.Text = _feedNSEItemValues.Charges12;
-                if (w.TxtC2_1Small.Text != _feedNSEItemValues.Charges13)
-                    w.TxtC2_1Small.Text = _feedNSEItemValues.Charges13;
-                if (w.txtC3_1Small.Text != _feedNSEItemValues.Charges14)
-                    w.txtC3_1Small.Text = _feedNSEItemValues.Charges14;
-                if (w.txtC4_1Small.Text != _feedNSEItemValues.Charges15)
-                    w.txtC4_1Small.Text = _feedNSEItemValues.Charges15;
-                if (w.TxtC5_1Small.Text != _feedNSEItemValues.Charges16)
-                    w.TxtC5_1Small.Text = _feedNSEItemValues.Charges16;
-                if (w.txtC8_1Small.Text != _feedNSEItemValues.DayVwap)
-                    w.txtC8_1Small.Text = _feedNSEItemValues.DayVwap;
-                if (w.txtC3_2Med.Text != _feedNSEItemValues.Charges17)
-                    w.txtC3_2Med.Text = _feedNSEItemValues.Charges17;
-                if (w.txtC4_2Med.Text != _feedNSEItemValues.Charges18)
-                    w.txtC4_2Med.Text = _feedNSEItemValues.Charges18;
-                if (w.txtC4_2Med2.Text != _feedNSEItemValues.Charges20)
-                    w.txtC4_2Med2.Text = _feedNSEItemValues.Charges20;
-                if (w.txtC22.Text != _feedNSEItemValues.Charges23)
-                    w.txtC22.Text = _feedNSEItemValues.Charges23;
-                if (w.NSEtxtHigh.Text != _feedNSEItemValues.Charges29)
-                    w.NSEtxtHigh.Text = _feedNSEItemValues.Charges29;
-                if (w.NSEtxtLow.Text != _feedNSEItemValues.Charges28)
-                    w.NSEtxtLow.Text = _feedNSEItemValues.Charges28;
-                if (w.TxtBig26.Text != _feedNSEItemValues.Charges30)
-                    w.TxtBig26.Text = _feedNSEItemValues.Charges30;
-                if (w.txtC6Small1.Text != _feedNSEItemValues.Charges24)
-                    w.txtC6Small1.Text = _feedNSEItemValues.Charges24;
-                if (w.txtC9_7Small2.Text != _feedNSEItemValues.Charges27)
-                    w.txtC9_7Small2.Text = _feedNSEItemValues.Charges27;
-                if (w.NSEtxt12.Text != _feedNSEItemValues.Charges31)
-                    w.NSEtxt12.Text = _feedNSEItemValues.Charges31;
-                if (w.NSEtxt18.Text != _feedNSEItemValues.Charges32)
-                    w.NSEtxt18.Text = _feedNSEItemValues.Charges32;
-                if (w.NSEtxt20.Text != _feedNSEItemValues.Charges33)
-                    w.NSEtxt20.Text = _feedNSEItemValues.Charges33;
+                if (w.NSEtxtc6Small.Text != _feedNSEItemValues.Text06)
+                    w.NSEtxtc6Small.Text = _feedNSEItemValues.Text06;
+                if (w.NSEtxtC7Small.Text != _feedNSEItemValues.Text07)
+                    w.NSEtxtC7Small.Text = _feedNSEItemValues.Text07;
+                if (w.NSEtxtC8Small.Text != _feedNSEItemValues.Text08)
+                    w.NSEtxtC8Small.Text = _feedNSEItemValues.Text08;
+                if (w.NSEtxtC9Small.Text != _feedNSEItemValues.Text09)
+                    w.NSEtxtC9Small.Text = _feedNSEItemValues.Text09;
+                if (w.NSEtxtC10Small.Text != _feedNSEItemValues.Text10)
+                    w.NSEtxtC10Small.Text = _feedNSEItemValues.Text10;
+                if (w.NSEtxtC11Small.Text != _feedNSEItemValues.Text11)
+                    w.NSEtxtC11Small.Text = _feedNSEItemValues.Text11;
+                if (w.txtC5Small1.Text != _feedNSEItemValues.Text37)
+                    w.txtC5Small1.Text = _feedNSEItemValues.Text37;
+                if (w.txtC6Small.Text != _feedNSEItemValues.Text36)
+                    w.txtC6Small.Text = _feedNSEItemValues.Text36;
+                if (w.txtC20Small.Text != _feedNSEItemValues.Text12)
+                    w.txtC20Small.Text = _feedNSEItemValues.Text12;
+                if (w.TxtC2_1Small.Text != _feedNSEItemValues.Text13)
+                    w.TxtC2_1Small.Text = _feedNSEItemValues.Text13;
+                if (w.txtC3_1Small.Text != _feedNSEItemValues.Text14)
+                    w.txtC3_1Small.Text = _feedNSEItemValues.Text14;
+                if (w.txtC4_1Small.Text != _feedNSEItemValues.Text15)
+                    w.txtC4_1Small.Text = _feedNSEItemValues.Text15;
+                if (w.TxtC5_1Small.Text != _feedNSEItemValues.Text16)
+                    w.TxtC5_1Small.Text = _feedNSEItemValues.Text16;
+                if (w.txtC8_1Small.Text != _feedNSEItemValues.Text41)
+                    w.txtC8_1Small.Text = _feedNSEItemValues.Text41;
+                if (w.txtC3_2Med.Text != _feedNSEItemValues.Text17)
+                    w.txtC3_2Med.Text = _feedNSEItemValues.Text17;
+                if (w.txtC4_2Med.Text != _feedNSEItemValues.Text18)
+                    w.txtC4_2Med.Text = _feedNSEItemValues.Text18;
+                if (w.txtC4_2Med2.Text != _feedNSEItemValues.Text19)
+                    w.txtC4_2Med2.Text = _feedNSEItemValues.Text19;
+                if (w.txtC22.Text != _feedNSEItemValues.Text21)
+                    w.txtC22.Text = _feedNSEItemValues.Text21;
+                if (w.NSEtxtHigh.Text != _feedNSEItemValues.Text47)
+                    w.NSEtxtHigh.Text = _feedNSEItemValues.Text47;
+                if (w.NSEtxtLow.Text != _feedNSEItemValues.Text48)
+                    w.NSEtxtLow.Text = _feedNSEItemValues.Text48;
+                if (w.TxtBig26.Text != _feedNSEItemValues.Text26)
+                    w.TxtBig26.Text = _feedNSEItemValues.Text26;
+                if (w.txtC6Small1.Text != _feedNSEItemValues.Text22)
+                    w.txtC6Small1.Text = _feedNSEItemValues.Text22;
+                if (w.txtC9_7Small2.Text != _feedNSEItemValues.Text25)
+                    w.txtC9_7Small2.Text = _feedNSEItemValues.Text25;
+                if (w.NSEtxt12.Text != _feedNSEItemValues.Text27)
+                    w.NSEtxt12.Text = _feedNSEItemValues.Text27;
+                if (w.NSEtxt18.Text != _feedNSEItemValues.Text28)
+                    w.NSEtxt18.Text = _feedNSEItemValues.Text28;
+                if (w.NSEtxt20.Text != _feedNSEItemValues.Text29)
+                    w.NSEtxt20.Text = _feedNSEItemValues.Text29;
                 // Same paired update as the BSE ccControl block, gated on NSEtxtCC.
-                if (w.NSEtxtCC.Text != _feedNSEItemValues.Charges34)
+                if (w.NSEtxtCC.Text != _feedNSEItemValues.Text44)
                 {
-                    w.NSEtxt21.Text = _feedNSEItemValues.Charges34;
-                    w.NSEtxtCC.Text = _feedNSEItemValues.Charges34;
+                    w.NSEtxt21.Text = _feedNSEItemValues.Text44;
+                    w.NSEtxtCC.Text = _feedNSEItemValues.Text44;
                 }
-                if (w.NSEtxt25.Text != _feedNSEItemValues.Charges35)
-                    w.NSEtxt25.Text = _feedNSEItemValues.Charges35;
-                if (w.NSEtxt28.Text != _feedNSEItemValues.Charges36)
-                    w.NSEtxt28.Text = _feedNSEItemValues.Charges36;
-                if (w.NSEtxt30.Text != _feedNSEItemValues.Charges37)
-                    w.NSEtxt30.Text = _feedNSEItemValues.Charges37;
-                if (w.NSEtxt31.Text != _feedNSEItemValues.Charges38)
-                    w.NSEtxt31.Text = _feedNSEItemValues.Charges38;
-                if (w.NSEtxt32.Text != _feedNSEItemValues.Charges39)
-                    w.NSEtxt32.Text = _feedNSEItemValues.Charges39;
-                if (w.NSEtxt33.Text != _feedNSEItemValues.Charges40)
-                    w.NSEtxt33.Text = _feedNSEItemValues.Charges40;
-                if (w.NSEtxt34.Text != _feedNSEItemValues.Charges41)
-                    w.NSEtxt34.Text = _feedNSEItemValues.Charges41;
-                if (w.NSEtxt35.Text != _feedNSEItemValues.Charges34)
-                    w.NSEtxt35.Text = _feedNSEItemValues.Charges34;
-                if (w.NSEtxt39.Text != _feedNSEItemValues.Charges42)
-                    w.NSEtxt39.Text = _feedNSEItemValues.Charges42;
+                if (w.NSEtxt25.Text != _feedNSEItemValues.Text30)
+                    w.NSEtxt25.Text = _feedNSEItemValues.Text30;
+                if (w.NSEtxt28.Text != _feedNSEItemValues.Text31)
+                    w.NSEtxt28.Text = _feedNSEItemValues.Text31;
+                if (w.NSEtxt30.Text != _feedNSEItemValues.Text32)
+                    w.NSEtxt30.Text = _feedNSEItemValues.Text32;
+                if (w.NSEtxt31.Text != _feedNSEItemValues.Text34)
+                    w.NSEtxt31.Text = _feedNSEItemValues.Text34;
+                if (w.NSEtxt32.Text != _feedNSEItemValues.Text35)
+                    w.NSEtxt32.Text = _feedNSEItemValues.Text35;
+                if (w.NSEtxt33.Text != _feedNSEItemValues.Text38)
+                    w.NSEtxt33.Text = _feedNSEItemValues.Text38;
+                if (w.NSEtxt34.Text != _feedNSEItemValues.Text39)
+                    w.NSEtxt34.Text = _feedNSEItemValues.Text39;
+                if (w.NSEtxt35.Text != _feedNSEItemValues.Text44)
+                    w.NSEtxt35.Text = _feedNSEItemValues.Text44;
+                if (w.NSEtxt39.Text != _feedNSEItemValues.Text40)
+                    w.NSEtxt39.Text = _feedNSEItemValues.Text40;
                 if (_feedNSEItemValues.ExtendedHrAfterMktVisibility != w.gridExtendedHrAfterMktNSE.Visibility)
                     w.gridExtendedHrAfterMktNSE.Visibility = _feedNSEItemValues.ExtendedHrAfterMktVisibility;
                 if (_feedNSEItemValues.ExtendedHrBeforeMktVisibility != w.gridExtendedHrBeforeMktNSE.Visibility)
                     w.gridExtendedHrBeforeMktNSE.Visibility = _feedNSEItemValues.ExtendedHrBeforeMktVisibility;
-                if (w.txtA.Text != _feedNSEItemValues.Charges22)
-                    w.txtA.Text = _feedNSEItemValues.Charges22;
-                if (w.textD.Text != _feedNSEItemValues.Charges25)
-                    w.textD.Text = _feedNSEItemValues.Charges25;
-                if (w.textF.Text != _feedNSEItemValues.Charges26)
-                    w.textF.Text = _feedNSEItemValues.Charges26;
+                if (w.txtA.Text != _feedNSEItemValues.Text20)
+                    w.txtA.Text = _feedNSEItemValues.Text20;
+                if (w.textD.Text != _feedNSEItemValues.Text23)
+                    w.textD.Text = _feedNSEItemValues.Text23;
+                if (w.textF.Text != _feedNSEItemValues.Text24)
+                    w.textF.Text = _feedNSEItemValues.Text24;
                 // As on the BSE side, the image and colour follow only changes to the LTP text.
-                if (w.lblNSELTP.Text != _feedNSEItemValues.Charges21)
+                if (w.lblNSELTP.Text != _feedNSEItemValues.Text33)
                 {
-                    w.lblNSELTPBig.Text = _feedNSEItemValues.Charges21;
-                    w.lblNSELTP.Text = _feedNSEItemValues.Charges21;
-                    w.NSEimgOI_Rel.Source = _feedNSEItemValues.ChangeImage;
-                    w.wrpnlNSEItemName.SetValue(TextElement.ForegroundProperty, _feedNSEItemValues.ChangeForeground);
+                    w.lblNSELTPBig.Text = _feedNSEItemValues.Text33;
+                    w.lblNSELTP.Text = _feedNSEItemValues.Text33;
+                    w.NSEimgOI_Rel.Source = _feedNSEItemValues.Icon;
+                    w.wrpnlNSEItemName.SetValue(TextElement.ForegroundProperty, _feedNSEItemValues.RowBrush);
                 }
-                if (w.NSEtxtClose.Text != _feedNSEItemValues.Charges19)
+                if (w.NSEtxtClose.Text != _feedNSEItemValues.Text45)
                 {
-                    w.NSEtxtCCBig.Text = $"({_feedNSEItemValues.Charges19}%)";
-                    w.NSEtxtClose.Text = _feedNSEItemValues.Charges19;
+                    w.NSEtxtCCBig.Text = $"({_feedNSEItemValues.Text45}%)";
+                    w.NSEtxtClose.Text = _feedNSEItemValues.Text45;
                 }
-                if (w.txtC19.Text != _feedNSEItemValues.Charges43)
-                    w.txtC19.Text = _feedNSEItemValues.Charges43;
-                if (w.txtC4_4.Text != _feedNSEItemValues.Charges44)
-                    w.txtC4_4.Text = _feedNSEItemValues.Charges44;
-                if (w.txtC5_4Med.Text != _feedNSEItemValues.Charges45)
-                    w.txtC5_4Med.Text = _feedNSEItemValues.Charges45;
-                if (w.txtC6_4Med2.Text != _feedNSEItemValues.Charges46)
-                    w.txtC6_4Med2.Text = _feedNSEItemValues.Charges46;
-                if (w.txtC5_3Med.Text != _feedNSEItemValues.Charges47)
-                    w.txtC5_3Med.Text = _feedNSEItemValues.Charges47;
-                if (w.txtC6_3Med2.Text != _feedNSEItemValues.Charges48)
-                    w.txtC6_3Med2.Text = _feedNSEItemValues.Charges48;
-                if (w.txtC2_2Small2.Text != _feedNSEItemValues.Charges49)
-                    w.txtC2_2Small2.Text = _feedNSEItemValues.Charges49;
-                if (w.NSEtxtC28.Text != _feedNSEItemValues.Charges50)
-                    w.NSEtxtC28.Text = _feedNSEItemValues.Charges50;
-                if (w.NSEtxtC29.Text != _feedNSEItemValues.Charges51)
-                    w.NSEtxtC29.Text = _feedNSEItemValues.Charges51;
-                if (w.TxtBig29.Text != _feedNSEItemValues.Charges52)
-                    w.TxtBig29.Text = _feedNSEItemValues.Charges52;
-                if (w.NSEtxt40.Text != _feedNSEItemValues.Charges53)
-                    w.NSEtxt40.Text = _feedNSEItemValues.Charges53;
-                if (w.NSEtxt41.Text != _feedNSEItemValues.Charges54)
-                    w.NSEtxt41.Text = _feedNSEItemValues.Charges54;
-                if (w.NSEtxt42.Text != _feedNSEItemValues.Charges55)
-                    w.NSEtxt42.Text = _feedNSEItemValues.Charges55;
-                if (w.NSEtxt43.Text != _feedNSEItemValues.Charges56)
-                    w.NSEtxt43.Text = _feedNSEItemValues.Charges56;
-                if (w.NSEtxt44.Text != _feedNSEItemValues.Charges57)
-                    w.NSEtxt44.Text = _feedNSEItemValues.Charges57;
-                if (w.NSEtxt45.Text != _feedNSEItemValues.Charges58)
-                    w.NSEtxt45.Text = _feedNSEItemValues.Charges58;
-                if (w.NSEtxt46.Text != _feedNSEItemValues.Charges59)
-                    w.NSEtxt46.Text = _feedNSEItemValues.Charges59;
-                if (w.NSEtxt47.Text != _feedNSEItemValues.Charges60)
-                    w.NSEtxt47.Text = _feedNSEItemValues.Charges60;
-                if (w.NSEtxt48.Text != _feedNSEItemValues.Charges61)
-                    w.NSEtxt48.Text = _feedNSEItemValues.Charges61;
-                if (w.NSEtxt49.Text != _feedNSEItemValues.Charges62)
-                    w.NSEtxt49.Text = _feedNSEItemValues.Charges62;
+                if (w.txtC19.Text != _feedNSEItemValues.Text49)
+                    w.txtC19.Text = _feedNSEItemValues.Text49;
+                if (w.txtC4_4.Text != _feedNSEItemValues.Text46)
+                    w.txtC4_4.Text = _feedNSEItemValues.Text46;
+                if (w.txtC5_4Med.Text != _feedNSEItemValues.Text53)
+                    w.txtC5_4Med.Text = _feedNSEItemValues.Text53;
+                if (w.txtC6_4Med2.Text != _feedNSEItemValues.Text54)
+                    w.txtC6_4Med2.Text = _feedNSEItemValues.Text54;
+                if (w.txtC5_3Med.Text != _feedNSEItemValues.Text42)
+                    w.txtC5_3Med.Text = _feedNSEItemValues.Text42;
+                if (w.txtC6_3Med2.Text != _feedNSEItemValues.Text43)
+                    w.txtC6_3Med2.Text = _feedNSEItemValues.Text43;
+                if (w.txtC2_2Small2.Text != _feedNSEItemValues.Text50)
+                    w.txtC2_2Small2.Text = _feedNSEItemValues.Text50;
+                if (w.NSEtxtC28.Text != _feedNSEItemValues.Text52)
+                    w.NSEtxtC28.Text = _feedNSEItemValues.Text52;
+                if (w.NSEtxtC29.Text != _feedNSEItemValues.Text51)
+                    w.NSEtxtC29.Text = _feedNSEItemValues.Text51;
+                if (w.TxtBig29.Text != _feedNSEItemValues.Text55)
+                    w.TxtBig29.Text = _feedNSEItemValues.Text55;
+                if (w.NSEtxt40.Text != _feedNSEItemValues.Text56)
+                    w.NSEtxt40.Text = _feedNSEItemValues.Text56;
+                if (w.NSEtxt41.Text != _feedNSEItemValues.Text57)
+                    w.NSEtxt41.Text = _feedNSEItemValues.Text57;
+                if (w.NSEtxt42.Text != _feedNSEItemValues.Text58)
+                    w.NSEtxt42.Text = _feedNSEItemValues.Text58;
+                if (w.NSEtxt43.Text != _feedNSEItemValues.Text59)
+                    w.NSEtxt43.Text = _feedNSEItemValues.Text59;
+                if (w.NSEtxt44.Text != _feedNSEItemValues.Text60)
+                    w.NSEtxt44.Text = _feedNSEItemValues.Text60;
+                if (w.NSEtxt45.Text != _feedNSEItemValues.Text61)
+                    w.NSEtxt45.Text = _feedNSEItemValues.Text61;
+                if (w.NSEtxt46.Text != _feedNSEItemValues.Text62)
+                    w.NSEtxt46.Text = _feedNSEItemValues.Text62;
+                if (w.NSEtxt47.Text != _feedNSEItemValues.Text63)
+                    w.NSEtxt47.Text = _feedNSEItemValues.Text63;
+                if (w.NSEtxt48.Text != _feedNSEItemValues.Text64)
+                    w.NSEtxt48.Text = _feedNSEItemValues.Text64;
+                if (w.NSEtxt49.Text != _feedNSEItemValues.Text65)
+                    w.NSEtxt49.Text = _feedNSEItemValues.Text65;
             }
         }
 
@@ -923,9 +920,9 @@ namespace SyvaDex
         internal void OnWindowClosing()
         {
             feedTimer.Stop();
-            FeedScripWatcher.RemoveWatch(_feedBSEItemValues, _combSnapQuoteWindow.GetHashCode(), true);
-            FeedScripWatcher.RemoveWatch(_feedNSEItemValues, _combSnapQuoteWindow.GetHashCode(), true);
-            MarketWatchStore.UnsubscribeScrip(CurrentScrip, _combSnapQuoteWindow.GetHashCode(), false, false);
+            FeedScripWatcher.Remove(_feedBSEItemValues, _combSnapQuoteWindow.GetHashCode(), true);
+            FeedScripWatcher.Remove(_feedNSEItemValues, _combSnapQuoteWindow.GetHashCode(), true);
+            MarketWatchStore.UpdateSubscription(CurrentScrip, _combSnapQuoteWindow.GetHashCode(), false, false);
         }
 
         #endregion" Event Handlers "

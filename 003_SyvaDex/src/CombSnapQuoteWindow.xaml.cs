@@ -6,7 +6,6 @@ using System;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Threading;
-using SyvaDex.CALVERIX_Stores;
 
 namespace SyvaDex
 {
@@ -19,20 +18,19 @@ namespace SyvaDex
         {
             InitializeComponent();
             _vm = new CombSnapQuoteViewModel();
-            _vm.AttachWindow(this);
+            _vm.ItemInitialised(this);
             DataContext = _vm;
-            scripNameSearch.Text = NorenStores.dataLoadDay;
-            scripNameSearch.AutoSearchItemList = true;
-            scripNameSearch.FireSelectionChanged += FirehandleSelectionChanged;            
+            scripNameSearch.SetLabel(NorenStores.dataLoadDay);
+            scripNameSearch.SetSearchEnabled(true);
+            scripNameSearch.Callback(FirehandleSelectionChanged);            
             // The search box lists only NSE securities, without a live feed.
-            scripNameSearch.AutoSearchItemExchange = NorenConstants.Exchanges.NSE;
-            scripNameSearch.ActivateLiveFeed = false;
-            scripNameSearch.AutoSearchItemDbName = "BSCMInfo";
+            scripNameSearch.SetExchangeFilter(Exchanges.NSE);
+            scripNameSearch.SetOkName(NorenStores.scripsDb);
         }
         #endregion
 
         #region Override routines...
-        public static string RoleKey => NorenConstants.TableNames.windowKey_SnapQuote;
+        public static string RoleKey => WindowRoleKeyConstants.windowKey_SnapQuote;
         public override bool BeforeInvokeWindow(object[] args)
         {
             MarketWatchItem? dataInfo;
@@ -40,7 +38,7 @@ namespace SyvaDex
             object? dataItem;
             // With no arguments, the security is taken from the currently selected grid row.
             if (args == null || args.Length == 0)
-                dataItem = UFT_Helper.GetSelectedGridItem(false);
+                dataItem = UFT_Helper.GetSelMwItem(false);
             else
                 dataItem = args[0];
 
@@ -58,12 +56,12 @@ namespace SyvaDex
                 // Exchange segments that pass IsValidBROEXCH are looked up by unique key and
                 // broker-specific code, but only when a connection exists for that segment.
                 // Without one, the row's own market-watch item is used.
-                if (NorenStores.dataLoader.IsValidBROEXCH(posDataItem.ExchSeg))
+                if (NorenStores.userData.InteropExchs.Contains(posDataItem.ExchSeg))
                 {
-                    if (NorenStores.dataLoader.EXCHdbConn != null && NorenStores.dataLoader.EXCHdbConn.ContainsKey(posDataItem.ExchSeg))
+                    if (NorenStores.userData.DefaultExchSegs != null && NorenStores.userData.DefaultExchSegs.ContainsKey(posDataItem.ExchSeg))
                     {
-                        string brokerSpecificCode = NorenStores.dataLoader.BrokerSpecificCode(posDataItem.ExchSeg);
-                        dataInfo = ScripsStore.GetScripsInfo(posDataItem.UniqueKey, brokerSpecificCode);
+                        string brokerSpecificCode = NorenStores.userData.GetInteropExchange(posDataItem.ExchSeg);
+                        dataInfo = ScripsStore.GetPeerOnExch(posDataItem.UniqueKey, brokerSpecificCode);
                     }
                     else
                         dataInfo = posDataItem.mwItem;
@@ -71,7 +69,7 @@ namespace SyvaDex
                 else
                 {
                     // Other segments are looked up by exchange and trading symbol.
-                    dataInfo = ScripsStore.GetScripsInfo(posDataItem.ExchSeg, posDataItem.TradingSymbol);
+                    dataInfo = ScripsStore.GetByTradingSymbol(posDataItem.ExchSeg, posDataItem.TradingSymbol);
                 }
             }
             else if (dataItem is BluBookItem blubookItem)
@@ -84,11 +82,11 @@ namespace SyvaDex
             }
             else if (dataItem is BluSubLineItem linebookSubItem)
             {
-                dataInfo = ScripsStore.GetScripsInfo(linebookSubItem.ExchSeg, linebookSubItem.TradSym);
+                dataInfo = ScripsStore.GetByTradingSymbol(linebookSubItem.ExchSeg, linebookSubItem.TradSym);
             }
             else if (dataItem is FillBookItem fbookItem)
             {
-                dataInfo = ScripsStore.GetScripsInfo(fbookItem.Exchange, fbookItem.TradingSymbol);
+                dataInfo = ScripsStore.GetByTradingSymbol(fbookItem.Exchange, fbookItem.TradingSymbol);
             }
             else if (dataItem is HoldingsItem holdItem)
             {
@@ -96,11 +94,11 @@ namespace SyvaDex
                 // are present.
                 if (holdItem.NSEmwItem != null)
                 {
-                    dataInfo = ScripsStore.GetScripsInfo(holdItem.NSEmwItem.Exchange, holdItem.NSEmwItem.Trading_Symbol);
+                    dataInfo = ScripsStore.GetByTradingSymbol(holdItem.NSEmwItem.Exchange, holdItem.NSEmwItem.Trading_Symbol);
                 }
                 else if (holdItem.BSEmwItem != null)
                 {
-                    dataInfo = ScripsStore.GetScripsInfo(holdItem.BSEmwItem.Exchange, holdItem.BSEmwItem.Trading_Symbol);
+                    dataInfo = ScripsStore.GetByTradingSymbol(holdItem.BSEmwItem.Exchange, holdItem.BSEmwItem.Trading_Symbol);
                 }
             }
             else if (dataItem is OpChainItem opchItem)
@@ -111,7 +109,7 @@ namespace SyvaDex
             }
             else if (dataItem is ConstituentItem constItem2)
             {
-                dataInfo = ScripsStore.GetScripsInfo(constItem2.Exchange, constItem2.TrdSym);
+                dataInfo = ScripsStore.GetByTradingSymbol(constItem2.Exchange, constItem2.TrdSym);
             }
 
             // A missing or blank row opens nothing.
@@ -119,8 +117,8 @@ namespace SyvaDex
 
             // Only NSE and BSE listings pass; any other exchange gets an information box and the
             // window is not opened.
-            if (dataInfo.Exchange != NorenConstants.Exchanges.NSE &&
-                dataInfo.Exchange != NorenConstants.Exchanges.BSE)
+            if (dataInfo.Exchange != Exchanges.NSE &&
+                dataInfo.Exchange != Exchanges.BSE)
             {
                 UFT_Helper.ShowMessageBox(null, "CAPTION_SNAPQUOTE",
                     "STR_ERRWINCALLSPLEXCHNSEBSE", NorenConstants.IconType.Information);
@@ -129,7 +127,7 @@ namespace SyvaDex
 
             // The view model must resolve the security before the window opens; if it cannot, the
             // window is refused with an information box.
-            if (!_vm.GetScripInfo(dataInfo))
+            if (!_vm.SetScrip(dataInfo))
             {
                 UFT_Helper.ShowMessageBox(null, "CAPTION_SNAPQUOTE",
                     "STR_ERRSCRIPNOBSE", NorenConstants.IconType.Information);
@@ -144,19 +142,19 @@ namespace SyvaDex
             base.OnShowWindow(args);
 
             _vm.showSearch = Visibility.Visible;
-            // The initial quote load is skipped when a back-calculation has been triggered. The
+            // The saved field selection is applied once (the panels are not loaded yet). The
             // load is queued on the dispatcher so it runs after the window is shown.
-            if (!_vm.isBackCalculationTrigerred)
+            if (!_vm._isPanelLoaded)
             {
                 Dispatcher.BeginInvoke(() =>
                 {
-                    _vm.GetScripInfo(false);
+                    _vm.LoadFememberPanels(false);
                 });
             }
             // Focus is set at Loaded priority so it happens after layout has finished.
             Application.Current.Dispatcher.InvokeAsync(() =>
             {
-                _vm.SetFocus();
+                _vm.ToggleSearch(_vm.bShowScripsearch);
             }, DispatcherPriority.Loaded);
         }
         #endregion
@@ -179,7 +177,7 @@ namespace SyvaDex
 
         private void FirehandleSelectionChanged()
         {
-            _vm.OnScripSelectionChanged();
+            _vm.ItemKeyUp();
         }
         #endregion
         
@@ -188,7 +186,7 @@ namespace SyvaDex
         public override void WindowClosing()
         {
             // View-model data is cleared before the base class closes the window.
-            _vm.ClearViewModelData();
+            _vm.OnWindowClosing();
             base.WindowClosing();
         }
         #endregion

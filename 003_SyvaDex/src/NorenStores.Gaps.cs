@@ -69,5 +69,12 @@ namespace SyvaDex
         /// 1 symbol name, 2 unique key, 3 company name, 4 ISIN), stored preference.
         /// </summary>
         public static int CurrentSearchScripsMode => settingsStore.GetValue(UFTConstants.SEARCH_SCRIPS_MODE_TAG, 0);
+
+        /// <summary>
+        /// The day of the scrip data the searches run on: the date of the latest exchange download
+        /// of the scrip master (empty when none is recorded). The combined snap quote's search box
+        /// shows it until something is typed.
+        /// </summary>
+        public static string dataLoadDay => MilaBex.UFT_Convertor.GetDate(System.Linq.Enumerable.Max(System.Linq.Enumerable.Select(ScripsStore.ExchDwnldInfos.Values, info => info.UpdTime).Append(0UL)));
     }
 }

@@ -53,6 +53,8 @@ namespace SyvaDex
                         (DataLiteral.CMD_SQ_SETTINGS, typeof(FOI_SnapQuoteWin)),
                         // The scrip info of an OFS scrip (UFT_Invoker.InvokeWindow_ScripProperties).
                         (UI_Languages.OFS_SCRIP_INFO, typeof(OFSScripPropWindow)),
+                        // The combined (BSE and NSE) snap quote (its RoleKey).
+                        (CombSnapQuoteWindow.RoleKey, typeof(CombSnapQuoteWindow)),
                         // The trend monitor (its RoleKey).
                         (TrendMonitor.RoleKey, typeof(TrendMonitor)),
                         // The desktop option chain (UFT_GCommands.OpenOptionChain; wOptionChain1 is the web one).

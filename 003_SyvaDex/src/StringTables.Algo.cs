@@ -48,6 +48,9 @@ namespace SyvaDex
     internal static class WindowRoleKeyConstants
     {
         public const string FOUR_LEG_CREATE_STRATEGY_WINDOW = nameof(FOUR_LEG_CREATE_STRATEGY_WINDOW);
+        // Named by CombSnapQuoteWindow.xaml.cs (its RoleKey, as another build's window-key table named it): the
+        // keyword that opens the combined snap quote. No window of this build answers it otherwise: its own name.
+        public const string windowKey_SnapQuote = nameof(windowKey_SnapQuote);
     }
 }
 

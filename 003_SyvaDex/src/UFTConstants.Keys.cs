@@ -163,6 +163,8 @@ namespace SyvaDex
         public const string SHOW_UI_MSG_POPUPS = nameof(SHOW_UI_MSG_POPUPS);
         public const string SPOT_RATES_FLOAT = nameof(SPOT_RATES_FLOAT);
         public const string SQColors = nameof(SQColors);
+        // The configuration item (UserData.ConfigStringValues) naming the exchange whose leg the combined snap quote shows first.
+        public const string SQDefaultExchange = nameof(SQDefaultExchange);
         public const string SQFieldList = nameof(SQFieldList);
         public const string SQROFF_CLOSE2_CHECK = nameof(SQROFF_CLOSE2_CHECK);
         public const string SQROFF_CLOSE_CHECK = nameof(SQROFF_CLOSE_CHECK);
