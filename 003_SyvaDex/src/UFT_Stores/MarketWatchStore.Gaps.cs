@@ -254,8 +254,10 @@ namespace SyvaDex.UFT_Stores
                     vm.MrktWatchCardList.Remove(row);
                     UnSubscribeQuote(row.Exchange + "|" + row.Token, vm.GetHashCode(row), false);
                 }
-                prev.Value.Remove(groupName);
-                if (prev.Value.Count == 0)
+                // A new list: the rollover may be going through the old one.
+                List<string> groups = prev.Value.Where(name => name != groupName).ToList();
+                SubScriptPrevTrdSymDict[prev.Key] = groups;
+                if (groups.Count == 0)
                 {
                     SubScriptPrevTrdSymDict.Remove(prev.Key);
                     PrevToNewScrip_Dict.Remove(prev.Key);
