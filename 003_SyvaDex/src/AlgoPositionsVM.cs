@@ -358,7 +358,7 @@ namespace SyvaDex
         public void SetAlgoPositionsWin(AlgoPositionsWin inpWin)
         {
             _algoPositionsWin = inpWin;
-            this._posActUtill = new PosActUtill(_algoPositionsWin.ChkAfterMktOrder, _algoPositionsWin.ChkScrollScrip, _algoPositionsWin.rdoOpenQty, ClearInputBoxes);
+            this._posActUtill = new PosActUtill(_algoPositionsWin.inputBox1, _algoPositionsWin.inputBox2, _algoPositionsWin.inputBox3, ClearInputBoxes);
 
         }
 
@@ -482,7 +482,7 @@ namespace SyvaDex
                 return;
             // The order buy|sell|background must match what ReadSqrPerc reads back.
             string str = BuyOrderClr.ToString() + "|" + SellOrderClr.ToString() + "|" + getsBackground().ToString();
-            UFT_SettingStore.SaveSetting(UFTConstants.PositionClr, str);
+            UFT_SettingStore.SaveSetting(UFTConstants.PositionClr, str, string.Empty);
         } 
         public string StatusBarBuyQty
         {
@@ -727,9 +727,9 @@ namespace SyvaDex
             // For a combined segment the record is kept only if its segment is a derivative
             // segment and every non-null child leg passes the non-combined check; one failing leg
             // drops the whole record.
-            if (NorenStores.userData.CheckCombinedSegmentExch(responseOrders.ExchSeg))
+            if (NorenStores.userData.IsExchGroup(responseOrders.ExchSeg))
             {
-                if (NorenStores.userData.DerivativeExchangeSegsList.Contains(responseOrders.ExchSeg) == false)
+                if (NorenStores.userData.ExchGroupAccess.ContainsKey(responseOrders.ExchSeg) == false)
                     return;
                 if (responseOrders.ChildOrders != null)
                 {
@@ -737,13 +737,13 @@ namespace SyvaDex
                     {
                         if (t != null)
                         {
-                            if (NorenStores.userData.CheckNonCombinedSegmentExch(t.ExchSeg) == false)
+                            if (NorenStores.userData.IsExchSegEnabled(t.ExchSeg) == false)
                                 return;
                         }
                     }
                 }
             }
-            else if (NorenStores.userData.CheckNonCombinedSegmentExch(responseOrders.ExchSeg) == false)
+            else if (NorenStores.userData.IsExchSegEnabled(responseOrders.ExchSeg) == false)
                 return;
 
             bool IsNewInserted = false;
@@ -776,7 +776,7 @@ namespace SyvaDex
                     // item replaces it under the same key, so each key has only one live row.
                     PositionsList.Remove(this._PositionsDict[key]);
 
-                    this._PositionsDict[key].StopUpdates();
+                    this._PositionsDict[key].UnsubscribeItem();
                     this._PositionsDict[key] = pitem;
                 }
                 else
@@ -807,7 +807,7 @@ namespace SyvaDex
                 var item = this._PositionsDict[key];
 
                 this.PositionsList.Remove(item);
-                item.StopUpdates();
+                item.UnsubscribeItem();
                 this._PositionsDict.Remove(key);
             }
         }
@@ -846,7 +846,7 @@ namespace SyvaDex
 
         private void ClearFilter()
         {
-            _algoPositionsWin.GridPosition.ClearFiltersBtnClick(null, null);
+            _algoPositionsWin.tableView.ClearFiltersBtnClick(null, null);
         }
 
         public void PayOffLinesGraphAll()
@@ -883,7 +883,7 @@ namespace SyvaDex
 
             if (positionsItems.Count > 0)
             {
-                UFT_Invoker.OpenPayOffLinesGraph(positionsItems, true, "Graph : Filtered First DeriScrip", false);
+                UFT_Invoker.InvokeWindow_PayOffPosGraph(positionsItems, true, "Graph : Filtered First DeriScrip", false, "Positions", "PayOffLineGraph");
             }
 
         }
@@ -894,11 +894,11 @@ namespace SyvaDex
             { return; }
             // The counter makes each greek neutralizer window name unique; it advances only when
             // the view model for that name is found, so a failed open reuses the name next time.
-            UFT_Invoker.SendQT($"Greek Neutralizer{GreekCounter}");
-            var greekWin = GreekStore.GetGreekNeutralizerViewModel("Greek Neutralizer" + GreekCounter);
+            UFT_Invoker.InvokeGreekNeural($"Greek Neutralizer{GreekCounter}");
+            var greekWin = GreekStore.GetViewModel("Greek Neutralizer" + GreekCounter);
             if (greekWin != null)
             {
-                greekWin.SetPositionScrip(this.SelectedPositionItem);
+                greekWin.AddPosition(this.SelectedPositionItem);
                 GreekCounter++;
             }
         }
@@ -911,7 +911,7 @@ namespace SyvaDex
         public void CopyScrips()
         {
 
-            // A single list instance is reused, so NorenStores.SelectedRelatedPositionItems holds
+            // A single list instance is reused, so NorenStores.CopiedItems holds
             // this same collection and sees later copies replace its contents.
             _PositionsItems.Clear();
             foreach (var item in SelectedNetPositionItems)
@@ -921,14 +921,14 @@ namespace SyvaDex
 
 
             }
-            NorenStores.SelectedRelatedPositionItems = _PositionsItems;
+            NorenStores.CopiedItems = _PositionsItems;
 
         }
 
         public void RefreshCommand()
         {
             OnTimerTick(null, null);
-            Refresh();
+            ResetTimer();
         }
 
         private void RefreshScrips()
@@ -942,7 +942,7 @@ namespace SyvaDex
                 if (!this.subScrips.Contains(item.TradingSymbol))
                 {
                     this.subScrips.Add(item.TradingSymbol);
-                    ReqBroker.Send_GetScripsInfoRequest(NorenStores.NorenUFT_Handler.GetScripsFromJSON, item.ExchSeg, item.Token);
+                    ReqBroker.Send_GetScripsInfoRequest(NorenStores.NorenUFT_Handler.OnGetScripMaster, item.ExchSeg, item.Token);
                 }
             }
         }
@@ -990,9 +990,9 @@ namespace SyvaDex
                 long netqtyL = 0;
                 // Totals cover only rows visible after grid filtering, not the whole
                 // PositionsList.
-                if (((DataControlBase)_algoPositionsWin.PositionsGrid).VisibleItems != null)
+                if (((DataControlBase)_algoPositionsWin.positionsGrid).VisibleItems != null)
                 {
-                    foreach (PositionsItem item in ((DataControlBase)_algoPositionsWin.PositionsGrid).VisibleItems)
+                    foreach (PositionsItem item in ((DataControlBase)_algoPositionsWin.positionsGrid).VisibleItems)
                     {
                         if (item != null)
                         {
@@ -1019,7 +1019,7 @@ namespace SyvaDex
                 }
 
                 {
-                    int Prec = NorenStores.userData.GetTradePrecision();
+                    int Prec = NorenStores.userData.get_DisplayPrecision();
                     // The "#,###" format shows zero as an empty string, so a zero total appears
                     // blank; 1234567 shows as 1,234,567.
                     StatusBarBuyQty = buyqty.ToString("#,###");
@@ -1095,7 +1095,7 @@ namespace SyvaDex
             if(TabBackground != null)
             {
                 SetBuySellClr();
-                NorenStores.Ninst?.UpdateList();
+                NorenStores.positionsViewModel?.RefreshPositionsList();
             }
         }
 

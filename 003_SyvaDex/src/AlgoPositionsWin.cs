@@ -4,13 +4,10 @@ using System.Windows.Controls;
 using DevExpress.Xpf.Grid;
 using SyreVex;
 using MilaBex;
-using SyreVex.NorenDataModels;
 using System.Windows.Threading;
 using FontAwesome.Sharp;
 using DevExpress.Xpf.Core;
-using SyreVex.SolriLia;
 using System.Diagnostics.Eventing.Reader;
-using NorenApi.NorenResponse;
 using DevExpress.Data;
 using System.Security.Cryptography;
 using Microsoft.Win32;
@@ -23,7 +20,6 @@ using System.Windows.Interop;
 
 using DevExpress.Mvvm;
 using DevExpress.Xpf.Core.ConditionalFormatting;
-using SyreVex.History;
 
 namespace SyvaDex
 {
@@ -41,7 +37,7 @@ namespace SyvaDex
             viewModel = new AlgoPositionsVM();
             this.DataContext = viewModel;
 			
-			viewModel.euq(this);
+			viewModel.SetAlgoPositionsWin(this);
 			// Configuration for embedded StatsBar
 			stsBar.SetHostComponent(this); 
 		}
@@ -66,7 +62,7 @@ namespace SyvaDex
         public override void OnDockWindowClose()
         {
             base.OnDockWindowClose();
-            this.viewModel.euy();
+            this.viewModel.NullificationStatusBar();
         }
 
         public override void OnMainWinLoadedComplete()
@@ -79,7 +75,7 @@ namespace SyvaDex
                 if (this.DockItemState == DevExpress.Xpf.Docking.DockItemState.Docked ||
                     this.DockItemState == DevExpress.Xpf.Docking.DockItemState.Floating)
                 {
-                    viewModel.aicl();
+                    viewModel.GetPositions();
                 }
             }
         }
@@ -88,14 +84,14 @@ namespace SyvaDex
         {
             base.OnInvokeDockWindow(h);
 
-            // This call runs only while the terminal is online, but eta below is reassigned on
+            // This call runs only while the terminal is online, but IsVisibleSatus below is reassigned on
             // every invocation.
             if (NorenStores.AppStatus == AppStatus.CONNECTED_ONLINE)
             {
-                viewModel.aicl();
+                viewModel.GetPositions();
             }
 
-            viewModel.eta = NorenStores.settingsStore.GetValue(UFTConstants.DATA_CLIENT, false);
+            viewModel.IsVisibleSatus = NorenStores.settingsStore.GetValue(UFTConstants.DATA_CLIENT, false);
         }
     }
 }

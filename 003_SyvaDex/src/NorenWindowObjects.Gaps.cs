@@ -153,6 +153,7 @@ namespace SyvaDex
                         (PhysicalOPReport.RoleKey, typeof(PhysicalOPReport)),
                         (BulkPayoutWin.RoleKey, typeof(BulkPayoutWin)),
                         (CorporateActionWin.RoleKey, typeof(CorporateActionWin)),
+                        (AlgoPositionsWin.RoleKey, typeof(AlgoPositionsWin)),
                         // The expiry square-off: the role key of its other copy (ExpirySquareOff.xaml.cs).
                         (nameof(ExpirySquareOff), typeof(ExpirySquareOff)),
                     })

@@ -17,7 +17,7 @@ namespace SyvaDex
     /// back to the one that gave a bad value. The update action refreshes the order view after each
     /// exit.
     /// </summary>
-    internal sealed class PosActUtill
+    internal sealed partial class PosActUtill
     {
         /// <summary>
         /// These may be null. Most uses go through ?.Focus(), but GetExitQty calls Focus() on them

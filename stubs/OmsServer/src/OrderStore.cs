@@ -28,6 +28,8 @@ namespace OmsServer
         public string Duration;
         public string Remarks;
         public string OrdSrc;
+        /// <summary>The algo that placed the order (PlaceOrderParams.AlgoName), else null.</summary>
+        public string AlgoName;
         public long Quantity;
         public long Price;
         public long TriggerPrice;

@@ -57,6 +57,7 @@ namespace OmsServer
                 Duration = p.OrdDuration,
                 Remarks = p.OrdRemarks,
                 OrdSrc = p.OrdSrc,
+                AlgoName = p.AlgoName,
                 Quantity = p.QtyToFill,
                 Price = p.PriceToFill,
                 TriggerPrice = p.TriggerPrice,
