@@ -25,4 +25,15 @@ public static partial class UFT_Helper
     {
         NorenStores.statusBarViewModel.statusText = message;
     }
+
+    /// <summary>
+    /// True when the window opened under the keyword (UFT_GCommands.acig) is open and shown (the
+    /// slice order window asks it of the chart).
+    /// </summary>
+    public static bool IsBasketWindowOpen(string winKeyWord)
+    {
+        return !string.IsNullOrEmpty(winKeyWord)
+            && NorenStores.NorenWindows.windowObjects.TryGetValue(winKeyWord, out object window)
+            && window is Window shown && shown.IsVisible;
+    }
 }

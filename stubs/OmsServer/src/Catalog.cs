@@ -39,6 +39,9 @@ namespace OmsServer
         public string Expiry;
         public long Strike;
         public string OptionType;
+        /// <summary>A spread's two legs (their trading symbols); empty for any other scrip.</summary>
+        public string Leg1 = string.Empty;
+        public string Leg2 = string.Empty;
         /// <summary>A derivative's underlying: the scrip of its symbol without an expiry (NSE first); null when none.</summary>
         public string UndExchange;
         public string UndToken;
@@ -134,6 +137,8 @@ namespace OmsServer
                     Expiry = f[8],
                     Strike = string.IsNullOrEmpty(f[9]) ? 0 : Paise(f[9]),
                     OptionType = f[10],
+                    Leg1 = f.Length > 12 ? f[11] : string.Empty,
+                    Leg2 = f.Length > 12 ? f[12] : string.Empty,
                 });
             }
             foreach (var derivative in catalog.Scrips.Where(s => !string.IsNullOrEmpty(s.Expiry)))
