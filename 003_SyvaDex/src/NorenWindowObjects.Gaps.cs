@@ -147,6 +147,10 @@ namespace SyvaDex
                         ("Authorized46", typeof(AddT1HoldingsWindow)),
                         // The holdings book's conversion of a holding to T0 or normal (OpenConvertWindow).
                         ("Authorized53", typeof(ConvertT0NrmlWindow)),
+                        // The same conversion from the holdings view (REDViewHoldingsViewModel.ConvToT0 / ConvToNrml).
+                        ("SerlUpdt", typeof(ConvertT0NrmlWindow)),
+                        // The algo order book's modify of an option straddle order (AlgoOrderBookViewModel.emz).
+                        (UFTConstants.aaod, typeof(OptionStraddleWin)),
                         // Windows opened by their role key.
                         (DealerNetPositionsWindow.RoleKey, typeof(DealerNetPositionsWindow)),
                         (SLBMPosWindow.RoleKey, typeof(SLBMPosWindow)),
