@@ -22,6 +22,13 @@ namespace SyvaDex
         public void acih(string winKeyWord, object[] args)
         {
             if (string.IsNullOrEmpty(winKeyWord)) return;
+            // A keyword that the code hands to a store's handler rather than to a window.
+            if (winKeyWord == "OptionChainSnapShotQuote")
+            {
+                // The option chain's snap quote: the snap-quote store opens a quote window for the leg.
+                NorenStores.snapQInstStore.Handle_NewScripSelected(args);
+                return;
+            }
             if (!NorenStores.NorenWindows.windowObjects.TryGetValue(winKeyWord, out object window))
             {
                 // A keyword with a known window type builds (and registers) its window on first use;
