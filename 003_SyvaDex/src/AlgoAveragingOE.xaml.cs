@@ -9,7 +9,7 @@ using OmsProtos;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using UFTConstants;
+using static SyvaDex.UFTConstants;
 
 
 namespace SyvaDex;
@@ -31,19 +31,20 @@ public sealed partial class AlgoAveragingOE : WindowBase
         DataContext = m_Vm;
         ScripPeakViewer = new ScripPeakViewer(this);
         this.pnl_ScripPeak.Children.Add(this.ScripPeakViewer);
-        m_Vm.eca(this);
+        m_Vm.SetOrderEntryObj(this);
         m_Vm.IsBuy = true;
         m_Vm.Symbol = "NIFTY";
 
-        this.alg_quantity.Focus();
-        m_ScripSearchbox.mpu(NorenStores.scripsDb);
-        m_ScripSearchbox.mle(m_Vm.dzp);
-        m_ScripSearchbox.mlo();
-        m_ScripSearchbox.mle(new List<string>() { "NSE" });
+        this.tbQty.Focus();
+        m_ScripSearchbox.SetOkName(NorenStores.scripsDb);
+        m_ScripSearchbox.SetExchangeFilter(m_Vm.EnabledExch);
+        m_ScripSearchbox.SearchText(true);
+        m_ScripSearchbox.SetExchangeFilter(new List<string>() { "NSE" });
+        m_ScripSearchbox.Callback(m_Vm.LoadMWStocks);
 
         //For Algo Client
-        m_Client_SearchBox.mpu(NorenStores.clientsDb);
-        m_Client_SearchBox.mjo(m_Vm.ecc);
+        m_Client_SearchBox.SetOkName(NorenStores.clientsDb);
+        m_Client_SearchBox.RegisterValueChangedAction(m_Vm.ClearTextBoxWhenClose);
     }
     public ScripPeakViewer ScripPeakViewer { get => scripPeakViewer; set => scripPeakViewer = value; }
     public static string RoleKey => "TradeAlgoAtAverage";
@@ -71,20 +72,20 @@ public sealed partial class AlgoAveragingOE : WindowBase
                 // the side set in the constructor, which is buy.
                 if (sArg == "BUY")
                 {
-                    m_Vm.eca("Buy", true);
+                    m_Vm.clearUIwrtSpos("Buy", true);
                 }
                 else if (sArg == "SELL")
                 {
-                    m_Vm.eca("Sell", true);
+                    m_Vm.clearUIwrtSpos("Sell", true);
                 }
             }
             if (item != null)
             {
-                m_Vm.eca(item, true, 0d);
+                m_Vm.AfterSelectionChange(item, true);
             }
             else
             {
-                m_Vm.eca(xf.No);
+                m_Vm.ClearUI(xf.Sell);
             }
         }
         else if (args[0] is AlgoOrderBookItem)
@@ -95,8 +96,8 @@ public sealed partial class AlgoAveragingOE : WindowBase
             {
                 var oExc = args[1].ToString();
                 var bIsModify = (bool)args[2];
-                m_Vm.eca((string)oExc, false);
-                m_Vm.eca((AlgoOrderBookItem)args[0], bIsModify);
+                m_Vm.clearUIwrtSpos((string)oExc, false);
+                m_Vm.OnEditSymbolClick((AlgoOrderBookItem)args[0], bIsModify);
                 this.alg_ClientCode.Focus();
             }
 
@@ -108,15 +109,15 @@ public sealed partial class AlgoAveragingOE : WindowBase
                 string sArg = args[1].ToString();
                 if (sArg == "BUY")
                 {
-                    m_Vm.eca("Buy", true);
+                    m_Vm.clearUIwrtSpos("Buy", true);
                 }
                 else if (sArg == "SELL")
                 {
-                    m_Vm.eca("Sell", true);
+                    m_Vm.clearUIwrtSpos("Sell", true);
                 }
             }
-            m_Vm.eca((UFT_Stores.MarketWatchItem)null, true, 0d);
-            m_Vm.eca(xf.No);
+            m_Vm.AfterSelectionChange((UFT_Stores.MarketWatchItem)null, true);
+            m_Vm.ClearUI(xf.Sell);
         }
     }
 
@@ -128,11 +129,11 @@ public sealed partial class AlgoAveragingOE : WindowBase
         // type takes No.
         if (this.cmb_OrdType.SelectedItem.ToString() == "LIMIT")
         {
-            m_Vm.ecb(xf.Yes);
+            m_Vm.SetDefaultHeaderByColor(xf.Buy);
         }
         else
         {
-            m_Vm.ecb(xf.No);
+            m_Vm.SetDefaultHeaderByColor(xf.Sell);
         }
     }
 
@@ -142,7 +143,7 @@ public sealed partial class AlgoAveragingOE : WindowBase
         // A cleared exchange selection leaves the scrip search filter unchanged.
         if (cmbExch.SelectedItem == null) return;
         sExch = cmbExch.SelectedItem.ToString();
-        m_ScripSearchbox.mlj(sExch);
+        m_ScripSearchbox.SetExchangeFilter(sExch);
     }
 
     private void WindowBase_MouseDown(object sender, MouseButtonEventArgs e)

@@ -1,5 +1,4 @@
 using MilaBex;
-using NorenApi.Controls;
 using SyreVex;
 using System;
 using System.Collections.Generic;
@@ -12,17 +11,14 @@ using SyvaDex.UFT_Stores;
 using static MilaBex.NorenConstants;
 using static MilaBex.PriceConvertor;
 using static MilaBex.UFT_Convertor;
-using static MilaBex.UFT_Utils;
-using static MilaBex.UFT_XmlUtils;
-using static SyreVex.GeneralConvertor;
-using static UFTConstants;
+using static SyvaDex.UFTConstants;
 using static SyvaDex.ExchProd_Data;
 using OmsProtos;
 
 namespace SyvaDex 
 {
     
-    public sealed class AlgoAveragingViewModel : BaseWinViewModel
+    public sealed partial class AlgoAveragingViewModel : BaseWinViewModel
     {
         #region Constructor
         public AlgoAveragingViewModel()
@@ -30,7 +26,7 @@ namespace SyvaDex
             // ClearUI runs before the lists and commands below are created and before any window
             // is attached. Because OrderEntryObj is still null here, all window-dependent steps in
             // ClearUI are skipped.
-            ClearUI(OEWinMode.oe_normal);
+            ClearUI(xf.Buy);
             // The account is only defaulted when the store exists and reports at least one entry.
             if (NorenStores.entityStore != null && NorenStores.entityStore.GetAccounts().Count > 0)
             {
@@ -420,9 +416,9 @@ namespace SyvaDex
                     if (CurrentScrip != null)
                     {
                         if (CurrentScrip.ScripInfo.OptionType == "CE" || CurrentScrip.ScripInfo.OptionType == "PE")
-                        { MppInfoText = AlgoQuickStore.findPriceMovementRemarks(true, selectedTransType); }
+                        { MppInfoText = AlgoQuickStore.GetTradeDescription(true, selectedTransType); }
                         else
-                        { MppInfoText = AlgoQuickStore.findPriceMovementRemarks(false, selectedTransType); }
+                        { MppInfoText = AlgoQuickStore.GetTradeDescription(false, selectedTransType); }
                     }
                 }
             }
@@ -474,7 +470,7 @@ namespace SyvaDex
 
         public List<string> EnabledExch
         {
-            get { return NorenStores.userData.ajem(); }
+            get { return NorenStores.userData.GetExchSegmentList(OrderMode.Default); }
         }
 
         public string auctionNumber
@@ -552,13 +548,13 @@ namespace SyvaDex
                     // window and a new-order window can offer different products.
                     if (IsModifyMode)
                     {
-                        ProdList = AlgoQuickStore.findStoreByKey(WinName, NorenStores.userData.ahji(_Exchange, ScripSelect.A, false, false, false, string.Empty));
+                        ProdList = AlgoQuickStore.GetProdListWithStarted(WinName, NorenStores.userData.GetProductTypes(_Exchange, UFTConstants.OrderMode.Regular, false, false, false, string.Empty));
                     }
                     else
                     {
-                        ProdList = AlgoQuickStore.findStoreByKey(WinName, NorenStores.userData.ahji(_Exchange, ScripSelect.A, true, false, false, string.Empty));
+                        ProdList = AlgoQuickStore.GetProdListWithStarted(WinName, NorenStores.userData.GetProductTypes(_Exchange, UFTConstants.OrderMode.Regular, true, false, false, string.Empty));
                     }
-                    TransTypes = NorenStores.userData.ahji(IsBuy, _Exchange);
+                    TransTypes = NorenStores.userData.GetTransTypes(IsBuy, _Exchange);
 
                     // The first product and the first transaction type are picked automatically,
                     // so a change of exchange never leaves a product or type from the previous
@@ -577,8 +573,8 @@ namespace SyvaDex
                     // window. The constructor runs this class before that happens.
                     if (this.OrderEntryObj != null)
                     {
-                        this.OrderEntryObj.ctrlAccount.mjn(_Exchange);
-                        this.OrderEntryObj.scripSearch.aihx();
+                        this.OrderEntryObj.m_Client_SearchBox.SetExchange(_Exchange);
+                        this.OrderEntryObj.m_ScripSearchbox.ResetWatchScrip();
                         // The flag is set only when the exchange equals the first character of
                         // Segment_Data.acbc, and cleared for every other exchange. The sell-price
                         // box below follows the same rule.
@@ -610,7 +606,7 @@ namespace SyvaDex
                 // Changing the side reloads the transaction types for the current exchange. In
                 // modify mode the existing selected type is kept, so an order being modified does
                 // not silently change its type.
-                TransTypes = NorenStores.userData.ahji(_IsBuy, _Exchange);
+                TransTypes = NorenStores.userData.GetTransTypes(_IsBuy, _Exchange);
                 if (TransTypes.Count > 0 && IsModifyMode == false)
                 {
                     this.selectedTransType = this.TransTypes[0];
@@ -919,7 +915,7 @@ namespace SyvaDex
             if (this.OrderEntryObj != null)
             {
                 this.CurrentScrip = null;
-                MarketWatchItem curScrip = this.OrderEntryObj.scripSearch.aihm();
+                MarketWatchItem curScrip = this.OrderEntryObj.m_ScripSearchbox.GetSelectedItem();
                 if (curScrip != null)
                 {
                     this.Symbol = curScrip.Trading_Symbol;
@@ -933,23 +929,23 @@ namespace SyvaDex
         }
 
         /// <summary>
-        /// For the Segment_Data.acbb exchange the selected transaction type is returned as is. For
+        /// For the ExchangeSegment.NSE exchange the selected transaction type is returned as is. For
         /// every other exchange the result depends only on IsBuy: Buy when IsBuy is false, Sell
         /// when it is true.
         /// </summary>
         public string GetBuySell()
         {
-            if (Exchange == Segment_Data.acbb)
+            if (Exchange == ExchangeSegment.NSE)
             {
                 return selectedTransType;
             }
             if (IsBuy == false)
             {
-                return BN.Buy;
+                return TransactionTypeBuy;
             }
             else
             {
-                return BN.Sell;
+                return TransactionTypeSell;
             }
         }
 
@@ -961,67 +957,67 @@ namespace SyvaDex
         public void LoadScripData(MarketWatchItem curScrip, bool IsMWLoad)
         {
             this.CurrentScrip = curScrip;
-            this.OrderEntryObj.GetDepthControl().xst(curScrip);
+            this.OrderEntryObj.ScripPeakViewer.ShowScrip(curScrip);
 
             if (this.CurrentScrip != null && this.CurrentScrip.ScripInfo != null)
             {
-                this.OrderEntryObj.tbQty.ahbh(this.CurrentScrip.ScripInfo);
-                this.OrderEntryObj.tbBasePrice.ahbh(this.CurrentScrip.ScripInfo);
-                this.OrderEntryObj.tbSLRqty.ahbi(this.CurrentScrip.ScripInfo);
-                this.OrderEntryObj.txtBxSLPrice.ahbi(this.CurrentScrip.ScripInfo);
-                this.OrderEntryObj.tbAvgStartPrice.ahbi(this.CurrentScrip.ScripInfo);
-                this.OrderEntryObj.tbSellPrice.ahbi(this.CurrentScrip.ScripInfo);
+                this.OrderEntryObj.tbQty.SetQtyScrip(this.CurrentScrip.ScripInfo);
+                this.OrderEntryObj.tbBasePrice.SetQtyScrip(this.CurrentScrip.ScripInfo);
+                this.OrderEntryObj.tbSLRqty.SetPriceScrip(this.CurrentScrip.ScripInfo);
+                this.OrderEntryObj.txtBxSLPrice.SetPriceScrip(this.CurrentScrip.ScripInfo);
+                this.OrderEntryObj.tbAvgStartPrice.SetPriceScrip(this.CurrentScrip.ScripInfo);
+                this.OrderEntryObj.tbSellPrice.SetPriceScrip(this.CurrentScrip.ScripInfo);
 
                 this.Token = curScrip.Token;
             }
             else
             {
-                this.OrderEntryObj.tbQty.ahbh(null);
-                this.OrderEntryObj.tbBasePrice.ahbh(null);
-                this.OrderEntryObj.tbSLRqty.ahbi(null);
-                this.OrderEntryObj.txtBxSLPrice.ahbi(null);
-                this.OrderEntryObj.tbAvgStartPrice.ahbi(null);
-                this.OrderEntryObj.tbSellPrice.ahbi(null);
+                this.OrderEntryObj.tbQty.SetQtyScrip(null);
+                this.OrderEntryObj.tbBasePrice.SetQtyScrip(null);
+                this.OrderEntryObj.tbSLRqty.SetPriceScrip(null);
+                this.OrderEntryObj.txtBxSLPrice.SetPriceScrip(null);
+                this.OrderEntryObj.tbAvgStartPrice.SetPriceScrip(null);
+                this.OrderEntryObj.tbSellPrice.SetPriceScrip(null);
                 this.Token = string.Empty;
             }
             // The null-conditional only guards CurrentScrip itself. A non-null scrip with null
             // ScripInfo would still be dereferenced here.
             if (CurrentScrip?.ScripInfo.OptionType == "CE" || CurrentScrip?.ScripInfo.OptionType == "PE")
-            { MppInfoText = AlgoQuickStore.findPriceMovementRemarks(true, selectedTransType); }
+            { MppInfoText = AlgoQuickStore.GetTradeDescription(true, selectedTransType); }
             else
-            { MppInfoText = AlgoQuickStore.findPriceMovementRemarks(false, selectedTransType); }
+            { MppInfoText = AlgoQuickStore.GetTradeDescription(false, selectedTransType); }
 
             // Quantity validation is re-run against the new scrip, so a quantity typed for the
             // previous instrument is rechecked against the new one's rules.
-            DataValidator.mnm(true, this.OrderEntryObj.tbQty, this.OrderEntryObj.tbQty, curScrip, this.OrderEntryObj, true, false);
+            DataValidator.SetDefaultQty(true, this.OrderEntryObj.tbQty, this.OrderEntryObj.tbQty, curScrip, this.OrderEntryObj, true, false);
         }
 
         /// <summary>
         /// clear ui
         /// </summary>
         /// <param name="OrderMode">oe_normal/oe_buynow/oe_modifyNormal/oe_modifyCO</param>
-        public void ClearUI(OEWinMode OrderMode)
+        public void ClearUI(xf OrderMode)
         {
             switch (OrderMode)
             {
-                case OEWinMode.oe_normal:
-                    this.ProdList = AlgoQuickStore.findStoreByKey(WinName, NorenStores.userData.ahji(this.Exchange, ScripSelect.A, true, false, false, string.Empty));
-                    this.OE_Color = aavi;
+                case xf.Buy:
+                    this.ProdList = AlgoQuickStore.GetProdListWithStarted(WinName, NorenStores.userData.GetProductTypes(this.Exchange, UFTConstants.OrderMode.Regular, true, false, false, string.Empty));
+                    this.OE_Color = BuyColor;
                     this.PlaceBtnText = "PLACE\nBUY";
                     this.IsModifyMode = false;
                     this.showAucNum = false;
                     if (this.OrderEntryObj != null)
                     {
-                        this.OrderEntryObj.scripSearch.mld(Exchange, Token, true);
-                        this.OrderEntryObj.ctrlAccount.mjn(AccountId, true, Exchange);
+                        this.OrderEntryObj.m_ScripSearchbox.SetScrip(Exchange, Token, true);
+                        this.OrderEntryObj.m_Client_SearchBox.SetAccount(AccountId, true, Exchange);
                         LoadCustBroker(Exchange, AccountId);
                     }
                     this.AllowModify = true;
                     this.OrderEntryTitle = WinName + " (BUY)";
                     break;
-                case OEWinMode.oe_buyNow:
-                    this.ProdList = AlgoQuickStore.findStoreByKey(WinName, NorenStores.userData.ahji(this.Exchange, ScripSelect.A, true, false, false, string.Empty));
-                    this.OE_Color = aavj;
+                case xf.Sell:
+                    this.ProdList = AlgoQuickStore.GetProdListWithStarted(WinName, NorenStores.userData.GetProductTypes(this.Exchange, UFTConstants.OrderMode.Regular, true, false, false, string.Empty));
+                    this.OE_Color = SellColor;
                     this.PlaceBtnText = "PLACE\nSELL";
                     this.IsModifyMode = false;
                     if (this.OrderEntryObj != null)
@@ -1030,21 +1026,21 @@ namespace SyvaDex
                         // scrip instead of exchange and token.
                         if (this.showAucNum == true)
                         {
-                            this.OrderEntryObj.scripSearch.mld(this.CurrentScrip, false);
+                            this.OrderEntryObj.m_ScripSearchbox.SetScrip(this.CurrentScrip, false);
                         }
                         else
                         {
-                            this.OrderEntryObj.scripSearch.mld(Exchange, Token, !this.showAucNum);
+                            this.OrderEntryObj.m_ScripSearchbox.SetScrip(Exchange, Token, !this.showAucNum);
                         }
-                        this.OrderEntryObj.ctrlAccount.mjn(AccountId, true, Exchange);
+                        this.OrderEntryObj.m_Client_SearchBox.SetAccount(AccountId, true, Exchange);
                         LoadCustBroker(Exchange, AccountId);
                     }
                     this.AllowModify = true;
                     this.OrderEntryTitle = WinName  + " (SELL)";
                     break;
-                case OEWinMode.oe_modifyNormal:
-                    this.ProdList = AlgoQuickStore.findStoreByKey(WinName, NorenStores.userData.ahji(this.Exchange, ScripSelect.A, false, false, false, string.Empty));
-                    this.OE_Color = aavi;
+                case xf.Modify_Buy:
+                    this.ProdList = AlgoQuickStore.GetProdListWithStarted(WinName, NorenStores.userData.GetProductTypes(this.Exchange, UFTConstants.OrderMode.Regular, false, false, false, string.Empty));
+                    this.OE_Color = BuyColor;
                     this.PlaceBtnText = "MODIFY BUY";
                     this.IsModifyMode = true;
                     // IsBuy is set after IsModifyMode is true, so its setter reloads the
@@ -1053,8 +1049,8 @@ namespace SyvaDex
                     this.showAucNum = false;
                     if (this.OrderEntryObj != null)
                     {
-                        this.OrderEntryObj.ctrlAccount.mjn(string.Empty, false, Exchange);
-                        this.OrderEntryObj.scripSearch.mld(Exchange, Token, false);
+                        this.OrderEntryObj.m_Client_SearchBox.SetAccount(string.Empty, false, Exchange);
+                        this.OrderEntryObj.m_ScripSearchbox.SetScrip(Exchange, Token, false);
                         LoadCustBroker(Exchange, string.Empty);
                     }
                     // AllowModify is false in both modify modes, so the fields bound to it are
@@ -1062,17 +1058,17 @@ namespace SyvaDex
                     this.AllowModify = false;
                     this.OrderEntryTitle = WinName  + " MODIFY #" + AqId;
                     break;
-                case OEWinMode.oe_modifyCO:
-                    this.ProdList = AlgoQuickStore.findStoreByKey(WinName, NorenStores.userData.ahji(this.Exchange, ScripSelect.A, false, false, false, string.Empty));
-                    this.OE_Color = aavj;
+                case xf.Modify_Sell:
+                    this.ProdList = AlgoQuickStore.GetProdListWithStarted(WinName, NorenStores.userData.GetProductTypes(this.Exchange, UFTConstants.OrderMode.Regular, false, false, false, string.Empty));
+                    this.OE_Color = SellColor;
                     this.PlaceBtnText = "MODIFY SELL";
                     this.IsModifyMode = true;
                     this.IsBuy = false;
                     this.showAucNum = false;
                     if (this.OrderEntryObj != null)
                     {
-                        this.OrderEntryObj.ctrlAccount.mjn(string.Empty, false, Exchange);
-                        this.OrderEntryObj.scripSearch.mld(Exchange, Token, false);
+                        this.OrderEntryObj.m_Client_SearchBox.SetAccount(string.Empty, false, Exchange);
+                        this.OrderEntryObj.m_ScripSearchbox.SetScrip(Exchange, Token, false);
                         LoadCustBroker(Exchange, string.Empty);
                     }
                     this.AllowModify = false;
@@ -1094,7 +1090,7 @@ namespace SyvaDex
 
             if (accountId == null)
             {
-                srcCustFirm = NorenStores.entityStore.GetClientDealerList(Exch, this.OrderEntryObj.ctrlAccount.aihf());
+                srcCustFirm = NorenStores.entityStore.GetClientDealerList(Exch, this.OrderEntryObj.m_Client_SearchBox.__getSelectedViewId());
             }
             else
             {
@@ -1126,7 +1122,7 @@ namespace SyvaDex
             {
                 selectedPcode = "p";
             }
-            else if (pcode == Segment_Data.acbb)
+            else if (pcode == ExchangeSegment.NSE)
             {
                 selectedPcode = "m";
             }
@@ -1182,8 +1178,8 @@ namespace SyvaDex
 
         internal void ClearTextBoxWhenClose()
         {
-            string accountId = this.OrderEntryObj.ctrlAccount.aihf();
-            this.OrderEntryObj.ctrlAccount.mjn(accountId, Exchange);
+            string accountId = this.OrderEntryObj.m_Client_SearchBox.__getSelectedViewId();
+            this.OrderEntryObj.m_Client_SearchBox.SetClientId(accountId, Exchange);
             LoadCustBroker(Exchange, accountId);
         }
         /// <summary>
@@ -1205,33 +1201,33 @@ namespace SyvaDex
             {
                 _PlaceOrder.TradingSymbol = this.Symbol;
                 _PlaceOrder.ExchSeg = this.Exchange;
-                _PlaceOrder.PriceType = BN.MarketOrder;
-                _PlaceOrder.Product = nmb(SelectedProduct, UFTDataForm.DF_ORDERAPI);
-                _PlaceOrder.OrdDuration = BN.OrdDuration;
-                // On the Segment_Data.acbb exchange, the selected type is converted through
+                _PlaceOrder.PriceType = PriceTypeMarket;
+                _PlaceOrder.Product = ExchProd_Data.ConvertProduct(SelectedProduct, NorenConstants.UFTDataForm.Oms_Login);
+                _PlaceOrder.OrdDuration = OrderDurationDAY;
+                // On the ExchangeSegment.NSE exchange, the selected type is converted through
                 // GetLibTransType. Elsewhere the type is reduced to capital buy or sell: anything
-                // other than BN.Sell becomes buy.
-                if (Exchange == Segment_Data.acbb)
+                // other than TransactionTypeSell becomes buy.
+                if (Exchange == ExchangeSegment.NSE)
                 {
                     _PlaceOrder.TransType = GetLibTransType(this.selectedTransType);
                 }
                 else
                 {
-                    _PlaceOrder.TransType = selectedTransType == BN.Sell ? BN.SellCapital : BN.BuyCapital;
+                    _PlaceOrder.TransType = selectedTransType == TransactionTypeSell ? OES_SELL : OES_BUY;
                 }
                 _PlaceOrder.UserId = NorenStores.userData.LoggedInUser;
                 _PlaceOrder.OrdSrc = UFTConstants.ORD_SRC;
-                _PlaceOrder.QtyToFill = this.OrderEntryObj.tbQty.ajci();
+                _PlaceOrder.QtyToFill = this.OrderEntryObj.tbQty.GetQtyValue();
                 _PlaceOrder.PriceToFill = 0;
                 _PlaceOrder.OrdRemarks = this.OrderEntryObj.txtRemarks.Text;
 
                 // For a client order, the account comes from the account control and CustFirm is
-                // "C". "p" is sent as "p", "m" is sent as Segment_Data.acbb, and any other code is
+                // "C". "p" is sent as "p", "m" is sent as ExchangeSegment.NSE, and any other code is
                 // looked up for the account. ResetParticId is used when that lookup returns
                 // nothing.
                 if (IsCli)
                 {
-                    _PlaceOrder.AcctId = this.OrderEntryObj.ctrlAccount.aihf();
+                    _PlaceOrder.AcctId = this.OrderEntryObj.m_Client_SearchBox.__getSelectedViewId();
                     _PlaceOrder.CustFirm = "C";
 
                     if (selectedPcode == "p")
@@ -1240,7 +1236,7 @@ namespace SyvaDex
                     }
                     else if (selectedPcode == "m")
                     {
-                        _PlaceOrder.ParticId = Segment_Data.acbb;
+                        _PlaceOrder.ParticId = ExchangeSegment.NSE;
                     }
                     else
                     {
@@ -1270,15 +1266,15 @@ namespace SyvaDex
                 }
                 // These checks return before anything is sent, so a false result leaves no request
                 // in flight.
-                if (DataValidator.mnm(this.CurrentScrip, null) == false)
+                if (DataValidator.ValidateScrip(this.CurrentScrip, null) == false)
                 {
                     return false;
                 }
-                if (NorenStores.orderEntryWindowViewModel.IsCheckMarginClicked && DataValidator.mnm(NorenStores.orderEntryWindowViewModel.StatusOrderMargin, NorenStores.orderEntryWindowViewModel.StatusTotalCash, NorenStores.orderEntryWindowViewModel.StatusRemarks) == false)
+                if (NorenStores.orderEntryWindowViewModel.IsCheckMarginClicked && DataValidator.ValidateMargin(NorenStores.orderEntryWindowViewModel.StatusOrderMargin, NorenStores.orderEntryWindowViewModel.StatusTotalCash, NorenStores.orderEntryWindowViewModel.StatusRemarks) == false)
                 {
                     return false;
                 }
-                if (NorenStores.algoQuickStore.ewq(_PlaceOrder, this.Symbol) == false) { return false; }
+                if (NorenStores.algoQuickStore.ConfirmAlgoOrder(_PlaceOrder, this.Symbol) == false) { return false; }
 
                 _AlgoQuick._PlaceOrder = _PlaceOrder;
                 // curScrip is taken from CurrentScrip.ScripInfo. PlaceOrder has already rejected a
@@ -1287,7 +1283,7 @@ namespace SyvaDex
                 // Prices are converted from the typed rupee text to paisa using the scrip's data
                 // before being sent.
                 _AlgoQuick.UpdateIbLegsTrailingPrice = PriceConvertor.ConvertRupeesToPaisa(this.OrderEntryObj.tbSLRqty.Text, curScrip);
-                DataValidator.mnm(_AlgoQuick);
+                DataValidator.SetTimeStamp(_AlgoQuick);
                 // The average-start trailing price is only sent when the order does not start at
                 // market.
                 if (!IsAtMkt)
@@ -1296,8 +1292,8 @@ namespace SyvaDex
                 }
 
                 _AlgoQuick.SrcUserId = NorenStores.userData.LoggedInUser;
-                _AlgoQuick.SrcBrokerId = NorenStores.userData.ahjm();
-                _AlgoQuick.BpPrice = this.OrderEntryObj.tbBasePrice.ajci();
+                _AlgoQuick.SrcBrokerId = NorenStores.userData.get_LoggedInBroker();
+                _AlgoQuick.BpPrice = this.OrderEntryObj.tbBasePrice.GetQtyValue();
                 // Start and end times are cast to int, so the Unix seconds must fit in a signed
                 // 32-bit value.
                 _AlgoQuick.StartTime = (int)GetUnixTime(StartTime);
@@ -1334,16 +1330,16 @@ namespace SyvaDex
                 // orders.
                 if(!IsPro)
                 {
-                    NorenStores.entityStore.nkc(_PlaceOrder.ExchSeg, GetBuySell(), _PlaceOrder.AcctId);
+                    NorenStores.entityStore.StoreDefCliId(_PlaceOrder.ExchSeg, GetBuySell(), _PlaceOrder.AcctId);
                 }
             }
             catch (FormatException _ex)
             {
-                ab.coz(_ex.Message);
+                UFT_Helper.LogException(_ex);
             }
             catch (OverflowException _ex)
             {
-                ab.coz(_ex.Message);
+                UFT_Helper.LogException(_ex);
             }
             // The window is reset for the next entry whether or not a conversion exception was
             // caught above.
@@ -1353,17 +1349,17 @@ namespace SyvaDex
         /// <summary>
         /// Only the two new-order modes are handled here. Modify modes are ignored.
         /// </summary>
-        public void SetDefaultHeaderByColor(OEWinMode orderMode)
+        public void SetDefaultHeaderByColor(xf orderMode)
         {
             switch (orderMode)
             {
-                case OEWinMode.oe_normal:
-                    this.OE_Color = aavi;
-                    this.ClearUI(OEWinMode.oe_normal);
+                case xf.Buy:
+                    this.OE_Color = BuyColor;
+                    this.ClearUI(xf.Buy);
                     break;
-                case OEWinMode.oe_buyNow:
-                    this.OE_Color = aavj;
-                    this.ClearUI(OEWinMode.oe_buyNow);
+                case xf.Sell:
+                    this.OE_Color = SellColor;
+                    this.ClearUI(xf.Sell);
                     break;
                 default:
                     return;
@@ -1387,7 +1383,7 @@ namespace SyvaDex
                 this.Exchange = string.Empty;
                 OrderEntryObj.cmbExch.SelectedIndex = -1;
                 LoadScripData(null, false);
-                OrderEntryObj.scripSearch.aihx();
+                OrderEntryObj.m_ScripSearchbox.ResetWatchScrip();
                 OrderEntryObj.cmbExch.Focus();
                 return false;
             }
@@ -1414,17 +1410,17 @@ namespace SyvaDex
             }
             if (_Isbuy == true)
             {
-                this.ClearUI(OEWinMode.oe_normal);
+                this.ClearUI(xf.Buy);
             }
             else
             {
-                this.ClearUI(OEWinMode.oe_buyNow);
+                this.ClearUI(xf.Sell);
             }
 
             // The account is re-derived from the exchange and the side, so it has to come after
             // ClearUI has set the side.
             this.AccountId = NorenStores.entityStore.GetDefCliIdPref(Exchange, GetBuySell());
-            this.OrderEntryObj.ctrlAccount.mjn(AccountId, true, Exchange);
+            this.OrderEntryObj.m_Client_SearchBox.SetAccount(AccountId, true, Exchange);
             LoadCustBroker(Exchange, AccountId);
 
             this.OrderEntryObj.tbQty.Focus();
@@ -1438,12 +1434,12 @@ namespace SyvaDex
         /// </summary>
         public void ButtonClosedClicked()
         {
-            if (UFT_Helper.aite())
+            if (UFT_Helper.IsCloseOnOrderPlace())
             {
                 bShowDefaultBtn = true;
                 OrderEntryObj.tbQty.Text = string.Empty;
                 this.OrderEntryObj.Close();
-                if (UFT_Helper.aitx()) { AccountId = string.Empty; this.OrderEntryObj.ctrlAccount.mjs(); }
+                if (NorenStores.Noren_ApiMain.bIs2FAEnabled) { AccountId = string.Empty; this.OrderEntryObj.m_Client_SearchBox.ResetToDefault(); }
                 return;
             }
 
@@ -1451,20 +1447,20 @@ namespace SyvaDex
             // same Enter key press from submitting another order.
             bShowDefaultBtn = false;       // to prevent default enter key hit
             var LoggedInUser = NorenStores.entityStore.GetSelectedClientId();
-            if (UFT_Helper.aitx())
+            if (NorenStores.Noren_ApiMain.bIs2FAEnabled)
             {              
                 // The account control is emptied when no user is available or the store flag is
                 // off. Otherwise the logged-in user is reloaded as the account.
                 if (string.IsNullOrEmpty(LoggedInUser) || !NorenStores.entityStore.bAssignExchanges)
                 {
-                    this.OrderEntryObj.ctrlAccount.mjs();
+                    this.OrderEntryObj.m_Client_SearchBox.ResetToDefault();
                 }
                 else
                 {
-                    this.OrderEntryObj.ctrlAccount.mjn(LoggedInUser, true, this.Exchange);
+                    this.OrderEntryObj.m_Client_SearchBox.SetAccount(LoggedInUser, true, this.Exchange);
                     LoadCustBroker(this.Exchange, LoggedInUser);
                 }
-                this.OrderEntryObj.ctrlAccount.aiip();
+                this.OrderEntryObj.m_Client_SearchBox.aiip();
             }
 
             UFT_Helper.RunOnStaThreadWhenReady.Invoke(150, delegate ()
@@ -1496,27 +1492,27 @@ namespace SyvaDex
             {
                 _PlaceOrder.TradingSymbol = this.Symbol;
                 _PlaceOrder.ExchSeg = this.Exchange;
-                _PlaceOrder.PriceType = BN.MarketOrder;
-                _PlaceOrder.Product = nmb(SelectedProduct, UFTDataForm.DF_ORDERAPI);
-                _PlaceOrder.OrdDuration = BN.OrdDuration;
-                if (Exchange == Segment_Data.acbb)
+                _PlaceOrder.PriceType = PriceTypeMarket;
+                _PlaceOrder.Product = ExchProd_Data.ConvertProduct(SelectedProduct, NorenConstants.UFTDataForm.Oms_Login);
+                _PlaceOrder.OrdDuration = OrderDurationDAY;
+                if (Exchange == ExchangeSegment.NSE)
                 {
                     _PlaceOrder.TransType = GetLibTransType(this.selectedTransType);
                 }
                 else
                 {
-                    _PlaceOrder.TransType = selectedTransType == BN.Sell ? BN.SellCapital : BN.BuyCapital;
+                    _PlaceOrder.TransType = selectedTransType == TransactionTypeSell ? OES_SELL : OES_BUY;
                 }
 
                 _PlaceOrder.UserId = NorenStores.userData.LoggedInUser;
                 _PlaceOrder.OrdSrc = UFTConstants.ORD_SRC;
-                _PlaceOrder.QtyToFill = this.OrderEntryObj.tbQty.ajci();
+                _PlaceOrder.QtyToFill = this.OrderEntryObj.tbQty.GetQtyValue();
                 _PlaceOrder.PriceToFill = 0;
                 _PlaceOrder.OrdRemarks = this.OrderEntryObj.txtRemarks.Text;
 
                 if (IsCli)
                 {
-                    _PlaceOrder.AcctId = this.OrderEntryObj.ctrlAccount.aihf();
+                    _PlaceOrder.AcctId = this.OrderEntryObj.m_Client_SearchBox.__getSelectedViewId();
                     _PlaceOrder.CustFirm = "C";
 
                     if (selectedPcode == "p")
@@ -1525,7 +1521,7 @@ namespace SyvaDex
                     }
                     else if (selectedPcode == "m")
                     {
-                        _PlaceOrder.ParticId = Segment_Data.acbb;
+                        _PlaceOrder.ParticId = ExchangeSegment.NSE;
                     }
                     else
                     {
@@ -1550,19 +1546,19 @@ namespace SyvaDex
                 }
                 // A failed pre-send check returns without closing, so the user can correct the
                 // fields.
-                if (NorenStores.algoQuickStore.ewq(_PlaceOrder, this.Symbol) == false) { return; }
+                if (NorenStores.algoQuickStore.ConfirmAlgoOrder(_PlaceOrder, this.Symbol) == false) { return; }
 
                 _AlgoQuick._PlaceOrder = _PlaceOrder;
                 _AlgoQuick.Token = curScrip.Token;
                 _AlgoQuick.UpdateIbLegsTrailingPrice = PriceConvertor.ConvertRupeesToPaisa(this.OrderEntryObj.tbSLRqty.Text, curScrip);
-                DataValidator.mnm(_AlgoQuick);
+                DataValidator.SetTimeStamp(_AlgoQuick);
                 if (!IsAtMkt)
                 {
                     _AlgoQuick.IbLegsTrailingPrice = PriceConvertor.ConvertRupeesToPaisa(this.OrderEntryObj.tbAvgStartPrice.Text, curScrip);
                 }
                 _AlgoQuick.SrcUserId = NorenStores.userData.LoggedInUser;
-                _AlgoQuick.SrcBrokerId = NorenStores.userData.ahjm();
-                _AlgoQuick.BpPrice = this.OrderEntryObj.tbBasePrice.ajci();
+                _AlgoQuick.SrcBrokerId = NorenStores.userData.get_LoggedInBroker();
+                _AlgoQuick.BpPrice = this.OrderEntryObj.tbBasePrice.GetQtyValue();
                 _AlgoQuick.StartTime = (int)GetUnixTime(StartTime);
                 _AlgoQuick.EndTime = (int)GetUnixTime(EndTime);
                 if (IsScalp)
@@ -1592,11 +1588,11 @@ namespace SyvaDex
             }
             catch (FormatException _ex)
             {
-                ab.coz(_ex.Message);
+                UFT_Helper.LogException(_ex);
             }
             catch (OverflowException _ex)
             {
-                ab.coz(_ex.Message);
+                UFT_Helper.LogException(_ex);
             }
             this.OrderEntryObj.Close();
         }
@@ -1618,7 +1614,7 @@ namespace SyvaDex
                 return false;
             }
 
-            if (NorenStores.algoQuickStore.ewq(this.WinName, this.Exchange) == false)
+            if (NorenStores.algoQuickStore.IsExchProductAllowed(this.WinName, this.Exchange) == false)
             {
                 UFT_Helper.ShowMessageBox(this.OrderEntryObj, "Validation Error", this.WinName + " not enabled or not subscribed for " + this.Exchange + ".\nPlease enable or subscribe to place orders.", IconType.Error);
                 return false;
@@ -1626,7 +1622,7 @@ namespace SyvaDex
 
             if (CurrentScrip == null)
             {
-                OrderEntryObj.scripSearch.aihx();
+                OrderEntryObj.m_ScripSearchbox.ResetWatchScrip();
                 UFT_Helper.ShowMessageBox(OrderEntryObj, "Validation Error", UFTConstants.INV_SCRP, IconType.Error);
                 return false;
             }
@@ -1666,15 +1662,15 @@ namespace SyvaDex
                 return false;
             }
 
-            // On the Segment_Data.acbc exchange, only BN.Sell is accepted as the transaction type.
-            _IsSpos = selectedTransType == BN.Sell ? true : false;
+            // On the Segment_Data.acbc exchange, only TransactionTypeSell is accepted as the transaction type.
+            _IsSpos = selectedTransType == TransactionTypeSell ? true : false;
             if (Exchange == Segment_Data.acbc && _IsSpos == false)
             {
                 UFT_Helper.ShowMessageBox(OrderEntryObj, "Validation Error", "Only 'SPOS' or 'SELL' is allowed.", IconType.Error);
                 return false;
             }
 
-            if (IsCli && this.OrderEntryObj.ctrlAccount.mjn(this.OrderEntryObj) == false)
+            if (IsCli && this.OrderEntryObj.m_Client_SearchBox.ValidateSelection(this.OrderEntryObj) == false)
             {
                 return false;
             }
@@ -1684,7 +1680,7 @@ namespace SyvaDex
                 return false;
             }
 
-            if (OrderEntryObj.scripSearch.mld(OrderEntryObj, UFTConstants.INV_SCRP) == false)
+            if (OrderEntryObj.m_ScripSearchbox.Validate(OrderEntryObj, UFTConstants.INV_SCRP) == false)
             {
                 return false;
             }
@@ -1704,7 +1700,7 @@ namespace SyvaDex
                 return false;
             }
 
-            if (!DataValidator.mnm(CurrentScrip.ScripInfo, OrderEntryObj))
+            if (!DataValidator.ValidateScrip(CurrentScrip.ScripInfo, OrderEntryObj))
             {
                 return false;
             }
@@ -1716,12 +1712,12 @@ namespace SyvaDex
                 return false;
             }
 
-            if (!DataValidator.mnm(this.OrderEntryObj.tbQty.Text, CurrentScrip.ScripInfo, OrderEntryObj.tbQty, OrderEntryObj, "Quantity"))
+            if (!DataValidator.ValidateQty(this.OrderEntryObj.tbQty.Text, CurrentScrip.ScripInfo, OrderEntryObj.tbQty, OrderEntryObj, "Quantity"))
             {
                 return false;
             }
 
-            if (!DataValidator.mnm(this.OrderEntryObj.tbBasePrice.Text, CurrentScrip.ScripInfo, OrderEntryObj.tbBasePrice, OrderEntryObj, "Order Margin"))
+            if (!DataValidator.ValidateQty(this.OrderEntryObj.tbBasePrice.Text, CurrentScrip.ScripInfo, OrderEntryObj.tbBasePrice, OrderEntryObj, "Order Margin"))
             {
                 return false;
             }
@@ -1744,37 +1740,37 @@ namespace SyvaDex
                 isSlRqty = true;
             }
 
-            if (isSlRqty && bAllowSLPrice && !DataValidator.mnn(this.OrderEntryObj.txtBxSLPrice.Text, CurrentScrip.ScripInfo, OrderEntryObj.txtBxSLPrice, OrderEntryObj, "Stop loss Price"))
+            if (isSlRqty && bAllowSLPrice && !DataValidator.ValidatePrice(this.OrderEntryObj.txtBxSLPrice.Text, CurrentScrip.ScripInfo, OrderEntryObj.txtBxSLPrice, OrderEntryObj, "Stop loss Price"))
             {
                 return false;
             }
 
-            if (IsScalp && !DataValidator.mnn(this.OrderEntryObj.tbSellPrice.Text, CurrentScrip.ScripInfo, OrderEntryObj.tbSellPrice, OrderEntryObj, "Low Price"))
+            if (IsScalp && !DataValidator.ValidatePrice(this.OrderEntryObj.tbSellPrice.Text, CurrentScrip.ScripInfo, OrderEntryObj.tbSellPrice, OrderEntryObj, "Low Price"))
             {
                 return false;
             }
 
             // The protect-floor value is validated for every order type.
-            if (!DataValidator.mnn(this.OrderEntryObj.tbSLRqty.Text, CurrentScrip.ScripInfo, OrderEntryObj.tbSLRqty, OrderEntryObj, "Protect Floor"))
+            if (!DataValidator.ValidatePrice(this.OrderEntryObj.tbSLRqty.Text, CurrentScrip.ScripInfo, OrderEntryObj.tbSLRqty, OrderEntryObj, "Protect Floor"))
             {
                 return false;
             }
-            if (IsAvgStart && !DataValidator.mnn(this.OrderEntryObj.tbAvgStartPrice.Text, CurrentScrip.ScripInfo, OrderEntryObj.tbAvgStartPrice, OrderEntryObj, "Avg Start Price"))
+            if (IsAvgStart && !DataValidator.ValidatePrice(this.OrderEntryObj.tbAvgStartPrice.Text, CurrentScrip.ScripInfo, OrderEntryObj.tbAvgStartPrice, OrderEntryObj, "Avg Start Price"))
             {
                 return false;
             }
 
-            if (isSlRqty && bAllowSLPrice && !DataValidator.mnn(this.OrderEntryObj.txtBxSLPrice.Text, CurrentScrip, OrderEntryObj.txtBxSLPrice, OrderEntryObj, "Stop loss Price"))
+            if (isSlRqty && bAllowSLPrice && !DataValidator.ValidatePrice(this.OrderEntryObj.txtBxSLPrice.Text, CurrentScrip, OrderEntryObj.txtBxSLPrice, OrderEntryObj, "Stop loss Price"))
             {
                 return false;
             }
-            if (IsAvgStart && !DataValidator.mnn(this.OrderEntryObj.tbAvgStartPrice.Text, CurrentScrip, OrderEntryObj.tbAvgStartPrice, OrderEntryObj, "Avg Start Price"))
+            if (IsAvgStart && !DataValidator.ValidatePrice(this.OrderEntryObj.tbAvgStartPrice.Text, CurrentScrip, OrderEntryObj.tbAvgStartPrice, OrderEntryObj, "Avg Start Price"))
             {
                 return false;
             }
             // For scalp orders, the base price is also checked against the current scrip before
             // the order is accepted.
-            if (IsScalp && !NorenStores.algoQuickStore.ewq(this.OrderEntryObj.tbBasePrice.ajci(), this.CurrentScrip))
+            if (IsScalp && !NorenStores.algoQuickStore.IsWithinFreezeQty(this.OrderEntryObj.tbBasePrice.GetQtyValue(), this.CurrentScrip))
             {
                 OrderEntryObj.tbBasePrice.Focus();
                 return false;
@@ -1811,8 +1807,8 @@ namespace SyvaDex
                 if (NorenStores.entityStore != null)
                 {
                     var LoggedInUser = NorenStores.entityStore.GetSelectedClientId();
-                    if (UFT_Helper.aitx() && !NorenStores.entityStore.bAssignExchanges)
-                    { AccountId = string.Empty; OrderEntryObj.ctrlAccount.mjs(); }
+                    if (NorenStores.Noren_ApiMain.bIs2FAEnabled && !NorenStores.entityStore.bAssignExchanges)
+                    { AccountId = string.Empty; OrderEntryObj.m_Client_SearchBox.ResetToDefault(); }
                     else
                         AccountId = LoggedInUser;
                 }
@@ -1843,8 +1839,8 @@ namespace SyvaDex
                     this.selectedTransType = this.TransTypes[0];
                 }
                 this.IsDownDirection = true;
-                StartTime = NorenStores.algoQuickStore.ewq(WinName, true);
-                EndTime = NorenStores.algoQuickStore.ewq(WinName, false);
+                StartTime = NorenStores.algoQuickStore.GetProductTime(WinName, true);
+                EndTime = NorenStores.algoQuickStore.GetProductTime(WinName, false);
                 // With bFocus, only focus moves. Without it, the client/own-firm choice also
                 // returns to client and the participant code is cleared.
                 if (bFocus == true)
@@ -1869,17 +1865,17 @@ namespace SyvaDex
         {
             if (TrueOrFalse)
             {
-                this.OrderEntryObj.scripSearch.mlk("SPOS");
+                this.OrderEntryObj.m_ScripSearchbox.SetSearchKey("SPOS");
                 return;
             }
             this.expLeg1 = string.Empty;
             this.expLeg2 = string.Empty;
-            this.OrderEntryObj.scripSearch.mlk("BUY");
+            this.OrderEntryObj.m_ScripSearchbox.SetSearchKey("BUY");
         }
 
         private void ButtonShowHideDepthClicked()
         {
-            this.OrderEntryObj.GetDepthControl().xst();
+            this.OrderEntryObj.ScripPeakViewer.ShowHideDepth();
         }
 
         private void ButtonMinimizeClicked()

@@ -36,7 +36,7 @@ namespace SyvaDex
             
          
             peakViewerPanel.Children.Add(GetScripPeakViewer());
-            ViewModel.esk(this);
+            ViewModel.SetOEwindow(this);
             ViewModel.IsBuy = true;
             
            // The symbol is set before the search box is configured, so the window opens with an
@@ -44,16 +44,17 @@ namespace SyvaDex
            ViewModel.Symbol = "RELIANCE:NSE";
            quantityEditBox.Focus();
 
-           scripSearchBox.mpu(NorenStores.scripsDb);
-           scripSearchBox.mle(ViewModel.eqi);
-           scripSearchBox.mlo();
+           scripSearchBox.SetOkName(NorenStores.scripsDb);
+           scripSearchBox.SetExchangeFilter(ViewModel.EnabledExch);
+           scripSearchBox.SearchText(true);
 
            // This second call comes after mlo(), so the list it passes replaces the one passed
            // from the view model.
-           scripSearchBox.mle(new List<string>() { "BSE"});
+           scripSearchBox.SetExchangeFilter(new List<string>() { "BSE"});
+           scripSearchBox.Callback(ViewModel.LoadDataAction);
            
-           clientSearchBox.mpu(NorenStores.clientsDb);
-           clientSearchBox.mjo(ViewModel.esm);
+           clientSearchBox.SetOkName(NorenStores.clientsDb);
+           clientSearchBox.RegisterValueChangedAction(ViewModel.OnResetCPClick);
         }
 
         public static string RoleKey => "AlgoPOVOrderEntry";
@@ -83,10 +84,10 @@ namespace SyvaDex
                     // loaded in modify-quantity mode rather than as a new order.
                     if (args.Length > 1 && args[1].ToString() == nameof(UFTConstants.UFT_Operation.Modify))
                     {
-                        ViewModel.esk(nameof(UFTConstants.UFT_Operation.ModifyQty), true);
+                        ViewModel.SetOEBtnTitle(nameof(UFTConstants.UFT_Operation.ModifyQty), true);
                     }
 
-                    ViewModel.esk(item, true,0);
+                    ViewModel.OnScripSelectionchange(item, true);
                 }
                 if (args[0] is AlgoOrderBookItem orderItem)
                 {
@@ -97,8 +98,8 @@ namespace SyvaDex
                         string type = args[1].ToString();
                         bool flag = (bool)args[2];
 
-                        ViewModel.esk(type, false);
-                        ViewModel.esk(orderItem, flag);
+                        ViewModel.SetOEBtnTitle(type, false);
+                        ViewModel.OnEditSymbolClick(orderItem, flag);
                     }
                 }
                 else
@@ -107,9 +108,9 @@ namespace SyvaDex
                     {
                         if (args.Length > 1 && args[1].ToString() == nameof(UFTConstants.UFT_Operation.Modify))
                         {
-                            ViewModel.esk(nameof(UFTConstants.UFT_Operation.ModifyQty), true);
+                            ViewModel.SetOEBtnTitle(nameof(UFTConstants.UFT_Operation.ModifyQty), true);
                         }
-                        ViewModel.esk((UFT_Stores.MarketWatchItem)null,true,0);
+                        ViewModel.OnScripSelectionchange((UFT_Stores.MarketWatchItem)null, true);
                     }
                 }
             }
@@ -122,11 +123,11 @@ namespace SyvaDex
             // Any selection other than "LIMIT" is treated as a market order.
             if(sell_order_type_cb.SelectedItem.ToString() == "LIMIT")
              {
-                ViewModel.esl(UFTConstants.UFT_Price.Limit);
+                ViewModel.OnOrderSegmentChange(UFTConstants.xf.Buy);
             }
             else
             {
-                    ViewModel.esl(UFTConstants.UFT_Price.Market);
+                    ViewModel.OnOrderSegmentChange(UFTConstants.xf.Sell);
                }
         }
 
@@ -136,7 +137,7 @@ namespace SyvaDex
             if(exchange_combo.SelectedItem == null) return;
             seg = exchange_combo.SelectedItem.ToString();
 
-            scripSearchBox.mlj(seg);
+            scripSearchBox.SetExchangeFilter(seg);
         }
         private void Grid_MouseDown(object sender, MouseButtonEventArgs e)
         {

@@ -78,11 +78,11 @@ namespace SyvaDex
                     if(CurrentScrip.ScripInfo.OptionType == EXCH_CODES.Comdty.CE.ToString()
                         || CurrentScrip.ScripInfo.OptionType == EXCH_CODES.Comdty.PE.ToString())
                     {
-                        this.MppInfoText = AlgoQuickStore.get_mpp_INFO(true, selectedTransType) ;
+                        this.MppInfoText = AlgoQuickStore.GetTradeDescription(true, selectedTransType) ;
                     }
                     else
                     {
-                        this.MppInfoText = AlgoQuickStore.get_mpp_INFO(false, selectedTransType);
+                        this.MppInfoText = AlgoQuickStore.GetTradeDescription(false, selectedTransType);
                     }
                 }
             } }
@@ -92,7 +92,7 @@ namespace SyvaDex
         public ObservableCollection<string> srcCustFirm { get { return _srcCustFirm; } set { if (Equals(_srcCustFirm, value)) return; _srcCustFirm = value; OnPropertyChanged(); } }
         private string _selectedPcode = string.Empty;
         public string selectedPcode { get { return _selectedPcode; } set { if (string.Equals(_selectedPcode, value)) return; _selectedPcode = value; OnPropertyChanged(); } }
-        public List<string> EnabledExch { get { return NorenStores.loginStore.get_EnabledExch(); } }
+        public List<string> EnabledExch { get { return NorenStores.userData.GetExchSegmentList(UFTConstants.OrderMode.Default); } }
         private string _auctionNumber;
         public string auctionNumber { get { return _auctionNumber; } set { if (string.Equals(_auctionNumber, value)) return; _auctionNumber = value; OnPropertyChanged(); } }
         private bool _showAucNum;
@@ -123,18 +123,18 @@ namespace SyvaDex
                     // new orders.
                     if (IsModifyMode)
                     {
-                        ProdList = AlgoQuickStore.filter_prod_list(
+                        ProdList = AlgoQuickStore.GetProdListWithStarted(
                          EXCH_CODES.Comdty.AlgoPOV,
-                         NorenStores.loginStore.get_PrdList(Exchange, NorenConstants.UFTDataForm.NA, false, false, false, string.Empty));
+                         NorenStores.userData.GetProductTypes(Exchange, UFTConstants.OrderMode.Regular, false, false, false, string.Empty));
                     }
                     else
                     {
-                        ProdList = AlgoQuickStore.filter_prod_list(
+                        ProdList = AlgoQuickStore.GetProdListWithStarted(
                         EXCH_CODES.Comdty.AlgoPOV,
-                        NorenStores.loginStore.get_PrdList(Exchange, NorenConstants.UFTDataForm.NA, true, false, false, string.Empty));
+                        NorenStores.userData.GetProductTypes(Exchange, UFTConstants.OrderMode.Regular, true, false, false, string.Empty));
                     }
 
-                    TransTypes = NorenStores.loginStore.get_transTypes(IsBuy, Exchange);
+                    TransTypes = NorenStores.userData.GetTransTypes(IsBuy, Exchange);
 
                     if (ProdList.Count > 0)
                         SelectedProduct = ProdList[0];
@@ -144,21 +144,21 @@ namespace SyvaDex
 
                     if (aoe != null)
                     {
-                        aoe.achTopLoader.LoadAccounts(Exchange);
-                        aoe.scripsSettingsControl.ResetLTP();
+                        aoe.clientSearchBox.SetExchange(Exchange);
+                        aoe.scripSearchBox.ResetWatchScrip();
                         // Leg spread, derPP and derFX panels are shown only for NSE.
-                        aoe.legSpread.IsVisible = Exchange == EXCH_CODES.NSE.ToString() ? true : false;
-                        aoe.derPP.IsVisible = Exchange == EXCH_CODES.NSE.ToString() ? true : false;
-                        aoe.derFX.IsVisible = Exchange == EXCH_CODES.NSE.ToString() ? true : false;
+                        aoe.paramEditBox1.IsChoiceColumnVisible = Exchange == EXCH_CODES.NSE.ToString() ? true : false;
+                        aoe.paramEditBox2.IsChoiceColumnVisible = Exchange == EXCH_CODES.NSE.ToString() ? true : false;
+                        aoe.paramEditBox3.IsChoiceColumnVisible = Exchange == EXCH_CODES.NSE.ToString() ? true : false;
                     }
                     LoadCustType(Exchange, null, null);
-                    ExchPcodeList = NorenStores.cmBoadCastStore.get_ExchPcodes(Exchange);
+                    ExchPcodeList = NorenStores.entityStore.GetDealers(Exchange);
                     if (ExchPcodeList.Count > 0)
                         Exch_Pcode = ExchPcodeList[0];
                 }
                 catch(Exception ex)
                 {
-                    UFT_Helper.log_out_wd_cts(ex);
+                    UFT_Helper.LogException(ex);
                 }
             }
         }
@@ -178,7 +178,7 @@ namespace SyvaDex
                 if (Equals(_IsBuy, value)) return;
                 _IsBuy = value;
                 OnPropertyChanged();
-                TransTypes = NorenStores.loginStore.get_transTypes(IsBuy, Exchange);
+                TransTypes = NorenStores.userData.GetTransTypes(IsBuy, Exchange);
                 if (TransTypes.Count > 0 && !IsModifyMode)
                     selectedTransType = TransTypes[0];
             }
@@ -424,10 +424,10 @@ namespace SyvaDex
         /// </summary>
         public AlgoPOVViewModel()
         {
-            ClearAfterPlace(UFTConstants.OEType.Buy);
-            if (NorenStores.cmBoadCastStore != null && NorenStores.cmBoadCastStore.user_id_list.Count > 0)
+            ClearAfterPlace(UFTConstants.xf.Buy);
+            if (NorenStores.entityStore != null && NorenStores.entityStore.GetAccounts().Count > 0)
             {
-                AccountId = NorenStores.cmBoadCastStore.CashCp_Code;
+                AccountId = NorenStores.entityStore.GetSelectedClientId();
             }
             LoadDataAction = LoadData;
             ProdList = new List<string>();
@@ -445,7 +445,7 @@ namespace SyvaDex
             if (aoe != null)
             {
                 CurrentScrip = null;
-                MarketWatchItem currItem = aoe.oeTopLoader.get_selected_watch();
+                MarketWatchItem currItem = aoe.scripSearchBox.GetSelectedItem();
                 if (currItem != null)
                 {
                     this.Symbol = currItem.Trading_Symbol;
@@ -488,21 +488,21 @@ namespace SyvaDex
         public void FillControls(MarketWatchItem item, bool is_reset)
         {
             CurrentScrip = item;
-            aoe.scripsSettingsControl.LoadData(item);
+            aoe.GetScripPeakViewer().ShowScrip(item);
             if (CurrentScrip != null && CurrentScrip.ScripInfo != null)
             {
-                aoe.achTopLoader.LoadData(CurrentScrip.ScripInfo);
-                aoe.scripsStatmentPos.LoadData(CurrentScrip.ScripInfo);
-                aoe.scripStatSellerPos.LoadData(CurrentScrip.ScripInfo);
-                aoe.depthView.LoadData(CurrentScrip.ScripInfo);
+                aoe.quantityEditBox.SetQtyScrip(CurrentScrip.ScripInfo);
+                aoe.paramEditBox1.SetPriceScrip(CurrentScrip.ScripInfo);
+                aoe.paramEditBox2.SetPriceScrip(CurrentScrip.ScripInfo);
+                aoe.paramEditBox3.SetPriceScrip(CurrentScrip.ScripInfo);
                 Token = item.Token;
             }
             else
             {
-                aoe.achTopLoader.LoadData((ScripData)null);
-                aoe.scripsStatmentPos.LoadData((ScripData)null);
-                aoe.scripStatSellerPos.LoadData((ScripData)null);
-                aoe.depthView.LoadData((ScripData)null);
+                aoe.quantityEditBox.SetQtyScrip((ScripData)null);
+                aoe.paramEditBox1.SetPriceScrip((ScripData)null);
+                aoe.paramEditBox2.SetPriceScrip((ScripData)null);
+                aoe.paramEditBox3.SetPriceScrip((ScripData)null);
                 Token = string.Empty;
             }
 
@@ -511,45 +511,45 @@ namespace SyvaDex
             if (CurrentScrip?.ScripInfo.OptionType == EXCH_CODES.Comdty.CE.ToString()
                         || CurrentScrip?.ScripInfo.OptionType == EXCH_CODES.Comdty.PE.ToString())
             {
-                this.MppInfoText = AlgoQuickStore.get_mpp_INFO(true, selectedTransType);
+                this.MppInfoText = AlgoQuickStore.GetTradeDescription(true, selectedTransType);
             }
             else
             {
-                this.MppInfoText = AlgoQuickStore.get_mpp_INFO(false, selectedTransType);
+                this.MppInfoText = AlgoQuickStore.GetTradeDescription(false, selectedTransType);
             }
 
-            DataValidator.CheckMarginClicked(true, aoe.achTopLoader, aoe.scripsSettingsControl, item, aoe, true, false);
+            DataValidator.SetDefaultQty(true, aoe.quantityEditBox, aoe.quantityEditBox, item, aoe, true, false);
         }
         /// <summary>
         /// Buy and Sell reset to new-order mode with editable fields. The modify types lock fields,
         /// force the side, and load accounts with an empty code.
         /// </summary>
-        public void ClearAfterPlace(UFTConstants.OEType orderType)
+        public void ClearAfterPlace(UFTConstants.xf orderType)
         {
             switch (orderType)
             {
-                case UFTConstants.OEType.Buy:
-                    ProdList = AlgoQuickStore.filter_prod_list(
+                case UFTConstants.xf.Buy:
+                    ProdList = AlgoQuickStore.GetProdListWithStarted(
                        EXCH_CODES.Comdty.AlgoPOV,
-                       NorenStores.loginStore.get_PrdList(Exchange, NorenConstants.UFTDataForm.NA, true, false, false, string.Empty));
+                       NorenStores.userData.GetProductTypes(Exchange, UFTConstants.OrderMode.Regular, true, false, false, string.Empty));
                     this.OE_Color = UFTConstants.BuyColor;
                     PlaceBtnText = MilaBex.ResourceString.Buy;
                     IsModifyMode = false;
                     showAucNum = false;
                     if (aoe != null)
                     {
-                        aoe.scripsSettingsControl.LoadDepth(this.Exchange, Token, true);
-                        aoe.achTopLoader.LoadAccounts(AccountId, true, Exchange);
+                        aoe.scripSearchBox.SetScrip(this.Exchange, Token, true);
+                        aoe.clientSearchBox.SetAccount(AccountId, true, Exchange);
                         LoadCustType(this.Exchange, this.AccountId, null);
                     }
                     this.AllowModify = true;
                     OrderEntryTitle = MilaBex.ResourceString.Buy;
 
                     break;
-                case UFTConstants.OEType.Sell:
-                    ProdList = AlgoQuickStore.filter_prod_list(
+                case UFTConstants.xf.Sell:
+                    ProdList = AlgoQuickStore.GetProdListWithStarted(
                       EXCH_CODES.Comdty.AlgoPOV,
-                      NorenStores.loginStore.get_PrdList(Exchange, NorenConstants.UFTDataForm.NA, true, false, false, string.Empty));
+                      NorenStores.userData.GetProductTypes(Exchange, UFTConstants.OrderMode.Regular, true, false, false, string.Empty));
                     this.OE_Color = UFTConstants.SellColor;
                     PlaceBtnText = MilaBex.ResourceString.Sell;
                     IsModifyMode = false;
@@ -559,22 +559,22 @@ namespace SyvaDex
                         // exchange and token.
                         if (showAucNum)
                         {
-                            aoe.scripsSettingsControl.LoadDepth(this.CurrentScrip, false);
+                            aoe.scripSearchBox.SetScrip(this.CurrentScrip, false);
                         }
                         else
                         {
-                            aoe.scripsSettingsControl.LoadDepth(this.Exchange, Token, !showAucNum);
+                            aoe.scripSearchBox.SetScrip(this.Exchange, Token, !showAucNum);
                         }
-                        aoe.achTopLoader.LoadAccounts(AccountId, true, Exchange);
+                        aoe.clientSearchBox.SetAccount(AccountId, true, Exchange);
                         LoadCustType(this.Exchange, this.AccountId, null);
                     }
                     this.AllowModify = true;
                     OrderEntryTitle = MilaBex.ResourceString.Sell;
                     break;
-                case UFTConstants.OEType.BuyModify:
-                    ProdList = AlgoQuickStore.filter_prod_list(
+                case UFTConstants.xf.Modify_Buy:
+                    ProdList = AlgoQuickStore.GetProdListWithStarted(
                        EXCH_CODES.Comdty.AlgoPOV,
-                       NorenStores.loginStore.get_PrdList(Exchange, NorenConstants.UFTDataForm.NA, false, false, false, string.Empty));
+                       NorenStores.userData.GetProductTypes(Exchange, UFTConstants.OrderMode.Regular, false, false, false, string.Empty));
                     this.OE_Color = UFTConstants.BuyColor;
                     PlaceBtnText = MilaBex.ResourceString.Modify;
                     IsModifyMode = true;
@@ -582,17 +582,17 @@ namespace SyvaDex
                     showAucNum = false;
                     if (aoe != null)
                     {
-                        aoe.achTopLoader.LoadAccounts(string.Empty, false, Exchange);
-                        aoe.scripsSettingsControl.LoadDepth(this.Exchange, Token, false);
+                        aoe.clientSearchBox.SetAccount(string.Empty, false, Exchange);
+                        aoe.scripSearchBox.SetScrip(this.Exchange, Token, false);
                         LoadCustType(this.Exchange, string.Empty, null);
                     }
                     this.AllowModify = false;
                     OrderEntryTitle = MilaBex.ResourceString.Modify + AqId;
                     break;
-                case UFTConstants.OEType.SellModify:
-                    this.ProdList = AlgoQuickStore.filter_prod_list(
+                case UFTConstants.xf.Modify_Sell:
+                    this.ProdList = AlgoQuickStore.GetProdListWithStarted(
                        EXCH_CODES.Comdty.AlgoPOV,
-                       NorenStores.loginStore.get_PrdList(Exchange, NorenConstants.UFTDataForm.NA, false, false, false, string.Empty));
+                       NorenStores.userData.GetProductTypes(Exchange, UFTConstants.OrderMode.Regular, false, false, false, string.Empty));
                     this.OE_Color = UFTConstants.SellColor;
                     PlaceBtnText = MilaBex.ResourceString.Modify;
                     IsModifyMode = true;
@@ -600,8 +600,8 @@ namespace SyvaDex
                     showAucNum = false;
                     if (aoe != null)
                     {
-                        aoe.achTopLoader.LoadAccounts(string.Empty, false, Exchange);
-                        aoe.scripsSettingsControl.LoadDepth(this.Exchange, Token, false);
+                        aoe.clientSearchBox.SetAccount(string.Empty, false, Exchange);
+                        aoe.scripSearchBox.SetScrip(this.Exchange, Token, false);
                         LoadCustType(this.Exchange, string.Empty, null);
                     }
                     this.AllowModify = false;
@@ -620,22 +620,22 @@ namespace SyvaDex
 
             if (selCpCode == null)
             {
-                srcCustFirm = NorenStores.cmBoadCastStore.get_CustType(selExch, aoe.achTopLoader.get_cp_code());
+                srcCustFirm = NorenStores.entityStore.GetClientDealerList(selExch, aoe.clientSearchBox.__getSelectedViewId());
             }
             else
             {
-                srcCustFirm = NorenStores.cmBoadCastStore.get_CustType(selExch, selCpCode);
+                srcCustFirm = NorenStores.entityStore.GetClientDealerList(selExch, selCpCode);
             }
 
             if (selPCode == null)
             {
-                CustType selectedCustType = (CustType)UFT_Stores.GeneralParams.GeneralIntStore(UFTConstants.CUST_TYPE, 0);
-                if (selectedCustType == CustType.EMP && NorenStores.loginStore.EnabledExchList.Contains(EXCH_CODES.BSE.ToString()))
+                CustType selectedCustType = (CustType)NorenStores.settingsStore.GetValue(UFTConstants.aazj, 0);
+                if (selectedCustType == CustType.EMP && NorenStores.userData.EnabledSegSet.Contains(EXCH_CODES.BSE.ToString()))
                 {
                     selectedPcode = EmployeeType.BSE.ToString();
                     return;
                 }
-                if (selectedCustType == CustType.AU && NorenStores.loginStore.EnabledExchList.Contains(EXCH_CODES.NSE.ToString()))
+                if (selectedCustType == CustType.AU && NorenStores.userData.EnabledSegSet.Contains(EXCH_CODES.NSE.ToString()))
                 {
                     selectedPcode = EmployeeType.AU.ToString();
                     return;
@@ -694,8 +694,8 @@ namespace SyvaDex
         }
         internal void OnResetCPClick()
         {
-            string cpCode = aoe.achTopLoader.get_cp_code();
-            aoe.achTopLoader.LoadAccounts(cpCode, Exchange);
+            string cpCode = aoe.clientSearchBox.__getSelectedViewId();
+            aoe.clientSearchBox.SetClientId(cpCode, Exchange);
             LoadCustType(Exchange, cpCode, null);
         }
         /// <summary>
@@ -724,7 +724,7 @@ namespace SyvaDex
                 pop.TradingSymbol = Symbol;
                 pop.ExchSeg = this.Exchange;
                 pop.PriceType = MilaBex.ResourceString.PriceTypeMarket;
-                pop.Product = UFT_Stores.ExchProd_Data.get_UFTProduct(this.SelectedProduct, NorenConstants.UFTDataForm.AlgoPov);
+                pop.Product = ExchProd_Data.ConvertProduct(this.SelectedProduct, NorenConstants.UFTDataForm.AlgoPov);
                 pop.OrdDuration = MilaBex.ResourceString.ValidityDay;
                 // NSE sends the selected trans type through the library mapping. Other exchanges
                 // reduce it to buy or sell.
@@ -737,18 +737,18 @@ namespace SyvaDex
                     pop.TransType = selectedTransType == MilaBex.ResourceString.Buy ? NorenConstants.Oms.Buy : NorenConstants.Oms.Sell;
                 }
 
-                pop.UserId = NorenStores.loginStore.LoggedInUser;
+                pop.UserId = NorenStores.userData.LoggedInUser;
                 pop.OrdSrc = NorenConstants.Oms.POV;
-                pop.QtyToFill = aoe.oeTopLoader.get_quantity();
+                pop.QtyToFill = aoe.quantityEditBox.GetQtyValue();
                 pop.PriceToFill = 0; 
-                pop.OrdRemarks = aoe.scripsSettingsControl.txtRemarks.Text;
+                pop.OrdRemarks = aoe.txtRemarks.Text;
                 // Client orders use the account code, with the participant id taken from the
                 // selected Pcode. The BSE employee code maps to BSE, AU maps to NSE, and any other
                 // code comes from the broadcast store, reset when empty. Pro orders use the
                 // exchange Pcode as account.
                 if (IsCli)
                 {
-                    pop.AcctId = aoe.achTopLoader.get_cp_code();
+                    pop.AcctId = aoe.clientSearchBox.__getSelectedViewId();
                     pop.CustFirm = NorenConstants.Oms.CF;
                     if (selectedPcode == MilaBex.EmployeeType.BSE.ToString())
                     {
@@ -760,7 +760,7 @@ namespace SyvaDex
                     }
                     else
                     {
-                        pop.ParticId = NorenStores.cmBoadCastStore.get_ParticId(Exchange, pop.AcctId);
+                        pop.ParticId = NorenStores.entityStore.GetDealer(Exchange, pop.AcctId);
                         if (string.IsNullOrEmpty(pop.ParticId))
                         {
                             pop.ResetParticId();
@@ -786,20 +786,20 @@ namespace SyvaDex
                 {
                     return false;
                 }
-                if (NorenStores.cashMarginBalanceStore.IsCheckMarginClicked && !DataValidator.ValidateMarginStatus(NorenStores.cashMarginBalanceStore.StatusOrderMargin,
-                    NorenStores.cashMarginBalanceStore.StatusTotalCash, NorenStores.cashMarginBalanceStore.StatusRemarks))
+                if (NorenStores.orderEntryWindowViewModel.IsCheckMarginClicked && !DataValidator.ValidateMargin(NorenStores.orderEntryWindowViewModel.StatusOrderMargin,
+                    NorenStores.orderEntryWindowViewModel.StatusTotalCash, NorenStores.orderEntryWindowViewModel.StatusRemarks))
                 {
                     return false;
                 }
-                if (!NorenStores.filterContractStore.CanProceedOrder(pop, Symbol))
+                if (!NorenStores.algoQuickStore.ConfirmAlgoOrder(pop, Symbol))
                 {
                     return false;
                 }
                 aq._PlaceOrder = pop;
                 aq.Token = data.Token;
-                DataValidator.ValidateAlgoQuick(aq);
-                aq.SrcUserId = NorenStores.loginStore.LoggedInUser;
-                aq.SrcBrokerId = NorenStores.loginStore.BrokerID;
+                DataValidator.SetTimeStamp(aq);
+                aq.SrcUserId = NorenStores.userData.LoggedInUser;
+                aq.SrcBrokerId = NorenStores.userData.get_LoggedInBroker();
                 // The start and end times are sent as int Unix seconds.
                 aq.StartTime = (int)GeneralConvertor.GetUnixTime(StartTime);
                 aq.EndTime = (int)GeneralConvertor.GetUnixTime(EndTime);
@@ -808,40 +808,40 @@ namespace SyvaDex
                     // The band price is converted from rupees to paisa with the scrip's data. The
                     // percentage is rounded to two decimal places.
                     long price = MilaBex.PriceConvertor.ConvertRupeesToPaisa(p.Value, data);
-                    var v = MilaBex.UFT_Convertor.GetDoubleValue(p.perc);
+                    var v = MilaBex.UFT_Convertor.GetDoubleValue(p.GetDescription());
                     aq.PriceBandSpeeds.Add(new AlgoPriceRangeSpeed() { Value = price, Perc = MilaBex.UFT_Convertor.GetInPreci(v, UFTConstants.PreciSession.TwoDouble) });
                 }
                 MilaBex.ReqBroker.PlaceAlgoOrder(aq, OnOrderReceived, data.InstrumentName, AlgoType);
-                lastUsedremark = aoe.scripsSettingsControl.txtRemarks.Text;
+                lastUsedremark = aoe.txtRemarks.Text;
                 // Only non-pro orders add the account to the cash list used for last-used
                 // accounts.
                 if (!IsPro)
                 {
-                    NorenStores.cmBoadCastStore.AddToCashList(pop.ExchSeg, GetTransType(), pop.AcctId);
+                    NorenStores.entityStore.StoreDefCliId(pop.ExchSeg, GetTransType(), pop.AcctId);
                 }
             }
             catch (System.FormatException ex)
             {
-                AppLogger.LogError(ex.Message);
+                UFT_Helper.LogException(ex);
             }
             catch (OverflowException oe)
             {
-                AppLogger.LogError(oe.Message);
+                UFT_Helper.LogException(oe);
             }
             DoPostActionAfterPlaceOrder();
             return true;
         }
-        public void OnOrderSegmentChange(UFTConstants.OEType orderType)
+        public void OnOrderSegmentChange(UFTConstants.xf orderType)
         {
             switch (orderType)
             {
-                case UFTConstants.OEType.Buy:
+                case UFTConstants.xf.Buy:
                     OE_Color = UFTConstants.BuyColor;
-                    ClearAfterPlace(UFTConstants.OEType.Buy);
+                    ClearAfterPlace(UFTConstants.xf.Buy);
                     break;
-                case UFTConstants.OEType.Sell:
+                case UFTConstants.xf.Sell:
                     OE_Color = UFTConstants.SellColor;
-                    ClearAfterPlace(UFTConstants.OEType.Sell);
+                    ClearAfterPlace(UFTConstants.xf.Sell);
                     break;
             }
         }
@@ -856,32 +856,32 @@ namespace SyvaDex
             {
                 SetOEBtnTitle(AlgoType, true);
                 Exchange = string.Empty;
-                aoe.oeTopLoader.get_exch_cmbBox().SelectedIndex =-1;
+                aoe.exchange_combo.SelectedIndex =-1;
                 FillControls(null, false);
-                aoe.scripsSettingsControl.ResetLTP();
-                aoe.oeTopLoader.get_exch_cmbBox().Focus();
+                aoe.scripSearchBox.ResetWatchScrip();
+                aoe.exchange_combo.Focus();
                 return false;
             }
             Exchange = string.Empty;
             Exchange = s.Exchange;
             Symbol = s.Trading_Symbol;
-            AskPrice = UFT_Helper.get_precii_price_display(s.AskPrice1, s.ScripInfo.PreciPoints).ToString();
-            BidPrice = UFT_Helper.get_precii_price_display(s.BidPrice1, s.ScripInfo.PreciPoints).ToString();
+            AskPrice = UFT_Helper.GetPriceAsDouble(s.AskPrice1, s.ScripInfo.PreciPoints).ToString();
+            BidPrice = UFT_Helper.GetPriceAsDouble(s.BidPrice1, s.ScripInfo.PreciPoints).ToString();
             auctionNumber = s.AuctionNum.ToString();
             showAucNum = s.bIsAuScrip;
             FillControls(s, false);
             if (isBuy)
             {
-                ClearAfterPlace(UFTConstants.OEType.Buy);
+                ClearAfterPlace(UFTConstants.xf.Buy);
             }
             else
             {
-                ClearAfterPlace(UFTConstants.OEType.Sell);
+                ClearAfterPlace(UFTConstants.xf.Sell);
             }
-            AccountId = NorenStores.cmBoadCastStore.get_last_cp_code(Exchange, GetTransType());
-            aoe.achTopLoader.LoadAccounts(AccountId, true, Exchange);
+            AccountId = NorenStores.entityStore.GetDefCliIdPref(Exchange, GetTransType());
+            aoe.clientSearchBox.SetAccount(AccountId, true, Exchange);
             LoadCustType(Exchange, AccountId, null);
-            aoe.oeTopLoader.get_qty_txtBox().Focus();
+            aoe.quantityEditBox.Focus();
             return true;
         }
 
@@ -893,42 +893,42 @@ namespace SyvaDex
         /// </summary>
         public void DoPostActionAfterPlaceOrder()
         {
-            if (UFT_Helper.isOrderSuccessAndClearFormAfterPlace())
+            if (UFT_Helper.IsCloseOnOrderPlace())
             {
                 bShowDefaultBtn = true;
-                aoe.oeTopLoader.get_qty_txtBox().Text = string.Empty;
+                aoe.quantityEditBox.Text = string.Empty;
                 aoe.Close();
-                if (UFT_Helper.isPlaceVisible())
+                if (NorenStores.Noren_ApiMain.bIs2FAEnabled)
                 {
                     AccountId = string.Empty;
-                    aoe.achTopLoader.clear();
+                    aoe.clientSearchBox.ResetToDefault();
                 }
             }
             else
             {
                 bShowDefaultBtn = false;
-                string lastAccountId = NorenStores.cmBoadCastStore.CashCp_Code;
-                if (UFT_Helper.isPlaceVisible())
+                string lastAccountId = NorenStores.entityStore.GetSelectedClientId();
+                if (NorenStores.Noren_ApiMain.bIs2FAEnabled)
                 {
                     // The last account is reloaded only when one exists and the user allows last
                     // orders to be added.
-                    if (string.IsNullOrEmpty(lastAccountId) || !NorenStores.cmBoadCastStore.isUserEnabledToAddLastOrders)
+                    if (string.IsNullOrEmpty(lastAccountId) || !NorenStores.entityStore.bAssignExchanges)
                     {
-                        aoe.achTopLoader.clear();
+                        aoe.clientSearchBox.ResetToDefault();
                     }
                     else
                     {
-                        aoe.achTopLoader.LoadAccounts(lastAccountId, true, Exchange);
+                        aoe.clientSearchBox.SetAccount(lastAccountId, true, Exchange);
                         LoadCustType(Exchange, lastAccountId, null);
                     }
-                    aoe.achTopLoader.ClearZoX();
+                    aoe.clientSearchBox.aiip();
                 }
-                UFT_Helper.InvokeOnDelay.Invoke(150, () =>
+                UFT_Helper.RunOnStaThreadWhenReady.Invoke(150, () =>
                 {
                     bShowDefaultBtn = true;
-                    System.Windows.Input.FocusManager.SetFocusedElement(aoe, aoe.oeTopLoader.get_qty_txtBox());
-                    System.Windows.Input.Keyboard.Focus(aoe.oeTopLoader.get_qty_txtBox());
-                    aoe.oeTopLoader.get_qty_txtBox().Text = string.Empty;
+                    System.Windows.Input.FocusManager.SetFocusedElement(aoe, aoe.quantityEditBox);
+                    System.Windows.Input.Keyboard.Focus(aoe.quantityEditBox);
+                    aoe.quantityEditBox.Text = string.Empty;
                 });
             }
         }
@@ -952,7 +952,7 @@ namespace SyvaDex
                 pop.TradingSymbol = Symbol;
                 pop.ExchSeg = this.Exchange;
                 pop.PriceType = MilaBex.ResourceString.PriceTypeMarket;
-                pop.Product = UFT_Stores.ExchProd_Data.get_UFTProduct(this.SelectedProduct, NorenConstants.UFTDataForm.AlgoPov);
+                pop.Product = ExchProd_Data.ConvertProduct(this.SelectedProduct, NorenConstants.UFTDataForm.AlgoPov);
                 pop.OrdDuration = MilaBex.ResourceString.ValidityDay;
                 if (this.Exchange == EXCH_CODES.NSE.ToString())
                 {
@@ -962,14 +962,14 @@ namespace SyvaDex
                 {
                     pop.TransType = selectedTransType == MilaBex.ResourceString.Buy ? NorenConstants.Oms.Buy : NorenConstants.Oms.Sell;
                 }
-                pop.UserId = NorenStores.loginStore.LoggedInUser;
+                pop.UserId = NorenStores.userData.LoggedInUser;
                 pop.OrdSrc = NorenConstants.Oms.POV;
-                pop.QtyToFill = aoe.oeTopLoader.get_quantity();
+                pop.QtyToFill = aoe.quantityEditBox.GetQtyValue();
                 pop.PriceToFill = 0;
-                pop.OrdRemarks = aoe.scripsSettingsControl.txtRemarks.Text;
+                pop.OrdRemarks = aoe.txtRemarks.Text;
                 if (IsCli)
                 {
-                    pop.AcctId = aoe.achTopLoader.get_cp_code();
+                    pop.AcctId = aoe.clientSearchBox.__getSelectedViewId();
                     pop.CustFirm = NorenConstants.Oms.CF;
                     if (selectedPcode == MilaBex.EmployeeType.BSE.ToString())
                     {
@@ -981,7 +981,7 @@ namespace SyvaDex
                     }
                     else
                     {
-                        pop.ParticId = NorenStores.cmBoadCastStore.get_ParticId(Exchange, pop.AcctId);
+                        pop.ParticId = NorenStores.entityStore.GetDealer(Exchange, pop.AcctId);
                         if (string.IsNullOrEmpty(pop.ParticId))
                         {
                             pop.ResetParticId();
@@ -996,21 +996,21 @@ namespace SyvaDex
                     }
                     pop.CustFirm = NorenConstants.Oms.PR;
                 }
-                if (!NorenStores.filterContractStore.CanProceedOrder(pop, Symbol))
+                if (!NorenStores.algoQuickStore.ConfirmAlgoOrder(pop, Symbol))
                 {
                     return;
                 }
                 aq._PlaceOrder = pop;
                 aq.Token = data.Token;
-                DataValidator.ValidateAlgoQuick(aq);
-                aq.SrcUserId = NorenStores.loginStore.LoggedInUser;
-                aq.SrcBrokerId = NorenStores.loginStore.BrokerID;
+                DataValidator.SetTimeStamp(aq);
+                aq.SrcUserId = NorenStores.userData.LoggedInUser;
+                aq.SrcBrokerId = NorenStores.userData.get_LoggedInBroker();
                 aq.StartTime = (int)GeneralConvertor.GetUnixTime(StartTime);
                 aq.EndTime = (int)GeneralConvertor.GetUnixTime(EndTime);
                 foreach (var p in pbs)
                 {
                     long price = MilaBex.PriceConvertor.ConvertRupeesToPaisa(p.Value, data);
-                    var v = MilaBex.UFT_Convertor.GetDoubleValue(p.perc);
+                    var v = MilaBex.UFT_Convertor.GetDoubleValue(p.GetDescription());
                     aq.PriceBandSpeeds.Add(new AlgoPriceRangeSpeed() { Value = price, Perc = MilaBex.UFT_Convertor.GetInPreci(v, UFTConstants.PreciSession.TwoDouble) });
                 }
                 // The order number string is parsed as ulong. A bad value throws FormatException
@@ -1019,15 +1019,15 @@ namespace SyvaDex
                 aq.SrcAcctId = CurrentObItem.Account;
                 MilaBex.ReqBroker.ModifyAlgoOrder(aq, OnOrderReceived, AlgoType);
 
-                UFT_Helper.UTCLogDebug(CurrentObItem.TransactionType, data.TradingSymbol, aoe.oeTopLoader.get_qty_txtBox().Text, UFTConstants.default_display_price);
+                UFT_Helper.ShowOrderMessage(CurrentObItem.TransactionType, data.TradingSymbol, aoe.quantityEditBox.Text, UFTConstants.default_display_price);
             }
             catch (FormatException fex)
             {
-                AppLogger.LogError(fex.Message);
+                UFT_Helper.LogException(fex);
             }
             catch (OverflowException oe)
             {
-                AppLogger.LogError(oe.Message);
+                UFT_Helper.LogException(oe);
             }
             aoe.Close();
         }
@@ -1036,38 +1036,38 @@ namespace SyvaDex
             bool isBuy = true;
             if (string.IsNullOrWhiteSpace(Exchange))
             {
-                aoe.oeTopLoader.get_exch_cmbBox().Focus();
-                UFT_Helper.alert_push(aoe, ResourceString.Validation_Failed, ResourceString.Please_select_Exchange, IconType.EXCLAMATION);
+                aoe.exchange_combo.Focus();
+                UFT_Helper.ShowMessageBox(aoe, ResourceString.Validation_Failed, ResourceString.Please_select_Exchange, IconType.EXCLAMATION);
                 return false;
             }
-            if (!NorenStores.filterContractStore.HasPermissionForProduct(EXCH_CODES.Comdty.AlgoPOV, Exchange))
+            if (!NorenStores.algoQuickStore.IsExchProductAllowed(EXCH_CODES.Comdty.AlgoPOV, Exchange))
             {
-                UFT_Helper.alert_push(aoe, ResourceString.Validation_Failed, ResourceString.there_is_no_permission_for_AlgoPOV_action + Exchange + ResourceString.please_select_another_Exchange);
+                UFT_Helper.ShowMessageBox(aoe, ResourceString.Validation_Failed, ResourceString.there_is_no_permission_for_AlgoPOV_action + Exchange + ResourceString.please_select_another_Exchange);
                 return false;
             }
             if (CurrentScrip == null)
             {
-                aoe.scripsSettingsControl.ResetLTP();
-                UFT_Helper.alert_push(aoe, ResourceString.Validation_Failed, ResourceString.Script_is_not_properly_loaded__Please_reselect);
+                aoe.scripSearchBox.ResetWatchScrip();
+                UFT_Helper.ShowMessageBox(aoe, ResourceString.Validation_Failed, ResourceString.Script_is_not_properly_loaded__Please_reselect);
                 return false;
             }
             if (CurrentScrip.ScripInfo.OptionType == MilaBex.ResourceString.IN)
             {
-                UFT_Helper.alert_push(aoe, ResourceString.Validation_Failed, "");
+                UFT_Helper.ShowMessageBox(aoe, ResourceString.Validation_Failed, "");
                 return false;
             }
             // The end time is compared against now in Unix seconds, so an end time that has
             // already passed, or that equals the current second, is refused.
             if (GeneralConvertor.GetUnixTime(EndTime) <= GeneralConvertor.GetUnixTime(System.DateTime.Now))
             {
-                aoe.scripsSettingsControl.et_time.Focus();
-                UFT_Helper.alert_push(aoe, ResourceString.Validation_Failed, ResourceString.End_Time_cannot_be_earlier_than_Current_Time);
+                aoe.endTimeEdit.Focus();
+                UFT_Helper.ShowMessageBox(aoe, ResourceString.Validation_Failed, ResourceString.End_Time_cannot_be_earlier_than_Current_Time);
                 return false;
             }
             // An equal start and end is accepted; only an end before the start is rejected.
             if (EndTime < StartTime)
             {
-                UFT_Helper.alert_push(aoe, ResourceString.Validation_Failed, ResourceString.Start_Value_cannot_be_greater_than_End_Value);
+                UFT_Helper.ShowMessageBox(aoe, ResourceString.Validation_Failed, ResourceString.Start_Value_cannot_be_greater_than_End_Value);
                 return false;
             }
             // Only the Buy text counts as buying. Any other trans type, including null, is treated
@@ -1075,36 +1075,36 @@ namespace SyvaDex
             isBuy = selectedTransType == ResourceString.Buy ? true : false;
             if (this.Exchange == EXCH_CODES.NCOMDTY.ToString() && !isBuy)
             {
-                UFT_Helper.alert_push(aoe, ResourceString.Validation_Failed, ResourceString.Sell_Option_is_not_allowed_in_Commodity);
+                UFT_Helper.ShowMessageBox(aoe, ResourceString.Validation_Failed, ResourceString.Sell_Option_is_not_allowed_in_Commodity);
                 return false;
             }
             if (IsCli)
             {
-                if (!aoe.achTopLoader.ValidateCpCode(aoe))
+                if (!aoe.clientSearchBox.ValidateSelection(aoe))
                 {
                     return false;
                 }
             }
             if (IsPro && string.IsNullOrEmpty(Exch_Pcode))
             {
-                UFT_Helper.alert_push(aoe, ResourceString.Validation_Failed, ResourceString.Please_select_Account_ID);
+                UFT_Helper.ShowMessageBox(aoe, ResourceString.Validation_Failed, ResourceString.Please_select_Account_ID);
                 return false;
             }
-            if (!aoe.oeTopLoader.ValidateQuantity(aoe, ResourceString.Quantity))
+            if (!aoe.scripSearchBox.Validate(aoe, ResourceString.Quantity))
             {
                 return false;
             }
-            if (aoe.oeTopLoader.get_exch_cmbBox().SelectedItem == null)
+            if (aoe.exchange_combo.SelectedItem == null)
             {
-                aoe.oeTopLoader.get_exch_cmbBox().Focus();
-                UFT_Helper.alert_push(aoe, ResourceString.Validation_Failed, ResourceString.Please_select_Exchange_in_Orderentry);
+                aoe.exchange_combo.Focus();
+                UFT_Helper.ShowMessageBox(aoe, ResourceString.Validation_Failed, ResourceString.Please_select_Exchange_in_Orderentry);
                 return false;
             }
             // New orders on index options are refused. Modify mode skips this check so existing
             // orders can still be edited.
             if (!IsModifyMode && CurrentScrip.ScripInfo.InstrumentName == UFTConstants.OPTIDX)
             {
-                UFT_Helper.alert_push(aoe, ResourceString.Validation_Failed, ResourceString.Only_Future_contracts_are_allowed_to_place_Order);
+                UFT_Helper.ShowMessageBox(aoe, ResourceString.Validation_Failed, ResourceString.Only_Future_contracts_are_allowed_to_place_Order);
                 return false;
             }
             if (!DataValidator.ValidateScrip(CurrentScrip.ScripInfo, aoe))
@@ -1113,11 +1113,11 @@ namespace SyvaDex
             }
             if (string.IsNullOrEmpty(SelectedProduct))
             {
-                aoe.oeTopLoader.get_prd_cmbBox().Focus();
-                UFT_Helper.alert_push(aoe, ResourceString.Validation_Failed, ResourceString.must_select_product);
+                aoe.productCombo.Focus();
+                UFT_Helper.ShowMessageBox(aoe, ResourceString.Validation_Failed, ResourceString.must_select_product);
                 return false;
             }
-            if (!DataValidator.ValidateQty(aoe.oeTopLoader.get_qty_txtBox().Text, CurrentScrip.ScripInfo, aoe.oeTopLoader.get_qty_txtBox(), aoe, ApiConstant.ORD_PRIOD_DRY))
+            if (!DataValidator.ValidateQty(aoe.quantityEditBox.Text, CurrentScrip.ScripInfo, aoe.quantityEditBox, aoe, ApiConstant.ORD_PRIOD_DRY))
             {
                 return false;
             }
@@ -1125,40 +1125,40 @@ namespace SyvaDex
             // always send the bands of the latest successful check. Each later band is validated
             // against the previous band's price box.
             pbs.Clear();
-            if (!Validate(aoe.PBS1_PRICE, aoe.PBS1_PERC, UFTConstants.PBS1_NAME, null))
+            if (!Validate(aoe.paramEditBox1, aoe.paramEditBox4, UFTConstants.PBS1_NAME, null))
             {
                 return false;
             }
-            if (!Validate(aoe.PBS2_PRICE, aoe.PBS2_PERC, UFTConstants.PBS2_NAME, aoe.PBS1_PRICE))
+            if (!Validate(aoe.paramEditBox2, aoe.paramEditBox5, UFTConstants.PBS2_NAME, aoe.paramEditBox1))
             {
                 return false;
             }
-            if (!Validate(aoe.PBS3_PRICE, aoe.PBS3_PERC, UFTConstants.PBS3_NAME, aoe.PBS2_PRICE))
+            if (!Validate(aoe.paramEditBox3, aoe.paramEditBox6, UFTConstants.PBS3_NAME, aoe.paramEditBox2))
             {
                 return false;
             }
             // At least one band must survive the three checks, or nothing is sent.
             if (pbs.Count == 0)
             {
-                aoe.PBS1_PRICE.Focus();
-                UFT_Helper.alert_push(aoe, ResourceString.Validation_Failed, ResourceString.must_enter_atleast_one_pbs_details);
+                aoe.paramEditBox1.Focus();
+                UFT_Helper.ShowMessageBox(aoe, ResourceString.Validation_Failed, ResourceString.must_enter_atleast_one_pbs_details);
                 return false;
             }
             // The index maps to the matching price box, so a range failure focuses the right band.
             // Band i is shown to the user as "PBS i+1".
             for (int i = 0; i < pbs.Count; i++)
             {
-                UTF_EditBox currentPriceRangeSpeed = aoe.PBS1_PRICE;
+                UTF_EditBox currentPriceRangeSpeed = aoe.paramEditBox1;
                 if (i == 1)
                 {
-                    currentPriceRangeSpeed = aoe.PBS2_PRICE;
+                    currentPriceRangeSpeed = aoe.paramEditBox2;
                 }
                 else if (i == 2)
                 {
-                    currentPriceRangeSpeed = aoe.PBS3_PRICE;
+                    currentPriceRangeSpeed = aoe.paramEditBox3;
                 }
                 // The band price must pass the range check for the loaded scrip.
-                if (!DataValidator.ValidatePriceRange(pbs[i].Value.ToString(), CurrentScrip, currentPriceRangeSpeed, aoe, $"enter valid Price for PBS {(i + 1)}"))
+                if (!DataValidator.ValidatePrice(pbs[i].Value.ToString(), CurrentScrip, currentPriceRangeSpeed, aoe, $"enter valid Price for PBS {(i + 1)}"))
                 {
                     return false;
                 }
@@ -1181,25 +1181,25 @@ namespace SyvaDex
                 {
                     SelectedProduct = ProdList[0];
                 }
-                if (NorenStores.cmBoadCastStore != null)
+                if (NorenStores.entityStore != null)
                 {
-                    string lastAccountId = NorenStores.cmBoadCastStore.CashCp_Code;
+                    string lastAccountId = NorenStores.entityStore.GetSelectedClientId();
                     // The account is blanked when place stays visible and last orders are
                     // disabled. Otherwise the last cash account is reused.
-                    if (UFT_Helper.isPlaceVisible() && !NorenStores.cmBoadCastStore.isUserEnabledToAddLastOrders)
+                    if (NorenStores.Noren_ApiMain.bIs2FAEnabled && !NorenStores.entityStore.bAssignExchanges)
                     {
                         AccountId = string.Empty;
-                        aoe.achTopLoader.clear();
+                        aoe.clientSearchBox.ResetToDefault();
                     }
                     else
                     {
                         AccountId = lastAccountId;
                     }
                 }
-                aoe.scripsSettingsControl.txtRemarks.Text = string.Empty;
-                if (UFT_Stores.OrdersStore.bRemainRemark)
+                aoe.txtRemarks.Text = string.Empty;
+                if (UFT_Stores.OrdersStore.afth)
                 {
-                    aoe.scripsSettingsControl.txtRemarks.Text = lastUsedremark;
+                    aoe.txtRemarks.Text = lastUsedremark;
                 }
                 AqId = string.Empty;
                 Allow_CO_BO_Modify = true;
@@ -1217,11 +1217,11 @@ namespace SyvaDex
 
                 // The default window comes from the contract store's start and end times for the
                 // POV algo.
-                StartTime = NorenStores.filterContractStore.GetTime(EXCH_CODES.Comdty.AlgoPOV, true);
-                EndTime = NorenStores.filterContractStore.GetTime(EXCH_CODES.Comdty.AlgoPOV, false);
+                StartTime = NorenStores.algoQuickStore.GetProductTime(EXCH_CODES.Comdty.AlgoPOV, true);
+                EndTime = NorenStores.algoQuickStore.GetProductTime(EXCH_CODES.Comdty.AlgoPOV, false);
                 if (isNew)
                 {
-                    UFT_Helper.SetRadBtnValue(aoe.btnCli, aoe.btnPro, aoe.panelClient);
+                    UFT_Helper.ApplyDefaultOrderMode(aoe.btnCli, aoe.btnPro, aoe.panelClient);
                 }
                 else
                 {
@@ -1236,12 +1236,12 @@ namespace SyvaDex
         {
             if (IsBuy)
             {
-                aoe.scripsSettingsControl.LoadRR(ResourceString.POV_Challenge);
+                aoe.scripSearchBox.SetSearchKey(ResourceString.POV_Challenge);
             }
             else
             {
                 expLeg1 = string.Empty; expLeg2 = string.Empty;
-                aoe.scripsSettingsControl.LoadRR(ResourceString.POV_Target);
+                aoe.scripSearchBox.SetSearchKey(ResourceString.POV_Target);
             }
         }
         /// <summary>
@@ -1264,12 +1264,12 @@ namespace SyvaDex
                 AlgoQuicksAck algoQuicksAck = resp as AlgoQuicksAck;
                 if (algoQuicksAck.ReqStatus)
                 {
-                    UFT_Helper.invoke_msg(ResourceString.Order_placed_successfull + algoQuicksAck.AqId.ToString(), ResourceString.AlgoPOV);
+                    UFT_Helper.ShowLogMessage(ResourceString.Order_placed_successfull + algoQuicksAck.AqId.ToString(), ResourceString.AlgoPOV);
                 }
                 else
                 {
-                    UFT_Helper.invoke_msg(ResourceString.Order_rejected_with + algoQuicksAck.AqId.ToString() + ResourceString.Reason + algoQuicksAck.RejReason, ResourceString.AlgoPOV);
-                    UFT_Helper.alert_push(aoe, ResourceString.Validation_Failed, ResourceString.Error_while_sending_Orders + algoQuicksAck.RejReason);
+                    UFT_Helper.ShowLogMessage(ResourceString.Order_rejected_with + algoQuicksAck.AqId.ToString() + ResourceString.Reason + algoQuicksAck.RejReason, ResourceString.AlgoPOV);
+                    UFT_Helper.ShowMessageBox(aoe, ResourceString.Validation_Failed, ResourceString.Error_while_sending_Orders + algoQuicksAck.RejReason);
                 }
             });
         }
@@ -1292,8 +1292,8 @@ namespace SyvaDex
 
             if (item.mwItem != null)
             {
-                expLeg1 = ScripsStore.get_contractName(item.mwItem.Exchange, item.mwItem.ScripInfo.SpreadTradingSymbolLeg1);
-                expLeg2 = ScripsStore.get_contractName(item.mwItem.Exchange, item.mwItem.ScripInfo.SpreadTradingSymbolLeg2);
+                expLeg1 = ScripsStore.GetExpiryDate(item.mwItem.Exchange, item.mwItem.ScripInfo.SpreadTradingSymbolLeg1);
+                expLeg2 = ScripsStore.GetExpiryDate(item.mwItem.Exchange, item.mwItem.ScripInfo.SpreadTradingSymbolLeg2);
             }
 
             Qty = item.Quantity.ToString();
@@ -1312,13 +1312,13 @@ namespace SyvaDex
             // ClearAfterPlace runs after the row's values are loaded. It reloads products and sets
             // modify mode and the side, so it must come before the product and account selection
             // below.
-            ClearAfterPlace(bIsBuy ? UFTConstants.OEType.BuyModify : UFTConstants.OEType.SellModify);
+            ClearAfterPlace(bIsBuy ? UFTConstants.xf.Modify_Buy : UFTConstants.xf.Modify_Sell);
             // CF orders reload the client account with the order's Pcode. Other orders switch to
             // pro with the stored account as the exchange Pcode.
             if (item.CustFirm == NorenConstants.Oms.CF)
             {
                 aoe.btnCli.IsChecked = true;
-                aoe.achTopLoader.LoadAccounts(item.Account, false, this.Exchange);
+                aoe.clientSearchBox.SetAccount(item.Account, false, this.Exchange);
                 LoadCustType(this.Exchange, item.Account, item.PCode);
             }
             else
@@ -1327,13 +1327,13 @@ namespace SyvaDex
                 Exch_Pcode = item.Account;
             }
             SelectedProduct = item.Product;
-            aoe.scripsSettingsControl.txtRemarks.Text = item.OrdRemarks;
-            aoe.oeTopLoader.get_qty_txtBox().Focus();
+            aoe.txtRemarks.Text = item.OrdRemarks;
+            aoe.quantityEditBox.Focus();
             return true;
         }
         void OnBtnShowDepthClick()
         {
-            this.aoe.scripsSettingsControl.ToggleDepthVisibility();
+            this.aoe.GetScripPeakViewer().ShowHideDepth();
         }
         void OnMinimizeOEClick()
         {

@@ -18,5 +18,17 @@ namespace SyvaDex
             qtyBox?.Focus();
             return false;
         }
+
+        /// <summary>
+        /// An algo order needs the scrip's data with its token; without it the user is told in the
+        /// order window.
+        /// </summary>
+        public static bool ValidateScrip(SyreVex.ScripData scrip, Window owner)
+        {
+            if (scrip != null && !string.IsNullOrEmpty(scrip.Token))
+                return true;
+            UFT_Helper.ShowMessageBox(owner, "Script", "Script is not properly loaded. Please reselect.", MilaBex.NorenConstants.IconType.Error);
+            return false;
+        }
     }
 }

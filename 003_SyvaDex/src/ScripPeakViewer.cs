@@ -68,6 +68,20 @@ namespace SyvaDex
             depth.Visibility = depth.Visibility == Visibility.Visible ? Visibility.Collapsed : Visibility.Visible;
         }
 
+        /// <summary>
+        /// Shows the figures of the scrip chosen in the order form (null: none): the view model
+        /// reads the market watch row on its timer, which runs while a scrip is shown.
+        /// </summary>
+        public void ShowScrip(SyvaDex.UFT_Stores.MarketWatchItem item)
+        {
+            viewModel.selMarWatch = item;
+            viewModel.bOHLCview = item != null;
+            if (item != null)
+                viewModel.disptimer.Start();
+            else
+                viewModel.disptimer.Stop();
+        }
+
         private static TextBox Field(Panel panel, string caption)
         {
             StackPanel pair = new StackPanel { Orientation = Orientation.Horizontal, Margin = new Thickness(2) };

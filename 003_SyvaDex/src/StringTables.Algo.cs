@@ -68,3 +68,63 @@ namespace SyvaDex
         public const string str_ReduceLineQty = "#ResourceMessages.str_ReduceLineQty";
     }
 }
+
+namespace SyvaDex
+{
+    // Named by AlgoAveragingViewModel.cs (tables of another build; the names with a twin here point at it).
+    // acch/acci are the window names of the averaging and scalping entries, the keys of their algo
+    // settings (AlgoQuickStore) and the server's names of the two algos (ALGO_NAMES); acbc is the
+    // segment where only a sell is placed, which no exchange of this build is.
+    internal static class Segment_Data
+    {
+        public const string acbc = nameof(acbc);
+        public const string acch = "AVERAGING";
+        public const string acci = "SCALPING";
+    }
+
+    // The instrument of combined options and the option type of a combined future, refused by the
+    // averaging entry; no scrip of this build carries either.
+    internal static class BN
+    {
+        public const string OptFUT = "OPTFUT";
+    }
+
+    internal static class Optype_Data
+    {
+        public const string COMBINED_FUT = nameof(COMBINED_FUT);
+    }
+}
+
+namespace SyvaDex
+{
+    // Named by AlgoPOVViewModel.cs (another build's tables). The exchanges are this build's; AlgoPOV is the
+    // key of the POV algo's settings and the server's name of the algo (ALGO_NAMES, AlgoQuickStore's "POV"
+    // book); NCOMDTY, the commodity segment where the entry refuses a sell, is no exchange of this build.
+    internal static class EXCH_CODES
+    {
+        public const string NSE = global::SyvaDex.UFTConstants.ExchangeSegment.NSE;
+        public const string BSE = MilaBex.NorenConstants.ON_BSE;
+        public const string NCOMDTY = nameof(NCOMDTY);
+
+        internal static class Comdty
+        {
+            public const string CE = "CE";
+            public const string PE = "PE";
+            public const string AlgoPOV = "POV";
+        }
+    }
+
+    // The customer type stored in the settings (the averaging entry reads the same setting, UFTConstants.aazj):
+    // 2 an employee order, 3 an AU order.
+    internal enum CustType
+    {
+        EMP = 2,
+        AU = 3,
+    }
+
+    // The caption of the POV entry's quantity check (shown only).
+    internal static class ApiConstant
+    {
+        public const string ORD_PRIOD_DRY = "#ApiConstant.ORD_PRIOD_DRY";
+    }
+}
