@@ -99,6 +99,11 @@ namespace SyvaDex
                         // The algo order book's double click on an order with legs (AlgoOrderBookViewModel.enb):
                         // the order's legs.
                         (UFTConstants.aaog, typeof(OptStgMultiOrderBook)),
+                        // The algo order book's modify of an averaging or scalping order (AlgoOrderBookViewModel.emx:
+                        // the order, its action, its side): the averaging entry, whose scalping panel the action opens.
+                        ("OpenTrailingOrder", typeof(AlgoAveragingOE)),
+                        // The algo order book's modify of a POV order (the order, its action, its side).
+                        ("OpenMofIBergOrder", typeof(AlgoPOVOrderEntry)),
                         // Windows opened by their own role key (the GENERAL command's keyword).
                         (IOIBook.RoleKey, typeof(IOIBook)),
                         (OtrReportWin.RoleKey, typeof(OtrReportWin)),
@@ -108,6 +113,8 @@ namespace SyvaDex
                         (CreateMagBasketWin.RoleKey, typeof(CreateMagBasketWin)),
                         (BluCreateSpreadWindow.RoleKey, typeof(BluCreateSpreadWindow)),
                         (BluVWAPStats.RoleKey, typeof(BluVWAPStats)),
+                        (AlgoAveragingOE.RoleKey, typeof(AlgoAveragingOE)),
+                        (AlgoPOVOrderEntry.RoleKey, typeof(AlgoPOVOrderEntry)),
                         // The bulk order book hands a "DS" scrip to the multi-leg order book.
                         (MultiLegOrderBook.RoleKey, typeof(MultiLegOrderBook)),
                         // The Blu and line books' "custom basket group" of the selected baskets or lines.

@@ -497,7 +497,8 @@ namespace SyvaDex
         public const string abjt = nameof(abjt);
         public const string abju = nameof(abju);
         public const string abjv = nameof(abjv);
-        public const string abjx = nameof(abjx);
+        // The scalping action of the algo order book: the averaging entry opens its scalping panel for "SC" (clearUIwrtSpos).
+        public const string abjx = "SC";
         public const string abjy = nameof(abjy);
         public const string abko = nameof(abko);
         public const string abkx = nameof(abkx);

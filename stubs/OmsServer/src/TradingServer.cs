@@ -52,6 +52,7 @@ namespace OmsServer
             AddHoldingHandlers();
             AddNewsHandlers();
             AddAlgoHandlers();
+            AddAlgoOrderHandlers();
             AddOrderBookHandlers();
             AddEntityHandlers();
         }
