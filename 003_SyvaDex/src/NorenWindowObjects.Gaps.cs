@@ -45,6 +45,22 @@ namespace SyvaDex
                         // The plug-ins' navigation to the position book (UFTActions.RequestNavigate):
                         // the account id goes to PositionsWindow.OnInvokeDockWindow's entity selector.
                         (n.cor(-184477823), typeof(PositionsWindow)),
+                        // Market status (its RoleKey).
+                        (MarketStatusWin.RoleKey, typeof(MarketStatusWin)),
+                        // The high/low scanners (its RoleKey, also its first docking parameter).
+                        (ScannersHLWin.RoleKey, typeof(ScannersHLWin)),
+                        // The snap quotes' field chooser: the snap quote hands over its view model.
+                        (DataLiteral.CMD_SQ_SETTINGS, typeof(FOI_SnapQuoteWin)),
+                        // The scrip info of an OFS scrip (UFT_Invoker.InvokeWindow_ScripProperties).
+                        (UI_Languages.OFS_SCRIP_INFO, typeof(OFSScripPropWindow)),
+                        // The trend monitor (its RoleKey).
+                        (TrendMonitor.RoleKey, typeof(TrendMonitor)),
+                        // The desktop option chain (UFT_GCommands.OpenOptionChain; wOptionChain1 is the web one).
+                        (UFTConstants.wOptionChain, typeof(OptionChainWin)),
+                        // The option chain's payoff of the selected row's leg.
+                        ("OptionStraddlePayOffWin", typeof(OptStraddlePayOff)),
+                        // The derivatives chain (its RoleKey).
+                        (DerChainWin.RoleKey, typeof(DerChainWin)),
                         // The place-line window's slice preview (the preview rows).
                         ("SlicePreview", typeof(SlicePreviewWin)),
                         // The place-line window's price by percentage (the window and its lines).
@@ -111,6 +127,7 @@ namespace SyvaDex
                         (BulkOrderBook.RoleKey, typeof(BulkOrderBook)),
                         (ImmediateSliceOrder.RoleKey, typeof(ImmediateSliceOrder)),
                         (CreateMagBasketWin.RoleKey, typeof(CreateMagBasketWin)),
+                        (SliceOrderWindow.RoleKey, typeof(SliceOrderWindow)),
                         (BluCreateSpreadWindow.RoleKey, typeof(BluCreateSpreadWindow)),
                         (BluVWAPStats.RoleKey, typeof(BluVWAPStats)),
                         (AlgoAveragingOE.RoleKey, typeof(AlgoAveragingOE)),
@@ -126,6 +143,26 @@ namespace SyvaDex
                         // The Blu store's default row colours, once set (LoadDefaultBluColors): the
                         // colour customisation window that shows them.
                         ("Color-FileHasChanged", typeof(UserColorCustomize)),
+                        // The holdings book's add and modify of a holding and of a T1 holding
+                        // (REDHoldingsViewModel.OnAddHoldings / OnAddT1Holdings / OnModify...).
+                        ("Authorized45", typeof(AddHoldingsWindow)),
+                        ("Authorized46", typeof(AddT1HoldingsWindow)),
+                        // The holdings book's conversion of a holding to T0 or normal (OpenConvertWindow).
+                        ("Authorized53", typeof(ConvertT0NrmlWindow)),
+                        // Windows opened by their role key.
+                        (DealerNetPositionsWindow.RoleKey, typeof(DealerNetPositionsWindow)),
+                        (SLBMPosWindow.RoleKey, typeof(SLBMPosWindow)),
+                        (RedViewLimitWindow.RoleKey, typeof(RedViewLimitWindow)),
+                        (RedUpdateLimitsWindow.RoleKey, typeof(RedUpdateLimitsWindow)),
+                        // Also the view limits' block reason (RedViewLimitsViewModel.ViewBlockReason: "BlockFundsWin").
+                        (BlockFundsWin.RoleKey, typeof(BlockFundsWin)),
+                        (PosLimitMonitor.RoleKey, typeof(PosLimitMonitor)),
+                        (BanDeltaReport.RoleKey, typeof(BanDeltaReport)),
+                        (PhysicalOPReport.RoleKey, typeof(PhysicalOPReport)),
+                        (BulkPayoutWin.RoleKey, typeof(BulkPayoutWin)),
+                        (CorporateActionWin.RoleKey, typeof(CorporateActionWin)),
+                        // The expiry square-off: the role key of its other copy (ExpirySquareOff.xaml.cs).
+                        (nameof(ExpirySquareOff), typeof(ExpirySquareOff)),
                     })
                     {
                         if (!string.IsNullOrEmpty(keyword))

@@ -885,6 +885,14 @@ namespace SyvaDex
         public const string BtnAgreeTxt = "#TextHelper.BtnAgreeTxt";
         public const string ChkTermsToExit = "#TextHelper.ChkTermsToExit";
         public const string BtnExitTxt = "#TextHelper.BtnExitTxt";
+        // Named by EdisRepoVModel.cs: the exchanges of the eDIS report (settings keys) and the segments each reports.
+        public const string StrNse = "NSE";
+        public const string StrBse = "BSE";
+        public const string StrNseFut = "NSE FUT";
+        public const string NseCmAndNseEq = "NSE CM,NSE EQ";
+        public const string NseCdFut = "NSE CD,NSE FUT";
+        public const string BseBseEq = "BSE,BSE EQ";
+        public const string EnterMemberId = "#TextHelper.EnterMemberId";
     }
 
     // Named by ScripsDb.cs.
@@ -1081,6 +1089,20 @@ namespace SyvaDex
         public const string PnlUpForeground = nameof(PnlUpForeground);
         public const string PnlDnForeground = nameof(PnlDnForeground);
         public const string BlankSymbol = nameof(BlankSymbol);
+        // The folders of the base (data) folder that the clear-cache window clears or keeps, as
+        // this build lays them out: the user settings folder ("User", UFTConstants.aavg) sits
+        // directly in the data folder, the downloaded scrips have their own folder
+        // (UFTConstants.aavh). This build keeps its databases in memory (ScripsDb, ClientsDb open
+        // no file) and has no web folder or scrip preference file: those are named as the
+        // constants say, and no folder or file of this build carries the names.
+        public const string EXE_FOLDER = "";
+        public const string SCRIP_FOLDER = "Scrips";
+        public const string WEB_FOLDER = "Web";
+        public const string DATABASE_FOLDER = "Database";
+        public const string SCRIP_DATABASE_FOLDER = "ScripDatabase";
+        public const string SCRIP_PREF_FILE = "pref.json";
+        // The program's folder under the user's application data (UFTConstants.USER_FOLDERPATH).
+        public static readonly string LOCAL_FOLDER = UFTConstants.APP_NAME;
         internal static class ABHInstrumentType
         {
             public const string Derivative = nameof(Derivative);
@@ -2068,6 +2090,58 @@ namespace SyvaDex
         public const string SquareOffFullMenuKey = nameof(SquareOffFullMenuKey);
     }
 
+    // Named by ExpirySquareOffVModel.cs: the user setting (config data) listing the exchanges left out of the expiry square-off.
+    internal static class StatusCodes
+    {
+        public const string ExpirySquareOffConfigKey = nameof(ExpirySquareOffConfigKey);
+    }
+
+    // Named by CorpActItem.cs: the names of the properties whose change each key announces.
+    internal static class UftPropertyNames
+    {
+        public const string SymbolProp = "Symbol";
+        public const string TypeProp = "Type";
+        public const string RecordDateProp = "RecordDate";
+        public const string ExDateProp = "ExDate";
+        public const string DateRatioProp = "DateRatio";
+        public const string RemarksProp = "Remarks";
+        public const string DividendProp = "Dividend";
+    }
+
+    // Named by PosLmtMonitorVM.cs: the segments the super user's monitor asks for (compared with the
+    // segment group's members), its log source and the account column of its detail grid.
+    internal static class UFT_StaticValues
+    {
+        public const string NFO = MilaBex.Constants.NFO_DerExch_GRP1;
+        public const string CD_CUR = MilaBex.Constants.CDS_DerExch;
+        public const string POSLIMITMONITORVM = "PosLmtMonitorVM";
+        public const string COLUMN_SUMMATION_ACCOUNT_ID = "Position.AcctId";
+    }
+
+    // Named by SLBMPosWindow.xaml.cs: the role item its window is gated on (compared with the user's roles).
+    internal static class KeyStore
+    {
+        public static string Get_OrdersPnl_RoleName() => "ORDERS_PNL";
+    }
+
+    // Named by SLBMPosWindow.xaml.cs.
+    internal static class UFT_StrCons
+    {
+        public const string ADD_ROLE_ID_FIRST = "#UFT_StrCons.ADD_ROLE_ID_FIRST";
+    }
+
+    // Named by SLBMPosWindow.xaml.cs: the text names the role to add.
+    internal static class StatusMessages
+    {
+        public static string MSG_ADD_ROLE_TO_SUBSCRIBE_OHLCV(string role) => "#StatusMessages.MSG_ADD_ROLE_TO_SUBSCRIBE_OHLCV " + role;
+    }
+
+    // Named by DealerNetPositionsWindow.xaml.cs: its role key (a role item, as the server's role master names them).
+    internal static class UFT_Theme
+    {
+        public const string DEALER_NET_POSITIONS = nameof(DEALER_NET_POSITIONS);
+    }
+
     // Named by ReportGeneratorWindow.xaml.cs.
     internal static class NorenVariables
     {
@@ -2103,6 +2177,8 @@ namespace SyvaDex
     internal static partial class UFTKeys
     {
         public const string TPinValidStatus = MilaBex.NorenConstants.STATUS_OK;
+        // A role item (T0NrmlBoolToCollapseConverter): the T0/normal conversion of MIS holdings.
+        public const string IsMisProductTOverwriteById = nameof(IsMisProductTOverwriteById);
     }
 
     // Named by TriggerOrderReportViewModel.cs.

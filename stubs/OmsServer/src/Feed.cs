@@ -83,7 +83,7 @@ namespace OmsServer
 
         internal static Scripupdate ScripUpdate(ScripEntry scrip, ulong updateTime)
         {
-            return new Scripupdate
+            var update = new Scripupdate
             {
                 TradingSymbol = scrip.TradingSymbol,
                 SymbolName = scrip.Symbol,
@@ -94,10 +94,18 @@ namespace OmsServer
                 Leg1ExpDate = scrip.Expiry ?? string.Empty,
                 StrikePrice = scrip.Strike,
                 OptionType = scrip.OptionType ?? string.Empty,
+                SpreadTradingSymbolLeg1 = scrip.Leg1 ?? string.Empty,
+                SpreadTradingSymbolLeg2 = scrip.Leg2 ?? string.Empty,
                 PricePrecision = 2,
                 Multiplier = 1,
                 UpdateTime = updateTime,
             };
+            if (scrip.UndToken != null)
+            {
+                update.UndExchSeg = scrip.UndExchange;
+                update.UndToken = scrip.UndToken;
+            }
+            return update;
         }
 
         /// <summary>Last price of the scrip now (paise).</summary>

@@ -53,8 +53,13 @@ namespace OmsServer
             AddNewsHandlers();
             AddAlgoHandlers();
             AddAlgoOrderHandlers();
+            AddMarketHandlers();
             AddOrderBookHandlers();
             AddEntityHandlers();
+            AddHoldingDeskHandlers();
+            AddPositionRiskHandlers();
+            AddLimitsHandlers();
+            AddReportsHandlers();
         }
 
         public void Start(int port)
