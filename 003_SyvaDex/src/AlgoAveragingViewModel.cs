@@ -1700,7 +1700,7 @@ namespace SyvaDex
                 return false;
             }
 
-            if (!DataValidator.ValidateScrip(CurrentScrip.ScripInfo, OrderEntryObj))
+            if (!DataValidator.IsTradableInstrument(CurrentScrip.ScripInfo, OrderEntryObj))
             {
                 return false;
             }

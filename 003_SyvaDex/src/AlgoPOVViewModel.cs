@@ -1107,7 +1107,7 @@ namespace SyvaDex
                 UFT_Helper.ShowMessageBox(aoe, ResourceString.Validation_Failed, ResourceString.Only_Future_contracts_are_allowed_to_place_Order);
                 return false;
             }
-            if (!DataValidator.ValidateScrip(CurrentScrip.ScripInfo, aoe))
+            if (!DataValidator.IsTradableInstrument(CurrentScrip.ScripInfo, aoe))
             {
                 return false;
             }

@@ -120,6 +120,9 @@ namespace SyvaDex
                         ("OpenTrailingOrder", typeof(AlgoAveragingOE)),
                         // The algo order book's modify of a POV order (the order, its action, its side).
                         ("OpenMofIBergOrder", typeof(AlgoPOVOrderEntry)),
+                        // The algo order book's modify of a TWAP, TWAPPB or LS order (AlgoOrderBookViewModel.emx:
+                        // the order, its algo type and side), the only actions that reach this keyword.
+                        ("OpenOptionStraddleOrder", typeof(TwapOrderEntry)),
                         // Windows opened by their own role key (the GENERAL command's keyword).
                         (IOIBook.RoleKey, typeof(IOIBook)),
                         (OtrReportWin.RoleKey, typeof(OtrReportWin)),

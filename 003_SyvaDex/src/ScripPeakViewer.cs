@@ -69,10 +69,10 @@ namespace SyvaDex
         }
 
         /// <summary>
-        /// Shows the figures of the scrip chosen in the order form (null: none): the view model
-        /// reads the market watch row on its timer, which runs while a scrip is shown.
+        /// Shows the scrip of the order form in the viewer (written on each tick of its timer);
+        /// null stops the timer and leaves the viewer as it was.
         /// </summary>
-        public void ShowScrip(SyvaDex.UFT_Stores.MarketWatchItem item)
+        public void ShowScrip(UFT_Stores.MarketWatchItem item)
         {
             viewModel.selMarWatch = item;
             viewModel.bOHLCview = item != null;

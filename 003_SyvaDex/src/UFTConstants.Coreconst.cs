@@ -490,16 +490,16 @@ namespace SyvaDex
         public const string abio = nameof(abio);
         public const string abip = nameof(abip);
         public const string abiu = nameof(abiu);
-        public const string abiw = nameof(abiw);
+        public const string abiw = aasd; // the TWAP order entry's algo type (UFTConstants.Twap.cs)
         public const string abiy = nameof(abiy);
         public const string abjr = nameof(abjr);
         public const string abjs = nameof(abjs);
         public const string abjt = nameof(abjt);
         public const string abju = nameof(abju);
-        public const string abjv = nameof(abjv);
+        public const string abjv = aasc; // the TWAP order entry's algo type (UFTConstants.Twap.cs)
         // The scalping action of the algo order book: the averaging entry opens its scalping panel for "SC" (clearUIwrtSpos).
         public const string abjx = "SC";
-        public const string abjy = nameof(abjy);
+        public const string abjy = aasa; // the TWAP order entry's algo type (UFTConstants.Twap.cs)
         public const string abko = nameof(abko);
         public const string abkx = nameof(abkx);
         public const string ablb = nameof(ablb);

@@ -1,9 +1,7 @@
-// Stand-in for the trading servers (stubs/OmsServer): the algo orders of the terminal's algo entries
-// (averaging, scalping, POV ...: an AlgoQuicks carrying the order's PlaceOrderParams). A placed order is
-// checked as an order is (user, account, exchange, product, scrip, side, lots) and against its own window and
-// price bands, then kept for this run under a new id; a modify replaces the kept order of that id when the
-// same user sent it; the algo order list gives the kept orders changed since the time asked. Request names as
-// MilaBex's ReqKeys names them. Own code.
+// Stand-in for the trading servers (stubs/OmsServer): algo (AlgoQuicks) orders as the order entries send them.
+// Place and modify answer an AlgoQuicksAck; the algo order book's polls answer the algo orders changed since
+// the time they name. The orders are kept for this run as they were last sent; nothing is worked here. Request
+// names as MilaBex's ReqKeys names them. Own code.
 using CozyMQ.LoadBalancing.Request;
 using OmsProtos;
 
@@ -16,24 +14,32 @@ namespace OmsServer
         public const string KeyAlgoOrders = "aqGtOrds";
         public const string KeyAlgoOrdersUser = "aqGtOrdsUsr";
 
-        /// <summary>OPEN of the terminal's algo order status (MilaBex NorenConstants.AQUOrderStatus).</summary>
-        public const int AlgoStatusOpen = 7;
+        /// <summary>OrdStatus of a working algo order (NorenConstants.AQUOrderStatus.OPEN).</summary>
+        const int AlgoStatusOpen = 7;
 
-        readonly Dictionary<ulong, AlgoQuicks> _algoOrders = new Dictionary<ulong, AlgoQuicks>();
-        ulong _lastAlgoId;
+        readonly Dictionary<ulong, (AlgoQuicks Order, string UserId)> _algoOrders = new Dictionary<ulong, (AlgoQuicks, string)>();
+        ulong _nextAlgoId = 1;
 
         void AddAlgoOrderHandlers()
         {
             _handlers[KeyAlgoPlace] = req => WithUser(req, user => PlaceAlgoOrder(req, user));
             _handlers[KeyAlgoModify] = req => WithUser(req, user => ModifyAlgoOrder(req, user));
-            _handlers[KeyAlgoOrders] = req => WithUser(req, user => AlgoOrders(req, user, null));
+            // KeyFields (since, Unix seconds): every algo order changed since then; with an account
+            // after it, that account's.
+            _handlers[KeyAlgoOrders] = req => WithUser(req, user => Answer(req, AlgoOrdersSince(Read<KeyFields>(req), null)));
             _handlers[KeyAlgoOrdersUser] = req => WithUser(req, user =>
             {
-                var keys = Read<KeyFields>(req).Keys;
-                AlgoOrders(req, user, keys.Count > 1 ? keys[1] : null);
+                var keys = Read<KeyFields>(req);
+                Answer(req, AlgoOrdersSince(keys, keys.Keys.ElementAtOrDefault(1) ?? string.Empty));
             });
         }
 
+        /// <summary>
+        /// The order is checked as a plain order of its place parameters (account, exchange, product, scrip,
+        /// side, lot size), and a time-sliced one (an interval sent) also for its slice quantity and its times.
+        /// It is kept under a new id, named by its AlgoName, else by the algo type the request carries, else by its
+        /// order source (the POV entry's "POV").
+        /// </summary>
         void PlaceAlgoOrder(CozyServerRequest req, UserEntry user)
         {
             var algo = Read<AlgoQuicks>(req);
@@ -43,23 +49,33 @@ namespace OmsServer
                 AlgoAck(req, 0, error);
                 return;
             }
+            ulong id;
             lock (_algoOrders)
             {
-                algo.AqId = ++_lastAlgoId;
-                KeepAlgoOrder(algo);
+                id = _nextAlgoId++;
+                algo.AqId = id;
+                if (string.IsNullOrEmpty(algo.AlgoName))
+                    algo.AlgoName = req.EchoBack == null ? algo._PlaceOrder.OrdSrc ?? string.Empty : System.Text.Encoding.ASCII.GetString(req.EchoBack);
+                algo.OrdStatus = AlgoStatusOpen;
+                algo.PendingQty = algo._PlaceOrder.QtyToFill;
+                algo.NorenTimeStamp = OrderStore.Now();
+                _algoOrders[id] = (algo, user.UserId);
             }
-            Write("algo order " + algo.AqId + " " + algo.AlgoName + " " + algo._PlaceOrder.TransType + " " + algo._PlaceOrder.QtyToFill + " " + algo._PlaceOrder.TradingSymbol + " for " + algo._PlaceOrder.AcctId);
-            AlgoAck(req, algo.AqId, null);
+            Write("algo order " + id + " " + algo.AlgoName + " " + algo._PlaceOrder.TransType + " " + algo._PlaceOrder.QtyToFill + " "
+                + algo._PlaceOrder.TradingSymbol + " for " + algo._PlaceOrder.AcctId);
+            AlgoAck(req, id, null);
         }
 
+        /// <summary>The order of the id sent, of this user, still working, takes what was sent in its place.</summary>
         void ModifyAlgoOrder(CozyServerRequest req, UserEntry user)
         {
             var algo = Read<AlgoQuicks>(req);
-            AlgoQuicks kept;
+            (AlgoQuicks Order, string UserId) kept;
+            bool known;
             lock (_algoOrders)
-                _algoOrders.TryGetValue(algo.AqId, out kept);
-            string error = kept == null ? "algo order " + algo.AqId + " not found"
-                : kept._PlaceOrder.UserId != user.UserId ? "algo order " + algo.AqId + " is not of " + user.UserId
+                known = _algoOrders.TryGetValue(algo.AqId, out kept);
+            string error = !known || (kept.UserId != user.UserId && !user.Accounts.Contains(kept.Order._PlaceOrder.AcctId)) ? "algo order " + algo.AqId + " not found"
+                : kept.Order.OrdStatus != AlgoStatusOpen ? "algo order " + algo.AqId + " is no longer working"
                 : CheckAlgoOrder(user, algo);
             if (error != null)
             {
@@ -67,30 +83,35 @@ namespace OmsServer
                 return;
             }
             lock (_algoOrders)
-                KeepAlgoOrder(algo);
+            {
+                algo.AlgoName = kept.Order.AlgoName;
+                algo.OrdStatus = AlgoStatusOpen;
+                algo.PendingQty = algo._PlaceOrder.QtyToFill;
+                algo.NorenTimeStamp = OrderStore.Now();
+                _algoOrders[algo.AqId] = (algo, kept.UserId);
+            }
             Write("algo order " + algo.AqId + " modified: " + algo._PlaceOrder.QtyToFill + " " + algo._PlaceOrder.TradingSymbol);
             AlgoAck(req, algo.AqId, null);
         }
 
-        /// <summary>
-        /// The order part as an order is checked; the window must not end before it starts nor be
-        /// over already; each price band needs a price in ticks of the scrip and a share above 0
-        /// and at most 100 percent.
-        /// </summary>
         string CheckAlgoOrder(UserEntry user, AlgoQuicks algo)
         {
             var p = algo._PlaceOrder;
             if (p == null)
-                return "no order in the algo order";
-            if (p.UserId != user.UserId)
-                return "order of " + p.UserId + " sent by " + user.UserId;
-            string error = CheckOrder(user, p, out ScripEntry scrip);
-            if (error != null)
+                return "no order parameters";
+            string error = CheckOrder(user, p, out ScripEntry scrip) ?? CheckPriceBands(algo, scrip);
+            if (error != null || algo.IbLegsTrailingPrice <= 0)
                 return error;
-            if (algo.EndTime < algo.StartTime)
-                return "end time " + algo.EndTime + " is before the start time " + algo.StartTime;
-            if ((ulong)Math.Max(algo.EndTime, 0) <= OrderStore.Now())
-                return "end time " + algo.EndTime + " is over";
+            if (algo.BpPrice <= 0 || algo.BpPrice > p.QtyToFill || algo.BpPrice % scrip.LotSize != 0)
+                return "slice quantity " + algo.BpPrice + " is not a multiple of the lot size " + scrip.LotSize + " up to the quantity " + p.QtyToFill;
+            if (algo.EndTime < algo.StartTime || algo.EndTime <= (long)OrderStore.Now())
+                return "the end time must lie after the start time and in the future";
+            return null;
+        }
+
+        /// <summary>The price bands of a POV order: each a price in ticks of the scrip and a share above 0 and at most 100 percent.</summary>
+        static string CheckPriceBands(AlgoQuicks algo, ScripEntry scrip)
+        {
             foreach (var band in algo.PriceBandSpeeds)
             {
                 if (band.Value <= 0 || band.Value % scrip.TickSize != 0)
@@ -101,42 +122,21 @@ namespace OmsServer
             return null;
         }
 
-        /// <summary>
-        /// Kept as sent, open, with its whole quantity pending, stamped with the time of the change;
-        /// without an algo name the order's source names it (the POV entry's "POV").
-        /// </summary>
-        void KeepAlgoOrder(AlgoQuicks algo)
+        IEnumerable<AlgoQuicks> AlgoOrdersSince(KeyFields keys, string account)
         {
-            if (string.IsNullOrEmpty(algo.AlgoName))
-                algo.AlgoName = algo._PlaceOrder.OrdSrc ?? string.Empty;
-            algo.OrdStatus = AlgoStatusOpen;
-            algo.PendingQty = algo._PlaceOrder.QtyToFill;
-            algo.NorenTimeStamp = OrderStore.Now();
-            _algoOrders[algo.AqId] = algo;
-        }
-
-        /// <summary>
-        /// The user's algo orders (an account's only, when one is named) changed at or after the
-        /// time of the first key (Unix seconds; 0 or none: all).
-        /// </summary>
-        void AlgoOrders(CozyServerRequest req, UserEntry user, string account)
-        {
-            var keys = Read<KeyFields>(req).Keys;
-            ulong since = keys.Count > 0 && ulong.TryParse(keys[0], out ulong t) ? t : 0;
-            List<AlgoQuicks> orders;
+            ulong.TryParse(keys.Keys.FirstOrDefault(), out ulong since);
             lock (_algoOrders)
-                orders = _algoOrders.Values
-                    .Where(a => a._PlaceOrder.UserId == user.UserId && (account == null || a._PlaceOrder.AcctId == account) && a.NorenTimeStamp >= since)
-                    .OrderBy(a => a.AqId).ToList();
-            Answer(req, orders);
+                return _algoOrders.Values.Select(o => o.Order)
+                    .Where(o => o.NorenTimeStamp >= since && (account == null || o._PlaceOrder.AcctId == account))
+                    .OrderBy(o => o.AqId).ToList();
         }
 
-        /// <summary>The AlgoQuicksAck, then the trailer: 0 "Ok", or 1 with the reason the algo order was refused.</summary>
-        void AlgoAck(CozyServerRequest req, ulong aqId, string error)
+        /// <summary>The AlgoQuicksAck, then the trailer: 0 "Ok", or 1 with the reason the order was refused.</summary>
+        void AlgoAck(CozyServerRequest req, ulong id, string error)
         {
             if (error != null)
                 Write("algo order refused: " + error);
-            var ack = new AlgoQuicksAck { AqId = aqId, ReqStatus = error == null };
+            var ack = new AlgoQuicksAck { AqId = id, ReqStatus = error == null };
             if (error != null)
                 ack.RejReason = error;
             req.Respond(Bytes(ack));
