@@ -117,6 +117,11 @@ namespace SyvaDex
                         // The algo order book's double click on an order with legs (AlgoOrderBookViewModel.enb):
                         // the order's legs.
                         (UFTConstants.aaog, typeof(OptStgMultiOrderBook)),
+                        // The algo order book's modify of an averaging or scalping order (AlgoOrderBookViewModel.emx:
+                        // the order, its action, its side): the averaging entry, whose scalping panel the action opens.
+                        ("OpenTrailingOrder", typeof(AlgoAveragingOE)),
+                        // The algo order book's modify of a POV order (the order, its action, its side).
+                        ("OpenMofIBergOrder", typeof(AlgoPOVOrderEntry)),
                         // The algo order book's modify of a TWAP, TWAPPB or LS order (AlgoOrderBookViewModel.emx:
                         // the order, its algo type and side), the only actions that reach this keyword.
                         ("OpenOptionStraddleOrder", typeof(TwapOrderEntry)),
@@ -130,6 +135,8 @@ namespace SyvaDex
                         (SliceOrderWindow.RoleKey, typeof(SliceOrderWindow)),
                         (BluCreateSpreadWindow.RoleKey, typeof(BluCreateSpreadWindow)),
                         (BluVWAPStats.RoleKey, typeof(BluVWAPStats)),
+                        (AlgoAveragingOE.RoleKey, typeof(AlgoAveragingOE)),
+                        (AlgoPOVOrderEntry.RoleKey, typeof(AlgoPOVOrderEntry)),
                         // The bulk order book hands a "DS" scrip to the multi-leg order book.
                         (MultiLegOrderBook.RoleKey, typeof(MultiLegOrderBook)),
                         // The Blu and line books' "custom basket group" of the selected baskets or lines.
