@@ -6,8 +6,8 @@ using SyvaDex.UFT_Stores;
 namespace FrontEnd.Tests.SyvaDex
 {
     /// <summary>
-    /// The POV order as the algo order book takes it from the server (AlgoQuickStore.SetNewOrderBookData),
-    /// in the units the POV order entry reads back when it modifies it (OnEditSymbolClick: PovPrice1..3, PovPerct1..3).
+    /// Algo orders as the algo order book takes them from the server (AlgoQuickStore.SetNewOrderBookData, the first
+    /// commit's reply handler), in the units the TWAP and POV order entries read back when they modify them.
     /// </summary>
     public class AlgoQuickStoreTests
     {
@@ -33,6 +33,34 @@ namespace FrontEnd.Tests.SyvaDex
             Assert.Equal((2510.0, 20.0), (item.PovPrice2, item.PovPerct2));
             Assert.Equal((0.0, 0.0), (item.PovPrice3, item.PovPerct3));
             Assert.Equal("SELL", item.TransactionType);
+        }
+
+        [Fact]
+        public void ATwapOrderComesIntoTheBookWithItsIntervalInMinutesAndItsSliceQuantity()
+        {
+            // The store's constructor starts a WPF dispatcher timer; the reply handler does not use it.
+            var store = (AlgoQuickStore)RuntimeHelpers.GetUninitializedObject(typeof(AlgoQuickStore));
+            var sent = new AlgoQuicks
+            {
+                AqId = 42,
+                AlgoName = "TWAP",
+                // As AlgoTwapViewModel sends it: the interval (5 minutes) in seconds, the slice quantity in BpPrice.
+                IbLegsTrailingPrice = 5 * 60,
+                BpPrice = 150,
+                OrdStatus = (int)global::MilaBex.NorenConstants.AQUOrderStatus.OPEN,
+                _PlaceOrder = new PlaceOrderParams { ExchSeg = "NSE", TradingSymbol = "TWAPTEST-EQ", TransType = "B", QtyToFill = 600, AcctId = "A1" },
+            };
+            // The book item knows its scrip (the store looks it up in the scrip master otherwise).
+            var item = new AlgoOrderBookItem { mwItem = new MarketWatchItem(new global::SyreVex.ScripData { Exchange = "NSE", Token = "1" }) };
+
+            store.SetNewOrderBookData(item, sent);
+
+            Assert.Equal("42", item.OrderNum);
+            Assert.Equal(5, item.Interval);
+            Assert.Equal(150, item.SliceQty);
+            Assert.Equal(600, item.Quantity);
+            Assert.Equal("BUY", item.TransactionType);
+            Assert.Equal("Open", item.OpenClose);
         }
     }
 }
