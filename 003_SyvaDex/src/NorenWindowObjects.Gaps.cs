@@ -53,6 +53,8 @@ namespace SyvaDex
                         (DataLiteral.CMD_SQ_SETTINGS, typeof(FOI_SnapQuoteWin)),
                         // The scrip info of an OFS scrip (UFT_Invoker.InvokeWindow_ScripProperties).
                         (UI_Languages.OFS_SCRIP_INFO, typeof(OFSScripPropWindow)),
+                        // The combined (BSE and NSE) snap quote (its RoleKey).
+                        (CombSnapQuoteWindow.RoleKey, typeof(CombSnapQuoteWindow)),
                         // The trend monitor (its RoleKey).
                         (TrendMonitor.RoleKey, typeof(TrendMonitor)),
                         // The desktop option chain (UFT_GCommands.OpenOptionChain; wOptionChain1 is the web one).
@@ -115,6 +117,11 @@ namespace SyvaDex
                         // The algo order book's double click on an order with legs (AlgoOrderBookViewModel.enb):
                         // the order's legs.
                         (UFTConstants.aaog, typeof(OptStgMultiOrderBook)),
+                        // The algo order book's modify of an averaging or scalping order (AlgoOrderBookViewModel.emx:
+                        // the order, its action, its side): the averaging entry, whose scalping panel the action opens.
+                        ("OpenTrailingOrder", typeof(AlgoAveragingOE)),
+                        // The algo order book's modify of a POV order (the order, its action, its side).
+                        ("OpenMofIBergOrder", typeof(AlgoPOVOrderEntry)),
                         // The algo order book's modify of a TWAP, TWAPPB or LS order (AlgoOrderBookViewModel.emx:
                         // the order, its algo type and side), the only actions that reach this keyword.
                         ("OpenOptionStraddleOrder", typeof(TwapOrderEntry)),
@@ -133,6 +140,8 @@ namespace SyvaDex
                         (SliceOrderWindow.RoleKey, typeof(SliceOrderWindow)),
                         (BluCreateSpreadWindow.RoleKey, typeof(BluCreateSpreadWindow)),
                         (BluVWAPStats.RoleKey, typeof(BluVWAPStats)),
+                        (AlgoAveragingOE.RoleKey, typeof(AlgoAveragingOE)),
+                        (AlgoPOVOrderEntry.RoleKey, typeof(AlgoPOVOrderEntry)),
                         // The bulk order book hands a "DS" scrip to the multi-leg order book.
                         (MultiLegOrderBook.RoleKey, typeof(MultiLegOrderBook)),
                         // The Blu and line books' "custom basket group" of the selected baskets or lines.
@@ -150,6 +159,10 @@ namespace SyvaDex
                         ("Authorized46", typeof(AddT1HoldingsWindow)),
                         // The holdings book's conversion of a holding to T0 or normal (OpenConvertWindow).
                         ("Authorized53", typeof(ConvertT0NrmlWindow)),
+                        // The same conversion from the holdings view (REDViewHoldingsViewModel.ConvToT0 / ConvToNrml).
+                        ("SerlUpdt", typeof(ConvertT0NrmlWindow)),
+                        // The algo order book's modify of an option straddle order (AlgoOrderBookViewModel.emz).
+                        (UFTConstants.aaod, typeof(OptionStraddleWin)),
                         // Windows opened by their role key.
                         (DealerNetPositionsWindow.RoleKey, typeof(DealerNetPositionsWindow)),
                         (SLBMPosWindow.RoleKey, typeof(SLBMPosWindow)),
@@ -162,6 +175,7 @@ namespace SyvaDex
                         (PhysicalOPReport.RoleKey, typeof(PhysicalOPReport)),
                         (BulkPayoutWin.RoleKey, typeof(BulkPayoutWin)),
                         (CorporateActionWin.RoleKey, typeof(CorporateActionWin)),
+                        (AlgoPositionsWin.RoleKey, typeof(AlgoPositionsWin)),
                         // The expiry square-off: the role key of its other copy (ExpirySquareOff.xaml.cs).
                         (nameof(ExpirySquareOff), typeof(ExpirySquareOff)),
                     })

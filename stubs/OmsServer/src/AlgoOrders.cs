@@ -37,7 +37,8 @@ namespace OmsServer
         /// <summary>
         /// The order is checked as a plain order of its place parameters (account, exchange, product, scrip,
         /// side, lot size), and a time-sliced one (an interval sent) also for its slice quantity and its times.
-        /// It is kept under a new id, named by its AlgoName or else by the algo type the request carries.
+        /// It is kept under a new id, named by its AlgoName, else by the algo type the request carries, else by its
+        /// order source (the POV entry's "POV").
         /// </summary>
         void PlaceAlgoOrder(CozyServerRequest req, UserEntry user)
         {
@@ -54,7 +55,7 @@ namespace OmsServer
                 id = _nextAlgoId++;
                 algo.AqId = id;
                 if (string.IsNullOrEmpty(algo.AlgoName))
-                    algo.AlgoName = req.EchoBack == null ? string.Empty : System.Text.Encoding.ASCII.GetString(req.EchoBack);
+                    algo.AlgoName = req.EchoBack == null ? algo._PlaceOrder.OrdSrc ?? string.Empty : System.Text.Encoding.ASCII.GetString(req.EchoBack);
                 algo.OrdStatus = AlgoStatusOpen;
                 algo.PendingQty = algo._PlaceOrder.QtyToFill;
                 algo.NorenTimeStamp = OrderStore.Now();
@@ -98,13 +99,26 @@ namespace OmsServer
             var p = algo._PlaceOrder;
             if (p == null)
                 return "no order parameters";
-            string error = CheckOrder(user, p, out ScripEntry scrip);
+            string error = CheckOrder(user, p, out ScripEntry scrip) ?? CheckPriceBands(algo, scrip);
             if (error != null || algo.IbLegsTrailingPrice <= 0)
                 return error;
             if (algo.BpPrice <= 0 || algo.BpPrice > p.QtyToFill || algo.BpPrice % scrip.LotSize != 0)
                 return "slice quantity " + algo.BpPrice + " is not a multiple of the lot size " + scrip.LotSize + " up to the quantity " + p.QtyToFill;
             if (algo.EndTime < algo.StartTime || algo.EndTime <= (long)OrderStore.Now())
                 return "the end time must lie after the start time and in the future";
+            return null;
+        }
+
+        /// <summary>The price bands of a POV order: each a price in ticks of the scrip and a share above 0 and at most 100 percent.</summary>
+        static string CheckPriceBands(AlgoQuicks algo, ScripEntry scrip)
+        {
+            foreach (var band in algo.PriceBandSpeeds)
+            {
+                if (band.Value <= 0 || band.Value % scrip.TickSize != 0)
+                    return "band price " + band.Value + " is not a multiple of the tick size " + scrip.TickSize;
+                if (band.Perc <= 0 || band.Perc > 100)
+                    return "band share " + band.Perc + " is not above 0 and at most 100";
+            }
             return null;
         }
 
