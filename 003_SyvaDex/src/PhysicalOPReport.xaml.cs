@@ -44,7 +44,7 @@ namespace SyvaDex
 			// them as well.
 			if (
 				NorenStores.userData.UserPrivilege == UserPrev.FACILITATOR
-				&& NorenStores.AppStatus == AppStatus.Connected
+				&& NorenStores.AppStatus == AppStatus.Ready
 				)
 			{
 				UFT_Helper.ShowMessageBox(null, "Order Placement", "This Window is not applicable for Facilitator", IconType.Warning);
@@ -59,7 +59,7 @@ namespace SyvaDex
 			base.OnInvokeDockWindow(obj);
 			// Timer, reload and feed run only while connected; opening offline shows the last
 			// loaded state with nothing refreshing.
-			if (NorenStores.AppStatus == AppStatus.Connected)
+			if (NorenStores.AppStatus == AppStatus.Ready)
 			{
 				NorenStores.obligationReportVM._timerReport.Start();
 				NorenStores.obligationReportVM.LoadReport(true);
@@ -97,7 +97,7 @@ namespace SyvaDex
 		{
 			// A date change reloads only while connected, passing false unlike the true used on
 			// open.
-			if (NorenStores.AppStatus == AppStatus.Connected)
+			if (NorenStores.AppStatus == AppStatus.Ready)
 			{
 				NorenStores.obligationReportVM.LoadReport(false);
 			}

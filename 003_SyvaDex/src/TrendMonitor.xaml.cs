@@ -48,7 +48,7 @@ namespace SyvaDex
             TrendMonitorVM.Refresh();
             // The refresh timer only starts while connected; otherwise the grid stays with
             // whatever SerializeTrendData loaded.
-            if (NorenStores.AppStatus == NorenConstants.AppStatus.Connected)
+            if (NorenStores.AppStatus == NorenConstants.AppStatus.Ready)
             {
                 TrendMonitorVM.RefreshTimer.Start();
             }
@@ -94,7 +94,7 @@ namespace SyvaDex
             // Saves the chosen exchange as a preference, with "All Exchanges" as the default
             // value.
             NorenStores.settingsStore.SetValue(UFTConstants.TrendMonitorExch, this.TrendMonitorVM.SelectedExch, "All Exchanges");
-            if (NorenStores.AppStatus == NorenConstants.AppStatus.Connected)
+            if (NorenStores.AppStatus == NorenConstants.AppStatus.Ready)
             {
                 this.TrendMonitorVM.Refresh();
             }

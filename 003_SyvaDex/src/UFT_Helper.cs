@@ -329,7 +329,7 @@ public static partial class UFT_Helper
             UFT_DockWindow.ShowHideWindows(false);
             UpdateDisplayOnScreenFlag(false);
 
-            NorenStores.SetAppStatus(AppStatus.Running);
+            NorenStores.SetAppStatus(AppStatus.Ready);
 
             // Re-offers the screen-lock prompt that hiding or suspension pushed aside.
             if (IngnoreFreeze)

@@ -415,7 +415,7 @@ namespace SyvaDex.UFT_Stores
         {
             // Quotes are subscribed only while connected. Calling this when disconnected or with
             // an empty list does nothing, so it is safe to call on every activation.
-            if (NorenStores.AppStatus != AppStatus.Connected) return;
+            if (NorenStores.AppStatus != AppStatus.Ready) return;
             if (MrktWatchList == null || MrktWatchList.Count == 0) return;
             foreach (var item in MrktWatchList)
             {
@@ -434,7 +434,7 @@ namespace SyvaDex.UFT_Stores
         {
             // When not connected, nothing is unsubscribed here. Anything still subscribed stays
             // with the store.
-            if (NorenStores.AppStatus != AppStatus.Connected) return;
+            if (NorenStores.AppStatus != AppStatus.Ready) return;
             if (MrktWatchList == null || MrktWatchList.Count == 0) return;
             foreach (var item in MrktWatchList)
             {
