@@ -130,6 +130,8 @@ namespace SyvaDex
                         // selected one): the option strategy entry.
                         ("OpChainSelection", typeof(AlgoOptionStrategyOE)),
                         ("Optionbuilder", typeof(AlgoOptionStrategyOE)),
+                        // The algo order book's modify of a strategy order (one AlgoOrderBookItem: OnShowWindow's modify branch).
+                        (UFTConstants.aaoh, typeof(AlgoOptionStrategyOE)),
                         // Windows opened by their own role key (the GENERAL command's keyword).
                         (IOIBook.RoleKey, typeof(IOIBook)),
                         (OtrReportWin.RoleKey, typeof(OtrReportWin)),
