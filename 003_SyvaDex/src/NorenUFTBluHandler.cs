@@ -502,6 +502,8 @@ namespace SyvaDex
             var messages = new List<Msg>((List<Msg>)data);
             Application.Current.Dispatcher.Invoke(() =>
             {
+                // A custom basket group waiting on this basket places its sub-lines and answers the request itself.
+                if (CSBCreateItem.HandleBasketModifyRequest(broadcastInfo, messages)) return;
                 if (NorenStores.NorenWindows.modifyAcceptRejectWin is null) NorenStores.NorenWindows.modifyAcceptRejectWin = new ModifyAcceptRejectWin();
 
                 NorenStores.modifyAcceptRejectViewModel.qfv(broadcastInfo, messages);

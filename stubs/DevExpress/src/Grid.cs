@@ -381,6 +381,7 @@ namespace DevExpress.Xpf.Grid
 
         public event RowDoubleClickEventHandler RowDoubleClick;
         public event GridMenuEventHandler ShowGridMenu;
+        public event FocusedRowChangedEventHandler FocusedRowChanged;
     }
 
     public abstract class GridViewBase : DataViewBase
@@ -694,6 +695,7 @@ namespace DevExpress.Xpf.Grid
     }
 
     public delegate void RowDoubleClickEventHandler(object sender, RowDoubleClickEventArgs e);
+    public delegate void FocusedRowChangedEventHandler(object sender, FocusedRowChangedEventArgs e);
     public delegate void CopyingToClipboardEventHandler(object sender, CopyingToClipboardEventArgs e);
     public delegate void PastingFromClipboardEventHandler(object sender, PastingFromClipboardEventArgs e);
     public delegate void CurrentItemChangedEventHandler(object sender, CurrentItemChangedEventArgs e);
