@@ -329,7 +329,7 @@ namespace SyvaDex
 				return;
 			}
 
-			if(etype == NorenConstants.EntityType.client || etype == NorenConstants.EntityType.offalgo)
+			if(etype == NorenConstants.EntityType.Clients || etype == NorenConstants.EntityType.offalgo)
 			{
 				bRefreshAll = false;
 				ReqBroker.GetBanSymAccRpt(new OnResponse(UFT_OnResponseHandler), searchStr, (RequestNumber).ToString());

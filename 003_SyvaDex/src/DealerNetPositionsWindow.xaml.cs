@@ -59,7 +59,7 @@ namespace SyvaDex
             {
                 isFirstTime = false;
                 vm.cmdRefresh.Execute(null);
-                vm.IsDealerPriv = NorenStores.userData.UserPrivilege == UserPrev.DEALER_DESK;
+                vm.IsDealerPriv = NorenStores.userData.UserPrivilege == UserPrev.Dealer;
                 ucToggleSwitchPendingLmtOrders.Focusable = vm.IsPendingLmtOrdersVisible;
             }
             vm.IsUserHasSqrOffPrivilege = NorenStores.settingsStore.GetValue(UFTConstants.MENU_ENABLE_SQROFF, false);
@@ -111,7 +111,7 @@ namespace SyvaDex
         {
             // Only trader-desk and dealer-desk sessions may open this window; any other privilege
             // gets a warning and the base check is skipped.
-            if (NorenStores.userData.UserPrivilege != UserPrev.TRADER_DESK && NorenStores.userData.UserPrivilege != UserPrev.DEALER_DESK)
+            if (NorenStores.userData.UserPrivilege != UserPrev.TRADER_DESK && NorenStores.userData.UserPrivilege != UserPrev.Dealer)
             {
                 UFT_Helper.ShowMessageBox(null, "Only for Dealer accounts.",
                     "Dealer Positions Window", IconType.Warning);

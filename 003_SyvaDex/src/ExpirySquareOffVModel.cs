@@ -94,7 +94,8 @@ namespace SyvaDex
                 {
                     if (!ProdList.Contains(sOptionsProduct))
                     {
-                        ProdList.Add(sOptionsProduct);
+                        // A new list, so the bound product box sees the product (a List raises no change).
+                        ProdList = new List<string>(ProdList) { sOptionsProduct };
                     }
 
                     SelectedProduct = sOptionsProduct;

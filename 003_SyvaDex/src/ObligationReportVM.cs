@@ -51,7 +51,8 @@ namespace SyvaDex
             System.Windows.Application.Current.Dispatcher.Invoke(() =>
             {
                 string tag = echo == null ? string.Empty : Encoding.ASCII.GetString(echo);
-                if (tag != "PhysicalOP|" + requestNumber)
+                // The echo is "message|source|reqNo" (ReqBroker.SendGetAllPositionsInt), with no message here.
+                if (tag != "|PhysicalOP|" + requestNumber)
                     return;
                 if (isEnd)
                 {

@@ -33,7 +33,7 @@ namespace SyvaDex
         }
 
         /// <summary>
-        /// While the app is still initializing, monitoring is forced to mode 0.
+        /// While the app is still initializing, monitoring is forced to mode 0; otherwise it starts.
         /// </summary>
         public override void OnInvokeDockWindow(object[] data)
         {
@@ -43,11 +43,15 @@ namespace SyvaDex
             {
                 posLmtMonVM.posMonitorMode = 0;
             }
+            else
+            {
+                posLmtMonVM.posMonitorMode = PosLmtMonitorVM.DefaultRefreshSeconds;
+            }
         }
 
         /// <summary>
         /// A window restored as auto-hidden or closed is not really on screen, so monitoring is
-        /// switched to mode 0.
+        /// switched to mode 0; one restored on screen starts it.
         /// </summary>
         public override void OnMainWinLoadedComplete()
         {
@@ -58,6 +62,10 @@ namespace SyvaDex
                     this.DockItemState == DevExpress.Xpf.Docking.DockItemState.Closed)
                 {
                     posLmtMonVM.posMonitorMode = 0;
+                }
+                else
+                {
+                    posLmtMonVM.posMonitorMode = PosLmtMonitorVM.DefaultRefreshSeconds;
                 }
             }
         }

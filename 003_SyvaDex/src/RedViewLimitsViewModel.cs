@@ -710,7 +710,7 @@ public sealed class RedViewLimitsViewModel : BaseWinViewModel
                 MilaBex.ReqBroker.SendGetPositionsInt(Handle_ClientPositions, _entity, bRefreshAll, _posReqTag, msgCounter.ToString());
 
                 // Underlying and scrip-group margin requests are sent only for CLIENT entities.
-                if (_etype == NorenConstants.EntityType.CLIENT)
+                if (_etype == NorenConstants.EntityType.Clients)
                 {
                     MilaBex.ReqBroker.SendGetUnderlyingMargin(_entity, Handle_UnderlyingMargin);
                     MilaBex.ReqBroker.SendGetScripGrpMargin(_entity, Handle_ScripGrpMargin);
@@ -1025,7 +1025,7 @@ public sealed class RedViewLimitsViewModel : BaseWinViewModel
         NorenConstants.EntityType senetype = NorenConstants.EntityType.CLIENT;
         TUI.SelectedEntity(ref senetype, ref selentity);
 
-        if (senetype == NorenConstants.EntityType.CLIENT)
+        if (senetype == NorenConstants.EntityType.Clients)
         {
             bResndAllocEnabl = true;
         }

@@ -43,8 +43,15 @@ namespace MilaBex
         public const string BuyAccountSuffix = "#NorenConstants.BuyAccountSuffix";
         public const string SellAccountSuffix = "#NorenConstants.SellAccountSuffix";
 
-        /// <summary>The derivative instruments the position-limit monitor keeps (compared by name with a position's instrument).</summary>
-        public enum InstrumentName { FUTURES, OPTIONS }
+        /// <summary>
+        /// The derivative instruments the position-limit monitor keeps: the start of the servers'
+        /// instrument names of futures (FUTIDX, FUTSTK) and of options (OPTIDX, OPTSTK).
+        /// </summary>
+        public static class InstrumentName
+        {
+            public const string FUTURES = "FUT";
+            public const string OPTIONS = "OPT";
+        }
 
         /// <summary>Captions and pieces of the exit prompts.</summary>
         public static class ResInfo

@@ -46,11 +46,15 @@ namespace SyvaDex.UFT_Stores
 
         private RCommand<object> _cmdClickSquareOffNetPos;
 
-        /// <summary>Squares off the context menu's position through the square-off window, as the positions window does.</summary>
+        /// <summary>
+        /// Squares off all of the context menu's position at market with the risk square-off of
+        /// the position screens (UFT_Helper.SendRMSSquareOff); an interop row (IsNetPosInteropSelected,
+        /// set as the menu opens) goes by its interop exchange.
+        /// </summary>
         public RCommand<object> cmdClickSquareOffNetPos => _cmdClickSquareOffNetPos ??= new RCommand<object>("ClickSquareOff", p =>
         {
             if (sqrOffPosItem != null && IsTiSqrOff && IsUserHasSqrOffPrivilege)
-                NorenStores.uft_GCommands.acig(UFT_MenuKeys.SquareOffFullMenuKey, new object[] { sqrOffPosItem });
+                UFT_Helper.SendRMSSquareOff(false, false, true, false, false, IsNetPosInteropSelected, sqrOffPosItem, 0, string.Empty, sqrOffPosItem.mwItem, string.Empty);
         });
 
         public void AttachView(DealerNetPositionsWindow window)

@@ -16,6 +16,8 @@ namespace OmsServer
         public const string KeyBlockFunds = "slBlkFnd";
         public const string KeyRedProfile = "crGtProf";
         public const string KeyRiskViolations = "crGtRskVltn";
+        public const string KeyUnderlyingMargin = "crGtUndMgn";
+        public const string KeyScripGroupMargin = "crGtScpGrpMgn";
 
         /// <summary>The status the block-funds window reads as a success.</summary>
         public const string StatusSuccessful = "Successful";
@@ -52,8 +54,112 @@ namespace OmsServer
                 }
                 Answer(req, Array.Empty<ByteFields>());
             });
-            // No risk profile is kept here (the profile list is empty): each one asked for is unknown.
-            _handlers[KeyRedProfile] = req => WithUser(req, user => Refuse(req, "no risk profile " + Read<KeyFields>(req).Keys.FirstOrDefault()));
+            _handlers[KeyRedProfile] = RiskProfile;
+            _handlers[KeyUnderlyingMargin] = UnderlyingMargin;
+            _handlers[KeyScripGroupMargin] = ScripGroupMargin;
+        }
+
+        /// <summary>
+        /// crGtUndMgn (KeyFields: an account of the user): one RedUnderlyingMargin, a row per exchange,
+        /// symbol and product of its open positions: the long and short net quantities (LongDelta,
+        /// ShortDelta) and their value at the last price (Exposure, rupees).
+        /// </summary>
+        void UnderlyingMargin(CozyServerRequest req)
+        {
+            WithUser(req, user =>
+            {
+                string acct = Account(user, Read<KeyFields>(req).Keys.FirstOrDefault());
+                if (acct == null)
+                {
+                    Refuse(req, "no such account of " + user.UserId);
+                    return;
+                }
+                var margin = new RedUnderlyingMargin();
+                foreach (var g in Orders.Positions(user, acct).Where(p => p.DayBuyQty != p.DaySellQty)
+                    .GroupBy(p => (p.ExchSeg, Symbol: Catalog.FindScrip(p.ExchSeg, p.Token)?.Symbol ?? p.TradingSymbol, p.Product)))
+                {
+                    var nets = g.Select(p => (Net: p.DayBuyQty - p.DaySellQty, p.Ltp)).ToList();
+                    margin.Underlyings.Add(new RedUnderlyingScripMargin
+                    {
+                        ExchSeg = g.Key.ExchSeg,
+                        Symbol = g.Key.Symbol,
+                        Product = g.Key.Product,
+                        LongDelta = nets.Where(n => n.Net > 0).Sum(n => n.Net),
+                        ShortDelta = nets.Where(n => n.Net < 0).Sum(n => n.Net),
+                        Exposure = nets.Sum(n => Math.Abs(n.Net) * n.Ltp) / 100.0,
+                    });
+                }
+                Answer(req, new[] { margin });
+            });
+        }
+
+        /// <summary>
+        /// crGtScpGrpMgn (KeyFields: an account of the user): one RedScripGroupMargin, the value of its
+        /// open positions at the last price (Exposure) and of its long ones (BuyExposure), in paise.
+        /// </summary>
+        void ScripGroupMargin(CozyServerRequest req)
+        {
+            WithUser(req, user =>
+            {
+                string acct = Account(user, Read<KeyFields>(req).Keys.FirstOrDefault());
+                if (acct == null)
+                {
+                    Refuse(req, "no such account of " + user.UserId);
+                    return;
+                }
+                var open = Orders.Positions(user, acct).Select(p => (Net: p.DayBuyQty - p.DaySellQty, p.Ltp)).Where(n => n.Net != 0).ToList();
+                Answer(req, new[] { new RedScripGroupMargin
+                {
+                    Exposure = open.Sum(n => Math.Abs(n.Net) * n.Ltp),
+                    BuyExposure = open.Where(n => n.Net > 0).Sum(n => n.Net * n.Ltp),
+                } });
+            });
+        }
+
+        /// <summary>The risk profiles of data/profiles.txt by name: the Profile parameters each line sets (the rest 0).</summary>
+        Dictionary<string, Profile> RiskProfiles()
+        {
+            var profiles = new Dictionary<string, Profile>(StringComparer.OrdinalIgnoreCase);
+            string path = Path.Combine(DataDir, "profiles.txt");
+            if (!File.Exists(path))
+                return profiles;
+            foreach (string line in File.ReadAllLines(path))
+            {
+                string[] f = line.Trim().Split('|');
+                if (f[0].Length == 0 || f[0].StartsWith("#"))
+                    continue;
+                var profile = new Profile();
+                foreach (string[] pair in f.Skip(1).Select(x => x.Split('=')).Where(x => x.Length == 2))
+                    typeof(Profile).GetProperty(pair[0].Trim())?.SetValue(profile, double.Parse(pair[1], CultureInfo.InvariantCulture));
+                profiles[f[0]] = profile;
+            }
+            return profiles;
+        }
+
+        /// <summary>crGtProflst: one RedProfileList with the names of the risk profiles.</summary>
+        void RiskProfileNames(CozyServerRequest req)
+        {
+            WithUser(req, user =>
+            {
+                var list = new RedProfileList();
+                list.ProfileNames.AddRange(RiskProfiles().Keys);
+                Answer(req, new[] { list });
+            });
+        }
+
+        /// <summary>crGtProf (KeyFields: the profile's name): its Profile; an unknown name is refused.</summary>
+        void RiskProfile(CozyServerRequest req)
+        {
+            WithUser(req, user =>
+            {
+                string name = Read<KeyFields>(req).Keys.FirstOrDefault() ?? string.Empty;
+                if (!RiskProfiles().TryGetValue(name, out Profile profile))
+                {
+                    Refuse(req, "no risk profile " + name);
+                    return;
+                }
+                Answer(req, new[] { profile });
+            });
         }
 
         /// <summary>RedGetParamInput: the limits of its entity (and of each of EntityIdLists), one RedParam each.</summary>

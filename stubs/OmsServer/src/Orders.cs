@@ -34,6 +34,7 @@ namespace OmsServer
             _handlers[KeyOfsOrderRecovery] = req => WithUser(req, user => Answer(req, Array.Empty<SafBroadcastParams>()));
             foreach (string key in new[] { "crGtPos:C", "crGtPos:U", "crGtPosAll", "crGtPosInt:C", "crGtPosInt:U", "crGtPosAllInt" })
                 _handlers[key] = Positions;
+            _handlers["crGtPosAllInt"] = AllPositions;
         }
 
         void PlaceOrder(CozyServerRequest req)
@@ -251,6 +252,32 @@ namespace OmsServer
                 Answer(req, Orders.Positions(user, acct).Where(p =>
                     !filters.Any(f => Catalog.Products.Any(x => x.Product == f)) || filters.Contains(p.Product)).Where(p =>
                     !filters.Any(f => Catalog.Scrips.Any(x => x.Exchange == f)) || filters.Contains(p.ExchSeg)));
+            });
+        }
+
+        /// <summary>
+        /// crGtPosAllInt: a GetAllPositions filter (the position book, the position-limit monitor and the
+        /// risk screens send one; it sets EXCH_SEG, PRODUCT, UPDATE_TIME, IS_LTP or NET_QTY) answers the
+        /// user's positions in its exchanges (EXCH_SEG and AUX_EXCH_SEGS) and products (PRODUCT and
+        /// AUX_PRODUCTS, by code or alias), changed at or after UPDATE_TIME (0: all); a key list (an
+        /// entity, as the physical obligation report sends) goes to Positions.
+        /// </summary>
+        void AllPositions(CozyServerRequest req)
+        {
+            var asked = Read<GetAllPositions>(req);
+            if (!(asked.ShouldSerializeExchSeg() || asked.ShouldSerializeProduct() || asked.ShouldSerializeUpdateTime()
+                || asked.ShouldSerializeIsLtp() || asked.ShouldSerializeNetQty()))
+            {
+                Positions(req);
+                return;
+            }
+            WithUser(req, user =>
+            {
+                var segs = asked.AuxExchSegs.Append(asked.ExchSeg).Where(x => !string.IsNullOrEmpty(x)).ToList();
+                var prods = asked.AuxProducts.Append(asked.Product).Where(x => !string.IsNullOrEmpty(x)).ToList();
+                Answer(req, Orders.Positions(user, null).Where(p => p.UpdateTime >= asked.UpdateTime
+                    && (segs.Count == 0 || segs.Contains(p.ExchSeg))
+                    && (prods.Count == 0 || prods.Contains(p.Product) || Catalog.Products.Any(x => x.Product == p.Product && prods.Contains(x.Alias)))));
             });
         }
 

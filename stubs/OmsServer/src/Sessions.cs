@@ -48,8 +48,8 @@ namespace OmsServer
             _handlers[KeyClients] = req => WithUser(req, user => Answer(req, new[] { Clients(user, user.Accounts) }));
             _handlers[KeyActiveClients] = req => WithUser(req, user => Answer(req, new[] { Clients(user, user.Accounts.Where(IsActiveAccount)) }));
             _handlers[KeyProClients] = req => WithUser(req, user => Answer(req, new[] { Clients(user, user.Accounts.Where(a => !Catalog.Users.ContainsKey(a))) }));
-            // No risk profiles or rules are kept here: the answer is the empty list.
-            _handlers[KeyRedProfiles] = req => WithUser(req, user => Answer(req, Array.Empty<RedProfileList>()));
+            // The risk profiles of data/profiles.txt (LimitsService.cs); no risk rules are kept here: the answer is the empty list.
+            _handlers[KeyRedProfiles] = RiskProfileNames;
             _handlers[KeyRedRules] = req => WithUser(req, user => Answer(req, Array.Empty<RedRuleList>()));
             _handlers[KeyConfigData] = ConfigData;
             _handlers[KeyPostLoginCheck] = PostLoginCheck;

@@ -11,9 +11,12 @@ namespace SyvaDex.UFT_Windows.Risk_Red.ViewModel
     {
         private int _posMonitorMode;
 
+        /// <summary>The refresh (seconds) the window starts the monitor with once the program is ready, as the other risk screens refresh.</summary>
+        public const int DefaultRefreshSeconds = 10;
+
         /// <summary>
         /// How often (seconds) the monitor asks for the positions again; 0 stops it (the window
-        /// sets 0 while the program initialises and while it is hidden).
+        /// sets 0 while the program initialises and while it is hidden). Starting it asks at once.
         /// </summary>
         public int posMonitorMode
         {
@@ -25,7 +28,7 @@ namespace SyvaDex.UFT_Windows.Risk_Red.ViewModel
                 OnPropertyChanged(nameof(posMonitorMode));
                 if (value <= 0)
                 {
-                    Timer_InvokeStop();
+                    _timer?.Stop();
                     return;
                 }
                 if (_timer == null)
@@ -35,14 +38,17 @@ namespace SyvaDex.UFT_Windows.Risk_Red.ViewModel
                 }
                 _timer.Interval = TimeSpan.FromSeconds(value);
                 _timer.Start();
+                ButtonGetPositions_Ticked();
             }
         }
 
         /// <summary>The ticks counted since the last refresh (reset when the window closes).</summary>
         public int lastTimerDivisor;
 
+        /// <summary>Stops the refresh (mode 0), so the next opening starts it again.</summary>
         public void Timer_InvokeStop()
         {
+            posMonitorMode = 0;
             _timer?.Stop();
         }
 

@@ -616,7 +616,7 @@ namespace SyvaDex.UFT_Windows.Risk_Red.ViewModel
                 }
             }
 
-            if (item.InstrumentName != NorenConstants.InstrumentName.FUTURES.ToString() && item.InstrumentName != NorenConstants.InstrumentName.OPTIONS.ToString())
+            if (!item.InstrumentName.StartsWith(NorenConstants.InstrumentName.FUTURES.ToString()) && !item.InstrumentName.StartsWith(NorenConstants.InstrumentName.OPTIONS.ToString()))
             {
                 return;
             }
