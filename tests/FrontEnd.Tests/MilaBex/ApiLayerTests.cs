@@ -233,6 +233,33 @@ namespace FrontEnd.Tests.MilaBex
             Assert.Empty(none);
         }
 
+        /// <summary>
+        /// The all-positions filter as the position-limit monitor and the position book send it
+        /// (GetAllPositions: an exchange, the products, the last update time seen): the positions on
+        /// that exchange changed at or after that time.
+        /// </summary>
+        [Fact]
+        public void AllPositionsFilter_GivesTheExchangesPositions_ChangedSinceItsUpdateTime()
+        {
+            Login("ADMIN1", "Admin@123");
+            Assert.True(OrderBroker.AddOrderSubscription("CLI1", false));
+            Filled(Order("MKT", 0, "B", "TCS-EQ", 2));
+            var future = Order("MKT", 0, "S", "NIFTY30DECFUT", 75);
+            future.ExchSeg = "NFO";
+            future.Product = "NRML";
+            Filled(future);
+
+            var filter = new GetAllPositions { ExchSeg = "NFO", Product = "NRML", UpdateTime = 0, IsLtp = true, NetQty = false };
+            filter.AuxProducts.Add("CNC");
+            var (rows, _) = Collect<GetPositions>(cb => ReqBroker.SendGetAllPositionsInt(cb, filter, "Super User Window", "1"));
+            Assert.Equal("NIFTY30DECFUT", rows.Single().TradingSymbol);
+
+            filter.UpdateTime = rows.Single().UpdateTime + 1;
+            var (none, end) = Collect<GetPositions>(cb => ReqBroker.SendGetAllPositionsInt(cb, filter, "Super User Window", "2"));
+            Assert.Empty(none);
+            Assert.True(NorenUtils.IsSuccesCode(end.Payload));
+        }
+
         /// <summary>The news window's request as NewsStore sends it: the exchange's news of the news file, oldest first.</summary>
         [Fact]
         public void NewsRequest_GivesTheExchangesNews_ToOnNewsResponseInst()
