@@ -86,7 +86,7 @@ namespace SyvaDex
 
             // This call runs only while the terminal is online, but IsVisibleSatus below is reassigned on
             // every invocation.
-            if (NorenStores.AppStatus == AppStatus.CONNECTED_ONLINE)
+            if (NorenStores.AppStatus == AppStatus.Ready)
             {
                 viewModel.GetPositions();
             }

@@ -7,7 +7,7 @@ namespace SyvaDex
 {
     /// <summary>
     /// The settings window: the settings as the tabs of one tab control (connection, charts and
-    /// the settings tabs: general, colours, notifications, order, presets, workspace). Each tab
+    /// the settings tabs: general, colours, notifications, order, presets, workspace, BLU, BLU notifications). Each tab
     /// reads its settings when the window is shown and saves them when it is closed; closing only
     /// hides it, so the tabs keep their state for the next opening.
     /// </summary>
@@ -21,6 +21,8 @@ namespace SyvaDex
         public readonly TabOrder tabOrder;
         public readonly TabPresets tabPresets;
         public readonly TabWorskspace tabWorkspace;
+        public readonly TabBluSettings tabBluSettings;
+        public readonly TabBluNotifySettings tabBluNotify;
 
         public UI_Settings()
         {
@@ -60,8 +62,16 @@ namespace SyvaDex
             tabs.Items.Add(tabOrder = new TabOrder { Header = "Order" });
             tabs.Items.Add(tabPresets = new TabPresets { Header = "Presets" });
             tabs.Items.Add(tabWorkspace = new TabWorskspace { Header = "Workspace" });
+            // The BLU tabs name this window as theirs (their view models' _targetWin, as the tabs above).
+            tabs.Items.Add(tabBluSettings = new TabBluSettings { Header = "BLU" });
+            // The saved BLU alert rows (sound, toast, popup) join the map after the notifications tab
+            // took its rows from it; the BLU notifications tab lists them.
+            NorenStores.settingsStore.LoadNotificationsWithPopup(UFTConstants.aazo);
+            tabs.Items.Add(tabBluNotify = new TabBluNotifySettings { Header = "BLU Notifications" });
             // The presets tab builds its segment and account lists once.
             tabPresets.ViewModel.cmd_loadPref_Win_Start();
+            // The BLU tab reads its settings once: its load appends the saved alert accounts to its list.
+            tabBluSettings.ViewModel.znm();
             Content = tabs;
 
             Closing += UI_Settings_Closing;
@@ -103,6 +113,8 @@ namespace SyvaDex
             tabPresets.ViewModel.cmd_save_preference();
             tabWorkspace.vmSettings.SaveLastWorkpace();
             tabOrder.ViewModel.SavePref();
+            tabBluSettings.ViewModel.znk();
+            tabBluNotify._Model.SaveData();
         }
     }
 }
