@@ -39,9 +39,10 @@ namespace SyvaDex
             if (NorenStores.AppStatus != NorenConstants.AppStatus.aztl)
             {
                 Content = NorenWindowObjects.logger;
-                // double.Parse throws on a stored value it cannot read, aborting construction.
-                NorenWindowObjects.logger.FontSize = double.Parse(NorenStores.settingsStore.GetValue(UFTConstants.aayb, n.cor(-184369246)));
-                NorenWindowObjects.logger.FontFamily = new System.Windows.Media.FontFamily(NorenStores.settingsStore.GetValue(UFTConstants.aayc, n.cor(-184369219)));
+                // double.Parse throws on a stored value it cannot read, aborting construction. The
+                // defaults are the log font's, as the float log window reads the same setting.
+                NorenWindowObjects.logger.FontSize = double.Parse(NorenStores.settingsStore.GetValue(UFTConstants.LOG_FONT_SIZE, UI_Languages.DEFAULT_LOG_FONT_SIZE));
+                NorenWindowObjects.logger.FontFamily = new System.Windows.Media.FontFamily(NorenStores.settingsStore.GetValue(UFTConstants.LOG_FONT_FAMILY, UI_Languages.DEFAULT_LOG_FONT_FAMILY));
             }
             // Gives the panel a fixed serialization ID so saved layouts can find this panel again.
             DevExpress.Xpf.Core.Serialization.DXSerializer.SetSerializationID(this, n.cor(-184480215));

@@ -110,8 +110,7 @@ namespace SyvaDex
                         // The line book's new line, sub-line and branch-off sub-line (line, modify,
                         // sliced, algo or manual).
                         ("BookLineReassignUserCommand", typeof(BluCreateSubLineWindow)),
-                        // The notification list's links to the order book and the order history (its
-                        // "Notifications" link waits for NotificationWin, which is not built yet).
+                        // The notification list's links to the order book and the order history.
                         (UFT_Windows.MS.constOrderBook, typeof(OrderBook)),
                         (UFT_Windows.MS.constOrderHistory, typeof(OrderHistoryWindow)),
                         // The algo order book's double click on an order with legs (AlgoOrderBookViewModel.enb):

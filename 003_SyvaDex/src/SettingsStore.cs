@@ -171,10 +171,12 @@ namespace SyvaDex
 
             try
             {
-                string[] array = settingsItem.Value.Split(new char[]
+                // Split on the separator the save joins the fields with.
+                string[] array = settingsItem.Value.Split(new string[]
                                                           {
-                                                              '|'
-                                                          });
+                                                              n.cor(-184317131)
+                                                          },
+                                                          StringSplitOptions.None);
 
                 // Because of the trailing separator, Split returns one extra empty element. The "i
                 // + 3 < Length" test therefore still reads the last full record: two records give
@@ -219,10 +221,12 @@ namespace SyvaDex
 
             try
             {
-                string[] array = settingsItem.Value.Split(new char[]
+                // Split on the separator the save joins the fields with.
+                string[] array = settingsItem.Value.Split(new string[]
                                                           {
-                                                              '|'
-                                                          });
+                                                              n.cor(-184317131)
+                                                          },
+                                                          StringSplitOptions.None);
                 // The stride is four fields per record, matching SaveNotificationsWithPopup. Two
                 // records give nine elements, so records start at i = 0 and i = 4.
                 for (int i = 0; i + 4 < array.Length; i += 4)

@@ -114,6 +114,10 @@ namespace SyvaDex
 
                 shrtDict[grpName] = shrt;
             }
+
+            // The groups read go into the group list; the first one is shown.
+            GrpCmbBx.ItemsSource = wkGrps.ToList();
+            GrpCmbBx.SelectedIndex = 0;
         }
 
         private void SaveButton_Click(object sender, RoutedEventArgs e)

@@ -778,9 +778,10 @@ namespace SyvaDex
 
             foreach (var item in NorenStores.userData.ViewPreference)
             {
-                // Stored values are split on '|' into exchange, ID, precision and rounding in that
-                // order; a value with fewer than four parts throws here.
-                string[] vals = item.Value.Split(['|']);
+                // Stored values are split on the separator AddPreciToList joins them with into
+                // exchange, ID, precision and rounding in that order; a value with fewer than four
+                // parts throws here.
+                string[] vals = item.Value.Split(dotNetCoreUFT.LC_DX("-184317131"));
                 PreciAccItem pt = new PreciAccItem();
                 pt.strExch = vals[0];
                 pt.ID = vals[1];

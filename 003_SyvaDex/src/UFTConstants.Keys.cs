@@ -190,8 +190,11 @@ namespace SyvaDex
         public const string aaxa = nameof(aaxa);
         public const string aaxb = nameof(aaxb);
         public const string aaxc = nameof(aaxc);
-        public const string aaxd = nameof(aaxd);
-        public const string aaxe = nameof(aaxe);
+        // One setting under two names each: the presets tab saves the preferences under aaxd, aaxe,
+        // aaxy, abbi and UserData reads them under the readable keys; the log font (aayb, aayc) is
+        // LOG_FONT_SIZE and LOG_FONT_FAMILY, which the docked and float log windows read.
+        public const string aaxd = DefaultExchSegKey;
+        public const string aaxe = ExchPreferenceKey;
         public const string aaxg = nameof(aaxg);
         public const string aaxq = nameof(aaxq);
         public const string aaxr = nameof(aaxr);
@@ -199,10 +202,10 @@ namespace SyvaDex
         public const string aaxt = nameof(aaxt);
         public const string aaxu = nameof(aaxu);
         public const string aaxv = nameof(aaxv);
-        public const string aaxy = nameof(aaxy);
+        public const string aaxy = UserPreferenceKey;
         public const string aaxz = nameof(aaxz);
-        public const string aayb = nameof(aayb);
-        public const string aayc = nameof(aayc);
+        public const string aayb = LOG_FONT_SIZE;
+        public const string aayc = LOG_FONT_FAMILY;
         public const string aayf = nameof(aayf);
         public const string aayg = nameof(aayg);
         public const string aayh = nameof(aayh);
@@ -243,7 +246,7 @@ namespace SyvaDex
         public const string abaw = nameof(abaw);
         public const string abax = nameof(abax);
         public const string abbf = nameof(abbf);
-        public const string abbi = nameof(abbi);
+        public const string abbi = ViewPreferenceKey;
         public const string abbp = nameof(abbp);
         public const string abbq = nameof(abbq);
         public const string abbw = nameof(abbw);

@@ -60,8 +60,11 @@ namespace SyvaDex
             tabs.Items.Add(tabOrder = new TabOrder { Header = "Order" });
             tabs.Items.Add(tabPresets = new TabPresets { Header = "Presets" });
             tabs.Items.Add(tabWorkspace = new TabWorskspace { Header = "Workspace" });
-            // The presets tab builds its segment and account lists once.
+            // The presets tab builds its segment and account lists once. Its view model's change
+            // notices name hidden strings, so the tab is bound again to show what was loaded.
             tabPresets.ViewModel.cmd_loadPref_Win_Start();
+            tabPresets.DataContext = null;
+            tabPresets.DataContext = tabPresets.ViewModel;
             Content = tabs;
 
             Closing += UI_Settings_Closing;
