@@ -68,10 +68,16 @@ namespace SyvaDex
             // took its rows from it; the BLU notifications tab lists them.
             NorenStores.settingsStore.LoadNotificationsWithPopup(UFTConstants.aazo);
             tabs.Items.Add(tabBluNotify = new TabBluNotifySettings { Header = "BLU Notifications" });
-            // The presets tab builds its segment and account lists once.
+            // The presets tab builds its segment and account lists once. Its view model's change
+            // notices name hidden strings, so the tab is bound again to show what was loaded.
             tabPresets.ViewModel.cmd_loadPref_Win_Start();
-            // The BLU tab reads its settings once: its load appends the saved alert accounts to its list.
+            tabPresets.DataContext = null;
+            tabPresets.DataContext = tabPresets.ViewModel;
+            // The BLU tab reads its settings once (its load appends the saved alert accounts to its
+            // list); its change notices name hidden strings too, so it is bound again the same way.
             tabBluSettings.ViewModel.znm();
+            tabBluSettings.DataContext = null;
+            tabBluSettings.DataContext = tabBluSettings.ViewModel;
             Content = tabs;
 
             Closing += UI_Settings_Closing;
