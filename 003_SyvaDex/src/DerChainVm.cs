@@ -171,14 +171,14 @@ namespace SyvaDex
 
         /// <summary>
         /// Resets the grid and group selection before a new chain is shown or the window closes;
-        /// each existing row goes through the same subscribe call with the window's ID before the
-        /// grid is cleared.
+        /// each existing row's subscription under the window's ID is released before the grid is
+        /// cleared.
         /// </summary>
         internal void LoadList()
         {
             foreach (var item in MrktWatchList)
             {
-                MarketWatchStore.ProcessandLive_Subscribe_Unsubscribe_MarketWatch(item, ID: Win.GetHashCode(), isAdd: true, isNenu: false);
+                MarketWatchStore.ProcessandLive_Subscribe_Unsubscribe_MarketWatch(item, ID: Win.GetHashCode(), isAdd: false, isNenu: false);
             }
 
             MrktWatchList.Clear();

@@ -651,7 +651,7 @@ namespace SyvaDex
                 {
                     foreach (StgOrderItem item in StgOrdersList)
                     {
-                        MarketWatchStore.UpdateSubscription(item.mwItem, GetHashCode(), false, true);
+                        MarketWatchStore.UpdateSubscription(item.mwItem, GetHashCode(), true, true);
                     }
                 }
                 StgOrdersList.Clear();
@@ -666,7 +666,7 @@ namespace SyvaDex
                     if (sToken != CurrentScrip.Token)
                     {
                         sToken = CurrentScrip.Token;
-                        MarketWatchStore.UpdateSubscription(CurrentScrip, GetHashCode(), false, true, false);
+                        MarketWatchStore.UpdateSubscription(CurrentScrip, GetHashCode(), true, true, false);
                         SpotPriceTxt = "Spot: " + CurrentScrip.UndScrip?.LTP.ToString("f" + CurrentScrip.ScripInfo.PreciPoints);
                     }
                     
@@ -678,7 +678,7 @@ namespace SyvaDex
                     {
                         strategyItem.PropertyChanged += OnStgOrderItemPropertyChanged;
                        
-                        MarketWatchStore.UpdateSubscription(strategyItem.mwItem, GetHashCode(), false, true, false);
+                        MarketWatchStore.UpdateSubscription(strategyItem.mwItem, GetHashCode(), true, true, false);
                         StgOrdersList.Add(strategyItem);
                     }
                 }
@@ -820,7 +820,7 @@ namespace SyvaDex
             {
                 foreach (StgOrderItem item in StgOrdersList)
                 {
-                    MarketWatchStore.UpdateSubscription(item.mwItem, GetHashCode(), false, true);
+                    MarketWatchStore.UpdateSubscription(item.mwItem, GetHashCode(), true, true);
                 }
             }
 
@@ -859,7 +859,7 @@ namespace SyvaDex
                 }
                 if (e.PropertyName == "selExpDate" || e.PropertyName == "selStrike" || e.PropertyName == "selOptType")
                 {
-                    MarketWatchStore.UpdateSubscription(item.mwItem, GetHashCode(), false, true);
+                    MarketWatchStore.UpdateSubscription(item.mwItem, GetHashCode(), true, true);
                     // This uses CurrentScrip without a null check, unlike the expiry branch above,
                     // so these edits assume a scrip is loaded. The lookup can return null; then
                     // the leg has no contract and nothing is registered.
@@ -867,7 +867,7 @@ namespace SyvaDex
                         item.selOptType, item.selStrike, item.selExpDate);
                     if (item.mwItem != null)
                     {
-                        MarketWatchStore.UpdateSubscription(item.mwItem, GetHashCode(), false, true, false);
+                        MarketWatchStore.UpdateSubscription(item.mwItem, GetHashCode(), true, true, false);
                     }
                 }
             }
@@ -904,7 +904,7 @@ namespace SyvaDex
                     // ResetForm sets CurrentScrip to null and clears the legs, so it must run
                     // before the new scrip is assigned below, not after.
                     ResetForm();
-                    MarketWatchStore.UpdateSubscription(tempScrip, GetHashCode(), false, true, false);
+                    MarketWatchStore.UpdateSubscription(tempScrip, GetHashCode(), true, true, false);
                     Symbol = tempScrip.Trading_Symbol;
                     CurrentScrip = tempScrip;
                     SpotPriceTxt = "Spot: " + tempScrip.UndScrip?.LTP.ToString("f" + tempScrip.ScripInfo.PreciPoints);
@@ -1641,7 +1641,7 @@ namespace SyvaDex
             foreach (StgOrderItem strategyItem in optStrategyObj)
             {
                 strategyItem.PropertyChanged += OnStgOrderItemPropertyChanged;
-                MarketWatchStore.UpdateSubscription(strategyItem.mwItem, GetHashCode(), false, true, false);
+                MarketWatchStore.UpdateSubscription(strategyItem.mwItem, GetHashCode(), true, true, false);
                 StgOrdersList.Add(strategyItem);
             }
         }
@@ -1651,7 +1651,7 @@ namespace SyvaDex
 
             if (item != null)
             {
-                MarketWatchStore.UpdateSubscription(item.mwItem, GetHashCode(), false, true);
+                MarketWatchStore.UpdateSubscription(item.mwItem, GetHashCode(), true, true);
                 StgOrdersList.Remove(item);
             }
         }
@@ -1766,7 +1766,7 @@ namespace SyvaDex
             {
                 // The current scrip is deregistered before CurrentScrip is cleared, while the
                 // reference still exists.
-                MarketWatchStore.UpdateSubscription(CurrentScrip, GetHashCode(), false, true);
+                MarketWatchStore.UpdateSubscription(CurrentScrip, GetHashCode(), true, true);
                 if (ProdList.Count > 0)
                 {
                     SelectedProduct = ProdList[0];

@@ -92,7 +92,8 @@ namespace SyvaDex.UFT_Stores
         /// <summary>
         /// A window's interest in a scrip (ID: the window): isAdd registers it and subscribes the
         /// touchline, with SEND_TL_DEPTH the depth too (isNenu as the depth watcher takes it);
-        /// otherwise the window's interest is released.
+        /// otherwise the window's interest is released, its depth interest with it (the depth
+        /// watcher keeps windows by exchange and token and passes over one it does not hold).
         /// </summary>
         public static void ProcessandLive_Subscribe_Unsubscribe_MarketWatch(MarketWatchItem item, int ID, bool isAdd, bool isNenu, bool SEND_TL_DEPTH = false)
         {
@@ -101,6 +102,7 @@ namespace SyvaDex.UFT_Stores
             if (!isAdd)
             {
                 UpdateSubscription(item, ID, true, false);
+                DepthScripWatcher.Remove_DepthEntry(new DepthWatchItem { Exchange = item.Exchange, Token = item.Token }, ID, isNenu);
                 return;
             }
             UpdateSubscription(item, ID, true, false, false);
