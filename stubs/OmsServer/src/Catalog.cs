@@ -117,8 +117,9 @@ namespace OmsServer
                 };
                 catalog.Users[user.UserId] = user;
             }
+            // A role named on several lines grants the items of all of them.
             foreach (var f in Lines(dataDir, "roles.txt", 2))
-                catalog.Roles[f[0]] = List(f[1]);
+                catalog.Roles[f[0]] = (catalog.Roles.TryGetValue(f[0], out var items) ? items : new List<string>()).Concat(List(f[1])).ToList();
             foreach (var f in Lines(dataDir, "products.txt", 3))
                 catalog.Products.Add(new ProductEntry { Product = f[0], Alias = f[1], Exchanges = List(f[2]) });
             foreach (var f in Lines(dataDir, "scrips.txt", 11))
