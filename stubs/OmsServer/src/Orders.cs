@@ -311,6 +311,7 @@ namespace OmsServer
         {
             Push(TopicFill, fill.Order, Bytes(Fill(fill)));
             PushCnt(TopicCntTrade, fill.Order, Bytes(Fill(fill)));
+            PushRiskSurveillance(fill.Order);
         }
 
         void Push(string topic, OrderEntry order, byte[] payload)

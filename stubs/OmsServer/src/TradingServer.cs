@@ -61,6 +61,7 @@ namespace OmsServer
             AddLimitsHandlers();
             AddReportsHandlers();
             AddAnalyticsHandlers();
+            AddPluginHandlers();
         }
 
         public void Start(int port)
