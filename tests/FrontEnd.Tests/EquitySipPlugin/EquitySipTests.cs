@@ -1,5 +1,3 @@
-using System.Text;
-using CozyMQFramework;
 using EquitySipPlugin;
 using OmsProtos;
 using SyreVex;
@@ -7,40 +5,13 @@ using SyreVex;
 namespace FrontEnd.Tests.EquitySipPlugin
 {
     /// <summary>
-    /// The SIP book's store and the create/modify form's requests, through the plug-in's own
-    /// SipStore, CreateEquitySipViewModel and ReqHandler. The plug-in keeps its APIs in static
-    /// EquitySipPluginStores, so these tests share one collection.
+    /// The SIP book's store, through the plug-in's own SipStore. The plug-in keeps its APIs and rows in
+    /// statics (EquitySipPluginStores, SipStore.SipItemsList), so these tests share one collection with
+    /// those against the stand-in.
     /// </summary>
-    [Collection("EquitySipPlugin")]
+    [Collection("MilaBex API layer")]
     public class EquitySipTests
     {
-        /// <summary>Host API that records what the plug-in sends.</summary>
-        sealed class RecordingNorenApi : INorenApi
-        {
-            public readonly List<(string Request, byte[] Payload, byte[] Echo)> Sent = new();
-            public string GetRequestEndPoint() => "req";
-            public string GetOrderEndPoint() => "ord";
-            public string GetUserId() => "DLR1";
-            public string GetBrokerId() => "BRK1";
-            public string GetRegionId() => "RGN1";
-            public void NorenApi_RegisterRequest(string sRequest, CozyServiceCallback callback, string endPoint) { }
-            public bool NorenApi_SendRequest(string sLog, string endPoint, string sRequest, byte[] payload, byte[] echoBack = null)
-            {
-                Sent.Add((sRequest, payload, echoBack));
-                return true;
-            }
-            public bool NorenApi_AddSubscription(string sName, string endPoint, string[] keys, CozyDeviceCallback callback) => true;
-            public bool NorenApi_RemoveSubscription(string sName, string endPoint, string[] keys, bool bRemoveCallback) => true;
-            public void Noren_AddToLog(string message, string category = "") { }
-        }
-
-        readonly RecordingNorenApi api = new RecordingNorenApi();
-
-        public EquitySipTests()
-        {
-            EquitySipPluginStores.NorenApi = api;
-        }
-
         /// <summary>A SIP as the server sends it in the eslstDt reply's ByteFields keys.</summary>
         static byte[] SipReply(ulong sipid, string name, int frequency, int endPeriod, int periodsDone)
         {
@@ -76,69 +47,83 @@ namespace FrontEnd.Tests.EquitySipPlugin
             Assert.Equal("8", Assert.Single(SipStore.SipItemsList).SIPId);
             Assert.Null(store.GetEquitySipItems("7"));
         }
+    }
+
+    /// <summary>
+    /// The SIP jobs against the trading-server stand-in: the create/modify form's SIP
+    /// (CreateEquitySipViewModel.BuildSipDetails) sent by the plug-in's ReqHandler through the host's
+    /// NorenApiMain, each reply read as the book's handlers read it (SipStore's lines ask the host,
+    /// IUFTActions, whose members take WPF types: the rows are checked as they come).
+    /// </summary>
+    [Collection("MilaBex API layer")]
+    public class EquitySipStandInTests : IDisposable
+    {
+        readonly PluginSession session = new PluginSession("DLR1", "Dealer@123", "BRK1");
+
+        public EquitySipStandInTests()
+        {
+            EquitySipPluginStores.NorenApi = session.Api;
+        }
+
+        public void Dispose()
+        {
+            EquitySipPluginStores.NorenApi = null;
+            session.Dispose();
+        }
+
+        static CreateEquitySipViewModel Form(string name)
+        {
+            var vm = new CreateEquitySipViewModel { SipName = name, AccountId = "ACC1", Frequency = 3, EndPeriod = 12, Price = 1250.5 };
+            vm.AddUpdateBasketItem(new ScripData { Exchange = "NSE", Token = "2885", TradingSymbol = "RELIANCE-EQ" });
+            return vm;
+        }
+
+        /// <summary>Places the form's SIP (esreg); gives the id of the OK ack.</summary>
+        ulong Place(CreateEquitySipViewModel vm)
+        {
+            var ack = Assert.Single(PluginSession.Collect<SIPAck>(cb => ReqHandler.PlaceSipBasket(cb, vm.BuildSipDetails())).Rows);
+            Assert.Equal("OK", ack.ReqStatus);
+            return Assert.Single(ack.Sipids);
+        }
+
+        static SIPDetails Details(ulong id) => Assert.Single(PluginSession.Collect<SIPDetails>(cb => ReqHandler.GetSipBasketDetails(cb, id)).Rows);
 
         [Fact]
-        public void SipList_ForABranchLogin_IsFilteredByBroker()
+        public void PlacedSip_ComesBackByItsId()
         {
-            ReqHandler.GetSipOrdersDetailsOnRecovery(null, 3);
+            ulong id = Place(Form("Monthly Blue"));
 
-            var sent = Assert.Single(api.Sent);
-            Assert.Equal("eslstDt", sent.Request);
-            var ack = EquityUtils.ProtoDeSerializer<SIPAck>(sent.Payload);
-            Assert.Equal("BRK1", ack.BrokerId);
-            Assert.False(ack.ShouldSerializeUserId());
+            // As OnSipAck does: the ack's id asks for its details (esdets).
+            var sip = Details(id);
+            Assert.Equal((id, "Monthly Blue", "ACC1", "DLR1", "BRK1", 3, 12), (sip._Internal.Sipid, sip.SipName, sip.AcctId, sip.UserId, sip.BrokerId, sip.Frequency, sip.EndPeriod));
+            Assert.Equal(("RELIANCE-EQ", 125050L), (Assert.Single(sip.Scrips).TradingSymbol, sip.Scrips[0].PriceToFill));
         }
 
         [Fact]
-        public void CreateSip_SendsEsregWithTheBasket_AmountsInPaise()
+        public void ModifiedSip_IsListedForTheBroker_AndACancelledOneIsGone()
         {
+            ulong id = Place(Form("Blue"));
+            Place(Form("Green"));
             var vm = new CreateEquitySipViewModel();
-            vm.SipName = "Monthly Blue";
-            vm.AccountId = "CLI1";
-            vm.Frequency = 3;
-            vm.EndPeriod = 12;
-            vm.Price = 1250.5;
-            vm.AddUpdateBasketItem(new ScripData { Exchange = "NSE", Token = "22", TradingSymbol = "ACC-EQ" });
-            vm.IsAmount = false;
-            vm.IsQty = true;
-            vm.Qty = 10;
-            vm.AddUpdateBasketItem(new ScripData { Exchange = "NSE", Token = "11", TradingSymbol = "ABB-EQ" });
-
-            Assert.True(vm.SendSip());
-
-            var sent = Assert.Single(api.Sent);
-            Assert.Equal("esreg", sent.Request);
-            var sip = EquityUtils.ProtoDeSerializer<SIPDetails>(sent.Payload);
-            Assert.Null(sip._Internal);
-            Assert.Equal(("Monthly Blue", "CLI1", 3, 12), (sip.SipName, sip.AcctId, sip.Frequency, sip.EndPeriod));
-            Assert.Equal(2, sip.Scrips.Count);
-            var byAmount = sip.Scrips.Single(s => s.Token == "22");
-            Assert.Equal(125050, byAmount.PriceToFill);
-            Assert.False(byAmount.ShouldSerializeQtyToFill());
-            var byQty = sip.Scrips.Single(s => s.Token == "11");
-            Assert.Equal(10, byQty.QtyToFill);
-            Assert.False(byQty.ShouldSerializePriceToFill());
-        }
-
-        [Fact]
-        public void ModifySip_SendsEsmodWithTheLoadedSipsIdAndLines()
-        {
-            var row = new EquitySIPItems { SIPId = "42", SipName = "Blue", AccId = "CLI1", Frequency = "Fortnightly", EndPeriod = 24 };
-            row.ScripData.Add(new EquityScripItems { Exchange = "NSE", Token = "22", TrdSym = "ACC-EQ", Price = "125.50", IsAmount = true });
-            var vm = new CreateEquitySipViewModel();
-
-            vm.LoadSipItem(row);
+            vm.LoadSipItem(new EquitySIPItems { SIPId = id.ToString(), SipName = "Blue", AccId = "ACC1", Frequency = "Monthly", EndPeriod = 12 });
+            vm.AddUpdateBasketItem(new ScripData { Exchange = "NSE", Token = "11536", TradingSymbol = "TCS-EQ" });
             vm.EndPeriod = 36;
-            Assert.True(vm.SendSip());
+            var modified = Assert.Single(PluginSession.Collect<SIPAck>(cb => ReqHandler.PlaceModifySipBasket(cb, vm.BuildSipDetails())).Rows);
+            Assert.Equal(("OK", id), (modified.ReqStatus, Assert.Single(modified.Sipids)));
 
-            var sent = Assert.Single(api.Sent);
-            Assert.Equal("esmod", sent.Request);
-            Assert.Equal("42", Encoding.ASCII.GetString(sent.Echo));
-            var sip = EquityUtils.ProtoDeSerializer<SIPDetails>(sent.Payload);
-            Assert.Equal(42UL, sip._Internal.Sipid);
-            Assert.Equal(("Blue", "CLI1", 2, 36), (sip.SipName, sip.AcctId, sip.Frequency, sip.EndPeriod));
-            Assert.Equal(12550, Assert.Single(sip.Scrips).PriceToFill);
-            Assert.Equal(24, row.EndPeriod);
+            // A branch log-in (3) lists by broker (eslstDt): one ByteFields, a SIPDetails per SIP.
+            var list = Assert.Single(PluginSession.Collect<ByteFields>(cb => ReqHandler.GetSipOrdersDetailsOnRecovery(cb, 3)).Rows);
+            var sips = list.Keys.Select(EquityUtils.ProtoDeSerializer<SIPDetails>).ToList();
+            Assert.Equal(new[] { "Blue", "Green" }, sips.Select(s => s.SipName).OrderBy(n => n));
+            var blue = sips.Single(s => s._Internal.Sipid == id);
+            Assert.Equal((36, "TCS-EQ"), (blue.EndPeriod, Assert.Single(blue.Scrips).TradingSymbol));
+
+            // Cancel (escn): an OK ack with the id, and its details are refused from then on.
+            var cancelled = Assert.Single(PluginSession.Collect<SIPAck>(cb => ReqHandler.SendCancelSip(cb, id)).Rows);
+            Assert.Equal(("OK", id), (cancelled.ReqStatus, cancelled.Sipids[0]));
+            var after = PluginSession.Collect<SIPDetails>(cb => ReqHandler.GetSipBasketDetails(cb, id));
+            Assert.Empty(after.Rows);
+            Assert.False(global::MilaBex.NorenUtils.IsSuccesCode(after.End));
         }
     }
 }

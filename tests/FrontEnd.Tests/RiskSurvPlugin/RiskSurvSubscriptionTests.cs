@@ -1,65 +1,44 @@
 using System.Collections.Concurrent;
-using CozyMQFramework;
-using MilaBex;
 using OmsProtos;
 using SyreVex;
 
 namespace FrontEnd.Tests.RiskSurvPlugin
 {
     /// <summary>
-    /// The dashboard's live "RS" subscription as the plug-in makes it (SubHandler: name "Risk
-    /// Survillence", key ["RS"], on the request end point) through the host's INorenApi
-    /// (MilaBex NorenApiMain), against a bare CozyMQ server on 127.0.0.1. NorenApiMain is
-    /// process-wide, so this shares the MilaBex tests' collection.
+    /// The dashboard's snapshot (ReqHandler.GetAllRedSurvillence: "rSurGtAl", no payload) and its live
+    /// "RS" subscription (SubHandler: name "Risk Survillence", key ["RS"], on the request end point), made
+    /// as the plug-in makes them through the host's INorenApi (MilaBex NorenApiMain) against the
+    /// trading-server stand-in. The plug-in's own ReqHandler and SubHandler reach the API through
+    /// RiskDashBoardStores, whose first touch makes the WPF dashboard window, so they can't run here.
     /// </summary>
     [Collection("MilaBex API layer")]
     public class RiskSurvSubscriptionTests : IDisposable
     {
-        readonly CozyServer server = new CozyServer(0);
-        readonly BlockingCollection<string[]> subscribed = new BlockingCollection<string[]>();
-        readonly NorenApiMain api;
+        readonly PluginSession session = new PluginSession("DLR1", "Dealer@123", "BRK1");
 
-        public RiskSurvSubscriptionTests()
-        {
-            server.OnSubscribe = (client, key) => subscribed.Add(key);
-            server.Start();
-            string port = server.Port.ToString();
-            NorenUtils._set_GetConfigData(key => key == NorenConstants.CONFIG_SERVER_PORT ? port : null);
-            api = new NorenApiMain("Test", new Notify(), string.Empty, false);
-            Assert.True(api.CreateConnection());
-        }
-
-        public void Dispose()
-        {
-            api.CloseConnection();
-            server.Stop();
-            NorenUtils._set_GetConfigData(null);
-        }
+        public void Dispose() => session.Dispose();
 
         [Fact]
-        public void PushUnderRS_ReachesThePluginsCallback_UntilUnsubscribed()
+        public void Snapshot_GivesEachAccountsFigures_AndAFillPushesItsAccountUnderRS()
         {
-            INorenApi norenApi = api;
-            var pushed = new BlockingCollection<RedGetParamInput>();
-            OnElseMessage onUpdate = (publish, key) => pushed.Add((RedGetParamInput)publish);
+            INorenApi api = session.Api;
+            var pushed = new BlockingCollection<(RedGetParamInput Row, string[] Key)>();
+            Assert.True(api.NorenApi_AddSubscription("Risk Survillence", api.GetRequestEndPoint(), new[] { "RS" },
+                new NorenApiSubscription<RedGetParamInput>((publish, key) => pushed.Add(((RedGetParamInput)publish, key)))));
 
-            Assert.True(norenApi.NorenApi_AddSubscription("Risk Survillence", norenApi.GetRequestEndPoint(), new[] { "RS" },
-                new NorenApiSubscription<RedGetParamInput>(onUpdate)));
-            Assert.True(subscribed.TryTake(out string[] key, TimeSpan.FromSeconds(10)));
-            Assert.Equal(new[] { "RS" }, key);
+            var rows = PluginSession.Collect<RedGetParamInput>(cb =>
+            {
+                api.NorenApi_RegisterRequest("rSurGtAl", new NorenApiResponse<RedGetParamInput>(cb), api.GetRequestEndPoint());
+                return api.NorenApi_SendRequest("GetAll Survillence", api.GetRequestEndPoint(), "rSurGtAl", null, null);
+            }).Rows;
+            // DLR1's accounts, cash of data/limits.txt in paise, nothing used yet.
+            Assert.Equal(new[] { ("UC|ACC1", 50000000.0, 0.0), ("UC|ACC2", 25000000.0, 0.0) }, rows.Select(r => (r.EntityId, r.Cash, r.Margins.MarginUsed)));
 
-            var stream = new MemoryStream();
-            ProtoBuf.Serializer.Serialize(stream, new RedGetParamInput { EntityId = "C-ACC1", Segment = "NSE", Cash = 123456 });
-            Assert.Equal(1, server.Publish(new[] { "RS", "C-ACC1" }, stream.ToArray()));
-            Assert.True(pushed.TryTake(out RedGetParamInput update, TimeSpan.FromSeconds(10)));
-            Assert.Equal("C-ACC1", update.EntityId);
+            session.Fill("ACC1", "NSE", "RELIANCE-EQ", "B", 10, "CNC");
 
-            Assert.True(norenApi.NorenApi_RemoveSubscription("Risk Survillence", norenApi.GetRequestEndPoint(), new[] { "RS" }, true));
-            Assert.True(SpinWait.SpinUntil(() => server.Publish(new[] { "RS", "C-ACC1" }, stream.ToArray()) == 0, TimeSpan.FromSeconds(10)));
-        }
-
-        sealed class Notify : NorenApiNotify
-        {
+            Assert.True(pushed.TryTake(out var push, PluginSession.Timeout), "no RS push");
+            Assert.Equal(new[] { "RS", "UC|ACC1" }, push.Key);
+            Assert.Equal(("UC|ACC1", 50000000.0, 10 * 245050.0), (push.Row.EntityId, push.Row.Cash, push.Row.Margins.MarginUsed));
         }
     }
 }

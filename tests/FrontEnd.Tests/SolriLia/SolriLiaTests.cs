@@ -1,58 +1,46 @@
-using System.Text;
-using CozyMQFramework;
 using OmsProtos;
-using ProtoBuf;
 using SolriLia;
 using SyreVex;
 
 namespace FrontEnd.Tests.SolriLia
 {
     /// <summary>
-    /// The price chart's time-price request, the candles made from its reply and the merge of the
-    /// minute reload into the shown candles, through the plug-in's TimePriceApi and TimePriceReply
-    /// (the chart's view model itself is a WPF DependencyObject).
+    /// The price chart's time-price request against the trading-server stand-in and the candles made
+    /// from its reply, through the plug-in's TimePriceApi and TimePriceReply (the chart's view model
+    /// itself is a WPF DependencyObject).
     /// </summary>
-    public class SolriLiaTests
+    [Collection("MilaBex API layer")]
+    public class SolriLiaChartTests : IDisposable
     {
-        /// <summary>Host API that records what the plug-in sends.</summary>
-        sealed class RecordingNorenApi : INorenApi
-        {
-            public readonly List<(string EndPoint, string Request, byte[] Payload, byte[] Echo)> Sent = new();
-            public readonly List<(string Request, string EndPoint)> Registered = new();
-            public string GetRequestEndPoint() => "req";
-            public string GetOrderEndPoint() => "ord";
-            public string GetUserId() => "CLI1";
-            public string GetBrokerId() => "BRK1";
-            public string GetRegionId() => "RGN1";
-            public void NorenApi_RegisterRequest(string sRequest, CozyServiceCallback callback, string endPoint) => Registered.Add((sRequest, endPoint));
-            public bool NorenApi_SendRequest(string sLog, string endPoint, string sRequest, byte[] payload, byte[] echoBack = null)
-            {
-                Sent.Add((endPoint, sRequest, payload, echoBack));
-                return true;
-            }
-            public bool NorenApi_AddSubscription(string sName, string endPoint, string[] keys, CozyDeviceCallback callback) => true;
-            public bool NorenApi_RemoveSubscription(string sName, string endPoint, string[] keys, bool bRemoveCallback) => true;
-            public void Noren_AddToLog(string message, string category = "") { }
-        }
+        readonly PluginSession session = new PluginSession("CLI1", "Client@123", "BRK1");
+
+        public void Dispose() => session.Dispose();
 
         [Fact]
-        public void Reload_request_is_the_hosts_time_price_request()
+        public void Chart_candles_come_from_the_scrips_fills_on_the_stand_in()
         {
-            var api = new RecordingNorenApi();
+            session.Fill("CLI1", "NSE", "RELIANCE-EQ", "B", 5, "CNC");
+            session.Fill("CLI1", "NSE", "RELIANCE-EQ", "S", 3, "CNC");
+            var got = new TaskCompletionSource<TimePriceList>(TaskCreationOptions.RunContinuationsAsynchronously);
+            var reply = new TimePriceReply((response, end, echo, payload) => got.TrySetResult(response as TimePriceList), new ScripData { PricePrecision = 100, Multiplier = 1 });
 
-            Assert.True(TimePriceApi.SendTimePriceHistory(api, "NSE|2885|RELIANCE-EQ", new NorenApiResponse<TimepriceParams>(null), 5, "13-12-2026", true, true, "1765600000"));
+            // As the chart asks: symbol, interval 1 minute, the whole day (not incremental).
+            Assert.True(TimePriceApi.SendTimePriceHistory(session.Api, "NSE|2885|RELIANCE-EQ", new NorenApiResponse<TimepriceParams>(reply.OnReply), 1, null, true, false, null));
+            Assert.True(got.Task.Wait(PluginSession.Timeout), "no end of the reply");
 
-            // As MilaBex.ReqBroker.SendGetVwapTpHistory sends it: keys symbol, interval, date,
-            // intraday, incremental, tag; the tag also comes back as the echo.
-            Assert.Equal(("smGtTpHsty", "req"), Assert.Single(api.Registered));
-            var sent = Assert.Single(api.Sent);
-            Assert.Equal(("req", "smGtTpHsty"), (sent.EndPoint, sent.Request));
-            var keys = Serializer.Deserialize<KeyFields>(new MemoryStream(sent.Payload));
-            Assert.Equal("CLI1", keys.SrcUserId);
-            Assert.Equal(new[] { "NSE|2885|RELIANCE-EQ", "5", "13-12-2026", "True", "True", "1765600000" }, keys.Keys);
-            Assert.Equal("1765600000", Encoding.ASCII.GetString(sent.Echo));
+            // Prices stay still: each minute's candle (at a whole minute) is flat at the last price; the
+            // two fills' 8 shares are the volume.
+            var candles = got.Task.Result;
+            Assert.NotEmpty(candles);
+            Assert.All(candles, c => Assert.Equal(new[] { 2450.5, 2450.5, 2450.5, 2450.5 }, new[] { c.Inc, c.Inth, c.Intl, c.Into }.Select(x => StringConvHelper.ParseDoubleDef(x, 0))));
+            Assert.All(candles, c => Assert.Equal(0, StringConvHelper.ParseLongDef(c.Epoch, 1) % 60));
+            Assert.Equal(8, candles.Sum(c => StringConvHelper.ParseLongDef(c.Intvwap, 0)));
         }
+    }
 
+    /// <summary>The chart's reading of a time-price reply and its reload merge.</summary>
+    public class SolriLiaTests
+    {
         [Fact]
         public void Candles_of_a_time_price_reply_reach_the_chart_at_its_end_in_prices()
         {

@@ -108,5 +108,27 @@ namespace FrontEnd.Tests.UiMsg
             var call = Next().Message;
             Assert.Equal((1, "B", "NSE", "RELIANCE-EQ", "2450.50", "CLI1"), (call.UiMsgType, call.TransType, call.ExchSeg, call.TradingSymbol, call.RecoPrice, call.UserId));
         }
+
+        /// <summary>
+        /// The specific-user search (IReqApi.SendEntitySearchUserId, "crEtSrch:D:I"): the users whose id
+        /// starts with the text, with their privilege, taken in as OnSearchUserIdResponse does; a message
+        /// to the user found reaches that user.
+        /// </summary>
+        [Fact]
+        public void UserSearch_FindsTheUsersOfThatId_AndAMessageGoesToTheOneChosen()
+        {
+            var vm = new UiMsgViewModel();
+            var found = Assert.Single(FrontEnd.Tests.PluginSession.Collect<EntityList>(cb => new ReqBroker().SendEntitySearchUserId(cb, "cl")).Rows);
+            vm.SetEnabledUser(found);
+            Assert.Equal(new[] { "CLI1" }, vm.EnabledUser);
+            Assert.Equal(5u, vm.UserIdPrevMap["CLI1"]);
+
+            Assert.True(ReqBroker.SengUIMsgTypeSub(5));
+            vm.IsSpecificUser = true;
+            vm.SelectedUser = vm.EnabledUser[0];
+            Assert.True(ReqHandler.PublishUiMessage(new UiMsgData { UiMsgType = 3, MsgStr = "for you", UserId = vm.SelectedUser, UserPrivilege = 6 }, vm.SetSubKey()));
+
+            Assert.Equal("for you", Next().Message.MsgStr);
+        }
     }
 }
