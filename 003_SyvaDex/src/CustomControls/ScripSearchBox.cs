@@ -303,15 +303,15 @@ namespace SyvaDex.CustomControls
             }
             List<object> mwItems = null;
             if (this.IsSymbolNameSearch)
-                mwItems = ((SyvaDex.ScripsDb)this.selCandidate).GetScrips(text, this.ExcList, this.IsBroadSearch, this.IsAutoComplete, this.CurrentSearchKey, false, this.ExcList2);
+                mwItems = ((SyvaDex.ScripsDb)this.selCandidate).GetScrips(text, this.ExcList, this.IsBroadSearch, this.IsAutoComplete, string.Empty, false, this.ExcList2);
             else if (this.IsIsinSearch)
-                mwItems = ((SyvaDex.ScripsDb)this.selCandidate).GetScripsStartWith(text, this.ExcList, this.IsBroadSearch, this.CurrentSearchKey, false);
+                mwItems = ((SyvaDex.ScripsDb)this.selCandidate).GetScripsStartWith(text, this.ExcList, this.IsBroadSearch, string.Empty, false);
             else if (this.IsUniqueKeySearch)
-                mwItems = ((SyvaDex.ScripsDb)this.selCandidate).SearchScrips(text, this.ExcList, this.IsBroadSearch, this.CurrentSearchKey, false);
+                mwItems = ((SyvaDex.ScripsDb)this.selCandidate).SearchScrips(text, this.ExcList, this.IsBroadSearch, string.Empty, false);
             else if (this.IsCompanyNameSearch)
-                mwItems = ((SyvaDex.ScripsDb)this.selCandidate).ScanScripByInstrument(text, this.ExcList, this.IsBroadSearch, this.CurrentSearchKey, false);
+                mwItems = ((SyvaDex.ScripsDb)this.selCandidate).ScanScripByInstrument(text, this.ExcList, this.IsBroadSearch, string.Empty, false);
             else
-                mwItems = ((SyvaDex.ScripsDb)this.selCandidate).GetScrips(text, this.ExcList, this.IsBroadSearch, this.CurrentSearchKey, false, false);
+                mwItems = ((SyvaDex.ScripsDb)this.selCandidate).GetScrips(text, this.ExcList, this.IsBroadSearch, string.Empty, false, false);
 
             // With no matches the drop-down is not refreshed, so the previous list stays in it.
             if (mwItems == null || mwItems.Count == 0) return;
@@ -429,19 +429,18 @@ namespace SyvaDex.CustomControls
                 {
                     input = this.txtSearch.Text;
                 }
-                this.SetCandidates(((SyvaDex.ScripsDb)this.selCandidate).GetScrips(input, this.ExcList, this.IsBroadSearch, this.IsAutoComplete, this.CurrentSearchText, false, this.ExcList2));
+                this.SetCandidates(((SyvaDex.ScripsDb)this.selCandidate).GetScrips(input, this.ExcList, this.IsBroadSearch, this.IsAutoComplete, string.Empty, false, this.ExcList2));
             }
             else
             {
-                // Without autocomplete the query uses the stored search text, not what is in the
-                // box.
-                if (string.IsNullOrEmpty(this.CurrentSearchText))
+                // Without autocomplete the typed text is looked up as a token or a symbol name.
+                if (string.IsNullOrEmpty(this.txtSearch.Text))
                     return;
 
                 if (!this.IsSymbolNameSearch)
-                    this.SetCandidates(((SyvaDex.ScripsDb)this.selCandidate).GetScripsByTokenMatch(this.CurrentSearchText, false));
+                    this.SetCandidates(((SyvaDex.ScripsDb)this.selCandidate).GetScripsByTokenMatch(this.txtSearch.Text, false));
                 else
-                    this.SetCandidates(((SyvaDex.ScripsDb)this.selCandidate).GetScripsByToken(this.CurrentSearchText, false));
+                    this.SetCandidates(((SyvaDex.ScripsDb)this.selCandidate).GetScripsByToken(this.txtSearch.Text, false));
             }
         }
 
@@ -453,11 +452,11 @@ namespace SyvaDex.CustomControls
         {
             if (this.IsAutoComplete)
             {
-                if (string.IsNullOrEmpty(this.CurrentSearchText))
+                if (string.IsNullOrEmpty(this.txtSearch.Text))
                     return false;
                 if (!this.IsSymbolNameSearch)
                 {
-                    this.SetCandidates(((SyvaDex.ScripsDb)this.selCandidate).GetScripsByTokenMatch(this.CurrentSearchText, false));
+                    this.SetCandidates(((SyvaDex.ScripsDb)this.selCandidate).GetScripsByTokenMatch(this.txtSearch.Text, false));
                 }
                 else
                 {
@@ -468,7 +467,7 @@ namespace SyvaDex.CustomControls
                     if (!this.IsItemSelected())
                         e_WatchScrip_Item = this.autoCompleteItem;
                     else
-                        e_WatchScrip_Item = ((SyvaDex.ScripsDb)this.selCandidate).ScanScrip(this.CurrentSearchText, (SyvaDex.UFT_Stores.MarketWatchItem)this.oldInstName, h);
+                        e_WatchScrip_Item = ((SyvaDex.ScripsDb)this.selCandidate).ScanScrip(this.txtSearch.Text, (SyvaDex.UFT_Stores.MarketWatchItem)this.oldInstName, h);
                     if (e_WatchScrip_Item != null)
                     {
                         this.SetScrip(e_WatchScrip_Item, true);
@@ -476,15 +475,15 @@ namespace SyvaDex.CustomControls
                     }
                 }
             }
-            else if (!string.IsNullOrEmpty(this.CurrentSearchText))
+            else if (!string.IsNullOrEmpty(this.txtSearch.Text))
             {
                 if (!this.IsSymbolNameSearch)
                 {
-                    this.SetCandidates(((SyvaDex.ScripsDb)this.selCandidate).GetScripsByTokenMatch(this.CurrentSearchText, false));
+                    this.SetCandidates(((SyvaDex.ScripsDb)this.selCandidate).GetScripsByTokenMatch(this.txtSearch.Text, false));
                 }
                 else
                 {
-                    this.SetCandidates(((SyvaDex.ScripsDb)this.selCandidate).GetScripsByToken(this.CurrentSearchText, false));
+                    this.SetCandidates(((SyvaDex.ScripsDb)this.selCandidate).GetScripsByToken(this.txtSearch.Text, false));
                 }
             }
             return true;
