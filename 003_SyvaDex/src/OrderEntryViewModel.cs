@@ -1,3 +1,6 @@
+using MilaBex;
+using OmsProtos;
+using SyreVex;
 using SyvaDex.UFT_Stores;
 
 namespace SyvaDex
@@ -11,11 +14,44 @@ namespace SyvaDex
     {
         private OrderEntry view;
 
+        public OrderEntryViewModel()
+        {
+            cmdDefaultBtn = new RelayCommand(PlaceOrder);
+        }
+
+        /// <summary>
+        /// The submit button: places the order the form holds, or in modify mode sends its modify.
+        /// </summary>
+        public RelayCommand cmdDefaultBtn { get; }
+
         private string _Symbol;
         public string Symbol { get => _Symbol; set => SetProperty(ref _Symbol, value); }
 
         private string _Exchange;
-        public string Exchange { get => _Exchange; set => SetProperty(ref _Exchange, value); }
+        public string Exchange
+        {
+            get => _Exchange;
+            set
+            {
+                if (SetProperty(ref _Exchange, value))
+                    LoadExchangeLists();
+            }
+        }
+
+        /// <summary>
+        /// The exchanges, order types, products and validities the form offers (the user's, for
+        /// the exchange of the scrip).
+        /// </summary>
+        public List<string> Exchanges => NorenStores.userData?.GetExchSegmentList(UFTConstants.OrderMode.Regular);
+
+        private List<string> _OrderTypes;
+        public List<string> OrderTypes { get => _OrderTypes; set => SetProperty(ref _OrderTypes, value); }
+
+        private List<string> _Products;
+        public List<string> Products { get => _Products; set => SetProperty(ref _Products, value); }
+
+        private List<string> _OrderDurs;
+        public List<string> OrderDurs { get => _OrderDurs; set => SetProperty(ref _OrderDurs, value); }
 
         private bool _IsBuy = true;
         public bool IsBuy { get => _IsBuy; set => SetProperty(ref _IsBuy, value); }
@@ -117,6 +153,10 @@ namespace SyvaDex
             CurrentScrip = scrip;
             Symbol = scrip?.Trading_Symbol ?? string.Empty;
             Exchange = scrip?.Exchange ?? string.Empty;
+            if (scrip != null)
+                view?.dbSymbol.SetScrip(scrip, true);
+            else
+                view?.dbSymbol.ResetWatchScrip();
         }
 
         /// <summary>
@@ -138,20 +178,28 @@ namespace SyvaDex
         }
 
         /// <summary>
-        /// Price and trigger price of an order.
+        /// An order to modify: its scrip, product, order type, validity, unfilled quantity, price
+        /// and trigger price. Callers that place it as a new order turn edit mode off afterwards.
         /// </summary>
         public void FillOrderEntry(OrderBookItem order)
         {
             if (order == null)
                 return;
+            CurrentObItem = order;
             if (order.mwItem != null)
                 FillOrderEntry(order.mwItem, false);
+            // The book shows the product's long name; the form lists product codes.
+            SelectedProduct = ExchProd_Data.ConvertProduct(order.Product, NorenConstants.UFTDataForm.Code);
+            SelectedOrderType = order.PriceType;
+            SelectedOrderDur = order.OrdDuration;
+            Qty = order.UnfilledSize.ToString();
             Price = order.Price.ToString();
             TriggerPrice = order.TriggerPrice.ToString();
+            SetEditMode(true, false);
         }
 
         /// <summary>
-        /// An order to place again (e.g. a rejected or trigger-pending one), on the given side.
+        /// An order to modify, on the given side.
         /// </summary>
         public void FillOrderEntry(OrderBookItem order, bool isBid)
         {
@@ -239,6 +287,68 @@ namespace SyvaDex
         {
             IsModifyMode = isModify;
             IsBluModifyMode = isBluModify;
+        }
+
+        /// <summary>
+        /// The order types, products and validities the user may send on the exchange; the first
+        /// of each is picked.
+        /// </summary>
+        private void LoadExchangeLists()
+        {
+            if (NorenStores.userData == null || string.IsNullOrEmpty(Exchange))
+                return;
+            OrderTypes = NorenStores.userData.GetOrderTypes(UFTConstants.OrderMode.Regular, Exchange, string.Empty);
+            Products = NorenStores.userData.GetProductTypes(Exchange, UFTConstants.OrderMode.Regular, false, false, false, string.Empty);
+            OrderDurs = NorenStores.userData.GetOrderDurations(UFTConstants.OrderMode.Regular, Exchange, string.Empty);
+            SelectedOrderType = OrderTypes.FirstOrDefault();
+            SelectedProduct = Products.FirstOrDefault();
+            SelectedOrderDur = OrderDurs.FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The submit button. A new order goes out through OrderBroker.PlaceNewOrder from the form's
+        /// exchange, scrip, side, quantity, price, trigger price (stop orders), order type, product,
+        /// validity and account. In modify mode the order the form was filled with is modified: the
+        /// form's quantity is its unfilled part, so the filled part is added back, as the cover
+        /// order entry does.
+        /// </summary>
+        private void PlaceOrder()
+        {
+            ScripData scripInfo = CurrentScrip?.ScripInfo;
+            bool isStop = SelectedOrderType == UFTConstants.OrderType.SL_LMT || SelectedOrderType == UFTConstants.OrderType.SL_MKT;
+            if (IsModifyMode && CurrentObItem != null)
+            {
+                ModifyOrderParams modify = new ModifyOrderParams();
+                modify.NorenOrdNum = UFT_Convertor.GetULongValue(CurrentObItem.OrderNum);
+                modify.QtyToFill = view.txtLeg1Qty.GetQtyValue() + UFT_Convertor.GetActualQty(CurrentObItem.TotalFillQty, scripInfo);
+                modify.PriceToFill = PriceConvertor.ConvertRupeesToPaisa(Price, scripInfo);
+                if (isStop)
+                    modify.TriggerPrice = PriceConvertor.ConvertRupeesToPaisa(TriggerPrice, scripInfo);
+                modify.PriceType = SelectedOrderType;
+                modify.OrdDuration = SelectedOrderDur;
+                modify.SrcUserId = NorenStores.userData.LoggedInUser;
+                modify.OrdSrc = UFT_BolSource.DealerApp;
+                NorenStores.norenBroker.SendReqToModifyOrder(modify, false, string.Empty);
+                return;
+            }
+
+            PlaceOrderParams order = new PlaceOrderParams();
+            order.AcctId = view.dbClient.__getSelectedViewId();
+            order.ExchSeg = Exchange;
+            order.TradingSymbol = CurrentScrip?.Trading_Symbol;
+            order.TransType = IsBuy ? Protos.OrderTransactionType_Constants.B : Protos.OrderTransactionType_Constants.S;
+            order.QtyToFill = view.txtLeg1Qty.GetQtyValue();
+            order.PriceToFill = PriceConvertor.ConvertRupeesToPaisa(Price, scripInfo);
+            if (isStop)
+                order.TriggerPrice = PriceConvertor.ConvertRupeesToPaisa(TriggerPrice, scripInfo);
+            order.PriceType = SelectedOrderType;
+            order.Product = SelectedProduct;
+            order.OrdDuration = SelectedOrderDur;
+            order.CustFirm = IsCli ? UFTConstants.CustFirmType.CLIENT : UFTConstants.CustFirmType.PRO;
+            order.Amo = IsAMO;
+            order.UserId = NorenStores.userData.LoggedInUser;
+            order.OrdSrc = UFT_BolSource.DealerApp;
+            NorenStores.norenBroker.PlaceNewOrder(order, 0, string.Empty, scripInfo?.InstrumentName);
         }
     }
 }
