@@ -29,7 +29,7 @@ public sealed partial class OrderEntryWindow : WindowBase
 
     public OrderEntryWindowViewModel ViewModel
     {
-        get { return NorenStores.orderEntryViewModel; }
+        get { return NorenStores.orderEntryWindowViewModel; }
     }
 
     public ScripPeakViewer GetMViewerCtrl()

@@ -111,6 +111,16 @@ namespace FrontEnd.Tests.SyvaDex
         }
 
         [Fact]
+        public void ScripSearchBox_Searches_FindTheTypedText()
+        {
+            // As ScripSearchBox calls them (it needs WPF): the typed text, the box's exchange
+            // filter, no expPrefix. Symbol-name mode, then the lookups without autocomplete (by rank).
+            Assert.Equal(new[] { "NSE|1594" }, Keys(db.GetScrips("INFY", "[ExchangeSearch] = 'NSE&'", true, false, string.Empty, false, null)));
+            Assert.Equal(new[] { "NFO|35201", "NSE|1594" }, Keys(db.GetScripsByToken("INFY", false)));
+            Assert.Equal(new[] { "NSE|2885" }, Keys(db.GetScripsByTokenMatch("2885", false)));
+        }
+
+        [Fact]
         public void UnknownText_FindsNothing()
         {
             Assert.Empty(db.GetScrips("NOSUCH", ExchangePref.AllExchs, true, string.Empty, false, false));
