@@ -40,7 +40,7 @@ namespace SyvaDex
 
         /// <summary>
         /// The exchanges, order types, products and validities the form offers (the user's, for
-        /// the exchange of the scrip).
+        /// the exchange of the scrip). The exchange shown is the scrip's.
         /// </summary>
         public List<string> Exchanges => NorenStores.userData?.GetExchSegmentList(UFTConstants.OrderMode.Regular);
 
