@@ -9,6 +9,9 @@ namespace SyvaDex
     {
         private CloseBluBook view;
 
+        /// <summary>The cancelled baskets of the BLU store, shown in the panel's grid.</summary>
+        public DevExpress.Xpf.Core.ObservableCollectionCore<BluBookItem> CancelledBasketList => NorenStores.bluStore.CancelledBasketItems;
+
         private BluBookItem _SelectedItem;
         public BluBookItem SelectedItem { get => _SelectedItem; set => SetProperty(ref _SelectedItem, value); }
 

@@ -102,6 +102,12 @@ namespace SyvaDex
             catch { }
         }
 
+        /// <summary>The limits grid's update menu runs the update its row double-click runs.</summary>
+        private void OnUpdateMenuItemClick(object sender, System.Windows.RoutedEventArgs e)
+        {
+            OnLimitsGridRowDoubleClick(sender, null);
+        }
+
         public override void OnDockWindowClose()
         {
             base.OnDockWindowClose();
