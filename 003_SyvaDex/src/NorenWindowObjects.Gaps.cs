@@ -36,6 +36,8 @@ namespace SyvaDex
                         (BrineLor.VWAPStatistics, typeof(BluVWAPStats)),
                         // The BLU book's history of the selected basket.
                         (BrineLor.BluHistory, typeof(BluHistoryWin)),
+                        // The line book's history of the selected line.
+                        ("BookGetBasketFillsCommand", typeof(BluHistoryWin)),
                         // The BLU book's modify of a spread ("SP") basket.
                         ("modbsktspmis", typeof(BluCreateSpreadWindow)),
                         // The line book's delegation of the selected lines to an algo.
@@ -94,6 +96,8 @@ namespace SyvaDex
                         (BrineLor.MODFLStr, typeof(BluCreateLine)),
                         // The Blu book's modify of a basket (basket, side, keep its side).
                         ("modbsktmis", typeof(BluCreateBaksetWindow)),
+                        // The same modify from the Blu book's row menu (OpenBluBookViewModel.cmdManualFillSend).
+                        (BrineLor.CreateManlFIllBook, typeof(BluCreateBaksetWindow)),
                         // The IOI book's modify of a basket (basket, side, added from the book).
                         ("CL_OMS_GET_EXCH_INFO", typeof(BluCreateIOIWindow)),
                         // The pending rejected lines to drive again (line-book flag, no underline,
