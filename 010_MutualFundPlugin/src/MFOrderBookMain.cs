@@ -58,6 +58,8 @@ namespace MutualFundPlugin
             if (!MutualFundStores.bOrderBookInitialized)
             {
                 MutualFundStores.viewmforderbook.InitializeOrdBookPanels();
+                // Fund order updates arrive from here on (once: the panels are built once).
+                MutualFundStores.viewmforderbook.AddMFOrderSubscription();
             }
             MutualFundStores.viewmforderbook.GetAllMFOrders();
             return mforderbook;

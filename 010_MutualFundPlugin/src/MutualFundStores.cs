@@ -15,14 +15,14 @@ namespace MutualFundPlugin
         public static SyreVex.IUFTDb uftdb;
 
         /// <summary>
-        /// The windows and stores are created when this class is first used, so they are single
-        /// instances shared across the plug-in.
+        /// The windows and the order store are made together on first use (see Ui), so they are
+        /// single instances shared across the plug-in.
         /// </summary>
-        public static MutualFundSearchWin mfsearchwin = new MutualFundSearchWin();
-        public static MFHoldingsWIn mfHoldings = new MFHoldingsWIn();
-        public static MFPurchaseOE MforderEntrywin = new MFPurchaseOE();
-        public static MFOrderBook MfOrderBookMain = new MFOrderBook();
-        public static OrderStore orderstore = new OrderStore();
+        public static MutualFundSearchWin mfsearchwin => Ui.mfsearchwin;
+        public static MFHoldingsWIn mfHoldings => Ui.mfHoldings;
+        public static MFPurchaseOE MforderEntrywin { get => Ui.MforderEntrywin; set => Ui.MforderEntrywin = value; }
+        public static MFOrderBook MfOrderBookMain => Ui.MfOrderBookMain;
+        public static OrderStore orderstore => Ui.orderstore;
         /// <summary>
         /// Set elsewhere to record whether the order-update subscription succeeded.
         /// </summary>
@@ -46,11 +46,26 @@ namespace MutualFundPlugin
         public static MFRedeemOEWin _winRedeemOE;
 
         public static MFGroupWinViewModel _viewmfGroup;
-        public static MFwatchGroupWin mfgroupwin = new MFwatchGroupWin();
+        public static MFwatchGroupWin mfgroupwin => Ui.mfgroupwin;
         public static bool bGroupWinInitializeSuccess = false;
 
         public static AddMandateIdWindow _winAddMandate;
         public static AddMandateIdViewModel _viewMandateId;
+
+        /// <summary>
+        /// The windows and the order store (its timer) are WPF objects: they are all made together
+        /// when the first of them is used (an entry's field, on the host's UI thread), not when the
+        /// API references above are first set or read.
+        /// </summary>
+        static class Ui
+        {
+            internal static MutualFundSearchWin mfsearchwin = new MutualFundSearchWin();
+            internal static MFHoldingsWIn mfHoldings = new MFHoldingsWIn();
+            internal static MFPurchaseOE MforderEntrywin = new MFPurchaseOE();
+            internal static MFOrderBook MfOrderBookMain = new MFOrderBook();
+            internal static OrderStore orderstore = new OrderStore();
+            internal static MFwatchGroupWin mfgroupwin = new MFwatchGroupWin();
+        }
 
     }
 }

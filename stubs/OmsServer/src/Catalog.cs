@@ -149,7 +149,7 @@ namespace OmsServer
                 derivative.UndToken = und?.Token;
             }
             foreach (var f in Lines(dataDir, "config.txt", 3))
-                catalog.Config.Add(new ConfigEntry { Group = f[0], Name = f[1], Data = f[2] });
+                catalog.Config.Add(new ConfigEntry { Group = f[0], Name = f[1], Data = string.Join("|", f.Skip(2)) });
             foreach (var f in Lines(dataDir, "holdings.txt", 6))
             {
                 catalog.Holdings.Add(new HoldingEntry

@@ -25,7 +25,7 @@ namespace OmsServer
         /// every account of the user when none is named), MTF ones only when the product is MTF.
         /// UsedQty is what its sell orders of today take (working or filled), UsedQtyTrade and
         /// SellAmtTrade (paise) what they filled; the day's buys give Btstholdingdata, on the
-        /// holding's row or on a row of their own.
+        /// holding's row or on a row of their own. Fund holdings (on BSTAR) are crGtMHolInf's (MutualFunds.cs).
         /// </summary>
         void GetHoldings(CozyServerRequest req)
         {
@@ -42,7 +42,7 @@ namespace OmsServer
                 Func<string, bool> asked = acct => string.IsNullOrEmpty(ask.AcctId) ? user.Accounts.Contains(acct) : acct == ask.AcctId;
                 var sells = Orders.Orders(user).Where(o => o.TransType == "S" && o.Product == product && asked(o.AcctId)).ToList();
                 var fills = Orders.Fills(user).Where(f => f.Order.Product == product && asked(f.Order.AcctId)).ToList();
-                var held = Catalog.Holdings.Where(h => asked(h.Account) && (h.Product == ProductMtf) == mtf).ToList();
+                var held = Catalog.Holdings.Where(h => asked(h.Account) && (h.Product == ProductMtf) == mtf && !h.Scrips.Any(s => s.Exchange == ExchFunds)).ToList();
                 var rows = new List<HoldingInfoParam>();
                 foreach (var h in held)
                 {

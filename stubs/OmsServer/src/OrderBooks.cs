@@ -76,7 +76,7 @@ namespace OmsServer
             });
         }
 
-        /// <summary>KeyFields (account): the details of one of the user's accounts; any other is refused.</summary>
+        /// <summary>KeyFields (account): the details of one of the user's accounts, with its DP account numbers (MutualFunds.cs); any other is refused.</summary>
         void AccountDetails(CozyServerRequest req)
         {
             WithUser(req, user =>
@@ -88,17 +88,16 @@ namespace OmsServer
                     return;
                 }
                 Catalog.Users.TryGetValue(acct, out var owner);
-                Answer(req, new[]
+                var details = new ClientDetails
                 {
-                    new ClientDetails
-                    {
-                        AcctId = acct,
-                        AcctName = owner?.UserName ?? acct,
-                        BrokerId = user.BrokerId,
-                        Region = owner?.Region ?? user.Region,
-                        Status = owner == null || owner.Enabled ? "ACTIVE" : "INACTIVE",
-                    }
-                });
+                    AcctId = acct,
+                    AcctName = owner?.UserName ?? acct,
+                    BrokerId = user.BrokerId,
+                    Region = owner?.Region ?? user.Region,
+                    Status = owner == null || owner.Enabled ? "ACTIVE" : "INACTIVE",
+                };
+                details.DpAcctNums.AddRange(DpAccounts(acct));
+                Answer(req, new[] { details });
             });
         }
 

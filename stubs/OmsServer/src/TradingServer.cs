@@ -61,6 +61,8 @@ namespace OmsServer
             AddLimitsHandlers();
             AddReportsHandlers();
             AddAnalyticsHandlers();
+            AddIpoHandlers();
+            AddMutualFundHandlers();
         }
 
         public void Start(int port)
@@ -100,6 +102,8 @@ namespace OmsServer
                 return;
             }
             if (!_handlers.TryGetValue(req.Name, out var handler))
+                handler = _prefixHandlers.FirstOrDefault(p => req.Name.StartsWith(p.Key, StringComparison.Ordinal)).Value;
+            if (handler == null)
             {
                 Refuse(req, "request " + req.Name + " is not served by the trading-server stand-in");
                 return;
