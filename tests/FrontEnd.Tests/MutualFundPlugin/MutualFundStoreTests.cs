@@ -1,17 +1,20 @@
+using System.Collections.Concurrent;
 using System.Reflection;
+using MilaBex;
 using MutualFundPlugin;
 using OmsProtos;
+using OmsServer;
 using SyreVex;
+using OrderStore = MutualFundPlugin.OrderStore;
 
 namespace FrontEnd.Tests.MutualFundPlugin
 {
     /// <summary>
     /// The mutual-fund plug-in's stores, through its own code: server replies merged into the order
     /// rows, the scheme cache the watch and SIP entry read, and the predefined watch groups. The
-    /// stores are static, so these tests share one collection. (MutualFundStores builds the
-    /// plug-in's windows when first touched, so code that names it needs WPF and is not run here.)
+    /// stores are static, so these tests share one collection with the stand-in test below.
     /// </summary>
-    [Collection("MutualFund stores")]
+    [Collection("MilaBex API layer")]
     public class MutualFundStoreTests
     {
         // OrderStore.UpdateOrderItem is internal: the book calls it for an update to a known order.
@@ -96,6 +99,86 @@ namespace FrontEnd.Tests.MutualFundPlugin
             Assert.Equal(new[] { "BSTAR|101", "BSTAR|102" }, MarketWatchStore.PreDefWatch["TestEquity"]);
             Assert.Equal("Others", Assert.Single(MarketWatchStore.PreDefGrpNames, g => g.GrpName == "TestDebt").GrpCat);
             Assert.DoesNotContain(MarketWatchStore.PreDefGrpNames, g => g.actualName.StartsWith("TestBad"));
+        }
+    }
+
+    /// <summary>
+    /// The predefined fund watch groups and their schemes through the plug-in's ReqHandler
+    /// (MFMktWatch config group, then each scheme's details) into MarketWatchStore and the scheme
+    /// store, via NorenApiMain (the host's INorenApi) against the trading-server stand-in.
+    /// </summary>
+    [Collection("MilaBex API layer")]
+    public class MutualFundServerTests : IDisposable
+    {
+        static readonly TimeSpan Timeout = TimeSpan.FromSeconds(10);
+
+        readonly TradingServer server;
+        readonly NorenApiMain api;
+        readonly Notify notify = new Notify();
+
+        sealed class Notify : NorenApiNotify
+        {
+            public readonly TaskCompletionSource<LoginResponse> Login = new TaskCompletionSource<LoginResponse>(TaskCreationOptions.RunContinuationsAsynchronously);
+
+            public override void OnLoginResponse(LoginResponse response, bool isEndOfResponse, byte[] echoBack = null, byte[] payload = null)
+            {
+                if (response != null)
+                    Login.TrySetResult(response);
+            }
+        }
+
+        public MutualFundServerTests()
+        {
+            server = new TradingServer { TickIntervalMs = 0 };
+            server.Start(0);
+            string port = server.Port.ToString();
+            NorenUtils._set_GetConfigData(key => key == NorenConstants.CONFIG_SERVER_PORT ? port : null);
+            api = new NorenApiMain("MfTest", notify, "CLI1", false);
+            Assert.True(api.CreateConnection());
+            Assert.True(ReqBroker.SendLogin("CLI1", "Client@123", string.Empty));
+            Assert.True(notify.Login.Task.Wait(Timeout), "no login reply");
+            MutualFundStores.NorenApi = api;
+        }
+
+        public void Dispose()
+        {
+            MutualFundStores.NorenApi = null;
+            api.CloseConnection();
+            server.Stop();
+            NorenUtils._set_GetConfigData(null);
+        }
+
+        [Fact]
+        public void PredefinedGroup_OpensWithItsSchemesNavAndSipLimits()
+        {
+            var ends = new BlockingCollection<byte[]>();
+            ReqHandler.GetConfigData((r, end, echo, payload) =>
+            {
+                if (r is ConfigData config)
+                    MarketWatchStore.AddToPreDefinedGrp(config);
+                if (end)
+                    ends.Add(payload);
+            }, "MFMktWatch", "Get MF Predefined Watch");
+            Assert.True(ends.TryTake(out _, Timeout));
+            Assert.Equal("Equity", Assert.Single(MarketWatchStore.PreDefGrpNames, g => g.GrpName == "Large Cap").GrpCat);
+
+            foreach (string[] item in MarketWatchStore.PreDefWatch["Large Cap"].Select(i => i.Split('|')))
+            {
+                ReqHandler.Send_GetScripsInfoRequest((r, end, echo, payload) =>
+                {
+                    if (r is Scripdetails details)
+                        MutualFundStores.scripstore.AddScripDetailsToWatch(details);
+                    if (end)
+                        ends.Add(payload);
+                }, item[0], item[1]);
+                Assert.True(ends.TryTake(out _, Timeout));
+            }
+
+            MFWatchItem axis = MutualFundStores.scripstore.GetScripInfo("BSTAR|9001");
+            Assert.Equal(("AXBCGP", 5000.0, 1000.0), (axis.TrdSym, axis.MinLotSize, axis.QtyPrecision));
+            Assert.Equal(45.2317, axis.NAV, 4);
+            Assert.Equal("150000,300000000,10000,4,40", axis.SipDetailMap["QUARTERLY"]);
+            Assert.Equal(1012.55, MutualFundStores.scripstore.GetScripInfo("BSTAR|9002").NAV, 4);
         }
     }
 }

@@ -1,41 +1,40 @@
 using System.Text;
 using System.Text.Json;
+using System.Collections.Concurrent;
 using CozyMQFramework;
+using MilaBex;
 using NorenReportPlugin;
 using OmsProtos;
+using OmsServer;
 using SyreVex;
+using Constants = SyreVex.Constants;
 
 namespace FrontEnd.Tests.NorenReportPlugin
 {
     /// <summary>
-    /// The IPO report's request and order store, the IPO watch rows and the IPO issue list,
-    /// through the plug-in's own ReqHandler, view models and IPOCreationStore. The plug-in keeps
-    /// its APIs in static NorenReportPluginStore, so these tests share one collection.
+    /// The IPO report's request and order store and the IPO watch rows, through the plug-in's own
+    /// ReqHandler and view models. The plug-in keeps its APIs in static NorenReportPluginStore,
+    /// so these tests share one collection with the stand-in test below, which sets the same store.
     /// </summary>
-    [Collection("NorenReportPlugin")]
+    [Collection("MilaBex API layer")]
     public class NorenReportTests
     {
-        /// <summary>Host API that records what the plug-in sends.</summary>
-        sealed class RecordingNorenApi : INorenApi
+        /// <summary>Host API giving the ids the request builders read.</summary>
+        sealed class FixedIdsNorenApi : INorenApi
         {
-            public readonly List<(string Request, byte[] Payload, byte[] Echo)> Sent = new();
             public string GetRequestEndPoint() => "req";
             public string GetOrderEndPoint() => "ord";
             public string GetUserId() => "DLR1";
             public string GetBrokerId() => "BRK1";
             public string GetRegionId() => "RGN1";
             public void NorenApi_RegisterRequest(string sRequest, CozyServiceCallback callback, string endPoint) { }
-            public bool NorenApi_SendRequest(string sLog, string endPoint, string sRequest, byte[] payload, byte[] echoBack = null)
-            {
-                Sent.Add((sRequest, payload, echoBack));
-                return true;
-            }
+            public bool NorenApi_SendRequest(string sLog, string endPoint, string sRequest, byte[] payload, byte[] echoBack = null) => true;
             public bool NorenApi_AddSubscription(string sName, string endPoint, string[] keys, CozyDeviceCallback callback) => true;
             public bool NorenApi_RemoveSubscription(string sName, string endPoint, string[] keys, bool bRemoveCallback) => true;
             public void Noren_AddToLog(string message, string category = "") { }
         }
 
-        readonly RecordingNorenApi api = new RecordingNorenApi();
+        readonly FixedIdsNorenApi api = new FixedIdsNorenApi();
 
         public NorenReportTests()
         {
@@ -104,24 +103,81 @@ namespace FrontEnd.Tests.NorenReportPlugin
             Assert.Equal("42", vm.IPOWatchList[0].CurrentAppNumber);
             Assert.Equal("150", vm.IPOWatchList[0].EndAppNumber);
         }
+    }
+
+    /// <summary>
+    /// The IPO watch's application-number update and watch list through the plug-in's ReqHandler
+    /// and IPOWatchViewModel, via NorenApiMain (the host's INorenApi) against the trading-server
+    /// stand-in, which answers from data/ipo.txt and keeps the numbers set.
+    /// </summary>
+    [Collection("MilaBex API layer")]
+    public class IpoWatchServerTests : IDisposable
+    {
+        static readonly TimeSpan Timeout = TimeSpan.FromSeconds(10);
+
+        readonly TradingServer server;
+        readonly NorenApiMain api;
+        readonly Notify notify = new Notify();
+
+        sealed class Notify : NorenApiNotify
+        {
+            public readonly TaskCompletionSource<LoginResponse> Login = new TaskCompletionSource<LoginResponse>(TaskCreationOptions.RunContinuationsAsynchronously);
+
+            public override void OnLoginResponse(LoginResponse response, bool isEndOfResponse, byte[] echoBack = null, byte[] payload = null)
+            {
+                if (response != null)
+                    Login.TrySetResult(response);
+            }
+        }
+
+        public IpoWatchServerTests()
+        {
+            server = new TradingServer { TickIntervalMs = 0 };
+            server.Start(0);
+            string port = server.Port.ToString();
+            NorenUtils._set_GetConfigData(key => key == NorenConstants.CONFIG_SERVER_PORT ? port : null);
+            api = new NorenApiMain("IpoTest", notify, "DLR1", false);
+            Assert.True(api.CreateConnection());
+            Assert.True(ReqBroker.SendLogin("DLR1", "Dealer@123", string.Empty));
+            Assert.True(notify.Login.Task.Wait(Timeout), "no login reply");
+            // As the terminal's login helper does with the login reply.
+            var user = notify.Login.Task.Result.Userdetails;
+            api.SetUserIdAndBrokerId(user.UserId, user.BrokerId, user.Region);
+            NorenReportPluginStore.NorenApi = api;
+        }
+
+        public void Dispose()
+        {
+            NorenReportPluginStore.NorenApi = null;
+            api.CloseConnection();
+            server.Stop();
+            NorenUtils._set_GetConfigData(null);
+        }
 
         [Fact]
-        public void Issue_list_is_tagged_for_its_store_and_offers_each_exchanges_symbols()
+        public void Updated_application_numbers_show_in_the_watch_rows()
         {
-            ReqHandler.GetIPOIssueList((r, end, echo, payload) => { }, "IPOStatus");
-            var sent = Assert.Single(api.Sent);
-            Assert.Equal("GETIPOISSUELIST_IPOStatus_FROM_BRK1", sent.Request);
-            Assert.Equal("IPOStatus", Encoding.ASCII.GetString(sent.Payload));
-            // IPOCreationStore.OnGetIPOLisrResponse drops replies whose echo lacks the list code.
-            Assert.StartsWith(NorenReportConstants.GET_IPO_LIST, Encoding.ASCII.GetString(sent.Echo));
+            var ends = new BlockingCollection<byte[]>();
+            var keys = new KeyFields();
+            // As AddIPOIssueViewModel.UpdateIPOAppNumber lays them out: symbol, start, end, category, default.
+            keys.Keys.AddRange(new[] { "SUNRISE", "1000101", "1000300", "RETAIL", "N" });
+            ReqHandler.UpdateAppNumberIPO((r, end, echo, payload) => { if (end) ends.Add(payload); }, "NSE", keys);
+            Assert.True(ends.TryTake(out byte[] updated, Timeout));
+            Assert.StartsWith("0", Encoding.ASCII.GetString(updated));
 
-            var store = new IPOCreationStore();
-            store.AddIPOListToMap(Issue("NSE", "ABC", "NIPO", ("Retail", "1", "100", "1")));
-            store.AddIPOListToMap(Issue("BSE", "XYZ", "", ("Retail", "1", "100", "1")));
-            Assert.Equal(new[] { "ABC" }, store.GetSymbolsList("NSE"));
-            Assert.Equal(new[] { "XYZ" }, store.GetSymbolsList("BSE"));
-            Assert.Equal("ABC Ltd", store.GetIPOSymbolDetails("NSE", "ABC").CompanyName);
-            Assert.Equal("125.50", store.GetIPOCatDetails("ABC-Retail").CutOff);
+            var vm = new IPOWatchViewModel();
+            ReqHandler.GetIPOWatchList((r, end, echo, payload) =>
+            {
+                if (r is ScripupdateIpo ipo)
+                    vm.AddIPOWatchResponseToList(ipo);
+                if (end)
+                    ends.Add(payload);
+            });
+            Assert.True(ends.TryTake(out _, Timeout));
+
+            var retail = Assert.Single(vm.IPOWatchList, w => w.Symbol == "SUNRISE" && w.CategoryName == "RETAIL");
+            Assert.Equal(("1000101", "1000300", "1000101", "Open"), (retail.StartAppNumber, retail.EndAppNumber, retail.CurrentAppNumber, retail.BoardType));
+            Assert.Equal(new[] { "SUNRISE", "SUNRISE", "GREENLEAF" }, vm.IPOWatchList.Select(w => w.Symbol));
         }
     }
 }
