@@ -62,6 +62,8 @@ namespace OmsServer
             AddReportsHandlers();
             AddAnalyticsHandlers();
             AddPluginHandlers();
+            AddIpoHandlers();
+            AddMutualFundHandlers();
         }
 
         public void Start(int port)
@@ -101,6 +103,8 @@ namespace OmsServer
                 return;
             }
             if (!_handlers.TryGetValue(req.Name, out var handler))
+                handler = _prefixHandlers.FirstOrDefault(p => req.Name.StartsWith(p.Key, StringComparison.Ordinal)).Value;
+            if (handler == null)
             {
                 Refuse(req, "request " + req.Name + " is not served by the trading-server stand-in");
                 return;
