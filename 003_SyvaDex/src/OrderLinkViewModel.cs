@@ -448,7 +448,9 @@ namespace SyvaDex
 
             if (NorenStores.bluStore.HasBasket(strArr))
             {
+                FillEnabledBlu(strArr);
                 UFT_Invoker.InvokeWindow(new OrderLinkWindow(), false, null);
+                FillBasketCombo();
             }
             else
                 UFT_Helper.ShowMessageBox(null, "Info", "There is no Basket Order to link this order", IconType.Info);

@@ -19,7 +19,7 @@ namespace SyvaDex
       this.InitializeComponent();
       NorenStores.scripPropertiesViewModel = new ScripPropertiesViewModel();
       NorenStores.scripPropertiesViewModel.updtScripPropWndwHndl(this);
-      NorenStores.scripPropertiesViewModel.reset_vars();
+      NorenStores.scripPropertiesViewModel.createScripTabs();
       this.DataContext = (object) NorenStores.scripPropertiesViewModel;
     }
 

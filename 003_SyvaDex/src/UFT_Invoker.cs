@@ -1133,7 +1133,6 @@ namespace SyvaDex
             {
                 // The data is cleared before loading, so fields from the previous scrip do not
                 // remain.
-                NorenStores.scripPropertiesViewModel.createScripTabs();
                 NorenStores.scripPropertiesViewModel.updtScrip(mws);
                 NorenStores.scripPropertiesViewModel.UpdtTimerSyncCtrlH();
             }
