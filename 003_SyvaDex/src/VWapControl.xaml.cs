@@ -33,6 +33,7 @@ namespace SyvaDex
             // Registering this control with the view model must follow DataContext assignment so
             // bindings see the same model the view model updates.
             _Viewmodel.InitSelf(this);
+            _Viewmodel.GetEnabledExchanges();
 
             cboScriptSearch.SetExchangeFilter(NorenConstants.ALLSEGMENTS);
 
