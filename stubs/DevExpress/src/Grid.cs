@@ -24,7 +24,8 @@ namespace DevExpress.Xpf.Grid
         public static readonly DependencyProperty SelectedItemsProperty =
             DependencyProperty.Register(nameof(SelectedItems), typeof(IList), typeof(DataControlBase));
         public static readonly DependencyProperty ViewProperty =
-            DependencyProperty.Register(nameof(View), typeof(DataViewBase), typeof(DataControlBase));
+            DependencyProperty.Register(nameof(View), typeof(DataViewBase), typeof(DataControlBase),
+                new PropertyMetadata(null, (d, e) => { if (e.NewValue is DataViewBase view) view.owner = (DataControlBase)d; }));
         public static readonly DependencyProperty AutoGenerateColumnsProperty =
             DependencyProperty.Register(nameof(AutoGenerateColumns), typeof(AutoGenerateColumnsMode), typeof(DataControlBase),
                 new PropertyMetadata(AutoGenerateColumnsMode.None));
@@ -322,7 +323,10 @@ namespace DevExpress.Xpf.Grid
         public bool IsFocusedView => IsKeyboardFocusWithin;
 
         /// <summary>The data control that shows this view.</summary>
-        public DataControlBase DataControl => Parent as DataControlBase ?? TemplatedParent as DataControlBase;
+        public DataControlBase DataControl => owner ?? Parent as DataControlBase ?? TemplatedParent as DataControlBase;
+
+        /// <summary>The data control whose View this is.</summary>
+        internal DataControlBase owner;
 
         /// <summary>The grid that shows this view.</summary>
         public GridControl Grid => DataControl as GridControl;
