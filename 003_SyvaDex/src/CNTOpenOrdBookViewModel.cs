@@ -13,6 +13,9 @@ namespace SyvaDex
     {
         private CNTOpenOrdBook view;
 
+        /// <summary>The CNT store's open orders (the completed panel shows its other orders).</summary>
+        public DevExpress.Xpf.Core.ObservableCollectionCore<OrderBookItem> OrdersList => CNTOrdersStore.OpenOrderList;
+
         private OrderBookItem _SelectedItem;
         public OrderBookItem SelectedItem { get => _SelectedItem; set => SetProperty(ref _SelectedItem, value); }
 
