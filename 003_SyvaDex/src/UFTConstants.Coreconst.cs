@@ -106,7 +106,7 @@ namespace SyvaDex
         public const string AbbrOption_GetDescription = nameof(AbbrOption_GetDescription);
         public const string ACCEPT_PARTIAL_FILL = nameof(ACCEPT_PARTIAL_FILL);
         public const string ACCOUNTIDISNOTCURRENT = nameof(ACCOUNTIDISNOTCURRENT);
-        public const string AccountProperty = nameof(AccountProperty);
+        public const string AccountProperty = "Account";
         public const string AcctAndGrpProperty = nameof(AcctAndGrpProperty);
         public const string AddQuerySuffix = nameof(AddQuerySuffix);
         public const string AdminGrpName = nameof(AdminGrpName);
@@ -120,7 +120,7 @@ namespace SyvaDex
         public const string appliesto_3 = nameof(appliesto_3);
         public const string AUCModeMarket = nameof(AUCModeMarket);
         public const string Auto_UnitChange = nameof(Auto_UnitChange);
-        public const string BasketOrderIdProperty = nameof(BasketOrderIdProperty);
+        public const string BasketOrderIdProperty = "BasketOrdId";
         public const string BlankRowSpec = nameof(BlankRowSpec);
         public const string BluHalt = nameof(BluHalt);
         public const string BluViewDirectEvent = nameof(BluViewDirectEvent);
@@ -219,7 +219,7 @@ namespace SyvaDex
         public const string LineEvent_ApplyAccept = nameof(LineEvent_ApplyAccept);
         public const string LineEvent_ApplyPartialFill = nameof(LineEvent_ApplyPartialFill);
         public const string LineGridEvent_Summary = nameof(LineGridEvent_Summary);
-        public const string LineOrderIdProperty = nameof(LineOrderIdProperty);
+        public const string LineOrderIdProperty = "LineOrdId";
         public const string LogsFilter = nameof(LogsFilter);
         public const string lstglb_RFRRate = nameof(lstglb_RFRRate);
         public const string lstglb_TransactionOnTue = nameof(lstglb_TransactionOnTue);
@@ -341,7 +341,7 @@ namespace SyvaDex
         public const string strPriceConvVal = nameof(strPriceConvVal);
         public const string strProTableName = nameof(strProTableName);
         public const string strRepName = nameof(strRepName);
-        public const string SubLineOrderIdProperty = nameof(SubLineOrderIdProperty);
+        public const string SubLineOrderIdProperty = "SubLineOrdId";
         public const string sUFT_MESSAGE_TYPE_FILTER = nameof(sUFT_MESSAGE_TYPE_FILTER);
         public const string SYVADEX_EXPOSURELIMIT = nameof(SYVADEX_EXPOSURELIMIT);
         public const string SYVADEX_EXPOSURELIMIT_BUY_FUTURES = nameof(SYVADEX_EXPOSURELIMIT_BUY_FUTURES);
@@ -365,7 +365,7 @@ namespace SyvaDex
         public const string Titleslorder = nameof(Titleslorder);
         public const string TOGGLE_TYPE = nameof(TOGGLE_TYPE);
         public const string TPinValidation = nameof(TPinValidation);
-        public const string TradingSymbolProperty = nameof(TradingSymbolProperty);
+        public const string TradingSymbolProperty = "TradingSymbol";
         public const string TrueSP = nameof(TrueSP);
         public const string TXT_MARGIN_USED = nameof(TXT_MARGIN_USED);
         public const string TXT_MARGIN_USED_ALT = nameof(TXT_MARGIN_USED_ALT);
