@@ -49,7 +49,7 @@ namespace SyvaDex.UFT_Stores
             cmdModifyOrder = new(BrineLor.intro_mnMdfOrd, ModifyOrderWindow);
             cmdCancelOrder = new(BrineLor.intro_mnCanFlOrd, CancelOrderCmd);
             cmdCancelFilteredOrd = new(BrineLor.intro_mnCanFiltOrder, CancelFilteredOrdersCmd);
-            cmdOrderHistory = new(null, obj => OrderHistoryCmd(LastFocusedGridInst(out _)));
+            cmdOrderHistory = new("CmdOrderHistory", obj => OrderHistoryCmd(LastFocusedGridInst(out _)));
             cmdClickExitOrder = new(BrineLor.OrderBookView_r_CancelRepQtyOnly, ClickOrderExitCmd);
             cmdClickRefresh = new RelayCommand(new Action(OrderBookRefreshBtn));
             cmdToggleSwitch = new RelayCommand(new Action(LayoutModeSwitch));
