@@ -5,6 +5,19 @@ namespace SyvaDex
 {
     public sealed partial class UFT_GCommands
     {
+        // The commands kept behind get methods (acij(), acjf(), ackj(), aclg() .. aclm()), as
+        // properties the main window's ribbon binds.
+        public RCommand<object> UtilityCommand => utilityCommand;
+        public RCommand<object> BookViewCommand => bookViewCommand;
+        public RCommand<object> OptionChainPluginCommand => optionChainPluginCommand;
+        public RCommand<object> WatchList1Command => watchList1Command;
+        public RCommand<object> WatchList2Command => watchList2Command;
+        public RCommand<object> WatchList3Command => watchList3Command;
+        public RCommand<object> WatchList4Command => watchList4Command;
+        public RCommand<object> WatchList5Command => watchList5Command;
+        public RCommand<object> WatchList6Command => watchList6Command;
+        public RCommand<object> WatchList7Command => watchList7Command;
+
         /// <summary>
         /// Opens the window registered under the keyword (acig&lt;T&gt; registers each window the first
         /// time it is built, for the keywords of NorenWindowObjects.windowTypes), handing it the

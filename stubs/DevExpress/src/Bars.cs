@@ -50,6 +50,8 @@ namespace DevExpress.Xpf.Bars
             DependencyProperty.Register(nameof(Content), typeof(object), typeof(BarItem));
         public static readonly DependencyProperty CommandProperty =
             DependencyProperty.Register(nameof(Command), typeof(ICommand), typeof(BarItem));
+        public static readonly DependencyProperty CommandParameterProperty =
+            DependencyProperty.Register(nameof(CommandParameter), typeof(object), typeof(BarItem));
         public static readonly DependencyProperty GlyphProperty =
             DependencyProperty.Register(nameof(Glyph), typeof(ImageSource), typeof(BarItem));
         public static readonly DependencyProperty MediumGlyphProperty =
@@ -61,6 +63,7 @@ namespace DevExpress.Xpf.Bars
 
         public object Content { get => GetValue(ContentProperty); set => SetValue(ContentProperty, value); }
         public ICommand Command { get => (ICommand)GetValue(CommandProperty); set => SetValue(CommandProperty, value); }
+        public object CommandParameter { get => GetValue(CommandParameterProperty); set => SetValue(CommandParameterProperty, value); }
         public ImageSource Glyph { get => (ImageSource)GetValue(GlyphProperty); set => SetValue(GlyphProperty, value); }
         public ImageSource MediumGlyph { get => (ImageSource)GetValue(MediumGlyphProperty); set => SetValue(MediumGlyphProperty, value); }
         public ImageSource LargeGlyph { get => (ImageSource)GetValue(LargeGlyphProperty); set => SetValue(LargeGlyphProperty, value); }
@@ -69,12 +72,12 @@ namespace DevExpress.Xpf.Bars
 
         public event ItemClickEventHandler ItemClick;
 
-        /// <summary>A click on the item: ItemClick with the item, then its Command (when it can run).</summary>
+        /// <summary>A click on the item: ItemClick with the item, then its Command with its CommandParameter (when it can run).</summary>
         public void PerformClick()
         {
             ItemClick?.Invoke(this, new ItemClickEventArgs(this));
-            if (Command?.CanExecute(null) == true)
-                Command.Execute(null);
+            if (Command?.CanExecute(CommandParameter) == true)
+                Command.Execute(CommandParameter);
         }
 
         internal static readonly IValueConverter VisibleConverter = new BooleanToVisibilityConverter();

@@ -11,7 +11,8 @@ namespace DevExpress.Xpf.Ribbon
 {
     /// <summary>
     /// A ribbon: its pages (Items), the items beside the page headers and the quick-access toolbar. It draws
-    /// one row per visible page: the caption, then the items of its groups as buttons (BarItem.PerformClick).
+    /// the page header items in a row, then one row per visible page: the caption, then the items of its
+    /// groups as buttons (BarItem.PerformClick).
     /// </summary>
     [ContentProperty(nameof(Items))]
     public class RibbonControl : Control
@@ -40,7 +41,10 @@ namespace DevExpress.Xpf.Ribbon
             var pages = new FrameworkElementFactory(typeof(ItemsControl));
             pages.SetBinding(ItemsControl.ItemsSourceProperty, new Binding(nameof(Items)) { RelativeSource = RelativeSource.TemplatedParent });
             pages.SetValue(ItemsControl.ItemTemplateProperty, new DataTemplate { VisualTree = page });
-            return new ControlTemplate(typeof(RibbonControl)) { VisualTree = pages };
+            var ribbon = new FrameworkElementFactory(typeof(StackPanel));
+            ribbon.AppendChild(BarItem.Row(new Binding(nameof(PageHeaderItems)) { RelativeSource = RelativeSource.TemplatedParent }, BarItem.ButtonTemplate));
+            ribbon.AppendChild(pages);
+            return new ControlTemplate(typeof(RibbonControl)) { VisualTree = ribbon };
         }
 
         public ObservableCollection<RibbonPage> Items { get; }
