@@ -97,6 +97,9 @@ namespace SyvaDex
             if (_mvm == null)
                 return;
 
+            // The table the window adds its scrips to (InvokeMarketWatch comes here without
+            // SaveScripWindow).
+            _tblName = vlTbl;
             DataContext = _mvm;
             _mvm.LoadGrid(this);
         }

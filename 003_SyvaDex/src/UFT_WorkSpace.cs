@@ -23,9 +23,10 @@ namespace SyvaDex
         public static bool IsDockable = true;
 
         /// <summary>
-        /// Dock windows open in the main window, by caption (upper case).
+        /// Dock windows open in the main window, by caption (upper case): the invoker's
+        /// NorenStores.HashdocWindow, where the market watches it opens are kept.
         /// </summary>
-        public Dictionary<string, SyreVex.UFT_DockWindow> agyp = new Dictionary<string, SyreVex.UFT_DockWindow>(StringComparer.OrdinalIgnoreCase);
+        public Dictionary<string, SyreVex.UFT_DockWindow> agyp = NorenStores.HashdocWindow;
 
         public ObservableCollection<string> WorkspaceNames { get; } = new ObservableCollection<string>();
 
