@@ -108,9 +108,13 @@ namespace SyreVex
                 && Exchanges.Values.Any(x => string.Equals(x.Segment, segment.Trim(), StringComparison.OrdinalIgnoreCase));
         }
 
+        /// <summary>
+        /// False for an instrument the terminal does not trade. A missing scrip (null) is not
+        /// refused: the order windows open empty for it (UFT_Invoker.InvokeOrderPage1(null, ...)).
+        /// </summary>
         public static bool IsTradableInstrument(string instrument)
         {
-            return !string.IsNullOrEmpty(instrument) && TradableInstruments.Contains(instrument.Trim());
+            return instrument == null || TradableInstruments.Contains(instrument.Trim());
         }
 
         /// <summary>
