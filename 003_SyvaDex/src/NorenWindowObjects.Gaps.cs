@@ -221,6 +221,7 @@ namespace SyvaDex
                         (OnlineUsers.RoleKey, typeof(OnlineUsers)),
                         (OnlineApiUsers.RoleKey, typeof(OnlineApiUsers)),
                         (WatchGrpWin.RoleKey, typeof(WatchGrpWin)),
+                        (CreateMagDefWin.RoleKey, typeof(CreateMagDefWin)),
                     })
                     {
                         if (!string.IsNullOrEmpty(keyword))
