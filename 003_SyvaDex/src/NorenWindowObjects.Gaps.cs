@@ -222,6 +222,7 @@ namespace SyvaDex
                         (OnlineApiUsers.RoleKey, typeof(OnlineApiUsers)),
                         (WatchGrpWin.RoleKey, typeof(WatchGrpWin)),
                         (CreateMagDefWin.RoleKey, typeof(CreateMagDefWin)),
+                        (TwapOrderEntry.RoleKey, typeof(TwapOrderEntry)),
                     })
                     {
                         if (!string.IsNullOrEmpty(keyword))
