@@ -34,9 +34,18 @@ namespace SyvaDex
             set
             {
                 if (SetProperty(ref _Exchange, value))
+                {
+                    OnPropertyChanged(nameof(Instruments));
                     LoadExchangeLists();
+                }
             }
         }
+
+        /// <summary>
+        /// The instruments of the exchange, offered in the type box (cbType), which keys the
+        /// symbol search.
+        /// </summary>
+        public List<string> Instruments => NorenStores.userData?.GetInstruments(Exchange, false);
 
         /// <summary>
         /// The exchanges, order types, products and validities the form offers (the user's, for
@@ -54,7 +63,20 @@ namespace SyvaDex
         public List<string> OrderDurs { get => _OrderDurs; set => SetProperty(ref _OrderDurs, value); }
 
         private bool _IsBuy = true;
-        public bool IsBuy { get => _IsBuy; set => SetProperty(ref _IsBuy, value); }
+        public bool IsBuy
+        {
+            get => _IsBuy;
+            set
+            {
+                if (SetProperty(ref _IsBuy, value))
+                    OnPropertyChanged(nameof(IsSell));
+            }
+        }
+
+        /// <summary>
+        /// The sell box: the other side of IsBuy.
+        /// </summary>
+        public bool IsSell { get => !IsBuy; set => IsBuy = !value; }
 
         private string _Price;
         public string Price { get => _Price; set => SetProperty(ref _Price, value); }
@@ -102,7 +124,24 @@ namespace SyvaDex
         public string SelectedProduct { get => _SelectedProduct; set => SetProperty(ref _SelectedProduct, value); }
 
         private string _SelectedOrderDur;
-        public string SelectedOrderDur { get => _SelectedOrderDur; set => SetProperty(ref _SelectedOrderDur, value); }
+        public string SelectedOrderDur
+        {
+            get => _SelectedOrderDur;
+            set
+            {
+                if (SetProperty(ref _SelectedOrderDur, value))
+                {
+                    OnPropertyChanged(nameof(IsDay));
+                    OnPropertyChanged(nameof(IsIoc));
+                }
+            }
+        }
+
+        /// <summary>
+        /// The Day and IOC buttons: the validity (SelectedOrderDur) they pick.
+        /// </summary>
+        public bool IsDay { get => SelectedOrderDur == NorenConstants.OrderDurationDAY; set { if (value) SelectedOrderDur = NorenConstants.OrderDurationDAY; } }
+        public bool IsIoc { get => SelectedOrderDur == NorenConstants.OrderDurationIOC; set { if (value) SelectedOrderDur = NorenConstants.OrderDurationIOC; } }
 
         private string _selectedTransType;
         public string selectedTransType { get => _selectedTransType; set => SetProperty(ref _selectedTransType, value); }
@@ -141,8 +180,7 @@ namespace SyvaDex
             TriggerPrice = string.Empty;
             Qty = string.Empty;
             modNewQty = string.Empty;
-            IsModifyMode = false;
-            IsBluModifyMode = false;
+            SetEditMode(false, false);
         }
 
         /// <summary>
@@ -192,6 +230,7 @@ namespace SyvaDex
             SelectedProduct = ExchProd_Data.ConvertProduct(order.Product, NorenConstants.UFTDataForm.Code);
             SelectedOrderType = order.PriceType;
             SelectedOrderDur = order.OrdDuration;
+            mktProtPerc = order.MktProtPerc.ToString();
             Qty = order.UnfilledSize.ToString();
             Price = order.Price.ToString();
             TriggerPrice = order.TriggerPrice.ToString();
@@ -287,6 +326,12 @@ namespace SyvaDex
         {
             IsModifyMode = isModify;
             IsBluModifyMode = isBluModify;
+            // As in the cover order entry's modify views, the scrip and account of the order
+            // being modified are shown locked; a new order unlocks both.
+            if (view == null)
+                return;
+            view.dbSymbol.SetScrip(CurrentScrip, !isModify);
+            view.dbClient.SetAccount(isModify ? CurrentObItem?.Account : view.dbClient.__getSelectedViewId(), !isModify, string.Empty);
         }
 
         /// <summary>
@@ -308,14 +353,17 @@ namespace SyvaDex
         /// <summary>
         /// The submit button. A new order goes out through OrderBroker.PlaceNewOrder from the form's
         /// exchange, scrip, side, quantity, price, trigger price (stop orders), order type, product,
-        /// validity and account. In modify mode the order the form was filled with is modified: the
-        /// form's quantity is its unfilled part, so the filled part is added back, as the cover
+        /// validity, market protection (market and stop-market orders, as the cover order entry
+        /// applies it) and account. In modify mode the order the form was filled with is modified:
+        /// the form's quantity is its unfilled part, so the filled part is added back, as the cover
         /// order entry does.
         /// </summary>
         private void PlaceOrder()
         {
             ScripData scripInfo = CurrentScrip?.ScripInfo;
             bool isStop = SelectedOrderType == UFTConstants.OrderType.SL_LMT || SelectedOrderType == UFTConstants.OrderType.SL_MKT;
+            bool isMarket = SelectedOrderType == UFTConstants.OrderType.MKT || SelectedOrderType == UFTConstants.OrderType.SL_MKT;
+            double protPerc = UFT_Convertor.GetDoubleValue(mktProtPerc);
             if (IsModifyMode && CurrentObItem != null)
             {
                 ModifyOrderParams modify = new ModifyOrderParams();
@@ -328,6 +376,9 @@ namespace SyvaDex
                 modify.OrdDuration = SelectedOrderDur;
                 modify.SrcUserId = NorenStores.userData.LoggedInUser;
                 modify.OrdSrc = UFT_BolSource.DealerApp;
+                // Market protection, for market and stop-market orders, on the order's own side.
+                if (protPerc > 0 && isMarket)
+                    DataValidator.ApplyMarketProtection(ref modify, CurrentScrip, protPerc, UFT_Convertor.IsBuyTransaction(CurrentObItem.TransactionType, true));
                 NorenStores.norenBroker.SendReqToModifyOrder(modify, false, string.Empty);
                 return;
             }
@@ -348,6 +399,8 @@ namespace SyvaDex
             order.Amo = IsAMO;
             order.UserId = NorenStores.userData.LoggedInUser;
             order.OrdSrc = UFT_BolSource.DealerApp;
+            if (protPerc > 0 && isMarket)
+                DataValidator.ApplyMarketProtection(ref order, CurrentScrip, protPerc);
             NorenStores.norenBroker.PlaceNewOrder(order, 0, string.Empty, scripInfo?.InstrumentName);
         }
     }
