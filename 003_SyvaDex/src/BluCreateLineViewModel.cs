@@ -1606,7 +1606,7 @@ namespace SyvaDex
             basketOrderParams.TradingSymbol = symbol;
             basketOrderParams.ExchSeg = exchange;
             basketOrderParams.Token = token;
-            basketOrderParams.TransType = transType;
+            basketOrderParams.TransType = MilaBex.UFT_Convertor.GetLibTransType(transType);
             basketOrderParams.PriceType = priceType;
             basketOrderParams.QtyToFill = UFT_Convertor.GetActualQty(qty, scripData);
             basketOrderParams.PriceToFill = MilaBex.PriceConvertor.ConvertRupeesToPaisa(string.IsNullOrEmpty(price) ? "0" : price, scripData);
