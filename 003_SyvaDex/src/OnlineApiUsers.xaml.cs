@@ -29,7 +29,7 @@ public sealed partial class OnlineApiUsers
         base.OnInvokeDockWindow(param);
         // Fetches the API user list only when the application state is Started. Opened earlier,
         // the grid is left unfilled by this call.
-        if (NorenStores.AppStatus == MilaBex.NorenConstants.AppStatus.Started)
+        if (NorenStores.AppStatus == MilaBex.NorenConstants.AppStatus.Ready)
             _viewModel!.RefreshOnlineUsers();
     }
     #endregion

@@ -478,7 +478,7 @@ public sealed partial class OnlineUsers
     {
         base.OnInvokeDockWindow(param);
         // Refreshes on invoke only once the application has started.
-        if (NorenStores.AppStatus == MilaBex.NorenConstants.AppStatus.Started)
+        if (NorenStores.AppStatus == MilaBex.NorenConstants.AppStatus.Ready)
             _viewModel.RefreshOnlineUser();
     }
 

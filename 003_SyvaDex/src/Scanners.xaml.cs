@@ -66,7 +66,7 @@ namespace SyvaDex
 
             // The timer starts here only when the app has fully started. Otherwise activation or
             // layout restore starts it.
-            if (NorenStores.AppStatus == MilaBex.NorenConstants.AppStatus.Started)
+            if (NorenStores.AppStatus == MilaBex.NorenConstants.AppStatus.Ready)
             {
                 _objScannersViewModel.StartScannerTimer();
             }
