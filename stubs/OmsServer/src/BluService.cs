@@ -178,6 +178,8 @@ namespace OmsServer
             var ack = new BasketOrderAck { BasketOrderId = p.BasketOrderId, ReqStatus = status };
             if (p.LineOrderId != 0)
                 ack.LineOrderId = p.LineOrderId;
+            if (p.SubLineOrderId != 0)
+                ack.SubLineOrderId = p.SubLineOrderId;
             if (!string.IsNullOrEmpty(p.BasketOwnerUserId))
                 ack.BasketOwnerUserId = p.BasketOwnerUserId;
             if (reason != null)
@@ -284,6 +286,8 @@ namespace OmsServer
                     bcast.LineStatus = (int)OrdState.OPEN;
                     if (line.SubLineOrderId != 0)
                         bcast.SubLineOrderId = line.SubLineOrderId;
+                    if (!string.IsNullOrEmpty(line.SubLineOwnerUserId))
+                        bcast.SubLineOwnerUserId = line.SubLineOwnerUserId;
                 }
                 return bcast;
             }

@@ -209,7 +209,7 @@ namespace OmsServer
                     basket.Lines.Add(p);
                 }
                 Write("sub-line " + p.BasketOrderId + "_" + p.LineOrderId + "_" + p.SubLineOrderId + " " + p.QtyToFill);
-                BluAck(req, p, StatusOk, null);
+                BluAck(req, p, StatusBluOk, null);
                 PushBlu(basket, p);
             });
         }

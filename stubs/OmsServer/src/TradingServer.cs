@@ -64,6 +64,7 @@ namespace OmsServer
             AddPluginHandlers();
             AddIpoHandlers();
             AddMutualFundHandlers();
+            AddBluAssignHandlers();
         }
 
         public void Start(int port)
@@ -74,6 +75,7 @@ namespace OmsServer
             {
                 OnRequest = Dispatch,
                 OnSubscribe = OnSubscribe,
+                OnAnswer = OnBluAnswer,
                 OnClientDisconnected = client => Write("client " + client.Id + " gone"),
             };
             _server.Start();

@@ -1,4 +1,5 @@
 using System.Collections.Concurrent;
+using CozyMQSpace.Core.Utils;
 using MilaBex;
 using NorenBluApi;
 using OmsProtos;
@@ -22,6 +23,7 @@ namespace FrontEnd.Tests.NorenBluApi
 
         readonly TradingServer server;
         readonly NorenApiMain api;
+        readonly NorenBluApiMain blu;
         readonly BlockingCollection<BluBroadcastParams> broadcasts = new BlockingCollection<BluBroadcastParams>();
 
         sealed class LoginNotify : NorenApiNotify
@@ -48,7 +50,7 @@ namespace FrontEnd.Tests.NorenBluApi
             Assert.Equal(NorenConstants.STATUS_OK, Await(notify.Login.Task).ReqStatus);
             api.SetUserIdAndBrokerId(User, "BRK1", "MUMBAI");
 
-            var blu = new NorenBluApiMain(api);
+            blu = new NorenBluApiMain(api);
             blu.OnBluUpatesInst = (message, key) => broadcasts.Add((BluBroadcastParams)message);
             Assert.True(BluOrdBroker.AddBluSubscription());
         }
@@ -179,6 +181,77 @@ namespace FrontEnd.Tests.NorenBluApi
             Assert.Equal(open, lines.Single().BasketOrderId);
             var (subLines, _) = Collect<BasketOrderParams>(cb => BluOrdBroker.BluGetPendingAssignBaksetSubLine(cb, User));
             Assert.Equal(open, subLines.Single().BasketOrderId);
+        }
+
+        /// <summary>The create sub-line window's request: a sub-line under a basket's line, acked with its ids and pushed with its owner.</summary>
+        [Fact]
+        public void CreateSubLine_UnderItsLine_AckedAndBroadcast()
+        {
+            ulong id = CreateBasket();
+            ulong line = Collect<BasketOrderAck>(cb => BluOrdBroker.BluCreateLine(cb, Basket(id))).Rows.Single().LineOrderId;
+            var sub = Basket(id);
+            sub.LineOrderId = line;
+            sub.QtyToFill = 10;
+            sub.SubLineOwnerUserId = User;
+
+            var ack = Collect<BasketOrderAck>(cb => BluOrdBroker.BluCreateSubLine(cb, sub)).Rows.Single();
+            Assert.Equal(TradingServer.StatusBluOk, ack.ReqStatus);
+            Assert.Equal(line, ack.LineOrderId);
+            Assert.NotEqual(0UL, ack.SubLineOrderId);
+            var cast = NextBroadcast(b => b.BasketOrderId == id && b.SubLineOrderId == ack.SubLineOrderId);
+            Assert.Equal(User, cast.SubLineOwnerUserId);
+            Assert.Equal(10L, cast.QtyToFill);
+        }
+
+        /// <summary>
+        /// The reassign window's basket owner change, offered to the new owner's terminal (the
+        /// accept/reject window's notice registration) and accepted there: the basket is pushed
+        /// with its new owner.
+        /// </summary>
+        [Fact]
+        public void ReassignBasket_AcceptedByNewOwner_OwnerChanges()
+        {
+            var offers = new BlockingCollection<(BasketOrderParams Offer, List<Msg> Msg)>();
+            blu.OnNotifyAssignBasketReqInst = (request, echo, msg) => offers.Add(((BasketOrderParams)request, (List<Msg>)msg));
+            blu.InitializeRegisterResponse();
+            blu.AddRegistration();
+            var p = Basket();
+            p.BasketOwnerUserId = "ADMIN1";
+            ulong id = Collect<BasketOrderAck>(cb => BluOrdBroker.BluCreateBasket(cb, p, null)).Rows.Single().BasketOrderId;
+
+            var change = Basket(id);
+            change.BasketOwnerUserId = User;
+            Assert.Equal(TradingServer.StatusBluOk, Collect<BasketOrderAck>(cb => BluOrdBroker.BluModifyBasketAssignedUser(cb, change)).Rows.Single().ReqStatus);
+            Assert.True(offers.TryTake(out var offer, Timeout), "no offer");
+            Assert.Equal(User, offer.Offer.BasketOwnerUserId);
+
+            var accept = new BasketOrderAck { BasketOrderId = id, ReqStatus = NorenConstants.BasketOrderConfirmationAccepted, BasketOwnerUserId = User };
+            Assert.True(BluOrdBroker.SendAssignBasketResponse("Basket Assign: " + id, accept, offer.Msg, blu.sBasketAssignReg));
+            NextBroadcast(b => b.BasketOrderId == id && b.BasketOwnerUserId == User);
+        }
+
+        /// <summary>A line owner change the new owner rejects: the line keeps its owner, as the outcome told to the new owner shows.</summary>
+        [Fact]
+        public void ReassignLine_Rejected_KeepsOwner()
+        {
+            var offers = new BlockingCollection<(BasketOrderParams Offer, List<Msg> Msg)>();
+            var outcomes = new BlockingCollection<BasketOrderParams>();
+            blu.OnNotifyAssignBasketLineReqInst = (request, echo, msg) => offers.Add(((BasketOrderParams)request, (List<Msg>)msg));
+            blu.OnAssignBasketLineRequestInst = (request, echo, msg) => outcomes.Add((BasketOrderParams)request);
+            blu.InitializeRegisterResponse();
+            blu.AddRegistration();
+            ulong id = CreateBasket();
+            var line = Basket(id);
+            line.LineOwnerUserId = "ADMIN1";
+            line.LineOrderId = Collect<BasketOrderAck>(cb => BluOrdBroker.BluCreateLine(cb, line)).Rows.Single().LineOrderId;
+
+            line.LineOwnerUserId = User;
+            Collect<BasketOrderAck>(cb => BluOrdBroker.BluModifyBasketLineAssignedUser(cb, line));
+            Assert.True(offers.TryTake(out var offer, Timeout), "no offer");
+            var reject = new BasketOrderAck { BasketOrderId = id, LineOrderId = line.LineOrderId, ReqStatus = NorenConstants.BasketOrderConfirmationRejected, RejReason = "busy" };
+            BluOrdBroker.SendAssignBasketResponse("Line Assign", reject, offer.Msg, blu.sBasketLineAssignReg);
+            Assert.True(outcomes.TryTake(out var outcome, Timeout), "no outcome");
+            Assert.Equal("ADMIN1", outcome.LineOwnerUserId);
         }
 
         /// <summary>Sends with an OnResponse that collects the replies; gives them and the end's status trailer.</summary>
