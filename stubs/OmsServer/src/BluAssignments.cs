@@ -72,15 +72,14 @@ namespace OmsServer
             WithBasket(req, p, "reassigned", basket =>
             {
                 string newOwner = BluOwnerOf(p, level);
-                string ids = p.BasketOrderId + (level > 0 ? "_" + p.LineOrderId : "") + (level > 1 ? "_" + p.SubLineOrderId : "");
+                string ids = BluIds(p, level);
                 string error = null;
                 var server = _server;
                 lock (_baskets)
                 {
-                    var target = level == 0 ? basket.Params : basket.Lines.FirstOrDefault(l => l.LineOrderId == p.LineOrderId
-                        && (level == 1 ? l.SubLineOrderId == 0 : l.SubLineOrderId == p.SubLineOrderId && p.SubLineOrderId != 0));
+                    var target = BluTarget(basket, p, level);
                     if (target == null)
-                        error = (level == 1 ? "line " : "sub-line ") + ids + " not found";
+                        error = ids + " not found";
                     else if (string.IsNullOrEmpty(newOwner))
                         error = "no new owner named for " + ids;
                     else
@@ -109,6 +108,20 @@ namespace OmsServer
                 Write("owner of " + ids + " offered to " + newOwner);
                 BluAck(req, p, StatusBluOk, null);
             });
+        }
+
+        /// <summary>The basket's params (level 0), or the line or sub-line of it that p names; null when it has none.</summary>
+        BasketOrderParams BluTarget(BluBasket basket, BasketOrderParams p, int level)
+        {
+            lock (_baskets)
+                return level == 0 ? basket.Params : basket.Lines.FirstOrDefault(l => l.LineOrderId == p.LineOrderId
+                    && (level == 1 ? l.SubLineOrderId == 0 : l.SubLineOrderId == p.SubLineOrderId && p.SubLineOrderId != 0));
+        }
+
+        static string BluIds(BasketOrderParams p, int level)
+        {
+            return (level == 0 ? "basket " : level == 1 ? "line " : "sub-line ") + p.BasketOrderId
+                + (level > 0 ? "_" + p.LineOrderId : "") + (level > 1 ? "_" + p.SubLineOrderId : "");
         }
 
         /// <summary>A copy of the basket's params, line or sub-line, with the basket's owner and initiator.</summary>

@@ -289,6 +289,7 @@ namespace OmsServer
                     if (!string.IsNullOrEmpty(line.SubLineOwnerUserId))
                         bcast.SubLineOwnerUserId = line.SubLineOwnerUserId;
                 }
+                AddBluFills(bcast, o);
                 return bcast;
             }
         }

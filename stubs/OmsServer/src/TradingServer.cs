@@ -65,6 +65,7 @@ namespace OmsServer
             AddIpoHandlers();
             AddMutualFundHandlers();
             AddBluAssignHandlers();
+            AddBluManualFillHandlers();
         }
 
         public void Start(int port)

@@ -203,6 +203,25 @@ namespace FrontEnd.Tests.NorenBluApi
             Assert.Equal(10L, cast.QtyToFill);
         }
 
+        /// <summary>The create sub-line window's manual fill: the sub-line is pushed filled; a fill beyond what is unfilled is rejected.</summary>
+        [Fact]
+        public void ManualFillSubLine_PushedFilled_OverfillRejected()
+        {
+            ulong id = CreateBasket();
+            var sub = Basket(id);
+            sub.LineOrderId = Collect<BasketOrderAck>(cb => BluOrdBroker.BluCreateLine(cb, Basket(id))).Rows.Single().LineOrderId;
+            sub.QtyToFill = 10;
+            sub.SubLineOrderId = Collect<BasketOrderAck>(cb => BluOrdBroker.BluCreateSubLine(cb, sub)).Rows.Single().SubLineOrderId;
+
+            sub.QtyToFill = 4;
+            sub.PriceToFill = 151000;
+            Assert.Equal(TradingServer.StatusBluOk, Collect<BasketOrderAck>(cb => BluOrdBroker.BluManualFillBasketUnderLine(cb, sub)).Rows.Single().ReqStatus);
+            var cast = NextBroadcast(b => b.SubLineOrderId == sub.SubLineOrderId && b.MnlflsInd);
+            Assert.Equal((4L, 6L, 151000L), (cast.TotalFillQty, cast.TotalUnfillQty, cast.FillAvgPrice));
+            sub.QtyToFill = 7;
+            Assert.Equal(TradingServer.StatusBluRejected, Collect<BasketOrderAck>(cb => BluOrdBroker.BluManualFillBasketUnderLine(cb, sub)).Rows.Single().ReqStatus);
+        }
+
         /// <summary>
         /// The reassign window's basket owner change, offered to the new owner's terminal (the
         /// accept/reject window's notice registration) and accepted there: the basket is pushed

@@ -1,0 +1,81 @@
+// Stand-in for the trading servers (stubs/OmsServer): the manual fill of a sub-line (the create
+// sub-line window's manual fill). The quantity sent fills the sub-line at the price sent (else
+// at its own price), up to what is still unfilled; the fill is acked SUCCESS and pushed to the
+// Blu subscribers with the sub-line's fill totals, which every later push and query of it
+// carries. Request name as NorenBluApi.NorenBluConstants names it. Own code.
+using CozyMQ.LoadBalancing.Request;
+using OmsProtos;
+
+namespace OmsServer
+{
+    public partial class TradingServer
+    {
+        public const string KeyBluManualFillSubLine = "swMnlFlsBsktSubLine";
+
+        /// <summary>The manual fills of a basket, line or sub-line (as kept): total quantity and amount in paise, and the last fill.</summary>
+        readonly Dictionary<BasketOrderParams, (long Qty, long Amount, long LastQty, long LastPrice)> _bluFills =
+            new Dictionary<BasketOrderParams, (long Qty, long Amount, long LastQty, long LastPrice)>(ReferenceEqualityComparer.Instance);
+
+        void AddBluManualFillHandlers()
+        {
+            _handlers[KeyBluManualFillSubLine] = req => ManualFillBlu(req, 2);
+        }
+
+        /// <summary>
+        /// BasketOrderParams naming the sub-line, the quantity filled (QtyToFill) and its price
+        /// (PriceToFill); a sub-line not found, or a quantity that is not positive or exceeds the
+        /// unfilled quantity, is rejected.
+        /// </summary>
+        void ManualFillBlu(CozyServerRequest req, int level)
+        {
+            var p = Read<BasketOrderParams>(req);
+            WithBasket(req, p, "filled", basket =>
+            {
+                string ids = BluIds(p, level);
+                string error = null;
+                BasketOrderParams target;
+                lock (_baskets)
+                {
+                    target = BluTarget(basket, p, level);
+                    var filled = target != null && _bluFills.TryGetValue(target, out var f) ? f : default;
+                    if (target == null)
+                        error = ids + " not found";
+                    else if (p.QtyToFill <= 0 || p.QtyToFill > target.QtyToFill - filled.Qty)
+                        error = "fill of " + p.QtyToFill + " on " + ids + " exceeds its unfilled " + (target.QtyToFill - filled.Qty);
+                    else
+                    {
+                        long price = p.ShouldSerializePriceToFill() ? p.PriceToFill : target.PriceToFill;
+                        _bluFills[target] = (filled.Qty + p.QtyToFill, filled.Amount + p.QtyToFill * price, p.QtyToFill, price);
+                        target.NorenTimeStamp = OrderStore.Now();
+                    }
+                }
+                if (error != null)
+                {
+                    BluAck(req, p, StatusBluRejected, error);
+                    return;
+                }
+                Write("manual fill of " + p.QtyToFill + " on " + ids);
+                BluAck(req, p, StatusBluOk, null);
+                PushBlu(basket, level == 0 ? null : target);
+            });
+        }
+
+        /// <summary>The fill totals of o, when it was filled manually, into its broadcast.</summary>
+        void AddBluFills(BluBroadcastParams bcast, BasketOrderParams o)
+        {
+            lock (_baskets)
+            {
+                if (!_bluFills.TryGetValue(o, out var f))
+                    return;
+                bcast.MnlflsInd = true;
+                bcast.FillQty = f.LastQty;
+                bcast.FillPrice = f.LastPrice;
+                bcast.TotalFillQty = f.Qty;
+                bcast.TotalFillAmt = f.Amount;
+                bcast.FillAvgPrice = f.Amount / f.Qty;
+                bcast.MnlFillAvgPrice = bcast.FillAvgPrice;
+                bcast.TotalUnfillQty = o.QtyToFill - f.Qty;
+            }
+        }
+    }
+}
