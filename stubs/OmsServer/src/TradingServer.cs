@@ -64,6 +64,8 @@ namespace OmsServer
             AddPluginHandlers();
             AddIpoHandlers();
             AddMutualFundHandlers();
+            AddBluAssignHandlers();
+            AddBluManualFillHandlers();
         }
 
         public void Start(int port)
@@ -74,6 +76,7 @@ namespace OmsServer
             {
                 OnRequest = Dispatch,
                 OnSubscribe = OnSubscribe,
+                OnAnswer = OnBluAnswer,
                 OnClientDisconnected = client => Write("client " + client.Id + " gone"),
             };
             _server.Start();
