@@ -166,6 +166,18 @@ namespace DevExpress.Xpf.Core
 
     public class DropDownButton : DropDownButtonBase
     {
+        public static readonly DependencyProperty CommandProperty =
+            DependencyProperty.Register(nameof(Command), typeof(System.Windows.Input.ICommand), typeof(DropDownButton));
+
+        /// <summary>Runs when the button is clicked.</summary>
+        public System.Windows.Input.ICommand Command { get => (System.Windows.Input.ICommand)GetValue(CommandProperty); set => SetValue(CommandProperty, value); }
+
+        protected override void OnMouseLeftButtonUp(System.Windows.Input.MouseButtonEventArgs e)
+        {
+            base.OnMouseLeftButtonUp(e);
+            if (Command != null && Command.CanExecute(null))
+                Command.Execute(null);
+        }
     }
 
     public class SplitButton : DropDownButtonBase
