@@ -41,6 +41,7 @@ namespace SyvaDex
 
             UFT_ViewModel = new DiagnosticsViewModel(this);
             this.DataContext = UFT_ViewModel;
+            UFT_btnRefresh.Click += (s, e) => UFT_RefreshDiagnostics();
 
             UFT_StrProcessIds = new List<string>();
             UFT_DiagnosticsDictInfo = new Dictionary<CozyDeviceMeters, List<object>>();

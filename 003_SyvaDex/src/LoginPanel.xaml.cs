@@ -153,6 +153,7 @@ namespace SyvaDex
         {
             NorenStores.NorenWindows.loginWindow.CloseSplashScreen(true);
         }
+        private void CancelButton_Click(object sender, RoutedEventArgs e) => CancelLogin();
         /// <summary>
         /// Callbacks may arrive off the UI thread, so all counter and UrlName changes are
         /// marshalled onto the dispatcher. Any exception inside is swallowed, which leaves the
