@@ -54,6 +54,7 @@ namespace SyvaDex
 
             CheckScripWise = false;
             _redblockwindow.etvBlockFilter.SetEntityChangedCallBack(OnMarketWatchSelectionChanged);
+            _redblockwindow.etvBlockFilter.SetSelectionCallback(SetEntityIDTypeNValue);
         }
         #endregion
 
