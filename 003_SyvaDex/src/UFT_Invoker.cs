@@ -2285,7 +2285,7 @@ namespace SyvaDex
             {
                 NorenStores.NorenWindows.roleManagerWindow = new RoleManagerWindow();
             }
-            NorenStores.roleManagerViewModel.OnWindowLoaded();
+            NorenStores.roleManagerViewModel.CMDRefreshRoles(null);
             InvokeWindow(NorenStores.NorenWindows.roleManagerWindow, false, null);
         }
 
