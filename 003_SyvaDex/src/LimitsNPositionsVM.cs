@@ -1013,14 +1013,14 @@ namespace SyvaDex
                 // counts as 0, which never matches because posReqId is raised before every send.
                 // Older replies that arrive late are dropped instead of overwriting newer data.
                 if (_strReqVector == null || (_strReqVector.Length > 2 ? GeneralConvertor.GetLongValue(_strReqVector[2]) : 0) != posReqId) return;
-                // When this flag is set, the positions stored for the first tag field are cleared
-                // and nothing else is applied from this callback.
+                // When this flag is set, the reply is complete: the positions gathered for it
+                // replace the grid's rows, and nothing else is applied from this callback.
                 if (l)
                 {
-                    NorenStores.obavvaStore.Clear_Postions();
+                    AppendLog();
                     return;
                 }
-                NorenStores.obavvaStore.Update_Position(h as GetPositions);
+                PositionResponse(h as GetPositions);
             });
         }
     }

@@ -109,6 +109,16 @@ namespace SyvaDex
                         // therefore throws there and never gets to bind, even though a null check
                         // comes later.
                         BindLimits(pb);
+                        // The group's rules are ticked and its scrip definition becomes the one row
+                        // that UpdateProfile modifies.
+                        CheckRules(pb.RuleIds, pb);
+                        ScripGroup.Add(new ScripGrpList
+                        {
+                            Exchange = pb.ExchSeg, Instrument = pb.InstrumentName, Symbol = pb.SymbolName,
+                            StrikePrice = pb.StrikePrice.ToString(), OptionType = pb.OptionType, ExpiryDate = pb.ExpiryDate,
+                            TrdSym = pb.TradingSymbol, Product = pb.Product, PosVal = pb.PositionLimit.ToString(),
+                            Exposure = (pb.ExposureLimit / 100).ToString(), ExposureBuyLimit = (pb.ExposureBuyLimit / 100).ToString()
+                        });
 
                         if (pb != null && !String.IsNullOrEmpty(pb.ScripGroupName))
                             UFT_Helper.ShowLogMessage(Static.RecievedProfileText + pb.ScripGroupName);
