@@ -1,8 +1,8 @@
-// Stand-in for the trading servers (stubs/OmsServer): the manual fill of a sub-line (the create
-// sub-line window's manual fill). The quantity sent fills the sub-line at the price sent (else
-// at its own price), up to what is still unfilled; the fill is acked SUCCESS and pushed to the
-// Blu subscribers with the sub-line's fill totals, which every later push and query of it
-// carries. Request name as NorenBluApi.NorenBluConstants names it. Own code.
+// Stand-in for the trading servers (stubs/OmsServer): the manual fill of a basket, line or
+// sub-line (the manual fill windows and the create sub-line window's manual fill). The quantity
+// sent fills it at the price sent (else at its own price), up to what is still unfilled; the fill
+// is acked SUCCESS and pushed to the Blu subscribers with its fill totals, which every later push
+// and query of it carries. Request names as NorenBluApi.NorenBluConstants names them. Own code.
 using CozyMQ.LoadBalancing.Request;
 using OmsProtos;
 
@@ -10,6 +10,8 @@ namespace OmsServer
 {
     public partial class TradingServer
     {
+        public const string KeyBluManualFillBasket = "swMnlFlsBsktOrd";
+        public const string KeyBluManualFillLine = "swMnlFlsBsktLine";
         public const string KeyBluManualFillSubLine = "swMnlFlsBsktSubLine";
 
         /// <summary>The manual fills of a basket, line or sub-line (as kept): total quantity and amount in paise, and the last fill.</summary>
@@ -18,13 +20,15 @@ namespace OmsServer
 
         void AddBluManualFillHandlers()
         {
+            _handlers[KeyBluManualFillBasket] = req => ManualFillBlu(req, 0);
+            _handlers[KeyBluManualFillLine] = req => ManualFillBlu(req, 1);
             _handlers[KeyBluManualFillSubLine] = req => ManualFillBlu(req, 2);
         }
 
         /// <summary>
-        /// BasketOrderParams naming the sub-line, the quantity filled (QtyToFill) and its price
-        /// (PriceToFill); a sub-line not found, or a quantity that is not positive or exceeds the
-        /// unfilled quantity, is rejected.
+        /// BasketOrderParams naming the basket, line or sub-line (by level), the quantity filled
+        /// (QtyToFill) and its price (PriceToFill); one not found, or a quantity that is not
+        /// positive or exceeds the unfilled (and not cancelled) quantity, is rejected.
         /// </summary>
         void ManualFillBlu(CozyServerRequest req, int level)
         {
@@ -40,8 +44,8 @@ namespace OmsServer
                     var filled = target != null && _bluFills.TryGetValue(target, out var f) ? f : default;
                     if (target == null)
                         error = ids + " not found";
-                    else if (p.QtyToFill <= 0 || p.QtyToFill > target.QtyToFill - filled.Qty)
-                        error = "fill of " + p.QtyToFill + " on " + ids + " exceeds its unfilled " + (target.QtyToFill - filled.Qty);
+                    else if (p.QtyToFill <= 0 || p.QtyToFill > target.QtyToFill - filled.Qty - target.CancelledQty)
+                        error = "fill of " + p.QtyToFill + " on " + ids + " exceeds its unfilled " + (target.QtyToFill - filled.Qty - target.CancelledQty);
                     else
                     {
                         long price = p.ShouldSerializePriceToFill() ? p.PriceToFill : target.PriceToFill;

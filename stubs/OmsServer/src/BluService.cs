@@ -243,7 +243,7 @@ namespace OmsServer
             lock (_baskets)
             {
                 var open = _baskets.Values.Where(b => b.Status == (int)OrdState.OPEN);
-                found = (lines ? open.SelectMany(b => b.Lines) : open.Select(b => b.Params))
+                found = (lines ? open.SelectMany(b => b.Lines.Where(l => !BluLineCancelled(l))) : open.Select(b => b.Params))
                     .Where(o => !lines && p.BasketOrderId != 0 ? o.BasketOrderId == p.BasketOrderId : ownerOf(o) == owner)
                     .Select(o => ProtoBuf.Serializer.DeepClone(o)).ToList();
             }
@@ -290,6 +290,7 @@ namespace OmsServer
                         bcast.SubLineOwnerUserId = line.SubLineOwnerUserId;
                 }
                 AddBluFills(bcast, o);
+                AddBluState(bcast, o, line != null);
                 return bcast;
             }
         }

@@ -66,6 +66,7 @@ namespace OmsServer
             AddMutualFundHandlers();
             AddBluAssignHandlers();
             AddBluManualFillHandlers();
+            AddBluLineHandlers();
         }
 
         public void Start(int port)

@@ -273,6 +273,99 @@ namespace FrontEnd.Tests.NorenBluApi
             Assert.Equal("ADMIN1", outcome.LineOwnerUserId);
         }
 
+        ulong CreateLine(ulong basketOrderId)
+        {
+            var line = Basket(basketOrderId);
+            line.QtyToFill = 40;
+            return Collect<BasketOrderAck>(cb => BluOrdBroker.BluCreateLine(cb, line)).Rows.Single().LineOrderId;
+        }
+
+        /// <summary>The create-line and multi-modify windows' line modify: acked and pushed with the new quantity and price.</summary>
+        [Fact]
+        public void ModifyLine_PushedWithNewQuantityAndPrice()
+        {
+            ulong id = CreateBasket();
+            var line = Basket(id);
+            line.LineOrderId = CreateLine(id);
+            line.QtyToFill = 60;
+            line.PriceToFill = 152000;
+
+            Assert.Equal(TradingServer.StatusBluOk, Collect<BasketOrderAck>(cb => BluOrdBroker.BluModifyLine(cb, line)).Rows.Single().ReqStatus);
+            var cast = NextBroadcast(b => b.LineOrderId == line.LineOrderId && b.QtyToFill == 60);
+            Assert.Equal(152000L, cast.PriceToFill);
+        }
+
+        /// <summary>The line book's cancel (no reply callback): the line is pushed cancelled, its unfilled quantity as cancelled.</summary>
+        [Fact]
+        public void CancelLine_PushedCancelled()
+        {
+            ulong id = CreateBasket();
+            var line = Basket(id);
+            line.LineOrderId = CreateLine(id);
+
+            Assert.True(BluOrdBroker.BluCancelLine(line));
+            var cast = NextBroadcast(b => b.LineOrderId == line.LineOrderId && b.LineStatus == (int)OrdState.CANCELED);
+            Assert.Equal((40L, 0L), (cast.CancelledQty, cast.TotalUnfillQty));
+        }
+
+        /// <summary>The BLU book's done for the day: the basket is pushed cancelled with what was unfilled and who did it.</summary>
+        [Fact]
+        public void DoneForTheDay_BasketPushedCancelled()
+        {
+            var dfd = Basket(CreateBasket());
+            dfd.DfdInd = true;
+            dfd.CancelledBy = "ADMIN1";
+
+            Assert.True(BluOrdBroker.BluDoneFortheday(dfd));
+            var cast = NextBroadcast(b => b.BasketOrderId == dfd.BasketOrderId && b.BasketStatus == (int)OrdState.CANCELED);
+            Assert.Equal((100L, "ADMIN1"), (cast.CancelledQty, cast.CancelledBy));
+        }
+
+        /// <summary>The line book's hold: the line is pushed on hold.</summary>
+        [Fact]
+        public void HoldLine_PushedOnHold()
+        {
+            ulong id = CreateBasket();
+            var hold = new BasketOrderParams { BasketOrderId = id, LineOrderId = CreateLine(id), UserId = User, HoldOcInd = true };
+
+            Assert.True(BluReqBroker.SendHoldUnholdReq(hold, "Hold_Order:" + id));
+            NextBroadcast(b => b.LineOrderId == hold.LineOrderId && b.HoldOcInd);
+        }
+
+        /// <summary>The manual fill window's basket fill: the basket is pushed with its fill totals.</summary>
+        [Fact]
+        public void ManualFillBasket_PushedFilled()
+        {
+            var fill = Basket(CreateBasket());
+            fill.QtyToFill = 30;
+
+            Assert.Equal(TradingServer.StatusBluOk, Collect<BasketOrderAck>(cb => BluOrdBroker.BluManualFillBasket(cb, fill)).Rows.Single().ReqStatus);
+            var cast = NextBroadcast(b => b.BasketOrderId == fill.BasketOrderId && b.LineOrderId == 0 && b.MnlflsInd);
+            Assert.Equal((30L, 70L, 150000L), (cast.TotalFillQty, cast.TotalUnfillQty, cast.FillAvgPrice));
+        }
+
+        /// <summary>The line book's load: the lines the user owns, as they stand.</summary>
+        [Fact]
+        public void LineBookLoad_GivesTheLinesOfTheOwner()
+        {
+            ulong id = CreateBasket();
+            ulong line = CreateLine(id);
+
+            var (lines, end) = Collect<BluBroadcastParams>(cb => BluReqBroker.BluGetLineUserDetails(cb, null, null, User));
+            Assert.Equal((id, line, 40L), (lines.Single().BasketOrderId, lines[0].LineOrderId, lines[0].QtyToFill));
+            Assert.True(NorenUtils.IsSuccesCode(end));
+        }
+
+        /// <summary>The desk's BLU book load for a dealer: the baskets of the broker's users.</summary>
+        [Fact]
+        public void DeskBookLoad_GivesTheBasketsOfTheBroker()
+        {
+            ulong id = CreateBasket();
+
+            var (baskets, _) = Collect<BluBroadcastParams>(cb => BluReqBroker.BluGetBasketOrderUpdateForBroker(cb, null));
+            Assert.Equal(id, baskets.Single().BasketOrderId);
+        }
+
         /// <summary>Sends with an OnResponse that collects the replies; gives them and the end's status trailer.</summary>
         static (List<T> Rows, byte[] Trailer) Collect<T>(Func<OnResponse, bool> send) where T : class, IExtensible
         {
