@@ -66,6 +66,8 @@ namespace OmsServer
             AddMutualFundHandlers();
             AddBluAssignHandlers();
             AddBluManualFillHandlers();
+            AddTriggerOrderHandlers();
+            AddRiskBlockHandlers();
         }
 
         public void Start(int port)
