@@ -47,7 +47,7 @@ namespace OmsServer
         /// oiPlcAlrt / oiRplcAlrt (OiCreation): the alert needs a known scrip, a condition value, its
         /// client (if any) among the user's accounts and each order leg valid as a plain order; a new
         /// one gets its id, a replacement (OiId) takes the place of an open alert of the user, keeping
-        /// its id and creation time. OiStatus OPEN and the id; else REJECTED with the reason.
+        /// its id and creation time (NorenTimeStamp, EvleriaTimeStamp). OiStatus OPEN and the id; else REJECTED with the reason.
         /// </summary>
         void PlaceAlert(CozyServerRequest req, UserEntry user, OiCreation oi, bool replace)
         {
@@ -73,6 +73,7 @@ namespace OmsServer
             oi.Status = AlertOpen;
             oi.UpdateTime = OrderStore.Now();
             oi.NorenTimeStamp = old?.NorenTimeStamp ?? oi.UpdateTime;
+            oi.EvleriaTimeStamp = oi.NorenTimeStamp;
             lock (_alerts)
             {
                 if (!replace)

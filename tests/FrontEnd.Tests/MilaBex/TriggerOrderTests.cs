@@ -134,6 +134,23 @@ namespace FrontEnd.Tests.MilaBex
             Assert.Equal(oiId, Assert.Single(closedBook.All<OiCreation>().Replies).OiId);
         }
 
+        /// <summary>The trigger report's margin check: the order's value (paise) against the account's cash (100000 rupees).</summary>
+        [Fact]
+        public void OrderMargin_OfATriggerOrder_GivesItsValueAndTheCash()
+        {
+            Login("CLI1", "Client@123");
+            var margin = new Replies();
+
+            Assert.True(ReqBroker.SendGetOrderMargin(margin.On, new OrderMargin { AcctId = "CLI1", ExchSeg = "NSE", Token = "2885", TransType = "B", PriceType = "LMT", QtyToFill = 5, PriceToFill = 250000 }, "oi1"));
+            var reply = margin.All<OrderMarginAck>();
+
+            Assert.Equal("oi1", reply.Echo);
+            var ack = Assert.Single(reply.Replies);
+            Assert.Equal(1250000, ack.MarginUsed);
+            Assert.Equal(10000000, ack.TotalCash);
+            Assert.Equal(TradingServer.MarginSufficient, ack.Remarks);
+        }
+
         [Fact]
         public void RiskBlock_Added_IsListedUnderItsType()
         {
