@@ -67,6 +67,8 @@ namespace OmsServer
             AddBluAssignHandlers();
             AddBluManualFillHandlers();
             AddBluLineHandlers();
+            AddTriggerOrderHandlers();
+            AddRiskBlockHandlers();
         }
 
         public void Start(int port)
