@@ -224,8 +224,8 @@ namespace SyvaDex
         public const string lstglb_RFRRate = nameof(lstglb_RFRRate);
         public const string lstglb_TransactionOnTue = nameof(lstglb_TransactionOnTue);
         public const string lstglb_UndLTP = nameof(lstglb_UndLTP);
-        public const string MARGIN_REMARK_ALT = nameof(MARGIN_REMARK_ALT);
-        public const string MARGIN_REMARK_OK = nameof(MARGIN_REMARK_OK);
+        public const string MARGIN_REMARK_ALT = "Insufficient margin";
+        public const string MARGIN_REMARK_OK = "Margin sufficient";
         public const string MARGIN_REMARK_OK_ALT = nameof(MARGIN_REMARK_OK_ALT);
         public const string MCX_PARTIAL_FILL = nameof(MCX_PARTIAL_FILL);
         public const string Mktby = nameof(Mktby);
