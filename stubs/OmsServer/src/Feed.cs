@@ -150,6 +150,7 @@ namespace OmsServer
                     lock (_feedLock)
                         scrip.LastPrice = Math.Max(scrip.TickSize, scrip.LastPrice + scrip.TickSize * _random.Next(-1, 2));
                     RecordTick(scrip);
+                    CheckBluAlerts(scrip);
                 }
                 server.Publish(key, Bytes(Quote(scrip, key[0] == "D")));
             }

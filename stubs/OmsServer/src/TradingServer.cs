@@ -67,6 +67,7 @@ namespace OmsServer
             AddBluAssignHandlers();
             AddBluManualFillHandlers();
             AddBluLineHandlers();
+            AddBluAlertHandlers();
         }
 
         public void Start(int port)

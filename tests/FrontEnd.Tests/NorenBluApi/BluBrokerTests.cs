@@ -366,6 +366,50 @@ namespace FrontEnd.Tests.NorenBluApi
             Assert.Equal(id, baskets.Single().BasketOrderId);
         }
 
+        /// <summary>
+        /// The create scrip alert window's requests (BluSendAlertReq, then the report's GetAllBluAlert):
+        /// an alert price away from the feed's is listed; one the feed price stands at is pushed
+        /// triggered under Blu_LineAlert and leaves the list.
+        /// </summary>
+        [Fact]
+        public void SetAlerts_ListedUntilTheFeedPriceReachesThem()
+        {
+            var triggered = new BlockingCollection<BluAlert>();
+            blu.OnAlertUpdatesInst = (message, key) => triggered.Add((BluAlert)message);
+            Assert.True(BluReqBroker.AddAlertSubscription());
+            BluAlert Alert(double price) => new BluAlert { UserId = User, Exchange = "NSE", Token = "1594", AlertName = "AlertPrice", AlertValue1 = price };
+
+            var placed = Collect<OiStatus>(cb => BluReqBroker.BluSendAlertReq("INFY-EQ", Alert(1600), cb)).Rows.Single();
+            Assert.Equal("PLACE_SUCCESS", placed.OI_STATUS);
+            var reached = Collect<OiStatus>(cb => BluReqBroker.BluSendAlertReq("INFY-EQ", Alert(1480.25), cb)).Rows.Single();
+
+            Assert.True(triggered.TryTake(out var pushed, Timeout), "no alert pushed");
+            Assert.Equal(reached.OiId, pushed.OiId);
+            Assert.Contains("1480.25", pushed.AlertText);
+            var (alerts, end) = Collect<BluAlert>(cb => BluReqBroker.GetAllBluAlert("alerts", cb));
+            Assert.Equal(placed.OiId, alerts.Single().OiId);
+            Assert.Equal(1600, alerts[0].AlertValue1);
+            Assert.True(NorenUtils.IsSuccesCode(end));
+        }
+
+        /// <summary>The BLU book's load of the FIX rejected orders: served, and empty, as the stand-in keeps no FIX session.</summary>
+        [Fact]
+        public void FixRejectedOrders_ServedEmpty()
+        {
+            var (rows, end) = Collect<FixRejectionParams>(cb => BluReqBroker.GetFixRejectedOrders(cb));
+            Assert.Empty(rows);
+            Assert.True(NorenUtils.IsSuccesCode(end));
+        }
+
+        /// <summary>The block reassign window's global pause query: one AlgoExecutorStatus, MsgFlag 0 (not paused).</summary>
+        [Fact]
+        public void GlobalPause_NotPaused()
+        {
+            var status = Collect<AlgoExecutorStatus>(cb => BluReqBroker.BluGetGlobalPauseRequest(cb)).Rows.Single();
+            Assert.True(status.ShouldSerializeMsgFlag());
+            Assert.Equal(0, status.MsgFlag);
+        }
+
         /// <summary>Sends with an OnResponse that collects the replies; gives them and the end's status trailer.</summary>
         static (List<T> Rows, byte[] Trailer) Collect<T>(Func<OnResponse, bool> send) where T : class, IExtensible
         {
