@@ -69,6 +69,7 @@ namespace OmsServer
             AddBluLineHandlers();
             AddTriggerOrderHandlers();
             AddRiskBlockHandlers();
+            AddBluAlertHandlers();
         }
 
         public void Start(int port)
