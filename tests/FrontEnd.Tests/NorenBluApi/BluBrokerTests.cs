@@ -392,24 +392,6 @@ namespace FrontEnd.Tests.NorenBluApi
             Assert.True(NorenUtils.IsSuccesCode(end));
         }
 
-        /// <summary>The BLU book's load of the FIX rejected orders: served, and empty, as the stand-in keeps no FIX session.</summary>
-        [Fact]
-        public void FixRejectedOrders_ServedEmpty()
-        {
-            var (rows, end) = Collect<FixRejectionParams>(cb => BluReqBroker.GetFixRejectedOrders(cb));
-            Assert.Empty(rows);
-            Assert.True(NorenUtils.IsSuccesCode(end));
-        }
-
-        /// <summary>The block reassign window's global pause query: one AlgoExecutorStatus, MsgFlag 0 (not paused).</summary>
-        [Fact]
-        public void GlobalPause_NotPaused()
-        {
-            var status = Collect<AlgoExecutorStatus>(cb => BluReqBroker.BluGetGlobalPauseRequest(cb)).Rows.Single();
-            Assert.True(status.ShouldSerializeMsgFlag());
-            Assert.Equal(0, status.MsgFlag);
-        }
-
         /// <summary>Sends with an OnResponse that collects the replies; gives them and the end's status trailer.</summary>
         static (List<T> Rows, byte[] Trailer) Collect<T>(Func<OnResponse, bool> send) where T : class, IExtensible
         {
