@@ -51,6 +51,12 @@ namespace DevExpress.Xpf.Grid
 
         private int dataUpdateLevel;
 
+        /// <summary>Unbound, the selected rows are a list of the grid's own, as in the real grid.</summary>
+        protected DataControlBase()
+        {
+            SetCurrentValue(SelectedItemsProperty, new ObservableCollection<object>());
+        }
+
         /// <summary>The filter on the rows, as a criteria string; empty shows all rows.</summary>
         public string FilterString { get => (string)GetValue(FilterStringProperty); set => SetValue(FilterStringProperty, value); }
         public ColumnBase CurrentColumn { get => (ColumnBase)GetValue(CurrentColumnProperty); set => SetValue(CurrentColumnProperty, value); }
@@ -83,7 +89,7 @@ namespace DevExpress.Xpf.Grid
         public IList<GridRowInfo> GetSelectedRows()
         {
             var rows = new List<GridRowInfo>();
-            if (SelectedItems != null)
+            if (SelectedItems != null && SelectedItems.Count > 0)
                 foreach (object item in SelectedItems) rows.Add(new GridRowInfo(item));
             else if (SelectedItem != null)
                 rows.Add(new GridRowInfo(SelectedItem));
