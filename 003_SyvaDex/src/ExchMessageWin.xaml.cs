@@ -24,5 +24,7 @@ public sealed partial class ExchMessageWin : WindowBase
         }
         base.DataContext = _exchMsgViewModel;
         _exchMsgViewModel.SetWindow(this);
+        // The view model's request reads it from NorenStores (ExchMsgViewModel.GetExchMessages).
+        NorenStores.exchMsgViewModel = _exchMsgViewModel;
     }
 }

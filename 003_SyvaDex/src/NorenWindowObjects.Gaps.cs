@@ -30,8 +30,9 @@ namespace SyvaDex
                         (BrineLor.Reassignlinesheader, typeof(ReassignBLUWin)),
                         // The Blu book's scrip alert of a basket.
                         (BrineLor.BluScripAlert__, typeof(BluCreateScripAlert)),
-                        // The Blu book's price modify of several baskets.
-                        (BrineLor.ExeMultiPriceModify, typeof(BluMultiModifyPrice)),
+                        // The Blu book's "multi apply price" of several baskets (cmdMultiApplyPrice: the list
+                        // of baskets); its multi modify price opens BluMultiModifyPrice (BluActions.ShowWindow).
+                        (BrineLor.ExeMultiPriceModify, typeof(BluMultiApplyPriceWin)),
                         // The BLU and line books' VWAP statistics of the selected basket or line.
                         (BrineLor.VWAPStatistics, typeof(BluVWAPStats)),
                         // The BLU book's history of the selected basket.

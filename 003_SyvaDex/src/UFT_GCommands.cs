@@ -1359,7 +1359,7 @@ namespace SyvaDex
                 Object obj
             )
         {
-            UFT_Invoker.InvokeWindow_CustomColumn(false);
+            UFT_Invoker.InvokeWindow_Diagnostics(false);
         }
         #endregion
 
