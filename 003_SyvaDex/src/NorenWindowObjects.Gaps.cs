@@ -115,6 +115,10 @@ namespace SyvaDex
                         // The line book's new line, sub-line and branch-off sub-line (line, modify,
                         // sliced, algo or manual).
                         ("BookLineReassignUserCommand", typeof(BluCreateSubLineWindow)),
+                        // The open and OFS order books' modify price of the selected orders: the keyword the
+                        // code hides, sent once the orders are in NorenStores.obModifyPriceViewModel, the
+                        // view model this window shows.
+                        (WpfFuncns.Decrypt("1vxMNIImbSuHp7g60yTgEA=="), typeof(OBModifyPriceWin)),
                         // The notification list's links to the order book and the order history.
                         (UFT_Windows.MS.constOrderBook, typeof(OrderBook)),
                         (UFT_Windows.MS.constOrderHistory, typeof(OrderHistoryWindow)),
