@@ -53,7 +53,7 @@ internal static class UFT_Exit
             // Shutdown, are skipped.
             NorenUtils.CloseNorenApi();
             BatchProcessorInstance.CloseAllDataProcessorQ(2000); 
-            if (clearCache) NorenStores.basketOrderViewModel.ClearAll(); 
+            if (clearCache) NorenStores.basketOrderViewModel?.ClearAll(); 
 
             Application.Current.Shutdown();
         }
@@ -136,7 +136,7 @@ internal static class UFT_Exit
             closing = true;
             UFT_Helper.ShowLogMessage(NorenResx.GetString("MSG_EXIT_APP"));
             NorenStores.settingsStore.SaveSettings();
-            NorenStores.basketOrderViewModel.ClearAll();
+            NorenStores.basketOrderViewModel?.ClearAll();
             UFT_SettingStore.ResetToDefaultSettingsAndSave(); 
             TryExitCloseApplication(true);
             break;
@@ -148,7 +148,7 @@ internal static class UFT_Exit
             // stage; in other states it relaunches without touching stored settings.
             if (NorenStores.AppStatus == AppStatus.APP_READY || NorenStores.AppStatus == AppStatus.ATTEMPT_LOGIN || NorenStores.AppStatus == AppStatus.LOGIN_FAILED) {
                 NorenStores.settingsStore.SaveSettings();
-                NorenStores.basketOrderViewModel.ClearAll();
+                NorenStores.basketOrderViewModel?.ClearAll();
                 UFT_SettingStore.ResetToDefaultSettingsAndSave(); 
                 // RestartProcess is called before shutdown so the relaunch is queued while this
                 // process is still alive.
@@ -169,7 +169,7 @@ internal static class UFT_Exit
             errorMsgThread.Start();
             UFT_Helper.ShowLogMessage("Error in application: Exiting.");
             NorenStores.settingsStore.SaveSettings();
-            NorenStores.basketOrderViewModel.ClearAll();
+            NorenStores.basketOrderViewModel?.ClearAll();
             UFT_SettingStore.ResetToDefaultSettingsAndSave();
             TryExitCloseApplication(true);
             break;
@@ -188,7 +188,7 @@ internal static class UFT_Exit
         
         UFT_Helper.ResetWindowStates();
         NorenStores.settingsStore.SaveSettings();
-        NorenStores.basketOrderViewModel.ClearAll();
+        NorenStores.basketOrderViewModel?.ClearAll();
 				
         
         UFT_Helper.ShowLogMessage(NorenResx.GetString("MSG_RESTART_APP"));
