@@ -59,7 +59,10 @@ namespace SyvaDex
             if (window is UFT_DockWindow dockWindow)
             {
                 if (!dockWindow.BeforeInvokeDockWindow(args)) return;
-                UFT_Invoker.InvokeDockWindow(dockWindow, dockWindow.WinCaption?.ToString() ?? winKeyWord, args);
+                // The caption becomes the panel's Name (an identifier, which a keyword such as a hidden
+                // text or "123" is not) and its key in the shell: a window without its own caption
+                // takes its type's name, once for all its keywords.
+                UFT_Invoker.InvokeDockWindow(dockWindow, dockWindow.WinCaption ??= dockWindow.GetType().Name, args);
             }
             else if (window is WindowBase windowBase)
             {
