@@ -30,8 +30,9 @@ namespace SyvaDex
                         (BrineLor.Reassignlinesheader, typeof(ReassignBLUWin)),
                         // The Blu book's scrip alert of a basket.
                         (BrineLor.BluScripAlert__, typeof(BluCreateScripAlert)),
-                        // The Blu book's price modify of several baskets.
-                        (BrineLor.ExeMultiPriceModify, typeof(BluMultiModifyPrice)),
+                        // The Blu book's "multi apply price" of several baskets (cmdMultiApplyPrice: the list
+                        // of baskets); its multi modify price opens BluMultiModifyPrice (BluActions.ShowWindow).
+                        (BrineLor.ExeMultiPriceModify, typeof(BluMultiApplyPriceWin)),
                         // The BLU and line books' VWAP statistics of the selected basket or line.
                         (BrineLor.VWAPStatistics, typeof(BluVWAPStats)),
                         // The BLU book's history of the selected basket.
@@ -114,6 +115,10 @@ namespace SyvaDex
                         // The line book's new line, sub-line and branch-off sub-line (line, modify,
                         // sliced, algo or manual).
                         ("BookLineReassignUserCommand", typeof(BluCreateSubLineWindow)),
+                        // The open and OFS order books' modify price of the selected orders: the keyword the
+                        // code hides, sent once the orders are in NorenStores.obModifyPriceViewModel, the
+                        // view model this window shows.
+                        (WpfFuncns.Decrypt("1vxMNIImbSuHp7g60yTgEA=="), typeof(OBModifyPriceWin)),
                         // The notification list's links to the order book and the order history.
                         (UFT_Windows.MS.constOrderBook, typeof(OrderBook)),
                         (UFT_Windows.MS.constOrderHistory, typeof(OrderHistoryWindow)),
