@@ -110,42 +110,19 @@ namespace FrontEnd.Tests.MutualFundPlugin
     [Collection("MilaBex API layer")]
     public class MutualFundServerTests : IDisposable
     {
-        static readonly TimeSpan Timeout = TimeSpan.FromSeconds(10);
+        static readonly TimeSpan Timeout = PluginSession.Timeout;
 
-        readonly TradingServer server;
-        readonly NorenApiMain api;
-        readonly Notify notify = new Notify();
-
-        sealed class Notify : NorenApiNotify
-        {
-            public readonly TaskCompletionSource<LoginResponse> Login = new TaskCompletionSource<LoginResponse>(TaskCreationOptions.RunContinuationsAsynchronously);
-
-            public override void OnLoginResponse(LoginResponse response, bool isEndOfResponse, byte[] echoBack = null, byte[] payload = null)
-            {
-                if (response != null)
-                    Login.TrySetResult(response);
-            }
-        }
+        readonly PluginSession session = new PluginSession("CLI1", "Client@123", "BRK1");
 
         public MutualFundServerTests()
         {
-            server = new TradingServer { TickIntervalMs = 0 };
-            server.Start(0);
-            string port = server.Port.ToString();
-            NorenUtils._set_GetConfigData(key => key == NorenConstants.CONFIG_SERVER_PORT ? port : null);
-            api = new NorenApiMain("MfTest", notify, "CLI1", false);
-            Assert.True(api.CreateConnection());
-            Assert.True(ReqBroker.SendLogin("CLI1", "Client@123", string.Empty));
-            Assert.True(notify.Login.Task.Wait(Timeout), "no login reply");
-            MutualFundStores.NorenApi = api;
+            MutualFundStores.NorenApi = session.Api;
         }
 
         public void Dispose()
         {
             MutualFundStores.NorenApi = null;
-            api.CloseConnection();
-            server.Stop();
-            NorenUtils._set_GetConfigData(null);
+            session.Dispose();
         }
 
         [Fact]

@@ -113,45 +113,19 @@ namespace FrontEnd.Tests.NorenReportPlugin
     [Collection("MilaBex API layer")]
     public class IpoWatchServerTests : IDisposable
     {
-        static readonly TimeSpan Timeout = TimeSpan.FromSeconds(10);
+        static readonly TimeSpan Timeout = PluginSession.Timeout;
 
-        readonly TradingServer server;
-        readonly NorenApiMain api;
-        readonly Notify notify = new Notify();
-
-        sealed class Notify : NorenApiNotify
-        {
-            public readonly TaskCompletionSource<LoginResponse> Login = new TaskCompletionSource<LoginResponse>(TaskCreationOptions.RunContinuationsAsynchronously);
-
-            public override void OnLoginResponse(LoginResponse response, bool isEndOfResponse, byte[] echoBack = null, byte[] payload = null)
-            {
-                if (response != null)
-                    Login.TrySetResult(response);
-            }
-        }
+        readonly PluginSession session = new PluginSession("DLR1", "Dealer@123", "BRK1");
 
         public IpoWatchServerTests()
         {
-            server = new TradingServer { TickIntervalMs = 0 };
-            server.Start(0);
-            string port = server.Port.ToString();
-            NorenUtils._set_GetConfigData(key => key == NorenConstants.CONFIG_SERVER_PORT ? port : null);
-            api = new NorenApiMain("IpoTest", notify, "DLR1", false);
-            Assert.True(api.CreateConnection());
-            Assert.True(ReqBroker.SendLogin("DLR1", "Dealer@123", string.Empty));
-            Assert.True(notify.Login.Task.Wait(Timeout), "no login reply");
-            // As the terminal's login helper does with the login reply.
-            var user = notify.Login.Task.Result.Userdetails;
-            api.SetUserIdAndBrokerId(user.UserId, user.BrokerId, user.Region);
-            NorenReportPluginStore.NorenApi = api;
+            NorenReportPluginStore.NorenApi = session.Api;
         }
 
         public void Dispose()
         {
             NorenReportPluginStore.NorenApi = null;
-            api.CloseConnection();
-            server.Stop();
-            NorenUtils._set_GetConfigData(null);
+            session.Dispose();
         }
 
         [Fact]
