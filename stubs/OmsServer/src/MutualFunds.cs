@@ -160,21 +160,7 @@ namespace OmsServer
                 Ack(req, 0, error);
                 return;
             }
-            var order = Orders.Add(new OrderEntry
-            {
-                UserId = user.UserId,
-                AcctId = p.AcctId,
-                Scrip = scheme.Scrip,
-                TransType = p.TransType,
-                PriceType = p.PriceType,
-                Product = p.Product,
-                Duration = p.OrdDuration,
-                Remarks = p.OrdRemarks,
-                OrdSrc = p.OrdSrc,
-                Quantity = p.QtyToFill,
-                Price = p.PriceToFill,
-                State = OrdState.OPEN,
-            });
+            var order = AddOrder(user, p, scheme.Scrip, OrdState.OPEN);
             _mfOrders[order.OrderNumber] = p;
             Write("fund order " + order.OrderNumber + " " + p.TransType + " " + p.PriceType + " " + scheme.Scrip.TradingSymbol + " for " + p.AcctId);
             Ack(req, order.OrderNumber, StatusOk);

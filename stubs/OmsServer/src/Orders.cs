@@ -47,7 +47,22 @@ namespace OmsServer
                 Ack(req, 0, error);
                 return;
             }
-            var order = Orders.Add(new OrderEntry
+            var order = AddOrder(user, p, scrip, IsStop(p.PriceType) ? OrdState.TRIGGER_PENDING : OrdState.OPEN);
+            Write("order " + order.OrderNumber + " " + p.TransType + " " + p.QtyToFill + " " + scrip.TradingSymbol + " " + p.PriceType + " for " + p.AcctId);
+            Ack(req, order.OrderNumber, StatusOk);
+            PushOrder(order);
+            if (p.PriceType == "MKT")
+            {
+                var fill = Orders.Fill(order, LastPrice(scrip));
+                PushOrder(order);
+                PushFill(fill);
+            }
+        }
+
+        /// <summary>A new order of the user as the order params place it, kept in the order store.</summary>
+        OrderEntry AddOrder(UserEntry user, PlaceOrderParams p, ScripEntry scrip, OrdState state)
+        {
+            return Orders.Add(new OrderEntry
             {
                 UserId = user.UserId,
                 AcctId = p.AcctId,
@@ -63,17 +78,8 @@ namespace OmsServer
                 Price = p.PriceToFill,
                 TriggerPrice = p.TriggerPrice,
                 DiscQty = p.DiscQty,
-                State = IsStop(p.PriceType) ? OrdState.TRIGGER_PENDING : OrdState.OPEN,
+                State = state,
             });
-            Write("order " + order.OrderNumber + " " + p.TransType + " " + p.QtyToFill + " " + scrip.TradingSymbol + " " + p.PriceType + " for " + p.AcctId);
-            Ack(req, order.OrderNumber, StatusOk);
-            PushOrder(order);
-            if (p.PriceType == "MKT")
-            {
-                var fill = Orders.Fill(order, LastPrice(scrip));
-                PushOrder(order);
-                PushFill(fill);
-            }
         }
 
         void ModifyOrder(CozyServerRequest req)
