@@ -62,8 +62,8 @@ namespace SyvaDex
 
             sbScripsQuickSearch.SetOkName(NorenStores.scripsDb);
             sbScripsQuickSearch.SetExchangeFilter(StringTable.Get(-184311949));
-            sbScripsQuickSearch.ColumnMap[StringTable.Get(-184323954)].Width = 200;
-            sbScripsQuickSearch.ColumnMap[StringTable.Get(-184343167)].Width = 250;
+            sbScripsQuickSearch.SetColumnWidth(StringTable.Get(-184323954), 200);
+            sbScripsQuickSearch.SetColumnWidth(StringTable.Get(-184343167), 250);
 
             sbScrips.SetOkName(NorenStores.scripsDb);
             sbScrips.SetExchangeFilter(StringTable.Get(-184311949));
