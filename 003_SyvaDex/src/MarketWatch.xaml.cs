@@ -42,7 +42,7 @@ namespace SyvaDex
                 if (!UFT_Stores.MarketWatchStore.StringTbls.Contains(caption))
                     UFT_Stores.MarketWatchStore.StringTbls.Add(caption);
             }
-            else if (caption != UFTConstants.abfd)
+            else if (caption != UFTConstants.strDefTableName)
             {
                 // For EXEC users the pro table returns early and so has no add-scrip control; that
                 // check comes after InitializeComponent, so the window still loads.
@@ -277,10 +277,10 @@ namespace SyvaDex
         {
             try
             {
-                // Only tsym and dname sorts regroup blank rows; other fields keep plain sort
-                // order.
+                // Only the trading symbol and dname sorts regroup blank rows; other fields keep
+                // plain sort order.
                 string sortField = _MrktWatchGridBx.SortInfo[0].FieldName;
-                if (sortField != "tsym" && sortField != "dname")
+                if (sortField != nameof(UFT_Stores.MarketWatchItem.Trading_Symbol) && sortField != "dname")
                     return;
 
                 System.Reflection.PropertyInfo pInfo = typeof(UFT_Stores.MarketWatchItem).GetProperty(sortField);

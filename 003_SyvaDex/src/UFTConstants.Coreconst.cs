@@ -334,6 +334,7 @@ namespace SyvaDex
         public const string StoreRole_Dynamic_DepthView = nameof(StoreRole_Dynamic_DepthView);
         public const string Straddle = nameof(Straddle);
         public const string strBasketOrderNumber = nameof(strBasketOrderNumber);
+        public const string strDefTableName = nameof(strDefTableName);
         public const string STRING_PRICE = nameof(STRING_PRICE);
         public const string strOrderSource = nameof(strOrderSource);
         public const string strPrepTableName = nameof(strPrepTableName);
