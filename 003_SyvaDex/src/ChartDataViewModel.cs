@@ -350,7 +350,7 @@ public sealed partial class ChartDataViewModel : ViewModelBase
             exchange = temp[0];
             tradingSymbol = temp[1];
 
-            _mwItem = ScripsStore.GetByTradingSymbol(exchange, tradingSymbol);
+            _mwItem = ScripsStore.GetByToken(exchange, tradingSymbol);
         }
         catch { }
 
