@@ -201,7 +201,7 @@ public sealed partial class NorenLinkStore
                         // same shape as the keys built in Subscribe and Unsubscribe.
                         string[] array = message.Split('|');
                         message = array[0] + n.cor(-184317131) + array[1];
-                        SyvaDex.UFT_Stores.MarketWatchItem mwItem = ScripsStore.GetByTokenKey(message);
+                        SyvaDex.UFT_Stores.MarketWatchItem mwItem = ScripsStore.GetByExchTrdSymKey(message);
                         if (mwItem != null)
                         {
                             Unsubscribe(mwItem, id);
@@ -210,8 +210,9 @@ public sealed partial class NorenLinkStore
                     else
                     {
                         // Any message not carrying the removal marker is treated as a plain lookup
-                        // key for a subscribe request.
-                        SyvaDex.UFT_Stores.MarketWatchItem mwItem2 = ScripsStore.GetByTokenKey(message);
+                        // key for a subscribe request: "exchange|trading symbol", as XLLinkApp
+                        // sends it.
+                        SyvaDex.UFT_Stores.MarketWatchItem mwItem2 = ScripsStore.GetByExchTrdSymKey(message);
                         if (mwItem2 != null)
                         {
                             int id2 = GetHashCode() + 100;
@@ -296,7 +297,7 @@ public sealed partial class NorenLinkStore
                         {
                             XLLinkItem objparam = new XLLinkItem();
                             FillLinkItem(objparam, marketWatchItem);
-                            LinkServer.WriteAsync(UFT_Convertor.ProtoSerialize(objparam));
+                            LinkServer.WriteAsync(UFT_Convertor.ProtoSerializeWithLengthPrefix(objparam));
                         }
                     }
                 }
@@ -323,7 +324,7 @@ public sealed partial class NorenLinkStore
                 FillLinkItem(objparam, item);
                 objparam.IsInsert = true;
                 objparam.FilePath = GetExcelFilePath();
-                LinkServer.WriteAsync(UFT_Convertor.ProtoSerialize(objparam));
+                LinkServer.WriteAsync(UFT_Convertor.ProtoSerializeWithLengthPrefix(objparam));
             }
             catch (Exception ex)
             {
@@ -346,7 +347,7 @@ public sealed partial class NorenLinkStore
                     {
                         XLLinkItem objparam = new XLLinkItem();
                         FillLinkItem(objparam, item);
-                        LinkServer.WriteAsync(UFT_Convertor.ProtoSerialize(objparam));
+                        LinkServer.WriteAsync(UFT_Convertor.ProtoSerializeWithLengthPrefix(objparam));
                     }
                 }
             }

@@ -63,6 +63,19 @@ namespace MilaBex
         }
 
         /// <summary>
+        /// The message as protobuf bytes behind their Base128 length, so that a reader of a stream of
+        /// messages (Serializer.DeserializeWithLengthPrefix) can tell where each one ends.
+        /// </summary>
+        public static byte[] ProtoSerializeWithLengthPrefix<T>(T message)
+        {
+            using (MemoryStream stream = new MemoryStream())
+            {
+                Serializer.SerializeWithLengthPrefix(stream, message, PrefixStyle.Base128);
+                return stream.ToArray();
+            }
+        }
+
+        /// <summary>
         /// The message in the bytes, or null (default) for null or undecodable bytes. With
         /// Compression, bytes that begin with the gzip header are unpacked first; others are read
         /// as they are.
