@@ -178,6 +178,7 @@ namespace SyvaDex
                 MarketWatchItem _mwi = coverOrderEntry.scmScrips.GetSelectedItem();
                 if (_mwi != null)
                 {
+                    Exchange = _mwi.Exchange;
                     Symbol = _mwi.Trading_Symbol;
                     SetScripDataToUC(_mwi, true);
                     // The price is prefilled only while the price box is enabled. Market entry
@@ -275,7 +276,7 @@ namespace SyvaDex
 
                     // Durations and transaction types are rebuilt for every exchange change, and
                     // the first entry of each becomes the selection.
-                    OrderDur = NorenStores.userData.GetOrderDurations(UFTConstants.OrderMode.Default, exchange, string.Empty);
+                    OrderDur = NorenStores.userData.GetOrderDurations(UFTConstants.OrderMode.Regular, exchange, string.Empty);
                     TransTypes = NorenStores.userData.GetTransTypes(IsBuy, exchange);
 
                     if (OrderDur.Count > 0)

@@ -50,13 +50,16 @@ namespace MilaBex
             LIMIT, MKT, SL_LIMIT, SLM
         }
 
-        /// <summary>Order types of the cover-order list, as its items read (UFT_EntryOrderType names).</summary>
+        /// <summary>
+        /// Order types of the cover-order list (UFT_EntryOrderType): the user's order types as the
+        /// server sends them (UserOrdTypes), which the list is checked against and the order carries.
+        /// </summary>
         public static class OrderType
         {
-            public const string LIMIT = "Limit";
-            public const string MARKET = "Market";
-            public const string SL_LIMIT = "StopLimit";
-            public const string SL_MARKET = "StopMarket";
+            public const string LIMIT = PriceTypeLimit;
+            public const string MARKET = PriceTypeMarket;
+            public const string SL_LIMIT = OmsPriceTypes.SL_LMT;
+            public const string SL_MARKET = OmsPriceTypes.SL_MKT;
         }
 
         public const string OrderDurationDAY = "DAY";
