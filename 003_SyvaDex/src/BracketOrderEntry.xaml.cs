@@ -40,6 +40,7 @@ namespace SyvaDex
             SBSymbol.SelectDefaultExchange();
 
             SBSymbol.SetExchangeFilter(new List<string> { allowed_exchange });
+            SBSymbol.Callback(NorenStores.bracketOrderEntryViewModel.OnWindowLoadedAC);
 
             CBClient.SetOkName(NorenStores.clientsDb);
         }

@@ -151,6 +151,7 @@ namespace SyvaDex
       MarketWatchItem currentRow = this.mBOEControls.SBSymbol.GetSelectedItem();
       if (currentRow == null)
         return;
+      this.Exchange = currentRow.Exchange;
       this.Symbol = currentRow.Trading_Symbol;
       this.UpdateSLData(currentRow, true);
       // Ask and bid are only pulled into Price while the price box is enabled, so a user-typed or
@@ -242,7 +243,7 @@ namespace SyvaDex
           this.mExchange = value;
           this.RaisePropertyChanged(nameof (Exchange));
           this.GetOrderTypes();
-          this.OrderDur = NorenStores.userData.GetOrderDurations(UFTConstants.OrderMode.Default, this.mExchange, string.Empty);
+          this.OrderDur = NorenStores.userData.GetOrderDurations(UFTConstants.OrderMode.Regular, this.mExchange, string.Empty);
           this.TransTypes = NorenStores.userData.GetTransTypes(this.IsBuy, this.mExchange);
           if (this.TransTypes.Count > 0)
             this.selectedTransType = this.TransTypes[0];
@@ -1292,9 +1293,9 @@ namespace SyvaDex
         return false;
       if (!this.mBOEControls.SBSymbol.Validate((Window) this.mBOEControls.ParentWindow, "Please Select Scrip to continue"))
         return false;
-      if (this.mBOEControls.ScripNameTop.SelectedItem == null)
+      if (this.mBOEControls.cmOrderType.SelectedItem == null)
       {
-        this.mBOEControls.ScripNameTop.Focus();
+        this.mBOEControls.cmOrderType.Focus();
         return false;
       }
       string accountMsg;
