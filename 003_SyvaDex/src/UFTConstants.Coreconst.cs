@@ -54,6 +54,16 @@ namespace SyvaDex
             public const string SL_MKT = "SL-MKT";
         }
 
+        // The bracket entry's order types (BracketOrderEntryViewModel), as the server names them: a
+        // priced order, its market (-tm) twin, and the two that take a trigger.
+        public const string SPDG = NorenConstants.PriceTypeLimit;
+        public const string SPDGtm = OrderType.MKT;
+        public const string MPDG = OrderType.SL_LMT;
+        public const string MPDGTM = OrderType.SL_MKT;
+
+        // What the stop-loss entry's price and quantity boxes start with (CreateSLViewModel parses it).
+        public const string SLPriceStrConstant = "0";
+
         /// <summary>Client or own (pro) order: the CustFirm value.</summary>
         public static class CustFirmType
         {
@@ -78,6 +88,9 @@ namespace SyvaDex
             public const string MCX = nameof(MCX);
             public const string MFO = nameof(MFO);
         }
+
+        /// <summary>The OFS segment, the one the OFS entry offers and modifies on (OFSOrdEntryViewModel).</summary>
+        public const string wX4 = ExchangeSegment.NSE;
 
         // Folders and file names of the program's own files.
         public const string LOG_PATH = "Logs";
@@ -231,8 +244,6 @@ namespace SyvaDex
         public const string Mktby = nameof(Mktby);
         public const string MMO = nameof(MMO);
         public const string ModifyFileFooter = nameof(ModifyFileFooter);
-        public const string MPDG = nameof(MPDG);
-        public const string MPDGTM = nameof(MPDGTM);
         public const string MSG_MARGIN_FAILED = nameof(MSG_MARGIN_FAILED);
         public const string MSG_MARGIN_REQ = nameof(MSG_MARGIN_REQ);
         public const string Msg_SelectContractsForBasket = nameof(Msg_SelectContractsForBasket);
@@ -306,7 +317,6 @@ namespace SyvaDex
         public const string SLCnfMsgBuy = nameof(SLCnfMsgBuy);
         public const string SLErrOnlyForNetZero = nameof(SLErrOnlyForNetZero);
         public const string SliceOrderPrvGrdLayout = nameof(SliceOrderPrvGrdLayout);
-        public const string SLPriceStrConstant = nameof(SLPriceStrConstant);
         public const string SLSellHdr = nameof(SLSellHdr);
         public const string SLSellStrConstant = nameof(SLSellStrConstant);
         public const string SLTitle = nameof(SLTitle);
@@ -322,8 +332,6 @@ namespace SyvaDex
         public const string SnoNotLvlOtext = nameof(SnoNotLvlOtext);
         public const string SOrdChild = nameof(SOrdChild);
         public const string SOrdRef = nameof(SOrdRef);
-        public const string SPDG = nameof(SPDG);
-        public const string SPDGtm = nameof(SPDGtm);
         public const string SpotRatesTitle = nameof(SpotRatesTitle);
         public const string SpotRatesWindowKey = nameof(SpotRatesWindowKey);
         public const string Spread = nameof(Spread);
@@ -531,7 +539,6 @@ namespace SyvaDex
         public const string wT4 = nameof(wT4);
         public const string wW9 = nameof(wW9);
         public const string wX3 = nameof(wX3);
-        public const string wX4 = nameof(wX4);
         public const string wc = nameof(wc);
         public const string wzijm = nameof(wzijm);
         public const string wzika = nameof(wzika);
