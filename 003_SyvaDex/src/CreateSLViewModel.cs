@@ -1406,7 +1406,7 @@ namespace SyvaDex
                 UFT_Helper.ShowMessageBox(null, UFTConstants.Titleslorder, "Enter a quantity.", NorenConstants.IconType.Error);
                 return false;
             }
-            if (placing && (SelectedOrderType == UFTConstants.OrderType.SL_LMT || SelectedOrderType == UFTConstants.OrderType.SL_MKT) && TriggerPrice <= 0)
+            if (placing && (selectedOrdType == UFTConstants.OrderType.SL_LMT || selectedOrdType == UFTConstants.OrderType.SL_MKT) && TriggerPrice <= 0)
             {
                 oe_SLOE.TriggerPrice.Focus();
                 UFT_Helper.ShowMessageBox(null, UFTConstants.Titleslorder, "Enter a trigger price.", NorenConstants.IconType.Error);
