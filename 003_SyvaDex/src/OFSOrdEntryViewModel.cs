@@ -70,7 +70,7 @@ namespace SyvaDex
                     OnPropertyChanged();
                     InstrList = NorenStores.userData.GetInstruments(_SelectedEx, false);
                     ProdList = NorenStores.userData.GetProductTypes(_SelectedEx, UFTConstants.OrderMode.Default, true, false, false, string.Empty);
-                    OrderDur = NorenStores.userData.GetOrderDurations(UFTConstants.OrderMode.Default, _SelectedEx, string.Empty);
+                    OrderDur = NorenStores.userData.GetOrderDurations(UFTConstants.OrderMode.Regular, _SelectedEx, string.Empty);
                     // Defaults are picked only for new bids, so a loaded order's selections are
                     // not overwritten in modify mode.
                     if (!IsModifyMode)
@@ -725,13 +725,13 @@ namespace SyvaDex
                     }
                     if (CurrentScrip != null && CurrentScrip.ScripInfo != null)
                     {
-                        oFSOrderEntry.txtDiscQty.SetScripInfo(CurrentScrip.ScripInfo);
+                        oFSOrderEntry.txtQty.SetScripInfo(CurrentScrip.ScripInfo);
                         oFSOrderEntry.txtPrice.SetScripInfo(CurrentScrip.ScripInfo);
                         Token = e.Token;
                     }
                     else
                     {
-                        oFSOrderEntry.txtDiscQty.SetScripInfo(null);
+                        oFSOrderEntry.txtQty.SetScripInfo(null);
                         oFSOrderEntry.txtPrice.SetScripInfo(null);
                         Token = string.Empty;
                     }
@@ -893,7 +893,7 @@ namespace SyvaDex
                     SelectedProduct = e.Product;
                     SelectedOrderDur = e.OrdDuration;
                     Remarks = e.OrdRemarks;
-                    oFSOrderEntry.txtDiscQty.Focus();
+                    oFSOrderEntry.txtQty.Focus();
                     bIsModifying = false;
                 return true;
             }
@@ -927,7 +927,7 @@ namespace SyvaDex
                     SelectedInstr = markItem.InstrumentName;
                     if (!IsModifyMode)
                     {
-                        oFSOrderEntry.txtDiscQty.SetScripInfo(CurrentScrip.ScripInfo);
+                        oFSOrderEntry.txtQty.SetScripInfo(CurrentScrip.ScripInfo);
                         oFSOrderEntry.txtPrice.SetScripInfo(CurrentScrip.ScripInfo);
                         if (CurrentScrip.bCutOffAllowed)
                         {
@@ -949,7 +949,7 @@ namespace SyvaDex
                         }
                         if (bIsCutOffValueEnabled)
                             Price = CurrentScrip.ScripBasePrice.ToString();
-                        DataValidator.SetDefaultQty(true, oFSOrderEntry.txtPrice, oFSOrderEntry.txtDiscQty, markItem, oFSOrderEntry, true, false);
+                        DataValidator.SetDefaultQty(true, oFSOrderEntry.txtPrice, oFSOrderEntry.txtQty, markItem, oFSOrderEntry, true, false);
 
                         UpdateInstrState();
                     }
@@ -1204,13 +1204,13 @@ namespace SyvaDex
             // The quantity sent for a modify is the total order size: the quantity entered now
             // plus the already filled quantity captured when the order was loaded. For example,
             // 100 filled plus 50 entered sends 150, so the 50 stays open.
-            o.QtyToFill = oFSOrderEntry.txtDiscQty.GetQtyValue() + UFT_Convertor.GetActualQty(_FilledQty, scripData);
+            o.QtyToFill = oFSOrderEntry.txtQty.GetQtyValue() + UFT_Convertor.GetActualQty(_FilledQty, scripData);
             // Rejects the modify when the entered quantity plus the filled quantity captured at
             // load is not above the order book's current fill count. For example, 100 captured, 0
             // entered and 100 now filled gives 100 <= 100, so the request is stopped.
-            if (_FilledQty + this.oFSOrderEntry.txtDiscQty.GetQtyValue() <= CurrentObItem.TotalFillQty)
+            if (_FilledQty + this.oFSOrderEntry.txtQty.GetQtyValue() <= CurrentObItem.TotalFillQty)
             {
-                string					longMsg = $"Order size reduced below already filled qty {_FilledQty + this.oFSOrderEntry.txtDiscQty.GetQtyValue()}<{CurrentObItem.TotalFillQty}>";
+                string					longMsg = $"Order size reduced below already filled qty {_FilledQty + this.oFSOrderEntry.txtQty.GetQtyValue()}<{CurrentObItem.TotalFillQty}>";
                 UFT_Helper.ShowMessageBox(oFSOrderEntry, Str.Err_Title.GetDescription(),
                     longMsg, NorenConstants.IconType.Error);
                 return;
@@ -1219,11 +1219,11 @@ namespace SyvaDex
             // row and the quantity and price text. A failed check returns without sending or
             // closing.
             DataValidator.AdjustPriceType(ref o, CurrentScrip);
-            if (!DataValidator.ConfirmOrder(o, CurrentObItem, this.oFSOrderEntry.txtDiscQty.Text, this.oFSOrderEntry.txtPrice.Text))
+            if (!DataValidator.ConfirmOrder(o, CurrentObItem, this.oFSOrderEntry.txtQty.Text, this.oFSOrderEntry.txtPrice.Text))
                 return;
             // The modify is always sent for the "NSE" segment, whatever Exchange holds.
             NorenStores.norenBroker.SendReqToModifyOrder(o, false, "NSE");
-            UFT_Helper.ShowOrderMessage(CurrentObItem.TransactionType, scripData.TradingSymbol, this.oFSOrderEntry.txtDiscQty.Text, this.oFSOrderEntry.txtPrice.Text);
+            UFT_Helper.ShowOrderMessage(CurrentObItem.TransactionType, scripData.TradingSymbol, this.oFSOrderEntry.txtQty.Text, this.oFSOrderEntry.txtPrice.Text);
             oFSOrderEntry.Close();
         }
 
@@ -1299,7 +1299,7 @@ namespace SyvaDex
                 return false;
             }
 
-            if (!DataValidator.ValidateQty(Qty.ToString(), item.ScripInfo, oFSOrderEntry.txtDiscQty, oFSOrderEntry
+            if (!DataValidator.ValidateQty(Qty.ToString(), item.ScripInfo, oFSOrderEntry.txtQty, oFSOrderEntry
                 , Str.Err_Order_QtyInput.GetDescription()))
             {
                 return false;
@@ -1357,7 +1357,7 @@ namespace SyvaDex
                 {
                     return false;
                 }
-                if (!DataValidator.ValidateQty(oFSOrderEntry.txtPrice.Text, item.ScripInfo, oFSOrderEntry.txtPrice, oFSOrderEntry
+                if (!DataValidator.ValidatePrice(oFSOrderEntry.txtPrice.Text, item, oFSOrderEntry.txtPrice, oFSOrderEntry
                 , Str.Err_Order_P_Ind.GetDescription()))
                     {
                     return false;
