@@ -256,7 +256,8 @@ namespace SyvaDex
         public const string ORDER_PRICE_LIMIT = nameof(ORDER_PRICE_LIMIT);
         public const string ORDER_SOURCE = nameof(ORDER_SOURCE);
         public const string ORDER_SOURCE_WEB = nameof(ORDER_SOURCE_WEB);
-        public const string OrderStateOpen = nameof(OrderStateOpen);
+        /// <summary>The state of a working order row (DataValidator.ValidateOrderState: UFT_ORDERSTATUSTYPE_OPEN), which OrdersStore files in the open book.</summary>
+        public const string OrderStateOpen = "OPEN";
         public const string orderType_BPCBuy = nameof(orderType_BPCBuy);
         public const string orderType_BStBuy = nameof(orderType_BStBuy);
         public const string orderType_Buy = nameof(orderType_Buy);

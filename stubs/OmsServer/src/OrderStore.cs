@@ -4,7 +4,7 @@ using OmsProtos;
 
 namespace OmsServer
 {
-    /// <summary>Order states as the servers number them in OrdStatus.</summary>
+    /// <summary>Order states as the servers number them in OrdStatus, ReportType and GuiStatus (the status the terminal's books show).</summary>
     public enum OrdState
     {
         INVALID = 0,

@@ -366,6 +366,7 @@ namespace OmsServer
                     CancelledQty = o.State == OrdState.CANCELED ? o.Quantity - o.FilledQty : 0,
                     OrdStatus = (int)o.State,
                     ReportType = (int)o.State,
+                    GuiStatus = (int)o.State,
                     RejReason = o.RejReason ?? string.Empty,
                     NorenTimeStamp = (uint)o.Time,
                     ExchTimeStamp = (uint)o.Time,
