@@ -195,6 +195,7 @@ namespace SyvaDex
                 view?.dbSymbol.SetScrip(scrip, true);
             else
                 view?.dbSymbol.ResetWatchScrip();
+            view?.txtLeg1Qty.SetScripInfo(scrip?.ScripInfo);
         }
 
         /// <summary>
@@ -226,8 +227,8 @@ namespace SyvaDex
             CurrentObItem = order;
             if (order.mwItem != null)
                 FillOrderEntry(order.mwItem, false);
-            // The book shows the product's long name; the form lists product codes.
-            SelectedProduct = ExchProd_Data.ConvertProduct(order.Product, NorenConstants.UFTDataForm.Code);
+            // The book shows the product's name, as the form's list holds it.
+            SelectedProduct = order.Product;
             SelectedOrderType = order.PriceType;
             SelectedOrderDur = order.OrdDuration;
             mktProtPerc = order.MktProtPerc.ToString();
@@ -385,6 +386,8 @@ namespace SyvaDex
 
             PlaceOrderParams order = new PlaceOrderParams();
             order.AcctId = view.dbClient.__getSelectedViewId();
+            if (string.IsNullOrEmpty(order.AcctId))
+                order.AcctId = NorenStores.entityStore.GetSelectedClientId();
             order.ExchSeg = Exchange;
             order.TradingSymbol = CurrentScrip?.Trading_Symbol;
             order.TransType = IsBuy ? Protos.OrderTransactionType_Constants.B : Protos.OrderTransactionType_Constants.S;
@@ -393,7 +396,7 @@ namespace SyvaDex
             if (isStop)
                 order.TriggerPrice = PriceConvertor.ConvertRupeesToPaisa(TriggerPrice, scripInfo);
             order.PriceType = SelectedOrderType;
-            order.Product = SelectedProduct;
+            order.Product = ExchProd_Data.ConvertProduct(SelectedProduct, NorenConstants.UFTDataForm.Code);
             order.OrdDuration = SelectedOrderDur;
             order.CustFirm = IsCli ? UFTConstants.CustFirmType.CLIENT : UFTConstants.CustFirmType.PRO;
             order.Amo = IsAMO;
