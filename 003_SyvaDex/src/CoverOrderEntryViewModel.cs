@@ -1277,7 +1277,7 @@ namespace SyvaDex
 
                 orderMarginElement.AcctId = coverOrderEntry.clmClients.__getSelectedViewId();
                 orderMarginElement.ExchSeg = Exchange;
-                orderMarginElement.Product = "CO";
+                orderMarginElement.Product = "H";
                 orderMarginElement.Token = scripInfo.Token;
 
                 orderMarginElement.PriceToFill = PriceConvertor.ConvertRupeesToPaisa(losAsString, scripInfo);
@@ -1328,7 +1328,7 @@ namespace SyvaDex
                     }
                 }
 
-                string logMsg = string.Format("{0}|{1}|{2}|{3}|{4}|{5}|{6}|{7}", Exchange, SelectedOrderType, ExchProd_Data.ConvertProduct("CO", MilaBex.NorenConstants.UFTDataForm.Segment), orderMarginElement.AcctId, Symbol, coverOrderEntry.txtQty.GetQtyValue(), losAsString, coverOrderEntry.txtStopLoss.Text);
+                string logMsg = string.Format("{0}|{1}|{2}|{3}|{4}|{5}|{6}|{7}", Exchange, SelectedOrderType, ExchProd_Data.ConvertProduct("H", MilaBex.NorenConstants.UFTDataForm.Segment), orderMarginElement.AcctId, Symbol, coverOrderEntry.txtQty.GetQtyValue(), losAsString, coverOrderEntry.txtStopLoss.Text);
                 OEVM.CheckMargin(orderMarginElement, logMsg);
             }
             catch (FormatException e)
@@ -1785,7 +1785,7 @@ namespace SyvaDex
                 newOrder.AcctId = coverOrderEntry.clmClients.__getSelectedViewId();
                 newOrder.QtyToFill = coverOrderEntry.txtQty.GetQtyValue();
                 newOrder.PriceToFill = PriceConvertor.ConvertRupeesToPaisa(losAsString, scripInfo);
-                newOrder.Product = "CO";
+                newOrder.Product = "H";
 
                 newOrder.BlPrice = (int)PriceConvertor.ConvertRupeesToPaisa(coverOrderEntry.txtStopLoss.Text, scripInfo);
                 newOrder.CustFirm = UFT_API_Bol.CM_CUSTOMERFIRM;

@@ -2391,10 +2391,12 @@ namespace SyvaDex.UFT_Stores
     }
 
     // Named by UFT_Stores/OrderBookViewModel.cs.
+    // The cover ("H") and bracket ("B") product codes, as the bulk order book and UFT_Helper name them: the order
+    // book sends a cover order's modify to the cover entry and a bracket order's to the bracket entry.
     internal static class UFT_IndTerms
     {
-        public const string sCNCA = "CNCA";
-        public const string sCNC = "CNC";
+        public const string sCNCA = "B";
+        public const string sCNC = "H";
     }
 
     // Named by UFT_Stores/ThemeStore.cs.

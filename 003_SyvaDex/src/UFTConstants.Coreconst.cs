@@ -125,7 +125,8 @@ namespace SyvaDex
         public const string BluHalt = nameof(BluHalt);
         public const string BluViewDirectEvent = nameof(BluViewDirectEvent);
         public const string BluViewDirectEvent_Put = nameof(BluViewDirectEvent_Put);
-        public const string BO_PRODUCT = nameof(BO_PRODUCT);
+        /// <summary>The bracket order's product code (the bulk order book's "B"), which the bracket entry sends.</summary>
+        public const string BO_PRODUCT = "B";
         public const string BrireniaLogStr = nameof(BrireniaLogStr);
         public const string BrokerProperty = nameof(BrokerProperty);
         public const string BSX = nameof(BSX);
