@@ -279,6 +279,80 @@ namespace FrontEnd.Tests.MilaBex
             Assert.True(NorenUtils.IsSuccesCode(end.Payload));
         }
 
+        /// <summary>
+        /// An order's updates and its recovery as the books read them: UFTClassParser takes a row's status from
+        /// GuiStatus, and the open book, modify, cancel and cancel all want it OPEN. Placed, then modified and
+        /// cancelled as the order book sends them.
+        /// </summary>
+        [Fact]
+        public void OrderUpdates_CarryTheStatusTheBooksShow_OpenUntilCancelled()
+        {
+            Login("CLI1", "Client@123");
+            Assert.True(OrderBroker.AddOrderSubscription("CLI1", false));
+            string open = NorenConstants.GetDescription(NorenConstants.OrderStatus.OPEN);
+            string cancelled = NorenConstants.GetDescription(NorenConstants.OrderStatus.CANCELLED);
+
+            Assert.True(new OrderBroker().PlaceNewOrder(Order("LMT", 245000), 0, "T5", "EQ"));
+            ulong number = Acked("order ack");
+            Assert.Equal(open, BookStatus(notify.Next<SafBroadcastParams>("placed")));
+            Assert.True(new OrderBroker().SendReqToModifyOrder(new ModifyOrderParams { NorenOrdNum = number, QtyToFill = 10, PriceToFill = 244000, PriceType = "LMT", OrdDuration = "DAY" }));
+            Acked("modify ack");
+            var modified = notify.Next<SafBroadcastParams>("modified");
+            Assert.True(new OrderBroker().CancelOrder(new CancelOrderParams { NorenOrdNum = number, OrdSrc = "OrdBook" }));
+            Acked("cancel ack");
+            var cancel = notify.Next<SafBroadcastParams>("cancelled");
+            var (recovered, _) = Collect<SafBroadcastParams>(cb => ReqBroker.Send_Order_RecoveryReq(cb, 1, null, 0));
+
+            Assert.Equal((open, 10L), (BookStatus(modified), modified.QtyToFill));
+            Assert.Equal(cancelled, BookStatus(cancel));
+            Assert.Equal(cancelled, BookStatus(Assert.Single(recovered)));
+        }
+
+        /// <summary>
+        /// The standard entry's products: its list holds the names UserData.BuildExchProducts makes of the codes
+        /// the server gives, and it sends each as its code (ExchProd_Data.ConvertProduct, UFTDataForm.Code), which
+        /// the stand-in takes. The order book sends a row's modify to the cover entry when its product (as
+        /// UFTClassParser names it) is UFT_IndTerms.sCNC's, to the bracket entry when it is sCNCA's.
+        /// </summary>
+        [Fact]
+        public void StandardEntryProducts_GoOutAsCodes_AndCoverAndBracketRowsAreToldApart()
+        {
+            Login("CLI1", "Client@123");
+            Assert.True(OrderBroker.AddOrderSubscription("CLI1", false));
+            var (products, _) = Collect<ProductInfo>(ReqBroker.SendReqToGetProductsInfo);
+            products.ForEach(global::SyvaDex.ExchProd_Data.PopulateProdInfo);
+            var rows = new List<(string Name, string Sent, bool Cover, bool Bracket)>();
+
+            foreach (var product in products.Where(p => p.ExchSegs.Contains("NSE")))
+            {
+                string name = global::SyvaDex.ExchProd_Data.ConvertProduct(product.Product, NorenConstants.UFTDataForm.Code);
+                var order = Order("LMT", 245000);
+                order.Product = global::SyvaDex.ExchProd_Data.ConvertProduct(name, NorenConstants.UFTDataForm.Code);
+                Assert.True(new OrderBroker().PlaceNewOrder(order, 0, name, "EQ"));
+                Acked(name);
+                string row = global::SyvaDex.ExchProd_Data.ConvertProduct(notify.Next<SafBroadcastParams>(name).Product, NorenConstants.UFTDataForm.LongForm);
+                rows.Add((name, order.Product, row == global::SyvaDex.ExchProd_Data.ConvertProduct(global::SyvaDex.UFT_Stores.UFT_IndTerms.sCNC, NorenConstants.UFTDataForm.Default),
+                    row == global::SyvaDex.ExchProd_Data.ConvertProduct(global::SyvaDex.UFT_Stores.UFT_IndTerms.sCNCA, NorenConstants.UFTDataForm.Default)));
+            }
+
+            Assert.Equal(new[] { ("Delivery", "CNC", false, false), ("Intraday", "MIS", false, false), ("CO", "H", true, false), ("BO", "B", false, true) }, rows);
+        }
+
+        /// <summary>The OrderAck of a place, modify or cancel and its end: the order number, once the stand-in took it.</summary>
+        ulong Acked(string what)
+        {
+            var ack = notify.Next<OrderAck>(what);
+            Assert.Equal(NorenConstants.STATUS_OK, ack.ReqStatus);
+            notify.Next<End>(what);
+            return ack.NorenOrdNum;
+        }
+
+        /// <summary>A row's status as UFTClassParser reads it (UIStatus, from GuiStatus); null when the update has none.</summary>
+        static string BookStatus(SafBroadcastParams update)
+        {
+            return update.ShouldSerializeGuiStatus() ? NorenConstants.GetDescription((NorenConstants.OrderStatus)update.GuiStatus) : null;
+        }
+
         /// <summary>Places the order and waits for its fill.</summary>
         void Filled(PlaceOrderParams order)
         {
