@@ -158,13 +158,13 @@ namespace MilaBex
             return Request<UserAuthKeyResponse>("Unblock user " + userId, NOREN_REQ_UNBLOCK_USER, user, callback, userId);
         }
 
-        /// <summary>A token for a hand-shake with another service (a web page, a partner's site) for the request given.</summary>
+        /// <summary>A token for a hand-shake with another service (a web page, a partner's site) for the request given; the reply is a UserDetails, the token in UserSessOtp.</summary>
         public static bool GetHandShakeToken(OnResponse callback, string request, string userId)
         {
             string user = string.IsNullOrEmpty(userId) ? UserId : userId;
             KeyFields fields = Keys(request);
             fields.SrcUserId = user;
-            return Request<KeyFields>("Hand-shake token", NOREN_REQ_HANDSHAKE_TOKEN, fields, callback, request);
+            return Request<UserDetails>("Hand-shake token", NOREN_REQ_HANDSHAKE_TOKEN, fields, callback, request);
         }
 
         #endregion

@@ -66,6 +66,8 @@ namespace OmsServer
         public long Price;
         /// <summary>T1 (next-day) quantity added to the holding (crAdHldngs, HoldingsService.cs).</summary>
         public long T1Quantity;
+        /// <summary>The part of Quantity held without a power of attorney: selling it needs an eDIS authorisation.</summary>
+        public long NonPoaQuantity;
 
         public bool Holds(ScripEntry scrip)
         {
@@ -161,6 +163,7 @@ namespace OmsServer
                     Scrips = List(f[3]).Select(s => s.Split(':')).Where(s => s.Length == 2).Select(s => (s[0], s[1])).ToList(),
                     Quantity = long.Parse(f[4], CultureInfo.InvariantCulture),
                     Price = Paise(f[5]),
+                    NonPoaQuantity = f.Length > 6 ? long.Parse(f[6], CultureInfo.InvariantCulture) : 0,
                 });
             }
             foreach (var f in Lines(dataDir, "news.txt", 9))

@@ -1,6 +1,8 @@
 // Stand-in for the trading servers (stubs/OmsServer): holdings. What each account held at the start
 // of the day comes from data/holdings.txt; what it sold of a holding today and what it bought for
-// delivery today (the next-day, BTST, part) come from the orders and fills of this run. Own code.
+// delivery today (the next-day, BTST, part) come from the orders and fills of this run. The hand-shake
+// token (crGtHndShkTkn) that the holdings' eDIS authorisation, and the terminal's web launches, ask for
+// before they open their page. Own code.
 using CozyMQ.LoadBalancing.Request;
 using OmsProtos;
 
@@ -9,6 +11,7 @@ namespace OmsServer
     public partial class TradingServer
     {
         public const string KeyHoldings = "crGtHldngs";
+        public const string KeyHandShakeToken = "crGtHndShkTkn";
 
         /// <summary>The product of margin-funded holdings; any other request gets the rest.</summary>
         public const string ProductMtf = "MTF";
@@ -18,6 +21,27 @@ namespace OmsServer
         void AddHoldingHandlers()
         {
             _handlers[KeyHoldings] = GetHoldings;
+            _handlers[KeyHandShakeToken] = HandShakeToken;
+        }
+
+        /// <summary>
+        /// KeyFields (the request: the page and what it is for, e.g. "session|admin:account"): one UserDetails of the
+        /// user the request names (KeyFields' SrcUserId) with a new token for it in UserSessOtp; an empty request is refused.
+        /// </summary>
+        void HandShakeToken(CozyServerRequest req)
+        {
+            WithUser(req, user =>
+            {
+                var ask = Read<KeyFields>(req);
+                if (string.IsNullOrEmpty(ask.Keys.FirstOrDefault()))
+                {
+                    Refuse(req, "no hand-shake request");
+                    return;
+                }
+                string userId = string.IsNullOrEmpty(ask.SrcUserId) ? user.UserId : ask.SrcUserId;
+                Write("hand-shake token for " + userId + ": " + ask.Keys[0]);
+                Answer(req, new[] { new UserDetails { UserId = userId, UserSessOtp = Guid.NewGuid().ToString("N") } });
+            });
         }
 
         /// <summary>
@@ -46,7 +70,7 @@ namespace OmsServer
                 var rows = new List<HoldingInfoParam>();
                 foreach (var h in held)
                 {
-                    var row = new HoldingInfoParam { Holdingdata = Holding(h.Account, h.Product, h.Isin, h.Scrips, h.Quantity) };
+                    var row = new HoldingInfoParam { Holdingdata = Holding(h.Account, h.Product, h.Isin, h.Scrips, h.Quantity, h.NonPoaQuantity) };
                     row.Holdingdata.UploadPrice = h.Price;
                     var first = Catalog.FindScrip(h.Scrips.FirstOrDefault().Exchange, h.Scrips.FirstOrDefault().Token);
                     if (first != null)
@@ -75,9 +99,12 @@ namespace OmsServer
             });
         }
 
-        static Holdings Holding(string account, string product, string isin, List<(string Exchange, string Token)> scrips, long quantity)
+        /// <summary>A holding of the quantity; nonPoa above zero: that much of it is held without a power of attorney (NpoaDispQty).</summary>
+        static Holdings Holding(string account, string product, string isin, List<(string Exchange, string Token)> scrips, long quantity, long nonPoa = 0)
         {
             var holding = new Holdings { AcctId = account, Product = product, Isin = isin, HoldingQty = quantity, DpHoldingQty = quantity };
+            if (nonPoa > 0)
+                holding.NpoaDispQty = nonPoa;
             holding.ExchSegs.AddRange(scrips.Select(s => s.Exchange));
             holding.Tokens.AddRange(scrips.Select(s => s.Token));
             return holding;

@@ -31,7 +31,7 @@ namespace OmsServer
                 lock (Catalog.Holdings)
                     held = Catalog.Holdings.Where(h => user.Accounts.Contains(h.Account)
                         && ((!string.IsNullOrEmpty(p.InteropKey) && h.Isin == p.InteropKey) || h.Scrips.Any(scrips.Contains))).ToList();
-                Answer(req, held.Select(h => new HoldingInfoParam { Holdingdata = Holding(h.Account, h.Product, h.Isin, h.Scrips, h.Quantity) }));
+                Answer(req, held.Select(h => new HoldingInfoParam { Holdingdata = Holding(h.Account, h.Product, h.Isin, h.Scrips, h.Quantity, h.NonPoaQuantity) }));
             });
             _handlers[KeyConvertHolding] = ConvertHolding;
         }
