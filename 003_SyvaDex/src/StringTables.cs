@@ -1161,7 +1161,7 @@ namespace SyvaDex
         public const string PriceType_MKT = MilaBex.NorenConstants.PriceTypeMarket;
         public const string Day = MilaBex.NorenConstants.OrderDurationDAY;
         public const string USER_ADD = nameof(USER_ADD);
-        public const string USER_DELETE = nameof(USER_DELETE);
+        public const string USER_DELETE = nameof(MilaBex.NorenConstants.ReqType.DELETE);
         public const string PLEA_SELECTACCOUNT = nameof(PLEA_SELECTACCOUNT);
         public const string NFO_TREEROOTSUFFIX = nameof(NFO_TREEROOTSUFFIX);
         public const string DELEXCH = ",";

@@ -135,7 +135,9 @@ namespace MilaBex
         public const string NSECO = "NCO";
         public const string stgs = "#";
         public static readonly string[] StrAllOrderTypes = { "LMT", "MKT", "SL-LMT", "SL-MKT" };
-        public static readonly string[] StrUserPrivilege = { "Admin", "Region", "Branch", "Dealer", "Client" };
+        // The privilege names of the dealer details, by privilege code - 1 (UserPrev: 1 Admin ... 5 Client, 6 Dealer),
+        // as the window maps them both ways.
+        public static readonly string[] StrUserPrivilege = { "Admin", "Region", "Branch", "Group", "Client", "Dealer" };
 
         public enum ExchSeg
         {
