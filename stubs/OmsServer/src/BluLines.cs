@@ -54,7 +54,7 @@ namespace OmsServer
                 lock (_baskets)
                 {
                     line = BluTarget(basket, p, 1);
-                    long filled = line != null && _bluFills.TryGetValue(line, out var f) ? f.Qty : 0;
+                    long filled = line != null ? BluFilledQty(basket, line) : 0;
                     if (line == null || BluLineCancelled(line))
                         error = BluIds(p, 1) + (line == null ? " not found" : " is cancelled and cannot be modified");
                     else if (p.QtyToFill > 0 && p.QtyToFill < filled)
@@ -100,7 +100,7 @@ namespace OmsServer
                         error = BluIds(p, level) + (target == null ? " not found" : " is already cancelled");
                     else
                     {
-                        long filled = _bluFills.TryGetValue(target, out var f) ? f.Qty : 0;
+                        long filled = BluFilledQty(basket, target);
                         target.CancelledQty = Math.Max(0, target.QtyToFill - filled);
                         if (!string.IsNullOrEmpty(p.CancelledBy))
                             target.CancelledBy = p.CancelledBy;

@@ -44,8 +44,8 @@ namespace OmsServer
                     var filled = target != null && _bluFills.TryGetValue(target, out var f) ? f : default;
                     if (target == null)
                         error = ids + " not found";
-                    else if (p.QtyToFill <= 0 || p.QtyToFill > target.QtyToFill - filled.Qty - target.CancelledQty)
-                        error = "fill of " + p.QtyToFill + " on " + ids + " exceeds its unfilled " + (target.QtyToFill - filled.Qty - target.CancelledQty);
+                    else if (p.QtyToFill <= 0 || p.QtyToFill > target.QtyToFill - BluFilledQty(basket, target) - target.CancelledQty)
+                        error = "fill of " + p.QtyToFill + " on " + ids + " exceeds its unfilled " + (target.QtyToFill - BluFilledQty(basket, target) - target.CancelledQty);
                     else
                     {
                         long price = p.ShouldSerializePriceToFill() ? p.PriceToFill : target.PriceToFill;

@@ -290,6 +290,7 @@ namespace OmsServer
                         bcast.SubLineOwnerUserId = line.SubLineOwnerUserId;
                 }
                 AddBluFills(bcast, o);
+                AddBluOrders(bcast, basket, line);
                 AddBluState(bcast, o, line != null);
                 return bcast;
             }

@@ -30,6 +30,8 @@ namespace OmsServer
         public string OrdSrc;
         /// <summary>The algo that placed the order (PlaceOrderParams.AlgoName), else null.</summary>
         public string AlgoName;
+        /// <summary>The basket (BLU) line the order works: placed with these ids, or linked to it; else 0.</summary>
+        public ulong BasketOrderId, LineOrderId, SubLineOrderId;
         public long Quantity;
         public long Price;
         public long TriggerPrice;
@@ -76,6 +78,14 @@ namespace OmsServer
         {
             lock (_lock)
                 return _orders.FirstOrDefault(o => o.OrderNumber == orderNumber);
+        }
+
+        /// <summary>The orders that work the basket, or of it the line (a line id given), or the sub-line (a sub-line id given).</summary>
+        public List<OrderEntry> OrdersOfBasket(ulong basketOrderId, ulong lineOrderId, ulong subLineOrderId)
+        {
+            lock (_lock)
+                return _orders.Where(o => o.BasketOrderId == basketOrderId && (lineOrderId == 0 || o.LineOrderId == lineOrderId)
+                    && (subLineOrderId == 0 || o.SubLineOrderId == subLineOrderId)).ToList();
         }
 
         /// <summary>Fills the rest of the order at price; the order is then complete.</summary>

@@ -74,6 +74,7 @@ namespace OmsServer
                 Remarks = p.OrdRemarks,
                 OrdSrc = p.OrdSrc,
                 AlgoName = p.AlgoName,
+                BasketOrderId = p.BasketOrderId, LineOrderId = p.LineOrderId, SubLineOrderId = p.SubLineOrderId,
                 Quantity = p.QtyToFill,
                 Price = p.PriceToFill,
                 TriggerPrice = p.TriggerPrice,
@@ -311,6 +312,7 @@ namespace OmsServer
                 order.History.Add(update);
             Push(TopicOrderUpdate, order, Bytes(update));
             PushCnt(TopicCntOrder, order, Bytes(update));
+            PushBluOrder(order);
         }
 
         void PushFill(FillEntry fill)
@@ -339,7 +341,7 @@ namespace OmsServer
             lock (o)
             {
                 var user = Catalog.Users.TryGetValue(o.UserId, out var u) ? u : null;
-                return new SafBroadcastParams
+                var update = new SafBroadcastParams
                 {
                     NorenOrdNum = o.OrderNumber,
                     UserId = o.UserId,
@@ -371,6 +373,8 @@ namespace OmsServer
                     ExchTimeStamp = (uint)o.Time,
                     ExchOrdNum = "X" + o.OrderNumber,
                 };
+                AddBluIds(update, o);
+                return update;
             }
         }
 

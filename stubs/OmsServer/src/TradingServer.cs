@@ -70,6 +70,7 @@ namespace OmsServer
             AddTriggerOrderHandlers();
             AddRiskBlockHandlers();
             AddBluAlertHandlers();
+            AddBluOrderHandlers();
         }
 
         public void Start(int port)

@@ -24,6 +24,7 @@ namespace FrontEnd.Tests.NorenBluApi
         readonly TradingServer server;
         readonly NorenApiMain api;
         readonly NorenBluApiMain blu;
+        readonly LoginNotify notify = new LoginNotify();
         readonly BlockingCollection<BluBroadcastParams> broadcasts = new BlockingCollection<BluBroadcastParams>();
 
         sealed class LoginNotify : NorenApiNotify
@@ -35,6 +36,14 @@ namespace FrontEnd.Tests.NorenBluApi
                 if (response != null)
                     Login.TrySetResult(response);
             }
+
+            public readonly BlockingCollection<OrderAck> Acks = new BlockingCollection<OrderAck>();
+
+            public override void OnPlaceOrderResponse(OrderAck response, bool isEndOfResponse, byte[] echoBack = null, byte[] payload = null)
+            {
+                if (response != null)
+                    Acks.Add(response);
+            }
         }
 
         public BluBrokerTests()
@@ -43,7 +52,6 @@ namespace FrontEnd.Tests.NorenBluApi
             server.Start(0);
             string port = server.Port.ToString();
             NorenUtils._set_GetConfigData(key => key == NorenConstants.CONFIG_SERVER_PORT ? port : null);
-            var notify = new LoginNotify();
             api = new NorenApiMain("BluTest", notify, User, false);
             Assert.True(api.CreateConnection());
             Assert.True(ReqBroker.SendLogin(User, "Dealer@123", string.Empty));
@@ -390,6 +398,64 @@ namespace FrontEnd.Tests.NorenBluApi
             Assert.Equal(placed.OiId, alerts.Single().OiId);
             Assert.Equal(1600, alerts[0].AlertValue1);
             Assert.True(NorenUtils.IsSuccesCode(end));
+        }
+
+        /// <summary>Places a limit (at 1500) or market buy of INFY for ACC1, on the basket's line when ids are given; gives its order number.</summary>
+        ulong PlaceOrder(string priceType, long qty, ulong basketOrderId = 0, ulong lineOrderId = 0)
+        {
+            var order = new PlaceOrderParams { AcctId = "ACC1", ExchSeg = "NSE", TradingSymbol = "INFY-EQ", TransType = "B", PriceType = priceType,
+                QtyToFill = qty, PriceToFill = priceType == "MKT" ? 0 : 150000, Product = "CNC", OrdDuration = "DAY" };
+            if (basketOrderId != 0)
+                (order.BasketOrderId, order.LineOrderId) = (basketOrderId, lineOrderId);
+            Assert.True(new OrderBroker().PlaceNewOrder(order, 0, "L", "EQ"));
+            Assert.True(notify.Acks.TryTake(out var ack, Timeout), "no order ack");
+            Assert.Equal(NorenConstants.STATUS_OK, ack.ReqStatus);
+            return ack.NorenOrdNum;
+        }
+
+        /// <summary>
+        /// The place-line window's orders (swPlcOrd with the line's ids): the line is pushed, and
+        /// loaded in the line book, with what they place and what they filled.
+        /// </summary>
+        [Fact]
+        public void OrdersOnALine_LineCarriesPlacedAndFilledQuantity()
+        {
+            ulong id = CreateBasket();
+            ulong line = CreateLine(id);
+            PlaceOrder("LMT", 20, id, line);
+            PlaceOrder("MKT", 10, id, line);
+
+            var cast = NextBroadcast(b => b.LineOrderId == line && b.TotalFillQty == 10);
+            Assert.Equal((30L, 10L, 148025L), (cast.PlacedQty, cast.UnplacedQty, cast.FillAvgPrice));
+            var (lines, _) = Collect<BluBroadcastParams>(cb => BluReqBroker.BluGetLineUserDetails(cb, null, null, User));
+            Assert.Equal((30L, 10L, 30L), (lines.Single().PlacedQty, lines[0].TotalFillQty, lines[0].TotalUnfillQty));
+        }
+
+        /// <summary>
+        /// The order link window's link and the order book's unlink of an order: it goes onto the
+        /// line (pushed under Blu_Linking, the line with its quantity placed) and off it again
+        /// (Blu_UnLinking); a second unlink is rejected.
+        /// </summary>
+        [Fact]
+        public void LinkAndUnlinkOrder_MovesItOnAndOffTheLine()
+        {
+            var links = new BlockingCollection<(BluLinkOrdnum Link, bool Linked)>();
+            blu.OnBluLinkUpdate = (message, key) => links.Add(((BluLinkOrdnum)message, true));
+            blu.OnBluUnlinkUpdate = (message, key) => links.Add(((BluLinkOrdnum)message, false));
+            Assert.True(BluOrdBroker.AddBluLinkingSub() && BluOrdBroker.AddBluUnLinkingSub());
+            var link = Basket(CreateBasket());
+            link.LineOrderId = CreateLine(link.BasketOrderId);
+            link.NorenOrdNum = PlaceOrder("LMT", 20);
+
+            Assert.Equal(TradingServer.StatusBluOk, Collect<BasketOrderAck>(cb => BluReqBroker.LinkOrderToBlu(link, cb, "link")).Rows.Single().ReqStatus);
+            Assert.True(links.TryTake(out var linked, Timeout), "no link pushed");
+            Assert.Equal((link.NorenOrdNum, link.LineOrderId, true), (linked.Link.NorenOrdNum, linked.Link.LineOrderId, linked.Linked));
+            Assert.Equal(20L, NextBroadcast(b => b.LineOrderId == link.LineOrderId && b.ShouldSerializePlacedQty()).PlacedQty);
+
+            Assert.Equal(TradingServer.StatusBluOk, Collect<BasketOrderAck>(cb => BluReqBroker.UnLinkOrderToBlu(link, cb, "unlink")).Rows.Single().ReqStatus);
+            Assert.True(links.TryTake(out var unlinked, Timeout), "no unlink pushed");
+            Assert.Equal((link.NorenOrdNum, false), (unlinked.Link.NorenOrdNum, unlinked.Linked));
+            Assert.Equal(TradingServer.StatusBluLinkRejected, Collect<BasketOrderAck>(cb => BluReqBroker.UnLinkOrderToBlu(link, cb, "unlink")).Rows.Single().ReqStatus);
         }
 
         /// <summary>Sends with an OnResponse that collects the replies; gives them and the end's status trailer.</summary>
