@@ -112,6 +112,7 @@ namespace SyvaDex
         public void SetView(BluBook W)
         {
             BluBookWindow = W;
+            CreatePanels();
         }
 
         /// <summary>

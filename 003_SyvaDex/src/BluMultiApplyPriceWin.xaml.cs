@@ -21,6 +21,7 @@ namespace SyvaDex
                 NorenStores.bluMultiApplyPriceViewModel = new BluMultiApplyPriceViewModel();
             }
             NorenStores.bluMultiApplyPriceViewModel.SetWindow(this);
+            NorenStores.bluMultiApplyPriceViewModel.PersistBookFilteringData();
             this.DataContext = NorenStores.bluMultiApplyPriceViewModel;
 
             LayoutManager.Register("BluMultiApplyPriceWin_Bid", Table_Bid);

@@ -42,9 +42,9 @@ namespace SyvaDex
             }
 
             // Both logical and keyboard focus are set so typing replaces the selected buy price.
-            FocusManager.SetFocusedElement(this, BuyPriceEdit);
-            Keyboard.Focus(BuyPriceEdit);
-            BuyPriceEdit.SelectAll();
+            FocusManager.SetFocusedElement(this, txtPrice);
+            Keyboard.Focus(txtPrice);
+            txtPrice.SelectAll();
         }
     }
 }

@@ -144,6 +144,7 @@ namespace SyvaDex
         public void SetLineBookWindow(LineBook pLineBookWin)
         {
             this.targetwin = pLineBookWin;
+            this.CreateLineBookPanels();
         }
 
         /// <summary>

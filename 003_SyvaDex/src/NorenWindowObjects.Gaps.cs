@@ -28,8 +28,10 @@ namespace SyvaDex
                         (BrineLor.MnMnlFil, typeof(BluManualFillWin)),
                         // The Blu and line books' reassignment of lines.
                         (BrineLor.Reassignlinesheader, typeof(ReassignBLUWin)),
-                        // The Blu book's scrip alert of a basket.
-                        (BrineLor.BluScripAlert__, typeof(BluCreateScripAlert)),
+                        // The Blu book's scrip alert of a basket and the line book's of a line: the scrip
+                        // alert window, which takes the row's scrip (the Blu alert window takes only alerts).
+                        (BrineLor.BluScripAlert__, typeof(CreateScripAlertWin)),
+                        ("BookMultiAlertsCommand", typeof(CreateScripAlertWin)),
                         // The Blu book's "multi apply price" of several baskets (cmdMultiApplyPrice: the list
                         // of baskets); its multi modify price opens BluMultiModifyPrice (BluActions.ShowWindow).
                         (BrineLor.ExeMultiPriceModify, typeof(BluMultiApplyPriceWin)),

@@ -505,7 +505,8 @@ namespace SyvaDex
         public const string ablb = nameof(ablb);
         public const string ablk = nameof(ablk);
         public const string ablo = nameof(ablo);
-        public const string ablu = nameof(ablu);
+        // The buy side of a BLU book or line book row (its TransType, the screen text), as the multi apply price compares it.
+        public const string ablu = "BUY";
         public const string ably = nameof(ably);
         public const string ablz = nameof(ablz);
         public const string acla = nameof(acla);

@@ -210,14 +210,25 @@ namespace SyvaDex.UFT_Stores
         }
 
         /// <summary>
-        /// Sends the alert command of each selected line (the alert window opens per line).
-        /// alertType names the kind of alert; fromBasket marks a call from the basket book.
+        /// Opens the Blu alert window on the selected lines, as the Blu book's Blu scrip alert
+        /// does on its baskets (OpenBluBookViewModel.cmdBluScripAlert_Executed). alertType names
+        /// the kind of alert; fromBasket marks a call from the basket book.
         /// </summary>
         public void SendMultiAlertsFromLineBookSelected(IEnumerable<LineBookItem> lines, string alertType, bool fromBasket)
         {
-            if (lines == null) return;
-            foreach (LineBookItem line in lines.Where(l => l != null).ToList())
-                NorenStores.uft_GCommands.acig("BookMultiAlertsCommand", line);
+            List<LineBookItem> selected = lines?.Where(l => l != null).ToList();
+            if (selected == null || selected.Count == 0)
+            {
+                UFT_Helper.ShowMessageBox(App.MainWindow, BrineLor.Error, BrineLor.SelectBsktAlert, NorenConstants.IconType.Hand);
+                return;
+            }
+            if (NorenStores.bluScripAlertVM == null)
+                NorenStores.bluScripAlertVM = new BluScripAlertVM();
+            NorenStores.uft_GCommands.acig(BrineLor.BluAlAct, null);
+            NorenStores.bluScripAlertVM.ClearAllValuesOnBluScreen();
+            NorenStores.bluScripAlertVM.WinTitle = BrineLor.Blusafs;
+            foreach (LineBookItem line in selected)
+                NorenStores.bluScripAlertVM.ReceiveSelectedItems(null, line);
         }
 
         /// <summary>
