@@ -57,29 +57,38 @@ public sealed partial class App : Application
         EventManager.RegisterClassHandler(typeof(System.Windows.UIElement), System.Windows.Input.AccessKeyManager.AccessKeyPressedEvent, new System.Windows.Input.AccessKeyPressedEventHandler(this.OnAccessKeyPressed));
         try
         {
-            CultureInfo cultureInfo = new CultureInfo(n.cor(-184302493));
-            cultureInfo.DateTimeFormat.AbbreviatedMonthNames = new string[13]
+            // The culture step stands alone: its failure (a culture name the system does not know)
+            // leaves the start-up steps after it to run.
+            try
             {
-                n.cor(-184302465),
-                n.cor(-184302583),
-                n.cor(-184302589),
-                n.cor(-184302563),
-                n.cor(-184302569),
-                n.cor(-184302559),
-                n.cor(-184302533),
-                n.cor(-184302539),
-                n.cor(-184302129),
-                n.cor(-184302119),
-                n.cor(-184332577),
-                n.cor(-184302125),
-                string.Empty
-            };
-            cultureInfo.DateTimeFormat.AbbreviatedMonthGenitiveNames = cultureInfo.DateTimeFormat.AbbreviatedMonthNames;
-            Thread.CurrentThread.CurrentCulture = cultureInfo;
-            Thread.CurrentThread.CurrentUICulture = cultureInfo;
-            CultureInfo.DefaultThreadCurrentCulture = cultureInfo;
-            CultureInfo.DefaultThreadCurrentUICulture = cultureInfo;
-            FrameworkElement.LanguageProperty.OverrideMetadata(typeof(FrameworkElement), new FrameworkPropertyMetadata(XmlLanguage.GetLanguage(CultureInfo.CurrentCulture.IetfLanguageTag)));
+                CultureInfo cultureInfo = new CultureInfo(n.cor(-184302493));
+                cultureInfo.DateTimeFormat.AbbreviatedMonthNames = new string[13]
+                {
+                    n.cor(-184302465),
+                    n.cor(-184302583),
+                    n.cor(-184302589),
+                    n.cor(-184302563),
+                    n.cor(-184302569),
+                    n.cor(-184302559),
+                    n.cor(-184302533),
+                    n.cor(-184302539),
+                    n.cor(-184302129),
+                    n.cor(-184302119),
+                    n.cor(-184332577),
+                    n.cor(-184302125),
+                    string.Empty
+                };
+                cultureInfo.DateTimeFormat.AbbreviatedMonthGenitiveNames = cultureInfo.DateTimeFormat.AbbreviatedMonthNames;
+                Thread.CurrentThread.CurrentCulture = cultureInfo;
+                Thread.CurrentThread.CurrentUICulture = cultureInfo;
+                CultureInfo.DefaultThreadCurrentCulture = cultureInfo;
+                CultureInfo.DefaultThreadCurrentUICulture = cultureInfo;
+                FrameworkElement.LanguageProperty.OverrideMetadata(typeof(FrameworkElement), new FrameworkPropertyMetadata(XmlLanguage.GetLanguage(CultureInfo.CurrentCulture.IetfLanguageTag)));
+            }
+            catch (Exception ex)
+            {
+                UFT_Helper.LogException(ex);
+            }
             if (!Directory.Exists(UFTConstants.USER_FOLDERPATH))
             {
                 Directory.CreateDirectory(UFTConstants.USER_FOLDERPATH);
