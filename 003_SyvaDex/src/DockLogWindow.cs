@@ -20,7 +20,8 @@ namespace SyvaDex
             TabCaptionWidth = 30;
             ItemHeight = new System.Windows.GridLength(140);
             Caption = n.cor(-184480153);
-            Name = n.cor(-184480225);
+            // The panel's Name must be an identifier (WPF refuses a hidden text such as "#..."): it takes its type's name.
+            Name = nameof(DockLogWindow);
             TabCaptionWidth = 30;
             ItemHeight = new System.Windows.GridLength(140);
             AllowDockToCurrentItem = true;

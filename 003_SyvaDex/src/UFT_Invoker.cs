@@ -112,7 +112,8 @@ namespace SyvaDex
                 object Control = UFT_VWap.ChartView(Params);
                 if (Control is UFT_DockWindow)
                 {
-                    InvokeDockWindow(Control as UFT_DockWindow, (Control as UFT_DockWindow).WinCaption.ToString(), null);
+                    // The host's VWAP panel has no caption of its own: it docks under its type's name.
+                    InvokeDockWindow(Control as UFT_DockWindow, ((UFT_DockWindow)Control).WinCaption ??= Control.GetType().Name, null);
                 }
             }
         }
@@ -1166,7 +1167,8 @@ namespace SyvaDex
                     wins = new WebCharts();
                     wins.Caption = strCaption;
                     wins.WinCaption = strCaption;
-                    wins.Name = strname;
+                    // An identifier (the caption, made of caption texts, is none): the type's name, as InvokeDockWindow names a panel.
+                    wins.Name = nameof(WebCharts);
                     wins.AllowDockToCurrentItem = true;
                     wins.AllowDockToDocumentGroup = true;
                     wins.CaptionLocation = CaptionLocation.Top;
@@ -1291,7 +1293,8 @@ namespace SyvaDex
                     wins = new WebLnkInternalBrwser();
                     wins.Caption = strCaption;
                     wins.WinCaption = strCaption; 
-                    wins.Name = strname;
+                    // An identifier (the caption, made of caption texts, is none): the type's name, as InvokeDockWindow names a panel.
+                    wins.Name = nameof(WebLnkInternalBrwser);
                     wins.AllowDockToCurrentItem = true;
                     wins.AllowDockToDocumentGroup = true;
                     wins.CaptionLocation = CaptionLocation.Top;
@@ -1485,8 +1488,9 @@ namespace SyvaDex
                 // is replaced by it.
                 if (!NorenStores.HashdocWindow.ContainsKey(strCaption))
                 {
-                    //To set the docking name of the window
-                    string strname = Regex.Replace(strCaption, @"\s", string.Empty);
+                    // The docking name of the window: an identifier, which a caption ("Chart 1 NSE .. RELIANCE-EQ",
+                    // a hidden text) is not, so the panel is named after its type; the caption stays its key.
+                    string strname = wb.GetType().Name;
 
                     wb.Caption = strCaption;
                     ((System.Windows.FrameworkElement)(wb)).Name = strname;
