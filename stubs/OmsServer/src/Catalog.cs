@@ -210,7 +210,8 @@ namespace OmsServer
             foreach (string line in File.ReadAllLines(path))
             {
                 string text = line.Trim();
-                if (text.Length == 0 || text.StartsWith("#"))
+                // A comment is "#" and a space (or "#" alone): a field may start with a hidden-string placeholder ("#-184455689...").
+                if (text.Length == 0 || text == "#" || text.StartsWith("# "))
                     continue;
                 string[] f = text.Split('|').Select(s => s.Trim()).ToArray();
                 if (f.Length >= fields)
