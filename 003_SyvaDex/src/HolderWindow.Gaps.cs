@@ -15,12 +15,13 @@ public sealed partial class HolderWindow
 
     /// <summary>
     /// Makes the host a tool window of the main window: owned by it (minimized and closed with it)
-    /// and kept out of the task bar.
+    /// and kept out of the task bar. One built at start-up (the spot rates', with the view models)
+    /// has no owner: the main window is not shown yet, and WPF refuses an owner that never was.
     /// </summary>
     public void SetupWindow()
     {
-        if (Owner == null && Application.Current?.MainWindow != null && Application.Current.MainWindow != this)
-            Owner = Application.Current.MainWindow;
+        if (Owner == null && NorenStores.NorenWindows.mainWindow?.IsLoaded == true)
+            Owner = NorenStores.NorenWindows.mainWindow;
         ShowInTaskbar = false;
     }
 }

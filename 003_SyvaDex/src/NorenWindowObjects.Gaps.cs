@@ -160,9 +160,6 @@ namespace SyvaDex
                         (SyvaDex.UFT_Windows.MS.constNotifications, typeof(SyvaDex.UFT_Windows.NotificationWin)),
                         // The status bar's OpenLogs names the docked log window's InstanceName.
                         (n.cor(-184480144), typeof(DockLogWindow)),
-                        // The Blu store's default row colours, once set (LoadDefaultBluColors): the
-                        // colour customisation window that shows them.
-                        ("Color-FileHasChanged", typeof(UserColorCustomize)),
                         // The holdings book's add and modify of a holding and of a T1 holding
                         // (REDHoldingsViewModel.OnAddHoldings / OnAddT1Holdings / OnModify...).
                         ("Authorized45", typeof(AddHoldingsWindow)),
