@@ -1,5 +1,5 @@
 // Stand-in for the trading servers (stubs/OmsServer): login and logout (told to the LOGN_MSG and
-// LOGT_MSG subscribers), and the start-up requests of the terminal (role info, products, clients,
+// LOGT_MSG subscribers), the password check of a locked terminal, and the start-up requests of the terminal (role info, products, clients,
 // config data, online users, risk profiles and rules, scrips per exchange, the earlier authenticator
 // key), answered from the data files. Own code.
 using CozyMQ.LoadBalancing.Request;
@@ -13,6 +13,7 @@ namespace OmsServer
         // The request keys the API layer (MilaBex NorenConstants) sends them under.
         public const string KeyLogin = "crAuthUsr";
         public const string KeyLogout = "crLgOutUsr";
+        public const string KeyValidatePassword = "crValUsrPwd";
         public const string KeyRoleInfo = "crRlsGt";
         public const string KeyRoleNames = "crRlsGtKys";
         public const string KeyProducts = "slPrdGtLst";
@@ -42,6 +43,7 @@ namespace OmsServer
         {
             _handlers[KeyLogin] = Login;
             _handlers[KeyLogout] = Logout;
+            _handlers[KeyValidatePassword] = ValidatePassword;
             _handlers[KeyRoleInfo] = RoleInfo;
             _handlers[KeyRoleNames] = req => WithUser(req, user => Answer(req, new[] { RoleNames(user) }));
             _handlers[KeyProducts] = req => WithUser(req, user => Answer(req, Catalog.Products.Where(p => user.Products.Contains(p.Product)).Select(ProductInfo)));
@@ -91,6 +93,26 @@ namespace OmsServer
             req.End(reply.ReqStatus == StatusOk ? Trailer(CodeOk, StatusOk) : Trailer(CodeError, reply.ReqStatus));
             if (reply.ReqStatus == StatusOk)
                 Notify(TopicLogin, reply);
+        }
+
+        /// <summary>
+        /// UserDetails with the user id and the password AES-encrypted under the user id, as the
+        /// login sends them (the terminal's unlock): a UserAuthKeyResponse, ReqStatus Ok for the
+        /// password of the user logged in on this connection; a wrong password, or another user,
+        /// gets the login's refusal as ReqStatus and the trailer 1.
+        /// </summary>
+        void ValidatePassword(CozyServerRequest req)
+        {
+            WithUser(req, user =>
+            {
+                var p = Read<UserDetails>(req);
+                string password = AesGcm256.AES_DECRYPT(p.LoginPassword, p.UserId ?? string.Empty);
+                bool right = user.UserId.Equals(p.UserId, StringComparison.OrdinalIgnoreCase) && user.Password == password;
+                var reply = new UserAuthKeyResponse { ReqStatus = right ? StatusOk : StatusBadLogin };
+                Write("password check " + p.UserId + ": " + reply.ReqStatus);
+                req.Respond(Bytes(reply));
+                req.End(right ? Trailer(CodeOk, StatusOk) : Trailer(CodeError, reply.ReqStatus));
+            });
         }
 
         /// <summary>KeyFields (user): ends the user's session on this connection; the answer is the end marker only.</summary>

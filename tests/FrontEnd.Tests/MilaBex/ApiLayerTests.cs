@@ -97,6 +97,59 @@ namespace FrontEnd.Tests.MilaBex
             }
         }
 
+        /// <summary>
+        /// The lock's unlock (UnlockUFTViewModel) sends the typed password as the login does: the
+        /// logged-in user's right password unlocks, a wrong one is refused.
+        /// </summary>
+        [Fact]
+        public void ValidatePassword_RefusesWrongPassword_AcceptsRightOne()
+        {
+            Login("CLI1", "Client@123");
+
+            var (wrong, wrongEnd) = Collect<UserAuthKeyResponse>(cb => ReqBroker.SendValidatePassword(cb, "CLI1", "Wrong@123"));
+            var (right, rightEnd) = Collect<UserAuthKeyResponse>(cb => ReqBroker.SendValidatePassword(cb, "CLI1", "Client@123"));
+
+            Assert.NotEqual(NorenConstants.STATUS_OK, Assert.Single(wrong).ReqStatus);
+            Assert.False(NorenUtils.IsSuccesCode(wrongEnd.Payload));
+            Assert.Equal(NorenConstants.STATUS_OK, Assert.Single(right).ReqStatus);
+            Assert.True(NorenUtils.IsSuccesCode(rightEnd.Payload));
+        }
+
+        /// <summary>
+        /// The user's role as LoginHelper asks for it: its items hold the rule names the start-up
+        /// checks under hidden names, as the hidden-string stand-in gives them (order, trade and
+        /// OFS recovery, the BLU module, its baskets and lines, position alerts, net positions).
+        /// </summary>
+        [Fact]
+        public void RoleInfo_GrantsTheHiddenStartupRules()
+        {
+            Login("CLI1", "Client@123");
+
+            var (roles, _) = Collect<RoleData>(cb => ReqBroker.SendRequestToGetRoleInfo("CLIENT", "role", cb));
+
+            var items = Assert.Single(roles).RoleItems.Select(i => i.Item).ToHashSet();
+            foreach (int id in new[] { -184478126, -184478086, -184478098, -184455534, -184456887, -184413480, -184458093, -184455571, -184455655 })
+                Assert.Contains(global::SyvaDex.n.cor(id), items);
+        }
+
+        /// <summary>
+        /// The privilege's config as LoginHelper asks for it (name: the privilege, group: a hidden
+        /// name and the privilege) carries the algo permission under its hidden name, in the form
+        /// UserData.ReadAdditionalConfig splits: algo, then its exchanges.
+        /// </summary>
+        [Fact]
+        public void PrivilegeConfig_CarriesTheAlgoPermission()
+        {
+            Login("CLI1", "Client@123");
+            string priv = NorenConstants.GetDescription(NorenConstants.UserPrev.CLIENT);
+
+            var (items, _) = Collect<ConfigData>(cb => ReqBroker.GetConfigData(cb, priv, global::SyvaDex.n.cor(-184455689) + priv, string.Empty));
+
+            var algos = Assert.Single(items, i => i.Name == global::SyvaDex.StringPool.Text(-184044227)).Data.Split('|')
+                .Select(entry => entry.Split(':')).ToDictionary(parts => parts[0], parts => parts[1].Split('^'));
+            Assert.Contains("NSE", algos["TWAP"]);
+        }
+
         [Fact]
         public void ScripsRequest_GivesOneFramePerScrip_ThenEndMarker()
         {
