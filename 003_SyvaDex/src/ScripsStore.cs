@@ -137,6 +137,9 @@ namespace SyvaDex
 			{
 				Scripdetails update = Updates[i];
 				UpdateMarketFeed(update, false);
+				// The windows that watch the scrip through FeedScripWatcher (snap quotes, ladder)
+				// subscribed on this topic too.
+				FeedScripWatcher.UpdateScrips(update);
 				NorenStores.norenLinkStore.OnScripDetails(update);
 			}
 		}

@@ -17,8 +17,8 @@ namespace SyvaDex
     {
 
         /// <summary>
-        /// Nothing in this class starts this timer, so OnReceivedDepthTick runs only after outside
-        /// code calls Start on it; it ticks on the UI thread every 500 ms.
+        /// Started when a scrip's depth is subscribed (Depth_ScripSubscribe); it ticks on the UI
+        /// thread every 500 ms.
         /// </summary>
         DispatcherTimer updateDepthTimer = new DispatcherTimer();
         public _20DepthViewModel()
@@ -325,6 +325,8 @@ namespace SyvaDex
             }
            
             Currentdepth = current;
+            Depth_SetCurrentScrip(current);
+            updateDepthTimer.Start();
         }
 
         /// <summary>
