@@ -187,13 +187,13 @@ public sealed class IndexWatchViewModel : BaseWinViewModel
     {
         // NSE and BSE are requested first and skipped in the loop below, so each exchange is asked
         // only once.
-        ReqBroker.GetIndicesForExch(ExchangeSegments.NSE, (r, end, e, p) => { if (r is Indexdata d) OnIndexReceived(d); });
-        ReqBroker.GetIndicesForExch(ExchangeSegments.BSE, (r, end, e, p) => { if (r is Indexdata d) OnIndexReceived(d); });
+        ReqBroker.GetIndicesForExch(ExchangeSegments.NSE, OnIndexRTNotify);
+        ReqBroker.GetIndicesForExch(ExchangeSegments.BSE, OnIndexRTNotify);
         foreach (string s in NorenStores.userData.UserExchSegs)
         {
             if (s != ExchangeSegments.NSE && s != ExchangeSegments.BSE)
             {
-                ReqBroker.GetIndicesForExch(s, (r, end, e, p) => { if (r is Indexdata d) OnIndexReceived(d); });
+                ReqBroker.GetIndicesForExch(s, OnIndexRTNotify);
             }
         }
     }

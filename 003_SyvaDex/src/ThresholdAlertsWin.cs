@@ -248,9 +248,9 @@ namespace SyvaDex
         public TopItems(string p_Exch, string p_TradSym)
         {
             // The object's own hash code is passed to the market watch store as the key under
-            // which this helper holds the item.
+            // which this helper holds the item. Its callers pass the scrip's token.
             HashCode = GetHashCode();
-            mwItem = MarketWatchStore.UpdateSubscription(ScripsStore.GetByTradingSymbol(p_Exch, p_TradSym), HashCode, true, false, false);
+            mwItem = MarketWatchStore.SubscribeScrip(p_Exch, p_TradSym, HashCode, true, false, false);
 
             if (mwItem != null)
             {

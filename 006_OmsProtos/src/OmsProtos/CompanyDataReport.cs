@@ -381,16 +381,13 @@ namespace OmsProtos {
       set => _XOLIABS = value;
     }
 
-    private string _YEARS;
-    [global::ProtoBuf.ProtoMember(48, IsRequired = false, Name=@"YEARS")]
-    [global::System.ComponentModel.DefaultValue("")]
-    public string Years
+    private string[] _YEARS;
+    [global::ProtoBuf.ProtoMember(48, Name=@"YEARS")]
+    public string[] Years
     {
-      get => _YEARS ?? string.Empty;
+      get => _YEARS;
       set => _YEARS = value;
     }
-    public bool ShouldSerializeYears() => _YEARS != null;
-    public void ResetYears() => _YEARS = null;
 
     private global::ProtoBuf.IExtension extensionObject;
     global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)

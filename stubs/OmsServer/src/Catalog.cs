@@ -202,7 +202,7 @@ namespace OmsServer
             return field.Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries).ToList();
         }
 
-        static IEnumerable<string[]> Lines(string dataDir, string file, int fields)
+        internal static IEnumerable<string[]> Lines(string dataDir, string file, int fields)
         {
             string path = Path.Combine(dataDir, file);
             if (!File.Exists(path))

@@ -54,6 +54,7 @@ namespace OmsServer
             AddAlgoHandlers();
             AddAlgoOrderHandlers();
             AddMarketHandlers();
+            AddMarketDataHandlers();
             AddOrderBookHandlers();
             AddEntityHandlers();
             AddHoldingDeskHandlers();
