@@ -33,8 +33,8 @@ namespace FrontEnd.Tests.MilaBex
             }
         }
 
-        /// <summary>An OnResponse that keeps the replies up to the end of the response.</summary>
-        sealed class Replies
+        /// <summary>An OnResponse that keeps the replies up to the end of the response (MarketDataTests uses it too).</summary>
+        internal sealed class Replies
         {
             readonly BlockingCollection<(IExtensible Reply, bool IsEnd, byte[] Echo, byte[] Payload)> items = new BlockingCollection<(IExtensible, bool, byte[], byte[])>();
 

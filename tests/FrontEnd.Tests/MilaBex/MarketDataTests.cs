@@ -1,0 +1,199 @@
+using System.Collections.Concurrent;
+using System.Globalization;
+using CozyMQSpace.Core.Utils;
+using MilaBex;
+using OmsProtos;
+using OmsServer;
+using Replies = FrontEnd.Tests.MilaBex.TriggerOrderTests.Replies;
+
+namespace FrontEnd.Tests.MilaBex
+{
+    /// <summary>
+    /// The market data screens' requests of ReqBroker (top N, indices, exchange messages, scanners, scrip info)
+    /// and the exchange message pushes, against the trading-server stand-in on 127.0.0.1 (a free port) started
+    /// on a copy of its data with one exchange message due four seconds after the start.
+    /// </summary>
+    [Collection("MilaBex API layer")]
+    public class MarketDataTests : IDisposable
+    {
+        static readonly TimeSpan Timeout = TimeSpan.FromSeconds(10);
+        const string DueMessage = "Sample: due in the test";
+
+        readonly string dataDir = Directory.CreateTempSubdirectory("h40b").FullName;
+        readonly TradingServer server;
+        readonly Notify notify = new Notify();
+        readonly NorenApiMain api;
+
+        sealed class Notify : NorenApiNotify
+        {
+            public readonly TaskCompletionSource<LoginResponse> Login = new TaskCompletionSource<LoginResponse>(TaskCreationOptions.RunContinuationsAsynchronously);
+            public readonly BlockingCollection<FillBroadcastParams> Fills = new BlockingCollection<FillBroadcastParams>();
+            public readonly BlockingCollection<ExchangeBcstMsg> ExchMessages = new BlockingCollection<ExchangeBcstMsg>();
+
+            public override void OnLoginResponse(LoginResponse response, bool isEndOfResponse, byte[] echoBack = null, byte[] payload = null)
+            {
+                if (response != null)
+                    Login.TrySetResult(response);
+            }
+
+            public override void OnFillUpdate(FillBroadcastParams fill, string[] subscriptionKey) => Fills.Add(fill);
+
+            public override void OnExchMsgReceived(ExchangeBcstMsg message, string[] subscriptionKey, Msg payload) => ExchMessages.Add(message);
+        }
+
+        public MarketDataTests()
+        {
+            foreach (string file in Directory.GetFiles(TradingServer.DefaultDataDir))
+                File.Copy(file, Path.Combine(dataDir, Path.GetFileName(file)));
+            File.AppendAllText(Path.Combine(dataDir, "exchmsgs.txt"), DateTime.Now.AddSeconds(4).ToString("HH:mm:ss", CultureInfo.InvariantCulture) + "|NSE|" + DueMessage + "\n");
+            // The ticker pushes the exchange messages; no scrip is subscribed, so no price moves.
+            server = new TradingServer(dataDir) { TickIntervalMs = 200 };
+            server.Start(0);
+            string port = server.Port.ToString();
+            NorenUtils._set_GetConfigData(key => key == NorenConstants.CONFIG_SERVER_PORT ? port : null);
+            api = new NorenApiMain("MarketDataTest", notify, string.Empty, false);
+            Assert.True(api.CreateConnection());
+            Assert.True(ReqBroker.SendLogin("CLI1", "Client@123", string.Empty));
+            Assert.True(notify.Login.Task.Wait(Timeout), "no login reply");
+        }
+
+        public void Dispose()
+        {
+            api.CloseConnection();
+            server.Stop();
+            NorenUtils._set_GetConfigData(null);
+            Directory.Delete(dataDir, true);
+        }
+
+        /// <summary>Buys the quantity of the NSE scrip at market and waits for its fill.</summary>
+        void Bought(string symbol, long quantity)
+        {
+            Assert.True(new OrderBroker().PlaceNewOrder(new PlaceOrderParams { AcctId = "CLI1", ExchSeg = "NSE", TradingSymbol = symbol, TransType = "B",
+                PriceType = "MKT", QtyToFill = quantity, Product = "CNC", OrdDuration = "DAY" }, 0, "T", "EQ"));
+            Assert.True(notify.Fills.TryTake(out _, Timeout), "no fill");
+        }
+
+        /// <summary>The top N screen: its types and criteria per exchange, then the scrips ranked by this run's traded quantity.</summary>
+        [Fact]
+        public void TopN_RanksTheExchangesScripsOfATypeByTheCriterion()
+        {
+            Assert.True(OrderBroker.AddOrderSubscription("CLI1", false));
+            Bought("INFY-EQ", 7);
+            var keys = new Replies();
+            Assert.True(ReqBroker.GetTopNKeysforEnabledExch("NSE", keys.On));
+            var typesAndCriteria = keys.All<KeyFields>();
+            var criteria = new KeyFields();
+            criteria.Keys.AddRange(new[] { "EQ", TradingServer.CriterionVolume });
+            var top = new Replies();
+            Assert.True(ReqBroker.GetTopNItems("NSE", criteria, top.On));
+            var topRows = Assert.Single(top.All<TrendData>().Replies);
+            var bottom = new Replies();
+            Assert.True(ReqBroker.GetBottonNItems("NSE", criteria, bottom.On));
+            var bottomRows = Assert.Single(bottom.All<TrendData>().Replies);
+
+            Assert.Equal("NSE", typesAndCriteria.Echo);
+            Assert.Equal(new[] { "EQ", "Volume|Value|% Change", "INDEX", "Volume|Value|% Change" }, Assert.Single(typesAndCriteria.Replies).Keys);
+            Assert.Equal(new[] { "INFY-EQ", "RELIANCE-EQ", "TCS-EQ" }, topRows.TradingSymbols);
+            Assert.Equal(new long[] { 7, 0, 0 }, topRows.Volumes);
+            Assert.Equal(7 * 148025, topRows.Values[0]);
+            Assert.Equal(148025, topRows.Ltps[0]);
+            Assert.Equal("INFY-EQ", bottomRows.TradingSymbols.Last());
+        }
+
+        [Fact]
+        public void Indices_AreTheExchangesIndexScrips()
+        {
+            var nse = new Replies();
+            Assert.True(ReqBroker.GetIndicesForExch("NSE", nse.On));
+            var nseIndices = Assert.Single(nse.All<Indexdata>().Replies);
+            var bse = new Replies();
+            Assert.True(ReqBroker.GetIndicesForExch("BSE", bse.On));
+
+            Assert.Equal("NSE", nseIndices.ExchSeg);
+            Assert.Equal(new[] { "NIFTY 50" }, nseIndices.IndexNames);
+            Assert.Equal(new[] { "26000" }, nseIndices.IndexTokens);
+            Assert.Empty(bse.All<Indexdata>().Replies);
+        }
+
+        /// <summary>The day's messages whose time has passed, then the one that falls due pushed to the EXCH_MSG subscribers.</summary>
+        [Fact]
+        public void ExchangeMessages_ThoseSentSoFar_ThenThePushOfTheNextOne()
+        {
+            Assert.True(FeedBroker.AddExchMessageSubscription());
+            var history = new Replies();
+            Assert.True(ReqBroker.GetHistoricalExchMessages(history.On, "NSE"));
+            var sent = history.All<ExchangeBcstMsg>();
+
+            Assert.True(sent.Ok);
+            Assert.Contains(sent.Replies, m => m.ExchMsg == "Sample: the trading day has begun");
+            Assert.All(sent.Replies, m => Assert.Equal("NSE", m.ExchSeg));
+            Assert.All(sent.Replies, m => Assert.True(m.ExchTimeStamp <= (ulong)DateTimeOffset.UtcNow.ToUnixTimeSeconds()));
+            Assert.DoesNotContain(sent.Replies, m => m.ExchMsg == DueMessage);
+            ExchangeBcstMsg pushed;
+            do
+                Assert.True(notify.ExchMessages.TryTake(out pushed, Timeout), "no exchange message pushed");
+            while (pushed.ExchMsg != DueMessage);
+            Assert.Equal("NSE", pushed.ExchSeg);
+        }
+
+        /// <summary>The scanners: an exchange's groups (its instruments), then the scrips of a group as the scanner ranks them.</summary>
+        [Fact]
+        public void Scanners_GiveTheGroupsAndRankTheirScrips()
+        {
+            Assert.True(OrderBroker.AddOrderSubscription("CLI1", false));
+            Bought("TCS-EQ", 3);
+            var groups = new Replies();
+            Assert.True(ReqBroker.SendGetScannerGroupRequest("NSE", groups.On));
+            var volume = new Replies();
+            var byVolume = new KeyFields();
+            byVolume.Keys.AddRange(new[] { NorenConstants.UFT_CMDSTR_GETBSEVOL, "EQ" });
+            Assert.True(ReqBroker.SendGetScannerDetailsRequest("NSE", byVolume, volume.On, "EQ|1"));
+            var ranked = volume.All<ContentAnalysisItem>();
+            var pivots = new Replies();
+            var pivot = new KeyFields();
+            pivot.Keys.AddRange(new[] { NorenConstants.UFT_CMDSTR_GETPIVOT_R1, "EQ" });
+            Assert.True(ReqBroker.SendGetScannerDetailsRequest("NSE", pivot, pivots.On, "EQ|2"));
+
+            Assert.Equal(new[] { "EQ", "INDEX" }, Assert.Single(groups.All<KeyFields>().Replies).Keys);
+            Assert.Equal("EQ|1", ranked.Echo);
+            Assert.Equal(new[] { "TCS-EQ", "RELIANCE-EQ", "INFY-EQ" }, ranked.Replies.Select(r => r.TradingSymbol));
+            Assert.Equal(3, ranked.Replies[0].Volume);
+            Assert.Equal(352000, ranked.Replies[0].Ltp);
+            Assert.False(pivots.All<ContentAnalysisItem>().Ok);
+        }
+
+        /// <summary>The scrip info: company information (NSE by trading symbol) and statements and ratios (BSE by token).</summary>
+        [Fact]
+        public void ScripInfo_GivesTheCompanyAndItsComputedStatements()
+        {
+            var company = new Replies();
+            Assert.True(ReqBroker.GetCompanyInfo(company.On, "NSE", "RELIANCE-EQ"));
+            var info = Assert.Single(company.All<CompanyData>().Replies);
+            var sheet = new Replies();
+            Assert.True(ReqBroker.GetConsolidBalSheet(sheet.On, "BSE", "500325"));
+            var balance = Assert.Single(sheet.All<CompanyDataReport>().Replies);
+            var pnl = new Replies();
+            Assert.True(ReqBroker.GetStandAlnPnL(pnl.On, "NSE", "RELIANCE-EQ"));
+            var profit = Assert.Single(pnl.All<CompanyDataReport>().Replies);
+            var ratios = new Replies();
+            Assert.True(ReqBroker.GetConsolidRatios(ratios.On, "NSE", "TCS-EQ"));
+            var tcs = Assert.Single(ratios.All<CompanyDataReport>().Replies);
+            var none = new Replies();
+            Assert.True(ReqBroker.GetCompanyInfo(none.On, "NFO", "NIFTY30DECFUT"));
+
+            Assert.Equal("Refineries", info.Sectorname);
+            Assert.Equal("10", info.Fv);
+            Assert.Equal(3, info.MInfoes.Count);
+            // (2450.50 x 6766 / 10 + 350000 loans - 80000 cash) / 900000 revenue, crore rupees.
+            Assert.Equal("2.14", info.EvSales);
+            Assert.Equal(new[] { "2025", "2024" }, balance.Years);
+            Assert.Equal(new double[] { 6766, 6766 }, balance.Sharecaps);
+            Assert.Equal(new double[] { 350000, 335000 }, balance.Totloans);
+            // Standalone 2025: 560000 - 420000 - 6000 - 60000.
+            Assert.Equal(74000, profit.Ophyls[0]);
+            // TCS 2025: current assets 48000 + 35000 + 25362 over current liabilities 40000.
+            Assert.Equal(2.71, tcs.Crs[0]);
+            Assert.False(none.All<CompanyData>().Ok);
+        }
+    }
+}
