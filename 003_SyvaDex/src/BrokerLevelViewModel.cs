@@ -872,7 +872,7 @@ namespace SyvaDex
 				if (isDataVisible == value)
 					return;
 				isDataVisible = value;
-				OnPropertyChanged("IsDataVisible");
+				OnPropertyChanged("bIsDataVisible");
 			}
 		}
 		public bool bCMStatus
@@ -883,7 +883,7 @@ namespace SyvaDex
 				if (cmStatus == value)
 					return;
 				cmStatus = value;
-				OnPropertyChanged("CMStatus");
+				OnPropertyChanged("bCMStatus");
 			}
 		}
 		public bool bFOStatus
@@ -894,7 +894,7 @@ namespace SyvaDex
 				if (foStatus == value)
 					return;
 				foStatus = value;
-				OnPropertyChanged("FOStatus");
+				OnPropertyChanged("bFOStatus");
 			}
 		}
 		public bool bCDStatus
@@ -905,7 +905,7 @@ namespace SyvaDex
 				if (cdStatus == value)
 					return;
 				cdStatus = value;
-				OnPropertyChanged("CDStatus");
+				OnPropertyChanged("bCDStatus");
 			}
 		}
 		public bool bIsBODEnabled

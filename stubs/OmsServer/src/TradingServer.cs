@@ -70,6 +70,7 @@ namespace OmsServer
             AddTriggerOrderHandlers();
             AddRiskBlockHandlers();
             AddBluAlertHandlers();
+            AddBrokerFundsHandlers();
         }
 
         public void Start(int port)
