@@ -71,6 +71,7 @@ namespace OmsServer
             AddRiskBlockHandlers();
             AddBluAlertHandlers();
             AddBrokerFundsHandlers();
+            AddSpanHandlers();
         }
 
         public void Start(int port)
