@@ -1,7 +1,8 @@
 // Stand-in for the trading servers (stubs/OmsServer): risk limits. The cash of an account comes
-// from data/limits.txt; the funds blocked on it (slBlkFnd) are kept in memory; its margin used is
-// worked out from its open positions. Answered as RedParam (the limits requests) and as the
-// available cash (slGtAvlCsh). Own code.
+// from data/limits.txt, or from its limits as last updated (slUpdLmts, kept in memory as sent); the
+// funds blocked on it (slBlkFnd) are kept in memory; its margin used is worked out from its open
+// positions. Answered as RedParam (the limits requests) and as the available cash (slGtAvlCsh).
+// Own code.
 using System.Globalization;
 using CozyMQ.LoadBalancing.Request;
 using OmsProtos;
@@ -18,6 +19,18 @@ namespace OmsServer
         public const string KeyRiskViolations = "crGtRskVltn";
         public const string KeyUnderlyingMargin = "crGtUndMgn";
         public const string KeyScripGroupMargin = "crGtScpGrpMgn";
+        public const string KeyUpdateLimits = "slUpdLmts";
+        public const string KeyResendAllocation = "slRsndAlcLmts";
+
+        /// <summary>The money fields of Limits, which the set-limits window sends in paise and the limits replies carry in rupees.</summary>
+        static readonly string[] LimitsMoneyFields =
+        {
+            "Cash", "DaylongCash", "UnclearedCash", "BrokerCollateral", "EqtCollateral", "DerCollateral", "ComCollateral", "FxCollateral",
+            "CacDaylongCash", "MtfDaylongCash", "AuxDaylongCash", "AuxUnclearedCash", "AuxBrokerCollateral", "MtomAlertCash", "SlbmLimit",
+            "RemarksAmt", "MtfBuyExposureLimit", "GrossExposureLimit", "GrossExposureEqtLimit", "GrossExposureEqtSellLimit",
+            "ExposureFutBuyLimit", "ExposureFutSellLimit", "ExposureOptBuyLimit", "ExposureOptSellLimit", "MtmLossLimit", "TurnoverLimit",
+            "PendingOrderLimit", "MtfExposureLimit", "PremiumBuyLimit", "SellCreditCap", "SingleOrderValue",
+        };
 
         /// <summary>The status the block-funds window reads as a success.</summary>
         public const string StatusSuccessful = "Successful";
@@ -26,6 +39,8 @@ namespace OmsServer
         public const string BankPrefix = "BANK:";
 
         readonly Dictionary<string, long> _blockedPaise = new Dictionary<string, long>(StringComparer.OrdinalIgnoreCase);
+        // Account -> its limits as last updated (money in paise).
+        readonly Dictionary<string, Limits> _updatedLimits = new Dictionary<string, Limits>(StringComparer.OrdinalIgnoreCase);
 
         void AddLimitsHandlers()
         {
@@ -57,6 +72,45 @@ namespace OmsServer
             _handlers[KeyRedProfile] = RiskProfile;
             _handlers[KeyUnderlyingMargin] = UnderlyingMargin;
             _handlers[KeyScripGroupMargin] = ScripGroupMargin;
+            // Limits of an account of the user: kept as sent; the status trailer is the answer.
+            _handlers[KeyUpdateLimits] = req => WithUser(req, user =>
+            {
+                var limits = Read<Limits>(req);
+                string acct = Account(user, limits.EntityId);
+                if (acct == null)
+                {
+                    Refuse(req, "no such account of " + user.UserId);
+                    return;
+                }
+                lock (_updatedLimits)
+                    _updatedLimits[acct] = limits;
+                Write("limits of " + acct + " updated by " + user.UserId);
+                req.End(Trailer(CodeOk, StatusOk));
+            });
+            // KeyFields (accounts): their limits as kept are allocated again, which changes nothing here; an account
+            // the user does not have is refused.
+            _handlers[KeyResendAllocation] = req => WithUser(req, user =>
+            {
+                var unknown = Read<KeyFields>(req).Keys.Where(e => Account(user, e) == null).ToList();
+                if (unknown.Count > 0)
+                {
+                    Refuse(req, "no such account of " + user.UserId + ": " + string.Join(",", unknown));
+                    return;
+                }
+                req.End(Trailer(CodeOk, StatusOk));
+            });
+        }
+
+        /// <summary>The account's limits as last updated, money in rupees; null when never updated.</summary>
+        Limits UpdatedLimits(string acct)
+        {
+            Limits limits;
+            lock (_updatedLimits)
+                limits = _updatedLimits.TryGetValue(acct, out var kept) ? ProtoBuf.Serializer.DeepClone(kept) : null;
+            if (limits != null)
+                foreach (string name in LimitsMoneyFields.Where(name => (bool)typeof(Limits).GetMethod("ShouldSerialize" + name).Invoke(limits, null)))
+                    typeof(Limits).GetProperty(name).SetValue(limits, (double)typeof(Limits).GetProperty(name).GetValue(limits) / 100.0);
+            return limits;
         }
 
         /// <summary>
@@ -175,7 +229,10 @@ namespace OmsServer
                     string acct = Account(user, entity);
                     if (acct == null)
                         continue;
-                    var param = new RedParam { Limits = new Limits { EntityId = entity, Cash = CashPaise(acct) / 100.0, BlockAmt = Blocked(acct) }, Margins = new RedMarginParam() };
+                    var param = new RedParam { Limits = UpdatedLimits(acct) ?? new Limits(), Margins = new RedMarginParam() };
+                    param.Limits.EntityId = entity;
+                    param.Limits.Cash = CashPaise(acct) / 100.0;
+                    param.Limits.BlockAmt = Blocked(acct);
                     param.Margins.MarginUsed = MarginUsedPaise(user, acct) / 100.0;
                     replies.Add(param);
                 }
@@ -234,6 +291,9 @@ namespace OmsServer
 
         long CashPaise(string acct)
         {
+            lock (_updatedLimits)
+                if (_updatedLimits.TryGetValue(acct, out var updated))
+                    return (long)Math.Round(updated.Cash);
             string path = Path.Combine(DataDir, "limits.txt");
             if (!File.Exists(path))
                 return 0;
