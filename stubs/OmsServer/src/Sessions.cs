@@ -85,6 +85,7 @@ namespace OmsServer
                 reply.UserSessId = reply.Userdetails.UserSessId;
                 req.Client.Tag = user;
                 _loggedIn[user.UserId] = user;
+                KeepSession(req.Client, user, reply);
             }
             Write("login " + reply.UserId + ": " + reply.ReqStatus);
             req.Respond(Bytes(reply));
@@ -229,11 +230,11 @@ namespace OmsServer
             return entries;
         }
 
-        /// <summary>The users of the asker's broker logged in now, one LoginResponse each.</summary>
+        /// <summary>The users of the asker's broker logged in now, one LoginResponse each, with their details (OnlineSessions.cs).</summary>
         IEnumerable<LoginResponse> OnlineUsers(UserEntry asker)
         {
             return _loggedIn.Values.Where(u => u.BrokerId == asker.BrokerId).OrderBy(u => u.UserId)
-                .Select(u => new LoginResponse { UserId = u.UserId, ReqStatus = StatusOk, UserPrivilege = u.Privilege, AccessType = "UFT" })
+                .Select(u => new LoginResponse { UserId = u.UserId, ReqStatus = StatusOk, UserPrivilege = u.Privilege, AccessType = "UFT", Userdetails = SessionDetails(u) })
                 .ToList();
         }
 

@@ -72,6 +72,9 @@ namespace OmsServer
             AddBluAlertHandlers();
             AddBrokerFundsHandlers();
             AddSpanHandlers();
+            AddOnlineSessionHandlers();
+            AddRoleManagerHandlers();
+            AddTradeReportHandlers();
         }
 
         public void Start(int port)
