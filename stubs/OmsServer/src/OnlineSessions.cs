@@ -72,7 +72,7 @@ namespace OmsServer
             return _sessions.Values.Where(s => open.Contains(s.Client) && s.Client.Tag == s.User).ToList();
         }
 
-        /// <summary>The user's details with the session's id and login time (the last session of the user when none is given).</summary>
+        /// <summary>The user's details with the session's id and login time.</summary>
         UserDetails SessionDetails(Session session)
         {
             var details = UserDetails(session.User);
@@ -81,6 +81,7 @@ namespace OmsServer
             return details;
         }
 
+        /// <summary>The user's details with those of its last live session (none: the plain details).</summary>
         UserDetails SessionDetails(UserEntry user)
         {
             var last = LiveSessions().Where(s => s.User == user).OrderBy(s => s.LoginTime).LastOrDefault();
