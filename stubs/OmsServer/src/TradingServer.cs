@@ -72,6 +72,11 @@ namespace OmsServer
             AddRiskBlockHandlers();
             AddBluAlertHandlers();
             AddBluOrderHandlers();
+            AddBrokerFundsHandlers();
+            AddSpanHandlers();
+            AddOnlineSessionHandlers();
+            AddRoleManagerHandlers();
+            AddTradeReportHandlers();
         }
 
         public void Start(int port)
