@@ -51,7 +51,8 @@ namespace SyvaDex.CustomControls
         private Func<ScripData, bool> additionalCond;
 
         /// <summary>
-        /// The match grid's columns, by the names of ColumnOrder.
+        /// The match grid's columns, by the names of ColumnOrder; the company-name column also
+        /// under "ReferenceABC", the name 002's VWAP control sizes it by.
         /// </summary>
         public Dictionary<string, GridColumn> preDefColumns = new Dictionary<string, GridColumn>();
 
@@ -63,6 +64,7 @@ namespace SyvaDex.CustomControls
                 preDefColumns.Add(name, column);
                 dgPopup.Columns.Add(column);
             }
+            preDefColumns.Add("ReferenceABC", preDefColumns["CompanyName"]);
             ShowHideColumns(true, false, true, true, true, false, false, false, false, true, false);
         }
 
