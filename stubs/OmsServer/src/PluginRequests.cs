@@ -26,6 +26,9 @@ namespace OmsServer
         /// <summary>The status of a SIP request that was served (the plug-in compares it as is).</summary>
         public const string SipStatusOk = "OK";
 
+        /// <summary>The code of an esdets refusal of a SIP not kept: the SIP book reads the end's first byte as 2 and drops the SIP.</summary>
+        public const byte CodeSipNotFound = 2;
+
         /// <summary>Each scrip's price moves of the feed (Feed.cs): time (Unix seconds), price (paise), quantity.</summary>
         readonly ConcurrentDictionary<ScripEntry, List<(ulong Time, long Price, long Qty)>> _ticks = new ConcurrentDictionary<ScripEntry, List<(ulong, long, long)>>();
 
@@ -57,7 +60,8 @@ namespace OmsServer
         }
 
         /// <summary>
-        /// KeyFields symbol ("exchange|token|..."), interval (minutes), date, intraday, incremental, tag (Unix
+        /// KeyFields symbol ("exchange|token|..."), interval (minutes; 0, the VWAP grid's "1 min", is one minute and
+        /// answered as 0, the interval asked for), date, intraday, incremental, tag (Unix
         /// seconds): one TimepriceParams per interval of this run's ticks and fills of the scrip, oldest first,
         /// those that start at or after the tag: open, high, low and close (paise), the interval's volume, the
         /// volume and VWAP so far.
@@ -71,7 +75,8 @@ namespace OmsServer
                 Refuse(req, "no scrip " + keys.FirstOrDefault());
                 return;
             }
-            int minutes = keys.Count > 1 && int.TryParse(keys[1], out int m) && m > 0 ? m : 1;
+            string interval = keys.Count > 1 ? keys[1] : "1";
+            int minutes = int.TryParse(interval, out int m) && m > 0 ? m : 1;
             ulong from = keys.Count > 5 && ulong.TryParse(keys[5], out ulong t) ? t : 0;
             var ticks = _ticks.TryGetValue(scrip, out var moves) ? moves : new List<(ulong Time, long Price, long Qty)>();
             List<(ulong Time, long Price, long Qty)> all;
@@ -91,7 +96,7 @@ namespace OmsServer
                 {
                     ExchSeg = scrip.Exchange,
                     Token = scrip.Token,
-                    IntervalMinute = minutes.ToString(),
+                    IntervalMinute = interval,
                     NorenTimeStamp = g.Key,
                     OpenRate = g.First().Price,
                     HighRate = g.Max(x => x.Price),
@@ -143,7 +148,10 @@ namespace OmsServer
             SipAck(req, new[] { id }, removed ? null : "SIP " + id + " not found");
         }
 
-        /// <summary>SIPAck Sipids [id]: the SIPDetails kept under the id; an unknown one is refused.</summary>
+        /// <summary>
+        /// SIPAck Sipids [id]: the SIPDetails kept under the id; an unknown one is refused with the code byte 2
+        /// (CodeSipNotFound) and the text in double quotes.
+        /// </summary>
         void SipDetails(CozyServerRequest req, SIPAck ask)
         {
             ulong id = ask.Sipids?.FirstOrDefault() ?? 0;
@@ -151,7 +159,10 @@ namespace OmsServer
             lock (_sips)
                 _sips.TryGetValue(id, out sip);
             if (sip == null)
-                Refuse(req, "SIP " + id + " not found");
+            {
+                Write("refused " + req.Name + ": SIP " + id + " not found");
+                req.End(new[] { CodeSipNotFound }.Concat(System.Text.Encoding.ASCII.GetBytes(" \"SIP " + id + " not found\"")).ToArray());
+            }
             else
                 Answer(req, new[] { sip });
         }

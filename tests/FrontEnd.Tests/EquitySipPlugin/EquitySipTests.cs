@@ -118,12 +118,13 @@ namespace FrontEnd.Tests.EquitySipPlugin
             var blue = sips.Single(s => s._Internal.Sipid == id);
             Assert.Equal((36, "TCS-EQ"), (blue.EndPeriod, Assert.Single(blue.Scrips).TradingSymbol));
 
-            // Cancel (escn): an OK ack with the id, and its details are refused from then on.
+            // Cancel (escn): an OK ack with the id, and its details are refused from then on, with the end the book
+            // (OnGetSipBasketDetailsResponse) takes for a SIP to drop: first byte 2.
             var cancelled = Assert.Single(PluginSession.Collect<SIPAck>(cb => ReqHandler.SendCancelSip(cb, id)).Rows);
             Assert.Equal(("OK", id), (cancelled.ReqStatus, cancelled.Sipids[0]));
             var after = PluginSession.Collect<SIPDetails>(cb => ReqHandler.GetSipBasketDetails(cb, id));
             Assert.Empty(after.Rows);
-            Assert.False(global::MilaBex.NorenUtils.IsSuccesCode(after.End));
+            Assert.Equal(2, after.End[0]);
         }
     }
 }

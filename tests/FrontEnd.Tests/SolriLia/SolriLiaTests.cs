@@ -36,6 +36,19 @@ namespace FrontEnd.Tests.SolriLia
             Assert.All(candles, c => Assert.Equal(0, StringConvHelper.ParseLongDef(c.Epoch, 1) % 60));
             Assert.Equal(8, candles.Sum(c => StringConvHelper.ParseLongDef(c.Intvwap, 0)));
         }
+
+        [Fact]
+        public void Vwap_grids_one_minute_request_is_answered_at_its_interval()
+        {
+            session.Fill("CLI1", "NSE", "RELIANCE-EQ", "B", 5, "CNC");
+
+            // As VWapViewModel.SendGetVwapHistory asks for "1 min": the interval that does not parse, 0. Rows of another
+            // interval would take its branch for one-minute rows of a larger interval, which lists none.
+            var rows = PluginSession.Collect<TimepriceParams>(cb => TimePriceApi.SendTimePriceHistory(session.Api, "NSE|2885|RELIANCE-EQ",
+                new NorenApiResponse<TimepriceParams>(cb), 0, null, false, false, new DateTimeOffset(DateTime.Today).ToUnixTimeSeconds().ToString())).Rows;
+            Assert.NotEmpty(rows);
+            Assert.All(rows, r => Assert.Equal("0", r.IntervalMinute));
+        }
     }
 
     /// <summary>The chart's reading of a time-price reply and its reload merge.</summary>
