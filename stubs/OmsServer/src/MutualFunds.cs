@@ -55,6 +55,7 @@ namespace OmsServer
             _handlers[KeyMfOrders] = req => FundOrders(req, Read<KeyFields>(req).Keys.FirstOrDefault(), false);
             _handlers[KeyMfXsipOrders] = req => FundOrders(req, (Read<GetOrderParams>(req).EntityId ?? string.Empty).Replace("C-", string.Empty), true);
             _handlers[KeyMfHoldings] = FundHoldings;
+            _handlers[KeyMfMandateRegistration] = RegisterMandate;
         }
 
         /// <summary>
@@ -140,7 +141,8 @@ namespace OmsServer
 
         /// <summary>
         /// PlaceOrderParams on BSTAR: a purchase (B) of an amount, a redemption (S) of units, of an amount
-        /// or of all units (AllRedeem), or a SIP (price type XSIP). Taken as OPEN: OrderAck, then the
+        /// or of all units (AllRedeem), or a SIP (price type XSIP, on a mandate registered for its account,
+        /// MutualFundMandates.cs). Taken as OPEN: OrderAck, then the
         /// update to the OSW_UPD and ANC_UPD subscribers.
         /// </summary>
         void PlaceFundOrder(CozyServerRequest req)
@@ -153,6 +155,7 @@ namespace OmsServer
                 : scheme == null ? "scheme " + p.ExchSeg + " " + p.TradingSymbol + " not found"
                 : p.TransType != "B" && p.TransType != "S" ? "transaction type " + p.TransType + " is neither B nor S"
                 : p.TransType == "B" && p.PriceToFill <= 0 ? "no amount to purchase"
+                : p.PriceType == PriceTypeXsip && !HasMandate(p.AcctId, p.XsipMandateId) ? "mandate " + p.XsipMandateId + " is not registered for " + p.AcctId
                 : p.TransType == "S" && !p.AllRedeem && p.QtyToFill <= 0 && p.PriceToFill <= 0 ? "no units or amount to redeem"
                 : null;
             if (error != null)

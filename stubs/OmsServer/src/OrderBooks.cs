@@ -76,7 +76,7 @@ namespace OmsServer
             });
         }
 
-        /// <summary>KeyFields (account): the details of one of the user's accounts, with its DP account numbers (MutualFunds.cs); any other is refused.</summary>
+        /// <summary>KeyFields (account): the details of one of the user's accounts, with its DP account numbers (MutualFunds.cs), bank accounts and fund mandates (MutualFundMandates.cs); any other is refused.</summary>
         void AccountDetails(CozyServerRequest req)
         {
             WithUser(req, user =>
@@ -97,6 +97,7 @@ namespace OmsServer
                     Status = owner == null || owner.Enabled ? "ACTIVE" : "INACTIVE",
                 };
                 details.DpAcctNums.AddRange(DpAccounts(acct));
+                AddBankAccountsAndMandates(details);
                 Answer(req, new[] { details });
             });
         }

@@ -157,5 +157,52 @@ namespace FrontEnd.Tests.MutualFundPlugin
             Assert.Equal("150000,300000000,10000,4,40", axis.SipDetailMap["QUARTERLY"]);
             Assert.Equal(1012.55, MutualFundStores.scripstore.GetScripInfo("BSTAR|9002").NAV, 4);
         }
+
+        /// <summary>
+        /// An XSIP as the SIP entry sends it (ViewMFSipOrderEntry.PlacePurchaseOrder, then SendPlaceOrderRequest with
+        /// the DP account of the client details), on the mandate the add-mandate window registers on the first bank
+        /// account of the client details (AddMandateIdViewModel.LoadClientDetails, AddMandateId); the windows and the
+        /// replies' handlers need WPF, so the requests go through ReqHandler and OrderHandler.
+        /// </summary>
+        [Fact]
+        public void Xsip_IsPlacedOnARegisteredMandate_AndRefusedWithout()
+        {
+            MutualFundStores.ReqApi = new ReqBroker();
+            ClientDetails Details() => Assert.Single(PluginSession.Collect<ClientDetails>(cb => ReqHandler.SendGetclientDetailsRequest(cb, 1, "CLI1")).Rows);
+            OrderAck Place(string mandateId)
+            {
+                var xsip = new PlaceOrderParams
+                {
+                    TradingSymbol = "AXBCGP", ExchSeg = "BSTAR", TransType = "B", PriceType = "XSIP", Product = "C", OrdDuration = "DAY",
+                    AcctId = "CLI1", UserId = "CLI1", OrdSrc = "TT", CustFirm = "C", AccessType = "TT", PurchseType = "FRESH",
+                    QtyToFill = MutualFundUtils.GetPurchaseQtyToFill(45.2317, 1000, 1000), PriceToFill = GeneralConvertor.ConvertRupeesToPaisa(1000, null),
+                    SipStartDate = DateTime.Today.AddDays(7).ToString("dd/MM/yyyy").Replace('-', '/'), SipFrequencyType = "MONTHLY",
+                    Firstorderflag = true, NoOfInstalments = 12, XsipMandateId = mandateId, KycStatus = true, DpTrans = "CDSL",
+                };
+                return Assert.Single(PluginSession.Collect<OrderAck>(cb => OrderHandler.PlaceMFOrder(cb, xsip)).Rows);
+            }
+
+            var mandates = new AddMandateIdViewModel();
+            mandates.LoadClientDetails(Details());
+            Assert.NotEqual(TradingServer.StatusOk, Place("MND000001").ReqStatus);
+
+            ActBankDetails bank = mandates.GetBankDetails(mandates.SelectedBankAccount);
+            var mandate = new MandateParams
+            {
+                ClientId = "CLI1", MandateType = "X", Amount = GeneralConvertor.ConvertRupeesToPaisa(25000, null), ExchSeg = "BSTAR",
+                ActBankDetails = new ActBankDetails { BankName = bank.BankName, BankAcctType = "SB", BankAcctNum = bank.BankAcctNum, BankIfscCode = bank.BankIfscCode },
+                StartDate = DateTime.Today.ToString("dd/MM/yyyy").Replace('-', '/'), EndDate = DateTime.Today.AddYears(5).ToString("dd/MM/yyyy").Replace('-', '/'),
+                SrcUserId = "CLI1", SrcBrokerId = "BRK1",
+            };
+            var registered = Assert.Single(PluginSession.Collect<KeyFields>(cb => { ReqHandler.SendMandateRegRequest(cb, mandate); return true; }).Rows);
+            Assert.Contains("SUCCESS", registered.Keys);
+
+            // The refreshed client details carry it (SetMandateId), and the XSIP placed on it is in the account's XSIP book.
+            Assert.Equal(registered.Keys[0], Assert.Single(Details().MandateParams).MandateId);
+            OrderAck ack = Place(registered.Keys[0]);
+            Assert.Equal(TradingServer.StatusOk, ack.ReqStatus);
+            var book = PluginSession.Collect<SafBroadcastParams>(cb => ReqHandler.SendGetAllMFXSipOrders(cb, "CLI1")).Rows;
+            Assert.Equal((ack.NorenOrdNum, registered.Keys[0]), (Assert.Single(book).NorenOrdNum, book[0].XsipMandateId));
+        }
     }
 }
