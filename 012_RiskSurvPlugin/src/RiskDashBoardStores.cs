@@ -15,10 +15,10 @@ namespace RiskSurvPlugin
         public static IUFTActions uftactions;
         public static IUFTDb uftdb;
         /// <summary>
-        /// Created once when this class is first touched, so every GetPlugger call hands back the
-        /// same window instance.
+        /// Created once, when first used (the plug-in entry's field, on the host's UI thread; see
+        /// Ui), so every GetPlugger call hands back the same window instance.
         /// </summary>
-        public static RiskViewWindow riskdashBoardwin = new RiskViewWindow();
+        public static RiskViewWindow riskdashBoardwin => Ui.riskdashBoardwin;
         /// <summary>
         /// Set once the live subscription has been asked for, so later GetPlugger calls do not
         /// subscribe again.
@@ -26,5 +26,14 @@ namespace RiskSurvPlugin
         public static bool bSubSuccess = false;
         public static string directory = string.Empty;
         public static string path = string.Empty;
+
+        /// <summary>
+        /// The window is a WPF object: it is made when it is first used, not when the API
+        /// references above are first set or read.
+        /// </summary>
+        static class Ui
+        {
+            internal static RiskViewWindow riskdashBoardwin = new RiskViewWindow();
+        }
     }
 }

@@ -1,36 +1,38 @@
 using System.Collections.Concurrent;
 using OmsProtos;
-using SyreVex;
+using RiskSurvPlugin;
 
 namespace FrontEnd.Tests.RiskSurvPlugin
 {
     /// <summary>
-    /// The dashboard's snapshot (ReqHandler.GetAllRedSurvillence: "rSurGtAl", no payload) and its live
-    /// "RS" subscription (SubHandler: name "Risk Survillence", key ["RS"], on the request end point), made
-    /// as the plug-in makes them through the host's INorenApi (MilaBex NorenApiMain) against the
-    /// trading-server stand-in. The plug-in's own ReqHandler and SubHandler reach the API through
-    /// RiskDashBoardStores, whose first touch makes the WPF dashboard window, so they can't run here.
+    /// The dashboard's snapshot (ReqHandler.GetAllRedSurvillence) and its live "RS" subscription
+    /// (SubHandler.SendredSurvSubscription), through the plug-in's own request code and the host's
+    /// INorenApi (MilaBex NorenApiMain) against the trading-server stand-in. The dashboard's window is
+    /// made on first use only, so the stores' API references are set here without WPF.
     /// </summary>
     [Collection("MilaBex API layer")]
     public class RiskSurvSubscriptionTests : IDisposable
     {
         readonly PluginSession session = new PluginSession("DLR1", "Dealer@123", "BRK1");
 
-        public void Dispose() => session.Dispose();
+        public RiskSurvSubscriptionTests()
+        {
+            RiskDashBoardStores.NorenApi = session.Api;
+        }
+
+        public void Dispose()
+        {
+            RiskDashBoardStores.NorenApi = null;
+            session.Dispose();
+        }
 
         [Fact]
         public void Snapshot_GivesEachAccountsFigures_AndAFillPushesItsAccountUnderRS()
         {
-            INorenApi api = session.Api;
             var pushed = new BlockingCollection<(RedGetParamInput Row, string[] Key)>();
-            Assert.True(api.NorenApi_AddSubscription("Risk Survillence", api.GetRequestEndPoint(), new[] { "RS" },
-                new NorenApiSubscription<RedGetParamInput>((publish, key) => pushed.Add(((RedGetParamInput)publish, key)))));
+            SubHandler.SendredSurvSubscription((publish, key) => pushed.Add(((RedGetParamInput)publish, key)));
 
-            var rows = PluginSession.Collect<RedGetParamInput>(cb =>
-            {
-                api.NorenApi_RegisterRequest("rSurGtAl", new NorenApiResponse<RedGetParamInput>(cb), api.GetRequestEndPoint());
-                return api.NorenApi_SendRequest("GetAll Survillence", api.GetRequestEndPoint(), "rSurGtAl", null, null);
-            }).Rows;
+            var rows = PluginSession.Collect<RedGetParamInput>(ReqHandler.GetAllRedSurvillence).Rows;
             // DLR1's accounts, cash of data/limits.txt in paise, nothing used yet.
             Assert.Equal(new[] { ("UC|ACC1", 50000000.0, 0.0), ("UC|ACC2", 25000000.0, 0.0) }, rows.Select(r => (r.EntityId, r.Cash, r.Margins.MarginUsed)));
 
