@@ -516,9 +516,9 @@ namespace SyvaDex
         public const string ablb = nameof(ablb);
         public const string ablk = nameof(ablk);
         public const string ablo = nameof(ablo);
-        // The buy side of a BLU book or line book row (its TransType, the screen text), as the multi apply price compares it.
+        // The buy and sell sides of a BLU book or line book row (its TransType, the screen text), as the multi apply price compares them.
         public const string ablu = "BUY";
-        public const string ably = nameof(ably);
+        public const string ably = "SELL";
         public const string ablz = nameof(ablz);
         public const string acla = nameof(acla);
         public const string agao = nameof(agao);
