@@ -94,5 +94,15 @@ namespace SyvaDex
         {
             NorenStores.bluScripAlertVM.ClearScripData();
         }
+
+        /// <summary>
+        /// The chosen alert type sets its labels, fields and default values (CheckAlertType);
+        /// before the window is loaded the view model has no form to fill.
+        /// </summary>
+        private void cb_AlertType_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (IsLoaded)
+                _vm.CheckAlertType();
+        }
     }
 }
