@@ -175,7 +175,10 @@ namespace SyvaDex
                     return;
                 }
 
-                addScripControlVM.SelectedExch = addScripControlVM.EnabledExch[0];
+                // The hosts pick the first exchange before the control is loaded (SetFirstExchange),
+                // so it is set again through Int_SetSelected for the handler just attached to load
+                // its instruments and search filter.
+                Int_SetSelected(addScripControlVM.EnabledExch[0]);
             }
         }
 

@@ -150,11 +150,13 @@ namespace SyvaDex.CustomControls
         }
 
         /// <summary>
-        /// Searches on the symbol name only (what the user types as the first keys).
+        /// Searches on the symbol name only (what the user types as the first keys): the box's
+        /// symbol-name search, whose picked scrip shows its symbol name (the add-scrip control
+        /// looks the contract up by that name with the instrument, expiry, option and strike).
         /// </summary>
         public void SearchByPeekingKeys()
         {
-            searchBy = SearchByOption.SymbolName;
+            SetSymbolNameSearch();
         }
 
         /// <summary>
