@@ -7,7 +7,7 @@ namespace SyvaDex
     {
         /// <summary>
         /// Adds a row of a positions book: the position record is rebuilt from the row (account,
-        /// scrip, product and day/carry-forward quantities, which the greeks use) and added as
+        /// scrip, product code and day/carry-forward quantities, which the greeks use) and added as
         /// AddPosition(GetPositions) adds a server record.
         /// </summary>
         public void AddPosition(PositionsItem item)
@@ -20,7 +20,7 @@ namespace SyvaDex
             {
                 AcctId = item.AcctId,
                 ExchSeg = item.ExchSeg,
-                Product = item.Product,
+                Product = ExchProd_Data.ConvertProduct(item.Product, MilaBex.NorenConstants.UFTDataForm.Code),
                 Token = item.Token,
                 TradingSymbol = item.TradingSymbol,
                 DayBuyQty = item.DayBuyQty,

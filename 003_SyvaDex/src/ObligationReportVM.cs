@@ -70,7 +70,7 @@ namespace SyvaDex
             for (int i = ReportList.Count - 1; i >= 0; i--)
             {
                 PositionsItem old = ReportList[i];
-                if (old.AcctId == position.AcctId && old.ExchSeg == position.ExchSeg && old.Token == position.Token && old.Product == position.Product)
+                if (old.AcctId == position.AcctId && old.ExchSeg == position.ExchSeg && old.Token == position.Token && old.Product == ExchProd_Data.ConvertProduct(position.Product, NorenConstants.UFTDataForm.Grid))
                 {
                     old.UnsubscribeItem();
                     ReportList.RemoveAt(i);

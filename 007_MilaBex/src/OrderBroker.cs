@@ -107,16 +107,19 @@ namespace MilaBex
                 AcceptRejectKey, UFT_Convertor.ProtoSerialize(fields), Echo(orderNum));
         }
 
-        /// <summary>Converts a position to another product; the server answers with an Ack.</summary>
+        /// <summary>
+        /// Converts a position to another product; the server answers with an Ack. The message
+        /// names no user, so it goes on the request endpoint, the logged-in session's.
+        /// </summary>
         public static bool SendPositionConversion(OraProductConversion conversion, OnResponse callback, string tag)
         {
-            return ReqBroker.Request<Ack>("Position conversion " + conversion?.TradingSymbol, PositionConversionKey, conversion, callback, tag, Api?._order_endpoint);
+            return ReqBroker.Request<Ack>("Position conversion " + conversion?.TradingSymbol, PositionConversionKey, conversion, callback, tag);
         }
 
-        /// <summary>Squares off the expiring positions given (swSqrOff).</summary>
+        /// <summary>Squares off the positions given (swSqrOff; expiring ones by NavDate), on the session's request endpoint as the conversion.</summary>
         public static bool SendExpirySquareOff(OnResponse callback, RedSqroff squareOff)
         {
-            return ReqBroker.Request<OrderAck>("Expiry square-off " + squareOff?.AcctId, NOREN_REQ_AUTO_SQUARE_OFF, squareOff, callback, squareOff?.AcctId, Api?._order_endpoint);
+            return ReqBroker.Request<OrderAck>("Expiry square-off " + squareOff?.AcctId, NOREN_REQ_AUTO_SQUARE_OFF, squareOff, callback, squareOff?.AcctId);
         }
 
         /// <summary>Closes the bracket/cover (SNO) order the message names (the screens send the order's own message).</summary>

@@ -12,7 +12,8 @@ namespace SyvaDex.UFT_Stores
     /// books. It is built from a GetPositions record (or an interop leg, ChildOrders) and follows
     /// the LTP of its market watch row (mwItem) while it is subscribed: quantities are the actual
     /// quantities, values and average prices in rupees, MToM/PNL recomputed on every LTP change.
-    /// Every setter stores and notifies only on a real change.
+    /// The product is its display name, which the position screens compare and convert back to
+    /// the code they send. Every setter stores and notifies only on a real change.
     /// </summary>
     public sealed partial class PositionsItem : ObservableObject, IDisposable
     {
@@ -102,7 +103,7 @@ namespace SyvaDex.UFT_Stores
             UnsubscribeItem();
             AcctId = position.AcctId;
             ExchSeg = position.ExchSeg;
-            Product = position.Product;
+            Product = ExchProd_Data.ConvertProduct(position.Product, NorenConstants.UFTDataForm.Grid);
             Token = position.Token;
             TradingSymbol = position.TradingSymbol;
             ChilldItems = position.ChildOrders;

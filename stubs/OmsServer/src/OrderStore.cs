@@ -1,5 +1,5 @@
 // Stand-in for the trading servers (stubs/OmsServer): the orders, fills and positions of this run,
-// kept in memory from what was placed. Own code.
+// kept in memory from what was placed and converted. Own code.
 using OmsProtos;
 
 namespace OmsServer
@@ -52,12 +52,30 @@ namespace OmsServer
         public ulong Time;
     }
 
+    /// <summary>
+    /// A product conversion of part of a position: Quantity of its day buys (Buy) or sells, worth
+    /// Amount, moved from one product to the other.
+    /// </summary>
+    public class ConversionEntry
+    {
+        public string UserId;
+        public string AcctId;
+        public ScripEntry Scrip;
+        public string FromProduct;
+        public string ToProduct;
+        public bool Buy;
+        public long Quantity;
+        public long Amount;
+        public ulong Time;
+    }
+
     /// <summary>Thread-safe: every member locks the store.</summary>
     public class OrderStore
     {
         readonly object _lock = new object();
         readonly List<OrderEntry> _orders = new List<OrderEntry>();
         readonly List<FillEntry> _fills = new List<FillEntry>();
+        readonly List<ConversionEntry> _conversions = new List<ConversionEntry>();
         ulong _nextOrder = 25121300000001;
         long _nextFill = 1;
 
@@ -108,18 +126,21 @@ namespace OmsServer
                 return _fills.Where(f => Sees(user, f.Order)).ToList();
         }
 
-        /// <summary>Net position per (account, exchange, symbol, product) from the fills; amounts in paise.</summary>
+        /// <summary>
+        /// Net position per (account, exchange, symbol, product) from the fills and the product
+        /// conversions; amounts in paise. A position converted away in full is not listed.
+        /// </summary>
         public List<GetPositions> Positions(UserEntry user, string acctId)
         {
             lock (_lock)
             {
-                return _fills.Where(f => Sees(user, f.Order) && (string.IsNullOrEmpty(acctId) || f.Order.AcctId == acctId))
-                    .GroupBy(f => (f.Order.AcctId, f.Order.Scrip.Exchange, f.Order.Scrip.Token, f.Order.Product))
+                return Legs(user, acctId)
+                    .GroupBy(l => (l.AcctId, l.Scrip.Exchange, l.Scrip.Token, l.Product))
                     .Select(g =>
                     {
-                        var first = g.First().Order;
-                        var buys = g.Where(f => f.Order.TransType == "B").ToList();
-                        var sells = g.Where(f => f.Order.TransType != "B").ToList();
+                        var first = g.First();
+                        var buys = g.Where(l => l.Buy).ToList();
+                        var sells = g.Where(l => !l.Buy).ToList();
                         return new GetPositions
                         {
                             AcctId = first.AcctId,
@@ -128,15 +149,62 @@ namespace OmsServer
                             TradingSymbol = first.Scrip.TradingSymbol,
                             InstrumentName = first.Scrip.Instrument,
                             Product = first.Product,
-                            DayBuyQty = buys.Sum(f => f.Quantity),
-                            DaySellQty = sells.Sum(f => f.Quantity),
-                            DayBuyAmt = buys.Sum(f => f.Quantity * f.Price),
-                            DaySellAmt = sells.Sum(f => f.Quantity * f.Price),
+                            DayBuyQty = buys.Sum(l => l.Quantity),
+                            DaySellQty = sells.Sum(l => l.Quantity),
+                            DayBuyAmt = buys.Sum(l => l.Amount),
+                            DaySellAmt = sells.Sum(l => l.Amount),
                             Ltp = first.Scrip.LastPrice,
-                            UpdateTime = g.Max(f => f.Time),
+                            UpdateTime = g.Max(l => l.Time),
                         };
-                    }).ToList();
+                    }).Where(p => p.DayBuyQty != 0 || p.DaySellQty != 0).ToList();
             }
+        }
+
+        /// <summary>
+        /// Moves quantity of the day buys (buy) or sells of the account's position in the scrip
+        /// from one product to the other, at that side's average price. Gives why not when the
+        /// side holds less (or the quantity is not positive), else null.
+        /// </summary>
+        public string Convert(UserEntry user, string acctId, ScripEntry scrip, string fromProduct, string toProduct, bool buy, long quantity)
+        {
+            lock (_lock)
+            {
+                var side = Legs(user, acctId).Where(l => l.Scrip.Exchange == scrip.Exchange && l.Scrip.Token == scrip.Token
+                    && l.Product == fromProduct && l.Buy == buy).ToList();
+                long held = side.Sum(l => l.Quantity);
+                if (quantity <= 0 || quantity > held)
+                    return "quantity " + quantity + " is not within the " + held + (buy ? " bought" : " sold") + " under " + fromProduct;
+                _conversions.Add(new ConversionEntry
+                {
+                    UserId = user.UserId,
+                    AcctId = acctId,
+                    Scrip = scrip,
+                    FromProduct = fromProduct,
+                    ToProduct = toProduct,
+                    Buy = buy,
+                    Quantity = quantity,
+                    Amount = side.Sum(l => l.Amount) * quantity / held,
+                    Time = Now(),
+                });
+                return null;
+            }
+        }
+
+        /// <summary>One side of a position as a fill or a conversion makes it up (a conversion: less under its old product, more under its new one).</summary>
+        record struct Leg(string AcctId, ScripEntry Scrip, string Product, bool Buy, long Quantity, long Amount, ulong Time);
+
+        /// <summary>The legs of the positions the user sees (of the account, when given); call under the lock.</summary>
+        IEnumerable<Leg> Legs(UserEntry user, string acctId)
+        {
+            var fills = _fills.Where(f => Sees(user, f.Order))
+                .Select(f => new Leg(f.Order.AcctId, f.Order.Scrip, f.Order.Product, f.Order.TransType == "B", f.Quantity, f.Quantity * f.Price, f.Time));
+            var conversions = _conversions.Where(c => c.UserId == user.UserId || user.Accounts.Contains(c.AcctId))
+                .SelectMany(c => new[]
+                {
+                    new Leg(c.AcctId, c.Scrip, c.FromProduct, c.Buy, -c.Quantity, -c.Amount, c.Time),
+                    new Leg(c.AcctId, c.Scrip, c.ToProduct, c.Buy, c.Quantity, c.Amount, c.Time),
+                });
+            return fills.Concat(conversions).Where(l => string.IsNullOrEmpty(acctId) || l.AcctId == acctId);
         }
 
         /// <summary>Every fill of the instrument (any user), oldest first: the traded volume of this run.</summary>

@@ -1,7 +1,7 @@
 // Stand-in for the trading servers (stubs/OmsServer): the dealer-side position requests of the
 // terminal: the dealer's net positions (slpmGtPosDCSP), the securities lending and borrowing
-// positions (slbmGtPos) and the risk and expiry square-off (swSqrOff), worked out from the fills.
-// Own code.
+// positions (slbmGtPos), the risk and expiry square-off (swSqrOff) and the position conversion
+// (swPosConv), worked out from the fills. Own code.
 using System.Globalization;
 using CozyMQ.LoadBalancing.Request;
 using OmsProtos;
@@ -13,6 +13,14 @@ namespace OmsServer
         public const string KeyDealerNetPositions = "slpmGtPosDCSP";
         public const string KeySlbmPositions = "slbmGtPos";
         public const string KeySquareOff = "swSqrOff";
+        public const string KeyPositionConversion = "swPosConv";
+
+        /// <summary>The Ack statuses of a position conversion, as the terminal reads them (MultiProductViewModel).</summary>
+        public const string StatusConversionReceived = "Received by OMS Server";
+        public const string StatusConversionRejected = "PositionConv_Reject";
+
+        /// <summary>RedSqroff.MktInd bit: Token is the scrip's unique key (its listings on every exchange), not its token.</summary>
+        public const int SquareOffByUniqueKey = 64;
 
         /// <summary>The exchange segment whose positions are lending and borrowing positions.</summary>
         public const string ExchangeSlbm = "NSLB";
@@ -45,11 +53,46 @@ namespace OmsServer
                 }));
             });
             _handlers[KeySquareOff] = SquareOff;
+            _handlers[KeyPositionConversion] = ConvertPosition;
+        }
+
+        /// <summary>
+        /// OraProductConversion: FillQty of the day buys (MsgFlag 1) or day sells (MsgFlag 3) of the
+        /// account's position in the scrip move from PrevProduct to Product; Ack StatusConversionReceived.
+        /// Refused with Ack StatusConversionRejected and the reason (trailer 1): an account not the
+        /// user's, an unknown scrip, a product the user or the exchange does not have, the same
+        /// product, a carry-forward leg (MsgFlag 2 or 4: no carry-forward positions here), or more
+        /// than the position holds.
+        /// </summary>
+        void ConvertPosition(CozyServerRequest req)
+        {
+            WithUser(req, user =>
+            {
+                var c = Read<OraProductConversion>(req);
+                var scrip = Catalog.FindScrip(c.ExchSeg, c.TradingSymbol);
+                string error = !user.Accounts.Contains(c.AcctId) ? "account " + c.AcctId + " is not assigned to " + user.UserId
+                    : scrip == null ? "scrip " + c.ExchSeg + " " + c.TradingSymbol + " not found"
+                    : !user.Products.Contains(c.Product) || !Catalog.Products.Any(p => p.Product == c.Product && p.Exchanges.Contains(scrip.Exchange))
+                        ? "product " + c.Product + " is not enabled for " + user.UserId + " on " + scrip.Exchange
+                    : c.Product == c.PrevProduct ? "the position is " + c.Product + " already"
+                    : c.MsgFlag != 1 && c.MsgFlag != 3 ? "no carry-forward position to convert"
+                    : Orders.Convert(user, c.AcctId, scrip, c.PrevProduct, c.Product, c.MsgFlag == 1, c.FillQty);
+                if (error != null)
+                {
+                    Write("position conversion refused: " + error);
+                    req.Respond(Bytes(new Ack { ReqStatus = StatusConversionRejected, RejReason = error }));
+                    req.End(Trailer(CodeError, error));
+                    return;
+                }
+                Write("position conversion of " + c.FillQty + " " + scrip.TradingSymbol + " for " + c.AcctId + ": " + c.PrevProduct + " to " + c.Product);
+                Answer(req, new[] { new Ack { ReqStatus = StatusConversionReceived } });
+            });
         }
 
         /// <summary>
         /// RedSqroff: the open positions of the user's accounts (AcctId: that account) in the
-        /// segment (and token, and product) named are closed with a market order each; an expiry
+        /// segment (and token, or with MktInd's SquareOffByUniqueKey the scrips of that unique key,
+        /// and product) named are closed with a market order each; an expiry
         /// square-off (NavDate) takes only scrips expiring within its days. One OrderAck per
         /// order; nothing to close is refused.
         /// </summary>
@@ -67,7 +110,7 @@ namespace OmsServer
                 var open = Orders.Positions(user, string.IsNullOrEmpty(p.AcctId) ? null : p.AcctId).Where(x =>
                     x.DayBuyQty != x.DaySellQty
                     && (string.IsNullOrEmpty(p.ExchSeg) || x.ExchSeg == p.ExchSeg)
-                    && (string.IsNullOrEmpty(p.Token) || x.Token == p.Token)
+                    && (string.IsNullOrEmpty(p.Token) || ((p.MktInd & SquareOffByUniqueKey) != 0 ? UniqueKeyOf(Catalog.FindScrip(x.ExchSeg, x.Token)) == p.Token : x.Token == p.Token))
                     && (string.IsNullOrEmpty(p.Product) || x.Product == p.Product)).ToList();
                 var acks = new List<OrderAck>();
                 foreach (var pos in open)
@@ -103,6 +146,12 @@ namespace OmsServer
                 Write("square-off of " + acks.Count + " positions for " + user.UserId);
                 Answer(req, acks);
             });
+        }
+
+        /// <summary>The unique key the scrip master gives the scrip (Feed.cs): a listing without expiry has its symbol, which pairs its listings.</summary>
+        static string UniqueKeyOf(ScripEntry scrip)
+        {
+            return scrip != null && string.IsNullOrEmpty(scrip.Expiry) ? scrip.Symbol : null;
         }
 
         static bool ExpiresBy(ScripEntry scrip, DateTime last)

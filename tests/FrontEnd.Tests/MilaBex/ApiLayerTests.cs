@@ -260,6 +260,51 @@ namespace FrontEnd.Tests.MilaBex
             Assert.True(NorenUtils.IsSuccesCode(end.Payload));
         }
 
+        /// <summary>
+        /// A position conversion as the position screens send it (OrderBroker.SendPositionConversion,
+        /// product codes, MsgFlag 1: the day buys): part of the delivery position moves to intraday,
+        /// and more than the position holds is refused with the reject status the terminal reads.
+        /// </summary>
+        [Fact]
+        public void PositionConversion_MovesTheDayBuysToTheNewProduct_AndMoreThanHeldIsRefused()
+        {
+            Login("CLI1", "Client@123");
+            Assert.True(OrderBroker.AddOrderSubscription("CLI1", false));
+            Filled(Order("MKT", 0, "B", "TCS-EQ", 5));
+
+            var conversion = new OraProductConversion { AcctId = "CLI1", ExchSeg = "NSE", TradingSymbol = "TCS-EQ", PrevProduct = "CNC", Product = "MIS", FillQty = 2, MsgFlag = 1 };
+            var (accepted, _) = Collect<Ack>(cb => OrderBroker.SendPositionConversion(conversion, cb, null));
+            conversion.FillQty = 4;
+            var (refused, refusedEnd) = Collect<Ack>(cb => OrderBroker.SendPositionConversion(conversion, cb, null));
+            var (rows, _) = Collect<GetPositions>(cb => ReqBroker.SendGetUserPositionsInt(cb, "NSE", "ALL", "PosBook", "1"));
+
+            Assert.Equal("Received by OMS Server", accepted.Single().ReqStatus);
+            Assert.Equal("PositionConv_Reject", refused.Single().ReqStatus);
+            Assert.False(NorenUtils.IsSuccesCode(refusedEnd.Payload));
+            Assert.Equal(3, rows.Single(r => r.Product == "CNC").DayBuyQty);
+            Assert.Equal(2, rows.Single(r => r.Product == "MIS").DayBuyQty);
+        }
+
+        /// <summary>
+        /// The positions window's square-off of an equity row (UFT_Helper.SendRMSSquareOff: the scrip's
+        /// unique key as the token with MktInd bit 64, no segment, the product code) closes that position
+        /// at market.
+        /// </summary>
+        [Fact]
+        public void SquareOffByUniqueKey_ClosesThePositionOfThatProduct()
+        {
+            Login("CLI1", "Client@123");
+            Assert.True(OrderBroker.AddOrderSubscription("CLI1", false));
+            Filled(Order("MKT", 0, "B", "TCS-EQ", 5));
+
+            var squareOff = new RedSqroff { AcctId = "CLI1", Token = "TCS", Product = "CNC", MktInd = 2 | 32 | 64 };
+            var (acks, _) = Collect<OrderAck>(cb => OrderBroker.SendExpirySquareOff(cb, squareOff));
+            var (rows, _) = Collect<GetPositions>(cb => ReqBroker.SendGetUserPositionsInt(cb, "NSE", "ALL", "PosBook", "1"));
+
+            Assert.Equal("Ok", acks.Single().ReqStatus);
+            Assert.Equal(5, rows.Single().DaySellQty);
+        }
+
         /// <summary>The news window's request as NewsStore sends it: the exchange's news of the news file, oldest first.</summary>
         [Fact]
         public void NewsRequest_GivesTheExchangesNews_ToOnNewsResponseInst()
