@@ -420,7 +420,7 @@ namespace SyvaDex
             else
                 CustFirm = C47.E67(6989);
 
-            _prodlist = NorenStores.userData.GetProductTypes(data.mwItem?.Exchange, UFTConstants.OrderMode.Default, true, false, false, string.Empty);
+            _prodlist = NorenStores.userData.GetProductTypes(data.mwItem?.Exchange, UFTConstants.OrderMode.Regular, true, false, false, string.Empty);
             ProdList.Clear();
             // The selection is cleared before the list is rebuilt, so the combo never points at a
             // product from an earlier position.
