@@ -402,7 +402,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                 TransTypes = NorenStores.userData.GetTransTypes(exchange);
 
                 {
-                    ProdList = NorenStores.userData.GetProductTypes(exchange, UFTConstants.OrderMode.Default, true, false, false, string.Empty);
+                    ProdList = NorenStores.userData.GetProductTypes(exchange, UFTConstants.OrderMode.Regular, true, false, false, string.Empty);
                     OrderTypes = new(NorenStores.userData.GetOrderTypes(UFTConstants.OrderMode.Basket, exchange, string.Empty));
                     // Cover and bracket baskets drop one order type. They drop a second one as
                     // well unless a feature flag keeps it. Another flag drops both types for every
@@ -425,7 +425,7 @@ public sealed partial class BasketOrderViewModel : BaseWinViewModel
                             OrderTypes.Remove("f`$hp``$;ulq");
                     }
 
-                    OrderDurations = NorenStores.userData.GetOrderDurations(UFTConstants.OrderMode.Default, exchange, string.Empty);
+                    OrderDurations = NorenStores.userData.GetOrderDurations(UFTConstants.OrderMode.Regular, exchange, string.Empty);
                 }
 
                 if (OrderTypes.Count > 0)

@@ -403,7 +403,7 @@ namespace SyvaDex
                     OnPropertyChanged(nameof(Exchange));
 
                     TransTypes = NorenStores.userData.GetTransTypes(Exchange);
-                    ProdList = NorenStores.userData.GetProductTypes(Exchange, UFTConstants.OrderMode.Default, true, false, false, string.Empty);
+                    ProdList = NorenStores.userData.GetProductTypes(Exchange, UFTConstants.OrderMode.Regular, true, false, false, string.Empty);
 
                     // Only the Market price type is offered in this window, and only if the
                     // exchange supports it.
@@ -412,7 +412,7 @@ namespace SyvaDex
                         OrderTypes.Add(Literal.PriceType.Market);
 
                     OrderDurations = new ObservableCollection<string>(
-                         NorenStores.userData.GetOrderDurations(UFTConstants.OrderMode.Default, Exchange, string.Empty));
+                         NorenStores.userData.GetOrderDurations(UFTConstants.OrderMode.Regular, Exchange, string.Empty));
 
                     // GTD is never offered for block basket orders.
                     if (OrderDurations.Contains(Literal.Duration.Gtd))
