@@ -28,8 +28,10 @@ namespace SyvaDex
                         (BrineLor.MnMnlFil, typeof(BluManualFillWin)),
                         // The Blu and line books' reassignment of lines.
                         (BrineLor.Reassignlinesheader, typeof(ReassignBLUWin)),
-                        // The Blu book's scrip alert of a basket.
-                        (BrineLor.BluScripAlert__, typeof(BluCreateScripAlert)),
+                        // The Blu book's scrip alert of a basket and the line book's of a line: the scrip
+                        // alert window, which takes the row's scrip (the Blu alert window takes only alerts).
+                        (BrineLor.BluScripAlert__, typeof(CreateScripAlertWin)),
+                        ("BookMultiAlertsCommand", typeof(CreateScripAlertWin)),
                         // The Blu book's "multi apply price" of several baskets (cmdMultiApplyPrice: the list
                         // of baskets); its multi modify price opens BluMultiModifyPrice (BluActions.ShowWindow).
                         (BrineLor.ExeMultiPriceModify, typeof(BluMultiApplyPriceWin)),
@@ -160,9 +162,6 @@ namespace SyvaDex
                         (SyvaDex.UFT_Windows.MS.constNotifications, typeof(SyvaDex.UFT_Windows.NotificationWin)),
                         // The status bar's OpenLogs names the docked log window's InstanceName.
                         (n.cor(-184480144), typeof(DockLogWindow)),
-                        // The Blu store's default row colours, once set (LoadDefaultBluColors): the
-                        // colour customisation window that shows them.
-                        ("Color-FileHasChanged", typeof(UserColorCustomize)),
                         // The holdings book's add and modify of a holding and of a T1 holding
                         // (REDHoldingsViewModel.OnAddHoldings / OnAddT1Holdings / OnModify...).
                         ("Authorized45", typeof(AddHoldingsWindow)),

@@ -66,6 +66,8 @@ namespace OmsServer
         public long Price;
         /// <summary>T1 (next-day) quantity added to the holding (crAdHldngs, HoldingsService.cs).</summary>
         public long T1Quantity;
+        /// <summary>The part of Quantity held without a power of attorney: selling it needs an eDIS authorisation.</summary>
+        public long NonPoaQuantity;
 
         public bool Holds(ScripEntry scrip)
         {
@@ -161,6 +163,7 @@ namespace OmsServer
                     Scrips = List(f[3]).Select(s => s.Split(':')).Where(s => s.Length == 2).Select(s => (s[0], s[1])).ToList(),
                     Quantity = long.Parse(f[4], CultureInfo.InvariantCulture),
                     Price = Paise(f[5]),
+                    NonPoaQuantity = f.Length > 6 ? long.Parse(f[6], CultureInfo.InvariantCulture) : 0,
                 });
             }
             foreach (var f in Lines(dataDir, "news.txt", 9))
@@ -202,7 +205,7 @@ namespace OmsServer
             return field.Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries).ToList();
         }
 
-        static IEnumerable<string[]> Lines(string dataDir, string file, int fields)
+        internal static IEnumerable<string[]> Lines(string dataDir, string file, int fields)
         {
             string path = Path.Combine(dataDir, file);
             if (!File.Exists(path))
@@ -210,7 +213,8 @@ namespace OmsServer
             foreach (string line in File.ReadAllLines(path))
             {
                 string text = line.Trim();
-                if (text.Length == 0 || text.StartsWith("#"))
+                // A comment is "#" and a space (or "#" alone): a field may start with a hidden-string placeholder ("#-184455689...").
+                if (text.Length == 0 || text == "#" || text.StartsWith("# "))
                     continue;
                 string[] f = text.Split('|').Select(s => s.Trim()).ToArray();
                 if (f.Length >= fields)

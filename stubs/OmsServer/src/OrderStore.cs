@@ -4,7 +4,7 @@ using OmsProtos;
 
 namespace OmsServer
 {
-    /// <summary>Order states as the servers number them in OrdStatus.</summary>
+    /// <summary>Order states as the servers number them in OrdStatus, ReportType and GuiStatus (the status the terminal's books show).</summary>
     public enum OrdState
     {
         INVALID = 0,
@@ -30,6 +30,8 @@ namespace OmsServer
         public string OrdSrc;
         /// <summary>The algo that placed the order (PlaceOrderParams.AlgoName), else null.</summary>
         public string AlgoName;
+        /// <summary>The basket (BLU) line the order works: placed with these ids, or linked to it; else 0.</summary>
+        public ulong BasketOrderId, LineOrderId, SubLineOrderId;
         public long Quantity;
         public long Price;
         public long TriggerPrice;
@@ -94,6 +96,14 @@ namespace OmsServer
         {
             lock (_lock)
                 return _orders.FirstOrDefault(o => o.OrderNumber == orderNumber);
+        }
+
+        /// <summary>The orders that work the basket, or of it the line (a line id given), or the sub-line (a sub-line id given).</summary>
+        public List<OrderEntry> OrdersOfBasket(ulong basketOrderId, ulong lineOrderId, ulong subLineOrderId)
+        {
+            lock (_lock)
+                return _orders.Where(o => o.BasketOrderId == basketOrderId && (lineOrderId == 0 || o.LineOrderId == lineOrderId)
+                    && (subLineOrderId == 0 || o.SubLineOrderId == subLineOrderId)).ToList();
         }
 
         /// <summary>Fills the rest of the order at price; the order is then complete.</summary>

@@ -54,6 +54,7 @@ namespace OmsServer
             AddAlgoHandlers();
             AddAlgoOrderHandlers();
             AddMarketHandlers();
+            AddMarketDataHandlers();
             AddOrderBookHandlers();
             AddEntityHandlers();
             AddHoldingDeskHandlers();
@@ -70,6 +71,12 @@ namespace OmsServer
             AddTriggerOrderHandlers();
             AddRiskBlockHandlers();
             AddBluAlertHandlers();
+            AddBluOrderHandlers();
+            AddBrokerFundsHandlers();
+            AddSpanHandlers();
+            AddOnlineSessionHandlers();
+            AddRoleManagerHandlers();
+            AddTradeReportHandlers();
         }
 
         public void Start(int port)
