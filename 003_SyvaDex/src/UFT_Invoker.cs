@@ -1344,6 +1344,7 @@ namespace SyvaDex
                     //new object create
                     wins = new GreekNeutralizerWin();
                     wins.Caption = strCaption;
+                    wins.WinCaption = strCaption;
                     wins.Name = strname;
                     wins.AllowDockToCurrentItem = true;
                     wins.AllowDockToDocumentGroup = true;
