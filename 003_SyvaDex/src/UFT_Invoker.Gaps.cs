@@ -19,14 +19,17 @@ namespace SyvaDex
 
         /// <summary>
         /// Sell (or buy) a holding on the exchange the user picked from the holdings menu
-        /// ("Sell on NSE" / "Sell on BSE"): the order window opens on that exchange's scrip of the
-        /// holding. Nothing opens when the holding is not listed there.
+        /// ("Sell on NSE" / "Sell on BSE" / "Sell on MSE"): the order window opens on that exchange's scrip
+        /// of the holding. Nothing opens when the holding is not listed there. The holdings view names the
+        /// exchange (NSE, BSE); the holdings window's items pass their own keys (REDHoldingsViewModel.OnSellOnNse,
+        /// OnSellOnBse, OnSellOnMse: Authorized48, Authorized49, Authorized50).
         /// </summary>
         public static void ConvertOrderToSellBSEorNSE(HoldingsItem hItem, bool IsBid, string exchange)
         {
             if (hItem == null) return;
 
-            MarketWatchItem scrip = exchange == "BSE" ? hItem.BSEmwItem : hItem.NSEmwItem;
+            MarketWatchItem scrip = exchange == "BSE" || exchange == "Authorized49" ? hItem.BSEmwItem
+                : exchange == "Authorized50" ? hItem.MSEmwItem : hItem.NSEmwItem;
             if (scrip == null) return;
 
             InvokeOrderPage1(scrip, IsBid, false, 0, null);
