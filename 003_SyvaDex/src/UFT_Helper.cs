@@ -320,6 +320,8 @@ public static partial class UFT_Helper
             NorenStores.NorenWindows.unlockUFT.oViewModel.bUnlocked = true;
             NorenStores.NorenWindows.unlockUFT.Close();
 
+            // The lock hid the main window (HideAppWindows); a hidden window takes no state or activation.
+            App.MainWindow.Show();
             App.MainWindow.WindowState = WindowState.Maximized;
             App.MainWindow.Activate();
             App.MainWindow.Focus();
