@@ -16,7 +16,7 @@ namespace OmsServer
         /// <summary>The product of margin-funded holdings; any other request gets the rest.</summary>
         public const string ProductMtf = "MTF";
         /// <summary>The delivery product whose buys of today are the next-day holdings.</summary>
-        public const string ProductDelivery = "CNC";
+        public const string ProductDelivery = "C";
 
         void AddHoldingHandlers()
         {

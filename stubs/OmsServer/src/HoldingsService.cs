@@ -18,7 +18,7 @@ namespace OmsServer
         public const string SegmentSecurity = "Security";
 
         /// <summary>The product a holding is converted into (the normal product).</summary>
-        public const string ProductNormal = "NRML";
+        public const string ProductNormal = "M";
 
         void AddHoldingDeskHandlers()
         {

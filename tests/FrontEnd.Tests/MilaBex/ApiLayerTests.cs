@@ -299,11 +299,11 @@ namespace FrontEnd.Tests.MilaBex
             Filled(Order("MKT", 0, "B", "TCS-EQ", 2));
             var future = Order("MKT", 0, "S", "NIFTY30DECFUT", 75);
             future.ExchSeg = "NFO";
-            future.Product = "NRML";
+            future.Product = "M";
             Filled(future);
 
-            var filter = new GetAllPositions { ExchSeg = "NFO", Product = "NRML", UpdateTime = 0, IsLtp = true, NetQty = false };
-            filter.AuxProducts.Add("CNC");
+            var filter = new GetAllPositions { ExchSeg = "NFO", Product = "M", UpdateTime = 0, IsLtp = true, NetQty = false };
+            filter.AuxProducts.Add("C");
             var (rows, _) = Collect<GetPositions>(cb => ReqBroker.SendGetAllPositionsInt(cb, filter, "Super User Window", "1"));
             Assert.Equal("NIFTY30DECFUT", rows.Single().TradingSymbol);
 
@@ -325,7 +325,7 @@ namespace FrontEnd.Tests.MilaBex
             Assert.True(OrderBroker.AddOrderSubscription("CLI1", false));
             Filled(Order("MKT", 0, "B", "TCS-EQ", 5));
 
-            var conversion = new OraProductConversion { AcctId = "CLI1", ExchSeg = "NSE", TradingSymbol = "TCS-EQ", PrevProduct = "CNC", Product = "MIS", FillQty = 2, MsgFlag = 1 };
+            var conversion = new OraProductConversion { AcctId = "CLI1", ExchSeg = "NSE", TradingSymbol = "TCS-EQ", PrevProduct = "C", Product = "I", FillQty = 2, MsgFlag = 1 };
             var (accepted, _) = Collect<Ack>(cb => OrderBroker.SendPositionConversion(conversion, cb, null));
             conversion.FillQty = 4;
             var (refused, refusedEnd) = Collect<Ack>(cb => OrderBroker.SendPositionConversion(conversion, cb, null));
@@ -334,8 +334,8 @@ namespace FrontEnd.Tests.MilaBex
             Assert.Equal("Received by OMS Server", accepted.Single().ReqStatus);
             Assert.Equal("PositionConv_Reject", refused.Single().ReqStatus);
             Assert.False(NorenUtils.IsSuccesCode(refusedEnd.Payload));
-            Assert.Equal(3, rows.Single(r => r.Product == "CNC").DayBuyQty);
-            Assert.Equal(2, rows.Single(r => r.Product == "MIS").DayBuyQty);
+            Assert.Equal(3, rows.Single(r => r.Product == "C").DayBuyQty);
+            Assert.Equal(2, rows.Single(r => r.Product == "I").DayBuyQty);
         }
 
         /// <summary>
@@ -350,7 +350,7 @@ namespace FrontEnd.Tests.MilaBex
             Assert.True(OrderBroker.AddOrderSubscription("CLI1", false));
             Filled(Order("MKT", 0, "B", "TCS-EQ", 5));
 
-            var squareOff = new RedSqroff { AcctId = "CLI1", Token = "TCS", Product = "CNC", MktInd = 2 | 32 | 64 };
+            var squareOff = new RedSqroff { AcctId = "CLI1", Token = "TCS", Product = "C", MktInd = 2 | 32 | 64 };
             var (acks, _) = Collect<OrderAck>(cb => OrderBroker.SendExpirySquareOff(cb, squareOff));
             var (rows, _) = Collect<GetPositions>(cb => ReqBroker.SendGetUserPositionsInt(cb, "NSE", "ALL", "PosBook", "1"));
 
@@ -433,7 +433,7 @@ namespace FrontEnd.Tests.MilaBex
                     row == global::SyvaDex.ExchProd_Data.ConvertProduct(global::SyvaDex.UFT_Stores.UFT_IndTerms.sCNCA, NorenConstants.UFTDataForm.Default)));
             }
 
-            Assert.Equal(new[] { ("Delivery", "CNC", false, false), ("Intraday", "MIS", false, false), ("CO", "H", true, false), ("BO", "B", false, true) }, rows);
+            Assert.Equal(new[] { ("CNC", "C", false, false), ("MIS", "I", false, false), ("CO", "H", true, false), ("BO", "B", false, true) }, rows);
         }
 
         /// <summary>The OrderAck of a place, modify or cancel and its end: the order number, once the stand-in took it.</summary>
@@ -494,7 +494,7 @@ namespace FrontEnd.Tests.MilaBex
                 PriceType = priceType,
                 PriceToFill = price,
                 QtyToFill = 5,
-                Product = "CNC",
+                Product = "C",
                 OrdDuration = "DAY",
             };
         }

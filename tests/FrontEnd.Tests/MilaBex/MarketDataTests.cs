@@ -69,7 +69,7 @@ namespace FrontEnd.Tests.MilaBex
         void Bought(string symbol, long quantity)
         {
             Assert.True(new OrderBroker().PlaceNewOrder(new PlaceOrderParams { AcctId = "CLI1", ExchSeg = "NSE", TradingSymbol = symbol, TransType = "B",
-                PriceType = "MKT", QtyToFill = quantity, Product = "CNC", OrdDuration = "DAY" }, 0, "T", "EQ"));
+                PriceType = "MKT", QtyToFill = quantity, Product = "C", OrdDuration = "DAY" }, 0, "T", "EQ"));
             Assert.True(notify.Fills.TryTake(out _, Timeout), "no fill");
         }
 

@@ -154,7 +154,7 @@ namespace FrontEnd.Tests.MilaBex
         public void NslbTrades_AndModifiedFills_OfTheUsersAccounts()
         {
             using var session = new PluginSession("ADMIN1", "Admin@123", "BRK1");
-            session.Fill("ACC1", "NSLB", "RELIANCE-SLB-DEC30", "S", 10, "CNC");
+            session.Fill("ACC1", "NSLB", "RELIANCE-SLB-DEC30", "S", 10, "C");
             var reports = new ReqBroker();
 
             var all = Send<CfSlbmTradeUpdate>(cb => reports.NSLBTradeAll(cb, 1));

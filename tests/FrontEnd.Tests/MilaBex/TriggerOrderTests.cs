@@ -85,7 +85,7 @@ namespace FrontEnd.Tests.MilaBex
             alert.PlaceOrderParams = new PlaceOrderParams
             {
                 TradingSymbol = "RELIANCE-EQ", ExchSeg = "NSE", TransType = "B", PriceType = "LMT", OrdDuration = "DAY",
-                PriceToFill = 250000, Product = "CNC", AcctId = "CLI1", UserId = "CLI1", QtyToFill = 5,
+                PriceToFill = 250000, Product = "C", AcctId = "CLI1", UserId = "CLI1", QtyToFill = 5,
             };
             return alert;
         }
@@ -156,7 +156,7 @@ namespace FrontEnd.Tests.MilaBex
         {
             Login("ADMIN1", "Admin@123");
 
-            Assert.True(ReqBroker.SendAddRiskBlock(new BlockCriteria { BlockType = "SQROFF", AcctId = "CLI1", Product = "CNC" }));
+            Assert.True(ReqBroker.SendAddRiskBlock(new BlockCriteria { BlockType = "SQROFF", AcctId = "CLI1", Product = "C" }));
             // A reply goes to the callback last registered for its request: one request at a time.
             var sqroff = new Replies();
             Assert.True(ReqBroker.SendReq_GetRedBlockList(sqroff.On, "SQROFF", 7));
@@ -173,7 +173,7 @@ namespace FrontEnd.Tests.MilaBex
         public void RiskBlock_Deleted_IsNoLongerListed()
         {
             Login("ADMIN1", "Admin@123");
-            var block = new BlockCriteria { BlockType = "SQROFF", AcctId = "CLI1", Product = "CNC", OrdRemarks = "test" };
+            var block = new BlockCriteria { BlockType = "SQROFF", AcctId = "CLI1", Product = "C", OrdRemarks = "test" };
             Assert.True(ReqBroker.SendAddRiskBlock(block));
             var before = new Replies();
             Assert.True(ReqBroker.SendReq_GetRedBlockList(before.On, "SQROFF", 1));

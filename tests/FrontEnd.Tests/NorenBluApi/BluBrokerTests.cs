@@ -404,7 +404,7 @@ namespace FrontEnd.Tests.NorenBluApi
         ulong PlaceOrder(string priceType, long qty, ulong basketOrderId = 0, ulong lineOrderId = 0)
         {
             var order = new PlaceOrderParams { AcctId = "ACC1", ExchSeg = "NSE", TradingSymbol = "INFY-EQ", TransType = "B", PriceType = priceType,
-                QtyToFill = qty, PriceToFill = priceType == "MKT" ? 0 : 150000, Product = "CNC", OrdDuration = "DAY" };
+                QtyToFill = qty, PriceToFill = priceType == "MKT" ? 0 : 150000, Product = "C", OrdDuration = "DAY" };
             if (basketOrderId != 0)
                 (order.BasketOrderId, order.LineOrderId) = (basketOrderId, lineOrderId);
             Assert.True(new OrderBroker().PlaceNewOrder(order, 0, "L", "EQ"));

@@ -36,7 +36,7 @@ namespace FrontEnd.Tests.RiskSurvPlugin
             // DLR1's accounts, cash of data/limits.txt in paise, nothing used yet.
             Assert.Equal(new[] { ("UC|ACC1", 50000000.0, 0.0), ("UC|ACC2", 25000000.0, 0.0) }, rows.Select(r => (r.EntityId, r.Cash, r.Margins.MarginUsed)));
 
-            session.Fill("ACC1", "NSE", "RELIANCE-EQ", "B", 10, "CNC");
+            session.Fill("ACC1", "NSE", "RELIANCE-EQ", "B", 10, "C");
 
             Assert.True(pushed.TryTake(out var push, PluginSession.Timeout), "no RS push");
             Assert.Equal(new[] { "RS", "UC|ACC1" }, push.Key);

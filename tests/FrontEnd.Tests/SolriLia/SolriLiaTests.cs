@@ -19,8 +19,8 @@ namespace FrontEnd.Tests.SolriLia
         [Fact]
         public void Chart_candles_come_from_the_scrips_fills_on_the_stand_in()
         {
-            session.Fill("CLI1", "NSE", "RELIANCE-EQ", "B", 5, "CNC");
-            session.Fill("CLI1", "NSE", "RELIANCE-EQ", "S", 3, "CNC");
+            session.Fill("CLI1", "NSE", "RELIANCE-EQ", "B", 5, "C");
+            session.Fill("CLI1", "NSE", "RELIANCE-EQ", "S", 3, "C");
             var got = new TaskCompletionSource<TimePriceList>(TaskCreationOptions.RunContinuationsAsynchronously);
             var reply = new TimePriceReply((response, end, echo, payload) => got.TrySetResult(response as TimePriceList), new ScripData { PricePrecision = 100, Multiplier = 1 });
 
@@ -40,7 +40,7 @@ namespace FrontEnd.Tests.SolriLia
         [Fact]
         public void Vwap_grids_one_minute_request_is_answered_at_its_interval()
         {
-            session.Fill("CLI1", "NSE", "RELIANCE-EQ", "B", 5, "CNC");
+            session.Fill("CLI1", "NSE", "RELIANCE-EQ", "B", 5, "C");
 
             // As VWapViewModel.SendGetVwapHistory asks for "1 min": the interval that does not parse, 0. Rows of another
             // interval would take its branch for one-minute rows of a larger interval, which lists none.

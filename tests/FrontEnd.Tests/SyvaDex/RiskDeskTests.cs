@@ -47,7 +47,7 @@ namespace FrontEnd.Tests.SyvaDex
             FieldInfo index = typeof(ScripsStore).GetField("ScripsByExchTrdSym", BindingFlags.NonPublic | BindingFlags.Static);
             if (index.GetValue(null) == null)
                 index.SetValue(null, new Dictionary<string, MarketWatchItem>().ToFrozenDictionary());
-            var position = new GetPositions { AcctId = "CLI1", Product = "NRML", CfBuyQty = cfBuy, DayBuyQty = dayBuy, DaySellQty = daySell };
+            var position = new GetPositions { AcctId = "CLI1", Product = "M", CfBuyQty = cfBuy, DayBuyQty = dayBuy, DaySellQty = daySell };
             var item = new PositionsItem(position);
             item.UFT_UpdatePosition(new GetPositionsDelta { Positions = position });
             return new BanSymCombItem(item);
