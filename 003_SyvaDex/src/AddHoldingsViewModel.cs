@@ -129,7 +129,7 @@ namespace SyvaDex
         protected void FillFrom(HoldingsItem item)
         {
             Exch_Pcode = item.AcctId;
-            SelectedProduct = item.Product;
+            SelectedProduct = ExchProd_Data.ConvertProduct(item.Product, NorenConstants.UFTDataForm.Trad);
             CurIsin = item.ISIN;
             CurrentUniqueKey = item.UniqueKey;
             CurrentToken = item.Tokens;

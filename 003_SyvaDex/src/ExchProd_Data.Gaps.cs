@@ -78,7 +78,9 @@ namespace SyvaDex
         /// Converts a product between its alias and its product code, both taken from the
         /// ProductInfo messages. The Product and Exchanges forms keep the direction that
         /// GetExchProdFromMapping gives them; for every other form the mapping is one-to-one,
-        /// so the input is looked up on whichever side it stands and its counterpart returned.
+        /// so the input is looked up on whichever side it stands and its counterpart returned,
+        /// except that the forms the code compares with a row's or list's display name (Display,
+        /// Long, X, LocalDB) keep a display name, and Trad (the holdings requests) keeps a code.
         /// Unknown input gives string.Empty, as GetExchProdFromMapping does.
         /// </summary>
         public static string ConvertProduct(string product, NorenConstants.UFTDataForm form = NorenConstants.UFTDataForm.Default)
@@ -95,7 +97,13 @@ namespace SyvaDex
             }
             if (dProducts.ContainsKey(product))
             {
+                if (form is NorenConstants.UFTDataForm.Display or NorenConstants.UFTDataForm.Long or NorenConstants.UFTDataForm.X or NorenConstants.UFTDataForm.LocalDB)
+                    return product;
                 return GetExchProdFromMapping(product, NorenConstants.UFTDataForm.Exchanges);
+            }
+            if (form == NorenConstants.UFTDataForm.Trad && dProducts.ContainsValue(product))
+            {
+                return product;
             }
             return GetExchProdFromMapping(product, NorenConstants.UFTDataForm.Product);
         }
