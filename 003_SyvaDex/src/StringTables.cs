@@ -1544,7 +1544,7 @@ namespace SyvaDex
     }
 
     // Named by OrderEntry.xaml.cs.
-    // Product codes of the product list (the server's MIS/NRML, the bracket order's BO); NRI and MISSL by their names.
+    // The product list's names of its products (the server's products I and M named MIS and NRML, the bracket order's BO); NRI and MISSL by their names.
     internal static class Literals
     {
         public const string NRIProductCode = "NRI";

@@ -13,12 +13,13 @@ namespace MilaBex
         public const string NullStr = nameof(NullStr);
         public const string NetPositions = nameof(NetPositions);
 
-        // An exit buys back a short (B) or sells a long (S); cover-order positions are not exited here.
+        // An exit buys back a short (B) or sells a long (S); cover-order positions (product code H) are not exited here.
         public const string NetBuy = "B";
         public const string NetSell = "S";
-        public const string NetCover = "CO";
-        // The product whose expiring positions the expiry square-off closes (SyvaDex ExpirySquareOffVModel).
-        public const string OptionsExchCD = "NRML";
+        public const string NetCover = "H";
+        // The code of the product whose expiring positions the expiry square-off closes (SyvaDex ExpirySquareOffVModel
+        // offers its display name, NRML).
+        public const string OptionsExchCD = "M";
 
         // The same two products under the names the exit by limit (SyvaDex PosHandler) gives them.
         public const string axdu = NetCover;

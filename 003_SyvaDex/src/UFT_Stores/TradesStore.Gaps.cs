@@ -16,7 +16,7 @@ internal sealed partial class TradesStore
     /// </summary>
     public static void ProcessTradeFillsForMIS(FillBookItem fill)
     {
-        if (fill == null || string.IsNullOrEmpty(fill.Account) || fill.Product != ExchProd_Data.ConvertProduct(UFTConstants.TMIS))
+        if (fill == null || string.IsNullOrEmpty(fill.Account) || fill.Product != UFTConstants.TMIS)
             return;
         List<FillBookItem> fills = MisFills.GetOrAdd(fill.Account, _ => new List<FillBookItem>());
         lock (fills)
