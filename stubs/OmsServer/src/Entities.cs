@@ -90,12 +90,7 @@ namespace OmsServer
         /// <summary>The users of the asker's broker whose name holds the text, as UserSearch gives them.</summary>
         EntityList UserNameSearch(UserEntry asker, string text)
         {
-            var list = new EntityList();
-            list.Entities.AddRange(Catalog.Users.Values
-                .Where(u => u.BrokerId == asker.BrokerId && u.UserName.Contains(text, StringComparison.OrdinalIgnoreCase))
-                .OrderBy(u => u.UserId)
-                .Select(u => new EntityListItem { Id = u.UserId, Name = u.UserName, UserPrivilege = u.Privilege, BrokerId = u.BrokerId, Region = u.Region }));
-            return list;
+            return UserSearch(asker, u => u.UserName.Contains(text, StringComparison.OrdinalIgnoreCase));
         }
 
         /// <summary>Every account a user of the broker holds, each once, in id order.</summary>

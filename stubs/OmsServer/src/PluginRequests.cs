@@ -201,9 +201,15 @@ namespace OmsServer
         /// <summary>The users of the asker's broker whose id starts with text, with their privilege, as one EntityList.</summary>
         EntityList UserSearch(UserEntry asker, string text)
         {
+            return UserSearch(asker, u => u.UserId.StartsWith(text, StringComparison.OrdinalIgnoreCase));
+        }
+
+        /// <summary>The users of the asker's broker that match, with their privilege, as one EntityList.</summary>
+        EntityList UserSearch(UserEntry asker, Func<UserEntry, bool> match)
+        {
             var list = new EntityList();
             list.Entities.AddRange(Catalog.Users.Values
-                .Where(u => u.BrokerId == asker.BrokerId && u.UserId.StartsWith(text, StringComparison.OrdinalIgnoreCase))
+                .Where(u => u.BrokerId == asker.BrokerId && match(u))
                 .OrderBy(u => u.UserId)
                 .Select(u => new EntityListItem { Id = u.UserId, Name = u.UserName, UserPrivilege = u.Privilege, BrokerId = u.BrokerId, Region = u.Region }));
             return list;
