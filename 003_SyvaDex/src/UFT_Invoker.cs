@@ -1426,7 +1426,8 @@ namespace SyvaDex
                     // The layout name is prefixed with the user-defined tag for predefined and
                     // user lists alike. The serialization IDs below use strType, so those do
                     // differ by list type.
-                    string strname = UI_Languages.MW_USERDEFINED + System.Text.RegularExpressions.Regex.Replace(strCaption, @"\s", string.Empty);
+                    // Only word characters: WPF refuses a Name with punctuation ("Nifty-50").
+                    string strname = UI_Languages.MW_USERDEFINED + System.Text.RegularExpressions.Regex.Replace(strCaption, @"\W", string.Empty);
                     mwWin = new MarketWatch(strMwName, bIsPredefined);
                     mwWin.Caption = strCaption;
                     mwWin.Name = strname;
